@@ -1,0 +1,10 @@
+namespace ObriLin.Core
+{
+    /// <summary>
+    /// Handlers set Cancel to true to stop the operation that raised the event.
+    /// </summary>
+    public class BelvanoCancelEventArgs
+    {
+        public bool Cancel;
+    }
+}

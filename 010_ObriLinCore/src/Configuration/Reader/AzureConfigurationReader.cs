@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Configuration;
+
+namespace ObriLin.Core.Configuration.Reader
+{
+	public class AzureConfigurationReader : ConfigurationReaderRule
+	{
+		private readonly NameValueCollection azureConfig;
+
+		/// <summary>
+		/// This uses the constructor without a path, so Path stays null and File.Exists returns
+		/// false. ProcessConfiguration is then never called, and the chain only passes through.
+		/// </summary>
+		public AzureConfigurationReader(NameValueCollection azureConfig)
+		{
+			this.azureConfig = azureConfig;
+		}
+
+		protected override Dictionary<string, string> ProcessConfiguration(Dictionary<string, string> config)
+		{
+			foreach (string key in azureConfig.AllKeys)
+			{
+				config[key] = azureConfig[key];
+			}
+
+			return config;
+		}
+	}
+}

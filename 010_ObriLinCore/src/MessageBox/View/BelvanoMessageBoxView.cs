@@ -1,0 +1,20 @@
+using Newtonsoft.Json;
+using ObriLin.Core;
+using ObriLin.Core.Node;
+using ObriLin.Core.Render;
+using ObriLin.Core.Sounds;
+using ObriLin.Core.Streams;
+using ObriLin.Core.ViewModels;
+
+namespace ObriLin.Core.MessageBox.View
+{
+    /// <summary>
+    /// View for the message box; it adds nothing to the base view.
+    /// </summary>
+    class BelvanoMessageBoxView : BelvanoView
+    {
+        public BelvanoMessageBoxView()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ObriLin.Core.Sync {
+    public interface ISyncDataFromClient {
+        string BelvanoPath { get; }
+        string PropertyName { get; }
+        /// <summary>
+        /// Extra diagnostic text sent with the client data.
+        /// </summary>
+        string DebugInfo { get; }
+    }
+}

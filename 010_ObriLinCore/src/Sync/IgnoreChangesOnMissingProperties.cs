@@ -1,0 +1,11 @@
+using System;
+
+namespace ObriLin.Core.Sync;
+
+[AttributeUsage(AttributeTargets.Class)]
+public class IgnoreChangesOnMissingProperties : Attribute, IRamphastosAttribute
+{
+    public IgnoreChangesOnMissingProperties()
+    {
+    }
+}

@@ -1,0 +1,39 @@
+using Selratia.BrandAndDesign.Abstractions.Dtos.Request;
+using Selratia.BrandAndDesign.Backend.Adapters.Facades;
+
+namespace Selratia.BrandAndDesign.Backend.Adapters.BrandMappers;
+
+public static class BrandItemShadeMapper
+{
+    /// <summary>
+    /// Builds the shade DTO from a standard. A null name or null RGB channels become "" and 0.
+    /// Recipe and batch numbers are always empty.
+    /// </summary>
+    public static BrandItemShadeDto Map(StandardDpo dpo)
+    {
+        return new BrandItemShadeDto(
+            oid: dpo.Oid,
+            name: dpo.Name ?? "",
+            recipeNo: "",
+            batchNo: "",
+            red: dpo.PreviewRgb?.R ?? 0,
+            green: dpo.PreviewRgb?.G ?? 0,
+            blue: dpo.PreviewRgb?.B ?? 0,
+            contrast: dpo.Contrast,
+            cieL: dpo.CieL,
+            cieA: dpo.CieA,
+            cieB: dpo.CieB,
+            cieC: dpo.CieC,
+            cieH: dpo.CieH,
+            illuminant: dpo.Illuminant,
+            observer: dpo.Observer,
+            customProperties: dpo.CustomProperties,
+            spectrum: dpo.Spectrum?.Select(BrandItemShadeSpectrumMapper.Map).ToList() ?? new List<BrandItemShadeSpectrumDto>(),
+            tolerances: dpo.Tolerances.Select(BrandItemShadeToleranceMapper.Map).ToList(),
+            offsetL: dpo.OffsetL,
+            offsetA: dpo.OffsetA,
+            offsetB: dpo.OffsetB,
+            offsetGloss: dpo.OffsetGloss
+        );
+    }
+}

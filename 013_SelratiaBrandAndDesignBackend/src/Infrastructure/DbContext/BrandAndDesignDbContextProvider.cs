@@ -1,0 +1,118 @@
+using System;
+using System.Data.Common;
+using System.Threading.Tasks;
+using Selratia.BrandAndDesign.Backend.Infrastructure.DbContext.Interfaces;
+using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
+using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
+
+namespace Selratia.BrandAndDesign.Backend.Infrastructure.DbContext;
+
+/// <summary>
+/// Hands out a context for the current platform, with SQL Server or SQLite chosen by the connection
+/// string provider.
+/// </summary>
+public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignDbContext>, IShortLivingDbContextProvider
+{
+    private readonly IConnectionStringProvider connectionStringProvider;
+    private readonly ISelratiaPlatformProvider platformProvider;
+    
+    /// <summary>
+    /// The last context handed out; it is disposed together with this provider.
+    /// </summary>
+    private BrandAndDesignDbContext? dbContext;
+
+    public BrandAndDesignDbContextProvider(IConnectionStringProvider connectionStringProvider, ISelratiaPlatformProvider platformProvider)
+    {
+        this.connectionStringProvider = connectionStringProvider;
+        this.platformProvider = platformProvider;
+    }
+
+    public BrandAndDesignDbContext GetDbContext()
+    {
+        DatabaseTypeEnum databaseType = DatabaseType();
+        return databaseType switch
+        {
+            DatabaseTypeEnum.MsSql => SqlServerBrandAndDesignDbContext(),
+            DatabaseTypeEnum.SqLite => SqLiteBrandAndDesignDbContext(),
+            _ => throw new ArgumentOutOfRangeException(nameof(databaseType), databaseType.ToString())
+        };
+    }
+
+    public DatabaseTypeEnum DatabaseType()
+    {
+        return this.connectionStringProvider.DatabaseType();
+    }
+
+    private BrandAndDesignDbContext SqlServerBrandAndDesignDbContext()
+    {
+        // The SQL Server context is created once and reused for the provider's lifetime.
+        if (this.dbContext is not null) return this.dbContext;
+        // Blocks on the async setup; Task.Run avoids deadlocking on a captured synchronisation
+        // context.
+        this.dbContext = Task.Run(() => this.CreateNewDbContextAsync()).Result;
+        return this.dbContext;
+    }
+
+    public DatabaseTypeEnum GetDatabaseType()
+    {
+        return DatabaseType();
+    }
+    
+    /// <summary>
+    /// Each call builds a fresh context that this provider does not track, so the caller must
+    /// dispose it.
+    /// </summary>
+    public async Task<BrandAndDesignDbContext> CreateNewDbContextAsync()
+    {
+        var platformId = this.platformProvider.GetPlatformId();
+        var connectionString = await this.connectionStringProvider.GetBrandAndDesignConnectionStringAsync(platformId);
+        
+        DbContextOptions<BrandAndDesignDbContext> options = new DbContextOptionsBuilder<BrandAndDesignDbContext>()
+            .UseSqlServer(connectionString, x => 
+                x.MigrationsHistoryTable("__MyMigrationsHistory", Constants.BdSchema))
+            .Options;
+
+        return new BrandAndDesignDbContext(options);
+    }
+    
+    /// <summary>
+    /// Unlike SQL Server, every call opens a new connection and replaces the stored context without
+    /// disposing the previous one.
+    /// </summary>
+    private BrandAndDesignDbContext SqLiteBrandAndDesignDbContext()
+    {
+        string platformId = this.platformProvider.GetPlatformId();
+
+        string connectionString =
+            Task.Run(() => this.connectionStringProvider.GetBrandAndDesignConnectionStringAsync(platformId))
+                .Result;
+
+        DbContextOptions<BrandAndDesignDbContext> options = new DbContextOptionsBuilder<BrandAndDesignDbContext>()
+            .UseSqlite(OpenSqLiteDb(connectionString))
+            .Options;
+
+        this.dbContext = new BrandAndDesignDbContext(options);
+        return this.dbContext;
+    }
+
+    private static DbConnection OpenSqLiteDb(string connectionString)
+    {
+        SqliteConnection connection = new SqliteConnection(connectionString);
+        // The connection is opened up front and handed to EF Core already open, so it stays open
+        // for the life of the context.
+        connection.Open();
+        return connection;
+    }
+    
+    public void Dispose()
+    {
+        this.dbContext?.Dispose();
+    }
+
+    public async ValueTask DisposeAsync()
+    {
+        if(this.dbContext is not null)
+            await this.dbContext.DisposeAsync();
+    }
+}

@@ -1,0 +1,12 @@
+namespace Selratia.Spectrometer.Abstractions.Constants
+{
+    public enum BandpassCorrectedState
+    {
+        /// <summary>
+        /// Unknown is 0, so a default value means the correction state is unknown.
+        /// </summary>
+        Unknown,
+        NotCorrected,
+        Corrected
+    }
+}

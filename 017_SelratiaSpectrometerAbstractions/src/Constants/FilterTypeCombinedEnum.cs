@@ -1,0 +1,20 @@
+namespace Selratia.Spectrometer.Abstractions.Constants
+{
+    public enum FilterTypeCombinedEnum
+    {
+        /// <summary>
+        /// Undefined (0) is distinct from Wildcard (1), so a default value is not treated as a
+        /// wildcard.
+        /// </summary>
+        Undefined = 0,
+        Wildcard = 1,
+        M0 = 2,
+        M1 = 3,
+        M2 = 4,
+        M3 = 5,
+        M2_400 = 6,
+        M2_420 = 7,
+        M2_460 = 8,
+        UserIllumination = 9
+    }
+}

@@ -1,0 +1,8 @@
+namespace Selratia.Produce.ProductionAssessment.Abstractions.Enum;
+
+public enum SpectrumEvaluationType
+{
+    Default = 0,
+    D8Sci = 1,
+    D8Sce = 2
+}

@@ -1,0 +1,13 @@
+using System.Security.Principal;
+using Selratia.Permissions;
+
+namespace Selratia.Produce.ProductionAssessment.Client.Interfaces
+{
+    public interface IPermissionChecker
+    {
+        /// <summary>
+        /// Checks one Selratia permission against the given principal.
+        /// </summary>
+        bool HasSelratiaPermission(IPrincipal principal, Permission permission);
+    }
+}

@@ -1,0 +1,15 @@
+using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Permissions;
+using Selratia.Produce.ProductionAssessment.Client.Interfaces;
+using System.Security.Claims;
+using System.Security.Principal;
+
+namespace Selratia.Produce.ProductionAssessment.Client.Services;
+
+public class PermissionChecker : IPermissionChecker
+{
+    /// <summary>
+    /// A principal that is not a ClaimsPrincipal is passed on as null to the extension method.
+    /// </summary>
+    public bool HasSelratiaPermission(IPrincipal principal, Permission permission) => (principal as ClaimsPrincipal).HasSelratiaPermission(permission);
+}

@@ -1,0 +1,28 @@
+namespace Selratia.ColorHub.Abstractions.Dtos;
+
+/// <summary>
+/// One item belonging to a brand, identified by SKU.
+/// </summary>
+public class BrandItemDto
+{
+    public BrandItemDto(Guid id, Guid sourceId, string name, string sku, string description, List<CustomPropertyDto> customProperties)
+    {
+        Id = id;
+        SourceId = sourceId;
+        Name = name;
+        Sku = sku;
+        Description = description;
+        CustomProperties = customProperties;
+    }
+
+    public Guid Id { get; set; }
+    public Guid SourceId { get; set; }
+    public string Name { get; set; }
+    public string Sku { get; set; }
+    public string Description { get; set; }
+    /// <summary>
+    /// Private, so a serializer reading public members will not emit these properties even though
+    /// the constructor sets them.
+    /// </summary>
+    private List<CustomPropertyDto> CustomProperties { get; set; }
+}

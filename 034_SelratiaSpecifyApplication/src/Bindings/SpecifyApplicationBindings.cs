@@ -1,0 +1,17 @@
+using Selratia.Framework.DependencyInjection;
+using Selratia.Specify.Infrastructure;
+
+namespace Selratia.Specify.Application.Bindings;
+
+/// <summary>
+/// Root binding set, pulling in the service and infrastructure registrations.
+/// </summary>
+public class SpecifyApplicationBindings : SelratiaDiBindings
+{
+	public override void Register(IContainer container)
+	{
+		// Registers this project's services, then the infrastructure registrations.
+		SpecifyServiceBindings.Register(container);
+		SpecifyInfrastructureBindings.Register(container);
+	}
+}

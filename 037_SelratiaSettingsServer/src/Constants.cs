@@ -1,0 +1,7 @@
+namespace Selratia.SettingsServer
+{
+    public class Constants
+    {
+        public static string JwtPlatformId => @"SelratiaPlatformId";
+    }
+}

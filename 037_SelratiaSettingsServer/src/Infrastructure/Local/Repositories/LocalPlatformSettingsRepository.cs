@@ -1,0 +1,6 @@
+namespace Selratia.SettingsServer.Infrastructure.Local.Repositories
+{
+	public class LocalPlatformSettingsRepository
+	{
+	}
+}

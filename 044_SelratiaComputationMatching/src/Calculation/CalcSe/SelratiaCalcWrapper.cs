@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using Selratia.ScientificEngine.Abstractions;
+
+
+namespace Selratia.Computation.Matching.Calculation.CalcSe
+{
+    /// <summary>
+    /// Entry points of the scientific calculation engine; each request returns its own response
+    /// type, which carries either a result or an error that callers must check.
+    /// </summary>
+    public interface ISelratiaCalc
+    {
+        OpticalDataSeResponse OpticalData(OpticalDataSeRequest opticalDataSeRequest);
+        OpticalDataV2SeResponse OpticalDataV2(OpticalDataV2SeRequest opticalDataV2SeRequest);
+
+        PredictSeResponse Predict(PredictSeRequest predictSeRequest);
+        AllOpticalDataSeResponse AllOpticalData(AllOpticalDataSeRequest allOpticalDataSeRequest);
+        BatchSeResponse Batch(BatchSeRequest batchSeRequest);
+        SolidsSeResponse Solids(SolidsSeRequest solidsSeRequest);
+        CombinatoricsSeResponse Combinatorics(CombinatoricsSeRequest combinatoricsSeRequest);
+        PigmentColorsSeResponse PigmentColors(PigmentColorsSeRequest pigmentColorsSeRequest);
+
+        RecipeSeResponse Recipe(RecipeSeRequest recipeSeRequest);
+
+        BatchCorrectionSeResponse BatchCorrection(BatchCorrectionSeRequest batchCorrectionSeRequest);
+        RecyclingCompoundSeResponse RecyclingCompound(RecyclingCompoundSeRequest recyclingCompoundSeRequest);
+
+        CalculateCorrectionSeResponse CalculateCorrection(CalculateCorrectionSeRequest calculateCorrectionSeRequest);
+        CalculateCombinatoricsSeResponse CalculateCombinatorics(CalculateCombinatoricsSeRequest calculateCombinatoricsSeRequest);
+        CalculateRecipeSeResponse CalculateRecipe(CalculateRecipeSeRequest calculateRecipeSeRequest);
+        PredictRecipeSeResponse PredictRecipe(PredictRecipeSeRequest predictRecipeSeRequest);
+
+        CalculateInkOpticalDataSeResponse CalculateInkOpticalData(CalculateInkOpticalDataSeRequest calculateInkOpticalDataSeRequest);
+        RefineInkOpticalDataSeResponse RefineInkOpticalData(RefineInkOpticalDataSeRequest refineInkOpticalDataSeRequest);
+
+        CalibrateInkThicknessAndSubstrateSeResponse CalibrateInkThicknessAndSubstrate(CalibrateInkThicknessAndSubstrateSeRequest calibrateInkThicknessAndSubstrateSeRequest);
+        PredictInkCalibrationSamplesSeResponse PredictInkCalibrationSamples(PredictInkCalibrationSamplesSeRequest predictInkCalibrationSamplesSeRequest);
+
+        CalcDeltaESeResponse CalcDeltaE(CalcDeltaESeRequest calcDeltaESeRequest);
+        
+        string GetCalcImplementationInfo();
+    }
+
+    /// <summary>
+    /// Adjusts engine inputs and outputs between two table layouts. Each overload reports through
+    /// WasConverted whether a conversion took place.
+    /// </summary>
+    public interface ITable5ToTable6Adjuster
+    {
+        (TargetDto TargetDto, bool WasConverted) ConvertIfRequired(SelratiaTargetDto selratiaTargetDto);
+        (TargetSampleDto TargetSampleDto, bool WasConverted) ConvertIfRequired(SelratiaTargetSampleDto selratiaTargetSampleDto);
+        (PredictSeResponse PredictSeResponse, bool WasConverted) ConvertIfRequired(PredictSeResponse predictSeResponse, Compute.Abstractions.Enums.BandpassCorrectedState bandpassCorrected);
+        (MeasuredSubstrateDto MeasuredSubstrateDto, bool WasConverted) ConvertIfRequired(SelratiaMeasuredSubstrateDto selratiaMeasuredSubstrateDto);
+        (List<SePhysicalSampleDto> SePhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaSePhysicalSampleDto> sePhysicalSampleDtos);
+        (List<MeasuredSubstrateDto> MeasuredSubstrateDtos, bool WasConverted) ConvertIfRequired(List<SelratiaMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos);
+        (List<CalibrationSampleDto> CalibrationSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaCalibrationSampleDto> calibrationSamples);
+        (List<PhysicalSampleDto> PhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaPhysicalSampleDto> physicalSamples);
+    }
+    
+    /// <summary>
+    /// Target colour that knows its bandpass correction state, so adjusters can decide whether to
+    /// convert it.
+    /// </summary>
+    public interface ISelratiaTargetColor
+    {
+        Compute.Abstractions.Enums.BandpassCorrectedState BandpassCorrected { get; }
+        ITargetColor AsTargetColor();
+    }
+}

@@ -1,0 +1,27 @@
+using Selratia.Computation.Matching.Calculation.CalcSe;
+using Selratia.ScientificEngine.Abstractions;
+
+namespace Selratia.Computation.Matching.Extensions;
+
+public static class PhysicalSampleDtoExtension
+{
+    /// <summary>
+    /// Unwraps the physical sample and builds the batch input from its inner data.
+    /// </summary>
+    public static BatchInputDto ToBatchInputDto(this SelratiaPhysicalSampleDto physicalSampleDto,
+        SampleFormulationDto sampleFormulationDto)
+    {
+        return physicalSampleDto.PhysicalSampleDto.ToBatchInputDto(sampleFormulationDto);
+    }
+
+    public static BatchInputDto ToBatchInputDto(this PhysicalSampleDto physicalSampleDto,
+        SampleFormulationDto sampleFormulationDto)
+    {
+        // Pairs the given formulation with the sample's concentrations and pigment data.
+        return new BatchInputDto(
+            formulation: sampleFormulationDto,
+            conc: physicalSampleDto.conc,
+            pigs: physicalSampleDto.pigs,
+            pig: physicalSampleDto.pig);
+    }
+}

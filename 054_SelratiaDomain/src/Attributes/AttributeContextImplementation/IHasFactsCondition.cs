@@ -1,0 +1,11 @@
+using Selratia.Domain.Interfaces.Domain;
+
+namespace Selratia.Domain.Attributes.AttributeContextImplementation;
+
+/// <summary>
+/// Condition for the facts.
+/// </summary>
+public interface IHasFactsCondition
+{
+    IFactsCondition FactsCondition { get; }
+}

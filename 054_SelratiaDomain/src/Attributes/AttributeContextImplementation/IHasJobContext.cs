@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Attributes.AttributeContextImplementation;
+
+/// <summary>
+/// Context of the owning job.
+/// </summary>
+public interface IHasJobContext
+{
+    IJobContext JobContext { get; }
+}

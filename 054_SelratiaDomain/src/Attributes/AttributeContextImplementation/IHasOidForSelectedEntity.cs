@@ -1,0 +1,11 @@
+using System;
+
+namespace Selratia.Domain.Attributes.AttributeContextImplementation;
+
+/// <summary>
+/// Oid used to select the entity.
+/// </summary>
+public interface IHasOidForSelectedEntity
+{
+    Guid GetSelectionOid();
+}

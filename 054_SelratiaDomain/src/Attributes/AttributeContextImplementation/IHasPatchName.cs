@@ -1,0 +1,10 @@
+namespace Selratia.Domain.Attributes.AttributeContextImplementation
+{
+    /// <summary>
+    /// Name of the measured patch.
+    /// </summary>
+    public interface IHasPatchName
+    {
+        string PatchName { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+namespace Selratia.Domain.Attributes.AttributeContextImplementation;
+
+/// <summary>
+/// SCI spectrum; raises change notifications.
+/// </summary>
+public interface IHasSciSpectralData : INotifyPropertyChanged
+{
+    double[]? SciSpectralData { get; }
+}

@@ -1,0 +1,21 @@
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Coordinates.Hunter;
+
+/// <summary>
+/// Hunter a, taken from the shared SelreRel value.
+/// </summary>
+public class AttrHunterA : AttributeCore<double>,IJobMeasEvalAttr
+{
+    private AttrSelreRelCh attrSelreRelCh = null!;
+    protected override void InitDependencies()
+    {
+        attrSelreRelCh = Context.GetOrCreateAttribute<AttrSelreRelCh>();
+        WatchDependencyChanges(attrSelreRelCh);
+    }
+
+    protected override double CalculateValue()
+    {
+        return attrSelreRelCh.Value.a;
+    }
+}

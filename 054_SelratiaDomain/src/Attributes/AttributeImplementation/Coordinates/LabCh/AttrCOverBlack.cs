@@ -1,0 +1,22 @@
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Coordinates.LabCh;
+
+/// <summary>
+/// Over-black chroma C*, returned as a plain double without limit evaluation.
+/// </summary>
+public class AttrCOverBlack : AttributeCore<double>,IJobMeasEvalAttr
+{
+    private AttrLabChOverBlack attrLabChOverBlack;
+
+    protected override void InitDependencies()
+    {
+        attrLabChOverBlack = Context.GetOrCreateAttribute<AttrLabChOverBlack>();
+        WatchDependencyChanges(attrLabChOverBlack);
+    }
+
+    protected override double CalculateValue()
+    {
+        return attrLabChOverBlack.Value.C;
+    }
+}

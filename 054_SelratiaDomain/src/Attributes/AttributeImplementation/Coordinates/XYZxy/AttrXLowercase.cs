@@ -1,0 +1,22 @@
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+using Selratia.Domain.Attributes.LimitAttributeImplementation;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
+
+/// <summary>
+/// Lower-case chromaticity x as a limit-checkable value, or NaN when no coordinates exist.
+/// </summary>
+public class AttrXLowercase : LimitAttribute<AttrResultCompoundDouble>, IJobMeasEvalAttr {
+    private AttrXYZxy attrXyZxy = null!;
+
+    protected override void InitDependencies() {
+        attrXyZxy = Context.GetOrCreateAttribute<AttrXYZxy>();
+        WatchDependencyChanges( attrXyZxy );
+    }
+
+    protected override AttrResultCompoundDouble CalculateValue() {
+        double x = attrXyZxy.Value?.x ?? double.NaN;
+        return CalcDoubleResultCompound( x );
+    }
+}

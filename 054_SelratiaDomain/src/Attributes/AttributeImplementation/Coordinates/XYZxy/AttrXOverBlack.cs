@@ -1,0 +1,19 @@
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
+
+/// <summary>
+/// Tristimulus X over black. There is no null fallback, unlike AttrX.
+/// </summary>
+public class AttrXOverBlack : AttributeCore<double>, IJobMeasEvalAttr {
+    private AttrXYZxyOverBlack attrXyzOverBlack = null!;
+
+    protected override void InitDependencies() {
+        attrXyzOverBlack = Context.GetOrCreateAttribute<AttrXYZxyOverBlack>();
+        WatchDependencyChanges( attrXyzOverBlack );
+    }
+
+    protected override double CalculateValue() {
+        return attrXyzOverBlack.Value.X;
+    }
+}

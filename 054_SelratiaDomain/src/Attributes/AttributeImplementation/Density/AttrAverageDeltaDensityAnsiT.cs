@@ -1,0 +1,16 @@
+using Selratia.Domain.Abstractions.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
+using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Density;
+
+/// <summary>
+/// Average of the status T density deviation across measurements; the computation comes from the
+/// generic base.
+/// </summary>
+public class AttrAverageDeltaDensityAnsiT : AggregateLimitAttributeAverage<AttrDeltaDensityAnsiT>,
+	IJobMeasEvalStatisticsAttr
+{
+}

@@ -1,0 +1,14 @@
+using Selratia.Domain.Abstractions.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Density;
+
+/// <summary>
+/// Average of AttrMidToneSpread across measurements, computed by the generic base.
+/// </summary>
+public class AttrAverageMidToneSpread : AggregateLimitAttributeAverage<AttrMidToneSpread>,
+	IJobMeasEvalStatisticsAttr
+{
+}

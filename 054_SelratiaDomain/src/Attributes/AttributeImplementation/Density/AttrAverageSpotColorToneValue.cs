@@ -1,0 +1,14 @@
+using Selratia.Domain.Abstractions.DbEntities.TargetAggregate;
+using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Density;
+
+/// <summary>
+/// Average of AttrSpotColorToneValue across measurements, computed by the generic base.
+/// </summary>
+public class AttrAverageSpotColorToneValue : AggregateLimitAttributeAverage<AttrSpotColorToneValue>,
+	IJobMeasEvalStatisticsAttr
+{
+}

@@ -1,0 +1,13 @@
+using Selratia.Domain.Abstractions.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Density;
+
+/// <summary>
+/// Average of AttrToneSpread across measurements, computed by the generic base.
+/// </summary>
+public class AttrAverageToneSpread : AggregateLimitAttributeAverage<AttrToneSpread>, IJobMeasEvalStatisticsAttr
+{
+}

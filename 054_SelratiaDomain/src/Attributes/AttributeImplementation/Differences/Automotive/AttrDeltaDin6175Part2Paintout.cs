@@ -1,0 +1,18 @@
+using System.Diagnostics.CodeAnalysis;
+using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Differences.Automotive
+{
+    /// <summary>
+    /// DIN 6175 part 2 effect difference with the paintout flag on.
+    /// </summary>
+    [SuppressMessage("ReSharper", "UnusedType.Global")]
+    public class AttrDeltaDin6175Part2Paintout : AttrDeltaDin6175Part2Base, IJobMeasEvalAttr
+    {
+        public AttrDeltaDin6175Part2Paintout(IDeltaEEffCalculator deltaEEffCalculator) : base(deltaEEffCalculator)
+        {
+        }
+        protected override bool Paintout => true;
+    }
+}

@@ -1,0 +1,12 @@
+using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Differences.Metamerism;
+
+/// <summary>
+/// Average of metamerism index 2 across the measurements.
+/// </summary>
+public class AttrAverageMetamerismIndex2 : AggregateLimitAttributeAverage<AttrMetamerismIndex2>,
+                                           IJobMeasEvalStatisticsAttr
+{
+}

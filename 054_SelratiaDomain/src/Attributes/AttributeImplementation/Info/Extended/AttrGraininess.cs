@@ -1,0 +1,34 @@
+using Selratia.Domain.Attributes.Levels;
+using Selratia.Framework.Interfaces;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Info.Extended;
+
+public class AttrGraininess : AttributeCore<double>, IJobMeasEvalAttr
+{
+    readonly ISelratiaLogger log;
+    AttrMeasurementExt? attrMeasurementExt;
+
+    public AttrGraininess(ISelratiaLogger log)
+    {
+        this.log = log;
+    }
+
+    protected override void InitDependencies()
+    {
+        attrMeasurementExt = Context.GetOrCreateAttribute<AttrMeasurementExt>();
+        WatchDependencyChanges(attrMeasurementExt);
+    }
+
+    protected override double CalculateValue()
+    {
+        var measurementExt = attrMeasurementExt!.Value;
+
+        // A missing extension or a missing value logs a warning and gives NaN, so absent data is
+        // not read as zero.
+        if (measurementExt != null && measurementExt.Graininess.HasValue)
+            return measurementExt.Graininess.Value;
+
+        log.Warn("Could not find Graininess.");
+        return double.NaN;
+    }
+}

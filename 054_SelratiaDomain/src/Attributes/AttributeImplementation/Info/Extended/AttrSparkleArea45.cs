@@ -1,0 +1,33 @@
+using Selratia.Domain.Attributes.Levels;
+using Selratia.Framework.Interfaces;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Info.Extended;
+
+public class AttrSparkleArea45 : AttributeCore<double>, IJobMeasEvalAttr
+{
+    readonly ISelratiaLogger log;
+    AttrMeasurementExt? attrMeasurementExt;
+
+    public AttrSparkleArea45(ISelratiaLogger log)
+    {
+        this.log = log;
+    }
+
+    protected override void InitDependencies()
+    {
+        attrMeasurementExt = Context.GetOrCreateAttribute<AttrMeasurementExt>();
+        WatchDependencyChanges(attrMeasurementExt);
+    }
+
+    protected override double CalculateValue()
+    {
+        var measurementExt = attrMeasurementExt!.Value;
+
+        // A missing extension or a missing value logs a warning and gives NaN.
+        if (measurementExt != null && measurementExt.SparkleArea45.HasValue)
+            return measurementExt.SparkleArea45.Value;
+
+        log.Warn("Could not find SparkleArea45.");
+        return double.NaN;
+    }
+}

@@ -1,0 +1,6 @@
+namespace Selratia.Domain.Attributes.AttributeImplementation.Info.JobInfo;
+
+public class AttrMemo : AttributeCore<string>
+{
+    protected override void InitDependencies() { }
+}

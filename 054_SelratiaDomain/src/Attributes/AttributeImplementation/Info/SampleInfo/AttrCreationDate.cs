@@ -1,0 +1,23 @@
+using System;
+using Selratia.Domain.Attributes.Levels;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Info.SampleInfo
+{
+    /// <summary>
+    /// Creation date of the job measurement; null when there is none.
+    /// </summary>
+    public class AttrCreationDate : AttributeCore<DateTime?>, IJobMeasEvalAttr
+    {
+        private AttrJobMeas attrJobMeas;
+
+
+        protected override void InitDependencies()
+        {
+            this.attrJobMeas = Context.GetOrCreateAttribute<AttrJobMeas>();
+            WatchDependencyChanges(attrJobMeas);
+        }
+
+
+        protected override DateTime? CalculateValue() => attrJobMeas.Value?.CreationDate;
+    }
+}

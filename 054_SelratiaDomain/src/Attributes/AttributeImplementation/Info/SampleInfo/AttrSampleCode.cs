@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Attributes.AttributeImplementation.Info.SampleInfo;
+
+/// <summary>
+/// Holds a string value with no calculation and no dependencies to watch.
+/// </summary>
+public class AttrSampleCode : AttributeCore<string>
+{
+    protected override void InitDependencies() { }
+}

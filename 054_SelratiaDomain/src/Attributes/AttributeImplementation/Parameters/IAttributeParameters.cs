@@ -1,0 +1,18 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using Selratia.Domain.Constants.Attributes;
+using Selratia.Domain.Constants.Color;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters;
+
+/// <summary>
+/// Settings of one attribute: the attribute type it belongs to, a column-header suffix and a
+/// readable summary. Both summaries default to an empty string.
+/// </summary>
+public interface IAttributeParameters
+{
+    Guid AttributeTypeOid { get; }
+    string GetHeaderAppendix(AttributeType attributeType, int decimals);
+    string ToReadableContent() => string.Empty;
+    string ToReadableContent(string format, IFormatProvider provider) => string.Empty;
+}

@@ -1,0 +1,43 @@
+using Selratia.Domain.Attributes.AttributeContextImplementation;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+using Selratia.Domain.Attributes.LimitAttributeImplementation;
+using Selratia.Domain.Interfaces;
+using Selratia.Domain.Interfaces.Constants;
+using Selratia.Domain.Interfaces.LimitAttribute;
+using Selratia.Domain.Value;
+using Selratia.Framework.Json;
+using Selratia.Startup.Common.Abstractions;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.Smartmatch;
+
+/// <summary>
+/// Exposes the smart-match delta from the shared smart-match result as a limit-checked value.
+/// </summary>
+public class AttrSmartmatchDelta
+	: LimitAttribute<AttrResultCompoundDouble>
+	, IJobMeasEvalAttr
+{
+	#region Properties
+
+	private AttrSmartmatchResult attrSmartmatchBase;
+
+	#endregion Properties
+
+	#region Overload
+
+	protected override void InitDependencies()
+	{
+		attrSmartmatchBase = Context.GetOrCreateAttribute<AttrSmartmatchResult>();
+		WatchDependencyChanges(attrSmartmatchBase);
+	}
+	protected override AttrResultCompoundDouble CalculateValue()
+	{
+		// The smart-match result is read without a null check, so its value must be present.
+		double value = attrSmartmatchBase.Value.SmartmatchDelta;
+
+		return CalcDoubleResultCompound(value);
+	}
+
+	#endregion Overload
+}

@@ -1,0 +1,50 @@
+using Selratia.Domain.Attributes.AttributeContextImplementation;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+using Selratia.Domain.Attributes.LimitAttributeImplementation;
+using Selratia.Domain.Interfaces;
+using Selratia.Domain.Interfaces.Constants;
+using Selratia.Domain.Interfaces.LimitAttribute;
+using Selratia.Domain.Value;
+using Selratia.Framework.Json;
+using Selratia.Startup.Common.Abstractions;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Din55986;
+
+/// <summary>
+/// Exposes the delta colour strength from the shared DIN 55986 result, with NaN when that result is
+/// missing.
+/// </summary>
+public class AttrStrengthDin55986DeltaColorStrength
+	: LimitAttribute<AttrResultCompoundDouble>
+	, IJobMeasEvalAttr
+{
+	#region Properties
+
+	private AttrStrengthDin55986Result attrStrengthDin55986Result;
+
+	#endregion Properties
+
+	#region Overload
+
+	protected override void InitDependencies()
+	{
+		attrStrengthDin55986Result = Context.GetOrCreateAttribute<AttrStrengthDin55986Result>();
+		WatchDependencyChanges(attrStrengthDin55986Result);
+	}
+	protected override AttrResultCompoundDouble CalculateValue()
+	{
+		var result = attrStrengthDin55986Result.Value;
+
+		// Stays NaN unless the DIN 55986 result is present.
+		double value = double.NaN;
+		if (result != null)
+		{
+			value = result.DeltaColorStrength;
+		}
+
+		return CalcDoubleResultCompound(value);
+	}
+
+	#endregion Overload
+}

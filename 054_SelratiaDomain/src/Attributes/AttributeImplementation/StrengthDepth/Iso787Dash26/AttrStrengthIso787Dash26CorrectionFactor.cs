@@ -1,0 +1,50 @@
+using Selratia.Domain.Attributes.AttributeContextImplementation;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+using Selratia.Domain.Attributes.LimitAttributeImplementation;
+using Selratia.Domain.Interfaces;
+using Selratia.Domain.Interfaces.Constants;
+using Selratia.Domain.Interfaces.LimitAttribute;
+using Selratia.Domain.Value;
+using Selratia.Framework.Json;
+using Selratia.Startup.Common.Abstractions;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Iso787Dash26;
+
+/// <summary>
+/// Exposes the colour correction factor from the shared ISO 787-26 result. When no result exists,
+/// NaN is passed to the limit check.
+/// </summary>
+public class AttrStrengthIso787Dash26CorrectionFactor
+	: LimitAttribute<AttrResultCompoundDouble>
+	, IJobMeasEvalAttr
+{
+	#region Properties
+
+	private AttrStrengthIso787Dash26Result attrStrengthIso787Dash26;
+
+	#endregion Properties
+
+	#region Overload
+
+	protected override void InitDependencies()
+	{
+		attrStrengthIso787Dash26 = Context.GetOrCreateAttribute<AttrStrengthIso787Dash26Result>();
+		WatchDependencyChanges(attrStrengthIso787Dash26);
+	}
+	protected override AttrResultCompoundDouble CalculateValue()
+	{
+		var result = attrStrengthIso787Dash26.Value;
+
+		// NaN marks a missing ISO 787-26 result, and the compound value is still produced.
+		double value = double.NaN;
+		if (result != null)
+		{
+			value = result.ColorCorrectionFactor;
+		}
+
+		return CalcDoubleResultCompound(value);
+	}
+
+	#endregion Overload
+}

@@ -1,0 +1,50 @@
+using Selratia.Domain.Attributes.AttributeContextImplementation;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+using Selratia.Domain.Attributes.LimitAttributeImplementation;
+using Selratia.Domain.Interfaces;
+using Selratia.Domain.Interfaces.Constants;
+using Selratia.Domain.Interfaces.LimitAttribute;
+using Selratia.Domain.Value;
+using Selratia.Framework.Json;
+using Selratia.Startup.Common.Abstractions;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Iso787Dash26;
+
+/// <summary>
+/// Exposes the white-base correction factor from the shared ISO 787-26 result, with NaN when that
+/// result is missing.
+/// </summary>
+public class AttrStrengthIso787Dash26WhitebaseCorrectionFactor
+	: LimitAttribute<AttrResultCompoundDouble>
+	, IJobMeasEvalAttr
+{
+	#region Properties
+
+	private AttrStrengthIso787Dash26Result attrStrengthIso787Dash26;
+
+	#endregion Properties
+
+	#region Overload
+
+	protected override void InitDependencies()
+	{
+		attrStrengthIso787Dash26 = Context.GetOrCreateAttribute<AttrStrengthIso787Dash26Result>();
+		WatchDependencyChanges(attrStrengthIso787Dash26);
+	}
+	protected override AttrResultCompoundDouble CalculateValue()
+	{
+		var result = attrStrengthIso787Dash26.Value;
+
+		// A missing result becomes NaN instead of an exception.
+		double value = double.NaN;
+		if (result != null)
+		{
+			value = result.WhiteBaseCorrectionFactor;
+		}
+
+		return CalcDoubleResultCompound(value);
+	}
+
+	#endregion Overload
+}

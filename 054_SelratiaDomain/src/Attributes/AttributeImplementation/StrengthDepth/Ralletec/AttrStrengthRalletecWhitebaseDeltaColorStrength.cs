@@ -1,0 +1,50 @@
+using Selratia.Domain.Attributes.AttributeContextImplementation;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Levels;
+using Selratia.Domain.Attributes.LimitAttributeImplementation;
+using Selratia.Domain.Interfaces;
+using Selratia.Domain.Interfaces.Constants;
+using Selratia.Domain.Interfaces.LimitAttribute;
+using Selratia.Domain.Value;
+using Selratia.Framework.Json;
+using Selratia.Startup.Common.Abstractions;
+
+namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Ralletec;
+
+/// <summary>
+/// Exposes the white-base strength delta (DeltaWhiteBaseStrength) from the shared Ralletec result,
+/// with NaN when that result is missing.
+/// </summary>
+public class AttrStrengthRalletecWhitebaseDeltaColorStrength
+	: LimitAttribute<AttrResultCompoundDouble>
+	, IJobMeasEvalAttr
+{
+	#region Properties
+
+	private AttrStrengthRalletecResult attrStrengthRalletecResult;
+
+	#endregion Properties
+
+	#region Overload
+
+	protected override void InitDependencies()
+	{
+		attrStrengthRalletecResult = Context.GetOrCreateAttribute<AttrStrengthRalletecResult>();
+		WatchDependencyChanges(attrStrengthRalletecResult);
+	}
+	protected override AttrResultCompoundDouble CalculateValue()
+	{
+		var result = attrStrengthRalletecResult.Value;
+
+		// A null result is passed on as NaN.
+		double value = double.NaN;
+		if (result != null)
+		{
+			value = result.DeltaWhiteBaseStrength;
+		}
+
+		return CalcDoubleResultCompound(value);
+	}
+
+	#endregion Overload
+}

@@ -1,0 +1,11 @@
+using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
+using Selratia.Compute.Abstractions.Enums;
+namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness.Yellowness;
+
+/// <summary>
+/// Yellowness per ASTM D1925, revision 70.
+/// </summary>
+public class AttrYellownessAstmD1925Rev70(IYellownessCalculator yellownessCalculator) : AttrYellowness(yellownessCalculator)
+{
+	protected override TechnicalNormEnum Norm => TechnicalNormEnum.ASTM_D1925Rev70;
+}

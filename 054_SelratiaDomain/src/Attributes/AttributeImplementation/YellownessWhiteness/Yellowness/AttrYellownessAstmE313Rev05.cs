@@ -1,0 +1,11 @@
+using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
+using Selratia.Compute.Abstractions.Enums;
+namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness.Yellowness;
+
+/// <summary>
+/// Yellowness per ASTM E313, revision 05.
+/// </summary>
+public class AttrYellownessAstmE313Rev05(IYellownessCalculator yellownessCalculator) : AttrYellowness(yellownessCalculator)
+{
+	protected override TechnicalNormEnum Norm => TechnicalNormEnum.ASTM_E313Rev05;
+}

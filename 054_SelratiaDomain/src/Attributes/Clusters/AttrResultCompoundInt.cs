@@ -1,0 +1,15 @@
+using Selratia.Domain.Constants;
+
+namespace Selratia.Domain.Attributes.Clusters;
+
+/// <summary>
+/// Integer compound result shown as a number in the grid.
+/// </summary>
+public class AttrResultCompoundInt : AttrResultCompoundStruct<int>
+{
+    #region Overrides of AttrResultCompound
+
+    public override UiGridDataType DataType => UiGridDataType.Number;
+
+    #endregion
+}

@@ -1,0 +1,14 @@
+using System;
+using Selratia.Domain.Attributes.DbEntities;
+
+namespace Selratia.Domain.Attributes.Converter
+{
+    public static class AttributeConversionMetaData
+    {
+        /// <summary>
+        /// Static mutable field shared process-wide, so every attribute conversion sees the same
+        /// provider.
+        /// </summary>
+        public static Colibri.Domain.Interfaces.Domain.IAttributeVisibilityProvider CurrentAttributeVisibilityProvider;
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Selratia.Domain.Attributes
+{
+    /// <summary>
+    /// Class attribute naming the blob migrator type and its version.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class UseBlobMigrator : Attribute
+    {
+        public UseBlobMigrator(Type blobMigratorType, int version)
+        {
+            BlobMigratorType = blobMigratorType;
+            Version = version;
+        }
+
+        public Type BlobMigratorType { get; }
+        public int Version { get; }
+    }
+}

@@ -1,0 +1,29 @@
+namespace Selratia.Domain.ColibriApp;
+
+/// <summary>
+/// Inactive deployment facade: it always reports not deployed, with no URIs and no versions.
+/// </summary>
+public static class ColibriApplication
+{
+    public static bool IsNetworkDeployed => false;
+
+    public static Uri DeploymentActivationUri => null;
+
+    public static Uri DeploymentUpdateLocation => null;
+
+    public static bool IsFileGroupDownloaded(string isoCode) => false;
+
+    public delegate void UpdateCompletedDelegate(object? sender, ColibriAsyncCompletedEventArgs e);
+    /// <summary>
+    /// Public fields, never raised in this class.
+    /// </summary>
+    public static UpdateCompletedDelegate? UpdateCompleted;
+
+    public delegate void UpdateProgressChangedDelegate(object? sender, ColibriDeploymentProgressChangedEventArgs eventArgs);
+    public static UpdateProgressChangedDelegate? UpdateProgressChanged;
+
+    public static Version? UpdatedVersion => null;
+
+    public static Version? CurrentVersion => null;
+
+}

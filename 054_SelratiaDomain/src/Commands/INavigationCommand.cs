@@ -1,0 +1,7 @@
+namespace Selratia.Domain.Commands
+{
+    public interface INavigationCommand : ICommand
+    {
+        string NavigationId { get; }
+    }
+}

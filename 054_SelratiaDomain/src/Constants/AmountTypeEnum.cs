@@ -1,0 +1,14 @@
+namespace Selratia.Domain.Constants
+{
+    /// <summary>
+    /// Explicit values so stored numbers keep their meaning.
+    /// </summary>
+    public enum AmountTypeEnum
+    {
+        Concentration = 0,
+        Formulation = 1,
+        HeavyInk = 2,
+        PasteInk = 3,
+        PrintReadyInk = 4,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Constants
+{
+    public enum AssessmentGroupTypeEnum
+    {
+        None,
+        Shades,
+        Recipes
+    }
+}

@@ -1,0 +1,415 @@
+using System.Diagnostics;
+using System.Security.Claims;
+using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Compute.Abstractions.Constants;
+using Selratia.Compute.Attributes.Abstractions.Enums;
+using Selratia.Domain.Attributes;
+using Selratia.Domain.Attributes.AttributeImplementation.Limit;
+using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
+using Selratia.Domain.Attributes.Clusters;
+using Selratia.Domain.Attributes.Groups;
+using Selratia.Domain.Attributes.LimitAttributeImplementation;
+using Selratia.Domain.Permissions;
+using Selratia.Framework.Components;
+using Selratia.Library.Backend.Abstractions.Constants;
+using Selratia.Library.Common.Definitions;
+using Selratia.Library.Common.Definitions.Groups;
+using Selratia.Permissions;
+
+namespace Selratia.Domain.Constants.Attributes;
+
+public class AttributeType : IAttributeType
+{
+    private static readonly Dictionary<Guid, AttributeType> AllAttributes = new();
+    private static readonly Dictionary<string, AttributeType> AllAttributesByTypeName = new();
+    private static readonly Dictionary<Type, Guid> AllAttributesReverse = new();
+    private static readonly Dictionary<Type, AttributeType> AllAttributesWithParameters = new();
+
+    /// <summary>
+    /// Attributes that serve as a parameter parent must be declared before the attributes that
+    /// reference them; otherwise parameterParent reads a null field.
+    /// </summary>
+    public static readonly AttributeType X =
+        new AttributeType(Definitions.X, typeof(XAttribute), isTargetSelectable: false, tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType Y =
+        new AttributeType(Definitions.Y, typeof(YAttribute), isTargetSelectable: false, tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType Z =
+        new AttributeType(Definitions.Z, typeof(ZAttribute), isTargetSelectable: false, tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType NormalizedX =
+        new AttributeType(Definitions.NormalizedX, typeof(NormalizedXAttribute), isTargetSelectable: true,
+            tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType NormalizedY =
+        new AttributeType(Definitions.NormalizedY, typeof(NormalizedYAttribute), isTargetSelectable: true,
+            tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType L =
+        new AttributeType(Definitions.L, typeof(LAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType A =
+        new AttributeType(Definitions.A, typeof(AAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType B =
+        new AttributeType(Definitions.B, typeof(BAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType C =
+        new AttributeType(Definitions.C, typeof(CAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType H =
+        new AttributeType(Definitions.H, typeof(HAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType DeltaL = new AttributeType(Definitions.DeltaL, typeof(DeltaLJ1.DeltaLAttribute), isTargetSelectable: false,
+        parameterParent: L, parameterType: typeof(DeltaLJ1.DeltaLParameters), tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType DeltaA = new AttributeType(Definitions.DeltaA, typeof(DeltaAJ1.DeltaAAttribute), isTargetSelectable: false,
+        parameterParent: A, parameterType: typeof(DeltaAJ1.DeltaAParameters), tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType DeltaB = new AttributeType(Definitions.DeltaB, typeof(DeltaBJ1.DeltaBAttribute), isTargetSelectable: false,
+        parameterParent: B, parameterType: typeof(DeltaBJ1.DeltaBParameters), tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType DeltaC = new AttributeType(Definitions.DeltaC, typeof(DeltaCJ1.DeltaCAttribute), isTargetSelectable: false,
+        parameterParent: C, parameterType: typeof(DeltaCJ1.DeltaCParameters), tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType DeltaH = new AttributeType(Definitions.DeltaH, typeof(DeltaHJ1.DeltaHAttribute), isTargetSelectable: false,
+        parameterParent: H, parameterType: typeof(DeltaHJ1.DeltaHParameters), tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType DeltaX = new AttributeType(Definitions.DeltaX, typeof(DeltaXJ1.DeltaXAttribute), isTargetSelectable: false,
+        parameterParent: X, parameterType: typeof(DeltaXJ1.DeltaXParameters), tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType DeltaY = new AttributeType(Definitions.DeltaY, typeof(DeltaYJ1.DeltaYAttribute), isTargetSelectable: false,
+        parameterParent: Y, parameterType: typeof(DeltaYJ1.DeltaYParameters), tags: [AttributeTag.Color]);
+
+    public static readonly AttributeType DeltaZ = new AttributeType(Definitions.DeltaZ, typeof(DeltaZJ1.DeltaZAttribute), isTargetSelectable: false,
+        parameterParent: Z, parameterType: typeof(DeltaZJ1.DeltaZParameters), tags: [AttributeTag.Color]);
+
+    // Temperatures
+    public static readonly AttributeType SurfaceTemperature = new AttributeType(Definitions.SurfaceTemperature,
+        typeof(SurfaceTemperatureAttribute), isTargetSelectable: false, tags: [AttributeTag.Temperature]);
+
+    public static readonly AttributeType AmbientTemperature = new AttributeType(
+        Definitions.AmbientTemperature, typeof(AmbientTemperatureAttribute),
+        isTargetSelectable: false, tags: [AttributeTag.Temperature]);
+
+    /// <summary>
+    /// These display-order arrays must follow the instance fields; placed earlier they would
+    /// capture nulls. The order here is the order users see in selection lists.
+    /// </summary>
+    private static readonly AttributeType[] OrderedAttributeTypesForUserSelectionPrinting = new[]
+    {
+        L,
+        A,
+        B,
+        NormalizedX,
+        NormalizedY,
+        C,
+        H,
+        DeltaL,
+        DeltaA,
+        DeltaB,
+        DeltaC,
+        DeltaH,
+        DeltaX,
+        DeltaY,
+        DeltaZ,
+        SurfaceTemperature,
+        AmbientTemperature
+    };
+
+    /// <summary>
+    /// The industrial list uses only the tristimulus values and their deltas, not the L, A, B, C, H
+    /// or normalized entries.
+    /// </summary>
+    private static readonly AttributeType[] OrderedAttributeTypesForUserSelectionIndustrial = new[]
+    {
+        X,
+        Y,
+        Z,
+        DeltaX,
+        DeltaY,
+        DeltaZ,
+        SurfaceTemperature,
+        AmbientTemperature
+    };
+
+    #region ctor & init
+
+    /// <summary>
+    /// Every instance registers itself in the static lookups, so instances can only come from the
+    /// fields above, and the lookups are complete only after type initialization.
+    /// </summary>
+    private AttributeType(AttributeTypeCore attribTypeCore, Type attributeType, bool isTargetSelectable,
+        AttributeType parameterParent = null, Type parameterType = null,
+        AttributeTag[] tags = null, Permission permission = null)
+    {
+        Norm = attribTypeCore.Norm;
+        IsTargetSelectable = isTargetSelectable;
+        AttributeOid = attribTypeCore.AttributeOid;
+        AttributeImplementationType = attributeType;
+        AttributeLevel = GetAttributeLevel(attributeType);
+        ParameterParentAttributeType = parameterParent;
+        ParameterType = parameterType;
+        // The delegates read the display name and tool tip from the core on every access instead
+        // of copying them once.
+        DisplayNameDelegate = () => attribTypeCore.DisplayName;
+        ToolTipDelegate = () => attribTypeCore.ToolTip;
+        Tags = tags ?? Array.Empty<AttributeTag>();
+        Permission = permission;
+
+        // A duplicate id or implementation type is logged and left out of every lookup, but the
+        // field still holds the instance, so lookups by its id or type keep returning the first
+        // registration.
+        if (AllAttributes.ContainsKey(AttributeOid))
+        {
+            Trace.TraceError("Duplicate Oid: '{0}'", AttributeOid);
+            return;
+        }
+
+        if (AllAttributesReverse.ContainsKey(attributeType))
+        {
+            Trace.TraceError("Duplicate attribute type: '{0}'", attributeType);
+            return;
+        }
+
+        AllAttributes.Add(AttributeOid, this);
+        // Dictionary.Add throws on a repeated key, so two implementation types with the same
+        // simple name in different namespaces fail type initialization.
+        AllAttributesByTypeName.Add(attributeType.Name, this);
+        AllAttributesReverse.Add(attributeType, AttributeOid);
+
+        // Only attributes with a parameter type can be found through TryGetFromParameterType and
+        // GetAttributeTypeByParameterType.
+        if (parameterType != null)
+        {
+            AllAttributesWithParameters.Add(parameterType, this);
+        }
+    }
+
+    /// <summary>
+    /// An implementation must implement exactly one level interface. Zero or several throws, and
+    /// because this runs from static field initializers, the whole class then fails with a
+    /// TypeInitializationException.
+    /// </summary>
+    private static LimitLevelTypeEnum GetAttributeLevel(Type attributeType)
+    {
+        IList<LimitLevelTypeEnum> levelTypes = new List<LimitLevelTypeEnum>();
+
+        if (typeof(Selratia.Domain.Attributes.Levels.IJobMeasEvalAttr).IsAssignableFrom(attributeType))
+        {
+            levelTypes.Add(LimitLevelTypeEnum.JobMeasurementEvaluation);
+        }
+        if (typeof(Selratia.Domain.Attributes.Levels.IJobSequenceEvalAttr).IsAssignableFrom(attributeType))
+        {
+            levelTypes.Add(LimitLevelTypeEnum.SequenceEvaluation);
+        }
+        if (typeof(Selratia.Domain.Attributes.Levels.IJobMeasEvalStatisticsAttr).IsAssignableFrom(attributeType))
+        {
+            levelTypes.Add(LimitLevelTypeEnum.MeasurementEvaluationStatistics);
+        }
+        if (typeof(Selratia.Domain.Attributes.Levels.IJobEvalAttr).IsAssignableFrom(attributeType))
+        {
+            levelTypes.Add(LimitLevelTypeEnum.JobEvaluation);
+        }
+        if (typeof(Selratia.Domain.Attributes.Levels.IJobAttr).IsAssignableFrom(attributeType))
+        {
+            levelTypes.Add(LimitLevelTypeEnum.Job);
+        }
+
+        if (levelTypes.Count > 1)
+        {
+            throw new InvalidOperationException("Type '" + (attributeType?.Name ?? "?") + "' does implement more than one level-interface. This is not allowed.");
+        }
+
+        if (levelTypes.Count == 0)
+        {
+            throw new InvalidOperationException("Type '" + (attributeType?.Name ?? "?") + "' does not implement one of the necessary interfaces.");
+        }
+
+        return levelTypes[0];
+    }
+
+    /// <summary>
+    /// Unknown ids return null instead of throwing.
+    /// </summary>
+    public static AttributeType GetAttributeType(Guid attributeId)
+    {
+        return AllAttributes.TryGetValue(attributeId, out var attributeType) ? attributeType : null;
+    }
+
+    /// <summary>
+    /// Guid.Empty signals an unregistered type, so no registered attribute may use the empty Guid
+    /// as its id.
+    /// </summary>
+    public static Guid GetAttributeTypeOid(Type attributeType)
+    {
+        return AllAttributesReverse.TryGetValue(attributeType, out var oid) ? oid : Guid.Empty;
+    }
+
+    public static AttributeType GetAttributeType(Type attributeType)
+    {
+        var oid = GetAttributeTypeOid(attributeType);
+        return oid != Guid.Empty ? GetAttributeType(oid) : null;
+    }
+
+    public static Guid GetAttributeTypeOid<T>() => GetAttributeTypeOid(typeof(T));
+
+    /// <summary>
+    /// This scans every parameterized attribute on each call; TryGetFromParameterType answers the
+    /// same question with a dictionary lookup.
+    /// </summary>
+    public static AttributeType GetAttributeTypeByParameterType(Type parameterType) => AllAttributesWithParameters.Values.FirstOrDefault(x => x.ParameterType == parameterType);
+
+    #endregion
+
+    #region IAttributeCoreType
+
+    public Guid AttributeOid { get; }
+
+    private string myAttributeId;
+    /// <summary>
+    /// Computed once and cached; the default Guid format upper-cased, e.g.
+    /// "3F2504E0-4F89-11D3-9A0C-0305E82C3301".
+    /// </summary>
+    public string GetAttributeId() => myAttributeId ??= $"{AttributeOid}".ToUpperInvariant();
+
+    public Type AttributeImplementationType { get; }
+
+    public string GetFieldName() => AttributeImplementationType.Name;
+
+    /// <summary>
+    /// Nullable caches let a false result be stored too, so each reflection check runs at most once
+    /// per instance.
+    /// </summary>
+    private bool? myIsNumberWithPrecision;
+
+    public bool IsNumberWithPrecision()
+        => myIsNumberWithPrecision ??= typeof(AttributeCore<double>).IsAssignableFrom(AttributeImplementationType)
+                                       || typeof(AttributeCore<double?>).IsAssignableFrom(AttributeImplementationType)
+                                       || typeof(AttributeCore<AttrResultCompoundDouble>).IsAssignableFrom(
+                                           AttributeImplementationType);
+
+    private bool? myIsNumerical;
+
+    /// <summary>
+    /// Integer results count as numerical but not as numbers with precision; doubles count as both.
+    /// </summary>
+    public bool IsNumerical() =>
+        myIsNumerical ??= IsNumberWithPrecision()
+                          || typeof(AttributeCore<int>).IsAssignableFrom(AttributeImplementationType)
+                          || typeof(AttributeCore<int?>).IsAssignableFrom(AttributeImplementationType)
+                          || typeof(AttributeCore<AttrResultCompoundInt>).IsAssignableFrom(AttributeImplementationType);
+
+    private bool? myIsLimit;
+
+    public bool IsLimit() => myIsLimit ??= typeof(ILimitAttribute).IsAssignableFrom(AttributeImplementationType);
+
+    private bool? myIsDateTime;
+    public bool IsDateTime() => myIsDateTime ??= typeof(AttributeCore<DateTime?>).IsAssignableFrom(AttributeImplementationType);
+
+    #endregion
+    public LimitLevelTypeEnum AttributeLevel { get; }
+
+    public AttributeType ParameterParentAttributeType { get; }
+    public Type ParameterType { get; }
+
+    private Func<string> DisplayNameDelegate { get; }
+    public string DisplayName => DisplayNameDelegate();
+
+    private Func<string> ToolTipDelegate { get; }
+    public string ToolTip => ToolTipDelegate();
+
+    public TechnicalNorm Norm { get; }
+    public bool IsTargetSelectable { get; }
+    // Used for UserSettings
+    public AttributeTag[] Tags { get; }
+    /// <summary>
+    /// A null permission means the attribute is open to every user.
+    /// </summary>
+    private Permission Permission { get; }
+
+    // Caution, Feature flags may not be evaluated here, 
+    // It would lead to a endless loop because of the Microsoft FeatureFlag library counts feature flag evaluation
+    public bool IsAllowed(ClaimsPrincipal claimsPrincipal)
+    {
+
+        // ReSharper disable once AssignNullToNotNullAttribute
+        return Permission == null || claimsPrincipal.HasColibriPermission(Permission);
+    }
+
+    /// <summary>
+    /// The parent is formatted through its own ToString, so parameterized attributes show the
+    /// parent's full description nested inside.
+    /// </summary>
+    public override string ToString() => $"{AttributeOid}|{AttributeImplementationType.Name}|{AttributeLevel}|{ParameterParentAttributeType}|{ParameterType?.Name}";
+
+    public bool IsPassedDecisionAttribute => typeof(IAttributeCoreTyped<AttrResultCompoundNullableBoolean>).IsAssignableFrom(AttributeImplementationType);
+
+    #region static methods for IAttributeCore instances
+    /// <summary>
+    /// Looks up the runtime type of the instance, so a subclass of a registered implementation
+    /// yields Guid.Empty.
+    /// </summary>
+    public static Guid GetOid(IAttributeCore attributeCore) => AllAttributesReverse.TryGetValue(attributeCore.GetType(), out var guid) ? guid : Guid.Empty;
+    public static AttributeType TryGetFromParameterType<TParams>() where TParams : IAttributeParameters
+        => TryGetFromParameterType(typeof(TParams));
+
+    public static AttributeType TryGetFromParameterType(Type typeOfAttributeParameters) =>
+        AllAttributesWithParameters.TryGetValue(typeOfAttributeParameters, out var attributeType) ? attributeType : null;
+
+    /// <summary>
+    /// Matches the simple class name of the implementation, case-sensitively, as registered in the
+    /// constructor.
+    /// </summary>
+    public static AttributeType TryGetFromName(string name)
+=>
+        AllAttributesByTypeName.TryGetValue(name, out var attributeType) ? attributeType : null;
+
+    /// <summary>
+    /// Maps a base value to the delta attribute that carries its limits. The normalized coordinates
+    /// share the DeltaX and DeltaY providers. Temperatures and delta attributes themselves return
+    /// null.
+    /// </summary>
+    public AttributeType GetLinkedLimitProvider() => ReferenceEquals(this, L) ? DeltaL :
+        ReferenceEquals(this, A) ? DeltaA :
+        ReferenceEquals(this, B) ? DeltaB :
+        ReferenceEquals(this, C) ? DeltaC :
+        ReferenceEquals(this, H) ? DeltaH :
+        ReferenceEquals(this, X) ? DeltaX :
+        ReferenceEquals(this, Y) ? DeltaY :
+        ReferenceEquals(this, Z) ? DeltaZ :
+        ReferenceEquals(this, NormalizedX) ? DeltaX :
+        ReferenceEquals(this, NormalizedY) ? DeltaY :
+        null;
+
+    public bool IsTemperature() => ReferenceEquals(this, SurfaceTemperature) || ReferenceEquals(this, AmbientTemperature);
+    /// <summary>
+    /// Keeps the display order and the permission filter, then drops non-numerical entries.
+    /// </summary>
+    public static AttributeType[] GetOrderedNumericalAttributeTypesForUserSelection(ClaimsPrincipal claimsPrincipal, AttributeTypeListEnum attributeTypeListEnum)
+        => GetOrderedAttributeTypesForUserSelection(claimsPrincipal, attributeTypeListEnum).Where(i => i.IsNumerical()).ToArray();
+    internal static IReadOnlyCollection<AttributeType> GetAllAttributeTypesForRegistration()
+        => AllAttributes.Values;
+    #endregion
+
+    #region IOrderUserSelection
+
+    #region static methods
+
+    // Note: this requires permissions and therefore a ClaimsPrincipal.
+    public static AttributeType[] GetOrderedAttributeTypesForUserSelection(ClaimsPrincipal claimsPrincipal, AttributeTypeListEnum attributeTypeListEnum)
+    {
+        return attributeTypeListEnum switch
+        {
+            AttributeTypeListEnum.Printing => OrderedAttributeTypesForUserSelectionPrinting
+                .Where(i => i.IsAllowed(claimsPrincipal)).ToArray(),
+            AttributeTypeListEnum.Industrial => OrderedAttributeTypesForUserSelectionIndustrial.Where(i => i.IsAllowed(claimsPrincipal)).ToArray(),
+            _ => throw new ArgumentOutOfRangeException(nameof(attributeTypeListEnum), attributeTypeListEnum, null)
+        };
+    }
+
+    #endregion
+
+    #endregion
+}

@@ -1,0 +1,13 @@
+namespace Selratia.Domain.Constants
+{
+    /// <summary>
+    /// Explicit values; 3 comes after TO_FORMULATION and is not in order of strictness.
+    /// </summary>
+    public enum BATCH_ADDITION_TYPE
+    {
+        NO_LIMIT = 0,
+        LIMIT_PERCENT = 1,
+        TO_FORMULATION = 2,
+        LIMIT_DELTA_E = 3
+    }
+}

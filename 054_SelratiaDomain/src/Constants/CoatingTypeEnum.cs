@@ -1,0 +1,12 @@
+namespace Selratia.Domain.Constants
+{
+    /// <summary>
+    /// Undefined is 0, so it is the default.
+    /// </summary>
+    public enum CoatingTypeEnum
+    {
+        Undefined=0,
+        Coated=1,
+        Uncoated=2
+    }
+}

@@ -1,0 +1,17 @@
+namespace Selratia.Domain.Constants
+{
+    /// <summary>
+    /// Values 0 to 7 match DOSAGE_UNIT_WITH_SHOTS, so casting between the two keeps the unit.
+    /// </summary>
+    public enum DOSAGE_UNIT
+    {
+        KG = 0,
+        LITER = 1,
+        GRAMM = 2,
+        TON = 3,
+        POUND = 4,
+        GALLON = 5,
+        MILLI_LITER = 6,
+        FL_OZ = 7
+    }
+}

@@ -1,0 +1,24 @@
+namespace Selratia.Domain.Constants
+{
+    /// <summary>
+    ///     Enumeration of all dosage units including <see cref="DOSAGE_UNIT_WITH_SHOTS.SHOT"/>.
+    /// </summary>
+    public enum DOSAGE_UNIT_WITH_SHOTS
+    {
+        /// <summary>
+        /// The first eight values must stay identical to DOSAGE_UNIT.
+        /// </summary>
+        KG = 0,
+        LITER = 1,
+        GRAMM = 2,
+        TON = 3,
+        POUND = 4,
+        GALLON = 5,
+        MILLI_LITER = 6,
+        FL_OZ = 7,
+        /// <summary>
+        /// Only this enum has SHOT; converting 8 to DOSAGE_UNIT gives no named unit.
+        /// </summary>
+        SHOT = 8
+    }
+}

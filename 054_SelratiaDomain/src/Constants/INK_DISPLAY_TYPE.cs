@@ -1,0 +1,11 @@
+namespace Selratia.Domain.Constants;
+
+public enum INK_DISPLAY_TYPE
+{
+    /// <summary>
+    /// Each member selects which ink amount is displayed.
+    /// </summary>
+    HeavyInk,
+    PasteInk,
+    PrintReadyInk
+}

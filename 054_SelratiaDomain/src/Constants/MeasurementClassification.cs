@@ -1,0 +1,13 @@
+namespace Selratia.Domain.Constants;
+
+public enum MeasurementClassification
+{
+    /// <summary>
+    /// Undefined 0 is the default value.
+    /// </summary>
+    Undefined = 0,
+    Substrate = 1,
+    Target = 2,
+    Predicted = 3,
+    Physical = 4
+}

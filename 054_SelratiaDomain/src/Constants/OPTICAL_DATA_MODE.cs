@@ -1,0 +1,12 @@
+namespace Selratia.Domain.Constants;
+
+public enum OPTICAL_DATA_MODE
+{
+    /// <summary>
+    /// The default value is CALCULATE.
+    /// </summary>
+    CALCULATE,
+	REFINE,
+	New_SE,
+	TEST_RUN,
+}

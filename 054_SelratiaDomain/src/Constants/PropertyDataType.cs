@@ -1,0 +1,23 @@
+namespace Selratia.Domain.Constants;
+
+public enum PropertyDataType
+{
+    INTEGER = 1,
+    REAL = 11,
+    STRING = 21,
+    DATE = 31,
+    TIME = 41,
+    DATETIME = 51,
+    ENUM = 61,
+    URL = 71,
+    RADIO_ENUM = 81,
+    /// <summary>
+    /// Negates STRING, giving -21, so a read-only string can be recognized as STRING with its sign
+    /// flipped.
+    /// </summary>
+    READONLY_STRING = -STRING,
+    BOOL = 91,
+    File = 101,
+    LookupEnum = 111,
+    Text = 121,
+}

@@ -1,0 +1,18 @@
+namespace Selratia.Domain.Constants;
+
+/// <summary>
+/// Specifies the type of the recipe
+/// </summary>
+public enum RECIPE_TYPE
+{
+    /// <summary>
+    /// UNKNOWN is 0; value 1 is never used, and DEVELOPMENT starts at 2.
+    /// </summary>
+    UNKNOWN,
+
+    DEVELOPMENT = 2,
+    MASTER,
+    PRODUCED,
+    QC,
+    INPRODUCTION,
+}

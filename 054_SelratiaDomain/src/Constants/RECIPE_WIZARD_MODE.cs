@@ -1,0 +1,12 @@
+namespace Selratia.Domain.Constants;
+
+public enum RECIPE_WIZARD_MODE
+{
+    /// <summary>
+    /// NEW_RECIPE is the default.
+    /// </summary>
+    NEW_RECIPE,
+    NEW_TEMPLATE,
+    CORRECT_RECIPE,
+    EDIT_TEMPLATE,
+}

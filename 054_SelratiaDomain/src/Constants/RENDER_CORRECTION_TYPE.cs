@@ -1,0 +1,13 @@
+namespace Selratia.Domain.Constants;
+
+public enum RENDER_CORRECTION_TYPE : short
+{
+    /// <summary>
+    /// Uses a short backing type; value 3 is never used.
+    /// </summary>
+    NONE = 0,
+    FLAT_RENDER = 1,
+    RENDER_FLAT = 2,
+    GLOSSY_MATTE = 4,
+    MATTE_GLOSSY = 5
+}

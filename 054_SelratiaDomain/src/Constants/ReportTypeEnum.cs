@@ -1,0 +1,14 @@
+namespace Selratia.Domain.Constants;
+
+public enum ReportTypeEnum
+{
+    /// <summary>
+    /// JobReport is 0.
+    /// </summary>
+    JobReport,
+    AdvancedJobReport,
+    StandardReport,
+    RecipeReport,
+    AdvancedStandardReport,
+    AdvancedRecipeReport,
+}

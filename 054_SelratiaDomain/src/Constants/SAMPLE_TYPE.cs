@@ -1,0 +1,24 @@
+namespace Selratia.Domain.Constants;
+
+public enum SAMPLE_TYPE
+{
+    /// <summary>
+    /// Unspecified 0 is the default.
+    /// </summary>
+    Unspecified = 0,
+    Backing = 1,
+    CatalogShade = 2,
+    Standard = 3,
+    Target = 4,
+    Predicted = 5,
+    Real = 6,
+    Calibration = 7,
+    Calibration_Backing = 8,
+    Produced = 9,
+    Temporary = 10,
+    JobLimitHolder = 11,
+    StandardTemplate = 12,
+    Whitebase = 13,
+    InkMatchPredicted = 14,
+    InkMatchPhysical = 15,
+}

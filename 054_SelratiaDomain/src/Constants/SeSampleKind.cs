@@ -1,0 +1,11 @@
+namespace Selratia.Domain.Constants;
+
+public enum SeSampleKind
+{
+    /// <summary>
+    /// Opaque 0 is the default.
+    /// </summary>
+    Opaque = 0,
+    TransparentInk = 1,
+    Transmission = 2,
+}

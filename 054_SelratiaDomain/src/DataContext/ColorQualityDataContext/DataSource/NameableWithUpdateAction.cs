@@ -1,0 +1,39 @@
+using System;
+using Selratia.Domain.Interfaces.Domain;
+using Selratia.Framework.Architecture;
+
+namespace Selratia.Domain.DataContext.ColorQualityDataContext.DataSource;
+
+/// <summary>
+/// Wraps an INameable so that a real rename also runs a callback.
+/// </summary>
+public class NameableWithUpdateAction : INameable, IHasReadableName
+{
+    private readonly Action updateAction;
+    private readonly INameable nameable;
+
+    public NameableWithUpdateAction(Action updateAction, INameable nameable)
+    {
+        Check.NullCheck(nameable, nameof(nameable), ".ctor");
+
+        this.updateAction = updateAction;
+        this.nameable = nameable;
+    }
+
+    public string Name
+    {
+        get => nameable.Name;
+        set
+        {
+            // Equals is called on the current name, so a null current Name throws here; renaming
+            // to the same value neither assigns nor calls the callback.
+            if (nameable.Name.Equals(value))
+            {
+                return;
+            }
+
+            nameable.Name = value;
+            updateAction?.Invoke();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selratia.Domain.DataContext.DataSource.Interface
+{
+    /// <summary>
+    /// May return nothing when no sequence is selected, as the Try prefix implies.
+    /// </summary>
+    public interface ICanGetSelectedJobSequence
+    {
+        ElveTro.ColorQualityAggregate.JobSequence TryGetSelectedSequence();
+    }
+}

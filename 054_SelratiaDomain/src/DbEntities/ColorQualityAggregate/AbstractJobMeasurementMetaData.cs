@@ -1,0 +1,17 @@
+using Selratia.Domain.Abstractions;
+using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Domain.DbEntities.ColorQualityAggregate.Util;
+using Selratia.Domain.Areas.Specify.Domain.EditableAttribute;
+
+namespace Selratia.Domain.DbEntities.ColorQualityAggregate
+{
+    /// <summary>
+    /// Shared base type for job measurement metadata entities.
+    /// </summary>
+    public abstract class AbstractJobMeasurementMetaData : ModelBase
+    {
+        protected AbstractJobMeasurementMetaData()
+        {
+        }
+    }
+}

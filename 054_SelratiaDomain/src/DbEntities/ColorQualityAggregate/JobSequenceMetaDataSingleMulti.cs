@@ -1,0 +1,21 @@
+using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Domain.Constants;
+using Selratia.Framework;
+using Selratia.Framework.Interfaces;
+using Selratia.Compute.Extension;
+using Selratia.Domain.Abstractions.Factory;
+using Selratia.Domain.Abstractions.Interfaces;
+using Selratia.Domain.Interfaces.Services;
+
+
+namespace Selratia.Domain.DbEntities.ColorQualityAggregate
+{
+    /// <summary>
+    /// The metadata type used for single and multi color jobs. It adds no fields.
+    /// </summary>
+    public class JobSequenceMetaDataSingleMulti : AbstractJobSequenceMetaData
+    {
+        
+
+    }
+}

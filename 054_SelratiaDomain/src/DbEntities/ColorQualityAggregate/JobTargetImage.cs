@@ -1,0 +1,157 @@
+namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
+
+/// <summary>
+/// 	JobTargetImage
+/// </summary>
+[Serializable]
+public class JobTargetImage : ModelBase, ICloneableDetailEntity, IDeletable
+{
+	#region field(s)
+
+	private JobTarget jobTarget;
+	private Guid jobTargetOid;
+	/// <summary>
+	/// The live collection behind PointsBlob; the two are kept as separate fields and only the blob
+	/// goes through SetValuePersistent.
+	/// </summary>
+	private ImprovedObservableCollection<JobTargetImageMeasurementPoint>? points;
+	private string? pointsBlob;
+	private JobTargetImageData? imageData;
+	private string? imageDataBlob;
+	#endregion field(s)
+
+
+	#region relation(s)
+
+	/// <summary>
+	///     two elements of this type may not reference the same jobTarget
+	/// </summary>
+	[ReverseNavigationProperty(PropertyAlias = "JoTa")]
+	public JobTarget JobTarget
+	{
+		get
+		{
+			return jobTarget;
+		}
+		set
+		{
+			SetValuePersistent(ref jobTarget, value, nameof(JobTarget));
+		}
+	}
+
+	/// <summary>
+	///     the Oid of the JobTarget of this image
+	/// </summary>
+	public Guid JobTargetOid
+	{
+		get
+		{
+			return jobTargetOid;
+		}
+		set
+		{
+			SetValuePersistent(ref jobTargetOid, value, nameof(JobTargetOid));
+		}
+	}
+
+	/// <summary>
+	/// All point configurations for measurement locations on the JobTargetImage.
+	/// </summary>
+	[DeblobbedEntity(PropertyAlias = "Po")]
+	public ImprovedObservableCollection<JobTargetImageMeasurementPoint> Points
+	{
+		// Created lazily on first read, so Points is never null even when nothing was deblobbed
+		// from PointsBlob.
+		get { return points ?? (points = new ImprovedObservableCollection<JobTargetImageMeasurementPoint>()); }
+	}
+
+	/// <summary>
+	/// Points blob
+	/// </summary>
+	[BlobbedEntity(PropertyAlias = "PoBl")]
+	public string? PointsBlob
+	{
+		get
+		{
+			return pointsBlob;
+		}
+		set
+		{
+			SetValuePersistent(ref pointsBlob, value, nameof(PointsBlob));
+		}
+	}
+
+	/// <summary>
+	///     the image of this JobTargetImage if any
+	/// </summary>
+	[DeblobbedEntity(PropertyAlias = "ImDa")]
+	public JobTargetImageData? ImageData
+	{
+		get
+		{
+			return imageData;
+		}
+		set
+		{
+			SetValuePersistent(ref imageData, value, nameof(ImageData));
+		}
+	}
+
+	/// <summary>
+	/// ImageData blob
+	/// </summary>
+	[BlobbedEntity(PropertyAlias = "ImDaBl")]
+	public string? ImageDataBlob
+	{
+		get
+		{
+			return imageDataBlob;
+		}
+		set
+		{
+			SetValuePersistent(ref imageDataBlob, value, nameof(ImageDataBlob));
+		}
+	}
+	#endregion relation(s)
+
+
+	#region methods
+
+	/// <summary>
+	///     set all trackingStates to Deleted, so that this model can be deleted from database
+	/// </summary>
+    public void SetTrackingStateToDeleted()
+	{
+		// Only this model is marked; the points and image data live inside the blobs and are
+		// deleted with it.
+		TrackingState = TrackingState.Deleted;
+	}
+
+	/// <summary>
+	///     creates new Ids for this model and all children
+	/// </summary>
+	/// <param name="parentOid">the (optionally) new guid for the parent instance</param>
+	/// <param name="setTrackingStateAdded">sets TrackingState to added</param>
+	public void CreateNewGuids(Guid parentOid, bool setTrackingStateAdded)
+	{
+		// The image takes the parent's Oid as its own, so it shares its key with its JobTarget;
+		// this is why two images may not reference the same JobTarget.
+		Oid = parentOid;
+		JobTargetOid = parentOid;
+		// Passing false keeps the current tracking state, so a clone can get new ids without being
+		// marked for insert.
+		if(setTrackingStateAdded) TrackingState = TrackingState.Added;
+	}
+
+	/// <summary>
+	///     creates new Ids for this model and all children, automatically assigns new Ids for models that reference this
+	///     instnace
+	/// </summary>
+	public void CreateNewGuids(bool setTrackingStateAdded)
+	{
+		// A fresh sequential Guid becomes both this image's Oid and its JobTargetOid, so the
+		// JobTarget must be given the same value by the caller.
+		CreateNewGuids(SequentialGuidCreator.NewGuid(), setTrackingStateAdded);
+	}
+	#endregion methods
+}

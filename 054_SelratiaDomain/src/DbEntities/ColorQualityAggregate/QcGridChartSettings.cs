@@ -1,0 +1,9 @@
+namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
+
+/// <summary>
+///     All settings for specific QC standard in one MeasurementPoint
+/// </summary>
+[Serializable]
+public class QcGridChartSettings : ModelBase
+{
+}

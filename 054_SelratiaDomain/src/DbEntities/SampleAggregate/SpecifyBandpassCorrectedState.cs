@@ -1,0 +1,11 @@
+namespace Selratia.Domain.DbEntities.SampleAggregate;
+
+/// <summary>
+/// Unknown is 0, the default value.
+/// </summary>
+public enum SpecifyBandpassCorrectedState
+{
+    Unknown,
+    NotCorrected,
+    Corrected
+}

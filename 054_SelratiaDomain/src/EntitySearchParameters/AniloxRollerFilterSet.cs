@@ -1,0 +1,9 @@
+namespace Selratia.Domain.EntitySearchParameters
+{
+    /// <summary>
+    /// Adds no criteria beyond the base filter set.
+    /// </summary>
+    public class AniloxRollerFilterSet: FilterSet
+    {
+    }
+}

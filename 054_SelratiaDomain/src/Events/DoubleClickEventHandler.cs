@@ -1,0 +1,7 @@
+namespace Selratia.Domain.Events
+{
+    /// <summary>
+    /// Returns a Task so that handlers can be awaited.
+    /// </summary>
+    public delegate Task DoubleClickEventHandler(object sender, DoubleClickEventArgs eventArgs);
+}

@@ -1,0 +1,15 @@
+using Selratia.Domain.DbEntities.JobAggregate;
+
+namespace Selratia.Domain.Events
+{
+    /// <summary>
+    /// Carries no data; the event itself is the signal.
+    /// </summary>
+    public class ManualRecipeEditChangedEventArgs
+    {
+        public  ManualRecipeEditChangedEventArgs()
+        {
+
+        }
+    }
+}

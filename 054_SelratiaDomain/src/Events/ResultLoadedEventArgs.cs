@@ -1,0 +1,20 @@
+using Selratia.Framework.Architecture;
+
+namespace Selratia.Domain.Events
+{
+    /// <summary>
+    /// Carries the loaded result, which must not be null.
+    /// </summary>
+    public class ResultLoadedEventArgs
+    {
+        public ResultLoadedEventArgs(ElveTro.JobAggregate.Result result)
+        {
+            // Throws when the result is null, so handlers can use Result without checking it.
+            Check.ArgumentNullCheck(result, nameof(result), ".ctor");
+
+            Result = result;
+        }
+
+        public ElveTro.JobAggregate.Result Result { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Selratia.Domain.Exceptions;
+
+/// <summary>
+/// Abstract base so login failures can be caught together; each subclass supplies its own Reason.
+/// </summary>
+public abstract class LoginFailedException : UserFriendlyException
+{
+    protected LoginFailedException()
+    {
+    }
+}

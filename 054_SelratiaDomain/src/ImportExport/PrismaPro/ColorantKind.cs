@@ -1,0 +1,14 @@
+using Selratia.Framework.Enum;
+
+namespace Selratia.Domain.ImportExport.PrismaPro;
+
+/// <summary>
+/// The StringValue texts are the codes used when data is imported or exported.
+/// </summary>
+public enum ColorantKind
+{
+    [StringValue("DISPENSED")]
+    DISPENSED,
+    [StringValue("MANUAL")]
+    MANUAL
+}

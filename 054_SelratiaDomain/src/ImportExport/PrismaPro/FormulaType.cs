@@ -1,0 +1,16 @@
+using Selratia.Framework.Enum;
+
+namespace Selratia.Domain.ImportExport.PrismaPro;
+
+/// <summary>
+/// The StringValue texts are the codes used when data is imported or exported.
+/// </summary>
+public enum FormulaType
+{
+    [StringValue("STANDARD")]
+    STANDARD,
+    [StringValue("OWN")]
+    OWN,
+    [StringValue("ORDER")]
+    ORDER
+}

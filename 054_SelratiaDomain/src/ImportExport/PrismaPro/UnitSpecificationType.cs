@@ -1,0 +1,14 @@
+using Selratia.Framework.Enum;
+
+namespace Selratia.Domain.ImportExport.PrismaPro;
+
+/// <summary>
+/// The StringValue texts are the codes used when data is imported or exported.
+/// </summary>
+public enum UnitSpecificationType
+{
+    [StringValue("LT")]
+    LT,
+    [StringValue("KG")]
+    KG
+}

@@ -1,0 +1,149 @@
+using Selratia.Domain.Abstractions.Tracking;
+
+namespace Selratia.Domain.ImportExport.Selvera;
+public class SelveraBaseOther : ModelBase
+{
+    /// <summary>
+    /// Builds a base material record with fixed defaults. A missing product code becomes an empty
+    /// string.
+    /// </summary>
+    public static SelveraBaseOther CreateSelveraBaseOtherWithDefaultValues(string sysBrandId, string? productCode)
+    {
+        // The spectral fields cover 400 to 700 nm in 20 nm steps, 16 values per set. The absolute
+        // S set and the white- and black-background reflectance sets all start at 0, so they must
+        // be filled from measured data before the record carries real spectra.
+        return new SelveraBaseOther
+        {
+            
+            SysBrandId = sysBrandId,
+            IngredientId = productCode ?? "",
+            TopoffParam = 0,
+            AutoSelectable = 1,
+            GlossVal = 0,
+            TopoffId = "",
+            TopoffStren = 100,
+            PercentPaste = 0,
+            InputFilmThickness = 0,
+            OutputFilmThickness = 0,
+            AbsoluteS400 = 0,
+            AbsoluteS420 = 0,
+            AbsoluteS440 = 0,
+            AbsoluteS460 = 0,
+            AbsoluteS480 = 0,
+            AbsoluteS500 = 0,
+            AbsoluteS520 = 0,
+            AbsoluteS540 = 0,
+            AbsoluteS560 = 0,
+            AbsoluteS580 = 0,
+            AbsoluteS600 = 0,
+            AbsoluteS620 = 0,
+            AbsoluteS640 = 0,
+            AbsoluteS660 = 0,
+            AbsoluteS680 = 0,
+            AbsoluteS700 = 0,
+            RefWhiteBkgr400 = 0,
+            RefWhiteBkgr420 = 0,
+            RefWhiteBkgr440 = 0,
+            RefWhiteBkgr460 = 0,
+            RefWhiteBkgr480 = 0,
+            RefWhiteBkgr500 = 0,
+            RefWhiteBkgr520 = 0,
+            RefWhiteBkgr540 = 0,
+            RefWhiteBkgr560 = 0,
+            RefWhiteBkgr580 = 0,
+            RefWhiteBkgr600 = 0,
+            RefWhiteBkgr620 = 0,
+            RefWhiteBkgr640 = 0,
+            RefWhiteBkgr660 = 0,
+            RefWhiteBkgr680 = 0,
+            RefWhiteBkgr700 = 0,
+            RefBlackBkgr400 = 0,
+            RefBlackBkgr420 = 0,
+            RefBlackBkgr440 = 0,
+            RefBlackBkgr460 = 0,
+            RefBlackBkgr480 = 0,
+            RefBlackBkgr500 = 0,
+            RefBlackBkgr520 = 0,
+            RefBlackBkgr540 = 0,
+            RefBlackBkgr560 = 0,
+            RefBlackBkgr580 = 0,
+            RefBlackBkgr600 = 0,
+            RefBlackBkgr620 = 0,
+            RefBlackBkgr640 = 0,
+            RefBlackBkgr660 = 0,
+            RefBlackBkgr680 = 0,
+            RefBlackBkgr700 = 0,
+            BaseOpacityTolerance = 0,
+            MaterialType = 2,
+            Barcode = "",
+            BaseOpacityFillType = 0,
+            MaxColorantPercent = 0,
+            MinColorantPercent = 0,
+        };
+    }
+    public long PrimaryKeyValidator { get; set; }
+    public string SysBrandId { get; set; }
+    public string IngredientId { get; set; }
+    public int TopoffParam { get; set; }
+    public int AutoSelectable { get; set; }
+    public double GlossVal { get; set; }
+    public string TopoffId { get; set; }
+    public double TopoffStren { get; set; }
+    public double PercentPaste { get; set; }
+    public double InputFilmThickness { get; set; }
+    public double OutputFilmThickness { get; set; }
+    public double AbsoluteS400 { get; set; }
+    public double AbsoluteS420 { get; set; }
+    public double AbsoluteS440 { get; set; }
+    public double AbsoluteS460 { get; set; }
+    public double AbsoluteS480 { get; set; }
+    public double AbsoluteS500 { get; set; }
+    public double AbsoluteS520 { get; set; }
+    public double AbsoluteS540 { get; set; }
+    public double AbsoluteS560 { get; set; }
+    public double AbsoluteS580 { get; set; }
+    public double AbsoluteS600 { get; set; }
+    public double AbsoluteS620 { get; set; }
+    public double AbsoluteS640 { get; set; }
+    public double AbsoluteS660 { get; set; }
+    public double AbsoluteS680 { get; set; }
+    public double AbsoluteS700 { get; set; }
+    public double RefWhiteBkgr400 { get; set; }
+    public double RefWhiteBkgr420 { get; set; }
+    public double RefWhiteBkgr440 { get; set; }
+    public double RefWhiteBkgr460 { get; set; }
+    public double RefWhiteBkgr480 { get; set; }
+    public double RefWhiteBkgr500 { get; set; }
+    public double RefWhiteBkgr520 { get; set; }
+    public double RefWhiteBkgr540 { get; set; }
+    public double RefWhiteBkgr560 { get; set; }
+    public double RefWhiteBkgr580 { get; set; }
+    public double RefWhiteBkgr600 { get; set; }
+    public double RefWhiteBkgr620 { get; set; }
+    public double RefWhiteBkgr640 { get; set; }
+    public double RefWhiteBkgr660 { get; set; }
+    public double RefWhiteBkgr680 { get; set; }
+    public double RefWhiteBkgr700 { get; set; }
+    public double RefBlackBkgr400 { get; set; }
+    public double RefBlackBkgr420 { get; set; }
+    public double RefBlackBkgr440 { get; set; }
+    public double RefBlackBkgr460 { get; set; }
+    public double RefBlackBkgr480 { get; set; }
+    public double RefBlackBkgr500 { get; set; }
+    public double RefBlackBkgr520 { get; set; }
+    public double RefBlackBkgr540 { get; set; }
+    public double RefBlackBkgr560 { get; set; }
+    public double RefBlackBkgr580 { get; set; }
+    public double RefBlackBkgr600 { get; set; }
+    public double RefBlackBkgr620 { get; set; }
+    public double RefBlackBkgr640 { get; set; }
+    public double RefBlackBkgr660 { get; set; }
+    public double RefBlackBkgr680 { get; set; }
+    public double RefBlackBkgr700 { get; set; }
+    public double BaseOpacityTolerance { get; set; }
+    public int MaterialType { get; set; }
+    public string Barcode { get; set; }
+    public int BaseOpacityFillType { get; set; }
+    public double MaxColorantPercent { get; set; }
+    public double MinColorantPercent { get; set; }
+}

@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Interfaces.Biz.ImportExport;
+
+/// <summary>
+/// Print id.
+/// </summary>
+public interface IExportPrintInfo
+{
+    string PrintId { get; }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Data;
+using Selratia.Domain.DbEntities.SampleAggregate;
+using Selratia.Spectrometer.Abstractions.Constants;
+
+namespace Selratia.Domain.Interfaces.Computation;
+
+/// <summary>
+/// Typed view over a spectrum-conditions DataRow; each nullable column has a paired Is...Null check
+/// that must be called before its getter.
+/// </summary>
+public interface ISpectrumConditionsRow : IReadonlyCommonSpectrumConditionWithOid, IReadonlyCommonSpectrumCondition
+{
+	new Guid SpectrumConditions_OID { get; set; }
+	string Specular { get; set; }
+	bool IsSpecularNull();
+	string Geometry { get; set; }
+	string Mode { get; set; }
+	int FirstValue { get; set; }
+	bool IsFirstValueNull();
+	int Step { get; set; }
+	bool IsStepNull();
+	int ValuesCount { get; set; }
+	bool IsValuesCountNull();
+	string XUnit { get; set; }
+	bool IsXUnitNull();
+	string YUnit { get; set; }
+	bool IsYUnitNull();
+	string Origin { get; set; }
+	bool IsOriginNull();
+	string InstrumentSupplier { get; set; }
+	bool IsInstrumentSupplierNull();
+	string InstrumentType { get; set; }
+	bool IsInstrumentTypeNull();
+	string InstrumentSerialNumber { get; set; }
+	bool IsInstrumentSerialNumberNull();
+	string OriginInfo { get; set; }
+	bool IsOriginInfoNull();
+	string Aperture { get; set; }
+	bool IsApertureNull();
+	int CutOff { get; set; }
+	bool IsCutOffNull();
+
+	DataRowState RowState { get; }
+	DataRow DataRow { get; }
+	DataTable Table { get; }
+
+	/// <summary>
+	/// Exposes the row's own OID as the shared Oid of the read-only interface.
+	/// </summary>
+	Guid IReadonlyCommonSpectrumConditionWithOid.Oid => this.SpectrumConditions_OID;
+
+	/// <summary>
+	/// Null first value, step or count are replaced by 0 before the format lookup. Example: first
+	/// 400, null step, count 31 gives (400, 0, 31).
+	/// </summary>
+	SpectrumFormat IReadonlyCommonSpectrumCondition.GetSpectrumFormat() =>
+		SpectrumFormat.GetSpectrumFormat(IsFirstValueNull() ? 0 : FirstValue, IsStepNull() ? 0 : Step, IsValuesCountNull() ? 0 : ValuesCount);
+
+	/// <summary>
+	/// The Mode text is parsed as is; null or unknown values depend on the behavior of
+	/// SpectrumType.FromString.
+	/// </summary>
+	SpectrumType IReadonlyCommonSpectrumCondition.GetSpectrumTypeOfMode() => SpectrumType.FromString(Mode);
+}

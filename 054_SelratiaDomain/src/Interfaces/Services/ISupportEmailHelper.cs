@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Interfaces.Services;
+
+public interface ISupportEmailHelper
+{
+    /// <summary>
+    /// Contact address shown to users for support.
+    /// </summary>
+    string SupportEmail { get; }
+}

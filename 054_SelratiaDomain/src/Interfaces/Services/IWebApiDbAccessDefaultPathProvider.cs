@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Interfaces.Services;
+
+public interface IWebApiDbAccessDefaultPathProvider
+{
+    /// <summary>
+    /// Fallback path used for database access through the web API.
+    /// </summary>
+    string DefaultPath { get; }
+}

@@ -1,0 +1,12 @@
+using Selratia.Domain.Constants;
+using Selratia.Library.Backend.Abstractions.Settings;
+
+namespace Selratia.Domain.Tuples.BrandAndDesign;
+
+/// <summary>
+/// Holds no members yet; its namespace imports are not used here.
+/// </summary>
+public class ClassicBrandConversionSettings
+{
+    
+}

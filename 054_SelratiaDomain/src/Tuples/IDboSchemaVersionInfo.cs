@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Tuples;
+
+public interface IDboSchemaVersionInfo
+{
+    /// <summary>
+    /// An int, so versions compare numerically.
+    /// </summary>
+    int GetVersion();
+}

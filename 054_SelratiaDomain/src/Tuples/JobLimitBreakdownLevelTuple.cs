@@ -1,0 +1,12 @@
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
+
+namespace Selratia.Domain.Tuples;
+
+/// <summary>
+/// Pairs a limit with its breakdown level, which may be null.
+/// </summary>
+public class JobLimitBreakdownLevelTuple(JobLimit limit, double? breakdownLevel)
+{
+	public JobLimit Limit { get; } = limit;
+	public double? BreakdownLevel { get; } = breakdownLevel;
+}

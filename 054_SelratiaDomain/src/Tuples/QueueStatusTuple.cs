@@ -1,0 +1,24 @@
+namespace Selratia.Domain.Tuples;
+
+public class QueueStatusTuple
+{
+    /// <summary>
+    /// Every count may be null, which keeps "not reported" apart from zero.
+    /// </summary>
+    public QueueStatusTuple(long? numMsg, long? numActiveMessageCount, long? numDeadLetterMessages, long? numScheduledMessageCount, long? queueSizeInBytes, DateTime? updatedAt)
+    {
+        NumMsg = numMsg;
+        NumActiveMessageCount = numActiveMessageCount;
+        NumDeadLetterMessages = numDeadLetterMessages;
+        NumScheduledMessageCount = numScheduledMessageCount;
+        QueueSizeInBytes = queueSizeInBytes;
+        UpdatedAt = updatedAt;
+    }
+
+    public long? NumMsg { get; }
+    public long? NumActiveMessageCount { get; }
+    public long? NumDeadLetterMessages { get; }
+    public long? NumScheduledMessageCount { get; }
+    public long? QueueSizeInBytes { get; }
+    public DateTime? UpdatedAt { get; }
+}

@@ -1,0 +1,37 @@
+namespace Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
+
+public enum DELTA_TYPE
+{
+    /// <summary>
+    /// NONE and UNKNOWN are negative. CIELab is therefore 0, and each later member counts up from
+    /// there by one.
+    /// </summary>
+    NONE = -2,
+    UNKNOWN = -1,
+    /// <summary>
+    /// Stored values depend on member order. Inserting or reordering members shifts every later
+    /// value.
+    /// </summary>
+    CIELab,
+    CMC,
+    E94,
+    E2000,
+    Hunter,
+    FMC2,
+    Lab,
+    LCH,
+    XYZ,
+    dE_Limit_DIN6175_1,
+    DIN6175_2,
+    Gloss,
+    DotGain,
+    DeltaDensityIsoE,
+    SpotColorToneValueIncrease,
+    DeltaSpotColorToneValue,
+    MidToneSpread,
+    ToneSpread,
+    DensityIsoE,
+    BrillianceIndex,
+    DeltaBrillianceIndex,
+    SurfaceTemperature
+}

@@ -1,0 +1,16 @@
+using Selratia.Domain.Interfaces.Services;
+using Selratia.Domain.Services.Job;
+using Selratia.Framework.DependencyInjection;
+
+namespace Selratia
+{
+    public class C7Bindings : SelratiaDiBindings
+    {
+        public override void Register(IContainer container)
+        {
+            // Registered as a singleton, so a single instance and its colorDiff field serve every
+            // resolution.
+            container.Register<IColordiffWrapperService, Selratia.Controls.ColordiffWrapperService>(LifeStyle.Singleton);
+        }
+    }
+}

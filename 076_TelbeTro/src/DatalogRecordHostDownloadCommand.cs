@@ -1,0 +1,24 @@
+using TelbeTro.Tuples;
+
+namespace TelbeTro
+{
+    internal class DatalogRecordHostDownloadCommand : HostBaseCommand
+    {
+        public DatalogRecordHostDownloadCommand(M3ApDatalogRecord datalogRecord)
+        {
+            DatalogRecord = datalogRecord;
+        }
+
+        public override M3ApParameterType ParamType => M3ApParameterType.DatalogRecord;
+
+        /// <summary>
+        /// Uses the same command type as the upload request.
+        /// </summary>
+        public M3ApDatalogRecordCommandType CommandType => M3ApDatalogRecordCommandType.Upload;
+
+        public M3ApDatalogRecord DatalogRecord { get; }
+
+        protected override string GetString() => 
+            string.Concat(ParamType, this.CommandType, this.DatalogRecord);
+    }
+}

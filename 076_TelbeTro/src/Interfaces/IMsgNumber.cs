@@ -1,0 +1,15 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace TelbeTro.Interfaces;
+
+/// <summary>
+/// An internal interface to translate <see cref="MsgNumber"/> enum to text sent to the device.
+/// </summary>
+[ExcludeFromCodeCoverage(Justification = "Private Interface.")]
+public interface IMsgNumber
+{
+    /// <summary>
+    /// Gets the context of the <see cref="TelbeTro.Interfaces.IMsgParameter"/>
+    /// </summary>
+    int Id { get; }
+}

@@ -1,0 +1,7 @@
+using Selratia.Domain.Abstractions;
+
+namespace Selratia.Domain.Abstractions;
+
+public interface IHasPropertyAlias {
+    string PropertyAlias { get; }
+}

@@ -1,0 +1,34 @@
+using Selratia.Library.Backend.Abstractions.Enums;
+
+namespace Selratia.Library.Backend.Adapters.Entities.Results;
+
+/// <summary>
+/// Standard row as listed within a folder.
+/// </summary>
+public class StandardLibraryResult
+{
+	public Guid Oid { get; set; }
+	public string Name { get; set; }
+	public string? Id { get; set; }
+	/// <summary>
+	/// Single-letter names hold the L, a, b, C and h colour values, which are all nullable.
+	/// </summary>
+	public double? L { get; set; }
+	public double? A { get; set; }
+	public double? B { get; set; }
+	public double? C { get; set; }
+	public double? H { get; set; }
+	public double? Contrast { get; set; }
+	public string? Memo { get; set; }
+	public LifeCycleStatusEnum? StatusEnum { get; set; }
+	public Abstractions.Enums.SampleTypeEnum SampleTypeEnum { get; set; }
+	public string ColorPreview { get; set; }
+	public DateTime CreationDate { get; set; }
+	public DateTime? ModificationDate { get; set; }
+	public Guid FolderOid { get; set; }
+
+	/// <summary>
+	/// Null when the row was loaded without its custom properties.
+	/// </summary>
+	public List<PropertyResult>? Properties { get; set; }
+}

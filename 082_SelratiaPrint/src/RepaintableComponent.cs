@@ -1,0 +1,8 @@
+namespace Selratia.Print;
+using System.Windows.Forms;
+
+/// <summary>
+/// Empty class with no members.
+/// </summary>
+class RepaintableComponent {
+}

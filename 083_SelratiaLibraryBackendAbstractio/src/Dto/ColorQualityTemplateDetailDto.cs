@@ -1,0 +1,17 @@
+namespace Selratia.Library.Backend.Abstractions.Dto;
+
+/// <summary>
+/// Header and pass state of a color quality template.
+/// </summary>
+public class ColorQualityTemplateDetailDto
+{
+    public Guid Oid { get; set; }
+    public string? BusinessId { get; set; }
+    public string? Name { get; set; }
+    public DateTime? CreationDate { get; set; }
+    public DateTime? ModificationDate { get; set; }
+    public string? UserModified { get; set; }
+    public bool? Passed { get; set; }
+    public string? Status { get; set; }
+    public List<CustomPropertyDto>? CustomProperties { get; set; }
+}

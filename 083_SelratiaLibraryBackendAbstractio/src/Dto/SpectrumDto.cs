@@ -1,0 +1,31 @@
+using System;
+
+namespace Selratia.Library.Backend.Abstractions.Dto;
+
+/// <summary>
+/// OverWhiteSpectrum and OverBlackSpectrum are separate arrays that may each be null.
+/// </summary>
+public class SpectrumDto
+{
+    public Guid Oid { get; set; }
+
+    public double[]? OverWhiteSpectrum { get; set; }
+
+    public double[]? OverBlackSpectrum { get; set; }
+
+    public string? GeometryType { get; set; }
+
+    public string? SpecularType { get; set; }
+
+    public string? InstrumentType { get; set; }
+
+    public string? InstrumentSerialNumber { get; set; }
+
+    public string? FilterType { get; set; }
+
+    public string? Aperture { get; set; }
+
+    public string? Mode { get; set; }
+
+    public int? BandpassCorrectedState { get; set; }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using Selratia.Library.Backend.Abstractions.Enums;
+
+namespace Selratia.Library.Backend.Abstractions.Dto;
+
+/// <summary>
+/// Library row for a substrate; it has the same shape as StandardLibraryResultDto but no Contrast
+/// or Memo.
+/// </summary>
+public class SubstrateLibraryResultDto
+{
+    public Guid Oid { get; set; }
+
+    public double? L { get; set; }
+
+    public double? A { get; set; }
+
+    public double? B { get; set; }
+
+    public double? C { get; set; }
+
+    public double? H { get; set; }
+
+    public string? Name { get; set; }
+
+    public string? Id { get; set; }
+
+    public LifeCycleStatusEnum? StatusEnum { get; set; }
+
+    public SampleTypeEnum SampleTypeEnum { get; set; }
+
+    public string? ColorPreview { get; set; }
+
+    public DateTime CreationDate { get; set; }
+
+    public DateTime? ModificationDate { get; set; }
+
+    public Guid FolderOid { get; set; }
+
+    public List<PropertyResultDto>? Properties { get; set; }
+}

@@ -1,0 +1,8 @@
+namespace Selratia.Library.Backend.Abstractions.Enums;
+
+public enum ExportTypeEnum
+{
+    File = 0,
+    Database = 1,
+    WebService = 2
+}

@@ -1,0 +1,31 @@
+using ObriLin.Core.Sync.JsonDiffPatch;
+using ObriLin.Core.Threading;
+namespace ObriLin.Core.WinForms
+{
+    public abstract class BelvanoWebViewCoreWinForms : BelvanoWebViewCore
+    {
+        protected BelvanoWebViewCoreWinForms(BelvanoDispatcher currentDispatcher)
+          : base(currentDispatcher)
+        {
+        }
+
+        /// <summary>
+        /// The UseDiffPatchCache setting picks the sync client type; both branches pass this view
+        /// core as the view client.
+        /// </summary>
+        protected override IBelvanoController CreateNewController(
+            BelvanoWindowModel newWindowModel, IBelvanoController previousController)
+        {
+            if (BelvanoConfig.UseDiffPatchCache)
+            {
+                return new BelvanoControllerLocal<JsonDiffPatchCachedSyncClient>(
+                                  newWindowModel, this, previousController);
+            }
+            else
+            {
+                return new BelvanoControllerLocal<JsonDiffPatchSyncClient>(
+                                  newWindowModel, this, previousController);
+            }
+        }
+    }
+}

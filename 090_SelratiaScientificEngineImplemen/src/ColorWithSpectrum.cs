@@ -1,0 +1,10 @@
+namespace Selratia.ScientificEngine.Implementations.LibraryImport;
+
+/// <summary>
+/// Native layout.
+/// </summary>
+internal struct ColorWithSpectrum
+{
+    public CApiSpan<double> spectrum;
+    public Light light;
+}

@@ -1,0 +1,10 @@
+namespace Selratia.ScientificEngine.Implementations.LibraryImport;
+
+/// <summary>
+/// Native layout.
+/// </summary>
+internal struct IngredientAmount
+{
+    public nuint ingredient_id;
+    public double amount;
+}

@@ -1,0 +1,10 @@
+namespace Selratia.ScientificEngine.Implementations.LibraryImport;
+
+/// <summary>
+/// Native layout.
+/// </summary>
+internal struct InkSubstratePredictionInput
+{
+    public InkSubstrateCalibration substrate;
+    public Geometry geometry;
+}

@@ -1,0 +1,9 @@
+namespace Selratia.ScientificEngine.Implementations.LibraryImport;
+
+/// <summary>
+/// Native layout.
+/// </summary>
+internal struct InputValidationError
+{
+    public nuint error_message;
+}

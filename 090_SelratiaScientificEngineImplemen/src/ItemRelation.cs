@@ -1,0 +1,10 @@
+namespace Selratia.ScientificEngine.Implementations.LibraryImport;
+
+/// <summary>
+/// Native layout.
+/// </summary>
+internal struct ItemRelation
+{
+    public int attached_item_index;
+    public CApiSpan<ItemRatio> parents;
+}

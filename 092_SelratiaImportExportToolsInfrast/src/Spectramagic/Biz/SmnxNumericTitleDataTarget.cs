@@ -1,0 +1,9 @@
+namespace Selratia.ImportExportTools.Infrastructure.Spectramagic.Biz;
+
+/// <summary>
+/// Fixed at six strings; the reference is readonly.
+/// </summary>
+public class SmnxNumericTitleDataTarget
+{
+    public readonly string[] IdNumericTitle1 = new string[6];
+}

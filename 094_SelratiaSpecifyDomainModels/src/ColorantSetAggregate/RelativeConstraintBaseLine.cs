@@ -1,0 +1,10 @@
+namespace Selratia.Specify.Domain.Models.ColorantSetAggregate;
+
+/// <summary>
+/// All = 0 is the default value.
+/// </summary>
+public enum RelativeConstraintBaseLine
+{
+   All = 0,
+   ExcludingSolvent = 1
+}

@@ -1,0 +1,23 @@
+namespace Selratia.Specify.Domain.Models.SampleAggregate;
+
+/// <summary>
+/// undefined = 0 is the default when no unit is set.
+/// </summary>
+public enum VISCOSITY_UNIT
+{
+   undefined = 0,
+   mPas = 1,
+   Ford_Cup_4 = 2,
+   DIN_Cup_4 = 3,
+   Zahn_Cup_2 = 4,
+   Zahn_Cup_EZ_1 = 5,
+   Zahn_Cup_EZ_2 = 6,
+   Zahn_Cup_EZ_3 = 7,
+   Zahn_Cup_EZ_4 = 8,
+   Zahn_Cup_EZ_5 = 9,
+   Zahn_Cup_Signature_1 = 10,
+   Zahn_Cup_Signature_2 = 11,
+   Zahn_Cup_Signature_3 = 12,
+   Zahn_Cup_Signature_4 = 13,
+   Zahn_Cup_Signature_5 = 14
+}

@@ -1,0 +1,26 @@
+using Selratia.Domain.Interfaces.Services;
+
+namespace Selratia.Services.ReportConverter;
+
+public class CodeDomToXmlReportConverterPathProvider : ICodeDomToXmlReportConverterPathProvider
+{    
+    private readonly ISelratiaPaths selratiaPaths;
+    public CodeDomToXmlReportConverterPathProvider(ISelratiaPaths selratiaPaths)
+    {
+        this.selratiaPaths = selratiaPaths;
+    }
+
+    public string GetExecutableDirectory()
+    {
+        return this.selratiaPaths.ApplicationPath;
+    }
+
+    /// <summary>
+    /// The trailing backslash is needed because callers append the file name directly, without
+    /// Path.Combine.
+    /// </summary>
+    public string GetTempFileDirectory()
+    {
+        return this.selratiaPaths.UserConfigurationPath + "\\";
+    }
+}

@@ -1,0 +1,11 @@
+namespace Selratia.Produce.Cq.Entities.Common.Enums;
+
+/// <summary>
+/// Same names and values as CQInkDisplayTypeEnum in the Result namespace.
+/// </summary>
+public enum CQINK_DISPLAY_TYPEEnum
+{
+    HeavyInk = 0,
+    PasteInk = 1,
+    PrintReadyInk = 2
+}

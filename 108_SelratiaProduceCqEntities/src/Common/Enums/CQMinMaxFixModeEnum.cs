@@ -1,0 +1,18 @@
+#region Using Directives
+
+using Selratia.CustomProperties.Abstractions;
+
+#endregion
+
+namespace Selratia.Produce.Cq.Entities.Common.Enums
+{
+
+    /// <summary>
+    /// The values 0 and 1 are listed in the reverse order to CQThicknessDefinitionModeEnum.
+    /// </summary>
+    public enum CQMinMaxFixModeEnum
+    {
+        Relative = 0,
+        Absolute = 1
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selratia.Produce.Cq.Entities.Legacy
+{
+    public interface IColorQualityDeletable
+    {
+        /// <summary>
+        /// Marks the entity as deleted through its tracking state.
+        /// </summary>
+        void SetTrackingStateToDeleted();
+    }
+}

@@ -1,0 +1,18 @@
+#region Using Statements
+
+using Selratia.Framework.Exception;
+using Selratia.CustomProperties.Abstractions;
+
+#endregion
+
+namespace Selratia.Produce.Cq.Entities.Result.Parameters
+{
+    /// <summary>
+    /// Sets which ingredients form the base for relative constraints.
+    /// </summary>
+    public enum CQRelativeConstraintBaseLine
+    {
+        All = 0,
+        ExcludingSolvent = 1
+    }
+}

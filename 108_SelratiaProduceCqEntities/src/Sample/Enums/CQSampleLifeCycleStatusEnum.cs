@@ -1,0 +1,26 @@
+#region Using Directives
+
+using System.ComponentModel.DataAnnotations;
+using Selratia.Framework.Entity;
+using Selratia.Framework.Exception;
+using Selratia.Framework.Persistence;
+using Selratia.Framework.Transfer;
+using Selratia.CustomProperties.Abstractions;
+
+#endregion
+
+namespace Selratia.Produce.Cq.Entities.Sample.Enums
+{
+    /// <summary>
+    /// Undefined is 0, so a default value has no status.
+    /// </summary>
+    public enum CQSampleLifeCycleStatusEnum
+    {
+        Undefined = 0,
+        Development = 1,
+        Approved = 2,
+        Expired = 3,
+        Archived = 4,
+        Historized = 5
+    }
+}

@@ -1,0 +1,18 @@
+#region Using Directives
+
+using Selratia.CustomProperties.Abstractions;
+
+#endregion
+
+namespace Selratia.Produce.Cq.Entities.Sample.Enums
+{
+    /// <summary>
+    /// Opaque is 0, so it is the default.
+    /// </summary>
+    public enum CQSeSampleKindEnum
+    {
+        Opaque = 0,
+        TransparentInk = 1,
+        Transmission = 2
+    }
+}

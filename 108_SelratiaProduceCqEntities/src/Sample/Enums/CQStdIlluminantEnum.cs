@@ -1,0 +1,45 @@
+#region Using Directives
+
+using System.ComponentModel.DataAnnotations;
+using Selratia.Framework.Entity;
+using Selratia.Framework.Persistence;
+using Selratia.Framework.Transfer;
+using Selratia.CustomProperties.Abstractions;
+
+#endregion
+
+namespace Selratia.Produce.Cq.Entities.Sample.Enums
+{
+
+    /// <summary>
+    /// Wildcard is 0, so a default value matches any illuminant.
+    /// </summary>
+    public enum CQStdIlluminantEnum
+    {
+        Wildcard = 0,
+        F2 = 2,
+        F7 = 7,
+        F11 = 11,
+        Na = 23,
+        Ul30 = 30,
+        D50 = 50,
+        D55 = 55,
+        D65 = 65,
+        D75 = 75,
+        A = 100,
+        C = 103,
+        LedB1 = 200,
+        LedB2 = 201,
+        LedB3 = 203,
+        LedB4 = 204,
+        LedB5 = 205,
+        LedBh1 = 206,
+        LedRgb1 = 207,
+        LedV1 = 208,
+        LedV2 = 209,
+        Horizon = 210,
+        D65UvCut = 420,
+        Ud1 = 1001,
+        Ud2 = 1002
+    }
+}

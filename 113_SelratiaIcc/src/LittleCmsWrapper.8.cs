@@ -1,0 +1,591 @@
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.Marshalling;
+
+namespace Selratia.Icc;
+
+#pragma warning disable IDE1006 // Naming Style
+/// <summary>
+/// A wrapper class for interacting with the Little CMS (lcms2)
+/// </summary>
+public static partial class LittleCmsWrapper
+{
+    /// <summary>
+    /// cmsCreateBCHSWabstractProfile - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateBCHSWabstractProfile",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsCreateBCHSWabstractProfile(
+        int nLUTPoints,
+        double Bright,
+        double Contrast,
+        double Hue,
+        double Saturation,
+        int TempSrc,
+        int TempDest);
+
+    /// <summary>
+    /// cmsCreateNULLProfileTHR - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateNULLProfileTHR",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsCreateNULLProfileTHR(nuint* ContextID);
+
+    /// <summary>
+    /// cmsCreateNULLProfile - A special virtual profile for special purposes.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateNULLProfile",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static partial nuint cmsCreateNULLProfile();
+
+    /// <summary>
+    /// cmsTransform2DeviceLink - Converts a transform into a device link profile.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsTransform2DeviceLink",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsTransform2DeviceLink(
+        nuint* hTransform,
+        double Version,
+        uint dwFlags);
+
+    /// <summary>
+    /// cmsGetSupportedIntents - Utility for getting intent text description.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsGetSupportedIntents",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsGetSupportedIntents(
+        uint nMax,
+        uint* Codes,
+        char** Descriptions);
+
+    /// <summary>
+    /// Representa un cmsFLAGS_GRIDPOINTS.
+    /// </summary>
+    public static uint cmsFLAGS_GRIDPOINTS(uint n)
+    {
+        return (n & 0xFFu) << cmsMAXCHANNELS;
+    }
+
+    /// <summary>
+    /// cmsCreateTransformTHR - Transforms gets colors from Input to Output space. If Input or Output are marked as floating point, then cmsDoTransform behaves as if all buffers were RAW 0..1.0 cell contents.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateTransformTHR",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint cmsCreateTransformTHR(
+        nuint* ContextID,
+        nuint* Input,
+        uint InputFormat,
+        nuint* Output,
+        uint OutputFormat,
+        uint Intent,
+        uint dwFlags);
+
+    /// <summary>
+    /// cmsCreateTransform - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateTransform",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static partial nuint cmsCreateTransform(
+        nuint Input,
+        uint InputFormat,
+        nuint Output,
+        uint OutputFormat,
+        uint Intent,
+        uint dwFlags);
+
+    /// <summary>
+    /// cmsCreateProofingTransformTHR - This is just like cmsCreateTransform, but supporting cmsFLAGS_SOFTPROOFING/cmsFLAGS_GAMUTCHECK.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateProofingTransformTHR",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint cmsCreateProofingTransformTHR(
+        nuint* ContextID,
+        nuint* Input,
+        uint InputFormat,
+        nuint* Output,
+        uint OutputFormat,
+        nuint* Proofing,
+        uint Intent,
+        uint ProofingIntent,
+        uint dwFlags);
+
+    /// <summary>
+    /// cmsCreateProofingTransform - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateProofingTransform",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static partial nuint cmsCreateProofingTransform(
+        nuint Input,
+        uint InputFormat,
+        nuint Output,
+        uint OutputFormat,
+        nuint Proofing,
+        uint Intent,
+        uint ProofingIntent,
+        uint dwFlags);
+
+    /// <summary>
+    /// cmsCreateMultiprofileTransformTHR - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateMultiprofileTransformTHR",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint cmsCreateMultiprofileTransformTHR(
+        nuint* ContextID,
+        [MarshalUsing(CountElementName = "nProfiles")] nuint*[] hProfiles,
+        uint nProfiles,
+        uint InputFormat,
+        uint OutputFormat,
+        uint Intent,
+        uint dwFlags);
+
+    /// <summary>
+    /// cmsCreateMultiprofileTransform - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateMultiprofileTransform",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint cmsCreateMultiprofileTransform(
+        [MarshalUsing(CountElementName = "nProfiles")] nuint*[] hProfiles,
+        uint nProfiles,
+        uint InputFormat,
+        uint OutputFormat,
+        uint Intent,
+        uint dwFlags);
+
+    /// <summary>
+    /// cmsCreateExtendedTransform - More complex but flexible transform creation.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsCreateExtendedTransform",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsCreateExtendedTransform(
+        nuint* ContextID,
+        uint nProfiles,
+        [MarshalUsing(CountElementName = "nProfiles")] nuint*[] hProfiles,
+        [MarshalUsing(CountElementName = "nProfiles")] uint[] BPC,
+        [MarshalUsing(CountElementName = "nProfiles")] uint[] Intents,
+        [MarshalUsing(CountElementName = "nProfiles")] double[] AdaptationStates,
+        nuint* hGamutProfile,
+        uint nGamutPCSposition,
+        uint InputFormat,
+        uint OutputFormat,
+        uint dwFlags);
+
+    /// <summary>
+    /// cmsDeleteTransform - Remove a transform object.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsDeleteTransform",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static partial void cmsDeleteTransform(nuint hTransform);
+
+    /// <summary>
+    /// cmsDoTransform - Transform a bitmap line by line. Number of pixels is same than size.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsDoTransform",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial void cmsDoTransform(
+        nuint Transform,
+        void* InputBuffer,
+        void* OutputBuffer,
+        uint Size);
+
+    /// <summary>
+    /// cmsDoTransformStride - Transform a bitmap by lines, allowing to skip bytes at the end of each line. This is handy on video for example, where there are extra bytes at the end of each row
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsDoTransformStride",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial void cmsDoTransformStride(
+        nuint* Transform,
+        void* InputBuffer,
+        void* OutputBuffer,
+        uint Size,
+        uint Stride);
+
+    /// <summary>
+    /// cmsSetAlarmCodes - Set alarm codes for out of gamut conditions. Use these constants to construct the marking color.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsSetAlarmCodes",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial void cmsSetAlarmCodes(
+        ushort[] NewAlarm);
+
+    /// <summary>
+    /// cmsGetAlarmCodes - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsGetAlarmCodes",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial void cmsGetAlarmCodes(
+        ushort[] NewAlarm);
+
+    /// <summary>
+    /// cmsSetAdaptationState - Sets the global adaptation state.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsSetAdaptationState",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static partial double cmsSetAdaptationState(double d);
+
+    /// <summary>
+    /// cmsGetTransformContextID - Retrieve context ID.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsGetTransformContextID",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsGetTransformContextID(nuint* hTransform);
+
+    /// <summary>
+    /// cmsGetTransformInputFormat - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsGetTransformInputFormat",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static partial uint cmsGetTransformInputFormat(nuint hTransform);
+
+    /// <summary>
+    /// cmsGetTransformOutputFormat - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsGetTransformOutputFormat",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static partial uint cmsGetTransformOutputFormat(nuint hTransform);
+
+    /// <summary>
+    /// cmsChangeBuffersFormat - Can be used when the input changes but the format is the same.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsChangeBuffersFormat",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsChangeBuffersFormat(
+        nuint* hTransform,
+        uint InputFormat,
+        uint OutputFormat);
+
+    /// <summary>
+    /// cmsGetPostScriptColorResource - Writes the PostScript color resource of the given type for the given profile to an IO handler. Operates in the given context.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsGetPostScriptColorResource",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsGetPostScriptColorResource(
+        nuint* ContextID,
+        cmsPSResourceType Type,
+        nuint* hProfile,
+        uint Intent,
+        uint dwFlags,
+        nuint* io);
+
+    /// <summary>
+    /// cmsGetPostScriptCSA - Get CSA by using ASCII output. Returns the number of bytes that can be written, including a terminator. Buffer can be NULL, in which case, only length is computed.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsGetPostScriptCSA",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsGetPostScriptCSA(
+        nuint* ContextID,
+        nuint* hProfile,
+        uint Intent,
+        uint dwFlags,
+        void* Buffer,
+        uint dwBufferLen);
+
+    /// <summary>
+    /// cmsGetPostScriptCRD - Returns the PostScript color rendering dictionary for the given profile.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsGetPostScriptCRD",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsGetPostScriptCRD(
+        nuint* ContextID,
+        nuint* hProfile,
+        uint Intent,
+        uint dwFlags,
+        void* Buffer,
+        uint dwBufferLen);
+
+    /// <summary>
+    /// cmsIT8Alloc - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8Alloc",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsIT8Alloc(nuint* ContextID);
+
+    /// <summary>
+    /// cmsIT8Free - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8Free",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial void cmsIT8Free(nuint* hIT8);
+
+    /// <summary>
+    /// cmsIT8TableCount - Get how many tabled does contain current sheet.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8TableCount",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8TableCount(nuint* hIT8);
+
+    /// <summary>
+    /// cmsIT8SetTable - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SetTable",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial int cmsIT8SetTable(nuint* hIT8, uint nTable);
+
+    /// <summary>
+    /// cmsIT8LoadFromFile - Loads a whole IT8 sheet.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8LoadFromFile",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsIT8LoadFromFile(nuint* ContextID, char* cFileName);
+
+    /// <summary>
+    /// cmsIT8LoadFromMem - Load IT8 from memory block.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8LoadFromMem",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsIT8LoadFromMem(nuint* ContextID, void* Ptr, uint len);
+
+    /// <summary>
+    /// cmsIT8LoadFromIOhandler - Load from a generic IO handler.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8LoadFromIOhandler",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial nuint* cmsIT8LoadFromIOhandler(nuint* ContextID, nuint* io);
+
+    /// <summary>
+    /// cmsIT8SaveToFile - Saves whole in-memory CGATS to a external file.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SaveToFile",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SaveToFile(nuint* hIT8, char* cFileName);
+
+    /// <summary>
+    /// cmsIT8SaveToMem - Saves whole in-memory CGATS to a memory block. @return TRUE on success false on error
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SaveToMem",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SaveToMem(
+        nuint* hIT8,
+        void* MemPtr,
+        uint* BytesNeeded);
+
+    /// <summary>
+    /// cmsIT8GetSheetType - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8GetSheetType",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial char* cmsIT8GetSheetType(nuint* hIT8);
+
+    /// <summary>
+    /// cmsIT8SetSheetType - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SetSheetType",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SetSheetType(nuint* hIT8, char* Type);
+
+    /// <summary>
+    /// cmsIT8SetComment - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SetComment",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SetComment(nuint* hIT8, char* cComment);
+
+    /// <summary>
+    /// cmsIT8SetPropertyStr - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SetPropertyStr",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SetPropertyStr(nuint* hIT8, char* cProp, char* Str);
+
+    /// <summary>
+    /// cmsIT8SetPropertyDbl - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SetPropertyDbl",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SetPropertyDbl(
+        nuint* hIT8,
+        char* cProp,
+        double Val);
+
+    /// <summary>
+    /// cmsIT8SetPropertyHex - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SetPropertyHex",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SetPropertyHex(nuint* hIT8, char* cProp, uint Val);
+
+    /// <summary>
+    /// cmsIT8SetPropertyMulti - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SetPropertyMulti",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SetPropertyMulti(
+        nuint* hIT8,
+        char* Key,
+        char* SubKey,
+        char* Buffer);
+
+    /// <summary>
+    /// cmsIT8SetPropertyUncooked - Bypass declarar inline en clases static.
+    /// </summary>
+    [LibraryImport(
+        "lcms2",
+        EntryPoint = "cmsIT8SetPropertyUncooked",
+        SetLastError = true,
+        StringMarshalling = StringMarshalling.Utf8)
+    ]
+    public static unsafe partial uint cmsIT8SetPropertyUncooked(nuint* hIT8, char* Key, char* Buffer);
+}
+#pragma warning restore IDE1006 // Naming Style

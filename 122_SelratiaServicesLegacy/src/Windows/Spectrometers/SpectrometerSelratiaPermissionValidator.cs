@@ -1,0 +1,22 @@
+using Selratia.Domain.Interfaces.Biz.AppState;
+using Selratia.Permissions;
+using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
+
+namespace Selratia.Services.Legacy.Windows.Spectrometers
+{
+	public class SpectrometerSelratiaPermissionValidator : ISpectrometerSelratiaPermissionValidator
+	{
+		private ISelratiaClaimsPrincipalProvider claimsPrincipalProvider;
+		public SpectrometerSelratiaPermissionValidator (ISelratiaClaimsPrincipalProvider claimsPrincipalProvider)
+		{
+			this.claimsPrincipalProvider = claimsPrincipalProvider;
+		}
+
+		public bool HasSelratiaPermission (Permission permission)
+		{
+			var result = claimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(permission);
+			return result;
+		}
+	}
+}

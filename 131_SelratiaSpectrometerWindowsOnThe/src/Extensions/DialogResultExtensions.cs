@@ -1,0 +1,56 @@
+using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
+using System;
+using Wfm = System.Windows.Forms;
+
+namespace Selratia.Spectrometer.Windows.OnTheWayOut.Extensions;
+
+/// <summary>
+/// Extensions for Wfm.DialogResult and conversion to SpectroMessageBoxHelperDialogResult
+/// </summary>
+public static class DialogResultExtensions
+{
+    /// <summary>
+    /// Maps every named Windows Forms dialog result one to one; any other numeric value cast to
+    /// DialogResult throws ArgumentOutOfRangeException.
+    /// </summary>
+    public static SpectroMessageBoxHelperDialogResult ToSpectroMessageBoxHelperResult(this Wfm.DialogResult dialogResult)
+    {
+        switch (dialogResult)
+        {
+            case Wfm.DialogResult.None:
+                return SpectroMessageBoxHelperDialogResult.None;
+
+            case Wfm.DialogResult.OK:
+                return SpectroMessageBoxHelperDialogResult.OK;
+
+            case Wfm.DialogResult.Cancel:
+                return SpectroMessageBoxHelperDialogResult.Cancel;
+
+            // The target member is spelled Abourt in the shared enum, and that name must be used
+            // as it stands.
+            case Wfm.DialogResult.Abort:
+                return SpectroMessageBoxHelperDialogResult.Abourt;
+
+            case Wfm.DialogResult.Retry:
+                return SpectroMessageBoxHelperDialogResult.Retry;
+
+            case Wfm.DialogResult.Ignore:
+                return SpectroMessageBoxHelperDialogResult.Ignore;
+
+            case Wfm.DialogResult.Yes:
+                return SpectroMessageBoxHelperDialogResult.Yes;
+
+            case Wfm.DialogResult.No:
+                return SpectroMessageBoxHelperDialogResult.No;
+
+            case Wfm.DialogResult.TryAgain:
+                return SpectroMessageBoxHelperDialogResult.TryAgain;
+
+            case Wfm.DialogResult.Continue:
+                return SpectroMessageBoxHelperDialogResult.Continue;
+
+            default:
+                throw new ArgumentOutOfRangeException(nameof(dialogResult), dialogResult, null);
+        }
+    }
+}

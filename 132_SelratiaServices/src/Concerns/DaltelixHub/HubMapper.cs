@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using System.Linq;
+using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Enums;
+using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.Utility;
+
+namespace Selratia.Services.Concerns.DaltelixHub;
+
+/// <summary>
+/// Converts local colour, recipe, unit, quality and cutoff objects into the hub's FromSelratia
+/// transfer objects. Each list overload makes a new list, and a null source sequence throws in
+/// Select.
+/// </summary>
+public class HubMapper
+{
+    public FromSelratiaRgbDto Map(SelratiaRgbDto rgb) =>
+        new(rgb.R, rgb.G, rgb.B);
+
+    public FromSelratiaColorCoordinateDto Map(SelratiaColorCoordinateDto coordinate) =>
+        new(coordinate.CieL,
+            coordinate.CieA,
+            coordinate.CieB,
+            coordinate.C,
+            coordinate.H,
+            coordinate.IlluminantObserver);
+
+    public List<FromSelratiaColorCoordinateDto> Map(IEnumerable<SelratiaColorCoordinateDto> coordinates) =>
+        coordinates.Select(c => Map(c)).ToList();
+
+    public FromSelratiaColorPropertyDto Map(SelratiaPropertyDto property) =>
+        new(property.PropertyTypeId, property.Value);
+
+    public List<FromSelratiaColorPropertyDto> Map(IEnumerable<SelratiaPropertyDto> properties) =>
+        properties.Select(c => Map(c)).ToList();
+
+    public List<FromSelratiaColorDto> Map(IEnumerable<SelratiaColorDto> colors) =>
+            colors.Select(Map).ToList();
+
+    /// <summary>
+    /// Colour mapping is delegated to SelratiaColorDtoMapper, so colour fields are shaped there
+    /// rather than by the coordinate and property overloads in this class.
+    /// </summary>
+    public FromSelratiaColorDto Map(SelratiaColorDto color) => SelratiaColorDtoMapper.Map(color);
+
+    /// <summary>
+    /// Cutoff values are matched member by member rather than cast, so a value added to the local
+    /// enum without an arm here throws ArgumentOutOfRangeException instead of passing through under
+    /// a mismatched number.
+    /// </summary>
+    public CutoffDtoEnum Map(Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum colorCutoff)
+        => colorCutoff switch
+        {
+            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum.None      => CutoffDtoEnum.None,
+            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum.SixteenHz => CutoffDtoEnum.SixteenHz,
+            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum.TwentyHz  => CutoffDtoEnum.TwentyHz,
+            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum.ThirtyHz  => CutoffDtoEnum.ThirtyHz,
+            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum._590Blank => CutoffDtoEnum._590Blank,
+            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum._540Blank => CutoffDtoEnum._540Blank,
+            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum._490Blank => CutoffDtoEnum._490Blank,
+            _ => throw new System.ArgumentOutOfRangeException(nameof(colorCutoff), colorCutoff, null)
+        };
+
+    /// <summary>
+    /// Argument order must follow the FromSelratiaRecipeDto constructor; several neighbours share
+    /// types, so a swap would still compile. Properties go through MapToRecipeProperty because the
+    /// recipe DTO wants recipe property objects, not colour property objects.
+    /// </summary>
+    public FromSelratiaRecipeDto Map(SelratiaRecipeDto selratiaRecipeDto)
+        => new(selratiaRecipeDto.SourceId,
+                       selratiaRecipeDto.SourceName,
+                       selratiaRecipeDto.SourceSequence,
+                       selratiaRecipeDto.Opacity,
+                       selratiaRecipeDto.Thickness,
+                       selratiaRecipeDto.SpectralData,
+                       Map(selratiaRecipeDto.Unit),
+                       Map(selratiaRecipeDto.ColorCoordinates),
+                       Map(selratiaRecipeDto.TargetColorCoordinates),
+                       Map(selratiaRecipeDto.Components),
+                       MapToRecipeProperty(selratiaRecipeDto.Properties),
+                       Map(selratiaRecipeDto.Rgb),
+                       Map(selratiaRecipeDto.RecipeQuality),
+                       selratiaRecipeDto.MeasurementGeometry,
+                       selratiaRecipeDto.Sku,
+                       selratiaRecipeDto.Contrast,
+                       selratiaRecipeDto.SampleSourceId,
+                       selratiaRecipeDto.BandpassCorrected);
+
+    /// <summary>
+    /// Only Reference and Commit are accepted; any other quality throws, which aborts the mapping
+    /// of the whole recipe.
+    /// </summary>
+    private RecipeQualityDtoEnum Map(Selratia.Services.Hub.Util.Abstractions.Enum.RecipeQualityDtoEnum recipeQuality) 
+        => recipeQuality switch
+        {
+            Selratia.Services.Hub.Util.Abstractions.Enum.RecipeQualityDtoEnum.Reference      => RecipeQualityDtoEnum.Reference,
+            Selratia.Services.Hub.Util.Abstractions.Enum.RecipeQualityDtoEnum.Commit  => RecipeQualityDtoEnum.Commit,
+            _ => throw new System.ArgumentOutOfRangeException(nameof(recipeQuality), recipeQuality, null)
+        };
+    
+    /// <summary>
+    /// Carries the same two fields as the colour property mapping but builds the recipe-specific
+    /// type, so the two cannot share an overload on the same parameter type.
+    /// </summary>
+    private FromSelratiaRecipePropertyDto MapToRecipeProperty(SelratiaPropertyDto property) =>
+        new(property.PropertyTypeId, property.Value);
+
+    private List<FromSelratiaRecipePropertyDto> MapToRecipeProperty(IEnumerable<SelratiaPropertyDto> properties) =>
+        properties.Select(p => MapToRecipeProperty(p)).ToList();
+
+    /// <summary>
+    /// Component order is kept both by the list order and by the explicit Sequence value.
+    /// </summary>
+    private FromSelratiaRecipeComponentDto Map(SelratiaRecipeComponentDto component) =>
+        new(component.IngredientSourceOid, component.Amount, component.Sequence);
+
+    private List<FromSelratiaRecipeComponentDto> Map(IEnumerable<SelratiaRecipeComponentDto> components) =>
+        components.Select(c => Map(c)).ToList();
+
+    /// <summary>
+    /// Units are translated arm by arm like the cutoffs; an unlisted unit throws rather than being
+    /// cast across.
+    /// </summary>
+    private UnitDtoEnum Map(Services.Hub.Util.Abstractions.Enum.UnitDtoEnum unit)
+        => unit switch
+        {
+            Services.Hub.Util.Abstractions.Enum.UnitDtoEnum.Weight  => UnitDtoEnum.Weight,
+            Services.Hub.Util.Abstractions.Enum.UnitDtoEnum.Percent => UnitDtoEnum.Percent,
+            Services.Hub.Util.Abstractions.Enum.UnitDtoEnum.Volume  => UnitDtoEnum.Volume,
+            _ => throw new System.ArgumentOutOfRangeException(nameof(unit), unit, null)
+        };
+}

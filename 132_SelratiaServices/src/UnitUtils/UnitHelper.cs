@@ -1,0 +1,141 @@
+using Selratia.Domain.Constants;
+using Selratia.Domain.Interfaces.Services;
+
+namespace Selratia.Services.UnitUtils;
+
+/// <summary>
+/// Converts dosage amounts between units and classifies units as solid or liquid.
+/// </summary>
+public class UnitHelper : IUnitHelper
+{
+    /// <summary>
+    /// Returns the value to multiply an amount in oldUnit by to express it in futureUnit; the first
+    /// switch moves into an intermediate scale and the second moves out of it.
+    /// </summary>
+    public double UnitConversionFactor(DOSAGE_UNIT oldUnit, DOSAGE_UNIT futureUnit)
+    {
+        double factor = 1;
+
+        if (oldUnit == futureUnit)
+        {
+            return 1;
+        }
+
+        // TABLETS and Unit leave the factor unchanged, so converting to or from them is a plain
+        // 1:1 copy.
+        switch (oldUnit)
+        {
+            // Solids
+
+            case DOSAGE_UNIT.TABLETS:
+                break;
+
+            case DOSAGE_UNIT.G:
+                factor *= 1.0 / 1000.0;
+                break;
+
+            case DOSAGE_UNIT.Kg:
+                factor *= 0.45359237;
+                break;
+
+            case DOSAGE_UNIT.MG:
+                factor *= 1000.0;
+                break;
+
+            // Liquids
+
+            case DOSAGE_UNIT.Gal:
+                factor *= 3.78541;
+                break;
+
+            case DOSAGE_UNIT.ML:
+                factor *= 1.0 / 1000.0;
+                break;
+
+            case DOSAGE_UNIT.oz:
+                factor *= 0.0295735;
+                break;
+
+            case DOSAGE_UNIT.Unit:
+                break;
+        }
+
+        // The second switch undoes the first for the target unit, for example G to MG gives 1/1000
+        // * 1/1000.
+        switch (futureUnit)
+        {
+            // Solids
+
+            case DOSAGE_UNIT.TABLETS:
+                break;
+
+            case DOSAGE_UNIT.G:
+                factor *= 1000;
+                break;
+
+            case DOSAGE_UNIT.Kg:
+                factor /= 0.45359237;
+                break;
+
+            case DOSAGE_UNIT.MG:
+                factor *= 1.0 / 1000.0;
+                break;
+
+            // Liquids
+
+            case DOSAGE_UNIT.Gal:
+                factor /= 3.78541;
+                break;
+
+            case DOSAGE_UNIT.ML:
+                factor *= 1000;
+                break;
+
+            case DOSAGE_UNIT.oz:
+                factor /= 0.0295735;
+                break;
+
+            case DOSAGE_UNIT.Unit:
+                break;
+        }
+
+        return factor;
+    }
+
+    /// <summary>
+    /// Every unit not listed here, including TABLETS, counts as SOLID.
+    /// </summary>
+    public FORMULATION_TYPE GetFormulationTypeFromDosageUnit(DOSAGE_UNIT dosageUnit)
+    {
+        if (
+            dosageUnit == DOSAGE_UNIT.Gal
+            || dosageUnit == DOSAGE_UNIT.ML
+            || dosageUnit == DOSAGE_UNIT.oz
+            || dosageUnit == DOSAGE_UNIT.Unit
+        )
+        {
+            return FORMULATION_TYPE.LIQUID;
+        }
+
+        return FORMULATION_TYPE.SOLID;
+    }
+
+    /// <summary>
+    /// Same rule as the overload above, with Shots also counted as LIQUID.
+    /// </summary>
+    public FORMULATION_TYPE GetFormulationTypeFromDosageUnit(DOSAGE_UNIT_WITH_SHOTS dosageUnit)
+    {
+        if (
+            dosageUnit == DOSAGE_UNIT_WITH_SHOTS.Gal
+            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.ML
+            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.oz
+            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.Unit
+            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.Shots
+        )
+        {
+            return FORMULATION_TYPE.LIQUID;
+        }
+
+        return FORMULATION_TYPE.SOLID;
+    }
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.OleDb;
+using System.Data.Odbc;
+using Microsoft.Data.SqlClient;
+using FirebirdSql.Data.FirebirdClient;
+
+namespace Selratia.Dialogs;
+
+public class DbProvider
+{
+    /// <summary>
+    /// A null factory leaves the instance unregistered, out of the lookup and with a null
+    /// Namespace. A repeated name makes Dictionary.Add throw.
+    /// </summary>
+    DbProvider(string ns, DbProviderFactory dbProviderFactory)
+    {
+        if (dbProviderFactory != null)
+        {
+            Namespace = ns;
+            DbProviderFactories.RegisterFactory(ns, dbProviderFactory);
+            Dictionary.Add(ns, this);
+        }
+    }
+
+    /// <summary>
+    /// Must stay declared above the provider fields: static initializers run in text order, and the
+    /// constructor adds to this dictionary.
+    /// </summary>
+    static readonly Dictionary<string, DbProvider> Dictionary = new();
+
+    public static readonly DbProvider MicrosoftSqlServer = new("Microsoft.Data.SqlClient", SqlClientFactory.Instance);
+    public static readonly DbProvider Firebird           = new("FirebirdSql.Data.FirebirdClient", FirebirdClientFactory.Instance);
+    public static readonly DbProvider OleDb              = new("System.Data.OleDb", OleDbFactory.Instance);
+    public static readonly DbProvider Odbc               = new("System.Data.Odbc", OdbcFactory.Instance);
+
+    public string            Namespace       { get; }
+    public DbProviderFactory GetFactory()    => DbProviderFactories.GetFactory(Namespace);
+
+    /// <summary>
+    /// Dictionary keys cannot be null, so null is looked up as "". Any unknown name falls back to
+    /// SQL Server.
+    /// </summary>
+    public static DbProvider FromNamespaceOrDefault(string nameSpace) => Dictionary.GetValueOrDefault(nameSpace ?? "", defaultValue: MicrosoftSqlServer);
+}

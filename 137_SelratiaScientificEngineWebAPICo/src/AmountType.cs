@@ -1,0 +1,14 @@
+namespace Selratia.ScientificEngine.WebAPI.Contracts;
+/// <summary>
+/// Represents the exported amount type.
+/// </summary>
+public enum AmountType
+{
+#pragma warning disable CS1591
+    /// <summary>
+    /// Members take implicit values 0 and 1, so reordering changes the numeric value.
+    /// </summary>
+    BasicInkAmount,
+    PrintReadyAmount
+#pragma warning restore CS1591
+}

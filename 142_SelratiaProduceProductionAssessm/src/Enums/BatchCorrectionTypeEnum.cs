@@ -1,0 +1,20 @@
+namespace Selratia.Produce.ProductionAssessment.Domain.Enums;
+
+/// <summary>
+/// Batch correction type.
+/// </summary>
+public enum BatchCorrectionTypeEnum
+{
+    /// <summary>
+    /// Minimal addition without binder
+    /// </summary>
+    MinimalAdditionNoBinder,
+    /// <summary>
+    /// Minimal addition with binder
+    /// </summary>
+    MinimalAdditionWithBinder,
+    /// <summary>
+    /// Target total amount
+    /// </summary>
+    TargetTotalAmount,
+}

@@ -1,0 +1,10 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.Administration.Views;
+
+/// <summary>
+/// View for AdministrationMainViewModel.
+/// </summary>
+public class AdministrationMainView : RamphastosView
+{
+}

@@ -1,0 +1,10 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.ColorQualityEditor.Views;
+
+/// <summary>
+/// Empty view class with no members of its own.
+/// </summary>
+public class CxFDownloadView : RamphastosView
+{
+}

@@ -1,0 +1,10 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.ColorQualityEditor.Views.Tabs;
+
+/// <summary>
+/// Empty view class for a limits tab, with no members of its own.
+/// </summary>
+public class LimitsSummaryTabView : RamphastosView
+{
+}

@@ -1,0 +1,12 @@
+using ObriLin.Core;
+using ObriLin.Core.Views.Abstractions;
+
+namespace Selratia.Ui.ColorQualityReportTemplateEditor.Views
+{
+    /// <summary>
+    /// View shell for the header and footer data field selector.
+    /// </summary>
+    public class ColorQualityReportTemplateDataFieldSelectorView : RamphastosView
+    {
+    }
+}

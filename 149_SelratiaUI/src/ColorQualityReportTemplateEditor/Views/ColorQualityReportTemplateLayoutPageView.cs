@@ -1,0 +1,12 @@
+using ObriLin.Core.Views.Abstractions;
+using ObriLin.Core;
+
+namespace Selratia.Ui.ColorQualityReportTemplateEditor.Views
+{
+    /// <summary>
+    /// View shell for the layout page of the template.
+    /// </summary>
+    public class ColorQualityReportTemplateLayoutPageView : RamphastosView
+    {
+    }
+}

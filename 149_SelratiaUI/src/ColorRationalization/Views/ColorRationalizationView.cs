@@ -1,0 +1,10 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.ColorRationalization.Views;
+
+/// <summary>
+/// Empty view; rendering comes from RamphastosView and the registered template.
+/// </summary>
+public class ColorRationalizationView : RamphastosView
+{
+}

@@ -1,0 +1,38 @@
+using Selratia.Domain.Commands;
+using Selratia.Domain.Constants;
+using Selratia.Domain.Interfaces.Services;
+using Selratia.Domain.Interfaces.Ui;
+using Selratia.Framework.DependencyInjection;
+using Selratia.Ui.Interfaces;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Selratia.Ui.Commands
+{
+    /// <summary>
+    /// Opens the balance configuration screen after a short loading animation.
+    /// </summary>
+    public class OpenBalanceCommand : BaseCommandAsyncWithBaseResult<IModalStackProviderAndMainViewModel>, IOpenBalanceCommand
+    {
+        private readonly IMainControllerPoco mainController;
+
+        public OpenBalanceCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
+        {
+            this.mainController = mainController;
+        }
+
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.OpenBalanceColibriCommand;
+
+        protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
+        {
+            // ConfigureAwait(true) keeps the continuation on the UI context for the navigation
+            // that follows.
+            await parameters.StartArtificialDelayForLoadingAnimation(500).ConfigureAwait(true);
+
+            mainController.ToBalanceConfiguration();
+
+            // Always reports success because the navigation call gives no result.
+            return new CommandResult(true, string.Empty);
+        }
+    }
+}

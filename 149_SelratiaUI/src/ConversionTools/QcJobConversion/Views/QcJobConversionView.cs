@@ -1,0 +1,10 @@
+namespace Selratia.Ui.ConversionTools.QcJobConversion.Views;
+using ObriLin.Core;
+using ObriLin.Core.Attributes;
+
+/// <summary>
+/// Screen with an empty container; it has no members of its own.
+/// </summary>
+public class QcJobConversionView : RamphastosView
+{
+}

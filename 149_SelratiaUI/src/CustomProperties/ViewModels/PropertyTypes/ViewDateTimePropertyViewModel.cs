@@ -1,0 +1,20 @@
+using Selratia.Domain.Attributes;
+using Selratia.Domain.Search;
+
+namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
+{
+    [ColibriUiOnly]
+    public class ViewDateTimePropertyViewModel : BasePropertyViewModel
+    {
+        public ViewDateTimePropertyViewModel(SearchCustomProperty property)
+            : base(property)
+        {
+        }
+
+        public string PropertyValue
+        {
+            get => Property?.PropertyValue;
+            set => Property.PropertyValue = value;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Selratia.Domain.Search;
+using ObriLin.Core.Attributes;
+using ObriLin.Core.Interfaces.Navigation;
+
+namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
+{
+    /// <summary>
+    /// Shows the raw stored value, not the formatted display value, and stays null when there is no
+    /// property.
+    /// </summary>
+    public class ViewReadonlyStringPropertyViewModel : BasePropertyViewModel
+    {
+        public ViewReadonlyStringPropertyViewModel(SearchCustomProperty property) : base(property)
+        {
+        }
+
+        public string? PropertyValue => Property?.PropertyValue;
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Selratia.Ui.Data
+{
+    /// <summary>
+    /// Internal helper class with no members.
+    /// </summary>
+    internal class ContextMenuHelper
+    {
+    }
+}

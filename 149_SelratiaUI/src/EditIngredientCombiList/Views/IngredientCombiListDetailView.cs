@@ -1,0 +1,12 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.EditIngredientCombiList.Views
+{
+    /// <summary>
+    /// This class has no members; it exists as the view type that the detail view model is
+    /// registered against.
+    /// </summary>
+    public class IngredientCombiListDetailView : RamphastosView
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Selratia.Ui.EditableMenu.ViewModels
+{
+    /// <summary>
+    /// Raised when a menu entry is added.
+    /// </summary>
+    public delegate void EditableMenuEntryAddedEventHandler(object sender, EditableMenuEntryChangedEventArgs e);
+}

@@ -1,0 +1,35 @@
+using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
+using Selratia.Domain.Extensions;
+using Selratia.Domain.Interfaces.Biz.AppState;
+using Selratia.Domain.Interfaces.Concerns;
+using Selratia.Framework.DependencyInjection;
+using Selratia.Framework.Http.ClientRequests;
+using Selratia.Framework.Interfaces;
+using Selratia.Ui.Interfaces;
+using ObriLin.Core.Navigation;
+using ObriLin.Core.Routing;
+
+namespace Selratia.Ui.Evaluation.ViewModels;
+
+/// <summary>
+/// Routed separately, but it shares EvaluationView through the data template registered in
+/// EvaluationModule.
+/// </summary>
+[RamphastosRouting("evaluation-jobs")]
+public class EvaluationJobsViewModel : EvaluationViewModel
+{
+    public EvaluationJobsViewModel(IObjectFactory objectFactory,
+        ISessionService sessionService,
+        IColibriLogger logger,
+        IColibriSessionIdProvider colibriSessionIdProvider,
+        ITargetOrSubstrateAveragingViewModelProvider targetOrSubstrateAveragingViewModelProvider)
+        : base(objectFactory, sessionService, logger, colibriSessionIdProvider, targetOrSubstrateAveragingViewModelProvider)
+    {
+    }
+
+    /// <summary>
+    /// Appends the job list path only when a base frontend URL is configured, and otherwise stays
+    /// null.
+    /// </summary>
+    public override string? ExternalUrl => base.ExternalUrl == null ? null : base.ExternalUrl + "/evaluation/jobs/list";
+}

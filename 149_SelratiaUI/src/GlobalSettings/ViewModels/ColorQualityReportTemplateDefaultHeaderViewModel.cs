@@ -1,0 +1,37 @@
+using Selratia.Domain.Interfaces.Biz.AppState;
+using Selratia.Domain.Interfaces.Persistence.Repositories;
+using Selratia.Domain.Interfaces.Services;
+using Selratia.Domain.Interfaces.Ui;
+using Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels;
+
+namespace Selratia.Ui.GlobalSettings.ViewModels;
+
+/// <summary>
+/// Edits the default report template header.
+/// </summary>
+public class ColorQualityReportTemplateDefaultHeaderViewModel : ColorQualityReportTemplateDefaultSettingsBaseViewModel<ColorQualityReportTemplateWizardHeaderViewModel>
+{
+    public ColorQualityReportTemplateDefaultHeaderViewModel(IColibriLoggerSingleton log,
+                                                            IColorQualityReportTemplateRepository colorQualityReportTemplateRepository,
+                                                            IWhiteLabelService whiteLabelService,
+                                                            ColorQualityReportTemplateWizardHeaderViewModel colorQualityReportTemplateWizardHeaderViewModel,
+                                                            IColibriClaimsPrincipalProvider colibriClaimsPrincipalProvider) : base(log, colorQualityReportTemplateRepository,
+                                                                                                                                   whiteLabelService,
+                                                                                                                                   colibriClaimsPrincipalProvider)
+    {
+        ColorQualityReportTemplateSubViewModel = colorQualityReportTemplateWizardHeaderViewModel;
+    }
+
+    protected override void InitInternal()
+    {
+        // Binds the header wizard step to the loaded template.
+        ColorQualityReportTemplateSubViewModel.Initialize(ColorQualityReportTemplate);
+    }
+
+    /// <summary>
+    /// Nothing to take over, so a save only stamps and stores the template as it stands.
+    /// </summary>
+    protected override void TakeOverUiValues()
+    {
+    }
+}

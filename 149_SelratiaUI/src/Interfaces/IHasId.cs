@@ -1,0 +1,9 @@
+namespace Selratia.Ui.Interfaces;
+
+/// <summary>
+/// Exposes an integer identifier for matching and lookup.
+/// </summary>
+public interface IHasId
+{
+    public int Id { get; }
+}

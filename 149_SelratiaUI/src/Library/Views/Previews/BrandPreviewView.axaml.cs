@@ -1,0 +1,12 @@
+using ObriLin.Core;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Selratia.Ui.Library.Views.Previews;
+
+/// <summary>
+/// View for a brand preview; its layout lives in the axaml.
+/// </summary>
+[ExcludeFromCodeCoverage]
+public class BrandPreviewView : RamphastosView
+{
+}

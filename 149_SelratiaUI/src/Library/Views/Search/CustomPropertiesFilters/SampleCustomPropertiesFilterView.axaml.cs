@@ -1,0 +1,12 @@
+using ObriLin.Core;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Selratia.Ui.Library.Views.Search.CustomPropertiesFilters;
+
+/// <summary>
+/// View for sample custom property filters; layout in axaml.
+/// </summary>
+[ExcludeFromCodeCoverage]
+public class SampleCustomPropertiesFilterView : RamphastosView
+{
+}

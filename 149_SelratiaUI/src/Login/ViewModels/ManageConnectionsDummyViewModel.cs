@@ -1,0 +1,12 @@
+using ObriLin.Core;
+using Selratia.Domain.Interfaces.Ui;
+
+namespace Selratia.Ui.Login.ViewModels
+{
+    public class ManageConnectionsDummyViewModel : RamphastosViewModel, IManageConnectionsViewModel
+    {
+        public ManageConnectionsDummyViewModel()
+        {
+        }
+    }
+}

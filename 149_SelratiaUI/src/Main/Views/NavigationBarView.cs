@@ -1,0 +1,11 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.Main.Views
+{
+    /// <summary>
+    /// View for NavigationBarViewModel.
+    /// </summary>
+    public class NavigationBarView : RamphastosView
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.ProductTemplateEditor.Views;
+
+/// <summary>
+/// An empty view paired with its view model in ProductTemplateEditorModule.
+/// </summary>
+public class EditSearchCustomPropertiesForGroupView : RamphastosView
+{
+    public EditSearchCustomPropertiesForGroupView()
+    {
+    }
+}

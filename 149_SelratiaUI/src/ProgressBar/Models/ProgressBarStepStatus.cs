@@ -1,0 +1,9 @@
+namespace Selratia.Ui.ProgressBar.Models
+{
+    public enum ProgressBarStepStatus
+    {
+        Todo,
+        Done,
+        Invalid
+    }
+}

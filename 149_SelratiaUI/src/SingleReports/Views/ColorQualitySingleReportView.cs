@@ -1,0 +1,9 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.SingleReports.Views {
+    /// <summary>
+    /// Has no code of its own. It relies on RamphastosView.
+    /// </summary>
+    public class ColorQualitySingleReportView : RamphastosView {
+    }
+}

@@ -1,0 +1,7 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.ToDoList.Views;
+
+public class ToDoListView : RamphastosView
+{
+}

@@ -1,0 +1,8 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.Utilities.ColorQualityLimitTemplate.App
+{
+    public class ColorQualityLimitTemplateModule : RamphastosModule
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using Selratia.Domain.Interfaces.Biz.AppState;
+using Selratia.Domain.Interfaces.Concerns;
+using Selratia.Framework.DependencyInjection;
+using Selratia.Framework.Interfaces;
+using Selratia.Ui.Interfaces;
+using ObriLin.Core.Routing;
+
+namespace Selratia.Ui.WebMatching.ViewModels;
+
+[RamphastosRouting("ink-match-leftover")]
+public class InkMatchLeftoverViewModel(
+    IObjectFactory objectFactory,
+    ISessionService sessionService,
+    ITargetOrSubstrateAveragingViewModelProvider targetOrSubstrateAveragingViewModelProvider,
+    IColibriLogger logger,
+    IColibriSessionIdProvider colibriSessionIdProvider)
+    : WebMatchingViewModel(objectFactory, sessionService, targetOrSubstrateAveragingViewModelProvider, logger, colibriSessionIdProvider)
+{
+    /// <summary>
+    /// Appends the page path directly, so the configured frontend URL must end with a slash; a null
+    /// base URL stays null instead of becoming a bare path.
+    /// </summary>
+    public override string? ExternalUrl => base.ExternalUrl == null
+        ? null
+        : base.ExternalUrl + "leftovers";
+}

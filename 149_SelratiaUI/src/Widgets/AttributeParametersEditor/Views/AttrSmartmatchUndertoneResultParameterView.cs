@@ -1,0 +1,10 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.Widgets.AttributeParametersEditor.Views;
+
+/// <summary>
+/// View for ParametersSmartmatchUndertoneDelta, registered in AttributeParametersModule.
+/// </summary>
+public class AttrSmartmatchUndertoneResultParameterView : RamphastosView
+{
+}

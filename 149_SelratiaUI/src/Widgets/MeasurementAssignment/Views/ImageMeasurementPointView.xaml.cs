@@ -1,0 +1,14 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.Widgets.MeasurementAssignment.Views
+{
+    /// <summary>
+    /// Code-behind only; the layout lives in the XAML.
+    /// </summary>
+    public class ImageMeasurementPointView : RamphastosView
+    {
+        public ImageMeasurementPointView()
+        {
+        }
+    }
+}

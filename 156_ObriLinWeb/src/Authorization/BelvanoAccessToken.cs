@@ -1,0 +1,9 @@
+using ObriLin.Core;
+
+namespace ObriLin.Web.Authorization
+{
+    internal static class BelvanoAccessToken
+    {
+        internal const string NoAccessTokenSessionId = "NoAccessToken";
+    }
+}

@@ -1,0 +1,8 @@
+using System.Security.Claims;
+
+namespace ObriLin.Web.Authorization;
+
+public interface IClaimsIdentityProvider
+{
+    ClaimsPrincipal GetClaimsPrincipal();
+}

@@ -1,0 +1,11 @@
+namespace ObriLin.Web.Configuration
+{
+    public enum TransportProtocol
+    {
+        Any,
+        Websockets,
+        LongPolling,
+        ForeverFrame,
+        ServerSentEvents
+    }
+}

@@ -1,0 +1,4 @@
+namespace ObriLin.Web.DirectConnection.Events
+{
+    public delegate void UpdateViewModelEventHandler(object sender, UpdateViewModelEventArgs eventArgs);
+}

@@ -1,0 +1,4 @@
+namespace ObriLin.Web.Events
+{
+    public delegate void OpenViewRequestedEventHandler(object sender, OpenViewRequestedEventArgs eventArgs);
+}

@@ -1,0 +1,4 @@
+namespace ObriLin.Web.Events
+{
+    public delegate void SessionEventHandler(object sender, SessionEventArgs eventArgs);
+}

@@ -1,0 +1,4 @@
+namespace ObriLin.Web.Events
+{
+    public delegate void SessionIdChangedEventHandler(object sender, SessionIdChangeEventArgs eventArgs);
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using ObriLin.Core;
+using ObriLin.Core.Files;
+using ObriLin.Core.Logging;
+
+namespace ObriLin.Web.Extensions
+{
+    static class BelvanoWindowModelExtensions
+    {
+        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(BelvanoWindowModelExtensions));
+
+        internal static void AddAuthenticationResources(this BelvanoWindowModel windowModel)
+        {
+            // Only adds files when the configured handler has any, leaving the window model
+            // unchanged otherwise.
+            if (BelvanoWebConfig.AuthenticationHandler.AuthenticationResources.Count > 0)
+            {
+                if (Logger.IsDebugEnabled())
+                {
+                    Logger.Debug($"Adding authentication resources for window-model type={windowModel.ApplicationModel.GetType()}");
+                }
+                windowModel.AdditionalFiles.AddRange(BelvanoWebConfig.AuthenticationHandler.AuthenticationResources);
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using ObriLin.Core;
+using ObriLin.Core.Threading;
+using ObriLin.Web.Session;
+
+namespace ObriLin.Web
+{
+    public interface IRemoteController : IBelvanoController, IDisposable, IHasWindowModel
+    {
+
+        string SessionId { get; }
+
+        string LastRoute { get; set; }
+
+        BelvanoExecutionContextInfo ExecutionContextInfo { get; }
+
+        string WindowId { get; }
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace ObriLin.Web
+{
+    internal interface IRemoteControllerInternal : IRemoteController
+    {
+        void UpdateSessionId(string newId);
+    }
+}

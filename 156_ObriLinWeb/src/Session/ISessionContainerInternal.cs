@@ -1,0 +1,26 @@
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.SignalR;
+using ObriLin.Core.Threading;
+using ObriLin.Web.SessionExecution;
+using ObriLin.Web.Throttling;
+
+namespace ObriLin.Web.Session
+{
+    /// <summary>
+    /// A session is a container that holds all information about a belvano application session.
+    /// </summary>
+    internal interface ISessionContainerInternal : ISessionContainer
+    {
+        void UpdateSessionId(string newId);
+
+        BelvanoExecutionContextInfo ExecutionContextInfo { get; set; }
+
+        object ExecutionContextInfoLock { get; }
+
+        bool TryRemoveWindow(string windowId);
+
+        ServerToClientExecutionCache ServerToClientExecutionCache { get; }
+
+        Task<bool> NeedToCacheExecution(SingleExecutionPerSession singleExecution, BelvanoWebViewClient webViewClient, IHubContext<BelvanoHub> hubContext);
+    }
+}

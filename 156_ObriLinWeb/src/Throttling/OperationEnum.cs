@@ -1,0 +1,14 @@
+namespace ObriLin.Web.Throttling
+{
+    public enum OperationEnum
+    {
+        StartApplication,
+        ApplyClientDiff,
+        ApplyPartialClientDiff,
+        ExecuteCommand,
+        UpdateRoutingUrlFromClient,
+        RequestResync,
+        ReturnHtmlDomSnapShot,
+        UpdateHasFocus
+    }
+}

@@ -1,0 +1,4 @@
+namespace ObriLin.Web.Throttling
+{
+    public delegate void OperationIntendedEventHandler(object sender, OperationIntendedEventArgs operationIntendedEventArgs);
+}

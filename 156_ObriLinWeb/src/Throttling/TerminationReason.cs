@@ -1,0 +1,9 @@
+namespace ObriLin.Web.Throttling
+{
+    internal enum TerminationReason
+    {
+        TooManyWaitingOperations,
+        CouldNotAcquireSemaphoreWithinTimespan,
+        OperationCanceledWhileWaitingForSemaphore
+    }
+}

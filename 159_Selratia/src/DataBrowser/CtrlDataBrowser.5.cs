@@ -1,0 +1,706 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+using System.Threading;
+using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Biz;
+using Selratia.Biz.Datalayer;
+using Selratia.Biz.DataSet;
+using Selratia.Biz.Exceptions;
+using Selratia.Biz.Interfaces;
+using Selratia.Biz.LocalSettings.Windows;
+using Selratia.BusinessLayer;
+using Selratia.BusinessObject;
+using Selratia.Data;
+using Selratia.Data.DataBrowser;
+using Selratia.Domain;
+using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Constants;
+using Selratia.Domain.Interfaces;
+using Selratia.Domain.Interfaces.Biz.AppState;
+using Colibri.Extensions;
+using Selratia.Framework;
+using Selratia.Framework.Architecture;
+using Selratia.Framework.Architecture.ChecksumCalculation;
+using Selratia.Framework.Architecture.Database;
+using Selratia.Framework.Architecture.Database.ColibriConnectionProvider;
+using Selratia.Framework.Architecture.Database.ColibriConnectionProvider.DatabaseWaiter.Interface;
+using Selratia.Framework.Architecture.Handlers;
+using Selratia.Framework.Architecture.ObjectModel;
+using Selratia.Framework.Architecture.ObjectModel.DOM;
+using Selratia.Framework.Architecture.ObjectModel.Exceptions;
+using Selratia.Framework.Tracing.Log;
+using Selratia.Framework.Utilities;
+using Selratia.Framework.Utilities.Activities;
+using Selratia.Framework.Windows;
+using Selratia.Framework.Windows.Utilities;
+using Colibri.OpenFolders;
+using Selratia.Permissions;
+using Selratia.Startup.Common.Abstractions;
+using Selratia.Startup.Common.Abstractions.Setting;
+using Selratia.Ui.Message.Windows;
+using Selratia.Ui.Validators;
+using C21.Windows.ArchitectureWindows;
+using C21.Windows.ArchitectureWindows.CommonBase;
+using C21.Windows.ArchitectureWindows.CommonBase.CommonWindows;
+using C21.Windows.ArchitectureWindows.CommonBase.CommonWindows.PreProcessor;
+using C21.Windows.ArchitectureWindows.CommonBase.CommonWindows.ToolWindow;
+using C5;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Base.ViewInfo;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.Layout;
+using Microsoft.ApplicationBlocks.UIProcess;
+using LocalFolder = Colibri.OpenFolders.LocalFolder;
+using TreeNodeType = Selratia.Biz.Interfaces.TreeNodeType;
+
+namespace Selratia.DataBrowser;
+
+public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, IDataBrowser, System.ComponentModel.ISupportInitialize
+{
+	private void DetailWorkerDoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+	{
+		try
+		{
+			Log?.Debug("DetailWorker_DoWork started");
+			SetCurrentThreadName("DetailWorker " + DateTime.Now);
+			Thread.CurrentThread.Priority = ThreadPriority.BelowNormal;
+			// Waits before any work so UI-thread calls below do not run before the main thread is
+			// ready.
+			WaitOnMainThreadReady();
+			Selratia.DataBrowser.DetailView.DetailViewControl newDetailViewControl = (Selratia.DataBrowser.DetailView.DetailViewControl)e.Argument;
+			// A null argument means there is nothing to show, so the details are hidden.
+			if (newDetailViewControl != null)
+			{
+				try
+				{
+					if (!OperationCancelled(sender, e))
+					{
+						// Init runs on the dispatcher thread because it builds controls; the
+						// worker only decides whether to keep the result.
+						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(new Action(delegate
+						{
+							newDetailViewControl.Init();
+						}));
+						// Cancellation is checked again after Init, since a newer request may have
+						// started while Init ran.
+						if (!OperationCancelled(sender, e))
+						{
+							// Published only when not cancelled; a cancelled or failed control is
+							// disposed here and never shown.
+							detailViewControl = newDetailViewControl;
+							TryInvoke(new EventHandler(OnDetailChanged));
+						}
+						else
+						{
+							newDetailViewControl.Dispose();
+						}
+					}
+					else
+					{
+						newDetailViewControl.Dispose();
+					}
+				}
+				catch (Exception)
+				{
+					newDetailViewControl.Dispose();
+					HideDetails();
+				}
+			}
+			else
+			{
+				HideDetails();
+			}
+			Log?.Debug("DetailWorker_DoWork Done");
+		}
+		catch (Exception exc)
+		{
+			Selratia.Ui.Message.Windows.MessageBoxHelper.Instance.FatalError(exc);
+		}
+	}
+
+	private void FolderWorkerDoWork(object sender, System.ComponentModel.DoWorkEventArgs eventArgs)
+	{
+		try
+		{
+			Log?.Debug("FolderWorker DoWork started");
+			SetCurrentThreadName("FolderBackingWorker");
+			WaitOnMainThreadReady();
+			TryInvoke(new EventHandler(OnDatabaseWorkBegin));
+			// The result is kept in a field and applied to the tree only in the completed handler.
+			folderBo = Selratia.Data.DataBrowser.Folders.GetFolders(folderTypes);
+			Log?.Debug("FolderWorker Done");
+		}
+		catch (Exception e)
+		{
+			Selratia.Ui.Message.Windows.MessageBoxHelper.Instance.FatalError(e);
+		}
+		finally
+		{
+			// Runs even when loading throws, so every begin notification is matched by an end
+			// notification.
+			TryInvoke(new EventHandler(OnDatabaseWorkEnd));
+		}
+	}
+
+	private void FolderWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs eventArgs)
+	{
+		// Completion can arrive after the control was closed; touching the tree then would fail.
+		if (base.IsDisposed)
+		{
+			return;
+		}
+		// Null when loading failed or has not produced a result; the tree is then left as it was.
+		if (folderBo == null)
+		{
+			return;
+		}
+		// Raised while the root nodes are rebuilt, so handlers can tell tree changes made by this
+		// rebuild apart from user selection.
+		onInit++;
+		// All root rebuilds, the selection and the scroll run inside one BeginUpdate/EndUpdate
+		// pair, so the tree repaints once at the end.
+		treeDb.BeginUpdate();
+		// Deleted folders are dropped before any root is filled, so no root shows them.
+		folderBo.RemoveDeletedFolders();
+		// Only the folder types this browser was set up with are filled; other roots keep their
+		// previous content.
+		foreach (FolderType folderType in folderTypes)
+		{
+			switch (folderType)
+			{
+				case FolderType.ColorantSet:
+					rootColorantSets.Init(folderBo);
+					break;
+				case FolderType.Backing:
+					rootBackings.Init(folderBo);
+					break;
+				case FolderType.CalibrationBacking:
+					rootCalibrationBackings.Init(folderBo);
+					break;
+				case FolderType.Catalog:
+					rootCatalogs.Init(folderBo);
+					break;
+				case FolderType.Result:
+					rootRecipes.Init(folderBo);
+					break;
+				case FolderType.Template:
+					rootTemplates.Init(folderBo);
+					break;
+				case FolderType.Standard:
+					rootStandards.Init(folderBo);
+					break;
+				case FolderType.Can:
+					rootCans.Init(folderBo);
+					break;
+				case FolderType.ProductionData:
+					rootProductionData.Init(folderBo);
+					break;
+				case FolderType.QcMethod:
+					rootQcMethod.Init(folderBo);
+					break;
+				case FolderType.QcJob:
+					rootQcJob.Init(folderBo);
+					break;
+				case FolderType.StandardTemplate:
+					rootStandardTemplate.Init(folderBo);
+					break;
+				case FolderType.ReportTemplate:
+					rootReportTemplate.Init(folderBo);
+					break;
+				case FolderType.ProductTemplate:
+					rootProductTemplate.Init(folderBo);
+					break;
+			}
+		}
+		onInit--;
+		// A folder that was just pasted takes priority over the remembered selection and is used
+		// only once.
+		if (pastedFolderRow != null)
+		{
+			SelectedTreeItem = pastedFolderRow;
+			pastedFolderRow = null;
+		}
+		else
+		{
+			SelectRememberedFolder();
+		}
+		ScrollToSelectedTreeItem();
+		treeDb.EndUpdate();
+	}
+
+	private void CalibrationBackingWorkerDoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+	{
+		try
+		{
+			Log?.Debug("CalibrationBackingWorker DoWork started");
+			SetCurrentThreadName("CalibrationBackingWorker");
+			WaitOnMainThreadReady();
+			TryInvoke(new EventHandler(OnDatabaseWorkBegin));
+			ColibriNode node = (ColibriNode)e.Argument;
+			// The root node has no folder of its own, so nothing is loaded for it and the list
+			// keeps its content.
+			if (!node.IsRoot)
+			{
+				// Samples with lifecycle statuses in the default exclusion list are not loaded.
+				SampleBO samplesByFolder = Selratia.BusinessLayer.Samples.GetSamplesByFolder(node.OID, SampleLifeCycleStatus.DefaultExcludeSampleLifeCycleStatusList());
+				// A result whose request was cancelled is discarded so it cannot replace a newer
+				// list.
+				if (!OperationCancelled(sender, e))
+				{
+					actualCalibrationBackingObjectsList = samplesByFolder;
+					TryInvoke(new EventHandler(OnCalibrationBackingObjectsChanged));
+				}
+			}
+			Log?.Debug("CalibrationBackingWorker Done");
+		}
+		catch (Exception exc)
+		{
+			Selratia.Ui.Message.Windows.MessageBoxHelper.Instance.FatalError(exc);
+		}
+		finally
+		{
+			TryInvoke(new EventHandler(OnDatabaseWorkEnd));
+		}
+	}
+
+	private void SelectRememberedFolder()
+	{
+		// An explicitly requested folder wins over the remembered one.
+		if (!folderToSelect.HasValue)
+		{
+			// With no usable folder type, the type whose folder was selected most recently among
+			// this browser's types is chosen. Example: stamps 09:00 and 10:30 pick the second
+			// type.
+			if (folderTypeToSelect == FolderType.Unknown || !folderTypes.Contains(folderTypeToSelect))
+			{
+				// Start below every real stamp so any recorded selection beats it; if none was
+				// recorded the type stays unchanged.
+				DateTime result2 = DateTime.MinValue;
+				foreach (FolderType item in folderTypes)
+				{
+					DateTime lastSelectedFolderTimeStamp = OpenFoldersKeeper.Instance.GetLastSelectedFolderTimeStamp(item);
+					if (lastSelectedFolderTimeStamp.CompareTo(result2) > 0)
+					{
+						result2 = lastSelectedFolderTimeStamp;
+						folderTypeToSelect = item;
+					}
+				}
+			}
+			Guid lastSelectedFolder = OpenFoldersKeeper.Instance.GetLastSelectedFolder(folderTypeToSelect);
+			// An empty id means no folder was remembered for this type, so no selection is made.
+			if (!(lastSelectedFolder == Guid.Empty))
+			{
+				SelectFolderInTree(folderTypeToSelect, lastSelectedFolder);
+			}
+		}
+		else
+		{
+			SelectFolderInTree(folderTypeToSelect, folderToSelect.Value);
+		}
+	}
+
+	private void ScrollToSelectedTreeItem()
+	{
+		// Nothing to scroll to when no node is selected, for example after no folder was
+		// remembered.
+		if (treeDb.SelectedNode != null)
+		{
+			treeDb.SelectedNode.EnsureVisible();
+		}
+	}
+
+	private void OnSpectroObjectsChanged(object sender, EventArgs e)
+	{
+		SetSampleDataSouce(actualSpectroObjectsList);
+	}
+
+	private void OnStandardObjectsChanged(object sender, EventArgs e)
+	{
+		SetSampleDataSouce(actualStandardObjectsList);
+	}
+
+	private void OnCatalogObjectsChanged(object sender, EventArgs e)
+	{
+		SetSampleDataSouce(actualCatalogObjectsList);
+	}
+
+	private void LoadDisplaySettings()
+	{
+		LoadDisplaySettings(currentTreeNode.FolderType);
+	}
+
+	private void LoadDisplaySettings(FolderType folderType)
+	{
+		// Reset on every load; the checks below clear it again if the stored settings do not match
+		// the current grid.
+		safeToSaveDisplaySettings = true;
+		// Missing settings for this folder type are first rebuilt from the defaults so there is
+		// something to restore.
+		if (!DataBrowserDisplaySettings.ContainsDataBrowserGrid(currentTreeNode.FolderType))
+		{
+			SetDefaultDisplaySettings();
+		}
+		DataBrowserGrid dataBrowserGridByFolderType = DataBrowserDisplaySettings.GetDataBrowserGridByFolderType(folderType);
+		SetColumnOptions();
+		// No stored grid for this folder type: column options are applied but visibility is left
+		// as reset by the defaults.
+		if (dataBrowserGridByFolderType == null)
+		{
+			return;
+		}
+		// Every column is hidden first; only columns named in the stored settings become visible
+		// again, in their stored order.
+		foreach (object item in gridObjectsList.Columns)
+		{
+			((GridColumn)item).Visible = false;
+		}
+		// Running position of each matched column; missing or duplicate names do not consume a
+		// slot, so the restored columns stay contiguous. Example: saved names A, X, B where X is
+		// missing give A at 0 and B at 1.
+		int num = 0;
+		// Saved order, not list order, decides the visible index assigned below.
+		dataBrowserGridByFolderType.SortColumnsByVisibleIndex();
+		// A lookup rather than a dictionary, so duplicate column names are counted and reported
+		// instead of throwing on insert.
+		System.Linq.ILookup<string, GridColumn> lookup = System.Linq.Enumerable.ToLookup(gridObjectsList.Columns, (GridColumn x) => x.Name);
+		foreach (DataBrowserGridColumn dataBrowserGridColumn in dataBrowserGridByFolderType.DataBrowserGridColumns)
+		{
+			string name = dataBrowserGridColumn.Name;
+			if (!lookup.Contains(name))
+			{
+				// Any unresolved saved name blocks saving for this folder type, so the stored list
+				// is not overwritten by a grid that could not show it as saved.
+				safeToSaveDisplaySettings = false;
+				Log?.Warn("Column named " + name + " in column display settings was not found");
+				continue;
+			}
+			IEnumerable<GridColumn> gridColumns = lookup[name];
+			int num2 = System.Linq.Enumerable.Count(gridColumns);
+			if (num2 > 1)
+			{
+				// More than one grid column under the same name makes the match ambiguous, so the
+				// entry is skipped and saving is blocked as for a missing name.
+				safeToSaveDisplaySettings = false;
+				Log?.Warn($"Multiple columns ({num2}) with name {name}");
+				continue;
+			}
+			GridColumn gridColumn = System.Linq.Enumerable.Single(gridColumns);
+			gridColumn.VisibleIndex = num++;
+			gridColumn.Width = dataBrowserGridColumn.Width;
+		}
+	}
+
+	public void SetDispalySettings(FolderType folderType)
+	{
+		// Nothing is written while the last load found missing or duplicate columns, keeping the
+		// stored settings intact.
+		if (!safeToSaveDisplaySettings)
+		{
+			return;
+		}
+		if (!DataBrowserDisplaySettings.ContainsDataBrowserGrid(currentTreeNode.FolderType))
+		{
+			SetDefaultDisplaySettings();
+		}
+		DataBrowserGrid dataBrowserGridByFolderType = DataBrowserDisplaySettings.GetDataBrowserGridByFolderType(folderType);
+		List<DataBrowserGridColumn> list = new List<DataBrowserGridColumn>();
+		for (int i = 0; i < gridObjectsList.Columns.Count; i++)
+		{
+			if (gridObjectsList.Columns[i].Visible)
+			{
+				// Columns are taken in collection order, not visible order; the stored columns
+				// carry their own visible index.
+				list.Add(new DataBrowserGridColumn(gridObjectsList.Columns[i]));
+			}
+		}
+		// An empty visible list is never stored, so a grid with every column hidden keeps its
+		// previous settings.
+		if (dataBrowserGridByFolderType != null && list.Count > 0)
+		{
+			dataBrowserGridByFolderType.DataBrowserGridColumns = list;
+		}
+	}
+
+	private void SetDefaultDisplaySettings()
+	{
+		SetDefaultDisplaySettings(currentTreeNode.FolderType);
+	}
+
+	private void SetDefaultDisplaySettings(FolderType folderType)
+	{
+		// Defaults start from an all-hidden grid; what is shown comes only from the settings added
+		// below.
+		for (int i = 0; i < gridObjectsList.Columns.Count; i++)
+		{
+			gridObjectsList.Columns[i].Visible = false;
+		}
+		int num = 0;
+		DataBrowserGrid dataBrowserGrid = null;
+		FolderType tableType = FolderType.Unknown;
+		string title = "";
+		switch (folderType)
+		{
+			case FolderType.Result:
+				// Each branch deletes the stored grid for its type before adding a new one, so
+				// there is at most one grid per folder type.
+				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Result);
+				dataBrowserGrid = new DataBrowserGrid("Recipes", FolderType.Result);
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdResultSequence, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
+				// The last column takes the counter without incrementing; indexes run from 0 to
+				// one less than the column count.
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnRecipeType, num));
+				break;
+			case FolderType.Template:
+				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Template);
+				dataBrowserGrid = new DataBrowserGrid("Colormatch Template", FolderType.Template);
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num));
+				break;
+			case FolderType.QcJobFolder:
+			case FolderType.QcJob:
+				{
+					// Job and job folder share a layout but are stored under their own folder type
+					// and title.
+					tableType = ((folderType == FolderType.QcJob) ? FolderType.QcJob : FolderType.QcJobFolder);
+					title = ((folderType == FolderType.QcJob) ? "Job" : "QC Jobs");
+					DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(tableType);
+					dataBrowserGrid = new DataBrowserGrid(title, tableType);
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPassedFailed, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdUserName, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatusInfo, num));
+					break;
+				}
+			case FolderType.QcTemplate:
+			case FolderType.QcTemplateFolder:
+				{
+					tableType = ((folderType == FolderType.QcTemplateFolder) ? FolderType.QcTemplateFolder : FolderType.QcTemplate);
+					title = ((folderType == FolderType.QcTemplateFolder) ? "Qc Method" : "Job Template");
+					DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(tableType);
+					dataBrowserGrid = new DataBrowserGrid(title, tableType);
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdUserName, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatusInfo, num));
+					break;
+				}
+			case FolderType.Standard:
+			case FolderType.Catalog:
+			case FolderType.StandardTemplate:
+			case FolderType.SpectroMeter:
+				{
+					switch (folderType)
+					{
+						case FolderType.SpectroMeter:
+							tableType = FolderType.SpectroMeter;
+							title = "SpectroMeter";
+							break;
+						case FolderType.Catalog:
+							tableType = FolderType.Catalog;
+							title = "Catalogs";
+							break;
+						case FolderType.Standard:
+							tableType = FolderType.Standard;
+							title = "Standards";
+							break;
+						case FolderType.StandardTemplate:
+							tableType = FolderType.StandardTemplate;
+							title = "Standard Templates";
+							break;
+					}
+					DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(tableType);
+					dataBrowserGrid = new DataBrowserGrid(title, tableType);
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatus, num));
+					break;
+				}
+			case FolderType.ReportTemplate:
+				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ReportTemplate);
+				dataBrowserGrid = new DataBrowserGrid("Report Templates", FolderType.ReportTemplate);
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnReportType, num));
+				break;
+			case FolderType.Backing:
+			case FolderType.CalibrationBacking:
+				{
+					tableType = ((folderType == FolderType.Backing) ? FolderType.Backing : FolderType.CalibrationBacking);
+					title = ((folderType == FolderType.Backing) ? "Substrate" : "Calibration Substrate");
+					DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(tableType);
+					dataBrowserGrid = new DataBrowserGrid(title, tableType);
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdBackingTechnology, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatus, num));
+					break;
+				}
+			case FolderType.Brand:
+				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Brand);
+				dataBrowserGrid = new DataBrowserGrid("Brands", FolderType.Brand);
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num));
+				break;
+			case FolderType.Can:
+				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Can);
+				dataBrowserGrid = new DataBrowserGrid("Cans", FolderType.Can);
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPrefilledAmount, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdTotalAmount, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantSetName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPrefilledName, num));
+				break;
+			case FolderType.ProductionData:
+				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ProductionData);
+				dataBrowserGrid = new DataBrowserGrid("Produced", FolderType.ProductionData);
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdRecipeName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdProducedDate, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColibriUser, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdNumberOfCansString, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdCanName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdRealTotalAmount, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdMachineName, num));
+				break;
+			case FolderType.ColorantSet:
+				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ColorantSet);
+				dataBrowserGrid = new DataBrowserGrid("Colorant Set", FolderType.ColorantSet);
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnMemo, num));
+				break;
+			case FolderType.ProductTemplate:
+				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ProductTemplate);
+				dataBrowserGrid = new DataBrowserGrid("Product Templates", FolderType.ProductTemplate);
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num));
+				break;
+		}
+		// Folder types without a branch add nothing, so they keep no stored settings.
+		if (dataBrowserGrid != null)
+		{
+			DataBrowserDisplaySettings.AddDataBrowserGrid(dataBrowserGrid);
+		}
+	}
+
+	private void SetColumnOptions()
+	{
+		List<GridColumn> list = new List<GridColumn>();
+		// Custom property columns are allowed in addition to the fixed columns of each folder
+		// type.
+		CustomPropertiesType customPropertiesType = FolderImpl.ContainingCustomPropertiesType(currentTreeNode.FolderType);
+		ISet<string> set = new HashSet<string>();
+		if (customPropertiesType != CustomPropertiesType.NONE)
+		{
+			IEnumerator<ICustomPropertyType> customPropertyTypeEnumForTable = ColibriBusinessObjectFactory.GetCustomPropertyTypeEnumForTable(customPropertiesType);
+			while (customPropertyTypeEnumForTable.MoveNext())
+			{
+				ICustomPropertyType current = customPropertyTypeEnumForTable.Current;
+				set.Add(current.ID);
+			}
+		}
+		foreach (GridColumn column in gridObjectsList.Columns)
+		{
+			// All columns start locked and hidden from the customization form; only columns
+			// allowed for this folder type are opened again below.
+			column.OptionsColumn.AllowMove = false;
+			column.OptionsColumn.ShowInCustomizationForm = false;
+			if (set.Contains(column.Name))
+			{
+				list.Add(column);
+			}
+		}
+		// The name column is editable only for recipes and only for users with recipe write
+		// permission; every other folder type leaves it read-only.
+		bool flag = false;
+		switch (currentTreeNode.FolderType)
+		{
+			case FolderType.Result:
+				flag = ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeW);
+				list.AddRange(new GridColumn[] { gridColumnMemo, grdModificationDate, grdResultSequence, gridColumnA, gridColumnB, gridColumnC, gridColumnH, gridColumnL, grdColibriUser, gridColumnDE, gridColumnDL, gridColumnDa, gridColumnDb, gridColumnDC, gridColumnDH, grdResultCode, gridColumnAbsoluteCost, gridColumnNormalizedCost, gridColumnRelativeCost, grdName, grdColorantsetName2, gridColumnRecipeType, gridColumnMi1, gridColumnMi2, gridColumnTargetContrast, gridColumnRecipeContrast, gridColumnDeltaContrast });
+				break;
+			case FolderType.Template:
+				list.AddRange(new GridColumn[] { gridColumnMemo, grdName, grdModificationDate, grdColibriUser, grdResultCode, gridColumnRecipeType });
+				break;
+			case FolderType.QcJob:
+			case FolderType.QcJobFolder:
+				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatusInfo, grdName, grdModificationDate, grdCreationDate, grdPassedFailed, grdUserName, gridColumnID });
+				break;
+			case FolderType.QcTemplate:
+			case FolderType.QcTemplateFolder:
+				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatusInfo, grdName, grdModificationDate, grdCreationDate, grdUserName, gridColumnID });
+				break;
+			case FolderType.Standard:
+			case FolderType.Catalog:
+			case FolderType.StandardTemplate:
+			case FolderType.SpectroMeter:
+				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatus, grdName, grdModificationDate, grdCreationDate, gridColumnA, gridColumnB, gridColumnC, gridColumnH, gridColumnL, gridColumnID, gridColumnSampleCode, gridColumnContrast });
+				break;
+			case FolderType.ReportTemplate:
+				list.AddRange(new GridColumn[] { grdName, gridColumnReportType });
+				break;
+			case FolderType.Backing:
+			case FolderType.CalibrationBacking:
+				list.AddRange(new GridColumn[] { grdName, gridColumnStatus, grdModificationDate, grdCreationDate, grdBackingTechnology });
+				break;
+			case FolderType.Brand:
+				list.AddRange(new GridColumn[] { grdName, grdModificationDate, grdCreationDate, gridColumnID });
+				break;
+			case FolderType.Can:
+				list.AddRange(new GridColumn[] { grdName, grdPrefilledAmount, grdTotalAmount, grdColorantSetName, grdPrefilledName });
+				break;
+			case FolderType.ProductionData:
+				list.AddRange(new GridColumn[] { grdRecipeName, grdColorantsetName2, grdProducedDate, grdColibriUser, grdNumberOfCansString, grdCanName, grdRealTotalAmount, grdMachineName });
+				break;
+			case FolderType.ColorantSet:
+				list.AddRange(new GridColumn[] { grdName, gridColumnMemo });
+				break;
+		}
+		grdName.OptionsColumn.AllowFocus = flag;
+		grdName.OptionsColumn.AllowEdit = flag;
+		grdName.OptionsColumn.ReadOnly = !flag;
+		DataBrowserGrid dataBrowserGridByFolderType = DataBrowserDisplaySettings.GetDataBrowserGridByFolderType(currentTreeNode.FolderType);
+		foreach (GridColumn item in list)
+		{
+			item.OptionsColumn.AllowMove = true;
+			item.OptionsColumn.ShowInCustomizationForm = true;
+			// Stored widths are applied to allowed columns; columns not in the stored settings
+			// keep their current width.
+			foreach (DataBrowserGridColumn dataBrowserGridColumn in dataBrowserGridByFolderType.DataBrowserGridColumns)
+			{
+				if (!(item.Name == dataBrowserGridColumn.Name))
+				{
+					continue;
+				}
+				item.Width = dataBrowserGridColumn.Width;
+				break;
+			}
+		}
+	}
+
+	private void ShowHideCustomProperties()
+	{
+		ShowHideCustomProperties(null);
+	}
+}

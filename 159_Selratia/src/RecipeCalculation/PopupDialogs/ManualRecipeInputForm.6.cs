@@ -1,0 +1,23 @@
+using Selratia.Controls.UI;
+using Selratia.Domain.Abstractions;
+using Selratia.Framework.Interfaces;
+
+namespace Selratia.RecipeCalculation.PopupDialogs
+{
+    public partial class ManualRecipeInputForm : RootForm2    
+    {
+        /// <summary>
+        /// Resolved once for the type; stays null if no object factory exists, so log calls need
+        /// null checks.
+        /// </summary>
+        private static readonly ISelratiaLogger Log = Factory.ServiceLocator.ObjectFactory?.Create<ISelratiaLogger>();
+
+        private enum Buttons
+        {
+            None = 0,
+            CalcThickness = 1,
+            Predict = 2,
+            Match = 3
+        }
+    }
+}

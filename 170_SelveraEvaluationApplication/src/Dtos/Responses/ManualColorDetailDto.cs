@@ -1,0 +1,21 @@
+using Selvera.Evaluation.Application.Dtos.Responses;
+
+namespace Selvera.Evaluation.Application.Dtos.Responses
+{
+    /// <summary>
+    /// Detail view of a manual (target) color.
+    /// </summary>
+    public record ManualColorDetailDto(
+        Guid? Id,
+        string? Name,
+        ColorRgbDto? Rgb,
+        IReadOnlyList<ColorCoordinatesDto> Coordinates,
+        IReadOnlyList<ToleranceLimitDto> ToleranceLimits,
+        MeasurementConditionsDto? StandardConditions,
+        MeasurementConditionsDto? JobConditions,
+        IReadOnlyList<SpectralDataDto> Spectra,
+        double? Gloss60,
+        double? SurfaceTemperature,
+        double? AmbientTemperature,
+        string? Notes);
+}

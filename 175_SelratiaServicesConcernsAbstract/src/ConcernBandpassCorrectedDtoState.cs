@@ -1,0 +1,8 @@
+namespace Selratia.Services.Concerns.Abstractions.DTOs;
+
+public enum ConcernBandpassCorrectedDtoState
+{
+    Unknown,
+    NotCorrected,
+    Corrected,
+}

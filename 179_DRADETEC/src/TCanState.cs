@@ -1,0 +1,14 @@
+namespace DRADETEC
+{
+    /// <summary>
+    /// CanStateNotSupported lets equipment report that presence cannot be sensed, distinct from
+    /// CanAbsent.
+    /// </summary>
+    [System.Runtime.InteropServices.Guid("0241F19D-563F-4D74-DORRORO9-2720C8C5476E")]
+    public enum TCanState : int
+    {
+        CanAbsent = 0,
+        CanPresent = 1,
+        CanStateNotSupported = 2
+    }
+}

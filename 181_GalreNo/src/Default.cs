@@ -1,0 +1,9 @@
+using System;
+
+namespace GalreNo
+{
+	public static class Default
+	{
+		public static DateTime LastCalibrationDate => DateTime.MinValue;
+	}
+}

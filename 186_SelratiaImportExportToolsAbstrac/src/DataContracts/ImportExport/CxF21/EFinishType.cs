@@ -1,0 +1,22 @@
+using System.CodeDom.Compiler;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF21
+{
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://colorexchangeformat.com/v2")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    public enum EFinishType {
+        
+        /// <remarks/>
+        Finish_Coated,
+        
+        /// <remarks/>
+        Finish_Uncoated,
+        
+        /// <remarks/>
+        Finish_Matte,
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3
+{
+    [Serializable]
+    [GeneratedCode("xsd", "4.8.3928.0")]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    [XmlType(AnonymousType = true, Namespace = "http://colorexchangeformat.com/CxF3-core")]
+    [XmlRoot(Namespace = "http://colorexchangeformat.com/CxF3-core", IsNullable = false)]
+    public class ColorHSL
+    {
+        private double hueField;
+        private double saturationField;
+        private double lightnessField;
+        private string nameField;
+        private string colorSpecificationField;
+
+        public double Hue
+        {
+            get { return hueField; }
+            set { hueField = value; }
+        }
+
+        public double Saturation
+        {
+            get { return saturationField; }
+            set { saturationField = value; }
+        }
+
+        public double Lightness
+        {
+            get { return lightnessField; }
+            set { lightnessField = value; }
+        }
+
+        [XmlAttribute]
+        public string Name
+        {
+            get { return nameField; }
+            set { nameField = value; }
+        }
+
+        [XmlAttribute(DataType = "NCName")]
+        public string ColorSpecification
+        {
+            get { return colorSpecificationField; }
+            set { colorSpecificationField = value; }
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3
+{
+    [Serializable]
+    [GeneratedCode("xsd", "4.8.3928.0")]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    [XmlType(AnonymousType = true, Namespace = "http://colorexchangeformat.com/CxF3-core")]
+    [XmlRoot(Namespace = "http://colorexchangeformat.com/CxF3-core", IsNullable = false)]
+    public class DeltaCustom
+    {
+        private CustomDeltaType[] deltaValueField;
+        private string nameField;
+        private string colorSpecificationField;
+        private string standardRefField;
+
+        [XmlElement("DeltaValue")]
+        public CustomDeltaType[] DeltaValue
+        {
+            get { return deltaValueField; }
+            set { deltaValueField = value; }
+        }
+
+        [XmlAttribute]
+        public string Name
+        {
+            get { return nameField; }
+            set { nameField = value; }
+        }
+
+        [XmlAttribute(DataType = "NCName")]
+        public string ColorSpecification
+        {
+            get { return colorSpecificationField; }
+            set { colorSpecificationField = value; }
+        }
+
+        [XmlAttribute(DataType = "NCName")]
+        public string StandardRef
+        {
+            get { return standardRefField; }
+            set { standardRefField = value; }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.CodeDom.Compiler;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3
+{
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://colorexchangeformat.com/CxF3-core")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    public enum EDeviceIlluminationType {
+        M0_Incandescent,
+        M1_Daylight,
+        M2_UVExcluded,
+        M3_Polarized,
+        Flash,
+        LED,
+        Ambient,
+        Custom,
+    }
+}

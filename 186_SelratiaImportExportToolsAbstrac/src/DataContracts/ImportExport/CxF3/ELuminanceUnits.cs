@@ -1,0 +1,24 @@
+using System.CodeDom.Compiler;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3
+{
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://colorexchangeformat.com/CxF3-core")]
+    [System.Xml.Serialization.XmlRootAttribute("LuminanceUnitsType", Namespace="http://colorexchangeformat.com/CxF3-core", IsNullable=false)]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    public enum ELuminanceUnits {
+        normalized,
+        fL,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("cd/ft2")]
+        cdft2,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("cd/m2")]
+        cdm2,
+    }
+}

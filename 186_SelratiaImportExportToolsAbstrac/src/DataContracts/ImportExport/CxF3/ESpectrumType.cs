@@ -1,0 +1,22 @@
+using System.CodeDom.Compiler;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3
+{
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://colorexchangeformat.com/CxF3-core")]
+    [System.Xml.Serialization.XmlRootAttribute("MeasurementType", Namespace="http://colorexchangeformat.com/CxF3-core", IsNullable=false)]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    public enum ESpectrumType {
+        Spectrum_Reflectance,
+        Spectrum_Transmittance,
+        Spectrum_TotalTransmittance,
+        Spectrum_Emissive,
+        Colorimetric_Reflectance,
+        Colorimetric_Transmittance,
+        Colorimetric_Emissive,
+        Spectrum_Custom,
+    }
+}

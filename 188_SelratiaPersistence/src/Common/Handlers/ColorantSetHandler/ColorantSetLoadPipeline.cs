@@ -1,0 +1,20 @@
+using Selratia.Domain.DbEntities.ColorantSetAggregate;
+using Selratia.Domain.Infrastructure.Persistence.Handlers;
+
+namespace Selratia.Persistence.Common.Handlers.ColorantSetHandler;
+
+/// <summary>
+/// Loads optical data first, then spectra, for each batch of colorant sets.
+/// </summary>
+public class ColorantSetLoadPipeline<TEntity> : GenericLoadPipeline<TEntity> where TEntity : ColorantSet
+{
+    public ColorantSetLoadPipeline(
+        LoadOpticalDataHandler<TEntity> loadOpticalDataHandler,
+        LoadSpectrumHandler<TEntity> loadSpectrumHandler
+    ) : base(new GenericHandler<TEntity>[]
+        {
+            loadOpticalDataHandler,
+            loadSpectrumHandler
+        })
+    { }
+}

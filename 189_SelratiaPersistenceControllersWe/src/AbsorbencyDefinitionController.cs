@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Selratia.Domain.DbEntities.ColorantSetAggregate;
+using Selratia.Domain.EntitySearchParameters;
+using Selratia.Domain.ExecutionContexts;
+using Selratia.Domain.Interfaces.Persistence.Repositories;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
+{
+    [Authorize]
+    [Route("api/[controller]")]
+    public class AbsorbencyDefinitionController : ControllerBase<AbsorbencyDefinition>
+    {
+        private readonly IAbsorbencyDefinitionRepository repository;
+
+        public AbsorbencyDefinitionController(IAbsorbencyDefinitionRepository repository) : base(repository)
+        {
+            this.repository = repository;
+        }
+
+        [HttpPost]
+        public async Task<IEnumerable<AbsorbencyDefinition>> Post([FromBody] AbsorbencyDefinitionFilterSet filter, CancellationToken cancellationToken)
+        {
+            using (new LoadSaveHandlersDisabledContext())
+            {
+                var result = await repository.GetByFilterAsync(filter, cancellationToken);
+                return result;
+            }
+        }
+
+        [HttpPost]
+        [Route("PostCount")]
+        public async Task<int> PostCountAsync([FromBody] AbsorbencyDefinitionFilterSet filter, CancellationToken cancellationToken)
+        {
+            using (new LoadSaveHandlersDisabledContext())
+            {
+                var numberOfRecords = await repository.CountAsync(filter, cancellationToken);
+                return numberOfRecords;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Selratia.Framework.DependencyInjection;
+
+namespace Selratia.Persistence.Controllers
+{
+    public class PersistenceControllerBindings : SelratiaDiBindings
+    {
+        public override void Register(IContainer diContainer)
+        {
+        }
+    }
+}

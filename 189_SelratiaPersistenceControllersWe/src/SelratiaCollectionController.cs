@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Selratia.Domain.DbEntities.Collection;
+using Selratia.Domain.EntitySearchParameters;
+using Selratia.Domain.ExecutionContexts;
+using Selratia.Domain.Interfaces.Persistence.Repositories;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
+{
+    [Authorize]
+    [Route("api/[controller]")]
+    public class SelratiaCollectionController : ControllerBase<SelratiaCollection>
+    {
+        private readonly ISelratiaCollectionRepository repository;
+
+        public SelratiaCollectionController(ISelratiaCollectionRepository repository) : base(repository)
+        {
+            this.repository = repository;
+        }
+
+
+        [HttpPost]
+        public async Task<IEnumerable<SelratiaCollection>> Post([FromBody] FilterSet filter, CancellationToken cancellationToken)
+        {
+            using (new LoadSaveHandlersDisabledContext())
+            {
+                var result = await repository.GetByFilterAsync(filter, cancellationToken);
+                return result;
+            }
+        }
+
+
+        [HttpPost]
+        [Route("PostCount")]
+        public async Task<int> PostCountAsync([FromBody] FilterSet filter, CancellationToken cancellationToken)
+        {
+            using (new LoadSaveHandlersDisabledContext())
+            {
+                var numberOfRecords = await repository.CountAsync(filter, cancellationToken);
+                return numberOfRecords;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using Selratia.Domain.Interfaces.C15;
+
+namespace C15.Biz.BrandMigration;
+
+public partial class DummyClassicBrandToBrandAndDesignConverter: IClassicBrandToBrandAndDesignConverter
+{
+}

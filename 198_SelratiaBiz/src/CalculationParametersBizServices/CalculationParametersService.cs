@@ -1,0 +1,10 @@
+using Selratia.Domain.Interfaces.Biz;
+
+namespace Selratia.Biz.CalculationParametersBizServices;
+
+/// <summary>
+/// Currently has no members.
+/// </summary>
+public class CalculationParametersService : ICalculationParametersService
+{
+}

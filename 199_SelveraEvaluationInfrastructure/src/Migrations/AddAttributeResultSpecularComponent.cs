@@ -1,0 +1,1743 @@
+using System;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using Selvera.Evaluation.Infrastructure.DbContext;
+
+#nullable disable
+
+namespace Selvera.Evaluation.Infrastructure.Migrations
+{
+    /// <inheritdoc />
+    [DbContext(typeof(EvaluationDbContext))]
+    [Migration("20261102093237_AddAttributeResultSpecularComponent")]
+    public class AddAttributeResultSpecularComponent : Migration
+    {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // The old three-column unique index is dropped first because the new index replaces it
+            // with a wider key. If the old one stayed, two results that differ only in
+            // SpecularComponent would still collide on the three shared columns.
+            migrationBuilder.DropIndex(
+                name: "IX_BatchMeasurementAttributeResults_BatchMeasurementId_AttributeTypeOid_IlluminantObserver",
+                table: "BatchMeasurementAttributeResults",
+                schema: "eval");
+
+            // Existing rows get NULL here because the column is nullable and has no default, so
+            // adding it needs no backfill. Values longer than 10 characters are rejected by SQL
+            // Server on write.
+            migrationBuilder.AddColumn<string>(
+                name: "SpecularComponent",
+                schema: "eval",
+                table: "BatchMeasurementAttributeResults",
+                type: "nvarchar(10)",
+                maxLength: 10,
+                nullable: true);
+
+            // Every row is NULL in the new column at this point, and the old index kept the first
+            // three columns unique. So this index can be built over existing data without a
+            // duplicate-key failure. SQL Server treats NULLs as equal in a unique index: per
+            // measurement, attribute type and illuminant/observer, only one row may have no
+            // specular component. The name is 108 characters, inside the 128-character identifier
+            // limit.
+            migrationBuilder.CreateIndex(
+                name: "IX_BatchMeasurementAttributeResults_BatchMeasurementId_AttributeTypeOid_IlluminantObserver_SpecularComponent",
+                schema: "eval",
+                table: "BatchMeasurementAttributeResults",
+                columns: new[] { "BatchMeasurementId", "AttributeTypeOid", "IlluminantObserver", "SpecularComponent" },
+                unique: true);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            // The four-column index must go before the column. SQL Server refuses to drop a column
+            // that an index still references.
+            migrationBuilder.DropIndex(
+                name: "IX_BatchMeasurementAttributeResults_BatchMeasurementId_AttributeTypeOid_IlluminantObserver_SpecularComponent",
+                table: "BatchMeasurementAttributeResults",
+                schema: "eval");
+
+            // Dropping the column discards any specular-component values that were stored.
+            migrationBuilder.DropColumn(
+                name: "SpecularComponent",
+                schema: "eval",
+                table: "BatchMeasurementAttributeResults");
+
+            // This only succeeds if no two remaining rows share the same measurement, attribute
+            // type and illuminant/observer. Rows that were distinct only by SpecularComponent
+            // become duplicates once that column is gone, and index creation then fails.
+            migrationBuilder.CreateIndex(
+                name: "IX_BatchMeasurementAttributeResults_BatchMeasurementId_AttributeTypeOid_IlluminantObserver",
+                schema: "eval",
+                table: "BatchMeasurementAttributeResults",
+                columns: new[] { "BatchMeasurementId", "AttributeTypeOid", "IlluminantObserver" },
+                unique: true);
+        }
+
+        /// <inheritdoc />
+        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        {
+#pragma warning disable 612, 618
+            // This method records the whole model as it stands after this step. EF compares it
+            // against later model changes to plan the next migration. It is not run against the
+            // database. The default schema "eval" matches the schema named on every table below.
+            modelBuilder
+                .HasDefaultSchema("eval")
+                .HasAnnotation("ProductVersion", "10.0.14")
+                .HasAnnotation("Relational:MaxIdentifierLength", 128);
+
+            // Integer keys and properties marked for value generation map to SQL Server IDENTITY
+            // columns unless configured otherwise.
+            SqlServerModelBuilderExtensions.UseIdentityColumns(modelBuilder);
+
+            // Scalar properties and keys for each entity come first. Ownership and relationships
+            // for the same entity are added in a second block further down, and both blocks
+            // configure the same entity type.
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.BatchAggregate.Batch", b =>
+            {
+                b.Property<Guid>("Id")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<DateTime>("CreationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("ExternalColorId")
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<Guid>("JobId")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<DateTime>("ModificationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<Guid>("TargetId")
+                    .HasColumnType("uniqueidentifier");
+
+                // Guid keys with ValueGeneratedOnAdd are filled by EF on insert when left unset,
+                // not by the database.
+                b.HasKey("Id");
+
+                // JobId and TargetId are indexed but no relationship to Job or TargetColor is
+                // declared for Batch here, so no foreign key constraint follows from this model.
+                b.HasIndex("JobId");
+
+                b.HasIndex("TargetId");
+
+                b.ToTable("Batches", "eval");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.ImportedColorAggregate.ImportedColor", b =>
+            {
+                b.Property<Guid>("Id")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<double?>("AmbientTemperature")
+                    .HasColumnType("float");
+
+                b.Property<string>("Aperture")
+                    .HasMaxLength(250)
+                    .HasColumnType("nvarchar(250)");
+
+                b.Property<string>("Area")
+                    .HasMaxLength(250)
+                    .HasColumnType("nvarchar(250)");
+
+                b.Property<bool?>("BandpassCorrected")
+                    .HasColumnType("bit");
+
+                b.Property<string>("ColorMeasurementType")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("Comment")
+                    .HasMaxLength(2000)
+                    .HasColumnType("nvarchar(2000)");
+
+                b.Property<DateTime>("CreationDate")
+                    .HasColumnType("datetime2");
+
+                // Required here, while the same-named column on Batches and TargetColors is
+                // optional.
+                b.Property<string>("ExternalColorId")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<Guid>("FileId")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<string>("FileName")
+                    .IsRequired()
+                    .HasMaxLength(512)
+                    .HasColumnType("nvarchar(512)");
+
+                b.Property<string>("FilterType")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("Geometry")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("GeometryType")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<double?>("Gloss")
+                    .HasColumnType("float");
+
+                b.Property<string>("InstrumentSerialNumber")
+                    .HasMaxLength(250)
+                    .HasColumnType("nvarchar(250)");
+
+                b.Property<string>("InstrumentType")
+                    .HasMaxLength(250)
+                    .HasColumnType("nvarchar(250)");
+
+                b.Property<Guid>("JobId")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<string>("MeasurementDeviceParams")
+                    .HasMaxLength(500)
+                    .HasColumnType("nvarchar(500)");
+
+                b.Property<DateTime>("ModificationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("Name")
+                    .IsRequired()
+                    .HasMaxLength(512)
+                    .HasColumnType("nvarchar(512)");
+
+                b.Property<string>("ReflectanceState")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("SampleType")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                // Capped at 10 characters. Longer format names fail on write.
+                b.Property<string>("SourceFormat")
+                    .IsRequired()
+                    .HasMaxLength(10)
+                    .HasColumnType("nvarchar(10)");
+
+                // Spectra is capped at 2000 characters, unlike the nvarchar(max) spectrum columns
+                // on measurements.
+                b.Property<string>("Spectra")
+                    .IsRequired()
+                    .HasMaxLength(2000)
+                    .HasColumnType("nvarchar(2000)");
+
+                // SpectralStart and SpectralStep are non-nullable ints, so every imported color
+                // must carry both.
+                b.Property<int>("SpectralStart")
+                    .HasColumnType("int");
+
+                b.Property<int>("SpectralStep")
+                    .HasColumnType("int");
+
+                b.Property<string>("Specular")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("StandardId")
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<bool?>("Status")
+                    .HasColumnType("bit");
+
+                b.Property<double?>("SurfaceTemperature")
+                    .HasColumnType("float");
+
+                b.Property<string>("UVContent")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("UVCutoff")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("UvFilter")
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("Viewing")
+                    .HasMaxLength(250)
+                    .HasColumnType("nvarchar(250)");
+
+                // ImportedColor has no index on JobId or FileId in this model.
+                b.HasKey("Id");
+
+                b.ToTable("ImportedColors", "eval");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobHistory", b =>
+            {
+                b.Property<Guid>("Id")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<DateTime>("ArchivedAtUtc")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("ArchivedBy")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<string>("ChangeType")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("CreatedBy")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                // Nullable here, while Job.CustomProperties is required, so a history row can hold
+                // NULL where the live job cannot.
+                b.Property<string>("CustomProperties")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<Guid>("FolderId")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<DateTime>("JobCreationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<int>("JobDisplayId")
+                    .HasColumnType("int");
+
+                b.Property<Guid>("JobId")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<bool>("JobLimitsOverrideTargetLimits")
+                    .HasColumnType("bit");
+
+                b.Property<DateTime>("JobModificationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("JobName")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<string>("JobStatus")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("JobType")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("LastModifiedBy")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<bool>("Locked")
+                    .HasColumnType("bit");
+
+                b.Property<string>("PassFailStrategy")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<int>("Version")
+                    .HasColumnType("int");
+
+                b.HasKey("Id");
+
+                // At most one history row per job and version. Writing the same version twice for
+                // a job fails.
+                b.HasIndex("JobId", "Version")
+                    .IsUnique();
+
+                b.ToTable("JobsHistory", "eval");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.JobAggregate.Job", b =>
+            {
+                b.Property<Guid>("Id")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<string>("CreatedBy")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<DateTime>("CreationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("CustomProperties")
+                    .IsRequired()
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<Guid>("FolderId")
+                    .HasColumnType("uniqueidentifier");
+
+                // JobDisplayId is a database IDENTITY, separate from the Guid key. SQL Server
+                // assigns it, so EF never sends a value on insert.
+                b.Property<int>("JobDisplayId")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("int")
+                    .HasColumnName("JobDisplayId");
+
+                SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("JobDisplayId"));
+
+                // With ValueGeneratedOnAdd and a default of false, EF leaves the column out of the
+                // insert when the property holds the CLR default, and the database default
+                // applies.
+                b.Property<bool>("JobLimitsOverrideTargetLimits")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("bit")
+                    .HasDefaultValue(false);
+
+                b.Property<string>("JobName")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<string>("JobStatus")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("JobType")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("LastModifiedBy")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<bool>("Locked")
+                    .HasColumnType("bit");
+
+                b.Property<DateTime>("ModificationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("PassFailStrategy")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                // Required, with a database default. An insert that leaves the property unset gets
+                // the column default instead of NULL.
+                b.Property<string>("TemplateName")
+                    .IsRequired()
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("nvarchar(255)")
+                    .HasMaxLength(255)
+                    .HasDefaultValue("");
+
+                b.HasKey("Id");
+
+                b.ToTable("Jobs", "eval");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.JobAggregate.TargetColor", b =>
+            {
+                b.Property<Guid>("Id")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<string>("ColorName")
+                    .IsRequired()
+                    .HasMaxLength(512)
+                    .HasColumnType("nvarchar(512)");
+
+                b.Property<DateTime>("CreationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("CustomProperties")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("ExternalColorId")
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.Property<Guid>("JobId")
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<DateTime>("ModificationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("Notes")
+                    .HasMaxLength(1024)
+                    .HasColumnType("nvarchar(1024)");
+
+                b.HasKey("Id");
+
+                b.HasIndex("JobId");
+
+                b.ToTable("TargetColors", "eval");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.TemplateAggregate.Template", b =>
+            {
+                b.Property<Guid>("Id")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("uniqueidentifier");
+
+                b.Property<DateTime>("CreationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("CustomProperties")
+                    .HasColumnType("nvarchar(max)");
+
+                b.Property<string>("Description")
+                    .HasMaxLength(1000)
+                    .HasColumnType("nvarchar(1000)");
+
+                // Same pattern as the job flag: unset means the database default of false.
+                b.Property<bool>("IsDefaultTemplate")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("bit")
+                    .HasDefaultValue(false);
+
+                b.Property<string>("JobType")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<DateTime>("ModificationDate")
+                    .HasColumnType("datetime2");
+
+                b.Property<string>("Name")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                // A second IDENTITY, on Templates. Like JobDisplayId it is generated by SQL
+                // Server.
+                b.Property<int>("TemplateDisplayId")
+                    .ValueGeneratedOnAdd()
+                    .HasColumnType("int")
+                    .HasColumnName("TemplateDisplayId");
+
+                SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("TemplateDisplayId"));
+
+                b.Property<string>("TemplateStatus")
+                    .IsRequired()
+                    .HasMaxLength(50)
+                    .HasColumnType("nvarchar(50)");
+
+                b.Property<string>("User")
+                    .IsRequired()
+                    .HasMaxLength(255)
+                    .HasColumnType("nvarchar(255)");
+
+                b.HasKey("Id");
+
+                // Not unique, so several templates may share a name. The index only speeds lookups
+                // by name.
+                b.HasIndex("Name")
+                    .HasDatabaseName("IX_Templates_Name");
+
+                b.ToTable("Templates", "eval");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.BatchAggregate.Batch", b =>
+            {
+                // Measurements are owned by Batch and live in their own table. They are saved and
+                // loaded through the batch, not as independent entities.
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.BatchAggregate.BatchMeasurement", "Measurements", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<double?>("AmbientTemperature")
+                        .HasColumnType("float");
+
+                    b1.Property<Guid>("BatchId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("ColorCoordinatesOverBlack")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("ColorCoordinatesOverWhite")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    // Defaults to false in the database when the property is left at its CLR
+                    // default on insert.
+                    b1.Property<bool>("Excluded")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("bit")
+                        .HasDefaultValue(false);
+
+                    b1.Property<double?>("Gloss")
+                        .HasColumnType("float");
+
+                    b1.Property<string>("InstrumentType")
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<string>("MeasurementDeviceParams")
+                        .HasMaxLength(500)
+                        .HasColumnType("nvarchar(500)");
+
+                    b1.Property<string>("Name")
+                        .IsRequired()
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    // When the status is left unset on insert, the database stores the literal
+                    // "None".
+                    b1.Property<string>("PassFailStatus")
+                        .IsRequired()
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("nvarchar(50)")
+                        .HasMaxLength(50)
+                        .HasDefaultValue("None");
+
+                    // Only the over-black spectrum and coordinates... the spectrum over black is
+                    // optional, while the over-white spectrum and both coordinate columns are
+                    // required.
+                    b1.Property<string>("ReflectanceSpectrumOverBlack")
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("ReflectanceSpectrumOverWhite")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<int>("SequenceNumber")
+                        .HasColumnType("int");
+
+                    b1.Property<string>("SerialNumber")
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<double?>("SurfaceTemperature")
+                        .HasColumnType("float");
+
+                    b1.Property<string>("Viewing")
+                        .HasMaxLength(250)
+                        .HasColumnType("nvarchar(250)");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("BatchId");
+
+                    b1.ToTable("BatchMeasurements", "eval");
+
+                    // BatchId is the owner link. A measurement cannot exist without its batch.
+                    b1.WithOwner()
+                        .HasForeignKey("BatchId");
+
+                    // Attribute results are owned one level deeper, by each measurement, in their
+                    // own table.
+                    b1.OwnsMany("Selvera.Evaluation.Domain.Models.BatchAggregate.BatchMeasurementAttributeResult", "AttributeResults", b2 =>
+                    {
+                        b2.Property<Guid>("Id")
+                            .ValueGeneratedOnAdd()
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<Guid>("AttributeTypeOid")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<Guid>("BatchMeasurementId")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<string>("IlluminantObserver")
+                            .IsRequired()
+                            .HasMaxLength(50)
+                            .HasColumnType("nvarchar(50)");
+
+                        b2.Property<int>("Index")
+                            .HasColumnType("int");
+
+                        // This is the property Up adds. It has the same length and nullability as
+                        // the column created there, so model and database agree after the step.
+                        b2.Property<string>("SpecularComponent")
+                            .HasMaxLength(10)
+                            .HasColumnType("nvarchar(10)");
+
+                        b2.Property<double?>("Value")
+                            .HasColumnType("float");
+
+                        b2.HasKey("Id");
+
+                        // Matches the index created in Up. One result per measurement, attribute
+                        // type, illuminant/observer and specular component. NULL counts as one
+                        // value for uniqueness.
+                        b2.HasIndex("BatchMeasurementId", "AttributeTypeOid", "IlluminantObserver", "SpecularComponent")
+                            .IsUnique();
+
+                        b2.ToTable("BatchMeasurementAttributeResults", "eval");
+
+                        // BatchMeasurementId is both the owner foreign key and the leading index
+                        // column, so the unique index also serves lookups by measurement.
+                        b2.WithOwner()
+                            .HasForeignKey("BatchMeasurementId");
+                    });
+
+                    b1.Navigation("AttributeResults");
+                });
+
+                b.Navigation("Measurements");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.ImportedColorAggregate.ImportedColor", b =>
+            {
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.ImportedColorAggregate.ImportedColorCoordinates", "ColorCoordinates", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<double>("A")
+                        .HasColumnType("float");
+
+                    b1.Property<double>("B")
+                        .HasColumnType("float");
+
+                    b1.Property<double>("C")
+                        .HasColumnType("float");
+
+                    b1.Property<double>("H")
+                        .HasColumnType("float");
+
+                    // Capped at 20 characters here, while IlluminantObserver elsewhere allows 50.
+                    b1.Property<string>("IlluminantObserver")
+                        .IsRequired()
+                        .HasMaxLength(20)
+                        .HasColumnType("nvarchar(20)");
+
+                    b1.Property<Guid>("ImportedColorId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<double>("L")
+                        .HasColumnType("float");
+
+                    b1.Property<int>("RgbB")
+                        .HasColumnType("int");
+
+                    b1.Property<int>("RgbG")
+                        .HasColumnType("int");
+
+                    b1.Property<int>("RgbR")
+                        .HasColumnType("int");
+
+                    b1.Property<double>("X")
+                        .HasColumnType("float");
+
+                    b1.Property<double>("Y")
+                        .HasColumnType("float");
+
+                    b1.Property<double>("Z")
+                        .HasColumnType("float");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("ImportedColorId");
+
+                    b1.ToTable("ImportedColorCoordinates", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("ImportedColorId");
+                });
+
+                b.Navigation("ColorCoordinates");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobHistory", b =>
+            {
+                // History owned-one types keep their own Guid key. The unique index on
+                // JobHistoryId below keeps them one-to-one with their history row.
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobMeasurementControlHistory", "MeasurementControl", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("Aperture")
+                        .IsRequired()
+                        .HasMaxLength(200)
+                        .HasColumnType("nvarchar(200)");
+
+                    b1.Property<bool>("ApplyMeasurementConditionsFromTarget")
+                        .HasColumnType("bit");
+
+                    b1.Property<string>("GeometryType")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("nvarchar(50)");
+
+                    b1.Property<double?>("GlossSubtractionBatch")
+                        .HasColumnType("float");
+
+                    b1.Property<double?>("GlossSubtractionTarget")
+                        .HasColumnType("float");
+
+                    b1.Property<Guid>("JobHistoryId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("MeasuringMode")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("nvarchar(50)");
+
+                    b1.HasKey("Id");
+
+                    // Enforces at most one measurement-control row per history row.
+                    b1.HasIndex("JobHistoryId")
+                        .IsUnique();
+
+                    b1.ToTable("JobMeasurementControlsHistory", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobHistoryId");
+                });
+
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobMeasurementSettingsHistory", "MeasurementSettings", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<bool>("Averaging")
+                        .HasColumnType("bit");
+
+                    b1.Property<Guid>("JobHistoryId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<bool>("OverBlackAndWhite")
+                        .HasColumnType("bit");
+
+                    b1.Property<int?>("RequiredAverageNumber")
+                        .HasColumnType("int");
+
+                    b1.HasKey("Id");
+
+                    // Enforces at most one measurement-settings row per history row.
+                    b1.HasIndex("JobHistoryId")
+                        .IsUnique();
+
+                    b1.ToTable("JobMeasurementSettingsHistory", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobHistoryId");
+                });
+
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobPreviewWidgetDefinitionHistory", "PreviewWidgetDefinitions", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<int>("DisplayIndex")
+                        .HasColumnType("int");
+
+                    b1.Property<Guid>("JobHistoryId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("Settings")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    // Stored as a string of up to 50 characters in history. The live
+                    // JobPreviewWidgetDefinition stores WidgetType as an int.
+                    b1.Property<string>("WidgetType")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("nvarchar(50)");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("JobHistoryId");
+
+                    b1.ToTable("JobPreviewWidgetDefinitionsHistory", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobHistoryId");
+                });
+
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobSavingSettingsHistory", "SavingSettings", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<Guid>("JobHistoryId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("JobNameSchema")
+                        .IsRequired()
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<string>("JobPath")
+                        .IsRequired()
+                        .HasMaxLength(2048)
+                        .HasColumnType("nvarchar(2048)");
+
+                    b1.Property<string>("MeasurementNameSchema")
+                        .IsRequired()
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<string>("SubPathSchema")
+                        .IsRequired()
+                        .HasMaxLength(2048)
+                        .HasColumnType("nvarchar(2048)");
+
+                    b1.HasKey("Id");
+
+                    // Enforces at most one saving-settings row per history row.
+                    b1.HasIndex("JobHistoryId")
+                        .IsUnique();
+
+                    b1.ToTable("JobSavingSettingsHistory", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobHistoryId");
+                });
+
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobTargetHistory", "Targets", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<double?>("AmbientTemperature")
+                        .HasColumnType("float");
+
+                    b1.Property<string>("ColorCoordinatesOverBlack")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("ColorCoordinatesOverWhite")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("ColorName")
+                        .IsRequired()
+                        .HasMaxLength(512)
+                        .HasColumnType("nvarchar(512)");
+
+                    b1.Property<string>("CustomProperties")
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("ExternalColorId")
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<double?>("Gloss")
+                        .HasColumnType("float");
+
+                    b1.Property<string>("InstrumentType")
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<Guid>("JobHistoryId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("MeasurementDeviceParams")
+                        .HasMaxLength(500)
+                        .HasColumnType("nvarchar(500)");
+
+                    b1.Property<string>("Notes")
+                        .HasMaxLength(1024)
+                        .HasColumnType("nvarchar(1024)");
+
+                    b1.Property<string>("ReflectanceSpectrumOverBlack")
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("ReflectanceSpectrumOverWhite")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("SerialNumber")
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<double?>("SurfaceTemperature")
+                        .HasColumnType("float");
+
+                    b1.Property<DateTime>("TargetCreationDate")
+                        .HasColumnType("datetime2");
+
+                    b1.Property<Guid>("TargetId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<DateTime>("TargetModificationDate")
+                        .HasColumnType("datetime2");
+
+                    // Tolerances are kept here as one required text value per history target,
+                    // alongside the separately owned tolerance rows.
+                    b1.Property<string>("Tolerances")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("Viewing")
+                        .HasMaxLength(250)
+                        .HasColumnType("nvarchar(250)");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("JobHistoryId");
+
+                    b1.ToTable("JobTargetsHistory", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobHistoryId");
+                });
+
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobToleranceIlluminantLimitHistory", "Tolerances", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("IlluminantObserver")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("nvarchar(50)");
+
+                    b1.Property<Guid>("JobHistoryId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("JobHistoryId");
+
+                    b1.ToTable("JobToleranceIlluminantLimitsHistory", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobHistoryId");
+
+                    // Limit configurations are nested under each history tolerance limit. They go
+                    // with it when it is removed through the owner.
+                    b1.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.History.JobToleranceIlluminantLimitConfigurationHistory", "LimitConfigurations", b2 =>
+                    {
+                        b2.Property<Guid>("Id")
+                            .ValueGeneratedOnAdd()
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<int?>("InnerLimitPercentOfLimit")
+                            .HasColumnType("int");
+
+                        b2.Property<Guid>("JobToleranceIlluminantLimitHistoryId")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<bool>("KeyAttributeForJobResult")
+                            .HasColumnType("bit");
+
+                        b2.Property<Guid>("LimitAttributeType")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<int?>("LimitValue")
+                            .HasColumnType("int");
+
+                        b2.Property<double?>("LowerInner")
+                            .HasColumnType("float");
+
+                        b2.Property<double?>("LowerOuter")
+                            .HasColumnType("float");
+
+                        b2.Property<bool>("ManualEditedInnerLimitValues")
+                            .HasColumnType("bit");
+
+                        b2.Property<string>("Parameters")
+                            .HasMaxLength(2000)
+                            .HasColumnType("nvarchar(2000)");
+
+                        b2.Property<Guid>("ParentLimitAttributeType")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<double>("UpperInner")
+                            .HasColumnType("float");
+
+                        b2.Property<double>("UpperOuter")
+                            .HasColumnType("float");
+
+                        b2.HasKey("Id");
+
+                        b2.HasIndex("JobToleranceIlluminantLimitHistoryId");
+
+                        b2.ToTable("JobToleranceIlluminantLimitConfigurationsHistory", "eval");
+
+                        b2.WithOwner()
+                            .HasForeignKey("JobToleranceIlluminantLimitHistoryId");
+                    });
+
+                    b1.Navigation("LimitConfigurations");
+                });
+
+                b.Navigation("MeasurementControl");
+
+                b.Navigation("MeasurementSettings");
+
+                b.Navigation("PreviewWidgetDefinitions");
+
+                b.Navigation("SavingSettings");
+
+                b.Navigation("Targets");
+
+                b.Navigation("Tolerances");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.JobAggregate.Job", b =>
+            {
+                // The same ToleranceIlluminantLimit type is owned again under TargetColor, mapped
+                // to different tables. The two ownerships do not share rows.
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.ToleranceIlluminantLimit", "Tolerances", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("IlluminantObserver")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("nvarchar(50)");
+
+                    b1.Property<Guid>("JobId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("JobId");
+
+                    b1.ToTable("JobToleranceIlluminantLimits", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobId");
+
+                    b1.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.ToleranceIlluminantLimitConfiguration", "LimitConfigurations", b2 =>
+                    {
+                        b2.Property<Guid>("Id")
+                            .ValueGeneratedOnAdd()
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<int?>("InnerLimitPercentOfLimit")
+                            .HasColumnType("int");
+
+                        b2.Property<bool>("KeyAttributeForJobResult")
+                            .HasColumnType("bit");
+
+                        b2.Property<Guid>("LimitAttributeType")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<int?>("LimitValue")
+                            .HasColumnType("int");
+
+                        b2.Property<double?>("LowerInner")
+                            .HasColumnType("float");
+
+                        b2.Property<double?>("LowerOuter")
+                            .HasColumnType("float");
+
+                        b2.Property<bool>("ManualEditedInnerLimitValues")
+                            .HasColumnType("bit");
+
+                        b2.Property<string>("Parameters")
+                            .HasMaxLength(2000)
+                            .HasColumnType("nvarchar(2000)");
+
+                        b2.Property<Guid>("ParentLimitAttributeType")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<Guid>("ToleranceIlluminantLimitId")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<double>("UpperInner")
+                            .HasColumnType("float");
+
+                        b2.Property<double>("UpperOuter")
+                            .HasColumnType("float");
+
+                        b2.HasKey("Id");
+
+                        b2.HasIndex("ToleranceIlluminantLimitId");
+
+                        b2.ToTable("JobToleranceIlluminantLimitConfigurations", "eval");
+
+                        b2.WithOwner()
+                            .HasForeignKey("ToleranceIlluminantLimitId");
+                    });
+
+                    b1.Navigation("LimitConfigurations");
+                });
+
+                // Live owned-one types use the owner's JobId as their primary key. That makes them
+                // one-to-one with the job, without the extra unique index the history tables need.
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.JobAggregate.JobMeasurementControl", "MeasurementControl", b1 =>
+                {
+                    b1.Property<Guid>("JobId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("Aperture")
+                        .IsRequired()
+                        .HasMaxLength(200)
+                        .HasColumnType("nvarchar(200)");
+
+                    b1.Property<bool>("ApplyMeasurementConditionsFromTarget")
+                        .HasColumnType("bit");
+
+                    b1.Property<string>("GeometryType")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("nvarchar(50)");
+
+                    b1.Property<double?>("GlossSubtractionBatch")
+                        .HasColumnType("float");
+
+                    b1.Property<double?>("GlossSubtractionTarget")
+                        .HasColumnType("float");
+
+                    b1.Property<string>("MeasuringMode")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("nvarchar(50)");
+
+                    b1.HasKey("JobId");
+
+                    b1.ToTable("JobMeasurementControls", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobId");
+                });
+
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.JobAggregate.JobMeasurementSettings", "MeasurementSettings", b1 =>
+                {
+                    b1.Property<Guid>("JobId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<bool>("Averaging")
+                        .HasColumnType("bit");
+
+                    b1.Property<bool>("OverBlackAndWhite")
+                        .HasColumnType("bit");
+
+                    b1.Property<int?>("RequiredAverageNumber")
+                        .HasColumnType("int");
+
+                    b1.HasKey("JobId");
+
+                    b1.ToTable("JobMeasurementSettings", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobId");
+                });
+
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.JobPreviewWidgetDefinition", "PreviewWidgetDefinitions", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<DateTime>("CreationDate")
+                        .HasColumnType("datetime2");
+
+                    b1.Property<int>("DisplayIndex")
+                        .HasColumnType("int");
+
+                    b1.Property<Guid>("JobId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<DateTime>("ModificationDate")
+                        .HasColumnType("datetime2");
+
+                    b1.Property<string>("Settings")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    // Stored as an int, unlike the 50-character string in the history table for
+                    // the same concept.
+                    b1.Property<int>("WidgetType")
+                        .HasColumnType("int");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("JobId");
+
+                    b1.ToTable("JobPreviewWidgetDefinitions", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobId");
+                });
+
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.JobAggregate.JobSavingSettings", "SavingSettings", b1 =>
+                {
+                    b1.Property<Guid>("JobId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("JobNameSchema")
+                        .IsRequired()
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<string>("JobPath")
+                        .IsRequired()
+                        .HasMaxLength(2048)
+                        .HasColumnType("nvarchar(2048)");
+
+                    b1.Property<string>("MeasurementNameSchema")
+                        .IsRequired()
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<string>("SubPathSchema")
+                        .IsRequired()
+                        .HasMaxLength(2048)
+                        .HasColumnType("nvarchar(2048)");
+
+                    b1.HasKey("JobId");
+
+                    b1.ToTable("JobSavingSettings", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("JobId");
+                });
+
+                // Required: a Job is expected to always have its measurement control, measurement
+                // settings and saving settings rows.
+                b.Navigation("MeasurementControl")
+                    .IsRequired();
+
+                b.Navigation("MeasurementSettings")
+                    .IsRequired();
+
+                b.Navigation("PreviewWidgetDefinitions");
+
+                b.Navigation("SavingSettings")
+                    .IsRequired();
+
+                b.Navigation("Tolerances");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.JobAggregate.TargetColor", b =>
+            {
+                // No navigation exists on TargetColor back to Job, only Job.Targets. Deleting a
+                // job cascades to its target colors in the database.
+                b.HasOne("Selvera.Evaluation.Domain.Models.JobAggregate.Job", null)
+                    .WithMany("Targets")
+                    .HasForeignKey("JobId")
+                    .OnDelete(DeleteBehavior.Cascade)
+                    .IsRequired();
+
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.ToleranceIlluminantLimit", "Tolerances", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("IlluminantObserver")
+                        .IsRequired()
+                        .HasMaxLength(50)
+                        .HasColumnType("nvarchar(50)");
+
+                    b1.Property<Guid>("TargetColorId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("TargetColorId");
+
+                    b1.ToTable("TargetColorToleranceIlluminantLimits", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("TargetColorId");
+
+                    // Same configuration type as under Job, but stored in the TargetColor-specific
+                    // table.
+                    b1.OwnsMany("Selvera.Evaluation.Domain.Models.JobAggregate.ToleranceIlluminantLimitConfiguration", "LimitConfigurations", b2 =>
+                    {
+                        b2.Property<Guid>("Id")
+                            .ValueGeneratedOnAdd()
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<int?>("InnerLimitPercentOfLimit")
+                            .HasColumnType("int");
+
+                        b2.Property<bool>("KeyAttributeForJobResult")
+                            .HasColumnType("bit");
+
+                        b2.Property<Guid>("LimitAttributeType")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<int?>("LimitValue")
+                            .HasColumnType("int");
+
+                        b2.Property<double?>("LowerInner")
+                            .HasColumnType("float");
+
+                        b2.Property<double?>("LowerOuter")
+                            .HasColumnType("float");
+
+                        b2.Property<bool>("ManualEditedInnerLimitValues")
+                            .HasColumnType("bit");
+
+                        b2.Property<string>("Parameters")
+                            .HasMaxLength(2000)
+                            .HasColumnType("nvarchar(2000)");
+
+                        b2.Property<Guid>("ParentLimitAttributeType")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<Guid>("ToleranceIlluminantLimitId")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<double>("UpperInner")
+                            .HasColumnType("float");
+
+                        b2.Property<double>("UpperOuter")
+                            .HasColumnType("float");
+
+                        b2.HasKey("Id");
+
+                        b2.HasIndex("ToleranceIlluminantLimitId");
+
+                        b2.ToTable("TargetColorToleranceIlluminantLimitConfigurations", "eval");
+
+                        b2.WithOwner()
+                            .HasForeignKey("ToleranceIlluminantLimitId");
+                    });
+
+                    b1.Navigation("LimitConfigurations");
+                });
+
+                // Keyed by TargetColorId, so each target color has exactly one measurement row.
+                // The navigation is marked required below.
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.JobAggregate.TargetMeasurement", "Measurement", b1 =>
+                {
+                    b1.Property<Guid>("TargetColorId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<double?>("AmbientTemperature")
+                        .HasColumnType("float");
+
+                    b1.Property<string>("ColorCoordinatesOverBlack")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("ColorCoordinatesOverWhite")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<double?>("Gloss")
+                        .HasColumnType("float");
+
+                    b1.Property<string>("InstrumentType")
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<string>("MeasurementDeviceParams")
+                        .HasMaxLength(500)
+                        .HasColumnType("nvarchar(500)");
+
+                    b1.Property<string>("ReflectanceSpectrumOverBlack")
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("ReflectanceSpectrumOverWhite")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<string>("SerialNumber")
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<double?>("SurfaceTemperature")
+                        .HasColumnType("float");
+
+                    b1.Property<string>("Viewing")
+                        .HasMaxLength(250)
+                        .HasColumnType("nvarchar(250)");
+
+                    b1.HasKey("TargetColorId");
+
+                    b1.ToTable("TargetMeasurements", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("TargetColorId");
+                });
+
+                b.Navigation("Measurement")
+                    .IsRequired();
+
+                b.Navigation("Tolerances");
+            });
+
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.TemplateAggregate.Template", b =>
+            {
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.TemplateAggregate.TemplateIlluminantLimit", "IlluminantLimits", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<DateTime>("CreationDate")
+                        .HasColumnType("datetime2");
+
+                    // Stored as an int here, while the job and target tolerance limits store
+                    // IlluminantObserver as a string.
+                    b1.Property<int>("IlluminantObserver")
+                        .HasColumnType("int");
+
+                    b1.Property<DateTime>("ModificationDate")
+                        .HasColumnType("datetime2");
+
+                    b1.Property<Guid>("TemplateId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("TemplateId");
+
+                    b1.ToTable("TemplateIlluminantLimits", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("TemplateId");
+
+                    b1.OwnsMany("Selvera.Evaluation.Domain.Models.TemplateAggregate.TemplateIlluminantLimitConfiguration", "LimitConfigurations", b2 =>
+                    {
+                        b2.Property<Guid>("Id")
+                            .ValueGeneratedOnAdd()
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<DateTime>("CreationDate")
+                            .HasColumnType("datetime2");
+
+                        b2.Property<int?>("InnerLimitPercentOfLimit")
+                            .HasColumnType("int");
+
+                        b2.Property<bool>("KeyAttributeForJobResult")
+                            .HasColumnType("bit");
+
+                        b2.Property<Guid>("LimitAttributeType")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<int?>("LimitValue")
+                            .HasColumnType("int");
+
+                        b2.Property<double?>("LowerInner")
+                            .HasColumnType("float");
+
+                        b2.Property<double?>("LowerOuter")
+                            .HasColumnType("float");
+
+                        b2.Property<bool>("ManualEditedInnerLimitValues")
+                            .HasColumnType("bit");
+
+                        b2.Property<DateTime>("ModificationDate")
+                            .HasColumnType("datetime2");
+
+                        b2.Property<string>("Parameters")
+                            .HasMaxLength(2000)
+                            .HasColumnType("nvarchar(2000)");
+
+                        b2.Property<Guid>("ParentLimitAttributeType")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<Guid>("TemplateIlluminantLimitId")
+                            .HasColumnType("uniqueidentifier");
+
+                        b2.Property<double>("UpperInner")
+                            .HasColumnType("float");
+
+                        b2.Property<double>("UpperOuter")
+                            .HasColumnType("float");
+
+                        b2.HasKey("Id");
+
+                        b2.HasIndex("TemplateIlluminantLimitId");
+
+                        b2.ToTable("TemplateIlluminantLimitConfigurations", "eval");
+
+                        b2.WithOwner()
+                            .HasForeignKey("TemplateIlluminantLimitId");
+                    });
+
+                    b1.Navigation("LimitConfigurations");
+                });
+
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.TemplateAggregate.TemplateMeasurementControl", "MeasurementControl", b1 =>
+                {
+                    b1.Property<Guid>("TemplateId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("Aperture")
+                        .IsRequired()
+                        .HasMaxLength(200)
+                        .HasColumnType("nvarchar(200)");
+
+                    b1.Property<bool>("ApplyMeasurementConditionsFromTarget")
+                        .HasColumnType("bit");
+
+                    // GeometryType and MeasuringMode are ints on templates but strings on jobs and
+                    // job history. Copying between them needs a conversion.
+                    b1.Property<int>("GeometryType")
+                        .HasColumnType("int");
+
+                    b1.Property<double?>("GlossSubtractionBatch")
+                        .HasColumnType("float");
+
+                    b1.Property<double?>("GlossSubtractionTarget")
+                        .HasColumnType("float");
+
+                    b1.Property<int>("MeasuringMode")
+                        .HasColumnType("int");
+
+                    b1.HasKey("TemplateId");
+
+                    b1.ToTable("TemplateMeasurementControls", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("TemplateId");
+                });
+
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.TemplateAggregate.TemplateMeasurementSettings", "MeasurementSettings", b1 =>
+                {
+                    b1.Property<Guid>("TemplateId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<bool>("Averaging")
+                        .HasColumnType("bit");
+
+                    b1.Property<bool>("OverBlackAndWhite")
+                        .HasColumnType("bit");
+
+                    b1.Property<int?>("RequiredAverageNumber")
+                        .HasColumnType("int");
+
+                    b1.HasKey("TemplateId");
+
+                    b1.ToTable("TemplateMeasurementSettings", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("TemplateId");
+                });
+
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.TemplateAggregate.TemplatePassFailSettings", "PassFailSettings", b1 =>
+                {
+                    b1.Property<Guid>("TemplateId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<bool>("JobLimitsOverrideTargetLimits")
+                        .HasColumnType("bit");
+
+                    // Int on templates; the job stores PassFailStrategy as a string.
+                    b1.Property<int>("PassFailStrategy")
+                        .HasColumnType("int");
+
+                    b1.HasKey("TemplateId");
+
+                    b1.ToTable("TemplatePassFailSettings", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("TemplateId");
+                });
+
+                b.OwnsMany("Selvera.Evaluation.Domain.Models.TemplateAggregate.TemplatePreviewWidgetDefinition", "PreviewWidgetDefinitions", b1 =>
+                {
+                    b1.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<DateTime>("CreationDate")
+                        .HasColumnType("datetime2");
+
+                    b1.Property<int>("DisplayIndex")
+                        .HasColumnType("int");
+
+                    b1.Property<DateTime>("ModificationDate")
+                        .HasColumnType("datetime2");
+
+                    b1.Property<string>("Settings")
+                        .IsRequired()
+                        .HasColumnType("nvarchar(max)");
+
+                    b1.Property<Guid>("TemplateId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<int>("WidgetType")
+                        .HasColumnType("int");
+
+                    b1.HasKey("Id");
+
+                    b1.HasIndex("TemplateId");
+
+                    b1.ToTable("TemplatePreviewWidgetDefinitions", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("TemplateId");
+                });
+
+                b.OwnsOne("Selvera.Evaluation.Domain.Models.TemplateAggregate.TemplateSavingSettings", "SavingSettings", b1 =>
+                {
+                    b1.Property<Guid>("TemplateId")
+                        .HasColumnType("uniqueidentifier");
+
+                    b1.Property<string>("JobNameSchema")
+                        .IsRequired()
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<string>("JobPath")
+                        .IsRequired()
+                        .HasMaxLength(2048)
+                        .HasColumnType("nvarchar(2048)");
+
+                    b1.Property<string>("MeasurementNameSchema")
+                        .IsRequired()
+                        .HasMaxLength(255)
+                        .HasColumnType("nvarchar(255)");
+
+                    b1.Property<string>("SubPathSchema")
+                        .IsRequired()
+                        .HasMaxLength(2048)
+                        .HasColumnType("nvarchar(2048)");
+
+                    b1.HasKey("TemplateId");
+
+                    b1.ToTable("TemplateSavingSettings", "eval");
+
+                    b1.WithOwner()
+                        .HasForeignKey("TemplateId");
+                });
+
+                // Template navigations are not marked required, so the owned-one settings rows may
+                // be absent for a template.
+                b.Navigation("IlluminantLimits");
+
+                b.Navigation("MeasurementControl");
+
+                b.Navigation("MeasurementSettings");
+
+                b.Navigation("PassFailSettings");
+
+                b.Navigation("PreviewWidgetDefinitions");
+
+                b.Navigation("SavingSettings");
+            });
+
+            // Job.Targets is the inverse of the TargetColor relationship declared above. It is
+            // registered in its own block after both sides exist.
+            modelBuilder.Entity("Selvera.Evaluation.Domain.Models.JobAggregate.Job", b =>
+            {
+                b.Navigation("Targets");
+            });
+#pragma warning restore 612, 618
+        }
+    }
+}

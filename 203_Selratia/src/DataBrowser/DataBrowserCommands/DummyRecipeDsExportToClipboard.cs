@@ -1,0 +1,19 @@
+using Selratia.Library.Backend.Abstractions.Interfaces;
+using System;
+using System.Collections.Generic;
+using Selratia.Domain.Abstractions.DbEntities.JobAggregate.FormulationTemplateV2;
+using Selratia.Domain.Abstractions.Repositories;
+
+namespace Selratia.DataBrowser.DataBrowserCommands
+{
+    /// <summary>
+    /// Placeholder for the interface; calling it always throws NotImplementedException.
+    /// </summary>
+    public class DummyRecipeDsExportToClipboard : IRecipeDsExportToClipboard
+    {
+        public string GetCopyString(System.Collections.Generic.List<System.Guid> oids, OverrideErrorOrWarning noPermission)
+        {
+            throw new System.NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using Selratia.Library.Backend.Abstractions.Enums;
+using Selratia.Library.Backend.Abstractions.Interfaces;
+using System;
+
+namespace Selratia.DataBrowser.DataBrowserCommands.FolderDsExport;
+
+public class FolderDsExportToFile : IFolderDsExportToFile
+{
+	public string ExportFolder(Guid folderOid, FolderTypeDtoEnum folderType,
+		OverrideErrorOrWarning overrideErrorOrWarning)
+	{
+		// Export to a file reuses the clipboard text for each folder kind.
+		var folderDsExportToClipboard = new FolderDsExportToClipboard();
+		switch (folderType)
+		{
+			case FolderTypeDtoEnum.ReportTemplate:
+				return folderDsExportToClipboard.CopyReportTemplateFolder(folderOid);
+			case FolderTypeDtoEnum.Template:
+			// Both template folder kinds take the same template copy path.
+			case FolderTypeDtoEnum.TemplateIca:
+				return folderDsExportToClipboard.CopyTemplateFolder(folderOid);
+			case FolderTypeDtoEnum.Result:
+				return folderDsExportToClipboard.CopyRecipeFolder(folderOid, overrideErrorOrWarning);
+			case FolderTypeDtoEnum.QcJobFolder:
+				return folderDsExportToClipboard.CopyQcJobFolder(folderOid);
+			case FolderTypeDtoEnum.Sample:
+			case FolderTypeDtoEnum.Raw:
+			case FolderTypeDtoEnum.Appliance:
+			case FolderTypeDtoEnum.Source:
+			case FolderTypeDtoEnum.Paste:
+				return folderDsExportToClipboard.CopySampleFolder(folderOid, folderType, overrideErrorOrWarning);
+			default:
+				// Any folder kind not listed here cannot be exported.
+				throw new NotSupportedException("The folder you chose does not support exporting.");
+		}
+	}
+}

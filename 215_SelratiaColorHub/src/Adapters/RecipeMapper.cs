@@ -1,0 +1,320 @@
+using System.ComponentModel;
+using Selratia.ColorHub.Abstractions.Dtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromPosDtos;
+using Selratia.ColorHub.Domain.ColorAggregate;
+using Selratia.ColorHub.Domain.FormulaAggregate;
+using Selratia.ColorHub.Domain.IngredientAggregate;
+using Selratia.ColorHub.Domain.RecipeAggregate;
+using Selratia.ColorHub.Dtos;
+using Selratia.ColorHub.Exceptions;
+using Selratia.ColorHub.IO.Abbys.Recipe;
+using Selratia.ColorHub.IO.Abbys.Recipe.Components;
+using Selratia.ColorHub.IO.Abbys.Recipe.Formula;
+using Selratia.ColorHub.IO.Dtos;
+using Selratia.ColorHub.Tuples;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Selratia.Compute.Abstractions;
+using Selratia.ColorHub.Exceptions.Dtos;
+
+
+namespace Selratia.ColorHub.Adapters
+{
+    /// <summary>
+    /// Static mappers between external-source recipe DTOs, pool recipes and point-of-sale recipe
+    /// DTOs; they hold no state.
+    /// </summary>
+    public static class RecipeMapper
+    {
+        /// <summary>
+        /// Passes the caller's ingredient list rather than the recipe's own Ingredients, so lookups
+        /// use whatever list is given.
+        /// </summary>
+        public static PosRecipeDto MapPoolRecipeWithIngredientsToDto(PoolRecipeWithIngredients poolRecipe, IList<Ingredient> ingredients, string? skuOverride)
+        {
+            return MapPoolRecipeToDto(poolRecipe, ingredients, skuOverride);
+        }
+
+        
+        /// <summary>
+        /// Components are emitted in ascending Sequence order, whatever order the pool recipe
+        /// stores them in.
+        /// </summary>
+        public static PosRecipeDto MapPoolRecipeToDto(PoolRecipe poolRecipe, IList<Ingredient> ingredients, string? skuOverride)
+        {
+            // Only the recipe is null-checked; a null ingredients list fails in ToDictionary
+            // below.
+            Selratia.Framework.Architecture.Check.ArgumentNullCheck(poolRecipe, nameof(poolRecipe), nameof(MapPoolRecipeToDto));
+
+            // ToDictionary throws on a duplicate ingredient Id, so the list must hold each
+            // ingredient once. The three maps are keyed the same way so each component can look up
+            // its SKU, name and RGB by ingredient Id.
+            Dictionary<Guid, string> oidToSkuMap = ingredients.ToDictionary(i => i.Id, i => i.Sku);
+            Dictionary<Guid, string> oidToNameMap = ingredients.ToDictionary(i => i.Id, i => i.Name);
+            Dictionary<Guid, Rgb> oidToRgbMap = ingredients.ToDictionary(i => i.Id, i => i.PreviewRgb);
+            
+            return new PosRecipeDto
+            (
+                skuOverride,
+                (from i in poolRecipe.Components
+                        orderby i.Sequence
+                        select RecipeComponentMapper.Map(i, oidToSkuMap, oidToNameMap, oidToRgbMap)).ToArray(),
+                poolRecipe.SourceName,
+                poolRecipe.Contrast,
+                poolRecipe.Opacity,
+                poolRecipe.Id,
+                poolRecipe.SourceSequence,
+                (from i in poolRecipe.Properties select new PosRecipePropertyDto(i.PropertyTypeId, i.Value)).ToArray(),
+                poolRecipe.SourceId);
+        }
+
+        /// <summary>
+        /// Properties are set twice, once by MapPoolRecipeToDto and again here from the same
+        /// source; the result is a fresh array of the same pairs.
+        /// </summary>
+        public static PosRecipeDto MapWithProperties(PoolRecipeWithIngredients poolRecipe, string? skuOverride)
+        {
+            PosRecipeDto result = MapPoolRecipeToDto(poolRecipe, poolRecipe.Ingredients, skuOverride);
+            result.Properties = poolRecipe.Properties.Select(p => new PosRecipePropertyDto(p.PropertyTypeId, p.Value)).ToArray();
+
+            return result;
+        }
+
+        public static List<PoolRecipe> Map(IEnumerable<FromSelratiaRecipeDto> fromSelratiaRecipes, IngredientMap ingredientMap)
+        {
+            return fromSelratiaRecipes.Select(r => Map(r, ingredientMap)).ToList();
+        }
+
+        /// <summary>
+        /// The SKU override is each recipe's own Sku, and every recipe uses the full ingredient set
+        /// from the map.
+        /// </summary>
+        public static List<PosRecipeDto> Map(IEnumerable<PoolRecipeWithIngredients> fromSelratiaRecipes, IngredientMap ingredientMap)
+        {
+            return fromSelratiaRecipes.Select(r => MapPoolRecipeToDto(r, ingredientMap.GetIngredients(), r.Sku)).ToList();
+        }
+
+        public static List<PosRecipeDto> Map(IEnumerable<PoolRecipe> fromSelratiaRecipes, IngredientMap ingredientMap)
+        {
+            return fromSelratiaRecipes.Select(r => MapPoolRecipeToDto(r, ingredientMap.GetIngredients(), r.Sku)).ToList();
+        }
+
+        /// <summary>
+        /// Any failure while building the pool recipe, including an unknown enum value or
+        /// ingredient, is rethrown as RecipeCreationException carrying the source name and SKU.
+        /// </summary>
+        public static PoolRecipe Map(FromSelratiaRecipeDto fromSelratiaRecipe, IngredientMap ingredientMap)
+        {
+            try {
+                // A null DTO also lands in the catch below, where reading SourceName on null
+                // throws a NullReferenceException instead of the wrapped exception.
+                Selratia.Framework.Architecture.Check.ArgumentNullCheck(fromSelratiaRecipe, nameof(fromSelratiaRecipe), nameof(Map));
+
+                // One timestamp is taken so both date arguments hold exactly the same instant.
+                DateTime date = DateTime.UtcNow;
+
+                return new PoolRecipe(
+                    fromSelratiaRecipe.SourceId,
+                    fromSelratiaRecipe.SourceName,
+                    fromSelratiaRecipe.SourceSequence,
+                    fromSelratiaRecipe.Opacity,
+                    fromSelratiaRecipe.Thickness,
+                    fromSelratiaRecipe.SpectralData,
+                    UnitEnumMapper.DtoToUnitEnum(fromSelratiaRecipe.Unit),
+                    fromSelratiaRecipe.ColorCoordinates.Select(RecipeColorCoordinateMapper.Map).ToList(),
+                    fromSelratiaRecipe.Components.Select(c => RecipeComponentMapper.Map(c, ingredientMap)).ToList(),
+                    fromSelratiaRecipe.Properties.Select(PropertyMapper.Map).ToList(),
+                    RgbMapper.Map(fromSelratiaRecipe.Rgb),
+                    RecipeQualityMapper.MapToRecipeQuality(fromSelratiaRecipe.RecipeQuality),
+                    MeasurementGeometryMapper.Map(fromSelratiaRecipe.MeasurementGeometry),
+                    date,
+                    date,
+                    fromSelratiaRecipe.Sku,
+                    fromSelratiaRecipe.Contrast,
+                    fromSelratiaRecipe.SampleSourceId,
+                    fromSelratiaRecipe.BandpassCorrected.ConvertToDomain());
+            }catch(Exception e)
+            {
+                throw new RecipeCreationException(fromSelratiaRecipe.SourceName, fromSelratiaRecipe.Sku, e);
+            }
+        }
+
+        /// <summary>
+        /// Fills only the identity fields (source id, name, sequence); everything else keeps its
+        /// default.
+        /// </summary>
+        public static PoolRecipe MapToLightweight(FromSelratiaRecipeDto dto)
+        {
+            return new PoolRecipe
+            {
+                SourceId = dto.SourceId,
+                SourceName = dto.SourceName,
+                SourceSequence = dto.SourceSequence
+            };
+        }
+        /// <summary>
+        /// Builds a preview DTO from the external form without a pool recipe: the id is Guid.Empty
+        /// and the component list is empty, so clients can't tell it apart from a real recipe by id
+        /// alone.
+        /// </summary>
+        public static PosRecipeDto MapToPreviewDto(FromSelratiaRecipeDto dto)
+        {
+            return new PosRecipeDto
+            {
+                Sku = dto.Sku,
+                SourceName = dto.SourceName,
+                SourceId = dto.SourceId,
+                SequenceNumber = dto.SourceSequence,
+                Contrast = dto.Contrast,
+                Opacity = dto.Opacity,
+                RecipeId = Guid.Empty, // Preview-only DTO
+                Properties = dto.Properties.Select(property => new PosRecipePropertyDto(
+                    property.PropertyTypeId,
+                    property.Value
+                )).ToList(),
+                RecipeComponents = new List<PosRecipeComponentDto>() // Preview-only DTO
+            };
+        }
+
+
+        /// <summary>
+        /// The recipe's Shade, Product and Collection must be loaded; each is dereferenced without
+        /// a null check.
+        /// </summary>
+        public static PosProductionRecipeDto MapProductionRecipeDto(PoolRecipeWithIngredientsAndProductCollectionShade poolRecipe, Color shadeColor, String skuOverride,IlluminantObserverEnum defaultIllObs)
+        {
+            // The intermediate DTO is used only for its ordered components and properties; the
+            // other production fields are read straight from the pool recipe.
+            PosRecipeDto poScaleRecipeDto = MapPoolRecipeToDto(poolRecipe, poolRecipe.Ingredients, skuOverride);
+            poScaleRecipeDto.Properties =
+                poolRecipe.Properties.Select(
+                        p => new PosRecipePropertyDto(p.PropertyTypeId, p.Value)).
+                    ToArray();
+
+            ColorDto colorDto = ColorMapper.Map(shadeColor);
+
+            PosShadeDto shadeDto = new(
+                Id: poolRecipe.Shade.Id,
+                Name: poolRecipe.Shade.Name,
+                PreviewRgb: new PosRgbDto(
+                    poolRecipe.Shade.PreviewRgb.R,
+                    poolRecipe.Shade.PreviewRgb.G,
+                    poolRecipe.Shade.PreviewRgb.B
+                ),
+                Sku: poolRecipe.Shade.Sku,
+                ColorId: poolRecipe.Shade.ColorId,
+                ModificationDate: poolRecipe.Shade.ModificationDate,
+                Description: poolRecipe.Shade.Description,
+                CustomProperties: poolRecipe.Shade.CustomProperties.ToList(),
+                CollectionId: poolRecipe.Shade.CollectionId,
+                CollectionName: null,
+                Color: colorDto,
+                Code: shadeColor.SourceId,
+                Tolerances: poolRecipe.Shade.Tolerances,
+                OffsetL: poolRecipe.Shade.OffsetL,
+                OffsetA: poolRecipe.Shade.OffsetA,
+                OffsetB: poolRecipe.Shade.OffsetB,
+                OffsetGloss: poolRecipe.Shade.OffsetGloss
+            );
+
+            PosProductDto productDto = ProductMapper.Map(poolRecipe.Product);
+
+            // The cast throws InvalidCastException if the coordinate found for the default
+            // illuminant/observer is not a CieLabCoordinate.
+            ColorCoordinateDto coordinate = ColorCoordinateMapper.ToCoordinateDto((CieLabCoordinate)poolRecipe.GetColorCoordinateForIlluminantObserver(defaultIllObs));
+
+            return new PosProductionRecipeDto
+            (
+                sku: poolRecipe.Sku,
+                recipeComponents: poScaleRecipeDto.RecipeComponents.ToArray(),
+                sourceName: poolRecipe.SourceName,
+                contrast: poolRecipe.Contrast,
+                opacity: poolRecipe.Opacity,
+                recipeId: poolRecipe.Id,
+                sequenceNumber: poolRecipe.SourceSequence,
+                properties: poScaleRecipeDto.Properties.ToArray(),
+                product: productDto,
+                collectionName: poolRecipe.Collection.Name,
+                shade: shadeDto,
+                coordinate: coordinate,
+                thickness: poolRecipe.Thickness,
+                deltaE: poolRecipe.DeltaE,
+                spectralData: poolRecipe.SpectralData,
+                creationDate: poolRecipe.CreationDate,
+                color: colorDto,
+                code: poolRecipe.SourceId
+            );
+        }
+
+        public static PosProductionRecipeSearchDto MapProductionRecipeSearchDto(PoolRecipe recipe)
+        {
+            return new PosProductionRecipeSearchDto(recipe.Id, recipe.SourceName, recipe.Sku);
+        }
+        
+        
+        public static PoolRecipeWithIngredientsDto ToPoolRecipeWithIngredientsDto(
+            PoolRecipeWithIngredients recipe)
+        {
+            // Same rule as in MapPoolRecipeToDto: duplicate ingredient Ids make ToDictionary
+            // throw. Components here keep their stored order instead of being sorted by Sequence.
+            Dictionary<Guid, string> oidToSkuMap = recipe.Ingredients.ToDictionary(i => i.Id, i => i.Sku);
+            Dictionary<Guid, string> oidToNameMap = recipe.Ingredients.ToDictionary(i => i.Id, i => i.Name);
+            Dictionary<Guid, Rgb> oidToRgbMap = recipe.Ingredients.ToDictionary(i => i.Id, i => i.PreviewRgb);
+            return new PoolRecipeWithIngredientsDto(
+                recipe.Id,
+                recipe.SourceId,
+                recipe.SampleSourceId,
+                recipe.SourceName,
+                recipe.Sku,
+                recipe.SourceSequence,
+                recipe.Opacity,
+                recipe.Contrast,
+                recipe.Thickness,
+                recipe.SpectralData,
+                recipe.Unit.ToString(),
+                recipe.Quality.ToString(),
+                recipe.MeasGeometryTypeEnum.ToString(),
+                new PosRgbDto(recipe.PreviewRgb.R, recipe.PreviewRgb.G, recipe.PreviewRgb.B),
+                recipe.CreationDate,
+                recipe.ModificationDate,
+                recipe.InsertionDate,
+                recipe.Coordinates.Select(RecipeColorCoordinateMapper.ToCoordinateDto).ToList(),
+                recipe.Components.Select(rc => RecipeComponentMapper.Map(rc, oidToSkuMap, oidToNameMap, oidToRgbMap)).ToList(),
+                recipe.Properties.Select(PropertyMapper.ToDto).ToList(),
+                recipe.Ingredients.Select(IngredientMapper.Map).ToList());
+        }
+
+        public static PoolRecipeWithIngredientsAndDeltaNeedsUpdateDto MapToPoolRecipeWithIngredientsAndDeltaNeedsUpdateDto(PoolRecipeWithIngredientsAndDeltaNeedsUpdate recipe)
+        {
+            return new PoolRecipeWithIngredientsAndDeltaNeedsUpdateDto(
+                Id: recipe.Id, 
+                SourceId: recipe.SourceId, 
+                SourceName: recipe.SourceName ?? "", 
+                SourceSequence: recipe.SourceSequence, 
+                Opacity: recipe.Opacity, 
+                Thickness: recipe.Thickness, 
+                SpectralData: recipe.SpectralData, 
+                Coordinates: recipe.Coordinates.ToList(), 
+                Components: recipe.Components.ToList(), 
+                Properties: recipe.Properties.ToList(), 
+                PreviewRgb: recipe.PreviewRgb.ToRgbDto(), 
+                Quality: recipe.Quality, 
+                MeasGeometryTypeEnum: recipe.MeasGeometryTypeEnum, 
+                Ingredients: recipe.Ingredients.ToList(),
+                DeltaE: recipe.DeltaE, 
+                DeltaE2000: recipe.DeltaE2000, 
+                DeltaECmc: recipe.DeltaECmc, 
+                NeedsUpdate: recipe.NeedsUpdate, 
+                CreationDate: recipe.CreationDate, 
+                ModificationDate: recipe.ModificationDate, 
+                Sku: recipe.Sku, 
+                Contrast: recipe.Contrast, 
+                SampleSourceId: recipe.SampleSourceId
+            );
+        }
+
+    }
+}

@@ -1,0 +1,20 @@
+using System.Net;
+using Selratia.ColorHub.Abstractions.Dtos;
+
+namespace Selratia.ColorHub.Exceptions;
+
+public partial class ErrorFromPwiException : PwiException
+{
+    /// <summary>
+    /// Status code reported by the tinting service for the failed request, carried so callers can
+    /// pass it on.
+    /// </summary>
+    public HttpStatusCode HttpResultCode { get; }
+
+    /// <summary>
+    /// Wraps a single recipe in a one-element list and delegates to the list-based constructor.
+    /// </summary>
+    public ErrorFromPwiException(PosRecipeDto recipe, string destination, string error, HttpStatusCode httpResultCode) : this(new List<PosRecipeDto> { recipe }, destination, error, httpResultCode)
+    {
+    }
+}

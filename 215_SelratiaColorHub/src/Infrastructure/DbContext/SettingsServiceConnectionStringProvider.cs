@@ -1,0 +1,39 @@
+using System.Threading.Tasks;
+using Selratia.ColorHub.Domain.Logging;
+using Selratia.SettingsServer.Client;
+using Selratia.SettingsServer.Abstractions.Entities;
+
+namespace Selratia.ColorHub.Infrastructure.DbContext;
+
+public class SettingsServiceConnectionStringProvider : IConnectionStringProvider
+{
+    private readonly ISettingsServiceClient settingsServiceClient;
+
+    public SettingsServiceConnectionStringProvider(ISettingsServiceClient settingsServiceClient)
+    {
+        this.settingsServiceClient = settingsServiceClient;
+    }
+
+    /// <summary>
+    /// Returns an empty string, never null, when the setting is absent at both levels, so callers
+    /// must treat "" as not configured.
+    /// </summary>
+    public async Task<string> GetPosConnectionString(string platformId)
+    {
+        var result = await TryGetSetting(platformId, "PosDatabase");
+        return result?.Value ?? "";
+    }
+
+    /// <summary>
+    /// The non-hardware-specific setting wins; the hardware-specific one is read only when the
+    /// first lookup yields null.
+    /// </summary>
+    private async Task<CustomSetting?> TryGetSetting(string platformId, string settingId)
+    {
+        var result = await settingsServiceClient.TryGetSetting(platformId, settingId, hardwareSpecific: false);
+
+        result ??= await settingsServiceClient.TryGetSetting(platformId, settingId, hardwareSpecific: true);
+
+        return result;
+    }
+}

@@ -1,0 +1,17 @@
+using Selratia.Compute.Attributes.Abstractions.Dtos;
+using Selratia.Compute.Attributes.Abstractions.Interfaces;
+using Selratia.Compute.Attributes.Entities.Core;
+using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
+using Selratia.Compute.Abstractions.Common.Colorimetry;
+using Selratia.Compute.Abstractions.Enums;
+
+namespace Selratia.Compute.Attributes.Entities.Evaluators;
+
+/// <summary>
+/// Reports the CMC hue component, weighted with the kL and kC values taken from the settings.
+/// </summary>
+public class EvaluatorDeltaHCmc(ICieCoordinateCalculator cieCoordinateCalculator, IDeltaECmcCalculator deltaECmcCalculator) : EvaluatorDeltaECmcBase(cieCoordinateCalculator, deltaECmcCalculator)
+{
+    protected override double? GetValue(DeltaECmcResultDto? difference) => difference?.DeltaH;
+    protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.DeltaHCmc;
+}

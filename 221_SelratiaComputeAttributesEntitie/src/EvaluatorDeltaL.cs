@@ -1,0 +1,18 @@
+using Selratia.Compute.Abstractions.Common.Colorimetry;
+using Selratia.Compute.Attributes.Abstractions.Interfaces;
+using Selratia.Compute.Attributes.Entities.Core;
+using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
+using Selratia.Compute.Abstractions.Enums;
+using Selratia.Compute.Attributes.Abstractions.Dtos;
+
+namespace Selratia.Compute.Attributes.Entities.Evaluators;
+
+/// <summary>
+/// Reports the lightness difference from the shared Lab/LCh difference result; a null result yields
+/// a null value.
+/// </summary>
+public class EvaluatorDeltaL(ICieCoordinateCalculator cieCoordinateCalculator, IDeltaECalculator deltaECalculator) : EvaluatorDeltaLabChEBase(cieCoordinateCalculator, deltaECalculator)
+{
+    protected override double? GetValue(DeltaELabCHResultDto? difference) => difference?.DeltaL;
+    protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.DeltaL;
+}

@@ -1,0 +1,13 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Selratia.Compute.Abstractions.Enums;
+
+/// <summary>
+/// Bandpass correction state; Unknown is the default.
+/// </summary>
+public enum BandpassCorrectedState
+{
+    [Display(Name = nameof(Unknown))] Unknown,
+    [Display(Name = nameof(NotCorrected))] NotCorrected,
+    [Display(Name = nameof(Corrected))] Corrected,
+}

@@ -1,0 +1,14 @@
+using System.ComponentModel.DataAnnotations; // for [Display]
+
+namespace Selratia.Compute.Abstractions.Enums;
+
+/// <summary>
+/// Boundary condition; Opaque is the default.
+/// </summary>
+public enum KubelkaMunkBoundaryCondition
+{
+    [Display(Name = nameof(Opaque))] Opaque,
+    [Display(Name = nameof(TransparentInk))]
+    TransparentInk,
+    [Display(Name = nameof(Transmission))] Transmission,
+}

@@ -1,0 +1,26 @@
+namespace Selratia.Domain.SpectroAbstraction.Dto;
+
+public class MeasurementMetaData
+{
+    public MeasurementMetaData()
+    {
+    }
+
+    /// <summary>
+    /// Parameter order differs from property order: patchCount comes before patchHeight.
+    /// </summary>
+    public MeasurementMetaData(bool isScanModeActive, double? patchWidth, int? patchCount, double? patchHeight, int? rowCount)
+    {
+        IsScanModeActive = isScanModeActive;
+        PatchWidth = patchWidth;
+        PatchHeight = patchHeight;
+        PatchCount = patchCount;
+        RowCount = rowCount;
+    }
+
+    public bool IsScanModeActive { get; set; }
+    public double? PatchWidth { get; set; }
+    public int? PatchCount { get; set; }
+    public double? PatchHeight { get; set; }
+    public int? RowCount { get; set; }
+}

@@ -1,0 +1,37 @@
+using Selratia.Compute.Abstractions.Common.Colorimetry;
+using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
+using Selratia.Compute.Abstractions.Enums;
+
+namespace Selratia.Compute.Services.Colorimetry
+{
+	public class ColorStrengthColorDepthSelfFatiCalculator : ColorStrengthCalculatorBase, IColorStrengthColorDepthSelfFatiCalculator
+	{
+		/// <summary>
+		/// Same as the Fati calculator but passes true to the colour depth adjustment; results are
+		/// still labelled FullColorDepthFati.
+		/// </summary>
+		public ColorStrengthResultDto Calculate(Abstractions.Common.Colorimetry.ColorStrengthParametersDto parameters)
+		{
+			ColorDepthEnum ccl = parameters.TargetColorDepthLevel;
+
+			switch (ccl)
+			{
+				case ColorDepthEnum.Invalid:
+					return ColorStrengthResultDto.Empty(ColorStrengthMethodEnum.FullColorDepthFati);
+
+				case ColorDepthEnum.NoColorStrengthNeeded:
+				case ColorDepthEnum.OneHundredth:
+				case ColorDepthEnum.OneTenth:
+				case ColorDepthEnum.One:
+				case ColorDepthEnum.Twentyfive:
+				case ColorDepthEnum.TwoHundred:
+					// ccl may be updated by the call and is reported in the result.
+					double strength = new ColorDepthCalculator().AdjustToColorDepthLevel(parameters.IlluminantObserver, parameters.WhiteBaseSpectrum, parameters.StdSpectrum, parameters.SampleSpectrum, parameters.KubelkaMunkBoundaryCondition, ref ccl, true);
+					return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.FullColorDepthFati, strength, null, ccl);
+
+				default:
+					return ColorStrengthResultDto.Empty(ColorStrengthMethodEnum.FullColorDepthFati);
+			}
+		}
+	}
+}
