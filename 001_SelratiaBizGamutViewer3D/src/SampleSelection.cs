@@ -103,7 +103,7 @@ namespace Selratia.Biz.GamutViewer3D {
                 InplaceBlobber.Instance.LoadBlob(row, BlobType.ResultCalculationParameters);
                 var calculationParameters = new CalculationParametersBO(row.CalculationParameters);
                 
-                var defaultGroupOid = ObjectFactory.Create<IUserState>().GetFolderAccessDefaultGroupOid(ObjectFactory.Create<ISelratiaLogger>());
+                var defaultGroupOid = ObjectFactory.Create<IUserState>().GetFolderAccessDefaultGroupOid(ObjectFactory.Create<IColibriLogger>());
                 var ingredientVisibilityGroupOid = ObjectFactory.Create<IUserState>().GetIngredientVisibilityGroupOid(CancellationToken.None);
                 var colorantSet = ColorantSets.GetColorantSetBo(row.ColorantSet, row.Industry_OID, row.SubIndustry_OID, Guid.Empty, defaultGroupOid, ingredientVisibilityGroupOid);
                 var isVolumetric = calculationParameters.CalculationParameters[0].Volumetric;

@@ -28,13 +28,13 @@ public class ProductionAssessmentWebApiClient : IProductionAssessmentClient
     /// </summary>
     private static readonly HttpClient httpClient = new();
 
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISerializationService serializationService;
     private readonly IProductInfoHelper productInfoHelper;
     private readonly CorrectionWorkflowSettingsSaveLoadService correctionWorkflowSettingsSaveLoadService;
 
     public ProductionAssessmentWebApiClient(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ISerializationService serializationService,
         IProductInfoHelper productInfoHelper,
         CorrectionWorkflowSettingsSaveLoadService correctionWorkflowSettingsSaveLoadService)

@@ -4,7 +4,7 @@ namespace Selratia.Startup.Common
     /// Closed set of application kinds: the constructor is private, so the static fields below are
     /// the only instances and equality is by reference.
     /// </summary>
-    public class AppType : Colibri.Startup.Common.Abstractions.IAppType
+    public class AppType : Selratia.Startup.Common.Abstractions.IAppType
     {
         readonly string type;
         AppType (string type)          

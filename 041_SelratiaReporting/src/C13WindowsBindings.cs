@@ -3,7 +3,7 @@ using Selratia.Framework.DependencyInjection;
 
 namespace Selratia.Reporting;
 
-public class C13WindowsBindings : SelratiaDiBindings
+public class C13WindowsBindings : ColibriDiBindings
 {
     public override void Register(IContainer container)
     {

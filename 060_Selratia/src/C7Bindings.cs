@@ -4,7 +4,7 @@ using Selratia.Framework.DependencyInjection;
 
 namespace Selratia
 {
-    public class C7Bindings : SelratiaDiBindings
+    public class C7Bindings : ColibriDiBindings
     {
         public override void Register(IContainer container)
         {

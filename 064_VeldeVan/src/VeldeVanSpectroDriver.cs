@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
-using Selratia.Framework.Architecture.ColibriThreading;
+using Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Helpers.Extensions;
 using Selratia.Framework.SequentialGuids;

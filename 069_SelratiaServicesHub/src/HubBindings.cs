@@ -8,7 +8,7 @@ namespace Selratia.Services.Hub;
 /// Registers the four repositories the hub mapping needs, each as a singleton, so every resolve
 /// within a container returns the same instance.
 /// </summary>
-public class HubBindings : SelratiaDiBindings
+public class HubBindings : ColibriDiBindings
 {
     public override void Register(IContainer container)
     {

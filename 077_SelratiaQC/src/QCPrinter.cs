@@ -34,7 +34,7 @@ namespace Selratia.QC
     {
         #region fields
 
-        private static readonly ISelratiaLogger Log = ServiceLocator.ObjectFactory?.CreateLogger(typeof(QCPrinter));
+        private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.CreateLogger(typeof(QCPrinter));
 
         private readonly QcData qcData;
         private readonly ElementPrinter elementPrinter = new ElementPrinter();

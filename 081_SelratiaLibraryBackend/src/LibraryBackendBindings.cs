@@ -4,7 +4,7 @@ using Selratia.Library.Backend.UseCases;
 
 namespace Selratia.Library.Backend;
 
-public class LibraryBackendBindings : SelratiaDiBindings
+public class LibraryBackendBindings : ColibriDiBindings
 {
     /// <summary>
     /// Registers binding groups in sequence: context providers, external APIs, facades,

@@ -6,7 +6,7 @@ namespace Selratia.Biz.Diagnostics.Windows;
 /// <summary>
 /// Registers SelratiaDI bindings for <c>Selratia.Biz.Diagnostics.Windows</c>.
 /// </summary>
-public class BizDiagnosticsWindowsBindings : SelratiaDiBindings
+public class BizDiagnosticsWindowsBindings : ColibriDiBindings
 {
     /// <summary>
     /// Called by the container setup; both services are resolved later through the service locator,

@@ -143,7 +143,7 @@ namespace Selratia.Biz.Diagnostics.Windows
       return ourLogLevelNames;
     }
 
-    public void LogException(ISelratiaLogger logger, object message, Exception exception)
+    public void LogException(IColibriLogger logger, object message, Exception exception)
     {
       if (logger is null)
         return;

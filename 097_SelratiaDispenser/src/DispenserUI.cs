@@ -1340,7 +1340,7 @@ namespace Selratia.Dispenser
 
                 // When the user is not in the configured group, the user's default folder-access
                 // group is used, if there is one.
-                var defaultUserGroupOid = userState.GetFolderAccessDefaultGroupOid(ServiceLocator.ObjectFactory.Create<ISelratiaLogger>());
+                var defaultUserGroupOid = userState.GetFolderAccessDefaultGroupOid(ServiceLocator.ObjectFactory.Create<IColibriLogger>());
                 if (defaultUserGroupOid != Guid.Empty) return defaultUserGroupOid;
 
                 return groupOid;

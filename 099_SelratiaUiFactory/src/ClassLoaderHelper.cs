@@ -7,7 +7,7 @@ namespace Selratia.Ui.Factory
 {
     public static class ClassLoaderHelper 
     {
-        static ISelratiaLogger Logger => ServiceLocator.ObjectFactory?.CreateLogger(typeof(ClassLoaderHelper));
+        static IColibriLogger Logger => ServiceLocator.ObjectFactory?.CreateLogger(typeof(ClassLoaderHelper));
 
         private static readonly Dictionary<string, Type> TypesCache = new Dictionary<string, Type>();
 

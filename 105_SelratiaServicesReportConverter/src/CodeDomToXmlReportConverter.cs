@@ -17,11 +17,11 @@ using Selratia.Framework.WindowsProcess;
 /// </summary>
 public class CodeDomToXmlReportConverter : ICodeDomToXmlReportConverter
 {
-    private readonly ISelratiaLoggerSingleton                  logger;
+    private readonly IColibriLoggerSingleton                  logger;
     private readonly ICodeDomToXmlReportConverterPathProvider codeDomToXmlReportConverterPathProvider;
     private readonly TimeSpan                                 waitTime;
 
-    public CodeDomToXmlReportConverter(ISelratiaLoggerSingleton logger, ICodeDomToXmlReportConverterPathProvider codeDomToXmlReportConverterPathProvider)
+    public CodeDomToXmlReportConverter(IColibriLoggerSingleton logger, ICodeDomToXmlReportConverterPathProvider codeDomToXmlReportConverterPathProvider)
     {
         this.logger                               = logger;
         this.codeDomToXmlReportConverterPathProvider = codeDomToXmlReportConverterPathProvider;

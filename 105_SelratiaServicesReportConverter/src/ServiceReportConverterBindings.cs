@@ -3,7 +3,7 @@ namespace Selratia.Services.ReportConverter
     using Selratia.Domain.Interfaces.Services;
     using Selratia.Framework.DependencyInjection;
 
-    public class ServiceReportConverterBindings : SelratiaDiBindings
+    public class ServiceReportConverterBindings : ColibriDiBindings
     {
         /// <summary>
         /// All three are singletons, so the converter must hold no per-call state; every call

@@ -15,11 +15,11 @@ using Selratia.Domain.Interfaces.Services;
 
 public class WholeDatabaseCodeDomToXmlReportConverter : IWholeDatabaseCodeDomToXmlReportConverter
 {
-    private readonly ISelratiaLoggerSingleton      logger;
+    private readonly IColibriLoggerSingleton      logger;
     private readonly IReportSettingsRepository    reportSettingsRepository;
     private readonly ICodeDomToXmlReportConverter codeDomToXmlReportConverter;
 
-    public WholeDatabaseCodeDomToXmlReportConverter(ISelratiaLoggerSingleton logger, IReportSettingsRepository reportSettingsRepository, ICodeDomToXmlReportConverter codeDomToXmlReportConverter)
+    public WholeDatabaseCodeDomToXmlReportConverter(IColibriLoggerSingleton logger, IReportSettingsRepository reportSettingsRepository, ICodeDomToXmlReportConverter codeDomToXmlReportConverter)
     {
         this.logger                    = logger;
         this.reportSettingsRepository  = reportSettingsRepository;

@@ -4,7 +4,7 @@ using Selratia.Root.Custom.Interfaces;
 
 namespace Selratia.Root.Plugins;
 
-public class PluginBindings : SelratiaDiBindings
+public class PluginBindings : ColibriDiBindings
 {
     private readonly IConfigurationManager configurationManager;
 

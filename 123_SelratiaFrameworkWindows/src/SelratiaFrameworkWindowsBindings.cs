@@ -8,11 +8,11 @@ namespace Selratia.Framework.Windows;
 /// Registers the Windows implementations of the thread and clipboard services, each as a single
 /// shared instance.
 /// </summary>
-public class SelratiaFrameworkWindowsBindings : SelratiaDiBindings
+public class SelratiaFrameworkWindowsBindings : ColibriDiBindings
 {
     public override void Register(IContainer container)
     {
         container.Register<IStaThreadService, StaThreadService>(LifeStyle.Singleton);
-        container.Register<ISelratiaClipboardService, WindowsSelratiaClipboardService>(LifeStyle.Singleton);
+        container.Register<IColibriClipboardService, WindowsSelratiaClipboardService>(LifeStyle.Singleton);
     }
 }

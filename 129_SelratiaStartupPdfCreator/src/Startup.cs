@@ -84,7 +84,7 @@ namespace Selratia.Startup.PdfCreator
             services.AddSingleton<ILicenseManager, LicenseManagerWeb>();
             services.AddSingleton<IConfigurationManager, AppSettingsJsonConfigManager>();
 
-            services.AddSingleton<ISelratiaLoggerSingleton, AspNetSelratiaLogger>();
+            services.AddSingleton<IColibriLoggerSingleton, AspNetSelratiaLogger>();
 
             services.AddSingleton<IAppType>(AppType.PdfCreator);
 

@@ -39,6 +39,7 @@ public static class BackupWorker
 			bacpacDestination,
 			databaseName,
 			exportOptions,
+			tables: null,
 			cancellationToken: cancellationToken);
 	}
 

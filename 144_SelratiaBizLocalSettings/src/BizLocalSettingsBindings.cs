@@ -8,7 +8,7 @@ namespace Selratia.Biz.LocalSettings;
 /// <summary>
 ///   Bindings for localsettings
 /// </summary>
-public class BizLocalSettingsBindings : SelratiaDiBindings
+public class BizLocalSettingsBindings : ColibriDiBindings
 {
   /// <summary>
   ///   Registers the DI bindings.

@@ -91,7 +91,7 @@ namespace Selratia.Framework.SimpleInjector.AspNetCoreExtensions.BindingExtensio
         /// </param>
         public static ISelratiaServiceCollection UseSelratiaBindingsWithSimpleInjector(
             this IServiceCollection services,
-            ISelratiaLogger logger,
+            IColibriLogger logger,
             Action<Container>? containerAction = default,
             Action<ISimpleInjectorContainer>? ourContainerAction = default)
         {
@@ -128,7 +128,7 @@ namespace Selratia.Framework.SimpleInjector.AspNetCoreExtensions.BindingExtensio
         /// </param>
         public static ISelratiaServiceCollection UseSelratiaBindingsWithSimpleInjector(
             this IServiceCollection services,
-            ISelratiaLogger logger,
+            IColibriLogger logger,
             Action<SimpleInjectorAddOptions> optionsAction,
             Action<Container>? containerAction = default,
             Action<ISimpleInjectorContainer>? ourContainerAction = default)
@@ -136,7 +136,7 @@ namespace Selratia.Framework.SimpleInjector.AspNetCoreExtensions.BindingExtensio
             // All other overloads end here; this is the only place the container is created,
             // customized and handed to the Selratia binding layer, and the result of Complete is
             // what callers get back.
-            return SelratiaDependencyInjection.Build()
+            return ColibriDependencyInjection.Build()
                 .UseSimpleInjector(c =>
                 {
                     // The caller's container action runs before AddSimpleInjector, so

@@ -19,7 +19,7 @@ public interface ISimpleInjectorContainer : ISelratiaServiceCollection
 /// </summary>
 internal interface ISimpleInjectorContainerInternal : ISimpleInjectorContainer, IContainer
 {
-  void RegisterSelratiaBinding(SelratiaDiBindings bindingDefinition);
+  void RegisterSelratiaBinding(ColibriDiBindings bindingDefinition);
 
   void RegisterObjectFactory();
 }

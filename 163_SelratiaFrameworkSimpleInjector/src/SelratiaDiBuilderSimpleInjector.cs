@@ -9,10 +9,10 @@ namespace Selratia.Framework.SimpleInjector;
 
 public class SelratiaDiBuilderSimpleInjector
 {
-  private readonly SelratiaDiBuilder selratiaDiBuilder;
+  private readonly ColibriDiBuilder selratiaDiBuilder;
   private          ISimpleInjectorContainerInternal? container;
 
-  internal SelratiaDiBuilderSimpleInjector(SelratiaDiBuilder selratiaDiBuilder)
+  internal SelratiaDiBuilderSimpleInjector(ColibriDiBuilder selratiaDiBuilder)
   {
     this.selratiaDiBuilder = selratiaDiBuilder;
   }

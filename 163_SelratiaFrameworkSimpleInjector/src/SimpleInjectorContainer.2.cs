@@ -17,12 +17,12 @@ public class SimpleInjectorContainer<TFactory> : ISimpleInjectorContainerInterna
   /// </summary>
   private readonly HashSet<Type> registeredSelratiaBindings = [];
   private readonly SimpleInjectorObjectFactory factory;
-  private readonly ISelratiaLogger diBootstrapLogger;
+  private readonly IColibriLogger diBootstrapLogger;
 
   public global::SimpleInjector.Container Container { get; } = new();
   public global::SimpleInjector.Lifestyle SessionLifeStyle  { get; set; }
 
-  internal SimpleInjectorContainer(ISelratiaLogger diBootstrapLogger)
+  internal SimpleInjectorContainer(IColibriLogger diBootstrapLogger)
   {
     this.diBootstrapLogger = diBootstrapLogger;
     // The constructor itself makes this factory the global service locator, so every new container
@@ -30,7 +30,7 @@ public class SimpleInjectorContainer<TFactory> : ISimpleInjectorContainerInterna
     factory                =  new TFactory();
     factory.Container      =  Container;
 
-    SelratiaDependencyInjection.UseAsServiceLocator(factory);
+    ColibriDependencyInjection.UseAsServiceLocator(factory);
   }
 
   void ISimpleInjectorContainerInternal.RegisterObjectFactory()
@@ -40,7 +40,7 @@ public class SimpleInjectorContainer<TFactory> : ISimpleInjectorContainerInterna
     Container.Register<IObjectFactory>(() => factory, Lifestyle.Singleton);
   }
 
-  void ISimpleInjectorContainerInternal.RegisterSelratiaBinding(SelratiaDiBindings bindingDefinition)
+  void ISimpleInjectorContainerInternal.RegisterSelratiaBinding(ColibriDiBindings bindingDefinition)
   {
     // The type check and the Register call run under one lock, so two threads binding the same
     // class cannot both pass the check.
@@ -171,13 +171,13 @@ public class SimpleInjectorContainer<TFactory> : ISimpleInjectorContainerInterna
   }
 
   public void Bind<TBindings>()
-    where TBindings : SelratiaDiBindings, new()
+    where TBindings : ColibriDiBindings, new()
   {
     var bindings = new TBindings();
     ((ISimpleInjectorContainerInternal)this).RegisterSelratiaBinding(bindings);
   }
 
-  public void Bind(SelratiaDiBindings bindings)
+  public void Bind(ColibriDiBindings bindings)
   {
     ((ISimpleInjectorContainerInternal)this).RegisterSelratiaBinding(bindings);
   }
@@ -207,8 +207,8 @@ public class SimpleInjectorContainer<TFactory> : ISimpleInjectorContainerInterna
     }
   }
 
-  private SelratiaDiPredicateContext FromDiPredicateContext(PredicateContext predicateContext)
+  private ColibriDiPredicateContext FromDiPredicateContext(PredicateContext predicateContext)
   {
-    return new SelratiaDiPredicateContext {Handled = predicateContext.Handled};
+    return new ColibriDiPredicateContext {Handled = predicateContext.Handled};
   }
 }

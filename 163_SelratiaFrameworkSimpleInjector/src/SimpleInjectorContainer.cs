@@ -12,7 +12,7 @@ namespace Selratia.Framework.SimpleInjector;
 /// </summary>
 public sealed class SimpleInjectorContainer : SimpleInjectorContainer<SimpleInjectorObjectFactory>
 {
-  internal SimpleInjectorContainer(ISelratiaLogger diBootstrapLogger)
+  internal SimpleInjectorContainer(IColibriLogger diBootstrapLogger)
     : base(diBootstrapLogger)
   {
   }

@@ -24,7 +24,7 @@ public class SimpleInjectorObjectFactory : ObjectFactoryCore
     return Container.GetInstance<T>();
   }
 
-  public override T? Create<T>(Type targetType)
+  public override T? Create<T>(Type targetType) where T : class
   {
     if (Container == null)
     {

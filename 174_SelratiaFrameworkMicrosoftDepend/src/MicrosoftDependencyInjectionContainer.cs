@@ -14,13 +14,13 @@ public class MicrosoftDependencyInjectionContainer : IContainer, ISelratiaServic
 
     private readonly IServiceCollection serviceCollection;
     private readonly MicrosoftDependencyInjectionObjectFactory objectFactory;
-    private readonly ISelratiaLogger diBootstrapLogger;
+    private readonly IColibriLogger diBootstrapLogger;
     private readonly LifeStyle correspondingSessionLifeStyle;
 
     private readonly HashSet<Type> registeredSelratiaBindings = new();
 
     public MicrosoftDependencyInjectionContainer(IServiceCollection serviceCollection,
-        ISelratiaLogger diBootstrapLogger, LifeStyle correspondingSessionLifeStyle, bool useAsServiceLocator)
+        IColibriLogger diBootstrapLogger, LifeStyle correspondingSessionLifeStyle, bool useAsServiceLocator)
     {
         // Session is mapped onto this lifestyle, so allowing Session here would make the Session
         // branches call themselves without end.
@@ -33,7 +33,7 @@ public class MicrosoftDependencyInjectionContainer : IContainer, ISelratiaServic
 
         objectFactory = new MicrosoftDependencyInjectionObjectFactory(serviceCollection);
         if (useAsServiceLocator)
-            SelratiaDependencyInjection.UseAsServiceLocator(objectFactory);
+            ColibriDependencyInjection.UseAsServiceLocator(objectFactory);
         // Registered after the service-locator hookup so that resolving IObjectFactory from the
         // root provider returns this same instance.
         Register<IObjectFactory>(LifeStyle.Singleton, () => objectFactory);
@@ -181,13 +181,13 @@ public class MicrosoftDependencyInjectionContainer : IContainer, ISelratiaServic
 
     public IObjectFactory ObjectFactory => objectFactory;
 
-    public void Bind<TBindings>() where TBindings : SelratiaDiBindings, new()
+    public void Bind<TBindings>() where TBindings : ColibriDiBindings, new()
     {
         var bindings = new TBindings();
         Bind(bindings);
     }
     
-    public void Bind(SelratiaDiBindings bindingDefinition)
+    public void Bind(ColibriDiBindings bindingDefinition)
     {
         // The lock makes the duplicate check and the registration of a module happen as one step
         // when Bind is called concurrently.

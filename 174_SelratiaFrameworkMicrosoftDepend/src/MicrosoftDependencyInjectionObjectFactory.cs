@@ -41,7 +41,7 @@ public class MicrosoftDependencyInjectionObjectFactory : ObjectFactoryCore
         return ServiceProvider.GetService<T>()!;
     }
 
-    public override T? Create<T>(Type targetType)
+    public override T? Create<T>(Type targetType) where T : class
     {
         return ServiceProvider.GetService(targetType) as T;
     }

@@ -2,7 +2,7 @@ using Selratia.Framework.DependencyInjection;
 
 namespace Selratia.Ui.Message.Windows;
 
-public class UiMessageWindowsBindings : SelratiaDiBindings
+public class UiMessageWindowsBindings : ColibriDiBindings
 {
     public override void Register(IContainer container)
     {

@@ -21,13 +21,13 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
     public class AuthController : ControllerBase
     {
         private readonly ISelratiaDbLogin selratiaDbLogin;
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IJwtTokenFactory jwtTokenFactory;
 
         private readonly SelratiaRefreshTokenService selratiaRefreshTokenService;
 
         public AuthController(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             ISelratiaDbLogin selratiaDbLogin,
             SelratiaRefreshTokenService selratiaRefreshTokenService,
             IJwtTokenFactory jwtTokenFactory)

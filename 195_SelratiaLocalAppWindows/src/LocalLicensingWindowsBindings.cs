@@ -3,7 +3,7 @@ using Selratia.Licensing.Abstractions;
 
 namespace Selratia.LocalApp.Windows
 {
-    public class LocalLicensingWindowsBindings : SelratiaDiBindings
+    public class LocalLicensingWindowsBindings : ColibriDiBindings
     {
         public override void Register(IContainer container)
         {

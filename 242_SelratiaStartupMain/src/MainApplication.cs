@@ -348,7 +348,7 @@ public class MainApplication
             // set the dispatcher, this second one may have no effect.
             RamphastosDispatcher.EnsureGlobalUiThreadDispatcherInitialized(new RamphastosWinFormDispatcher());
 
-            ColibriThreading.InitForWinFormApp(factory.Create<IDispatcher>());
+            SelratiaThreading.InitForWinFormApp(factory.Create<IDispatcher>());
 
             // Only full classic mode shows the legacy login form. Classic hybrid mode goes down
             // the web-based path, like Mosaic.
@@ -799,10 +799,10 @@ public class MainApplication
         colibriWindowsApplication.OnBeforeApplicationExit(sender, eventArgs);
 
         // We can't use connection.Disconnect() here, because then the use has to accept.
-        ColibriThreading.CorrectDispatcher.Invoke(CurrentSpectroDriverHelperClass.CloseCurrentDriver);
+        SelratiaThreading.CorrectDispatcher.Invoke(CurrentSpectroDriverHelperClass.CloseCurrentDriver);
 
         ISpectroDriverLoader spectroDriverLoader = factory.Create<ISpectroDriverLoader>();
-        ColibriThreading.CorrectDispatcher.Invoke(spectroDriverLoader.UnloadAllLoadedDrivers);
+        SelratiaThreading.CorrectDispatcher.Invoke(spectroDriverLoader.UnloadAllLoadedDrivers);
 
         // The general exit work runs only for a close that comes from Application.Exit. The other
         // callers only release the drivers here.

@@ -202,7 +202,7 @@ namespace GarleVia
             // do the enumeration.
             var availablePorts = ComPortService.GetComPortsAsStrings(false);
             
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 comboBoxEditComPort.Properties.Items.Clear();
                 comboBoxEditComPort.Properties.Items.AddRange(availablePorts.ToArray());
@@ -298,7 +298,7 @@ namespace GarleVia
                 // them.
                 if (!ConfigurationRow.Reflectance)
                 {
-                    ColibriThreading.CorrectDispatcher.Invoke(() =>
+                    SelratiaThreading.CorrectDispatcher.Invoke(() =>
                     {
                         simpleLookupAperture.Enabled = false;
                         simpleLookupSpecularComponent.Enabled = false;
@@ -314,7 +314,7 @@ namespace GarleVia
                 }
 
                 var driver = CurrentGarleVia();
-                ColibriThreading.CorrectDispatcher.Invoke(() =>
+                SelratiaThreading.CorrectDispatcher.Invoke(() =>
                 {
                     // Without a driver, the gloss option is hidden.
                     checkEditGloss.Visible = driver?.SupportGlossMeasurement() ?? false;
@@ -326,7 +326,7 @@ namespace GarleVia
 
                 UpdateSerialNumber();
                 
-                ColibriThreading.CorrectDispatcher.Invoke(() =>
+                SelratiaThreading.CorrectDispatcher.Invoke(() =>
                 {
                     spinEditCalibInterval.Value = (decimal) ConfigurationRow.CalibrationIntervallHours;
                     spinEditNumberOfFlashes.Value = (decimal) ConfigurationRow.NumberOfFlashes;
@@ -347,7 +347,7 @@ namespace GarleVia
                 // keeps its current enabled state.
                 if (driver is not null && !driver.SupportsMultipleFlashes())
                 {
-                    ColibriThreading.CorrectDispatcher.Invoke(() =>
+                    SelratiaThreading.CorrectDispatcher.Invoke(() =>
                     {
                         spinEditNumberOfFlashes.EditValue = 1;
                         spinEditNumberOfFlashes.Enabled = false;
@@ -374,7 +374,7 @@ namespace GarleVia
         private void UpdateSerialNumber()
         {
             var driver = CurrentGarleVia();
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 textEditSerialNumber.EditValue = ConfigurationRow.SerialNumber;
                 // Enabled only when a driver exists and reports no setup-information support. A
@@ -386,7 +386,7 @@ namespace GarleVia
             // Read off the dispatcher. A null list means the driver gave none, and only the stored
             // serial is offered.
             var serialNumberList = driver?.GetSerialNumberList();
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 if (serialNumberList == null)
                 {
@@ -418,10 +418,10 @@ namespace GarleVia
         /// </summary>
         private void UpdateSpecularComponentUi()
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() => { simpleLookupHelperSpecularComponent.Clear(); });
+            SelratiaThreading.CorrectDispatcher.Invoke(() => { simpleLookupHelperSpecularComponent.Clear(); });
             if (CurrentGarleVia()?.SupportSceMeasurement() ?? false)
             {
-                ColibriThreading.CorrectDispatcher.Invoke(() =>
+                SelratiaThreading.CorrectDispatcher.Invoke(() =>
                 {
                     simpleLookupHelperSpecularComponent.Add(SpecularComponent.Sce.DisplayName,
                         SpecularComponent.Sce.Id);
@@ -430,14 +430,14 @@ namespace GarleVia
 
             if (CurrentGarleVia()?.SupportSciMeasurement() ?? false)
             {
-                ColibriThreading.CorrectDispatcher.Invoke(() =>
+                SelratiaThreading.CorrectDispatcher.Invoke(() =>
                 {
                     simpleLookupHelperSpecularComponent.Add(SpecularComponent.Sci.DisplayName,
                         SpecularComponent.Sci.Id);
                 });
             }
 
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 simpleLookupHelperSpecularComponent.Value = ConfigurationRow.SpecularComponent;
                 simpleLookupHelperSpecularComponent.UpdateEnableStatusAccordingToNumberOfElements();
@@ -450,7 +450,7 @@ namespace GarleVia
         /// </summary>
         private void UpdateApertureUi(string capabilities)
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() => { simpleLookupHelperAperture.Clear(); });
+            SelratiaThreading.CorrectDispatcher.Invoke(() => { simpleLookupHelperAperture.Clear(); });
 
             if (string.IsNullOrEmpty(capabilities) ||
                 CapabilitiesStringInterpreter.HasApertureDetection(capabilities))
@@ -495,7 +495,7 @@ namespace GarleVia
 
             // The stored aperture is selected after the list is rebuilt. If it is not among the
             // items, the helper decides what is shown.
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 simpleLookupHelperAperture.Value = ConfigurationRow.Aperture;
                 simpleLookupHelperAperture.UpdateEnableStatusAccordingToNumberOfElements();
@@ -504,7 +504,7 @@ namespace GarleVia
 
         private void AddToSimpleLookupHelperAperture(AperturePlate aperturePlate)
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 simpleLookupHelperAperture.Add(aperturePlate.DisplayName, aperturePlate.Id);
             });
@@ -517,7 +517,7 @@ namespace GarleVia
         /// </summary>
         private void UpdateMeasTriggerUi(string capabilities)
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 simpleLookupHelperMeasTrigger.Clear();
                 simpleLookupHelperMeasTrigger.Add(TextRes.MODE_REMOTE, false);
@@ -537,7 +537,7 @@ namespace GarleVia
 
         private void UpdateFilterUi(string capabilities)
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 simpleLookupHelperFilter.Clear();
                 if (string.IsNullOrEmpty(capabilities))
@@ -591,7 +591,7 @@ namespace GarleVia
         /// </summary>
         private void UpdateModeUi(string capabilities)
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 simpleLookupHelperMode.Clear();
                 if (string.IsNullOrEmpty(capabilities))
@@ -632,7 +632,7 @@ namespace GarleVia
 
         private void InitializeWavelengthsUi()
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 simpleLookupHelperWavelengths.Clear();
                 foreach (var wavelength in Wavelength.All)
@@ -644,7 +644,7 @@ namespace GarleVia
 
         private void UpdateWavelengthsUi()
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 simpleLookupHelperWavelengths.Value = ConfigurationRow.Wavelengths;
             });
@@ -659,7 +659,7 @@ namespace GarleVia
             var driver = CurrentGarleVia();
             if (driver is null || driver.DoAutomaticCalibrationCorrection())
             {
-                ColibriThreading.CorrectDispatcher.Invoke(() =>
+                SelratiaThreading.CorrectDispatcher.Invoke(() =>
                 {
                     labelControl15.Hide();
                     buttonWhiteTileData.Hide();
@@ -704,7 +704,7 @@ namespace GarleVia
             var needsCalibration = await needsCalibrationDriver.NeedsCalibrationAsync(ct).ConfigureAwait(false);
             var doAutomaticCalibrationCorrection = driver.DoAutomaticCalibrationCorrection();
 
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 // Shown as unknown when there is no row, no date, the sentinel unknown date, or
                 // (without automatic correction) no measured values. The manual white-tile edit
@@ -762,7 +762,7 @@ namespace GarleVia
 
         private void UpdateWavelengthsWarningLabel()
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 // The warning is shown only while the 36-wavelength setting is selected.
                 labelNo36Wavelengths.Visible = ConfigurationRow.Wavelengths == Wavelength.W36.Id;
@@ -776,7 +776,7 @@ namespace GarleVia
         private void UpdateInstrumentTab()
         {
             var driver = CurrentGarleVia();
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 if (driver is not null && driver.SupportsConnectionMethodSelection())
                 {
@@ -803,7 +803,7 @@ namespace GarleVia
         private void UpdateEthernetWifiLabelUi()
         {
             var driver = CurrentGarleVia();
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 groupBoxWifi.Text = driver?.GetEthernetLabel() ?? "";
             });
@@ -872,7 +872,7 @@ namespace GarleVia
                     .ConfigureAwait(false)
                 : null;
 
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 var ctWhiteTileSpectrumForm = new MelvatiaWhiteTileSpectrumForm(calibrationDataRowE?.AbsoluteValues,
                     calibrationDataRowI?.AbsoluteValues, 40);
@@ -931,7 +931,7 @@ namespace GarleVia
         private async Task SimpleLookupSpecularComponentSelectedIndexChangedAsync(object sender, EventArgs e,
             CancellationToken ct = default(CancellationToken))
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 // Stored before the calibration refresh, because that refresh loads the row for
                 // ConfigurationRow.SpecularComponent.
@@ -1021,7 +1021,7 @@ namespace GarleVia
         private async Task SpinEditCalibIntervalEditValueChangedAsync(object sender, EventArgs e,
             CancellationToken ct = default(CancellationToken))
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 ConfigurationRow.CalibrationIntervallHours = (double) spinEditCalibInterval.Value;
             });
@@ -1049,7 +1049,7 @@ namespace GarleVia
         private async Task SimpleLookupApertureSelectedIndexChangedAsync(object sender, EventArgs e,
             CancellationToken ct = default(CancellationToken))
         {
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 ConfigurationRow.Aperture = simpleLookupHelperAperture.Value.ToString();
             });
@@ -1089,7 +1089,7 @@ namespace GarleVia
             // handler, which passes it back to the driver.
             var calculateTimeoutFactorAsync = await driver.CalculateTimeoutFactorAsync(ct).ConfigureAwait(false);
             var calculateTimeoutFactor = (decimal) calculateTimeoutFactorAsync;
-            ColibriThreading.CorrectDispatcher.Invoke(() => { spinEditTimeoutFactor.Value = calculateTimeoutFactor; });
+            SelratiaThreading.CorrectDispatcher.Invoke(() => { spinEditTimeoutFactor.Value = calculateTimeoutFactor; });
         }
 
         private void CheckEditHighLatency_CheckedChanged(object sender, EventArgs e)
@@ -1180,7 +1180,7 @@ namespace GarleVia
                 return;
             }
 
-            ColibriThreading.CorrectDispatcher.Invoke(() =>
+            SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 textEditIpAddress.EditValue = ipAddress;
                 // When the address is detected, the port is reset to 12000 as well. Both edits go

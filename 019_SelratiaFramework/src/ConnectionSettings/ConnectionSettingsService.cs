@@ -79,7 +79,7 @@ public class ConnectionSettingsService : IConnectionSettingsService
             }
             catch (HttpRequestException e)
             {
-                errorMessages.Add("HttpException occured in CheckConnectionSettings. StatusCode: " + e.StatusCode +
+                errorMessages.Add("HttpException occured in CheckConnectionSettings." +
                                       "; Message: " + e.Message);
             }
         }
@@ -110,7 +110,7 @@ public class ConnectionSettingsService : IConnectionSettingsService
         {
             ProxySettingsEnum.NoProxy => new WebProxy(),
             ProxySettingsEnum.SystemProxy => WebRequest.GetSystemWebProxy(),
-            ProxySettingsEnum.DefaultProxy => new WebProxy(connectionSettings.Proxy + ":" + connectionSettings.Port),
+            ProxySettingsEnum.ManualProxy => new WebProxy(connectionSettings.Proxy + ":" + connectionSettings.Port),
             _ => throw new ArgumentOutOfRangeException(nameof(connectionSettings.ProxySettingsEnum),
                 connectionSettings.ProxySettingsEnum,
                 "connectionSettings.ProxySettingsEnum value not supported")

@@ -3,7 +3,7 @@ using System;
 
 namespace Selratia.Framework.Logging
 {
-    public partial class ConsoleLogger : ISelratiaLogger
+    public partial class ConsoleLogger : IColibriLogger
     {
         #region ILogger Members
 

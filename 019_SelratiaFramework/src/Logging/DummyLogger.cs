@@ -3,7 +3,7 @@ using System;
 
 namespace Selratia.Framework.Logging
 {
-    public partial class DummyLogger : ISelratiaLogger
+    public partial class DummyLogger : IColibriLogger
     {
         /// <summary>
         /// Reports every level as enabled, yet every method discards its input; callers may build

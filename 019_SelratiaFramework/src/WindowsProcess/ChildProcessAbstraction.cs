@@ -35,8 +35,8 @@ namespace Selratia.Framework.WindowsProcess
                     try
                     {
                         // see https://docs.microsoft.com/de-de/dotnet/api/system.diagnostics.process.kill
-                        process.Kill(true);
-                        // Waits at most one second. Disposal continues even if the tree has not
+                        process.Kill();
+                        // Waits at most one second. Disposal continues even if the process has not
                         // exited by then.
                         process.WaitForExit(1000);
                     }

@@ -11,7 +11,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Bindings;
 /// <summary>
 /// The compute attribute bindings
 /// </summary>
-public class ComputeAttributeBindings : SelratiaDiBindings
+public class ComputeAttributeBindings : ColibriDiBindings
 {
     /// <inheritdoc />
     public override void Register(IContainer container)

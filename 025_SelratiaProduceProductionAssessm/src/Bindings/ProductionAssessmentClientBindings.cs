@@ -12,7 +12,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Bindings;
 /// Registers the production assessment client services. The class is internal, so other packages
 /// pull it in through PwiClientBindings rather than binding it themselves.
 /// </summary>
-internal class ProductionAssessmentClientBindings : SelratiaDiBindings
+internal class ProductionAssessmentClientBindings : ColibriDiBindings
 {
     public override void Register(IContainer container)
     {

@@ -3,7 +3,7 @@ using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Bindings;
 
-public class PwiClientBindings : SelratiaDiBindings
+public class PwiClientBindings : ColibriDiBindings
 {
     /// <summary>
     /// Binds the internal client bindings together with ComputeAttributeBindings. Both casts assume

@@ -16,7 +16,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Factories;
 /// </summary>
 public class AssessmentMeasurementSourceFactory : IAssessmentMeasurementSourceFactory
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IProductionAssessmentFactory productionAssessmentFactory;
     private readonly ISpectrumConditionFactory spectrumConditionFactory;
     private readonly IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter;
@@ -24,7 +24,7 @@ public class AssessmentMeasurementSourceFactory : IAssessmentMeasurementSourceFa
     private readonly IFilterMapper filterMapper;
 
     public AssessmentMeasurementSourceFactory(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IProductionAssessmentFactory productionAssessmentFactory,
         ISpectrumConditionFactory spectrumConditionFactory,
         IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter,

@@ -19,7 +19,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Factories;
 
 public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFactory
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IAttributeCalculator attributeCalculator;
     private readonly IGeometryMapper geometryMapper;
     private readonly IFilterMapper filterMapper;
@@ -27,7 +27,7 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
 
     private readonly AssessmentToleranceMerger assessmentToleranceMerger;
 
-    public AssessmentSampleEvaluationFactory(IAttributeCalculator attributeCalculator, ISelratiaLoggerSingleton logger,
+    public AssessmentSampleEvaluationFactory(IAttributeCalculator attributeCalculator, IColibriLoggerSingleton logger,
         IGeometryMapper geometryMapper, IFilterMapper filterMapper, AssessmentRequestKeeper assessmentRequestKeeper,
         AssessmentToleranceMerger assessmentToleranceMerger)
     {

@@ -21,14 +21,14 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers;
 /// </summary>
 public class ClassicalRecipeAssessmentContainerMapper
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISelratiaStatusPoco selratiaStatusPoco;
     private readonly IAssessmentSampleEvaluationFactory assessmentSampleEvaluationFactory;
     private readonly Interfaces.IProductionAssessmentFactory productionAssessmentFactory;
     private readonly CommonAssessmentJobService commonAssessmentJobService;
 
     public ClassicalRecipeAssessmentContainerMapper(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ISelratiaStatusPoco selratiaStatusPoco,
         IAssessmentSampleEvaluationFactory assessmentSampleEvaluationFactory,
         Interfaces.IProductionAssessmentFactory productionAssessmentFactory,

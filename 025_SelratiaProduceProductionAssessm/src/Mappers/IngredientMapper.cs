@@ -22,7 +22,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers;
 /// </summary>
 public class IngredientMapper
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISolidRecipeFactory solidRecipeFactory;
     private readonly IJobRecipeIngredientFactory jobRecipeIngredientFactory;
 
@@ -33,7 +33,7 @@ public class IngredientMapper
     /// <param name="solidRecipeFactory">The solid recipe factory.</param>
     /// <param name="jobRecipeIngredientFactory">The job recipe ingredient factory.</param>
     public IngredientMapper(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ISolidRecipeFactory solidRecipeFactory,
         IJobRecipeIngredientFactory jobRecipeIngredientFactory)
     {
@@ -99,7 +99,7 @@ public class IngredientMapper
             // recipe.
             SolidRecipe solidRecipe = this.solidRecipeFactory.Create(-1, ingredient, formulationParameters, null, dto.Amount, null);
             solidRecipe.IngredientName = ingredient.GetTradeNameOrName();
-            ((Selratia.Framework.Interfaces.ISelratiaLogger)this.logger).DebugFormat("Mapped SKU '{0}' to ingredient '{1}' ({2}).", solidRecipe.ProductCode, solidRecipe.IngredientName, solidRecipe.IngredientOid);
+            ((Selratia.Framework.Interfaces.IColibriLogger)this.logger).DebugFormat("Mapped SKU '{0}' to ingredient '{1}' ({2}).", solidRecipe.ProductCode, solidRecipe.IngredientName, solidRecipe.IngredientOid);
             // SortedList.Add throws ArgumentException when two DTOs resolve to the same
             // colorant-set ingredient, so duplicate SKUs in the input are rejected rather than
             // merged or overwritten.

@@ -17,10 +17,10 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
 public class AssessmentCustomPropertyFactory : IAssessmentCustomPropertyFactory
 {
-    private ISelratiaLoggerSingleton logger;
+    private IColibriLoggerSingleton logger;
     private ISelratiaClaimsPrincipalProvider claimsPrincipalProvider;
 
-    public AssessmentCustomPropertyFactory(ISelratiaLoggerSingleton logger,
+    public AssessmentCustomPropertyFactory(IColibriLoggerSingleton logger,
         ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         this.logger = logger;

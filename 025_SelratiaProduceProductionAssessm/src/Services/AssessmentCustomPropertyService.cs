@@ -15,7 +15,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 public class AssessmentCustomPropertyService : IAssessmentCustomPropertyService
 {
     public AssessmentCustomPropertyService(IPropertyTypeService propertyTypeService,
-        ISelratiaLoggerSingleton logger, IAssessmentCustomPropertyFactory assessmentCustomPropertyFactory)
+        IColibriLoggerSingleton logger, IAssessmentCustomPropertyFactory assessmentCustomPropertyFactory)
     {
         this.propertyTypeService = propertyTypeService;
         this.logger = logger;
@@ -86,5 +86,5 @@ public class AssessmentCustomPropertyService : IAssessmentCustomPropertyService
 
     private readonly IPropertyTypeService propertyTypeService;
     private readonly IAssessmentCustomPropertyFactory assessmentCustomPropertyFactory;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 }

@@ -14,11 +14,11 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
     public class AssessmentCustomPropertyTranslationService : IAssessmentCustomPropertyTranslationService
     {
         private readonly IPropertyTypeCache propertyTypeCache;
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
 
         public AssessmentCustomPropertyTranslationService(
             IPropertyTypeCache propertyTypeCache,
-            ISelratiaLoggerSingleton logger)
+            IColibriLoggerSingleton logger)
         {
             this.propertyTypeCache = propertyTypeCache;
             this.logger = logger;

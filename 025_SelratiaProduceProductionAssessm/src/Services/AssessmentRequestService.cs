@@ -11,7 +11,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 /// </summary>
 public class AssessmentRequestService : IAssessmentRequestService
 {
-    private readonly ISelratiaLoggerSingleton   logger;
+    private readonly IColibriLoggerSingleton   logger;
     private readonly IProductionAssessmentClient productionAssessmentClient;
     private readonly IAssessmentRequestDtoMapper assessmentRequestDtoMapper;
     private readonly IAssessmentRequestDtoValidator assessmentRequestDtoValidator;
@@ -20,7 +20,7 @@ public class AssessmentRequestService : IAssessmentRequestService
     private readonly IPropertyTypeCache propertyTypeCache;
 
     public AssessmentRequestService (
-        ISelratiaLoggerSingleton    logger,
+        IColibriLoggerSingleton    logger,
         IProductionAssessmentClient productionAssessmentClient,
         IAssessmentRequestDtoMapper            assessmentRequestDtoMapper,
         IAssessmentRequestDtoValidator         assessmentRequestDtoValidator,

@@ -9,10 +9,10 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 /// </summary>
 public class AssessmentToleranceMerger
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly AssessmentRequestKeeper assessmentRequestKeeper;
     
-    public AssessmentToleranceMerger( ISelratiaLoggerSingleton logger, AssessmentRequestKeeper assessmentRequestKeeper)
+    public AssessmentToleranceMerger( IColibriLoggerSingleton logger, AssessmentRequestKeeper assessmentRequestKeeper)
     {
         this.logger = logger;
         this.assessmentRequestKeeper = assessmentRequestKeeper;

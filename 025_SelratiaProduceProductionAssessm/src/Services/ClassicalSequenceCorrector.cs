@@ -25,7 +25,7 @@ using Selratia.Localization.Abstractions;
 namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
 public class ClassicalSequenceCorrector(
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IFormulationService formulationService,
     IRecipeCorrector recipeCorrector,
     IColorantSetWithoutCalibrationSamplesCache colorantSetWithoutCalibrationSamplesCache,

@@ -30,7 +30,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
 public class ClassicalStandardAccessor : IClassicalStandardAccessor
 {
-    private readonly ISelratiaLoggerSingleton          logger;
+    private readonly IColibriLoggerSingleton          logger;
     private readonly IStandardFactory                 standardFactory;
     private readonly IStandardRepository              standardRepository;
     private readonly IStandardService                 standardService;
@@ -55,7 +55,7 @@ public class ClassicalStandardAccessor : IClassicalStandardAccessor
 
     public ClassicalStandardAccessor
     (
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IStandardFactory        standardFactory,
         IStandardRepository     standardRepository,
         IStandardService        standardService,

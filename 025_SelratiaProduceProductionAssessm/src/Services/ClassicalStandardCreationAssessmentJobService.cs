@@ -31,7 +31,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 /// </summary>
 public class ClassicalStandardCreationAssessmentJobService : AssessmentJobService, IClassicalStandardCreationAssessmentJobService
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IProductionAssessmentFactory productionAssessmentFactory;
     private readonly IAssessmentResultDtoCreator assessmentResultDtoCreator;
     private readonly IProductionAssessmentClient productionAssessmentClient;
@@ -47,7 +47,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
     private readonly IClassicalStandardAccessor classicalStandardAccessor;
 
     public ClassicalStandardCreationAssessmentJobService(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IProductionAssessmentFactory productionAssessmentFactory,
         IAssessmentResultDtoCreator assessmentResultDtoCreator,
         IProductionAssessmentClient productionAssessmentClient,

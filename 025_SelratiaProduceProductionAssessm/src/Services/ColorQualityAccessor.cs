@@ -14,12 +14,12 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
 public class ColorQualityAccessor : IColorQualityAccessor
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IJobSequenceFactory jobSequenceFactory;
     private readonly IColorQualityRepository colorQualityRepository;
 
     public ColorQualityAccessor(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IJobSequenceFactory jobSequenceFactory,
         IColorQualityRepository colorQualityRepository)
     {

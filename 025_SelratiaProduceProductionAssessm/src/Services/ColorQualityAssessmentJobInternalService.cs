@@ -41,7 +41,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
     private readonly IJobPathBuilder jobPathBuilder;
     private readonly IPathBuilderService pathBuilderService;
     private readonly IJobTargetFactory jobTargetFactory;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IPropertyTypeService propertyTypeService;
     private readonly IAssessmentSettingsService assessmentSettingsService;
     private readonly IUserState userState;
@@ -59,7 +59,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
         IJobPathBuilder jobPathBuilder,
         IPathBuilderService pathBuilderService,
         IJobTargetFactory jobTargetFactory,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IPropertyTypeService propertyTypeService,
         IAssessmentSettingsService assessmentSettingsService,
         IUserState userState,

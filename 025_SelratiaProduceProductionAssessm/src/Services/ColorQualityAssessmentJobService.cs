@@ -38,7 +38,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
 public partial class ColorQualityAssessmentJobService : AssessmentJobService, IColorQualityAssessmentJobService
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IProductionAssessmentClient productionAssessmentClient;
     private readonly IColorQualityRepository colorQualityRepository;
     private readonly IJobMeasurementFactory jobMeasurementFactory;
@@ -87,7 +87,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
     private readonly SpectrumFormat spectrumFormat = SpectrumFormat.NewDefaultMaxRange;
 
     public ColorQualityAssessmentJobService(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IProductionAssessmentClient productionAssessmentClient,
         IColorQualityRepository colorQualityRepository,
         IJobMeasurementFactory jobMeasurementFactory,

@@ -25,7 +25,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
     /// </summary>
     public class ColormatchTemplateService : IColormatchTemplateService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IProductTemplateService productTemplateService;
         private readonly IProductTemplateRepository productTemplateRepository;
         private readonly IResultRepository resultRepository;
@@ -33,7 +33,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 
         public ColormatchTemplateService(
             IProductTemplateRepository productTemplateRepository,
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IProductTemplateService productTemplateService,
             IResultRepository resultRepository,
             ISpectrumConditionFactory spectrumConditionFactory)

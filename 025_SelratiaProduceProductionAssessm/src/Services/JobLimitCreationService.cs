@@ -11,9 +11,9 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 	{
 		private readonly IJobLimitFactory jobLimitFactory;
 		private readonly IJobLimitValueFactory jobLimitValueFactory;
-		private readonly ISelratiaLoggerSingleton logger;
+		private readonly IColibriLoggerSingleton logger;
 
-		public JobLimitCreationService(IJobLimitFactory jobLimitFactory, IJobLimitValueFactory jobLimitValueFactory, ISelratiaLoggerSingleton logger)
+		public JobLimitCreationService(IJobLimitFactory jobLimitFactory, IJobLimitValueFactory jobLimitValueFactory, IColibriLoggerSingleton logger)
 		{
 			this.jobLimitFactory = jobLimitFactory;
 			this.jobLimitValueFactory = jobLimitValueFactory;

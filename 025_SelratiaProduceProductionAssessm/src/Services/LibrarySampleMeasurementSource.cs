@@ -15,7 +15,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
 public class LibrarySampleMeasurementSource(
     Sample sample,
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IProductionAssessmentFactory productionAssessmentFactory,
     ISpectrumConditionFactory spectrumConditionFactory,
     IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter,

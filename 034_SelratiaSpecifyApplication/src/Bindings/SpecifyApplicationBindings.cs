@@ -6,7 +6,7 @@ namespace Selratia.Specify.Application.Bindings;
 /// <summary>
 /// Root binding set, pulling in the service and infrastructure registrations.
 /// </summary>
-public class SpecifyApplicationBindings : SelratiaDiBindings
+public class SpecifyApplicationBindings : ColibriDiBindings
 {
 	public override void Register(IContainer container)
 	{

@@ -42,7 +42,7 @@ public class SharedBuffer : IDisposable
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                ServiceLocator.ObjectFactory.Create<ISelratiaLogger>().Debug("Dispose of SharedBuffer.", ex);
+                ServiceLocator.ObjectFactory.Create<IColibriLogger>().Debug("Dispose of SharedBuffer.", ex);
             }
         }
         Loaded = false;

@@ -25,7 +25,7 @@ internal class PrintTableSubreport : Subreport
   private readonly bool addSumRow;
   private readonly bool highlightRightColumn;
 
-  private static readonly ISelratiaLogger Log = ServiceLocator.ObjectFactory?.Create<ISelratiaLogger>();
+  private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
   private int reportContentHeight;
 
   public PrintTableSubreport(IBuildingBlock buildingBlock, PrintTable printTable)

@@ -22,7 +22,7 @@ namespace Selratia.Computation.Matching.BatchCorrection
     {
         #region Variables Matrix z
         // PRIVATE INITIALIZED VARIABLES
-        private readonly ISelratiaLogger log;
+        private readonly IColibriLogger log;
 
         private readonly ISelratiaCalc calc;
 

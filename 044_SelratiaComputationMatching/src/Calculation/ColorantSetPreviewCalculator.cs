@@ -44,7 +44,7 @@ namespace Selratia.Computation.Matching.Calculation
     /// </summary>
     public class ColorantSetPreviewCalculator : IColorantSetPreviewCalculator
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IColorCoordinateCalculator colorCoordinateCalculator;
         private readonly IParallelOptionsProvider parallelOptionsProvider;
         private readonly Poco2SePigmentWrapper poco2SePigmentWrapper;
@@ -52,7 +52,7 @@ namespace Selratia.Computation.Matching.Calculation
         private readonly ISelratiaStatusPoco selratiaStatus;
         private readonly IInstrumentTypeService instrumentTypeService;
 
-        public ColorantSetPreviewCalculator(ISelratiaLoggerSingleton logger, IPoco2SePigmentWrapper poco2SePigmentWrapper, IColorCoordinateCalculator colorCoordinateCalculator, IParallelOptionsProvider parallelOptionsProvider, ISelratiaCalc calc, ISelratiaStatusPoco selratiaStatus, IInstrumentTypeService instrumentTypeService)
+        public ColorantSetPreviewCalculator(IColibriLoggerSingleton logger, IPoco2SePigmentWrapper poco2SePigmentWrapper, IColorCoordinateCalculator colorCoordinateCalculator, IParallelOptionsProvider parallelOptionsProvider, ISelratiaCalc calc, ISelratiaStatusPoco selratiaStatus, IInstrumentTypeService instrumentTypeService)
         {
             this.logger = logger;
             this.colorCoordinateCalculator = colorCoordinateCalculator;

@@ -39,7 +39,7 @@ namespace Selratia.Computation.Matching.Calculation;
 
 public class ManualRecipeCalculator : IManualRecipeCalculator
 {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly ISampleService sampleService;
     private readonly IRecipeCalcHelper recipeCalcHelper;
     private readonly IFormulationService formulationService;
@@ -64,7 +64,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
     private readonly ICombiParamIngredientGroupFactory combiParamIngredientGroupFactory;
 
     public ManualRecipeCalculator(
-            ISelratiaLoggerSingleton log,
+            IColibriLoggerSingleton log,
             ISpectrumConditionHelper spectrumConditionHelper,
             IPoco2SeSubstrateWrapper poco2SeSubstrateWrapper,
             IRecipeCalcHelper recipeCalcHelper,

@@ -17,12 +17,12 @@ namespace Selratia.Computation.Matching.Calculation;
 
 public class SeFormulationWrapper : ISeFormulationWrapper
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISubFormulationService subFormulationService;
     private readonly ISelratiaCalc calc;
 
     public SeFormulationWrapper(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ISubFormulationService subFormulationService,
         ISelratiaCalc calc)
     {

@@ -13,10 +13,10 @@ public class SpectrumMeasurementService
 {
     private readonly ISampleService sampleService;
     private readonly IGlossComputer glossComputer;
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
 
     [DInject]
-    public SpectrumMeasurementService(ISelratiaLoggerSingleton logger, ISampleService sampleService, IGlossComputer glossComputer)
+    public SpectrumMeasurementService(IColibriLoggerSingleton logger, ISampleService sampleService, IGlossComputer glossComputer)
     {
         this.log = logger;
         this.sampleService = sampleService;

@@ -21,7 +21,7 @@ public class OpticalDataIngredientSetFactory
     private readonly IngredientSetFactory ingredientSetFactory;
     private readonly OpticalDataSpectrumConditionCompatibilityHelper opticalDataSpectrumConditionCompatibilityHelper;
     private readonly MatchingIngredientSetFactory matchingIngredientSetFactory;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
     [DInject]
     public OpticalDataIngredientSetFactory(
@@ -31,7 +31,7 @@ public class OpticalDataIngredientSetFactory
         IngredientSetFactory ingredientSetFactory,
         OpticalDataSpectrumConditionCompatibilityHelper opticalDataSpectrumConditionCompatibilityHelper,
         MatchingIngredientSetFactory matchingIngredientSetFactory,
-        ISelratiaLoggerSingleton logger
+        IColibriLoggerSingleton logger
     )
     {
         this.calibrationSampleFactory = calibrationSampleFactory;

@@ -23,7 +23,7 @@ public class PredictedSampleFactory(
     MeasurementService measurementService,
     IViscosityService viscosityService,
     IColorCoordinateCalculator colorCoordinateCalculator,
-    ISelratiaLoggerSingleton logger)
+    IColibriLoggerSingleton logger)
 {
     /// <summary>
     /// The sample's substrate comes from the template's target sample, while topcoat, titer and

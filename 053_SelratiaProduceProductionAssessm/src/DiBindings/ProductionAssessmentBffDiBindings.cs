@@ -15,7 +15,7 @@ using Selratia.Persistence.Ef6Persistence.Repositories;
 
 namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.DiBindings
 {
-    public class ProductionAssessmentBffDiBindings : SelratiaDiBindings
+    public class ProductionAssessmentBffDiBindings : ColibriDiBindings
     {
         /// <summary>
         /// Registration order matters only where one service type is bound twice; otherwise each

@@ -10,7 +10,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.DiBindings
     {
         public static Microsoft.Extensions.DependencyInjection.IServiceCollection AddProductionAssessmentBff(
             this Microsoft.Extensions.DependencyInjection.IServiceCollection services,
-            SelratiaDiBindings[] startupBindings)
+            ColibriDiBindings[] startupBindings)
         {
             // Unbound types default to transient; startup bindings are combined with this
             // backend's bindings into one set.

@@ -12,7 +12,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services;
 /// </summary>
 public class RequestCachedStatusRepository(
 	IEntityRepository<Status, Guid> entityRepository,
-	ISelratiaLoggerSingleton log, RequestScopedCache cache
+	IColibriLoggerSingleton log, RequestScopedCache cache
 	) : StatusEf6Repository(entityRepository, log)
 {
 	private readonly RequestScopedCache requestCache = cache;

@@ -24,13 +24,13 @@ namespace Selratia.Domain.Converters
 {
     public class OverWhiteAndBlackModelConverter : IOverWhiteAndBlackModelConverter
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly IJobMeasurementDataFactory jobMeasurementDataFactory;
         private readonly ISpectrumConditionFactory spectrumConditionFactory;
         private readonly IJobMeasurementFactory jobMeasurementFactory;
         private readonly IObjectFactory objectFactory;
 
-        public OverWhiteAndBlackModelConverter(ISelratiaLogger logger, IJobMeasurementDataFactory jobMeasurementDataFactory, ISpectrumConditionFactory spectrumConditionFactory, IJobMeasurementFactory jobMeasurementFactory, IObjectFactory objectFactory)
+        public OverWhiteAndBlackModelConverter(IColibriLogger logger, IJobMeasurementDataFactory jobMeasurementDataFactory, ISpectrumConditionFactory spectrumConditionFactory, IJobMeasurementFactory jobMeasurementFactory, IObjectFactory objectFactory)
         {
             this.logger = logger;
             this.jobMeasurementDataFactory = jobMeasurementDataFactory;

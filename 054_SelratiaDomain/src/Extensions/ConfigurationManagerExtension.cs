@@ -18,7 +18,7 @@ namespace Selratia.Domain.Extensions
         /// The logger is resolved once on first use of this class, so the service locator must be
         /// configured before any extension here is called.
         /// </summary>
-        private static readonly ISelratiaLoggerSingleton Logger = ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>();
+        private static readonly IColibriLoggerSingleton Logger = ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>();
 
         /// <summary>
         /// Gets an optional setting value by given <paramref name="key"/>. Returns <paramref name="defaultValue"/>

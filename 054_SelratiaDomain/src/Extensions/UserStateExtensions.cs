@@ -28,7 +28,7 @@ public static class UserStateExtensions
     /// This is the only getter that tries to recover. When the value is empty, it reloads the user
     /// settings and then reads the value again.
     /// </summary>
-    public static Guid GetFolderAccessDefaultGroupOid(this IUserState currentUserState, ISelratiaLogger logger)
+    public static Guid GetFolderAccessDefaultGroupOid(this IUserState currentUserState, IColibriLogger logger)
     {
         var folderAccessDefaultGroupOid = currentUserState.GroupSettings?.FolderAccessGroupOid ?? Guid.Empty;
 

@@ -75,7 +75,7 @@ public static class ColorantSetRepositoryExtension
         }
         catch (Exception ex)
         {
-            ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error($"Error while retrieving folder content for folder with OID={folderOid}", ex);
+            ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error($"Error while retrieving folder content for folder with OID={folderOid}", ex);
             throw;
         }
     }
@@ -159,7 +159,7 @@ public static class ColorantSetRepositoryExtension
         ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         CancellationToken cancellationToken)
     {
-        var logger = ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>();
+        var logger = ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>();
 
         IList<LibraryFolder> allAccessibleLibFolders = await GetAllAccessibleColorantSetFoldersAsync(folderRepository, selratiaClaimsPrincipalProvider, cancellationToken).ConfigureAwait(false);
         List<IColorantSetPreview> result = ConvertToPreview(await colorantSetRepository.AccessibleColorantSetsForPreviewAsync(allAccessibleLibFolders.Select(f => f.Oid).ToHashSet(), cancellationToken).ConfigureAwait(false));

@@ -57,7 +57,7 @@ public static class IngredientCombiListRepositoryExtension
 	(
 		this IIngredientCombiListRepository ingredientCombiListRepository,
 		IngredientCombiList ingredientCombiList,
-		ISelratiaLogger logger,
+		IColibriLogger logger,
 		CancellationToken cancellationToken
 	)
 	{
@@ -75,7 +75,7 @@ public static class IngredientCombiListRepositoryExtension
 	(
 		this IIngredientCombiListRepository ingredientCombiListRepository,
 		IList<IngredientCombiList> ingredientCombiLists,
-		ISelratiaLogger logger,
+		IColibriLogger logger,
 		CancellationToken cancellationToken
 	)
 	{
@@ -97,7 +97,7 @@ public static class IngredientCombiListRepositoryExtension
 	(
 		this IIngredientCombiListRepository ingredientCombiListRepository,
 		Abstractions.Tracking.ManualTrackingCollection<IngredientCombiList> ingredientCombiLists,
-		ISelratiaLogger logger,
+		IColibriLogger logger,
 		CancellationToken cancellationToken
 	)
 	{

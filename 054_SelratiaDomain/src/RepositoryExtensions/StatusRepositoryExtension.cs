@@ -234,7 +234,7 @@ namespace Selratia.Domain.RepositoryExtensions
         /// </summary>
         private static void AddNonExistingStatuses(IEnumerable<Guid> requestQueueOids, ICollection<Status> statuses)
         {
-            ISelratiaLogger logger = ServiceLocator.ObjectFactory.CreateLogger(typeof(StatusRepositoryExtension));
+            IColibriLogger logger = ServiceLocator.ObjectFactory.CreateLogger(typeof(StatusRepositoryExtension));
 
             foreach (var requestQueueOid in requestQueueOids)
             {

@@ -25,7 +25,7 @@ namespace Selratia.Domain.Search
         /// </summary>
         private static readonly IColorCoordinateCalculator ColorCoordinateCalculator = ObjectFactory.Create<IColorCoordinateCalculator>();
 
-        private static readonly ISelratiaLogger Log = ObjectFactory.CreateLogger<SearchFilter>();
+        private static readonly IColibriLogger Log = ObjectFactory.CreateLogger<SearchFilter>();
 
         /// <summary>
         /// Number of decimals for Lab/LCh coordinates and contrast, rounded half away from zero, so

@@ -50,7 +50,7 @@ public class MeasureWorker
         // The handler is copied first so a subscriber leaving between the null check and the call
         // cannot cause a null reference; it then runs on the dispatcher, so subscribers may touch
         // UI controls.
-        ColibriThreading.CorrectDispatcher.Invoke(() => { handler?.Invoke(this, e); });
+        SelratiaThreading.CorrectDispatcher.Invoke(() => { handler?.Invoke(this, e); });
     }
 
     /// <summary>

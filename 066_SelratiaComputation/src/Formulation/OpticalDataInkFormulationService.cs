@@ -12,13 +12,13 @@ public partial class OpticalDataInkFormulationService(
     IInkFormulationService inkFormulationService,
     IFormulationService formulationService,
     IFormulationParametersFactory formulationParametersFactory,
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IViscosityService viscosityService) : IOpticalDataInkFormulationService
 {
     private readonly IInkFormulationService inkFormulationService = inkFormulationService;
     private readonly IFormulationService formulationService = formulationService;
     private readonly IFormulationParametersFactory formulationParametersFactory = formulationParametersFactory;
-    private readonly ISelratiaLoggerSingleton logger = logger;
+    private readonly IColibriLoggerSingleton logger = logger;
     private readonly IViscosityService viscosityService = viscosityService;
 
     public void CalculateSolidsFromFormulationConcentrationForPrintingIndustry(ColorantSet colorantSet)

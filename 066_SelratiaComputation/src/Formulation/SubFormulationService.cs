@@ -29,13 +29,13 @@ namespace Selratia.Computation.Formulation;
 /// </summary>
 public class SubFormulationService : ISubFormulationService
 {
-    protected readonly ISelratiaLoggerSingleton Logger;
+    protected readonly IColibriLoggerSingleton Logger;
 
     private readonly IViscosityService viscosityService;
 
 
 
-    public SubFormulationService(IViscosityService viscosityService, ISelratiaLoggerSingleton logger)
+    public SubFormulationService(IViscosityService viscosityService, IColibriLoggerSingleton logger)
     {
         this.viscosityService = viscosityService;
         Logger = logger;

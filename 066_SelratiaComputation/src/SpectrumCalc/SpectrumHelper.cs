@@ -18,7 +18,7 @@ using FloatingPointExtensions = Selratia.Framework.FloatingPointExtensions;
 /// </summary>
 public class SpectrumHelper : ISpectrumHelper
 {
-    private static global::Selratia.Framework.Interfaces.ISelratiaLogger Log =>
+    private static global::Selratia.Framework.Interfaces.IColibriLogger Log =>
         ServiceLocator.ObjectFactory?.CreateLogger(typeof(SpectrumHelper));
 
     /// <summary>

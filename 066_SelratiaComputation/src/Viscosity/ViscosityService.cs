@@ -13,9 +13,9 @@ namespace Selratia.Computation.Viscosity
 {
   public class ViscosityService : IViscosityService
   {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
-    public ViscosityService(ISelratiaLoggerSingleton logger)
+    public ViscosityService(IColibriLoggerSingleton logger)
     {
       this.logger = logger;
     }

@@ -16,18 +16,18 @@ using Selratia.Services.Hub.Util.Services;
 /// <remarks>
 /// Initializes a new instance of the <see cref="SelratiaProductRepository" /> class.
 /// </remarks>
-/// <param name="logger">The <see cref="ISelratiaLoggerSingleton" />.</param>
+/// <param name="logger">The <see cref="IColibriLoggerSingleton" />.</param>
 /// <param name="productTemplateRepository">The <see cref="IProductTemplateRepository" />.</param>
 /// <param name="resultRepository">The <see cref="IResultRepository" />.</param>
 /// <param name="colorantSetCache">The <see cref="IColorantSetWithoutCalibrationSamplesCache" />.</param>
 public class SelratiaProductRepository(
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IProductTemplateRepository productTemplateRepository,
     IResultRepository resultRepository,
     IColorantSetWithoutCalibrationSamplesCache colorantSetCache)
     : ISelratiaProductRepository
 {
-    private readonly ISelratiaLoggerSingleton logger = logger;
+    private readonly IColibriLoggerSingleton logger = logger;
 
     private readonly IProductTemplateRepository productTemplateRepository = productTemplateRepository;
 

@@ -30,7 +30,7 @@ namespace Selratia.Services.Hub.Repositories
     /// <param name="resultRepository">The result repository to access the selratia data.</param>
     /// <param name="colorantSetRepository">The colorant set repository.</param>
     public class SelratiaRecipeRepository(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IContrastOpacityTransparencyCalculator contrastOpacityTransparencyCalculator,
         ISpectrumHelper spectrumHelper,
         IResultRepository resultRepository,
@@ -40,7 +40,7 @@ namespace Selratia.Services.Hub.Repositories
         /// <summary>
         /// The Logger.
         /// </summary>
-        private readonly ISelratiaLoggerSingleton logger = logger;
+        private readonly IColibriLoggerSingleton logger = logger;
 
         /// <summary>
         /// The contrast opacity transparency calculator.

@@ -5,7 +5,7 @@ namespace Selratia.Services.Legacy.ApplicationUtils;
 /// <summary>
 /// Every member throws NotImplementedException, so no clipboard call may reach this class.
 /// </summary>
-class DummyWindowsFormsClipboard : ISelratiaClipboardService
+class DummyWindowsFormsClipboard : IColibriClipboardService
 {
     public void WriteToClipboard(string clipboardEntry)
     {

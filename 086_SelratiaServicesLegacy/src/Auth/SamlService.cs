@@ -14,11 +14,11 @@ namespace Selratia.Services.Legacy.Auth;
 /// </summary>
 public class SamlService : SamlFacade, ISelratiaSamlService, ISamlService
 {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly IAuthenticationService authenticationService;
 
     public SamlService(
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         IAuthenticationService authenticationService)
         : base(log)
     {

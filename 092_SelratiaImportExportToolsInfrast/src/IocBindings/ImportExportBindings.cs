@@ -17,7 +17,7 @@ namespace Selratia.ImportExportTools.Infrastructure.IocBindings;
 /// <summary>
 /// Registers the CxF3, QTX, batching, dosing and ink mixing services with the container.
 /// </summary>
-public class ImportExportBindings : SelratiaDiBindings
+public class ImportExportBindings : ColibriDiBindings
 {
     /// <summary>
     /// Every registration is a singleton, so each implementation is shared across all callers and

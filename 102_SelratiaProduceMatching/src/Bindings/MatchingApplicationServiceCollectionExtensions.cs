@@ -19,7 +19,7 @@ public static class MatchingApplicationServiceCollectionExtensions
 	}
 }
 
-public class MatchingBindings : SelratiaDiBindings
+public class MatchingBindings : ColibriDiBindings
 {
 	/// <summary>
 	/// Add new application service registrations here.

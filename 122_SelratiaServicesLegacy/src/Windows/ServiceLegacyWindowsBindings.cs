@@ -22,7 +22,7 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 
 namespace Selratia.Services.Legacy.Windows;
 
-public class ServiceLegacyWindowsBindings : SelratiaDiBindings
+public class ServiceLegacyWindowsBindings : ColibriDiBindings
 {
 	#region Construction
 	public ServiceLegacyWindowsBindings()

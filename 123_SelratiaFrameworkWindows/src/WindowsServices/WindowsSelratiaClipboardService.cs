@@ -9,7 +9,7 @@ namespace Selratia.Framework.Windows.WindowsServices;
 /// </summary>
 public class WindowsSelratiaClipboardService(
     ILogger<WindowsSelratiaClipboardService> logger,
-    IStaThreadService staThreadService) : ISelratiaClipboardService
+    IStaThreadService staThreadService) : IColibriClipboardService
 {
     private IStaThreadService staThreadService = staThreadService;
 

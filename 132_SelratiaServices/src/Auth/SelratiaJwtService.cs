@@ -17,7 +17,7 @@ namespace Selratia.Services.Auth;
 public class SelratiaJwtService(
     ILocalServiceSettingsReadService settingsReadService,
     IConfigurationManager configurationManager,
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IObjectFactory objectFactory,
     IAppType appType,
     SelratiaJwtServiceKeeper selratiaJwtServiceKeeper)
@@ -44,7 +44,7 @@ public class SelratiaJwtService(
     {
         // App types outside these four skip the settings server and the cache, and read the config
         // file on every call.
-        if (!appType.IsSelratia && !appType.IsWebCase && !appType.IsWebApiServer && !appType.IsPlatformService)
+        if (!appType.IsColibri && !appType.IsWebCase && !appType.IsWebApiServer && !appType.IsPlatformService)
         {
             return GetJwtSettingsFromConfigFileOrDefault(platform, forceLoad, ct);
         }

@@ -10,7 +10,7 @@ namespace Selratia.Services.Auth;
 public class SelratiaRefreshTokenService(
     IConfigurationManager configurationManager,
     RefreshTokenRepository refreshTokenRepository,
-    ISelratiaLoggerSingleton logger)
+    IColibriLoggerSingleton logger)
 {
     /// <summary>
     /// Only the SHA-256 hash of the token is stored as the key. The raw token is returned to the

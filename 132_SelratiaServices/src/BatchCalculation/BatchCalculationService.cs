@@ -15,7 +15,7 @@ namespace Selratia.Services.BatchCalculation
     /// </summary>
     public class BatchCalculationService : IBatchCalculationService
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly ICalculationServerNodeRunner calculationServerNodeRunner;
         private readonly IRemoteRecipeCalculationTaskLoadSaveService remoteRecipeCalculationTaskLoadSaveService;
         private readonly ILocalRecipeCalculationTaskLoadSaveService localRecipeCalculationTaskLoadSaveService;
@@ -26,7 +26,7 @@ namespace Selratia.Services.BatchCalculation
 
         public BatchCalculationService(
             IProductTemplateService productTemplateService,
-            ISelratiaLoggerSingleton log,
+            IColibriLoggerSingleton log,
             ICalculationServerNodeRunner calculationServerNodeRunner,
             IRemoteRecipeCalculationTaskLoadSaveService remoteRecipeCalculationTaskLoadSaveService,
             ILocalRecipeCalculationTaskLoadSaveService localRecipeCalculationTaskLoadSaveService,

@@ -18,7 +18,7 @@ public abstract class ColorantSetCacheBase : CacheBaseAsync<Guid, ColorantSet>, 
     private readonly IStatusRepository statusRepository;
 
     protected ColorantSetCacheBase(
-        ISelratiaLoggerSingleton loggerSingleton,
+        IColibriLoggerSingleton loggerSingleton,
         IColorantSetCacheKeeperBase colorantSetCacheKeeperBase,
         IColorantSetRepository colorantSetRepository,
         IStatusRepository statusRepository)

@@ -18,7 +18,7 @@ public class ColorantSetPreviewCache : CacheBaseAsync<Guid, IColorantSetPreview>
     private readonly SemaphoreSlimExtended semaphore = new SemaphoreSlimExtended(1);
 
     public ColorantSetPreviewCache(
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         IColorantSetPreviewCacheKeeper colorantSetPreviewCacheKeeper,
         IStatusRepository statusRepository,
         IColorantSetRepository colorantSetRepository,

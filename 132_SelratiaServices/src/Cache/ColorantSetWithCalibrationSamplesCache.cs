@@ -11,7 +11,7 @@ public class ColorantSetWithCalibrationSamplesCache : ColorantSetCacheBase, ICol
     /// store and mix sets with and without samples.
     /// </summary>
     public ColorantSetWithCalibrationSamplesCache(
-        ISelratiaLoggerSingleton loggerSingleton,
+        IColibriLoggerSingleton loggerSingleton,
         IColorantSetRepository colorantSetRepository,
         IStatusRepository statusRepository,
         IColorantSetWithCalibrationSamplesCacheKeeper colorantSetWithCalibrationSamplesCacheKeeper)

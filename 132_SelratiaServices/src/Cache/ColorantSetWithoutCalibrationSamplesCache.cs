@@ -11,7 +11,7 @@ public class ColorantSetWithoutCalibrationSamplesCache : ColorantSetCacheBase, I
     /// samples.
     /// </summary>
     public ColorantSetWithoutCalibrationSamplesCache(
-        ISelratiaLoggerSingleton loggerSingleton,
+        IColibriLoggerSingleton loggerSingleton,
         IColorantSetRepository colorantSetRepository,
         IStatusRepository statusRepository,
         IColorantSetWithoutCalibrationSamplesCacheKeeper colorantSetWithoutCalibrationSamplesCacheKeeper)

@@ -31,7 +31,7 @@ public class FolderPathCache : CacheBaseAsync<FolderPathCacheKey, string?>, IFol
     private readonly ConcurrentDictionary<FolderTypeEnum, string> lastStatusMap = new ConcurrentDictionary<FolderTypeEnum, string>();
 
     public FolderPathCache(
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         IFolderPathCacheKeeper folderPathCacheKeeper,
         IStatusRepository statusRepository,
         IFolderRepository folderRepository)

@@ -18,12 +18,12 @@ namespace Selratia.Services.Cache;
 /// </summary>
 public class OldCustomPropertyTypeCache : IOldCustomPropertyTypeCache
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IOldPropertyTypeByIdCache propertyTypeByIdCache;
     private readonly IOldPropertyTypeByTableCache propertyTypeByTableCache;
 
     public OldCustomPropertyTypeCache(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IOldPropertyTypeByIdCache propertyTypeByIdCache,
         IOldPropertyTypeByTableCache propertyTypeByTableCache)
     {

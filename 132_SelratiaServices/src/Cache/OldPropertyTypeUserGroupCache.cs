@@ -25,7 +25,7 @@ namespace Selratia.Services.Cache
         private readonly IStatusRepository statusRepository;
         private readonly IOldPropertyTypeCache propertyTypeCache;
 
-        public OldPropertyTypeUserGroupCache(ISelratiaLoggerSingleton log,
+        public OldPropertyTypeUserGroupCache(IColibriLoggerSingleton log,
                                              IOldPropertyTypeUserGroupCacheKeeper propertyTypeUserGroupCacheKeeper,
                                              IStatusRepository statusRepository,
                                              IPropertyTypeUserGroupRepository propertyUserGroupRepository,

@@ -25,7 +25,7 @@ namespace Selratia.Services.Cache
         /// </summary>
         private const byte KeyValue = 0;
 
-        public PropertyTypeByIdCache(ISelratiaLoggerSingleton log,
+        public PropertyTypeByIdCache(IColibriLoggerSingleton log,
                                      IPropertyTypeCache propertyTypeCache,
                                      IPropertyTypeByIdCacheKeeper propertyTypeByIdCacheKeeper,
                                      IStatusRepository statusRepository) : base(log)

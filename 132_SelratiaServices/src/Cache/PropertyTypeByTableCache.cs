@@ -23,7 +23,7 @@ namespace Selratia.Services.Cache
         private readonly IStatusRepository statusRepository;
         private const byte KeyValue = 0;
 
-        public PropertyTypeByTableCache(ISelratiaLoggerSingleton log,
+        public PropertyTypeByTableCache(IColibriLoggerSingleton log,
                                         IPropertyTypeByTableCacheKeeper propertyTypeByTableCacheKeeper,
                                         IPropertyTypeByIdCache propertyTypeByIdCache,
                                         IStatusRepository statusRepository) : base(log)

@@ -30,7 +30,7 @@ namespace Selratia.Services.Cache
         /// </summary>
         private readonly SemaphoreSlimExtended semaphore = new SemaphoreSlimExtended(1);
 
-        public PropertyTypeCache(ISelratiaLoggerSingleton log,
+        public PropertyTypeCache(IColibriLoggerSingleton log,
                                  IPropertyTypeCacheKeeper propertyTypeCacheKeeper,
                                  IStatusRepository statusRepository,
                                  ICustomPropertyTypeProvider customPropertyTypeProvider) : base(log)

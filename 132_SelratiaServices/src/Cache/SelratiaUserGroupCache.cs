@@ -20,7 +20,7 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, I
     private readonly SemaphoreSlimExtended semaphore = new SemaphoreSlimExtended(1);
 
     public SelratiaUserGroupCache(
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         ISelratiaUserGroupCacheKeeper selratiaUserGroupCacheKeeper,
         IStatusRepository statusRepository,
         ISelratiaUserGroupRepository selratiaUserGroupRepository)

@@ -24,7 +24,7 @@ namespace Selratia.Services.Database
     public abstract class BasePropertyTypeService : IPropertyTypeService
     {
         private IObjectFactory _objectFactory;
-        private ISelratiaLoggerSingleton _logger;
+        private IColibriLoggerSingleton _logger;
                                                                    
         public abstract Task<IReadOnlyCollection<CustomPropertyTypeReadOnlyModel>> GetCustomPropertiesAsync(
             CustomPropertiesType customPropertiesType, CancellationToken ct);
@@ -32,7 +32,7 @@ namespace Selratia.Services.Database
         public abstract Task<IReadOnlyCollection<CustomPropertyTypeReadOnlyModel>> GetAllCustomPropertiesAsync(
             CancellationToken ct);
                                                                         
-        protected BasePropertyTypeService(IObjectFactory objectFactory, ISelratiaLoggerSingleton logger)
+        protected BasePropertyTypeService(IObjectFactory objectFactory, IColibriLoggerSingleton logger)
         {
             _objectFactory = objectFactory;
             _logger = logger;

@@ -19,10 +19,10 @@ public class OldCustomPropertyTranslationService : IOldCustomPropertyTranslation
 {
     private readonly ITranslationRepository translationRepository;
     private readonly IPropertyEnumerationTranslationRepository propertyEnumerationTranslationRepository;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
-    public OldCustomPropertyTranslationService(ISelratiaLoggerSingleton logger, ITranslationRepository translationRepository,
+    public OldCustomPropertyTranslationService(IColibriLoggerSingleton logger, ITranslationRepository translationRepository,
      IPropertyEnumerationTranslationRepository propertyEnumerationTranslationRepository, 
      ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {

@@ -14,9 +14,9 @@ namespace Selratia.Services.Database;
 public class PrintTypeService
 {
     private readonly IStandardRepository repository;
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
 
-    public PrintTypeService(IStandardRepository repository, ISelratiaLogger log)
+    public PrintTypeService(IStandardRepository repository, IColibriLogger log)
     {
         this.repository = repository;
         this.log = log;

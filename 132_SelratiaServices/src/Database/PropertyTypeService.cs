@@ -13,7 +13,7 @@ public class PropertyTypeService : BasePropertyTypeService
 {
     private readonly ICustomPropertyTypeCache customPropertyTypeCache;
 
-    public PropertyTypeService(ICustomPropertyTypeCache customPropertyTypeCache, IObjectFactory objectFactory, ISelratiaLoggerSingleton logger) : base(objectFactory, logger)
+    public PropertyTypeService(ICustomPropertyTypeCache customPropertyTypeCache, IObjectFactory objectFactory, IColibriLoggerSingleton logger) : base(objectFactory, logger)
     {
         this.customPropertyTypeCache = customPropertyTypeCache;
     }

@@ -22,10 +22,10 @@ namespace Selratia.Services.ImportExport;
 public class ImportExportHelper : IImportExportHelper
 {
 	private readonly ISerializationService serializationService;
-	private readonly ISelratiaLogger log;
+	private readonly IColibriLogger log;
 	private readonly IPropertyRepository propertyRepository;
 
-	public ImportExportHelper(ISerializationService serializationService, ISelratiaLogger log, IPropertyRepository propertyRepository)
+	public ImportExportHelper(ISerializationService serializationService, IColibriLogger log, IPropertyRepository propertyRepository)
 	{
 		this.serializationService = serializationService;
 		this.log                  = log;

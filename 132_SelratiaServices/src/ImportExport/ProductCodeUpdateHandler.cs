@@ -25,9 +25,9 @@ namespace Selratia.Services.ImportExport
   /// </summary>
   public class ProductCodeUpdateHandler : IProductCodeUpdateHandler
   {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
-    public ProductCodeUpdateHandler(ISelratiaLoggerSingleton logger)
+    public ProductCodeUpdateHandler(IColibriLoggerSingleton logger)
     {
       this.logger = logger;
     }

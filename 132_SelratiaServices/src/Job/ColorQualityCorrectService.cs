@@ -37,7 +37,7 @@ namespace Selratia.Services.Job;
 /// </summary>
 public class ColorQualityCorrectService : IColorQualitySeCorrectService
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IComputeCppService computeCppService;
     private readonly IStdIlluminantObserverMapper computeIllObsMapper;
     private readonly ISampleFactory sampleFactory;
@@ -53,7 +53,7 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
     /// <param name="sampleFactory">Factory used to clone samples during correction mapping.</param>
     /// <param name="nonCheckingResultFactory">Factory used to create non-checking tolerance-free results.</param>
     /// <param name="recipeCalcHelper">Helper that builds intermediate results and calculates recipe costs.</param>
-    public ColorQualityCorrectService(ISelratiaLoggerSingleton logger, IComputeCppService computeCppService,
+    public ColorQualityCorrectService(IColibriLoggerSingleton logger, IComputeCppService computeCppService,
         IStdIlluminantObserverMapper computeIllObsMapper, ISampleFactory sampleFactory,
         INonCheckingResultFactory nonCheckingResultFactory, IRecipeCalcHelper recipeCalcHelper)
     {

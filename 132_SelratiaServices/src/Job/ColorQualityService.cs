@@ -39,7 +39,7 @@ namespace Selratia.Services.Job
     public class ColorQualityService : IColorQualityService
     {
         private readonly ILinAl linAl;
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly ITrendService trendService;
         private readonly IDistinctiveColorService distinctiveColorService;
         private readonly ISampleService sampleService;
@@ -47,7 +47,7 @@ namespace Selratia.Services.Job
         private readonly ISpectrumHelper spectrumHelper;
 
         public ColorQualityService(ILinAl linAl,
-            ISelratiaLoggerSingleton log,
+            IColibriLoggerSingleton log,
             ITrendService trendService,
             IDistinctiveColorService distinctiveColorService,
             ISampleService sampleService,

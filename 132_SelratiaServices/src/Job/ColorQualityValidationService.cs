@@ -17,7 +17,7 @@ namespace Selratia.Services.Job;
 public class ColorQualityValidationService : IColorQualityValidationService
 {
     public ColorQualityValidationService(
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         ICustomPropertyBizService customPropertyBizService)
     {
@@ -25,7 +25,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
         this.selratiaClaimsPrincipalProvider = selratiaClaimsPrincipalProvider;
         this.customPropertyBizService = customPropertyBizService;
     }
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private readonly ICustomPropertyBizService customPropertyBizService;
 

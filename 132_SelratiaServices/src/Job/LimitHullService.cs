@@ -17,7 +17,7 @@ namespace Selratia.Services.Job
     public class LimitHullService : ILimitHullService
     {
         private readonly ITrendService trendService;
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IColordiffWrapperService colorDiffWrapperService;
         private readonly IConvexHullWrapperService convexHullWrapperService;
         private readonly IColorCoordinateCalculator colorCoordinateCalculator;
@@ -25,7 +25,7 @@ namespace Selratia.Services.Job
         private LimitRange limitRange;
         private const int Steps = 50;
 
-        public LimitHullService(IColordiffWrapperService colorDiffWrapperService, IColorCoordinateCalculator colorCoordinateCalculator, ITrendService trendService, IConvexHullWrapperService convexHullWrapperService, ISelratiaLoggerSingleton logger, IColorQualityService colorQualityService)
+        public LimitHullService(IColordiffWrapperService colorDiffWrapperService, IColorCoordinateCalculator colorCoordinateCalculator, ITrendService trendService, IConvexHullWrapperService convexHullWrapperService, IColibriLoggerSingleton logger, IColorQualityService colorQualityService)
         {
             this.colorDiffWrapperService = colorDiffWrapperService;
             this.colorCoordinateCalculator = colorCoordinateCalculator;

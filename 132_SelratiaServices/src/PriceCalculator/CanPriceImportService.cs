@@ -24,11 +24,11 @@ namespace Selratia.Services.PriceCalculator
     /// </summary>
     public class CanPriceImportService : ICanPriceImportService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly ICanPriceFactory canPriceFactory;
         private readonly ICanDataRepository canDataRepository;
 
-        public CanPriceImportService(ICanPriceFactory canPriceFactory, ISelratiaLoggerSingleton logger, ICanDataRepository canDataRepository)
+        public CanPriceImportService(ICanPriceFactory canPriceFactory, IColibriLoggerSingleton logger, ICanDataRepository canDataRepository)
         {
             this.canPriceFactory = canPriceFactory;
             this.logger = logger;

@@ -21,10 +21,10 @@ namespace Selratia.Services.PriceCalculator
     /// </summary>
     public class CollectionShadeLookupImportService : ICollectionShadeLookupImportService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly ICollectionShadeLookupFactory collectionShadeLookupFactory;
 
-        public CollectionShadeLookupImportService(ICollectionShadeLookupFactory collectionShadeLookupFactory, ISelratiaLoggerSingleton logger)
+        public CollectionShadeLookupImportService(ICollectionShadeLookupFactory collectionShadeLookupFactory, IColibriLoggerSingleton logger)
         {
             this.collectionShadeLookupFactory = collectionShadeLookupFactory;
             this.logger = logger;

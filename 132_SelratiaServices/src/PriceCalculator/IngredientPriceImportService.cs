@@ -21,9 +21,9 @@ namespace Selratia.Services.PriceCalculator
     public class IngredientPriceImportService : IIngredientPriceImportService
     {
         private readonly IIngredientPriceFactory ingredientPriceFactory;
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
 
-        public IngredientPriceImportService(ISelratiaLoggerSingleton logger, IIngredientPriceFactory ingredientPriceFactory)
+        public IngredientPriceImportService(IColibriLoggerSingleton logger, IIngredientPriceFactory ingredientPriceFactory)
         {
             this.logger = logger;
             this.ingredientPriceFactory = ingredientPriceFactory;

@@ -29,7 +29,7 @@ namespace Selratia.Services.ProductionRecipe
         private readonly IConcernHttpClient httpClient;
         private readonly IUserState userState;
         private readonly ISerializationService serializationService;
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly ISelratiaPlatformProvider selratiaPlatformProvider;
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace Selratia.Services.ProductionRecipe
             DefaultValueHandling = SelratiaDefaultValueHandling.Include,
         };
 
-        public ProductionRecipeService(IConcernHttpClient httpClient, IUserState userState, ISerializationService serializationService, ISelratiaLoggerSingleton logger, ISelratiaPlatformProvider selratiaPlatformProvider)
+        public ProductionRecipeService(IConcernHttpClient httpClient, IUserState userState, ISerializationService serializationService, IColibriLoggerSingleton logger, ISelratiaPlatformProvider selratiaPlatformProvider)
         {
             this.httpClient = httpClient;
             this.userState = userState;

@@ -12,7 +12,7 @@ using D = Selratia.Domain;
 /// </summary>
 public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalculationTaskCanceller
 {
-    private readonly D.Interfaces.Services.ISelratiaLoggerSingleton log;
+    private readonly D.Interfaces.Services.IColibriLoggerSingleton log;
     private readonly D.Interfaces.Services.IApplicationLifetimeIdProvider applicationLifetimeIdProvider;
     private readonly D.Interfaces.Biz.IRecipeCalculationTaskLoadSaveService recipeCalculationTaskLoadSaveService;
     private readonly Framework.DependencyInjection.IObjectFactory objectFactory;
@@ -20,7 +20,7 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
     private readonly TimeSpan dbPollInterval = TimeSpan.FromSeconds(10);
     private readonly TimeSpan timeToSetTaskToStatusCancelled = TimeSpan.FromMinutes(5);
 
-    public RecipeCalculationTaskCanceler(D.Interfaces.Services.ISelratiaLoggerSingleton log,
+    public RecipeCalculationTaskCanceler(D.Interfaces.Services.IColibriLoggerSingleton log,
         D.Interfaces.Biz.IRecipeCalculationTaskLoadSaveService recipeCalculationTaskLoadSaveService,
         D.Interfaces.Services.IApplicationLifetimeIdProvider applicationLifetimeIdProvider,
         Framework.DependencyInjection.IObjectFactory objectFactory)

@@ -10,14 +10,14 @@ using D = Selratia.Domain;
 /// </summary>
 public class RecipeCalculationTaskDeleter : D.Interfaces.Services.IRecipeCalculationTaskDeleter
 {
-    private readonly D.Interfaces.Services.ISelratiaLoggerSingleton log;
+    private readonly D.Interfaces.Services.IColibriLoggerSingleton log;
     private readonly D.Interfaces.Biz.IRecipeCalculationTaskLoadSaveService recipeCalculationTaskLoadSaveService;
 
     private readonly TimeSpan dbPollInterval = TimeSpan.FromSeconds(10);
     private readonly TimeSpan timeToDelete = TimeSpan.FromHours(12);
 
     public RecipeCalculationTaskDeleter(
-        D.Interfaces.Services.ISelratiaLoggerSingleton log,
+        D.Interfaces.Services.IColibriLoggerSingleton log,
         D.Interfaces.Biz.IRecipeCalculationTaskLoadSaveService recipeCalculationTaskLoadSaveService)
     {
         this.log = log;

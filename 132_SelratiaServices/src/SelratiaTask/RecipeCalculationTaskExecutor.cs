@@ -17,7 +17,7 @@ using D = Selratia.Domain;
 /// </summary>
 public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalculationTaskExecutor
 {
-    private readonly D.Interfaces.Services.ISelratiaLoggerSingleton log;
+    private readonly D.Interfaces.Services.IColibriLoggerSingleton log;
     private readonly D.Interfaces.Biz.IBatchRecipeCalcCreator batchRecipeCalcCalculator;
     private readonly D.Interfaces.Services.ICalcServerGroupUpdater calcServGroupUpdater;
     private readonly D.Interfaces.Biz.IRecipeCalculationTaskLoadSaveService recipeCalculationTaskLoadSaveService;
@@ -30,7 +30,7 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
     private readonly D.Interfaces.Services.ISelratiaTaskEventWriter selratiaTaskEventWriter;
 
     public RecipeCalculationTaskExecutor(
-        D.Interfaces.Services.ISelratiaLoggerSingleton log,
+        D.Interfaces.Services.IColibriLoggerSingleton log,
         D.Interfaces.Biz.IBatchRecipeCalcCreator batchRecipeCalcCalculator,
         D.Interfaces.Services.IMessageCreator<RecipeCalcRequest> recipeCalcRequestMessageCreator,
         D.Interfaces.Biz.IRecipeCalculationTaskLoadSaveService recipeCalculationTaskLoadSaveService,

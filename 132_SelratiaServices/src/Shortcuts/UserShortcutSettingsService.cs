@@ -20,12 +20,12 @@ namespace Selratia.Services.Shortcuts
     /// </summary>
     public class UserShortcutSettingsService : IUserShortcutSettingsService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IColorQualityRepository colorQualityRepository;
         private readonly IRecipeRepository recipeRepository;
         private readonly ISettingsRepository settingsRepository;
 
-        public UserShortcutSettingsService(ISelratiaLoggerSingleton logger, IColorQualityRepository colorQualityRepository, IRecipeRepository recipeRepository, ISettingsRepository settingsRepository)
+        public UserShortcutSettingsService(IColibriLoggerSingleton logger, IColorQualityRepository colorQualityRepository, IRecipeRepository recipeRepository, ISettingsRepository settingsRepository)
         {
             this.logger = logger;
             this.colorQualityRepository = colorQualityRepository;

@@ -9,11 +9,11 @@ namespace Selratia.Services.Spectra;
 
 public class SpectralCurveService : ISpectralCurveService
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISpectrumHelper spectrumHelper;
     private readonly ISpectralCurveFactory spectralCurveFactory;
 
-    public SpectralCurveService(ISelratiaLoggerSingleton logger, ISpectrumHelper spectrumHelper, ISpectralCurveFactory spectralCurveFactory)
+    public SpectralCurveService(IColibriLoggerSingleton logger, ISpectrumHelper spectrumHelper, ISpectralCurveFactory spectralCurveFactory)
     {
         this.logger = logger;
         this.spectrumHelper = spectrumHelper;

@@ -18,7 +18,7 @@ namespace Selratia.Services.StringUtils;
 
 public class PathBuilderService : IPathBuilderService
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IFolderRepository folderRepository;
     private readonly IUtcService utcService;
     private readonly ISampleRepository sampleRepository;
@@ -38,7 +38,7 @@ public class PathBuilderService : IPathBuilderService
 
     #endregion
 
-    public PathBuilderService(ISelratiaLoggerSingleton logger, IFolderRepository folderRepository, ISampleRepository sampleRepository, IUtcService utcService)
+    public PathBuilderService(IColibriLoggerSingleton logger, IFolderRepository folderRepository, ISampleRepository sampleRepository, IUtcService utcService)
     {
         this.logger = logger;
         this.folderRepository = folderRepository;

@@ -26,7 +26,7 @@ public class UtcService : IUtcService
             throw new Exception("The date-time must always be in UTC!");
         }
 
-        if (appType.IsSelratia)
+        if (appType.IsColibri)
         {
             // For this app type only, the value is converted to local time, and the returned Kind
             // is Local.

@@ -43,7 +43,7 @@ namespace Selratia.Controls
         /// <summary>
         /// May be null if no object factory is registered; every use goes through ?.
         /// </summary>
-        private static readonly Framework.Interfaces.ISelratiaLogger Log = ServiceLocator.ObjectFactory?.CreateLogger<CieLabChartNplot>();
+        private static readonly Framework.Interfaces.IColibriLogger Log = ServiceLocator.ObjectFactory?.CreateLogger<CieLabChartNplot>();
 
         private static readonly Spectrometer.Abstractions.Interfaces.IInstrumentTypeService InstrumentTypeService = ServiceLocator.ObjectFactory?.Create<Spectrometer.Abstractions.Interfaces.IInstrumentTypeService>();
 

@@ -30,7 +30,7 @@ namespace Selratia.Controls
         /// The logger is null when no object factory is registered, which is why every use goes
         /// through ?. calls.
         /// </summary>
-        private readonly static ISelratiaLogger Log = ServiceLocator.ObjectFactory?.CreateLogger<SpectraTableControl>();
+        private readonly static IColibriLogger Log = ServiceLocator.ObjectFactory?.CreateLogger<SpectraTableControl>();
 
         // Track whether the control is inside a BeginInit/EndInit block
         private bool inInit = false;

@@ -19,11 +19,11 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
     /// </summary>
     public class BacPacBackupRunner
     {
-        private ISelratiaLoggerSingleton m_logger;
+        private IColibriLoggerSingleton m_logger;
         private BacPacProgressSimulator m_bacPacProgressSimulator;
         private ISqlServerVersionCheck m_sqlServerVersionCheck;
 
-        public BacPacBackupRunner(ISelratiaLoggerSingleton logger, BacPacProgressSimulator bacPacProgressSimulator, ISqlServerVersionCheck sqlServerVersionCheck)
+        public BacPacBackupRunner(IColibriLoggerSingleton logger, BacPacProgressSimulator bacPacProgressSimulator, ISqlServerVersionCheck sqlServerVersionCheck)
         {
             m_logger = logger;
             m_bacPacProgressSimulator = bacPacProgressSimulator;

@@ -13,12 +13,12 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
     /// </summary>
     public class BacPacMigrationRunner : IBacPacMigrationRunner
     {
-        private ISelratiaLoggerSingleton m_logger;
+        private IColibriLoggerSingleton m_logger;
         private IAllConcernsMigrationService m_allConcernsMigrationService;
         private ISqlServerVersionCheck m_sqlServerVersionCheck;
 
         public BacPacMigrationRunner(
-            ISelratiaLoggerSingleton logger, 
+            IColibriLoggerSingleton logger, 
             IAllConcernsMigrationService allConcernsMigrationService, 
             ISqlServerVersionCheck sqlServerVersionCheck)
         {

@@ -14,10 +14,10 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
     /// </summary>
     public class BacPacOptimizationRunner : IBacPacOptimizationRunner
     {
-        private ISelratiaLoggerSingleton m_logger;
+        private IColibriLoggerSingleton m_logger;
         private IAllConcernsMaintenanceService m_allConcernsMaintenanceService;
 
-        public BacPacOptimizationRunner(ISelratiaLoggerSingleton logger, IAllConcernsMaintenanceService allConcernsMaintenanceService)
+        public BacPacOptimizationRunner(IColibriLoggerSingleton logger, IAllConcernsMaintenanceService allConcernsMaintenanceService)
         {
             m_logger = logger;
             m_allConcernsMaintenanceService = allConcernsMaintenanceService;

@@ -14,12 +14,12 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
     /// </summary>
     public class BacPacRestoreChecker : IBacPacRestoreChecker
     {
-        private ISelratiaLoggerSingleton logger;
+        private IColibriLoggerSingleton logger;
 
         private IUserScripts userScripts;
         private ISqlScriptRunner sqlScriptRunner;
 
-        public BacPacRestoreChecker(ISelratiaLoggerSingleton logger, IUserScripts userScripts, ISqlScriptRunner sqlScriptRunner)
+        public BacPacRestoreChecker(IColibriLoggerSingleton logger, IUserScripts userScripts, ISqlScriptRunner sqlScriptRunner)
         {
             this.logger = logger;
             this.userScripts = userScripts;

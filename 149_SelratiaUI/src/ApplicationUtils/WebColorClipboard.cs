@@ -21,7 +21,7 @@ public class WebColorClipboard : Ui.ApplicationUtils.ColorClipboard, Ui.Interfac
         IClipboardHelper clipboardHelper,
         IColorCoordinateCalculator colorCoordinateCalculator,
         ISelratiaStatusPoco selratiaStatusPoco,
-        ISelratiaLoggerSingleton log
+        IColibriLoggerSingleton log
     ) : base(clipboardHelper, colorCoordinateCalculator, selratiaStatusPoco, log)
     {
         // Only this dependency is null-checked here; the rest go to the base constructor.

@@ -49,11 +49,11 @@ public abstract class AbstractExportToFileCommand : BaseCommandAsyncWithBaseResu
     private readonly IDataBrowserBizService dataBrowserBizService;
     private readonly ExportColorantSetDsToFileCommand exportColorantSetDsToFileCommand;
     private readonly IFolderDsExportToFile exportFolderToFile;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
     public AbstractExportToFileCommand(IClipboardPermissionMap clipboardPermissionMap,
         IFolderWrapperRepository folderWrapperRepository,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ISelratiaUiFileService selratiaUiFileService,
         IEntityStringifier entityStringifier,
         ExportColorantSetDsToFileCommand exportColorantSetDsToFileCommand,

@@ -7,7 +7,7 @@ namespace Selratia.Ui.Commands;
 /// </summary>
 public abstract class AbstractImportFromFileCommand(
     IClipboardPermissionMap clipboardPermissionMap,
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IEntityStringifier entityStringifier,
     ImportColorantSetDsFromFileCommand importColorantSetDsFromFileCommand,
     ISelratiaUiFileService selratiaUiFileService,

@@ -34,7 +34,7 @@ namespace Selratia.Ui.Commands
         private readonly IUserState userState;
 
         public CreateNewFolderCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IFolderRepository folderRepository,
             IObjectFactory objectFactory,
             IUserState userState)

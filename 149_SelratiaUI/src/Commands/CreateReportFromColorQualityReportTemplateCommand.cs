@@ -25,7 +25,7 @@ namespace Selratia.Ui.Commands
         private readonly IColorQualityReportTemplateFactory colorQualityReportTemplateFactory;
 
         public CreateReportFromColorQualityReportTemplateCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IObjectFactory objectFactory,
             IColorQualityReportTemplateRepository colorQualityReportTemplateRepository,
             IColorQualityReportTemplateFactory colorQualityReportTemplateFactory)

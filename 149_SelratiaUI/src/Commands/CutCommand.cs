@@ -26,7 +26,7 @@ namespace Selratia.Ui.Commands
     /// </summary>
     public class CutCommand : BaseCommandAsyncWithBaseResult<CutCommand.Parameters>, IContextMenuCommand<CutCommand.Parameters>
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly IClipboardHelper clipboardHelper;
         private readonly IClipboardPermissionMap clipboardPermissionMap;
         private readonly IFolderWrapperRepository folderWrapperRepository;
@@ -98,7 +98,7 @@ namespace Selratia.Ui.Commands
 
         public CutCommand(IClipboardPermissionMap clipboardPermissionMap,
             IFolderWrapperRepository folderWrapperRepository,
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IClipboardHelper clipboardHelper,
             IObjectFactory objectFactory, IDataBrowserBizService dataBrowserBizService)
             : base(logger, objectFactory)

@@ -19,7 +19,7 @@ namespace Selratia.Ui.Commands
         private readonly IObjectFactory objectFactory;
 
         public CxF3SettingsCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IObjectFactory objectFactory)
             : base(logger, objectFactory)
         {

@@ -19,7 +19,7 @@ namespace Selratia.Ui.Commands
     {
         private readonly IObjectFactory objectFactory;
 
-        public CxfImporterViewModelCommand(ISelratiaLoggerSingleton logger,
+        public CxfImporterViewModelCommand(IColibriLoggerSingleton logger,
             IObjectFactory objectFactory) : base(logger, objectFactory)
         {
             this.objectFactory = objectFactory;

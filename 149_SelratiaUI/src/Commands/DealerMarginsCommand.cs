@@ -18,7 +18,7 @@ namespace Selratia.Ui.Commands
         private readonly IObjectFactory objectFactory;
 
         public DealerMarginsCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IObjectFactory objectFactory): base(logger, objectFactory)
         {
             this.objectFactory = objectFactory;

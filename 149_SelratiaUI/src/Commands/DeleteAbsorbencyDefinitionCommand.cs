@@ -16,7 +16,7 @@ namespace Selratia.Ui.Commands
     public class DeleteAbsorbencyDefinitionCommand : BaseCommandAsyncWithBaseResult<DeleteAbsorbencyDefinitionCommand.Parameters>,
         IContextMenuCommand<DeleteAbsorbencyDefinitionCommand.Parameters>
     {
-        public DeleteAbsorbencyDefinitionCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory)
+        public DeleteAbsorbencyDefinitionCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory)
             : base(logger, objectFactory)
         {
         }

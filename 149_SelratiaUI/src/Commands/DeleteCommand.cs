@@ -39,7 +39,7 @@ namespace Selratia.Ui.Commands;
 /// </summary>
 public class DeleteCommand(
     IRepositoryInterfaceCollator repositoryInterfaceCollator,
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IDataBrowserBizService dataBrowserBizService,
     IBrandAndDesignService brandAndDesignService,
     IObjectFactory objectFactory)
@@ -47,7 +47,7 @@ public class DeleteCommand(
 {
     private readonly IRepositoryInterfaceCollator repositoryInterfaceCollator = repositoryInterfaceCollator;
     private readonly IDataBrowserBizService dataBrowserBizService = dataBrowserBizService;
-    private readonly ISelratiaLoggerSingleton logger = logger;
+    private readonly IColibriLoggerSingleton logger = logger;
     private readonly IBrandAndDesignService brandAndDesignService = brandAndDesignService;
     private readonly IObjectFactory objectFactory = objectFactory;
     private IBaseRepository? repository = null;

@@ -15,7 +15,7 @@ namespace Selratia.Ui.Commands;
 /// type.
 /// </summary>
 public class DeleteCustomPropertyCommand(
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IObjectFactory objectFactory)
     : BaseCommandAsyncWithBaseResult<DeleteCustomPropertyCommand.Parameters>(logger, objectFactory), IContextMenuCommand<DeleteCustomPropertyCommand.Parameters>
 {

@@ -14,7 +14,7 @@ namespace Selratia.Ui.Commands;
 /// Context-menu command that asks the editor view model to confirm deletion of the current
 /// enumeration value. It runs synchronously and returns a completed task.
 /// </summary>
-public class DeleteCustomPropertyEnumerationCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : BaseCommandAsyncWithBaseResult<DeleteCustomPropertyEnumerationCommand.Parameters>(logger, objectFactory), IContextMenuCommand<DeleteCustomPropertyEnumerationCommand.Parameters>
+public class DeleteCustomPropertyEnumerationCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : BaseCommandAsyncWithBaseResult<DeleteCustomPropertyEnumerationCommand.Parameters>(logger, objectFactory), IContextMenuCommand<DeleteCustomPropertyEnumerationCommand.Parameters>
 {
     public class Parameters : ContextMenuParameters
     {

@@ -13,7 +13,7 @@ namespace Selratia.Ui.Commands;
 /// </summary>
 public class DeleteFileContainerSettingsCommand : BaseCommandAsyncWithBaseResult<DeleteFileContainerSettingsCommand.Parameters>, IContextMenuCommand<DeleteFileContainerSettingsCommand.Parameters>
 {
-	public DeleteFileContainerSettingsCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+	public DeleteFileContainerSettingsCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
     }
 

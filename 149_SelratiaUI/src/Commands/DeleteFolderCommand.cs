@@ -27,14 +27,14 @@ public class DeleteFolderCommand : BaseCommandAsyncWithBaseResult<DeleteCommandP
 {
 	private readonly IRepositoryService repositoryService;
 	private readonly IFolderRepository folderRepository;
-	private readonly ISelratiaLoggerSingleton logger;
+	private readonly IColibriLoggerSingleton logger;
 	private readonly IClassicFolderDeletion classicFolderDeletion;
 	private readonly IAppType appType;
 	private readonly IObjectFactory objectFactory;
 
 	public DeleteFolderCommand(
 		IFolderRepository folderRepository,
-		ISelratiaLoggerSingleton logger,
+		IColibriLoggerSingleton logger,
 		IRepositoryService repositoryService,
 		IObjectFactory objectFactory,
 		IClassicFolderDeletion classicFolderDeletion,

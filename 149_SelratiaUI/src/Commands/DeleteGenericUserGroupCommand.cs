@@ -15,7 +15,7 @@ namespace Selratia.Ui.Commands;
 /// </summary>
 public class DeleteGenericUserGroupCommand<TEntity> : BaseCommandAsyncWithBaseResult<DeleteGenericUserGroupCommand<TEntity>.Parameters>, IContextMenuCommand<DeleteGenericUserGroupCommand<TEntity>.Parameters> where TEntity : ModelBase, INameable
 {
-    public DeleteGenericUserGroupCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public DeleteGenericUserGroupCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
     }
 

@@ -14,7 +14,7 @@ namespace Selratia.Ui.Commands;
 /// </summary>
 public class DeleteIngredientCombiListCommand : BaseCommandAsyncWithBaseResult<DeleteIngredientCombiListCommand.Parameters>, IContextMenuCommand<DeleteIngredientCombiListCommand.Parameters>
 {
-    public DeleteIngredientCombiListCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public DeleteIngredientCombiListCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
     }
 

@@ -13,7 +13,7 @@ namespace Selratia.Ui.Commands;
 /// </summary>
 public class DeleteIngredientPriceCommand : BaseCommandAsyncWithBaseResult<DeleteIngredientPriceCommand.Parameters>, IContextMenuCommand<DeleteIngredientPriceCommand.Parameters>
 {
-    public DeleteIngredientPriceCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public DeleteIngredientPriceCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
     }
 

@@ -13,7 +13,7 @@ namespace Selratia.Ui.Commands;
 /// </summary>
 public class DeletePriceGroupCommand : BaseCommandAsyncWithBaseResult<DeletePriceGroupCommand.Parameters>,IContextMenuCommand<DeletePriceGroupCommand.Parameters>
 {
-    public DeletePriceGroupCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public DeletePriceGroupCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
     }
 

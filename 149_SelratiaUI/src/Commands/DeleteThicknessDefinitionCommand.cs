@@ -27,7 +27,7 @@ namespace Selratia.Ui.Commands
             }
         }
 
-        public DeleteThicknessDefinitionCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory)
+        public DeleteThicknessDefinitionCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory)
         : base(logger, objectFactory)
         {
         }

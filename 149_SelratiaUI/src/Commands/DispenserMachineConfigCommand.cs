@@ -18,7 +18,7 @@ namespace Selratia.Ui.Commands
         private readonly IMainControllerPoco mainController;
 
         public DispenserMachineConfigCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IMainControllerPoco mainController,
                        IObjectFactory objectFactory
         )

@@ -27,7 +27,7 @@ namespace Selratia.Ui.Commands
             }
         }
 
-        public EditAbsorbencyDefinitionCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory)
+        public EditAbsorbencyDefinitionCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory)
         : base(logger, objectFactory)
         {
         }

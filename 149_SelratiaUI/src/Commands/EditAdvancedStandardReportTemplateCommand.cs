@@ -18,7 +18,7 @@ namespace Selratia.Ui.Commands
         private readonly IMainControllerPoco mainController;
 
         public EditAdvancedStandardReportTemplateCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IMainControllerPoco mainController,
                        IObjectFactory objectFactory
 

@@ -26,7 +26,7 @@ namespace Selratia.Ui.Commands
             }
         }
 
-        public EditAniloxRollerCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory)
+        public EditAniloxRollerCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory)
         : base(logger, objectFactory)
         {
         }

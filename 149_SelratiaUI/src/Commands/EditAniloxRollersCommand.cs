@@ -14,7 +14,7 @@ namespace Selratia.Ui.Commands
     /// </summary>
     public class EditAniloxRollersCommand : BaseCommandAsyncWithBaseResult<IModalStackProviderAndMainViewModel>, IMainMenuCommand
     {
-        public EditAniloxRollersCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory)
+        public EditAniloxRollersCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory)
         : base(logger, objectFactory)
         {
         }

@@ -23,7 +23,7 @@ namespace Selratia.Ui.Commands
     {
         private readonly IObjectFactory objectFactory;
 
-        public EditBrandAndDesignCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory)
+        public EditBrandAndDesignCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory)
         : base(logger, objectFactory)
         {
             this.objectFactory = objectFactory;

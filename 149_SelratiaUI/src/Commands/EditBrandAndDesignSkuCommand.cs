@@ -23,7 +23,7 @@ namespace Selratia.Ui.Commands
     {
         private readonly IObjectFactory objectFactory;
 
-        public EditBrandAndDesignSkuCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory)
+        public EditBrandAndDesignSkuCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory)
         : base(logger, objectFactory)
         {
             this.objectFactory = objectFactory;

@@ -17,7 +17,7 @@ namespace Selratia.Ui.Commands
         private readonly IMainControllerPoco mainController;
 
         public EditCalibrationSubstrateCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IMainControllerPoco mainController,
                        IObjectFactory objectFactory
 

@@ -20,7 +20,7 @@ namespace Selratia.Ui.Commands
         private readonly IWhiteLabelService whiteLabelService;
 
         public EditCatalogCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IMainControllerPoco mainController,
             IWhiteLabelService whiteLabelService,
                        IObjectFactory objectFactory

@@ -19,7 +19,7 @@ namespace Selratia.Ui.Commands
         private readonly IMainControllerPoco mainController;
         private readonly IWhiteLabelService whiteLabelService;
 
-        public EditColorMatchTemplateCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController,
+        public EditColorMatchTemplateCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController,
             IWhiteLabelService whiteLabelService, IObjectFactory objectFactory) : base(logger, objectFactory)
         {
             this.mainController = mainController;

@@ -14,7 +14,7 @@ namespace Selratia.Ui.Commands
     public class EditColorQualityAsRecipeCommand : BaseCommandAsyncWithBaseResult<EditColorQualityAsRecipeCommandParameters>,
         IEditColorQualityAsRecipeCommand
     {
-        public EditColorQualityAsRecipeCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : 
+        public EditColorQualityAsRecipeCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : 
             base(logger, objectFactory)
         {
         }

@@ -27,7 +27,7 @@ namespace Selratia.Ui.Commands
         /// </summary>
         private ModalViewModel modalViewModel;
 
-        public EditColorQualityCommand(ISelratiaLoggerSingleton logger, IWhiteLabelService whiteLabelService, 
+        public EditColorQualityCommand(IColibriLoggerSingleton logger, IWhiteLabelService whiteLabelService, 
             ILibraryUiService libraryUiService, IObjectFactory objectFactory) : base(logger, objectFactory)
         {
             this.whiteLabelService = whiteLabelService;

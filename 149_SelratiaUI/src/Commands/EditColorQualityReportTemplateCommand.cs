@@ -27,7 +27,7 @@ namespace Selratia.Ui.Commands
         /// </summary>
         private ModalViewModel modalViewModel;
 
-        public EditColorQualityReportTemplateCommand(ISelratiaLoggerSingleton logger, IWhiteLabelService whiteLabelService, 
+        public EditColorQualityReportTemplateCommand(IColibriLoggerSingleton logger, IWhiteLabelService whiteLabelService, 
             ILibraryUiService libraryUiService, IObjectFactory objectFactory) : base(logger, objectFactory)
         {
             this.whiteLabelService = whiteLabelService;

@@ -20,7 +20,7 @@ namespace Selratia.Ui.Commands
         private readonly IWhiteLabelService whiteLabelService;
 
         public EditColorantSetCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IMainControllerPoco mainController,
             IWhiteLabelService whiteLabelService,
                        IObjectFactory objectFactory

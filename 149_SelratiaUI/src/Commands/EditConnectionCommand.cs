@@ -15,7 +15,7 @@ namespace Selratia.Ui.Commands
     public class EditConnectionCommand : BaseCommandAsyncWithBaseResult<EditConnectionCommand.Parameters>,
         IContextMenuCommand<EditConnectionCommand.Parameters>
     {
-        public EditConnectionCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger,
+        public EditConnectionCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger,
             objectFactory)
         {
         }

@@ -18,7 +18,7 @@ namespace Selratia.Ui.Commands
     {
         private readonly IMainControllerPoco mainController;
 
-        public EditCostsCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : 
+        public EditCostsCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : 
             base(logger, objectFactory)
         {
             this.mainController = mainController;

@@ -19,7 +19,7 @@ namespace Selratia.Ui.Commands
     {
         private readonly CustomPropertyEditorWindowModel customPropertyEditorWindowModel;
 
-        public EditCustomPropertiesCommand(ISelratiaLoggerSingleton logger, CustomPropertyEditorWindowModel customPropertyEditorWindowModel,
+        public EditCustomPropertiesCommand(IColibriLoggerSingleton logger, CustomPropertyEditorWindowModel customPropertyEditorWindowModel,
             IObjectFactory objectFactory) : base(logger, objectFactory)
         {
             this.customPropertyEditorWindowModel = customPropertyEditorWindowModel;

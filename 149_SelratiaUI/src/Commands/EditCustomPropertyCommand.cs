@@ -16,7 +16,7 @@ namespace Selratia.Ui.Commands
     public class EditCustomPropertyCommand : BaseCommandAsyncWithBaseResult<EditCustomPropertyCommand.Parameters>,
         IContextMenuCommand<EditCustomPropertyCommand.Parameters>
     {
-        public EditCustomPropertyCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : 
+        public EditCustomPropertyCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : 
             base(logger, objectFactory)
         {
         }

@@ -17,7 +17,7 @@ namespace Selratia.Ui.Commands
     public class EditCustomPropertyEnumerationCommand : BaseCommandAsyncWithBaseResult<EditCustomPropertyEnumerationCommand.Parameters>,
         IContextMenuCommand<EditCustomPropertyEnumerationCommand.Parameters>
     {
-        public EditCustomPropertyEnumerationCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : 
+        public EditCustomPropertyEnumerationCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : 
             base(logger, objectFactory)
         {
         }

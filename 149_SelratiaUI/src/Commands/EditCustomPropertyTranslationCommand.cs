@@ -17,7 +17,7 @@ namespace Selratia.Ui.Commands
     public class EditCustomPropertyTranslationCommand : BaseCommandAsyncWithBaseResult<EditCustomPropertyTranslationCommand.Parameters>,
         IContextMenuCommand<EditCustomPropertyTranslationCommand.Parameters>
     {
-        public EditCustomPropertyTranslationCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : 
+        public EditCustomPropertyTranslationCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : 
             base(logger, objectFactory)
         {
         }

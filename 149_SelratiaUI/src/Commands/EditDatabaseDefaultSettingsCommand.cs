@@ -17,7 +17,7 @@ public class EditDatabaseDefaultSettingsCommand : BaseCommandAsync<DatabaseDefau
 {
     private readonly DatabaseDefaultSettingsBaseViewModelFactory databaseDefaultSettingsBaseViewModelFactory;
 
-    public EditDatabaseDefaultSettingsCommand(ISelratiaLoggerSingleton logger, 
+    public EditDatabaseDefaultSettingsCommand(IColibriLoggerSingleton logger, 
         DatabaseDefaultSettingsBaseViewModelFactory databaseDefaultSettingsBaseViewModelFactory,
         IObjectFactory objectFactory) : base(logger, objectFactory)
     {

@@ -17,7 +17,7 @@ public class EditDefaultGroupSettingsCommand : BaseCommandAsyncWithBaseResult<IM
 {
     private readonly IObjectFactory objectFactory;
 
-    public EditDefaultGroupSettingsCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public EditDefaultGroupSettingsCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.objectFactory = objectFactory;
     }

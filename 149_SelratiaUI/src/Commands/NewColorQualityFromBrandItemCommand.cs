@@ -41,7 +41,7 @@ namespace Selratia.Ui.Commands
         private readonly IBrandItemImageMapper skuImageMapper;
         private readonly ISampleRepository sampleRepository;
 
-        public NewColorQualityFromBrandItemCommand(ISelratiaLoggerSingleton logger,
+        public NewColorQualityFromBrandItemCommand(IColibriLoggerSingleton logger,
             ISampleRepository sampleRepository, IColorQualityFactory colorQualityFactory,
             IColorQualityRepository colorQualityRepository, OpenColorQualityCommand openColorQualityCommand,
             IBrandAndDesignService brandAndDesignService, IColorQualityUiService colorQualityUiService,

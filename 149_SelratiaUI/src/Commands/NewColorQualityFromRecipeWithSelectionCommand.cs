@@ -26,7 +26,7 @@ public class NewColorQualityFromRecipeWithSelectionCommand : BaseCommandAsyncWit
 
     private readonly ILibraryUiService libraryUiService;
     
-    public NewColorQualityFromRecipeWithSelectionCommand(ISelratiaLoggerSingleton logger, QuickColorQualityJobFromDefaultTemplateCommand quickColorQualityJobFromDefaultTemplateCommand, IWhiteLabelService whiteLabelService, ILibraryUiService libraryUiService, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewColorQualityFromRecipeWithSelectionCommand(IColibriLoggerSingleton logger, QuickColorQualityJobFromDefaultTemplateCommand quickColorQualityJobFromDefaultTemplateCommand, IWhiteLabelService whiteLabelService, ILibraryUiService libraryUiService, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.quickColorQualityJobFromDefaultTemplateCommand = quickColorQualityJobFromDefaultTemplateCommand;
         this.whiteLabelService = whiteLabelService;

@@ -24,7 +24,7 @@ public class NewColorQualityFromStandardCommand : BaseCommandAsyncWithBaseResult
 
     private readonly ILibraryUiService libraryUiService;
     
-    public NewColorQualityFromStandardCommand(ISelratiaLoggerSingleton logger, QuickColorQualityJobFromDefaultTemplateCommand quickColorQualityJobFromDefaultTemplateCommand, IWhiteLabelService whiteLabelService, ILibraryUiService libraryUiService, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewColorQualityFromStandardCommand(IColibriLoggerSingleton logger, QuickColorQualityJobFromDefaultTemplateCommand quickColorQualityJobFromDefaultTemplateCommand, IWhiteLabelService whiteLabelService, ILibraryUiService libraryUiService, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.quickColorQualityJobFromDefaultTemplateCommand = quickColorQualityJobFromDefaultTemplateCommand;
         this.whiteLabelService = whiteLabelService;

@@ -30,7 +30,7 @@ public class NewColorQualityFromTemplateCommand : BaseCommandAsyncWithBaseResult
     private readonly OpenColorQualityCommand openColorQualityCommand;
     private readonly IColorQualityRepository colorQualityRepository;
 
-    public NewColorQualityFromTemplateCommand(ISelratiaLoggerSingleton logger, IColorQualityFactory colorQualityFactory, OpenColorQualityCommand openColorQualityCommand, IWhiteLabelService whiteLabelService, IObjectFactory objectFactory, IColorQualityRepository colorQualityRepository) : base(logger, objectFactory)
+    public NewColorQualityFromTemplateCommand(IColibriLoggerSingleton logger, IColorQualityFactory colorQualityFactory, OpenColorQualityCommand openColorQualityCommand, IWhiteLabelService whiteLabelService, IObjectFactory objectFactory, IColorQualityRepository colorQualityRepository) : base(logger, objectFactory)
     {
         this.colorQualityFactory = colorQualityFactory;
         this.openColorQualityCommand = openColorQualityCommand;

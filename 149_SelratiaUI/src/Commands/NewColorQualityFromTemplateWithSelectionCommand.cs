@@ -22,7 +22,7 @@ namespace Selratia.Ui.Commands;
 /// on to NewColorQualityFromTemplateCommand.
 /// </summary>
 public class NewColorQualityFromTemplateWithSelectionCommand(
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     IWhiteLabelService whiteLabelService,
     ILibraryUiService libraryUiService,
     IObjectFactory objectFactory,

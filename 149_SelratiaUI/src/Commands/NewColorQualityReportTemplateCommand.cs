@@ -27,7 +27,7 @@ public class NewColorQualityReportTemplateCommand : BaseCommandAsyncWithBaseResu
 
     public override string DisplayName => whiteLabelService.NewColorQualityReportTemplate();
 
-    public NewColorQualityReportTemplateCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory, IWhiteLabelService whiteLabelService,
+    public NewColorQualityReportTemplateCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory, IWhiteLabelService whiteLabelService,
         IColorQualityReportTemplateFactory colorQualityReportTemplateFactory, IColorQualityReportTemplateRepository colorQualityReportTemplateRepository) : base(logger, objectFactory)
     {
         this.objectFactory = objectFactory;

@@ -22,7 +22,7 @@ public class NewColorQualityTemplateCommand : BaseCommandAsyncWithBaseResult<IMo
 
     public override string DisplayName => whiteLabelService.NewColorQualityTemplate();
 
-    public NewColorQualityTemplateCommand(ISelratiaLoggerSingleton logger, IColorQualityFactory colorQualityFactory, OpenColorQualityWizardCommand openColorQualityWizardCommand,
+    public NewColorQualityTemplateCommand(IColibriLoggerSingleton logger, IColorQualityFactory colorQualityFactory, OpenColorQualityWizardCommand openColorQualityWizardCommand,
         IWhiteLabelService whiteLabelService, IColorQualityRepository colorQualityRepository ,IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.colorQualityFactory = colorQualityFactory;

@@ -14,7 +14,7 @@ public class NewInkMatchTicketCommand : BaseCommandAsyncWithBaseResult<IModalSta
 {
     private readonly IObjectFactory objectFactory;
 
-    public NewInkMatchTicketCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewInkMatchTicketCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.objectFactory = objectFactory;
     }

@@ -13,7 +13,7 @@ public class NewJobReportTemplateCommand : BaseCommandAsyncWithBaseResult<IModal
 {
     private readonly IMainControllerPoco mainController;
 
-    public NewJobReportTemplateCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewJobReportTemplateCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.mainController = mainController;
     }

@@ -39,7 +39,7 @@ public class NewMasterStandardFromMeasurementCommandParameters
 public class NewMasterStandardFromMeasurementCommand : BaseCommandAsyncWithBaseResult<NewMasterStandardFromMeasurementCommandParameters>, INewMasterStandardFromMeasurementCommand {
     private readonly QuickStandardFromMeasurementHistoryCommand quickStandardFromMeasurementHistoryCommand;
 
-    public NewMasterStandardFromMeasurementCommand(ISelratiaLoggerSingleton logger, QuickStandardFromMeasurementHistoryCommand quickStandardFromMeasurementHistoryCommand, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewMasterStandardFromMeasurementCommand(IColibriLoggerSingleton logger, QuickStandardFromMeasurementHistoryCommand quickStandardFromMeasurementHistoryCommand, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.quickStandardFromMeasurementHistoryCommand = quickStandardFromMeasurementHistoryCommand;
     }

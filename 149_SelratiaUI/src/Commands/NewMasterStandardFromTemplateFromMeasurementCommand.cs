@@ -37,7 +37,7 @@ public class NewMasterStandardFromTemplateFromMeasurementCommand : BaseCommandAs
     private readonly ILibraryUiService libraryUiService;
     private readonly QuickStandardFromMeasurementHistoryCommand quickStandardFromMeasurementHistoryCommand;
 
-    public NewMasterStandardFromTemplateFromMeasurementCommand(ISelratiaLoggerSingleton logger, ILibraryUiService libraryUiService, QuickStandardFromMeasurementHistoryCommand quickStandardFromMeasurementHistoryCommand, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewMasterStandardFromTemplateFromMeasurementCommand(IColibriLoggerSingleton logger, ILibraryUiService libraryUiService, QuickStandardFromMeasurementHistoryCommand quickStandardFromMeasurementHistoryCommand, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.libraryUiService = libraryUiService;
         this.quickStandardFromMeasurementHistoryCommand = quickStandardFromMeasurementHistoryCommand;

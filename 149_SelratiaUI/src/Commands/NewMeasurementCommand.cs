@@ -13,7 +13,7 @@ public class NewMeasurementCommand : BaseCommandAsyncWithBaseResult<IModalStackP
 {
     private readonly IMainControllerPoco mainController;
     
-    public NewMeasurementCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewMeasurementCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.mainController = mainController;
     }

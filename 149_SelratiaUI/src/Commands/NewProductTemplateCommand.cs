@@ -20,7 +20,7 @@ public class NewProductTemplateCommand : BaseCommandAsyncWithBaseResult<IModalSt
     private readonly IProductTemplateService productTemplateService;
     private readonly IObjectFactory objectFactory;
 
-    public NewProductTemplateCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory, IProductTemplateService productTemplateService) : base(logger, objectFactory)
+    public NewProductTemplateCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory, IProductTemplateService productTemplateService) : base(logger, objectFactory)
     {
         this.productTemplateService = productTemplateService;
         this.objectFactory = objectFactory;

@@ -13,7 +13,7 @@ public class NewQcJobFromTemplateCommand : BaseCommandAsyncWithBaseResult<IModal
 {
     private readonly IMainControllerPoco mainController;
     
-    public NewQcJobFromTemplateCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewQcJobFromTemplateCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.mainController = mainController;
     }

@@ -13,7 +13,7 @@ public class NewQcTemplateCommand : BaseCommandAsyncWithBaseResult<IModalStackPr
 {
     private readonly IMainControllerPoco mainController;
 
-    public NewQcTemplateCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewQcTemplateCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.mainController = mainController;
     }

@@ -13,7 +13,7 @@ public class NewRecipeFromDefaultCommand : BaseCommandAsyncWithBaseResult<IModal
 {
     private readonly IMainControllerPoco mainController;
     
-    public NewRecipeFromDefaultCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewRecipeFromDefaultCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.mainController = mainController;
     }

@@ -30,7 +30,7 @@ public class NewRecipeFromTemplateCommand : BaseCommandAsyncWithBaseResult<NewRe
 {
     private readonly IMainControllerPoco mainController;
 
-    public NewRecipeFromTemplateCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewRecipeFromTemplateCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.mainController = mainController;
     }

@@ -13,7 +13,7 @@ public class NewRecipeFromTemplateWithSelectionCommand : BaseCommandAsyncWithBas
 {
     private readonly IMainControllerPoco mainController;
 
-    public NewRecipeFromTemplateWithSelectionCommand(ISelratiaLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public NewRecipeFromTemplateWithSelectionCommand(IColibriLoggerSingleton logger, IMainControllerPoco mainController, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.mainController = mainController;
     }

@@ -25,7 +25,7 @@ namespace Selratia.Ui.Commands
         private readonly ILibraryUiService libraryUiService;
         private readonly IDataBrowserBizService dataBrowserBizService;
 
-        public PreQuickColorQualityJobFromTemplateCommand(ISelratiaLoggerSingleton logger,
+        public PreQuickColorQualityJobFromTemplateCommand(IColibriLoggerSingleton logger,
             QuickColorQualityJobFromTemplateCommand qualityJobFromTemplateCommand,
             ILibraryUiService libraryUiService,
             IDataBrowserBizService dataBrowserBizService,

@@ -37,7 +37,7 @@ namespace Selratia.Ui.Commands
         private readonly IDataBrowserBizService dataBrowserBizService;
         private readonly IFolderRepository folderRepository;
 
-        public PreRenameElementCommand(ISelratiaLoggerSingleton logger, RenameElementCommand renameElementCommand,
+        public PreRenameElementCommand(IColibriLoggerSingleton logger, RenameElementCommand renameElementCommand,
                                        IObjectFactory objectFactory, IDataBrowserBizService dataBrowserBizService,
                                        RenameFolderCommand renameFolderCommand,
                                        IFolderRepository folderRepository) : base(logger, objectFactory)

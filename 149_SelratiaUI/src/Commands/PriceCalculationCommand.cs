@@ -19,7 +19,7 @@ namespace Selratia.Ui.Commands
     {
         private readonly IObjectFactory objectFactory;
 
-        public PriceCalculationCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+        public PriceCalculationCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
         {
             this.objectFactory = objectFactory;
         }

@@ -22,7 +22,7 @@ namespace Selratia.Ui.Commands
         private readonly PushAndAssignRecipeUiService pushAndAssignRecipeUiService;
         protected abstract HubRecipePushMode Mode { get; }
 
-        protected PushAndAssignRecipeCommandBase(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory,
+        protected PushAndAssignRecipeCommandBase(IColibriLoggerSingleton logger, IObjectFactory objectFactory,
                                                  PushAndAssignRecipeUiService pushAndAssignRecipeUiService) : base(logger, objectFactory)
         {
             this.pushAndAssignRecipeUiService = pushAndAssignRecipeUiService;

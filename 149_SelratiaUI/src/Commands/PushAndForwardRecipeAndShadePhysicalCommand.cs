@@ -19,7 +19,7 @@ namespace Selratia.Ui.Commands
     {
         private readonly PushRecipeAndShadeUiService pushUiService;
 
-        public PushAndForwardRecipeAndShadePhysicalCommand(ISelratiaLoggerSingleton logger,
+        public PushAndForwardRecipeAndShadePhysicalCommand(IColibriLoggerSingleton logger,
                                                            PushRecipeAndShadeUiService pushUiService,
                                                            IObjectFactory objectFactory) : base(logger, objectFactory)
         {

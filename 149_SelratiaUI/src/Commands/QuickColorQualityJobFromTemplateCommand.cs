@@ -43,7 +43,7 @@ public class QuickColorQualityJobFromTemplateCommand : BaseCommandAsyncWithBaseR
 
     public QuickColorQualityJobFromTemplateCommand
     (
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IColorQualityFactory colorQualityFactory,
         OpenColorQualityCommand openColorQualityCommand,
         IWhiteLabelService whiteLabelService,

@@ -18,7 +18,7 @@ namespace Selratia.Ui.Commands
     {
         
         public QuickCreateReportFromColorQualityContextMenuCommand(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             IObjectFactory objectFactory
             ) : base(
             logger, 

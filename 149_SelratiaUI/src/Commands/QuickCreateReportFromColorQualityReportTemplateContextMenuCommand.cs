@@ -34,7 +34,7 @@ public class
     private readonly ILibraryUiService libraryUiService;
 
     public QuickCreateReportFromColorQualityReportTemplateContextMenuCommand(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ILibraryUiService libraryUiService,
         CreateReportFromColorQualityReportTemplateCommand createReportFromColorQualityReportTemplateCommand,
         IObjectFactory objectFactory,

@@ -25,7 +25,7 @@ public class QuickStandardCommand :
     private readonly QuickStandardFromMeasurementHistoryCommand quickStandardFromMeasurementHistoryCommand;
 
     public QuickStandardCommand(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         QuickStandardFromMeasurementHistoryCommand quickStandardFromMeasurementHistoryCommand,
         IObjectFactory objectFactory) : base(logger, objectFactory)
     {

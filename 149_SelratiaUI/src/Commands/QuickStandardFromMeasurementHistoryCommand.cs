@@ -210,7 +210,7 @@ public class QuickStandardFromMeasurementHistoryCommand : BaseCommandAsyncWithBa
                             await SleepService.WaitAsync(TimeSpan.FromSeconds(2), ct);
                             // Opening the item touches the UI, so it is marshalled onto the
                             // dispatcher thread. The returned task of ExecuteAsync is not awaited.
-                            await ColibriThreading.CorrectDispatcher.BeginInvoke(
+                            await SelratiaThreading.CorrectDispatcher.BeginInvoke(
                                 () =>
                                 {
                                     openSampleCommand.ExecuteAsync(

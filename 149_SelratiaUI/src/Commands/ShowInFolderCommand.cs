@@ -29,7 +29,7 @@ public class ShowInFolderCommand : BaseCommandAsyncWithBaseResult<ShowInFolderCo
     private readonly ILibraryFolderLoadManager libraryFolderLoadManager;
 
     public ShowInFolderCommand(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IObjectFactory objectFactory,
         IFolderRepository folderRepository,
         ILibraryFolderLoadManager libraryFolderLoadManager

@@ -18,7 +18,7 @@ public class SmnxImporterViewModelCommand : BaseCommandSync<ImportExportViewMode
 {
     private readonly IObjectFactory objectFactory;
 
-    public SmnxImporterViewModelCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public SmnxImporterViewModelCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.objectFactory = objectFactory;
     }

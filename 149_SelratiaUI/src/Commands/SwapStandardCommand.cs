@@ -37,7 +37,7 @@ public class SwapStandardCommand : BaseCommandAsyncWithBaseResult<SwapStandardCo
                                IJobMeasurementFactory jobMeasurementFactory,
                                IColorQualityFactory colorQualityFactory,
                                IJobTargetFactory jobTargetFactory,
-                               ISelratiaLoggerSingleton logger,
+                               IColibriLoggerSingleton logger,
                                IObjectFactory objectFactory,
                                IUserState userState) : base(logger, objectFactory)
     {

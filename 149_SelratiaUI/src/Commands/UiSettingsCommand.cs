@@ -14,7 +14,7 @@ public class UiSettingsCommand : BaseCommandSync<UiSettingsViewModel>, IUserSett
 {
     private readonly IObjectFactory objectFactory;
 
-    public UiSettingsCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public UiSettingsCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.objectFactory = objectFactory;
     }

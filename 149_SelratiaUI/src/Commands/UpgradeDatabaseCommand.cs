@@ -14,7 +14,7 @@ public class UpgradeDatabaseCommand : BaseCommandSync<bool>
     private readonly IMainControllerPoco mainController;
     
     public UpgradeDatabaseCommand(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IObjectFactory objectFactory, IMainControllerPoco mainController) : base(logger, objectFactory)
     {
         this.mainController = mainController;

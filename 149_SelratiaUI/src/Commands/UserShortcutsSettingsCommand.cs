@@ -16,7 +16,7 @@ public class UserShortcutsSettingsCommand : BaseCommandSync<UserShortcutSettings
 {
     private readonly IObjectFactory objectFactory;
 
-    public UserShortcutsSettingsCommand(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
+    public UserShortcutsSettingsCommand(IColibriLoggerSingleton logger, IObjectFactory objectFactory) : base(logger, objectFactory)
     {
         this.objectFactory = objectFactory;
     }

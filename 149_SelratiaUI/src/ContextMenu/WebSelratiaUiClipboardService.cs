@@ -15,10 +15,10 @@ public class WebSelratiaUiClipboardService : ISelratiaUiClipboardService
 {
     private readonly IClipboardHelper clipboardHelper;
 
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
 
 
-    public WebSelratiaUiClipboardService(IClipboardHelper clipboardHelper, ISelratiaLoggerSingleton log)
+    public WebSelratiaUiClipboardService(IClipboardHelper clipboardHelper, IColibriLoggerSingleton log)
     {
         this.clipboardHelper = clipboardHelper;
         this.log = log;

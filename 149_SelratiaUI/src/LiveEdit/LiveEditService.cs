@@ -20,11 +20,11 @@ namespace Selratia.Ui.LiveEdit;
 /// </summary>
 public class LiveEditService : ILiveEditService
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IApplicationRichClient application;
     private readonly List<RamphastosModule> modulesForCustomBranding;
 
-    public LiveEditService(ISelratiaLoggerSingleton logger, IObjectFactory objectFactory, IApplicationRichClient application)
+    public LiveEditService(IColibriLoggerSingleton logger, IObjectFactory objectFactory, IApplicationRichClient application)
     {
         this.logger = logger;
         this.application = application;

@@ -32,14 +32,14 @@ namespace Selratia.Ui.Main
     {
         private readonly IObjectFactory objectFactory;
         private readonly LoginApplicationModelFactory loginApplicationModelFactory;
-        private readonly ISelratiaLogger log;
+        private readonly IColibriLogger log;
         private readonly IApplicationHelper applicationHelper;
         private readonly IAppType appType;
         private readonly ISelratiaSessionIdGenerator selratiaSessionIdGenerator;
         private readonly ISamlSsoConfiguration samlSsoConfiguration;
         private readonly IAadb2cConfiguration aadb2cConfiguration;
 
-        public MainWindowModel(IObjectFactory objectFactory, LoginApplicationModelFactory loginApplicationModelFactory, ISelratiaLogger log, IApplicationHelper applicationHelper, IAppType appType, ISelratiaSessionIdGenerator selratiaSessionIdGenerator, ISamlSsoConfiguration samlSsoConfiguration, IAadb2cConfiguration aadb2cConfiguration)
+        public MainWindowModel(IObjectFactory objectFactory, LoginApplicationModelFactory loginApplicationModelFactory, IColibriLogger log, IApplicationHelper applicationHelper, IAppType appType, ISelratiaSessionIdGenerator selratiaSessionIdGenerator, ISamlSsoConfiguration samlSsoConfiguration, IAadb2cConfiguration aadb2cConfiguration)
         {
             this.objectFactory = objectFactory;
             this.loginApplicationModelFactory = loginApplicationModelFactory;

@@ -15,9 +15,9 @@ namespace Selratia.Ui.Measurements;
 public class MeasurementEditableAttributesModelFactory
 {
     private IPropertyTypeService _propertyTypeService;
-    private ISelratiaLoggerSingleton _logger;
+    private IColibriLoggerSingleton _logger;
 
-    public MeasurementEditableAttributesModelFactory(IPropertyTypeService propertyTypeService, ISelratiaLoggerSingleton logger)
+    public MeasurementEditableAttributesModelFactory(IPropertyTypeService propertyTypeService, IColibriLoggerSingleton logger)
     {
         _propertyTypeService = propertyTypeService;
         _logger = logger;

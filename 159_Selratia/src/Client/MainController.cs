@@ -565,7 +565,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     /// </summary>
     public void ToEditColorantSet(Guid colorantSetOid)
     {
-        ArchName.ColibriThreading.CorrectDispatcher.Invoke(() =>
+        ArchName.SelratiaThreading.CorrectDispatcher.Invoke(() =>
         {
             this.ToEditColorantSet(ColorantSets.GetColorantSetBo(colorantSetOid));
         });
@@ -583,7 +583,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
 
     public void ToEditSample(Guid sampleOid)
     {
-        ArchName.ColibriThreading.CorrectDispatcher.Invoke(() =>
+        ArchName.SelratiaThreading.CorrectDispatcher.Invoke(() =>
         {
             Log?.Info("ToEditSample");
             UpdatePrincipal();
@@ -832,7 +832,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
 
     public void ToEditCMTemplate(Guid resultOID)
     {
-        ArchName.ColibriThreading.CorrectDispatcher.Invoke(() =>
+        ArchName.SelratiaThreading.CorrectDispatcher.Invoke(() =>
         {
             Log?.Info("ToEditCMTemplate");
             UpdatePrincipal();
@@ -846,7 +846,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
 
     public void ToCorrectRecipeWithLoading(Guid resultOid)
     {
-        ArchName.ColibriThreading.CorrectDispatcher.Invoke(() =>
+        ArchName.SelratiaThreading.CorrectDispatcher.Invoke(() =>
         {
 
             try
@@ -1205,7 +1205,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
 
     public void ToCanEdit(Guid canOid)
     {
-        ArchName.ColibriThreading.CorrectDispatcher.Invoke(() =>
+        ArchName.SelratiaThreading.CorrectDispatcher.Invoke(() =>
         {
             TintingDO tintingDO = new TintingDO();
             var ds = new TintingDS();
@@ -1471,7 +1471,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
 
     public void ToEditQcJob(Guid jobOid)
     {
-        ArchName.ColibriThreading.CorrectDispatcher.Invoke(() =>
+        ArchName.SelratiaThreading.CorrectDispatcher.Invoke(() =>
         {
             this.ToEditQCJob(ColibriBusinessObjectFactory.GetJobIfExists(jobOid));
         });

@@ -85,7 +85,7 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					{
 						// Init runs on the dispatcher thread because it builds controls; the
 						// worker only decides whether to keep the result.
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(new Action(delegate
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(new Action(delegate
 						{
 							newDetailViewControl.Init();
 						}));

@@ -46,7 +46,7 @@ namespace Selratia.DataBrowser
 						this.clipBoardString        = "";
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							this.clipBoardString        = this.CmdCopyColorantSet.Execute(this.currentTreeNode);
 						});
@@ -57,7 +57,7 @@ namespace Selratia.DataBrowser
 					case "CmdDeleteColorantSet":
 					{
 						DataBrowserCommands.CommandColorantSetDelete commandColorantSetDelete = (DataBrowserCommands.CommandColorantSetDelete) e.Argument;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							commandColorantSetDelete.Execute(this.currentTreeNode, this.CommandWorker);
 						});
@@ -110,7 +110,7 @@ namespace Selratia.DataBrowser
 					case "CmdDeleteSampleStandardTemplate":
 					{
 						bool sampleDeleted = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							sampleDeleted = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleDelete) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -136,7 +136,7 @@ namespace Selratia.DataBrowser
 						this.clipBoardString        = "";
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleCopy) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -153,7 +153,7 @@ namespace Selratia.DataBrowser
 						this.clipBoardString        = "";
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleClone) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -168,7 +168,7 @@ namespace Selratia.DataBrowser
 					case "CmdPasteSampleCalibrationBacking":
 					{
 						bool samplePasted = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							samplePasted = ((Selratia.DataBrowser.DataBrowserCommands.CommandSamplePaste) e.Argument).Execute(this.clipBoardString, "paste", this.currentTreeNode);
 						});
@@ -319,7 +319,7 @@ namespace Selratia.DataBrowser
 						this.clipBoardString        = "";
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeCopy) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -333,7 +333,7 @@ namespace Selratia.DataBrowser
 						this.clipBoardString        = "";
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeClone) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -345,7 +345,7 @@ namespace Selratia.DataBrowser
 					case "CmdDeleteTemplate":
 					{
 						bool resultDeleted = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							resultDeleted = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeDelete) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -362,7 +362,7 @@ namespace Selratia.DataBrowser
 					case "CmdPasteTemplate":
 					{
 						bool resultPasted = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							resultPasted = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipePaste) e.Argument).Execute("paste", this.currentTreeNode);
 						});
@@ -378,7 +378,7 @@ namespace Selratia.DataBrowser
 					case "CmdDispenseRecipe":
 					{
 						this.resultRow              = null;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							this.resultRow        = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeDispense) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -392,7 +392,7 @@ namespace Selratia.DataBrowser
 					case "CmdSaveRecipeCopy":
 					{
 						bool recipeCopySaved = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							// The inner Execute(currentTreeNode) runs first, and its result is
 							// passed to the outer Execute together with the top-level main window.
@@ -424,7 +424,7 @@ namespace Selratia.DataBrowser
 
 					case "CmdExportColorantSet":
 					{
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							((Selratia.DataBrowser.DataBrowserCommands.CommandColorantSetExport)e.Argument).SaveToFile(this.currentTreeNode);
 						});
@@ -461,7 +461,7 @@ namespace Selratia.DataBrowser
 					case "CmdUploadSample":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleExport) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -476,7 +476,7 @@ namespace Selratia.DataBrowser
 					case "CmdResultReport":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						                               {
 							                               executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleReport) e.Argument).Execute();
 						                               });
@@ -491,7 +491,7 @@ namespace Selratia.DataBrowser
 					case "CmdResultReportFromTemplate":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleReportFromTemplate) e.Argument).Execute();
 						});
@@ -507,7 +507,7 @@ namespace Selratia.DataBrowser
 					case "CmdExportSampleStandard":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleStandardExport) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -522,7 +522,7 @@ namespace Selratia.DataBrowser
 					case "CmdExportStandardDravavo":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleStandardExportDravavo) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -537,7 +537,7 @@ namespace Selratia.DataBrowser
 					case "CmdReportSampleStandard":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleStandardReport) e.Argument).Execute(this.OpenDravavo);
 						});
@@ -552,7 +552,7 @@ namespace Selratia.DataBrowser
 					case "CmdReportFromTemplateSampleStandard":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleStandardReportFromTemplate) e.Argument).Execute(this.OpenDravavo);
 						});
@@ -567,7 +567,7 @@ namespace Selratia.DataBrowser
 					case "CmdDeleteReportTemplate":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplateDelete) e.Argument).Execute();
 						});
@@ -584,7 +584,7 @@ namespace Selratia.DataBrowser
 						this.clipBoardString        = "";
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplateCopy) e.Argument).Execute();
 						});
@@ -595,7 +595,7 @@ namespace Selratia.DataBrowser
 					case "CmdPasteReportTemplate":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplatePaste) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -610,7 +610,7 @@ namespace Selratia.DataBrowser
 					case "CommandCanDelete":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((DataBrowserCommands.CommandCanDelete) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -628,7 +628,7 @@ namespace Selratia.DataBrowser
 						this.clipBoardString        = "";
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							this.clipBoardString        = ((DataBrowserCommands.CommandCanClone) e.Argument).Execute(this.currentTreeNode);
 						});
@@ -639,7 +639,7 @@ namespace Selratia.DataBrowser
 					case "CmdCanPaste":
 					{
 						bool executed = false;
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							executed = ((DataBrowserCommands.CommandCanPaste) e.Argument).Execute("paste", this.currentTreeNode);
 						});
@@ -654,7 +654,7 @@ namespace Selratia.DataBrowser
 
 					case "CmdCopyProductTemplate":
 					{
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							((DataBrowserCommands.CommandProductTemplateCopy) e.Argument).CopyToClipboard(this.currentTreeNode);
 						});
@@ -663,7 +663,7 @@ namespace Selratia.DataBrowser
 
 					case "CmdCutProductTemplate":
 					{
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							((DataBrowserCommands.CommandProductTemplateCut) e.Argument).CutToClipboard(this.currentTreeNode);
 						});
@@ -672,7 +672,7 @@ namespace Selratia.DataBrowser
 
 					case "CmdExportProductTemplateToClipboard":
 					{
-						Selratia.Framework.Architecture.ColibriThreading.CorrectDispatcher.Invoke(() =>
+						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
 							((DataBrowserCommands.CommandProductTemplateExportToClipboard) e.Argument).ExportToClipboard(this.currentTreeNode);
 						});

@@ -19,7 +19,7 @@ namespace Selratia.Database
   /// </summary>
   public static class ClassicQcJobPassedFailedReCalculatorService
   {
-    private static readonly ISelratiaLogger Log = ServiceLocator.ObjectFactory.CreateLogger<SciSceConverter>();
+    private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory.CreateLogger<SciSceConverter>();
 
     /// <summary>
     /// Re-calculates Passed/Failed status for the supplied jobs and only writes when the stored

@@ -15,7 +15,7 @@ namespace Selratia.Database
   /// </summary>
   public class SelratiaUserGroupService
   {
-    public SelratiaUserGroupService(ISelratiaUserGroupLabelRepository selratiaUserGroupLabelRepository, ISelratiaLogger logger)
+    public SelratiaUserGroupService(ISelratiaUserGroupLabelRepository selratiaUserGroupLabelRepository, IColibriLogger logger)
     {
       _selratiaUserGroupLabelRepository = selratiaUserGroupLabelRepository;
       _logger = logger;
@@ -97,6 +97,6 @@ namespace Selratia.Database
     }
     
     private readonly ISelratiaUserGroupLabelRepository _selratiaUserGroupLabelRepository;
-    private readonly ISelratiaLogger _logger;
+    private readonly IColibriLogger _logger;
   }
 }

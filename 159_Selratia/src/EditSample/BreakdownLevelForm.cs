@@ -27,7 +27,7 @@ namespace Selratia.EditSample
     public class BreakdownLevelForm : RootForm2
     {
         private readonly EditSampleService editSampleService = ServiceLocator.ObjectFactory?.Create<EditSampleService>();
-        private readonly ISelratiaLoggerSingleton logger = ServiceLocator.ObjectFactory?.Create<ISelratiaLoggerSingleton>();
+        private readonly IColibriLoggerSingleton logger = ServiceLocator.ObjectFactory?.Create<IColibriLoggerSingleton>();
         private bool allowChangeNumber;
         private List<double> originalLevels;
         private System.ComponentModel.IContainer components;

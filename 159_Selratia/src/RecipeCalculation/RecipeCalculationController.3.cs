@@ -399,7 +399,7 @@ namespace Selratia.RecipeCalculation
                 // the steps below.
                 if (claimsPrincipal.GetClaimsPrincipal() != null)
                 {
-                    var defaultGroupOid = userState.GetFolderAccessDefaultGroupOid(ServiceLocator.ObjectFactory.Create<ISelratiaLogger>());
+                    var defaultGroupOid = userState.GetFolderAccessDefaultGroupOid(ServiceLocator.ObjectFactory.Create<IColibriLogger>());
                     var equalIngredientVisibilityGroupOid =
                         userState.GetIngredientVisibilityGroupOid();
                     this.ColorantSet = ColorantSets.GetColorantSetBo(templateResultRow.ColorantSet, templateResultRow.Industry_OID, templateResultRow.SubIndustry_OID, Guid.Empty, defaultGroupOid, equalIngredientVisibilityGroupOid);

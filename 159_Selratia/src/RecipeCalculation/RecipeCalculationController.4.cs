@@ -23,7 +23,7 @@ using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Framework.Architecture.ColibriThreading;
+using Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Framework.EncryptionDecryption;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;

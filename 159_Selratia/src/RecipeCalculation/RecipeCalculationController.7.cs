@@ -275,7 +275,7 @@ public partial class RecipeCalculationController : ControllerBase
         // The correction itself runs through CorrectDispatcher rather than on this worker thread;
         // DoWork only waits for it, and any exception surfaces as e.Error in the completed
         // handler.
-        ColibriThreading.CorrectDispatcher.Invoke(() =>
+        SelratiaThreading.CorrectDispatcher.Invoke(() =>
         {
             InternalCorrectRecipe(false);
         });

@@ -57,7 +57,7 @@ namespace Selratia.Tinting
         /// </summary>
         internal const int CalculationSemaphoreCount = 1;
 
-        private static readonly ISelratiaLogger Log = ServiceLocator.ObjectFactory?.Create<ISelratiaLogger>();
+        private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
 
         protected static readonly IUnitHelper UnitHelper = new Selratia.Services.UnitUtils.UnitHelper();
 

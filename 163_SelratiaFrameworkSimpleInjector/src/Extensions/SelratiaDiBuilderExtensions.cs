@@ -5,7 +5,7 @@ namespace Selratia.Framework.SimpleInjector.Extensions;
 
 public static class SelratiaDiBuilderExtensions
 {
-  public static SelratiaDiBuilderSimpleInjector UseSimpleInjector(this SelratiaDiBuilder selratiaDiBuilder,
+  public static SelratiaDiBuilderSimpleInjector UseSimpleInjector(this ColibriDiBuilder selratiaDiBuilder,
     Action<Container>? containerAction = null, Action<ISimpleInjectorContainer>? ourContainerAction = null)
   {
     var ioc = new SelratiaDiBuilderSimpleInjector(selratiaDiBuilder);
@@ -18,7 +18,7 @@ public static class SelratiaDiBuilderExtensions
     return ioc;
   }
 
-  public static SelratiaDiBuilderSimpleInjector UseSimpleInjector<TFactory>(this SelratiaDiBuilder selratiaDiBuilder,
+  public static SelratiaDiBuilderSimpleInjector UseSimpleInjector<TFactory>(this ColibriDiBuilder selratiaDiBuilder,
     Action<Container>? containerAction = null)
     where TFactory : SimpleInjectorObjectFactory, new()
   {
@@ -48,7 +48,7 @@ public static class SelratiaDiBuilderExtensions
 
   [Obsolete("Please use Bind instead.")]
   public static SelratiaDiBuilderSimpleInjector RegisterBindings(this SelratiaDiBuilderSimpleInjector selratiaDiBuilder,
-    SelratiaDiBindings bindings)
+    ColibriDiBindings bindings)
   {
     selratiaDiBuilder.InternalSimpleInjectorContainer.RegisterSelratiaBinding(bindings);
 
@@ -57,7 +57,7 @@ public static class SelratiaDiBuilderExtensions
 
   [Obsolete("Please use Bind instead.")]
   public static SelratiaDiBuilderSimpleInjector RegisterBindings<TSelratiaBindings>(
-    this SelratiaDiBuilderSimpleInjector selratiaDiBuilder) where TSelratiaBindings : SelratiaDiBindings, new()
+    this SelratiaDiBuilderSimpleInjector selratiaDiBuilder) where TSelratiaBindings : ColibriDiBindings, new()
   {
     selratiaDiBuilder.InternalSimpleInjectorContainer.Bind<TSelratiaBindings>();
 
@@ -65,7 +65,7 @@ public static class SelratiaDiBuilderExtensions
   }
 
   public static SelratiaDiBuilderSimpleInjector Bind(this SelratiaDiBuilderSimpleInjector selratiaDiBuilder,
-    SelratiaDiBindings bindings)
+    ColibriDiBindings bindings)
   {
     selratiaDiBuilder.InternalSimpleInjectorContainer.RegisterSelratiaBinding(bindings);
 
@@ -73,7 +73,7 @@ public static class SelratiaDiBuilderExtensions
   }
 
   public static SelratiaDiBuilderSimpleInjector Bind<TSelratiaBindings>(
-    this SelratiaDiBuilderSimpleInjector selratiaDiBuilder) where TSelratiaBindings : SelratiaDiBindings, new()
+    this SelratiaDiBuilderSimpleInjector selratiaDiBuilder) where TSelratiaBindings : ColibriDiBindings, new()
   {
     selratiaDiBuilder.InternalSimpleInjectorContainer.Bind<TSelratiaBindings>();
 

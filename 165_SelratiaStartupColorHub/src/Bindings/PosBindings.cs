@@ -6,7 +6,7 @@ using Selratia.Framework.DependencyInjection;
 
 namespace Selratia.Startup.ColorHub.Bindings
 {
-    public class PosBindings : SelratiaDiBindings
+    public class PosBindings : ColibriDiBindings
     {
         /// <summary>
         /// Services, repositories and the validator are all transient, so each resolution gets a

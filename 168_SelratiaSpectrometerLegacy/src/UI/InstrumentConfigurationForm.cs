@@ -7,7 +7,7 @@ using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Controls.UI;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Framework.Architecture.ColibriThreading;
+using Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;

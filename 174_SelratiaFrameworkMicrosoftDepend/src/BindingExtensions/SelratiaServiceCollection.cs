@@ -11,19 +11,19 @@ public class SelratiaServiceCollection : ISelratiaServiceCollection
 {
     public MicrosoftDependencyInjectionContainer Container { get; }
 
-    public SelratiaServiceCollection(IServiceCollection services, ISelratiaLogger logger, LifeStyle correspondingSessionLifeStyle, bool useAsServiceLocator)
+    public SelratiaServiceCollection(IServiceCollection services, IColibriLogger logger, LifeStyle correspondingSessionLifeStyle, bool useAsServiceLocator)
     {
         // Building the container registers IObjectFactory in services and, when requested,
         // installs it as the global service locator.
         Container = new MicrosoftDependencyInjectionContainer(services, logger, correspondingSessionLifeStyle, useAsServiceLocator);
     }
     
-    public void Bind<TBindings>() where TBindings : SelratiaDiBindings, new()
+    public void Bind<TBindings>() where TBindings : ColibriDiBindings, new()
     {
         Container.Bind<TBindings>();
     }
 
-    public void Bind(SelratiaDiBindings bindings)
+    public void Bind(ColibriDiBindings bindings)
     {
         Container.Bind(bindings);
     }

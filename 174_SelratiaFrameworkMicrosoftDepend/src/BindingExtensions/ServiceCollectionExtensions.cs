@@ -15,7 +15,7 @@ public static class ServiceCollectionExtensions
         return UseSelratiaBindings(services, new ConsoleLogger(), correspondingSessionLifeStyle, useAsServiceLocator);
     }
     
-    public static ISelratiaServiceCollection UseSelratiaBindings(this IServiceCollection services, ISelratiaLogger logger, LifeStyle correspondingSessionLifeStyle, bool useAsServiceLocator)
+    public static ISelratiaServiceCollection UseSelratiaBindings(this IServiceCollection services, IColibriLogger logger, LifeStyle correspondingSessionLifeStyle, bool useAsServiceLocator)
     {
         return new SelratiaServiceCollection(services, logger, correspondingSessionLifeStyle, useAsServiceLocator);
     }
@@ -24,19 +24,19 @@ public static class ServiceCollectionExtensions
     /// Returns the same collection so module registrations can be chained; a module already added
     /// is skipped with a warning.
     /// </summary>
-    public static ISelratiaServiceCollection Add<TBindings>(this ISelratiaServiceCollection selratiaServiceCollection) where TBindings : SelratiaDiBindings, new()
+    public static ISelratiaServiceCollection Add<TBindings>(this ISelratiaServiceCollection selratiaServiceCollection) where TBindings : ColibriDiBindings, new()
     {
         selratiaServiceCollection.Bind<TBindings>();
         return selratiaServiceCollection;
     }
     
-    public static ISelratiaServiceCollection Add(this ISelratiaServiceCollection selratiaServiceCollection, SelratiaDiBindings bindings)
+    public static ISelratiaServiceCollection Add(this ISelratiaServiceCollection selratiaServiceCollection, ColibriDiBindings bindings)
     {
         selratiaServiceCollection.Bind(bindings);
         return selratiaServiceCollection;
     }
     
-    public static ISelratiaServiceCollection AddLoggers(this ISelratiaServiceCollection selratiaServiceCollection, Func<Type, ISelratiaLogger> loggerCreator)
+    public static ISelratiaServiceCollection AddLoggers(this ISelratiaServiceCollection selratiaServiceCollection, Func<Type, IColibriLogger> loggerCreator)
     {
         // Affects the shared object factory, so it applies wherever that factory is used as the
         // service locator.

@@ -16,7 +16,7 @@ public class LabBoundingBoxCalculator : ILabBoundingBoxCalculator
 {
     #region members
 
-    private ISelratiaLoggerSingleton _log;
+    private IColibriLoggerSingleton _log;
     private IColorCoordinateCalculator _colorCoordinateCalculator;
     private IColordiffWrapperService _colorDiffWrapperService;
 
@@ -24,7 +24,7 @@ public class LabBoundingBoxCalculator : ILabBoundingBoxCalculator
 
     #region c'tor
 
-    public LabBoundingBoxCalculator(ISelratiaLoggerSingleton log,
+    public LabBoundingBoxCalculator(IColibriLoggerSingleton log,
                                     IColorCoordinateCalculator colorCoordinateCalculator,
                                     IColordiffWrapperService colorDiffWrapperService)
     {

@@ -33,7 +33,7 @@ namespace Selratia.BusinessObject
         private static readonly IColorDepthCalculator ColorDepthCalculator = ServiceLocator.ObjectFactory.Create<IColorDepthCalculator>();
         private static readonly IInstrumentTypeService InstrumentTypeService = ServiceLocator.ObjectFactory?.Create<IInstrumentTypeService>();
 
-        private static readonly ISelratiaLoggerSingleton Logger = ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>();
+        private static readonly IColibriLoggerSingleton Logger = ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>();
 
         private readonly ILimit limit;
         private readonly ICoordCalcCondition coordCalcCondition;

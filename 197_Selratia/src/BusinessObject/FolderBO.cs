@@ -347,7 +347,7 @@ namespace Selratia.BusinessObject
             // check below.
             FolderDS.FolderRow newFolderRow = folderDs.Folder.FindByFolder_OID(newFolderOid);
             var userState = ServiceLocator.ObjectFactory.Create<IUserState>();
-            ISelratiaLoggerSingleton log = ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>();
+            IColibriLoggerSingleton log = ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>();
 
             // A null parent and a Guid.Empty parent are both treated as top level and get only the
             // default group.

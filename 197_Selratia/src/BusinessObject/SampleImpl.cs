@@ -4347,6 +4347,6 @@ namespace Selratia.BusinessObject
 
         public IList<IChangeLogEntry> ChangeLogData => ChangeLog.ChangeLogEntries;
 
-        private static readonly ISelratiaLogger Log = ServiceLocator.ObjectFactory?.CreateLogger(typeof(SampleImpl));
+        private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.CreateLogger(typeof(SampleImpl));
     }
 }

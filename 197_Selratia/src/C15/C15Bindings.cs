@@ -12,7 +12,7 @@ using Selratia.Framework.DependencyInjection;
 
 namespace C15
 {
-	public class C15Bindings : SelratiaDiBindings
+	public class C15Bindings : ColibriDiBindings
 	{
 		public override void Register(IContainer container)
 		{

@@ -24,7 +24,7 @@ namespace Selratia.Biz.AppState;
 public class UserStateBase : IUserState
 {
     public UserStateBase(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ILocalServiceSettingsReadService localServiceSettingsReadService,
         IWebApiDbAccessSettingsReadService webApiDbAccessSettingsReadService,
         IObjectFactory objectFactory,
@@ -48,7 +48,7 @@ public class UserStateBase : IUserState
         cacheTimeOut = TimeSpan.FromSeconds(configurationManager.GetSettingAsInt("SettingsServerDataCacheTimeOutInSeconds", defaultValue: 60));
     }
 
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ILocalServiceSettingsReadService localServiceSettingsReadService;
     private readonly IWebApiDbAccessSettingsReadService webApiDbAccessSettingsReadService;
     private readonly IAadb2cConfiguration? aadb2CConfiguration;

@@ -15,7 +15,7 @@ namespace Selratia.Biz.AppState;
 public class UserStateCalculationServer : UserStateBase
 {
     public UserStateCalculationServer(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ILocalServiceSettingsReadService localServiceSettingsReadService,
         IWebApiDbAccessSettingsReadService webApiDbAccessSettingsReadService,
         IObjectFactory objectFactory,

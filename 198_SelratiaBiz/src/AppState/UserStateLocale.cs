@@ -16,7 +16,7 @@ namespace Selratia.Biz.AppState;
 public class UserStateLocale : UserStateBase
 {
     public UserStateLocale(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ILocalServiceSettingsReadService localServiceSettingsReadService,
         IWebApiDbAccessSettingsReadService webApiDbAccessSettingsReadService,
         IObjectFactory objectFactory,

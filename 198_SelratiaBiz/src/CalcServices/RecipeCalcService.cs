@@ -20,9 +20,9 @@ namespace Selratia.Biz.CalcServices;
 public class RecipeCalcService : IRecipeCalcService
 {
     private readonly ISampleService sampleService;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
-    public RecipeCalcService(ISampleService sampleService, ISelratiaLoggerSingleton logger)
+    public RecipeCalcService(ISampleService sampleService, IColibriLoggerSingleton logger)
     {
         this.sampleService = sampleService;
         this.logger = logger;

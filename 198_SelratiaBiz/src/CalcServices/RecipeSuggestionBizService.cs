@@ -25,13 +25,13 @@ public class RecipeSuggestionBizService : IRecipeSuggestionBizService
     private readonly IIngredientUserGroupPriceRepository ingredientUserGroupPriceRepository;
     private readonly IIngredientCombiListRepository ingredientCombiListRepository;
     private readonly IRecipeSuggestionOfferer recipeSuggestionOfferer;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
     public RecipeSuggestionBizService(IColorantSetRepository colorantSetRepository, ISettingsRepository settingsRepository,
         IIngredientUserGroupPriceRepository ingredientUserGroupPriceRepository,
         IRecipeSuggestionOfferer recipeSuggestionOfferer,
-        IIngredientCombiListRepository ingredientCombiListRepository, ISelratiaLoggerSingleton logger,
+        IIngredientCombiListRepository ingredientCombiListRepository, IColibriLoggerSingleton logger,
         ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         this.colorantSetRepository = colorantSetRepository;

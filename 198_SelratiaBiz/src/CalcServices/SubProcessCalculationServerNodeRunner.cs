@@ -21,7 +21,7 @@ public class SubProcessCalculationServerNodeRunner : ICalculationServiceRunner
 {
     #region fields
 
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IUserState userState;
     private readonly IApplicationRichClient applicationRichClient;
     private readonly IApplicationLifetimeIdProvider applicationLifetimeIdProvider;
@@ -31,7 +31,7 @@ public class SubProcessCalculationServerNodeRunner : ICalculationServiceRunner
 
     #region constructor
 
-    public SubProcessCalculationServerNodeRunner(ISelratiaLoggerSingleton logger,
+    public SubProcessCalculationServerNodeRunner(IColibriLoggerSingleton logger,
         IApplicationLifetimeIdProvider applicationLifetimeIdProvider, IApplicationRichClient applicationRichClient,
         SubProcessCalculationServerNodeRunnerKeeper subProcessCalculationServerNodeRunnerKeeper, IUserState userState)
     {

@@ -58,7 +58,7 @@ namespace Selratia.Biz.DataBrowserBizServices
 {
     public class DataBrowserBizService : IDataBrowserBizService
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IRecipeRepository recipeRepository;
         private readonly ISampleRepository sampleRepository;
         private readonly IStandardRepository standardRepository;
@@ -80,7 +80,7 @@ namespace Selratia.Biz.DataBrowserBizServices
         private readonly IBreakdownRepository breakdownRepository;
 
         public DataBrowserBizService(
-            ISelratiaLoggerSingleton log,
+            IColibriLoggerSingleton log,
             ISampleRepository sampleRepository,
             IStandardRepository standardRepository,
             IColorantSetRepository colorantSetRepository,

@@ -37,7 +37,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
         "<StandardFolder>"
     ];
 
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISelratiaWarningFactory selratiaWarningFactory;
     private readonly ISelratiaCollectionItemFactory selratiaCollectionItemFactory;
     private readonly IResultRepository resultRepository;
@@ -53,7 +53,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     private readonly ICombiParamIngredientFactory combiParamIngredientFactory;
     private readonly ICombiParamIngredientGroupFactory combiParamIngredientGroupFactory;
 
-    public ProductTemplateBizService(ISelratiaLoggerSingleton logger,
+    public ProductTemplateBizService(IColibriLoggerSingleton logger,
                                      ISelratiaWarningFactory selratiaWarningFactory,
                                      ISelratiaCollectionItemFactory selratiaCollectionItemFactory,
                                      IProductTemplateService productTemplateService,

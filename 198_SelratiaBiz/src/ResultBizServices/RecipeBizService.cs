@@ -23,7 +23,7 @@ namespace Selratia.Biz.ResultBizServices
 {
     public class RecipeBizService : IRecipeBizService
     {
-        protected readonly ISelratiaLoggerSingleton Logger;
+        protected readonly IColibriLoggerSingleton Logger;
 
         private readonly IRecipeRepository recipeRepository;
         private readonly IColorantSetWithoutCalibrationSamplesCache colorantSetWithoutCalibrationSamplesCache;
@@ -33,7 +33,7 @@ namespace Selratia.Biz.ResultBizServices
         private readonly IUserState userState;
 
         public RecipeBizService(
-            IRecipeRepository recipeRepository, IColorantSetWithoutCalibrationSamplesCache colorantSetWithoutCalibrationSamplesCache, IFormulationService formulationService, ISelratiaLoggerSingleton logger, ICustomPropertyBizService customPropertyBizService,
+            IRecipeRepository recipeRepository, IColorantSetWithoutCalibrationSamplesCache colorantSetWithoutCalibrationSamplesCache, IFormulationService formulationService, IColibriLoggerSingleton logger, ICustomPropertyBizService customPropertyBizService,
             IIngredientUserGroupPriceService ingredientUserGroupPriceService, IUserState userState)
         {
             this.recipeRepository = recipeRepository;

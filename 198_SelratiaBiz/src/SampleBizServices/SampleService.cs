@@ -27,7 +27,7 @@ namespace Selratia.Biz.SampleBizServices;
 
 public class SampleService : ISampleService
 {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly IArtificialSpectrum artificialSpectrum;
     private readonly ISpectrumHelper spectrumHelper;
     private readonly IGlossComputer glossComputer;
@@ -42,7 +42,7 @@ public class SampleService : ISampleService
     public SampleService(
         ISpectrumHelper spectrumHelper,
         IGlossComputer glossComputer,
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         IColorCoordinateCalculator colorCoordinateCalculator,
         IColorDifferenceCalculator colorDifferenceCalculator,
         IArtificialSpectrum artificialSpectrum,

@@ -21,9 +21,9 @@ namespace Selratia.Biz.SampleBizServices
         private readonly IStandardFactory standardFactory;
         private readonly IPropertyTypeService propertyTypeService;
         private readonly IColorCoordinateCalculator colorCoordinateCalculator;
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
 
-        public StandardService(IStandardFactory standardFactory, IPropertyTypeService propertyTypeService, IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaLoggerSingleton logger)
+        public StandardService(IStandardFactory standardFactory, IPropertyTypeService propertyTypeService, IColorCoordinateCalculator colorCoordinateCalculator, IColibriLoggerSingleton logger)
         {
             this.standardFactory = standardFactory;
             this.propertyTypeService = propertyTypeService;

@@ -8,11 +8,11 @@ namespace Selratia.Biz.SearchBizServices;
 /// <include file='SearchBizService.xml' path='doc/members/member[@name="T:Selratia.Biz.SearchBizServices.SearchBizService"]' />
 public class SearchBizService : ISearchBizService
 {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly IPropertyTypeService propertyTypeService;
 
-    /// <include file='SearchBizService.xml' path='doc/members/member[@name="M:Selratia.Biz.SearchBizServices.SearchBizService.#ctor(Selratia.Domain.Interfaces.Services.ISelratiaLoggerSingleton,Selratia.Domain.Interfaces.Services.IPropertyTypeService)"]'/>
-    public SearchBizService(ISelratiaLoggerSingleton log, IPropertyTypeService propertyTypeService)
+    /// <include file='SearchBizService.xml' path='doc/members/member[@name="M:Selratia.Biz.SearchBizServices.SearchBizService.#ctor(Selratia.Domain.Interfaces.Services.IColibriLoggerSingleton,Selratia.Domain.Interfaces.Services.IPropertyTypeService)"]'/>
+    public SearchBizService(IColibriLoggerSingleton log, IPropertyTypeService propertyTypeService)
     {
         this.log = log;
         this.propertyTypeService = propertyTypeService;

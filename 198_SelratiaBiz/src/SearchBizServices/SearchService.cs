@@ -41,7 +41,7 @@ namespace Selratia.Biz.SearchBizServices
         private readonly IExtendedSearchRepository extendedSearchRepository;
         private readonly ISearchPostProcessingService searchPostProcessingService;
         private readonly ISpectralDataParser spectralDataParser;
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IColorCoordinateCalculator colorCoordinateCalculator;
         private readonly IFolderRepository folderRepository;
         private readonly IUserState userState;
@@ -52,7 +52,7 @@ namespace Selratia.Biz.SearchBizServices
         #region Constructor
 
         public SearchService(
-            ISelratiaLoggerSingleton log,
+            IColibriLoggerSingleton log,
             IColorCoordinateCalculator colorCoordinateCalculator,
             ISearchPostProcessingService searchPostProcessingService,
             ISpectralDataParser spectralDataParser,

@@ -14,13 +14,13 @@ namespace Selratia.Biz.SearchBizServices;
 /// </summary>
 public class SelratiaSearchPostProcessingService : ISearchPostProcessingService
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     /// <summary>
     /// Init adds nothing, so this list stays empty and PostProcess only logs timings.
     /// </summary>
     private readonly List<ISearchPostProcessingStep> processingSteps = [];
 
-    public SelratiaSearchPostProcessingService(ISelratiaLoggerSingleton logger)
+    public SelratiaSearchPostProcessingService(IColibriLoggerSingleton logger)
     {
         this.logger = logger;
         Init();

@@ -26,7 +26,7 @@ namespace Selratia.Biz.SearchBizServices
         ISelratiaUserGroupCache selratiaUserGroupCache,
         IExtendedSearchRepository extendedSearchRepository,
         IObjectFactory objectFactory,
-        ISelratiaLoggerSingleton logger)
+        IColibriLoggerSingleton logger)
         : ISpecificStandardAdvancedSearchBizService
     {
         #region ISpecificStandardAdvancedSearchBizService Members

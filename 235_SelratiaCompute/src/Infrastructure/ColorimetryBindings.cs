@@ -10,7 +10,7 @@ namespace Selratia.Compute.Infrastructure;
 /// Binding set that puts every colorimetry calculation service into the container; the container
 /// hands these out when spectra are evaluated.
 /// </summary>
-public class ColorimetryBindings : SelratiaDiBindings
+public class ColorimetryBindings : ColibriDiBindings
 {
     /// <summary>
     /// All registrations use LifeStyle.Singleton, so each implementation is built at most once per

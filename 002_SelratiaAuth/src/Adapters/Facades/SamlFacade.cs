@@ -18,9 +18,9 @@ namespace Selratia.Auth.Adapters.Facades
     {
         private readonly char[] charMapping = "abcdefghijklmnop".ToCharArray();
 
-        private readonly ISelratiaLogger log;
+        private readonly IColibriLogger log;
 
-        public SamlFacade(ISelratiaLogger log)
+        public SamlFacade(IColibriLogger log)
         {
             CryptoConfig.AddAlgorithm(typeof(RsaPkCs1Sha256SignatureDescription),
                 "http://www.w3.org/2001/04/xmldsig-more#rsa-sha256");

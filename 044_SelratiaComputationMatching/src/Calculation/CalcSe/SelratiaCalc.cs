@@ -19,13 +19,13 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe;
 public class SelratiaCalc : ISelratiaCalc
 {
     private readonly ICalc calc;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ITable6ToTable5Adjuster table6ToTable5Adjuster;
     private readonly ITable5ToTable6Adjuster table5ToTable6Adjuster;
 
     public SelratiaCalc(
         ICalc calc,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ITable6ToTable5Adjuster table6ToTable5Adjuster,
         ITable5ToTable6Adjuster table5ToTable6Adjuster)
     {

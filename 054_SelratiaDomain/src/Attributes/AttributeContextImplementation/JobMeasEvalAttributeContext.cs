@@ -23,13 +23,13 @@ namespace Selratia.Domain.Attributes.AttributeContextImplementation
             IJobMeasEvalContext
     {
         private readonly IObjectFactory factory;
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly IColorQualityService colorQualityService;
         private readonly Lazy<AverageSampleJobMeasEvalContext> averageContextLazy;
 
         private readonly PropertyChangedHandlerManager eventManager = new PropertyChangedHandlerManager();
 
-        public JobMeasEvalAttributeContext(IObjectFactory factory, ISelratiaLogger logger, IColorQualityService colorQualityService)
+        public JobMeasEvalAttributeContext(IObjectFactory factory, IColibriLogger logger, IColorQualityService colorQualityService)
             : base(factory)
         {
             this.factory = factory;

@@ -21,7 +21,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation;
 /// </summary>
 public class AttrStrength : AttrWithParameters<double?, ParametersStrengthRelated>, IJobMeasEvalAttr
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IColorStrengthCalculatorStateless colorStrengthCalculatorStateless;
     private readonly ISpectrumHelper spectrumHelper;
     private AttrTargetSpectrum attrTargetSpectrum;
@@ -31,7 +31,7 @@ public class AttrStrength : AttrWithParameters<double?, ParametersStrengthRelate
     private AttrSeSampleKind attrSeSampleKind;
 
 
-    public AttrStrength(ISelratiaLogger logger,
+    public AttrStrength(IColibriLogger logger,
         IColorStrengthCalculatorStateless colorStrengthCalculatorStateless, ISpectrumHelper spectrumHelper)
     {
         this.logger = logger;

@@ -30,7 +30,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation;
 public class AttrStrengthRelated : AttrWithParameters<bool?, ParametersStrengthRelated>, IJobMeasEvalAttr
 {
     private readonly LimitEvaluationService limitEvaluationService;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IGlobalColorStrengthCalculator colorStrengthCalculator;
     private readonly IStdIlluminantObserverMapper stdIlluminantObserverMapper;
 
@@ -44,7 +44,7 @@ public class AttrStrengthRelated : AttrWithParameters<bool?, ParametersStrengthR
 
     private AttrSeSampleKind attrSeSampleKind;
 
-    public AttrStrengthRelated(LimitEvaluationService limitEvaluationService, ISelratiaLoggerSingleton log,
+    public AttrStrengthRelated(LimitEvaluationService limitEvaluationService, IColibriLoggerSingleton log,
         IGlobalColorStrengthCalculator colorStrengthCalculatorStateless, IStdIlluminantObserverMapper illuminantObserverMapper)
     {
         this.limitEvaluationService = limitEvaluationService;

@@ -28,7 +28,7 @@ namespace Selratia.Domain.Constants.Permissions
         /// <summary>
         /// Receives the info messages written when a folder kind is refused.
         /// </summary>
-        private readonly ISelratiaLogger log;
+        private readonly IColibriLogger log;
 
         /// <summary>
         /// Supplies a fresh IUserState on each permission check, so each answer reflects the
@@ -36,7 +36,7 @@ namespace Selratia.Domain.Constants.Permissions
         /// </summary>
         private readonly IObjectFactory objectFactory;
 
-        public ClipboardPermissionMap(ISelratiaLogger log, IObjectFactory objectFactory)
+        public ClipboardPermissionMap(IColibriLogger log, IObjectFactory objectFactory)
         {
             this.log = log;
             this.objectFactory = objectFactory;

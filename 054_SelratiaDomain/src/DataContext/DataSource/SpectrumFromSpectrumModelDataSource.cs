@@ -25,7 +25,7 @@ namespace Selratia.Domain.DataContext.DataSource
     public class SpectrumFromSpectrumModelDataSource
     : NotifyingObject, IDataSource, IHasSpectralCurvesConditionNameAndOidListAndDefaultConditionOid, IHasJobVisibilitySettings
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly ISpectralCurveService spectralCurveService;
 
         private ImprovedObservableCollection<ISpectralCurve> spectralCurves;
@@ -40,7 +40,7 @@ namespace Selratia.Domain.DataContext.DataSource
 
         private readonly JobVisibilitySettings visibility = new JobVisibilitySettings();
 
-        public SpectrumFromSpectrumModelDataSource(ISelratiaLoggerSingleton logger, ISpectralCurveService spectralCurveService)
+        public SpectrumFromSpectrumModelDataSource(IColibriLoggerSingleton logger, ISpectralCurveService spectralCurveService)
         {
             this.logger = logger;
             this.spectralCurveService = spectralCurveService;

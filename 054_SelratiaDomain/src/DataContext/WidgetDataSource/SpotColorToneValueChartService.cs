@@ -20,7 +20,7 @@ namespace Selratia.Domain.DataContext.WidgetDataSource;
 /// Builds spot color tone value curves, one per full-tone color, from job measurements.
 /// </summary>
 public class SpotColorToneValueChartService(
-	ISelratiaLoggerSingleton logger,
+	IColibriLoggerSingleton logger,
 	IColorCoordinateCalculator colorCoordinateCalculator)
 	: ISpotColorToneValueChartService
 {

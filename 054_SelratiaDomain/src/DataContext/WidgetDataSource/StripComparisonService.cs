@@ -23,11 +23,11 @@ namespace Selratia.Domain.DataContext.WidgetDataSource
     /// </summary>
     public class StripComparisonService : IStripComparisonService
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly IColorQualityService colorQualityService;
 
         public StripComparisonService(
-            ISelratiaLogger              logger,
+            IColibriLogger              logger,
             IColorQualityService        colorQualityService)
         {
             this.logger = logger;

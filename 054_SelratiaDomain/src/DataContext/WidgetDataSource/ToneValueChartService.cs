@@ -28,9 +28,9 @@ namespace Selratia.Domain.DataContext.WidgetDataSource
     /// </summary>
     public class ToneValueChartService : IToneValueChartService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
 
-        public ToneValueChartService(ISelratiaLoggerSingleton logger)
+        public ToneValueChartService(IColibriLoggerSingleton logger)
         {
             this.logger = logger;
         }

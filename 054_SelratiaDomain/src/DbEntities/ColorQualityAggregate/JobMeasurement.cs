@@ -46,8 +46,8 @@ public class JobMeasurement : ModelBase, ICloneableDetailEntity, IPreviewJobMeas
     private static readonly IColorQualityService ColorQualityService =
         ServiceLocator.ObjectFactory.Create<IColorQualityService>();
 
-    private static readonly ISelratiaLoggerSingleton Logger =
-        ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>();
+    private static readonly IColibriLoggerSingleton Logger =
+        ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>();
 
     /// <summary>
     /// Parent sequence; ColorPreview and TargetMeasurement both navigate through it, so while it is

@@ -46,7 +46,7 @@ public class JobMeasurementEvaluation : ModelBase,
     ITouchableAttributes,
     ILimitProvider
 {
-    private static readonly ISelratiaLogger Log = ObjectFactory.CreateLogger<JobMeasurementEvaluation>();
+    private static readonly IColibriLogger Log = ObjectFactory.CreateLogger<JobMeasurementEvaluation>();
     private static readonly IColorQualityService ColorQualityService = ObjectFactory.Create<IColorQualityService>();
 
     readonly AttributeLazyCompoundNullableBool<AttrAllActiveLimitsPassed> attributeLazyAllActiveLimitsPassed;

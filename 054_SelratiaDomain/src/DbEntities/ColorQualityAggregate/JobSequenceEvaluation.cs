@@ -151,7 +151,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
                 {
                     // A missing condition is logged but not thrown, so callers must handle a null
                     // target evaluation.
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().ErrorFormat("No condition found for '{0}'.", ConditionOid);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().ErrorFormat("No condition found for '{0}'.", ConditionOid);
                     return null;
                 }
 

@@ -75,11 +75,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
                 {
                     // Every failure is logged and swallowed, so callers must handle a null result
                     // as well as an empty list.
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Exception while trying to get SpotColors. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Exception while trying to get SpotColors. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
                 }
                 catch (Exception e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Unknown Exception while trying to get SpotColors.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Unknown Exception while trying to get SpotColors.", e);
                 }
 
                 return null;
@@ -103,11 +103,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
                 }
                 catch (NullReferenceException e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Exception while trying to get ProcessColors. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Exception while trying to get ProcessColors. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
                 }
                 catch (Exception e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Unknown Exception while trying to get ProcessColors.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Unknown Exception while trying to get ProcessColors.", e);
                 }
 
                 return null;
@@ -130,11 +130,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
                 }
                 catch (NullReferenceException e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Exception while trying to get Breakdowns. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Exception while trying to get Breakdowns. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
                 }
                 catch (Exception e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Unknown Exception while trying to get Breakdowns.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Unknown Exception while trying to get Breakdowns.", e);
                 }
 
                 return null;
@@ -155,11 +155,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
                 }
                 catch (NullReferenceException e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Exception while trying to get Secondaries. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Exception while trying to get Secondaries. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
                 }
                 catch (Exception e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Unknown Exception while trying to get Secondaries.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Unknown Exception while trying to get Secondaries.", e);
                 }
 
                 return null;
@@ -180,11 +180,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
                 }
                 catch (NullReferenceException e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Exception while trying to get Tertiaries. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Exception while trying to get Tertiaries. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
                 }
                 catch (Exception e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Unknown Exception while trying to get Tertiaries.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Unknown Exception while trying to get Tertiaries.", e);
                 }
 
                 return null;
@@ -205,11 +205,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
                 }
                 catch (NullReferenceException e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Exception while trying to get GrayBalance. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Exception while trying to get GrayBalance. Most likely the MetaData was not of type JobMeasurementMetaDataCmykPrint.", e);
                 }
                 catch (Exception e)
                 {
-                    ServiceLocator.ObjectFactory.Create<ISelratiaLoggerSingleton>().Error("Unknown Exception while trying to get GrayBalance.", e);
+                    ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>().Error("Unknown Exception while trying to get GrayBalance.", e);
                 }
 
                 return null;

@@ -27,7 +27,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 
         private string colorPreview;
 
-        private static readonly Framework.Interfaces.ISelratiaLogger Log = Abstractions.Factory.ServiceLocator.ObjectFactory.CreateLogger(typeof(JobSubstrate));
+        private static readonly Framework.Interfaces.IColibriLogger Log = Abstractions.Factory.ServiceLocator.ObjectFactory.CreateLogger(typeof(JobSubstrate));
 
         #endregion
         #region Properties

@@ -30,7 +30,7 @@ public class PatchesChart : ModelBase, IRoot, ITimeStamp, IClipboardPasteable, I
     INameableWithOid, IEntityWithParentFolderOid, ICloneableEntity, ICloneableDetailEntity, IModificationDate, INameable, IDeletable
 {
     private static readonly IObjectFactory factory = CqFactory.ObjectFactory;
-    private static readonly ISelratiaLogger Log = factory.CreateLogger<PatchesChart>();
+    private static readonly IColibriLogger Log = factory.CreateLogger<PatchesChart>();
 
     public PatchesChart()
     {

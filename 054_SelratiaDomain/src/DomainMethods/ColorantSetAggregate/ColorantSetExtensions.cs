@@ -248,7 +248,7 @@ public static class ColorantSetExtensions
     /// <param name="colorantSet"></param>
     /// <returns></returns>
     /// <param name="logger"></param>
-    public static bool AreAllIngredientDensitiesOne(this ColorantSet colorantSet, ISelratiaLogger? logger)
+    public static bool AreAllIngredientDensitiesOne(this ColorantSet colorantSet, IColibriLogger? logger)
     {
         // An empty set answers false rather than the vacuous true, so callers do not treat a set
         // without ingredients as all density 1.
@@ -275,7 +275,7 @@ public static class ColorantSetExtensions
     /// sets the default binder to "recommended" if there is only one binder. Return false if there are more than one default binder
     /// </summary>
     /// <param name="colorantSet"></param>
-    public static bool CheckDefaultBinder(this ColorantSet colorantSet, ISelratiaLogger? logger)
+    public static bool CheckDefaultBinder(this ColorantSet colorantSet, IColibriLogger? logger)
     {
         try
         {
@@ -418,7 +418,7 @@ public static class ColorantSetExtensions
     /// </summary>
     /// <param name="colorantSet"></param>
     /// <param name="logger"></param>
-    public static IList<Substrate> CollectDistinctSubstrates(this ColorantSet colorantSet, ISelratiaLogger? logger)
+    public static IList<Substrate> CollectDistinctSubstrates(this ColorantSet colorantSet, IColibriLogger? logger)
     {
         IList<Substrate> substrates = colorantSet.CollectSubstrates(logger);
         var distinctSubstrates = new List<Substrate>();
@@ -441,7 +441,7 @@ public static class ColorantSetExtensions
     /// </summary>
     /// <param name="colorantSet"></param>
     /// <param name="logger"></param>
-    public static IList<Substrate> CollectSubstrates(this ColorantSet colorantSet, ISelratiaLogger? logger)
+    public static IList<Substrate> CollectSubstrates(this ColorantSet colorantSet, IColibriLogger? logger)
     {
         var substrates = new List<Substrate>();
         foreach (ColorantSet_Ingredient csi in colorantSet.ColorantSetIngredient!)
@@ -464,7 +464,7 @@ public static class ColorantSetExtensions
         return substrates;
     }
 
-    public static Tuple<bool, string> IsViscosityDefinedForEveryApprovedIngredient(this ICommonColorantSetPreview colorantSet, IReadOnlyCollection<IReadOnlyCommonIngredient> ingredients, HashSet<Guid> ingredientOidsWithViscosity, ISelratiaLogger logger)
+    public static Tuple<bool, string> IsViscosityDefinedForEveryApprovedIngredient(this ICommonColorantSetPreview colorantSet, IReadOnlyCollection<IReadOnlyCommonIngredient> ingredients, HashSet<Guid> ingredientOidsWithViscosity, IColibriLogger logger)
     {
         Check.ArgumentNullCheck(colorantSet, nameof(colorantSet), nameof(IsViscosityDefinedForEveryApprovedIngredient));
         Check.ArgumentNullCheck(ingredients, nameof(ingredients), nameof(IsViscosityDefinedForEveryApprovedIngredient));

@@ -31,7 +31,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
         /// Calculates the color preview and lab-values of the given sample for the default spectrum geometry
         /// </summary>
         /// <param name="sampleRow"></param>
-        public static void CalculateLabAndColorPreview(this Sample sampleRow, IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaLogger logger)
+        public static void CalculateLabAndColorPreview(this Sample sampleRow, IColorCoordinateCalculator colorCoordinateCalculator, IColibriLogger logger)
         {
             if (sampleRow == null)
             {
@@ -121,7 +121,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
         /// Recalculates when forced, or when the preview is empty or any of L, a, b, C, h is null
         /// or within 1e-07 of zero.
         /// </summary>
-        public static void CalculateLabAndColorPreview(this Sample sampleRow, bool force, IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaLogger logger)
+        public static void CalculateLabAndColorPreview(this Sample sampleRow, bool force, IColorCoordinateCalculator colorCoordinateCalculator, IColibriLogger logger)
         {
             if (sampleRow == null)
             {
@@ -338,7 +338,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
         /// <param name="logger"></param>
         /// <param name="instrumentTypeService"></param>
         /// <returns>The requested measurement or FirstOrDefault when no measurement with a matching <see cref="IReadonlyCommonSpectrumConditionWithOid"/> is found.</returns>
-        public static Measurement GetMeasurementOrDefault(this AbstractSample sample, IReadonlyCommonSpectrumConditionWithOid spectrumCondition, ISelratiaStatusPoco selratiaStatus, ISelratiaLogger logger, IInstrumentTypeService instrumentTypeService)
+        public static Measurement GetMeasurementOrDefault(this AbstractSample sample, IReadonlyCommonSpectrumConditionWithOid spectrumCondition, ISelratiaStatusPoco selratiaStatus, IColibriLogger logger, IInstrumentTypeService instrumentTypeService)
         {
             // Falls back in three steps: compatible condition, then any spectrum with the same
             // geometry type, then the first measurement, which is null only when there are none.

@@ -12,7 +12,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
 {
     public static class BlobSampleExtensions
     {
-        public static double? GetTargetTvi(this IReadOnlyBlobSample blobSample, double breakdownLevel, ISelratiaLogger logger = null)
+        public static double? GetTargetTvi(this IReadOnlyBlobSample blobSample, double breakdownLevel, IColibriLogger logger = null)
         {
             // Levels above 99.9 have no target TVI, so the full-tone level never returns a value.
             if (breakdownLevel > 99.9)
@@ -44,7 +44,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
             return tviValues[indexFound];
         }
 
-        public static double? GetTargetDensityIsoE(this IReadOnlyBlobSample blobSample, double breakdownLevel, ISelratiaLogger logger = null)
+        public static double? GetTargetDensityIsoE(this IReadOnlyBlobSample blobSample, double breakdownLevel, IColibriLogger logger = null)
         {
             var levels = blobSample.GetBreakdownLevels().GetDoubleValuesFromSemicolonSeparatedString(logger);
             if (levels.Count == 0)
@@ -81,7 +81,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
             return isoEValues[indexWhite];
         }
 
-        public static double? GetTargetDensityIsoT(this IReadOnlyBlobSample blobSample, double breakdownLevel, ISelratiaLogger logger = null)
+        public static double? GetTargetDensityIsoT(this IReadOnlyBlobSample blobSample, double breakdownLevel, IColibriLogger logger = null)
         {
             var levels = blobSample.GetBreakdownLevels().GetDoubleValuesFromSemicolonSeparatedString(logger);
             if (levels.Count == 0)
@@ -121,7 +121,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
         /// Returns an empty list for null or empty input; parts that fail to parse are skipped, so
         /// "1.5;x;2" gives [1.5, 2] and indexes may shift.
         /// </summary>
-        public static List<double> GetDoubleValuesFromSemicolonSeparatedString(this string str, ISelratiaLogger logger = null)
+        public static List<double> GetDoubleValuesFromSemicolonSeparatedString(this string str, IColibriLogger logger = null)
         {
             if (string.IsNullOrEmpty(str))
             {

@@ -57,7 +57,7 @@ public static class MeasurementExtensions
 		/// <summary>
 		/// Gets the spectrum condition from the first measurement and logs an error unless all spectra share the same spectrum condition.
 		/// </summary>
-		public static IReadonlyCommonSpectrumConditionWithOid? SpectrumCondition(this IReadonlyMeasurement measurement, ISelratiaLogger? log)
+		public static IReadonlyCommonSpectrumConditionWithOid? SpectrumCondition(this IReadonlyMeasurement measurement, IColibriLogger? log)
 		{
 				var commonSC = measurement?.GetSpectrumCondition();
 				if(commonSC == null)

@@ -18,7 +18,7 @@ public class JobMeasurementColorCoordinateReport : IColorCoordinateData
     /// The logger is typed on ColorDifferenceReport, not on this class, so its entries appear under
     /// that category.
     /// </summary>
-    private readonly Framework.Interfaces.ISelratiaLogger logger = Abstractions.Factory.ServiceLocator.ObjectFactory.CreateLogger<ColorDifferenceReport>();
+    private readonly Framework.Interfaces.IColibriLogger logger = Abstractions.Factory.ServiceLocator.ObjectFactory.CreateLogger<ColorDifferenceReport>();
 
     private readonly IColorCoordinateCalculator colorCoordinateCalculator =
         Abstractions.Factory.ServiceLocator.ObjectFactory

@@ -17,7 +17,7 @@ public class JobMeasurementColorDifferenceReport : IColorDifferenceData
      
     #region Calculator,Services
 
-    private readonly Framework.Interfaces.ISelratiaLogger logger = Abstractions.Factory.ServiceLocator.ObjectFactory.CreateLogger<ColorDifferenceReport>();
+    private readonly Framework.Interfaces.IColibriLogger logger = Abstractions.Factory.ServiceLocator.ObjectFactory.CreateLogger<ColorDifferenceReport>();
 
     private readonly IColorDifferenceCalculator colorDifferenceCalculator =
         Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IColorDifferenceCalculator>();

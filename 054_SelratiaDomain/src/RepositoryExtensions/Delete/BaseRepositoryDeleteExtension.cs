@@ -66,7 +66,7 @@ public static class BaseRepositoryDeleteExtension
     /// </summary>
     private static async Task<bool> DeleteCustomPropertiesAsync(IPropertyRepository propertyRepository, IReadOnlyCollection<ModelBase> modelBases, CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
     {
-        ISelratiaLogger logger = ServiceLocator.ObjectFactory.CreateLogger(typeof(BaseRepositoryDeleteExtension));
+        IColibriLogger logger = ServiceLocator.ObjectFactory.CreateLogger(typeof(BaseRepositoryDeleteExtension));
         try
         {
             // First pass: the properties attached directly to the given records, matched by their
@@ -134,7 +134,7 @@ public static class BaseRepositoryDeleteExtension
     /// <returns>True when nothing to do, or the delete operation was successful.</returns>
     private static async Task<bool> DeleteCustomPropertiesByFilterSetAsync(IReadOnlyCollection<ModelBase> modelBases, CancellationToken cancellationToken, 
                                                             IProgress<ProgressInformation> progress, PropertyFilterSet propertyFilterSet,
-                                                            IPropertyRepository propertyRepository, ISelratiaLogger logger)
+                                                            IPropertyRepository propertyRepository, IColibriLogger logger)
     {
         var success = true;
         // Skips the repository query when the filter has no oids at all, so an empty filter cannot
@@ -336,9 +336,9 @@ public static class BaseRepositoryDeleteExtension
         CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
     {
         var recipeRepository = ServiceLocator.ObjectFactory.Create<IRecipeRepository>();
-        // This logger comes from Create<ISelratiaLogger>, while the other methods use CreateLogger
+        // This logger comes from Create<IColibriLogger>, while the other methods use CreateLogger
         // with this class as the type.
-        var logger = ServiceLocator.ObjectFactory.Create<ISelratiaLogger>();
+        var logger = ServiceLocator.ObjectFactory.Create<IColibriLogger>();
         var sampleRepository = ServiceLocator.ObjectFactory.Create<ISampleRepository>();
         var standardRepository = ServiceLocator.ObjectFactory.Create<IStandardRepository>();
         var masterStandardRepository = ServiceLocator.ObjectFactory.Create<IMasterStandardRepository>();

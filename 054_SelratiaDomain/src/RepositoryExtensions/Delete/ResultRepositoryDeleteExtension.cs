@@ -20,7 +20,7 @@ namespace Selratia.Domain.RepositoryExtensions.Delete
     {
         public static async Task<bool> DeleteAsync(this IResultRepository resultRepository, IList<Result> results, CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
         {
-            ISelratiaLogger logger = ObjectFactory.CreateLogger(typeof (ResultRepositoryDeleteExtension));
+            IColibriLogger logger = ObjectFactory.CreateLogger(typeof (ResultRepositoryDeleteExtension));
 
             ISampleRepository sampleRepository = ObjectFactory.Create<ISampleRepository>();
             IStandardRepository standardRepository = ObjectFactory.Create<IStandardRepository>();
@@ -128,7 +128,7 @@ namespace Selratia.Domain.RepositoryExtensions.Delete
 
         private static async Task CheckForDeletionAsync(CancellationToken cancellationToken, IProgress<ProgressInformation> progress, Result result, HashSet<Guid> targetSampleOids, HashSet<Guid> physicalSampleOids, HashSet<Guid> predictedSampleOids, ConcurrentBag<Result> resultsThatCanBeDeleted)
         {
-            ISelratiaLogger logger = ObjectFactory.CreateLogger(typeof(ResultRepositoryDeleteExtension));
+            IColibriLogger logger = ObjectFactory.CreateLogger(typeof(ResultRepositoryDeleteExtension));
             // A refused result is left untouched. It is not added to the bag, and its samples are
             // not queued for deletion.
             if (!await result.IsDeleteAllowedAsync(cancellationToken, progress).ConfigureAwait(false))
@@ -183,7 +183,7 @@ namespace Selratia.Domain.RepositoryExtensions.Delete
         /// </summary>
         private static async Task<bool> TryDeleteStandardSampleAsync(Result result, CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
         {
-            ISelratiaLogger logger = ObjectFactory.CreateLogger(typeof (ResultRepositoryDeleteExtension));
+            IColibriLogger logger = ObjectFactory.CreateLogger(typeof (ResultRepositoryDeleteExtension));
             IResultRepository resultRepository = ObjectFactory.Create<IResultRepository>();
             ISampleRepository sampleRepository = ObjectFactory.Create<ISampleRepository>();
             IStandardRepository standardRepository = ObjectFactory.Create<IStandardRepository>();

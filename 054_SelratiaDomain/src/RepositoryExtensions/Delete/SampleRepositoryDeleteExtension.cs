@@ -25,7 +25,7 @@ public static class SampleRepositoryDeleteExtension
     public static async Task<bool> DeleteAsync(
         this ISampleRepository sampleRepository,
         IList<Sample> samples,
-        ISelratiaLogger    logger,
+        IColibriLogger    logger,
         IStandardRepository standardRepository,
         IMasterStandardRepository masterStandardRepository,
         IParallelOptionsProvider parallelOptionsProvider,
@@ -318,7 +318,7 @@ public static class SampleRepositoryDeleteExtension
     public static async Task<bool> DeleteAsync(
         this ISampleRepository sampleRepository,
         Sample            sample,
-        ISelratiaLogger    logger,
+        IColibriLogger    logger,
         IStandardRepository standardRepository,
         IMasterStandardRepository masterStandardRepository,
         IParallelOptionsProvider parallelOptionsProvider,

@@ -18,7 +18,7 @@ public abstract class AbstractDatabaseSettingsSaveLoadService<TSettings> : Abstr
     private readonly ISettingsRepository settingsRepository;
     private readonly SettingsSaveLoadService settingsSaveLoadService;
 
-    protected AbstractDatabaseSettingsSaveLoadService(Abstractions.Interfaces.ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
+    protected AbstractDatabaseSettingsSaveLoadService(Abstractions.Interfaces.ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
         : base(serializationService, streamCompressor, logger)
     {
         this.settingsSaveLoadService = settingsSaveLoadService;

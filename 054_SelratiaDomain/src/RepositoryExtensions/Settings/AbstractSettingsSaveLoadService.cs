@@ -15,13 +15,13 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 public abstract class AbstractSettingsSaveLoadService<TSettings>
     where TSettings : class
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
     private readonly ISerializationService serializationService;
 
     private readonly IStreamCompressor streamCompressor;
 
-    protected AbstractSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger)
+    protected AbstractSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger)
     {
         this.serializationService = serializationService;
         this.streamCompressor = streamCompressor;

@@ -21,7 +21,7 @@ public abstract class AbstractUserSettingsSaveLoadService<TSettings> : AbstractS
 
     private readonly SettingsSaveLoadService settingsSaveLoadService;
 
-    protected AbstractUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    protected AbstractUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
         : base(serializationService, streamCompressor, logger)
     {
         this.settingsSaveLoadService = settingsSaveLoadService;

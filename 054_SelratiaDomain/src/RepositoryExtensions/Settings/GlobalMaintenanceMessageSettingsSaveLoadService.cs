@@ -12,7 +12,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// Global maintenance message settings kept in one fixed row as uncompressed JSON, so the stored
 /// text stays readable as plain JSON.
 /// </summary>
-internal class GlobalMaintenanceMessageSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
+internal class GlobalMaintenanceMessageSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
     : AbstractDatabaseSettingsSaveLoadService<GlobalMaintenanceMessageSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, settingsRepository)
 {
     protected override GlobalMaintenanceMessageSettings CreateDefault()

@@ -12,7 +12,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// Global library settings kept in one fixed row as uncompressed JSON; readers fall back to a new
 /// default instance.
 /// </summary>
-internal class LibraryGlobalSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
+internal class LibraryGlobalSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
     : AbstractDatabaseSettingsSaveLoadService<LibraryGlobalSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, settingsRepository)
 {
     protected override LibraryGlobalSettings CreateDefault()

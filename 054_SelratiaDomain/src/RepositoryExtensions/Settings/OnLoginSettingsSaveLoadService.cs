@@ -11,7 +11,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// <summary>
 /// Global on-login settings held in one fixed row as uncompressed JSON.
 /// </summary>
-internal class OnLoginSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
+internal class OnLoginSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
     : AbstractDatabaseSettingsSaveLoadService<OnLoginSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, settingsRepository)
 {
     protected override OnLoginSettings CreateDefault()

@@ -12,7 +12,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// Power BI settings kept in one shared row under a fixed id, not per user despite the class name,
 /// stored as uncompressed JSON.
 /// </summary>
-internal class PowerBiUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
+internal class PowerBiUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
     : AbstractDatabaseSettingsSaveLoadService<PowerBiSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, settingsRepository)
 {
     protected override PowerBiSettings CreateDefault()

@@ -11,7 +11,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// <summary>
 /// Global production recipe settings held in one fixed row and stored compressed.
 /// </summary>
-public class ProductionRecipeSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
+public class ProductionRecipeSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISettingsRepository settingsRepository)
     : AbstractDatabaseSettingsSaveLoadService<ProductionRecipeSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, settingsRepository)
 {
     protected override ProductionRecipeSettings CreateDefault()

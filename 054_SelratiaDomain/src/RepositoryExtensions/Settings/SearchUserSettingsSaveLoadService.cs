@@ -15,11 +15,11 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// </summary>
 public class SearchUserSettingsSaveLoadService : AbstractUserSettingsSaveLoadService<SearchSettings>
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
     private readonly ISearchSettingsFactory searchSettingsFactory;
 
-    public SearchUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISearchSettingsFactory searchSettingsFactory, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    public SearchUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISearchSettingsFactory searchSettingsFactory, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
         : base(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
     {
         this.logger = logger;

@@ -15,7 +15,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// </summary>
 public class SettingsSaveLoadService(
     ISettingsRepository settingsRepository,
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     ISettingsFactory settingsFactory)
 {
     /// <summary>

@@ -12,7 +12,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 public class ThicknessDefinitionEditorUserSettingsSaveLoadService(
     ISerializationService serializationService,
     IStreamCompressor streamCompressor,
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     SettingsSaveLoadService settingsSaveLoadService,
     ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<ThicknessDefinitionEditorSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)

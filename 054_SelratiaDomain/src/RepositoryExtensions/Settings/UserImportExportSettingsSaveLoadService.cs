@@ -9,7 +9,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 public class UserImportExportSettingsSaveLoadService(
     ISerializationService serializationService,
     IStreamCompressor streamCompressor,
-    ISelratiaLoggerSingleton logger,
+    IColibriLoggerSingleton logger,
     SettingsSaveLoadService settingsSaveLoadService,
     ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<UserImportExportSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)

@@ -11,9 +11,9 @@ namespace Selratia.Computation.Colorimetry.Implementations
 {
     public class ColorGroupService : IColorGroupService
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IColorCoordinateCalculator colorCoordinateCalculator;
-        public ColorGroupService(IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaLoggerSingleton log)
+        public ColorGroupService(IColorCoordinateCalculator colorCoordinateCalculator, IColibriLoggerSingleton log)
         {
             this.colorCoordinateCalculator = colorCoordinateCalculator;
             this.log = log;

@@ -29,7 +29,7 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
 {
     public class PrismaProRecipeWriter : IPrismaProRecipeWriter
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IUnitHelper unitHelper;
         private readonly IColorantSetRepository colorantSetRepository;
         private readonly IImportExportHelper importExportHelper;
@@ -51,7 +51,7 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
             "\\prismaproExportTempFile.tmp");
 
         public PrismaProRecipeWriter(IUnitHelper unitHelper, IColorantSetRepository colorantSetRepository, 
-            IImportExportHelper importExportHelper, ISelratiaLoggerSingleton log,
+            IImportExportHelper importExportHelper, IColibriLoggerSingleton log,
             IExportExceptionHandler exportExceptionHandler, IProductCodeUpdateHandler productCodeUpdateHandler)
         {
             this.unitHelper = unitHelper;

@@ -40,11 +40,11 @@ public class SettingsFileAccessor : ISettingsFileAccessor
 			try
 			{
 				File.WriteAllText(fullFileName, serializedData);
-				ServiceLocator.ObjectFactory.Create<ISelratiaLogger>().InfoFormat("Written settings file '{0}'.", fullFileName);
+				ServiceLocator.ObjectFactory.Create<IColibriLogger>().InfoFormat("Written settings file '{0}'.", fullFileName);
 			}
 			catch (Exception e)
 			{
-				ServiceLocator.ObjectFactory.Create<ISelratiaLogger>().ErrorFormat("Error when saving file '{0}'. Problem: '{1}'", fullFileName, e);
+				ServiceLocator.ObjectFactory.Create<IColibriLogger>().ErrorFormat("Error when saving file '{0}'. Problem: '{1}'", fullFileName, e);
 			}
 		}
 	}

@@ -14,13 +14,13 @@ public class LegacyLoginService : ILegacyLoginService
 {
 	#region Fields
 	private static readonly Guid SelratiaMainUipTaskOid = SequentialGuidCreator.NewGuid();
-	private readonly ISelratiaLoggerSingleton log;
+	private readonly IColibriLoggerSingleton log;
 	#endregion Fields Complete
 
 	// old SelratiaStartupMain
 	public LegacyLoginService(Framework.DependencyInjection.IObjectFactory objectFactory)
 	{
-		log = objectFactory.Create<ISelratiaLoggerSingleton>();
+		log = objectFactory.Create<IColibriLoggerSingleton>();
 	}
 
 	#region Methods

@@ -21,7 +21,7 @@ public class HubCollectionService : IHubCollectionService
 {
     private readonly IUserState                userState;
     private readonly ISerializationService     serializationService;
-    private readonly ISelratiaLoggerSingleton   logger;
+    private readonly IColibriLoggerSingleton   logger;
     private readonly IConcernHttpClient        concernHttpClient;
     private readonly ISelratiaPlatformProvider  selratiaPlatformProvider;
     /// <summary>
@@ -36,7 +36,7 @@ public class HubCollectionService : IHubCollectionService
         DefaultValueHandling = SelratiaDefaultValueHandling.Include
     };
 
-    public HubCollectionService(IUserState userState, ISerializationService serializationService, ISelratiaLoggerSingleton logger, IConcernHttpClient concernHttpClient, ISelratiaPlatformProvider selratiaPlatformProvider)
+    public HubCollectionService(IUserState userState, ISerializationService serializationService, IColibriLoggerSingleton logger, IConcernHttpClient concernHttpClient, ISelratiaPlatformProvider selratiaPlatformProvider)
     {
         this.userState = userState;
         this.serializationService = serializationService;

@@ -18,7 +18,7 @@ public class HubProductService : IHubProductService
 {
     private readonly IUserState userState;
     private readonly ISerializationService serializationService;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IConcernHttpClient concernHttpClient;
     private readonly IHttpResponseMessageInterpreter httpResponseMessageInterpreter;
 
@@ -29,7 +29,7 @@ public class HubProductService : IHubProductService
     public HubProductService(
         IUserState userState,
         ISerializationService serializationService,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IConcernHttpClient concernHttpClient,
         ISelratiaProductRepository productRepository,
         ISelratiaPlatformProvider selratiaPlatformProvider,

@@ -18,7 +18,7 @@ namespace Selratia.Services.Concerns.DaltelixHub;
 public class HubSettingsService : IHubSettingService
 {
 
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ISerializationService serializationService;
     private readonly IConcernHttpClient concernHttpClient;
     private readonly IHttpResponseMessageInterpreter httpResponseMessageInterpreter;
@@ -27,7 +27,7 @@ public class HubSettingsService : IHubSettingService
     private readonly IUserState userState;
 
     public HubSettingsService(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ISerializationService serializationService,
         IConcernHttpClient concernHttpClient,
         ISelratiaPlatformProvider selratiaPlatformProvider,

@@ -32,7 +32,7 @@ namespace Selratia.Services.Concerns.DaltelixHub
     /// </summary>
     public class ShadeToStandardService : IShadeToStandardService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IStandardFactory standardFactory;
         private readonly Domain.Interfaces.Computation.ISpectrumHelper spectrumHelper;
         private readonly IIfrxImporterMeasurementFactory measurementFactory;
@@ -44,7 +44,7 @@ namespace Selratia.Services.Concerns.DaltelixHub
         private readonly Domain.Interfaces.Computation.IColorCoordinateCalculator colorCoordinateCalculator;
 
         public ShadeToStandardService(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IStandardFactory standardFactory,
         Domain.Interfaces.Computation.ISpectrumHelper spectrumHelper,
         Domain.Interfaces.Factory.IIfrxImporterMeasurementFactory measurementFactory,

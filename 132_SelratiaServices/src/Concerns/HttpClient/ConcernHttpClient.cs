@@ -19,7 +19,7 @@ public class ConcernHttpClient : Selratia.Services.Http.SelratiaHttpClient, ICon
     private readonly ISelratiaSessionIdProvider sessionIdProvider;
 
     public ConcernHttpClient(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IWebApiKeyProvider webApiKeyProvider,
         IWebApiDbAccessDefaultPathProvider webApiDbAccessDefaultPathProvider,
         IConfigurationManager configurationManager,

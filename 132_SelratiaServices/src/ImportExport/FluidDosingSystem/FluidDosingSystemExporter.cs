@@ -18,13 +18,13 @@ namespace Selratia.Services.ImportExport.FluidDosingSystem
 {
   public class FluidDosingSystemExporter : IFluidDosingSystemExporter
   {
-    private ISelratiaLoggerSingleton logger;
+    private IColibriLoggerSingleton logger;
     private IColorantSetRepository colorantSetRepository;
     private IProductCodeUpdateHandler productCodeUpdateHandler;
     private ImportExportTools.Abstractions.Interfaces.FluidDosingSystem.IFluidDosingSystemExporter importExportFluidDosingSystem;
 
     public FluidDosingSystemExporter(
-      ISelratiaLoggerSingleton logger,
+      IColibriLoggerSingleton logger,
       IColorantSetRepository colorantSetRepository,
       IProductCodeUpdateHandler productCodeUpdateHandler,
       ImportExportTools.Abstractions.Interfaces.FluidDosingSystem.IFluidDosingSystemExporter

@@ -30,7 +30,7 @@ public class HeroRecipeWriter : IHeroExporter
 {
     private readonly IColorantSetRepository colorantSetRepository;
     private readonly IUnitHelper unitHelper;
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
     private readonly IExportExceptionHandler exportExceptionHandler;
     private readonly IProductCodeUpdateHandler productCodeUpdateHandler;
 
@@ -41,7 +41,7 @@ public class HeroRecipeWriter : IHeroExporter
     public Dictionary<Guid, Tuple<string,string>> RecipeProductSubProductDictionary { get; set; }
     public HeroRecipeWriter(IColorantSetRepository colorantSetRepository
         , IUnitHelper unitHelper
-        , ISelratiaLogger log
+        , IColibriLogger log
         , IExportExceptionHandler exportExceptionHandler
         , IProductCodeUpdateHandler productCodeUpdateHandler
         )

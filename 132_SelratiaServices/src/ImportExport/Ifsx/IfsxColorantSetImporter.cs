@@ -50,7 +50,7 @@ namespace Selratia.Services.ImportExport.Ifsx;
 
 public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 {
-	private readonly ISelratiaLoggerSingleton log;
+	private readonly IColibriLoggerSingleton log;
 
 	private readonly IColorantSetRepository colorantSetRepository;
 
@@ -116,7 +116,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		IThicknessDefinitionRepository thicknessDefinitionRepository,
 		IThicknessDefinitionFactory thicknessDefinitionFactory,
 		IColorantSetFactory colorantSetFactory,
-		ISelratiaLoggerSingleton log,
+		IColibriLoggerSingleton log,
 		ISubstrateFactory substrateFactory,
 		ISpectrumConditionFactory spectrumConditionFactory,
 		IStandardFactory standardFactory,

@@ -12,11 +12,11 @@ namespace Selratia.Services.ImportExport.Iftx
 {
 	public class IftxThicknessDefinitionImporter : IIftxThicknessDefinitionImporter
 	{
-		private readonly ISelratiaLoggerSingleton logger;
+		private readonly IColibriLoggerSingleton logger;
 		private readonly IThicknessDefinitionFactory thicknessDefinitionFactory;
 		private readonly IIfDateTimeParser ifDateTimeParser;
 
-		public IftxThicknessDefinitionImporter(ISelratiaLoggerSingleton logger, IThicknessDefinitionFactory thicknessDefinitionFactory,
+		public IftxThicknessDefinitionImporter(IColibriLoggerSingleton logger, IThicknessDefinitionFactory thicknessDefinitionFactory,
 			IIfDateTimeParser ifDateTimeParser)
 		{
 			this.logger = logger;

@@ -15,9 +15,9 @@ namespace Selratia.Services.ImportExport.Iftx
 	/// </summary>
 	public class IftxThicknessDefinitionReader : IIftxThicknessDefinitionReader
 	{
-		private readonly ISelratiaLoggerSingleton logger;
+		private readonly IColibriLoggerSingleton logger;
 
-		public IftxThicknessDefinitionReader(ISelratiaLoggerSingleton logger)
+		public IftxThicknessDefinitionReader(IColibriLoggerSingleton logger)
 		{
 			this.logger = logger;
 		}

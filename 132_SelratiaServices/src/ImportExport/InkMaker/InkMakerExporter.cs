@@ -12,10 +12,10 @@ namespace Selratia.Services.ImportExport.InkMaker
 	/// </summary>
 	public class InkMakerExporter : IInkMakerExporter
 	{
-		private readonly ISelratiaLoggerSingleton logger;
+		private readonly IColibriLoggerSingleton logger;
 		private readonly Selratia.ImportExportTools.Abstractions.Interfaces.InkMaker.IInkMakerExporter importExportInkMakerExporter;
 
-		public InkMakerExporter(ISelratiaLoggerSingleton logger, Selratia.ImportExportTools.Abstractions.Interfaces.InkMaker.IInkMakerExporter importExportInkMakerExporter)
+		public InkMakerExporter(IColibriLoggerSingleton logger, Selratia.ImportExportTools.Abstractions.Interfaces.InkMaker.IInkMakerExporter importExportInkMakerExporter)
 		{
 			this.logger = logger;
 			this.importExportInkMakerExporter = importExportInkMakerExporter;

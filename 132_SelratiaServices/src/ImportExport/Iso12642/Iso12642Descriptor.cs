@@ -13,9 +13,9 @@ namespace Selratia.Services.ImportExport.Iso12642
     {
         private const string Unknown = "Unknown";
         
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
 
-        public Iso12642Descriptor(ISelratiaLoggerSingleton logger)
+        public Iso12642Descriptor(IColibriLoggerSingleton logger)
         {
             this.logger = logger;
             Metadata = new Dictionary<string, IList<string>>();

@@ -16,7 +16,7 @@ namespace Selratia.Services.ImportExport.Iso12642
 	/// </summary>
 	public class Iso12642ParsingService
 	{
-		private static readonly ISelratiaLoggerSingleton Logger = ObjectFactory.Create<ISelratiaLoggerSingleton>();
+		private static readonly IColibriLoggerSingleton Logger = ObjectFactory.Create<IColibriLoggerSingleton>();
 
 		public static string? GetValueAsStringOrNull(IDictionary<string, IList<string>> dictionary, string key)
 		{

@@ -33,7 +33,7 @@ namespace Selratia.Services.ImportExport.Jb5;
 /// </summary>
 public class Jb5Importer : IJb5Importer
 {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly IFolderRepository folderRepository;
     private readonly IColorQualityFactory colorQualityFactory;
     private readonly IJobTargetFactory jobTargetFactory;
@@ -54,7 +54,7 @@ public class Jb5Importer : IJb5Importer
     private readonly IUserGroupFolderFactory userGroupFolderFactory;
 
     public Jb5Importer(
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         IFolderRepository folderRepository,
         IColorQualityFactory colorQualityFactory,
         IJobTargetFactory jobTargetFactory,

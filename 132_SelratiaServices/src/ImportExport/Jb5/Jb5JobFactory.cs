@@ -17,10 +17,10 @@ namespace Selratia.Services.ImportExport.Jb5
     /// </summary>
     public class Jb5JobFactory : IJb5JobFactory
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IJb5V8Reader jb5V8Reader;
 
-        public Jb5JobFactory(ISelratiaLoggerSingleton log, IJb5V8Reader jb5V8Reader)
+        public Jb5JobFactory(IColibriLoggerSingleton log, IJb5V8Reader jb5V8Reader)
         {
             this.log = log;
             this.jb5V8Reader = jb5V8Reader;

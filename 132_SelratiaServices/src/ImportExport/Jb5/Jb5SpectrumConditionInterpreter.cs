@@ -9,7 +9,7 @@ namespace Selratia.Services.ImportExport.Jb5
 {
     public class Jb5SpectrumConditionInterpreter : IJb5SpectrumConditionInterpreter
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private Jb5SpectrumCondition defaultSpectrumCondition;
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Selratia.Services.ImportExport.Jb5
             defaultSpectrumCondition = spectrumCondition;
         }
 
-        public Jb5SpectrumConditionInterpreter(ISelratiaLoggerSingleton log)
+        public Jb5SpectrumConditionInterpreter(IColibriLoggerSingleton log)
         {
             this.log = log;
         }

@@ -23,7 +23,7 @@ namespace Selratia.Services.ImportExport.Qtx;
 /// </summary>
 public class QtxImporter : IQtxImporter
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IStandardRepository standardRepository;
     private readonly IQtxStreamReader qtxStreamReader;
     private readonly ISpectrumConditionFactory spectrumConditionFactory;
@@ -37,7 +37,7 @@ public class QtxImporter : IQtxImporter
     private readonly QtxInstrumentTypeExtractor qtxInstrumentTypeExtractor;
 
     public QtxImporter(
-        ISelratiaLogger logger,
+        IColibriLogger logger,
         IStandardRepository standardRepository,
         IQtxStreamReader qtxStreamReader,
         ISpectrumConditionFactory spectrumConditionFactory,

@@ -36,7 +36,7 @@ namespace Selratia.Services.ImportExport.Spectramagic;
 
 public class SmnxImporter
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IStandardFactory standardFactory;
     private readonly IColorQualityRepository colorQualityRepository;
     private readonly SmnxConverter smnxConverter;
@@ -63,7 +63,7 @@ public class SmnxImporter
     private List<string> alreadyCreatedCustomPropertyDefaultLabelIds;
 
     public SmnxImporter(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IStandardFactory standardFactory,
         IColorQualityRepository colorQualityRepository,
         SmnxConverter smnxConverter,

@@ -22,12 +22,12 @@ namespace Selratia.Services.ImportExport.UniversalBatchingSystem;
 /// </summary>
 public class UniversalBatchingSystemExporter : IUniversalBatchingSystemExporter
 {
-	private ISelratiaLoggerSingleton                     logger;
+	private IColibriLoggerSingleton                     logger;
 	private IColorantSetRepository                     colorantSetRepository;
 	private IProductCodeUpdateHandler                  productCodeUpdateHandler;
 	private ToolsUniversalBatchingSystemExporter importExportUniversalBatchingSystem;
 
-	public UniversalBatchingSystemExporter(ISelratiaLoggerSingleton logger, IColorantSetRepository colorantSetRepository, IProductCodeUpdateHandler productCodeUpdateHandler, ToolsUniversalBatchingSystemExporter importExportUniversalBatchingSystem)
+	public UniversalBatchingSystemExporter(IColibriLoggerSingleton logger, IColorantSetRepository colorantSetRepository, IProductCodeUpdateHandler productCodeUpdateHandler, ToolsUniversalBatchingSystemExporter importExportUniversalBatchingSystem)
 	{
 		this.logger                  = logger;
 		this.colorantSetRepository   = colorantSetRepository;

@@ -16,7 +16,7 @@ namespace Selratia.Controls.UI
 	/// </summary>
 	public class RootForm2 : DevExpress.XtraEditors.XtraForm
 	{
-        private static readonly ISelratiaLogger Log = ServiceLocator.ObjectFactory?.CreateLogger<RootForm2>();
+        private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.CreateLogger<RootForm2>();
         private bool autoDispose;
 		private DevExpress.XtraEditors.StyleController styleController1;
 		private System.ComponentModel.IContainer components;
@@ -101,7 +101,7 @@ namespace Selratia.Controls.UI
 			IAppType appType = ServiceLocator.ObjectFactory.Create<IAppType>();
 			// Only non-modal windows get a taskbar button, so modal dialogs stay grouped with
 			// their owner.
-			if (appType != null && appType.IsSelratia && !this.Modal)
+			if (appType != null && appType.IsColibri && !this.Modal)
 			{
 				this.ShowInTaskbar = true;
 			}

@@ -26,12 +26,12 @@ namespace Selratia.Persistence.WinForms.Windows.Ef6Persistence.BackupRestore
     public class CbakRestorer : ICbakRestorer
     {
         readonly IZipArchiveAdapter zipArchiver;
-        readonly ISelratiaLoggerSingleton log;
+        readonly IColibriLoggerSingleton log;
         readonly IAsyncDataSetWriter datasetWriter;
         readonly IAllConcernsRestoreService allConcernsRestoreService;
         Common.BackupInfo? dbInfo;
 
-        public CbakRestorer(IZipArchiveAdapter zipArchiver, ISelratiaLoggerSingleton log, IAsyncDataSetWriter datasetWriter, IAllConcernsRestoreService allConcernsRestoreService)
+        public CbakRestorer(IZipArchiveAdapter zipArchiver, IColibriLoggerSingleton log, IAsyncDataSetWriter datasetWriter, IAllConcernsRestoreService allConcernsRestoreService)
         {
             this.zipArchiver = zipArchiver;
             this.log = log;

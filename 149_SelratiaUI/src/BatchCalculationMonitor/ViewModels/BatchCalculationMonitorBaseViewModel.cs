@@ -26,7 +26,7 @@ public class BatchCalculationMonitorBaseViewModel : RamphastosViewModel, IDispos
 {
     #region Fields
     
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
     private readonly IObjectFactory objectFactory;
     
     private bool taskOverviewSelected;
@@ -46,7 +46,7 @@ public class BatchCalculationMonitorBaseViewModel : RamphastosViewModel, IDispos
     #endregion
 
     public BatchCalculationMonitorBaseViewModel(
-        ISelratiaLoggerSingleton log, 
+        IColibriLoggerSingleton log, 
         IToNewProductTemplateController toNewProductTemplateController,
         IRemoteRecipeCalculationTaskLoadSaveService remoteRecipeCalculationTaskLoadSaveService, 
         ILocalRecipeCalculationTaskLoadSaveService localRecipeCalculationTaskLoadSaveService, 
@@ -57,7 +57,7 @@ public class BatchCalculationMonitorBaseViewModel : RamphastosViewModel, IDispos
         ILocalServerStatusService localServerStatusService, 
         IRecipeCalcCompletedRepository recipeCalcCompletedRepository,
         IProductTemplateBizService productTemplateBizService, 
-        ISelratiaClipboardService selratiaClipboardService, 
+        IColibriClipboardService selratiaClipboardService, 
         IObjectFactory objectFactory)
     {
         this.log = log;

@@ -17,7 +17,7 @@ namespace Selratia.Ui.BatchCalculationMonitor.ViewModels;
 /// </summary>
 public class QueueStatusViewModel : RamphastosViewModel, IDisposable
 {
-    private readonly ISelratiaLogger log; 
+    private readonly IColibriLogger log; 
     private readonly IRemoteQueueStatusService remoteQueueStatusService;
     private readonly ILocalQueueStatusService localQueueStatusService;
     private readonly IRemoteServerStatusService remoteServerStatusService;
@@ -151,7 +151,7 @@ public class QueueStatusViewModel : RamphastosViewModel, IDisposable
     #endregion
 
     public QueueStatusViewModel(BatchCalculationMonitorBaseViewModel batchCalculationMonitorBaseViewModel,
-        ISelratiaLogger log, IRemoteQueueStatusService remoteQueueStatusService,
+        IColibriLogger log, IRemoteQueueStatusService remoteQueueStatusService,
         ILocalQueueStatusService localQueueStatusService, IRemoteServerStatusService remoteServerStatusService,
         ILocalServerStatusService localServerStatusService)
     {

@@ -12,10 +12,10 @@ using System;
 /// </summary>
 public class ClassicMainApplicationModel : SelratiaApplicationModel
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
 
     public ClassicMainApplicationModel(IObjectFactory objectFactory,
-        ISelratiaLogger logger) : base(objectFactory)
+        IColibriLogger logger) : base(objectFactory)
     {
         this.logger = logger;
         // If the window cannot be created, the error is logged and construction goes on without

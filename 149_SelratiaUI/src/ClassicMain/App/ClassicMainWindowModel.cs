@@ -19,9 +19,9 @@ using System;
 public class ClassicMainWindowModel : SelratiaWindowModel, IMainWindowModel
 {
     private readonly IObjectFactory objectFactory;
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
 
-    public ClassicMainWindowModel(IObjectFactory objectFactory, ISelratiaLogger logger)
+    public ClassicMainWindowModel(IObjectFactory objectFactory, IColibriLogger logger)
     {
         this.objectFactory = objectFactory;
         this.logger = logger;

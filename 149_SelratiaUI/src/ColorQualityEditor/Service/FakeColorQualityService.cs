@@ -21,7 +21,7 @@ namespace Selratia.Ui.ColorQualityEditor.Service;
 
 public class FakeColorQualityService : IFakeColorQualityService
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IJobSubstrateFactory jobSubstrateFactory;
     private readonly IJobTargetFactory jobTargetFactory;
     private readonly IJobMeasurementFactory jobMeasurementFactory;
@@ -40,7 +40,7 @@ public class FakeColorQualityService : IFakeColorQualityService
     private readonly IColorQualityRepository colorQualityRepository;
     private readonly Random random = new Random();
 
-    public FakeColorQualityService(ISelratiaLoggerSingleton logger, IJobSubstrateFactory jobSubstrateFactory, IJobTargetFactory jobTargetFactory, IJobMeasurementFactory jobMeasurementFactory, IJobConditionFactory jobConditionFactory, IJobLimitFactory jobLimitFactory, IJobSequenceFactory jobSequenceFactory, ISerializationService serializationService, IJobSequenceMetaDataFactory jobSequenceMetaDataFactory, IJobSequenceMetaDataPrintFactory jobSequenceMetaDataPrintFactory, IJobMeasurementMetaDataCmykPrintFactory jobMeasurementMetaDataCmykPrintFactory, IJobMeasurementDataFactory jobMeasurementDataFactory, IJobMeasurementRecipeFactory jobMeasurementRecipeFactory, IJobRecipeIngredientFactory jobRecipeIngredientFactory, IColorQualityFactory colorQualityFactory, IObjectFactory objectFactory, IColorQualityRepository colorQualityRepository)
+    public FakeColorQualityService(IColibriLoggerSingleton logger, IJobSubstrateFactory jobSubstrateFactory, IJobTargetFactory jobTargetFactory, IJobMeasurementFactory jobMeasurementFactory, IJobConditionFactory jobConditionFactory, IJobLimitFactory jobLimitFactory, IJobSequenceFactory jobSequenceFactory, ISerializationService serializationService, IJobSequenceMetaDataFactory jobSequenceMetaDataFactory, IJobSequenceMetaDataPrintFactory jobSequenceMetaDataPrintFactory, IJobMeasurementMetaDataCmykPrintFactory jobMeasurementMetaDataCmykPrintFactory, IJobMeasurementDataFactory jobMeasurementDataFactory, IJobMeasurementRecipeFactory jobMeasurementRecipeFactory, IJobRecipeIngredientFactory jobRecipeIngredientFactory, IColorQualityFactory colorQualityFactory, IObjectFactory objectFactory, IColorQualityRepository colorQualityRepository)
     {
         this.logger = logger;
         this.jobSubstrateFactory = jobSubstrateFactory;

@@ -38,7 +38,7 @@ namespace Selratia.Ui.ColorQualityEditor.Service;
 
 public class JobTargetUiService : IJobTargetUiService
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IWhiteLabelService whiteLabelService;
     private readonly IJobMeasurementFactory jobMeasurementFactory;
     private readonly IPatchesChartRepository patchesChartRepository;
@@ -49,7 +49,7 @@ public class JobTargetUiService : IJobTargetUiService
     private readonly ISumLimitsFactory sumLimitsFactory;
 
 
-    public JobTargetUiService(ISelratiaLoggerSingleton logger,
+    public JobTargetUiService(IColibriLoggerSingleton logger,
         IWhiteLabelService whiteLabelService,
         IJobMeasurementFactory jobMeasurementFactory,
         IPatchesChartRepository patchesChartRepository,

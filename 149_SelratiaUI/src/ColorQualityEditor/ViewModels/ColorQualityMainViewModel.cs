@@ -82,7 +82,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
     {
         public const string Route = "colorquality";
         
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IObjectFactory objectFactory;
         private readonly IJobMeasurementFactory jobMeasurementFactory;
         private readonly IJobSequenceFactory jobSequenceFactory;
@@ -122,7 +122,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                                 NumMeasurementSemaphores);
         
         public ColorQualityMainViewModel(IObjectFactory objectFactory,
-                                         ISelratiaLoggerSingleton log,
+                                         IColibriLoggerSingleton log,
                                          IJobMeasurementFactory jobMeasurementFactory,
                                          IJobSequenceFactory jobSequenceFactory,
                                          IIfrxImporterMeasurementFactory measurementFactory,

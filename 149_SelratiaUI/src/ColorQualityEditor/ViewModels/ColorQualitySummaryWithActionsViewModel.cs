@@ -60,7 +60,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
   {
     private readonly IObjectFactory objectFactory;
     private readonly ISampleFactory sampleFactory;
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IWhiteLabelService whiteLabelService;
     private static FolderType FolderType => FolderType.ColorQuality;
     private bool loading;
@@ -83,7 +83,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
     private readonly PropertyChangedHandlerManager propertyChangedHandlerManager = new PropertyChangedHandlerManager();
     private readonly SelratiaCancellationTokenSource selratiaCancellationTokenSource = new SelratiaCancellationTokenSource();
 
-    public ColorQualitySummaryWithActionsViewModel(ISelratiaLogger logger,
+    public ColorQualitySummaryWithActionsViewModel(IColibriLogger logger,
       OpenColorQualityWizardCommand openColorQualityWizardCommand,
       OpenColorQualityCommand openColorQualityCommand,
       IWhiteLabelService whiteLabelService,

@@ -16,12 +16,12 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels;
 /// </summary>
 public class CxFDownloadViewModel : SelratiaViewModel, IModalDialogViewModel
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ICxF3StreamWriter cxF3StreamWriter;
     private System.Func<bool> modalDialogCloseAction;
     private global::Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.CxF cxf3;
 
-    public CxFDownloadViewModel(ISelratiaLoggerSingleton logger, 
+    public CxFDownloadViewModel(IColibriLoggerSingleton logger, 
         ICxF3StreamWriter cxF3StreamWriter)
     {
         this.logger = logger;

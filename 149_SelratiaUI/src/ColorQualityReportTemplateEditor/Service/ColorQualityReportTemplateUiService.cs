@@ -25,13 +25,13 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.Service;
 /// </summary>
 public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUiService
 {
-	private readonly ISelratiaLoggerSingleton logger;
+	private readonly IColibriLoggerSingleton logger;
 	private readonly ILibraryUiService libraryUiService;
 	private readonly IColorQualityReportTemplateRepository colorQualityReportTemplateRepository;
 	private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
 	public ColorQualityReportTemplateUiService(
-		ISelratiaLoggerSingleton logger,
+		IColibriLoggerSingleton logger,
 		IColorQualityReportTemplateRepository colorQualityReportTemplateRepository,
 		ILibraryUiService libraryUiService,
 		ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)

@@ -13,10 +13,10 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels;
 
 public class ColorQualityReportTemplateHeaderFooterPreviewViewModel : SelratiaViewModel, IDisposable
 {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly IReportUnitHelper        reportUnitHelper;
 
-    public ColorQualityReportTemplateHeaderFooterPreviewViewModel(ISelratiaLoggerSingleton log, IReportUnitHelper reportUnitHelper)
+    public ColorQualityReportTemplateHeaderFooterPreviewViewModel(IColibriLoggerSingleton log, IReportUnitHelper reportUnitHelper)
     {
         // Turns on the base class's change tracking for this view model.
         WatchPropertyChanges = true;

@@ -18,11 +18,11 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels;
 /// </summary>
 public class ColorQualityReportTemplateHeaderFooterStyleViewModel: SelratiaViewModel, IDisposable
 {
-    readonly ISelratiaLoggerSingleton log;
+    readonly IColibriLoggerSingleton log;
     readonly ISelratiaFontFamilyService selratiaFontFamilyService;
 
     
-    public ColorQualityReportTemplateHeaderFooterStyleViewModel(ISelratiaLoggerSingleton log, 
+    public ColorQualityReportTemplateHeaderFooterStyleViewModel(IColibriLoggerSingleton log, 
         ISelratiaFontFamilyService selratiaFontFamilyService)
     {
         // Change tracking is switched on before any property is assigned, so that Initialize

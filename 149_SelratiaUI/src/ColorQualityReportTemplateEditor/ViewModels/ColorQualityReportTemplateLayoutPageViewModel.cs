@@ -25,7 +25,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
 {
     public class ColorQualityReportTemplateLayoutPageViewModel : SelratiaViewModel, IDisposable
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IObjectFactory objectFactory;
         private readonly IReportUnitHelper reportUnitHelper;
         private readonly IColorQualityReportTemplateLayoutPageFactory colorQualityReportTemplateLayoutPage;
@@ -47,7 +47,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
         #region Constructor
 
         public ColorQualityReportTemplateLayoutPageViewModel(IObjectFactory objectFactory,
-            ISelratiaLoggerSingleton log,
+            IColibriLoggerSingleton log,
             IReportUnitHelper reportUnitHelper,
             IColorQualityReportTemplateLayoutPageFactory colorQualityReportTemplateLayoutPage,
             IColorQualityDataContextFactory colorQualityDataContextFactory)

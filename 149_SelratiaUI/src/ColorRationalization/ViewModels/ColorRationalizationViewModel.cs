@@ -45,7 +45,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
     private readonly SemaphoreSlim loadingSemaphoreSlim = new(LoadingSemaphoreCount, LoadingSemaphoreCount);
     private const int LoadingSemaphoreCount = 1;
     
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
     private readonly IColorRationalizationBizService colorRationalizationBizService;
     private readonly IStandardRepository standardRepository;
     private readonly ILibraryUiService libraryUiService;
@@ -83,7 +83,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
     #endregion
 
     public ColorRationalizationViewModel(
-        ISelratiaLogger log,
+        IColibriLogger log,
         IStandardRepository standardRepository,
         ILibraryUiService libraryUiService,
         IObjectFactory objectFactory,

@@ -31,12 +31,12 @@ namespace Selratia.Ui.CustomProperties.ViewModels
         private bool displayedWithRows;
         private bool rightAligned;
         private bool showAllFilter;
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly ICustomPropertyBizService customPropertyBizService;
         private readonly IObjectFactory objectFactory;
 
         public CustomPropertiesViewModel(ICustomPropertyBizService customPropertyBizService,
-            ISelratiaLogger logger,
+            IColibriLogger logger,
             IObjectFactory objectFactory)
         {
             this.customPropertyBizService = customPropertyBizService;

@@ -51,7 +51,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
     /// </summary>
     public class CustomPropertyEditorBaseViewModel : SelratiaViewModel, IHasContextMenu, IDisposable
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly IPropertyTypeFactory propertyTypeFactory;
         private readonly IPropertyTypeRepository propertyTypeRepository;
         private readonly ITranslationRepository translationRepository;
@@ -91,7 +91,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         /// </summary>
         /// <param name="editPropertyEnumerationVm">The editPropertyEnumerationVm<see cref="EditPropertyEnumerationViewModel"/>.</param>
         /// <param name="editPropertyTypeVm">The editPropertyTypeVm<see cref="EditPropertyTypeViewModel"/>.</param>
-        /// <param name="logger">The logger<see cref="ISelratiaLogger"/>.</param>
+        /// <param name="logger">The logger<see cref="IColibriLogger"/>.</param>
         /// <param name="propertyTypeRepository">The propertyTypeRepository<see cref="IPropertyTypeRepository"/>.</param>
         /// <param name="propertyTypeFactory">The propertyTypeFactory<see cref="IPropertyTypeFactory"/>.</param>
         /// <param name="propertyEnumerationFactory">The propertyEnumerationFactory<see cref="IPropertyEnumerationFactory"/>.</param>
@@ -107,7 +107,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             EditPropertyEnumerationViewModel editPropertyEnumerationVm,
             EditPropertyTypeViewModel editPropertyTypeVm,
             EditPropertyTranslationViewModel editPropertyTranslationVm,
-            ISelratiaLogger logger,
+            IColibriLogger logger,
             IPropertyTypeRepository propertyTypeRepository,
             IPropertyTypeFactory propertyTypeFactory,
             IPropertyEnumerationFactory propertyEnumerationFactory,

@@ -37,13 +37,13 @@ public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogV
     private readonly IPropertyEnumerationTranslationRepository propertyEnumerationTranslationRepository;
     private readonly IPropertyEnumerationTranslationFactory propertyEnumerationTranslationFactory;
     private readonly ITranslationFactory translationFactory;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
     public EditPropertyTranslationViewModel(ITranslationRepository translationRepository, 
         IPropertyEnumerationTranslationRepository propertyEnumerationTranslationRepository, 
         ITranslationFactory translationFactory,
         IPropertyEnumerationTranslationFactory propertyEnumerationTranslationFactory,
-        ISelratiaLoggerSingleton logger)
+        IColibriLoggerSingleton logger)
     {
         this.translationRepository = translationRepository;
         this.propertyEnumerationTranslationRepository = propertyEnumerationTranslationRepository;

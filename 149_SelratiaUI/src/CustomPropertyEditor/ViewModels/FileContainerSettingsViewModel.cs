@@ -29,7 +29,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
     /// </summary>
     public class FileContainerSettingsViewModel : SelratiaViewModel, IHasContextMenu, IDisposable
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
 
         private readonly IFileContainerService fileContainerService;
 
@@ -52,7 +52,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
 
         public FileContainerSettingsViewModel(
             EditFileContainerSettingsViewModel editFileContainerSettingsViewModel,
-            ISelratiaLogger logger, IFileContainerService fileContainerService,
+            IColibriLogger logger, IFileContainerService fileContainerService,
             FileContainerSettingsContextMenuUiService fileContainerSettingsContextMenuUiService,
             IWhiteLabelService whiteLabelService)
         {

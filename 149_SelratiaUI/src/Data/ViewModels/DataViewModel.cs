@@ -73,7 +73,7 @@ namespace Selratia.Ui.Data.ViewModels;
 
 public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu, IDisposable, Selratia.Ui.Modal.IModalDialogViewModel
 {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly ISubstrateRepository substrateRepository;
     private readonly IColorantSetRepository colorantSetRepository;
     private readonly IObjectFactory objectFactory;
@@ -130,7 +130,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
     private Action? unregisterSelectionHandlerAction;
 
     public DataViewModel(
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         ISubstrateRepository substrateRepository,
         IColorantSetRepository colorantSetRepository,
         ICanDataRepository canDataRepository,

@@ -19,7 +19,7 @@ namespace Selratia.Ui.EditableMenu.ViewModels
     /// </summary>
     public class EditableMenuViewModel : SelratiaViewModel, IDisposable
     {
-        readonly ISelratiaLoggerSingleton log;
+        readonly IColibriLoggerSingleton log;
         ImprovedObservableCollection<EditableMenuEntry> editableMenuEntries;
         private bool enableTextEdit;
         private bool enableAddEntry;
@@ -37,7 +37,7 @@ namespace Selratia.Ui.EditableMenu.ViewModels
         #region Constructor
 
 
-        public EditableMenuViewModel(ISelratiaLoggerSingleton log)
+        public EditableMenuViewModel(IColibriLoggerSingleton log)
         {
             WatchPropertyChanges = true;
             this.log = log;

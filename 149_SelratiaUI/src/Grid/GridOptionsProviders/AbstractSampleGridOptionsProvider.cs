@@ -14,7 +14,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders;
 public class AbstractSampleGridOptionsProvider : GridOptionsProvider<AbstractSample>
 {
     public AbstractSampleGridOptionsProvider(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IPropertyTypeCache propertyTypeCache,
         FilterOptionFactory filterOptionFactory
     )

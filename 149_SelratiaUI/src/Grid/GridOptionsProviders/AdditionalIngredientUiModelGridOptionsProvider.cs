@@ -16,7 +16,7 @@ public class AdditionalIngredientUiModelGridOptionsProvider<TIngredient>
     where TIngredient : class, IRecipeIngredient
 {
     public AdditionalIngredientUiModelGridOptionsProvider(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IPropertyTypeCache propertyTypeCache,
         FilterOptionFactory filterOptionFactory
     )

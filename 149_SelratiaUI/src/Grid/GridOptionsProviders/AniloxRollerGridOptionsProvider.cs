@@ -11,7 +11,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders;
 public class AniloxRollerGridOptionsProvider : GridOptionsProvider<AniloxRoller>
 {
     public AniloxRollerGridOptionsProvider(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IPropertyTypeCache propertyTypeCache,
         FilterOptionFactory filterOptionFactory
     )

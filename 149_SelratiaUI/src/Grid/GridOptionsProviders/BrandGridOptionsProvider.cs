@@ -13,7 +13,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders;
 public class BrandGridOptionsProvider : GridOptionsProvider<BrandUiModel>
 {
     public BrandGridOptionsProvider(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IPropertyTypeCache propertyTypeCache,
         FilterOptionFactory filterOptionFactory
     )

@@ -13,7 +13,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders;
 public class CanDataGridOptionsProvider : GridOptionsProvider<CanData>
 {
     public CanDataGridOptionsProvider(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IPropertyTypeCache propertyTypeCache,
         FilterOptionFactory filterOptionFactory
     )

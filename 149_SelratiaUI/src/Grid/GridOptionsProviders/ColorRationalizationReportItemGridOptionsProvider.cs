@@ -14,7 +14,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
     /// </summary>
     public class ColorRationalizationReportItemGridOptionsProvider :  GridOptionsProvider<ColorRationalizationReportItem>
     {
-        public ColorRationalizationReportItemGridOptionsProvider(ISelratiaLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
+        public ColorRationalizationReportItemGridOptionsProvider(IColibriLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
         {
         }
         

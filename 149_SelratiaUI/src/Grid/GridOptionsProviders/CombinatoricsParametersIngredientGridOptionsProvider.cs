@@ -13,7 +13,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
     /// </summary>
     public class CombinatoricsParametersIngredientGridOptionsProvider :  GenericGridOptionsProvider<Ingredient>
     {
-        public CombinatoricsParametersIngredientGridOptionsProvider(ISelratiaLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
+        public CombinatoricsParametersIngredientGridOptionsProvider(IColibriLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
         {
         }
         

@@ -13,7 +13,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
     /// </summary>
     public class DatabaseConnectionModelGridOptionsProvider : GridOptionsProvider<DatabaseConnectionUiModel>
     {
-        public DatabaseConnectionModelGridOptionsProvider(ISelratiaLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
+        public DatabaseConnectionModelGridOptionsProvider(IColibriLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
         {
         }
         

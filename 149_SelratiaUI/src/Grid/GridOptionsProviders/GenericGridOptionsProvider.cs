@@ -13,7 +13,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
     /// </summary>
     public class GenericGridOptionsProvider<T> :  GridOptionsProvider<T> where T : INotifyPropertyChanged, IEntity<Guid>
     {
-        public GenericGridOptionsProvider(ISelratiaLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
+        public GenericGridOptionsProvider(IColibriLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
         {
         }
         

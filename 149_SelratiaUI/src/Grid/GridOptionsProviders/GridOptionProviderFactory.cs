@@ -33,7 +33,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders;
 /// </summary>
 public class GridOptionProviderFactory
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IPropertyTypeCache propertyTypeCache;
     private readonly FilterOptionFactory filterOptionFactory;
     private readonly ResultGridOptionsProvider resultGridOptionsProvider;
@@ -100,7 +100,7 @@ public class GridOptionProviderFactory
         JobTemplateGridOptionsProvider jobTemplateGridOptionsProvider,
         ColorantSetGridOptionsProvider colorantSetGridOptionsProvider,
         ColorQualityGridOptionsProvider colorQualityGridOptionsProvider,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         CanDataGridOptionsProvider canDataGridOptionsProvider,
         BrandGridOptionsProvider brandGridOptionsProvider,
         SubstrateGridOptionsProvider substrateGridOptionsProvider,

@@ -22,11 +22,11 @@ public abstract class GridOptionsProvider<T> where T : INotifyPropertyChanged, I
 {
 	public const int ColorPreviewMaxWidth = 31;
 
-	protected readonly ISelratiaLoggerSingleton logger;
+	protected readonly IColibriLoggerSingleton logger;
 	protected readonly IPropertyTypeCache propertyTypeCache;
 	protected readonly FilterOptionFactory filterOptionFactory;
 
-	protected GridOptionsProvider(ISelratiaLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory)
+	protected GridOptionsProvider(IColibriLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory)
 	{
 		this.logger = logger;
 		this.propertyTypeCache = propertyTypeCache;

@@ -14,7 +14,7 @@ public class IngredientCombiListGridOptionsProvider : GridOptionsProvider<Ingred
 {
 	public IngredientCombiListGridOptionsProvider
 	(
-		ISelratiaLoggerSingleton logger,
+		IColibriLoggerSingleton logger,
 		IPropertyTypeCache propertyTypeCache,
 		FilterOptionFactory filterOptionFactory
 	) : base(logger, propertyTypeCache, filterOptionFactory)

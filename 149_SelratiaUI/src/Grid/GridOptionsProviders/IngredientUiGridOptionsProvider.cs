@@ -16,7 +16,7 @@ public class RecipeIngredientUiModelGridOptionsProvider : IngredientUiModelGridO
 {
 	public RecipeIngredientUiModelGridOptionsProvider
 	(
-		ISelratiaLoggerSingleton logger,
+		IColibriLoggerSingleton logger,
 		IPropertyTypeCache propertyTypeCache,
 		FilterOptionFactory filterOptionFactory
 	) : base(logger, propertyTypeCache, filterOptionFactory) { }
@@ -29,7 +29,7 @@ public class JobRecipeIngredientUiModelGridOptionsProvider : IngredientUiModelGr
 {
 	public JobRecipeIngredientUiModelGridOptionsProvider
 	(
-		ISelratiaLoggerSingleton logger,
+		IColibriLoggerSingleton logger,
 		IPropertyTypeCache propertyTypeCache,
 		FilterOptionFactory filterOptionFactory
 	) : base(logger, propertyTypeCache, filterOptionFactory) { }
@@ -44,7 +44,7 @@ public class IngredientUiModelGridOptionsProvider<TIngredient> : GridOptionsProv
 {
 	public IngredientUiModelGridOptionsProvider
 	(
-		ISelratiaLoggerSingleton logger,
+		IColibriLoggerSingleton logger,
 		IPropertyTypeCache propertyTypeCache,
 		FilterOptionFactory filterOptionFactory
 	) : base(logger, propertyTypeCache, filterOptionFactory) { }

@@ -11,7 +11,7 @@ public class JobRecipeAdditionalIngredientUiModelGridOptionsProvider
     : AdditionalIngredientUiModelGridOptionsProvider<JobRecipeIngredient>
 {
     public JobRecipeAdditionalIngredientUiModelGridOptionsProvider(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IPropertyTypeCache propertyTypeCache,
         FilterOptionFactory filterOptionFactory
     )

@@ -23,7 +23,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
     public class MeasurementsComparisonGridOptionsProvider : GridOptionsProvider<MeasurementsComparisonTuple>
     {
 
-        public MeasurementsComparisonGridOptionsProvider(ISelratiaLoggerSingleton logger,
+        public MeasurementsComparisonGridOptionsProvider(IColibriLoggerSingleton logger,
             IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
         {
         }

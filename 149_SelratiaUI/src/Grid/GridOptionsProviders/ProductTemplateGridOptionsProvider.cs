@@ -20,7 +20,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
     /// </summary>
     public class ProductTemplateGridOptionsProvider : GridOptionsProvider<ProductTemplate>
     {
-        public ProductTemplateGridOptionsProvider(ISelratiaLoggerSingleton logger,
+        public ProductTemplateGridOptionsProvider(IColibriLoggerSingleton logger,
             IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
         {
 

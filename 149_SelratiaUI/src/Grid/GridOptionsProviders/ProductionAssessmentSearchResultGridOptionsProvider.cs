@@ -23,7 +23,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
 		: GridOptionsProvider<ProductionAssessmentSearchResult>
 	{
 
-		public ProductionAssessmentSearchResultGridOptionsProvider(ISelratiaLoggerSingleton logger,
+		public ProductionAssessmentSearchResultGridOptionsProvider(IColibriLoggerSingleton logger,
 			IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory)
 			: base(logger, propertyTypeCache, filterOptionFactory)
 		{

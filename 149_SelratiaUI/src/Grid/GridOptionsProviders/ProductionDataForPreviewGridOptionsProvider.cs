@@ -25,7 +25,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
     public class ProductionDataForPreviewGridOptionsProvider : GridOptionsProvider<ProductionDataForPreview>
     {
 
-        public ProductionDataForPreviewGridOptionsProvider(ISelratiaLoggerSingleton logger,
+        public ProductionDataForPreviewGridOptionsProvider(IColibriLoggerSingleton logger,
             IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
         {
 

@@ -37,7 +37,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
 
 
 
-        public ProductionDataModelGridOptionsProvider(ISelratiaLoggerSingleton logger,
+        public ProductionDataModelGridOptionsProvider(IColibriLoggerSingleton logger,
             IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory) : base(logger, propertyTypeCache, filterOptionFactory)
         {
 

@@ -25,7 +25,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
 	/// </summary>
 	public class RecipeCorrectionHistoryGridOptionsProvider : GridOptionsProvider<RecipeCorrectionHistoryTuple>
 	{
-		public RecipeCorrectionHistoryGridOptionsProvider(ISelratiaLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory): base(logger, propertyTypeCache, filterOptionFactory)
+		public RecipeCorrectionHistoryGridOptionsProvider(IColibriLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory): base(logger, propertyTypeCache, filterOptionFactory)
 		{ }
 
 

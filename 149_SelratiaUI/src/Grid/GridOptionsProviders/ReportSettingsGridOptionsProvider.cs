@@ -26,7 +26,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
 	/// </summary>
 	public class ReportSettingsGridOptionsProvider : GridOptionsProvider<ReportSettings>
 	{
-		public ReportSettingsGridOptionsProvider(ISelratiaLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory)
+		public ReportSettingsGridOptionsProvider(IColibriLoggerSingleton logger, IPropertyTypeCache propertyTypeCache, FilterOptionFactory filterOptionFactory)
 			: base(logger, propertyTypeCache, filterOptionFactory)
 		{ }
 

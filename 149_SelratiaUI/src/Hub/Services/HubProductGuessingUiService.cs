@@ -27,12 +27,12 @@ public class HubProductGuessingUiService : IHubProductGuessingService
     private readonly IHubProductService hubProductService;
     private readonly IResultRepository resultRepository;
     private readonly IProductTemplateRepository productTemplateRepository;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IHubSettingService hubSettingService;
 
     public HubProductGuessingUiService(
         IHubProductService hubProductService,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IResultRepository resultRepository,
         IProductTemplateRepository productTemplateRepository,
         IHubSettingService hubSettingService)

@@ -35,7 +35,7 @@ public class PushAndAssignRecipeUiService
     private readonly IObjectFactory objectFactory;
     private readonly SelectCollectionUiService selectCollectionUiService;
     private readonly HubProductGuessingUiService hubProductGuessingUiService;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IHubProductService hubProductService;
     private readonly IProductTemplateRepository productTemplateRepository;
     private readonly IHubShadeService hubShadeService;
@@ -46,7 +46,7 @@ public class PushAndAssignRecipeUiService
         IObjectFactory objectFactory,
         SelectCollectionUiService selectCollectionUiService,
         HubProductGuessingUiService hubProductGuessingUiService,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IHubProductService hubProductService,
         IProductTemplateRepository productTemplateRepository,
         IHubShadeService hubShadeService)

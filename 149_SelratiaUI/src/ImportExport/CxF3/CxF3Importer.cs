@@ -28,7 +28,7 @@ namespace Selratia.Ui.ImportExport.CxF3;
 
 public class CxF3Importer
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IStandardRepository standardRepository;
     private readonly ISubstrateRepository substrateRepository;
     private readonly ILibraryUiService libraryUiService;
@@ -36,7 +36,7 @@ public class CxF3Importer
     private readonly IDataBrowserBizService dataBrowserBizService;
     private readonly ICxf3ToA15Converter cxf3ToA15Converter;
 
-    public CxF3Importer(ISelratiaLogger logger,
+    public CxF3Importer(IColibriLogger logger,
         IStandardRepository standardRepository,
         ISubstrateRepository substrateRepository,
         ILibraryUiService libraryUiService,

@@ -40,7 +40,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
     {
         #region Fields
 
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IIfsxColorantSetImporter ifsxColorantSetImporter;
         private readonly IIfsxColorantSetReader ifsxColorantSetReader;
         private readonly IDataBrowserBizService dataBrowserBizService;
@@ -103,7 +103,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
 
         public IfsxColorantSetImporterViewModel(
             ILibraryUiService libraryUiService,
-            ISelratiaLoggerSingleton log,
+            IColibriLoggerSingleton log,
             IIfsxColorantSetImporter ifsxColorantSetImporter,
             LogViewModel lvm,
             EditSpectrumConditionsViewModel esc,

@@ -41,7 +41,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
     #region Fields
 
     private readonly IProgress<ProgressInformation> progress;
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly SmnxImporter smnxImporter;
     private readonly ILibraryUiService libraryUiService;
     private readonly IDataBrowserBizService dataBrowserBizService;
@@ -93,7 +93,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
 
     #region Konstruktoren
 
-    public SmnxImporterViewModel(IObjectFactory objectFactory, ISelratiaLogger logger,
+    public SmnxImporterViewModel(IObjectFactory objectFactory, IColibriLogger logger,
         SmnxImporter smnxImporter, LogViewModel lvm, ILibraryUiService libraryUiService,
         IDataBrowserBizService dataBrowserBizService,
         EditSpectrumConditionsViewModel editSpectrumConditionsViewModel,

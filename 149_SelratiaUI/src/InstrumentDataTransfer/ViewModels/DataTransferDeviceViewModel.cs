@@ -22,14 +22,14 @@ namespace Selratia.Ui.InstrumentDataTransfer.ViewModels
   /// </summary>
   public class DataTransferDeviceViewModel : SelratiaViewModel
   {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IUploadDownloadDataService uploadDownloadDataService;
     private DataTransferViewModel? dataTransferViewModel;
 
     private ImprovedObservableCollection<DeviceNode>? children;
 
     public DataTransferDeviceViewModel(
-      ISelratiaLogger logger,
+      IColibriLogger logger,
       IUploadDownloadDataService uploadDownloadDataService)
     {
       this.logger = logger;

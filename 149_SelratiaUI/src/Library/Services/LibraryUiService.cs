@@ -43,7 +43,7 @@ public class LibraryUiService : ILibraryUiService
     #region constructor with dependency injections
 
     private readonly IObjectFactory objectFactory;
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
 
     #region repositories to inject into the UiServices because otherwise these services become singletons (because of the injection into the service way up as singletons)
 
@@ -60,7 +60,7 @@ public class LibraryUiService : ILibraryUiService
     /// constructor arguments; the command's IsEnabled state is checked every time a library dialog
     /// is created.
     /// </summary>
-    public LibraryUiService(ISelratiaLoggerSingleton log,
+    public LibraryUiService(IColibriLoggerSingleton log,
         IObjectFactory objectFactory,
         ISampleRepository sampleRepository,
         IFolderRepository folderRepository

@@ -28,7 +28,7 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
 {
     private readonly IObjectFactory objectFactory;
     private readonly IWhiteLabelService whiteLabelService;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     public event SelectedFolderEventHandler SelectFolderChanged;
 
     private FolderNavigationViewModel colorSpecFolderNavigationViewModel;
@@ -187,7 +187,7 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
         Loading = false;
     });
 
-    public LibraryFolderNavigationViewModel(IObjectFactory objectFactory, IWhiteLabelService whiteLabelService, ISelratiaLoggerSingleton logger)
+    public LibraryFolderNavigationViewModel(IObjectFactory objectFactory, IWhiteLabelService whiteLabelService, IColibriLoggerSingleton logger)
     {
         this.objectFactory = objectFactory;
         this.whiteLabelService = whiteLabelService;

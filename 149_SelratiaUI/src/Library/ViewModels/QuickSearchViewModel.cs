@@ -23,7 +23,7 @@ namespace Selratia.Ui.Library.ViewModels;
 
 public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
 {
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
     private readonly ISearchService searchService;
     private readonly IMeasurementService measurementService;
     private readonly IWhiteLabelService whiteLabelService;
@@ -38,7 +38,7 @@ public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
     private RamphastosVoidCommand searchCommand;
 
     public QuickSearchViewModel(
-        ISelratiaLogger log,
+        IColibriLogger log,
         ISearchService searchService,
         IMeasurementService measurementService,
         IWhiteLabelService whiteLabelService,

@@ -11,7 +11,7 @@ namespace Selratia.Ui.Library.ViewModels;
 
 public class SelectCollectionViewModel : SelratiaViewModel, IModalSubmitDialogViewModel
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IHubCollectionService hubCollectionService;
     private Guid selectedCollectionOid;
     private bool includeEmptyCollections;
@@ -23,7 +23,7 @@ public class SelectCollectionViewModel : SelratiaViewModel, IModalSubmitDialogVi
     private readonly SemaphoreSlim semaphoreSlim = new(1, 1);
 
     public SelectCollectionViewModel(
-        ISelratiaLogger logger,
+        IColibriLogger logger,
         IHubCollectionService hubCollectionService)
     {
         this.logger = logger;

@@ -17,9 +17,9 @@ namespace Selratia.Ui.Login.App;
 /// </summary>
 public class LoginApplicationModel : SelratiaApplicationModel
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
 
-    public LoginApplicationModel(ISelratiaLogger logger, IObjectFactory objectFactory)
+    public LoginApplicationModel(IColibriLogger logger, IObjectFactory objectFactory)
         : base(objectFactory)
     {
         Check.ArgumentNullCheck(logger, nameof(logger), ".ctor");

@@ -31,7 +31,7 @@ namespace Selratia.Ui.Login.App;
 public class LoginWindowModel : RamphastosWindowModel
 {
     private readonly IObjectFactory objectFactory;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IAppType appType;
     private readonly MainApplicationModelFactory applicationModelFactory;
     private readonly ISelratiaSessionIdGenerator selratiaSessionIdGenerator;
@@ -49,7 +49,7 @@ public class LoginWindowModel : RamphastosWindowModel
         IObjectFactory objectFactory,
         IApplicationHelper applicationHelper,
         MainApplicationModelFactory applicationModelFactory,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IAppType appType,
         ISelratiaSessionIdGenerator selratiaSessionIdGenerator)
     {
@@ -125,7 +125,7 @@ public class LoginWindowModel : RamphastosWindowModel
 
             // The PowerBi URL is registered only for this app type; a missing or failing setting
             // is logged and does not stop the login.
-            if (appType.IsSelratia)
+            if (appType.IsColibri)
             {
                 try
                 {

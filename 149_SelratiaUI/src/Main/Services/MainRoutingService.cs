@@ -55,7 +55,7 @@ namespace Selratia.Ui.Main.Services
    */
   public class MainRoutingService : IMainRoutingService
   {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
     private readonly IMainMenuService mainMenuService;
     private readonly IColorQualityRepository colorQualityRepository;
     private readonly IColorQualityReportTemplateRepository colorQualityReportTemplateRepository;
@@ -74,7 +74,7 @@ namespace Selratia.Ui.Main.Services
     */
     public MainRoutingService(IColorQualityRepository colorQualityRepository,
       IColorQualityReportTemplateRepository colorQualityReportTemplateRepository,
-      ISelratiaLoggerSingleton log,
+      IColibriLoggerSingleton log,
       ILibraryUiService libraryUiService,
       IObjectFactory objectFactory,
       IStandardRepository standardRepository,

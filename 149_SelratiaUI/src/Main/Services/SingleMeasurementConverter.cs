@@ -24,14 +24,14 @@ namespace Selratia.Ui.Main.Services;
 /// </summary>
 public class SingleMeasurementConverter
 {
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
     private readonly IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter;
     private readonly ISpectrumConditionFactory spectrumConditionFactory;
     private readonly IColorCoordinateCalculator colorCoordinateCalculator;
     private readonly ISelratiaStatusPoco selratiaStatusPoco;
     private readonly ILightFactory lightFactory;
 
-    public SingleMeasurementConverter(ISelratiaLogger log, IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter, ISpectrumConditionFactory spectrumConditionFactory, IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaStatusPoco selratiaStatusPoco, ILightFactory lightFactory)
+    public SingleMeasurementConverter(IColibriLogger log, IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter, ISpectrumConditionFactory spectrumConditionFactory, IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaStatusPoco selratiaStatusPoco, ILightFactory lightFactory)
     {
         this.log = log;
         this.overWhiteAndBlackModelConverter = overWhiteAndBlackModelConverter;

@@ -25,7 +25,7 @@ namespace Selratia.Ui.Main.ViewModels
     /// </summary>
     public class ChangePasswordViewModel : SelratiaViewModel, IModalSubmitDialogViewModel
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private string oldPassword;
         private string newPassword;
         private string newPasswordConfirm;
@@ -35,7 +35,7 @@ namespace Selratia.Ui.Main.ViewModels
         private RamphastosVoidCommand submitCommand;
         private string errorMessage;
 
-        public ChangePasswordViewModel(IUserRepository userRepository, ISelratiaLoggerSingleton logger, IObjectFactory objectFactory)
+        public ChangePasswordViewModel(IUserRepository userRepository, IColibriLoggerSingleton logger, IObjectFactory objectFactory)
         {
             this.userRepository = userRepository;
             this.logger = logger;

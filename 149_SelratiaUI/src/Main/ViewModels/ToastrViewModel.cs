@@ -18,7 +18,7 @@ namespace Selratia.Ui.Main.ViewModels
     /// </summary>
     public class ToastrViewModel : SelratiaViewModel
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
 
         public event EventHandler<EventArgs>? OnNotificationsChanged;
         #region Properties
@@ -47,7 +47,7 @@ namespace Selratia.Ui.Main.ViewModels
         }
         #endregion
 
-        public ToastrViewModel(ISelratiaLoggerSingleton log) : base()
+        public ToastrViewModel(IColibriLoggerSingleton log) : base()
         {
             this.WatchPropertyChanges = true;
 

@@ -12,9 +12,9 @@ namespace Selratia.Ui.Modal.ViewModels;
 
 public class CustomModalViewModel : AbstractModalViewModel
 {
-  private readonly ISelratiaLogger log;
+  private readonly IColibriLogger log;
 
-  public CustomModalViewModel(ISelratiaLogger log)
+  public CustomModalViewModel(IColibriLogger log)
   {
     this.log = log;
     View = new CustomModalView();

@@ -15,9 +15,9 @@ namespace Selratia.Ui.Modal.ViewModels;
 /// </summary>
 public class HeadlessModalViewModel : AbstractModalWithSubViewModel
 {
-  private readonly ISelratiaLoggerSingleton log;
+  private readonly IColibriLoggerSingleton log;
 
-  public HeadlessModalViewModel(ISelratiaLoggerSingleton log)
+  public HeadlessModalViewModel(IColibriLoggerSingleton log)
   {
     this.log = log;
     View = new HeadlessModalView();

@@ -15,9 +15,9 @@ namespace Selratia.Ui.Modal.ViewModels;
 
 public class ModalViewModel : AbstractModalWithSubViewModel
 {
-  private readonly ISelratiaLoggerSingleton log;
+  private readonly IColibriLoggerSingleton log;
 
-  public ModalViewModel(ISelratiaLoggerSingleton log)
+  public ModalViewModel(IColibriLoggerSingleton log)
   {
     this.log = log;
     ModalDialogViewModel = new EmptyViewModel();

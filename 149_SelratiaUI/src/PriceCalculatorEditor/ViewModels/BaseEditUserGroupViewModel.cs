@@ -54,7 +54,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         private IList<SelratiaUserGroup> allGroups;
 
         private readonly ISelratiaUserGroupRepository selratiaUserGroupRepository;
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly GenericUserGroupContextMenuUiService<TEntity> genericUserGroupContextMenuUiService;
 
         #endregion
@@ -175,7 +175,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 
         #region Initializsation
 
-        protected BaseEditUserGroupViewModel(ISelratiaLogger logger, GenericUserGroupContextMenuUiService<TEntity> genericUserGroupContextMenuUiService, ISelratiaUserGroupRepository selratiaUserGroupRepository)
+        protected BaseEditUserGroupViewModel(IColibriLogger logger, GenericUserGroupContextMenuUiService<TEntity> genericUserGroupContextMenuUiService, ISelratiaUserGroupRepository selratiaUserGroupRepository)
         {
             this.logger = logger;
             this.genericUserGroupContextMenuUiService = genericUserGroupContextMenuUiService;

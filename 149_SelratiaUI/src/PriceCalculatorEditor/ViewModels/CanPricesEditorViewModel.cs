@@ -35,7 +35,7 @@ using ObriLin.Core.ModalStack.Interfaces;
 public class CanPricesEditorViewModel : SelratiaViewModel, IDisposable, IPriceCalculationViewModel
 {
 
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IPriceListRepository priceListRepository;
     private readonly ICanPriceFactory canPriceFactory;
     private readonly ICanPriceImportService importService;
@@ -62,7 +62,7 @@ public class CanPricesEditorViewModel : SelratiaViewModel, IDisposable, IPriceCa
 
     public CanPricesEditorViewModel(
         CanSizeEditorContextMenuUiService canSizeEditorContextMenuUiService,
-        ISelratiaLogger logger,
+        IColibriLogger logger,
         IPriceListRepository priceListRepository,
         ILibraryUiService uiService,
         ICanPriceFactory canPriceFactory,

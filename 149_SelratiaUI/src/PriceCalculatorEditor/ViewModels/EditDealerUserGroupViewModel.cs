@@ -115,7 +115,7 @@ public class EditDealerUserGroupViewModel : BaseEditUserGroupViewModel<DealerMar
 
     public EditDealerUserGroupViewModel(
         GenericUserGroupContextMenuUiService<DealerMargin> genericUserGroupContextMenuUiService,
-        ISelratiaLogger logger,
+        IColibriLogger logger,
         ISelratiaUserGroupRepository selratiaUserGroupRepository,
         IDealerMarginFactory dealerMarginFactory,
         IDealerMarginRepository dealerMarginRepository,

@@ -28,7 +28,7 @@ public class EditPriceListUserGroupViewModel : BaseEditUserGroupViewModel<PriceL
     private readonly IObjectFactory objectFactory;
     private readonly IPriceListFactory priceListFactory;
     private readonly IPriceListRepository priceListRepository;
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IParallelOptionsProvider parallelOptionsProvider;
 
     public override string ViewModelTitle => LiteralsResx.AddEditPriceList;
@@ -116,7 +116,7 @@ public class EditPriceListUserGroupViewModel : BaseEditUserGroupViewModel<PriceL
 
     public EditPriceListUserGroupViewModel(
         GenericUserGroupContextMenuUiService<PriceList> genericUserGroupContextMenuUiService,
-        ISelratiaLogger logger,
+        IColibriLogger logger,
         IPriceListFactory priceListFactory,
         IPriceListRepository priceListRepository,
         ISelratiaUserGroupRepository selratiaUserGroupRepository,

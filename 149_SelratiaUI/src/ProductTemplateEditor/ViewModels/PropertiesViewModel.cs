@@ -25,14 +25,14 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
     {
         #region Dependency injection
                 
-        private readonly ISelratiaLogger log;
+        private readonly IColibriLogger log;
         private readonly ISelratiaUserGroupFactory selratiaUserGroupFactory;
         private readonly ISelratiaUserGroupRepository selratiaUserGroupRepository;
         private readonly IRecipePathBuilderPoco recipePathBuilderPoco;
         private readonly IProductTemplateBizService productTemplateBizService;
         private readonly ILibraryUiService libraryUiService;
 
-        public PropertiesViewModel(ISelratiaLogger log,
+        public PropertiesViewModel(IColibriLogger log,
                                    ISelratiaUserGroupFactory selratiaUserGroupFactory,
                                    ISelratiaUserGroupRepository selratiaUserGroupRepository,
                                    IRecipePathBuilderPoco recipePathBuilderPoco,

@@ -61,7 +61,7 @@ namespace Selratia.Ui.ProductionAssessment.ViewModels;
 
 public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
 {
-    [NotNull] private readonly ISelratiaLogger logger;
+    [NotNull] private readonly IColibriLogger logger;
     [NotNull] private readonly IAssessmentRequestService assessmentRequestService;
     [NotNull] private readonly IAssessmentSettingsService assessmentSettingsService;
     [NotNull] private readonly IAssessmentProviderService assessmentProviderService;
@@ -125,7 +125,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
     [CanBeNull] private IAssessmentJobBase tempAssessmentJob;
     [CanBeNull] private string openingLink;
 
-    public ProductionAssessmentViewModel([NotNull] ISelratiaLogger logger,
+    public ProductionAssessmentViewModel([NotNull] IColibriLogger logger,
         WidgetCreationFactory widgetCreationFactory,
         RecipeIngredientUiModelGridOptionsProvider recipeIngredientIngredientUiModelGridOptionsProvider,
         IOpeningService openingService, ITargetOrSubstrateAveragingViewModelProvider targetOrSubstrateAveragingViewModelProvider,

@@ -12,7 +12,7 @@ namespace Selratia.Ui.TabMenu.Models
     /// </summary>
     public class ColorQualityTabModel : TabModel
     {
-        public ColorQualityTabModel(TabMenuViewModel parent, ISelratiaLoggerSingleton logger, ISelratiaDataContext dataContext)
+        public ColorQualityTabModel(TabMenuViewModel parent, IColibriLoggerSingleton logger, ISelratiaDataContext dataContext)
             : base(parent, logger)
         {
             DataContext = dataContext;

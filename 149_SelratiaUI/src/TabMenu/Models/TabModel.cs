@@ -15,7 +15,7 @@ namespace Selratia.Ui.TabMenu.Models
     /// </summary>
     public class TabModel : AdvancedNotifyingObject, IDisposable
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly TabMenuViewModel parent;
 
         private int index;
@@ -28,7 +28,7 @@ namespace Selratia.Ui.TabMenu.Models
 
         private Guid tabTypeOid;
 
-        public TabModel(TabMenuViewModel parent, ISelratiaLoggerSingleton logger)
+        public TabModel(TabMenuViewModel parent, IColibriLoggerSingleton logger)
         {
             SubMenuModels = new ImprovedObservableCollection<TabSubMenuModel>();
 

@@ -20,7 +20,7 @@ namespace Selratia.Ui.TabMenu.ViewModels
     /// </summary>
     public class TabMenuViewModel : SelratiaViewModel, IDisposable
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
 
         private List<TabModel> tabModels;
         private bool enableEditStyle;
@@ -36,7 +36,7 @@ namespace Selratia.Ui.TabMenu.ViewModels
         private RamphastosParameterCommand<int> removeSubMenuCommand;
         private RamphastosVoidCommand addSubMenuCommand;
 
-        public TabMenuViewModel(ISelratiaLoggerSingleton logger)
+        public TabMenuViewModel(IColibriLoggerSingleton logger)
         {
             this.logger = logger;
             // Property changes are raised explicitly with OnPropertyChanged rather than tracked

@@ -47,7 +47,7 @@ namespace Selratia.Ui.ThicknessDefinitionEditor.ViewModels;
 
 public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDisposable, IHasContextMenu
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IThicknessDefinitionFactory thicknessDefinitionFactory;
     private readonly IColorantSetPreviewCache colorantSetPreviewCache;
     private readonly IThicknessDefinitionRepository thicknessDefinitionRepository;
@@ -86,7 +86,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
     private ImprovedObservableCollection<MenuNode> contextMenuItems;
 
     public ThicknessDefinitionEditorBaseViewModel(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IThicknessDefinitionRepository thicknessDefinitionRepository,
         IColorantSetPreviewCache colorantSetPreviewCache,
         IAniloxRollerRepository aniloxRollerRepository,

@@ -12,10 +12,10 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment
     /// </summary>
     public class ExtendedOverWhiteAndBlackModelConverter
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter;
 
-        public ExtendedOverWhiteAndBlackModelConverter(ISelratiaLogger logger,
+        public ExtendedOverWhiteAndBlackModelConverter(IColibriLogger logger,
             IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter)
         {
             this.logger = logger;

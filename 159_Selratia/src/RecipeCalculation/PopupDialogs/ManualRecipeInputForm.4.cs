@@ -35,7 +35,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
     public partial class ManualRecipeInputForm : RootForm2
     {
         #region Log
-        private static readonly ISelratiaLogger Log = SelratiaLogger.CreateForCurrentClass();
+        private static readonly IColibriLogger Log = SelratiaLogger.CreateForCurrentClass();
         #endregion
 
         private void InitRadioGroupRecipeInput()

@@ -31,7 +31,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {
     public partial class AdvancedColorantSelectionControl : XtraUserControl
     {
-        private static readonly ISelratiaLogger Logger = ServiceLocator.ObjectFactory?.Create<ISelratiaLogger>();
+        private static readonly IColibriLogger Logger = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
         /// <summary>
         /// Bound only in InitializeComponent so the designer can build columns. At run time it is
         /// replaced through DataSource.

@@ -31,7 +31,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
   private readonly ISavePipeline<TEntity> saveHandler;
   private readonly ILoadPipeline<TEntity> loadHandler;
-  private readonly ISelratiaLoggerSingleton log;
+  private readonly IColibriLoggerSingleton log;
   private readonly IUserDbConnection userDbConnection;
 
   private readonly ISerializationService serializationService;
@@ -41,7 +41,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
   public EntityEf6Repository(
     ISavePipeline<TEntity> saveHandler,
     ILoadPipeline<TEntity> loadHandler,
-    ISelratiaLoggerSingleton log,
+    IColibriLoggerSingleton log,
     IUserDbConnection userDbConnection,
     ISerializationService serializationService)
   {

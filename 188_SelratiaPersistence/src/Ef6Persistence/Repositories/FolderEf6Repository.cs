@@ -35,7 +35,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
     public class FolderEf6Repository : Ef6RepositoryBase<Folder>, IFolderRepository
     {        
         private readonly StatusEf6Repository statusRepository;
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IUserDbConnection userDbConnection;
         private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
         private readonly ICustomPropertyService customPropertyService;
@@ -47,7 +47,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// </summary>
         protected readonly IList<Guid> InfiniteRecursionPreventionList;
 
-        public FolderEf6Repository(IEntityRepository<Folder, Guid> entityRepository, StatusEf6Repository statusRepository, ISelratiaLoggerSingleton logger, ICustomPropertyService customPropertyService, IUserDbConnection userDbConnection, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider, IExternalFolderApi externalFolderApi) : base(entityRepository)
+        public FolderEf6Repository(IEntityRepository<Folder, Guid> entityRepository, StatusEf6Repository statusRepository, IColibriLoggerSingleton logger, ICustomPropertyService customPropertyService, IUserDbConnection userDbConnection, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider, IExternalFolderApi externalFolderApi) : base(entityRepository)
         {            
             this.statusRepository = statusRepository;
             this.logger = logger;

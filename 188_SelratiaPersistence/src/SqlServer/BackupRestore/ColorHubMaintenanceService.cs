@@ -18,12 +18,12 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
     /// </summary>
     public class ColorHubMaintenanceService : IColorHubMaintenanceService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly ILocalSettingsWriteService localSettingsWriteService;
         private readonly IConcernHttpClient concernHttpClient;
         private readonly IUserState userState;
 
-        public ColorHubMaintenanceService(ISelratiaLoggerSingleton logger,
+        public ColorHubMaintenanceService(IColibriLoggerSingleton logger,
             ILocalSettingsWriteService localSettingsWriteService,
             IConcernHttpClient concernHttpClient,
             IUserState userState)

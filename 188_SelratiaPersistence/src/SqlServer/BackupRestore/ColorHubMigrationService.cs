@@ -20,7 +20,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
     /// </summary>
     public class ColorHubMigrationService : IColorHubMigrationService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly ILocalSettingsWriteService localSettingsWriteService;
         private readonly IConcernHttpClient concernHttpClient;
         private readonly IUserState userState;
@@ -32,7 +32,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         /// <param name="localSettingsWriteService">Service to write connection into for usage in the POS backend.</param>
         /// <param name="concernHttpClient">POS http client.</param>
         /// <param name="userState">User settings.</param>
-        public ColorHubMigrationService(ISelratiaLoggerSingleton logger, ILocalSettingsWriteService localSettingsWriteService, IConcernHttpClient concernHttpClient, IUserState userState)
+        public ColorHubMigrationService(IColibriLoggerSingleton logger, ILocalSettingsWriteService localSettingsWriteService, IConcernHttpClient concernHttpClient, IUserState userState)
         {
             this.logger = logger;
             this.localSettingsWriteService = localSettingsWriteService;

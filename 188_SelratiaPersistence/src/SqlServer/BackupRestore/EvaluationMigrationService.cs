@@ -20,7 +20,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
     /// </summary>
     public class EvaluationMigrationService : IEvaluationMigrationService
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly ILocalSettingsWriteService localSettingsWriteService;
         private readonly IConcernHttpClient concernHttpClient;
         private readonly IUserState userState;
@@ -32,7 +32,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         /// <param name="localSettingsWriteService">Service to write the connection into for usage in the Evaluation backend.</param>
         /// <param name="concernHttpClient">Evaluation http client.</param>
         /// <param name="userState">User settings.</param>
-        public EvaluationMigrationService(ISelratiaLoggerSingleton logger, ILocalSettingsWriteService localSettingsWriteService, IConcernHttpClient concernHttpClient, IUserState userState)
+        public EvaluationMigrationService(IColibriLoggerSingleton logger, ILocalSettingsWriteService localSettingsWriteService, IConcernHttpClient concernHttpClient, IUserState userState)
         {
             this.logger = logger;
             this.localSettingsWriteService = localSettingsWriteService;

@@ -12,9 +12,9 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
     /// </summary>
     public class SqlScriptReader
     {
-        private ISelratiaLogger logger;
+        private IColibriLogger logger;
 
-        public SqlScriptReader(ISelratiaLogger logger)
+        public SqlScriptReader(IColibriLogger logger)
         {
             this.logger = logger;
         }

@@ -13,14 +13,14 @@ namespace Selratia.Persistence.SqlServer.Legacy
     /// </remarks>
     public class ClassicWebApiTransaction : IClassicTransaction
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly ClassicRepositoryWebApiAccess classicRepositoryWebApiAccess;
         private bool committed;
         private bool rollBacked;
         public Guid Oid { get; private set; }
         public bool Began { get; private set; }
 
-        public ClassicWebApiTransaction(ClassicRepositoryWebApiAccess classicRepositoryWebApiAccess, ISelratiaLogger logger)
+        public ClassicWebApiTransaction(ClassicRepositoryWebApiAccess classicRepositoryWebApiAccess, IColibriLogger logger)
         {
             Check.ArgumentNullCheck(classicRepositoryWebApiAccess, nameof(classicRepositoryWebApiAccess), ".ctor");
             this.classicRepositoryWebApiAccess = classicRepositoryWebApiAccess;

@@ -33,7 +33,7 @@ namespace Selratia.Persistence.SqlServer.Legacy
         /// If ServiceLocator isn't configured (e.g. in tests), returns null
         /// and logging is skipped — the application keeps working.
         /// </summary>
-        private static ISelratiaLogger Log =>
+        private static IColibriLogger Log =>
             ServiceLocator.ObjectFactory?.CreateLogger(typeof(SqlHelper));
 
         /// <summary>

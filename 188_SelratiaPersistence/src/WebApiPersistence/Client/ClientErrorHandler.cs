@@ -12,13 +12,13 @@ namespace Selratia.Persistence.WebApiPersistence.Client
     public class ClientErrorHandler<TEntity> : IClientErrorHandler<TEntity>
         where TEntity : ITrackable
     {
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         
         /// <summary>
         /// constructor
         /// </summary>
         /// <param name="log"></param>
-        public ClientErrorHandler(ISelratiaLoggerSingleton log)
+        public ClientErrorHandler(IColibriLoggerSingleton log)
         {
             this.log = log;
         }

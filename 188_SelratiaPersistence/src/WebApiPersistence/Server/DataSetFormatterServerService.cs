@@ -21,12 +21,12 @@ namespace Selratia.Persistence.WebApiPersistence.Server
         /// DataSet, so later requests may send either.
         /// </summary>
         private readonly IDictionary<string, DataSet> dataSetCache;
-        private readonly ISelratiaLoggerSingleton log;
+        private readonly IColibriLoggerSingleton log;
         private readonly IBase91Compressor base91Compressor;
 
         public DataSetFormatterServerService(
             IConfigurationManager configManager,
-            ISelratiaLoggerSingleton log,
+            IColibriLoggerSingleton log,
             IBase91Compressor base91Compressor)
             : base(configManager)
         {

@@ -417,7 +417,7 @@ namespace Selratia.Data.DataBrowser
                 // principal is set.
                 if (userState.Principal != null)
                 {
-                    var defaultGroupOid = userState.GetFolderAccessDefaultGroupOid (ServiceLocator.ObjectFactory.Create<ISelratiaLogger> ());
+                    var defaultGroupOid = userState.GetFolderAccessDefaultGroupOid (ServiceLocator.ObjectFactory.Create<IColibriLogger> ());
 
                     var groupName = GroupNameExtensions.GetGroupName (
                         ServiceLocator.ObjectFactory.Create<ISelratiaUserGroupCache> (), defaultGroupOid, CancellationToken.None);

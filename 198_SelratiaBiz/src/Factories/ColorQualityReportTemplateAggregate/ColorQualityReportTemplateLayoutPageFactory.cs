@@ -13,12 +13,12 @@ namespace Selratia.Biz.Factories.ColorQualityReportTemplateAggregate;
 /// This is a factory class to build the initial report template build page (incl. ReportTemplateGridsterItem's) of a "Color quality report".
 /// </summary>
 public class ColorQualityReportTemplateLayoutPageFactory:IColorQualityReportTemplateLayoutPageFactory {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
 
     /// <summary>
     /// The logger is used only for the warning about an empty allowed list.
     /// </summary>
-    public ColorQualityReportTemplateLayoutPageFactory(ISelratiaLoggerSingleton log) {
+    public ColorQualityReportTemplateLayoutPageFactory(IColibriLoggerSingleton log) {
         this.log = log;
     }
         

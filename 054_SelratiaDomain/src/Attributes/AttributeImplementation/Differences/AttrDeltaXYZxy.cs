@@ -17,7 +17,7 @@ public class AttrDeltaXYZxy : AttributeCore<IDeltaXYZxyResult>, IJobMeasEvalAttr
 {
     #region Fields
 
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
 
     private readonly IColorDifferenceCalculator colorDifferenceCalculator;
 
@@ -29,7 +29,7 @@ public class AttrDeltaXYZxy : AttributeCore<IDeltaXYZxyResult>, IJobMeasEvalAttr
 
     public AttrDeltaXYZxy(
         IColorDifferenceCalculator colorDifferenceCalculator,
-        ISelratiaLogger log)
+        IColibriLogger log)
     {
         this.colorDifferenceCalculator = colorDifferenceCalculator;
         this.log = log;

@@ -10,14 +10,14 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Differences;
 /// </summary>
 public class AttrWeightedDeltaCh : LimitAttribute<AttrResultCompoundDouble>, IJobMeasEvalAttr
 {
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
 
     private AttrDeltaCh? attrDeltaCh;
 
     private AttrJobMeasMetaDataCmykPrint? attrJobMeasMetaDataCmykPrint;
 
 
-    public AttrWeightedDeltaCh(ISelratiaLogger log)
+    public AttrWeightedDeltaCh(IColibriLogger log)
     {
         this.log = log;
     }

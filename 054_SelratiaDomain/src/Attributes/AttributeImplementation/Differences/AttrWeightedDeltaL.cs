@@ -10,13 +10,13 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Differences;
 /// </summary>
 public class AttrWeightedDeltaL : LimitAttribute<AttrResultCompoundDouble>, IJobMeasEvalAttr
 {
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
 
     private AttrDeltaL? attrDeltaL;
 
     private AttrJobMeasMetaDataCmykPrint? attrJobMeasMetaDataCmykPrint;
 
-    public AttrWeightedDeltaL(ISelratiaLogger log)
+    public AttrWeightedDeltaL(IColibriLogger log)
     {
         this.log = log;
     }

@@ -12,9 +12,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.DotGain;
 public class AttrTargetSctv : AttrWithParameters<double, ParameterSctv>, IJobMeasEvalAttr
 {
     AttrTargetContext? attrTargetContext;
-    readonly ISelratiaLogger logger;
+    readonly IColibriLogger logger;
 
-    public AttrTargetSctv(ISelratiaLogger logger)
+    public AttrTargetSctv(IColibriLogger logger)
     {
         this.logger = logger;
     }

@@ -90,7 +90,7 @@ public class TargetViewDataSource :
     private readonly IColorQualityService colorQualityService;
     private readonly ILimitHullService limitHullService;
     private readonly ToneValueChartService toneValueChartService;
-    protected readonly ISelratiaLoggerSingleton Logger;
+    protected readonly IColibriLoggerSingleton Logger;
     private readonly IPropertyTypeService propertyTypeService;
     private readonly object conditionUpdateLock = new object();
     private JobMeasurement targetMeasurement;
@@ -111,7 +111,7 @@ public class TargetViewDataSource :
         IColorQualityService colorQualityService,
         ILimitHullService limitHullService,
         ToneValueChartService toneValueChartService,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IPropertyTypeService propertyTypeService) {
         this.colorQualityService = colorQualityService;
         this.limitHullService = limitHullService;

@@ -33,7 +33,7 @@ namespace Selratia.Domain.DataContext.ColorQualityDataContext.DataSource
     {
         #region private fields
 
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IJobSubstrateFactory jobSubstrateFactory;
         private readonly CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
         private readonly IColorantSetWithoutCalibrationSamplesCache colorantSetWithoutCalibrationSamplesCache;
@@ -55,7 +55,7 @@ namespace Selratia.Domain.DataContext.ColorQualityDataContext.DataSource
             ILimitHullService limitHullService,
             IJobSubstrateFactory jobSubstrateFactory,
             ToneValueChartService toneValueChartService, 
-            ISelratiaLoggerSingleton logger, 
+            IColibriLoggerSingleton logger, 
             IPropertyTypeService propertyTypeService,
             IColorantSetWithoutCalibrationSamplesCache colorantSetWithoutCalibrationSamplesCache)
             : base(colorQualityService, limitHullService, toneValueChartService, logger, propertyTypeService)

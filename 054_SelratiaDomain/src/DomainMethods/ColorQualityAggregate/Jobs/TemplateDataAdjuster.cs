@@ -6,11 +6,11 @@ namespace Selratia.Domain.DomainMethods.ColorQualityAggregate.Jobs;
 
 public class TemplateDataAdjuster
 {
-	private readonly ISelratiaLoggerSingleton       logger;
+	private readonly IColibriLoggerSingleton       logger;
 	private readonly IJobLimitTemplateFactory      jobLimitTemplateFactory;
 	private readonly IJobLimitValueTemplateFactory jobLimitValueTemplateFactory;
 
-	public TemplateDataAdjuster(ISelratiaLoggerSingleton logger, IJobLimitTemplateFactory jobLimitTemplateFactory, IJobLimitValueTemplateFactory jobLimitValueTemplateFactory)
+	public TemplateDataAdjuster(IColibriLoggerSingleton logger, IJobLimitTemplateFactory jobLimitTemplateFactory, IJobLimitValueTemplateFactory jobLimitValueTemplateFactory)
 	{
 		this.logger                     = logger;
 		this.jobLimitTemplateFactory    = jobLimitTemplateFactory;

@@ -9,11 +9,11 @@ public class SelveraIngredientExtraFactory
 {
 	#region Fields
 	private IColorCoordinateCalculator colorCoordinateCalculator;
-	private ISelratiaLogger logger;
+	private IColibriLogger logger;
 	#endregion Fields Complete
 
 	#region Construction
-	public SelveraIngredientExtraFactory(IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaLogger logger)
+	public SelveraIngredientExtraFactory(IColorCoordinateCalculator colorCoordinateCalculator, IColibriLogger logger)
 	{
 		this.colorCoordinateCalculator = colorCoordinateCalculator;
 		this.logger = logger;

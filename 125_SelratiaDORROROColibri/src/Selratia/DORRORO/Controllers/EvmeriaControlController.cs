@@ -26,13 +26,13 @@ public class EvmeriaControlController : ControllerBase, IEvmeriaControlControlle
     private readonly IEvmeriaControlPutAniloxRollerRequestHandler evmeriaControlPutAniloxRollerRequestHandler;
     private readonly IEvmeriaControlMetaDataRequestHandler evmeriaControlMetaDataRequestHandler;
     private readonly IEvmeriaControlCorrectRecipeRequestHandler evmeriaControlCorrectRecipeRequestHandler;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly ILoginStateController loginStateController;
     private readonly ISerializationService serializationService;
     private readonly ICxF3StreamReader cxF3StreamReader;
 
     public EvmeriaControlController(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IEvmeriaControlCorrectRecipeRequestHandler evmeriaControlCorrectRecipeRequestHandler,
         IEvmeriaControlMetaDataRequestHandler evmeriaControlMetaDataRequestHandler,
         IEvmeriaControlPutAniloxRollerRequestHandler evmeriaControlPutAniloxRollerRequestHandler,

@@ -11,7 +11,7 @@ namespace Selratia.Services.ImportExport.Jb5.V8
         /// </summary>
         public int NumberOfOtherSamples { get; private set; } = -1;
 
-        public Jb5V81MasterSampleToSampleTransition(ISelratiaLoggerSingleton log) : base(log)
+        public Jb5V81MasterSampleToSampleTransition(IColibriLoggerSingleton log) : base(log)
         {
         }
 

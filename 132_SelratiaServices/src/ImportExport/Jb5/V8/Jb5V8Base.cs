@@ -8,12 +8,12 @@ namespace Selratia.Services.ImportExport.Jb5.V8
 {
     public abstract class Jb5V8Base
     {
-        protected readonly ISelratiaLoggerSingleton Log;
+        protected readonly IColibriLoggerSingleton Log;
         protected const int UnknownIndex = -1;
 
         public abstract void Serialize(TextWriter file);
 
-        protected Jb5V8Base(ISelratiaLoggerSingleton log)
+        protected Jb5V8Base(IColibriLoggerSingleton log)
         {
             this.Log = log;
         }

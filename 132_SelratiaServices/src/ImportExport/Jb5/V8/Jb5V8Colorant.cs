@@ -37,7 +37,7 @@ namespace Selratia.Services.ImportExport.Jb5.V8
             index += 4;
         }
 
-        public Jb5V8Colorant(ISelratiaLoggerSingleton log) : base(log)
+        public Jb5V8Colorant(IColibriLoggerSingleton log) : base(log)
         {
         }
 

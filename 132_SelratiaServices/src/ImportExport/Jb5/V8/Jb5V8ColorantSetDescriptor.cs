@@ -12,7 +12,7 @@ namespace Selratia.Services.ImportExport.Jb5.V8
     {
         private int numberOfCorrespondingColorants;
 
-        public Jb5V8ColorantSetDescriptor(ISelratiaLoggerSingleton log) : base(log)
+        public Jb5V8ColorantSetDescriptor(IColibriLoggerSingleton log) : base(log)
         {
         }
 

@@ -24,7 +24,7 @@ namespace Selratia.Services.ImportExport.Jb5.V8
         /// Every section and list starts empty; the parser fills them in place because the fields
         /// are readonly.
         /// </summary>
-        public Jb5V8Descriptor(ISelratiaLoggerSingleton log, string jobName)
+        public Jb5V8Descriptor(IColibriLoggerSingleton log, string jobName)
         {
             Header = new Jb5V8Header(log);
             V81MasterSampleToSampleTransition = new Jb5V81MasterSampleToSampleTransition(log);

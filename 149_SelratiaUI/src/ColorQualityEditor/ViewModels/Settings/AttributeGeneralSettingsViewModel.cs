@@ -27,7 +27,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings;
 
 public class AttributeGeneralSettingsViewModel : SelratiaViewModel, IModalSubmitDialogViewModel
 {
-    private readonly ISelratiaLoggerSingleton log;
+    private readonly IColibriLoggerSingleton log;
 
     private JobVisibilitySettings jobVisibilitySettings;
     private JobAttributeSettings jobAttributeSettings;
@@ -42,7 +42,7 @@ public class AttributeGeneralSettingsViewModel : SelratiaViewModel, IModalSubmit
     private ImprovedObservableCollection<AttributeType> parameterAttributeTypeOptions;
     private Guid? selectedParameterAttributeTypeOption;
 
-    public AttributeGeneralSettingsViewModel(ISelratiaLoggerSingleton log, IJobAttributeConfigurationFactory jobAttributeConfigurationFactory, AttributeParameterViewModelFactory attributeParameterViewModelFactory, ISelratiaStatusPoco selratiaStatusPoco)
+    public AttributeGeneralSettingsViewModel(IColibriLoggerSingleton log, IJobAttributeConfigurationFactory jobAttributeConfigurationFactory, AttributeParameterViewModelFactory attributeParameterViewModelFactory, ISelratiaStatusPoco selratiaStatusPoco)
     {
         this.log = log;
         this.jobAttributeConfigurationFactory = jobAttributeConfigurationFactory;

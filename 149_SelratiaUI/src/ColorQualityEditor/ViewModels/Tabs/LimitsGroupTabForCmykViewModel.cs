@@ -30,7 +30,7 @@ public class LimitsGroupTabForCmykViewModel : LimitsGroupTabViewModel
         ILimitIdentifierService limitIdentifierService,
         LimitsDetailsViewModel limitsDetailsViewModel,
         IColorQualityService colorQualityService,
-        ISelratiaLogger logger, IJobLimitFactory jobLimitFactory, IWhiteLabelService whiteLabelService,
+        IColibriLogger logger, IJobLimitFactory jobLimitFactory, IWhiteLabelService whiteLabelService,
         INumberToLetterConverter numberToLetterConverter,
         ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider) :
         base(limitCreationViewModel, limitsDetailsViewModel, logger, jobLimitFactory, whiteLabelService)

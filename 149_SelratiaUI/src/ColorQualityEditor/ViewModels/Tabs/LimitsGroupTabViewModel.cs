@@ -28,7 +28,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs
     public abstract class LimitsGroupTabViewModel : SelratiaViewModel, ILimitTabViewModel, IDisposable
     {
         private readonly LimitCreationViewModel limitCreationViewModel;
-        protected readonly ISelratiaLogger Logger;
+        protected readonly IColibriLogger Logger;
         private readonly IJobLimitFactory jobLimitFactory;
         private readonly IWhiteLabelService whiteLabelService;
 
@@ -46,7 +46,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs
         protected LimitsGroupTabViewModel(
             LimitCreationViewModel limitCreationViewModel,
             LimitsDetailsViewModel limitsDetailsViewModel,
-            ISelratiaLogger logger,
+            IColibriLogger logger,
             IJobLimitFactory jobLimitFactory,
             IWhiteLabelService whiteLabelService)
         {

@@ -19,14 +19,14 @@ public class LimitsTabsViewModel : SelratiaViewModel, IDisposable
 {
     private readonly IObjectFactory objectFactory;
 
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
 
     private JobType jobTypeUsedToGenerateTabs;
     private List<LimitTabModel> limitTabModels;
     private List<ILimitTabViewModel> tabsViewModels;
     private ILimitTabViewModel limitTabViewModel;
 
-    public LimitsTabsViewModel(IObjectFactory objectFactory, ISelratiaLoggerSingleton logger)
+    public LimitsTabsViewModel(IObjectFactory objectFactory, IColibriLoggerSingleton logger)
     {
         this.objectFactory = objectFactory;
         this.logger = logger;

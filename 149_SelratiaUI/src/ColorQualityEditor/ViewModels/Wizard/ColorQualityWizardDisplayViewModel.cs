@@ -29,7 +29,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
 /// </summary>
 public class ColorQualityWizardDisplayViewModel : SelratiaViewModel, IColorQualityWizardStep
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IJobSettingsFactory jobSettingsFactory;
     private readonly UiJobSettingsFactory uiJobSettingsFactory;
 
@@ -48,7 +48,7 @@ public class ColorQualityWizardDisplayViewModel : SelratiaViewModel, IColorQuali
     private readonly object enterExitValidLocker = new object();
 
     public ColorQualityWizardDisplayViewModel(UiJobSettingsFactory uiJobSettingsFactory,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IJobSettingsFactory jobSettingsFactory,
         IWhiteLabelService whiteLabelService,
         IFakeColorQualityService fakeColorQualityService,

@@ -37,7 +37,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
 {
     public ColorQualityWizardJobInformationViewModel(
         CustomPropertiesViewModelFactory newCustomPropertiesViewModelFactory,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         ILibraryUiService libraryUiService,
         IDataBrowserBizService dataBrowserBizService,
         IColorQualityUiValidationService colorQualityUiValidationService,
@@ -159,7 +159,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
         }
     }
 
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IDataBrowserBizService dataBrowserBizService;
     private readonly ILibraryUiService libraryUiService;
     private readonly IColorQualityUiValidationService colorQualityUiValidationService;

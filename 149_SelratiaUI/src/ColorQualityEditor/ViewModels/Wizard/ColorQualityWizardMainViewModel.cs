@@ -61,7 +61,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
 {
     public const string Route = "colorqualitywizard";
     private readonly IObjectFactory objectFactory;
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly IWhiteLabelService whiteLabelService;
     private readonly IColorQualityUiService colorQualityUiService;
     private readonly OpenColorQualityCommand openColorQualityCommand;
@@ -91,7 +91,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         return $"main/{Route}/{colorQualityOid}";
     }
 
-    public ColorQualityWizardMainViewModel(IObjectFactory objectFactory, ISelratiaLogger logger, OpenColorQualityCommand openColorQualityCommand, IWhiteLabelService whiteLabelService, IColorQualityUiService colorQualityUiService, OpenColorQualityTemplateCommand openColorQualityTemplateCommand, SaveColorQualityJobAsTemplateCommand saveColorQualityJobAsTemplateCommand, IUserState userState)
+    public ColorQualityWizardMainViewModel(IObjectFactory objectFactory, IColibriLogger logger, OpenColorQualityCommand openColorQualityCommand, IWhiteLabelService whiteLabelService, IColorQualityUiService colorQualityUiService, OpenColorQualityTemplateCommand openColorQualityTemplateCommand, SaveColorQualityJobAsTemplateCommand saveColorQualityJobAsTemplateCommand, IUserState userState)
     {
         WatchPropertyChanges = false;
 

@@ -25,12 +25,12 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
 {
     public class UiJobSettingsFactory
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
         private readonly IObjectFactory objectFactory;
         private readonly IColorQualityDataContextFactory colorQualityDataContextFactory;
         private readonly IJobLayoutSettingsFactory jobLayoutSettingsFactory;
 
-	    public UiJobSettingsFactory(IObjectFactory objectFactory, ISelratiaLoggerSingleton logger, IColorQualityDataContextFactory colorQualityDataContextFactory, IJobLayoutSettingsFactory jobLayoutSettingsFactory)
+	    public UiJobSettingsFactory(IObjectFactory objectFactory, IColibriLoggerSingleton logger, IColorQualityDataContextFactory colorQualityDataContextFactory, IJobLayoutSettingsFactory jobLayoutSettingsFactory)
         {
             this.objectFactory = objectFactory;
             this.logger = logger;

@@ -28,7 +28,7 @@ namespace Selratia.Ui.ConversionTools.ClassicBrandConversion.ViewModels;
 /// </summary>
 public class ClassicBrandConversionViewModel : SelratiaViewModel, IDisposable
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly ILibraryUiService libraryUiService;
     private readonly IDataBrowserBizService dataBrowserBizService;
     private readonly ClassicBrandConversionUiService classicBrandConversionUiService;
@@ -50,7 +50,7 @@ public class ClassicBrandConversionViewModel : SelratiaViewModel, IDisposable
     private bool isConverting;
     private bool dryRunActive;
 
-    public ClassicBrandConversionViewModel(ISelratiaLogger logger,
+    public ClassicBrandConversionViewModel(IColibriLogger logger,
         ILibraryUiService libraryUiService,
         IDataBrowserBizService dataBrowserBizService,
         LogViewModel myLogViewModel,

@@ -23,7 +23,7 @@ public class ConversionInitializeHelper : IConversionInitializeHelper
 
     public ConversionInitializeHelper(IObjectFactory objectFactory, IAppType appType)
     {
-        isSelratiaRichClient = appType.IsSelratia;
+        isSelratiaRichClient = appType.IsColibri;
 
         qcJobConversionViewModelCommand = objectFactory.Create<QcJobConversionViewModelCommand>();
 

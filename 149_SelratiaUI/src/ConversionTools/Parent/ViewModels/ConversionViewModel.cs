@@ -17,7 +17,7 @@ namespace Selratia.Ui.ConversionTools.Parent.ViewModels;
 [RamphastosRouting(Route)]
 public class ConversionViewModel : SelratiaViewModel, Selratia.Ui.Modal.IModalStackProvider, IRouting, Selratia.Domain.Interfaces.Ui.IWindowName
 {
-    private readonly ISelratiaLogger log;
+    private readonly IColibriLogger log;
     private readonly IConversionInitializeHelper conversionInitializeHelper;
     private const string Route = "migrationtools";
     private ModalStackViewModel modalStackViewModel;
@@ -26,7 +26,7 @@ public class ConversionViewModel : SelratiaViewModel, Selratia.Ui.Modal.IModalSt
     private TitleViewModel titleViewModel;
     private SelratiaViewModel conversionTool;
 
-    public ConversionViewModel(IConversionInitializeHelper conversionInitializeHelper, ModalStackViewModel m, TitleViewModel t, ISelratiaLogger log)
+    public ConversionViewModel(IConversionInitializeHelper conversionInitializeHelper, ModalStackViewModel m, TitleViewModel t, IColibriLogger log)
     {
         this.WatchPropertyChanges = true;
         this.log = log;

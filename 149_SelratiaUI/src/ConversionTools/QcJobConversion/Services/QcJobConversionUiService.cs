@@ -33,7 +33,7 @@ namespace Selratia.Ui.ConversionTools.QcJobConversion.Services;
 public class QcJobConversionUiService
 {
     private readonly IJobRepository jobRepository;
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IClassicQcJobToColorQualityConverter classicQcJobToColorQualityConverter;
     private readonly IColorQualityRepository colorQualityRepository;
     private readonly IPropertyTypeService propertyTypeService;
@@ -45,7 +45,7 @@ public class QcJobConversionUiService
     public QcJobConversionUiService(
         IJobRepository jobRepository,
         IClassicQcJobToColorQualityConverter classicQcJobToColorQualityConverter,
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         IColorQualityRepository colorQualityRepository,
         IColorQualityService colorQualityService,
         IPropertyTypeService propertyTypeService,

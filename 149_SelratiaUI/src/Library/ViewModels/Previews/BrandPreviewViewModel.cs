@@ -17,11 +17,11 @@ namespace Selratia.Ui.Library.ViewModels.Previews;
 public class BrandPreviewViewModel : RamphastosViewModel
 {
     private readonly IBrandAndDesignService brandAndDesignService;
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
 
     public BrandPreviewViewModel(
         IBrandAndDesignService brandAndDesignService,
-        ISelratiaLogger logger,
+        IColibriLogger logger,
         Carousel3DViewModel carousel3DViewModel)
     {
         this.brandAndDesignService = brandAndDesignService;

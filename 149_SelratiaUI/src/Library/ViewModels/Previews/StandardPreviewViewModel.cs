@@ -33,7 +33,7 @@ public class StandardPreviewViewModel
 {
     readonly IColorCoordinateCalculator colorColorCoordinateCalculator;
     readonly ISubstrateRepository substrateRepository;
-    readonly ISelratiaLogger logger;
+    readonly IColibriLogger logger;
     readonly SampleCxF3ExportStreamCommand sampleCxF3ExportStreamCommand;
     readonly SpectrumFromAbstractSamplesSource spectrumChartDataSource;
     readonly ISampleService sampleService;
@@ -51,7 +51,7 @@ public class StandardPreviewViewModel
         SpectrumFromAbstractSamplesSource spChartDataSource,
         SpectrumChartViewModel spectrumChartViewModel,
         ISelratiaStatusPoco selratiaStatusPoco,
-        ISelratiaLogger logger,
+        IColibriLogger logger,
         SampleCxF3ExportStreamCommand sampleCxF3ExportStreamCommand,
         IUserState userState,
         ISampleService sampleService,

@@ -27,7 +27,7 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch;
 /// </summary>
 public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly ISearchBizService searchBizService;
     private ColorPickerViewModel specificColorPickerViewModel;
     private CustomPropertiesViewModel specificCustomPropertiesViewModel;
@@ -68,7 +68,7 @@ public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
     private DateTime? creationDateStart;
     private DateTime? creationDateEnd;
 
-    public BrandAdvancedSearchViewModel(ISelratiaLogger logger, ColorPickerViewModel c, CustomPropertiesViewModel p, ISearchBizService searchBizService)
+    public BrandAdvancedSearchViewModel(IColibriLogger logger, ColorPickerViewModel c, CustomPropertiesViewModel p, ISearchBizService searchBizService)
     {
         this.logger = logger;
         WatchPropertyChanges = false;

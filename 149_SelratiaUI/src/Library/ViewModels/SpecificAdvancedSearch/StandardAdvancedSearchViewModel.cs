@@ -30,7 +30,7 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch;
 
 public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly ISearchBizService searchBizService;
     private readonly INewMasterStandardFromMeasurementCommand newStandardCommand;
     private readonly INewMasterStandardFromTemplateFromMeasurementCommand newStandardFromTemplateCommand;
@@ -55,7 +55,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
     }
 
     public StandardAdvancedSearchViewModel(
-        ISelratiaLogger logger,
+        IColibriLogger logger,
         ColorPickerViewModel c,
         CustomPropertiesViewModel p,
         ISearchBizService searchBizService,

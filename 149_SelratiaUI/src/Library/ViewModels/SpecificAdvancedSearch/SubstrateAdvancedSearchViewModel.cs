@@ -23,7 +23,7 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch
 {
     public class SubstrateAdvancedSearchViewModel : SelratiaViewModel, IDisposable
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly ISearchBizService searchBizService;
 
         private Func<SubstrateAdvancedSearchModel, Task<bool>> onSearchDelegate;
@@ -42,7 +42,7 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch
         private readonly List<SpecificAdvancedSearchItem> allStatusValues = new();
         private readonly List<SpecificAdvancedSearchCustomPropertySearchItem> customProperties = new();
 
-        public SubstrateAdvancedSearchViewModel(ISelratiaLogger logger, ColorPickerViewModel c, CustomPropertiesViewModel p, ISearchBizService searchBizService)
+        public SubstrateAdvancedSearchViewModel(IColibriLogger logger, ColorPickerViewModel c, CustomPropertiesViewModel p, ISearchBizService searchBizService)
         {
             this.logger = logger;
             // Turned off before the child view models and properties are assigned.

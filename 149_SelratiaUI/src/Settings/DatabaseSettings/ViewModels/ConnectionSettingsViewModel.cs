@@ -194,7 +194,7 @@ public class ConnectionSettingsViewModel : ColibriViewModel, IModalDialogViewMod
 
     private void CloseWindow()
     {
-        ColibriThreading.CorrectDispatcher.Invoke(() => WindowModel.Close());
+        SelratiaThreading.CorrectDispatcher.Invoke(() => WindowModel.Close());
     }
 
     public void Cancel()

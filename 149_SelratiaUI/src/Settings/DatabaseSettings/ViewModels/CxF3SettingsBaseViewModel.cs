@@ -16,14 +16,14 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
     /// </summary>
     public class CxF3SettingsBaseViewModel : SelratiaViewModel, IDisposable
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly ISelratiaStatusPoco selratiaStatusPoco;
         private CxF3ExportSettings cxF3ExportSettings;
         private string settingsTitle;
 
         public CxF3SettingsBaseViewModel(IObjectFactory objectFactory)
         {
-            this.logger = objectFactory.Create<ISelratiaLogger>();
+            this.logger = objectFactory.Create<IColibriLogger>();
             this.selratiaStatusPoco = objectFactory.Create<ISelratiaStatusPoco>();
 
             IWhiteLabelService whiteLabelService = objectFactory.Create<IWhiteLabelService>();

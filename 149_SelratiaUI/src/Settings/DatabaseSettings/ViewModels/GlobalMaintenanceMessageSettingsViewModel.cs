@@ -17,12 +17,12 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
     /// </summary>
     public class GlobalMaintenanceMessageSettingsViewModel : SelratiaViewModel
     {
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly ISettingsRepository settingsRepository;
         private bool active;
         private string message;
 
-        public GlobalMaintenanceMessageSettingsViewModel(ISelratiaLogger logger, ISettingsRepository settingsRepository)
+        public GlobalMaintenanceMessageSettingsViewModel(IColibriLogger logger, ISettingsRepository settingsRepository)
         {
             this.logger = logger;
             this.settingsRepository = settingsRepository;

@@ -22,7 +22,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
     /// </summary>
     public class ReadonlyFormulationViewModel : SelratiaViewModel
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
 
         private GenericGridViewModel<IngredientUiModel<JobRecipeIngredient>> recipeIngredientOnlyPhysicalGridViewModel;
         private GenericGridViewModel<IngredientUiModel<JobRecipeIngredient>> recipeIngredientNoBatchCorrectionGridViewModel;
@@ -38,7 +38,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
         /// </summary>
         readonly SemaphoreSlimExtended semaphoreSlim = new SemaphoreSlimExtended();
 
-        public ReadonlyFormulationViewModel(ISelratiaLoggerSingleton logger, JobRecipeIngredientUiModelGridOptionsProvider recipeIngredientUiModelGridOptionsProvider)
+        public ReadonlyFormulationViewModel(IColibriLoggerSingleton logger, JobRecipeIngredientUiModelGridOptionsProvider recipeIngredientUiModelGridOptionsProvider)
         {
             this.logger = logger;
             WatchPropertyChanges = false;

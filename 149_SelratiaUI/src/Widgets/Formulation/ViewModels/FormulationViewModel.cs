@@ -25,7 +25,7 @@ namespace Selratia.Ui.Widgets.Formulation.ViewModels
 	/// </summary>
 	public class FormulationViewModel : SelratiaViewModel
 	{
-		private readonly ISelratiaLoggerSingleton logger;
+		private readonly IColibriLoggerSingleton logger;
 		private readonly IViscosityService viscosityService;
 		private readonly IObjectFactory objectFactory;
 		private readonly IProgress<ProgressInformation> progress;
@@ -67,7 +67,7 @@ namespace Selratia.Ui.Widgets.Formulation.ViewModels
 		private bool showIngredientBinderConc;
 
 		public FormulationViewModel(
-			ISelratiaLoggerSingleton logger,
+			IColibriLoggerSingleton logger,
 			IViscosityService viscosityService,
 			IObjectFactory objectFactory)
 		{

@@ -37,7 +37,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
         IModalMeasurementsAssignedDialogViewModel, IModalDialogViewModel, IDisposable
     {
         // Services
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
         private readonly IUserState userState;
         private readonly IObjectFactory objectFactory;
         private readonly IColorCoordinateCalculator colorCoordinateCalculator;
@@ -86,7 +86,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
 
         public AveragingMeasurementAssignmentViewModel(IObjectFactory objectFactory,
             IUserState userState,
-            ISelratiaLogger logger,
+            IColibriLogger logger,
             IColorCoordinateCalculator colorCoordinateCalculator,
             IWhiteLabelService whiteLabelService)
         {

@@ -16,7 +16,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
         private readonly IColorDifferenceCalculator colorDifferenceCalculator;
 
         public JobMeasurementMeasurementAssignmentViewModel(
-            ISelratiaLogger logger,
+            IColibriLogger logger,
             ISelratiaStatusPoco selratiaStatusPoco,
             IColorCoordinateCalculator colorCoordinateCalculator,
             IColorDifferenceCalculator colorDifferenceCalculator,

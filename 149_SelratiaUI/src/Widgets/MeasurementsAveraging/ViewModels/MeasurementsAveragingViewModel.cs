@@ -24,7 +24,7 @@ namespace Selratia.Ui.Widgets.MeasurementsAveraging.ViewModels;
 /// </summary>
 public class MeasurementsAveragingViewModel : SelratiaViewModel, IDisposable
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private readonly SingleMeasurementAssignmentViewModel singleMeasurementAssignmentViewModel;
     private readonly SequentialMeasurementsAveragingAssignmentViewModel sequentialMeasurementsAveragingAssignmentViewModel;
     private readonly AllOverWhiteFirstMeasurementsAveragingAssignmentViewModel allOverWhiteFirstMeasurementsAveragingAssignmentViewModel;
@@ -39,7 +39,7 @@ public class MeasurementsAveragingViewModel : SelratiaViewModel, IDisposable
     private MeasurementsAveragingAssignmentViewModel measurementsAveragingAssignmentViewModel;
     private readonly List<ISingleMeasurementModel> singleMeasurementModels = new List<ISingleMeasurementModel>();
 
-    public MeasurementsAveragingViewModel(ISelratiaLogger logger,
+    public MeasurementsAveragingViewModel(IColibriLogger logger,
                                           SingleMeasurementAssignmentViewModel singleMeasurementAssignmentViewModel,
                                           SequentialMeasurementsAveragingAssignmentViewModel
                                               sequentialMeasurementsAveragingAssignmentViewModel,

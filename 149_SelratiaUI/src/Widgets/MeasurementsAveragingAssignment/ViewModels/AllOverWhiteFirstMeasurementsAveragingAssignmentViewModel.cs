@@ -9,7 +9,7 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
 {
     public class AllOverWhiteFirstMeasurementsAveragingAssignmentViewModel : MeasurementsAveragingAssignmentViewModel
     {
-        public AllOverWhiteFirstMeasurementsAveragingAssignmentViewModel(ISelratiaLogger logger, IWhiteLabelService whiteLabelService, IColorCoordinateCalculator colorCoordinateCalculator, MeasurementModelAverageCalculator measurementModelAverageCalculator) : base(logger, whiteLabelService, colorCoordinateCalculator, measurementModelAverageCalculator)
+        public AllOverWhiteFirstMeasurementsAveragingAssignmentViewModel(IColibriLogger logger, IWhiteLabelService whiteLabelService, IColorCoordinateCalculator colorCoordinateCalculator, MeasurementModelAverageCalculator measurementModelAverageCalculator) : base(logger, whiteLabelService, colorCoordinateCalculator, measurementModelAverageCalculator)
         {
         }
 

@@ -28,7 +28,7 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
     {
         #region contructor
 
-        private readonly ISelratiaLogger logger;
+        private readonly IColibriLogger logger;
 
         private readonly IWhiteLabelService whiteLabelService;
         
@@ -56,7 +56,7 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
 
         private bool showRemoveMeasurementSlotButton = true;
         
-        protected MeasurementsAveragingAssignmentViewModel(ISelratiaLogger logger, 
+        protected MeasurementsAveragingAssignmentViewModel(IColibriLogger logger, 
                                      IWhiteLabelService whiteLabelService,
                                      IColorCoordinateCalculator colorCoordinateCalculator,
                                      MeasurementModelAverageCalculator measurementModelAverageCalculator)

@@ -15,7 +15,7 @@ public class SequentialMeasurementsAveragingAssignmentViewModel : MeasurementsAv
 {
     #region constructor
 
-    public SequentialMeasurementsAveragingAssignmentViewModel(ISelratiaLogger logger, IWhiteLabelService whiteLabelService,
+    public SequentialMeasurementsAveragingAssignmentViewModel(IColibriLogger logger, IWhiteLabelService whiteLabelService,
         IColorCoordinateCalculator colorCoordinateCalculator, MeasurementModelAverageCalculator measurementModelAverageCalculator)
         : base(logger, whiteLabelService, colorCoordinateCalculator, measurementModelAverageCalculator)
     {

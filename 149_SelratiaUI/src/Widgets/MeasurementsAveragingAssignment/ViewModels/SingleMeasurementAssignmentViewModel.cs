@@ -13,7 +13,7 @@ public class SingleMeasurementAssignmentViewModel : MeasurementsAveragingAssignm
 {
     #region constructor
 
-    public SingleMeasurementAssignmentViewModel(ISelratiaLogger logger, IWhiteLabelService whiteLabelService,
+    public SingleMeasurementAssignmentViewModel(IColibriLogger logger, IWhiteLabelService whiteLabelService,
         IColorCoordinateCalculator colorCoordinateCalculator, MeasurementModelAverageCalculator measurementModelAverageCalculator)
         : base(logger, whiteLabelService, colorCoordinateCalculator, measurementModelAverageCalculator)
     {

@@ -33,7 +33,7 @@ namespace Selratia.Ui.Widgets.MeasurementsComparison.ViewModels
 /// </summary>
 public class MeasurementsComparisonViewModel : SelratiaViewModel, IDisposable
 {
-	private readonly ISelratiaLogger logger;
+	private readonly IColibriLogger logger;
 	private readonly MeasurementsComparisonGridOptionsProvider measurementsComparisonGridOptionsProvider;
 	private readonly MeasurementAverageGridOptionsProvider measurementAverageGridOptionsProvider;
 	private IObjectFactory objectFactory;
@@ -689,7 +689,7 @@ public class MeasurementsComparisonViewModel : SelratiaViewModel, IDisposable
     SpectrumFromSpectrumModelDataSource overBlackSpectrumChartDataSource,
 	SpectrumFromSpectrumModelDataContext overBlackSpectrumChartDataContext,
 	SpectrumChartViewModel overBlackSpectrumChartViewModel,
-	ISelratiaLogger logger,
+	IColibriLogger logger,
 	MeasurementsComparisonGridOptionsProvider measurementsComparisonGridOptionsProvider,
 	MeasurementAverageGridOptionsProvider measurementAverageGridOptionsProvider,
 	IObjectFactory objectFactory

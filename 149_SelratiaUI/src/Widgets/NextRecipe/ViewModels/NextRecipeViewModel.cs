@@ -28,13 +28,13 @@ namespace Selratia.Ui.Widgets.NextRecipe.ViewModels;
 /// </summary>
 public class NextRecipeViewModel : DataContextWidgetViewModel<Guid, IHasColorimetryData>, INextRecipeWidget
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IJobMeasurementRecipeFactory jobMeasurementRecipeFactory;
     private readonly JobRecipeIngredientUiModelGridOptionsProvider jobRecipeIngredientUiModelGridOptionsProvider;
     private GenericGridViewModel<IngredientUiModel<JobRecipeIngredient>>? recipeIngredientGridViewModel;
 
     public NextRecipeViewModel(IJobMeasurementRecipeFactory jobMeasurementRecipeFactory, 
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         JobRecipeIngredientUiModelGridOptionsProvider jobRecipeIngredientUiModelGridOptionsProvider)
     {
         this.jobMeasurementRecipeFactory = jobMeasurementRecipeFactory;

@@ -27,13 +27,13 @@ namespace Selratia.Ui.Widgets.RecipeCorrectionHistory.ViewModels;
 /// </summary>
 public class RecipeCorrectionHistoryGridViewModel : DataContextWidgetViewModel<Guid, IHasRecipeCorrectionHistory>, IRecipeCorrectionHistoryGrid
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly RecipeCorrectionHistoryGridOptionsProvider recipeCorrectionHistoryGridOptionsProvider;
     private GenericGridViewModel<RecipeCorrectionHistoryTuple>? gridViewModel;
     private RecipeCorrectionHistorySettingsModel settings;
 
     public RecipeCorrectionHistoryGridViewModel(
-        ISelratiaLoggerSingleton logger,
+        IColibriLoggerSingleton logger,
         RecipeCorrectionHistoryGridOptionsProvider recipeCorrectionHistoryGridOptionsProvider)
     {
         this.logger = logger;

@@ -27,7 +27,7 @@ namespace Selratia.Ui.Widgets.ToneValueChart.ViewModels
     /// </summary>
     public abstract class AbstractToneValueChartViewModel<TTviChartSettings> : DataContextWidgetViewModel<Guid, IHasToneValueChartOidListAndDefaultConditionOid>, IUiWidgetSettings where TTviChartSettings : ToneValueChartSettingsBase
     {
-        protected readonly ISelratiaLogger Logger;
+        protected readonly IColibriLogger Logger;
         private readonly IObjectFactory objectFactory;
         private PropertyChangedHandlerManager propertyChangedHandlerManager;
         private TTviChartSettings chartSettings;
@@ -51,7 +51,7 @@ namespace Selratia.Ui.Widgets.ToneValueChart.ViewModels
         /// Sets layout defaults for the client chart; -1 for the selected curve and sample means
         /// nothing is selected.
         /// </summary>
-        protected AbstractToneValueChartViewModel(ISelratiaLogger logger, IObjectFactory objectFactory, TTviChartSettings defaultSettings)
+        protected AbstractToneValueChartViewModel(IColibriLogger logger, IObjectFactory objectFactory, TTviChartSettings defaultSettings)
         {
             Logger = logger;
             WatchPropertyChanges = true;

@@ -22,7 +22,7 @@ namespace Selratia.Ui.Widgets.ToneValueChart.ViewModels;
 
 public class SpotColorToneValueChartViewModel : DataContextWidgetViewModel<Guid, IHasSpotColorToneValueChartOidListAndDefaultConditionOid>, IUiWidgetSettings, ISpotColorToneValueWidget
 {
-    private readonly ISelratiaLogger logger;
+    private readonly IColibriLogger logger;
     private PropertyChangedHandlerManager? propertyChangedHandlerManager;
 
     private IToneValueChartToleranceTypeStrategy? toleranceTypeStrategy;
@@ -45,7 +45,7 @@ public class SpotColorToneValueChartViewModel : DataContextWidgetViewModel<Guid,
     public ICollection<ToneValueChartToleranceType> AllAvailableToleranceTypes = new List<ToneValueChartToleranceType>();
     public string XLabel => LiteralsResx.SpotColor;
 
-    public SpotColorToneValueChartViewModel(ISelratiaLogger logger, SpotColorToneValueChartSettings settings)
+    public SpotColorToneValueChartViewModel(IColibriLogger logger, SpotColorToneValueChartSettings settings)
     {
         this.logger = logger;
         WatchPropertyChanges = true;

@@ -10,7 +10,7 @@ using Selratia.Ui.Widgets.ToneValueChart.Models;
 
 namespace Selratia.Ui.Widgets.ToneValueChart.ViewModels;
 
-public class ToneSpreadChartViewModel(ISelratiaLogger logger, IObjectFactory objectFactory, ToneSpreadChartSettings chartSettings) : AbstractToneValueChartViewModel<ToneSpreadChartSettings>(logger, objectFactory, chartSettings), IToneSpreadWidget
+public class ToneSpreadChartViewModel(IColibriLogger logger, IObjectFactory objectFactory, ToneSpreadChartSettings chartSettings) : AbstractToneValueChartViewModel<ToneSpreadChartSettings>(logger, objectFactory, chartSettings), IToneSpreadWidget
 {
     protected override List<ToneValueChartDataCurve> FilterCurves(IReadOnlyCollection<ToneValueChartDataCurve> tviChartDataCurves)
     {

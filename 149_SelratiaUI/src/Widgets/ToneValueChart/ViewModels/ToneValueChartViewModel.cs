@@ -15,7 +15,7 @@ using Selratia.Ui.Widgets.ToneValueChart.Models;
 
 namespace Selratia.Ui.Widgets.ToneValueChart.ViewModels;
 
-public class ToneValueChartViewModel(ISelratiaLogger logger, IObjectFactory objectFactory, NameableWithOidSelectionViewModel processColorSelectionViewModel, DotGainChartSettings dotGainChartSettings) : AbstractToneValueChartViewModel<DotGainChartSettings>(logger, objectFactory, dotGainChartSettings), IToneValueWidget
+public class ToneValueChartViewModel(IColibriLogger logger, IObjectFactory objectFactory, NameableWithOidSelectionViewModel processColorSelectionViewModel, DotGainChartSettings dotGainChartSettings) : AbstractToneValueChartViewModel<DotGainChartSettings>(logger, objectFactory, dotGainChartSettings), IToneValueWidget
 {
     [Display(Name = nameof(LiteralsResx.ProcessColors))]
     public NameableWithOidSelectionViewModel ProcessColorSelectionViewModel { get => processColorSelectionViewModel; set => SetValue(ref processColorSelectionViewModel, value); }

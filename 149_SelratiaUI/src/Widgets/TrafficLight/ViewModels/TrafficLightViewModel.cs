@@ -21,13 +21,13 @@ namespace Selratia.Ui.Widgets.TrafficLight.ViewModels;
 /// </summary>
 public class TrafficLightViewModel : DataContextWidgetViewModel<Guid, ITrafficLightDataContext>, ITrafficLightWidget
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private IList<LimitValueTemplate> passingStates;
     private int selectedPassState;
     private string informationText;
     private TrafficLightSettingsModel trafficLightSettingsModel;
 
-    public TrafficLightViewModel(ISelratiaLoggerSingleton logger)
+    public TrafficLightViewModel(IColibriLoggerSingleton logger)
     {
         this.logger = logger;
     }

@@ -18,13 +18,13 @@ public class LoadJobLimitExtensionHandler<TEntity> : GenericHandler<TEntity> whe
 
   private readonly IStreamCompressor streamCompressor;
 
-  private readonly ISelratiaLoggerSingleton logger;
+  private readonly IColibriLoggerSingleton logger;
 
   #endregion
 
   #region Methods
 
-  public LoadJobLimitExtensionHandler(ISerializationService serializationService, IStreamCompressor streamCompressor, ISelratiaLoggerSingleton logger)
+  public LoadJobLimitExtensionHandler(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger)
   {
     this.serializationService = serializationService;
     this.streamCompressor = streamCompressor;

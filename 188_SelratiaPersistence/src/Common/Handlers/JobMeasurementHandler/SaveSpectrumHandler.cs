@@ -19,7 +19,7 @@ public class SaveSpectrumHandler<TEntity> : GenericHandler<TEntity> where TEntit
 
   private readonly ISpectrumEncrypter encrypter;
 
-  private readonly ISelratiaLoggerSingleton logger;
+  private readonly IColibriLoggerSingleton logger;
 
   private readonly ParallelOptions parallelOptions = new ParallelOptions();
 
@@ -27,7 +27,7 @@ public class SaveSpectrumHandler<TEntity> : GenericHandler<TEntity> where TEntit
 
   #region Constructors
 
-  public SaveSpectrumHandler(ISpectrumEncrypter encrypter, IParallelOptionsProvider parallelOptionsProvider, ISelratiaLoggerSingleton logger)
+  public SaveSpectrumHandler(ISpectrumEncrypter encrypter, IParallelOptionsProvider parallelOptionsProvider, IColibriLoggerSingleton logger)
   {
     this.encrypter = encrypter;
     this.logger = logger;

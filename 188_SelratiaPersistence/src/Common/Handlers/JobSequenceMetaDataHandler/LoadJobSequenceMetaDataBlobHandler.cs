@@ -14,7 +14,7 @@ namespace Selratia.Persistence.Common.Handlers.JobSequenceMetaDataHandler;
 public class LoadJobSequenceMetaDataBlobHandler<TEntity> : GenericHandler<TEntity>
     where TEntity : JobSequenceMetaData
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IStreamCompressor streamCompressor;
     private readonly ISerializationService serializationService;
     private readonly ParallelOptions parallelOptions = new();
@@ -22,7 +22,7 @@ public class LoadJobSequenceMetaDataBlobHandler<TEntity> : GenericHandler<TEntit
     public LoadJobSequenceMetaDataBlobHandler(IStreamCompressor streamCompressor,
         ISerializationService serializationService,
         IParallelOptionsProvider parallelOptionsProvider,
-        ISelratiaLoggerSingleton logger)
+        IColibriLoggerSingleton logger)
     {
         this.streamCompressor = streamCompressor;
         this.serializationService = serializationService;

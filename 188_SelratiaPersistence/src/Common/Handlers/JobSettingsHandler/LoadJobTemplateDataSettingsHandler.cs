@@ -12,13 +12,13 @@ namespace Selratia.Persistence.Common.Handlers.JobSettingsHandler;
 public class LoadJobTemplateDataSettingsHandler<TEntity> : GenericHandler<TEntity>
     where TEntity : JobSettings
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IStreamCompressor streamCompressor;
     private readonly ISerializationService serializationService;
 
     public LoadJobTemplateDataSettingsHandler(IStreamCompressor streamCompressor,
         ISerializationService serializationService,
-        ISelratiaLoggerSingleton logger)
+        IColibriLoggerSingleton logger)
     {
         this.streamCompressor = streamCompressor;
         this.serializationService = serializationService;

@@ -15,7 +15,7 @@ namespace Selratia.Persistence.Common.Handlers.JobSettingsHandler;
 public class SaveJobLayoutSettingsHandler<TEntity> : GenericHandler<TEntity>
     where TEntity : JobSettings
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IStreamCompressor streamCompressor;
     private readonly ISerializationService serializationService;
     private readonly IWidgetSettingsSerializationService widgetSettingsSerializationService;
@@ -23,7 +23,7 @@ public class SaveJobLayoutSettingsHandler<TEntity> : GenericHandler<TEntity>
     public SaveJobLayoutSettingsHandler(IStreamCompressor streamCompressor,
         ISerializationService serializationService,
         IWidgetSettingsSerializationService widgetSettingsSerializationService,
-        ISelratiaLoggerSingleton logger)
+        IColibriLoggerSingleton logger)
     {
         this.streamCompressor = streamCompressor;
         this.serializationService = serializationService;

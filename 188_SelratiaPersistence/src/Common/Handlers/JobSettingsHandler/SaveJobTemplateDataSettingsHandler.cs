@@ -13,13 +13,13 @@ namespace Selratia.Persistence.Common.Handlers.JobSettingsHandler;
 public class SaveJobTemplateDataSettingsHandler<TEntity> : GenericHandler<TEntity>
     where TEntity : JobSettings
 {
-    private readonly ISelratiaLoggerSingleton logger;
+    private readonly IColibriLoggerSingleton logger;
     private readonly IStreamCompressor streamCompressor;
     private readonly ISerializationService serializationService;
 
     public SaveJobTemplateDataSettingsHandler(IStreamCompressor streamCompressor,
         ISerializationService serializationService,
-        ISelratiaLoggerSingleton logger)
+        IColibriLoggerSingleton logger)
     {
         this.streamCompressor = streamCompressor;
         this.serializationService = serializationService;

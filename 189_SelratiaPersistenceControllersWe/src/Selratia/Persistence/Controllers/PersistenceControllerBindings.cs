@@ -2,7 +2,7 @@ using Selratia.Framework.DependencyInjection;
 
 namespace Selratia.Persistence.Controllers
 {
-    public class PersistenceControllerBindings : SelratiaDiBindings
+    public class PersistenceControllerBindings : ColibriDiBindings
     {
         public override void Register(IContainer diContainer)
         {

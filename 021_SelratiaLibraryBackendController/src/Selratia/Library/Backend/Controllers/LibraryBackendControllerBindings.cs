@@ -11,7 +11,7 @@ namespace Selratia.Library.Backend.Controllers
     /// Ties this assembly's controller registrations into the Selratia container; the registrations
     /// are delegated to RestControllerBindings.
     /// </summary>
-    public class LibraryBackendControllerBindings : SelratiaDiBindings
+    public class LibraryBackendControllerBindings : ColibriDiBindings
     {
         #region Public methods
 

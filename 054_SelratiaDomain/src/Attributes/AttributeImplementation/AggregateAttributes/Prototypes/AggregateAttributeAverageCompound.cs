@@ -11,9 +11,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     public abstract class AggregateAttributeAverageCompound<T> : AggregateAttribute<AttrResultCompoundDouble>
         where T : AttributeCore<AttrResultCompoundDouble>
     {
-        private readonly ISelratiaLoggerSingleton logger;
+        private readonly IColibriLoggerSingleton logger;
 
-        protected AggregateAttributeAverageCompound(ISelratiaLoggerSingleton logger)
+        protected AggregateAttributeAverageCompound(IColibriLoggerSingleton logger)
         {
             this.logger = logger;
         }

@@ -22,7 +22,7 @@ public class AttrMetamerismResultIndex : AttrWithParameters<MetamerismIndexResul
 {
     #region Fields
 
-    private readonly ISelratiaLoggerSingleton                 log;
+    private readonly IColibriLoggerSingleton                 log;
     private readonly IMetamerismIndexCalculator              metamerismIndexCalculator;
     private readonly ICieCoordinateCalculator                cieCoordinateCalculator;
     private readonly IStdIlluminantObserverMapper            stdIlluminantObserverMapper;
@@ -36,7 +36,7 @@ public class AttrMetamerismResultIndex : AttrWithParameters<MetamerismIndexResul
     #region Constructors
 
     public AttrMetamerismResultIndex(
-        ISelratiaLoggerSingleton log,
+        IColibriLoggerSingleton log,
         IMetamerismIndexCalculator metamerismIndexCalculator,
         ICieCoordinateCalculator cieCoordinateCalculator,
         IStdIlluminantObserverMapper stdIlluminantObserverMapper)

@@ -5,10 +5,10 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.Extended;
 
 public class AttrSparkleArea75 : AttributeCore<double>, IJobMeasEvalAttr
 {
-    readonly ISelratiaLogger log;
+    readonly IColibriLogger log;
     AttrMeasurementExt? attrMeasurementExt;
 
-    public AttrSparkleArea75(ISelratiaLogger log)
+    public AttrSparkleArea75(IColibriLogger log)
     {
         this.log = log;
     }

@@ -5,10 +5,10 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.Extended;
 
 public class AttrSparkleGrade45 : AttributeCore<double>, IJobMeasEvalAttr
 {
-    readonly ISelratiaLogger log;
+    readonly IColibriLogger log;
     AttrMeasurementExt? attrMeasurementExt;
 
-    public AttrSparkleGrade45(ISelratiaLogger log)
+    public AttrSparkleGrade45(IColibriLogger log)
     {
         this.log = log;
     }

@@ -5,10 +5,10 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.Extended;
 
 public class AttrSparkleGrade75 : AttributeCore<double>, IJobMeasEvalAttr
 {
-    readonly ISelratiaLogger log;
+    readonly IColibriLogger log;
     AttrMeasurementExt? attrMeasurementExt;
 
-    public AttrSparkleGrade75(ISelratiaLogger log)
+    public AttrSparkleGrade75(IColibriLogger log)
     {
         this.log = log;
     }

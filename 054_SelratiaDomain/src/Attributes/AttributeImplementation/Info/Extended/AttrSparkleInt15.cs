@@ -5,10 +5,10 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.Extended;
 
 public class AttrSparkleInt15 : AttributeCore<double>, IJobMeasEvalAttr
 {
-    readonly ISelratiaLogger log;
+    readonly IColibriLogger log;
     AttrMeasurementExt? attrMeasurementExt;
 
-    public AttrSparkleInt15(ISelratiaLogger log)
+    public AttrSparkleInt15(IColibriLogger log)
     {
         this.log = log;
     }

@@ -5,10 +5,10 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.Extended;
 
 public class AttrSparkleInt75 : AttributeCore<double>, IJobMeasEvalAttr
 {
-    readonly ISelratiaLogger log;
+    readonly IColibriLogger log;
     AttrMeasurementExt? attrMeasurementExt;
 
-    public AttrSparkleInt75(ISelratiaLogger log)
+    public AttrSparkleInt75(IColibriLogger log)
     {
         this.log = log;
     }

@@ -16,7 +16,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Lambd
         /// <summary>
         /// The calculator is injected by the container; the logger is passed on to the base class.
         /// </summary>
-        public AttrStrengthLambdaMaxResult(ISelratiaLogger selratiaLogger, IColorStrengthRelativeStrengthSwlCalculator colorStrengthRelativeStrengthSwlCalculator) : base(selratiaLogger)
+        public AttrStrengthLambdaMaxResult(IColibriLogger selratiaLogger, IColorStrengthRelativeStrengthSwlCalculator colorStrengthRelativeStrengthSwlCalculator) : base(selratiaLogger)
         {
             this.colorStrengthRelativeStrengthSwlCalculator = colorStrengthRelativeStrengthSwlCalculator;
         }

@@ -16,7 +16,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Lambd
         /// <summary>
         /// The calculator is injected by the container; the logger is passed on to the base class.
         /// </summary>
-        public AttrStrengthLambdaUserResult(ISelratiaLogger selratiaLogger, IColorStrengthUserWavelengthCalculator colorStrengthUserWavelengthCalculator) : base(selratiaLogger)
+        public AttrStrengthLambdaUserResult(IColibriLogger selratiaLogger, IColorStrengthUserWavelengthCalculator colorStrengthUserWavelengthCalculator) : base(selratiaLogger)
         {
             this.colorStrengthUserWavelengthCalculator = colorStrengthUserWavelengthCalculator;
         }

@@ -18,7 +18,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Sum
         /// <summary>
         /// The calculator comes from the container; the logger is passed on to the base class.
         /// </summary>
-        public AttrStrengthSumResult(ISelratiaLogger selratiaLogger, IColorStrengthRelativeStrengthSumCalculator colorStrengthRelativeStrengthSumCalculator) : base(selratiaLogger)
+        public AttrStrengthSumResult(IColibriLogger selratiaLogger, IColorStrengthRelativeStrengthSumCalculator colorStrengthRelativeStrengthSumCalculator) : base(selratiaLogger)
         {
             this.colorStrengthRelativeStrengthSumCalculator = colorStrengthRelativeStrengthSumCalculator;
         }

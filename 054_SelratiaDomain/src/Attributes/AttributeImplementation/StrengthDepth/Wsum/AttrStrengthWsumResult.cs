@@ -17,7 +17,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Wsum
         /// The calculator is injected, so which implementation runs is decided by the container,
         /// not by this class.
         /// </summary>
-        public AttrStrengthWsumResult(ISelratiaLogger selratiaLogger, IColorStrengthRelativeStrengthWsumCalculator colorStrengthRelativeStrengthWSumCalculator) : base(selratiaLogger)
+        public AttrStrengthWsumResult(IColibriLogger selratiaLogger, IColorStrengthRelativeStrengthWsumCalculator colorStrengthRelativeStrengthWSumCalculator) : base(selratiaLogger)
         {
             this.colorStrengthRelativeStrengthWSumCalculator = colorStrengthRelativeStrengthWSumCalculator;
         }

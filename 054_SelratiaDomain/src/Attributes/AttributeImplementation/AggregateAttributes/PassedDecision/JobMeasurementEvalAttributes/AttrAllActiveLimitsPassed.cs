@@ -21,9 +21,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     /// </summary>
     public class AttrAllActiveLimitsPassed : AttrWithJobSetting<AttrResultCompoundNullableBoolean>, IJobMeasEvalAttr, IDisposable
     {
-        private ISelratiaLoggerSingleton logger;
+        private IColibriLoggerSingleton logger;
 
-        public AttrAllActiveLimitsPassed(ISelratiaLoggerSingleton logger)
+        public AttrAllActiveLimitsPassed(IColibriLoggerSingleton logger)
         {
             this.logger = logger;
         }

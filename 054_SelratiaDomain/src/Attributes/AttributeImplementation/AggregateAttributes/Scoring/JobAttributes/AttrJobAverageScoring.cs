@@ -12,7 +12,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     /// </summary>
     public class AttrJobAverageScoring : AggregateAttributeAverageCompound<AttrJobEvalScore>, IJobAttr
     {
-        public AttrJobAverageScoring(ISelratiaLoggerSingleton logger) : base(logger)
+        public AttrJobAverageScoring(IColibriLoggerSingleton logger) : base(logger)
         {
         }
     }

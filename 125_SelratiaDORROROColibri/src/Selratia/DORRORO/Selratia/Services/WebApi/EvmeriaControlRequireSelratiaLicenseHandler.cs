@@ -16,7 +16,7 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
         /// </summary>
         /// <param name="logger">The logger.</param>
         public EvmeriaControlRequireSelratiaLicenseHandler(
-            ISelratiaLoggerSingleton logger,
+            IColibriLoggerSingleton logger,
             ILicenseManager licenseManager)
             : base(logger, licenseManager)
         {

@@ -36,7 +36,7 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
             // Services come from the static ServiceLocator on every request, not from the
             // constructor.
             var updServices = global::Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory;
-            ISelratiaLogger logger = updServices.CreateLogger(GetType());
+            IColibriLogger logger = updServices.CreateLogger(GetType());
 
             logger.InfoFormat("Attempt to access DORRORO from '{0}'", context.Request.Path);
             var requestPath = (string)context.Request.Path;
@@ -65,7 +65,7 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
         public static async Task<Tuple<bool, string>> TryLoginAsync(string requestPath, CancellationToken cancellationToken)
         {
             IObjectFactory objectFactory = ServiceLocator.ObjectFactory;
-            ISelratiaLogger log = objectFactory.CreateLogger(typeof(RequireB01UserLoggedInHandler));
+            IColibriLogger log = objectFactory.CreateLogger(typeof(RequireB01UserLoggedInHandler));
             ILoginStateController loginStateController = objectFactory.Create<ILoginStateController>();
             IEvmeriaControlUserLoginService evmeriaControlUserService = objectFactory.Create<IEvmeriaControlUserLoginService>();
             IApplication application = objectFactory.Create<IApplication>();
@@ -109,7 +109,7 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
         private static void HandleLoginError(HttpContext context, string reasonPhrase)
         {
             var updServices = global::Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory;
-            ISelratiaLogger logger = updServices.CreateLogger(typeof(RequireB01UserLoggedInHandler));
+            IColibriLogger logger = updServices.CreateLogger(typeof(RequireB01UserLoggedInHandler));
             logger.Info("return 503 error service unavailable");
             // Replacing control characters with "_" keeps the reason on one line in the body and
             // the log.
@@ -126,7 +126,7 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
         private static string GetReason(IUserDbConnection userDbConnection, Exception e)
         {
             var updServices = global::Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory;
-            ISelratiaLogger logger = updServices.CreateLogger(typeof(RequireB01UserLoggedInHandler));
+            IColibriLogger logger = updServices.CreateLogger(typeof(RequireB01UserLoggedInHandler));
             logger.Error("HandleLoginException processing ex:", e);
 
             // If reading the connection details throws, "<?>" is what the client sees.

@@ -1,0 +1,6 @@
+namespace Selratia.Framework.Crypto;
+
+public interface IPasswordEncryptor
+{
+    string EncodePassword(string password);
+}
