@@ -15,7 +15,7 @@ public static class AuthServiceCollectionExtensions
     {
         // The Singleton lifestyle and true flag are passed to the binding framework as they stand;
         // the registrations in FacadeBinding set their own lifestyles per service.
-        var bindings = serviceCollection.UseColibriBindings(LifeStyle.Singleton, true);
+        var bindings = serviceCollection.UseSelratiaBindings(LifeStyle.Singleton, true);
 
         bindings.Bind<Infrastructure.IocBindings.AuthBindings>();
 

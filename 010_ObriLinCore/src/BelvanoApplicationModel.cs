@@ -25,13 +25,13 @@ namespace ObriLin.Core;
 /// Holds an application's windows and session state; sign-in and app-switch requests are handed to
 /// the host through events, and requests raised before a listener exists are queued and replayed.
 /// </summary>
-public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializerInfo
+public class RamphastosApplicationModel : AdvancedNotifyingObject, ISessionSerializerInfo
 {
-    public delegate Task ApplicationModelTransitionRequestHandler(BelvanoApplicationModel applicationModel,
-        BelvanoWindowModel windowModel);
+    public delegate Task ApplicationModelTransitionRequestHandler(RamphastosApplicationModel applicationModel,
+        RamphastosWindowModel windowModel);
 
     public delegate Task AuthenticationRequestHandler(ClaimsIdentity claimsIdentity, object reason = null,
-        Func<CancellationToken, BelvanoApplicationModel> applicationModelCreator = null,
+        Func<CancellationToken, RamphastosApplicationModel> applicationModelCreator = null,
         object[] constructorParameters = null, bool forceRecreate = false);
 
     public const string DefaultWindowModelId = "default";
@@ -45,37 +45,37 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     private ConcurrentQueue<Action> cachedAuthenticationRequestedEvents = new ConcurrentQueue<Action>();
 
     // is not thread safe! Legacy Session Mode
-    private BelvanoDispatcher currentDispatcher;
+    private RamphastosDispatcher currentDispatcher;
 
     private readonly object initializeLock = new object();
 
     [JsonProperty]
-    [BelvanoSerializeSessionOnly]
-    private Dictionary<string, BelvanoWindowModel> additionalWindowModels =
-        new Dictionary<string, BelvanoWindowModel>();
+    [RamphastosSerializeSessionOnly]
+    private Dictionary<string, RamphastosWindowModel> additionalWindowModels =
+        new Dictionary<string, RamphastosWindowModel>();
 
-    private BelvanoWindowModel defaultWindowModel;
+    private RamphastosWindowModel defaultWindowModel;
     private int numApplicationModelTransitionRequestedListeners;
     private int numAuthenticationRequestedPrivateListeners;
-    internal IList<BelvanoResource> JsonLiteralResources = new List<BelvanoResource>();
+    internal IList<RamphastosResource> JsonLiteralResources = new List<RamphastosResource>();
     private CultureInfo culture;
     private bool isInitialized;
 
-    [JsonProperty] [BelvanoSerializeSessionOnly]
+    [JsonProperty] [RamphastosSerializeSessionOnly]
     private string lastFocusedWindowModelId;
 
-    private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger<BelvanoApplicationModel>();
+    private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger<RamphastosApplicationModel>();
 
     // is not thread safe! Legacy Session Mode
     private int creationThreadId;
 
-    private IBelvanoWindowProvider windowProvider;
+    private IRamphastosWindowProvider windowProvider;
 
     /// <summary>
     /// Cross-domain requests start forbidden; the whitelist is filled from configuration only after
     /// Initialize has run once for this instance.
     /// </summary>
-    public BelvanoApplicationModel()
+    public RamphastosApplicationModel()
     {
         ManipulatablePopupAuthorities = new HashSet<string>();
         ApplicationUrl = new Uri("http://www.belvano.belvano/");
@@ -83,21 +83,21 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
         Culture = CultureInfo.CurrentUICulture;
         CrossDomainRequestWhitelist = new HashSet<string>();
         AddCrossDomainWhitelistFromAppConfig();
-        SharedObjectStorage = new BelvanoSharedObjectStorage();
+        SharedObjectStorage = new RamphastosSharedObjectStorage();
     }
 
     /// <summary>
     /// The global UI dispatcher wins; the per-instance one is only set for local threading and may
     /// be null.
     /// </summary>
-    internal IBelvanoDispatcher Dispatcher => BelvanoDispatcher.GlobalUiThreadDispatcher ?? currentDispatcher;
+    internal IRamphastosDispatcher Dispatcher => RamphastosDispatcher.GlobalUiThreadDispatcher ?? currentDispatcher;
     /// <summary>
     /// Falls back to the thread that called InitializeThreading, which is zero if it was never
     /// called.
     /// </summary>
-    private int PotentialUiThreadId => BelvanoDispatcher.UiThreadId ?? creationThreadId;
+    private int PotentialUiThreadId => RamphastosDispatcher.UiThreadId ?? creationThreadId;
 
-    public static string BelvanoType => "BelvanoApplicationModel";
+    public static string RamphastosType => "BelvanoApplicationModel";
 
     private event ApplicationModelTransitionRequestHandler ApplicationModelTransitionRequestedPrivate;
 
@@ -120,8 +120,8 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
         }
     }
 
-    protected internal void OnApplicationModelTransitionRequested(BelvanoApplicationModel applicationModel,
-        BelvanoWindowModel windowModel)
+    protected internal void OnApplicationModelTransitionRequested(RamphastosApplicationModel applicationModel,
+        RamphastosWindowModel windowModel)
     {
         if (Logger.IsDebugEnabled())
             Logger.Debug(
@@ -178,7 +178,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     }
 
     protected internal void OnAuthenticationRequested(ClaimsIdentity claimsIdentity, object reason = null,
-        Func<CancellationToken, BelvanoApplicationModel> applicationModelCreator = null,
+        Func<CancellationToken, RamphastosApplicationModel> applicationModelCreator = null,
         object[] constructorParameters = null, bool forceSessionRecreate = false)
     {
         // Same single-listener expectation as for transitions; a mismatch is logged, not rejected.
@@ -200,7 +200,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
 
     protected internal async Task OnAuthenticationRequestedAsync(ClaimsIdentity claimsIdentity,
         object reason = null,
-        Func<CancellationToken, Task<BelvanoApplicationModel>> applicationModelCreator = null,
+        Func<CancellationToken, Task<RamphastosApplicationModel>> applicationModelCreator = null,
         object[] constructorParameters = null,
         bool forceSessionRecreate = false, bool continueOnCapturedContext = true)
     {
@@ -234,7 +234,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     [JsonIgnore] public ClaimsIdentity Identity { get; internal set; }
 
     [JsonProperty]
-    [BelvanoSerializeSessionOnly]
+    [RamphastosSerializeSessionOnly]
     public string CurrentToken { get; internal set; }
 
     #endregion
@@ -256,7 +256,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     }
 
     [JsonProperty]
-    [BelvanoSerializeClientOnly]
+    [RamphastosSerializeClientOnly]
     public string Locale
     {
         // A null culture serializes as the invariant culture's name rather than failing.
@@ -272,7 +272,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     // Use this for legacy mode. Please do not use Culture class for legacy purposes.
     // This is solely for form-based operations CrossDomain etc.
     [JsonProperty]
-    [BelvanoSerializeSessionOnly]
+    [RamphastosSerializeSessionOnly]
     private string SessionLocale
     {
         get => Locale;
@@ -340,8 +340,8 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
             isInitialized = true;
         }
 
-        if (BelvanoConfig.CrossDomainWhitelist == null) return;
-        foreach (string uri in BelvanoConfig.CrossDomainWhitelist)
+        if (RamphastosConfig.CrossDomainWhitelist == null) return;
+        foreach (string uri in RamphastosConfig.CrossDomainWhitelist)
             if (!CrossDomainRequestWhitelist.Contains(uri))
                 CrossDomainRequestWhitelist.Add(uri);
     }
@@ -379,7 +379,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     /// </summary>
     internal void InitializeThreading(bool isLocal)
     {
-        currentDispatcher = isLocal ? BelvanoDispatcher.CreateOnAnyThread() : null;
+        currentDispatcher = isLocal ? RamphastosDispatcher.CreateOnAnyThread() : null;
         creationThreadId = Environment.CurrentManagedThreadId;
     }
 
@@ -425,15 +425,15 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     #region Shared object methods
 
     [JsonProperty]
-    [BelvanoSerializeSessionOnly]
-    public BelvanoSharedObjectStorage SharedObjectStorage { get; private set; }
+    [RamphastosSerializeSessionOnly]
+    public RamphastosSharedObjectStorage SharedObjectStorage { get; private set; }
 
     #endregion
 
     #region Window-model related methods
 
-    [BelvanoNoSerialize]
-    public BelvanoWindowModel LastFocusedWindowModel
+    [RamphastosNoSerialize]
+    public RamphastosWindowModel LastFocusedWindowModel
     {
         // Resolution order: the stored id, else the most recently focused extra window, but the
         // default window wins whenever it got focus later.
@@ -443,7 +443,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
 
             // Logs an error when the stored window has been removed; that is the expected path
             // after windows close.
-            BelvanoWindowModel windowModel = GetWindowModel(lastFocusedWindowModelId);
+            RamphastosWindowModel windowModel = GetWindowModel(lastFocusedWindowModelId);
             if (windowModel == null)
             {
                 if (Logger.IsDebugEnabled())
@@ -474,12 +474,12 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
         }
     }
 
-    public BelvanoWindowModel GetWindowModel(string windowId)
+    public RamphastosWindowModel GetWindowModel(string windowId)
     {
         // The default window is served by its id even when it has not been set, in which case null
         // is returned.
         if (windowId == DefaultWindowModelId) return DefaultWindowModel;
-        if (additionalWindowModels.TryGetValue(windowId, out BelvanoWindowModel windowModel))
+        if (additionalWindowModels.TryGetValue(windowId, out RamphastosWindowModel windowModel))
         {
             // Windows restored from a session lack their back-reference; it is restored lazily
             // here.
@@ -502,7 +502,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     /// The setter forces the reserved id and this owner, then runs initialization; a null value
     /// throws before that.
     /// </summary>
-    public BelvanoWindowModel DefaultWindowModel
+    public RamphastosWindowModel DefaultWindowModel
     {
         get => defaultWindowModel;
         set
@@ -526,19 +526,19 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
         }
     }
 
-    public BelvanoWindowModel CreateNewWindowModel(BelvanoWindowModel originWindowModel, Type windowModelType,
+    public RamphastosWindowModel CreateNewWindowModel(RamphastosWindowModel originWindowModel, Type windowModelType,
         string windowId)
     {
-        if (!typeof(BelvanoWindowModel).IsAssignableFrom(windowModelType))
+        if (!typeof(RamphastosWindowModel).IsAssignableFrom(windowModelType))
             throw new ArgumentException(string.Format("{0} does not derive from {1}", windowModelType,
-                typeof(BelvanoWindowModel)));
+                typeof(RamphastosWindowModel)));
 
-        BelvanoWindowModel newWindowModel =
-            BelvanoConfig.Factory.Create(windowModelType) as BelvanoWindowModel;
+        RamphastosWindowModel newWindowModel =
+            RamphastosConfig.Factory.Create(windowModelType) as RamphastosWindowModel;
         if (newWindowModel == null)
             throw new Exception(string.Format(
                 "Factory returned null when asked to create instance of type {0} or the create instance does not derive from {1}",
-                windowModelType, typeof(BelvanoWindowModel)));
+                windowModelType, typeof(RamphastosWindowModel)));
 
         // Add throws on a duplicate id before the window is initialized.
         additionalWindowModels.Add(windowId, newWindowModel);
@@ -551,7 +551,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
         return newWindowModel;
     }
 
-    internal void AddWindowModel(BelvanoWindowModel windowModel, BelvanoWindowModel originWindowModel,
+    internal void AddWindowModel(RamphastosWindowModel windowModel, RamphastosWindowModel originWindowModel,
         string route = null, string windowId = null
     )
     {
@@ -584,12 +584,12 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
 
     [IgnoreDataMember] public Uri ApplicationUrl { get; set; }
 
-    [BelvanoNoSerialize]
-    public IList<BelvanoWindowModel> WindowModels
+    [RamphastosNoSerialize]
+    public IList<RamphastosWindowModel> WindowModels
     {
         get
         {
-            List<BelvanoWindowModel> models = additionalWindowModels.Values.ToList();
+            List<RamphastosWindowModel> models = additionalWindowModels.Values.ToList();
             // The default window is always appended last, even when it is null.
             models.Add(defaultWindowModel);
             return models;
@@ -627,7 +627,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     #region Routing methods
 
     [JsonProperty]
-    public IBelvanoWindowProvider WindowProvider
+    public IRamphastosWindowProvider WindowProvider
     {
         get => windowProvider;
         internal set => windowProvider = value;
@@ -641,28 +641,28 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     /// Constructor parameters must match a public constructor of the given type, else Activator
     /// throws.
     /// </summary>
-    public static BelvanoApplicationModel CreateAndInitialize(Type applicationModelType, object[] constructorParameters)
+    public static RamphastosApplicationModel CreateAndInitialize(Type applicationModelType, object[] constructorParameters)
     {
-        if (!typeof(BelvanoApplicationModel).IsAssignableFrom(applicationModelType))
+        if (!typeof(RamphastosApplicationModel).IsAssignableFrom(applicationModelType))
             throw new ArgumentException("Application model type does not derive from BelvanoWindowModel!");
 
-        BelvanoApplicationModel app =
-            (BelvanoApplicationModel)Activator.CreateInstance(applicationModelType, constructorParameters);
+        RamphastosApplicationModel app =
+            (RamphastosApplicationModel)Activator.CreateInstance(applicationModelType, constructorParameters);
         return app;
     }
 
     /// <summary>
-    ///     If you have attached a BelvanoSection to BelvanoConfig and used the Instances attribute to create
-    ///     inline declared instances of BelvanoModule, the Module of your subclass of BelvanoApplicationModel
+    ///     If you have attached a BelvanoSection to RamphastosConfig and used the Instances attribute to create
+    ///     inline declared instances of RamphastosModule, the Module of your subclass of RamphastosApplicationModel
     ///     can be resolved using this method.
     /// </summary>
     /// <returns>
-    ///     the instance of BelvanoModule or null, if you did not attach BelvanoSection to BelvanoConfig or you
+    ///     the instance of RamphastosModule or null, if you did not attach BelvanoSection to RamphastosConfig or you
     ///     forgot to set the Instances attribute.
     /// </returns>
-    public BelvanoModule GetApplicationModule()
+    public RamphastosModule GetApplicationModule()
     {
-        return BelvanoModuleStorage.GetModule(GetType());
+        return RamphastosModuleStorage.GetModule(GetType());
     }
 
     #endregion
@@ -683,7 +683,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     {
     }
 
-    [BelvanoNoSerialize]
+    [RamphastosNoSerialize]
     public bool DoingSessionSerialization { get; set; }
 
     /// <summary>
@@ -691,7 +691,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     /// </summary>
     public void Exit()
     {
-        foreach (BelvanoWindowModel windowModel in additionalWindowModels.Values) windowModel.Close();
+        foreach (RamphastosWindowModel windowModel in additionalWindowModels.Values) windowModel.Close();
         DefaultWindowModel.Close();
     }
 
@@ -699,7 +699,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
     {
         // Includes the default window, so a null DefaultWindowModel or root view model throws
         // here.
-        foreach (BelvanoWindowModel wm in additionalWindowModels.Values.Append(DefaultWindowModel))
+        foreach (RamphastosWindowModel wm in additionalWindowModels.Values.Append(DefaultWindowModel))
         {
             wm.RootViewModel.TryTriggerDispose(true);
             ((IDisposable)wm.RootViewModel.Controller)?.Dispose();
@@ -717,15 +717,15 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
 
     protected void ClearJsonLiterals()
     {
-        JsonLiteralResources = new List<BelvanoResource>();
+        JsonLiteralResources = new List<RamphastosResource>();
     }
 
-    internal void InternalLoadJsonLiterals(BelvanoResource resource)
+    internal void InternalLoadJsonLiterals(RamphastosResource resource)
     {
         LoadJsonLiterals(resource);
     }
 
-    protected void LoadJsonLiterals(BelvanoResource resource)
+    protected void LoadJsonLiterals(RamphastosResource resource)
     {
         if (!JsonLiteralResources.Contains(resource))
             JsonLiteralResources.Add(resource);
@@ -755,7 +755,7 @@ public class BelvanoApplicationModel : AdvancedNotifyingObject, ISessionSerializ
             try
             {
                 // Returns null when no execution context data is available instead of throwing.
-                return BelvanoExecutionContext.GetExecutionContextData().Principal;
+                return RamphastosExecutionContext.GetExecutionContextData().Principal;
             }
             catch (Exception)
             {

@@ -3,7 +3,7 @@ namespace ObriLin.Core
     /// <summary>
     /// Handlers set Cancel to true to stop the operation that raised the event.
     /// </summary>
-    public class BelvanoCancelEventArgs
+    public class RamphastosCancelEventArgs
     {
         public bool Cancel;
     }

@@ -18,11 +18,11 @@ namespace ObriLin.Core
     using Threading;
 
     /// <summary>
-    /// Configuration storage for Belvano such as certain strategies and flags.
+    /// Configuration storage for Ramphastos such as certain strategies and flags.
     /// </summary>
-    public static class BelvanoConfig
+    public static class RamphastosConfig
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(BelvanoConfig));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(RamphastosConfig));
 
         /// <summary>
         /// The order of steps matters here. ExternalConfiguration is filled first because
@@ -31,7 +31,7 @@ namespace ObriLin.Core
         /// NullReferenceException on a null field. External settings are applied last, so they
         /// override the defaults.
         /// </summary>
-        static BelvanoConfig()
+        static RamphastosConfig()
         {
             ConfigurationReader reader = new ConfigurationReader();
             // The loaded values are wrapped read-only, so later code can look keys up but cannot
@@ -41,7 +41,7 @@ namespace ObriLin.Core
             // These values are set only here. The field assignments are not part of SetDefaults,
             // so calling SetDefaults again leaves MessageBoxFactory at whatever a caller assigned.
             useAngularTemplateCache = true;
-            messageBoxFactory = new BelvanoMessageBoxViewFactory();
+            messageBoxFactory = new RamphastosMessageBoxViewFactory();
             factory = new DefaultFactory();
             apiBridgeConfig = new ApiServer();
 
@@ -53,7 +53,7 @@ namespace ObriLin.Core
             try
             {
                 // A failure while reading external settings is logged and swallowed. This keeps
-                // the type initializer from throwing, which would make BelvanoConfig unusable for
+                // the type initializer from throwing, which would make RamphastosConfig unusable for
                 // the rest of the process. Any setting assigned before the failure keeps its
                 // external value, and the rest keep their defaults.
                 TryLoadExternalSettings();
@@ -123,7 +123,7 @@ namespace ObriLin.Core
         public static void SetDefaults()
         {
             EnableFileSubstitution = false;
-            EnableBelvanoInspector = false;
+            EnableRamphastosInspector = false;
             FatalErrorStrategy = FatalErrorStrategy.Ignore;
             ShowExceptionDetailsOnFatalError = false;
             LoggerProvider = new DummyLoggerProvider();
@@ -212,15 +212,15 @@ namespace ObriLin.Core
 
         private static TranslationMode translationMode;
 
-        private static IBelvanoViewFactory messageBoxFactory;
+        private static IRamphastosViewFactory messageBoxFactory;
 
-        private static IBelvanoInstanceFactory factory;
+        private static IRamphastosInstanceFactory factory;
 
         private static IFatalErrorScreenHtmlGenerator fatalErrorScreenHtmlGenerator;
 
         private static LiveEditFlags liveEditFlags;
 
-        private static IList<BelvanoResource> liveEditFiles;
+        private static IList<RamphastosResource> liveEditFiles;
 
         private static int angularDigestTtl;
 
@@ -301,7 +301,7 @@ namespace ObriLin.Core
         /// Allows control of the belvano inspector.
         /// Off by default.
         /// </summary>
-        public static bool EnableBelvanoInspector
+        public static bool EnableRamphastosInspector
         {
             get
             {
@@ -317,7 +317,7 @@ namespace ObriLin.Core
         /// Allows control of where the obrilin will post log messages to.
         /// By default, a dummy implementation suppressing all messages is provided.
         /// </summary>
-        public static IBelvanoLoggerProvider LoggerProvider { get; set; }
+        public static IRamphastosLoggerProvider LoggerProvider { get; set; }
 
 
         /// <summary>
@@ -464,7 +464,7 @@ namespace ObriLin.Core
         }
 
         /// <summary>
-        /// Controls the Javascript files included via Belvano/Includes method should be included normally or minified. By default, minified files are included
+        /// Controls the Javascript files included via Ramphastos/Includes method should be included normally or minified. By default, minified files are included
         /// </summary>
         public static bool UseUnMinifiedJavaScriptFiles
         {
@@ -543,7 +543,7 @@ namespace ObriLin.Core
         /// <summary>
         /// The message box view to show instead of a regular message box.
         /// </summary>
-        public static IBelvanoViewFactory MessageBoxFactory
+        public static IRamphastosViewFactory MessageBoxFactory
         {
             get
             {
@@ -556,10 +556,10 @@ namespace ObriLin.Core
         }
 
         /// <summary>
-        /// Controls whether to use a new instance of common Belvano classes per session,
+        /// Controls whether to use a new instance of common Ramphastos classes per session,
         /// or reuse a global instance that is shared among all sessions.
         /// </summary>
-        public static IBelvanoInstanceFactory Factory
+        public static IRamphastosInstanceFactory Factory
         {
             get
             {
@@ -608,7 +608,7 @@ namespace ObriLin.Core
         /// By default this is a null, which means live edit activity is enabled for all files.
         /// A non-null value supersedes a positive result from the <see cref="LiveEditFlags"/> property.
         /// </summary>
-        public static IList<BelvanoResource> LiveEditFiles
+        public static IList<RamphastosResource> LiveEditFiles
         {
             get
             {

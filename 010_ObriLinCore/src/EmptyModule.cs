@@ -4,7 +4,7 @@ namespace ObriLin.Core;
 /// Module with nothing to configure, for applications that need a module instance but register no
 /// bindings.
 /// </summary>
-public class EmptyModule : BelvanoModule
+public class EmptyModule : RamphastosModule
 {
     protected override void Configure()
     {

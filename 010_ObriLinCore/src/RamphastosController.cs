@@ -581,9 +581,9 @@ namespace ObriLin.Core
             }
             catch (NodeNotFoundException exception)
             {
-                // A missing command is only logged here when the strategy is LogError.
+                // A missing command is only logged here when the strategy is Log.
                 // HandleCommandExecutionException below logs and handles it in every case.
-                if(RamphastosConfig.CommandNotFoundStrategy == CommandNotFoundStrategy.LogError)
+                if(RamphastosConfig.CommandNotFoundStrategy == CommandNotFoundStrategy.Log)
                 {
                     logger.Error(ControllerIdentifierInfo + "Command could not be found: '"+commandId+"'", exception);
                 }
@@ -724,11 +724,11 @@ namespace ObriLin.Core
                     }
                     catch (Exception e)
                     {
-                        // With DoResync the view model is sent again in full and every event
+                        // With ViewModelResync the view model is sent again in full and every event
                         // raised by the failed delta is discarded, so none of them is echoed back
                         // to the client. With any other strategy except ThrowException the
                         // exception is swallowed and the cached events are still replayed.
-                        if(RamphastosConfig.DeltaApplyExceptionStrategy == DeltaApplyExceptionStrategy.DoResync)
+                        if(RamphastosConfig.DeltaApplyExceptionStrategy == DeltaApplyExceptionStrategy.ViewModelResync)
                         {
                             logger.Warn("Exception while applying a delta. This can happen in case of a conflict. " +
                                 "ObriLin will do a re-sync and reload the current C# view-model state.", e);

@@ -31,7 +31,7 @@ namespace ObriLin.Core
     /// A view-model fetches data from other data sources like DAOs, adds them its
     /// properties and re-publishes these properties to the view.
     /// </summary>
-    public abstract class RamphastosViewModel :
+    public abstract partial class RamphastosViewModel :
         RamphastosObject, IRamphastosType, IMessageBoxProvider
     {
         

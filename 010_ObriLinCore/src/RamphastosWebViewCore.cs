@@ -11,7 +11,6 @@ using ObriLin.Core.Files;
 using ObriLin.Core.HotReloading;
 using ObriLin.Core.Logging;
 using ObriLin.Core.Notification;
-using ObriLin.Core.RoutingSupport.UrlResolver;
 using ObriLin.Core.Serialization;
 using ObriLin.Core.Sync;
 using ObriLin.Core.Sync.JsonDiffPatch;

@@ -1,6 +1,4 @@
 using Selratia.Framework;
-using Selratia.Framework.Serializing.GraphApi;
-using Selratia.Permissions.Collections;
 using System.Linq;
 using System.Text;
 using ArgumentException = System.ArgumentException;

@@ -23,7 +23,7 @@ namespace Selratia.Permissions
 		public PermissionTarget Target { get; }
 		public int IndexId { get; private set; }
 		public PermissionDisplayGroup DisplayGroup { get; }
-		private Permission(Expression<Func<string>> literalDelegate, Guid permissionId, int indexId, PermissionDisplayGroup group, PermissionTarget target = PermissionTarget.ColibriClient | PermissionTarget.ColibriNetworks
+		private Permission(Expression<Func<string>> literalDelegate, Guid permissionId, int indexId, PermissionDisplayGroup group, PermissionTarget target = PermissionTarget.SelratiaClient | PermissionTarget.SelratiaNetworks
 		                                                                                        | PermissionTarget.Daltelix, string sinceVersion = DefaultSinceVersion)
 		{
 			DisplayGroup = group;
@@ -36,8 +36,6 @@ namespace Selratia.Permissions
 			AllPermissionsDictionary.Add(Oid, this);
 			IndexId = indexId;
 		}
-
-		private static readonly Dictionary<Guid, Permission> AllPermissionsDictionary = [];
 
 		/// <summary>
 		/// Throws FormatException when the string is not a Guid.

@@ -29,7 +29,7 @@ public class BackupController : ControllerBase
 {
     private readonly BackupService backupService;
     private readonly ILogger<BackupController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="BackupController"/> class.
@@ -37,7 +37,7 @@ public class BackupController : ControllerBase
     /// <param name="platformProvider">The platform provider.</param>
     /// <param name="backupService">The backup service.</param>
     /// <param name="logger">The logger.</param>
-    public BackupController(ISelratiaPlatformProvider platformProvider, BackupService backupService, ILogger<BackupController> logger)
+    public BackupController(IColibriPlatformProvider platformProvider, BackupService backupService, ILogger<BackupController> logger)
     {
         this.platformProvider = platformProvider;
         this.backupService = backupService;

@@ -31,12 +31,12 @@ public class BrandController : ControllerBase
 {
     private readonly ILogger<BrandController> logger;
     private readonly IBrandService brandService;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="BrandController"/> class.
     /// </summary>
-    public BrandController(ILogger<BrandController> logger, IBrandService brandService, ISelratiaPlatformProvider platformProvider)
+    public BrandController(ILogger<BrandController> logger, IBrandService brandService, IColibriPlatformProvider platformProvider)
     {
         this.logger = logger;
         this.brandService = brandService;

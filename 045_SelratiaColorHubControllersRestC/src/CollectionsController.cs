@@ -34,14 +34,14 @@ public class CollectionsController : ControllerBase
     private readonly ICollectionSummaryService collectionSummaryService;
     private readonly IDealerPackageService dealerPackageService;
     private readonly ILogger<CollectionsController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly IShadeService shadeService;
 
     public CollectionsController(
         ICollectionService collectionService,
         ICollectionAliasService collectionAliasService,
         IShadeService shadeService,
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         ILogger<CollectionsController> logger,
         IDealerPackageService dealerPackageService,
         ICollectionSummaryService collectionSummaryService

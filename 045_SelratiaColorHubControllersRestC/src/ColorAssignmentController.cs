@@ -25,11 +25,11 @@ namespace Selratia.ColorHub.Controllers.RestControllers
     public class ColorAssignmentController : ControllerBase
     {
         readonly IColorAssignmentService colorAssignmentService;
-        readonly ISelratiaPlatformProvider platformProvider;
+        readonly IColibriPlatformProvider platformProvider;
 
         public ColorAssignmentController(
           IColorAssignmentService colorAssignmentService,
-          ISelratiaPlatformProvider platformProvider)
+          IColibriPlatformProvider platformProvider)
         {
             this.colorAssignmentService = colorAssignmentService;
             this.platformProvider = platformProvider;

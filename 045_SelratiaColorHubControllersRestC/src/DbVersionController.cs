@@ -16,12 +16,12 @@ namespace Selratia.ColorHub.Controllers.RestControllers
     [Route("api")]
     public class DbVersionController : ControllerBase
     {
-        readonly ISelratiaPlatformProvider platformProvider;
+        readonly IColibriPlatformProvider platformProvider;
         readonly MigrationService versionService;
 
 
         public DbVersionController(
-            ISelratiaPlatformProvider platformProvider,
+            IColibriPlatformProvider platformProvider,
             MigrationService versionService)
         {
             this.platformProvider = platformProvider;

@@ -31,14 +31,14 @@ public class DealerPackageController : ControllerBase
     /// service calls run against the platform named in the route.
     /// </summary>
     private readonly IDealerPackageService dealerPackageService;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly IPackageImporterService packageImporterService;
 
     /// <summary>
     /// The three services are injected per request. Each action only sets the platform and then
     /// hands work to one of them.
     /// </summary>
-    public DealerPackageController(ISelratiaPlatformProvider platformProvider,
+    public DealerPackageController(IColibriPlatformProvider platformProvider,
         IDealerPackageService dealerPackageService,
         IPackageImporterService packageImporterService)
     {

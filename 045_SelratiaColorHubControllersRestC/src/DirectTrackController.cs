@@ -22,11 +22,11 @@ public class DirectTrackController : DirectTrackControllerBase
 {
     private readonly DirectTrackFacade DirectTrackFacade;
     private readonly ILogger<DirectTrackController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly PushRecipeOnlyFacade pushRecipeOnlyFacade;
 
     public DirectTrackController(
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         ILogger<DirectTrackController> logger,
         DirectTrackFacade DirectTrackFacade,
         PushRecipeOnlyFacade pushRecipeOnlyFacade)

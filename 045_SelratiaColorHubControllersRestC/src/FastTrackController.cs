@@ -20,10 +20,10 @@ public class FastTrackController : FastTrackControllerBase
 {
     private readonly IBatchingService batchingService;
     private readonly FastTrackFacade fastTrackFacade;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
     public FastTrackController(
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         ILogger<FastTrackController> logger,
         FastTrackFacade fastTrackFacade,
         IBatchingService batchingService)

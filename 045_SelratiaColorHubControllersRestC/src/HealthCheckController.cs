@@ -20,10 +20,10 @@ public class HealthCheckController : ControllerBase
 {
 
     private readonly IPosHealthCheckService healthCheckService;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
     public HealthCheckController(
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         IPosHealthCheckService healthCheckService)
     {
         this.platformProvider = platformProvider;

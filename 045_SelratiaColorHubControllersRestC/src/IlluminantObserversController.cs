@@ -16,10 +16,10 @@ namespace Selratia.ColorHub.Controllers.RestControllers;
 public class IlluminantObserversController
 {
     private readonly IlluminantObserverService illuminantObserverService;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
     public IlluminantObserversController(IlluminantObserverService illuminantObserverService,
-        ISelratiaPlatformProvider platformProvider)
+        IColibriPlatformProvider platformProvider)
     {
         this.illuminantObserverService = illuminantObserverService;
         this.platformProvider = platformProvider;

@@ -26,11 +26,11 @@ public class LinksController : ControllerBase
 {
 	private readonly ICollectionAliasService                  collectionAliasService;
 	private readonly IDealerPackageService                    dealerPackageService;
-	private readonly ISelratiaPlatformProvider platformProvider;
+	private readonly IColibriPlatformProvider platformProvider;
 	private readonly ISecretService                           secretService;
 	private readonly IShadeService                            shadeService;
 
-	public LinksController(ISelratiaPlatformProvider platformProvider, IDealerPackageService dealerPackageService, IShadeService shadeService,
+	public LinksController(IColibriPlatformProvider platformProvider, IDealerPackageService dealerPackageService, IShadeService shadeService,
 		ISecretService secretService, ICollectionAliasService collectionAliasService)
 	{
 		this.platformProvider       = platformProvider;

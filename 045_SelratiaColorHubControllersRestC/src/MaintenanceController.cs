@@ -23,9 +23,9 @@ public class MaintenanceController : ControllerBase
 {
 	private readonly ILogger<MaintenanceController> logger;
 	private readonly MaintenanceService maintenanceService;
-	private readonly ISelratiaPlatformProvider platformProvider;
+	private readonly IColibriPlatformProvider platformProvider;
 
-	public MaintenanceController(MaintenanceService maintenanceService, ISelratiaPlatformProvider platformProvider, ILogger<MaintenanceController> logger)
+	public MaintenanceController(MaintenanceService maintenanceService, IColibriPlatformProvider platformProvider, ILogger<MaintenanceController> logger)
 	{
 		this.maintenanceService = maintenanceService;
 		this.platformProvider = platformProvider;

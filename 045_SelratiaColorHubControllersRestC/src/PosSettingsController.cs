@@ -38,7 +38,7 @@ public class UpdateSettingDto
 public class PosSettingsController : ControllerBase
 {
 	private readonly ILogger<PosSettingsController> logger;
-	private readonly ISelratiaPlatformProvider platformProvider;
+	private readonly IColibriPlatformProvider platformProvider;
 	private readonly IPosSettingsService posSettingsService;
 	private readonly IRecipeService recipeService;
 	private readonly IShadeService shadeService;
@@ -46,7 +46,7 @@ public class PosSettingsController : ControllerBase
 	private readonly SettingsFacade settingsFacade;
 	private readonly IConfiguration configuration;
 
-	public PosSettingsController(IPosSettingsService posSettingsService, ISelratiaPlatformProvider platformProvider,
+	public PosSettingsController(IPosSettingsService posSettingsService, IColibriPlatformProvider platformProvider,
 		ILogger<PosSettingsController> logger,
 		SettingsFacade settingsFacade, IRecipeService recipeService, IShadeService shadeService, IColorAssignmentService colorAssignmentService, IConfiguration configuration)
 	{

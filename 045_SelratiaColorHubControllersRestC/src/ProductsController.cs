@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Asp.Versioning;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Dtos.ProductPush;
 using Selratia.ColorHub.Abstractions.Dtos.ToSelratiaDtos;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;
@@ -30,10 +30,10 @@ namespace Selratia.ColorHub.Controllers.RestControllers
     [Transactional]
     public class ProductsController : ControllerBase
     {
-        private readonly ISelratiaPlatformProvider platformProvider;
+        private readonly IColibriPlatformProvider platformProvider;
         private readonly IProductService productService;
 
-        public ProductsController(IProductService productService, ISelratiaPlatformProvider platformProvider)
+        public ProductsController(IProductService productService, IColibriPlatformProvider platformProvider)
         {
             this.productService = productService;
             this.platformProvider = platformProvider;
@@ -49,7 +49,7 @@ namespace Selratia.ColorHub.Controllers.RestControllers
         [ProducesResponseType(500)]
         [ApiExplorerSettings(GroupName = "privatePush")]
         [Produces("application/json")]
-        public async Task<ActionResult> PushProduct(string platform, [FromBody] FromSelratiaProductDto dto)
+        public async Task<ActionResult> PushProduct(string platform, [FromBody] FromColibriProductDto dto)
         {
             // Every action sets the platform id from the route before calling the service, so
             // service calls in the same request see this platform; keep this call first in any new

@@ -2,7 +2,7 @@ using Asp.Versioning;
 using Selratia.Auth.Abstractions.ExternalApiV1.Attributes;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;
 using Selratia.ColorHub.Domain.RecipeAggregate;
@@ -31,12 +31,12 @@ namespace Selratia.ColorHub.Controllers.RestControllers;
 public class RecipeController : ControllerBase
 {
     private readonly ILogger<RecipeController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly RecipeFacade recipeFacade;
     private readonly IRecipeService recipeService;
 
     public RecipeController(
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         ILogger<RecipeController> logger,
         IRecipeService recipeService,
         RecipeFacade recipeFacade)
@@ -56,7 +56,7 @@ public class RecipeController : ControllerBase
     [ApiExplorerSettings(GroupName = "privatePush")]
     public async Task<ActionResult<PosRecipeCreationResponseDto>> PushRecipes(
         string platform,
-        IList<FromSelratiaRecipeDto> recipes)
+        IList<FromColibriRecipeDto> recipes)
     {
         // The platform id must be set before any facade or service call, because the following
         // calls run in the context of whichever platform is set.
@@ -74,7 +74,7 @@ public class RecipeController : ControllerBase
     [ApiExplorerSettings(GroupName = "privatePush")]
     public async Task<ActionResult<PosRecipeCreationAndForwardResponseDto>> PushAndForwardRecipes(
         string platform,
-        List<FromSelratiaRecipeDto>? recipes)
+        List<FromColibriRecipeDto>? recipes)
     {
         platformProvider.SetPlatformId(platform);
         return new ActionResult<PosRecipeCreationAndForwardResponseDto>(

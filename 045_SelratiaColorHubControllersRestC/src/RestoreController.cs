@@ -25,11 +25,11 @@ public class RestoreController : ControllerBase
     /// </summary>
     private const long MaxFileSize = 1 * 1024 * 1024 * 1024L * 10;
     private readonly ILogger<RestoreController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly RestoreService restoreService;
 
     public RestoreController(
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         RestoreService restoreService,
         ILogger<RestoreController> logger)
     {

@@ -19,10 +19,10 @@ namespace Selratia.ColorHub.Controllers.RestControllers;
 [Produces("application/json")]
 public class ShadePropertyTypeController : ControllerBase
 {
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly IShadePropertyTypeService shadePropertyTypeService;
 
-    public ShadePropertyTypeController(ISelratiaPlatformProvider platformProvider,
+    public ShadePropertyTypeController(IColibriPlatformProvider platformProvider,
         IShadePropertyTypeService shadePropertyTypeService)
     {
         this.platformProvider = platformProvider;

@@ -2,7 +2,7 @@ using Asp.Versioning;
 
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Dtos.Pagination;
 using Selratia.ColorHub.Controllers.RestControllers.ControllerDtos;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;
@@ -28,7 +28,7 @@ public class ShadesController : ControllerBase
 {
 	private readonly IShadeService shadeService;
 	private readonly ILogger<ShadesController> logger;
-	private readonly ISelratiaPlatformProvider platformProvider;
+	private readonly IColibriPlatformProvider platformProvider;
 
 	private readonly ShadeFacade shadeFacade;
 	private readonly IBatchingService batchingService;
@@ -38,7 +38,7 @@ public class ShadesController : ControllerBase
 
 	private readonly IShadeCreateService shadeCreateService;
 
-    public ShadesController(ILogger<ShadesController> logger, IShadeService shadeService, ISelratiaPlatformProvider platformProvider, ShadeFacade shadeFacade, IBatchingService batchingService, ICollectionService collectionService, ISelratiaColorValidatorService selratiaColorValidatorService, IShadeCreateService shadeCreateService)
+    public ShadesController(ILogger<ShadesController> logger, IShadeService shadeService, IColibriPlatformProvider platformProvider, ShadeFacade shadeFacade, IBatchingService batchingService, ICollectionService collectionService, ISelratiaColorValidatorService selratiaColorValidatorService, IShadeCreateService shadeCreateService)
     {
         this.logger = logger;
         this.shadeService = shadeService;
@@ -294,7 +294,7 @@ public class ShadesController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "privatePush")]
-    public async Task<ActionResult<PosShadeCreationResponseDto>> PushShades(string platform, Guid collectionId, IList<FromSelratiaColorDto> colorDtos)
+    public async Task<ActionResult<PosShadeCreationResponseDto>> PushShades(string platform, Guid collectionId, IList<FromColibriColorDto> colorDtos)
     {
         try
         {
@@ -328,7 +328,7 @@ public class ShadesController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "privatePush")]
-    public async Task<ActionResult<PosShadeCreationResponseDto>> PushShadesToNewCollection(string platform, FromSelratiaColorNewCollectionDto colorDtos)
+    public async Task<ActionResult<PosShadeCreationResponseDto>> PushShadesToNewCollection(string platform, FromColibriColorNewCollectionDto colorDtos)
     {
         try
         {
@@ -381,7 +381,7 @@ public class ShadesController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "privatePush")]
-    public async Task<ActionResult<PosShadeCreationAndForwardResponseDto>> PushAndForwardShades(string platform, Guid collectionId, List<FromSelratiaColorDto> colorDtos)
+    public async Task<ActionResult<PosShadeCreationAndForwardResponseDto>> PushAndForwardShades(string platform, Guid collectionId, List<FromColibriColorDto> colorDtos)
     {
         try
         {

@@ -10,8 +10,8 @@ using ObriLin.Core.Threading;
 /// Controller for a desktop host; every command it runs uses the main thread's execution context
 /// info, so the user identity and cultures match the UI thread.
 /// </summary>
-public sealed class BelvanoControllerLocal<T> : BelvanoController<T>
-     where T : ObriLin.Core.Sync.BelvanoSyncClient, new()
+public sealed class BelvanoControllerLocal<T> : RamphastosController<T>
+     where T : ObriLin.Core.Sync.RamphastosSyncClient, new()
 {
     /// <summary>
     /// Runs once per closed generic type; Init itself ignores repeat calls, so only one timer is
@@ -19,15 +19,15 @@ public sealed class BelvanoControllerLocal<T> : BelvanoController<T>
     /// </summary>
     static BelvanoControllerLocal()
     {
-        if (BelvanoConfig.TryUpdateMainExecutionContextPrincipal)
+        if (RamphastosConfig.TryUpdateMainExecutionContextPrincipal)
         {
             WinFormsMainThreadGrabThreadInformation.Init();
         }
     }
 
     public BelvanoControllerLocal(
-        BelvanoWindowModel windowModel, IBelvanoViewClient belvanoViewClient,
-        IBelvanoController previousController, bool loadingFromSession = false)
+        RamphastosWindowModel windowModel, IRamphastosViewClient belvanoViewClient,
+        IRamphastosController previousController, bool loadingFromSession = false)
         : base(windowModel, belvanoViewClient, loadingFromSession)
     {
         // A replacement controller reuses the previous context info, so the changed-event handler
@@ -42,8 +42,8 @@ public sealed class BelvanoControllerLocal<T> : BelvanoController<T>
             this.ExecutionContextInfo = WinFormsMainThreadGrabThreadInformation.GetGlobalExecutionContextInfo();
             // Published as the ambient data before any command runs, so the grab timer can find
             // it.
-            BelvanoExecutionContext.SetExecutionContextData(this.ExecutionContextInfo);
-            if (BelvanoConfig.TryUpdateMainExecutionContextPrincipal)
+            RamphastosExecutionContext.SetExecutionContextData(this.ExecutionContextInfo);
+            if (RamphastosConfig.TryUpdateMainExecutionContextPrincipal)
             {
                 this.ExecutionContextInfo.ThreadInformationChanged += TriggerGrabThreadInformation;
             }
@@ -58,10 +58,10 @@ public sealed class BelvanoControllerLocal<T> : BelvanoController<T>
     public override Task ExecuteCommand(
         string commandId,
         object parameters,
-        IBelvanoParser parser,
+        IRamphastosParser parser,
         CancellationToken cancellationToken = default(CancellationToken),
         TaskScheduler scheduler = null,
-        BelvanoExecutionContextInfo defaultExecutionContextInfo = null)
+        RamphastosExecutionContextInfo defaultExecutionContextInfo = null)
     {
         // The caller's default context info is ignored and this controller's own info is always
         // passed instead.
@@ -71,7 +71,7 @@ public sealed class BelvanoControllerLocal<T> : BelvanoController<T>
             parser,
             cancellationToken: cancellationToken,
             scheduler: scheduler,
-            defaultExecutionContextInfo: this.ExecutionContextInfo);
+            executionContextInfoParam: this.ExecutionContextInfo);
     }
 }
 }

@@ -8,18 +8,18 @@ namespace ObriLin.Core.WinForms
     /// Context for headless runs; on dispose it copies this thread's principal and cultures back
     /// into the shared info.
     /// </summary>
-    public class BelvanoHeadlessExecutionContext : BelvanoExecutionContext
+    public class BelvanoHeadlessExecutionContext : RamphastosExecutionContext
     {
-        private BelvanoExecutionContextInfo contextInfo;
+        private RamphastosExecutionContextInfo contextInfo;
 
         public BelvanoHeadlessExecutionContext()
           : base(WinFormsMainThreadGrabThreadInformation.GetGlobalExecutionContextInfo())
         {
-            this.contextInfo = BelvanoExecutionContext.GetExecutionContextData();
+            this.contextInfo = RamphastosExecutionContext.GetExecutionContextData();
             // Captures the current execution context so later work flows with this thread's state.
             this.contextInfo.SetExecutionContext(ExecutionContext.Capture());
-            BelvanoExecutionContext.SetExecutionContextData(this.contextInfo);
-            if (BelvanoConfig.TryUpdateMainExecutionContextPrincipal)
+            RamphastosExecutionContext.SetExecutionContextData(this.contextInfo);
+            if (RamphastosConfig.TryUpdateMainExecutionContextPrincipal)
             {
                 this.contextInfo.ThreadInformationChanged += TriggerGrabThreadInformation;
             }

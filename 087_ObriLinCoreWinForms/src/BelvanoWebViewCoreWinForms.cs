@@ -2,9 +2,9 @@ using ObriLin.Core.Sync.JsonDiffPatch;
 using ObriLin.Core.Threading;
 namespace ObriLin.Core.WinForms
 {
-    public abstract class BelvanoWebViewCoreWinForms : BelvanoWebViewCore
+    public abstract class BelvanoWebViewCoreWinForms : RamphastosWebViewCore
     {
-        protected BelvanoWebViewCoreWinForms(BelvanoDispatcher currentDispatcher)
+        protected BelvanoWebViewCoreWinForms(RamphastosDispatcher currentDispatcher)
           : base(currentDispatcher)
         {
         }
@@ -13,10 +13,10 @@ namespace ObriLin.Core.WinForms
         /// The UseDiffPatchCache setting picks the sync client type; both branches pass this view
         /// core as the view client.
         /// </summary>
-        protected override IBelvanoController CreateNewController(
-            BelvanoWindowModel newWindowModel, IBelvanoController previousController)
+        protected override IRamphastosController CreateNewController(
+            RamphastosWindowModel newWindowModel, IRamphastosController previousController)
         {
-            if (BelvanoConfig.UseDiffPatchCache)
+            if (RamphastosConfig.UseDiffPatchCache)
             {
                 return new BelvanoControllerLocal<JsonDiffPatchCachedSyncClient>(
                                   newWindowModel, this, previousController);

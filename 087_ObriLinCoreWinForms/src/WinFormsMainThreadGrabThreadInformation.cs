@@ -12,12 +12,12 @@ namespace ObriLin.Core.WinForms
 /// </summary>
 public static class WinFormsMainThreadGrabThreadInformation {
     private static readonly object InitLock = new object();
-    private static IBelvanoLogger logger = BelvanoLogging.GetLogger(typeof(WinFormsMainThreadGrabThreadInformation));
+    private static IRamphastosLogger logger = RamphastosLogging.GetLogger(typeof(WinFormsMainThreadGrabThreadInformation));
 
     private static bool initialized = false;
     private static System.Windows.Forms.Timer timer;
 
-    private static BelvanoExecutionContextInfo globalExecutionContextInfo;
+    private static RamphastosExecutionContextInfo globalExecutionContextInfo;
 
     public static void Init()
     {
@@ -44,7 +44,7 @@ public static class WinFormsMainThreadGrabThreadInformation {
     {
         // A WinForms timer ticks only on a thread with a message loop, so building this off an STA
         // thread suggests the grab will not reach the UI thread.
-        if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA && BelvanoConfig.TryUpdateMainExecutionContextPrincipal)
+        if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA && RamphastosConfig.TryUpdateMainExecutionContextPrincipal)
         {
             logger.Warn(
                     "GlobalExecutionContextInfo is created on thread with ApartmentState!=ApartmentState.STA."
@@ -53,14 +53,14 @@ public static class WinFormsMainThreadGrabThreadInformation {
                 + "TryUpdateMainExecutionContextPrincipal was true this is why the warning appears.");
         }
          globalExecutionContextInfo =
-          new BelvanoExecutionContextInfo(
+          new RamphastosExecutionContextInfo(
             "belvano-locale",
             Thread.CurrentPrincipal);
         globalExecutionContextInfo.SetExecutionContext(ExecutionContext.Capture());
-        BelvanoExecutionContext.SetExecutionContextData(globalExecutionContextInfo);
+        RamphastosExecutionContext.SetExecutionContextData(globalExecutionContextInfo);
     }
 
-    public static BelvanoExecutionContextInfo GetGlobalExecutionContextInfo()
+    public static RamphastosExecutionContextInfo GetGlobalExecutionContextInfo()
     {
         // Lazy creation without a lock; the first caller's thread decides the captured principal
         // and context.
@@ -83,7 +83,7 @@ public static class WinFormsMainThreadGrabThreadInformation {
 
     private static void GrabPrincipalAndCultures(object sender, EventArgs args)
     {
-        var executionContextInfo = BelvanoExecutionContext.GetExecutionContextData();
+        var executionContextInfo = RamphastosExecutionContext.GetExecutionContextData();
         // The session id check makes sure only the global info is applied, not some other ambient
         // context.
         if (executionContextInfo == null

@@ -54,14 +54,14 @@ namespace Selratia.Licensing.Ui.MessageBox
             set => applicationMainForm = value;
         }
 
-        public void FatalError(Exception? ex, ISelratiaVersionProvider versionProvider, ILicenseManager licenseManager)
+        public void FatalError(Exception? ex, IColibriVersionProvider versionProvider, ILicenseManager licenseManager)
         {                        
             Log.LogError(ex, "Fatal");
             // A ThreadAbortException is logged but shows no dialog.
             if (ex is not ThreadAbortException) NewErrorMessage(ex, versionProvider, licenseManager);
         }
 
-        private void NewErrorMessage(Exception ex, ISelratiaVersionProvider versionProvider, ILicenseManager licenseManager)
+        private void NewErrorMessage(Exception ex, IColibriVersionProvider versionProvider, ILicenseManager licenseManager)
         {
             try
             {
@@ -99,7 +99,7 @@ namespace Selratia.Licensing.Ui.MessageBox
             }
         }
 
-        private void ShowFatalErrorForm(object sender, ExceptionEventArgs exceptionEventArgs, ISelratiaVersionProvider versionProvider, ILicenseManager licenseManager)
+        private void ShowFatalErrorForm(object sender, ExceptionEventArgs exceptionEventArgs, IColibriVersionProvider versionProvider, ILicenseManager licenseManager)
         {
             var fatalErrorForm = new FatalErrorForm();           
             fatalErrorForm.VersionProvider = versionProvider;

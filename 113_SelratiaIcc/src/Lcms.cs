@@ -74,7 +74,7 @@ namespace Selratia.Icc
            var myCharBufferHandler = new MyCharBufferHandler();
            // Language and country codes are passed as ASCII bytes. The returned count is also used
            // to cut the text out of the buffer.
-           var numChars = LittleCmsWrapper.cmsGetProfileInfo(hProfile.ProfileHandle, cmsInfoType, Encoding.ASCII.GetBytes(languageCode), Encoding.ASCII.GetBytes(countryCode), myCharBufferHandler.GetBuffer(), myCharBufferHandler.Size());
+           var numChars = LittleCmsWrapper.cmsGetProfileInfo(hProfile.ProfileHandle, (LittleCmsWrapper.cmsInfoType)cmsInfoType, Encoding.ASCII.GetBytes(languageCode), Encoding.ASCII.GetBytes(countryCode), myCharBufferHandler.GetBuffer(), myCharBufferHandler.Size());
            info = myCharBufferHandler.GetString(numChars);
            return numChars;
        }
@@ -317,8 +317,24 @@ namespace Selratia.Icc
            // Points at a stack copy of the value, so the pointer is valid only for the duration of
            // the cmsWriteTag call.
            void* tag = &cmsCIEXyz;
-           var tagOut=new nuint(tag);
-           return LittleCmsWrapper.cmsWriteTag(hProfile.ProfileHandle, sig, tagOut) == 1U;
+           var tagOut=(nuint)tag;
+           return LittleCmsWrapper.cmsWriteTag(hProfile.ProfileHandle, (LittleCmsWrapper.cmsTagSignature)sig, tagOut) == 1U;
+       }
+
+       public  bool CmsReadTag(ICmsHProfile hProfile, CmsTagSignature sig, out CmsCIEXYZ value)
+       {
+           if (hProfile == (ICmsHProfile)null)
+               throw (new ApplicationException("Error in Lcms.CmsReadTag: hProfile was null."));
+           // Little CMS returns a pointer into the profile's own tag storage (an XYZ value for XYZ
+           // tags), or null when the profile has no such tag; the value is copied out.
+           var tag = (LittleCmsWrapper.cmsCIEXYZ*)LittleCmsWrapper.cmsReadTag(hProfile.ProfileHandle, (LittleCmsWrapper.cmsTagSignature)sig);
+           if (tag == null)
+           {
+               value = default;
+               return false;
+           }
+           value = new CmsCIEXYZ { X = tag->X, Y = tag->Y, Z = tag->Z };
+           return true;
        }
 
        private static void CmsEnableErrorLogging()
@@ -567,7 +583,7 @@ namespace Selratia.Icc
        {
            lock (LcmLock)
            {
-               LittleCmsWrapper.cmsSetColorSpace(hProfile.ProfileHandle, sig);
+               LittleCmsWrapper.cmsSetColorSpace(hProfile.ProfileHandle, (LittleCmsWrapper.cmsColorSpaceSignature)sig);
            }
        }
 
@@ -583,7 +599,7 @@ namespace Selratia.Icc
        {
            lock (LcmLock)
            {
-               LittleCmsWrapper.cmsSetDeviceClass(hProfile.ProfileHandle, sig);
+               LittleCmsWrapper.cmsSetDeviceClass(hProfile.ProfileHandle, (LittleCmsWrapper.cmsProfileClassSignature)sig);
            }
        }
 
@@ -591,7 +607,7 @@ namespace Selratia.Icc
        {
            lock (LcmLock)
            {
-               LittleCmsWrapper.cmsSetPCS(hProfile.ProfileHandle, pcs);
+               LittleCmsWrapper.cmsSetPCS(hProfile.ProfileHandle, (LittleCmsWrapper.cmsColorSpaceSignature)pcs);
            }
        }
 
@@ -635,7 +651,7 @@ namespace Selratia.Icc
                throw (new ApplicationException("Error in Lcms.CmsPipelineInsertStage(): pipe was null."));
            if (stage == null)
                throw (new ApplicationException("Error in Lcms.CmsPipelineInsertStage(): stage was null."));
-           LittleCmsWrapper.cmsPipelineInsertStage(pipe.Pipeline, loc, stage.Stage);
+           LittleCmsWrapper.cmsPipelineInsertStage(pipe.Pipeline, (LittleCmsWrapper.cmsStageLoc)loc, stage.Stage);
        }
 
        public  CmsStage CmsStageAllocIdentityCurves(uint nChannels)
@@ -671,13 +687,13 @@ namespace Selratia.Icc
 
        public void CmsWriteTag(ICmsHProfile hProfile, CmsTagSignature sig, CmsPipeline pipeline)
        {
-           var writeSucceeded = LittleCmsWrapper.cmsWriteTag(hProfile.ProfileHandle, sig, pipeline.Pipeline);
+           var writeSucceeded = LittleCmsWrapper.cmsWriteTag(hProfile.ProfileHandle, (LittleCmsWrapper.cmsTagSignature)sig, pipeline.Pipeline);
        }
 
        public void CmsWriteTag(ICmsHProfile hProfile, CmsTagSignature sig, CmsToneCurve toneCurve)
        {
            var writeSucceeded =
-               LittleCmsWrapper.cmsWriteTag(hProfile.ProfileHandle, sig, toneCurve.ToneCurve);
+               LittleCmsWrapper.cmsWriteTag(hProfile.ProfileHandle, (LittleCmsWrapper.cmsTagSignature)sig, toneCurve.ToneCurve);
        }
 
        public void CmsWriteTag(ICmsHProfile hProfile, CmsTagSignature sig, CmsCIEXYZ[] cmsCieXYZ)
@@ -686,8 +702,8 @@ namespace Selratia.Icc
            {
                fixed (void* tag = &cmsCieXYZ[0])
                {
-                   nuint tagOut = new nuint(tag);
-                   var writeSucceeded = LittleCmsWrapper.cmsWriteTag(hProfile.ProfileHandle, sig, tagOut);
+                   nuint tagOut = (nuint)tag;
+                   var writeSucceeded = LittleCmsWrapper.cmsWriteTag(hProfile.ProfileHandle, (LittleCmsWrapper.cmsTagSignature)sig, tagOut);
                }
            }
        }
@@ -709,7 +725,7 @@ namespace Selratia.Icc
            fixed (char* wstr = &chars1[0])
            {
                LittleCmsWrapper.cmsMLUsetWide(mlu, language, country, wstr);
-               return LittleCmsWrapper.cmsWriteTag(hp, signature, (void*)mlu) == 1U;
+               return LittleCmsWrapper.cmsWriteTag(hp, (LittleCmsWrapper.cmsTagSignature)signature, (void*)mlu) == 1U;
            }           
        }
 
@@ -812,7 +828,7 @@ namespace Selratia.Icc
                if (hProfile == null)
                    throw (new ApplicationException("Error in Lcms.CmsSetPCS: hProfile was null."));
                // hProfile is an object with a handle which is passed to lcms, for further info refer to Little cms sdk.
-               LittleCmsWrapper.cmsSetPCS(hProfile.ProfileHandle, pcs);
+               LittleCmsWrapper.cmsSetPCS(hProfile.ProfileHandle, (LittleCmsWrapper.cmsColorSpaceSignature)pcs);
            }
        }
    }

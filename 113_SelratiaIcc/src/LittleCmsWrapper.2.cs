@@ -12,6 +12,7 @@ public static partial class LittleCmsWrapper
     /// </summary>
     static LittleCmsWrapper()
     {
+#if NETCOREAPP3_0_OR_GREATER
         NativeLibrary.SetDllImportResolver(typeof(LittleCmsWrapper).Assembly, (libraryName, assembly, searchPath) =>
         {
             IntPtr nativeLibrary = IntPtr.Zero;
@@ -35,6 +36,9 @@ public static partial class LittleCmsWrapper
             // the runtime falls back to its default probing for the library name.
             return nativeLibrary;
         });
+#endif
+        // NativeLibrary exists from .NET Core 3.0 on; the .NET Framework and Mono find the library
+        // by their own probing (and Mono's dllmap).
     }
 
     // Create 32 bits words describing image pixels format

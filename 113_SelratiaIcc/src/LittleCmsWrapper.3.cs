@@ -88,63 +88,63 @@ public static partial class LittleCmsWrapper
     public static uint TYPE_BGR_HALF_FLT() => FLOAT_SH(1u) | COLORSPACE_SH(PT_RGB) | CHANNELS_SH(3u) | BYTES_SH(2u) | DOSWAP_SH(1u);
     public static uint TYPE_BGRA_HALF_FLT() => FLOAT_SH(1u) | COLORSPACE_SH(PT_RGB) | EXTRA_SH(1u) | CHANNELS_SH(3u) | BYTES_SH(2u) | DOSWAP_SH(1u) | SWAPFIRST_SH(1u);
     public static uint TYPE_ABGR_HALF_FLT() => FLOAT_SH(1u) | COLORSPACE_SH(PT_RGB) | EXTRA_SH(1u) | CHANNELS_SH(3u) | BYTES_SH(2u) | DOSWAP_SH(1u);
-    [LibraryImport("lcms2", SetLastError = true, StringMarshalling = StringMarshalling.Utf8)] public static unsafe partial int cmsstrcasecmp(char* s1, char* s2);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial uint cmsPlugin(void* Plugin);
-    [LibraryImport("lcms2", SetLastError = true)] public static partial void cmsUnregisterPlugins();
+    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)] public static unsafe extern int cmsstrcasecmp(char* s1, char* s2);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern uint cmsPlugin(void* Plugin);
+    [DllImport("lcms2", SetLastError = true)] public static extern void cmsUnregisterPlugins();
     /// <summary>
     /// Native code keeps only a function pointer to the marshalled delegate. The caller must hold a
     /// reference to Fn for as long as it is registered, or the garbage collector may reclaim it.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)] public static partial void cmsSetLogErrorHandler(Selratia.Icc.LittleCmsWrapper.cmsLogErrorHandlerFunction Fn);
+    [DllImport("lcms2", SetLastError = true)] public static extern void cmsSetLogErrorHandler(Selratia.Icc.LittleCmsWrapper.cmsLogErrorHandlerFunction Fn);
     /// <summary>
     /// The result points into storage owned by the library. Read it, but never free it or write
     /// through it.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* cmsD50_XYZ();
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial Selratia.Icc.LittleCmsWrapper.cmsCIExyY* cmsD50_xyY();
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsXYZ2xyY(Selratia.Icc.LittleCmsWrapper.cmsCIExyY* Dest, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Source);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsxyY2XYZ(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Dest, Selratia.Icc.LittleCmsWrapper.cmsCIExyY* Source);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsXYZ2Lab(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* WhitePoint, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* xyz);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsLab2XYZ(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* WhitePoint, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* xyz, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsLab2LCh(Selratia.Icc.LittleCmsWrapper.cmsCIELCh* LCh, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsLCh2Lab(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab, Selratia.Icc.LittleCmsWrapper.cmsCIELCh* LCh);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* cmsD50_XYZ();
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern Selratia.Icc.LittleCmsWrapper.cmsCIExyY* cmsD50_xyY();
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsXYZ2xyY(Selratia.Icc.LittleCmsWrapper.cmsCIExyY* Dest, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Source);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsxyY2XYZ(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Dest, Selratia.Icc.LittleCmsWrapper.cmsCIExyY* Source);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsXYZ2Lab(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* WhitePoint, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* xyz);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsLab2XYZ(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* WhitePoint, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* xyz, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsLab2LCh(Selratia.Icc.LittleCmsWrapper.cmsCIELCh* LCh, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsLCh2Lab(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab, Selratia.Icc.LittleCmsWrapper.cmsCIELCh* LCh);
     /// <summary>
     /// wLab must hold at least three elements (L, a, b). The native side reads three values with no
     /// length check.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsLabEncoded2Float(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab, ushort[] wLab);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsLabEncoded2FloatV2(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab, ushort[] wLab);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsFloat2LabEncoded(ushort* wLab, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsFloat2LabEncodedV2(ushort[] wLab, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsXYZEncoded2Float(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* fxyz, ushort[] XYZ);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsFloat2XYZEncoded(ushort[] XYZ, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* fXYZ);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial double cmsDeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial double cmsCIE94DeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial double cmsBFDdeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsLabEncoded2Float(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab, ushort[] wLab);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsLabEncoded2FloatV2(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab, ushort[] wLab);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsFloat2LabEncoded(ushort* wLab, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsFloat2LabEncodedV2(ushort[] wLab, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsXYZEncoded2Float(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* fxyz, ushort[] XYZ);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsFloat2XYZEncoded(ushort[] XYZ, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* fXYZ);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern double cmsDeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern double cmsCIE94DeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern double cmsBFDdeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2);
     /// <summary>
     /// l and c are the CMC lightness and chroma weights; 2 and 1 is the common acceptability
     /// setting.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial double cmsCMCdeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2, double l, double c);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern double cmsCMCdeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2, double l, double c);
     /// <summary>
     /// Kl, Kc and Kh are the CIEDE2000 parametric weights, usually all 1.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial double cmsCIE2000DeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2, double Kl, double Kc, double Kh);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern double cmsCIE2000DeltaE(Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab1, Selratia.Icc.LittleCmsWrapper.cmsCIELab* Lab2, double Kl, double Kc, double Kh);
     /// <summary>
     /// Returns zero when no white point can be computed for TempK. WhitePoint should not be used in
     /// that case.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial uint cmsWhitePointFromTemp(Selratia.Icc.LittleCmsWrapper.cmsCIExyY* WhitePoint, double TempK);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial uint cmsTempFromWhitePoint(double* TempK, Selratia.Icc.LittleCmsWrapper.cmsCIExyY* WhitePoint);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern uint cmsWhitePointFromTemp(Selratia.Icc.LittleCmsWrapper.cmsCIExyY* WhitePoint, double TempK);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern uint cmsTempFromWhitePoint(double* TempK, Selratia.Icc.LittleCmsWrapper.cmsCIExyY* WhitePoint);
     /// <summary>
     /// Adapts Value from SourceWhitePt to Illuminant and writes Result. A zero return means the
     /// adaptation failed.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial uint cmsAdaptToIlluminant(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Result, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* SourceWhitePt, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Illuminant, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Value);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern uint cmsAdaptToIlluminant(Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Result, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* SourceWhitePt, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Illuminant, Selratia.Icc.LittleCmsWrapper.cmsCIEXYZ* Value);
     /// <summary>
     /// The returned handle must be released with cmsCIECAM02Done exactly once. Check it for null
     /// before use, since setup can fail.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial nuint* cmsCIECAM02Init(nuint* ContextID, Selratia.Icc.LittleCmsWrapper.cmsViewingConditions* pVC);
-    [LibraryImport("lcms2", SetLastError = true)] public static unsafe partial void cmsCIECAM02Done(nuint* hModel);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern nuint* cmsCIECAM02Init(nuint* ContextID, Selratia.Icc.LittleCmsWrapper.cmsViewingConditions* pVC);
+    [DllImport("lcms2", SetLastError = true)] public static unsafe extern void cmsCIECAM02Done(nuint* hModel);
 }

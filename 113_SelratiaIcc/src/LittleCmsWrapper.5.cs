@@ -11,16 +11,16 @@ public static unsafe partial class LittleCmsWrapper
     /// marshaller keep the native error code after each call, which is then read with
     /// Marshal.GetLastPInvokeError.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint cmsStageAllocCLut16bit(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint cmsStageAllocCLut16bit(
         nuint ContextID,
         uint nGridPoints,
         uint inputChan,
         uint outputChan,
         ushort* Table);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint cmsStageAllocCLutFloat(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint cmsStageAllocCLutFloat(
         nuint ContextID,
         uint nGridPoints,
         uint inputChan,
@@ -31,8 +31,8 @@ public static unsafe partial class LittleCmsWrapper
     /// Same native entry point as the typed overload. Declaring the table as void* only lets
     /// callers pass a null pointer without a typed float pointer.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint cmsStageAllocCLutFloat(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint cmsStageAllocCLutFloat(
         nuint ContextID,
         uint nGridPoints,
         uint inputChan,
@@ -44,100 +44,100 @@ public static unsafe partial class LittleCmsWrapper
     /// The table holds the product of those sizes times outputChan values. For example, three
     /// inputs of 17 points with three outputs gives 4913 × 3 = 14739.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint cmsStageAllocCLut16bitGranular(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint cmsStageAllocCLut16bitGranular(
         nuint ContextID,
         [MarshalAs(UnmanagedType.LPArray)] uint[] clutPoints,
         uint inputChan,
         uint outputChan,
         ushort* Table);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint cmsStageAllocCLutFloatGranular(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint cmsStageAllocCLutFloatGranular(
         nuint ContextID,
         [MarshalAs(UnmanagedType.LPArray)] uint[] clutPoints,
         uint inputChan,
         uint outputChan,
         float* Table);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint cmsStageDup(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint cmsStageDup(
         nuint mpe);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial void cmsStageFree(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern void cmsStageFree(
         nuint mpe);
 
     /// <summary>
     /// Returns null after the last stage in the chain.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint cmsStageNext(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint cmsStageNext(
         nuint mpe);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsStageInputChannels(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsStageInputChannels(
         nuint mpe);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsStageOutputChannels(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsStageOutputChannels(
         nuint mpe);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial cmsStageSignature cmsStageType(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern cmsStageSignature cmsStageType(
         nuint mpe);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial void* cmsStageData(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern void* cmsStageData(
         nuint mpe);
 
     /// <summary>
     /// Returns non-zero on success and zero on failure. The sampler runs once per grid node, and a
     /// zero return from it stops the walk.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsStageSampleCLut16bit(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsStageSampleCLut16bit(
         nuint mpe,
         [MarshalAs(UnmanagedType.FunctionPtr)] cmsSAMPLER16 Sampler,
         void* Cargo,
         uint dwFlags);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsStageSampleCLutFloat(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsStageSampleCLutFloat(
         nuint mpe,
         [MarshalAs(UnmanagedType.FunctionPtr)] cmsSAMPLERFLOAT Sampler,
         void* Cargo,
         uint dwFlags);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint* cmsMLUalloc(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint* cmsMLUalloc(
         nuint ContextID,
         uint nItems);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial void cmsMLUfree(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern void cmsMLUfree(
         nuint* mlu);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint* cmsMLUdup(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint* cmsMLUdup(
         nuint* mlu);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsMLUsetASCII(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsMLUsetASCII(
         nuint* mlu,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] LanguageCode,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] CountryCode,
         char* ASCIIString);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsMLUsetWide(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsMLUsetWide(
         nuint* mlu,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] LanguageCode,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] CountryCode,
         char* WideString);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsMLUgetASCII(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsMLUgetASCII(
         nuint* mlu,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] LanguageCode,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] CountryCode,
@@ -148,16 +148,16 @@ public static unsafe partial class LittleCmsWrapper
     /// Buffer null with size zero returns the byte count needed, terminator included, so a caller
     /// can size the buffer first.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsMLUgetWide(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsMLUgetWide(
         nuint* mlu,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] LanguageCode,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] CountryCode,
         char* Buffer,
         uint BufferSize);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsMLUgetTranslation(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsMLUgetTranslation(
         nuint* mlu,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] LanguageCode,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] CountryCode,
@@ -167,38 +167,38 @@ public static unsafe partial class LittleCmsWrapper
     /// <summary>
     /// n is only the starting capacity, because appending grows the list.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint cmsAllocNamedColorList(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint cmsAllocNamedColorList(
         nuint ContextID,
         uint n,
         uint ColorantCount,
         byte* Prefix,
         byte* Suffix);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial void cmsFreeNamedColorList(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern void cmsFreeNamedColorList(
         nuint* v);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint* cmsDupNamedColorList(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint* cmsDupNamedColorList(
         nuint* v);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsAppendNamedColor(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsAppendNamedColor(
         nuint v,
         byte* Name,
         [MarshalAs(UnmanagedType.LPArray)] ushort[] PCS,
         [MarshalAs(UnmanagedType.LPArray)] ushort[] Colorant);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsNamedColorCount(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsNamedColorCount(
         nuint* v);
 
     /// <summary>
     /// Returns -1 when no entry has that name, which is why this binding returns a signed int.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial int cmsNamedColorIndex(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern int cmsNamedColorIndex(
         nuint* v,
         char* Name);
 
@@ -206,8 +206,8 @@ public static unsafe partial class LittleCmsWrapper
     /// nColor is zero-based and must be below cmsNamedColorCount. Any output pointer may be null to
     /// skip that field.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial uint cmsNamedColorInfo(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern uint cmsNamedColorInfo(
         nuint* NamedColorList,
         uint nColor,
         char* Name,
@@ -220,51 +220,51 @@ public static unsafe partial class LittleCmsWrapper
     /// The list belongs to the transform and must not be freed. Returns null when the transform has
     /// none.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial nuint* cmsGetNamedColorList(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern nuint* cmsGetNamedColorList(
         nuint* xform);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial cmsSEQ* cmsAllocProfileSequenceDescription(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern cmsSEQ* cmsAllocProfileSequenceDescription(
         nuint* ContextID,
         uint n);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial cmsSEQ* cmsDupProfileSequenceDescription(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern cmsSEQ* cmsDupProfileSequenceDescription(
         cmsSEQ* pseq);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static partial void cmsFreeProfileSequenceDescription(
+    [DllImport("lcms2", SetLastError = true)]
+    public static extern void cmsFreeProfileSequenceDescription(
         cmsSEQ* pseq);
 
-    [LibraryImport("lcms2", SetLastError = true, StringMarshalling = StringMarshalling.Utf8)]
-    public static partial nuint* cmsDictAlloc(
+    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
+    public static extern nuint* cmsDictAlloc(
         nuint* ContextID);
 
-    [LibraryImport("lcms2", SetLastError = true, StringMarshalling = StringMarshalling.Utf8)]
-    public static partial void cmsDictFree(
+    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
+    public static extern void cmsDictFree(
         nuint* hDict);
 
-    [LibraryImport("lcms2", SetLastError = true, StringMarshalling = StringMarshalling.Utf8)]
-    public static partial nuint* cmsDictDup(
+    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
+    public static extern nuint* cmsDictDup(
         nuint* hDict);
 
-    [LibraryImport("lcms2", SetLastError = true, StringMarshalling = StringMarshalling.Utf8)]
-    public static partial uint cmsDictAddEntry(
+    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
+    public static extern uint cmsDictAddEntry(
         nuint* hDict,
         char* Name,
         char* Value,
         nuint* DisplayName,
         nuint* DisplayValue);
 
-    [LibraryImport("lcms2", SetLastError = true, StringMarshalling = StringMarshalling.Utf8)]
-    public static partial cmsDICTentry* cmsDictGetEntryList(
+    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
+    public static extern cmsDICTentry* cmsDictGetEntryList(
         nuint* hDict);
 
     /// <summary>
     /// Entries form a linked list owned by the dictionary, and null marks the end.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true, StringMarshalling = StringMarshalling.Utf8)]
-    public static partial cmsDICTentry* cmsDictNextEntry(
+    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
+    public static extern cmsDICTentry* cmsDictNextEntry(
         cmsDICTentry* e);
 }

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using System.Runtime.InteropServices.Marshalling;
 
 namespace Selratia.Icc;
 
@@ -12,13 +11,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateBCHSWabstractProfile - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateBCHSWabstractProfile",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsCreateBCHSWabstractProfile(
+    public static unsafe extern nuint* cmsCreateBCHSWabstractProfile(
         int nLUTPoints,
         double Bright,
         double Contrast,
@@ -30,35 +29,35 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateNULLProfileTHR - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateNULLProfileTHR",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsCreateNULLProfileTHR(nuint* ContextID);
+    public static unsafe extern nuint* cmsCreateNULLProfileTHR(nuint* ContextID);
 
     /// <summary>
     /// cmsCreateNULLProfile - A special virtual profile for special purposes.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateNULLProfile",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static partial nuint cmsCreateNULLProfile();
+    public static extern nuint cmsCreateNULLProfile();
 
     /// <summary>
     /// cmsTransform2DeviceLink - Converts a transform into a device link profile.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsTransform2DeviceLink",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsTransform2DeviceLink(
+    public static unsafe extern nuint* cmsTransform2DeviceLink(
         nuint* hTransform,
         double Version,
         uint dwFlags);
@@ -66,13 +65,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsGetSupportedIntents - Utility for getting intent text description.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsGetSupportedIntents",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsGetSupportedIntents(
+    public static unsafe extern uint cmsGetSupportedIntents(
         uint nMax,
         uint* Codes,
         char** Descriptions);
@@ -88,13 +87,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateTransformTHR - Transforms gets colors from Input to Output space. If Input or Output are marked as floating point, then cmsDoTransform behaves as if all buffers were RAW 0..1.0 cell contents.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateTransformTHR",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint cmsCreateTransformTHR(
+    public static unsafe extern nuint cmsCreateTransformTHR(
         nuint* ContextID,
         nuint* Input,
         uint InputFormat,
@@ -106,13 +105,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateTransform - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateTransform",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static partial nuint cmsCreateTransform(
+    public static extern nuint cmsCreateTransform(
         nuint Input,
         uint InputFormat,
         nuint Output,
@@ -123,13 +122,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateProofingTransformTHR - This is just like cmsCreateTransform, but supporting cmsFLAGS_SOFTPROOFING/cmsFLAGS_GAMUTCHECK.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateProofingTransformTHR",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint cmsCreateProofingTransformTHR(
+    public static unsafe extern nuint cmsCreateProofingTransformTHR(
         nuint* ContextID,
         nuint* Input,
         uint InputFormat,
@@ -143,13 +142,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateProofingTransform - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateProofingTransform",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static partial nuint cmsCreateProofingTransform(
+    public static extern nuint cmsCreateProofingTransform(
         nuint Input,
         uint InputFormat,
         nuint Output,
@@ -162,15 +161,15 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateMultiprofileTransformTHR - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateMultiprofileTransformTHR",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint cmsCreateMultiprofileTransformTHR(
+    public static unsafe extern nuint cmsCreateMultiprofileTransformTHR(
         nuint* ContextID,
-        [MarshalUsing(CountElementName = "nProfiles")] nuint*[] hProfiles,
+        nuint*[] hProfiles,
         uint nProfiles,
         uint InputFormat,
         uint OutputFormat,
@@ -180,14 +179,14 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateMultiprofileTransform - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateMultiprofileTransform",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint cmsCreateMultiprofileTransform(
-        [MarshalUsing(CountElementName = "nProfiles")] nuint*[] hProfiles,
+    public static unsafe extern nuint cmsCreateMultiprofileTransform(
+        nuint*[] hProfiles,
         uint nProfiles,
         uint InputFormat,
         uint OutputFormat,
@@ -197,19 +196,19 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsCreateExtendedTransform - More complex but flexible transform creation.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsCreateExtendedTransform",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsCreateExtendedTransform(
+    public static unsafe extern nuint* cmsCreateExtendedTransform(
         nuint* ContextID,
         uint nProfiles,
-        [MarshalUsing(CountElementName = "nProfiles")] nuint*[] hProfiles,
-        [MarshalUsing(CountElementName = "nProfiles")] uint[] BPC,
-        [MarshalUsing(CountElementName = "nProfiles")] uint[] Intents,
-        [MarshalUsing(CountElementName = "nProfiles")] double[] AdaptationStates,
+        nuint*[] hProfiles,
+        uint[] BPC,
+        uint[] Intents,
+        double[] AdaptationStates,
         nuint* hGamutProfile,
         uint nGamutPCSposition,
         uint InputFormat,
@@ -219,24 +218,24 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsDeleteTransform - Remove a transform object.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsDeleteTransform",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static partial void cmsDeleteTransform(nuint hTransform);
+    public static extern void cmsDeleteTransform(nuint hTransform);
 
     /// <summary>
     /// cmsDoTransform - Transform a bitmap line by line. Number of pixels is same than size.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsDoTransform",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial void cmsDoTransform(
+    public static unsafe extern void cmsDoTransform(
         nuint Transform,
         void* InputBuffer,
         void* OutputBuffer,
@@ -245,13 +244,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsDoTransformStride - Transform a bitmap by lines, allowing to skip bytes at the end of each line. This is handy on video for example, where there are extra bytes at the end of each row
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsDoTransformStride",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial void cmsDoTransformStride(
+    public static unsafe extern void cmsDoTransformStride(
         nuint* Transform,
         void* InputBuffer,
         void* OutputBuffer,
@@ -261,81 +260,81 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsSetAlarmCodes - Set alarm codes for out of gamut conditions. Use these constants to construct the marking color.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsSetAlarmCodes",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial void cmsSetAlarmCodes(
+    public static unsafe extern void cmsSetAlarmCodes(
         ushort[] NewAlarm);
 
     /// <summary>
     /// cmsGetAlarmCodes - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsGetAlarmCodes",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial void cmsGetAlarmCodes(
+    public static unsafe extern void cmsGetAlarmCodes(
         ushort[] NewAlarm);
 
     /// <summary>
     /// cmsSetAdaptationState - Sets the global adaptation state.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsSetAdaptationState",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static partial double cmsSetAdaptationState(double d);
+    public static extern double cmsSetAdaptationState(double d);
 
     /// <summary>
     /// cmsGetTransformContextID - Retrieve context ID.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsGetTransformContextID",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsGetTransformContextID(nuint* hTransform);
+    public static unsafe extern nuint* cmsGetTransformContextID(nuint* hTransform);
 
     /// <summary>
     /// cmsGetTransformInputFormat - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsGetTransformInputFormat",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static partial uint cmsGetTransformInputFormat(nuint hTransform);
+    public static extern uint cmsGetTransformInputFormat(nuint hTransform);
 
     /// <summary>
     /// cmsGetTransformOutputFormat - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsGetTransformOutputFormat",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static partial uint cmsGetTransformOutputFormat(nuint hTransform);
+    public static extern uint cmsGetTransformOutputFormat(nuint hTransform);
 
     /// <summary>
     /// cmsChangeBuffersFormat - Can be used when the input changes but the format is the same.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsChangeBuffersFormat",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsChangeBuffersFormat(
+    public static unsafe extern uint cmsChangeBuffersFormat(
         nuint* hTransform,
         uint InputFormat,
         uint OutputFormat);
@@ -343,13 +342,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsGetPostScriptColorResource - Writes the PostScript color resource of the given type for the given profile to an IO handler. Operates in the given context.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsGetPostScriptColorResource",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsGetPostScriptColorResource(
+    public static unsafe extern uint cmsGetPostScriptColorResource(
         nuint* ContextID,
         cmsPSResourceType Type,
         nuint* hProfile,
@@ -360,13 +359,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsGetPostScriptCSA - Get CSA by using ASCII output. Returns the number of bytes that can be written, including a terminator. Buffer can be NULL, in which case, only length is computed.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsGetPostScriptCSA",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsGetPostScriptCSA(
+    public static unsafe extern uint cmsGetPostScriptCSA(
         nuint* ContextID,
         nuint* hProfile,
         uint Intent,
@@ -377,13 +376,13 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsGetPostScriptCRD - Returns the PostScript color rendering dictionary for the given profile.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsGetPostScriptCRD",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsGetPostScriptCRD(
+    public static unsafe extern uint cmsGetPostScriptCRD(
         nuint* ContextID,
         nuint* hProfile,
         uint Intent,
@@ -394,101 +393,101 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsIT8Alloc - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8Alloc",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsIT8Alloc(nuint* ContextID);
+    public static unsafe extern nuint* cmsIT8Alloc(nuint* ContextID);
 
     /// <summary>
     /// cmsIT8Free - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8Free",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial void cmsIT8Free(nuint* hIT8);
+    public static unsafe extern void cmsIT8Free(nuint* hIT8);
 
     /// <summary>
     /// cmsIT8TableCount - Get how many tabled does contain current sheet.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8TableCount",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8TableCount(nuint* hIT8);
+    public static unsafe extern uint cmsIT8TableCount(nuint* hIT8);
 
     /// <summary>
     /// cmsIT8SetTable - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SetTable",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial int cmsIT8SetTable(nuint* hIT8, uint nTable);
+    public static unsafe extern int cmsIT8SetTable(nuint* hIT8, uint nTable);
 
     /// <summary>
     /// cmsIT8LoadFromFile - Loads a whole IT8 sheet.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8LoadFromFile",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsIT8LoadFromFile(nuint* ContextID, char* cFileName);
+    public static unsafe extern nuint* cmsIT8LoadFromFile(nuint* ContextID, char* cFileName);
 
     /// <summary>
     /// cmsIT8LoadFromMem - Load IT8 from memory block.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8LoadFromMem",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsIT8LoadFromMem(nuint* ContextID, void* Ptr, uint len);
+    public static unsafe extern nuint* cmsIT8LoadFromMem(nuint* ContextID, void* Ptr, uint len);
 
     /// <summary>
     /// cmsIT8LoadFromIOhandler - Load from a generic IO handler.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8LoadFromIOhandler",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial nuint* cmsIT8LoadFromIOhandler(nuint* ContextID, nuint* io);
+    public static unsafe extern nuint* cmsIT8LoadFromIOhandler(nuint* ContextID, nuint* io);
 
     /// <summary>
     /// cmsIT8SaveToFile - Saves whole in-memory CGATS to a external file.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SaveToFile",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SaveToFile(nuint* hIT8, char* cFileName);
+    public static unsafe extern uint cmsIT8SaveToFile(nuint* hIT8, char* cFileName);
 
     /// <summary>
     /// cmsIT8SaveToMem - Saves whole in-memory CGATS to a memory block. @return TRUE on success false on error
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SaveToMem",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SaveToMem(
+    public static unsafe extern uint cmsIT8SaveToMem(
         nuint* hIT8,
         void* MemPtr,
         uint* BytesNeeded);
@@ -496,57 +495,57 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsIT8GetSheetType - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8GetSheetType",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial char* cmsIT8GetSheetType(nuint* hIT8);
+    public static unsafe extern char* cmsIT8GetSheetType(nuint* hIT8);
 
     /// <summary>
     /// cmsIT8SetSheetType - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SetSheetType",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SetSheetType(nuint* hIT8, char* Type);
+    public static unsafe extern uint cmsIT8SetSheetType(nuint* hIT8, char* Type);
 
     /// <summary>
     /// cmsIT8SetComment - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SetComment",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SetComment(nuint* hIT8, char* cComment);
+    public static unsafe extern uint cmsIT8SetComment(nuint* hIT8, char* cComment);
 
     /// <summary>
     /// cmsIT8SetPropertyStr - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SetPropertyStr",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SetPropertyStr(nuint* hIT8, char* cProp, char* Str);
+    public static unsafe extern uint cmsIT8SetPropertyStr(nuint* hIT8, char* cProp, char* Str);
 
     /// <summary>
     /// cmsIT8SetPropertyDbl - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SetPropertyDbl",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SetPropertyDbl(
+    public static unsafe extern uint cmsIT8SetPropertyDbl(
         nuint* hIT8,
         char* cProp,
         double Val);
@@ -554,24 +553,24 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsIT8SetPropertyHex - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SetPropertyHex",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SetPropertyHex(nuint* hIT8, char* cProp, uint Val);
+    public static unsafe extern uint cmsIT8SetPropertyHex(nuint* hIT8, char* cProp, uint Val);
 
     /// <summary>
     /// cmsIT8SetPropertyMulti - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SetPropertyMulti",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SetPropertyMulti(
+    public static unsafe extern uint cmsIT8SetPropertyMulti(
         nuint* hIT8,
         char* Key,
         char* SubKey,
@@ -580,12 +579,12 @@ public static partial class LittleCmsWrapper
     /// <summary>
     /// cmsIT8SetPropertyUncooked - Bypass declarar inline en clases static.
     /// </summary>
-    [LibraryImport(
+    [DllImport(
         "lcms2",
         EntryPoint = "cmsIT8SetPropertyUncooked",
         SetLastError = true,
-        StringMarshalling = StringMarshalling.Utf8)
+        CharSet = CharSet.Ansi)
     ]
-    public static unsafe partial uint cmsIT8SetPropertyUncooked(nuint* hIT8, char* Key, char* Buffer);
+    public static unsafe extern uint cmsIT8SetPropertyUncooked(nuint* hIT8, char* Key, char* Buffer);
 }
 #pragma warning restore IDE1006 // Naming Style

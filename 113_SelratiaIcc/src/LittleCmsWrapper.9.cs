@@ -8,141 +8,141 @@ public static partial class LittleCmsWrapper
     /// The returned string belongs to the IT8 handle and stays valid only while that handle is
     /// open.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial char* cmsIT8GetProperty(nuint* hIT8, char* cProp);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern char* cmsIT8GetProperty(nuint* hIT8, char* cProp);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial double cmsIT8GetPropertyDbl(nuint* hIT8, char* cProp);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern double cmsIT8GetPropertyDbl(nuint* hIT8, char* cProp);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial char* cmsIT8GetPropertyMulti(nuint* hIT8, char* Key, char* SubKey);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern char* cmsIT8GetPropertyMulti(nuint* hIT8, char* Key, char* SubKey);
 
     /// <summary>
     /// The returned count gives the length of the name array written through PropertyNames.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsIT8EnumProperties(nuint* hIT8, char*** PropertyNames);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsIT8EnumProperties(nuint* hIT8, char*** PropertyNames);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsIT8EnumPropertyMulti(nuint* hIT8, char* cProp, char*** SubpropertyNames);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsIT8EnumPropertyMulti(nuint* hIT8, char* cProp, char*** SubpropertyNames);
 
     /// <summary>
     /// Row and column are zero-based.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial char* cmsIT8GetDataRowCol(nuint* hIT8, int row, int col);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern char* cmsIT8GetDataRowCol(nuint* hIT8, int row, int col);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial double cmsIT8GetDataRowColDbl(nuint* hIT8, int row, int col);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern double cmsIT8GetDataRowColDbl(nuint* hIT8, int row, int col);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsIT8SetDataRowCol(nuint* hIT8, int row, int col, char* Val);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsIT8SetDataRowCol(nuint* hIT8, int row, int col, char* Val);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsIT8SetDataRowColDbl(nuint* hIT8, int row, int col, double Val);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsIT8SetDataRowColDbl(nuint* hIT8, int row, int col, double Val);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial char* cmsIT8GetData(nuint* hIT8, char* cPatch, char* cSample);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern char* cmsIT8GetData(nuint* hIT8, char* cPatch, char* cSample);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial double cmsIT8GetDataDbl(nuint* hIT8, char* cPatch, char* cSample);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern double cmsIT8GetDataDbl(nuint* hIT8, char* cPatch, char* cSample);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsIT8SetData(nuint* hIT8, char* cPatch, char* cSample, char* Val);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsIT8SetData(nuint* hIT8, char* cPatch, char* cSample, char* Val);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsIT8SetDataDbl(nuint* hIT8, char* cPatch, char* cSample, double Val);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsIT8SetDataDbl(nuint* hIT8, char* cPatch, char* cSample, double Val);
 
     /// <summary>
     /// Returns -1 when no column has that sample name, so check the index before using it as a
     /// column.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial int cmsIT8FindDataFormat(nuint* hIT8, char* cSample);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern int cmsIT8FindDataFormat(nuint* hIT8, char* cSample);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsIT8SetDataFormat(nuint* hIT8, int n, char* Sample);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsIT8SetDataFormat(nuint* hIT8, int n, char* Sample);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial int cmsIT8EnumDataFormat(nuint* hIT8, char*** SampleNames);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern int cmsIT8EnumDataFormat(nuint* hIT8, char*** SampleNames);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial char* cmsIT8GetPatchName(nuint* hIT8, int nPatch, char* buffer);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern char* cmsIT8GetPatchName(nuint* hIT8, int nPatch, char* buffer);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial int cmsIT8GetPatchByName(nuint* hIT8, char* cPatch);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern int cmsIT8GetPatchByName(nuint* hIT8, char* cPatch);
 
     /// <summary>
     /// Returns the selected table index, or -1 when no table matches.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial int cmsIT8SetTableByLabel(nuint* hIT8, char* cSet, char* cField, char* ExpectedType);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern int cmsIT8SetTableByLabel(nuint* hIT8, char* cSet, char* cField, char* ExpectedType);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsIT8SetIndexColumn(nuint* hIT8, char* cSample);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsIT8SetIndexColumn(nuint* hIT8, char* cSample);
 
     /// <summary>
     /// Takes a printf-style format used when doubles are written out; null restores the library
     /// default.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial void cmsIT8DefineDblFormat(nuint* hIT8, char* Formatter);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern void cmsIT8DefineDblFormat(nuint* hIT8, char* Formatter);
 
     /// <summary>
     /// Every handle from here must be released exactly once with cmsGBDFree.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial nuint* cmsGBDAlloc(nuint* ContextID);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern nuint* cmsGBDAlloc(nuint* ContextID);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial void cmsGBDFree(nuint* hGBD);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern void cmsGBDFree(nuint* hGBD);
 
     /// <summary>
     /// Add every sample point before calling cmsGDBCompute. A boundary checked before compute has
     /// nothing to test against.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsGDBAddPoint(nuint* hGBD, cmsCIELab* Lab);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsGDBAddPoint(nuint* hGBD, cmsCIELab* Lab);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsGDBCompute(nuint* hGDB, uint dwFlags);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsGDBCompute(nuint* hGDB, uint dwFlags);
 
     /// <summary>
     /// Returns nonzero when the point lies inside the computed boundary. Call it only after
     /// cmsGDBCompute has succeeded.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsGDBCheckPoint(nuint* hGBD, cmsCIELab* Lab);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsGDBCheckPoint(nuint* hGBD, cmsCIELab* Lab);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsDetectBlackPoint(cmsCIEXYZ* BlackPoint, nuint* hProfile, uint Intent, uint dwFlags);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsDetectBlackPoint(cmsCIEXYZ* BlackPoint, nuint* hProfile, uint Intent, uint dwFlags);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsDetectDestinationBlackPoint(cmsCIEXYZ* BlackPoint, nuint* hProfile, uint Intent,
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsDetectDestinationBlackPoint(cmsCIEXYZ* BlackPoint, nuint* hProfile, uint Intent,
         uint dwFlags);
 
     /// <summary>
     /// The result is total area coverage in percent, so a four-ink profile can report up to 400.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial double cmsDetectTAC(nuint* hProfile);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern double cmsDetectTAC(nuint* hProfile);
 
     /// <summary>
     /// Clamps L to 0..100 and pulls a and b back inside the given box while keeping the hue. For
     /// example, with limits of ±128, Lab (50, 200, 0) comes back with a = 128 and b = 0.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint cmsDesaturateLab(cmsCIELab* Lab, double amax, double amin, double bmax, double bmin);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint cmsDesaturateLab(cmsCIELab* Lab, double amax, double amin, double bmax, double bmin);
 
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint _cmsAdaptationMatrix(cmsMAT3* r, cmsMAT3* ConeMatrix, cmsCIEXYZ* FromIll, cmsCIEXYZ* ToIll);
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint _cmsAdaptationMatrix(cmsMAT3* r, cmsMAT3* ConeMatrix, cmsCIEXYZ* FromIll, cmsCIEXYZ* ToIll);
 
     /// <summary>
     /// Pass null here to get the library's default Bradford cone matrix. The typed overload above
     /// takes an explicit matrix instead.
     /// </summary>
-    [LibraryImport("lcms2", SetLastError = true)]
-    public static unsafe partial uint _cmsAdaptationMatrix(cmsMAT3* r, void* pNullAssumesBradford, cmsCIEXYZ* FromIll,
+    [DllImport("lcms2", SetLastError = true)]
+    public static unsafe extern uint _cmsAdaptationMatrix(cmsMAT3* r, void* pNullAssumesBradford, cmsCIEXYZ* FromIll,
         cmsCIEXYZ* ToIll);
 
     /// <summary>

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.Auth.Adapters.Facades;
 using Selratia.Auth.AspNetCore.Infrastructure.DependencyInjection;
-using Selratia.Auth.Entities.SelratiaUser;
+using Selratia.Auth.Entities.ColibriUser;
 using Selratia.AspNet;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Services;
@@ -163,17 +163,17 @@ namespace Selratia.Startup.PdfCreator
 
         public class PdfCreationSelratiaUserGroupRepository : ISelratiaUserGroupRepository
         {
-            public Task<IList<SelratiaUserGroupAndName>> GetCurrentSelratiaGroupsAsync(CancellationToken ct = default)
+            public Task<IList<ColibriUserGroupAndName>> GetCurrentSelratiaGroupsAsync(CancellationToken ct = default)
             {
                 throw new NotSupportedException();
             }
 
-            public Task<IList<SelratiaUserGroupAndName>> GetCurrentInkMatchUserGroupsAsync(CancellationToken ct = default)
+            public Task<IList<ColibriUserGroupAndName>> GetCurrentInkMatchUserGroupsAsync(CancellationToken ct = default)
             {
                 throw new NotSupportedException();
             }
 
-            public Task<IList<SelratiaUserGroupAndName>> GetCurrentEvaluationUserGroupsAsync(CancellationToken ct = default)
+            public Task<IList<ColibriUserGroupAndName>> GetCurrentEvaluationUserGroupsAsync(CancellationToken ct = default)
             {
                 throw new NotSupportedException();
             }

@@ -1,4 +1,3 @@
-using Selratia.ScientificEngine.Database.ValueType;
 
 namespace Selratia.ScientificEngine.WebAPI.Contracts;
 

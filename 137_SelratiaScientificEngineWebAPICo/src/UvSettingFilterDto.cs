@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using Selratia.ScientificEngine.Database.ValueType;
 
 namespace Selratia.ScientificEngine.WebAPI.Contracts;
 

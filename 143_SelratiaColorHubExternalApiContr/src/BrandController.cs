@@ -17,12 +17,12 @@ public class BrandController : ControllerBase
 {
     private readonly ILogger<BrandController> logger;
     private readonly IBrandService brandService;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
     public BrandController(
         ILogger<BrandController> logger,
         IBrandService brandService,
-        ISelratiaPlatformProvider platformProvider)
+        IColibriPlatformProvider platformProvider)
     {
         this.logger = logger;
         this.brandService = brandService;

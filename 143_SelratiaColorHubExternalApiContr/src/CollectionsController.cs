@@ -23,12 +23,12 @@ public class CollectionsController : ControllerBase
 {
     private readonly CollectionFacade collectionFacade;
     private readonly ILogger<CollectionsController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly ICollectionService collectionService;
 
     public CollectionsController(
         ILogger<CollectionsController> logger,
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         CollectionFacade collectionFacade,
         ICollectionService collectionService)
     {

@@ -19,10 +19,10 @@ public class ColorAssignmentsController
 {
     private readonly IColorAssignmentService colorAssignmentService;
     private readonly ILogger<ColorAssignmentsController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
     public ColorAssignmentsController(ILogger<ColorAssignmentsController> logger,
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         IColorAssignmentService colorAssignmentService)
     {
         this.logger = logger;

@@ -19,11 +19,11 @@ namespace Selratia.ColorHub.ExternalApi.Controllers.RestControllers;
 public class ColorsController : ControllerBase
 {
     private readonly ILogger<ColorsController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly IColorService colorService;
 
     public ColorsController(ILogger<ColorsController> logger,
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         IColorService colorService)
     {
         this.logger = logger;

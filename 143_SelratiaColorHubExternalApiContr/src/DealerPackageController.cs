@@ -22,9 +22,9 @@ namespace Selratia.ColorHub.ExternalApi.Controllers.RestControllers;
 public class DealerPackageController : ControllerBase
 {
     private readonly IDealerPackageService dealerPackageService;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
-    public DealerPackageController(ISelratiaPlatformProvider platformProvider,
+    public DealerPackageController(IColibriPlatformProvider platformProvider,
         IDealerPackageService dealerPackageService)
     {
         this.platformProvider = platformProvider;

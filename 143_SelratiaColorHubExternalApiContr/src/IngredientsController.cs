@@ -17,9 +17,9 @@ namespace Selratia.ColorHub.ExternalApi.Controllers.RestControllers;
 public class IngredientsController : ControllerBase
 {
     private readonly IIngredientService ingredientService;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
-    public IngredientsController(ISelratiaPlatformProvider platformProvider,
+    public IngredientsController(IColibriPlatformProvider platformProvider,
         IIngredientService ingredientService)
     {
         this.platformProvider = platformProvider;

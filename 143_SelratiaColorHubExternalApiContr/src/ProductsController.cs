@@ -19,11 +19,11 @@ namespace Selratia.ColorHub.ExternalApi.Controllers.RestControllers;
 public class ProductsController : ControllerBase
 {
     private readonly ILogger<ProductsController> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly IProductService productService;
 
     public ProductsController(ILogger<ProductsController> logger,
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         IProductService productService)
     {
         this.logger = logger;

@@ -22,11 +22,11 @@ namespace Selratia.ColorHub.ExternalApi.Controllers.RestControllers;
 [ApiVersion("1.0")]
 [Route("api/v{version:apiVersion}/[controller]")]
 [Produces("application/json")]
-public class RecipesController(ILogger<RecipesController> logger, ISelratiaPlatformProvider platformProvider,
+public class RecipesController(ILogger<RecipesController> logger, IColibriPlatformProvider platformProvider,
       IRecipeService recipeService) : ControllerBase
 {
    private readonly ILogger<RecipesController> logger = logger;
-   private readonly ISelratiaPlatformProvider platformProvider = platformProvider;
+   private readonly IColibriPlatformProvider platformProvider = platformProvider;
    private readonly IRecipeService recipeService = recipeService;
 
    [HttpPost("{platform}/search")]

@@ -25,14 +25,14 @@ namespace Selratia.ColorHub.ExternalApi.Controllers.RestControllers;
 [ApiVersion("1.0")]
 [Route("api/v{version:apiVersion}/[controller]")]
 [Produces("application/json")]
-public class ShadesController(ILogger<ShadesController> logger, ISelratiaPlatformProvider platformProvider,
+public class ShadesController(ILogger<ShadesController> logger, IColibriPlatformProvider platformProvider,
       IShadeService shadeService,
       ISelratiaColorValidatorService selratiaColorValidatorService,
       ShadeColorMapper shadeColorMapper,
       IShadeCreateService shadeCreateService) : ControllerBase
 {
    private readonly ILogger<ShadesController> logger = logger;
-   private readonly ISelratiaPlatformProvider platformProvider = platformProvider;
+   private readonly IColibriPlatformProvider platformProvider = platformProvider;
    private readonly ISelratiaColorValidatorService selratiaColorValidatorService = selratiaColorValidatorService;
    private readonly ShadeColorMapper shadeColorMapper = shadeColorMapper;
    private readonly IShadeService shadeService = shadeService;

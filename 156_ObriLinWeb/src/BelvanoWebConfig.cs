@@ -1,10 +1,8 @@
 using Microsoft.Extensions.Configuration;
 using ObriLin.Core;
-using ObriLin.Core.Util;
 using ObriLin.Web.Authentication;
 using ObriLin.Web.Authorization;
 using ObriLin.Web.Configuration;
-using ObriLin.Web.Routing;
 using ObriLin.Web.Throttling;
 using System;
 using System.Linq;
@@ -12,13 +10,13 @@ using ObriLin.Core.Logging;
 
 namespace ObriLin.Web
 {
-    public static class BelvanoWebConfig
+    public static class RamphastosWebConfig
     {
         /// <summary>
         /// Static field initializers run before the static constructor body, so the logger already
         /// exists when the catch block below uses it.
         /// </summary>
-        static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(BelvanoWebConfig));
+        static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(RamphastosWebConfig));
 
         public const string ExternalConfigurationBelvanoWebInitialOperationState = "BelvanoWebInitialOperationState";
         public const string ExternalConfigurationBelvanoWebContentDeliveryRedirect = "BelvanoWebContentDeliveryRedirect";
@@ -60,7 +58,7 @@ namespace ObriLin.Web
         /// configuration fails. Any failure is logged and does not stop type initialization.
         /// Overrides applied before the failing key are kept, and the rest keep their defaults.
         /// </summary>
-        static BelvanoWebConfig()
+        static RamphastosWebConfig()
         {
             SetDefaults();
 
@@ -83,43 +81,43 @@ namespace ObriLin.Web
         {
             // Enum.TryParse is case-sensitive here and also accepts numeric strings, so an integer
             // that matches no named member can still be stored.
-            if (BelvanoConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebInitialOperationState)
-                && Enum.TryParse(BelvanoConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebInitialOperationState], out OperationState operationState))
+            if (RamphastosConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebInitialOperationState)
+                && Enum.TryParse(RamphastosConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebInitialOperationState], out OperationState operationState))
             {
                 InitialOperationState = operationState;
             }
 
             // This value is taken without parsing. An empty string is kept as empty rather than
             // becoming null.
-            if (BelvanoConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebContentDeliveryRedirect))
+            if (RamphastosConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebContentDeliveryRedirect))
             {
-                ContentDeliveryUrl = BelvanoConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebContentDeliveryRedirect];
+                ContentDeliveryUrl = RamphastosConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebContentDeliveryRedirect];
             }
 
-            if (BelvanoConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebSessionTimeoutInSeconds)
-                && int.TryParse(BelvanoConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebSessionTimeoutInSeconds], out int sessionTimeoutInSeconds))
+            if (RamphastosConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebSessionTimeoutInSeconds)
+                && int.TryParse(RamphastosConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebSessionTimeoutInSeconds], out int sessionTimeoutInSeconds))
             {
                 // The session-timeout key is applied to SessionThreadCheckTimeoutSeconds, not
                 // ServerSessionTimeoutSeconds.
                 SessionThreadCheckTimeoutSeconds = sessionTimeoutInSeconds;
             }
 
-            if (BelvanoConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebPendingReconnectTimeoutInSeconds)
-                && int.TryParse(BelvanoConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebPendingReconnectTimeoutInSeconds], out int pendingReconnectTimeoutInSeconds))
+            if (RamphastosConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebPendingReconnectTimeoutInSeconds)
+                && int.TryParse(RamphastosConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebPendingReconnectTimeoutInSeconds], out int pendingReconnectTimeoutInSeconds))
             {
                 PendingReconnectSessionTimeoutSeconds = pendingReconnectTimeoutInSeconds;
             }
 
             // The keep-alive values are stored as given, with no range check and no check of
             // interval against timeout.
-            if (BelvanoConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebKeepAliveIntervalInSeconds)
-                && int.TryParse(BelvanoConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebKeepAliveIntervalInSeconds], out int keepAliveIntervalInSeconds))
+            if (RamphastosConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebKeepAliveIntervalInSeconds)
+                && int.TryParse(RamphastosConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebKeepAliveIntervalInSeconds], out int keepAliveIntervalInSeconds))
             {
                 ConnectionKeepAliveIntervalSeconds = keepAliveIntervalInSeconds;
             }
 
-            if (BelvanoConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebKeepAliveTimeoutInSeconds)
-                && int.TryParse(BelvanoConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebKeepAliveTimeoutInSeconds], out int keepAliveTimeoutInSeconds))
+            if (RamphastosConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebKeepAliveTimeoutInSeconds)
+                && int.TryParse(RamphastosConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebKeepAliveTimeoutInSeconds], out int keepAliveTimeoutInSeconds))
             {
                 ConnectionKeepAliveTimeoutSeconds = keepAliveTimeoutInSeconds;
             }

@@ -13,6 +13,7 @@ using Newtonsoft.Json;
 using ObriLin.Core.Notification;
 using Newtonsoft.Json.Linq;
 using ObriLin.Core.Sync.JsonDiffPatch;
+using ObriLin.Core.Sync;
 
 namespace ObriLin.Web
 {
@@ -21,16 +22,16 @@ namespace ObriLin.Web
    /// message on the session's execution cache while the session is busy, or sends it straight to
    /// the connections the connection manager returns.
    /// </summary>
-   public class BelvanoWebViewClient : IBelvanoViewClientRemote
+   public class RamphastosWebViewClient : IBelvanoViewClientRemote
    {
-      private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(BelvanoWebViewClient));
+      private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(RamphastosWebViewClient));
 
 
-      private IHubContext<BelvanoHub> hubContext;
+      private IHubContext<RamphastosHub> hubContext;
 
-      private BelvanoEventRegistrationHandler belvanoEventRegistrationHandler;
+      private RamphastosEventRegistrationHandler belvanoEventRegistrationHandler;
 
-      public BelvanoWebViewClient(IHubContext<BelvanoHub> hubContext, BelvanoEventRegistrationHandler belvanoEventRegistrationHandler)
+      public RamphastosWebViewClient(IHubContext<RamphastosHub> hubContext, RamphastosEventRegistrationHandler belvanoEventRegistrationHandler)
       {
          this.hubContext = hubContext;
          this.belvanoEventRegistrationHandler = belvanoEventRegistrationHandler;
@@ -40,13 +41,13 @@ namespace ObriLin.Web
       /// connectionInfo is narrowed with "as", so a value of any other type is treated as null and
       /// the target set is decided by GetConnectionsToNotify alone.
       /// </summary>
-      public async Task UpdateViewModel(BelvanoViewModel viewModel, IBelvanoController controller, object connectionInfo = null)
+      public async Task UpdateViewModel(RamphastosViewModel viewModel, IRamphastosController controller, object connectionInfo = null)
       {
          var sessionController = controller.EnsureIsRemoteController();
          await DoUpdateViewModel(viewModel, sessionController, connectionInfo as ConnectionInfo);
       }
 
-      private async Task DoUpdateViewModel(BelvanoViewModel viewModel, IRemoteControllerInternal sessionController, ConnectionInfo connectionInfo)
+      private async Task DoUpdateViewModel(RamphastosViewModel viewModel, IRemoteControllerInternal sessionController, ConnectionInfo connectionInfo)
       {
          var sessionId = sessionController.SessionId;
          try
@@ -58,7 +59,7 @@ namespace ObriLin.Web
                return;
             }
 
-            using (var sessionAccess = new BelvanoSessionAccess(sessionController.SessionId))
+            using (var sessionAccess = new RamphastosSessionAccess(sessionController.SessionId))
             using (var registrationHandler = new HubEventRegistrationHandler(sessionAccess.SessionContainer, belvanoEventRegistrationHandler))
             using (var singleExecution = new SingleExecutionPerSession(sessionController.SessionId))
             {
@@ -79,7 +80,7 @@ namespace ObriLin.Web
             // access, registration handler and single-execution scopes are disposed.
             if (SessionCache.Instance.SyncingSessionProvider is not null)
             {
-               SessionCache.Instance.SyncingSessionProvider.PublishViewModelChanged(sessionId, viewModel.BelvanoPath);
+               SessionCache.Instance.SyncingSessionProvider.PublishViewModelChanged(sessionId, viewModel.RamphastosPath);
             }
          }
          catch (Exception e)
@@ -88,7 +89,7 @@ namespace ObriLin.Web
          }
       }
 
-      internal async Task SendUpdateViewModel(BelvanoViewModel viewModel, IRemoteControllerInternal sessionController, ConnectionInfo connectionInfo)
+      internal async Task SendUpdateViewModel(RamphastosViewModel viewModel, IRemoteControllerInternal sessionController, ConnectionInfo connectionInfo)
       {
          var sessionsIdsForNotification = SessionCache.SessionConnectionManager.GetConnectionsToNotify(sessionController, connectionInfo);
          // An empty target list is not an error; the loop below just sends nothing.
@@ -105,13 +106,13 @@ namespace ObriLin.Web
          }
       }
 
-      public async Task UpdateSharedObject(string id, AdvancedNotifyingObject sharedObject, IBelvanoController controller, object connectionInfo)
+      public async Task UpdateSharedObject(string id, AdvancedNotifyingObject sharedObject, IRamphastosController controller, object connectionInfo)
       {
          try
          {
             var sessionController = controller.EnsureIsRemoteController();
 
-            using var sessionAccess = new BelvanoSessionAccess(sessionController.SessionId);
+            using var sessionAccess = new RamphastosSessionAccess(sessionController.SessionId);
             using var singleExecution = new SingleExecutionPerSession(sessionController.SessionId);
             if (sessionAccess.SessionContainer is ISessionContainerInternal container
                && await container.NeedToCacheExecution(singleExecution: singleExecution, webEventClient: this, hubContext: hubContext))
@@ -132,7 +133,7 @@ namespace ObriLin.Web
       internal async Task SendUpdateSharedObject(string id, AdvancedNotifyingObject sharedObject, IRemoteControllerInternal sessionController, ConnectionInfo connectionInfo)
       {
          // Serialized before the targets are looked up and sent to each target in turn.
-         var sharedObejctJson = BelvanoSerializer.SerializeForClient(sharedObject);
+         var sharedObejctJson = RamphastosSerializer.SerializeForClient(sharedObject);
          var sessionIdsForNotification = SessionCache.SessionConnectionManager.GetConnectionsToNotify(sessionController, connectionInfo);
          foreach (var sessionId in sessionIdsForNotification)
          {
@@ -140,7 +141,7 @@ namespace ObriLin.Web
          }
       }
 
-      public async Task UpdateViewModelProperties(List<ChangeDeltaArgument> deltaList, IBelvanoController controller)
+      public async Task UpdateViewModelProperties(List<ChangeDeltaArgument> deltaList, IRamphastosController controller)
       {
          var sessionController = controller.EnsureIsRemoteController();
          var deltaDict = new Dictionary<IConnectionInfo, List<ChangeDeltaArgument>>();
@@ -193,7 +194,7 @@ namespace ObriLin.Web
             // The single-execution scope is created before the session access here, which is the
             // reverse of the order used in DoUpdateViewModel.
             using var singleExecution = new SingleExecutionPerSession(controller.SessionId);
-            using var sessionAccess = new BelvanoSessionAccess(controller.SessionId);
+            using var sessionAccess = new RamphastosSessionAccess(controller.SessionId);
             using var registrationHandler = new HubEventRegistrationHandler(sessionAccess.SessionContainer, belvanoEventRegistrationHandler);
 
             if (sessionAccess.SessionContainer is ISessionContainerInternal container 
@@ -217,7 +218,7 @@ namespace ObriLin.Web
          var sessionIdsForNotification = SessionCache.SessionConnectionManager.GetConnectionsToNotify(controller, connectionInfo);
          // Deltas are grouped per synced object by (path, hash). Item1 is the path and Item2 is
          // the hash sent to the client.
-         var deltaPerSyncedBelvanoObject = deltaList.ToLookup(d => Tuple.Create(d.SyncDelta.BelvanoPath, d.SyncDelta.Hash), d => d);
+         var deltaPerSyncedBelvanoObject = deltaList.ToLookup(d => Tuple.Create(d.SyncDelta.RamphastosPath, d.SyncDelta.Hash), d => d);
 
          foreach (var entry in deltaPerSyncedBelvanoObject)
          {
@@ -232,7 +233,7 @@ namespace ObriLin.Web
                   continue;
 
                var deltaJsonArray = "[" + deltaArray +"]";
-               if (BelvanoConfig.WriteSyncDebugInfo && Logger.IsDebugEnabled())
+               if (RamphastosConfig.WriteSyncDebugInfo && Logger.IsDebugEnabled())
                {
                   Logger.Debug($"Sync to client with connectionId='{sessionId}' for '{entry.Key.Item1}'. Sync debug info: {deltaJsonArray}");
                }
@@ -251,7 +252,7 @@ namespace ObriLin.Web
                   continue;
 
                var deltaJsonArray = "[" + deltaArray + "]";
-               if (BelvanoConfig.WriteSyncDebugInfo && Logger.IsDebugEnabled())
+               if (RamphastosConfig.WriteSyncDebugInfo && Logger.IsDebugEnabled())
                {
                   Logger.Debug($"Sync to client with connectionId='{connectionInfo.ConnectionId}' for '{entry.Key.Item1}'. Sync debug info: {deltaJsonArray}");
                }
@@ -288,13 +289,13 @@ namespace ObriLin.Web
       /// parameters are passed unchanged to SignalR, which serializes them for the client's "Call"
       /// handler.
       /// </summary>
-      public async Task ExecuteJavaScriptCommand(string belvanoPath, string functionName, object[] parameters, IBelvanoController controller, object connectionInfo)
+      public async Task ExecuteJavaScriptCommand(string belvanoPath, string functionName, object[] parameters, IRamphastosController controller, object connectionInfo)
       {
          try
          {
             var sessionController = controller.EnsureIsRemoteController();
 
-            using var sessionAccess = new BelvanoSessionAccess(sessionController.SessionId);
+            using var sessionAccess = new RamphastosSessionAccess(sessionController.SessionId);
             using var singleExecution = new SingleExecutionPerSession(sessionController.SessionId);
             if (sessionAccess.SessionContainer is ISessionContainerInternal container
                && await container.NeedToCacheExecution(singleExecution: singleExecution, webEventClient: this, hubContext: hubContext))
@@ -321,7 +322,7 @@ namespace ObriLin.Web
          }
       }
 
-      public async Task UpdateRoutingUrl(string routingUrl, IBelvanoController controller)
+      public async Task UpdateRoutingUrl(string routingUrl, IRamphastosController controller)
       {
          var sessionController = controller.EnsureIsRemoteController();
 
@@ -331,7 +332,7 @@ namespace ObriLin.Web
          if (remoteSession is null)
             return;
 
-         using var sessionAccess = new BelvanoSessionAccess(sessionController.SessionId);
+         using var sessionAccess = new RamphastosSessionAccess(sessionController.SessionId);
          using var singleExecution = new SingleExecutionPerSession(sessionController.SessionId);
          if (sessionAccess.SessionContainer is ISessionContainerInternal container
             && await container.NeedToCacheExecution(singleExecution: singleExecution, webEventClient: this, hubContext: hubContext))
@@ -355,7 +356,7 @@ namespace ObriLin.Web
          }
       }
 
-      public async Task UpdateLocale(string locale, IBelvanoController controller)
+      public async Task UpdateLocale(string locale, IRamphastosController controller)
       {
          var sessionController = controller.EnsureIsRemoteController();
 
@@ -394,14 +395,14 @@ namespace ObriLin.Web
          }
       }
 
-      public async Task RequestHtmlDomSnapshot(Guid resultGuid, IBelvanoController controller)
+      public async Task RequestHtmlDomSnapshot(Guid resultGuid, IRamphastosController controller)
       {
          var sessionController = controller.EnsureIsRemoteController();
          var remoteSession = sessionController.SessionId;
          if (remoteSession is null)
             return;
 
-         using var sessionAccess = new BelvanoSessionAccess(sessionController.SessionId);
+         using var sessionAccess = new RamphastosSessionAccess(sessionController.SessionId);
          using var singleExecution = new SingleExecutionPerSession(sessionController.SessionId);
 
          // The Guid is sent as its string form so the client can return the snapshot with that id.

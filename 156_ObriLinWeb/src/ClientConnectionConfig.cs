@@ -1,14 +1,14 @@
 namespace ObriLin.Web
 {
     /// <summary>
-    /// Each property reads BelvanoWebConfig at access time, so a serialized instance carries the
+    /// Each property reads RamphastosWebConfig at access time, so a serialized instance carries the
     /// values current at that moment.
     /// </summary>
     public class ClientConnectionConfig
     {
-        public bool ContinuouslyReconnect => BelvanoWebConfig.ClientContinuouslyReconnect;
-        public int ContinuouslyReconnectInterval => BelvanoWebConfig.ClientContinuouslyReconnectInterval;
-        public int ConnectionKeepAliveIntervalSeconds => BelvanoWebConfig.ConnectionKeepAliveIntervalSeconds;
-        public string ContentDeliveryUrl => BelvanoWebConfig.ContentDeliveryUrl;
+        public bool ContinuouslyReconnect => RamphastosWebConfig.ClientContinuouslyReconnect;
+        public int ContinuouslyReconnectInterval => RamphastosWebConfig.ClientContinuouslyReconnectInterval;
+        public int ConnectionKeepAliveIntervalSeconds => RamphastosWebConfig.ConnectionKeepAliveIntervalSeconds;
+        public string ContentDeliveryUrl => RamphastosWebConfig.ContentDeliveryUrl;
     }
 }

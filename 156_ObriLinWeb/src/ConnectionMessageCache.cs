@@ -16,7 +16,7 @@ namespace ObriLin.Web
     /// </summary>
     internal class ConnectionMessageCache
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger<ConnectionMessageCache>();
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger<ConnectionMessageCache>();
 
         private readonly SortedList<int, ICachedMessage> cachedMessages = new SortedList<int, ICachedMessage>();
         private readonly Dictionary<int, SortedList<int, string>> cachedPartialMessages = new Dictionary<int, SortedList<int, string>>();
@@ -103,7 +103,7 @@ namespace ObriLin.Web
         /// </summary>
         internal CachedCommandV2 TryExecuteCommandV2(
             string windowId,
-            BelvanoCommandV2ExecuteModel commandV2ExecuteModel,
+            RamphastosCommandV2ExecuteModel commandV2ExecuteModel,
             int messageNumber,
             ISessionExecutionContext sessionExecutionContext)
         {
@@ -212,10 +212,10 @@ namespace ObriLin.Web
         internal class CachedCommandV2 : ICachedMessage
         {
             private readonly string windowId;
-            private readonly BelvanoCommandV2ExecuteModel commandV2ExecuteModel;
+            private readonly RamphastosCommandV2ExecuteModel commandV2ExecuteModel;
             
 
-            public CachedCommandV2(string windowId, BelvanoCommandV2ExecuteModel commandV2ExecuteModel)
+            public CachedCommandV2(string windowId, RamphastosCommandV2ExecuteModel commandV2ExecuteModel)
             {
                 this.windowId = windowId;
                 this.commandV2ExecuteModel = commandV2ExecuteModel;

@@ -8,27 +8,27 @@ namespace ObriLin.Web
     /// Builds application models of type T, either through a supplied delegate or through T's
     /// constructor.
     /// </summary>
-    public class GenericAppModelFactory<T> : IApplicationModelFactory where T : BelvanoApplicationModel
+    public class GenericAppModelFactory<T> : IApplicationModelFactory where T : RamphastosApplicationModel
     {
         /// <summary>
-        /// The delegate may return any BelvanoApplicationModel, not only a T.
+        /// The delegate may return any RamphastosApplicationModel, not only a T.
         /// </summary>
-        private readonly Func<object[], BelvanoApplicationModel> creationFunction = null;
+        private readonly Func<object[], RamphastosApplicationModel> creationFunction = null;
 
         public GenericAppModelFactory()
         {
             this.creationFunction = null;
         }
 
-        public GenericAppModelFactory(Func<object[], BelvanoApplicationModel> creationFunction)
+        public GenericAppModelFactory(Func<object[], RamphastosApplicationModel> creationFunction)
         {
             this.creationFunction = creationFunction;
         }
 
 
-        public BelvanoApplicationModel Create(params object[]  parameters)
+        public RamphastosApplicationModel Create(params object[]  parameters)
         {
-            BelvanoApplicationModel model;
+            RamphastosApplicationModel model;
             if (this.creationFunction != null)
             {
                 model = this.creationFunction(parameters);                
@@ -50,9 +50,9 @@ namespace ObriLin.Web
         /// <summary>
         /// The module is looked up by T, not by the type actually created.
         /// </summary>
-        public BelvanoModule GetDefaultWindowModelModule()
+        public RamphastosModule GetDefaultWindowModelModule()
         {            
-            return BelvanoModuleStorage.GetModule(typeof(T));
+            return RamphastosModuleStorage.GetModule(typeof(T));
         }
     }    
 }

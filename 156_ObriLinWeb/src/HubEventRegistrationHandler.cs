@@ -10,10 +10,10 @@ namespace ObriLin.Web
     /// </summary>
     class HubEventRegistrationHandler : IDisposable
     {
-        private readonly ObriLin.Core.BelvanoApplicationModel.ApplicationModelTransitionRequestHandler transitionRequestHandler;
-        private readonly ObriLin.Core.BelvanoApplicationModel.AuthenticationRequestHandler authenticationHandler;
+        private readonly ObriLin.Core.RamphastosApplicationModel.ApplicationModelTransitionRequestHandler transitionRequestHandler;
+        private readonly ObriLin.Core.RamphastosApplicationModel.AuthenticationRequestHandler authenticationHandler;
         private readonly OpenViewRequestedEventHandler openViewRequestedEventHandler;
-        private readonly IBelvanoEventRegistrationLiveCycle eventRegistrationLiveCycle;
+        private readonly IRamphastosEventRegistrationLiveCycle eventRegistrationLiveCycle;
         private readonly ISessionContainer sessionContainer;
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace ObriLin.Web
         /// not detach the originals.
         /// </summary>
         public HubEventRegistrationHandler(ISessionContainer sessionContainer, 
-            IBelvanoEventRegistrationLiveCycle eventRegistrationLiveCycle)
+            IRamphastosEventRegistrationLiveCycle eventRegistrationLiveCycle)
         {
             this.sessionContainer = sessionContainer;
             this.eventRegistrationLiveCycle = eventRegistrationLiveCycle;

@@ -5,9 +5,9 @@ namespace ObriLin.Web
 {
     public interface IApplicationModelFactory
     {
-        BelvanoApplicationModel Create(params object[] parameter);
+        RamphastosApplicationModel Create(params object[] parameter);
 
         Type GetAppModelType();
-        BelvanoModule GetDefaultWindowModelModule();
+        RamphastosModule GetDefaultWindowModelModule();
     }
 }

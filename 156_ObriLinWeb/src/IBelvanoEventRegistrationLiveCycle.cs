@@ -4,15 +4,15 @@ using ObriLin.Web.Session;
 
 namespace ObriLin.Web
 {
-    internal interface IBelvanoEventRegistrationLiveCycle
+    internal interface IRamphastosEventRegistrationLiveCycle
     {
-        BelvanoApplicationModel.ApplicationModelTransitionRequestHandler RegisterForApplicationModelTransition(ISessionContainer sessionContainer);
+        RamphastosApplicationModel.ApplicationModelTransitionRequestHandler RegisterForApplicationModelTransition(ISessionContainer sessionContainer);
 
-        void UnregisterForApplicationModelTransition(ISessionContainer sessionContainer, BelvanoApplicationModel.ApplicationModelTransitionRequestHandler transitionRequestHandler);
+        void UnregisterForApplicationModelTransition(ISessionContainer sessionContainer, RamphastosApplicationModel.ApplicationModelTransitionRequestHandler transitionRequestHandler);
 
-        BelvanoApplicationModel.AuthenticationRequestHandler RegisterForAuthentication(ISessionContainer sessionContainer);
+        RamphastosApplicationModel.AuthenticationRequestHandler RegisterForAuthentication(ISessionContainer sessionContainer);
 
-        void UnregisterForAuthentication(ISessionContainer sessionContainer, BelvanoApplicationModel.AuthenticationRequestHandler authenticationHandler);
+        void UnregisterForAuthentication(ISessionContainer sessionContainer, RamphastosApplicationModel.AuthenticationRequestHandler authenticationHandler);
 
         OpenViewRequestedEventHandler RegisterForOpenViewRequested(ISessionContainer sessionContainer);
 

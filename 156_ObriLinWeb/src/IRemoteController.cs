@@ -5,14 +5,14 @@ using ObriLin.Web.Session;
 
 namespace ObriLin.Web
 {
-    public interface IRemoteController : IBelvanoController, IDisposable, IHasWindowModel
+    public interface IRemoteController : IRamphastosController, IDisposable, IHasWindowModel
     {
 
         string SessionId { get; }
 
         string LastRoute { get; set; }
 
-        BelvanoExecutionContextInfo ExecutionContextInfo { get; }
+        RamphastosExecutionContextInfo ExecutionContextInfo { get; }
 
         string WindowId { get; }
 

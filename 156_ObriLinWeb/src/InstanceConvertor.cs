@@ -11,12 +11,12 @@ namespace ObriLin.Web
     /// </summary>
     static class InstanceConvertor
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(InstanceConvertor));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(InstanceConvertor));
 
         /// <summary>
         /// A null controller also fails the cast and throws, after logging.
         /// </summary>
-        internal static IRemoteControllerInternal EnsureIsRemoteController(IBelvanoController controller)
+        internal static IRemoteControllerInternal EnsureIsRemoteController(this IRamphastosController controller)
         {
             var remoteController = controller as IRemoteControllerInternal;
             if (remoteController == null)
@@ -32,7 +32,7 @@ namespace ObriLin.Web
         /// A null container also throws; the message says Controller although it checks the session
         /// container.
         /// </summary>
-        internal static ISessionContainerInternal EnsureIsSessionContainerInternal(ISessionContainer container)
+        internal static ISessionContainerInternal EnsureIsSessionContainerInternal(this ISessionContainer container)
         {
             var internalContainer = container as ISessionContainerInternal;
             if (internalContainer == null)

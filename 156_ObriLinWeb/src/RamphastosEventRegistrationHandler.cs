@@ -14,17 +14,13 @@ using ObriLin.Core.Exceptions;
 using ObriLin.Core.Logging;
 using ObriLin.Core.Routing;
 using ObriLin.Core.Threading;
-using ObriLin.Core.Remote;
 using ObriLin.Web.Authorization;
-using ObriLin.Web.Behavior;
 using ObriLin.Web.Configuration;
 using ObriLin.Web.Events;
 using ObriLin.Web.Extensions;
 using ObriLin.Web.Helpers;
-using ObriLin.Web.Hub;
 using ObriLin.Web.Session;
 using ObriLin.Web.Throttling;
-using RemoteController;
 using static ObriLin.Core.RamphastosApplicationModel;
 
 namespace ObriLin.Web
@@ -90,7 +86,7 @@ namespace ObriLin.Web
             // points to its replacement, which is created under the same session id and principal.
             sessionContainer.ApplicationModelTransitionTriggered = true;
 
-            RemoteController.IRemoteController newRemoteController = RemoteControllerFactory.CreateRemoteController(sessionContainer as ISessionContainerInternal, appModel.DefaultWindowModel, false, sessionContainer.SessionId);
+            IRemoteController newRemoteController = RemoteControllerFactory.CreateRemoteController(sessionContainer as ISessionContainerInternal, appModel.DefaultWindowModel, false, sessionContainer.SessionId);
             ISessionContainerInternal newSessionContainer = SessionContainerFactory.Create(appModel, sessionContainer.SessionId, sessionContainer.SessionPrincipal, newRemoteController).EnsureIsSessionContainerInternal();
             sessionContainer.ContainerAfterAppModelTransition = newSessionContainer;
 
@@ -160,17 +156,18 @@ namespace ObriLin.Web
                         if (sessionClaim != null)
                         {
                             var oldClaimsIdentity = _claimsIdentityProvider.GetClaimsPrincipal().Identity as ClaimsIdentity;
-                            oldSessionClaim = oldClaimsIdentity.GetSessionClaim();
+                            oldSessionClaim = SessionClaimHelper.GetSessionClaim(oldClaimsIdentity);
                             // Locks, switches the claim and marks the new session as
                             // PendingReconnect in one step under the connection manager, so
                             // another caller of this lock never sees a half-moved session.
                             lock (SessionCache.SessionConnectionManager)
                             {
-                                // Passing cancel: true on the new session id's lock object lets a
+                                // Cancelling on the new session id's lock object lets a
                                 // later sign-in for the same id signal this token. Each await
                                 // point below checks it and returns early, so an older sign-in
                                 // does not overwrite a newer one.
-                                newSessionLockObject = SessionCache.SessionConnectionManager.GetLockObject(sessionClaim.Value, cancel: true);
+                                newSessionLockObject = SessionCache.SessionConnectionManager.GetLockObject(sessionClaim.Value);
+                                newSessionLockObject.CancelOperationIfPermitted();
                                 newSessionIdSingleExecution = new SingleExecutionPerSession(newSessionLockObject);
                                 oldSessionLockObject = SessionCache.SessionConnectionManager.GetLockObject(oldSessionClaim.Value);
                                 oldSessionIdSingleExecution = new SingleExecutionPerSession(oldSessionLockObject);

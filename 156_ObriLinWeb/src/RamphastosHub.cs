@@ -119,7 +119,7 @@ namespace ObriLin.Web
                 Logger.Debug($"StartApplication called in Hub for connection: {Context.ConnectionId}");
                 await Clients.Caller.SendAsync("Log", "Starting with connection: " + Context.ConnectionId);
             }
-            await this.DoStartApplication(windowId: windowId, route: route, parameters: parameters, applicationInstanceUniqueId: null);
+            await this.DoStartApplication(windowId: windowId, route: route, parameters: parameters);
         }
 
         void ISessionExecutionContext.EnsureCulture(IRemoteController controller)
@@ -436,7 +436,7 @@ namespace ObriLin.Web
                             ISessionContainer sessionContainer = access.SessionContainer;
 
                             IRemoteController controller = sessionContainer.GetDefaultWindowController();
-                            SessionCache.SessionConnectionManager.AddConnectionIdToSession(sessionId, controller.WindowId, Context.ConnectionId, sendNoticeToBrowser: false);
+                            SessionCache.SessionConnectionManager.AddConnectionIdToSession(sessionId, controller.WindowId, Context.ConnectionId);
 
                             await hubContext.CallRun(controller.WindowModel, new ClientConnectionConfig(), [Context.ConnectionId]);
                         }

@@ -2,8 +2,6 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Security.Claims;
 using ObriLin.Core;
-using ObriLin.Core.Controllers;
-using ObriLin.Core.ErrorHandling;
 using ObriLin.Core.Logging;
 using ObriLin.Core.Localization;
 using ObriLin.Core.Node;
@@ -25,12 +23,12 @@ namespace ObriLin.Web
    /// This allows us to store a model-instance globally or retrieve it from the session and connect (attach)
    /// a controller to it for this purpose.
    /// </summary>
-   public class RemoteController<T> : BelvanoController<T>, IRemoteControllerInternal where T : JsonDiffPatchSyncClient, new()
+   public class RemoteController<T> : RamphastosController<T>, IRemoteControllerInternal where T : JsonDiffPatchSyncClient, new()
    {
       /// <summary>
       /// This logger is created under the SessionCache type, not under this controller's type.
       /// </summary>
-      private readonly IBelvanoLogger logger = BelvanoLogging.GetLogger(typeof(SessionCache));
+      private readonly IRamphastosLogger logger = RamphastosLogging.GetLogger(typeof(SessionCache));
 
       private readonly ISessionContainerInternal sessionContainer;
 
@@ -45,7 +43,7 @@ namespace ObriLin.Web
       /// <summary>
       /// Explicit implementation that exposes the base window model through IHasWindowModel.
       /// </summary>
-      BelvanoWindowModel IHasWindowModel.WindowModel => base.WindowModel;
+      RamphastosWindowModel IHasWindowModel.WindowModel => base.WindowModel;
       protected override string ControllerIdentifierInfo
       {
          get
@@ -63,7 +61,7 @@ namespace ObriLin.Web
          }
       }
 
-      public RemoteController(ISessionContainer sessionContainer, BelvanoWindowModel windowModel, IBelvanoViewClient belvanoViewClient,
+      public RemoteController(ISessionContainer sessionContainer, RamphastosWindowModel windowModel, IRamphastosViewClient belvanoViewClient,
          string sessionId, string windowId, bool loadingFromSession)
          : base(windowModel, belvanoViewClient, loadingFromSession)
       {
@@ -89,7 +87,7 @@ namespace ObriLin.Web
          this.sessionContainer.UpdateSessionId(newId);
       }
 
-      public override BelvanoExecutionContextInfo ExecutionContextInfo
+      public override RamphastosExecutionContextInfo ExecutionContextInfo
       {
          // The execution context lives on the session container, so controllers attached to the
          // same container share it.

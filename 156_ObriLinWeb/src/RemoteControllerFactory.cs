@@ -13,16 +13,16 @@ namespace ObriLin.Web
       /// The viewClient argument is always replaced with the registered IBelvanoViewClientRemote
       /// service, so any value passed in is ignored.
       /// </summary>
-      public static IRemoteController CreateRemoteController(ISessionContainer sessionContainer, BelvanoWindowModel windowModel, bool loadingFromSession, string sessionId,
-         string windowId, IBelvanoViewClient viewClient = null)
+      public static IRemoteController CreateRemoteController(ISessionContainer sessionContainer, RamphastosWindowModel windowModel, bool loadingFromSession, string sessionId,
+         string windowId = RamphastosApplicationModel.DefaultWindowModelId, IRamphastosViewClient viewClient = null)
       {
          // Use this instance of the client in dependency injection!
          viewClient = ServiceCollectionExtensions.ServiceProvider.GetService<IBelvanoViewClientRemote>();
 
          IRemoteControllerInternal controller;
-         // The sync client type is picked by BelvanoConfig.UseDiffPatchCache each time a
+         // The sync client type is picked by RamphastosConfig.UseDiffPatchCache each time a
          // controller is created.
-         if (BelvanoConfig.UseDiffPatchCache)
+         if (RamphastosConfig.UseDiffPatchCache)
          {
             controller = new RemoteController<JsonDiffPatchCachedSyncClient>(sessionContainer, windowModel, viewClient,  sessionId, windowId, loadingFromSession);
          } else

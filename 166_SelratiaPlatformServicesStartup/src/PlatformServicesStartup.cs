@@ -127,7 +127,7 @@ namespace Selratia.PlatformServices.Startup
             var domainServicesDiBindings = new SubProcessesStartupDiBindings();
             services.AddSingleton<HealthService>()
                 .AddSettingsServiceClient()
-                .AddSelratiaAuthAspNetCore(new SelratiaSessionSettings(sessionExpiration))
+                .AddSelratiaAuthAspNetCore(new ColibriSessionSettings(sessionExpiration))
                 .AddLogging();
             services.AddHttpClient();
             // Applies to every client made by the factory and replaces the 100-second HttpClient

@@ -8,7 +8,7 @@ public static class MatchingUserGroupMapper
     /// Copies every field one to one, renaming EMail and ID to Email and Id; nothing is validated
     /// or defaulted here.
     /// </summary>
-    public static MatchingUserGroup ToMatchingUserGroup(SelratiaUserGroup selratiaUserGroup) => new(
+    public static MatchingUserGroup ToMatchingUserGroup(ColibriUserGroup selratiaUserGroup) => new(
         oid: selratiaUserGroup.Oid,
         name: selratiaUserGroup.Name,
         email: selratiaUserGroup.EMail,

@@ -8,12 +8,12 @@ namespace Selratia.Produce.Matching.Application.UserGroupContext;
 
 public class MatchingUserGroupService : IMatchingUserGroupService
 {
-    private readonly ISelratiaPrincipalProvider principalProvider;
-    private readonly ISelratiaUserGroupRepository userGroupRepository;
+    private readonly IColibriPrincipalProvider principalProvider;
+    private readonly IColibriUserGroupRepository userGroupRepository;
 
     public MatchingUserGroupService(
-        ISelratiaPrincipalProvider principalProvider,
-        ISelratiaUserGroupRepository userGroupRepository)
+        IColibriPrincipalProvider principalProvider,
+        IColibriUserGroupRepository userGroupRepository)
     {
         this.principalProvider = principalProvider;
         this.userGroupRepository = userGroupRepository;

@@ -20,7 +20,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
 
     public class AuthController : ControllerBase
     {
-        private readonly ISelratiaDbLogin selratiaDbLogin;
+        private readonly IColibriDbLogin selratiaDbLogin;
         private readonly IColibriLoggerSingleton logger;
         private readonly IJwtTokenFactory jwtTokenFactory;
 
@@ -28,7 +28,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
 
         public AuthController(
             IColibriLoggerSingleton logger,
-            ISelratiaDbLogin selratiaDbLogin,
+            IColibriDbLogin selratiaDbLogin,
             SelratiaRefreshTokenService selratiaRefreshTokenService,
             IJwtTokenFactory jwtTokenFactory)
         {
@@ -53,8 +53,8 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
                         var username = (string)form["username"];
                         var encryptedPw = (string)form["password"];
 
-                        var response = await selratiaDbLogin.DoSelratiaLoginAndGetClaimsPrincipalAsync(
-                            new SelratiaDbCredentialEncryptedPwDto
+                        var response = await selratiaDbLogin.DoColibriLoginAndGetClaimsPrincipalAsync(
+                            new ColibriDbCredentialEncryptedPwDto
                             {
                                 UserId = username ?? "",
                                 EncryptedPassword = encryptedPw ?? ""

@@ -13,7 +13,7 @@ namespace Selratia.Auth.Windows.Adapters.Facades
         /// Returns Oid to Name for every group with at least one matching linked name. Groups with
         /// no linked names are left out.
         /// </summary>
-        public IDictionary<Guid, string> GetSelratiaUserGroups(IEnumerable<SelratiaUserGroupDto> allUserGroups, ISet<string> externalLinkNameList, IPrincipal? principal, LdapConfigDto ldapConfig)
+        public IDictionary<Guid, string> GetColibriUserGroups(IEnumerable<ColibriUserGroupDto> allUserGroups, ISet<string> externalLinkNameList, IPrincipal? principal, LdapConfigDto ldapConfig)
         {
 
             IDictionary<Guid, string> userGroups = new Dictionary<Guid, string>();

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Selratia.MeasurementGeometry.Domain;
-using Selratia.ScientificEngine.Abstractions.Domain;
-using Selratia.ScientificEngine.Abstractions.Domain.Calibration;
 
 namespace Selratia.ScientificEngine.Abstractions
 {

@@ -14,7 +14,7 @@ namespace Selratia.ScientificEngine.Abstractions
 		/// </summary>
 		public static PigmentConfigDto Create( int spectrum_format )
 		{
-			return new PigmentConfigDto( Guid.Empty, "", PredictionModel.PREDICTION_KUBELKA_MUNK_YULE_NIELSEN, spectrum_format,
+			return new PigmentConfigDto( Guid.Empty, "", PredictionModel.KubelkaMunk, spectrum_format,
 				ComponentType.COLORANT, 0.0, false, false, new double[ spectrum_format ] );
 		}
 	}

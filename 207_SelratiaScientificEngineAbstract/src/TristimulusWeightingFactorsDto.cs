@@ -1,4 +1,3 @@
-using Selratia.ScientificEngine.Abstractions.Domain;
 
 namespace Selratia.ScientificEngine.Abstractions
 {

@@ -204,7 +204,7 @@ namespace Selratia.ColorHub.Frontend
 
             // A back end that answers but reports an error for its own version is treated the same
             // as no answer.
-            if (remoteBackendVersion == null || remoteBackendVersion.MetricStatus != MetricStatus.Done)
+            if (remoteBackendVersion == null || remoteBackendVersion.MetricStatus != MetricStatus.Ok)
             {
                 return CreateErrorMonitoringStatus(PosBackendCompatibilityMetric, "Error retrieving backend version", requestUri);
             }
@@ -285,7 +285,7 @@ namespace Selratia.ColorHub.Frontend
             {
                 Application = Application,
                 Metric = metric,
-                MetricStatus = MetricStatus.Done,
+                MetricStatus = MetricStatus.Ok,
                 Error = string.Empty,
                 RequestUrl = requestUri,
                 Value = value

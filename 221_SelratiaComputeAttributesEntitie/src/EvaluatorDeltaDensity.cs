@@ -1,10 +1,10 @@
+using Selratia.Compute.Attributes.Abstractions.Enums;
 using Selratia.Compute.Attributes.Abstractions.Dtos;
 using Selratia.Compute.Attributes.Abstractions.Interfaces;
 using Selratia.Compute.Attributes.Entities.Core;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Compute.Abstractions.Enums;
 using System;
-using Selratia.Compute.Abstractions.Common.Colorimetry.Strategies;
 
 namespace Selratia.Compute.Attributes.Entities.Evaluators;
 
@@ -14,7 +14,7 @@ namespace Selratia.Compute.Attributes.Entities.Evaluators;
 public class EvaluatorDeltaDensityIsoT : EvaluatorDeltaDensityBase
 {
     public EvaluatorDeltaDensityIsoT(IDensitometryCalculator densitometryCalculator) : base(densitometryCalculator) { }
-    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.IsoT;
+    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.T;
     protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.DeltaDensityIsoT;
 }
 
@@ -24,7 +24,7 @@ public class EvaluatorDeltaDensityIsoT : EvaluatorDeltaDensityBase
 public class EvaluatorDeltaDensityIsoE : EvaluatorDeltaDensityBase
 {
     public EvaluatorDeltaDensityIsoE(IDensitometryCalculator densitometryCalculator) : base(densitometryCalculator) { }
-    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.IsoE;
+    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.E;
     protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.DeltaDensityIsoE;
 }
 

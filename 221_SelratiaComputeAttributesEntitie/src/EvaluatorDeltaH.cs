@@ -1,3 +1,4 @@
+using Selratia.Compute.Attributes.Abstractions.Enums;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Attributes.Abstractions.Interfaces;
 using Selratia.Compute.Attributes.Entities.Core;

@@ -1,6 +1,5 @@
 using Selratia.Compute.Abstractions.Common;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
-using Selratia.Compute.Abstractions.Common.Helpers;
 using Selratia.Compute.Abstractions.Enums;
 using Selratia.Compute.Attributes.Abstractions.Dtos;
 

@@ -14,7 +14,7 @@ public class EvaluatorDensityStatusECmyk(IDensitometryCalculator densitometryCal
     /// <summary>
     /// Gets the Status E filter standard.
     /// </summary>
-    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.StatusE;
+    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.E;
     
     /// <summary>
     /// Gets the DensityStatusECmyk attribute type.

@@ -14,7 +14,7 @@ public class EvaluatorDensityStatusEValue(IDensitometryCalculator densitometryCa
     /// <summary>
     /// Gets the Status E filter standard.
     /// </summary>
-    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.StatusE;
+    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.E;
     
     /// <summary>
     /// Gets the DensityStatusEValue attribute type.

@@ -14,7 +14,7 @@ public class EvaluatorDensityStatusTCmyk(IDensitometryCalculator densitometryCal
     /// <summary>
     /// Gets the Status T filter standard.
     /// </summary>
-    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.StatusT;
+    protected override DensitometryFilterStandardEnum FilterStandard => DensitometryFilterStandardEnum.T;
 
     /// <summary>
     /// Gets the DensityStatusTCmyk attribute type.

@@ -54,14 +54,14 @@ public class EvaluatorDin55980 (IDin55980DirectionCalculator din55980DirectionCa
     private static string GetDirectionDisplayString(Din55980DirectionEnum direction) => direction switch
     {
         Din55980DirectionEnum.Undefined => string.Empty,
-        Din55980DirectionEnum.LightG => LiteralsResx.GreenG,
-        Din55980DirectionEnum.DarkR => LiteralsResx.RedR,
-        Din55980DirectionEnum.Yellow_Green_YG => LiteralsResx.YellowGreenYG,
-        Din55980DirectionEnum.Orange_YR => LiteralsResx.OrangeYR,
-        Din55980DirectionEnum.Blue_Green_BG => LiteralsResx.BlueGreenBG,
-        Din55980DirectionEnum.Violet_BR => LiteralsResx.VioletBR,
-        Din55980DirectionEnum.DarkB => LiteralsResx.BlueB,
-        Din55980DirectionEnum.DarkY => LiteralsResx.YellowY,
+        Din55980DirectionEnum.GreenG => LiteralsResx.GreenG,
+        Din55980DirectionEnum.RedR => LiteralsResx.RedR,
+        Din55980DirectionEnum.YellowGreenYG => LiteralsResx.YellowGreenYG,
+        Din55980DirectionEnum.OrangeYR => LiteralsResx.OrangeYR,
+        Din55980DirectionEnum.BlueGreenBG => LiteralsResx.BlueGreenBG,
+        Din55980DirectionEnum.VioletBR => LiteralsResx.VioletBR,
+        Din55980DirectionEnum.BlueB => LiteralsResx.BlueB,
+        Din55980DirectionEnum.YellowY => LiteralsResx.YellowY,
         _ => throw new ArgumentOutOfRangeException()
     };
 }

@@ -14,7 +14,7 @@ namespace Selratia.Compute.Attributes.Entities.Evaluators
         {
             // Every link in the chain is null-conditional, so a missing spectrum or missing
             // conditions gives an empty string instead of an exception.
-            return CreateString(sampleMeasurement.GetOverWhiteSpectrum(evaluationSettings.EvaluationKind)?.Spectrum?.MeasurementConditions?.InstrumentSerialNumber ?? "", AttributeTypeCore.InstrumentSerialNumber);
+            return CreateString(sampleMeasurement.GetOverWhiteSpectrum(evaluationSettings.EvaluationKind)?.Spectrum?.MeasurementConditions?.InstrumentSerialNumber ?? "", AttributeTypeCore.InstrumentSerialNumber, limitTolerance);
         }
     }
 

@@ -17,7 +17,7 @@ namespace Selratia.Compute.Attributes.Entities.Evaluators
         /// <summary>
         /// The norm decides which tint formula the base calculator applies.
         /// </summary>
-        protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.StandardCieTint2;
+        protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.Cie15Rev2004;
 
         protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.TintCie;
     }

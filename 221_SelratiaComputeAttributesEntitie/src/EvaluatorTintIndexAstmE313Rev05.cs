@@ -20,7 +20,7 @@ namespace Selratia.Compute.Attributes.Entities.Evaluators
         /// Changing this enum value changes the formula while the attribute type stays the same, so
         /// keep the two matched.
         /// </summary>
-        protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.StandardAstmE313Rev05;
+        protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.AstmE313Rev05;
 
         protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.TintIndexAstmE313Rev05;
     }

@@ -18,7 +18,7 @@ public class EvaluatorWhitenessBerger : EvaluatorWhitenessBase
     {
     }
 
-    protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.BergerWhiteness;
+    protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.ABerger1959;
 
     protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.WhitenessBerger;
 }

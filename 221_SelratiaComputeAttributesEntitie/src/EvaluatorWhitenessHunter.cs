@@ -18,7 +18,7 @@ public class EvaluatorWhitenessHunter : EvaluatorWhitenessBase
     {
     }
 
-    protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.HunterWhiteness;
+    protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.RHunter1960;
 
     protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.WhitenessHunter;
 }

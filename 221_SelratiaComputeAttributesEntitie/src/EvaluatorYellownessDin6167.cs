@@ -17,7 +17,7 @@ public class EvaluatorYellownessDin6167 : EvaluatorYellownessBase
     {
     }
 
-    protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.Din6167Yellowness;
+    protected override TechnicalNormEnum TechnicalNormEnum => TechnicalNormEnum.Din6167Rev1980;
 
     protected override AttributeTypeCore AttributeTypeCore => AttributeTypeCore.AttrYellownessDin6167;
 }

@@ -218,13 +218,13 @@ public class MainApplication
 
             // When no licence is found at all, 'license' is still read for its status in the log
             // and the failure dialog below.
-            if (!licenseManager.TryGetLicense(out IColibriDeviceLicense license))
+            if (!licenseManager.TryGetLicense(out ISelratiaDeviceLicense license))
             {
                 log.Error("Could not find a license at all.");
 
                 Task.Run(() => loginStateController.ToLicenseErrorStateAsync(CancellationToken.None)).Wait();
                 log.Error($"Error in LicenseStatus: Not successful. Current license status:{license.LicenseStatus}");
-                licenseUiManager.ShowLicenseCheckFailureReason(license.LicenseStatus, LicenseType.Both, true);
+                licenseUiManager.ShowLicenseCheckFailureReason(license.LicenseStatus, LicenseType.All, true);
                 return;
             }
 
@@ -237,7 +237,7 @@ public class MainApplication
 
                 Task.Run(() => loginStateController.ToLicenseErrorStateAsync(CancellationToken.None)).Wait();
 
-                licenseUiManager.ShowLicenseCheckFailureReason(license.LicenseStatus, LicenseType.Both, true);
+                licenseUiManager.ShowLicenseCheckFailureReason(license.LicenseStatus, LicenseType.All, true);
                 return;
             }
 
@@ -247,7 +247,7 @@ public class MainApplication
 
                 Task.Run(() => loginStateController.ToLicenseErrorStateAsync(CancellationToken.None)).Wait();
 
-                licenseUiManager.ShowLicenseCheckFailureReason(license.LicenseStatus, LicenseType.Both, true);
+                licenseUiManager.ShowLicenseCheckFailureReason(license.LicenseStatus, LicenseType.All, true);
                 return;
             }
 

@@ -11,7 +11,10 @@ public class BackupToolTests
 {
     private static (int ExitCode, string Output) Run(params string[] args)
     {
-        var tool = Path.Combine(AppContext.BaseDirectory, "100_part.dll");
+        // Built beside this test's output: 100_part/bin/<configuration>/<tfm>/.
+        var bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+        var root = bin.Parent!.Parent!.Parent!.Parent!.Parent!.FullName;
+        var tool = Path.Combine(root, "100_part", "bin", bin.Parent.Name, bin.Name, "100_part.dll");
         var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
         start.ArgumentList.Add(tool);
         foreach (var arg in args)

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ObriLin.Core.Logging;
 using ObriLin.Core.Node;
-using ObriLin.Core.Node.NodeObject;
 using ObriLin.Core.Serialization;
 using ObriLin.Core.Threading;
 using ObriLin.Core.Utils;
@@ -17,15 +16,15 @@ namespace ObriLin.Core.Commands
     /// Base class for client-invokable commands. It keeps its own node-tree state through explicit
     /// INodeObject members and exposes read-only views of them for serialization.
     /// </summary>
-    public abstract class BelvanoCommand : IBelvanoType, IBelvanoCommand, INodeObject, ObriLin.Core.Node.INodeObject
+    public abstract class RamphastosCommand : IRamphastosType, IRamphastosCommand, INodeObject, ObriLin.Core.Node.INodeObject
     {
-        protected BelvanoCommand()
+        protected RamphastosCommand()
         {
 
         }
 
-        internal abstract Task<Task> Execute(object parameters, IBelvanoParser parser);
-        internal abstract Task<Task> Execute(object parameters, IBelvanoParser parser, CancellationToken cancellationToken, TaskScheduler taskScheduler);
+        internal abstract Task<Task> Execute(object parameters, IRamphastosParser parser);
+        internal abstract Task<Task> Execute(object parameters, IRamphastosParser parser, CancellationToken cancellationToken, TaskScheduler taskScheduler);
 
         /// <summary>
         /// The setter exists only through the interface, so the tree code can set it while public
@@ -43,14 +42,14 @@ namespace ObriLin.Core.Commands
         [JsonIgnore]
         public ObriLin.Core.Node.INodeObject ClosestToRootParent { get { return ((INodeObject)this).ClosestToRootParent; } }
 
-        string INodeObject.BelvanoPath { get; set; }
+        string INodeObject.RamphastosPath { get; set; }
         /// <summary>
         /// This is the only node property that is serialized, so the client can address the command
         /// by its path.
         /// </summary>
         [JsonProperty]
-        [BelvanoSerializeClientOnly]
-        public string BelvanoPath => ((INodeObject)this).BelvanoPath;
+        [RamphastosSerializeClientOnly]
+        public string RamphastosPath => ((INodeObject)this).RamphastosPath;
 
         INodeObject INodeObject.Root { get; set; }
 
@@ -68,16 +67,16 @@ namespace ObriLin.Core.Commands
         public ObriLin.Core.Node.INodeObject Root => ((INodeObject)this).Root;
 
         [JsonIgnore]
-        public BelvanoLockObject ChildNodesLockObject => childNodesLockObject;
+        public RamphastosLockObject ChildNodesLockObject => childNodesLockObject;
 
         Dictionary<string, INodeObject> INodeObject.ChildNodes => childNodes;
 
         [JsonIgnore]
-        public BelvanoLockObject ParentNodesLockObject => parentNodesLockObject;
+        public RamphastosLockObject ParentNodesLockObject => parentNodesLockObject;
 
         List<INodeObject> INodeObject.ParentNodes => parentNodes;
 
-        public string BelvanoType => "BelvanoCommand";
+        public string RamphastosType => "BelvanoCommand";
 
         /// <summary>
         /// Throws NullReferenceException when the object is not a JObject or when the property is
@@ -94,7 +93,7 @@ namespace ObriLin.Core.Commands
         /// </summary>
         protected Task<Task> DoExecute(Func<Task> action, CancellationToken cancellationToken, TaskScheduler taskScheduler)
         {
-            BelvanoExecutionContextInfo executionContextInfo = BelvanoExecutionContext.GetExecutionContextData();
+            RamphastosExecutionContextInfo executionContextInfo = RamphastosExecutionContext.GetExecutionContextData();
             return Task.Factory.StartNew(() =>
                 {
                     if (executionContextInfo != null && executionContextInfo.ExecutionContext != null)
@@ -115,7 +114,7 @@ namespace ObriLin.Core.Commands
         /// back so that principal and culture changes carry over to the next command.
         /// </summary>
         private Task ExecuteWithExecutionContextCapturing(Func<Task> action, CancellationToken cancellationToken, TaskScheduler taskScheduler,
-            BelvanoExecutionContextInfo executionContextInfo)
+            RamphastosExecutionContextInfo executionContextInfo)
         {
             Task result = null;
 
@@ -124,7 +123,7 @@ namespace ObriLin.Core.Commands
                 // A copy is used because the same stored context cannot be run twice at once.
                 ExecutionContext.Run(executionContextInfo.ExecutionContext.CreateCopy(), _ =>
                 {
-                    BelvanoExecutionContext.ApplyCultureFromCultureFactoryIfApplicable();
+                    RamphastosExecutionContext.ApplyCultureFromCultureFactoryIfApplicable();
                     result = action();
                     // For a pending task, the context has to be taken once the task finishes, not
                     // now, or changes made after the first await would be lost.
@@ -168,7 +167,7 @@ namespace ObriLin.Core.Commands
             return result;
         }
 
-        private void TakeContext(BelvanoExecutionContextInfo executionContextInfo)
+        private void TakeContext(RamphastosExecutionContextInfo executionContextInfo)
         {
             executionContextInfo.ExecutionContext = ExecutionContext.Capture();
             executionContextInfo.UpdateThreadInformation(Thread.CurrentPrincipal, Thread.CurrentThread.CurrentCulture, Thread.CurrentThread.CurrentUICulture);
@@ -183,18 +182,18 @@ namespace ObriLin.Core.Commands
         }
 
         private readonly Dictionary<string, INodeObject> childNodes = new Dictionary<string, INodeObject>();
-        private readonly BelvanoLockObject childNodesLockObject = new BelvanoLockObject();
+        private readonly RamphastosLockObject childNodesLockObject = new RamphastosLockObject();
 
-        private readonly BelvanoLockObject parentNodesLockObject = new BelvanoLockObject();
+        private readonly RamphastosLockObject parentNodesLockObject = new RamphastosLockObject();
         private readonly List<INodeObject> parentNodes = new List<INodeObject>();
 
-        private static IBelvanoLogger logger = BelvanoLogging.GetLogger<BelvanoCommand>();
+        private static IRamphastosLogger logger = RamphastosLogging.GetLogger<RamphastosCommand>();
     }
 
     [AttributeUsage(AttributeTargets.Method)]
-    public class BelvanoCommandAttribute : Attribute, IBelvanoAttribute
+    public class RamphastosCommandAttribute : Attribute, IRamphastosAttribute
     {
-        public BelvanoCommandAttribute()
+        public RamphastosCommandAttribute()
         {
             
         }

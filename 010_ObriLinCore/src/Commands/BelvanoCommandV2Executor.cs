@@ -1,11 +1,9 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ObriLin.Core.ApiBridge;
-using ObriLin.Core.Attributes;
 using ObriLin.Core.Exceptions;
 using ObriLin.Core.Logging;
 using ObriLin.Core.Node;
-using ObriLin.Core.Node.NodeObject;
 using ObriLin.Core.Reflection;
 using ObriLin.Core.Serialization;
 using ObriLin.Core.Threading;
@@ -13,7 +11,6 @@ using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection.Emit;
 using ObriLin.Core.Utils;
-using ObriLin.Core.I18N;
 using System.Text.RegularExpressions;
 
 
@@ -23,14 +20,14 @@ namespace ObriLin.Core.Commands;
 /// Runs client commands against view-model methods found by name and argument count. Parameter type
 /// names are used only in the error message.
 /// </summary>
-public static class BelvanoCommandV2Executor
+public static class RamphastosCommandV2Executor
 {
-    private static readonly IBelvanoLogger Logger;
+    private static readonly IRamphastosLogger Logger;
     static readonly Func<string, Type, object> DeserializeDelegate;
 
-    static BelvanoCommandV2Executor()
+    static RamphastosCommandV2Executor()
     {
-        Logger = BelvanoLogging.GetLogger(typeof(BelvanoCommandV2Executor));
+        Logger = RamphastosLogging.GetLogger(typeof(RamphastosCommandV2Executor));
 
         // Reference loops are ignored, so cyclic input does not throw during deserialization.
         var serializer = new JsonSerializer() { ReferenceLoopHandling = ReferenceLoopHandling.Ignore };
@@ -54,7 +51,7 @@ public static class BelvanoCommandV2Executor
             };
     }
 
-    public static Task<Task<object>> Execute(IBelvanoController controller, BelvanoCommandV2ExecuteModel commandModel, BelvanoExecutionContextInfo executionContextInfo,
+    public static Task<Task<object>> Execute(IRamphastosController controller, RamphastosCommandV2ExecuteModel commandModel, RamphastosExecutionContextInfo executionContextInfo,
         CancellationToken cancellationToken, TaskScheduler taskScheduler)
     {
         var viewModel = controller.GetViewModel(commandModel.TargetId);
@@ -133,11 +130,11 @@ public static class BelvanoCommandV2Executor
     }
 
     /// <summary>
-    /// Same context round trip as in BelvanoCommand, except that a failure is not sent to the
+    /// Same context round trip as in RamphastosCommand, except that a failure is not sent to the
     /// health report.
     /// </summary>
     private static Task<object> ExecuteWithExecutionContextCapturing(Func<Task<object>> action, CancellationToken cancellationToken, TaskScheduler taskScheduler,
-        BelvanoExecutionContextInfo executionContextInfo)
+        RamphastosExecutionContextInfo executionContextInfo)
     {
         Task<object> result = null;
 
@@ -145,7 +142,7 @@ public static class BelvanoCommandV2Executor
         {
             ExecutionContext.Run(executionContextInfo.ExecutionContext.CreateCopy(), _ =>
             {
-                BelvanoExecutionContext.ApplyCultureFromCultureFactoryIfApplicable();
+                RamphastosExecutionContext.ApplyCultureFromCultureFactoryIfApplicable();
                 result = action();
                 if (result.Status != TaskStatus.RanToCompletion)
                 {
@@ -177,7 +174,7 @@ public static class BelvanoCommandV2Executor
         return result;
     }
 
-    private static void TakeContext(BelvanoExecutionContextInfo executionContextInfo)
+    private static void TakeContext(RamphastosExecutionContextInfo executionContextInfo)
     {
         executionContextInfo.ExecutionContext = ExecutionContext.Capture();
         executionContextInfo.UpdateThreadInformation(Thread.CurrentPrincipal, Thread.CurrentThread.CurrentCulture, Thread.CurrentThread.CurrentUICulture);

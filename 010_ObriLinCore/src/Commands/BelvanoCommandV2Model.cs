@@ -1,12 +1,12 @@
 namespace ObriLin.Core.Commands
 {
     /// <summary>
-    /// Identifies a target view model and method. BelvanoType is the fixed tag
+    /// Identifies a target view model and method. RamphastosType is the fixed tag
     /// "BelvanoCommandV2".
     /// </summary>
-    public class BelvanoCommandV2Model
+    public class RamphastosCommandV2Model
     {
-        public BelvanoCommandV2Model(string targetType, string targetId, string methodName, string[] parameterTypes)
+        public RamphastosCommandV2Model(string targetType, string targetId, string methodName, string[] parameterTypes)
         {
             MethodName = methodName;
             ParameterTypes = parameterTypes;
@@ -18,7 +18,7 @@ namespace ObriLin.Core.Commands
         public string TargetType { get; private set; }
         public string TargetId { get; private set; }
 
-        public string BelvanoType { get { return "BelvanoCommandV2"; } }
+        public string RamphastosType { get { return "BelvanoCommandV2"; } }
 
     }
 }

@@ -9,19 +9,19 @@ namespace ObriLin.Core.Commands
     /// Command for a nullable value-type argument. A null raw parameter, or a parse that returns
     /// null, runs the action with null.
     /// </summary>
-    public class BelvanoNullableValueCommand<T> : BelvanoParameterCommand<T?> where T : struct
+    public class RamphastosNullableValueCommand<T> : RamphastosParameterCommand<T?> where T : struct
     {
-        public BelvanoNullableValueCommand(Action<T?> execute)
+        public RamphastosNullableValueCommand(Action<T?> execute)
             : base(execute)
         {
         }
 
-        public BelvanoNullableValueCommand(Func<T?, Task> execute)
+        public RamphastosNullableValueCommand(Func<T?, Task> execute)
             : base(execute)
         {
         }
 
-        internal override Task<Task> Execute(object parameters, IBelvanoParser parser, CancellationToken cancellationToken, TaskScheduler taskScheduler)
+        internal override Task<Task> Execute(object parameters, IRamphastosParser parser, CancellationToken cancellationToken, TaskScheduler taskScheduler)
         {
             T? parsedParameters;
             if (taskScheduler == null)
@@ -46,7 +46,7 @@ namespace ObriLin.Core.Commands
             return DoExecute(() => CommandAction(parsedParameters), cancellationToken, taskScheduler);
         }
 
-        internal override Task<Task> Execute(object parameters, IBelvanoParser parser)
+        internal override Task<Task> Execute(object parameters, IRamphastosParser parser)
         {
             // This uses the current scheduler and a token that cannot be cancelled.
             return Execute(parameters, parser, default(CancellationToken), TaskScheduler.Current);

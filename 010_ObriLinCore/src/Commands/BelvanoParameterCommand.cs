@@ -8,13 +8,13 @@ namespace ObriLin.Core.Commands
     /// Wraps a delegate that takes one typed argument. A synchronous action is turned into a task
     /// that has already completed.
     /// </summary>
-    public abstract class BelvanoParameterCommand<T> : BelvanoCommand
+    public abstract class RamphastosParameterCommand<T> : RamphastosCommand
     {
         protected readonly Func<T, Task> CommandAction;
 
         public abstract bool CanExecute(T parameters);
 
-        protected BelvanoParameterCommand(Action<T> execute)
+        protected RamphastosParameterCommand(Action<T> execute)
         {
             if (execute == null)
             {
@@ -26,7 +26,7 @@ namespace ObriLin.Core.Commands
             CommandAction = async (T t) => execute(t);
         }
 
-        protected BelvanoParameterCommand(Func<T, Task> execute)
+        protected RamphastosParameterCommand(Func<T, Task> execute)
         {
             if (execute == null)
             {

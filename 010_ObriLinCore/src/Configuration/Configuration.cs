@@ -20,13 +20,22 @@ namespace ObriLin.Core.Configuration
     public enum FatalErrorStrategy
     {
         Ignore,
-        ShowFatalErrorScreen
+        ShowFatalErrorScreen,
+        LogError,
+
+        /// <summary>
+        /// Other names of ShowFatalErrorScreen: the fatal error view is shown to the client.
+        /// </summary>
+        ShowFatalErrorPage = ShowFatalErrorScreen,
+        ShowErrorPopup = ShowFatalErrorScreen,
+        ShowErrorOverlayInRamphastosBrowserWindows = ShowFatalErrorScreen
     }
 
     public enum CommandNotFoundStrategy
     {
         Log,
-        ShowFatalErrorScreen
+        ShowFatalErrorScreen,
+        Nothing
     }
 
     public enum InconsistentHeaderOrderStrategy

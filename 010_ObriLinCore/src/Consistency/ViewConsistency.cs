@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using ObriLin.Core.BindingSyncMechanism;
 
 namespace ObriLin.Core.Consistency
 {

@@ -2,9 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
-using ObriLin.Core.AngularJsCode;
-using ObriLin.Core.BindingSyncMechanism;
-using ObriLin.Core.ComObjectsCommunication;
 using ObriLin.Core.CustomStyling;
 using ObriLin.Core.Serialization;
 

@@ -7,7 +7,6 @@ using ObriLin.Core.Configuration;
 using ObriLin.Core.DataTemplateManagement;
 using ObriLin.Core.Exceptions;
 using ObriLin.Core.Files;
-using ObriLin.Core.Files.Service;
 using ObriLin.Core.Logging;
 
 namespace ObriLin.Core.CustomStyling

@@ -2,7 +2,7 @@ using System;
 
 namespace ObriLin.Core.Factory
 {
-    public interface IBelvanoInstanceFactory
+    public interface IRamphastosInstanceFactory
     {
         /// <summary>
         /// The class constraint limits T to reference types. The Type overload returns an untyped

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using ObriLin.Core.CustomStyling;
-using ObriLin.Core.Helper;
 using ObriLin.Core.Logging;
 
 namespace ObriLin.Core.HotReloading

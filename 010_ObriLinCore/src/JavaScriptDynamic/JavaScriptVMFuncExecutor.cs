@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Threading.Tasks;
-using ObriLin.Core.Helper;
 
 namespace ObriLin.Core.JavaScriptDynamic
 {

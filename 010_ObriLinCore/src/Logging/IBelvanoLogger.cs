@@ -5,7 +5,7 @@ namespace ObriLin.Core.Logging {
     /// Each level has an overload that also takes an exception. Only Debug, Info and Warn have
     /// enabled checks, so there is none for Error.
     /// </summary>
-    public interface IBelvanoLogger {
+    public interface IRamphastosLogger {
         void Warn(object message);
         void Warn(object message, Exception exception);
 

@@ -2,11 +2,11 @@ using System;
 
 namespace ObriLin.Core.Logging
 {
-    public interface IBelvanoLoggerProvider
+    public interface IRamphastosLoggerProvider
     {
         /// <summary>
         /// Returns a logger for the given type, usually the calling class.
         /// </summary>
-        IBelvanoLogger GetLogger(Type type);
+        IRamphastosLogger GetLogger(Type type);
     }
 }

@@ -1,40 +1,23 @@
 using Newtonsoft.Json;
 using ObriLin.Core;
-using ObriLin.Core.Clipboard;
-using ObriLin.Core.Collections;
 using ObriLin.Core.Commands;
-using ObriLin.Core.Condition;
-using ObriLin.Core.Controllers;
 using ObriLin.Core.Debug;
-using ObriLin.Core.Find;
-using ObriLin.Core.Global;
-using ObriLin.Core.History;
 using ObriLin.Core.MessageBox;
 using ObriLin.Core.Node;
-using ObriLin.Core.Render;
-using ObriLin.Core.Selection;
 using ObriLin.Core.Serialization;
-using ObriLin.Core.Sounds;
-using ObriLin.Core.Streams;
-using ObriLin.Core.Timers;
-using ObriLin.Core.TypeConverters;
-using ObriLin.Core.Validator;
-using ObriLin.Core.ViewModelWalker;
 using ObriLin.Core.ViewModels;
-using ObriLin.Core.Window;
 using ObriLin.Core.Serialization;
 using ObriLin.Core.MethodHandling;
 
 namespace ObriLin.Core.MessageBox
 {
-    public delegate void MessageBoxResultHandler(MessageBoxButton messageBoxButton);
 
     /// <summary>
     /// View model for a modal message box: holds the text, the caption and which answer buttons are
     /// visible, and reports the chosen button to an optional handler before replacing itself with
     /// an empty view model.
     /// </summary>
-    class BelvanoMessageBoxViewModel : BelvanoViewModel
+    class RamphastosMessageBoxViewModel : RamphastosViewModel
     {
         public string Message { get; private set; }
 
@@ -50,10 +33,10 @@ namespace ObriLin.Core.MessageBox
         /// handler was given, and then an answer only closes the dialog.
         /// </summary>
         [JsonProperty]
-        [BelvanoSerializeSessionOnly]
+        [RamphastosSerializeSessionOnly]
         public MethodSerializationHelper MessageBoxResultHandlerDelegate { get; set; }
 
-        public BelvanoMessageBoxViewModel(IBelvanoView view, string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.Ok, MessageBoxResultHandler messageBoxResultHandler = null)
+        public RamphastosMessageBoxViewModel(IRamphastosView view, string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.Ok, MessageBoxResultHandler messageBoxResultHandler = null)
             : this()
         {
             View = view;
@@ -115,7 +98,7 @@ namespace ObriLin.Core.MessageBox
         /// Names the node "MessageBoxRoot"; SetEmptyMessageBoxViewModel gives its replacement the
         /// same name so it takes the same place.
         /// </summary>
-        public BelvanoMessageBoxViewModel() : base()
+        public RamphastosMessageBoxViewModel() : base()
         {
             NodeObject.Init(this, "MessageBoxRoot");
         }
@@ -131,8 +114,8 @@ namespace ObriLin.Core.MessageBox
             }
         }
 
-        BelvanoCommand abortCommand;
-        public BelvanoCommand AbortCommand
+        RamphastosCommand abortCommand;
+        public RamphastosCommand AbortCommand
         {
             get
             {
@@ -148,8 +131,8 @@ namespace ObriLin.Core.MessageBox
             }
         }
 
-        BelvanoCommand okCommand;
-        public BelvanoCommand OkCommand
+        RamphastosCommand okCommand;
+        public RamphastosCommand OkCommand
         {
             get
             {
@@ -161,8 +144,8 @@ namespace ObriLin.Core.MessageBox
             }
         }
 
-        BelvanoCommand cancelCommand;
-        public BelvanoCommand CancelCommand
+        RamphastosCommand cancelCommand;
+        public RamphastosCommand CancelCommand
         {
             get
             {
@@ -174,8 +157,8 @@ namespace ObriLin.Core.MessageBox
             }
         }
 
-        BelvanoCommand retryCommand;
-        public BelvanoCommand RetryCommand
+        RamphastosCommand retryCommand;
+        public RamphastosCommand RetryCommand
         {
             get
             {
@@ -187,8 +170,8 @@ namespace ObriLin.Core.MessageBox
             }
         }
 
-        BelvanoCommand yesCommand;
-        public BelvanoCommand YesCommand
+        RamphastosCommand yesCommand;
+        public RamphastosCommand YesCommand
         {
             get
             {
@@ -200,8 +183,8 @@ namespace ObriLin.Core.MessageBox
             }
         }
 
-        BelvanoCommand noCommand;
-        public BelvanoCommand NoCommand
+        RamphastosCommand noCommand;
+        public RamphastosCommand NoCommand
         {
             get
             {
@@ -213,8 +196,8 @@ namespace ObriLin.Core.MessageBox
             }
         }
 
-        BelvanoCommand ignoreCommand;
-        public BelvanoCommand IgnoreCommand
+        RamphastosCommand ignoreCommand;
+        public RamphastosCommand IgnoreCommand
         {
             get
             {

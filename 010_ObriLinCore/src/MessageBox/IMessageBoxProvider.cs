@@ -1,7 +1,7 @@
 namespace ObriLin.Core.MessageBox
 {
     public interface IMessageBoxProvider {
-        BelvanoMessageBox BelvanoMessageBox { get; }
+        RamphastosMessageBox RamphastosMessageBox { get; }
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ namespace ObriLin.Core.Node
 {
     public interface INodeObject {
         /// <summary>
-        /// These members are excluded from JSON. Only BelvanoPath is serialized.
+        /// These members are excluded from JSON. Only RamphastosPath is serialized.
         /// </summary>
         [JsonIgnore]
         int NodesToRootCount { get; }
@@ -15,7 +15,7 @@ namespace ObriLin.Core.Node
         [JsonIgnore]
         INodeObject ClosestToRootParent { get; }
 
-        string BelvanoPath { get; }
+        string RamphastosPath { get; }
 
         [JsonIgnore]
         INodeObject Root { get; }

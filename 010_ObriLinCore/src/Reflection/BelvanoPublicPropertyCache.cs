@@ -10,7 +10,7 @@ namespace ObriLin.Core.Reflection
   /// <summary>
   /// 提供公共属性缓存工具类
   /// </summary>
-  public static class BelvanoPublicPropertyCache
+  public static class RamphastosPublicPropertyCache
   {
     /// <summary>
     /// 属性信息数组字典锁对象
@@ -89,7 +89,7 @@ namespace ObriLin.Core.Reflection
     ///     Get PropertyInfo Name
     /// </summary>
     public static IList<string> GetPropertyWithAttribute<T>(object viewModel)
-        where T : System.Attribute, IBelvanoAttribute
+        where T : System.Attribute, IRamphastosAttribute
     {
       lock (PropertiesWithAttributeInfoAccessLock)
       {

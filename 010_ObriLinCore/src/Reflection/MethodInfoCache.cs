@@ -266,9 +266,9 @@ namespace ObriLin.Core.Reflection
           // call does not deadlock.
           foreach (var methodInfo in GetMethodInfos(type))
           {
-            // Only methods carrying BelvanoCommandAttribute, as judged by AttributeAlias, are
+            // Only methods carrying RamphastosCommandAttribute, as judged by AttributeAlias, are
             // kept.
-            if (AttributeAlias.HasAttribute<Commands.BelvanoCommandAttribute>(methodInfo))
+            if (AttributeAlias.HasAttribute<Commands.RamphastosCommandAttribute>(methodInfo))
             {
               methodInfoList.Add(methodInfo);
             }

@@ -108,7 +108,7 @@ namespace ObriLin.Core.Reflection
         /// </summary>
         /// <param name="method">方法元数据</param>
         /// <returns>是否可等待</returns>
-        public static bool IsAwaitable(MethodInfo method)
+        public static bool IsAwaitable(this MethodInfo method)
         {
             var returnType = method.ReturnType;
             // Finds only a public instance GetAwaiter on the return type; an awaiter provided by

@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using ObriLin.Core.AccessCache;
 using ObriLin.Core.Checks;
+using ObriLin.Core.Configuration;
 using ObriLin.Core.Exceptions;
 using ObriLin.Core.Logging;
 using ObriLin.Core.Properties;
@@ -15,19 +16,19 @@ namespace ObriLin.Core.Routing;
 /// </summary>
 public static class RoutingHandler
 {
-    private static readonly IBelvanoLogger Log = BelvanoLogging.GetLogger(typeof (RoutingHandler));
+    private static readonly IRamphastosLogger Log = RamphastosLogging.GetLogger(typeof (RoutingHandler));
     /// <summary>
     /// Holds one inner dictionary per window-model type. InitRouting adds to an existing one rather
     /// than replacing it, and only ClearRouting drops entries.
     /// </summary>
     private static readonly Dictionary<Type, Dictionary<string, RoutingInformation>> RoutingLink = new();
 
-    public static void InitRouting<T>(Assembly assembly) where T : BelvanoWindowModel
+    public static void InitRouting<T>(Assembly assembly) where T : RamphastosWindowModel
     {
         InitRouting<T>(assembly.GetTypes());
     }
 
-    public static void InitRouting<T>(Assembly assembly, string nameSpace) where T : BelvanoWindowModel
+    public static void InitRouting<T>(Assembly assembly, string nameSpace) where T : RamphastosWindowModel
     {
         InitRouting<T>(GetTypesInNamespace(assembly, nameSpace));
     }
@@ -50,7 +51,7 @@ public static class RoutingHandler
     /// registered. Registering the same type with the same sequence again is accepted; reusing a
     /// base route with another type or sequence throws.
     /// </summary>
-    private static void InitRouting<T>(Type[] types) where T : BelvanoWindowModel
+    private static void InitRouting<T>(Type[] types) where T : RamphastosWindowModel
     {
         var applicationModelType = typeof (T);
 
@@ -70,10 +71,10 @@ public static class RoutingHandler
 
         foreach (var type in types)
         {
-            BelvanoRoutingAttribute attribute = type.GetRoutingAttribute();
+            RamphastosRoutingAttribute attribute = type.GetRoutingAttribute();
             if (attribute != null)
             {
-                if (!typeof (BelvanoViewModel).IsAssignableFrom(type))
+                if (!typeof (RamphastosViewModel).IsAssignableFrom(type))
                     throw new InvalidAttributeUsageException("Invalid usage of the [BelvanoRouting] attribute on class '" +
                                                              type +
                                                              "'." +
@@ -112,7 +113,7 @@ public static class RoutingHandler
         }
     }
 
-    public static RoutingInformation GetRouteInformation<T>(string baseRoute) where T : BelvanoWindowModel
+    public static RoutingInformation GetRouteInformation<T>(string baseRoute) where T : RamphastosWindowModel
     {
         return GetRouteInformation(typeof (T), baseRoute);
     }
@@ -150,7 +151,7 @@ public static class RoutingHandler
     /// Calls for one window model are serialized by locking on it. DoInitialize runs even when
     /// routing is not enabled for the type, in which case nothing else happens.
     /// </summary>
-    public static void Route(BelvanoWindowModel windowModel, string route)
+    public static void Route(RamphastosWindowModel windowModel, string route)
     {
         lock (windowModel)
         {
@@ -300,7 +301,7 @@ public static class RoutingHandler
     /// Replaces the whole view-model tree and starts a new routing-node chain. route may be
     /// rewritten when a resolver supplied a view model registered under another base route.
     /// </summary>
-    private static void ProcessNewApplicationLevelRoute(BelvanoWindowModel windowModel, string route)
+    private static void ProcessNewApplicationLevelRoute(RamphastosWindowModel windowModel, string route)
     {
         string routingSequence;
         var newViewModel = CreateViewModelForRoute(windowModel, null, ref route, out routingSequence);
@@ -308,7 +309,7 @@ public static class RoutingHandler
         windowModel.RootViewModelInternal = newViewModel;
 
         // Routing node is only set when we are going to the application-model level
-        windowModel.RoutingNode = new BelvanoRoutingNode();
+        windowModel.RoutingNode = new RamphastosRoutingNode();
         windowModel.RoutingNode.ViewModel = newViewModel;
 
         string stableRoutePart;
@@ -325,7 +326,7 @@ public static class RoutingHandler
     /// sets the propagate flag, the rest of the route is recorded on a child node with no view
     /// model, and nothing deeper is created.
     /// </summary>
-    private static void DoChildRouting(BelvanoWindowModel windowModel, BelvanoViewModel viewModel, string route, BelvanoRoutingNode routingNode)
+    private static void DoChildRouting(RamphastosWindowModel windowModel, RamphastosViewModel viewModel, string route, RamphastosRoutingNode routingNode)
     {
         bool propagateRouting;
         string resultingRoute;
@@ -333,7 +334,7 @@ public static class RoutingHandler
         viewModel.OnRoute(route, out propagateRouting, out resultingRoute);
         if (propagateRouting)
         {
-            routingNode.Child = new BelvanoRoutingNode();
+            routingNode.Child = new RamphastosRoutingNode();
             routingNode.Child.RoutingBase = resultingRoute;
             routingNode.Child.RoutingCurrentSequence = resultingRoute;
             routingNode.Child.ViewModel = null;
@@ -348,10 +349,10 @@ public static class RoutingHandler
 
         // The parent's property named by ResolveChildRoutePropertyName holds the child;
         // GetViewModelByRouting and the partially stable path read it back from there.
-        BelvanoAccessCache.SetValue(viewModel, propertyName, newViewModel);
+        RamphastosAccessCache.SetValue(viewModel, propertyName, newViewModel);
 
         // Update the routing node
-        routingNode.Child = new BelvanoRoutingNode();
+        routingNode.Child = new RamphastosRoutingNode();
         routingNode.Child.ViewModel = newViewModel;
             
         string stableRoutePart;
@@ -369,7 +370,7 @@ public static class RoutingHandler
     /// none, and then the factory creates the registered type. routingSequence comes from the
     /// registration of the original first segment.
     /// </summary>
-    private static BelvanoViewModel CreateViewModelForRoute(BelvanoWindowModel windowModel, BelvanoViewModel parentViewModel, [NotNull] ref string route, out string routingSequence)
+    private static RamphastosViewModel CreateViewModelForRoute(RamphastosWindowModel windowModel, RamphastosViewModel parentViewModel, [NotNull] ref string route, out string routingSequence)
     {
         // Get the next view model type according to route
         var base0Route = route.Split('/');
@@ -378,7 +379,7 @@ public static class RoutingHandler
         if (baseRoute == null)
             throw new InvalidOperationException("baseRoute was null");
 
-        BelvanoViewModel newViewModel;
+        RamphastosViewModel newViewModel;
         if (parentViewModel != null)
         {
             try
@@ -415,7 +416,7 @@ public static class RoutingHandler
                 // Check for type change to evade odd behaviour.
                 if (routingAttribute.RouteSequence.Split('/').Length != base0Route.Length)
                 {
-                    if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.LogError)
+                    if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.LogError)
                     {
                         Log.Error(
                             "Invalid Route Operation. You are only allowed to provide alternative view-model types with the same number of route parameters. Will trigger default route resolver.");
@@ -445,13 +446,13 @@ public static class RoutingHandler
             {
                 // Both failures are wrapped in a plain Exception, so Route handles them in its
                 // general catch.
-                newViewModel = BelvanoConfig.Factory.Create(routingInformation.ViewModelType) as BelvanoViewModel;
+                newViewModel = RamphastosConfig.Factory.Create(routingInformation.ViewModelType) as RamphastosViewModel;
             }
             catch (MissingMethodException e)
             {
                 var message = parentViewModel != null
                     ? "Could not create instance of type'" + routingInformation.ViewModelType +
-                      "'. Most probably there is no parameter-less constructor for the given type. In this case you should consider resolving the routing child manually by overriding the ResolveRoutingChild() function on the view-model '" + parentViewModel.BelvanoPath + "' with type " + parentViewModel.GetType() + "."
+                      "'. Most probably there is no parameter-less constructor for the given type. In this case you should consider resolving the routing child manually by overriding the ResolveRoutingChild() function on the view-model '" + parentViewModel.RamphastosPath + "' with type " + parentViewModel.GetType() + "."
                     : "Could not create instance of type '" + routingInformation.ViewModelType +
                       "'. Most probably there is no parameter-less constructor for the given type. In this case you should consider resolving the routing child manually by overriding the ResolveRoutingChild() function on the application-model of type '" + windowModel.GetType() + "'.";
                 Log.Error(message, e);
@@ -473,8 +474,8 @@ public static class RoutingHandler
     /// prefix of route that ends on a segment boundary. Each level consumes as many segments as its
     /// registration's route sequence has.
     /// </summary>
-    private static void ProcessPartiallyStableRoute(BelvanoWindowModel windowModel, BelvanoViewModel viewModel, string route,
-        string stableRoute, BelvanoRoutingNode routingNode)
+    private static void ProcessPartiallyStableRoute(RamphastosWindowModel windowModel, RamphastosViewModel viewModel, string route,
+        string stableRoute, RamphastosRoutingNode routingNode)
     {
         if (Log.IsDebugEnabled())
             Log.Debug(
@@ -558,7 +559,7 @@ public static class RoutingHandler
 
                 // The existing child is read back from the property DoChildRouting stored it in,
                 // and the walk continues with the matching child node.
-                var nextViewModel = BelvanoAccessCache.GetValue<BelvanoViewModel>(viewModel, propertyName);
+                var nextViewModel = RamphastosAccessCache.GetValue<RamphastosViewModel>(viewModel, propertyName);
 
                 ProcessPartiallyStableRoute(windowModel, nextViewModel, remainingRoute, newStableRoute, routingNode.Child);
                 return;
@@ -610,7 +611,7 @@ public static class RoutingHandler
         return index;
     }
 
-    public static BelvanoViewModel GetViewModelByRouting(BelvanoWindowModel windowModel, string route)
+    public static RamphastosViewModel GetViewModelByRouting(RamphastosWindowModel windowModel, string route)
     {
         return GetViewModelByRouting(windowModel, windowModel.RootViewModel, route);
     }
@@ -620,7 +621,7 @@ public static class RoutingHandler
     /// property one level per registration. Returns null when a child is missing or the last view
     /// model is not of the registered type; only the last level's type is compared.
     /// </summary>
-    public static BelvanoViewModel GetViewModelByRouting(BelvanoWindowModel windowModel, BelvanoViewModel viewModel,
+    public static RamphastosViewModel GetViewModelByRouting(RamphastosWindowModel windowModel, RamphastosViewModel viewModel,
         string route)
     {
         var baseRoute = route.Split('/').FirstOrDefault();
@@ -635,7 +636,7 @@ public static class RoutingHandler
         }
 
         var propertyName = viewModel.ResolveChildRoutePropertyName();
-        var newViewModel = BelvanoAccessCache.GetValue<BelvanoViewModel>(viewModel, propertyName);
+        var newViewModel = RamphastosAccessCache.GetValue<RamphastosViewModel>(viewModel, propertyName);
         if (newViewModel == null)
             return null;
 

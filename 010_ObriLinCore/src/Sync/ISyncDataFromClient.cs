@@ -1,6 +1,6 @@
 namespace ObriLin.Core.Sync {
     public interface ISyncDataFromClient {
-        string BelvanoPath { get; }
+        string RamphastosPath { get; }
         string PropertyName { get; }
         /// <summary>
         /// Extra diagnostic text sent with the client data.

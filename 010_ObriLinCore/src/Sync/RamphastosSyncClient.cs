@@ -47,7 +47,7 @@ public abstract class RamphastosSyncClient : IDisposable
     internal virtual void ExecuteJavaScriptCommand(string ramphastosPath, string functionName,
         object[] parameters)
     {
-        ViewClient.ExecuteJavaScriptCommand(ramphastosPath, functionName, parameters, Controller);
+        ViewClient.ExecuteJavaScriptCommand(ramphastosPath, functionName, parameters, Controller, null);
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 namespace ObriLin.Core.Threading
 {
-    public interface IBelvanoDispatcher {
+    public interface IRamphastosDispatcher {
         void BeginInvoke(Action action);
         void Invoke(Action action);
         Task InvokeAsync(Func<Task> asyncMethod);

@@ -91,7 +91,7 @@ public sealed class SequentialOperationContainer : IDisposable
 
                         // Also reached after a logged failure, so a failing operation is removed
                         // and does not block the queue.
-                        operations.TryDequeue(out _);
+                        operations.TryDequeue(out SequentialOperation _);
                     }
                 }
             }

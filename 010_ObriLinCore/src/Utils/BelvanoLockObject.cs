@@ -3,7 +3,7 @@ namespace ObriLin.Core.Utils
     /// <summary>
     /// Empty class used only as a lock target.
     /// </summary>
-    public sealed class BelvanoLockObject
+    public sealed class RamphastosLockObject
     {
         
     }

@@ -6,7 +6,7 @@ namespace ObriLin.Core.ViewModels
     /// <summary>
     /// View model with an empty view, for places that need a placeholder.
     /// </summary>
-    public class EmptyViewModel : BelvanoViewModel
+    public class EmptyViewModel : RamphastosViewModel
     {
         public EmptyViewModel()
         {

@@ -16,9 +16,9 @@ namespace Selratia.BrandAndDesign.Backend.RestControllers;
 public class BrandItemImagesController : ControllerBase
 {
     private readonly BrandItemService brandItemService;
-    private readonly ISelratiaPlatformProvider selratiaPlatformProvider;
+    private readonly IColibriPlatformProvider selratiaPlatformProvider;
 
-    public BrandItemImagesController(BrandItemService brandItemService, ISelratiaPlatformProvider selratiaPlatformProvider)
+    public BrandItemImagesController(BrandItemService brandItemService, IColibriPlatformProvider selratiaPlatformProvider)
     {
         this.brandItemService = brandItemService;
         this.selratiaPlatformProvider = selratiaPlatformProvider;

@@ -16,10 +16,10 @@ namespace Selratia.BrandAndDesign.Backend.RestControllers;
 [Route("api/v1/health")]
 public class HealthController : ControllerBase
 {
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly HealthService healthService;
 
-    public HealthController(ISelratiaPlatformProvider platformProvider, HealthService healthService)
+    public HealthController(IColibriPlatformProvider platformProvider, HealthService healthService)
     {
         this.platformProvider = platformProvider;
         this.healthService = healthService;

@@ -32,7 +32,7 @@ public class BrandService(
     PropertyFacade propertyFacade,
     ILogger<BrandService> logger,
     IUniversalSearchRepository universalSearchRepository,
-    ISelratiaPrincipalProvider brandAndDesignClaimsPrincipalProvider,
+    IColibriPrincipalProvider brandAndDesignClaimsPrincipalProvider,
     IColorHubConcernService colorHubConcernService,
     IFolderApi folderApi,
     IFromSelratiaColorQualityJobRepository fromSelratiaColorQualityJobRepository)

@@ -13,7 +13,7 @@ public class ConcernAccessorService : IConcernAccessorService
 {
     private readonly ILogger<ConcernAccessorService> logger;
     private readonly ITokenProviderService tokenProviderService;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
 
     /// <summary>
     /// The relaxed encoder leaves non-ASCII text and characters such as &lt;, &gt; and &amp;
@@ -33,7 +33,7 @@ public class ConcernAccessorService : IConcernAccessorService
     public ConcernAccessorService(
         ILogger<ConcernAccessorService> logger,
         ITokenProviderService tokenProviderService,
-        ISelratiaPlatformProvider platformProvider)
+        IColibriPlatformProvider platformProvider)
     {
         this.logger = logger;
         this.tokenProviderService = tokenProviderService;

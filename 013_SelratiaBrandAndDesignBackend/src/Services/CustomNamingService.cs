@@ -14,7 +14,7 @@ public class CustomNamingService
 {
     private const string DefaultLanguage = "en-US";
     private readonly ILogger<CustomNamingService> logger;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly ISettingsServiceClient settingsServiceClient;
 
     private readonly Dictionary<string, Dictionary<string, string>> defaultCustomNameDictionary = new()
@@ -44,7 +44,7 @@ public class CustomNamingService
 
     public CustomNamingService(
         ILogger<CustomNamingService> logger,
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider platformProvider,
         ISettingsServiceClient settingsServiceClient)
     {
         this.logger = logger;

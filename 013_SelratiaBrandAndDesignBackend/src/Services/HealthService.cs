@@ -29,7 +29,7 @@ namespace Selratia.BrandAndDesign.Backend.Services
         private const string BdBackendDatabaseVersion = "BdBackendDbVersion";
 
         private readonly IDbContextProvider<BrandAndDesignDbContext> contextProvider;
-        private readonly ISelratiaPlatformProvider platformProvider;
+        private readonly IColibriPlatformProvider platformProvider;
         private readonly ISettingsServiceClient settingsServiceClient;
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Selratia.BrandAndDesign.Backend.Services
         };
 
         public HealthService(IDbContextProvider<BrandAndDesignDbContext> contextProvider,
-            ISelratiaPlatformProvider platformProvider, ISettingsServiceClient settingsServiceClient)
+            IColibriPlatformProvider platformProvider, ISettingsServiceClient settingsServiceClient)
         {
             this.contextProvider = contextProvider;
             this.platformProvider = platformProvider;

@@ -19,11 +19,11 @@ namespace Selratia.BrandAndDesign.Backend.Services;
 /// </summary>
 public class PropertyFacade
 {
-    private readonly ISelratiaPrincipalProvider claimsPrincipalProvider;
+    private readonly IColibriPrincipalProvider claimsPrincipalProvider;
     private readonly ISelratiaLibraryBackendProvider backendProvider;
     private readonly ILogger<PropertyFacade> logger;
 
-    public PropertyFacade(ISelratiaPrincipalProvider claimsPrincipalProvider, ILogger<PropertyFacade> logger, ISelratiaLibraryBackendProvider backendProvider)
+    public PropertyFacade(IColibriPrincipalProvider claimsPrincipalProvider, ILogger<PropertyFacade> logger, ISelratiaLibraryBackendProvider backendProvider)
     {
         this.claimsPrincipalProvider = claimsPrincipalProvider;
         this.logger = logger;

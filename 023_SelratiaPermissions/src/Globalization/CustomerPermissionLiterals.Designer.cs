@@ -543,5 +543,35 @@ namespace Selratia.Permissions.Globalization
                 return ResourceManager.GetString("SelvabexNonSequentialSearchFilterSelection", resourceCulture);
             }
         }
+        /// <summary>
+        /// USE_VERBALI_QCJOB_NAMINGCONVENTION
+        /// </summary>
+        public static string USE_VERBALI_QCJOB_NAMINGCONVENTION
+        {
+            get
+            {
+                return ResourceManager.GetString("USE_VERBALI_QCJOB_NAMINGCONVENTION", resourceCulture);
+            }
+        }
+        /// <summary>
+        /// USE_VERBALI_QCJOB_STATUSHANDLING
+        /// </summary>
+        public static string USE_VERBALI_QCJOB_STATUSHANDLING
+        {
+            get
+            {
+                return ResourceManager.GetString("USE_VERBALI_QCJOB_STATUSHANDLING", resourceCulture);
+            }
+        }
+        /// <summary>
+        /// VivoDigiswatchImportAllowed
+        /// </summary>
+        public static string VivoDigiswatchImportAllowed
+        {
+            get
+            {
+                return ResourceManager.GetString("VivoDigiswatchImportAllowed", resourceCulture);
+            }
+        }
     }
 }

@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 
 namespace Selratia.ColorHub.Abstractions.Interfaces;
 
@@ -7,5 +7,5 @@ public interface IFromSelratiaCanRepository
     /// <summary>
     /// Fetches cans by their ids in one call.
     /// </summary>
-    Task<IList<FromSelratiaCanDto>> GetCans(IList<Guid> guids, CancellationToken ct);
+    Task<IList<FromColibriCanDto>> GetCans(IList<Guid> guids, CancellationToken ct);
 }

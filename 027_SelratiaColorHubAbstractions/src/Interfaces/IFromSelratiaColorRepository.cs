@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
 
 namespace Selratia.ColorHub.Abstractions.Interfaces;
@@ -12,13 +12,13 @@ public interface IFromSelratiaColorRepository
     /// <summary>
     /// Import by folder, which also takes the measurement geometry used to pick the spectrum.
     /// </summary>
-    Task<FromSelratiaColorImportDto> GetColorsFromFolderAsync(Guid folderOid, MeasurementGeometryDtoEnum spectrumConditionSettingKey, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, CancellationToken ct);
+    Task<FromColibriColorImportDto> GetColorsFromFolderAsync(Guid folderOid, MeasurementGeometryDtoEnum spectrumConditionSettingKey, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, CancellationToken ct);
 
     /// <summary>
     /// Unlike the import methods, this returns plain colour shapes and takes no measurement
     /// geometry.
     /// </summary>
-    Task<IList<FromSelratiaColorDto>> GetColorsAsync(IList<Guid> standardIds, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, CancellationToken ct);
+    Task<IList<FromColibriColorDto>> GetColorsAsync(IList<Guid> standardIds, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, CancellationToken ct);
 
-    Task<FromSelratiaColorImportDto> GetColorsAsyncForImport(IList<Guid> standardIds, MeasurementGeometryDtoEnum spectrumConditionSettingKey, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, CancellationToken ct);
+    Task<FromColibriColorImportDto> GetColorsAsyncForImport(IList<Guid> standardIds, MeasurementGeometryDtoEnum spectrumConditionSettingKey, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, CancellationToken ct);
 }

@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 
 namespace Selratia.ColorHub.Abstractions.Interfaces;
 
@@ -7,5 +7,5 @@ public interface IFromSelratiaProductRepository
     /// <summary>
     /// Fetches one product by its oid, together with a name.
     /// </summary>
-    Task<FromSelratiaProductDto> GetProduct(Guid productOid, string name, CancellationToken ct);
+    Task<FromColibriProductDto> GetProduct(Guid productOid, string name, CancellationToken ct);
 }

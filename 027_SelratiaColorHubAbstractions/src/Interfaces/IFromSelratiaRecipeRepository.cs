@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
 
 namespace Selratia.ColorHub.Abstractions.Interfaces;
@@ -11,9 +11,9 @@ public interface IFromSelratiaRecipeRepository
     /// <summary>
     /// takePhysical chooses physical over predicted data for the recipe.
     /// </summary>
-    Task<FromSelratiaRecipeImportResultDto> GetRecipeFromSelratiaAsync(Guid selratiaRecipeOid, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, bool takePhysical, CancellationToken ct);
+    Task<FromColibriRecipeImportResultDto> GetRecipeFromSelratiaAsync(Guid selratiaRecipeOid, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, bool takePhysical, CancellationToken ct);
 
-    Task<FromSelratiaRecipeImportResultDto> GetRecipesFromSelratiaAsync(IList<Guid> selratiaRecipeOids, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, bool takePhysical, CancellationToken ct);
+    Task<FromColibriRecipeImportResultDto> GetRecipesFromSelratiaAsync(IList<Guid> selratiaRecipeOids, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, bool takePhysical, CancellationToken ct);
 
-    Task<FromSelratiaRecipeImportResultDto> GetRecipeFolderFromSelratiaAsync(Guid selratiaFolderOid, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, bool takePhysical, CancellationToken ct);
+    Task<FromColibriRecipeImportResultDto> GetRecipeFolderFromSelratiaAsync(Guid selratiaFolderOid, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, bool takePhysical, CancellationToken ct);
 }

@@ -94,9 +94,9 @@ namespace Selratia.Computation.Matching.Ink
                 Constants.FilterTypeCombinedEnum.UV_UVA_CUT_40 => new MeasurementConditionSettingDto(MeasurementConditionEnum.MeasurementConditionD),
                 Constants.FilterTypeCombinedEnum.UV_UVA_CUT_60 => new MeasurementConditionSettingDto(MeasurementConditionEnum.MeasurementConditionDLow),
                 Constants.FilterTypeCombinedEnum.UV_UVA_CUT_80 => new MeasurementConditionSettingDto(MeasurementConditionEnum.MeasurementConditionDHigh),
-                Constants.FilterTypeCombinedEnum.UV_CUT_400 => new UvCutoffSettingDto(new Cutoff400Dto()),
-                Constants.FilterTypeCombinedEnum.UV_CUT_420 => new UvCutoffSettingDto(new Cutoff420Dto()),
-                Constants.FilterTypeCombinedEnum.UV_CUT_460 => new UvCutoffSettingDto(new Cutoff460Dto()),
+                Constants.FilterTypeCombinedEnum.M2_400 => new UvCutoffSettingDto(new Cutoff400Dto()),
+                Constants.FilterTypeCombinedEnum.M2_420 => new UvCutoffSettingDto(new Cutoff420Dto()),
+                Constants.FilterTypeCombinedEnum.M2_460 => new UvCutoffSettingDto(new Cutoff460Dto()),
                 _ => null
             };
         }

@@ -17,7 +17,7 @@ public class TransactionalAttribute : Attribute, IAsyncActionFilter
         ILogger<TransactionalAttribute> logger = serviceProvider.GetRequiredService<ILogger<TransactionalAttribute>>();
         try
         {
-            var platformProvider = serviceProvider.GetRequiredService<ISelratiaPlatformProvider>();
+            var platformProvider = serviceProvider.GetRequiredService<IColibriPlatformProvider>();
             // The action must have a parameter named exactly "platform" for the transaction to
             // start; any other name falls into the no-platform branch.
             context.ActionArguments.TryGetValue("platform", out var platformId);

@@ -10,7 +10,7 @@ namespace Selratia.Auth.EfCore.Infrastructure;
 /// Checks user name and password against the user database, then returns either the user's claims
 /// principal or a signed login token.
 /// </summary>
-public class SelratiaDbLogin : ISelratiaDbLogin
+public class SelratiaDbLogin : IColibriDbLogin
 {
     private readonly IAuthentication authentication;
     private readonly IAuthorization authorization;
@@ -30,14 +30,14 @@ public class SelratiaDbLogin : ISelratiaDbLogin
     /// Login with a plain credential that returns the claims principal. A null credential is
     /// rejected before any database work starts.
     /// </summary>
-    public Task<SelratiaDbLoginClaimsPrincipalResultDto>
-        DoSelratiaLoginAndGetClaimsPrincipalAsync(
-            SelratiaDbCredentialDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
+    public Task<ColibriDbLoginClaimsPrincipalResultDto>
+        DoColibriLoginAndGetClaimsPrincipalAsync(
+            ColibriDbCredentialDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
     {
         _ = Check.ArgumentNullCheck(
             selratiaDbCredentialDto,
             nameof(selratiaDbCredentialDto),
-            nameof(DoSelratiaLoginAndGetClaimsPrincipalAsync));
+            nameof(DoColibriLoginAndGetClaimsPrincipalAsync));
 
         return DoSelratiaDbLoginAsync(selratiaDbCredentialDto, cancellationToken);
     }
@@ -46,20 +46,20 @@ public class SelratiaDbLogin : ISelratiaDbLogin
     /// Login with a plain credential that returns a token. On failure the token is an empty string
     /// and the error text is passed through unchanged.
     /// </summary>
-    public async Task<SelratiaDbLoginJwtResultDto> DoSelratiaLoginAndGetJwtTokenAsync(
-        SelratiaDbCredentialDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
+    public async Task<ColibriDbLoginJwtResultDto> DoColibriLoginAndGetJwtTokenAsync(
+        ColibriDbCredentialDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
     {
         _ = Check.ArgumentNullCheck(
             selratiaDbCredentialDto,
             nameof(selratiaDbCredentialDto),
-            nameof(DoSelratiaLoginAndGetJwtTokenAsync));
+            nameof(DoColibriLoginAndGetJwtTokenAsync));
 
         var result = await DoSelratiaDbLoginAsync(selratiaDbCredentialDto, cancellationToken)
             .ConfigureAwait(false);
 
         if (!result.Success)
         {
-            return new SelratiaDbLoginJwtResultDto(false, result.ErrorMessage, "");
+            return new ColibriDbLoginJwtResultDto(false, result.ErrorMessage, "");
         }
 
         // A token is only created after both authentication and authorization succeed. The false
@@ -70,21 +70,21 @@ public class SelratiaDbLogin : ISelratiaDbLogin
             false,
             cancellationToken);
 
-        return new SelratiaDbLoginJwtResultDto(true, "", jwtToken);
+        return new ColibriDbLoginJwtResultDto(true, "", jwtToken);
     }
 
     /// <summary>
     /// Same as the plain credential overload, but takes a credential whose password is already
     /// encrypted.
     /// </summary>
-    public Task<SelratiaDbLoginClaimsPrincipalResultDto>
-        DoSelratiaLoginAndGetClaimsPrincipalAsync(
-            SelratiaDbCredentialEncryptedPwDto selratiaDbCredentialEncryptedPwDto, CancellationToken cancellationToken = default)
+    public Task<ColibriDbLoginClaimsPrincipalResultDto>
+        DoColibriLoginAndGetClaimsPrincipalAsync(
+            ColibriDbCredentialEncryptedPwDto selratiaDbCredentialEncryptedPwDto, CancellationToken cancellationToken = default)
     {
         _ = Check.ArgumentNullCheck(
             selratiaDbCredentialEncryptedPwDto,
             nameof(selratiaDbCredentialEncryptedPwDto),
-            nameof(DoSelratiaLoginAndGetClaimsPrincipalAsync));
+            nameof(DoColibriLoginAndGetClaimsPrincipalAsync));
 
         return DoSelratiaDbLoginAsync(selratiaDbCredentialEncryptedPwDto, cancellationToken);
     }
@@ -93,20 +93,20 @@ public class SelratiaDbLogin : ISelratiaDbLogin
     /// Token variant for credentials with an encrypted password. It keeps the same failure shape:
     /// false, the error message and an empty token.
     /// </summary>
-    public async Task<SelratiaDbLoginJwtResultDto> DoSelratiaLoginAndGetJwtTokenAsync(
-        SelratiaDbCredentialEncryptedPwDto selratiaDbCredentialEncryptedPwDto, CancellationToken cancellationToken = default)
+    public async Task<ColibriDbLoginJwtResultDto> DoColibriLoginAndGetJwtTokenAsync(
+        ColibriDbCredentialEncryptedPwDto selratiaDbCredentialEncryptedPwDto, CancellationToken cancellationToken = default)
     {
         _ = Check.ArgumentNullCheck(
             selratiaDbCredentialEncryptedPwDto,
             nameof(selratiaDbCredentialEncryptedPwDto),
-            nameof(DoSelratiaLoginAndGetJwtTokenAsync));
+            nameof(DoColibriLoginAndGetJwtTokenAsync));
 
         var result = await DoSelratiaDbLoginAsync(selratiaDbCredentialEncryptedPwDto, cancellationToken)
             .ConfigureAwait(false);
 
         if (!result.Success)
         {
-            return new SelratiaDbLoginJwtResultDto(false, result.ErrorMessage, "");
+            return new ColibriDbLoginJwtResultDto(false, result.ErrorMessage, "");
         }
 
         var jwtToken = await jwtTokenFactory.CreateTokenAsync(
@@ -115,7 +115,7 @@ public class SelratiaDbLogin : ISelratiaDbLogin
             false,
             cancellationToken);
 
-        return new SelratiaDbLoginJwtResultDto(true, "", jwtToken);
+        return new ColibriDbLoginJwtResultDto(true, "", jwtToken);
     }
 
     /// <summary>
@@ -123,8 +123,8 @@ public class SelratiaDbLogin : ISelratiaDbLogin
     /// authorization. Both failures return the same message, which keeps a wrong name and a wrong
     /// password indistinguishable to the caller.
     /// </summary>
-    private async Task<SelratiaDbLoginClaimsPrincipalResultDto> DoSelratiaDbLoginAsync(
-        SelratiaDbCredentialDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
+    private async Task<ColibriDbLoginClaimsPrincipalResultDto> DoSelratiaDbLoginAsync(
+        ColibriDbCredentialDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
     {
         var selratiaAuthenticatedUserDto =
             await authentication.AuthenticateAsync(selratiaDbCredentialDto, cancellationToken)
@@ -132,7 +132,7 @@ public class SelratiaDbLogin : ISelratiaDbLogin
 
         if (selratiaAuthenticatedUserDto is null)
         {
-            return new SelratiaDbLoginClaimsPrincipalResultDto(
+            return new ColibriDbLoginClaimsPrincipalResultDto(
                 false, "Invalid username or password", null);
         }
 
@@ -142,12 +142,12 @@ public class SelratiaDbLogin : ISelratiaDbLogin
 
         if (selratiaAuthorityDto is null)
         {
-            return new SelratiaDbLoginClaimsPrincipalResultDto(
+            return new ColibriDbLoginClaimsPrincipalResultDto(
                 false, "Invalid username or password", null);
         }
 
         // The principal comes from the authorization result, not from the authenticated user.
-        return new SelratiaDbLoginClaimsPrincipalResultDto(
+        return new ColibriDbLoginClaimsPrincipalResultDto(
             true, "", selratiaAuthorityDto.Principal);
     }
 
@@ -155,8 +155,8 @@ public class SelratiaDbLogin : ISelratiaDbLogin
     /// Mirrors the plain credential flow step for step. Any change to one overload should be made
     /// to the other as well.
     /// </summary>
-    private async Task<SelratiaDbLoginClaimsPrincipalResultDto> DoSelratiaDbLoginAsync(
-        SelratiaDbCredentialEncryptedPwDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
+    private async Task<ColibriDbLoginClaimsPrincipalResultDto> DoSelratiaDbLoginAsync(
+        ColibriDbCredentialEncryptedPwDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
     {
         var selratiaAuthenticatedUserDto =
             await authentication.AuthenticateAsync(selratiaDbCredentialDto, cancellationToken)
@@ -164,7 +164,7 @@ public class SelratiaDbLogin : ISelratiaDbLogin
 
         if (selratiaAuthenticatedUserDto is null)
         {
-            return new SelratiaDbLoginClaimsPrincipalResultDto(
+            return new ColibriDbLoginClaimsPrincipalResultDto(
                 false, "Invalid username or password", null);
         }
 
@@ -174,11 +174,11 @@ public class SelratiaDbLogin : ISelratiaDbLogin
 
         if (selratiaAuthorityDto is null)
         {
-            return new SelratiaDbLoginClaimsPrincipalResultDto(
+            return new ColibriDbLoginClaimsPrincipalResultDto(
                 false, "Invalid username or password", null);
         }
 
-        return new SelratiaDbLoginClaimsPrincipalResultDto(
+        return new ColibriDbLoginClaimsPrincipalResultDto(
             true, "", selratiaAuthorityDto.Principal);
     }
 }

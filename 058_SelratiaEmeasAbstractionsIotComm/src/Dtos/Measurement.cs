@@ -1,4 +1,4 @@
-using Selratia.Spectrometer.Abstractions.Constants.SpectrumFormat;
+using static Selratia.Spectrometer.Abstractions.Constants.SpectrumFormat;
 using Newtonsoft.Json;
 
 namespace Selratia.Emeas.Abstractions.IotCommunication.Dtos;

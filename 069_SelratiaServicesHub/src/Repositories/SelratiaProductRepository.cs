@@ -5,7 +5,7 @@ using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.Services.Hub.Util.Interfaces;
 using Selratia.Services.Hub.Util.Mappers;
 using Selratia.Services.Hub.Util.Services;

@@ -12,7 +12,7 @@ namespace Selratia.Services.Hub.Repositories
     using Selratia.Domain.Interfaces.Services;
     using Selratia.Domain.Tracking;
     using Selratia.Framework.Collections;
-    using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+    using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
     using Selratia.Services.Hub.Util.Interfaces;
     using Selratia.Services.Hub.Util.Mappers;
     using Selratia.Services.Hub.Util.Services;

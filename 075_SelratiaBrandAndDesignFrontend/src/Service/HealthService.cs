@@ -113,7 +113,7 @@ public class HealthService
         try
         {
             // Any load or version-read failure is reported as an error status rather than thrown.
-            var assembly = Assembly.Load(Application);
+            var assembly = typeof(HealthService).Assembly;
             var result = assembly.GetVersionWithPreleaseLabel();
             return string.IsNullOrEmpty(result)
                 ? CreateErrorMonitoringStatus(BdFrontendVersionMetric, "Could not load assembly version", requestUri)

@@ -1,6 +1,5 @@
 using Selratia.Framework.ExecutionContext;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Utils;
 
 namespace Selratia.Domain.Abstractions.ExecutionContexts;
 

@@ -5,7 +5,6 @@ using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Notification;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Framework.Utils.EqualityComparers;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 

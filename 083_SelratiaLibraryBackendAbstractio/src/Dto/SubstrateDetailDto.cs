@@ -1,4 +1,3 @@
-using Selratia.Library.Backend.Abstractions.Strings;
 
 namespace Selratia.Library.Backend.Abstractions.Dto;
 

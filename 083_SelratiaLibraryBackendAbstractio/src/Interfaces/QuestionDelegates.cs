@@ -5,13 +5,6 @@ namespace Selratia.Library.Backend.Abstractions.Interfaces;
 #region DeleteQuestions
 
 /// <summary>
-/// Receives the exception itself, not a message string.
-/// </summary>
-public delegate void OverrideFatalError(Exception message);
-
-public delegate ButtonAnswerEnum OverrideErrorOrWarning(string message);
-
-/// <summary>
 /// Each answer is a single bit, so answers can be combined; for example, Yes | No is 12.
 /// </summary>
 public enum ButtonAnswerEnum
@@ -23,7 +16,13 @@ public enum ButtonAnswerEnum
     No = (1 << 3),
     Abort = (1 << 4),
     Retry = (1 << 5),
-    Ignore = (1 << 6)
+    Ignore = (1 << 6),
+    Help = (1 << 7),
+    All = (1 << 8),
+    CancelAll = (1 << 9),
+    ButtonA = (1 << 10),
+    ButtonB = (1 << 11),
+    ButtonC = (1 << 12)
 }
 
 #endregion

@@ -73,7 +73,7 @@ public class BelvanoCefClient : CefClient
 		return this.downloadHandler;
 	}
 
-	public BelvanoWindowModel TryGetWindowModel()
+	public RamphastosWindowModel TryGetWindowModel()
 	{
 		return control.TryGetWindowModel();
 	}

@@ -11,7 +11,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser;
 internal class BelvanoCefRequestHandler : Xilium.CefGlue.CefRequestHandler
 {
 	private readonly BelvanoResourceRequestHandler resourceRequestHandler;
-	private readonly IBelvanoLogger logger = BelvanoLogging.GetLogger<BelvanoCefRequestHandler>();
+	private readonly IRamphastosLogger logger = RamphastosLogging.GetLogger<BelvanoCefRequestHandler>();
 
 	public BelvanoCefRequestHandler()
 	{
@@ -24,7 +24,7 @@ internal class BelvanoCefRequestHandler : Xilium.CefGlue.CefRequestHandler
 	protected override bool OnBeforeBrowse(Xilium.CefGlue.CefBrowser browser, Xilium.CefGlue.CefFrame frame,
 	                                       Xilium.CefGlue.CefRequest request, bool userGesture, bool isRedirect)
 	{
-		var controller = BelvanoWebViewCoreContainer.GetController(browser);
+		var controller = RamphastosWebViewCoreContainer.GetController(browser);
 
 		if (controller is not null)
 		{
@@ -34,14 +34,14 @@ internal class BelvanoCefRequestHandler : Xilium.CefGlue.CefRequestHandler
 			{
 				if (IsMailToUrl(request))
 				{
-					if (!BelvanoCefGlueConfig.AllowMailto)
+					if (!RamphastosCefGlueConfig.AllowMailto)
 					{
 						return true;
 					}
 
 					//else => execute default impl. to open mail app
 				}
-				else if (!BelvanoCefGlueConfig.AllowCrossDomainRequest ||
+				else if (!RamphastosCefGlueConfig.AllowCrossDomainRequest ||
 				         !controller.WindowModel.ApplicationModel.IsUrlAllowed(
 				                                                               request.Url)) // always allowed when no filter applied.
 				{
@@ -55,7 +55,7 @@ internal class BelvanoCefRequestHandler : Xilium.CefGlue.CefRequestHandler
 		{
 			// A browser without a controller is treated as belonging to the first web view core.
 			// Navigating back to the application notifies the model and closes that browser.
-			var controller2 = BelvanoWebViewCoreContainer.WebViewCores[0].Controller;
+			var controller2 = RamphastosWebViewCoreContainer.WebViewCores[0].Controller;
 
 			if (controller2.IsApplicationRequest(request.Url))
 			{

@@ -6,7 +6,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser;
 internal class BelvanoDisplayHandler : CefDisplayHandler
 {
 	private EmbeddedCefBrowserCore owner = null;
-	private IBelvanoLogger logger = BelvanoLogging.GetLogger(typeof(BelvanoDisplayHandler));
+	private IRamphastosLogger logger = RamphastosLogging.GetLogger(typeof(BelvanoDisplayHandler));
 
 	public BelvanoDisplayHandler(EmbeddedCefBrowserCore owner)
 	{
@@ -24,7 +24,7 @@ internal class BelvanoDisplayHandler : CefDisplayHandler
 	protected override bool OnConsoleMessage(CefBrowser browser, CefLogSeverity level, string message, string source,
 	                                         int line)
 	{
-		if (!BelvanoCefGlueConfig.LogBrowserConsole)
+		if (!RamphastosCefGlueConfig.LogBrowserConsole)
 		{
 			return base.OnConsoleMessage(browser, level, message, source, line);
 		}

@@ -8,7 +8,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser
 {
     internal class BelvanoLifeSpanHandler : CefLifeSpanHandler
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(BelvanoLifeSpanHandler));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(BelvanoLifeSpanHandler));
         private readonly EmbeddedCefBrowserCore embeddedCefBrowserCore;
 
         public BelvanoLifeSpanHandler(EmbeddedCefBrowserCore core)
@@ -58,7 +58,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser
             ref CefDictionaryValue extraInfo,
             ref bool noJavascriptAccess)
         {
-            if (!BelvanoCefGlueConfig.AllowPopup)
+            if (!RamphastosCefGlueConfig.AllowPopup)
             {
                 Logger.Debug("Request to open pop-up was stopped. Set BelvanoCefGlueConfig.AllowPopup to true if you want to allow opening pop-ups.");
                 return true;
@@ -74,7 +74,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser
 
                     if (originWindowModel is not null)
                     {
-                        if (BelvanoCefGlueConfig.AllowManipulatePopupAuthority)
+                        if (RamphastosCefGlueConfig.AllowManipulatePopupAuthority)
                         {
                             Logger.Debug("Check for potential URL authority manipulation.");
 
@@ -94,7 +94,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser
 
                             embeddedCefBrowserCore.InvokeIfRequired(() =>
                             {
-                                BelvanoWindowModel newModel = originWindowModel.CreateNewWindowModel(Guid.NewGuid().ToString());
+                                RamphastosWindowModel newModel = originWindowModel.CreateNewWindowModel(Guid.NewGuid().ToString());
                                 originWindowModel.ShowNewWindow(newModel, route);
                             });
 

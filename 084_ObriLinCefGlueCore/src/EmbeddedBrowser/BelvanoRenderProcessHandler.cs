@@ -4,9 +4,9 @@ using Xilium.CefGlue;
 
 namespace ObriLin.CefGlue.Core.EmbeddedBrowser
 {
-    internal class BelvanoRenderProcessHandler : CefRenderProcessHandler
+    internal class RamphastosRenderProcessHandler : CefRenderProcessHandler
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(CefApplication));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(CefApplication));
 
         protected override bool OnProcessMessageReceived(CefBrowser browser, CefFrame frame, CefProcessId sourceProcess, CefProcessMessage message)
         {
@@ -43,7 +43,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser
                 }
                 catch (Exception ex)
                 {
-                    var exceptionMessage = BelvanoCefGlueConfig.LogFailingJavaScriptOnException
+                    var exceptionMessage = RamphastosCefGlueConfig.LogFailingJavaScriptOnException
                         ? $"Exception while trying to execute JavaScript: {jsCode}"
                         : "Exception while trying to execute JavaScript.";
 

@@ -14,7 +14,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser;
 /// </summary>
 public abstract class CefApplication : IDisposable
 {
-	private readonly IBelvanoLogger logger = BelvanoLogging.GetLogger(typeof(CefApplication));
+	private readonly IRamphastosLogger logger = RamphastosLogging.GetLogger(typeof(CefApplication));
 
 	/// <summary>
 	/// Guards cefClientsCount and globalCefExitCode, so CEF is loaded once and shut down only when
@@ -166,11 +166,11 @@ public abstract class CefApplication : IDisposable
 	/// <summary>
 	/// Runs CEF initialization logic once for all clients.
 	/// </summary>
-	/// <param name="args">Commandline arguments to pass to a new process when <see cref="BelvanoCefGlueConfig.UseSubProcess"/> is on.</param>
+	/// <param name="args">Commandline arguments to pass to a new process when <see cref="RamphastosCefGlueConfig.UseSubProcess"/> is on.</param>
 	/// <returns>Exit code of a cef sub-process. Otherwise a negative value.</returns>
 	public int Load(string[] args)
 	{
-		if (args == null && !BelvanoCefGlueConfig.UseSubProcess)
+		if (args == null && !RamphastosCefGlueConfig.UseSubProcess)
 		{
 			logger.Warn(
 			            "You seem to not pass null as argument for the CEF runtime. This can cause problems in combination with BelvanoCefGlueConfig.UseSubProcess being set to false.");
@@ -232,7 +232,7 @@ public abstract class CefApplication : IDisposable
 	/// May first redirect path into the runtimes folder. Logs, then throws
 	/// MissingCefResourcesException listing every missing file.
 	/// </summary>
-	public static void CheckForMissingFiles(ref string path, IBelvanoLogger loggerInstance, string testFile = "libcef.dll")
+	public static void CheckForMissingFiles(ref string path, IRamphastosLogger loggerInstance, string testFile = "libcef.dll")
 	{
 		TryAdjustForNetCoreRuntimeFolders(ref path, testFile);
 		
@@ -316,10 +316,10 @@ public abstract class CefApplication : IDisposable
 		var cefMainArgs = new CefMainArgs(mainArgs);
 
 		// create the application instance
-		var belvanoCefApp = new BelvanoCefApp();
+		var belvanoCefApp = new RamphastosCefApp();
 
 		// parse commandline args to get processId
-		mainProcessId = BelvanoCefCommandLineParser.GetProcessId(args);
+		mainProcessId = RamphastosCefCommandLineParser.GetProcessId(args);
 
 		// initialize timer (if process started with parent-process-id)
 		if (mainProcessId != -1)
@@ -350,7 +350,7 @@ public abstract class CefApplication : IDisposable
 			// The multi-threaded loop is taken from config only on Windows; elsewhere it is off.
 			if (CefRuntime.Platform == CefRuntimePlatform.Windows)
 			{
-				MultiThreadedMessageLoop = BelvanoCefGlueConfig.UseMultiThreadedMessageLoopOnWindows;
+				MultiThreadedMessageLoop = RamphastosCefGlueConfig.UseMultiThreadedMessageLoopOnWindows;
 			}
 			else
 			{
@@ -359,13 +359,13 @@ public abstract class CefApplication : IDisposable
 
 			initSettings.MultiThreadedMessageLoop = MultiThreadedMessageLoop;
 
-			initSettings.LogSeverity = BelvanoCefGlueConfig.CefInternalLogSeverity;
-			initSettings.LogFile = BelvanoCefGlueConfig.CefLogFile;
-			initSettings.CachePath = BelvanoCefGlueConfig.CefCachePath;
-			if (BelvanoCefGlueConfig.UseSubProcess)
+			initSettings.LogSeverity = RamphastosCefGlueConfig.CefInternalLogSeverity;
+			initSettings.LogFile = RamphastosCefGlueConfig.CefLogFile;
+			initSettings.CachePath = RamphastosCefGlueConfig.CefCachePath;
+			if (RamphastosCefGlueConfig.UseSubProcess)
 			{
 				// If SingleProcess is true, do not set BrowserSubProcessPath. This causes all processes to run in main process
-				if (BelvanoCefGlueConfig.SingleProcess)
+				if (RamphastosCefGlueConfig.SingleProcess)
 				{
 					logger.Info(
 					            "Inconsistent settings in BelvanoCefGlueConfig. BelvanoCefGlueConfig.UseSubProcess is true while BelvanoCefGlueConfig.SingleProcess is also true. No sub-process will be executed if BelvanoCefGlueConfig.SingleProcess is true");
@@ -373,11 +373,11 @@ public abstract class CefApplication : IDisposable
 				else
 				{
 					string pathAdjustment = "";
-					TryAdjustForNetCoreRuntimeFolders(ref pathAdjustment, BelvanoCefGlueConfig.SubProcessPath);
+					TryAdjustForNetCoreRuntimeFolders(ref pathAdjustment, RamphastosCefGlueConfig.SubProcessPath);
 					
 					// SubProcessPath is tested at the base and under the runtimes folder. The path
 					// is set even when missing, with error state flagged.
-					var path = AssemblyDirectory + "\\" + pathAdjustment + BelvanoCefGlueConfig.SubProcessPath;
+					var path = AssemblyDirectory + "\\" + pathAdjustment + RamphastosCefGlueConfig.SubProcessPath;
 
 					if (!File.Exists(path))
 					{
@@ -392,14 +392,14 @@ public abstract class CefApplication : IDisposable
 				}
 			}
 
-			UseFullCefMessageLoop = BelvanoCefGlueConfig.UseFullCefMessageLoop;
+			UseFullCefMessageLoop = RamphastosCefGlueConfig.UseFullCefMessageLoop;
 
-			if (BelvanoCefGlueConfig.EnableRemoteDebugging)
+			if (RamphastosCefGlueConfig.EnableRemoteDebugging)
 			{
-				initSettings.RemoteDebuggingPort = BelvanoCefGlueConfig.RemoteDebuggingPort;
+				initSettings.RemoteDebuggingPort = RamphastosCefGlueConfig.RemoteDebuggingPort;
 			}
 
-			initSettings.NoSandbox = BelvanoCefGlueConfig.NoSandbox;
+			initSettings.NoSandbox = RamphastosCefGlueConfig.NoSandbox;
 		}
 
 		// This must follow ExecuteProcess returning -1 and use the same args and app instance.

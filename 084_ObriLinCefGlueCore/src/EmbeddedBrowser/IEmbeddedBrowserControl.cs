@@ -11,7 +11,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser
         /// Tries to get the window model this browser is assigned to. If unsuccessful, it returns null.
         /// </summary>
         /// <returns></returns>
-        BelvanoWindowModel TryGetWindowModel();
+        RamphastosWindowModel TryGetWindowModel();
 
         string Url { get; set; }
     }

@@ -6,7 +6,7 @@ using ObriLin.Core.Threading;
 namespace ObriLin.Core.WinForms.Threading
 {
 
-public class BelvanoWinFormDispatcher : IBelvanoDispatcher
+public class RamphastosWinFormDispatcher : IRamphastosDispatcher
 {
 
 /// <summary>

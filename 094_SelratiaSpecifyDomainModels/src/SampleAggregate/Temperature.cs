@@ -96,6 +96,6 @@ public static class TemperatureUnits
       {
          TemperatureUnitsEnum.Celsius => LiteralsResx.UnitCelsiusShort,
          TemperatureUnitsEnum.Fahrenheit => LiteralsResx.UnitFahrenheitShort,
-         _ => throw new NotImplementedException($"Missing localization of temperature unit {Enum.GetName(unit)}")
+         _ => throw new NotImplementedException($"Missing localization of temperature unit {Enum.GetName(typeof(TemperatureUnitsEnum), unit)}")
       };
 }

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System.ComponentModel.DataAnnotations;
-using Selratia.Framework.Entity;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.CustomProperties.Abstractions;
 

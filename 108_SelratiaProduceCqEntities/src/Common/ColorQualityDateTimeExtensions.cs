@@ -7,7 +7,7 @@ public static class ColorQualityDateTimeExtensions
     /// <summary>
     /// A null value is left as null.
     /// </summary>
-    public static void UpdateDateTimeKind(ref DateTime? dateTime)
+    public static void UpdateDateTimeKind(this ref DateTime? dateTime)
     {
         if (!dateTime.HasValue)
         {
@@ -25,7 +25,7 @@ public static class ColorQualityDateTimeExtensions
     /// Unspecified values are taken as UTC without shifting the ticks. Local and Utc values are
     /// never changed.
     /// </summary>
-    public static void UpdateDateTimeKind(ref DateTime dateTime)
+    public static void UpdateDateTimeKind(this ref DateTime dateTime)
     {
         if (dateTime.Kind == DateTimeKind.Unspecified)
         {

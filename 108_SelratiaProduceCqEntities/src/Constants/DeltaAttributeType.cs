@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Selratia.Compute.Attributes.Abstractions.Enums;
 using Selratia.Produce.Cq.Localization;
-using Selratia.Spectrometer.Abstractions.Cq;
 
 namespace Selratia.Produce.Cq.Entities.Constants;
 

@@ -8,7 +8,7 @@ namespace Selratia.Produce.Cq.Entities.Sample;
 /// </summary>
 public class CQSampleFactsConditionFilter
 {
-    public FilterTypeCombinedEnum FilterType { get; set; } = FilterTypeCombinedEnum.NON_UV_CUT;
+    public FilterTypeCombinedEnum FilterType { get; set; } = FilterTypeCombinedEnum.M0;
     public SpecularGeometryTypeEnum SpecularGeometry { get; set; }
     public string Aperture { get; set; } = string.Empty;
     public string InstrumentId { get; set; } = InstrumentType.Wildcard.InstrumentId;

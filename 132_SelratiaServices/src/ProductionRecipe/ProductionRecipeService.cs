@@ -30,7 +30,7 @@ namespace Selratia.Services.ProductionRecipe
         private readonly IUserState userState;
         private readonly ISerializationService serializationService;
         private readonly IColibriLoggerSingleton logger;
-        private readonly ISelratiaPlatformProvider selratiaPlatformProvider;
+        private readonly IColibriPlatformProvider selratiaPlatformProvider;
 
         /// <summary>
         /// Camel-case property names and no type names in the payload, so request and response
@@ -44,7 +44,7 @@ namespace Selratia.Services.ProductionRecipe
             DefaultValueHandling = SelratiaDefaultValueHandling.Include,
         };
 
-        public ProductionRecipeService(IConcernHttpClient httpClient, IUserState userState, ISerializationService serializationService, IColibriLoggerSingleton logger, ISelratiaPlatformProvider selratiaPlatformProvider)
+        public ProductionRecipeService(IConcernHttpClient httpClient, IUserState userState, ISerializationService serializationService, IColibriLoggerSingleton logger, IColibriPlatformProvider selratiaPlatformProvider)
         {
             this.httpClient = httpClient;
             this.userState = userState;

@@ -38,12 +38,12 @@ public class LicenseInstaller
         // The file is loaded twice: here to check that it reads, then again with validation.
         var license = licenseLoader.Load(licType, source);
 
-        if (license.LicenseFileStatus != LicenseFileStatus.ReadingSuccess)
+        if (license.LicenseFileStatus != LicenseFileStatus.Ok)
         {
             return false;
         }
 
-        if (licenseLoader.LoadAndValidate(licType, source, null)!.LicenseStatus != LicenseStatus.Valid)
+        if (licenseLoader.LoadAndValidate(licType, source, null)!.LicenseStatus != LicenseStatus.Ok)
         {
             return false;
         }
@@ -56,7 +56,7 @@ public class LicenseInstaller
             // ClickOnce installs choose the name by license type; other installs choose it by test
             // or permanent.
             var destination = deploymentTypeProvider.IsClickOnce
-                ? paths.GetStandardLicenseFileNamePathForClickOnceInstalledLicenses(licType == LicenseType.EMeasLicense ? "eMeas.license" : "colibri.license")
+                ? paths.GetStandardLicenseFileNamePathForClickOnceInstalledLicenses(licType == LicenseType.Emeas ? "eMeas.license" : "colibri.license")
                 : paths.GetStandardLicenseFileNamePath(isTestLicense ? "ColibriTest.license" : "Colibri.license");
 
             // The old file is removed first so a read-only or hidden copy cannot block the copy;

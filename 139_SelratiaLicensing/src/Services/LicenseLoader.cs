@@ -13,17 +13,17 @@ namespace Selratia.Licensing.Services;
 public class LicenseLoader
 {
     private readonly IDeploymentTypeProvider deploymentTypeProvider;
-    private readonly ISelratiaVersionProvider versionProvider;
+    private readonly IColibriVersionProvider versionProvider;
     private readonly LicenseRegistryReaderWriter registryReaderWriter;
     private readonly LicensingPaths paths;
     private readonly HardwareBlackList hardwareBlackList;
     private readonly LicenseBlackList licenseBlackList;
     private readonly MachineProfile machineProfile;
-    private readonly ISelratiaLicensingHttpClient httpClient;
+    private readonly IColibriLicensingHttpClient httpClient;
     private readonly ILogger log;
     public LicenseLoader(
-        ISelratiaVersionProvider versionProvider, IDeploymentTypeProvider deploymentTypeProvider,
-        ISessionTypeProvider sessionTypeProvider, ISelratiaLicensingHttpClient httpClient
+        IColibriVersionProvider versionProvider, IDeploymentTypeProvider deploymentTypeProvider,
+        ISessionTypeProvider sessionTypeProvider, IColibriLicensingHttpClient httpClient
         )
     {
         this.versionProvider = versionProvider;
@@ -61,7 +61,7 @@ public class LicenseLoader
         {
             if (deploymentTypeProvider.IsClickOnce)
             {
-                if (licType == LicenseType.EMEAS)
+                if (licType == LicenseType.Emeas)
                 {
                     licenseLocation = paths.GetStandardLicenseFileNamePath("eMeas.license");
                     alternativeClickOnceAppDataLocation =                            //AppData(Roaming)
@@ -455,7 +455,7 @@ public class LicenseLoader
         {
             log.LogInformation("Licensing: invalid version");
             license.LicenseStatus = licenseType ==
-                                    LicenseType.EMEAS
+                                    LicenseType.Emeas
                 ? LicenseStatus.InvalidEmeasVersionNumber
                 : LicenseStatus.InvalidVersionNumber;
             return license;
@@ -465,7 +465,7 @@ public class LicenseLoader
 
 
         // Check the License Type now
-        if (licenseType != LicenseType._ALL)
+        if (licenseType != LicenseType.All)
         {
             if ((licenseType & license.LicenseType) != licenseType)
             {

@@ -12,17 +12,17 @@ public class LicenseManager : ILicenseManager
     private ISelratiaDeviceLicense selratiaDeviceLicense;
     private readonly LicenseLoader licenseLoader;
 
-    public LicenseManager(ISelratiaVersionProvider versionProvider,
+    public LicenseManager(IColibriVersionProvider versionProvider,
         IDeploymentTypeProvider deploymentTypeProvider,
         ISessionTypeProvider sessionTypeProvider,
-        ISelratiaLicensingHttpClient client
+        IColibriLicensingHttpClient client
     )
     {
         log = LicensingLogging.CreateLogger<LicenseManager>();
         licenseLoader = new LicenseLoader(versionProvider, deploymentTypeProvider, sessionTypeProvider, client);
     }
 
-    public bool TryGetLicense(out ISelratiaDeviceLicense license, LicenseType licType = LicenseType._ALL, 
+    public bool TryGetLicense(out ISelratiaDeviceLicense license, LicenseType licType = LicenseType.All, 
         string licenseFileName = null)
     {
         if (selratiaDeviceLicense == null)

@@ -13,35 +13,35 @@ public static class LicenseStatusService
                 return Literals.CorruptLicenseFile;
             case LicenseStatus.Expired:
                 return Literals.EXPIRED;
-            case LicenseStatus.ExpiredCodeExp:
+            case LicenseStatus.TestLicenseExpired:
                 return Literals.ExpiredCodeExp;
-            case LicenseStatus.ExpiredCodeRegt:
+            case LicenseStatus.RegistrationDateTampered:
                 return Literals.ExpiredCodeRegt;
             case LicenseStatus.ExpiredCodeRel:
                 return Literals.ExpiredCodeRel;
-            case LicenseStatus.ExpiredCodeTlid:
+            case LicenseStatus.TestLicenseTampered:
                 return Literals.ExpiredCodeTlid;
-            case LicenseStatus.ExpiredCodeU:
+            case LicenseStatus.TimeRunningBack:
                 return Literals.ExpiredCodeU;
-            case LicenseStatus.ExpiredException:
+            case LicenseStatus.GenericError:
                 return Literals.ExpiredException;
-            case LicenseStatus.InvalidLicenseReasonCodeH:
+            case LicenseStatus.LockingMachineChanged:
                 return Literals.InvalidLicenseReasonCodeH;
-            case LicenseStatus.InvalidVersion:
+            case LicenseStatus.InvalidVersionNumber:
                 return Literals.INVALID_VERSION;
-            case LicenseStatus.InvalidVersionEmeas:
+            case LicenseStatus.InvalidEmeasVersionNumber:
                 return Literals.InvalidVersionEmeas;
-            case LicenseStatus.NoFile:
+            case LicenseStatus.InvalidNoLicenseFileFound:
                 return Literals.NoFile;
-            case LicenseStatus.NoLicenseReasonCodeB:
+            case LicenseStatus.BlackListMachine:
                 return Literals.NoLicenseReasonCodeB;
-            case LicenseStatus.NoLicenseReasonCodeL:
+            case LicenseStatus.NotFound:
                 return Literals.NoLicenseReasonCodeL;
             case LicenseStatus.TooOldFile:
                 return Literals.TooOldFile;
-            case LicenseStatus.WrongLicenseType:
+            case LicenseStatus.InvalidLicenseType:
                 return Literals.WrongLicenseType;
-            case LicenseStatus.Success:
+            case LicenseStatus.Ok:
                 return Literals.Success;
             default:
                 return Literals.UNKNOWN;

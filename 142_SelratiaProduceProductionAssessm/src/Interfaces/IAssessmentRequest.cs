@@ -32,7 +32,7 @@ public interface IAssessmentRequest
     /// value. A null or empty outer array, or an empty first spectrum, gives false. Only the first
     /// entry is checked, so later empty spectra still count as present.
     /// </summary>
-    bool HasTargetSpectra => Target.Spectra is { Length: > 0 } && Target.Spectra[0] is { Length: > 0 };
+    bool HasTargetSpectra { get; }
 
     /// <summary>
     /// Gets the physical sample.

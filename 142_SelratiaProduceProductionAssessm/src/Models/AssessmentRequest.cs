@@ -36,6 +36,7 @@ namespace Selratia.Produce.ProductionAssessment.Domain.Models
         public IAssessmentRequestPhysicalSample PhysicalSample { get; }
         public IAssessmentRequestTemplateSelection TemplateSelection { get; }
         public IAssessmentRequestTarget Target { get; }
+        public bool HasTargetSpectra => Target.Spectra is { Length: > 0 } && Target.Spectra[0] is { Length: > 0 };
         public IAssessmentRequestEvaluation Evaluation { get; }
         public List<IAssessmentCustomProperty> Properties { get; }
         public IAssessmentCorrectionOptions CorrectionOptions { get; }

@@ -15,11 +15,11 @@ namespace ObriLin.Web.Authentication
         {
             TokenValidationParameters = new TokenValidationParameters()
             {
-                ValidIssuer = BelvanoWebConfig.JwtOptions.JwtVerificationOption.ValidIssuer,
-                ValidAudience = BelvanoWebConfig.JwtOptions.JwtVerificationOption.ValidAudience,
+                ValidIssuer = RamphastosWebConfig.JwtOptions.JwtVerificationOption.ValidIssuer,
+                ValidAudience = RamphastosWebConfig.JwtOptions.JwtVerificationOption.ValidAudience,
                 ValidateIssuer = true,
                 ValidateAudience = true,
-                IssuerSigningKeys = BelvanoWebConfig.JwtOptions.JwtVerificationOption.Keys.Select(x => new SymmetricSecurityKey(x.Key)
+                IssuerSigningKeys = RamphastosWebConfig.JwtOptions.JwtVerificationOption.Keys.Select(x => new SymmetricSecurityKey(x.Key)
                 {
                     KeyId = x.KeyId
                 }).ToList()

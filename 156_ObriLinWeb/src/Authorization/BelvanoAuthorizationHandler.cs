@@ -58,7 +58,7 @@ namespace ObriLin.Web.Authorization
         {
             try
             {
-                ClaimsPrincipal claimsPrincipal = BelvanoWebConfig.TokenHandler.ValidateToken(token);
+                ClaimsPrincipal claimsPrincipal = RamphastosWebConfig.TokenHandler.ValidateToken(token);
                 context.Items["User"] = claimsPrincipal;
             }
             catch (System.Exception)
@@ -77,7 +77,7 @@ namespace ObriLin.Web.Authorization
         private ClaimsIdentity CreateTriggerSignalRReconnectIdentity()
         {
             ClaimsIdentity triggerSignalRReconnectIdentity = new ClaimsIdentity();
-            triggerSignalRReconnectIdentity.AddClaim(new Claim(BelvanoConfig.SessionClaimType, BelvanoAccessToken.NoAccessTokenSessionId));
+            triggerSignalRReconnectIdentity.AddClaim(new Claim(RamphastosConfig.SessionClaimType, BelvanoAccessToken.NoAccessTokenSessionId));
             return triggerSignalRReconnectIdentity;
         }
     }

@@ -9,11 +9,11 @@ namespace ObriLin.Web.Authorization
 {
     public static class JwtTokenManager
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(JwtTokenManager));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(JwtTokenManager));
 
         public static JwtSecurityToken CreateToken(ClaimsIdentity identity)
         {
-            var jwtOptions = BelvanoWebConfig.JwtOptions;
+            var jwtOptions = RamphastosWebConfig.JwtOptions;
 
             var now = DateTime.UtcNow;
             var signingKey = new SymmetricSecurityKey(jwtOptions.JwtKey.Key);
@@ -23,7 +23,7 @@ namespace ObriLin.Web.Authorization
                 signingKey.KeyId = jwtOptions.JwtKey.KeyId;
             }
 
-            var jwt = new JwtSecurityToken(jwtOptions.Issuer, jwtOptions.Audience, identity.Claims, now, now.Add(BelvanoWebConfig.JwtTokenLifetime),
+            var jwt = new JwtSecurityToken(jwtOptions.Issuer, jwtOptions.Audience, identity.Claims, now, now.Add(RamphastosWebConfig.JwtTokenLifetime),
                 new SigningCredentials(signingKey, jwtOptions.SignatureAlgorithm, jwtOptions.DigestAlgorithm));
 
             return jwt;

@@ -7,14 +7,14 @@ namespace ObriLin.Web.Configuration
 {
     /// <summary>
     /// An instance of this class gets passed to the main configuration function <see cref="DependencyInjectionConfiguration.EnableBelvanoWeb"/>.
-    /// This object allows configuration for the belvano web components, that exceeds simple settings in the current <see cref="BelvanoConfig"/>.
+    /// This object allows configuration for the belvano web components, that exceeds simple settings in the current <see cref="RamphastosConfig"/>.
     /// (e.g. setting a different <see cref="ISessionProvider"/>.
     /// </summary>
     public class BelvanoWebOptions
     {
         public BelvanoWebOptions EnableAngularDebugInfo()
         {
-            BelvanoConfig.EnableAngularDebugInfo = false;
+            RamphastosConfig.EnableAngularDebugInfo = false;
             return this;
         }
         /// <summary>
@@ -23,7 +23,7 @@ namespace ObriLin.Web.Configuration
         /// <returns>BelvanoWebOptions</returns>
         public BelvanoWebOptions EnableDebugController()
         {
-            BelvanoWebConfig.EnableDebugController = true;
+            RamphastosWebConfig.EnableDebugController = true;
             return this;
         }
 

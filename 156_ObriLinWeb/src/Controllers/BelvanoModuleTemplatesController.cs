@@ -15,7 +15,7 @@ namespace ObriLin.Web.Controllers
     [Route("belvano/ModuleTemplates")]
     public class BelvanoModuleTemplatesController : ControllerBase
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger<BelvanoModuleTemplatesController>();
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger<BelvanoModuleTemplatesController>();
 
         [HttpGet]
         public object Get()
@@ -29,17 +29,17 @@ namespace ObriLin.Web.Controllers
                     string windowId = Request.Headers["windowId"].First();
                     string locale = Request.Headers["locale"].First();
 
-                    using (BelvanoSessionAccess access = StaticSessionAccess.GetStaticSessionAccess(sessionId))
+                    using (RamphastosSessionAccess access = StaticSessionAccess.GetStaticSessionAccess(sessionId))
                     {
-                        BelvanoWindowModel windowModel = access.SessionContainer.GetRemoteController(windowId).WindowModel;
-                        string json = BelvanoModuleTransportStorage.GetModuleTemplatesJson(windowModel, locale);
+                        RamphastosWindowModel windowModel = access.SessionContainer.GetRemoteController(windowId).WindowModel;
+                        string json = RamphastosModuleTransportStorage.GetModuleTemplatesJson(windowModel, locale);
                         responseMessage = new HttpResponseMessage(HttpStatusCode.OK);
                         responseMessage.Content = new StringContent(json);
                         responseMessage.Content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                         responseMessage.Headers.CacheControl = new CacheControlHeaderValue
                         {
                             Public = true,
-                            MaxAge = BelvanoWebConfig.CacheControlMaxAge
+                            MaxAge = RamphastosWebConfig.CacheControlMaxAge
                         };
                     }
                 }

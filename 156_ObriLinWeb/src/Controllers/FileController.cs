@@ -101,7 +101,7 @@ namespace ObriLin.Web.Controllers
                 logger.Error(@"Exception while trying to load file from WebApi controller:  '" + file + @"'");
                 // Any failure, including an unknown disposition, becomes a problem response
                 // carrying the exception message.
-                return Problem(ex.Message);
+                return StatusCode(500, new Microsoft.AspNetCore.Mvc.ProblemDetails { Status = 500, Detail = ex.Message });
             }
         }
 

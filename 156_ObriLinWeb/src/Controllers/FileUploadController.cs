@@ -4,7 +4,7 @@ namespace ObriLin.Web.Controllers
     public class FileUploadController : Microsoft.AspNetCore.Mvc.ControllerBase
     {
         private static readonly ObriLin.Core.Logging.IRamphastosLogger Logger = ObriLin.Core.Logging.RamphastosLogging.GetLogger(typeof(ObriLin.Web.Controllers.FileUploadController));
-        public FileUploadController(ObriLin.Web.DirectConnection.RamphastosEventRegistrationHandler ramphastosEventRegistrationHandler)
+        public FileUploadController(ObriLin.Web.RamphastosEventRegistrationHandler ramphastosEventRegistrationHandler)
         {
             // The injected handler is stored in an ambient value for hub-less execution before any
             // action runs.

@@ -86,7 +86,7 @@ namespace ObriLin.Web.Controllers
             builder.AppendLine("<meta name=\"ram-window-id\" content=\"" + System.Guid.NewGuid().ToString() + "\">");
             // The transport tag is emitted only for non-default transports, as the enum's integer
             // value.
-            if (RamphastosWebConfig.Transport != ObriLin.Core.RamphastosTransport.Default)
+            if (RamphastosWebConfig.Transport != ObriLin.Web.Configuration.TransportProtocol.Any)
                 builder.AppendLine("<meta name=\"ram-transport\" content=\"" + ((int)RamphastosWebConfig.Transport).ToString() + "\">");
 
             var headerContent = builder.ToString();

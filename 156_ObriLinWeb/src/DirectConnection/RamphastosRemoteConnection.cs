@@ -115,18 +115,18 @@ namespace ObriLin.Web.DirectConnection
     /// </summary>
     internal class RamphastosUnhub : ObriLin.Web.SessionExecution.ISessionExecutionContext, IDisposable, ObriLin.Web.Authorization.IClaimsIdentityProvider, ObriLin.Web.Helpers.ISessionClaimHelper
     {
-        private Microsoft.AspNetCore.SignalR.IHubContext<ObriLin.Web.Hubs.RamphastosHub> hubContext;
+        private Microsoft.AspNetCore.SignalR.IHubContext<ObriLin.Web.RamphastosHub> hubContext;
         private readonly string connectionId;
         private readonly string sessionId;
         private ObriLin.Web.Throttling.Operator stabilityOperator;
-        private ObriLin.Web.DirectConnection.RamphastosEventRegistrationHandler ramphastosEventRegistrationHandler;
+        private ObriLin.Web.RamphastosEventRegistrationHandler ramphastosEventRegistrationHandler;
         public RamphastosUnhub(string connectionId, string sessionId)
         {
             this.connectionId = connectionId;
             this.sessionId = sessionId;
             stabilityOperator = new ObriLin.Web.Throttling.Operator(this);
-            hubContext = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetService<Microsoft.AspNetCore.SignalR.IHubContext<ObriLin.Web.Hubs.RamphastosHub>>(ObriLin.Web.Extensions.ServiceCollectionExtensions.ServiceProvider);
-            ramphastosEventRegistrationHandler = new ObriLin.Web.DirectConnection.RamphastosEventRegistrationHandler(this, hubContext);
+            hubContext = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetService<Microsoft.AspNetCore.SignalR.IHubContext<ObriLin.Web.RamphastosHub>>(ObriLin.Web.Extensions.ServiceCollectionExtensions.ServiceProvider);
+            ramphastosEventRegistrationHandler = new ObriLin.Web.RamphastosEventRegistrationHandler(this, hubContext);
             // Registration here is paired with RemoveConnection in Dispose.
             ObriLin.Web.SessionExecution.SessionExecutionContextExtensions.AddConnection(this, connectionId);
         }
@@ -141,7 +141,7 @@ namespace ObriLin.Web.DirectConnection
             get => stabilityOperator;
         }
 
-        public void EnsureCulture(ObriLin.Core.IRemoteController controller) { }
+        public void EnsureCulture(ObriLin.Web.IRemoteController controller) { }
         public System.Threading.Tasks.Task UpdateErrorViewModelOnCaller(ObriLin.Core.RamphastosViewModel errorViewModel)
         {
             return System.Threading.Tasks.Task.CompletedTask;
@@ -162,19 +162,19 @@ namespace ObriLin.Web.DirectConnection
             return System.Threading.Tasks.Task.FromResult(true);
         }
 
-        public ObriLin.Web.DirectConnection.RamphastosEventRegistrationHandler EventRegistrationHandler
+        public ObriLin.Web.RamphastosEventRegistrationHandler EventRegistrationHandler
         {
             get => ramphastosEventRegistrationHandler;
         }
 
         public System.Guid ServerIdentifier { get; }
 
-        public Microsoft.AspNetCore.SignalR.IHubContext<ObriLin.Web.Hubs.RamphastosHub> HubContext
+        public Microsoft.AspNetCore.SignalR.IHubContext<ObriLin.Web.RamphastosHub> HubContext
         {
             get => hubContext;
         }
 
-        public System.Threading.Tasks.Task CallRun(ObriLin.Core.RamphastosWindowModel windowModel, ObriLin.Web.DirectConnection.ClientConnectionConfig clientConnectionConfig, System.Collections.Generic.IList<string>? connectionIdsToNotify = null)
+        public System.Threading.Tasks.Task CallRun(ObriLin.Core.RamphastosWindowModel windowModel, ObriLin.Web.ClientConnectionConfig clientConnectionConfig, System.Collections.Generic.IList<string>? connectionIdsToNotify = null)
         {
             return System.Threading.Tasks.Task.CompletedTask;
         }

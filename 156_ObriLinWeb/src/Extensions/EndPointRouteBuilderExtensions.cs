@@ -1,3 +1,4 @@
+#if NETCOREAPP
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Routing;
 
@@ -8,8 +9,9 @@ namespace ObriLin.Web.Extensions
         public static IEndpointRouteBuilder MapObriLin(this IEndpointRouteBuilder endpointRouteBuilder)
         {
             // Browsers must connect to this exact path.
-            endpointRouteBuilder.MapHub<BelvanoHub>("/belvanoHub");
+            endpointRouteBuilder.MapHub<RamphastosHub>("/belvanoHub");
             return endpointRouteBuilder;
         }
     }
 }
+#endif

@@ -11,9 +11,9 @@ namespace ObriLin.Web.Extensions
 {
     public static class HubContextExtension
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(HubContextExtension));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(HubContextExtension));
 
-        public static async Task StopConnections(this IHubContext<BelvanoHub> hubContext, IList<string> connectionIds, string reason, string userMessage)
+        public static async Task StopConnections(this IHubContext<RamphastosHub> hubContext, IList<string> connectionIds, string reason, string userMessage)
         {
             // Messages go out one at a time; a failed send stops the remaining connections from
             // being notified.
@@ -27,7 +27,7 @@ namespace ObriLin.Web.Extensions
             }
 
         }
-        public static async Task CallRun(this IHubContext<BelvanoHub> hubContext, BelvanoWindowModel windowModel, ClientConnectionConfig clientConnectionConfig, IList<string> connectionIdsToNotify)
+        public static async Task CallRun(this IHubContext<RamphastosHub> hubContext, RamphastosWindowModel windowModel, ClientConnectionConfig clientConnectionConfig, IList<string> connectionIdsToNotify)
         {
 
             // Checked before serializing so a model without a root view never reaches the client.
@@ -37,7 +37,7 @@ namespace ObriLin.Web.Extensions
             string windowModelJson;
             try
             {
-                windowModelJson = windowModel.SerializeForClient();
+                windowModelJson = RamphastosSerializer.SerializeForClient(windowModel);
             }
             catch (Exception ex)
             {
@@ -48,7 +48,7 @@ namespace ObriLin.Web.Extensions
             }
 
 
-            var angularJsModules = windowModel.GetApplicationModule().AngularJsModules.SerializeForClient();
+            var angularJsModules = RamphastosSerializer.SerializeForClient(windowModel.GetApplicationModule().AngularJsModules);
 
             if (Logger.IsDebugEnabled())
             {
@@ -71,7 +71,7 @@ namespace ObriLin.Web.Extensions
             }
         }
 
-        public static async Task SetQueryStringAccessToken(this IHubContext<BelvanoHub> hubContext, string accessToken,
+        public static async Task SetQueryStringAccessToken(this IHubContext<RamphastosHub> hubContext, string accessToken,
             string routingUrl, IList<string> connectionsForNotification)
         {
             // Like CallRun, a null list is logged instead of throwing.
@@ -95,7 +95,7 @@ namespace ObriLin.Web.Extensions
         }
 
 
-        public static async Task OpenView(this IHubContext<BelvanoHub> hubContext, IList<string> connectionIds, string windowId)
+        public static async Task OpenView(this IHubContext<RamphastosHub> hubContext, IList<string> connectionIds, string windowId)
         {
             foreach (string connectionId in connectionIds)
             {
@@ -107,7 +107,7 @@ namespace ObriLin.Web.Extensions
             }
         }
 
-        public static async Task UpdateErrorViewModelOnCaller(this IHubContext<BelvanoHub> hubContext, BelvanoViewModel errorViewModel,
+        public static async Task UpdateErrorViewModelOnCaller(this IHubContext<RamphastosHub> hubContext, RamphastosViewModel errorViewModel,
             IList<string> connectionIds)
         {
             foreach (var connectionId in connectionIds)

@@ -65,6 +65,7 @@ namespace ObriLin.Web.Extensions
 
             // Newtonsoft.Json is used both for controllers and for the SignalR protocol, so both
             // sides serialize alike.
+#if NETCOREAPP
             services
                 .AddControllers()
                 .AddNewtonsoftJson();
@@ -72,12 +73,21 @@ namespace ObriLin.Web.Extensions
             services
                 .AddSignalR()
                 .AddNewtonsoftJsonProtocol();
+#else
+            services
+                .AddMvcCore()
+                .AddJsonFormatters();
+
+            services
+                .AddSignalR()
+                .AddJsonProtocol();
+#endif
 
             services.AddSingleton<IAuthorizationHandler, BelvanoAuthorizationHandler>();
             services.AddSingleton<IHttpContextAccessor, HttpContextAccessor>();
             
             services.AddSingleton<IClaimsIdentityProvider, BelvanoClaimsIdentityProvider>();
-            services.AddSingleton<IBelvanoViewClientRemote, BelvanoWebViewClient>();
+            services.AddSingleton<IBelvanoViewClientRemote, RamphastosWebViewClient>();
             services.AddSingleton<ISessionClaimHelper, SessionClaimHelper>();
             // Registered a second time under its own type, giving a separate instance from the one
             // resolved through ISessionClaimHelper.
@@ -86,11 +96,11 @@ namespace ObriLin.Web.Extensions
             
             
 
-            services.AddSingleton<BelvanoEventRegistrationHandler>();
+            services.AddSingleton<RamphastosEventRegistrationHandler>();
 
             services.AddAuthorization(authorizationOptions =>
             {
-                // Endpoints referring to this policy name need the Belvano requirement.
+                // Endpoints referring to this policy name need the Ramphastos requirement.
                 authorizationOptions.AddPolicy("ObriLinHubAuthorizationPolicy", policy =>
                 {
                     policy.Requirements.Add(new BelvanoAuthorizationRequirement());

@@ -9,7 +9,7 @@ namespace ObriLin.Web.Globalization
 {
     public class CultureService
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(CultureService));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(CultureService));
 
         /// <summary>
         /// Called with the languages from the request in order of appearance; an unknown strategy
@@ -17,7 +17,7 @@ namespace ObriLin.Web.Globalization
         /// </summary>
         public static void EnsureCulture(IHasWindowModel controller, List<string> languagesFromRequest)
         {
-            switch (BelvanoWebConfig.CultureStrategy)
+            switch (RamphastosWebConfig.CultureStrategy)
             {
                 case Configuration.CultureStrategy.SuggestFromRequest:
                     SuggestCultureFromRequest(controller, languagesFromRequest);
@@ -28,7 +28,7 @@ namespace ObriLin.Web.Globalization
                 case Configuration.CultureStrategy.None:
                     break;
                 default:
-                    throw new ArgumentOutOfRangeException("CultureStrategy", BelvanoWebConfig.CultureStrategy,
+                    throw new ArgumentOutOfRangeException("CultureStrategy", RamphastosWebConfig.CultureStrategy,
                         "Unknown culture strategy!");
             } //end switch
         }

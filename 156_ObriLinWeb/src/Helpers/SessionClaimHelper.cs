@@ -11,7 +11,7 @@ namespace ObriLin.Web.Helpers
 {
     public class SessionClaimHelper : ISessionClaimHelper
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(SessionClaimHelper));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(SessionClaimHelper));
         
         
         private IClaimsIdentityProvider claimsIdentityProvider;
@@ -46,7 +46,7 @@ namespace ObriLin.Web.Helpers
                 }
                 else
                 {
-                    var context = BelvanoExecutionContext.GetExecutionContextData();
+                    var context = RamphastosExecutionContext.GetExecutionContextData();
                     if (context != null)
                     {
                         return GetSessionClaim(context.SessionId);
@@ -63,7 +63,7 @@ namespace ObriLin.Web.Helpers
         
         public static Claim CreateSessionClaim(string sessionId)
         {
-            return new Claim(BelvanoConfig.SessionClaimType, sessionId);
+            return new Claim(RamphastosConfig.SessionClaimType, sessionId);
         }
 
         public static Claim GetSessionClaim(ClaimsIdentity user)
@@ -71,7 +71,7 @@ namespace ObriLin.Web.Helpers
 
             // Claim types are compared with ordinal equality against the configured session claim
             // type.
-            var belvanoSessionClaims = user.Claims.Where(c => c.Type == BelvanoConfig.SessionClaimType).ToArray();
+            var belvanoSessionClaims = user.Claims.Where(c => c.Type == RamphastosConfig.SessionClaimType).ToArray();
             if (belvanoSessionClaims.Length == 0)
             {
                 Logger.Error("No session claim has been set for this connection");

@@ -68,7 +68,7 @@ namespace ObriLin.Web.Middleware
             {
                 // An invalid or expired token does not fail the request; the catch below falls
                 // back to the placeholder identity so the hub can start a new session.
-                var validateToken = BelvanoWebConfig.TokenHandler.ValidateToken(token);
+                var validateToken = RamphastosWebConfig.TokenHandler.ValidateToken(token);
                 context.Items["User"] = validateToken;
             }
             catch (Exception)
@@ -89,7 +89,7 @@ namespace ObriLin.Web.Middleware
             //each client needs a sessionId claim for requests to the server.
             ClaimsIdentity identity = new ClaimsIdentity();
             // The fixed value "NoAccessToken" marks a connection that has no real session yet.
-            identity.AddClaim(new Claim(BelvanoConfig.SessionClaimType, "NoAccessToken"));
+            identity.AddClaim(new Claim(RamphastosConfig.SessionClaimType, "NoAccessToken"));
             return identity;
         }
     }

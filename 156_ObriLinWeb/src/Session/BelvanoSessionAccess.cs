@@ -6,7 +6,6 @@ using ObriLin.Core.ApplicationModel;
 using ObriLin.Web.Authentication;
 using ObriLin.Web.Exceptions;
 using ObriLin.Web.SessionExecution;
-using ObriLin.Web.Session.SessionCache;
 using ObriLin.Core.Threading;
 
 namespace ObriLin.Web.Session
@@ -14,25 +13,25 @@ namespace ObriLin.Web.Session
     /// <summary>
     /// A representation of an existing session. Use it e.g. to alter the session and hence the subsequent client-page.
     /// </summary>
-    public class BelvanoSessionAccess : IDisposable
+    public class RamphastosSessionAccess : IDisposable
     {
         private readonly CachedSessionAccess cachedAccess;
 
         private readonly HubEventRegistrationHandler hubEventRegistration;
 
-        private readonly BelvanoExecutionContext executionContext;
+        private readonly RamphastosExecutionContext executionContext;
 
         /// <summary>
         /// Constructor used e.g. by the session generator when the session is created and the first hub instance and referenced session is created.
         /// Also used to restore a session after a disconnect.
         /// </summary>
         /// <param name="sessionId">Session Id</param>
-        /// <param name="hub">BelvanoHub instance for this connection, might be null if no connection / hub instance exists</param>
-        internal BelvanoSessionAccess(string sessionId, ISessionExecutionContext hub = null)
+        /// <param name="hub">RamphastosHub instance for this connection, might be null if no connection / hub instance exists</param>
+        internal RamphastosSessionAccess(string sessionId, ISessionExecutionContext hub = null)
         {
             // If any check below throws, the cached access obtained here is not disposed by this
             // constructor.
-            cachedAccess = SessionCache.SessionCache.Instance.GetCachedSessionAccess(sessionId);
+            cachedAccess = SessionCache.Instance.GetCachedSessionAccess(sessionId);
 
             if (cachedAccess == null)
             {
@@ -62,23 +61,23 @@ namespace ObriLin.Web.Session
 
             // The cast assumes the container implements ISessionContainerInternal. Otherwise the
             // null result throws on the property access.
-            executionContext = new BelvanoExecutionContext((cachedAccess.SessionContainer as ISessionContainerInternal).ExecutionContextInfo);
+            executionContext = new RamphastosExecutionContext((cachedAccess.SessionContainer as ISessionContainerInternal).ExecutionContextInfo);
         }
 
         /// <summary>
-        /// This method returns the window model with the given id from the application model of this BelvanoSessionAccess.
+        /// This method returns the window model with the given id from the application model of this RamphastosSessionAccess.
         /// </summary>
-        /// <returns>The BelvanoWindowModel for the given window</returns>
-        public BelvanoWindowModel GetWindowModel(string windowId)
+        /// <returns>The RamphastosWindowModel for the given window</returns>
+        public RamphastosWindowModel GetWindowModel(string windowId)
         {
             return cachedAccess.SessionContainer.ApplicationModel.GetWindowModel(windowId);
         }
 
         /// <summary>
-        /// This method returns the window model of the default window from the application model of this BelvanoSessionAccess.
+        /// This method returns the window model of the default window from the application model of this RamphastosSessionAccess.
         /// </summary>
-        /// <returns>The BelvanoWindowModel for the default window</returns>
-        public BelvanoWindowModel GetDefaultWindowModel()
+        /// <returns>The RamphastosWindowModel for the default window</returns>
+        public RamphastosWindowModel GetDefaultWindowModel()
         {
             // The default window is looked up by the fixed id "default".
             return GetWindowModel("default");
@@ -109,14 +108,14 @@ namespace ObriLin.Web.Session
             executionContext.Dispose();
         }
 
-        public BelvanoSessionAccess GetSessionAccess(string sessionId)
+        public RamphastosSessionAccess GetSessionAccess(string sessionId)
         {
             // The new access is created without a hub, so it registers no hub events, and the
             // caller must dispose it.
-            BelvanoSessionAccess r = new BelvanoSessionAccess(sessionId);
+            RamphastosSessionAccess r = new RamphastosSessionAccess(sessionId);
             return r;
         }
-        public BelvanoSessionAccess GetSessionAccess(Claim claim)
+        public RamphastosSessionAccess GetSessionAccess(Claim claim)
         {
             return GetSessionAccess(claim.Value);
         }
@@ -136,7 +135,7 @@ namespace ObriLin.Web.Session
                 {
                     // A session with no identity gets a newly created anonymous identity on each
                     // read, so the tokens written for it can differ between reads.
-                    claimsIdentity = BelvanoHub.SessionGenerator.CreateAnonymousIdentity();
+                    claimsIdentity = RamphastosHub.SessionGenerator.CreateAnonymousIdentity();
                 }
                 else
                 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ObriLin.Web.Session.SessionCache;
 
 namespace ObriLin.Web.Session
 {
@@ -10,7 +9,7 @@ namespace ObriLin.Web.Session
     /// </summary>
     public class CachedSessionAccess : IDisposable
     {
-        private readonly SessionCache.SessionCache sessionCache;
+        private readonly SessionCache sessionCache;
 
         /// <summary>
         /// The sessionId, that has been used to retrieve this instance.
@@ -22,7 +21,7 @@ namespace ObriLin.Web.Session
         /// </summary>
         public ISessionContainer SessionContainer { get; private set; }
 
-        internal CachedSessionAccess(SessionCache.SessionCache sessionCache, string sessionId, ISessionContainer sessionContainer)
+        internal CachedSessionAccess(SessionCache sessionCache, string sessionId, ISessionContainer sessionContainer)
         {
             this.SessionId = sessionId;
             this.SessionContainer = sessionContainer;

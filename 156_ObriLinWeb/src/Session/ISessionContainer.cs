@@ -16,9 +16,9 @@ namespace ObriLin.Web.Session
 
         bool BlockFromCaching { get; set; }
 
-        BelvanoApplicationModel ApplicationModel { get; }
+        RamphastosApplicationModel ApplicationModel { get; }
 
-        IRemoteController GetDefaultWindowController(IBelvanoViewClient viewClient = null);
+        IRemoteController GetDefaultWindowController(IRamphastosViewClient viewClient = null);
 
         IRemoteController? GetRemoteController(string windowId = null);
 

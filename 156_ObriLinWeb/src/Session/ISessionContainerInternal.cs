@@ -13,7 +13,7 @@ namespace ObriLin.Web.Session
     {
         void UpdateSessionId(string newId);
 
-        BelvanoExecutionContextInfo ExecutionContextInfo { get; set; }
+        RamphastosExecutionContextInfo ExecutionContextInfo { get; set; }
 
         object ExecutionContextInfoLock { get; }
 
@@ -21,6 +21,6 @@ namespace ObriLin.Web.Session
 
         ServerToClientExecutionCache ServerToClientExecutionCache { get; }
 
-        Task<bool> NeedToCacheExecution(SingleExecutionPerSession singleExecution, BelvanoWebViewClient webViewClient, IHubContext<BelvanoHub> hubContext);
+        Task<bool> NeedToCacheExecution(SingleExecutionPerSession singleExecution, RamphastosWebViewClient webEventClient, IHubContext<RamphastosHub> hubContext);
     }
 }

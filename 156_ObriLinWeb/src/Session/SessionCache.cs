@@ -22,7 +22,7 @@ namespace ObriLin.Web.Session
         readonly ISyncingSessionProvider syncingSessionProvider;
         readonly ConcurrentDictionary<string, List<CachedSessionAccess>> accessMemory = new ConcurrentDictionary<string, List<CachedSessionAccess>>();
 
-        static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(SessionCache));
+        static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(SessionCache));
 
         readonly SessionProviderInMemory inMemorySessionProvider;
         readonly bool usingInMemorySessionProvider;
@@ -89,7 +89,7 @@ namespace ObriLin.Web.Session
 
                         var serializedViewModel = newModel.SerializeForClient();
 
-                        IHubContext<BelvanoHub> onTheFlyHubContext = ObriLin.Web.Extensions.ServiceCollectionExtensions.ServiceProvider.GetService<IHubContext<BelvanoHub>>();
+                        IHubContext<RamphastosHub> onTheFlyHubContext = ObriLin.Web.Extensions.ServiceCollectionExtensions.ServiceProvider.GetService<IHubContext<RamphastosHub>>();
 
                         // The async lambda becomes a fire-and-forget delegate, so sends are not
                         // awaited before the access is released.
@@ -134,7 +134,7 @@ namespace ObriLin.Web.Session
         /// </summary>
         public CachedSessionAccess GetCachedSessionAccess(string sessionId)
         {
-            Logger.IfDebug(() => Logger.Debug($"Request for CachedSessionAccess with sessionId='{sessionId}'. ServerIdentifier='{BelvanoHub.ServerIdentifier}'"));
+            Logger.IfDebug(() => Logger.Debug($"Request for CachedSessionAccess with sessionId='{sessionId}'. ServerIdentifier='{RamphastosHub.ServerIdentifier}'"));
 
             try
             {
@@ -150,7 +150,7 @@ namespace ObriLin.Web.Session
 
                 AddAccess(sessionId, access);
 
-                if(BelvanoWebConfig.InMemoryCacheTimeoutSeconds > 0)
+                if(RamphastosWebConfig.InMemoryCacheTimeoutSeconds > 0)
                 {
                     // A new access cancels any pending eviction, so a session in active use is not
                     // dropped by the timer.
@@ -229,7 +229,7 @@ namespace ObriLin.Web.Session
                     // The in-memory provider is itself the store, and a timeout of zero or less
                     // disables delayed eviction, so in both cases the session leaves the caching
                     // layer at once.
-                    if(usingInMemorySessionProvider || BelvanoWebConfig.InMemoryCacheTimeoutSeconds <= 0)
+                    if(usingInMemorySessionProvider || RamphastosWebConfig.InMemoryCacheTimeoutSeconds <= 0)
                     {
                         RemoveFromInMemoryCachingLayer(access.SessionId);
                     }
@@ -289,9 +289,9 @@ namespace ObriLin.Web.Session
 
         void OnFirstSessionCreation()
         {
-            if(usingInMemorySessionProvider == false && BelvanoWebConfig.InMemoryCacheTimeoutSeconds > 0)
+            if(usingInMemorySessionProvider == false && RamphastosWebConfig.InMemoryCacheTimeoutSeconds > 0)
             {
-                timer = new System.Threading.Timer(RemoveSessionsFromInMemoryCachingLayer, null, BelvanoWebConfig.InMemoryCacheTimeoutSeconds * 1000, BelvanoWebConfig.InMemoryCacheTimeoutSeconds * 1000);
+                timer = new System.Threading.Timer(RemoveSessionsFromInMemoryCachingLayer, null, RamphastosWebConfig.InMemoryCacheTimeoutSeconds * 1000, RamphastosWebConfig.InMemoryCacheTimeoutSeconds * 1000);
             }
         }
 
@@ -625,7 +625,7 @@ namespace ObriLin.Web.Session
                         // and two timeout periods after the last release. With a timeout of 30
                         // seconds, a session released at 0s is seen at 30s (not yet over) and
                         // removed at 60s.
-                        if (DateTime.UtcNow.Subtract(key.Value).TotalSeconds > BelvanoWebConfig.InMemoryCacheTimeoutSeconds)
+                        if (DateTime.UtcNow.Subtract(key.Value).TotalSeconds > RamphastosWebConfig.InMemoryCacheTimeoutSeconds)
                         {
                             RemoveFromInMemoryCachingLayer(key.Key);
                             sessionsToBeEventuallyRemovedFromCache.Remove(key.Key);

@@ -7,7 +7,6 @@ using NeoSmart.AsyncLock;
 using ObriLin.Core.Logging;
 using ObriLin.Core.Utils;
 using ObriLin.Web.Exceptions;
-using ObriLin.Web.Interfaces;
 using ObriLin.Web.Session;
 using ObriLin.Web.Throttling;
 

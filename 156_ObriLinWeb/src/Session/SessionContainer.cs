@@ -29,25 +29,25 @@ namespace ObriLin.Web.Session
 	{
 		internal IRemoteControllerInternal DefaultWindowController;
 		private ConcurrentDictionary<string, IRemoteControllerInternal> additionalWindowControllers;
-		private BelvanoExecutionContextInfo executionContextInfo;
+		private RamphastosExecutionContextInfo executionContextInfo;
 		private readonly object executionContextInfoLock = new object();
 		private ServerToClientExecutionCache serverToClientExecutionCache;
-		private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(SessionContainer));
+		private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(SessionContainer));
 
-		[BelvanoSerializeSessionOnly]
-		public BelvanoApplicationModel ApplicationModel { get; set; }
+		[RamphastosSerializeSessionOnly]
+		public RamphastosApplicationModel ApplicationModel { get; set; }
 
-		[BelvanoNoSerialize]
+		[RamphastosNoSerialize]
 		public bool ApplicationModelTransitionTriggered { get; set; }
 
 		public ISessionContainer ContainerAfterAppModelTransition { get; set; }
 
 		public string SessionId { get; private set; }
 
-		[BelvanoNoSerialize]
+		[RamphastosNoSerialize]
 		public IPrincipal SessionPrincipal { get; private set; }
 
-		[BelvanoNoSerialize]
+		[RamphastosNoSerialize]
 		public bool BlockFromCaching { get; set; }
 
 		public SessionContainer(string sessionId, IPrincipal principal)
@@ -57,7 +57,7 @@ namespace ObriLin.Web.Session
 			serverToClientExecutionCache = null;
 		}
 
-		public override int Run(BelvanoApplicationModel applicationModel, string[]? args, out Nothing nothing)
+		public override int Run(RamphastosApplicationModel applicationModel, string[]? args, out Nothing nothing)
 		{
 			ApplicationModel = applicationModel;
 
@@ -68,7 +68,7 @@ namespace ObriLin.Web.Session
 			return 0;
 		}
 		
-		public override void ShowView(BelvanoWindowModel windowModel, BelvanoWindowModel originWindowModel, out Nothing nothing)
+		public override void ShowView(RamphastosWindowModel windowModel, RamphastosWindowModel originWindowModel, out Nothing nothing)
 		{
 			OnOpenViewRequested(new OpenViewRequestedEventArgs(windowModel.WindowId, originWindowModel.WindowId));
 
@@ -77,13 +77,13 @@ namespace ObriLin.Web.Session
 
 		public event OpenViewRequestedEventHandler OpenViewRequested;
 
-		[BelvanoNoSerialize]
+		[RamphastosNoSerialize]
 		public object ExecutionContextInfoLock => executionContextInfoLock;
 
 		/// <summary>
-		/// This allows to retrieve a session info protected during multithreaded access like calling BelvanoHub.
+		/// This allows to retrieve a session info protected during multithreaded access like calling RamphastosHub.
 		/// </summary>
-		internal BelvanoExecutionContextInfo ExecutionContextInfo
+		internal RamphastosExecutionContextInfo ExecutionContextInfo
 		{
 			get
 			{
@@ -94,7 +94,7 @@ namespace ObriLin.Web.Session
 					// id.
 					if (executionContextInfo == null || executionContextInfo.SessionId != SessionId || executionContextInfo.Principal != SessionPrincipal)
 					{
-						executionContextInfo = new BelvanoExecutionContextInfo(this.SessionId, this.SessionPrincipal);
+						executionContextInfo = new RamphastosExecutionContextInfo(this.SessionId, this.SessionPrincipal);
 					}
 
 					return executionContextInfo;
@@ -106,8 +106,8 @@ namespace ObriLin.Web.Session
 			set => executionContextInfo = value;
 		}
 
-		[BelvanoNoSerialize]
-		BelvanoExecutionContextInfo ISessionContainerInternal.ExecutionContextInfo
+		[RamphastosNoSerialize]
+		RamphastosExecutionContextInfo ISessionContainerInternal.ExecutionContextInfo
 		{
 			get => ExecutionContextInfo;
 			set => ExecutionContextInfo = value;
@@ -178,7 +178,7 @@ namespace ObriLin.Web.Session
 			return result;
 		}
 
-		public IRemoteController GetDefaultWindowController(IBelvanoViewClient viewClient = null)
+		public IRemoteController GetDefaultWindowController(IRamphastosViewClient viewClient = null)
 		{
 			if (DefaultWindowController == null)
 			{
@@ -285,14 +285,14 @@ namespace ObriLin.Web.Session
 			}
 
 			ISessionContainerInternal sessionContainer;
-			BelvanoWindowModel windowModel;
+			RamphastosWindowModel windowModel;
 
 			//create application-model within session-context!
 			try
 			{
 				// The model is built inside an execution context for this session id and
 				// principal, so code run during creation sees the new session.
-				using (new BelvanoExecutionContext(new BelvanoExecutionContextInfo(sessionId, principal)))
+				using (new RamphastosExecutionContext(new RamphastosExecutionContextInfo(sessionId, principal)))
 				{
 					var applicationModel = ApplicationDefinition.AppModelFactory.Create(parameterArray);
 					applicationModel.Initialize();
@@ -346,7 +346,7 @@ namespace ObriLin.Web.Session
 			return sessionContainer;
 		}
 
-		public async Task<bool> NeedToCacheExecution(SingleExecutionPerSession singleExecution, BelvanoWebViewClient webViewClient, IHubContext<BelvanoHub> hubContext)
+		public async Task<bool> NeedToCacheExecution(SingleExecutionPerSession singleExecution, RamphastosWebViewClient webViewClient, IHubContext<RamphastosHub> hubContext)
 		{
 			// When the per-session execution cannot be obtained, server-to-client calls go into a
 			// cache instead of being sent directly.

@@ -26,12 +26,12 @@ namespace ObriLin.Web.Session
         {
             // The claim value is the new session id, read back later through the session claim
             // type.
-            return new Claim(BelvanoConfig.SessionClaimType, CreateSessionKey());
+            return new Claim(RamphastosConfig.SessionClaimType, CreateSessionKey());
         }
 
         public string CreateSessionKey()
         {
-            var sessionKey = BelvanoConfig.SessionIdGenerator.CreateUniqueSessionId();
+            var sessionKey = RamphastosConfig.SessionIdGenerator.CreateUniqueSessionId();
 
             return sessionKey;
         }

@@ -61,7 +61,7 @@ namespace ObriLin.Web.Session
 				{
 					return false;
 				}
-				else if ((DateTime.UtcNow - disconnectedTime.Value).TotalSeconds > BelvanoWebConfig.ServerSessionTimeoutSeconds)
+				else if ((DateTime.UtcNow - disconnectedTime.Value).TotalSeconds > RamphastosWebConfig.ServerSessionTimeoutSeconds)
 				{
 					return true;
 				}
@@ -80,7 +80,7 @@ namespace ObriLin.Web.Session
 				{
 					return false;
 				}
-				else if ((DateTime.UtcNow - lastLiveSign.Value).TotalSeconds > BelvanoWebConfig.ConnectionKeepAliveIntervalSeconds)
+				else if ((DateTime.UtcNow - lastLiveSign.Value).TotalSeconds > RamphastosWebConfig.ConnectionKeepAliveIntervalSeconds)
 				{
 					return false;
 				}
@@ -97,7 +97,7 @@ namespace ObriLin.Web.Session
 				{
 					return false;
 				}
-				else if ((DateTime.UtcNow - lastLiveSign.Value).TotalSeconds > BelvanoWebConfig.ConnectionKeepAliveIntervalSeconds + BelvanoWebConfig.ServerSessionTimeoutSeconds)
+				else if ((DateTime.UtcNow - lastLiveSign.Value).TotalSeconds > RamphastosWebConfig.ConnectionKeepAliveIntervalSeconds + RamphastosWebConfig.ServerSessionTimeoutSeconds)
 				{
 					return false;
 				}

@@ -9,18 +9,18 @@ namespace ObriLin.Web.Session
 {
 	internal static class StaticSessionAccess
 	{
-		private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(StaticSessionAccess));
+		private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(StaticSessionAccess));
 
-		internal static BelvanoSessionAccess GetStaticSessionAccess(string accessToken = null)
+		internal static RamphastosSessionAccess GetStaticSessionAccess(string accessToken = null)
 		{
 			// With a token the session named in it is used; without one a new anonymous session is
 			// created and cached.
 			return accessToken != null ? GetStaticSessionAccessExistent(accessToken) : GetStaticSessionAccessNewSession();
 		}
 
-		private static BelvanoSessionAccess GetStaticSessionAccessExistent(string accessToken)
+		private static RamphastosSessionAccess GetStaticSessionAccessExistent(string accessToken)
 		{
-			var principal = BelvanoWebConfig.TokenHandler.ValidateToken(accessToken);
+			var principal = RamphastosWebConfig.TokenHandler.ValidateToken(accessToken);
 			// A principal without a ClaimsIdentity gives null instead of an exception.
 			if (!(principal.Identity is ClaimsIdentity identity))
 			{
@@ -28,16 +28,16 @@ namespace ObriLin.Web.Session
 				return null;
 			}
 
-			var claim = identity.GetSessionClaim();
+			var claim = SessionClaimHelper.GetSessionClaim(identity);
 
-			var sessionAccess = new BelvanoSessionAccess(claim.Value);
+			var sessionAccess = new RamphastosSessionAccess(claim.Value);
 			return sessionAccess;
 		}
 
-		private static BelvanoSessionAccess GetStaticSessionAccessNewSession(string route = null, JObject parameters = null)
+		private static RamphastosSessionAccess GetStaticSessionAccessNewSession(string route = null, JObject parameters = null)
 		{
 			var identity = SessionGenerator.Instance.CreateAnonymousIdentity();
-			var claim = identity.GetSessionClaim();
+			var claim = SessionClaimHelper.GetSessionClaim(identity);
 
 			// The new anonymous session is started without a hub, so no route is triggered and no
 			// hub events are registered.
@@ -47,7 +47,7 @@ namespace ObriLin.Web.Session
 			SessionCache.Instance.CacheSession(claim.Value, container);
 
 			// create a access-token for the session
-			var sessionAccess = new BelvanoSessionAccess(claim.Value);
+			var sessionAccess = new RamphastosSessionAccess(claim.Value);
 
 			return sessionAccess;
 		}

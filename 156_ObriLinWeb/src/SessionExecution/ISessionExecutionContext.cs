@@ -17,9 +17,9 @@ namespace ObriLin.Web.SessionExecution
 
         string GetSessionId(string sessionId = null);
 
-        Task<bool> CheckConnectionStatusAndStopIfRequired(BelvanoSessionAccess access);
+        Task<bool> CheckConnectionStatusAndStopIfRequired(RamphastosSessionAccess access);
 
-        BelvanoEventRegistrationHandler EventRegistrationHandler { get; }
+        RamphastosEventRegistrationHandler EventRegistrationHandler { get; }
 
         Guid ServerIdentifier { get; }
 
@@ -31,6 +31,6 @@ namespace ObriLin.Web.SessionExecution
 
         IPrincipal GetCurrentPrincipal();
 
-        IHubContext<BelvanoHub> HubContext { get; }
+        IHubContext<RamphastosHub> HubContext { get; }
     }
 }

@@ -11,7 +11,6 @@ using ObriLin.Core.Notification;
 using ObriLin.Core.Sync.JsonDiffPatch;
 using ObriLin.Web.Extensions;
 using ObriLin.Web.Session;
-using ObriLin.Web.Session.SessionCache;
 
 namespace ObriLin.Web.SessionExecution
 {
@@ -426,7 +425,7 @@ namespace ObriLin.Web.SessionExecution
                         {
                             var config = new ClientConnectionConfig();
                             await serverToClientExecutionCache.hubContext.CallRun(dirtyController.WindowModel, config,
-                                SessionConnectionManager.GetConnectionsToNotify(
+                                SessionCache.SessionConnectionManager.GetConnectionsToNotify(
                                     (IRemoteController)dirtyController, null));
                         }
                         

@@ -27,7 +27,6 @@ using ObriLin.Web.Extensions;
 using ObriLin.Web.Helpers;
 using ObriLin.Web.Session;
 using ObriLin.Web.Throttling;
-using SessionConnectionManager = ObriLin.Web.Session.SessionCache.SessionConnectionManager;
 
 namespace ObriLin.Web.SessionExecution
 {
@@ -44,7 +43,7 @@ namespace ObriLin.Web.SessionExecution
         /// </summary>
         internal static AsyncLocal<ISessionClaimHelper> IntermediateSessionClaimHelper = new AsyncLocal<ISessionClaimHelper>();
 
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(
             typeof(SessionExecutionContextExtensions));
 
         /// <summary>
@@ -157,7 +156,7 @@ namespace ObriLin.Web.SessionExecution
                 }
             }
 
-            IBelvanoSessionLockObject sessionLockObject;
+            IRamphastosSessionLockObject sessionLockObject;
             try
             {
                 // Registers this connection with the session and marks the session Connected
@@ -228,7 +227,7 @@ namespace ObriLin.Web.SessionExecution
         /// session, or stops a broken one and creates a new container. Any unexpected failure stops
         /// the session and, depending on FatalErrorStrategy, shows an error view to the caller.
         /// </summary>
-        internal static async Task DoStartApplicationContinued(this ISessionExecutionContext context, string windowId, string route, JObject parameters, Claim sessionClaim, IBelvanoSessionLockObject sessionLockObject)
+        internal static async Task DoStartApplicationContinued(this ISessionExecutionContext context, string windowId, string route, JObject parameters, Claim sessionClaim, IRamphastosSessionLockObject sessionLockObject)
         {
             string connectionId = context.GetConnectionId();
 
@@ -265,7 +264,7 @@ namespace ObriLin.Web.SessionExecution
 
                         try
                         {
-                            using (BelvanoSessionAccess access = context.GetSessionAccess(sessionClaim.Value))
+                            using (RamphastosSessionAccess access = context.GetSessionAccess(sessionClaim.Value))
                             {
                                 if (Logger.IsDebugEnabled())
                                 {
@@ -284,7 +283,7 @@ namespace ObriLin.Web.SessionExecution
                                     {
                                         // We want to open a new window and access its controller from any other client session.
                                         // Go get the controller and try to open a window. This might throw an exception (OnAuthorize)
-                                        BelvanoWindowModel windowModel = sessionContainer.ApplicationModel.DefaultWindowModel;
+                                        RamphastosWindowModel windowModel = sessionContainer.ApplicationModel.DefaultWindowModel;
                                         // A window id the session does not know yet gets a new
                                         // window model of the same type as the default window
                                         // model.
@@ -329,7 +328,7 @@ namespace ObriLin.Web.SessionExecution
                                         // Reached only after an application-model transition. The
                                         // connection is re-registered so the session counts it as
                                         // alive for the follow-up container.
-                                        SessionConnectionManager.AddConnectionIdToSession(sessionClaim.Value, windowId, connectionId, false);
+                                        SessionCache.SessionConnectionManager.AddConnectionIdToSession(sessionClaim.Value, windowId, connectionId, false);
                                     }
 
                                     if (sessionContainer.ContainerAfterAppModelTransition != null)
@@ -407,7 +406,7 @@ namespace ObriLin.Web.SessionExecution
 
                         context.EnsureCulture(remoteController);
 
-                        BelvanoWindowModel windowModel = remoteController.WindowModel;
+                        RamphastosWindowModel windowModel = remoteController.WindowModel;
                         // The client receives these resources with the first run call.
                         windowModel.AddAuthenticationResources();
 
@@ -432,9 +431,9 @@ namespace ObriLin.Web.SessionExecution
                         Logger.Error(msg, aex);
                         // With any other strategy the failure is only logged, and the client gets
                         // neither a run call nor an error view.
-                        if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
+                        if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
                         {
-                            BelvanoViewModel errorRootViewModel = new FatalErrorRootViewModel(aex, "application-model initialization", null);
+                            RamphastosViewModel errorRootViewModel = new FatalErrorRootViewModel(aex, "application-model initialization", null);
                             await context.HubContext.UpdateErrorViewModelOnCaller(errorRootViewModel, new List<string>
                             {
                                 context.GetConnectionId()
@@ -446,9 +445,9 @@ namespace ObriLin.Web.SessionExecution
                         HealthStatusReport.ReportException(ex);
                         string msg = "Unknown error";
                         Logger.Error(msg, ex);
-                        if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
+                        if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
                         {
-                            BelvanoViewModel errorRootViewModel = new FatalErrorRootViewModel(ex, "application-model initialization", null);
+                            RamphastosViewModel errorRootViewModel = new FatalErrorRootViewModel(ex, "application-model initialization", null);
                             await context.HubContext.UpdateErrorViewModelOnCaller(errorRootViewModel, new List<string>
                             {
                                 context.GetConnectionId()
@@ -471,9 +470,9 @@ namespace ObriLin.Web.SessionExecution
 
                 Logger.Error(msg, ex);
 
-                if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
+                if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
                 {
-                    BelvanoViewModel errorRootViewModel = new FatalErrorRootViewModel(ex, "application-model initialization", null);
+                    RamphastosViewModel errorRootViewModel = new FatalErrorRootViewModel(ex, "application-model initialization", null);
                     await context.HubContext.UpdateErrorViewModelOnCaller(errorRootViewModel, new List<string>
                     {
                         context.GetConnectionId()
@@ -502,11 +501,11 @@ namespace ObriLin.Web.SessionExecution
         /// Has an effect only in HTML5 mode. An empty route or "/" navigates to the window model's
         /// default route, if it has one. Any other route is navigated to as given.
         /// </summary>
-        internal static void TriggerRouteIfApplicable(this ISessionExecutionContext context, BelvanoWindowModel windowModel, ref string route)
+        internal static void TriggerRouteIfApplicable(this ISessionExecutionContext context, RamphastosWindowModel windowModel, ref string route)
         {
             // Dealing with HTML5-Mode:
             // If a start-route was given we navigate the window-model to it, otherwise to its default route.
-            if (BelvanoConfig.EnableHtml5Mode)
+            if (RamphastosConfig.EnableHtml5Mode)
             {
                 if (!(string.IsNullOrEmpty(route) || route == "/"))
                 {
@@ -538,7 +537,7 @@ namespace ObriLin.Web.SessionExecution
         {
             // Keep-Alive treatment
             string connectionId = context.GetConnectionId();
-            if (!SessionConnectionManager.GetIsNotAliveAndBeyondTimeout(connectionId))
+            if (!SessionCache.SessionConnectionManager.GetIsNotAliveAndBeyondTimeout(connectionId))
             {
                 Logger.Warn("Received command from a connection that seem not to be alive any more. We did not receive a keep-alive recently and already reached the timeout. This sounds like a bug!");
 
@@ -560,7 +559,7 @@ namespace ObriLin.Web.SessionExecution
 
             // Its cancellation token keeps the queued work from starting once the session has been
             // cancelled.
-            IBelvanoSessionLockObject lockObject = SessionConnectionManager.GetLockObject(context.GetSessionId(), true);
+            IRamphastosSessionLockObject lockObject = SessionCache.SessionConnectionManager.GetLockObject(context.GetSessionId(), true);
                 
             // Executing the command has to be called on a different thread in order to ensure responsiveness of the signalr connection.
             Task monitoredTask = Task.Factory.StartNew(() =>
@@ -588,9 +587,9 @@ namespace ObriLin.Web.SessionExecution
                     Logger.Debug(string.Format("executing command: {0}", commandId));
                 }
 
-                IBelvanoSessionLockObject sessionLockObj = SessionConnectionManager.GetLockObject(context.GetSessionId(sessionId), true);
+                IRamphastosSessionLockObject sessionLockObj = SessionCache.SessionConnectionManager.GetLockObject(context.GetSessionId(sessionId), true);
 
-                using (BelvanoSessionAccess access = context.GetSessionAccess(sessionId))
+                using (RamphastosSessionAccess access = context.GetSessionAccess(sessionId))
                 {
                     // When the access is not valid, the connection is stopped inside this call, so
                     // returning here is enough.
@@ -649,10 +648,10 @@ namespace ObriLin.Web.SessionExecution
                             Logger.Error(msg, e);
                         }
 
-                        if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
+                        if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
                         {
                             string operation = "Execution of command '" + commandId + "'";
-                            BelvanoViewModel errorRootViewModel = new FatalErrorRootViewModel(e, operation, null);
+                            RamphastosViewModel errorRootViewModel = new FatalErrorRootViewModel(e, operation, null);
 
                             // Here the error view goes through the window's own view client, not
                             // to the caller connection as in the outer handler.
@@ -671,10 +670,10 @@ namespace ObriLin.Web.SessionExecution
                 string msg = "Fatal error while executing command with id='" + commandId + "'";
                 Logger.Error(msg, ex);
 
-                if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
+                if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
                 {
                     string operation = "Execution of command '" + commandId + "'";
-                    BelvanoViewModel errorRootViewModel = new FatalErrorRootViewModel(ex, operation, null);
+                    RamphastosViewModel errorRootViewModel = new FatalErrorRootViewModel(ex, operation, null);
 
                     await context.HubContext.UpdateErrorViewModelOnCaller(errorRootViewModel, new List<string>
                     {
@@ -708,7 +707,7 @@ namespace ObriLin.Web.SessionExecution
                 Logger.Error("Could not remove connectionId to connectionMessageCaches. OnDisconnected was not handled correctly. This could result in a MemoryLeak!");
             }
 
-            SessionConnectionManager.TryRemoveConnection(connectionId);
+            SessionCache.SessionConnectionManager.TryRemoveConnection(connectionId);
         }
 
         /// <summary>
@@ -787,7 +786,7 @@ namespace ObriLin.Web.SessionExecution
         {
             try
             {
-                using (BelvanoSessionAccess access = context.GetSessionAccess(sessionId))
+                using (RamphastosSessionAccess access = context.GetSessionAccess(sessionId))
                 {
                     bool accessValid = await context.CheckConnectionStatusAndStopIfRequired(access);
 
@@ -805,13 +804,9 @@ namespace ObriLin.Web.SessionExecution
 
                     JsonDiffPatchDelta delta = JsonConvert.DeserializeObject<JsonDiffPatchDelta>(diff);
 
-                    // Tells the sync client which connection and window sent the change.
-                    ConnectionInfo connectionInfo = new ConnectionInfo
-                    {
-                        ConnectionId = context.GetConnectionId(),
-                        WindowId = windowId
-                    };
-                    remoteController.TryAccessViewModels(belvanoPath, controller => controller.GetSyncClient<JsonDiffPatchSyncClient>().ApplyClientDiff(belvanoPath, delta, connectionInfo));
+                    // Tells the sync client which connection sent the change.
+                    ConnectionInfo connectionInfo = new ConnectionInfo(context.GetConnectionId());
+                    remoteController.GetSyncClient<JsonDiffPatchSyncClient>().ApplyClientDiff(belvanoPath, delta, connectionInfo);
                 }
             }
             catch (SessionInvalidException sex)
@@ -830,7 +825,7 @@ namespace ObriLin.Web.SessionExecution
         private static async Task DoApplyClientDiffErrorCallback(this ISessionExecutionContext context, Exception e)
         {
             Logger.Error("Error while applying diff ", e);
-            if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
+            if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
             {
                 FatalErrorRootViewModel viewModel = new FatalErrorRootViewModel(e, "applying client diff", null);
                 await context.HubContext.UpdateErrorViewModelOnCaller(viewModel, new List<string>
@@ -849,12 +844,12 @@ namespace ObriLin.Web.SessionExecution
         internal static async Task<object> ExecuteCommandV2(
             this ISessionExecutionContext context,
             string windowId,
-            BelvanoCommandV2ExecuteModel commandV2ExecuteModel,
+            RamphastosCommandV2ExecuteModel commandV2ExecuteModel,
             int messageNumber)
         {
             // Keep-Alive treatment
             string connectionId = context.GetConnectionId();
-            if (!SessionConnectionManager.GetIsNotAliveAndBeyondTimeout(connectionId))
+            if (!SessionCache.SessionConnectionManager.GetIsNotAliveAndBeyondTimeout(connectionId))
             {
                 Logger.Warn("Received command from a connection that seem not to be alive any more. We did not receive a keep-alive recently and already reached the timeout. This sounds like a bug!");
 
@@ -872,7 +867,7 @@ namespace ObriLin.Web.SessionExecution
                 await context.DoKeepAlive(connectionId, windowId);
             }
 
-            IBelvanoSessionLockObject lockObject = SessionConnectionManager.GetLockObject(context.GetSessionId(), true);
+            IRamphastosSessionLockObject lockObject = SessionCache.SessionConnectionManager.GetLockObject(context.GetSessionId(), true);
 
             // Executing the command has to be called on a different thread in order to ensure responsiveness of the signalr connection.
             Task<ConnectionMessageCache.CachedCommandV2> monitoredTask = Task.Factory.StartNew(() =>
@@ -900,7 +895,7 @@ namespace ObriLin.Web.SessionExecution
         /// V2 counterpart of DoExecuteCommand, but it returns the command's result. Null means the
         /// command did not run or failed.
         /// </summary>
-        internal static async Task<object> DoExecuteCommandV2(this ISessionExecutionContext context, string windowId, BelvanoCommandV2ExecuteModel commandV2ExecuteModel, string sessionId = null)
+        internal static async Task<object> DoExecuteCommandV2(this ISessionExecutionContext context, string windowId, RamphastosCommandV2ExecuteModel commandV2ExecuteModel, string sessionId = null)
         {
             try
             {
@@ -916,9 +911,9 @@ namespace ObriLin.Web.SessionExecution
                     sessionId = context.GetSessionId();
                 }
 
-                IBelvanoSessionLockObject sessionLockObj = SessionConnectionManager.GetLockObject(sessionId, true);
+                IRamphastosSessionLockObject sessionLockObj = SessionCache.SessionConnectionManager.GetLockObject(sessionId, true);
 
-                using (BelvanoSessionAccess access = context.GetSessionAccess(sessionId))
+                using (RamphastosSessionAccess access = context.GetSessionAccess(sessionId))
                 {
                     bool accessValid = await context.CheckConnectionStatusAndStopIfRequired(access);
 
@@ -971,10 +966,10 @@ namespace ObriLin.Web.SessionExecution
                             Logger.Error(msg, e);
                         }
 
-                        if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
+                        if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
                         {
                             string operation = "Execution of command " + commandV2ExecuteModel.TargetType + ":" + commandV2ExecuteModel.MethodName;
-                            BelvanoViewModel errorRootViewModel = new FatalErrorRootViewModel(e, operation, null);
+                            RamphastosViewModel errorRootViewModel = new FatalErrorRootViewModel(e, operation, null);
 
                             await remoteController.ViewClient.UpdateViewModel(errorRootViewModel, remoteController, null);
                         }
@@ -991,10 +986,10 @@ namespace ObriLin.Web.SessionExecution
                 string msg = "Fatal error while executing command " + commandV2ExecuteModel.TargetType + ":" + commandV2ExecuteModel.MethodName;
                 Logger.Error(msg, ex);
 
-                if (BelvanoConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
+                if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.ShowErrorPopup)
                 {
                     string operation = "Execution of command " + commandV2ExecuteModel.TargetType + ":" + commandV2ExecuteModel.MethodName;
-                    BelvanoViewModel errorRootViewModel = new FatalErrorRootViewModel(ex, operation, null);
+                    RamphastosViewModel errorRootViewModel = new FatalErrorRootViewModel(ex, operation, null);
 
                     await context.HubContext.UpdateErrorViewModelOnCaller(errorRootViewModel, new List<string>
                     {
@@ -1011,10 +1006,10 @@ namespace ObriLin.Web.SessionExecution
         /// Connected. It throws CorruptedConnectionException when the session exists but can no
         /// longer be used.
         /// </summary>
-        internal static IBelvanoSessionLockObject EnsureConnectionCached(this ISessionExecutionContext context, Claim sessionClaim, string windowId)
+        internal static IRamphastosSessionLockObject EnsureConnectionCached(this ISessionExecutionContext context, Claim sessionClaim, string windowId)
         {
-            IBelvanoSessionLockObject r = SessionConnectionManager.AddConnectionIdToSession(sessionClaim.Value, windowId, context.GetConnectionId(), false);
-            SessionConnectionManager.SetSessionStatus(sessionClaim.Value, ConnectionStatus.Connected);
+            IRamphastosSessionLockObject r = SessionCache.SessionConnectionManager.AddConnectionIdToSession(sessionClaim.Value, windowId, context.GetConnectionId(), false);
+            SessionCache.SessionConnectionManager.SetSessionStatus(sessionClaim.Value, ConnectionStatus.Connected);
             return r;
         }
 
@@ -1040,7 +1035,7 @@ namespace ObriLin.Web.SessionExecution
         {
             try
             {
-                IBelvanoSessionLockObject lockObject = SessionConnectionManager.GetLockObject(context.GetSessionId(sessionId), false);
+                IRamphastosSessionLockObject lockObject = SessionCache.SessionConnectionManager.GetLockObject(context.GetSessionId(sessionId), false);
                 using (SingleExecutionPerSession singleExecution = new SingleExecutionPerSession(lockObject))
                 {
                     bool executionAllowed = await singleExecution.CanExecute().ConfigureAwait(false);
@@ -1051,7 +1046,7 @@ namespace ObriLin.Web.SessionExecution
                         Logger.Warn("Could not acquire semaphore. Will nevertheless attempt to stop session. Deleting session more important than potential side-effects");
                     }
 
-                    List<string> sessionIdsForNotification = SessionConnectionManager.GetConnectionsToNotify(sessionId);
+                    List<string> sessionIdsForNotification = SessionCache.SessionConnectionManager.GetConnectionsToNotify(sessionId);
 
                     if (sessionIdsForNotification.Count > 0)
                     {
@@ -1094,7 +1089,7 @@ namespace ObriLin.Web.SessionExecution
         {
             try
             {
-                SessionConnectionManager.UpdateConnectionLiveSign(connectionId, executeFallBackCheckWindowId);
+                SessionCache.SessionConnectionManager.UpdateConnectionLiveSign(connectionId, executeFallBackCheckWindowId);
             }
             catch (CorruptedConnectionException e)
             {
@@ -1117,7 +1112,7 @@ namespace ObriLin.Web.SessionExecution
         /// SessionInvalidException propagates. Every other failure, including a missing claim, is
         /// logged as a warning and gives null, which callers must handle.
         /// </summary>
-        internal static BelvanoSessionAccess GetSessionAccess(this ISessionExecutionContext context, string sessionId, [CallerMemberName] string caller = null)
+        internal static RamphastosSessionAccess GetSessionAccess(this ISessionExecutionContext context, string sessionId, [CallerMemberName] string caller = null)
         {
             try
             {
@@ -1128,7 +1123,7 @@ namespace ObriLin.Web.SessionExecution
                     // caller.
                     throw new Exception("Cannot access a session with no session-claim. This should not happen.");
                 }
-                BelvanoSessionAccess r = new BelvanoSessionAccess(sessionClaim.Value, context);
+                RamphastosSessionAccess r = new RamphastosSessionAccess(sessionClaim.Value, context);
 
                 return r;
             }

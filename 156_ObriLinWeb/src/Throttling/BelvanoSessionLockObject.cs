@@ -1,4 +1,3 @@
-using ObriLin.Core.ActionQueue;
 using System;
 using System.Threading;
 
@@ -8,7 +7,7 @@ namespace ObriLin.Web.Throttling
     /// Holds the per-session throttling state: semaphores created on demand, the cancellation
     /// source, the wait counter and the supersede event.
     /// </summary>
-    public abstract class BelvanoSessionLockObject : IBelvanoSessionLockObject
+    public abstract class RamphastosSessionLockObject : IRamphastosSessionLockObject
     {
         private readonly SemaphoreSlim[,] operationSemaphores = new SemaphoreSlim[Enum.GetValues(typeof(OperationState)).Length, Enum.GetValues(typeof(OperationEnum)).Length];
 
@@ -33,7 +32,7 @@ namespace ObriLin.Web.Throttling
                 // be entered.
                 if (operationSemaphores[(int)operationState, (int)operationEnum] == null)
                 {
-                    int maxConcurrency = BelvanoWebConfig.OperationSettings.GetMaxParallel(operationState, operationEnum);
+                    int maxConcurrency = RamphastosWebConfig.OperationSettings.GetMaxParallel(operationState, operationEnum);
                     // The limit is read once, when the semaphore is created, so later settings
                     // changes do not affect semaphores that already exist.
                     operationSemaphores[(int)operationState, (int)operationEnum] = new SemaphoreSlim(maxConcurrency, maxConcurrency);
@@ -85,7 +84,7 @@ namespace ObriLin.Web.Throttling
 
         public void CancelOperationIfPermitted()
         {
-            if (BelvanoWebConfig.OperationSettings.AllowExecutionCancellation)
+            if (RamphastosWebConfig.OperationSettings.AllowExecutionCancellation)
             {
                 lock (tokenSourceLock)
                 {

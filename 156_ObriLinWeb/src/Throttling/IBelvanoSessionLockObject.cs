@@ -2,7 +2,7 @@ using System.Threading;
 
 namespace ObriLin.Web.Throttling
 {
-    public interface IBelvanoSessionLockObject
+    public interface IRamphastosSessionLockObject
     {
         SemaphoreSlim GetSemaphoreSlim(OperationState operationState, OperationEnum operationEnum);
 

@@ -6,7 +6,6 @@ using ObriLin.Core;
 using ObriLin.Core.Logging;
 using ObriLin.Web.SessionExecution;
 using ObriLin.Web.Session;
-using ObriLin.Web.Session.SessionCache;
 
 namespace ObriLin.Web.Throttling
 {
@@ -16,7 +15,7 @@ namespace ObriLin.Web.Throttling
     /// </summary>
     public class OperationEncapsulation : IDisposable
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger<OperationEncapsulation>();
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger<OperationEncapsulation>();
 
         private readonly Operator op;
 
@@ -33,7 +32,7 @@ namespace ObriLin.Web.Throttling
         /// </summary>
         private string operationDetailsHint;
 
-        private IBelvanoSessionLockObject sessionLockObject;
+        private IRamphastosSessionLockObject sessionLockObject;
 
         private readonly string sessionId;
 
@@ -54,7 +53,7 @@ namespace ObriLin.Web.Throttling
             this.op = op;
             this.hub = hub;
             this.operationEnum = operationEnum;
-            this.sessionLockObject = SessionConnectionManager.GetLockObject(sessionId, true);
+            this.sessionLockObject = SessionCache.SessionConnectionManager.GetLockObject(sessionId, true);
             this.sessionId = sessionId;
             this.operationDetailsHint = operationDetailsHint;
 
@@ -64,7 +63,7 @@ namespace ObriLin.Web.Throttling
         /// <summary>
         /// Constructor, establishes locking between operations of the same SessionId.
         /// </summary>
-        internal OperationEncapsulation(ISessionExecutionContext hub, Operator op, OperationEnum operationEnum, string sessionId, string operationDetailsHint, IBelvanoSessionLockObject sessionLockObject)
+        internal OperationEncapsulation(ISessionExecutionContext hub, Operator op, OperationEnum operationEnum, string sessionId, string operationDetailsHint, IRamphastosSessionLockObject sessionLockObject)
         {
             this.op = op;
             this.hub = hub;
@@ -78,7 +77,7 @@ namespace ObriLin.Web.Throttling
 
         /// <summary>
         /// In general this method must be called as close as possible to the top level invocation of usually public methods
-        /// that are accessed to perform any action on the current BelvanoHub.
+        /// that are accessed to perform any action on the current RamphastosHub.
         /// 
         /// ThrottleIfRequiredAsync set up SessionLocks to avoid executing more than one action on the
         /// same session. The method returns true, if the action may be executed. It returns false, if the current state of the server
@@ -103,7 +102,7 @@ namespace ObriLin.Web.Throttling
                 // a limit of 10, the tenth concurrent request ends the session.
                 sessionLockObject.IncreaseWaitCount();
 
-                if (sessionLockObject.WaitCount >= BelvanoWebConfig.OperationSettings.GetMaxWait(op.CurrentState, operationEnum))
+                if (sessionLockObject.WaitCount >= RamphastosWebConfig.OperationSettings.GetMaxWait(op.CurrentState, operationEnum))
                 {
                     // Ending the session does not return early. The request still goes on to wait
                     // for the semaphore below.
@@ -122,7 +121,7 @@ namespace ObriLin.Web.Throttling
                     // The wait is bounded by TimeToStartLimit (1000 ms by default) and by the
                     // session token, so a superseding operation or a cancellation ends the wait
                     // early.
-                    bool result = await semaphoreSlim.WaitAsync(BelvanoWebConfig.OperationSettings.TimeToStartLimit, sessionLockObject.CancellationToken).ConfigureAwait(false);
+                    bool result = await semaphoreSlim.WaitAsync(RamphastosWebConfig.OperationSettings.TimeToStartLimit, sessionLockObject.CancellationToken).ConfigureAwait(false);
 
                     receivedSemaphoreLock = result;
                 }

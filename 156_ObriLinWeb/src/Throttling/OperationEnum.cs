@@ -9,6 +9,7 @@ namespace ObriLin.Web.Throttling
         UpdateRoutingUrlFromClient,
         RequestResync,
         ReturnHtmlDomSnapShot,
-        UpdateHasFocus
+        UpdateHasFocus,
+        Default
     }
 }

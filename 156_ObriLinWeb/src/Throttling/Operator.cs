@@ -16,7 +16,7 @@ namespace ObriLin.Web.Throttling
     /// </summary>
     public class Operator
     {
-        private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(Operator));
+        private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(Operator));
 
         /// <summary>
         /// Static, so one timer serves every Operator, and it is created at most once under
@@ -73,7 +73,7 @@ namespace ObriLin.Web.Throttling
                 // The flag is set without a lock, so two concurrent first calls may both assign
                 // the initial state, which gives the same value either way.
                 stateInitialized = true;
-                currentState = BelvanoWebConfig.InitialOperationState;
+                currentState = RamphastosWebConfig.InitialOperationState;
             }
         }
 
@@ -90,7 +90,7 @@ namespace ObriLin.Web.Throttling
         /// Returns an instance of the class OperationEncapsulation. It is recommended that usage of the OperationEncapsulation is wrapped
         /// in a using-block.
         /// </summary>
-        public OperationEncapsulation GetEncapsulation(OperationEnum operationEnum, IBelvanoSessionLockObject sessionLockObject, Claim sessionClaim, string operationDetailsHint = null)
+        public OperationEncapsulation GetEncapsulation(OperationEnum operationEnum, IRamphastosSessionLockObject sessionLockObject, Claim sessionClaim, string operationDetailsHint = null)
         {
             // The session id comes from the claim value, and the given lock object is used instead
             // of being looked up.
@@ -101,12 +101,12 @@ namespace ObriLin.Web.Throttling
         {
             lock (SessionCheckLock)
             {
-                if (timer == null && BelvanoWebConfig.SessionThreadCheckTimeoutSeconds > 0)
+                if (timer == null && RamphastosWebConfig.SessionThreadCheckTimeoutSeconds > 0)
                 {
                     // The same setting is used for both the due time and the period, converted
                     // from seconds to milliseconds. For example, 30 seconds gives a 30000 ms
                     // interval.
-                    timer = new(CheckForOrphanSessionThreads, null, BelvanoWebConfig.SessionThreadCheckTimeoutSeconds * 1000, BelvanoWebConfig.SessionThreadCheckTimeoutSeconds * 1000);
+                    timer = new(CheckForOrphanSessionThreads, null, RamphastosWebConfig.SessionThreadCheckTimeoutSeconds * 1000, RamphastosWebConfig.SessionThreadCheckTimeoutSeconds * 1000);
                 }
             }
         }
@@ -131,7 +131,7 @@ namespace ObriLin.Web.Throttling
                     // A session is inspected only once it has been registered for longer than the
                     // timeout. It is removed only when no leftover threads or executions are
                     // found, so it is checked again on the next tick.
-                    if ((DateTime.Now - item.Value).TotalSeconds > BelvanoWebConfig.SessionThreadCheckTimeoutSeconds)
+                    if ((DateTime.Now - item.Value).TotalSeconds > RamphastosWebConfig.SessionThreadCheckTimeoutSeconds)
                     {
                         if (CheckForOrphanSessionThreadsBySessionId(item.Key))
                         {
@@ -154,7 +154,7 @@ namespace ObriLin.Web.Throttling
             // Invasive inspection lists the threads with their stack traces. Otherwise only the
             // number of live execution contexts is counted, which can include ones that are not
             // yet garbage collected.
-            if (BelvanoConfig.AllowInvasiveThreadInspections)
+            if (RamphastosConfig.AllowInvasiveThreadInspections)
             {
                 IList<Tuple<Thread, string>> threads = SessionThreadInspection.GetSessionThreads(sessionId, true);
 
@@ -186,7 +186,7 @@ namespace ObriLin.Web.Throttling
 
                 if (numExecutionsFound > 0)
                 {
-                    Logger.Warn($"For session '{sessionId}' not all operations may have terminated (or GC did not execute yet). Found: {numExecutionsFound} instances of {nameof(BelvanoExecutionContext)}");
+                    Logger.Warn($"For session '{sessionId}' not all operations may have terminated (or GC did not execute yet). Found: {numExecutionsFound} instances of {nameof(RamphastosExecutionContext)}");
                     return false;
                 }
             }
@@ -196,7 +196,7 @@ namespace ObriLin.Web.Throttling
 
         public void MonitorForOrphanSessionThreadsIfRequired(string sessionId)
         {
-            if (BelvanoWebConfig.SessionThreadCheckTimeoutSeconds <= 0)
+            if (RamphastosWebConfig.SessionThreadCheckTimeoutSeconds <= 0)
                 return;
 
             EnsureTimersRunning();

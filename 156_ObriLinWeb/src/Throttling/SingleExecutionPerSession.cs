@@ -2,30 +2,29 @@ using System;
 using System.Security.Claims;
 using System.Threading;
 using System.Threading.Tasks;
-using ObriLin.Web.Session.SessionCache;
 using ObriLin.Web.Session;
 
 namespace ObriLin.Web.Throttling
 {
     /// <summary>
-    /// This implementation allows only one concurrent-command per BelvanoHub. OperationState does not care about SessionState, but 
-    /// simply reports BelvanoHub-command height. The aspect to ensure sequential handling of client commands, even if the client
+    /// This implementation allows only one concurrent-command per RamphastosHub. OperationState does not care about SessionState, but 
+    /// simply reports RamphastosHub-command height. The aspect to ensure sequential handling of client commands, even if the client
     /// is very fast, needs to be considered.
     /// </summary>
     public class SingleExecutionPerSession : IDisposable
     {
         private bool receivedSemaphoreLock;
 
-        private IBelvanoSessionLockObject sessionLockObject;
+        private IRamphastosSessionLockObject sessionLockObject;
 
-        public SingleExecutionPerSession(IBelvanoSessionLockObject sessionLockObject)
+        public SingleExecutionPerSession(IRamphastosSessionLockObject sessionLockObject)
         {
             this.sessionLockObject = sessionLockObject;
         }
 
         public SingleExecutionPerSession(string sessionId)
         {
-            sessionLockObject = SessionConnectionManager.GetLockObject(sessionId, true);
+            sessionLockObject = SessionCache.SessionConnectionManager.GetLockObject(sessionId, true);
         }
 
         public async Task<bool> CanExecute()
@@ -35,7 +34,7 @@ namespace ObriLin.Web.Throttling
                 // Waits for up to SingleSessionExecutionSemaphoreLimit. Both a timeout and a
                 // cancellation return false, and only a successful wait sets the flag that Dispose
                 // releases.
-                receivedSemaphoreLock = await sessionLockObject.SingleExecutionSemaphoreSlim.WaitAsync(BelvanoWebConfig.SingleSessionExecutionSemaphoreLimit, sessionLockObject.CancellationToken);
+                receivedSemaphoreLock = await sessionLockObject.SingleExecutionSemaphoreSlim.WaitAsync(RamphastosWebConfig.SingleSessionExecutionSemaphoreLimit, sessionLockObject.CancellationToken);
             }
             catch (OperationCanceledException)
             {

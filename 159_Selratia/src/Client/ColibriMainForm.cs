@@ -294,7 +294,7 @@ namespace Selratia.Client
       var sessionTypeProvider = ServiceLocator.ObjectFactory?.Create<ISessionTypeProvider>();
       // Registration is hidden only when a license exists, the deployment is ClickOnce, and the
       // license path matches the application path; any other case keeps the item visible.
-      if (licenseManager != null && licenseManager.TryGetLicense(out var deviceLicense) && deploymentTypeProvider is { IsClickOnce: true } && ServiceLocator.ObjectFactory.Create<IColibriDeviceLicensePathChecker>().AreClickOnceApplicationAndLicensePathsTheSame(deviceLicense, versionProvider, deploymentTypeProvider, sessionTypeProvider))
+      if (licenseManager != null && licenseManager.TryGetLicense(out var deviceLicense) && deploymentTypeProvider is { IsClickOnce: true } && ServiceLocator.ObjectFactory.Create<ISelratiaDeviceLicensePathChecker>().AreClickOnceApplicationAndLicensePathsTheSame(deviceLicense, versionProvider, deploymentTypeProvider, sessionTypeProvider))
       {
         menuItemRegistration.Enabled = false;
         menuItemRegistration.Visibility = BarItemVisibility.Never;

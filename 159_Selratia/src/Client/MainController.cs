@@ -1748,7 +1748,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     {
         // Without a licence the stored IsLicenseTimeBased and RemainingTestPeriodPercent keep
         // their previous values; their getters unbox from State and throw if they were never set.
-        if(ObjectFactory.Create<ILicenseManager>().TryGetLicense(out IColibriDeviceLicense license))
+        if(ObjectFactory.Create<ILicenseManager>().TryGetLicense(out ISelratiaDeviceLicense license))
         {
             IsLicenseTimeBased = license.IsTimeBased;
             RemainingTestPeriodPercent = license.RemainingTestPeriodPercent;
@@ -1760,7 +1760,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     /// Shows the expiry warning only for time-based licences in the non-classic user interface, and
     /// only within the last 30 days.
     /// </summary>
-    private static void CheckLicenseRemainingDaysAndDisplayWarningIfNeeded(IColibriDeviceLicense license)
+    private static void CheckLicenseRemainingDaysAndDisplayWarningIfNeeded(ISelratiaDeviceLicense license)
     {
         ArgumentNullException.ThrowIfNull(license);
 
@@ -1809,7 +1809,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     /// Public so other code can force the warning; the user's stored confirmation can still
     /// suppress it.
     /// </summary>
-    public static void DisplayLicenseExpirationWarningMessage(IColibriDeviceLicense license)
+    public static void DisplayLicenseExpirationWarningMessage(ISelratiaDeviceLicense license)
     {
         var licenseExpiration = license.ExpirationDate;
         // The warning is skipped only when the user has switched confirmations off and the expiry

@@ -76,7 +76,7 @@ namespace Selratia.Database
 
 			// Get all possible Colibri permissions and merge
 			bool gotColibriLicense = ObjectFactory.Create<ILicenseManager>()
-				.TryGetLicense(out IColibriDeviceLicense license);
+				.TryGetLicense(out ISelratiaDeviceLicense license);
 			if (gotColibriLicense)
 			{
 				ISet<string> licensePermission =

@@ -59,7 +59,7 @@ namespace Selratia.PlatformServices.Startup.Middlewares
                 // A missing platform ID becomes an empty string so logging never receives null.
                 string platform=platformProvider.GetPlatformId()??"";
                 logger.LogTrace("Platform: {platform}.",platform);
-                var sessionId=context.Request.Headers.GetColibriSessionId();
+                var sessionId=context.Request.Headers.GetSelratiaSessionId();
                 if(string.IsNullOrWhiteSpace(sessionId))
                 {
                     logger.LogTrace("No session ID.");

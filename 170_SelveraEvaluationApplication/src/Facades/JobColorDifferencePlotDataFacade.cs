@@ -185,8 +185,8 @@ public class JobColorDifferencePlotDataFacade(
     private static int ComponentRank(SpecularComponentEnum? component) => component switch
     {
         null => 0,
-        SpecularComponentEnum.SpecularExcluded => 1,
-        SpecularComponentEnum.SpecularIncluded => 2,
+        SpecularComponentEnum.Sce => 1,
+        SpecularComponentEnum.Sci => 2,
         _ => 3
     };
 

@@ -513,8 +513,8 @@ public class JobPreviewGridDataFacade
         var label = ((IlluminantObserver)row.IllObsv).DisplayName;
         return row.Component switch
         {
-            SpecularComponentEnum.Included => label + " (" + SpecularIncluded + ")",
-            SpecularComponentEnum.Excluded => label + " (" + SpecularExcluded + ")",
+            SpecularComponentEnum.Sci => label + " (" + SpecularIncluded + ")",
+            SpecularComponentEnum.Sce => label + " (" + SpecularExcluded + ")",
             _ => label
         };
     }
@@ -565,8 +565,8 @@ public class JobPreviewGridDataFacade
         {
             return GetDisplaySpectrum(row).SpecularComponent switch
             {
-                SpecularComponentEnum.Included => SpecularIncluded,
-                SpecularComponentEnum.Excluded => SpecularExcluded,
+                SpecularComponentEnum.Sci => SpecularIncluded,
+                SpecularComponentEnum.Sce => SpecularExcluded,
                 _ => NaValue
             };
         }

@@ -67,7 +67,7 @@ public static class MeasurementDtoBuilder
             var spectrum = overWhite[0];
             // The effective specular component is used here, while IsSciScePair reads the raw
             // SpecularComponent, so the two checks can classify the same spectrum differently.
-            if (spectrum.GetEffectiveSpecularComponent() == SpecularComponentEnum.SCE)
+            if (spectrum.GetEffectiveSpecularComponent() == SpecularComponentEnum.Sce)
                 return SpectrumEvaluationKind.Sce;
         }
 
@@ -98,8 +98,8 @@ public static class MeasurementDtoBuilder
     public static SpectrumEvaluationKind GetEvaluationKind(SpecularComponentEnum? component, IReadOnlyList<Spectrum>? overWhite, IReadOnlyList<Spectrum>? otherOverWhite)
         => component switch
         {
-            SpecularComponentEnum.SCI => SpectrumEvaluationKind.Sci,
-            SpecularComponentEnum.SCE => SpectrumEvaluationKind.Sce,
+            SpecularComponentEnum.Sci => SpectrumEvaluationKind.Sci,
+            SpecularComponentEnum.Sce => SpectrumEvaluationKind.Sce,
             _ => GetEvaluationKind(overWhite, otherOverWhite)
         };
 
@@ -115,7 +115,7 @@ public static class MeasurementDtoBuilder
             return new SpecularComponentEnum?[] { null };
         }
 
-        return new SpecularComponentEnum?[] { SpecularComponentEnum.SCI, SpecularComponentEnum.SCE };
+        return new SpecularComponentEnum?[] { SpecularComponentEnum.Sci, SpecularComponentEnum.Sce };
     }
 
     /// <summary>
@@ -123,8 +123,8 @@ public static class MeasurementDtoBuilder
     /// </summary>
     private static bool IsSciScePair(IReadOnlyList<Spectrum> overWhite)
         => overWhite.Count == 2
-            && overWhite.Any(s => s.SpecularComponent == SpecularComponentEnum.SCI)
-            && overWhite.Any(s => s.SpecularComponent == SpecularComponentEnum.SCE);
+            && overWhite.Any(s => s.SpecularComponent == SpecularComponentEnum.Sci)
+            && overWhite.Any(s => s.SpecularComponent == SpecularComponentEnum.Sce);
 
     /// <summary>
     /// Validates the spectrum set and throws an <see cref="InvalidMeasurementSpectraException"/>
@@ -191,8 +191,8 @@ public static class MeasurementDtoBuilder
     /// </summary>
     private static void ValidateSciSce(IReadOnlyList<Spectrum> spectra, string spectrumLabel)
     {
-        var sci = spectra.Where(s => s.SpecularComponent == SpecularComponentEnum.SCI).ToList();
-        var sce = spectra.Where(s => s.SpecularComponent == SpecularComponentEnum.SCE).ToList();
+        var sci = spectra.Where(s => s.SpecularComponent == SpecularComponentEnum.Sci).ToList();
+        var sce = spectra.Where(s => s.SpecularComponent == SpecularComponentEnum.Sce).ToList();
 
         // A second SCI replacing the SCE makes the counts 2 and 0, which fails here before the
         // geometry checks run.
@@ -220,7 +220,7 @@ public static class MeasurementDtoBuilder
         // Validate has already run ValidateSciSce on any two-spectrum set passed here, so exactly
         // one element is SCI; if index 0 is not SCI it must be index 1. Calling this on an
         // unvalidated set would silently pick the wrong order.
-        var sciIndex = spectra[0].SpecularComponent == SpecularComponentEnum.SCI ? 0 : 1;
+        var sciIndex = spectra[0].SpecularComponent == SpecularComponentEnum.Sci ? 0 : 1;
         return (dtos[sciIndex], dtos[1 - sciIndex]);
     }
 

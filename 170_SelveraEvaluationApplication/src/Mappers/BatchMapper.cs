@@ -139,15 +139,15 @@ public static class BatchMapper
             measurementName: measurementName,
             spectrum:
             [
-                new Spectrum(spectrumSci, GeometryTypeEnum.SpecularIncluded, measuringMode, aperture, SpecularComponentEnum.SpecularIncluded),
+                new Spectrum(spectrumSci, GeometryTypeEnum.SpecularIncluded, measuringMode, aperture, SpecularComponentEnum.Sci),
                 new Spectrum(spectrumSce, GeometryTypeEnum.SpecularExcluded, measuringMode, aperture,
-                    SpecularComponentEnum.SpecularExcluded)
+                    SpecularComponentEnum.Sce)
             ],
             spectrumAlt: [],
             colorCoordinates:
             [
-                ..ToColorCoordinates(coordinatesSci, SpecularComponentEnum.SpecularIncluded),
-                ..ToColorCoordinates(coordinatesSce, SpecularComponentEnum.SpecularExcluded)
+                ..ToColorCoordinates(coordinatesSci, SpecularComponentEnum.Sci),
+                ..ToColorCoordinates(coordinatesSce, SpecularComponentEnum.Sce)
             ],
             colorCoordinatesAlt: [],
             passFailStatus: PassFailStatusEnum.Unknown,

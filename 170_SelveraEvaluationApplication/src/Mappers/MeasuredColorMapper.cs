@@ -97,8 +97,8 @@ public static class MeasuredColorMapper
         MeasurementConditionsDto jobConditions)
         => BuildResponse(
             [
-                ToComponent(SpecularComponentEnum.Specular__Included, coordinatesSci, spectrumSci),
-                ToComponent(SpecularComponentEnum.Specular__Excluded, coordinatesSce, spectrumSce)
+                ToComponent(SpecularComponentEnum.Sci, coordinatesSci, spectrumSci),
+                ToComponent(SpecularComponentEnum.Sce, coordinatesSce, spectrumSce)
             ],
             factsCondition, gloss60, surfaceTemperature, ambientTemperature, toleranceLimits, jobConditions);
 

@@ -29,15 +29,15 @@ public static class SpectrumConditionMapper
     /// </summary>
     public static SpecularComponentEnum? ToSpecularComponent(CommonGeometryEnum? geometry) => geometry switch
     {
-        CommonGeometryEnum.D8Sci => SpecularComponentEnum.Included,
-        CommonGeometryEnum.D8Sce => SpecularComponentEnum.Excluded,
+        CommonGeometryEnum.D8Sci => SpecularComponentEnum.Sci,
+        CommonGeometryEnum.D8Sce => SpecularComponentEnum.Sce,
         _ => null
     };
 
     public static SpecularComponentEnum? ToSpecularComponent(TorvadexGeometryTypeEnum geometry) => geometry switch
     {
-        TorvadexGeometryTypeEnum.D8Sci => SpecularComponentEnum.Included,
-        TorvadexGeometryTypeEnum.D8Sce => SpecularComponentEnum.Excluded,
+        TorvadexGeometryTypeEnum.D8Sci => SpecularComponentEnum.Sci,
+        TorvadexGeometryTypeEnum.D8Sce => SpecularComponentEnum.Sce,
         _ => null
     };
 

@@ -173,16 +173,16 @@ public static class TargetColorMapper
         // component.
         var spectra = new[]
         {
-            new Spectrum(spectrumSci, GeometryTypeEnum.DE_di_8, measuringMode, factsCondition.Aperture, SpecularComponentEnum.SCI),
-            new Spectrum(spectrumSce, GeometryTypeEnum.DE_8_de, measuringMode, factsCondition.Aperture, SpecularComponentEnum.SCE),
+            new Spectrum(spectrumSci, GeometryTypeEnum.DE_di_8, measuringMode, factsCondition.Aperture, SpecularComponentEnum.Sci),
+            new Spectrum(spectrumSce, GeometryTypeEnum.DE_8_de, measuringMode, factsCondition.Aperture, SpecularComponentEnum.Sce),
         }.AsReadOnly();
         // SCI/SCE measurements have no over-black part, so both over-black collections stay empty.
         var spectraOverBlack = Array.Empty<Spectrum>();
 
         // Coordinates are tagged with their specular component so they stay distinguishable once
         // merged into one list.
-        var sciConvertedCoords = ToColorCoordinates(coordinatesSci, SpecularComponentEnum.SCI);
-        var sceConvertedCoords = ToColorCoordinates(coordinatesSce, SpecularComponentEnum.SCE);
+        var sciConvertedCoords = ToColorCoordinates(coordinatesSci, SpecularComponentEnum.Sci);
+        var sceConvertedCoords = ToColorCoordinates(coordinatesSce, SpecularComponentEnum.Sce);
 
         // The merged list holds all SCI coordinates followed by all SCE coordinates; for example,
         // 3 SCI and 3 SCE entries give 6 entries with SCE starting at index 3.

@@ -126,7 +126,7 @@ public class HealthService
 
     private static MonitoringStatus GetAssemblyVersion(string requestUri)
     {
-        var versionWithPreleaseLabel = Assembly.Load(Application).GetVersionWithPreleaseLabel();
+        var versionWithPreleaseLabel = typeof(HealthService).Assembly.GetVersionWithPreleaseLabel();
         if (!string.IsNullOrEmpty(versionWithPreleaseLabel))
         {
             return CreateMonitoringStatus(PAFrontendVersionMetric, requestUri, versionWithPreleaseLabel);

@@ -16,5 +16,7 @@ namespace Selratia.ImportExportTools.Abstractions.Dtos
         /// </summary>
         public ImportExportPrintInfo PrintInfo { get; set; } = PrintInfo;
 
+        public override ImportExportAbstractSample CloneBase() => this with { };
+
     }
 }

@@ -1,5 +1,4 @@
 using Selratia.ImportExportTools.Abstractions.Xml;
-using Selratia.ImportExportTools.Abstractions.Xml.Conventions;
 using System.Xml.Serialization;
 
 namespace Selratia.ImportExportTools.Abstractions.Dtos

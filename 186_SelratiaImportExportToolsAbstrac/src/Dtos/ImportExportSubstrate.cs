@@ -1,5 +1,4 @@
 using Selratia.ImportExportTools.Abstractions.Xml;
-using Selratia.ImportExportTools.Abstractions.Xml.Conventions;
 using System.Xml.Serialization;
 
 
@@ -16,5 +15,8 @@ namespace Selratia.ImportExportTools.Abstractions.Dtos
         IReadOnlyCollection<ImportExportMeasurement> Measurements,
         [property:XmlLocalization(Name = "SampleType")]
         ImportExportSampleTechnology? SampleTechnology)
-        : ImportExportAbstractSample(Properties, Measurements);
+        : ImportExportAbstractSample(Properties, Measurements)
+    {
+        public override ImportExportAbstractSample CloneBase() => this with { };
+    }
 }

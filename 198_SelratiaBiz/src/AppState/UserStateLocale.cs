@@ -26,7 +26,7 @@ public class UserStateLocale : UserStateBase
         IApplication application,
         ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserDbConnection userDbConnection,
-        ISelratiaPlatformProvider selratiaPlatformProvider,
+        IColibriPlatformProvider selratiaPlatformProvider,
         UserStateKeeper userStateKeeper
     ) : base(logger, localServiceSettingsReadService, webApiDbAccessSettingsReadService, objectFactory, configurationManager, aadb2CConfiguration, selratiaClaimsPrincipalProvider, userDbConnection, userStateKeeper)
     {
@@ -37,7 +37,7 @@ public class UserStateLocale : UserStateBase
 
     private readonly ISelratiaJwtService selratiaJwtService;
     private readonly IApplication application;
-    private readonly ISelratiaPlatformProvider selratiaPlatformProvider;
+    private readonly IColibriPlatformProvider selratiaPlatformProvider;
 
     protected override SettingsServerSettingsDto? GetLocalSettings()
     {

@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.CanAggregate;
 using CanComponent = Selratia.ColorHub.Domain.CanAggregate.CanComponent;
 
@@ -10,7 +10,7 @@ public static class CanMapper
     /// Max is passed twice, so both of the constructor's corresponding parameters receive the same
     /// value; the unit is converted through UnitEnumMapper.
     /// </summary>
-    public static Can Map(FromSelratiaCanDto dto)
+    public static Can Map(FromColibriCanDto dto)
     {
         return new Can(
             dto.SourceId,
@@ -27,7 +27,7 @@ public static class CanMapper
     /// <summary>
     /// Links components by source id, not database id.
     /// </summary>
-    private static CanComponent Map(FromSelratiaCanComponentDto dto)
+    private static CanComponent Map(FromColibriCanComponentDto dto)
     {
         return new CanComponent(dto.BinderSourceId, dto.IngredientSourceId, dto.PercentageOfPrefilled);
     }

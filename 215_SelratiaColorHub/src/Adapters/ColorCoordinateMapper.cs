@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.Compute.Abstractions.Enums;
 
@@ -11,7 +11,7 @@ namespace Selratia.ColorHub.Adapters;
 /// </summary>
 public static class ColorCoordinateMapper
 {
-    public static ColorCoordinate Map(FromSelratiaColorCoordinateDto dto)
+    public static ColorCoordinate Map(FromColibriColorCoordinateDto dto)
     {
         // The illuminant/observer enum is converted to the hub domain enum; the five numeric
         // values pass through unchanged.

@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Common;
@@ -13,7 +13,7 @@ namespace Selratia.ColorHub.Adapters;
 /// </summary>
 public static class ColorMapper
 {
-    public static Color Map(FromSelratiaColorDto dto)
+    public static Color Map(FromColibriColorDto dto)
     {
         var color = new Color(
             dto.SourceOid,

@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.IngredientAggregate;
 using Selratia.Framework.Architecture;
@@ -17,11 +17,11 @@ public static class IngredientMapper
     #region Public methods
 
     /// <summary>
-    /// Maps a <see cref="FromSelratiaIngredientDto"/> object to an <see cref="Ingredient"/> domain object.
+    /// Maps a <see cref="FromColibriIngredientDto"/> object to an <see cref="Ingredient"/> domain object.
     /// </summary>
     /// <param name="dto">The Data Transfer Object (DTO) containing the ingredient information to be mapped. Cannot be null.</param>
     /// <returns>An <see cref="Ingredient"/> instance populated with data from the specified DTO.</returns>
-    public static Ingredient Map(FromSelratiaIngredientDto dto) =>
+    public static Ingredient Map(FromColibriIngredientDto dto) =>
       new Ingredient(dto.SourceOid,
                      dto.Name,
                      dto.Sku,

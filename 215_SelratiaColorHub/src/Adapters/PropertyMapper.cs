@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 
 namespace Selratia.ColorHub.Adapters;
@@ -22,7 +22,7 @@ public static class PropertyMapper
         return new PosRecipePropertyDto(recipeProperty.PropertyTypeId, recipeProperty.Value);
     }
 
-    public static RecipeProperty Map(FromSelratiaRecipePropertyDto dto)
+    public static RecipeProperty Map(FromColibriRecipePropertyDto dto)
     {
         return new RecipeProperty(dto.PropertyTypeId, dto.Value);
     }

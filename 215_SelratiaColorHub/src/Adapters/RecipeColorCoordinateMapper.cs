@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 
 namespace Selratia.ColorHub.Adapters;
@@ -9,7 +9,7 @@ namespace Selratia.ColorHub.Adapters;
 /// </summary>
 public static class RecipeColorCoordinateMapper
 {
-    public static RecipeColorCoordinate Map(FromSelratiaColorCoordinateDto dto)
+    public static RecipeColorCoordinate Map(FromColibriColorCoordinateDto dto)
     {
         return new RecipeColorCoordinate(
             cieL: dto.CieL,

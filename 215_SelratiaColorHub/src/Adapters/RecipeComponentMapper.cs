@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 using Selratia.ColorHub.Tuples;
 using Selratia.Framework.Architecture;
@@ -50,7 +50,7 @@ public static class RecipeComponentMapper
     /// Resolves the imported ingredient source OID to the hub ingredient id; failure depends on
     /// IngredientMap.Get.
     /// </summary>
-    public static RecipeComponent Map(FromSelratiaRecipeComponentDto recipeComponent, IngredientMap ingredientMap)
+    public static RecipeComponent Map(FromColibriRecipeComponentDto recipeComponent, IngredientMap ingredientMap)
     {
         var ingredientId = ingredientMap.Get(recipeComponent.IngredientSourceOid).Id;
 

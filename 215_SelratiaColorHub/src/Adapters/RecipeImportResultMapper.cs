@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 using Selratia.ColorHub.DomainEx;
 using Selratia.ColorHub.Domain.IngredientAggregate;
@@ -12,7 +12,7 @@ namespace Selratia.ColorHub.Adapters;
 /// </summary>
 public static class RecipeImportResultMapper
 {
-  public static RecipeImportResult MapDtoToRecipeImportResult(FromSelratiaRecipeImportResultDto dto, Dictionary<Guid, IList<Ingredient>> recipeSourceIdToIngredientsDict)
+  public static RecipeImportResult MapDtoToRecipeImportResult(FromColibriRecipeImportResultDto dto, Dictionary<Guid, IList<Ingredient>> recipeSourceIdToIngredientsDict)
   {
     // Ingredients may repeat across recipes; DistinctBy keeps the first per source id so
     // ToDictionary does not throw on duplicates.
@@ -33,7 +33,7 @@ public static class RecipeImportResultMapper
     List<string> errors = new();
     List<PoolRecipeDetailsWithTargetCoordinates> poolRecipeDetailsWithTargetCoordsList = new();
 
-    foreach (FromSelratiaRecipeDto recipe in dto.Recipes)
+    foreach (FromColibriRecipeDto recipe in dto.Recipes)
     {
       // A recipe with no ingredient list is skipped with an error and the rest of the batch
       // continues.
@@ -48,7 +48,7 @@ public static class RecipeImportResultMapper
 
       // One unresolved component puts the whole recipe on hold; the break stops at the first, so
       // only one such error is recorded per recipe.
-      foreach (FromSelratiaRecipeComponentDto comp in recipe.Components)
+      foreach (FromColibriRecipeComponentDto comp in recipe.Components)
       {
         if (ingSourceIdToIngIdDict.TryGetValue(comp.IngredientSourceOid, out Guid ingId))
         {

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Dtos.FromPosDtos;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.FormulaAggregate;
@@ -83,7 +83,7 @@ namespace Selratia.ColorHub.Adapters
             return result;
         }
 
-        public static List<PoolRecipe> Map(IEnumerable<FromSelratiaRecipeDto> fromSelratiaRecipes, IngredientMap ingredientMap)
+        public static List<PoolRecipe> Map(IEnumerable<FromColibriRecipeDto> fromSelratiaRecipes, IngredientMap ingredientMap)
         {
             return fromSelratiaRecipes.Select(r => Map(r, ingredientMap)).ToList();
         }
@@ -106,7 +106,7 @@ namespace Selratia.ColorHub.Adapters
         /// Any failure while building the pool recipe, including an unknown enum value or
         /// ingredient, is rethrown as RecipeCreationException carrying the source name and SKU.
         /// </summary>
-        public static PoolRecipe Map(FromSelratiaRecipeDto fromSelratiaRecipe, IngredientMap ingredientMap)
+        public static PoolRecipe Map(FromColibriRecipeDto fromSelratiaRecipe, IngredientMap ingredientMap)
         {
             try {
                 // A null DTO also lands in the catch below, where reading SourceName on null
@@ -146,7 +146,7 @@ namespace Selratia.ColorHub.Adapters
         /// Fills only the identity fields (source id, name, sequence); everything else keeps its
         /// default.
         /// </summary>
-        public static PoolRecipe MapToLightweight(FromSelratiaRecipeDto dto)
+        public static PoolRecipe MapToLightweight(FromColibriRecipeDto dto)
         {
             return new PoolRecipe
             {
@@ -160,7 +160,7 @@ namespace Selratia.ColorHub.Adapters
         /// and the component list is empty, so clients can't tell it apart from a real recipe by id
         /// alone.
         /// </summary>
-        public static PosRecipeDto MapToPreviewDto(FromSelratiaRecipeDto dto)
+        public static PosRecipeDto MapToPreviewDto(FromColibriRecipeDto dto)
         {
             return new PosRecipeDto
             {

@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.ColorAggregate;
 
 namespace Selratia.ColorHub.Adapters;
@@ -10,7 +10,7 @@ namespace Selratia.ColorHub.Adapters;
 /// </summary>
 public static class RgbMapper
 {
-    public static Rgb Map(FromSelratiaRgbDto dto)
+    public static Rgb Map(FromColibriRgbDto dto)
     {
         return new Rgb(dto.R, dto.G, dto.B);
     }

@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.ShadeAggregate;
 using Selratia.ColorHub.Dtos;
 using Selratia.Compute.Attributes.Abstractions.Enums;
@@ -13,7 +13,7 @@ public static class ShadeToleranceMapper
     /// Casts the incoming integer observer straight to the domain enum, so both sides must keep
     /// identical numeric values; an undefined number passes through unchecked.
     /// </summary>
-    public static ShadeTolerance Map(FromSelratiaToleranceDto dto)
+    public static ShadeTolerance Map(FromColibriToleranceDto dto)
     {
         return new ShadeTolerance(dto.ToleranceTypeOid, (Domain.ColorAggregate.IlluminantObserverEnum) dto.IlluminantObserverEnum, dto.LowerOuterTolerance,
             dto.LowerInnerTolerance, dto.UpperInnerTolerance, dto.UpperOuterTolerance);

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Dtos.DirectTrack;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.AssignmentAggregate;
 using Selratia.ColorHub.Domain.ProductAggregate;
 using Selratia.ColorHub.Domain.RecipeAggregate;
@@ -107,8 +107,8 @@ public class DirectTrackFacade
         logger.LogDebug("Deleted {Num} old recipes", deleteResult.DeletedRecipes.Count);
 
         // map recipe request to recipe push
-        List<FromSelratiaRecipeDto> recipesToPush =
-            request.Items.Select(i => i.Recipe).OfType<FromSelratiaRecipeDto>().ToList();
+        List<FromColibriRecipeDto> recipesToPush =
+            request.Items.Select(i => i.Recipe).OfType<FromColibriRecipeDto>().ToList();
 
         // push recipe
         var pushedRecipeResult = await recipeFacade.PushRecipes(recipesToPush);

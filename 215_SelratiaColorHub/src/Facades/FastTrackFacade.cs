@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos.FastTrack;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.ProductAggregate;
 using Selratia.ColorHub.Exceptions;
 using Selratia.ColorHub.Infrastructure.Repositories.Interfaces;

@@ -1,6 +1,6 @@
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Dtos.DirectTrack;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.Domain.AssignmentAggregate;
 using Selratia.ColorHub.Domain.RecipeAggregate;
@@ -135,7 +135,7 @@ public class PushRecipeOnlyFacade
     /// Returns only the failure messages, because a real push aborts on any of them and needs no
     /// per-recipe detail.
     /// </summary>
-    private async Task<List<string>> FindBlockingErrors(IList<FromSelratiaRecipeDto> recipes)
+    private async Task<List<string>> FindBlockingErrors(IList<FromColibriRecipeDto> recipes)
     {
         var failures = await recipeService.ValidateRecipesForPush(recipes);
         return failures.Select(failure => failure.Message).ToList();
@@ -144,7 +144,7 @@ public class PushRecipeOnlyFacade
     /// <summary>
     /// Works out, for every incoming recipe, whether it is a brand new one or the replacement of existing ones.
     /// </summary>
-    private async Task<RecipeMatchResult> ResolveMatches(IList<FromSelratiaRecipeDto> recipes)
+    private async Task<RecipeMatchResult> ResolveMatches(IList<FromColibriRecipeDto> recipes)
     {
         // Blank SKUs and empty SourceIds are left out of the lookups, and each repository query
         // runs only when there is at least one key.
@@ -165,7 +165,7 @@ public class PushRecipeOnlyFacade
     }
 
     private async Task<PushRecipeOnlyResponseDto> ApplyMatches(
-        IList<FromSelratiaRecipeDto> recipes, RecipeMatchResult matchResult, CancellationToken ct)
+        IList<FromColibriRecipeDto> recipes, RecipeMatchResult matchResult, CancellationToken ct)
     {
         // A set is used because two incoming recipes may match the same existing recipe. The set
         // keeps that id from being deleted twice.

@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.Domain;
 using Selratia.ColorHub.Domain.AssignmentAggregate;
@@ -74,7 +74,7 @@ public class RecipeFacade
     /// ones the dispatcher returned as forwarded.
     /// </summary>
     public async Task<PosRecipeCreationAndForwardResponseDto> PushAndForwardRecipes(
-        IList<FromSelratiaRecipeDto> dtos, CancellationToken ct = default)
+        IList<FromColibriRecipeDto> dtos, CancellationToken ct = default)
     {
         logger.LogDebug("Request to create and forward {Num} recipes", dtos.Count);
 
@@ -134,7 +134,7 @@ public class RecipeFacade
     /// forwarded.
     /// </summary>
     public async Task<PosRecipeCreationResponseDto> PushRecipes(
-        IList<FromSelratiaRecipeDto> dtos)
+        IList<FromColibriRecipeDto> dtos)
     {
         logger.LogDebug("Request to create {Num} recipes", dtos.Count);
 
@@ -161,15 +161,15 @@ public class RecipeFacade
     /// is the empty Guid; having either one is enough to pass.
     /// </summary>
     public async Task<PosRecipeCreationResponseDto> PushRecipesRejectingUnidentifiable(
-        IList<FromSelratiaRecipeDto> dtos)
+        IList<FromColibriRecipeDto> dtos)
     {
         // split off recipes that have neither sku nor source-oid
-        List<FromSelratiaRecipeDto> unidentifiable = [.. dtos.Where(dto =>
+        List<FromColibriRecipeDto> unidentifiable = [.. dtos.Where(dto =>
             string.IsNullOrWhiteSpace(dto.Sku) && dto.SourceId == Guid.Empty)
         ];
         // Except also removes duplicate entries from the identifiable list, so the same recipe
         // object submitted twice is processed once.
-        List<FromSelratiaRecipeDto> identifiable = [.. dtos.Except(unidentifiable)];
+        List<FromColibriRecipeDto> identifiable = [.. dtos.Except(unidentifiable)];
 
         // process identifiable recipes through the normal pipeline
         PosRecipeCreationResponseDto response = identifiable.Count > 0

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.Domain.CollectionAggregate;
 using Selratia.ColorHub.Domain.ColorAggregate;
@@ -42,7 +42,7 @@ public class ShadeFacade
 
 	#region Methods
 
-	public async Task<PosShadeCreationResponseDto> PushShadesToNewCollection(Collection collection, IList<FromSelratiaColorDto> colors, CancellationToken ct = default)
+	public async Task<PosShadeCreationResponseDto> PushShadesToNewCollection(Collection collection, IList<FromColibriColorDto> colors, CancellationToken ct = default)
 	{
 		 return await PushShadesInternal(colors, collection, ct);
 	}
@@ -52,7 +52,7 @@ public class ShadeFacade
 	/// </summary>
 	/// <param name="selratiaColors"> The colors to push. Id's are optional. Recommend pushing  GroupOid and OwnerOid.</param>
 	/// <param name="collectionId">The collection to push the shades into.</param>
-	public async Task<PosShadeCreationResponseDto> PushShades(IList<FromSelratiaColorDto> selratiaColors, Guid collectionId,
+	public async Task<PosShadeCreationResponseDto> PushShades(IList<FromColibriColorDto> selratiaColors, Guid collectionId,
 		CancellationToken ct = default)
 	{
 		var collection = await collectionService.GetCollectionById(collectionId);
@@ -65,7 +65,7 @@ public class ShadeFacade
 		return await PushShadesInternal(selratiaColors, collection, ct);
 	}
 	
-	private async Task<PosShadeCreationResponseDto> PushShadesInternal(IList<FromSelratiaColorDto> selratiaColors, Collection collection, CancellationToken ct = default)
+	private async Task<PosShadeCreationResponseDto> PushShadesInternal(IList<FromColibriColorDto> selratiaColors, Collection collection, CancellationToken ct = default)
 	{
 		// SourceOid is used both as a color Id and as a source Id in the two lookups below.
 		var colorIds = selratiaColors.Select(c => c.SourceOid).ToList();
@@ -148,7 +148,7 @@ public class ShadeFacade
 	}
 
 	public async Task<PosShadeCreationAndForwardResponseDto> PushAndForwardShades(Guid collectionId,
-		List<FromSelratiaColorDto> fromSelratiaColorDtos, CancellationToken ct = default)
+		List<FromColibriColorDto> fromSelratiaColorDtos, CancellationToken ct = default)
 	{
 		// Pushing, forwarding and the SKU update run in sequence; a forward failure leaves the
 		// pushed shades saved.

@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 
 namespace Selratia.ColorHub.Services;
 
@@ -12,7 +12,7 @@ public static class IngredientAvailability
     /// every component is known.
     /// </summary>
     public static IReadOnlyList<Guid> FindMissingSourceIds(
-        FromSelratiaRecipeDto recipe,
+        FromColibriRecipeDto recipe,
         ICollection<Guid> knownIngredientSourceIds)
     {
         return recipe.Components

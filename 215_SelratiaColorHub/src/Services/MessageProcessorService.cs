@@ -44,7 +44,7 @@ public class MessageProcessorService : IMessageProcessorService
                 // This must be set before the context is resolved, so that the context is built
                 // for that platform.
                 scope.ServiceProvider
-                    .GetRequiredService<ISelratiaPlatformProvider>()
+                    .GetRequiredService<IColibriPlatformProvider>()
                     .SetPlatformId(platformId);
 
                 // Start the transaction

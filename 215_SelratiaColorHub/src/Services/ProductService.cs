@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.PackageAggregate;
 using Selratia.ColorHub.Exceptions;
 using Selratia.ColorHub.Domain.ProductAggregate;
@@ -49,7 +49,7 @@ public class ProductService : IProductService
     /// Upsert keyed on the product template id: an unknown template creates a new product, a known
     /// one is updated in place.
     /// </summary>
-    public async Task PushProduct(FromSelratiaProductDto dto)
+    public async Task PushProduct(FromColibriProductDto dto)
     {
         if (!await this.repository.ExistsByTemplateId(dto.ProductTemplateOid))
         {
@@ -276,7 +276,7 @@ public class ProductService : IProductService
         return await this.repository.SearchByFilter(productSearchFilter);
     }
 
-    private async Task CreateProduct(FromSelratiaProductDto dto)
+    private async Task CreateProduct(FromColibriProductDto dto)
     {
         // The source oid is passed as both the first and second constructor arguments.
         var ingredients = dto.Ingredients.Select(i => new Ingredient(
@@ -306,7 +306,7 @@ public class ProductService : IProductService
         await this.repository.Save(product);
     }
 
-    private async Task UpdateProduct(FromSelratiaProductDto dto)
+    private async Task UpdateProduct(FromColibriProductDto dto)
     {
         var product = await this.repository.FindProductByTemplateId(dto.ProductTemplateOid);
         if (product == null)

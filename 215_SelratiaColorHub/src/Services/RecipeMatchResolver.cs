@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 
 namespace Selratia.ColorHub.Services;
@@ -9,7 +9,7 @@ namespace Selratia.ColorHub.Services;
 public sealed class RecipeMatch
 {
     public RecipeMatch(
-        FromSelratiaRecipeDto incoming,
+        FromColibriRecipeDto incoming,
         RecipeMatchKind kind,
         IReadOnlyList<Guid> existingRecipeIds)
     {
@@ -19,7 +19,7 @@ public sealed class RecipeMatch
     }
 
     /// <summary>The recipe from the incoming request.</summary>
-    public FromSelratiaRecipeDto Incoming { get; }
+    public FromColibriRecipeDto Incoming { get; }
 
     /// <summary>How the incoming recipe relates to the pool.</summary>
     public RecipeMatchKind Kind { get; }
@@ -85,7 +85,7 @@ public static class RecipeMatchResolver
     /// <param name="existingBySku">Active pool recipes that already carry a SKU.</param>
     /// <param name="existingBySourceId">Active pool recipes that carry a source id (any SKU state).</param>
     public static RecipeMatchResult Resolve(
-        IList<FromSelratiaRecipeDto> incoming,
+        IList<FromColibriRecipeDto> incoming,
         IList<PoolRecipe> existingBySku,
         IList<PoolRecipe> existingBySourceId)
     {

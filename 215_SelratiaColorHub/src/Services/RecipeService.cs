@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.Domain.AssignmentAggregate;
 using Selratia.ColorHub.Domain.ColorAggregate;
@@ -66,7 +66,7 @@ public class RecipeService : IRecipeService
     this.deltaECalculationServiceService = deltaECalculationServiceService;
   }
 
-  public async Task<CreateRecipesResult> CreateRecipes(IList<FromSelratiaRecipeDto> recipesToAddDtos, IngredientMap ingredientMap) {
+  public async Task<CreateRecipesResult> CreateRecipes(IList<FromColibriRecipeDto> recipesToAddDtos, IngredientMap ingredientMap) {
     List<string> errorMessages = new();
     List<PoolRecipe> recipesToAddFiltered = new();
     List<PoolRecipe> invalidRecipes = new();
@@ -75,7 +75,7 @@ public class RecipeService : IRecipeService
     // ToDictionary throws ArgumentException if two ingredients share a SourceId. That stops the
     // whole batch before any recipe is validated or saved.
     Dictionary<Guid, Ingredient> ingredientsBySourceOid = ingredientMap.GetIngredients().ToDictionary(ingredient => ingredient.SourceId, ingredient => ingredient);
-    foreach (FromSelratiaRecipeDto recipeToAddDto in recipesToAddDtos) {
+    foreach (FromColibriRecipeDto recipeToAddDto in recipesToAddDtos) {
       try {
         await ValidateRecipe(recipeToAddDto, ingredientsBySourceOid);
         PoolRecipe recipe = RecipeMapper.Map(recipeToAddDto, ingredientMap);
@@ -469,7 +469,7 @@ public class RecipeService : IRecipeService
     await recipeRepository.BulkUpdate(hasChanged);
   }
 
-  public async Task<IReadOnlyList<RecipeValidationFailure>> ValidateRecipesForPush(IList<FromSelratiaRecipeDto> dtos) {
+  public async Task<IReadOnlyList<RecipeValidationFailure>> ValidateRecipesForPush(IList<FromColibriRecipeDto> dtos) {
     HashSet<Guid> ingredientIds = new(dtos.SelectMany(dto => dto.Components.Select(c => c.IngredientSourceOid)));
     IList<Ingredient> ingredients = await ingredientRepository.GetEntitiesBySourceId(ingredientIds);
     Dictionary<Guid, Ingredient> ingredientsBySourceOid = new();
@@ -480,7 +480,7 @@ public class RecipeService : IRecipeService
     }
 
     List<RecipeValidationFailure> failures = new();
-    foreach (FromSelratiaRecipeDto dto in dtos) {
+    foreach (FromColibriRecipeDto dto in dtos) {
       try {
         await ValidateRecipe(dto, ingredientsBySourceOid);
       }
@@ -497,7 +497,7 @@ public class RecipeService : IRecipeService
   }
 
   private async Task ValidateRecipe(
-    FromSelratiaRecipeDto recipeDto
+    FromColibriRecipeDto recipeDto
   , IDictionary<Guid, Ingredient> ingredientBySourceOid
   ) {
     // Validate Ingredients

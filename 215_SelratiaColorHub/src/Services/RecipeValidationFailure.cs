@@ -1,16 +1,16 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 
 namespace Selratia.ColorHub.Services;
 
 public sealed class RecipeValidationFailure
 {
-    public RecipeValidationFailure(FromSelratiaRecipeDto recipe, string message)
+    public RecipeValidationFailure(FromColibriRecipeDto recipe, string message)
     {
         Recipe = recipe;
         Message = message;
     }
 
-    public FromSelratiaRecipeDto Recipe { get; }
+    public FromColibriRecipeDto Recipe { get; }
 
     public string Message { get; }
 }

@@ -1,5 +1,5 @@
 using System.Text;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Exceptions;
 using Selratia.ColorHub.Services.Interfaces;
 
@@ -11,7 +11,7 @@ namespace Selratia.ColorHub.Services;
 /// </summary>
 public class SelratiaColorValidatorService : ISelratiaColorValidatorService
 {
-    public void EnsureUniqueNames(IList<FromSelratiaColorDto> selratiaColors)
+    public void EnsureUniqueNames(IList<FromColibriColorDto> selratiaColors)
     {
         // Fast path: equal counts mean no name repeats, so the slower listing pass is skipped.
         var sourceNames = new HashSet<string>(selratiaColors.Select(i => i.SourceName));
@@ -30,7 +30,7 @@ public class SelratiaColorValidatorService : ISelratiaColorValidatorService
         throw new DuplicateShadeNamesInCollection(sb.ToString());
     }
 
-    public void EnsureUniqueSkus(IList<FromSelratiaColorDto> selratiaColors)
+    public void EnsureUniqueSkus(IList<FromColibriColorDto> selratiaColors)
     {
         // Blank or missing SKUs are allowed and may repeat; only filled-in SKUs must be unique.
         var nonNullSkus = selratiaColors.Where(i => !string.IsNullOrWhiteSpace(i.Sku)).ToList();

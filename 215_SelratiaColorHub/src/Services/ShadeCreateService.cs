@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Facades;
 using Selratia.ColorHub.Services.Interfaces;
 
@@ -22,7 +22,7 @@ public class ShadeCreateService : IShadeCreateService
 
     public async Task<PosShadeCreationResponseDto> CreateShades(
         Guid collectionId,
-        IList<FromSelratiaColorDto> colorDtos)
+        IList<FromColibriColorDto> colorDtos)
     {
         // Batch size and concurrency are left to IBatchingService; each batch is copied into a
         // list before being pushed.

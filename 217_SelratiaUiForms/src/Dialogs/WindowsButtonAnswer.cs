@@ -30,7 +30,7 @@ namespace Selratia.Ui.Forms.Dialogs
                 }
                 case System.Windows.Forms.DialogResult.OK:
                 {
-                    return ButtonAnswerEnum.OK;
+                    return ButtonAnswerEnum.Ok;
                 }
                 case System.Windows.Forms.DialogResult.Retry:
                 {

@@ -38,13 +38,13 @@ public abstract class EvaluatorColorStrengthBase : EvaluatorBase, IEvaluator
         // compared on one basis.
         var param = new ColorStrengthParametersDto(
             targetColorDepthLevel: evaluationSettings.TargetColorDepthLevel,
-            spectrumTargetOverWhite: targetMeasurement.GetOverWhiteSpectrum(evaluationSettings.EvaluationKind).Spectrum,
-            spectrumSampleOverWhite: sampleMeasurement.GetOverWhiteSpectrum(evaluationSettings.EvaluationKind).Spectrum,
-            spectrumWhitebaseTransparent: whitebaseMeasurement.GetOverWhiteSpectrum(evaluationSettings.EvaluationKind).Spectrum,
+            stdSpectrum: targetMeasurement.GetOverWhiteSpectrum(evaluationSettings.EvaluationKind).Spectrum,
+            sampleSpectrum: sampleMeasurement.GetOverWhiteSpectrum(evaluationSettings.EvaluationKind).Spectrum,
+            whiteBaseSpectrum: whitebaseMeasurement.GetOverWhiteSpectrum(evaluationSettings.EvaluationKind).Spectrum,
             illuminantObserver: evaluationSettings.IlluminantObserver1,
             userWavelength: evaluationSettings.UserWavelength,
-            standardConcentration: evaluationSettings.StandardConcentration,
-            standardThickness: evaluationSettings.StandardThickness,
+            stdConcentration: evaluationSettings.StandardConcentration,
+            stdThickness: evaluationSettings.StandardThickness,
             sampleConcentration: evaluationSettings.SampleConcentration,
             sampleThickness: evaluationSettings.SampleThickness,
             kubelkaMunkBoundaryCondition: evaluationSettings.KubelkaMunkBoundaryCondition);

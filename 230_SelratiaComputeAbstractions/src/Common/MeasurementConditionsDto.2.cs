@@ -1,7 +1,5 @@
-using Colibri.Common.Messages;
 using Selratia.Compute.Abstractions.Enums;
 using FluentValidation;
-using Newtonsoft.Json;
 using System.Collections.Generic;
 
 namespace Selratia.Compute.Abstractions.Common
@@ -34,44 +32,5 @@ namespace Selratia.Compute.Abstractions.Common
             RuleFor(conditions => conditions.AspecularAngle).Must(aspecularAngle => aspecularAngle == AspecularAngleEnum.A45).When(conditions => conditions.MeasGeometryType == MeasGeometryTypeEnum.FortyfiveZero)
                 .WithMessage("For a45/0 spectrum AspecularAngle must be set to A45 (hint: don't set aspecular angle, it's automatically set by selecting MeasGeometryTypeEnum)");
         }
-    }
-
-    /// <summary>
-    /// Immutable set of measurement conditions. The constructor rejects combinations of geometry,
-    /// angle, processing and instrument data that are inconsistent.
-    /// </summary>
-    public class MeasurementConditionsDto
-    {
-        [JsonConstructor]
-        public MeasurementConditionsDto(AspecularAngleEnum aspecularAngle,
-            SpectrumTypeEnum spectrumType,
-            MeasGeometryTypeEnum measGeometryType,
-            MeasIlluminationTypeEnum measIlluminationType,
-            SpectrometerModelEnum instrumentModel,
-            string instrumentSerialNumber,
-            Dictionary<SpectrumProcessingTypeEnum, object> appliedProcessing = null)
-        {
-            AspecularAngle = aspecularAngle;
-            SpectrumType = spectrumType;
-            MeasGeometryType = measGeometryType;
-            MeasIlluminationType = measIlluminationType;
-            InstrumentModel = instrumentModel;
-            InstrumentSerialNumber = instrumentSerialNumber;
-            AppliedProcessing = appliedProcessing;
-
-            // Validation runs only after every property is assigned, so the rules see the final
-            // values. A failed rule throws a ValidationException, so no inconsistent instance is
-            // ever returned.
-            MeasurementConditionsDtoValidator validator = new();
-            validator.ValidateAndThrow(this);
-        }
-
-        public AspecularAngleEnum AspecularAngle { get; }
-        public SpectrumTypeEnum SpectrumType { get; }
-        public MeasGeometryTypeEnum MeasGeometryType { get; }
-        public MeasIlluminationTypeEnum MeasIlluminationType { get; }
-        public SpectrometerModelEnum InstrumentModel { get; }
-        public string InstrumentSerialNumber { get; }
-        public Dictionary<SpectrumProcessingTypeEnum, object> AppliedProcessing { get; }
     }
 }

@@ -1,5 +1,6 @@
 using Selratia.Compute.Abstractions.Enums;
 using FluentValidation;
+using Newtonsoft.Json;
 
 namespace Selratia.Compute.Abstractions.Common;
 
@@ -8,6 +9,7 @@ namespace Selratia.Compute.Abstractions.Common;
 /// has passed MeasurementConditionsDtoValidator.
 /// </summary>
 public class MeasurementConditionsDto {
+    [JsonConstructor]
     public MeasurementConditionsDto(
         SpectrumTypeEnum spectrumType,
         MeasGeometryTypeEnum measGeometryType,

@@ -1,5 +1,6 @@
 using System;
 using Selratia.Compute.Abstractions.Enums;
+using SpectrumConverterEnums = Selratia.Compute.Abstractions.Enums.SpectrumConverterEnums;
 
 // ReSharper disable InconsistentNaming
 

@@ -11,4 +11,8 @@ public enum KubelkaMunkBoundaryCondition
     [Display(Name = nameof(TransparentInk))]
     TransparentInk,
     [Display(Name = nameof(Transmission))] Transmission,
+    /// <summary>
+    /// No Kubelka-Munk layer model: colour strength is the optical density -log10(R).
+    /// </summary>
+    [Display(Name = nameof(None))] None,
 }

@@ -55,146 +55,146 @@ public class Light
         this.IlluminantObserver = illuminantObserver;
         this.BandpassCorrected = bandpassCorrected;
 
-        // Standard and ThreeV1 both count as corrected here and pick the table-5 style entries;
+        // Corrected data pick the table-5 style entries;
         // every other state picks the table-6 style entries.
-        var isBandPassCorrected = bandpassCorrected is BandpassCorrectedState.Standard or BandpassCorrectedState.ThreeV1;
+        var isBandPassCorrected = bandpassCorrected is BandpassCorrectedState.Corrected;
         switch (illuminantObserver.TypeEnum)
         {
-            case IlluminantObserverEnum.A_2:
+            case IlluminantObserverEnum.ATwo:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308A3110 : Astm308Tables6.E308A3110;
                 return;
-            case IlluminantObserverEnum.A_10:
+            case IlluminantObserverEnum.ATen:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308A6410 : Astm308Tables6.E308A6410;
                 return;
-            case IlluminantObserverEnum.C_2:
+            case IlluminantObserverEnum.CTwo:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308C3110 : Astm308Tables6.E308C3110;
                 return;
-            case IlluminantObserverEnum.C_10:
+            case IlluminantObserverEnum.CTen:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308C6410 : Astm308Tables6.E308C6410;
                 return;
-            case IlluminantObserverEnum.D50_2:
+            case IlluminantObserverEnum.D50Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308D503110 : Astm308Tables6.E308D503110;
                 return;
-            case IlluminantObserverEnum.D50_10:
+            case IlluminantObserverEnum.D50Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308D506410 : Astm308Tables6.E308D506410;
                 return;
-            case IlluminantObserverEnum.D55_2:
+            case IlluminantObserverEnum.D55Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308D553110 : Astm308Tables6.E308D553110;
                 return;
-            case IlluminantObserverEnum.D55_10:
+            case IlluminantObserverEnum.D55Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308D556410 : Astm308Tables6.E308D556410;
                 return;
-            case IlluminantObserverEnum.D65_2:
+            case IlluminantObserverEnum.D65Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308D653110 : Astm308Tables6.E308D653110;
                 return;
-            case IlluminantObserverEnum.D65_10:
+            case IlluminantObserverEnum.D65Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308D656410 : Astm308Tables6.E308D656410;
                 return;
-            case IlluminantObserverEnum.D75_2:
+            case IlluminantObserverEnum.D75Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308D753110 : Astm308Tables6.E308D753110;
                 return;
-            case IlluminantObserverEnum.D75_10:
+            case IlluminantObserverEnum.D75Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308D756410 : Astm308Tables6.E308D756410;
                 return;
-            case IlluminantObserverEnum.F2_2:
+            case IlluminantObserverEnum.F2Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308F23110 : Astm308Tables6.E308F23110;
                 return;
-            case IlluminantObserverEnum.F2_10:
+            case IlluminantObserverEnum.F2Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308F26410 : Astm308Tables6.E308F26410;
                 return;
-            case IlluminantObserverEnum.F7_2:
+            case IlluminantObserverEnum.F7Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308F73110 : Astm308Tables6.E308F73110;
                 return;
-            case IlluminantObserverEnum.F7_10:
+            case IlluminantObserverEnum.F7Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308F76410 : Astm308Tables6.E308F76410;
                 return;
-            case IlluminantObserverEnum.F11_2:
+            case IlluminantObserverEnum.F11Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308F113110 : Astm308Tables6.E308F113110;
                 return;
-            case IlluminantObserverEnum.F11_10:
+            case IlluminantObserverEnum.F11Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308F116410 : Astm308Tables6.E308F116410;
                 return;
             // LED sources have corrected tables in the standard set, but their uncorrected tables
             // come from the non-standard data, which must still fit the Astm308TableEntry setter.
-            case IlluminantObserverEnum.LedB1_10:
+            case IlluminantObserverEnum.LedB1Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB16410 : NonStandardTable6Data.LedB1Ten;
                 return;
-            case IlluminantObserverEnum.LedB1_2:
+            case IlluminantObserverEnum.LedB1Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB13110 : NonStandardTable6Data.LedB1Two;
                 return;
-            case IlluminantObserverEnum.LedB2_10:
+            case IlluminantObserverEnum.LedB2Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB26410 : NonStandardTable6Data.LedB2Ten;
                 return;
-            case IlluminantObserverEnum.LedB2_2:
+            case IlluminantObserverEnum.LedB2Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB23110 : NonStandardTable6Data.LedB2Two;
                 return;
-            case IlluminantObserverEnum.LedB3_10:
+            case IlluminantObserverEnum.LedB3Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB36410 : NonStandardTable6Data.LedB3Ten;
                 return;
-            case IlluminantObserverEnum.LedB3_2:
+            case IlluminantObserverEnum.LedB3Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB33110 : NonStandardTable6Data.LedB3Two;
                 return;
-            case IlluminantObserverEnum.LedB4_10:
+            case IlluminantObserverEnum.LedB4Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB46410 : NonStandardTable6Data.LedB4Ten;
                 return;
-            case IlluminantObserverEnum.LedB4_2:
+            case IlluminantObserverEnum.LedB4Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB43110 : NonStandardTable6Data.LedB4Two;
                 return;
-            case IlluminantObserverEnum.LedB5_10:
+            case IlluminantObserverEnum.LedB5Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB56410 : NonStandardTable6Data.LedB5Ten;
                 return;
-            case IlluminantObserverEnum.LedB5_2:
+            case IlluminantObserverEnum.LedB5Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDB53110 : NonStandardTable6Data.LedB5Two;
                 return;
-            case IlluminantObserverEnum.LedBh1_10:
+            case IlluminantObserverEnum.LedBh1Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDBH16410 : NonStandardTable6Data.LedBh1Ten;
                 return;
-            case IlluminantObserverEnum.LedBh1_2:
+            case IlluminantObserverEnum.LedBh1Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDBH13110 : NonStandardTable6Data.LedBh1Two;
                 return;
-            case IlluminantObserverEnum.LedRgb1_10:
+            case IlluminantObserverEnum.LedRgb1Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDRGB16410 : NonStandardTable6Data.LedRgb1Ten;
                 return;
-            case IlluminantObserverEnum.LedRgb1_2:
+            case IlluminantObserverEnum.LedRgb1Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDRGB13110 : NonStandardTable6Data.LedRgb1Two;
                 return;
-            case IlluminantObserverEnum.LedV1_10:
+            case IlluminantObserverEnum.LedV1Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDV16410 : NonStandardTable6Data.LedV1Ten;
                 return;
-            case IlluminantObserverEnum.LedV1_2:
+            case IlluminantObserverEnum.LedV1Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDV13110 : NonStandardTable6Data.LedV1Two;
                 return;
-            case IlluminantObserverEnum.LedV2_10:
+            case IlluminantObserverEnum.LedV2Ten:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDV26410 : NonStandardTable6Data.LedV2Ten;
                 return;
-            case IlluminantObserverEnum.LedV2_2:
+            case IlluminantObserverEnum.LedV2Two:
                 Astm308TableEntry = isBandPassCorrected ? Astm308Tables5.E308LEDV23110 : NonStandardTable6Data.LedV2Two;
                 return;
             // Sodium, UL30 and UV-cut D65 have no standard tables, so both bandpass variants come
             // from the non-standard data.
-            case IlluminantObserverEnum.Na_2:
+            case IlluminantObserverEnum.NaTwo:
                 NonStandardTableEntry = isBandPassCorrected ? NonStandardWeightingFactorsTables.Na3110 : NonStandardTable6Data.NaTwo;
                 return;
-            case IlluminantObserverEnum.Na_10:
+            case IlluminantObserverEnum.NaTen:
                 NonStandardTableEntry = isBandPassCorrected ? NonStandardWeightingFactorsTables.Na6410 : NonStandardTable6Data.NaTen;
                 return;
-            case IlluminantObserverEnum.Ul30_2:
+            case IlluminantObserverEnum.Ul30Two:
                 NonStandardTableEntry = isBandPassCorrected ? NonStandardWeightingFactorsTables.Ul303110 : NonStandardTable6Data.Ul30Two;
                 return;
-            case IlluminantObserverEnum.Ul30_10:
+            case IlluminantObserverEnum.Ul30Ten:
                 NonStandardTableEntry = isBandPassCorrected ? NonStandardWeightingFactorsTables.Ul306410 : NonStandardTable6Data.Ul30Ten;
                 return;
-            case IlluminantObserverEnum.D65UvCut_2:
+            case IlluminantObserverEnum.D65UvCutTwo:
                 NonStandardTableEntry = isBandPassCorrected ? NonStandardWeightingFactorsTables.D65UvCut3110 : NonStandardTable6Data.D65UvCutTwo;
                 return;
-            case IlluminantObserverEnum.D65UvCut_10:
+            case IlluminantObserverEnum.D65UvCutTen:
                 NonStandardTableEntry = isBandPassCorrected ? NonStandardWeightingFactorsTables.D65UvCut6410 : NonStandardTable6Data.D65UvCutTen;
                 return;
             // The horizon entries ignore the bandpass state and always use the same 10 nm table.
-            case IlluminantObserverEnum.Horizon_2:
+            case IlluminantObserverEnum.HorizonTwo:
                 NonStandardTableEntry = NonStandardTable6Data.HorizonObs31For10Nm;
                 return;
-            case IlluminantObserverEnum.Horizon_10:
+            case IlluminantObserverEnum.HorizonTen:
                 NonStandardTableEntry = NonStandardTable6Data.HorizonObs64For10Nm;
                 return;
             // Any type not listed is accepted only when it is user defined; its tables are then
@@ -251,10 +251,9 @@ public class Light
     private void InitFromDiscreteSpectrumWithObserver(
         DiscreteSpectrumWithObserver discreteSpectrumWithObserver, BandpassCorrectedState bandpassCorrected)
     {
-        // Bandpass correction is switched off in the builder only for Standard; None and ThreeV1
-        // both allow weights to be resized, so this flag is not the inverse of isBandPassCorrected
-        // in the constructor.
-        bool allowRounding = bandpassCorrected != BandpassCorrectedState.Standard; // standard uses Annex A1.2 (no weight re-sizing)
+        // Bandpass correction is switched off in the builder only for Corrected data; every other state
+        // builds the weights with the correction.
+        bool allowRounding = bandpassCorrected != BandpassCorrectedState.Corrected; // corrected data use Annex A1.2 (no weight re-sizing)
         var table = TristimulusWeightingFactorsTableFactory.CreateUserTable(
             discreteSpectrumWithObserver.Spectrum, discreteSpectrumWithObserver.ObserverType,
             new TristimulusWeightingFactorsTableFactory.TableRange{StepSize = 10}, 

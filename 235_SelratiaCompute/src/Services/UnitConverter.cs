@@ -11,9 +11,9 @@ public static class UnitConverter
     /// </summary>
     private static readonly Dictionary<ThicknessUnitEnum, double> UnitToStandardThicknessFactor = new()
     {
-        { ThicknessUnitEnum.um, 1000000 },
-        { ThicknessUnitEnum.mm, 1000 },
-        { ThicknessUnitEnum.m, 1 }
+        { ThicknessUnitEnum.Micrometer, 1000000 },
+        { ThicknessUnitEnum.Millimeter, 1000 },
+        { ThicknessUnitEnum.Meter, 1 }
     };
 
     /// <summary>
@@ -22,17 +22,17 @@ public static class UnitConverter
     /// </summary>
     private static readonly Dictionary<AmountUnitEnum, double> UnitToStandardAmountFactor = new()
     {
-        { AmountUnitEnum.kg, 1 },
-        { AmountUnitEnum.g, 1000 },
-        { AmountUnitEnum.m3, 1 },
-        { AmountUnitEnum.L, 1000 },
-        { AmountUnitEnum.mL, 1000000 }
+        { AmountUnitEnum.Kilogram, 1 },
+        { AmountUnitEnum.Gram, 1000 },
+        { AmountUnitEnum.CubicMeter, 1 },
+        { AmountUnitEnum.Liter, 1000 },
+        { AmountUnitEnum.Milliliter, 1000000 }
     };
 
     private static readonly Dictionary<DensityUnitEnum, double> UnitToStandardDensityFactor = new()
     {
-        { DensityUnitEnum.kgPerM3, 1 },
-        { DensityUnitEnum.gPercC, 0.001 }
+        { DensityUnitEnum.KilogramPerCubicMeter, 1 },
+        { DensityUnitEnum.KilogramPerLiter, 0.001 }
     };
 
     public static ThicknessDto ConvertThickness(ThicknessDto thickness, ThicknessUnitEnum newUnit) => new ThicknessDto(ConvertThicknessValue(thickness, newUnit), newUnit);
@@ -54,7 +54,7 @@ public static class UnitConverter
 
         // Density is normalised to kg/m3 so it matches the base units kg and m3, which both have
         // factor 1.
-        var volumetricToGravimetricDensityFactor = ConvertDensityValue(density, DensityUnitEnum.kgPerM3);
+        var volumetricToGravimetricDensityFactor = ConvertDensityValue(density, DensityUnitEnum.KilogramPerCubicMeter);
         // A volumetric amount is multiplied by density to get mass; a gravimetric amount is
         // divided by it. Example: 2 L at 1200 kg/m3 gives 2 * 1200 * (1 / 1000) = 2.4 kg when
         // newUnit is kg.

@@ -131,21 +131,21 @@ namespace Selratia.Compute.Attributes.Abstractions.Dtos
         {
             switch (measGeometryTypeEnum)
             {
-                case MeasGeometryTypeEnum.D0D45:
+                case MeasGeometryTypeEnum.Ma3Circular:
                 case MeasGeometryTypeEnum.Undefined:
-                case MeasGeometryTypeEnum.D45D0:
-                case MeasGeometryTypeEnum.DiffuseDiffuse:
-                case MeasGeometryTypeEnum.DiffuseD0:
-                case MeasGeometryTypeEnum.DiffuseD45:
-                case MeasGeometryTypeEnum.DiffuseD8:
+                case MeasGeometryTypeEnum.FortyfiveZero:
+                case MeasGeometryTypeEnum.Ma4Circular:
+                case MeasGeometryTypeEnum.Transmittance:
+                case MeasGeometryTypeEnum.Ma5:
+                case MeasGeometryTypeEnum.Ma6:
                     return true;
 
-                case MeasGeometryTypeEnum.D8DiffuseAbsorb:
+                case MeasGeometryTypeEnum.D8Sci:
                     // With D8 specular included, the Default kind is accepted. For a Sci/Sce pair,
                     // Default therefore picks the Sci spectrum.
                     return spectrumEvaluationKind == SpectrumEvaluationKind.Default || spectrumEvaluationKind == SpectrumEvaluationKind.D8Sci;
 
-                case MeasGeometryTypeEnum.D8DiffuseExclude:
+                case MeasGeometryTypeEnum.D8Sce:
                     // With D8 specular excluded, the entry is used only when Sce is asked for
                     // explicitly.
                     return spectrumEvaluationKind == SpectrumEvaluationKind.D8Sce;

@@ -581,7 +581,7 @@ public partial class AttributeTypeCore
     public static readonly AttributeTypeCore SmartmatchCorrection = new AttributeTypeCore(new Guid("F78EAA6F-088D-4450-899B-819296CEADD8"), TechnicalNorm.Unknown, () => LiteralsResx.Delta_SmartmatchCorrection, () => LiteralsResx.Delta_SmartmatchCorrection);
     public static readonly AttributeTypeCore SmartmatchDelta = new AttributeTypeCore(new Guid("838006FD-F995-4674-AE27-E6D1A9487F97"), TechnicalNorm.Unknown, () => LiteralsResx.Delta_SmartmatchDelta, () => LiteralsResx.Delta_SmartmatchDelta);
     public static readonly AttributeTypeCore SmartmatchUndertoneDelta = new AttributeTypeCore(new Guid("52EF0989-866F-47E9-898F-FB55BC641423"), TechnicalNorm.Unknown, () => LiteralsResx.Delta_SmartmatchUndertoneDelta, () => LiteralsResx.DeltaDescription_SmartmatchUndertoneDelta);
-    public static readonly AttributeTypeCore SmartmatchUndertoneLevel = new AttributeTypeCore(new Guid("5501DORRORO0-19A9-4863-A781-C65C0190BAFC"), TechnicalNorm.Unknown, () => LiteralsResx.Delta_SmartmatchUndertoneLevel, () => LiteralsResx.DeltaDescription_SmartmatchUndertoneLevel);
+    public static readonly AttributeTypeCore SmartmatchUndertoneLevel = new AttributeTypeCore(new Guid("55010000-19A9-4863-A781-C65C0190BAFC"), TechnicalNorm.Unknown, () => LiteralsResx.Delta_SmartmatchUndertoneLevel, () => LiteralsResx.DeltaDescription_SmartmatchUndertoneLevel);
     /// <summary>
     /// Pass/fail entries. Those with null text act as groups for the option arrays at the end of
     /// the file.

@@ -408,7 +408,7 @@ namespace Selratia.Startup.Main.Spectrometer
             // A failed lookup is treated as fatal rather than as "no drivers licensed". Startup
             // cannot continue with an empty driver list by accident. The license variable is only
             // dereferenced after TryGetLicense returned true.
-            if(!licenseManager.TryGetLicense(out IColibriDeviceLicense? license))
+            if(!licenseManager.TryGetLicense(out ISelratiaDeviceLicense? license))
             {
                 // Logged for the same reason as the null case above: the reason survives even if
                 // the exception is caught further up.
@@ -429,7 +429,7 @@ namespace Selratia.Startup.Main.Spectrometer
             // by case or punctuation, drops its whole list from the result. Licensing is per
             // supplier only, so every driver in a licensed supplier's list is included.
             foreach ( var keyValuePair in SpectroDescriptorsPerSupplier
-                .Where(keyValuePair => license.IsDriverLicensed(LicenseDriverType.Spectro, keyValuePair.Key)))
+                .Where(keyValuePair => license.IsDriverLicensed(LicenseDriverType.Spectrometer, keyValuePair.Key)))
             {
                 keyValuePair.Value.ForEach(sd =>
                 {

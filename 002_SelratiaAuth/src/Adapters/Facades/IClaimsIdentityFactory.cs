@@ -10,7 +10,7 @@ public interface IClaimsIdentityFactory
     /// separately.
     /// </summary>
     ClaimsIdentity CreateClaimsIdentity(
-        SelratiaUserDto user,
+        ColibriUserDto user,
         string schema,
         string? timezoneId,
         CancellationToken ct = default);

@@ -1,4 +1,4 @@
-using Selratia.Auth.Entities.SelratiaUser;
+using Selratia.Auth.Entities.ColibriUser;
 
 namespace Selratia.Auth.Adapters.Facades;
 
@@ -8,7 +8,7 @@ public interface ISelratiaUserGroupRepository
     /// Each call reads the groups current at call time, so callers should not cache results across
     /// requests.
     /// </summary>
-    Task<IList<SelratiaUserGroupAndName>> GetCurrentSelratiaGroupsAsync(CancellationToken ct = default);
-    Task<IList<SelratiaUserGroupAndName>> GetCurrentInkMatchUserGroupsAsync(CancellationToken ct = default);
-    Task<IList<SelratiaUserGroupAndName>> GetCurrentEvaluationUserGroupsAsync(CancellationToken ct = default);
+    Task<IList<ColibriUserGroupAndName>> GetCurrentSelratiaGroupsAsync(CancellationToken ct = default);
+    Task<IList<ColibriUserGroupAndName>> GetCurrentInkMatchUserGroupsAsync(CancellationToken ct = default);
+    Task<IList<ColibriUserGroupAndName>> GetCurrentEvaluationUserGroupsAsync(CancellationToken ct = default);
 }

@@ -11,15 +11,15 @@ namespace Selratia.Auth.Adapters.Facades
 {
     public class SessionFacade : ISessionFacade
     {
-        private readonly ISelratiaPlatformProvider platformProvider;
-        private readonly ISelratiaPrincipalProvider selratiaPrincipalProvider;
+        private readonly IColibriPlatformProvider platformProvider;
+        private readonly IColibriPrincipalProvider selratiaPrincipalProvider;
         private readonly ILogger<SessionFacade> logger;
         private readonly ISessionFactory sessionFactory;
         private readonly ISessionHandler sessionHandler;
 
         public SessionFacade(ILogger<SessionFacade> logger, ISessionFactory sessionFactory,
-            ISessionHandler sessionHandler, ISelratiaPrincipalProvider selratiaPrincipalProvider,
-            ISelratiaPlatformProvider platformProvider)
+            ISessionHandler sessionHandler, IColibriPrincipalProvider selratiaPrincipalProvider,
+            IColibriPlatformProvider platformProvider)
         {
             this.logger = logger;
             this.sessionFactory = sessionFactory;

@@ -17,13 +17,13 @@ namespace Selratia.Auth.Adapters.Facades {
 			var sessionId = sessionIdFactory.Create();
 			var creationDate = dateTimeFactory.UtcNow();
 
-			return new SelratiaSession(sessionId, principal, creationDate, platformId);
+			return new ColibriSession(sessionId, principal, creationDate, platformId);
 		}
 
 		public ISelratiaSession CreateUpdated(ISelratiaSession selratiaSession) {
 			var creationDate = dateTimeFactory.UtcNow();
 
-			return new SelratiaSession(selratiaSession.Id, selratiaSession.Principal, creationDate, selratiaSession.PlatformId);
+			return new ColibriSession(selratiaSession.Id, selratiaSession.Principal, creationDate, selratiaSession.PlatformId);
 		}
 	}
 }

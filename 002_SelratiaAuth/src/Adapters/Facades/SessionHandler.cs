@@ -10,11 +10,11 @@ namespace Selratia.Auth.Adapters.Facades {
         private readonly ILogger<SessionHandler> logger;
         private readonly ISessionRepository sessionRepository;
         private readonly IDateTimeFactory dateTimeFactory;
-        private readonly SelratiaSessionSettings selratiaSessionSettings;
+        private readonly ColibriSessionSettings selratiaSessionSettings;
         private readonly ISessionFactory sessionFactory;
 
         public SessionHandler(ILogger<SessionHandler> logger, ISessionRepository sessionRepository,
-            IDateTimeFactory dateTimeFactory, SelratiaSessionSettings selratiaSessionSettings,
+            IDateTimeFactory dateTimeFactory, ColibriSessionSettings selratiaSessionSettings,
             ISessionFactory sessionFactory) {
             this.sessionRepository = sessionRepository;
             this.dateTimeFactory = dateTimeFactory;

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Auth.Abstractions.ExternalApiV1.DataContracts;
 using Selratia.Auth.Abstractions.InternalApiV1.Interfaces;
-using Selratia.Auth.Entities.SelratiaUser;
+using Selratia.Auth.Entities.ColibriUser;
 
 namespace Selratia.Auth.Adapters.Facades {
     public class UserGroupFacade {
@@ -15,7 +15,7 @@ namespace Selratia.Auth.Adapters.Facades {
             this.selratiaUserGroupRepository = selratiaUserGroupRepository;
         }
         
-        public async Task<IList<SelratiaUserGroupAndNameDto>> GetCurrentUserGroups(string groupLabel, CancellationToken ct = default)
+        public async Task<IList<ColibriUserGroupAndNameDto>> GetCurrentUserGroups(string groupLabel, CancellationToken ct = default)
         {
             if (string.IsNullOrEmpty(groupLabel))
             {
@@ -35,7 +35,7 @@ namespace Selratia.Auth.Adapters.Facades {
             }
         }
 
-        private async Task<IList<SelratiaUserGroupAndNameDto>> GetCurrentSelratiaUserGroupsAsync(CancellationToken ct = default)
+        private async Task<IList<ColibriUserGroupAndNameDto>> GetCurrentSelratiaUserGroupsAsync(CancellationToken ct = default)
         {
             return (await selratiaUserGroupRepository
                     .GetCurrentSelratiaGroupsAsync(ct))
@@ -43,7 +43,7 @@ namespace Selratia.Auth.Adapters.Facades {
                 .ToList();
         }
         
-        private async Task<IList<SelratiaUserGroupAndNameDto>> GetCurrentInkMatchUserGroupsAsync(CancellationToken ct = default)
+        private async Task<IList<ColibriUserGroupAndNameDto>> GetCurrentInkMatchUserGroupsAsync(CancellationToken ct = default)
         {
             return (await selratiaUserGroupRepository
                     .GetCurrentInkMatchUserGroupsAsync(ct))
@@ -51,7 +51,7 @@ namespace Selratia.Auth.Adapters.Facades {
                 .ToList();
         }
         
-        private async Task<IList<SelratiaUserGroupAndNameDto>> GetCurrentEvaluationUserGroups(CancellationToken ct = default)
+        private async Task<IList<ColibriUserGroupAndNameDto>> GetCurrentEvaluationUserGroups(CancellationToken ct = default)
         {
             return (await selratiaUserGroupRepository
                     .GetCurrentEvaluationUserGroupsAsync(ct))
@@ -59,10 +59,10 @@ namespace Selratia.Auth.Adapters.Facades {
                 .ToList();
         }
 
-        private SelratiaUserGroupAndNameDto Map(
-            SelratiaUserGroupAndName selratiaUserGroupAndName)
+        private ColibriUserGroupAndNameDto Map(
+            ColibriUserGroupAndName selratiaUserGroupAndName)
         {
-            return new SelratiaUserGroupAndNameDto
+            return new ColibriUserGroupAndNameDto
             {
                 UserGroupOid = selratiaUserGroupAndName.Oid,
                 Name = selratiaUserGroupAndName.Name

@@ -6,7 +6,7 @@ namespace Selratia.Auth.Entities.Session;
 /// <summary>
 /// A signed-in session; only code in this assembly can create one.
 /// </summary>
-public class ColibriSession : IColibriSession
+public class ColibriSession : ISelratiaSession
 {
     internal ColibriSession(string id, IPrincipal principal, DateTime creationDate, string platformId)
     {

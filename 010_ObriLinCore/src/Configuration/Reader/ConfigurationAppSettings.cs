@@ -23,7 +23,7 @@ namespace ObriLin.Core.Configuration.Reader
 		{
 			if (instance == null)
 			{
-				instance = new ConfigurationAppSettings(ConfigurationManager.AppSettings);
+				instance = new ConfigurationAppSettings(System.Configuration.ConfigurationManager.AppSettings);
 			}
 
 			return instance;

@@ -1,9 +1,6 @@
 using Newtonsoft.Json;
 using ObriLin.Core;
 using ObriLin.Core.Node;
-using ObriLin.Core.Render;
-using ObriLin.Core.Sounds;
-using ObriLin.Core.Streams;
 using ObriLin.Core.ViewModels;
 
 namespace ObriLin.Core.MessageBox.View
@@ -11,9 +8,9 @@ namespace ObriLin.Core.MessageBox.View
     /// <summary>
     /// View for the message box; it adds nothing to the base view.
     /// </summary>
-    class BelvanoMessageBoxView : BelvanoView
+    class RamphastosMessageBoxView : RamphastosView
     {
-        public BelvanoMessageBoxView()
+        public RamphastosMessageBoxView()
         {
         }
     }

@@ -1,6 +1,5 @@
 namespace ObriLin.Core.Sync.JsonDiffPatch
 {
-    using ObriLin.Core.Controller;
     using System;
     using System.Text.RegularExpressions;
     using ObriLin.Core.Error;
@@ -222,7 +221,7 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
         /// <param name="sharedObject">The whole shared object.</param>
         public override void UpdateSharedObject(string id, AdvancedNotifyingObject sharedObject)
         {
-            this.ViewClient.UpdateSharedObject(id, sharedObject, this.Controller);
+            this.ViewClient.UpdateSharedObject(id, sharedObject, this.Controller, null);
         }
 
         protected virtual void PropagatePropertyDelta(ChangeDeltaArgument deltaArgument)

@@ -15,14 +15,14 @@ namespace Selratia.BrandAndDesign.Backend.Infrastructure.DbContext;
 public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignDbContext>, IShortLivingDbContextProvider
 {
     private readonly IConnectionStringProvider connectionStringProvider;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     
     /// <summary>
     /// The last context handed out; it is disposed together with this provider.
     /// </summary>
     private BrandAndDesignDbContext? dbContext;
 
-    public BrandAndDesignDbContextProvider(IConnectionStringProvider connectionStringProvider, ISelratiaPlatformProvider platformProvider)
+    public BrandAndDesignDbContextProvider(IConnectionStringProvider connectionStringProvider, IColibriPlatformProvider platformProvider)
     {
         this.connectionStringProvider = connectionStringProvider;
         this.platformProvider = platformProvider;

@@ -9,10 +9,10 @@ namespace Selratia.BrandAndDesign.Backend.Infrastructure.DbContext;
 
 public class DbConnectionProvider: IDbConnectionProvider
 {
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly IConnectionStringProvider connectionStringProvider;
 
-    public DbConnectionProvider(ISelratiaPlatformProvider platformProvider, IConnectionStringProvider connectionStringProvider)
+    public DbConnectionProvider(IColibriPlatformProvider platformProvider, IConnectionStringProvider connectionStringProvider)
     {
         this.platformProvider = platformProvider;
         this.connectionStringProvider = connectionStringProvider;

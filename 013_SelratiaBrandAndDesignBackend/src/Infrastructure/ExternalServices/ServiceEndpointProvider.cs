@@ -13,8 +13,8 @@ namespace Selratia.BrandAndDesign.Backend.Infrastructure.ExternalServices
     public class ServiceEndpointProvider : IServiceEndpointProvider
     {
         private readonly ISettingsServiceClient settingsServiceClient;
-        private readonly ISelratiaPlatformProvider platformProvider; 
-        public ServiceEndpointProvider(ISettingsServiceClient settingsServiceClient,  ISelratiaPlatformProvider platformProvider)
+        private readonly IColibriPlatformProvider platformProvider; 
+        public ServiceEndpointProvider(ISettingsServiceClient settingsServiceClient,  IColibriPlatformProvider platformProvider)
         {
             this.settingsServiceClient = settingsServiceClient;
             this.platformProvider = platformProvider;

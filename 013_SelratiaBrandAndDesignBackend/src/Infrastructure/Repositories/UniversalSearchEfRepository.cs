@@ -28,7 +28,7 @@ public partial class UniversalSearchEfRepository(
     IExternalFolderApi externalFolderApi,
     IMaintenanceRepository maintenanceRepository,
     IFolderApi folderApi,
-    ISelratiaPrincipalProvider claimsPrincipalProvider,
+    IColibriPrincipalProvider claimsPrincipalProvider,
     IShortLivingDbContextProvider dbContextProvider) : IUniversalSearchRepository
 {
     /// <inheritdoc />

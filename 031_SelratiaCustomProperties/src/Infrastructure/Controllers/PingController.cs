@@ -7,7 +7,7 @@ namespace Selratia.CustomProperties.Infrastructure.Controllers;
 /// <summary>
 /// Health check endpoints: a fixed reply and the platform id reported by the platform provider.
 /// </summary>
-public class PingController(ISelratiaPlatformProvider platformProvider) : PingControllerBase
+public class PingController(IColibriPlatformProvider platformProvider) : PingControllerBase
 {
     public override OkObjectResult Ping()
     {

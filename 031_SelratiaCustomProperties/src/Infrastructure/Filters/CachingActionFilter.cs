@@ -24,11 +24,11 @@ namespace Selratia.CustomProperties.Infrastructure.Filters
         ];
 
         private IMemoryCache memoryCache;
-        private ISelratiaPlatformProvider platformProvider;
+        private IColibriPlatformProvider platformProvider;
         private CacheInvalidationTokenStore tokenStore;
         private readonly CacheSettings cacheSettings;
 
-        public CachingActionFilter(IMemoryCache memoryCache, ISelratiaPlatformProvider platformProvider,
+        public CachingActionFilter(IMemoryCache memoryCache, IColibriPlatformProvider platformProvider,
             CacheInvalidationTokenStore tokenStore, IOptions<CacheSettings> cacheSettingsOptions)
         {
             this.memoryCache = memoryCache;

@@ -3,7 +3,7 @@ using Selratia.Auth.Adapters.Facades;
 using Selratia.Auth.EfCore.Infrastructure.Persister.ContextProviders;
 using Selratia.Auth.EfCore.Infrastructure.Persister.DbModels;
 using Selratia.Auth.EfCore.Infrastructure.Persister.Queries;
-using Selratia.Auth.Entities.SelratiaUser;
+using Selratia.Auth.Entities.ColibriUser;
 using Selratia.Auth.Infrastructure.Extensions;
 using System.Security.Claims;
 
@@ -16,11 +16,11 @@ namespace Selratia.Auth.EfCore.Infrastructure.Repositories;
 public class SelratiaUserGroupRepository : ISelratiaUserGroupRepository
 {
     private IDbContextProvider dbContextProvider;
-    private readonly ISelratiaPrincipalProvider selratiaPrincipalProvider;
+    private readonly IColibriPrincipalProvider selratiaPrincipalProvider;
 
     public SelratiaUserGroupRepository(
         IDbContextProvider dbContextProvider,
-        ISelratiaPrincipalProvider selratiaPrincipalProvider)
+        IColibriPrincipalProvider selratiaPrincipalProvider)
     {
         this.dbContextProvider = dbContextProvider;
         this.selratiaPrincipalProvider = selratiaPrincipalProvider;
@@ -29,30 +29,30 @@ public class SelratiaUserGroupRepository : ISelratiaUserGroupRepository
     /// <summary>
     /// Returns groups labelled for Selratia together with groups that carry no label at all.
     /// </summary>
-    public Task<IList<SelratiaUserGroupAndName>> GetCurrentSelratiaGroupsAsync(
+    public Task<IList<ColibriUserGroupAndName>> GetCurrentSelratiaGroupsAsync(
         CancellationToken ct = default)
     {
         return GetGroupsForUserLabeledSelratiaAndUnlabeledAsync(ct);
     }
 
-    public Task<IList<SelratiaUserGroupAndName>> GetCurrentInkMatchUserGroupsAsync(
+    public Task<IList<ColibriUserGroupAndName>> GetCurrentInkMatchUserGroupsAsync(
         CancellationToken ct = default)
     {
-        return GetGroupsForUserAsync(SelratiaUserGroupLabelType.InkMatch, ct);
+        return GetGroupsForUserAsync(ColibriUserGroupLabelType.InkMatch, ct);
     }
 
-    public Task<IList<SelratiaUserGroupAndName>> GetCurrentEvaluationUserGroupsAsync(
+    public Task<IList<ColibriUserGroupAndName>> GetCurrentEvaluationUserGroupsAsync(
         CancellationToken ct = default)
     {
-        return GetGroupsForUserAsync(SelratiaUserGroupLabelType.Evaluation, ct);
+        return GetGroupsForUserAsync(ColibriUserGroupLabelType.Evaluation, ct);
     }
 
     /// <summary>
     /// A missing principal throws, and that exception is then wrapped like any other failure. So
     /// callers always see "Error getting groups." with the real cause as the inner exception.
     /// </summary>
-    private async Task<IList<SelratiaUserGroupAndName>> GetGroupsForUserAsync(
-        SelratiaUserGroupLabelType groupLabelType, 
+    private async Task<IList<ColibriUserGroupAndName>> GetGroupsForUserAsync(
+        ColibriUserGroupLabelType groupLabelType, 
         CancellationToken ct = default)
     {
         ct.ThrowIfCancellationRequested();
@@ -81,7 +81,7 @@ public class SelratiaUserGroupRepository : ISelratiaUserGroupRepository
             var entries = UserGroupQueries.GetGroupsByLabelType(
                 selratiaUserDbContext, userGroups, groupLabelType);
 
-            var result = new List<SelratiaUserGroupAndName>();
+            var result = new List<ColibriUserGroupAndName>();
             // The query must be fully enumerated here, while the context is still alive. Returning
             // the lazy sequence would run it after disposal.
             await foreach (var selratiaUserGroup in entries)
@@ -100,7 +100,7 @@ public class SelratiaUserGroupRepository : ISelratiaUserGroupRepository
     /// <summary>
     /// Same shape as the labelled lookup; only the query differs.
     /// </summary>
-    private async Task<IList<SelratiaUserGroupAndName>> GetGroupsForUserLabeledSelratiaAndUnlabeledAsync(
+    private async Task<IList<ColibriUserGroupAndName>> GetGroupsForUserLabeledSelratiaAndUnlabeledAsync(
         CancellationToken ct = default)
     {
         ct.ThrowIfCancellationRequested();
@@ -126,7 +126,7 @@ public class SelratiaUserGroupRepository : ISelratiaUserGroupRepository
             var entries = UserGroupQueries.GetGroupsBySelratiaLabelTypeAndUnLabeled(
                 selratiaUserDbContext, userGroups);
 
-            var result = new List<SelratiaUserGroupAndName>();
+            var result = new List<ColibriUserGroupAndName>();
             await foreach (var selratiaUserGroup in entries)
             {
                 result.Add(selratiaUserGroup);

@@ -2,7 +2,7 @@ using Selratia.Auth.EfCore.Adapters.Repositories;
 using Selratia.Auth.EfCore.Infrastructure.Persister.Blobs;
 using Selratia.Auth.EfCore.Infrastructure.Persister.ContextProviders;
 using Selratia.Auth.EfCore.Infrastructure.Persister.Queries;
-using Selratia.Auth.Entities.SelratiaUser;
+using Selratia.Auth.Entities.ColibriUser;
 using System.Text.Json;
 
 namespace Selratia.Auth.EfCore.Infrastructure.Repositories;
@@ -11,7 +11,7 @@ namespace Selratia.Auth.EfCore.Infrastructure.Repositories;
 /// Reads users by name and encrypted password from the user database. Each call opens its own
 /// context and disposes it.
 /// </summary>
-public class SelratiaUserRepository : ISelratiaUserRepository
+public class SelratiaUserRepository : IColibriUserRepository
 {
     private IDbContextProvider dbContextProvider;
 
@@ -24,7 +24,7 @@ public class SelratiaUserRepository : ISelratiaUserRepository
     /// Returns null when nothing matches. It throws InvalidOperationException when more than one
     /// user has the same name and password.
     /// </summary>
-    public async Task<ShallowSelratiaUser?> GetShallowAsync(
+    public async Task<ShallowColibriUser?> GetShallowAsync(
         string userName, string encryptedPassword, CancellationToken cancellationToken = default)
     {
         ArgumentException.ThrowIfNullOrWhiteSpace(userName);
@@ -57,7 +57,7 @@ public class SelratiaUserRepository : ISelratiaUserRepository
         {
             var entry = each.Single();
             
-            return new ShallowSelratiaUser(entry.Name);
+            return new ShallowColibriUser(entry.Name);
         }
         catch (Exception exception)
         {
@@ -69,7 +69,7 @@ public class SelratiaUserRepository : ISelratiaUserRepository
     /// Unlike GetShallowAsync, the encrypted password is not validated here. It is passed to the
     /// query as given.
     /// </summary>
-    public async Task<CompleteSelratiaUser?> GetCompleteAsync(
+    public async Task<CompleteColibriUser?> GetCompleteAsync(
         string userName, string encryptedPassword, CancellationToken cancellationToken = default)
     {
         ArgumentException.ThrowIfNullOrWhiteSpace(userName);
@@ -92,7 +92,7 @@ public class SelratiaUserRepository : ISelratiaUserRepository
             // Default group settings are looked up by user name, and may be absent.
             var defaultGroupSettings = GetDefaultGroupSettings(selratiaUserDbContext, userName);
 
-            return new CompleteSelratiaUser(
+            return new CompleteColibriUser(
                 entry.Name,
                 entry.LanguageCode,
                 entry.SelratiaUserGroupUser.Select(userGroupUser =>

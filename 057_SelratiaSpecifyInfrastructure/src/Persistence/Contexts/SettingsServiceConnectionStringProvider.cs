@@ -9,7 +9,7 @@ namespace Selratia.Specify.Infrastructure.Persistence.Contexts;
 
 public class SettingsServiceConnectionStringProvider(
     ILogger<SettingsServiceConnectionStringProvider> log,
-    ISelratiaPlatformProvider platformProvider,
+    IColibriPlatformProvider platformProvider,
     ISettingsServiceClient settingsServiceClient) : IDbConnectionProvider
 {
     private const string SettingsKeySelratiaDatabaseConnection = "SelratiaDatabase";

@@ -15,11 +15,11 @@ using Selratia.Specify.Infrastructure.Persistence.Repositories.Interfaces;
 using Microsoft.EntityFrameworkCore;
 
 public class StandardRepository(
-    ISelratiaPrincipalProvider claimsPrincipalProvider,
+    IColibriPrincipalProvider claimsPrincipalProvider,
     IDbContextProvider<SpecifyDbContext> dbContextProvider
 ) : IStandardRepository
 {
-    private readonly ISelratiaPrincipalProvider claimsPrincipalProvider = claimsPrincipalProvider;
+    private readonly IColibriPrincipalProvider claimsPrincipalProvider = claimsPrincipalProvider;
     private readonly IDbContextProvider<SpecifyDbContext> dbContextProvider = dbContextProvider;
 
     public async Task<IList<StandardDetail>> GetDetailsAsync(IList<Guid> oids)

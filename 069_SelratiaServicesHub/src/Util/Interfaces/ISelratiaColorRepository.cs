@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.ColorHub.Abstractions.Enums;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 
 namespace Selratia.Services.Hub.Util.Interfaces
 {

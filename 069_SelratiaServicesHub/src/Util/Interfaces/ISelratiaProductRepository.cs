@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 
 namespace Selratia.Services.Hub.Util.Interfaces
 {

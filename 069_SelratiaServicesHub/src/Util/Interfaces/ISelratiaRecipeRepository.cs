@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Selratia.ColorHub.Abstractions.Enums;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 
 namespace Selratia.Services.Hub.Util.Interfaces
 {

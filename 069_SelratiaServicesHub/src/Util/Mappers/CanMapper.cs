@@ -1,6 +1,6 @@
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Services.Hub.Util.Abstractions.Enum;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 
 namespace Selratia.Services.Hub.Util.Mappers;
 

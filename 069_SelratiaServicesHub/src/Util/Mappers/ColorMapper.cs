@@ -3,7 +3,7 @@ using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Services.Colorimetry;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Services.Hub.Util.Abstractions.Enum;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
 
 namespace Selratia.Services.Hub.Util.Mappers;

@@ -4,7 +4,7 @@ using Selratia.Domain.DbEntities.ColorspaceAggregate;
 using Selratia.Domain.DbEntities.LightsourceAggregate;
 using Selratia.Domain.DbEntities.SpectrumAggregate;
 using Selratia.Services.Hub.Util.Abstractions.Enum;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.Specify.Domain.Models;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Index = Selratia.Produce.Cq.Entities.Index;

@@ -10,7 +10,7 @@ using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Services.Hub.Util.Abstractions.Enum;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.Services.Hub.Util.Extensions;
 
 namespace Selratia.Services.Hub.Util.Mappers

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Selratia.Library.Backend.Abstractions.Interfaces.ExternalApi;
 
-[ExcludeFromCodeCoverage]
 public interface ICustomPropertyEnumerationDefinitionDto
 {
     string PropertyValue { get; }

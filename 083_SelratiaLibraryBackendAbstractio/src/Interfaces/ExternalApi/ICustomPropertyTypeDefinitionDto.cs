@@ -3,7 +3,6 @@ using Selratia.Library.Backend.Abstractions.Enums;
 
 namespace Selratia.Library.Backend.Abstractions.Interfaces.ExternalApi;
 
-[ExcludeFromCodeCoverage]
 public interface ICustomPropertyTypeDefinitionDto
 {
     string PropertyTypeId { get; }

@@ -7,5 +7,5 @@ public interface IExternalUserGroupsApi
     /// <summary>
     /// Lists the user groups that may use the property type with this id.
     /// </summary>
-    Task<IReadOnlyCollection<SelratiaUserGroupDto>> GetAllowedUserGroupsForPropertyTypeAsync(string propertyId);
+    Task<IReadOnlyCollection<ColibriUserGroupDto>> GetAllowedUserGroupsForPropertyTypeAsync(string propertyId);
 }

@@ -1,6 +1,5 @@
 using Selvera.Evaluation.Domain.Models.JobAggregate;
 using Selvera.Evaluation.Domain.Models.JobAggregate.History;
-using System.Reflection.Metadata;
 namespace Selvera.Evaluation.Domain.Interfaces.Repositories;
 public interface IJobRepository : IBaseRepository<Job, Guid>, IJobReadOnlyRepository
 {

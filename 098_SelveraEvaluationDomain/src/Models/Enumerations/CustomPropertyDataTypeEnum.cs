@@ -1,4 +1,3 @@
-using static Selvera.Evaluation.Common.Consts.ContainerExceptionConsts;
 namespace Selvera.Evaluation.Domain.Models.Enumerations;
 /// <summary>
 /// Undefined takes zero, so an unset value maps to it.

@@ -2,7 +2,6 @@ using Selratia.Framework.Domain;
 using Selvera.Evaluation.Common.Exceptions.Jobs;
 using Selvera.Evaluation.Common.Exceptions.MeasuredColor;
 using Selvera.Evaluation.Common.Exceptions.TargetColors;
-using Selvera.Evaluation.Domain.Models.Abstractions;
 using Selvera.Evaluation.Domain.Models.JobAggregate.History;
 using Selvera.Evaluation.Domain.Models.TemplateAggregate;
 using Selvera.Evaluation.Domain.Models.Enumerations;
@@ -98,16 +97,16 @@ namespace Selvera.Evaluation.Domain.Models.JobAggregate
         /// <summary>
         /// Each of geometry, filter and aperture is checked on its own, and the first mismatch
         /// returns false. A side that is unset or a wildcard never causes a mismatch. For example,
-        /// a job set to D8Sci accepts a null or All geometry, but rejects D8Sce.
+        /// a job set to D8Sci accepts a null or Wildcard geometry, but rejects D8Sce.
         /// </summary>
         public bool ConditionsMatch((CommonGeometryEnum? geometry, CommonFilterEnum? filter, string aperture) conditions)
         {
 
-            // Passes when the job allows All geometries, or when the measurement gives no geometry
-            // or All. Otherwise the measurement must equal the job's geometry, mapped one by one
+            // Passes when the job allows all geometries (Wildcard), or when the measurement gives no geometry
+            // or Wildcard. Otherwise the measurement must equal the job's geometry, mapped one by one
             // between the two enums.
-            if (MeasurementControl.GeometryType != GeometryTypeEnum.All &&
-                conditions.geometry is not null and not CommonGeometryEnum.All &&
+            if (MeasurementControl.GeometryType != GeometryTypeEnum.Wildcard &&
+                conditions.geometry is not null and not CommonGeometryEnum.Wildcard &&
                 (
                     MeasurementControl.GeometryType == GeometryTypeEnum.FortyFiveZero && conditions.geometry != CommonGeometryEnum.FortyFiveZero ||
                     MeasurementControl.GeometryType == GeometryTypeEnum.D8Sci && conditions.geometry != CommonGeometryEnum.D8Sci ||
@@ -127,9 +126,9 @@ namespace Selvera.Evaluation.Domain.Models.JobAggregate
                 return false;
             }
 
-            // Unlike geometry, only a null filter is skipped here. A job mode other than All needs
+            // Unlike geometry, only a null filter is skipped here. A job mode other than Wildcard needs
             // the exact matching filter.
-            if (MeasurementControl.MeasuringMode != MeasuringModeEnum.All &&
+            if (MeasurementControl.MeasuringMode != MeasuringModeEnum.Wildcard &&
                 conditions.filter is not null &&
                 (
                     MeasurementControl.MeasuringMode == MeasuringModeEnum.M0 && conditions.filter != CommonFilterEnum.M0 ||

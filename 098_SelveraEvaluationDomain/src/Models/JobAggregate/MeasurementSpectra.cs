@@ -1,3 +1,4 @@
+using Selvera.Evaluation.Domain.Models.Enumerations;
 using Selvera.Evaluation.Common.Exceptions.Jobs;
 
 namespace Selvera.Evaluation.Domain.Models.JobAggregate;

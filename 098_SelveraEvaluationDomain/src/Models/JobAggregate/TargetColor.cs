@@ -1,3 +1,4 @@
+using Selratia.Framework.SequentialGuids;
 using Selvera.Evaluation.Domain.Models.Enumerations;
 using Selvera.Evaluation.Domain.Models.Interfaces;
 
@@ -33,6 +34,20 @@ public class TargetColor : DomainEntity<Guid>, IDomainEntityWithCustomProperties
         // target needs no null checks.
         Measurement = new TargetMeasurement();
         Tolerances = new List<ToleranceIlluminantLimit>();
+    }
+
+    /// <summary>
+    /// A target with a fresh sequential id under the given job, holding the given measurement and
+    /// tolerances; creationDate defaults to now.
+    /// </summary>
+    public TargetColor(Guid jobId, string colorName, string notes, TargetMeasurement measurement,
+        List<ToleranceIlluminantLimit> tolerances, Dictionary<string, string> customProperties, string externalColorId,
+        DateTime? creationDate = null)
+        : this(SequentialGuidCreator.NewGuid(), jobId, creationDate ?? DateTime.UtcNow, DateTime.UtcNow, colorName, notes,
+            customProperties, externalColorId)
+    {
+        Measurement = measurement;
+        Tolerances = tolerances;
     }
 
     public Guid GetOid() => Id;

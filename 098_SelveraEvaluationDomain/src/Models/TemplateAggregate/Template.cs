@@ -30,6 +30,33 @@ public partial class Template : AggregateRoot<Guid>, IDomainEntityWithCustomProp
 	public CustomPropertyEntityTypeEnum EntityType => CustomPropertyEntityTypeEnum.EvaluationJob;
 
 	/// <summary>
+	/// Sets every stored value as given; the other constructors chain here.
+	/// </summary>
+	private Template(Guid id, int templateDisplayId, string name, string description, JobStatusEnum templateStatus,
+		JobTypeEnum jobType, string user, bool isDefaultTemplate, DateTime creationDate, DateTime modificationDate,
+		TemplateMeasurementControl measurementControl, TemplateMeasurementSettings measurementSettings,
+		TemplatePassFailSettings passFailSettings, TemplateSavingSettings savingSettings,
+		List<TemplatePreviewWidgetDefinition> previewWidgetDefinitions, List<TemplateIlluminantLimit> illuminantLimits,
+		Dictionary<string, string> customProperties)
+		: base(id, creationDate, modificationDate)
+	{
+		TemplateDisplayId = templateDisplayId;
+		Name = name;
+		Description = description;
+		TemplateStatus = templateStatus;
+		JobType = jobType;
+		User = user;
+		IsDefaultTemplate = isDefaultTemplate;
+		MeasurementControl = measurementControl;
+		MeasurementSettings = measurementSettings;
+		PassFailSettings = passFailSettings;
+		SavingSettings = savingSettings;
+		PreviewWidgetDefinitions = previewWidgetDefinitions;
+		IlluminantLimits = illuminantLimits;
+		CustomProperties = customProperties;
+	}
+
+	/// <summary>
 	/// Creates a new template with a sequential Guid, display id 0 and UTC timestamps, then
 	/// validates the name and user.
 	/// </summary>

@@ -1,7 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Selratia.Framework.Entity;
-using Selratia.Framework.Persistence;
-using Selratia.Framework.Transfer;
 using Selratia.CustomProperties.Abstractions;
  
 namespace Selratia.Produce.Cq.Entities.Common.Enums

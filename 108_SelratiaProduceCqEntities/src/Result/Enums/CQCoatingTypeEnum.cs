@@ -2,9 +2,6 @@
 
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
-using Selratia.Framework.Entity;
-using Selratia.Framework.Persistence;
-using Selratia.Framework.Transfer;
 using Selratia.CustomProperties.Abstractions;
 
 #endregion

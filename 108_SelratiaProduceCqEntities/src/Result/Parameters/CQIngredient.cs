@@ -3,11 +3,12 @@ using Selratia.Compute.Attributes.Abstractions;
 using Selratia.Compute.Attributes.Abstractions.Interfaces.Metadata;
 using Selratia.Framework.Entities.Result.Attributes;
 using Selratia.Framework.Entities.Result.Attributes.Param;
-using Selratia.Framework.Localization.Interfaces;
 using Selratia.Produce.Cq.Entities.Common.Enums;
-using Localization = Selratia.Produce.Cq.Localization.Localization;
 
 namespace Selratia.Produce.Cq.Entities.Result.Parameters;
+
+// Inside the namespace, so the alias wins over the namespace Selratia.Produce.Cq.Localization.
+using Localization = Selratia.Produce.Cq.Localization.Localization;
 
 /// <summary>
 /// Base parameter block for one Color Quality ingredient row.
@@ -77,14 +78,13 @@ public record CQIngredient(
 	string? Name,
 
 	[ResultAttribute(
-		 PropertyPath = $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-		                $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.Name)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.Name)}",
 		 ComputedResultType = typeof(PriteVioGroupEnum),
 		 LocalizationResource = typeof(Localization))]
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-			 $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.Type)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.Type)}",
 		 ComputedResultType = typeof(PriteVioGroupEnum),
 		 LocalizationResource = typeof(Localization))]
 	[ComputeKeyType(typeof(string))]
@@ -205,9 +205,8 @@ public record CQIngredient(
 	double? InStockAmount,
 
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-			 $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.PasteConcentration)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.PasteConcentration)}",
 		 ComputedResultType = typeof(double),
 		 LocalizationResource = typeof(Localization))]
 	[ComputeKeyType(typeof(double))]
@@ -218,9 +217,8 @@ public record CQIngredient(
 	double PasteConcentration,
 
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-			 $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.FormulationConcentration)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.FormulationConcentration)}",
 		 ComputedResultType = typeof(double),
 		 LocalizationResource = typeof(Localization))]
 	[ComputeKeyType(typeof(double))]
@@ -231,9 +229,8 @@ public record CQIngredient(
 	double FormulationConcentration,
 
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-			 $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.Density)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.Density)}",
 		 ComputedResultType = typeof(double),
 		 LocalizationResource = typeof(Localization))]
 	[ComputeKeyType(typeof(double))]
@@ -244,9 +241,8 @@ public record CQIngredient(
 	double Density,
 
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-			 $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.HeavyInkAmount)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.HeavyInkAmount)}",
 		 ComputedResultType = typeof(double),
 		 LocalizationResource = typeof(Localization))]
 	[ComputeKeyType(typeof(double))]
@@ -257,9 +253,8 @@ public record CQIngredient(
 	double HeavyInkAmount,
 
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-			 $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.PasteInkAmount)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.PasteInkAmount)}",
 		 ComputedResultType = typeof(double),
 		 LocalizationResource = typeof(Localization))]
 	[ComputeKeyType(typeof(double))]
@@ -278,9 +273,8 @@ public record CQIngredient(
 	int Sequence,
 
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-			 $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.PrInkAmount)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.PrInkAmount)}",
 		 ComputedResultType = typeof(double),
 		 LocalizationResource = typeof(Localization))]
 	[ComputeKeyType(typeof(double))]
@@ -301,9 +295,8 @@ public record CQIngredient(
 	bool UseLeftoverAsColorant,
 
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")}" +
-			 $".{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.FixFormulationConcentration)}",
+		 RootPropertyPath = $"Object.{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}",
+		 PropertyPath = $"{nameof(Selratia.Produce.Cq.Entities.Common.Models.CQIngredient.FixFormulationConcentration)}",
 		 ComputedResultType = typeof(bool),
 		 LocalizationResource = typeof(Localization))]
 	[ComputeKeyType(typeof(bool?))]

@@ -13,9 +13,8 @@ namespace Selratia.Produce.Cq.Entities.Result.Parameters;
 	ComputeKeyContextProvider = typeof(CQIngredientCombiListData))]
 public record CQIngredientCombiListData(
 	[ResultAttribute(
-		 PropertyPath =
-			 $"{RootPropertyPath($"Object.{nameof(Produce.Cq.Entities.Common.Models.CQExcludeList.ExcludeListOid)}")}" +
-			 $".Object.{nameof(Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")]
-	[ColibriParam(nameof(IngredientCombiListData.ExcludeListOid))]
+		 RootPropertyPath = $"Object.{nameof(Produce.Cq.Entities.Common.Models.CQExcludeList.ExcludeListOid)}",
+		 PropertyPath = $"Object.{nameof(Produce.Cq.Entities.Common.Models.CQIngredient.IngredientOid)}")]
+	[ColibriParam(nameof(Produce.Cq.Entities.Common.Models.CQExcludeList.ExcludeListOid))]
 	Guid ExcludeListOid
 );

@@ -15,9 +15,9 @@ namespace Selratia.Produce.Cq.Entities.Result.Parameters;
 public record CQIngredientGroup(
 	[ResultAttribute(
 		 PropertyPath = $"Object.{nameof(Produce.Cq.Entities.Common.Models.CQIngredientGroup.IngredientGroupId)}")]
-	[ColibriParam(nameof(IngredientGroup.IngredientGroupId))]
+	[ColibriParam(nameof(Produce.Cq.Entities.Common.Models.CQIngredientGroup.IngredientGroupId))]
 	int IngredientGroupId,
 	[ResultAttribute(PropertyPath = $"Object.{nameof(Produce.Cq.Entities.Common.Models.CQIngredientGroup.Name)}")]
-	[ColibriParam(nameof(IngredientGroup.Name))]
+	[ColibriParam(nameof(Produce.Cq.Entities.Common.Models.CQIngredientGroup.Name))]
 	string? Name
 );

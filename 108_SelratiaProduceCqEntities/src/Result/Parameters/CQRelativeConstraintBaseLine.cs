@@ -1,6 +1,5 @@
 #region Using Statements
 
-using Selratia.Framework.Exception;
 using Selratia.CustomProperties.Abstractions;
 
 #endregion

@@ -1,9 +1,6 @@
 #region Using Directives
 
 using System.ComponentModel.DataAnnotations;
-using Selratia.Framework.Entity;
-using Selratia.Framework.Persistence;
-using Selratia.Framework.Transfer;
 using Selratia.CustomProperties.Abstractions;
 
 #endregion

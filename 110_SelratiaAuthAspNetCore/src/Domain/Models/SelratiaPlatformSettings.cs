@@ -6,7 +6,7 @@ namespace Selratia.Auth.AspNetCore.Domain.Models;
 /// Carries one flag that is fixed when the object is built.
 /// </summary>
 public class SelratiaPlatformSettings(
-    bool useLegacyPlatformGuessing) : ISelratiaPlatformSettings
+    bool useLegacyPlatformGuessing) : IColibriPlatformSettings
 {
     public bool UseLegacyPlatformGuessing { get; } = useLegacyPlatformGuessing;
 }

@@ -47,7 +47,7 @@ public class SelratiaJwtMiddleware
     /// Runs after the token and the platform have been set for this request; both are read here
     /// from scoped services.
     /// </summary>
-    public async Task Invoke(HttpContext context, ITokenProviderService tokenProviderService, ISelratiaPlatformProvider selratiaPlatformProvider, IJwtOptionsProvider jwtOptionsProvider,
+    public async Task Invoke(HttpContext context, ITokenProviderService tokenProviderService, IColibriPlatformProvider selratiaPlatformProvider, IJwtOptionsProvider jwtOptionsProvider,
         ILicenseManager licenseManager)
     {
         try
@@ -74,7 +74,7 @@ public class SelratiaJwtMiddleware
     /// <param name="context"><paramref name="IHttpContext" /></param>
     /// <param name="token">Token</param>
     /// <param name="ct">Cancellation token</param>
-    private async Task AttachUserToContextAsync(IHttpContext context, string token, ISelratiaPlatformProvider selratiaPlatformProvider, IJwtOptionsProvider jwtOptionsProvider,
+    private async Task AttachUserToContextAsync(IHttpContext context, string token, IColibriPlatformProvider selratiaPlatformProvider, IJwtOptionsProvider jwtOptionsProvider,
         ILicenseManager licenseManager, CancellationToken ct = default)
     {
         try

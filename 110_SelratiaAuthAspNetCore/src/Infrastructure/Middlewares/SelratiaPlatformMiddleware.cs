@@ -30,7 +30,7 @@ public class SelratiaPlatformMiddleware
         this.logger = logger;
     }
 
-    public async Task InvokeAsync(HttpContext context, ISelratiaPlatformProvider platformProvider, ISelratiaPlatformSettings selratiaPlatformSettings)
+    public async Task InvokeAsync(HttpContext context, IColibriPlatformProvider platformProvider, IColibriPlatformSettings selratiaPlatformSettings)
     {
         try
         {
@@ -64,7 +64,7 @@ public class SelratiaPlatformMiddleware
         }
     }
 
-    private bool TryGetPlatformFromRequestPath(HttpContext context, ISelratiaPlatformProvider platformProvider)
+    private bool TryGetPlatformFromRequestPath(HttpContext context, IColibriPlatformProvider platformProvider)
     {
         var path = context.GetRequestPathValue();
 
@@ -82,7 +82,7 @@ public class SelratiaPlatformMiddleware
         return true;
     }
 
-    private bool TryGetPlatformFromRequestQueryParameter(HttpContext context, ISelratiaPlatformProvider platformProvider)
+    private bool TryGetPlatformFromRequestQueryParameter(HttpContext context, IColibriPlatformProvider platformProvider)
     {
         var platformFromQueryParameter = requestQueryParameterPlatformExtractor.GetPlatform(new SelratiaHttpContext(context));
 
@@ -98,7 +98,7 @@ public class SelratiaPlatformMiddleware
         return true;        
     }
     
-    private bool TryGetPlatformFromRequestHeader(HttpContext context, ISelratiaPlatformProvider platformProvider)
+    private bool TryGetPlatformFromRequestHeader(HttpContext context, IColibriPlatformProvider platformProvider)
     {
         var platformFromRequestHeader = requestHeaderPlatformExtractor.GetPlatform(new SelratiaHttpRequest(context.Request));
 

@@ -21,7 +21,7 @@ public class SelratiaPrincipalProviderMiddleware
         this.logger = logger;
     }
 
-    public async Task InvokeAsync(HttpContext context, ISelratiaPrincipalProvider claimsPrincipalProvider)
+    public async Task InvokeAsync(HttpContext context, IColibriPrincipalProvider claimsPrincipalProvider)
     {
         try
         {

@@ -23,7 +23,7 @@ public class HubCollectionService : IHubCollectionService
     private readonly ISerializationService     serializationService;
     private readonly IColibriLoggerSingleton   logger;
     private readonly IConcernHttpClient        concernHttpClient;
-    private readonly ISelratiaPlatformProvider  selratiaPlatformProvider;
+    private readonly IColibriPlatformProvider  selratiaPlatformProvider;
     /// <summary>
     /// Camel-cased property names with default values included, so every field reaches the hub even
     /// when zero or false; dictionary keys keep their casing. No type names are written into the
@@ -36,7 +36,7 @@ public class HubCollectionService : IHubCollectionService
         DefaultValueHandling = SelratiaDefaultValueHandling.Include
     };
 
-    public HubCollectionService(IUserState userState, ISerializationService serializationService, IColibriLoggerSingleton logger, IConcernHttpClient concernHttpClient, ISelratiaPlatformProvider selratiaPlatformProvider)
+    public HubCollectionService(IUserState userState, ISerializationService serializationService, IColibriLoggerSingleton logger, IConcernHttpClient concernHttpClient, IColibriPlatformProvider selratiaPlatformProvider)
     {
         this.userState = userState;
         this.serializationService = serializationService;

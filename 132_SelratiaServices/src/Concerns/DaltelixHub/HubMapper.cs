@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.Services.Hub.Util.Abstractions.Utility;
 
 namespace Selratia.Services.Concerns.DaltelixHub;
@@ -14,10 +14,10 @@ namespace Selratia.Services.Concerns.DaltelixHub;
 /// </summary>
 public class HubMapper
 {
-    public FromSelratiaRgbDto Map(SelratiaRgbDto rgb) =>
+    public FromColibriRgbDto Map(SelratiaRgbDto rgb) =>
         new(rgb.R, rgb.G, rgb.B);
 
-    public FromSelratiaColorCoordinateDto Map(SelratiaColorCoordinateDto coordinate) =>
+    public FromColibriColorCoordinateDto Map(SelratiaColorCoordinateDto coordinate) =>
         new(coordinate.CieL,
             coordinate.CieA,
             coordinate.CieB,
@@ -25,23 +25,23 @@ public class HubMapper
             coordinate.H,
             coordinate.IlluminantObserver);
 
-    public List<FromSelratiaColorCoordinateDto> Map(IEnumerable<SelratiaColorCoordinateDto> coordinates) =>
+    public List<FromColibriColorCoordinateDto> Map(IEnumerable<SelratiaColorCoordinateDto> coordinates) =>
         coordinates.Select(c => Map(c)).ToList();
 
-    public FromSelratiaColorPropertyDto Map(SelratiaPropertyDto property) =>
+    public FromColibriColorPropertyDto Map(SelratiaPropertyDto property) =>
         new(property.PropertyTypeId, property.Value);
 
-    public List<FromSelratiaColorPropertyDto> Map(IEnumerable<SelratiaPropertyDto> properties) =>
+    public List<FromColibriColorPropertyDto> Map(IEnumerable<SelratiaPropertyDto> properties) =>
         properties.Select(c => Map(c)).ToList();
 
-    public List<FromSelratiaColorDto> Map(IEnumerable<SelratiaColorDto> colors) =>
+    public List<FromColibriColorDto> Map(IEnumerable<SelratiaColorDto> colors) =>
             colors.Select(Map).ToList();
 
     /// <summary>
     /// Colour mapping is delegated to SelratiaColorDtoMapper, so colour fields are shaped there
     /// rather than by the coordinate and property overloads in this class.
     /// </summary>
-    public FromSelratiaColorDto Map(SelratiaColorDto color) => SelratiaColorDtoMapper.Map(color);
+    public FromColibriColorDto Map(SelratiaColorDto color) => SelratiaColorDtoMapper.Map(color);
 
     /// <summary>
     /// Cutoff values are matched member by member rather than cast, so a value added to the local
@@ -62,11 +62,11 @@ public class HubMapper
         };
 
     /// <summary>
-    /// Argument order must follow the FromSelratiaRecipeDto constructor; several neighbours share
+    /// Argument order must follow the FromColibriRecipeDto constructor; several neighbours share
     /// types, so a swap would still compile. Properties go through MapToRecipeProperty because the
     /// recipe DTO wants recipe property objects, not colour property objects.
     /// </summary>
-    public FromSelratiaRecipeDto Map(SelratiaRecipeDto selratiaRecipeDto)
+    public FromColibriRecipeDto Map(SelratiaRecipeDto selratiaRecipeDto)
         => new(selratiaRecipeDto.SourceId,
                        selratiaRecipeDto.SourceName,
                        selratiaRecipeDto.SourceSequence,
@@ -102,19 +102,19 @@ public class HubMapper
     /// Carries the same two fields as the colour property mapping but builds the recipe-specific
     /// type, so the two cannot share an overload on the same parameter type.
     /// </summary>
-    private FromSelratiaRecipePropertyDto MapToRecipeProperty(SelratiaPropertyDto property) =>
+    private FromColibriRecipePropertyDto MapToRecipeProperty(SelratiaPropertyDto property) =>
         new(property.PropertyTypeId, property.Value);
 
-    private List<FromSelratiaRecipePropertyDto> MapToRecipeProperty(IEnumerable<SelratiaPropertyDto> properties) =>
+    private List<FromColibriRecipePropertyDto> MapToRecipeProperty(IEnumerable<SelratiaPropertyDto> properties) =>
         properties.Select(p => MapToRecipeProperty(p)).ToList();
 
     /// <summary>
     /// Component order is kept both by the list order and by the explicit Sequence value.
     /// </summary>
-    private FromSelratiaRecipeComponentDto Map(SelratiaRecipeComponentDto component) =>
+    private FromColibriRecipeComponentDto Map(SelratiaRecipeComponentDto component) =>
         new(component.IngredientSourceOid, component.Amount, component.Sequence);
 
-    private List<FromSelratiaRecipeComponentDto> Map(IEnumerable<SelratiaRecipeComponentDto> components) =>
+    private List<FromColibriRecipeComponentDto> Map(IEnumerable<SelratiaRecipeComponentDto> components) =>
         components.Select(c => Map(c)).ToList();
 
     /// <summary>

@@ -24,7 +24,7 @@ public class HubProductService : IHubProductService
 
     private readonly ISelratiaProductRepository productRepository;
 
-    private readonly ISelratiaPlatformProvider selratiaPlatformProvider;
+    private readonly IColibriPlatformProvider selratiaPlatformProvider;
 
     public HubProductService(
         IUserState userState,
@@ -32,7 +32,7 @@ public class HubProductService : IHubProductService
         IColibriLoggerSingleton logger,
         IConcernHttpClient concernHttpClient,
         ISelratiaProductRepository productRepository,
-        ISelratiaPlatformProvider selratiaPlatformProvider,
+        IColibriPlatformProvider selratiaPlatformProvider,
         IHttpResponseMessageInterpreter httpResponseMessageInterpreter)
     {
         this.userState = userState;

@@ -2,7 +2,7 @@ using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Dtos.DirectTrack;
 using Selratia.ColorHub.Abstractions.Dtos.FastTrack;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Services.Hub.Util.Abstractions.FromSelratiaDtos;
+using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 
 namespace Selratia.Services.Concerns.DaltelixHub;
 

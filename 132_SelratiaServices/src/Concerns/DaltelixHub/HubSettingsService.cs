@@ -23,14 +23,14 @@ public class HubSettingsService : IHubSettingService
     private readonly IConcernHttpClient concernHttpClient;
     private readonly IHttpResponseMessageInterpreter httpResponseMessageInterpreter;
 
-    private readonly ISelratiaPlatformProvider selratiaPlatformProvider;
+    private readonly IColibriPlatformProvider selratiaPlatformProvider;
     private readonly IUserState userState;
 
     public HubSettingsService(
         IColibriLoggerSingleton logger,
         ISerializationService serializationService,
         IConcernHttpClient concernHttpClient,
-        ISelratiaPlatformProvider selratiaPlatformProvider,
+        IColibriPlatformProvider selratiaPlatformProvider,
         IHttpResponseMessageInterpreter httpResponseMessageInterpreter, IUserState userState)
     {
         this.logger = logger;

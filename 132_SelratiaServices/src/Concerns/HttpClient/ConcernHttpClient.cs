@@ -15,7 +15,7 @@ namespace Selratia.Services.Concerns.HttpClient;
 public class ConcernHttpClient : Selratia.Services.Http.SelratiaHttpClient, IConcernHttpClient
 {
     private readonly IUserState userState;
-    private readonly ISelratiaPlatformProvider platformProvider;
+    private readonly IColibriPlatformProvider platformProvider;
     private readonly ISelratiaSessionIdProvider sessionIdProvider;
 
     public ConcernHttpClient(
@@ -28,8 +28,8 @@ public class ConcernHttpClient : Selratia.Services.Http.SelratiaHttpClient, ICon
         ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserState userState,
         IUserDbConnection userDbConnection,
-        ISelratiaPlatformProvider selratiaPlatformProvider,
-        ISelratiaPlatformProvider platformProvider,
+        IColibriPlatformProvider selratiaPlatformProvider,
+        IColibriPlatformProvider platformProvider,
         ISelratiaSessionIdProvider sessionIdProvider,
         IHttpClientService httpClientService)
         : base(

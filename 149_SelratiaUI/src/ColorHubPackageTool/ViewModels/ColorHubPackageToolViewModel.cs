@@ -65,7 +65,7 @@ public class ColorHubPackageToolViewModel : SelratiaViewModel, IRouting, IRoutin
         }
     }
 
-    public string PlatformId => objectFactory.Create<ISelratiaPlatformProvider>().GetPlatformId() ?? "";
+    public string PlatformId => objectFactory.Create<IColibriPlatformProvider>().GetPlatformId() ?? "";
     public string SelratiaMain => "/main/";
 
     private string selectedElements = "";

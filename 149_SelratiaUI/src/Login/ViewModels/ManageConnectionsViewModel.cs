@@ -494,7 +494,7 @@ namespace Selratia.Ui.Login.ViewModels
         private void CreateAndInitializeEditConnectionViewModel()
         {
             editConnectionViewModel = objectFactory.Create<EditConnectionViewModel>();
-            if (!licenseManager.TryGetLicense(out IColibriDeviceLicense license, LicenseType.Colibri, null))
+            if (!licenseManager.TryGetLicense(out ISelratiaDeviceLicense license, LicenseType.Colibri, null))
             {
                 logger.Info("Colibri license required.");
                 throw new Exception("License is missing.");

@@ -10,7 +10,7 @@ namespace ObriLin.Web.Session.SessionProviders
 	/// </summary>
 	public abstract class BelvanoSessionProvider : ISessionProvider
 	{
-		private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(BelvanoSessionProvider));
+		private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(BelvanoSessionProvider));
 
 		public abstract bool SessionExists(string sessionId);
 		public abstract ISessionContainer LoadSession(string sessionId);

@@ -17,7 +17,7 @@ namespace ObriLin.Web.Session.SessionProviders
 
 		private readonly object lockObject = new object();
 
-		private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(SessionProviderFiles));
+		private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(SessionProviderFiles));
 
 		public SessionProviderFiles(string sessionDir)
 		{

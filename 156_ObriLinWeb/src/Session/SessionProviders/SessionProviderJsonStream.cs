@@ -14,7 +14,7 @@ namespace ObriLin.Web.Session.SessionProviders
 	{
 		private readonly object lockObject = new object();
 
-		private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(SessionProviderJsonStream));
+		private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(SessionProviderJsonStream));
 
 		protected void WriteSessionStream(ISessionContainer container, Stream stream)
 		{
@@ -26,8 +26,8 @@ namespace ObriLin.Web.Session.SessionProviders
 			lock (lockObject)
 			{
 				var jsonWriter = new JsonTextWriter(writer);
-				var jsonSerializer = BelvanoSerializer.SessionJsonSerializer();
-				jsonSerializer.ContractResolver = new BelvanoSerializationContractResolver(container.ApplicationModel);
+				var jsonSerializer = RamphastosSerializer.SessionJsonSerializer();
+				jsonSerializer.ContractResolver = new RamphastosSerializationContractResolver(container.ApplicationModel);
 				// The model is flagged during serialization and the flag reset afterwards, also
 				// when serialization fails.
 				container.ApplicationModel.DoingSessionSerialization = true;
@@ -60,7 +60,7 @@ namespace ObriLin.Web.Session.SessionProviders
 			lock (lockObject)
 			{
 				var reader = new StreamReader(stream);
-				var jsonSerializer = BelvanoSerializer.SessionJsonSerializer();
+				var jsonSerializer = RamphastosSerializer.SessionJsonSerializer();
 
 				var textReader = new JsonTextReader(reader);
 

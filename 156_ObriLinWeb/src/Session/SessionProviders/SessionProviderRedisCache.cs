@@ -13,7 +13,7 @@ namespace ObriLin.Web.Session.SessionProviders
 		/// One shared connection used for all session operations.
 		/// </summary>
 		protected readonly ConnectionMultiplexer Redis;
-		private static readonly IBelvanoLogger Logger = BelvanoLogging.GetLogger(typeof(SessionProviderRedisCache));
+		private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(SessionProviderRedisCache));
 		private readonly string connection;
 
 		public SessionProviderRedisCache(string connection)

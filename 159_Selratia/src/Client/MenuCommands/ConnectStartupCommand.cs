@@ -77,7 +77,7 @@ public class ConnectStartupCommand : AbstractCommand
       try
       {
         // Without a licence only the file status is logged and no sign-in is attempted.
-        if (!ServiceLocator.ObjectFactory.Create<ILicenseManager>().TryGetLicense(out IColibriDeviceLicense? deviceLicense))
+        if (!ServiceLocator.ObjectFactory.Create<ILicenseManager>().TryGetLicense(out ISelratiaDeviceLicense? deviceLicense))
         {
           Log?.Debug(deviceLicense.LicenseFileStatus);
 

@@ -47,7 +47,7 @@ namespace Selratia.Client.UI
         /// </summary>
         private          volatile bool   initCompleted;
 
-        private readonly IColibriDeviceLicense         license;
+        private readonly ISelratiaDeviceLicense         license;
         private readonly IOpenFilePathCommand          openFilePathCommand;
         private readonly ILoggerHelper                 loggerHelper;
         private          SimpleButton                  buttonOK;
@@ -113,7 +113,7 @@ namespace Selratia.Client.UI
         public AboutBox()
         {
             IObjectFactory container = ServiceLocator.ObjectFactory;
-            container?.Create<ILicenseManager>().TryGetLicense(out license, LicenseType.Anything);
+            container?.Create<ILicenseManager>().TryGetLicense(out license, LicenseType.All);
             this.loggerHelper = container?.Create<ILoggerHelper>();
 
             this.initCompleted = false;
@@ -206,8 +206,8 @@ namespace Selratia.Client.UI
             // whose path matches the application path. In every other case it stays visible.
             if (deploymentTypeProvider.IsClickOnce is true                                                &&
                 this.license is not null                                                                  &&
-                this.license.LicenseStatus is LicenseStatus.Valid                                         &&
-                container.Create<IColibriDeviceLicensePathChecker>()
+                this.license.LicenseStatus is LicenseStatus.Ok                                         &&
+                container.Create<ISelratiaDeviceLicensePathChecker>()
                          .AreClickOnceApplicationAndLicensePathsTheSame(this.license                          ,
                                                                         colibriVersionProvider                ,
                                                                         deploymentTypeProvider                ,
@@ -311,7 +311,7 @@ namespace Selratia.Client.UI
 
                 // License fields are filled only for a valid license. Otherwise the designer text
                 // stays.
-                if (this.license?.LicenseStatus is LicenseStatus.Valid)
+                if (this.license?.LicenseStatus is LicenseStatus.Ok)
                 {
                     this.labelCompany.Text      = this.license.Company;
                     this.labelContact.Text      = this.license.Contact;
@@ -443,7 +443,7 @@ namespace Selratia.Client.UI
             {
                 // On success the message loop of this thread is ended, so the application stops
                 // and picks up the new license on its next start.
-                if (container.Create<ILicenseManager>().TryGetLicense(out IColibriDeviceLicense newLicense, LicenseType.Anything))
+                if (container.Create<ILicenseManager>().TryGetLicense(out ISelratiaDeviceLicense newLicense, LicenseType.All))
                 {
                     MessageBoxHelper.Instance.Information(LiteralsResx.SUCCESSFUL_LICENSE_INSTALLATION);
                     Application.ExitThread();

@@ -89,7 +89,7 @@ namespace Selratia.Client.UI
                 return;
             }
 
-            licenseManager.TryGetLicense(out IColibriDeviceLicense colibriDeviceLicense);
+            licenseManager.TryGetLicense(out ISelratiaDeviceLicense colibriDeviceLicense);
             InitializeComponent();
             LiteralsService.UntranslateLookUpEdits(this, lookUpEditDatabase);
 

@@ -1,6 +1,6 @@
 using Selratia.Compute.Abstractions.Common;
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
 using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.Domain.ColorAggregate;
@@ -33,7 +33,7 @@ public class ShadeColorMapper
         this.cieCoordinateCalculator = cieCoordinateCalculator;
     }
 
-    public async Task<List<FromSelratiaColorDto>> Map(IEnumerable<CreateShadeDto> shadeDtos)
+    public async Task<List<FromColibriColorDto>> Map(IEnumerable<CreateShadeDto> shadeDtos)
     {
         // Converts the stored setting to the compute enum, then to the DTO enum, so that the
         // coordinate record carries the same illuminant/observer it was calculated with.
@@ -66,16 +66,16 @@ public class ShadeColorMapper
             
             // The id is Guid.Empty, and the properties, tolerances and four trailing numeric
             // fields are left empty or zero for the receiver to fill.
-            return new FromSelratiaColorDto(
-                new FromSelratiaRgbDto(rgbCoordinatesDto.IntR, rgbCoordinatesDto.IntG, rgbCoordinatesDto.IntB),
+            return new FromColibriColorDto(
+                new FromColibriRgbDto(rgbCoordinatesDto.IntR, rgbCoordinatesDto.IntG, rgbCoordinatesDto.IntB),
                 dto.Description,
-                new List<FromSelratiaColorCoordinateDto>
+                new List<FromColibriColorCoordinateDto>
                 {
-                    new FromSelratiaColorCoordinateDto(cieCoordinatesDto.L, cieCoordinatesDto.a, cieCoordinatesDto.b,
+                    new FromColibriColorCoordinateDto(cieCoordinatesDto.L, cieCoordinatesDto.a, cieCoordinatesDto.b,
                         cieCoordinatesDto.C, cieCoordinatesDto.h,
                         illuminantObserverDto)
                 },
-                new List<FromSelratiaColorPropertyDto>(),
+                new List<FromColibriColorPropertyDto>(),
                 dto.Geometry,
                 dto.Spectra,
                 Guid.Empty,
@@ -87,7 +87,7 @@ public class ShadeColorMapper
                 dto.Sku,
                 null,
                 null,
-                new List<FromSelratiaToleranceDto>(),
+                new List<FromColibriToleranceDto>(),
                 0,
                 0,
                 0,

@@ -9,12 +9,12 @@ namespace Selratia.ColorHub.Infrastructure.DbContext;
 public class PosDbContextProvider : IDbContextProvider<PosDbContext>, IDisposable, IAsyncDisposable
 {
   private readonly IConnectionStringProvider connectionStringProvider;
-  private readonly ISelratiaPlatformProvider platformProvider;
+  private readonly IColibriPlatformProvider platformProvider;
   private PosDbContext? dbContext;
 
   public PosDbContextProvider(
     IConnectionStringProvider connectionStringProvider,
-    ISelratiaPlatformProvider platformProvider)
+    IColibriPlatformProvider platformProvider)
   {
     this.connectionStringProvider = connectionStringProvider;
     this.platformProvider = platformProvider;

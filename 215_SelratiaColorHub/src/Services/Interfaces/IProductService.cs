@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Selratia.ColorHub.Domain.ProductAggregate;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Domain.Search;
 
@@ -12,7 +12,7 @@ namespace Selratia.ColorHub.Services.Interfaces
   /// </summary>
   public interface IProductService
   {
-    Task PushProduct(FromSelratiaProductDto dto);
+    Task PushProduct(FromColibriProductDto dto);
     Task<IList<ProductDetails>> ListProducts();
     Task<ProductDetails> GetProductById(Guid id);
     Task<IList<ProductDetails>> GetProductsById(IList<Guid> id);

@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 using Selratia.ColorHub.Domain.Search;
@@ -65,12 +65,12 @@ public interface IRecipeService
     /// The ingredient map is passed in so the incoming ingredient references resolve against a set
     /// built once by the caller.
     /// </summary>
-    Task<CreateRecipesResult> CreateRecipes(IList<FromSelratiaRecipeDto> dtos, IngredientMap ingredientMap);
+    Task<CreateRecipesResult> CreateRecipes(IList<FromColibriRecipeDto> dtos, IngredientMap ingredientMap);
 
     /// <summary>
     /// POS contract JSON validation without persisting.
     /// </summary>
-    Task<IReadOnlyList<RecipeValidationFailure>> ValidateRecipesForPush(IList<FromSelratiaRecipeDto> dtos);
+    Task<IReadOnlyList<RecipeValidationFailure>> ValidateRecipesForPush(IList<FromColibriRecipeDto> dtos);
 
     Task<IList<ColorRecipe>> GetClosestRecipesOfCollectionByProductId(Guid productId, Guid collectionId);
 

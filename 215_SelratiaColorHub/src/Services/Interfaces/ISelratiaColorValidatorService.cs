@@ -1,4 +1,4 @@
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 
 namespace Selratia.ColorHub.Services.Interfaces;
 
@@ -10,6 +10,6 @@ public interface ISelratiaColorValidatorService
     /// <summary>
     /// Expected to fail when two incoming colours share a name.
     /// </summary>
-    void EnsureUniqueNames(IList<FromSelratiaColorDto> selratiaColors);
-    void EnsureUniqueSkus(IList<FromSelratiaColorDto> selratiaColors);
+    void EnsureUniqueNames(IList<FromColibriColorDto> selratiaColors);
+    void EnsureUniqueSkus(IList<FromColibriColorDto> selratiaColors);
 }

@@ -1,5 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromSelratiaDtos;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 
 namespace Selratia.ColorHub.Services.Interfaces;
 
@@ -16,5 +16,5 @@ public interface IShadeCreateService
     /// <returns>Shade creation response.</returns>
     Task<PosShadeCreationResponseDto> CreateShades(
         Guid collectionId,
-        IList<FromSelratiaColorDto> colorDtos);
+        IList<FromColibriColorDto> colorDtos);
 }

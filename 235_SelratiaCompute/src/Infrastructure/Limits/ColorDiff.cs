@@ -85,20 +85,20 @@ namespace Selratia.Compute.Infrastructure.Limits
             {
             // DE00 uses the CMC calculator with k[0] and k[1], and DERf uses the 2000 calculator;
             // a changed mapping changes every outline.
-            case DeltaTypeEnum.DE00:
+            case DeltaTypeEnum.CMC:
                 f_x = new DeltaECmcCalculator().Calculate(Lab1, Lab2, k[0], k[1]).DeltaE - x[8];
                 break;
-            case DeltaTypeEnum.DE94:
+            case DeltaTypeEnum.E94:
                 f_x = new DeltaE94Calculator().Calculate(Lab1, Lab2, k[0], k[1], k[2]).DeltaE94 - x[8];
                 break;
-            case DeltaTypeEnum.DERf:
+            case DeltaTypeEnum.E2000:
                 f_x = new DeltaE2000Calculator().Calculate(Lab1, Lab2, k[0], k[1], k[2]).DeltaE2000 - x[8];
                 break;
-            case DeltaTypeEnum.Chi:
+            case DeltaTypeEnum.Lab:
                 // NaN makes no solver step meaningful, so Chi must not reach this residual.
                 f_x = double.NaN;
                 break;
-            case DeltaTypeEnum.CielabHeraeus:
+            case DeltaTypeEnum.Lch:
                 DeltaELabCHResultDto deltaELabValues = new DeltaECalculator().Calculate(Lab1, Lab2);
                 // Chroma bounds of the band: from C - k[2]*tol to C + k[3]*tol around the standard
                 // chroma.
@@ -192,13 +192,13 @@ namespace Selratia.Compute.Infrastructure.Limits
 
             switch (deltatype)
             {
-            case DeltaTypeEnum.DE00:
+            case DeltaTypeEnum.CMC:
                 f_x = new DeltaECmcCalculator().Calculate(Lab1, Lab2, CMC_l , CMC_c).DeltaE - x[9];
                 break;
-            case DeltaTypeEnum.DE94:
+            case DeltaTypeEnum.E94:
                 f_x = new DeltaE94Calculator().Calculate(Lab1, Lab2, E_94_kl , E_94_kc, E_94_kh ).DeltaE94 - x[9];
                 break;
-            case DeltaTypeEnum.DERf:
+            case DeltaTypeEnum.E2000:
                 f_x = new DeltaE2000Calculator().Calculate(Lab1, Lab2, E_2000_kl , E_2000_kc , E_2000_kh) .DeltaE2000 - x[9];
                 break;
             default:
@@ -228,7 +228,7 @@ namespace Selratia.Compute.Infrastructure.Limits
             if (standardb < -150) standardb = -150;
 
             // If chi2 has been selected
-            if (delta_type == DeltaTypeEnum.Chi2)
+            if (delta_type == DeltaTypeEnum.Lab)
             {
                 // algebraic chi2 solution
                 if (angle < 45)
@@ -250,7 +250,7 @@ namespace Selratia.Compute.Infrastructure.Limits
             }
 
             // if CielabHeraeus selected
-            if (delta_type == DeltaTypeEnum.CielabHeraeus)
+            if (delta_type == DeltaTypeEnum.Lch)
             {
                 if (angle < 45)
                 {
@@ -540,7 +540,7 @@ namespace Selratia.Compute.Infrastructure.Limits
             k[5] = delta_k[5];
 
             // If chi2 has been selected
-            if (deltatype == DeltaTypeEnum.Chi2)
+            if (deltatype == DeltaTypeEnum.Lab)
             {
                 // Shrinks the box when E > 1 and widens it when E < 1. For example, k[2] = k[3] =
                 // 1 and E = 0.5 give midpoint_a = 0.5.
@@ -609,7 +609,7 @@ namespace Selratia.Compute.Infrastructure.Limits
                 x[4] = standard.b;
                 x[5] = sample_L;
 
-                if (delta_type != DeltaTypeEnum.CielabHeraeus)
+                if (delta_type != DeltaTypeEnum.Lch)
                 {
                     Taylor.Calculate(FitX, x, dx, d, ref min, 20, 1, 8, ref fret);
                 }
@@ -673,7 +673,7 @@ namespace Selratia.Compute.Infrastructure.Limits
             k[5] = delta_k[5];
 
             // transverse vertically
-            if (deltatype == DeltaTypeEnum.Chi2 || deltatype == DeltaTypeEnum.CielabHeraeus)
+            if (deltatype == DeltaTypeEnum.Lab || deltatype == DeltaTypeEnum.Lch)
             {
                 // Chi2 and CielabHeraeus limits are plain offsets: +k[1] above and -k[0] below.
                 plotL[0] = standard.L + k[1] - offset;

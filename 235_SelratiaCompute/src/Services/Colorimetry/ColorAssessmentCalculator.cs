@@ -14,7 +14,7 @@ public class ColorAssessmentCalculator : IColorAssessmentCalculator
     {
         if (Math.Abs(colorDiff.DeltaL) < MinDelta || double.IsNaN(colorDiff.DeltaL))
         {
-            return new ColorLAssessmentDto(ColorLAssessmentEnum.Match, ColorAssessmentQuantificationEnum.Match);
+            return new ColorLAssessmentDto(ColorLAssessmentEnum.None, ColorAssessmentQuantificationEnum.None);
         }
 
         return new ColorLAssessmentDto(colorDiff.DeltaL < 0 ? ColorLAssessmentEnum.Darker : ColorLAssessmentEnum.Lighter,
@@ -25,7 +25,7 @@ public class ColorAssessmentCalculator : IColorAssessmentCalculator
     {
         if (Math.Abs(colorDiff.DeltaA) < MinDelta || double.IsNaN(colorDiff.DeltaA))
         {
-            return new ColorAAssessmentDto(ColorAAssessmentEnum.Match, ColorAssessmentQuantificationEnum.Match);
+            return new ColorAAssessmentDto(ColorAAssessmentEnum.None, ColorAssessmentQuantificationEnum.None);
         }
 
         return new ColorAAssessmentDto(colorDiff.DeltaA < 0 ? ColorAAssessmentEnum.Greener : ColorAAssessmentEnum.Redder,
@@ -36,7 +36,7 @@ public class ColorAssessmentCalculator : IColorAssessmentCalculator
     {
         if (Math.Abs(colorDiff.DeltaB) < MinDelta || double.IsNaN(colorDiff.DeltaB))
         {
-            return new ColorBAssessmentDto(ColorBAssessmentEnum.Match, ColorAssessmentQuantificationEnum.Match);
+            return new ColorBAssessmentDto(ColorBAssessmentEnum.None, ColorAssessmentQuantificationEnum.None);
         }
 
         return new ColorBAssessmentDto(colorDiff.DeltaB < 0 ? ColorBAssessmentEnum.Bluer : ColorBAssessmentEnum.Yellower,
@@ -47,9 +47,9 @@ public class ColorAssessmentCalculator : IColorAssessmentCalculator
     {
         if (Math.Abs(colorDiff.DeltaC) < MinDelta || double.IsNaN(colorDiff.DeltaC))
         {
-            return new ColorCAssessmentDto(ColorCAssessmentEnum.Match, ColorAssessmentQuantificationEnum.Match);
+            return new ColorCAssessmentDto(ColorCAssessmentEnum.None, ColorAssessmentQuantificationEnum.None);
         }
-        return new ColorCAssessmentDto(colorDiff.DeltaC < 0 ? ColorCAssessmentEnum.Duller : ColorCAssessmentEnum.Stronger,
+        return new ColorCAssessmentDto(colorDiff.DeltaC < 0 ? ColorCAssessmentEnum.Duller : ColorCAssessmentEnum.Brighter,
             QuantificationAssessment(colorDiff.DeltaC));
     }
 
@@ -62,10 +62,10 @@ public class ColorAssessmentCalculator : IColorAssessmentCalculator
         // NaN is tested explicitly because Math.Abs(NaN) < MinDelta is false.
         if (Math.Abs(deltaH) < MinDelta || double.IsNaN(colorDiff.DeltaH))
         {
-            return new ColorHAssessmentDto(ColorHAssessmentEnum.Match, ColorAssessmentQuantificationEnum.Match);
+            return new ColorHAssessmentDto(ColorHAssessmentEnum.None, ColorAssessmentQuantificationEnum.None);
         }
 
-        var assessment = ColorHAssessmentEnum.Match;
+        var assessment = ColorHAssessmentEnum.None;
 
         // Hue words are tied to the standard's hue angle only when its chroma exceeds both the
         // chroma and hue differences; otherwise the direction comes from the signs of the a and b
@@ -76,27 +76,27 @@ public class ColorAssessmentCalculator : IColorAssessmentCalculator
             // 41.4 falls here.
             if (standardCoordH > 327.6 || standardCoordH <= 41.4)
             {
-                assessment = deltaH > 0 ? ColorHAssessmentEnum.MoreYellow : ColorHAssessmentEnum.MoreBlue;
+                assessment = deltaH > 0 ? ColorHAssessmentEnum.Yellower : ColorHAssessmentEnum.Bluer;
             }
             else if (standardCoordH > 41.4 && standardCoordH <= 68.4)
             {
-                assessment = deltaH > 0 ? ColorHAssessmentEnum.MoreYellow : ColorHAssessmentEnum.MoreRed;
+                assessment = deltaH > 0 ? ColorHAssessmentEnum.Yellower : ColorHAssessmentEnum.Redder;
             }
             else if (standardCoordH > 68.4 && standardCoordH <= 119)
             {
-                assessment = deltaH > 0 ? ColorHAssessmentEnum.MoreGreen : ColorHAssessmentEnum.MoreRed;
+                assessment = deltaH > 0 ? ColorHAssessmentEnum.Greener : ColorHAssessmentEnum.Redder;
             }
             else if (standardCoordH > 119 && standardCoordH <= 216)
             {
-                assessment = deltaH > 0 ? ColorHAssessmentEnum.MoreBlue : ColorHAssessmentEnum.MoreYellow;
+                assessment = deltaH > 0 ? ColorHAssessmentEnum.Bluer : ColorHAssessmentEnum.Yellower;
             }
             else if (standardCoordH > 216 && standardCoordH <= 309.6)
             {
-                assessment = deltaH > 0 ? ColorHAssessmentEnum.MoreRed : ColorHAssessmentEnum.MoreGreen;
+                assessment = deltaH > 0 ? ColorHAssessmentEnum.Redder : ColorHAssessmentEnum.Greener;
             }
             else if (standardCoordH > 309.6 && standardCoordH <= 327.6)
             {
-                assessment = deltaH > 0 ? ColorHAssessmentEnum.MoreRed : ColorHAssessmentEnum.MoreBlue;
+                assessment = deltaH > 0 ? ColorHAssessmentEnum.Redder : ColorHAssessmentEnum.Bluer;
             }
         }
         else
@@ -107,21 +107,21 @@ public class ColorAssessmentCalculator : IColorAssessmentCalculator
             standardCoordH = Math.Abs(deltaB / deltaA);
             if (standardCoordH < 0.4)
             {
-                assessment = deltaA < 0 ? ColorHAssessmentEnum.MoreGreen : ColorHAssessmentEnum.MoreRed;
+                assessment = deltaA < 0 ? ColorHAssessmentEnum.Greener : ColorHAssessmentEnum.Redder;
             }
             else if (standardCoordH > 2.5)
             {
-                assessment = deltaB < 0 ? ColorHAssessmentEnum.MoreBlue : ColorHAssessmentEnum.MoreYellow;
+                assessment = deltaB < 0 ? ColorHAssessmentEnum.Bluer : ColorHAssessmentEnum.Yellower;
             }
             else
             {
                 if (deltaB < 0)
                 {
-                    assessment = deltaA < 0 ? ColorHAssessmentEnum.MoreBlueGreen : ColorHAssessmentEnum.MoreBlueRed;
+                    assessment = deltaA < 0 ? ColorHAssessmentEnum.BluerGreener : ColorHAssessmentEnum.BluerRedder;
                 }
                 else
                 {
-                    assessment = deltaA < 0 ? ColorHAssessmentEnum.MoreYellowGreen : ColorHAssessmentEnum.MoreYellowRed;
+                    assessment = deltaA < 0 ? ColorHAssessmentEnum.YellowerGreener : ColorHAssessmentEnum.YellowerRedder;
                 }
             }
         }
@@ -135,14 +135,14 @@ public class ColorAssessmentCalculator : IColorAssessmentCalculator
         // The bands run upward from 0.1 with inclusive upper limits; for example, 0.5 is
         // SlightlyFewer and 0.51 is Fewer. Callers already return Match below 0.1, so exactly 0.1
         // reaches this line as Match.
-        if (delta <= MinDelta || double.IsNaN(delta)) return ColorAssessmentQuantificationEnum.Match;
-        if (delta > MinDelta && delta <= 0.5) return ColorAssessmentQuantificationEnum.SlightlyFewer;
-        if (delta > 0.5 && delta <= 0.8) return ColorAssessmentQuantificationEnum.Fewer;
-        if (delta > 0.8 && delta <= 1.2) return ColorAssessmentQuantificationEnum.QuiteFewer;
-        if (delta > 1.2 && delta <= 2) return ColorAssessmentQuantificationEnum.MuchFewer;
-        if (delta > 2 && delta <= 3.5) return ColorAssessmentQuantificationEnum.SignificantlyFewer;
-        if (delta > 3.5) return ColorAssessmentQuantificationEnum.SubstantiallyFewer;
+        if (delta <= MinDelta || double.IsNaN(delta)) return ColorAssessmentQuantificationEnum.None;
+        if (delta > MinDelta && delta <= 0.5) return ColorAssessmentQuantificationEnum.Trace;
+        if (delta > 0.5 && delta <= 0.8) return ColorAssessmentQuantificationEnum.Slightly;
+        if (delta > 0.8 && delta <= 1.2) return ColorAssessmentQuantificationEnum.Noticeable;
+        if (delta > 1.2 && delta <= 2) return ColorAssessmentQuantificationEnum.Appreciable;
+        if (delta > 2 && delta <= 3.5) return ColorAssessmentQuantificationEnum.Much;
+        if (delta > 3.5) return ColorAssessmentQuantificationEnum.VeryMuch;
 
-        return ColorAssessmentQuantificationEnum.Match;
+        return ColorAssessmentQuantificationEnum.None;
     }
 }

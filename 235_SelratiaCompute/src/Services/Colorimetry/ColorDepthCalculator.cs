@@ -1,4 +1,5 @@
 using Selratia.Compute.Abstractions.Common;
+using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Compute.Abstractions.Enums;
 using Selratia.Compute.Entities;
@@ -13,7 +14,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
 {
     /// <summary>
     /// Returns the strength factor needed to bring the sample to the requested depth level, plus
-    /// the adjusted reflectance. For ORIG the factor stays 0.0 and adjusted stays null, so callers
+    /// the adjusted reflectance. For AUTO the factor stays 0.0 and adjusted stays null, so callers
     /// dividing by it must handle that case.
     /// </summary>
     public double CorrFati(IlluminantObserver illuminantObserverEnum, SpectrumDto whiteSpectrum,
@@ -29,12 +30,12 @@ public class ColorDepthCalculator : IColorDepthCalculator
 
         switch (fatiLevel)
         {
-            case ColorDepthEnum.V1:
-            case ColorDepthEnum.V3:
-            case ColorDepthEnum.V9:
-            case ColorDepthEnum.V25:
-            case ColorDepthEnum.V200:
-                // The casts to ColorDepthLevelsEnum rely on the V1..V200 members sharing numeric
+            case ColorDepthEnum._1:
+            case ColorDepthEnum._3:
+            case ColorDepthEnum._9:
+            case ColorDepthEnum._25:
+            case ColorDepthEnum._200:
+                // The casts to ColorDepthLevelsEnum rely on the _1.._200 members sharing numeric
                 // values with the _1.._200 level members.
                 corrFati = c_ST(illuminantObserver, whiteSpectrum, sampleSpectrum, out var adjustedSpectralData,
                     (ColorDepthLevelsEnum)fatiLevel, kubelkaMunkBoundaryCondition);
@@ -52,7 +53,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
                 
                 adjusted = new SpectrumDto(adjustedSpectralData, adjustedMeasCond);
                 break;
-            case ColorDepthEnum.ORIG:
+            case ColorDepthEnum.AUTO:
                 break;
             default:
                 throw new ArgumentException("ColorDepth not Supported");
@@ -96,9 +97,9 @@ public class ColorDepthCalculator : IColorDepthCalculator
         // When gloss is included, a constant 0.04 reflectance is taken off before the K/S work and
         // added back at the end.
         var contains043 = sample.IsGlossIncluded();
-        var ksFromReflectionRef = KubelkaMunkTransform.KdSFromReflection(whiteSpectrum.SpectralData, kubelkaMunkBoundaryCondition, contains043, sample.MeasurementConditions.AppliedProcessing.ContainsKey(SpectrumProcessingTypeEnum.UvSuppression));
+        var ksFromReflectionRef = KubelkaMunkTransform.KdSFromReflection(whiteSpectrum.SpectralData, kubelkaMunkBoundaryCondition, contains043, sample.MeasurementConditions.AppliedProcessing.ContainsKey(SpectrumProcessingTypeEnum.SaundersonCorrection));
         var ksFromReflectionSpec = KubelkaMunkTransform.KdSFromReflection(sample.SpectralData, kubelkaMunkBoundaryCondition, 
-            contains043, sample.MeasurementConditions.AppliedProcessing.ContainsKey(SpectrumProcessingTypeEnum.UvSuppression));
+            contains043, sample.MeasurementConditions.AppliedProcessing.ContainsKey(SpectrumProcessingTypeEnum.SaundersonCorrection));
 
         var gloss = contains043 ? 0.04f : 0.0;
         for (i = 0; i < 43; i++)
@@ -131,7 +132,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
             {
                 break;
             }
-            if (kubelkaMunkBoundaryCondition == KubelkaMunkBoundaryCondition.ZAP_CIE)
+            if (kubelkaMunkBoundaryCondition == KubelkaMunkBoundaryCondition.TransparentInk)
             {
                 Re *= Math.Pow(0.95, dwc);
             }
@@ -152,7 +153,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
             }
 
             adjusted = KubelkaMunkTransform.ReflectionFromKdS(zpr, kubelkaMunkBoundaryCondition, false, 
-                sample.MeasurementConditions.AppliedProcessing.ContainsKey(SpectrumProcessingTypeEnum.UvSuppression));
+                sample.MeasurementConditions.AppliedProcessing.ContainsKey(SpectrumProcessingTypeEnum.SaundersonCorrection));
         } while (--iter != 0);
 
         if (contains043)
@@ -226,7 +227,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
 
         switch (illuminantObserver.TypeEnum)
         {
-            case IlluminantObserverEnum.C:
+            case IlluminantObserverEnum.CTwo:
                 switch (st)
                 {
                     case ColorDepthLevelsEnum._1:
@@ -254,7 +255,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
                 }
 
                 break;
-            case IlluminantObserverEnum.D65:
+            case IlluminantObserverEnum.D65Ten:
                 switch (st)
                 {
                     case ColorDepthLevelsEnum._1:
@@ -310,11 +311,11 @@ public class ColorDepthCalculator : IColorDepthCalculator
     {
         switch (colorDepth)
         {
-            case ColorDepthEnum.V1:
-            case ColorDepthEnum.V3:
-            case ColorDepthEnum.V9:
-            case ColorDepthEnum.V25:
-            case ColorDepthEnum.V200:
+            case ColorDepthEnum._1:
+            case ColorDepthEnum._3:
+            case ColorDepthEnum._9:
+            case ColorDepthEnum._25:
+            case ColorDepthEnum._200:
                 break;
             default:
                 var gloss = stdSpectrum.IsGlossIncluded();
@@ -325,7 +326,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
                 }
                 
                 var dist = 100000.0;
-                colorDepth = ColorDepthEnum.V1;
+                colorDepth = ColorDepthEnum._1;
                 var cieCoordinateCalculator = new CieCoordinateCalculator();
                 var cieCoordinates = cieCoordinateCalculator.CalculateFromArray(spectralValuesWithoutGloss, illObs, stdSpectrum.MeasurementConditions.BandpassCorrected);
                 for (var i = 0; i < 5; i++)

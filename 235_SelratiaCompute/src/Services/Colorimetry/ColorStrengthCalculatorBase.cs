@@ -48,7 +48,7 @@ namespace Selratia.Compute.Services.Colorimetry
 			double pigmentDifference = pigmentConcentration - 100;
 			// Copies the sample's measurement conditions but marks the spectrum type as
 			// RemissionCorrected, since the returned spectrum is derived rather than measured.
-			MeasurementConditionsDto mesContidions = new(SpectrumTypeEnum.RemissionCorrected, measurementConditions.MeasGeometryType, measurementConditions.MeasIlluminationType, measurementConditions.AspecularAngle,
+			MeasurementConditionsDto mesContidions = new(SpectrumTypeEnum.Reflectance, measurementConditions.MeasGeometryType, measurementConditions.MeasIlluminationType, measurementConditions.AspecularAngle,
 					measurementConditions.InstrumentModel, measurementConditions.InstrumentSerialNumber, measurementConditions.BandpassCorrected, measurementConditions.AppliedProcessing);
 
 			SpectrumDto adjustedSpectrumDto = new(adjustedSpectrum, mesContidions);
@@ -91,7 +91,7 @@ namespace Selratia.Compute.Services.Colorimetry
 
 			// Converts back using the white base's gloss and Saunderson settings, not the
 			// sample's.
-			return KubelkaMunkTransform.ColorStrengthToSpectrum(strengthValues: whitebaseValues, boundaryCondition: munkBoundaryCondition, glossIncluded: whitebaseSpectrum.IsGlossIncluded(), doSaundersonCorrection: whitebaseSpectrum.ApplySaundersonCorrection());
+			return KubelkaMunkTransform.ColorStrengthToSpectrum(colorStrength: whitebaseValues, kubelkaMunkBoundaryCondition: munkBoundaryCondition, glossIncluded: whitebaseSpectrum.IsGlossIncluded(), doSaundersonCorrection: whitebaseSpectrum.ApplySaundersonCorrection());
 		}
 		#endregion Hilfsmethoden
 
@@ -184,9 +184,9 @@ namespace Selratia.Compute.Services.Colorimetry
 			}
 
 			/*Farbwertmethoden*/
-			double[] pigmentColorstrength = KubelkaMunkTransform.SpectrumToColorStrength(new[] { pigmentXyz.X / 100, pigmentXyz.Y / 100, pigmentXyz.Z / 100 }, kubelkaMunkBoundaryCondition: KubelkaMunkBoundaryCondition.OneMinusT2, glossIncluded: false, doSaundersonCorrection: false);
+			double[] pigmentColorstrength = KubelkaMunkTransform.SpectrumToColorStrength(new[] { pigmentXyz.X / 100, pigmentXyz.Y / 100, pigmentXyz.Z / 100 }, kubelkaMunkBoundaryCondition: KubelkaMunkBoundaryCondition.Opaque, glossIncluded: false, doSaundersonCorrection: false);
 
-			double[] stdColorStrength = KubelkaMunkTransform.SpectrumToColorStrength(new[] { stdXyz.X / 100, stdXyz.Y / 100, stdXyz.Z / 100 }, kubelkaMunkBoundaryCondition: KubelkaMunkBoundaryCondition.OneMinusT2, glossIncluded: false, doSaundersonCorrection: false);
+			double[] stdColorStrength = KubelkaMunkTransform.SpectrumToColorStrength(new[] { stdXyz.X / 100, stdXyz.Y / 100, stdXyz.Z / 100 }, kubelkaMunkBoundaryCondition: KubelkaMunkBoundaryCondition.Opaque, glossIncluded: false, doSaundersonCorrection: false);
 
 			strengthValues[2] = pigmentColorstrength[0] / stdColorStrength[0];
 			strengthValues[3] = pigmentColorstrength[1] / stdColorStrength[1];

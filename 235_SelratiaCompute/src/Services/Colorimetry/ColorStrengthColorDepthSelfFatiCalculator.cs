@@ -16,21 +16,21 @@ namespace Selratia.Compute.Services.Colorimetry
 
 			switch (ccl)
 			{
-				case ColorDepthEnum.Invalid:
-					return ColorStrengthResultDto.Empty(ColorStrengthMethodEnum.FullColorDepthFati);
+				case ColorDepthEnum.NONE:
+					return ColorStrengthResultDto.Empty(ColorStrengthMethodEnum.ColorStrengthColorDepth);
 
-				case ColorDepthEnum.NoColorStrengthNeeded:
-				case ColorDepthEnum.OneHundredth:
-				case ColorDepthEnum.OneTenth:
-				case ColorDepthEnum.One:
-				case ColorDepthEnum.Twentyfive:
-				case ColorDepthEnum.TwoHundred:
+				case ColorDepthEnum.AUTO:
+				case ColorDepthEnum._3:
+				case ColorDepthEnum._9:
+				case ColorDepthEnum._1:
+				case ColorDepthEnum._25:
+				case ColorDepthEnum._200:
 					// ccl may be updated by the call and is reported in the result.
 					double strength = new ColorDepthCalculator().AdjustToColorDepthLevel(parameters.IlluminantObserver, parameters.WhiteBaseSpectrum, parameters.StdSpectrum, parameters.SampleSpectrum, parameters.KubelkaMunkBoundaryCondition, ref ccl, true);
-					return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.FullColorDepthFati, strength, null, ccl);
+					return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthColorDepth, strength, null, ccl);
 
 				default:
-					return ColorStrengthResultDto.Empty(ColorStrengthMethodEnum.FullColorDepthFati);
+					return ColorStrengthResultDto.Empty(ColorStrengthMethodEnum.ColorStrengthColorDepth);
 			}
 		}
 	}

@@ -32,7 +32,7 @@ namespace Selratia.Compute.Services.Colorimetry
 			// E.g. std 2 × 10 and sample 4 × 10 give a factor of 0.5; strength itself is NaN since
 			// this method only corrects.
 			double correctionFactor = (stdConc * stdThickness) / (sampleConc * sampleThickness);
-			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ConcentrationThickness, double.NaN, correctionFactor, null, 0);
+			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthConcentrationThickness, double.NaN, correctionFactor, null, 0);
 		}
 	}
 }

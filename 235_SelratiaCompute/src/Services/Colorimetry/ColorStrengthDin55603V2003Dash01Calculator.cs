@@ -87,7 +87,7 @@ namespace Selratia.Compute.Services.Colorimetry
 			// The final concentration is also passed as the correction factor, and the iterated
 			// spectrum replaces the usual adjusted one.
 			double influence = templateConcentration / pigmentConcentration;
-			return this.GetColorStrengthResult(ColorStrengthMethodEnum.Din55603V2003Dash01, influence, pigmentConcentration, sampleSpectrum.MeasurementConditions, null, ColorDepthEnum.Invalid, rivof7File2v2003Fig19);
+			return this.GetColorStrengthResult(ColorStrengthMethodEnum.ColorStrengthDin55603V2003Dash01, influence, pigmentConcentration, sampleSpectrum.MeasurementConditions, null, ColorDepthEnum.NONE, rivof7File2v2003Fig19);
 		}
 	}
 }

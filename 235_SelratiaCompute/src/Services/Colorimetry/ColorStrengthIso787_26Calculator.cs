@@ -48,7 +48,7 @@ namespace Selratia.Compute.Services.Colorimetry
 
 			//Stroke von PGB1 = Summe PGB2 / Summe PGB1
 			double influence = (sumSample > 0 && sumStd > 0) ? sumSample / sumStd : 1;
-			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.Iso787_26, influence, null, ColorDepthEnum.Invalid);
+			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthDin, influence, null, ColorDepthEnum.NONE);
 		}
 	}
 }

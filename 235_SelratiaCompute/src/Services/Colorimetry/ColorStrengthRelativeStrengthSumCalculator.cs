@@ -24,7 +24,7 @@ namespace Selratia.Compute.Services.Colorimetry
 			double stdStrengthSum = StrengthSum(stdSpectrum.SpectralData, kubelkaMunkBoundaryCondition, glossIncluded: stdSpectrum.IsGlossIncluded(), doSaundersonCorrection: stdSpectrum.ApplySaundersonCorrection());
 			// A zero standard sum yields an infinite or NaN influence.
 			double influence = StrengthSum(sampleSpectrum.SpectralData, kubelkaMunkBoundaryCondition, glossIncluded: sampleSpectrum.IsGlossIncluded(), doSaundersonCorrection: sampleSpectrum.ApplySaundersonCorrection()) / stdStrengthSum;
-			return this.GetColorStrengthResult(ColorStrengthMethodEnum.RelativeStrengthSum, influence, 1 / influence, whitebaseSpectrum, sampleSpectrum, kubelkaMunkBoundaryCondition, null, ColorDepthEnum.Invalid);
+			return this.GetColorStrengthResult(ColorStrengthMethodEnum.ColorStrengthSum, influence, 1 / influence, whitebaseSpectrum, sampleSpectrum, kubelkaMunkBoundaryCondition, null, ColorDepthEnum.NONE);
 		}
 
 		private double StrengthSum(double[] values, KubelkaMunkBoundaryCondition kubelkaMunkBoundaryCondition, bool glossIncluded, bool doSaundersonCorrection)

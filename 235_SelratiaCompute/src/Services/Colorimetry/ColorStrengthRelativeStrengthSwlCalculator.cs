@@ -17,7 +17,7 @@ namespace Selratia.Compute.Services.Colorimetry
 			double influence = this.StrengthSwl(parameters.SampleSpectrum, parameters.KubelkaMunkBoundaryCondition, indexLambdaMax) / stdStrengthSwl;
 			// E.g. index 20 gives 560 nm; result is still labelled RelativeStrengthSum.
 			int wavelength = 360 + Convert.ToInt32(10 * indexLambdaMax);
-			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.RelativeStrengthSum, influence, wavelength, ColorDepthEnum.Invalid);
+			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthSum, influence, wavelength, ColorDepthEnum.NONE);
 		}
 
 		/// <summary>

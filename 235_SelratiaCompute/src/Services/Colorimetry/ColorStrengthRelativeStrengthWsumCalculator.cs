@@ -13,7 +13,7 @@ namespace Selratia.Compute.Services.Colorimetry
 			var stdStrengthWsum = StrengthWSum(parameters.StdSpectrum, parameters.KubelkaMunkBoundaryCondition);
 			double influence = StrengthWSum(parameters.SampleSpectrum, parameters.KubelkaMunkBoundaryCondition) / stdStrengthWsum;
 			// Result is labelled RelativeStrengthSum, not a separate weighted-sum method.
-			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.RelativeStrengthSum, influence, null, ColorDepthEnum.Invalid);
+			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthSum, influence, null, ColorDepthEnum.NONE);
 		}
 
 		private static double StrengthWSum(SpectrumDto spectrum, KubelkaMunkBoundaryCondition sampleKind)

@@ -11,7 +11,7 @@ namespace Selratia.Compute.Services.Colorimetry
 			// Index 1 of Strengths is the user wavelength ratio; 0 if the wavelength is outside
 			// 360..780 nm.
 			var influence = this.Strengths(parameters)[1];
-			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.UserWavelength, influence, parameters.UserWavelength, ColorDepthEnum.Invalid);
+			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthUserSwl, influence, parameters.UserWavelength, ColorDepthEnum.NONE);
 		}
 	}
 }

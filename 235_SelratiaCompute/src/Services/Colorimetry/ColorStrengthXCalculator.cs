@@ -10,7 +10,7 @@ namespace Selratia.Compute.Services.Colorimetry
 		{
 			// Index 2 of Strengths is the X tristimulus strength ratio.
 			double influence = this.Strengths(parameters)[2];
-			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.X, influence, null, ColorDepthEnum.Invalid);
+			return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthX, influence, null, ColorDepthEnum.NONE);
 		}
 	}
 }

@@ -15,7 +15,7 @@ public class ColorStrengthYCalculator : ColorStrengthCalculatorBase, IColorStren
         var strengths = Strengths(parameters);
         // Index 3 must stay aligned with the order Strengths fills its array; a reorder there
         // silently reports another channel.
-        var result = GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthY, strengths[3]);
+        var result = GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthY, strengths[3], null, ColorDepthEnum.NONE);
         return result;
     }
 }

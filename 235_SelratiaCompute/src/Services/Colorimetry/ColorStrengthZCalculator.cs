@@ -16,7 +16,7 @@ public class ColorStrengthZCalculator : ColorStrengthCalculatorBase, IColorStren
         // Index 4 must stay aligned with the order Strengths fills its array; shifting it reports
         // the wrong channel without any error.
         ColorStrengthResultDto result = GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthZ,
-            strengths[4]);
+            strengths[4], null, ColorDepthEnum.NONE);
         return result;
     }
 }

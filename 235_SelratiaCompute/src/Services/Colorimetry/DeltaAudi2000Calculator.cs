@@ -25,7 +25,7 @@ using System.Linq;
             if (standards?.Count != Angles.Length ||
                 samples?.Count != Angles.Length)
             {
-                return new DeltaAudi2000Dto(double.NaN, double.NaN);
+                return new DeltaAudi2000Dto(double.NaN, double.NaN, []);
             }
 
             // The chroma of the sample at 45 degrees scales every tolerance below, at all angles.

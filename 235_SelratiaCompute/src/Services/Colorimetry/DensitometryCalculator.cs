@@ -123,20 +123,20 @@ public class DensitometryCalculator(
 
         if (l < 10 || (l < 50 && UbuntCalculator.Unbunt(l, c, h)))
         {
-            return DensitometryFilterEnum.KRegion;
+            return DensitometryFilterEnum.K;
         }
 
         if (h is > 30 and <= 150)
         {
-            return DensitometryFilterEnum.YRegion;
+            return DensitometryFilterEnum.Y;
         }
 
         if (h is > 150 and <= 270)
         {
-            return DensitometryFilterEnum.CRegion;
+            return DensitometryFilterEnum.C;
         }
 
-        return DensitometryFilterEnum.MRegion;
+        return DensitometryFilterEnum.M;
     }
 
     /// <summary>
@@ -168,10 +168,10 @@ public class DensitometryCalculator(
         // The order C, M, Y, K is relied on by the index comparisons in the private CmykRegion.
         return
         [
-            Density(substrate, sample, filtStandardEnum, DensitometryFilterEnum.CRegion, relativeMode),
-            Density(substrate, sample, filtStandardEnum, DensitometryFilterEnum.MRegion, relativeMode),
-            Density(substrate, sample, filtStandardEnum, DensitometryFilterEnum.YRegion, relativeMode),
-            Density(substrate, sample, filtStandardEnum, DensitometryFilterEnum.KRegion, relativeMode)
+            Density(substrate, sample, filtStandardEnum, DensitometryFilterEnum.C, relativeMode),
+            Density(substrate, sample, filtStandardEnum, DensitometryFilterEnum.M, relativeMode),
+            Density(substrate, sample, filtStandardEnum, DensitometryFilterEnum.Y, relativeMode),
+            Density(substrate, sample, filtStandardEnum, DensitometryFilterEnum.K, relativeMode)
         ];
     }
 
@@ -181,7 +181,7 @@ public class DensitometryCalculator(
     /// nominal breakdown percentage.
     /// </summary>
     public (double dotGain, DensitometryFilterEnum
-        filterRegionEnum) DotGain(SpectrumDto substrate, SpectrumDto fulltoneStandard, SpectrumDto fulltoneSample,
+        filter) DotGain(SpectrumDto substrate, SpectrumDto fulltoneStandard, SpectrumDto fulltoneSample,
             SpectrumDto sample, IlluminantObserver illuminantObserverEnum, double breakdownLevelPercent,
             DensitometryFilterStandardEnum filterStandard, bool relativeMode)
     {
@@ -216,7 +216,7 @@ public class DensitometryCalculator(
 
         if (cielab.L < 10 || (cielab.L < 50 && UbuntCalculator.Unbunt(cielab.L, cielab.C, cielab.h)))
         {
-            return DensitometryFilterEnum.KRegion;
+            return DensitometryFilterEnum.K;
         }
 
         var densities = DensityAllFilters(substrate, standard, filterStandard, relativeMode);
@@ -227,15 +227,15 @@ public class DensitometryCalculator(
         {
             if (densities[0] > densities[2])
             {
-                return DensitometryFilterEnum.CRegion;
+                return DensitometryFilterEnum.C;
             }
-            return DensitometryFilterEnum.YRegion;
+            return DensitometryFilterEnum.Y;
         }
 
         if (densities[1] > densities[2])
         {
-            return DensitometryFilterEnum.MRegion;
+            return DensitometryFilterEnum.M;
         }
-        return DensitometryFilterEnum.YRegion;
+        return DensitometryFilterEnum.Y;
     }
 }

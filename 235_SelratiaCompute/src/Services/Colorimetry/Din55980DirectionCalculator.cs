@@ -26,18 +26,18 @@ public class Din55980DirectionCalculator(ICieCoordinateCalculator cieCoordinateC
         var ab = Math.Abs(b / a);
         if (ab < 0.4)
         {
-            return a < 0 ? Din55980DirectionEnum.Red : Din55980DirectionEnum.Green;
+            return a < 0 ? Din55980DirectionEnum.RedR : Din55980DirectionEnum.GreenG;
         }
 
         if (ab is >= 0.4 and < 2.5)
         {
             if (b >= 0)
             {
-                return a < 0 ? Din55980DirectionEnum.RedYellow : Din55980DirectionEnum.YellowGreen;
+                return a < 0 ? Din55980DirectionEnum.OrangeYR : Din55980DirectionEnum.YellowGreenYG;
             }
-            return a < 0 ? Din55980DirectionEnum.GreenBlue : Din55980DirectionEnum.BlueRed;
+            return a < 0 ? Din55980DirectionEnum.BlueGreenBG : Din55980DirectionEnum.VioletBR;
         }
 
-        return b < 0 ? Din55980DirectionEnum.Blue : Din55980DirectionEnum.Yellow;
+        return b < 0 ? Din55980DirectionEnum.BlueB : Din55980DirectionEnum.YellowY;
     }
 }

@@ -36,7 +36,7 @@ public class DinDensitometryCalculator : IDinDensitometryCalculator
     /// The filter is supplied by the caller rather than detected, and it is returned unchanged.
     /// </summary>
     public (double dotGain, DensitometryFilterEnum
-        filterRegionEnum) DotGain(SpectrumDto substrate, SpectrumDto fulltoneStandard, SpectrumDto fulltoneSample,
+        filter) DotGain(SpectrumDto substrate, SpectrumDto fulltoneStandard, SpectrumDto fulltoneSample,
             SpectrumDto sample, IlluminantObserver illuminantObserverEnum, double breakdownLevelPercent,
             bool relativeMode, DensitometryFilterEnum filterEnum)
     {

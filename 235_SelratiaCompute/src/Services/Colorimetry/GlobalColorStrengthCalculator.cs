@@ -20,19 +20,19 @@ using Selratia.Compute.Abstractions.Enums;
             ColorStrengthResultDto result;
             switch (method)
             {
-                case ColorStrengthMethodEnum.Iso787Part26:
+                case ColorStrengthMethodEnum.ColorStrengthDin:
                     result = new ColorStrengthIso787_26Calculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.ColorDepthFati:
+                case ColorStrengthMethodEnum.ColorStrengthColorDepth:
                     result = new ColorStrengthColorDepthFatiCalculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.Ralletec:
+                case ColorStrengthMethodEnum.ColorStrengthRalletec:
                     result = new ColorStrengthRalletecCalculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.RelativeStrengthSwl :
+                case ColorStrengthMethodEnum.ColorStrengthLambdaMaxSwl :
                     result = new ColorStrengthRelativeStrengthSwlCalculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.UserWavelength :
+                case ColorStrengthMethodEnum.ColorStrengthUserSwl :
                     result = new ColorStrengthUserWavelengthCalculator().Calculate(colorStrengthParameters);
                     break;
                 case ColorStrengthMethodEnum.ColorStrengthX :
@@ -44,19 +44,19 @@ using Selratia.Compute.Abstractions.Enums;
                 case ColorStrengthMethodEnum.ColorStrengthZ :
                     result = new ColorStrengthZCalculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.RelativeStrengthSum :
+                case ColorStrengthMethodEnum.ColorStrengthSum :
                     result = new ColorStrengthRelativeStrengthSumCalculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.RelativeStrengthWsum :
+                case ColorStrengthMethodEnum.ColorStrengthWsum :
                     result = new ColorStrengthRelativeStrengthWsumCalculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.ConcentrationThickness :
+                case ColorStrengthMethodEnum.ColorStrengthConcentrationThickness :
                     result = new ColorStrengthConcentrationThicknessCalculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.ColorDepthSelfFati :
+                case ColorStrengthMethodEnum.ColorDepthSelf :
                     result = new ColorStrengthColorDepthSelfFatiCalculator().Calculate(colorStrengthParameters);
                     break;
-                case ColorStrengthMethodEnum.Din55603V2003Dash01 :
+                case ColorStrengthMethodEnum.ColorStrengthDin55603V2003Dash01 :
                     result = new ColorStrengthDin55603V2003Dash01Calculator().Calculate(colorStrengthParameters);
                     break;
                 // None is a deliberate no-result path; callers must handle a null result rather

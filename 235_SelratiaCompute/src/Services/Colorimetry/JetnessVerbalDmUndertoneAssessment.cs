@@ -26,14 +26,14 @@ public class JetnessVerbalDmUndertoneAssessment : IJetnessVerbalDmUndertoneAsses
     {
         if (jetnessDm < 0.0)
         {
-            return JetnessVerbalDmUndertoneAssessmentEnum.Bluish;
+            return JetnessVerbalDmUndertoneAssessmentEnum.BlueUndertone;
         }
 
         if (jetnessDm > 0.0)
         {
-            return JetnessVerbalDmUndertoneAssessmentEnum.Yellowish;
+            return JetnessVerbalDmUndertoneAssessmentEnum.YellowUndertone;
         }
 
-        return JetnessVerbalDmUndertoneAssessmentEnum.Neutral;
+        return JetnessVerbalDmUndertoneAssessmentEnum.Undefined;
     }
 }

@@ -35,7 +35,7 @@ public static class KubelkaMunkTransform
             // A boundary condition with no case here, None included, leaves kds[i] at 0.
             switch (kubelkaMunkBoundaryCondition)
             {
-                case KubelkaMunkBoundaryCondition.KubelkaMunk:
+                case KubelkaMunkBoundaryCondition.Opaque:
                 {
                     if (doSaundersonCorrection)
                     {
@@ -49,12 +49,12 @@ public static class KubelkaMunkTransform
                     kds[i] = (1 - ri) * (1 - ri) / (2 * ri);
                     break;
                 }
-                case KubelkaMunkBoundaryCondition.SaundersonKubelkaMunkBehind:
+                case KubelkaMunkBoundaryCondition.TransparentInk:
                 {
                     kds[i] = Math.Pow(-Math.Log(ri) / 2.58, 1 / 0.61);
                     break;
                 }
-                case KubelkaMunkBoundaryCondition.SaundersonCohenMCneil:
+                case KubelkaMunkBoundaryCondition.Transmission:
                 {
                     ri = (Math.Sqrt(0.9216 * 0.9216 + 0.0064 * ri * ri) -
                           0.9216) / (0.0032 * ri);
@@ -118,7 +118,7 @@ public static class KubelkaMunkTransform
 
             switch (kubelkaMunkBoundaryCondition)
             {
-                case KubelkaMunkBoundaryCondition.KubelkaMunk:
+                case KubelkaMunkBoundaryCondition.Opaque:
                 {
                     // Inverse of (1-R)^2/(2R): K/S = 0.25 gives 1.25 - sqrt(0.5625) = 0.5.
                     ri = ri + 1 - Math.Sqrt(ri * (ri + 2));
@@ -130,12 +130,12 @@ public static class KubelkaMunkTransform
 
                     break;
                 }
-                case KubelkaMunkBoundaryCondition.SaundersonKubelkaMunkBehind:
+                case KubelkaMunkBoundaryCondition.TransparentInk:
                 {
                     ri = Math.Exp(-2.58 * Math.Pow(ri, 0.61));
                     break;
                 }
-                case KubelkaMunkBoundaryCondition.SaundersonCohenMCneil:
+                case KubelkaMunkBoundaryCondition.Transmission:
                 {
                     ri = Math.Exp(-ri);
                     ri = 0.9216 * ri / (1 - 0.0016 * ri * ri);

@@ -13,7 +13,7 @@ public static partial class LightFactory
     /// User-defined illuminants are keyed by their spectrum so equal spectra share one cached
     /// Light. Built-in ones are keyed by the illuminant itself.
     /// </summary>
-    public static Light GetInstance(IlluminantObserver illuminantObserver, BandpassCorrectedState bandpassCorrected)
+    public static Light GetInstance(IlluminantObserver illuminantObserver, BandpassCorrectedState bandpassCorrected = BandpassCorrectedState.Unknown)
     {
         if (illuminantObserver.IsUserDefined)
         {
@@ -52,6 +52,7 @@ public static partial class LightFactory
         private readonly BandpassCorrectedState _bandpassCorrected;
 
         public bool IsIlluminantObserver => _illuminantObserver is not null;
+        public bool IsDiscreteSpectrumWithObserver => _discreteSpectrumWithObserver is not null;
 
         public LightKey(IlluminantObserver illuminantObserver, BandpassCorrectedState bandpassCorrected)
         {

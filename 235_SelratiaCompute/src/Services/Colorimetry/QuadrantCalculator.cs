@@ -18,33 +18,33 @@ public static class QuadrantCalculator
         // the sign tests below.
         if (Math.Abs(relA) < 1.0E-4 || Math.Abs(relB) < 1.0E-4)
         {
-            return QuadrantEnum.OnAxis;
+            return QuadrantEnum.Axis;
         }
 
         if (relA > 0.0)
         {
             if (relB > 0.0)
             {
-                return QuadrantEnum.TopRight;
+                return QuadrantEnum.RedYellow;
             }
             if (relB < 0.0)
             {
-                return QuadrantEnum.BottomRight;
+                return QuadrantEnum.RedBlue;
             }
         }
         else if (relA < 0.0)
         {
             if (relB > 0.0)
             {
-                return QuadrantEnum.TopLeft;
+                return QuadrantEnum.GreenYellow;
             }
             if (relB < 0.0)
             {
-                return QuadrantEnum.BottomLeft;
+                return QuadrantEnum.GreenBlue;
             }
         }
 
         // Reached only when relA or relB is NaN.
-        return QuadrantEnum.None;
+        return QuadrantEnum.Undefined;
     }
 }

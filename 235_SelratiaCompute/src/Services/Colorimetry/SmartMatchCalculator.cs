@@ -115,17 +115,17 @@ namespace Selratia.Compute.Services.Colorimetry
 
             switch (deltaType)
             {
-                case DeltaTypeEnum.LiCmc:
+                case DeltaTypeEnum.CMC:
                     tempDeltaE = this.deltaECmcCalculator.Calculate(sampleCoord, standardCieCoordinates , kParameters[0],
                         kParameters[1]).DeltaE;
                     break;
 
-                case DeltaTypeEnum.Epsilon94:
+                case DeltaTypeEnum.E94:
                     tempDeltaE = this.deltaE94Calculator.Calculate( sampleCoord, standardCieCoordinates ,
                         kParameters[0], kParameters[1], kParameters[2]).DeltaE94;
                     break;
 
-                case DeltaTypeEnum.Epsilon2000:
+                case DeltaTypeEnum.E2000:
 
                     tempDeltaE = this.deltaE2000Calculator.Calculate(sampleCoord, standardCieCoordinates ,
                         kParameters[0], kParameters[1], kParameters[2]).DeltaE2000;

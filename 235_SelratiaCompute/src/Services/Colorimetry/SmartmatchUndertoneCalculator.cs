@@ -157,15 +157,15 @@ namespace Selratia.Compute.Services.Colorimetry
             double deltaE;
             switch (deltaType)
             {
-                case DeltaTypeEnum.LiCmc:
+                case DeltaTypeEnum.CMC:
                     deltaE = deltaECmcCalculator.Calculate(cielab, sampleCoordinates,kParameters[0],kParameters[1]).DeltaE;
                     break;
 
-                case DeltaTypeEnum.Epsilon94:
+                case DeltaTypeEnum.E94:
                     deltaE = deltaE94Calculator.Calculate(cielab, sampleCoordinates, kParameters[0], kParameters[1], kParameters[2]).DeltaE94;
                     break;
 
-                case DeltaTypeEnum.Epsilon2000:
+                case DeltaTypeEnum.E2000:
                     deltaE = deltaE2000Calculator.Calculate(cielab, sampleCoordinates, kParameters[0], kParameters[1],kParameters[2]).DeltaE2000;
                     break;
                 default:

@@ -51,27 +51,27 @@ namespace Selratia.Compute.Services.Colorimetry
             // rather than an exception.
             switch (illuminantObserver.TypeEnum)
             {
-                case IlluminantObserverEnum.CieD65:
+                case IlluminantObserverEnum.D65Two:
                     x = 0.3127d;
                     y = 0.329d;
                     break;
-                case IlluminantObserverEnum.CieC:
+                case IlluminantObserverEnum.D50Two:
                     x = 0.3457d;
                     y = 0.3585d;
                     break;
-                case IlluminantObserverEnum.IccA:
+                case IlluminantObserverEnum.CTwo:
                     x = 0.3101d;
                     y = 0.3161d;
                     break;
-                case IlluminantObserverEnum.IccD:
+                case IlluminantObserverEnum.D65Ten:
                     x = 0.3138d;
                     y = 0.331d;
                     break;
-                case IlluminantObserverEnum.IccF:
+                case IlluminantObserverEnum.D50Ten:
                     x = 0.3477d;
                     y = 0.3595d;
                     break;
-                case IlluminantObserverEnum.IccF2:
+                case IlluminantObserverEnum.CTen:
                     x = 0.3104d;
                     y = 0.3191d;
                     break;
@@ -86,7 +86,7 @@ namespace Selratia.Compute.Services.Colorimetry
         }
 
         /// <summary>
-        /// Uses the supplied white point's chromaticity. Only CieD65 (x weight 1000) and IccD (900)
+        /// Uses the supplied white point's chromaticity. Only D65/2° (x weight 1000) and D65/10° (900)
         /// are handled. All others give NaN.
         /// </summary>
         private static double TintingCie(IlluminantObserver illuminantObserver, IHasXYZxy colorCoordXYZxy, IHasXYZxy whitePoint)
@@ -98,10 +98,10 @@ namespace Selratia.Compute.Services.Colorimetry
 
             switch (illuminantObserver.TypeEnum)
             {
-                case IlluminantObserverEnum.CieD65:
+                case IlluminantObserverEnum.D65Two:
                     return 1000.0 * (xn-x) - 650.0 * (yn - y);
                     
-                case IlluminantObserverEnum.IccD:
+                case IlluminantObserverEnum.D65Ten:
                     return 900.0 * (xn - x) - 650 * (yn - y);
             
                 default:

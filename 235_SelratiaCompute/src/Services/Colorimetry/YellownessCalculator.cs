@@ -67,19 +67,19 @@ public class YellownessCalculator : IYellownessCalculator
         // NaN.
         switch (illuminantObserver.TypeEnum)
         {
-            case IlluminantObserverEnum.D65_1931:
+            case IlluminantObserverEnum.D65Two:
                 k1 = 1.2985;
                 k2 = 1.1335;
                 break;
-            case IlluminantObserverEnum.C1931:
+            case IlluminantObserverEnum.CTwo:
                 k1 = 1.2769;
                 k2 = 1.0592;
                 break;
-            case IlluminantObserverEnum.D65_1964:
+            case IlluminantObserverEnum.D65Ten:
                 k1 = 1.3013;
                 k2 = 1.1498;
                 break;
-            case IlluminantObserverEnum.C1964:
+            case IlluminantObserverEnum.CTen:
                 k1 = 1.2871;
                 k2 = 1.0781;
                 break;
@@ -94,8 +94,8 @@ public class YellownessCalculator : IYellownessCalculator
     private static double YellownessDin6167(IlluminantObserver illuminantObserver, IHasXYZxy xyZxyDto)
     {
         // DIN 6167 reuses the E313 formula but accepts only D65/10° (1964) and C/2° (1931).
-        if (illuminantObserver.TypeEnum != IlluminantObserverEnum.D65_1964 &&
-            illuminantObserver.TypeEnum != IlluminantObserverEnum.C1931)
+        if (illuminantObserver.TypeEnum != IlluminantObserverEnum.D65Ten &&
+            illuminantObserver.TypeEnum != IlluminantObserverEnum.CTwo)
             return double.NaN;
         return YellownessAstmE313Rev96(illuminantObserver, xyZxyDto);
     }

@@ -14,14 +14,17 @@ public interface IMatrix
     int NumRows { get; }
     int NumColumns { get; }
 
+}
+
+public static class MatrixExtensions
+{
     /// <summary>
     /// Uses invariant culture so the decimal separator does not depend on the machine locale.
     /// </summary>
-    public string Print() =>
-        string.Concat(Enumerable.Range(0, NumRows).Select(i =>
-            string.Join("\t", Enumerable.Range(0, NumColumns).Select(j =>
-                this[i, j].ToString("G4", CultureInfo.InvariantCulture).PadLeft(8))) + "\n"));
-
+    public static string Print(this IMatrix m) =>
+        string.Concat(Enumerable.Range(0, m.NumRows).Select(i =>
+            string.Join("\t", Enumerable.Range(0, m.NumColumns).Select(j =>
+                m[i, j].ToString("G4", CultureInfo.InvariantCulture).PadLeft(8))) + "\n"));
 }
 
 public class RowVector : IMatrix

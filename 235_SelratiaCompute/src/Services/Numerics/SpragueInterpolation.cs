@@ -96,7 +96,7 @@ public class SpragueInterpolation : IMatrix
     {
         get
         {
-            (int j0, int r) = Math.DivRem(i, 5);
+            int j0 = Math.DivRem(i, 5, out int r);
             // Points that match an input copy it exactly. Extended column j0+2 is the original
             // input j0, because two padding values come first.
             if (r == 0)

@@ -20,11 +20,11 @@ public class DbContextProvider : IDbContextProvider
     /// the returned context and must dispose it. Options are not cached, so a changed connection
     /// string takes effect on the next call.
     /// </summary>
-    public async Task<ColibriUserDbContext> CreateColibriUserContextAsync(CancellationToken ct = default)
+    public async Task<SelratiaUserDbContext> CreateColibriUserContextAsync(CancellationToken ct = default)
     {
-        var dbContextOptionsBuilder = new DbContextOptionsBuilder<ColibriUserDbContext>();
+        var dbContextOptionsBuilder = new DbContextOptionsBuilder<SelratiaUserDbContext>();
         var sqlConnectionString = await dbConnectionProvider.GetConnectionStringAsync(ct);
         dbContextOptionsBuilder.UseSqlServer(sqlConnectionString);
-        return new ColibriUserDbContext(dbContextOptionsBuilder.Options);
+        return new SelratiaUserDbContext(dbContextOptionsBuilder.Options);
     }
 }

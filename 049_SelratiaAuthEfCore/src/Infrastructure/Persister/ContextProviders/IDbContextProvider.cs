@@ -9,5 +9,5 @@ namespace Selratia.Auth.EfCore.Infrastructure.Persister.ContextProviders;
 /// </summary>
 public interface IDbContextProvider
 {
-    Task<ColibriUserDbContext> CreateColibriUserContextAsync(CancellationToken ct = default);
+    Task<SelratiaUserDbContext> CreateColibriUserContextAsync(CancellationToken ct = default);
 }

@@ -10,7 +10,7 @@ namespace Selratia.Auth.EfCore.Infrastructure.Persister.DbModels
     {
         public Guid Oid { get; set; }
         public Guid SelratiaUserGroupOid { get; set; }
-        public SelratiaUserGroupLabelType Label { get; set; }
+        public ColibriUserGroupLabelType Label { get; set; }
 
         public virtual SelratiaUserGroup SelratiaUserGroupO { get; set; } = null!;
     }

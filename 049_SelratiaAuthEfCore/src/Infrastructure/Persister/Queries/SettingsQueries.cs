@@ -15,8 +15,8 @@ internal static class SettingsQueries
     /// Compiled once and reused; the name match ignores case by upper-casing both sides. Only
     /// settings of type 0 are returned.
     /// </summary>
-    public static readonly Func<ColibriUserDbContext, string, IEnumerable<Settings>> GetDefaultGroupSettingsByUserId =
-        EF.CompileQuery(((ColibriUserDbContext db, string name) =>
+    public static readonly Func<SelratiaUserDbContext, string, IEnumerable<Settings>> GetDefaultGroupSettingsByUserId =
+        EF.CompileQuery(((SelratiaUserDbContext db, string name) =>
             from cu in db.ColibriUsers.AsNoTracking()
             where string.Equals(cu.Name.ToUpper(), name.ToUpper())
             join cus in db.ColibriUsersSettings.AsNoTracking() on cu.Oid equals cus.ColibriUserOid

@@ -13,9 +13,9 @@ internal static class UserGroupQueries
     /// <summary>
     /// Returns only groups from the given set that carry a label of the given type.
     /// </summary>
-    public static readonly Func<ColibriUserDbContext, HashSet<Guid>, ColibriUserGroupLabelType, IAsyncEnumerable<ColibriUserGroupAndName>>
+    public static readonly Func<SelratiaUserDbContext, HashSet<Guid>, ColibriUserGroupLabelType, IAsyncEnumerable<ColibriUserGroupAndName>>
         GetGroupsByLabelType =
-            EF.CompileAsyncQuery((ColibriUserDbContext db, HashSet<Guid> groupOids, ColibriUserGroupLabelType labelType) =>
+            EF.CompileAsyncQuery((SelratiaUserDbContext db, HashSet<Guid> groupOids, ColibriUserGroupLabelType labelType) =>
                 from userGroup in db.ColibriUserGroups.AsNoTracking()
                 join label in db.ColibriUserGroupLabels.AsNoTracking() on userGroup.Oid equals label.ColibriUserGroupOid
                 where groupOids.Contains(userGroup.Oid) &&
@@ -30,8 +30,8 @@ internal static class UserGroupQueries
     /// Keeps groups labelled Colibri plus groups with no label at all. Grouping by Oid with First
     /// yields each group once even when it has several labels.
     /// </summary>
-    public static readonly Func<ColibriUserDbContext, HashSet<Guid>, IAsyncEnumerable<ColibriUserGroupAndName>> GetGroupsByColibriLabelTypeAndUnLabeled =
-        EF.CompileAsyncQuery((ColibriUserDbContext db, HashSet<Guid> groupOids) =>
+    public static readonly Func<SelratiaUserDbContext, HashSet<Guid>, IAsyncEnumerable<ColibriUserGroupAndName>> GetGroupsByColibriLabelTypeAndUnLabeled =
+        EF.CompileAsyncQuery((SelratiaUserDbContext db, HashSet<Guid> groupOids) =>
             from userGroup in db.ColibriUserGroups.AsNoTracking()
             join label in db.ColibriUserGroupLabels.AsNoTracking() on userGroup.Oid equals label.ColibriUserGroupOid
             where groupOids.Contains(userGroup.Oid) && (label.LabelType == ColibriUserGroupLabelType.Colibri || !db.ColibriUserGroupLabels.Any(ml => ml.ColibriUserGroupOid == userGroup.Oid))

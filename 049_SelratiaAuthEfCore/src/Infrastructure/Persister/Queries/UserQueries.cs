@@ -13,8 +13,8 @@ internal static class UserQueries
     /// Name and password both match regardless of case, by upper-casing both sides. Returns users
     /// only, with no groups loaded.
     /// </summary>
-    public static readonly Func<ColibriUserDbContext, string, string, IEnumerable<ColibriUser>> ShallowColibriUsersByNameAndPassword =
-        EF.CompileQuery(((ColibriUserDbContext db, string name, string password) =>
+    public static readonly Func<SelratiaUserDbContext, string, string, IEnumerable<SelratiaUser>> ShallowColibriUsersByNameAndPassword =
+        EF.CompileQuery(((SelratiaUserDbContext db, string name, string password) =>
             from singleUser in db.ColibriUsers.AsNoTracking()
             where string.Equals(singleUser.Name.ToUpper(), name.ToUpper()) &&
                   string.Equals(singleUser.Password.ToUpper(), password.ToUpper())
@@ -25,8 +25,8 @@ internal static class UserQueries
     /// Only the user is selected, so the same user repeats once per joined row and callers must
     /// de-duplicate.
     /// </summary>
-    public static readonly Func<ColibriUserDbContext, string, string, IEnumerable<ColibriUser>> ColibriUsers =
-        EF.CompileQuery(((ColibriUserDbContext db, string name, string encryptedPw) =>
+    public static readonly Func<SelratiaUserDbContext, string, string, IEnumerable<SelratiaUser>> ColibriUsers =
+        EF.CompileQuery(((SelratiaUserDbContext db, string name, string encryptedPw) =>
             from singleUser in db.ColibriUsers.AsNoTracking()
             where string.Equals(singleUser.Name.ToUpper(), name.ToUpper()) &&
                   string.Equals(singleUser.Password.ToUpper(), encryptedPw.ToUpper())

@@ -17,7 +17,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.SampleBlob
         public SampleFactsConditionFilter()
         {
             SpecularGeometry = SpecularGeometryTypeEnum.Unknown;
-            FilterType = FilterTypeCombinedEnum.Unknown;
+            FilterType = FilterTypeCombinedEnum.Undefined;
             Aperture =  "";
             InstrumentId = InstrumentType.Wildcard.InstrumentId;
             InstrumentSerialnumber = null;

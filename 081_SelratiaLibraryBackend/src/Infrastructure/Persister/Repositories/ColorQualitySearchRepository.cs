@@ -12,7 +12,7 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Repositories;
 
 public class ColorQualitySearchRepository(
     IDbSearchContextProvider dbSearchContextProvider,
-    ISelratiaPrincipalProvider claimsPrincipalProvider)
+    IColibriPrincipalProvider claimsPrincipalProvider)
     : IColorQualitySearchRepository
 {
     /// <summary>

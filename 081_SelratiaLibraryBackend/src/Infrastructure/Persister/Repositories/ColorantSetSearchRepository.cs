@@ -20,7 +20,7 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Repositories;
 /// </summary>
 public class ColorantSetSearchRepository(
     IDbSearchContextProvider dbSearchContextProvider,
-    ISelratiaPrincipalProvider claimsPrincipalProvider) : IColorantSetSearchRepository
+    IColibriPrincipalProvider claimsPrincipalProvider) : IColorantSetSearchRepository
 {
     public Task<IEnumerable<ColorantSetSearchResult>> GetAllAsync(bool includeSpectra)
     {

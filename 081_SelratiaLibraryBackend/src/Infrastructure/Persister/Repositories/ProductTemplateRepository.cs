@@ -16,9 +16,9 @@ public class ProductTemplateRepository : IProductTemplateRepository
 {
     private readonly IDbSearchContextProvider dbSearchContextProvider;
 
-    private readonly ISelratiaPrincipalProvider claimsPrincipalProvider;
+    private readonly IColibriPrincipalProvider claimsPrincipalProvider;
 
-    public ProductTemplateRepository(IDbSearchContextProvider dbSearchContextProvider, ISelratiaPrincipalProvider claimsPrincipalProvider)
+    public ProductTemplateRepository(IDbSearchContextProvider dbSearchContextProvider, IColibriPrincipalProvider claimsPrincipalProvider)
     {
         this.dbSearchContextProvider = dbSearchContextProvider;
         this.claimsPrincipalProvider = claimsPrincipalProvider;

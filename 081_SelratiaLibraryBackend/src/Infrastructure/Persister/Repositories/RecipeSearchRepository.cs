@@ -20,9 +20,9 @@ public class RecipeSearchRepository : IRecipeSearchRepository
 {
     private readonly IExtendedReadOnlyContextProvider extendedReadOnlyContextProvider;
 
-    private readonly ISelratiaPrincipalProvider claimsPrincipalProvider;
+    private readonly IColibriPrincipalProvider claimsPrincipalProvider;
 
-    public RecipeSearchRepository(IExtendedReadOnlyContextProvider extendedReadOnlyContextProvider, ISelratiaPrincipalProvider claimsPrincipalProvider)
+    public RecipeSearchRepository(IExtendedReadOnlyContextProvider extendedReadOnlyContextProvider, IColibriPrincipalProvider claimsPrincipalProvider)
     {
         this.extendedReadOnlyContextProvider = extendedReadOnlyContextProvider;
         this.claimsPrincipalProvider = claimsPrincipalProvider;

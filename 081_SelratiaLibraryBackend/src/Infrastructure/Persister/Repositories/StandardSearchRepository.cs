@@ -32,10 +32,10 @@ public class StandardSearchRepository : IStandardSearchRepository
 	/// </summary>
 	private readonly IDbSearchContextProvider dbSearchContextProvider;
 	/// <summary>
-	/// An instance of a service implementing ISelratiaPrincipalProvider, _used to get a selratia principal to the
+	/// An instance of a service implementing IColibriPrincipalProvider, _used to get a selratia principal to the
 	/// repository for its use when the user parameters.
 	/// </summary>
-	private readonly ISelratiaPrincipalProvider claimsPrincipalProvider;
+	private readonly IColibriPrincipalProvider claimsPrincipalProvider;
 
 	/// <summary>
 	/// Initializes a new instance of the <see cref="StandardSearchRepository"/> class.
@@ -45,12 +45,12 @@ public class StandardSearchRepository : IStandardSearchRepository
 	/// to the repository.
 	/// </param>
 	/// <param name="claimsPrincipalProvider">
-	/// An instance of an implementation of <see cref="ISelratiaPrincipalProvider"/> used to provide an instance of
+	/// An instance of an implementation of <see cref="IColibriPrincipalProvider"/> used to provide an instance of
 	/// SelratiaPrincipal to the repository.
 	/// </param>
 	public StandardSearchRepository(
 		IDbSearchContextProvider dbSearchContextProvider,
-		ISelratiaPrincipalProvider claimsPrincipalProvider)
+		IColibriPrincipalProvider claimsPrincipalProvider)
 	{
 		this.dbSearchContextProvider = dbSearchContextProvider;
 		this.claimsPrincipalProvider = claimsPrincipalProvider;

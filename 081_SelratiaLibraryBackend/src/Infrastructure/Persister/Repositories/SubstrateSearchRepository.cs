@@ -17,11 +17,11 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Repositories;
 public class SubstrateSearchRepository : ISubstrateSearchRepository
 {
     private readonly IDbSearchContextProvider                                          dbSearchContextProvider;
-    private readonly Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.ISelratiaPrincipalProvider claimsPrincipalProvider;
+    private readonly Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IColibriPrincipalProvider claimsPrincipalProvider;
 
     public SubstrateSearchRepository(
         IDbSearchContextProvider        dbSearchContextProvider,
-        Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.ISelratiaPrincipalProvider          claimsPrincipalProvider)
+        Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IColibriPrincipalProvider          claimsPrincipalProvider)
     {
         this.dbSearchContextProvider = dbSearchContextProvider;
         this.claimsPrincipalProvider = claimsPrincipalProvider;

@@ -1,4 +1,3 @@
-using Selvera.Evaluation.Common.Enumerations;
 
 namespace Selvera.Evaluation.Domain.Models.JobAggregate.History
 {

@@ -7,5 +7,7 @@ public enum QtxColorMeasurementType
 {
     Reflectance,
     Transmission,
-    Coordinate
+    Coordinate,
+    Unassigned,
+    FourAngle
 }

@@ -13,5 +13,7 @@ public enum QtxReflectanceStateType
     DT,
     TT,
     ROO,
-    ROP
+    ROP,
+    ReflectanceOfLightSource,
+    Standard
 }

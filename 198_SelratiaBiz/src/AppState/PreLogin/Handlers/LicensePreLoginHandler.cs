@@ -35,7 +35,7 @@ namespace Selratia.Biz.AppState.PreLogin.Handlers
                 licenseType = LicenseType.Emeas;
             }
 
-            bool found = this.licenseManager.TryGetLicense(out IColibriDeviceLicense lic, licenseType);
+            bool found = this.licenseManager.TryGetLicense(out ISelratiaDeviceLicense lic, licenseType);
             if (!found)
             {
                 return this.Successor is null ? application : this.Successor.Process(application);

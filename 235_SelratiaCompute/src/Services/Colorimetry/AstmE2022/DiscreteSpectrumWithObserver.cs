@@ -1,5 +1,4 @@
 using Selratia.Compute.Abstractions.Enums;
-using Selratia.Compute.Abstractions.Spectral;
 
 namespace Selratia.Compute.Services.Colorimetry.AstmE2022;
 

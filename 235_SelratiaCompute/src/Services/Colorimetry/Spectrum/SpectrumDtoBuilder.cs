@@ -35,23 +35,23 @@ public class SpectrumDtoBuilder : ISpectrumDtoBuilder
         MeasGeometryType = measGeometryType;
         // Only the D0 geometry yields a raw spectrum; every other geometry is treated as
         // percentage.
-        SpectrumType = measGeometryType == MeasGeometryTypeEnum.D0 ? SpectrumTypeEnum.RAW : SpectrumTypeEnum.PERCENTAGE;
+        SpectrumType = measGeometryType == MeasGeometryTypeEnum.Transmittance ? SpectrumTypeEnum.Transmittance : SpectrumTypeEnum.Reflectance;
 
         // This sets the aspecular angle for some geometries, so a later WithAspecularAngle call
         // overrides it and an earlier one may be overwritten.
         switch (measGeometryType)
         {
-            case MeasGeometryTypeEnum.D0: AspecularAngle = AspecularAngleEnum.AA_0; break;
-            case MeasGeometryTypeEnum.GLOSS: AspecularAngle = AspecularAngleEnum.AA_45; break;
-            case MeasGeometryTypeEnum.D8C: AspecularAngle = AspecularAngleEnum.AA_0; break;
-            case MeasGeometryTypeEnum.D8I: AspecularAngle = AspecularAngleEnum.AA_0; break;
+            case MeasGeometryTypeEnum.Transmittance: AspecularAngle = AspecularAngleEnum.Diffuse; break;
+            case MeasGeometryTypeEnum.FortyfiveZero: AspecularAngle = AspecularAngleEnum.A45; break;
+            case MeasGeometryTypeEnum.D8Sce: AspecularAngle = AspecularAngleEnum.Diffuse; break;
+            case MeasGeometryTypeEnum.D8Sci: AspecularAngle = AspecularAngleEnum.Diffuse; break;
 
-            case MeasGeometryTypeEnum.D8D:
-            case MeasGeometryTypeEnum.D45G:
-            case MeasGeometryTypeEnum.D45G2:
-            case MeasGeometryTypeEnum.D45AS:
+            case MeasGeometryTypeEnum.Ma3Circular:
+            case MeasGeometryTypeEnum.Ma4Circular:
+            case MeasGeometryTypeEnum.Ma5:
+            case MeasGeometryTypeEnum.Ma6:
             // These geometries keep whatever aspecular angle was set before.
-            case MeasGeometryTypeEnum.D45AX: break;
+            case MeasGeometryTypeEnum.Undefined: break;
             default: throw new ArgumentOutOfRangeException(nameof(measGeometryType), measGeometryType, null);
         }
         return this;
@@ -165,27 +165,27 @@ public class SpectrumDtoBuilder : ISpectrumDtoBuilder
         // Values within 0.00001 of zero count as not set and are neither applied nor recorded.
         if (Math.Abs(AppliedOffsetL) > 0.00001)
         {
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLIED_OFFSET_L, AppliedOffsetL);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.Offset_L, AppliedOffsetL);
         }
 
         if (Math.Abs(AppliedOffsetA) > 0.00001)
         {
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLIED_OFFSET_A, AppliedOffsetA);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.Offset_a, AppliedOffsetA);
         }
 
         if (Math.Abs(AppliedOffsetB) > 0.00001)
         {
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLIED_OFFSET_B, AppliedOffsetB);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.Offset_b, AppliedOffsetB);
         }
 
         if (Math.Abs(AppliedOffsetC) > 0.00001)
         {
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLIED_OFFSET_C, AppliedOffsetC);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.Offset_C, AppliedOffsetC);
         }
 
         if (Math.Abs(AppliedOffsetH) > 0.00001)
         {
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLIED_OFFSET_H, AppliedOffsetH);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.Offset_h, AppliedOffsetH);
         }
 
         // The factor is applied before the offset, so the offset is not scaled. A factor of zero
@@ -193,7 +193,7 @@ public class SpectrumDtoBuilder : ISpectrumDtoBuilder
         if (AppliedInstrumentFactor != null && Math.Abs((double)AppliedInstrumentFactor) > 0.00001)
         {
             spectralDataProcessed.MultiplyInPlace((double)AppliedInstrumentFactor);
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLY_INSTRUMENT_FACTOR, AppliedInstrumentFactor);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.InstrumentFactor, AppliedInstrumentFactor);
         }
 
         if (AppliedInstrumentOffset != null && Math.Abs((double)AppliedInstrumentOffset) > 0.00001)
@@ -201,20 +201,20 @@ public class SpectrumDtoBuilder : ISpectrumDtoBuilder
             // Offset and gloss values are in percent, so they are divided by 100. Example: an
             // offset of 2 adds 0.02 to each point, with results floored at zero.
             spectralDataProcessed.AddInPlace((double)AppliedInstrumentOffset / 100.0);
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLY_INSTRUMENT_OFFSET, AppliedInstrumentOffset);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.InstrumentOffset, AppliedInstrumentOffset);
         }
 
         if (ApplySaundersonCorrection)
         {
             // Saunderson is only recorded; the data are not modified.
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLY_SAUNDERSON_CORRECTION, ApplySaundersonCorrection);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.SaundersonCorrection, ApplySaundersonCorrection);
         }
 
         if (AppliedGlossCorrection != null && Math.Abs((double)AppliedGlossCorrection) > 0.00001)
         {
             // Gloss runs last, so it is removed after factor and offset.
             spectralDataProcessed.SubtractInPlace((double)AppliedGlossCorrection / 100.0);
-            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.APPLY_GLOSS_CORRECTION, AppliedGlossCorrection);
+            spectrumProcessingEnumDictionary.Add(SpectrumProcessingTypeEnum.GlossCorrection, AppliedGlossCorrection);
         }
 
         var measOptions = new MeasurementConditionsDto(

@@ -1,7 +1,6 @@
 using Selratia.Compute.Attributes.Abstractions.Dtos;
 using Selratia.Compute.Attributes.Abstractions.Enums;
 using Selratia.Compute.Attributes.Abstractions.Interfaces;
-using Selratia.Compute.Attributes.Abstractions.Services;
 using Selratia.Compute.Attributes.Entities.Evaluators;
 using System;
 using System.Collections.Generic;

@@ -110,10 +110,10 @@ public class CalculatorMapper
         // to 80. Adding a pair means raising this value and using the next free index.
         int capacity = 81;
         List<EvaluationPair> evaluationPairs = new List<EvaluationPair>(capacity);
-        // SetCount makes the list report 81 elements without adding them one by one, so the span
+        // Adding 81 default elements makes the list report 81 elements, so the span
         // below can be written by index. Any slot that is never assigned keeps the default value
         // of EvaluationPair and is still passed to ToDictionary.
-        CollectionsMarshal.SetCount(evaluationPairs, capacity);
+        evaluationPairs.AddRange(new EvaluationPair[capacity]);
         // The span points straight into the list's backing array. Writes through it fill the list,
         // but only until the list grows, so nothing may be added to the list between here and the
         // last assignment.

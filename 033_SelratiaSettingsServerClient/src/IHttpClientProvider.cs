@@ -1,0 +1,10 @@
+namespace Selratia.SettingsServer.Client
+{
+    /// <summary>
+    /// Supplies the HttpClient the settings client sends its requests with.
+    /// </summary>
+    public interface IHttpClientProvider
+    {
+        HttpClient GetHttpClient();
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in written for this project: the parts of DevExpress (DevExpress.Export) that the tree uses.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Export;
+
+public enum ExportType
+{
+    WYSIWYG,
+}

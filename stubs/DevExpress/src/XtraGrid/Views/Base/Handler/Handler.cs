@@ -1,0 +1,11 @@
+// Stand-in written for this project: the parts of DevExpress (DevExpress.XtraGrid.Views.Base.Handler) that the tree uses.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Base.Handler;
+
+public class BaseViewHandler
+{
+}

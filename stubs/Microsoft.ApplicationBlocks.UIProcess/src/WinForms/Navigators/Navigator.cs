@@ -1,0 +1,118 @@
+// Stand-in written for this project for Microsoft's UI Process Application Block: navigators,
+// which move a task from view to view.
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Microsoft.ApplicationBlocks.UIProcess.WinForms.Views;
+
+namespace Microsoft.ApplicationBlocks.UIProcess.WinForms.Navigators;
+
+/// <summary>Keeps a task's state and shows the view a controller names.</summary>
+public abstract class Navigator
+{
+    public string Name { get; set; }
+
+    public State CurrentState { get; private set; }
+
+    public void SetState(State state)
+    {
+        CurrentState = state;
+    }
+
+    public virtual CacheExpirationMode CacheExpirationMode => CacheExpirationMode.Never;
+
+    public virtual TimeSpan CacheExpirationInterval => TimeSpan.MaxValue;
+
+    public abstract void Navigate(string nextNode);
+}
+
+/// <summary>
+/// The navigator of a task started with UIPManager.StartUserControlsTask. Each view is made on
+/// first use and kept; the shown one is enabled and the others disabled and hidden. User-control
+/// views share one host window; form views show as forms of their own. All views of the task
+/// share one controller and so one state.
+/// </summary>
+internal sealed class UserControlsNavigator : Navigator
+{
+    private readonly TaskConfiguration task;
+    private readonly TaskArgumentsHolder arguments;
+    private readonly Dictionary<string, IView> views = new Dictionary<string, IView>(StringComparer.Ordinal);
+    private ControllerBase controller;
+    private IView current;
+    private Form host;
+
+    public UserControlsNavigator(TaskConfiguration task, State state, TaskArgumentsHolder arguments)
+    {
+        this.task = task;
+        this.arguments = arguments;
+        Name = task.Name;
+        SetState(state);
+    }
+
+    /// <summary>Raised once every window of the task has closed.</summary>
+    public event EventHandler Closed;
+
+    public ControllerBase Controller => controller ??= (ControllerBase)Activator.CreateInstance(task.ControllerType, this);
+
+    public IView CurrentView => current;
+
+    public override void Navigate(string nextNode)
+    {
+        if (!task.Views.TryGetValue(nextNode, out var settings))
+            throw new ArgumentException($"Task '{task.Name}' has no view named '{nextNode}'.", nameof(nextNode));
+
+        if (!views.TryGetValue(nextNode, out var view))
+        {
+            view = (IView)Activator.CreateInstance(settings.ViewType);
+            view.Controller = Controller;
+            view.ViewName = nextNode;
+            view.Initialize(arguments, settings);
+            views[nextNode] = view;
+        }
+
+        if (current != null && !ReferenceEquals(current, view))
+        {
+            current.Enable(false);
+            current.ViewControl.Hide();
+        }
+        current = view;
+        CurrentState.CurrentView = nextNode;
+        Show(view);
+        view.Enable(true);
+    }
+
+    private void Show(IView view)
+    {
+        var control = view.ViewControl;
+        if (control is Form form)
+        {
+            form.FormClosed -= OnWindowClosed;
+            form.FormClosed += OnWindowClosed;
+            form.Show();
+            form.Activate();
+            return;
+        }
+        if (host == null || host.IsDisposed)
+        {
+            host = new Form { Text = task.Name, ClientSize = control.Size };
+            host.FormClosed += OnWindowClosed;
+        }
+        if (control.Parent != host)
+        {
+            control.Dock = DockStyle.Fill;
+            host.Controls.Add(control);
+        }
+        control.Show();
+        control.BringToFront();
+        host.Show();
+        host.Activate();
+    }
+
+    private void OnWindowClosed(object sender, FormClosedEventArgs e)
+    {
+        if ((host != null && !host.IsDisposed && host.Visible) ||
+            (current?.ViewControl is Form f && !f.IsDisposed && f.Visible))
+            return;
+        Closed?.Invoke(this, EventArgs.Empty);
+    }
+}

@@ -1,0 +1,1 @@
+namespace Xilium.CefGlue { internal static class Placeholder {} }

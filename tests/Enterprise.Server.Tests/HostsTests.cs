@@ -1,0 +1,146 @@
+using System.Diagnostics;
+using System.Text;
+using Xunit;
+
+namespace Enterprise.Server.Tests;
+
+/// <summary>
+/// The local settings server and the three small front ends, each started for real as the
+/// desktop starts it (its own program, a loopback port chosen by the system and read from its
+/// "Port:" line), and asked on its own routes.
+/// </summary>
+public class HostsTests : IClassFixture<HostsTests.SettingsServer>
+{
+    private const string ApiKey = "hosts-tests-key";
+    private static readonly HttpClient Http = new() { Timeout = TimeSpan.FromSeconds(30) };
+    private readonly HostProcess settings;
+
+    public HostsTests(SettingsServer fixture) => settings = fixture.Host;
+
+    [Fact]
+    public async Task SettingsServerRefusesAWrongApiKey()
+    {
+        Assert.Equal(401, (int)(await GetAsync(settings.Url + "/api/Ping/Authorized", "wrong-key")).StatusCode);
+
+        var accepted = await GetAsync(settings.Url + "/api/Ping/Authorized", ApiKey);
+        Assert.Equal("Pong", await accepted.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task ColorHubFrontendServesTheBackendUrlSettingAndFollowsItsChange()
+    {
+        using var frontend = HostProcess.Start("219_SelratiaColorHubFrontend", "Colibri.ColorHub.Frontend",
+            "--automatic-port-selection", "--setting-service-url", settings.Url, "--SettingsServer_ApiKey", ApiKey);
+
+        Assert.Equal("http://127.0.0.1:1/pos", await Http.GetStringAsync(frontend.Url + "/BackendUrl"));
+
+        // Written as the desktop writes; the hub tells the front end to drop its cached value.
+        var put = new HttpRequestMessage(HttpMethod.Put, settings.Url + "/api/CustomSettings")
+        {
+            Content = new StringContent("{\"PlatformId\":\"local\",\"Identifier\":\"PosBackendUrl\",\"Value\":\"http://127.0.0.1:1/new\"}", Encoding.UTF8, "application/json")
+        };
+        put.Headers.Add("x-api-key", ApiKey);
+        (await Http.SendAsync(put)).EnsureSuccessStatusCode();
+
+        var deadline = DateTime.UtcNow.AddSeconds(10);
+        string value;
+        while ((value = await Http.GetStringAsync(frontend.Url + "/BackendUrl")) != "http://127.0.0.1:1/new" && DateTime.UtcNow < deadline)
+            await Task.Delay(200);
+        Assert.Equal("http://127.0.0.1:1/new", value);
+    }
+
+    [Fact]
+    public async Task ProductionAssessmentFrontendReportsTheSettingsServerReachable()
+    {
+        using var frontend = HostProcess.Start("178_SelratiaProduceProductionAssessm", "Colibri.Produce.ProductionAssessment.Frontend",
+            "--urls", "http://127.0.0.1:0", "--SettingsServer_ApplicationUri", settings.Url, "--SettingsServer_ApiKey", ApiKey);
+
+        var health = await Http.GetStringAsync(frontend.Url + "/health?metrics=SettingsServiceAvailable");
+
+        Assert.Contains("\"metric\":\"SettingsServiceAvailable\",\"value\":true", health);
+    }
+
+    [Fact]
+    public async Task BrandAndDesignFrontendAnswersPlatformMetricsOnlyWithAPlatform()
+    {
+        using var frontend = HostProcess.Start("075_SelratiaBrandAndDesignFrontend", "Colibri.BrandAndDesign.Frontend",
+            "--automatic-port-selection", "--setting-service-url", settings.Url);
+
+        var health = await Http.GetStringAsync(frontend.Url + "/health?metrics=BdFrontendVersion;BdBackendAvailable");
+
+        Assert.Contains("\"metricStatus\":1,\"metric\":\"BdFrontendVersion\"", health);
+        Assert.Contains("\"metric\":\"BdBackendAvailable\",\"value\":null,\"error\":\"This metric requires a platform to be evaluated\"", health);
+    }
+
+    private static Task<HttpResponseMessage> GetAsync(string url, string apiKey)
+    {
+        var request = new HttpRequestMessage(HttpMethod.Get, url);
+        request.Headers.Add("x-api-key", apiKey);
+        return Http.SendAsync(request);
+    }
+
+    /// <summary>One local settings server for the class, holding PosBackendUrl of platform "local".</summary>
+    public sealed class SettingsServer : IDisposable
+    {
+        public HostProcess Host { get; } = HostProcess.Start("251_SelratiaStartupSettingsServerLocal", "Colibri.Startup.SettingsServer.Local",
+            "--automatic-port-selection", "--ApiKeys:0:Owner=local", "--ApiKeys:0:Key=" + ApiKey, "--local:PosBackendUrl=http://127.0.0.1:1/pos");
+
+        public void Dispose() => Host.Dispose();
+    }
+
+    /// <summary>A host's built program run with dotnet; stopped with its process tree.</summary>
+    public sealed class HostProcess : IDisposable
+    {
+        private readonly Process process;
+
+        public string Url { get; }
+
+        private HostProcess(Process process, int port)
+        {
+            this.process = process;
+            Url = "http://127.0.0.1:" + port;
+        }
+
+        public static HostProcess Start(string part, string assemblyName, params string[] args)
+        {
+            // Built beside this test's output: <part>/bin/<configuration>/<tfm>/.
+            var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var root = output.Parent!.Parent!.Parent!.Parent!.Parent!.FullName;
+            var dll = Path.Combine(root, part, "bin", output.Parent.Name, output.Name, assemblyName + ".dll");
+
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = Path.GetDirectoryName(dll)! };
+            start.ArgumentList.Add(dll);
+            foreach (var arg in args)
+                start.ArgumentList.Add(arg);
+
+            var log = new StringBuilder();
+            var port = new TaskCompletionSource<int>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var process = new Process { StartInfo = start, EnableRaisingEvents = true };
+            process.OutputDataReceived += (_, e) =>
+            {
+                lock (log) log.AppendLine(e.Data);
+                if (e.Data?.StartsWith("Port:") == true)
+                    port.TrySetResult(int.Parse(e.Data.Substring(5)));
+            };
+            process.ErrorDataReceived += (_, e) => { lock (log) log.AppendLine(e.Data); };
+            process.Exited += (_, _) => port.TrySetException(new Exception(part + " exited:\n" + log));
+            process.Start();
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+
+            if (!port.Task.Wait(TimeSpan.FromSeconds(60)))
+            {
+                process.Kill(true);
+                throw new TimeoutException(part + " printed no port:\n" + log);
+            }
+            return new HostProcess(process, port.Task.Result);
+        }
+
+        public void Dispose()
+        {
+            process.Kill(true);
+            process.WaitForExit(10000);
+            process.Dispose();
+        }
+    }
+}

@@ -1,0 +1,108 @@
+using Selratia.Compute.Abstractions.Common;
+using Selratia.Compute.Abstractions.Common.Colorimetry;
+using Selratia.Compute.Abstractions.Enums;
+using Selratia.Compute.Abstractions.Enums.SpectrumConverterEnums;
+using Selratia.Compute.Attributes.Abstractions.Dtos;
+using Selratia.Compute.Attributes.Abstractions.Interfaces;
+using Selratia.Compute.Attributes.Entities.Evaluators;
+using Selratia.Compute.SelveraConversion.Infrastructure;
+using Selratia.Compute.Services.Colorimetry;
+using Selratia.Icc.Functions;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    public class ComputeTests
+    {
+        private static LabChDto Lab(double l, double a, double b) =>
+            new(l, a, b, System.Math.Sqrt(a * a + b * b), 0, IlluminantObserver.D65Ten);
+
+        [Fact]
+        public void Table6ToTable5AppliesTheBandpassMatrixAndInverseConvertUndoesIt()
+        {
+            // Ends: 1.083*1 - 0.083*2 = 0.917 and -0.083*2 + 1.083*3 = 3.083;
+            // middle: -0.083*1 + 1.166*2 - 0.083*3 = 2.0.
+            var converted = AstmTable6ToTable5Converter.Convert(new[] { 1.0, 2.0, 3.0 });
+            Assert.Equal(new[] { 0.917, 2.0, 3.083 }, converted, new DoubleComparer(1e-12));
+            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, AstmTable6ToTable5Converter.InverseConvert(converted), new DoubleComparer(1e-12));
+        }
+
+        [Fact]
+        public void ClassicSpectrumFrom400NmIsMappedOntoThe360To780Grid()
+        {
+            var source = new double[31];
+            for (var k = 0; k < 31; k++) source[k] = k;
+
+            var result = SpectrumConverter.Convert(source, FirstWavelengthEnum.W400, SpectrumStepsEnum.TenNm, SpectrumLengthClassicEnum.ThirtyOne);
+
+            // 360..400 repeat the first value, 410 is source[1], 690 is source[29], 700..780 repeat source[30].
+            Assert.Equal(43, result.Length);
+            Assert.Equal(0, result[4]);
+            Assert.Equal(1, result[5]);
+            Assert.Equal(29, result[33]);
+            Assert.Equal(30, result[42]);
+        }
+
+        [Fact]
+        public void DeltaEIsTheEuclideanLabDistanceWithSplitComponents()
+        {
+            // (50,0,0) -> (53,4,0): dE = sqrt(3^2 + 4^2) = 5, dC = 4 - 0, dH = sqrt(25 - 9 - 16) = 0.
+            var d = new DeltaECalculator().Calculate(Lab(50, 0, 0), Lab(53, 4, 0));
+            Assert.Equal(5.0, d.DeltaE, 10);
+            Assert.Equal(3.0, d.DeltaL, 10);
+            Assert.Equal(4.0, d.DeltaA, 10);
+            Assert.Equal(4.0, d.DeltaC, 10);
+            Assert.Equal(0.0, d.DeltaH, 10);
+        }
+
+        [Theory]
+        [InlineData(BandpassCorrectedState.Corrected)]
+        [InlineData(BandpassCorrectedState.NotCorrected)]
+        public void PerfectWhiteIsTheWhitePointOfTheWeightingTable(BandpassCorrectedState bandpass)
+        {
+            // R = 1 everywhere gives X = Xn, Y = Yn = 100, Z = Zn, so L* = 116 - 16 = 100 and a* = b* = 0.
+            var white = new double[43];
+            for (var i = 0; i < 43; i++) white[i] = 1.0;
+
+            var cie = new CieCoordinateCalculator().CalculateFromArray(white, IlluminantObserver.D65Ten, bandpass);
+
+            Assert.Equal(100.0, cie.Y, 1);
+            Assert.Equal(100.0, cie.L, 1);
+            Assert.Equal(0.0, cie.a, 1);
+            Assert.Equal(0.0, cie.b, 1);
+        }
+
+        [Fact]
+        public void DeltaEEvaluatorGradesTheDifferenceIntoTheLowestMatchingBand()
+        {
+            // dE = 5 lies in band 2 = [0, 6] but not in band 1 = [0, 2]; band 2 is above the pass index 1.
+            var tolerance = new LimitToleranceDto
+            {
+                PassedIndex = 1,
+                ToleranceValues = new[] { ToleranceValueDto.Create(0, 1, 2), ToleranceValueDto.Create(0, 2, 6) },
+            };
+            var evaluator = new EvaluatorDeltaE(new CieCoordinateCalculator(), new DeltaECalculator());
+
+            var result = (IAttributeDouble)evaluator.Calculate(Lab(53, 4, 0), Lab(50, 0, 0), tolerance);
+
+            Assert.Equal(5.0, result.ValueAsDouble!.Value, 10);
+            Assert.Equal(2, result.EvaluationIndex);
+            Assert.False(result.EvaluationPassed);
+        }
+
+        [Fact]
+        public void NormalPdfAtTheMeanIsOneOverSqrtTwoPiSigma()
+        {
+            // 1 / sqrt(2 * pi * 2^2) = 0.19947114...
+            Assert.Equal(0.1994711402, new StatisticalFunctions().NormalPdf(3, 2, 3), 9);
+        }
+
+        private sealed class DoubleComparer : System.Collections.Generic.IEqualityComparer<double>
+        {
+            private readonly double tolerance;
+            public DoubleComparer(double tolerance) => this.tolerance = tolerance;
+            public bool Equals(double x, double y) => System.Math.Abs(x - y) <= tolerance;
+            public int GetHashCode(double obj) => 0;
+        }
+    }
+}
