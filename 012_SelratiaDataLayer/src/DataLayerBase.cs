@@ -98,7 +98,7 @@ namespace Selratia.DataLayer
 
 				if (ServiceLocator.ObjectFactory != null)
 				{
-					var principal = ServiceLocator.ObjectFactory.Create<ISelratiaClaimsPrincipalProvider>().ClaimsPrincipal;
+					var principal = ServiceLocator.ObjectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal;
 					if (principal?.IsConnectAllowed() == true)
 					{
 						foreach (var guid in principal.UserGroupsFromClaims())

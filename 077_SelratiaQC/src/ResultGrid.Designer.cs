@@ -140,7 +140,7 @@ namespace Selratia.QC
 
 		private ColibriGridColumn breakdownLevelColumn;
 
-		private static Color FromColibriColor(Selratia.Domain.Constants.ColibriColor c)
+		private static Color FromColibriColor(Selratia.Domain.Constants.SelratiaColor c)
 		{
 			return Color.FromArgb(c.A, c.R, c.G, c.B);
 		}

@@ -487,7 +487,7 @@ namespace ObriLin.CefGlue.Core
 				// Static content is tried first, then the API bridge, and only then routing with
 				// the index page as the fallback, so an API path that matches a static resource
 				// never reaches the API.
-				if (!RamphastosRequestHandler.HandleRequest(url, ref ResponseData, ref MediaType, customIndexFileExtender, RamphastosController.WindowModel))
+				if (!RamphastosRequestHandler.HandleRequest(url, out ResponseData, out MediaType, customIndexFileExtender, RamphastosController.WindowModel))
 				{
 					if (TryHandleApiCall(request, url, out var apiResponse))
 					{
@@ -499,7 +499,7 @@ namespace ObriLin.CefGlue.Core
 					}
 
 					RoutingHandler.Route(RamphastosController.WindowModel, url);
-					RamphastosRequestHandler.CreateIndexResponse(ref ResponseData, ref MediaType, RamphastosController.WindowModel, customIndexFileExtender);
+					RamphastosRequestHandler.CreateIndexResponse(out ResponseData, out MediaType, RamphastosController.WindowModel, customIndexFileExtender);
 				}
 			}
 			catch (Exception ex)
@@ -765,7 +765,7 @@ namespace ObriLin.CefGlue.Core
 				return true;
 			}
 
-			requestType = RequestType.NotAvailable;
+			requestType = RequestType.Unknown;
 			return false;
 		}
 	}

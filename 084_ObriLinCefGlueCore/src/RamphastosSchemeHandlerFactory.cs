@@ -75,11 +75,11 @@ namespace ObriLin.CefGlue.Core
 				return null;
 			}
 			logger.Error($"An illegal Cross-Domain-Request was encountered with the url: {request.Url}");
-			if (RamphastosCefGlueConfig.CrossDomainRequestStrategy == CrossDomainExceptionStrategy.FakeResult)
+			if (RamphastosCefGlueConfig.CrossDomainRequestStrategy == CrossDomainExceptionStrategy.EmptyString)
 			{
 				return new RamphastosCefEmptyResourceHandler(applicationUrl, ramphastosController);
 			}
-			if (RamphastosCefGlueConfig.CrossDomainRequestStrategy == CrossDomainExceptionStrategy.ThrowException)
+			if (RamphastosCefGlueConfig.CrossDomainRequestStrategy == CrossDomainExceptionStrategy.Throw)
 			{
 				throw new IllegalCrossDomainException(request.Url);
 			}

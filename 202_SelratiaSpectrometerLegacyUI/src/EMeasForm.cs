@@ -660,7 +660,7 @@ namespace Selratia.Spectrometer.Legacy.UI
                 // Falls back to "en" when no culture is known, giving EMeasHelp.en.chm.
                 string langName = ServiceLocator
                                     .ObjectFactory
-                                    .Create<ISelratiaClaimsPrincipalProvider>()
+                                    .Create<IColibriClaimsPrincipalProvider>()
                                     .ClaimsPrincipal
                                     .TryGetCultureOrDefault()
                                     ?.TwoLetterISOLanguageName ?? "en";

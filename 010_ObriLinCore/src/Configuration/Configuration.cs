@@ -66,7 +66,9 @@ namespace ObriLin.Core.Configuration
     public enum CrossDomainExceptionStrategy
     {
         EmptyString,
-        Throw
+        Throw,
+        FullAccess,
+        Explicit
     }
     public enum CrossDomainRequestStrategy
     {

@@ -18,10 +18,10 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 public class AssessmentCustomPropertyFactory : IAssessmentCustomPropertyFactory
 {
     private IColibriLoggerSingleton logger;
-    private ISelratiaClaimsPrincipalProvider claimsPrincipalProvider;
+    private IColibriClaimsPrincipalProvider claimsPrincipalProvider;
 
     public AssessmentCustomPropertyFactory(IColibriLoggerSingleton logger,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         this.logger = logger;
         claimsPrincipalProvider = selratiaClaimsPrincipalProvider;

@@ -16,12 +16,12 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 public partial class AssessmentJobService
 {
     private readonly IAssessmentCustomPropertyService assessmentCustomPropertyService;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
     /// <summary>
     /// Only subclasses construct this; both dependencies are stored as given.
     /// </summary>
-    protected AssessmentJobService(IAssessmentCustomPropertyService assessmentCustomPropertyService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    protected AssessmentJobService(IAssessmentCustomPropertyService assessmentCustomPropertyService, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         this.assessmentCustomPropertyService = assessmentCustomPropertyService;
         this.selratiaClaimsPrincipalProvider = selratiaClaimsPrincipalProvider;

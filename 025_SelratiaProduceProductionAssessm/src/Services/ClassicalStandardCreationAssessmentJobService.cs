@@ -41,7 +41,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
     private readonly ISelratiaStatusPoco selratiaStatusPoco;
     private readonly CommonAssessmentJobService commonAssessmentJobService;
     private readonly IAssessmentCustomPropertyFactory assessmentCustomPropertyFactory;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private readonly AssessmentRequestKeeper assessmentRequestKeeper;
     private readonly AssessmentToleranceMerger assessmentToleranceMerger;
     private readonly IClassicalStandardAccessor classicalStandardAccessor;
@@ -58,7 +58,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
         CommonAssessmentJobService commonAssessmentJobService,
         IAssessmentCustomPropertyService assessmentCustomPropertyService,
         IAssessmentCustomPropertyFactory assessmentCustomPropertyFactory,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         AssessmentRequestKeeper assessmentRequestKeeper,
         AssessmentToleranceMerger assessmentToleranceMerger,
         IClassicalStandardAccessor classicalStandardAccessor

@@ -50,7 +50,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
     private readonly IPropertyTypeCache propertyTypeCache;
     private readonly IFolderFactory folderFactory;
     private readonly IUserGroupFolderFactory userGroupFolderFactory;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
     public ColorQualityAssessmentJobInternalService(
         IColorQualityRepository colorQualityRepository,
@@ -68,7 +68,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
         IPropertyTypeCache propertyTypeCache,
         IFolderFactory folderFactory,
         IUserGroupFolderFactory userGroupFolderFactory,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider
     )
     {
         this.colorQualityRepository = colorQualityRepository;

@@ -76,7 +76,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
     private readonly IColorQualityAccessor colorQualityAccessor;
     private readonly AssessmentToleranceMerger assessmentToleranceMerger;
     private readonly IColorQualityAssessmentJobInternalService colorQualityAssessmentJobInternalService;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private readonly IUserState userState;
     private readonly IIngredientCombiListRepository ingredientCombiListRepository;
     private readonly ICustomPropertyBizService customPropertyBizService;
@@ -125,7 +125,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         IColorQualityAccessor colorQualityAccessor,
         AssessmentToleranceMerger assessmentToleranceMerger,
         IColorQualityAssessmentJobInternalService colorQualityAssessmentJobInternalService,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserState userState,
         IIngredientCombiListRepository ingredientCombiListRepository,
         ICustomPropertyBizService customPropertyBizService,

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Selratia.Domain.Attributes.Converter;
 using Selratia.Domain.Attributes.Events;
-using Selratia.Domain.Attributes.Extensions;
 using Selratia.Framework.Properties;
 using Newtonsoft.Json;
 

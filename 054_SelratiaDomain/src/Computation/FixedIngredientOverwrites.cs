@@ -14,13 +14,13 @@ public sealed record FixedIngredientOverwrites
     /// </summary>
     public static readonly FixedIngredientOverwrites Empty = new(new HashSet<Guid>(), false);
 
-    private readonly IReadOnlySet<Guid> fixedIngredientOids;
+    private readonly IReadOnlyCollection<Guid> fixedIngredientOids;
     /// <summary>
     /// Tells whether this set replaces the persisted fixed ingredients instead of adding to them.
     /// </summary>
     private readonly bool overwritesPersistedFixedIngredients;
 
-    public FixedIngredientOverwrites(IReadOnlySet<Guid> fixedIngredientOids, bool overwritesPersistedFixedIngredients)
+    public FixedIngredientOverwrites(IReadOnlyCollection<Guid> fixedIngredientOids, bool overwritesPersistedFixedIngredients)
     {
         // Null is rejected; use Empty when nothing is fixed. The set is kept as passed, not
         // copied.
@@ -28,7 +28,7 @@ public sealed record FixedIngredientOverwrites
         this.overwritesPersistedFixedIngredients = overwritesPersistedFixedIngredients;
     }
 
-    public IReadOnlySet<Guid> FixedIngredientOids
+    public IReadOnlyCollection<Guid> FixedIngredientOids
     {
         get
         {

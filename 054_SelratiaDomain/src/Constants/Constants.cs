@@ -1241,12 +1241,12 @@ namespace Selratia.Domain.Constants
     /// <summary>
     /// Color to display odd rows.
     /// </summary>
-    public static ColibriColor ODD_ROW_COLOR = ColibriColor.FromArgb(225, 235, 240);
+    public static SelratiaColor ODD_ROW_COLOR = SelratiaColor.FromArgb(225, 235, 240);
 
     /// <summary>
     /// Color to display even rows.
     /// </summary>
-    public static ColibriColor EVEN_ROW_COLOR = ColibriColor.White;
+    public static SelratiaColor EVEN_ROW_COLOR = SelratiaColor.White;
 
     /// <summary>
     /// Identifier used to ignore the density

@@ -13,13 +13,13 @@ public class DefaultLimitTemplate
 	/// The name is a delegate so it is read when shown, following the current UI culture rather
 	/// than the one active at type load.
 	/// </summary>
-	public static readonly DefaultLimitTemplate DynamicStrategyA = new(0, GetRgbaFromColor(ColibriColor.Green), () => LiteralsResx.DynamicStrategyA);
+	public static readonly DefaultLimitTemplate DynamicStrategyA = new(0, GetRgbaFromColor(SelratiaColor.Green), () => LiteralsResx.DynamicStrategyA);
 
-	public static readonly DefaultLimitTemplate DynamicStrategyB = new(1, GetRgbaFromColor(ColibriColor.Orange), () => LiteralsResx.DynamicStrategyB);
+	public static readonly DefaultLimitTemplate DynamicStrategyB = new(1, GetRgbaFromColor(SelratiaColor.Orange), () => LiteralsResx.DynamicStrategyB);
 
-	public static readonly DefaultLimitTemplate DynamicStrategyC = new(2, GetRgbaFromColor(ColibriColor.LightCoral), () => LiteralsResx.DynamicStrategyC);
+	public static readonly DefaultLimitTemplate DynamicStrategyC = new(2, GetRgbaFromColor(SelratiaColor.LightCoral), () => LiteralsResx.DynamicStrategyC);
 
-	public static readonly DefaultLimitTemplate DynamicStrategyD = new(3, GetRgbaFromColor(ColibriColor.Red), () => LiteralsResx.DynamicStrategyD);
+	public static readonly DefaultLimitTemplate DynamicStrategyD = new(3, GetRgbaFromColor(SelratiaColor.Red), () => LiteralsResx.DynamicStrategyD);
 
 	DefaultLimitTemplate(int index, string htmlColor, Func<string> displayNameDelegate)
 	{
@@ -38,5 +38,5 @@ public class DefaultLimitTemplate
 	/// Formats as CSS rgba, e.g. a colour with R 255, G 0, B 0, A 1 gives "rgba(255, 0, 0, 1)"; A
 	/// is written as stored, not rescaled.
 	/// </summary>
-	public static string GetRgbaFromColor(ColibriColor color) => $"rgba({color.R}, {color.G}, {color.B}, {color.A})";
+	public static string GetRgbaFromColor(SelratiaColor color) => $"rgba({color.R}, {color.G}, {color.B}, {color.A})";
 }

@@ -11,24 +11,24 @@ namespace Selratia.Domain.Constants
     {
         #region Colors
 
-        public static ColibriColor UNDEFINED_COLOR = ColibriColor.White;
+        public static SelratiaColor UNDEFINED_COLOR = SelratiaColor.White;
         /// <summary>
         /// Translucent variants with alpha 75; ColorOpaque maps each one to its solid counterpart
         /// through ColorCorr.
         /// </summary>
-        public static ColibriColor PASSED_COLOR = ColibriColor.FromArgb(75, ColibriColor.LightGreen);
-        public static ColibriColor FAILED_COLOR = ColibriColor.FromArgb(75, ColibriColor.Red);
-        public static ColibriColor BORDERLINE_COLOR = ColibriColor.FromArgb(75, ColibriColor.Orange);
+        public static SelratiaColor PASSED_COLOR = SelratiaColor.FromArgb(75, SelratiaColor.LightGreen);
+        public static SelratiaColor FAILED_COLOR = SelratiaColor.FromArgb(75, SelratiaColor.Red);
+        public static SelratiaColor BORDERLINE_COLOR = SelratiaColor.FromArgb(75, SelratiaColor.Orange);
 
-        public static ColibriColor PASSED_COLOR_OPAQUE = ColibriColor.FromArgb(215, 243, 221);
-        public static ColibriColor FAILED_COLOR_OPAQUE = ColibriColor.FromArgb(248, 173, 179);
-        public static ColibriColor BORDERLINE_COLOR_OPAQUE = ColibriColor.FromArgb(255, 229, 180);
+        public static SelratiaColor PASSED_COLOR_OPAQUE = SelratiaColor.FromArgb(215, 243, 221);
+        public static SelratiaColor FAILED_COLOR_OPAQUE = SelratiaColor.FromArgb(248, 173, 179);
+        public static SelratiaColor BORDERLINE_COLOR_OPAQUE = SelratiaColor.FromArgb(255, 229, 180);
 
         /// <summary>
         /// Keyed by the translucent colors, so only instances holding one of these three colors get
         /// a distinct opaque color.
         /// </summary>
-        private static readonly Dictionary<ColibriColor, ColibriColor> ColorCorr = new()
+        private static readonly Dictionary<SelratiaColor, SelratiaColor> ColorCorr = new()
         {
             { PASSED_COLOR, PASSED_COLOR_OPAQUE },
             { FAILED_COLOR, FAILED_COLOR_OPAQUE },
@@ -87,13 +87,13 @@ namespace Selratia.Domain.Constants
 
         private readonly PassedEnum code;
         private readonly string name;
-        private readonly ColibriColor color;
+        private readonly SelratiaColor color;
 
 
         private Passed(
             PassedEnum code, 
             string name, 
-            ColibriColor color,
+            SelratiaColor color,
             Func<string> literalsDelegate)
         {
             this.code = code;
@@ -135,12 +135,12 @@ namespace Selratia.Domain.Constants
 
         public string NameUntranslated => this.name;
 
-        public ColibriColor Color => this.color;
+        public SelratiaColor Color => this.color;
 
         /// <summary>
         /// Falls back to the stored color when it has no opaque mapping, so UNDEFINED stays white.
         /// </summary>
-        public ColibriColor ColorOpaque => ColorCorr.TryGetValue(this.color, out ColibriColor opaque) ? opaque : this.color;
+        public SelratiaColor ColorOpaque => ColorCorr.TryGetValue(this.color, out SelratiaColor opaque) ? opaque : this.color;
 
         #endregion
 

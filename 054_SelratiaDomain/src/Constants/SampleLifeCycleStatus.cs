@@ -107,7 +107,7 @@ public class SampleLifeCycleStatus
     /// Holds only if the target is allowed from this state and the user holds the target's own
     /// permission.
     /// </summary>
-    public bool TransitionAllowed(SampleLifeCycleStatus target, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    public bool TransitionAllowed(SampleLifeCycleStatus target, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         foreach (var state in GetAllowedTargetStates(selratiaClaimsPrincipalProvider.ClaimsPrincipal))
         {

@@ -25,7 +25,7 @@ namespace Selratia.Domain.Constants
             BugFix
         }
 
-        private VersionType(VersionTypeEnum enumType, string versionTypeString, ColibriColor versionTypeColor)
+        private VersionType(VersionTypeEnum enumType, string versionTypeString, SelratiaColor versionTypeColor)
         {
             Enum              = enumType;
             VersionTypeString = versionTypeString;
@@ -33,21 +33,21 @@ namespace Selratia.Domain.Constants
         } 
 
         #region StaticMembers
-        public static readonly VersionType Release = new VersionType(VersionTypeEnum.Release, LiteralsResx.VERSION_RELEASE, ColibriColor.Black);
+        public static readonly VersionType Release = new VersionType(VersionTypeEnum.Release, LiteralsResx.VERSION_RELEASE, SelratiaColor.Black);
 
-        public static readonly VersionType Alpha = new VersionType(VersionTypeEnum.Alpha, LiteralsResx.VERSION_ALPHA, ColibriColor.Red);
+        public static readonly VersionType Alpha = new VersionType(VersionTypeEnum.Alpha, LiteralsResx.VERSION_ALPHA, SelratiaColor.Red);
 
-        public static readonly VersionType Beta = new VersionType(VersionTypeEnum.Beta, LiteralsResx.VERSION_BETA, ColibriColor.Orange);
+        public static readonly VersionType Beta = new VersionType(VersionTypeEnum.Beta, LiteralsResx.VERSION_BETA, SelratiaColor.Orange);
 
-        public static readonly VersionType Gamma = new VersionType(VersionTypeEnum.Gamma, LiteralsResx.VERSION_GAMMA, ColibriColor.Green);
+        public static readonly VersionType Gamma = new VersionType(VersionTypeEnum.Gamma, LiteralsResx.VERSION_GAMMA, SelratiaColor.Green);
 
         public static readonly VersionType ReleaseCandidate = new VersionType(VersionTypeEnum.ReleaseCandidate, LiteralsResx.VERSION_RELEASE_CANDIDATE,
-                                                                                  ColibriColor.DarkGreen);
+                                                                                  SelratiaColor.DarkGreen);
 
         /// <summary>
         /// BugFix uses the same black as Release, so the two differ only in their label.
         /// </summary>
-        public static readonly VersionType BugFix = new VersionType(VersionTypeEnum.BugFix, LiteralsResx.VERSION_BUGFIX_RELEASE, ColibriColor.Black);
+        public static readonly VersionType BugFix = new VersionType(VersionTypeEnum.BugFix, LiteralsResx.VERSION_BUGFIX_RELEASE, SelratiaColor.Black);
         #endregion
 
         #region InstancePropertys
@@ -56,7 +56,7 @@ namespace Selratia.Domain.Constants
 
         public string VersionTypeString { get; }
 
-        public ColibriColor VersionTypeColor { get; }
+        public SelratiaColor VersionTypeColor { get; }
 
         #endregion
         /// <summary>

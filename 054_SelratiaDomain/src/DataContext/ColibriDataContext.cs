@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Selratia.Domain.DataContext.DataSource.Interface;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;

@@ -4,7 +4,6 @@ using Selratia.Domain.DataContext.DataSource;
 using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
-using Selratia.Domain.PermissionParameters;
 using Selratia.Permissions;
 
 namespace Selratia.Domain.DataContext

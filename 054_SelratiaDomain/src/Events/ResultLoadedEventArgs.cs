@@ -7,7 +7,7 @@ namespace Selratia.Domain.Events
     /// </summary>
     public class ResultLoadedEventArgs
     {
-        public ResultLoadedEventArgs(ElveTro.JobAggregate.Result result)
+        public ResultLoadedEventArgs(Selratia.Domain.DbEntities.JobAggregate.Result result)
         {
             // Throws when the result is null, so handlers can use Result without checking it.
             Check.ArgumentNullCheck(result, nameof(result), ".ctor");
@@ -15,6 +15,6 @@ namespace Selratia.Domain.Events
             Result = result;
         }
 
-        public ElveTro.JobAggregate.Result Result { get; }
+        public Selratia.Domain.DbEntities.JobAggregate.Result Result { get; }
     }
 }

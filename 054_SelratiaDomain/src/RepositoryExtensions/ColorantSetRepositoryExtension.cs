@@ -156,7 +156,7 @@ public static class ColorantSetRepositoryExtension
     public static async Task<IList<IColorantSetPreview>> GetAccessibleColorantSetPreviewsAsync(
         this IColorantSetRepository colorantSetRepository,
         IFolderRepository folderRepository,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         CancellationToken cancellationToken)
     {
         var logger = ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>();
@@ -170,7 +170,7 @@ public static class ColorantSetRepositoryExtension
 
     #region Private methods
 
-    private static async Task<IList<LibraryFolder>> GetAllAccessibleColorantSetFoldersAsync(IFolderRepository folderRepository, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider, CancellationToken cancellationToken = default)
+    private static async Task<IList<LibraryFolder>> GetAllAccessibleColorantSetFoldersAsync(IFolderRepository folderRepository, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider, CancellationToken cancellationToken = default)
     {
         FolderFilterSet folderFilterSet = new();
         folderFilterSet.AddFolderTypes(FolderType.ColorantSet);

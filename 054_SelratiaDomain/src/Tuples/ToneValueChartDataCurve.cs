@@ -20,7 +20,7 @@ namespace Selratia.Domain.Tuples
             DataPoints = dataPoints;
             // The display color is converted once here, so consumers receive a ready HTML color
             // string.
-            HtmlColor = Constants.ColibriColor.ToHtml(processColorIndex.DisplayColor);
+            HtmlColor = Constants.SelratiaColor.ToHtml(processColorIndex.DisplayColor);
             ErrorMessage = errorMessage;
         }
         public string ErrorMessage { get; }

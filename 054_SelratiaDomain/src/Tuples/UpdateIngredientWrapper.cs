@@ -7,7 +7,7 @@ namespace Selratia.Domain.Tuples
     /// </summary>
     public class UpdateIngredientWrapper
     {
-        public UpdateIngredientWrapper(ElveTro.ColorantSetAggregate.Ingredient oldIngredient, ElveTro.ColorantSetAggregate.Ingredient newIngredient)
+        public UpdateIngredientWrapper(Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient oldIngredient, Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient newIngredient)
         {
             OldIngredient = oldIngredient;
             NewIngredient = newIngredient;
@@ -34,9 +34,9 @@ namespace Selratia.Domain.Tuples
             }
         }
 
-        public ElveTro.ColorantSetAggregate.Ingredient OldIngredient { get; }
+        public Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient OldIngredient { get; }
 
-        public ElveTro.ColorantSetAggregate.Ingredient NewIngredient { get; }
+        public Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient NewIngredient { get; }
 
         /// <summary>
         /// Settable, so callers may override the type derived in the constructor.

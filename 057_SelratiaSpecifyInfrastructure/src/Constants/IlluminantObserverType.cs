@@ -17,133 +17,133 @@ public class IlluminantObserverType
     //D50
 
     public static readonly IlluminantObserverType D50 =
-        new("D50", IlluminantObserver.D50_2, IlluminantObserver.D50_10);
+        new("D50", IlluminantObserver.D50Two, IlluminantObserver.D50Ten);
 
 
     //D55
 
     public static readonly IlluminantObserverType D55 =
-        new("D55", IlluminantObserver.D55_2, IlluminantObserver.D55_10);
+        new("D55", IlluminantObserver.D55Two, IlluminantObserver.D55Ten);
 
 
     //D65
 
     public static readonly IlluminantObserverType D65 =
-        new("D65", IlluminantObserver.D65_2, IlluminantObserver.D65_10);
+        new("D65", IlluminantObserver.D65Two, IlluminantObserver.D65Ten);
 
 
     //D65Uv
 
     public static readonly IlluminantObserverType D65Uv = 
-        new("D65Uv", IlluminantObserver.D65Uv_2, IlluminantObserver.D65Uv_10);
+        new("D65Uv", IlluminantObserver.D65UvCutTwo, IlluminantObserver.D65UvCutTen);
 
 
     //D75
 
     public static readonly IlluminantObserverType D75 =
-        new("D75", IlluminantObserver.D75_2, IlluminantObserver.D75_10);
+        new("D75", IlluminantObserver.D75Two, IlluminantObserver.D75Ten);
 
 
     //A
 
     public static readonly IlluminantObserverType A = 
-        new("A", IlluminantObserver.A_2, IlluminantObserver.A_10);
+        new("A", IlluminantObserver.ATwo, IlluminantObserver.ATen);
 
 
     //C
 
     public static readonly IlluminantObserverType C = 
-        new("C", IlluminantObserver.C_2, IlluminantObserver.C_10);
+        new("C", IlluminantObserver.CTwo, IlluminantObserver.CTen);
 
 
     //F2
 
     public static readonly IlluminantObserverType F2 =
-        new("F2", IlluminantObserver.F2_2, IlluminantObserver.F2_10);
+        new("F2", IlluminantObserver.F2Two, IlluminantObserver.F2Ten);
 
 
     //F7
 
     public static readonly IlluminantObserverType F7 =
-        new("F7", IlluminantObserver.F7_2, IlluminantObserver.F7_10);
+        new("F7", IlluminantObserver.F7Two, IlluminantObserver.F7Ten);
 
 
     //F11
 
     public static readonly IlluminantObserverType F11 =
-        new("F11", IlluminantObserver.F11_2, IlluminantObserver.F11_10);
+        new("F11", IlluminantObserver.F11Two, IlluminantObserver.F11Ten);
 
 
     //Na
 
     public static readonly IlluminantObserverType Na =
-        new("Na", IlluminantObserver.Na_2, IlluminantObserver.Na_10);
+        new("Na", IlluminantObserver.NaTwo, IlluminantObserver.NaTen);
 
 
     //Ul30
 
     public static readonly IlluminantObserverType Ul30 = 
-        new("Ul30", IlluminantObserver.Ul30_2, IlluminantObserver.Ul30_10);
+        new("Ul30", IlluminantObserver.Ul30Two, IlluminantObserver.Ul30Ten);
 
 
     //LedB1
 
     public static readonly IlluminantObserverType LedB1 =
-        new("LedB1", IlluminantObserver.LedB1_10, IlluminantObserver.LedB1_2);
+        new("LedB1", IlluminantObserver.LedB1Two, IlluminantObserver.LedB1Ten);
 
 
     //LedB2
 
     public static readonly IlluminantObserverType LedB2 =
-        new("LedB2", IlluminantObserver.LedB2_10, IlluminantObserver.LedB2_2);
+        new("LedB2", IlluminantObserver.LedB2Two, IlluminantObserver.LedB2Ten);
 
 
     //LedB3
 
     public static readonly IlluminantObserverType LedB3 =
-        new("LedB3", IlluminantObserver.LedB3_10, IlluminantObserver.LedB3_2);
+        new("LedB3", IlluminantObserver.LedB3Two, IlluminantObserver.LedB3Ten);
 
 
     //LedB4
 
     public static readonly IlluminantObserverType LedB4 =
-        new("LedB4", IlluminantObserver.LedB4_10, IlluminantObserver.LedB4_2);
+        new("LedB4", IlluminantObserver.LedB4Two, IlluminantObserver.LedB4Ten);
 
 
     //LedB5
 
     public static readonly IlluminantObserverType LedB5 =
-        new("LedB5", IlluminantObserver.LedB5_10, IlluminantObserver.LedB5_2);
+        new("LedB5", IlluminantObserver.LedB5Two, IlluminantObserver.LedB5Ten);
 
 
     //LedBh1
 
     public static readonly IlluminantObserverType LedBh1 = 
-        new("LedBh1", IlluminantObserver.LedBh1_10, IlluminantObserver.LedBh1_2);
+        new("LedBh1", IlluminantObserver.LedBh1Two, IlluminantObserver.LedBh1Ten);
 
 
     //LedRgb1
 
     public static readonly IlluminantObserverType LedRgb1 =
-        new("LedRgb1", IlluminantObserver.LedRgb1_10, IlluminantObserver.LedRgb1_2);
+        new("LedRgb1", IlluminantObserver.LedRgb1Two, IlluminantObserver.LedRgb1Ten);
 
 
     //LedV1
 
     public static readonly IlluminantObserverType LedV1 =
-        new("LedV1", IlluminantObserver.LedV1_10, IlluminantObserver.LedV1_2);
+        new("LedV1", IlluminantObserver.LedV1Two, IlluminantObserver.LedV1Ten);
 
 
     //LedV2
 
     public static readonly IlluminantObserverType LedV2 =
-        new("LedV2", IlluminantObserver.LedV2_10, IlluminantObserver.LedV2_2);
+        new("LedV2", IlluminantObserver.LedV2Two, IlluminantObserver.LedV2Ten);
 
 
     //Horizon
 
     public static readonly IlluminantObserverType Horizon =
-        new("Horizon", IlluminantObserver.Horizon_10, IlluminantObserver.Horizon_2);
+        new("Horizon", IlluminantObserver.HorizonTwo, IlluminantObserver.HorizonTen);
 
     
     

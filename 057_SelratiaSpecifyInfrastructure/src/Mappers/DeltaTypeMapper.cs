@@ -51,29 +51,27 @@ public static class DeltaTypeMapper
     /// </summary>
     public static DeltaTypeEnum ToCompute(this DELTA_TYPE deltaType)
     {
-        // Some names differ between the two enums: DotGain becomes ToneValueIncrease and
-        // DensityIsoE becomes DensityStatusEValue, matching the attribute mapping above.
         return deltaType switch
         {
             DELTA_TYPE.CIELab => DeltaTypeEnum.CieLab,
-            DELTA_TYPE.CMC => DeltaTypeEnum.Cmc,
+            DELTA_TYPE.CMC => DeltaTypeEnum.CMC,
             DELTA_TYPE.E94 => DeltaTypeEnum.E94,
             DELTA_TYPE.E2000 => DeltaTypeEnum.E2000,
-            DELTA_TYPE.Hunter => DeltaTypeEnum.SelreRel,
+            DELTA_TYPE.Hunter => DeltaTypeEnum.Hunter,
             DELTA_TYPE.FMC2 => DeltaTypeEnum.Fmc2,
             DELTA_TYPE.Lab => DeltaTypeEnum.Lab,
             DELTA_TYPE.LCH => DeltaTypeEnum.Lch,
             DELTA_TYPE.XYZ => DeltaTypeEnum.Xyz,
-            DELTA_TYPE.dE_Limit_DIN6175_1 => DeltaTypeEnum.Din6175Part1,
-            DELTA_TYPE.DIN6175_2 => DeltaTypeEnum.Din6175Part2,
+            DELTA_TYPE.dE_Limit_DIN6175_1 => DeltaTypeEnum.DELimitDin61751,
+            DELTA_TYPE.DIN6175_2 => DeltaTypeEnum.Din61752,
             DELTA_TYPE.Gloss => DeltaTypeEnum.Gloss,
-            DELTA_TYPE.DotGain => DeltaTypeEnum.ToneValueIncrease,
+            DELTA_TYPE.DotGain => DeltaTypeEnum.DotGain,
             DELTA_TYPE.DeltaDensityIsoE => DeltaTypeEnum.DeltaDensityIsoE,
             DELTA_TYPE.SpotColorToneValueIncrease => DeltaTypeEnum.SpotColorToneValueIncrease,
             DELTA_TYPE.DeltaSpotColorToneValue => DeltaTypeEnum.DeltaSpotColorToneValue,
             DELTA_TYPE.MidToneSpread => DeltaTypeEnum.MidToneSpread,
             DELTA_TYPE.ToneSpread => DeltaTypeEnum.ToneSpread,
-            DELTA_TYPE.DensityIsoE => DeltaTypeEnum.DensityStatusEValue,
+            DELTA_TYPE.DensityIsoE => DeltaTypeEnum.DensityIsoE,
             DELTA_TYPE.BrillianceIndex => DeltaTypeEnum.BrillianceIndex,
             DELTA_TYPE.DeltaBrillianceIndex => DeltaTypeEnum.DeltaBrillianceIndex,
             DELTA_TYPE.SurfaceTemperature => DeltaTypeEnum.SurfaceTemperature,

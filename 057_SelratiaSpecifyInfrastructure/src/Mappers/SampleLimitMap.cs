@@ -63,7 +63,7 @@ public static class SampleLimitMap
 
                     tolerances.Add(
                         new Tolerance(
-                            oid: attributeType.AttributeOid,
+                            attributeTypeOid: attributeType.AttributeOid,
                             illuminantObserver: illuminantObserver,
                             lowerInner: null,
                             lowerOuter: null,
@@ -77,7 +77,7 @@ public static class SampleLimitMap
 
                 tolerances.Add(
                     new Tolerance(
-                        oid: attributeType.AttributeOid,
+                        attributeTypeOid: attributeType.AttributeOid,
                         illuminantObserver: illuminantObserver,
                         lowerInner: twoSidedToleranceSet.LowerInner!,
                         lowerOuter: twoSidedToleranceSet.LowerOuter!,

@@ -173,14 +173,14 @@ public class SpectrumHelper : ISpectrumHelper
     /// The target format.
     /// </param>
     /// <returns>
-    /// The <see cref="ReadOnlySelratiaSpectrum"/>.
+    /// The <see cref="ReadOnlyColibriSpectrum"/>.
     /// </returns>
-    public static ReadOnlySelratiaSpectrum ConvertSpectrumFormat(
-        ReadOnlySelratiaSpectrum yValues,
+    public static ReadOnlyColibriSpectrum ConvertSpectrumFormat(
+        ReadOnlyColibriSpectrum yValues,
         SpectrumFormat sourceFormat,
         SpectrumFormat targetFormat)
     {
-        return new ReadOnlySelratiaSpectrum(
+        return new ReadOnlyColibriSpectrum(
             ConvertSpectrumFormat(
                    yValues.ToArray(),
                    sourceFormat,
@@ -560,10 +560,10 @@ public class SpectrumHelper : ISpectrumHelper
     {
         return ConvertSpectrumFormat(yValues, sourceFormat, targetFormat);
     }
-    public ReadOnlySelratiaSpectrum ConvertSpectrumFormat(ReadOnlySelratiaSpectrum yValues, SpectrumFormat targetFormat)
+    public ReadOnlyColibriSpectrum ConvertSpectrumFormat(ReadOnlyColibriSpectrum yValues, SpectrumFormat targetFormat)
     {
         return
-            new ReadOnlySelratiaSpectrum(
+            new ReadOnlyColibriSpectrum(
                 ConvertSpectrumFormat(
                     yValues.ToArray(),
                     targetFormat),
@@ -578,10 +578,10 @@ public class SpectrumHelper : ISpectrumHelper
         return ConvertSpectrumFormat(yValues, targetFormat);
     }
 
-    public ReadOnlySelratiaSpectrum ConvertSpectrumFormat(ReadOnlySelratiaSpectrum yValues, int targetLength)
+    public ReadOnlyColibriSpectrum ConvertSpectrumFormat(ReadOnlyColibriSpectrum yValues, int targetLength)
     {
         return
-            new ReadOnlySelratiaSpectrum(
+            new ReadOnlyColibriSpectrum(
                 ConvertSpectrumFormat(
                     yValues.ToArray(),
                     targetLength),
@@ -662,14 +662,14 @@ public class SpectrumHelper : ISpectrumHelper
     /// The target Spectrum Format.
     /// </param>
     /// <returns>
-    /// The <see cref="ReadOnlySelratiaSpectrum"/>.
+    /// The <see cref="ReadOnlyColibriSpectrum"/>.
     /// </returns>
     /// <exception cref="ArgumentNullException">
     /// </exception>
     /// <exception cref="InvalidOperationException">
     /// </exception>
-    public ReadOnlySelratiaSpectrum ConvertSpectrumToNewFormat(
-        ReadOnlySelratiaSpectrum spectrum,
+    public ReadOnlyColibriSpectrum ConvertSpectrumToNewFormat(
+        ReadOnlyColibriSpectrum spectrum,
         SpectrumFormat targetSpectrumFormat)
     {
         ArgumentNullException.ThrowIfNull(spectrum);

@@ -455,11 +455,19 @@ public abstract class CefApplication : IDisposable
 		CefRuntime.Shutdown();
 	}
 
-	protected abstract void PlatformEarlyStage();
+	protected virtual void PlatformEarlyStage()
+	{
+	}
 
-	protected abstract void PlatformInitialize();
+	protected virtual void PlatformInitialize()
+	{
+	}
 
-	protected abstract void PlatformShutdown();
+	protected virtual void PlatformShutdown()
+	{
+	}
 
-	protected abstract void PlatformRunMessageLoop();
+	protected virtual void PlatformRunMessageLoop()
+	{
+	}
 }

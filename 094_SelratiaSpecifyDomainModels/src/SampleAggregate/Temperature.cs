@@ -77,7 +77,7 @@ public static class TemperatureUnits
    public static double? Convert(double? t, TemperatureUnitsEnum sourceUnit, TemperatureUnitsEnum targetUnit) =>
       t.HasValue
          ? Convert(t.Value, sourceUnit, targetUnit)
-         : default;
+         : null;
 
    public static IEnumerable<TemperatureUnitsEnum> AllUnits
    {

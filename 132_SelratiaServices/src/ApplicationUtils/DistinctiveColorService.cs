@@ -40,7 +40,7 @@ namespace Selratia.Services.ApplicationUtils
       int g = (int)(l * (0.5 + Math.Cos(angle + 2.1) / 2.0));
       int b = (int)(l * (0.5 + Math.Cos(angle - 2.1) / 2.0));
 
-      var hexColor = ColibriColor.FromArgb(r, g, b).ToHtml();
+      var hexColor = SelratiaColor.FromArgb(r, g, b).ToHtml();
 
       return hexColor;
     }
@@ -55,7 +55,7 @@ namespace Selratia.Services.ApplicationUtils
       int g = (int)(l * (0.5 + Math.Cos(angle + 2.1) / 2.0));
       int b = (int)(l * (0.5 + Math.Cos(angle - 2.1) / 2.0));
 
-      var hexColor = ColibriColor.FromArgb(r, g, b).ToHtml();
+      var hexColor = SelratiaColor.FromArgb(r, g, b).ToHtml();
 
       return hexColor;
     }

@@ -23,7 +23,7 @@ public class ColorantSetPreviewCache : CacheBaseAsync<Guid, IColorantSetPreview>
         IStatusRepository statusRepository,
         IColorantSetRepository colorantSetRepository,
         IFolderRepository folderRepository,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
         : base(log)
     {
         this.statusRepository = statusRepository;
@@ -37,7 +37,7 @@ public class ColorantSetPreviewCache : CacheBaseAsync<Guid, IColorantSetPreview>
     private readonly IStatusRepository statusRepository;
     private readonly IColorantSetRepository colorantSetRepository;
     private readonly IFolderRepository folderRepository;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
     public Task<IReadOnlyCollection<IColorantSetPreview>> GetAllAccessibleColorantSetPreviewsAsync(CancellationToken ct)
     {

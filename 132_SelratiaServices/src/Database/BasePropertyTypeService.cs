@@ -339,7 +339,7 @@ namespace Selratia.Services.Database
 
             Permissions.Permission publicPermission = customPropertiesType.PublicReadPermission;
             Permissions.Permission privatePermission = customPropertiesType.PrivateReadPermission;
-            var selratiaClaimsPrincipalProvider = _objectFactory.Create<ISelratiaClaimsPrincipalProvider>();
+            var selratiaClaimsPrincipalProvider = _objectFactory.Create<IColibriClaimsPrincipalProvider>();
             foreach (var customPropertyType in customPropertyTypes)
             {
                 if (customPropertyType.Private)

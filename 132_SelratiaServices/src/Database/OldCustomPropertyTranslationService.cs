@@ -20,11 +20,11 @@ public class OldCustomPropertyTranslationService : IOldCustomPropertyTranslation
     private readonly ITranslationRepository translationRepository;
     private readonly IPropertyEnumerationTranslationRepository propertyEnumerationTranslationRepository;
     private readonly IColibriLoggerSingleton logger;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
     public OldCustomPropertyTranslationService(IColibriLoggerSingleton logger, ITranslationRepository translationRepository,
      IPropertyEnumerationTranslationRepository propertyEnumerationTranslationRepository, 
-     ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+     IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         this.logger = logger;
         this.translationRepository = translationRepository;

@@ -18,7 +18,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
 {
     public ColorQualityValidationService(
         IColibriLoggerSingleton log,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         ICustomPropertyBizService customPropertyBizService)
     {
         this.log = log;
@@ -26,7 +26,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
         this.customPropertyBizService = customPropertyBizService;
     }
     private readonly IColibriLoggerSingleton log;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private readonly ICustomPropertyBizService customPropertyBizService;
 
     public bool HasValidJobType(ColorQuality colorQuality, out List<SelratiaWarning> warnings)

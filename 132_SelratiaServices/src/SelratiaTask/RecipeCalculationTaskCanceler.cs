@@ -255,5 +255,5 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
     /// A new claims principal provider is created on every call, so the user is resolved afresh for
     /// each task checked.
     /// </summary>
-    private string? GetCurrentSelratiaUser() => objectFactory.Create<D.Interfaces.Biz.AppState.ISelratiaClaimsPrincipalProvider>().ClaimsPrincipal.UserId();
+    private string? GetCurrentSelratiaUser() => objectFactory.Create<D.Interfaces.Biz.AppState.IColibriClaimsPrincipalProvider>().ClaimsPrincipal.UserId();
 }

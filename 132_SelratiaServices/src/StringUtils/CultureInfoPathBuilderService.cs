@@ -32,7 +32,7 @@ public class CultureInfoPathBuilderService : ICultureInfoPathBuilderService
             // exists.
             return string.Empty;
         }
-        var selratiaClaimsPrincipalProvider = objectFactory.Create<ISelratiaClaimsPrincipalProvider>();
+        var selratiaClaimsPrincipalProvider = objectFactory.Create<IColibriClaimsPrincipalProvider>();
         // Without a culture the name becomes "name..ext", which normally does not exist, so the
         // neutral file is used.
         string cultureIsoName = selratiaClaimsPrincipalProvider.ClaimsPrincipal.TryGetCultureOrDefault()?.TwoLetterISOLanguageName ?? "";

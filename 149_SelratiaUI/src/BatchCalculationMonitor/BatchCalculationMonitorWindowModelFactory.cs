@@ -30,7 +30,7 @@ public class BatchCalculationMonitorWindowModelFactory
         var windowModel = objectFactory.Create<BatchCalculationMonitorWindowModel>();
         // Takes the culture from the current claims principal, or the default culture when none
         // can be read.
-        windowModel.ApplicationModel.Culture = objectFactory.Create<ISelratiaClaimsPrincipalProvider>().ClaimsPrincipal.TryGetCultureOrDefault();
+        windowModel.ApplicationModel.Culture = objectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal.TryGetCultureOrDefault();
 
         return windowModel;
     }

@@ -73,7 +73,7 @@ namespace Selratia.Ui.Commands
             // by runtime type and Oid.
             if (parameters.Entity is IPreviewFolder folder)
             {
-                var claimsPrincipal = objectFactory.Create<ISelratiaClaimsPrincipalProvider>().ClaimsPrincipal;
+                var claimsPrincipal = objectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal;
                 selectedElement = await folderRepository.GetWithoutChildFoldersAsync(claimsPrincipal, folder.Oid,
                                                                                      cancellationToken);
             }

@@ -60,7 +60,7 @@ public class SolidRecipeSelectionDropDownUiElementFactory
             // Hex of a negative int (alpha 0xFF) is eight digits, so dropping the first two leaves
             // RRGGBB; for example -16776961 gives "FF0000FF" and then "#0000FF".
             backgroundColorHex = "#" + colorFromString.ToString("X").Substring(2);
-            ColibriColor color = ColibriColor.FromArgb(colorFromString);
+            SelratiaColor color = SelratiaColor.FromArgb(colorFromString);
             // Weighted luminance on the 0 to 255 channel scale; pure blue gives 0.0722 * 255,
             // about 18, which is under 125 and so gets white text.
             double brightness = .2126 * color.R + .7152 * color.G + .0722 * color.B;

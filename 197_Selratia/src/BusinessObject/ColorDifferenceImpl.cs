@@ -519,10 +519,10 @@ namespace Selratia.BusinessObject
                                 var speculartype = stdDesc.GlossIncluded
                                     ? SpecularType.SPIN : SpecularType.SPEX;
 
-                                ReadOnlySelratiaSpectrum newYData = default;
+                                ReadOnlyColibriSpectrum newYData = default;
 
-                                ColorDepthCalculator.CorrFati(illuminantObserver, new ReadOnlySelratiaSpectrum(smpWhiteBaseSpectrum, speculartype, false, false),
-                                    new ReadOnlySelratiaSpectrum(stdSpectrumObject.YData, speculartype, false, false), ref newYData, colorDepthLevel,
+                                ColorDepthCalculator.CorrFati(illuminantObserver, new ReadOnlyColibriSpectrum(smpWhiteBaseSpectrum, speculartype, false, false),
+                                    new ReadOnlyColibriSpectrum(stdSpectrumObject.YData, speculartype, false, false), ref newYData, colorDepthLevel,
                                     standard.ColorimetrySampleTypeAttribute.SE_SampleKind,
                                     standard.ColorimetrySampleTypeAttribute == ColorimetrySampleType.WHITE_REDUCTION,
                                     stdSpectrumObject.SpectrumConditions.GetBandpassCorrected());

@@ -2875,7 +2875,7 @@ namespace Selratia.BusinessObject
 
             /* get all states allowed by workflow */
             var objects = this.Status.GetAllowedTargetStates(
-                ServiceLocator.ObjectFactory.Create<ISelratiaClaimsPrincipalProvider>().ClaimsPrincipal);
+                ServiceLocator.ObjectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal);
 
             if (!status)
             {

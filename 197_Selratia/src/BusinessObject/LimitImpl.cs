@@ -993,9 +993,9 @@ namespace Selratia.BusinessObject
 
 			var light = LightFactory.GetInstance(sampleSpectrum.Length, StdObserver.TenDegree, StdIlluminant.D65, bandpassCorrected);
 
-			var whiteBaseSpectrum = new ReadOnlySelratiaSpectrum(whiteBase, specularType, false, false);
-			var stdSpectrum = new ReadOnlySelratiaSpectrum(standardSpectrum.YData, specularType, false, false);
-			var sampleSpectrumOut = new ReadOnlySelratiaSpectrum(sampleSpectrum, specularType, false, false);
+			var whiteBaseSpectrum = new ReadOnlyColibriSpectrum(whiteBase, specularType, false, false);
+			var stdSpectrum = new ReadOnlyColibriSpectrum(standardSpectrum.YData, specularType, false, false);
+			var sampleSpectrumOut = new ReadOnlyColibriSpectrum(sampleSpectrum, specularType, false, false);
 
 			IColorStrengthParameters colorStrengthParameters = new ColorStrengthParameters(
                 stdSpectrum,

@@ -143,7 +143,7 @@ namespace Selratia.BusinessObject
         private void ApplyTranslation()
         {
             Translation translation = Translation.Instance;
-            ClaimsPrincipal principal = ObjectFactory.Create<ISelratiaClaimsPrincipalProvider>().ClaimsPrincipal;
+            ClaimsPrincipal principal = ObjectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal;
             String twoLetterISOLanguage = principal.TryGetCultureOrDefault()?.TwoLetterISOLanguageName ?? "";
 
             foreach (PropertiesDS.PropertyTypeRow ptr in dataSet.PropertyType)

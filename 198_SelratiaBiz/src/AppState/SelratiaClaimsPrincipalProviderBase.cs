@@ -8,7 +8,7 @@ namespace Selratia.Biz.AppState;
 /// <summary>
 /// Base for principal providers; derived classes decide where ClaimsPrincipal is stored.
 /// </summary>
-public abstract class SelratiaClaimsPrincipalProviderBase : ISelratiaClaimsPrincipalProvider, IColibriPrincipalProvider
+public abstract class SelratiaClaimsPrincipalProviderBase : IColibriClaimsPrincipalProvider, IColibriPrincipalProvider
 {
     public abstract ClaimsPrincipal ClaimsPrincipal { get; set; }
 

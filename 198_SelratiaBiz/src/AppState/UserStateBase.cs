@@ -30,7 +30,7 @@ public class UserStateBase : IUserState
         IObjectFactory objectFactory,
         IConfigurationManager configurationManager,
         IAadb2cConfiguration aadb2CConfiguration,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserDbConnection userDbConnection,
         UserStateKeeper userStateKeeper
     )
@@ -52,7 +52,7 @@ public class UserStateBase : IUserState
     private readonly ILocalServiceSettingsReadService localServiceSettingsReadService;
     private readonly IWebApiDbAccessSettingsReadService webApiDbAccessSettingsReadService;
     private readonly IAadb2cConfiguration? aadb2CConfiguration;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     protected readonly IObjectFactory objectFactory;
     protected readonly IUserDbConnection userDbConnection;
     protected readonly UserStateKeeper UserStateKeeper;

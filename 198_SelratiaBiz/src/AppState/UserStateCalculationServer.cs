@@ -21,7 +21,7 @@ public class UserStateCalculationServer : UserStateBase
         IObjectFactory objectFactory,
         IConfigurationManager configurationManager,
         IAadb2cConfiguration aadb2CConfiguration,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserDbConnection userDbConnection,
         UserStateKeeper userStateKeeper
     ) : base(logger, localServiceSettingsReadService, webApiDbAccessSettingsReadService, objectFactory, configurationManager, aadb2CConfiguration, selratiaClaimsPrincipalProvider, userDbConnection, userStateKeeper)

@@ -24,7 +24,7 @@ public class UserStateLocale : UserStateBase
         IAadb2cConfiguration aadb2CConfiguration,
         ISelratiaJwtService selratiaJwtService,
         IApplication application,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserDbConnection userDbConnection,
         IColibriPlatformProvider selratiaPlatformProvider,
         UserStateKeeper userStateKeeper

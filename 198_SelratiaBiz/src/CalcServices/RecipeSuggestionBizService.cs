@@ -26,13 +26,13 @@ public class RecipeSuggestionBizService : IRecipeSuggestionBizService
     private readonly IIngredientCombiListRepository ingredientCombiListRepository;
     private readonly IRecipeSuggestionOfferer recipeSuggestionOfferer;
     private readonly IColibriLoggerSingleton logger;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
     public RecipeSuggestionBizService(IColorantSetRepository colorantSetRepository, ISettingsRepository settingsRepository,
         IIngredientUserGroupPriceRepository ingredientUserGroupPriceRepository,
         IRecipeSuggestionOfferer recipeSuggestionOfferer,
         IIngredientCombiListRepository ingredientCombiListRepository, IColibriLoggerSingleton logger,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         this.colorantSetRepository = colorantSetRepository;
         this.settingsRepository = settingsRepository;

@@ -48,7 +48,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     private readonly IProductTemplateRepository productTemplateRepository;
     private readonly IIngredientCombiListRepository ingredientCombiListRepository;
     private readonly IProductTemplateService productTemplateService;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private readonly IUserState userState;
     private readonly ICombiParamIngredientFactory combiParamIngredientFactory;
     private readonly ICombiParamIngredientGroupFactory combiParamIngredientGroupFactory;
@@ -64,7 +64,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
                                      IColorantSetRepository colorantSetRepository,
                                      IProductTemplateRepository productTemplateRepository,
                                      IIngredientCombiListRepository ingredientCombiListRepository,
-                                     ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+                                     IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
                                      IUserState userState,
                                      ICombiParamIngredientFactory combiParamIngredientFactory,
                                      ICombiParamIngredientGroupFactory combiParamIngredientGroupFactory)

@@ -45,7 +45,7 @@ namespace Selratia.Biz.SearchBizServices
         private readonly IColorCoordinateCalculator colorCoordinateCalculator;
         private readonly IFolderRepository folderRepository;
         private readonly IUserState userState;
-        private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+        private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
         #endregion
 
@@ -58,7 +58,7 @@ namespace Selratia.Biz.SearchBizServices
             ISpectralDataParser spectralDataParser,
             IExtendedSearchRepository extendedSearchRepository,
             IFolderRepository folderRepository,
-            ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+            IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
             IUserState userState)
         {
             this.log = log;

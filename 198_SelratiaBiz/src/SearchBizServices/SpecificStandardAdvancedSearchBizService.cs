@@ -173,7 +173,7 @@ namespace Selratia.Biz.SearchBizServices
                 AllStatusValues = statusList,
                 FolderValuesSearchDelegate = async search =>
                 {
-                    List<SpecificAdvancedSearchItem> items = (await folderRepository.GetOnlyTopLevelFoldersAsync(objectFactory.Create<ISelratiaClaimsPrincipalProvider>().ClaimsPrincipal, FolderType.Standard, ct)).Select(i => new SpecificAdvancedSearchItem(i.Oid, i.Name)).ToList();
+                    List<SpecificAdvancedSearchItem> items = (await folderRepository.GetOnlyTopLevelFoldersAsync(objectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal, FolderType.Standard, ct)).Select(i => new SpecificAdvancedSearchItem(i.Oid, i.Name)).ToList();
                     // Each list puts a blank entry first so the user can clear a selection. This
                     // folder list ignores the typed text and always gives the top-level standard
                     // folders.

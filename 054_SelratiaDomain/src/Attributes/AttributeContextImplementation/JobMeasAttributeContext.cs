@@ -1,6 +1,5 @@
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
 using Selratia.Domain.Attributes.Levels;
-using Selratia.Domain.Configuration;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Domain.Abstractions;

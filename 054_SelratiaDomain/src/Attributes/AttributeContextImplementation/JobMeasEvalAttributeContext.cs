@@ -205,9 +205,9 @@ namespace Selratia.Domain.Attributes.AttributeContextImplementation
         [DoNotSerializeToUi]
         public IFactsCondition FactsCondition => JobMeasurementEvaluation?.JobMeasurement == null ? JobMeasurementEvaluation : JobMeasurementEvaluation.JobMeasurement?.GetDataAs<AbstractJobMeasurementData>();
 
-        public Computation.ReadOnlySelratiaSpectrum OverblackSpectralData => JobMeasurementEvaluation?.OverblackSpectralData == null
+        public Computation.ReadOnlyColibriSpectrum OverblackSpectralData => JobMeasurementEvaluation?.OverblackSpectralData == null
             ? null
-            : new Computation.ReadOnlySelratiaSpectrum(
+            : new Computation.ReadOnlyColibriSpectrum(
                 JobMeasurementEvaluation.OverblackSpectralData,
                 JobMeasurementEvaluation.SpecularType,
                 false,

@@ -6,7 +6,6 @@ using Selratia.Domain.Attributes.AttributeImplementation.Info;
 using Selratia.Domain.Attributes.AttributeImplementation.Info.SampleInfo;
 using Selratia.Domain.Attributes.AttributeImplementation.Info.SpectrumConditions;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
-using Selratia.Domain.Attributes.AttributeImplementation.Parameters.ParameterKinds;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Computation;
@@ -18,6 +17,7 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Framework.Interfaces;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation;
 

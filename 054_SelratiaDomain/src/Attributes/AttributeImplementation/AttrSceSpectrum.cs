@@ -2,6 +2,7 @@ using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Computation;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation;
 

@@ -5,12 +5,12 @@ using Selratia.Domain.Attributes.AttributeImplementation.Info.SpectrumConditions
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Computation;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.ColorResultAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Extensions;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation;
 

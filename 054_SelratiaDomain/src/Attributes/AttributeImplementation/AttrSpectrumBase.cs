@@ -9,6 +9,7 @@ using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Extensions;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation;
 
@@ -16,16 +17,16 @@ namespace Selratia.Domain.Attributes.AttributeImplementation;
 /// Base for attributes that turn a raw spectrum from the context into the evaluation spectrum;
 /// subclasses choose which raw spectrum by overriding GetRawSpectrum.
 /// </summary>
-public abstract class AttrSpectrumBase : AttributeCore<SelratiaSpectrumDto>, IJobMeasEvalAttr
+public abstract class AttrSpectrumBase : AttributeCore<ColibriSpectrumDto>, IJobMeasEvalAttr
 {
-    private readonly SelratiaSpectrumDtoCalculator selratiaSpectrumDtoCalculator;
+    private readonly ColibriSpectrumDtoCalculator selratiaSpectrumDtoCalculator;
     private AttrTargetSpectrum attrTargetSpectrum;
     private AttrSeSampleKind attrSeSampleKind;
     private AttrSpecularType attrSpecularType;
 
-    protected abstract ReadOnlySelratiaSpectrum GetRawSpectrum();
+    protected abstract ReadOnlyColibriSpectrum GetRawSpectrum();
 
-    protected AttrSpectrumBase(SelratiaSpectrumDtoCalculator selratiaSpectrumDtoCalculator)
+    protected AttrSpectrumBase(ColibriSpectrumDtoCalculator selratiaSpectrumDtoCalculator)
     {
         this.selratiaSpectrumDtoCalculator = selratiaSpectrumDtoCalculator;
     }
@@ -45,7 +46,7 @@ public abstract class AttrSpectrumBase : AttributeCore<SelratiaSpectrumDto>, IJo
         WatchDependencyChanges(attrSpecularType);
     }
 
-    protected override SelratiaSpectrumDto? CalculateValue()
+    protected override ColibriSpectrumDto? CalculateValue()
     {
         // GetTypedContextWithCheck is used for each context capability, so a context lacking one
         // fails here rather than yielding a partial result.

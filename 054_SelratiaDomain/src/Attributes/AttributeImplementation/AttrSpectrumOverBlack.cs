@@ -6,6 +6,7 @@ using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Computation;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation;
 
@@ -15,9 +16,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation;
 /// </summary>
 public class AttrSpectrumOverBlack : AttrSpectrumBase
 {
-    public AttrSpectrumOverBlack(SelratiaSpectrumDtoCalculator selratiaSpectrumDtoCalculator) : base(selratiaSpectrumDtoCalculator) { }
+    public AttrSpectrumOverBlack(ColibriSpectrumDtoCalculator selratiaSpectrumDtoCalculator) : base(selratiaSpectrumDtoCalculator) { }
 
-    protected override ReadOnlySelratiaSpectrum GetRawSpectrum()
+    protected override ReadOnlyColibriSpectrum GetRawSpectrum()
     {
         // The context must expose over-black data; any other context throws instead of returning a
         // default spectrum.

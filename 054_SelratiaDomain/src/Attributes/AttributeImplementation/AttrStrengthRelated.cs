@@ -161,14 +161,14 @@ public class AttrStrengthRelated : AttrWithParameters<bool?, ParametersStrengthR
                 specFormat = SpectrumFormat.NewDefaultMaxRange;
             }
 
-            SelratiaSpectrumDto whiteBaseSpectrumDtoNonNull;
+            ColibriSpectrumDto whiteBaseSpectrumDtoNonNull;
             if (whiteBaseSpectrumDto == null)
             {
                 logger.Debug("Missing spectra: whiteBaseSpectrum -> Fallback to default whitebase (like in AttrStrength)");
                 var defaultWhitebase = Constants.Constants.DEFAULT_WHITEBASE(specFormat);
                 // The default white base reuses the sample's measurement conditions so its flags
                 // match the sample.
-                whiteBaseSpectrumDtoNonNull = new SelratiaSpectrumDto(
+                whiteBaseSpectrumDtoNonNull = new ColibriSpectrumDto(
                     new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(defaultWhitebase),
                         sampleSpectrumDto.SpectrumDto.MeasurementConditions), specFormat);
             }
@@ -218,7 +218,7 @@ public class AttrStrengthRelated : AttrWithParameters<bool?, ParametersStrengthR
             foreach (IJobLimit activeLimit in activeLimits)
             {
                 var isPassed = limitEvaluationService.Evaluate(Context, activeLimit, targetSpectrum,
-                    new SelratiaSpectrumDto(colorStrengthResultDto.AdjustedSpectrum,specFormat), stdIlluminant);
+                    new ColibriSpectrumDto(colorStrengthResultDto.AdjustedSpectrum,specFormat), stdIlluminant);
                 if (!isPassed.HasValue)
                 {
                     continue;

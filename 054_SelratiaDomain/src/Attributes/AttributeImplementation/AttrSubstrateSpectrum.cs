@@ -20,7 +20,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation;
 /// the averaged print of the sequence evaluation, and the averaged print reached through the
 /// target. It returns null when none of them yields a value.
 /// </summary>
-public class AttrSubstrateSpectrum : AttributeCore<SelratiaSpectrumDto>, IJobMeasEvalAttr
+public class AttrSubstrateSpectrum : AttributeCore<ColibriSpectrumDto>, IJobMeasEvalAttr
 {
     private readonly ISpectrumHelper spectrumHelper;
     private AttrSubstrateContext? attrSubstrateContext;
@@ -49,7 +49,7 @@ public class AttrSubstrateSpectrum : AttributeCore<SelratiaSpectrumDto>, IJobMea
         WatchDependencyChanges(attrTargetContext);
     }
 
-    protected override SelratiaSpectrumDto? CalculateValue()
+    protected override ColibriSpectrumDto? CalculateValue()
     {
         if (attrSubstrateContext?.Value != null)
         {
@@ -82,7 +82,7 @@ public class AttrSubstrateSpectrum : AttributeCore<SelratiaSpectrumDto>, IJobMea
     /// Builds the DTO from stored raw data. It returns null instead of throwing when either
     /// condition is missing, so the caller can fall through to no value.
     /// </summary>
-    private SelratiaSpectrumDto? Create(double[] rawSpectrum, IFactsCondition factsCondition,
+    private ColibriSpectrumDto? Create(double[] rawSpectrum, IFactsCondition factsCondition,
         IEvaluationCondition evaluationCondition)
     {
         // either more or the most important conditions are missing
@@ -129,6 +129,6 @@ public class AttrSubstrateSpectrum : AttributeCore<SelratiaSpectrumDto>, IJobMea
         var legacySpectrum = LegacySpectrumConverter.ConvertSpectrum(spectrum);
         var computeSpectrumDto = spectrumDtoBuilder.WithSpectrum(legacySpectrum).Build();
         // The format is kept next to the DTO because the legacy conversion above drops it.
-        return new SelratiaSpectrumDto(computeSpectrumDto, spectrumFormat);
+        return new ColibriSpectrumDto(computeSpectrumDto, spectrumFormat);
     }
 }

@@ -16,10 +16,10 @@ namespace Selratia.Domain.Attributes.AttributeImplementation;
 /// Base for target spectra. A subclass supplies only the raw array, and this class applies the
 /// format, geometry, instrument correction and Saunderson settings.
 /// </summary>
-public abstract class AttrTargetSpectrumBase : AttributeCore<SelratiaSpectrumDto>, IJobMeasEvalAttr
+public abstract class AttrTargetSpectrumBase : AttributeCore<ColibriSpectrumDto>, IJobMeasEvalAttr
 {
     private readonly ISpectrumHelper spectrumHelper;
-    private SelratiaSpectrumDto? spectrum;
+    private ColibriSpectrumDto? spectrum;
 
     protected AttrTargetSpectrumBase(ISpectrumHelper spectrumHelper)
     {
@@ -28,7 +28,7 @@ public abstract class AttrTargetSpectrumBase : AttributeCore<SelratiaSpectrumDto
 
     protected abstract double[]? GetTargetSpectralData();
 
-    private SelratiaSpectrumDto? Spectrum
+    private ColibriSpectrumDto? Spectrum
     {
         get
         {
@@ -43,12 +43,12 @@ public abstract class AttrTargetSpectrumBase : AttributeCore<SelratiaSpectrumDto
         }
     }
 
-    protected override SelratiaSpectrumDto? CalculateValue()
+    protected override ColibriSpectrumDto? CalculateValue()
     {
         return Spectrum;
     }
 
-    private SelratiaSpectrumDto? CreateTargetSpectralData()
+    private ColibriSpectrumDto? CreateTargetSpectralData()
     {
         var rawSpectrum = GetTargetSpectralData();
         
@@ -135,6 +135,6 @@ public abstract class AttrTargetSpectrumBase : AttributeCore<SelratiaSpectrumDto
         }
 
         var computeSpectrumDto = spectrumDtoBuilder.Build();
-        return new SelratiaSpectrumDto(computeSpectrumDto, spectrumFormat);
+        return new ColibriSpectrumDto(computeSpectrumDto, spectrumFormat);
     }
 }

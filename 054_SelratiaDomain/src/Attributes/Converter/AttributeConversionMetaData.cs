@@ -1,5 +1,4 @@
 using System;
-using Selratia.Domain.Attributes.DbEntities;
 
 namespace Selratia.Domain.Attributes.Converter
 {

@@ -6,7 +6,7 @@ namespace Selratia.Domain.DataContext.ColorQualityDataContext
     /// <summary>
     /// Holds a single data source set through Initialize; DataSource stays null until then.
     /// </summary>
-    public class JobDataContext : SelratiaDataContext<Guid, IDataSource>
+    public class JobDataContext : ColibriDataContext<Guid, IDataSource>
     {
         private IDataSource dataSource;
 

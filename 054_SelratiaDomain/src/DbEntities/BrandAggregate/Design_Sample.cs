@@ -1,4 +1,7 @@
 using Selratia.Domain.DbEntities.SampleAggregate;
+using Selratia.Domain.Abstractions;
+using Selratia.Domain.Abstractions.Interfaces;
+using Selratia.Domain.Abstractions.Tracking;
 
 namespace Selratia.Domain.DbEntities.BrandAggregate;
 

@@ -1,3 +1,6 @@
+using Selratia.Domain.Abstractions;
+using Selratia.Domain.Abstractions.Interfaces;
+using Selratia.Domain.Abstractions.Tracking;
 namespace Selratia.Domain.DbEntities.BrandAggregate;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColibriEvents;

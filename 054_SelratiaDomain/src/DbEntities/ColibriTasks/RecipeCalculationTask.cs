@@ -2,6 +2,7 @@ using System;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.Interfaces.Domain;
+using Selratia.Domain.Abstractions.Tracking;
 
 namespace Selratia.Domain.DbEntities.ColibriTasks
 {

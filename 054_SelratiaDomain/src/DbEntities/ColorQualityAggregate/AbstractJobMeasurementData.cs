@@ -115,13 +115,13 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
             return o;
         }
 
-        public List<ReadOnlySelratiaSpectrum> GetReadOnlySpectra()
+        public List<ReadOnlyColibriSpectrum> GetReadOnlySpectra()
         {
-            var o = new List<ReadOnlySelratiaSpectrum>(this
+            var o = new List<ReadOnlyColibriSpectrum>(this
                 .GetOnlyOverwhiteSpectra()
-                .Select(s => new ReadOnlySelratiaSpectrum(s, this.SpecularGeometryType.SpecularTypeDatabaseValue.ToSpecularType())));
+                .Select(s => new ReadOnlyColibriSpectrum(s, this.SpecularGeometryType.SpecularTypeDatabaseValue.ToSpecularType())));
             o.AddRange(this.GetOnlyOverblackSpectra()
-                .Select(s => new ReadOnlySelratiaSpectrum(s, this.SpecularGeometryType.ToSpecularType())));
+                .Select(s => new ReadOnlyColibriSpectrum(s, this.SpecularGeometryType.ToSpecularType())));
             return o;
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Attributes;

@@ -1,3 +1,7 @@
+using Selratia.Domain.Abstractions;
+using Selratia.Domain.Abstractions.Interfaces;
+using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Framework.Collections;
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
 
 /// <summary>

@@ -2,6 +2,9 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 using Selratia.Domain.DomainMethods.ColorQualityAggregate;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
+using Selratia.Domain.Abstractions;
+using Selratia.Domain.Abstractions.Tracking;
+using System.ComponentModel;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
 

@@ -1,3 +1,4 @@
+using Selratia.Domain.Abstractions.Tracking;
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
 
 /// <summary>

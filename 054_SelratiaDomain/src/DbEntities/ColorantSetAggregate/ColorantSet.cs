@@ -6,7 +6,7 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.OptDatGraVolMode;
+using static Selratia.Domain.Constants.OptDatGraVolMode;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.Interfaces.Biz.AppState;

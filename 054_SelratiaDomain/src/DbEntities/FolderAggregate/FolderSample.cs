@@ -18,7 +18,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 
 		private Guid sampleOid;
 		
-		private ElveTro.SampleAggregate.AbstractSample sample;
+		private Selratia.Domain.DbEntities.SampleAggregate.AbstractSample sample;
 
 		private Guid folderOid;
 
@@ -40,7 +40,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		/// Gets and Sets the reference for the Sample.
 		/// </summary>
 		[ReverseNavigationProperty (PropertyAlias = "Sa")]
-		public virtual ElveTro.SampleAggregate.AbstractSample Sample {
+		public virtual Selratia.Domain.DbEntities.SampleAggregate.AbstractSample Sample {
 			get { return sample; }
 			set { SetValue(ref sample, value, () => Sample); }
 		}
@@ -73,7 +73,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
         /// Sets the reference and the oid together, so the two cannot disagree. A null sample
         /// throws before either one changes.
         /// </summary>
-        public void SetSample(ElveTro.SampleAggregate.AbstractSample newAbstractSample)
+        public void SetSample(Selratia.Domain.DbEntities.SampleAggregate.AbstractSample newAbstractSample)
 		{
 			if (newAbstractSample == null) 
 			{

@@ -9,6 +9,7 @@ using Selratia.Domain.Tracking;
 using Selratia.Framework.SequentialGuids;
 using System;
 using Selratia.Domain.DbEntities.TintingAggregate;
+using Selratia.Domain.Abstractions.Interfaces;
 
 // GENERATOR-USING-APPENDED-POINT
 namespace Selratia.Domain.DbEntities.JobAggregate

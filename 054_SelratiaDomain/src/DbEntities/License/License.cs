@@ -1,3 +1,4 @@
+using Selratia.Domain.Abstractions;
 namespace Selratia.Domain.DbEntities.License;
 
 using Selratia.Domain.Abstractions.Interfaces;

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;

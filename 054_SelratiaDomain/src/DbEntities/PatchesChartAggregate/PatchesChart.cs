@@ -482,7 +482,7 @@ public class PatchesChart : ModelBase, IRoot, ITimeStamp, IClipboardPasteable, I
         }
     }
 
-    public void UpdateModificationDate(ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    public void UpdateModificationDate(IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         // Stored as UTC, like the initial creation and modification dates.
         ModificationDate = DateTime.UtcNow;

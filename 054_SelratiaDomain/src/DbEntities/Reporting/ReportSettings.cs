@@ -182,7 +182,7 @@ namespace Selratia.Domain.DbEntities.Reporting
             }
         }
 
-        public void UpdateModificationDate(ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+        public void UpdateModificationDate(IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
         {
         }
 

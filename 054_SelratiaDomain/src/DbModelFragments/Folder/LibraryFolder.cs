@@ -101,7 +101,7 @@ public class LibraryFolder {
 
     private static FolderNodeDto CreateFolderNodeDto(IPreviewFolder folder) {
         // Only real Folder entities carry children. Any other preview folder becomes a leaf.
-        var realFolder = folder as ElveTro.FolderAggregate.Folder;
+        var realFolder = folder as Selratia.Domain.DbEntities.FolderAggregate.Folder;
 
         return new FolderNodeDto {
             Oid = ((IEntity<Guid>)folder).Oid,
@@ -110,11 +110,11 @@ public class LibraryFolder {
             FolderType = Constants.FolderTypeDtoMap.Reverse(folder.FolderTypeClass),
             Children = realFolder == null
                 ? new List<FolderNodeDto>()
-                : realFolder.RealChildFolders.Select(f => CreateFolderNodeDto(f as ElveTro.FolderAggregate.Folder)).ToList()
+                : realFolder.RealChildFolders.Select(f => CreateFolderNodeDto(f as Selratia.Domain.DbEntities.FolderAggregate.Folder)).ToList()
         };
     }
 
-    public static IList<LibraryFolder> Create(IEnumerable<ElveTro.FolderAggregate.Folder> result) {
+    public static IList<LibraryFolder> Create(IEnumerable<Selratia.Domain.DbEntities.FolderAggregate.Folder> result) {
         return result.Select(Create).ToList();
     }
 

@@ -19,9 +19,9 @@ public interface IPassed : IComparable
     string NameUntranslated { get; }
 
 
-    ColibriColor Color { get; }
+    SelratiaColor Color { get; }
     /// <summary>
     /// A second colour is kept alongside Color for opaque rendering.
     /// </summary>
-    ColibriColor ColorOpaque { get; }
+    SelratiaColor ColorOpaque { get; }
 }

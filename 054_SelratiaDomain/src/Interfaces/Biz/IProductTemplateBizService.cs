@@ -81,7 +81,7 @@ public interface IProductTemplateBizService
     /// <summary> Checks if the ProductTemplate contains any warnings.</summary>
     /// <param name="productTemplate"> This ProductTemplate.</param>
     /// <returns> List holding the warnings which may be empty.</returns>
-    Task<Tuple<IList<ColibriWarning>, IList<Result>, IList<ElveTro.ColorantSetAggregate.ColorantSet>>> CheckForWarningsAsync(
+    Task<Tuple<IList<ColibriWarning>, IList<Result>, IList<Selratia.Domain.DbEntities.ColorantSetAggregate.ColorantSet>>> CheckForWarningsAsync(
         ProductTemplate productTemplate,
         CancellationToken cancellationToken);
 

@@ -37,7 +37,7 @@ namespace Selratia.Domain.Interfaces.Factory
         /// Builds a row from a colorant set ingredient; the full name tells it apart from the
         /// combinatorics Ingredient type.
         /// </summary>
-        Ingredient Create(IngredientGroup ingredientGroup, ElveTro.ColorantSetAggregate.Ingredient ingredient, int sequence);
+        Ingredient Create(IngredientGroup ingredientGroup, Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient ingredient, int sequence);
 
         /// <summary>
         /// Full overload that takes the group object itself.

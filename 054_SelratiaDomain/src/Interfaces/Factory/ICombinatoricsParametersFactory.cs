@@ -13,7 +13,7 @@ namespace Selratia.Domain.Interfaces.Factory
         /// The visibilities list gives, per ingredient and user group, the entries used when
         /// building from a colorant set.
         /// </summary>
-        CombinatoricsParameters Create(ElveTro.ColorantSetAggregate.ColorantSet colorantSet, IReadOnlyList<Ingredient_UserGroup_Price> visibilities);
+        CombinatoricsParameters Create(Selratia.Domain.DbEntities.ColorantSetAggregate.ColorantSet colorantSet, IReadOnlyList<Ingredient_UserGroup_Price> visibilities);
         CombinatoricsParameters Create(CombinatoricsParameters combinatoricsParameters);
         /// <summary>
         /// Copies the given parameters and takes the colorant set as an extra input.

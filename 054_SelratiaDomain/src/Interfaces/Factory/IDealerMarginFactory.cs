@@ -11,7 +11,7 @@ public interface IDealerMarginFactory : IEntityFactoryBase<DealerMargin>
     /// Both margins are nullable, so a margin may be left unset.
     /// </summary>
     DealerMargin Create(
-        IList<ElveTro.UserAggregate.ColibriUserGroup> dealerUserGroup,
+        IList<Selratia.Domain.DbEntities.UserAggregate.ColibriUserGroup> dealerUserGroup,
         string name,
         decimal? marginBaseMaterial,
         decimal? marginPastes);

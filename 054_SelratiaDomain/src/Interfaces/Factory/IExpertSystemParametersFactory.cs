@@ -14,7 +14,7 @@ namespace Selratia.Domain.Interfaces.Factory
         /// </summary>
         ExpertSystemParameters Create(IReadOnlyCollection<ExpertSystemParameter> expertSystemParameters,
                                       IReadOnlyCollection<ExpertApplication> expertApplications,
-                                      IReadOnlyCollection<ElveTro.JobAggregate.ExpertSystemParametersBlob.Flags> flagsList,
+                                      IReadOnlyCollection<Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob.Flags> flagsList,
                                       Exposed exposed);
     }
 }

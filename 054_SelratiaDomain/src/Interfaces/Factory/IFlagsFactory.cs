@@ -5,13 +5,13 @@ namespace Selratia.Domain.Interfaces.Factory
     /// <summary>
     /// Builds expert-system flags; the full type name tells these Flags apart from others.
     /// </summary>
-    public interface IFlagsFactory : IEntityFactoryBase<ElveTro.JobAggregate.ExpertSystemParametersBlob.Flags>
+    public interface IFlagsFactory : IEntityFactoryBase<Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob.Flags>
     {
-        ElveTro.JobAggregate.ExpertSystemParametersBlob.Flags Create(ElveTro.JobAggregate.ExpertSystemParametersBlob.Flags flags);
-        List<ElveTro.JobAggregate.ExpertSystemParametersBlob.Flags> Create(IReadOnlyCollection<ElveTro.JobAggregate.ExpertSystemParametersBlob.Flags> flagsList);
+        Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob.Flags Create(Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob.Flags flags);
+        List<Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob.Flags> Create(IReadOnlyCollection<Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob.Flags> flagsList);
         /// <summary>
         /// Builds a new flag set either switched on or off.
         /// </summary>
-        ElveTro.JobAggregate.ExpertSystemParametersBlob.Flags Create(bool switchedOn);
+        Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob.Flags Create(bool switchedOn);
     }
 }

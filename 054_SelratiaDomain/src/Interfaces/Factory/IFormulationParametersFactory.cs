@@ -7,19 +7,19 @@ namespace Selratia.Domain.Interfaces.Factory
     /// <summary>
     /// Builds the formulation parameters stored with a sample.
     /// </summary>
-    public interface IFormulationParametersFactory : IEntityFactoryBase<ElveTro.SampleAggregate.FormulationParametersBlob.FormulationParameters>
+    public interface IFormulationParametersFactory : IEntityFactoryBase<Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParameters>
     {
-        ElveTro.SampleAggregate.FormulationParametersBlob.FormulationParameters CreateEmpty();
-        ElveTro.SampleAggregate.FormulationParametersBlob.FormulationParameters Create(IReadOnlyFormulationParameters formulationParameters);
+        Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParameters CreateEmpty();
+        Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParameters Create(IReadOnlyFormulationParameters formulationParameters);
         /// <summary>
         /// Builds from a colorant set preview.
         /// </summary>
-        ElveTro.SampleAggregate.FormulationParametersBlob.FormulationParameters Create(ICommonColorantSetPreview colorantSet);
+        Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParameters Create(ICommonColorantSetPreview colorantSet);
         /// <summary>
         /// Full overload; nullable values may be left unset, while the shot, batch addition and can
         /// size values must always be given.
         /// </summary>
-        ElveTro.SampleAggregate.FormulationParametersBlob.FormulationParameters Create(
+        Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParameters Create(
             FORMULATION_TYPE? formulationType,
             WeightMode weightMode,
             double? weight,

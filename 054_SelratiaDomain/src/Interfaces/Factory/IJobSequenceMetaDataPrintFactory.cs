@@ -1,5 +1,5 @@
-using Selratia.Domain.Constants.PrintSubstrate;
-using Selratia.Domain.Constants.PrintingModulation;
+using static Selratia.Domain.Constants.PrintSubstrate;
+using static Selratia.Domain.Constants.PrintingModulation;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 
 namespace Selratia.Domain.Interfaces.Factory

@@ -56,7 +56,7 @@ public interface ISolidRecipeFactory : IEntityFactoryBase<SolidRecipe>
     /// </summary>
     SolidRecipe Create(
         int sequence,
-        ElveTro.ColorantSetAggregate.Ingredient ingredient,
+        Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient ingredient,
         FormulationParameters formulationParameters,
         double? concentration,
         double? formulationConcentration,
@@ -72,7 +72,7 @@ public interface ISolidRecipeFactory : IEntityFactoryBase<SolidRecipe>
     /// </summary>
     SolidRecipe Create(
         int sequence,
-        ElveTro.JobAggregate.CombinatoricsParametersBlob.Ingredient ingredient,
+        Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob.Ingredient ingredient,
         double? formulationConcentration1,
         bool? isFixed,
         bool? fixFormulationConcentration,

@@ -1,6 +1,6 @@
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.PrintingModulation;
-using Selratia.Domain.Constants.PrintSubstrate;
+using static Selratia.Domain.Constants.PrintingModulation;
+using static Selratia.Domain.Constants.PrintSubstrate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Spectrometer.Abstractions.Constants;

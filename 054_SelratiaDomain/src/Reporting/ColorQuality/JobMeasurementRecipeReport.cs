@@ -20,7 +20,7 @@ public class JobMeasurementRecipeReport : IRecipeData
 {
     public JobMeasurementRecipeReport(
         int targetId,
-        ElveTro.ColorQualityAggregate.ColorQuality colorQuality,
+        Selratia.Domain.DbEntities.ColorQualityAggregate.ColorQuality colorQuality,
         string recipeNameOverwrite = null,
         string disclaimerText = null)
     {

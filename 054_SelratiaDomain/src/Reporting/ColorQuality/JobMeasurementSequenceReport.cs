@@ -187,7 +187,7 @@ namespace Selratia.Domain.Reporting.ColorQuality
                 try
                 {
                     var specularType = jobMeasurementDataSingle.SpecularTypeEnum;
-                    if (specularType != ElveTro.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.None)
+                    if (specularType != Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.None)
                     {
                         result.Append(", ");
                         var type = specularType.ToSpecularType();

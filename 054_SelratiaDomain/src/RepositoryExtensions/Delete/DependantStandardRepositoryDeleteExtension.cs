@@ -15,7 +15,7 @@ public static class DependantStandardRepositoryDeleteExtension
     /// <param name="dependentStandards"></param>
     /// <returns></returns>
     public static Task<bool> DeleteAsync(this IDependentStandardRepository dependentStandardRepository,
-        IList<ElveTro.SampleAggregate.DependentStandard> dependentStandards,
+        IList<Selratia.Domain.DbEntities.SampleAggregate.DependentStandard> dependentStandards,
         CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
     {
         // Both overloads throw synchronously instead of returning a faulted task, so the exception
@@ -36,7 +36,7 @@ public static class DependantStandardRepositoryDeleteExtension
     /// <param name="dependentStandard"></param>
     /// <returns></returns>
     public static Task<bool> DeleteAsync(this IDependentStandardRepository dependentStandardRepository,
-        ElveTro.SampleAggregate.DependentStandard dependentStandard, CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
+        Selratia.Domain.DbEntities.SampleAggregate.DependentStandard dependentStandard, CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
     {
         // Same rule as the list overload, so single and bulk calls fail in the same way.
         const string message = "DependentStandards have to be deleted from the point of their MasterStandard.";

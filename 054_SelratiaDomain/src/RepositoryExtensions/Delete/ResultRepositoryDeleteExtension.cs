@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;

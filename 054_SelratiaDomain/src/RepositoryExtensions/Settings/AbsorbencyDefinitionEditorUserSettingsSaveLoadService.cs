@@ -10,7 +10,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// Per-user settings for the absorbency definition editor, stored compressed under the substrate
 /// editor settings type rather than a type of its own name.
 /// </summary>
-public class AbsorbencyDefinitionEditorUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+public class AbsorbencyDefinitionEditorUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<AbsorbencyDefinitionEditorSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
 {
     protected override AbsorbencyDefinitionEditorSettings CreateDefault()

@@ -54,7 +54,7 @@ public abstract class AbstractSettingsSaveLoadService<TSettings>
     /// A null row passes a null blob down, which the readers treat as "no settings" and turn into
     /// null.
     /// </summary>
-    protected virtual TSettings TryGetSettingsFromBlob(ElveTro.Settings.Settings userSettingsHolder)
+    protected virtual TSettings TryGetSettingsFromBlob(Selratia.Domain.DbEntities.Settings.Settings userSettingsHolder)
     {
         TSettings userSettings;
 

@@ -17,11 +17,11 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// </summary>
 public abstract class AbstractUserSettingsSaveLoadService<TSettings> : AbstractSettingsSaveLoadService<TSettings> where TSettings : class
 {
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
     private readonly SettingsSaveLoadService settingsSaveLoadService;
 
-    protected AbstractUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    protected AbstractUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
         : base(serializationService, streamCompressor, logger)
     {
         this.settingsSaveLoadService = settingsSaveLoadService;

@@ -10,7 +10,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// Per-user settings for the anilox roller editor, stored compressed, one row per user under this
 /// settings type.
 /// </summary>
-public class AniloxRollerEditorUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+public class AniloxRollerEditorUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<AniloxRollerEditorSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
 {
     protected override AniloxRollerEditorSettings CreateDefault()

@@ -10,7 +10,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// Per-user colour quality settings, stored compressed, one row per user; missing or unreadable
 /// data yields a new default instance.
 /// </summary>
-public class ColorQualityUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+public class ColorQualityUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<ColorQualitySettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
 {
     protected override ColorQualitySettings CreateDefault()

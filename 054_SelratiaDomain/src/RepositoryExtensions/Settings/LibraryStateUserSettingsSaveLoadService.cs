@@ -6,7 +6,7 @@ using Selratia.Domain.Interfaces.Services;
 
 namespace Selratia.Domain.RepositoryExtensions.Settings;
 
-public class LibraryStateUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+public class LibraryStateUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<LibraryStateSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
 {
     protected override LibraryStateSettings CreateDefault()

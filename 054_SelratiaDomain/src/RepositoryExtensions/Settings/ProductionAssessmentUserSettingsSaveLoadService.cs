@@ -10,7 +10,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// Per-user production assessment settings, stored compressed, one row per user under this settings
 /// type.
 /// </summary>
-public class ProductionAssessmentUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+public class ProductionAssessmentUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<ProductionAssessmentUserSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
 {
     protected override ProductionAssessmentUserSettings CreateDefault()

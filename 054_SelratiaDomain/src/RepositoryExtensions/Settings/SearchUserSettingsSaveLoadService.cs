@@ -19,7 +19,7 @@ public class SearchUserSettingsSaveLoadService : AbstractUserSettingsSaveLoadSer
 
     private readonly ISearchSettingsFactory searchSettingsFactory;
 
-    public SearchUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISearchSettingsFactory searchSettingsFactory, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    public SearchUserSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, IColibriLoggerSingleton logger, SettingsSaveLoadService settingsSaveLoadService, ISearchSettingsFactory searchSettingsFactory, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
         : base(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
     {
         this.logger = logger;

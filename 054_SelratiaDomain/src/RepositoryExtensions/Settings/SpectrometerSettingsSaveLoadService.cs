@@ -14,7 +14,7 @@ public class SpectrometerSettingsSaveLoadService(
     IStreamCompressor streamCompressor,
     IColibriLoggerSingleton logger,
     SettingsSaveLoadService settingsSaveLoadService,
-    ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<SpectrometerSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
 {
     protected override SettingsType SettingsType => SettingsType.SpectrometerSettings;

@@ -14,7 +14,7 @@ public class ThicknessDefinitionEditorUserSettingsSaveLoadService(
     IStreamCompressor streamCompressor,
     IColibriLoggerSingleton logger,
     SettingsSaveLoadService settingsSaveLoadService,
-    ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<ThicknessDefinitionEditorSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
 {
     protected override SettingsType SettingsType => SettingsType.ThicknessDefinitionEditorSettings;

@@ -12,7 +12,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// Interface settings for the signed-in user, stored as one compressed blob per user.
 /// </summary>
 public class UiSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, SettingsSaveLoadService settingsSaveLoadService,
-    ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
 {
     public async Task<bool> SaveUiSettingsForCurrentUserAsync(UiSettings uiSettings, CancellationToken ct)
     {

@@ -11,7 +11,7 @@ public class UserImportExportSettingsSaveLoadService(
     IStreamCompressor streamCompressor,
     IColibriLoggerSingleton logger,
     SettingsSaveLoadService settingsSaveLoadService,
-    ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     : AbstractUserSettingsSaveLoadService<UserImportExportSettings>(serializationService, streamCompressor, logger, settingsSaveLoadService, selratiaClaimsPrincipalProvider)
 {
     protected override SettingsType SettingsType => SettingsType.UserImportExportSettings;

@@ -14,7 +14,7 @@ namespace Selratia.Domain.RepositoryExtensions.Settings;
 /// outer blob.
 /// </summary>
 public class WidgetSettingsSaveLoadService(ISerializationService serializationService, IStreamCompressor streamCompressor, SettingsSaveLoadService settingsSaveLoadService,
-    IWidgetSettingsSerializationService widgetSettingsSerializationService, IObjectFactory objectFactory, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+    IWidgetSettingsSerializationService widgetSettingsSerializationService, IObjectFactory objectFactory, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
 {
     public async Task<bool> SaveWidgetSettingsForCurrentUserAsync(WidgetSettings widgetSettings, CancellationToken ct)
     {

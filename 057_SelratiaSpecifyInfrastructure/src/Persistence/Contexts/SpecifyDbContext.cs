@@ -45,7 +45,7 @@ public class SpecifyDbContext : DbContext
     {
         // Case- and accent-insensitive comparison is the database default, so string lookups such
         // as Name or ID match regardless of letter case.
-        modelBuilder.UseCollation("Latin1_General_CI_AS");
+        modelBuilder.HasAnnotation("Relational:Collation", "Latin1_General_CI_AS"); // EF Core 3.1 has no UseCollation; this is the annotation it sets
 
         modelBuilder.Entity<Folder>(entity =>
         {
@@ -56,11 +56,11 @@ public class SpecifyDbContext : DbContext
 
             entity.ToTable("Folder");
 
-            entity.HasIndex(e => e.ParentFolderOid, "IX_Folder").IsClustered();
+            entity.HasIndex(e => e.ParentFolderOid).HasName("IX_Folder").IsClustered();
 
-            entity.HasIndex(e => new { e.FolderType, e.Id }, "IX_Folder_FolderType_ID_Include");
+            entity.HasIndex(e => new { e.FolderType, e.Id }).HasName("IX_Folder_FolderType_ID_Include");
 
-            entity.HasIndex(e => e.SharedBlobOid, "IX_Folder_SharedBlob_OID");
+            entity.HasIndex(e => e.SharedBlobOid).HasName("IX_Folder_SharedBlob_OID");
 
             entity.Property(e => e.FolderOid)
                 .HasDefaultValueSql("(newid())")
@@ -99,13 +99,13 @@ public class SpecifyDbContext : DbContext
 
             entity.ToTable("Folder_Sample");
 
-            entity.HasIndex(e => e.SampleOid, "IX_Folder_Sample").IsClustered();
+            entity.HasIndex(e => e.SampleOid).HasName("IX_Folder_Sample").IsClustered();
 
-            entity.HasIndex(e => e.FolderOid, "IX_Folder_Sample_Folder_OID");
+            entity.HasIndex(e => e.FolderOid).HasName("IX_Folder_Sample_Folder_OID");
 
             // A sample can be linked to a given folder only once; adding the same pair again is
             // rejected by the database.
-            entity.HasIndex(e => new { e.FolderOid, e.SampleOid }, "UNI_FolderOID_SampleOID").IsUnique();
+            entity.HasIndex(e => new { e.FolderOid, e.SampleOid }).HasName("UNI_FolderOID_SampleOID").IsUnique();
 
             entity.Property(e => e.FolderSampleOid)
                 .HasDefaultValueSql("(newid())")
@@ -134,31 +134,31 @@ public class SpecifyDbContext : DbContext
 
             entity.ToTable("Sample");
 
-            entity.HasIndex(e => e.BackingSampleOid, "IX_Sample_Backing_Sample_OID");
+            entity.HasIndex(e => e.BackingSampleOid).HasName("IX_Sample_Backing_Sample_OID");
 
-            entity.HasIndex(e => e.FormulationParametersOid, "IX_Sample_FormulationParametersOid");
+            entity.HasIndex(e => e.FormulationParametersOid).HasName("IX_Sample_FormulationParametersOid");
 
-            entity.HasIndex(e => e.FulltoneSampleOid, "IX_Sample_Fulltone_Sample_OID");
+            entity.HasIndex(e => e.FulltoneSampleOid).HasName("IX_Sample_Fulltone_Sample_OID");
 
             // The name mentions SampleType only, but the index also holds column a as its third
             // key.
-            entity.HasIndex(e => new { e.FulltoneSampleOid, e.SampleType, e.A }, "IX_Sample_Fulltone_Sample_OID_SampleType");
+            entity.HasIndex(e => new { e.FulltoneSampleOid, e.SampleType, e.A }).HasName("IX_Sample_Fulltone_Sample_OID_SampleType");
 
-            entity.HasIndex(e => e.GroupingSampleOid, "IX_Sample_Grouping_Sample_OID");
+            entity.HasIndex(e => e.GroupingSampleOid).HasName("IX_Sample_Grouping_Sample_OID");
 
-            entity.HasIndex(e => e.Id, "IX_Sample_ID");
+            entity.HasIndex(e => e.Id).HasName("IX_Sample_ID");
 
-            entity.HasIndex(e => e.MasterSampleOid, "IX_Sample_Master_Sample_OID");
+            entity.HasIndex(e => e.MasterSampleOid).HasName("IX_Sample_Master_Sample_OID");
 
-            entity.HasIndex(e => e.Name, "IX_Sample_Name");
+            entity.HasIndex(e => e.Name).HasName("IX_Sample_Name");
 
-            entity.HasIndex(e => e.SampleCode, "IX_Sample_SampleCode");
+            entity.HasIndex(e => e.SampleCode).HasName("IX_Sample_SampleCode");
 
-            entity.HasIndex(e => e.SampleType, "IX_Sample_SampleType");
+            entity.HasIndex(e => e.SampleType).HasName("IX_Sample_SampleType");
 
-            entity.HasIndex(e => e.SharedBlobOid, "IX_Sample_SharedBlob_OID");
+            entity.HasIndex(e => e.SharedBlobOid).HasName("IX_Sample_SharedBlob_OID");
 
-            entity.HasIndex(e => e.WhitebaseSampleOid, "IX_Sample_Whitebase_SampleOID");
+            entity.HasIndex(e => e.WhitebaseSampleOid).HasName("IX_Sample_Whitebase_SampleOID");
 
             entity.Property(e => e.SampleOid)
                 .HasDefaultValueSql("(newid())")
@@ -210,7 +210,7 @@ public class SpecifyDbContext : DbContext
 
             entity.ToTable("Sample_Limits");
 
-            entity.HasIndex(e => e.SampleOid, "IX_Sample_Limits").IsClustered();
+            entity.HasIndex(e => e.SampleOid).HasName("IX_Sample_Limits").IsClustered();
 
             entity.Property(e => e.SampleLimitsOid)
                 .HasDefaultValueSql("(newid())")
@@ -344,7 +344,7 @@ public class SpecifyDbContext : DbContext
             entity.ToTable("Sample_Spectrum");
 
             // Clustered on Sample_OID so the spectra of one sample are stored next to each other.
-            entity.HasIndex(e => e.SampleOid, "IX_Sample_Spectrum_3").IsClustered();
+            entity.HasIndex(e => e.SampleOid).HasName("IX_Sample_Spectrum_3").IsClustered();
 
             entity.Property(e => e.SampleSpectrumOid)
                 .HasDefaultValueSql("(newid())")
@@ -376,7 +376,7 @@ public class SpecifyDbContext : DbContext
 
             entity.Property(e => e.SampleSpectrumOid).HasColumnName("Sample_Spectrum_OID");
 
-            entity.HasIndex(e => e.SpectrumConditionsOid, "IX_Spectrum_SpectrumConditions_OID");
+            entity.HasIndex(e => e.SpectrumConditionsOid).HasName("IX_Spectrum_SpectrumConditions_OID");
 
             entity.Property(e => e.SpectrumConditionsOid).HasColumnName("SpectrumConditions_OID");
             entity.Property(e => e.Discriminator)
@@ -425,9 +425,9 @@ public class SpecifyDbContext : DbContext
 
             // Clustered by Folder_OID so all group grants of one folder are read together. No
             // relation to a user group entity is mapped; SelratiaUserGroup_OID is only indexed.
-            entity.HasIndex(e => e.FolderOid, "IX_UserGroup_Folder").IsClustered();
+            entity.HasIndex(e => e.FolderOid).HasName("IX_UserGroup_Folder").IsClustered();
 
-            entity.HasIndex(e => e.SelratiaUserGroupOid, "IX_UserGroup_Folder_SelratiaUserGroup_OID");
+            entity.HasIndex(e => e.SelratiaUserGroupOid).HasName("IX_UserGroup_Folder_SelratiaUserGroup_OID");
 
             entity.Property(e => e.SelratiaUserGroupFolderOid)
                 .HasDefaultValueSql("(newid())")
@@ -451,22 +451,22 @@ public class SpecifyDbContext : DbContext
 
             // Two indexes cover only ColorQualityOid; EF keeps both because they have different
             // names.
-            entity.HasIndex(e => e.ColorQualityOid, "IX_ColorQualityOid");
+            entity.HasIndex(e => e.ColorQualityOid).HasName("IX_ColorQualityOid");
 
-            entity.HasIndex(e => e.JobMeasurementOid, "IX_JobMeasurementOid");
+            entity.HasIndex(e => e.JobMeasurementOid).HasName("IX_JobMeasurementOid");
 
             // Uniqueness covers all four columns together: one property value per type, record,
             // colour-quality row and sequence number. Two rows with the same values in all four
             // fail on insert.
-            entity.HasIndex(e => new { e.PropertyTypeId, e.RecordOid, e.ColorQualityOid, e.RecordSequence }, "IX_Property").IsUnique();
+            entity.HasIndex(e => new { e.PropertyTypeId, e.RecordOid, e.ColorQualityOid, e.RecordSequence }).HasName("IX_Property").IsUnique();
 
-            entity.HasIndex(e => e.ColorQualityOid, "IX_Property_ColorQualityOid_Include");
+            entity.HasIndex(e => e.ColorQualityOid).HasName("IX_Property_ColorQualityOid_Include");
 
-            entity.HasIndex(e => e.PropertyTypeId, "IX_Property_PropertyType_ID");
+            entity.HasIndex(e => e.PropertyTypeId).HasName("IX_Property_PropertyType_ID");
 
             // The table is physically ordered by Record_OID, which fits reading all properties of
             // one record together; the primary key was made nonclustered to allow this.
-            entity.HasIndex(e => e.RecordOid, "IX_Property_Record").IsClustered();
+            entity.HasIndex(e => e.RecordOid).HasName("IX_Property_Record").IsClustered();
 
             entity.Property(e => e.PropertyOid)
                 .HasDefaultValueSql("(newid())")
@@ -491,7 +491,7 @@ public class SpecifyDbContext : DbContext
 
             // PropertyType has no HasKey here, so EF falls back to its key convention; this unique
             // index on PropertyType_OID is separate from whatever that key is.
-            entity.HasIndex(e => e.PropertyTypeOid, "IX_PropertyType").IsUnique();
+            entity.HasIndex(e => e.PropertyTypeOid).HasName("IX_PropertyType").IsUnique();
 
             entity.Property(e => e.PropertyTypeId)
                 .HasMaxLength(20)

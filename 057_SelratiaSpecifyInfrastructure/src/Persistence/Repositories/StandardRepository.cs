@@ -72,8 +72,8 @@ public class StandardRepository(
 
     private IQueryable<Sample> GetQueriable(SpecifyDbContext dbContext)
     {
-        // Split queries avoid one very wide join across these collection includes. The results are
-        // not tracked, so name changes made later are never saved.
+        // EF Core 3.1 has no split queries, so these collection includes load in one joined query.
+        // The results are not tracked, so name changes made later are never saved.
         return dbContext.Samples.AsNoTracking()
             .Include(s => s.SampleSpectrums)
             .ThenInclude(s => s.Spectrum)
@@ -81,8 +81,7 @@ public class StandardRepository(
             .Include(s => s.SampleLimits)
             .Include(s => s.BackingSampleO)
             .Include(s => s.FolderSamples)
-            .ThenInclude(f => f.FolderO)
-            .AsSplitQuery();
+            .ThenInclude(f => f.FolderO);
     }
 
     public async Task<IList<StandardDetail>> FindDetailsAsync(string searchTerm)

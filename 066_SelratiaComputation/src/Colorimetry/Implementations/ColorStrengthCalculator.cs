@@ -164,7 +164,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             }
         }
 
-        public IColorDepthLevel GetNearestColorDepthStandard(ILight light, ReadOnlySelratiaSpectrum stdSpectrum) {
+        public IColorDepthLevel GetNearestColorDepthStandard(ILight light, ReadOnlyColibriSpectrum stdSpectrum) {
             return bx.GetNearestColorDepthStandard(light, stdSpectrum);
         }
 

@@ -24,8 +24,8 @@ namespace Selratia.Computation.Colorimetry.Implementations
         /// IndexOfMetamerism
         /// </summary>
         public double IndexOfMetamerism(
-            ReadOnlySelratiaSpectrum targetOverwhiteSpectrum, 
-            ReadOnlySelratiaSpectrum sampleOverwhiteSpectrum, 
+            ReadOnlyColibriSpectrum targetOverwhiteSpectrum, 
+            ReadOnlyColibriSpectrum sampleOverwhiteSpectrum, 
             StdObserver stdObserver,
             StdIlluminant stdIlluminant, StdIlluminant illuminantForMetamerism,
             BandpassCorrectedState bandpassCorrected) {
@@ -85,7 +85,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
         /// Returns AUTO without calling Farbe when the light's format differs from the spectrum
         /// length. fatiLevel is passed by ref, but only its value is read.
         /// </summary>
-        public static IColorDepthLevel NearestColorDepthStandard(ILight light, ReadOnlySelratiaSpectrum stdSpectrum, ref IColorDepthLevel fatiLevel) {
+        public static IColorDepthLevel NearestColorDepthStandard(ILight light, ReadOnlyColibriSpectrum stdSpectrum, ref IColorDepthLevel fatiLevel) {
             var fati = fatiLevel;
             int length = stdSpectrum.Count;
             int i;
@@ -99,7 +99,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             return Farbe.OptimaleFarbetiefe(light, stdSpec, isGlossIncluded, fati);
         }
 
-        IColorDepthLevel IColorimetryEngine.NearestColorDepthStandard(ILight light, ReadOnlySelratiaSpectrum stdSpectrum, ref IColorDepthLevel fatiLevel) {
+        IColorDepthLevel IColorimetryEngine.NearestColorDepthStandard(ILight light, ReadOnlyColibriSpectrum stdSpectrum, ref IColorDepthLevel fatiLevel) {
             return NearestColorDepthStandard(light, stdSpectrum, ref fatiLevel);
         }
 
@@ -128,7 +128,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
         /// difference is taken. ΔE then shows only the colour shift that adaptation does not
         /// remove.
         /// </summary>
-        public static IDeltaELabCHResult ColorInconstancy(ReadOnlySelratiaSpectrum spectrum, 
+        public static IDeltaELabCHResult ColorInconstancy(ReadOnlyColibriSpectrum spectrum, 
             ILight lightRef, ILight lightTest,
             BandpassCorrectedState bandpassCorrected) {
             var ccRef = ColorCoordinateCalculator.LabChFromSpectrum(spectrum.ToArray(), lightRef.StdIlluminant,
@@ -139,7 +139,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             return ColorDifferenceCalculator.DeltaLabCH(ccRef, ccSamFC.LabCh);
         }
 
-        IDeltaELabCHResult IColorimetryEngine.ColorInconstancy(ReadOnlySelratiaSpectrum spectrum, 
+        IDeltaELabCHResult IColorimetryEngine.ColorInconstancy(ReadOnlyColibriSpectrum spectrum, 
             ILight lightRef,
             ILight lightTest, 
             BandpassCorrectedState bandpassCorrected)

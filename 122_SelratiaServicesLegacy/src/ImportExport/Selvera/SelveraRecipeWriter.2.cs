@@ -261,7 +261,7 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
 			selveraMastertable.ProductBaseCode = string.Empty;
 			// Only the first value before a comma or semicolon is read, parsed as an integer ARGB
 			// value; a non-numeric value makes int.Parse throw.
-			var color = ColibriColor.FromArgb(
+			var color = SelratiaColor.FromArgb(
 				int.Parse(recipe.ColorPreview.Split(',', ';')[0])
 			);
 			selveraMastertable.Rcolor = color.R;

@@ -7,8 +7,8 @@ namespace Selratia.Services.Legacy.Windows.Spectrometers
 {
 	public class SpectrometerSelratiaPermissionValidator : ISpectrometerSelratiaPermissionValidator
 	{
-		private ISelratiaClaimsPrincipalProvider claimsPrincipalProvider;
-		public SpectrometerSelratiaPermissionValidator (ISelratiaClaimsPrincipalProvider claimsPrincipalProvider)
+		private IColibriClaimsPrincipalProvider claimsPrincipalProvider;
+		public SpectrometerSelratiaPermissionValidator (IColibriClaimsPrincipalProvider claimsPrincipalProvider)
 		{
 			this.claimsPrincipalProvider = claimsPrincipalProvider;
 		}

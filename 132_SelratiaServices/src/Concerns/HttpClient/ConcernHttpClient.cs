@@ -25,7 +25,7 @@ public class ConcernHttpClient : Selratia.Services.Http.SelratiaHttpClient, ICon
         IConfigurationManager configurationManager,
         IJwtTokenFactory jwtTokenFactory,
         IProductInfoHelper productInfoHelper,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserState userState,
         IUserDbConnection userDbConnection,
         IColibriPlatformProvider selratiaPlatformProvider,

@@ -98,7 +98,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
         private readonly IColorQualityUiValidationService colorQualityUiValidationService;
         private readonly ExtendedOverWhiteAndBlackModelConverter extendedOverWhiteAndBlackModelConverter;
         private readonly MeasurementEditableAttributesModelFactory measurementEditableAttributesModelFactory;
-        private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+        private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
         private readonly ICustomPropertyBizService customPropertyBizService;
         private readonly IColorantSetWithoutCalibrationSamplesCache colorantSetWithoutCalibrationSamplesCache;
 
@@ -139,7 +139,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                          IColorQualityUiValidationService colorQualityUiValidationService,
                                          ExtendedOverWhiteAndBlackModelConverter extendedOverWhiteAndBlackModelConverter,
                                          MeasurementEditableAttributesModelFactory measurementEditableAttributesModelFactory,
-                                         ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+                                         IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
                                          ICustomPropertyBizService customPropertyBizService, IColorantSetWithoutCalibrationSamplesCache colorantSetWithoutCalibrationSamplesCache)
         {
             this.objectFactory = objectFactory;

@@ -28,13 +28,13 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 	private readonly IColibriLoggerSingleton logger;
 	private readonly ILibraryUiService libraryUiService;
 	private readonly IColorQualityReportTemplateRepository colorQualityReportTemplateRepository;
-	private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+	private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
 	public ColorQualityReportTemplateUiService(
 		IColibriLoggerSingleton logger,
 		IColorQualityReportTemplateRepository colorQualityReportTemplateRepository,
 		ILibraryUiService libraryUiService,
-		ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+		IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
 	{
 		this.logger = logger;
 		this.colorQualityReportTemplateRepository = colorQualityReportTemplateRepository;

@@ -94,7 +94,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
     private readonly ILibraryStandardRepository libraryStandardRepository;
     private readonly ILibraryColorQualityRepository libraryColorQualityRepository;
     private readonly ILibraryQcJobRepository libraryQcJobRepository;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private readonly ILightReflectanceValueCalculator lrvCalculator;
     private readonly ILibraryRecipeColorInconstancyCalculator colorInconstancyCalculator;
     private readonly IUserState userState;
@@ -152,7 +152,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
         ILibraryStandardRepository libraryStandardRepository,
         ILibraryColorQualityRepository libraryColorQualityRepository,
         ILibraryQcJobRepository libraryQcJobRepository,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         ILightReflectanceValueCalculator lrvCalculator,
         ILibraryRecipeColorInconstancyCalculator colorInconstancyCalculator,
         IUserState userState,

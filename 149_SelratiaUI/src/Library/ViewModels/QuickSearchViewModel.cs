@@ -28,7 +28,7 @@ public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
     private readonly IMeasurementService measurementService;
     private readonly IWhiteLabelService whiteLabelService;
     private readonly ILabSearchQueryParser labSearchQueryParser;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private readonly IUserState userState;
     private DeltaESearchTypeEnum? deltaETypeId;
     private bool showingSettings;
@@ -43,7 +43,7 @@ public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
         IMeasurementService measurementService,
         IWhiteLabelService whiteLabelService,
         ILabSearchQueryParser labSearchQueryParser,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserState userState
     )
     {

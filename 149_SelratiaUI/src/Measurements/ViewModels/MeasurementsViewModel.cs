@@ -498,7 +498,7 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
                     // The preview string may hold several values separated by ',' or ';'; only the
                     // first is parsed as an ARGB integer for the curve colour. A non-numeric or
                     // empty preview throws here.
-                    var color = ColibriColor.FromArgb(int.Parse(s.ColorPreview.Split(',', ';')[0]));
+                    var color = SelratiaColor.FromArgb(int.Parse(s.ColorPreview.Split(',', ';')[0]));
                     spectraCurveColors.Add("rgba(" + color.R + ", " + color.G + ", " + color.B + ", " + color.A + ")");
 
                     // Samples that also carry an over-black spectrum get a second row whose values

@@ -12,7 +12,7 @@ namespace Selratia.Ui.TabMenu.Models
     /// </summary>
     public class ColorQualityTabModel : TabModel
     {
-        public ColorQualityTabModel(TabMenuViewModel parent, IColibriLoggerSingleton logger, ISelratiaDataContext dataContext)
+        public ColorQualityTabModel(TabMenuViewModel parent, IColibriLoggerSingleton logger, IColibriDataContext dataContext)
             : base(parent, logger)
         {
             DataContext = dataContext;
@@ -23,7 +23,7 @@ namespace Selratia.Ui.TabMenu.Models
         /// </summary>
         [DoNotSerializeToUi]
         [JsonIgnore]
-        public ISelratiaDataContext DataContext { get; }
+        public IColibriDataContext DataContext { get; }
 
         public override void Dispose()
         {

@@ -37,7 +37,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         private readonly StatusEf6Repository statusRepository;
         private readonly IColibriLoggerSingleton logger;
         private readonly IUserDbConnection userDbConnection;
-        private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+        private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
         private readonly ICustomPropertyService customPropertyService;
         private readonly IExternalFolderApi externalFolderApi;
         /// <summary>
@@ -47,7 +47,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// </summary>
         protected readonly IList<Guid> InfiniteRecursionPreventionList;
 
-        public FolderEf6Repository(IEntityRepository<Folder, Guid> entityRepository, StatusEf6Repository statusRepository, IColibriLoggerSingleton logger, ICustomPropertyService customPropertyService, IUserDbConnection userDbConnection, ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider, IExternalFolderApi externalFolderApi) : base(entityRepository)
+        public FolderEf6Repository(IEntityRepository<Folder, Guid> entityRepository, StatusEf6Repository statusRepository, IColibriLoggerSingleton logger, ICustomPropertyService customPropertyService, IUserDbConnection userDbConnection, IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider, IExternalFolderApi externalFolderApi) : base(entityRepository)
         {            
             this.statusRepository = statusRepository;
             this.logger = logger;

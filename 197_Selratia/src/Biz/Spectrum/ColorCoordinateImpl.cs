@@ -176,13 +176,13 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
             // Gloss included means the spectrum is treated as specular-included (SPIN), otherwise
             // as specular-excluded (SPEX).
             var measType = spectrumDescriptor.GlossIncluded ? SpecularType.SPIN : SpecularType.SPEX;
-            IColorStrengthParameters parameter = new ColorStrengthParameters(new ReadOnlySelratiaSpectrum(theSpectrum, measType, false, false),
-                new ReadOnlySelratiaSpectrum(theSpectrum, measType, false, false), null, null, null, null, null, 
+            IColorStrengthParameters parameter = new ColorStrengthParameters(new ReadOnlyColibriSpectrum(theSpectrum, measType, false, false),
+                new ReadOnlyColibriSpectrum(theSpectrum, measType, false, false), null, null, null, null, null, 
                 light, null, null, null, null);
 
             particle.ColorStrengthParameters = parameter;
             actualColorDepthStandard = (ColorDepthLevel)particle.GetNearestColorDepthStandard(light, 
-                new ReadOnlySelratiaSpectrum(theSpectrum, measType, false, false));
+                new ReadOnlyColibriSpectrum(theSpectrum, measType, false, false));
         }           
 
         var newColorCoordinateDs = ColorCoordinateEx.GetColorCoordinateDs(theSpectrum, spectrumDescriptor, coordCalcCondition, whitebase, actualColorDepthStandard, bandpassCorrectedState);

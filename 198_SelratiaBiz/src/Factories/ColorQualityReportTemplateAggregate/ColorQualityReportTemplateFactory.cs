@@ -13,7 +13,7 @@ using Selratia.Framework.DependencyInjection;
 
 namespace Selratia.Biz.Factories.ColorQualityReportTemplateAggregate
 {
-    public class ColorQualityReportTemplateFactory : EntityFactoryBase<ElveTro.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate>, IColorQualityReportTemplateFactory
+    public class ColorQualityReportTemplateFactory : EntityFactoryBase<Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate>, IColorQualityReportTemplateFactory
     {
         private readonly IDateTimeAdapter dateTimeAdapter;
         private readonly IColorQualityReportTemplateLayoutPageFactory colorQualityReportTemplateLayoutPageFactory;
@@ -31,11 +31,11 @@ namespace Selratia.Biz.Factories.ColorQualityReportTemplateAggregate
             this.colibriClaimsPrincipalProvider = colibriClaimsPrincipalProvider;
         }
 
-        public ElveTro.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate CreateEmpty()
+        public Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate CreateEmpty()
         {
             // Create comes from EntityFactoryBase. Data is replaced with a fully built empty blob,
             // so callers can always work with Header, Footer and Layout.
-            ElveTro.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate result = Create();
+            Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate result = Create();
             result.Data = CreateEmptyBlob();
 
             IUserState userState = objectFactory.Create<IUserState>();
@@ -99,9 +99,9 @@ namespace Selratia.Biz.Factories.ColorQualityReportTemplateAggregate
         /// with CreateBlobWithDefaultValues through SetBlobDefaultValues, so header, footer and
         /// layout defaults stay the same on both paths.
         /// </summary>
-        public ElveTro.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate CreateWithDefaultValues()
+        public Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate CreateWithDefaultValues()
         {
-            ElveTro.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate result = CreateEmpty();
+            Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate result = CreateEmpty();
             result.PageSize = ReportTemplatePageSizeEnumeration.A4;
             result.Orientation = ReportTemplateOrientationEnumeration.Landscape;
             result.Unit = ReportTemplateUnitEnumeration.Millimeter;
@@ -193,7 +193,7 @@ namespace Selratia.Biz.Factories.ColorQualityReportTemplateAggregate
             return result;
         }
 
-        public ElveTro.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate CreateFromTemplate(ElveTro.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate template)
+        public Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate CreateFromTemplate(Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate template)
         {
             // CreateFromTemplate changes the template passed in and returns that same instance
             // rather than a new object. A caller that still needs the source template unchanged

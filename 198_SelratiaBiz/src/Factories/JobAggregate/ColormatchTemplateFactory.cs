@@ -39,7 +39,7 @@ namespace Selratia.Biz.Factories.JobAggregate
         private readonly ICombiParamAttachedIngredientFactory combiParamAttachedIngredientFactory;
         private readonly ISumLimitsFactory sumLimitsFactory;
         private readonly IIngredientCombiListDataFactory ingredientCombiListDataFactory;
-        private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+        private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
         public ColormatchTemplateFactory(
             ICalculationParametersFactory calculationParametersFactory,
@@ -54,7 +54,7 @@ namespace Selratia.Biz.Factories.JobAggregate
             ICombiParamAttachedIngredientFactory combiParamAttachedIngredientFactory,
             ISumLimitsFactory sumLimitsFactory,
             IIngredientCombiListDataFactory ingredientCombiListDataFactory,
-            ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+            IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
         {
             this.calculationParametersFactory = calculationParametersFactory;
             this.formulationParametersFactory = formulationParametersFactory;

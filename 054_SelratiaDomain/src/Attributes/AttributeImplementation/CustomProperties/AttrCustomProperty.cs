@@ -1,4 +1,3 @@
-using Selratia.Domain.Interfaces.Biz.Entities;
 using Selratia.Framework.Architecture;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.CustomProperties;

@@ -1,4 +1,3 @@
-using Selratia.Domain.Abstractions.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.Clusters;

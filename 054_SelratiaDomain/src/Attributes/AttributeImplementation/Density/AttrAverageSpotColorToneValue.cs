@@ -1,4 +1,3 @@
-using Selratia.Domain.Abstractions.DbEntities.TargetAggregate;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;

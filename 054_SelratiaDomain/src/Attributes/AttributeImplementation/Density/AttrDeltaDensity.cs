@@ -1,5 +1,3 @@
-using Selratia.Domain.Abstractions.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.Delta;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;

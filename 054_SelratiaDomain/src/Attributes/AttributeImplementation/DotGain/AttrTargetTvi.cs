@@ -1,4 +1,3 @@
-using Selratia.Domain.Attributes.Attibutes;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;

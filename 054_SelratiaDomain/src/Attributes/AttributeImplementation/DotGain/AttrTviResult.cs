@@ -1,7 +1,6 @@
 using System;
 using Selratia.Compute.Abstractions.Common;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
-using Selratia.Domain.Attributes.Attibutes;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;

@@ -1,5 +1,4 @@
 using System;
-using Selratia.Domain.Attributes.AttributeImplementation.Base;
 using Selratia.Domain.Constants.Attributes;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters;

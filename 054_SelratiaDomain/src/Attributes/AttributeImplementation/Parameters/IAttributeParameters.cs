@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Domain.Constants.Color;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 

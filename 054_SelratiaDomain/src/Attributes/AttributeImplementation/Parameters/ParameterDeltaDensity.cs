@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.AttributeView;
 using Selratia.Domain.Constants.Attributes;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;

@@ -3,7 +3,6 @@ using Selratia.Domain.Attributes;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Attributes;
 using Selratia.Framework.Collections;
-using Selratia.Framework.Helpers;
 using Selratia.Localization.Abstractions;
 using System;
 namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters

@@ -1,7 +1,6 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Framework.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

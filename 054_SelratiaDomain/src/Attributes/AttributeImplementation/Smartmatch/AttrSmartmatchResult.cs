@@ -1,6 +1,5 @@
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
-using Selratia.Domain.Attributes.AttributeImplementation.Base;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;

@@ -3,7 +3,6 @@ using System.Linq;
 using Selratia.Compute.Abstractions.Common;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
-using Selratia.Domain.Attributes.AttributeImplementation.Base;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;

@@ -1,7 +1,5 @@
-using Selratia.Colorimetry.Tec.JbwAlgorithm;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
-using Selratia.Domain.Enums;
 using Selratia.Framework.Interfaces;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth;

@@ -1,18 +1,9 @@
 using Selratia.Domain.Attributes.AttributeContextImplementation;
-using Selratia.Domain.Attributes.AttributeImplementation.Colorants;
 using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.LabCh;
-using Selratia.Domain.Attributes.AttributeImplementation.EffectColor;
-using Selratia.Domain.Attributes.AttributeImplementation.FlopIndex;
-using Selratia.Domain.Attributes.AttributeImplementation.FlopIndex.Ciede2000Calculator;
-using Selratia.Domain.Attributes.AttributeImplementation.FlopIndex.FlopAndIi2FlopCalculator;
-using Selratia.Domain.Attributes.AttributeImplementation.FlopIndex.UhbeCalculator;
-using Selratia.Domain.Attributes.AttributeImplementation.SparkleGranularity;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
-using Selratia.Domain.Attributes.Parameters;
 using Selratia.Localization.Abstractions;
-using Selratia.Localization.Localizer.AttributesResx;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
 using MeasGeometryTypeEnum = Selratia.Compute.Abstractions.Enums.MeasGeometryTypeEnum;

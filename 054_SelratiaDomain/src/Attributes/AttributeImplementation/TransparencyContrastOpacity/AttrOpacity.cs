@@ -1,5 +1,4 @@
 using Selratia.Compute.Abstractions.Common;
-using Selratia.Domain.Attributes.AttributeImplementation.Colorants;
 using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Domain.Attributes.Clusters;

@@ -5,6 +5,6 @@ namespace Selratia.Domain.DataContext.DataSource.Interface
     /// </summary>
     public interface ICanGetSelectedJobSequence
     {
-        ElveTro.ColorQualityAggregate.JobSequence TryGetSelectedSequence();
+        Selratia.Domain.DbEntities.ColorQualityAggregate.JobSequence TryGetSelectedSequence();
     }
 }

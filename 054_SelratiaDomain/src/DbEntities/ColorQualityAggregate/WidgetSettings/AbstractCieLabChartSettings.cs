@@ -2,6 +2,7 @@ using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
 using Selratia.Produce.Cq.Entities.Constants;
+using Selratia.Domain.Abstractions;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;
 

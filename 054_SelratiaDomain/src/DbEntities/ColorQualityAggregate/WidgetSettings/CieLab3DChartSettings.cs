@@ -6,6 +6,7 @@ using Selratia.Framework.Abstractions.Material;
 using Selratia.Library.Backend.Abstractions;
 using System.ComponentModel;
 using static Selratia.Domain.Constants.Ui.ColorByPropertyReference;
+using Selratia.Domain.Abstractions;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;
 

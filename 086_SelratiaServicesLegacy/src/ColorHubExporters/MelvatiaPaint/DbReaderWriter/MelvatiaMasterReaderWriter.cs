@@ -299,7 +299,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
             // Only the first comma- or semicolon-separated field of ColorPreview is parsed as a
             // packed ARGB integer. A non-numeric value throws FormatException, which aborts this
             // recipe.
-            var argbColor = Selratia.Domain.Constants.ColibriColor.FromArgb(int.Parse(colorHubRecipe.ColorPreview.Split([',', ';'])[0]));
+            var argbColor = Selratia.Domain.Constants.SelratiaColor.FromArgb(int.Parse(colorHubRecipe.ColorPreview.Split([',', ';'])[0]));
 
             //Accessed exclusively during export -> no singleton required.
             var spectrumService = ObjectFactory.Create<ISpectrumHelper>();

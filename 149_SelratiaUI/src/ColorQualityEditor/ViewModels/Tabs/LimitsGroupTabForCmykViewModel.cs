@@ -24,7 +24,7 @@ public class LimitsGroupTabForCmykViewModel : LimitsGroupTabViewModel
     private readonly ILimitIdentifierService limitIdentifierService;
     private readonly IColorQualityService colorQualityService;
     private readonly INumberToLetterConverter numberToLetterConverter;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
 
     public LimitsGroupTabForCmykViewModel(LimitCreationViewModel limitCreationViewModel,
         ILimitIdentifierService limitIdentifierService,
@@ -32,7 +32,7 @@ public class LimitsGroupTabForCmykViewModel : LimitsGroupTabViewModel
         IColorQualityService colorQualityService,
         IColibriLogger logger, IJobLimitFactory jobLimitFactory, IWhiteLabelService whiteLabelService,
         INumberToLetterConverter numberToLetterConverter,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider) :
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider) :
         base(limitCreationViewModel, limitsDetailsViewModel, logger, jobLimitFactory, whiteLabelService)
     {
         this.limitIdentifierService = limitIdentifierService;

@@ -45,7 +45,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
         IFolderRepository folderRepository,
         IWhiteLabelService whiteLabelService,
         IObjectFactory objectFactory,
-        ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
+        IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider)
     {
         WatchPropertyChanges = true;
         customPropertiesViewModelFactory = newCustomPropertiesViewModelFactory;
@@ -167,7 +167,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
     private readonly IFolderRepository folderRepository;
     private readonly CustomPropertiesViewModelFactory customPropertiesViewModelFactory;
     private readonly IObjectFactory objectFactory;
-    private readonly ISelratiaClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
+    private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private bool loading;
     private JobTypeEnum? currentJobTypeEnum;
     private List<JobTypeSimpleDescriptor>? allJobTypes;

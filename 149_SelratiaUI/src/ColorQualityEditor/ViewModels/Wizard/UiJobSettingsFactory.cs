@@ -195,11 +195,11 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
         /// colour preview for the default condition; otherwise the title comes from the tab type
         /// and the preview from the saved layout.
         /// </summary>
-        private static void GetTabModelTittleTooltipsAndColorPreview(JobLayoutTabItem jobLayoutTabItem, ISelratiaDataContext dataContext, JobType jobType, out string title, out string tooltips, out string colorPreview)
+        private static void GetTabModelTittleTooltipsAndColorPreview(JobLayoutTabItem jobLayoutTabItem, IColibriDataContext dataContext, JobType jobType, out string title, out string tooltips, out string colorPreview)
         {
             JobMeasurement? targetMeasurement = null;
             JobCondition? defaultCondition = null;
-            if (dataContext is SelratiaDataContext<Guid, IDataSource> selratiaDataContext)
+            if (dataContext is ColibriDataContext<Guid, IDataSource> selratiaDataContext)
             {
                 if (selratiaDataContext.DataSource is TargetViewDataSource targetViewDataSource)
                 {
@@ -237,7 +237,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
             return tabType == null ? "" : tabType.Title;
         }
 
-        private TabSubMenuModel CreateTemplateSubMenuModel(TabModel aParent, int aTabSubMenuIndex, ISelratiaDataContext aDataContext, JobLayoutPageItem aJobLayoutPageItem, Guid jobLayoutTabTypeOid, AddGridsterElementHandler onGridsterElementAdded, RemoveGridsterElementHandler onGridsterElementRemoved)
+        private TabSubMenuModel CreateTemplateSubMenuModel(TabModel aParent, int aTabSubMenuIndex, IColibriDataContext aDataContext, JobLayoutPageItem aJobLayoutPageItem, Guid jobLayoutTabTypeOid, AddGridsterElementHandler onGridsterElementAdded, RemoveGridsterElementHandler onGridsterElementRemoved)
         {
             var subMenuModel = new ColorQualityWizardTabSubMenuModel(aParent, aTabSubMenuIndex, aJobLayoutPageItem.Title, objectFactory.Create<JobGridsterItemService>());
             subMenuModel.Init(aDataContext, aJobLayoutPageItem, onGridsterElementAdded, onGridsterElementRemoved);
@@ -245,7 +245,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
             return subMenuModel;
         }
 
-        private TabSubMenuModel CreateSubMenuModel(TabModel aParent, int aTabSubMenuIndex, ISelratiaDataContext aDataContext, JobLayoutPageItem aJobLayoutPageItem, Guid jobLayoutTabTypeOid)
+        private TabSubMenuModel CreateSubMenuModel(TabModel aParent, int aTabSubMenuIndex, IColibriDataContext aDataContext, JobLayoutPageItem aJobLayoutPageItem, Guid jobLayoutTabTypeOid)
         {
             var tabSubMenuModel = new ColorQualityTabSubMenuModel(aParent, aTabSubMenuIndex, aJobLayoutPageItem.Title, objectFactory.Create<JobGridsterItemService>());
             tabSubMenuModel.Init(aDataContext, aJobLayoutPageItem);
@@ -256,7 +256,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
             return tabSubMenuModel;
         }
 
-        private ColorQualityTabModel CreateTabModel(TabMenuViewModel aTabMenuViewModel, int index, ISelratiaDataContext aDataContext, string title, string tooltip, string colorPreview, Guid jobLayoutTabTypeOid)
+        private ColorQualityTabModel CreateTabModel(TabMenuViewModel aTabMenuViewModel, int index, IColibriDataContext aDataContext, string title, string tooltip, string colorPreview, Guid jobLayoutTabTypeOid)
         {
             return new ColorQualityTabModel(aTabMenuViewModel, logger, aDataContext)
             {

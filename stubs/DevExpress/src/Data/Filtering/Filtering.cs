@@ -1,15 +1,11 @@
-// Stand-in written for this project: the parts of DevExpress (DevExpress.Data.Filtering) that the tree uses.
+// Stand-in written for this project for DevExpress (DevExpress.Data.Filtering): the error a
+// filter expression raises when it cannot be understood.
 using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.Data.Filtering;
 
-public class CriteriaOperator
+/// <summary>A filter expression could not be compiled.</summary>
+public class CriteriaCompilerException : Exception
 {
-}
-
-public class CriteriaCompilerException : System.Exception
-{
+    public CriteriaCompilerException(string message) : base(message) { }
 }

@@ -1,15 +1,5 @@
-// Stand-in written for this project: the parts of DevExpress (DevExpress.XtraEditors.Mask) that the tree uses.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stand-in written for this project for DevExpress (DevExpress.XtraEditors.Mask): the kinds of
+// input mask.
 namespace DevExpress.XtraEditors.Mask;
 
-public enum MaskType
-{
-    DateTimeAdvancingCaret,
-    Numeric,
-    RegEx,
-    Simple,
-}
+public enum MaskType { None, Simple, Regular, RegEx, Numeric, DateTime, DateTimeAdvancingCaret, Custom }

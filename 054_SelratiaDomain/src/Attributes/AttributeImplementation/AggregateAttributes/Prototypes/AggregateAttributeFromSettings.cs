@@ -1,4 +1,3 @@
-using Selratia.Domain.Attributes.AttributeImplementation.LimitAttributes;
 using Selratia.Domain.Attributes.Events;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
 using System;

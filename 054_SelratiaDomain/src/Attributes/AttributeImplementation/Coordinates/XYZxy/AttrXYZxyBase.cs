@@ -2,7 +2,6 @@ using Selratia.Compute.Abstractions.Common;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Enums;
 using Selratia.Compute.Services.Colorimetry;
-using Selratia.Domain.Attributes.AttributeImplementation.Spectrum.SpectrumOverBlack;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Constants;

@@ -1,5 +1,4 @@
 using Selratia.Compute.Abstractions.Common;
-using Selratia.Domain.Attributes.AttributeImplementation.Spectrum.SpectrumOverBlack;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
 

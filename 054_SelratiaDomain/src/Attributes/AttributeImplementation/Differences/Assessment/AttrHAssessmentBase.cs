@@ -1,6 +1,5 @@
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.LabCh;
-using Selratia.Domain.Attributes.AttributeImplementation.Differences.LabCh;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Framework.Interfaces;
 

@@ -1,7 +1,6 @@
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Compute.Abstractions.Enums.Assessment;
 using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.LabCh;
-using Selratia.Domain.Attributes.AttributeImplementation.Differences.LabCh;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Framework.Interfaces;
 

@@ -8,7 +8,6 @@ using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
 using Selratia.Domain.Attributes.AttributeImplementation.Info;
 using Selratia.Domain.Attributes.AttributeImplementation.Info.SampleInfo;
 using Selratia.Domain.Attributes.AttributeImplementation.Info.SpectrumConditions;
-using Selratia.Domain.Attributes.AttributeImplementation.Targets;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
@@ -16,6 +15,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
 
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Differences.Automotive

@@ -1,5 +1,6 @@
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
+using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Differences.Automotive
 {

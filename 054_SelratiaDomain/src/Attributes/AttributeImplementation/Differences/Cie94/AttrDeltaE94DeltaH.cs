@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Selratia.Domain.Attributes.AttributeImplementation.Interfaces;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;

@@ -1,9 +1,7 @@
 using Selratia.Domain.Attributes.Clusters;
-using Selratia.Domain.Attributes.Interfaces;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Domain.Core.Attributes.AttributeImplementation.Individual.Limits;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 

@@ -1,9 +1,6 @@
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
-using Selratia.Domain.Core.Attributes.ColorTests.Definitions.Abstracts.Definitions;
-using Selratia.Domain.Core.Attributes.ColorTests.Definitions.Abstracts.Parameters;
-using Selratia.Domain.Core.Attributes.ColorTests.Definitions.DeltaE2000;
 using Selratia.Localization.Abstractions;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Differences.Din99;

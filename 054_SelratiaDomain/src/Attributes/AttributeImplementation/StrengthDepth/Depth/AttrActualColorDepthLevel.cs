@@ -1,6 +1,5 @@
 using Selratia.Compute.Abstractions.Common;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
-using Selratia.Domain.Attributes.AttributeImplementation.Evaluation;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Computation;
@@ -8,11 +7,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Converters;
 using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Constants;
-using Selratia.Domain.Services.StrengthDepthProcessing.StrengthDepthCalculating;
 using Selratia.Framework.Interfaces;
-using Selratia.Produce.Cq.Abstractions.Managers.ColorQualityManagement;
-using Selratia.Produce.Cq.Abstractions.Parameters.InstrumentState;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
 

@@ -1,11 +1,8 @@
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
-using Selratia.Compute.Attributes.Abstractions.Cluster.Double;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
-using Selratia.Domain.Interfaces.LimitAttribute;
-using Selratia.Domain.Value;
 using Selratia.Framework.Interfaces;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Depth;

@@ -1,9 +1,7 @@
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
-using Selratia.Domain.Attributes.AttributeContextImplementation.Measurement;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Interfaces;
-using Selratia.Domain.Interfaces.Constants;
 using Selratia.Framework.Interfaces;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Din55986;

@@ -3,10 +3,6 @@ using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
 using Selratia.Domain.Interfaces;
-using Selratia.Domain.Interfaces.Constants;
-using Selratia.Domain.Interfaces.LimitAttribute;
-using Selratia.Domain.Value;
-using Selratia.Framework.Json;
 using Selratia.Startup.Common.Abstractions;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Din55986;

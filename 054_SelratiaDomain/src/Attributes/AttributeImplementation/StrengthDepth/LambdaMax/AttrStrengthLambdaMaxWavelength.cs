@@ -1,8 +1,6 @@
 using Selratia.Compute.Abstractions.Common;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Domain.Attributes.Levels;
-using Selratia.Domain.Entities.JobMeasurementLevel.Measurements;
-using Selratia.Domain.Entities.Result.Values.ParameterSet;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.LambdaMax
 {

@@ -1,8 +1,6 @@
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
-using Selratia.Domain.Entities.JobMeasurementLevel.Measurements;
-using Selratia.Domain.Entities.Result.Values.ParameterSet;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.LambdaUser
 {

@@ -3,7 +3,6 @@ using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
-using Selratia.Domain.Entities.JobMeasurementLevel.Measurements;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.StrengthDepth.Sum
 {

@@ -1,4 +1,3 @@
-using Selratia.Compute.Abstractions.Colorimetry;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;

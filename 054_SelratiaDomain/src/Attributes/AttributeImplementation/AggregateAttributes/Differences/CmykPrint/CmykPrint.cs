@@ -3,9 +3,7 @@ using Selratia.Domain.Attributes.AttributeContextImplementation;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
 using Selratia.Domain.Attributes.AttributeImplementation.Differences;
 using Selratia.Domain.Attributes.Levels;
-using Selratia.Domain.Configuration;
 using Selratia.Domain.Extensions;
-using Selratia.Domain.Interfaces.Eventing.Options;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Differences.CmykPrint
 {

@@ -1,4 +1,3 @@
-using Selratia.ColorQualitySettings;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Events;
@@ -7,7 +6,6 @@ using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Pro
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Constants.Attributes;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Interfaces.Data;
 using Selratia.Domain.Interfaces.Services;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Pro
 using Selratia.Domain.Attributes.Clusters;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
-using Selratia.Domain.Attributes.LimitAttributeImplementation.Prototypes;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Scoring.MeasEvalAttributes;
 

@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Attributes.Levels;
+
+/// <summary>
+/// Level marker: the attribute is computed per job evaluation (LimitLevelTypeEnum.JobEvaluation). AttributeType reads the attribute's level from which
+/// one of these marker interfaces its implementation carries (exactly one).
+/// </summary>
+public interface IJobEvalAttr
+{
+}

@@ -1,1 +1,0 @@
-namespace Xilium.CefGlue { internal static class Placeholder {} }
