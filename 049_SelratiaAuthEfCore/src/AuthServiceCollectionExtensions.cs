@@ -15,7 +15,7 @@ public static class AuthServiceCollectionExtensions
     /// </summary>
     public static IServiceCollection AddSelratiaAuthEfCore(this IServiceCollection serviceCollection)
     {
-        _ = serviceCollection.UseSelratiaBindings()
+        serviceCollection.UseSelratiaBindings()
             .Bind<AuthEfCoreBindings>();
 
         return serviceCollection;

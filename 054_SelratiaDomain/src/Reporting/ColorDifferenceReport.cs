@@ -1,4 +1,4 @@
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Interfaces.Biz.Reporting;

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.Interfaces.Biz;
@@ -13,7 +13,6 @@ using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Collections;
-using Selratia.Framework.Collections.KeyValuePairs;
 
 namespace Selratia.Domain.Reporting
 {

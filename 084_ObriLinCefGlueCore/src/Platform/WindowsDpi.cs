@@ -23,15 +23,30 @@ namespace ObriLin.CefGlue.Core.Platform
             }
             // Both APIs are called to mark the process DPI-unaware; a failure is logged and the
             // next call is still attempted.
-            if (!WindowsNative.SetProcessDpiAwarenessContext(WindowsNative.DPI_AWARENESS_CONTEXT.DPI_AWARENESS_CONTEXT_UNAWARE))
+            if (!CallNative(() => WindowsNative.SetProcessDpiAwarenessContext(WindowsNative.DPI_AWARENESS_CONTEXT.DPI_AWARENESS_CONTEXT_UNAWARE)))
             {
                 var error = Marshal.GetLastWin32Error();
                 Console.WriteLine($"Call to SetProcessDpiAwarenessContext failed ({error})");
             }
-            if (!WindowsNative.SetProcessDpiAwareness(WindowsNative.PROCESS_DPI_AWARENESS.Process_DPI_Unaware))
+            if (!CallNative(() => WindowsNative.SetProcessDpiAwareness(WindowsNative.PROCESS_DPI_AWARENESS.Process_DPI_Unaware)))
             {
                 var error = Marshal.GetLastWin32Error();
                 Console.WriteLine($"Call to SetProcessDpiAwareness failed ({error})");
+            }
+        }
+
+        /// <summary>
+        /// A system that lacks the Windows call (for example Mono on Linux) counts as a failed call.
+        /// </summary>
+        private static bool CallNative(Func<bool> nativeCall)
+        {
+            try
+            {
+                return nativeCall();
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                return false;
             }
         }
 

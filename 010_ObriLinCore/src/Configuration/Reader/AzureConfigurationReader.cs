@@ -8,10 +8,6 @@ namespace ObriLin.Core.Configuration.Reader
 	{
 		private readonly NameValueCollection azureConfig;
 
-		/// <summary>
-		/// This uses the constructor without a path, so Path stays null and File.Exists returns
-		/// false. ProcessConfiguration is then never called, and the chain only passes through.
-		/// </summary>
 		public AzureConfigurationReader(NameValueCollection azureConfig)
 		{
 			this.azureConfig = azureConfig;

@@ -25,13 +25,14 @@ namespace ObriLin.Core.Configuration.Reader
 
 		/// <summary>
 		/// A reader whose file is missing is skipped, but the chain still goes on to the next rule.
+		/// A reader without a file (environment, Azure settings) always reads.
 		/// </summary>
 		public virtual Dictionary<string, string> ReadConfiguration(Dictionary<string, string>? config = null)
 		{
 			if (config == null)
 				config = new Dictionary<string, string>();
 
-			if (File.Exists(Path))
+			if (Path == null || File.Exists(Path))
 				config = ProcessConfiguration(config);
 
 			if (NextRule == null)

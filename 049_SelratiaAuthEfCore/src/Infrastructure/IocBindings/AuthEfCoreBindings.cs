@@ -22,8 +22,8 @@ public class AuthEfCoreBindings : ColibriDiBindings
         container.Register<IAuthentication, AuthenticationFacade>(LifeStyle.Scoped);
         container.Register<IAuthorization, AuthorizationFacade>(LifeStyle.Scoped);
 
-        container.Register<IColibriDbLogin, ColibriDbLogin>(LifeStyle.Scoped);
+        container.Register<IColibriDbLogin, SelratiaDbLogin>(LifeStyle.Scoped);
         // Fully qualified because a type of the same name exists in another namespace.
-        container.Register<Colibri.Auth.Adapters.Facades.IColibriUserGroupRepository, Infrastructure.Repositories.ColibriUserGroupRepository>(LifeStyle.Scoped);
+        container.Register<Selratia.Auth.Adapters.Facades.ISelratiaUserGroupRepository, Infrastructure.Repositories.SelratiaUserGroupRepository>(LifeStyle.Scoped);
     }
 }

@@ -8,6 +8,6 @@ internal static class RepositoryBindings
     internal static void Register(IContainer container)
     {
         // Scoped to match the scoped context provider it is resolved alongside.
-        container.Register<IColibriUserRepository, Repositories.ColibriUserRepository>(LifeStyle.Scoped);
+        container.Register<IColibriUserRepository, Repositories.SelratiaUserRepository>(LifeStyle.Scoped);
     }
 }

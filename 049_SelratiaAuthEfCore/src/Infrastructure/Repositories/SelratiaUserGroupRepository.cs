@@ -60,7 +60,7 @@ public class SelratiaUserGroupRepository : ISelratiaUserGroupRepository
         try
         {
             var selratiaUserDbContext =
-                await dbContextProvider.CreateSelratiaUserContextAsync(ct);
+                await dbContextProvider.CreateColibriUserContextAsync(ct);
             // Disposes the context when the method ends. The results are fully buffered into a
             // list before that happens.
             await using var _ = selratiaUserDbContext;
@@ -108,7 +108,7 @@ public class SelratiaUserGroupRepository : ISelratiaUserGroupRepository
         try
         {
             var selratiaUserDbContext =
-                await dbContextProvider.CreateSelratiaUserContextAsync(ct);
+                await dbContextProvider.CreateColibriUserContextAsync(ct);
             await using var _ = selratiaUserDbContext;
 
             var principal = selratiaPrincipalProvider.GetClaimsPrincipal() as ClaimsPrincipal;
@@ -123,7 +123,7 @@ public class SelratiaUserGroupRepository : ISelratiaUserGroupRepository
                 userGroups.Add(guid);
             }
 
-            var entries = UserGroupQueries.GetGroupsBySelratiaLabelTypeAndUnLabeled(
+            var entries = UserGroupQueries.GetGroupsByColibriLabelTypeAndUnLabeled(
                 selratiaUserDbContext, userGroups);
 
             var result = new List<ColibriUserGroupAndName>();

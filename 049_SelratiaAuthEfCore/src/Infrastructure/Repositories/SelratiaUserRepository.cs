@@ -33,12 +33,12 @@ public class SelratiaUserRepository : IColibriUserRepository
 
         cancellationToken.ThrowIfCancellationRequested();
 
-        var selratiaUserDbContext = await dbContextProvider.CreateSelratiaUserContextAsync(cancellationToken);
+        var selratiaUserDbContext = await dbContextProvider.CreateColibriUserContextAsync(cancellationToken);
         await using var _ = selratiaUserDbContext;
         
         // ToList runs the query now, so the match count can be checked before the context is
         // disposed.
-        var each = UserQueries.ShallowSelratiaUsersByNameAndPassword.Invoke(
+        var each = UserQueries.ShallowColibriUsersByNameAndPassword.Invoke(
             selratiaUserDbContext, userName, encryptedPassword).ToList();
 
         if (each.Count == 0)
@@ -78,10 +78,10 @@ public class SelratiaUserRepository : IColibriUserRepository
         
         try
         {
-            var selratiaUserDbContext = await dbContextProvider.CreateSelratiaUserContextAsync(cancellationToken);
+            var selratiaUserDbContext = await dbContextProvider.CreateColibriUserContextAsync(cancellationToken);
             await using var _ = selratiaUserDbContext;
         
-            var entry = UserQueries.SelratiaUsers.Invoke(
+            var entry = UserQueries.ColibriUsers.Invoke(
                 selratiaUserDbContext, userName, encryptedPassword).SingleOrDefault();
 
             if (entry == null)
@@ -96,14 +96,14 @@ public class SelratiaUserRepository : IColibriUserRepository
                 entry.Name,
                 entry.LanguageCode,
                 entry.SelratiaUserGroupUser.Select(userGroupUser =>
-                    new SelratiaUserGroup(
+                    new ColibriUserGroup(
                         userGroupUser.SelratiaUserGroupO.SelratiaUserGroupOid,
                         userGroupUser.SelratiaUserGroupO.Name,
                         userGroupUser.SelratiaUserGroupO.SelratiaUserGroupRole.Select(userGroupRole =>
-                            new SelratiaUserRole(
+                            new ColibriUserRole(
                                 userGroupRole.RoleO.Name,
                                 userGroupRole.RoleO.RolePermission.Select(rolePermission =>
-                                    new SelratiaRolePermission(
+                                    new ColibriRolePermission(
                                         rolePermission.PermissionOid ?? Guid.Empty)))))),
                 defaultGroupSettings?.FolderAccessGroupOid ?? Guid.Empty,
                 defaultGroupSettings?.InkMatchDefaultGroup,

@@ -31,4 +31,5 @@ public class AttrMeasurementExt : AttributeCore<MeasurementExt>
     protected override void InitDependencies()
     {
     }
+    protected override MeasurementExt CalculateValue() => AttributeValue;
 }

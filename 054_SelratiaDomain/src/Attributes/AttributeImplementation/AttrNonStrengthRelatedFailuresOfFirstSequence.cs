@@ -11,4 +11,5 @@ public class AttrNonStrengthRelatedFailuresOfFirstSequence : AggregateAttribute<
     protected override void InitDependencies()
     {
     }
+    protected override int? CalculateValue() => AttributeValue;
 }

@@ -8,6 +8,6 @@ namespace Selratia.Domain.Attributes.Converter
         /// Static mutable field shared process-wide, so every attribute conversion sees the same
         /// provider.
         /// </summary>
-        public static Colibri.Domain.Interfaces.Domain.IAttributeVisibilityProvider CurrentAttributeVisibilityProvider;
+        public static Selratia.Domain.Interfaces.Domain.IAttributeVisibilityProvider CurrentAttributeVisibilityProvider;
     }
 }

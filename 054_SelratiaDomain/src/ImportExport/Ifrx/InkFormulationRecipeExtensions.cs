@@ -1,4 +1,4 @@
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Time;
 using Selratia.Specify.Domain.Models.SampleAggregate;

@@ -8,7 +8,6 @@ using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Collections;
-using Selratia.Framework.Collections.KeyValuePairs;
 
 namespace Selratia.Domain.Reporting.ColorQuality;
 

@@ -260,7 +260,13 @@ public class BaseEdit : Control, ISupportInitialize
 
     public void Reset() => EditValue = null;
 
-    public virtual bool DoValidate() => ValidateChildren();
+    public virtual bool DoValidate()
+    {
+        var e = new CancelEventArgs();
+        OnValidating(e);
+        if (!e.Cancel) OnValidated(EventArgs.Empty);
+        return !e.Cancel;
+    }
 
     public void BeginInit() => properties.BeginInit();
 

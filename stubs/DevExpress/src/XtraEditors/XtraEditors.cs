@@ -22,43 +22,11 @@ public class XtraMessageBox
 {
 }
 
-public class BaseEdit : System.Windows.Forms.Control
-{
-}
-
-public class TextEdit : BaseEdit
-{
-}
-
-public class ButtonEdit : TextEdit
-{
-}
-
-public class SpinEdit : ButtonEdit
-{
-}
-
-public class CalcEdit : ButtonEdit
-{
-}
-
-public class ComboBoxEdit : ButtonEdit
-{
-}
-
-public class ImageComboBoxEdit : ComboBoxEdit
-{
-}
-
 public class CheckedComboBoxEdit : ButtonEdit
 {
 }
 
 public class ColorEdit : ButtonEdit
-{
-}
-
-public class FontEdit : ComboBoxEdit
 {
 }
 
@@ -79,10 +47,6 @@ public class GridLookUpEdit : ButtonEdit
 }
 
 public class HyperLinkEdit : ButtonEdit
-{
-}
-
-public class MemoEdit : TextEdit
 {
 }
 

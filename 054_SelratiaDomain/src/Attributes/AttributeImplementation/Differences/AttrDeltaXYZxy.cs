@@ -5,7 +5,6 @@ using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Framework.Interfaces;
-using CoreJobEvaluator.Computation.Differences;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Differences;
 

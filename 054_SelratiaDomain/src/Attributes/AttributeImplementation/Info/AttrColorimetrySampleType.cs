@@ -12,5 +12,6 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info
         {
 
         }
+        protected override ColorimetrySampleType CalculateValue() => AttributeValue;
     }
 }

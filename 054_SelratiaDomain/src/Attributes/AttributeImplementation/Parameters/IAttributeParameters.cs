@@ -12,6 +12,6 @@ public interface IAttributeParameters
 {
     Guid AttributeTypeOid { get; }
     string GetHeaderAppendix(AttributeType attributeType, int decimals);
-    string ToReadableContent() => string.Empty;
-    string ToReadableContent(string format, IFormatProvider provider) => string.Empty;
+    string ToReadableContent();
+    string ToReadableContent(string format, IFormatProvider provider);
 }

@@ -13,6 +13,9 @@ using System;
 /// </summary>
 public class ParameterDensity : IAttributeParameters
 {
+    public string ToReadableContent() => string.Empty;
+    public string ToReadableContent(string format, IFormatProvider provider) => string.Empty;
+
     public enum DensityTypeEnum
     {
         StatusE,

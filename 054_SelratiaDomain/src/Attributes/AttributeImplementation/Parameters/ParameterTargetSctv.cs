@@ -6,6 +6,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters
 {
     public class ParameterTargetSctv : IAttributeParameters
     {
+        public string ToReadableContent() => string.Empty;
+        public string ToReadableContent(string format, IFormatProvider provider) => string.Empty;
+
       /// <summary>
       /// Defaults to 2 decimals whenever no explicit count has been set or it was reset to null.
       /// </summary>

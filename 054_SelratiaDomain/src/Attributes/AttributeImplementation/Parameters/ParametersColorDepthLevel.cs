@@ -10,6 +10,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters
     /// </summary>
     public class ParametersColorDepthLevel : IAttributeParameters
     {
+        public string ToReadableContent() => string.Empty;
+        public string ToReadableContent(string format, IFormatProvider provider) => string.Empty;
+
         // constructors
         public ParametersColorDepthLevel(COLOR_DEPTH_LEVEL colorDepthLevelEnum)
         {

@@ -4,6 +4,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters
 {
     public class ParametersCostOfSetupDowntime : IAttributeParameters
     {
+        public string ToReadableContent() => string.Empty;
+        public string ToReadableContent(string format, IFormatProvider provider) => string.Empty;
+
         // constructors
         public ParametersCostOfSetupDowntime(double costPerHour)
         {

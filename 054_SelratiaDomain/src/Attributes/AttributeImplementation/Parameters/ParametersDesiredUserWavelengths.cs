@@ -8,6 +8,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters
     /// </summary>
     public class ParametersDesiredUserWavelengths : IAttributeParameters
     {
+        public string ToReadableContent() => string.Empty;
+        public string ToReadableContent(string format, IFormatProvider provider) => string.Empty;
+
         // constructors
         public ParametersDesiredUserWavelengths(string desiredWavelengthsForSpectralData)
         {

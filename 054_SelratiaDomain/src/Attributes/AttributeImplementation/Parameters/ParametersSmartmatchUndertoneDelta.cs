@@ -12,6 +12,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters
     /// </summary>
     public class ParametersSmartmatchUndertoneDelta : IAttributeParameters
     {
+        public string ToReadableContent() => string.Empty;
+        public string ToReadableContent(string format, IFormatProvider provider) => string.Empty;
+
         // constructors
         public ParametersSmartmatchUndertoneDelta(SmartmatchDeltaTypeEnum smartmatchUndertoneDeltaTypeEnum)
         {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Interfaces.JobNetwork;
 
 namespace Selratia.Domain.DataContext.DataSource.Interface
 {

@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Interfaces.JobNetwork;
-using Selratia.Domain.Interfaces.Ui.Widgets.Drag;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
 
 namespace Selratia.Domain.DataContext.DataSource.Interface

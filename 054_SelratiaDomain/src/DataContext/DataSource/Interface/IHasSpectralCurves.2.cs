@@ -8,7 +8,7 @@ namespace Selratia.Domain.DataContext.DataSource.Interface
     /// <summary>
     /// Spectral and deviation curves per condition, with value bounds for axis scaling.
     /// </summary>
-    public interface IHasSpectralCurves : INotifyPropertyChanged, IHasSelectedJobSequenceChangedEvent, IDisposable
+    public partial interface IHasSpectralCurves : INotifyPropertyChanged, IHasSelectedJobSequenceChangedEvent, IDisposable
     {
         ImprovedObservableCollection<ISpectralCurve> SpectralCurves(Guid conditionOid);
         ImprovedObservableCollection<ISpectralCurve> DeviationCurves(Guid conditionOid);

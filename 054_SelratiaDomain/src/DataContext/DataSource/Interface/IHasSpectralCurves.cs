@@ -8,11 +8,7 @@ namespace Selratia.Domain.DataContext.DataSource.Interface
     /// <summary>
     /// Interface for IDataSources ViewModels that can display SpectralCurveDisplays.
     /// </summary>
-    public interface IHasSpectralCurves
+    public partial interface IHasSpectralCurves
     {
-        /// <summary>
-        /// Returns the curves to display for the given colour assistant.
-        /// </summary>
-        ImprovedObservableCollection<ISpectralCurve> SpectralCurves(Guid colorAssistantId);
     }
 }

@@ -365,22 +365,18 @@ public class RepositoryItemComboBox : RepositoryItemButtonEdit
     internal void RaiseSelectedIndexChanged(object sender, EventArgs e) => SelectedIndexChanged?.Invoke(sender, e);
 }
 
-public class RepositoryItemImageComboBox : RepositoryItemButtonEdit
+public class RepositoryItemImageComboBox : RepositoryItemComboBox
 {
     public RepositoryItemImageComboBox()
     {
         Items.CollectionChanged += (s, e) => OnPropertiesChanged();
     }
 
-    public event CancelEventHandler QueryPopUp;
     public event ListBoxDrawItemEventHandler DrawItem;
-    public event EventHandler SelectedIndexChanged;
 
     public override string EditorTypeName => "ImageComboBoxEdit";
 
-    public ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
-
-    public int DropDownRows { get; set; } = 7;
+    public new ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
 
     public object SmallImages { get; set; }
 
@@ -388,19 +384,10 @@ public class RepositoryItemImageComboBox : RepositoryItemButtonEdit
 
     public HorzAlignment GlyphAlignment { get; set; }
 
-    public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
-
     public override string GetDisplayText(object editValue)
     {
         var item = Items.GetItem(editValue);
         return item != null ? item.Description : base.GetDisplayText(editValue);
-    }
-
-    internal bool RaiseQueryPopUp(object sender)
-    {
-        var e = new CancelEventArgs();
-        QueryPopUp?.Invoke(sender, e);
-        return !e.Cancel;
     }
 
     internal bool RaiseDrawItem(object sender, ListBoxDrawItemEventArgs e)
@@ -408,8 +395,6 @@ public class RepositoryItemImageComboBox : RepositoryItemButtonEdit
         DrawItem?.Invoke(sender, e);
         return e.Handled;
     }
-
-    internal void RaiseSelectedIndexChanged(object sender, EventArgs e) => SelectedIndexChanged?.Invoke(sender, e);
 }
 
 public class RepositoryItemColorEdit : RepositoryItemButtonEdit

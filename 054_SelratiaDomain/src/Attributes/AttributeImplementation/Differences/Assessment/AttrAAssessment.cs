@@ -4,6 +4,7 @@ using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Framework.Interfaces;
+using IColorAssessmentCalculator = Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces.IColorAssessmentCalculator;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Differences.Assessment
 {

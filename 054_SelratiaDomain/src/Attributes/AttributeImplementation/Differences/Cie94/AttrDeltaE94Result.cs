@@ -7,6 +7,7 @@ using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Framework.Interfaces;
+using DeltaE94Dto = Selratia.Domain.Interfaces.Computation.DeltaE94Dto;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Differences.Cie94
 {

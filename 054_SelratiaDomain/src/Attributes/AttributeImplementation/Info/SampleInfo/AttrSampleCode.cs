@@ -6,4 +6,5 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.SampleInfo;
 public class AttrSampleCode : AttributeCore<string>
 {
     protected override void InitDependencies() { }
+    protected override string CalculateValue() => AttributeValue;
 }

@@ -9,4 +9,5 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.SampleInfo;
 public class AttrSampleId : AttributeCore<string>
 {
     protected override void InitDependencies() { }
+    protected override string CalculateValue() => AttributeValue;
 }

@@ -11,6 +11,7 @@ using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
 using Selratia.Domain.Extensions;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
+using BandpassCorrectedState = Selratia.Compute.Abstractions.Enums.BandpassCorrectedState;
 namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness.MultiAngle;
 
 /// <summary>

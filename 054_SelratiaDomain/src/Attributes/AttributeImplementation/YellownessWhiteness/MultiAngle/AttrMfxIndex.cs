@@ -15,6 +15,7 @@ using Selratia.Localization.Abstractions;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
+using BandpassCorrectedState = Selratia.Compute.Abstractions.Enums.BandpassCorrectedState;
 using MeasGeometryTypeEnum = Selratia.Compute.Abstractions.Enums.MeasGeometryTypeEnum;
 
 

@@ -1,0 +1,17 @@
+namespace Selratia.Domain.Constants
+{
+    /// <summary>
+    /// How a recipe's amounts are expressed. The values are stored as integers (recipes, formulation
+    /// parameters, colorant sets, dispensers), so they must not change.
+    /// </summary>
+    public enum FORMULATION_TYPE
+    {
+        Solid = 0,
+        Weight = 1,
+        Volume = 2,
+        Masterbatch = 3,
+        Concentrate = 4,
+        PigmentRatio = 5,
+        Shots = 6
+    }
+}
