@@ -95,7 +95,7 @@ public static class ServiceCollectionExtensions
             // Every request in Development runs as this one user with exactly these three role
             // claims; a feature needing another permission must add its claim here to be tried
             // locally.
-            _ = services.AddColibriAuthenticationDevPrincipal(
+            _ = services.AddSelratiaAuthenticationDevPrincipal(
                 userId: "1",
                 claimsPrincipal: new ClaimsPrincipal(
                         new ClaimsIdentity(

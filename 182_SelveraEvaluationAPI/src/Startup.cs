@@ -57,7 +57,7 @@ namespace Selvera.Evaluation.API
                 }
             });
 
-            app.UseColibriAuthAspNetCoreInRightOrder();
+            app.UseSelratiaAuthAspNetCoreInRightOrder();
 
             app.UseHttpsRedirection();
 

@@ -27,7 +27,7 @@ public class ProductionAssessmentFactory : IProductionAssessmentFactory
     private readonly ISpectrumHelper spectrumHelper;
     private readonly IFilterMapper filterMapper;
     private readonly IGeometryMapper geometryMapper;
-    private readonly ISelratiaStatusPoco selratiaStatusPoco;
+    private readonly IColibriStatusPoco selratiaStatusPoco;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="ProductionAssessmentFactory"/> class.
@@ -43,7 +43,7 @@ public class ProductionAssessmentFactory : IProductionAssessmentFactory
                                        ISpectrumHelper spectrumHelper,
                                        IFilterMapper filterMapper,
                                        IGeometryMapper geometryMapper,
-                                       ISelratiaStatusPoco selratiaStatusPoco)
+                                       IColibriStatusPoco selratiaStatusPoco)
     {
         this.colorCoordinateCalculator = colorCoordinateCalculator;
         this.spectrumConditionFactory = spectrumConditionFactory;

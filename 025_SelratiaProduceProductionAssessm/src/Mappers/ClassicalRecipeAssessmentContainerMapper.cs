@@ -22,14 +22,14 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers;
 public class ClassicalRecipeAssessmentContainerMapper
 {
     private readonly IColibriLoggerSingleton logger;
-    private readonly ISelratiaStatusPoco selratiaStatusPoco;
+    private readonly IColibriStatusPoco selratiaStatusPoco;
     private readonly IAssessmentSampleEvaluationFactory assessmentSampleEvaluationFactory;
     private readonly Interfaces.IProductionAssessmentFactory productionAssessmentFactory;
     private readonly CommonAssessmentJobService commonAssessmentJobService;
 
     public ClassicalRecipeAssessmentContainerMapper(
         IColibriLoggerSingleton logger,
-        ISelratiaStatusPoco selratiaStatusPoco,
+        IColibriStatusPoco selratiaStatusPoco,
         IAssessmentSampleEvaluationFactory assessmentSampleEvaluationFactory,
         Interfaces.IProductionAssessmentFactory productionAssessmentFactory,
         CommonAssessmentJobService commonAssessmentJobService)

@@ -15,10 +15,10 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 /// </summary>
 public class ArtificialAttributeExtender : IArtificialAttributeExtender
 {
-    private readonly ISelratiaStatusPoco selratiaStatusPoco;
+    private readonly IColibriStatusPoco selratiaStatusPoco;
     private readonly IGeometryMapper geometryMapper;
 
-    public ArtificialAttributeExtender(ISelratiaStatusPoco selratiaStatusPoco, IGeometryMapper geometryMapper)
+    public ArtificialAttributeExtender(IColibriStatusPoco selratiaStatusPoco, IGeometryMapper geometryMapper)
     {
         this.selratiaStatusPoco = selratiaStatusPoco;
         this.geometryMapper = geometryMapper;

@@ -38,7 +38,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
     private readonly IAssessmentSampleEvaluationFactory assessmentSampleEvaluationFactory;
     private readonly IPushStandardService pushStandardService;
     private readonly IAssessmentSettingsService assessmentSettingsService;
-    private readonly ISelratiaStatusPoco selratiaStatusPoco;
+    private readonly IColibriStatusPoco selratiaStatusPoco;
     private readonly CommonAssessmentJobService commonAssessmentJobService;
     private readonly IAssessmentCustomPropertyFactory assessmentCustomPropertyFactory;
     private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
@@ -54,7 +54,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
         IAssessmentSampleEvaluationFactory assessmentSampleEvaluationFactory,
         IPushStandardService pushStandardService,
         IAssessmentSettingsService assessmentSettingsService,
-        ISelratiaStatusPoco selratiaStatusPoco,
+        IColibriStatusPoco selratiaStatusPoco,
         CommonAssessmentJobService commonAssessmentJobService,
         IAssessmentCustomPropertyService assessmentCustomPropertyService,
         IAssessmentCustomPropertyFactory assessmentCustomPropertyFactory,

@@ -49,10 +49,10 @@ namespace Selratia.Computation.Matching.Calculation
         private readonly IParallelOptionsProvider parallelOptionsProvider;
         private readonly Poco2SePigmentWrapper poco2SePigmentWrapper;
         private readonly ISelratiaCalc calc;
-        private readonly ISelratiaStatusPoco selratiaStatus;
+        private readonly IColibriStatusPoco selratiaStatus;
         private readonly IInstrumentTypeService instrumentTypeService;
 
-        public ColorantSetPreviewCalculator(IColibriLoggerSingleton logger, IPoco2SePigmentWrapper poco2SePigmentWrapper, IColorCoordinateCalculator colorCoordinateCalculator, IParallelOptionsProvider parallelOptionsProvider, ISelratiaCalc calc, ISelratiaStatusPoco selratiaStatus, IInstrumentTypeService instrumentTypeService)
+        public ColorantSetPreviewCalculator(IColibriLoggerSingleton logger, IPoco2SePigmentWrapper poco2SePigmentWrapper, IColorCoordinateCalculator colorCoordinateCalculator, IParallelOptionsProvider parallelOptionsProvider, ISelratiaCalc calc, IColibriStatusPoco selratiaStatus, IInstrumentTypeService instrumentTypeService)
         {
             this.logger = logger;
             this.colorCoordinateCalculator = colorCoordinateCalculator;

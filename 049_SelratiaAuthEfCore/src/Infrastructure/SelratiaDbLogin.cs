@@ -34,7 +34,7 @@ public class SelratiaDbLogin : IColibriDbLogin
         DoColibriLoginAndGetClaimsPrincipalAsync(
             ColibriDbCredentialDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
     {
-        _ = Check.ArgumentNullCheck(
+        Check.ArgumentNullCheck(
             selratiaDbCredentialDto,
             nameof(selratiaDbCredentialDto),
             nameof(DoColibriLoginAndGetClaimsPrincipalAsync));
@@ -49,7 +49,7 @@ public class SelratiaDbLogin : IColibriDbLogin
     public async Task<ColibriDbLoginJwtResultDto> DoColibriLoginAndGetJwtTokenAsync(
         ColibriDbCredentialDto selratiaDbCredentialDto, CancellationToken cancellationToken = default)
     {
-        _ = Check.ArgumentNullCheck(
+        Check.ArgumentNullCheck(
             selratiaDbCredentialDto,
             nameof(selratiaDbCredentialDto),
             nameof(DoColibriLoginAndGetJwtTokenAsync));
@@ -81,7 +81,7 @@ public class SelratiaDbLogin : IColibriDbLogin
         DoColibriLoginAndGetClaimsPrincipalAsync(
             ColibriDbCredentialEncryptedPwDto selratiaDbCredentialEncryptedPwDto, CancellationToken cancellationToken = default)
     {
-        _ = Check.ArgumentNullCheck(
+        Check.ArgumentNullCheck(
             selratiaDbCredentialEncryptedPwDto,
             nameof(selratiaDbCredentialEncryptedPwDto),
             nameof(DoColibriLoginAndGetClaimsPrincipalAsync));
@@ -96,7 +96,7 @@ public class SelratiaDbLogin : IColibriDbLogin
     public async Task<ColibriDbLoginJwtResultDto> DoColibriLoginAndGetJwtTokenAsync(
         ColibriDbCredentialEncryptedPwDto selratiaDbCredentialEncryptedPwDto, CancellationToken cancellationToken = default)
     {
-        _ = Check.ArgumentNullCheck(
+        Check.ArgumentNullCheck(
             selratiaDbCredentialEncryptedPwDto,
             nameof(selratiaDbCredentialEncryptedPwDto),
             nameof(DoColibriLoginAndGetJwtTokenAsync));

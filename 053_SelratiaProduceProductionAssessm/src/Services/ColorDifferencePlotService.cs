@@ -91,7 +91,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 		private readonly IColorCoordinateCalculator colorCoordinateCalculator;
 		private readonly IClassicalRecipeAccessor classicalRecipeAccessor;
 		private readonly IClassicalStandardAccessor classicalStandardAccessor;
-		private readonly ISelratiaStatusPoco selratiaStatusPoco;
+		private readonly IColibriStatusPoco selratiaStatusPoco;
 		private readonly IColordiffWrapperService colorDiffWrapperService;
 
 		public ColorDifferencePlotService(
@@ -100,7 +100,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			IColorCoordinateCalculator colorCoordinateCalculator,
 			IClassicalRecipeAccessor classicalRecipeAccessor,
 			IClassicalStandardAccessor classicalStandardAccessor,
-			ISelratiaStatusPoco selratiaStatusPoco,
+			IColibriStatusPoco selratiaStatusPoco,
 			IColordiffWrapperService colorDiffWrapperService)
 		{
 			this.colorQualityAssessmentJobInternalService =

@@ -1,6 +1,5 @@
 using System;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.JobLayout;
 using Selratia.Domain.DataContext;
 using Selratia.Domain.Interfaces.Services.BlobMigrator;
 using Selratia.Framework.Extensions;

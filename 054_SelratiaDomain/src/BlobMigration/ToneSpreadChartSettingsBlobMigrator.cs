@@ -1,4 +1,3 @@
-using Selratia.Domain.Migration.BlobMigration;
 using Newtonsoft.Json.Linq;
 
 namespace Selratia.Domain.BlobMigration;

@@ -3,7 +3,7 @@ namespace Selratia.Domain.Constants
     /// <summary>
     /// Values are fixed explicitly, since item types may be stored or exchanged.
     /// </summary>
-    public enum ColibriCollectionItemTypeEnum
+    public enum SelratiaCollectionItemTypeEnum
     {
         StandardItem = 0,
         StandardFolderItem = 1,

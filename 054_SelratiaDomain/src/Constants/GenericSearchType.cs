@@ -69,7 +69,7 @@ public class GenericSearchType
     public GenericSearchType(
         GenericSearchTypeEnum typeEnum,
         Func<string> displayNameDelegate,
-        Permissions.Permission[] permissions)
+        Selratia.Permissions.Permission[] permissions)
     {
         TypeEnum = typeEnum;
         DisplayNameDelegate = displayNameDelegate;
@@ -80,13 +80,13 @@ public class GenericSearchType
 
     public GenericSearchTypeEnum TypeEnum { get; }
 
-    private Permissions.Permission[] Permissions { get; }
+    private Selratia.Permissions.Permission[] Permissions { get; }
 
     /// <summary>
     /// Returns the stored array itself, so changes made by the caller alter this type's own
     /// permissions.
     /// </summary>
-    public Permissions.Permission[] GetPermissions()
+    public Selratia.Permissions.Permission[] GetPermissions()
     {
         return Permissions;
     }

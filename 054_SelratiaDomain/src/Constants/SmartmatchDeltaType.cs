@@ -3,7 +3,6 @@ using Selratia.Domain.Attributes;
 using Selratia.Localization.Abstractions;
 using Selratia.Specify.Domain.Entities.Models;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
-using Selratia.Permissions.Constants.Arch;
 using DELTA_TYPE = Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE;
 
 namespace Selratia.Domain.Constants;

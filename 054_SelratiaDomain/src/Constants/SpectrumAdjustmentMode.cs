@@ -1,7 +1,6 @@
 using Selratia.Framework.Architecture;
 using Selratia.Domain.Attributes;
 using Selratia.Localization.Abstractions;
-using Selratia.Permissions.Constants.Arch;
 
 namespace Selratia.Domain.Constants;
 

@@ -1,7 +1,6 @@
 using Selratia.Framework.Architecture;
 using Selratia.Domain.Attributes;
 using SpectrumCurveTypeEnum = Selratia.Spectrometer.Abstractions.Constants.SpectrumCurveType;
-using Selratia.Permissions.Constants.Arch;
 using Selratia.Localization.Abstractions;
 
 namespace Selratia.Domain.Constants;

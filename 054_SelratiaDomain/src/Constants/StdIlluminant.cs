@@ -1,6 +1,5 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Attributes;
-using Selratia.Permissions.Constants.Arch;
 
 namespace Selratia.Domain.Constants;
 

@@ -15,9 +15,9 @@ public class StdIlluminantObserverMapper : IStdIlluminantObserverMapper
     /// Supplies the spectra for the two user-defined lights, read at mapping time rather than
     /// captured when the mapper is built.
     /// </summary>
-    private readonly ISelratiaStatusPoco statusPoco;
+    private readonly IColibriStatusPoco statusPoco;
 
-    public StdIlluminantObserverMapper(ISelratiaStatusPoco selratiaStatusPoco)
+    public StdIlluminantObserverMapper(IColibriStatusPoco selratiaStatusPoco)
     {
         statusPoco = selratiaStatusPoco;
     }

@@ -1,6 +1,6 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.FolderType;
+using static Selratia.Domain.Constants.FolderType;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.FolderType;
+using static Selratia.Domain.Constants.FolderType;
 using Selratia.Domain.Interfaces.Filter;
 using Selratia.Framework.Architecture;
 using System;

@@ -1,5 +1,5 @@
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Constants.FolderType;
+using static Selratia.Domain.Constants.FolderType;
 using Selratia.Domain.Interfaces.Filter;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType;
+using static Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Domain.Extensions;

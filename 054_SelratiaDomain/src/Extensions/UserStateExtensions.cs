@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.CustomNaming;

@@ -8,15 +8,8 @@ using Selratia.Domain.Interfaces.Biz.Reporting;
 
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.DbEntities.SampleAggregate.IngredientAggregate;
-using Selratia.Domain.Helpers;
 
 using Samples = Selratia.Domain.DbEntities.SampleAggregate.Sample;
-using Selratia.Domain.Utils.DateHelper;
-using Colibri.Ingredient.Abstractions.IPCLanguage;
-using Selratia.Spectrometer.Abstractions.PublishedLanguage.Constants;
-using static Selratia.Domain.DeviceInterface.Models.DateFormatEnum;
-using Selratia.Startup.Common.Services.DateTime;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 
 namespace Selratia.Domain.Reporting

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.DbEntities.SampleAggregate.CustomPropertyAggregate;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Localization;

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.SelratiaEvents;
+using Selratia.Domain.DbEntities.ColibriEvents;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
@@ -73,14 +73,14 @@ public static class RecipeCalcCompletedRepositoryExtension
     /// All loaders and counters share this filter, keyed by a single task oid; navigation is the
     /// default, so callers wanting full entities must pass false.
     /// </summary>
-    private static SelratiaTaskEventFilterSet GetFilterSetForGivenSelratiaTask(Guid selratiaTaskOid, bool forNavigation = true)
+    private static ColibriTaskEventFilterSet GetFilterSetForGivenSelratiaTask(Guid selratiaTaskOid, bool forNavigation = true)
     {
-        var selratiaTaskFilterSet = new SelratiaTaskEventFilterSet { ForNavigation = forNavigation };
+        var selratiaTaskFilterSet = new ColibriTaskEventFilterSet { ForNavigation = forNavigation };
         selratiaTaskFilterSet.AddSelratiaTaskKeys(selratiaTaskOid);
         return selratiaTaskFilterSet;
     }
 
-    private static IList<RecipeCalcCompleted> LoadByFilter(this IRecipeCalcCompletedRepository recipeCalcCompletedRepository, SelratiaTaskEventFilterSet selratiaTaskFilterSet, CancellationToken cancellationToken)
+    private static IList<RecipeCalcCompleted> LoadByFilter(this IRecipeCalcCompletedRepository recipeCalcCompletedRepository, ColibriTaskEventFilterSet selratiaTaskFilterSet, CancellationToken cancellationToken)
     {
         var taskEvents = recipeCalcCompletedRepository.GetByFilter(selratiaTaskFilterSet, cancellationToken);
         // Local times are set after loading, so callers never see the stored times unconverted.
@@ -88,7 +88,7 @@ public static class RecipeCalcCompletedRepositoryExtension
         return taskEvents;
     }
 
-    private static async Task<IList<RecipeCalcCompleted>> LoadByFilterAsync(this IRecipeCalcCompletedRepository recipeCalcCompletedRepository, SelratiaTaskEventFilterSet selratiaTaskFilterSet, CancellationToken cancellationToken)
+    private static async Task<IList<RecipeCalcCompleted>> LoadByFilterAsync(this IRecipeCalcCompletedRepository recipeCalcCompletedRepository, ColibriTaskEventFilterSet selratiaTaskFilterSet, CancellationToken cancellationToken)
     {
         var taskEvents = await recipeCalcCompletedRepository.GetByFilterAsync(selratiaTaskFilterSet, cancellationToken).ConfigureAwait(false);
         SetLocalDateTimes(taskEvents);

@@ -23,7 +23,7 @@ namespace Selratia.Domain.RepositoryExtensions
         /// <summary>
         /// Loads the user groups the current user has access to.
         /// </summary>
-        public static async Task<IList<SelratiaUserGroup>> LoadAllAccessibleSelratiaUserGroupsAsync(this ISelratiaUserGroupRepository selratiaUserGroupRepository)
+        public static async Task<IList<ColibriUserGroup>> LoadAllAccessibleSelratiaUserGroupsAsync(this IColibriUserGroupRepository selratiaUserGroupRepository)
         {
             // Resolves the current user state from the service locator, so a user state must be
             // registered before this is called.
@@ -36,21 +36,21 @@ namespace Selratia.Domain.RepositoryExtensions
 
             // The filter is built from the group claims of the current principal, so only groups
             // listed in those claims are loaded.
-            SelratiaUserGroupFilterSet selratiaUserGroupFilterSet =
-                new SelratiaUserGroupFilterSet(userState.Principal.UserGroupsFromClaims());
+            ColibriUserGroupFilterSet selratiaUserGroupFilterSet =
+                new ColibriUserGroupFilterSet(userState.Principal.UserGroupsFromClaims());
             // Runs with CancellationToken.None, because this method takes no token.
-            IList<SelratiaUserGroup> selratiaUserGroups = await selratiaUserGroupRepository.GetByFilterAsync(selratiaUserGroupFilterSet, CancellationToken.None).ConfigureAwait(false);
+            IList<ColibriUserGroup> selratiaUserGroups = await selratiaUserGroupRepository.GetByFilterAsync(selratiaUserGroupFilterSet, CancellationToken.None).ConfigureAwait(false);
             return selratiaUserGroups;
         }
 
         /// <summary>
         /// Retrieves SelratiaUserGroups by its <paramref name="selratiaUserGroupOids"/>. 
         /// </summary>
-        /// <param name="selratiaUserGroupOids">The SelratiaUserGroup Oid.</param>
+        /// <param name="selratiaUserGroupOids">The ColibriUserGroup Oid.</param>
         /// <param name="forNavigation">if set to <c>true</c> [for navigation].</param>
         /// <returns>The SelratiaUserGroups found.</returns>
-        public static async Task<IList<SelratiaUserGroup>> GetByOidsAsync(
-            this ISelratiaUserGroupRepository selratiaUserGroupRepository,
+        public static async Task<IList<ColibriUserGroup>> GetByOidsAsync(
+            this IColibriUserGroupRepository selratiaUserGroupRepository,
             ICollection<Guid> selratiaUserGroupOids,
             bool forNavigation = false,
             CancellationToken cancellationToken = default
@@ -60,16 +60,16 @@ namespace Selratia.Domain.RepositoryExtensions
             // empty list.
             if (selratiaUserGroupOids == null || selratiaUserGroupOids.Count == 0)
             {
-                return new List<SelratiaUserGroup>();
+                return new List<ColibriUserGroup>();
             }
 
-            SelratiaUserGroupFilterSet selratiaUserGroupFilterSet = new SelratiaUserGroupFilterSet(selratiaUserGroupOids);
+            ColibriUserGroupFilterSet selratiaUserGroupFilterSet = new ColibriUserGroupFilterSet(selratiaUserGroupOids);
             selratiaUserGroupFilterSet.ForNavigation = forNavigation;
             // Navigation loads always leave out custom properties; no separate exclusion argument
             // is offered here.
             selratiaUserGroupFilterSet.ExcludeCustomProperties = forNavigation;
 
-            IList<SelratiaUserGroup> selratiaUserGroupResultSet = await selratiaUserGroupRepository.GetByFilterAsync(selratiaUserGroupFilterSet, cancellationToken).ConfigureAwait(false);
+            IList<ColibriUserGroup> selratiaUserGroupResultSet = await selratiaUserGroupRepository.GetByFilterAsync(selratiaUserGroupFilterSet, cancellationToken).ConfigureAwait(false);
             return selratiaUserGroupResultSet;
         }
 

@@ -23,7 +23,7 @@ namespace Selratia.Domain.RepositoryExtensions
     /// </summary>
     public static class UserRepositoryExtension
     {
-        public static async Task<SelratiaUser> GetCurrentAsync(this IUserRepository userRepository,
+        public static async Task<ColibriUser> GetCurrentAsync(this IUserRepository userRepository,
             IUserState userState, bool forNavigation, CancellationToken ct)
         {
             // The principal's user id is the name used for lookup, so the result is null when no
@@ -34,7 +34,7 @@ namespace Selratia.Domain.RepositoryExtensions
             return selratiaUser;
         }
 
-        public static SelratiaUser GetCurrent(this IUserRepository userRepository, IUserState userState,
+        public static ColibriUser GetCurrent(this IUserRepository userRepository, IUserState userState,
             bool forNavigation, CancellationToken ct)
         {
             // Sync wrapper that blocks on .Result; a failure surfaces as an AggregateException
@@ -43,14 +43,14 @@ namespace Selratia.Domain.RepositoryExtensions
         }
 
 
-        public static async Task<SelratiaUser?> GetByNameAsync(this IUserRepository userRepository,
+        public static async Task<ColibriUser?> GetByNameAsync(this IUserRepository userRepository,
             string selratiaUser, bool forNavigation, CancellationToken ct = default)
         {
             var cs = new SelratiaUserFilterSet();
             cs.ForNavigation = forNavigation;
             cs.AddNames(selratiaUser);
 
-            IList<SelratiaUser> selratiaUsers = await userRepository.GetByFilterAsync(cs, ct).ConfigureAwait(false);
+            IList<ColibriUser> selratiaUsers = await userRepository.GetByFilterAsync(cs, ct).ConfigureAwait(false);
 
             if (selratiaUsers == null || selratiaUsers.Count == 0)
             {
@@ -66,7 +66,7 @@ namespace Selratia.Domain.RepositoryExtensions
             return selratiaUsers[0];
         }
 
-        public static SelratiaUser GetByName(this IUserRepository userRepository,
+        public static ColibriUser GetByName(this IUserRepository userRepository,
             string selratiaUser, bool forNavigation, CancellationToken ct)
         {
             return Task.Run(() => GetByNameAsync(userRepository, selratiaUser, forNavigation, ct), ct).Result;
@@ -80,8 +80,8 @@ namespace Selratia.Domain.RepositoryExtensions
         /// <param name="selratiaUser">The unique user identifier.</param>
         /// <param name="forNavigation">Indicates whether the user will be loaded for navigation purposes or not.</param>
         /// <param name="ct">A cancellation token that can be used to cancel the operation.</param>
-        /// <returns>A <see cref="SelratiaUser"/> representing the existing or newly created user.</returns>
-        public static async Task<SelratiaUser?> GetOrCreateUserAsync(this IUserRepository userRepository,
+        /// <returns>A <see cref="ColibriUser"/> representing the existing or newly created user.</returns>
+        public static async Task<ColibriUser?> GetOrCreateUserAsync(this IUserRepository userRepository,
             string selratiaUser, bool forNavigation, CancellationToken ct = default)
         {
             // The user name also serves as the display name.
@@ -97,11 +97,11 @@ namespace Selratia.Domain.RepositoryExtensions
         /// <param name="userDisplayName">The name to be used for user display purposes, i.e. "DARTHVADER"</param>
         /// <param name="forNavigation">Indicates whether the user will be loaded for navigation purposes or not.</param>
         /// <param name="ct">A cancellation token that can be used to cancel the operation.</param>
-        /// <returns>A <see cref="SelratiaUser"/> representing the existing or newly created user.</returns>
-        public static async Task<SelratiaUser> GetOrCreateUserAsync(this IUserRepository userRepository,
+        /// <returns>A <see cref="ColibriUser"/> representing the existing or newly created user.</returns>
+        public static async Task<ColibriUser> GetOrCreateUserAsync(this IUserRepository userRepository,
             string userName, string userDisplayName, bool forNavigation, CancellationToken ct = default)
         {
-            SelratiaUser? user = await GetByNameAsync(userRepository, userName, forNavigation, ct).ConfigureAwait(false);
+            ColibriUser? user = await GetByNameAsync(userRepository, userName, forNavigation, ct).ConfigureAwait(false);
             if (user != null)
             {
                 return user;
@@ -132,7 +132,7 @@ namespace Selratia.Domain.RepositoryExtensions
         }
 
         public static async Task AddDefaultGroupsAsync(this IUserRepository userRepository,
-            SelratiaUser user, IList<Guid>? defaultGroups = null, CancellationToken ct = default)
+            ColibriUser user, IList<Guid>? defaultGroups = null, CancellationToken ct = default)
         {
             // Returns before the null check on user, so a null user with no groups does not throw.
             if (defaultGroups == null || defaultGroups.Count == 0)

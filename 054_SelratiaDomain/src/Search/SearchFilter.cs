@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;

@@ -113,7 +113,7 @@ namespace Selratia.Services.BatchCalculation
         /// completed entries exist yet. In that second case both other values are null, so callers
         /// must check the recipe list for null.
         /// </summary>
-        public async Task<(bool, IList<Domain.DbEntities.JobAggregate.Recipe>, Domain.DbEntities.SelratiaEvents.RecipeCalcDetailInfo)> GetDetailsByRequestIdAsync(Guid selratiaTaskOid)
+        public async Task<(bool, IList<Domain.DbEntities.JobAggregate.Recipe>, Domain.DbEntities.ColibriEvents.RecipeCalcDetailInfo)> GetDetailsByRequestIdAsync(Guid selratiaTaskOid)
         {
             var recipes = await this.recipeCalcCompletedRepository.LoadAllRecipeCalcCompletedAsync(selratiaTaskOid);
             if (recipes == null || recipes.IsNullOrEmpty())

@@ -20,7 +20,7 @@ public class WebColorClipboard : Ui.ApplicationUtils.ColorClipboard, Ui.Interfac
         ISelratiaUiClipboardService selratiaUiClipboardService,
         IClipboardHelper clipboardHelper,
         IColorCoordinateCalculator colorCoordinateCalculator,
-        ISelratiaStatusPoco selratiaStatusPoco,
+        IColibriStatusPoco selratiaStatusPoco,
         IColibriLoggerSingleton log
     ) : base(clipboardHelper, colorCoordinateCalculator, selratiaStatusPoco, log)
     {

@@ -4,7 +4,7 @@ using ObriLin.Core;
 using ObriLin.Core.Files;
 using Selratia.Ui.Concern.Conquer;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.DbEntities.SelratiaEvents;
+using Selratia.Domain.DbEntities.ColibriEvents;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Ui.Common.Fonts;
 using Selratia.Ui.Common.Grid;

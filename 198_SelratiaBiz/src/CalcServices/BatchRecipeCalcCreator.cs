@@ -151,19 +151,19 @@ public class BatchRecipeCalcCreator : IBatchRecipeCalcCreator
         var colibriCollectionItems = productTemplate.GetColibriCollectionItems();
         foreach (var item in colibriCollectionItems)
         {
-            if (item.ColibriCollectionItemType == ColibriCollectionItemType.StandardItem)
+            if (item.SelratiaCollectionItemType == SelratiaCollectionItemType.StandardItem)
             {
                 sampleFilterSet.AddPrimaryKeys(item.ItemOid);
             }
-            else if (item.ColibriCollectionItemType == ColibriCollectionItemType.StandardFolderItem)
+            else if (item.SelratiaCollectionItemType == SelratiaCollectionItemType.StandardFolderItem)
             {
                 sampleFolderOids.Add(item.ItemOid);
             }
-            else if (item.ColibriCollectionItemType == ColibriCollectionItemType.CatalogFolderItem)
+            else if (item.SelratiaCollectionItemType == SelratiaCollectionItemType.CatalogFolderItem)
             {
                 catalogFolderOids.Add(item.ItemOid);
             }
-            else if (item.ColibriCollectionItemType == ColibriCollectionItemType.ResultFolderItem)
+            else if (item.SelratiaCollectionItemType == SelratiaCollectionItemType.ResultFolderItem)
             {
                 resultFolderOids.Add(item.ItemOid);
             }

@@ -120,11 +120,11 @@ public class CombiRecipeCalcCreator : ICombiRecipeCalcCreator
             {
                 // Any item that is not a ResultItem stops the whole request instead of being
                 // skipped.
-                if (parallelTemplateItem.ColibriCollectionItemType != ColibriCollectionItemType.ResultItem)
+                if (parallelTemplateItem.SelratiaCollectionItemType != SelratiaCollectionItemType.ResultItem)
                 {
                     throw new InvalidOperationException(
                         string.Format("Unsupported collection item type '{0}'. Only '{1}' is supported.",
-                            parallelTemplateItem.ColibriCollectionItemType.DisplayName, ColibriCollectionItemType.ResultItem.DisplayName));
+                            parallelTemplateItem.SelratiaCollectionItemType.DisplayName, SelratiaCollectionItemType.ResultItem.DisplayName));
                 }
 
                 var templateToAdd = parallelTemplates.FirstOrDefault(pt => pt.Oid == parallelTemplateItem.ItemOid);

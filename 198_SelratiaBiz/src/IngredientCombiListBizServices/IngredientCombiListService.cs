@@ -107,7 +107,7 @@ namespace Selratia.Biz.IngredientCombiListBizServices
                 {
                     // Only IngredientItem entries are accepted. A colour group placed in an
                     // ingredient combi aborts the whole expansion.
-                    if (colibriItem.ItemType != ColibriCollectionItemTypeEnum.IngredientItem)
+                    if (colibriItem.ItemType != SelratiaCollectionItemTypeEnum.IngredientItem)
                     {
                         throw new Exception("Wrong ItemType. We only allow IngredientItem here.");
                     }
@@ -409,7 +409,7 @@ namespace Selratia.Biz.IngredientCombiListBizServices
             {
                 ColibriCollectionItem ingredientItem = new ColibriCollectionItem();
                 ingredientItem.ColorPreview = ingredient.GetDisplayColorOverWhiteBlack();
-                ingredientItem.ItemType = ColibriCollectionItemType.IngredientItem.Type;
+                ingredientItem.ItemType = SelratiaCollectionItemType.IngredientItem.Type;
                 // Info is always empty for generated items.
                 ingredientItem.Info = "";
                 ingredientItem.ItemOid = ingredient.Oid;
@@ -428,7 +428,7 @@ namespace Selratia.Biz.IngredientCombiListBizServices
             {
                 ColibriCollectionItem colorGroupItem = new ColibriCollectionItem();
                 colorGroupItem.ColorPreview = colorGroupCombi.ColorPreview;
-                colorGroupItem.ItemType = ColibriCollectionItemType.ColorGroupItem.Type;
+                colorGroupItem.ItemType = SelratiaCollectionItemType.ColorGroupItem.Type;
                 colorGroupItem.Info = "";
                 colorGroupItem.ItemOid = colorGroupCombi.GroupOid;
                 colorGroupItem.Name = colorGroupCombi.DisplayString;
@@ -447,7 +447,7 @@ namespace Selratia.Biz.IngredientCombiListBizServices
             var colorGroupCombinations = new LinkedList<ColorGroupTypeSafe>();
             foreach (ColibriCollectionItem colibriItem in colorGroupColibriCollection.ColibriCollectionItems)
             {
-                if (colibriItem.ItemType != ColibriCollectionItemTypeEnum.ColorGroupItem)
+                if (colibriItem.ItemType != SelratiaCollectionItemTypeEnum.ColorGroupItem)
                 {
                     throw new ArgumentException("Wrong ItemType - we only allow ColorGroupItem here.");
                 }

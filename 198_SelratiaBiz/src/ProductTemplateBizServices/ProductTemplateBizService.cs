@@ -5,7 +5,7 @@ using Selratia.Domain;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.Collection;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using Selratia.Domain.DbEntities.SelratiaEvents;
+using Selratia.Domain.DbEntities.ColibriEvents;
 using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;

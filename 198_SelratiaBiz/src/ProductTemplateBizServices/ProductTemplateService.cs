@@ -762,7 +762,7 @@ namespace Selratia.Biz.ProductTemplateBizServices
                         ItemOid = item.Oid,
                         Name = item.Name,
                         ColorPreview = item.ColorPreview,
-                        ItemType = ColibriCollectionItemType.StandardItem.Type
+                        ItemType = SelratiaCollectionItemType.StandardItem.Type
                     });
                 }
             }

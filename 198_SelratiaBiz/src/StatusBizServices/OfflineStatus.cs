@@ -5,7 +5,7 @@ using Selratia.Domain.Tuples;
 
 namespace Selratia.Biz.StatusBizServices;
 
-public class OfflineStatus : ISelratiaStatusPoco
+public class OfflineStatus : IColibriStatusPoco
 {
 	public OfflineStatus()
 	{

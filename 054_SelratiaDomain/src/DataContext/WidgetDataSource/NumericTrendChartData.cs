@@ -1,6 +1,5 @@
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
-using Selratia.Produce.Cq.Entities.ChartTypes.Bar.BlindChart;
 using Selratia.Produce.Cq.Entities.Constants;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Selratia.Domain.DbEntities.Identifiers;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

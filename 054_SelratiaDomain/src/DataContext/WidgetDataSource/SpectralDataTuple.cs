@@ -1,6 +1,4 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.ColorQualityAggregate.Material;
-using Selratia.Domain.DbEntities.Identifiers;
 using Selratia.Domain.Interfaces.Ui.Widgets;
 using Selratia.Framework.SequentialGuids;
 using System;

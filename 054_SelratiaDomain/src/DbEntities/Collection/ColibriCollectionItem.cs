@@ -57,13 +57,13 @@ namespace Selratia.Domain.DbEntities.Collection
             set { SetValuePersistent(ref colorPreview, value, "ColorPreview"); }
         }
 
-        private ColibriCollectionItemTypeEnum itemType;
+        private SelratiaCollectionItemTypeEnum itemType;
 
         /// <summary>
         /// Gets or sets the type of this item.
         /// </summary>
         [ModelPropertyAttribute(PropertyAlias = "ItTy")]
-        public virtual ColibriCollectionItemTypeEnum ItemType
+        public virtual SelratiaCollectionItemTypeEnum ItemType
         {
             get { return itemType; }
             set { SetValuePersistent(ref itemType, value, "ItemType"); }
@@ -73,11 +73,11 @@ namespace Selratia.Domain.DbEntities.Collection
         /// Gets the collection item type of this item.
         /// </summary>
         [TransientAttribute(PropertyAlias = "CoCoItTy")]
-        public virtual ColibriCollectionItemType ColibriCollectionItemType
+        public virtual SelratiaCollectionItemType SelratiaCollectionItemType
         {
             // Derived from ItemType on every read and never stored, so it always matches the
             // persisted enum value.
-            get { return ColibriCollectionItemType.FromEnum(this.ItemType); }
+            get { return SelratiaCollectionItemType.FromEnum(this.ItemType); }
         }
 
         private string path;

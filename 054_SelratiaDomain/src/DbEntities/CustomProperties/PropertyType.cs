@@ -377,7 +377,7 @@ public class PropertyType : ModelBase, IRoot, IDeletable, IReadOnlyPropertyType
     /// Group entities are copied into fresh link objects, keeping only the group and enumeration
     /// Oids, before the shared overload is used.
     /// </summary>
-    public CustomPropertyTypeReadOnlyModel ToReadOnly2(IReadOnlyCollection<SelratiaUserGroup>? propertyTypeUserGroups, IReadOnlyCollection<PropertyEnumerationUserGroup>? propertyEnumerationUserGroups)
+    public CustomPropertyTypeReadOnlyModel ToReadOnly2(IReadOnlyCollection<ColibriUserGroup>? propertyTypeUserGroups, IReadOnlyCollection<PropertyEnumerationUserGroup>? propertyEnumerationUserGroups)
     {
         var propertyTypeUserGroupsArray = propertyTypeUserGroups?.Select(i => new PropertyTypeUserGroup{UserGroupOid = i.Oid}).ToArray();
         var propertyEnumerationUserGroupsArray = propertyEnumerationUserGroups?.Select(i => new PropertyEnumerationUserGroup{UserGroupOid = i.UserGroupOid, PropertyEnumerationOid = i.PropertyEnumerationOid}).ToArray();

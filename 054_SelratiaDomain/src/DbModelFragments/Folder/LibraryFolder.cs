@@ -6,14 +6,8 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.FolderAggregate;
-using Selratia.Domain.DbEntities.StandardAggregate;
-using Selratia.Domain.DbModelFragments.LibraryServices;
-using Selratia.Domain.DbModelFragments.LibraryServices.Concern;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Interfaces.Utilities;
-using Selratia.Framework.Backend.Logging;
-using Selratia.Framework.Backend.Util;
 using Selratia.Library.Backend.Abstractions.Dto;
 
 namespace Selratia.Domain.DbModelFragments.Folder;

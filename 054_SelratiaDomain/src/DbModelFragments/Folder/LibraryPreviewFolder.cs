@@ -2,34 +2,22 @@ using System;
 using System.Collections.Concurrent;
 using System.ComponentModel;
 
-using ILogger = Selratia.Framework.Backend.Logging.ILogger;
 
-using Framework.CustomProperties;
-using Selratia.CustomProperties.Abstractions.Factory;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Newtonsoft.Json;
 
-using Selratia.Framework.Backend.Util;
-using Selratia.Framework.Backend.Logging.UsageTracking;
 using Selratia.Framework;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Synchronization;
 
 using Selratia.Services.Concerns.Abstractions;
-using Selratia.Services.Concerns.Abstractions.Enums;
-using Selratia.Services.Concerns.Abstractions.Protocoling;
-using Selratia.Services.Concerns.Abstractions.Settings;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.Protocoling;
 using Selratia.Domain.DbEntities.CustomProperties;
-using Selratia.Domain.DbEntities.TemplateAggregate;
-using Selratia.Domain.Interfaces.Application.Authentication;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Modelling.TrackingHooks;
 using Selratia.Domain.Tracking;
 using Selratia.Library.Backend.Abstractions.Dto;
 

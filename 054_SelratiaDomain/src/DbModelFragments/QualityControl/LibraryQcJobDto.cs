@@ -3,33 +3,21 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using Selratia.Framework.Backend.Logging.UsageTracking;
 using Selratia.Framework;
 
-using Selratia.CustomProperties.Abstractions.Factory;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
-using Framework.CustomProperties;
 
 using Newtonsoft.Json;
-using ILogger = Selratia.Framework.Backend.Logging.ILogger;
 
 using Selratia.Services.Concerns.Abstractions;
-using Selratia.Services.Concerns.Abstractions.Enums;
-using Selratia.Services.Concerns.Abstractions.Protocoling;
-using Selratia.Services.Concerns.Abstractions.Settings;
-using Selratia.Framework.Backend.Logging;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.Protocoling;
 using Selratia.Domain.DbEntities.CustomProperties;
-using Selratia.Domain.DbEntities.TemplateAggregate;
-using Selratia.Domain.Interfaces.Application.Authentication;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Modelling.TrackingHooks;
 using Selratia.Domain.Tracking;
 
 namespace Selratia.Domain.DbModelFragments.QualityControl;

@@ -313,7 +313,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
         /// <param name="selratiaStatus"></param>
         /// <param name="instrumentTypeService"></param>
         /// <returns>The requested measurement or null when no measuremt with a matching <see cref="IReadonlyCommonSpectrumConditionWithOid"/> is found.</returns>
-        public static Measurement GetMeasurement(this AbstractSample sample, IReadonlyCommonSpectrumConditionWithOid spectrumConditionFilter, ISelratiaStatusPoco selratiaStatus, IInstrumentTypeService instrumentTypeService)
+        public static Measurement GetMeasurement(this AbstractSample sample, IReadonlyCommonSpectrumConditionWithOid spectrumConditionFilter, IColibriStatusPoco selratiaStatus, IInstrumentTypeService instrumentTypeService)
         {
             Check.ArgumentNullCheck(spectrumConditionFilter, nameof(spectrumConditionFilter), "GetMeasurement");
 
@@ -338,7 +338,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
         /// <param name="logger"></param>
         /// <param name="instrumentTypeService"></param>
         /// <returns>The requested measurement or FirstOrDefault when no measurement with a matching <see cref="IReadonlyCommonSpectrumConditionWithOid"/> is found.</returns>
-        public static Measurement GetMeasurementOrDefault(this AbstractSample sample, IReadonlyCommonSpectrumConditionWithOid spectrumCondition, ISelratiaStatusPoco selratiaStatus, IColibriLogger logger, IInstrumentTypeService instrumentTypeService)
+        public static Measurement GetMeasurementOrDefault(this AbstractSample sample, IReadonlyCommonSpectrumConditionWithOid spectrumCondition, IColibriStatusPoco selratiaStatus, IColibriLogger logger, IInstrumentTypeService instrumentTypeService)
         {
             // Falls back in three steps: compatible condition, then any spectrum with the same
             // geometry type, then the first measurement, which is null only when there are none.
@@ -373,7 +373,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
         /// <param name="selratiaStatus"></param>
         /// <param name="instrumentTypeService"></param>
         /// <returns>True if a measurement was deleted otherwise false.</returns>
-        public static bool TryDeleteMeasurement(this AbstractSample sample, IReadonlyCommonSpectrumConditionWithOid spectrumCondition, ISelratiaStatusPoco selratiaStatus, IInstrumentTypeService instrumentTypeService)
+        public static bool TryDeleteMeasurement(this AbstractSample sample, IReadonlyCommonSpectrumConditionWithOid spectrumCondition, IColibriStatusPoco selratiaStatus, IInstrumentTypeService instrumentTypeService)
         {
             // Deletes only the earliest compatible measurement; other matches remain.
             var measurement = sample.GetMeasurement(spectrumCondition, selratiaStatus, instrumentTypeService);

@@ -17,7 +17,7 @@ public static class MeasurementExtensions
 {
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("ReSharper", "ArgumentsStyleOther")]
 		public static IColorCoordLabCh? TryGetLabChFromDefaultSpectrum(this Measurement measurement,
-				IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaStatusPoco selratiaStatusPoco)
+				IColorCoordinateCalculator colorCoordinateCalculator, IColibriStatusPoco selratiaStatusPoco)
 		{
 				// A null measurement, a missing spectrum or missing spectral data gives null
 				// rather than an exception.

@@ -3,7 +3,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Abstractions;
 using Selratia.Framework.EncryptionDecryption;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Framework.SequentialGuids;
 using Newtonsoft.Json;

@@ -1,4 +1,3 @@
-using Selratia.Domain.DbEntities.BaseAggregate;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DomainMethods.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Biz.ImportExport;
@@ -7,13 +6,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
-using Selratia.Domain.Interfaces.Data.UnitOfWork;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using DataType = Selratia.Spectrometer.Abstractions.Interfaces.DataType;
 
 namespace Selratia.Domain.ImportExport.Dispensing;
 

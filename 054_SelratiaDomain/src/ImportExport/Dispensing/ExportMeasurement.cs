@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selratia.Domain.DbEntities.BaseAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Biz.ImportExport;
-using Selratia.Domain.Interfaces.Data.HistoryManagement;
 
 namespace Selratia.Domain.ImportExport.Dispensing;
 

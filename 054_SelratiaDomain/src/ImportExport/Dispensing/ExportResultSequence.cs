@@ -1,5 +1,4 @@
 using System;
-using Selratia.Domain.DbEntities.BaseAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.Interfaces.Biz.ImportExport;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using Selratia.Domain.DbEntities.BaseAggregate;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.Interfaces.Biz.ImportExport;
 using System.Linq;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Interfaces.Data.UnitOfWork;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Constants;
 

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using Selratia.Domain.DbEntities.BaseAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Biz.ImportExport;
-using Selratia.Domain.DbEntities.MasterDataAggregate;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Spectrometer.Abstractions.Interfaces.DTO;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 
 namespace Selratia.Domain.ImportExport.Dispensing;

@@ -7,6 +7,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Spectrometer.Abstractions.Constants;
+using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
 
 namespace Selratia.Domain.Interfaces.Computation;
 
@@ -236,26 +237,26 @@ public interface IColorCoordinateCalculator
 	/// <summary>
 	/// Overload that takes the stored spectrum entity in place of a raw array.
 	/// </summary>
-	IColorCoordXYZxy XYZxyFromSpectrum(Domain.DbEntities.SampleAggregate.Spectrum spectrum, ILight light);
+	IColorCoordXYZxy XYZxyFromSpectrum(Selratia.Domain.DbEntities.SampleAggregate.Spectrum spectrum, ILight light);
 
 	/// <summary>
 	/// Needs to have M48, D65 and WLS400_700. Takes the WLS most represented in the list
 	/// </summary>
-	ILight GetGlobalLight(Domain.DbEntities.SampleAggregate.Spectrum overwhiteSpectrum);
+	ILight GetGlobalLight(Selratia.Domain.DbEntities.SampleAggregate.Spectrum overwhiteSpectrum);
     /// <summary>
     /// The light is chosen from the spectra as a group.
     /// </summary>
-    ILight GetGlobalLight(IList<Domain.DbEntities.SampleAggregate.Spectrum> overwhiteSpectra);
+    ILight GetGlobalLight(IList<Selratia.Domain.DbEntities.SampleAggregate.Spectrum> overwhiteSpectra);
 
     ILight GetGlobalLight(int spectrumFormat, BandpassCorrectedState bandpassCorrected);
 
 	/// <summary>
 	/// Uses the light of the spectrum itself.
 	/// </summary>
-	IColorCoordinate ColorCoordFromSpectrum(Domain.DbEntities.SampleAggregate.Spectrum spectrum);
-    IColorCoordinate ColorCoordFromSpectrum(Domain.DbEntities.SampleAggregate.Spectrum spectrum, StdIlluminant stdIlluminant, StdObserver stdObserver, BandpassCorrectedState bandpassCorrected);
+	IColorCoordinate ColorCoordFromSpectrum(Selratia.Domain.DbEntities.SampleAggregate.Spectrum spectrum);
+    IColorCoordinate ColorCoordFromSpectrum(Selratia.Domain.DbEntities.SampleAggregate.Spectrum spectrum, StdIlluminant stdIlluminant, StdObserver stdObserver, BandpassCorrectedState bandpassCorrected);
 
-	IColorCoordinate ColorCoordFromSpectrum(Domain.DbEntities.SampleAggregate.Spectrum spectrum, ILight light);
+	IColorCoordinate ColorCoordFromSpectrum(Selratia.Domain.DbEntities.SampleAggregate.Spectrum spectrum, ILight light);
 
 	/// <summary>
 	/// Adaptation worked out directly from the two white points.

@@ -44,22 +44,30 @@ public interface ISpectrumConditionsRow : IReadonlyCommonSpectrumConditionWithOi
 	DataRowState RowState { get; }
 	DataRow DataRow { get; }
 	DataTable Table { get; }
+}
 
+/// <summary>
+/// The shared members of the read-only spectrum condition interfaces, computed from the row's
+/// columns; netstandard2.0 has no default interface members, so the row class implements them by
+/// calling these.
+/// </summary>
+public static class SpectrumConditionsRowDefaults
+{
 	/// <summary>
 	/// Exposes the row's own OID as the shared Oid of the read-only interface.
 	/// </summary>
-	Guid IReadonlyCommonSpectrumConditionWithOid.Oid => this.SpectrumConditions_OID;
+	public static Guid Oid(ISpectrumConditionsRow row) => row.SpectrumConditions_OID;
 
 	/// <summary>
 	/// Null first value, step or count are replaced by 0 before the format lookup. Example: first
 	/// 400, null step, count 31 gives (400, 0, 31).
 	/// </summary>
-	SpectrumFormat IReadonlyCommonSpectrumCondition.GetSpectrumFormat() =>
-		SpectrumFormat.GetSpectrumFormat(IsFirstValueNull() ? 0 : FirstValue, IsStepNull() ? 0 : Step, IsValuesCountNull() ? 0 : ValuesCount);
+	public static SpectrumFormat GetSpectrumFormat(ISpectrumConditionsRow row) =>
+		SpectrumFormat.GetSpectrumFormat(row.IsFirstValueNull() ? 0 : row.FirstValue, row.IsStepNull() ? 0 : row.Step, row.IsValuesCountNull() ? 0 : row.ValuesCount);
 
 	/// <summary>
 	/// The Mode text is parsed as is; null or unknown values depend on the behavior of
 	/// SpectrumType.FromString.
 	/// </summary>
-	SpectrumType IReadonlyCommonSpectrumCondition.GetSpectrumTypeOfMode() => SpectrumType.FromString(Mode);
+	public static SpectrumType GetSpectrumTypeOfMode(ISpectrumConditionsRow row) => SpectrumType.FromString(row.Mode);
 }

@@ -6,22 +6,29 @@ public interface IFilterTypePropertyInternals
 {
 	string FilterTypeId { get; set; }
 	int? CutOff { get; set; }
+}
 
+/// <summary>
+/// The filter type read and written through the two stored fields; netstandard2.0 has no default
+/// interface members, so these are extension methods.
+/// </summary>
+public static class FilterTypePropertyInternalsExtensions
+{
 	/// <summary>
 	/// The cutoff code is tried first, and the filter id is used only when no filter type matches
 	/// that cutoff.
 	/// </summary>
-	ColorQualityFilterType GetColorQualityFilterType() =>
-		ColorQualityFilterType.GetFilterTypeByCode(CutOff) ?? ColorQualityFilterType.FromId(FilterTypeId);
+	public static ColorQualityFilterType GetColorQualityFilterType(this IFilterTypePropertyInternals internals) =>
+		ColorQualityFilterType.GetFilterTypeByCode(internals.CutOff) ?? ColorQualityFilterType.FromId(internals.FilterTypeId);
 
-	void SetColorQualityFilterType(ColorQualityFilterType newColorQualityFilterType)
+	public static void SetColorQualityFilterType(this IFilterTypePropertyInternals internals, ColorQualityFilterType newColorQualityFilterType)
 	{
 		// Both fields are cleared first, so passing null leaves the filter type unset rather than
 		// keeping old values.
-		FilterTypeId = null;
-		CutOff = null;
+		internals.FilterTypeId = null;
+		internals.CutOff = null;
 		if (newColorQualityFilterType == null) return;
-		FilterTypeId = newColorQualityFilterType.FilterId;
-		CutOff = newColorQualityFilterType.Cutoff;
+		internals.FilterTypeId = newColorQualityFilterType.FilterId;
+		internals.CutOff = newColorQualityFilterType.Cutoff;
 	}
 }

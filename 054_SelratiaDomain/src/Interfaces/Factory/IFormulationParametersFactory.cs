@@ -48,7 +48,7 @@ namespace Selratia.Domain.Interfaces.Factory
             bool showPercentage,
             int maxAddPigmentsInCorrection,
             double batchAdditionDeltaE,
-            Domain.Constants.BATCH_ADDITION_TYPE batchAdditionType,
+            Selratia.Domain.Constants.BATCH_ADDITION_TYPE batchAdditionType,
             bool batchCorrAllowLeftovers,
             bool fixFormulationConcentration,
             ThicknessDefinition thicknessDefinition,

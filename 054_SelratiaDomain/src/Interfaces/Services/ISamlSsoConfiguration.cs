@@ -37,14 +37,26 @@ public interface ISamlSsoConfiguration
 	IList<Guid> SamlSsoDefaultColibriUserGroups { get; }
 
 	Guid? SamlSsoFolderAccessDefaultColibriUserGroup { get; }
+}
 
+/// <summary>
+/// The two helpers derived from the raw values; netstandard2.0 has no default interface members,
+/// so they are extension members.
+/// </summary>
+public static class SamlSsoConfigurationExtensions
+{
 	/// <summary>
 	/// Whitespace-only counts as not defined, the same as null or empty.
 	/// </summary>
-	bool IsSamlGroupAttributeDefined() => !string.IsNullOrWhiteSpace(SamlGroupsAttribute);
+	public static bool IsSamlGroupAttributeDefined(this ISamlSsoConfiguration configuration) =>
+		!string.IsNullOrWhiteSpace(configuration.SamlGroupsAttribute);
 
-	/// <summary>
-	/// Null and Guid.Empty both count as not defined.
-	/// </summary>
-	bool IsFolderAccessDefaultGroupDefined => (SamlSsoFolderAccessDefaultColibriUserGroup ?? Guid.Empty) != Guid.Empty;
+	extension(ISamlSsoConfiguration configuration)
+	{
+		/// <summary>
+		/// Null and Guid.Empty both count as not defined.
+		/// </summary>
+		public bool IsFolderAccessDefaultGroupDefined =>
+			(configuration.SamlSsoFolderAccessDefaultColibriUserGroup ?? Guid.Empty) != Guid.Empty;
+	}
 }

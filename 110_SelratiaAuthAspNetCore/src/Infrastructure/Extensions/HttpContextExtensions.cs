@@ -18,7 +18,7 @@ public static class HttpContextExtensions
     /// </summary>
     public static string? GetTokenFromAuthorizationHeader(this HttpContext context)
     {
-        string? authorization = context.Request.Headers.Authorization;
+        string? authorization = context.Request.Headers["Authorization"];
         if (string.IsNullOrWhiteSpace(authorization) || !authorization.StartsWith(BearerPrefix, StringComparison.OrdinalIgnoreCase))
         {
             return null;

@@ -21,7 +21,13 @@ public class SelratiaAuthenticationHandler : AuthenticationHandler<SelratiaAuthe
         IOptionsMonitor<SelratiaAuthenticationOptions> options,
         ILoggerFactory logger,
         UrlEncoder encoder,
+#if NETSTANDARD2_0
+        // ASP.NET Core 2.3's handler still takes the clock.
+        ISystemClock clock,
+        ILogger<SelratiaAuthenticationHandler> log) : base(options, logger, encoder, clock) =>
+#else
         ILogger<SelratiaAuthenticationHandler> log) : base(options, logger, encoder) =>
+#endif
         this.log = log;
 
     protected override Task<AuthenticateResult> HandleAuthenticateAsync()

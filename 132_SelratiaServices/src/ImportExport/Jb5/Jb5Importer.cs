@@ -48,7 +48,7 @@ public class Jb5Importer : IJb5Importer
     private readonly IJobSequenceMetaDataPrintFactory jobSequenceMetaDataPrintFactory;
     private readonly IJobSequenceMetaDataFactory jobSequenceMetaDataFactory;
     private readonly IJb5JobFactory jb5JobFactory;
-    private readonly ISelratiaStatusPoco selratiaStatusPoco;
+    private readonly IColibriStatusPoco selratiaStatusPoco;
     private readonly IUserState userState;
     private readonly IFolderFactory folderFactory;
     private readonly IUserGroupFolderFactory userGroupFolderFactory;
@@ -69,7 +69,7 @@ public class Jb5Importer : IJb5Importer
         IJobSequenceMetaDataPrintFactory jobSequenceMetaDataPrintFactory,
         IJobSequenceMetaDataFactory jobSequenceMetaDataFactory,
         IJb5JobFactory jb5JobFactory,
-        ISelratiaStatusPoco selratiaStatusPoco,
+        IColibriStatusPoco selratiaStatusPoco,
         IUserState userState,
         IFolderFactory folderFactory,
         IUserGroupFolderFactory userGroupFolderFactory)

@@ -112,7 +112,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
     private int elementsCount;
     private int selectedElementsCount;
     private readonly ICieCoordinateCalculator cieCoordinateCalculator;
-    private readonly ISelratiaStatusPoco selratiaStatusPoco;
+    private readonly IColibriStatusPoco selratiaStatusPoco;
     private readonly IStdIlluminantObserverMapper stdIlluminantObserverMapper;
     private readonly IDeltaECalculator deltaECalculator;
     private readonly IDeltaE2000Calculator deltaE2000Calculator;
@@ -158,7 +158,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
         IUserState userState,
         IParallelOptionsProvider parallelOptionsProvider,
         ICieCoordinateCalculator cieCoordinateCalculator,
-        ISelratiaStatusPoco selratiaStatusPoco,
+        IColibriStatusPoco selratiaStatusPoco,
         IStdIlluminantObserverMapper stdIlluminantObserverMapper,
         IDeltaECalculator deltaECalculator,
         IDeltaE2000Calculator deltaE2000Calculator,

@@ -28,10 +28,10 @@ public class SingleMeasurementConverter
     private readonly IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter;
     private readonly ISpectrumConditionFactory spectrumConditionFactory;
     private readonly IColorCoordinateCalculator colorCoordinateCalculator;
-    private readonly ISelratiaStatusPoco selratiaStatusPoco;
+    private readonly IColibriStatusPoco selratiaStatusPoco;
     private readonly ILightFactory lightFactory;
 
-    public SingleMeasurementConverter(IColibriLogger log, IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter, ISpectrumConditionFactory spectrumConditionFactory, IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaStatusPoco selratiaStatusPoco, ILightFactory lightFactory)
+    public SingleMeasurementConverter(IColibriLogger log, IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter, ISpectrumConditionFactory spectrumConditionFactory, IColorCoordinateCalculator colorCoordinateCalculator, IColibriStatusPoco selratiaStatusPoco, ILightFactory lightFactory)
     {
         this.log = log;
         this.overWhiteAndBlackModelConverter = overWhiteAndBlackModelConverter;

@@ -15,12 +15,12 @@ namespace Selratia.Ui.ProductionAssessment.Services
 	/// </summary>
 	public class TargetOrSubstrateAveragingViewModelProvider : ITargetOrSubstrateAveragingViewModelProvider
 	{
-		private readonly ISelratiaStatusPoco selratiaStatusPoco;
+		private readonly IColibriStatusPoco selratiaStatusPoco;
 		private readonly IObjectFactory objectFactory;
 		private readonly ISpectrumConditionFactory spectrumConditionFactory;
 		private readonly IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter;
 
-        public TargetOrSubstrateAveragingViewModelProvider(ISelratiaStatusPoco selratiaStatusPoco, IObjectFactory objectFactory, ISpectrumConditionFactory spectrumConditionFactory, IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter)
+        public TargetOrSubstrateAveragingViewModelProvider(IColibriStatusPoco selratiaStatusPoco, IObjectFactory objectFactory, ISpectrumConditionFactory spectrumConditionFactory, IOverWhiteAndBlackModelConverter overWhiteAndBlackModelConverter)
 		{
 			this.selratiaStatusPoco = selratiaStatusPoco;
 			this.objectFactory = objectFactory;

@@ -30,9 +30,9 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
                 .WithMany(t => t.ColibriCollectionItems)
                 .HasForeignKey(d => d.ColibriCollectionOid);
 
-            // ColibriCollectionItemType is not stored; only the ItemType column is persisted, so
+            // SelratiaCollectionItemType is not stored; only the ItemType column is persisted, so
             // any value it exposes must come from that.
-            this.Ignore(t => t.ColibriCollectionItemType);
+            this.Ignore(t => t.SelratiaCollectionItemType);
 
         }
     }

@@ -1,4 +1,4 @@
-using Selratia.Domain.DbEntities.SelratiaEvents;
+using Selratia.Domain.DbEntities.ColibriEvents;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
@@ -24,7 +24,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 GetIncludes(filterSet), entity => entity.CreationTime).ConfigureAwait(false);
         }
 
-        public async Task<IList<RecipeCalcCompleted>> GetByFilterAsync(SelratiaTaskEventFilterSet filterSet, CancellationToken cancellationToken)
+        public async Task<IList<RecipeCalcCompleted>> GetByFilterAsync(ColibriTaskEventFilterSet filterSet, CancellationToken cancellationToken)
         {
             var predicateExpression = GetPredicateExpression(filterSet, cancellationToken);
 
@@ -34,7 +34,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 GetIncludes(filterSet), entity => entity.CreationTime, maxResults: filterSet.MaxResults).ConfigureAwait(false);
         }
 
-        public IList<RecipeCalcCompleted> GetByFilter(SelratiaTaskEventFilterSet filterSet, CancellationToken cancellationToken)
+        public IList<RecipeCalcCompleted> GetByFilter(ColibriTaskEventFilterSet filterSet, CancellationToken cancellationToken)
         {
             // Task.Run moves the async call onto the thread pool before .Result blocks, so the
             // awaited continuation does not need the caller's synchronization context; failures
@@ -42,12 +42,12 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             return Task.Run(() => GetByFilterAsync(filterSet, cancellationToken), cancellationToken).Result;
         }
 
-        public async Task<int> CountAsync(SelratiaTaskEventFilterSet filterSet, CancellationToken cancellationToken)
+        public async Task<int> CountAsync(ColibriTaskEventFilterSet filterSet, CancellationToken cancellationToken)
         {
             return await Repository.CountAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken)).ConfigureAwait(false);
         }
 
-        public int Count(SelratiaTaskEventFilterSet filterSet, CancellationToken cancellationToken)
+        public int Count(ColibriTaskEventFilterSet filterSet, CancellationToken cancellationToken)
         {
             return Task.Run(() => CountAsync(filterSet, cancellationToken), cancellationToken).Result;
         }
@@ -68,7 +68,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             ];
         }
 
-        private IList<Expression<Func<RecipeCalcCompleted, bool>>> GetPredicateExpression(SelratiaTaskEventFilterSet filterSet, CancellationToken cancellationToken)
+        private IList<Expression<Func<RecipeCalcCompleted, bool>>> GetPredicateExpression(ColibriTaskEventFilterSet filterSet, CancellationToken cancellationToken)
         {
             // The key filters from the base FilterSet are computed first, so the task and status
             // clause below narrows them rather than replacing them.
@@ -81,7 +81,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             return predicates;
         }
 
-        protected Expression<Func<RecipeCalcCompleted, bool>> GetWhereClauseSelratiaTaskOid(SelratiaTaskEventFilterSet filterSet)
+        protected Expression<Func<RecipeCalcCompleted, bool>> GetWhereClauseSelratiaTaskOid(ColibriTaskEventFilterSet filterSet)
         {
             // Within SelratiaTaskKeys the keys are OR-ed, so a record matches if it belongs to any
             // listed task; the EventStatus values are OR-ed among themselves in the same way.

@@ -76,6 +76,7 @@ public class LinkPersistInfo
 
 public class PopupMenu : System.ComponentModel.Component
 {
+    public void ShowPopup(System.Drawing.Point screenPoint) { }
 }
 
 public enum AnimationType

@@ -126,6 +126,13 @@ public class BaseEdit : Control, ISupportInitialize
 
     public virtual object OldEditValue { get; private set; }
 
+    /// <summary>Sets the value an editor starts with, without raising events.</summary>
+    protected void InitEditValue(object value)
+    {
+        editValue = value;
+        ShowValue();
+    }
+
     /// <summary>Whether the value was set from the inner control or from code.</summary>
     protected bool IsUpdatingInner => updating > 0;
 

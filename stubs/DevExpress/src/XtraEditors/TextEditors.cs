@@ -26,6 +26,7 @@ public class TextEdit : BaseEdit
             OnTextChanged(EventArgs.Empty);
         };
         ApplyProperties();
+        if (Inner is TextBox) InitEditValue(string.Empty);
     }
 
     protected override Control CreateInnerControl() => new TextBox();
@@ -245,7 +246,7 @@ public class SpinEdit : ButtonEdit
             }
         };
         Inner.MouseWheel += (s, e) => Spin(e.Delta > 0);
-        base.EditValue = 0m;
+        InitEditValue(0m);
     }
 
     protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemSpinEdit();

@@ -41,7 +41,7 @@ public class SelratiaUserDbContext : DbContext {
         modelBuilder.Entity<SelratiaUser>(entity => {
             entity.HasKey(e => e.SelratiaUserOid);
 
-            entity.HasIndex(e => e.Name, "IX_SelratiaUser").IsUnique();
+            entity.HasIndex(e => e.Name).HasName("IX_SelratiaUser").IsUnique();
 
             entity.Property(e => e.SelratiaUserOid)
                 .HasDefaultValueSql("(newid())")
@@ -96,7 +96,7 @@ public class SelratiaUserDbContext : DbContext {
 
             entity.ToTable("SelratiaUserGroup_Role");
 
-            entity.HasIndex(e => e.SelratiaUserGroupOid, "IX_SelratiaUserGroup_Role_SelratiaUserGroup")
+            entity.HasIndex(e => e.SelratiaUserGroupOid).HasName("IX_SelratiaUserGroup_Role_SelratiaUserGroup")
                 .IsClustered();
 
             entity.Property(e => e.SelratiaUserGroupRoleOid)
@@ -129,7 +129,7 @@ public class SelratiaUserDbContext : DbContext {
 
             // Clustered on the user alone and not unique, so the same user may be linked to one
             // group more than once unless the caller checks.
-            entity.HasIndex(e => e.SelratiaUserOid, "IX_SelratiaUserGroup_User_SelratiaUser")
+            entity.HasIndex(e => e.SelratiaUserOid).HasName("IX_SelratiaUserGroup_User_SelratiaUser")
                 .IsClustered();
 
             entity.Property(e => e.SelratiaUserGroupUserOid)
@@ -157,12 +157,12 @@ public class SelratiaUserDbContext : DbContext {
 
             // Rows cluster by ingredient, and the unique index below allows at most one price per
             // ingredient and group; a second insert for the same pair fails in the database.
-            entity.HasIndex(e => e.IngredientOid, "IX_Ingredient_UserGroup_Price_Ingredient")
+            entity.HasIndex(e => e.IngredientOid).HasName("IX_Ingredient_UserGroup_Price_Ingredient")
                 .IsClustered();
 
             // SQL Server treats NULLs as equal in a unique index, so only one row per ingredient
             // may have no group.
-            entity.HasIndex(e => new { e.IngredientOid, e.SelratiaUserGroupOid }, "IX_Ingredient_UserGroup_Price")
+            entity.HasIndex(e => new { e.IngredientOid, e.SelratiaUserGroupOid }).HasName("IX_Ingredient_UserGroup_Price")
                 .IsUnique();
 
             entity.Property(e => e.IngredientUserGroupPriceOid)
@@ -198,7 +198,7 @@ public class SelratiaUserDbContext : DbContext {
 
             entity.ToTable("Role_Permission");
 
-            entity.HasIndex(e => e.RoleOid, "IX_Role_Permission_Role")
+            entity.HasIndex(e => e.RoleOid).HasName("IX_Role_Permission_Role")
                 .IsClustered();
 
             entity.Property(e => e.RolePermissionOid)
@@ -227,7 +227,7 @@ public class SelratiaUserDbContext : DbContext {
 
             // Clustered on the folder so all groups with access to one folder sit together; the
             // pair of folder and group is not unique.
-            entity.HasIndex(e => e.FolderOid, "IX_UserGroup_Folder")
+            entity.HasIndex(e => e.FolderOid).HasName("IX_UserGroup_Folder")
                 .IsClustered();
 
             entity.Property(e => e.SelratiaUserGroupFolderOid)

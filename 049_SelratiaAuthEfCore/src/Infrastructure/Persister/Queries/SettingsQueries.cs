@@ -17,10 +17,9 @@ internal static class SettingsQueries
     /// </summary>
     public static readonly Func<SelratiaUserDbContext, string, IEnumerable<Settings>> GetDefaultGroupSettingsByUserId =
         EF.CompileQuery(((SelratiaUserDbContext db, string name) =>
-            from cu in db.ColibriUsers.AsNoTracking()
+            from cu in db.SelratiaUser.AsNoTracking()
             where string.Equals(cu.Name.ToUpper(), name.ToUpper())
-            join cus in db.ColibriUsersSettings.AsNoTracking() on cu.Oid equals cus.ColibriUserOid
-            join s in db.Settings.AsNoTracking() on cus.SettingOid equals s.Oid
-            where s.SettingType == GroupSettingsType
+            join s in db.Settings.AsNoTracking() on cu.Name equals s.UserName
+            where s.SettingsType == GroupSettingsType
             select s));
 }

@@ -16,15 +16,11 @@ internal static class UserGroupQueries
     public static readonly Func<SelratiaUserDbContext, HashSet<Guid>, ColibriUserGroupLabelType, IAsyncEnumerable<ColibriUserGroupAndName>>
         GetGroupsByLabelType =
             EF.CompileAsyncQuery((SelratiaUserDbContext db, HashSet<Guid> groupOids, ColibriUserGroupLabelType labelType) =>
-                from userGroup in db.ColibriUserGroups.AsNoTracking()
-                join label in db.ColibriUserGroupLabels.AsNoTracking() on userGroup.Oid equals label.ColibriUserGroupOid
-                where groupOids.Contains(userGroup.Oid) &&
-                      label.LabelType == labelType
-                select new ColibriUserGroupAndName
-                {
-                    Oid = userGroup.Oid,
-                    Name = userGroup.Name
-                });
+                from userGroup in db.SelratiaUserGroup.AsNoTracking()
+                join label in db.SelratiaUserGroupLabel.AsNoTracking() on userGroup.SelratiaUserGroupOid equals label.SelratiaUserGroupOid
+                where groupOids.Contains(userGroup.SelratiaUserGroupOid) &&
+                      label.Label == labelType
+                select new ColibriUserGroupAndName(userGroup.SelratiaUserGroupOid, userGroup.Name));
 
     /// <summary>
     /// Keeps groups labelled Colibri plus groups with no label at all. Grouping by Oid with First
@@ -32,14 +28,10 @@ internal static class UserGroupQueries
     /// </summary>
     public static readonly Func<SelratiaUserDbContext, HashSet<Guid>, IAsyncEnumerable<ColibriUserGroupAndName>> GetGroupsByColibriLabelTypeAndUnLabeled =
         EF.CompileAsyncQuery((SelratiaUserDbContext db, HashSet<Guid> groupOids) =>
-            from userGroup in db.ColibriUserGroups.AsNoTracking()
-            join label in db.ColibriUserGroupLabels.AsNoTracking() on userGroup.Oid equals label.ColibriUserGroupOid
-            where groupOids.Contains(userGroup.Oid) && (label.LabelType == ColibriUserGroupLabelType.Colibri || !db.ColibriUserGroupLabels.Any(ml => ml.ColibriUserGroupOid == userGroup.Oid))
-            group new ColibriUserGroupAndName
-            {
-                Oid = userGroup.Oid,
-                Name = userGroup.Name
-            } by userGroup.Oid
+            from userGroup in db.SelratiaUserGroup.AsNoTracking()
+            join label in db.SelratiaUserGroupLabel.AsNoTracking() on userGroup.SelratiaUserGroupOid equals label.SelratiaUserGroupOid
+            where groupOids.Contains(userGroup.SelratiaUserGroupOid) && (label.Label == ColibriUserGroupLabelType.Colibri || !db.SelratiaUserGroupLabel.Any(ml => ml.SelratiaUserGroupOid == userGroup.SelratiaUserGroupOid))
+            group new ColibriUserGroupAndName(userGroup.SelratiaUserGroupOid, userGroup.Name) by userGroup.SelratiaUserGroupOid
             into grp
             select grp.First());
 }

@@ -17,7 +17,6 @@ using Selratia.Domain.Interfaces.Services.Job;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Tuples;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
-using Selratia.Domain.Attributes.AttributeContextImplementation.Instances.JSON.ColorQuality;
 using Selratia.Domain.Attributes.AttributeImplementation.Differences.E2000;
 
 namespace Selratia.Domain.DataContext.ColorQualityDataContext.DataSource

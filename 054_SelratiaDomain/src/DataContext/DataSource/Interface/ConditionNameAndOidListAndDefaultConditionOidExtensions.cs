@@ -1,14 +1,11 @@
 using Selratia.Domain.Abstractions.Notification;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DataContext.DataSource.Interface;
-using Selratia.Domain.DbEntities.CalculationAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Domain.Interfaces.DomainServices;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.Widgets;
-using Selratia.Domain.Services;
 using System.Collections.Generic;
 using System.Linq;
 

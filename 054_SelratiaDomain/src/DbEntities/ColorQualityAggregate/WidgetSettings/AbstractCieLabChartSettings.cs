@@ -3,6 +3,7 @@ using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
 using Selratia.Produce.Cq.Entities.Constants;
 using Selratia.Domain.Abstractions;
+using Selratia.Domain.Abstractions.Notification;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;
 

@@ -195,15 +195,15 @@ public class ProductTemplate : ModelBase, IPreviewProductTemplate, IRoot, IEntit
 
                 foreach (var item in GetColibriCollectionItems())
                 {
-                    if (item.ColibriCollectionItemType == ColibriCollectionItemType.StandardItem
-                        || item.ColibriCollectionItemType == ColibriCollectionItemType.CatalogItem
-                        || item.ColibriCollectionItemType == ColibriCollectionItemType.ResultItem)
+                    if (item.SelratiaCollectionItemType == SelratiaCollectionItemType.StandardItem
+                        || item.SelratiaCollectionItemType == SelratiaCollectionItemType.CatalogItem
+                        || item.SelratiaCollectionItemType == SelratiaCollectionItemType.ResultItem)
                     {
                         standardSet.Add(item.ItemOid);
                     }
-                    else if (item.ColibriCollectionItemType == ColibriCollectionItemType.StandardFolderItem
-                             || item.ColibriCollectionItemType == ColibriCollectionItemType.CatalogFolderItem
-                             || item.ColibriCollectionItemType == ColibriCollectionItemType.ResultFolderItem)
+                    else if (item.SelratiaCollectionItemType == SelratiaCollectionItemType.StandardFolderItem
+                             || item.SelratiaCollectionItemType == SelratiaCollectionItemType.CatalogFolderItem
+                             || item.SelratiaCollectionItemType == SelratiaCollectionItemType.ResultFolderItem)
                     {
                         if (!info.Contains(item.ItemOid))
                         {

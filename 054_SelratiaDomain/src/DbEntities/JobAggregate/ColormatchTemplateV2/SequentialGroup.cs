@@ -444,7 +444,7 @@ public class SequentialGroup : ModelBase, ICloneableEntity, ICloneableDetailEnti
         var currentFolder = new ColibriCollectionItem
         {
             ItemOid = currentFolderOid,
-            ItemType = ColibriCollectionItemType.ResultFolderItem.Type
+            ItemType = SelratiaCollectionItemType.ResultFolderItem.Type
         };
         AddFolderItem(currentFolder);
     }
@@ -455,7 +455,7 @@ public class SequentialGroup : ModelBase, ICloneableEntity, ICloneableDetailEnti
         {
             ItemOid = currentFolderOid,
             Name = currentFolderName,
-            ItemType = ColibriCollectionItemType.ResultFolderItem.Type
+            ItemType = SelratiaCollectionItemType.ResultFolderItem.Type
         };
         AddFolderItem(currentFolder);
     }
@@ -478,7 +478,7 @@ public class SequentialGroup : ModelBase, ICloneableEntity, ICloneableDetailEnti
         {
             ItemOid = currentFolderOid,
             Name = currentFolderName,
-            ItemType = ColibriCollectionItemType.ResultFolderItem.Type
+            ItemType = SelratiaCollectionItemType.ResultFolderItem.Type
         };
         AddFolderItem(index, currentFolder);
     }
@@ -509,7 +509,7 @@ public class SequentialGroup : ModelBase, ICloneableEntity, ICloneableDetailEnti
         {
             ItemOid = template.Oid,
             Name = template.Name,
-            ItemType = ColibriCollectionItemType.ResultItem.Type
+            ItemType = SelratiaCollectionItemType.ResultItem.Type
         };
         AddParallelTemplate(currentTemplateItem);
     }
@@ -520,7 +520,7 @@ public class SequentialGroup : ModelBase, ICloneableEntity, ICloneableDetailEnti
         {
             ItemOid = oid,
             Name = itemName,
-            ItemType = ColibriCollectionItemType.ResultItem.Type
+            ItemType = SelratiaCollectionItemType.ResultItem.Type
         };
         AddParallelTemplate(currentTemplateItem);
     }

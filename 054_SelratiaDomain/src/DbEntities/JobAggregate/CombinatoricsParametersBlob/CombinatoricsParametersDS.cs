@@ -653,7 +653,7 @@ public partial class CombinatoricsParametersDS : DataSet, IReadonlyCombinatorics
         EndInit();
     }
 
-    [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.", DiagnosticId = "SYSLIB0051")]
+    [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.")]
     [DebuggerNonUserCode]
     [GeneratedCode("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
     protected CombinatoricsParametersDS(SerializationInfo info, StreamingContext context) : base(info, context, false)

@@ -162,6 +162,16 @@ namespace Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob
         /// Delegates to the colorant-set ingredient rule, so white and black follow the same type
         /// and colour-group test in both places.
         /// </summary>
+        public bool IsConcentrationFixed()
+        {
+            return Fix;
+        }
+
+        public bool IsIngredientFixed()
+        {
+            return FixFormulationConcentration == true;
+        }
+
         public bool IsWhite()
         {
             return Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient.IsWhite(IngredientType, ColorGroup);

@@ -93,7 +93,7 @@ public partial class BlobQCJobDS : DataSet
         EndInit();
     }
 
-    [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.", DiagnosticId = "SYSLIB0051")]
+    [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.")]
     protected BlobQCJobDS(SerializationInfo info, StreamingContext context)
         : base(info, context, false)
     {

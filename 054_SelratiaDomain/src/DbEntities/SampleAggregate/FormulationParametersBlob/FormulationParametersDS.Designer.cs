@@ -32,7 +32,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
         }
 
         [DebuggerNonUserCode, GeneratedCode("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.", DiagnosticId = "SYSLIB0051")]
+        [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.")]
         protected FormulationParametersDS(SerializationInfo info, StreamingContext context) : base(info, context, false)
         {
             if (IsBinarySerialized(info, context))
@@ -376,7 +376,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
             }
 
             [DebuggerNonUserCode, GeneratedCode("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-            [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.", DiagnosticId = "SYSLIB0051")]
+            [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.")]
             protected FormulationParameterDataTable(SerializationInfo info, StreamingContext context) : base(info, context)
             {
                 InitVars();
@@ -933,7 +933,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
             }
 
             [DebuggerNonUserCode, GeneratedCode("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-            [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.", DiagnosticId = "SYSLIB0051")]
+            [Obsolete("This API supports obsolete formatter-based serialization. It should not be called or extended by application code.")]
             protected UnitsDataTable(SerializationInfo info, StreamingContext context) : base(info, context)
             {
                 InitVars();

@@ -1,6 +1,7 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
 
 namespace Selratia.Domain.DomainMethods.ColorQualityAggregate.Jobs;
 

@@ -1,4 +1,4 @@
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Persistence;
 

@@ -1,7 +1,7 @@
 using System.IO;
 
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.Interfaces.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 
 namespace Selratia.Domain.Interfaces.Services.ImportExport

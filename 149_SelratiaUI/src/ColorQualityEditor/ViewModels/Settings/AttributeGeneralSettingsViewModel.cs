@@ -36,13 +36,13 @@ public class AttributeGeneralSettingsViewModel : SelratiaViewModel, IModalSubmit
     /// </summary>
     public bool IsTemplate;
     private readonly IJobAttributeConfigurationFactory jobAttributeConfigurationFactory;
-    private readonly ISelratiaStatusPoco selratiaStatusPoco;
+    private readonly IColibriStatusPoco selratiaStatusPoco;
     private readonly AttributeParameterViewModelFactory attributeParameterViewModelFactory;
     private RamphastosViewModel parametersEditorViewModel;
     private ImprovedObservableCollection<AttributeType> parameterAttributeTypeOptions;
     private Guid? selectedParameterAttributeTypeOption;
 
-    public AttributeGeneralSettingsViewModel(IColibriLoggerSingleton log, IJobAttributeConfigurationFactory jobAttributeConfigurationFactory, AttributeParameterViewModelFactory attributeParameterViewModelFactory, ISelratiaStatusPoco selratiaStatusPoco)
+    public AttributeGeneralSettingsViewModel(IColibriLoggerSingleton log, IJobAttributeConfigurationFactory jobAttributeConfigurationFactory, AttributeParameterViewModelFactory attributeParameterViewModelFactory, IColibriStatusPoco selratiaStatusPoco)
     {
         this.log = log;
         this.jobAttributeConfigurationFactory = jobAttributeConfigurationFactory;

@@ -41,7 +41,7 @@ public class StandardPreviewViewModel
     readonly ISampleFactory sampleFactory;
     readonly ISpectrumConditionFactory spectrumConditionFactory;
     readonly ISubstrateFactory substrateFactory;
-    readonly ISelratiaStatusPoco selratiaStatus;
+    readonly IColibriStatusPoco selratiaStatus;
     readonly IInstrumentTypeService instrumentTypeService;
     string? cxfFileNameOverride;
 
@@ -50,7 +50,7 @@ public class StandardPreviewViewModel
         ISubstrateRepository substrateRepository,
         SpectrumFromAbstractSamplesSource spChartDataSource,
         SpectrumChartViewModel spectrumChartViewModel,
-        ISelratiaStatusPoco selratiaStatusPoco,
+        IColibriStatusPoco selratiaStatusPoco,
         IColibriLogger logger,
         SampleCxF3ExportStreamCommand sampleCxF3ExportStreamCommand,
         IUserState userState,
@@ -58,7 +58,7 @@ public class StandardPreviewViewModel
         ISampleFactory sampleFactory,
         ISpectrumConditionFactory spectrumConditionFactory,
         ISubstrateFactory substrateFactory,
-        ISelratiaStatusPoco selratiaStatus,
+        IColibriStatusPoco selratiaStatus,
         IInstrumentTypeService instrumentTypeService)
     {
         // Property changes of this view model are not watched automatically. Collections and

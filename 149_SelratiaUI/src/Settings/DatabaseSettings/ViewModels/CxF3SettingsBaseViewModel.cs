@@ -17,14 +17,14 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
     public class CxF3SettingsBaseViewModel : SelratiaViewModel, IDisposable
     {
         private readonly IColibriLogger logger;
-        private readonly ISelratiaStatusPoco selratiaStatusPoco;
+        private readonly IColibriStatusPoco selratiaStatusPoco;
         private CxF3ExportSettings cxF3ExportSettings;
         private string settingsTitle;
 
         public CxF3SettingsBaseViewModel(IObjectFactory objectFactory)
         {
             this.logger = objectFactory.Create<IColibriLogger>();
-            this.selratiaStatusPoco = objectFactory.Create<ISelratiaStatusPoco>();
+            this.selratiaStatusPoco = objectFactory.Create<IColibriStatusPoco>();
 
             IWhiteLabelService whiteLabelService = objectFactory.Create<IWhiteLabelService>();
             // In the global settings context the title uses the shorter label and is prefixed with

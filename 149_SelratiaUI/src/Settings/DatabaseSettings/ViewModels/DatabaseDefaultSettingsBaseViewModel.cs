@@ -22,7 +22,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
     /// </summary>
     public class DatabaseDefaultSettingsBaseViewModel : SelratiaViewModel, IDisposable
     {
-        private readonly ISelratiaStatusPoco selratiaStatusPoco;
+        private readonly IColibriStatusPoco selratiaStatusPoco;
         private readonly IObjectFactory objectFactory;
         private readonly ISettingsRepository settingsRepository;
         private List<string> favouredIlluminantsObservers;
@@ -30,7 +30,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
 
         public readonly IReadOnlyCollection<IngredientUserGroupVisibility> AllIngredientUserGroupVisibilityValues = IngredientUserGroupVisibility.GetAll();
 
-        public DatabaseDefaultSettingsBaseViewModel(ISelratiaStatusPoco selratiaStatusPoco, IObjectFactory objectFactory, ISettingsRepository settingsRepository)
+        public DatabaseDefaultSettingsBaseViewModel(IColibriStatusPoco selratiaStatusPoco, IObjectFactory objectFactory, ISettingsRepository settingsRepository)
         {
             this.selratiaStatusPoco = selratiaStatusPoco;
             this.objectFactory = objectFactory;

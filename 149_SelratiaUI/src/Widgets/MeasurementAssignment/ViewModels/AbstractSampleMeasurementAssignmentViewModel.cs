@@ -9,7 +9,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
 {
     public class AbstractSampleMeasurementAssignmentViewModel : GenericMeasurementAssignmentViewModel<AbstractSample>
     {
-        public AbstractSampleMeasurementAssignmentViewModel(IColibriLogger logger, ILinAl linAl, ISelratiaStatusPoco selratiaStatusPoco, IColorCoordinateCalculator colorCoordinateCalculator, Framework.DependencyInjection.IObjectFactory objectFactory) : base(logger, linAl, colorCoordinateCalculator, selratiaStatusPoco, objectFactory) { }
+        public AbstractSampleMeasurementAssignmentViewModel(IColibriLogger logger, ILinAl linAl, IColibriStatusPoco selratiaStatusPoco, IColorCoordinateCalculator colorCoordinateCalculator, Framework.DependencyInjection.IObjectFactory objectFactory) : base(logger, linAl, colorCoordinateCalculator, selratiaStatusPoco, objectFactory) { }
 
         /// <summary>
         /// Every pair gets the same maximal distance, so distance never favours one target over

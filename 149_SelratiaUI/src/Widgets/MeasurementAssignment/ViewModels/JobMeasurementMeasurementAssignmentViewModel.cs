@@ -17,7 +17,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
 
         public JobMeasurementMeasurementAssignmentViewModel(
             IColibriLogger logger,
-            ISelratiaStatusPoco selratiaStatusPoco,
+            IColibriStatusPoco selratiaStatusPoco,
             IColorCoordinateCalculator colorCoordinateCalculator,
             IColorDifferenceCalculator colorDifferenceCalculator,
             ILinAl linAl,

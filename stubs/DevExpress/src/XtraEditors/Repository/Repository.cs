@@ -212,6 +212,8 @@ public class RepositoryItemTextEdit : RepositoryItem
 
     public MaskSettings MaskSettings { get; }
 
+    public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
+
     public char PasswordChar { get => passwordChar; set { passwordChar = value; OnPropertiesChanged(); } }
 
     public bool UseSystemPasswordChar { get => useSystemPasswordChar; set { useSystemPasswordChar = value; OnPropertiesChanged(); } }

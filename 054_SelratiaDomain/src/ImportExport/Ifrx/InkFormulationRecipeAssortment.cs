@@ -1,0 +1,10 @@
+namespace Selratia.Domain.ImportExport.Ifrx;
+
+/// <summary>
+/// Assortment reference of an .ifrx recipe; its content is not read by the import.
+/// </summary>
+[System.Serializable()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlType(AnonymousType=true)]
+public class InkFormulationRecipeAssortment {
+}

@@ -1,0 +1,9 @@
+namespace Selratia.Domain.Interfaces.Ui.Widgets.Settings;
+
+/// <summary>
+/// Stored settings of the single target widget; the interface also names the settings type when a widget
+/// looks up its model.
+/// </summary>
+public interface ISingleTargetSettingsModel : IWidgetSettingsModel
+{
+}
