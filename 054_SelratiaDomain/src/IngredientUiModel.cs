@@ -10,7 +10,7 @@ using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Static;
 
-namespace Colibri. Domain. Tuples;
+namespace Selratia.Domain.Tuples;
 
 /// <summary>
 /// Pairs the measured, predicted and previous measured entries of one ingredient so they can be

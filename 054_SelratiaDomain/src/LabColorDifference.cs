@@ -1,6 +1,6 @@
 using System. ComponentModel;
 
-namespace Colibri. Domain. Tuples;
+namespace Selratia.Domain.Tuples;
 
 /// <summary>
 /// Holds the per-axis differences between two Lab colours; every component defaults to zero when

@@ -1,8 +1,24 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Security.Claims;
+using System.Security.Principal;
+using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Selratia.Auth.Abstractions.ExternalApiV1.DataContracts;
+using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
+using Selratia.Auth.EfCore;
+using Selratia.Auth.EfCore.Infrastructure.Persister.ContextProviders;
+using Selratia.Auth.EfCore.Infrastructure.Persister.Contexts;
+using Selratia.Auth.EfCore.Infrastructure.Persister.DbModels;
+using Selratia.Auth.EfCore.Infrastructure.Repositories;
+using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Framework.Crypto;
 using Selratia.Licensing.Abstractions;
 using Selratia.Licensing.Services;
+using Selratia.Licensing.Web.Services;
 using Selratia.Permissions;
 using Semver;
 using Xunit;
@@ -51,6 +67,81 @@ namespace Enterprise.Tests
 
             Assert.Equal(LicenseFileStatus.VerificationFailed, license.LicenseFileStatus);
             Assert.Null(license.LicenseFile);
+        }
+
+        [Fact]
+        public async Task DbLoginGivesTheUserWithGroupsAndRolePermissionsAndRefusesAWrongPassword()
+        {
+            var database = Guid.NewGuid().ToString();
+            var group = Guid.NewGuid();
+            var role = Guid.NewGuid();
+            using (var db = InMemoryUsers.Create(database))
+            {
+                var user = new SelratiaUser { SelratiaUserOid = Guid.NewGuid(), Name = "ann", Password = new PasswordEncryptor().EncodePassword("pw") };
+                db.SelratiaUser.Add(user);
+                db.SelratiaUserGroup.Add(new SelratiaUserGroup { SelratiaUserGroupOid = group, Name = "lab" });
+                db.SelratiaUserGroupUser.Add(new SelratiaUserGroupUser { SelratiaUserGroupUserOid = Guid.NewGuid(), SelratiaUserGroupOid = group, SelratiaUserOid = user.SelratiaUserOid });
+                db.Role.Add(new Role { RoleOid = role, Name = "user" });
+                db.SelratiaUserGroupRole.Add(new SelratiaUserGroupRole { SelratiaUserGroupRoleOid = Guid.NewGuid(), SelratiaUserGroupOid = group, RoleOid = role });
+                db.RolePermission.Add(new RolePermission { RolePermissionOid = Guid.NewGuid(), RoleOid = role, PermissionOid = Permission.ConnectAllowed.Oid });
+                db.SaveChanges();
+            }
+
+            var services = new ServiceCollection().AddLogging().AddSelratiaAuthEfCore()
+                .AddSingleton<ILicenseManager, LicenseManagerWeb>()
+                .AddSingleton<IJwtOptionsProvider>(_ => null!) // only the token path reads it
+                .AddScoped<IDbContextProvider>(_ => new InMemoryUsers(database));
+            using var provider = services.BuildServiceProvider();
+            using var scope = provider.CreateScope();
+            var login = scope.ServiceProvider.GetRequiredService<IColibriDbLogin>();
+
+            var accepted = await login.DoColibriLoginAndGetClaimsPrincipalAsync(new ColibriDbCredentialDto { UserId = "ANN", Password = "pw" });
+            var refused = await login.DoColibriLoginAndGetClaimsPrincipalAsync(new ColibriDbCredentialDto { UserId = "ann", Password = "PW" });
+
+            Assert.True(accepted.Success);
+            Assert.Equal("ann", accepted.ClaimsPrincipal.Identity.Name);
+            Assert.Contains(group, accepted.ClaimsPrincipal.UserGroupsFromClaims());
+            Assert.True(accepted.ClaimsPrincipal.IsConnectAllowed());
+            Assert.False(refused.Success);
+            Assert.Equal("Invalid username or password", refused.ErrorMessage);
+        }
+
+        [Fact]
+        public async Task SelratiaGroupsAreTheUsersGroupsLabelledColibriOrUnlabelledEachOnce()
+        {
+            var database = Guid.NewGuid().ToString();
+            Guid colibri = Guid.NewGuid(), unlabelled = Guid.NewGuid(), inkMatch = Guid.NewGuid(), foreign = Guid.NewGuid();
+            using (var db = InMemoryUsers.Create(database))
+            {
+                foreach (var oid in new[] { colibri, unlabelled, inkMatch, foreign })
+                    db.SelratiaUserGroup.Add(new SelratiaUserGroup { SelratiaUserGroupOid = oid, Name = oid.ToString() });
+                foreach (var (oid, label) in new[] { (colibri, ColibriUserGroupLabelType.Colibri), (colibri, ColibriUserGroupLabelType.Evaluation), (inkMatch, ColibriUserGroupLabelType.InkMatch) })
+                    db.SelratiaUserGroupLabel.Add(new SelratiaUserGroupLabel { Oid = Guid.NewGuid(), SelratiaUserGroupOid = oid, Label = label });
+                db.SaveChanges();
+            }
+            var principal = new ClaimsPrincipal(new ClaimsIdentity(new[] { colibri, unlabelled, inkMatch }.Select(g => new Claim(ClaimTypes.GroupSid, g.ToString()))));
+
+            var groups = await new SelratiaUserGroupRepository(new InMemoryUsers(database), new GivenPrincipal(principal)).GetCurrentSelratiaGroupsAsync();
+
+            Assert.Equal(new[] { colibri, unlabelled }.OrderBy(g => g), groups.Select(g => g.Oid).OrderBy(g => g));
+        }
+
+        private sealed class GivenPrincipal : IColibriPrincipalProvider
+        {
+            private IPrincipal principal;
+            public GivenPrincipal(IPrincipal principal) => this.principal = principal;
+            public IPrincipal GetClaimsPrincipal() => principal;
+            public void SetClaimsPrincipal(IPrincipal value) => principal = value;
+        }
+
+        /// <summary>The user database in memory, as SQL Server is not at hand.</summary>
+        private sealed class InMemoryUsers : IDbContextProvider
+        {
+            private readonly string database;
+            public InMemoryUsers(string database) => this.database = database;
+            public static SelratiaUserDbContext Create(string database) =>
+                new SelratiaUserDbContext(new DbContextOptionsBuilder<SelratiaUserDbContext>().UseInMemoryDatabase(database).Options);
+            public Task<SelratiaUserDbContext> CreateColibriUserContextAsync(CancellationToken ct = default) => Task.FromResult(Create(database));
         }
 
         private sealed class Version : IColibriVersionProvider

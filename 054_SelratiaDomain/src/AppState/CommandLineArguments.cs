@@ -8,7 +8,6 @@ using Selratia.Domain;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Tuples;
-using Selratia.Specify.Domain.Abstractions.Extensions;
 
 namespace Selratia.Domain.AppState
 {

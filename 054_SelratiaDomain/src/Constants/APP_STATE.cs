@@ -1,4 +1,3 @@
-using Selratia.Domain.CommunicationInterfaces;
 
 namespace Selratia.Domain.Constants
 {

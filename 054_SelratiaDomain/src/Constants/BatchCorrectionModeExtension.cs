@@ -1,4 +1,3 @@
-using Selratia.Spectrometer.Abstractions.Enums.Global;
 
 namespace Selratia.Domain.Constants;
 

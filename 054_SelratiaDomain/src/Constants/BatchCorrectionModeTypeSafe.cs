@@ -5,7 +5,6 @@ using System.Security.Claims;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
-using Selratia.Spectrometer.Abstractions.Enums.Global;
 
 namespace Selratia.Domain.Constants;
 

@@ -1,29 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Selratia.CustomProperties.Abstractions;
-using Selratia.ColorHub.Abstractions.Constants;
-using Selratia.Domain.ViewModels;
-using Selratia.Domain.Contracts.Enums;
-using Selratia.Domain.Contracts.ValueObjects;
 using Selratia.Domain.Computation;
-using Selratia.Domain.Enums;
-using Selratia.Domain.Models;
-using Selratia.Domain.Models.Definition;
-using Selratia.Domain.Models.Enums;
-using Selratia.Domain.Models.Values;
-using Selratia.Domain.Searching;
-using Selratia.Domain.Utilities;
 using Selratia.Localization.Abstractions;
-using Colibri.Scientific.ColorMetrics;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
-using Selratia.Services.Concerns.Abstractions.ColibriApp;
 using System.IO;
-using Selratia.Library.Backend.Abstractions.Common;
 using System.Linq;
-using Selratia.Spectrometer.Abstractions.DeviceInterfaces;
 using Selratia.ScientificEngine.WebAPI.Contracts;
-using Selratia.Framework.Abstractions.FileSystemEntry;
 
 namespace Selratia.Domain.Constants
 {

@@ -1,7 +1,6 @@
 using System;
 using Selratia.Domain.Localization;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Attributes;
 using Selratia.Localization.Abstractions;
 
 namespace Selratia.Domain.Constants;

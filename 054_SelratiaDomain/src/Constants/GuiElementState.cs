@@ -1,4 +1,3 @@
-using Selratia.Framework.Auth;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
 

@@ -1,7 +1,6 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Attributes;
 using Selratia.Localization.Abstractions;
-using Selratia.Specify.Domain.Entities.Models;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using DELTA_TYPE = Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE;
 

@@ -1,6 +1,5 @@
 using Selratia.Framework.Architecture;
 using Selratia.Domain.Attributes;
-using SpectrumCurveTypeEnum = Selratia.Spectrometer.Abstractions.Constants.SpectrumCurveType;
 using Selratia.Localization.Abstractions;
 
 namespace Selratia.Domain.Constants;

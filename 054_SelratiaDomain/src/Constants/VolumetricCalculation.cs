@@ -1,4 +1,3 @@
-using Selratia.Domain.DbEntities.MeasurementAggregate;
 
 namespace Selratia.Domain.Constants
 {

@@ -2,9 +2,7 @@ using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
 using Selratia.Localization.Abstractions;
 using Selratia.Domain.Extensions.Domain;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.Items;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Domain.Services.StateStorages.Repositories;
 using Selratia.Spectrometer.Abstractions.Constants;
 using System.Text;
 

@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
-using Selratia.Domain.Projections.LocalLibrary;
 using Selratia.ImportExportTools.Abstractions.Dtos;
 using Selratia.Services.Concerns.Abstractions.DTOs;
 using Selratia.Spectrometer.Abstractions.Constants;

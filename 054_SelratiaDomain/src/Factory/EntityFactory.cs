@@ -1,6 +1,5 @@
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Framework.CodeAnalysis;
 using Selratia.Framework.SequentialGuids;
 
 namespace Selratia.Domain.Factory

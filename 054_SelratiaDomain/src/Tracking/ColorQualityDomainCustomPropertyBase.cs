@@ -4,7 +4,6 @@ using System.Security.Claims;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Abstractions.ExecutionContexts;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.Abstractions.Warnings;
 using Selratia.Framework.SequentialGuids;
 
 namespace Selratia.Domain.Tracking;

@@ -21,15 +21,13 @@ public static class DialogResultExtensions
                 return SpectroMessageBoxHelperDialogResult.None;
 
             case Wfm.DialogResult.OK:
-                return SpectroMessageBoxHelperDialogResult.OK;
+                return SpectroMessageBoxHelperDialogResult.Ok;
 
             case Wfm.DialogResult.Cancel:
                 return SpectroMessageBoxHelperDialogResult.Cancel;
 
-            // The target member is spelled Abourt in the shared enum, and that name must be used
-            // as it stands.
             case Wfm.DialogResult.Abort:
-                return SpectroMessageBoxHelperDialogResult.Abourt;
+                return SpectroMessageBoxHelperDialogResult.Abort;
 
             case Wfm.DialogResult.Retry:
                 return SpectroMessageBoxHelperDialogResult.Retry;
@@ -43,10 +41,11 @@ public static class DialogResultExtensions
             case Wfm.DialogResult.No:
                 return SpectroMessageBoxHelperDialogResult.No;
 
-            case Wfm.DialogResult.TryAgain:
+            // TryAgain (10) and Continue (11) are named only in newer Windows Forms than net48's.
+            case (Wfm.DialogResult)10:
                 return SpectroMessageBoxHelperDialogResult.TryAgain;
 
-            case Wfm.DialogResult.Continue:
+            case (Wfm.DialogResult)11:
                 return SpectroMessageBoxHelperDialogResult.Continue;
 
             default:

@@ -4,141 +4,20 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Compute.Abstractions.Constants;
 using Selratia.Compute.Attributes.Abstractions.Enums;
 using Selratia.Domain.Attributes;
-using Selratia.Domain.Attributes.AttributeImplementation.Limit;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Attributes.Clusters;
-using Selratia.Domain.Attributes.Groups;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
-using Selratia.Domain.Permissions;
-using Selratia.Framework.Components;
-using Selratia.Library.Backend.Abstractions.Constants;
-using Selratia.Library.Common.Definitions;
-using Selratia.Library.Common.Definitions.Groups;
 using Selratia.Permissions;
 
 namespace Selratia.Domain.Constants.Attributes;
 
-public class AttributeType : IAttributeType
+public partial class AttributeType : IAttributeType
 {
-    private static readonly Dictionary<Guid, AttributeType> AllAttributes = new();
-    private static readonly Dictionary<string, AttributeType> AllAttributesByTypeName = new();
-    private static readonly Dictionary<Type, Guid> AllAttributesReverse = new();
-    private static readonly Dictionary<Type, AttributeType> AllAttributesWithParameters = new();
-
-    /// <summary>
-    /// Attributes that serve as a parameter parent must be declared before the attributes that
-    /// reference them; otherwise parameterParent reads a null field.
-    /// </summary>
-    public static readonly AttributeType X =
-        new AttributeType(Definitions.X, typeof(XAttribute), isTargetSelectable: false, tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType Y =
-        new AttributeType(Definitions.Y, typeof(YAttribute), isTargetSelectable: false, tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType Z =
-        new AttributeType(Definitions.Z, typeof(ZAttribute), isTargetSelectable: false, tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType NormalizedX =
-        new AttributeType(Definitions.NormalizedX, typeof(NormalizedXAttribute), isTargetSelectable: true,
-            tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType NormalizedY =
-        new AttributeType(Definitions.NormalizedY, typeof(NormalizedYAttribute), isTargetSelectable: true,
-            tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType L =
-        new AttributeType(Definitions.L, typeof(LAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType A =
-        new AttributeType(Definitions.A, typeof(AAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType B =
-        new AttributeType(Definitions.B, typeof(BAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType C =
-        new AttributeType(Definitions.C, typeof(CAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType H =
-        new AttributeType(Definitions.H, typeof(HAttribute), isTargetSelectable: true, tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType DeltaL = new AttributeType(Definitions.DeltaL, typeof(DeltaLJ1.DeltaLAttribute), isTargetSelectable: false,
-        parameterParent: L, parameterType: typeof(DeltaLJ1.DeltaLParameters), tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType DeltaA = new AttributeType(Definitions.DeltaA, typeof(DeltaAJ1.DeltaAAttribute), isTargetSelectable: false,
-        parameterParent: A, parameterType: typeof(DeltaAJ1.DeltaAParameters), tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType DeltaB = new AttributeType(Definitions.DeltaB, typeof(DeltaBJ1.DeltaBAttribute), isTargetSelectable: false,
-        parameterParent: B, parameterType: typeof(DeltaBJ1.DeltaBParameters), tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType DeltaC = new AttributeType(Definitions.DeltaC, typeof(DeltaCJ1.DeltaCAttribute), isTargetSelectable: false,
-        parameterParent: C, parameterType: typeof(DeltaCJ1.DeltaCParameters), tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType DeltaH = new AttributeType(Definitions.DeltaH, typeof(DeltaHJ1.DeltaHAttribute), isTargetSelectable: false,
-        parameterParent: H, parameterType: typeof(DeltaHJ1.DeltaHParameters), tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType DeltaX = new AttributeType(Definitions.DeltaX, typeof(DeltaXJ1.DeltaXAttribute), isTargetSelectable: false,
-        parameterParent: X, parameterType: typeof(DeltaXJ1.DeltaXParameters), tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType DeltaY = new AttributeType(Definitions.DeltaY, typeof(DeltaYJ1.DeltaYAttribute), isTargetSelectable: false,
-        parameterParent: Y, parameterType: typeof(DeltaYJ1.DeltaYParameters), tags: [AttributeTag.Color]);
-
-    public static readonly AttributeType DeltaZ = new AttributeType(Definitions.DeltaZ, typeof(DeltaZJ1.DeltaZAttribute), isTargetSelectable: false,
-        parameterParent: Z, parameterType: typeof(DeltaZJ1.DeltaZParameters), tags: [AttributeTag.Color]);
-
-    // Temperatures
-    public static readonly AttributeType SurfaceTemperature = new AttributeType(Definitions.SurfaceTemperature,
-        typeof(SurfaceTemperatureAttribute), isTargetSelectable: false, tags: [AttributeTag.Temperature]);
-
-    public static readonly AttributeType AmbientTemperature = new AttributeType(
-        Definitions.AmbientTemperature, typeof(AmbientTemperatureAttribute),
-        isTargetSelectable: false, tags: [AttributeTag.Temperature]);
-
-    /// <summary>
-    /// These display-order arrays must follow the instance fields; placed earlier they would
-    /// capture nulls. The order here is the order users see in selection lists.
-    /// </summary>
-    private static readonly AttributeType[] OrderedAttributeTypesForUserSelectionPrinting = new[]
-    {
-        L,
-        A,
-        B,
-        NormalizedX,
-        NormalizedY,
-        C,
-        H,
-        DeltaL,
-        DeltaA,
-        DeltaB,
-        DeltaC,
-        DeltaH,
-        DeltaX,
-        DeltaY,
-        DeltaZ,
-        SurfaceTemperature,
-        AmbientTemperature
-    };
-
-    /// <summary>
-    /// The industrial list uses only the tristimulus values and their deltas, not the L, A, B, C, H
-    /// or normalized entries.
-    /// </summary>
-    private static readonly AttributeType[] OrderedAttributeTypesForUserSelectionIndustrial = new[]
-    {
-        X,
-        Y,
-        Z,
-        DeltaX,
-        DeltaY,
-        DeltaZ,
-        SurfaceTemperature,
-        AmbientTemperature
-    };
-
     #region ctor & init
 
     /// <summary>
     /// Every instance registers itself in the static lookups, so instances can only come from the
-    /// fields above, and the lookups are complete only after type initialization.
+    /// catalogue fields in AttributeType.2.cs, and the lookups are complete only after type initialization.
     /// </summary>
     private AttributeType(AttributeTypeCore attribTypeCore, Type attributeType, bool isTargetSelectable,
         AttributeType parameterParent = null, Type parameterType = null,

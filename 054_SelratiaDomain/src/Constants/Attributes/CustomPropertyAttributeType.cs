@@ -1,4 +1,3 @@
-using Selratia.Compute.Attributes.Constants;
 using Selratia.Compute.Abstractions.Constants;
 
 namespace Selratia.Domain.Constants.Attributes;

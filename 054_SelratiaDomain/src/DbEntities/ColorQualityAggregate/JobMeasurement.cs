@@ -64,7 +64,7 @@ public class JobMeasurement : ModelBase, ICloneableDetailEntity, IPreviewJobMeas
     private JobMeasurementMetaData jobMeasurementMetaData;
     private JobMeasurementRecipe measurementRecipe;
     private JobMeasurementData jobMeasurementData;
-    private AttributeContextImplementation.JobMeasAttributeContext
+    private Attributes.AttributeContextImplementation.JobMeasAttributeContext
         attributeContext;
 
     private string colorPreview = string.Empty; // do not use directly, use ColorPreview
@@ -115,7 +115,7 @@ public class JobMeasurement : ModelBase, ICloneableDetailEntity, IPreviewJobMeas
     [NotMapped]
     [Newtonsoft.Json.JsonIgnore]
     [Transient(PropertyAlias = "AtCo")]
-    public AttributeContextImplementation.JobMeasAttributeContext AttributeContext
+    public Attributes.AttributeContextImplementation.JobMeasAttributeContext AttributeContext
     {
         get
         {

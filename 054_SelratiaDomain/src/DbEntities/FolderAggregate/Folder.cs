@@ -15,7 +15,7 @@ public partial class Folder : AbstractFolder, IClipboardPasteable, IPreviewFolde
     private ManualTrackingCollection<Brand> brands;
     private ManualTrackingCollection<Folder_CanData> folderCanData;
     private ManualTrackingCollection<ProductionData> productionDatas;
-    private ManualTrackingCollection<ColormatchTemplateV2.ProductTemplate> productTemplates;
+    private ManualTrackingCollection<JobAggregate.ColormatchTemplateV2.ProductTemplate> productTemplates;
 
     public Folder() {}
 
@@ -44,7 +44,7 @@ public partial class Folder : AbstractFolder, IClipboardPasteable, IPreviewFolde
 
     [ModelProperty(PropertyAlias = "PrTe")]
     [DoNotSerializeToUi]
-    public virtual ManualTrackingCollection<ColormatchTemplateV2.ProductTemplate> ProductTemplates => productTemplates ??= [];
+    public virtual ManualTrackingCollection<JobAggregate.ColormatchTemplateV2.ProductTemplate> ProductTemplates => productTemplates ??= [];
 
     /// <summary>
     /// Null-safe on FolderTypeClass, unlike IsTopLevelFolder.
@@ -53,7 +53,7 @@ public partial class Folder : AbstractFolder, IClipboardPasteable, IPreviewFolde
 
     public IPreviewFolder GetParentFolderPreview() => ParentFolder as IPreviewFolder;
 
-    public void AddProductTemplate(ColormatchTemplateV2.ProductTemplate productTemplate)
+    public void AddProductTemplate(JobAggregate.ColormatchTemplateV2.ProductTemplate productTemplate)
     {
         ProductTemplates.Add(productTemplate);
         productTemplate.SetFolder(this);

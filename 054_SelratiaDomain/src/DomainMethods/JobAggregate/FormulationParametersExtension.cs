@@ -2,7 +2,6 @@ namespace Selratia.Domain.DomainMethods.JobAggregate;
 
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using ExtraEnums;
 
 public static class FormulationParametersExtension
 {

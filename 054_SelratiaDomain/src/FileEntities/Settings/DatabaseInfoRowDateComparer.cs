@@ -1,4 +1,3 @@
-using Selratia.Framework.CommonExtensions;
 
 namespace Selratia.Domain.FileEntities.Settings
 {

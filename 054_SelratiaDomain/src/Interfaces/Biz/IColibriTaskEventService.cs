@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Selratia.Domain.Abstractions.ColibriEvents;
 using Selratia.Domain.DbEntities.ColibriEvents;
 
 namespace Selratia.Domain.Interfaces.Biz;

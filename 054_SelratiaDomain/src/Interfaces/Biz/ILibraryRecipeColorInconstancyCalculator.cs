@@ -1,3 +1,4 @@
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbModelFragments.Folder;
 using Selratia.Spectrometer.Abstractions.Constants;

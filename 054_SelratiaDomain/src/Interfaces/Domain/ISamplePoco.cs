@@ -1,5 +1,4 @@
 using Selratia.Specify.Domain.Models.SampleAggregate;
-using Selratia.Specify.Domain.Models.SolidsSetAggregate;
 
 namespace Selratia.Domain.Interfaces.Domain;
 

@@ -1,6 +1,5 @@
 using System;
 
-using Selratia.Domain.CommonInterfaces.Repository;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DataContext;
 using Selratia.Domain.DbEntities.SystemManagement;

@@ -1,5 +1,5 @@
 using Selratia.Domain.Computation;
-using Selratia.Domain.Constants.SpectrumAdjustmentMode;
+using static Selratia.Domain.Constants.SpectrumAdjustmentMode;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using System.Collections.Generic;
 

@@ -304,7 +304,7 @@ public interface IColorQualityTestObjects
    /// <summary>
    /// Default visibility settings for test jobs.
    /// </summary>
-   JobVisibility.JobVisibilitySettings GetDefaultJobVisibilitySettings();
+   Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility.JobVisibilitySettings GetDefaultJobVisibilitySettings();
 
    /// <summary>
    /// Default limit template, usable with the AddTargetLimitTo and AddJobLimitToJobConditionOf

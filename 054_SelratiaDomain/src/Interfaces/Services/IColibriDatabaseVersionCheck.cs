@@ -1,5 +1,4 @@
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Domain.Interfaces.Services.SanityPerformChecks;
 
 namespace Selratia.Domain.Interfaces.Services;
 

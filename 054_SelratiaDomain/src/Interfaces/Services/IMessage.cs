@@ -1,4 +1,3 @@
-using Selratia.Compute.Attributes.Abstractions.ComputeMessageMetaData;
 
 namespace Selratia.Domain.Interfaces.Services
 {

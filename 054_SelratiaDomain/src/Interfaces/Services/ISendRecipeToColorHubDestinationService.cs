@@ -1,11 +1,9 @@
 using Selratia.CustomProperties.Abstractions;
-using Selratia.Domain.DbEntities.ProductTemplateAggregate;
 using Selratia.Domain.Tuples.ColorManager;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using ColibriColorant = Selratia.Domain.DbEntities.ColorantSetAggregate.ColibriColorant;
 using Selratia.Domain.Constants;
 
 namespace Selratia.Domain.Interfaces.Services;

@@ -42,6 +42,7 @@ public class AuthAspNetCoreBindings : ColibriDiBindings
         container.Register<ISessionRepository, SessionRepository>(LifeStyle.Singleton);
 
         container.Register<ITokenProviderService, TokenProviderService>(LifeStyle.Scoped);
+        // Scoped: one platform per request.
         container.Register<IColibriPlatformProvider, HttpRequestColibriPlatformProvider>(LifeStyle.Scoped);
         // Reads the principal from the current request on each resolve.
         container.Register<IColibriPrincipalProvider, HttpRequestColibriPrincipalProvider>(LifeStyle.Transient);

@@ -23,15 +23,14 @@ internal static class UserGroupQueries
                 select new ColibriUserGroupAndName(userGroup.SelratiaUserGroupOid, userGroup.Name));
 
     /// <summary>
-    /// Keeps groups labelled Colibri plus groups with no label at all. Grouping by Oid with First
-    /// yields each group once even when it has several labels.
+    /// Keeps groups labelled Colibri plus groups with no label at all, each group once even when it
+    /// has several labels.
     /// </summary>
     public static readonly Func<SelratiaUserDbContext, HashSet<Guid>, IAsyncEnumerable<ColibriUserGroupAndName>> GetGroupsByColibriLabelTypeAndUnLabeled =
         EF.CompileAsyncQuery((SelratiaUserDbContext db, HashSet<Guid> groupOids) =>
             from userGroup in db.SelratiaUserGroup.AsNoTracking()
-            join label in db.SelratiaUserGroupLabel.AsNoTracking() on userGroup.SelratiaUserGroupOid equals label.SelratiaUserGroupOid
-            where groupOids.Contains(userGroup.SelratiaUserGroupOid) && (label.Label == ColibriUserGroupLabelType.Colibri || !db.SelratiaUserGroupLabel.Any(ml => ml.SelratiaUserGroupOid == userGroup.SelratiaUserGroupOid))
-            group new ColibriUserGroupAndName(userGroup.SelratiaUserGroupOid, userGroup.Name) by userGroup.SelratiaUserGroupOid
-            into grp
-            select grp.First());
+            where groupOids.Contains(userGroup.SelratiaUserGroupOid) &&
+                  (db.SelratiaUserGroupLabel.Any(label => label.SelratiaUserGroupOid == userGroup.SelratiaUserGroupOid && label.Label == ColibriUserGroupLabelType.Colibri) ||
+                   !db.SelratiaUserGroupLabel.Any(ml => ml.SelratiaUserGroupOid == userGroup.SelratiaUserGroupOid))
+            select new ColibriUserGroupAndName(userGroup.SelratiaUserGroupOid, userGroup.Name));
 }

@@ -1,5 +1,6 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
 
 namespace Selratia.Domain.DbEntities.JobAggregate.QcJobBlob;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using Selratia.Domain.Base;
 using Selratia.Domain.EntitySearchParameters;
 
 namespace Selratia.Domain.Interfaces.Persistence.Repositories;

@@ -1,3 +1,4 @@
+using Selratia.Domain.DbModelFragments.QualityControl;
 using Selratia.Domain.DbModelFragments.Folder;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
+using static Selratia.Domain.FileEntities.Settings.DatabaseDS;
 using Selratia.Domain.FileEntities.Settings;
-using Selratia.Domain.FileEntities.Settings.DatabaseDS;
 
 namespace Selratia.Domain.Interfaces.Persistence.Repositories;
 

@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColibriEvents;
-using Selratia.Domain.DbEntities.WellKnown;
 using Selratia.Domain.EntitySearchParameters;
 using System.Collections.Generic;
 using System.Threading;

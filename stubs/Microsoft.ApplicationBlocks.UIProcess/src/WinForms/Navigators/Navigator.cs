@@ -66,6 +66,8 @@ internal sealed class UserControlsNavigator : Navigator
             view = (IView)Activator.CreateInstance(settings.ViewType);
             view.Controller = Controller;
             view.ViewName = nextNode;
+            if (view is WindowsFormControlView cv) cv.InternalNavigator = this;
+            else if (view is WindowsFormView fv) fv.InternalNavigator = this;
             view.Initialize(arguments, settings);
             views[nextNode] = view;
         }

@@ -24,6 +24,15 @@ public class WindowsFormView : Form, IView
 {
     public ControllerBase Controller { get; set; }
 
+    /// <summary>The controller, as a designer sets it.</summary>
+    public ControllerBase InternalController { get => Controller; set => Controller = value; }
+
+    /// <summary>The navigator that shows this view.</summary>
+    public Navigators.Navigator InternalNavigator { get; set; }
+
+    /// <summary>The view name, as a designer sets it.</summary>
+    public string InternalViewName { get => ViewName; set => ViewName = value; }
+
     public ControllerBase TaskController => Controller;
 
     public string ViewName { get; set; }
@@ -44,6 +53,15 @@ public class WindowsFormView : Form, IView
 public class WindowsFormControlView : UserControl, IView
 {
     public ControllerBase Controller { get; set; }
+
+    /// <summary>The controller, as a designer sets it.</summary>
+    public ControllerBase InternalController { get => Controller; set => Controller = value; }
+
+    /// <summary>The navigator that shows this view.</summary>
+    public Navigators.Navigator InternalNavigator { get; set; }
+
+    /// <summary>The view name, as a designer sets it.</summary>
+    public string InternalViewName { get => ViewName; set => ViewName = value; }
 
     public ControllerBase TaskController => Controller;
 
