@@ -1336,7 +1336,7 @@ namespace Selratia.Dispenser
                 // With no signed-in principal the configured group is returned unchecked.
                 if (userState.Principal.GetClaimsPrincipal() == null) return groupOid;
 
-                if (userState.IsInSelratiaGroup(groupOid)) return groupOid;
+                if (userState.IsInColibriGroup(groupOid)) return groupOid;
 
                 // When the user is not in the configured group, the user's default folder-access
                 // group is used, if there is one.

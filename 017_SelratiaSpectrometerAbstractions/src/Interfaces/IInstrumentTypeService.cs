@@ -24,5 +24,11 @@ namespace Selratia.Spectrometer.Abstractions.Interfaces
         /// <param name="maxDistance">maxDistance</param>
         /// <returns>result</returns>
         InstrumentType GetClosestInstrumentType(string name, int maxDistance);
+
+        /// <summary>
+        /// Edit distance between two instrument names after normalising them (alphanumerics
+        /// only, lower case); 0 means the names are the same instrument.
+        /// </summary>
+        int GetMatchPoints(string name1, string name2);
     }
 }

@@ -8,6 +8,6 @@ namespace Selratia.Produce.ProductionAssessment.Client.Interfaces
         /// <summary>
         /// Checks one Selratia permission against the given principal.
         /// </summary>
-        bool HasSelratiaPermission(IPrincipal principal, Permission permission);
+        bool HasColibriPermission(IPrincipal principal, Permission permission);
     }
 }

@@ -128,8 +128,8 @@ public class AssessmentCustomPropertyFactory : IAssessmentCustomPropertyFactory
                 .Value);
         var claimsPrincipal = claimsPrincipalProvider.ClaimsPrincipal;
         return !propertyType.Private
-            ? claimsPrincipal.HasSelratiaPermission(customPropertiesType.PublicWritePermission)
-            : claimsPrincipal.HasSelratiaPermission(customPropertiesType.PrivateWritePermission);
+            ? claimsPrincipal.HasColibriPermission(customPropertiesType.PublicWritePermission)
+            : claimsPrincipal.HasColibriPermission(customPropertiesType.PrivateWritePermission);
     }
 
     private IEnumerable<AssessmentCustomPropertyEnumItem> BuildPropertyEnumItems(

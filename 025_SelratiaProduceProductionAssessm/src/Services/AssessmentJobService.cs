@@ -92,7 +92,7 @@ public abstract partial class AssessmentJobService:IAssessmentJobService
     {
         // Replacing the sample of a fully predicted job needs the edit permission. Earlier stages
         // may take a first sample without it.
-        if (job is IAssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted && !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permissions.Permission.ProductionAssessmentEditSampleAllowed))
+        if (job is IAssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted && !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permissions.Permission.ProductionAssessmentEditSampleAllowed))
         {
             throw new MeasurementNotAllowedException();
         }

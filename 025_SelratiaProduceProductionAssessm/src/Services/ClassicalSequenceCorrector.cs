@@ -159,7 +159,7 @@ public class ClassicalSequenceCorrector(
                     ((Sample)input.TargetSample!).Substrate,
                     amountSource.Substrate,
                     false,
-                    userState.Principal.HasSelratiaPermission(Permission.BatchCorrectionAbsolute),
+                    userState.Principal.HasColibriPermission(Permission.BatchCorrectionAbsolute),
                     useSpectralIv030: true,
                     spectrumCondensingStepSize: 10,
                     ingredientPrices,
@@ -171,7 +171,7 @@ public class ClassicalSequenceCorrector(
         {
             // Only non-virtual batch correction requires this permission; virtual correction runs
             // without it.
-            if (!userState.Principal.HasSelratiaPermission(Permission.BatchCorrection))
+            if (!userState.Principal.HasColibriPermission(Permission.BatchCorrection))
             {
                 throw new CorrectionPermissionMissingException();
             }
@@ -189,7 +189,7 @@ public class ClassicalSequenceCorrector(
                     ((Sample)input.TargetSample!).Substrate,
                     amountSource.Substrate,
                     false,
-                    userState.Principal.HasSelratiaPermission(Permission.BatchCorrectionAbsolute),
+                    userState.Principal.HasColibriPermission(Permission.BatchCorrectionAbsolute),
                     ingredientPrices,
                     concentrationFactors,
                     combiLimitList,

@@ -142,7 +142,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         CancellationToken ct = default)
     {
         var hasBatchCorrectionAbsolutePermission =
-            userState.Principal.HasSelratiaPermission(Permission.BatchCorrectionAbsolute);
+            userState.Principal.HasColibriPermission(Permission.BatchCorrectionAbsolute);
 
         var costs = await ingredientUserGroupPriceService.TryGetIngredientPricesAsync(userState, ct);
         var strengths = await ingredientUserGroupPriceService.TryGetConcentrationFactorsAsync(userState, ct);
@@ -187,7 +187,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         {
             // The BatchCorrection permission is checked before the try block so its exception
             // reaches the caller instead of being logged and swallowed.
-            if (!userState.Principal.HasSelratiaPermission(Permission.BatchCorrection))
+            if (!userState.Principal.HasColibriPermission(Permission.BatchCorrection))
             {
                 throw new CorrectionPermissionMissingException();
             }

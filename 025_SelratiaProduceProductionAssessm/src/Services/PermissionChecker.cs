@@ -11,5 +11,5 @@ public class PermissionChecker : IPermissionChecker
     /// <summary>
     /// A principal that is not a ClaimsPrincipal is passed on as null to the extension method.
     /// </summary>
-    public bool HasSelratiaPermission(IPrincipal principal, Permission permission) => (principal as ClaimsPrincipal).HasSelratiaPermission(permission);
+    public bool HasColibriPermission(IPrincipal principal, Permission permission) => (principal as ClaimsPrincipal).HasColibriPermission(permission);
 }

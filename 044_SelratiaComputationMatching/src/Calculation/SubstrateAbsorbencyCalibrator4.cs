@@ -286,7 +286,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
             Result.TargetSample.Substrate.SubstrateFactor = SubstrateAbsorbency;
             // Only the first intermediate result is used; the permission flag is read from the
             // current user state on every evaluation.
-            IntermediateResult intermediateResult = ManualRecipeCalculator.Match(new Recipe(Result), SpectrumCondition, ColorantSet, new Ingredient_UserGroup_Price[0], new Ingredient_UserGroup_Price[0], useSubstrateAbsorbency: true, ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Selratia.Permissions.Permission.BatchCorrectionAbsolute), null, null, null, CancellationToken).First();
+            IntermediateResult intermediateResult = ManualRecipeCalculator.Match(new Recipe(Result), SpectrumCondition, ColorantSet, new Ingredient_UserGroup_Price[0], new Ingredient_UserGroup_Price[0], useSubstrateAbsorbency: true, ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Selratia.Permissions.Permission.BatchCorrectionAbsolute), null, null, null, CancellationToken).First();
             SeWarnings = intermediateResult.Recipe.PredictedSample.GetSeWarnings();
             DeltaE00WithOffset = intermediateResult.DeltaEWithOffset;
             // The energy is the squared distance of the trial factor from the expected percentage,

@@ -24,7 +24,7 @@ namespace Selratia.Domain.AppState
 
             foreach (var claimName in claimNames)
             {
-                var claimValue = claimsPrincipal.FindFirstValue(claimName);
+                var claimValue = claimsPrincipal.FindFirst(claimName)?.Value;
                 if (!string.IsNullOrEmpty(claimValue))
                 {
                     return claimValue;

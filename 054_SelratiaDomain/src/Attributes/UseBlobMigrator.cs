@@ -8,10 +8,10 @@ namespace Selratia.Domain.Attributes
     [AttributeUsage(AttributeTargets.Class)]
     public class UseBlobMigrator : Attribute
     {
-        public UseBlobMigrator(Type blobMigratorType, int version)
+        public UseBlobMigrator(Type blobMigratorType, int currentBlobVersion)
         {
             BlobMigratorType = blobMigratorType;
-            Version = version;
+            Version = currentBlobVersion;
         }
 
         public Type BlobMigratorType { get; }

@@ -30,7 +30,7 @@ public class ReadOnlyColibriSpectrum : IReadOnlyCollection<double>
     {
 
     }
-    public ReadOnlyColibriSpectrum(double[] spectralData, SpecularType specularType, bool isStrengthCorrected, bool isInstrumentCorrected)
+    public ReadOnlyColibriSpectrum(double[] spectralData, SpecularType specularType, bool isStrengthCorrected = false, bool isInstrumentCorrected = false)
     {
         // Rejects a null array; an empty array is accepted and gives Count 0.
         Check.ArgumentNullCheck(spectralData, nameof(spectralData), ".ctor");

@@ -10,8 +10,8 @@ public static class BatchCorrectionModeExtension
 	public static bool IsScientificEngineBatchCorrection(this BatchCorrectionMode batchCorrectionMode)
 	{
 		return batchCorrectionMode is
-			BatchCorrectionMode.IterativeBatchCorrectionWithBinder or
-			BatchCorrectionMode.IterativeBatchCorrectionWithoutBinder;
+			BatchCorrectionMode.SingleInspectionLot or
+			BatchCorrectionMode.SingleInspectionLotWithoutBinder;
 	}
 
 	public static bool IsScientificEngineCorrection(this BatchCorrectionMode batchCorrectionMode)

@@ -850,7 +850,7 @@ namespace Selratia.Domain.Constants
     /// <summary>
     /// Default value for <see cref="ColorQualityDefinition.ViscosityUnitEnum"/>
     /// </summary>
-    public static VISCOSITY_UNIT DefaultViscosityUnit { get; } = VISCOSITY_UNIT.MilliPascalSeconds;
+    public static VISCOSITY_UNIT DefaultViscosityUnit { get; } = VISCOSITY_UNIT.mPas;
 
     /// <summary>
     /// Default value for <see cref="Sample.ViscosityValueInMilliPascalSeconds"/>
@@ -1350,7 +1350,7 @@ namespace Selratia.Domain.Constants
     /// <summary>
     /// Default delta type of the color quality recipe correction
     /// </summary>
-    public const DELTA_TYPE DefaultColorQualityRecipeCorrectionDeltaType = DELTA_TYPE.DE2000;
+    public const DELTA_TYPE DefaultColorQualityRecipeCorrectionDeltaType = DELTA_TYPE.E2000;
 
     /// <summary>
     /// Id used if an element is not linked

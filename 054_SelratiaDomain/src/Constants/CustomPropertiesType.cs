@@ -96,10 +96,10 @@ namespace Selratia.Domain.Constants
       privateReadPermission: null,
       privateWritePermission: null);
     /// <summary>
-    /// The name comes from nameof(TargetJobMeasurement), so renaming that type changes the name
-    /// this kind is looked up by.
+    /// The name is "TargetJobMeasurement", the key the custom property store uses for colour
+    /// quality targets.
     /// </summary>
-    public static readonly CustomPropertiesType ColorQualityTarget = new CustomPropertiesType(nameof(TargetJobMeasurement), ()=> LiteralsResx.ColorQualityTargetCustomProperties, Permission.ColorQualityTargetPublicPropertiesR,
+    public static readonly CustomPropertiesType ColorQualityTarget = new CustomPropertiesType("TargetJobMeasurement", ()=> LiteralsResx.ColorQualityTargetCustomProperties, Permission.ColorQualityTargetPublicPropertiesR,
       Permission.ColorQualityTargetPublicPropertiesW,
       Permission.ColorQualityTargetPrivatePropertiesR,
       Permission.ColorQualityTargetPrivatePropertiesW);
@@ -224,11 +224,11 @@ namespace Selratia.Domain.Constants
       {
         return BRAND;
       }
-      if (typeEnum == CustomPropertyEntityTypeEnum.Design)
+      if (typeEnum == CustomPropertyEntityTypeEnum.BrandSku)
       {
         return DESIGN;
       }
-      if (typeEnum == CustomPropertyEntityTypeEnum.Job)
+      if (typeEnum == CustomPropertyEntityTypeEnum.QcJob)
       {
         return JOB;
       }
@@ -321,12 +321,12 @@ namespace Selratia.Domain.Constants
       }
       if (ReferenceEquals(customPropertiesType, DESIGN))
       {
-        return CustomPropertyEntityTypeEnum.Design;
+        return CustomPropertyEntityTypeEnum.BrandSku;
 
       }
       if (ReferenceEquals(customPropertiesType, JOB))
       {
-        return CustomPropertyEntityTypeEnum.Job;
+        return CustomPropertyEntityTypeEnum.QcJob;
 
       }
       if (ReferenceEquals(customPropertiesType, RESULTSEQUENCE))

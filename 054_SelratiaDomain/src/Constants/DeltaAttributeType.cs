@@ -20,48 +20,48 @@ namespace Selratia.Domain.Constants
         /// </summary>
         public static readonly DELTA_TYPE[] LimitDeltaTypeForBreakdownLevels =
             [
-                DELTA_TYPE.DELTA_TVI, 
-                DELTA_TYPE.DELTA_SPOTCOLOR_TV, 
-                DELTA_TYPE.DELTA_TONE_SPREAD,
-                DELTA_TYPE.DELTA_SPOTCOLOR_TVI
+                DELTA_TYPE.DotGain, 
+                DELTA_TYPE.SpotColorToneValueIncrease, 
+                DELTA_TYPE.ToneSpread,
+                DELTA_TYPE.DeltaSpotColorToneValue
             ];
         /// <summary>
         /// None and Unknown carry no attribute types, so GetAttributeTypes returns an empty array
         /// for them. They are still registered and appear in GetAllValues.
         /// </summary>
-        public static readonly DeltaAttributeType None = new(DELTA_TYPE.ENUM_NOT_AVAILABLE, () => LiteralsResx.NONE);
-        public static readonly DeltaAttributeType Unknown = new(DELTA_TYPE.ENUM_UNKNOWN, () => LiteralsResx.UNKNOWN);
+        public static readonly DeltaAttributeType None = new(DELTA_TYPE.NONE, () => LiteralsResx.NONE);
+        public static readonly DeltaAttributeType Unknown = new(DELTA_TYPE.UNKNOWN, () => LiteralsResx.UNKNOWN);
         /// <summary>
         /// Each DELTA_TYPE may appear only once across these instances, because the constructor
         /// calls Dictionary.Add. A duplicate throws inside the type initializer and makes the whole
         /// class unusable.
         /// </summary>
-        public static readonly DeltaAttributeType DeltaE = new(DELTA_TYPE.DELTA_E76, () => LiteralsResx.Delta_dE, AttributeType.DeltaE);
-        public static readonly DeltaAttributeType DeltaE2000 = new(DELTA_TYPE.DELTA_E2000, () => LiteralsResx.Delta_E00, AttributeType.DeltaE2000DeltaE);
-        public static readonly DeltaAttributeType DeltaECmc = new(DELTA_TYPE.DELTA_E_CMC, () => LiteralsResx.Delta_CMC, AttributeType.DeltaECmc);
-        public static readonly DeltaAttributeType DeltaE94 = new(DELTA_TYPE.DELTA_E94, () => LiteralsResx.Delta_E94, AttributeType.DeltaE94DeltaE);
+        public static readonly DeltaAttributeType DeltaE = new(DELTA_TYPE.CIELab, () => LiteralsResx.Delta_dE, AttributeType.DeltaE);
+        public static readonly DeltaAttributeType DeltaE2000 = new(DELTA_TYPE.E2000, () => LiteralsResx.Delta_E00, AttributeType.DeltaE2000DeltaE);
+        public static readonly DeltaAttributeType DeltaECmc = new(DELTA_TYPE.CMC, () => LiteralsResx.Delta_CMC, AttributeType.DeltaECmc);
+        public static readonly DeltaAttributeType DeltaE94 = new(DELTA_TYPE.E94, () => LiteralsResx.Delta_E94, AttributeType.DeltaE94DeltaE);
         /// <summary>
         /// Composite measures list one attribute per component, in display order: L, a, b here, and
         /// L, C, H in the next line.
         /// </summary>
-        public static readonly DeltaAttributeType DeltaLab = new(DELTA_TYPE.DELTA_LAB, () => LiteralsResx.DeltaLab, AttributeType.DeltaL, AttributeType.DeltaA, AttributeType.DeltaB);
-        public static readonly DeltaAttributeType DeltaLch = new(DELTA_TYPE.DELTA_LCH, () => LiteralsResx.DeltaLch, AttributeType.DeltaL, AttributeType.DeltaC, AttributeType.DeltaH);
-        public static readonly DeltaAttributeType DeltaEHunter = new(DELTA_TYPE.DELTA_E_HUNTER, () => LiteralsResx.Delta_dE_Hunter, AttributeType.DeltaEHunterDeltaE);
-        public static readonly DeltaAttributeType DeltaEFmc2 = new(DELTA_TYPE.DELTA_E_FMC2, () => LiteralsResx.Delta_FMC2, AttributeType.DeltaEFmc2);
-        public static readonly DeltaAttributeType DeltaXyz = new(DELTA_TYPE.DELTA_XYZ, () => LiteralsResx.Limits_XYZ, AttributeType.DeltaX, AttributeType.DeltaY, AttributeType.DeltaZ);
-        public static readonly DeltaAttributeType DeltaDin6175Part1 = new(DELTA_TYPE.DELTA_DIN6175_1, () => LiteralsResx.Limits_dE_Limit_DIN6175_1, AttributeType.DeltaDin6175Part1);
-        public static readonly DeltaAttributeType DeltaDin6175Part2 = new(DELTA_TYPE.DELTA_DIN6175_2, () => LiteralsResx.Delta_DIN6175_2, AttributeType.DeltaDin6175Part2);
-        public static readonly DeltaAttributeType DeltaGloss = new(DELTA_TYPE.DELTA_GLOSS, () => LiteralsResx.Delta_DeltaGloss, AttributeType.DeltaGloss);
-        public static readonly DeltaAttributeType ToneValueIncrease = new(DELTA_TYPE.DELTA_TVI, () => LiteralsResx.Delta_TVI, AttributeType.ToneValueIncrease);
-        public static readonly DeltaAttributeType DensityIsoE = new (DELTA_TYPE.DELTA_E_ISO_DENSITY, () => LiteralsResx.Delta_DensityIsoE, AttributeType.DensityStatusEValue);
-        public static readonly DeltaAttributeType DeltaDensityIsoE = new(DELTA_TYPE.DELTA_DENSITY_ISO_E, () => LiteralsResx.Delta_DeltaDensityIsoE, AttributeType.DeltaDensityIsoE);
-        public static readonly DeltaAttributeType SpotColorToneValueIncrease = new(DELTA_TYPE.DELTA_SPOTCOLOR_TV, () => LiteralsResx.Delta_SpotColorToneValue, AttributeType.SpotColorToneValueIncrease);
-        public static readonly DeltaAttributeType DeltaSpotColorToneValue = new (DELTA_TYPE.DELTA_SPOTCOLOR_TVI, () => LiteralsResx.Limit_DeltaSpotColorToneValue, AttributeType.DeltaSpotColorToneValue);
-        public static readonly DeltaAttributeType MidToneSpread = new(DELTA_TYPE.DELTA_MIDTONE_SPREAD, () => LiteralsResx.Delta_MidToneSpread, AttributeType.MidToneSpread);
-        public static readonly DeltaAttributeType ToneSpread = new(DELTA_TYPE.DELTA_TONE_SPREAD, () => LiteralsResx.Delta_ToneSpread, AttributeType.ToneSpread);
-        public static readonly DeltaAttributeType BrillianceIndex = new(DELTA_TYPE.DELTA_BRILLANCEINDEX, () => LiteralsResx.Delta_BrillianceIndex, AttributeType.BrillianceIndex);
-        public static readonly DeltaAttributeType DeltaBrillianceIndex = new(DELTA_TYPE.DELTA_DELTABRILLANCEINDEX, () => LiteralsResx.Delta_DeltaBrillianceIndex, AttributeType.DeltaBrillianceIndex);
-        public static readonly DeltaAttributeType SurfaceTemperature = new(DELTA_TYPE.DELTA_TEMPERATURE, () => LiteralsResx.SurfaceTemperature, AttributeType.SurfaceTemperature);
+        public static readonly DeltaAttributeType DeltaLab = new(DELTA_TYPE.Lab, () => LiteralsResx.DeltaLab, AttributeType.DeltaL, AttributeType.DeltaA, AttributeType.DeltaB);
+        public static readonly DeltaAttributeType DeltaLch = new(DELTA_TYPE.LCH, () => LiteralsResx.DeltaLch, AttributeType.DeltaL, AttributeType.DeltaC, AttributeType.DeltaH);
+        public static readonly DeltaAttributeType DeltaEHunter = new(DELTA_TYPE.Hunter, () => LiteralsResx.Delta_dE_Hunter, AttributeType.DeltaEHunterDeltaE);
+        public static readonly DeltaAttributeType DeltaEFmc2 = new(DELTA_TYPE.FMC2, () => LiteralsResx.Delta_FMC2, AttributeType.DeltaEFmc2);
+        public static readonly DeltaAttributeType DeltaXyz = new(DELTA_TYPE.XYZ, () => LiteralsResx.Limits_XYZ, AttributeType.DeltaX, AttributeType.DeltaY, AttributeType.DeltaZ);
+        public static readonly DeltaAttributeType DeltaDin6175Part1 = new(DELTA_TYPE.dE_Limit_DIN6175_1, () => LiteralsResx.Limits_dE_Limit_DIN6175_1, AttributeType.DeltaDin6175Part1);
+        public static readonly DeltaAttributeType DeltaDin6175Part2 = new(DELTA_TYPE.DIN6175_2, () => LiteralsResx.Delta_DIN6175_2, AttributeType.DeltaDin6175Part2);
+        public static readonly DeltaAttributeType DeltaGloss = new(DELTA_TYPE.Gloss, () => LiteralsResx.Delta_DeltaGloss, AttributeType.DeltaGloss);
+        public static readonly DeltaAttributeType ToneValueIncrease = new(DELTA_TYPE.DotGain, () => LiteralsResx.Delta_TVI, AttributeType.ToneValueIncrease);
+        public static readonly DeltaAttributeType DensityIsoE = new (DELTA_TYPE.DensityIsoE, () => LiteralsResx.Delta_DensityIsoE, AttributeType.DensityStatusEValue);
+        public static readonly DeltaAttributeType DeltaDensityIsoE = new(DELTA_TYPE.DeltaDensityIsoE, () => LiteralsResx.Delta_DeltaDensityIsoE, AttributeType.DeltaDensityIsoE);
+        public static readonly DeltaAttributeType SpotColorToneValueIncrease = new(DELTA_TYPE.SpotColorToneValueIncrease, () => LiteralsResx.Delta_SpotColorToneValue, AttributeType.SpotColorToneValueIncrease);
+        public static readonly DeltaAttributeType DeltaSpotColorToneValue = new (DELTA_TYPE.DeltaSpotColorToneValue, () => LiteralsResx.Limit_DeltaSpotColorToneValue, AttributeType.DeltaSpotColorToneValue);
+        public static readonly DeltaAttributeType MidToneSpread = new(DELTA_TYPE.MidToneSpread, () => LiteralsResx.Delta_MidToneSpread, AttributeType.MidToneSpread);
+        public static readonly DeltaAttributeType ToneSpread = new(DELTA_TYPE.ToneSpread, () => LiteralsResx.Delta_ToneSpread, AttributeType.ToneSpread);
+        public static readonly DeltaAttributeType BrillianceIndex = new(DELTA_TYPE.BrillianceIndex, () => LiteralsResx.Delta_BrillianceIndex, AttributeType.BrillianceIndex);
+        public static readonly DeltaAttributeType DeltaBrillianceIndex = new(DELTA_TYPE.DeltaBrillianceIndex, () => LiteralsResx.Delta_DeltaBrillianceIndex, AttributeType.DeltaBrillianceIndex);
+        public static readonly DeltaAttributeType SurfaceTemperature = new(DELTA_TYPE.SurfaceTemperature, () => LiteralsResx.SurfaceTemperature, AttributeType.SurfaceTemperature);
         
         /// <summary>
         /// Display names are passed as delegates, so the resource is read again on every

@@ -14,13 +14,13 @@ public class DensitometryFilterStatusType
 	/// </summary>
 	static readonly Dictionary<string, DensitometryFilterStatusType> Dictionary = new();
 
-	public static readonly DensitometryFilterStatusType StatusT = new(nameof(StatusT), DensitometryFilterStandardEnum.StatusT);
+	public static readonly DensitometryFilterStatusType StatusT = new(nameof(StatusT), DensitometryFilterStandardEnum.T);
 
-	public static readonly DensitometryFilterStatusType StatusE = new(nameof(StatusE), DensitometryFilterStandardEnum.StatusE);
+	public static readonly DensitometryFilterStatusType StatusE = new(nameof(StatusE), DensitometryFilterStandardEnum.E);
 
-	public static readonly DensitometryFilterStatusType StatusI = new(nameof(StatusI), DensitometryFilterStandardEnum.StatusI);
+	public static readonly DensitometryFilterStatusType StatusI = new(nameof(StatusI), DensitometryFilterStandardEnum.I);
 
-	public static readonly DensitometryFilterStatusType Din = new("DIN", DensitometryFilterStandardEnum.Din);
+	public static readonly DensitometryFilterStatusType Din = new("DIN", DensitometryFilterStandardEnum.DIN);
 
 	DensitometryFilterStatusType(string id, DensitometryFilterStandardEnum type)
 	{

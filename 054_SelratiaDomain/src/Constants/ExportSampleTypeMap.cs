@@ -9,8 +9,8 @@ public static class ExportSampleTypeMap
         new Dictionary<ExportSampleTypeEnum, EXPORT_SAMPLE_TYPE>
         {
             { ExportSampleTypeEnum.Master, EXPORT_SAMPLE_TYPE.MASTER },
-            { ExportSampleTypeEnum.Dependent, EXPORT_SAMPLE_TYPE.DEPENDENT },
-            { ExportSampleTypeEnum.MasterAndDependent, EXPORT_SAMPLE_TYPE.MASTER_AND_DEPENDENT }
+            { ExportSampleTypeEnum.Dependant, EXPORT_SAMPLE_TYPE.DEPENDENT },
+            { ExportSampleTypeEnum.MasterAndDependant, EXPORT_SAMPLE_TYPE.MASTER_AND_DEPENDENT }
         };
 
     /// <summary>

@@ -24,79 +24,79 @@ public static class FolderTypeDtoMap
 			FolderType.Unknown
 		},
 		{
-			FolderTypeDtoEnum.Brand,
+			FolderTypeDtoEnum.BrandId,
 			FolderType.Brand
 		},
 		{
-			FolderTypeDtoEnum.Catalog,
+			FolderTypeDtoEnum.CatalogId,
 			FolderType.Catalog
 		},
 		{
-			FolderTypeDtoEnum.StandardTemplate,
+			FolderTypeDtoEnum.StandardTemplateId,
 			FolderType.StandardTemplate
 		},
 		{
-			FolderTypeDtoEnum.Standard,
+			FolderTypeDtoEnum.StandardId,
 			FolderType.Standard
 		},
 		{
-			FolderTypeDtoEnum.Backing,
+			FolderTypeDtoEnum.SubstrateId,
 			FolderType.Backing
 		},
 		{
-			FolderTypeDtoEnum.CalibrationBacking,
+			FolderTypeDtoEnum.CalibrationSubstrateId,
 			FolderType.CalibrationBacking
 		},
 		{
-			FolderTypeDtoEnum.ColorantSet,
+			FolderTypeDtoEnum.ColorantSetId,
 			FolderType.ColorantSet
 		},
 		{
-			FolderTypeDtoEnum.Template,
+			FolderTypeDtoEnum.ColorMatchTemplateId,
 			FolderType.Template
 		},
 		{
-			FolderTypeDtoEnum.ProductTemplate,
+			FolderTypeDtoEnum.ProductTemplateId,
 			FolderType.ProductTemplate
 		},
 		{
-			FolderTypeDtoEnum.Result,
+			FolderTypeDtoEnum.RecipeId,
 			FolderType.Result
 		},
 		{
-			FolderTypeDtoEnum.ColorQuality,
+			FolderTypeDtoEnum.ColorQualityId,
 			FolderType.ColorQuality
 		},
 		{
-			FolderTypeDtoEnum.ColorQualityTemplate,
+			FolderTypeDtoEnum.ColorQualityTemplateId,
 			FolderType.ColorQualityTemplate
 		},
 		{
-			FolderTypeDtoEnum.ColorQualityReportTemplate,
+			FolderTypeDtoEnum.ColorQualityReportTemplateId,
 			FolderType.ColorQualityReportTemplate
 		},
 		{
-			FolderTypeDtoEnum.Can,
+			FolderTypeDtoEnum.CanId,
 			FolderType.Can
 		},
 		{
-			FolderTypeDtoEnum.ProductionData,
+			FolderTypeDtoEnum.ProducedId,
 			FolderType.ProductionData
 		},
 		{
-			FolderTypeDtoEnum.ReportTemplate,
+			FolderTypeDtoEnum.ReportTemplateId,
 			FolderType.ReportTemplate
 		},
 		{
-			FolderTypeDtoEnum.QcTemplateFolder,
+			FolderTypeDtoEnum.QcTemplateFolderId,
 			FolderType.QcTemplateFolder
 		},
 		{
-			FolderTypeDtoEnum.QcJobFolder,
+			FolderTypeDtoEnum.QcJobFolderId,
 			FolderType.QcJobFolder
 		},
 		{
-			FolderTypeDtoEnum.SpectroMeter,
+			FolderTypeDtoEnum.SpectroMeterId,
 			FolderType.SpectroMeter
 		}
 	};

@@ -57,16 +57,16 @@ public class IndustryTypeSafe
     /// These sub-industry fields are already initialized on first use, because they belong to
     /// SubIndustryTypeSafe, whose static fields do not touch this class.
     /// </summary>
-    public static readonly IndustryTypeSafe PaintsCoatings = new(INDUSTRY_GUID.PAINTS_COATINGS, () => Localization.Abstractions.LiteralsResx.PAINTS_COATINGS, () => Localization.Abstractions.LiteralsResx.PAINTS_COATINGS_BINDER, [SubIndustryTypeSafe.AutoRefinish, SubIndustryTypeSafe.CoilCoatings, SubIndustryTypeSafe.IndustrialCoatings, SubIndustryTypeSafe.GelCoats,       SubIndustryTypeSafe.DecorativeTradeSales, SubIndustryTypeSafe.Perfume]);
+    public static readonly IndustryTypeSafe PaintsCoatings = new(INDUSTRY_GUID.PAINTS_COATINGS, () => Selratia.Localization.Abstractions.LiteralsResx.PAINTS_COATINGS, () => Selratia.Localization.Abstractions.LiteralsResx.PAINTS_COATINGS_BINDER, [SubIndustryTypeSafe.AutoRefinish, SubIndustryTypeSafe.CoilCoatings, SubIndustryTypeSafe.IndustrialCoatings, SubIndustryTypeSafe.GelCoats,       SubIndustryTypeSafe.DecorativeTradeSales, SubIndustryTypeSafe.Perfume]);
 
-    public static readonly IndustryTypeSafe Inks = new(INDUSTRY_GUID.INKS, () => Localization.Abstractions.LiteralsResx.INKS, () => Localization.Abstractions.LiteralsResx.INKS_BINDER, [SubIndustryTypeSafe.Flexo, SubIndustryTypeSafe.Gravure, SubIndustryTypeSafe.Offset, SubIndustryTypeSafe.Screen, SubIndustryTypeSafe.UvFlexo, SubIndustryTypeSafe.UvLetterpress, SubIndustryTypeSafe.UvOffset, SubIndustryTypeSafe.UvScreen, SubIndustryTypeSafe.WbFlexo, SubIndustryTypeSafe.WfFlexo, SubIndustryTypeSafe.UvCured]);
+    public static readonly IndustryTypeSafe Inks = new(INDUSTRY_GUID.INKS, () => Selratia.Localization.Abstractions.LiteralsResx.INKS, () => Selratia.Localization.Abstractions.LiteralsResx.INKS_BINDER, [SubIndustryTypeSafe.Flexo, SubIndustryTypeSafe.Gravure, SubIndustryTypeSafe.Offset, SubIndustryTypeSafe.Screen, SubIndustryTypeSafe.UvFlexo, SubIndustryTypeSafe.UvLetterpress, SubIndustryTypeSafe.UvOffset, SubIndustryTypeSafe.UvScreen, SubIndustryTypeSafe.WbFlexo, SubIndustryTypeSafe.WfFlexo, SubIndustryTypeSafe.UvCured]);
 
-    public static readonly IndustryTypeSafe Plastics = new(INDUSTRY_GUID.PLASTICS, () => Localization.Abstractions.LiteralsResx.PLASTICS, () => Localization.Abstractions.LiteralsResx.PLASTICS_BINDER, [SubIndustryTypeSafe.Polyolefine, SubIndustryTypeSafe.EngineeringPlastics, SubIndustryTypeSafe.Pvc, SubIndustryTypeSafe.Fibers]);
+    public static readonly IndustryTypeSafe Plastics = new(INDUSTRY_GUID.PLASTICS, () => Selratia.Localization.Abstractions.LiteralsResx.PLASTICS, () => Selratia.Localization.Abstractions.LiteralsResx.PLASTICS_BINDER, [SubIndustryTypeSafe.Polyolefine, SubIndustryTypeSafe.EngineeringPlastics, SubIndustryTypeSafe.Pvc, SubIndustryTypeSafe.Fibers]);
 
     /// <summary>
     /// Returned by FromGuid for null or unregistered Guids; its sub-industry list is empty.
     /// </summary>
-    public static readonly IndustryTypeSafe Unknown = new(Guid.Empty, () => Localization.Abstractions.LiteralsResx.UNKNOWN, () => Localization.Abstractions.LiteralsResx.UNKNOWN, []);
+    public static readonly IndustryTypeSafe Unknown = new(Guid.Empty, () => Selratia.Localization.Abstractions.LiteralsResx.UNKNOWN, () => Selratia.Localization.Abstractions.LiteralsResx.UNKNOWN, []);
 
     public static IReadOnlyCollection<IndustryTypeSafe> AllIndustries()
     {

@@ -85,8 +85,8 @@ namespace Selratia.Domain.Constants
         }
 
         /// <summary>
-        /// Colorants split into Black &amp; White or Colorant by pigment group. Generic, Dissolver
-        /// and Undefined have no group, and any other value throws.
+        /// Colorants split into Black &amp; White or Colorant by pigment group. Solvent, Hardener
+        /// and TechBinder have no group, and any other value throws.
         /// </summary>
         public static IngredientGroupType FromIngredientTypeAndColorGroup(IngredientType ingredientType,
             ColorGroup colorGroup)
@@ -98,16 +98,16 @@ namespace Selratia.Domain.Constants
                 case IngredientType.Additive:
                     return Additive;
                 case IngredientType.Colorant:
-                    return (colorGroup == ColorGroup.BlackPigment) || (colorGroup == ColorGroup.WhitePigment)
+                    return (colorGroup == ColorGroup.Black) || (colorGroup == ColorGroup.White)
                         ? BlackAndWhite
                         : Colorant;
-                case IngredientType.Effect:
+                case IngredientType.Effectpigment:
                     return Effect;
                 case IngredientType.Leftover:
                     return Leftover;
-                case IngredientType.Undefined:
-                case IngredientType.Generic:
-                case IngredientType.Dissolver:
+                case IngredientType.Solvent:
+                case IngredientType.Hardener:
+                case IngredientType.TechBinder:
                     return Undefined;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(ingredientType), ingredientType,

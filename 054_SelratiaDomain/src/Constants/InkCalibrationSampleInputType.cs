@@ -75,8 +75,8 @@ namespace Selratia.Domain.Constants
         /// <summary>
         /// Undefined relates to PrintReadyInk, so its related type matches that of PrintReadyInk.
         /// </summary>
-        public static readonly InkCalibrationSampleInputType                                 Undefined              = new(InkCalibrationSampleInputTypeEnum.Undefined, ()                       => Localization.Abstractions.LiteralsResx.UNDEFINED,                       INK_DISPLAY_TYPE.PrintReadyInk);
-        public static readonly InkCalibrationSampleInputType                                 PrintReadyInk          = new(InkCalibrationSampleInputTypeEnum.PrintReadyInks, ()                  => Localization.Abstractions.LiteralsResx.PrintReadyInks,                  INK_DISPLAY_TYPE.PrintReadyInk);
-        public static readonly InkCalibrationSampleInputType                                 BasicInks              = new(InkCalibrationSampleInputTypeEnum.BasicInksWithSolventOnTop, ()       => Localization.Abstractions.LiteralsResx.BasicInks,                       INK_DISPLAY_TYPE.HeavyInk);
+        public static readonly InkCalibrationSampleInputType                                 Undefined              = new(InkCalibrationSampleInputTypeEnum.Undefined, ()                       => Selratia.Localization.Abstractions.LiteralsResx.UNDEFINED,                       INK_DISPLAY_TYPE.PrintReadyInk);
+        public static readonly InkCalibrationSampleInputType                                 PrintReadyInk          = new(InkCalibrationSampleInputTypeEnum.PrintReadyInks, ()                  => Selratia.Localization.Abstractions.LiteralsResx.PrintReadyInks,                  INK_DISPLAY_TYPE.PrintReadyInk);
+        public static readonly InkCalibrationSampleInputType                                 BasicInks              = new(InkCalibrationSampleInputTypeEnum.BasicInksWithSolventOnTop, ()       => Selratia.Localization.Abstractions.LiteralsResx.BasicInks,                       INK_DISPLAY_TYPE.HeavyInk);
     }
 }

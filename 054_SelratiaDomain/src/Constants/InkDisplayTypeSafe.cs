@@ -81,8 +81,8 @@ namespace Selratia.Domain.Constants
             return [HeavyInk, PasteInk];
         }
 
-        public static readonly InkDisplayTypeSafe PrintReadyInk = new(INK_DISPLAY_TYPE.PrintReadyInk, () => Localization.Abstractions.LiteralsResx.PrintReadyInkDisplayName, false, false);
-        public static readonly InkDisplayTypeSafe HeavyInk = new(INK_DISPLAY_TYPE.HeavyInk, () => Localization.Abstractions.LiteralsResx.HeavyInkDisplayName, true, false);
-        public static readonly InkDisplayTypeSafe PasteInk = new(INK_DISPLAY_TYPE.PasteInk, () => Localization.Abstractions.LiteralsResx.PasteInkDisplayName, true, true);
+        public static readonly InkDisplayTypeSafe PrintReadyInk = new(INK_DISPLAY_TYPE.PrintReadyInk, () => Selratia.Localization.Abstractions.LiteralsResx.PrintReadyInkDisplayName, false, false);
+        public static readonly InkDisplayTypeSafe HeavyInk = new(INK_DISPLAY_TYPE.HeavyInk, () => Selratia.Localization.Abstractions.LiteralsResx.HeavyInkDisplayName, true, false);
+        public static readonly InkDisplayTypeSafe PasteInk = new(INK_DISPLAY_TYPE.PasteInk, () => Selratia.Localization.Abstractions.LiteralsResx.PasteInkDisplayName, true, true);
     }
 }

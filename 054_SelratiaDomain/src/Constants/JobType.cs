@@ -129,28 +129,28 @@ namespace Selratia.Domain.Constants
             IList<JobType> jobTypes = new List<JobType>();
             jobTypes.Add(Undefined);
 
-            if (userState.Principal.HasSelratiaPermission(Permission.ColorQualitySingleMultiJobAllowed))
+            if (userState.Principal.HasColibriPermission(Permission.ColorQualitySingleMultiJobAllowed))
             {
                 jobTypes.Add(SingleMultiColor);
-                if (userState.Principal.HasSelratiaPermission(Permission.ColorQualityRecipeCorrectionAllowed))
+                if (userState.Principal.HasColibriPermission(Permission.ColorQualityRecipeCorrectionAllowed))
                 {
                     jobTypes.Add(SingleMultiColorWithCorrection);
                 }
             }
 
-            if (userState.Principal.HasSelratiaPermission(Permission.ColorQualityCmykJobAllowed))
+            if (userState.Principal.HasColibriPermission(Permission.ColorQualityCmykJobAllowed))
             {
                 jobTypes.Add(CmykAndSpot);
-                if (userState.Principal.HasSelratiaPermission(Permission.ColorQualityRecipeCorrectionAllowed))
+                if (userState.Principal.HasColibriPermission(Permission.ColorQualityRecipeCorrectionAllowed))
                 {
                     jobTypes.Add(CmykAndSpotWithCorrection);
                 }
             }
 
-            if (userState.Principal.HasSelratiaPermission(Permission.ColorQualityIndustrialJobAllowed))
+            if (userState.Principal.HasColibriPermission(Permission.ColorQualityIndustrialJobAllowed))
             {
                 jobTypes.Add(Industrial);
-                if (userState.Principal.HasSelratiaPermission(Permission.ColorQualityRecipeCorrectionAllowed))
+                if (userState.Principal.HasColibriPermission(Permission.ColorQualityRecipeCorrectionAllowed))
                 {
                     jobTypes.Add(IndustrialWithCorrection);
                 }

@@ -86,8 +86,8 @@ public class KubelkaMunkBoundaryConditionType
     {
         return TypeEnum switch
         {
-            SeSampleKind.Opaque => KubelkaMunkBoundaryCondition.Reflection,
-            SeSampleKind.TransparentInk => KubelkaMunkBoundaryCondition.Transient,
+            SeSampleKind.Opaque => KubelkaMunkBoundaryCondition.Opaque,
+            SeSampleKind.TransparentInk => KubelkaMunkBoundaryCondition.TransparentInk,
             SeSampleKind.Transmission => KubelkaMunkBoundaryCondition.Transmission,
             _ => throw new ArgumentOutOfRangeException()
         };

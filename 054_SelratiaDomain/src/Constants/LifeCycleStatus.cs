@@ -105,7 +105,7 @@ namespace Selratia.Domain.Constants
 
         public bool CurrentUserHasPermission(ClaimsPrincipal claimsPrincipal)
         {
-            return claimsPrincipal.HasSelratiaPermission(permission);
+            return claimsPrincipal.HasColibriPermission(permission);
         }
 
         public bool TransitionAllowed(ILifeCycleStatus target, ClaimsPrincipal claimsPrincipal)
@@ -122,7 +122,7 @@ namespace Selratia.Domain.Constants
             List<ILifeCycleStatus> allowedStatusList = new List<ILifeCycleStatus>();
             // The JobAdminStatus permission lifts the transition rules and opens every state, but
             // the per-state permission filter below still applies.
-            if (claimsPrincipal.HasSelratiaPermission(Permission.JobAdminStatus))
+            if (claimsPrincipal.HasColibriPermission(Permission.JobAdminStatus))
                 allowedStatusList.AddRange(ALL_STATES);
             else
                 allowedStatusList.AddRange((ILifeCycleStatus[])TransitionTable[code]);

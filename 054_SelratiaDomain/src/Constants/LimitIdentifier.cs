@@ -66,107 +66,107 @@ public class LimitIdentifier
     /// </summary>
     public static readonly LimitIdentifier DeltaE = new LimitIdentifier(
         Attributes.AttributeType.DeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaECmc = new LimitIdentifier(
         Attributes.AttributeType.DeltaECmc,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaL = new LimitIdentifier(
         Attributes.AttributeType.DeltaL,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaL = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaL,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier WeightedDeltaL = new LimitIdentifier(
         Attributes.AttributeType.WeightedDeltaL,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageWeightedDeltaL = new LimitIdentifier(
         Attributes.AttributeType.AverageWeightedDeltaL,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier MaxWeightedDeltaL = new LimitIdentifier(
         Attributes.AttributeType.MaxWeightedDeltaL,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaA = new LimitIdentifier(
         Attributes.AttributeType.DeltaA,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaA = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaA,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaB = new LimitIdentifier(
         Attributes.AttributeType.DeltaB,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaB = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaB,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaC = new LimitIdentifier(
         Attributes.AttributeType.DeltaC,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaC = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaC,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaCh = new LimitIdentifier(
         Attributes.AttributeType.DeltaCh,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaCh = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaCh,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier WeightedDeltaCh = new LimitIdentifier(
         Attributes.AttributeType.WeightedDeltaCh,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageWeightedDeltaCh = new LimitIdentifier(
         Attributes.AttributeType.AverageWeightedDeltaCh,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier MaxWeightedDeltaCh = new LimitIdentifier(
         Attributes.AttributeType.MaxWeightedDeltaCh,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaH = new LimitIdentifier(
         Attributes.AttributeType.DeltaH,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaH = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaH,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaX = new LimitIdentifier(
         Attributes.AttributeType.DeltaX,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaX = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaX,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaY = new LimitIdentifier(
         Attributes.AttributeType.DeltaY,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaY = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaY,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaZ = new LimitIdentifier(
         Attributes.AttributeType.DeltaZ,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaZ = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaZ,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     /// <summary>
     /// The field name differs from its attribute name. Lookups go by the attribute, so callers find
@@ -174,15 +174,15 @@ public class LimitIdentifier
     /// </summary>
     public static readonly LimitIdentifier Fmc2 = new LimitIdentifier(
         Attributes.AttributeType.DeltaEFmc2,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaEFmc2 = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaEFmc2,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaEHunter = new LimitIdentifier(
         Attributes.AttributeType.DeltaEHunterDeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     /// <summary>
     /// The averaged attribute here allows deviations both ways, while its single-value counterpart
@@ -190,34 +190,34 @@ public class LimitIdentifier
     /// </summary>
     public static readonly LimitIdentifier AverageDeltaEHunterDeltaE = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaEHunterDeltaE,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaE94 = new LimitIdentifier(
         Attributes.AttributeType.DeltaE94DeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     /// <summary>
     /// As with the Hunter pair, the average is two-sided and the single value is one-sided.
     /// </summary>
     public static readonly LimitIdentifier AverageDeltaE94DeltaE = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaE94DeltaE,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaE2000 = new LimitIdentifier(
         Attributes.AttributeType.DeltaE2000DeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaE2000ForPrintingProcessColors = new LimitIdentifier(
         Attributes.AttributeType.DeltaE2000DeltaEForPrintingProcessColors,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaE2000ForPrintingSpotColors = new LimitIdentifier(
         Attributes.AttributeType.DeltaE2000DeltaEForPrintingSpotColors,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaE2000ForPrintingSubstrates = new LimitIdentifier(
         Attributes.AttributeType.DeltaE2000DeltaEForPrintingSubstrates,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     /// <summary>
     /// This entry is a pass flag rather than a colour difference, yet it is registered like any
@@ -225,279 +225,279 @@ public class LimitIdentifier
     /// </summary>
     public static readonly LimitIdentifier AllActiveLimitsPassed = new LimitIdentifier(
         Attributes.AttributeType.AllActiveLimitsPassed,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier ToneValueIncrease = new LimitIdentifier(
         Attributes.AttributeType.ToneValueIncrease,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageToneValueIncrease = new LimitIdentifier(
         Attributes.AttributeType.AverageToneValueIncrease,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaToneValueIncrease = new LimitIdentifier(
         Attributes.AttributeType.DeltaToneValueIncrease,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaToneValueIncrease = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaToneValueIncrease,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier SpotColorToneValue = new LimitIdentifier(
         Attributes.AttributeType.SpotColorToneValue,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageSpotColorToneValue = new LimitIdentifier(
         Attributes.AttributeType.AverageSpotColorToneValue,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier SpotColorToneValueIncrease = new LimitIdentifier(
         Attributes.AttributeType.SpotColorToneValueIncrease,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageSpotColorToneValueIncrease = new LimitIdentifier(
         Attributes.AttributeType.AverageSpotColorToneValueIncrease,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaSpotColorToneValue = new LimitIdentifier(
         Attributes.AttributeType.DeltaSpotColorToneValue,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaSpotColorToneValue = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaSpotColorToneValue,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier ToneSpread = new LimitIdentifier(
         Attributes.AttributeType.ToneSpread,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageToneSpread = new LimitIdentifier(
         Attributes.AttributeType.AverageToneSpread,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier MidToneSpread = new LimitIdentifier(
         Attributes.AttributeType.MidToneSpread,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageMidToneSpread = new LimitIdentifier(
         Attributes.AttributeType.AverageMidToneSpread,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaE99 = new LimitIdentifier(
         Attributes.AttributeType.DeltaE99DeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaE99 = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaE99DeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier Metamerism1 = new LimitIdentifier(
         Attributes.AttributeType.MetamerismIndex1,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageMetamerism1 = new LimitIdentifier(
         Attributes.AttributeType.AverageMetamerismIndex1,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier Metamerism2 = new LimitIdentifier(
         Attributes.AttributeType.MetamerismIndex2,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageMetamerism2 = new LimitIdentifier(
         Attributes.AttributeType.AverageMetamerismIndex2,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier Metamerism3 = new LimitIdentifier(
         Attributes.AttributeType.MetamerismIndex3,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageMetamerism3 = new LimitIdentifier(
         Attributes.AttributeType.AverageMetamerismIndex3,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DensityIsoE = new LimitIdentifier(
         Attributes.AttributeType.DensityStatusEValue,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDensityIsoE = new LimitIdentifier(
         Attributes.AttributeType.AverageDensityStatusEValue,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DensityIsoT = new LimitIdentifier(
         Attributes.AttributeType.DensityStatusTValue,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaDensityIsoE = new LimitIdentifier(
         Attributes.AttributeType.DeltaDensityIsoE,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaDensityIsoE = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaDensityIsoE,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaDensityIsoT = new LimitIdentifier(
         Attributes.AttributeType.DeltaDensityIsoT,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaDensityIsoT = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaDensityIsoT,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DensityManual = new LimitIdentifier(
         Attributes.AttributeType.DensityManual,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaDensityManual = new LimitIdentifier(
         Attributes.AttributeType.DeltaDensityManual,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DensityLambdaMaxValue = new LimitIdentifier(
         Attributes.AttributeType.DensityLambdaMaxValue,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaDensityLambdaMax = new LimitIdentifier(
         Attributes.AttributeType.DeltaDensityLambdaMax,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaDensityDin = new LimitIdentifier(
         Attributes.AttributeType.DeltaDensityDin,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     /// <summary>
     /// The single-line declarations behave the same as the multi-line ones; only the layout
     /// differs.
     /// </summary>
     public static readonly LimitIdentifier Density =
-        new LimitIdentifier(Attributes.AttributeType.Density, Constants.LimitType.PositiveAndNegative);
+        new LimitIdentifier(Attributes.AttributeType.Density, LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDensity = new LimitIdentifier(
         Attributes.AttributeType.AverageDensity,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaDensity = new LimitIdentifier(
         Attributes.AttributeType.DeltaDensity,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaDensity = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaDensity,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaDin6175Part1 = new LimitIdentifier(
         Attributes.AttributeType.DeltaDin6175Part1,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaDin6175Part1 = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaDin6175Part1,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier DeltaDin6175Part2 = new LimitIdentifier(
         Attributes.AttributeType.DeltaDin6175Part2,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaDin6175Part2 = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaDin6175Part2,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier Gloss =
-        new LimitIdentifier(Attributes.AttributeType.Gloss, Constants.LimitType.PositiveAndNegative);
+        new LimitIdentifier(Attributes.AttributeType.Gloss, LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageGloss = new LimitIdentifier(
         Attributes.AttributeType.AverageGloss,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaGloss = new LimitIdentifier(
         Attributes.AttributeType.DeltaGloss,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier WhitenessAstmE313Rev96 = new LimitIdentifier(
         Attributes.AttributeType.WhitenessAstmE313Rev96,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageWhitenessAstmE313Rev96 = new LimitIdentifier(
         Attributes.AttributeType.AverageWhitenessAstmE313Rev96,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier Ita = new LimitIdentifier(
         Attributes.AttributeType.Ita,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier Mi = new LimitIdentifier(
         Attributes.AttributeType.Mi,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaECyan = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaECyan,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaEMagenta = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaEMagenta,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaEYellow = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaEYellow,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaEBlack = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaEBlack,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageMeasurementDeltaE = new LimitIdentifier(
         Attributes.AttributeType.AverageMeasurementDeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageSequenceDeltaE = new LimitIdentifier(
         Attributes.AttributeType.AverageSequenceDeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier BrillianceIndex = new LimitIdentifier(
         Attributes.AttributeType.BrillianceIndex,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageBrillianceIndex = new LimitIdentifier(
         Attributes.AttributeType.AverageBrillianceIndex,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaBrillianceIndex = new LimitIdentifier(
         Attributes.AttributeType.DeltaBrillianceIndex,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaBrillianceIndex = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaBrillianceIndex,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageSampleDeltaE = new LimitIdentifier(
         Attributes.AttributeType.AverageSampleDeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     /// <summary>
     /// The field name says 00 while the attribute says 2000; lookups go by the attribute.
     /// </summary>
     public static readonly LimitIdentifier AverageDeltaE00 = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaE2000DeltaE,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier AverageDeltaECmc = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaECmc,
-        Constants.LimitType.OnlyPositive);
+        LimitType.OnlyPositive);
 
     public static readonly LimitIdentifier ChromaIndex =
-        new LimitIdentifier(Attributes.AttributeType.ChromaIndex, Constants.LimitType.PositiveAndNegative);
+        new LimitIdentifier(Attributes.AttributeType.ChromaIndex, LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageChromaIndex = new LimitIdentifier(
         Attributes.AttributeType.AverageChromaIndex,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier SurfaceTemperature = new LimitIdentifier(
         Attributes.AttributeType.SurfaceTemperature,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaChromaIndex = new LimitIdentifier(
         Attributes.AttributeType.DeltaChromaIndex,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier AverageDeltaChromaIndex = new LimitIdentifier(
         Attributes.AttributeType.AverageDeltaChromaIndex,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     /// <summary>
     /// These absolute coordinate limits are two-sided, because a value may lie above or below its
@@ -505,43 +505,43 @@ public class LimitIdentifier
     /// </summary>
     public static readonly LimitIdentifier L = new LimitIdentifier(
         Attributes.AttributeType.L,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier A =
-        new LimitIdentifier(Attributes.AttributeType.A, Constants.LimitType.PositiveAndNegative);
+        new LimitIdentifier(Attributes.AttributeType.A, LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier B =
-        new LimitIdentifier(Attributes.AttributeType.B, Constants.LimitType.PositiveAndNegative);
+        new LimitIdentifier(Attributes.AttributeType.B, LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier C =
-        new LimitIdentifier(Attributes.AttributeType.C, Constants.LimitType.PositiveAndNegative);
+        new LimitIdentifier(Attributes.AttributeType.C, LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier H =
-        new LimitIdentifier(Attributes.AttributeType.H, Constants.LimitType.PositiveAndNegative);
+        new LimitIdentifier(Attributes.AttributeType.H, LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier ColorInconstancyValue = new LimitIdentifier(
         Attributes.AttributeType.ColorInconstancyValue,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier Contrast = new LimitIdentifier(
         Attributes.AttributeType.Contrast,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaContrast = new LimitIdentifier(
         Attributes.AttributeType.DeltaContrast,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier Opacity = new LimitIdentifier(
         Attributes.AttributeType.Opacity,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier CorrelatedHazeAstmD1003Rev11E1 = new LimitIdentifier(
         Attributes.AttributeType.CorrelatedHazeAstmD1003Rev11E1,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     public static readonly LimitIdentifier DeltaCorrelatedHazeAstmD1003Rev11E1 = new LimitIdentifier(
         Attributes.AttributeType.DeltaCorrelatedHazeAstmD1003Rev11E1,
-        Constants.LimitType.PositiveAndNegative);
+        LimitType.PositiveAndNegative);
 
     /// <summary>
     /// This resolves the Guid to its attribute first. If the Guid is unknown and that lookup yields

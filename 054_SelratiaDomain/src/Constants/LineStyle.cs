@@ -42,22 +42,22 @@ public class LineStyle:Interfaces.Services.ILineStyle
     /// </summary>
     public static readonly LineStyle LINE = new LineStyle(0, "LINE", () =>
     {
-        return Localization.Abstractions.LiteralsResx.LINE;
+        return Selratia.Localization.Abstractions.LiteralsResx.LINE;
     });
 
     public static readonly LineStyle LINE_WITH_DOTS = new LineStyle(1, "LINE_WITH_DOTS", () =>
     {
-        return Localization.Abstractions.LiteralsResx.LINE_WITH_DOTS;
+        return Selratia.Localization.Abstractions.LiteralsResx.LINE_WITH_DOTS;
     });
 
     public static readonly LineStyle DOTS = new LineStyle(2, "DOTS", () =>
     {
-        return Localization.Abstractions.LiteralsResx.DOTS;
+        return Selratia.Localization.Abstractions.LiteralsResx.DOTS;
     });
 
     public static readonly LineStyle BAR = new LineStyle(3, "BAR", () =>
     {
-        return Localization.Abstractions.LiteralsResx.BAR;
+        return Selratia.Localization.Abstractions.LiteralsResx.BAR;
     });
 
     /// <summary>

@@ -93,7 +93,7 @@ public class PropertyDataTypeEnhanced
             PropertyDataType.ENUM => CustomPropertyDataTypeEnum.Enum,
             PropertyDataType.INTEGER => CustomPropertyDataTypeEnum.Integer,
             PropertyDataType.LookupEnum => CustomPropertyDataTypeEnum.LookupEnum,
-            PropertyDataType.READONLY_STRING => CustomPropertyDataTypeEnum.ReadonlyString,
+            PropertyDataType.READONLY_STRING => CustomPropertyDataTypeEnum.ReadOnlyString,
             PropertyDataType.REAL => CustomPropertyDataTypeEnum.Real,
             PropertyDataType.RADIO_ENUM => CustomPropertyDataTypeEnum.RadioEnum,
             PropertyDataType.STRING => CustomPropertyDataTypeEnum.String,

@@ -128,7 +128,7 @@ public class SampleLifeCycleStatus
     public SampleLifeCycleStatus[] GetAllowedTargetStates(ClaimsPrincipal principal)
     {
         var allowedStates = new List<SampleLifeCycleStatus>();
-        if (principal.HasSelratiaPermission(Permission.SampleAdminStatus))
+        if (principal.HasColibriPermission(Permission.SampleAdminStatus))
         {
             allowedStates.AddRange(AllStates);
         }
@@ -153,7 +153,7 @@ public class SampleLifeCycleStatus
 
     public bool CurrentUserHasPermission(ClaimsPrincipal principal)
     {
-        return principal.HasSelratiaPermission(permission);
+        return principal.HasColibriPermission(permission);
     }
 
     public override string ToString()

@@ -110,7 +110,7 @@ public class SampleTechnologyType
         {
             SAMPLE_TECHNOLOGY.Diffuse_scatterer => ImportExportSampleTechnology.DiffuseScatterer,
             SAMPLE_TECHNOLOGY.UncoatedPaper => ImportExportSampleTechnology.UncoatedPaper,
-            SAMPLE_TECHNOLOGY.Metal_mirror => ImportExportSampleTechnology.MetallicMirror,
+            SAMPLE_TECHNOLOGY.Metal_mirror => ImportExportSampleTechnology.MetalMirror,
             SAMPLE_TECHNOLOGY.Transparent => ImportExportSampleTechnology.Transparent,
             SAMPLE_TECHNOLOGY.Diffuse_scattering => ImportExportSampleTechnology.DiffuseScattering,
             SAMPLE_TECHNOLOGY.Metallic_scattering => ImportExportSampleTechnology.MetallicScattering,
@@ -130,7 +130,7 @@ public class SampleTechnologyType
         {
             case ImportExportSampleTechnology.DiffuseScatterer: return DiffuseScatterer;
             case ImportExportSampleTechnology.UncoatedPaper: return UncoatedPaper;
-            case ImportExportSampleTechnology.MetallicMirror: return MetalMirror;
+            case ImportExportSampleTechnology.MetalMirror: return MetalMirror;
             case ImportExportSampleTechnology.Transparent: return Transparent;
             case ImportExportSampleTechnology.DiffuseScattering:
             case ImportExportSampleTechnology.MetallicScattering:

@@ -117,10 +117,10 @@ public class SmartmatchDeltaType : Interfaces.Services.ISmartmatchDeltaType
     public DELTA_TYPE DeltaType { get { return deltaType; } }
 
     /// <summary>User chosen ∆E formula.</summary>
-    public static readonly SmartmatchDeltaType E = new SmartmatchDeltaType(SmartmatchDeltaTypeEnum.E, "SmartmatchDeltaTypeE", DELTA_TYPE.E);
+    public static readonly SmartmatchDeltaType E = new SmartmatchDeltaType(SmartmatchDeltaTypeEnum.E, "SmartmatchDeltaTypeE", DELTA_TYPE.CIELab);
 
     /// <summary>CIEDE2000 color difference formula (CIEDE00).</summary>
-    public static readonly SmartmatchDeltaType E00 = new SmartmatchDeltaType(SmartmatchDeltaTypeEnum.E00, "SmartmatchDeltaTypeE00", DELTA_TYPE.E00, [1.0, 1.0, 1.0]);
+    public static readonly SmartmatchDeltaType E00 = new SmartmatchDeltaType(SmartmatchDeltaTypeEnum.E00, "SmartmatchDeltaTypeE00", DELTA_TYPE.E2000, [1.0, 1.0, 1.0]);
 
     /// <summary>Color Measurement Committee color difference formula (CMC21).</summary>
     public static readonly SmartmatchDeltaType CMC21 = new SmartmatchDeltaType(SmartmatchDeltaTypeEnum.Cmc21, "SmartmatchDeltaTypeCMC21", DELTA_TYPE.CMC, [2.0, 1.0]);

@@ -383,7 +383,7 @@ public class StdIlluminantObserver
     #region --- Import Export Methods ---
 
     /// <summary>
-    /// This maps an import/export code to its shared instance. Custom has no fixed pair and throws
+    /// This maps an import/export code to its shared instance. Undefined has no fixed pair and throws
     /// NotSupportedException. Any code without a case here throws ArgumentOutOfRangeException.
     /// </summary>
     public static StdIlluminantObserver From(
@@ -391,95 +391,95 @@ public class StdIlluminantObserver
     {
         switch (illuminantObserver)
         {
-            case ImportExportIlluminantObserver.Custom:
+            case ImportExportIlluminantObserver.Undefined:
                 throw new NotSupportedException();
-            case ImportExportIlluminantObserver.D65TenDegree:
+            case ImportExportIlluminantObserver.D65Ten:
                 return D65TenDegree;
-            case ImportExportIlluminantObserver.D50TenDegree:
+            case ImportExportIlluminantObserver.D50Ten:
                 return D50TenDegree;
-            case ImportExportIlluminantObserver.D55TenDegree:
+            case ImportExportIlluminantObserver.D55Ten:
                 return D55TenDegree;
-            case ImportExportIlluminantObserver.D75TenDegree:
+            case ImportExportIlluminantObserver.D75Ten:
                 return D75TenDegree;
-            case ImportExportIlluminantObserver.D65TwoDegree:
+            case ImportExportIlluminantObserver.D65Two:
                 return D65TwoDegree;
-            case ImportExportIlluminantObserver.D50TwoDegree:
+            case ImportExportIlluminantObserver.D50Two:
                 return D50TwoDegree;
-            case ImportExportIlluminantObserver.D55TwoDegree:
+            case ImportExportIlluminantObserver.D55Two:
                 return D55TwoDegree;
-            case ImportExportIlluminantObserver.D75TwoDegree:
+            case ImportExportIlluminantObserver.D75Two:
                 return D75TwoDegree;
-            case ImportExportIlluminantObserver.D65UvCutTwoDegree:
+            case ImportExportIlluminantObserver.D65UvCutTwo:
                 return D65UvCutTwoDegree;
-            case ImportExportIlluminantObserver.D65UvCutTenDegree:
+            case ImportExportIlluminantObserver.D65UvCutTen:
                 return D65UvCutTenDegree;
-            case ImportExportIlluminantObserver.ATwoDegree:
+            case ImportExportIlluminantObserver.ATwo:
                 return ATwoDegree;
-            case ImportExportIlluminantObserver.ATenDegree:
+            case ImportExportIlluminantObserver.ATen:
                 return ATenDegree;
-            case ImportExportIlluminantObserver.CTwoDegree:
+            case ImportExportIlluminantObserver.CTwo:
                 return CTwoDegree;
-            case ImportExportIlluminantObserver.CTenDegree:
+            case ImportExportIlluminantObserver.CTen:
                 return CTenDegree;
-            case ImportExportIlluminantObserver.F2TwoDegree:
+            case ImportExportIlluminantObserver.F2Two:
                 return F2TwoDegree;
-            case ImportExportIlluminantObserver.F2TenDegree:
+            case ImportExportIlluminantObserver.F2Ten:
                 return F2TenDegree;
-            case ImportExportIlluminantObserver.F7TwoDegree:
+            case ImportExportIlluminantObserver.F7Two:
                 return F7TwoDegree;
-            case ImportExportIlluminantObserver.F7TenDegree:
+            case ImportExportIlluminantObserver.F7Ten:
                 return F7TenDegree;
-            case ImportExportIlluminantObserver.F11TwoDegree:
+            case ImportExportIlluminantObserver.F11Two:
                 return F11TwoDegree;
-            case ImportExportIlluminantObserver.F11TenDegree:
+            case ImportExportIlluminantObserver.F11Ten:
                 return F11TenDegree;
-            case ImportExportIlluminantObserver.NaTwoDegree:
+            case ImportExportIlluminantObserver.NaTwo:
                 return NaTwoDegree;
-            case ImportExportIlluminantObserver.NaTenDegree:
+            case ImportExportIlluminantObserver.NaTen:
                 return NaTenDegree;
-            case ImportExportIlluminantObserver.Ul30TwoDegree:
+            case ImportExportIlluminantObserver.Ul30Two:
                 return Ul30TwoDegree;
-            case ImportExportIlluminantObserver.Ul30TenDegree:
+            case ImportExportIlluminantObserver.Ul30Ten:
                 return Ul30TenDegree;
-            case ImportExportIlluminantObserver.LedB1TenDegree:
+            case ImportExportIlluminantObserver.LedB1Ten:
                 return LedB1TenDegree;
-            case ImportExportIlluminantObserver.LedB1TwoDegree:
+            case ImportExportIlluminantObserver.LedB1Two:
                 return LedB1TwoDegree;
-            case ImportExportIlluminantObserver.LedB2TenDegree:
+            case ImportExportIlluminantObserver.LedB2Ten:
                 return LedB2TenDegree;
-            case ImportExportIlluminantObserver.LedB2TwoDegree:
+            case ImportExportIlluminantObserver.LedB2Two:
                 return LedB2TwoDegree;
-            case ImportExportIlluminantObserver.LedB3TenDegree:
+            case ImportExportIlluminantObserver.LedB3Ten:
                 return LedB3TenDegree;
-            case ImportExportIlluminantObserver.LedB3TwoDegree:
+            case ImportExportIlluminantObserver.LedB3Two:
                 return LedB3TwoDegree;
-            case ImportExportIlluminantObserver.LedB4TenDegree:
+            case ImportExportIlluminantObserver.LedB4Ten:
                 return LedB4TenDegree;
-            case ImportExportIlluminantObserver.LedB4TwoDegree:
+            case ImportExportIlluminantObserver.LedB4Two:
                 return LedB4TwoDegree;
-            case ImportExportIlluminantObserver.LedB5TenDegree:
+            case ImportExportIlluminantObserver.LedB5Ten:
                 return LedB5TenDegree;
-            case ImportExportIlluminantObserver.LedB5TwoDegree:
+            case ImportExportIlluminantObserver.LedB5Two:
                 return LedB5TwoDegree;
-            case ImportExportIlluminantObserver.LedBh1TenDegree:
+            case ImportExportIlluminantObserver.LedBh1Ten:
                 return LedBh1TenDegree;
-            case ImportExportIlluminantObserver.LedBh1TwoDegree:
+            case ImportExportIlluminantObserver.LedBh1Two:
                 return LedBh1TwoDegree;
-            case ImportExportIlluminantObserver.LedRgb1TenDegree:
+            case ImportExportIlluminantObserver.LedRgb1Ten:
                 return LedRgb1TenDegree;
-            case ImportExportIlluminantObserver.LedRgb1TwoDegree:
+            case ImportExportIlluminantObserver.LedRgb1Two:
                 return LedRgb1TwoDegree;
-            case ImportExportIlluminantObserver.LedV1TenDegree:
+            case ImportExportIlluminantObserver.LedV1Ten:
                 return LedV1TenDegree;
-            case ImportExportIlluminantObserver.LedV1TwoDegree:
+            case ImportExportIlluminantObserver.LedV1Two:
                 return LedV1TwoDegree;
-            case ImportExportIlluminantObserver.LedV2TenDegree:
+            case ImportExportIlluminantObserver.LedV2Ten:
                 return LedV2TenDegree;
-            case ImportExportIlluminantObserver.LedV2TwoDegree:
+            case ImportExportIlluminantObserver.LedV2Two:
                 return LedV2TwoDegree;
-            case ImportExportIlluminantObserver.HorizonTenDegree:
+            case ImportExportIlluminantObserver.HorizonTen:
                 return HorizonTenDegree;
-            case ImportExportIlluminantObserver.HorizonTwoDegree:
+            case ImportExportIlluminantObserver.HorizonTwo:
                 return HorizonTwoDegree;
             default:
                 throw new ArgumentOutOfRangeException(nameof(illuminantObserver),
@@ -501,101 +501,101 @@ public class StdIlluminantObserver
 
         switch (illuminantObserverEnum.Value)
         {
-            case IlluminantObserverEnum.D50TwoDegree:
+            case IlluminantObserverEnum.D50Two:
                 return D50TwoDegree;
-            case IlluminantObserverEnum.D50TenDegree:
+            case IlluminantObserverEnum.D50Ten:
                 return D50TenDegree;
-            case IlluminantObserverEnum.D55TwoDegree:
+            case IlluminantObserverEnum.D55Two:
                 return D55TwoDegree;
-            case IlluminantObserverEnum.D55TenDegree:
+            case IlluminantObserverEnum.D55Ten:
                 return D55TenDegree;
-            case IlluminantObserverEnum.D65TwoDegree:
+            case IlluminantObserverEnum.D65Two:
                 return D65TwoDegree;
-            case IlluminantObserverEnum.D65UvCutTwoDegree:
+            case IlluminantObserverEnum.D65UvCutTwo:
                 return D65UvCutTwoDegree;
-            case IlluminantObserverEnum.D65UvCutTenDegree:
+            case IlluminantObserverEnum.D65UvCutTen:
                 return D65UvCutTenDegree;
-            case IlluminantObserverEnum.D65TenDegree:
+            case IlluminantObserverEnum.D65Ten:
                 return D65TenDegree;
-            case IlluminantObserverEnum.D75TwoDegree:
+            case IlluminantObserverEnum.D75Two:
                 return D75TwoDegree;
-            case IlluminantObserverEnum.D75TenDegree:
+            case IlluminantObserverEnum.D75Ten:
                 return D75TenDegree;
-            case IlluminantObserverEnum.ATwoDegree:
+            case IlluminantObserverEnum.ATwo:
                 return ATwoDegree;
-            case IlluminantObserverEnum.ATenDegree:
+            case IlluminantObserverEnum.ATen:
                 return ATenDegree;
-            case IlluminantObserverEnum.CTwoDegree:
+            case IlluminantObserverEnum.CTwo:
                 return CTwoDegree;
-            case IlluminantObserverEnum.CTenDegree:
+            case IlluminantObserverEnum.CTen:
                 return CTenDegree;
-            case IlluminantObserverEnum.F2TwoDegree:
+            case IlluminantObserverEnum.F2Two:
                 return F2TwoDegree;
-            case IlluminantObserverEnum.F2TenDegree:
+            case IlluminantObserverEnum.F2Ten:
                 return F2TenDegree;
-            case IlluminantObserverEnum.F7TwoDegree:
+            case IlluminantObserverEnum.F7Two:
                 return F7TwoDegree;
-            case IlluminantObserverEnum.F7TenDegree:
+            case IlluminantObserverEnum.F7Ten:
                 return F7TenDegree;
-            case IlluminantObserverEnum.F11TwoDegree:
+            case IlluminantObserverEnum.F11Two:
                 return F11TwoDegree;
-            case IlluminantObserverEnum.F11TenDegree:
+            case IlluminantObserverEnum.F11Ten:
                 return F11TenDegree;
-            case IlluminantObserverEnum.NaTwoDegree:
+            case IlluminantObserverEnum.NaTwo:
                 return NaTwoDegree;
-            case IlluminantObserverEnum.NaTenDegree:
+            case IlluminantObserverEnum.NaTen:
                 return NaTenDegree;
-            case IlluminantObserverEnum.Ul30TwoDegree:
+            case IlluminantObserverEnum.Ul30Two:
                 return Ul30TwoDegree;
-            case IlluminantObserverEnum.Ul30TenDegree:
+            case IlluminantObserverEnum.Ul30Ten:
                 return Ul30TenDegree;
-            case IlluminantObserverEnum.LedB1TenDegree:
+            case IlluminantObserverEnum.LedB1Ten:
                 return LedB1TenDegree;
-            case IlluminantObserverEnum.LedB1TwoDegree:
+            case IlluminantObserverEnum.LedB1Two:
                 return LedB1TwoDegree;
-            case IlluminantObserverEnum.LedB2TenDegree:
+            case IlluminantObserverEnum.LedB2Ten:
                 return LedB2TenDegree;
-            case IlluminantObserverEnum.LedB2TwoDegree:
+            case IlluminantObserverEnum.LedB2Two:
                 return LedB2TwoDegree;
-            case IlluminantObserverEnum.LedB3TenDegree:
+            case IlluminantObserverEnum.LedB3Ten:
                 return LedB3TenDegree;
-            case IlluminantObserverEnum.LedB3TwoDegree:
+            case IlluminantObserverEnum.LedB3Two:
                 return LedB3TwoDegree;
-            case IlluminantObserverEnum.LedB4TenDegree:
+            case IlluminantObserverEnum.LedB4Ten:
                 return LedB4TenDegree;
-            case IlluminantObserverEnum.LedB4TwoDegree:
+            case IlluminantObserverEnum.LedB4Two:
                 return LedB4TwoDegree;
-            case IlluminantObserverEnum.LedB5TenDegree:
+            case IlluminantObserverEnum.LedB5Ten:
                 return LedB5TenDegree;
-            case IlluminantObserverEnum.LedB5TwoDegree:
+            case IlluminantObserverEnum.LedB5Two:
                 return LedB5TwoDegree;
-            case IlluminantObserverEnum.LedBh1TenDegree:
+            case IlluminantObserverEnum.LedBh1Ten:
                 return LedBh1TenDegree;
-            case IlluminantObserverEnum.LedBh1TwoDegree:
+            case IlluminantObserverEnum.LedBh1Two:
                 return LedBh1TwoDegree;
-            case IlluminantObserverEnum.LedRgb1TenDegree:
+            case IlluminantObserverEnum.LedRgb1Ten:
                 return LedRgb1TenDegree;
-            case IlluminantObserverEnum.LedRgb1TwoDegree:
+            case IlluminantObserverEnum.LedRgb1Two:
                 return LedRgb1TwoDegree;
-            case IlluminantObserverEnum.LedV1TenDegree:
+            case IlluminantObserverEnum.LedV1Ten:
                 return LedV1TenDegree;
-            case IlluminantObserverEnum.LedV1TwoDegree:
+            case IlluminantObserverEnum.LedV1Two:
                 return LedV1TwoDegree;
-            case IlluminantObserverEnum.LedV2TenDegree:
+            case IlluminantObserverEnum.LedV2Ten:
                 return LedV2TenDegree;
-            case IlluminantObserverEnum.LedV2TwoDegree:
+            case IlluminantObserverEnum.LedV2Two:
                 return LedV2TwoDegree;
-            case IlluminantObserverEnum.HorizonTenDegree:
+            case IlluminantObserverEnum.HorizonTen:
                 return HorizonTenDegree;
-            case IlluminantObserverEnum.HorizonTwoDegree:
+            case IlluminantObserverEnum.HorizonTwo:
                 return HorizonTwoDegree;
-            case IlluminantObserverEnum.Ud1TenDegree:
+            case IlluminantObserverEnum.Ud1Ten:
                 return Ud1TenDegree;
-            case IlluminantObserverEnum.Ud1TwoDegree:
+            case IlluminantObserverEnum.Ud1Two:
                 return Ud1TwoDegree;
-            case IlluminantObserverEnum.Ud2TenDegree:
+            case IlluminantObserverEnum.Ud2Ten:
                 return Ud2TenDegree;
-            case IlluminantObserverEnum.Ud2TwoDegree:
+            case IlluminantObserverEnum.Ud2Two:
                 return Ud2TwoDegree;
             default:
                 throw new ArgumentOutOfRangeException(nameof(illuminantObserverEnum),

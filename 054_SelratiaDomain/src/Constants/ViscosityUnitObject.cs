@@ -21,60 +21,60 @@ namespace Selratia.Domain.Constants
         private static readonly Dictionary<VISCOSITY_UNIT, ViscosityUnitObject> Dictionary = new Dictionary<VISCOSITY_UNIT, ViscosityUnitObject>();
 
         public static readonly ViscosityUnitObject Undefined =
-            new ViscosityUnitObject(VISCOSITY_UNIT.Undefined, () => LiteralsResx.VISCOSITY_UNIT_undefined);
+            new ViscosityUnitObject(VISCOSITY_UNIT.undefined, () => LiteralsResx.VISCOSITY_UNIT_undefined);
 
         public static readonly ViscosityUnitObject MilliPascalSecond =
-            new ViscosityUnitObject(VISCOSITY_UNIT.MilliPascalSecond, () => LiteralsResx.VISCOSITY_UNIT_mPas);
+            new ViscosityUnitObject(VISCOSITY_UNIT.mPas, () => LiteralsResx.VISCOSITY_UNIT_mPas);
 
         public static readonly ViscosityUnitObject FordCup4 =
-            new ViscosityUnitObject(VISCOSITY_UNIT.FordCup4, () => LiteralsResx.VISCOSITY_UNIT_Ford_Cup_4);
+            new ViscosityUnitObject(VISCOSITY_UNIT.Ford_Cup_4, () => LiteralsResx.VISCOSITY_UNIT_Ford_Cup_4);
 
-        public static readonly ViscosityUnitObject DinCup4 = new ViscosityUnitObject(VISCOSITY_UNIT.DinCup4, () => LiteralsResx.VISCOSITY_UNIT_DIN_Cup_4);
+        public static readonly ViscosityUnitObject DinCup4 = new ViscosityUnitObject(VISCOSITY_UNIT.DIN_Cup_4, () => LiteralsResx.VISCOSITY_UNIT_DIN_Cup_4);
 
         public static readonly ViscosityUnitObject ZahnCup2 =
-            new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCup2, () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_2);
+            new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_2, () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_2);
 
         /// <summary>
         /// Arguments after the name are K, C, MinSeconds, MaxSeconds, MinMpas and MaxMpas. For
         /// example, EZ 1 covers 39.9 to 61.4 seconds and 10.0 to 37.6 mPa·s.
         /// </summary>
-        public static readonly ViscosityUnitObject ZahnCupEz1 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupEz1,
+        public static readonly ViscosityUnitObject ZahnCupEz1 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_EZ_1,
                                                                                         () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_EZ_1, 0.875, 993, 39.9,
                                                                                         61.4, 10.0, 37.6);
 
-        public static readonly ViscosityUnitObject ZahnCupEz2 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupEz2,
+        public static readonly ViscosityUnitObject ZahnCupEz2 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_EZ_2,
                                                                                         () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_EZ_2, 2.80, 747, 20.3,
                                                                                         62.2, 20.0, 162.2);
 
-        public static readonly ViscosityUnitObject ZahnCupEz3 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupEz3,
+        public static readonly ViscosityUnitObject ZahnCupEz3 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_EZ_3,
                                                                                         () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_EZ_3, 10.09, 587, 11.4,
                                                                                         61.0, 63.5, 605.9);
 
-        public static readonly ViscosityUnitObject ZahnCupEz4 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupEz4,
+        public static readonly ViscosityUnitObject ZahnCupEz4 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_EZ_4,
                                                                                         () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_EZ_4, 13.26, 673, 10.9,
                                                                                         62.0, 82.8, 811.3);
 
-        public static readonly ViscosityUnitObject ZahnCupEz5 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupEz5,
+        public static readonly ViscosityUnitObject ZahnCupEz5 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_EZ_5,
                                                                                         () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_EZ_5, 23.56, 744, 10.0,
                                                                                         59.4, 161.2, 1386.9);
 
-        public static readonly ViscosityUnitObject ZahnCupSignature1 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupSignature1,
+        public static readonly ViscosityUnitObject ZahnCupSignature1 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_Signature_1,
                                                                                                () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_Signature_1, 1.59, 1070,
                                                                                                31.0, 60.2, 14.8, 77.9);
 
-        public static readonly ViscosityUnitObject ZahnCupSignature2 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupSignature2,
+        public static readonly ViscosityUnitObject ZahnCupSignature2 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_Signature_2,
                                                                                                () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_Signature_2, 4.18, 760,
                                                                                                18.7, 60.3, 37.5, 239.5);
 
-        public static readonly ViscosityUnitObject ZahnCupSignature3 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupSignature3,
+        public static readonly ViscosityUnitObject ZahnCupSignature3 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_Signature_3,
                                                                                                () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_Signature_3, 10.23, 575,
                                                                                                11.3, 60.1, 64.7, 605.3);
 
-        public static readonly ViscosityUnitObject ZahnCupSignature4 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupSignature4,
+        public static readonly ViscosityUnitObject ZahnCupSignature4 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_Signature_4,
                                                                                                () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_Signature_4, 15.13, 545,
                                                                                                10.1, 62.6, 98.9, 938.4);
 
-        public static readonly ViscosityUnitObject ZahnCupSignature5 = new ViscosityUnitObject(VISCOSITY_UNIT.ZahnCupSignature5,
+        public static readonly ViscosityUnitObject ZahnCupSignature5 = new ViscosityUnitObject(VISCOSITY_UNIT.Zahn_Cup_Signature_5,
                                                                                                () => LiteralsResx.VISCOSITY_UNIT_ZAHN_Cup_Signature_5, 27.27, 540,
                                                                                                10.3, 51.3, 228.5, 1388.4);
 
@@ -137,7 +137,7 @@ namespace Selratia.Domain.Constants
         {
             get
             {
-                if (Unit == VISCOSITY_UNIT.MilliPascalSecond)
+                if (Unit == VISCOSITY_UNIT.mPas)
                 {
                     return 1000;
                 }

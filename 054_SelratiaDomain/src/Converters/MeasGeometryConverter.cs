@@ -22,7 +22,7 @@ namespace Selratia.Domain.Converters
                 return MeasGeometryTypeEnum.D8Sci;
 
             else if (specularGeometryType == SpecularGeometryType.FourtyFiveZero)
-                return MeasGeometryTypeEnum.FourtyFiveZero;
+                return MeasGeometryTypeEnum.FortyfiveZero;
 
             else if (specularGeometryType == SpecularGeometryType.Ma3Circular)
                 return MeasGeometryTypeEnum.Ma3Circular;
@@ -31,16 +31,16 @@ namespace Selratia.Domain.Converters
                 return MeasGeometryTypeEnum.Ma4Circular;
 
             else if (specularGeometryType == SpecularGeometryType.Ma5Planar)
-                return MeasGeometryTypeEnum.Ma5Planar;
+                return MeasGeometryTypeEnum.Ma5;
 
             else if (specularGeometryType == SpecularGeometryType.Ma6Planar)
-                return MeasGeometryTypeEnum.Ma6Planar;
+                return MeasGeometryTypeEnum.Ma6;
 
             else if (specularGeometryType == SpecularGeometryType.Transmission)
-                return MeasGeometryTypeEnum.Transmission;
+                return MeasGeometryTypeEnum.Transmittance;
 
             // Wildcard and any other type throw here, although the reverse mapping produces
-            // Wildcard from GeometryWildcard.
+            // Wildcard from Undefined.
             throw new Exception("Unsupported geometry " + specularGeometryType.DisplayName);
         }
 
@@ -52,15 +52,15 @@ namespace Selratia.Domain.Converters
         {
             return measGeometryTypeEnum switch
             {
-                MeasGeometryTypeEnum.FourtyFiveZero => SpecularGeometryType.FourtyFiveZero,
+                MeasGeometryTypeEnum.FortyfiveZero => SpecularGeometryType.FourtyFiveZero,
                 MeasGeometryTypeEnum.D8Sci => SpecularGeometryType.D8Sci,
                 MeasGeometryTypeEnum.D8Sce => SpecularGeometryType.D8Sce,
                 MeasGeometryTypeEnum.Ma3Circular => SpecularGeometryType.Ma3Circular,
                 MeasGeometryTypeEnum.Ma4Circular => SpecularGeometryType.Ma4Circular,
-                MeasGeometryTypeEnum.Ma5Planar => SpecularGeometryType.Ma5Planar,
-                MeasGeometryTypeEnum.Ma6Planar => SpecularGeometryType.Ma6Planar,
-                MeasGeometryTypeEnum.Transmission => SpecularGeometryType.Transmission,
-                MeasGeometryTypeEnum.GeometryWildcard => SpecularGeometryType.Wildcard,
+                MeasGeometryTypeEnum.Ma5 => SpecularGeometryType.Ma5Planar,
+                MeasGeometryTypeEnum.Ma6 => SpecularGeometryType.Ma6Planar,
+                MeasGeometryTypeEnum.Transmittance => SpecularGeometryType.Transmission,
+                MeasGeometryTypeEnum.Undefined => SpecularGeometryType.Wildcard,
                 _ => throw new ArgumentOutOfRangeException(nameof(measGeometryTypeEnum),
                     measGeometryTypeEnum, null)
             };
@@ -72,15 +72,15 @@ namespace Selratia.Domain.Converters
         public static MeasGeometryTypeEnum GetMeasGeometryFromColorHubMeasurementGeometry(MeasurementGeometryDtoEnum measurementGeometry)
             => measurementGeometry switch
             {
-                MeasurementGeometryDtoEnum.MeasurementGeometry45_0 => MeasGeometryTypeEnum.FourtyFiveZero,
-                MeasurementGeometryDtoEnum.MeasurementGeometryD8Sci => MeasGeometryTypeEnum.D8Sci,
-                MeasurementGeometryDtoEnum.MeasurementGeometryD8Sce => MeasGeometryTypeEnum.D8Sce,
-                MeasurementGeometryDtoEnum.MeasurementGeometryMa3Circular => MeasGeometryTypeEnum.Ma3Circular,
-                MeasurementGeometryDtoEnum.MeasurementGeometryMa4Circular => MeasGeometryTypeEnum.Ma4Circular,
-                MeasurementGeometryDtoEnum.MeasurementGeometryMa5Planar => MeasGeometryTypeEnum.Ma5Planar,
-                MeasurementGeometryDtoEnum.MeasurementGeometryMa6Planar => MeasGeometryTypeEnum.Ma6Planar,
-                MeasurementGeometryDtoEnum.MeasurementGeometryTransmission => MeasGeometryTypeEnum.Transmission,
-                MeasurementGeometryDtoEnum.MeasurementGeometryD8 => MeasGeometryTypeEnum.D8Sci,
+                MeasurementGeometryDtoEnum.FortyfiveZero => MeasGeometryTypeEnum.FortyfiveZero,
+                MeasurementGeometryDtoEnum.D8Sci => MeasGeometryTypeEnum.D8Sci,
+                MeasurementGeometryDtoEnum.D8Sce => MeasGeometryTypeEnum.D8Sce,
+                MeasurementGeometryDtoEnum.Ma3Circular => MeasGeometryTypeEnum.Ma3Circular,
+                MeasurementGeometryDtoEnum.Ma4Circular => MeasGeometryTypeEnum.Ma4Circular,
+                MeasurementGeometryDtoEnum.Ma5 => MeasGeometryTypeEnum.Ma5,
+                MeasurementGeometryDtoEnum.Ma6 => MeasGeometryTypeEnum.Ma6,
+                MeasurementGeometryDtoEnum.Transmittance => MeasGeometryTypeEnum.Transmittance,
+                MeasurementGeometryDtoEnum.D8SciSce => MeasGeometryTypeEnum.D8Sci,
                 _ => throw new Exception($"Unsupported geometry {measurementGeometry}")
             };
     }

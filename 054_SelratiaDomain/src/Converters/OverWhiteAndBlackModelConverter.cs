@@ -451,7 +451,8 @@ namespace Selratia.Domain.Converters
                         null, null, null, null,
                         targetMeasurement.KubelkaMunkBoundaryCondition,
                         null,
-                        customProperties);
+                        customProperties,
+                        businessId: null);
                 }
                 else
                 {
@@ -480,7 +481,7 @@ namespace Selratia.Domain.Converters
                         thickness, targetMeasurement.Concentration,
                         MeasurementClassification.Physical, null,
                         targetMeasurement.Id,
-                        null, null, null, null, targetMeasurement.KubelkaMunkBoundaryCondition, null, customProperties);
+                        null, null, null, null, targetMeasurement.KubelkaMunkBoundaryCondition, null, customProperties, businessId: null);
                 }
             }
             else
@@ -501,7 +502,8 @@ namespace Selratia.Domain.Converters
                         null, null, null, null,
                         targetMeasurement.KubelkaMunkBoundaryCondition,
                         null,
-                        customProperties);
+                        customProperties,
+                        businessId: null);
                 }
                 else
                 {
@@ -526,7 +528,8 @@ namespace Selratia.Domain.Converters
                         null, null, null, null,
                         targetMeasurement.KubelkaMunkBoundaryCondition,
                         null,
-                        customProperties);
+                        customProperties,
+                        businessId: null);
                 }
             }
         }

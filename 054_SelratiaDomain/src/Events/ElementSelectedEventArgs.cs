@@ -66,7 +66,7 @@ namespace Selratia.Domain.Events
             }
 
             // Stored as a read-only wrapper so receivers cannot add or remove items.
-            Elements = new ReadOnlyCollection<T>(elementsOfT);
+            Elements = new System.Collections.ObjectModel.ReadOnlyCollection<T>(elementsOfT);
         }
 
         /// <summary>

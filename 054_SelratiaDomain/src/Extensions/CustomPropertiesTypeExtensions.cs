@@ -12,103 +12,103 @@ namespace Selratia.Domain.Extensions
             // separate instance falls through to the exception.
             if (ReferenceEquals(CustomPropertiesType.NONE, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.NONE;
+                return CustomPropertyEntityTypeEnum.None;
             }
 
             if (ReferenceEquals(CustomPropertiesType.SAMPLE, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.SAMPLE;
+                return CustomPropertyEntityTypeEnum.Sample;
             }
 
             if (ReferenceEquals(CustomPropertiesType.STANDARD, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.STANDARD;
+                return CustomPropertyEntityTypeEnum.Standard;
             }
 
             if (ReferenceEquals(CustomPropertiesType.SUBSTRATE, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.SUBSTRATE;
+                return CustomPropertyEntityTypeEnum.Substrate;
             }
 
             if (ReferenceEquals(CustomPropertiesType.CATALOG, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.CATALOG;
+                return CustomPropertyEntityTypeEnum.Catalog;
             }
 
             if (ReferenceEquals(CustomPropertiesType.PARTNER, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.PARTNER;
+                return CustomPropertyEntityTypeEnum.Partner;
             }
 
             if (ReferenceEquals(CustomPropertiesType.USER, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.USER;
+                return CustomPropertyEntityTypeEnum.User;
             }
 
             if (ReferenceEquals(CustomPropertiesType.BRAND, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.BRAND;
+                return CustomPropertyEntityTypeEnum.Brand;
             }
 
             if (ReferenceEquals(CustomPropertiesType.DESIGN, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.DESIGN;
+                return CustomPropertyEntityTypeEnum.BrandSku;
             }
 
             if (ReferenceEquals(CustomPropertiesType.JOB, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.JOB;
+                return CustomPropertyEntityTypeEnum.QcJob;
             }
 
-            // Result and result-sequence kinds map to the batch-result entity kinds, and CANDATA
-            // maps to the can-test-info kind; those names differ on purpose between the two types.
+            // CANDATA maps to the CanData kind and DESIGN to BrandSku; those names differ between
+            // the two types.
             if (ReferenceEquals(CustomPropertiesType.RESULT, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.BATCH_RESULT;
+                return CustomPropertyEntityTypeEnum.Result;
             }
 
             if (ReferenceEquals(CustomPropertiesType.RESULTSEQUENCE, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.BATCH_RESULT_SEQUENCE;
+                return CustomPropertyEntityTypeEnum.ResultSequence;
             }
 
             if (ReferenceEquals(CustomPropertiesType.PRODUCTIONDATA, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.PRODUCTION_DATA;
+                return CustomPropertyEntityTypeEnum.ProductionData;
             }
 
             if (ReferenceEquals(CustomPropertiesType.FOLDER, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.FOLDER;
+                return CustomPropertyEntityTypeEnum.Folder;
             }
 
             if (ReferenceEquals(CustomPropertiesType.CANDATA, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.CAN_TEST_INFO;
+                return CustomPropertyEntityTypeEnum.CanData;
             }
 
             if (ReferenceEquals(CustomPropertiesType.ColorQualityJob, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.Selratia_ColorQuality_Job;
+                return CustomPropertyEntityTypeEnum.ColorQualityJob;
             }
 
             if (ReferenceEquals(CustomPropertiesType.ColorQualityTarget, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.Selratia_ColorQuality_Target;
+                return CustomPropertyEntityTypeEnum.ColorQualityTarget;
             }
 
             if (ReferenceEquals(CustomPropertiesType.ColorQualitySample, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.Selratia_ColorQuality_Sample;
+                return CustomPropertyEntityTypeEnum.ColorQualitySample;
             }
             if (ReferenceEquals(CustomPropertiesType.EvaluationJob, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.Selratia_Evaluation_Job;
+                return CustomPropertyEntityTypeEnum.EvaluationJob;
             }
 
             if (ReferenceEquals(CustomPropertiesType.EvaluationTarget, customPropertiesType))
             {
-                return CustomPropertyEntityTypeEnum.Selratia_Evaluation_Target;
+                return CustomPropertyEntityTypeEnum.EvaluationTarget;
             }
             // Every kind not listed above, including null, throws, so a new kind needs its own
             // branch here.

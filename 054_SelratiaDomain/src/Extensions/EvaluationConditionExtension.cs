@@ -188,7 +188,7 @@ namespace Selratia.Domain.Extensions
             // Only the fields checked here decide the wildcard case; gloss amounts and spectrum
             // format are not considered.
             return testCondition.GetStdIlluminantObserverOrNull() == null &&
-                   testCondition.SpecularTypeEnum == SpecularType.Wildcard.Enum &&
+                   testCondition.SpecularTypeEnum == ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.Na &&
                    testCondition.ApplySaunderson == null &&
                    testCondition.SubtractGlossStd == null &&
                    testCondition.SubtractGlossSample == null &&

@@ -225,11 +225,11 @@ public static class FactsConditionExtension
             sb.AppendFormat("{0}: {1} | {2},\n", LiteralsResx.Aperture, filterCondition.Aperture, testCondition.Aperture);
         }
         return new FactsConditionDifferenceExplanation(
-            SpecularGeometryMatch: sge,
-            FilterTypeMatch: ftype,
-            InstrumentTypeMatch: itype,
-            SerialNumberMatch: isn,
-            ApertureMatch: ap,
-            Explanation: sb.ToString());
+            fitsSpecularGeometry: sge,
+            fitsFilterType: ftype,
+            fitsInstrumentType: itype,
+            fitsSerialNumber: isn,
+            fitsAperture: ap,
+            message: sb.ToString());
     }
 }

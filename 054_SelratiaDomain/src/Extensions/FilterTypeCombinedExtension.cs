@@ -17,9 +17,9 @@ public static class FilterTypeCombinedExtension
         switch (filterTypeCombined.Code)
         {
             case FilterTypeCombinedEnum.Undefined:
-                return ImportExportFilterType.None;
+                return ImportExportFilterType.Undefined;
             case FilterTypeCombinedEnum.Wildcard:
-                return ImportExportFilterType.None;
+                return ImportExportFilterType.Undefined;
             case FilterTypeCombinedEnum.M0:
                 return ImportExportFilterType.M0;
             case FilterTypeCombinedEnum.M1:
@@ -35,7 +35,7 @@ public static class FilterTypeCombinedExtension
             case FilterTypeCombinedEnum.M2_460:
                 return ImportExportFilterType.M2_460;
             case FilterTypeCombinedEnum.UserIllumination:
-                return ImportExportFilterType.None;
+                return ImportExportFilterType.Undefined;
             default:
                 throw new ArgumentOutOfRangeException(
                     nameof(filterTypeCombined.Code),
@@ -45,14 +45,14 @@ public static class FilterTypeCombinedExtension
     }
 
     /// <summary>
-    /// None maps to Undefined and never to Wildcard. Values not listed here throw.
+    /// Undefined maps to Undefined and never to Wildcard. Values not listed here throw.
     /// </summary>
     public static FilterTypeCombined ToFilterTypeCombined(
         this ImportExportFilterType filterType)
     {
         switch (filterType)
         {
-            case ImportExportFilterType.None:
+            case ImportExportFilterType.Undefined:
                 return FilterTypeCombined.Undefined;
             case ImportExportFilterType.M0:
                 return FilterTypeCombined.M0;
@@ -74,8 +74,7 @@ public static class FilterTypeCombinedExtension
     }
 
     /// <summary>
-    /// UserIllumination has no DTO counterpart and throws, as do unlisted codes. M3 maps to
-    /// UVCutOffM3.
+    /// UserIllumination has no DTO counterpart and throws, as do unlisted codes.
     /// </summary>
     public static FilterTypeDtoEnum? ToFilterTypeDtoEnum(this FilterTypeCombined filterTypeCombined)
     {
@@ -92,7 +91,7 @@ public static class FilterTypeCombinedExtension
             case FilterTypeCombinedEnum.M2:
                 return FilterTypeDtoEnum.M2;
             case FilterTypeCombinedEnum.M3:
-                return FilterTypeDtoEnum.UVCutOffM3;
+                return FilterTypeDtoEnum.M3;
             case FilterTypeCombinedEnum.M2_400:
                 return FilterTypeDtoEnum.M2_400;
             case FilterTypeCombinedEnum.M2_420:
@@ -108,8 +107,7 @@ public static class FilterTypeCombinedExtension
     }
 
     /// <summary>
-    /// A null argument matches no case and throws, like any unlisted value. UVCutOffM3 maps back to
-    /// M3.
+    /// A null argument matches no case and throws, like any unlisted value.
     /// </summary>
     public static FilterTypeCombined ToFilterTypeCombined(this FilterTypeDtoEnum? filterTypeDtoEnum)
     {
@@ -131,7 +129,7 @@ public static class FilterTypeCombinedExtension
                 return FilterTypeCombined.M2_420;
             case FilterTypeDtoEnum.M2_460:
                 return FilterTypeCombined.M2_460;
-            case FilterTypeDtoEnum.UVCutOffM3:
+            case FilterTypeDtoEnum.M3:
                 return FilterTypeCombined.M3;
             default:
                 throw new ArgumentOutOfRangeException(nameof(filterTypeDtoEnum), filterTypeDtoEnum, null);

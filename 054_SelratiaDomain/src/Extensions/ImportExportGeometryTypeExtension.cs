@@ -18,14 +18,14 @@ public static class ImportExportGeometryTypeExtension
         {
             SpecularGeometryTypeEnum.Wildcard => ImportExportGeometryType.Wildcard,
             SpecularGeometryTypeEnum.D8Sci => ImportExportGeometryType.D8Sci,
-            SpecularGeometryTypeEnum.D8Sce => ImportExportGeometryType.D8Sci_Sce,
+            SpecularGeometryTypeEnum.D8Sce => ImportExportGeometryType.D8SciSce,
             SpecularGeometryTypeEnum.D8 => throw new System.InvalidOperationException(),
-            SpecularGeometryTypeEnum.D8Sci_Sce => throw new System.NotImplementedException(),
+            SpecularGeometryTypeEnum.D8SciSce => throw new System.NotImplementedException(),
             
-            SpecularGeometryTypeEnum.FortyfiveA_Zero => ImportExportGeometryType.FortyfiveA_Zero,
+            SpecularGeometryTypeEnum.FortyFiveZero => ImportExportGeometryType.FortyFiveZero,
             
-            SpecularGeometryTypeEnum.FortyfiveA_Zero_Db => ImportExportGeometryType.FortyfiveA_Zero_Db,
-            SpecularGeometryTypeEnum.D_Zero => ImportExportGeometryType.D_Zero,
+            SpecularGeometryTypeEnum.ZeroZero => ImportExportGeometryType.ZeroZero,
+            SpecularGeometryTypeEnum.DZero => ImportExportGeometryType.DZero,
             
             SpecularGeometryTypeEnum.Ma3Circular => ImportExportGeometryType.Ma3Circular,
             SpecularGeometryTypeEnum.Ma4Circular => ImportExportGeometryType.Ma4Circular,
@@ -40,18 +40,18 @@ public static class ImportExportGeometryTypeExtension
     
     public static SpecularGeometryType ToSpecularGeometryType(this ImportExportGeometryType importExportGeometryType)
     {
-        // Reading D8Sci_Sce_And_D8 yields D8, and FortyfiveA_Zero_Db yields ZeroZero, so these
-        // imports do not restore the geometry that was exported.
+        // Exporting D8Sce gives D8SciSce, which reads back as D8SciSce, so an import does not
+        // always restore the geometry that was exported.
         return importExportGeometryType switch
         {
             ImportExportGeometryType.Wildcard => SpecularGeometryType.Wildcard,
             ImportExportGeometryType.D8Sci => SpecularGeometryType.D8Sci,
             ImportExportGeometryType.D8Sce => SpecularGeometryType.D8Sce,
-            ImportExportGeometryType.D8Sci_Sce_And_D8 => SpecularGeometryType.D8,
-            ImportExportGeometryType.D8Sci_Sce => SpecularGeometryType.D8SciSce,
-            ImportExportGeometryType.FortyfiveA_Zero => SpecularGeometryType.FourtyFiveZero,
-            ImportExportGeometryType.FortyfiveA_Zero_Db => SpecularGeometryType.ZeroZero,
-            ImportExportGeometryType.D_Zero => SpecularGeometryType.DZero,
+            ImportExportGeometryType.D8 => SpecularGeometryType.D8,
+            ImportExportGeometryType.D8SciSce => SpecularGeometryType.D8SciSce,
+            ImportExportGeometryType.FortyFiveZero => SpecularGeometryType.FourtyFiveZero,
+            ImportExportGeometryType.ZeroZero => SpecularGeometryType.ZeroZero,
+            ImportExportGeometryType.DZero => SpecularGeometryType.DZero,
             
             ImportExportGeometryType.Ma3Circular => SpecularGeometryType.Ma3Circular,
             ImportExportGeometryType.Ma4Circular => SpecularGeometryType.Ma4Circular,

@@ -28,7 +28,7 @@ public static class SpectrumFormatExtension
             SpectrumFormat.SpectrumFormatEnum.R4001031 => ColorQualitySpectrumFormat.R4001031,
             SpectrumFormat.SpectrumFormatEnum.R3801036 => ColorQualitySpectrumFormat.R3801036,
             SpectrumFormat.SpectrumFormatEnum.R4002016 => ColorQualitySpectrumFormat.R4002016,
-            SpectrumFormat.SpectrumFormatEnum.Undefined => ColorQualitySpectrumFormat.Wildcard,
+            SpectrumFormat.SpectrumFormatEnum.Wildcard => ColorQualitySpectrumFormat.Wildcard,
             _ => throw new System.Exception($"Not supported: '{spectrumFormat.Enum}'"),
         };
     }

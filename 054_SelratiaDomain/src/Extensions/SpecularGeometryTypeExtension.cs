@@ -24,11 +24,11 @@ namespace Selratia.Domain.Extensions
             return specularGeometryType.GetTypeEnum() switch
             {
                 SpecularGeometryTypeEnum.Wildcard => ColorQualitySpecularGeometryType.Wildcard,
-                SpecularGeometryTypeEnum.Distance8Sci => ColorQualitySpecularGeometryType.D8Sci,
-                SpecularGeometryTypeEnum.Distance8Sce => ColorQualitySpecularGeometryType.D8Sce,
-                SpecularGeometryTypeEnum.Distance8WithoutTakingIntoAccountPolarizer => throw new Exception("D8 not supported"),
-                SpecularGeometryTypeEnum.Distance8Both => ColorQualitySpecularGeometryType.D8SciSce,
-                SpecularGeometryTypeEnum.FourtyFiveZero => ColorQualitySpecularGeometryType.FortyFiveZero,
+                SpecularGeometryTypeEnum.D8Sci => ColorQualitySpecularGeometryType.D8Sci,
+                SpecularGeometryTypeEnum.D8Sce => ColorQualitySpecularGeometryType.D8Sce,
+                SpecularGeometryTypeEnum.D8 => throw new Exception("D8 not supported"),
+                SpecularGeometryTypeEnum.D8SciSce => ColorQualitySpecularGeometryType.D8SciSce,
+                SpecularGeometryTypeEnum.FortyFiveZero => ColorQualitySpecularGeometryType.FortyFiveZero,
                 SpecularGeometryTypeEnum.ZeroZero => ColorQualitySpecularGeometryType.ZeroZero,
                 SpecularGeometryTypeEnum.DZero => ColorQualitySpecularGeometryType.DZero,
                 SpecularGeometryTypeEnum.Ma3Circular => ColorQualitySpecularGeometryType.Ma3Circular,
@@ -79,13 +79,13 @@ namespace Selratia.Domain.Extensions
             SpecularGeometryTypeEnum specularGeometryTypeEnum = specularGeometryType.GetTypeEnum();
             return specularGeometryTypeEnum switch
             {
-                SpecularGeometryTypeEnum.Wildcard => GeometryTypeDtoEnum.Wildcard,
-                SpecularGeometryTypeEnum.FourtyFiveZero => GeometryTypeDtoEnum.FourtyFiveZero,
-                SpecularGeometryTypeEnum.Distance8Sci => GeometryTypeDtoEnum.Distance8Sci,
-                SpecularGeometryTypeEnum.Distance8Sce => GeometryTypeDtoEnum.Distance8Sce,
-                SpecularGeometryTypeEnum.Distance8Both => GeometryTypeDtoEnum.Distance8Both,
-                SpecularGeometryTypeEnum.Transmission => GeometryTypeDtoEnum.Transmission,
-                SpecularGeometryTypeEnum.Distance8WithoutTakingIntoAccountPolarizer => throw new NotImplementedException(),
+                SpecularGeometryTypeEnum.Wildcard => GeometryTypeDtoEnum.Undefined,
+                SpecularGeometryTypeEnum.FortyFiveZero => GeometryTypeDtoEnum.FortyFiveZero,
+                SpecularGeometryTypeEnum.D8Sci => GeometryTypeDtoEnum.D8Sci,
+                SpecularGeometryTypeEnum.D8Sce => GeometryTypeDtoEnum.D8Sce,
+                SpecularGeometryTypeEnum.D8SciSce => GeometryTypeDtoEnum.D8SciSce,
+                SpecularGeometryTypeEnum.Transmission => GeometryTypeDtoEnum.Transmittance,
+                SpecularGeometryTypeEnum.D8 => throw new NotImplementedException(),
                 SpecularGeometryTypeEnum.ZeroZero => throw new NotImplementedException(),
                 SpecularGeometryTypeEnum.DZero => throw new NotImplementedException(),
                 SpecularGeometryTypeEnum.Ma3Circular => throw new NotImplementedException(),
@@ -104,12 +104,12 @@ namespace Selratia.Domain.Extensions
         {
             return geometryTypeDtoEnum switch
             {
-                GeometryTypeDtoEnum.Wildcard => SpecularGeometryType.Wildcard,
-                GeometryTypeDtoEnum.FourtyFiveZero => SpecularGeometryType.FourtyFiveZero,
-                GeometryTypeDtoEnum.Distance8Sci => SpecularGeometryType.D8Sci,
-                GeometryTypeDtoEnum.Distance8Sce => SpecularGeometryType.D8Sce,
-                GeometryTypeDtoEnum.Distance8Both => SpecularGeometryType.D8SciSce,
-                GeometryTypeDtoEnum.Transmission => SpecularGeometryType.Transmission,
+                GeometryTypeDtoEnum.Undefined => SpecularGeometryType.Wildcard,
+                GeometryTypeDtoEnum.FortyFiveZero => SpecularGeometryType.FourtyFiveZero,
+                GeometryTypeDtoEnum.D8Sci => SpecularGeometryType.D8Sci,
+                GeometryTypeDtoEnum.D8Sce => SpecularGeometryType.D8Sce,
+                GeometryTypeDtoEnum.D8SciSce => SpecularGeometryType.D8SciSce,
+                GeometryTypeDtoEnum.Transmittance => SpecularGeometryType.Transmission,
                 _ => throw new ArgumentOutOfRangeException(nameof(geometryTypeDtoEnum), geometryTypeDtoEnum, null)
             };
         }

@@ -190,14 +190,14 @@ public static class UserStateExtensions
     {
         // When selratiaUserGroupOids is null, the comparison is null == false, so the group check
         // is skipped. An empty list gives Any() as false and denies access.
-        if (selratiaUserGroupOids?.Any(currentUserState.IsInSelratiaGroup) == false)
+        if (selratiaUserGroupOids?.Any(currentUserState.IsInColibriGroup) == false)
         {
             return false;
         }
 
         // The permission check runs only for correction jobs. Other job types need no permission
         // here.
-        if (colorQuality.JobType.IsCorrection && !currentUserState.Principal.HasSelratiaPermissions(RequiredPermissionsToAccessColorQualityWithCorrection))
+        if (colorQuality.JobType.IsCorrection && !currentUserState.Principal.HasColibriPermissions(RequiredPermissionsToAccessColorQualityWithCorrection))
         {
             return false;
         }

@@ -218,7 +218,7 @@ public static class ColorQualityReportTemplateRepositoryExtension
             defaultcolorQualityReportTemplate = jobFactory.CreateWithDefaultValues();
 
             // Ensure a specific Oid.
-            defaultcolorQualityReportTemplate.CreateNewGuids(DEFAULT_ITEMS.DefaultColorQualityReportTemplateOid, recursive: true);
+            defaultcolorQualityReportTemplate.CreateNewGuids(DEFAULT_ITEMS.DefaultColorQualityReportTemplateOid, setTrackingStateAdded: true);
 
             int savedRows = await colorQualityReportTemplateRepository.SaveAsync(defaultcolorQualityReportTemplate, cancellationToken).ConfigureAwait(false);
             colibriLog.DebugFormat("Saving of Default Color Quality Report Template affected '{0}' row(s).", savedRows);

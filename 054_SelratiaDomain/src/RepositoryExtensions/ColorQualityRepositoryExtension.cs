@@ -138,7 +138,7 @@ public static class ColorQualityRepositoryExtension
             defaultJob = colorQualityFactory.CreateEmptyTemplate(JobTypeEnum.SingleMultiColor);
            
             // Ensure a specific Oid.
-            defaultJob.CreateNewGuids(DEFAULT_ITEMS.DefaultColorQualityTemplateOid, recursive: true);
+            defaultJob.CreateNewGuids(DEFAULT_ITEMS.DefaultColorQualityTemplateOid, setTrackingStateAdded: true);
 
             int savedRows = await colorQualityRepository.SaveAsync(defaultJob, cancellationToken).ConfigureAwait(false);
             colibriLog.DebugFormat("Saving of job DefaultTemplate affected '{0}' row(s).", savedRows);

@@ -186,7 +186,7 @@ public static class FolderRepositoryExtension
         {
             if (string.IsNullOrWhiteSpace(newName))
             {
-                return new Tuple<bool, string>(false, Localization.Abstractions.LiteralsResx.NAME_MISSING);
+                return new Tuple<bool, string>(false, Selratia.Localization.Abstractions.LiteralsResx.NAME_MISSING);
             }
 
             //don't forget top-level folders!
@@ -214,7 +214,7 @@ public static class FolderRepositoryExtension
                 if (loadAsHidden.Count != 1)
                 {
                     logger.ErrorFormat("Could not load parent-folder ({0}) of folder '{1}'", parentFolderOid, folder.Name);
-                    return new Tuple<bool, string>(false, string.Format(Localization.Abstractions.LiteralsResx.FAILED_TO_LOAD, parentFolderOid));
+                    return new Tuple<bool, string>(false, string.Format(Selratia.Localization.Abstractions.LiteralsResx.FAILED_TO_LOAD, parentFolderOid));
                 }
 
                 // Children that are not Folder become null under the "as" cast and are then
@@ -229,14 +229,14 @@ public static class FolderRepositoryExtension
             // reported as a duplicate.
             if (folderList.Count(i => i.Name == newName && i.Oid != folder.Oid) > 0)
             {
-                return new Tuple<bool, string>(false, Localization.Abstractions.LiteralsResx.NAME_ALREADY_EXIST);
+                return new Tuple<bool, string>(false, Selratia.Localization.Abstractions.LiteralsResx.NAME_ALREADY_EXIST);
                 //constant also used at server side for check!
             }
         }
         catch (Exception ex)
         {
             logger.Error("Could not rename folder!", ex);
-            return new Tuple<bool, string>(false, Localization.Abstractions.LiteralsResx.ErrorDuringSaving);
+            return new Tuple<bool, string>(false, Selratia.Localization.Abstractions.LiteralsResx.ErrorDuringSaving);
         }
 
         // The folder is reloaded without its children, so the save writes only the changed name
@@ -251,12 +251,12 @@ public static class FolderRepositoryExtension
             // Zero affected rows is treated as a failed save, not as success.
             return rowsAffected != 0
                 ? new Tuple<bool, string>(true, string.Empty)
-                : new Tuple<bool, string>(false, Localization.Abstractions.LiteralsResx.ErrorDuringSaving);
+                : new Tuple<bool, string>(false, Selratia.Localization.Abstractions.LiteralsResx.ErrorDuringSaving);
         }
         catch (Exception ex)
         {
             logger.Error("Could not rename folder!", ex);
-            return new Tuple<bool, string>(false, Localization.Abstractions.LiteralsResx.ErrorDuringSaving);
+            return new Tuple<bool, string>(false, Selratia.Localization.Abstractions.LiteralsResx.ErrorDuringSaving);
         }
     }
 
@@ -688,7 +688,7 @@ public static class FolderRepositoryExtension
     {
         // Depth 0 loads only the parent node with its user groups; no group access check is made,
         // so the caller must have settled access already.
-        var parentFolder = await folderRepository.GetFolderTreeWithUserGroupsButWithoutGroupAccessCheckAsync(parentFolderOid, depth: 0,
+        var parentFolder = await folderRepository.GetFolderTreeWithUserGroupsButWithoutGroupAccessCheckAsync(parentFolderOid, numLevels: 0,
                                                                                                              cancellationToken)
                                                  .ConfigureAwait(false);
 
@@ -1335,7 +1335,7 @@ public static class FolderRepositoryExtension
             sampleFilterSet.AddStatus(SampleLifeCycleStatusEnum.Development);
             sampleFilterSet.AddStatus(SampleLifeCycleStatusEnum.Expired);
             sampleFilterSet.AddStatus(SampleLifeCycleStatusEnum.Undefined);
-            sampleFilterSet.AddStatus(null);
+            sampleFilterSet.AddStatus((SampleLifeCycleStatusEnum?)null);
             count += await sampleRepository.CountAsync(sampleFilterSet, cancellationToken).ConfigureAwait(false);
         }
         else if (folder.FolderType == FolderType.Result)

@@ -121,14 +121,14 @@ public static class IngredientCombiListRepositoryExtension
 				var deletedColorGroupCombis = datasetType.ColorGroupCombis.GetDeletedEntities();
 				foreach (var selratiaCollection in deletedColorGroupCombis)
 				{
-					selratiaCollection.SelratiaCollectionItems.DeleteAllItems();
+					selratiaCollection.ColibriCollectionItems.DeleteAllItems();
 				}
 				datasetType.ColorGroupCombis.AddRange(deletedColorGroupCombis);
 
 				var deletedIngredientCombis = datasetType.IngredientCombis.GetDeletedEntities();
 				foreach (var selratiaCollection in deletedIngredientCombis)
 				{
-					selratiaCollection.SelratiaCollectionItems.DeleteAllItems();
+					selratiaCollection.ColibriCollectionItems.DeleteAllItems();
 				}
 				datasetType.IngredientCombis.AddRange(deletedIngredientCombis);
 			}
@@ -139,14 +139,14 @@ public static class IngredientCombiListRepositoryExtension
 			{
 				foreach (var colorGroupCombi in ingredientCombiList.ColorGroupCombis)
 				{
-					var deletedSelratiaCollectionItems = colorGroupCombi.SelratiaCollectionItems.GetDeletedEntities();
-					colorGroupCombi.SelratiaCollectionItems.AddRange(deletedSelratiaCollectionItems);
+					var deletedSelratiaCollectionItems = colorGroupCombi.ColibriCollectionItems.GetDeletedEntities();
+					colorGroupCombi.ColibriCollectionItems.AddRange(deletedSelratiaCollectionItems);
 				}
 
 				foreach (var ingredientCombi in ingredientCombiList.IngredientCombis)
 				{
-					var deletedSelratiaCollectionItems = ingredientCombi.SelratiaCollectionItems.GetDeletedEntities();
-					ingredientCombi.SelratiaCollectionItems.AddRange(deletedSelratiaCollectionItems);
+					var deletedSelratiaCollectionItems = ingredientCombi.ColibriCollectionItems.GetDeletedEntities();
+					ingredientCombi.ColibriCollectionItems.AddRange(deletedSelratiaCollectionItems);
 				}
 			}
 
@@ -161,12 +161,12 @@ public static class IngredientCombiListRepositoryExtension
 				var ingredientCombiList = ingredientCombiLists[i];
 				foreach (var colorGroupCombi in ingredientCombiList.ColorGroupCombis)
 				{
-					colorGroupCombi.SelratiaCollectionItems.ClearDeletedEntities();
+					colorGroupCombi.ColibriCollectionItems.ClearDeletedEntities();
 				}
 				ingredientCombiList.ColorGroupCombis.ClearDeletedEntities();
 				foreach (var ingredientCombi in ingredientCombiList.IngredientCombis)
 				{
-					ingredientCombi.SelratiaCollectionItems.ClearDeletedEntities();
+					ingredientCombi.ColibriCollectionItems.ClearDeletedEntities();
 				}
 				ingredientCombiList.IngredientCombis.ClearDeletedEntities();
 
@@ -204,8 +204,8 @@ public static class IngredientCombiListRepositoryExtension
 
         IngredientCombiList ingredientCombiList = await ingredientCombiListRepository.GetSingleAsync
 		(
-			primaryKey: ingredientCombiListOid,
-			ct: cancellationToken
+			id: ingredientCombiListOid,
+			cancellationToken: cancellationToken
 		)
 		.ConfigureAwait(false);
 
@@ -215,7 +215,7 @@ public static class IngredientCombiListRepositoryExtension
 		(
 			ingredientCombiListRepository: ingredientCombiListRepository,
 			ingredientCombiList: ingredientCombiList,
-			ct: cancellationToken,
+			cancellationToken: cancellationToken,
 			new Progress<ProgressInformation>()
 		)
         .ConfigureAwait(false);

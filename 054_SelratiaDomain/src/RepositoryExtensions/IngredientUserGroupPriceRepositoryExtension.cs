@@ -30,7 +30,7 @@ public static class IngredientUserGroupPriceRepositoryExtension
 		var searchParameter = new IngredientUserGroupPriceFilterSet();
 		// Loads with navigation mode on, for configuring a user with a shadow customer.
 		searchParameter.ForNavigation = true;
-		searchParameter.AddSelratiaUserGroupOid(selratiaUserGroupOid);
+		searchParameter.AddColibriUserGroupOid(selratiaUserGroupOid);
 
 		// Load entities
 		return await ingredientUserGroupPriceRepository.GetByFilterAsync(searchParameter, ct)

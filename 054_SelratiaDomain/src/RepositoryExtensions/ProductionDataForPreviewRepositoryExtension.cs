@@ -1,7 +1,6 @@
 using System.Linq;
 
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using Selratia.Domain.DbEntities.CustomProperty;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Framework.Interfaces;

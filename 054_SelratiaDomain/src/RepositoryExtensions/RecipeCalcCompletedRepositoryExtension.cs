@@ -9,6 +9,7 @@ using Selratia.Domain.DbEntities.ColibriEvents;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Domain.RepositoryExtensions;
 
@@ -76,7 +77,7 @@ public static class RecipeCalcCompletedRepositoryExtension
     private static ColibriTaskEventFilterSet GetFilterSetForGivenSelratiaTask(Guid selratiaTaskOid, bool forNavigation = true)
     {
         var selratiaTaskFilterSet = new ColibriTaskEventFilterSet { ForNavigation = forNavigation };
-        selratiaTaskFilterSet.AddSelratiaTaskKeys(selratiaTaskOid);
+        selratiaTaskFilterSet.AddColibriTaskKeys(selratiaTaskOid);
         return selratiaTaskFilterSet;
     }
 
@@ -97,6 +98,6 @@ public static class RecipeCalcCompletedRepositoryExtension
 
     private static void SetLocalDateTimes(IEnumerable<RecipeCalcCompleted> taskEvents)
     {
-        ObjectFactory.Create<ISelratiaTaskEventService>().SetLocalDateTimes(taskEvents);
+        ObjectFactory.Create<IColibriTaskEventService>().SetLocalDateTimes(taskEvents);
     }
 }

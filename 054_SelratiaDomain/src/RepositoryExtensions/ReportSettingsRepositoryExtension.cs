@@ -8,6 +8,7 @@ using Selratia.Domain.DbEntities.Reporting;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Framework.Interfaces;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Domain.RepositoryExtensions;
 

@@ -14,6 +14,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Collections;
 using Selratia.Framework.Extensions;
+using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Domain.RepositoryExtensions
 {

@@ -117,10 +117,17 @@ namespace Selratia.Domain.RepositoryExtensions
         /// </summary>
         /// <param name="sampleRepository"></param>
         /// <param name="sample">The Sample to prepare</param>
+        /// <summary>
+        /// Ingredient types whose recipe lines are calculated and never saved. The IngredientType
+        /// enum used here (Specify domain models) has no TimeCalced or TotalInkConc member, so no
+        /// line can carry a calculated type and the set is empty: nothing is removed.
+        /// </summary>
+        private static readonly HashSet<IngredientType> CalculatedIngredientTypes = new();
+
         public static void PrepareResultForSaving(this ISampleRepository sampleRepository, Sample sample)
         {
             // The Calculated SolidRecipes of type ingredientType.TimeCalced and ingredientType.TotalInkConc should not be saved.
-            foreach (var item in sample.SolidRecipes.Where(sr => sr.GetIngredientType() == IngredientType.TimeCalced || sr.GetIngredientType() == IngredientType.TotalInkConc).ToList())
+            foreach (var item in sample.SolidRecipes.Where(sr => CalculatedIngredientTypes.Contains(sr.GetIngredientType())).ToList())
             {
                 // Matches are copied with ToList first, because removing items while iterating the
                 // live collection would invalidate the enumeration. Every TimeCalced and

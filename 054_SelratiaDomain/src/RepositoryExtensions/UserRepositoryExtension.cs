@@ -46,7 +46,7 @@ namespace Selratia.Domain.RepositoryExtensions
         public static async Task<ColibriUser?> GetByNameAsync(this IUserRepository userRepository,
             string selratiaUser, bool forNavigation, CancellationToken ct = default)
         {
-            var cs = new SelratiaUserFilterSet();
+            var cs = new ColibriUserFilterSet();
             cs.ForNavigation = forNavigation;
             cs.AddNames(selratiaUser);
 
@@ -114,7 +114,7 @@ namespace Selratia.Domain.RepositoryExtensions
             rng.GetNonZeroBytes(bytes);
             string randomSelratiaPassword = Convert.ToBase64String(bytes);
 
-            var userFactory = ServiceLocator.ObjectFactory.Create<ISelratiaUserFactory>();
+            var userFactory = ServiceLocator.ObjectFactory.Create<IColibriUserFactory>();
             var newUser = userFactory.Create(
                 userName, 
                 randomSelratiaPassword, 
@@ -148,12 +148,12 @@ namespace Selratia.Domain.RepositoryExtensions
             // Only groups not already linked are added, so calling this twice adds no duplicate
             // memberships; a group repeated in defaultGroups, however, is added each time it
             // appears.
-            var existingGroups = new HashSet<Guid>(userReloaded.SelratiaUserGroupUser.Select(i => i.SelratiaUserGroupOid));
+            var existingGroups = new HashSet<Guid>(userReloaded.ColibriUserGroupUser.Select(i => i.ColibriUserGroupOid));
             var missingGroups = defaultGroups.Where(oid => !existingGroups.Contains(oid));
 
             foreach (var groupOid in missingGroups)
             {
-                userReloaded.AddSelratiaUserGroup(groupOid);
+                userReloaded.AddColibriUserGroup(groupOid);
             }
 
             await userRepository.SaveAsync(userReloaded, ct);

@@ -86,8 +86,7 @@ public class QuickSearchCustomPropertiesContainerHolder : ModelBase
             StandardCustomPropertiesContainer.Properties = standardCustomProperties.ToList();
         }
 
-        // ColorFormula properties feed the Sample container, not a container named after formulas.
-        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.ColorFormula, out var colorFormulaCustomProperties))
+        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.Sample, out var colorFormulaCustomProperties))
         {
             SampleCustomPropertiesContainer = new CustomPropertiesContainer();
             SampleCustomPropertiesContainer.Properties = colorFormulaCustomProperties.ToList();
@@ -99,27 +98,25 @@ public class QuickSearchCustomPropertiesContainerHolder : ModelBase
             CatalogCustomPropertiesContainer.Properties = catalogCustomProperties.ToList();
         }
 
-        // JobMeasurement properties go to the Result container, while ColorDispenseMeasurement
-        // below goes to the JobMeasurement container; the names do not line up one to one.
-        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.JobMeasurement, out var jobMeasurementCustomProperties))
+        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.Result, out var jobMeasurementCustomProperties))
         {
             ResultCustomPropertiesContainer = new CustomPropertiesContainer();
             ResultCustomPropertiesContainer.Properties = jobMeasurementCustomProperties.ToList();
         }
 
-        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.Job, out var jobCustomProperties))
+        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.QcJob, out var jobCustomProperties))
         {
             JobCustomPropertiesContainer = new CustomPropertiesContainer();
             JobCustomPropertiesContainer.Properties = jobCustomProperties.ToList();
         }
 
-        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.ColorQuality, out var colorQualityCustomProperties))
+        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.ColorQualityJob, out var colorQualityCustomProperties))
         {
             ColorQualityCustomPropertiesContainer = new CustomPropertiesContainer();
             ColorQualityCustomPropertiesContainer.Properties = colorQualityCustomProperties.ToList();
         }
 
-        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.ColorDispenseMeasurement, out var colorDispenseMeasurementCustomProperties))
+        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.ColorQualitySample, out var colorDispenseMeasurementCustomProperties))
         {
             JobMeasurementCustomPropertiesContainer = new CustomPropertiesContainer();
             JobMeasurementCustomPropertiesContainer.Properties = colorDispenseMeasurementCustomProperties.ToList();
@@ -134,8 +131,7 @@ public class QuickSearchCustomPropertiesContainerHolder : ModelBase
             BrandCustomPropertiesContainer = new CustomPropertiesContainer();
             BrandCustomPropertiesContainer.Properties = brandCustomProperties.ToList();
         }
-        // BrandItem properties fill the Sku container.
-        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.BrandItem, out var skuCustomProperties))
+        if (searchCustomProperties.TryGetValue(CustomPropertyEntityTypeEnum.BrandSku, out var skuCustomProperties))
         {
             SkuCustomPropertiesContainer = new CustomPropertiesContainer();
             SkuCustomPropertiesContainer.Properties = skuCustomProperties.ToList();

@@ -1,6 +1,6 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.ExecutionContexts;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;

@@ -31,7 +31,7 @@ public class SearchCustomProperty : INotifyPropertyChanged
         : this(property.PropertyTypeId, property.PropertyType == null
                 ? null
                 : new CustomPropertyReadWriteModel(
-                    property.PropertyType.ToReadOnly(),
+                    property.PropertyType.ToReadOnly(null, null),
                     property.PropertyValue ?? string.Empty),
             property.PropertyValue, property.IsChecked
         )

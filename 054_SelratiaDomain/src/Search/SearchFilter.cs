@@ -425,7 +425,9 @@ namespace Selratia.Domain.Search
             // from them again.
             IColorCoordLabCh colorCoordLabCh =
                 ColorCoordinateCalculator.LabChFromLab(cieL ?? 0, ciea ?? 0, cieb ?? 0);
-            var light = ColorCoordinateCalculator.GetGlobalLight();
+            // The global illuminant and observer for a 36-value spectrum, as the calculator uses
+            // for Lab values; the bandpass state does not matter for a Lab colour.
+            var light = ColorCoordinateCalculator.GetGlobalLight(36, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.Unknown);
             var whitePoint = ColorCoordinateCalculator.GetWhitePoint(light);
             var xyz = ColorCoordinateCalculator.XYZxyFromLabCh(colorCoordLabCh, whitePoint);
             var rgb = ColorCoordinateCalculator.StandardRGBFromXYZ(xyz, whitePoint);

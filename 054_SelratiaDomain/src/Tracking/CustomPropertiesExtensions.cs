@@ -206,17 +206,9 @@ public static class CustomPropertiesExtensions
 
         switch (dataTypeEnum)
         {
-            case CustomPropertyDataTypeEnum.Empty:
             case CustomPropertyDataTypeEnum.Text:
-            case CustomPropertyDataTypeEnum.MultilineText:
-            case CustomPropertyDataTypeEnum.Number:
-            case CustomPropertyDataTypeEnum.List:
-            case CustomPropertyDataTypeEnum.MultiSelection:
-            case CustomPropertyDataTypeEnum.Image:
             case CustomPropertyDataTypeEnum.File:
-            case CustomPropertyDataTypeEnum.Decimal:
             case CustomPropertyDataTypeEnum.Url:
-            case CustomPropertyDataTypeEnum.Email:
                 return null;
             case CustomPropertyDataTypeEnum.Date:
                 return CustomPropertyDateTimeFormat.ParseInternalDate(propertyValue);

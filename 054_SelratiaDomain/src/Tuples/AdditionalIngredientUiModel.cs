@@ -46,8 +46,8 @@ namespace Selratia.Domain.Tuples
         public Guid IngredientOid => Ingredient?.IngredientOid ?? Guid.Empty;
 
         // IReadonlyRecipeIngredient
-        public IngredientType GetIngredientType() => Ingredient?.GetIngredientType() ?? Specify.Domain.Models.ColorantSetAggregate.IngredientType.Undefined;
-        public Specify.Domain.Models.ColorantSetAggregate.ColorGroup GetIngredientColorGroup() => Ingredient?.GetIngredientColorGroup() ?? Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Undefined;
+        public IngredientType GetIngredientType() => Ingredient?.GetIngredientType() ?? default(IngredientType);
+        public Specify.Domain.Models.ColorantSetAggregate.ColorGroup GetIngredientColorGroup() => Ingredient?.GetIngredientColorGroup() ?? Specify.Domain.Models.ColorantSetAggregate.ColorGroup.None;
 
         public Guid Oid { get; set; }
     }

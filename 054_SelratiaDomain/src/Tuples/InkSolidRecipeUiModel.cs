@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
  using Selratia.Domain.Constants;
- using Colibri. Domain.Static;
+ using Selratia.Domain.Static;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType;

@@ -44,7 +44,7 @@ namespace Selratia.Dispenser.UI
         private static bool HasTintingChangeCansMatchingOptionsAllowedPermission()
         {
             ClaimsPrincipal p = ObjectFactory.Create<IUserState>().Principal;
-            return p.HasSelratiaPermission(Permission.TintingChangeCansMatchingOptionsAllowed);
+            return p.HasColibriPermission(Permission.TintingChangeCansMatchingOptionsAllowed);
         }
 
         public string FolderName

@@ -235,7 +235,7 @@ namespace Selratia.Startup.PdfCreator.Overrides
         /// <summary>
         /// Returns <c>false</c> because PDF requests have no group context.
         /// </summary>
-        public bool IsInSelratiaGroup(Guid groupOid)
+        public bool IsInColibriGroup(Guid groupOid)
         {
             return false;
         }
@@ -259,7 +259,7 @@ namespace Selratia.Startup.PdfCreator.Overrides
         /// <summary>
         /// Returns <c>false</c> because folder-type permissions are not evaluated in PDF rendering context.
         /// </summary>
-        public bool HasSelratiaPermissionForFolderType(FolderType folderType)
+        public bool HasColibriPermissionForFolderType(FolderType folderType)
         {
             return false;
         }

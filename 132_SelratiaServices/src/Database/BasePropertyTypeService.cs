@@ -344,14 +344,14 @@ namespace Selratia.Services.Database
             {
                 if (customPropertyType.Private)
                 {
-                    if (selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(privatePermission))
+                    if (selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(privatePermission))
                     {
                         result.Add(customPropertyType);
                     }
                 }
                 else
                 {
-                    if (selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(publicPermission))
+                    if (selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(publicPermission))
                     {
                         result.Add(customPropertyType);
                     }

@@ -87,7 +87,7 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
     }
 
     /// <summary>
-    /// A status change whose inner exception is a SelratiaDbUpdateConcurrencyException is skipped
+    /// A status change whose inner exception is a ColibriDbUpdateConcurrencyException is skipped
     /// without logging. Another writer changed the row first, and the next poll sees its new state.
     /// </summary>
     private async Task CheckCancellationRequestedTasksAsync(
@@ -104,7 +104,7 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
             }
             catch (Exception ex)
             {
-                var type = typeof(D.Exceptions.SelratiaDbUpdateConcurrencyException);
+                var type = typeof(D.Exceptions.ColibriDbUpdateConcurrencyException);
                 if (ex.InnerException?.GetType() == type)
                 {
                     continue;
@@ -131,7 +131,7 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
             }
             catch (Exception ex)
             {
-                var type = typeof(D.Exceptions.SelratiaDbUpdateConcurrencyException);
+                var type = typeof(D.Exceptions.ColibriDbUpdateConcurrencyException);
                 if (ex.InnerException?.GetType() == type)
                 {
                     continue;

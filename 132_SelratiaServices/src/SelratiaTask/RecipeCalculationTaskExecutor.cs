@@ -95,16 +95,16 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
                     // The concurrency check looks at both the exception itself and its inner
                     // exception, because the save path can wrap it. These tasks are not set to
                     // Error, since another writer owns them.
-                    if (e.GetType() == typeof(D.Exceptions.SelratiaDbUpdateConcurrencyException)
-                    || (e.InnerException != null && e.InnerException.GetType() == typeof(D.Exceptions.SelratiaDbUpdateConcurrencyException)))
+                    if (e.GetType() == typeof(D.Exceptions.ColibriDbUpdateConcurrencyException)
+                    || (e.InnerException != null && e.InnerException.GetType() == typeof(D.Exceptions.ColibriDbUpdateConcurrencyException)))
                     {
                         if (recipeCalculationTask == null)
                         {
-                            log.Debug("SelratiaDbUpdateConcurrencyException occurred, please try again later.");
+                            log.Debug("ColibriDbUpdateConcurrencyException occurred, please try again later.");
                         }
                         else
                         {
-                            log.DebugFormat("SelratiaDbUpdateConcurrencyException occurred for task '{0}' ({1}), please try again later.", recipeCalculationTask.Name, recipeCalculationTask.Oid);
+                            log.DebugFormat("ColibriDbUpdateConcurrencyException occurred for task '{0}' ({1}), please try again later.", recipeCalculationTask.Name, recipeCalculationTask.Oid);
                         }
 
                         continue;

@@ -118,7 +118,7 @@ namespace Selratia.Controls
                 .ObjectFactory
                 .Create<IUserState>()
                 .Principal
-                .HasSelratiaPermission(Permission.ImperialThicknessUnitEdit);
+                .HasColibriPermission(Permission.ImperialThicknessUnitEdit);
             }
             if (usImperialThicknessPartVisible)
             {
@@ -335,7 +335,7 @@ namespace Selratia.Controls
                     .ObjectFactory
                     .Create<IUserState>()
                     .Principal
-                    .HasSelratiaPermission(Permission.VolumetricCalculationAllowed);
+                    .HasColibriPermission(Permission.VolumetricCalculationAllowed);
                 }
                 checkEditVolumetricCalculation.Visible = checkEditVolumetricCalculation.Enabled;
                 this.checkEditHasViscosity.Checked = false;
@@ -522,7 +522,7 @@ namespace Selratia.Controls
                     .ObjectFactory
                     .Create<IUserState>()
                     .Principal
-                    .HasSelratiaPermission(Permission.VolumetricCalculationAllowed);
+                    .HasColibriPermission(Permission.VolumetricCalculationAllowed);
                     checkEditVolumetricCalculation.Visible = checkEditVolumetricCalculation.Enabled;
                 }
                 if (this.colorantSetRow.IsDefaultViscosityNull())

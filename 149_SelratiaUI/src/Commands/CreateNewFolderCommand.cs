@@ -52,7 +52,7 @@ namespace Selratia.Ui.Commands
                 {
                     // Only top-level folders need this permission. Child folders go straight to
                     // the repository without a check here.
-                    if (userState.Principal.HasSelratiaPermission(Permission.RootFolderAccess) == false)
+                    if (userState.Principal.HasColibriPermission(Permission.RootFolderAccess) == false)
                     {
                         throw new NotEnoughPermissionsException();
                     }

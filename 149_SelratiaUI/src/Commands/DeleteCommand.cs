@@ -274,7 +274,7 @@ public class DeleteCommand(
             case (FolderType.FolderTypeEnum.Trial):
             case (FolderType.FolderTypeEnum.Batch):
             case (FolderType.FolderTypeEnum.Sample):
-                if (principal.HasSelratiaPermission(Permission.StandardDelete))
+                if (principal.HasColibriPermission(Permission.StandardDelete))
                 {
                     return new CommandResult(true, "");
                 }
@@ -284,7 +284,7 @@ public class DeleteCommand(
 
             case (FolderType.FolderTypeEnum.Recipe):
             case (FolderType.FolderTypeEnum.KnittingRecipe):
-                if (principal.HasSelratiaPermission(Permission.RecipeDelete))
+                if (principal.HasColibriPermission(Permission.RecipeDelete))
                 {
                     return new CommandResult(true, "");
                 }
@@ -293,7 +293,7 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
             case (FolderType.FolderTypeEnum.Brand):
-                if (principal.HasSelratiaPermission(Permission.BrandDelete))
+                if (principal.HasColibriPermission(Permission.BrandDelete))
                 {
                     return new CommandResult(true, "");
                 }
@@ -302,7 +302,7 @@ public class DeleteCommand(
 
             case (FolderType.FolderTypeEnum.VisualCalibration):
             case (FolderType.FolderTypeEnum.VisualCalibrationResult):
-                if (principal.HasSelratiaPermission(Permission.JobDelete))
+                if (principal.HasColibriPermission(Permission.JobDelete))
                 {
                     return new CommandResult(true, "");
                 }
@@ -310,7 +310,7 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
             case (FolderType.FolderTypeEnum.Design):
-                if (principal.HasSelratiaPermission(Permission.DesignDelete))
+                if (principal.HasColibriPermission(Permission.DesignDelete))
                 {
                     return new CommandResult(true, "");
                 }
@@ -318,7 +318,7 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
             case (FolderType.FolderTypeEnum.ColorQualityReportTemplate):
-                if (principal.HasSelratiaPermission(Permission.ColorQualityReportTemplateEdit))
+                if (principal.HasColibriPermission(Permission.ColorQualityReportTemplateEdit))
                 {
                     return new CommandResult(true, "");
                 }
@@ -327,7 +327,7 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
             case (FolderType.FolderTypeEnum.CalibrationSubstrate):
-                if (principal.HasSelratiaPermission(Permission.CalibrationSubstrateW))
+                if (principal.HasColibriPermission(Permission.CalibrationSubstrateW))
                 {
                     return new CommandResult(true, "");
                 }
@@ -335,7 +335,7 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
             case (FolderType.FolderTypeEnum.QcJob):
-                if (principal.HasSelratiaPermission(Permission.JobDelete))
+                if (principal.HasColibriPermission(Permission.JobDelete))
                 {
                     return new CommandResult(true, "");
                 }
@@ -343,14 +343,14 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
             case (FolderType.FolderTypeEnum.QcJobTemplate):
-                if (principal.HasSelratiaPermission(Permission.QcTemplateW))
+                if (principal.HasColibriPermission(Permission.QcTemplateW))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete a qc job template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
             case (FolderType.FolderTypeEnum.Can):
-                if (principal.HasSelratiaPermission(Permission.CanW))
+                if (principal.HasColibriPermission(Permission.CanW))
                 {
                     return new CommandResult(true, "");
                 }
@@ -358,7 +358,7 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
             case (FolderType.FolderTypeEnum.Colorantset):
-                if (principal.HasSelratiaPermission(Permission.ColorantsetW))
+                if (principal.HasColibriPermission(Permission.ColorantsetW))
                 {
                     return new CommandResult(true, "");
                 }
@@ -366,35 +366,35 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
             case (FolderType.FolderTypeEnum.ReportTemplate):
-                if (principal.HasSelratiaPermission(Permission.ReportTemplateEdit))
+                if (principal.HasColibriPermission(Permission.ReportTemplateEdit))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete report template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
             case (FolderType.FolderTypeEnum.ProductTemplate):
-                if (principal.HasSelratiaPermission(Permission.ProductTemplateEdit))
+                if (principal.HasColibriPermission(Permission.ProductTemplateEdit))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete product template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
             case (FolderType.FolderTypeEnum.ColorQuality):
-                if (principal.HasSelratiaPermission(Permission.ColorQualityEdit))
+                if (principal.HasColibriPermission(Permission.ColorQualityEdit))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete color quality.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
             case (FolderType.FolderTypeEnum.ColorQualityTemplate):
-                if (principal.HasSelratiaPermission(Permission.ColorQualityTemplateEdit))
+                if (principal.HasColibriPermission(Permission.ColorQualityTemplateEdit))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete color quality template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
             case (FolderType.FolderTypeEnum.Substrate):
-                if (principal.HasSelratiaPermission(Permission.SubstrateW))
+                if (principal.HasColibriPermission(Permission.SubstrateW))
                 {
                     return new CommandResult(true, "");
                 }

@@ -42,7 +42,7 @@ namespace Selratia.Ui.Commands
 
             // Users without this command's permissions never see it enabled, and no further checks
             // run.
-            if (!userState.Principal.HasSelratiaPermissions(Permissions))
+            if (!userState.Principal.HasColibriPermissions(Permissions))
             {
                 return false;
             }

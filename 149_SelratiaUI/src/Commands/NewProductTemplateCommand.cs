@@ -37,9 +37,9 @@ public class NewProductTemplateCommand : BaseCommandAsyncWithBaseResult<IModalSt
         // The permissions are read from the current user state each time the command runs, so a
         // change in permissions applies the next time it runs.
         var userState = objectFactory.Create<IUserState>();
-        var allowRemote = userState.Principal.HasSelratiaPermission(Permission.ProductTemplateRemoteCalculationAllowed);
-        var allowLocal = userState.Principal.HasSelratiaPermission(Permission.ProductTemplateLocalCalculationAllowed);
-        var allowEdit = userState.Principal.HasSelratiaPermission(Permission.ProductTemplateEdit);
+        var allowRemote = userState.Principal.HasColibriPermission(Permission.ProductTemplateRemoteCalculationAllowed);
+        var allowLocal = userState.Principal.HasColibriPermission(Permission.ProductTemplateLocalCalculationAllowed);
+        var allowEdit = userState.Principal.HasColibriPermission(Permission.ProductTemplateEdit);
         
         var vm = objectFactory.Create<ProductTemplateEditorBaseViewModel>();
         // Init must finish before the view model is shown. The flags true and false are passed as

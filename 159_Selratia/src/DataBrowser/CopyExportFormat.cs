@@ -29,9 +29,9 @@ namespace Selratia.DataBrowser
       // Items 1 and 2 are enabled only when a factory exists and the current user holds the
       // matching export permission; item 0 is always available.
       radioFormat.Properties.Items[1].Enabled = ServiceLocator.ObjectFactory != null &&
-        ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.CxfExportAllowed);
+        ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.CxfExportAllowed);
       radioFormat.Properties.Items[2].Enabled = ServiceLocator.ObjectFactory != null &&
-        ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.Cxf3ExportAllowed);
+        ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.Cxf3ExportAllowed);
       // The remembered choice is applied only if that item is still present and enabled for this
       // user, which stops a disallowed format from being preselected.
       if (lastExportFormat != -1 &&

@@ -318,8 +318,8 @@ public partial class CtrlDataBrowser :
 
             // Dragging needs both the general folder-create permission and read-write permission
             // for that folder type.
-            if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.FolderCreateAllowed)
-             && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(itemToDrag.FolderType.FolderReadWritePermission)) {
+            if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.FolderCreateAllowed)
+             && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(itemToDrag.FolderType.FolderReadWritePermission)) {
                 this.treeDb.DoDragDrop(itemDragEventArgs.Item, DragDropEffects.Move);
             }
         }
@@ -461,43 +461,43 @@ public partial class CtrlDataBrowser :
             }
         }
 
-        if (this.browseColorantSet && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ColorantsetR)) {
+        if (this.browseColorantSet && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ColorantsetR)) {
             this.InitRootColorantSet();
             this.folderTypes.Add(FolderType.ColorantSet);
             this.RunColorantSetWorker(this.rootColorantSets);
         }
 
-        if (this.browseCalibrationBacking && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.CalibrationSubstrateR)) {
+        if (this.browseCalibrationBacking && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.CalibrationSubstrateR)) {
             this.InitRootCalibrationBacking();
             this.folderTypes.Add(FolderType.CalibrationBacking);
         }
 
-        if (this.browseBacking && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.SubstrateR)) {
+        if (this.browseBacking && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.SubstrateR)) {
             this.InitRootBacking();
             this.folderTypes.Add(FolderType.Backing);
         }
 
-        if (this.browseCatalog && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.CatalogR)) {
+        if (this.browseCatalog && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.CatalogR)) {
             this.InitRootCatalog();
             this.folderTypes.Add(FolderType.Catalog);
         }
 
-        if (this.browseStandardTemplate && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.StandardTemplateR)) {
+        if (this.browseStandardTemplate && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.StandardTemplateR)) {
             this.InitRootStandardTemplate();
             this.folderTypes.Add(FolderType.StandardTemplate);
         }
 
-        if (this.browseStandard && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.StandardR)) {
+        if (this.browseStandard && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.StandardR)) {
             this.InitRootStandard();
             this.folderTypes.Add(FolderType.Standard);
         }
 
-        if (this.browseTemplate && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.CmTemplateR)) {
+        if (this.browseTemplate && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.CmTemplateR)) {
             this.InitRootTemplate();
             this.folderTypes.Add(FolderType.Template);
         }
 
-        if (this.browseRecipe && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.RecipeR)) {
+        if (this.browseRecipe && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeR)) {
             // In template selection recipes appear only with the extra permission; without it the
             // root is left out and only a debug line is logged.
             if (TemplateSelectionContext.IsActive) {
@@ -505,7 +505,7 @@ public partial class CtrlDataBrowser :
                 // - The user does not have the permission to see recipes (checked by if-clause).
                 // - The user does not have the permission to use recipes as template in color match.
                 if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal
-                    .HasSelratiaPermission(Permission.ShowRecipeFoldersInTemplateSelection)) {
+                    .HasColibriPermission(Permission.ShowRecipeFoldersInTemplateSelection)) {
                     Log?.Debug("We are in the case where a colormatch template should be selected, but the user does not have the permission to select a recipe to use it as template.");
                 }
                 else {
@@ -519,22 +519,22 @@ public partial class CtrlDataBrowser :
             }
         }
 
-        if (this.browseQcMethod && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.QcTemplateR)) {
+        if (this.browseQcMethod && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.QcTemplateR)) {
             this.InitRootQcMethod();
             this.folderTypes.Add(FolderType.QcTemplateFolder);
         }
 
-        if (this.browseQcJob && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.JobView)) {
+        if (this.browseQcJob && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.JobView)) {
             this.InitRootQcJob();
             this.folderTypes.Add(FolderType.QcJobFolder);
         }
 
-        if (this.browseProductionData && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ProductionDataR)) {
+        if (this.browseProductionData && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ProductionDataR)) {
             this.InitRootProductionData();
             this.folderTypes.Add(FolderType.ProductionData);
         }
 
-        if (this.browseCan && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.CanR)) {
+        if (this.browseCan && ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.CanR)) {
             this.InitRootCan();
             this.folderTypes.Add(FolderType.Can);
         }
@@ -542,7 +542,7 @@ public partial class CtrlDataBrowser :
         // Unlike the other roots there is no single flag here; BrowseAnyReportTemplate decides
         // whether the report template root appears.
         if (ServiceLocator.ObjectFactory != null
-            && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ReportTemplateViewUse)
+            && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ReportTemplateViewUse)
             && BrowseAnyReportTemplate) {
             this.InitRootReportTemplate();
             this.folderTypes.Add(FolderType.ReportTemplate);
@@ -550,7 +550,7 @@ public partial class CtrlDataBrowser :
 
         if (this.browseProductTemplate
             && ServiceLocator.ObjectFactory != null
-            && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ProductTemplateViewUse)) {
+            && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ProductTemplateViewUse)) {
             this.InitRootProductTemplate();
             this.folderTypes.Add(FolderType.ProductTemplate);
         }

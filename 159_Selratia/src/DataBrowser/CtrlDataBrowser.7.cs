@@ -833,7 +833,7 @@ namespace Selratia.DataBrowser
                         // Group access appears only for real, non-root folders whose read/write
                         // permission the current user holds.
                         if (!currentNode.IsRoot && currentNode.FolderType != FolderType.Unknown && 
-                            ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(
+                            ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(
                             currentNode.FolderType.FolderReadWritePermission))
                         {
                             popupMenu.ItemLinks.Add(cmdGroupAccess).BeginGroup = true;

@@ -572,7 +572,7 @@ namespace Selratia.RecipeCalculation
                     // predicted sample exists. A failure in the cost calculation leaves out all
                     // three entries and is logged at debug level only.
                     if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal
-                            .HasSelratiaPermission(Permission.ShowCost) &&
+                            .HasColibriPermission(Permission.ShowCost) &&
                         PredictedRecipe.Sample.Count > 0)
                     {
                         try

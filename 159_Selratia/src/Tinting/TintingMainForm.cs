@@ -220,7 +220,7 @@ namespace Selratia.Tinting
                 // Without the cost permission the cost labels are removed from the panel rather
                 // than hidden. UpdateEnabledVisible later sets their Visible flags per can, which
                 // could otherwise show them again.
-                if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ShowCost))
+                if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ShowCost))
                 {
                     this.panelControlRecipe.Controls.Remove(this.labelValueProductionCost);
                     this.panelControlRecipe.Controls.Remove(this.labelValueRecipeCost);
@@ -234,11 +234,11 @@ namespace Selratia.Tinting
                 // depending on the calculate permission.
                 this.panelControlRecipe.Visible =
                     !ServiceLocator.ObjectFactory.Create<IUserState>()
-                        .Principal.HasSelratiaPermission(Permission.PriceCalculationCalculate);
+                        .Principal.HasColibriPermission(Permission.PriceCalculationCalculate);
 
                 this.priceUserGroupCalculation.Visible =
                     ServiceLocator.ObjectFactory.Create<IUserState>()
-                        .Principal.HasSelratiaPermission(Permission.PriceCalculationCalculate);
+                        .Principal.HasColibriPermission(Permission.PriceCalculationCalculate);
             }
 
             this.recipeView.GridViewSolidRecipe.FocusRectStyle = DrawFocusRectStyle.RowFocus;
@@ -498,7 +498,7 @@ namespace Selratia.Tinting
                 // Prices are calculated only for users with the calculate permission, with a can
                 // selected and at least one result row. Only the first result row is priced.
                 if (ServiceLocator.ObjectFactory.Create<IUserState>()
-                        .Principal.HasSelratiaPermission(Permission.PriceCalculationCalculate) &&
+                        .Principal.HasColibriPermission(Permission.PriceCalculationCalculate) &&
                     this.tintingController.CanData != null &&
                     this.tintingController.Result.Result.Count > 0)
                 {
@@ -837,11 +837,11 @@ namespace Selratia.Tinting
             this.UpdateTitle();
 
             this.panelControlRecipe.Visible =
-                !loc.Principal.HasSelratiaPermission(Permission.PriceCalculationCalculate);
+                !loc.Principal.HasColibriPermission(Permission.PriceCalculationCalculate);
 
             // prices are calculated only for first recipe and produced recipe
             this.priceUserGroupCalculation.Visible =
-                loc.Principal.HasSelratiaPermission(Permission.PriceCalculationCalculate) &&
+                loc.Principal.HasColibriPermission(Permission.PriceCalculationCalculate) &&
                 (this.tintingController.TintingSide == TintingTypeEnum.FirstRecipe ||
                  this.tintingController.TintingSide == TintingTypeEnum.ProducedRecipe);
 
@@ -1632,7 +1632,7 @@ namespace Selratia.Tinting
         private void priceUserGroupCalculation_MouseDown(object sender, MouseEventArgs e)
         {
             if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal
-                .HasSelratiaPermission(Permission.PriceCalculationViewPurchasePrice))
+                .HasColibriPermission(Permission.PriceCalculationViewPurchasePrice))
             {
                 this.UpdatePriceCalculatorLabels(true);
             }
@@ -1641,7 +1641,7 @@ namespace Selratia.Tinting
         private void priceUserGroupCalculation_MouseUp(object sender, MouseEventArgs e)
         {
             if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal
-                .HasSelratiaPermission(Permission.PriceCalculationViewPurchasePrice))
+                .HasColibriPermission(Permission.PriceCalculationViewPurchasePrice))
             {
                 this.UpdatePriceCalculatorLabels();
             }

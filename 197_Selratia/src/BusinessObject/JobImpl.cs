@@ -2918,7 +2918,7 @@ namespace Selratia.BusinessObject
             }
 
             var assignedUsers = new SelratiaUserDS();
-            if (ClaimsPrincipalExtensions.HasSelratiaPermission(ServiceLocator.ObjectFactory.Create<IUserState>().Principal,
+            if (ClaimsPrincipalExtensions.HasColibriPermission(ServiceLocator.ObjectFactory.Create<IUserState>().Principal,
                     Permission.AllusersR))
             {
                 assignedUsers = this.GetAssignedUsers(true, true);

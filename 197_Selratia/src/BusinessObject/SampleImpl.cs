@@ -210,7 +210,7 @@ namespace Selratia.BusinessObject
             {
                 case SAMPLE_TYPE.SUBSTRATE:
                 {
-                    if (!principal.HasSelratiaPermission(Permissions.Permission.SubstrateW))
+                    if (!principal.HasColibriPermission(Permissions.Permission.SubstrateW))
                     {
                         message += Literals.Instance.GetLiteral("INSUFFICIENT_PERMISSIONS") + Environment.NewLine;
                         hasError = true;
@@ -220,7 +220,7 @@ namespace Selratia.BusinessObject
 
                 case SAMPLE_TYPE.CALIBRATIONSUBSTRATE:
                 {
-                    if (!principal.HasSelratiaPermission(Permissions.Permission.CalibrationSubstrateW))
+                    if (!principal.HasColibriPermission(Permissions.Permission.CalibrationSubstrateW))
                     {
                         message += Literals.Instance.GetLiteral("INSUFFICIENT_PERMISSIONS") + Environment.NewLine;
                         hasError = true;
@@ -230,7 +230,7 @@ namespace Selratia.BusinessObject
 
                 case SAMPLE_TYPE.CATALOG:
                 {
-                    if (!principal.HasSelratiaPermission(Permissions.Permission.CatalogW))
+                    if (!principal.HasColibriPermission(Permissions.Permission.CatalogW))
                     {
                         message += Literals.Instance.GetLiteral("INSUFFICIENT_PERMISSIONS") + Environment.NewLine;
                         hasError = true;
@@ -240,7 +240,7 @@ namespace Selratia.BusinessObject
 
                 case SAMPLE_TYPE.STANDARD:
                 {
-                    if (!principal.HasSelratiaPermission(Permissions.Permission.StandardRw))
+                    if (!principal.HasColibriPermission(Permissions.Permission.StandardRw))
                     {
                         message += Literals.Instance.GetLiteral("INSUFFICIENT_PERMISSIONS") + Environment.NewLine;
                         hasError = true;
@@ -274,8 +274,8 @@ namespace Selratia.BusinessObject
                 case SAMPLE_TYPE.SUBSTRATE:
                 {
                     // Write permission also grants read, so either permission is enough.
-                    if (!principal.HasSelratiaPermission(Permissions.Permission.SubstrateW) &&
-                        !principal.HasSelratiaPermission(Permissions.Permission.SubstrateR))
+                    if (!principal.HasColibriPermission(Permissions.Permission.SubstrateW) &&
+                        !principal.HasColibriPermission(Permissions.Permission.SubstrateR))
                     {
                         message += Literals.Instance.GetLiteral("INSUFFICIENT_PERMISSIONS") + Environment.NewLine;
                         hasError = true;
@@ -285,8 +285,8 @@ namespace Selratia.BusinessObject
 
                 case SAMPLE_TYPE.CALIBRATIONSUBSTRATE:
                 {
-                    if (!principal.HasSelratiaPermission(Permissions.Permission.CalibrationSubstrateW) &&
-                        !principal.HasSelratiaPermission(Permissions.Permission.CalibrationSubstrateR))
+                    if (!principal.HasColibriPermission(Permissions.Permission.CalibrationSubstrateW) &&
+                        !principal.HasColibriPermission(Permissions.Permission.CalibrationSubstrateR))
                     {
                         message += Literals.Instance.GetLiteral("INSUFFICIENT_PERMISSIONS") + Environment.NewLine;
                         hasError = true;
@@ -296,8 +296,8 @@ namespace Selratia.BusinessObject
 
                 case SAMPLE_TYPE.CATALOG:
                 {
-                    if (!principal.HasSelratiaPermission(Permissions.Permission.CatalogW) &&
-                        !principal.HasSelratiaPermission(Permissions.Permission.CatalogR))
+                    if (!principal.HasColibriPermission(Permissions.Permission.CatalogW) &&
+                        !principal.HasColibriPermission(Permissions.Permission.CatalogR))
                     {
                         message += Literals.Instance.GetLiteral("INSUFFICIENT_PERMISSIONS") + Environment.NewLine;
                         hasError = true;
@@ -307,8 +307,8 @@ namespace Selratia.BusinessObject
 
                 case SAMPLE_TYPE.STANDARD:
                 {
-                    if (!principal.HasSelratiaPermission(Permissions.Permission.StandardRw) &&
-                        !principal.HasSelratiaPermission(Permissions.Permission.StandardR))
+                    if (!principal.HasColibriPermission(Permissions.Permission.StandardRw) &&
+                        !principal.HasColibriPermission(Permissions.Permission.StandardR))
                     {
                         message += Literals.Instance.GetLiteral("INSUFFICIENT_PERMISSIONS") + Environment.NewLine;
                         hasError = true;

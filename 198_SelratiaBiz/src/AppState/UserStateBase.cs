@@ -376,9 +376,9 @@ public class UserStateBase : IUserState
         return Principal.UserOid();
     }
 
-    public bool IsInSelratiaGroup(Guid groupId)
+    public bool IsInColibriGroup(Guid groupId)
     {
-        return Principal.IsInSelratiaGroup(groupId);
+        return Principal.IsInColibriGroup(groupId);
     }
 
     public IList<Guid> GetPermissions()
@@ -386,9 +386,9 @@ public class UserStateBase : IUserState
         return Principal.PermissionsFromClaims().ToList();
     }
 
-    public bool HasSelratiaPermissionForFolderType(FolderType folderType)
+    public bool HasColibriPermissionForFolderType(FolderType folderType)
     {
-        return Principal.HasSelratiaPermission(folderType.FolderReadWritePermission);
+        return Principal.HasColibriPermission(folderType.FolderReadWritePermission);
     }
 
     private string GetConnectionString()

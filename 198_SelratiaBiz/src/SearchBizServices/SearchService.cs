@@ -273,20 +273,20 @@ namespace Selratia.Biz.SearchBizServices
             filterSet.Clear();
             filterSet.WildcardSearch = searchConfiguration.WildCardSearch;
             filterSet.QuickSearch = quickSearch;
-            filterSet.SearchCatalogs = searchConfiguration.SearchCatalogs && claimsPrincipal.HasSelratiaPermission(Permission.SearchSampleAllowed);
-            filterSet.SearchSubstrates = searchConfiguration.SearchSubstrates && claimsPrincipal.HasSelratiaPermission(Permission.SubstrateR);
-            filterSet.SearchQcJobs = searchConfiguration.SearchQcJobs && claimsPrincipal.HasSelratiaPermission(Permission.SearchQcJobsAllowed);
+            filterSet.SearchCatalogs = searchConfiguration.SearchCatalogs && claimsPrincipal.HasColibriPermission(Permission.SearchSampleAllowed);
+            filterSet.SearchSubstrates = searchConfiguration.SearchSubstrates && claimsPrincipal.HasColibriPermission(Permission.SubstrateR);
+            filterSet.SearchQcJobs = searchConfiguration.SearchQcJobs && claimsPrincipal.HasColibriPermission(Permission.SearchQcJobsAllowed);
 
-            filterSet.SearchCatalogs = searchConfiguration.SearchCatalogs && claimsPrincipal.HasSelratiaPermission(Permission.SearchSampleAllowed);
-            filterSet.SearchBrands= searchConfiguration.SearchBrands && claimsPrincipal.HasSelratiaPermission(Permission.BrandView);
-            filterSet.SearchSubBrands = searchConfiguration.SearchSubBrands && claimsPrincipal.HasSelratiaPermission(Permission.BrandView);
-            filterSet.SearchSkus = searchConfiguration.SearchBrandItems && claimsPrincipal.HasSelratiaPermission(Permission.BrandView);
-            filterSet.SearchQcJobs = searchConfiguration.SearchQcJobs && claimsPrincipal.HasSelratiaPermission(Permission.SearchQcJobsAllowed);
-            filterSet.SearchRecipes = searchConfiguration.SearchRecipes && claimsPrincipal.HasSelratiaPermission(Permission.SearchRecipeAllowed);
-            filterSet.SearchStandards = searchConfiguration.SearchStandards && claimsPrincipal.HasSelratiaPermission(Permission.SearchSampleAllowed);
-            filterSet.SearchColorQuality = searchConfiguration.SearchColorQuality && claimsPrincipal.HasSelratiaPermission(Permission.SearchColorQualityAllowed);
-            filterSet.SearchSample = searchConfiguration.SearchSample && claimsPrincipal.HasSelratiaPermission(Permission.SearchSampleAllowed);
-            filterSet.SearchPrediction = searchConfiguration.SearchPrediction && claimsPrincipal.HasSelratiaPermission(Permission.SearchRecipeAllowed);
+            filterSet.SearchCatalogs = searchConfiguration.SearchCatalogs && claimsPrincipal.HasColibriPermission(Permission.SearchSampleAllowed);
+            filterSet.SearchBrands= searchConfiguration.SearchBrands && claimsPrincipal.HasColibriPermission(Permission.BrandView);
+            filterSet.SearchSubBrands = searchConfiguration.SearchSubBrands && claimsPrincipal.HasColibriPermission(Permission.BrandView);
+            filterSet.SearchSkus = searchConfiguration.SearchBrandItems && claimsPrincipal.HasColibriPermission(Permission.BrandView);
+            filterSet.SearchQcJobs = searchConfiguration.SearchQcJobs && claimsPrincipal.HasColibriPermission(Permission.SearchQcJobsAllowed);
+            filterSet.SearchRecipes = searchConfiguration.SearchRecipes && claimsPrincipal.HasColibriPermission(Permission.SearchRecipeAllowed);
+            filterSet.SearchStandards = searchConfiguration.SearchStandards && claimsPrincipal.HasColibriPermission(Permission.SearchSampleAllowed);
+            filterSet.SearchColorQuality = searchConfiguration.SearchColorQuality && claimsPrincipal.HasColibriPermission(Permission.SearchColorQualityAllowed);
+            filterSet.SearchSample = searchConfiguration.SearchSample && claimsPrincipal.HasColibriPermission(Permission.SearchSampleAllowed);
+            filterSet.SearchPrediction = searchConfiguration.SearchPrediction && claimsPrincipal.HasColibriPermission(Permission.SearchRecipeAllowed);
 
             // These scoping flags are copied without any permission check. The permissions gated
             // above already decide which entity types are searched at all.

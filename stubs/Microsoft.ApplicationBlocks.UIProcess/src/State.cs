@@ -50,6 +50,18 @@ public class State
 
     public IDictionaryEnumerator GetEnumerator() => items.GetEnumerator();
 
+    public bool Contains(string key) => items.ContainsKey(key);
+
+    /// <summary>Removes a key and raises StateChanged for it.</summary>
+    public void Remove(string key)
+    {
+        items.Remove(key);
+        FireChangedEvent(key);
+    }
+
+    /// <summary>Detaches every StateChanged handler.</summary>
+    public void UnsubscribeAllStateChangedEvent() => StateChanged = null;
+
     /// <summary>Binds the persistence that <see cref="Save"/> writes through.</summary>
     public void Accept(IStatePersistence statePersistence)
     {

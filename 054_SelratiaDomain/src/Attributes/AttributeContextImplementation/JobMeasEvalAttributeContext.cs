@@ -89,7 +89,7 @@ namespace Selratia.Domain.Attributes.AttributeContextImplementation
         {
             if (JobMeasurementEvaluation?.Condition != null)
             {
-                eventManager.AddPropertyChangedHandler(JobMeasurementEvaluation.Condition, nameof(JobMeasurementEvaluation.Condition.Target), () => OnPropertyChanged(nameof(TargetContext)));
+                eventManager.AddPropertyChangedHandler(JobMeasurementEvaluation.Condition, "Target", () => OnPropertyChanged(nameof(TargetContext)));
             }
 
             if (JobMeasurementEvaluation?.ColorQuality != null)
@@ -485,7 +485,7 @@ namespace Selratia.Domain.Attributes.AttributeContextImplementation
 
         public double? Thickness => Measurement?.Thickness;
 
-        public string Username => JobMeasurementEvaluation?.JobMeasurement?.JobSequence?.SelratiaUser;
+        public string Username => JobMeasurementEvaluation?.JobMeasurement?.JobSequence?.ColibriUser;
 
         [DoNotSerializeToUi]
         public string ConditionName => (JobMeasurementEvaluation?.ColorQuality.Conditions?.FirstOrDefault(q => q.FitsEvaluationFilter(JobMeasurementEvaluation))
@@ -656,7 +656,7 @@ namespace Selratia.Domain.Attributes.AttributeContextImplementation
         /// </summary>
         private void AddOrCreateAttributeWithCheck(AttributeType attributeType)
         {
-            if (attributeType.AttributeLevel != AttributeLevel.MeasurementEvaluation && !IsOnTarget)
+            if (attributeType.AttributeLevel != LimitLevelTypeEnum.JobMeasurementEvaluation && !IsOnTarget)
             {
                 logger.DebugFormat(
                     "On a physical sample, in '{0}', attribute '{1}' with a level of '{2}' is not allowed.",

@@ -157,7 +157,7 @@ public class AttrExtraAdjustedSpectrum : AttrWithParameters<ColibriSpectrumDto, 
         if (targetInterface.TargetContext is null)
         {
             logger.Debug("No target context available, cannot adjust spectrum");
-            var extraAdjustedSpectrum = convertedSpectrum.ConvertSpectrum();
+            var extraAdjustedSpectrum = LegacySpectrumConverter.ConvertSpectrum(convertedSpectrum);
             spectrumDtoBuilder = spectrumDtoBuilder.WithSpectrum(extraAdjustedSpectrum);
         }
         else
@@ -205,7 +205,7 @@ public class AttrExtraAdjustedSpectrum : AttrWithParameters<ColibriSpectrumDto, 
 
         // The null-forgiving operator assumes Build never returns null once a spectrum has been
         // set on both branches.
-        ColibriSpectrum spectrum = spectrumDtoBuilder.Build()!;
+        SpectrumDto spectrum = spectrumDtoBuilder.Build()!;
 
         // The stored format is the requested one, Wildcard included, and not a format read from
         // the raw data.

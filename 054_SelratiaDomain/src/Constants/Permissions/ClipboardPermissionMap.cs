@@ -57,21 +57,21 @@ namespace Selratia.Domain.Constants.Permissions
         /// it is true, it is added to the end of the list. For example, two listed permissions plus
         /// the flag give three permissions passed together.
         /// </summary>
-        private bool HasSelratiaPermissions(Permission additionalPermission, bool checkAdditionalPermission, params Permission[] permissions)
+        private bool HasColibriPermissions(Permission additionalPermission, bool checkAdditionalPermission, params Permission[] permissions)
         {
             // Resolved on each call and not cached in a field, so a change of user between calls
             // is picked up.
             var userState = objectFactory.Create<IUserState>();
 
             if (!checkAdditionalPermission)
-                return userState.Principal.HasSelratiaPermissions(permissions);
+                return userState.Principal.HasColibriPermissions(permissions);
 
             // Array.Resize copies the list into a new array one slot longer. The caller's array is
             // left as it was, which keeps the list at each call site fixed.
             Array.Resize(ref permissions, permissions.Length + 1);
             permissions[permissions.Length - 1] = additionalPermission;
 
-            return userState.Principal.HasSelratiaPermissions(permissions);
+            return userState.Principal.HasColibriPermissions(permissions);
         }
 
         /// <summary>
@@ -104,57 +104,57 @@ namespace Selratia.Domain.Constants.Permissions
                         // A bare item is checked first. Only when it does not match is the
                         // wrapped-folder check used, which demands the larger permission set.
                         if (typeof(Standard).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportStandard, import, Permission.StandardRw, Permission.PasteStandard);
+                            return HasColibriPermissions(Permission.ImportStandard, import, Permission.StandardRw, Permission.PasteStandard);
 
                         // The && skips the permission lookup when the type does not match, so a
                         // type mismatch never reaches the principal.
                         return IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType)
-                            && HasSelratiaPermissions(Permission.ImportStandard, import, Permission.StandardRw, Permission.PasteStandard, Permission.ChangeStandardFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportStandard, import, Permission.StandardRw, Permission.PasteStandard, Permission.ChangeStandardFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.QcJobFolderId:
                     {
                         if (typeof(JobBase).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportQcJob, import, Permission.JobEdit, Permission.PasteQcJob);
+                            return HasColibriPermissions(Permission.ImportQcJob, import, Permission.JobEdit, Permission.PasteQcJob);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(JobBase), contentType)
-                            && HasSelratiaPermissions(Permission.ImportQcJob, import, Permission.JobEdit, Permission.PasteQcJob, Permission.ChangeQcjobsFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportQcJob, import, Permission.JobEdit, Permission.PasteQcJob, Permission.ChangeQcjobsFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.StandardTemplateId:
                     {
                         if (typeof(Standard).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportStandardTemplate, import, Permission.StandardTemplateW, Permission.PasteStandardTemplate);
+                            return HasColibriPermissions(Permission.ImportStandardTemplate, import, Permission.StandardTemplateW, Permission.PasteStandardTemplate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType)
-                            && HasSelratiaPermissions(Permission.ImportStandardTemplate, import, Permission.StandardTemplateW, Permission.PasteStandardTemplate, Permission.ChangeStandardtemplateFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportStandardTemplate, import, Permission.StandardTemplateW, Permission.PasteStandardTemplate, Permission.ChangeStandardtemplateFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.ReportTemplateId:
                     {
                         if (typeof(ReportSettings).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportReportTemplate, import, Permission.ReportTemplateEdit, Permission.PasteReportTemplate);
+                            return HasColibriPermissions(Permission.ImportReportTemplate, import, Permission.ReportTemplateEdit, Permission.PasteReportTemplate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(ReportSettings), contentType)
-                            && HasSelratiaPermissions(Permission.ImportReportTemplate, import, Permission.ReportTemplateEdit, Permission.PasteReportTemplate, Permission.ChangeReporttemplateFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportReportTemplate, import, Permission.ReportTemplateEdit, Permission.PasteReportTemplate, Permission.ChangeReporttemplateFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.ColorQualityId:
                     {
                         if (typeof(ColorQuality).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportColorQuality, import, Permission.ColorQualityEdit, Permission.PasteColorQuality);
+                            return HasColibriPermissions(Permission.ImportColorQuality, import, Permission.ColorQualityEdit, Permission.PasteColorQuality);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(ColorQuality), contentType)
-                            && HasSelratiaPermissions(Permission.ImportColorQuality, import, Permission.ColorQualityEdit, Permission.PasteColorQuality, Permission.ChangeColorQualityFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportColorQuality, import, Permission.ColorQualityEdit, Permission.PasteColorQuality, Permission.ChangeColorQualityFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.ColorQualityTemplateId:
                     {
                         if (typeof(ColorQuality).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportColorQualityTemplate, import, Permission.ColorQualityTemplateEdit, Permission.PasteColorQualityTemplate);
+                            return HasColibriPermissions(Permission.ImportColorQualityTemplate, import, Permission.ColorQualityTemplateEdit, Permission.PasteColorQualityTemplate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(ColorQuality), contentType)
-                            && HasSelratiaPermissions(Permission.ImportColorQualityTemplate, import, Permission.ColorQualityTemplateEdit, Permission.PasteColorQualityTemplate, Permission.ChangeColorQualityTemplateFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportColorQualityTemplate, import, Permission.ColorQualityTemplateEdit, Permission.PasteColorQualityTemplate, Permission.ChangeColorQualityTemplateFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.ResultId:
@@ -162,91 +162,91 @@ namespace Selratia.Domain.Constants.Permissions
                         // Result folders accept both Result and Recipe items, either bare or
                         // wrapped, and both go through the same recipe permissions.
                         if (typeof(Result).IsAssignableFrom(type) || typeof(Recipe).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportRecipe, import, Permission.RecipeW, Permission.PasteRecipe);
+                            return HasColibriPermissions(Permission.ImportRecipe, import, Permission.RecipeW, Permission.PasteRecipe);
 
                         return (IsFolderWrapperAssignableFrom(type, typeof(Result), contentType) || IsFolderWrapperAssignableFrom(type, typeof(Recipe), contentType))
-                            && HasSelratiaPermissions(Permission.ImportRecipe, import, Permission.RecipeW, Permission.PasteRecipe, Permission.ChangeRecipeFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportRecipe, import, Permission.RecipeW, Permission.PasteRecipe, Permission.ChangeRecipeFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.TemplateId:
                     {
                         if (typeof(Recipe).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportColormatchTemplate, import, Permission.CmTemplateW, Permission.PasteColormatchTemplate);
+                            return HasColibriPermissions(Permission.ImportColormatchTemplate, import, Permission.CmTemplateW, Permission.PasteColormatchTemplate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(Recipe), contentType)
-                            && HasSelratiaPermissions(Permission.ImportColormatchTemplate, import, Permission.CmTemplateW, Permission.PasteColormatchTemplate, Permission.ChangeTemplateFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportColormatchTemplate, import, Permission.CmTemplateW, Permission.PasteColormatchTemplate, Permission.ChangeTemplateFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.QcTemplateFolderId:
                     {
                         if (typeof(JobBase).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportQcTemplate, import, Permission.QcTemplateW, Permission.PasteQcTemplate);
+                            return HasColibriPermissions(Permission.ImportQcTemplate, import, Permission.QcTemplateW, Permission.PasteQcTemplate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(JobBase), contentType)
-                            && HasSelratiaPermissions(Permission.ImportQcTemplate, import, Permission.QcTemplateW, Permission.PasteQcTemplate, Permission.ChangeQcmethodFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportQcTemplate, import, Permission.QcTemplateW, Permission.PasteQcTemplate, Permission.ChangeQcmethodFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.CatalogId:
                     {
                         if (typeof(Standard).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportCatalog, import, Permission.CatalogW, Permission.PasteCatalog);
+                            return HasColibriPermissions(Permission.ImportCatalog, import, Permission.CatalogW, Permission.PasteCatalog);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType)
-                            && HasSelratiaPermissions(Permission.ImportCatalog, import, Permission.CatalogW, Permission.PasteCatalog, Permission.ChangeCatalogFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportCatalog, import, Permission.CatalogW, Permission.PasteCatalog, Permission.ChangeCatalogFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.ColorantSetId:
                     {
                         if (typeof(ColorantSet).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportColorantSet, import, Permission.ColorantsetW, Permission.PasteColorantSet);
+                            return HasColibriPermissions(Permission.ImportColorantSet, import, Permission.ColorantsetW, Permission.PasteColorantSet);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(ColorantSet), contentType)
-                            && HasSelratiaPermissions(Permission.ImportColorantSet, import, Permission.ColorantsetW, Permission.PasteColorantSet, Permission.ChangeColorantsetFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportColorantSet, import, Permission.ColorantsetW, Permission.PasteColorantSet, Permission.ChangeColorantsetFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.BackingId:
                     {
                         if (typeof(Substrate).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportSubstrate, import, Permission.SubstrateW, Permission.PasteSubstrate);
+                            return HasColibriPermissions(Permission.ImportSubstrate, import, Permission.SubstrateW, Permission.PasteSubstrate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(Substrate), contentType)
-                            && HasSelratiaPermissions(Permission.ImportSubstrate, import, Permission.SubstrateW, Permission.PasteSubstrate, Permission.ChangeSubstrateFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportSubstrate, import, Permission.SubstrateW, Permission.PasteSubstrate, Permission.ChangeSubstrateFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.CalibrationBackingId:
                     {
                         if (typeof(Substrate).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportCalibrationSubstrate, import, Permission.CalibrationSubstrateW, Permission.PasteCalibrationSubstrate);
+                            return HasColibriPermissions(Permission.ImportCalibrationSubstrate, import, Permission.CalibrationSubstrateW, Permission.PasteCalibrationSubstrate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(Substrate), contentType)
-                            && HasSelratiaPermissions(Permission.ImportCalibrationSubstrate, import, Permission.CalibrationSubstrateW, Permission.PasteCalibrationSubstrate, Permission.ChangeCalibrationsubstrateFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportCalibrationSubstrate, import, Permission.CalibrationSubstrateW, Permission.PasteCalibrationSubstrate, Permission.ChangeCalibrationsubstrateFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.ProductTemplateId:
                     {
                         if (typeof(ProductTemplate).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportProductTemplate, import, Permission.ProductTemplateEdit, Permission.PasteProductTemplate);
+                            return HasColibriPermissions(Permission.ImportProductTemplate, import, Permission.ProductTemplateEdit, Permission.PasteProductTemplate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(ProductTemplate), contentType)
-                            && HasSelratiaPermissions(Permission.ImportProductTemplate, import, Permission.ProductTemplateEdit, Permission.PasteProductTemplate, Permission.ChangeProductTemplateFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportProductTemplate, import, Permission.ProductTemplateEdit, Permission.PasteProductTemplate, Permission.ChangeProductTemplateFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.CanId:
                     {
                         if (typeof(CanData).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportCan, import, Permission.CanW, Permission.PasteCan);
+                            return HasColibriPermissions(Permission.ImportCan, import, Permission.CanW, Permission.PasteCan);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(CanData), contentType)
-                            && HasSelratiaPermissions(Permission.ImportCan, import, Permission.CanW, Permission.PasteCan, Permission.ChangeCanFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportCan, import, Permission.CanW, Permission.PasteCan, Permission.ChangeCanFolder, Permission.FolderCreateAllowed);
                     }
 
                 case FolderType.FolderTypeEnum.ColorQualityReportTemplateId:
                     {
                         if (typeof(ColorQualityReportTemplate).IsAssignableFrom(type))
-                            return HasSelratiaPermissions(Permission.ImportColorQualityReportTemplate, import, Permission.ColorQualityReportTemplateEdit, Permission.PasteColorQualityReportTemplate);
+                            return HasColibriPermissions(Permission.ImportColorQualityReportTemplate, import, Permission.ColorQualityReportTemplateEdit, Permission.PasteColorQualityReportTemplate);
 
                         return IsFolderWrapperAssignableFrom(type, typeof(ColorQualityReportTemplate), contentType)
-                            && HasSelratiaPermissions(Permission.ImportColorQualityReportTemplate, import, Permission.ColorQualityReportTemplateEdit, Permission.PasteColorQualityReportTemplate, Permission.ChangeColorQualityReportTemplateFolder, Permission.FolderCreateAllowed);
+                            && HasColibriPermissions(Permission.ImportColorQualityReportTemplate, import, Permission.ColorQualityReportTemplateEdit, Permission.PasteColorQualityReportTemplate, Permission.ChangeColorQualityReportTemplateFolder, Permission.FolderCreateAllowed);
                     }
 
                 // These enum values label jobs and templates, not folders, so paste into them is
@@ -329,84 +329,84 @@ namespace Selratia.Domain.Constants.Permissions
                         // Unlike paste, a wrapped folder does not add any folder permissions for
                         // copy or export.
                         return (typeof(Standard).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType))
-                        && HasSelratiaPermissions(Permission.ExportStandard, export, Permission.StandardR, Permission.CopyStandard);
+                        && HasColibriPermissions(Permission.ExportStandard, export, Permission.StandardR, Permission.CopyStandard);
                     }
                 case FolderType.FolderTypeEnum.QcJobFolderId:
                     {
                         return (typeof(JobBase).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(JobBase), contentType))
-                        && HasSelratiaPermissions(Permission.ExportQcJob, export, Permission.JobView, Permission.CopyQcJob);
+                        && HasColibriPermissions(Permission.ExportQcJob, export, Permission.JobView, Permission.CopyQcJob);
                     }
                 case FolderType.FolderTypeEnum.StandardTemplateId:
                     {
                         return (typeof(Standard).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType))
-                        && HasSelratiaPermissions(Permission.ExportStandardTemplate, export, Permission.StandardTemplateR, Permission.CopyStandardTemplate);
+                        && HasColibriPermissions(Permission.ExportStandardTemplate, export, Permission.StandardTemplateR, Permission.CopyStandardTemplate);
                     }
                 case FolderType.FolderTypeEnum.ReportTemplateId:
                     {
-                        return (typeof(ReportTemplate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ReportTemplate), contentType))
-                        && HasSelratiaPermissions(Permission.ExportReportTemplate, export, Permission.ReportTemplateViewUse, Permission.CopyReportTemplate);
+                        return (typeof(ReportSettings).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ReportSettings), contentType))
+                        && HasColibriPermissions(Permission.ExportReportTemplate, export, Permission.ReportTemplateViewUse, Permission.CopyReportTemplate);
                     }
                 case FolderType.FolderTypeEnum.ColorQualityId:
                     {
                         return (typeof(ColorQuality).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ColorQuality), contentType))
-                        && HasSelratiaPermissions(Permission.ExportColorQuality, export, Permission.ColorQualityEdit, Permission.CopyColorQuality);
+                        && HasColibriPermissions(Permission.ExportColorQuality, export, Permission.ColorQualityEdit, Permission.CopyColorQuality);
                     }
                 case FolderType.FolderTypeEnum.ColorQualityTemplateId:
                     {
                         return (typeof(ColorQuality).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ColorQuality), contentType))
-                        && HasSelratiaPermissions(Permission.ExportColorQualityTemplate, export, Permission.ColorQualityTemplateEdit, Permission.CopyColorQualityTemplate);
+                        && HasColibriPermissions(Permission.ExportColorQualityTemplate, export, Permission.ColorQualityTemplateEdit, Permission.CopyColorQualityTemplate);
                     }
                 case FolderType.FolderTypeEnum.ResultId:
                     {
                         // Result folders accept only Recipe items for copy and export. A Result
                         // type that does not derive from Recipe is refused here.
                         return (typeof(Recipe).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Recipe), contentType))
-                        && HasSelratiaPermissions(Permission.ExportRecipe, export, Permission.RecipeR, Permission.CopyRecipe);
+                        && HasColibriPermissions(Permission.ExportRecipe, export, Permission.RecipeR, Permission.CopyRecipe);
                     }
                 case FolderType.FolderTypeEnum.TemplateId:
                     {
                         return (typeof(Recipe).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Recipe), contentType))
-                        && HasSelratiaPermissions(Permission.ExportColormatchTemplate, export, Permission.CmTemplateR, Permission.CopyColormatchTemplate);
+                        && HasColibriPermissions(Permission.ExportColormatchTemplate, export, Permission.CmTemplateR, Permission.CopyColormatchTemplate);
                     }
                 case FolderType.FolderTypeEnum.QcTemplateFolderId:
                     {
                         return (typeof(JobBase).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(JobBase), contentType))
-                        && HasSelratiaPermissions(Permission.ExportQcTemplate, export, Permission.JobView, Permission.CopyQcTemplate);
+                        && HasColibriPermissions(Permission.ExportQcTemplate, export, Permission.JobView, Permission.CopyQcTemplate);
                     }
                 case FolderType.FolderTypeEnum.CatalogId:
                     {
                         return (typeof(Standard).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType))
-                        && HasSelratiaPermissions(Permission.ExportCatalog, export, Permission.CatalogR, Permission.CopyCatalog);
+                        && HasColibriPermissions(Permission.ExportCatalog, export, Permission.CatalogR, Permission.CopyCatalog);
                     }
                 case FolderType.FolderTypeEnum.ColorantSetId:
                     {
                         return (typeof(ColorantSet).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ColorantSet), contentType))
-                        && HasSelratiaPermissions(Permission.ExportColorantSet, export, Permission.ColorantsetR, Permission.CopyColorantSet);
+                        && HasColibriPermissions(Permission.ExportColorantSet, export, Permission.ColorantsetR, Permission.CopyColorantSet);
                     }
                 case FolderType.FolderTypeEnum.BackingId:
                     {
                         return (typeof(Substrate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Substrate), contentType))
-                        && HasSelratiaPermissions(Permission.ExportSubstrate, export, Permission.SubstrateR, Permission.CopySubstrate);
+                        && HasColibriPermissions(Permission.ExportSubstrate, export, Permission.SubstrateR, Permission.CopySubstrate);
                     }
                 case FolderType.FolderTypeEnum.CalibrationBackingId:
                     {
                         return (typeof(Substrate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Substrate), contentType))
-                        && HasSelratiaPermissions(Permission.ExportCalibrationSubstrate, export, Permission.CalibrationSubstrateR, Permission.CopyCalibrationSubstrate);
+                        && HasColibriPermissions(Permission.ExportCalibrationSubstrate, export, Permission.CalibrationSubstrateR, Permission.CopyCalibrationSubstrate);
                     }
                 case FolderType.FolderTypeEnum.ProductTemplateId:
                     {
                         return (typeof(ProductTemplate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ProductTemplate), contentType))
-                        && HasSelratiaPermissions(Permission.ExportProductTemplate, export, Permission.ProductTemplateEdit, Permission.CopyProductTemplate);
+                        && HasColibriPermissions(Permission.ExportProductTemplate, export, Permission.ProductTemplateEdit, Permission.CopyProductTemplate);
                     }
                 case FolderType.FolderTypeEnum.CanId:
                     {
                         return (typeof(CanData).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(CanData), contentType))
-                        && HasSelratiaPermissions(Permission.ExportCan, export, Permission.CanW, Permission.CopyCan);
+                        && HasColibriPermissions(Permission.ExportCan, export, Permission.CanW, Permission.CopyCan);
                     }
                 case FolderType.FolderTypeEnum.ColorQualityReportTemplateId:
                     {
                         return (typeof(ColorQualityReportTemplate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ColorQualityReportTemplate), contentType))
-                        && HasSelratiaPermissions(Permission.ExportColorQualityReportTemplate, export, Permission.ColorQualityReportTemplateEdit, Permission.CopyColorQualityReportTemplate);
+                        && HasColibriPermissions(Permission.ExportColorQualityReportTemplate, export, Permission.ColorQualityReportTemplateEdit, Permission.CopyColorQualityReportTemplate);
                     }
                 // These values label jobs and templates, not folders, so copy and export into them
                 // are refused.
@@ -435,7 +435,7 @@ namespace Selratia.Domain.Constants.Permissions
         /// <summary>
         /// Cut uses the same type checks and base rights as copy, together with the kind's Cut
         /// permission. There is no import or export variant, so the principal is queried directly
-        /// instead of going through HasSelratiaPermissions.
+        /// instead of going through HasColibriPermissions.
         /// </summary>
         public bool HasCutPermission(FolderType folderType, Type type, Type contentType)
         {
@@ -444,84 +444,84 @@ namespace Selratia.Domain.Constants.Permissions
                 case FolderType.FolderTypeEnum.StandardId:
                     {
                         // A new IUserState is created for each check, matching the behaviour of
-                        // HasSelratiaPermissions.
+                        // HasColibriPermissions.
                         return (typeof(Standard).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.StandardR, Permission.CutStandard);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.StandardR, Permission.CutStandard);
                     }
                 case FolderType.FolderTypeEnum.QcJobFolderId:
                     {
                         return (typeof(JobBase).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(JobBase), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.JobView, Permission.CutQcJob);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.JobView, Permission.CutQcJob);
                     }
                 case FolderType.FolderTypeEnum.StandardTemplateId:
                     {
                         return (typeof(Standard).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.StandardTemplateR, Permission.CutStandardTemplate);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.StandardTemplateR, Permission.CutStandardTemplate);
                     }
                 case FolderType.FolderTypeEnum.ReportTemplateId:
                     {
-                        return (typeof(ReportTemplate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ReportTemplate), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.ReportTemplateViewUse, Permission.CutReportTemplate);
+                        return (typeof(ReportSettings).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ReportSettings), contentType))
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.ReportTemplateViewUse, Permission.CutReportTemplate);
                     }
                 case FolderType.FolderTypeEnum.ColorQualityId:
                     {
                         return (typeof(ColorQuality).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ColorQuality), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.ColorQualityEdit, Permission.CutColorQuality);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.ColorQualityEdit, Permission.CutColorQuality);
                     }
                 case FolderType.FolderTypeEnum.ColorQualityTemplateId:
                     {
                         return (typeof(ColorQuality).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ColorQuality), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.ColorQualityTemplateEdit, Permission.CutColorQualityTemplate);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.ColorQualityTemplateEdit, Permission.CutColorQualityTemplate);
                     }
                 case FolderType.FolderTypeEnum.ResultId:
                     {
                         return (typeof(Recipe).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Recipe), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.RecipeR, Permission.CutRecipe);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.RecipeR, Permission.CutRecipe);
                     }
                 case FolderType.FolderTypeEnum.TemplateId:
                     {
                         return (typeof(Recipe).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Recipe), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.CmTemplateR, Permission.CutColormatchTemplate);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.CmTemplateR, Permission.CutColormatchTemplate);
                     }
                 case FolderType.FolderTypeEnum.QcTemplateFolderId:
                     {
                         return (typeof(JobBase).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(JobBase), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.JobView, Permission.CutQcTemplate);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.JobView, Permission.CutQcTemplate);
                     }
                 case FolderType.FolderTypeEnum.CatalogId:
                     {
                         return (typeof(Standard).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Standard), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.CatalogR, Permission.CutCatalog);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.CatalogR, Permission.CutCatalog);
                     }
                 case FolderType.FolderTypeEnum.ColorantSetId:
                     {
                         return (typeof(ColorantSet).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ColorantSet), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.ColorantsetR, Permission.CutColorantSet);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.ColorantsetR, Permission.CutColorantSet);
                     }
                 case FolderType.FolderTypeEnum.BackingId:
                     {
                         return (typeof(Substrate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Substrate), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.SubstrateR, Permission.CutSubstrate);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.SubstrateR, Permission.CutSubstrate);
                     }
                 case FolderType.FolderTypeEnum.CalibrationBackingId:
                     {
                         return (typeof(Substrate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(Substrate), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.CalibrationSubstrateR, Permission.CutCalibrationSubstrate);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.CalibrationSubstrateR, Permission.CutCalibrationSubstrate);
                     }
                 case FolderType.FolderTypeEnum.ProductTemplateId:
                     {
                         return (typeof(ProductTemplate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ProductTemplate), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.ProductTemplateEdit, Permission.CutProductTemplate);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.ProductTemplateEdit, Permission.CutProductTemplate);
                     }
                 case FolderType.FolderTypeEnum.CanId:
                     {
                         return (typeof(CanData).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(CanData), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.CanW, Permission.CutCan);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.CanW, Permission.CutCan);
                     }
                 case FolderType.FolderTypeEnum.ColorQualityReportTemplateId:
                     {
                         return (typeof(ColorQualityReportTemplate).IsAssignableFrom(type) || IsFolderWrapperAssignableFrom(type, typeof(ColorQualityReportTemplate), contentType))
-                        && objectFactory.Create<IUserState>().Principal.HasSelratiaPermissions(Permission.ColorQualityReportTemplateEdit, Permission.CutColorQualityReportTemplate);
+                        && objectFactory.Create<IUserState>().Principal.HasColibriPermissions(Permission.ColorQualityReportTemplateEdit, Permission.CutColorQualityReportTemplate);
                     }
                 // These values label jobs and templates, not folders, so cut is always refused.
                 case FolderType.FolderTypeEnum.QcJobId:

@@ -176,22 +176,22 @@ namespace Selratia.Domain.DbEntities.BrandAggregate
         /// </summary>
         public void SetTrackingStateToDeleted()
         {
-            TrackingState = TrackingState.MarkedForDeletion;
-            Image.TrackingState = TrackingState.MarkedForDeletion;
+            TrackingState = TrackingState.Deleted;
+            Image.TrackingState = TrackingState.Deleted;
             foreach (ImageRelation imageRelation in Image.ImageRelations)
             {
-                imageRelation.TrackingState = TrackingState.MarkedForDeletion;
+                imageRelation.TrackingState = TrackingState.Deleted;
             }
             foreach (Artwork_Result artworkResult in ArtworkResult)
             {
-                artworkResult.TrackingState = TrackingState.MarkedForDeletion;
+                artworkResult.TrackingState = TrackingState.Deleted;
             }
             foreach (Artwork_Sample artworkSample in ArtworkSample)
             {
-                artworkSample.TrackingState = TrackingState.MarkedForDeletion;
+                artworkSample.TrackingState = TrackingState.Deleted;
                 foreach (Measurement_Point measurementPoint in artworkSample.MeasurementPoint)
                 {
-                    measurementPoint.TrackingState = TrackingState.MarkedForDeletion;
+                    measurementPoint.TrackingState = TrackingState.Deleted;
                 }
             }
 

@@ -2,6 +2,7 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Framework.SequentialGuids;
 
 namespace Selratia.Domain.DbEntities.BrandAggregate;
 

@@ -1,6 +1,7 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Framework.SequentialGuids;
 namespace Selratia.Domain.DbEntities.BrandAggregate;
 
 /// <summary>

@@ -4,12 +4,9 @@ using System.Linq;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.Areas.Specify.Domain.EditableAttribute;
 using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Domain.Interfaces.SpecifyDomainInfrastructure;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Produce.Cq.Entities.Job;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 {

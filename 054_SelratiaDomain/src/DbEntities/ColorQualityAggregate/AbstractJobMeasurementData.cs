@@ -5,17 +5,13 @@ using System.Linq;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.Areas.Specify.Domain.EditableAttribute;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Domain.Constants.Entities;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Domain.Utilities.Measurements.CustomAttributeEvaluator.MeasurementAttributeEvaluator;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Produce.Cq.Entities.Common.Enums;
-using Selratia.Shared.Cq;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 {
@@ -42,7 +38,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
         [Transient(PropertyAlias = "SpGeTy")]
         public ColorQualitySpecularGeometryType SpecularGeometryType =>
             ColorQualitySpecularGeometryType.FromSpecularAndGeometryOrDefault(this.Geometry,
-                (int?)this.SpecularTypeEnum);
+                (int)this.SpecularTypeEnum);
 
         private ColorQualitySpectrumOriginType.ColorQualitySpectrumOriginTypeEnum originTypeEnum;
 

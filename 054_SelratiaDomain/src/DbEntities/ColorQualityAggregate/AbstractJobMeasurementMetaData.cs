@@ -1,7 +1,5 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.DbEntities.ColorQualityAggregate.Util;
-using Selratia.Domain.Areas.Specify.Domain.EditableAttribute;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 {

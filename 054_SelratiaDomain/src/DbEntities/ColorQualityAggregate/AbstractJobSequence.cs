@@ -152,7 +152,7 @@ public abstract class AbstractJobSequence : ModelBase, IDeletable
     /// </summary>
     public JobSequenceEvaluation GetOrCreateEvaluation(IEvaluation condition, bool add = true)
     {
-        var output = this.JobSequenceEvaluations.Where(i => i.TrackingState != TrackingState.DELETED)
+        var output = this.JobSequenceEvaluations.Where(i => i.TrackingState != TrackingState.Deleted)
             .FirstOrDefault(x => x.FitsFilter(condition));
 
         if (output != null)
@@ -251,7 +251,7 @@ public abstract class AbstractJobSequence : ModelBase, IDeletable
                 foreach (JobLimit limit in condition.GetAllAndGroupJobLimits())
                 {
                     var attType = AttributeType.GetAttributeType(limit.AttributeTypeOid);
-                    if (attType.AttributeLevel == AttributeLevel.Job_Measurement)
+                    if (attType.AttributeLevel == LimitLevelTypeEnum.JobMeasurementEvaluation)
                     {
                         eval.AttributeContext.GetOrCreateAttribute(attType.AttributeImplementationType);
                     }
@@ -262,7 +262,7 @@ public abstract class AbstractJobSequence : ModelBase, IDeletable
                     foreach (var jobAttCfg in jobAttributeSettings.GetConfigurations())
                     {
                         var attType = AttributeType.GetAttributeType(jobAttCfg.AttributeTypeOid);
-                        if (attType.AttributeLevel == AttributeLevel.Job_Measurement)
+                        if (attType.AttributeLevel == LimitLevelTypeEnum.JobMeasurementEvaluation)
                         {
                             eval.AttributeContext.GetOrCreateAttribute(attType.AttributeImplementationType);
                         }
@@ -289,9 +289,25 @@ public abstract class AbstractJobSequence : ModelBase, IDeletable
     /// Cascades the deleted state to measurements, evaluations and metadata so the whole sequence
     /// is removed together.
     /// </summary>
+    /// <summary>
+    /// Passes the export uncoupling on to the measurements and evaluations of the sequence.
+    /// </summary>
+    public virtual void UncoupleItemsForExport()
+    {
+        foreach (var measurement in Measurements)
+        {
+            measurement.UncoupleItemsForExport();
+        }
+
+        foreach (var jobSequenceEvaluation in JobSequenceEvaluations)
+        {
+            jobSequenceEvaluation.UncoupleItemsForExport();
+        }
+    }
+
     public virtual void SetTrackingStateToDeleted()
     {
-        TrackingState = TrackingState.DELETED;
+        TrackingState = TrackingState.Deleted;
 
         foreach (var measurement in Measurements)
         {
@@ -334,7 +350,7 @@ public abstract class AbstractJobSequence : ModelBase, IDeletable
 
         if (setTrackingStateAdded)
         {
-            TrackingState = TrackingState.ADDED;
+            TrackingState = TrackingState.Added;
         }
     }
 

@@ -3,7 +3,6 @@ using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Attributes;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Domain.Interfaces.Attribute;
 using Selratia.Framework.SequentialGuids;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
@@ -20,7 +19,14 @@ public abstract class AbstractJobSequenceMetaData : ModelBase, ICloneableDetailE
 
         if (setTrackingStateAdded)
         {
-            TrackingState = TrackingState.ADDED;
+            TrackingState = TrackingState.Added;
         }
+    }
+
+    /// <summary>
+    /// The metadata holds no links to records outside the job; derived metadata may hide this.
+    /// </summary>
+    public void UncoupleItemsForExport()
+    {
     }
 }

@@ -5,11 +5,8 @@ using Selratia.Domain.Abstractions.ExecutionContexts;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Attributes;
-using Selratia.Domain.Attributes.AggregateAttributes.ColorQuality;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
-using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Passed;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.PassedDecision.JobAttributes;
-using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Score;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Scoring.JobAttributes;
 using Selratia.Domain.Attributes.LazyAccess;
 using Selratia.Domain.BlobMigration;
@@ -690,7 +687,7 @@ public partial class ColorQuality : ModelBase, ITimeStamp, IDeletable, IEntityWi
     {
         foreach (JobSequence sequence in JobSequences)
         {
-            if (sequence.Classification == JobSequenceClassification.Unknown)
+            if (sequence.Classification == JobSequenceClassification.Undefined)
             {
                 sequence.Classification = JobSequenceClassification.Active;
             }
@@ -1287,6 +1284,35 @@ public partial class ColorQuality : ModelBase, ITimeStamp, IDeletable, IEntityWi
         {
             sequence?.DeleteEvaluations();
         }
+    }
+
+    /// <summary>
+    /// Lets the job's parts drop their links to records outside the job before an export.
+    /// </summary>
+    public void UncoupleItemsForExport()
+    {
+        Target?.UncoupleItemsForExport();
+
+        foreach (JobSequence js in JobSequences)
+        {
+            js.UncoupleItemsForExport();
+        }
+
+        if (Conditions != null)
+        {
+            foreach (JobCondition jobCondition in Conditions)
+            {
+                jobCondition.UncoupleItemsForExport();
+            }
+        }
+
+        foreach (JobEvaluation jobEvaluation in JobEvaluations)
+        {
+            jobEvaluation.UncoupleItemsForExport();
+        }
+
+        Substrate?.UncoupleItemsForExport();
+        Settings?.UncoupleItemsForExport();
     }
 
     public void SetTrackingStateToDeleted()

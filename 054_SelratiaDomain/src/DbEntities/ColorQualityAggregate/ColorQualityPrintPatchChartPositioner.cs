@@ -29,7 +29,7 @@ public class ColorQualityPrintPatchChartPositioner
 
     public ColorQualityPrintChartPosition AddItem(ColorQualityPrintChartPosition colorQualityChartPosition)
     {
-        Check.ArgumentNullCheck(colorQualityChartPosition);
+        Check.ArgumentNullCheck(colorQualityChartPosition, nameof(colorQualityChartPosition), nameof(AddItem));
         int oneDimCount = Calculate1dCount(colorQualityChartPosition);
 
         // On a collision the item goes one past the highest slot taken so far, not into the first

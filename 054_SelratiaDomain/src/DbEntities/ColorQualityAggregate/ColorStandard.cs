@@ -60,6 +60,11 @@ public class ColorStandard : ModelBase, IDeletable, ICloneableDetailEntity
         set => SetValue(ref jobMeasurement, value);
     }
 
+    public void UncoupleItemsForExport()
+    {
+        // Holds no links to records outside the job, so there is nothing to uncouple.
+    }
+
     public void SetTrackingStateToDeleted()
     {
         TrackingState = TrackingState.Deleted;

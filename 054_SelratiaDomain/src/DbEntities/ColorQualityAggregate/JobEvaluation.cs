@@ -22,6 +22,7 @@ using Selratia.Produce.Cq.Entities.Common.Enums;
 using static Selratia.Domain.Constants.SpectrumAdjustmentMode;
 using static Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType;
 using static Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpectrumFormat;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 {
@@ -507,6 +508,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 			set => this.SetValue(ref this.bandpassCorrectedState, value);
 		}
 
+		public void UncoupleItemsForExport()
+		{
+		    // Holds no links to records outside the job, so there is nothing to uncouple.
+		}
+
 		public void SetTrackingStateToDeleted()
 		{
 			this.TrackingState = TrackingState.Deleted;
@@ -519,10 +525,10 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 		public void CreateNewGuids(bool setTrackingStateAdded)
 		{
 			this.ClearAttributeContexts();
-			this.Oid = SequentialGuids.SequentialGuidCreator.NewGuid();
+			this.Oid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
 			if (setTrackingStateAdded)
 			{
-				this.TrackingState = TrackingState.New;
+				this.TrackingState = TrackingState.Added;
 			}
 		}
 

@@ -4,6 +4,7 @@ using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 {

@@ -11,7 +11,6 @@ using Selratia.Domain.Attributes;
 using Selratia.Domain.Attributes.AttributeContextImplementation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.CustomProperties;
-using Selratia.Domain.DbEntities.ScientificEngineAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Domain;
@@ -19,17 +18,13 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.Job;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.SmallObjects.VerificationAndSuperSample;
 using Selratia.Domain.Tracking;
 using Selratia.Domain.Tuples;
-using Selratia.Domain.Utilities;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Newtonsoft.Json;
-using Selratia.Domain.DbEntities.ScientificEngineAggregate.Facts.Base;
-using Selratia.Domain.SmallObjects.Producer;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
 
@@ -432,6 +427,22 @@ public class JobMeasurement : ModelBase, ICloneableDetailEntity, IPreviewJobMeas
         JobMeasurementEvaluations.DeleteAllItems();
     }
 
+    /// <summary>
+    /// Passes the export uncoupling on to the measurement's evaluations and properties.
+    /// </summary>
+    public void UncoupleItemsForExport()
+    {
+        foreach (var evaluation in JobMeasurementEvaluations)
+        {
+            evaluation.UncoupleItemsForExport();
+        }
+
+        foreach (var property in Properties)
+        {
+            property.UncoupleItemsForExport();
+        }
+    }
+
     public virtual void SetTrackingStateToDeleted()
     {
         TrackingState = TrackingState.Deleted;
@@ -810,7 +821,7 @@ public class JobMeasurement : ModelBase, ICloneableDetailEntity, IPreviewJobMeas
         var currentState = jobMeasurementData.BandpassCorrectedState;
         // An explicitly set state other than None is kept. Only a missing or None state is
         // replaced by a guess from the instrument type.
-        if (currentState is not null && currentState != BandpassCorrectedState.None.ConvertToColorQuality())
+        if (currentState is not null && currentState != BandpassCorrectedState.Unknown.ConvertToColorQuality())
         {
             return;
         }

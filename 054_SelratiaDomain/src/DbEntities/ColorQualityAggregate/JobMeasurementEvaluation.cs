@@ -153,11 +153,11 @@ public class JobMeasurementEvaluation : ModelBase,
             this.SetToModifiedIfCurrentTrackingStateIsUnchanged,
             this.IsModelBaseTrackingStateDeletedFunction);
 
-        // setDirty is null, so writing the RGB value never marks the entity as modified. RgbColor
+        // modelBaseSetModifiedAction is null, so writing the RGB value never marks the entity as modified. RgbColor
         // is a transient property.
         this.attributeLazyStandardRgbValueInt = new AttributeLazy<AttrStandardRgbValueInt, int>(
             () => AttributeContext,
-            setDirty: null,
+            modelBaseSetModifiedAction: null,
             this.IsModelBaseTrackingStateDeletedFunction);
 
         this.attributeLazyStrengthRelated = new AttributeLazy<AttrStrengthRelated, bool?>(
@@ -194,12 +194,12 @@ public class JobMeasurementEvaluation : ModelBase,
         // them does not change the tracking state.
         this.attributeLazyContrast = new AttributeLazyCompoundDouble<AttrContrast>(
             () => AttributeContext,
-            setDirty: null,
+            modelBaseSetModifiedAction: null,
             this.IsModelBaseTrackingStateDeletedFunction);
 
         this.attributeLazyOpacity = new AttributeLazyCompoundDouble<AttrOpacity>(
             () => AttributeContext,
-            setDirty: null,
+            modelBaseSetModifiedAction: null,
             this.IsModelBaseTrackingStateDeletedFunction);
 
         this.attributeLazyTargetSetupDowntime = new AttributeLazyTotalHours<AttrTargetSetupDowntime>(
@@ -961,7 +961,7 @@ public class JobMeasurementEvaluation : ModelBase,
         // recomputed for the copy.
         this.ClearAttributeContexts();
 
-        this.Oid = SequentialGuids.SequentialGuidCreator.NewGuid();
+        this.Oid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
 
         if (this.Limits != null)
         {

@@ -2,7 +2,6 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.DbEntities.CommonAggregate;
 using Selratia.Domain.Interfaces.Services;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate;

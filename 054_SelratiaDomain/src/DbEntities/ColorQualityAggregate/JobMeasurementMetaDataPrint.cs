@@ -1,7 +1,6 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.CommonAggregate;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Architecture;
 

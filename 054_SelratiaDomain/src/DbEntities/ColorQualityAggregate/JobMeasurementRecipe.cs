@@ -169,7 +169,7 @@ public class JobMeasurementRecipe
     /// starts unset.
     /// </summary>
     [TransientAttribute(PropertyAlias = "KeVaPa")]
-    public KeyValuePairs TransientWarnings => transientWarnings ??= [];
+    public KeyValuePairs TransientWarnings => transientWarnings ??= new KeyValuePairs();
 
 
     [TransientAttribute(PropertyAlias = "SeWa")]
@@ -245,7 +245,7 @@ public class JobMeasurementRecipe
             Oid = SequentialGuidCreator.NewGuid(),
             Sequence = largestSequence + 1,
             IngredientOid = INGREDIENT_GUID.SOLVENT_OID,
-            IngredientType = IngredientType.SOLVENT,
+            IngredientType = IngredientType.Solvent,
             IngredientName = LiteralsResx.SOLVENT,
             GravimetricContent = 0.0,
             ExpertRating = EXPERTSYSTEM_RATING.GREEN,
@@ -261,7 +261,7 @@ public class JobMeasurementRecipe
             IsFixed = false,
             IngredientPrice = 0.0M,
             ColorPreview = "",
-            IngredientColorGroup = ColorGroup.NONE,
+            IngredientColorGroup = ColorGroup.None,
             ConcentrationFactor = 1.0,
             ProductCode = "",
             LotNo = "",
@@ -314,7 +314,7 @@ public class JobMeasurementRecipe
     /// </summary>
     public bool IsInkMatch()
     {
-        return CalculationParameters?.ResultType == CQResultType.CQ_RESULT_TYPE_INK;
+        return CalculationParameters?.ResultType == CQResultType.INKMATCH;
     }
 
     /// <summary>

@@ -389,11 +389,11 @@ public class JobRecipeIngredient
     {
         switch (amountType)
         {
-            case AmountTypeEnum.GRAVIMETRIC:
-            case AmountTypeEnum.VOLUMETRIC:
-            case AmountTypeEnum.VOLUME:
-            case AmountTypeEnum.PARTS:
-            case AmountTypeEnum.UNDEFINED:
+            case AmountTypeEnum.Concentration:
+            case AmountTypeEnum.Formulation:
+            case AmountTypeEnum.HeavyInk:
+            case AmountTypeEnum.PasteInk:
+            case AmountTypeEnum.PrintReadyInk:
                 return GravimetricContent;
             default:
                 throw new ArgumentOutOfRangeException(nameof(amountType), amountType, null);
@@ -408,11 +408,11 @@ public class JobRecipeIngredient
     {
         switch (amountType)
         {
-            case AmountTypeEnum.GRAVIMETRIC:
-            case AmountTypeEnum.VOLUMETRIC:
-            case AmountTypeEnum.VOLUME:
-            case AmountTypeEnum.PARTS:
-            case AmountTypeEnum.UNDEFINED:
+            case AmountTypeEnum.Concentration:
+            case AmountTypeEnum.Formulation:
+            case AmountTypeEnum.HeavyInk:
+            case AmountTypeEnum.PasteInk:
+            case AmountTypeEnum.PrintReadyInk:
                 GravimetricContent = val;
                 break;
             default:

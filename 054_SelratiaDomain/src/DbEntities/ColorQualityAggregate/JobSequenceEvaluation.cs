@@ -456,6 +456,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 
         #region Methods
 
+        public void UncoupleItemsForExport()
+        {
+            // Holds no links to records outside the job, so there is nothing to uncouple.
+        }
+
         public void SetTrackingStateToDeleted()
         {
             TrackingState = TrackingState.Deleted;

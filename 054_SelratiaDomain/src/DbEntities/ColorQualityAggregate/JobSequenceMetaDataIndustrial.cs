@@ -2,7 +2,6 @@ using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
-using Selratia.Compute.Extension;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Interfaces.Services;

@@ -4,11 +4,9 @@ using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
-using Selratia.Compute.Extension;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Specify.Attributes;
 
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate

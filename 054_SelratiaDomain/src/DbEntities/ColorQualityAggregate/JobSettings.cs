@@ -9,11 +9,8 @@ using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Exceptions;
-using Selratia.ColorHub.Abstractions.Models;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Tracking.BaseClasses;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Specify.Attributes;
 
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate

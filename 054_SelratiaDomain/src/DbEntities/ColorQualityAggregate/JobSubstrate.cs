@@ -1,17 +1,13 @@
 using System.Xml.Serialization;
-using Selratia.ColorHub.Abstractions.Models;
-using Selratia.Compute.Extension;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.Abstractions.Tracking.BaseClasses;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Exceptions;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Specify.Attributes;
 using System;
 
 

@@ -6,7 +6,6 @@ using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Framework.SequentialGuids;
 using System.Linq;
-using Selratia.Domain.Abstractions.Tracking.BaseClasses;
 
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate

@@ -2,6 +2,7 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Framework.Collections;
+using Selratia.Framework.SequentialGuids;
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
 
 /// <summary>
@@ -124,6 +125,11 @@ public class JobTargetImage : ModelBase, ICloneableDetailEntity, IDeletable
 	/// <summary>
 	///     set all trackingStates to Deleted, so that this model can be deleted from database
 	/// </summary>
+    public void UncoupleItemsForExport()
+    {
+        // Holds no links to records outside the job, so there is nothing to uncouple.
+    }
+
     public void SetTrackingStateToDeleted()
 	{
 		// Only this model is marked; the points and image data live inside the blobs and are

@@ -36,7 +36,7 @@ public class JobTemplateData : ModelBase
 	private int?            minimumNumberOfMeasurementsToAverage;
 	private int?            maximumNumberOfMeasurementsToAverage;
 	private bool       overBlackMeasurementMandatory;
-	private DELTA_TYPE? recipeCorrectionDeltaType = DELTA_TYPE.LMD;
+	private DELTA_TYPE? recipeCorrectionDeltaType = DELTA_TYPE.CIELab;
 
 	private SeSampleKind?          defaultKubelkaMunkBoundaryCondition;
 
@@ -325,10 +325,10 @@ public class JobTemplateData : ModelBase
 	public DeltaAttributeType GetRecipeCorrectionDeltaAttributeType()
 	{
 		// A null delta type falls back to LMD, the same value the field starts with.
-		return DeltaAttributeType.FromEnum(RecipeCorrectionDeltaType ?? DELTA_TYPE.LMD);
+		return DeltaAttributeType.FromEnum(RecipeCorrectionDeltaType ?? DELTA_TYPE.CIELab);
 	}
 
-	[DefaultValue(DELTA_TYPE.LMD)]
+	[DefaultValue(DELTA_TYPE.CIELab)]
 	[ModelProperty(PropertyAlias = "ReCoDeTy")]
 	public DELTA_TYPE? RecipeCorrectionDeltaType
 	{

@@ -1,10 +1,5 @@
 using Selratia.Auth.Abstractions;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.ColorHub.Abstractions.Events;
-using Selratia.ColorHub.Abstractions.Events.DbEntity;
-using Selratia.ColorHub.Abstractions.Events.OpcUaTicket;
-using Selratia.ColorHub.Abstractions.Events.Substrate;
-using Selratia.Compute.Attributes.Abstractions.DataModelCircularReferences;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Interfaces;
@@ -336,7 +331,7 @@ public class ColorQualityReportTemplate : ModelBase, IModificationDate, IDeletab
             // Yields once so the rest of the lookup runs after ChangeFolder has returned.
             await Task.Delay(1);
             var folderRepository = Factory.Create<IFolderRepository>();
-            var folderPath = await folderRepository.GetFolderPathAsync(FolderOid.Value);
+            var folderPath = await folderRepository.GetFolderPathAsync(FolderOid.Value, CancellationToken.None);
             this.FolderPath = folderPath;
         }
         else

@@ -4,9 +4,6 @@ using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Domain.DbEntities.ColorDataAggregate;
-using Selratia.Domain.DbEntities.ColorimetricTolerancesAggregate;
-using Selratia.Domain.DbEntities.PrintConditionAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Framework.SequentialGuids;
 

@@ -77,7 +77,7 @@ public class AniloxRoller : ModelBase,
 
 
     [ModelProperty(PropertyAlias = "LiUnEn")]
-    [Migration(AddedVersion=12, AddedDate = "17-06-2025", DefaultValue= RollerLinesUnit.RollerLinesUnitEnum.LineCountPerCm)]
+    [Migration(AddedVersion=12, AddedDate = "17-06-2025", DefaultValue= RollerLinesUnit.RollerLinesUnitEnum.LinesPerCentimeter)]
     public RollerLinesUnit.RollerLinesUnitEnum LinesUnitEnum
     {
         get => linesUnitEnum;

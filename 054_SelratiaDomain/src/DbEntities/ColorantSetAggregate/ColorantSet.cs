@@ -318,7 +318,7 @@ public class ColorantSet : ModelBase, IRoot, IReadOnlyColorantSet, IColorantSetP
 	/// default value instead, so the two defaults can differ.
 	/// </summary>
 	[Transient(PropertyAlias = "UsDeThUC")]
-	public ThicknessUnit UsDefaultThicknessUnitClass => ThicknessUnit.FromEnumOrDefault(this.UsDefaultThicknessUnit.GetValueOrDefault(THICKNESS_UNIT.INCH));
+	public ThicknessUnit UsDefaultThicknessUnitClass => ThicknessUnit.FromEnumOrDefault(this.UsDefaultThicknessUnit.GetValueOrDefault(THICKNESS_UNIT.inches));
 
 
 	[ModelProperty]

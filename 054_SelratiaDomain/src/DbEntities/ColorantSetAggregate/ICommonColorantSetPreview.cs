@@ -1,6 +1,5 @@
 using System;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.GeneralAggregate;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 
 namespace Selratia.Domain.DbEntities.ColorantSetAggregate

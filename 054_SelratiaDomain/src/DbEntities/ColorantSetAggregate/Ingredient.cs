@@ -7,7 +7,6 @@ using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 
-using Selratia.Domain.DbEntities.CalibrationAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.Extensions;
@@ -377,7 +376,7 @@ namespace Selratia.Domain.DbEntities.ColorantSetAggregate {
         /// </summary>
         public bool IsBinder()
         {
-            return (IngredientType == IngredientType.Base);
+            return (IngredientType == IngredientType.Binder);
         }
 
         public bool IsWhite()
@@ -393,8 +392,8 @@ namespace Selratia.Domain.DbEntities.ColorantSetAggregate {
         /// a type and group pair without an instance.
         /// </summary>
         public static bool IsWhite(IngredientType ingredientType, ColorGroup? colorGroup) {
-            return ingredientType == IngredientType.Pigment &&
-                   colorGroup == Selratia.Specify.Domain.Models.ColorantSetAggregate.ColorGroup.WhiteSpecial;
+            return ingredientType == IngredientType.Colorant &&
+                   colorGroup == Selratia.Specify.Domain.Models.ColorantSetAggregate.ColorGroup.White;
         }
 
         public bool IsBlack()
@@ -407,7 +406,7 @@ namespace Selratia.Domain.DbEntities.ColorantSetAggregate {
         /// </summary>
         public static bool IsBlack(IngredientType ingredientType, ColorGroup? colorGroup)
         {
-            return ingredientType == IngredientType.Pigment && colorGroup == Selratia.Specify.Domain.Models.ColorantSetAggregate.ColorGroup.BlackSpecial;
+            return ingredientType == IngredientType.Colorant && colorGroup == Selratia.Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Black;
         }
 
         public string GetDisplayColorOverWhiteBlack() {

@@ -51,7 +51,7 @@ public class ThicknessDefinition: ModelBase, ICloneableDetailEntity, INameable, 
 
     private double? plateThickness;
 
-    private THICKNESS_UNIT? plateThicknessUnitEnum = THICKNESS_UNIT.Millimeter;
+    private THICKNESS_UNIT? plateThicknessUnitEnum = THICKNESS_UNIT.millimeter;
 
     private string plateInfo;
 

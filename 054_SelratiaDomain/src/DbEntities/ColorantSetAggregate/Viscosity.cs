@@ -130,7 +130,7 @@ public class Viscosity: ModelBase, ICloneableDetailEntity, IReadOnlyViscosity, I
         if (this.Unit is null)
         {
             // A missing unit is read as seconds.
-            return VISCOSITY_UNIT.SECONDS;
+            return VISCOSITY_UNIT.undefined;
         }
 
         return (VISCOSITY_UNIT)this.Unit;

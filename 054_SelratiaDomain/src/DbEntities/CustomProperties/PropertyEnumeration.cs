@@ -122,22 +122,22 @@ public class PropertyEnumeration : ModelBase, IDeletable, IReadOnlyPropertyEnume
     /// matters. A null sort order becomes 0.
     /// </summary>
     public static implicit operator CustomPropertyEnumerationReadOnlyModel(PropertyEnumeration propertyEnumeration) => new(
-        value: propertyEnumeration.propertyValue!,
-        label: propertyEnumeration.DisplayLabel!,
-        sortOrder: propertyEnumeration.sortOrder ?? 0,
-        allowedParentValuesRegEx: propertyEnumeration.AllowedParentValuesRegEx,
-        userGroups: [],
-        translatedLabels: propertyEnumeration.translatedLabels.ToDictionary(static k => new CultureInfo(k.Key), static v => v.Value));
+        PropertyValue: propertyEnumeration.propertyValue!,
+        DisplayName: propertyEnumeration.DisplayLabel!,
+        SortOrder: propertyEnumeration.sortOrder ?? 0,
+        AllowedParentValuesRegEx: propertyEnumeration.AllowedParentValuesRegEx,
+        Groups: [],
+        TranslatedLabels: propertyEnumeration.translatedLabels.ToDictionary(static k => new CultureInfo(k.Key), static v => v.Value));
 
     public CustomPropertyEnumerationReadOnlyModel ToReadOnly(IReadOnlyCollection<PropertyEnumerationUserGroup>? groups) => ToReadOnly(this, groups);
 
     public static CustomPropertyEnumerationReadOnlyModel ToReadOnly(PropertyEnumeration propertyEnumeration, IReadOnlyCollection<PropertyEnumerationUserGroup>? groups) => new(
-            value: propertyEnumeration.propertyValue!,
-            label: propertyEnumeration.DisplayLabel!,
-            sortOrder: propertyEnumeration.sortOrder ?? 0,
-            allowedParentValuesRegEx: propertyEnumeration.AllowedParentValuesRegEx,
-            userGroups: calc(groups),
-            translatedLabels: propertyEnumeration.translatedLabels.ToDictionary(static k => new CultureInfo(k.Key), static v => v.Value));
+            PropertyValue: propertyEnumeration.propertyValue!,
+            DisplayName: propertyEnumeration.DisplayLabel!,
+            SortOrder: propertyEnumeration.sortOrder ?? 0,
+            AllowedParentValuesRegEx: propertyEnumeration.AllowedParentValuesRegEx,
+            Groups: calc(groups),
+            TranslatedLabels: propertyEnumeration.translatedLabels.ToDictionary(static k => new CultureInfo(k.Key), static v => v.Value));
 
     /// <summary>
     /// A null group collection yields an empty list, i.e. no group restriction is passed on.

@@ -2,7 +2,6 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Domain.PublishedLanguage.ReadOnly;
 
 namespace Selratia.Domain.DbEntities.CustomProperties;
 

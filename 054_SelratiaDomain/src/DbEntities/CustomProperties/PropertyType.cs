@@ -4,7 +4,6 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
-using Selratia.Domain.Abstractions.Mapping;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.UserAggregate;
@@ -302,17 +301,17 @@ public class PropertyType : ModelBase, IRoot, IDeletable, IReadOnlyPropertyType
         foreach (var customPropertiesType in this.CustomPropertiesTypes)
         {
             bool isMissingPrivatePermission = Private == true &&
-                                              true != currentUser.HasSelratiaPermission(customPropertiesType
+                                              true != currentUser.HasColibriPermission(customPropertiesType
                                                   .PrivateReadPermission) &&
-                                              true != currentUser.HasSelratiaPermission(customPropertiesType
+                                              true != currentUser.HasColibriPermission(customPropertiesType
                                                   .PrivateWritePermission);
 
             // Any Private value other than true, including null, is checked against the public
             // permissions.
             bool isMissingPublicPermission = Private != true &&
-                                             true != currentUser.HasSelratiaPermission(customPropertiesType
+                                             true != currentUser.HasColibriPermission(customPropertiesType
                                                  .PublicReadPermission) &&
-                                             true != currentUser.HasSelratiaPermission(customPropertiesType
+                                             true != currentUser.HasColibriPermission(customPropertiesType
                                                  .PublicWritePermission);
 
             if (false == (isMissingPrivatePermission || isMissingPublicPermission))
@@ -414,7 +413,7 @@ public class PropertyType : ModelBase, IRoot, IDeletable, IReadOnlyPropertyType
         // Each enumeration gets only the group links whose PropertyEnumerationOid equals its own
         // Oid. A null propertyEnumerationUserGroups throws here whenever the type has
         // enumerations.
-        IReadOnlyCollection<CustomPropertyEnumerationReadOnlyModel> customPropertyEnumerationReadOnlyModels = propertyType.PropertyEnumeration.Select(propertyEnumeration => PropertyEnumeration.ToReadOnly(propertyEnumeration, propertyEnumerationUserGroups.Where(i => i.PropertyEnumerationOid == propertyEnumeration.Oid).ToList())).ToList();
+        IReadOnlyCollection<CustomPropertyEnumerationReadOnlyModel> customPropertyEnumerationReadOnlyModels = propertyType.PropertyEnumeration.Select(propertyEnumeration => global::Selratia.Domain.DbEntities.CustomProperties.PropertyEnumeration.ToReadOnly(propertyEnumeration, propertyEnumerationUserGroups.Where(i => i.PropertyEnumerationOid == propertyEnumeration.Oid).ToList())).ToList();
         return new(
             propertyTypeId,
             defaultLabel,

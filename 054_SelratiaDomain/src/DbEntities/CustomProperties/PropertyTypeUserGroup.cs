@@ -1,6 +1,5 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
-using Selratia.Domain.Abstractions.Mapping;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Interfaces.Domain;
 

@@ -58,7 +58,7 @@ public abstract class AbstractFolder : ModelBaseCustomProperties, IEntityWithFol
     }
 
     [Transient(PropertyAlias = "FoTyCl")]
-    public FolderType FolderTypeClass => FolderType.GetFolderType(FolderType);
+    public FolderType FolderTypeClass => Constants.FolderType.GetFolderType(FolderType);
 
     [ModelProperty(PropertyAlias = "Na")]
     public string Name

@@ -31,7 +31,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		[ModelPropertyAttribute (PropertyAlias = "SaOi")]
 		public Guid SampleOid {
 			get { return sampleOid; }
-			set { SetValuePersistent(ref sampleOid, value, () => SampleOid); }
+			set { SetValuePersistent(ref sampleOid, value); }
 		}
 
 		#region Navigationproperties
@@ -42,7 +42,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		[ReverseNavigationProperty (PropertyAlias = "Sa")]
 		public virtual Selratia.Domain.DbEntities.SampleAggregate.AbstractSample Sample {
 			get { return sample; }
-			set { SetValue(ref sample, value, () => Sample); }
+			set { SetValue(ref sample, value); }
 		}
 		#endregion
 
@@ -50,7 +50,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		public Guid FolderOid
 	    {
 		    get { return folderOid; }
-		    set { SetValuePersistent(ref folderOid, value, () => FolderOid); }
+		    set { SetValuePersistent(ref folderOid, value); }
 	    }
 
 		#region Navigationproperties
@@ -62,7 +62,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
         public AbstractFolder Folder
         {
             get { return folder; }
-            set { SetValue(ref folder, value, () => Folder); }
+            set { SetValue(ref folder, value); }
         }
 		#endregion
 

@@ -29,7 +29,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		[ModelPropertyAttribute]
 		public Guid? FolderOid {
 			get { return folderOid; }
-			set { SetValuePersistent(ref folderOid, value, () => FolderOid); }
+			set { SetValuePersistent(ref folderOid, value); }
 		}
 
 		[Transient]

@@ -24,12 +24,12 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		[ModelPropertyAttribute(PropertyAlias = "FoOi")]
 		public Guid FolderOid {
 			get { return folderOid; }
-			set { SetValuePersistent(ref folderOid, value, () => this.FolderOid); }
+			set { SetValuePersistent(ref folderOid, value); }
 		}
 		[ModelPropertyAttribute(PropertyAlias = "CaDaOi")]
 		public Guid CanDataOid {
 			get { return canDataOid; }
-			set { SetValuePersistent(ref canDataOid, value, () => this.CanDataOid); }
+			set { SetValuePersistent(ref canDataOid, value); }
 		}
 		#region Navigationproperties
 		/// <summary>
@@ -38,7 +38,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		[ReverseNavigationProperty(PropertyAlias = "CaDa")]
 		public virtual CanData CanData {
 			get { return canData; }
-			set { SetValue(ref canData, value, () => this.CanData); }
+			set { SetValue(ref canData, value); }
 		}
 
 		/// <summary>
@@ -48,7 +48,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		public virtual Folder Folder
 		{
 			get { return folder; }
-			set { SetValue(ref folder, value, () => this.Folder); }
+			set { SetValue(ref folder, value); }
 		}
 		#endregion
 		#endregion

@@ -23,12 +23,12 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		[ModelPropertyAttribute(PropertyAlias = "FoOi")]
 		public Guid FolderOid {
 			get { return folderOid; }
-			set { SetValuePersistent(ref folderOid, value, () => FolderOid); }
+			set { SetValuePersistent(ref folderOid, value); }
 		}
 		[ModelPropertyAttribute(PropertyAlias = "ReSeOi")]
 		public Guid ReportSettingsOid {
 			get { return reportSettingsOid; }
-			set { SetValuePersistent(ref reportSettingsOid, value, () => this.ReportSettingsOid); }
+			set { SetValuePersistent(ref reportSettingsOid, value); }
 		}
 
 		#region Navigationproperties
@@ -38,7 +38,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
         [ReverseNavigationProperty(PropertyAlias = "Fo")]
         public virtual AbstractFolder AbstractFolder {
 			get { return abstractFolder; }
-			set { SetValue(ref abstractFolder, value, () => AbstractFolder); }
+			set { SetValue(ref abstractFolder, value); }
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
 		[ReverseNavigationProperty(PropertyAlias = "ReSe")]
 		public virtual ReportSettings ReportSettings {
 			get { return reportSettings; }
-			set { SetValue(ref reportSettings, value, () => ReportSettings); }
+			set { SetValue(ref reportSettings, value); }
 		}
 		#endregion
 		#endregion

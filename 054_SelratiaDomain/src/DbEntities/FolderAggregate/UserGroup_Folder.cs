@@ -29,25 +29,25 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
         [ModelPropertyAttribute(PropertyAlias = "CoUsGrOi")]
         public Guid ColibriUserGroupOid {
             get { return colibriUserGroupOid; }
-            set { SetValuePersistent(ref colibriUserGroupOid, value, () => ColibriUserGroupOid); }
+            set { SetValuePersistent(ref colibriUserGroupOid, value); }
         }
 
         [ModelPropertyAttribute(PropertyAlias = "FoOi")]
         public Guid FolderOid {
             get { return folderOid; }
-            set { SetValuePersistent(ref folderOid, value, () => FolderOid); }
+            set { SetValuePersistent(ref folderOid, value); }
         }
 		
         [ModelPropertyAttribute(PropertyAlias = "Ty")]
         public int? Type {
             get { return type; }
-            set { SetValuePersistent(ref type, value, () => this.Type); }
+            set { SetValuePersistent(ref type, value); }
         }
 
 		[ModelPropertyAttribute(PropertyAlias = "EMaNo")]
 		public bool? EMailNotification {
 			get { return eMailNotification; }
-			set { SetValuePersistent(ref eMailNotification, value, () => EMailNotification); }
+			set { SetValuePersistent(ref eMailNotification, value); }
 		}
 
 		#region Navigationproperties
@@ -58,7 +58,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
         [ModelPropertyAttribute(PropertyAlias = "CoUsGr")]
         public virtual ColibriUserGroup ColibriUserGroup {
             get { return colibriUserGroup; }
-            set { SetValue(ref colibriUserGroup, value, () => ColibriUserGroup); }
+            set { SetValue(ref colibriUserGroup, value); }
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Selratia.Domain.DbEntities.FolderAggregate
         public virtual AbstractFolder Folder
         {
             get { return folder; }
-            set { SetValue(ref folder, value, () => Folder); }
+            set { SetValue(ref folder, value); }
         }
 		#endregion
 

@@ -11,7 +11,6 @@ using Selratia.Domain.DbEntities.JobAggregate.QcJobBlob;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Resources;
 // GENERATOR-USING-APPENDED-POINT
 namespace Selratia.Domain.DbEntities.JobAggregate
 {
@@ -126,13 +125,13 @@ namespace Selratia.Domain.DbEntities.JobAggregate
         /// change tracking.
         /// </summary>
         [BlobbedEntity(PropertyAlias = "ShBl")]
-        public SharedBlob SharedBlob
+        public SharedBlob.SharedBlob SharedBlob
         {
             get => sharedBlob;
             set => SetValue(ref sharedBlob, value, "SharedBlob");
         }
 
-        SharedBlob sharedBlob;
+        SharedBlob.SharedBlob sharedBlob;
         /// <summary>
         /// Plain setter with no change notification, unlike the other properties.
         /// </summary>

@@ -4,7 +4,6 @@ using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Interfaces.Ui.ProductionData;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.SequentialGuids;
 using System;

@@ -328,10 +328,10 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
         /// <returns>Code for the decoding of the patches recipe string</returns>
         public int PatchCharacterizationCode()
         {
-            // Any recipe that is not CMYK is reported only as RECIPE, with no other flags.
+            // Any recipe that is not CMYK is reported only as SPOTCOLOR, with no other flags.
             if (!DecodeRecipeStringCmyk(out double c, out double m, out double y, out double k))
             {
-                return (int)PATCH_CHARACTER_ENUM.RECIPE;
+                return (int)PATCH_CHARACTER_ENUM.SPOTCOLOR;
             }
 
             int ret = 0;
@@ -346,15 +346,15 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
                 if (c > 0)
                 {
                     ret |= (int)PATCH_CHARACTER_ENUM.CYAN;
-                    // Each ink check marks a single-ink patch with CMYK when the other three inks
+                    // Each ink check marks a single-ink patch with PURE when the other three inks
                     // sum to at most 0.01, and a solid single ink (at least 99.99) also with
-                    // CMY_MISC.
+                    // FULLTONE.
                     if (m + y + k <= 0.01)
                     {
-                        ret |= (int)PATCH_CHARACTER_ENUM.CMYK;
+                        ret |= (int)PATCH_CHARACTER_ENUM.PURE;
                         if (c >= 99.99)
                         {
-                            ret |= (int)PATCH_CHARACTER_ENUM.CMY_MISC;
+                            ret |= (int)PATCH_CHARACTER_ENUM.FULLTONE;
                         }
                     }
                 }
@@ -364,10 +364,10 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
                     ret |= (int)PATCH_CHARACTER_ENUM.MAGENTA;
                     if (c + y + k <= 0.01)
                     {
-                        ret |= (int)PATCH_CHARACTER_ENUM.CMYK;
+                        ret |= (int)PATCH_CHARACTER_ENUM.PURE;
                         if (m >= 99.99)
                         {
-                            ret |= (int)PATCH_CHARACTER_ENUM.CMY_MISC;
+                            ret |= (int)PATCH_CHARACTER_ENUM.FULLTONE;
                         }
                     }
                 }
@@ -377,10 +377,10 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
                     ret |= (int)PATCH_CHARACTER_ENUM.YELLOW;
                     if (c + m + k <= 0.01)
                     {
-                        ret |= (int)PATCH_CHARACTER_ENUM.CMYK;
+                        ret |= (int)PATCH_CHARACTER_ENUM.PURE;
                         if (y >= 99.99)
                         {
-                            ret |= (int)PATCH_CHARACTER_ENUM.CMY_MISC;
+                            ret |= (int)PATCH_CHARACTER_ENUM.FULLTONE;
                         }
                     }
                 }
@@ -390,23 +390,23 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
                     ret |= (int)PATCH_CHARACTER_ENUM.BLACK; 
                     if (c + m + y <= 0.01)
                     {
-                        ret |= (int)PATCH_CHARACTER_ENUM.CMYK;
+                        ret |= (int)PATCH_CHARACTER_ENUM.PURE;
                         if (k >= 99.99)
                         {
-                            ret |= (int)PATCH_CHARACTER_ENUM.CMY_MISC;
+                            ret |= (int)PATCH_CHARACTER_ENUM.FULLTONE;
                         }
                     }
                 }
                 else // K == 0  CMY
                 {
-                    // Every CMY-only patch with no black gets CMY_GRAY, even a single CMY ink.
-                    ret |= (int)PATCH_CHARACTER_ENUM.CMY_GRAY;
+                    // Every CMY-only patch with no black gets NO_BLACK, even a single CMY ink.
+                    ret |= (int)PATCH_CHARACTER_ENUM.NO_BLACK;
                     // All three inks near 100 (sum at least 299.9) counts as a CMY overprint and
-                    // is flagged both CMY_MISC and MIXCOLOR_SPECIALGRAY without the balance test.
+                    // is flagged both FULLTONE and CMY_GRAY without the balance test.
                     if (c + m + y >= 299.9)
                     {
-                        ret |= (int)PATCH_CHARACTER_ENUM.CMY_MISC;
-                        ret |= (int)PATCH_CHARACTER_ENUM.MIXCOLOR_SPECIALGRAY;
+                        ret |= (int)PATCH_CHARACTER_ENUM.FULLTONE;
+                        ret |= (int)PATCH_CHARACTER_ENUM.CMY_GRAY;
                     }
                     else
                     {
@@ -420,17 +420,17 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
                         (Math.Abs(mean - m) < tolerance) &&
                         (Math.Abs(mean - y) < tolerance))
                         {
-                            ret |= (int)PATCH_CHARACTER_ENUM.MIXCOLOR_SPECIALGRAY;
+                            ret |= (int)PATCH_CHARACTER_ENUM.CMY_GRAY;
                         }
                     }
                 }
             }
 
-            // ANYINK marks every inked patch that is not a single ink; substrate patches never get
+            // MIXCOLOR marks every inked patch that is not a single ink; substrate patches never get
             // it.
-            if ((ret & (int)PATCH_CHARACTER_ENUM.CMYK) == 0 && (ret & (int)PATCH_CHARACTER_ENUM.SUBSTRATE) == 0)
+            if ((ret & (int)PATCH_CHARACTER_ENUM.PURE) == 0 && (ret & (int)PATCH_CHARACTER_ENUM.SUBSTRATE) == 0)
             {
-                ret |= (int)PATCH_CHARACTER_ENUM.ANYINK;
+                ret |= (int)PATCH_CHARACTER_ENUM.MIXCOLOR;
             }
 
             return ret;
@@ -577,7 +577,7 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
             this.Oid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
             if (setTrackingStateAdded)
             {
-                this.TrackingState = TrackingState.AddedForSave;
+                this.TrackingState = TrackingState.Added;
             }
 
             // The sample gets new ids too, and SampleOid is copied afterwards so the foreign key
@@ -622,7 +622,7 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
         /// </summary>
         public void SetTrackingStateToDeleted()
         {
-            this.TrackingState = TrackingState.DeletedForSave;
+            this.TrackingState = TrackingState.Deleted;
             // Marks the linked sample deleted together with the patch, but only when it is already
             // loaded into the lazy reference.
             this.LazySample?.Entity?.SetTrackingStateToDeleted();

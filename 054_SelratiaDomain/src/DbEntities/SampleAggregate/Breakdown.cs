@@ -1,6 +1,5 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.DbEntities.Technique;
 using System;
 using Selratia.Domain.DbEntities.JobAggregate;
 namespace Selratia.Domain.DbEntities.SampleAggregate

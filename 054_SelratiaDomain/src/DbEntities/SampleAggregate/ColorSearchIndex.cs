@@ -1,7 +1,6 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.Technique;
 using Selratia.Spectrometer.Abstractions.Constants;
 using System;
 namespace Selratia.Domain.DbEntities.SampleAggregate

@@ -1,7 +1,4 @@
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.DbEntities.ColorAggregate;
-using Selratia.Domain.DbEntities.SpectrumAggregate;
-using Selratia.Domain.Entities;
 
 namespace Selratia.Domain.DbEntities.SampleAggregate
 {

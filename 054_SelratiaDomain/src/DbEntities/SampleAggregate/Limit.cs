@@ -2325,37 +2325,37 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
             {
                 this.dE_CIELab = getUpperOuterLimitValue();
                 this.dE_CIELab_i = getUpperInnerLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_E);
+                AddDeltaType(DELTA_TYPE.CIELab);
             }
             else if (attributeType == AttributeType.DeltaECmc)
             {
                 this.dCMC = getUpperOuterLimitValue();
                 this.dCMC_i = getUpperInnerLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_E_CMC);
+                AddDeltaType(DELTA_TYPE.CMC);
             }
             else if (attributeType == AttributeType.DeltaE2000DeltaE)
             {
                 this.dE_2000 = getUpperOuterLimitValue();
                 this.dE_2000_i = getUpperInnerLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_E_2000);
+                AddDeltaType(DELTA_TYPE.E2000);
             }
             else if (attributeType == AttributeType.DeltaEHunterDeltaE)
             {
                 this.dE_Hunter = getUpperOuterLimitValue();
                 this.dE_Hunter_i = getUpperInnerLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_E_HUNTER);
+                AddDeltaType(DELTA_TYPE.Hunter);
             }
             else if (attributeType == AttributeType.DeltaE94DeltaE)
             {
                 this.dE_94 = getUpperOuterLimitValue();
                 this.dE_94_i = getUpperInnerLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_E_94);
+                AddDeltaType(DELTA_TYPE.E94);
                 }
             else if (attributeType == AttributeType.DeltaEFmc2)
             {
                 this.dFMC2 = getUpperOuterLimitValue();
                 this.dFMC2_i = getUpperInnerLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_E_FMC);
+                AddDeltaType(DELTA_TYPE.FMC2);
             }
             else if (attributeType == AttributeType.DeltaDin6175Part2)
             {
@@ -2368,7 +2368,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
                 this.uDensityIsoE_i = getUpperInnerLimitValue();
                 this.lDensityIsoE_i = getLowerInnerLimitValue();
                 this.lDensityIsoE = getLowerOuterLimitValue();
-                AddDeltaType(DELTA_TYPE.DENSITY_STATUS_E_VALUE);
+                AddDeltaType(DELTA_TYPE.DensityIsoE);
                 }
             else if (attributeType == AttributeType.DeltaDensityIsoE)
             {
@@ -2376,7 +2376,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
                 this.uDeltaDensityIsoE_i = getUpperInnerLimitValue();
                 this.lDeltaDensityIsoE_i = getLowerInnerLimitValue();
                 this.lDeltaDensityIsoE = getLowerOuterLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_DENSITY_ISO_E);
+                AddDeltaType(DELTA_TYPE.DeltaDensityIsoE);
                 }
             else if (attributeType == AttributeType.BrillianceIndex)
             {
@@ -2384,7 +2384,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
                 this.uBrillianceIndex_i = getUpperInnerLimitValue();
                 this.lBrillianceIndex_i = getLowerInnerLimitValue();
                 this.lBrillianceIndex = getLowerOuterLimitValue();
-                AddDeltaType(DELTA_TYPE.BRILLANCE_INDEX);
+                AddDeltaType(DELTA_TYPE.BrillianceIndex);
                 }
             else if (attributeType == AttributeType.DeltaBrillianceIndex)
             {
@@ -2392,7 +2392,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
                 this.uDeltaBrillianceIndex_i = getUpperInnerLimitValue();
                 this.lDeltaBrillianceIndex_i = getLowerInnerLimitValue();
                 this.lDeltaBrillianceIndex = getLowerOuterLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_BRILLANCE_INDEX);
+                AddDeltaType(DELTA_TYPE.DeltaBrillianceIndex);
                 }
             else if (attributeType == AttributeType.DeltaGloss)
             {
@@ -2400,7 +2400,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
                 this.uGloss_i = getUpperInnerLimitValue();
                 this.lGloss_i = getLowerInnerLimitValue();
                 this.lGloss = getLowerOuterLimitValue();
-                AddDeltaType(DELTA_TYPE.DELTA_GLOSS);
+                AddDeltaType(DELTA_TYPE.Gloss);
                 }
             else if (attributeType == AttributeType.SurfaceTemperature)
             {
@@ -2408,7 +2408,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
                 this.uSurfaceTemperature_i = getUpperInnerLimitValue();
                 this.lSurfaceTemperature_i = getLowerInnerLimitValue();
                 this.lSurfaceTemperature = getLowerOuterLimitValue();
-                AddDeltaType(DELTA_TYPE.SURFACE_TEMPERATURE);
+                AddDeltaType(DELTA_TYPE.SurfaceTemperature);
                 }
             else
             {
@@ -2419,7 +2419,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
             // adds LAB. It adds LAB again on every later call while the set stays complete.
             if (this.IsLabDefined())
             {
-                AddDeltaType(DELTA_TYPE.LAB);
+                AddDeltaType(DELTA_TYPE.Lab);
             }
 
             if (this.IsLchDefined())

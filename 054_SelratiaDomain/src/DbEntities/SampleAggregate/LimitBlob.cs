@@ -143,10 +143,10 @@ public class LimitBlob : ModelBase
     {
         return deltaType switch
         {
-            DELTA_TYPE.DELTA_TYPE_DOT_GAIN => DotGainBreakdownLimits.IgnoringCast<ICustomBreakdownLimit>(),
-            DELTA_TYPE.DELTA_TYPE_SPOT_COLOR_TONE_VALUE_INCREASE => SpotColorToneValueIncreaseBreakdownLimits.IgnoringCast<ICustomBreakdownLimit>(),
-            DELTA_TYPE.DELTA_TYPE_TONE_SPREAD => ToneSpreadBreakdownLimits.IgnoringCast<ICustomBreakdownLimit>(),
-            DELTA_TYPE.DELTA_TYPE_DELTA_SPOT_COLOR_TONE_VALUE => DeltaSpotColorToneValueBreakdownLimits.IgnoringCast<ICustomBreakdownLimit>(),
+            DELTA_TYPE.DotGain => DotGainBreakdownLimits.IgnoringCast<ICustomBreakdownLimit>(),
+            DELTA_TYPE.SpotColorToneValueIncrease => SpotColorToneValueIncreaseBreakdownLimits.IgnoringCast<ICustomBreakdownLimit>(),
+            DELTA_TYPE.ToneSpread => ToneSpreadBreakdownLimits.IgnoringCast<ICustomBreakdownLimit>(),
+            DELTA_TYPE.DeltaSpotColorToneValue => DeltaSpotColorToneValueBreakdownLimits.IgnoringCast<ICustomBreakdownLimit>(),
             _ => throw new InvalidOperationException($"Invalid state of delta type for breakdown: '{deltaType}'."),
         };
     }
@@ -174,10 +174,10 @@ public class LimitBlob : ModelBase
     /// </summary>
     public bool HasFilledLimitBlob(DELTA_TYPE deltaType) => deltaType switch
     {
-        DELTA_TYPE.DELTA_TYPE_DOT_GAIN => DotGainBreakdownLimits.Count > 0,
-        DELTA_TYPE.DELTA_TYPE_SPOT_COLOR_TONE_VALUE_INCREASE => SpotColorToneValueIncreaseBreakdownLimits.Count > 0,
-        DELTA_TYPE.DELTA_TYPE_TONE_SPREAD => ToneSpreadBreakdownLimits.Count > 0,
-        DELTA_TYPE.DELTA_TYPE_DELTA_SPOT_COLOR_TONE_VALUE => DeltaSpotColorToneValueBreakdownLimits.Count > 0,
+        DELTA_TYPE.DotGain => DotGainBreakdownLimits.Count > 0,
+        DELTA_TYPE.SpotColorToneValueIncrease => SpotColorToneValueIncreaseBreakdownLimits.Count > 0,
+        DELTA_TYPE.ToneSpread => ToneSpreadBreakdownLimits.Count > 0,
+        DELTA_TYPE.DeltaSpotColorToneValue => DeltaSpotColorToneValueBreakdownLimits.Count > 0,
         _ => throw new InvalidOperationException($"Invalid state with limit type: '{deltaType}'."),
     };
 }

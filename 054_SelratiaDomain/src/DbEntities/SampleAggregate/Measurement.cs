@@ -13,6 +13,7 @@ using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.Domain.DbEntities.SampleAggregate;
 

@@ -2,7 +2,6 @@ using System;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.DbEntities.CustomProperties;
-using Selratia.Domain.DbEntities.Permissions.Abstractions;
 using Selratia.Framework;
 namespace Selratia.Domain.DbEntities.SampleAggregate
 {

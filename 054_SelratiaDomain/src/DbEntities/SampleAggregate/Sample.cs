@@ -606,7 +606,7 @@ public class Sample : AbstractSample, IRoot, ISamplePoco, IHasThickness, IPrevie
             Viscosity = 0,
             SolvConc = 0,
             InkConc = 0,
-            Unit = Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.RPM_FORD_4,
+            Unit = Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.Ford_Cup_4,
             HeavyInkViscosity = 0,
             PrInkAmount = 0,
             PrInkAddition = 0,
@@ -619,7 +619,7 @@ public class Sample : AbstractSample, IRoot, ISamplePoco, IHasThickness, IPrevie
             IngredientPrice = 0,
             ColorIndex = "",
             ColorPreview = "",
-            IngredientColorGroup = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.colored,
+            IngredientColorGroup = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.None,
             ConcentrationFactor = 1,
             ProductCode = "",
             MinimumConcentration = 0,
@@ -674,7 +674,7 @@ public class Sample : AbstractSample, IRoot, ISamplePoco, IHasThickness, IPrevie
             SampleOid = Oid,
             Sequence = largestSequence + 1,
             IngredientOid = INGREDIENT_GUID.TECHNICAL_BINDER_OID,
-            IngredientType = Specify.Domain.Models.ColorantSetAggregate.IngredientType.TechnicalBinder,
+            IngredientType = Specify.Domain.Models.ColorantSetAggregate.IngredientType.TechBinder,
             IngredientName = LiteralsResx.TECHNICAL_BINDER,
             Concentration = 0,
             FormulationConcentration = 0,
@@ -702,7 +702,7 @@ public class Sample : AbstractSample, IRoot, ISamplePoco, IHasThickness, IPrevie
             IngredientPrice = 0,
             ColorIndex = "",
             ColorPreview = "",
-            IngredientColorGroup = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.colored,
+            IngredientColorGroup = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.None,
             ConcentrationFactor = 1,
             ProductCode = "",
             MinimumConcentration = 0,
@@ -720,7 +720,7 @@ public class Sample : AbstractSample, IRoot, ISamplePoco, IHasThickness, IPrevie
         // technical-binder line is removed, not just the first.
         for (var i = (SolidRecipes.Count - 1); i >= 0; i--)
         {
-            if (SolidRecipes[i].IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.TechnicalBinder)
+            if (SolidRecipes[i].IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.TechBinder)
                 SolidRecipes.RemoveAt(i);
         }
     }

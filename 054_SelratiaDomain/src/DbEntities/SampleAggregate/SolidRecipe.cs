@@ -676,7 +676,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
             // Any unit other than null or SSEC is returned unchanged. Both a missing unit and SSEC
             // fall back to Constants.DefaultViscosityUnit, so a stored SSEC is never reported back
             // to callers through this getter.
-            return this.Unit != null && this.Unit != VISCOSITY_UNIT.SSEC ? this.Unit.Value : Constants.Constants.DefaultViscosityUnit;
+            return this.Unit != null && this.Unit != VISCOSITY_UNIT.undefined ? this.Unit.Value : Constants.Constants.DefaultViscosityUnit;
         }
         public double GetSolvConcOrDefault()
         {

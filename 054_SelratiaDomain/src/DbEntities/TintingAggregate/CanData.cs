@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Selratia.Domain.BL;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Tracking;

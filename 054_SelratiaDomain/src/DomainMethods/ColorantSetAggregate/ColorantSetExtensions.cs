@@ -15,6 +15,7 @@ using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Specify.Domain.Models.SampleAggregate;
+using Ingredient = Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient;
 
 namespace Selratia.Domain.DomainMethods.ColorantSetAggregate;
 
@@ -349,13 +350,13 @@ public static class ColorantSetExtensions
 
     public static Ingredient? DefaultWhite(this ColorantSet colorantSet)
     {
-        var whites = colorantSet.GetIngredientsOfACertainType(IngredientType.Pigment).Where(i => i.ColorGroup is ColorGroup.White).ToList();
+        var whites = colorantSet.GetIngredientsOfACertainType(IngredientType.Colorant).Where(i => i.ColorGroup is ColorGroup.White).ToList();
         return colorantSet.TryGetSingleDefaultIngredient(whites, "White");
     }
 
     public static Ingredient? DefaultBlack(this ColorantSet colorantSet)
     {
-        var whites = colorantSet.GetIngredientsOfACertainType(IngredientType.Pigment).Where(i => i.ColorGroup is ColorGroup.Black).ToList();
+        var whites = colorantSet.GetIngredientsOfACertainType(IngredientType.Colorant).Where(i => i.ColorGroup is ColorGroup.Black).ToList();
         return colorantSet.TryGetSingleDefaultIngredient(whites, "Black");
     }
 

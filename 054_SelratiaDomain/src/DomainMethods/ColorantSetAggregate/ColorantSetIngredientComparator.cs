@@ -45,8 +45,8 @@ public class ColorantSetIngredientComparator : IComparer<IReadOnlyCommonIngredie
             IngredientType.Binder => CompareBinders(x, y),
             IngredientType.Colorant => CompareColorants(x, y),
             IngredientType.Solvent => 0, // nothing to compare
-            IngredientType.ColorantSet => 0, // nothing to compare
-            IngredientType.Out => CompareLeftOvers(x, y),
+            IngredientType.Effectpigment => 0, // nothing to compare
+            IngredientType.Leftover => CompareLeftOvers(x, y),
             _ => throw new ArgumentOutOfRangeException()
         };
 
@@ -55,9 +55,8 @@ public class ColorantSetIngredientComparator : IComparer<IReadOnlyCommonIngredie
             return orderComparision;
         }
         // Casting to SqlGuid compares in SQL Server uniqueidentifier order, so the tie-break
-        // matches a database ORDER BY on the Oid column. Oid must be non-null, or the Value access
-        // throws.
-        return ((SqlGuid)x.Oid!.Value).CompareTo((SqlGuid)y.Oid!.Value);
+        // matches a database ORDER BY on the Oid column.
+        return ((SqlGuid)x.Oid).CompareTo((SqlGuid)y.Oid);
     }
 
     /// <summary>
@@ -107,7 +106,7 @@ public class ColorantSetIngredientComparator : IComparer<IReadOnlyCommonIngredie
     }
 
     /// <summary>
-    /// Transparent colorants come first, then Additive, and all other groups tie with each other.
+    /// White colorants come first, then black ones, and all other groups tie with each other.
     /// </summary>
     private int CompareColorants(IReadOnlyCommonIngredient x, IReadOnlyCommonIngredient y)
     {
@@ -115,19 +114,19 @@ public class ColorantSetIngredientComparator : IComparer<IReadOnlyCommonIngredie
         {
             return 0;
         }
-        else if (x.ColorGroupTypeSafe.Group == ColorGroup.Transparent && y.ColorGroupTypeSafe.Group != ColorGroup.Transparent)
+        else if (x.ColorGroupTypeSafe.Group == ColorGroup.White && y.ColorGroupTypeSafe.Group != ColorGroup.White)
         {
             return -1;
         }
-        else if (x.ColorGroupTypeSafe.Group != ColorGroup.Transparent && y.ColorGroupTypeSafe.Group == ColorGroup.Transparent)
+        else if (x.ColorGroupTypeSafe.Group != ColorGroup.White && y.ColorGroupTypeSafe.Group == ColorGroup.White)
         {
             return 1;
         }
-        else if (x.ColorGroupTypeSafe.Group == ColorGroup.Additive && y.ColorGroupTypeSafe.Group != ColorGroup.Additive)
+        else if (x.ColorGroupTypeSafe.Group == ColorGroup.Black && y.ColorGroupTypeSafe.Group != ColorGroup.Black)
         {
             return -1;
         }
-        else if (x.ColorGroupTypeSafe.Group != ColorGroup.Additive && y.ColorGroupTypeSafe.Group == ColorGroup.Additive)
+        else if (x.ColorGroupTypeSafe.Group != ColorGroup.Black && y.ColorGroupTypeSafe.Group == ColorGroup.Black)
         {
             return 1;
         }
@@ -138,7 +137,7 @@ public class ColorantSetIngredientComparator : IComparer<IReadOnlyCommonIngredie
     }
 
     /// <summary>
-    /// Type rank is Binder, Out, ColorantSet, Colorant, Solvent; any other type throws.
+    /// Type rank is Binder, Leftover, Effectpigment, Colorant, Solvent; any other type throws.
     /// </summary>
     private int Compare(IngredientType x, IngredientType y)
     {
@@ -154,19 +153,19 @@ public class ColorantSetIngredientComparator : IComparer<IReadOnlyCommonIngredie
         {
             return +1;
         }
-        else if (x == IngredientType.Out)
+        else if (x == IngredientType.Leftover)
         {
             return -1;
         }
-        else if (y == IngredientType.Out)
+        else if (y == IngredientType.Leftover)
         {
             return +1;
         }
-        else if (x == IngredientType.ColorantSet)
+        else if (x == IngredientType.Effectpigment)
         {
             return -1;
         }
-        else if (y == IngredientType.ColorantSet)
+        else if (y == IngredientType.Effectpigment)
         {
             return +1;
         }

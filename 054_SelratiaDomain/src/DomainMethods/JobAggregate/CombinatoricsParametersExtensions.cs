@@ -128,13 +128,13 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 								ingredientOid: solidRecipeRow.IngredientOid,
 								ingredientType: solidRecipeRow.IngredientType,
 								ingredientName: LiteralsResx.SOLVENT,
-								colorGroup: solidRecipeRow.GetIngredientColorGroup(),
-								displayColorOverWhiteBlack: "",
+								ingredientColorGroup: solidRecipeRow.GetIngredientColorGroup(),
+								colorPreview: "",
 								price: 0,
 								inCalculation: true,
 								mandatory: false,
-								min: 0,
-								max: 100,
+								lowConcLimit: 0,
+								upperConcLimit: 100,
 								pot1: false,
 								pot2: false,
 								pot3: false,
@@ -142,14 +142,14 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 								fixConc: solidRecipeRow.Concentration ?? double.NaN,
 								formulationConcentration: 0,
 								pasteConcentration: solidRecipeRow.IngredientConc ?? double.NaN,
-								pasteConsistency: 0,
+								inStockAmount: 0,
 								density: solidRecipeRow.IngredientDensity ?? double.NaN,
 								heavyInkAmount: solidRecipeRow.HeavyInkAmount ?? double.NaN,
 								pasteInkAmount: solidRecipeRow.PasteInkAmount ?? double.NaN,
 								sequence: Math.Max(maxSequence + 100, 10000),
 								prInkAmount: solidRecipeRow.PrInkAmount ?? double.NaN,
 								fixFormulationConcentration: false,
-								displayInPrescription: false));
+								useLeftoverAsColorant: false));
 						}
 						else
 						{
@@ -169,13 +169,13 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 								ingredientOid: solidRecipeRow.IngredientOid,
 								ingredientType: solidRecipeRow.IngredientType,
 								ingredientName: LiteralsResx.TECHNICAL_BINDER,
-								colorGroup: solidRecipeRow.GetIngredientColorGroup(),
-								displayColorOverWhiteBlack: "",
+								ingredientColorGroup: solidRecipeRow.GetIngredientColorGroup(),
+								colorPreview: "",
 								price: 0,
 								inCalculation: true,
 								mandatory: false,
-								min: 0,
-								max: 100,
+								lowConcLimit: 0,
+								upperConcLimit: 100,
 								pot1: false,
 								pot2: false,
 								pot3: false,
@@ -183,14 +183,14 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 								fixConc: solidRecipeRow.Concentration ?? double.NaN,
 								formulationConcentration: 0,
 								pasteConcentration: solidRecipeRow.IngredientConc ?? double.NaN,
-								pasteConsistency: 0,
+								inStockAmount: 0,
 								density: solidRecipeRow.IngredientDensity ?? double.NaN,
 								heavyInkAmount: solidRecipeRow.HeavyInkAmount ?? double.NaN,
 								pasteInkAmount: solidRecipeRow.PasteInkAmount ?? double.NaN,
 								sequence: Math.Max(maxSequence + 200, 20000),
 								prInkAmount: solidRecipeRow.PrInkAmount ?? double.NaN,
 								fixFormulationConcentration: false,
-								displayInPrescription: false));
+								useLeftoverAsColorant: false));
 						}
 						else
 						{
@@ -231,7 +231,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 			{
 				var ingredientRow = thisCombiParams.Ingredients.FirstOrDefault(i => i.IngredientOid == solidRecipeRow.IngredientOid);
 				// Coformulants are never put into calculation from the recipe.
-				if (ingredientRow != null && ingredientRow.IngredientType != IngredientType.COFORMULANT)
+				if (ingredientRow != null && ingredientRow.IngredientType != IngredientType.Additive)
 				{
 					ingredientOidsInSampleRecipe.Add(ingredientRow.IngredientOid);
 
@@ -420,7 +420,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 			// needed. Any other type, such as a coformulant, is skipped entirely.
 			switch (colorantSetIngredient.Ingredient.IngredientType)
 			{
-				case IngredientType.MEDIUM_OR_BINDER:
+				case IngredientType.Binder:
 					ingredientGroupRow = thisCombiParams.IngredientGroups.FirstOrDefault(i => i.IngredientGroupId == 0);
 					if (ingredientGroupRow == null)
 					{
@@ -439,7 +439,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 					thisOrder = thisCombiParams.OrderBinder;
 					thisCombiParams.IncrementOrderBinder();
 					break;
-				case IngredientType.ADDITIVE:
+				case IngredientType.Additive:
 					ingredientGroupRow = thisCombiParams.IngredientGroups.FirstOrDefault(i => i.IngredientGroupId == 1);
 					if (ingredientGroupRow == null)
 					{
@@ -450,14 +450,14 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 					thisOrder = thisCombiParams.OrderAdditive;
 					thisCombiParams.IncrementOrderAdditive();
 					break;
-				case IngredientType.COLORANT:
+				case IngredientType.Colorant:
 				{
 					// Colorants must have a colour group to pick the black/white or colorant
 					// group.
 					if (!colorantSetIngredient.Ingredient.ColorGroup.HasValue)
 						throw new Exception("colorantSetIngredientRow.ColorGroup  was null.");
 
-					if (colorantSetIngredient.Ingredient.ColorGroup == ColorGroup.BLACK || colorantSetIngredient.Ingredient.ColorGroup == ColorGroup.WHITE)
+					if (colorantSetIngredient.Ingredient.ColorGroup == ColorGroup.Black || colorantSetIngredient.Ingredient.ColorGroup == ColorGroup.White)
 					{
 						ingredientGroupRow = thisCombiParams.IngredientGroups.FirstOrDefault(i => i.IngredientGroupId == 2);
 						if (ingredientGroupRow == null)
@@ -490,7 +490,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 
 					break;
 				}
-				case IngredientType.EFFECT:
+				case IngredientType.Effectpigment:
 					ingredientGroupRow = thisCombiParams.IngredientGroups.FirstOrDefault(i => i.IngredientGroupId == 4);
 					if (ingredientGroupRow == null)
 					{
@@ -501,7 +501,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 					thisOrder = thisCombiParams.OrderEffect;
 					thisCombiParams.IncrementOrderEffect();
 					break;
-				case IngredientType.LEFTOVER:
+				case IngredientType.Leftover:
 					ingredientGroupRow = thisCombiParams.IngredientGroups.FirstOrDefault(i => i.IngredientGroupId == 5);
 					if (ingredientGroupRow == null)
 					{
@@ -525,15 +525,15 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 					: (colorantSetIngredient.Ingredient.TradeName.Length == 0
 						? colorantSetIngredient.Ingredient.Name
 						: colorantSetIngredient.Ingredient.TradeName),
-				colorGroup: colorantSetIngredient.Ingredient.ColorGroup.GetValueOrDefault(),
-				displayColorOverWhiteBlack: colorantSetIngredient.Ingredient.DisplayColorOverWhiteBlack == null
+				ingredientColorGroup: colorantSetIngredient.Ingredient.ColorGroup.GetValueOrDefault(),
+				colorPreview: colorantSetIngredient.Ingredient.DisplayColorOverWhiteBlack == null
 					? ""
 					: colorantSetIngredient.Ingredient.DisplayColorOverWhiteBlack,
 				price: optionalIngredientUserGroupPrice?.GetPrice() ?? colorantSetIngredient.Ingredient.GlobalPrice ?? 0.0m,
 				inCalculation: defaultColorCheck,
 				mandatory: defaultBaseCheck,
-				min: colorantSetIngredient.Ingredient.MinConc ?? 0,
-				max: colorantSetIngredient.Ingredient.MaxConc ?? 100,
+				lowConcLimit: colorantSetIngredient.Ingredient.MinConc ?? 0,
+				upperConcLimit: colorantSetIngredient.Ingredient.MaxConc ?? 100,
 				pot1: false,
 				pot2: false,
 				pot3: false,
@@ -541,14 +541,14 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 				fixConc: 0,
 				formulationConcentration: 0,
 				pasteConcentration: colorantSetIngredient.Ingredient.Conc ?? 100,
-				pasteConsistency: 0,
+				inStockAmount: 0,
 				density: colorantSetIngredient.Ingredient.Density ?? 1,
 				heavyInkAmount: 0,
 				pasteInkAmount: 0,
 				sequence: thisOrder,
 				prInkAmount: 0,
 				fixFormulationConcentration: false,
-				displayInPrescription: false));
+				useLeftoverAsColorant: false));
 		}
 
 		/// <summary>
@@ -602,7 +602,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 			{
 				var ingredientRow = thisCombiParams.Ingredients.FirstOrDefault(i => i.IngredientOid == solidRecipeRow.IngredientOid);
 				// Coformulants are never put into calculation.
-				if (ingredientRow != null && ingredientRow.IngredientType != IngredientType.COFORMULANT)
+				if (ingredientRow != null && ingredientRow.IngredientType != IngredientType.Additive)
 					ingredientRow.InCalculation = true;
 			}
 
@@ -716,14 +716,14 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 			recipe.SolidRecipes.ClearIKnowWhatIAmDoing();
 
 			if (recipe == null)
-				recipe = new Sample {SampleType = MeasureType.Recipe};
+				recipe = new Sample {SampleType = (int)SAMPLE_TYPE.Predicted};
 
 			int physicalSampleRowOrderNr = 1;
 
 			double viscosity = double.NaN;
 			double solvConc = double.NaN;
 			double inkConc = double.NaN;
-			VISCOSITY_UNIT unit = VISCOSITY_UNIT.MILLIPASCAL_SECOND;
+			VISCOSITY_UNIT unit = VISCOSITY_UNIT.mPas;
 
 			// Rows are emitted in Sequence order, and the recipe row numbers start at 1 and count
 			// only the ingredients actually written.
@@ -751,7 +751,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 							viscosity = viscosityRow.Viscosity1 ?? 1;
 							solvConc = viscosityRow.SolvConc ?? 0;
 							inkConc = viscosityRow.InkConc ?? 100;
-							unit = viscosityRow.Unit ?? VISCOSITY_UNIT.MILLIPASCAL_SECOND;
+							unit = viscosityRow.Unit ?? VISCOSITY_UNIT.mPas;
 						}
 
 						var ingredient_UserGroup_PriceRow = colorantSetIngredientRow.Ingredient.Ingredient_UserGroup_Price.FirstOrDefault(i => i.IngredientOid == colorantSetIngredientRow.Ingredient.Oid);
@@ -1139,7 +1139,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 			bool hasInCalculationEffectPigments = false;
 			foreach (var ingredient in thisCombiParams.Ingredients)
 			{
-				if (ingredient != null && ingredient.InCalculation && ingredient.IngredientType == IngredientType.EFFECT)
+				if (ingredient != null && ingredient.InCalculation && ingredient.IngredientType == IngredientType.Effectpigment)
 				{
 					hasInCalculationEffectPigments = true;
 					break;
@@ -1230,7 +1230,7 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 				{
 					if (ingredientRow.InCalculation)
 					{
-						if (ingredientRow.IngredientType == IngredientType.MEDIUM_OR_BINDER || ingredientRow.IngredientType == IngredientType.LEFTOVER)
+						if (ingredientRow.IngredientType == IngredientType.Binder || ingredientRow.IngredientType == IngredientType.Leftover)
 						{
 							hasBinderOrLeftover = true;
 							break;

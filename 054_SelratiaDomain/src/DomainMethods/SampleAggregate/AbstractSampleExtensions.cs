@@ -8,14 +8,11 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.ImportExport;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Factory;
-using Selratia.Domain.Util.RequestValidation;
-using Selratia.Domain.XmlSerializationEntities.Util;
 
 using Selratia.Framework;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Interfaces;
 using Selratia.Library.Backend.Abstractions.Interfaces;
-using Selratia.Library.Backend.Abstractions.Interfaces.Transfer;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 

@@ -134,7 +134,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
                 var rsv = new List<double>();
                 foreach (var s in splitted)
                 {
-                    if (s.TryParseInvariant(out var val))
+                    if (s.TryParseInvariant(out double val))
                     {
                         rsv.Add(val);
                     }

@@ -150,7 +150,10 @@ public static class MeasurementExtensions
 				// The light comes from the first over-white spectrum, whatever its geometry.
 				var light = colorCoordinateCalculator.GetGlobalLight(measurement.SpectraOverWhite[0]);
 				var illAndObs = StdIlluminantObserver.TryFromIllAndObs(light.StdIlluminant!, light.StdObserver!);
-				return colorCoordinateCalculator.ColorPreview(measurement, illAndObs);
+				// Bandpass state is taken from the measurement's spectrum condition, as
+				// AbstractSample.GetBandpassCorrectedState does.
+				var bandpassCorrected = measurement.GetSpectrumCondition()?.GetBandpassCorrectedState() ?? default(BandpassCorrectedState);
+				return colorCoordinateCalculator.ColorPreview(measurement, illAndObs, bandpassCorrected);
 		}
 
 		/// <summary>

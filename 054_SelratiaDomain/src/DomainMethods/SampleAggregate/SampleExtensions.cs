@@ -4,23 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Selratia.ColorHub.Interfaces;
-using Selratia.ColorHub.Tools.Interfaces.Recipe;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.DbEntities.ToleranceOperatorAggregate;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Domain.Interfaces.Specify;
 using Selratia.Localization.Abstractions;
-using Selratia.ScientificEngine.WebAPI.Contracts.Compute;
-using Selratia.ScientificEngine.WebAPI.Contracts.Compute.Collections;
-using Selratia.ScientificEngine.WebAPI.Contracts.Compute.Spectral;
-using Selratia.ScientificEngine.WebAPI.Contracts.Compute.SpectralLibrary;
-using Selratia.Specify.Domain.DomainMethods;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
-using Selratia.Specify.Infrastructure.Extensions;
-using Selratia.Specify.Infrastructure.Models;
 
 namespace Selratia.Domain.DomainMethods.SampleAggregate;
 
@@ -53,7 +42,7 @@ public static class SampleExtensions
 
     public static bool HasTechnicalBinder(this ISamplePoco sample)
     {
-        return sample.GetOrderedSolidRecipes().Any(solidRecipeRow => solidRecipeRow?.GetIngredientType() == IngredientType.TechnicalBinder);
+        return sample.GetOrderedSolidRecipes().Any(solidRecipeRow => solidRecipeRow?.GetIngredientType() == IngredientType.TechBinder);
     }
 
     /// <summary>
@@ -68,7 +57,7 @@ public static class SampleExtensions
                 continue;
             }
 
-            if (solidRecipeRow.GetIngredientType() is IngredientType.Binder or IngredientType.LowColorantAsBinder)
+            if (solidRecipeRow.GetIngredientType() is IngredientType.Binder or IngredientType.Leftover)
             {
                 return solidRecipeRow;
             }
@@ -122,7 +111,7 @@ public static class SampleExtensions
     /// </summary>
     public static double GetInksAmount(this ISamplePoco sampleRow, AmountTypeEnum amountType)
     {
-        return sampleRow.GetOrderedSolidRecipes().Where(i => i.GetIngredientType() != IngredientType.Solvent && i.GetIngredientType() != IngredientType.TechnicalBinder)
+        return sampleRow.GetOrderedSolidRecipes().Where(i => i.GetIngredientType() != IngredientType.Solvent && i.GetIngredientType() != IngredientType.TechBinder)
             .Sum(i => i.GetAmount(amountType));
     }
 
@@ -136,7 +125,7 @@ public static class SampleExtensions
         foreach (var solidRecipeRow in sampleRow.GetOrderedSolidRecipes())
         {
             if (solidRecipeRow.GetIngredientType() == IngredientType.Binder
-                || solidRecipeRow.GetIngredientType() == IngredientType.LowColorantAsBinder
+                || solidRecipeRow.GetIngredientType() == IngredientType.Leftover
                 || (includingWhite && solidRecipeRow.GetIngredientType() == IngredientType.Colorant && solidRecipeRow.GetIngredientColorGroup() == ColorGroup.White))
             {
                 sum += solidRecipeRow.GetAmount(amountType);
@@ -368,12 +357,12 @@ public static class SampleExtensions
 
     public static void SetLeftoverFixedFormulationConcentrationInSolidRecipeRows(this ISamplePoco sample, bool value, Framework.Interfaces.IColibriLogger logger)
     {
-        SetFixedFlagInSolidRecipeRows(sample, value, IngredientType.LowColorantAsBinder, logger, false);
+        SetFixedFlagInSolidRecipeRows(sample, value, IngredientType.Leftover, logger, false);
     }
 
     public static void SetLeftoverFixedFlagInSolidRecipeRows(this ISamplePoco sample, bool fixedValue, Framework.Interfaces.IColibriLogger logger)
     {
-        SetFixedFlagInSolidRecipeRows(sample, fixedValue, IngredientType.LowColorantAsBinder, logger);
+        SetFixedFlagInSolidRecipeRows(sample, fixedValue, IngredientType.Leftover, logger);
     }
 
     public static void SetFixedFlagInSolidRecipeRows(this ISamplePoco sample, bool fixedValue, IngredientType ingredientType, Framework.Interfaces.IColibriLogger logger, bool solidColumn = true)

@@ -504,7 +504,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
                 }
             }
 
-            if (!filterCondition.InstrumentSerialNumber.IsInstrumentSerialNumberWildcard())
+            if (!Constants.Constants.IsInstrumentSerialNumberWildcard(filterCondition.InstrumentSerialNumber))
             {
                 if (filterCondition.InstrumentSerialNumber != testCondition.GetInstrumentSerialNumber())
                 {
@@ -521,7 +521,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
                     return false;
                 }
 
-            if (!filterCondition.Aperture.IsApertureWildcard())
+            if (!Constants.Constants.IsApertureWildcard(filterCondition.Aperture))
             {
                 if (filterCondition.Aperture != testCondition.GetAperture())
                 {

@@ -5,7 +5,6 @@ using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.RepositoryExtensions.Get;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 

@@ -121,7 +121,7 @@ public static class BaseRepositoryDeleteExtension
             }
             return success;
         }
-        catch (SelratiaDbUpdateConcurrencyException ex)
+        catch (ColibriDbUpdateConcurrencyException ex)
         {
             logger.Error("Error during delete of custom properties.", ex);
             return false;

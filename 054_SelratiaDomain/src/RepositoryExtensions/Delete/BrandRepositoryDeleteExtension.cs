@@ -28,7 +28,7 @@ namespace Selratia.Domain.RepositoryExtensions.Delete
       public static async Task<bool> DeleteAsync(this IBrandRepository brandRepository, IPropertyRepository propertyRepository, IList<Brand> brands,
          CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
       {
-         IColibriLogger logger = ObjectFactory.CreateLogger(typeof(MasterStandardRepositoryDeleteExtension));
+         IColibriLogger logger = ObjectFactory.CreateLogger(typeof(BrandRepositoryDeleteExtension));
          progress?.Report(new ProgressInformation(LiteralsResx.Deleting, ProgressInfoType.Ok, 0, 1, 3));
 
          try
@@ -66,7 +66,7 @@ namespace Selratia.Domain.RepositoryExtensions.Delete
       private static async Task CheckDeletionAsync(this IBrandRepository brandRepository,
          CancellationToken cancellationToken, IProgress<ProgressInformation> progress, Brand brand)
       {
-          IColibriLogger logger = ObjectFactory.CreateLogger(typeof(MasterStandardRepositoryDeleteExtension));
+          IColibriLogger logger = ObjectFactory.CreateLogger(typeof(BrandRepositoryDeleteExtension));
           if (!await brandRepository.IsDeleteAllowedAsync(brand, cancellationToken,progress)
                   .ConfigureAwait(false))
           {

@@ -5,7 +5,6 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.EntitySearchParameters;
-using Selratia.Domain.RepositoryExtensions.Search;
 using Selratia.Localization.Abstractions;
 using Selratia.Domain.Constants;
 
@@ -32,8 +31,8 @@ public static class ColorQualityRepositoryDeleteExtension
     public static async Task<bool> DeleteAsync(this IColorQualityRepository colorQualityRepository, IList<ColorQuality> colorQualities,
         CancellationToken cancellationToken, IProgress<ProgressInformation> progress)
     {
-        var logger = Factory.ServiceLocator.ObjectFactory.CreateLogger(typeof(ColorQualityRepositoryDeleteExtension));
-        var propertyRepository = Factory.ServiceLocator.ObjectFactory.Create<IPropertyRepository>();
+        var logger = Abstractions.Factory.ServiceLocator.ObjectFactory.CreateLogger(typeof(ColorQualityRepositoryDeleteExtension));
+        var propertyRepository = Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IPropertyRepository>();
             
         try
         {
@@ -156,11 +155,11 @@ public static class ColorQualityRepositoryDeleteExtension
 
     private static IJobSequenceRepository JobSequenceRepository()
     {
-        return Factory.ServiceLocator.ObjectFactory.Create<IJobSequenceRepository>();
+        return Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IJobSequenceRepository>();
     }
 
     private static IJobConditionRepository JobConditionRepository()
     {
-        return Factory.ServiceLocator.ObjectFactory.Create<IJobConditionRepository>();
+        return Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IJobConditionRepository>();
     }
 }

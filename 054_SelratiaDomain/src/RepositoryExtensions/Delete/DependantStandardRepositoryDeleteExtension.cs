@@ -23,7 +23,7 @@ public static class DependantStandardRepositoryDeleteExtension
         const string message = "DependentStandards have to be deleted from the point of their MasterStandard.";
         // The logger is created under the master standard extension's type, so these errors appear
         // under that logger name.
-        var logger = ObjectFactory.CreateLogger(typeof(MasterStandardRepositoryDeleteExtension));
+        var logger = ObjectFactory.CreateLogger(typeof(DependantStandardRepositoryDeleteExtension));
         logger.Error(message);
         throw new Exception(message);
     }
@@ -40,7 +40,7 @@ public static class DependantStandardRepositoryDeleteExtension
     {
         // Same rule as the list overload, so single and bulk calls fail in the same way.
         const string message = "DependentStandards have to be deleted from the point of their MasterStandard.";
-        var logger = ObjectFactory.CreateLogger(typeof(MasterStandardRepositoryDeleteExtension));
+        var logger = ObjectFactory.CreateLogger(typeof(DependantStandardRepositoryDeleteExtension));
         logger.Error(message);
         throw new Exception(message);
     }

@@ -10,6 +10,7 @@ using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Services;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Domain.RepositoryExtensions.Delete;
 

@@ -3,6 +3,7 @@ using Selratia.Domain.DbEntities.Reporting;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Domain.RepositoryExtensions.Delete;
 

@@ -110,7 +110,7 @@ namespace Selratia.Domain.RepositoryExtensions.Delete
                 }
                 return success;
             }
-            catch (SelratiaDbUpdateConcurrencyException ex)
+            catch (ColibriDbUpdateConcurrencyException ex)
             {
                 logger.Warn(ex);
                 return false;
@@ -263,7 +263,7 @@ namespace Selratia.Domain.RepositoryExtensions.Delete
                 // in the debug log.
                 return true;
             }
-            catch (SelratiaDbUpdateConcurrencyException ex)
+            catch (ColibriDbUpdateConcurrencyException ex)
             {
                 logger.Warn(ex);
                 return false;

@@ -1,8 +1,9 @@
+using Selratia.Localization.Abstractions;
+using Selratia.Domain.Exceptions;
 namespace Selratia.Domain.RepositoryExtensions.Delete;
 
 using System.Collections.Concurrent;
 
-using Selratia.Domain.Abstractions.RepositoryExtensions;
 
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 
@@ -10,13 +11,11 @@ using Selratia.Domain.Interfaces.Services;
 
 using Selratia.Framework.Interfaces;
 
-using ColorHub.Tools.Extensions.Domain.DomainEvents;
 
 using DbEntities.SampleAggregate;
 
 using Exceptions;
 
-using Localization.Abstractions;
 
 using global::Selratia.Domain.Constants;
 
@@ -304,7 +303,7 @@ public static class SampleRepositoryDeleteExtension
             // folder. So true does not mean that anything was actually deleted.
             return affectedRows != 0;
         }
-        catch (SelratiaDbUpdateConcurrencyException e)
+        catch (ColibriDbUpdateConcurrencyException e)
         {
             logger.Error($"Error during delete of {nameof(Sample)}!", e);
             return false;

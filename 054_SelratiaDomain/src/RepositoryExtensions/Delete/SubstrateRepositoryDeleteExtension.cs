@@ -1,3 +1,5 @@
+using Selratia.Localization.Abstractions;
+using Selratia.Domain.Exceptions;
 namespace Selratia.Domain.RepositoryExtensions.Delete;
 
 using System.Collections.Concurrent;
@@ -12,13 +14,11 @@ using DbEntities.SampleAggregate;
 
 using Framework.Interfaces;
 
-using Localization.Abstractions;
 
 using global::Selratia.Domain.Constants;
 
 using global::Selratia.Domain.Exceptions;
 
-using ColorHub.Tools.Extensions.Domain.DomainEvents;
 
 /// <summary>
 /// Deletes substrates that are not in use. A substrate that is still in use is only logged and
@@ -118,7 +118,7 @@ public static class SubstrateRepositoryDeleteExtension
             return rows != 0;
         }
 
-        catch (SelratiaDbUpdateConcurrencyException e)
+        catch (ColibriDbUpdateConcurrencyException e)
         {
             logger.Error("Could not delete substrates.", e);
             return false;

@@ -119,13 +119,13 @@ public class SettingsSaveLoadService(
     }
 
     /// <summary>
-    /// Returns true without touching the store when the tracking state is Unknown. Otherwise it
+    /// Returns true without touching the store when the tracking state is Unchanged. Otherwise it
     /// returns true if at least one row was affected, so a count other than one warns but can still
     /// succeed.
     /// </summary>
     public async Task<bool> TrySaveAsync(Domain.DbEntities.Settings.Settings settings, CancellationToken ct = default)
     {
-        if (settings.TrackingState == TrackingState.Unknown)
+        if (settings.TrackingState == TrackingState.Unchanged)
         {
             logger.Debug("No need to save Settings, they are unchanged.");
             return true;
@@ -133,7 +133,7 @@ public class SettingsSaveLoadService(
 
         var numberOfRowsSaved = await settingsRepository.SaveAsync(settings, ct).ConfigureAwait(false);
 
-        logger.DebugFormat($"Saved {nameof(SettingsCompound)} of type '{{0}}' for user '{{1}}'.", settings.SettingsType, settings.UserName);
+        logger.DebugFormat($"Saved {nameof(Domain.DbEntities.Settings.Settings)} of type '{{0}}' for user '{{1}}'.", settings.SettingsType, settings.UserName);
 
         if (numberOfRowsSaved != 1)
             logger.WarnFormat($"Something went wrong during save, it did not affect 1 row but {{0}} rows!", numberOfRowsSaved);

@@ -6,6 +6,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
 using Selratia.Framework.DependencyInjection;
 using static Selratia.Auth.Infrastructure.Extensions.ClaimsPrincipalExtensions;
+using Selratia.Domain.Abstractions.Constants;
 
 namespace Selratia.Domain.RepositoryExtensions.Settings;
 

@@ -1,5 +1,4 @@
 using Selratia.Domain.Constants;
-using Selratia.Library.Backend.Abstractions.Settings;
 
 namespace Selratia.Domain.Tuples.BrandAndDesign;
 

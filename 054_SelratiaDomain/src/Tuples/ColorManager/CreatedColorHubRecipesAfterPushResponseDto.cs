@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Selratia.ColorHub.Abstractions.Dtos.ToColibriDtos;
 
 namespace Selratia.Domain.Tuples.ColorManager
 {

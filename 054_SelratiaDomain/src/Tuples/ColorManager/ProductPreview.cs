@@ -1,5 +1,4 @@
 using System;
-using Selratia.Domain.DbEntities.ColorListAggregate;
 
 namespace Selratia.Domain.Tuples.ColorManager
 {

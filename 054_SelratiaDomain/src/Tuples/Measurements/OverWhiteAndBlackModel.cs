@@ -4,7 +4,6 @@ using System.Linq;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Framework.Architecture;
-using Selratia.Specify.Domain.Models.OrderAggregate;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 using Selratia.Spectrometer.Abstractions.Constants;
 

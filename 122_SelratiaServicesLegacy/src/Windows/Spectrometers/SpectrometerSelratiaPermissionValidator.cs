@@ -13,9 +13,9 @@ namespace Selratia.Services.Legacy.Windows.Spectrometers
 			this.claimsPrincipalProvider = claimsPrincipalProvider;
 		}
 
-		public bool HasSelratiaPermission (Permission permission)
+		public bool HasColibriPermission (Permission permission)
 		{
-			var result = claimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(permission);
+			var result = claimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(permission);
 			return result;
 		}
 	}

@@ -539,7 +539,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			// collected and reported after the previews are updated.
 			await Task.Run(delegate
 			{
-				if (objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.VolumetricCalculationAllowed))
+				if (objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.VolumetricCalculationAllowed))
 				{
 					if (colorantSet.GravimetricVolumetricModeEnum.GetValueOrDefault() != OptDatGraVolMode.OptDatGraVolModeEnum.GravimetricOnly)
 					{

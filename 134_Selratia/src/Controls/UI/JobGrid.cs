@@ -73,7 +73,7 @@ namespace Selratia.Controls.UI
                 var usState = ServiceLocator.ObjectFactory.Create<IUserState>();
                 // Open needs either read or write on templates, so it goes through the bool
                 // overload instead of a single permission.
-                this.openButton = this.AddPopupMenu("OPEN", new ItemClickEventHandler(this.edit_ItemPress), ClaimsPrincipalExtensions.HasSelratiaPermission(usState.Principal, Permission.QcTemplateW) || ClaimsPrincipalExtensions.HasSelratiaPermission(usState.Principal, Permission.QcTemplateR));
+                this.openButton = this.AddPopupMenu("OPEN", new ItemClickEventHandler(this.edit_ItemPress), ClaimsPrincipalExtensions.HasColibriPermission(usState.Principal, Permission.QcTemplateW) || ClaimsPrincipalExtensions.HasColibriPermission(usState.Principal, Permission.QcTemplateR));
                 this.duplicateButton = this.AddPopupMenu("DUPLICATE", new ItemClickEventHandler(this.duplicate_ItemPress), Permission.QcTemplateW);
             }
             // The handler is attached in code rather than in the designer section, so it is active
@@ -107,7 +107,7 @@ namespace Selratia.Controls.UI
         private BarButtonItem AddPopupMenu(string name, ItemClickEventHandler handler, Permission permissionRole)
         {
             var usState = ServiceLocator.ObjectFactory.Create<IUserState>();
-            return this.AddPopupMenu(name, handler, ClaimsPrincipalExtensions.HasSelratiaPermission(usState.Principal, permissionRole));
+            return this.AddPopupMenu(name, handler, ClaimsPrincipalExtensions.HasColibriPermission(usState.Principal, permissionRole));
         }
 
         /// <summary>
@@ -258,20 +258,20 @@ namespace Selratia.Controls.UI
             {
                 if (this.SelectedJob.IsTemplate)
                 {
-                    this.renameButton .Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.QcTemplateW);
-                    this.deleteButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.QcTemplateW); 
-                    this.copyButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.QcTemplateR);
-                    this.openButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.QcTemplateW) || ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.QcTemplateR);
-                    this.duplicateButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.QcTemplateW);
+                    this.renameButton .Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.QcTemplateW);
+                    this.deleteButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.QcTemplateW); 
+                    this.copyButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.QcTemplateR);
+                    this.openButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.QcTemplateW) || ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.QcTemplateR);
+                    this.duplicateButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.QcTemplateW);
                 }
                 else
                 {
-                    this.renameButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.JobEdit);
-                    this.deleteButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.JobDelete);
-                    this.copyButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.JobView);
+                    this.renameButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.JobEdit);
+                    this.deleteButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.JobDelete);
+                    this.copyButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.JobView);
                     // A job can be opened with edit, view or QC permission.
-                    this.openButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.JobEdit) || ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.JobView) || ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.JobQc);
-                    this.duplicateButton.Enabled = ClaimsPrincipalExtensions.HasSelratiaPermission(principal, Permission.CloneQcJob);
+                    this.openButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.JobEdit) || ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.JobView) || ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.JobQc);
+                    this.duplicateButton.Enabled = ClaimsPrincipalExtensions.HasColibriPermission(principal, Permission.CloneQcJob);
 
                 }
 

@@ -125,7 +125,7 @@ public class BatchCalculationMonitorBaseViewModel : RamphastosViewModel, IDispos
     {
         // A new IUserState is asked on every read, so a change in permission takes effect at the
         // next check.
-        get => objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ProductTemplateRemoteCalculationAllowed);
+        get => objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ProductTemplateRemoteCalculationAllowed);
     }
     
     public TaskTypeEnum SelectedTaskTypeEnum

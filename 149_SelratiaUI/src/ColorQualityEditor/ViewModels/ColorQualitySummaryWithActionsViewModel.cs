@@ -458,7 +458,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
         // A new user state is created on each read, so the result reflects the current principal
         // rather than one captured earlier.
-        return userState.Principal.HasSelratiaPermission(Permission.ColorQualityJobEditSetup);
+        return userState.Principal.HasColibriPermission(Permission.ColorQualityJobEditSetup);
       }
     }
 
@@ -495,7 +495,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
       {
         var userState = objectFactory.Create<IUserState>();
 
-        return userState.Principal.HasSelratiaPermission(Permission.ColorQualityReportTemplateViewUse);
+        return userState.Principal.HasColibriPermission(Permission.ColorQualityReportTemplateViewUse);
       }
     }
 

@@ -765,7 +765,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
             {
                 hasPermission = hasPermission &&
                                 objectFactory.Create<IUserState>()
-                                    .Principal.HasSelratiaPermission(folder.FolderTypeClass.CustomPropertiesType.PrivateWritePermission);
+                                    .Principal.HasColibriPermission(folder.FolderTypeClass.CustomPropertiesType.PrivateWritePermission);
             }
 
             var isReadonly = !hasPermission;

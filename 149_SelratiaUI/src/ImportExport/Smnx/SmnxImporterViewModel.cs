@@ -121,10 +121,10 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
         var user = objectFactory.Create<IUserState>()
             .Principal;
 
-        CustomPropertiesImportAllowed = user.HasSelratiaPermissions(Permission.EditCustomPropertiesAllowed);
-        StandardImportAllowed = user.HasSelratiaPermissions(Permission.StandardR,
+        CustomPropertiesImportAllowed = user.HasColibriPermissions(Permission.EditCustomPropertiesAllowed);
+        StandardImportAllowed = user.HasColibriPermissions(Permission.StandardR,
             Permission.StandardCreate);
-        ColorQualityImportAllowed = user.HasSelratiaPermissions(Permission.ImportColorQuality);
+        ColorQualityImportAllowed = user.HasColibriPermissions(Permission.ImportColorQuality);
 
 
         // Standards import starts enabled only when the user may read and create standards; color

@@ -52,7 +52,7 @@ namespace Selratia.Ui.Library.Models
     /// </summary>
     public bool IsEnabled(ClaimsPrincipal claimsPrincipal)
     {
-      return claimsPrincipal.HasSelratiaPermission(Permission);
+      return claimsPrincipal.HasColibriPermission(Permission);
     }
 
     /// <summary>

@@ -925,7 +925,7 @@ public class LibraryUiService : ILibraryUiService
         };
 
         if (TemplateSelectionContext.IsActive && !objectFactory
-                .Create<IUserState>().Principal.HasSelratiaPermission(Permission.ShowColorQualityFoldersInTemplateSelection))
+                .Create<IUserState>().Principal.HasColibriPermission(Permission.ShowColorQualityFoldersInTemplateSelection))
         {
             log.Debug(
                 "We are in the context of selecting a template, but we don't have the required permission to also show ColorQuality jobs for this.");
@@ -967,7 +967,7 @@ public class LibraryUiService : ILibraryUiService
             FolderType.Template
         };
 
-        if (objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission
+        if (objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission
                 .ShowRecipeFoldersInTemplateSelection) &&
             !OnlyColormatchTemplateContext.UseOnlyColormatchTemplate)
         {

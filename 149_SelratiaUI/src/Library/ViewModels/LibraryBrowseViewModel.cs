@@ -30,7 +30,7 @@ public class LibraryBrowseViewModel : SelratiaViewModel, IMeasurementReceiver, I
     }
 
     private readonly IObjectFactory objectFactory;
-    public bool QuickSearchAllowed => objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.QuickSearchAllowed);
+    public bool QuickSearchAllowed => objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.QuickSearchAllowed);
 
     public LibraryBrowseViewModel(IObjectFactory objectFactory)
     {

@@ -90,7 +90,7 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
         set => SetValue (ref quickSearchSettingsVisible, value, nameof(QuickSearchSettingsVisible));
     }
 
-    public bool QuickSearchAllowed => objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.QuickSearchAllowed);
+    public bool QuickSearchAllowed => objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.QuickSearchAllowed);
 
     public string ColorSpecModuleName => whiteLabelService.ModuleName(SelratiaModule.ColorSpec);
     public string ColorMatchModuleName => whiteLabelService.ModuleName(SelratiaModule.ColorMatch);

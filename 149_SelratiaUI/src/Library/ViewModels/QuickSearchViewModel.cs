@@ -321,30 +321,30 @@ public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
     }
 
     public bool CatalogSearchDisabled =>
-        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.CatalogR);
+        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.CatalogR);
     public bool RecipeSearchDisabled =>
-        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.RecipeR);
+        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.RecipeR);
     public bool StandardsSearchDisabled =>
-        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.StandardR);
+        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.StandardR);
     public bool QcJobsSearchDisabled =>
-        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.JobView);
+        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.JobView);
     public bool ColorQualitySearchDisabled =>
-        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.ColorQualityViewUse);
+        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.ColorQualityViewUse);
     public bool BrandSearchDisabled =>
-        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.BrandView);
+        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.BrandView);
     /// <summary>
     /// SKU search is gated by the same permission as brand search.
     /// </summary>
     public bool SkuSearchDisabled =>
-        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.BrandView);
+        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.BrandView);
     public bool SubstrateSearchDisabled =>
-        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.SubstrateR);
+        !selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.SubstrateR);
 
     /// <summary>
     /// This is checked on every search instead of being cached, so a permission change takes effect
     /// without rebuilding the view model.
     /// </summary>
-    private bool QuickSearchEnabled => selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasSelratiaPermission(Permission.QuickSearchAllowed);
+    private bool QuickSearchEnabled => selratiaClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.QuickSearchAllowed);
 
     [RamphastosCommand]
     public async Task TriggerMeasurement()

@@ -141,7 +141,7 @@ namespace Selratia.Ui.Main.ViewModels
                 return false;
             }
 
-            var sapqsisAllowed = ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.SapqsisAllowed);
+            var sapqsisAllowed = ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.SapqsisAllowed);
 
             // The 8-character minimum does not apply to users with the SapqsisAllowed permission.
             if (NewPassword.Length < 8 && !sapqsisAllowed)

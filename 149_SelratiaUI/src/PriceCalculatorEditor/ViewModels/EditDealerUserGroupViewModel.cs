@@ -34,7 +34,7 @@ public class EditDealerUserGroupViewModel : BaseEditUserGroupViewModel<DealerMar
     /// Adding a margin needs the edit-dealer-margin permission; the check runs on every read, so it
     /// follows the current principal.
     /// </summary>
-    public override bool AddGroupAllowed => objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Selratia.Permissions.Permission.PriceCalculationEditDealerMargin);
+    public override bool AddGroupAllowed => objectFactory.Create<IUserState>().Principal.HasColibriPermission(Selratia.Permissions.Permission.PriceCalculationEditDealerMargin);
     protected override DealerMargin CreateNewUserGroup(string name) => dealerMarginFactory.CreateEmpty(name);
     /// <summary>
     /// Deleting a dealer margin never asks for confirmation, so the question text returned below is

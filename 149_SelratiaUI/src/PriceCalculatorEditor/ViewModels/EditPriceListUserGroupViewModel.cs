@@ -36,7 +36,7 @@ public class EditPriceListUserGroupViewModel : BaseEditUserGroupViewModel<PriceL
     /// Adding a price list needs the edit-price-list permission, checked against the current
     /// principal on every read.
     /// </summary>
-    public override bool AddGroupAllowed => objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Selratia.Permissions.Permission.PriceCalculationEditPriceList);
+    public override bool AddGroupAllowed => objectFactory.Create<IUserState>().Principal.HasColibriPermission(Selratia.Permissions.Permission.PriceCalculationEditPriceList);
 
     protected override PriceList CreateNewUserGroup(string name) => priceListFactory.Create(name);
     protected override string GetDeleteCurrentUserGroupQuestion() => LiteralsResx.DELETING_PRICELISTS_ARE_YOU_SURE;

@@ -420,13 +420,13 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         private set => SetValue(ref openingLink, value);
     }
 
-    public bool ShowSelectCommand => userState.Principal.HasSelratiaPermission(Permission.ProductionAssessmentSelectMeasurementsAllowed);
+    public bool ShowSelectCommand => userState.Principal.HasColibriPermission(Permission.ProductionAssessmentSelectMeasurementsAllowed);
 
-    public bool EditRecipeAllowed => userState.Principal.HasSelratiaPermission(Permission.RecipeW);
+    public bool EditRecipeAllowed => userState.Principal.HasColibriPermission(Permission.RecipeW);
 
-    public bool EditSampleAllowed => userState.Principal.HasSelratiaPermission(Permission.ProductionAssessmentEditSampleAllowed);
+    public bool EditSampleAllowed => userState.Principal.HasColibriPermission(Permission.ProductionAssessmentEditSampleAllowed);
 
-    public bool SendResultsAllowed => userState.Principal.HasSelratiaPermission(Permission.ProductionAssessmentSendResultsAllowed);
+    public bool SendResultsAllowed => userState.Principal.HasColibriPermission(Permission.ProductionAssessmentSendResultsAllowed);
 
     [RamphastosCommand]
     public Task SearchCommand() => SearchAsync();

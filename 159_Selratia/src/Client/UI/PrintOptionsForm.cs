@@ -78,7 +78,7 @@ public class PrintOptionsForm : Selratia.Controls.UI.RootForm2
     /// </summary>
     private void AddRemoveTabPageAccordingToPermission(Permissions.Permission permission, DevExpress.XtraTab.XtraTabPage tabPage)
     {
-        if (Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<Domain.Interfaces.Biz.AppState.IUserState>().Principal.HasSelratiaPermission(permission))
+        if (Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<Domain.Interfaces.Biz.AppState.IUserState>().Principal.HasColibriPermission(permission))
         {
             if (!tabControl.TabPages.Contains(tabPage))
             {

@@ -151,7 +151,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             this.InitializeComponent();
             // The measure button is hidden for users without the measure permission. When no
             // object factory exists the check is skipped and the button stays visible.
-            if (ServiceLocator.ObjectFactory != null && !ServiceLocator.ObjectFactory.Create<Domain.Interfaces.Biz.AppState.IUserState>().Principal.HasSelratiaPermission(Permissions.Permission.MeasureAllowed))
+            if (ServiceLocator.ObjectFactory != null && !ServiceLocator.ObjectFactory.Create<Domain.Interfaces.Biz.AppState.IUserState>().Principal.HasColibriPermission(Permissions.Permission.MeasureAllowed))
             {
                 this.buttonMeasure.Visible = false;
             }

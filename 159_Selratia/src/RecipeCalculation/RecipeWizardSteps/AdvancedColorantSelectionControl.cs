@@ -47,7 +47,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             // Price is hidden for users without the ShowCost permission. When no object factory is
             // available, as at design time, the column stays visible.
             if (iObjectFactory != null &&
-                !iObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ShowCost))
+                !iObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ShowCost))
             {
                 // It is also removed from the customization form so the user cannot show it again.
                 this.gridColumnPrice.Visible = false;

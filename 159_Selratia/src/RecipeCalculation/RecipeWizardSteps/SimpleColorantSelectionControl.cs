@@ -65,7 +65,7 @@ public class SimpleColorantSelectionControl : XtraUserControl
 
         // The check is skipped when no object factory exists, as in the designer. There the price
         // column stays visible.
-        if (ServiceLocator.ObjectFactory is not null && !ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ShowCost))
+        if (ServiceLocator.ObjectFactory is not null && !ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ShowCost))
         {
             colPrice.Visible = false;
             // The column is also removed from the customization form so that users without cost

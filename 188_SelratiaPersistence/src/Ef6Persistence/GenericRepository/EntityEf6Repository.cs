@@ -396,7 +396,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
         log.Debug((object)ex.Entries?.FirstOrDefault()?.State);
       }
       
-      throw new SelratiaDbUpdateConcurrencyException("Concurrency Exception on Save", ex);
+      throw new ColibriDbUpdateConcurrencyException("Concurrency Exception on Save", ex);
 
     }
     catch (InvalidOperationException e)

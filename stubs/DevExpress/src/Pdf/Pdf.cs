@@ -1,11 +1,15 @@
-// Stand-in written for this project: the parts of DevExpress (DevExpress.Pdf) that the tree uses.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
+// Stand-in written for this project for DevExpress (DevExpress.Pdf): the printer settings a PDF is
+// printed with.
+using System.Drawing.Printing;
 
 namespace DevExpress.Pdf;
 
+/// <summary>The printer and page settings chosen for printing a PDF.</summary>
 public class PdfPrinterSettings
 {
+    public PdfPrinterSettings() : this(new PrinterSettings()) { }
+
+    public PdfPrinterSettings(PrinterSettings settings) { Settings = settings; }
+
+    public PrinterSettings Settings { get; }
 }

@@ -43,6 +43,8 @@ public class AppearanceObject
 
     public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
 
+    public ContentAlignment ImageAlign { get; set; } = ContentAlignment.MiddleLeft;
+
     public void Assign(AppearanceObject source)
     {
         backColor = source.backColor; backColor2 = source.backColor2; foreColor = source.foreColor;

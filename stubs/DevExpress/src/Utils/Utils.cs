@@ -186,3 +186,13 @@ public class ToolTipController : Component
         base.Dispose(disposing);
     }
 }
+
+/// <summary>The assemblies whose types a stored layout may name and so be loaded.</summary>
+public static class DeserializationSettings
+{
+    private static readonly HashSet<System.Reflection.Assembly> trusted = new HashSet<System.Reflection.Assembly>();
+
+    public static void RegisterTrustedAssembly(System.Reflection.Assembly assembly) => trusted.Add(assembly);
+
+    public static bool IsTrustedAssembly(System.Reflection.Assembly assembly) => trusted.Contains(assembly) || assembly == typeof(DeserializationSettings).Assembly;
+}

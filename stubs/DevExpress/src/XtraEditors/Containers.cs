@@ -319,8 +319,12 @@ public class GroupControl : GroupBox, ISupportInitialize
 public enum Locations { Default, Top, Bottom, Left, Right }
 
 /// <summary>One side of a split container.</summary>
-public class SplitGroupPanel : Panel
+public class SplitGroupPanel : Panel, ISupportInitialize
 {
+    public void BeginInit() => SuspendLayout();
+
+    public void EndInit() => ResumeLayout();
+
     private int minSize = 25;
 
     internal SplitContainerControl Owner { get; set; }
@@ -369,6 +373,18 @@ public class SplitContainerControl : Panel, ISupportInitialize
     public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 
     public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+    public new BorderStyles BorderStyle
+    {
+        get => borderStyle;
+        set
+        {
+            borderStyle = value;
+            base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+        }
+    }
+
+    private BorderStyles borderStyle = BorderStyles.NoBorder;
 
     public bool Horizontal { get => horizontal; set { horizontal = value; UpdateLayout(); } }
 
@@ -424,6 +440,18 @@ public class ListBoxControl : ListBox
         Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
     }
 
+    public new BorderStyles BorderStyle
+    {
+        get => borderStyle;
+        set
+        {
+            borderStyle = value;
+            base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : value == BorderStyles.Style3D ? System.Windows.Forms.BorderStyle.Fixed3D : System.Windows.Forms.BorderStyle.FixedSingle;
+        }
+    }
+
+    private BorderStyles borderStyle;
+
     public AppearanceObject Appearance { get; } = new AppearanceObject();
 
     public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
@@ -450,6 +478,18 @@ public class CheckedListBoxControl : CheckedListBox
         CheckOnClick = true;
         Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
     }
+
+    public new BorderStyles BorderStyle
+    {
+        get => borderStyle;
+        set
+        {
+            borderStyle = value;
+            base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : value == BorderStyles.Style3D ? System.Windows.Forms.BorderStyle.Fixed3D : System.Windows.Forms.BorderStyle.FixedSingle;
+        }
+    }
+
+    private BorderStyles borderStyle;
 
     public AppearanceObject Appearance { get; } = new AppearanceObject();
 

@@ -289,7 +289,7 @@ public class SpinEdit : ButtonEdit
 
     protected override object ParseEditText(string text)
     {
-        if (string.IsNullOrWhiteSpace(text)) return Properties.AllowNullInput ? null : (object)0m;
+        if (string.IsNullOrWhiteSpace(text)) return Properties.AllowNullInput == Utils.DefaultBoolean.True ? null : (object)0m;
         return decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out var d) ? (object)d : EditValue;
     }
 

@@ -23,15 +23,15 @@ public class AttrDin55980( IDin55980DirectionCalculator din55980DirectionCalcula
         Din55980DirectionEnum din = din55980DirectionCalculator.Calculate( spectrumData );
         // An enum member added without a case here throws at calculation time.
         return din switch {
-            Din55980DirectionEnum.None => "",
-            Din55980DirectionEnum.G => LiteralsResx.GreenG,
-            Din55980DirectionEnum.R => LiteralsResx.RedR,
-            Din55980DirectionEnum.YG => LiteralsResx.YellowGreenYG,
-            Din55980DirectionEnum.YR => LiteralsResx.OrangeYR,
-            Din55980DirectionEnum.BG => LiteralsResx.BlueGreenBG,
-            Din55980DirectionEnum.BR => LiteralsResx.VioletBR,
-            Din55980DirectionEnum.B => LiteralsResx.BlueB,
-            Din55980DirectionEnum.Y => LiteralsResx.YellowY,
+            Din55980DirectionEnum.Undefined => "",
+            Din55980DirectionEnum.GreenG => LiteralsResx.GreenG,
+            Din55980DirectionEnum.RedR => LiteralsResx.RedR,
+            Din55980DirectionEnum.YellowGreenYG => LiteralsResx.YellowGreenYG,
+            Din55980DirectionEnum.OrangeYR => LiteralsResx.OrangeYR,
+            Din55980DirectionEnum.BlueGreenBG => LiteralsResx.BlueGreenBG,
+            Din55980DirectionEnum.VioletBR => LiteralsResx.VioletBR,
+            Din55980DirectionEnum.BlueB => LiteralsResx.BlueB,
+            Din55980DirectionEnum.YellowY => LiteralsResx.YellowY,
             _ => throw new ArgumentOutOfRangeException(),
         };
     }

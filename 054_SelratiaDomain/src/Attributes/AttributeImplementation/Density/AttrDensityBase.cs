@@ -61,7 +61,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Density
             var cmyk = GetCmyk(filter);
             // DIN 16536 goes through its own calculator, which takes no standard argument; every
             // other standard shares the general calculator.
-            if(DensityFilterType == DensitometryFilterStandardEnum.Standard_Din_16536)
+            if(DensityFilterType == DensitometryFilterStandardEnum.DIN)
             {
                 return new DensityResult(
                     dinDensitometryCalculator.Density(
@@ -95,11 +95,11 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Density
         {
             return region switch
             {
-                DensitometryFilterEnum.Undefined => ' ',
-                DensitometryFilterEnum.Cyan => 'C',
-                DensitometryFilterEnum.Magenta => 'M',
-                DensitometryFilterEnum.Yellow => 'Y',
-                DensitometryFilterEnum.Black => 'K',
+                DensitometryFilterEnum.None => ' ',
+                DensitometryFilterEnum.C => 'C',
+                DensitometryFilterEnum.M => 'M',
+                DensitometryFilterEnum.Y => 'Y',
+                DensitometryFilterEnum.K => 'K',
                 _ => throw new ArgumentOutOfRangeException(nameof(region), region, "Unknown region")
             };
         }

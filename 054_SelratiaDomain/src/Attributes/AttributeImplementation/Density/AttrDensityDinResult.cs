@@ -17,6 +17,6 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Density
         {
         }
 
-        protected override DensitometryFilterStandardEnum DensityFilterType => DensitometryFilterStandardEnum.Standard_Din_16536;
+        protected override DensitometryFilterStandardEnum DensityFilterType => DensitometryFilterStandardEnum.DIN;
     }
 }

@@ -35,9 +35,9 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Density
                 // A density type not mapped here throws on every calculation.
                 return densityType switch
                 {
-                    ParameterDensity.DensityTypeEnum.StatusE => DensitometryFilterStandardEnum.Standard_Ansi_States_E,
-                    ParameterDensity.DensityTypeEnum.StatusT => DensitometryFilterStandardEnum.Standard_Ansi_States_T,
-                    ParameterDensity.DensityTypeEnum.DIN => DensitometryFilterStandardEnum.Standard_Din_16536,
+                    ParameterDensity.DensityTypeEnum.StatusE => DensitometryFilterStandardEnum.E,
+                    ParameterDensity.DensityTypeEnum.StatusT => DensitometryFilterStandardEnum.T,
+                    ParameterDensity.DensityTypeEnum.DIN => DensitometryFilterStandardEnum.DIN,
                     _ => throw new ArgumentOutOfRangeException($"unknown density type '{densityType}'")
                 };
             }

@@ -13,6 +13,6 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Density
         {
         }
 
-        protected override DensitometryFilterStandardEnum DensityFilterType => DensitometryFilterStandardEnum.Standard_Ansi_States_E;
+        protected override DensitometryFilterStandardEnum DensityFilterType => DensitometryFilterStandardEnum.E;
     }
 }

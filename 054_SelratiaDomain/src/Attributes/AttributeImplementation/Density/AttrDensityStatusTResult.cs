@@ -14,6 +14,6 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Density
         {
         }
 
-        protected override DensitometryFilterStandardEnum DensityFilterType => DensitometryFilterStandardEnum.Standard_Ansi_States_T;
+        protected override DensitometryFilterStandardEnum DensityFilterType => DensitometryFilterStandardEnum.T;
     }
 }

@@ -39,7 +39,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.DotGain
 
             // With the target as reference, a missing target TVI falls through to the metadata
             // checks and the nominal or standard value.
-            if (parameterDeltaTvi.Reference == ParameterDeltaTvi.DeltaReferenceEnum.TargetIsReference)
+            if (parameterDeltaTvi.Reference == ParameterDeltaTvi.DeltaReferenceEnum.Target)
             {
                 if (statusRepresentativeTvi?.Value != null)
                 {

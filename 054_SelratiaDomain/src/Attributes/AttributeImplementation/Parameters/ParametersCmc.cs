@@ -28,7 +28,7 @@ public class ParametersCmc : IAttributeParameters
 
     public string ToReadableContent()
     {
-        var format = Localization.Abstractions.LiteralsResx.dCMC_l + " = [{0:F1}] " + Localization.Abstractions.LiteralsResx.dCMC_c + " = [{1:F1}]";
+        var format = Selratia.Localization.Abstractions.LiteralsResx.dCMC_l + " = [{0:F1}] " + Selratia.Localization.Abstractions.LiteralsResx.dCMC_c + " = [{1:F1}]";
         return ToReadableContent(format, CultureInfo.CurrentCulture);
     }
 

@@ -150,7 +150,7 @@ public class AttrColorStrengthParameters : AttributeCore<ColorStrengthParameters
         }
 
         // The actual depth level must be present even though the DTO below is always built with
-        // ColorDepthEnum.Simple.
+        // ColorDepthEnum.NONE.
         if (colorDepth == null)
         {
             logger.Warn("No Actual ColorDepthLevel.");
@@ -181,7 +181,7 @@ public class AttrColorStrengthParameters : AttributeCore<ColorStrengthParameters
         // The target spectrum may be null here; only the sample spectrum was checked. The white
         // base is the converted default, paired with the sample's measurement conditions.
         return new ColorStrengthParametersDto(
-            ColorDepthEnum.Simple,
+            ColorDepthEnum.NONE,
             targetLibrarySpectrumDto?.SpectrumDto,
             colibriSpectrumDto.SpectrumDto,
             new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(Constants.Constants.DEFAULT_WHITEBASE()), colibriSpectrumDto.SpectrumDto.MeasurementConditions),

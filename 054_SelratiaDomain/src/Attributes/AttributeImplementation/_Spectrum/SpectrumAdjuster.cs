@@ -74,7 +74,7 @@ public class SpectrumAdjuster
                 return new ReadOnlyColibriSpectrum(
                     adjustedSpectralData.ToArray(),
                     rawSpectrum.SpecularType,
-                    targetWasUsed: targetUsed,
+                    targetUsed,
                     instrumentFactorModified);
             }
 
@@ -85,13 +85,13 @@ public class SpectrumAdjuster
             var defaultWhitebase = Constants.Constants.DefaultWhitebaseReadOnlyColibriSpectrum(
                 targetSpectralData.Count,
                 rawSpectrum.SpecularType,
-                targetWasUsed: targetUsed,
+                targetUsed,
                 instrumentFactorModified);
             var parameters =
                 colorStrengthCalculatorStateless.GetParameters(
                     spectrumAdjustmentMode.TargetColorDepthLevel,
                     targetSpectralData,
-                    sampleSpectralData: adjustedSpectralData,
+                    adjustedSpectralData,
                     defaultWhitebase,
                     seSampleKind: seSampleKind,
                     applySaundersonValue: applySaunderson, pseudoWhitebaceId,
@@ -110,7 +110,7 @@ public class SpectrumAdjuster
             adjustedSpectralData = new ReadOnlyColibriSpectrum(
                 result.AdjustedSpectrum.ToArray(),
                 rawSpectrum.SpecularType,
-                targetWasUsed: targetUsed,
+                targetUsed,
                 instrumentFactorModified);
             // Set only after the strength calculation succeeded, so a throw above never reports
             // the target as used.

@@ -10,19 +10,19 @@ public static class ColorQualitySpecularGeometryTypeExtensions
     /// </summary>
     public static MeasGeometryTypeEnum ToCompute(this ColorQualitySpecularGeometryType colorQualitySpecularGeometryType)
     {
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.FortyFiveZero) return MeasGeometryTypeEnum.Geo45_0;
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.D8Sci) return MeasGeometryTypeEnum.GeoD8SCI;
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.D8Sce) return MeasGeometryTypeEnum.GeoD8SCE;
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Ma3Circular) return MeasGeometryTypeEnum.GeoMultiAngle3Circ;
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Ma4Circular) return MeasGeometryTypeEnum.GeoMultiAngle4Circ;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.FortyFiveZero) return MeasGeometryTypeEnum.FortyfiveZero;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.D8Sci) return MeasGeometryTypeEnum.D8Sci;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.D8Sce) return MeasGeometryTypeEnum.D8Sce;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Ma3Circular) return MeasGeometryTypeEnum.Ma3Circular;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Ma4Circular) return MeasGeometryTypeEnum.Ma4Circular;
         // Ma5Planar and Ma6Planar map to the compute values named Circ.
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Ma5Planar) return MeasGeometryTypeEnum.GeoMultiAngle5Circ;
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Ma6Planar) return MeasGeometryTypeEnum.GeoMultiAngle6Circ;
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Transmission) return MeasGeometryTypeEnum.GeoTransmission;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Ma5Planar) return MeasGeometryTypeEnum.Ma5;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Ma6Planar) return MeasGeometryTypeEnum.Ma6;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Transmission) return MeasGeometryTypeEnum.Transmittance;
         // Wildcard and Undefined both collapse to GeoUndefined, so converting back cannot tell
         // them apart.
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Wildcard) return MeasGeometryTypeEnum.GeoUndefined;
-        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Undefined) return MeasGeometryTypeEnum.GeoUndefined;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Wildcard) return MeasGeometryTypeEnum.Undefined;
+        if (colorQualitySpecularGeometryType == ColorQualitySpecularGeometryType.Undefined) return MeasGeometryTypeEnum.Undefined;
         throw new ArgumentOutOfRangeException(nameof(colorQualitySpecularGeometryType), colorQualitySpecularGeometryType, "Unknown value");
     }
 }

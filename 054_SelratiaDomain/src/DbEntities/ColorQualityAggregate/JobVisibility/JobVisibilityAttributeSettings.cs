@@ -54,9 +54,9 @@ public class JobVisibilityAttributeSettings : ModelBase
 	public GuiElementStateEnum AttributeSelectionEnum
 	{
 		// Reads through AttributeSelection, so a null value also maps to Enabled.
-		get => AttributeSelection == true ? GuiElementStateEnum.Enabled : GuiElementStateEnum.Disabled;
+		get => AttributeSelection == true ? GuiElementStateEnum.ENABLED : GuiElementStateEnum.DISABLED;
 		// Any state other than Enabled is stored as false.
-		set => AttributeSelection = value == GuiElementStateEnum.Enabled;
+		set => AttributeSelection = value == GuiElementStateEnum.ENABLED;
 	}
 
 

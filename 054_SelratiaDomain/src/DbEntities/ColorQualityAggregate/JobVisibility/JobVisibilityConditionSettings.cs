@@ -10,37 +10,37 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 /// but changing an alias does.
 /// </summary>
 public class JobVisibilityConditionSettings : ModelBase {
-  private GuiElementStateEnum addRemoveLimits = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum limitActive = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum limitRange = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum limitPenaltyScore = GuiElementStateEnum.Normal;
+  private GuiElementStateEnum addRemoveLimits = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum limitActive = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum limitRange = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum limitPenaltyScore = GuiElementStateEnum.ENABLED;
 
   /// <summary>
   /// This starts as Readonly rather than Normal because the ConditionName setter never stores
   /// Normal, so a new instance already matches that rule.
   /// </summary>
-  private GuiElementStateEnum conditionName = GuiElementStateEnum.Readonly;
-  private GuiElementStateEnum defaultCondition = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum addRemoveConditions = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum geometry = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum measuringMode = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum model = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum serialNumber = GuiElementStateEnum.Normal;
+  private GuiElementStateEnum conditionName = GuiElementStateEnum.DISABLED;
+  private GuiElementStateEnum defaultCondition = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum addRemoveConditions = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum geometry = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum measuringMode = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum model = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum serialNumber = GuiElementStateEnum.ENABLED;
   /// <summary>
   /// Nullable so a stored record without this value can be read; the Aperture getter then writes
   /// Normal into the field on first read.
   /// </summary>
   private GuiElementStateEnum? aperture;
-  private GuiElementStateEnum illuminantObserver = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum spectralRange = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum angle = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum smartmatch = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum saundersonCorrection = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum glossSubstractionStandard = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum glossSubstractionSample = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum instrumentFactor = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum instrumentOffset = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum resetButton = GuiElementStateEnum.Normal;
+  private GuiElementStateEnum illuminantObserver = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum spectralRange = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum angle = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum smartmatch = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum saundersonCorrection = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum glossSubstractionStandard = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum glossSubstractionSample = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum instrumentFactor = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum instrumentOffset = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum resetButton = GuiElementStateEnum.ENABLED;
 
   [ModelProperty(PropertyAlias = "AdReLi")]
   public GuiElementStateEnum AddRemoveLimits { get => addRemoveLimits; set => SetValue(ref addRemoveLimits, value); }
@@ -61,9 +61,9 @@ public class JobVisibilityConditionSettings : ModelBase {
     set {
       // Normal is turned into Readonly here, and Invisible and Readonly pass through unchanged.
       // Code that writes Normal and reads back gets Readonly.
-      if (value == GuiElementStateEnum.Normal) {
+      if (value == GuiElementStateEnum.ENABLED) {
         //As ConditionName has always to be Readonly or Invisible
-        value = GuiElementStateEnum.Readonly;
+        value = GuiElementStateEnum.DISABLED;
       }
 
       SetValue(ref conditionName, value);
@@ -93,7 +93,7 @@ public class JobVisibilityConditionSettings : ModelBase {
   /// read the value is Normal without a change going through SetValue.
   /// </summary>
   [ModelProperty(PropertyAlias = "Ap")]
-  public GuiElementStateEnum? Aperture { get => aperture ??= GuiElementStateEnum.Normal; set => SetValue(ref aperture, value); }
+  public GuiElementStateEnum? Aperture { get => aperture ??= GuiElementStateEnum.ENABLED; set => SetValue(ref aperture, value); }
 
   [ModelProperty(PropertyAlias = "IlOb")]
   public GuiElementStateEnum IlluminantObserver { get => illuminantObserver; set => SetValue(ref illuminantObserver, value); }

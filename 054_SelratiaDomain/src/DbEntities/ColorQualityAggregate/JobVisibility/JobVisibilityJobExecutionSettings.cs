@@ -11,13 +11,13 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 /// not every element holds the state that was passed in.
 /// </summary>
 public class JobVisibilityJobExecutionSettings : ModelBase {
-  private GuiElementStateEnum penaltyScore = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum jobState = GuiElementStateEnum.Normal;
+  private GuiElementStateEnum penaltyScore = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum jobState = GuiElementStateEnum.ENABLED;
   private GuiElementStateEnum? jobCustomPropertiesSummaryState;
   private GuiElementStateEnum? jobMemoSummaryState;
-  private GuiElementStateEnum jobSetup = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum jobReport = GuiElementStateEnum.Normal;
-  private GuiElementStateEnum selectVisible = GuiElementStateEnum.Normal;
+  private GuiElementStateEnum jobSetup = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum jobReport = GuiElementStateEnum.ENABLED;
+  private GuiElementStateEnum selectVisible = GuiElementStateEnum.ENABLED;
 
   [ModelProperty(PropertyAlias = "PeSc")]
   public GuiElementStateEnum PenaltyScore {
@@ -25,9 +25,9 @@ public class JobVisibilityJobExecutionSettings : ModelBase {
 
     set {
       // PenaltyScore allows only Normal or Invisible, so Readonly is raised to Normal.
-      if (value == GuiElementStateEnum.Readonly) {
+      if (value == GuiElementStateEnum.DISABLED) {
         //As PenaltyScore.Visible has always to be Normal or Invisible
-        value = GuiElementStateEnum.Normal;
+        value = GuiElementStateEnum.ENABLED;
       }
 
       SetValue(ref penaltyScore, value);
@@ -40,9 +40,9 @@ public class JobVisibilityJobExecutionSettings : ModelBase {
 
     set {
       // JobState allows only Readonly or Invisible, so Normal is lowered to Readonly.
-      if (value == GuiElementStateEnum.Normal) {
+      if (value == GuiElementStateEnum.ENABLED) {
         //As JobState.Visible has always to be Readonly or Invisible
-        value = GuiElementStateEnum.Readonly;
+        value = GuiElementStateEnum.DISABLED;
       }
 
       SetValue(ref jobState, value);
@@ -52,12 +52,12 @@ public class JobVisibilityJobExecutionSettings : ModelBase {
   [ModelProperty(PropertyAlias = "JoCuPr")]
   public GuiElementStateEnum? JobCustomPropertiesSummaryState {
     // A null field reads as Readonly, so callers never see null even though the type is nullable.
-    get => jobCustomPropertiesSummaryState ?? GuiElementStateEnum.Readonly;
+    get => jobCustomPropertiesSummaryState ?? GuiElementStateEnum.DISABLED;
 
     set {
-      if (value == GuiElementStateEnum.Normal) {
+      if (value == GuiElementStateEnum.ENABLED) {
         //As JobCustomPropertiesSummaryState has always to be Readonly or Invisible
-        value = GuiElementStateEnum.Readonly;
+        value = GuiElementStateEnum.DISABLED;
       }
 
       SetValue(ref jobCustomPropertiesSummaryState, value);
@@ -69,7 +69,7 @@ public class JobVisibilityJobExecutionSettings : ModelBase {
   /// as Normal.
   /// </summary>
   [ModelProperty(PropertyAlias = "JoMe")]
-  public GuiElementStateEnum? JobMemoSummaryState { get => jobMemoSummaryState ?? GuiElementStateEnum.Readonly; set => SetValue(ref jobMemoSummaryState, value); }
+  public GuiElementStateEnum? JobMemoSummaryState { get => jobMemoSummaryState ?? GuiElementStateEnum.DISABLED; set => SetValue(ref jobMemoSummaryState, value); }
 
   [ModelProperty(PropertyAlias = "JoSe")]
   [Obsolete("no longer used")]
@@ -83,9 +83,9 @@ public class JobVisibilityJobExecutionSettings : ModelBase {
     get => selectVisible;
 
     set {
-      if (value == GuiElementStateEnum.Readonly) {
+      if (value == GuiElementStateEnum.DISABLED) {
         //As SelectVisible.Visible has always to be Normal or Invisible
-        value = GuiElementStateEnum.Normal;
+        value = GuiElementStateEnum.ENABLED;
       }
 
       SetValue(ref selectVisible, value);
@@ -93,7 +93,7 @@ public class JobVisibilityJobExecutionSettings : ModelBase {
   }
 
   [InterAggregateProperty]
-  public bool IsVisible => SelectVisible == GuiElementStateEnum.Invisible;
+  public bool IsVisible => SelectVisible == GuiElementStateEnum.HIDDEN;
 
   /// <summary>
   /// JobSetup is marked obsolete and is not copied, so the copy keeps its default of Normal. The

@@ -14,10 +14,10 @@ public class JobVisibilityJobInformationSettings : ModelBase {
   private GuiElementStateEnum? jobMemoState;
 
   [ModelProperty(PropertyAlias = "JoId")]
-  public GuiElementStateEnum? JobIdState { get => jobIdState ?? GuiElementStateEnum.Normal; set => SetValue(ref jobIdState, value); }
+  public GuiElementStateEnum? JobIdState { get => jobIdState ?? GuiElementStateEnum.ENABLED; set => SetValue(ref jobIdState, value); }
 
   [ModelProperty(PropertyAlias = "JoMe")]
-  public GuiElementStateEnum? JobMemoState { get => this.jobMemoState ?? GuiElementStateEnum.Readonly; set => SetValue(ref jobMemoState, value); }
+  public GuiElementStateEnum? JobMemoState { get => this.jobMemoState ?? GuiElementStateEnum.DISABLED; set => SetValue(ref jobMemoState, value); }
 
   public void SetAllSettings(GuiElementStateEnum state) {
     JobIdState = state;

@@ -14,13 +14,13 @@ public class JobVisibilityLayoutSettings : ModelBase {
   public GuiElementStateEnum? OverviewTab {
     // A null field reads as Invisible, so the overview tab stays hidden until it is set
     // explicitly.
-    get => overviewTab ?? GuiElementStateEnum.Invisible;
+    get => overviewTab ?? GuiElementStateEnum.HIDDEN;
 
     set {
       // A tab can only be shown or hidden, so Readonly is raised to Normal.
-      if (value == GuiElementStateEnum.Readonly) {
+      if (value == GuiElementStateEnum.DISABLED) {
         //As OverviewTab has always to be Normal or Invisible
-        value = GuiElementStateEnum.Normal;
+        value = GuiElementStateEnum.ENABLED;
       }
 
       SetValue(ref overviewTab, value);

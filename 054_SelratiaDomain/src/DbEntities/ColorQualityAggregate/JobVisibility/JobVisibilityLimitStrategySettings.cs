@@ -17,9 +17,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
         /// All three states start hidden, so a fresh instance (including the one GetCopyOrCreate
         /// builds from null) shows none of these elements until a caller opts in.
         /// </summary>
-        private GuiElementStateEnum limitStrategySettings = GuiElementStateEnum.Hide;
-        private GuiElementStateEnum attributeParameters = GuiElementStateEnum.Hide;
-        private GuiElementStateEnum? limitPreference = GuiElementStateEnum.Hide;
+        private GuiElementStateEnum limitStrategySettings = GuiElementStateEnum.HIDDEN;
+        private GuiElementStateEnum attributeParameters = GuiElementStateEnum.HIDDEN;
+        private GuiElementStateEnum? limitPreference = GuiElementStateEnum.HIDDEN;
 
         /// <summary>
         /// Limit Strategy Setting button
@@ -53,7 +53,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
         {
             // A stored null is never returned: the getter reports Hide instead, so callers can
             // treat the value as always set even though the backing field is nullable.
-            get => limitPreference ?? GuiElementStateEnum.Hide;
+            get => limitPreference ?? GuiElementStateEnum.HIDDEN;
             // Null is still stored as given, so setting null and reading back yields Hide rather
             // than null.
             set => SetValue(ref limitPreference, value);

@@ -16,20 +16,20 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
         /// Fields without an initializer start at the enum's default member, while the others start
         /// hidden. This affects what a fresh or copied-from-null instance shows.
         /// </summary>
-        private GuiElementStateEnum jobSubstrate = GuiElementStateEnum.Hide;
-        private GuiElementStateEnum allSequences = GuiElementStateEnum.Hide;
-        private GuiElementStateEnum editSequence = GuiElementStateEnum.Hide;
+        private GuiElementStateEnum jobSubstrate = GuiElementStateEnum.HIDDEN;
+        private GuiElementStateEnum allSequences = GuiElementStateEnum.HIDDEN;
+        private GuiElementStateEnum editSequence = GuiElementStateEnum.HIDDEN;
         private GuiElementStateEnum cmykPatchDefinitionMeasurementButton;
         private GuiElementStateEnum cmykPatchDefinitionCxFImportButton;
         private GuiElementStateEnum cmykPatchDefinitionDatabaseImportButton;
         private GuiElementStateEnum cmykPatchDefinitionCieLabButton;
-        private GuiElementStateEnum targetJobMeasurementLimits = GuiElementStateEnum.Hide;
+        private GuiElementStateEnum targetJobMeasurementLimits = GuiElementStateEnum.HIDDEN;
         private GuiElementStateEnum nominalTvi;
         private GuiElementStateEnum nominalSctv;
-        private GuiElementStateEnum tviNominals = GuiElementStateEnum.Hide;
-        private GuiElementStateEnum manualDensity = GuiElementStateEnum.Hide;
-        private GuiElementStateEnum editTarget = GuiElementStateEnum.Hide;
-        private GuiElementStateEnum selectShade = GuiElementStateEnum.Hide;
+        private GuiElementStateEnum tviNominals = GuiElementStateEnum.HIDDEN;
+        private GuiElementStateEnum manualDensity = GuiElementStateEnum.HIDDEN;
+        private GuiElementStateEnum editTarget = GuiElementStateEnum.HIDDEN;
+        private GuiElementStateEnum selectShade = GuiElementStateEnum.HIDDEN;
 
         /// <summary>
         /// Job substrate button
@@ -43,9 +43,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
                 // Disable is never stored: every setter in this class turns it into Hide, so these
                 // elements are either shown or hidden. For example, SetAllSettings(Disable) hides
                 // all of them.
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 // The coercion runs before SetValue, so assigning Disable to a property that
@@ -63,9 +63,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => allSequences;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref allSequences, value);
@@ -81,9 +81,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => editSequence;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref editSequence, value);
@@ -99,9 +99,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => targetJobMeasurementLimits;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref targetJobMeasurementLimits, value);
@@ -118,9 +118,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => tviNominals;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref tviNominals, value);
@@ -137,9 +137,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => manualDensity;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref manualDensity, value);
@@ -155,9 +155,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => editTarget;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref editTarget, value);
@@ -176,9 +176,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => selectShade;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref selectShade, value);
@@ -197,9 +197,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => cmykPatchDefinitionMeasurementButton;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref cmykPatchDefinitionMeasurementButton, value);
@@ -218,9 +218,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => cmykPatchDefinitionCxFImportButton;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref cmykPatchDefinitionCxFImportButton, value);
@@ -240,9 +240,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => cmykPatchDefinitionDatabaseImportButton;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref cmykPatchDefinitionDatabaseImportButton, value);
@@ -263,9 +263,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => cmykPatchDefinitionCieLabButton;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref cmykPatchDefinitionCieLabButton, value);
@@ -281,9 +281,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => nominalTvi;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref nominalTvi, value);
@@ -299,9 +299,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
             get => nominalSctv;
             set
             {
-                if (value == GuiElementStateEnum.Disable)
+                if (value == GuiElementStateEnum.DISABLED)
                 {
-                    value = GuiElementStateEnum.Hide;
+                    value = GuiElementStateEnum.HIDDEN;
                 }
 
                 SetValue(ref nominalSctv, value);

@@ -40,10 +40,10 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
         {
             // Only an explicit true maps to Show; false, and null before defaulting, both map to
             // Hide.
-            get => ConditionSelection == true ? GuiElementStateEnum.Show : GuiElementStateEnum.Hide;
+            get => ConditionSelection == true ? GuiElementStateEnum.ENABLED : GuiElementStateEnum.HIDDEN;
             // Every state other than Show, including Disable, is stored as false, so this
             // conversion loses information: Disable read back comes out as Hide.
-            set => ConditionSelection = value == GuiElementStateEnum.Show ? true : false;
+            set => ConditionSelection = value == GuiElementStateEnum.ENABLED ? true : false;
         }
 
         /// <summary>
@@ -59,8 +59,8 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility
 
         public GuiElementStateEnum LimitSelectionEnum
         {
-            get => LimitSelection == true ? GuiElementStateEnum.Show : GuiElementStateEnum.Hide;
-            set => LimitSelection = value == GuiElementStateEnum.Show ? true : false;
+            get => LimitSelection == true ? GuiElementStateEnum.ENABLED : GuiElementStateEnum.HIDDEN;
+            set => LimitSelection = value == GuiElementStateEnum.ENABLED ? true : false;
         }
 
         /// <summary>

@@ -2,10 +2,8 @@ using Selratia.Domain.Attributes;
 using Selratia.Domain.BlobMigration;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
-using Selratia.Framework.Abstractions.Material;
 using Selratia.Library.Backend.Abstractions;
 using Selratia.Domain.Abstractions;
-using static Selratia.Domain.Constants.Ui.ColorByPropertyReference;
 
 namespace Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;
 

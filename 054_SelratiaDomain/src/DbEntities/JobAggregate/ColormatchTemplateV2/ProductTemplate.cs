@@ -184,7 +184,7 @@ public class ProductTemplate : ModelBase, IPreviewProductTemplate, IRoot, IEntit
 
         switch (ProductTemplateData.BatchRecipeScanType)
         {
-            case BatchRecipeScanType.Standards:
+            case var scanType when scanType == BatchRecipeScanType.Standards:
                 int numFromResultFolderItems = 0;
                 // Single items are deduplicated by ItemOid, so the same standard listed twice
                 // counts once.
@@ -218,10 +218,10 @@ public class ProductTemplate : ModelBase, IPreviewProductTemplate, IRoot, IEntit
 
                 numStandards = numFromResultFolderItems + standardSet.Count;
                 break;
-            case BatchRecipeScanType.LabScan:
+            case var scanType when scanType == BatchRecipeScanType.LabScan:
                 numStandards = ProductTemplateData.NumberOfStandardsLabScan();
                 break;
-            case BatchRecipeScanType.LChScan:
+            case var scanType when scanType == BatchRecipeScanType.LChScan:
                 numStandards = ProductTemplateData.NumberOfStandardsLchScan();
                 break;
             default:

@@ -4,7 +4,6 @@ using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.Collection;
-using Selratia.Domain.Services.JsonSerializer;
 using Selratia.Framework;
 using Newtonsoft.Json;
 using System;

@@ -349,10 +349,10 @@ public partial class CombinatoricsParametersDS : DataSet, IReadonlyCombinatorics
                 case IngredientType.Leftover:
                     ingredientRow.Sequence = orderLeftover++;
                     break;
-                case IngredientType.Effect:
+                case IngredientType.Effectpigment:
                     ingredientRow.Sequence = orderEffect++;
                     break;
-                case IngredientType.Pigment:
+                case IngredientType.Colorant:
                     if (ingredientRow.ColorGroup == (int)ColorGroup.Black ||
                         ingredientRow.ColorGroup == (int)ColorGroup.White)
                         ingredientRow.Sequence = orderBlackWhite++;
@@ -402,7 +402,7 @@ public partial class CombinatoricsParametersDS : DataSet, IReadonlyCombinatorics
         for (var i = 0; !hasInCalculationEffectPigments && i < Ingredient.Count; i++)
         {
             var row = Ingredient[i];
-            if (row.RowState != DataRowState.Deleted && row.InCalculation && row.IngredientType == (int)IngredientType.Effect)
+            if (row.RowState != DataRowState.Deleted && row.InCalculation && row.IngredientType == (int)IngredientType.Effectpigment)
                 hasInCalculationEffectPigments = true;
         }
         return hasInCalculationEffectPigments;

@@ -22,6 +22,9 @@ public interface IReadonlyCombiParamIngredient
     /// <summary>The concentration the ingredient is fixed at when its concentration is fixed.</summary>
     double FixConc { get; }
 
+    /// <summary>True when the ingredient must be part of every recipe.</summary>
+    bool Mandatory { get; }
+
     bool GetIsInCalculation();
 
     double GetAmount(AmountTypeEnum amountType);

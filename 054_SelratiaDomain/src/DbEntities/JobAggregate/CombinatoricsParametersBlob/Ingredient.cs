@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
-using Selratia.Domain.PropertyConverter;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob

@@ -448,7 +448,7 @@ public partial class BlobQCJobDS : DataSet
         public bool GetDensityLambdaMaxRelativeMode() => DensityLambdaMaxRelativeMode;
         public bool GetDensityDinRelativeMode() => DensityDinRelativeMode;
         public bool GetDensityIsoERelativeMode() => DensityIsoERelativeMode;
-        public bool GetDensityIsoTRelativeMode() => DensityIsoERelativeMode;
+        public bool GetDensityIsoTRelativeMode() => DensityIsoTRelativeMode;
 
         /// <summary>
         /// The owning table is cached as the typed table so the property accessors can reach its

@@ -25,7 +25,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
                     IsThicknessDefinitionIdNull() ? string.Empty : ThicknessDefinitionId,
                     IsThicknessDefinitionNameNull() ? string.Empty : ThicknessDefinitionName,
                     IsThicknessDefinitionInfoNull() ? string.Empty : ThicknessDefinitionInfo,
-                    IsThicknessDefinitionUnitEnumNull() ? THICKNESS_UNIT.MICRONS : (THICKNESS_UNIT) ThicknessDefinitionUnitEnum,
+                    IsThicknessDefinitionUnitEnumNull() ? THICKNESS_UNIT.microns : (THICKNESS_UNIT) ThicknessDefinitionUnitEnum,
                     IsThicknessDefinitionPrintProcessEnumNull() ? PrintProcessEnum.Unknown : (PrintProcessEnum) ThicknessDefinitionPrintProcessEnum,
                     IsThicknessDefinitionModeEnumNull() ? Selratia.Domain.Constants.ThicknessDefinitionModeEnum.Relative : (Selratia.Domain.Constants.ThicknessDefinitionModeEnum) ThicknessDefinitionModeEnum, 
                     IsThicknessDefinitionColorantSetOidNull() ? Guid.Empty : ThicknessDefinitionColorantSetOid,
@@ -88,7 +88,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
 
             public void ClearThicknessDefinition()
             {
-                this.SetThicknessDefinition(Guid.Empty, "", "", "", THICKNESS_UNIT.MICRONS, PrintProcessEnum.Unknown, Selratia.Domain.Constants.ThicknessDefinitionModeEnum.Relative, Guid.Empty, 1.0);
+                this.SetThicknessDefinition(Guid.Empty, "", "", "", THICKNESS_UNIT.microns, PrintProcessEnum.Unknown, Selratia.Domain.Constants.ThicknessDefinitionModeEnum.Relative, Guid.Empty, 1.0);
             }
 
 

@@ -384,11 +384,11 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
         {
             // A white plasticizer counts as white. Any other plasticizer falls through to
             // AllOthers.
-            if (ingredientType == IngredientType.PLASTICIZER && ingredientColor == ColorGroup.PlasticWhite)
+            if (ingredientType == IngredientType.Colorant && ingredientColor == ColorGroup.White)
                 return UnitIngredientType.White;
             // The binder test comes after the white test, but the two cannot both match because
             // they test different ingredient types.
-            if (ingredientType == IngredientType.BINDER)
+            if (ingredientType == IngredientType.Binder)
                 return UnitIngredientType.Binder;
             return UnitIngredientType.AllOthers;
         }
@@ -424,7 +424,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
             {
                 unitValues = new Units
                 {
-                    IngredientType = (int)IngredientType.BINDER,
+                    IngredientType = (int)IngredientType.Binder,
                     UseDefault = true,
                     UnitType = 2,
                     UnitFactor = 1.0,

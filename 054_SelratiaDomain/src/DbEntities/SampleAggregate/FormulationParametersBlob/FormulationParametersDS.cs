@@ -210,7 +210,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
 				100.0, //ExistingBatchAmount
 				((int) BatchCorrectionMode.NoBatchCorrection), //BatchCalculationMode
 				60.0,  //Viscosity
-				(int)VISCOSITY_UNIT.CentiPoises, //ViscosityUnit
+				(int)VISCOSITY_UNIT.mPas, //ViscosityUnit
 				false, //IsViscosityOn
 				(int)INK_DISPLAY_TYPE.HeavyInk, //InkDisplayType
 				"", //Ink_TechnicalBinderName
@@ -232,7 +232,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
 				string.Empty,//Thickness Definition Name
 				string.Empty,//Thickness Definition Info
 				0.0,//Thickness Definition AbsoluteThickness
-				(int)THICKNESS_UNIT.MICRONS,//Thickness Definition UnitEnum
+				(int)THICKNESS_UNIT.microns,//Thickness Definition UnitEnum
 				(int)(PrintProcessEnum.Unknown),//Thickness Definition PrintProcessEnum
 				0,//Thickness Definition ModeEnum
                 Guid.Empty, //ColorantSetOid
@@ -271,7 +271,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
 			else if (fpb.IsBatchAdditionTypeNull())
 			{
 				fpb.BatchAdditionDeltaE = 1.0;
-				fpb.BatchAdditionType = (fpb.BatchAdditionLimit > 0.0) ? (int)Selratia.Domain.Constants.BATCH_ADDITION_TYPE.ABSOLUTE_LIMIT : (int)Selratia.Domain.Constants.BATCH_ADDITION_TYPE.NO_LIMIT;
+				fpb.BatchAdditionType = (fpb.BatchAdditionLimit > 0.0) ? (int)Selratia.Domain.Constants.BATCH_ADDITION_TYPE.LIMIT_PERCENT : (int)Selratia.Domain.Constants.BATCH_ADDITION_TYPE.NO_LIMIT;
                 fpb.BatchAdditionLimit = Math.Abs(fpb.BatchAdditionLimit);
             }
 			// After the branches above this can only be null if no branch ran, and then it

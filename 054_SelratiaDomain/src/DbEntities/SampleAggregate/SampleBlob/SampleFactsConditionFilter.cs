@@ -16,7 +16,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.SampleBlob
         /// </summary>
         public SampleFactsConditionFilter()
         {
-            SpecularGeometry = SpecularGeometryTypeEnum.Unknown;
+            SpecularGeometry = SpecularGeometryTypeEnum.Wildcard;
             FilterType = FilterTypeCombinedEnum.Undefined;
             Aperture =  "";
             InstrumentId = InstrumentType.Wildcard.InstrumentId;

@@ -227,7 +227,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
     /// <summary>
     ///     Gets a value indicating whether the User has correcty permissions if the SelectReportCommand was rised..
     /// </summary>
-    public bool HasReportPermissions => objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(
+    public bool HasReportPermissions => objectFactory.Create<IUserState>().Principal.HasColibriPermission(
         Permission.ColorQualityReportTemplateViewUse);
 
     /// <summary>
@@ -617,7 +617,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
     ///     Gets whether the current set state is editable.
     /// </summary>
     public bool AllowEditState =>
-        objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.ColorQualityChangeStateAllowed)
+        objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ColorQualityChangeStateAllowed)
         || ColorQuality.IsTemplate;
 
     /// <summary>

@@ -146,7 +146,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
 
         // Templates and users with the execution-time permission may edit visibility; the flag is
         // never cleared here.
-        if (colorQuality.IsTemplate || userState.Principal.HasSelratiaPermission(Permission.EditColorQualityJobVisibilitySettingsDuringJobExecutionAllowed))
+        if (colorQuality.IsTemplate || userState.Principal.HasColibriPermission(Permission.EditColorQualityJobVisibilitySettingsDuringJobExecutionAllowed))
         {
             AllowEditVisibilitySettings = true;
         }
@@ -657,7 +657,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
     }
 
     public bool EditSettingsEnabled
-        => userState.Principal.HasSelratiaPermission(Permission.EditColorQualitySettingsAllowed);
+        => userState.Principal.HasColibriPermission(Permission.EditColorQualitySettingsAllowed);
 
     /// <summary>
     /// Opens the general settings dialog. A non-empty attribute option is preselected and the

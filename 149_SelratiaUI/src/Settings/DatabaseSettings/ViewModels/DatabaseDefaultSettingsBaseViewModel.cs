@@ -105,7 +105,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
         {
             // Evaluated on every read, so it follows the current user's permission rather than the
             // one present at construction.
-            get => objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.UseIngredientVisibilityEditor);
+            get => objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.UseIngredientVisibilityEditor);
         }
 
         public IngredientUserGroupVisibilityEnum SelectedDefaultIngredientUserGroupVisibility

@@ -691,7 +691,7 @@ namespace Selratia.Ui.Widgets.Formulation.ViewModels
 				OnPropertyChanged(nameof(IsViscosityOn));
 
 				// Checked per load so the permission follows the user signed in at that moment.
-				EditCostsAllowed = objectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission.EditCostsAllowed);
+				EditCostsAllowed = objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.EditCostsAllowed);
 			}
 			catch (Exception e)
 			{

@@ -364,7 +364,7 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
         // The volumetric pass needs three things: the permission, volumetric mode switched on, and
         // volumetric optical data for every other ingredient. If any is missing, only the
         // gravimetric result is returned.
-        if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasSelratiaPermission(Permission
+        if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission
                 .VolumetricCalculationAllowed) &&
             optDatMode.VolumetricEnabled && CheckOpticalDataOfUsedIngredients(
                 calibrationSamples, scientificEngineModel, true))

@@ -1,16 +1,4 @@
-// Stand-in written for this project: the parts of DevExpress (DevExpress.Drawing.Printing) that the tree uses.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stand-in written for this project for DevExpress (DevExpress.Drawing.Printing): paper kinds.
 namespace DevExpress.Drawing.Printing;
 
-public enum DXPaperKind
-{
-    A3,
-    A4,
-    A5,
-    Custom,
-    Letter,
-}
+public enum DXPaperKind { Custom = 0, Letter = 1, A3 = 8, A4 = 9, A5 = 11 }

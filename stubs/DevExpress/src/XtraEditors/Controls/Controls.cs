@@ -432,6 +432,12 @@ public class RadioGroupItem
 /// <summary>Items of a radio group.</summary>
 public class RadioGroupItemCollection : ListItemCollection<RadioGroupItem>
 {
+    public RadioGroupItem GetItemByValue(object value)
+    {
+        var i = GetItemIndexByValue(value);
+        return i < 0 ? null : this[i];
+    }
+
     public int GetItemIndexByValue(object value)
     {
         for (int i = 0; i < Count; i++) if (Equals(this[i].Value, value)) return i;

@@ -214,6 +214,13 @@ public class RepositoryItemTextEdit : RepositoryItem
 
     public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
 
+    public bool BeepOnError { get => Mask.BeepOnError; set => Mask.BeepOnError = value; }
+
+    public bool UseMaskAsDisplayFormat { get => Mask.UseMaskAsDisplayFormat; set => Mask.UseMaskAsDisplayFormat = value; }
+
+    /// <summary>Whether an empty text stands for a null value.</summary>
+    public DefaultBoolean AllowNullInput { get; set; }
+
     public char PasswordChar { get => passwordChar; set { passwordChar = value; OnPropertiesChanged(); } }
 
     public bool UseSystemPasswordChar { get => useSystemPasswordChar; set { useSystemPasswordChar = value; OnPropertiesChanged(); } }
@@ -290,8 +297,6 @@ public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
     public decimal MaxValue { get; set; }
 
     public bool IsFloatValue { get; set; } = true;
-
-    public bool AllowNullInput { get; set; }
 
     /// <summary>Keeps a value within MinValue..MaxValue; with both bounds zero there is no range.</summary>
     public decimal CheckValue(decimal value)
@@ -473,6 +478,16 @@ public class RepositoryItemLookUpEdit : RepositoryItemButtonEdit
 
     public AppearanceObject AppearanceDropDownHeader { get; } = new AppearanceObject();
 
+    public bool ImmediatePopup { get; set; }
+
+    public PopupBorderStyles PopupBorderStyle { get; set; }
+
+    public Size PopupFormMinSize { get; set; }
+
+    public int PopupFormWidth { get; set; }
+
+    public bool ShowPopupShadow { get; set; } = true;
+
     /// <summary>Adds a column for each field of the data source that has none yet.</summary>
     public void PopulateColumns()
     {
@@ -628,6 +643,8 @@ public class RepositoryItemCheckEdit : RepositoryItem
 
     public bool FullFocusRect { get; set; }
 
+    public bool AutoWidth { get; set; }
+
     /// <summary>The check state a value stands for.</summary>
     public CheckState GetCheckState(object value)
     {
@@ -746,8 +763,6 @@ public class RepositoryItemDateEdit : RepositoryItemButtonEdit
     public DateTime MinValue { get; set; } = DateTime.MinValue;
 
     public DateTime MaxValue { get; set; } = DateTime.MaxValue;
-
-    public bool AllowNullInput { get; set; } = true;
 }
 
 public class RepositoryItemTimeEdit : RepositoryItemButtonEdit
@@ -842,4 +857,21 @@ public class RepositoryItemGridLookUpEdit : RepositoryItemLookUpEdit
     public int PopupFormWidth { get; set; }
 
     public Size PopupFormMinSize { get; set; }
+}
+
+/// <summary>The editor settings a grid keeps for its columns.</summary>
+public class RepositoryItemCollection : System.Collections.CollectionBase
+{
+    public RepositoryItem this[int index] => (RepositoryItem)List[index];
+
+    public int Add(RepositoryItem item) => List.Add(item);
+
+    public void AddRange(RepositoryItem[] items)
+    {
+        foreach (var i in items) List.Add(i);
+    }
+
+    public bool Contains(RepositoryItem item) => List.Contains(item);
+
+    public void Remove(RepositoryItem item) => List.Remove(item);
 }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
@@ -56,7 +57,7 @@ public class GridColumn : Component
         {
             if (visible == value) return;
             visible = value;
-            if (value && visibleIndex < 0) visibleIndex = OwnerView?.VisibleColumns.Count() ?? 0;
+            if (value && visibleIndex < 0) visibleIndex = OwnerView?.VisibleColumns.Count ?? 0;
             if (!value) visibleIndex = -1;
             Changed();
         }
@@ -158,6 +159,26 @@ public class GridColumn : Component
 
     internal bool IsUnbound => UnboundType != UnboundColumnType.Bound;
 
+    /// <summary>The type of the column's values: the unbound type, else the field's type in the data.</summary>
+    public Type ColumnType
+    {
+        get
+        {
+            switch (UnboundType)
+            {
+                case UnboundColumnType.Integer: return typeof(int);
+                case UnboundColumnType.Decimal: return typeof(decimal);
+                case UnboundColumnType.DateTime: return typeof(DateTime);
+                case UnboundColumnType.String: return typeof(string);
+                case UnboundColumnType.Boolean: return typeof(bool);
+                case UnboundColumnType.Object: return typeof(object);
+            }
+            var grid = OwnerView?.GridControl;
+            var props = grid == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource, grid.DataMember, null);
+            return props?[FieldName]?.PropertyType ?? typeof(object);
+        }
+    }
+
     private void Changed() => OwnerView?.OnColumnChanged(this);
 
     public override string ToString() => Caption;
@@ -179,12 +200,12 @@ public class OptionsColumn
     public bool AllowEdit { get; set; } = true;
     public bool ReadOnly { get; set; }
     public bool AllowFocus { get; set; } = true;
-    public bool AllowGroup { get; set; } = true;
-    public bool AllowSort { get; set; } = true;
+    public DevExpress.Utils.DefaultBoolean AllowGroup { get; set; }
+    public DevExpress.Utils.DefaultBoolean AllowSort { get; set; }
     public bool AllowMove { get; set; } = true;
     public bool AllowSize { get; set; } = true;
     public bool AllowShowHide { get; set; } = true;
-    public bool AllowMerge { get; set; } = true;
+    public DevExpress.Utils.DefaultBoolean AllowMerge { get; set; }
     public bool AllowIncrementalSearch { get; set; } = true;
     public bool FixedWidth { get; set; }
     public bool ShowCaption { get; set; } = true;
@@ -343,4 +364,12 @@ public class GridColumnSortInfoCollection : CollectionBase
         InnerList.Clear();
         view.ApplySort();
     }
+}
+
+/// <summary>A fixed list of columns, such as the visible ones in order.</summary>
+public class GridColumnReadOnlyCollection : System.Collections.ObjectModel.ReadOnlyCollection<GridColumn>
+{
+    public GridColumnReadOnlyCollection(IList<GridColumn> columns) : base(columns) { }
+
+    public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
 }

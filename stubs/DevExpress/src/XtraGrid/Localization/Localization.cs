@@ -10,6 +10,7 @@ public enum GridStringId
     MenuColumnSortDescending,
     MenuColumnClearSorting,
     MenuColumnGroup,
+    MenuColumnColumnGroup,
     MenuColumnGroupBox,
     MenuColumnColumnCustomization,
     MenuColumnFilter,

@@ -2,6 +2,7 @@ using Selratia.Domain.Attributes.Events;
 using Selratia.Domain.Attributes.LimitAttributeImplementation;
 using System;
 using System.Collections.Generic;
+using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.PassedDecision.JobEvalAttributes;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes
 {

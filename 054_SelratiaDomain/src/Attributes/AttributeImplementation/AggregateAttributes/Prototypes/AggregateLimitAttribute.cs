@@ -115,7 +115,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
 
             // The limit is looked up by this concrete type's attribute type oid, so each subclass
             // needs its own entry.
-            string attributeTypeOid = AttributeType.GetAttributeTypeOid(this.GetType());
+            Guid attributeTypeOid = AttributeType.GetAttributeTypeOid(this.GetType());
 
             return limitProvider.GetLimit(attributeTypeOid) as AbstractJobLimit;
         }

@@ -17,7 +17,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
             IHasAverageContext context = this.GetTypedContextWithCheck<IHasAverageContext>();
             if (context != null)
             {
-                WatchPropertyChanges(context.AverageContext, nameof(AverageAttributeContext.SpectralData));
+                WatchPropertyChanges(context.AverageContext, nameof(AverageSampleJobMeasEvalContext.SpectralData));
             }
         }
 

@@ -35,7 +35,7 @@ public static class ColorAssessmentExtensions
 		// quantifier or NaN DeltaH gives an empty string rather than "NaN".
 		if (shortString)
 		{
-			if (dto.ColorAssessmentQuantification == ColorAssessmentQuantificationEnum.Undefined || double.IsNaN(deltaH))
+			if (dto.ColorAssessmentQuantification == ColorAssessmentQuantificationEnum.None || double.IsNaN(deltaH))
 			{
 				return "";
 			}
@@ -60,14 +60,14 @@ public static class ColorAssessmentExtensions
 		string Assessment;
 		switch (colorAssessmentEnum)
 		{
-			case ColorLAssessmentEnum.Undefined:
+			case ColorLAssessmentEnum.None:
 				Assessment = string.Empty;
 				break;
 			case ColorLAssessmentEnum.Lighter:
-				Assessment = Localization.Abstractions.LiteralsResx.LIGHTER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.LIGHTER;
 				break;
 			case ColorLAssessmentEnum.Darker:
-				Assessment = Localization.Abstractions.LiteralsResx.DARKER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.DARKER;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException(nameof(colorAssessmentEnum), colorAssessmentEnum, null);
@@ -81,14 +81,14 @@ public static class ColorAssessmentExtensions
 		string Assessment = "";
 		switch (colorAssessmentEnum)
 		{
-			case ColorAAssessmentEnum.Undefined:
+			case ColorAAssessmentEnum.None:
 				Assessment = string.Empty;
 				break;
 			case ColorAAssessmentEnum.Greener:
-				Assessment = Localization.Abstractions.LiteralsResx.GREENER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.GREENER;
 				break;
 			case ColorAAssessmentEnum.Redder:
-				Assessment = Localization.Abstractions.LiteralsResx.REDDER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.REDDER;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException(nameof(colorAssessmentEnum), colorAssessmentEnum,
@@ -103,14 +103,14 @@ public static class ColorAssessmentExtensions
 		string Assessment = "";
 		switch (colorAssessmentEnum)
 		{
-			case ColorBAssessmentEnum.Undefined:
+			case ColorBAssessmentEnum.None:
 				Assessment = string.Empty;
 				break;
 			case ColorBAssessmentEnum.Bluer:
-				Assessment = Localization.Abstractions.LiteralsResx.BLUER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.BLUER;
 				break;
 			case ColorBAssessmentEnum.Yellower:
-				Assessment = Localization.Abstractions.LiteralsResx.YELLOWER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.YELLOWER;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException(nameof(colorAssessmentEnum), colorAssessmentEnum,
@@ -125,14 +125,14 @@ public static class ColorAssessmentExtensions
 		string Assessment = "";
 		switch (colorAssessmentEnum)
 		{
-			case ColorCAssessmentEnum.Undefined:
+			case ColorCAssessmentEnum.None:
 				Assessment = string.Empty;
 				break;
 			case ColorCAssessmentEnum.Brighter:
-				Assessment = Localization.Abstractions.LiteralsResx.BRIGHTER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.BRIGHTER;
 				break;
 			case ColorCAssessmentEnum.Duller:
-				Assessment = Localization.Abstractions.LiteralsResx.DULLER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.DULLER;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException(nameof(colorAssessmentEnum), colorAssessmentEnum,
@@ -147,32 +147,32 @@ public static class ColorAssessmentExtensions
 		string Assessment = "";
 		switch (colorAssessmentEnum)
 		{
-			case ColorHAssessmentEnum.Undefined:
+			case ColorHAssessmentEnum.None:
 				Assessment = string.Empty;
 				break;
 			case ColorHAssessmentEnum.Yellower:
-				Assessment = Localization.Abstractions.LiteralsResx.YELLOWER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.YELLOWER;
 				break;
 			case ColorHAssessmentEnum.Bluer:
-				Assessment = Localization.Abstractions.LiteralsResx.BLUER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.BLUER;
 				break;
 			case ColorHAssessmentEnum.Redder:
-				Assessment = Localization.Abstractions.LiteralsResx.REDDER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.REDDER;
 				break;
 			case ColorHAssessmentEnum.Greener:
-				Assessment = Localization.Abstractions.LiteralsResx.GREENER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.GREENER;
 				break;
 			case ColorHAssessmentEnum.BluerGreener:
-				Assessment = Localization.Abstractions.LiteralsResx.BLUER_GREENER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.BLUER_GREENER;
 				break;
 			case ColorHAssessmentEnum.BluerRedder:
-				Assessment = Localization.Abstractions.LiteralsResx.BLUER_REDDER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.BLUER_REDDER;
 				break;
 			case ColorHAssessmentEnum.YellowerGreener:
-				Assessment = Localization.Abstractions.LiteralsResx.YELLOWER_GREENER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.YELLOWER_GREENER;
 				break;
 			case ColorHAssessmentEnum.YellowerRedder:
-				Assessment = Localization.Abstractions.LiteralsResx.YELLOWER_REDDER;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.YELLOWER_REDDER;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException(nameof(colorAssessmentEnum), colorAssessmentEnum,
@@ -191,32 +191,32 @@ public static class ColorAssessmentExtensions
 		string Assessment = "";
 		switch (colorAssessmentEnum)
 		{
-			case ColorHAssessmentEnum.Undefined:
+			case ColorHAssessmentEnum.None:
 				Assessment = string.Empty;
 				break;
 			case ColorHAssessmentEnum.Yellower:
-				Assessment = Localization.Abstractions.LiteralsResx.YELLOWER_SHORT;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.YELLOWER_SHORT;
 				break;
 			case ColorHAssessmentEnum.Bluer:
-				Assessment = Localization.Abstractions.LiteralsResx.BLUER_SHORT;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.BLUER_SHORT;
 				break;
 			case ColorHAssessmentEnum.Redder:
-				Assessment = Localization.Abstractions.LiteralsResx.REDDER_SHORT;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.REDDER_SHORT;
 				break;
 			case ColorHAssessmentEnum.Greener:
-				Assessment = Localization.Abstractions.LiteralsResx.GREENER_SHORT;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.GREENER_SHORT;
 				break;
 			case ColorHAssessmentEnum.BluerGreener:
-				Assessment = Localization.Abstractions.LiteralsResx.BLUER_GREENER_SHORT;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.BLUER_GREENER_SHORT;
 				break;
 			case ColorHAssessmentEnum.BluerRedder:
-				Assessment = Localization.Abstractions.LiteralsResx.BLUER_REDDER_SHORT;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.BLUER_REDDER_SHORT;
 				break;
 			case ColorHAssessmentEnum.YellowerGreener:
-				Assessment = Localization.Abstractions.LiteralsResx.YELLOWER_GREENER_SHORT;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.YELLOWER_GREENER_SHORT;
 				break;
 			case ColorHAssessmentEnum.YellowerRedder:
-				Assessment = Localization.Abstractions.LiteralsResx.YELLOWER_REDDER_SHORT;
+				Assessment = Selratia.Localization.Abstractions.LiteralsResx.YELLOWER_REDDER_SHORT;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException(nameof(colorAssessmentEnum), colorAssessmentEnum,
@@ -252,26 +252,26 @@ public static class ColorAssessmentExtensions
 
 		switch (colorAssessmentQuantificationEnum)
 		{
-			case ColorAssessmentQuantificationEnum.Undefined:
+			case ColorAssessmentQuantificationEnum.None:
 				literal = "";
 				break;
 			case ColorAssessmentQuantificationEnum.Trace:
-				literal = Localization.Abstractions.LiteralsResx.TRACE;
+				literal = Selratia.Localization.Abstractions.LiteralsResx.TRACE;
 				break;
 			case ColorAssessmentQuantificationEnum.Slightly:
-				literal = Localization.Abstractions.LiteralsResx.SLIGHTLY;
+				literal = Selratia.Localization.Abstractions.LiteralsResx.SLIGHTLY;
 				break;
-			case ColorAssessmentQuantificationEnum.Noticable:
-				literal = Localization.Abstractions.LiteralsResx.NOTICABLE;
+			case ColorAssessmentQuantificationEnum.Noticeable:
+				literal = Selratia.Localization.Abstractions.LiteralsResx.NOTICABLE;
 				break;
 			case ColorAssessmentQuantificationEnum.Appreciable:
-				literal = Localization.Abstractions.LiteralsResx.APPRECIABLE;
+				literal = Selratia.Localization.Abstractions.LiteralsResx.APPRECIABLE;
 				break;
 			case ColorAssessmentQuantificationEnum.Much:
-				literal = Localization.Abstractions.LiteralsResx.MUCH;
+				literal = Selratia.Localization.Abstractions.LiteralsResx.MUCH;
 				break;
 			case ColorAssessmentQuantificationEnum.VeryMuch:
-				literal = Localization.Abstractions.LiteralsResx.VERYMUCH;
+				literal = Selratia.Localization.Abstractions.LiteralsResx.VERYMUCH;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException(nameof(colorAssessmentQuantificationEnum),

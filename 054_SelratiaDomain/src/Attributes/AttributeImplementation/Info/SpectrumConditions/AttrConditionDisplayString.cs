@@ -117,7 +117,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.SpectrumCondit
       {
         // When no bandpass state is recorded, it is treated as a software correction applied by
         // the user.
-        return factsCondition.BandpassCorrectedState ?? BandpassCorrectedState.SoftwareCorrectionAppliedByUser;
+        return factsCondition.BandpassCorrectedState ?? BandpassCorrectedState.Corrected;
       }
     }
   }

@@ -101,7 +101,7 @@ public class AttrActualColorDepthLevel : AttrWithParameters<ColorDepthLevel, Par
 		var specularType = specularGeometry.GetSpecularType();
 		// The spectrum is wrapped with the specular type taken from its measurement geometry, and
 		// it is not treated as reflectance.
-		var colibriSpectrum = new ReadOnlyColibriSpectrum(spectralData, specularType, spectrumAsRfl: false); // BandpassCorrectedState: Off
+		var colibriSpectrum = new ReadOnlyColibriSpectrum(spectralData, specularType); // BandpassCorrectedState: Off
 		return (ColorDepthLevel)colorimetryEngine.NearestColorDepthStandard(light, colibriSpectrum, ref outputColorDepth);
 	}
 }

@@ -52,7 +52,7 @@ public class AttrJetnessVerbalDmUndertoneAssessment : AttributeCore<string>, IJo
     {
         return jetnessVerbalDmUndertoneAssessmentEnum switch
         {
-            JetnessVerbalDmUndertoneAssessmentEnum.Neutral => "",
+            JetnessVerbalDmUndertoneAssessmentEnum.Undefined => "",
             JetnessVerbalDmUndertoneAssessmentEnum.YellowUndertone => LiteralsResx.YELLOW_UNDERTONE,
             JetnessVerbalDmUndertoneAssessmentEnum.BlueUndertone => LiteralsResx.BLUE_UNDERTONE,
             _ => throw new ArgumentOutOfRangeException(nameof(jetnessVerbalDmUndertoneAssessmentEnum),

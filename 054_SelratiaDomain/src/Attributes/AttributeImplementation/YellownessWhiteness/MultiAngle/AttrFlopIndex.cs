@@ -85,8 +85,8 @@ public class AttrFlopIndex : LimitAttribute<AttrResultCompoundDouble>, IJobMeasE
 			var sequenceFromAspecularAngle2 = specularGeometryType.GetGeometryType().GetSequenceFromAspecularAngle(75);
 			var spectralDataBySequence = dataMultiangle.GetSpectralDataBySequence(sequenceFromAspecularAngle);
 			var spectralDataBySequence2 = dataMultiangle.GetSpectralDataBySequence(sequenceFromAspecularAngle2);
-			var labChDto = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.angle_25, bandpassCorrectedState)), illuminantObserver);
-			var labChDto2 = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence2), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.angle_75, bandpassCorrectedState)), illuminantObserver);
+			var labChDto = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.A25, bandpassCorrectedState)), illuminantObserver);
+			var labChDto2 = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence2), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.A75, bandpassCorrectedState)), illuminantObserver);
 			return konicaMinoltaCalculator.Calculate(labChDto, labChDto2);
 		}
 		// Planar geometries: L*a*b* at aspecular 15°, 45° and 110°.
@@ -98,9 +98,9 @@ public class AttrFlopIndex : LimitAttribute<AttrResultCompoundDouble>, IJobMeasE
 			var spectralDataBySequence3 = dataMultiangle.GetSpectralDataBySequence(sequenceFromAspecularAngle3);
 			var spectralDataBySequence4 = dataMultiangle.GetSpectralDataBySequence(sequenceFromAspecularAngle4);
 			var spectralDataBySequence5 = dataMultiangle.GetSpectralDataBySequence(sequenceFromAspecularAngle5);
-			var labChDto3 = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence3), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.angle_15, bandpassCorrectedState)), illuminantObserver);
-			var labChDto4 = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence4), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.angle_45, bandpassCorrectedState)), illuminantObserver);
-			var labChDto5 = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence5), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.angle_110, bandpassCorrectedState)), illuminantObserver);
+			var labChDto3 = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence3), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.A15, bandpassCorrectedState)), illuminantObserver);
+			var labChDto4 = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence4), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.A45, bandpassCorrectedState)), illuminantObserver);
+			var labChDto5 = coordinateCalculator.LabChFromSpectrum(new SpectrumDto(LegacySpectrumConverter.ConvertSpectrum(spectralDataBySequence5), GetMeasurementConditions(specularGeometryType, AspecularAngleEnum.A110, bandpassCorrectedState)), illuminantObserver);
 			return duPontAlraLioCalculator.Calculate(labChDto3, labChDto4, labChDto5);
 		}
 		// Any other geometry has no supported flop formula, so the result is NaN.
@@ -113,6 +113,6 @@ public class AttrFlopIndex : LimitAttribute<AttrResultCompoundDouble>, IJobMeasE
 	/// </summary>
 	private static MeasurementConditionsDto GetMeasurementConditions(SpecularGeometryType geometryType, AspecularAngleEnum aspecularAngleEnum, BandpassCorrectedState bandpassCorrected)
 	{
-		return new MeasurementConditionsDto(SpectrumTypeEnum.Reflectance, ColorQualitySpecularGeometryTypeExtensions.ToCompute(geometryType.ToColorQualitySpecularGeometryType()), MeasIlluminationTypeEnum.MeasIlluminationType_CIE_A, aspecularAngleEnum, SpectrometerModelEnum.Ci7800, "", bandpassCorrected, new System.Collections.Generic.Dictionary<SpectrumProcessingTypeEnum, object>());
+		return new MeasurementConditionsDto(SpectrumTypeEnum.Reflectance, ColorQualitySpecularGeometryTypeExtensions.ToCompute(geometryType.ToColorQualitySpecularGeometryType()), MeasIlluminationTypeEnum.M0, aspecularAngleEnum, SpectrometerModelEnum.AlraLioCi7810, "", bandpassCorrected, new System.Collections.Generic.Dictionary<SpectrumProcessingTypeEnum, object>());
 	}
 }

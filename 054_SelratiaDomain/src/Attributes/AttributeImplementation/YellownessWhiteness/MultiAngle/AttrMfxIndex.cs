@@ -102,11 +102,11 @@ public class AttrMfxIndex : LimitAttribute<AttrResultCompoundDouble>, IJobMeasEv
         BandpassCorrectedState bandpassCorrected)
     {
         return new MeasurementConditionsDto(
-            SpectrumTypeEnum.BRDF,
+            SpectrumTypeEnum.Reflectance,
             measGeometryTypeEnum,
-            MeasIlluminationTypeEnum.NONE,
-            AspecularAngleEnum.NONE,
-            SpectrometerModelEnum.VITERA,
+            MeasIlluminationTypeEnum.M0,
+            AspecularAngleEnum.Diffuse,
+            SpectrometerModelEnum.Unknown,
             "",
             bandpassCorrected,
             new Dictionary<SpectrumProcessingTypeEnum, object>()

@@ -7,5 +7,5 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness
 /// </summary>
 public class AttrTintIndexAstmE313Rev05(ITintingCalculator tintingCalculator, ICieCoordinateCalculator cieCoordinateCalculator) : AttrTintIndex(tintingCalculator, cieCoordinateCalculator)
 {
-	protected override TechnicalNormEnum Norm => TechnicalNormEnum.ASTM_E313Rev05;
+	protected override TechnicalNormEnum Norm => TechnicalNormEnum.AstmE313Rev05;
 }

@@ -8,5 +8,5 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness
 /// </summary>
 public class AttrWhitenessAstmE313Rev96(IWhitenessCalculator whitenessCalculator, ICieCoordinateCalculator cieCoordinateCalculator) : AttrWhiteness(whitenessCalculator, cieCoordinateCalculator)
 {
-	protected override TechnicalNormEnum Norm => TechnicalNormEnum.ASTM_E313Rev96;
+	protected override TechnicalNormEnum Norm => TechnicalNormEnum.AstmE313Rev96;
 }

@@ -7,5 +7,5 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness
 /// </summary>
 public class AttrWhitenessBerger(IWhitenessCalculator whitenessCalculator, ICieCoordinateCalculator cieCoordinateCalculator) : AttrWhiteness(whitenessCalculator, cieCoordinateCalculator)
 {
-	protected override TechnicalNormEnum Norm => TechnicalNormEnum.Berger;
+	protected override TechnicalNormEnum Norm => TechnicalNormEnum.ABerger1959;
 }

@@ -7,5 +7,5 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness
 /// </summary>
 public class AttrYellownessAstmD1925Rev70(IYellownessCalculator yellownessCalculator) : AttrYellowness(yellownessCalculator)
 {
-	protected override TechnicalNormEnum Norm => TechnicalNormEnum.ASTM_D1925Rev70;
+	protected override TechnicalNormEnum Norm => TechnicalNormEnum.AstmD1925Rev70;
 }

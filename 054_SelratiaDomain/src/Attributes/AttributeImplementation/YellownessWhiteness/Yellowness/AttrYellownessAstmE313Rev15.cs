@@ -7,5 +7,5 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness
 /// </summary>
 public class AttrYellownessAstmE313Rev15(IYellownessCalculator yellownessCalculator) : AttrYellowness(yellownessCalculator)
 {
-	protected override TechnicalNormEnum Norm => TechnicalNormEnum.ASTM_E313Rev15;
+	protected override TechnicalNormEnum Norm => TechnicalNormEnum.AstmE313Rev15;
 }

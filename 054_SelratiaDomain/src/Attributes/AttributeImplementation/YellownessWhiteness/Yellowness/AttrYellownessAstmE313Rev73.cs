@@ -7,5 +7,5 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness
 /// </summary>
 public class AttrYellownessAstmE313Rev73(IYellownessCalculator yellownessCalculator) : AttrYellowness(yellownessCalculator)
 {
-	protected override TechnicalNormEnum Norm => TechnicalNormEnum.ASTM_E313Rev73;
+	protected override TechnicalNormEnum Norm => TechnicalNormEnum.AstmE313Rev73;
 }

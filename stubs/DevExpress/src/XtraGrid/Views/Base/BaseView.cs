@@ -79,6 +79,16 @@ public class BaseView : Component, ISupportInitialize
 
     public void LayoutChanged() => OnEndUpdate();
 
+    public virtual void CloseEditor() => gridControl?.EndEdit();
+
+    public virtual bool UpdateCurrentRow() => gridControl == null || gridControl.EndEdit();
+
+    public void ExportToXls(string path, XtraPrinting.XlsExportOptionsEx options) => gridControl?.ExportToXls(path);
+
+    public void ExportToXlsx(string path, XtraPrinting.XlsxExportOptionsEx options) => gridControl?.ExportToXlsx(path);
+
+    public void ExportToXlsx(string path) => gridControl?.ExportToXlsx(path);
+
     public event EventHandler Click;
     public event EventHandler DoubleClick;
     public event MouseEventHandler MouseDown;

@@ -86,7 +86,7 @@ public class ColumnView : BaseView
     public event EventHandler DataSourceChanged;
 
     /// <summary>The columns shown, in their visible order.</summary>
-    public IEnumerable<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex);
+    public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList());
 
     public GridColumn GetVisibleColumn(int visibleIndex) => VisibleColumns.ElementAtOrDefault(visibleIndex);
 
@@ -127,7 +127,7 @@ public class ColumnView : BaseView
                 dgc.MinimumWidth = Math.Max(2, c.MinWidth);
                 dgc.ReadOnly = c.ReadOnly || !OptionsBehavior.Editable || OptionsBehavior.ReadOnly || c.RealColumnEdit.ReadOnly;
                 dgc.Frozen = c.Fixed == FixedStyle.Left;
-                dgc.SortMode = c.OptionsColumn.AllowSort && OptionsCustomization.AllowSort ? DataGridViewColumnSortMode.Programmatic : DataGridViewColumnSortMode.NotSortable;
+                dgc.SortMode = c.OptionsColumn.AllowSort != DefaultBoolean.False && OptionsCustomization.AllowSort ? DataGridViewColumnSortMode.Programmatic : DataGridViewColumnSortMode.NotSortable;
                 dgc.ToolTipText = c.ToolTip;
                 dgc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
                 if (c.AppearanceCell.Options.UseTextOptions) dgc.DefaultCellStyle.Alignment = (DataGridViewContentAlignment)c.AppearanceCell.TextOptions.ToContentAlignment();
@@ -444,11 +444,11 @@ public class ColumnView : BaseView
 
     public void HideEditor() => GridControl?.CancelEdit();
 
-    public void CloseEditor() => GridControl?.EndEdit();
+    public override void CloseEditor() => GridControl?.EndEdit();
 
     public bool PostEditor() => GridControl == null || GridControl.CommitEdit(DataGridViewDataErrorContexts.Commit);
 
-    public bool UpdateCurrentRow()
+    public override bool UpdateCurrentRow()
     {
         if (GridControl == null) return true;
         var ok = GridControl.EndEdit();

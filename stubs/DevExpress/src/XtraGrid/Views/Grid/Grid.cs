@@ -33,7 +33,7 @@ public class FooterCellCustomDrawEventArgs : CustomDrawEventArgs
 
     public GridColumn Column { get; }
 
-    public ObjectInfoArgs Info { get; }
+    public FooterCellInfoArgs Info { get; }
 }
 
 public delegate void FooterCellCustomDrawEventHandler(object sender, FooterCellCustomDrawEventArgs e);

@@ -15,8 +15,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     {
         public AttrAverageDeltaHMagenta()
             : base(collectionAttributeContext => collectionAttributeContext.GetAttributes<AttrDeltaH, JobMeasEvalAttributeContext>(
-                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureMagenta()
-                    .GetValueOrDefault() ?? false))
+                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureMagenta() ?? false))
         {
         }
     }
@@ -28,8 +27,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     {
         public AttrAverageDeltaHYellow()
             : base(collectionAttributeContext => collectionAttributeContext.GetAttributes<AttrDeltaH, JobMeasEvalAttributeContext>(
-                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureYellow()
-                    .GetValueOrDefault() ?? false))
+                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureYellow() ?? false))
         {
         }
     }
@@ -42,8 +40,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     {
         public AttrSumDeltaEBlack()
             : base(collectionAttributeContext => collectionAttributeContext.GetAttributes<AttrDeltaE, JobMeasEvalAttributeContext>(
-                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureBlack()
-                    .GetValueOrDefault() ?? false))
+                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureBlack() ?? false))
         {
         }
     }
@@ -55,7 +52,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     {
         public AttrSumDeltaECyan()
             : base(collectionAttributeContext => collectionAttributeContext.GetAttributes<AttrDeltaE, JobMeasEvalAttributeContext>(
-                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureCyan().GetValueOrDefault() ?? false))
+                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureCyan() ?? false))
         {
         }
     }
@@ -67,7 +64,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     {
         public AttrSumDeltaEMagenta()
             : base(collectionAttributeContext => collectionAttributeContext.GetAttributes<AttrDeltaE, JobMeasEvalAttributeContext>(
-                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureMagenta().GetValueOrDefault() ?? false))
+                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureMagenta() ?? false))
         {
         }
     }
@@ -79,7 +76,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     {
         public AttrSumDeltaEYellow()
             : base(collectionAttributeContext => collectionAttributeContext.GetAttributes<AttrDeltaE, JobMeasEvalAttributeContext>(
-                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureYellow().GetValueOrDefault() ?? false))
+                attributeContext => attributeContext.MetaData?.AsCmykPrint()?.IsPrimaryPureYellow() ?? false))
         {
         }
     }

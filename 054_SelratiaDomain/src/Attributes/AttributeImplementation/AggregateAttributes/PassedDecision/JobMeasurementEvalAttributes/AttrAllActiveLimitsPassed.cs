@@ -110,7 +110,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
 
             if (maxIndex == int.MinValue)
             {
-                logger.DebugFormat("No active limit was found on {0} level.", nameof(ColorQualityStepType.JobMeasurementEvaluation));
+                logger.DebugFormat("No active limit was found on {0} level.", nameof(Constants.LimitLevelTypeEnum.JobMeasurementEvaluation));
                 maxIndex = null;
             }
 

@@ -4,6 +4,7 @@ using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Constants.Attributes;
 using System;
 using System.Collections.Generic;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.PassedDecision.JobSequenceEvalAttributes
 {

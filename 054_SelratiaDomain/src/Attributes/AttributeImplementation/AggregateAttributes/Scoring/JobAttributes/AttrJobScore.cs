@@ -3,6 +3,7 @@ using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Pro
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Constants.Attributes;
 using System;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Scoring.JobAttributes
 {

@@ -84,6 +84,10 @@ public class GridViewInfo : BaseViewInfo
 {
     public GridViewInfo(GridView view) : base(view) { }
 
+    public GridColumn FixedLeftColumn => View.VisibleColumns.LastOrDefault(c => c.Fixed == FixedStyle.Left);
+
+    public GridColumn FixedRightColumn => View.VisibleColumns.FirstOrDefault(c => c.Fixed == FixedStyle.Right);
+
     public new GridView View => (GridView)base.View;
 
     public int RowLineCount => 1;
@@ -139,26 +143,44 @@ public class FooterCellInfoArgs : ObjectInfoArgs
     public AppearanceObject Appearance { get; set; } = new AppearanceObject();
 }
 
-/// <summary>What the automatic column widths are worked out from.</summary>
-public class GridAutoWidthCalculatorArgs
+/// <summary>What widths are shared out: the objects, whether to fit them, and the width to fill.</summary>
+public class AutoWidthCalculatorArgs
 {
-    public GridAutoWidthCalculatorArgs(GridView view, int width)
+    public AutoWidthCalculatorArgs(AutoWidthObjectInfoCollection objects, bool isAutoWidth, int maxVisibleWidth)
     {
-        View = view;
-        Width = width;
+        Objects = objects;
+        IsAutoWidth = isAutoWidth;
+        MaxVisibleWidth = maxVisibleWidth;
     }
 
-    public GridView View { get; }
+    public AutoWidthObjectInfoCollection Objects { get; }
 
-    public int Width { get; }
+    public bool IsAutoWidth { get; }
 
-    public GridColumn StartColumn { get; set; }
+    public int MaxVisibleWidth { get; }
 }
 
-/// <summary>The width a column takes when widths fit the view.</summary>
+/// <summary>The column widths of a grid view to be fitted, from a start column on.</summary>
+public class GridAutoWidthCalculatorArgs : AutoWidthCalculatorArgs
+{
+    public GridAutoWidthCalculatorArgs(AutoWidthObjectInfoCollection objects, bool isAutoWidth, int maxVisibleWidth)
+        : base(objects, isAutoWidth, maxVisibleWidth) { }
+
+    public int StartColumn { get; set; }
+}
+
+/// <summary>The width an object (a column) takes when widths are fitted.</summary>
 public class AutoWidthObjectInfo
 {
-    public AutoWidthObjectInfo(object obj) { Object = obj; }
+    public AutoWidthObjectInfo(object obj, int minWidth, int maxWidth, int width, int visibleWidth, bool fixedWidth)
+    {
+        Object = obj;
+        MinWidth = minWidth;
+        MaxWidth = maxWidth;
+        Width = width;
+        VisibleWidth = visibleWidth;
+        IsFixedWidth = fixedWidth;
+    }
 
     public object Object { get; }
 
@@ -177,21 +199,22 @@ public class AutoWidthObjectInfo
     public bool HasChildren => Children.Count > 0;
 }
 
-/// <summary>Several rows of column widths.</summary>
+/// <summary>Several rows of widths under one object.</summary>
 public class MultiRowAutoWidthObjectInfo : AutoWidthObjectInfo
 {
-    public MultiRowAutoWidthObjectInfo(object obj) : base(obj) { }
+    public MultiRowAutoWidthObjectInfo(object obj, int minWidth, int maxWidth, int width, int visibleWidth, bool fixedWidth)
+        : base(obj, minWidth, maxWidth, width, visibleWidth, fixedWidth) { }
 
     public List<AutoWidthObjectRow> Rows { get; } = new List<AutoWidthObjectRow>();
 }
 
-/// <summary>One row of column widths.</summary>
+/// <summary>One row of widths.</summary>
 public class AutoWidthObjectRow
 {
     public AutoWidthObjectInfoCollection Objects { get; } = new AutoWidthObjectInfoCollection();
 }
 
-/// <summary>Column widths with their totals.</summary>
+/// <summary>Widths with their totals.</summary>
 public class AutoWidthObjectInfoCollection : CollectionBase
 {
     public AutoWidthObjectInfo this[int index] => (AutoWidthObjectInfo)List[index];
@@ -200,9 +223,9 @@ public class AutoWidthObjectInfoCollection : CollectionBase
 
     public int IndexOf(AutoWidthObjectInfo info) => List.IndexOf(info);
 
-    public int TotalWidth { get; private set; }
+    public int TotalWidth { get; set; }
 
-    public int TotalFixedWidth { get; private set; }
+    public int TotalFixedWidth { get; set; }
 
     public bool IsAllFixed => InnerList.Cast<AutoWidthObjectInfo>().All(i => i.IsFixedWidth);
 
@@ -217,23 +240,55 @@ public class AutoWidthObjectInfoCollection : CollectionBase
     }
 }
 
-/// <summary>Fits the column widths of a view into its width.</summary>
+/// <summary>
+/// Fits a grid view's column widths into a width: CreateList makes one object per column,
+/// CalcAutoWidth shares the width among them, and the results become the columns' VisibleWidth.
+/// </summary>
 public class GridAutoWidthCalculator
 {
     public GridAutoWidthCalculator(GridView view) { View = view; }
 
     public GridView View { get; }
 
+    public GridViewInfo ViewInfo => View.ViewInfo;
+
+    public AutoWidthObjectInfoCollection Objects { get; } = new AutoWidthObjectInfoCollection();
+
     /// <summary>The narrowest a column may be.</summary>
     public virtual int GetObjectMinWidth(object obj) => obj is GridColumn c ? Math.Max(c.MinWidth, 10) : 10;
 
-    /// <summary>Shares the width among the columns in proportion to their widths.</summary>
-    public virtual void Calc(GridAutoWidthCalculatorArgs e)
+    public virtual void CreateList(AutoWidthCalculatorArgs e)
     {
-        var columns = View.VisibleColumns.ToList();
-        var total = columns.Sum(c => c.Width);
-        if (total <= 0) return;
-        foreach (var c in columns)
-            c.VisibleWidth = Math.Max(GetObjectMinWidth(c), c.Width * e.Width / total);
+        Objects.Clear();
+        var start = (e as GridAutoWidthCalculatorArgs)?.StartColumn ?? 0;
+        var columns = View.VisibleColumns;
+        for (int i = Math.Max(0, start); i < columns.Count; i++)
+        {
+            var c = columns[i];
+            Objects.Add(new AutoWidthObjectInfo(c, GetObjectMinWidth(c), c.MaxWidth, c.Width, c.VisibleWidth, c.OptionsColumn.FixedWidth || c.Fixed != FixedStyle.None));
+        }
+    }
+
+    /// <summary>Shares the width among the objects in proportion to their widths, within their limits.</summary>
+    protected virtual void CalcAutoWidth(AutoWidthCalculatorArgs e)
+    {
+        var objects = e.Objects;
+        objects.UpdateTotals();
+        var free = e.MaxVisibleWidth - objects.TotalFixedWidth;
+        var total = objects.TotalWidth - objects.TotalFixedWidth;
+        foreach (AutoWidthObjectInfo o in objects)
+        {
+            if (o.IsFixedWidth || total <= 0) { o.VisibleWidth = o.Width; continue; }
+            var w = Math.Max(o.MinWidth, o.Width * free / total);
+            o.VisibleWidth = o.MaxWidth > 0 ? Math.Min(w, o.MaxWidth) : w;
+        }
+    }
+
+    public void Calc(GridAutoWidthCalculatorArgs e)
+    {
+        CreateList(e);
+        CalcAutoWidth(new AutoWidthCalculatorArgs(Objects, e.IsAutoWidth, e.MaxVisibleWidth));
+        foreach (AutoWidthObjectInfo o in Objects)
+            if (o.Object is GridColumn c) c.VisibleWidth = o.VisibleWidth;
     }
 }
