@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Selratia.Domain.Attributes;
+using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
 using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
 using Selratia.Domain.Attributes.AttributeImplementation.CustomProperties;
 using Selratia.Domain.Attributes.Clusters;

@@ -1,6 +1,6 @@
 namespace Selratia.Domain.Reporting
 {
-    using Selratia.Domain.Abstractions.Factory;
+    using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
     using Selratia.Domain.DbEntities.SampleAggregate;
     using Selratia.Domain.DomainMethods.SampleAggregate;
     using Selratia.Domain.Interfaces.Biz.Reporting;

@@ -1,4 +1,4 @@
-using Selratia.Domain.Abstractions.Factory;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Interfaces.Biz.Reporting;
@@ -40,7 +40,7 @@ namespace Selratia.Domain.Reporting
             Measurement measurementSample1 = sample1.Measurements[0];
             // Taking sample1's condition keeps both spectra on the same measuring condition so the
             // difference compares like with like.
-            Measurement measurementSample2 = sample2.GetCompatibleSpectrumMeas(condition: measurementSample1.SpectraOverWhite[0].SpectrumCondition,
+            Measurement measurementSample2 = sample2.GetCompatibleSpectrumMeas(slot: null, preferredSpectrumConditionSlot: measurementSample1.SpectraOverWhite[0].SpectrumCondition,
                                                                                instrumentTypeService: instrumentTypeService);
             OverwhiteSpectrum overwhiteSpectrum1 = measurementSample1.GetDefaultSpectrum();
             OverwhiteSpectrum overwhiteSpectrum2 = measurementSample2.GetDefaultSpectrum();

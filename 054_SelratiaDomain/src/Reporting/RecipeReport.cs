@@ -13,6 +13,7 @@ using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Collections;
+using static Selratia.Framework.Collections.KeyValuePairs;
 
 namespace Selratia.Domain.Reporting
 {
@@ -59,7 +60,7 @@ namespace Selratia.Domain.Reporting
                 // The async lookup is run on the thread pool and then blocked on, so that the
                 // constructor can stay synchronous. Any failure surfaces here as an
                 // AggregateException.
-                var customProperties = Task.Run(() => propertyTypeService.GetCustomPropertiesAsync(customPropertiesType)).Result.ToList();
+                var customProperties = Task.Run(() => propertyTypeService.GetCustomPropertiesAsync(customPropertiesType, CancellationToken.None)).Result.ToList();
 
                 // Missing property types are added to the first result before the loop reads it,
                 // so labels and values exist for every known type.

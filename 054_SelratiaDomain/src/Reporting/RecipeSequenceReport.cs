@@ -237,11 +237,11 @@ namespace Selratia.Domain.Reporting
                 {
                     // Only two calculation modes have a label; any other mode gives an empty
                     // string.
-                    switch ((ScientificEngineCalculationMode)result.CalculationParameters.Model)
+                    switch (result.CalculationParameters.ScientificEngineModel)
                     {
-                        case ScientificEngineCalculationMode.VirtualProof:
+                        case ScientificEngineModel.Flux3:
                             return "6 Flux";
-                        case ScientificEngineCalculationMode.HighResolution:
+                        case ScientificEngineModel.Multiflux:
                             return "16 Flux";
                     }
                 }

@@ -111,19 +111,19 @@ namespace Selratia.Domain.RepositoryExtensions
         }
 
         /// <summary>
-        /// Prepares a Sample for saving.
-        /// Prepares a Sample for saving that include removing all non persisted SolidRecipes that are of calculated types.
-        /// Calculated types are IngredientType.TimeCalced, IngredientType.TotalInkConc
-        /// </summary>
-        /// <param name="sampleRepository"></param>
-        /// <param name="sample">The Sample to prepare</param>
-        /// <summary>
         /// Ingredient types whose recipe lines are calculated and never saved. The IngredientType
         /// enum used here (Specify domain models) has no TimeCalced or TotalInkConc member, so no
         /// line can carry a calculated type and the set is empty: nothing is removed.
         /// </summary>
         private static readonly HashSet<IngredientType> CalculatedIngredientTypes = new();
 
+        /// <summary>
+        /// Prepares a Sample for saving.
+        /// Prepares a Sample for saving that include removing all non persisted SolidRecipes that are of calculated types.
+        /// Calculated types are IngredientType.TimeCalced, IngredientType.TotalInkConc
+        /// </summary>
+        /// <param name="sampleRepository"></param>
+        /// <param name="sample">The Sample to prepare</param>
         public static void PrepareResultForSaving(this ISampleRepository sampleRepository, Sample sample)
         {
             // The Calculated SolidRecipes of type ingredientType.TimeCalced and ingredientType.TotalInkConc should not be saved.

@@ -119,10 +119,10 @@ namespace Selratia.Domain.RepositoryExtensions
                 userName, 
                 randomSelratiaPassword, 
                 userDisplayName, 
-                surname: "", 
-                preferredLanguage: "en", 
-                isUserLocked: null, 
-                isUserAdmin: null);
+                eMail: "", 
+                languageCode: "en", 
+                mustChangePassword: null, 
+                isActive: null);
 
             // The saved user is reloaded by key, so the caller receives the stored state rather
             // than the in-memory instance.

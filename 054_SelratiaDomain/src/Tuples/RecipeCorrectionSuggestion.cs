@@ -33,7 +33,8 @@ public class RecipeCorrectionSuggestion
         IsVirtual = isVirtual;
         mode = batchCorrectionMode;
 
-        Ingredients = physicalJobMeasurement.MeasurementRecipe.Ingredients.Create(
+        Ingredients = IngredientUiModelExtension.Create(
+            physicalJobMeasurement.MeasurementRecipe.Ingredients,
             predictedJobMeasurement.MeasurementRecipe.Ingredients,
             amountType,
             numDigits,

@@ -199,6 +199,11 @@ namespace Selratia.Domain.Attributes.AttributeContextImplementation
 
         public bool IsOnTarget => JobMeasurementEvaluation?.JobMeasurement?.Classification == MeasurementClassification.Target;
 
+        /// <summary>
+        /// Whether the evaluation passed all its active limits (its Passed value); null while undecided.
+        /// </summary>
+        public bool? AllActiveLimitsPassed => JobMeasurementEvaluation?.Passed;
+
         [DoNotSerializeToUi]
         public IEvaluationCondition EvaluationCondition => JobMeasurementEvaluation;
 

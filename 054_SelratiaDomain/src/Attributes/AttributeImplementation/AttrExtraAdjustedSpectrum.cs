@@ -187,7 +187,7 @@ public class AttrExtraAdjustedSpectrum : AttrWithParameters<ColibriSpectrumDto, 
             }
 
             // The target spectrum may be null, and this is passed on to the adjuster as it is.
-            double[] extraAdjustedSpectrum = spectrumAdjuster.GetAdjustedSpectrum(convertedSpectrum,
+            double[] extraAdjustedSpectrum = LegacySpectrumConverter.ConvertSpectrum(spectrumAdjuster.GetAdjustedSpectrum(convertedSpectrum,
                                                                      thisAttrInterface,
                                                                      attrTargetSpectrum?.Value?.ToReadOnlySpectrum(),
                                                                      targetAttrInterface,
@@ -198,7 +198,7 @@ public class AttrExtraAdjustedSpectrum : AttrWithParameters<ColibriSpectrumDto, 
                                                                      factsCondition,
                                                                      attrSeSampleKind?.Value,
                                                                      evaluationCondition.StdIlluminant(),
-                                                                     evaluationCondition.StdObserver()).ToArray().ConvertSpectrum();
+                                                                     evaluationCondition.StdObserver()).ToArray());
 
             spectrumDtoBuilder = spectrumDtoBuilder.WithSpectrum(extraAdjustedSpectrum);
         }

@@ -7,14 +7,14 @@ namespace Selratia.Domain.Attributes.AttributeImplementation;
 public static class AttrSpectrumDtoExtensions
 {
     /// <summary>
-    /// True when either instrument-correction marker is present in the applied processing, so a
-    /// finished correction and an unconditional one count the same.
+    /// True when either instrument-correction marker (instrument factor or offset) is present in
+    /// the applied processing; the two count the same.
     /// </summary>
     public static bool IsInstrumentCorrected(this SpectrumDto spectrumDto)
     {
         return spectrumDto.MeasurementConditions.AppliedProcessing
-            .ContainsKey(SpectrumProcessingTypeEnum.InstrumentCorrectionFinished) ||
+            .ContainsKey(SpectrumProcessingTypeEnum.InstrumentFactor) ||
                spectrumDto.MeasurementConditions.AppliedProcessing.ContainsKey(SpectrumProcessingTypeEnum
-                   .UnconditionalInstrumentCorrection);
+                   .InstrumentOffset);
     }
 }

@@ -104,7 +104,7 @@ public class AttrStrength : AttrWithParameters<double?, ParametersStrengthRelate
         // With no substrate spectrum a default white base is built from the target's point count
         // and the sample's flags; a missing target gives a count of 0, but that case returns below
         // anyway.
-        whiteBaseSpec ??= Constants.Constants.DefaultWhitebaseReadOnlySelratiaSpectrum(
+        whiteBaseSpec ??= Constants.Constants.DefaultWhitebaseReadOnlyColibriSpectrum(
             targetSpectrum?.Count ?? 0,
             sampleSpectrum?.SpecularType ?? SpecularType.Wildcard,
             sampleSpectrum?.IsStrengthCorrected ?? false,

@@ -82,7 +82,7 @@ public class AttrStrengthRelated : AttrWithParameters<bool?, ParametersStrengthR
     {
         try
         {
-            var targetContext = Context as IJobMeasurementEvaluationContext;
+            var targetContext = Context as JobMeasEvalAttributeContext;
             // we can cache this check since all active limits passed is property of the job measurement evaluation context
             if (targetContext is { AllActiveLimitsPassed: true })
             {
@@ -119,7 +119,7 @@ public class AttrStrengthRelated : AttrWithParameters<bool?, ParametersStrengthR
                 return null;
             }
             var userWaveLength = strengthParameter.UserWaveLength;
-            ColorStrengthMethodEnum method = strengthParameter.Method;
+            var method = strengthParameter.Method;
             // Kubelkas API somehow mixes up those two. So they set strengthmethod to SaundersonCorrected.. while in fact meaning the saunderson correction..
             // So here we need to set this flag to true, when the user wants the saunderson correction, so that we calculated with the saunderson correction.
             var doSaundersonCorrection = strengthParameter.DoSaundersonCorrection;
@@ -127,7 +127,7 @@ public class AttrStrengthRelated : AttrWithParameters<bool?, ParametersStrengthR
 
             var specularType = factsCondition.SpecularType();
             IlluminantObserver stdIlluminant =
-                evalCondition.GetStdIlluminantObserver().ToCompute();
+                stdIlluminantObserverMapper.ToCompute(evalCondition.GetStdIlluminantObserver());
 
             var concentrationAnalytical = hasThicknessAndConcentration?.Concentration ?? 1.0;
             var thicknessAnalytical = hasThicknessAndConcentration?.Thickness ?? 0.0;

@@ -12,6 +12,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
 
 using Selratia.Compute.Services.Colorimetry.Spectrum;
 using Selratia.Compute.Abstractions.Common;
+using Selratia.Domain.Constants;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation;
 

@@ -9,6 +9,7 @@ using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Domain.Constants;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation;
 

@@ -7,6 +7,11 @@ namespace Selratia.Domain.Attributes.Clusters;
 /// </summary>
 public class AttrResultCompoundInt : AttrResultCompoundStruct<int>
 {
+    public AttrResultCompoundInt ( int value, int? index = null, string? result = null, string? color = null )
+        : base ( value, index, result, color )
+    {
+    }
+
     #region Overrides of AttrResultCompound
 
     public override UiGridDataType DataType => UiGridDataType.Number;

@@ -7,5 +7,10 @@ namespace Selratia.Domain.Attributes.Clusters;
 /// </summary>
 public class AttrResultCompoundString : AttrResultCompound<string>
 {
+    public AttrResultCompoundString ( string? value, int? index = null, string? result = null, string? color = null )
+        : base ( value, index, result, color )
+    {
+    }
+
     public override UiGridDataType DataType => UiGridDataType.String;
 }

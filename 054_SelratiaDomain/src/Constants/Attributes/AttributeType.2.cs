@@ -4,6 +4,7 @@ using System.Linq;
 using Selratia.Compute.Attributes.Abstractions.Enums;
 using Selratia.Domain.Attributes.AttributeImplementation;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes;
+using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Prototypes;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Differences;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.Differences.CmykPrint;
 using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.PassedDecision.JobAttributes;

@@ -859,7 +859,7 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
 
             var stringList = new List<string>();
 
-            foreach (var deltaType in deltaTypes)
+            foreach (DELTA_TYPE deltaType in deltaTypes)
             {
                 // Breakdown-level delta types are never written into LimitsOrder. Only the
                 // remaining types are converted to their names.

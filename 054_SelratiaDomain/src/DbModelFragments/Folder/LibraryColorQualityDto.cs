@@ -44,7 +44,7 @@ public class LibraryColorQualityDto : IPreviewColorQuality
             creationDate = value;
             // Applies the extension to the stored field after assignment, so the getter returns
             // the value as it was processed.
-            creationDate.UpdateDateTimeKind();
+            DateTimeExtensions.UpdateDateTimeKind(ref creationDate);
         }
     }
 
@@ -56,7 +56,7 @@ public class LibraryColorQualityDto : IPreviewColorQuality
         set
         {
             modificationDate = value;
-            modificationDate.UpdateDateTimeKind();
+            DateTimeExtensions.UpdateDateTimeKind(ref modificationDate);
         }
     }
     public JobTypeEnum JobTypeEnum { get; set; }

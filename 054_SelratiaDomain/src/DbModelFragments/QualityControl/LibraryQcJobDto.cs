@@ -80,7 +80,7 @@ public class LibraryQcJobDto : IPreviewJobBase, IHasCustomPropertiesAsString {
         get {
             // The read-only models are built on first read and cached. Changes to CustomProperties
             // after that do not show up here.
-            return customPropertiesAsString ??= CustomPropertiesExtensions.CreateCustomPropertiesModels(CustomProperties);
+            return customPropertiesAsString ??= Selratia.Domain.Tracking.CustomPropertiesExtensions.CreateCustomPropertiesModels(CustomProperties);
         }
     }
 

@@ -21,7 +21,7 @@ public class LibraryRecipeCalculationParametersDto {
     /// returned.
     /// </summary>
     public (double K1, double K2, double K3) GetDeltaE00Factors() {
-        if (DeltaType != DELTA_TYPE.E00) {
+        if (DeltaType != DELTA_TYPE.E2000) {
             return (1d, 1d, 1d);
         }
 
@@ -47,6 +47,6 @@ public class LibraryRecipeCalculationParametersDto {
     private static double ValidOrDefault(double value, double defaultValue = 1d) {
         // NaN, infinity, zero and negative values fall back to the default. For example, K1 = 0 or
         // K1 = -2 gives 1, and K1 = 2 gives 2.
-        return double.IsFinite(value) && value > 0d ? value : defaultValue;
+        return !double.IsNaN(value) && !double.IsInfinity(value) && value > 0d ? value : defaultValue;
     }
 }

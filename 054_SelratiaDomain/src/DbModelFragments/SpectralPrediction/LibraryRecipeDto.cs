@@ -99,7 +99,7 @@ public class LibraryRecipeDto : IPreviewResult, IPreviewRecipe, IHasCustomProper
         get {
             // Built once from CustomProperties and then cached. Properties added later are not
             // reflected.
-            return customPropertiesAsString ??= CustomPropertiesExtensions.CreateCustomPropertiesModels(CustomProperties);
+            return customPropertiesAsString ??= Selratia.Domain.Tracking.CustomPropertiesExtensions.CreateCustomPropertiesModels(CustomProperties);
         }
     }
 

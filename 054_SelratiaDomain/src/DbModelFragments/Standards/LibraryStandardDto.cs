@@ -111,7 +111,7 @@ public class LibraryStandardDto : IPreviewStandard, IHasCustomPropertiesAsString
         get {
             // Built on first access. Set CustomProperties before reading this, or the cache will
             // hold stale or empty models.
-            return customPropertiesAsString ??= CustomPropertiesExtensions.CreateCustomPropertiesModels(CustomProperties);
+            return customPropertiesAsString ??= Selratia.Domain.Tracking.CustomPropertiesExtensions.CreateCustomPropertiesModels(CustomProperties);
         }
     }
 

@@ -42,6 +42,16 @@ public class ExportRecipe : IExportRecipe
     {
     }
 
+    /// <summary>
+    /// One result exported as a recipe with that single result sequence, in the result's amount
+    /// type; a result without colorant set gives Guid.Empty.
+    /// </summary>
+    public ExportRecipe(Result result)
+        : this(result.GetAmountType(), result.GetColorantSetOid(), result.Oid,
+            new IExportResultSequence[] { new ExportResultSequence(result) })
+    {
+    }
+
     public AmountType AmountType { get; }
     public Guid ColorantSetOid { get; }
     public Guid ResultOid { get; }

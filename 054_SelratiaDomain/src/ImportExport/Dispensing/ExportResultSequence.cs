@@ -1,6 +1,9 @@
 using System;
+using Selratia.Domain.DbEntities.ColorantSetAggregate;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.Interfaces.Biz.ImportExport;
+using Selratia.Domain.Interfaces.Domain;
 
 namespace Selratia.Domain.ImportExport.Dispensing;
 
@@ -23,6 +26,32 @@ public class ExportResultSequence : IExportResultSequence
             ? null
             : new ExportSample(result.PredictedSample, result.GetAmountType().Enum),
         result.FormulationParameters?.ThicknessDefinitionRelativeThickness ?? double.NaN, result.ResultCode)
+    {
+    }
+
+    /// <summary>
+    /// One correction step of a job: target, measured sample and prediction, each exported with the
+    /// job substrate. Name, memo and creation date come from the prediction, else the sample, else
+    /// the target; the sequence number is that of the sample's (else the prediction's) job sequence.
+    /// The id is the job's business id, and the relative thickness is the predicted thickness over
+    /// the colorant set's default thickness (NaN when either is missing).
+    /// </summary>
+    public ExportResultSequence(JobMeasurement targetJobMeasurement, JobMeasurement? sampleJobMeasurement,
+        JobMeasurement? predictedJobMeasurement, JobMeasurement? substrateJobMeasurement, IEvaluation evaluation,
+        string? businessId, IColorantSetPreview? colorantSetPreview)
+        : this(((sampleJobMeasurement ?? predictedJobMeasurement)?.JobSequence as JobSequence)?.Sequence ?? 0,
+            (predictedJobMeasurement ?? sampleJobMeasurement ?? targetJobMeasurement).Name,
+            (predictedJobMeasurement ?? sampleJobMeasurement ?? targetJobMeasurement).Memo,
+            (predictedJobMeasurement ?? sampleJobMeasurement ?? targetJobMeasurement).CreationDate,
+            new ExportSample(targetJobMeasurement, substrateJobMeasurement, evaluation, colorantSetPreview),
+            sampleJobMeasurement == null
+                ? null
+                : new ExportSample(sampleJobMeasurement, substrateJobMeasurement, evaluation, colorantSetPreview),
+            predictedJobMeasurement == null
+                ? null
+                : new ExportSample(predictedJobMeasurement, substrateJobMeasurement, evaluation, colorantSetPreview),
+            predictedJobMeasurement?.Thickness / colorantSetPreview?.DefaultThickness ?? double.NaN,
+            businessId ?? string.Empty)
     {
     }
 

@@ -4,6 +4,7 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.ImportExport;
+using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Domain.ImportExport.Dispensing;
@@ -19,6 +20,29 @@ public partial class ExportSpectrumCondition : IExportSpectrumCondition
             jobMeasurement.GetDataAs<AbstractJobMeasurementData>(),
             jobMeasurement.GetDataAs<AbstractJobMeasurementData>().GetFactsSpectrumFormat().ToSpectrumFormat(),
             jobMeasurement.GetDataAs<AbstractJobMeasurementData>().SpecularGeometryType.ToSpectrumType()
+        )
+    {
+    }
+
+    /// <summary>
+    /// The condition a job measurement was taken under, read from its data: geometry, instrument,
+    /// filter, aperture, cut-off and band-pass state as stored, with the given format and spectrum
+    /// type. The condition carries the Oid of the measurement data.
+    /// </summary>
+    public ExportSpectrumCondition(AbstractJobMeasurementData jobMeasurementData, SpectrumFormat spectrumFormat,
+        SpectrumType spectrumType) :
+        this(
+            jobMeasurementData.SpecularGeometryType.ToSpecularGeometryType(),
+            jobMeasurementData.InstrumentSupplier,
+            jobMeasurementData.InstrumentTypeId,
+            jobMeasurementData.InstrumentSerialNumber,
+            spectrumFormat,
+            jobMeasurementData.ColorQualityFilterType?.ToFilterTypeCombined().Filter,
+            spectrumType,
+            jobMeasurementData.Oid,
+            jobMeasurementData.Aperture,
+            jobMeasurementData.CutOff,
+            jobMeasurementData.BandpassCorrectedState.ConvertToSpectrometer()
         )
     {
     }

@@ -1,4 +1,4 @@
-using Selratia.Domain.Abstractions.Factory;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Time;
 using System;
@@ -157,7 +157,7 @@ namespace Selratia.Domain.ImportExport.Ifrx
         public static double PredictedSampleAbsoluteThickness(this InkFormulation ifrx, int index)
         {
             var thickness = ifrx.Recipe[index].ActRecipe.RezeptType.InkFilmThickness.Absolute;
-            return Conversion.ThicknessToMillimeter(thickness, Specify.Domain.Models.SampleAggregate.THICKNESS_UNIT.INCHTHOUSANDTH);
+            return Conversion.ThicknessToMillimeter(thickness, Specify.Domain.Models.SampleAggregate.THICKNESS_UNIT.mils);
         }
 
         public static double PredictedSampleRelativeThickness(this InkFormulation ifrx, int index)

@@ -1,4 +1,4 @@
-using Selratia.Domain.Abstractions.Factory;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Time;
 using Selratia.Specify.Domain.Models.SampleAggregate;
@@ -185,7 +185,7 @@ public static class InkFormulationRecipeExtensions
         var thickness = recipe.ActRecipe.RezeptType.InkFilmThickness.Absolute;
         // The file stores the absolute ink film thickness in micrometres; it is converted so
         // callers get millimetres.
-        return Conversion.ThicknessToMillimeter(thickness, THICKNESS_UNIT.MICROMETER);
+        return Conversion.ThicknessToMillimeter(thickness, THICKNESS_UNIT.microns);
     }
 
     public static double PredictedSampleRelativeThickness(this InkFormulationRecipe recipe)

@@ -65,7 +65,7 @@ namespace Selratia.Domain.ImportExport.Selvera
             double? density,
             IngredientType ingredientType)
         {
-            // Type is "B" only for IngredientType.White. Every other ingredient type gets "C".
+            // Type is "B" (base) only for IngredientType.Binder. Every other ingredient type gets "C".
             return new SelveraIngredientData
             {
                 SysBrandId = sysBrandId,
@@ -108,7 +108,7 @@ namespace Selratia.Domain.ImportExport.Selvera
                 RefBlack660 = 0,
                 RefBlack680 = 0,
                 RefBlack700 = 0,
-                Type = ingredientType == IngredientType.White ? "B" : "C"
+                Type = ingredientType == IngredientType.Binder ? "B" : "C"
             };
         }
 

@@ -70,9 +70,9 @@ namespace Selratia.Domain.ImportExport.Selvera
             string colorantSetName)
         {
             // ImportDate takes the local time at each call, so records built in one export run can
-            // differ slightly. The ?? operator binds tighter than ?:, so a white ingredient gets
-            // its own code (or "") as BaseId, and every other type gets "AllBases". Type follows
-            // the same white test: "B" for white, otherwise "C".
+            // differ slightly. The ?? operator binds tighter than ?:, so a binder (base) gets its
+            // own code (or "") as BaseId, and every other type gets "AllBases". Type follows the
+            // same test: "B" for a base, otherwise "C".
             return new SelveraIngredientKandS
             {
                 SysBrandId = sysBrandId,
@@ -113,8 +113,8 @@ namespace Selratia.Domain.ImportExport.Selvera
                 ImportName = ingredientName ?? "",
                 ImportDate = DateTime.Now,
                 ImportColorantSet = colorantSetName,
-                Type = ingredientType == IngredientType.White ? "B" : "C",
-                BaseId = ingredientType == IngredientType.White ?  ingredientProductCode ?? "" : "AllBases"
+                Type = ingredientType == IngredientType.Binder ? "B" : "C",
+                BaseId = ingredientType == IngredientType.Binder ?  ingredientProductCode ?? "" : "AllBases"
             };
         }
 

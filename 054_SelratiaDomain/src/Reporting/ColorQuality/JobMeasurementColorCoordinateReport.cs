@@ -35,7 +35,7 @@ public class JobMeasurementColorCoordinateReport : IColorCoordinateData
         if (jobMeasurement == null)
         {
             logger.Error("Cannot create color difference report, one of the jobMeasurement is null.");
-            colorCoordinate = colorCoordinateCalculator.ColorCoordFromLab(double.NaN, double.NaN, double.NaN, BandpassCorrectedState.Full);
+            colorCoordinate = colorCoordinateCalculator.ColorCoordFromLab(double.NaN, double.NaN, double.NaN, BandpassCorrectedState.NotCorrected);
             return; 
         }
 

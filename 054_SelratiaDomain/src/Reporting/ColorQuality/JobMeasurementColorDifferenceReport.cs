@@ -37,7 +37,7 @@ public class JobMeasurementColorDifferenceReport : IColorDifferenceData
         {
             logger.Error("Cannot create color difference report, one of the jobMeasurement is null.");
             var mockCoordinate =
-                colorCoordinateCalculator.ColorCoordFromLab(double.NaN, double.NaN, double.NaN, BandpassCorrectedState.Full);
+                colorCoordinateCalculator.ColorCoordFromLab(double.NaN, double.NaN, double.NaN, BandpassCorrectedState.NotCorrected);
             colorDifference = colorDifferenceCalculator.ColorDifference(mockCoordinate, mockCoordinate);
             return;
         }

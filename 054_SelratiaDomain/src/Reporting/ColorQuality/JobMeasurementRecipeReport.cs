@@ -8,6 +8,7 @@ using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Collections;
+using static Selratia.Framework.Collections.KeyValuePairs;
 
 namespace Selratia.Domain.Reporting.ColorQuality;
 
@@ -59,11 +60,11 @@ public class JobMeasurementRecipeReport : IRecipeData
         // These calls block on async work through Task.Run, so the constructor waits for all three
         // property-type lookups.
         var jobPropertyTypes = Task.Run(() =>
-            propertyTypeService.GetCustomPropertiesAsync(Constants.CustomPropertiesType.ColorQualityJob)).Result;
+            propertyTypeService.GetCustomPropertiesAsync(Constants.CustomPropertiesType.ColorQualityJob, CancellationToken.None)).Result;
         var targetPropertyTypes = Task.Run(() =>
-            propertyTypeService.GetCustomPropertiesAsync(Constants.CustomPropertiesType.ColorQualityTarget)).Result;
+            propertyTypeService.GetCustomPropertiesAsync(Constants.CustomPropertiesType.ColorQualityTarget, CancellationToken.None)).Result;
         var samplePropertyTypes = Task.Run(() =>
-            propertyTypeService.GetCustomPropertiesAsync(Constants.CustomPropertiesType.ColorQualitySample)).Result;
+            propertyTypeService.GetCustomPropertiesAsync(Constants.CustomPropertiesType.ColorQualitySample, CancellationToken.None)).Result;
         // This mutates colorQuality by adding missing custom properties before they are read
         // below, so the order of these steps matters.
         propertyTypeService.AddMissingCustomProperties(colorQuality, jobPropertyTypes, targetPropertyTypes, samplePropertyTypes);

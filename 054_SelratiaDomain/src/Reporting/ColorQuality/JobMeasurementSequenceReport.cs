@@ -154,11 +154,11 @@ namespace Selratia.Domain.Reporting.ColorQuality
             {
                 if (physicalJobMeasurement?.MeasurementRecipe?.CalculationParameters is Produce.Cq.Entities.Result.Parameters.CQCalculationParameters calcParams)
                 {
-                    switch (calcParams.Model)
+                    switch (calcParams.ScientificEngineModel)
                     {
-                        case Produce.Cq.Entities.Result.Parameters.CQCalculationModelType.CQELL6Flux:
+                        case Produce.Cq.Entities.Result.Enums.CQScientificEngineModelEnum.Flux3:
                             return "6 Flux";
-                        case Produce.Cq.Entities.Result.Parameters.CQCalculationModelType.CQELL16Flux:
+                        case Produce.Cq.Entities.Result.Enums.CQScientificEngineModelEnum.Multiflux:
                             return "16 Flux";
                     }
                 }
@@ -187,7 +187,7 @@ namespace Selratia.Domain.Reporting.ColorQuality
                 try
                 {
                     var specularType = jobMeasurementDataSingle.SpecularTypeEnum;
-                    if (specularType != Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.None)
+                    if (specularType != Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.Na)
                     {
                         result.Append(", ");
                         var type = specularType.ToSpecularType();

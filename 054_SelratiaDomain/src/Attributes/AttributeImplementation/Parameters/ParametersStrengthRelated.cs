@@ -48,6 +48,12 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Parameters
         public int UserWaveLength { get; set; }
         public ColorStrengthMethodEnum Method { get; set; }
         public bool DoSaundersonCorrection { get; set; }
+        /// <summary>
+        /// Illuminant and observer the strength is computed under; null uses those of the
+        /// evaluation condition.
+        /// </summary>
+        public StdIlluminant? IlluminantToUse { get; set; }
+        public StdObserver? ObserverToUse { get; set; }
         public Guid AttributeTypeOid => AttributeType.Strength.AttributeOid;
         /// <summary>
         /// Strength columns get no header suffix; the settings appear only in the readable text.

@@ -93,14 +93,14 @@ public class SpectrumAdjuster
                     targetSpectralData,
                     adjustedSpectralData,
                     defaultWhitebase,
-                    seSampleKind: seSampleKind,
-                    applySaundersonValue: applySaunderson, pseudoWhitebaceId,
+                    seSampleKind,
+                    applySaunderson, pseudoWhitebaceId,
                     stdIlluminant,
                     stdObserver,
-                    corTargetConcentration: corTargetConcentration,
-                    corTargetThickness: corTargetThickness,
-                    corAssignedConcentration: corAssignedConcentration,
-                    corAssignedThickness: corAssignedThickness,
+                    corTargetConcentration,
+                    corTargetThickness,
+                    corAssignedConcentration,
+                    corAssignedThickness,
                     factsCondition.BandpassCorrectedState.ConvertToSpectrometer()
                 );
             var result =

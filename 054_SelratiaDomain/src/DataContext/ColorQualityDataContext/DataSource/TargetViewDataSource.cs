@@ -763,11 +763,11 @@ public class TargetViewDataSource :
         var jobMeasurementData = jobMeasurement.GetDataAs<AbstractJobMeasurementData>();
         var geometryTypeEnum = jobMeasurementData.SpecularGeometryType;
         var spectrumFormat = jobMeasurementData.GetFactsSpectrumFormat();
-        // Any specular type other than Sci or ExcludeDefaultOverwhite falls back to the SCE
-        // spectrum.
+        // Specular included gives the SCI spectrum and an unspecified (wildcard) specular type the
+        // default over-white spectrum; any other type falls back to the SCE spectrum.
         var spectralValues = specType switch {
-            SpecularTypeEnum.Sci => jobMeasurementData.GetSciSpectrum(),
-            SpecularTypeEnum.ExcludeDefaultOverwhite => jobMeasurementData.GetDefaultOverwhiteSpectrum(),
+            SpecularTypeEnum.SpIn => jobMeasurementData.GetSciSpectrum(),
+            SpecularTypeEnum.Na => jobMeasurementData.GetDefaultOverwhiteSpectrum(),
             _ => jobMeasurementData.GetSceSpectrum()
         };
         var spectralStep = spectrumFormat.Step;

@@ -1,6 +1,7 @@
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Domain.Attributes.Levels;
 using Selratia.Framework.Interfaces;
+using static Selratia.Domain.Interfaces.Computation.DeltaELabChResultExtensions;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Differences.Assessment;
 

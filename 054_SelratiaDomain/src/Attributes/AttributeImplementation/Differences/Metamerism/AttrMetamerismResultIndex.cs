@@ -7,6 +7,7 @@ using Selratia.Domain.Attributes.Levels;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Converters;
 using Selratia.Domain.Interfaces.Services;
+using Selratia.Compute.Abstractions.Common.Colorimetry;
 
 // ReSharper disable InvertIf
 

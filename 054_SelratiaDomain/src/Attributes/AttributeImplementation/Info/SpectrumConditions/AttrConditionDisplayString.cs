@@ -6,6 +6,7 @@ using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Produce.Cq.Entities.Common.Enums;
 
 namespace Selratia.Domain.Attributes.AttributeImplementation.Info.SpectrumConditions
 {
@@ -117,7 +118,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info.SpectrumCondit
       {
         // When no bandpass state is recorded, it is treated as a software correction applied by
         // the user.
-        return factsCondition.BandpassCorrectedState ?? BandpassCorrectedState.Corrected;
+        return factsCondition.BandpassCorrectedState?.ConvertToSpectrometer() ?? BandpassCorrectedState.Corrected;
       }
     }
   }

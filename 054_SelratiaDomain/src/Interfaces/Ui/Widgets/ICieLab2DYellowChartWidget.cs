@@ -1,0 +1,10 @@
+using Selratia.Domain.DataContext.DataSource.Interface;
+
+namespace Selratia.Domain.Interfaces.Ui.Widgets;
+
+/// <summary>
+/// Dashboard widget showing the CIELab 2D chart of the yellow process colour; registered in WidgetType with its data source.
+/// </summary>
+public interface ICieLab2DYellowChartWidget : IColibriDataContextWidget<System.Guid, IHasColorCoordinateData2DLimitTemplateConditionNameAndOidListAndDefaultConditionOidForAProcessColorIndex>
+{
+}

@@ -1,0 +1,10 @@
+using Selratia.Domain.DataContext.DataSource.Interface;
+
+namespace Selratia.Domain.Interfaces.Ui.Widgets;
+
+/// <summary>
+/// Dashboard widget showing the CIELab 3D chart; registered in WidgetType with its data source.
+/// </summary>
+public interface ICieLab3DChartWidget : IColibriDataContextWidget<System.Guid, IHasColorCoordinateData3DLimitTemplateConditionNameAndOidListAndDefaultConditionOid>
+{
+}

@@ -1,0 +1,10 @@
+using Selratia.Domain.DataContext.DataSource.Interface;
+
+namespace Selratia.Domain.Interfaces.Ui.Widgets;
+
+/// <summary>
+/// Dashboard widget showing the lightbox view of a job measurement; registered in WidgetType with its data source.
+/// </summary>
+public interface ILightboxWidget : IColibriDataContextWidget<System.Guid, IEditJobMeasurementRecipeWidgetDataSource>
+{
+}
