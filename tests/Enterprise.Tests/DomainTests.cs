@@ -97,3 +97,156 @@ namespace Enterprise.Tests
         }
     }
 }
+
+namespace Enterprise.Tests
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Microsoft.Extensions.DependencyInjection;
+    using Selratia.Compute.Infrastructure;
+    using Selratia.Domain;
+    using Selratia.Domain.Abstractions.Interfaces;
+    using Selratia.Domain.Attributes;
+    using Selratia.Domain.Attributes.AttributeContextImplementation;
+    using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
+    using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.PassedDecision.JobMeasurementEvalAttributes;
+    using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.LabCh;
+    using Selratia.Domain.Attributes.AttributeImplementation.Differences.E2000;
+    using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
+    using Selratia.Domain.Computation;
+    using Selratia.Domain.Constants;
+    using Selratia.Domain.Constants.Attributes;
+    using Selratia.Domain.DbEntities.ColorQualityAggregate;
+    using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
+    using Selratia.Domain.Interfaces.Computation;
+    using Selratia.Domain.Interfaces.Domain;
+    using Selratia.Domain.Interfaces.Services;
+    using Selratia.Framework.DependencyInjection;
+    using Selratia.Framework.Interfaces;
+    using Selratia.Framework.Logging;
+    using Selratia.Framework.MicrosoftDependencyInjection;
+    using Selratia.Framework.MicrosoftDependencyInjection.BindingExtensions;
+    using Xunit;
+
+    #region Domain attributes (054: attribute contexts, limits, colour differences)
+
+    /// <summary>
+    /// The domain's attributes resolved from the program's bindings (DomainBindings and the
+    /// compute ColorimetryBindings) and evaluated in an attribute context over a measured sample
+    /// and its target, as the job measurement evaluations serve them.
+    /// </summary>
+    [Collection("ServiceLocator")]
+    public class DomainAttributeTests
+    {
+        private sealed class SingletonLogger : DummyLogger, IColibriLoggerSingleton { }
+
+        /// <summary>
+        /// One measured spectrum of a job under one of its conditions, with, for a sample, the
+        /// target's context; the condition holds the job's limits.
+        /// </summary>
+        private sealed class MeasurementContext(IObjectFactory factory, ColorQuality job, JobCondition condition, double[] spectrum, MeasurementContext? target)
+            : AttributeContext(factory), IJobMeasEvalContext, IHasJobContext, IHasTargetContext, IHasThicknessAndConcentration, IHasSeSampleKind
+        {
+            public IEvaluationCondition EvaluationCondition => condition;
+            public IFactsCondition FactsCondition => condition;
+            public double[] SpectralData => spectrum;
+            public ReadOnlyColibriSpectrum? OverblackSpectralData => null;
+            public IJobLimit GetLimit(Guid attributeTypeOid) => condition.QcColorQualityLimits.FirstOrDefault(l => l.AttributeTypeOid == attributeTypeOid);
+            public IReadOnlyCollection<IJobLimit> GetActiveLimits() => condition.QcColorQualityLimits.Where(l => l.Active).ToList();
+            public JobSettings Settings => job.Settings;
+            public IJobContext JobContext { get; } = JobContextOf(job);
+            public JobMeasurement Measurement => null!;
+            public double? Gloss => null;
+            public double[]? SciSpectralData => null;
+            public double[]? SceSpectralData => null;
+            public string StandardName => "Target";
+            public string SampleName => "Sample";
+            public bool IsOnTarget => target == null;
+            public IJobMeasEvalContext TargetContext => target!;
+            public double? Concentration => null;
+            public double? Thickness => null;
+            public SeSampleKind? SeSampleKind => Selratia.Domain.Constants.SeSampleKind.Opaque;
+        }
+
+        private static readonly IObjectFactory Root = CreateFactory();
+
+        /// <summary>
+        /// Attributes are bound per scope, so every context gets its own scope's factory.
+        /// </summary>
+        private static IObjectFactory NewScope() => new MicrosoftDependencyInjectionObjectFactory(Root.Create<IServiceScopeFactory>().CreateScope().ServiceProvider);
+
+        private static IJobContext JobContextOf(ColorQuality job)
+        {
+            var context = NewScope().Create<ColorQualityAttributeContext>();
+            context.Initialize(job);
+            return context;
+        }
+
+        private static IObjectFactory CreateFactory()
+        {
+            var services = new ServiceCollection();
+            var collection = services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true)
+                .Add<DomainBindings>()
+                .Add<ColorimetryBindings>();
+            services.AddSingleton<IColibriLogger>(new DummyLogger());
+            services.AddSingleton<IColibriLoggerSingleton>(new SingletonLogger());
+            // The spectrum calculator is bound by the computation part (066) in the program.
+            services.AddSingleton<ColibriSpectrumDtoCalculator>();
+            // Services of higher parts that this evaluation never calls (user-defined lights, format
+            // conversion of a wildcard format, strength adjustment).
+            foreach (var unused in new[] { typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), typeof(ISpectrumHelper), typeof(IColorStrengthCalculatorStateless) })
+                services.AddSingleton(unused, _ => null!);
+            return collection.ObjectFactory;
+        }
+
+        /// <summary>
+        /// A sample and its target, each a flat (neutral) reflectance, under D65/10° with the
+        /// job's ΔE2000 weights 1:1:1 and one limit: ΔE2000 above the tolerance is index 1
+        /// ("Failed"), else index 0 ("Passed"), the passed index.
+        /// </summary>
+        private static MeasurementContext Sample(double targetReflectance, double sampleReflectance, double tolerance)
+        {
+            var condition = new JobCondition { StdIlluminantEnum = StdIlluminantEnum.D65, StdObserverEnum = StdObserverEnum.Ten, SpectrumFormatEnum = ColorQualitySpectrumFormat.SpectrumFormatEnum.Wildcard };
+            condition.QcColorQualityLimits.Add(new JobLimit { AttributeTypeOid = AttributeType.DeltaE2000DeltaE.AttributeOid, Active = true, UpperLimitValue = tolerance, AboveUpperLimitIndex = 1, BelowUpperLimitIndex = 0 });
+            var settings = new JobSettings { JobAttributeSettings = new JobAttributeSettings(), PassedIndex = 0, LimitTemplate = new JobLimitTemplate() };
+            var job = new ColorQuality { Settings = settings };
+            settings.LimitTemplate.TemplateValues.Add(new JobLimitValueTemplate("Passed", "#00FF00", 0));
+            settings.LimitTemplate.TemplateValues.Add(new JobLimitValueTemplate("Failed", "#FF0000", 1));
+            settings.JobAttributeSettings.AddConfiguration(JobAttributeConfiguration.Create(
+                AttributeType.DeltaE2000Result.AttributeOid, false, new ParametersDeltaE2000(1, 1, 1)));
+            var flat = (double r) => Enumerable.Repeat(r, 31).ToArray();
+            var target = new MeasurementContext(NewScope(), job, condition, flat(targetReflectance), null);
+            return new MeasurementContext(NewScope(), job, condition, flat(sampleReflectance), target);
+        }
+
+        [Fact]
+        public void DeltaE2000OfANeutralSampleIsItsLightnessDifferenceOverSL()
+        {
+            var sample = Sample(50, 60, 5);
+            var deltaE = sample.GetOrCreateAttribute<AttrDeltaE2000DeltaE>().Value.Value;
+
+            // For neutral colours only lightness differs: ΔE00 = |ΔL| / SL with
+            // SL = 1 + 0.015 (L̄ − 50)² / √(20 + (L̄ − 50)²).
+            var l = sample.GetOrCreateAttribute<AttrLabCh>().Value.L;
+            var lTarget = sample.GetOrCreateAttribute<AttrTargetLabCh>().Value.L;
+            var d = (l + lTarget) / 2 - 50;
+            Assert.True(l > lTarget);
+            Assert.Equal((l - lTarget) / (1 + 0.015 * d * d / Math.Sqrt(20 + d * d)), deltaE, 5);
+            Assert.Equal(0.0, Sample(50, 50, 5).GetOrCreateAttribute<AttrDeltaE2000DeltaE>().Value.Value, 6);
+        }
+
+        [Theory]
+        [InlineData(5.0, true, "Passed")]
+        [InlineData(3.0, false, "Failed")]
+        public void ASampleOutsideTheDeltaE2000ToleranceFailsTheJobMeasurement(double tolerance, bool passed, string verdict)
+        {
+            var sample = Sample(50, 60, tolerance); // ΔE00 ≈ 4.0
+
+            Assert.Equal(verdict, sample.GetOrCreateAttribute<AttrDeltaE2000DeltaE>().Value.Result);
+            Assert.Equal(passed, sample.GetOrCreateAttribute<AttrAllActiveLimitsPassed>().Value.Value);
+        }
+    }
+
+    #endregion
+}
