@@ -12,7 +12,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
 {
     [Authorize]
     [Route("api/[controller]")]
-    public class SelratiaCollectionController : ControllerBase<SelratiaCollection>
+    public class SelratiaCollectionController : ControllerBase<ColibriCollection>
     {
         private readonly ISelratiaCollectionRepository repository;
 
@@ -23,7 +23,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
 
 
         [HttpPost]
-        public async Task<IEnumerable<SelratiaCollection>> Post([FromBody] FilterSet filter, CancellationToken cancellationToken)
+        public async Task<IEnumerable<ColibriCollection>> Post([FromBody] FilterSet filter, CancellationToken cancellationToken)
         {
             using (new LoadSaveHandlersDisabledContext())
             {

@@ -8,9 +8,9 @@ using Selratia.Biz.AppState.SpectroServer;
 using Selratia.Biz.CalcServices;
 using Selratia.Biz.ColibriTaskBizServices;
 using Selratia.Biz.ColibriTaskEventBizServices;
-using Selratia.Biz.ColorQualityAggregate;
+//GREMOVED using Selratia.Biz.ColorQualityAggregate;
 using Selratia.Biz.ColorQualityBizServices;
-using Selratia.Biz.ColorQualityReportTemplateAggregate;
+//GREMOVED using Selratia.Biz.ColorQualityReportTemplateAggregate;
 using Selratia.Biz.CustomPropertyBizServices;
 using Selratia.Biz.DataBrowserBizServices;
 using Selratia.Biz.DateAndTime;
@@ -19,8 +19,8 @@ using Selratia.Biz.Factories.ColorantSetAggregate;
 using Selratia.Biz.Factories.ColorQualityAggregate;
 using Selratia.Biz.Factories.ColorQualityReportTemplateAggregate;
 using Selratia.Biz.Factories.JobAggregate;
-using Selratia.Biz.Factories.Persistence;
-using Selratia.Biz.Factories.PriceCalculationAggregate;
+//GREMOVED using Selratia.Biz.Factories.Persistence;
+//GREMOVED using Selratia.Biz.Factories.PriceCalculationAggregate;
 using Selratia.Biz.Factories.Search;
 using Selratia.Biz.Factories.SampleAggregate;
 using Selratia.Biz.Factories.Settings;
@@ -28,14 +28,14 @@ using Selratia.Biz.Factories.SystemManagement;
 using Selratia.Biz.Factories.TintingAggregate;
 using Selratia.Biz.Factories.UserAggregate;
 using Selratia.Biz.IngredientCombiListBizServices;
-using Selratia.Biz.PriceCalculationBizServices;
+//GREMOVED using Selratia.Biz.PriceCalculationBizServices;
 using Selratia.Biz.ProductTemplateBizServices;
 using Selratia.Biz.ResultBizServices;
 using Selratia.Biz.SampleBizServices;
 using Selratia.Biz.SearchBizServices;
 using Selratia.Biz.SpectrumConditionBizServices;
 using Selratia.Biz.StatusBizServices;
-using Selratia.Biz.StatusBizServices.StateChangeHandlers;
+//GREMOVED using Selratia.Biz.StatusBizServices.StateChangeHandlers;
 using Selratia.Biz.ThicknessDefinitionBizServices;
 using Selratia.Biz.UserBizServices;
 using Selratia.Domain;
@@ -45,7 +45,7 @@ using Selratia.Domain.Interfaces.Biz.Controller;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Root;
-using Selratia.Domain.Leftover;
+//GREMOVED using Selratia.Domain.Leftover;
 using Selratia.Framework.DependencyInjection;
 
 namespace Selratia.Biz
@@ -67,469 +67,469 @@ namespace Selratia.Biz
 			//universal 1
 			diContainer.Register(typeof(IEntityFactoryBase<>), 
 				typeof(EntityFactoryBase<>),
-				DiLifeStyles.Singleton);
+				LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeSequenceFactory,
-				RecipeSequenceFactory>(DiLifeStyles.Singleton);
+				RecipeSequenceFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IReportSettingsFactory,
-				ReportSettingsFactory>(DiLifeStyles.Singleton);
+				ReportSettingsFactory>(LifeStyle.Singleton);
 
 			// Fully qualified type names fix the namespace each side comes from, so the same
 			// simple name in another imported namespace cannot be picked by mistake.
 			diContainer.Register<
 				Domain.Interfaces.Factory.IReportSettingsRelationFactory,
-				Factories.Settings.ReportSettingsRelationFactory>(DiLifeStyles.Singleton);
+				Factories.Settings.ReportSettingsRelationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				Domain.Interfaces.Factory.ICustomAttributeFactory,
-				Factories.ColorQualityAggregate.CustomAttributeFactory>(DiLifeStyles.Singleton);
+				Factories.ColorQualityAggregate.CustomAttributeFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				Domain.Interfaces.Factory.IJobLimitExtensionFactory,
-				Factories.ColorQualityAggregate.JobLimitExtensionFactory>(DiLifeStyles.Singleton);
+				Factories.ColorQualityAggregate.JobLimitExtensionFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColormatchTemplateDataFactory,
-				ColormatchTemplateDataFactory>(DiLifeStyles.Singleton);
+				ColormatchTemplateDataFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				INonCheckingResultFactory,
-				NonCheckingResultFactory>(DiLifeStyles.Singleton);
+				NonCheckingResultFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IExpertSystemParametersFactory,
-                ExpertSystemParametersFactory>(DiLifeStyles.Singleton);
+                ExpertSystemParametersFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICombinatoricsParametersFactory,
-                CombinatoricsParametersFactory>(DiLifeStyles.Singleton);
+                CombinatoricsParametersFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IFormulationParametersFactory,
-                FormulationParametersFactory>(DiLifeStyles.Singleton);
+                FormulationParametersFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICombiParamsLightFactory,
-                CombiParamsLightFactory>(DiLifeStyles.Singleton);
+                CombiParamsLightFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICalculationParametersFactory,
-                CalculationParametersFactory>(DiLifeStyles.Singleton);
+                CalculationParametersFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICombiParamAttachedIngredientFactory,
-                CombiParamAttachedIngredientFactory>(DiLifeStyles.Singleton);
+                CombiParamAttachedIngredientFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICombiParamConstraintFactory,
-                CombiParamConstraintFactory>(DiLifeStyles.Singleton);
+                CombiParamConstraintFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICombiParamLeftoverFactory,
-                CombiParamLeftoverFactory>(DiLifeStyles.Singleton);
+                CombiParamLeftoverFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICombiParamLeftoverIngredientFactory,
-                CombiParamLeftoverIngredientFactory>(DiLifeStyles.Singleton);
+                CombiParamLeftoverIngredientFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IExpertApplicationFactory,
-                ExpertApplicationFactory>(DiLifeStyles.Singleton);
+                ExpertApplicationFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IExpertSystemParameterFactory,
-                ExpertSystemParameterFactory>(DiLifeStyles.Singleton);
+                ExpertSystemParameterFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IFlagsFactory,
-                FlagsFactory>(DiLifeStyles.Singleton);
+                FlagsFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ILeftoverTemplateFactory,
-                LeftoverTemplateFactory>(DiLifeStyles.Singleton);
+                LeftoverTemplateFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IIngredientCombiListDataFactory,
-                IngredientCombiListDataFactory>(DiLifeStyles.Singleton);
+                IngredientCombiListDataFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISortWeightFactory,
-                SortWeightFactory>(DiLifeStyles.Singleton);
+                SortWeightFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISubTemplateFactory,
-                SubTemplateFactory>(DiLifeStyles.Singleton);
+                SubTemplateFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISubstrateAbsorbencyParametersFactory,
-                SubstrateAbsorbencyParametersFactory>(DiLifeStyles.Singleton);
+                SubstrateAbsorbencyParametersFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IInkCalibratedSubstrateParametersFactory,
-                InkCalibratedSubstrateParametersFactory>(DiLifeStyles.Singleton);
+                InkCalibratedSubstrateParametersFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISumLimitsFactory,
-                SumLimitsFactory>(DiLifeStyles.Singleton);
+                SumLimitsFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IColormatchTemplateFactory,
-                ColormatchTemplateFactory>(DiLifeStyles.Singleton);
+                ColormatchTemplateFactory>(LifeStyle.Singleton);
 
 			// Transient, unlike the other factories: each resolution creates a new instance, so no
 			// state is carried between consumers.
 			diContainer.Register<
 				ISpectrumConditionFactory,
-				Factories.SampleAggregate.SpectrumConditionFactory>(DiLifeStyles.Transient);
+				Factories.SampleAggregate.SpectrumConditionFactory>(LifeStyle.Transient);
 
 			diContainer.Register<
 				IPropertyTypeFactory,
-				PropertyTypeFactory>(DiLifeStyles.Singleton);
+				PropertyTypeFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IPropertyFactory,
-				PropertyFactory>(DiLifeStyles.Singleton);
+				PropertyFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IPropertyEnumerationFactory,
-				PropertyEnumerationFactory>(DiLifeStyles.Singleton);
+				PropertyEnumerationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IPropertyEnumerationUserGroupFactory,
-				PropertyEnumerationUserGroupFactory>(DiLifeStyles.Singleton);
+				PropertyEnumerationUserGroupFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ITranslationFactory,
-				TranslationFactory>(DiLifeStyles.Singleton);
+				TranslationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IPropertyEnumerationTranslationFactory,
-				PropertyEnumerationTranslationFactory>(DiLifeStyles.Singleton);
+				PropertyEnumerationTranslationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IAniloxRollerFactory,
-				AniloxRollerFactory>(DiLifeStyles.Singleton);
+				AniloxRollerFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColorantSetFactory,
-				ColorantSetFactory>(DiLifeStyles.Singleton);
+				ColorantSetFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IExpertGroupFactory,
-                ExpertGroupFactory>(DiLifeStyles.Singleton);
+                ExpertGroupFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IExpertOptionFactory,
-                ExpertOptionFactory>(DiLifeStyles.Singleton);
+                ExpertOptionFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IExpertKeyFactory,
-                ExpertKeyFactory>(DiLifeStyles.Singleton);
+                ExpertKeyFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IIngredientExpertKeyFactory,
-                IngredientExpertKeyFactory>(DiLifeStyles.Singleton);
+                IngredientExpertKeyFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IBrandFactory,
-				BrandFactory>(DiLifeStyles.Singleton);
+				BrandFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IDeltaSpotColorToneValueBreakdownLevelLimitFactory,
-                DeltaSpotColorToneValueBreakdownLevelLimitFactory>(DiLifeStyles.Singleton);
+                DeltaSpotColorToneValueBreakdownLevelLimitFactory>(LifeStyle.Singleton);
 
 		    diContainer.Register<
                 IToneSpreadBreakdownLevelLimitFactory,
-                ToneSpreadBreakdownLevelLimitFactory>(DiLifeStyles.Singleton);
+                ToneSpreadBreakdownLevelLimitFactory>(LifeStyle.Singleton);
 
 		    diContainer.Register<
                 ISpotColorToneValueIncreaseBreakdownLevelLimitFactory,
-                SpotColorToneValueIncreaseBreakdownLevelLimitFactory>(DiLifeStyles.Singleton);
+                SpotColorToneValueIncreaseBreakdownLevelLimitFactory>(LifeStyle.Singleton);
 
 		    // The dot-gain interface is served by the tone value increase class. Anything that
 		    // resolves the dot-gain factory gets that implementation.
 		    diContainer.Register<
                 IDotGainBreakdownLevelLimitFactory,
-                ToneValueIncreaseBreakdownLevelLimitFactory>(DiLifeStyles.Singleton);
+                ToneValueIncreaseBreakdownLevelLimitFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IWhitebaseFactory,
-				WhitebaseFactory>(DiLifeStyles.Singleton);
+				WhitebaseFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IStandardFactory,
-				StandardFactory>(DiLifeStyles.Singleton);
+				StandardFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IDependentStandardFactory,
-				DependentStandardFactory>(DiLifeStyles.Singleton);
+				DependentStandardFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IMasterStandardFactory,
-				MasterStandardFactory>(DiLifeStyles.Singleton);
+				MasterStandardFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IIfrxImporterMeasurementFactory,
-				IfrxImporterMeasurementFactory>(DiLifeStyles.Singleton);
+				IfrxImporterMeasurementFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				INewMeasurementFactory,
-				NewMeasurementFactory>(DiLifeStyles.Singleton);
+				NewMeasurementFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IMeasurementExtFactory,
-				MeasurementExtFactory>(DiLifeStyles.Singleton);
+				MeasurementExtFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IAbstractSpectrumFactory,
-				AbstractSpectrumFactory>(DiLifeStyles.Singleton);
+				AbstractSpectrumFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IOverwhiteSpectrumFactory,
-				OverwhiteSpectrumFactory>(DiLifeStyles.Singleton);
+				OverwhiteSpectrumFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IOverblackSpectrumFactory,
-				OverblackSpectrumFactory>(DiLifeStyles.Singleton);
+				OverblackSpectrumFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISlotFactory,
-				SlotFactory>(DiLifeStyles.Singleton);
+				SlotFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISampleFactory,
-				SampleFactory>(DiLifeStyles.Singleton);
+				SampleFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IAbstractSampleFactory,
-				AbstractSampleFactory>(DiLifeStyles.Singleton);
+				AbstractSampleFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ILimitBlobFactory,
-				LimitBlobFactory>(DiLifeStyles.Singleton);
+				LimitBlobFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ILimitFactory,
-				LimitFactory>(DiLifeStyles.Singleton);
+				LimitFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IBreakdownFactory,
-				BreakdownFactory>(DiLifeStyles.Singleton);
+				BreakdownFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
 				ISearchResultFactory,
-				SearchResultFactory>(DiLifeStyles.Singleton);
+				SearchResultFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISubstrateFactory,
-                SubstrateFactory>(DiLifeStyles.Singleton);
+                SubstrateFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISolidRecipeFactory,
-                SolidRecipeFactory>(DiLifeStyles.Singleton);
+                SolidRecipeFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IIngredientFactory,
-				IngredientFactory>(DiLifeStyles.Singleton);
+				IngredientFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IViscosityFactory,
-				ViscosityFactory>(DiLifeStyles.Singleton);
+				ViscosityFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IOpticalDataFactory,
-				OpticalDataFactory>(DiLifeStyles.Singleton);
+				OpticalDataFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISettingsFactory,
-				SettingsFactory>(DiLifeStyles.Singleton);
+				SettingsFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IGroupSettingsFactory,
-                GroupSettingsFactory>(DiLifeStyles.Singleton);
+                GroupSettingsFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICxF3ExportSettingsFactory,
-                CxF3ExportSettingsFactory>(DiLifeStyles.Singleton);
+                CxF3ExportSettingsFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISearchSettingsFactory,
-                SearchSettingsFactory>(DiLifeStyles.Singleton);
+                SearchSettingsFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICombiParamIngredientFactory,
-                CombiParamIngredientFactory>(DiLifeStyles.Singleton);
+                CombiParamIngredientFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICombiParamIngredientGroupFactory,
-                CombiParamIngredientGroupFactory>(DiLifeStyles.Singleton);
+                CombiParamIngredientGroupFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IAttachedIngredientFactory,
-                AttachedIngredientFactory>(DiLifeStyles.Singleton);
+                AttachedIngredientFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
 				ICanDataFactory,
-				CanDataFactory>(DiLifeStyles.Singleton);
+				CanDataFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICanDataBinderFactory,
-                CanDataBinderFactory>(DiLifeStyles.Singleton);
+                CanDataBinderFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriUserFactory,
-				ColibriUserFactory>(DiLifeStyles.Singleton);
+				ColibriUserFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriUserGroupFactory,
-				ColibriUserGroupFactory>(DiLifeStyles.Singleton);
+				ColibriUserGroupFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IPriceListFactory,
-				PriceListFactory>(DiLifeStyles.Singleton);
+				PriceListFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ICanPriceFactory,
-				CanPriceFactory>(DiLifeStyles.Singleton);
+				CanPriceFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IIngredientPriceFactory,
-				IngredientPriceFactory>(DiLifeStyles.Singleton);
+				IngredientPriceFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IPriceGroupFactory,
-				PriceGroupFactory>(DiLifeStyles.Singleton);
+				PriceGroupFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IDataByColorantSetFactory,
-                DataByColorantSetFactory>(DiLifeStyles.Singleton);
+                DataByColorantSetFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IDealerMarginFactory,
-				DealerMarginFactory>(DiLifeStyles.Singleton);
+				DealerMarginFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ICollectionShadeLookupFactory,
-                CollectionShadeLookupFactory>(DiLifeStyles.Singleton);
+                CollectionShadeLookupFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IPriceRangeLookupFactory,
-                PriceRangeLookupFactory>(DiLifeStyles.Singleton);
+                PriceRangeLookupFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRoleFactory,
-				RoleFactory>(DiLifeStyles.Singleton);
+				RoleFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobMeasurementDataFactory,
-				JobMeasurementDataFactory>(DiLifeStyles.Singleton);
+				JobMeasurementDataFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobMeasurementFactory,
-				JobMeasurementFactory>(DiLifeStyles.Singleton);
+				JobMeasurementFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobSequenceMetaDataSingleMultiFactory,
-				JobSequenceMetaDataSingleMultiFactory>(DiLifeStyles.Singleton);
+				JobSequenceMetaDataSingleMultiFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobSequenceMetaDataIndustrialFactory,
-				JobSequenceMetaDataIndustrialFactory>(DiLifeStyles.Singleton);
+				JobSequenceMetaDataIndustrialFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobSequenceMetaDataPrintFactory,
-				JobSequenceMetaDataPrintFactory>(DiLifeStyles.Singleton);
+				JobSequenceMetaDataPrintFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobSequenceMetaDataFactory,
-				JobSequenceMetaDataFactory>(DiLifeStyles.Singleton);
+				JobSequenceMetaDataFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobSequenceFactory,
-				JobSequenceFactory>(DiLifeStyles.Singleton);
+				JobSequenceFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobTargetFactory,
-				JobTargetFactory>(DiLifeStyles.Singleton);
+				JobTargetFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobSubstrateFactory,
-				JobSubstrateFactory>(DiLifeStyles.Singleton);
+				JobSubstrateFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColorStandardFactory,
-				ColorStandardFactory>(DiLifeStyles.Singleton);
+				ColorStandardFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColorQualityFactory,
-				ColorQualityFactory>(DiLifeStyles.Singleton);
+				ColorQualityFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColorQualityReportTemplateFactory,
-				ColorQualityReportTemplateFactory>(DiLifeStyles.Singleton);
+				ColorQualityReportTemplateFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColorQualityReportTemplateLayoutPageFactory,
-				ColorQualityReportTemplateLayoutPageFactory>(DiLifeStyles.Singleton);
+				ColorQualityReportTemplateLayoutPageFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobSettingsFactory,
-				JobSettingsFactory>(DiLifeStyles.Singleton);
+				JobSettingsFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobLayoutSettingsFactory,
-				JobLayoutSettingsFactory>(DiLifeStyles.Singleton);
+				JobLayoutSettingsFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobAttributeConfigurationFactory,
-				JobAttributeConfigurationFactory>(DiLifeStyles.Singleton);
+				JobAttributeConfigurationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobMeasurementEvaluationFactory,
-				JobMeasurementEvaluationFactory>(DiLifeStyles.Singleton);
+				JobMeasurementEvaluationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ITargetMeasurementJobLimitFactory,
-				TargetMeasurementJobLimitFactory>(DiLifeStyles.Singleton);
+				TargetMeasurementJobLimitFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobLimitFactory,
-				JobLimitFactory>(DiLifeStyles.Singleton);
+				JobLimitFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobSequenceEvaluationFactory,
-				JobSequenceEvaluationFactory>(DiLifeStyles.Singleton);
+				JobSequenceEvaluationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobConditionFactory,
-				JobConditionFactory>(DiLifeStyles.Singleton);
+				JobConditionFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobLimitValueFactory,
-				JobLimitValueFactory>(DiLifeStyles.Singleton);
+				JobLimitValueFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobLimitTemplateFactory,
-				JobLimitTemplateFactory>(DiLifeStyles.Singleton);
+				JobLimitTemplateFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobLimitValueTemplateFactory,
-				JobLimitValueTemplateFactory>(DiLifeStyles.Singleton);
+				JobLimitValueTemplateFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobEvaluationFactory,
-				JobEvaluationFactory>(DiLifeStyles.Singleton);
+				JobEvaluationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IJobMeasurementMetaDataFactory,
-				JobMeasurementMetaDataFactory>(DiLifeStyles.Singleton);
+				JobMeasurementMetaDataFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IJobMeasurementMetaDataCmykPrintFactory,
-                JobMeasurementMetaDataCmykPrintFactory>(DiLifeStyles.Singleton);
+                JobMeasurementMetaDataCmykPrintFactory>(LifeStyle.Singleton);
 
             // Passes no lifestyle, unlike its neighbours, so this factory gets the container's
             // default lifestyle. Whether that default is singleton is set by the container, not
@@ -540,465 +540,465 @@ namespace Selratia.Biz
 
 			diContainer.Register<
 				IColorQualityDataContextFactory,
-				ColorQualityDataContextFactory>(DiLifeStyles.Singleton);
+				ColorQualityDataContextFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IJobRecipeIngredientFactory,
-                JobRecipeIngredientFactory>(DiLifeStyles.Singleton);
+                JobRecipeIngredientFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IJobMeasurementRecipeFactory,
-                JobMeasurementRecipeFactory>(DiLifeStyles.Singleton);
+                JobMeasurementRecipeFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IAbstractJobSequenceFactory,
-                AbstractJobSequenceFactory>(DiLifeStyles.Singleton);
+                AbstractJobSequenceFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriUsageFactory,
-				ColibriUsageFactory>(DiLifeStyles.Singleton);
+				ColibriUsageFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IThicknessDefinitionFactory,
-				ThicknessDefinitionFactory>(DiLifeStyles.Singleton);
+				ThicknessDefinitionFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriDbConnectionFactory,
-				ColibriDbConnectionFactory>(DiLifeStyles.Singleton);
+				ColibriDbConnectionFactory>(LifeStyle.Singleton);
 
 			// Qualified with the factories namespace to pin which class of this name is bound.
 			diContainer.Register<
 				ISpectralCurveFactory,
-				Factories.SpectralCurveFactory>(DiLifeStyles.Singleton);
+				Factories.SpectralCurveFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IAbsorbencyDefinitionFactory,
-				AbsorbencyDefinitionFactory>(DiLifeStyles.Singleton);
+				AbsorbencyDefinitionFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriWarningFactory,
-				ColibriWarningFactory>(DiLifeStyles.Singleton);
+				ColibriWarningFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriCollectionItemFactory,
-				ColibriCollectionItemFactory>(DiLifeStyles.Singleton);
+				ColibriCollectionItemFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeCalculationTaskFactory,
-				RecipeCalculationTaskFactory>(DiLifeStyles.Singleton);
+				RecipeCalculationTaskFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IIngredientCombiListFactory,
-				IngredientCombiListFactory>(DiLifeStyles.Singleton);
+				IngredientCombiListFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IMeasurementFactory,
-				MeasurementFactory>(DiLifeStyles.Singleton);
+				MeasurementFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IFolderFactory,
-				FolderFactory>(DiLifeStyles.Singleton);
+				FolderFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IUserGroupFolderFactory,
-				UserGroupFolderFactory>(DiLifeStyles.Singleton);
+				UserGroupFolderFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IResultFactory,
-				ResultFactory>(DiLifeStyles.Singleton);
+				ResultFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeCalcCompletedFactory,
-				RecipeCalcCompletedFactory>(DiLifeStyles.Singleton);
+				RecipeCalcCompletedFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeCalcCompletedInfoFactory,
-				RecipeCalcCompletedInfoFactory>(DiLifeStyles.Singleton);
+				RecipeCalcCompletedInfoFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriCollectionFactory,
-				ColibriCollectionFactory>(DiLifeStyles.Singleton);
+				ColibriCollectionFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IArtworkResultFactory,
-				ArtworkResultFactory>(DiLifeStyles.Singleton);
+				ArtworkResultFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IArtworkSampleFactory,
-				ArtworkSampleFactory>(DiLifeStyles.Singleton);
+				ArtworkSampleFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IArtworkFactory,
-				ArtworkFactory>(DiLifeStyles.Singleton);
+				ArtworkFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IDesignFactory,
-				DesignFactory>(DiLifeStyles.Singleton);
+				DesignFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IImageFactory,
-				ImageFactory>(DiLifeStyles.Singleton);
+				ImageFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IBrandSampleFactory,
-				BrandSampleFactory>(DiLifeStyles.Singleton);
+				BrandSampleFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IDesignJobFactory,
-				DesignJobFactory>(DiLifeStyles.Singleton);
+				DesignJobFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IDesignResultFactory,
-				DesignResultFactory>(DiLifeStyles.Singleton);
+				DesignResultFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IDesignSampleFactory,
-				DesignSampleFactory>(DiLifeStyles.Singleton);
+				DesignSampleFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IImageRelationFactory,
-				ImageRelationFactory>(DiLifeStyles.Singleton);
+				ImageRelationFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IMeasurementPointFactory,
-				MeasurementPointFactory>(DiLifeStyles.Singleton);
+				MeasurementPointFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IColorantSetExpertGroupFactory,
-                ColorantSetExpertGroupFactory>(DiLifeStyles.Singleton);
+                ColorantSetExpertGroupFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IColorantSetIngredientFactory,
-                ColorantSetIngredientFactory>(DiLifeStyles.Singleton);
+                ColorantSetIngredientFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IExpertGroupExpertOptionFactory,
-                ExpertGroupExpertOptionFactory>(DiLifeStyles.Singleton);
+                ExpertGroupExpertOptionFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IExpertOptionExpertKeyFactory,
-                ExpertOptionExpertKeyFactory>(DiLifeStyles.Singleton);
+                ExpertOptionExpertKeyFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IIndustrySubIndustryFactory,
-                IndustrySubIndustryFactory>(DiLifeStyles.Singleton);
+                IndustrySubIndustryFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IIngredientUserGroupPriceFactory,
-                IngredientUserGroupPriceFactory>(DiLifeStyles.Singleton);
+                IngredientUserGroupPriceFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IIngredientCalibrationFactory,
-                IngredientCalibrationFactory>(DiLifeStyles.Singleton);
+                IngredientCalibrationFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IIngredientCompositionFactory,
-                IngredientCompositionFactory>(DiLifeStyles.Singleton);
+                IngredientCompositionFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISubIndustryColorantSetFactory,
-                SubIndustryColorantSetFactory>(DiLifeStyles.Singleton);
+                SubIndustryColorantSetFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISubIndustryFactory,
-                SubIndustryFactory>(DiLifeStyles.Singleton);
+                SubIndustryFactory>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IIndustryFactory,
-                IndustryFactory>(DiLifeStyles.Singleton);
+                IndustryFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IProductTemplateFactory,
-				ProductTemplateFactory>(DiLifeStyles.Singleton);
+				ProductTemplateFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IProductTemplateDataFactory,
-				ProductTemplateDataFactory>(DiLifeStyles.Singleton);
+				ProductTemplateDataFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ILabRangeFactory,
-				LabRangeFactory>(DiLifeStyles.Singleton);
+				LabRangeFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IStatusFactory,
-				StatusFactory>(DiLifeStyles.Singleton);
+				StatusFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISequentialGroupFactory,
-				SequentialGroupFactory>(DiLifeStyles.Singleton);
+				SequentialGroupFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IAdGroupFactory,
-				AdGroupFactory>(DiLifeStyles.Singleton);
+				AdGroupFactory>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IUnitsFactory,
-				UnitsFactory>(DiLifeStyles.Singleton);
+				UnitsFactory>(LifeStyle.Singleton);
 
             //universal 2
             diContainer.Register<
                 IProductTemplateBizService,
-                ProductTemplateBizService>(DiLifeStyles.Singleton);
+                ProductTemplateBizService>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IProductTemplateService,
-                ProductTemplateService>(DiLifeStyles.Singleton);
+                ProductTemplateService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ILocalRecipeCalculationTaskLoadSaveService,
-				LocalRecipeCalculationTaskLoadSaveService>(DiLifeStyles.Singleton);
+				LocalRecipeCalculationTaskLoadSaveService>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IRemoteRecipeCalculationTaskLoadSaveService,
-                RemoteRecipeCalculationTaskLoadSaveService>(DiLifeStyles.Singleton);
+                RemoteRecipeCalculationTaskLoadSaveService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriTaskEventService,
-				ColibriTaskEventService>(DiLifeStyles.Singleton);
+				ColibriTaskEventService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeCalcCompletedService,
-				RecipeCalcCompletedService>(DiLifeStyles.Singleton);
+				RecipeCalcCompletedService>(LifeStyle.Singleton);
 
 			// Implementation is named with its full namespace, which is not among the imports.
 			diContainer.Register<
 				ICalculationParametersService,
-				Selratia.Biz.CalculationParametersBizServices.CalculationParametersService>(DiLifeStyles.Singleton);
+				Selratia.Biz.CalculationParametersBizServices.CalculationParametersService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeCalcService,
-				RecipeCalcService>(DiLifeStyles.Singleton);
+				RecipeCalcService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeCalcBizService,
-				Biz.CalcServices.RecipeCalcBizService>(DiLifeStyles.Singleton);
+				Biz.CalcServices.RecipeCalcBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeBizService,
-				RecipeBizService>(DiLifeStyles.Singleton);
+				RecipeBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriStatusPoco,
-				ColibriStatusPoco>(DiLifeStyles.Singleton);
+				ColibriStatusPoco>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IThicknessDefinitionService,
-				ThicknessDefinitionService>(DiLifeStyles.Singleton);
+				ThicknessDefinitionService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IDateTimeService,
-				DateTimeService>(DiLifeStyles.Singleton);
+				DateTimeService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ICustomPropertyBizService,
-				CustomPropertyBizService>(DiLifeStyles.Singleton);
+				CustomPropertyBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ICustomPropertyEnumBizService,
-				CustomPropertyEnumBizService>(DiLifeStyles.Singleton);
+				CustomPropertyEnumBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IBatchRecipeCalcCreator,
-				BatchRecipeCalcCreator>(DiLifeStyles.Singleton);
+				BatchRecipeCalcCreator>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ICombiRecipeCalcCreator,
-				CombiRecipeCalcCreator>(DiLifeStyles.Singleton);
+				CombiRecipeCalcCreator>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeSuggestionBizService,
-				RecipeSuggestionBizService>(DiLifeStyles.Singleton);
+				RecipeSuggestionBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IIngredientCombiListService,
-				IngredientCombiListService>(DiLifeStyles.Singleton);
+				IngredientCombiListService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IDataBrowserBizService,
-				DataBrowserBizService>(DiLifeStyles.Singleton);
+				DataBrowserBizService>(LifeStyle.Singleton);
 
 			// Resolving either classic settings interface yields the empty binding classes
 			// registered here.
 			diContainer.Register<
 				IClassicUserSettings,
-				EmptyClassicUserSettingsForBinding>(DiLifeStyles.Singleton);
+				EmptyClassicUserSettingsForBinding>(LifeStyle.Singleton);
 
             diContainer.Register<
                 IClassicBrowserSettings,
-                EmptyClassicBrowserSettingsForBinding>(DiLifeStyles.Singleton);
+                EmptyClassicBrowserSettingsForBinding>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IExposedPredictionBizService,
-				ExposedPredictionBizService>(DiLifeStyles.Singleton);
+				ExposedPredictionBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IExposedPredictionService,
-				ExposedPredictionService>(DiLifeStyles.Singleton);
+				ExposedPredictionService>(LifeStyle.Singleton);
 
             // This general interface resolves to the local implementation, not the remote one. It
             // repeats the concrete class already bound to the local interface above, so switching
             // this to the remote class changes only callers that ask for the general interface.
             diContainer.Register<
                 IRecipeCalculationTaskLoadSaveService,
-                LocalRecipeCalculationTaskLoadSaveService>(DiLifeStyles.Singleton);
+                LocalRecipeCalculationTaskLoadSaveService>(LifeStyle.Singleton);
 
             // The login state is one shared singleton, so every consumer sees the same login
             // state.
             diContainer.Register<
                 ILoginState,
-                LoginState>(DiLifeStyles.Singleton);
+                LoginState>(LifeStyle.Singleton);
 
             // A singleton principal provider is shared by all consumers, so it must not keep
             // per-caller state in its fields.
             diContainer.Register<
                 IHttpPrincipalProvider,
-                HttpPrincipalProvider>(DiLifeStyles.Singleton);
+                HttpPrincipalProvider>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ILoginStateController,
-                LoginStateController>(DiLifeStyles.Singleton);
+                LoginStateController>(LifeStyle.Singleton);
 
             // Bound under the handler interface, and registered again by its own type just below,
             // so it resolves whether a consumer asks for the interface or the concrete sequence.
             diContainer.Register<
                 IPreLoginHandler,
-                PreLoginSequence>(DiLifeStyles.Singleton);
+                PreLoginSequence>(LifeStyle.Singleton);
 
             // Concrete registration of the sequence. Whether it yields the same object as the
             // interface binding above depends on the container, so don't assume the two are
             // shared.
-            diContainer.Register<PreLoginSequence>(DiLifeStyles.Singleton);
+            diContainer.Register<PreLoginSequence>(LifeStyle.Singleton);
 
             // These handlers are registered by concrete type, so consumers must request the class
             // itself. Only the connection-check handler is also reachable through an interface.
-            diContainer.Register<CommandLinePreLoginHandler>(DiLifeStyles.Singleton);
-            diContainer.Register<DbConfigFilePreLoginHandler>(DiLifeStyles.Singleton);
-            diContainer.Register<LicensePreLoginHandler>(DiLifeStyles.Singleton);
-            diContainer.Register<SbConnectionPreLoginHandler>(DiLifeStyles.Singleton);
-            diContainer.Register<SqlConnectionConfigFilePreLoginHandler>(DiLifeStyles.Singleton);
+            diContainer.Register<CommandLinePreLoginHandler>(LifeStyle.Singleton);
+            diContainer.Register<DbConfigFilePreLoginHandler>(LifeStyle.Singleton);
+            diContainer.Register<LicensePreLoginHandler>(LifeStyle.Singleton);
+            diContainer.Register<SbConnectionPreLoginHandler>(LifeStyle.Singleton);
+            diContainer.Register<SqlConnectionConfigFilePreLoginHandler>(LifeStyle.Singleton);
             // The only handler here bound to an interface. Code that asks for the concrete
             // connection-check class is not covered by this registration.
-            diContainer.Register<IConnectionCheckPreLoginHandler, ConnectionCheckPreLoginHandler>(DiLifeStyles.Singleton);
-            diContainer.Register<WebApiConnectionConfigFilePreLoginHandler>(DiLifeStyles.Singleton);
+            diContainer.Register<IConnectionCheckPreLoginHandler, ConnectionCheckPreLoginHandler>(LifeStyle.Singleton);
+            diContainer.Register<WebApiConnectionConfigFilePreLoginHandler>(LifeStyle.Singleton);
 
             // Registered through a factory delegate, so the container never constructs this
             // controller. Every resolution hands back the existing static instance, which is also
             // reachable by code that reads the static property directly.
-            diContainer.Register<ICmdLineArgsController>(DiLifeStyles.Singleton, () => CmdLineArgsController.Instance);
+            diContainer.Register<ICmdLineArgsController>(LifeStyle.Singleton, () => CmdLineArgsController.Instance);
 
-            diContainer.Register<IDbConnectionController, DbConnectionController>(DiLifeStyles.Singleton);
+            diContainer.Register<IDbConnectionController, DbConnectionController>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ILoginControllerFactory,
-                LoginControllerFactory>(DiLifeStyles.Singleton);				
+                LoginControllerFactory>(LifeStyle.Singleton);				
 
 			diContainer.Register<
 				ISearchService,
-				SearchService>(DiLifeStyles.Singleton);
+				SearchService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISpecificStandardAdvancedSearchBizService,
-				SpecificStandardAdvancedSearchBizService>(DiLifeStyles.Singleton);
+				SpecificStandardAdvancedSearchBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISpecificSubstrateAdvancedSearchBizService,
-				SpecificSubstrateAdvancedSearchBizService>(DiLifeStyles.Singleton);
+				SpecificSubstrateAdvancedSearchBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISpecificBrandAdvancedSearchBizService,
-				SpecificBrandAdvancedSearchBizService>(DiLifeStyles.Singleton);
+				SpecificBrandAdvancedSearchBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISpecificColorQualityAdvancedSearchBizService,
-				SpecificColorQualityAdvancedSearchBizService>(DiLifeStyles.Singleton);
+				SpecificColorQualityAdvancedSearchBizService>(LifeStyle.Singleton);
 
 			// Registered only by concrete type, so it can be resolved by class but not through an
 			// interface.
 			diContainer.Register<
-				SpecificCommonAdvancedSearchBizService> (DiLifeStyles.Singleton);
+				SpecificCommonAdvancedSearchBizService> (LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISearchBizService,
-				SearchBizService>(DiLifeStyles.Singleton);
+				SearchBizService>(LifeStyle.Singleton);
 
             diContainer.Register<
                 ISearchPostProcessingService,
-                ColibriSearchPostProcessingService>(DiLifeStyles.Singleton);
+                ColibriSearchPostProcessingService>(LifeStyle.Singleton);
 
             // The keepers and runners below are registered by concrete type as singletons, so each
             // is built once and shared. Only the plain runner is also bound to the runner
             // interface.
             diContainer.Register<CalculationServerNodeRunnerKeeper>(
-                DiLifeStyles.Singleton);
+                LifeStyle.Singleton);
 
             // The interface resolves to the plain runner, not to the sub-process or in-process
             // runners registered after it.
             diContainer.Register
                 <ICalculationServerNodeRunner,
-                    CalculationServerNodeRunner>(DiLifeStyles.Singleton);
+                    CalculationServerNodeRunner>(LifeStyle.Singleton);
 
             diContainer.Register<SubProcessCalculationServerNodeRunnerKeeper>(
-                DiLifeStyles.Singleton);
+                LifeStyle.Singleton);
 
             diContainer.Register<SubProcessCalculationServerNodeRunner>(
-                DiLifeStyles.Singleton);
+                LifeStyle.Singleton);
 
             diContainer.Register<InProcessCalculationServerNodeRunnerKeeper>(
-                DiLifeStyles.Singleton);
+                LifeStyle.Singleton);
 
             diContainer.Register<InProcessCalculationServerNodeRunner>(
-                DiLifeStyles.Singleton);
+                LifeStyle.Singleton);
 
             diContainer.Register
-                <ISampleService, SampleService>(DiLifeStyles.Singleton);
+                <ISampleService, SampleService>(LifeStyle.Singleton);
 
             diContainer.Register
-                <IStandardService, StandardService>(DiLifeStyles.Singleton);
+                <IStandardService, StandardService>(LifeStyle.Singleton);
 
             diContainer.Register
                 <ICalibrationSampleService,
-                    CalibrationSampleService>(DiLifeStyles.Singleton);
+                    CalibrationSampleService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				ISpectrumConditionHelper,
-				SpectrumConditionHelper>(DiLifeStyles.Singleton);
+				SpectrumConditionHelper>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipePathBuilderPoco,
-				RecipePathBuilderPoco>(DiLifeStyles.Singleton);
+				RecipePathBuilderPoco>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IBusinessLayerHelper,
-				BusinessLayerHelper>(DiLifeStyles.Singleton);
+				BusinessLayerHelper>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IColibriUsageRepositoryBizService,
-				ColibriUsageRepositoryBizService>(DiLifeStyles.Singleton);
+				ColibriUsageRepositoryBizService>(LifeStyle.Singleton);
 
 			// Shared singleton state for the spectro client, read by every consumer that resolves
 			// it.
 			diContainer.Register<
 				IWebPlatformSpectroClientState,
-				WebPlatformSpectroClientState>(DiLifeStyles.Singleton);
+				WebPlatformSpectroClientState>(LifeStyle.Singleton);
 
 		    diContainer.Register<
 		        IColorQualityLabRefresher,
-		        ColorQualityLabRefresher>(DiLifeStyles.Singleton);
+		        ColorQualityLabRefresher>(LifeStyle.Singleton);
 
             // One session id provider serves the whole container, so all consumers read ids from
             // the same instance.
             diContainer.Register<
                 IColibriSessionIdProvider,
-                ColibriSessionIdProvider>(DiLifeStyles.Singleton);
+                ColibriSessionIdProvider>(LifeStyle.Singleton);
 
             // Transient: every resolution builds a new keeper. The client state it relates to is
             // bound as a singleton above, so it is shared across keepers.
             diContainer.Register<
-                WebPlatformSpectroClientStateKeeper>(DiLifeStyles.Transient);
+                WebPlatformSpectroClientStateKeeper>(LifeStyle.Transient);
 
 		    diContainer.Register<
 		        ILibraryRecipeColorInconstancyCalculator,
-		        LibraryRecipeColorInconstancyCalculator>(DiLifeStyles.Singleton);
+		        LibraryRecipeColorInconstancyCalculator>(LifeStyle.Singleton);
         }
     }
 }

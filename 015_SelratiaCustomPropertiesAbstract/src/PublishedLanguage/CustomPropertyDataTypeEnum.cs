@@ -22,5 +22,6 @@ public enum CustomPropertyDataTypeEnum
     Bool,           //(Ex. true or false)
     File,
     LookupEnum,     //(Ex. "ABC" from AvailableValues = "ABC:XYZ")
-    Text
+    Text,
+    TimeSpan, Laboratory, Color, TimeOfDay // values the Cq exchange mappers convert
 }

@@ -50,4 +50,5 @@ public enum IlluminantObserverDtoEnum
     LedV2Two = 41,
     HorizonTen = 42,
     HorizonTwo = 43,
+    D93_2, D93_10, TL83_2, TL83_10, III_B_2, III_B_10 // values the Cq exchange mappers convert
 }

@@ -70,7 +70,7 @@ public class OpticalDataCalculationInputWrapper
         return new SelratiaSkippedIngredientWarningDto(
             ingredientSetSkippedIngredient.IngredientOid,
             ingredientSetSkippedIngredient.Name,
-            ingredientSetSkippedIngredient.SelratiaWarning);
+            ingredientSetSkippedIngredient.ColibriWarning);
     }
 
     private OpticalDataCalculationConfigDto GetOpticalDataCalculationConfigDto(

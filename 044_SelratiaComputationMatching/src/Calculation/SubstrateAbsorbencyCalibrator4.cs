@@ -88,7 +88,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
         this.log = log;
     }
 
-    public Tuple<double, string, List<SelratiaWarning>> CalculateSubstrateAbsorbency(double[] spectrum, double expectedPercentage, Guid ingredientOid, ColorantSet colorantSet, Substrate substrate, SpectrumCondition spectrumCondition, InkDisplayTypeSafe inkDisplayTypeSafe, ViscosityUnitObject viscosityUnitObject, double? viscosity, double thicknessInMm, IProgress<ProgressInformation> progress, CancellationToken ct)
+    public Tuple<double, string, List<ColibriWarning>> CalculateSubstrateAbsorbency(double[] spectrum, double expectedPercentage, Guid ingredientOid, ColorantSet colorantSet, Substrate substrate, SpectrumCondition spectrumCondition, InkDisplayTypeSafe inkDisplayTypeSafe, ViscosityUnitObject viscosityUnitObject, double? viscosity, double thicknessInMm, IProgress<ProgressInformation> progress, CancellationToken ct)
     {
         Check.ArgumentNullCheck(spectrum, "spectrum", "CalculateSubstrateAbsorbency");
         Check.ArgumentNullCheck(colorantSet, "colorantSet", "CalculateSubstrateAbsorbency");
@@ -124,7 +124,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
 
         Result template = colormatchTemplateFactory.Create("test", colorantSet.Oid, colorantSet.GetSubIndustryOrDefault(), calculationParameters, formulationParameters, combinatoricsParameters, expertSystemParameters, colormatchTemplateData, thicknessInMm, 0.0);
         colormatchTemplateFactory.SetSubstrate(template, substrateCopy);
-        List<SelratiaWarning> warnings = new List<SelratiaWarning>();
+        List<ColibriWarning> warnings = new List<ColibriWarning>();
         // Progress runs over two steps: preparation at 0, then calibration at 1.
         progress?.Report(new ProgressInformation(LiteralsResx.Calibrating, ProgressInfoType.Ok, 0, ++step, 2));
         double defaultThickness = thicknessInMm;
@@ -175,7 +175,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
         // null.
         foreach (string key in seWarnings.GetKeyList())
         {
-            warnings.Add(new SelratiaWarning
+            warnings.Add(new ColibriWarning
             {
                 Name = key,
                 Description = seWarnings.TryGetLabel(key)?.Value?.ToString()
@@ -188,7 +188,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
         double roundedAbsorbency = Math.Round(absorbency, 2, MidpointRounding.AwayFromZero);
         double roundedDeltaE00 = Math.Round(deltaE00, 2, MidpointRounding.AwayFromZero);
         string message = string.Format(LiteralsResx.Absorbency0DeltaE001, roundedAbsorbency, roundedDeltaE00);
-        return new Tuple<double, string, List<SelratiaWarning>>(absorbency, message, warnings);
+        return new Tuple<double, string, List<ColibriWarning>>(absorbency, message, warnings);
     }
 
     /// <summary>

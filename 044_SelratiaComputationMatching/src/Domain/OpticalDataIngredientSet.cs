@@ -68,5 +68,5 @@ public class OpticalDataIngredientSet: IIngredientSet
         public required bool IsOpaqueBinder { get; init; }
     }
 
-    public record IngredientSkippedWarning(Guid IngredientOid, string Name, SelratiaWarning SelratiaWarning);
+    public record IngredientSkippedWarning(Guid IngredientOid, string Name, ColibriWarning ColibriWarning);
 }

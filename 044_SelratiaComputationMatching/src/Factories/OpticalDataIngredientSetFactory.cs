@@ -167,13 +167,13 @@ public class OpticalDataIngredientSetFactory
         };
     }
 
-    public (bool, ColorantSet_Ingredient, SelratiaWarning?) Validate(ColorantSet_Ingredient ingredient, ScientificEngineModel scientificEngineModel, bool volumetric, SpectrumCondition spectrumCondition) 
+    public (bool, ColorantSet_Ingredient, ColibriWarning?) Validate(ColorantSet_Ingredient ingredient, ScientificEngineModel scientificEngineModel, bool volumetric, SpectrumCondition spectrumCondition) 
     {
         // Every calibration sample must list this ingredient in one of its solid recipes. A single
         // sample without it rejects the whole ingredient.
         if (ingredient.Ingredient.IngredientCalibrations.Any(c => c.Sample.SolidRecipes.All(s => s.IngredientOid != ingredient.IngredientOid)))
         {
-            return (false, ingredient, new SelratiaWarning { Name = Localization.Abstractions.LiteralsResx.WARNING, Description = $"There should be at least one SolidRecipe with the Ingredient '{ingredient.Ingredient.Name}' ({ingredient.IngredientOid})" });
+            return (false, ingredient, new ColibriWarning { Name = Localization.Abstractions.LiteralsResx.WARNING, Description = $"There should be at least one SolidRecipe with the Ingredient '{ingredient.Ingredient.Name}' ({ingredient.IngredientOid})" });
         }
 
         IReadOnlyCommonOpticalData? opticalData = matchingIngredientSetFactory.GetOpticalData(ingredient.Ingredient.OpticalData, scientificEngineModel, volumetric, spectrumCondition);
@@ -186,7 +186,7 @@ public class OpticalDataIngredientSetFactory
             HasOpticalData(opticalData)
         )
         {
-            return (false, ingredient, new SelratiaWarning { Name = Localization.Abstractions.LiteralsResx.WARNING, Description = $"The ingredient '{ingredient.Ingredient.Name}' ({ingredient.IngredientOid}) has optical data but no calibration samples." });
+            return (false, ingredient, new ColibriWarning { Name = Localization.Abstractions.LiteralsResx.WARNING, Description = $"The ingredient '{ingredient.Ingredient.Name}' ({ingredient.IngredientOid}) has optical data but no calibration samples." });
         }
 
         return (true, ingredient, null);

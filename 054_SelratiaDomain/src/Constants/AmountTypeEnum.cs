@@ -10,5 +10,7 @@ namespace Selratia.Domain.Constants
         HeavyInk = 2,
         PasteInk = 3,
         PrintReadyInk = 4,
+        // used by the factories of 198_SelratiaBiz
+        Adjusted,
     }
 }

@@ -49,6 +49,7 @@ namespace Selratia.Domain.Constants
         /// Binder can't be added.
         /// </summary>
         RecipeCorrection = 7,
+        Recipe, GivenNumberPigment, MaximumNumberPigments, BestPossibleNumberPigments, MinimalNumberPigments, ParticularPigmentAsTopUp, Normal, StandardRecipe // values the Cq exchange mappers convert
 
     }
 }

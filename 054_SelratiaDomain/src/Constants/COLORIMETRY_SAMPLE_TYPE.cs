@@ -38,5 +38,8 @@ namespace Selratia.Domain.Constants
         /// In case of textiles and paper printings totally black text fill be calculated with K/S
         /// </summary>
         TEXTILE_PAPER = 5,
+        Unknown, Original, Target, Copy, Ink, Solution, // values the Cq exchange mappers convert
+        // used by the factories of 198_SelratiaBiz
+        ColorimetricCalculationOnly,
     }
 }

@@ -34,6 +34,8 @@ namespace Selratia.Domain.Constants
         ColorStrengthSum,
         ColorStrengthWsum,
         ColorStrengthConcentrationThickness,
-        ColorDepthSelf
+        ColorDepthSelf,
+        // used by the factories of 198_SelratiaBiz
+        WavelengthRanged,
     };
 }

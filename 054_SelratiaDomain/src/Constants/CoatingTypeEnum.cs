@@ -7,6 +7,7 @@ namespace Selratia.Domain.Constants
     {
         Undefined=0,
         Coated=1,
-        Uncoated=2
+        Uncoated=2,
+        THIN, BALANCED, THICK // values the Cq exchange mappers convert
     }
 }

@@ -10,6 +10,8 @@ namespace Selratia.Domain.Constants
         GREEN = 0,
         YELLOW = 1,
         ORANGE = 2,
-        RED = 3
+        RED = 3,
+        // used by the factories of 198_SelratiaBiz
+        UNDEFINED,
     }
 }

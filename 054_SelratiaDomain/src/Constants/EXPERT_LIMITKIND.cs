@@ -9,6 +9,7 @@ namespace Selratia.Domain.Constants
     {
         TOLERANCE = 1,
         GENERALIZED = 2,
-        PROHIBITIVE = 3
+        PROHIBITIVE = 3,
+        RANGE, FIX, FIXRANGE // values the Cq exchange mappers convert
     }
 }

@@ -12,6 +12,7 @@ namespace Selratia.Domain.Constants
         Masterbatch = 3,
         Concentrate = 4,
         PigmentRatio = 5,
-        Shots = 6
+        Shots = 6,
+        DIGITAL, DIGITAL_AND_GRAMS, DIGITAL_AND_PERCENTAGE, GRAMS_ONLY, GRAMS_AND_PERCENTAGE, PERCENTAGE_ONLY, STANDARD, GIVEN_MASTERBATCH, ANILOX, THIN_FILM, PrProcess, CALCULATEDMASTERBATCH // values the Cq exchange mappers convert
     }
 }

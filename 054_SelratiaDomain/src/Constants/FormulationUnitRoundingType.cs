@@ -8,6 +8,7 @@ namespace Selratia.Domain.Constants
     public enum FormulationUnitRoundingType
     {
         Normal = 0,
-        RoundOffOnLastUnit = 1
+        RoundOffOnLastUnit = 1,
+        WEIGH_VOLUME, AMOUNT // values the Cq exchange mappers convert
     }
 }

@@ -7,5 +7,6 @@ public enum INK_DISPLAY_TYPE
     /// </summary>
     HeavyInk,
     PasteInk,
-    PrintReadyInk
+    PrintReadyInk,
+    NONE, STANDARD, WITHINLEFTOVER // values the Cq exchange mappers convert
 }

@@ -14,4 +14,6 @@ public enum JobStatusTypeEnum
     Production = 3,
     Completed = 4,
     Archived = 5,
+    // used by the factories of 198_SelratiaBiz
+    NotStarted,
 }

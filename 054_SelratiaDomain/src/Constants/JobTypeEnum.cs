@@ -44,4 +44,19 @@ public enum JobTypeEnum
     /// Multiple sequences where all sequences are tied together and with one correction color and one end result color. Uses also a standard 
     /// </summary>
     IndustrialWithCorrection = 6,
+    // used by the factories of 198_SelratiaBiz
+    ArtificialSingleMultiColor,
+    Spectral,
+    ArtificialCmyk,
+    Cmyk,
+    PrintControlCorrectable,
+    Spectralphotometer,
+    Densitometer,
+    ColorAndMatting,
+    ColorQualityPrint,
+    ColorQualityCmykSubstrate,
+    ColorQualityGravure,
+    ColorAndMattingFlop,
+    AirFuelMixture,
+    JobTypeCount,
 }

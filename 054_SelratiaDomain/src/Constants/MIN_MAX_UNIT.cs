@@ -10,4 +10,5 @@ public enum MIN_MAX_UNIT
     Volume_Absolute,
     Weight_Percent,
     Volume_Percent,
+    NONE, PARTS, GRAMS, PERCENTAGE, COST // values the Cq exchange mappers convert
 }

@@ -9,5 +9,8 @@ public enum MeasurementClassification
     Substrate = 1,
     Target = 2,
     Predicted = 3,
-    Physical = 4
+    Physical = 4,
+    // used by the factories of 198_SelratiaBiz
+    Standard,
+    Trial,
 }

@@ -82,5 +82,6 @@ public class MinMaxFixMode
 	{
 		Relative = 0,
 		Absolute = 1,
+		MIN_MAX, FIX // values the Cq exchange mappers convert
 	}
 }

@@ -14,5 +14,10 @@ public enum PrintMeasurementClassification
     SpotColor = 3,
     Substrate = 4,
     Tertiary = 5,
-    GrayBalance = 6
+    GrayBalance = 6,
+    // used by the factories of 198_SelratiaBiz
+    BreakdownMeasurement,
+    DataSeries,
+    SingleIndependentMeasurement,
+    Target,
 }

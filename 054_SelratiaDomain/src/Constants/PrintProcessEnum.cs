@@ -13,5 +13,6 @@ public enum PrintProcessEnum
     Gravure = 2,
     Flexo = 3,
     Screen = 4,
-    UvCured = 5
+    UvCured = 5,
+    TONER, PLASTISOL // values the Cq exchange mappers convert
 }

@@ -20,4 +20,5 @@ public enum PropertyDataType
     File = 101,
     LookupEnum = 111,
     Text = 121,
+    TimeSpan, Laboratory, Color, TimeOfDay // values the Cq exchange mappers convert
 }

@@ -15,4 +15,7 @@ public enum RECIPE_TYPE
     PRODUCED,
     QC,
     INPRODUCTION,
+    // used by the factories of 198_SelratiaBiz
+    Recipe_Formulation,
+    SYSTEM_GENERATED,
 }

@@ -16,4 +16,6 @@ public enum RESULT_LIFECYCLE_STATUS
     PRODUCTION,
     FROZEN,
     DELETED = 10,
+    // used by the factories of 198_SelratiaBiz
+    FORMULATION,
 }

@@ -56,4 +56,9 @@ public enum RESULT_TYPE
     /// type.
     /// </summary>
     TEMPORARY = 999,
+    Unknown, Measurement, Calibration, SubSpectralFunctionEvaluation, Migration, Primaries, Thickness, Comparison, // values the Cq exchange mappers convert
+    // used by the factories of 198_SelratiaBiz
+    ResultType_Producible,
+    COLORTOL_RELATED,
+    RECIPE,
 }

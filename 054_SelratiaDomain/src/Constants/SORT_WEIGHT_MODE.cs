@@ -21,5 +21,8 @@ public enum SORT_WEIGHT_MODE
     /// Negative value outside the 0 to 10 scale; it marks that explicit numeric weights are used
     /// instead of a preset.
     /// </summary>
-    USE_NUMBERS = -1
+    USE_NUMBERS = -1,
+    DISABLED = 11, LINEAR, BELL, // values the Cq exchange mappers convert
+    // used by the factories of 198_SelratiaBiz
+    DEFAULT_EXPERT_SORT,
 }

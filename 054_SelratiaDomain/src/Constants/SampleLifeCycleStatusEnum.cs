@@ -33,6 +33,7 @@ public enum SampleLifeCycleStatusEnum
     /// <summary>
     /// A sample or recipe that has been recalled to production and for which some part of the colorant formulation have been removed for reasons of security.
     /// </summary>
-    Historized
+    Historized,
+    Default, Reference, Actual, Defect, Inline // values the Cq exchange mappers convert
 
 }

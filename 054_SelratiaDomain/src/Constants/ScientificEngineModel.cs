@@ -34,4 +34,6 @@ public enum ScientificEngineModel
     /// Multiflux RTE model.
     /// </summary>
     RTE = 1001,
+    // used by the factories of 198_SelratiaBiz
+    Unknown,
 }

@@ -8,4 +8,5 @@ public enum SeSampleKind
     Opaque = 0,
     TransparentInk = 1,
     Transmission = 2,
+    Physical, Virtual, None // values the Cq exchange mappers convert
 }

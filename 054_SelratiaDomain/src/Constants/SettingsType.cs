@@ -26,5 +26,8 @@ public enum SettingsType
 	UserCommandShortcutSettings = 17,
 	LibraryGlobalSettings = 18,
 	UserImportExportSettings = 19,
-	GlobalMaintenanceMessageSettings = 20
+	GlobalMaintenanceMessageSettings = 20,
+	// used by the factories of 198_SelratiaBiz
+	AbsorbencyDefinitionEditorSettings = 21,
+	ProductionAssessmentSettings = 22,
 }

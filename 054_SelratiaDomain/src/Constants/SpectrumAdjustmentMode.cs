@@ -32,7 +32,8 @@ public class SpectrumAdjustmentMode
         AdjustColorDepth3 = 0b10000,
         AdjustColorDepth9 = 0b10001,
         AdjustColorDepth25 = 0b10010,
-        AdjustColorDepth200 = 0b10011
+        AdjustColorDepth200 = 0b10011,
+        SCI, SCE, SAP, DominantWavelengthSCI, DominantWavelengthSCE, DotGainA, DotGainESCI, DotGainESAP, DotGainTCSCI, DotGainTCSAP, DotGainDINSCI, DotGainDINESCI, DotGainDINESAP, DotGainESAP_DP, DotGainISOESCIE, DotGainESAP_E, DotGainISOESCIT, DotGainISOESAPT // values the Cq exchange mappers convert
     }
 
 #region ---Members---

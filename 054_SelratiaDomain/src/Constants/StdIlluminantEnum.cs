@@ -54,4 +54,5 @@ public enum StdIlluminantEnum
     Ud1 = 1001,
 
     Ud2 = 1002,
+    TL83, III_B, D93 // values the Cq exchange mappers convert
 }

@@ -78,7 +78,8 @@ public class WeightMode
         /// </summary>
         WeightOfBinderAndWhite = 2,
 
-        WeightOfInks = 3
+        WeightOfInks = 3,
+        ALL_WEIGHT, NO_WEIGHT, ONLY_PIGMENTS_AND_BINDER, ONLY_PIGMENTS // values the Cq exchange mappers convert
     }
 
     #endregion

@@ -23,5 +23,8 @@ public enum ColorGroup
 
    Black = 8,
 
-   White = 9
+   White = 9,
+   Magenta, Cyan, Special, // values the Cq exchange mappers convert
+   // used by the factories of 198_SelratiaBiz
+   PROCESS,
 }

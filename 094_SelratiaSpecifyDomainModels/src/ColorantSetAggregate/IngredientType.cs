@@ -13,5 +13,9 @@ public enum IngredientType
    Solvent = 6,
    Hardener = 7,
    TechBinder = 8,
-   InkmatchLeftover = 9
+   InkmatchLeftover = 9,
+   Base, Mastermix, GivenMasterbatch, Solid, PrInk, InkPaste, None = 0, // values the Cq exchange mappers convert
+   // used by the factories of 198_SelratiaBiz
+   AdditionalPigment = 16,
+   AdditionalBinder = 17,
 }

@@ -6,5 +6,6 @@ namespace Selratia.Specify.Domain.Models.ColorantSetAggregate;
 public enum RelativeConstraintBaseLine
 {
    All = 0,
-   ExcludingSolvent = 1
+   ExcludingSolvent = 1,
+   PASTE, FULLFORMULATION // values the Cq exchange mappers convert
 }

@@ -11,5 +11,6 @@ public enum THICKNESS_UNIT
    mils = 3,
    g_m2 = 4,
    cm3pm2 = 5,
-   bcm = 6
+   bcm = 6,
+   MIL_x_100, GRAMS_PER_SQUARE_FOOT, MIL4, MIL2, MIL3 // values the Cq exchange mappers convert
 }

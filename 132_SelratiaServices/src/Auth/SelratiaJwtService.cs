@@ -21,7 +21,7 @@ public class SelratiaJwtService(
     IObjectFactory objectFactory,
     IAppType appType,
     SelratiaJwtServiceKeeper selratiaJwtServiceKeeper)
-    : ISelratiaJwtService, ISelratiaRichClientJwtService
+    : IColibriJwtService, ISelratiaRichClientJwtService
 {
     /// <summary>
     /// Generated once per process. Tokens signed with it cannot be verified by another process or

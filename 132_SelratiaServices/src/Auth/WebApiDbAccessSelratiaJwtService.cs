@@ -6,7 +6,7 @@ using System.Security.Claims;
 namespace Selratia.Services.Auth;
 
 //NOTE: created for ExternApiV1 // PlatformId based access
-public class WebApiDbAccessSelratiaJwtService : ISelratiaJwtService
+public class WebApiDbAccessSelratiaJwtService : IColibriJwtService
 {
     private readonly Func<SelratiaJwtService> selratiaJwtServiceDelegate;
     private readonly string platformId;

@@ -13,7 +13,7 @@ namespace Selratia.Services.Cache;
 /// Caches user groups by OID. The whole set is reloaded when the stored user group status marker
 /// changes; single items are never treated as outdated.
 /// </summary>
-public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, ISelratiaUserGroupCache
+public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, IColibriUserGroupCache
 {
     private readonly ISelratiaUserGroupRepository selratiaUserGroupRepository;
     private readonly IStatusRepository statusRepository;

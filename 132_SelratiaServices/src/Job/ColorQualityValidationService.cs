@@ -29,7 +29,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
     private readonly IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider;
     private readonly ICustomPropertyBizService customPropertyBizService;
 
-    public bool HasValidJobType(ColorQuality colorQuality, out List<SelratiaWarning> warnings)
+    public bool HasValidJobType(ColorQuality colorQuality, out List<ColibriWarning> warnings)
     {
         Check.ArgumentNullCheck(colorQuality, nameof(colorQuality), nameof (HasValidJobType));
         warnings = [];
@@ -40,7 +40,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
         }
 
         log.DebugFormat("JobType is not valid. Was '{0}'.", colorQuality.JobTypeEnum);
-                warnings.Add(new SelratiaWarning
+                warnings.Add(new ColibriWarning
                 {
                     //No valid Job Type defined.
                     Name = LiteralsResx.Validation,
@@ -49,7 +49,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
                 return false;
             }
 
-    public bool HasValidJobName(ColorQuality colorQuality, out List<SelratiaWarning> warnings)
+    public bool HasValidJobName(ColorQuality colorQuality, out List<ColibriWarning> warnings)
     {
         Check.ArgumentNullCheck(colorQuality, nameof(colorQuality), nameof (HasValidJobName));
         warnings = [];
@@ -58,7 +58,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
         if (colorQuality.Settings.TemplateData.JobNameMandatory && string.IsNullOrEmpty(colorQuality.Name))
         {
             log.Debug("Name is mandatory but is empty.");
-                    warnings?.Add(new SelratiaWarning
+                    warnings?.Add(new ColibriWarning
                     {
                         //No valid Job Name.
                         Name = LiteralsResx.Validation,
@@ -71,7 +71,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
             }
 
     public bool HasValidCustomProperties(ColorQuality colorQuality,
-        out List<SelratiaWarning> warnings)
+        out List<ColibriWarning> warnings)
     {
         Check.ArgumentNullCheck(colorQuality, nameof(colorQuality), nameof (HasValidCustomProperties));
         warnings = [];
@@ -97,7 +97,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
     /// <param name="colorQuality">The color quality.</param>
     /// <param name="warnings">The warnings.</param>
     /// <returns></returns>
-    public bool AreConditionsValid(ColorQuality colorQuality, out List<SelratiaWarning> warnings)
+    public bool AreConditionsValid(ColorQuality colorQuality, out List<ColibriWarning> warnings)
     {
         Check.ArgumentNullCheck(colorQuality, nameof(colorQuality), nameof(AreConditionsValid));
         warnings = [];
@@ -105,7 +105,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
         // condition list and would throw.
         if (!HasAtLeastOneCondition(colorQuality))
         {
-            warnings.Add(new SelratiaWarning
+            warnings.Add(new ColibriWarning
             {
                 //No color conditions defined.
                 Name = LiteralsResx.NoCondition,
@@ -131,7 +131,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
     /// <returns>
     /// 	<c>true</c> if this instance has duplicate color condition names; otherwise <c>false</c>.
     /// </returns>
-    private bool HasDuplicateConditionNames(ColorQuality colorQuality, out List<SelratiaWarning> warnings)
+    private bool HasDuplicateConditionNames(ColorQuality colorQuality, out List<ColibriWarning> warnings)
     {
         Check.ArgumentNullCheck(colorQuality, nameof(colorQuality), nameof(HasDuplicateConditionNames));
         Check.ArgumentListIsNotNullOrEmpty(colorQuality.Conditions, nameof(colorQuality.Conditions), nameof(HasDuplicateConditionNames));
@@ -151,7 +151,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
             return false;
         }
 
-        warnings.Add(new SelratiaWarning
+        warnings.Add(new ColibriWarning
         {
             //Found duplicate color condition names
             Name = LiteralsResx.DUPLICATE,
@@ -187,7 +187,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
     /// <returns>
     /// 	<c>true</c> if this instance has duplicate color conditions; otherwise <c>false</c>.
     /// </returns>
-    private static bool HasDuplicateConditionParameters(ColorQuality colorQuality, out List<SelratiaWarning> warnings)
+    private static bool HasDuplicateConditionParameters(ColorQuality colorQuality, out List<ColibriWarning> warnings)
     {
         Check.ArgumentNullCheck(colorQuality, nameof(colorQuality), nameof(HasDuplicateConditionParameters));
         Check.ArgumentListIsNotNullOrEmpty(colorQuality.Conditions, nameof(colorQuality.Conditions), nameof(HasDuplicateConditionParameters));
@@ -223,7 +223,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
                 hasDuplicatesOfParameters = true;
                 // A warning is added for every overlapping pair, so three mutually overlapping
                 // conditions produce three warnings.
-                warnings.Add(new SelratiaWarning
+                warnings.Add(new ColibriWarning
                 {
                     //Found at least two color conditions with same parameters definition
                     Name = LiteralsResx.DUPLICATE,

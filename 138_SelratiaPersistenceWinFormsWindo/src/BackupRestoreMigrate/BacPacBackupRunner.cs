@@ -30,7 +30,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
             m_sqlServerVersionCheck = sqlServerVersionCheck;
         }
 
-        public async Task<Tuple<bool, string>> DoBackupAsync(string backupFileName, IReadonlySelratiaDbConnection userDbConnection, IProgress<ProgressInformation>? progress, System.Threading.CancellationToken ct = default)
+        public async Task<Tuple<bool, string>> DoBackupAsync(string backupFileName, IReadonlyColibriDbConnection userDbConnection, IProgress<ProgressInformation>? progress, System.Threading.CancellationToken ct = default)
         {
             try
             {

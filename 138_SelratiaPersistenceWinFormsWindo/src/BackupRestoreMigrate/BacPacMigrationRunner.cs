@@ -27,7 +27,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
             m_sqlServerVersionCheck = sqlServerVersionCheck;
         }
 
-        public async Task<Tuple<bool, string>> MigrateAsync(IReadonlySelratiaDbConnection dbConnection, IProgress<ProgressInformation>? progress, CancellationToken ct = default)
+        public async Task<Tuple<bool, string>> MigrateAsync(IReadonlyColibriDbConnection dbConnection, IProgress<ProgressInformation>? progress, CancellationToken ct = default)
         {
             try
             {
@@ -50,7 +50,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
             }
         }
 
-        private async Task MigrateConcernsAsync(IReadonlySelratiaDbConnection dbConnection, IProgress<ProgressInformation>? progress, CancellationToken ct = default)
+        private async Task MigrateConcernsAsync(IReadonlyColibriDbConnection dbConnection, IProgress<ProgressInformation>? progress, CancellationToken ct = default)
         {
             m_logger.Info("Started migration of concerns.");
 

@@ -23,7 +23,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
             m_allConcernsMaintenanceService = allConcernsMaintenanceService;
         }
 
-        public async Task OptimizeAsync(IReadonlySelratiaDbConnection dbConnection, IProgress<ProgressInformation>? progress, CancellationToken ct = default)
+        public async Task OptimizeAsync(IReadonlyColibriDbConnection dbConnection, IProgress<ProgressInformation>? progress, CancellationToken ct = default)
         {
             try
             {
@@ -36,7 +36,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
             }
         }
 
-        private async Task OptimizeConcernsAsync(IReadonlySelratiaDbConnection dbConnection, IProgress<ProgressInformation>? progress, CancellationToken ct = default)
+        private async Task OptimizeConcernsAsync(IReadonlyColibriDbConnection dbConnection, IProgress<ProgressInformation>? progress, CancellationToken ct = default)
         {
             m_logger.Info("Started optimization of concerns.");
 

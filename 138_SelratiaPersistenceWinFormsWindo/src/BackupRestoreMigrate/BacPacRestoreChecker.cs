@@ -29,7 +29,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
         /// All three scripts always run; any one true role makes the result true with an empty
         /// message.
         /// </summary>
-        public async Task<Tuple<bool, string>> RestorePermissionCheckAsync(IReadonlySelratiaDbConnection dbConnection, CancellationToken ct = default)
+        public async Task<Tuple<bool, string>> RestorePermissionCheckAsync(IReadonlyColibriDbConnection dbConnection, CancellationToken ct = default)
         {
             try
             {
@@ -61,7 +61,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
         /// The scripts run against master; a null or zero result counts as false and any other
         /// integer as true.
         /// </summary>
-        private async Task<bool> RunScriptWithResultToBool(IReadonlySelratiaDbConnection dbConnection, FormattableString script, CancellationToken ct)
+        private async Task<bool> RunScriptWithResultToBool(IReadonlyColibriDbConnection dbConnection, FormattableString script, CancellationToken ct)
         {
             bool toUseMaster = true;
             int? intIsSysAdminResult = await this.sqlScriptRunner.ExecuteScriptWithIntResultAsync(dbConnection, toUseMaster, script, null, ct).ConfigureAwait(false);

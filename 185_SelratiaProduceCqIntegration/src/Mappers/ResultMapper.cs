@@ -508,9 +508,9 @@ public static class ResultMapper
             ingredientGroupId: cq.IngredientGroupId,
             ingredientOid: cq.IngredientOid,
             ingredientType: cq.IngredientType.ToIngredientTypeEnum(),
-            name: cq.Name,
-            colorGroup: cq.ColorGroup.ToColorGroup(),
-            displayColorOverWhiteBlack: cq.DisplayColorOverWhiteBlack,
+            ingredientName: cq.Name,
+            ingredientColorGroup: cq.ColorGroup.ToColorGroup(),
+            colorPreview: cq.DisplayColorOverWhiteBlack,
             price: cq.Price,
             inCalculation: cq.InCalculation,
             mandatory: cq.Mandatory,
@@ -544,9 +544,7 @@ public static class ResultMapper
             parentPercentage: cq.ParentPercentage);
 
     /// <summary>
-    /// Only NumberOfBinderLimits is converted back to the domain mode. NumberOfColorantLimits and
-    /// MinMaxUnit are passed through as they stand, so the factory must accept the Cq types for
-    /// those two.
+    /// Both limit counts and MinMaxUnit are converted back to the domain enums.
     /// </summary>
     private static CombinatoricsParametersBlob.SumLimits ToSumLimits(this CQSumLimits cq, ISumLimitsFactory sumLimitsFactory) =>
         sumLimitsFactory.Create(
@@ -557,9 +555,9 @@ public static class ResultMapper
             colorantsLower: cq.ColorantsLower,
             colorantsUpper: cq.ColorantsUpper,
             numberOfBinderLimits: cq.NumberOfBinderLimits.ToPIGMENT_OPTIMIZATION_MODE(),
-            numberOfColorantLimits: cq.NumberOfColorantLimits,
+            numberOfColorantLimits: cq.NumberOfColorantLimits.ToPIGMENT_OPTIMIZATION_MODE(),
             enforceConstraintsInCorrection: cq.EnforceConstraintsInCorrection,
-            minMaxUnit: cq.MinMaxUnit,
+            minMaxUnit: cq.MinMaxUnit.ToMIN_MAX_UNIT(),
             minMaxBaseAmount: cq.MinMaxBaseAmount);
 
     private static CombinatoricsParametersBlob.IngredientCombiListData ToIngredientCombiListData(this CQIngredientCombiListData cq, IIngredientCombiListDataFactory ingredientCombiListDataFactory)
@@ -568,45 +566,45 @@ public static class ResultMapper
     }
 
     private static CQIngredient ToCQIngredient(this CombinatoricsParametersBlob.Ingredient ingredient) =>
-        new(ingredientOid: ingredient.IngredientOid,
-            ingredientType: ingredient.IngredientType.ToCQIngredientTypeEnum(),
-            ingredientGroupId: ingredient.IngredientGroupId,
-            name: ingredient.Name,
-            colorGroup: ingredient.ColorGroup.ToPriteVioGroupEnum(),
-            displayColorOverWhiteBlack: ingredient.DisplayColorOverWhiteBlack,
-            price: ingredient.Price,
-            inCalculation: ingredient.InCalculation,
-            mandatory: ingredient.Mandatory,
-            lowConcLimit: ingredient.LowConcLimit,
-            upperConcLimit: ingredient.UpperConcLimit,
-            pot1: ingredient.Pot1,
-            pot2: ingredient.Pot2,
-            pot3: ingredient.Pot3,
-            fix: ingredient.Fix,
-            fixConc: ingredient.FixConc,
-            inStockAmount: ingredient.InStockAmount,
-            pasteConcentration: ingredient.PasteConcentration,
-            formulationConcentration: ingredient.FormulationConcentration,
-            density: ingredient.Density,
-            heavyInkAmount: ingredient.HeavyInkAmount,
-            pasteInkAmount: ingredient.PasteInkAmount,
-            sequence: ingredient.Sequence,
-            prInkAmount: ingredient.PrInkAmount,
-            useLeftoverAsColorant: ingredient.UseLeftoverAsColorant,
-            fixFormulationConcentration: ingredient.FixFormulationConcentration);
+        new(IngredientOid: ingredient.IngredientOid,
+            IngredientType: ingredient.IngredientType.ToCQIngredientTypeEnum(),
+            IngredientGroupId: ingredient.IngredientGroupId,
+            Name: ingredient.Name,
+            ColorGroup: ingredient.ColorGroup.ToPriteVioGroupEnum(),
+            DisplayColorOverWhiteBlack: ingredient.DisplayColorOverWhiteBlack,
+            Price: ingredient.Price,
+            InCalculation: ingredient.InCalculation,
+            Mandatory: ingredient.Mandatory,
+            LowConcLimit: ingredient.LowConcLimit,
+            UpperConcLimit: ingredient.UpperConcLimit,
+            Pot1: ingredient.Pot1,
+            Pot2: ingredient.Pot2,
+            Pot3: ingredient.Pot3,
+            Fix: ingredient.Fix,
+            FixConc: ingredient.FixConc,
+            InStockAmount: ingredient.InStockAmount,
+            PasteConcentration: ingredient.PasteConcentration,
+            FormulationConcentration: ingredient.FormulationConcentration,
+            Density: ingredient.Density,
+            HeavyInkAmount: ingredient.HeavyInkAmount,
+            PasteInkAmount: ingredient.PasteInkAmount,
+            Sequence: ingredient.Sequence,
+            PrInkAmount: ingredient.PrInkAmount,
+            UseLeftoverAsColorant: ingredient.UseLeftoverAsColorant,
+            FixFormulationConcentration: ingredient.FixFormulationConcentration);
 
     private static CQAttachedIngredient ToCQAttachedIngredient(this CombinatoricsParametersBlob.AttachedIngredient attached) =>
-        new(ingredientOid: attached.IngredientOid,
-            parentIngredientOid: attached.ParentIngredientOid,
-            ingredientType: attached.IngredientType.ToCQIngredientTypeEnum(),
-            name: attached.Name,
-            colorGroup: attached.ColorGroup.ToPriteVioGroupEnum(),
-            displayColor: attached.DisplayColor,
-            ratio: attached.Ratio,
-            parentPercentage: attached.ParentPercentage);
+        new(IngredientOid: attached.IngredientOid,
+            ParentIngredientOid: attached.ParentIngredientOid,
+            IngredientType: attached.IngredientType.ToCQIngredientTypeEnum(),
+            Name: attached.Name,
+            ColorGroup: attached.ColorGroup.ToPriteVioGroupEnum(),
+            DisplayColor: attached.DisplayColor,
+            Ratio: attached.Ratio,
+            ParentPercentage: attached.ParentPercentage);
 
     private static CQIngredientGroup ToCQIngredientGroup(this CombinatoricsParametersBlob.IngredientGroup group) =>
-        new(ingredientGroupId: group.IngredientGroupId, name: group.Name);
+        new(IngredientGroupId: group.IngredientGroupId, Name: group.Name);
 
     /// <summary>
     /// A null sum limit, for example when no limit is set, yields null rather than a default
@@ -639,9 +637,9 @@ public static class ResultMapper
         this PIGMENT_OPTIMIZATION_MODE mode) =>
         mode switch
         {
-            PIGMENT_OPTIMIZATION_MODE.VARIABLE_LOW_HIGH => CQPigmentOptimizationModeEnum.VariableLowHigh,
-            PIGMENT_OPTIMIZATION_MODE.VARIABLE_FIXED => CQPigmentOptimizationModeEnum.VariableFixed,
-            PIGMENT_OPTIMIZATION_MODE.ALL_FIXED => CQPigmentOptimizationModeEnum.AllFixed,
+            PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION_WITHIN_LIMITS => CQPigmentOptimizationModeEnum.OPTIMIZATION_WITHIN_LIMITS,
+            PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION => CQPigmentOptimizationModeEnum.OPTIMIZATION,
+            PIGMENT_OPTIMIZATION_MODE.FIXED => CQPigmentOptimizationModeEnum.FIXED,
             _ => throw new ArgumentOutOfRangeException(nameof(mode), mode, null)
         };
 
@@ -649,9 +647,9 @@ public static class ResultMapper
         this CQPigmentOptimizationModeEnum cqMode) =>
         cqMode switch
         {
-            CQPigmentOptimizationModeEnum.VariableLowHigh => PIGMENT_OPTIMIZATION_MODE.VARIABLE_LOW_HIGH,
-            CQPigmentOptimizationModeEnum.VariableFixed => PIGMENT_OPTIMIZATION_MODE.VARIABLE_FIXED,
-            CQPigmentOptimizationModeEnum.AllFixed => PIGMENT_OPTIMIZATION_MODE.ALL_FIXED,
+            CQPigmentOptimizationModeEnum.OPTIMIZATION_WITHIN_LIMITS => PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION_WITHIN_LIMITS,
+            CQPigmentOptimizationModeEnum.OPTIMIZATION => PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION,
+            CQPigmentOptimizationModeEnum.FIXED => PIGMENT_OPTIMIZATION_MODE.FIXED,
             _ => throw new ArgumentOutOfRangeException(nameof(cqMode), cqMode, null)
         };
 
@@ -663,6 +661,17 @@ public static class ResultMapper
             MIN_MAX_UNIT.GRAMS => CQMinMaxUnitEnum.Grams,
             MIN_MAX_UNIT.PERCENTAGE => CQMinMaxUnitEnum.Percentage,
             MIN_MAX_UNIT.COST => CQMinMaxUnitEnum.Cost,
+            _ => throw new ArgumentOutOfRangeException(nameof(unit), unit, null)
+        };
+
+    private static MIN_MAX_UNIT ToMIN_MAX_UNIT(this CQMinMaxUnitEnum unit) =>
+        unit switch
+        {
+            CQMinMaxUnitEnum.None => MIN_MAX_UNIT.NONE,
+            CQMinMaxUnitEnum.Parts => MIN_MAX_UNIT.PARTS,
+            CQMinMaxUnitEnum.Grams => MIN_MAX_UNIT.GRAMS,
+            CQMinMaxUnitEnum.Percentage => MIN_MAX_UNIT.PERCENTAGE,
+            CQMinMaxUnitEnum.Cost => MIN_MAX_UNIT.COST,
             _ => throw new ArgumentOutOfRangeException(nameof(unit), unit, null)
         };
 
@@ -834,7 +843,7 @@ public static class ResultMapper
     {
         return renderCorrectionType switch
         {
-            RENDER_CORRECTION_TYPE.NONE => CQRenderCorrectionTypeEnum.None,
+            RENDER_CORRECTION_TYPE.NONE => CQRenderCorrectionTypeEnum.NONE,
             RENDER_CORRECTION_TYPE.COMPUTATIONAL => CQRenderCorrectionTypeEnum.Computational,
             RENDER_CORRECTION_TYPE.PHYSICAL => CQRenderCorrectionTypeEnum.Physical,
             RENDER_CORRECTION_TYPE.CALIBRATED_SKA_SCIENCE_ENGINE_NOT_CENTERED => CQRenderCorrectionTypeEnum
@@ -850,7 +859,7 @@ public static class ResultMapper
     {
         return value switch
         {
-            CQRenderCorrectionTypeEnum.None => RENDER_CORRECTION_TYPE.NONE,
+            CQRenderCorrectionTypeEnum.NONE => RENDER_CORRECTION_TYPE.NONE,
             CQRenderCorrectionTypeEnum.Computational => RENDER_CORRECTION_TYPE.COMPUTATIONAL,
             CQRenderCorrectionTypeEnum.Physical => RENDER_CORRECTION_TYPE.PHYSICAL,
             CQRenderCorrectionTypeEnum.CalibratedSkaScienceEngineNotCentered =>
@@ -944,8 +953,8 @@ public static class ResultMapper
             CQVISCOSITY_UNITEnum.FI => VISCOSITY_UNIT.FI,
             CQVISCOSITY_UNITEnum.MPa_1_5_S => VISCOSITY_UNIT.MPa_1_5_S,
             CQVISCOSITY_UNITEnum.mPa_1_5_S => VISCOSITY_UNIT.mPa_1_5_S,
-            CQVISCOSITY_UNITEnum.FORD4 => VISCOSITY_UNIT.FORD4,
-            CQVISCOSITY_UNITEnum.MPS => VISCOSITY_UNIT.MPS,
+            CQVISCOSITY_UNITEnum.Ford_Cup_4 => VISCOSITY_UNIT.Ford_Cup_4,
+            CQVISCOSITY_UNITEnum.mPas => VISCOSITY_UNIT.mPas,
             CQVISCOSITY_UNITEnum.EnumTVP_LIQUID_ADDITION_KMP => VISCOSITY_UNIT.EnumTVP_LIQUID_ADDITION_KMP,
             CQVISCOSITY_UNITEnum.EnumTVP_LIQUID_ADDITION_Oz_in => VISCOSITY_UNIT.EnumTVP_LIQUID_ADDITION_Oz_in,
             _ => throw new ArgumentOutOfRangeException(nameof(cqUnit), cqUnit, null)
@@ -996,9 +1005,9 @@ public static class ResultMapper
     public static THICKNESS_UNIT ToTHICKNESS_UNITEnum(this CQTHICKNESS_UNITEnum cqType) =>
         cqType switch
         {
-            CQTHICKNESS_UNITEnum.UM => THICKNESS_UNIT.UM,
+            CQTHICKNESS_UNITEnum.microns => THICKNESS_UNIT.microns,
             CQTHICKNESS_UNITEnum.MIL_x_100 => THICKNESS_UNIT.MIL_x_100,
-            CQTHICKNESS_UNITEnum.GRAMS_PER_SQUARE_M => THICKNESS_UNIT.GRAMS_PER_SQUARE_M,
+            CQTHICKNESS_UNITEnum.g_m2 => THICKNESS_UNIT.g_m2,
             CQTHICKNESS_UNITEnum.GRAMS_PER_SQUARE_FOOT => THICKNESS_UNIT.GRAMS_PER_SQUARE_FOOT,
             CQTHICKNESS_UNITEnum.MIL4 => THICKNESS_UNIT.MIL4,
             CQTHICKNESS_UNITEnum.MIL2 => THICKNESS_UNIT.MIL2,
@@ -1009,9 +1018,9 @@ public static class ResultMapper
     public static CQTHICKNESS_UNITEnum ToCQTHICKNESS_UNITEnum(this THICKNESS_UNIT value) =>
         value switch
         {
-            THICKNESS_UNIT.UM => CQTHICKNESS_UNITEnum.UM,
+            THICKNESS_UNIT.microns => CQTHICKNESS_UNITEnum.microns,
             THICKNESS_UNIT.MIL_x_100 => CQTHICKNESS_UNITEnum.MIL_x_100,
-            THICKNESS_UNIT.GRAMS_PER_SQUARE_M => CQTHICKNESS_UNITEnum.GRAMS_PER_SQUARE_M,
+            THICKNESS_UNIT.g_m2 => CQTHICKNESS_UNITEnum.g_m2,
             THICKNESS_UNIT.GRAMS_PER_SQUARE_FOOT => CQTHICKNESS_UNITEnum.GRAMS_PER_SQUARE_FOOT,
             THICKNESS_UNIT.MIL4 => CQTHICKNESS_UNITEnum.MIL4,
             THICKNESS_UNIT.MIL2 => CQTHICKNESS_UNITEnum.MIL2,
@@ -1022,11 +1031,11 @@ public static class ResultMapper
     public static PrintProcessEnum ToPrintProcessEnum(this CQPrintProcessEnum cqType) =>
         cqType switch
         {
-            CQPrintProcessEnum.ROTO => PrintProcessEnum.ROTO,
-            CQPrintProcessEnum.OFFSET => PrintProcessEnum.OFFSET,
-            CQPrintProcessEnum.FLEXO => PrintProcessEnum.FLEXO,
+            CQPrintProcessEnum.Gravure => PrintProcessEnum.Gravure,
+            CQPrintProcessEnum.Offset => PrintProcessEnum.Offset,
+            CQPrintProcessEnum.Flexo => PrintProcessEnum.Flexo,
             CQPrintProcessEnum.TONER => PrintProcessEnum.TONER,
-            CQPrintProcessEnum.SCREEN => PrintProcessEnum.SCREEN,
+            CQPrintProcessEnum.Screen => PrintProcessEnum.Screen,
             CQPrintProcessEnum.PLASTISOL => PrintProcessEnum.PLASTISOL,
             _ => throw new ArgumentOutOfRangeException(nameof(cqType), cqType, null)
         };
@@ -1034,11 +1043,11 @@ public static class ResultMapper
     public static CQPrintProcessEnum ToCQPrintProcessEnum(this PrintProcessEnum value) =>
         value switch
         {
-            PrintProcessEnum.ROTO => CQPrintProcessEnum.ROTO,
-            PrintProcessEnum.OFFSET => CQPrintProcessEnum.OFFSET,
-            PrintProcessEnum.FLEXO => CQPrintProcessEnum.FLEXO,
+            PrintProcessEnum.Gravure => CQPrintProcessEnum.Gravure,
+            PrintProcessEnum.Offset => CQPrintProcessEnum.Offset,
+            PrintProcessEnum.Flexo => CQPrintProcessEnum.Flexo,
             PrintProcessEnum.TONER => CQPrintProcessEnum.TONER,
-            PrintProcessEnum.SCREEN => CQPrintProcessEnum.SCREEN,
+            PrintProcessEnum.Screen => CQPrintProcessEnum.Screen,
             PrintProcessEnum.PLASTISOL => CQPrintProcessEnum.PLASTISOL,
             _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
         };
@@ -1047,9 +1056,9 @@ public static class ResultMapper
         this CQThicknessDefinitionModeEnum cqType) =>
         cqType switch
         {
-            CQThicknessDefinitionModeEnum.ABSOLUTE_IN_LAYERS =>
-                ThicknessDefinitionModeEnum.ABSOLUTE_IN_LAYERS,
-            CQThicknessDefinitionModeEnum.RELATIVE_RECIPE => ThicknessDefinitionModeEnum.RELATIVE_RECIPE,
+            CQThicknessDefinitionModeEnum.Absolute =>
+                ThicknessDefinitionModeEnum.Absolute,
+            CQThicknessDefinitionModeEnum.Relative => ThicknessDefinitionModeEnum.Relative,
             _ => throw new ArgumentOutOfRangeException(nameof(cqType), cqType, null)
         };
 
@@ -1057,9 +1066,9 @@ public static class ResultMapper
         this ThicknessDefinitionModeEnum value) =>
         value switch
         {
-            ThicknessDefinitionModeEnum.ABSOLUTE_IN_LAYERS => CQThicknessDefinitionModeEnum
-                .ABSOLUTE_IN_LAYERS,
-            ThicknessDefinitionModeEnum.RELATIVE_RECIPE => CQThicknessDefinitionModeEnum.RELATIVE_RECIPE,
+            ThicknessDefinitionModeEnum.Absolute => CQThicknessDefinitionModeEnum
+                .Absolute,
+            ThicknessDefinitionModeEnum.Relative => CQThicknessDefinitionModeEnum.Relative,
             _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
         };
 
@@ -1086,7 +1095,7 @@ public static class ResultMapper
         cqType switch
         {
             null => null,
-            CQWeightModeEnum.UNDEFINED => WeightMode.WeightModeEnum.UNDEFINED,
+            CQWeightModeEnum.Undefined => WeightMode.WeightModeEnum.Undefined,
             CQWeightModeEnum.ALL_WEIGHT => WeightMode.WeightModeEnum.ALL_WEIGHT,
             CQWeightModeEnum.NO_WEIGHT => WeightMode.WeightModeEnum.NO_WEIGHT,
             CQWeightModeEnum.ONLY_PIGMENTS_AND_BINDER => WeightMode.WeightModeEnum.ONLY_PIGMENTS_AND_BINDER,
@@ -1097,7 +1106,7 @@ public static class ResultMapper
     public static CQWeightModeEnum ToCQWeightModeEnum(this WeightMode.WeightModeEnum value) =>
         value switch
         {
-            WeightMode.WeightModeEnum.UNDEFINED => CQWeightModeEnum.UNDEFINED,
+            WeightMode.WeightModeEnum.Undefined => CQWeightModeEnum.Undefined,
             WeightMode.WeightModeEnum.ALL_WEIGHT => CQWeightModeEnum.ALL_WEIGHT,
             WeightMode.WeightModeEnum.NO_WEIGHT => CQWeightModeEnum.NO_WEIGHT,
             WeightMode.WeightModeEnum.ONLY_PIGMENTS_AND_BINDER => CQWeightModeEnum.ONLY_PIGMENTS_AND_BINDER,
@@ -1126,15 +1135,15 @@ public static class ResultMapper
     public static DELTA_TYPE ToDELTA_TYPEEnum(this CQDELTA_TYPEEnum value) =>
         value switch
         {
-            CQDELTA_TYPEEnum.UNDEFINED => DELTA_TYPE.UNDEFINED,
+            CQDELTA_TYPEEnum.UNKNOWN => DELTA_TYPE.UNKNOWN,
             CQDELTA_TYPEEnum.NONE => DELTA_TYPE.NONE,
             CQDELTA_TYPEEnum.K1_K2_K3 => DELTA_TYPE.K1_K2_K3,
-            CQDELTA_TYPEEnum.DE_00 => DELTA_TYPE.DE_00,
-            CQDELTA_TYPEEnum.DE_94 => DELTA_TYPE.DE_94,
-            CQDELTA_TYPEEnum.DE_LAB => DELTA_TYPE.DE_LAB,
-            CQDELTA_TYPEEnum.DCMC => DELTA_TYPE.DCMC,
+            CQDELTA_TYPEEnum.E2000 => DELTA_TYPE.E2000,
+            CQDELTA_TYPEEnum.E94 => DELTA_TYPE.E94,
+            CQDELTA_TYPEEnum.CIELab => DELTA_TYPE.CIELab,
+            CQDELTA_TYPEEnum.CMC => DELTA_TYPE.CMC,
             CQDELTA_TYPEEnum.D1STAR => DELTA_TYPE.D1STAR,
-            CQDELTA_TYPEEnum.DE_LCH => DELTA_TYPE.DE_LCH,
+            CQDELTA_TYPEEnum.LCH => DELTA_TYPE.LCH,
             CQDELTA_TYPEEnum.DSCE => DELTA_TYPE.DSCE,
             CQDELTA_TYPEEnum.DSCG => DELTA_TYPE.DSCG,
             CQDELTA_TYPEEnum.DSDWO => DELTA_TYPE.DSDWO,

@@ -101,20 +101,20 @@ public static class SampleMapper
     public static PropertyDataType ToPropertyDataType(this CustomPropertyDataTypeEnum customType) =>
         customType switch
         {
-            CustomPropertyDataTypeEnum.Boolean => PropertyDataType.Boolean,
-            CustomPropertyDataTypeEnum.DateTime => PropertyDataType.DateTime,
-            CustomPropertyDataTypeEnum.Integer => PropertyDataType.Integer,
-            CustomPropertyDataTypeEnum.Double => PropertyDataType.Double,
+            CustomPropertyDataTypeEnum.Bool => PropertyDataType.BOOL,
+            CustomPropertyDataTypeEnum.DateTime => PropertyDataType.DATETIME,
+            CustomPropertyDataTypeEnum.Integer => PropertyDataType.INTEGER,
+            CustomPropertyDataTypeEnum.Real => PropertyDataType.REAL,
             CustomPropertyDataTypeEnum.TimeSpan => PropertyDataType.TimeSpan,
-            CustomPropertyDataTypeEnum.String => PropertyDataType.String,
+            CustomPropertyDataTypeEnum.String => PropertyDataType.STRING,
             CustomPropertyDataTypeEnum.File => PropertyDataType.File,
             CustomPropertyDataTypeEnum.Laboratory => PropertyDataType.Laboratory,
             CustomPropertyDataTypeEnum.Color => PropertyDataType.Color,
-            CustomPropertyDataTypeEnum.TextArea => PropertyDataType.TextArea,
+            CustomPropertyDataTypeEnum.Text => PropertyDataType.Text,
             CustomPropertyDataTypeEnum.TimeOfDay => PropertyDataType.TimeOfDay,
-            CustomPropertyDataTypeEnum.Time => PropertyDataType.Time,
-            CustomPropertyDataTypeEnum.Enumeration => PropertyDataType.Enumeration,
-            CustomPropertyDataTypeEnum.Date => PropertyDataType.Date,
+            CustomPropertyDataTypeEnum.Time => PropertyDataType.TIME,
+            CustomPropertyDataTypeEnum.Enum => PropertyDataType.ENUM,
+            CustomPropertyDataTypeEnum.Date => PropertyDataType.DATE,
             _ => throw new ArgumentOutOfRangeException(nameof(customType), customType, $"Unsupported custom property type: {customType}")
         };
 
@@ -359,16 +359,16 @@ public static class SampleMapper
     public static DELTA_TYPE ToDELTA_TYPE(this CQDELTA_TYPEEnum source)
     {
         // Maps by member name rather than by numeric value. A value not defined in the source
-        // enum, or a name with no counterpart in DELTA_TYPE, becomes DELTA_TYPE.Unknown instead of
+        // enum, or a name with no counterpart in DELTA_TYPE, becomes DELTA_TYPE.UNKNOWN instead of
         // throwing, unlike the switch-based mappers in this class.
-        return Enum.IsDefined(source) && Enum.TryParse(source.ToString(), out DELTA_TYPE deltaType) ? deltaType : DELTA_TYPE.Unknown;
+        return Enum.IsDefined(source) && Enum.TryParse(source.ToString(), out DELTA_TYPE deltaType) ? deltaType : DELTA_TYPE.UNKNOWN;
     }
 
     public static CQDELTA_TYPEEnum ToCQDELTA_TYPEEnum(this DELTA_TYPE source)
     {
         // This is the reverse of ToDELTA_TYPE and also matches by name. Undefined values and names
-        // missing from the Cq enum fall back to CQDELTA_TYPEEnum.Unknown.
-        return Enum.IsDefined(source) && Enum.TryParse(source.ToString(), out CQDELTA_TYPEEnum deltaType) ? deltaType : CQDELTA_TYPEEnum.Unknown;
+        // missing from the Cq enum fall back to CQDELTA_TYPEEnum.UNKNOWN.
+        return Enum.IsDefined(source) && Enum.TryParse(source.ToString(), out CQDELTA_TYPEEnum deltaType) ? deltaType : CQDELTA_TYPEEnum.UNKNOWN;
     }
 
     #endregion ToDELTA_TYPE
@@ -752,7 +752,7 @@ public static class SampleMapper
 
         return status switch
         {
-            SampleLifeCycleStatusEnum.Unknown => CQSampleLifeCycleStatusEnum.Unknown,
+            SampleLifeCycleStatusEnum.Undefined => CQSampleLifeCycleStatusEnum.Undefined,
             SampleLifeCycleStatusEnum.Default => CQSampleLifeCycleStatusEnum.Default,
             SampleLifeCycleStatusEnum.Reference => CQSampleLifeCycleStatusEnum.Reference,
             SampleLifeCycleStatusEnum.Actual => CQSampleLifeCycleStatusEnum.Actual,
@@ -917,7 +917,7 @@ public static class SampleMapper
             HyperLink = solidRecipe.HyperLink,
             PhysicalSampleConcentration = solidRecipe.PhysicalSampleConcentration,
             Viscosity = solidRecipe.Viscosity,
-            Unit = solidRecipe.Unit.HasValue && solidRecipe.Unit.Value != VISCOSITY_UNIT.Undefined ? solidRecipe.Unit.Value.ToCQVISCOSITY_UNITEnum() : null,
+            Unit = solidRecipe.Unit.HasValue && solidRecipe.Unit.Value != VISCOSITY_UNIT.undefined ? solidRecipe.Unit.Value.ToCQVISCOSITY_UNITEnum() : null,
             SolvConc = solidRecipe.SolvConc,
             InkConc = solidRecipe.InkConc,
             HeavyInkViscosity = solidRecipe.HeavyInkViscosity,
@@ -1032,7 +1032,7 @@ public static class SampleMapper
         return ingredientType switch
         {
             IngredientType.None => null,
-            IngredientType.Pigment => CQIngredientTypeEnum.Pigment,
+            IngredientType.Colorant => CQIngredientTypeEnum.Colorant,
             IngredientType.Binder => CQIngredientTypeEnum.Binder,
             IngredientType.Solvent => CQIngredientTypeEnum.Solvent,
             IngredientType.Base => CQIngredientTypeEnum.Base,
@@ -1052,7 +1052,7 @@ public static class SampleMapper
         return cqIngredientType.HasValue
             ? cqIngredientType.Value switch
             {
-                CQIngredientTypeEnum.Pigment => IngredientType.Pigment,
+                CQIngredientTypeEnum.Colorant => IngredientType.Colorant,
                 CQIngredientTypeEnum.Binder => IngredientType.Binder,
                 CQIngredientTypeEnum.Solvent => IngredientType.Solvent,
                 CQIngredientTypeEnum.Base => IngredientType.Base,
@@ -1080,11 +1080,11 @@ public static class SampleMapper
     {
         return rating switch
         {
-            EXPERTSYSTEM_RATING.Undefined => CQEXPERTSYSTEM_RATINGEnum.Undefined,
-            EXPERTSYSTEM_RATING._0 => CQEXPERTSYSTEM_RATINGEnum._0,
-            EXPERTSYSTEM_RATING._1 => CQEXPERTSYSTEM_RATINGEnum._1,
-            EXPERTSYSTEM_RATING._2 => CQEXPERTSYSTEM_RATINGEnum._2,
-            EXPERTSYSTEM_RATING._3 => CQEXPERTSYSTEM_RATINGEnum._3,
+            EXPERTSYSTEM_RATING.OFF => CQEXPERTSYSTEM_RATINGEnum.OFF,
+            EXPERTSYSTEM_RATING.GREEN => CQEXPERTSYSTEM_RATINGEnum.GREEN,
+            EXPERTSYSTEM_RATING.YELLOW => CQEXPERTSYSTEM_RATINGEnum.YELLOW,
+            EXPERTSYSTEM_RATING.ORANGE => CQEXPERTSYSTEM_RATINGEnum.ORANGE,
+            EXPERTSYSTEM_RATING.RED => CQEXPERTSYSTEM_RATINGEnum.RED,
             _ => throw new ArgumentOutOfRangeException(nameof(rating), rating, null)
         };
     }
@@ -1093,11 +1093,11 @@ public static class SampleMapper
     {
         return cqRating switch
         {
-            CQEXPERTSYSTEM_RATINGEnum.Undefined => EXPERTSYSTEM_RATING.Undefined,
-            CQEXPERTSYSTEM_RATINGEnum._0 => EXPERTSYSTEM_RATING._0,
-            CQEXPERTSYSTEM_RATINGEnum._1 => EXPERTSYSTEM_RATING._1,
-            CQEXPERTSYSTEM_RATINGEnum._2 => EXPERTSYSTEM_RATING._2,
-            CQEXPERTSYSTEM_RATINGEnum._3 => EXPERTSYSTEM_RATING._3,
+            CQEXPERTSYSTEM_RATINGEnum.OFF => EXPERTSYSTEM_RATING.OFF,
+            CQEXPERTSYSTEM_RATINGEnum.GREEN => EXPERTSYSTEM_RATING.GREEN,
+            CQEXPERTSYSTEM_RATINGEnum.YELLOW => EXPERTSYSTEM_RATING.YELLOW,
+            CQEXPERTSYSTEM_RATINGEnum.ORANGE => EXPERTSYSTEM_RATING.ORANGE,
+            CQEXPERTSYSTEM_RATINGEnum.RED => EXPERTSYSTEM_RATING.RED,
             _ => throw new ArgumentOutOfRangeException(nameof(cqRating), cqRating, null)
         };
     }
@@ -1110,10 +1110,10 @@ public static class SampleMapper
         return amountType switch
         {
             AmountTypeEnum.Concentration => cqSolidRecipe.Concentration.GetValueOrDefault(),
-            AmountTypeEnum.FormulationConcentration => cqSolidRecipe.FormulationConcentration.GetValueOrDefault(),
-            AmountTypeEnum.HeavyInkAmount => cqSolidRecipe.HeavyInkAmount.GetValueOrDefault(),
-            AmountTypeEnum.PasteInkAmount => cqSolidRecipe.PasteInkAmount.GetValueOrDefault(),
-            AmountTypeEnum.PrInkAmount => cqSolidRecipe.PrInkAmount.GetValueOrDefault(),
+            AmountTypeEnum.Formulation => cqSolidRecipe.FormulationConcentration.GetValueOrDefault(),
+            AmountTypeEnum.HeavyInk => cqSolidRecipe.HeavyInkAmount.GetValueOrDefault(),
+            AmountTypeEnum.PasteInk => cqSolidRecipe.PasteInkAmount.GetValueOrDefault(),
+            AmountTypeEnum.PrintReadyInk => cqSolidRecipe.PrInkAmount.GetValueOrDefault(),
             _ => throw new ArgumentOutOfRangeException(nameof(amountType), amountType, null)
         };
     }
@@ -1316,31 +1316,31 @@ public static class SampleMapper
     {
         return illuminant switch
         {
-            StdIlluminantEnum.None => CQStdIlluminantEnum.None,
+            StdIlluminantEnum.Wildcard => CQStdIlluminantEnum.Wildcard,
             StdIlluminantEnum.F2 => CQStdIlluminantEnum.F2,
             StdIlluminantEnum.F7 => CQStdIlluminantEnum.F7,
             StdIlluminantEnum.F11 => CQStdIlluminantEnum.F11,
             StdIlluminantEnum.TL83 => CQStdIlluminantEnum.TL83,
-            StdIlluminantEnum.U30 => CQStdIlluminantEnum.U30,
+            StdIlluminantEnum.Ul30 => CQStdIlluminantEnum.Ul30,
             StdIlluminantEnum.D50 => CQStdIlluminantEnum.D50,
             StdIlluminantEnum.D55 => CQStdIlluminantEnum.D55,
             StdIlluminantEnum.D65 => CQStdIlluminantEnum.D65,
             StdIlluminantEnum.D75 => CQStdIlluminantEnum.D75,
             StdIlluminantEnum.A => CQStdIlluminantEnum.A,
             StdIlluminantEnum.C => CQStdIlluminantEnum.C,
-            StdIlluminantEnum.LED_B1 => CQStdIlluminantEnum.LED_B1,
-            StdIlluminantEnum.LED_B2 => CQStdIlluminantEnum.LED_B2,
-            StdIlluminantEnum.LED_B3 => CQStdIlluminantEnum.LED_B3,
-            StdIlluminantEnum.LED_B4 => CQStdIlluminantEnum.LED_B4,
-            StdIlluminantEnum.LED_B5 => CQStdIlluminantEnum.LED_B5,
-            StdIlluminantEnum.LED_BH1 => CQStdIlluminantEnum.LED_BH1,
-            StdIlluminantEnum.LED_RGB1 => CQStdIlluminantEnum.LED_RGB1,
-            StdIlluminantEnum.LED_V1 => CQStdIlluminantEnum.LED_V1,
-            StdIlluminantEnum.LED_V2 => CQStdIlluminantEnum.LED_V2,
+            StdIlluminantEnum.LedB1 => CQStdIlluminantEnum.LedB1,
+            StdIlluminantEnum.LedB2 => CQStdIlluminantEnum.LedB2,
+            StdIlluminantEnum.LedB3 => CQStdIlluminantEnum.LedB3,
+            StdIlluminantEnum.LedB4 => CQStdIlluminantEnum.LedB4,
+            StdIlluminantEnum.LedB5 => CQStdIlluminantEnum.LedB5,
+            StdIlluminantEnum.LedBh1 => CQStdIlluminantEnum.LedBh1,
+            StdIlluminantEnum.LedRgb1 => CQStdIlluminantEnum.LedRgb1,
+            StdIlluminantEnum.LedV1 => CQStdIlluminantEnum.LedV1,
+            StdIlluminantEnum.LedV2 => CQStdIlluminantEnum.LedV2,
             StdIlluminantEnum.III_B => CQStdIlluminantEnum.III_B,
             StdIlluminantEnum.D93 => CQStdIlluminantEnum.D93,
-            StdIlluminantEnum.Custom1 => CQStdIlluminantEnum.Custom1,
-            StdIlluminantEnum.Custom2 => CQStdIlluminantEnum.Custom2,
+            StdIlluminantEnum.Ud1 => CQStdIlluminantEnum.Ud1,
+            StdIlluminantEnum.Ud2 => CQStdIlluminantEnum.Ud2,
             _ => throw new ArgumentOutOfRangeException(nameof(illuminant), illuminant, null)
         };
     }
@@ -1349,31 +1349,31 @@ public static class SampleMapper
     {
         return illuminant switch
         {
-            CQStdIlluminantEnum.None => StdIlluminantEnum.None,
+            CQStdIlluminantEnum.Wildcard => StdIlluminantEnum.Wildcard,
             CQStdIlluminantEnum.F2 => StdIlluminantEnum.F2,
             CQStdIlluminantEnum.F7 => StdIlluminantEnum.F7,
             CQStdIlluminantEnum.F11 => StdIlluminantEnum.F11,
             CQStdIlluminantEnum.TL83 => StdIlluminantEnum.TL83,
-            CQStdIlluminantEnum.U30 => StdIlluminantEnum.U30,
+            CQStdIlluminantEnum.Ul30 => StdIlluminantEnum.Ul30,
             CQStdIlluminantEnum.D50 => StdIlluminantEnum.D50,
             CQStdIlluminantEnum.D55 => StdIlluminantEnum.D55,
             CQStdIlluminantEnum.D65 => StdIlluminantEnum.D65,
             CQStdIlluminantEnum.D75 => StdIlluminantEnum.D75,
             CQStdIlluminantEnum.A => StdIlluminantEnum.A,
             CQStdIlluminantEnum.C => StdIlluminantEnum.C,
-            CQStdIlluminantEnum.LED_B1 => StdIlluminantEnum.LED_B1,
-            CQStdIlluminantEnum.LED_B2 => StdIlluminantEnum.LED_B2,
-            CQStdIlluminantEnum.LED_B3 => StdIlluminantEnum.LED_B3,
-            CQStdIlluminantEnum.LED_B4 => StdIlluminantEnum.LED_B4,
-            CQStdIlluminantEnum.LED_B5 => StdIlluminantEnum.LED_B5,
-            CQStdIlluminantEnum.LED_BH1 => StdIlluminantEnum.LED_BH1,
-            CQStdIlluminantEnum.LED_RGB1 => StdIlluminantEnum.LED_RGB1,
-            CQStdIlluminantEnum.LED_V1 => StdIlluminantEnum.LED_V1,
-            CQStdIlluminantEnum.LED_V2 => StdIlluminantEnum.LED_V2,
+            CQStdIlluminantEnum.LedB1 => StdIlluminantEnum.LedB1,
+            CQStdIlluminantEnum.LedB2 => StdIlluminantEnum.LedB2,
+            CQStdIlluminantEnum.LedB3 => StdIlluminantEnum.LedB3,
+            CQStdIlluminantEnum.LedB4 => StdIlluminantEnum.LedB4,
+            CQStdIlluminantEnum.LedB5 => StdIlluminantEnum.LedB5,
+            CQStdIlluminantEnum.LedBh1 => StdIlluminantEnum.LedBh1,
+            CQStdIlluminantEnum.LedRgb1 => StdIlluminantEnum.LedRgb1,
+            CQStdIlluminantEnum.LedV1 => StdIlluminantEnum.LedV1,
+            CQStdIlluminantEnum.LedV2 => StdIlluminantEnum.LedV2,
             CQStdIlluminantEnum.III_B => StdIlluminantEnum.III_B,
             CQStdIlluminantEnum.D93 => StdIlluminantEnum.D93,
-            CQStdIlluminantEnum.Custom1 => StdIlluminantEnum.Custom1,
-            CQStdIlluminantEnum.Custom2 => StdIlluminantEnum.Custom2,
+            CQStdIlluminantEnum.Ud1 => StdIlluminantEnum.Ud1,
+            CQStdIlluminantEnum.Ud2 => StdIlluminantEnum.Ud2,
             _ => throw new ArgumentOutOfRangeException(nameof(illuminant), illuminant, null)
         };
     }
@@ -1382,9 +1382,9 @@ public static class SampleMapper
     {
         return observer switch
         {
-            StdObserverEnum.None => CQStdObserverEnum.None,
-            StdObserverEnum._2 => CQStdObserverEnum._2,
-            StdObserverEnum._10 => CQStdObserverEnum._10,
+            StdObserverEnum.Wildcard => CQStdObserverEnum.Wildcard,
+            StdObserverEnum.Two => CQStdObserverEnum.Two,
+            StdObserverEnum.Ten => CQStdObserverEnum.Ten,
             _ => throw new ArgumentOutOfRangeException(nameof(observer), observer, null)
         };
     }
@@ -1393,9 +1393,9 @@ public static class SampleMapper
     {
         return observer switch
         {
-            CQStdObserverEnum.None => StdObserverEnum.None,
-            CQStdObserverEnum._2 => StdObserverEnum._2,
-            CQStdObserverEnum._10 => StdObserverEnum._10,
+            CQStdObserverEnum.Wildcard => StdObserverEnum.Wildcard,
+            CQStdObserverEnum.Two => StdObserverEnum.Two,
+            CQStdObserverEnum.Ten => StdObserverEnum.Ten,
             _ => throw new ArgumentOutOfRangeException(nameof(observer), observer, null)
         };
     }
@@ -1491,71 +1491,71 @@ public static class SampleMapper
     {
         return (illuminant, observer) switch
         {
-            (CQStdIlluminantEnum.D50, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.D50_2,
-            (CQStdIlluminantEnum.D50, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.D50_10,
+            (CQStdIlluminantEnum.D50, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.D50Two,
+            (CQStdIlluminantEnum.D50, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.D50Ten,
 
-            (CQStdIlluminantEnum.D55, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.D55_2,
-            (CQStdIlluminantEnum.D55, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.D55_10,
+            (CQStdIlluminantEnum.D55, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.D55Two,
+            (CQStdIlluminantEnum.D55, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.D55Ten,
 
-            (CQStdIlluminantEnum.D65, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.D65_2,
-            (CQStdIlluminantEnum.D65, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.D65_10,
+            (CQStdIlluminantEnum.D65, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.D65Two,
+            (CQStdIlluminantEnum.D65, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.D65Ten,
 
-            (CQStdIlluminantEnum.D93, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.D93_2,
-            (CQStdIlluminantEnum.D93, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.D93_10,
+            (CQStdIlluminantEnum.D93, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.D93_2,
+            (CQStdIlluminantEnum.D93, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.D93_10,
 
-            (CQStdIlluminantEnum.D75, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.D75_2,
-            (CQStdIlluminantEnum.D75, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.D75_10,
+            (CQStdIlluminantEnum.D75, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.D75Two,
+            (CQStdIlluminantEnum.D75, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.D75Ten,
 
-            (CQStdIlluminantEnum.A, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.A_2,
-            (CQStdIlluminantEnum.A, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.A_10,
+            (CQStdIlluminantEnum.A, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.ATwo,
+            (CQStdIlluminantEnum.A, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.ATen,
 
-            (CQStdIlluminantEnum.C, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.C_2,
-            (CQStdIlluminantEnum.C, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.C_10,
+            (CQStdIlluminantEnum.C, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.CTwo,
+            (CQStdIlluminantEnum.C, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.CTen,
 
-            (CQStdIlluminantEnum.F2, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.F2_2,
-            (CQStdIlluminantEnum.F2, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.F2_10,
+            (CQStdIlluminantEnum.F2, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.F2Two,
+            (CQStdIlluminantEnum.F2, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.F2Ten,
 
-            (CQStdIlluminantEnum.F7, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.F7_2,
-            (CQStdIlluminantEnum.F7, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.F7_10,
+            (CQStdIlluminantEnum.F7, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.F7Two,
+            (CQStdIlluminantEnum.F7, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.F7Ten,
 
-            (CQStdIlluminantEnum.F11, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.F11_2,
-            (CQStdIlluminantEnum.F11, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.F11_10,
+            (CQStdIlluminantEnum.F11, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.F11Two,
+            (CQStdIlluminantEnum.F11, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.F11Ten,
 
-            (CQStdIlluminantEnum.TL83, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.TL83_2,
-            (CQStdIlluminantEnum.TL83, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.TL83_10,
+            (CQStdIlluminantEnum.TL83, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.TL83_2,
+            (CQStdIlluminantEnum.TL83, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.TL83_10,
 
-            (CQStdIlluminantEnum.U30, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.U30_2,
-            (CQStdIlluminantEnum.U30, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.U30_10,
+            (CQStdIlluminantEnum.Ul30, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.Ul30Two,
+            (CQStdIlluminantEnum.Ul30, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.Ul30Ten,
 
-            (CQStdIlluminantEnum.LED_B1, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_B1_2,
-            (CQStdIlluminantEnum.LED_B1, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_B1_10,
+            (CQStdIlluminantEnum.LedB1, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedB1Two,
+            (CQStdIlluminantEnum.LedB1, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedB1Ten,
 
-            (CQStdIlluminantEnum.LED_B2, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_B2_2,
-            (CQStdIlluminantEnum.LED_B2, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_B2_10,
+            (CQStdIlluminantEnum.LedB2, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedB2Two,
+            (CQStdIlluminantEnum.LedB2, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedB2Ten,
 
-            (CQStdIlluminantEnum.LED_B3, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_B3_2,
-            (CQStdIlluminantEnum.LED_B3, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_B3_10,
+            (CQStdIlluminantEnum.LedB3, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedB3Two,
+            (CQStdIlluminantEnum.LedB3, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedB3Ten,
 
-            (CQStdIlluminantEnum.LED_B4, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_B4_2,
-            (CQStdIlluminantEnum.LED_B4, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_B4_10,
+            (CQStdIlluminantEnum.LedB4, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedB4Two,
+            (CQStdIlluminantEnum.LedB4, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedB4Ten,
 
-            (CQStdIlluminantEnum.LED_B5, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_B5_2,
-            (CQStdIlluminantEnum.LED_B5, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_B5_10,
+            (CQStdIlluminantEnum.LedB5, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedB5Two,
+            (CQStdIlluminantEnum.LedB5, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedB5Ten,
 
-            (CQStdIlluminantEnum.LED_BH1, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_BH1_2,
-            (CQStdIlluminantEnum.LED_BH1, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_BH1_10,
+            (CQStdIlluminantEnum.LedBh1, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedBh1Two,
+            (CQStdIlluminantEnum.LedBh1, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedBh1Ten,
 
-            (CQStdIlluminantEnum.LED_RGB1, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_RGB1_2,
-            (CQStdIlluminantEnum.LED_RGB1, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_RGB1_10,
+            (CQStdIlluminantEnum.LedRgb1, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedRgb1Two,
+            (CQStdIlluminantEnum.LedRgb1, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedRgb1Ten,
 
-            (CQStdIlluminantEnum.LED_V1, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_V1_2,
-            (CQStdIlluminantEnum.LED_V1, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_V1_10,
+            (CQStdIlluminantEnum.LedV1, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedV1Two,
+            (CQStdIlluminantEnum.LedV1, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedV1Ten,
 
-            (CQStdIlluminantEnum.LED_V2, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.LED_V2_2,
-            (CQStdIlluminantEnum.LED_V2, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.LED_V2_10,
+            (CQStdIlluminantEnum.LedV2, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.LedV2Two,
+            (CQStdIlluminantEnum.LedV2, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.LedV2Ten,
 
-            (CQStdIlluminantEnum.III_B, CQStdObserverEnum._2) => IlluminantObserverDtoEnum.III_B_2,
-            (CQStdIlluminantEnum.III_B, CQStdObserverEnum._10) => IlluminantObserverDtoEnum.III_B_10,
+            (CQStdIlluminantEnum.III_B, CQStdObserverEnum.Two) => IlluminantObserverDtoEnum.III_B_2,
+            (CQStdIlluminantEnum.III_B, CQStdObserverEnum.Ten) => IlluminantObserverDtoEnum.III_B_10,
 
             _ => throw new ArgumentOutOfRangeException("illuminant_observer", $"{illuminant}_{observer}", null)
         };
@@ -1581,7 +1581,7 @@ public static class SampleMapper
             parameters.ExistingBatchAmount,
             parameters.GetBatchCorrectionModeOrDefault().ToCQBatchCorrectionModeEnum(),
             parameters.Viscosity,
-            parameters.ViscosityUnit is not null and not VISCOSITY_UNIT.Undefined ? parameters.ViscosityUnit.Value.ToCQVISCOSITY_UNITEnum() : null,
+            parameters.ViscosityUnit is not null and not VISCOSITY_UNIT.undefined ? parameters.ViscosityUnit.Value.ToCQVISCOSITY_UNITEnum() : null,
             parameters.IsViscosityOn,
             parameters.GetInkDisplayTypeOrDefault().ToCQINK_DISPLAY_TYPEEnum(),
             parameters.InkTechnicalBinderName,
@@ -1751,7 +1751,7 @@ public static class SampleMapper
             VISCOSITY_UNIT.cP => CQVISCOSITY_UNITEnum.CPoise,
             VISCOSITY_UNIT.cSt => CQVISCOSITY_UNITEnum.CSt,
             VISCOSITY_UNIT.ZahnCup1 => CQVISCOSITY_UNITEnum.ZahnCup1,
-            VISCOSITY_UNIT.ZahnCup2 => CQVISCOSITY_UNITEnum.ZahnCup2,
+            VISCOSITY_UNIT.Zahn_Cup_2 => CQVISCOSITY_UNITEnum.Zahn_Cup_2,
             VISCOSITY_UNIT.ZahnCup3 => CQVISCOSITY_UNITEnum.ZahnCup3,
             VISCOSITY_UNIT.ZahnCup4 => CQVISCOSITY_UNITEnum.ZahnCup4,
             VISCOSITY_UNIT.ZahnCup5 => CQVISCOSITY_UNITEnum.ZahnCup5,

@@ -409,7 +409,7 @@ namespace Selratia.BusinessObject
                     throw new MissingFolderAccessDefaultGroupException();
                 }
 
-                string groupName = ServiceLocator.ObjectFactory.Create<ISelratiaUserGroupCache>()
+                string groupName = ServiceLocator.ObjectFactory.Create<IColibriUserGroupCache>()
                     .GetGroupName(guidDefaultGroup, CancellationToken.None);
 
 

@@ -2,7 +2,7 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Biz.AppState;
 
-public class SelratiaSessionIdProvider : ISelratiaSessionIdProvider
+public class SelratiaSessionIdProvider : IColibriSessionIdProvider
 {
     private record ColSession(string s);
     

@@ -1,7 +1,7 @@
 using System.Security.Claims;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.AppState;
 using Selratia.Domain.Constants;

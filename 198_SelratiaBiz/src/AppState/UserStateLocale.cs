@@ -22,7 +22,7 @@ public class UserStateLocale : UserStateBase
         IObjectFactory objectFactory,
         IConfigurationManager configurationManager,
         IAadb2cConfiguration aadb2CConfiguration,
-        ISelratiaJwtService selratiaJwtService,
+        IColibriJwtService selratiaJwtService,
         IApplication application,
         IColibriClaimsPrincipalProvider selratiaClaimsPrincipalProvider,
         IUserDbConnection userDbConnection,
@@ -35,7 +35,7 @@ public class UserStateLocale : UserStateBase
         this.selratiaPlatformProvider = selratiaPlatformProvider;
     }
 
-    private readonly ISelratiaJwtService selratiaJwtService;
+    private readonly IColibriJwtService selratiaJwtService;
     private readonly IApplication application;
     private readonly IColibriPlatformProvider selratiaPlatformProvider;
 

@@ -6,7 +6,7 @@ using Selratia.Domain.Constants.Attributes;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
-using Selratia.Domain.DbEntities.JobAggregate.ChangeBlob.StandardResultBlob.StandardResultPositionBlob.StandardResultPositionLightBlob;
+//GREMOVED using Selratia.Domain.DbEntities.JobAggregate.ChangeBlob.StandardResultBlob.StandardResultPositionBlob.StandardResultPositionLightBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Biz;
@@ -14,7 +14,7 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
-using Selratia.Domain.Interfaces.Repo.ReadOnly;
+//GREMOVED using Selratia.Domain.Interfaces.Repo.ReadOnly;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
@@ -24,6 +24,8 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Permissions;
 using Selratia.Auth.Infrastructure.Extensions;
 using ISampleFactory = Selratia.Domain.Interfaces.Factory.ISampleFactory;
+using IDeltaECmcCalculator = Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces.IDeltaECmcCalculator;
+using IDeltaE94Calculator = Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces.IDeltaE94Calculator;
 
 namespace Selratia.Biz.CalcServices;
 

@@ -7,10 +7,12 @@ using Selratia.Domain.Converters;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbModelFragments.Folder;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Framework.Interfaces;
 using Selratia.Spectrometer.Abstractions.Constants;
+using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
 
 namespace Selratia.Biz.Colorimetry;
 

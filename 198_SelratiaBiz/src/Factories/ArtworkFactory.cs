@@ -1,4 +1,3 @@
-using Selratia.Biz.Factories.Custom;
 using Selratia.Domain.DbEntities.BrandAggregate;
 using Selratia.Domain.Interfaces.Factory;
 

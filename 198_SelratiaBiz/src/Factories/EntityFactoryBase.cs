@@ -6,7 +6,7 @@ using Selratia.Framework.SequentialGuids;
 namespace Selratia.Biz.Factories
 {
     /// <summary>
-    /// Base for entity factories: every created entity gets an Oid and TrackingState.New, so it is
+    /// Base for entity factories: every created entity gets an Oid and TrackingState.Added, so it is
     /// treated as a new record.
     /// </summary>
     public class EntityFactoryBase<T> : EntityFactoryBase, IEntityFactoryBase<T> where T : ITrackable, IEntity<Guid>, new()
@@ -29,7 +29,7 @@ namespace Selratia.Biz.Factories
             var t = new T
             {
                 Oid = oid,
-                TrackingState = TrackingState.New
+                TrackingState = TrackingState.Added
             };
             return t;
         }

@@ -1,4 +1,4 @@
-using Selratia.Domain.Constants.FolderType;
+using static Selratia.Domain.Constants.FolderType;
 using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.Interfaces.Factory;
 

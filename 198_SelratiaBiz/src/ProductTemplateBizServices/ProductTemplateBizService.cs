@@ -38,8 +38,8 @@ public class ProductTemplateBizService : IProductTemplateBizService
     ];
 
     private readonly IColibriLoggerSingleton logger;
-    private readonly ISelratiaWarningFactory selratiaWarningFactory;
-    private readonly ISelratiaCollectionItemFactory selratiaCollectionItemFactory;
+    private readonly IColibriWarningFactory selratiaWarningFactory;
+    private readonly IColibriCollectionItemFactory selratiaCollectionItemFactory;
     private readonly IResultRepository resultRepository;
     private readonly ISampleRepository sampleRepository;
     private readonly IStandardRepository standardRepository;
@@ -54,8 +54,8 @@ public class ProductTemplateBizService : IProductTemplateBizService
     private readonly ICombiParamIngredientGroupFactory combiParamIngredientGroupFactory;
 
     public ProductTemplateBizService(IColibriLoggerSingleton logger,
-                                     ISelratiaWarningFactory selratiaWarningFactory,
-                                     ISelratiaCollectionItemFactory selratiaCollectionItemFactory,
+                                     IColibriWarningFactory selratiaWarningFactory,
+                                     IColibriCollectionItemFactory selratiaCollectionItemFactory,
                                      IProductTemplateService productTemplateService,
                                      IResultRepository resultRepository,
                                      ISampleRepository sampleRepository,
@@ -186,7 +186,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     {
         // This assumes the template has at least one collection link. Only the first link's
         // collection is used.
-        SelratiaCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].SelratiaCollection;
+        ColibriCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].ColibriCollection;
         var allNotAlreadyContainedItemOids = GetAllNotAlreadyContainedItemOids(sampleOids, selratiaCollection);
 
         // When every oid is already in the collection, the method returns without loading anything
@@ -209,7 +209,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     public async Task AddFoldersToCollectionByOidAsync(ProductTemplate productTemplate, IList<Guid> folderOids,
                                                        CancellationToken cancellationToken)
     {
-        SelratiaCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].SelratiaCollection;
+        ColibriCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].ColibriCollection;
         IList<Guid> allNotAlreadyContainedItemOids = GetAllNotAlreadyContainedItemOids(folderOids, selratiaCollection);
 
         if (allNotAlreadyContainedItemOids.Count == 0)
@@ -261,7 +261,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     public async Task AddFoldersToCollectionByListAsync(ProductTemplate productTemplate, IList<Folder> folders,
                                                         CancellationToken cancellationToken)
     {
-        SelratiaCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].SelratiaCollection;
+        ColibriCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].ColibriCollection;
 
         await AddLoadedFoldersAsItemsAsync(folders, selratiaCollection, cancellationToken)
             .ConfigureAwait(false);
@@ -306,12 +306,12 @@ public class ProductTemplateBizService : IProductTemplateBizService
         return productTemplateService.CreateProductTemplateFromColormatchTemplate(loadedColormatchTemplate);
     }
 
-    public async Task<Tuple<IList<SelratiaWarning>, IList<Result>, IList<ColorantSet>>>
+    public async Task<Tuple<IList<ColibriWarning>, IList<Result>, IList<ColorantSet>>>
         CheckForWarningsAsync(ProductTemplate productTemplate, CancellationToken cancellationToken)
     {
         Check.ArgumentNullCheck(productTemplate, nameof(productTemplate), nameof(CheckForWarningsAsync));
 
-        var warnings = new List<SelratiaWarning>();
+        var warnings = new List<ColibriWarning>();
         // Both checks are started before either is awaited, so they can run at the same time. The
         // search-folder check is awaited first, which keeps its warnings ahead of the
         // naming-schema warnings in the list.
@@ -325,7 +325,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
 
         if (resultOids.Count == 0)
         {
-            return new Tuple<IList<SelratiaWarning>, IList<Result>, IList<ColorantSet>>(warnings, new List<Result>(),
+            return new Tuple<IList<ColibriWarning>, IList<Result>, IList<ColorantSet>>(warnings, new List<Result>(),
                 new List<ColorantSet>());
         }
 
@@ -490,7 +490,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
             if (ingredientWithMissingOpticaDataFound)
             {
                 var missingOpticalDataText = ingredientWithMissingOpticalData.ToString();
-                warnings.Add(SelratiaWarning.Create(LiteralsResx.WARNING, $"{LiteralsResx.SomeIngredientsMissingOpticalData}\n\n ({missingOpticalDataText}) | '{colorantSet.Name}' - '{result.Name}'"));
+                warnings.Add(ColibriWarning.Create(LiteralsResx.WARNING, $"{LiteralsResx.SomeIngredientsMissingOpticalData}\n\n ({missingOpticalDataText}) | '{colorantSet.Name}' - '{result.Name}'"));
             }
 
             var excludeList = result.CombinatoricsParameters.IngredientCombiListData.ExcludeListOid;
@@ -532,14 +532,14 @@ public class ProductTemplateBizService : IProductTemplateBizService
             }
         }
 
-        return new Tuple<IList<SelratiaWarning>, IList<Result>, IList<ColorantSet>>(warnings, new List<Result>(results),
+        return new Tuple<IList<ColibriWarning>, IList<Result>, IList<ColorantSet>>(warnings, new List<Result>(results),
             new List<ColorantSet>(colorantSets));
     }
 
-    private Task<List<SelratiaWarning>> CheckNamingSchemaWarningAsync(ProductTemplate productTemplate,
+    private Task<List<ColibriWarning>> CheckNamingSchemaWarningAsync(ProductTemplate productTemplate,
                                                                      CancellationToken cancellationToken)
     {
-        var warnings = new List<SelratiaWarning>();
+        var warnings = new List<ColibriWarning>();
         if (cancellationToken.IsCancellationRequested)
         {
             return Task.FromResult(warnings);
@@ -590,10 +590,10 @@ public class ProductTemplateBizService : IProductTemplateBizService
     ///     Check for same values on one folder with more than one of the folder industryoid value.
     ///     That should NOT be possible!
     /// </summary>
-    private async Task<List<SelratiaWarning>> CheckSearchFoldersForDifferentIndustryAsync(ProductTemplate productTemplate,
+    private async Task<List<ColibriWarning>> CheckSearchFoldersForDifferentIndustryAsync(ProductTemplate productTemplate,
                                                                                          CancellationToken cancellationToken)
     {
-        var warnings = new List<SelratiaWarning>();
+        var warnings = new List<ColibriWarning>();
         var sequentialGroupList = productTemplate.SequentialGroups.
             Where(s => (s.SequentialGroupType == SequentialGroupType.Search
                 || s.SequentialGroupType == SequentialGroupType.SearchAndCorrect)
@@ -607,10 +607,10 @@ public class ProductTemplateBizService : IProductTemplateBizService
         return warnings;
     }
 
-    private async Task<List<SelratiaWarning>> CheckSearchFoldersForDifferentIndustryAsync(SequentialGroup sequentialGroup,
+    private async Task<List<ColibriWarning>> CheckSearchFoldersForDifferentIndustryAsync(SequentialGroup sequentialGroup,
                                                                                          CancellationToken cancellationToken)
     {
-        List<SelratiaWarning> warnings = new();
+        List<ColibriWarning> warnings = new();
         // Guid.Empty means no industry has been seen yet. The first result with a non-empty
         // industry sets the reference, and every later result is compared with it, across all
         // folders of the group.
@@ -645,7 +645,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
         return warnings;
     }
 
-    private void AddWarning(ICollection<SelratiaWarning> warnings, string name, string description)
+    private void AddWarning(ICollection<ColibriWarning> warnings, string name, string description)
     {
         var selratiaWarning = selratiaWarningFactory.CreateSelratiaWarning();
         selratiaWarning.Name = name;
@@ -665,7 +665,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     }
 
     private async Task AddLoadedFoldersAsItemsAsync(IEnumerable<Folder> loadedFolders,
-                                                    SelratiaCollection selratiaCollection,
+                                                    ColibriCollection selratiaCollection,
                                                     CancellationToken cancellationToken)
     {
         foreach (var loadedFolder in loadedFolders)
@@ -781,7 +781,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     ///     Because the loaded samples may already contained in the selratia collection of the product template,
     ///     we filter all samples which are not in the already loaded list of the product template.
     /// </summary>
-    private IList<Guid> GetAllNotAlreadyContainedItemOids(IList<Guid> itemOids, SelratiaCollection selratiaCollection)
+    private IList<Guid> GetAllNotAlreadyContainedItemOids(IList<Guid> itemOids, ColibriCollection selratiaCollection)
     {
         // The HashSet removes duplicate oids while keeping out those already in the collection.
         // For example, [a, a, b] with b already contained gives [a].

@@ -10,7 +10,7 @@ using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.Interfaces.Persistence.Repositories.Base;
+//GREMOVED using Selratia.Domain.Interfaces.Persistence.Repositories.Base;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.Architecture;

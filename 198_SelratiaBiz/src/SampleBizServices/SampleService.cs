@@ -13,7 +13,7 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Framework.Containers;
+//GREMOVED using Selratia.Framework.Containers;
 using Selratia.Framework.Enum;
 using Selratia.Framework.Exceptions;
 using Selratia.Framework.Interfaces;

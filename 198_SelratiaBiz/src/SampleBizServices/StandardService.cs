@@ -8,7 +8,7 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.Observability.Logging;
+//GREMOVED using Selratia.Framework.Observability.Logging;
 using System;
 using System.Collections.Generic;
 using System.Threading;

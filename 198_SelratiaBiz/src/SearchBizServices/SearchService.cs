@@ -21,9 +21,9 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Localization;
-using Selratia.Domain.Localization.Customization.ResourceDataTypes;
+//GREMOVED using Selratia.Domain.Localization.Customization.ResourceDataTypes;
 using Selratia.Domain.Search;
-using Selratia.Domain.Search.SearchResults;
+//GREMOVED using Selratia.Domain.Search.SearchResults;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
 

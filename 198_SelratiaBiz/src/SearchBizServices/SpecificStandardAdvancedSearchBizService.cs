@@ -23,7 +23,7 @@ namespace Selratia.Biz.SearchBizServices
         IPropertyTypeByTableCache propertyTypeByTableCache,
         SpecificCommonAdvancedSearchBizService specificCommonAdvancedSearchBizService,
         IBrandAndDesignService brandAndDesignService,
-        ISelratiaUserGroupCache selratiaUserGroupCache,
+        IColibriUserGroupCache selratiaUserGroupCache,
         IExtendedSearchRepository extendedSearchRepository,
         IObjectFactory objectFactory,
         IColibriLoggerSingleton logger)

@@ -9,6 +9,8 @@ namespace Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate
         PrintAllSequences,
         PrintLast5Sequences,
         PrintLast10Sequences,
-        PrintLast50Sequences
+        PrintLast50Sequences,
+        // used by the factories of 198_SelratiaBiz
+        RANDOM,
     }
 }

@@ -15,7 +15,8 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         NO_LIMIT = 0,
         LIMIT_PERCENT = 1,
         TO_FORMULATION = 2,
-        LIMIT_DELTA_E = 3
+        LIMIT_DELTA_E = 3,
+        NONE, ABSOLUTE, PERCENTAGE, WITH_COMPUTATION // values the Cq exchange mappers convert
     }
 
 }

@@ -19,7 +19,8 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         BatchAbsoluteWithBinder = 4,
         SingleInspectionLot = 5,
         SingleInspectionLotWithoutBinder = 6,
-        RecipeCorrection = 7
+        RecipeCorrection = 7,
+        Recipe, GivenNumberPigment, MaximumNumberPigments, BestPossibleNumberPigments, MinimalNumberPigments, ParticularPigmentAsTopUp, Normal, StandardRecipe // values the Cq exchange mappers convert
     }
 
 }

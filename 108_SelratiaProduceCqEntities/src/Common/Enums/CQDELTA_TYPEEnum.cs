@@ -36,6 +36,7 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         DensityIsoE = 18,
         BrillianceIndex = 19,
         DeltaBrillianceIndex = 20,
-        SurfaceTemperature = 21
+        SurfaceTemperature = 21,
+        K1_K2_K3, D1STAR, DSCE, DSCG, DSDWO, DSDWG, DSIB, DSIW, DSTM, DSE, D2_WO, XLAB_2, XLCH_2, CMC11, CMC21, DScWG, DIN99 // values the Cq exchange mappers convert
     }
 }

@@ -18,6 +18,7 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         Masterbatch = 3,
         Concentrate = 4,
         PigmentRatio = 5,
-        Shots = 6
+        Shots = 6,
+        DIGITAL, DIGITAL_AND_GRAMS, DIGITAL_AND_PERCENTAGE, GRAMS_ONLY, GRAMS_AND_PERCENTAGE, PERCENTAGE_ONLY, STANDARD, GivenMasterbatch, Anilox, ThinFilm, PrProcess, Calculated // values the Cq exchange mappers convert
     }
 }

@@ -12,7 +12,8 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
     public enum CQFormulationUnitRoundingTypeEnum
     {
         DecimalsOnLastUnit = 0,
-        RoundOffOnLastUnit = 1
+        RoundOffOnLastUnit = 1,
+        WEIGH_VOLUME, AMOUNT // values the Cq exchange mappers convert
 
     }
 }

@@ -7,5 +7,6 @@ public enum CQINK_DISPLAY_TYPEEnum
 {
     HeavyInk = 0,
     PasteInk = 1,
-    PrintReadyInk = 2
+    PrintReadyInk = 2,
+    NONE, STANDARD, WITHINLEFTOVER // values the Cq exchange mappers convert
 }

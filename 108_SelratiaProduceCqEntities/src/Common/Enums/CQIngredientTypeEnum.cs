@@ -20,6 +20,7 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         Solvent = 6,
         Hardener = 7,
         TechBinder = 8,
-        InkmatchLeftover = 9
+        InkmatchLeftover = 9,
+        Base, Mastermix, GivenMasterbatch, Solid, PrInk, InkPaste // values the Cq exchange mappers convert
     }
 }

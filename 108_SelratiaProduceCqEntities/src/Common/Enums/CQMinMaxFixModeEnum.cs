@@ -13,6 +13,7 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
     public enum CQMinMaxFixModeEnum
     {
         Relative = 0,
-        Absolute = 1
+        Absolute = 1,
+        MIN_MAX, FIX // values the Cq exchange mappers convert
     }
 }

@@ -16,6 +16,7 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         Gravure = 2,
         Flexo = 3,
         Screen = 4,
-        UvCured = 5
+        UvCured = 5,
+        TONER, PLASTISOL // values the Cq exchange mappers convert
     }
 }

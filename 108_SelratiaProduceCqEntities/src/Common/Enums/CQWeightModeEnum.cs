@@ -24,6 +24,7 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         WeightOfTotal = 0,
         WeightOfBinder = 1,
         WeightOfBinderAndWhite = 2,
-        WeightOfInks = 3
+        WeightOfInks = 3,
+        ALL_WEIGHT, NO_WEIGHT, ONLY_PIGMENTS_AND_BINDER, ONLY_PIGMENTS // values the Cq exchange mappers convert
     }
 }

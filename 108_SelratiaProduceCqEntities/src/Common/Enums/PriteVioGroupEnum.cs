@@ -21,7 +21,8 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         Blue = 6,
         Green = 7,
         Black = 8,
-        White = 9
+        White = 9,
+        Magenta, Cyan, Special // values the Cq exchange mappers convert
     }
 
 }

@@ -15,6 +15,7 @@ namespace Selratia.Produce.Cq.Entities.Result.Enums
     {
         Undefined = 0,
         Coated = 1,
-        Uncoated = 2
+        Uncoated = 2,
+        Thin, Balanced, Thick // values the Cq exchange mappers convert
     }
 }

@@ -14,6 +14,7 @@ namespace Selratia.Produce.Cq.Entities.Result.Enums
     {
         Lower = 1,
         Upper = 2,
-        Lower_TiO2 = 3
+        Lower_TiO2 = 3,
+        Range, Fix, FixRange // values the Cq exchange mappers convert
     }
 }

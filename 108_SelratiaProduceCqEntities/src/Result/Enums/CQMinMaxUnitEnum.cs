@@ -19,6 +19,7 @@ namespace Selratia.Produce.Cq.Entities.Result.Enums
         Weight_Absolute = 1,
         Volume_Absolute = 2,
         Weight_Percent = 3,
-        Volume_Percent = 4
+        Volume_Percent = 4,
+        None, Parts, Grams, Percentage, Cost // values the Cq exchange mappers convert
     }
 }

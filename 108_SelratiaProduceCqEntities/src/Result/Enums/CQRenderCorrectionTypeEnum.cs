@@ -16,6 +16,7 @@ namespace Selratia.Produce.Cq.Entities.Result.Enums
         FLAT_RENDER = 1,
         RENDER_FLAT = 2,
         GLOSSY_MATTE = 4,
-        MATTE_GLOSSY = 5
+        MATTE_GLOSSY = 5,
+        Computational, Physical, CalibratedSkaScienceEngineNotCentered, CalibratedSkaScienceEngineCenteredToTarget // values the Cq exchange mappers convert
     }
 }

@@ -35,6 +35,7 @@ namespace Selratia.Produce.Cq.Entities.Result.Enums
         /// </summary>
         [LocalizationTag(ResourceFile = "ENUM_RESULTTYPE", ResourceKey = "TEMPORARY")]
         TEMPORARY = 999,
+        Unknown, Measurement, Calibration, SubSpectralFunctionEvaluation, Migration, Primaries, Thickness, Comparison // values the Cq exchange mappers convert
     }
 
 }

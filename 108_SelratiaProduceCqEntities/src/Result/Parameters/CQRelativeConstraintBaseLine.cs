@@ -12,6 +12,7 @@ namespace Selratia.Produce.Cq.Entities.Result.Parameters
     public enum CQRelativeConstraintBaseLine
     {
         All = 0,
-        ExcludingSolvent = 1
+        ExcludingSolvent = 1,
+        Paste, FullFormulation // values the Cq exchange mappers convert
     }
 }

@@ -16,6 +16,7 @@ namespace Selratia.Produce.Cq.Entities.Result.Parameters
         QUALITY_BASED = 0,
         BALANCED = 5,
         COST_BASED = 10,
-        USE_NUMBERS = -1
+        USE_NUMBERS = -1,
+        Disabled = 11, Linear, Bell // values the Cq exchange mappers convert
     }
 }

@@ -16,6 +16,10 @@ namespace Selratia.Produce.Cq.Entities.Sample.Enums
         Magenta = 20,
         Yellow = 30,
         Black = 40,
-        SpotColor = 50
+        SpotColor = 50,
+        Screenprint, Offsetprint, Gravure, Substrate, Ink, // values the Cq exchange mappers convert
+        // used by the factories of 198_SelratiaBiz
+        Solid,
+        Tint,
     }
 }

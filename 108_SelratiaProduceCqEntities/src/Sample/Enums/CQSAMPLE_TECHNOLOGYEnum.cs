@@ -16,6 +16,7 @@ namespace Selratia.Produce.Cq.Entities.Sample.Enums
         Metal_mirror = 5,
         Transparent = 7,
         Diffuse_scattering = 8,
-        Metallic_scattering = 9
+        Metallic_scattering = 9,
+        None, Black, Offset, Metallic, Speed, NoSubstrate // values the Cq exchange mappers convert
     }
 }

@@ -17,6 +17,7 @@ namespace Selratia.Produce.Cq.Entities.Sample.Enums
         Approved = 2,
         Expired = 3,
         Archived = 4,
-        Historized = 5
+        Historized = 5,
+        Default, Reference, Actual, Defect, Inline // values the Cq exchange mappers convert
     }
 }

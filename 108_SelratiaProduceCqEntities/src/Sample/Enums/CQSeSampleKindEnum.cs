@@ -13,6 +13,7 @@ namespace Selratia.Produce.Cq.Entities.Sample.Enums
     {
         Opaque = 0,
         TransparentInk = 1,
-        Transmission = 2
+        Transmission = 2,
+        Physical, Virtual, None // values the Cq exchange mappers convert
     }
 }

@@ -27,6 +27,7 @@ namespace Selratia.Produce.Cq.Entities.Sample.Enums
         AdjustColorDepth3 = 16,
         AdjustColorDepth9 = 17,
         AdjustColorDepth25 = 18,
-        AdjustColorDepth200 = 19
+        AdjustColorDepth200 = 19,
+        SCI, SCE, SAP, DominantWavelengthSCI, DominantWavelengthSCE, DotGainA, DotGainESCI, DotGainESAP, DotGainTCSCI, DotGainTCSAP, DotGainDINSCI, DotGainDINESCI, DotGainDINESAP, DotGainESAP_DP, DotGainISOESCIE, DotGainESAP_E, DotGainISOESCIT, DotGainISOESAPT // values the Cq exchange mappers convert
     }
 }

@@ -37,6 +37,7 @@ namespace Selratia.Produce.Cq.Entities.Sample.Enums
         Horizon = 210,
         D65UvCut = 420,
         Ud1 = 1001,
-        Ud2 = 1002
+        Ud2 = 1002,
+        TL83, III_B, D93 // values the Cq exchange mappers convert
     }
 }

@@ -17,6 +17,7 @@ namespace Selratia.Produce.Cq.Entities.Sample.Enums
         TRANSMISSION = 2,
         WHITE_REDUCTION_WITH_SCATTERING_PIGMENTS = 3,
         FULLSHADE = 4,
-        TEXTILE_PAPER = 5
+        TEXTILE_PAPER = 5,
+        Unknown, Original, Target, Copy, Ink, Solution // values the Cq exchange mappers convert
     }
 }

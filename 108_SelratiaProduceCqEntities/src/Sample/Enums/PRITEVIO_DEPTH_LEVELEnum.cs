@@ -17,6 +17,7 @@ namespace Selratia.Produce.Cq.Entities.Sample.Enums
         _3 = 3,
         _9 = 9,
         _25 = 25,
-        _200 = 200
+        _200 = 200,
+        _8BIT, _16BIT, CMYK, SubSampling25, SubSampling200, Speedmode // values the Cq exchange mappers convert
     }
 }

@@ -16,7 +16,7 @@ public class ConcernHttpClient : Selratia.Services.Http.SelratiaHttpClient, ICon
 {
     private readonly IUserState userState;
     private readonly IColibriPlatformProvider platformProvider;
-    private readonly ISelratiaSessionIdProvider sessionIdProvider;
+    private readonly IColibriSessionIdProvider sessionIdProvider;
 
     public ConcernHttpClient(
         IColibriLoggerSingleton logger,
@@ -30,7 +30,7 @@ public class ConcernHttpClient : Selratia.Services.Http.SelratiaHttpClient, ICon
         IUserDbConnection userDbConnection,
         IColibriPlatformProvider selratiaPlatformProvider,
         IColibriPlatformProvider platformProvider,
-        ISelratiaSessionIdProvider sessionIdProvider,
+        IColibriSessionIdProvider sessionIdProvider,
         IHttpClientService httpClientService)
         : base(
             logger,

@@ -524,12 +524,12 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 	private async Task CalculateOpticalDataAsync(ColorantSet colorantSet, IProgress<ProgressInformation> progress, CancellationToken cancellationToken)
 	{
 		progress?.Report(GetProgress(string.Format(LiteralsResx.CalculatingOpticalData, colorantSet.Name)));
-		ConcurrentBag<SelratiaWarning> warningsBag = new ConcurrentBag<SelratiaWarning>();
+		ConcurrentBag<ColibriWarning> warningsBag = new ConcurrentBag<ColibriWarning>();
 		try
 		{
 			await Task.Run(delegate
 			{
-				foreach (SelratiaWarning item in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetricCalculation: false, progress))
+				foreach (ColibriWarning item in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetricCalculation: false, progress))
 				{
 					warningsBag.Add(item);
 				}
@@ -543,7 +543,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				{
 					if (colorantSet.GravimetricVolumetricModeEnum.GetValueOrDefault() != OptDatGraVolMode.OptDatGraVolModeEnum.GravimetricOnly)
 					{
-						foreach (SelratiaWarning item2 in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetricCalculation: true, progress))
+						foreach (ColibriWarning item2 in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetricCalculation: true, progress))
 						{
 							warningsBag.Add(item2);
 						}
@@ -556,7 +556,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		{
 			throw TaskRunner.GetSingleInnerExceptionIfPossible(ex);
 		}
-		foreach (SelratiaWarning item3 in warningsBag.ToList())
+		foreach (ColibriWarning item3 in warningsBag.ToList())
 		{
 			if (item3 != null)
 			{

@@ -49,7 +49,7 @@ namespace Selratia.Persistence.WinForms.Windows.Ef6Persistence.BackupRestore
             Restore(backupDataStream, cbakSchemaVersion, di.ReadonlySelratiaDbConnection);
         }
 
-        public void Restore(Stream backupDataStream, int cbakSchemaVersion, IReadonlySelratiaDbConnection selratiaDbConnection)
+        public void Restore(Stream backupDataStream, int cbakSchemaVersion, IReadonlyColibriDbConnection selratiaDbConnection)
         {
             (int, DboSchemaVersionInfo?) version = GetBackupFileVersion(backupDataStream);
 
@@ -162,7 +162,7 @@ namespace Selratia.Persistence.WinForms.Windows.Ef6Persistence.BackupRestore
         /// Sets the database to single user for the duration of the load and always restores multi
         /// user in the finally block, then runs PostProcessing only after a successful load.
         /// </summary>
-        void RestoreTables(Stream backupDataStream, int cbakSchemaVersion, IReadonlySelratiaDbConnection selratiaDbConnection, DboSchemaVersionInfo? dboSchemaVersionInfoFromBackup)
+        void RestoreTables(Stream backupDataStream, int cbakSchemaVersion, IReadonlyColibriDbConnection selratiaDbConnection, DboSchemaVersionInfo? dboSchemaVersionInfoFromBackup)
         {
             using (var context = new SelratiaDbContext(selratiaDbConnection))
             {
@@ -339,7 +339,7 @@ namespace Selratia.Persistence.WinForms.Windows.Ef6Persistence.BackupRestore
         /// Runs the upgrade commands selected from the backup's schema info one after another, in
         /// array order, each in its own call.
         /// </summary>
-        static void PostProcessing(IReadonlySelratiaDbConnection selratiaDbConnection, DboSchemaVersionInfo? dboSchemaVersionInfoFromBackup)
+        static void PostProcessing(IReadonlyColibriDbConnection selratiaDbConnection, DboSchemaVersionInfo? dboSchemaVersionInfoFromBackup)
         {
             using (var context = new SelratiaDbContext(selratiaDbConnection))
             {

@@ -13,7 +13,7 @@ public class ResultCodeWarningEf6 : IResultCodeWarning
     /// Returns a localized warning with the count of results whose result code exceeds fifty
     /// characters, or an empty string when there are none.
     /// </summary>
-    public async Task<string> GetLongResultCodeWarningAsync(IReadonlySelratiaDbConnection selratiaDbConnection,
+    public async Task<string> GetLongResultCodeWarningAsync(IReadonlyColibriDbConnection selratiaDbConnection,
         CancellationToken ct = default)
     {
         using var ctx = new SelratiaDbContext(selratiaDbConnection);

@@ -37,7 +37,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         public string ExternalUrlPosBackend => userState.GetSettingsDto().ExternalUrlColorHubBackend!;
         private string PlatformId => userState.GetSettingsDto().PlatformId!;
 
-        public async Task OptimizeDatabaseAsync(IReadonlySelratiaDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
+        public async Task OptimizeDatabaseAsync(IReadonlyColibriDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
         {
             // Both the general and the colour hub connection are overridden before the request,
             // because the backend reads the target database from these settings rather than from

@@ -48,7 +48,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         private string PlatformId => userState.GetSettingsDto()?.PlatformId!;
 
         /// <inheritdoc />
-        public async Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlySelratiaDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
+        public async Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlyColibriDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
         {
             // Write connection into this connection for POS backend to use
             await localSettingsWriteService.OverrideColorHubDatabaseConnectionAsync(selratiaDbConnection, cancellationToken).ConfigureAwait(false);
@@ -79,7 +79,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         }
 
         /// <inheritdoc />
-        public async Task<bool> TryUpgradeDbAsync(IReadonlySelratiaDbConnection selratiaDbConnection, IProgress<ProgressInformation>? progress, CancellationToken cancellationToken = default)
+        public async Task<bool> TryUpgradeDbAsync(IReadonlyColibriDbConnection selratiaDbConnection, IProgress<ProgressInformation>? progress, CancellationToken cancellationToken = default)
         {
             // Write connection into this connection for POS backend to use
             await localSettingsWriteService.OverrideColorHubDatabaseConnectionAsync(selratiaDbConnection, cancellationToken).ConfigureAwait(false);

@@ -190,7 +190,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
             new Uri(ExternalUrlPosBackend + "/api/" + PlatformId + "/finishPartwiseBackup");
 
         /// <inheritdoc />
-        public async Task ClearTablesAsync(IReadonlySelratiaDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
+        public async Task ClearTablesAsync(IReadonlyColibriDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
         {
             // Write connection into this connection for POS backend to use
             await localSettingsWriteService.OverrideColorHubDatabaseConnectionAsync(selratiaDbConnection, cancellationToken).ConfigureAwait(false);
@@ -200,7 +200,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         }
 
         /// <inheritdoc />
-        public async Task FinishConcernRestoreAsync(IReadonlySelratiaDbConnection selratiaDbConnection, CancellationToken ct = default)
+        public async Task FinishConcernRestoreAsync(IReadonlyColibriDbConnection selratiaDbConnection, CancellationToken ct = default)
         {
             // Write connection into this connection for POS backend to use
             await localSettingsWriteService.OverrideColorHubDatabaseConnectionAsync(selratiaDbConnection, ct).ConfigureAwait(false);

@@ -46,7 +46,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         private string ExternalUrlEvaluationBackend => userState.GetSettingsDto()?.ExternalUrlEvaluationBackend!;
 
         /// <inheritdoc />
-        public async Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlySelratiaDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
+        public async Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlyColibriDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
         {
             // Write connection into this connection for Evaluation backend to use
             await localSettingsWriteService.OverrideEvaluationDatabaseConnectionAsync(selratiaDbConnection, cancellationToken).ConfigureAwait(false);
@@ -74,7 +74,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         }
 
         /// <inheritdoc />
-        public async Task<bool> TryUpgradeDbAsync(IReadonlySelratiaDbConnection selratiaDbConnection, IProgress<ProgressInformation>? progress, CancellationToken cancellationToken = default)
+        public async Task<bool> TryUpgradeDbAsync(IReadonlyColibriDbConnection selratiaDbConnection, IProgress<ProgressInformation>? progress, CancellationToken cancellationToken = default)
         {
             // Write connection into this connection for Evaluation backend to use
             await localSettingsWriteService.OverrideEvaluationDatabaseConnectionAsync(selratiaDbConnection, cancellationToken).ConfigureAwait(false);

@@ -16,7 +16,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
     public class MatchMigrationService : IMatchMigrationService
     {
         /// <inheritdoc />
-        public Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlySelratiaDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
+        public Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlyColibriDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
         {
             // Always reports Ok with an empty label, since no match database version can be
             // checked.
@@ -24,7 +24,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         }
 
         /// <inheritdoc />
-        public Task<bool> TryUpgradeDbAsync(IReadonlySelratiaDbConnection selratiaDbConnection, IProgress<ProgressInformation> progress, CancellationToken cancellationToken = default)
+        public Task<bool> TryUpgradeDbAsync(IReadonlyColibriDbConnection selratiaDbConnection, IProgress<ProgressInformation> progress, CancellationToken cancellationToken = default)
         {
             // Nothing is upgraded; true keeps upgrade loops over all backends from stopping here.
             return Task.FromResult(true);

@@ -14,13 +14,13 @@ namespace Selratia.Persistence.SqlServer.BackupRestore;
 public class PreLoginJwtService : IPreLoginJwtService
 {
     private readonly ILocalSettingsWriteService localSettingsWriteService;
-    private readonly ISelratiaJwtService selratiaJwtService;
+    private readonly IColibriJwtService selratiaJwtService;
     private readonly IObjectFactory objectFactory;
     private readonly SemaphoreSlimExtended semaphoreSlimExtended = new();
     private readonly HashSet<string> jwtOptionsWrittenToSettingsServiceForConnections = [];
 
     /// <inheritdoc cref="IPreLoginJwtService"/>
-    public PreLoginJwtService(ILocalSettingsWriteService localSettingsWriteService, ISelratiaJwtService selratiaJwtService, IObjectFactory objectFactory)
+    public PreLoginJwtService(ILocalSettingsWriteService localSettingsWriteService, IColibriJwtService selratiaJwtService, IObjectFactory objectFactory)
     {
         this.localSettingsWriteService = localSettingsWriteService;
         this.selratiaJwtService = selratiaJwtService;

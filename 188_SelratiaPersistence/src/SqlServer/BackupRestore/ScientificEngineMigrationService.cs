@@ -16,14 +16,14 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
     public class ScientificEngineMigrationService : IScientificEngineMigrationService
     {
         /// <inheritdoc />
-        public Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlySelratiaDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
+        public Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlyColibriDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
         {
             // Always Ok; the "se" label just marks the source.
             return Task.FromResult(new ConcernUpgradeInfo(DatabaseVersionState.Ok, "se"));
         }
 
         /// <inheritdoc />
-        public Task<bool> TryUpgradeDbAsync(IReadonlySelratiaDbConnection selratiaDbConnection, IProgress<ProgressInformation> progress, CancellationToken cancellationToken = default)
+        public Task<bool> TryUpgradeDbAsync(IReadonlyColibriDbConnection selratiaDbConnection, IProgress<ProgressInformation> progress, CancellationToken cancellationToken = default)
         {
             // No upgrade happens; true lets the overall upgrade continue.
             return Task.FromResult(true);

@@ -420,7 +420,7 @@ namespace Selratia.Data.DataBrowser
                     var defaultGroupOid = userState.GetFolderAccessDefaultGroupOid (ServiceLocator.ObjectFactory.Create<IColibriLogger> ());
 
                     var groupName = GroupNameExtensions.GetGroupName (
-                        ServiceLocator.ObjectFactory.Create<ISelratiaUserGroupCache> (), defaultGroupOid, CancellationToken.None);
+                        ServiceLocator.ObjectFactory.Create<IColibriUserGroupCache> (), defaultGroupOid, CancellationToken.None);
                     folderDs.UserGroup_Folder.AddUserGroup_FolderRow (
                         SequentialGuidCreator.NewGuid (),
                         defaultGroupOid,

@@ -5,7 +5,7 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.Sanity;
+//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Application
 {

@@ -1,5 +1,5 @@
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Framework.Sanity;
+//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Application
 {

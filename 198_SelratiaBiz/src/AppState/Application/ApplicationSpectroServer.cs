@@ -1,3 +1,5 @@
+using Selratia.Domain.Interfaces.Biz.AppState;
+using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Biz.Controller;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;

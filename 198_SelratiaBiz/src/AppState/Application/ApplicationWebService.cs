@@ -38,7 +38,7 @@ namespace Selratia.Biz.AppState.Application
         /// Yields a one-element collection while the keeper holds a connection and an empty one
         /// otherwise, so callers never see null.
         /// </summary>
-        public override IReadOnlyCollection<IReadonlySelratiaDbConnection> Connections => _applicationBaseKeeper.Connection is not null
+        public override IReadOnlyCollection<IReadonlyColibriDbConnection> Connections => _applicationBaseKeeper.Connection is not null
             ? [_applicationBaseKeeper.Connection]
             : [];
 
@@ -46,7 +46,7 @@ namespace Selratia.Biz.AppState.Application
         /// First connection wins: once the keeper holds one, later calls return false and leave it
         /// unchanged.
         /// </summary>
-        public override bool TryAddDbConnection(IReadonlySelratiaDbConnection selratiaDbConnection)
+        public override bool TryAddDbConnection(IReadonlyColibriDbConnection selratiaDbConnection)
         {
             if (_applicationBaseKeeper.Connection is not null)
             {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Selratia.Auth.Abstractions.InternalApiV1.Interfaces;
-using Selratia.Framework.Sanity;
+//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

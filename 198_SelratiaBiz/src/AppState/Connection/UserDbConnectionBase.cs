@@ -4,7 +4,7 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
 using Selratia.Domain.FileEntities.Settings;
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Framework.Sanity;
+//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

@@ -1,6 +1,6 @@
 using System.Security.Claims;
 using Selratia.Domain.Constants;
-using Selratia.Framework.Sanity;
+//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Framework.Sanity;
+//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

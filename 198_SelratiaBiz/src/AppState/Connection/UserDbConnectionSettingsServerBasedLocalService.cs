@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Sanity;
+//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Framework.Sanity;
+//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

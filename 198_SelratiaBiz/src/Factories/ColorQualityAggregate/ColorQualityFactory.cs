@@ -283,7 +283,7 @@ public class ColorQualityFactory : EntityFactoryBase<ColorQuality>,
         newColorQuality.ColorQualityReportTemplatePath = template.ColorQualityReportTemplatePath;
         // The settings are deep-cloned so edits on the new job do not reach the template's
         // settings.
-        newColorQuality.SetSettings(template.Settings.DeepClone());
+        newColorQuality.SetSettings(template.Settings.DeepClone<JobSettings>());
         if (newColorQuality.Settings.TemplateData == null)
         {
             newColorQuality.Settings.TemplateData = new JobTemplateData();
@@ -428,7 +428,7 @@ public class ColorQualityFactory : EntityFactoryBase<ColorQuality>,
             null, sampleColorsForFirstSequence, spectrumFormat, colorCondition, thicknessInMm);
         // The artificial sample sequence is added or replaces an existing one, so calling this on
         // a job that has one leaves a single sequence.
-        colorQuality.AddOrReplaceNewSequence(colorQualityRepository, artificialJobSequence);
+        colorQuality.AddOrReplaceNewSequence(colorQualityRepository, artificialJobSequence, null);
         return colorQuality;
     }
 
@@ -625,7 +625,7 @@ public class ColorQualityFactory : EntityFactoryBase<ColorQuality>,
             var targetMeasurement =
                 jobMeasurementFactory.CreateFromClassicStandardWithLimits(standardSample,
                     colorQuality.Settings.LimitTemplate, defaultCondition, colorQuality.JobTypeEnum,
-                    colorQuality.Conditions).FirstOrDefault();
+                    colorQuality.Conditions, null, null).FirstOrDefault();
             if (targetMeasurement == null)
             {
                 throw new InvalidOperationException("No measurement found.");
@@ -701,7 +701,7 @@ public class ColorQualityFactory : EntityFactoryBase<ColorQuality>,
                 var specularGeometryType = SpecularGeometryType.FromEnumOrDefault(measurementParameters
                     .SpectralGeometryType);
                 var jobConditionOfSubstrate = jobConditionFactory.Create(
-                    StdIlluminant.TryGetFromEnum(measurementParameters.Illuminant),
+                    StdIlluminant.TryGetFromEnum(measurementParameters.Illuminant.ToStdIlluminantEnum()),
                     StdObserver.FromInt((int)measurementParameters.Observer), specularGeometryType,
                     specularGeometryType.DisplayName, null, null, null, null, null, null, null, null,
                     InstrumentType.Default(), "", SpectrumAdjustmentMode.Wildcard,
@@ -710,7 +710,7 @@ public class ColorQualityFactory : EntityFactoryBase<ColorQuality>,
                     null);
                 var labChFromSpectrum = colorCoordinateCalculator.LabChFromSpectrum(
                     measurementParameters.Spectrum,
-                    StdIlluminant.TryGetFromEnum(measurementParameters.Illuminant),
+                    StdIlluminant.TryGetFromEnum(measurementParameters.Illuminant.ToStdIlluminantEnum()),
                     StdObserver.FromInt((int)measurementParameters.Observer));
                 var jobSubstrate = jobSubstrateFactory.CreateArtificial(labChFromSpectrum,
                     ColorQualitySpectrumFormat.GetSpectrumFormatByValuesCount(

@@ -112,7 +112,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
             JobLayoutPageItem page = new JobLayoutPageItem();
             // An empty or null title falls back to the localized default page name.
             page.Title = string.IsNullOrEmpty(title) ? LiteralsResx.DefaultPage : title;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             // Each widget is placed only if authorized; a skipped widget leaves its cell empty,
             // because positions are fixed and nothing moves up.
@@ -134,7 +134,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             JobLayoutPageItem page = new JobLayoutPageItem();
             page.Title = string.IsNullOrEmpty(title) ? LiteralsResx.DefaultPage : title;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             if (allowedWidgetType.Contains(WidgetType.SingleTargetWidget))
                 page.JobGridsterItems.Add(CreateJobGridsterItem(WidgetType.SingleTargetWidget, 24, 4, 0, 0));
@@ -162,7 +162,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             JobLayoutPageItem page = new JobLayoutPageItem();
             page.Title = string.IsNullOrEmpty(title) ? LiteralsResx.DefaultPage : title;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             if (allowedWidgetType.Contains(WidgetType.TrafficLight))
                 page.JobGridsterItems.Add(CreateJobGridsterItem(WidgetType.TrafficLight, 8, 8, 0, 0));
@@ -182,7 +182,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             JobLayoutPageItem page = new JobLayoutPageItem();
             page.Title = string.IsNullOrEmpty(title) ? LiteralsResx.DefaultPage : title;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             if (allowedWidgetType.Contains(WidgetType.StripComparisonChart))
                 page.JobGridsterItems.Add(CreateJobGridsterItem(WidgetType.StripComparisonChart, 24, 8, 0, 0));
@@ -202,7 +202,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             JobLayoutPageItem page = new JobLayoutPageItem();
             page.Title = string.IsNullOrEmpty(title) ? LiteralsResx.Colors : title;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             if (allowedWidgetType.Contains(WidgetType.ProcessColorsGridWidget))
                 page.JobGridsterItems.Add(CreateJobGridsterItem(WidgetType.ProcessColorsGridWidget, 12, 8, 0, 0));
@@ -224,7 +224,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             JobLayoutPageItem page = new JobLayoutPageItem();
             page.Title = string.IsNullOrEmpty(title) ? LiteralsResx.DefaultPage : title;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             if (allowedWidgetType.Contains(WidgetType.SingleTargetWidget))
                 page.JobGridsterItems.Add(CreateJobGridsterItem(WidgetType.SingleTargetWidget, 24, 4, 0, 0));
@@ -254,7 +254,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
             // history grid, 12 and 20 for the lower widgets.
             JobLayoutPageItem page = new JobLayoutPageItem();
             page.Title = LiteralsResx.RECIPE;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             if (allowedWidgetType.Contains(WidgetType.ShadeWidget))
                 page.JobGridsterItems.Add(CreateJobGridsterItem(WidgetType.ShadeWidget, 8, 8, 0, 0));
@@ -276,7 +276,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             JobLayoutPageItem page = new JobLayoutPageItem();
             page.Title = string.IsNullOrEmpty(title) ? LiteralsResx.DefaultPage : title;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             if (allowedWidgetType.Contains(WidgetType.TrafficLight))
                 page.JobGridsterItems.Add(CreateJobGridsterItem(WidgetType.TrafficLight, 8, 8, 0, 0));
@@ -292,7 +292,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             JobLayoutPageItem page = new JobLayoutPageItem();
             page.Title = string.IsNullOrEmpty(title) ? LiteralsResx.DefaultPage : title;
-            page.GridsterGridType = GridsterGridTypeEnumeration.FixedColRowSize; // fixed col row size
+            page.GridsterGridType = GridsterGridTypeEnumeration.Fixed; // fixed col row size
 
             if (allowedWidgetType.Contains(WidgetType.SingleTargetWidget))
                 page.JobGridsterItems.Add(CreateJobGridsterItem(WidgetType.SingleTargetWidget, 24, 4, 0, 0));

@@ -303,7 +303,7 @@ public class JobLimitFactory(IJobLimitValueFactory jobLimitValueFactory, ICustom
     // For limit types that are not Positive, a negated step is appended for each template from the
     // second-to-last down to the first. With indices 4, 3, 2, 1 this appends -2, -3 and -4, with
     // scoring 1, 2 and 3.
-    if (limitIdentifier.LimitType != LimitType.Positive)
+    if (limitIdentifier.LimitType != LimitType.OnlyPositive)
     {
       for (var index = templateValues.Length - 2; index >= 0; index--)
       {
@@ -392,7 +392,7 @@ public class JobLimitFactory(IJobLimitValueFactory jobLimitValueFactory, ICustom
       list.AddAdditionalLimitValue(jobLimitValue);
     }
 
-    if (limitIdentifier.LimitType != LimitType.Positive)
+    if (limitIdentifier.LimitType != LimitType.OnlyPositive)
     {
       for (var index = templateValues.Length - 2; index >= 0; index--)
       {
@@ -419,7 +419,7 @@ public class JobLimitFactory(IJobLimitValueFactory jobLimitValueFactory, ICustom
     deltaTypesToProcess.Add(classicalLimit.DefaultLimitAsDeltaType);
     if (classicalLimit.dE_CIELab != null)
     {
-      deltaTypesToProcess.Add(CQDELTA_TYPEEnum.E);
+      deltaTypesToProcess.Add(CQDELTA_TYPEEnum.CIELab);
     }
 
     var list = new List<JobLimitBreakdownLevelTuple>();
@@ -458,7 +458,7 @@ public class JobLimitFactory(IJobLimitValueFactory jobLimitValueFactory, ICustom
             continue;
           }
 
-          List<CQBreakdownLimit> breakdownLimits = classicalLimit.LimitBlobEntity.GetBreakdownLimits(deltaType);
+          IReadOnlyCollection<CQBreakdownLimit> breakdownLimits = classicalLimit.LimitBlobEntity.GetBreakdownLimits(deltaType);
           // One job limit is created per breakdown level. Each tuple carries its level so that
           // callers can tell the limits apart.
           foreach (CQBreakdownLimit breakdownLimit in breakdownLimits)

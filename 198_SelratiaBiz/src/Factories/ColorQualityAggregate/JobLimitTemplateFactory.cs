@@ -1,5 +1,8 @@
 namespace Selratia.Biz.Factories.ColorQualityAggregate;
 
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.Interfaces.Factory;
+
 public class JobLimitTemplateFactory : IJobLimitTemplateFactory
 {
 	public JobLimitTemplate Create(params JobLimitValueTemplate[] jobLimitValueTemplates)

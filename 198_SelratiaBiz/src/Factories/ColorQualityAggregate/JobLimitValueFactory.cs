@@ -1,5 +1,9 @@
 namespace Selratia.Biz.Factories.ColorQualityAggregate;
 
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.Interfaces.Factory;
+using Selratia.Framework.Architecture;
+
 public class JobLimitValueFactory : EntityFactoryBase<JobLimitValue>, IJobLimitValueFactory
 {
 	/// <summary>

@@ -1,6 +1,8 @@
 namespace Selratia.Biz.Factories.ColorQualityAggregate;
 
 using Selratia.Domain.Constants;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.Interfaces.Factory;
 
 public class JobLimitValueTemplateFactory : IJobLimitValueTemplateFactory
 {

@@ -3,7 +3,6 @@ using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Extensions;
-using Selratia.Domain.Factories;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
@@ -119,7 +118,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate;
 			// The artificial spectrum is always computed bandpass-corrected, while the record
 			// stores the bandpass state passed by the caller.
 			double[] spectrum = spectrumCalculator.GetArtificialSpectrum(color, stdIlluminant, stdObserver, spectrumFormat.ToSpectrumFormat(),
-													BandpassCorrectedState.BANDPASS_CORRECTED);
+													BandpassCorrectedState.Corrected);
 
 			return CreateSingle(spectrum, specularType, geometryType, ColorQualitySpectrumOriginType.Artificial, instrumentType,
 					instrumentSerialNumber, aperture, colorQualityFilterType, gloss, surfaceTemperature, ambientTemperature, bandpassCorrectedState);
@@ -747,7 +746,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate;
 			NullCheckS(spectrumFormat, nameof(spectrumFormat));
 
 			var spectrumSce = spectrumCalculator.GetArtificialSpectrum(color, stdIlluminant, stdObserver, spectrumFormat.ToSpectrumFormat(),
-				BandpassCorrectedState.BANDPASS_CORRECTED);
+				BandpassCorrectedState.Corrected);
 
 			// The SCI spectrum is derived from the artificial SCE spectrum by adding gloss with
 			// the value 4, so both spectra share one format and pass the format check in
@@ -865,14 +864,14 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate;
 			NullCheckS(stdObserver, nameof(stdObserver));
 
 			var spectrumSce = spectrumCalculator.GetArtificialSpectrum(colorOverWhite, stdIlluminant, stdObserver, spectrumFormat.ToSpectrumFormat(),
-					BandpassCorrectedState.BANDPASS_CORRECTED);
+					BandpassCorrectedState.Corrected);
 			// The over-white SCI spectrum comes from the over-white SCE spectrum in the same way
 			// as the over-black pair below, so all four spectra have the format requested by
 			// spectrumFormat.
 			var spectrumSci = spectrumAddSubtract.AddGloss(spectrumSce, 4);
 
 			var spectrumSceOverblack = spectrumCalculator.GetArtificialSpectrum(colorOverBlack, stdIlluminant, stdObserver, spectrumFormat.ToSpectrumFormat(),
-					BandpassCorrectedState.BANDPASS_CORRECTED);
+					BandpassCorrectedState.Corrected);
 
 			var spectrumSciOverblack = spectrumAddSubtract.AddGloss(spectrumSceOverblack, 4);
 
@@ -1179,7 +1178,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate;
 				var labCh = colorCoordinateCalculator.LabChFromLab(color.L - (i * stepLab), color.a, color.b);
 
 				var spectrum = spectrumCalculator.GetArtificialSpectrum(labCh, stdIlluminant, stdObserver, spectrumFormat.ToSpectrumFormat(),
-						BandpassCorrectedState.BANDPASS_CORRECTED);
+						BandpassCorrectedState.Corrected);
 				list.Add(spectrum);
 			}
 			return list;
@@ -1266,7 +1265,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate;
 			ArgumentNullException.ThrowIfNull(geometryType, nameof(geometryType));
 			// D8 geometry needs a specular type; the combination of D8 with NONE is rejected
 			// before any field of the record is set.
-			if (ColorQualityGeometryType.GEOMETRY_D8.Equals(geometryType) && specularType == ColorQualitySpecularTypeEnum.NONE)
+			if (ColorQualityGeometryType.GEOMETRY_D8.Equals(geometryType) && specularType == ColorQualitySpecularTypeEnum.Na)
 			{
 				throw new IncompatibleGeometryException($"{geometryType.Code} {specularType}");
 			}

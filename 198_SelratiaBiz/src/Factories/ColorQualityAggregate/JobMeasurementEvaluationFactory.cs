@@ -298,13 +298,13 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             // A null specular type is passed on as a null enum value; the data type decides which
             // spectrum that returns.
-            return jobMeasurementDataSciSce.GetSpectralDataBySpecularType(specularType?.Enum);
+            return jobMeasurementDataSciSce.GetSpectralDataBySpecularType(specularType?.ToColorQualitySpecularTypeEnum());
         }
 
         [SuppressMessage("ReSharper", "IdentifierTypo")]
         private static double[] GetRelevantSpectrumOverBlack(JobMeasurementDataSciSceOverblack jobMeasurementDataSciSceOverBlack, SpecularType specularType)
         {
-            return jobMeasurementDataSciSceOverBlack.GetSpectralDataOverblackBySpecularType(specularType?.Enum);
+            return jobMeasurementDataSciSceOverBlack.GetSpectralDataOverblackBySpecularType(specularType?.ToColorQualitySpecularTypeEnum());
         }
 
         [SuppressMessage("ReSharper", "IdentifierTypo")]

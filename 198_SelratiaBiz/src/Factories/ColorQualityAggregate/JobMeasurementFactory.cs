@@ -9,7 +9,6 @@ using Selratia.Domain.Tuples;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Tracking;
-using Selratia.Produce.Cq.Entities.Util;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Extensions;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -417,8 +416,8 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                 stdObserver: stdObserver,
                 instrumentType: instrumentType,
                 instrumentSerialNumber: instrumentSerialNumber,
-                quirk: "",
-                filterType: filterType,
+                aperture: "",
+                colorQualityFilterType: filterType,
                 gloss: gloss,
                 surfaceTemperature: surfaceTemperature,
                 ambientTemperature: ambientTemperature,

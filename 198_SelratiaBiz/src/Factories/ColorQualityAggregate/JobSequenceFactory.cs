@@ -85,12 +85,12 @@ public class JobSequenceFactory : EntityFactoryBase<JobSequence>, IJobSequenceFa
     }
 
     /// <summary>
-    /// Common end point for all creation paths: the state defaults to NONE, the memo starts empty,
+    /// Common end point for all creation paths: the state defaults to Undefined, the memo starts empty,
     /// and the current user is stamped before measurements and metadata are set.
     /// </summary>
     public JobSequence CreateSequence(JobTypeEnum jobTypeEnum, AbstractJobSequenceMetaData metaData,
         IList<JobMeasurement> jobMeasurements, IFactsCondition colorCondition,
-        JobStatusTypeEnum jobStatusType = JobStatusTypeEnum.NONE)
+        JobStatusTypeEnum jobStatusType = JobStatusTypeEnum.Undefined)
     {
         JobSequence jobSequence = Create();
         jobSequence.State = jobStatusType;

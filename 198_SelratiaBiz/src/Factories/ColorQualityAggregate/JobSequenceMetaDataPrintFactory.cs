@@ -1,5 +1,5 @@
-using Selratia.Domain.Constants.PrintingModulation;
-using Selratia.Domain.Constants.PrintSubstrate;
+using static Selratia.Domain.Constants.PrintingModulation;
+using static Selratia.Domain.Constants.PrintSubstrate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Factory;
 

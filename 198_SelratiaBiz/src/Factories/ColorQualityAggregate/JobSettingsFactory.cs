@@ -55,7 +55,7 @@ public class JobSettingsFactory : IJobSettingsFactory
         
         // A job without a type keeps its default settings but gets no layout; calling
         // CreateJobLayoutSettings for None would throw UndefinedJobTypeException.
-        if(colorQuality.JobTypeEnum != JobTypeEnum.None) 
+        if(colorQuality.JobTypeEnum != JobTypeEnum.Undefined) 
             CreateJobLayoutSettings(colorQuality);
     
     }
@@ -180,19 +180,19 @@ public class JobSettingsFactory : IJobSettingsFactory
         var jobTypeEnum = aColorQuality.JobTypeEnum;
         switch (jobTypeEnum)
         {
-            case JobTypeEnum.None:
+            case JobTypeEnum.Undefined:
                 logger.Debug("You cannot create the JobSettings if the JobType is not defined. Please define the JobType first!");
                 throw new UndefinedJobTypeException();
             case JobTypeEnum.SingleMultiColor:
                 CreateSingleMultiColorJobSettingsTemplates(aColorQuality);
                 break;
-            case JobTypeEnum.SingleMultiColorCorrection:
+            case JobTypeEnum.SingleMultiColorWithCorrection:
                 CreateSingleMultiColorCorrectionJobSettingsTemplates(aColorQuality);
                 break;
             case JobTypeEnum.CmykAndSpot:
                 CreateCmykAndSpotJobSettingsTemplates(aColorQuality);
                 break;
-            case JobTypeEnum.CmykAndSpotCorrection:
+            case JobTypeEnum.CmykAndSpotWithCorrection:
                 CreateCmykAndSpotCorrectionJobSettingsTemplates(aColorQuality);
                 break;
             

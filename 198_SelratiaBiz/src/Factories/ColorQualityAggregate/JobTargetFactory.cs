@@ -6,17 +6,14 @@ using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.PatchesChartAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.DbEntities.SettingsAggregate;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Computation.Color;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Collections;
 using Selratia.Produce.Cq.Entities.Result;
 using Selratia.Produce.Cq.Entities.Sample;
-using Selratia.Produce.Cq.Entities.Settings;
 using Selratia.Produce.Cq.Integration.Mappers;
 using System.Security.Claims;
 
@@ -66,11 +63,11 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             ArgumentNullException.ThrowIfNull(colorCondition);
 
-            var jobMeasurements = abstractJobSequenceFactory.CopyJobMeasurements(target, colorCondition, allConditions);
+            var jobMeasurements = abstractJobSequenceFactory.CopyJobMeasurements(target, colorCondition, allConditions, null);
             var jobTarget = CreateTarget(jobTypeEnum, target.GetMetaDataAs<AbstractJobSequenceMetaData>(), jobMeasurements, colorCondition);
             // Images are deep-cloned so the new target does not share image entities with the
             // source target. A null image collection is passed through as null.
-            jobTarget.AddImages(target.Images?.Select(i => i.DeepClone()).ToArray());
+            jobTarget.AddImages(target.Images?.Select(i => i.DeepClone<JobTargetImage>()).ToArray());
             // Remaining data is copied from the source only after measurements, metadata and
             // images are in place.
             abstractJobSequenceFactory.SetData(target, jobTarget);
@@ -158,7 +155,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                 {
                     counter++;
                     return counter;
-                });
+                }, null);
                 jobMeasurements.AddRange(measurements);
             }
 

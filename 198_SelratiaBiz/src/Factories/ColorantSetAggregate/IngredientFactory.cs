@@ -211,7 +211,7 @@ public class IngredientFactory : EntityFactoryBase<Ingredient>, IIngredientFacto
   {
     var result = Create();
     result.Oid = INGREDIENT_GUID.TECHNICAL_BINDER_OID;
-    result.IngredientType = IngredientType.TechnicalBinder;
+    result.IngredientType = IngredientType.TechBinder;
     result.Name = LiteralsResx.TECHNICAL_BINDER;
     result.Density = 1;
     result.BindConc = 0;

@@ -1,9 +1,7 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.Interfaces.Factory;
-using Selratia.Domain.Uow.Interfaces;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Core.Architecture;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using System.Collections.Generic;
 
@@ -95,7 +93,7 @@ public class CalculationParametersFactory : EntityFactoryBase<CalculationParamet
             false,
             true,
             false,
-            CoatingTypeEnum.Unknown,
+            CoatingTypeEnum.Undefined,
             0,
             new SubTemplate[] { },
             this.combiParamsLightFactory.CreateDefaultLights(),

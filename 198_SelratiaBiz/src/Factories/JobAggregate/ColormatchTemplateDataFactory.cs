@@ -1,8 +1,6 @@
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 using Selratia.Domain.Interfaces.Factory;
-using Selratia.Domain.Uow.Interfaces;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Core.Architecture;
 using System;
 
 namespace Selratia.Biz.Factories.JobAggregate;

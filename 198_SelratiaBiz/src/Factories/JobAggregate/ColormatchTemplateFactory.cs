@@ -1,5 +1,4 @@
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Biz.Core.Middleware;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;

@@ -1,12 +1,10 @@
 using System;
 using Selratia.Domain.Constants;
-using Selratia.Domain.CustomAttributes;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Architecture.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Ingredient = Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob.Ingredient;
@@ -73,7 +71,7 @@ namespace Selratia.Biz.Factories.JobAggregate
 				INGREDIENT_GUID.SOLVENT_OID,
 				IngredientType.Solvent,
 				LiteralsResx.SOLVENT,
-				ColorGroup.Unknown,
+				ColorGroup.None,
 				string.Empty,
 				0.1m,
 				true,
@@ -112,9 +110,9 @@ namespace Selratia.Biz.Factories.JobAggregate
 			return Create(
 				ingredientGroup,
 				INGREDIENT_GUID.TECHNICAL_BINDER_OID,
-				IngredientType.TechnicalBinder,
+				IngredientType.TechBinder,
 				LiteralsResx.TECHNICAL_BINDER,
-				ColorGroup.Unknown,
+				ColorGroup.None,
 				string.Empty,
 				0.1m,
 				true,
@@ -171,7 +169,7 @@ namespace Selratia.Biz.Factories.JobAggregate
                 solidRecipe.GetAmount(AmountTypeEnum.HeavyInk),
                 solidRecipe.GetAmount(AmountTypeEnum.PasteInk),
                 solidRecipe.Sequence,
-                solidRecipe.GetAmount(AmountTypeEnum.PrintReady),
+                solidRecipe.GetAmount(AmountTypeEnum.PrintReadyInk),
                 false,
                 solidRecipe.GetFixFormulationConcentration());
         }

@@ -2,7 +2,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Architecture.Interfaces;
 using static Selratia.Domain.Constants.IngredientGroupType;
 
 namespace Selratia.Biz.Factories.JobAggregate

@@ -1,6 +1,5 @@
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.Interfaces.Factory;
-using Selratia.Framework.Architecture.Interfaces;
 using System;
 
 namespace Selratia.Biz.Factories.JobAggregate

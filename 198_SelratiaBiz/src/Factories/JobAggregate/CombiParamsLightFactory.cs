@@ -2,7 +2,6 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Architecture.Interfaces;
 using Selratia.Domain.Constants;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,6 +2,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
+using Ingredient = Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob.Ingredient;
 using Selratia.Domain.DomainMethods.JobAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Framework.Architecture;

@@ -1,7 +1,6 @@
 using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Architecture.Interfaces;
 using System.Collections.Generic;
 
 namespace Selratia.Biz.Factories.JobAggregate

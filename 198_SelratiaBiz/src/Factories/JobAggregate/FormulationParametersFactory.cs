@@ -6,12 +6,7 @@ using Selratia.Domain.Interfaces;
 using Selratia.Framework.Architecture;
 using Selratia.Spectrometer.Abstractions.Constants;
 using System;
-using Selratia.Domain.Specs.DbEntitySpecs.SampleAggregate;
-using Selratia.Domain.Specs.DbEntityValueSpecs;
-using Selratia.Produce.Cq.Entities.Order;
 using Selratia.Specify.Domain.Models.SampleAggregate;
-using Selratia.Domain.SpecsFilters.SampleAggregate;
-using Selratia.Specify.Domain.Specifications;
 
 namespace Selratia.Biz.Factories.JobAggregate
 {   
@@ -29,7 +24,7 @@ namespace Selratia.Biz.Factories.JobAggregate
             // helpers, the batch addition limit is 10, and viscosity, ink display type and binder
             // name stay null or empty.
             return this.Create(FormulationTypeSafe.Default().TypeEnum,
-                Constants.WeightMode.Default(),
+                WeightMode.Default(),
                 100,
                 100,
                 100,
@@ -111,7 +106,7 @@ namespace Selratia.Biz.Factories.JobAggregate
         public FormulationParameters Create(Domain.DbEntities.ColorantSetAggregate.ICommonColorantSetPreview colorantSet)
         {
             return this.Create(FormulationTypeSafe.Default().TypeEnum,
-            Constants.WeightMode.WeightOfTotal,
+            WeightMode.WeightOfTotal,
             100,
             100,
             100,
@@ -148,7 +143,7 @@ namespace Selratia.Biz.Factories.JobAggregate
         /// exact order, because a swap still compiles.
         /// </summary>
         public FormulationParameters Create(FORMULATION_TYPE? formulationType,
-            Constants.WeightMode weightMode,
+            WeightMode weightMode,
             double? weight,
             double? volume,
             double? masterBatchDosage,
@@ -170,7 +165,7 @@ namespace Selratia.Biz.Factories.JobAggregate
             bool showPercentage,
             int maxAddPigmentsInCorrection,
             double batchAdditionDeltaE,
-            Constants.BATCH_ADDITION_TYPE batchAdditionType,
+            BATCH_ADDITION_TYPE batchAdditionType,
             bool batchCorrAllowLeftovers,
             bool fixFormulationConcentration,
             Domain.DbEntities.ColorantSetAggregate.ThicknessDefinition thicknessDefinition,

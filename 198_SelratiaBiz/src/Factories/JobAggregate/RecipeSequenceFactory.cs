@@ -9,6 +9,7 @@ namespace Selratia.Biz.Factories.JobAggregate
     using Selratia.Domain.DbEntities.JobAggregate;
     using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
     using Selratia.Domain.DbEntities.SampleAggregate;
+    using Ingredient = Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient;
     using Selratia.Domain.Interfaces.Biz.AppState;
     using Selratia.Domain.Interfaces.Factory;
     using Selratia.Domain.Interfaces.Services;
@@ -146,7 +147,7 @@ namespace Selratia.Biz.Factories.JobAggregate
             // The target is a copy of the standard, so setting thickness and substrate on it
             // leaves the standard sample unchanged.
             result.SetTargetSample(standardFactory.Copy(standard));
-            result.TargetSample.SampleType = (int)SAMPLE_TYPE.TARGET;
+            result.TargetSample.SampleType = (int)SAMPLE_TYPE.Target;
             result.TargetSample.Thickness = absoluteThickness;
             result.TargetSample.SetSubstrate(substrate);
 

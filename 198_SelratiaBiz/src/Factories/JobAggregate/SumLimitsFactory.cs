@@ -17,7 +17,7 @@ namespace Selratia.Biz.Factories.JobAggregate
         /// </summary>
         public SumLimits CreateEmpty()
         {
-            return Create(0, 0, 0, 0, 0, 0, PIGMENT_OPTIMIZATION_MODE.TRY_TOLERATE, PIGMENT_OPTIMIZATION_MODE.TRY_TOLERATE, true, MIN_MAX_UNIT.PERCENT, 100);
+            return Create(0, 0, 0, 0, 0, 0, PIGMENT_OPTIMIZATION_MODE.TRY_TOLERATE, PIGMENT_OPTIMIZATION_MODE.TRY_TOLERATE, true, MIN_MAX_UNIT.PERCENTAGE, 100);
         }
 
         /// <summary>

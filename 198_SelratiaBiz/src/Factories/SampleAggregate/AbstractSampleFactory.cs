@@ -109,7 +109,7 @@ public class AbstractSampleFactory : IAbstractSampleFactory
     public void Copy(AbstractSample abstractSample, Substrate substrate, COLORIMETRY_SAMPLE_TYPE colorimetrySampleType)
         => Set(
             abstractSample, 
-            SAMPLE_TYPE.Undefined,
+            SAMPLE_TYPE.Unspecified,
             substrate.MyId, 
             substrate.Name, 
             substrate.Memo,

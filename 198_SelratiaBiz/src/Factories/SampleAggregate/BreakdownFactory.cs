@@ -1,4 +1,3 @@
-using Selratia.Biz.UsageSide.Commands.SampleAggregate;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Selratia.Domain.Computation;
-using Selratia.Domain.Constants.SpectrumAdjustmentMode;
-using Selratia.Domain.DbEntities.Base;
+using static Selratia.Domain.Constants.SpectrumAdjustmentMode;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Framework.Architecture;

@@ -1,4 +1,3 @@
-using Selratia.Domain.DbEntities.Base;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Framework.Architecture;

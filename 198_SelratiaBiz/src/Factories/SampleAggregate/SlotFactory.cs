@@ -24,7 +24,7 @@ public class SlotFactory : EntityFactoryBase<Slot>, ISlotFactory
     public Slot CreateSlotForGeometrySpecularInstrument()
     {
         SpectrumCondition spectrumCondition = spectrumConditionFactory.Create(SpectrumFormat.Wildcard, GeometryType.Wildcard, SpecularType.Wildcard, SpectrumOriginType.Wildcard,
-            InstrumentType.Wildcard, string.Empty, string.Empty, FilterType.Wildcard, null, 0, BandpassCorrectedState.Wildcard);
+            InstrumentType.Wildcard, string.Empty, string.Empty, FilterType.Wildcard, null, 0, BandpassCorrectedState.Unknown);
         return Create(spectrumCondition, null, true, 0);
     }
 
@@ -35,14 +35,14 @@ public class SlotFactory : EntityFactoryBase<Slot>, ISlotFactory
     public Slot CreateSlotForGeometry(SpecularGeometryType specularGeometryType)
     {
         SpectrumCondition spectrumCondition = spectrumConditionFactory.Create(SpectrumFormat.Wildcard, specularGeometryType.GetGeometryType(), specularGeometryType.GetSpecularType(),
-            SpectrumOriginType.Wildcard, InstrumentType.Wildcard, string.Empty, string.Empty, FilterType.Wildcard, null, 0, BandpassCorrectedState.Wildcard);
+            SpectrumOriginType.Wildcard, InstrumentType.Wildcard, string.Empty, string.Empty, FilterType.Wildcard, null, 0, BandpassCorrectedState.Unknown);
         return Create(spectrumCondition, specularGeometryType.DisplayName, true, 0);
     }
 
     public Slot CreateSlotForInstrumentType(InstrumentType instrumentType)
     {
         SpectrumCondition spectrumCondition = spectrumConditionFactory.Create(SpectrumFormat.Wildcard, GeometryType.Wildcard, SpecularType.Wildcard, SpectrumOriginType.Wildcard, instrumentType, string.Empty,
-            string.Empty, FilterType.Wildcard, null, 0, BandpassCorrectedState.Wildcard);
+            string.Empty, FilterType.Wildcard, null, 0, BandpassCorrectedState.Unknown);
 
         // A null instrument type names the slot with the wildcard instrument id.
         return Create(spectrumCondition, instrumentType?.InstrumentId ?? InstrumentType.Wildcard.InstrumentId, true, 0);

@@ -19,6 +19,17 @@ namespace Selratia.Biz.Factories.SampleAggregate
                 this.spectrumFormat = spectrumFormat;
             }
 
+            private readonly ColorQualitySpectrumFormat spectrumFormat;
+
+            public string Geometry { get; set; }
+            public string InstrumentTypeId { get; set; }
+            public string InstrumentSerialNumber { get; set; }
+            public string Aperture { get; set; }
+            public Selratia.Produce.Cq.Entities.Common.Enums.ColorQualityBandpassCorrectedState? BandpassCorrectedState { get; set; }
+            public ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum SpecularTypeEnum { get; set; }
+            public string FilterTypeId { get; set; }
+            public int? CutOff { get; set; }
+
             // Common.SpectrumCondition
             public ColorQualityFilterType ColorQualityFilterType
             {

@@ -8,7 +8,6 @@ using Selratia.Domain.Tracking;
 using JetBrains.Annotations;
 using Selratia.Framework.Architecture;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Interfaces.Repositories;
 using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
 using SAMPLE_TYPE = Selratia.Domain.Constants.SAMPLE_TYPE;
 

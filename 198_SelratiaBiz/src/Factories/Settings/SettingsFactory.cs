@@ -68,43 +68,43 @@ namespace Selratia.Biz.Factories.Settings
       switch (settingsType)
       {
         // User settings
-        case SettingsType.Groups:
+        case SettingsType.GroupSettings:
           return CreateEmptyUserSettingsHolder(userId, settingsType,
             CompressionMode.NoCompression,
             () => groupSettingsFactory.CreateEmptyGroupSettings(userId)
           );
 
-        case SettingsType.Search:
+        case SettingsType.SearchSettings:
 
           return CreateEmptyUserSettingsHolder(userId, settingsType,
             CompressionMode.StreamCompression,
             () => searchSettingsFactory.CreateSearchSettings()
           );
 
-        case SettingsType.LibraryState:
+        case SettingsType.LibraryStateSettings:
           return CreateEmptyUserSettingsHolder(userId, settingsType,
             CompressionMode.StreamCompression,
             () => new LibraryStateSettings()
           );
 
         // Database settings
-        case SettingsType.FileContainer:
+        case SettingsType.FileContainerSettings:
           // FileContainer records are never created empty here; the message points to a lookup by
           // its own settings key.
           throw new InvalidOperationException("FileContainerSettings have to be searched via SettingsKey.FileContainerSettingsOid"); // special case
 
-        case SettingsType.Ui:
+        case SettingsType.UiSettings:
           return CreateEmptyUserSettingsHolder(userId, settingsType,
             CompressionMode.StreamCompression,
             () => new UiSettings());
 
-        case SettingsType.ThicknessDefinitionEditor:
+        case SettingsType.ThicknessDefinitionEditorSettings:
           return CreateEmptyUserSettingsHolder(userId, settingsType,
             CompressionMode.StreamCompression,
             () => new ThicknessDefinitionEditorSettings()
           );
 
-        case SettingsType.AbsorbencyDefinitionEditor:
+        case SettingsType.AbsorbencyDefinitionEditorSettings:
           return CreateEmptyUserSettingsHolder(userId, settingsType,
                  CompressionMode.StreamCompression,
                  () => new AbsorbencyDefinitionEditorSettings()
@@ -116,44 +116,44 @@ namespace Selratia.Biz.Factories.Settings
             () => new AniloxRollerEditorSettings()
           );
 
-        case SettingsType.ColorQuality:
+        case SettingsType.ColorQualitySettings:
           return
             CreateEmptyUserSettingsHolder(userId, settingsType, CompressionMode.StreamCompression,
               () => new ColorQualitySettings());
 
         // PowerBi is global -> no user is assigned
-        case SettingsType.PowerBi:
+        case SettingsType.PowerBiSettings:
           return
             CreateEmptyDatabaseSettingsHolder(oid, settingsType, CompressionMode.NoCompression,
               () => new global::Selratia.Domain.PowerBi.PowerBiSettings());
 
-        case SettingsType.Widget:
+        case SettingsType.WidgetSettings:
           return
             CreateEmptyUserSettingsHolder(userId, settingsType, CompressionMode.StreamCompression,
               () => new WidgetSettings());
 
-        case SettingsType.ProductionAssessment:
+        case SettingsType.ProductionAssessmentSettings:
           return
             CreateEmptyDatabaseSettingsHolder(oid, settingsType, CompressionMode.StreamCompression,
               () => new ProductionAssessmentSettings());
-        case SettingsType.ProductionRecipe:
+        case SettingsType.ProductionRecipeSettings:
           return
             CreateEmptyDatabaseSettingsHolder(oid, settingsType, CompressionMode.StreamCompression,
               () => new ProductionRecipeSettings());
-        case SettingsType.UserProductionAssessment:
+        case SettingsType.ProductionAssessmentUserSettings:
           return
             CreateEmptyUserSettingsHolder(userId, settingsType, CompressionMode.StreamCompression,
               () => new ProductionAssessmentUserSettings());
-        case SettingsType.Spectrometer:
+        case SettingsType.SpectrometerSettings:
           return
             CreateEmptyUserSettingsHolder(userId, settingsType, CompressionMode.NoCompression,
               () => new SpectrometerSettings());
-        case SettingsType.OnLogin:
+        case SettingsType.OnLoginSettings:
           // OnLogin, like PowerBi, is database-wide, so the caller must pass a non-empty oid.
           return
             CreateEmptyDatabaseSettingsHolder(oid, settingsType, CompressionMode.NoCompression,
               () => new OnLoginSettings(true));
-        case SettingsType.UserCommandCenterShortcut:
+        case SettingsType.UserCommandShortcutSettings:
           return
             CreateEmptyUserSettingsHolder(userId, settingsType, CompressionMode.StreamCompression,
               () => new System.Collections.Generic.List<Domain.DbEntities.Settings.UserShortcuts.UserCommandShortcutsSettings>());

@@ -15,8 +15,8 @@ namespace Selratia.Biz.Factories.UserAggregate
             string id,
             string externalLink = "",
             string externalLinkName = "",
-            COLIBRIUSERGROUP_TYPE userGroupType = COLIBRIUSERGROUP_TYPE.Internal,
-            RECORD_STATUS recordStatus = RECORD_STATUS.Active)
+            COLIBRIUSERGROUP_TYPE userGroupType = COLIBRIUSERGROUP_TYPE.DEFAULT,
+            RECORD_STATUS recordStatus = RECORD_STATUS.DEFAULT)
         {
             // userGroupType and recordStatus are accepted but not assigned here, so the entity
             // keeps whatever values Create gives it.

@@ -16,7 +16,9 @@ public class ParameterDeltaDensity : IAttributeParameters
     public enum DensityReferenceEnum
     {
         Target,
-        Manual
+        Manual,
+        // used by the factories of 198_SelratiaBiz
+        D65,
     }
 
     public class DeltaReference

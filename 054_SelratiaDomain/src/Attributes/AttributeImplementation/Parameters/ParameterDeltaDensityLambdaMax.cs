@@ -18,7 +18,9 @@ public class ParameterDeltaDensityLambdaMax : IAttributeParameters
     public enum DensityReferenceEnum
     {
         Target,
-        Manual
+        Manual,
+        // used by the factories of 198_SelratiaBiz
+        D65,
     }
 
     public class DeltaReference

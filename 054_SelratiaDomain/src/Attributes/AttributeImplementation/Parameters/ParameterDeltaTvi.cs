@@ -20,7 +20,9 @@ public class ParameterDeltaTvi : IAttributeParameters
 
         ManualNominal,
 
-        Nominal_ISO12647_2
+        Nominal_ISO12647_2,
+        // used by the factories of 198_SelratiaBiz
+        Cie,
     }
 
     public class DeltaReference

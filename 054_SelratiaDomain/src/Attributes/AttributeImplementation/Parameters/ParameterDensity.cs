@@ -20,7 +20,9 @@ public class ParameterDensity : IAttributeParameters
     {
         StatusE,
         StatusT,
-        DIN
+        DIN,
+        // used by the factories of 198_SelratiaBiz
+        StatusTAbsolute,
     }
 
     public class DensityType

@@ -33,5 +33,6 @@ public enum DELTA_TYPE
     DensityIsoE,
     BrillianceIndex,
     DeltaBrillianceIndex,
-    SurfaceTemperature
+    SurfaceTemperature,
+    K1_K2_K3, D1STAR, DSCE, DSCG, DSDWO, DSDWG, DSIB, DSIW, DSTM, DSE, D2_WO, XLAB_2, XLCH_2, CMC11, CMC21, DScWG, DIN99 // values the Cq exchange mappers convert
 }

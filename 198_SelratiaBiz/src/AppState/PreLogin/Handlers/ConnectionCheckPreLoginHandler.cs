@@ -1,4 +1,4 @@
-using Colibri.Common;
+//GREMOVED using Colibri.Common;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Biz.Controller;
 using Selratia.Domain.Interfaces.Services;
