@@ -25,7 +25,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
         private string GetConnectionString()
         {
             var connectionString = objectFactory.Create<IUserState>()
-                .GetCurrentUserDbConnection().ReadonlySelratiaDbConnection.ConnectionString;
+                .GetCurrentUserDbConnection().ReadonlyColibriDbConnection.ConnectionString;
             return connectionString;
         }
 

@@ -8,9 +8,8 @@ using Selratia.Biz.AppState.SpectroServer;
 using Selratia.Biz.CalcServices;
 using Selratia.Biz.ColibriTaskBizServices;
 using Selratia.Biz.ColibriTaskEventBizServices;
-//GREMOVED using Selratia.Biz.ColorQualityAggregate;
 using Selratia.Biz.ColorQualityBizServices;
-//GREMOVED using Selratia.Biz.ColorQualityReportTemplateAggregate;
+using Selratia.Biz.Colorimetry;
 using Selratia.Biz.CustomPropertyBizServices;
 using Selratia.Biz.DataBrowserBizServices;
 using Selratia.Biz.DateAndTime;
@@ -19,8 +18,8 @@ using Selratia.Biz.Factories.ColorantSetAggregate;
 using Selratia.Biz.Factories.ColorQualityAggregate;
 using Selratia.Biz.Factories.ColorQualityReportTemplateAggregate;
 using Selratia.Biz.Factories.JobAggregate;
-//GREMOVED using Selratia.Biz.Factories.Persistence;
-//GREMOVED using Selratia.Biz.Factories.PriceCalculationAggregate;
+using Selratia.Biz.Factories.Persistence;
+using Selratia.Biz.Factories.PriceCalculationAggregate;
 using Selratia.Biz.Factories.Search;
 using Selratia.Biz.Factories.SampleAggregate;
 using Selratia.Biz.Factories.Settings;
@@ -28,14 +27,12 @@ using Selratia.Biz.Factories.SystemManagement;
 using Selratia.Biz.Factories.TintingAggregate;
 using Selratia.Biz.Factories.UserAggregate;
 using Selratia.Biz.IngredientCombiListBizServices;
-//GREMOVED using Selratia.Biz.PriceCalculationBizServices;
 using Selratia.Biz.ProductTemplateBizServices;
 using Selratia.Biz.ResultBizServices;
 using Selratia.Biz.SampleBizServices;
 using Selratia.Biz.SearchBizServices;
 using Selratia.Biz.SpectrumConditionBizServices;
 using Selratia.Biz.StatusBizServices;
-//GREMOVED using Selratia.Biz.StatusBizServices.StateChangeHandlers;
 using Selratia.Biz.ThicknessDefinitionBizServices;
 using Selratia.Biz.UserBizServices;
 using Selratia.Domain;
@@ -45,7 +42,6 @@ using Selratia.Domain.Interfaces.Biz.Controller;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Root;
-//GREMOVED using Selratia.Domain.Leftover;
 using Selratia.Framework.DependencyInjection;
 
 namespace Selratia.Biz
@@ -771,7 +767,7 @@ namespace Selratia.Biz
 
 			diContainer.Register<
 				IRecipeCalcBizService,
-				Biz.CalcServices.RecipeCalcBizService>(LifeStyle.Singleton);
+				Biz.RecipeCalc.RecipeCalcBizService>(LifeStyle.Singleton);
 
 			diContainer.Register<
 				IRecipeBizService,
@@ -923,7 +919,7 @@ namespace Selratia.Biz
 
             diContainer.Register<
                 ISearchPostProcessingService,
-                ColibriSearchPostProcessingService>(LifeStyle.Singleton);
+                SelratiaSearchPostProcessingService>(LifeStyle.Singleton);
 
             // The keepers and runners below are registered by concrete type as singletons, so each
             // is built once and shared. Only the plain runner is also bound to the runner
@@ -989,7 +985,7 @@ namespace Selratia.Biz
             // the same instance.
             diContainer.Register<
                 IColibriSessionIdProvider,
-                ColibriSessionIdProvider>(LifeStyle.Singleton);
+                SelratiaSessionIdProvider>(LifeStyle.Singleton);
 
             // Transient: every resolution builds a new keeper. The client state it relates to is
             // bound as a singleton above, so it is shared across keepers.

@@ -120,7 +120,7 @@ public class BusinessLayerHelper : IBusinessLayerHelper
                     // UNSET turns the filter off. Otherwise both the model and the volumetric flag
                     // must match, so a matching model with a different volumetric flag is still
                     // left out.
-                    if (scientificEngineModel != ScientificEngineModel.UNSET)
+                    if (scientificEngineModel != ScientificEngineModel.Na)
                     {
                         var scientificEngineModelIncludedInOpticalData = od.ScientificEngineModel;
                         var volumetricIncludedInOpticalData = od.Volumetric;

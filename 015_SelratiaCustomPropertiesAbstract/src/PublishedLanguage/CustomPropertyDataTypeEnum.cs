@@ -23,5 +23,7 @@ public enum CustomPropertyDataTypeEnum
     File,
     LookupEnum,     //(Ex. "ABC" from AvailableValues = "ABC:XYZ")
     Text,
-    TimeSpan, Laboratory, Color, TimeOfDay // values the Cq exchange mappers convert
+    TimeSpan, Laboratory, Color, TimeOfDay, // values the Cq exchange mappers convert
+    Timestamp,
+    Name,
 }

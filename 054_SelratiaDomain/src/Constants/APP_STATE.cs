@@ -27,5 +27,8 @@ namespace Selratia.Domain.Constants
         LoggedInCommandLineExecution,
         LoggedInOnlineDb,
         LoggedInAsDba,
+        OnlineLoginState,
+        OfflineLoggedInState,
+        None,
     }
 }

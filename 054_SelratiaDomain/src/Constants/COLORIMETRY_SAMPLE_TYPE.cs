@@ -41,5 +41,7 @@ namespace Selratia.Domain.Constants
         Unknown, Original, Target, Copy, Ink, Solution, // values the Cq exchange mappers convert
         // used by the factories of 198_SelratiaBiz
         ColorimetricCalculationOnly,
+        COLORANT,
+        Standard,
     }
 }

@@ -8,6 +8,9 @@ namespace Selratia.Domain.Constants
         ColibriUserAndPassword = 0,
         ActiveDirectory = 1,
         SamlSso = 2,
-        AadB2c = 3
+        AadB2c = 3,
+        TrustedConnection,
+        SingleSignOn,
+        AzureActiveDirectory,
     }
 }

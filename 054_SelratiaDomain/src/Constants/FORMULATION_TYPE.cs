@@ -13,6 +13,8 @@ namespace Selratia.Domain.Constants
         Concentrate = 4,
         PigmentRatio = 5,
         Shots = 6,
-        DIGITAL, DIGITAL_AND_GRAMS, DIGITAL_AND_PERCENTAGE, GRAMS_ONLY, GRAMS_AND_PERCENTAGE, PERCENTAGE_ONLY, STANDARD, GIVEN_MASTERBATCH, ANILOX, THIN_FILM, PrProcess, CALCULATEDMASTERBATCH // values the Cq exchange mappers convert
+        DIGITAL, DIGITAL_AND_GRAMS, DIGITAL_AND_PERCENTAGE, GRAMS_ONLY, GRAMS_AND_PERCENTAGE, PERCENTAGE_ONLY, STANDARD, GIVEN_MASTERBATCH, ANILOX, THIN_FILM, PrProcess, CALCULATEDMASTERBATCH, // values the Cq exchange mappers convert
+        PIGMENT,
+        Correction,
     }
 }

@@ -184,7 +184,8 @@ public class FolderType
         ColorChartId = 24,
 
         /// <summary>Folder type folder for ColorQualityReportTemplates</summary>
-        ColorQualityReportTemplateId = 25
+        ColorQualityReportTemplateId = 25,
+        ReferenceStandardId,
     }
 
     private readonly Func<string> displayNameDelegate;

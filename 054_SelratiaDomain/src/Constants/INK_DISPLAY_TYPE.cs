@@ -8,5 +8,6 @@ public enum INK_DISPLAY_TYPE
     HeavyInk,
     PasteInk,
     PrintReadyInk,
-    NONE, STANDARD, WITHINLEFTOVER // values the Cq exchange mappers convert
+    NONE, STANDARD, WITHINLEFTOVER, // values the Cq exchange mappers convert
+    RelativeToTransparentBase,
 }

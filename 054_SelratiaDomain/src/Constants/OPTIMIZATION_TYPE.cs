@@ -7,5 +7,6 @@ public enum OPTIMIZATION_TYPE
     /// <summary>
     /// The values 2 to 8 are never used; FROM_TEMPLATE is 9.
     /// </summary>
-    FROM_TEMPLATE = 9
+    FROM_TEMPLATE = 9,
+    STANDARD,
 }

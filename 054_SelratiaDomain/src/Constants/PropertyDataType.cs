@@ -20,5 +20,9 @@ public enum PropertyDataType
     File = 101,
     LookupEnum = 111,
     Text = 121,
-    TimeSpan, Laboratory, Color, TimeOfDay // values the Cq exchange mappers convert
+    TimeSpan, Laboratory, Color, TimeOfDay, // values the Cq exchange mappers convert
+    Image,
+    PropertyTypeSelect,
+    TimeRange,
+    LongText,
 }

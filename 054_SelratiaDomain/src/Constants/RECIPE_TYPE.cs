@@ -18,4 +18,5 @@ public enum RECIPE_TYPE
     // used by the factories of 198_SelratiaBiz
     Recipe_Formulation,
     SYSTEM_GENERATED,
+    UpdatedRecipe,
 }

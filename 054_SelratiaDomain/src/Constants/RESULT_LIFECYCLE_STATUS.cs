@@ -18,4 +18,5 @@ public enum RESULT_LIFECYCLE_STATUS
     DELETED = 10,
     // used by the factories of 198_SelratiaBiz
     FORMULATION,
+    Unknown,
 }

@@ -61,4 +61,5 @@ public enum RESULT_TYPE
     ResultType_Producible,
     COLORTOL_RELATED,
     RECIPE,
+    RASTERIMAGE,
 }

@@ -23,5 +23,6 @@ public enum SAMPLE_TECHNOLOGY
     /// Metal flake ink with a binder
     /// </summary>
     Metallic_scattering = 9,
-    None, Black, Offset, Metallic, Speed, NoSubstrate // values the Cq exchange mappers convert
+    None, Black, Offset, Metallic, Speed, NoSubstrate, // values the Cq exchange mappers convert
+    Rgb,
 }

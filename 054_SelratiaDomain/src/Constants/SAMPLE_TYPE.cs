@@ -21,4 +21,5 @@ public enum SAMPLE_TYPE
     Whitebase = 13,
     InkMatchPredicted = 14,
     InkMatchPhysical = 15,
+    ExposedPrediction,
 }

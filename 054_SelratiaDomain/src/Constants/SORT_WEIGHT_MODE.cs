@@ -25,4 +25,5 @@ public enum SORT_WEIGHT_MODE
     DISABLED = 11, LINEAR, BELL, // values the Cq exchange mappers convert
     // used by the factories of 198_SelratiaBiz
     DEFAULT_EXPERT_SORT,
+    ABSOLUTE,
 }

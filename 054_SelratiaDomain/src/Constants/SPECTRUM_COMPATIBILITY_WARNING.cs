@@ -11,5 +11,6 @@ public enum SPECTRUM_COMPATIBILITY_WARNING
     LEVEL_3 = 3,
     LEVEL_4 = 4,
     LEVEL_5 = 5,
-    LEVEL_10 = 10
+    LEVEL_10 = 10,
+    Remark,
 }

@@ -34,6 +34,9 @@ public enum SampleLifeCycleStatusEnum
     /// A sample or recipe that has been recalled to production and for which some part of the colorant formulation have been removed for reasons of security.
     /// </summary>
     Historized,
-    Default, Reference, Actual, Defect, Inline // values the Cq exchange mappers convert
+    Default, Reference, Actual, Defect, Inline, // values the Cq exchange mappers convert
 
+    Inactive,
+    Locked,
+    Invalid,
 }

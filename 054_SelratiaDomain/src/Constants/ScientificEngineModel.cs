@@ -36,4 +36,5 @@ public enum ScientificEngineModel
     RTE = 1001,
     // used by the factories of 198_SelratiaBiz
     Unknown,
+    UniversalKubelkaMunk,
 }

@@ -19,5 +19,8 @@ public enum SearchContainerTypeEnum
     BrandFolder = 10,
     Brand = 11,
     SubBrand = 12,
-    MasterStandard = 13
+    MasterStandard = 13,
+    RecipeScanResult,
+    ColorQualityJobObsolete,
+    ColorQualityResult,
 }

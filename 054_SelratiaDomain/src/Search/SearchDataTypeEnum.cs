@@ -18,5 +18,11 @@ public enum SearchDataTypeEnum
     Substrate = 9,
     Brand = 10,
     SubBrand = 11,
-    Sku = 12
+    Sku = 12,
+    RecipeV2,
+    Master,
+    Material,
+    AbstractSample,
+    Job,
+    BrandLogo,
 }

@@ -677,7 +677,7 @@ public class SpectrumHelper : ISpectrumHelper
         return ConvertSpectrumFormat(spectrum, SpectrumFormat.GetSpectrumFormatByValuesCount(spectrum.Count), targetSpectrumFormat);
     }
 
-    public double[] ConvertSelratiaSpectrumToNewFormat(double[] spectralData, SpectrumFormat targetSpectrumFormat)
+    public double[] ConvertColibriSpectrumToNewFormat(double[] spectralData, SpectrumFormat targetSpectrumFormat)
     {
         var selratiaFormat = SpectrumFormat.GetSelratiaSpectrumFormat(spectralData.Length);
         return ConvertSpectrumFormat(spectralData, selratiaFormat, targetSpectrumFormat);

@@ -55,7 +55,7 @@ public class SelratiaProductRepository(
 
         foreach (var cg in calcGroups)
         {
-            foreach (var p in cg.ParallelTemplateCollection.SelratiaCollectionItems)
+            foreach (var p in cg.ParallelTemplateCollection.ColibriCollectionItems)
             {
                 calcResultOids.Add(p.ItemOid);
             }

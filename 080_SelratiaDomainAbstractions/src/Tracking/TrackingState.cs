@@ -11,5 +11,6 @@ public enum TrackingState {
     Unchanged = 0,
     Added,
     Modified,
-    Deleted
+    Deleted,
+    Transient,
 }

@@ -27,4 +27,6 @@ public enum ColorGroup
    Magenta, Cyan, Special, // values the Cq exchange mappers convert
    // used by the factories of 198_SelratiaBiz
    PROCESS,
+   Effect,
+   Pigment,
 }

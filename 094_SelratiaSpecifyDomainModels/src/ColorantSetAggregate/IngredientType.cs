@@ -18,4 +18,6 @@ public enum IngredientType
    // used by the factories of 198_SelratiaBiz
    AdditionalPigment = 16,
    AdditionalBinder = 17,
+   ExcipientOrBinder,
+   Extender,
 }

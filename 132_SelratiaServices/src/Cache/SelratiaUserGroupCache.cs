@@ -33,7 +33,7 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, I
         this.Init(selratiaUserGroupCacheKeeper, TimeSpan.FromMinutes(5));
     }
 
-    public Task<IReadOnlyCollection<SelratiaUserGroup>> GetAllSelratiaUserGroupsAsync(CancellationToken ct)
+    public Task<IReadOnlyCollection<SelratiaUserGroup>> GetAllColibriUserGroupsAsync(CancellationToken ct)
     {
         return this.GetAllAsync(ct);
     }

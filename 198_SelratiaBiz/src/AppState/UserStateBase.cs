@@ -273,7 +273,7 @@ public class UserStateBase : IUserState
     {
         // Task.Run moves the async read onto the thread pool before blocking. This avoids
         // deadlocking on a captured synchronization context.
-        return Task.Run(async () => await localServiceSettingsReadService.GetSettingOrNullAsync(true)).GetAwaiter().GetResult();
+        return Task.Run(async () => await localServiceSettingsReadService.GetSettingOrNullAsync(true, CancellationToken.None)).GetAwaiter().GetResult();
     }
 
     private SettingsServerSettingsDto? GetWebApiDbAccessExternalReferences()
@@ -332,7 +332,7 @@ public class UserStateBase : IUserState
         return objectFactory.Create<ILoginStateController>().IsInState(AppStates.LoggedIn);
     }
 
-    protected bool IsWebAccessConnection => GetCurrentUserDbConnection().ReadonlySelratiaDbConnection.IsWebAccessConnection;
+    protected bool IsWebAccessConnection => GetCurrentUserDbConnection().ReadonlyColibriDbConnection.IsWebAccessConnection;
 
     // Application navigation context
     public string ExternalUrlLastPath { get => UserStateKeeper.ExternalUrlLastPath; set => UserStateKeeper.ExternalUrlLastPath = value; }
@@ -393,11 +393,11 @@ public class UserStateBase : IUserState
 
     private string GetConnectionString()
     {
-        return GetCurrentUserDbConnection().ReadonlySelratiaDbConnection?.ConnectionString ?? "";
+        return GetCurrentUserDbConnection().ReadonlyColibriDbConnection?.ConnectionString ?? "";
     }
 
     private string GetBaseUri()
     {
-        return GetCurrentUserDbConnection().ReadonlySelratiaDbConnection?.BaseUri?.ToString() ?? "";
+        return GetCurrentUserDbConnection().ReadonlyColibriDbConnection?.BaseUri?.ToString() ?? "";
     }
 }

@@ -85,7 +85,7 @@ public class UserStateLocale : UserStateBase
 
     private string GetPlatformConnection()
     {
-        return GetCurrentUserDbConnection()?.ReadonlySelratiaDbConnection?.GetPlatform() ?? "";
+        return GetCurrentUserDbConnection()?.ReadonlyColibriDbConnection?.GetPlatform() ?? "";
     }
 
     public override string WebApiDbAccessJwt
@@ -94,7 +94,7 @@ public class UserStateLocale : UserStateBase
         {
             // The stored web JWT is only exposed while the current connection is a web-access
             // connection; otherwise this returns "".
-            if (userDbConnection.ReadonlySelratiaDbConnection?.IsWebAccessConnection != true)
+            if (userDbConnection.ReadonlyColibriDbConnection?.IsWebAccessConnection != true)
             {
                 return "";
             }
@@ -116,12 +116,12 @@ public class UserStateLocale : UserStateBase
             var dbConnection = GetCurrentUserDbConnection();
 
             // With no connection this returns null, unlike the other early exits, which return "".
-            if (dbConnection.ReadonlySelratiaDbConnection is null)
+            if (dbConnection.ReadonlyColibriDbConnection is null)
             {
                 return null;
             }
 
-            if (dbConnection.ReadonlySelratiaDbConnection.IsWebAccessConnection)
+            if (dbConnection.ReadonlyColibriDbConnection.IsWebAccessConnection)
             {
                 // On a web connection the concern JWT comes from the settings fetched over the web
                 // API, subject to the same timed cache.
@@ -142,7 +142,7 @@ public class UserStateLocale : UserStateBase
             }
 
             // The value that is stored in the user: need to incorporate full auth process, as a token is only valid, if all information are matching
-            var concernJwt = Task.Run(async () => await selratiaJwtService.CreateTokenAsync(Principal, platformId)).GetAwaiter().GetResult();
+            var concernJwt = Task.Run(async () => await selratiaJwtService.CreateTokenAsync(Principal, platformId, false)).GetAwaiter().GetResult();
 
             return concernJwt;
         }

@@ -268,11 +268,11 @@ public class BatchRecipeCalcCreator : IBatchRecipeCalcCreator
         log.Debug("Creating Lab scan request.");
         // This is the full Cartesian product, so the standard count is |L| x |a| x |b|. For
         // example, 11 x 21 x 21 gives 4851 standards. An empty range produces no standards.
-        foreach (var l in cieLRange)
+        foreach (double l in cieLRange)
         {
-            foreach (var a in aRange)
+            foreach (double a in aRange)
             {
-                foreach (var b in bRange)
+                foreach (double b in bRange)
                 {
                     // Right after creation, the calculated coordinates are overwritten with the
                     // exact grid values, so the name and coordinates match the scan point. C and h
@@ -306,11 +306,11 @@ public class BatchRecipeCalcCreator : IBatchRecipeCalcCreator
         log.Debug("Creating LCh scan request.");
         // This is the full Cartesian product of the L, C and h ranges, so the standard count is
         // their product.
-        foreach (var l in cieLRange)
+        foreach (double l in cieLRange)
         {
-            foreach (var c in cieCRange)
+            foreach (double c in cieCRange)
             {
-                foreach (var h in hRange)
+                foreach (double h in hRange)
                 {
                     // LCh is converted to a and b because the spectrum synthesis only takes Lab. C
                     // and h are then stored exactly as given.
@@ -501,7 +501,7 @@ public class BatchRecipeCalcCreator : IBatchRecipeCalcCreator
 
         // These are fixed defaults for a synthetic standard, with a batch amount of 100 and zero
         // for the physical properties.
-        masterStandard.SampleType = (int)SAMPLE_TYPE.STANDARD;
+        masterStandard.SampleType = (int)SAMPLE_TYPE.Standard;
         masterStandard.RenderCorrection = 0;
         masterStandard.FormulationType = FORMULATION_TYPE.PIGMENT;
         masterStandard.ColorimetrySampleType = COLORIMETRY_SAMPLE_TYPE.COLORANT;

@@ -6,7 +6,6 @@ using Selratia.Domain.Constants.Attributes;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
-//GREMOVED using Selratia.Domain.DbEntities.JobAggregate.ChangeBlob.StandardResultBlob.StandardResultPositionBlob.StandardResultPositionLightBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Biz;
@@ -14,7 +13,6 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
-//GREMOVED using Selratia.Domain.Interfaces.Repo.ReadOnly;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
@@ -223,8 +221,9 @@ public class ExposedPredictionService : IExposedPredictionService
                 position,
                 ingredient,
                 result.FormulationParameters,
-                orderedSolidRecipe.GetAmount(AmountTypeEnum.Formulation),
-                amountGram: orderedSolidRecipe.GetAmount(AmountTypeEnum.Amount));
+                concentration: orderedSolidRecipe.GetAmount(AmountTypeEnum.Concentration),
+                formulationConcentration: orderedSolidRecipe.GetAmount(AmountTypeEnum.Formulation),
+                formulationConcentration1: null, isFixed: null, comment: null, fixFormulationConcentration: null);
             solidRecipes.Add(solidRecipe);
             position++;
         }
@@ -249,20 +248,23 @@ public class ExposedPredictionService : IExposedPredictionService
             substrate,
             COLORIMETRY_SAMPLE_TYPE.Unknown,
             solidRecipes,
+            breakdowns: null,
             thickness: recipeToPredict.SampleThickness,
             viscosity: recipeToPredict.GetViscosity(),
             topcoat: recipeToPredict.GetTopcoat(),
             titer: recipeToPredict.GetTiter(),
             contact: recipeToPredict.GetContact(),
             selectedCalibration: recipeToPredict.GetSelectedCalibration(),
-            batch: recipeToPredict.GetBatchAmount(),
+            batchAmount: recipeToPredict.GetBatchAmount(),
             metallic: recipeToPredict.GetMetallic(),
             concentration: recipeToPredict.GetConcentration(),
             renderCorrection: recipeToPredict.GetRenderCorrection(),
             formulationType: FORMULATION_TYPE.Correction,
             manuallyChanged: recipeToPredict.GetManuallyChanged(),
             samplingAmount: recipeToPredict.GetSamplingAmount(),
-            contrast: recipeToPredict.GetContrast());
+            contrast: recipeToPredict.GetContrast(),
+            blobSample: null,
+            customProperties: null);
 
         // The partial formulation is built for the coating type in the calculation parameters that
         // were copied onto the template.

@@ -168,7 +168,7 @@ public class RecipeCalcService : IRecipeCalcService
             // referenced parallel template instead of from the group.
             if (sg.ExcludeList.ApplyExcludeListFromTemplate)
             {
-                foreach (var parallelTemplateItem in sg.ParallelTemplateCollection.SelratiaCollectionItems)
+                foreach (var parallelTemplateItem in sg.ParallelTemplateCollection.ColibriCollectionItems)
                 {
                     // A parallel template that cannot be found in the request gives Guid.Empty and
                     // is skipped.

@@ -135,8 +135,8 @@ public class SubProcessCalculationServerNodeRunner : ICalculationServiceRunner
         }
         // Quotes are escaped because user id and password are wrapped in double quotes on the
         // command line.
-        var userId = EscapeQuotes(currentUserConnection.SelratiaUserId);
-        var encryptedPassword = EscapeQuotes(currentUserConnection.SelratiaEncryptedPassword);
+        var userId = EscapeQuotes(currentUserConnection.ColibriUserId);
+        var encryptedPassword = EscapeQuotes(currentUserConnection.ColibriEncryptedPassword);
 
         var arguments = $"--SettingsServer_ApplicationUri {extUriSet} " +
                         $"--SettingsServer_ApiKey {apiKey} " +

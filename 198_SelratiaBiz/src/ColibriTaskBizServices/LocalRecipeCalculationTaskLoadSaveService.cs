@@ -1,6 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Constants;
-//GREMOVED using Selratia.Domain.DbEntities.ColibriTaskAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;

@@ -126,7 +126,7 @@ public abstract class RecipeCalculationTaskLoadSaveService : IRecipeCalculationT
         // Every status setter below assumes the oid exists; a missing task gives null and the
         // following member access throws.
         var recipeCalculationTask = await LoadAsync(recipeCalculationTaskOid, doNotIncludeColibriTaskEvents: true, cancellationToken).ConfigureAwait(false);
-        recipeCalculationTask!.TrackingState = Selratia.Domain.Abstractions.Tracking.TrackingState.DELETED;
+        recipeCalculationTask!.TrackingState = Selratia.Domain.Abstractions.Tracking.TrackingState.Deleted;
         recipeCalculationTask.ColibriTaskEvents.ClearIKnowWhatIAmDoing();
         await recipeCalculationTaskRepository.SaveAsync(recipeCalculationTask, cancellationToken).ConfigureAwait(false);
 

@@ -261,7 +261,7 @@ public class CustomPropertyBizService : ICustomPropertyBizService
 
             switch (propertyType.DataType)
             {
-                case Domain.Constants.PropertyDataType.Integer:
+                case Domain.Constants.PropertyDataType.INTEGER:
                 {
                     ValidateIntValues(propertyType);
                     break;
@@ -274,27 +274,27 @@ public class CustomPropertyBizService : ICustomPropertyBizService
                     break;
                 }
 
-                case Domain.Constants.PropertyDataType.Real:
+                case Domain.Constants.PropertyDataType.REAL:
                 {
                     ValidateRealValues(propertyType);
                     break;
                 }
 
-                case Domain.Constants.PropertyDataType.Enumeration:
-                case Domain.Constants.PropertyDataType.Date:
-                case Domain.Constants.PropertyDataType.Duration:
+                case Domain.Constants.PropertyDataType.ENUM:
+                case Domain.Constants.PropertyDataType.DATE:
+                case Domain.Constants.PropertyDataType.TimeSpan:
                 case Domain.Constants.PropertyDataType.Image:
-                case Domain.Constants.PropertyDataType.Link:
+                case Domain.Constants.PropertyDataType.URL:
                 case Domain.Constants.PropertyDataType.PropertyTypeSelect:
                 case Domain.Constants.PropertyDataType.TimeRange:
-                case Domain.Constants.PropertyDataType.DateTime:
+                case Domain.Constants.PropertyDataType.DATETIME:
                 case Domain.Constants.PropertyDataType.Color:
                 {
                     //Nothing to check
                     break;
                 }
 
-                case Domain.Constants.PropertyDataType.Boolean:
+                case Domain.Constants.PropertyDataType.BOOL:
                 {
                     ValidateBoolValues(propertyType);
                     break;

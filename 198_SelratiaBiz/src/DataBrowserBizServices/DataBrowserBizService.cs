@@ -11,11 +11,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-//GREMOVED using Selratia.Domain.Abstractions.Enums;
 using Selratia.Domain.Abstractions.Interfaces;
-//GREMOVED using Selratia.Domain.Abstractions.SpectroAbstraction.Enums;
 using Selratia.Domain.Abstractions.Tracking;
-//GREMOVED using Selratia.Domain.CQrs;
 using Selratia.Domain.DbEntities.BrandAggregate;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
@@ -25,34 +22,26 @@ using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.DbEntities.Reporting;
 using Selratia.Domain.DbEntities.SampleAggregate;
-//GREMOVED using Selratia.Domain.DbEntities.ScannerAggregate;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.DbModelFragments.Folder;
-//GREMOVED using Selratia.Domain.DbModelFragments.JobBase;
-//GREMOVED using Selratia.Domain.DbModelFragments.Merges;
-//GREMOVED using Selratia.Domain.DbModelFragments.UI;
+using Selratia.Domain.DbModelFragments.QualityControl;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
+using Selratia.Domain.DbModelFragments.Standards;
 using Selratia.Domain.EntitySearchParameters;
-//GREMOVED using Selratia.Domain.EntitySearchParameters.UI;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Domain.Search;
 using Selratia.Domain.Tuples.BrandAndDesign;
-//GREMOVED using Selratia.Domain.Tuples.SampleRecognition;
 using Selratia.Framework;
-//GREMOVED using Selratia.Framework.BuildingBlocks;
 using Selratia.Framework.Collections;
-//GREMOVED using Selratia.Framework.DataTypes;
-//GREMOVED using Selratia.Framework.Extensions.Collections;
 
 using Semver;
 using Selratia.Framework.Interfaces;
 using Selratia.Library.Backend.Abstractions.Enums;
 using System.Runtime.CompilerServices;
-//GREMOVED using Selratia.Domain.Enums;
 using System.Collections.Frozen;
-//GREMOVED using Selratia.Produce.Cq.Entities.Contracts.Messages;
 
 namespace Selratia.Biz.DataBrowserBizServices
 {
@@ -182,9 +171,9 @@ namespace Selratia.Biz.DataBrowserBizServices
                 return elements.IgnoringCast<ModelBase>().ToList();
             }
 
-            // A model still in the Transient tracking state is returned as is and not reloaded
+            // A model still in the Added tracking state (not stored yet) is returned as is and not reloaded
             // from the repositories.
-            if (firstElement is ModelBase { TrackingState: TrackingState.Transient })
+            if (firstElement is ModelBase { TrackingState: TrackingState.Added })
             {
                 return elements.IgnoringCast<ModelBase>().ToList();
             }
@@ -249,7 +238,7 @@ namespace Selratia.Biz.DataBrowserBizServices
                     {
                         return await LoadSubstratesAsync(searchResults.Select(s => s.ItemOid), forNavigation, ct);
                     }
-                case SearchDataTypeEnum.Recipe:
+                case SearchDataTypeEnum.Result:
                     {
                         // Recipes also receive the search results themselves, besides their oids,
                         // so the recipe service can use more than the key.
@@ -269,7 +258,7 @@ namespace Selratia.Biz.DataBrowserBizServices
                         return await LoadNewBrandsAsync(searchResults.Select(i => i.ItemOid), forNavigation, ct)
                             .ConfigureAwait(false);
                     }
-                case SearchDataTypeEnum.BrandSku:
+                case SearchDataTypeEnum.Sku:
                     {
                         return await LoadNewSkusAsync(searchResults.Select(i => i.ItemOid), forNavigation, ct)
                             .ConfigureAwait(false);
@@ -375,10 +364,10 @@ namespace Selratia.Biz.DataBrowserBizServices
                 case LibraryElementTypeEnum.CanData:
                     return await LoadCanDataAsync(oids, forNavigation, ct)
                         .ConfigureAwait(false);
-                case LibraryElementTypeEnum.Template:
+                case LibraryElementTypeEnum.ProductTemplate:
                     return await LoadProductTemplatesAsync(oids, forNavigation, ct)
                         .ConfigureAwait(false);
-                case LibraryElementTypeEnum.ColorMatch:
+                case LibraryElementTypeEnum.JobBase:
                     return await LoadJobBasesAsync(oids, forNavigation, ct)
                         .ConfigureAwait(false);
                 case LibraryElementTypeEnum.ColorantSet:
@@ -387,7 +376,7 @@ namespace Selratia.Biz.DataBrowserBizServices
                 case LibraryElementTypeEnum.ProductionData:
                     return await LoadProductionDataAsync(oids, forNavigation, ct)
                         .ConfigureAwait(false);
-                case LibraryElementTypeEnum.ReportSetting:
+                case LibraryElementTypeEnum.ReportSettings:
                     return await LoadReportSettingsAsync(oids, forNavigation, ct)
                         .ConfigureAwait(false);
                 case LibraryElementTypeEnum.ColorQualityReportTemplate:
@@ -395,10 +384,10 @@ namespace Selratia.Biz.DataBrowserBizServices
                         .ConfigureAwait(false);
                 case LibraryElementTypeEnum.Folder:
                     return await LoadFoldersAsync(oids, forNavigation, ct);
-                case LibraryElementTypeEnum.BrandOrLogo:
+                case LibraryElementTypeEnum.NewBrand:
                     return await LoadNewBrandsAsync(oids, forNavigation, ct)
                         .ConfigureAwait(false);
-                case LibraryElementTypeEnum.BrandSku:
+                case LibraryElementTypeEnum.NewSku:
                     return await LoadNewSkusAsync(oids, forNavigation, ct)
                         .ConfigureAwait(false);
                 // Search results carry their own data type and must go through
@@ -494,7 +483,7 @@ namespace Selratia.Biz.DataBrowserBizServices
                 elementType == typeof(ProductTemplate) ||
                 elementType == typeof(IPreviewProductTemplate))
             {
-                return LibraryElementTypeEnum.Template;
+                return LibraryElementTypeEnum.ProductTemplate;
             }
 
             if (firstElement is JobBase or IPreviewJobBase ||
@@ -502,7 +491,7 @@ namespace Selratia.Biz.DataBrowserBizServices
                 elementType == typeof(IPreviewJobBase) ||
                 elementType == typeof(LibraryQcJobDto))
             {
-                return LibraryElementTypeEnum.ColorMatch;
+                return LibraryElementTypeEnum.JobBase;
             }
 
             if (firstElement is ColorantSet or IPreviewColorantSet ||
@@ -522,7 +511,7 @@ namespace Selratia.Biz.DataBrowserBizServices
             if (firstElement is ReportSettings ||
                 elementType == typeof(ReportSettings))
             {
-                return LibraryElementTypeEnum.ReportSetting;
+                return LibraryElementTypeEnum.ReportSettings;
             }
 
             if (firstElement is ColorQualityReportTemplate or IPreviewColorQualityReportTemplate ||
@@ -542,12 +531,12 @@ namespace Selratia.Biz.DataBrowserBizServices
             // element instance.
             if (elementType == typeof(BrandUiModel))
             {
-                return LibraryElementTypeEnum.BrandOrLogo;
+                return LibraryElementTypeEnum.NewBrand;
             }
 
             if (elementType == typeof(SkuUiModel))
             {
-                return LibraryElementTypeEnum.BrandSku;
+                return LibraryElementTypeEnum.NewSku;
             }
 
             // The search-result and measurement tests are last, so an instance that also matches
@@ -562,7 +551,7 @@ namespace Selratia.Biz.DataBrowserBizServices
                 return LibraryElementTypeEnum.JobMeasurement;
             }
 
-            return LibraryElementTypeEnum.None;
+            return LibraryElementTypeEnum.Undefined;
         }
 
         /// <summary>

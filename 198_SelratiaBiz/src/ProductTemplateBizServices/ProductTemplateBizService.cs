@@ -158,7 +158,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
 
         // Adding a template that is already in the group's parallel collection does nothing. The
         // template is not loaded again.
-        var alreadyExists = sequentialGroup.ParallelTemplateCollection.SelratiaCollectionItems
+        var alreadyExists = sequentialGroup.ParallelTemplateCollection.ColibriCollectionItems
             .FirstOrDefault(x => x.ItemOid == templateOid) != null;
 
         if (alreadyExists)
@@ -186,7 +186,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     {
         // This assumes the template has at least one collection link. Only the first link's
         // collection is used.
-        ColibriCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].ColibriCollection;
+        ColibriCollection selratiaCollection = productTemplate.ColibriCollectionProductTemplate[0].ColibriCollection;
         var allNotAlreadyContainedItemOids = GetAllNotAlreadyContainedItemOids(sampleOids, selratiaCollection);
 
         // When every oid is already in the collection, the method returns without loading anything
@@ -209,7 +209,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     public async Task AddFoldersToCollectionByOidAsync(ProductTemplate productTemplate, IList<Guid> folderOids,
                                                        CancellationToken cancellationToken)
     {
-        ColibriCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].ColibriCollection;
+        ColibriCollection selratiaCollection = productTemplate.ColibriCollectionProductTemplate[0].ColibriCollection;
         IList<Guid> allNotAlreadyContainedItemOids = GetAllNotAlreadyContainedItemOids(folderOids, selratiaCollection);
 
         if (allNotAlreadyContainedItemOids.Count == 0)
@@ -261,7 +261,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     public async Task AddFoldersToCollectionByListAsync(ProductTemplate productTemplate, IList<Folder> folders,
                                                         CancellationToken cancellationToken)
     {
-        ColibriCollection selratiaCollection = productTemplate.SelratiaCollectionProductTemplate[0].ColibriCollection;
+        ColibriCollection selratiaCollection = productTemplate.ColibriCollectionProductTemplate[0].ColibriCollection;
 
         await AddLoadedFoldersAsItemsAsync(folders, selratiaCollection, cancellationToken)
             .ConfigureAwait(false);
@@ -273,7 +273,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     {
         // The group is created at index 0 with the Standards scan type. After that, the values of
         // the calculation parameters overwrite it.
-        const BatchRecipeScanType defaultParameterScanType = BatchRecipeScanType.Standards;
+        BatchRecipeScanType defaultParameterScanType = BatchRecipeScanType.Standards;
         var newSequentialGroup = productTemplateService.SequentialGroupDefaultValues(0, SequentialGroupType.Calculate,
             defaultParameterScanType);
 
@@ -570,7 +570,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
             // With Standards scan type, a warning is added for every result or catalog folder
             // item. The schema content is not checked here, so N such folders give N copies of
             // each warning.
-            foreach (var item in productTemplate.GetSelratiaCollectionItems())
+            foreach (var item in productTemplate.GetColibriCollectionItems())
             {
                 if (item.ItemType == SelratiaCollectionItemTypeEnum.ResultFolderItem ||
                     item.ItemType == SelratiaCollectionItemTypeEnum.CatalogFolderItem)
@@ -597,7 +597,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
         var sequentialGroupList = productTemplate.SequentialGroups.
             Where(s => (s.SequentialGroupType == SequentialGroupType.Search
                 || s.SequentialGroupType == SequentialGroupType.SearchAndCorrect)
-            && s.FolderCollection != null && s.FolderCollection.SelratiaCollectionItems.Any());
+            && s.FolderCollection != null && s.FolderCollection.ColibriCollectionItems.Any());
 
         foreach (var sequentialGroup in sequentialGroupList)
         {
@@ -617,7 +617,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
         Guid? industryGuid = Guid.Empty;
         // The caller only passes groups whose FolderCollection is not null and has items, which is
         // why the null-forgiving operator holds here.
-        foreach (var item in sequentialGroup.FolderCollection!.SelratiaCollectionItems)
+        foreach (var item in sequentialGroup.FolderCollection!.ColibriCollectionItems)
         {
             var filter = new ResultFilterSet { ForNavigation = true };
             var results = await resultRepository.GetResultsByFoldersAndSubfoldersAsync(item.ItemOid, filter, cancellationToken);
@@ -647,7 +647,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
 
     private void AddWarning(ICollection<ColibriWarning> warnings, string name, string description)
     {
-        var selratiaWarning = selratiaWarningFactory.CreateSelratiaWarning();
+        var selratiaWarning = selratiaWarningFactory.CreateColibriWarning();
         selratiaWarning.Name = name;
         selratiaWarning.Description = description;
         warnings.Add(selratiaWarning);
@@ -691,7 +691,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
 
             cancellationToken.ThrowIfCancellationRequested();
 
-            var newSelratiaCollectionItem = selratiaCollectionItemFactory.CreateSelratiaCollectionItem();
+            var newSelratiaCollectionItem = selratiaCollectionItemFactory.CreateColibriCollectionItem();
             newSelratiaCollectionItem.ItemOid = loadedFolder.Oid;
             newSelratiaCollectionItem.Name = loadedFolder.Name;
             newSelratiaCollectionItem.ColorPreview = "";
@@ -717,7 +717,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
                 continue;
             }
 
-            selratiaCollection.AddSelratiaCollectionItem(newSelratiaCollectionItem);
+            selratiaCollection.AddColibriCollectionItem(newSelratiaCollectionItem);
         }
     }
 
@@ -785,7 +785,7 @@ public class ProductTemplateBizService : IProductTemplateBizService
     {
         // The HashSet removes duplicate oids while keeping out those already in the collection.
         // For example, [a, a, b] with b already contained gives [a].
-        var notAlreadyContainedItemOids = new HashSet<Guid>(itemOids.Count);
+        var notAlreadyContainedItemOids = new HashSet<Guid>();
         foreach (var item in itemOids)
         {
             if (!ProductTemplateService.CheckIfItemAlreadyContained(selratiaCollection, item))

@@ -128,7 +128,7 @@ namespace Selratia.Biz.ProductTemplateBizServices
 
             // A group that was never saved can simply be dropped from the list; a persisted group
             // must go through DeleteItem so the deletion is tracked and sent to the database.
-            if (sequentialGroup.TrackingState == TrackingState.New)
+            if (sequentialGroup.TrackingState == TrackingState.Added)
             {
                 //always delete if the entity already has been created
                 productTemplate.SequentialGroups.Remove(sequentialGroup);
@@ -331,24 +331,24 @@ namespace Selratia.Biz.ProductTemplateBizServices
         public void CreateNewGuidsInPlace(ProductTemplate productTemplate)
         {
             productTemplate.Oid = SequentialGuidCreator.NewGuid();
-            productTemplate.TrackingState = TrackingState.New;
+            productTemplate.TrackingState = TrackingState.Added;
             // ProductTemplateData gets a new Oid but its TrackingState is not set here.
             productTemplate.ProductTemplateData.Oid = SequentialGuidCreator.NewGuid();
 
             foreach (var colibriCollectionProductTemplate in productTemplate.ColibriCollectionProductTemplate)
             {
                 colibriCollectionProductTemplate.Oid = SequentialGuidCreator.NewGuid();
-                colibriCollectionProductTemplate.TrackingState = TrackingState.New;
+                colibriCollectionProductTemplate.TrackingState = TrackingState.Added;
                 colibriCollectionProductTemplate.ProductTemplateOid = productTemplate.Oid;
 
                 colibriCollectionProductTemplate.ColibriCollection.Oid = SequentialGuidCreator.NewGuid();
                 colibriCollectionProductTemplate.ColibriCollectionOid = colibriCollectionProductTemplate.ColibriCollection.Oid;
-                colibriCollectionProductTemplate.ColibriCollection.TrackingState = TrackingState.New;
+                colibriCollectionProductTemplate.ColibriCollection.TrackingState = TrackingState.Added;
 
                 foreach (var colibriCollectionItem in colibriCollectionProductTemplate.ColibriCollection.ColibriCollectionItems)
                 {
                     colibriCollectionItem.Oid = SequentialGuidCreator.NewGuid();
-                    colibriCollectionItem.TrackingState = TrackingState.New;
+                    colibriCollectionItem.TrackingState = TrackingState.Added;
                     colibriCollectionItem.ColibriCollectionOid = colibriCollectionProductTemplate.ColibriCollection.Oid;
                 }
             }
@@ -358,18 +358,18 @@ namespace Selratia.Biz.ProductTemplateBizServices
             foreach (var sequentialGroup in productTemplate.SequentialGroups)
             {
                 sequentialGroup.Oid = SequentialGuidCreator.NewGuid();
-                sequentialGroup.TrackingState = TrackingState.New;
+                sequentialGroup.TrackingState = TrackingState.Added;
                 //mark for insert in db
                 sequentialGroup.ProductTemplateOid = productTemplate.Oid;
 
                 sequentialGroup.ParallelTemplateCollection.Oid = SequentialGuidCreator.NewGuid();
-                sequentialGroup.ParallelTemplateCollection.TrackingState = TrackingState.New;
+                sequentialGroup.ParallelTemplateCollection.TrackingState = TrackingState.Added;
                 sequentialGroup.ParallelTemplateCollectionOid = sequentialGroup.ParallelTemplateCollection.Oid;
 
                 foreach (var colibriCollectionItem in sequentialGroup.ParallelTemplateCollection.ColibriCollectionItems)
                 {
                     colibriCollectionItem.Oid = SequentialGuidCreator.NewGuid();
-                    colibriCollectionItem.TrackingState = TrackingState.New;
+                    colibriCollectionItem.TrackingState = TrackingState.Added;
                     colibriCollectionItem.ColibriCollectionOid = sequentialGroup.ParallelTemplateCollection.Oid;
                 }
             }

@@ -11,8 +11,6 @@ using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Framework.Interfaces;
-//GREMOVED using Selratia.Framework.Observability.Logging;
-//GREMOVED using Selratia.Specify.Domain.EntitySearchParameters;
 using System;
 using System.Collections.Generic;
 using System.Linq;

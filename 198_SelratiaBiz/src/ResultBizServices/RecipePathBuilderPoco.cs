@@ -10,7 +10,6 @@ using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-//GREMOVED using Selratia.Domain.Interfaces.Persistence.Repositories.Base;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.Architecture;
@@ -121,7 +120,7 @@ public class RecipePathBuilderPoco : IRecipePathBuilderPoco
     /// </summary>
     private async Task ReplaceTemplateFolderPathAsync(Result recipe, StringBuilder name, CancellationToken cancellationToken)
     {
-        IRepositoryAsync<Result> resultRepository = this.resultRepository;
+        var resultRepository = this.resultRepository;
         // Every pass rereads the template and its folder, so a pattern with several TemplateFolder
         // tags does that lookup once per tag. The check matches the prefix "<TemplateFolder", not
         // only the full tag, so ReplaceTemplateFolderPath must remove whatever matched or the loop

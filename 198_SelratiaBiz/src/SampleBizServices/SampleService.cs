@@ -13,7 +13,6 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
-//GREMOVED using Selratia.Framework.Containers;
 using Selratia.Framework.Enum;
 using Selratia.Framework.Exceptions;
 using Selratia.Framework.Interfaces;
@@ -292,7 +291,7 @@ public class SampleService : ISampleService
                     {
                         overWhiteSpectrumRow.SetSpectrumCondition(equivalentSpectrumCondition);
                         overWhiteSpectrumRow.SpectralData =
-                            spectrumHelper.ConvertSelratiaSpectrumToNewFormat(
+                            spectrumHelper.ConvertColibriSpectrumToNewFormat(
                                 overWhiteSpectrumRow.SpectralData,
                                 spectralData);
 
@@ -300,7 +299,7 @@ public class SampleService : ISampleService
                         {
                             overWhiteSpectrumRow.OverblackSpectrum.SetSpectrumCondition(equivalentSpectrumCondition);
                             overWhiteSpectrumRow.OverblackSpectrum.SpectralData =
-                                spectrumHelper.ConvertSelratiaSpectrumToNewFormat(
+                                spectrumHelper.ConvertColibriSpectrumToNewFormat(
                                     overWhiteSpectrumRow.OverblackSpectrum.SpectralData,
                                     spectralData);
                         }
@@ -388,7 +387,7 @@ public class SampleService : ISampleService
     /// <inheritdoc />
     public DELTA_TYPE GetDeltaType(Limit sampleLimit)
     {
-        DELTA_TYPE deltaType = DELTA_TYPE.None;
+        DELTA_TYPE deltaType = DELTA_TYPE.NONE;
 
         // A stored DefaultLimit is used only if it parses and the limit actually holds the values
         // that type needs. A parse failure or missing values fall back to guessing the type from
@@ -402,11 +401,11 @@ public class SampleService : ISampleService
             }
             catch (Exception)
             {
-                deltaType = DELTA_TYPE.None;
+                deltaType = DELTA_TYPE.NONE;
             }
         }
 
-        if (deltaType == DELTA_TYPE.None)
+        if (deltaType == DELTA_TYPE.NONE)
         { //Analyze limit manually
             deltaType = GuessDeltaType(sampleLimit);
         }
@@ -833,14 +832,14 @@ public class SampleService : ISampleService
 
     private void CopySampleValues(Sample thisSample, Sample destinationSample, RENDER_CORRECTION_TYPE renderCorrectionType)
     {
-        if (renderCorrectionType != RENDER_CORRECTION_TYPE.None && thisSample != null)
+        if (renderCorrectionType != RENDER_CORRECTION_TYPE.NONE && thisSample != null)
         {
             // White samples are corrected only for the Tongue corrections, and all others only for
             // the Stripe corrections. The destination is marked RenderCorrected even when no
             // correction applies.
             SAMPLE_TYPE sampleType = (SAMPLE_TYPE)thisSample.SampleType;
             bool shouldAdjust = false;
-            if (sampleType == SAMPLE_TYPE.White)
+            if (sampleType == SAMPLE_TYPE.Whitebase)
             {
                 if (renderCorrectionType is RENDER_CORRECTION_TYPE.Tongue or RENDER_CORRECTION_TYPE.TongueWithSubstrate)
                 {
@@ -1183,23 +1182,23 @@ public class SampleService : ISampleService
         DELTA_TYPE deltaType;
         if (sampleLimit.dE_CIELab != null)
         {
-            deltaType = DELTA_TYPE.CIELab_Delta;
+            deltaType = DELTA_TYPE.CIELab;
         }
         else if (sampleLimit.dE_Hunter != null)
         {
-            deltaType = DELTA_TYPE.SelreRel;
+            deltaType = DELTA_TYPE.Hunter;
         }
         else if (sampleLimit.dE_2000 != null)
         {
-            deltaType = DELTA_TYPE.CIE_2000;
+            deltaType = DELTA_TYPE.E2000;
         }
         else if (sampleLimit.dE_94 != null)
         {
-            deltaType = DELTA_TYPE.CIE_94;
+            deltaType = DELTA_TYPE.E94;
         }
         else if (sampleLimit.dFMC2 != null)
         {
-            deltaType = DELTA_TYPE.WhiteTest_FMC2;
+            deltaType = DELTA_TYPE.FMC2;
         }
         else if (sampleLimit.dCMC != null)
         {
@@ -1208,7 +1207,7 @@ public class SampleService : ISampleService
         else if (sampleLimit.la != null && sampleLimit.lb != null && sampleLimit.lL != null
                                         && sampleLimit.ua != null && sampleLimit.ub != null && sampleLimit.uL != null)
         {
-            deltaType = DELTA_TYPE.CIELab_Limits;
+            deltaType = DELTA_TYPE.Lab;
         }
         else if (sampleLimit.lC != null && sampleLimit.lL != null && sampleLimit.uC != null &&
                  sampleLimit.uh != null && sampleLimit.uL != null)
@@ -1217,11 +1216,11 @@ public class SampleService : ISampleService
             {
                 sampleLimit.lh = sampleLimit.uh;
             }
-            deltaType = DELTA_TYPE.LCh;
+            deltaType = DELTA_TYPE.LCH;
         }
         else
         {
-            deltaType = DELTA_TYPE.Undefined;
+            deltaType = DELTA_TYPE.UNKNOWN;
         }
 
         return deltaType;
@@ -1229,18 +1228,18 @@ public class SampleService : ISampleService
 
     private static DELTA_TYPE ValidateDeltaType(Limit sampleLimit, DELTA_TYPE deltaType)
     {
-        if ((deltaType == DELTA_TYPE.CIELab_Delta && sampleLimit.dE_CIELab == null)
-            || (deltaType == DELTA_TYPE.SelreRel && sampleLimit.dE_Hunter == null)
-            || (deltaType == DELTA_TYPE.CIE_2000 && sampleLimit.dE_2000 == null)
-            || (deltaType == DELTA_TYPE.CIE_94 && sampleLimit.dE_94 == null)
-            || (deltaType == DELTA_TYPE.WhiteTest_FMC2 && sampleLimit.dFMC2 == null)
+        if ((deltaType == DELTA_TYPE.CIELab && sampleLimit.dE_CIELab == null)
+            || (deltaType == DELTA_TYPE.Hunter && sampleLimit.dE_Hunter == null)
+            || (deltaType == DELTA_TYPE.E2000 && sampleLimit.dE_2000 == null)
+            || (deltaType == DELTA_TYPE.E94 && sampleLimit.dE_94 == null)
+            || (deltaType == DELTA_TYPE.FMC2 && sampleLimit.dFMC2 == null)
             || (deltaType == DELTA_TYPE.CMC && sampleLimit.dCMC == null)
-            || (deltaType == DELTA_TYPE.CIELab_Limits && (sampleLimit.la == null || sampleLimit.lb == null || sampleLimit.lL == null
+            || (deltaType == DELTA_TYPE.Lab && (sampleLimit.la == null || sampleLimit.lb == null || sampleLimit.lL == null
                                                           || sampleLimit.ua == null || sampleLimit.ub == null || sampleLimit.uL == null))
-            || (deltaType == DELTA_TYPE.LCh && (sampleLimit.lC == null || sampleLimit.lh == null || sampleLimit.lL == null || sampleLimit.uC == null
+            || (deltaType == DELTA_TYPE.LCH && (sampleLimit.lC == null || sampleLimit.lh == null || sampleLimit.lL == null || sampleLimit.uC == null
                                                 || sampleLimit.uh == null || sampleLimit.uL == null)))
         {
-            deltaType = DELTA_TYPE.None;
+            deltaType = DELTA_TYPE.NONE;
         }
 
         return deltaType;

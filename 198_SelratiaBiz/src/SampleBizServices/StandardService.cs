@@ -8,7 +8,6 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Interfaces;
-//GREMOVED using Selratia.Framework.Observability.Logging;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -77,10 +76,10 @@ namespace Selratia.Biz.SampleBizServices
             // returned with an unset sample type.
             switch (folderType.Enum)
             {
-                case FolderType.FolderTypeEnum.Standard:
+                case FolderType.FolderTypeEnum.StandardId:
                     standard.SampleType = 2;
                     break;
-                case FolderType.FolderTypeEnum.ReferenceStandard:
+                case FolderType.FolderTypeEnum.ReferenceStandardId:
                     standard.SampleType = 3;
                     break;
                 default:

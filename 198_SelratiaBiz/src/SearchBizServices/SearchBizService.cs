@@ -39,7 +39,7 @@ public class SearchBizService : ISearchBizService
                         if (!customProperties.ContainsKey(entity))
                             customProperties[entity] = [];
 
-                        customProperties[entity].Add(new SearchCustomProperty(propertyType));
+                        customProperties[entity].Add(new SearchCustomProperty(propertyType, null, false));
                     }
                 }
             }

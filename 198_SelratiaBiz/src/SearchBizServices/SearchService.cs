@@ -21,9 +21,7 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Localization;
-//GREMOVED using Selratia.Domain.Localization.Customization.ResourceDataTypes;
 using Selratia.Domain.Search;
-//GREMOVED using Selratia.Domain.Search.SearchResults;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
 
@@ -87,13 +85,13 @@ namespace Selratia.Biz.SearchBizServices
 
             foreach (SearchResult searchResult in searchResults)
             {
-                if (searchResult.SearchContainerTypeEnum == SearchContainerTypeEnum.Catalogs)
+                if (searchResult.SearchContainerTypeEnum == SearchContainerTypeEnum.CatalogFolder)
                 {
                     searchResult.Path = new StringBuilder($"/{LiteralsResx.CATALOGS}")
                         .Append(searchResult.Path)
                         .ToString();
                 }
-                else if (searchResult.SearchContainerTypeEnum == SearchContainerTypeEnum.Standard)
+                else if (searchResult.SearchContainerTypeEnum == SearchContainerTypeEnum.StandardFolder)
                 {
                     searchResult.Path = new StringBuilder($"/{CustomizedLiterals.Standards}")
                         .Append(searchResult.Path)
@@ -105,7 +103,7 @@ namespace Selratia.Biz.SearchBizServices
                         .Append(searchResult.Path)
                         .ToString();
                 }
-                else if (searchResult.SearchContainerTypeEnum == SearchContainerTypeEnum.QCJob || searchResult.SearchContainerTypeEnum == SearchContainerTypeEnum.ColorQualityJobObsolete)
+                else if (searchResult.SearchContainerTypeEnum == SearchContainerTypeEnum.QcJob || searchResult.SearchContainerTypeEnum == SearchContainerTypeEnum.ColorQualityJobObsolete)
                 {
                     searchResult.Path = new StringBuilder($"/{LiteralsResx.JOBS}")
                         .Append(searchResult.Path)
@@ -629,7 +627,7 @@ namespace Selratia.Biz.SearchBizServices
 
                 if (searchFilter.SampleStatusDevelopment)
                 {
-                    filterSet.AddStatus(SampleLifeCycleStatusEnum.InDevelopment);
+                    filterSet.AddStatus(SampleLifeCycleStatusEnum.Development);
                 }
 
                 if (searchFilter.SampleStatusApproved)
@@ -805,7 +803,7 @@ namespace Selratia.Biz.SearchBizServices
                 if (searchFilter.IncludeSubfolders)
                 {
                     IList<Folder> folders = await folderRepository.GetFoldersRecursiveFlattenedAsync(userState, 
-                        searchFilter.SearchFolderOid ?? Guid.Empty,
+                        searchFilter.SearchFolderOid ?? Guid.Empty, depth: -1,
                         cancellationToken: cancellationToken)
                         .ConfigureAwait(false);
 
@@ -888,8 +886,8 @@ namespace Selratia.Biz.SearchBizServices
         }
 
         /// <summary>
-        /// Adds a recipe type only for each type the user checked. Master maps to Target, and
-        /// Produced maps to Match.
+        /// Adds a recipe type only for each type the user checked, as its stored RECIPE_TYPE
+        /// number.
         /// </summary>
         private static void HandleRecipeTypes(SearchFilter searchFilter, ExtendedSearchFilterSet filterSet)
         {
@@ -897,22 +895,22 @@ namespace Selratia.Biz.SearchBizServices
             {
                 if (searchFilter.RecipeTypeMaster)
                 {
-                    filterSet.AddRecipeType((int)ResultTypeEnum.Target);
+                    filterSet.AddRecipeType((int)RECIPE_TYPE.MASTER);
                 }
 
                 if (searchFilter.RecipeTypeProduced)
                 {
-                    filterSet.AddRecipeType((int)ResultTypeEnum.Match);
+                    filterSet.AddRecipeType((int)RECIPE_TYPE.PRODUCED);
                 }
 
                 if (searchFilter.RecipeTypeDevelopment)
                 {
-                    filterSet.AddRecipeType((int)ResultTypeEnum.DevelopmentRecipe);
+                    filterSet.AddRecipeType((int)RECIPE_TYPE.DEVELOPMENT);
                 }
 
                 if (searchFilter.RecipeTypeInProduction)
                 {
-                    filterSet.AddRecipeType((int)ResultTypeEnum.InProduction);
+                    filterSet.AddRecipeType((int)RECIPE_TYPE.INPRODUCTION);
                 }
             }
         }
@@ -937,7 +935,7 @@ namespace Selratia.Biz.SearchBizServices
                 return null;
             }
 
-            return colorCoordinateCalculator.ColorCoordFromSpectrum(spectrum, BandpassCorrectedState.Raw);
+            return colorCoordinateCalculator.ColorCoordFromSpectrum(spectrum, BandpassCorrectedState.NotCorrected);
         }
 
         public async Task<IList<SearchResult>> ExtendedSearchWithPostProcessingAsync(ExtendedSearchFilterSet filterSet,

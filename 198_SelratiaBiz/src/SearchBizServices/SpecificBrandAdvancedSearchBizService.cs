@@ -105,8 +105,8 @@ namespace Selratia.Biz.SearchBizServices {
             var advancedSearchConfiguration = new SearchConfiguration();
             // Every what and where option is switched off first, so only the brand and sub-brand
             // choices below decide what is searched.
-            advancedSearchConfiguration.SetAllWhatPropertiesTo(value: false);
-            advancedSearchConfiguration.SetAllWherePropertiesTo(value: false);
+            advancedSearchConfiguration.SetAllWhatPropertiesTo(false);
+            advancedSearchConfiguration.SetAllWherePropertiesTo(false);
             advancedSearchConfiguration.WildCardSearch = true;
             advancedSearchConfiguration.SearchBrands = model.SearchBrands;
             advancedSearchConfiguration.SearchSubBrands = model.SearchSubBrands;
@@ -147,7 +147,7 @@ namespace Selratia.Biz.SearchBizServices {
 
             // Only custom property types registered for SKU are offered; if that entry is missing
             // the list stays empty.
-            if (propertyTypes.TryGetValue(CustomPropertyEntityTypeEnum.SKU, out Dictionary<string, CustomPropertyTypeReadOnlyModel>? propertyTypeDictionary)) {
+            if (propertyTypes.TryGetValue(CustomPropertyEntityTypeEnum.BrandSku, out Dictionary<string, CustomPropertyTypeReadOnlyModel>? propertyTypeDictionary)) {
                 foreach (KeyValuePair<string, CustomPropertyTypeReadOnlyModel> item in propertyTypeDictionary) {
                     string customPropertyName = item.Key;
                     CustomPropertyTypeReadOnlyModel customPropertyType = item.Value;
@@ -227,7 +227,7 @@ namespace Selratia.Biz.SearchBizServices {
             // Clearing and switching off every search property leaves SKUs as the only searched
             // kind.
             filterSet.Clear();
-            filterSet.SetAllSearchProperties(value: false);
+            filterSet.SetAllSearchProperties(false);
             filterSet.SearchSkus = true;
             filterSet.WildcardSearch = true;
             filterSet.QuickSearch = true;
@@ -241,7 +241,7 @@ namespace Selratia.Biz.SearchBizServices {
         private ExtendedSearchFilterSet CreateFilterSetForSubBrands(string searchText) {
             var filterSet = new ExtendedSearchFilterSet();
             filterSet.Clear();
-            filterSet.SetAllSearchProperties(value: false);
+            filterSet.SetAllSearchProperties(false);
             filterSet.SearchSubBrands = true;
             filterSet.WildcardSearch = true;
             filterSet.QuickSearch = true;

@@ -117,7 +117,7 @@ public class SpecificColorQualityAdvancedSearchBizService : ISpecificColorQualit
 
         var customProperties = new List<SpecificAdvancedSearchCustomPropertySearchItem>();
         // Without a color quality entry the form gets an empty custom property list.
-        if (customPropertyTypesByTableDictionary.TryGetValue(CustomPropertyEntityTypeEnum.ColorQuality, out var customPropertyDictionary))
+        if (customPropertyTypesByTableDictionary.TryGetValue(CustomPropertyEntityTypeEnum.ColorQualityJob, out var customPropertyDictionary))
         {
             foreach (var customPropertyKeyValuePair in customPropertyDictionary)
             {

@@ -153,7 +153,7 @@ namespace Selratia.Biz.SearchBizServices
             IReadOnlyDictionary<CustomPropertyEntityTypeEnum, Dictionary<string, CustomPropertyTypeReadOnlyModel>> customPropertyTypes = await customPropertyTypesTask.ConfigureAwait(false);
             // Only Specification custom properties go on the form; when the cache has no entry for
             // that type, the list stays empty and the form shows no custom properties.
-            if (customPropertyTypes.TryGetValue(CustomPropertyEntityTypeEnum.Specification, out Dictionary<string, CustomPropertyTypeReadOnlyModel>? customPropertyTypesDictionary))
+            if (customPropertyTypes.TryGetValue(CustomPropertyEntityTypeEnum.Standard, out Dictionary<string, CustomPropertyTypeReadOnlyModel>? customPropertyTypesDictionary))
                 foreach ((string customPropertyName, CustomPropertyTypeReadOnlyModel customPropertyType) in customPropertyTypesDictionary)
                 {
                     var customPropertyDisplayName = customPropertyType.DisplayLabel();
@@ -162,7 +162,7 @@ namespace Selratia.Biz.SearchBizServices
                         customPropertyType.PropertyEnumerations
                             ?.Select(pe => new SpecificAdvancedSearchCustomPropertyEnumerationItem(pe.PropertyValue, pe.DisplayLabel()))
                             .ToList();
-                    var customProperty = new SpecificAdvancedSearchCustomPropertySearchItem(customPropertyName, customPropertyDisplayName, enumerations);
+                    var customProperty = new SpecificAdvancedSearchCustomPropertySearchItem(customPropertyName, customPropertyDisplayName, enumerations, null);
                     customProperties.Add(customProperty);
                 }
 
@@ -182,14 +182,14 @@ namespace Selratia.Biz.SearchBizServices
                 },
                 SubstrateValuesSearchDelegate = async (search) =>
                 {
-                    IReadOnlyCollection<SearchResult> items = await extendedSearchRepository.GetByFilterAsync(GetSubstrateSearchFilterSet(search), ct).ConfigureAwait(false);
+                    IList<SearchResult> items = await extendedSearchRepository.GetByFilterAsync(GetSubstrateSearchFilterSet(search), ct).ConfigureAwait(false);
                     List<SpecificAdvancedSearchItem> resultItems = items.Select(i => new SpecificAdvancedSearchItem(i.ItemOid, i.Name)).ToList();
                     resultItems.Insert(0, specificCommonAdvancedSearchBizService.CreateEmptyElement());
                     return resultItems;
                 },
                 PartnerValuesSearchDelegate = async (search) =>
                 {
-                    IReadOnlyCollection<Domain.DbEntities.UserAggregate.SelratiaUserGroup> selratiaUserGroups = await selratiaUserGroupCache.GetAllSelratiaUserGroupsAsync(ct).ConfigureAwait(false);
+                    IReadOnlyCollection<Domain.DbEntities.UserAggregate.ColibriUserGroup> selratiaUserGroups = await selratiaUserGroupCache.GetAllColibriUserGroupsAsync(ct).ConfigureAwait(false);
                     // Null groups are logged but not removed here; what Partners() does with them
                     // is decided elsewhere.
                     if (selratiaUserGroups.Any(group => group == null))

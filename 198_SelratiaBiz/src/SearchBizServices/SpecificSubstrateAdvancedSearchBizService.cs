@@ -28,7 +28,7 @@ public class SpecificSubstrateAdvancedSearchBizService(
 
     public async Task<AdvancedSearchTuple> CreateFilterAndConfigurationsAsync(SubstrateAdvancedSearchModel model, CancellationToken ct = default)
     {
-        Check.ArgumentNullCheck(model);
+        Check.ArgumentNullCheck(model, nameof(model));
         var filter = new SearchFilter();
         // Reset first so every criterion not assigned below keeps the filter's default.
         filter.Reset();
@@ -80,7 +80,7 @@ public class SpecificSubstrateAdvancedSearchBizService(
         // The container holds the same property list that was assigned to the filter.
         var sampleContainer = new CustomPropertiesContainer() { Properties = filter.Properties };
 
-        var tuple = new AdvancedSearchTuple(filter, config, new SearchPostProcessingConfiguration(), samples: sampleContainer);
+        var tuple = new AdvancedSearchTuple(filter, config, new SearchPostProcessingConfiguration(), null, null, sampleContainer, null, null, null, null, null, null, null);
         return tuple;
     }
 

@@ -179,7 +179,7 @@ namespace Selratia.Biz.StatusBizServices
         {
             if (!Task.Run(() => LoadFromDbAsync()).Result.TryGetValue(key, out var status))
             {
-                status = statusRepository.GetSingle(key);
+                status = statusRepository.GetSingle(key, CancellationToken.None);
             }
 
             return status?.StatusValue;
@@ -213,7 +213,7 @@ namespace Selratia.Biz.StatusBizServices
 
                     // The key can be in the cache but missing from the repository. In that case a
                     // new row is built with the same key.
-                    var existingStatus = statusRepository.GetSingle(key);
+                    var existingStatus = statusRepository.GetSingle(key, CancellationToken.None);
                     if (existingStatus == null)
                     {
                         existingStatus = new Status
@@ -229,7 +229,7 @@ namespace Selratia.Biz.StatusBizServices
                 }
                 else
                 {
-                    var stat = statusRepository.GetSingle(key);
+                    var stat = statusRepository.GetSingle(key, CancellationToken.None);
                     if (stat == null)
                     {
                         stat = new Status
@@ -573,7 +573,7 @@ namespace Selratia.Biz.StatusBizServices
             get
             {
                 string status = GetStatus(STATUS.DEFAULT_OBSERVER);
-                OBSERVER result = OBSERVER.CIE_2_DEGREE;
+                OBSERVER result = OBSERVER._2;
                 if (status != null)
                 {
                     result = (OBSERVER)int.Parse(status);

@@ -17,16 +17,12 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
-//GREMOVED using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateWeighingBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-//GREMOVED using Selratia.Domain.DbEntities.SampleAggregate.LimitBlob;
 using Selratia.Domain.DomainMethods.ColorantSetAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
-//GREMOVED using Selratia.Domain.Interfaces.IRepositories;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
-//GREMOVED using Selratia.Framework.Utilities;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
@@ -199,12 +195,13 @@ public class ThicknessDefinitionService : IThicknessDefinitionService
 
         var measurementSpectrumData = spectralData;
         measurementSpectrumData = spectrumHelper.ConvertSpectrumToNewFormat(measurementSpectrumData, spectrumCondition.GetSpectrumFormat());
-        var measurement = measurementFactory.Create(spectrumCondition, new List<double[]> { measurementSpectrumData });
+        var measurement = measurementFactory.Create(spectrumCondition, new List<double[]> { measurementSpectrumData }, new List<double[]>(), null);
 
         //Create sample from template and set actual thickness generated from concentration of colorant percentage and relative ink film thickness
         var standard = standardFactory.Create("id", "test", "", DateTime.UtcNow, DateTime.UtcNow, SampleLifeCycleStatus.Development, new[] { measurement }, substrate,
             new List<Breakdown>(), new List<Limit>(), new List<SolidRecipe>(), COLORIMETRY_SAMPLE_TYPE.Standard,
-            colorantSetDefaultThickness, formulationParameters.Viscosity, colorantSet.TopcoatThickness, colorantSet.DefaultTiter, colorantSet.HasOpticalContact() ? 1 : 0);
+            colorantSetDefaultThickness, formulationParameters.Viscosity, colorantSet.TopcoatThickness, colorantSet.DefaultTiter, colorantSet.HasOpticalContact() ? 1 : 0,
+            null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
         standard.Substrate = substrate;
 
         //Create empty recipes and predictions for new match:
@@ -214,14 +211,14 @@ public class ThicknessDefinitionService : IThicknessDefinitionService
         emptySequence.PhysicalSample = standardFactory.Create((Sample)standard);
         emptySequence.PhysicalSample.SolidRecipes.ClearIKnowWhatIAmDoing();
         emptySequence.PredictedSample = null;
-        emptySequence.CalculationParameters.DeltaType = DELTA_TYPE.dE2000;
+        emptySequence.CalculationParameters.DeltaType = DELTA_TYPE.E2000;
 
         var binder = colorantSet.DefaultBinder();
         // Clear the generated combinatorics so only the binder (position 1) and the chosen
         // colorant (position 2) take part in the match.
         emptySequence.CombinatoricsParameters.Clear();
 
-        var solidRecipeBinder = solidRecipeFactory.Create(1, binder, formulationParameters);
+        var solidRecipeBinder = solidRecipeFactory.Create(1, binder, formulationParameters, null, null, null, null, null, null);
         // Binder and colorant together make up 100%, e.g. an expected 5% colorant leaves 95%
         // binder.
         solidRecipeBinder.Concentration = 100 - expectedPercentage;
@@ -241,7 +238,7 @@ public class ThicknessDefinitionService : IThicknessDefinitionService
             throw new Exception($"Cannot find ingredient '{ingredientOid}'.");
         }
 
-        var solidRecipeColorant = solidRecipeFactory.Create(2, colorant, formulationParameters);
+        var solidRecipeColorant = solidRecipeFactory.Create(2, colorant, formulationParameters, null, null, null, null, null, null);
         solidRecipeColorant.Concentration = expectedPercentage;
         emptySequence.TargetSample.AddSolidRecipe(solidRecipeColorant);
 
@@ -390,23 +387,23 @@ public class ThicknessDefinitionService : IThicknessDefinitionService
             var principal = ColibriClaimsPrincipalProvider.ClaimsPrincipal;
 
             var intermediateResult = ManualRecipeCalculator.Match(
-                recipe: new Selratia.Domain.DbEntities.JobAggregate.Recipe(Result),
+                recipeInput: new Selratia.Domain.DbEntities.JobAggregate.Recipe(Result),
                 spectrumCondition: SpectrumCondition,
                 colorantSet: ColorantSet,
-                colorantsToExclude: new Ingredient_UserGroup_Price[0],
-                overallColorantsToExclude: new Ingredient_UserGroup_Price[0],
-                show100Match: true,
-                showAbsoluteCorrection: principal.HasColibriPermission(Permission.BatchCorrectionAbsolute),
+                concentrationFactors: new Ingredient_UserGroup_Price[0],
+                visibilities: new Ingredient_UserGroup_Price[0],
+                isInputInRelativeUnits: true,
+                hasPermissionForBatchCorrectionAbsolute: principal.HasColibriPermission(Permission.BatchCorrectionAbsolute),
                 substrate: null,
-                whitebase: null,
-                expectedColorantSet: null,
+                exposedColorantSet1: null,
+                exposedColorantSet2: null,
                 cancellationToken: CancellationToken
                 ).First();
             var predictedSample = intermediateResult.Recipe.PredictedSample;
             var ingredientSolidRecipe = predictedSample.SolidRecipes.FirstOrDefault(i => i.IngredientType == IngredientType.Colorant);
             // If the prediction holds no colorant line, its amount counts as 0, which gives the
             // largest error of ExpectedPercentage squared.
-            var colorAmount = ingredientSolidRecipe?.GetAmount(AmountTypeEnum.Actual) ?? 0;
+            var colorAmount = ingredientSolidRecipe?.GetAmount(AmountTypeEnum.Concentration) ?? 0;
             RelativeInkFilmThickness = relativeInkFilmThickness;
             // Strength is looked up from the colorant set for the predicted colorant; when the
             // colorant or its strength is missing, 100 is used, so the factor below becomes 1.

@@ -19,4 +19,5 @@ public enum MeasGeometryTypeEnum
     [Display(Name = nameof(Ma6))] Ma6,
     [Display(Name = nameof(Transmittance))] Transmittance,
     [Display(Name = nameof(Undefined))] Undefined,
+    [Display(Name = nameof(ComputerSim))] ComputerSim,
 }

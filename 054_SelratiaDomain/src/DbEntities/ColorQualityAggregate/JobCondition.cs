@@ -26,7 +26,8 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 		ISpecularCondition,
 		IFilterTypePropertyInternals,
 		IEvaluationConditionWithConditionOidAndName,
-		IEvaluationCondition
+		IEvaluationCondition,
+		INameable
 	{
 		private ColorQuality colorQuality;
 		private Guid colorQualityOid;

@@ -28,7 +28,7 @@ namespace Selratia.Domain.DbEntities.JobAggregate;
 /// the physical (measured) sample, and carries the parameter sets of the calculation; those are
 /// stored compressed in the *Blob columns or shared through the SharedBlob records.
 /// </summary>
-public class Result : ModelBaseCustomProperties, INameableWithParentFolderOid, IEntityWithParentFolderOid,
+public partial class Result : ModelBaseCustomProperties, INameableWithParentFolderOid, IEntityWithParentFolderOid,
     IModificationDate, IPreviewResult, ICanSetMemo, ICanSetResultCode, IDeletable
 {
     #region Persistent properties

@@ -46,7 +46,7 @@ namespace Selratia.Persistence.WinForms.Windows.Ef6Persistence.BackupRestore
         public void Restore(Stream backupDataStream, int cbakSchemaVersion)
         {
             var di = ObjectFactory.Create<IUserDbConnection>();
-            Restore(backupDataStream, cbakSchemaVersion, di.ReadonlySelratiaDbConnection);
+            Restore(backupDataStream, cbakSchemaVersion, di.ReadonlyColibriDbConnection);
         }
 
         public void Restore(Stream backupDataStream, int cbakSchemaVersion, IReadonlyColibriDbConnection selratiaDbConnection)

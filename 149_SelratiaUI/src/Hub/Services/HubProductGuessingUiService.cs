@@ -120,7 +120,7 @@ public class HubProductGuessingUiService : IHubProductGuessingService
             // results.
             foreach (SequentialGroup sequentialGroup in productTemplate.GetOrderedSequentialGroups().Where(i => i.SequentialGroupType == SequentialGroupType.Calculate))
             {
-                Guid[] collectionItemResultOids = sequentialGroup.ParallelTemplateCollection.SelratiaCollectionItems
+                Guid[] collectionItemResultOids = sequentialGroup.ParallelTemplateCollection.ColibriCollectionItems
                     .Where(i => i.ItemType == SelratiaCollectionItemTypeEnum.Result)
                     .Select(i => i.ItemOid)
                     .ToArray();

@@ -58,7 +58,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
   /// </summary>
   public async Task<IList<TEntity>> GetAllAsync(CancellationToken cancellationToken, params Expression<Func<TEntity, object>>[] includeProperties)
   {
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlySelratiaDbConnection);
+    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
     return await this.GetAllAsync(cancellationToken, ctx, includeProperties).ConfigureAwait(false);
   }
@@ -94,7 +94,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
   public async Task<TEntity> GetSingleAsync(CancellationToken cancellationToken, TId oid)
   {
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlySelratiaDbConnection);
+    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
     return await this.GetSingleAsync(cancellationToken, ctx, oid).ConfigureAwait(false);
   }
@@ -112,7 +112,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
     try
     {
-      using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlySelratiaDbConnection);
+      using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
       var entity = await Filter(GetIQueryable(ctx, includeProperties), x => x.Oid, oid)
         .FirstOrDefaultAsync(cancellationToken).ConfigureAwait(false);
@@ -183,7 +183,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
     Expression<Func<TEntity, int>> havingMax,
     bool orderByDesc = false)
   {
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlySelratiaDbConnection);
+    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
     return await this.GetByFilterAsync(cancellationToken, ctx, predicates, includeProperties, orderBy, skipResults, maxResults, groupBy, havingMax, orderByDesc)
       .ConfigureAwait(false);
@@ -350,7 +350,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
     // An empty list returns 0 without opening a context or running the save pipeline.
     if (entities.Count == 0) return 0;
 
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlySelratiaDbConnection);
+    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
     try
     {
@@ -435,7 +435,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
   public void Edit(TEntity entity)
   {
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlySelratiaDbConnection);
+    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
     ctx.SetAsModified(entity);
   }
 
@@ -467,7 +467,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
   {
     try
     {
-      using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlySelratiaDbConnection);
+      using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
       int count = 0;
       var queryable = GetIQueryable(ctx);

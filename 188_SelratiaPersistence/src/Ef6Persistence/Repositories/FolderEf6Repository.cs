@@ -76,7 +76,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         
         private async Task<IList<Folder>> GetFolderTrees(IList<Guid> oids, Expression<Func<Folder, object>>[] includes, int numLevels, bool checkUserGroups, bool excludeCustomProperties, CancellationToken ct)
         { 
-            using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+            using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 // Include paths whose text mentions AbstractChildFolders are dropped, so children
                 // are never eager-loaded through an include. Each level is fetched by LoadChildren
@@ -200,7 +200,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             filterSet.ExcludePrivateCustomProperties = excludeCustomProperties;
 
             IList<Folder> folders;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folders = await Repository.GetByFilterAsync<Folder>(ct, ctx, GetPredicateExpression(filterSet, ct), includes).ConfigureAwait(false);                
             }
@@ -269,7 +269,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
             Expression<Func<Folder, object>>[] includes = { x => x.UserGroupFolder };
 
-            using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+            using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folders.AddRange(await Repository.GetByFilterAsync<Folder>(ct, ctx, GetPredicateExpression(filterSet, ct), includes).ConfigureAwait(false));                
             }
@@ -280,7 +280,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         public override async Task<IList<Folder>> GetByFilterAsync(FilterSet filterSet, CancellationToken cancellationToken)
         {
             IList<Folder> folders;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folders = await Repository.GetByFilterAsync<Folder>(cancellationToken, ctx, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
                 // Custom properties are loaded only on request, and while the context is still
@@ -304,7 +304,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             }
 
             IList<Folder> folders;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 // A SelectedOid selects navigation mode, which cannot be combined with primary-key
                 // or parent-key filters. It also cannot be combined with top-level-only when a
@@ -362,7 +362,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         public override async Task<Folder> GetSingleAsync(Guid id, CancellationToken cancellationToken)
         {
             Folder folder;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folder = await Repository.GetSingleAsync(cancellationToken, ctx, id, GetIncludesFull()).ConfigureAwait(false);
 
@@ -373,7 +373,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         public async Task<FolderSlim> GetSingleSlimAsync(Guid oid, CancellationToken cancellationToken)
         {
             AbstractFolder folder;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folder = await Repository.GetSingleAsync(cancellationToken, ctx, oid).ConfigureAwait(false);
 
@@ -384,7 +384,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         public override async Task<IList<Folder>> GetAllAsync(CancellationToken cancellationToken)
         {
             IList<Folder> folders;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folders = await Repository.GetAllAsync(cancellationToken, ctx, GetIncludesFull()).ConfigureAwait(false);
 

@@ -29,7 +29,7 @@ public class LibraryQcJobEf6Repository : IEf6Repository, ILibraryQcJobRepository
     {
         // The context uses the read-only connection and is disposed on return, so nothing here may
         // write or be lazily loaded afterwards.
-        using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlySelratiaDbConnection))
+        using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
         {
             using (new ReadonlyRepositoryContext())
             {

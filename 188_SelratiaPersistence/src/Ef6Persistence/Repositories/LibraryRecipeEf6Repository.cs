@@ -41,7 +41,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 			// The caller's token is linked with a five-minute timeout. Whichever fires first
 			// cancels the queries.
 			using (var readonlySelratiaDbContext =
-				   new SelratiaDbContext(_userDbConnection.ReadonlySelratiaDbConnection))
+				   new SelratiaDbContext(_userDbConnection.ReadonlyColibriDbConnection))
 			using (var readonlyContext = new ReadonlyRepositoryContext())
 			using (var timeoutCts = new CancellationTokenSource(TimeSpan.FromMinutes(5)))
 			using (var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(ct, timeoutCts.Token))
@@ -137,7 +137,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 		{
 			// This mirrors the context, timeout and cancellation setup of GetRecipeByFolderAsync.
 			using (var readonlySelratiaDbContext =
-				   new SelratiaDbContext(_userDbConnection.ReadonlySelratiaDbConnection))
+				   new SelratiaDbContext(_userDbConnection.ReadonlyColibriDbConnection))
 			using (var readonlyContext = new ReadonlyRepositoryContext())
 			using (var timeoutCts = new CancellationTokenSource(TimeSpan.FromMinutes(5)))
 			using (var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(ct, timeoutCts.Token))
@@ -220,7 +220,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 		public Task<string> GetLongResultCodeWarningAsync(CancellationToken ct = default)
 		{
 			// The check runs on the read-only connection, the same one used by the folder queries.
-			return resultCodeWarningEf6.GetLongResultCodeWarningAsync(_userDbConnection.ReadonlySelratiaDbConnection,
+			return resultCodeWarningEf6.GetLongResultCodeWarningAsync(_userDbConnection.ReadonlyColibriDbConnection,
 				ct);
 		}
 	}

@@ -37,7 +37,7 @@ public class PreLoginJwtService : IPreLoginJwtService
 
             // The platform is taken from the current user connection, so options follow whichever
             // database is active.
-            var platform = objectFactory.Create<IUserDbConnection>().ReadonlySelratiaDbConnection.GetPlatform();
+            var platform = objectFactory.Create<IUserDbConnection>().ReadonlyColibriDbConnection.GetPlatform();
             var jwtOptions = selratiaJwtService.GetJwtOptions(platform);
 
             // The key id and key material together identify the options written; a changed key

@@ -5,7 +5,6 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;
-//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Application
 {

@@ -1,5 +1,4 @@
 using Selratia.Domain.Interfaces.Persistence;
-//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Application
 {

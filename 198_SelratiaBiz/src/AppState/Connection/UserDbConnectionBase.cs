@@ -4,7 +4,6 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
 using Selratia.Domain.FileEntities.Settings;
 using Selratia.Domain.Interfaces.Persistence;
-//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {
@@ -91,7 +90,7 @@ namespace Selratia.Biz.AppState.Connection
             ColibriEncryptedPassword = encryptedPassword;
             // Setting user id and password switches the login method back to WindowsAccount,
             // overriding a prior SSO or AAD login.
-            userDbConnectionKeeper.ColibriLoginEnum = ColibriLoginEnum.WindowsAccount;
+            userDbConnectionKeeper.ColibriLoginEnum = ColibriLoginEnum.ActiveDirectory;
         }
 
         public void SetWebApiDbAccessUri(string absolutePath, int port)

@@ -1,6 +1,5 @@
 using System.Security.Claims;
 using Selratia.Domain.Constants;
-//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {
@@ -13,7 +12,7 @@ namespace Selratia.Biz.AppState.Connection
         public UserDbConnectionKeeper()
         {
             // WindowsAccount is the login method until a credential or SSO setter changes it.
-            ColibriLoginEnum = ColibriLoginEnum.WindowsAccount;
+            ColibriLoginEnum = ColibriLoginEnum.ActiveDirectory;
         }
         internal ColibriLoginEnum ColibriLoginEnum { get; set; }
         internal string SamlResponse { get; set; }

@@ -1,6 +1,5 @@
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
-//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

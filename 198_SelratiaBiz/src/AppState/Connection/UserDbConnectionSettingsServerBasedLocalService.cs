@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Framework.DependencyInjection;
-//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

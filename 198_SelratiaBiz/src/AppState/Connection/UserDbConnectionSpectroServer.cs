@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Selratia.Domain.Interfaces.Persistence;
-//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

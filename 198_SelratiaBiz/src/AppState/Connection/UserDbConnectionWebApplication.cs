@@ -3,7 +3,6 @@ using System.Linq;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
-//GREMOVED using Selratia.Framework.Sanity;
 
 namespace Selratia.Biz.AppState.Connection
 {

@@ -6,12 +6,10 @@ using System.Security.Claims;
 using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
-//GREMOVED using Selratia.Auth.Abstractions.AbstractionAdapters.Facades;
 using Selratia.Auth.Abstractions.InternalApiV1.Interfaces;
 using Selratia.Auth.Adapters.Facades;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.AppState;
-//GREMOVED using Selratia.Biz.AppState.SubStates.LoginStates;
 using Selratia.Domain.AppState;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.Settings;
@@ -25,10 +23,8 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-//GREMOVED using Selratia.Domain.Interfaces.Persistence.Repositories.DbSearch;
 using Selratia.Domain.Interfaces.Root;
 using Selratia.Domain.Interfaces.Services;
-//GREMOVED using Selratia.Domain.Model;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Domain.RepositoryExtensions.Settings;
 using Selratia.Domain.Search;
@@ -36,7 +32,6 @@ using Selratia.Domain.SpectroAbstraction.Interfaces;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.DependencyInjection;
-//GREMOVED using Selratia.Framework.DependencyInjection.Interfaces;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
 using Selratia.Startup.Common.Abstractions;
@@ -199,7 +194,7 @@ namespace Selratia.Biz.AppState.Login
 
             // The version banner is logged only when the controller is created in the logged-out
             // state, so it appears once per session and not on every rebuild while logged in.
-            if (loginState.CurrentState == AppStates.LoggedOutState)
+            if (loginState.CurrentState == AppStates.LoggedOut)
             {
                 logger.InfoFormat("ApplicationVersionEntry with {0} and application version {1} and Release Date: {2}",
                     appType, versionHelper.SemVer, versionHelper.ReleaseDateTimeUtc.ToShortDateString());
@@ -217,38 +212,38 @@ namespace Selratia.Biz.AppState.Login
             // entry, reset principal) runs again even when already logged out. The LicenseError,
             // LoginError and OnlineLoginState substates inherit the login triggers from this
             // state.
-            colibriStateMachine.Configure(AppStates.LoggedOutState)
-                .Permit(AppStateTriggers.LicenseErrorTrigger, AppStates.LicenseError)
-                .Permit(AppStateTriggers.LoginToOnlineDbTrigger, AppStates.OnlineLoggedInState)
-                .Permit(AppStateTriggers.LoginToOfflineDbTrigger, AppStates.OfflineLoggedInState)
+            colibriStateMachine.Configure(AppStates.LoggedOut)
+                .Permit(AppStateTriggers.LicenseError, AppStates.LicenseError)
+                .Permit(AppStateTriggers.OnlineLogin, AppStates.LoggedInOnlineDb)
+                .Permit(AppStateTriggers.OfflineLogin, AppStates.OfflineLoggedInState)
                 .OnEntryAsync(async () => { await LoggedOutEntryAsync().ConfigureAwait(true); })
-                .PermitReentry(AppStateTriggers.LogoutTrigger);
+                .PermitReentry(AppStateTriggers.LogOut);
 
             colibriStateMachine.Configure(AppStates.LicenseError)
-                .SubstateOf(AppStates.LoggedOutState)
-                .Permit(AppStateTriggers.LogoutTrigger, AppStates.LoggedOutState);
+                .SubstateOf(AppStates.LoggedOut)
+                .Permit(AppStateTriggers.LogOut, AppStates.LoggedOut);
 
             colibriStateMachine.Configure(AppStates.LoginError)
-                .SubstateOf(AppStates.LoggedOutState)
-                .Permit(AppStateTriggers.LogoutTrigger, AppStates.LoggedOutState);
+                .SubstateOf(AppStates.LoggedOut)
+                .Permit(AppStateTriggers.LogOut, AppStates.LoggedOut);
 
             colibriStateMachine.Configure(AppStates.OnlineLoginState)
-                .SubstateOf(AppStates.LoggedOutState)
-                .Permit(AppStateTriggers.LogoutTrigger, AppStates.LoggedOutState);
+                .SubstateOf(AppStates.LoggedOut)
+                .Permit(AppStateTriggers.LogOut, AppStates.LoggedOut);
 
             // LoggedInState has no entry action of its own. Reentry on LoginToOnlineDbTrigger
             // passes through OnlineLoggedInState, and for a substate Stateless reenters the leaf,
             // so a repeated online login runs DbLoginAsync again.
-            colibriStateMachine.Configure(AppStates.LoggedInState)
-                .Permit(AppStateTriggers.LogoutTrigger, AppStates.LoggedOutState)
-                .Permit(AppStateTriggers.LoginFailedTrigger, AppStates.LoginError)
-                .PermitReentry(AppStateTriggers.LoginToOnlineDbTrigger);
+            colibriStateMachine.Configure(AppStates.LoggedIn)
+                .Permit(AppStateTriggers.LogOut, AppStates.LoggedOut)
+                .Permit(AppStateTriggers.LoginError, AppStates.LoginError)
+                .PermitReentry(AppStateTriggers.OnlineLogin);
 
             // The login work runs as the entry action, so LoginToOnlineDbAsync completes only
             // after DbLoginAsync has finished. A throw there propagates out of FireAsync after the
             // catch blocks have already fired the logout or error trigger.
-            colibriStateMachine.Configure(AppStates.OnlineLoggedInState)
-                .SubstateOf(AppStates.LoggedInState)
+            colibriStateMachine.Configure(AppStates.LoggedInOnlineDb)
+                .SubstateOf(AppStates.LoggedIn)
                 .OnEntryAsync(async () => { await OnlineLogInEntryAsync(CancellationToken.None).ConfigureAwait(true); });
         }
 
@@ -257,37 +252,37 @@ namespace Selratia.Biz.AppState.Login
         /// </summary>
         public async Task ToLogoutStateAsync(CancellationToken ct = default)
         {
-            await colibriStateMachine.FireAsync(AppStateTriggers.LogoutTrigger).ConfigureAwait(true);
+            await colibriStateMachine.FireAsync(AppStateTriggers.LogOut).ConfigureAwait(true);
         }
 
         public bool CanToLogoutState()
         {
-            return colibriStateMachine.CanFire(AppStateTriggers.LogoutTrigger);
+            return colibriStateMachine.CanFire(AppStateTriggers.LogOut);
         }
 
         public async Task LoginToOnlineDbAsync(CancellationToken ct = default)
         {
-            await colibriStateMachine.FireAsync(AppStateTriggers.LoginToOnlineDbTrigger).ConfigureAwait(true);
+            await colibriStateMachine.FireAsync(AppStateTriggers.OnlineLogin).ConfigureAwait(true);
         }
 
         public bool CanLoginToOnlineDb()
         {
-            return colibriStateMachine.CanFire(AppStateTriggers.LoginToOnlineDbTrigger);
+            return colibriStateMachine.CanFire(AppStateTriggers.OnlineLogin);
         }
 
         public async Task ToLicenseErrorStateAsync(CancellationToken ct = default)
         {
-            await colibriStateMachine.FireAsync(AppStateTriggers.LicenseErrorTrigger).ConfigureAwait(true);
+            await colibriStateMachine.FireAsync(AppStateTriggers.LicenseError).ConfigureAwait(true);
         }
 
         public bool CanToLicenseErrorState()
         {
-            return colibriStateMachine.CanFire(AppStateTriggers.LicenseErrorTrigger);
+            return colibriStateMachine.CanFire(AppStateTriggers.LicenseError);
         }
 
         private async Task ToLoginErrorStateAsync(CancellationToken ct)
         {
-            await colibriStateMachine.FireAsync(AppStateTriggers.LoginFailedTrigger).ConfigureAwait(true);
+            await colibriStateMachine.FireAsync(AppStateTriggers.LoginError).ConfigureAwait(true);
         }
 
         private async Task LoggedOutEntryAsync(CancellationToken cancellationToken = default)
@@ -371,7 +366,7 @@ namespace Selratia.Biz.AppState.Login
                 // IsInState(LoggedInState) is true once the OnlineLoggedInState transition has
                 // been taken, since entry actions run after the state is set. This message does
                 // not actually check whether user is null.
-                logger.Debug(colibriStateMachine.IsInState(AppStates.LoggedInState)
+                logger.Debug(colibriStateMachine.IsInState(AppStates.LoggedIn)
                     ? "Principal is now valid"
                     : "Principal returned from authorization is null. This means that something went wrong with authorization.");
 
@@ -448,7 +443,7 @@ namespace Selratia.Biz.AppState.Login
                 if (appType.IsColibri && !userDbConnection.ReadonlyColibriDbConnection.IsWebAccessConnection)
                 {
                     var jwtSettings = colibriJwtService
-                        .GetJwtSettingsFromConfigFileOrDefault(userDbConnection.ReadonlyColibriDbConnection.GetPlatform());
+                        .GetJwtOptions(userDbConnection.ReadonlyColibriDbConnection.GetPlatform(), false);
 
                     await Task.WhenAll(
                         localSettingsWriteService.OverrideJwtOptionsAsync(jwtSettings, cancellationToken),
@@ -493,7 +488,7 @@ namespace Selratia.Biz.AppState.Login
             switch (colibriLoginEnum)
             {
                 case ColibriLoginEnum.TrustedConnection:
-                case ColibriLoginEnum.Password:
+                case ColibriLoginEnum.ColibriUserAndPassword:
                     var colibriUserValidation = loginControllerFactory.Create();
 
                     var user = await colibriUserValidation
@@ -502,9 +497,9 @@ namespace Selratia.Biz.AppState.Login
                             cancellationToken).ConfigureAwait(true);
                     return user;
 
-                case ColibriLoginEnum.Saml:
+                case ColibriLoginEnum.SamlSso:
                     return await SamlLoginAsync(cancellationToken).ConfigureAwait(true);
-                case ColibriLoginEnum.AzureAdB2C:
+                case ColibriLoginEnum.AadB2c:
                     return await AdB2CLoginAsync(cancellationToken).ConfigureAwait(true);
                 default:
                     throw new ArgumentOutOfRangeException(nameof(colibriLoginEnum), colibriLoginEnum.ToString());
@@ -513,7 +508,7 @@ namespace Selratia.Biz.AppState.Login
 
         public bool IsLoggedOut()
         {
-            return IsInState(AppStates.LoggedOutState);
+            return IsInState(AppStates.LoggedOut);
         }
 
         public bool IsInState(AppStates state)

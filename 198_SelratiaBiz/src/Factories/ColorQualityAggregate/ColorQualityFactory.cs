@@ -711,7 +711,7 @@ public class ColorQualityFactory : EntityFactoryBase<ColorQuality>,
                 var labChFromSpectrum = colorCoordinateCalculator.LabChFromSpectrum(
                     measurementParameters.Spectrum,
                     StdIlluminant.TryGetFromEnum(measurementParameters.Illuminant.ToStdIlluminantEnum()),
-                    StdObserver.FromInt((int)measurementParameters.Observer));
+                    StdObserver.FromInt((int)measurementParameters.Observer), BandpassCorrectedState.Unknown);
                 var jobSubstrate = jobSubstrateFactory.CreateArtificial(labChFromSpectrum,
                     ColorQualitySpectrumFormat.GetSpectrumFormatByValuesCount(
                         measurementParameters.Spectrum.Length), jobConditionOfSubstrate);

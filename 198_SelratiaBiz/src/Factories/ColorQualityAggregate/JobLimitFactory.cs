@@ -435,7 +435,7 @@ public class JobLimitFactory(IJobLimitValueFactory jobLimitValueFactory, ICustom
   private List<JobLimitBreakdownLevelTuple> GetLimitsFromDeltaType(CQDELTA_TYPEEnum deltaType, CQLimit classicalLimit, JobLimitTemplate jobLimitTemplate)
   {
     var tuples = new List<JobLimitBreakdownLevelTuple>();
-    LimitIdentifier[] limitIdentifiers = SampleMapper.FromDeltaTypeOrDefault(deltaType);
+    List<LimitIdentifier> limitIdentifiers = SampleMapper.FromDeltaTypeOrDefault(deltaType);
     foreach (LimitIdentifier limitIdentifier in limitIdentifiers)
     {
       // A failure for one identifier is logged and skipped, and the others continue. The caller

@@ -436,7 +436,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
             // The substrate is the first measurement classified as Substrate. Without its default
             // overwhite spectrum, no tone value, dot gain or density is derived for any
             // measurement.
-            double[]? whiteSpectrumSubstrate = jobMeasurements.FirstOrDefault(i => i.ClassificationAs<PrintMeasurementClassification>() == PrintMeasurementClassification.Substrate)?.GetDataAs<AbstractJobMeasurementData>()?.GetDefaultOverwhiteSpectrum();
+            double[]? whiteSpectrumSubstrate = jobMeasurements.FirstOrDefault(i => i.GetMetaData<JobMeasurementMetaDataCmykPrint>()?.Classification == PrintMeasurementClassification.Substrate)?.GetDataAs<AbstractJobMeasurementData>()?.GetDefaultOverwhiteSpectrum();
             if (whiteSpectrumSubstrate is null)
             {
                 return;
@@ -1165,7 +1165,9 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                                     evalCondition.GetSpectrumAdjustmentMode(),
                                     evalCondition.SpectrumFormat(),
                                     filterType: null,
-                                    jobLimits: new List<JobLimit>());
+                                    jobLimits: new List<JobLimit>(),
+                                    aperture: null,
+                                    sequence: null);
 
                                 // The new condition gets a name that is unique among allConditions
                                 // before it is handed back. It is not added to allConditions here,

@@ -10,7 +10,6 @@ using Selratia.Domain.Tracking;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Produce.Cq.Entities.Sample;
 using Selratia.Produce.Cq.Entities.Sample.Enums;
-using Selratia.Produce.Cq.Integration.Constants;
 using Selratia.Produce.Cq.Integration.Mappers;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -49,12 +48,13 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                     instrumentType,
                     instrumentSerialNumber,
                     null,
-                    filterType
+                    filterType,
+                    null, null, null, null
                 );
 
                 // Each call gets its own empty custom property dictionary, so default substrates
                 // never share one.
-                JobMeasurement jobMeasurement = jobMeasurementFactory.Create(data, customProperties: new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>());
+                JobMeasurement jobMeasurement = jobMeasurementFactory.Create(data, jobMeasurementMetaData: null, thicknessInMm: null, concentration: null, measurementClassification: default, colorStandard: null, id: null, name: null, creationDate: null, modificationDate: null, memo: null, kubelkaMunkBoundaryCondition: null, jobMeasurementEvaluations: null, customProperties: new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>(), businessId: null);
 
                 return CreateSubstrate(jobMeasurement);
             }
@@ -67,10 +67,11 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                 instrumentType,
                 instrumentSerialNumber,
                 null,
-                filterType
+                filterType,
+                null, null, null, null
             );
 
-            JobMeasurement jobMeasurementDefault = jobMeasurementFactory.Create(dataSingle, customProperties: new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>());
+            JobMeasurement jobMeasurementDefault = jobMeasurementFactory.Create(dataSingle, jobMeasurementMetaData: null, thicknessInMm: null, concentration: null, measurementClassification: default, colorStandard: null, id: null, name: null, creationDate: null, modificationDate: null, memo: null, kubelkaMunkBoundaryCondition: null, jobMeasurementEvaluations: null, customProperties: new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>(), businessId: null);
 
             return CreateSubstrate(jobMeasurementDefault);
         }
@@ -95,10 +96,11 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                 instrumentType,
                 instrumentSerialNumber,
                 null,
-                filterType
+                filterType,
+                null, null, null, null
             );
 
-            JobMeasurement jobMeasurementOverblack = jobMeasurementFactory.Create(dataOverblack, customProperties: new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>());
+            JobMeasurement jobMeasurementOverblack = jobMeasurementFactory.Create(dataOverblack, jobMeasurementMetaData: null, thicknessInMm: null, concentration: null, measurementClassification: default, colorStandard: null, id: null, name: null, creationDate: null, modificationDate: null, memo: null, kubelkaMunkBoundaryCondition: null, jobMeasurementEvaluations: null, customProperties: new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>(), businessId: null);
 
             return CreateSubstrate(jobMeasurementOverblack);
         }
@@ -165,7 +167,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
         {
             NullCheck(substrate, nameof(substrate));
 
-            JobMeasurement newMeasurement = jobMeasurementFactory.Create(substrate.Measurement, colorCondition, allConditions);
+            JobMeasurement newMeasurement = jobMeasurementFactory.Create(substrate.Measurement, colorCondition, allConditions, null);
 
             return CreateSubstrate(newMeasurement, substrate.SubstrateSampleTechnology.ToCQSAMPLE_TECHNOLOGYEnum(), substrate.SubstrateFactor);
         }

@@ -181,7 +181,7 @@ namespace Selratia.Biz.Factories.ColorQualityReportTemplateAggregate
 
         private List<ColorQualityReportTemplateLayoutPage> CreateDefaultLayoutPagesForAllTypes()
         {
-            List<JobLayoutTabType> allTypes = JobLayoutTabType.AllTypes();
+            IReadOnlyCollection<JobLayoutTabType> allTypes = JobLayoutTabType.AllTypes();
             // The capacity is set to the number of tab types because exactly one page is added for
             // each type.
             List<ColorQualityReportTemplateLayoutPage> result = new List<ColorQualityReportTemplateLayoutPage>(capacity: allTypes.Count);
@@ -200,7 +200,7 @@ namespace Selratia.Biz.Factories.ColorQualityReportTemplateAggregate
             // must pass in a copy. New GUIDs are generated for the template and, because of the
             // flag, for its layout pages too, so the result is treated as a new entity and does
             // not collide with the source's identifiers.
-            template.CreateNewGuids(createNewGuidForLayoutPages: true);
+            template.CreateNewGuids(setTrackingStateAdded: true);
             template.SetFolder(null);
             template.Name = string.Empty;
             // Ownership comes from the claims principal here, while CreateEmpty reads the user

@@ -60,7 +60,7 @@ public class AbsorbencyDefinitionFactory : EntityFactoryBase<AbsorbencyDefinitio
 		// The creation time is UTC from the injected adapter, so tests can fix it.
 		absorbencyDefinition.CreationDate   = dateTimeAdapter.UtcNow;
 		// The creating user comes from the current claims principal, not from the caller.
-		absorbencyDefinition.ColibriUser    = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
+		absorbencyDefinition.SelratiaUser    = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
 		
 		return absorbencyDefinition;
 	}

@@ -85,7 +85,7 @@ public class AniloxRollerFactory : EntityFactoryBase<AniloxRoller>, IAniloxRolle
 		// fields are set.
 		var creationDate = dateTimeAdapter.UtcNow;
 		aniloxRoller.CreationDate    = creationDate;
-		aniloxRoller.ColibriUser     = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
+		aniloxRoller.SelratiaUser     = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
 		
 		return aniloxRoller;
 	}

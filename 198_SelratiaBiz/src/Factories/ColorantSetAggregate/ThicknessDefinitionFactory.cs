@@ -159,7 +159,7 @@ namespace Selratia.Biz.Factories.ColorantSetAggregate
             // by LabRange.
             var labRange = new LabRange(minThickness.Value, maxThickness.Value, thicknessStep.Value);
 
-            foreach (var thickness in labRange)
+            foreach (double thickness in labRange)
             {
                 // Relative thickness is the layer thickness over the default, e.g. 3 / 1.5 gives
                 // 2; a zero default gives infinity or NaN rather than an exception.

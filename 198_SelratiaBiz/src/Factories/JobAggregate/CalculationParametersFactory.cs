@@ -99,7 +99,7 @@ public class CalculationParametersFactory : EntityFactoryBase<CalculationParamet
             this.combiParamsLightFactory.CreateDefaultLights(),
             this.sortWeightFactory.CreateEmpty(),
             this.leftoverTemplateFactory.CreateEmpty(),
-            ColorantStatus.TYPICAL,
+            "StatusT",
             true,
             this.substrateAbsorbencyParametersFactory.CreateEmpty(),
             this.inkCalibratedSubstrateParametersFactory.CreateEmpty()

@@ -103,14 +103,14 @@ namespace Selratia.Biz.Factories.JobAggregate
 
             newResult.Name = name;
             newResult.ResultType = (int)RESULT_TYPE.ResultType_Producible;
-            newResult.RecipeType = (int)RECIPE_TYPE.Recipe_Formulation;
+            newResult.RecipeType = RECIPE_TYPE.Recipe_Formulation;
             newResult.Sequence = 1;
             newResult.Memo = "";
-            newResult.LifecycleStatus = (int)SampleLifeCycleStatus.Development;
+            newResult.LifecycleStatus = (int)SampleLifeCycleStatusEnum.Development;
             newResult.Category = "";
             newResult.ColorPreview = "";
             // Requires a current claims principal; the record is owned by the calling user.
-            newResult.SelratiaUser = selratiaClaimsPrincipalProvider.ClaimsPrincipal.UserId();
+            newResult.ColibriUser = selratiaClaimsPrincipalProvider.ClaimsPrincipal.UserId();
             newResult.CalculationParameters = calculationParametersFactory.CreateEmpty();
             // Contrast is written both here and into the target sample so the two start equal.
             newResult.CalculationParameters.TargetContrast = contrast;
@@ -133,7 +133,7 @@ namespace Selratia.Biz.Factories.JobAggregate
                               null, null, null, null,
                               COLORIMETRY_SAMPLE_TYPE.ColorimetricCalculationOnly, thicknessInMm,
                               null, null, null, null, null, null, null, null,
-                              0, default(FORMULATION_TYPE), null, null, contrast);
+                              0, default(FORMULATION_TYPE), null, null, contrast, null, null, null, null, null, null, null, null, null, null);
             // Sample type is set again after construction so the stored integer matches
             // ColorimetricCalculationOnly whatever Create assigned.
             targetSample.SampleType = (int)COLORIMETRY_SAMPLE_TYPE.ColorimetricCalculationOnly;

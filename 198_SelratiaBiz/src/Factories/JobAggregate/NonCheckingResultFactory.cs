@@ -67,7 +67,7 @@ namespace Selratia.Biz.Factories.JobAggregate
             r.ReportSettingsRelation = result.ReportSettingsRelation;
             r.CreationDate = result.CreationDate;
             r.ModificationDate = result.ModificationDate;
-            r.SelratiaUser = result.SelratiaUser;
+            r.ColibriUser = result.ColibriUser;
             r.ColorPreview = result.ColorPreview;
             r.ResultCode = result.ResultCode;
             r.Category = result.Category;

@@ -190,7 +190,7 @@ namespace Selratia.Biz.Factories.JobAggregate
             result.Category = "";
             result.SortOrder = 0;
             result.UsePhysSampleInCorrection = true;
-            result.RecipeType = (int)recipeType;
+            result.RecipeType = recipeType;
 
             return result;
         }

@@ -91,7 +91,7 @@ public class AbstractSampleFactory : IAbstractSampleFactory
         var gloss = (data as JobMeasurementDataSingle)?.Gloss ?? (data as JobMeasurementDataSciSce)?.Gloss;
         if (gloss != null)
         {
-            measurement.MeasurementExt = measurementExtFactory.Create(Gloss: gloss);
+            measurement.MeasurementExt = measurementExtFactory.Create(null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, gloss: gloss, brillianceIndex: null);
         }
 
         // The job measurement Id becomes MyId, and the colour standard's name wins over the

@@ -240,7 +240,7 @@ public class IfrxImporterMeasurementFactory : EntityFactoryBase<Measurement>, II
 
         CQMeasurement output = new CQMeasurement();
 
-        output.ColibriUser = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
+        output.SelratiaUser = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
         output.CreationDate = creationDate ?? dateTimeAdapter.UtcNow;
 
         for (int i = 0; i < overWhiteSpectra.Count; i++)

@@ -50,7 +50,7 @@ public class NewMeasurementFactory : EntityFactoryBase<Measurement>, INewMeasure
         // The unit delegate reads the user's current temperature setting and falls back to the
         // default unit when no state or settings exist; a missing extension stays null rather than
         // being copied.
-        SetInternal(newMeasurement, measurement.Text, measurement.CreationDate, measurement.SelratiaUser, new Temperature(measurement.SurfaceTemperature, () => userState?.UiSettings?.TemperatureUnit ?? Temperature.DefaultEnum()), measurement.UnitTemperature, measurement.Humidity, measurement.MeasurementExt == null ? null : measurementExtFactory.Copy(measurement.MeasurementExt));
+        SetInternal(newMeasurement, measurement.Text, measurement.CreationDate, measurement.ColibriUser, new Temperature(measurement.SurfaceTemperature, () => userState?.UiSettings?.TemperatureUnit ?? Temperature.DefaultEnum()), measurement.UnitTemperature, measurement.Humidity, measurement.MeasurementExt == null ? null : measurementExtFactory.Copy(measurement.MeasurementExt));
         return newMeasurement;
     }
 
@@ -69,7 +69,7 @@ public class NewMeasurementFactory : EntityFactoryBase<Measurement>, INewMeasure
     {
         measurementToBeSet.Text = text;
         measurementToBeSet.CreationDate = creationDate;
-        measurementToBeSet.SelratiaUser = selratiaUser;
+        measurementToBeSet.ColibriUser = selratiaUser;
         // A NaN value in database format marks an invalid surface temperature and is stored as
         // null, so readers see it as empty rather than as a number.
         double surfaceTemperatureInDbFormat = surfaceTemperature.GetValueInDbFormat();

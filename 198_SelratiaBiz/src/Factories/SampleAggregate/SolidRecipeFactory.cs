@@ -125,7 +125,7 @@ public class SolidRecipeFactory : EntityFactoryBase<Domain.DbEntities.SampleAggr
 
         // May return null when no calibration matches; the arguments below then fall back per
         // field.
-        Viscosity? viscosityCalibration = viscosityService.GetClosestViscosityCalibration(formulationParameters, ingredient);
+        Viscosity? viscosityCalibration = viscosityService.GetClosestViscosityCalibration(formulationParameters, ingredient, null);
 
         return Create(
             sequence,

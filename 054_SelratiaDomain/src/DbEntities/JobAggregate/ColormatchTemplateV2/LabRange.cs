@@ -59,6 +59,14 @@ namespace Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2
             Steps = 0; // steps
         }
         
+        /// <summary>
+        /// Bounds only, with no steps yet (as the parameterless form): enumeration yields nothing
+        /// until Steps or StepSize is set.
+        /// </summary>
+        public LabRange(double min, double max) : this(min, max, 0)
+        {
+        }
+
         public LabRange(double min, double max, int steps)
         {
             Min = min;

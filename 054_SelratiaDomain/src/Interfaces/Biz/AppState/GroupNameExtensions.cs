@@ -10,7 +10,7 @@ public static class GroupNameExtensions
 	/// <summary>
 	/// Blocks on the async cache lookup through Task.Run and returns null when no group is found.
 	/// </summary>
-	public static string GetGroupName(IColibriUserGroupCache colibriUserGroupCache, Guid groupOid, CancellationToken cancellationToken)
+	public static string GetGroupName(this IColibriUserGroupCache colibriUserGroupCache, Guid groupOid, CancellationToken cancellationToken)
 	{
 		return Task.Run(() => colibriUserGroupCache.GetAsync(groupOid, cancellationToken)).GetAwaiter().GetResult()?.Name;
 	}

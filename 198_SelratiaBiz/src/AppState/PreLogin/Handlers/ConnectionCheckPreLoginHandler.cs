@@ -1,4 +1,3 @@
-//GREMOVED using Colibri.Common;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Biz.Controller;
 using Selratia.Domain.Interfaces.Services;

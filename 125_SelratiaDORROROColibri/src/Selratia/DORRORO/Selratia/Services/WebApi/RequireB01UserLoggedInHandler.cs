@@ -133,8 +133,8 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
             var reason = "<?>";
             try
             {
-                var server = userDbConnection.ReadonlySelratiaDbConnection.Server;
-                var database = userDbConnection.ReadonlySelratiaDbConnection.Catalog;
+                var server = userDbConnection.ReadonlyColibriDbConnection.Server;
+                var database = userDbConnection.ReadonlyColibriDbConnection.Catalog;
                 var user = userDbConnection.SelratiaUserId;
                 // Only UserFriendlyException supplies a specific reason; other exceptions get the
                 // generic error literal. Server, database and user go only to the log, never into

@@ -1,0 +1,18 @@
+#pragma warning disable 1591
+
+namespace Selratia.Localization.Abstractions {
+    /// <summary>
+    ///   Literals the business services of 198_SelratiaBiz use; their values are in LiteralsResx.resx.
+    /// </summary>
+    public partial class LiteralsResx {
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Some ingredients are missing optical data.
+        /// </summary>
+        public static string SomeIngredientsMissingOpticalData {
+            get {
+                return ResourceManager.GetString("SomeIngredientsMissingOpticalData", resourceCulture);
+            }
+        }
+    }
+}
