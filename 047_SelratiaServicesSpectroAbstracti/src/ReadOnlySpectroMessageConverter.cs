@@ -105,26 +105,13 @@ public class ReadOnlySpectroMessageConverter : IReadOnlySpectroMessageConverter
     if (glossValue != null)
     {
       measurement.MeasurementExt = measurementExtFactory.Create(
-        boundryPoint450: null,
-        boundryPoint500: null,
-        boundryPoint550: null,
-        boundryPoint600: null,
-        boundryPoint650: null,
-        boundryPoint457: null,
-        boundryPoint464: null,
-        boundryPoint472: null,
-        boundryPoint481: null,
-        boundryPoint490: null,
-        boundryPoint529: null,
-        boundryPoint544: null,
-        boundryPoint571: null,
-        boundryPoint592: null,
-        boundryPoint629: null,
-        rCA: null,
-        mEV: null,
-        coveringPower: null,
-        glossMeasurement: glossValue,
-        slope: null);
+        graininess: null, coarseness: null, diffuseCoarseness: null, flop: null,
+        sparkleGrade15: null, sparkleGrade45: null, sparkleGrade75: null,
+        sparkleArea15: null, sparkleArea45: null, sparkleArea75: null,
+        sparkleInt15: null, sparkleInt45: null, sparkleInt75: null,
+        lorvenex15: null, lorvenex45: null, lorvenex75: null, glint25: null, glint75: null,
+        gloss: glossValue,
+        brillianceIndex: null);
     }
 
     // The name uses the application-adjusted local time, while stored dates stay in UTC. For
@@ -132,17 +119,14 @@ public class ReadOnlySpectroMessageConverter : IReadOnlySpectroMessageConverter
     var measurementDateTime = utcService.GetAdjustedDateTime(measurementUtcDateTime, appType);
     var sampleName = $"{measurementDateTime:yyyy-MM-dd_HH:mm:ss}";
 
-    // The time-based name is placed in description while name stays empty.
-    return sampleFactory.Create(sampleType: Domain.Constants.SAMPLE_TYPE.Simple, name: "", description: sampleName,
-      productName: "", dateCreate: measurementUtcDateTime, sampleLastModified: measurementUtcDateTime,
-      lifeCycleStatus: Domain.Constants.SampleLifeCycleStatus.Undefined, measurements: new List<Measurement> { measurement },
+    // The time-based name is placed in the memo while name stays empty.
+    return sampleFactory.Create(sampleType: Domain.Constants.SAMPLE_TYPE.Real, myId: "", name: "", memo: sampleName,
+      creationDate: measurementUtcDateTime, modificationDate: measurementUtcDateTime,
+      status: Domain.Constants.SampleLifeCycleStatus.Undefined, measurements: new List<Measurement> { measurement },
       substrate: null, colorimetrySampleType: null, solidRecipes: null,
-      breakdowns: null, customDensityLowThreshold: null, customDensityHighThreshold: null,
-      customDensityThreshold: null, sampleIndex: null,
-      useGlare300As60Gloss: null, useGlossAs20DegreeGloss: null, glareComfortIndex: null,
-      useGlareComfortIndex: null, samplingFrequencyInMm: null,
-      samplingFrequencyInInch: null, formulationType: null, overrideColorimetryType: null,
-      formulationColorDifference: null, maxColorDifferenceDesired: null, blobSample: null, null);
+      breakdowns: null, thickness: null, viscosity: null, topcoat: null, titer: null, contact: null,
+      selectedCalibration: null, batchAmount: null, metallic: null, concentration: null, renderCorrection: null,
+      formulationType: null, manuallyChanged: null, samplingAmount: null, contrast: null, blobSample: null, customProperties: null);
   }
 
   /// <summary>

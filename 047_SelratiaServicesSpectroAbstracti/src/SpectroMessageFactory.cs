@@ -62,7 +62,7 @@ public class SpectroMessageFactory : Selratia.Domain.SpectroAbstraction.Interfac
 
                 // Taken from the first spectrum's condition on every pass, so all pairs share one
                 // bandpass state and instrument type.
-                SpectroBandpassCorrectedState bandpassCorrectedState = spectrumCondition.GetBandpassCorrectedState();
+                SpectroBandpassCorrectedState bandpassCorrectedState = SpectroBandpassCorrectedStateExtensions.ConvertToSpectro(spectrumCondition.GetBandpassCorrectedState());
                 var instrumentType = spectrumCondition.GetInstrumentType();
 
                 // An unrecognised instrument type is an error in this path, unlike Create, which
@@ -112,7 +112,7 @@ public class SpectroMessageFactory : Selratia.Domain.SpectroAbstraction.Interfac
                 }
 
                 double? humidity = spectrum.Measurement?.Humidity;
-                SpectroBandpassCorrectedState bandpassCorrectedState = spectrumCondition.GetBandpassCorrectedState();
+                SpectroBandpassCorrectedState bandpassCorrectedState = SpectroBandpassCorrectedStateExtensions.ConvertToSpectro(spectrumCondition.GetBandpassCorrectedState());
                 var instrumentType = spectrumCondition.GetInstrumentType();
 
                 if (instrumentType == null)

@@ -13,8 +13,8 @@ public class HubBindings : ColibriDiBindings
     public override void Register(IContainer container)
     {
         container.Register<ISelratiaRecipeRepository, SelratiaRecipeRepository>(LifeStyle.Singleton);
-        container.Register<ISelratiaColorRepository, SelratiaColorRepository>(LifeStyle.Singleton);
+        container.Register<ISelratiaColorRepository, ColibriColorRepository>(LifeStyle.Singleton);
         container.Register<ISelratiaProductRepository, SelratiaProductRepository>(LifeStyle.Singleton);
-        container.Register<ISelratiaCanRepository, SelratiaCanRepository>(LifeStyle.Singleton);
+        container.Register<ISelratiaCanRepository, ColibriCanRepository>(LifeStyle.Singleton);
     }
 }

@@ -12,7 +12,7 @@ using log4net.Repository.Hierarchy;
 using Selratia.Services.Legacy.Filesystem;
 using System.IO;
 using System.Reflection;
-using FrameworkLogLevel = Selratia.Framework.Abstractions.Logging.SelratiaLogLevel;
+using FrameworkLogLevel = Selratia.Framework.Abstractions.Logging.ColibriLogLevel;
 
 namespace Selratia.Biz.Diagnostics.Windows
 {

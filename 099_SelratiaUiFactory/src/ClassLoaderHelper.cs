@@ -44,7 +44,7 @@ namespace Selratia.Ui.Factory
                 return Activator.CreateInstance(type);
             }
 
-            var loaded = Activator.CreateInstanceFrom(dllPath, className)?.Unwrap();
+            var loaded = Activator.CreateInstance(System.Reflection.Assembly.LoadFrom(dllPath).GetType(className, true));
             if (loaded == null)
             {
                 Logger?.ErrorFormat("Cannot create an instance for className={0}, dllPath={1}", className, dllPath);

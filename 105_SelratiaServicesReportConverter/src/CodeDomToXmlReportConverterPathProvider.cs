@@ -4,8 +4,8 @@ namespace Selratia.Services.ReportConverter;
 
 public class CodeDomToXmlReportConverterPathProvider : ICodeDomToXmlReportConverterPathProvider
 {    
-    private readonly ISelratiaPaths selratiaPaths;
-    public CodeDomToXmlReportConverterPathProvider(ISelratiaPaths selratiaPaths)
+    private readonly IColibriPaths selratiaPaths;
+    public CodeDomToXmlReportConverterPathProvider(IColibriPaths selratiaPaths)
     {
         this.selratiaPaths = selratiaPaths;
     }

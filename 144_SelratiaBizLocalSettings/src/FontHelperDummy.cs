@@ -11,7 +11,7 @@ public class FontHelperDummy : IFontHelper
   /// <param name="font">The Selratia Font</param>
   /// <returns>String representation of the font.</returns>
   /// <exception cref="System.Exception">Not supported in this version.</exception>
-  public string Serialize(ISelratiaFont font)
+  public string Serialize(IColibriFont font)
   {
     // A plain Exception is thrown rather than NotSupportedException, so callers that catch only
     // specific exception types will not intercept it.
@@ -24,7 +24,7 @@ public class FontHelperDummy : IFontHelper
   /// <param name="fontString">The font string.</param>
   /// <returns>Font object</returns>
   /// <exception cref="System.Exception">Not supported in this version.</exception>
-  public ISelratiaFont Deserialize(string fontString)
+  public IColibriFont Deserialize(string fontString)
   {
     // Any call throws, so a stored font string can never be turned back into a font object here.
     throw new Exception("Not supported in this version.");
@@ -35,7 +35,7 @@ public class FontHelperDummy : IFontHelper
   /// </summary>
   /// <returns>The ASC/SERV font.</returns>
   /// <exception cref="System.Exception">Not supported in this version.</exception>
-  public ISelratiaFont CreateDefaultFont()
+  public IColibriFont CreateDefaultFont()
   {
     // Every new PrintSettings reaches this through its field initializer, so constructing one with
     // this helper registered throws.

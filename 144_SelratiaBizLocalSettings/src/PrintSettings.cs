@@ -54,7 +54,7 @@ public class PrintSettings
   /// <summary>
   /// The standard font for the print
   /// </summary>
-  public ISelratiaFont DefaultFontNew = CreateDefaultFont();
+  public IColibriFont DefaultFontNew = CreateDefaultFont();
 
   /// <summary>
   ///   Top margin
@@ -130,7 +130,7 @@ public class PrintSettings
   /// <summary>
   /// Creates and returns the standard/default ASC/SERV font.
   /// </summary>
-  private static ISelratiaFont CreateDefaultFont()
+  private static IColibriFont CreateDefaultFont()
   {
     // The helper is resolved on every call rather than cached, so each new object gets whatever
     // IFontHelper is registered at that moment.

@@ -42,7 +42,8 @@ public static class WebProxyConnectionChecker
          {
             // Only HttpRequestException is caught; other failures such as a timeout propagate to
             // the caller.
-            errorMessages.Add($"HttpException occured in CheckConnectionSettings. StatusCode: {ex.StatusCode}; Message: {ex.Message}");
+            // netstandard2.0's HttpRequestException carries no status code, so only the message is logged.
+            errorMessages.Add($"HttpException occured in CheckConnectionSettings. Message: {ex.Message}");
          }
       }
 

@@ -40,18 +40,18 @@ namespace KonicaMinoltaCmSdk
             switch (measCondScie)
             {
                 // An unset specular setting is refused rather than given a default geometry.
-                case Konicaminolta.MeasCondScie.SC_NONE:
-                    throw new ArgumentException("MeasCondScie.SC_NONE");
+                case Konicaminolta.MeasCondScie.None:
+                    throw new ArgumentException("MeasCondScie.None");
 
                 // SCI and SCE share d/8 geometry and differ only in the specular category.
-                case Konicaminolta.MeasCondScie.SCI:
+                case Konicaminolta.MeasCondScie.Scie:
                     geometryType =
                         Selratia.Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8;
                     specularComponent =
                         Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPIN;
                     break;
 
-                case Konicaminolta.MeasCondScie.SCE:
+                case Konicaminolta.MeasCondScie.Sce:
                     geometryType =
                         Selratia.Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8;
                     specularComponent =
@@ -60,7 +60,7 @@ namespace KonicaMinoltaCmSdk
 
                 // Both components measured together map to a combined geometry, so specular is
                 // left as Wildcard instead of SPIN or SPEX.
-                case Konicaminolta.MeasCondScie.SCI_SCE:
+                case Konicaminolta.MeasCondScie.ScieSce:
                     geometryType =
                         Selratia.Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8_SCI_SCE;
                     specularComponent =

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Selratia.Domain.Abstractions;
+using Factory = Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Framework.Architecture;
@@ -301,7 +302,7 @@ namespace Selratia.Ui.Message.Windows
 			messageBoxEx.Caption = caption;
 			messageBoxEx.Text = questionText;
 			messageBoxEx.AddButtons(MessageBoxButtons.YesNo);
-			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.QUESTION;
+			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.Question;
 			messageBoxEx.SaveResponseText = checkboxText;
 			messageBoxEx.AllowSaveResponse = true;
 			log?.Info("YesNoCheckboxQuestionMessage: " + questionText);
@@ -446,7 +447,7 @@ namespace Selratia.Ui.Message.Windows
 				mb.CustomDefaultButton = custom;
 			}
 
-			mb.Icon = MessageBoxExIcon.WARNING;
+			mb.Icon = MessageBoxExIcon.Warning;
 			log?.Info("YesNoCustomWarningMessage: " + questionText);
 			var result = mb.Show();
 			log?.Info($"YesNoCustomWarningMessage: -> {result.Button}");
@@ -468,7 +469,7 @@ namespace Selratia.Ui.Message.Windows
 			messageBoxEx.Caption = caption;
 			messageBoxEx.Text = questionText;
 			messageBoxEx.AddButtons(MessageBoxButtons.YesNo);
-			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.QUESTION;
+			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.Question;
 			messageBoxEx.SaveResponseText = Literals.Instance.GetLiteral("DONT_ASK_ME_AGAIN");
 			messageBoxEx.AllowSaveResponse = true;
 			log?.Info("YesAllYesNoQuestionMessage: " + questionText);
@@ -501,7 +502,7 @@ namespace Selratia.Ui.Message.Windows
 			var btnRename = new MessageBoxExButton(Literals.Instance.GetLiteral("RENAME"), MessageBoxExResult.USERDEF1);
 
 			messageBoxEx.AddButton(btnRename);
-			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.QUESTION;
+			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.Question;
 			messageBoxEx.SaveResponseText = Literals.Instance.GetLiteral("DONT_ASK_ME_AGAIN");
 			messageBoxEx.AllowSaveResponse = true;
 			var textEdit = new TextEdit();
@@ -546,7 +547,7 @@ namespace Selratia.Ui.Message.Windows
 			var btnRename = new MessageBoxExButton(Literals.Instance.GetLiteral("RENAME"), MessageBoxExResult.USERDEF1);
 
 			messageBoxEx.AddButton(btnRename);
-			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.QUESTION;
+			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.Question;
 			messageBoxEx.SaveResponseText = Literals.Instance.GetLiteral("DONT_ASK_ME_AGAIN");
 			messageBoxEx.AllowSaveResponse = true;
 			var textEdit = new TextEdit();
@@ -678,7 +679,7 @@ namespace Selratia.Ui.Message.Windows
 			messageBoxEx.Caption = caption;
 			messageBoxEx.Text = questionText;
 			messageBoxEx.AddButtons(MessageBoxButtons.OK);
-			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.QUESTION;
+			messageBoxEx.Icon = MessageBoxEx.MessageBoxExIcon.Question;
 			messageBoxEx.SaveResponseText = LiteralsResx.DontShowAgain;
 			messageBoxEx.AllowSaveResponse = true;
 			log?.Info("InfoShowAgainMessage: " + questionText);

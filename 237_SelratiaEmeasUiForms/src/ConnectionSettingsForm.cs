@@ -99,8 +99,8 @@ public class ConnectionSettingsForm : Form
     private void InitializeProxySettingsEnum(ProxySettingsEnum proxySettingsEnum)
     {
         noProxyRadioButton.Checked = proxySettingsEnum == ProxySettingsEnum.NoProxy;
-        useSystemProxySettingsRadioButton.Checked = proxySettingsEnum == ProxySettingsEnum.UseSystemProxySettings;
-        manualProxyConfigurationRadioButton.Checked = proxySettingsEnum == ProxySettingsEnum.ManualProxyConfiguration;
+        useSystemProxySettingsRadioButton.Checked = proxySettingsEnum == ProxySettingsEnum.SystemProxy;
+        manualProxyConfigurationRadioButton.Checked = proxySettingsEnum == ProxySettingsEnum.ManualProxy;
     }
 
     private void UpdateEnableStateOfManualProxyRelatedElements()
@@ -129,7 +129,7 @@ public class ConnectionSettingsForm : Form
         {
             return ProxySettingsEnum.NoProxy;
         }
-        return useSystemProxySettingsRadioButton.Checked ? ProxySettingsEnum.UseSystemProxySettings : ProxySettingsEnum.ManualProxyConfiguration;
+        return useSystemProxySettingsRadioButton.Checked ? ProxySettingsEnum.SystemProxy : ProxySettingsEnum.ManualProxy;
     }
 
     private void InitializeProxyCredentialsEnum(bool useSystemCredentials)

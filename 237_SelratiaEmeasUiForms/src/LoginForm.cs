@@ -1,6 +1,6 @@
 #nullable enable
 using Selratia.Emeas.Localization.Abstractions;
-using Selratia.Framework.Architecture.SelratiaThreading;
+using static Selratia.Framework.Architecture.SelratiaThreading;
 using Microsoft.Extensions.Logging;
 
 namespace Selratia.Emeas.Ui.Forms;

@@ -1,5 +1,5 @@
 using Selratia.Emeas.Ui.Forms.Interfaces;
-using Selratia.Framework.Architecture.SelratiaThreading;
+using static Selratia.Framework.Architecture.SelratiaThreading;
 using Microsoft.Extensions.Logging;
 
 namespace Selratia.Emeas.Ui.Forms;

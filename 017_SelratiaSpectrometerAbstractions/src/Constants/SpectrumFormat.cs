@@ -34,6 +34,7 @@ namespace Selratia.Spectrometer.Abstractions.Constants
             R3601043=1001,
             R3602018 = 1002,
             R3800571 = 1003,
+            RM41491,
 
         }
 

@@ -12,8 +12,8 @@ public static class SpecifyApplicationServiceCollectionExtensions
 	/// </summary>
 	public static IServiceCollection AddSpecifyApplication(this IServiceCollection services)
 	{
-		// Applies the thread-scoped lifestyle and flag to the bindings added here.
-		services.UseSelratiaBindings(LifeStyle.ThreadScoped, true).Add<SpecifyApplicationBindings>();
+		// Applies the scoped lifestyle (the framework has no thread-scoped one) and flag to the bindings added here.
+		services.UseSelratiaBindings(LifeStyle.Scoped, true).Add<SpecifyApplicationBindings>();
 		return services;
 	}
 }

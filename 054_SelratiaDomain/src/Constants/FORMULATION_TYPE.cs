@@ -16,5 +16,6 @@ namespace Selratia.Domain.Constants
         DIGITAL, DIGITAL_AND_GRAMS, DIGITAL_AND_PERCENTAGE, GRAMS_ONLY, GRAMS_AND_PERCENTAGE, PERCENTAGE_ONLY, STANDARD, GIVEN_MASTERBATCH, ANILOX, THIN_FILM, PrProcess, CALCULATEDMASTERBATCH, // values the Cq exchange mappers convert
         PIGMENT,
         Correction,
+        LIQUID,
     }
 }

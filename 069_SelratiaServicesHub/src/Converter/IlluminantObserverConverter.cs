@@ -16,59 +16,59 @@ namespace Selratia.Services.Hub.Converter
         /// for equality against a distinct constant, so the order of the checks does not change the
         /// result, although more frequent settings near the top are matched sooner.
         /// </summary>
-        public static IlluminantObserverDtoEnum Map(StdIlluminantObserver stdIlluminantObserver)
+        public static IlluminantObserverDtoEnum Map(this StdIlluminantObserver stdIlluminantObserver)
         {
             // The D-series daylight illuminants come first, each paired with a 2 degree and a 10
             // degree observer. The UV-cut D65 variants are separate settings and must not be
             // folded into plain D65.
-            if (stdIlluminantObserver == StdIlluminantObserver.D50TwoDegree) return IlluminantObserverDtoEnum.D50TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D50TenDegree) return IlluminantObserverDtoEnum.D50TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D55TwoDegree) return IlluminantObserverDtoEnum.D55TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D55TenDegree) return IlluminantObserverDtoEnum.D55TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D65TwoDegree) return IlluminantObserverDtoEnum.D65TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D65UvCutTwoDegree) return IlluminantObserverDtoEnum.D65UvCutTwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D65UvCutTenDegree) return IlluminantObserverDtoEnum.D65UvCutTenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D65TenDegree) return IlluminantObserverDtoEnum.D65TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D75TwoDegree) return IlluminantObserverDtoEnum.D75TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.D75TenDegree) return IlluminantObserverDtoEnum.D75TenDegree;
+            if (stdIlluminantObserver == StdIlluminantObserver.D50TwoDegree) return IlluminantObserverDtoEnum.D50Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.D50TenDegree) return IlluminantObserverDtoEnum.D50Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.D55TwoDegree) return IlluminantObserverDtoEnum.D55Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.D55TenDegree) return IlluminantObserverDtoEnum.D55Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.D65TwoDegree) return IlluminantObserverDtoEnum.D65Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.D65UvCutTwoDegree) return IlluminantObserverDtoEnum.D65UvCutTwo;
+            if (stdIlluminantObserver == StdIlluminantObserver.D65UvCutTenDegree) return IlluminantObserverDtoEnum.D65UvCutTen;
+            if (stdIlluminantObserver == StdIlluminantObserver.D65TenDegree) return IlluminantObserverDtoEnum.D65Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.D75TwoDegree) return IlluminantObserverDtoEnum.D75Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.D75TenDegree) return IlluminantObserverDtoEnum.D75Ten;
             // A, C, the F-series fluorescents, Na and Ul30 follow, again one entry for each
             // observer angle.
-            if (stdIlluminantObserver == StdIlluminantObserver.ATwoDegree) return IlluminantObserverDtoEnum.ATwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.ATenDegree) return IlluminantObserverDtoEnum.ATenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.CTwoDegree) return IlluminantObserverDtoEnum.CTwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.CTenDegree) return IlluminantObserverDtoEnum.CTenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.F2TwoDegree) return IlluminantObserverDtoEnum.F2TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.F2TenDegree) return IlluminantObserverDtoEnum.F2TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.F7TwoDegree) return IlluminantObserverDtoEnum.F7TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.F7TenDegree) return IlluminantObserverDtoEnum.F7TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.F11TwoDegree) return IlluminantObserverDtoEnum.F11TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.F11TenDegree) return IlluminantObserverDtoEnum.F11TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.NaTwoDegree) return IlluminantObserverDtoEnum.NaTwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.NaTenDegree) return IlluminantObserverDtoEnum.NaTenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.Ul30TwoDegree) return IlluminantObserverDtoEnum.Ul30TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.Ul30TenDegree) return IlluminantObserverDtoEnum.Ul30TenDegree;
+            if (stdIlluminantObserver == StdIlluminantObserver.ATwoDegree) return IlluminantObserverDtoEnum.ATwo;
+            if (stdIlluminantObserver == StdIlluminantObserver.ATenDegree) return IlluminantObserverDtoEnum.ATen;
+            if (stdIlluminantObserver == StdIlluminantObserver.CTwoDegree) return IlluminantObserverDtoEnum.CTwo;
+            if (stdIlluminantObserver == StdIlluminantObserver.CTenDegree) return IlluminantObserverDtoEnum.CTen;
+            if (stdIlluminantObserver == StdIlluminantObserver.F2TwoDegree) return IlluminantObserverDtoEnum.F2Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.F2TenDegree) return IlluminantObserverDtoEnum.F2Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.F7TwoDegree) return IlluminantObserverDtoEnum.F7Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.F7TenDegree) return IlluminantObserverDtoEnum.F7Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.F11TwoDegree) return IlluminantObserverDtoEnum.F11Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.F11TenDegree) return IlluminantObserverDtoEnum.F11Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.NaTwoDegree) return IlluminantObserverDtoEnum.NaTwo;
+            if (stdIlluminantObserver == StdIlluminantObserver.NaTenDegree) return IlluminantObserverDtoEnum.NaTen;
+            if (stdIlluminantObserver == StdIlluminantObserver.Ul30TwoDegree) return IlluminantObserverDtoEnum.Ul30Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.Ul30TenDegree) return IlluminantObserverDtoEnum.Ul30Ten;
             // In the LED and Horizon entries the 10 degree observer is listed before the 2 degree
             // one. Only the listing order differs; each pair still maps by name.
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB1TenDegree) return IlluminantObserverDtoEnum.LedB1TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB1TwoDegree) return IlluminantObserverDtoEnum.LedB1TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB2TenDegree) return IlluminantObserverDtoEnum.LedB2TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB2TwoDegree) return IlluminantObserverDtoEnum.LedB2TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB3TenDegree) return IlluminantObserverDtoEnum.LedB3TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB3TwoDegree) return IlluminantObserverDtoEnum.LedB3TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB4TenDegree) return IlluminantObserverDtoEnum.LedB4TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB4TwoDegree) return IlluminantObserverDtoEnum.LedB4TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB5TenDegree) return IlluminantObserverDtoEnum.LedB5TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedB5TwoDegree) return IlluminantObserverDtoEnum.LedB5TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedBh1TenDegree) return IlluminantObserverDtoEnum.LedBh1TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedBh1TwoDegree) return IlluminantObserverDtoEnum.LedBh1TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedRgb1TenDegree) return IlluminantObserverDtoEnum.LedRgb1TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedRgb1TwoDegree) return IlluminantObserverDtoEnum.LedRgb1TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedV1TenDegree) return IlluminantObserverDtoEnum.LedV1TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedV1TwoDegree) return IlluminantObserverDtoEnum.LedV1TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedV2TenDegree) return IlluminantObserverDtoEnum.LedV2TenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.LedV2TwoDegree) return IlluminantObserverDtoEnum.LedV2TwoDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.HorizonTenDegree) return IlluminantObserverDtoEnum.HorizonTenDegree;
-            if (stdIlluminantObserver == StdIlluminantObserver.HorizonTwoDegree) return IlluminantObserverDtoEnum.HorizonTwoDegree;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB1TenDegree) return IlluminantObserverDtoEnum.LedB1Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB1TwoDegree) return IlluminantObserverDtoEnum.LedB1Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB2TenDegree) return IlluminantObserverDtoEnum.LedB2Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB2TwoDegree) return IlluminantObserverDtoEnum.LedB2Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB3TenDegree) return IlluminantObserverDtoEnum.LedB3Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB3TwoDegree) return IlluminantObserverDtoEnum.LedB3Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB4TenDegree) return IlluminantObserverDtoEnum.LedB4Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB4TwoDegree) return IlluminantObserverDtoEnum.LedB4Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB5TenDegree) return IlluminantObserverDtoEnum.LedB5Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedB5TwoDegree) return IlluminantObserverDtoEnum.LedB5Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedBh1TenDegree) return IlluminantObserverDtoEnum.LedBh1Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedBh1TwoDegree) return IlluminantObserverDtoEnum.LedBh1Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedRgb1TenDegree) return IlluminantObserverDtoEnum.LedRgb1Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedRgb1TwoDegree) return IlluminantObserverDtoEnum.LedRgb1Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedV1TenDegree) return IlluminantObserverDtoEnum.LedV1Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedV1TwoDegree) return IlluminantObserverDtoEnum.LedV1Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedV2TenDegree) return IlluminantObserverDtoEnum.LedV2Ten;
+            if (stdIlluminantObserver == StdIlluminantObserver.LedV2TwoDegree) return IlluminantObserverDtoEnum.LedV2Two;
+            if (stdIlluminantObserver == StdIlluminantObserver.HorizonTenDegree) return IlluminantObserverDtoEnum.HorizonTen;
+            if (stdIlluminantObserver == StdIlluminantObserver.HorizonTwoDegree) return IlluminantObserverDtoEnum.HorizonTwo;
 
             // A domain value with no entry above ends here and throws, so a new constant must be
             // added to both overloads before it can be sent to the hub.
@@ -83,50 +83,50 @@ namespace Selratia.Services.Hub.Converter
         {
             return illuminantObserverDtoEnum switch
             {
-                IlluminantObserverDtoEnum.D50TwoDegree => StdIlluminantObserver.D50TwoDegree,
-                IlluminantObserverDtoEnum.D50TenDegree => StdIlluminantObserver.D50TenDegree,
-                IlluminantObserverDtoEnum.D55TwoDegree => StdIlluminantObserver.D55TwoDegree,
-                IlluminantObserverDtoEnum.D55TenDegree => StdIlluminantObserver.D55TenDegree,
-                IlluminantObserverDtoEnum.D65TwoDegree => StdIlluminantObserver.D65TwoDegree,
-                IlluminantObserverDtoEnum.D65UvCutTwoDegree => StdIlluminantObserver.D65UvCutTwoDegree,
-                IlluminantObserverDtoEnum.D65UvCutTenDegree => StdIlluminantObserver.D65UvCutTenDegree,
-                IlluminantObserverDtoEnum.D65TenDegree => StdIlluminantObserver.D65TenDegree,
-                IlluminantObserverDtoEnum.D75TwoDegree => StdIlluminantObserver.D75TwoDegree,
-                IlluminantObserverDtoEnum.D75TenDegree => StdIlluminantObserver.D75TenDegree,
-                IlluminantObserverDtoEnum.ATwoDegree => StdIlluminantObserver.ATwoDegree,
-                IlluminantObserverDtoEnum.ATenDegree => StdIlluminantObserver.ATenDegree,
-                IlluminantObserverDtoEnum.CTwoDegree => StdIlluminantObserver.CTwoDegree,
-                IlluminantObserverDtoEnum.CTenDegree => StdIlluminantObserver.CTenDegree,
-                IlluminantObserverDtoEnum.F2TwoDegree => StdIlluminantObserver.F2TwoDegree,
-                IlluminantObserverDtoEnum.F2TenDegree => StdIlluminantObserver.F2TenDegree,
-                IlluminantObserverDtoEnum.F7TwoDegree => StdIlluminantObserver.F7TwoDegree,
-                IlluminantObserverDtoEnum.F7TenDegree => StdIlluminantObserver.F7TenDegree,
-                IlluminantObserverDtoEnum.F11TwoDegree => StdIlluminantObserver.F11TwoDegree,
-                IlluminantObserverDtoEnum.F11TenDegree => StdIlluminantObserver.F11TenDegree,
-                IlluminantObserverDtoEnum.NaTwoDegree => StdIlluminantObserver.NaTwoDegree,
-                IlluminantObserverDtoEnum.NaTenDegree => StdIlluminantObserver.NaTenDegree,
-                IlluminantObserverDtoEnum.Ul30TwoDegree => StdIlluminantObserver.Ul30TwoDegree,
-                IlluminantObserverDtoEnum.Ul30TenDegree => StdIlluminantObserver.Ul30TenDegree,
-                IlluminantObserverDtoEnum.LedB1TenDegree => StdIlluminantObserver.LedB1TenDegree,
-                IlluminantObserverDtoEnum.LedB1TwoDegree => StdIlluminantObserver.LedB1TwoDegree,
-                IlluminantObserverDtoEnum.LedB2TenDegree => StdIlluminantObserver.LedB2TenDegree,
-                IlluminantObserverDtoEnum.LedB2TwoDegree => StdIlluminantObserver.LedB2TwoDegree,
-                IlluminantObserverDtoEnum.LedB3TenDegree => StdIlluminantObserver.LedB3TenDegree,
-                IlluminantObserverDtoEnum.LedB3TwoDegree => StdIlluminantObserver.LedB3TwoDegree,
-                IlluminantObserverDtoEnum.LedB4TenDegree => StdIlluminantObserver.LedB4TenDegree,
-                IlluminantObserverDtoEnum.LedB4TwoDegree => StdIlluminantObserver.LedB4TwoDegree,
-                IlluminantObserverDtoEnum.LedB5TenDegree => StdIlluminantObserver.LedB5TenDegree,
-                IlluminantObserverDtoEnum.LedB5TwoDegree => StdIlluminantObserver.LedB5TwoDegree,
-                IlluminantObserverDtoEnum.LedBh1TenDegree => StdIlluminantObserver.LedBh1TenDegree,
-                IlluminantObserverDtoEnum.LedBh1TwoDegree => StdIlluminantObserver.LedBh1TwoDegree,
-                IlluminantObserverDtoEnum.LedRgb1TenDegree => StdIlluminantObserver.LedRgb1TenDegree,
-                IlluminantObserverDtoEnum.LedRgb1TwoDegree => StdIlluminantObserver.LedRgb1TwoDegree,
-                IlluminantObserverDtoEnum.LedV1TenDegree => StdIlluminantObserver.LedV1TenDegree,
-                IlluminantObserverDtoEnum.LedV1TwoDegree => StdIlluminantObserver.LedV1TwoDegree,
-                IlluminantObserverDtoEnum.LedV2TenDegree => StdIlluminantObserver.LedV2TenDegree,
-                IlluminantObserverDtoEnum.LedV2TwoDegree => StdIlluminantObserver.LedV2TwoDegree,
-                IlluminantObserverDtoEnum.HorizonTenDegree => StdIlluminantObserver.HorizonTenDegree,
-                IlluminantObserverDtoEnum.HorizonTwoDegree => StdIlluminantObserver.HorizonTwoDegree,
+                IlluminantObserverDtoEnum.D50Two => StdIlluminantObserver.D50TwoDegree,
+                IlluminantObserverDtoEnum.D50Ten => StdIlluminantObserver.D50TenDegree,
+                IlluminantObserverDtoEnum.D55Two => StdIlluminantObserver.D55TwoDegree,
+                IlluminantObserverDtoEnum.D55Ten => StdIlluminantObserver.D55TenDegree,
+                IlluminantObserverDtoEnum.D65Two => StdIlluminantObserver.D65TwoDegree,
+                IlluminantObserverDtoEnum.D65UvCutTwo => StdIlluminantObserver.D65UvCutTwoDegree,
+                IlluminantObserverDtoEnum.D65UvCutTen => StdIlluminantObserver.D65UvCutTenDegree,
+                IlluminantObserverDtoEnum.D65Ten => StdIlluminantObserver.D65TenDegree,
+                IlluminantObserverDtoEnum.D75Two => StdIlluminantObserver.D75TwoDegree,
+                IlluminantObserverDtoEnum.D75Ten => StdIlluminantObserver.D75TenDegree,
+                IlluminantObserverDtoEnum.ATwo => StdIlluminantObserver.ATwoDegree,
+                IlluminantObserverDtoEnum.ATen => StdIlluminantObserver.ATenDegree,
+                IlluminantObserverDtoEnum.CTwo => StdIlluminantObserver.CTwoDegree,
+                IlluminantObserverDtoEnum.CTen => StdIlluminantObserver.CTenDegree,
+                IlluminantObserverDtoEnum.F2Two => StdIlluminantObserver.F2TwoDegree,
+                IlluminantObserverDtoEnum.F2Ten => StdIlluminantObserver.F2TenDegree,
+                IlluminantObserverDtoEnum.F7Two => StdIlluminantObserver.F7TwoDegree,
+                IlluminantObserverDtoEnum.F7Ten => StdIlluminantObserver.F7TenDegree,
+                IlluminantObserverDtoEnum.F11Two => StdIlluminantObserver.F11TwoDegree,
+                IlluminantObserverDtoEnum.F11Ten => StdIlluminantObserver.F11TenDegree,
+                IlluminantObserverDtoEnum.NaTwo => StdIlluminantObserver.NaTwoDegree,
+                IlluminantObserverDtoEnum.NaTen => StdIlluminantObserver.NaTenDegree,
+                IlluminantObserverDtoEnum.Ul30Two => StdIlluminantObserver.Ul30TwoDegree,
+                IlluminantObserverDtoEnum.Ul30Ten => StdIlluminantObserver.Ul30TenDegree,
+                IlluminantObserverDtoEnum.LedB1Ten => StdIlluminantObserver.LedB1TenDegree,
+                IlluminantObserverDtoEnum.LedB1Two => StdIlluminantObserver.LedB1TwoDegree,
+                IlluminantObserverDtoEnum.LedB2Ten => StdIlluminantObserver.LedB2TenDegree,
+                IlluminantObserverDtoEnum.LedB2Two => StdIlluminantObserver.LedB2TwoDegree,
+                IlluminantObserverDtoEnum.LedB3Ten => StdIlluminantObserver.LedB3TenDegree,
+                IlluminantObserverDtoEnum.LedB3Two => StdIlluminantObserver.LedB3TwoDegree,
+                IlluminantObserverDtoEnum.LedB4Ten => StdIlluminantObserver.LedB4TenDegree,
+                IlluminantObserverDtoEnum.LedB4Two => StdIlluminantObserver.LedB4TwoDegree,
+                IlluminantObserverDtoEnum.LedB5Ten => StdIlluminantObserver.LedB5TenDegree,
+                IlluminantObserverDtoEnum.LedB5Two => StdIlluminantObserver.LedB5TwoDegree,
+                IlluminantObserverDtoEnum.LedBh1Ten => StdIlluminantObserver.LedBh1TenDegree,
+                IlluminantObserverDtoEnum.LedBh1Two => StdIlluminantObserver.LedBh1TwoDegree,
+                IlluminantObserverDtoEnum.LedRgb1Ten => StdIlluminantObserver.LedRgb1TenDegree,
+                IlluminantObserverDtoEnum.LedRgb1Two => StdIlluminantObserver.LedRgb1TwoDegree,
+                IlluminantObserverDtoEnum.LedV1Ten => StdIlluminantObserver.LedV1TenDegree,
+                IlluminantObserverDtoEnum.LedV1Two => StdIlluminantObserver.LedV1TwoDegree,
+                IlluminantObserverDtoEnum.LedV2Ten => StdIlluminantObserver.LedV2TenDegree,
+                IlluminantObserverDtoEnum.LedV2Two => StdIlluminantObserver.LedV2TwoDegree,
+                IlluminantObserverDtoEnum.HorizonTen => StdIlluminantObserver.HorizonTenDegree,
+                IlluminantObserverDtoEnum.HorizonTwo => StdIlluminantObserver.HorizonTwoDegree,
                 _ => throw new ArgumentOutOfRangeException(nameof(illuminantObserverDtoEnum))
             };
         }

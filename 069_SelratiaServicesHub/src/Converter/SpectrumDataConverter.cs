@@ -1,5 +1,6 @@
 using System;
 using Selratia.Compute.Abstractions.Enums;
+using SpectrumConverterEnums = Selratia.Compute.Abstractions.Enums.SpectrumConverterEnums;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Services.Hub.Converter
@@ -18,12 +19,12 @@ namespace Selratia.Services.Hub.Converter
         {
             if (spectrumFormat.FirstValue == 400)
             {
-                return SpectrumConverterEnums.FirstWavelengthEnum.Start400Nm;
+                return SpectrumConverterEnums.FirstWavelengthEnum.W400;
             }
 
             if (spectrumFormat.FirstValue == 380)
             {
-                return SpectrumConverterEnums.FirstWavelengthEnum.Start380Nm;
+                return SpectrumConverterEnums.FirstWavelengthEnum.W380;
             }
 
             throw new Exception($"Unsupported spectrum format first value {spectrumFormat.FirstValue}");
@@ -35,9 +36,9 @@ namespace Selratia.Services.Hub.Converter
             switch (spectrumFormat.Step)
             {
                 case 10:
-                    return SpectrumConverterEnums.SpectrumStepsEnum.WithStep10Nm;
+                    return SpectrumConverterEnums.SpectrumStepsEnum.TenNm;
                 case 20:
-                    return SpectrumConverterEnums.SpectrumStepsEnum.WithStep20Nm;
+                    return SpectrumConverterEnums.SpectrumStepsEnum.TwentyNm;
                 default:
                     throw new Exception($"Unsupported spectrum format step {spectrumFormat.Step}");
             }
@@ -50,9 +51,9 @@ namespace Selratia.Services.Hub.Converter
             switch (spectrumFormat.ValuesCount)
             {
                 case 31:
-                    return SpectrumConverterEnums.SpectrumLengthClassicEnum.Wavelenght31;
+                    return SpectrumConverterEnums.SpectrumLengthClassicEnum.ThirtyOne;
                 case 36:
-                    return SpectrumConverterEnums.SpectrumLengthClassicEnum.Wavelength36;
+                    return SpectrumConverterEnums.SpectrumLengthClassicEnum.ThirtySix;
                 default:
                     throw new Exception($"Unsupported spectrum format step {spectrumFormat.ValuesCount}");
             }

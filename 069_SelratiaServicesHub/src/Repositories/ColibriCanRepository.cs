@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 
 namespace Selratia.Services.Hub.Repositories
 {
-  public class ColibriCanRepository : IColibriCanRepository
+  public class ColibriCanRepository : ISelratiaCanRepository
   {
     private readonly ICanDataRepository canDataRepository;
 

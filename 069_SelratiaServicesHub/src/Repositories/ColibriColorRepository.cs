@@ -22,7 +22,7 @@ using Selratia.Localization.Abstractions;
 
 namespace Selratia.Services.Hub.Repositories
 {
-    public class ColibriColorRepository : IColibriColorRepository
+    public class ColibriColorRepository : ISelratiaColorRepository
     {
         private readonly IColibriLoggerSingleton logger;
         private readonly ISpectrumHelper spectrumHelper;
@@ -65,7 +65,7 @@ namespace Selratia.Services.Hub.Repositories
             // and is disposed when the result is returned.
             using (new ReadonlyRepositoryContext())
             {
-                IList<Sample> sampleList = await sampleRepository.GetByOidsAsync(standardIds, false, ct: ct);
+                IList<Sample> sampleList = await sampleRepository.GetByOidsAsync(standardIds, false, cancellationToken: ct);
                 IList<ColibriColorDto> colors = new List<ColibriColorDto>();
                 // One pass, borderline and failed template is shared by all samples in this call.
                 JobLimitTemplate jobLimitTemplate = jobLimitTemplateFactory.Create(jobLimitValueTemplateFactory.CreatePassedBorderlineFailed());
@@ -110,7 +110,7 @@ namespace Selratia.Services.Hub.Repositories
         {
             using (new ReadonlyRepositoryContext())
             {
-                IList<Standard> standardList = await standardRepository.GetByOidsAsync(standardIds, false, ct: ct).ConfigureAwait(false);
+                IList<Standard> standardList = await standardRepository.GetByOidsAsync(standardIds, false, cancellationToken: ct).ConfigureAwait(false);
                 
                 // If there are Masters in the standards, get its dependents too
                 IList<Guid> masterStandardIds = standardList.OfType<MasterStandard>().Select(masterStandard => masterStandard.Oid).ToList();

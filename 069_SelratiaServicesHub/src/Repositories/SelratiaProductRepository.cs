@@ -8,7 +8,6 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.Services.Hub.Util.Interfaces;
 using Selratia.Services.Hub.Util.Mappers;
-using Selratia.Services.Hub.Util.Services;
 
 /// <summary>
 /// The selratia template repository.
@@ -36,7 +35,7 @@ public class SelratiaProductRepository(
     private readonly IColorantSetWithoutCalibrationSamplesCache colorantSetCache = colorantSetCache;
 
     /// <inheritdoc/>
-    public async Task<SelratiaProductDto> GetProductAsync(
+    public async Task<ColibriProductDto> GetProductAsync(
         Guid productTemplateOid,
         string productName,
         CancellationToken ct)
@@ -69,7 +68,7 @@ public class SelratiaProductRepository(
                     r => r.CombinatoricsParameters.Ingredients.Where(i => i.InCalculation)
                         .Select(i => i.IngredientOid));
 
-        var ingredientDtos = new List<SelratiaIngredientDto>();
+        var ingredientDtos = new List<ColibriIngredientDto>();
 
         foreach (var s in resultOidsGroupedByColorantSetDict)
         {
@@ -93,6 +92,6 @@ public class SelratiaProductRepository(
             ingredientDtos.AddRange(ing.Select(IngredientMapper.Map));
         }
 
-        return new SelratiaProductDto(productTemplate.Oid, ingredientDtos, productName, productTemplate.Name);
+        return new ColibriProductDto(productTemplate.Oid, ingredientDtos, productName, productTemplate.Name);
     }
 }

@@ -15,7 +15,6 @@ namespace Selratia.Services.Hub.Repositories
     using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
     using Selratia.Services.Hub.Util.Interfaces;
     using Selratia.Services.Hub.Util.Mappers;
-    using Selratia.Services.Hub.Util.Services;
 
     /// <summary>
     /// The recipe repository parent class. This class is connection with selratia server and provide the all the
@@ -76,7 +75,7 @@ namespace Selratia.Services.Hub.Repositories
         /// <returns>
         /// Returns all the recipes.
         /// </returns>
-        public async Task<SelratiaRecipeImportResultDto> GetRecipesFromSelratiaAsync(
+        public async Task<ColibriRecipeImportResultDto> GetRecipesFromSelratiaAsync(
             IList<Guid> selratiaRecipeOids,
             IList<IlluminantObserverDtoEnum> illuminantObservers,
             IlluminantObserverDtoEnum rgbIllObs,
@@ -141,7 +140,7 @@ namespace Selratia.Services.Hub.Repositories
         /// <returns>
         /// Returns recipe dto s.
         /// </returns>
-        public async Task<SelratiaRecipeImportResultDto> GetRecipeAsync(
+        public async Task<ColibriRecipeImportResultDto> GetRecipeAsync(
             IList<Domain.DbEntities.JobAggregate.Result> resultList,
             HubPhysicalOrPredictedMode physicalOrPredictedMode,
             IList<IlluminantObserverDtoEnum> illuminantObservers,
@@ -162,7 +161,7 @@ namespace Selratia.Services.Hub.Repositories
                     colorant => colorant.Oid,
                     colorant => colorant);
 
-            var selratiaRecipeImportResultDto = new SelratiaRecipeImportResultDto();
+            var selratiaRecipeImportResultDto = new ColibriRecipeImportResultDto();
 
             // Mapper to map selratia model  to Hub common model.
             foreach (var result in resultList)

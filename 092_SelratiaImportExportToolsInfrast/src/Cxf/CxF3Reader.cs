@@ -246,7 +246,7 @@ public class CxF3Reader(
       if (!ConvertDateTime(genericCxFSpectrum1.MeasureDate, out var measureDate))
         measureDate = date;
       var instrumentId = "";
-      var filter = ImportExportFilterType.None;
+      var filter = ImportExportFilterType.M0;
       // Without a colour specification collection, each specification adds this warning again, and
       // no measurement is produced for it.
       if (cxf.Resources.ColorSpecificationCollection == null)
@@ -291,14 +291,14 @@ public class CxF3Reader(
             else if (geometryItemType == typeof(MultiAngleType))
               measurementGeometry = ImportExportGeometryType.Unknown;
             else if (geometryItemType == typeof(SingleAngleType))
-              measurementGeometry = ImportExportGeometryType.Spectro45_0;
+              measurementGeometry = ImportExportGeometryType.FortyFiveZero;
             else if (geometryItemType == typeof(ESphereType))
               measurementGeometry =
                 geometryItem is
                   ESphereType
-                    .WithSpecularReflectanceIncludedAndSpecular10DegreeCorrection
-                  ? ImportExportGeometryType.SpectroSCI_Diffuse8_e
-                  : ImportExportGeometryType.SpectroSCE_Diffuse8_i;
+                    .Specular_Included
+                  ? ImportExportGeometryType.D8Sci
+                  : ImportExportGeometryType.D8Sce;
             else
             {
               // Not supported
@@ -346,7 +346,7 @@ public class CxF3Reader(
           bandpassCorrected = GetImportExportBandpassCorrectedState(
             colorSpecification
           );
-          filter = Cxf3FilterType.Get(colorSpecification).ColibriFilter;
+          filter = Cxf3FilterType.Get(colorSpecification).SelratiaFilter;
           if (colorSpecification.MeasurementSpec.WavelengthRange != null)
           {
             increment =
@@ -487,13 +487,13 @@ public class CxF3Reader(
     switch (method)
     {
       case EAstmTableType.A:
-        return ImportExportBandpassCorrectedState.Bandpass;
+        return ImportExportBandpassCorrectedState.Corrected;
       case EAstmTableType.E:
         return
-          ImportExportBandpassCorrectedState.BandpassOrRawWithAstmStandard;
+          ImportExportBandpassCorrectedState.Unknown;
     }
 
-    return ImportExportBandpassCorrectedState.Raw;
+    return ImportExportBandpassCorrectedState.NotCorrected;
   }
 
   private List<ImportExportRecipeComponent>

@@ -26,7 +26,7 @@ namespace Selratia.ImportExportTools.Infrastructure.Cxf
                     {
                         // leaveOpen keeps the caller's stream usable, and the stream is only read,
                         // never disposed here.
-                        using (var reader = new StreamReader(xmlStream, null, detectEncodingFromByteOrderMarks: true, bufferSize: -1, leaveOpen: true))
+                        using (var reader = new StreamReader(xmlStream, System.Text.Encoding.UTF8, detectEncodingFromByteOrderMarks: true, bufferSize: 1024, leaveOpen: true))
                         {
                             // The lazy match strips each xsi:type attribute separately, since
                             // XmlSerializer would otherwise try to resolve the named derived types

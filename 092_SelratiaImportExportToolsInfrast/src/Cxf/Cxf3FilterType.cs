@@ -21,55 +21,55 @@ public class Cxf3FilterType
 
 	public static readonly Cxf3FilterType None = new(
 		false,
-		EFilterType.None,
-		EDeviceIlluminationType.M0Def,
-		ImportExportFilterType.None);
+		EFilterType.Filter_None,
+		EDeviceIlluminationType.M0_Incandescent,
+		ImportExportFilterType.M0);
 	
 	public static readonly Cxf3FilterType UvD65 = new(
 		false,
-		EFilterType.ExcludedD65,
-		EDeviceIlluminationType.M3Def,
-		ImportExportFilterType.UvD65);
+		EFilterType.Filter_UVD65,
+		EDeviceIlluminationType.M1_Daylight,
+		ImportExportFilterType.M1);
 	
 	public static readonly Cxf3FilterType UvExcluded = new(
 		false,
-		EFilterType.Excluded,
-		EDeviceIlluminationType.M2Def,
-		ImportExportFilterType.UvExcluded);
+		EFilterType.Filter_UVExcluded,
+		EDeviceIlluminationType.M2_UVExcluded,
+		ImportExportFilterType.M2);
 	
 	/// <summary>
-	/// Shares M2Def and EFilterType.Excluded with UvExcluded; TryAdd keeps the first entry, so
+	/// Shares M2Def and EFilterType.Filter_UVExcluded with UvExcluded; TryAdd keeps the first entry, so
 	/// lookups by illumination return UvExcluded, not this instance.
 	/// </summary>
 	public static readonly Cxf3FilterType UvExcluded400 = new(
 		false,
-		EFilterType.Excluded,
-		EDeviceIlluminationType.M2Def,
-		ImportExportFilterType.UvExcluded400);
+		EFilterType.Filter_UVExcluded,
+		EDeviceIlluminationType.M2_UVExcluded,
+		ImportExportFilterType.M2_400);
 	
 	public static readonly Cxf3FilterType UvExcluded420 = new(
 		false,
-		EFilterType.Excluded,
-		EDeviceIlluminationType.M2Def,
-		ImportExportFilterType.UvExcluded420);
+		EFilterType.Filter_UVExcluded,
+		EDeviceIlluminationType.M2_UVExcluded,
+		ImportExportFilterType.M2_420);
 	
 	public static readonly Cxf3FilterType UvExcluded460 = new(
 		false,
-		EFilterType.Excluded,
-		EDeviceIlluminationType.M2Def,
-		ImportExportFilterType.UvExcluded460);
+		EFilterType.Filter_UVExcluded,
+		EDeviceIlluminationType.M2_UVExcluded,
+		ImportExportFilterType.M2_460);
 	
 	public static readonly Cxf3FilterType Custom = new(
 		false,
-		EFilterType.Custom,
+		EFilterType.Filter_Custom,
 		EDeviceIlluminationType.Custom,
 		ImportExportFilterType.Custom);
 
 	public static readonly Cxf3FilterType WithPolarization = new(
 		true,
-		EFilterType.None,
-		EDeviceIlluminationType.M1Pol,
-		ImportExportFilterType.Polarization);
+		EFilterType.Filter_None,
+		EDeviceIlluminationType.M3_Polarized,
+		ImportExportFilterType.M3);
 	
 	/// <summary>
 	/// Uses the same keys as None, so neither lookup table ever returns Partial; only Get(bool,
@@ -77,9 +77,9 @@ public class Cxf3FilterType
 	/// </summary>
 	public static readonly Cxf3FilterType Partial = new(
 		false,
-		EFilterType.Partial,
-		EDeviceIlluminationType.M0Def,
-		ImportExportFilterType.None);
+		EFilterType.Filter_Partial,
+		EDeviceIlluminationType.M0_Incandescent,
+		ImportExportFilterType.M0);
 
 	// --------------------------------------------------------------------------------------
 
@@ -132,7 +132,7 @@ public class Cxf3FilterType
 	{
 		var dev = colorSpecification?.MeasurementSpec?.Device;
 		var devicePolarization = dev is { DevicePolarizationSpecified: true, DevicePolarization: true };
-		var devFilter = dev?.DeviceFilter?.Value ?? EFilterType.None;
+		var devFilter = dev?.DeviceFilter?.Value ?? EFilterType.Filter_None;
 
 		return Get(devicePolarization, devFilter);
 	}
@@ -144,11 +144,11 @@ public class Cxf3FilterType
 		
 		return deviceFilter switch
 		{
-			EFilterType.None => None,
-			EFilterType.Excluded => UvExcluded,
-			EFilterType.ExcludedD65 => UvD65,
-			EFilterType.Partial => Partial,
-			EFilterType.Custom => Custom,
+			EFilterType.Filter_None => None,
+			EFilterType.Filter_UVExcluded => UvExcluded,
+			EFilterType.Filter_UVD65 => UvD65,
+			EFilterType.Filter_Partial => Partial,
+			EFilterType.Filter_Custom => Custom,
 			_ => Default()
 		};
 	}

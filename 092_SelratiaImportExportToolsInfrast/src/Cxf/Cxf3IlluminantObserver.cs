@@ -9,25 +9,25 @@ public class Cxf3IlluminantObserver
     {
         // Only an explicit 2-degree observer selects the _2 values; a missing spec, missing
         // observer or any other observer value falls to the 10-degree variant.
-        var observer = tristimulusSpec?.Observer?.Value == EObserverType.DEG2;
+        var observer = tristimulusSpec?.Observer?.Value == EObserverType.Item2_Degree;
         // A spec with no illuminant item defaults to D50 with 2 degrees, regardless of the
         // observer read above.
         if (tristimulusSpec?.Item is not Illuminant illuminant)
-            return ImportExportIlluminantObserver.D50_2;
+            return ImportExportIlluminantObserver.D50Two;
 
         return illuminant.Value switch
         {
-            EIlluminantType.E => observer ? ImportExportIlluminantObserver.E_2 : ImportExportIlluminantObserver.E_10,
-            EIlluminantType.A => observer ? ImportExportIlluminantObserver.A_2 : ImportExportIlluminantObserver.A_10,
-            EIlluminantType.DE5000 => observer ? ImportExportIlluminantObserver.DE5000_2 : ImportExportIlluminantObserver.DE5000_10,
-            EIlluminantType.C => observer ? ImportExportIlluminantObserver.C_2 : ImportExportIlluminantObserver.C_10,
-            EIlluminantType.F2 => observer ? ImportExportIlluminantObserver.F2_2 : ImportExportIlluminantObserver.F2_10,
-            EIlluminantType.F7 => observer ? ImportExportIlluminantObserver.F7_2 : ImportExportIlluminantObserver.F7_10,
-            EIlluminantType.F11 => observer ? ImportExportIlluminantObserver.F11_2 : ImportExportIlluminantObserver.F11_10,
-            EIlluminantType.D50 => observer ? ImportExportIlluminantObserver.D50_2 : ImportExportIlluminantObserver.D50_10,
-            EIlluminantType.D65 => observer ? ImportExportIlluminantObserver.D65_2 : ImportExportIlluminantObserver.D65_10,
-            EIlluminantType.D75 => observer ? ImportExportIlluminantObserver.D75_2 : ImportExportIlluminantObserver.D75_10,
-            _ => observer ? ImportExportIlluminantObserver.D65_2 : ImportExportIlluminantObserver.D65_10
+            EIlluminantType.E => observer ? ImportExportIlluminantObserver.ETwo : ImportExportIlluminantObserver.ETen,
+            EIlluminantType.A => observer ? ImportExportIlluminantObserver.ATwo : ImportExportIlluminantObserver.ATen,
+            EIlluminantType.DE5000 => observer ? ImportExportIlluminantObserver.DE5000Two : ImportExportIlluminantObserver.DE5000Ten,
+            EIlluminantType.C => observer ? ImportExportIlluminantObserver.CTwo : ImportExportIlluminantObserver.CTen,
+            EIlluminantType.F2 => observer ? ImportExportIlluminantObserver.F2Two : ImportExportIlluminantObserver.F2Ten,
+            EIlluminantType.F7 => observer ? ImportExportIlluminantObserver.F7Two : ImportExportIlluminantObserver.F7Ten,
+            EIlluminantType.F11 => observer ? ImportExportIlluminantObserver.F11Two : ImportExportIlluminantObserver.F11Ten,
+            EIlluminantType.D50 => observer ? ImportExportIlluminantObserver.D50Two : ImportExportIlluminantObserver.D50Ten,
+            EIlluminantType.D65 => observer ? ImportExportIlluminantObserver.D65Two : ImportExportIlluminantObserver.D65Ten,
+            EIlluminantType.D75 => observer ? ImportExportIlluminantObserver.D75Two : ImportExportIlluminantObserver.D75Ten,
+            _ => observer ? ImportExportIlluminantObserver.D65Two : ImportExportIlluminantObserver.D65Ten
         };
     }
 }

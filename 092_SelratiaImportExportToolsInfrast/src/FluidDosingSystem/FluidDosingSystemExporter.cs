@@ -37,7 +37,7 @@ public class FluidDosingSystemExporter : IFluidDosingSystemExporter
     public async Task WriteToStreamAsync(Stream outputStream, ExportRecipe recipe, CancellationToken cancellationToken)
     {
         // UTF-8 without a byte order mark, so the file starts directly with the first record.
-        await using var streamWriter = new StreamWriter(outputStream, new UTF8Encoding(false), bufferSize: 4096, leaveOpen: true);
+        using var streamWriter = new StreamWriter(outputStream, new UTF8Encoding(false), bufferSize: 4096, leaveOpen: true);
         try
         {
             cancellationToken.ThrowIfCancellationRequested();

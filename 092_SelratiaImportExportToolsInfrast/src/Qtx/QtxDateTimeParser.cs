@@ -82,7 +82,7 @@ internal static class QtxDateTimeParser
     /// <summary>
     /// Rejects NaN and infinity as well as values outside the DateTime range.
     /// </summary>
-    private static bool IsEpochSeconds(double seconds) => double.IsFinite(seconds) && seconds is >= MinEpochSeconds and <= MaxEpochSeconds;
+    private static bool IsEpochSeconds(double seconds) => !double.IsNaN(seconds) && !double.IsInfinity(seconds) && seconds is >= MinEpochSeconds and <= MaxEpochSeconds;
 
     private static bool TryParseTextualFallback(string value, out DateTimeOffset result)
     {
@@ -129,7 +129,7 @@ internal static class QtxDateTimeParser
             return false;
         }
 
-        result = new DateTimeOffset(DateTime.UnixEpoch.AddSeconds(seconds), TimeSpan.Zero);
+        result = new DateTimeOffset(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(seconds), TimeSpan.Zero);
         return true;
     }
 }

@@ -175,7 +175,7 @@ public class QtxStreamReader : IQtxStreamReader
             if (hasValue)
             {
                 QtxCreationPrecision precision = QtxDateTimeParser.TryParseCreationDate(propertyValue, out DateTimeOffset dt);
-                if (precision == QtxCreationPrecision.Unknown)
+                if (precision == QtxCreationPrecision.None)
                     throw new Exception("Couldn't parse datetime from file. Value: " + propertyValue);
 
                 // Several creation keys can appear. The date state decides whether this key's
@@ -367,9 +367,9 @@ public class QtxStreamReader : IQtxStreamReader
     {
 
         if (propertyValue.Contains("SCI"))
-            measurement.Specular = QtxColorSpecularType.SCI;
+            measurement.Specular = QtxColorSpecularType.SpecularIncluded;
         else if (propertyValue.Contains("SCE"))
-            measurement.Specular = QtxColorSpecularType.SCE;
+            measurement.Specular = QtxColorSpecularType.SpecularExcluded;
 
         // The longer codes must be tested before the codes they contain. XUSAV contains USAV and
         // SAV, and XLAV contains LAV. Changing the order would pick the shorter code.
@@ -405,12 +405,12 @@ public class QtxStreamReader : IQtxStreamReader
         else if (propertyValue.Contains("UV 460"))
         {
             measurement.UVContent = QtxUvContentType.Excluded;
-            measurement.UVCutoff = QtxUvCutoffType.Cut46nm;
+            measurement.UVCutoff = QtxUvCutoffType.Cutoff_460;
         }
         else if (propertyValue.Contains("UV 420"))
         {
             measurement.UVContent = QtxUvContentType.Excluded;
-            measurement.UVCutoff = QtxUvCutoffType.Cut42nm;
+            measurement.UVCutoff = QtxUvCutoffType.Cutoff_420;
         }
     }
 }

@@ -17,9 +17,9 @@ public static class ImportExportBandpassCorrectedStateExtensions
     {
         return bandpassCorrectedState switch
         {
-            null or BandpassCorrectedState.BandpassNotCorrected => ImportExportBandpassCorrectedState.BandpassNotCorrected,
-            BandpassCorrectedState.BandpassCorrectedForInterpolation => ImportExportBandpassCorrectedState.BandpassCorrectedForInterpolation,
-            BandpassCorrectedState.BandpassCorrectedSmoothened => ImportExportBandpassCorrectedState.BandpassCorrectedSmoothened,
+            null or BandpassCorrectedState.NotCorrected => ImportExportBandpassCorrectedState.NotCorrected,
+            BandpassCorrectedState.Corrected => ImportExportBandpassCorrectedState.Corrected,
+            BandpassCorrectedState.Unknown => ImportExportBandpassCorrectedState.Unknown,
             _ => throw new ArgumentOutOfRangeException(nameof(bandpassCorrectedState), bandpassCorrectedState, null)
         };
     }
@@ -31,9 +31,9 @@ public static class ImportExportBandpassCorrectedStateExtensions
     {
         return bandpassCorrectedState switch
         {
-            null or ImportExportBandpassCorrectedState.BandpassNotCorrected => BandpassCorrectedState.BandpassNotCorrected,
-            ImportExportBandpassCorrectedState.BandpassCorrectedForInterpolation => BandpassCorrectedState.BandpassCorrectedForInterpolation,
-            ImportExportBandpassCorrectedState.BandpassCorrectedSmoothened => BandpassCorrectedState.BandpassCorrectedSmoothened,
+            null or ImportExportBandpassCorrectedState.NotCorrected => BandpassCorrectedState.NotCorrected,
+            ImportExportBandpassCorrectedState.Corrected => BandpassCorrectedState.Corrected,
+            ImportExportBandpassCorrectedState.Unknown => BandpassCorrectedState.Unknown,
             _ => throw new ArgumentOutOfRangeException(nameof(bandpassCorrectedState), bandpassCorrectedState, null)
         };
     }

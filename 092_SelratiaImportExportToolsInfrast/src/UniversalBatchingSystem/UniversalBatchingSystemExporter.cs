@@ -1,10 +1,7 @@
-using Selratia.ImportExportTools.Infrastructure.Spectrometer;
-using Selratia.ImportExportTools.Abstractions.Dtos.Spectrometer;
 using System.Text;
 using System.Text.Json;
 using Selratia.ImportExportTools.Abstractions.Dtos.UniversalBatchingSystem;
 using Selratia.ImportExportTools.Abstractions.Interfaces.UniversalBatchingSystem;
-using Selratia.Spectrometer.Abstractions.Extensions;
 using Microsoft.Extensions.Logging;
 using System.Globalization;
 using System.Linq;
@@ -223,7 +220,7 @@ public class UniversalBatchingSystemExporter : IUniversalBatchingSystemExporter
         {
             // Disposing also flushes on early returns, which leave the stream with nothing
             // written.
-            await streamWriter.DisposeAsync();
+            streamWriter.Dispose();
         }
 
     }

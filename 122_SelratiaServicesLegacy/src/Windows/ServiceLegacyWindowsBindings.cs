@@ -35,7 +35,7 @@ public class ServiceLegacyWindowsBindings : ColibriDiBindings
 		diContainer.AllowOverrides = true;
 
 		// This interface can return different instances
-		diContainer.Register<ISelratiaPaths>(LifeStyle.Scoped, () => SelratiaPaths.Instance);
+		diContainer.Register<IColibriPaths>(LifeStyle.Scoped, () => SelratiaPaths.Instance);
 
 		// Spectrometer injection Complete
 		diContainer.Register<ISpectrometerPathService, SpectrometerPathService>(LifeStyle.Scoped);
@@ -55,7 +55,7 @@ public class ServiceLegacyWindowsBindings : ColibriDiBindings
 		diContainer.Register<IAdsService, AdsService>(LifeStyle.Scoped);
 		diContainer.Register<IWindowsAuthenticationService, WindowsAuthenticationService>(LifeStyle.Scoped);
 		diContainer.Register<SelveraIngredientExtraFactory>(LifeStyle.Scoped);
-		diContainer.Register<ISelratiaPaths>(LifeStyle.Scoped, () => SelratiaPaths.Instance);
+		diContainer.Register<IColibriPaths>(LifeStyle.Scoped, () => SelratiaPaths.Instance);
 		diContainer.Register<IMelvatiaRecipeExporter, MelvatiaRecipeExporter>(LifeStyle.Scoped);
 	}
 }

@@ -185,7 +185,7 @@ namespace Selratia.Report
             margins.Bottom = (int)(printSettings.BottomMargin * 100.0 / 25.4);
             // The report font becomes the process-wide default grid font. All the tables below
             // derive their bold caption font from it.
-            PrintGridAttributes.defaultFont = ((SelratiaFont)printSettings.DefaultFontNew).Font;
+            PrintGridAttributes.defaultFont = ((ColibriFont)printSettings.DefaultFontNew).Font;
 
             try
             {

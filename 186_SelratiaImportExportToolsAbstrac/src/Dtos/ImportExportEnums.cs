@@ -22,7 +22,8 @@ public enum ImportExportGeometryType
     Ma4Circular,
     Ma5Planar,
     Ma6Planar,
-    Transmission
+    Transmission,
+    Unknown,
 }
 
 /// <summary>
@@ -40,7 +41,8 @@ public enum ImportExportFilterType
     M2_400,
     M2_420,
     M2_460,
-    M3
+    M3,
+    Custom,
 }
 
 /// <summary>
@@ -93,7 +95,11 @@ public enum ImportExportIlluminantObserver
     LedV2Ten,
     LedV2Two,
     HorizonTwo,
-    HorizonTen
+    HorizonTen,
+    ETwo,
+    ETen,
+    DE5000Two,
+    DE5000Ten,
 }
 
 public enum ImportExportSampleTechnology
@@ -103,7 +109,9 @@ public enum ImportExportSampleTechnology
     MetalMirror,
     Transparent,
     DiffuseScattering,
-    MetallicScattering
+    MetallicScattering,
+    Offset,
+    UltraViolet,
 }
 
 public enum ImportExportSampleType
@@ -121,7 +129,10 @@ public enum ImportExportSampleType
     Temporary,
     JobLimitHolder,
     StandardTemplate,
-    Whitebase
+    Whitebase,
+    Substrate,
+    Trial,
+    Colorant,
 }
 
 public enum ImportExportBandpassCorrectedState

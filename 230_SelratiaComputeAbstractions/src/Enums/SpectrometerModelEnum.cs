@@ -224,4 +224,8 @@ public enum SpectrometerModelEnum
     /// Last member; append new instruments after it.
     /// </summary>
     [Display(Name = nameof(AlraLioCi62))] AlraLioCi62,
+    /// <summary>
+    /// The instrument model the hub writes for spectra it converts itself.
+    /// </summary>
+    [Display(Name = nameof(RM43))] RM43,
 }

@@ -27,14 +27,14 @@ namespace Selratia.Services.Hub.Util.Extensions
   /// </summary>
   public static class Helper
   {
-    public static CieCoordinatesDto GetLab(OverwhiteSpectrum spectrum, double[] spectralData, IlluminantObserver illuminantObserver) =>
+    public static CieCoordinatesDto GetLab(this OverwhiteSpectrum spectrum, double[] spectralData, IlluminantObserver illuminantObserver) =>
       GetCieCoordinates(spectrum, spectralData, illuminantObserver);
 
     /// <summary>
     /// Computes CIE coordinates first and then derives sRGB from them, so the RGB reflects the same
     /// illuminant and observer as the Lab values.
     /// </summary>
-    public static RGBCoordinatesDto GetRgb(OverwhiteSpectrum spectrum, double[] spectralData, IlluminantObserver illuminantObserver)
+    public static RGBCoordinatesDto GetRgb(this OverwhiteSpectrum spectrum, double[] spectralData, IlluminantObserver illuminantObserver)
     {
       var cieCoordinates = GetCieCoordinates(spectrum, spectralData, illuminantObserver);
       var calculator =
@@ -45,14 +45,13 @@ namespace Selratia.Services.Hub.Util.Extensions
     public static CieCoordinatesDto GetCieCoordinates(OverwhiteSpectrum spectrum, double[] spectralData, IlluminantObserver illuminantObserver)
     {
       // The instrument model is always set to RM43 here, whatever instrument took the spectrum.
-      // When the spectrum has no condition, geometry is passed as null and bandpass falls back to
-      // NoCorrection.
+      // When the spectrum has no condition, bandpass falls back to NotCorrected.
       var spectrumConfig =
         new SpectrumDtoBuilder()
           .WithSpectrum(spectralData)
           .MeasuredWithInstrumentModel(SpectrometerModelEnum.RM43)
-          .WithMeasurementGeometry(spectrum.SpectrumCondition?.GetSpecularGeometryType().GetMeasGeometry())
-          .WithBandpassCorrectedState(spectrum.SpectrumCondition?.GetBandpassCorrectedState().ConvertToSpecify().ConvertToCompute() ?? BandpassCorrectedState.NoCorrection)
+          .WithMeasurementGeometry(MeasGeometryConverter.GetMeasGeometry(spectrum.SpectrumCondition.GetSpecularGeometryType()))
+          .WithBandpassCorrectedState(spectrum.SpectrumCondition?.GetBandpassCorrectedState().ConvertToSpecify().ConvertToCompute() ?? BandpassCorrectedState.NotCorrected)
           .Build();
       var calculator = new CieCoordinateCalculator();
       var cieCoordinates = calculator.CalculateFromSpectrum(spectrumConfig, illuminantObserver);
@@ -92,8 +91,8 @@ namespace Selratia.Services.Hub.Util.Extensions
 
       // Resamples using the start wavelength, step and classic length of whichever format is
       // current after any conversion above.
-      return SpectrumConverter.Convert(spectrum.SpectralData, spectrumFormat.GetFirstWavelength(),
-        spectrumFormat.GetSpectrumSteps(), spectrumFormat.GetSpectrumLengthClassic());
+      return SpectrumConverter.Convert(spectrum.SpectralData, SpectrumDataConverter.GetFirstWavelength(spectrumFormat),
+        SpectrumDataConverter.GetSpectrumSteps(spectrumFormat), SpectrumDataConverter.GetSpectrumLengthClassic(spectrumFormat));
     }
 
     /// <summary>
@@ -126,7 +125,7 @@ namespace Selratia.Services.Hub.Util.Extensions
     /// <param name="jobLimitTemplate">jobLimitTemplate for the JobLimit</param>
     /// <param name="limitFactory">Limit Factory</param>
     /// <returns>List of FromColibriToleranceDto</returns>
-    public static List<FromColibriToleranceDto> GetShadeToleranceDtos(Sample sample, JobLimitTemplate jobLimitTemplate,IJobLimitFactory limitFactory)
+    public static List<FromColibriToleranceDto> GetShadeToleranceDtos(this Sample sample, JobLimitTemplate jobLimitTemplate,IJobLimitFactory limitFactory)
     {
       // Only standards carry limits, so any other sample type gets an empty list and
       // jobLimitTemplate is not checked.

@@ -18,10 +18,10 @@ public static class HubBandpassCorrectedStateExtensions
   public static HubBandpassCorrectedDtoState ConvertToHubDto(this BandpassCorrectedState? bandpassCorrectedState) =>
     bandpassCorrectedState switch
     {
-      null => HubBandpassCorrectedDtoState.NoCorrection,
-      BandpassCorrectedState.NoCorrection => HubBandpassCorrectedDtoState.NoCorrection,
-      BandpassCorrectedState.Applied => HubBandpassCorrectedDtoState.Applied,
-      BandpassCorrectedState.CalculatedButNotApplied => HubBandpassCorrectedDtoState.CalculatedButNotApplied,
+      null => HubBandpassCorrectedDtoState.NotCorrected,
+      BandpassCorrectedState.NotCorrected => HubBandpassCorrectedDtoState.NotCorrected,
+      BandpassCorrectedState.Corrected => HubBandpassCorrectedDtoState.Corrected,
+      BandpassCorrectedState.Unknown => HubBandpassCorrectedDtoState.Unknown,
       _ => throw new ArgumentOutOfRangeException(nameof(bandpassCorrectedState), bandpassCorrectedState, null)
     };
 }

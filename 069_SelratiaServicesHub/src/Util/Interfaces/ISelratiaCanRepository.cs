@@ -13,6 +13,6 @@ namespace Selratia.Services.Hub.Util.Interfaces
         /// <summary>
         /// Returns a list, not a single can, for all requested ids.
         /// </summary>
-        Task<IList<SelratiaCanDto>> GetCan(IList<System.Guid> canIds, CancellationToken ct);
+        Task<IList<ColibriCanDto>> GetCan(IList<System.Guid> canIds, CancellationToken ct);
     }
 }

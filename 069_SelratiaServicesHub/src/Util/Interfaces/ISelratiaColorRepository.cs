@@ -17,7 +17,7 @@ namespace Selratia.Services.Hub.Util.Interfaces
         /// rgbIllObs picks the one setting used for RGB values, apart from the list of settings
         /// asked for.
         /// </summary>
-        Task<IList<SelratiaColorDto>> GetColorsAsync(
+        Task<IList<ColibriColorDto>> GetColorsAsync(
             IList<Guid> standardIds,
             IList<IlluminantObserverDtoEnum> illuminantObservers,
             IlluminantObserverDtoEnum rgbIllObs,
@@ -28,7 +28,7 @@ namespace Selratia.Services.Hub.Util.Interfaces
         /// The specular geometry is optional here; the overload below takes it as a string code
         /// instead.
         /// </summary>
-        Task<SelratiaColorImportDto> GetColorsForImportAsync(
+        Task<ColibriColorImportDto> GetColorsForImportAsync(
             IList<Guid> standardIds,
             MeasurementGeometryDtoEnum? specularGeometryTypeEnum,
             IList<IlluminantObserverDtoEnum> illuminantObservers,
@@ -39,7 +39,7 @@ namespace Selratia.Services.Hub.Util.Interfaces
         /// <summary>
         /// Same import as above, with the geometry given as a code string.
         /// </summary>
-        Task<SelratiaColorImportDto> GetColorsForImportAsync(
+        Task<ColibriColorImportDto> GetColorsForImportAsync(
             IList<Guid> standardIds,
             string specularGeometryTypeCode,
             IList<IlluminantObserverDtoEnum> illuminantObservers,

@@ -13,6 +13,6 @@ namespace Selratia.Services.Hub.Util.Interfaces
         /// <summary>
         /// Both the template id and the product name are passed to identify the product.
         /// </summary>
-        Task<SelratiaProductDto> GetProductAsync(Guid productTemplateOid, string productName, CancellationToken ct);
+        Task<ColibriProductDto> GetProductAsync(Guid productTemplateOid, string productName, CancellationToken ct);
     }
 }

@@ -18,7 +18,7 @@ namespace Selratia.Services.Hub.Util.Interfaces
         /// Progress is reported through the progress argument, and physicalOrPredictedMode selects
         /// the HubPhysicalOrPredictedMode the import runs in.
         /// </summary>
-        Task<SelratiaRecipeImportResultDto> GetRecipesFromSelratiaAsync(
+        Task<ColibriRecipeImportResultDto> GetRecipesFromSelratiaAsync(
             IList<Guid> selratiaRecipeOids,
             IList<IlluminantObserverDtoEnum> illuminantObservers,
             IlluminantObserverDtoEnum rgbIllObs,

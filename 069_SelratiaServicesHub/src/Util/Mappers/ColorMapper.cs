@@ -2,9 +2,19 @@ using Selratia.Compute.Abstractions.Common;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Services.Colorimetry;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Services.Hub.Util.Abstractions.Enum;
 using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
+using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
+using Selratia.Compute.Abstractions.Enums;
+using Selratia.Compute.Services.Colorimetry.Spectrum;
+using Selratia.Domain.Converters;
+using Selratia.Domain.Interfaces.Computation;
+using Selratia.Services.Hub.Exceptions;
+using Selratia.Services.Hub.Util.Extensions;
+using Selratia.Spectrometer.Abstractions.Constants;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Selratia.Services.Hub.Util.Mappers;
 
@@ -30,11 +40,11 @@ public static class ColorMapper
     /// The result carries the illuminant and observer it was computed for, since the same spectrum
     /// gives different values under each.
     /// </summary>
-    private static SelratiaColorCoordinateDto CalculateCieCoordinates(
+    private static ColibriColorCoordinateDto CalculateCieCoordinates(
         IlluminantObserverDtoEnum illObsDtoEnum, SpectrumDto spectrumDto)
     {
         var colorCoordinates = Calculate(illObsDtoEnum, spectrumDto);
-        return new SelratiaColorCoordinateDto(colorCoordinates.L, colorCoordinates.a, colorCoordinates.b,
+        return new ColibriColorCoordinateDto(colorCoordinates.L, colorCoordinates.a, colorCoordinates.b,
             colorCoordinates.C, colorCoordinates.h, illObsDtoEnum);
     }
 
@@ -43,10 +53,72 @@ public static class ColorMapper
     /// on-screen display; the chromatic adaptation calculator passed in above is part of that
     /// conversion.
     /// </summary>
-    private static SelratiaRgbDto CalculateRgb(IlluminantObserverDtoEnum illObsDtoEnum, SpectrumDto spectrumDto)
+    private static ColibriRgbDto CalculateRgb(IlluminantObserverDtoEnum illObsDtoEnum, SpectrumDto spectrumDto)
     {
         var colorCoordinates = Calculate(illObsDtoEnum, spectrumDto);
         var rgbCoordinates = RgbCalculator.SRgbFromXyz(colorCoordinates);
-        return new SelratiaRgbDto(rgbCoordinates.IntR, rgbCoordinates.IntG, rgbCoordinates.IntB);
+        return new ColibriRgbDto(rgbCoordinates.IntR, rgbCoordinates.IntG, rgbCoordinates.IntB);
+    }
+
+    /// <summary>
+    /// Maps a sample to a hub colour: the measurement whose geometry matches the preferred one
+    /// (else the first measurement) gives the spectra, conditions and gloss; Lab/LCh values are
+    /// computed for each requested illuminant/observer and RGB for the RGB one. A sample without a
+    /// spectrum throws <see cref="SpectrumNulLException"/>.
+    /// </summary>
+    public static ColibriColorDto Map(
+        Sample sample,
+        IList<IlluminantObserverDtoEnum> illuminantObservers,
+        ISpectrumHelper spectrumHelper,
+        IlluminantObserverDtoEnum rgbIllObs,
+        string sku,
+        SpecularGeometryType? preferredType,
+        List<FromColibriToleranceDto> shadeTolerances,
+        IColorCoordinateCalculator colorCoordinateCalculator,
+        IColorDifferenceCalculator colorDifferenceCalculator)
+    {
+        var measurement = (preferredType == null
+                              ? null
+                              : sample.Measurements?.FirstOrDefault(m =>
+                                  m.GetSpectrumCondition()?.GetSpecularGeometryType() == preferredType))
+                          ?? sample.Measurements?.FirstOrDefault();
+        var spectrum = measurement?.GetSpectrum() ?? throw new SpectrumNulLException();
+        var condition = spectrum.SpectrumCondition ?? throw new SpectrumNulLException();
+
+        var spectralData = spectrumHelper.ConvertSpectrum(spectrum);
+        var geometry = condition.GetSpecularGeometryType();
+        var bandpass = condition.GetBandpassCorrectedState();
+        var spectrumDto = new SpectrumDtoBuilder()
+            .WithSpectrum(spectralData)
+            .MeasuredWithInstrumentModel(SpectrometerModelEnum.RM43)
+            .WithMeasurementGeometry(MeasGeometryConverter.GetMeasGeometry(geometry))
+            .WithBandpassCorrectedState(bandpass.ConvertToSpecify().ConvertToCompute())
+            .Build();
+
+        var filter = condition.GetFilterTypeCombined();
+        var offset = sample as IHasOffset;
+
+        return new ColibriColorDto(
+            CalculateRgb(rgbIllObs, spectrumDto),
+            sample.Memo,
+            illuminantObservers.Select(io => CalculateCieCoordinates(io, spectrumDto)).ToList(),
+            sample.CustomProperties.Select(p => new ColibriPropertyDto(p.Key, p.Value?.PropertyValue)).ToList(),
+            MeasurementGeometryMapper.Map(geometry),
+            measurement.SpectraOverWhite.Select(spectrumHelper.ConvertSpectrum).ToArray(),
+            sample.Oid,
+            sample.Name,
+            sku,
+            condition.GetInstrumentType()?.InstrumentId,
+            condition.GetInstrumentSerialNumber(),
+            condition.GetAperture(),
+            CutoffMapper.Map(filter?.Filter, filter?.FilterCutoff),
+            measurement.MeasurementExt?.Gloss,
+            (sample as IHasContrast)?.GetContrastOrDefault(),
+            shadeTolerances,
+            offset?.GetOffsetLOrDefault() ?? 0,
+            offset?.GetOffsetAOrDefault() ?? 0,
+            offset?.GetOffsetBOrDefault() ?? 0,
+            offset?.GetOffsetGlossOrDefault() ?? 0,
+            bandpass.ConvertToHubDto());
     }
 }

@@ -1,4 +1,4 @@
-using Selratia.Services.Hub.Util.Abstractions.Enum;
+using Selratia.ColorHub.Abstractions.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Services.Hub.Util.Mappers;

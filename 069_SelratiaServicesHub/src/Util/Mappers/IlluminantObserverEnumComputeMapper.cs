@@ -16,7 +16,7 @@ public static class IlluminantObserverEnumComputeMapper
     /// observer. "Two" and "Ten" in the names select the 2° or 10° observer variant of that
     /// illuminant.
     /// </summary>
-    public static IlluminantObserver ToComputeEnum(IlluminantObserverDtoEnum dtoEnum)
+    public static IlluminantObserver ToComputeEnum(this IlluminantObserverDtoEnum dtoEnum)
     {
         // There is one case per DTO member and no fallback. A DTO value without a case here fails
         // loudly instead of silently picking another light source.
@@ -222,162 +222,162 @@ public static class IlluminantObserverEnumComputeMapper
         // value can be sent to compute but cannot be reported back to the hub, or the reverse.
         switch (computeEnum)
         {
-            case IlluminantObserverEnum.A2:
+            case IlluminantObserverEnum.ATwo:
                 
                 return IlluminantObserverDtoEnum.ATwo;
 
-            case IlluminantObserverEnum.A10:
+            case IlluminantObserverEnum.ATen:
                 return IlluminantObserverDtoEnum.ATen;
 
-            case IlluminantObserverEnum.D50_2:
+            case IlluminantObserverEnum.D50Two:
                 return IlluminantObserverDtoEnum.D50Two;
 
-            case IlluminantObserverEnum.D50_10:
+            case IlluminantObserverEnum.D50Ten:
                 return IlluminantObserverDtoEnum.D50Ten;
 
-            case IlluminantObserverEnum.D55_2:
+            case IlluminantObserverEnum.D55Two:
                 return IlluminantObserverDtoEnum.D55Two;
 
-            case IlluminantObserverEnum.D55_10:
+            case IlluminantObserverEnum.D55Ten:
                 return IlluminantObserverDtoEnum.D55Ten;
 
-            case IlluminantObserverEnum.D65_2:
+            case IlluminantObserverEnum.D65Two:
                 return IlluminantObserverDtoEnum.D65Two;
 
             // D65UV2 and D65UV10 are the UV-cut variants and map to D65UvCutTwo and D65UvCutTen,
             // not to plain D65.
-            case IlluminantObserverEnum.D65UV2:
+            case IlluminantObserverEnum.D65UvCutTwo:
                 return IlluminantObserverDtoEnum.D65UvCutTwo;
 
-            case IlluminantObserverEnum.D65UV10:
+            case IlluminantObserverEnum.D65UvCutTen:
                 return IlluminantObserverDtoEnum.D65UvCutTen;
 
-            case IlluminantObserverEnum.D65_10:
+            case IlluminantObserverEnum.D65Ten:
                 return IlluminantObserverDtoEnum.D65Ten;
 
-            case IlluminantObserverEnum.D75_2:
+            case IlluminantObserverEnum.D75Two:
                 return IlluminantObserverDtoEnum.D75Two;
 
-            case IlluminantObserverEnum.D75_10:
+            case IlluminantObserverEnum.D75Ten:
                 return IlluminantObserverDtoEnum.D75Ten;
 
-            case IlluminantObserverEnum.C2:
+            case IlluminantObserverEnum.CTwo:
                 return IlluminantObserverDtoEnum.CTwo;
 
-            case IlluminantObserverEnum.C10:
+            case IlluminantObserverEnum.CTen:
                 return IlluminantObserverDtoEnum.CTen;
 
-            case IlluminantObserverEnum.F2_2:
+            case IlluminantObserverEnum.F2Two:
                 return IlluminantObserverDtoEnum.F2Two;
 
-            case IlluminantObserverEnum.F2_10:
+            case IlluminantObserverEnum.F2Ten:
                 return IlluminantObserverDtoEnum.F2Ten;
 
-            case IlluminantObserverEnum.F7_2:
+            case IlluminantObserverEnum.F7Two:
                 return IlluminantObserverDtoEnum.F7Two;
 
-            case IlluminantObserverEnum.F7_10:
+            case IlluminantObserverEnum.F7Ten:
                 return IlluminantObserverDtoEnum.F7Ten;
 
-            case IlluminantObserverEnum.F11_2:
+            case IlluminantObserverEnum.F11Two:
                 return IlluminantObserverDtoEnum.F11Two;
 
-            case IlluminantObserverEnum.F11_10:
+            case IlluminantObserverEnum.F11Ten:
                 return IlluminantObserverDtoEnum.F11Ten;
 
             // NA2 and NA10 map to the Na members of the DTO enum. The two enums spell the same
             // illuminant differently.
-            case IlluminantObserverEnum.NA2:
+            case IlluminantObserverEnum.NaTwo:
                 return IlluminantObserverDtoEnum.NaTwo;
 
-            case IlluminantObserverEnum.NA10:
+            case IlluminantObserverEnum.NaTen:
                 return IlluminantObserverDtoEnum.NaTen;
 
-            case IlluminantObserverEnum.UL30_2:
+            case IlluminantObserverEnum.Ul30Two:
 
                 return IlluminantObserverDtoEnum.Ul30Two;
 
-            case IlluminantObserverEnum.UL30_10:
+            case IlluminantObserverEnum.Ul30Ten:
 
                 return IlluminantObserverDtoEnum.Ul30Ten;
 
-            case IlluminantObserverEnum.LEDB1_10:
+            case IlluminantObserverEnum.LedB1Ten:
                 
                 return IlluminantObserverDtoEnum.LedB1Ten;
 
-            case IlluminantObserverEnum.LEDB1_2:
+            case IlluminantObserverEnum.LedB1Two:
 
                 return IlluminantObserverDtoEnum.LedB1Two;
 
-            case IlluminantObserverEnum.LEDB2_10:
+            case IlluminantObserverEnum.LedB2Ten:
 
                 return IlluminantObserverDtoEnum.LedB2Ten;
 
-            case IlluminantObserverEnum.LEDB2_2:
+            case IlluminantObserverEnum.LedB2Two:
 
                 return IlluminantObserverDtoEnum.LedB2Two;
 
-            case IlluminantObserverEnum.LEDB3_10:
+            case IlluminantObserverEnum.LedB3Ten:
 
                 return IlluminantObserverDtoEnum.LedB3Ten;
 
-            case IlluminantObserverEnum.LEDB3_2:
+            case IlluminantObserverEnum.LedB3Two:
 
                 return IlluminantObserverDtoEnum.LedB3Two;
 
-            case IlluminantObserverEnum.LEDB4_10:
+            case IlluminantObserverEnum.LedB4Ten:
 
                 return IlluminantObserverDtoEnum.LedB4Ten;
 
-            case IlluminantObserverEnum.LEDB4_2:
+            case IlluminantObserverEnum.LedB4Two:
 
                 return IlluminantObserverDtoEnum.LedB4Two;
 
-            case IlluminantObserverEnum.LEDB5_10:
+            case IlluminantObserverEnum.LedB5Ten:
 
                 return IlluminantObserverDtoEnum.LedB5Ten;
 
-            case IlluminantObserverEnum.LEDB5_2:
+            case IlluminantObserverEnum.LedB5Two:
 
                 return IlluminantObserverDtoEnum.LedB5Two;
 
-            case IlluminantObserverEnum.LEDBH1_10:
+            case IlluminantObserverEnum.LedBh1Ten:
 
                 return IlluminantObserverDtoEnum.LedBh1Ten;
 
-            case IlluminantObserverEnum.LEDBH1_2:
+            case IlluminantObserverEnum.LedBh1Two:
 
                 return IlluminantObserverDtoEnum.LedBh1Two;
 
-            case IlluminantObserverEnum.LEDRGB1_10:
+            case IlluminantObserverEnum.LedRgb1Ten:
 
                 return IlluminantObserverDtoEnum.LedRgb1Ten;
 
-            case IlluminantObserverEnum.LEDRGB1_2:
+            case IlluminantObserverEnum.LedRgb1Two:
 
                 return IlluminantObserverDtoEnum.LedRgb1Two;
 
-            case IlluminantObserverEnum.LEDV1_10:
+            case IlluminantObserverEnum.LedV1Ten:
 
                 return IlluminantObserverDtoEnum.LedV1Ten;
 
-            case IlluminantObserverEnum.LEDV1_2:
+            case IlluminantObserverEnum.LedV1Two:
 
                 return IlluminantObserverDtoEnum.LedV1Two;
 
-            case IlluminantObserverEnum.LEDV2_10:
+            case IlluminantObserverEnum.LedV2Ten:
 
                 return IlluminantObserverDtoEnum.LedV2Ten;
 
-            case IlluminantObserverEnum.LEDV2_2:
+            case IlluminantObserverEnum.LedV2Two:
 
                 return IlluminantObserverDtoEnum.LedV2Two;
 
-            case IlluminantObserverEnum.HORIZON10:
+            case IlluminantObserverEnum.HorizonTen:
 
                 return IlluminantObserverDtoEnum.HorizonTen;
 
-            case IlluminantObserverEnum.HORIZON2:
+            case IlluminantObserverEnum.HorizonTwo:
 
                 return IlluminantObserverDtoEnum.HorizonTwo;
 

@@ -1,15 +1,8 @@
 using Selratia.ColorHub.Abstractions.Enums;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using Selratia.Domain.DbEntities.ColorspaceAggregate;
-using Selratia.Domain.DbEntities.LightsourceAggregate;
-using Selratia.Domain.DbEntities.SpectrumAggregate;
-using Selratia.Services.Hub.Util.Abstractions.Enum;
 using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.Specify.Domain.Models;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
-using Index = Selratia.Produce.Cq.Entities.Index;
-using IndexGroup = Selratia.Produce.Cq.Entities.IndexGroup;
-using ProductParameterGroup = Selratia.Domain.DbEntities.ColorantSetAggregate.ProductParameterGroup;
 using System.ComponentModel;
 
 namespace Selratia.Services.Hub.Util.Mappers;
@@ -24,7 +17,7 @@ public static class IngredientMapper
     /// Throws if the ingredient's color group or type has no DTO counterpart. The InkMatchLeftover
     /// type is always rejected.
     /// </summary>
-    public static SelratiaIngredientDto Map(Ingredient i)
+    public static ColibriIngredientDto Map(Ingredient i)
     {
         (int red, int green, int blue) = CalculateRgbFromColorPreview(i.DisplayColorOverWhiteBlack);
 
@@ -34,7 +27,7 @@ public static class IngredientMapper
 
         var density = i.GetDensityOrDefault();
 
-        return new SelratiaIngredientDto(
+        return new ColibriIngredientDto(
             i.Oid,
             MapColorGroupToDtoEnum(colorGroup.Group),
             i.Name,
@@ -124,7 +117,7 @@ public static class IngredientMapper
                 return IngredientTypeDtoEnum.Binder;
 
             // The domain name Coloringredient corresponds to Colorant on the hub side.
-            case IngredientType.Coloringredient:
+            case IngredientType.Colorant:
                 return IngredientTypeDtoEnum.Colorant;
 
             case IngredientType.Effectpigment:
@@ -145,7 +138,7 @@ public static class IngredientMapper
             // This type is recognised but deliberately rejected with NotSupportedException. That
             // lets callers tell it apart from an unknown value, which throws
             // InvalidEnumArgumentException.
-            case IngredientType.InkMatchLeftover:
+            case IngredientType.InkmatchLeftover:
                 throw new NotSupportedException($"InkMatch Leftover ingredients are not yet supported in the hub.");
 
             default:

@@ -31,12 +31,12 @@ public static class MeasurementGeometryMapper
             case MeasurementGeometryDtoEnum.D8Sce: return SpecularGeometryType.D8Sce;
             case MeasurementGeometryDtoEnum.D8Sci: return SpecularGeometryType.D8Sci;
             case MeasurementGeometryDtoEnum.D8SciSce: return SpecularGeometryType.D8SciSce;
-            case MeasurementGeometryDtoEnum.FourtyFiveZero: return SpecularGeometryType.FourtyFiveZero;
+            case MeasurementGeometryDtoEnum.FortyfiveZero: return SpecularGeometryType.FourtyFiveZero;
             case MeasurementGeometryDtoEnum.Ma3Circular: return SpecularGeometryType.Ma3Circular;
             case MeasurementGeometryDtoEnum.Ma4Circular: return SpecularGeometryType.Ma4Circular;
-            case MeasurementGeometryDtoEnum.Ma5Planar: return SpecularGeometryType.Ma5Planar;
-            case MeasurementGeometryDtoEnum.Ma6Planar: return SpecularGeometryType.Ma6Planar;
-            case MeasurementGeometryDtoEnum.Transmission: return SpecularGeometryType.Transmission;
+            case MeasurementGeometryDtoEnum.Ma5: return SpecularGeometryType.Ma5Planar;
+            case MeasurementGeometryDtoEnum.Ma6: return SpecularGeometryType.Ma6Planar;
+            case MeasurementGeometryDtoEnum.Transmittance: return SpecularGeometryType.Transmission;
             // Wildcard has no branch in the reverse Map, so a value that lands here cannot be
             // mapped back to the DTO enum.
             default: return SpecularGeometryType.Wildcard;
@@ -52,12 +52,12 @@ public static class MeasurementGeometryMapper
         if (specularGeometryType == SpecularGeometryType.D8Sce) return MeasurementGeometryDtoEnum.D8Sce;
         else if (specularGeometryType == SpecularGeometryType.D8Sci) return MeasurementGeometryDtoEnum.D8Sci;
         else if (specularGeometryType == SpecularGeometryType.D8SciSce) return MeasurementGeometryDtoEnum.D8SciSce;
-        else if (specularGeometryType == SpecularGeometryType.FourtyFiveZero) return MeasurementGeometryDtoEnum.FourtyFiveZero;
+        else if (specularGeometryType == SpecularGeometryType.FourtyFiveZero) return MeasurementGeometryDtoEnum.FortyfiveZero;
         else if (specularGeometryType == SpecularGeometryType.Ma3Circular) return MeasurementGeometryDtoEnum.Ma3Circular;
         else if (specularGeometryType == SpecularGeometryType.Ma4Circular) return MeasurementGeometryDtoEnum.Ma4Circular;
-        else if (specularGeometryType == SpecularGeometryType.Ma5Planar) return MeasurementGeometryDtoEnum.Ma5Planar;
-        else if (specularGeometryType == SpecularGeometryType.Ma6Planar) return MeasurementGeometryDtoEnum.Ma6Planar;
-        else if (specularGeometryType == SpecularGeometryType.Transmission) return MeasurementGeometryDtoEnum.Transmission;
+        else if (specularGeometryType == SpecularGeometryType.Ma5Planar) return MeasurementGeometryDtoEnum.Ma5;
+        else if (specularGeometryType == SpecularGeometryType.Ma6Planar) return MeasurementGeometryDtoEnum.Ma6;
+        else if (specularGeometryType == SpecularGeometryType.Transmission) return MeasurementGeometryDtoEnum.Transmittance;
         else throw new Exception($"Unsupported geometry {specularGeometryType.DisplayName}");
     }
 }

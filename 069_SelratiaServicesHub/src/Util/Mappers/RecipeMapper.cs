@@ -9,7 +9,6 @@ using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Services.Hub.Util.Abstractions.Enum;
 using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
 using Selratia.Services.Hub.Util.Extensions;
 
@@ -37,7 +36,7 @@ namespace Selratia.Services.Hub.Util.Mappers
                 _ => throw new ArgumentOutOfRangeException(nameof(physicalOrPredictedMode), physicalOrPredictedMode, null)
             };
         }
-        public static SelratiaRecipeDto Map(HubPhysicalOrPredictedMode physicalOrPredictedMode, Result recipe, ColorantSet colorantSet, IContrastOpacityTransparencyCalculator contrastOpacityTransparencyCalculator, ISpectrumHelper spectrumHelper, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, string sku)
+        public static ColibriRecipeDto Map(HubPhysicalOrPredictedMode physicalOrPredictedMode, Result recipe, ColorantSet colorantSet, IContrastOpacityTransparencyCalculator contrastOpacityTransparencyCalculator, ISpectrumHelper spectrumHelper, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, string sku)
         {
             var (recipeSample, recipeQuality) = GetPreferredSample(physicalOrPredictedMode, recipe);
 
@@ -69,7 +68,7 @@ namespace Selratia.Services.Hub.Util.Mappers
         /// Throws when the recipe sample has no thickness or when the first measurement of the
         /// sample, target or standard has no spectrum; only the first measurement of each is used.
         /// </summary>
-        private static SelratiaRecipeDto MapInternal(Sample recipeSample, Sample standard, Sample target, ColorantSet colorantSet, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, RecipeQualityDtoEnum recipeQuality, Dictionary<string, Domain.Tracking.DomainCustomProperty>? customProperties, Guid recipeOid, string recipeName, int recipeSequence, Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParameters formulationParameters, string sku, IContrastOpacityTransparencyCalculator contrastOpacityTransparencyCalculator, ISpectrumHelper spectrumHelper)
+        private static ColibriRecipeDto MapInternal(Sample recipeSample, Sample standard, Sample target, ColorantSet colorantSet, IList<IlluminantObserverDtoEnum> illuminantObservers, IlluminantObserverDtoEnum rgbIllObs, RecipeQualityDtoEnum recipeQuality, Dictionary<string, Domain.Tracking.DomainCustomProperty>? customProperties, Guid recipeOid, string recipeName, int recipeSequence, Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParameters formulationParameters, string sku, IContrastOpacityTransparencyCalculator contrastOpacityTransparencyCalculator, ISpectrumHelper spectrumHelper)
         {
             if (!recipeSample.Thickness.HasValue)
             {
@@ -138,7 +137,7 @@ namespace Selratia.Services.Hub.Util.Mappers
                 // Chroma and hue are recalculated from the shifted L, a and b rather than reused
                 // from the sample, so they stay consistent with the corrected values.
                 var cie = Cie.CalculateFromLab(l, a, b, illuminantObserver.ToComputeEnum());
-                return new SelratiaColorCoordinateDto(cie.L, cie.a, cie.b, cie.C, cie.h, illuminantObserver);
+                return new ColibriColorCoordinateDto(cie.L, cie.a, cie.b, cie.C, cie.h, illuminantObserver);
             }).ToList();
 
             // The amount type depends on the colorant set's industry and ink display type and on
@@ -148,14 +147,14 @@ namespace Selratia.Services.Hub.Util.Mappers
             {
                 var amount = component.GetAmount(amountSelector.Enum);
 
-                return new SelratiaRecipeComponentDto(component.IngredientOid, amount, component.Sequence);
+                return new ColibriRecipeComponentDto(component.IngredientOid, amount, component.Sequence);
             }).ToList();
 
             // Entries without a property type id or value are dropped; customProperties is
             // declared nullable but is enumerated directly here.
             var properties = customProperties
                     .Where(property => property.Value.PropertyTypeId != null && property.Value.PropertyValue != null)
-                    .Select(property => new SelratiaPropertyDto(property.Value.PropertyTypeId!, property.Value.PropertyValue))
+                    .Select(property => new ColibriPropertyDto(property.Value.PropertyTypeId!, property.Value.PropertyValue))
                     .ToList();
             // RGB uses a single illuminant/observer chosen separately from the list used for the
             // colour coordinates.
@@ -163,7 +162,7 @@ namespace Selratia.Services.Hub.Util.Mappers
             // Bandpass correction state and measurement geometry are taken from the recipe
             // sample's spectrum condition, not the target's or standard's.
             var bandpassCorrectedState = spectrum.SpectrumCondition.GetBandpassCorrectedState().ConvertToHubDto();
-            return new SelratiaRecipeDto(
+            return new ColibriRecipeDto(
                     recipeOid,
                     recipeName,
                     recipeSequence,
@@ -191,16 +190,16 @@ namespace Selratia.Services.Hub.Util.Mappers
         /// Each spectrum is converted to its own spectral data, and that data is passed together
         /// with the spectrum it came from.
         /// </summary>
-        private static SelratiaColorCoordinateDto CalculateLab(IlluminantObserverDtoEnum illuminantObserverDtoEnum, OverwhiteSpectrum spectrum, double[] spectralData)
+        private static ColibriColorCoordinateDto CalculateLab(IlluminantObserverDtoEnum illuminantObserverDtoEnum, OverwhiteSpectrum spectrum, double[] spectralData)
         {
             var interpolatedLab = spectrum.GetLab(spectralData, illuminantObserverDtoEnum.ToComputeEnum());
-            return new SelratiaColorCoordinateDto(interpolatedLab.L, interpolatedLab.a, interpolatedLab.b, interpolatedLab.C, interpolatedLab.h, illuminantObserverDtoEnum);
+            return new ColibriColorCoordinateDto(interpolatedLab.L, interpolatedLab.a, interpolatedLab.b, interpolatedLab.C, interpolatedLab.h, illuminantObserverDtoEnum);
         }
 
-        private static SelratiaRgbDto CalculateRgb(IlluminantObserverDtoEnum illObs, OverwhiteSpectrum spectrum, double[] spectralData)
+        private static ColibriRgbDto CalculateRgb(IlluminantObserverDtoEnum illObs, OverwhiteSpectrum spectrum, double[] spectralData)
         {
             var rgb = spectrum.GetRgb(spectralData, illObs.ToComputeEnum());
-            return new SelratiaRgbDto(rgb.IntR, rgb.IntG, rgb.IntB);
+            return new ColibriRgbDto(rgb.IntR, rgb.IntG, rgb.IntB);
         }
 
         /// <summary>

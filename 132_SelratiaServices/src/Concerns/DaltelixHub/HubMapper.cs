@@ -14,10 +14,10 @@ namespace Selratia.Services.Concerns.DaltelixHub;
 /// </summary>
 public class HubMapper
 {
-    public FromColibriRgbDto Map(SelratiaRgbDto rgb) =>
+    public FromColibriRgbDto Map(ColibriRgbDto rgb) =>
         new(rgb.R, rgb.G, rgb.B);
 
-    public FromColibriColorCoordinateDto Map(SelratiaColorCoordinateDto coordinate) =>
+    public FromColibriColorCoordinateDto Map(ColibriColorCoordinateDto coordinate) =>
         new(coordinate.CieL,
             coordinate.CieA,
             coordinate.CieB,
@@ -25,23 +25,23 @@ public class HubMapper
             coordinate.H,
             coordinate.IlluminantObserver);
 
-    public List<FromColibriColorCoordinateDto> Map(IEnumerable<SelratiaColorCoordinateDto> coordinates) =>
+    public List<FromColibriColorCoordinateDto> Map(IEnumerable<ColibriColorCoordinateDto> coordinates) =>
         coordinates.Select(c => Map(c)).ToList();
 
-    public FromColibriColorPropertyDto Map(SelratiaPropertyDto property) =>
+    public FromColibriColorPropertyDto Map(ColibriPropertyDto property) =>
         new(property.PropertyTypeId, property.Value);
 
-    public List<FromColibriColorPropertyDto> Map(IEnumerable<SelratiaPropertyDto> properties) =>
+    public List<FromColibriColorPropertyDto> Map(IEnumerable<ColibriPropertyDto> properties) =>
         properties.Select(c => Map(c)).ToList();
 
-    public List<FromColibriColorDto> Map(IEnumerable<SelratiaColorDto> colors) =>
+    public List<FromColibriColorDto> Map(IEnumerable<ColibriColorDto> colors) =>
             colors.Select(Map).ToList();
 
     /// <summary>
     /// Colour mapping is delegated to SelratiaColorDtoMapper, so colour fields are shaped there
     /// rather than by the coordinate and property overloads in this class.
     /// </summary>
-    public FromColibriColorDto Map(SelratiaColorDto color) => SelratiaColorDtoMapper.Map(color);
+    public FromColibriColorDto Map(ColibriColorDto color) => SelratiaColorDtoMapper.Map(color);
 
     /// <summary>
     /// Cutoff values are matched member by member rather than cast, so a value added to the local
@@ -66,7 +66,7 @@ public class HubMapper
     /// types, so a swap would still compile. Properties go through MapToRecipeProperty because the
     /// recipe DTO wants recipe property objects, not colour property objects.
     /// </summary>
-    public FromColibriRecipeDto Map(SelratiaRecipeDto selratiaRecipeDto)
+    public FromColibriRecipeDto Map(ColibriRecipeDto selratiaRecipeDto)
         => new(selratiaRecipeDto.SourceId,
                        selratiaRecipeDto.SourceName,
                        selratiaRecipeDto.SourceSequence,
@@ -102,19 +102,19 @@ public class HubMapper
     /// Carries the same two fields as the colour property mapping but builds the recipe-specific
     /// type, so the two cannot share an overload on the same parameter type.
     /// </summary>
-    private FromColibriRecipePropertyDto MapToRecipeProperty(SelratiaPropertyDto property) =>
+    private FromColibriRecipePropertyDto MapToRecipeProperty(ColibriPropertyDto property) =>
         new(property.PropertyTypeId, property.Value);
 
-    private List<FromColibriRecipePropertyDto> MapToRecipeProperty(IEnumerable<SelratiaPropertyDto> properties) =>
+    private List<FromColibriRecipePropertyDto> MapToRecipeProperty(IEnumerable<ColibriPropertyDto> properties) =>
         properties.Select(p => MapToRecipeProperty(p)).ToList();
 
     /// <summary>
     /// Component order is kept both by the list order and by the explicit Sequence value.
     /// </summary>
-    private FromColibriRecipeComponentDto Map(SelratiaRecipeComponentDto component) =>
+    private FromColibriRecipeComponentDto Map(ColibriRecipeComponentDto component) =>
         new(component.IngredientSourceOid, component.Amount, component.Sequence);
 
-    private List<FromColibriRecipeComponentDto> Map(IEnumerable<SelratiaRecipeComponentDto> components) =>
+    private List<FromColibriRecipeComponentDto> Map(IEnumerable<ColibriRecipeComponentDto> components) =>
         components.Select(c => Map(c)).ToList();
 
     /// <summary>

@@ -48,14 +48,14 @@ public class HubPushAndForwardService : IHubPushAndForwardService
     /// The recipes go in as one JSON array in a single request. An empty collection is still sent
     /// as an empty array.
     /// </summary>
-    public async Task<PosRecipeCreationResponseDto> PushAsync(string uri, IReadOnlyCollection<SelratiaRecipeDto> recipes, CancellationToken ct = default)
+    public async Task<PosRecipeCreationResponseDto> PushAsync(string uri, IReadOnlyCollection<ColibriRecipeDto> recipes, CancellationToken ct = default)
     {
         var responseMessage = await concernHttpClient.PostAsync(new Uri(uri), hubClientService.Serialize(recipes), ct);
 
         return await httpResponseMessageInterpreter.ReadAsTypeAsync<PosRecipeCreationResponseDto>(responseMessage, ct);
     }
 
-    public async Task<PosRecipeCreationAndForwardResponseDto> PushAndForwardAsync(string uri, IReadOnlyCollection<SelratiaRecipeDto> recipes, CancellationToken ct = default)
+    public async Task<PosRecipeCreationAndForwardResponseDto> PushAndForwardAsync(string uri, IReadOnlyCollection<ColibriRecipeDto> recipes, CancellationToken ct = default)
     {
         var responseMessage = await concernHttpClient.PostAsync(new Uri(uri), hubClientService.Serialize(recipes), ct);
 

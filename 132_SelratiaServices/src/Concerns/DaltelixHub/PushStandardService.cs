@@ -23,7 +23,7 @@ namespace Selratia.Services.Concerns.DaltelixHub;
 public class PushStandardService(
     IUserState userState,
     ISerializationService serializationService,
-    IColibriColorRepository fromColibriColorRepository,
+    ISelratiaColorRepository fromColibriColorRepository,
     IHubSettingService hubSettingService,
     HubMapper hubMapper,
     IColibriLoggerSingleton logger,

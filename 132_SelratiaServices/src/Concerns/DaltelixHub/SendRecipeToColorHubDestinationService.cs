@@ -42,8 +42,8 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
   private readonly IRecipeRepository recipeRepository;
   private readonly IHubProductService hubProductService;
   private readonly IHubSettingService hubSettingService;
-  private readonly IColibriRecipeRepository colibriRecipeRepository;
-  private readonly IColibriColorRepository colibriColorRepository;
+  private readonly ISelratiaRecipeRepository colibriRecipeRepository;
+  private readonly ISelratiaColorRepository colibriColorRepository;
   private readonly IColibriStatusPoco colibriStatusPoco;
   private readonly IFolderRepository folderRepository;
   private readonly HubMapper hubMapper;
@@ -57,8 +57,8 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
     IRecipeRepository recipeRepository,
     IHubProductService hubProductService,
     IHubSettingService hubSettingService,
-    IColibriRecipeRepository colibriRecipeRepository,
-    IColibriColorRepository colibriColorRepository,
+    ISelratiaRecipeRepository colibriRecipeRepository,
+    ISelratiaColorRepository colibriColorRepository,
     IColibriStatusPoco colibriStatusPoco,
     HubMapper hubMapper,
     IFolderRepository folderRepository,

@@ -1,6 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
-using Selratia.Services.Hub.Util.Abstractions.Enum;
 using System;
 using System.Collections.Generic;
 // ReSharper disable UnusedAutoPropertyAccessor.Global

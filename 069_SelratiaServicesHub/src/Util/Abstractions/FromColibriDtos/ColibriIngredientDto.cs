@@ -1,4 +1,4 @@
-using Selratia.Services.Hub.Util.Abstractions.Enum;
+using Selratia.ColorHub.Abstractions.Enums;
 using System;
 // ReSharper disable UnusedMember.Global
 // ReSharper disable MemberCanBePrivate.Global

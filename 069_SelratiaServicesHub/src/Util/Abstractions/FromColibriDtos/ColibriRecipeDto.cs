@@ -1,4 +1,3 @@
-using Selratia.Services.Hub.Util.Abstractions.Enum;
 using Selratia.ColorHub.Abstractions.Enums;
 using System;
 using System.Collections.Generic;

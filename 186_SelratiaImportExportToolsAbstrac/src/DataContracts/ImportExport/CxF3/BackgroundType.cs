@@ -18,5 +18,9 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         
         /// <remarks/>
         Other,
+        /// <remarks/>
+        FullTone,
+        /// <remarks/>
+        Tint,
     }
 }

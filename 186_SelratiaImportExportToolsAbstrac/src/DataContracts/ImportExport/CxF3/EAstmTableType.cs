@@ -14,5 +14,7 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         E308_Table6,
         E308_1nm,
         unknown,
+        A,
+        E,
     }
 }

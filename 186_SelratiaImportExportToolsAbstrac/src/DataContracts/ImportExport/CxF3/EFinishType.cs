@@ -16,5 +16,6 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         Glossy,
         Satin,
         Other,
+        Effect,
     }
 }

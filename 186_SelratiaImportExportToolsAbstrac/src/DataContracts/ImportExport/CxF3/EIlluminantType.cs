@@ -35,5 +35,6 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         UL35,
         UL50,
         Custom,
+        DE5000,
     }
 }

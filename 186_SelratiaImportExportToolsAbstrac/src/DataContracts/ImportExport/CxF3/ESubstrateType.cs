@@ -20,5 +20,7 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         Vinyl,
         Wood,
         Other,
+        BlankPaper,
+        White,
     }
 }

@@ -8,5 +8,6 @@ public enum QtxUvCutoffType
     Cutoff_400,
     Cutoff_420,
     Cutoff_460,
-    Cutoff_480
+    Cutoff_480,
+    None,
 }
