@@ -16,7 +16,6 @@ using TelbeTro.Services;
 using TelbeTro.Tuples;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.Instruments;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using UsbHid;
 using UsbHid.USB.Classes;
@@ -348,20 +347,20 @@ namespace TelbeTro
                 if (this.ma3ApInstrumentType.IsMiniScan)
                 {
                     var tuple = new M3ApMsezRemoteDisplayParameters(
-                        blockRemoteDown: false,
-                        labLongDesc: false,
-                        enableKeypad: false,
-                        beepOnKeystroke: 65535,
-                        beepOnMeasurementComplete: 65535,
-                        defaultHighlightButton: M3ApButtonType.Left,
-                        ignoreNonDefaultButtons: false,
-                        reservedId: 65535,
-                        reservedRing: 65535,
-                        measureButtonTitle: "Measure",
-                        instructionCaption: string.Empty,
-                        instructionLine1: SpectroLiteralsResx.OFF,
-                        instructionLine2: string.Empty,
-                        instructionLine3: string.Empty,
+                        false,
+                        false,
+                        false,
+                        65535,
+                        65535,
+                        M3ApButtonType.Left,
+                        false,
+                        65535,
+                        65535,
+                        "Measure",
+                        string.Empty,
+                        SpectroLiteralsResx.OFF,
+                        string.Empty,
+                        string.Empty,
                         new List<M3ApMsezTextParameter>()
                     );
                     command = M3ApHostCommandService.SetMsezRemoteDisplayCommand(tuple);
@@ -370,20 +369,20 @@ namespace TelbeTro
                 else if (this.ma3ApInstrumentType.IsColorFlex)
                 {
                     var tuple = new M3ApCfezRemoteDisplayParameters(
-                        blockRemoteDown: false,
-                        labLongDesc: false,
-                        enableKeypad: true,
-                        beepOnKeystroke: 65535,
-                        beepOnMeasurementComplete: 65535,
-                        defaultHighlightButton: M3ApButtonType.Left,
-                        ignoreNonDefaultButtons: true,
-                        reservedId: 65535,
-                        reservedRing: 65535,
-                        measureButtonTitle: SpectroLiteralsResx.MEASURE___,
-                        instructionCaption: @" ",
-                        instructionLine1: SpectroLiteralsResx.OFF,
-                        instructionLine2: @" ",
-                        instructionLine3: @" ",
+                        false,
+                        false,
+                        true,
+                        65535,
+                        65535,
+                        M3ApButtonType.Left,
+                        true,
+                        65535,
+                        65535,
+                        SpectroLiteralsResx.MEASURE___,
+                        @" ",
+                        SpectroLiteralsResx.OFF,
+                        @" ",
+                        @" ",
                         new List<M3ApCfezTextParameter>
                         {
                             new M3ApCfezTextParameter(
@@ -435,12 +434,12 @@ namespace TelbeTro
                 // Sets deleteDatalogNow as well as deleteMsezStandardsNow, so the datalog is
                 // deleted together with the standards.
                 var command = M3ApHostCommandService.SetClockAndOtherThingsCommand(new M3ApClockAndOtherSettings(
-                    deleteDatalogNow: true,
-                    displayPowerWarning: false,
-                    displayDutyCycleWarning: false,
-                    clockDateTime: null,
-                    deleteMsezStandardsNow: true,
-                    deleteSamplesNow: false));
+                    true,
+                    false,
+                    false,
+                    null,
+                    true,
+                    false));
                 var answer = this.SendCommandAndReceive(command, firstTimeout: CalibrationCommandTimeout);
                 if (!answer.Success)
                 {
@@ -472,12 +471,12 @@ namespace TelbeTro
 
                 // Sets deleteDatalogNow together with deleteSamplesNow.
                 var command = M3ApHostCommandService.SetClockAndOtherThingsCommand(new M3ApClockAndOtherSettings(
-                    deleteDatalogNow: true,
-                    displayPowerWarning: false,
-                    displayDutyCycleWarning: false,
-                    clockDateTime: null,
-                    deleteMsezStandardsNow: false,
-                    deleteSamplesNow: true));
+                    true,
+                    false,
+                    false,
+                    null,
+                    false,
+                    true));
                 var answer = this.SendCommandAndReceive(command, firstTimeout: CalibrationCommandTimeout);
                 if (!answer.Success)
                 {
@@ -625,7 +624,7 @@ namespace TelbeTro
                     return false;
                 }
 
-                var command = M3ApHostCommandService.DatalogRecordUpload(datalogIndex: recordNumber);
+                var command = M3ApHostCommandService.DatalogRecordUpload(recordNumber: recordNumber);
                 var answer = this.SendCommandAndReceive(command);
                 if (!answer.Success)
                 {
@@ -692,7 +691,7 @@ namespace TelbeTro
 
                 // Commands are sent as ASCII in chunks of at most 63 bytes each. The frame length
                 // passed with each chunk is the chunk size plus 2, so a 63-byte chunk gives 65.
-                var bytesFragments = commandAsBytes.SplitInChunks(size: 63).ToArray();
+                var bytesFragments = commandAsBytes.SplitInChunks(chunkSize: 63).ToArray();
 
                 var wasSuccessFul = true;
                 foreach (var fragment in bytesFragments)

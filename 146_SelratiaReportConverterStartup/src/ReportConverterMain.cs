@@ -28,7 +28,7 @@ namespace Selratia.ReportConverter.Startup
 
             if(!Guid.TryParse(reportConverterId, out var passedInId) || passedInId != new Guid("47EAC011-B98C-46FA-B38B-A4EED5D2C867"))
             {
-                Console.WriteLine("Could not read command line arguments for report conversion. id: '{0}'", tempReportFileName);
+                Console.WriteLine("Could not read command line arguments for report conversion. id: '{0}'", reportConverterId);
                 throw new Exception("Invalid arguments (not allowed)");
             }
 

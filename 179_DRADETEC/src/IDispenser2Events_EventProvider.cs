@@ -1435,12 +1435,12 @@ namespace DRADETEC
         }
 
         /// <summary>
-        /// Runs Finalize directly, then calls GC.SuppressFinalize so the runtime does not queue a
+        /// Runs Finalize through reflection (C# cannot call it directly), then calls GC.SuppressFinalize so the runtime does not queue a
         /// finalizer call for this object afterwards.
         /// </summary>
         public void Dispose()
         {
-            Finalize();
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             GC.SuppressFinalize(this);
         }
     }

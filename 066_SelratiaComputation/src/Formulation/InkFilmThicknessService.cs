@@ -4,7 +4,6 @@ using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Plan;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;

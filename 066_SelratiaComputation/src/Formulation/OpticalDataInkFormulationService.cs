@@ -1,10 +1,8 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Computation.Prediction;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.Services.OpticalModelling;
 
 namespace Selratia.Computation.Formulation;
 

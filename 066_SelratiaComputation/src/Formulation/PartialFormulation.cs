@@ -1,7 +1,5 @@
 using Selratia.Domain.Constants;
-using Selratia.Domain.Interfaces.Computation.Prediction;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.Services.OpticalModelling;
 
 namespace Selratia.Computation.Formulation;
 

@@ -5,7 +5,7 @@ namespace TelbeTro.Interfaces;
 /// <summary>
 /// An internal interface for the checksum that is transmitted as text along with a transmission.
 /// </summary>
-[ExcludeFromCodeCoverage(Justification = "Private Interface.")]
+// ExcludeFromCodeCoverage (Justification "Private Interface.") left off: the attribute is not valid on an interface.
 public interface IMsgChecksum
 {
     /// <summary>

@@ -18,7 +18,7 @@ namespace TelbeTro.Interfaces;
 /// 3 <see cref="IMsgChecksum"/>
 /// </para>
 /// </summary>
-[ExcludeFromCodeCoverage(Justification = "Private Interface.")]
+// ExcludeFromCodeCoverage (Justification "Private Interface.") left off: the attribute is not valid on an interface.
 public interface IMsgCommand
 {
     /// <summary>

@@ -5,7 +5,7 @@ namespace TelbeTro.Interfaces;
 /// <summary>
 /// An internal interface for all transmissions to and from the device.
 /// </summary>
-[ExcludeFromCodeCoverage(Justification = "Private Interface.")]
+// ExcludeFromCodeCoverage (Justification "Private Interface.") left off: the attribute is not valid on an interface.
 public interface IMsgHeader
 {
     /// <summary>

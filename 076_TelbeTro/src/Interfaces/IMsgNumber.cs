@@ -5,7 +5,7 @@ namespace TelbeTro.Interfaces;
 /// <summary>
 /// An internal interface to translate <see cref="MsgNumber"/> enum to text sent to the device.
 /// </summary>
-[ExcludeFromCodeCoverage(Justification = "Private Interface.")]
+// ExcludeFromCodeCoverage (Justification "Private Interface.") left off: the attribute is not valid on an interface.
 public interface IMsgNumber
 {
     /// <summary>

@@ -6,7 +6,7 @@ using TelbeTro.Tuples;
 
 namespace TelbeTro.Services;
 
-[ExcludeFromCodeCoverage(Justification = "Private Interface")]
+[ExcludeFromCodeCoverage] // Justification: "Private Interface"
 public static class M3ApDeviceCommandService
 {
     /// <summary>

@@ -4,7 +4,7 @@ using TelbeTro.Tuples;
 
 namespace TelbeTro.Services;
 
-[ExcludeFromCodeCoverage(Justification = "Private Interface")]
+[ExcludeFromCodeCoverage] // Justification: "Private Interface"
 public static class M3ApHostCommandService
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using Selratia.Computation.Colorimetry.Implementations;
 using Selratia.Computation.Numerics.Matrix;
-using Selratia.Domain.Spectrometry;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Computation.Colorimetry.Implementations;

@@ -1,6 +1,5 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Spectrometry;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Computation.Colorimetry.Implementations;

@@ -17,6 +17,7 @@ using Selratia.Framework;
 using Selratia.Framework.Architecture;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Produce.Cq.Entities.Common.Enums;
+using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
 
 using static Selratia.Computation.SpectrumCalc.Implementations.SpectrumAddSubtract;
 using static Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness.Scale.AttrSolvotiaColorScaleDisplayString;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Selratia.Computation.Calculations.Konversions;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;

@@ -1,9 +1,7 @@
-using Selratia.Computation.Interfaces;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Infrastructure;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Computation.Colorimetry.Implementations;

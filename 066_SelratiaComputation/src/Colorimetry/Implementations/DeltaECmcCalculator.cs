@@ -71,27 +71,3 @@ public class DeltaECmcCalculator : IDeltaECmcCalculator
         return CalcCmc(standard, sample, l, c);
     }
 }
-
-internal class CmcResult : ICmcResult
-{
-    public double DeltaECMC { get; }
-
-    public double DeltaLCalc { get; }
-
-    public double DeltaCCalc { get; }
-
-    public double DeltaHCalc { get; }
-
-    public double L { get; }
-    public double C { get; }
-
-    public CmcResult(double deltaECMC, double deltaLCalc, double deltaCCalc, double deltaHCalc, double l, double c)
-    {
-        DeltaECMC = deltaECMC;
-        DeltaLCalc = deltaLCalc;
-        DeltaCCalc = deltaCCalc;
-        DeltaHCalc = deltaHCalc;
-        L = l;
-        C = c;
-    }
-}

@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace DRADETEC
+{
+    /// <summary>
+    /// Handler for the OnFinishDispenseDone event of IDispenser2Events; its parameters mirror the event method, in the same order.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void IDispenser2Events_OnFinishDispenseDoneEventHandler(int ResultCode, string Message, string Position);
+}

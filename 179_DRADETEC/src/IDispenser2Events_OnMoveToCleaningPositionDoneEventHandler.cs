@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace DRADETEC
+{
+    /// <summary>
+    /// Handler for the OnMoveToCleaningPositionDone event of IDispenser2Events; its parameters mirror the event method, in the same order.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void IDispenser2Events_OnMoveToCleaningPositionDoneEventHandler(int ResultCode, string Message);
+}

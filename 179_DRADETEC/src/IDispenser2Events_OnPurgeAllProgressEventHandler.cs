@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace DRADETEC
+{
+    /// <summary>
+    /// Handler for the OnPurgeAllProgress event of IDispenser2Events; its parameters mirror the event method, in the same order.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void IDispenser2Events_OnPurgeAllProgressEventHandler(float Amount, TAmountUnit AmountUnit, string Rack_Position, bool Simulate);
+}
