@@ -1,4 +1,5 @@
 using EvoPdf;
+using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
 using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
@@ -13,19 +14,6 @@ namespace Selratia.Services.PdfCreationService
     /// </summary>
     public static class PdfCreationService
     {
-        /// <summary>
-        /// Paper sizes in millimetres, portrait-first, indexed by the template's page size value
-        /// (as ReportTemplatePageSize holds them); an unknown value gets A4.
-        /// </summary>
-        private static readonly (float Width, float Height)[] PageSizesMm =
-        {
-            (841, 1189), (594, 841), (420, 594), (297, 420), (210, 297), (148, 210), (105, 148), (74, 105), (52, 74), (37, 52), (26, 37),
-            (229, 305), (305, 457), (457, 610), (610, 914), (914, 1219),
-            (1000, 1414), (707, 1000), (500, 707), (353, 500), (250, 353), (176, 250),
-            (612, 936), (140, 216), (432, 279), (216, 356), (216, 279), (279, 432)
-        };
-
-        private const int A4 = 4;
         private const float PointsPerMm = 72f / 25.4f;
 
         /// <param name="url">Web address of the report page.</param>
@@ -50,20 +38,21 @@ namespace Selratia.Services.PdfCreationService
         /// </summary>
         private static HtmlToPdfConverter CreateConverter(string colorQualityReportTemplateSerializedString, int delay)
         {
-            int pageSize = A4;
+            var pageSize = ReportTemplatePageSizeEnumeration.A4;
             var orientation = PdfPageOrientation.Portrait;
             if (!string.IsNullOrEmpty(colorQualityReportTemplateSerializedString))
             {
                 JObject template = JObject.Parse(colorQualityReportTemplateSerializedString);
-                pageSize = (int?)template["PaSi"] ?? 0;
+                pageSize = (ReportTemplatePageSizeEnumeration)((int?)template["PaSi"] ?? 0);
                 orientation = ((int?)template["Or"] ?? 0) == 0 ? PdfPageOrientation.Portrait : PdfPageOrientation.Landscape;
             }
 
-            (float width, float height) = pageSize >= 0 && pageSize < PageSizesMm.Length ? PageSizesMm[pageSize] : PageSizesMm[A4];
+            // Sizes are taken as millimetres; an unknown value gets A4.
+            var size = ReportTemplatePageSize.GetReportTemplatePageSizeByEnum(pageSize);
             return new HtmlToPdfConverter
             {
-                PageWidth = width * PointsPerMm,
-                PageHeight = height * PointsPerMm,
+                PageWidth = (float)size.X * PointsPerMm,
+                PageHeight = (float)size.Y * PointsPerMm,
                 PageOrientation = orientation,
                 ConversionDelay = delay
             };
