@@ -17,7 +17,7 @@ static class CalibrationSampleFitToDtoExtension
 		// The native strings are read into managed copies here, so the result does not keep the
 		// native memory in use.
 		return new CalibrationSampleFitDto(
-			guid: blittableValue.guid == UIntPtr.Zero ? default : new System.Guid(Marshal.PtrToStringUTF8((IntPtr)blittableValue.guid)),
+			guid: blittableValue.guid == UIntPtr.Zero ? default : new System.Guid(Marshal.PtrToStringUTF8((nint)blittableValue.guid)),
 			number_of_measurements: blittableValue.number_of_measurements,
 			remission_over_white: blittableValue.remission_over_white.ToDto(),
 			remission_over_black: blittableValue.remission_over_black.ToDto(),

@@ -15,9 +15,9 @@ static class CalibrationSamplePredictionErrorToDtoExtension
 	{
 		// A null message and an empty message both come out as an empty string.
 		return new CalibrationSamplePredictionErrorDto(
-			guid: blittableValue.guid == UIntPtr.Zero ? default : new System.Guid(Marshal.PtrToStringUTF8((IntPtr)blittableValue.guid)),
+			guid: blittableValue.guid == UIntPtr.Zero ? default : new System.Guid(Marshal.PtrToStringUTF8((nint)blittableValue.guid)),
 			error_message: blittableValue.error_message != UIntPtr.Zero ? 
-			Marshal.PtrToStringUTF8((IntPtr)blittableValue.error_message) : string.Empty
+			Marshal.PtrToStringUTF8((nint)blittableValue.error_message) : string.Empty
 		);
 	}
 }

@@ -13,6 +13,6 @@ static class ComponentTypeToDtoExtension
 		this ref ComponentType blittableValue
 	)
 	{
-		return blittableValue;
+		return (Selratia.ScientificEngine.Abstractions.ComponentType)blittableValue;
 	}
 }

@@ -15,7 +15,7 @@ static class CriticalErrorToDtoExtension
 	{
 		return new CriticalErrorDto(
 			error_message: blittableValue.error_message != UIntPtr.Zero ? 
-			Marshal.PtrToStringUTF8((IntPtr)blittableValue.error_message) : string.Empty
+			Marshal.PtrToStringUTF8((nint)blittableValue.error_message) : string.Empty
 		);
 	}
 }

@@ -17,7 +17,7 @@ internal static class FailedCombinationToDtoExtension
 		public static FailedCombinationDto ToDto(this ref FailedCombination blittableValue)
 		{
 			return new FailedCombinationDto(
-				ingredientIds: blittableValue.ingredient_ids.ToDto((ref nuint ptr) => ptr == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)ptr))).ToList(),
-				errorMessage: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
+				ingredient_ids: blittableValue.ingredient_ids.ToDto((ref nuint ptr) => ptr == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)ptr))).ToList(),
+				error_message: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
 		}
 	}

@@ -12,6 +12,6 @@ internal static class FailureErrorToDtoExtension
 		public static FailureErrorDto ToDto(this ref FailureError blittableValue)
 		{
 			return new FailureErrorDto(
-				errorMessage: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
+				error_message: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
 		}
 	}

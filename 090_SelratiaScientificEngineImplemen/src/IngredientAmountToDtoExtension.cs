@@ -13,7 +13,7 @@ internal static class IngredientAmountToDtoExtension
 		public static IngredientAmountDto ToDto(this ref IngredientAmount blittableValue)
 		{
 			return new IngredientAmountDto(
-				ingredientId: blittableValue.ingredient_id == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)blittableValue.ingredient_id)),
+				ingredient_id: blittableValue.ingredient_id == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)blittableValue.ingredient_id)),
 				amount: blittableValue.amount);
 		}
 	}

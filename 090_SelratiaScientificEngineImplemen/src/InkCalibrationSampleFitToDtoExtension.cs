@@ -14,7 +14,7 @@ internal static class InkCalibrationSampleFitToDtoExtension
 		public static InkCalibrationSampleFitDto ToDto(this ref InkCalibrationSampleFit blittableValue)
 		{
 			return new InkCalibrationSampleFitDto(
-				sampleId: blittableValue.calibration_sample_id == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)blittableValue.calibration_sample_id)),
-				measurementFits: blittableValue.measurement_fits.ToDto((ref SpectralFit x) => x.ToDto()).ToList());
+				calibration_sample_id: blittableValue.calibration_sample_id == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)blittableValue.calibration_sample_id)),
+				measurement_fits: blittableValue.measurement_fits.ToDto((ref SpectralFit x) => x.ToDto()).ToList());
 		}
 	}

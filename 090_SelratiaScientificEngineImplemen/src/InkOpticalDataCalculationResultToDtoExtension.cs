@@ -14,7 +14,7 @@ internal static class InkOpticalDataCalculationResultToDtoExtension
 			return new InkOpticalDataCalculationResultDto(
 				components: blittableValue.components.ToDto((ref BasicPigment x) => x.ToDto()).ToList(),
 				substrates: blittableValue.substrates.ToDto((ref InkSubstrate x) => x.ToDto()).ToList(),
-				thicknessDefinitions: blittableValue.thickness_definitions.ToDto((ref ThicknessDefinition x) => x.ToDto()).ToList(),
-				calibrationSamples: blittableValue.calibration_samples.ToDto((ref InkCalibrationSampleFit x) => x.ToDto()).ToList());
+				thickness_definitions: blittableValue.thickness_definitions.ToDto((ref ThicknessDefinition x) => x.ToDto()).ToList(),
+				calibration_samples: blittableValue.calibration_samples.ToDto((ref InkCalibrationSampleFit x) => x.ToDto()).ToList());
 		}
 	}

@@ -15,4 +15,11 @@ internal struct InkSubstrateCalibration
 
 internal static class InkSubstrateCalibrationToDtoExtension
 {
+    public static unsafe InkSubstrateCalibrationDto ToDto(this ref InkSubstrateCalibration blittableValue)
+    {
+        return new InkSubstrateCalibrationDto(
+            remissions: blittableValue.remissions.ToDto((ref double x) => x),
+            reflection_fractions: blittableValue.reflection_fractions.ToDto((ref double x) => x),
+            optical_data: blittableValue.optical_data == nuint.Zero ? null : (*(PigmentOpticalData*)blittableValue.optical_data).ToDto());
+    }
 }

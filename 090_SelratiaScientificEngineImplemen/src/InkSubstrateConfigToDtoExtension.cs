@@ -14,6 +14,6 @@ internal static class InkSubstrateConfigToDtoExtension
 		{
 			return new InkSubstrateConfigDto(
 				id: blittableValue.id == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)blittableValue.id)),
-				type: blittableValue.type);
+				type: blittableValue.type.ToDto());
 		}
 	}

@@ -10,6 +10,6 @@ internal static class InkSubstratePredictionResultToDtoExtension
 		public static InkSubstratePredictionResultDto ToDto(this ref InkSubstratePredictionResult blittableValue)
 		{
 			return new InkSubstratePredictionResultDto(
-				predictedSpectrum: blittableValue.predicted_spectrum.ToDto((ref double x) => x));
+				predicted_spectrum: blittableValue.predicted_spectrum.ToDto((ref double x) => x));
 		}
 	}

@@ -9,6 +9,6 @@ internal static class InkSubstrateTypeToDtoExtension
 		/// </summary>
 		public static Selratia.ScientificEngine.Abstractions.InkSubstrateType ToDto(this ref InkSubstrateType blittableValue)
 		{
-			return blittableValue;
+			return (Selratia.ScientificEngine.Abstractions.InkSubstrateType)blittableValue;
 		}
 	}

@@ -12,6 +12,6 @@ internal static class InputValidationErrorToDtoExtension
 		public static InputValidationErrorDto ToDto(this ref InputValidationError blittableValue)
 		{
 			return new InputValidationErrorDto(
-				errorMessage: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
+				error_message: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
 		}
 	}

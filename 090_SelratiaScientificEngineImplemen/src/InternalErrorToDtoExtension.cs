@@ -12,6 +12,6 @@ internal static class InternalErrorToDtoExtension
 		public static InternalErrorDto ToDto(this ref InternalError blittableValue)
 		{
 			return new InternalErrorDto(
-				errorMessage: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
+				error_message: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
 		}
 	}

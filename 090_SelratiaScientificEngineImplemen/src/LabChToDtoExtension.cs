@@ -10,10 +10,10 @@ internal static class LabChToDtoExtension
 		public static LabChDto ToDto(this ref LabCh blittableValue)
 		{
 			return new LabChDto(
-				l: blittableValue.L,
+				L: blittableValue.L,
 				a: blittableValue.a,
 				b: blittableValue.b,
-				c: blittableValue.C,
+				C: blittableValue.C,
 				h: blittableValue.h);
 		}
 	}

@@ -13,7 +13,7 @@ internal static class LegacyErrorToDtoExtension
 		public static LegacyErrorDto ToDto(this ref LegacyError blittableValue)
 		{
 			return new LegacyErrorDto(
-				errorMessage: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message),
+				error_message: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message),
 				rc: blittableValue.rc);
 		}
 	}

@@ -12,9 +12,9 @@ internal static class OpticalDataCalculationResultToDtoExtension
 		public static OpticalDataCalculationResultDto ToDto(this ref OpticalDataCalculationResult blittableValue)
 		{
 			return new OpticalDataCalculationResultDto(
-				calculatedComponents: blittableValue.calculated_components.ToDto((ref OpticalDataPigmentResult x) => x.ToDto()).ToList(),
-				failedComponents: blittableValue.failed_components.ToDto((ref OpticalDataPigmentError x) => x.ToDto()).ToList(),
-				calculatedCalibrationSamples: blittableValue.calculated_calibration_samples.ToDto((ref CalibrationSampleFit x) => x.ToDto()).ToList(),
-				failedCalibrationSamples: blittableValue.failed_calibration_samples.ToDto((ref CalibrationSamplePredictionError x) => x.ToDto()).ToList());
+				calculated_components: blittableValue.calculated_components.ToDto((ref OpticalDataPigmentResult x) => x.ToDto()).ToList(),
+				failed_components: blittableValue.failed_components.ToDto((ref OpticalDataPigmentError x) => x.ToDto()).ToList(),
+				calculated_calibration_samples: blittableValue.calculated_calibration_samples.ToDto((ref CalibrationSampleFit x) => x.ToDto()).ToList(),
+				failed_calibration_samples: blittableValue.failed_calibration_samples.ToDto((ref CalibrationSamplePredictionError x) => x.ToDto()).ToList());
 		}
 	}

@@ -15,6 +15,6 @@ internal static class OpticalDataPigmentErrorToDtoExtension
 			return new OpticalDataPigmentErrorDto(
 				guid: blittableValue.guid == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.guid),
 				name: blittableValue.name == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.name),
-				errorMessage: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
+				error_message: blittableValue.error_message == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.error_message));
 		}
 	}

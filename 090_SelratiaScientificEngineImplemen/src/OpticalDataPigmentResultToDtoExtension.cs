@@ -11,7 +11,7 @@ internal static class OpticalDataPigmentResultToDtoExtension
 		{
 			return new OpticalDataPigmentResultDto(
 				config: blittableValue.config.ToDto(),
-				opticalData: blittableValue.optical_data.ToDto(),
-				opticalDataDiagnostics: blittableValue.optical_data_diagnostics.ToDto());
+				optical_data: blittableValue.optical_data.ToDto(),
+				optical_data_diagnostics: blittableValue.optical_data_diagnostics.ToDto());
 		}
 	}

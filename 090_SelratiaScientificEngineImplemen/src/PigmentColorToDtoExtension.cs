@@ -13,8 +13,8 @@ internal static class PigmentColorToDtoExtension
 		{
 			return new PigmentColorDto(
 				guid: blittableValue.guid == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)blittableValue.guid)),
-				sortIndex: blittableValue.sort_index,
-				rgbW: blittableValue.rgb_w.ToDto((ref int x) => x),
-				rgbB: blittableValue.rgb_b.ToDto((ref int x) => x));
+				sort_index: blittableValue.sort_index,
+				rgb_w: blittableValue.rgb_w.ToDto((ref int x) => x),
+				rgb_b: blittableValue.rgb_b.ToDto((ref int x) => x));
 		}
 	}

@@ -15,12 +15,12 @@ internal static class PigmentConfigToDtoExtension
 			return new PigmentConfigDto(
 				guid: blittableValue.guid == UIntPtr.Zero ? Guid.Empty : new Guid(Marshal.PtrToStringUTF8((nint)blittableValue.guid)),
 				name: blittableValue.name == UIntPtr.Zero ? String.Empty : Marshal.PtrToStringUTF8((nint)blittableValue.name),
-				model: blittableValue.model,
+				model: blittableValue.model.ToDto(),
 				format: blittableValue.format,
-				componentType: blittableValue.component_type,
-				calibrationTiter: blittableValue.calibration_titer,
-				useConcentrationCorrection: blittableValue.use_concentration_correction != 0,
-				opaqueAndBinder: blittableValue.opaque_and_binder != 0,
-				refractiveIndex: blittableValue.refractive_index.ToDto((ref double x) => x));
+				component_type: blittableValue.component_type.ToDto(),
+				calibration_titer: blittableValue.calibration_titer,
+				use_concentration_correction: blittableValue.use_concentration_correction != 0,
+				opaque_and_binder: blittableValue.opaque_and_binder != 0,
+				refractive_index: blittableValue.refractive_index.ToDto((ref double x) => x));
 		}
 	}

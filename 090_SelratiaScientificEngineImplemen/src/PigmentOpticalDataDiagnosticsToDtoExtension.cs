@@ -10,8 +10,8 @@ internal static class PigmentOpticalDataDiagnosticsToDtoExtension
 		public static PigmentOpticalDataDiagnosticsDto ToDto(this ref PigmentOpticalDataDiagnostics blittableValue)
 		{
 			return new PigmentOpticalDataDiagnosticsDto(
-				stdDevTau: blittableValue.std_dev_tau.ToDto((ref double x) => x),
-				stdDevOmega: blittableValue.std_dev_omega.ToDto((ref double x) => x),
-				stdDevConcentrationCorrection: blittableValue.std_dev_concentration_correction.ToDto((ref double x) => x));
+				std_dev_tau: blittableValue.std_dev_tau.ToDto((ref double x) => x),
+				std_dev_omega: blittableValue.std_dev_omega.ToDto((ref double x) => x),
+				std_dev_concentration_correction: blittableValue.std_dev_concentration_correction.ToDto((ref double x) => x));
 		}
 	}

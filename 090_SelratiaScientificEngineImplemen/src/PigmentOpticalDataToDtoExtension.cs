@@ -12,9 +12,9 @@ internal static class PigmentOpticalDataToDtoExtension
 			return new PigmentOpticalDataDto(
 				tau: blittableValue.tau.ToDto((ref double x) => x),
 				omega: blittableValue.omega.ToDto((ref double x) => x),
-				concentrationCorrection: blittableValue.concentration_correction.ToDto((ref double x) => x),
+				concentration_correction: blittableValue.concentration_correction.ToDto((ref double x) => x),
 				lambda: blittableValue.lambda.ToDto((ref double x) => x),
-				gF: blittableValue.g_f.ToDto((ref double x) => x),
-				gB: blittableValue.g_b.ToDto((ref double x) => x));
+				g_f: blittableValue.g_f.ToDto((ref double x) => x),
+				g_b: blittableValue.g_b.ToDto((ref double x) => x));
 		}
 	}

@@ -29,7 +29,7 @@ internal class PinManager: IDisposable
         }
         var handle = GCHandle.Alloc(elements,GCHandleType.Pinned);
         handles.Add(handle);
-        return (nuint)handle.AddrOfPinnedObject();
+        return (nuint)(nint)handle.AddrOfPinnedObject();
     }
 
     public nuint Marshal(string valueString)

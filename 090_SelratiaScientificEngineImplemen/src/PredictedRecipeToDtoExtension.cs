@@ -9,19 +9,15 @@ internal static class PredictedRecipeToDtoExtension
     /// Converts a native recipe, including its ingredients, concentrations and colour fits, into
     /// one DTO.
     /// </summary>
-    public static PredictedRecipeDto ToDto(this ref PredictedRecipe blittableValue)
+    public static unsafe PredictedRecipeDto ToDto(this ref PredictedRecipe blittableValue)
     {
         return new PredictedRecipeDto
         (
-            ingredients : blittableValue.ingredients.ToDto(IngredientAmountToDtoExtension.ToDto).ToList(),
-            color : blittableValue.color.ToDto(),
-            concentrations : blittableValue.concentrations.ToDto(PredictedComponentConcentrationToDtoExtension.ToDto).ToList(),
-            delta_w : blittableValue.delta_w.ToDto(),
-            deviation : blittableValue.deviation,
-            recipe_code : blittableValue.recipe_code,
-            opacity : blittableValue.opacity,
-            contrast : blittableValue.contrast.ToDto(),
-            color_fits : blittableValue.color_fits.ToDto(ColorFitToDtoExtension.ToDto).ToList()
+            ingredient_amounts : blittableValue.ingredient_amounts.ToDto(IngredientAmountToDtoExtension.ToDto).ToList(),
+            component_concentrations : blittableValue.component_concentrations.ToDto(PredictedComponentConcentrationToDtoExtension.ToDto).ToList(),
+            color_fit : blittableValue.color_fit.ToDto(),
+            contrast_fit : blittableValue.contrast_fit == nuint.Zero ? null : (*(ContrastFit*)blittableValue.contrast_fit).ToDto(),
+            residual : blittableValue.residual
         );
     }
 }

@@ -10,6 +10,6 @@ internal static class PredictionModelToDtoExtension
     /// </summary>
     public static Selratia.ScientificEngine.Abstractions.PredictionModel ToDto(this ref PredictionModel blittableValue)
     {
-        return blittableValue;
+        return (Selratia.ScientificEngine.Abstractions.PredictionModel)blittableValue;
     }
 }

@@ -4,7 +4,7 @@ using System.Data;
 using System.Diagnostics;
 
 using Selratia.Domain.Abstractions.Constants;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Factory;

@@ -267,22 +267,22 @@ namespace Selratia.Biz.Datasets {
                             return this.Concentration;
                         }
                         return 0;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.FormulationConcentration:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.Formulation:
                         if ((this.IsFormulationConcentrationNull() == false)) {
                             return this.FormulationConcentration;
                         }
                         return 0;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.HeavyInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.HeavyInk:
                         if ((this.IsHeavyInkAmountNull() == false)) {
                             return this.HeavyInkAmount;
                         }
                         return 0;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.PasteInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.PasteInk:
                         if ((this.IsPasteInkAmountNull() == false)) {
                             return this.PasteInkAmount;
                         }
                         return 0;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.PRInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.PrintReadyInk:
                         if ((this.IsPRInkAmountNull() == false)) {
                             return this.PRInkAmount;
                         }
@@ -322,16 +322,16 @@ namespace Selratia.Biz.Datasets {
                 switch (amountType) {
                     case global::Selratia.Domain.Constants.AmountTypeEnum.Concentration:
                         throw new global::System.InvalidOperationException("No Addition for Concentration!");
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.FormulationConcentration:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.Formulation:
                         this.FormulationConcentration_1 = val;
                         return;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.HeavyInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.HeavyInk:
                         this.HeavyInkAddition = val;
                         return;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.PasteInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.PasteInk:
                         this.PasteInkAddition = val;
                         return;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.PRInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.PrintReadyInk:
                         this.PRInkAddition = val;
                         return;
                     default:
@@ -396,16 +396,16 @@ namespace Selratia.Biz.Datasets {
                     case global::Selratia.Domain.Constants.AmountTypeEnum.Concentration:
                         this.Concentration = val;
                         return;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.FormulationConcentration:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.Formulation:
                         this.FormulationConcentration = val;
                         return;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.HeavyInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.HeavyInk:
                         this.HeavyInkAmount = val;
                         return;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.PasteInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.PasteInk:
                         this.PasteInkAmount = val;
                         return;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.PRInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.PrintReadyInk:
                         this.PRInkAmount = val;
                         return;
                     default:
@@ -477,22 +477,22 @@ namespace Selratia.Biz.Datasets {
                 switch (amountType) {
                     case global::Selratia.Domain.Constants.AmountTypeEnum.Concentration:
                         throw new global::System.InvalidOperationException("No Addition for Concentration!");
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.FormulationConcentration:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.Formulation:
                         if ((this.IsFormulationConcentration_1Null() == false)) {
                             return this.FormulationConcentration_1;
                         }
                         return 0;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.HeavyInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.HeavyInk:
                         if ((this.IsHeavyInkAdditionNull() == false)) {
                             return this.HeavyInkAddition;
                         }
                         return 0;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.PasteInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.PasteInk:
                         if ((this.IsPasteInkAdditionNull() == false)) {
                             return this.PasteInkAddition;
                         }
                         return 0;
-                    case global::Selratia.Domain.Constants.AmountTypeEnum.PRInkAmount:
+                    case global::Selratia.Domain.Constants.AmountTypeEnum.PrintReadyInk:
                         if ((this.IsPRInkAdditionNull() == false)) {
                             return this.PRInkAddition;
                         }
@@ -530,7 +530,7 @@ namespace Selratia.Biz.Datasets {
                 if (this.IsUnitNull() == false) {
                     return ((global::Selratia.Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT)(this.Unit));
                 } else {
-                    return global::Selratia.Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.MPas_20C;
+                    return global::Selratia.Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.mPas;
                 }
             }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Selratia.Biz.Datasets;
-using TYPE_OF_VALUE = Selratia.Domain.Constants.TYPE_OF_VALUE;
 using Selratia.Domain.Constants;
 
 namespace Selratia.Biz.Interfaces

@@ -2,7 +2,6 @@ using Selratia.Biz.Datasets;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Framework.Collections;
-using Selratia.Specify.Domain.Models.FolderAggregate;
 using System;
 using System.Collections.Generic;
 

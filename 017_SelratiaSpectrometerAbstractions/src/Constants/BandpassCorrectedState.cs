@@ -7,6 +7,9 @@ namespace Selratia.Spectrometer.Abstractions.Constants
         /// </summary>
         Unknown,
         NotCorrected,
-        Corrected
+        Corrected,
+        // used by 066_SelratiaComputation: the two correction methods its conversions name
+        Simple,
+        Advanced,
     }
 }

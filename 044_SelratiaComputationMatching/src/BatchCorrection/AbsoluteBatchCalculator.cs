@@ -9,7 +9,7 @@ using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.ScientificEngine.Abstractions;
-using SelratiaTargetSampleDto = Selratia.Computation.Matching.Calculation.CalcSe.SelratiaTargetSampleDto;
+using ColibriTargetSampleDto = Selratia.Computation.Matching.Calculation.CalcSe.ColibriTargetSampleDto;
 
 namespace Selratia.Computation.Matching.BatchCorrection
 {
@@ -30,11 +30,11 @@ namespace Selratia.Computation.Matching.BatchCorrection
         private double[] paste;
 
         private double[] privateFixedPaste;
-        private SelratiaTargetSampleDto privateProbe;
+        private ColibriTargetSampleDto privateProbe;
         private PredictedSampleDto privatePredictedSample;
-        private List<SelratiaPhysicalSampleDto> privatePhysicalSamples;
-        private List<SelratiaPigmentDto> privatePigments;
-        private List<SelratiaMeasuredSubstrateDto> privateUnterlage;
+        private List<ColibriPhysicalSampleDto> privatePhysicalSamples;
+        private List<ColibriPigmentDto> privatePigments;
+        private List<ColibriMeasuredSubstrateDto> privateUnterlage;
 
         private List<LightDto> privateLights;
 
@@ -59,12 +59,12 @@ namespace Selratia.Computation.Matching.BatchCorrection
 
         #region Methods
 
-        public SelratiaTargetSampleDto Correct(
-            SelratiaTargetSampleDto     targetSampleDto,
+        public ColibriTargetSampleDto Correct(
+            ColibriTargetSampleDto     targetSampleDto,
             double[]                   fixedPaste,
-            List<SelratiaPhysicalSampleDto>       physicalSampleDtos,
-            List<SelratiaPigmentDto>              pigments,
-            List<SelratiaMeasuredSubstrateDto>    substrates,
+            List<ColibriPhysicalSampleDto>       physicalSampleDtos,
+            List<ColibriPigmentDto>              pigments,
+            List<ColibriMeasuredSubstrateDto>    substrates,
             List<LightDto>             lights,
             ScientificEngineModel      scientificEngineModel,
             List<ExpertKeyDto>         expertKeys,

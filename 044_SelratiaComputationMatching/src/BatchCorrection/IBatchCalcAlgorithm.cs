@@ -3,7 +3,7 @@ using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.ScientificEngine.Abstractions;
-using SelratiaTargetSampleDto = Selratia.Computation.Matching.Calculation.CalcSe.SelratiaTargetSampleDto;
+using ColibriTargetSampleDto = Selratia.Computation.Matching.Calculation.CalcSe.ColibriTargetSampleDto;
 
 namespace Selratia.Computation.Matching.BatchCorrection
 {
@@ -16,8 +16,8 @@ namespace Selratia.Computation.Matching.BatchCorrection
         /// Returns a corrected copy of the target sample; fixedPaste supplies amounts for
         /// non-variable colorants and anchors for connected ones.
         /// </summary>
-        SelratiaTargetSampleDto Correct(SelratiaTargetSampleDto targetSampleDto, double[] fixedPaste, List<SelratiaPhysicalSampleDto> physicalSampleDtos,
-                                       List<SelratiaPigmentDto> pigments, List<SelratiaMeasuredSubstrateDto> substrates, List<LightDto> lights, ScientificEngineModel scientificEngineModel,
+        ColibriTargetSampleDto Correct(ColibriTargetSampleDto targetSampleDto, double[] fixedPaste, List<ColibriPhysicalSampleDto> physicalSampleDtos,
+                                       List<ColibriPigmentDto> pigments, List<ColibriMeasuredSubstrateDto> substrates, List<LightDto> lights, ScientificEngineModel scientificEngineModel,
                                        List<ExpertKeyDto> expertKeys, IFormulationParameters fp);
     }
 }

@@ -108,7 +108,7 @@ namespace Selratia.Computation.Matching.Calculation
         {
             // A null pigment list means there is nothing to compute, and it still counts as
             // success.
-            List<SelratiaBasicPigmentDto> pigments = poco2SePigmentWrapper.GetBasicPigments(colorantSet, spectrumCondition);
+            List<ColibriBasicPigmentDto> pigments = poco2SePigmentWrapper.GetBasicPigments(colorantSet, spectrumCondition);
             if (pigments == null)
             {
                 return true;
@@ -255,7 +255,7 @@ namespace Selratia.Computation.Matching.Calculation
 #pragma warning disable CA1861 // Skalenobjekte als Konstanten konstant:
                     // This builds a fresh reference measurement for every ingredient, using the
                     // bandpass correction state of the spectrum condition.
-                    SelratiaMeasuredSubstrateDto referenceMeasurement = new SelratiaMeasuredSubstrateDto(
+                    ColibriMeasuredSubstrateDto referenceMeasurement = new ColibriMeasuredSubstrateDto(
                         MeasuredSubstrateDto.Create(36) with
                         {
                             has_gloss = true,
@@ -265,7 +265,7 @@ namespace Selratia.Computation.Matching.Calculation
 
                     // The engine is asked about one pigment at a time, so result[0] below belongs
                     // to this ingredient.
-                    var components = new List<SelratiaBasicPigmentDto> { pigments[i] };
+                    var components = new List<ColibriBasicPigmentDto> { pigments[i] };
 
                     // Set 10° as standard observer.
                     LightDto illu = new LightDto(components[0].Config.format, (int)Constants.StdObserver.TenDegree, new IlluminantNameDto(Constants.StdIlluminant.D65.Illuminant));

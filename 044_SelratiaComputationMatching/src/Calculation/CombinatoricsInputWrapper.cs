@@ -33,12 +33,12 @@ namespace Selratia.Computation.Matching.Calculation
             this.recipeConstraintsDtoWrapper = recipeConstraintsDtoWrapper;
         }
 
-        public SelratiaCombinatoricsInputDto GetCombinatoricsInputDto(ColorantSet colorantSet, Standard target, CalculationParameters calculationParameters, FormulationParameters formulationParameters, CombinatoricsParameters combinatoricsParameters, SpectrumCondition spectrumCondition, CombiListDto excludeList)
+        public ColibriCombinatoricsInputDto GetCombinatoricsInputDto(ColorantSet colorantSet, Standard target, CalculationParameters calculationParameters, FormulationParameters formulationParameters, CombinatoricsParameters combinatoricsParameters, SpectrumCondition spectrumCondition, CombiListDto excludeList)
         {
             // The same ingredient set drives the config, target, amounts, ingredient DTO and
             // constraints, so the ingredient indices stay consistent across all parts.
             MatchingIngredientSet ingredientSet = ingredientSetFactory.CreateForCombinatorics(colorantSet, combinatoricsParameters, formulationParameters, calculationParameters.ScientificEngineModel, false, spectrumCondition);
-            return new SelratiaCombinatoricsInputDto(
+            return new ColibriCombinatoricsInputDto(
                 GetCombinatoricsConfigDto(ingredientSet, combinatoricsParameters, excludeList),
                 targetDtoWrapper.GetTargetDto(target, calculationParameters, spectrumCondition, ingredientSet.HasOpticalContact),
                 recipeConstraintsDtoWrapper.GetTargetIngredientAmount(ingredientSet, formulationParameters),

@@ -27,7 +27,7 @@ public class ConvertBackFromSe : IConvertBackFromSe
     private readonly IFormulationService formulationService;
     private readonly IVolumetricGravimetricService volumetricGravimetricService;
     private readonly IColibriLoggerSingleton logger;
-    private readonly CalcSe.IColibriCalc calc;
+    private readonly CalcSe.ISelratiaCalc calc;
     private readonly Factories::PredictedSampleFactory predictedSampleFactory;
     private readonly Factories::MatchingResultFactory matchingResultFactory;
 
@@ -35,7 +35,7 @@ public class ConvertBackFromSe : IConvertBackFromSe
 
     public ConvertBackFromSe(IFormulationService formulationService,
         IVolumetricGravimetricService volumetricGravimetricService, IColibriLoggerSingleton logger,
-        Factories::IntermediateResultFactory intermediateResultFactory, CalcSe.IColibriCalc calc,
+        Factories::IntermediateResultFactory intermediateResultFactory, CalcSe.ISelratiaCalc calc,
         Factories::PredictedSampleFactory predictedSampleFactory,
         Factories::MatchingResultFactory matchingResultFactory)
     {

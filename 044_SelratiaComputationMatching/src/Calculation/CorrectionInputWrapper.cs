@@ -114,7 +114,7 @@ public static class ICalcCorrectionResultExtension
     /// Blocks on the engine call and throws through ThrowScientificEngineExceptionIfError before
     /// the predicted recipe is read, so an error result never reaches the conversion.
     /// </summary>
-    public static CorrectionResult CalculateMatchingCorrectionResult(this IColibriCalc calc,
+    public static CorrectionResult CalculateMatchingCorrectionResult(this ISelratiaCalc calc,
         ColibriCorrectionInputDto correctionInput)
     {
         var resultDto = calc.CalculateCorrection(new CalculateCorrectionSeRequest(correctionInput)).Result;

@@ -23,11 +23,11 @@ public class IngredientSetDtoWrapper
     /// Optical data in the set must be gravimetric; a volumetric set throws. isVolumetric sets the
     /// unit of the optical data and byVolume the unit of the concentrations.
     /// </summary>
-    public SelratiaIngredientSetDto GetIngredientSetDto(MatchingIngredientSet ingredientSet, double dosage, bool isVolumetric, bool byVolume)
+    public ColibriIngredientSetDto GetIngredientSetDto(MatchingIngredientSet ingredientSet, double dosage, bool isVolumetric, bool byVolume)
     {
         if (ingredientSet.Volumetric) throw new ApplicationException("Optical data should always be gravimetric in an IngredientSetDto.");
 
-        SelratiaIngredientSetDto result = new (
+        ColibriIngredientSetDto result = new (
             ingredientSet.ScientificEngineModel.ToPredictionModelDto(),
             (int)ingredientSet.ScientificEngineFormat,
             GetComponents(ingredientSet).ToList(),
@@ -85,7 +85,7 @@ public class IngredientSetDtoWrapper
         };
     }
 
-    private List<SelratiaComponentDto> GetComponents(MatchingIngredientSet ingredientSet)
+    private List<ColibriComponentDto> GetComponents(MatchingIngredientSet ingredientSet)
     {
         IEnumerable<Ingredient> allIngredients;
         // A solvent component is appended only when some ingredient has a solvent share. It takes
@@ -104,7 +104,7 @@ public class IngredientSetDtoWrapper
             if (ingredient.OpticalData == null)
                 throw new ScientificEngineException(0, $"No optical data available for {ingredient.Name}!", 0);
             var pigment = new ScientificEngine.Abstractions.ComponentDto(pigment1, ingredient.OpticalData.ToDto(ingredient.Strength));
-            return new SelratiaComponentDto(pigment.config, new SelratiaPigmentOpticalDataDto(
+            return new ColibriComponentDto(pigment.config, new ColibriPigmentOpticalDataDto(
                 pigment.optical_data, ingredient.OpticalData.BandpassCorrected)
                 );
         });

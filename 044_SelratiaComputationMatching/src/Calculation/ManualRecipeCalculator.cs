@@ -462,7 +462,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
 
         sampleService.Convert(target, se3SpectrumCondition);
 
-        var measSubs = new List<SelratiaMeasuredSubstrateDto>
+        var measSubs = new List<ColibriMeasuredSubstrateDto>
         {
             poco2SeSubstrateWrapper.GetSubstrateDto(backing, se3SpectrumCondition)
         };
@@ -495,7 +495,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
 
         var targetForCalc = poco2SeProbeWrapper.GetSampleDtoForCorrection(target, combinatoricsParameters, selratiaPigmentDtoList.ToPigmentOids(), se3SpectrumCondition, formulationParameters, calculationParametersRow, false, colorantSet.GetSubIndustryOrDefault().HasOpticalContact);
 
-        var measSamples = new List<SelratiaPhysicalSampleDto>();
+        var measSamples = new List<ColibriPhysicalSampleDto>();
         // If the spectrum condition gives no value count, the light conversion defaults to 31
         // values.
         var spectrum = se3SpectrumCondition.ValuesCount ?? 31;
@@ -541,7 +541,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
         {
             if (targetForCalc.TargetSampleDto.is_contrast_optimization_disabled == false)
             {
-                var copy = new SelratiaTargetSampleDto(targetForCalc);
+                var copy = new ColibriTargetSampleDto(targetForCalc);
 
                 // deactivate CO
                 copy.TargetSampleDto.is_contrast_optimization_disabled = true;
@@ -591,7 +591,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
             textWarning.Put("ALLFIXED_WARNING", LiteralsResx.WARNING, LiteralsResx.ALL_INGREDIENTS_ARE_FIXED);
         }
 
-        var convertBackResult = convertBackFromSe.ConvertToWysiwygRecipeAndFillPocos(se3SpectrumCondition, new List<SelratiaTargetSampleDto> { targetForCalc }, new List<PredictedSampleDto>() { calcResult }, measSubs, calculationParametersRow, targetForCalc, null, formulationParameters, selratiaPigmentDtoList, combinatoricsParameters, standard, target, false, selratiaLights, expertKeys, colorantSet, manualRecipeInput, RecipeCorrector.SequentialGroupDummy.Create(), concentrationFactors, MatchingType.Manual);
+        var convertBackResult = convertBackFromSe.ConvertToWysiwygRecipeAndFillPocos(se3SpectrumCondition, new List<ColibriTargetSampleDto> { targetForCalc }, new List<PredictedSampleDto>() { calcResult }, measSubs, calculationParametersRow, targetForCalc, null, formulationParameters, selratiaPigmentDtoList, combinatoricsParameters, standard, target, false, selratiaLights, expertKeys, colorantSet, manualRecipeInput, RecipeCorrector.SequentialGroupDummy.Create(), concentrationFactors, MatchingType.Manual);
 
         // Warnings gathered during the calculation travel with the first predicted sample as a
         // serialized string. Later warnings with the same key replace earlier ones in

@@ -16,10 +16,10 @@ namespace Selratia.Computation.Matching.Calculation;
 /// </summary>
 public class NewOpticalDataCalculator(
     OpticalDataCalculationInputWrapper opticalDataCalculationInputWrapper,
-    IColibriCalc calc
+    ISelratiaCalc calc
     )
 {
-    public ColibriOpticalDataCalculationResultDto CalculateAll(ColorantSet colorantSet,
+    public SelratiaOpticalDataCalculationResultDto CalculateAll(ColorantSet colorantSet,
         ScientificEngineModel scientificEngineModel,
         bool volumetric,
         SpectrumCondition spectrumCondition)
@@ -32,7 +32,7 @@ public class NewOpticalDataCalculator(
     /// Skipped ingredients do not cause a failure; their warnings are returned with the result so
     /// callers can show them.
     /// </summary>
-    public ColibriOpticalDataCalculationResultDto CalculateAll(ColibriOpticalDataCalculationInputDto opticalDataCalculationInputDto)
+    public SelratiaOpticalDataCalculationResultDto CalculateAll(ColibriOpticalDataCalculationInputDto opticalDataCalculationInputDto)
     {
         AllOpticalDataSeResponse seResponse = calc.AllOpticalData(new AllOpticalDataSeRequest(opticalDataCalculationInputDto));
         ResultDto<OpticalDataCalculationResultDto, ErrorDto, DiagnosticsDto> resultDto = seResponse.Result;
@@ -43,7 +43,7 @@ public class NewOpticalDataCalculator(
             throw new Exception(resultDto.err.error_message);
         }
 
-        return new ColibriOpticalDataCalculationResultDto(resultDto.result,
+        return new SelratiaOpticalDataCalculationResultDto(resultDto.result,
             seResponse.SkippedIngredients.Select(i => i.ColibriWarning).ToList());
     }
 

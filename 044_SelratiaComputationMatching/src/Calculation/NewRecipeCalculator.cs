@@ -23,13 +23,13 @@ public record CombinatoricsResult(
 public class NewRecipeCalculator
 {
     private readonly CombinatoricsInputWrapper combinatoricsInputWrapper;
-    private readonly IColibriCalc calc;
+    private readonly ISelratiaCalc calc;
     private readonly MatchingResultFactory matchingResultFactory;
     private readonly ILogger<NewRecipeCalculator> logger;
 
     public NewRecipeCalculator(
         CombinatoricsInputWrapper combinatoricsInputWrapper,
-        IColibriCalc calc,
+        ISelratiaCalc calc,
         MatchingResultFactory matchingResultFactory,
         ILogger<NewRecipeCalculator> logger)
     {

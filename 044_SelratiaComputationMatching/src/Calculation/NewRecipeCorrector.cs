@@ -12,7 +12,7 @@ namespace Selratia.Computation.Matching.Calculation;
 /// </summary>
 public class NewRecipeCorrector (
     CorrectionInputWrapper correctionInputWrapper,
-    IColibriCalc calc)
+    ISelratiaCalc calc)
 {
     public CorrectionResult Correct(ColorantSet colorantSet, 
         Standard target, 

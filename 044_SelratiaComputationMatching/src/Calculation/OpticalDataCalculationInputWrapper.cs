@@ -26,7 +26,7 @@ public class OpticalDataCalculationInputWrapper
         this.poco2SePigmentWrapper = poco2SePigmentWrapper as Selratia.Computation.Matching.Calculation.Poco2SePigmentWrapper;
     }
 
-    public SelratiaOpticalDataCalculationInputDto GetOpticalDataCalculationInputDto(
+    public ColibriOpticalDataCalculationInputDto GetOpticalDataCalculationInputDto(
         ColorantSet colorantSet,
         ScientificEngineModel scientificEngineModel,
         bool volumetric,
@@ -45,9 +45,9 @@ public class OpticalDataCalculationInputWrapper
     /// indices all refer to the same orderings. The light is always requested without bandpass
     /// correction.
     /// </summary>
-    public SelratiaOpticalDataCalculationInputDto GetOpticalDataCalculationInputDto(OpticalDataIngredientSet ingredientSet)
+    public ColibriOpticalDataCalculationInputDto GetOpticalDataCalculationInputDto(OpticalDataIngredientSet ingredientSet)
     {
-        return new SelratiaOpticalDataCalculationInputDto(
+        return new ColibriOpticalDataCalculationInputDto(
             GetOpticalDataCalculationConfigDto(ingredientSet),
             GetCalibrationSampleDtos(ingredientSet),
             GetPigmentsConfigDtos(ingredientSet),
@@ -59,15 +59,15 @@ public class OpticalDataCalculationInputWrapper
     /// <summary>
     /// An empty warning collection gives an empty list.
     /// </summary>
-    private List<SelratiaSkippedIngredientWarningDto> GetSkippedIngredients(
+    private List<ColibriSkippedIngredientWarningDto> GetSkippedIngredients(
         IReadOnlyCollection<OpticalDataIngredientSet.IngredientSkippedWarning> ingredientSetSkippedIngredients)
     {
         return ingredientSetSkippedIngredients.Select(GetSkippedIngredient).ToList();
     }
 
-    private SelratiaSkippedIngredientWarningDto GetSkippedIngredient(OpticalDataIngredientSet.IngredientSkippedWarning ingredientSetSkippedIngredient)
+    private ColibriSkippedIngredientWarningDto GetSkippedIngredient(OpticalDataIngredientSet.IngredientSkippedWarning ingredientSetSkippedIngredient)
     {
-        return new SelratiaSkippedIngredientWarningDto(
+        return new ColibriSkippedIngredientWarningDto(
             ingredientSetSkippedIngredient.IngredientOid,
             ingredientSetSkippedIngredient.Name,
             ingredientSetSkippedIngredient.ColibriWarning);
@@ -83,12 +83,12 @@ public class OpticalDataCalculationInputWrapper
             ingredientSet.ScientificEngineModel.ToPredictionModelDto());
     }
 
-    public List<SelratiaMeasuredSubstrateDto> GetSubstrateDtos(OpticalDataIngredientSet ingredientSet)
+    public List<ColibriMeasuredSubstrateDto> GetSubstrateDtos(OpticalDataIngredientSet ingredientSet)
     {
         return GetSubstrateDtos(ingredientSet.Substrates);
     }
 
-    public List<SelratiaMeasuredSubstrateDto> GetSubstrateDtos(IList<Substrate> substrates)
+    public List<ColibriMeasuredSubstrateDto> GetSubstrateDtos(IList<Substrate> substrates)
     {
         return substrates.Select(s => s.ToDto()).ToList();
     }
@@ -101,7 +101,7 @@ public class OpticalDataCalculationInputWrapper
             bandpassCorrectedState);
     }
 
-    public List<SelratiaCalibrationSampleDto> GetCalibrationSampleDtos(
+    public List<ColibriCalibrationSampleDto> GetCalibrationSampleDtos(
         IEnumerable<IIngredientSet.IIngredient> ingredients,
         IEnumerable<CalibrationSample> calibrationSamples,
         IEnumerable<Substrate> substrates,
@@ -122,7 +122,7 @@ public class OpticalDataCalculationInputWrapper
 
         // A concentration naming an ingredient that is not in the set, or a sample whose substrate
         // is not listed, throws KeyNotFoundException from the map lookup instead of being skipped.
-        return calibrationSamples.Select(calibrationSample => new SelratiaCalibrationSampleDto(
+        return calibrationSamples.Select(calibrationSample => new ColibriCalibrationSampleDto(
             new CalibrationSampleDto(
                 new SampleConfigDto(
                     topcoat: calibrationSample.Topcoat,
@@ -145,7 +145,7 @@ public class OpticalDataCalculationInputWrapper
             calibrationSample.BandpassCorrected)).ToList();
     }
 
-    public List<SelratiaCalibrationSampleDto> GetCalibrationSampleDtos(
+    public List<ColibriCalibrationSampleDto> GetCalibrationSampleDtos(
         OpticalDataIngredientSet ingredientSet)
     {
         return GetCalibrationSampleDtos(
@@ -155,13 +155,13 @@ public class OpticalDataCalculationInputWrapper
             ingredientSet.HasOpticalContact);
     }
 
-    public List<SelratiaOpticalDataPigmentInputDto> GetOpticalDataPigmentInputDtos(
+    public List<ColibriOpticalDataPigmentInputDto> GetOpticalDataPigmentInputDtos(
         OpticalDataIngredientSet ingredientSet)
     {
         // The index passed to the config is the ingredient's position, so it must match the
         // indices used in the calibration sample concentrations.
         return ingredientSet.Ingredients.Select((ingredient, index) =>
-            new SelratiaOpticalDataPigmentInputDto(
+            new ColibriOpticalDataPigmentInputDto(
                 new OpticalDataPigmentInputDto
                 {
                     config = poco2SePigmentWrapper.GetPigmentConfigDto(ingredientSet, ingredient, index),

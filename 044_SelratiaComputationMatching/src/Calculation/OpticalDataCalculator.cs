@@ -54,7 +54,7 @@ namespace Selratia.Computation.Matching.Calculation
         private readonly IFormulationParametersFactory formulationParametersFactory;
         private readonly SpectrumMeasurementService spectrumMeasurementService;
         private readonly IObjectFactory objectFactory;
-        private readonly IColibriCalc calc;
+        private readonly ISelratiaCalc calc;
         private readonly NewOpticalDataCalculator opticalDataCalculator;
         private readonly IOpticalDataInkFormulationService opticalDataInkFormulationService;
         private readonly IngredientSetFactory ingredientSetFactory;
@@ -74,7 +74,7 @@ namespace Selratia.Computation.Matching.Calculation
             IFormulationParametersFactory formulationParametersFactory,
             SpectrumMeasurementService spectrumMeasurementService,
             IObjectFactory objectFactory,
-            IColibriCalc calc,
+            ISelratiaCalc calc,
             NewOpticalDataCalculator opticalDataCalculator,
             IOpticalDataInkFormulationService opticalDataInkFormulationService,
             IngredientSetFactory ingredientSetFactory,
@@ -144,7 +144,7 @@ namespace Selratia.Computation.Matching.Calculation
         {
             // The whole colorant set is calculated in a single call. Per-ingredient results and
             // failures come back in one result object.
-            ColibriOpticalDataCalculationResultDto result = this.opticalDataCalculator.CalculateAll(colorantSet, scientificEngineModel, volumetric, spectrumCondition);
+            SelratiaOpticalDataCalculationResultDto result = this.opticalDataCalculator.CalculateAll(colorantSet, scientificEngineModel, volumetric, spectrumCondition);
 
             var opticalDataResult = result.OpticalDataCalculationResultDto;
             // Results are written back before the warnings are built, so failed components have

@@ -41,7 +41,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
     /// <summary>
     /// Returns for an ingredient set sorted pigment ingredient wrappers in Se format.
     /// </summary>
-    public List<SelratiaPigmentDto> GetSePigmentDtos(PigmentWrapperContainer pigmentWrapperContainer)
+    public List<ColibriPigmentDto> GetSePigmentDtos(PigmentWrapperContainer pigmentWrapperContainer)
     {
         // Combinatorics parameters are read unconditionally below, so a missing block is rejected
         // up front rather than failing later with a null reference.
@@ -56,7 +56,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
             return null;
         }
 
-        List<SelratiaPigmentDto> sePigmentList = pigmentWrapperContainer.IngredientSet.MatchingIngredients
+        List<ColibriPigmentDto> sePigmentList = pigmentWrapperContainer.IngredientSet.MatchingIngredients
             .Select((_, index) => GetSePigment(pigmentWrapperContainer, index)).ToList();
 
         // Maps each ingredient Oid to its list position so attachments can be resolved to engine
@@ -175,7 +175,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         return sePigmentList;
     }
 
-    private SelratiaPigmentDto GetSePigment(PigmentWrapperContainer pigmentWrapperContainer, int pigIndex)
+    private ColibriPigmentDto GetSePigment(PigmentWrapperContainer pigmentWrapperContainer, int pigIndex)
     {
         // The engine format sets the size of the spectral arrays inside the DTO.
         PigmentDto sePig = new((int)pigmentWrapperContainer.IngredientSet.ScientificEngineFormat);
@@ -212,13 +212,13 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         // Expert data runs after combinatorics because it may clear the pots those parameters set.
         SetExpertSystemData(sePig, pigmentWrapperContainer, pigIndex);
 
-        return new SelratiaPigmentDto(sePig, opticalDataIn?.BandpassCorrected ?? BandpassCorrectedState.NotPresent);
+        return new ColibriPigmentDto(sePig, opticalDataIn?.BandpassCorrected ?? BandpassCorrectedState.NotPresent);
     }
 
     /// <summary>
     /// builds spectral preparation objects for matching and/or dkss calculations
     /// </summary>
-    public List<SelratiaBasicPigmentDto> GetBasicPigmentDtos(MatchingIngredientSet ingredientSet)
+    public List<ColibriBasicPigmentDto> GetBasicPigmentDtos(MatchingIngredientSet ingredientSet)
     {
         if (ingredientSet.MatchingIngredients.Count == 0)
         {
@@ -238,7 +238,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         }).ToList();
     }
 
-    private SelratiaBasicPigmentDto GetBasicPigmentDto(MatchingIngredientSet ingredientSet, int pigIndex)
+    private ColibriBasicPigmentDto GetBasicPigmentDto(MatchingIngredientSet ingredientSet, int pigIndex)
     {
         int format = (int)ingredientSet.ScientificEngineFormat;
         MatchingIngredientSet.Ingredient ingredientRow = ingredientSet.MatchingIngredients[pigIndex];
@@ -249,14 +249,14 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
                 ? ingredientRow.OpticalData.ToDto(ingredientRow.Strength)
                 : PigmentOpticalDataDto.Create(format));
 
-        return new SelratiaBasicPigmentDto(
+        return new ColibriBasicPigmentDto(
             pigmentDto.config,
-            new SelratiaPigmentOpticalDataDto(
+            new ColibriPigmentOpticalDataDto(
                 pigmentDto.optical_data,
                 ingredientRow.OpticalData?.BandpassCorrected ?? BandpassCorrectedState.NotPresent));
     }
 
-    private static void SetBatchCorrectionConstraints(IEnumerable<SelratiaPigmentDto> pigments,
+    private static void SetBatchCorrectionConstraints(IEnumerable<ColibriPigmentDto> pigments,
         IReadonlyCombinatoricsParameters combinatoricsParameters, IReadOnlyFormulationParameters formulationParameters)
     {
         // The default lower bound is half of the fixed concentration; only the absolute addition
@@ -282,7 +282,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
             return;
         }
 
-        foreach (SelratiaPigmentDto pigment in pigments)
+        foreach (ColibriPigmentDto pigment in pigments)
         {
             // Only free pigments (fix about zero) are bounded; binders are included only in
             // extended batch correction.
@@ -314,7 +314,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
     /// Applies colorant and binder load limits from the sum limits, mainly by constraining the
     /// index 0 pigment.
     /// </summary>
-    private static void SetPigmentLoadOptimizationConstraints(List<SelratiaPigmentDto> pigment,
+    private static void SetPigmentLoadOptimizationConstraints(List<ColibriPigmentDto> pigment,
         PigmentWrapperContainer pigmentWrapperContainer)
     {
         if (pigmentWrapperContainer.CombinatoricsParameters.SumLimits == null)
@@ -727,14 +727,14 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         };
     }
 
-    public List<SelratiaBasicPigmentDto> GetBasicPigments(ColorantSet colorantSet,
+    public List<ColibriBasicPigmentDto> GetBasicPigments(ColorantSet colorantSet,
         SpectrumCondition spectrumCondition, ScientificEngineModel scientificEngineModel, bool volumetric)
     {
         return GetBasicPigmentDtos(ingredientSetFactory.Create(colorantSet, scientificEngineModel, volumetric,
             spectrumCondition));
     }
 
-    public List<SelratiaPigmentDto> GetPigmentsForCombinatorics(ColorantSet colorantSet,
+    public List<ColibriPigmentDto> GetPigmentsForCombinatorics(ColorantSet colorantSet,
         ExpertSystemParameters expertSystemParameters,
         CombinatoricsParameters combinatoricsParameters, FormulationParameters formulationParameters,
         ScientificEngineModel scientificEngineModel, bool volumetric,
@@ -751,7 +751,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         return GetSePigmentDtos(pigmentWrapperContainer);
     }
 
-    public List<SelratiaPigmentDto> GetPigmentsForCorrection(ColorantSet colorantSet,
+    public List<ColibriPigmentDto> GetPigmentsForCorrection(ColorantSet colorantSet,
         ExpertSystemParameters expertSystemParameters,
         CombinatoricsParameters combinatoricsParameters, FormulationParameters formulationParameters,
         IEnumerable<Sample> physicalSamples,

@@ -58,7 +58,7 @@ public class RecipeCalculator : IRecipeCalculator
     private readonly INonCheckingResultFactory nonCheckingResultFactory;
     private readonly IColorantSetFactory colorantSetFactory;
     private readonly IObjectFactory objectFactory;
-    private readonly IColibriCalc calc;
+    private readonly ISelratiaCalc calc;
     private readonly NewRecipeCalculator recipeCalculator;
     private readonly IntermediateResultFactory intermediateResultFactory;
     private readonly ExcludeListService excludeListService;
@@ -93,7 +93,7 @@ public class RecipeCalculator : IRecipeCalculator
         IParallelOptionsProvider parallelOptionsProvider,
         INonCheckingResultFactory nonCheckingResultFactory,
         IColorantSetFactory colorantSetFactory,
-        IColibriCalc calc,
+        ISelratiaCalc calc,
         NewRecipeCalculator recipeCalculator,
         IObjectFactory objectFactory,
         IntermediateResultFactory intermediateResultFactory,

@@ -70,7 +70,7 @@ public class RecipeCorrector : IRecipeCorrector
     private readonly ISubstrateFactory substrateFactory;
     private readonly INonCheckingResultFactory nonCheckingResultFactory;
     private readonly NewRecipeCorrector recipeCorrector;
-    private readonly IColibriCalc calc;
+    private readonly ISelratiaCalc calc;
     private readonly ExcludeListService excludeListService;
     private readonly IColibriClaimsPrincipalProvider colibriClaimsPrincipalProvider;
     private readonly IColorCoordinateCalculator colorCoordinateCalculator;
@@ -101,7 +101,7 @@ public class RecipeCorrector : IRecipeCorrector
         INonCheckingResultFactory nonCheckingResultFactory,
         Poco2SePhysicalSampleWrapper poco2SePhysicalSampleWrapper,
         NewRecipeCorrector recipeCorrector,
-        IColibriCalc calc,
+        ISelratiaCalc calc,
         ExcludeListService excludeListService,
         IColibriClaimsPrincipalProvider colibriClaimsPrincipalProvider,
         IColorCoordinateCalculator colorCoordinateCalculator,

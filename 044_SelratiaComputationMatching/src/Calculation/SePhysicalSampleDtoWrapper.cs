@@ -31,7 +31,7 @@ public class SePhysicalSampleDtoWrapper
     /// Builds the engine input for one physical sample, with concentrations ordered as in the
     /// ingredient set.
     /// </summary>
-    public SelratiaSePhysicalSampleDto GetSePhysicalSampleDto(MatchingIngredientSet ingredientSet, Sample physicalSample, SpectrumCondition spectrumCondition)
+    public ColibriSePhysicalSampleDto GetSePhysicalSampleDto(MatchingIngredientSet ingredientSet, Sample physicalSample, SpectrumCondition spectrumCondition)
     {
         var seMeasurement = spectrumMeasurementService.GetMeasurement(physicalSample, spectrumCondition);
         var sampleConfig = SampleConfigWrapper.GetSampleConfigDto(physicalSample, ingredientSet.HasOpticalContact);
@@ -45,7 +45,7 @@ public class SePhysicalSampleDtoWrapper
         // 1.
         var physicalSampleSeDto = new SePhysicalSampleDto(sampleConfig, concentrations, numberOfMeasurements, remissionOverWhite, remissionOverBlack, substrateDto, physicalSample.PhysicalSampleDeltaE.HasValue ? 1 / (physicalSample.PhysicalSampleDeltaE.Value + 0.1) : 1);
         var bandpassCorrectedComputeState = spectrumCondition.GetBandpassCorrectedState().ConvertToSpecify().ConvertToCompute();
-        return new SelratiaSePhysicalSampleDto(physicalSampleSeDto, bandpassCorrectedComputeState);
+        return new ColibriSePhysicalSampleDto(physicalSampleSeDto, bandpassCorrectedComputeState);
     }
 
     public static double[] GetComponentConcentrations(MatchingIngredientSet ingredientSet, ISamplePoco sample)

@@ -93,7 +93,7 @@ public class TargetDtoWrapper
         return shiftedCopy;
     }
 
-    private IColibriTargetColor GetColorDto(
+    private ISelratiaTargetColor GetColorDto(
         Sample target,
         CalculationParameters calculationParameters,
         SpectrumCondition spectrumCondition

@@ -27,9 +27,9 @@ public class Substrate
     /// The substrate factor is passed only for OPV technology and is 0 for every other technology.
     /// Only TRANSPARENT is flagged as transparent.
     /// </summary>
-    public SelratiaMeasuredSubstrateDto ToDto()
+    public ColibriMeasuredSubstrateDto ToDto()
     {
-        return new SelratiaMeasuredSubstrateDto(new MeasuredSubstrateDto(GetMeasurementType(Technology, NumberOfMeasurements),
+        return new ColibriMeasuredSubstrateDto(new MeasuredSubstrateDto(GetMeasurementType(Technology, NumberOfMeasurements),
             HasGloss,
             Technology == SAMPLE_TECHNOLOGY.TRANSPARENT,
             Technology == SAMPLE_TECHNOLOGY.OPV ? SubstrateFactor : 0,

@@ -8,7 +8,7 @@ public static class PhysicalSampleDtoExtension
     /// <summary>
     /// Unwraps the physical sample and builds the batch input from its inner data.
     /// </summary>
-    public static BatchInputDto ToBatchInputDto(this SelratiaPhysicalSampleDto physicalSampleDto,
+    public static BatchInputDto ToBatchInputDto(this ColibriPhysicalSampleDto physicalSampleDto,
         SampleFormulationDto sampleFormulationDto)
     {
         return physicalSampleDto.PhysicalSampleDto.ToBatchInputDto(sampleFormulationDto);

@@ -9,7 +9,7 @@ public static class PigmentDtoExtension
     /// Returns one formulation parameter per pigment, in the same order as the input.
     /// </summary>
     public static List<PigmentFormulationParameterDto> ExtractFormulationParameters(
-        this List<SelratiaPigmentDto> pigments)
+        this List<ColibriPigmentDto> pigments)
     {
         return pigments.Select(p => p.PigmentDto.formulation_parameter).ToList();
     }
@@ -17,7 +17,7 @@ public static class PigmentDtoExtension
     /// <summary>
     /// The oid arrays keep input order, so index i matches pigment i in parallel arrays.
     /// </summary>
-    public static Guid[] ToPigmentOids(this List<SelratiaPigmentDto> pigments)
+    public static Guid[] ToPigmentOids(this List<ColibriPigmentDto> pigments)
     {
         return pigments.Select(p => p.PigmentDto.config.guid).ToArray();
     }
@@ -32,7 +32,7 @@ public static class PigmentDtoExtension
         return pigments.Select(p => p.config.guid).ToArray();
     }
 
-    public static Guid[] ToPigmentOids(this List<SelratiaBasicPigmentDto> pigments)
+    public static Guid[] ToPigmentOids(this List<ColibriBasicPigmentDto> pigments)
     {
         return pigments.Select(p => p.Config.guid).ToArray();
     }

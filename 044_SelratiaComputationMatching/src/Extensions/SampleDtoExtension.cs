@@ -14,7 +14,7 @@ public static class SampleDtoExtension
     /// Only the wrapped engine sample is used here, so the bandpass state of the wrapper has no
     /// effect on the result.
     /// </summary>
-    public static SolidsInputDto ToSolidsInputDto(SelratiaTargetSampleDto targetSampleDto, double[] paste)
+    public static SolidsInputDto ToSolidsInputDto(ColibriTargetSampleDto targetSampleDto, double[] paste)
     {
         return ToSolidsInputDto(targetSampleDto.TargetSampleDto, paste);
     }
@@ -32,7 +32,7 @@ public static class SampleDtoExtension
             targetSampleDto.pig);
     }
     
-    public static BatchInputDto ToBatchInputDto(this SelratiaTargetSampleDto sampleDto)
+    public static BatchInputDto ToBatchInputDto(this ColibriTargetSampleDto sampleDto)
     {
         return ToBatchInputDto(sampleDto.TargetSampleDto);
     }    
@@ -48,10 +48,10 @@ public static class SampleDtoExtension
     /// Keeps the wrapper's BandpassCorrected state, because only the inner sample receives the
     /// corrected values.
     /// </summary>
-    public static SelratiaTargetSampleDto GetSampleDtoFromBatchCorrectionResult(this SelratiaTargetSampleDto sampleDto,
+    public static ColibriTargetSampleDto GetSampleDtoFromBatchCorrectionResult(this ColibriTargetSampleDto sampleDto,
         BatchCorrectionResultDto batchCorrectionResultDto)
     {
-        return new SelratiaTargetSampleDto(GetSampleDtoFromBatchCorrectionResult(sampleDto.TargetSampleDto, batchCorrectionResultDto), sampleDto.BandpassCorrected);
+        return new ColibriTargetSampleDto(GetSampleDtoFromBatchCorrectionResult(sampleDto.TargetSampleDto, batchCorrectionResultDto), sampleDto.BandpassCorrected);
     }    
     
     /// <summary>
@@ -68,7 +68,7 @@ public static class SampleDtoExtension
         };
     }
 
-    public static SelratiaTargetSampleDto GetTargetSampleDto(SelratiaTargetSampleDto targetSampleDto,
+    public static ColibriTargetSampleDto GetTargetSampleDto(ColibriTargetSampleDto targetSampleDto,
         PredictedSampleDto predictedSampleDto)
     {
         return targetSampleDto with { TargetSampleDto = GetTargetSampleDto(targetSampleDto.TargetSampleDto, predictedSampleDto) };
@@ -99,7 +99,7 @@ public static class SampleDtoExtension
     /// pigments and conc. Binders are left out, so pig {0,2} with conc {10,_,5} and no binder gives
     /// 15.
     /// </summary>
-    public static double GetPigmentLoad(this PredictedSampleDto predictedSample, List<SelratiaPigmentDto> pigments)
+    public static double GetPigmentLoad(this PredictedSampleDto predictedSample, List<ColibriPigmentDto> pigments)
     {
         return predictedSample.pig
             .Take(predictedSample.pigs)
@@ -107,10 +107,10 @@ public static class SampleDtoExtension
             .Sum(i => predictedSample.conc[i]);
     }
     
-    public static SelratiaTargetSampleDto GetTargetSampleDto(this SelratiaTargetSampleDto targetSampleDto,
+    public static ColibriTargetSampleDto GetTargetSampleDto(this ColibriTargetSampleDto targetSampleDto,
         PredictedRecipe predictedRecipe)
     {
-        return new SelratiaTargetSampleDto(GetTargetSampleDto(targetSampleDto.TargetSampleDto, predictedRecipe), targetSampleDto.BandpassCorrected);
+        return new ColibriTargetSampleDto(GetTargetSampleDto(targetSampleDto.TargetSampleDto, predictedRecipe), targetSampleDto.BandpassCorrected);
     }    
     
     /// <summary>

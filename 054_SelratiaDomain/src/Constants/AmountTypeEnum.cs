@@ -12,5 +12,7 @@ namespace Selratia.Domain.Constants
         PrintReadyInk = 4,
         // used by the factories of 198_SelratiaBiz
         Adjusted,
+        // used by 066_SelratiaComputation
+        AmountQC, AmountPrd, AmountQcPrd,
     }
 }

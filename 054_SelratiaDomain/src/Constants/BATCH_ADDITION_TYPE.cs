@@ -9,6 +9,8 @@ namespace Selratia.Domain.Constants
         LIMIT_PERCENT = 1,
         TO_FORMULATION = 2,
         LIMIT_DELTA_E = 3,
-        NONE, ABSOLUTE, PERCENTAGE, WITH_COMPUTATION // values the Cq exchange mappers convert
+        NONE, ABSOLUTE, PERCENTAGE, WITH_COMPUTATION, // values the Cq exchange mappers convert
+        // used by 066_SelratiaComputation
+        OLD_NEW_COLORANT,
     }
 }

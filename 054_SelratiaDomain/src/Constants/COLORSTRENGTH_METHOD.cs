@@ -37,5 +37,7 @@ namespace Selratia.Domain.Constants
         ColorDepthSelf,
         // used by the factories of 198_SelratiaBiz
         WavelengthRanged,
+        // used by 066_SelratiaComputation
+        FatiAbsolute,
     };
 }

@@ -1689,6 +1689,11 @@ namespace Selratia.Domain.Constants
     }
 
     /// <summary>
+    /// Factor that converts degrees to radians.
+    /// </summary>
+    public const double DEG2RAD = Math.PI / 180.0; // used by 066_SelratiaComputation
+
+    /// <summary>
     /// Default white base spectrum sized by the given spectrum format.
     /// </summary>
     public static double[] DEFAULT_WHITEBASE(Spectrometer.Abstractions.Constants.SpectrumFormat spectrumFormat)

@@ -17,5 +17,7 @@ namespace Selratia.Domain.Constants
         PIGMENT,
         Correction,
         LIQUID,
+        // used by 066_SelratiaComputation
+        DeltaE, ColorBase, ColorMatch, RelDeltaE, Bronzing, WhiteBasis, MultiColor,
     }
 }

@@ -10,4 +10,6 @@ public enum INK_DISPLAY_TYPE
     PrintReadyInk,
     NONE, STANDARD, WITHINLEFTOVER, // values the Cq exchange mappers convert
     RelativeToTransparentBase,
+    // used by 066_SelratiaComputation
+    QC, PRODUCTION, QC_AND_PRODUCTION,
 }

@@ -18,6 +18,9 @@ public enum InkCalibrationSampleInputTypeEnum
     /// <summary>
     /// Input samples with basic inks and solvent on top.
     /// </summary>
-    BasicInksWithSolventOnTop = 2
+    BasicInksWithSolventOnTop = 2,
+
+    // used by 066_SelratiaComputation
+    HeavyInkInNewSolidConcentration
 
 }

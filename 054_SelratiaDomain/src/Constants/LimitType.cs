@@ -7,5 +7,7 @@ namespace Selratia.Domain.Constants;
 public enum LimitType
 {
     OnlyPositive,
-    PositiveAndNegative
+    PositiveAndNegative,
+    // used by 066_SelratiaComputation
+    GLOSS,
 }

@@ -8,5 +8,7 @@ public enum SeSampleKind
     Opaque = 0,
     TransparentInk = 1,
     Transmission = 2,
-    Physical, Virtual, None // values the Cq exchange mappers convert
+    Physical, Virtual, None, // values the Cq exchange mappers convert
+    // used by 066_SelratiaComputation: R..ST is the range of kinds its colour depth methods accept
+    R, Paint, Mesh, MeshWithLowerGloss, ST,
 }

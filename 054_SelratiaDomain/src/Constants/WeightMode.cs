@@ -79,7 +79,9 @@ public class WeightMode
         WeightOfBinderAndWhite = 2,
 
         WeightOfInks = 3,
-        ALL_WEIGHT, NO_WEIGHT, ONLY_PIGMENTS_AND_BINDER, ONLY_PIGMENTS // values the Cq exchange mappers convert
+        ALL_WEIGHT, NO_WEIGHT, ONLY_PIGMENTS_AND_BINDER, ONLY_PIGMENTS, // values the Cq exchange mappers convert
+        // used by 066_SelratiaComputation
+        WeightOfClears,
     }
 
     #endregion

@@ -80,7 +80,7 @@ public class Light : ILight
         {
             this.Xyz[c] = new double[this.Format];
         }
-        var isCorrected = BandpassCorrected == BandpassCorrectedState.BandpassCorrected;
+        var isCorrected = BandpassCorrected == BandpassCorrectedState.Corrected;
 
         this.Norm = new double[3];
 

@@ -21,7 +21,7 @@ namespace Selratia.Computation.Extensions
             return bandpassCorrectedState switch
             {
                     null
-                    or Compute.Abstractions.Enums.BandpassCorrectedState.None => BandpassCorrectedState.None,
+                    or Compute.Abstractions.Enums.BandpassCorrectedState.Unknown => BandpassCorrectedState.Unknown,
                     Compute.Abstractions.Enums.BandpassCorrectedState.Simple => BandpassCorrectedState.Simple,
                     Compute.Abstractions.Enums.BandpassCorrectedState.Advanced => BandpassCorrectedState.Advanced,
                     _ => throw new ArgumentOutOfRangeException(nameof(bandpassCorrectedState), bandpassCorrectedState, null)
@@ -39,7 +39,7 @@ namespace Selratia.Computation.Extensions
             return bandpassCorrectedState switch
             {
                     null
-                    or BandpassCorrectedState.None => Compute.Abstractions.Enums.BandpassCorrectedState.None,
+                    or BandpassCorrectedState.Unknown => Compute.Abstractions.Enums.BandpassCorrectedState.Unknown,
                     BandpassCorrectedState.Simple => Compute.Abstractions.Enums.BandpassCorrectedState.Simple,
                     BandpassCorrectedState.Advanced => Compute.Abstractions.Enums.BandpassCorrectedState.Advanced,
                     _ => throw new ArgumentOutOfRangeException(nameof(bandpassCorrectedState), bandpassCorrectedState, null)

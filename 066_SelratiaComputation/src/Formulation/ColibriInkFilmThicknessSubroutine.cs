@@ -82,7 +82,7 @@ namespace Selratia.Computation.Formulation
                 var amount = recipe.GetAmount(amountType);
                 totalAmount += amount;
 
-                if (recipe.GetIngredientType() == IngredientType.Pigment)
+                if (recipe.GetIngredientType() == IngredientType.Colorant)
                 {
                     totalPigments += amount;
                     pigments.Add(recipe);

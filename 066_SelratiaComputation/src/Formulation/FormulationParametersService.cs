@@ -51,7 +51,7 @@ public class FormulationParametersService : IFormulationParametersService
 
         // The check reads the original parameters, which hold the same values as the copy at this
         // point.
-        if (mode == MANUAL_RECIPE_CALC_MODE.CorrectBatch && formulationParameters.IsABatchCorrection())
+        if (mode == MANUAL_RECIPE_CALC_MODE.CORRECTION && formulationParameters.IsABatchCorrection())
         {
             if (inputIsSolids)
             {
@@ -81,7 +81,7 @@ public class FormulationParametersService : IFormulationParametersService
 
         double factor;
         var weightMode = formulationParameters.GetWeightMode();
-        var weight = sampleRow.GetAmount(weightMode, AmountTypeEnum.ABSOLUTE);
+        var weight = sampleRow.GetAmount(weightMode, AmountTypeEnum.Formulation);
         // A weight of about zero leaves the concentrations unchanged instead of dividing by zero.
         if (Math.Abs(weight) < Tolerance)
         {

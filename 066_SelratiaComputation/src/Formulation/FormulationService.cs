@@ -130,7 +130,7 @@ namespace Selratia.Computation.Formulation
         {
             // The solver runs first. The sub-calculations below then change its result rows in
             // place.
-            seFormulationWrapper.Calculate(CalcMode.CalculateRecipe, sampleRow, fP, isVolumetric);
+            seFormulationWrapper.Calculate(CalcMode.Solids2Batch, sampleRow, fP, isVolumetric);
 
             var solidRowSetPreview = sampleRow.GetOrderedSolidRecipes().ToArray();
 
@@ -138,7 +138,7 @@ namespace Selratia.Computation.Formulation
 
             switch (formulationType)
             {
-                case FORMULATION_TYPE.BASE_BINDER_AND_COLORANTS:
+                case FORMULATION_TYPE.Weight:
 
                     if (fP.IsPhr)
                     {
@@ -152,12 +152,12 @@ namespace Selratia.Computation.Formulation
                     {
                         if (fP.Weight != null)
                         {
-                            subFormulationService.CalculatePercentage(solidRowSetPreview, (double)fP.Weight, AmountTypeEnum.Amount);
+                            subFormulationService.CalculatePercentage(solidRowSetPreview, (double)fP.Weight, AmountTypeEnum.Formulation);
                         }
                     }
                     break;
-                case FORMULATION_TYPE.MASTER_BATCH_AND_ADDITIVES_CARRIER:
-                case FORMULATION_TYPE.MASTER_BATCH_AND_RATIO:
+                case FORMULATION_TYPE.Concentrate:
+                case FORMULATION_TYPE.Masterbatch:
 
                     if (fP.IsPhr)
                     {
@@ -171,7 +171,7 @@ namespace Selratia.Computation.Formulation
                     {
                         if (fP.MasterBatchProduction != null)
                         {
-                            subFormulationService.CalculatePercentage(solidRowSetPreview, (double)fP.MasterBatchProduction, AmountTypeEnum.Amount);
+                            subFormulationService.CalculatePercentage(solidRowSetPreview, (double)fP.MasterBatchProduction, AmountTypeEnum.Formulation);
                         }
                     }
 
@@ -183,8 +183,8 @@ namespace Selratia.Computation.Formulation
                     }
 
                     break;
-                case FORMULATION_TYPE.BASE_BINDER_PLASTIC:
-                case FORMULATION_TYPE.BASE_BINDER_PLASTIC_INJECTION_MOLDING:
+                case FORMULATION_TYPE.Volume:
+                case FORMULATION_TYPE.Shots:
 
                     if (fP.IsPhr)
                     {
@@ -196,7 +196,7 @@ namespace Selratia.Computation.Formulation
 
                     // Injection moulding always uses shot amounts instead of percentages, whatever
                     // ShowPercentage says.
-                    if (fP.GetFormulationTypeOrDefault() == FORMULATION_TYPE.BASE_BINDER_PLASTIC_INJECTION_MOLDING)
+                    if (fP.GetFormulationTypeOrDefault() == FORMULATION_TYPE.Shots)
                     {
                         subFormulationService.CalculateShot(solidRowSetPreview, fP);
                     }
@@ -204,11 +204,11 @@ namespace Selratia.Computation.Formulation
                     {
                         if (fP.Volume != null)
                         {
-                            subFormulationService.CalculatePercentage(solidRowSetPreview, (double)fP.Volume, AmountTypeEnum.Amount);
+                            subFormulationService.CalculatePercentage(solidRowSetPreview, (double)fP.Volume, AmountTypeEnum.Formulation);
                         }
                     }
                     break;
-                case FORMULATION_TYPE.PAINT_STICK:
+                case FORMULATION_TYPE.PigmentRatio:
                 {
                     subFormulationService.Solids2PigmentRatio(solidRowSetPreview);
                 }
@@ -280,13 +280,13 @@ namespace Selratia.Computation.Formulation
 
         private void CalculateSolidsForSingleSampleForPaintsAndPlastics(ISamplePoco sample, FormulationParameters fP, bool volumetric)
         {
-            if (fP.FormulationType == FORMULATION_TYPE.PAINT_STICK)
+            if (fP.FormulationType == FORMULATION_TYPE.PigmentRatio)
             {
                 subFormulationService.PigmentRatio2Solids(sample.GetOrderedSolidRecipes());
             }
             else
             {
-                seFormulationWrapper.Calculate(CalcMode.CalculateSolids, sample, fP, volumetric);
+                seFormulationWrapper.Calculate(CalcMode.Batch2Solids, sample, fP, volumetric);
             }
         }
 
@@ -532,7 +532,7 @@ namespace Selratia.Computation.Formulation
         {
             if (INDUSTRY_GUID.PLASTICS == industryGuid || INDUSTRY_GUID.PAINTS_COATINGS == industryGuid)
             {
-                return AmountTypeEnum.Amount;
+                return AmountTypeEnum.Formulation;
             }
 
             if (INDUSTRY_GUID.INKS == industryGuid)
@@ -562,7 +562,7 @@ namespace Selratia.Computation.Formulation
         {
             // Only these two formulation types use the unit settings. Every other type is
             // formatted as the raw number.
-            if (formulationType != FORMULATION_TYPE.BASE_BINDER_PLASTIC && formulationType != FORMULATION_TYPE.BASE_BINDER_AND_COLORANTS)
+            if (formulationType != FORMULATION_TYPE.Volume && formulationType != FORMULATION_TYPE.Weight)
             {
                 return amountToConvert.ToString(formatString);
             }
@@ -589,7 +589,7 @@ namespace Selratia.Computation.Formulation
 
             var digits = initializedUnitsRow.DecimalsOfLastUnit;
             var roundOff = initializedUnitsRow.RoundOff;
-            var useRoundOff = initializedUnitsRow.GetRoundingType() != RoundingType.Conventional;
+            var useRoundOff = initializedUnitsRow.GetRoundingType() != FormulationUnitRoundingType.Normal;
 
             var valueForUnitString = Math.Abs(amountToConvert) * initializedUnitsRow.UnitFactor;
 
@@ -640,7 +640,7 @@ namespace Selratia.Computation.Formulation
             // Converts between weight and volume units only when the formulation's type differs
             // from the unit row's type. The result is multiplied or divided by density, and -1 is
             // returned when density is under 1e-07.
-            if (formulationType == FORMULATION_TYPE.BASE_BINDER_PLASTIC && initializedUnitsRow.GetUnitType() == FORMULATION_TYPE.BASE_BINDER_AND_COLORANTS)
+            if (formulationType == FORMULATION_TYPE.Volume && initializedUnitsRow.GetUnitType() == FORMULATION_TYPE.Weight)
             {
                 if (ingredientDensity < 1e-07)
                 {
@@ -649,7 +649,7 @@ namespace Selratia.Computation.Formulation
 
                 amountToConvert *= ingredientDensity;
             }
-            else if (formulationType == FORMULATION_TYPE.BASE_BINDER_AND_COLORANTS && initializedUnitsRow.GetUnitType() == FORMULATION_TYPE.BASE_BINDER_PLASTIC)
+            else if (formulationType == FORMULATION_TYPE.Weight && initializedUnitsRow.GetUnitType() == FORMULATION_TYPE.Volume)
             {
                 if (ingredientDensity < 1e-07)
                 {
@@ -753,20 +753,20 @@ namespace Selratia.Computation.Formulation
             {
                 switch (formulationParameters.FormulationType.Value)
                 {
-                    case FORMULATION_TYPE.BASE_BINDER_AND_COLORANTS:
-                    case FORMULATION_TYPE.MASTER_BATCH_AND_ADDITIVES_CARRIER:
-                    case FORMULATION_TYPE.MASTER_BATCH_AND_RATIO:
+                    case FORMULATION_TYPE.Weight:
+                    case FORMULATION_TYPE.Concentrate:
+                    case FORMULATION_TYPE.Masterbatch:
                         break;
-                    case FORMULATION_TYPE.BASE_BINDER_PLASTIC:
+                    case FORMULATION_TYPE.Volume:
                         isInks = true;
                         break;
-                    case FORMULATION_TYPE.BASE_BINDER_PLASTIC_INJECTION_MOLDING:
+                    case FORMULATION_TYPE.Shots:
                         // shot size in mg --> cc --> g
                         shotCorrection = formulationParameters.ShotVolume / 1000.0 / formulationParameters.ShotFraction; // -> in g
                         isInks = true;
                         isShotFormulation = true;
                         break;
-                    case FORMULATION_TYPE.PAINT_STICK:
+                    case FORMULATION_TYPE.PigmentRatio:
 
                         isPaintStick = true;
                         break;

@@ -72,7 +72,7 @@ namespace Selratia.Computation.Formulation
 			// display amount type.
 			if (sample.IsInkMatch()) {
 				var amountType = AmountType.GetAmountTypeFromInkDisplayType(inkDisplayType);
-				SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.Amount, amountType.Enum);
+				SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.Formulation, amountType.Enum);
 				return;
 			}
 
@@ -80,16 +80,16 @@ namespace Selratia.Computation.Formulation
 			// viscosity adjustments act only on the solid ingredients.
 			sample.RemoveSolvent();
 			sample.RemoveTechnicalBinder();
-			SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.Solid, AmountTypeEnum.Batch);
+			SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.Concentration, AmountTypeEnum.HeavyInk);
 
 			if (fP.GetUseTintStrength()) {
-				SubFormulationService.ApplyTintStrength(sample.GetOrderedSolidRecipes(), fP, AmountTypeEnum.Batch);
+				SubFormulationService.ApplyTintStrength(sample.GetOrderedSolidRecipes(), fP, AmountTypeEnum.HeavyInk);
 			}
 			
 			// The transient thickness is reset before AdjustThickness, so that a value from an
 			// earlier run does not carry over.
 			sample.TransientInkFilmThickness = 0;
-			InkFilmThicknessService.AdjustThickness(thisFormulation, sample, fP, AmountTypeEnum.Batch);
+			InkFilmThicknessService.AdjustThickness(thisFormulation, sample, fP, AmountTypeEnum.HeavyInk);
 			var inkType = InkDisplayTypeSafe.FromEnumOrDefault(inkDisplayType);
 			SubFormulationService.AdjustViscosity(thisFormulation, sample, fP, progress);
 
@@ -98,7 +98,7 @@ namespace Selratia.Computation.Formulation
 				if (IsViscosityValid(targetViscosity)) {
 					// Batch is scaled to the target amount before conversion, because
 					// HeavyInkToPrInk compares the resulting total against fP.GetAmount().
-					SubFormulationService.ScaleTo(sample.GetOrderedSolidRecipes(), fP.GetAmount(), WeightMode.WeightOfTotal, AmountTypeEnum.Batch);
+					SubFormulationService.ScaleTo(sample.GetOrderedSolidRecipes(), fP.GetAmount(), WeightMode.WeightOfTotal, AmountTypeEnum.HeavyInk);
 					var viscosityUnit = fP.GetViscosityUnitOrDefault();
 					HeavyInkToPrInk(
 						sample.GetOrderedSolidRecipes(),
@@ -111,7 +111,7 @@ namespace Selratia.Computation.Formulation
 					Logger.Debug("No viscosity information available - no adjustment of solvent.");
 					// Without a valid target viscosity, the print-ready amount equals the
 					// heavy-ink batch, unchanged.
-					SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.Batch, AmountTypeEnum.BatchPrme);
+					SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.HeavyInk, AmountTypeEnum.PrintReadyInk);
 				}
 
 				// The solvent is removed after conversion, since HeavyInkToPrInk set its BatchPrme
@@ -157,10 +157,10 @@ namespace Selratia.Computation.Formulation
 			// Only print-ready and old-solid heavy-ink inputs are supported; the new-solid
 			// heavy-ink input throws.
 			switch (inkCalibrationSampleInputType.TypeEnum) {
-				case InkCalibrationSampleInputTypeEnum.PrintReadyInkInSubstrateConcentration:
+				case InkCalibrationSampleInputTypeEnum.PrintReadyInks:
 					CalculateSolidsForSingleCalibrationSampleForPrintReadyInks(thisFormulation, sample, formulationParameters, progress);
 					break;
-				case InkCalibrationSampleInputTypeEnum.HeavyInkInOldSolidConcentration:
+				case InkCalibrationSampleInputTypeEnum.BasicInksWithSolventOnTop:
 					CalculateSolidsForSingleCalibrationSampleForBasicInksWithSolventOnTop(
 						thisFormulation,
 						sample,
@@ -193,11 +193,11 @@ namespace Selratia.Computation.Formulation
 
 			sample.RemoveSolvent();
 			sample.RemoveTechnicalBinder();
-			SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.Solid, AmountTypeEnum.Batch);
+			SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.Concentration, AmountTypeEnum.HeavyInk);
 
 			var total = SubFormulationService.GetTotalAmount(
 				sample.GetOrderedSolidRecipes(),
-				AmountTypeEnum.Batch
+				AmountTypeEnum.HeavyInk
 			);
 
 			// A wrong total is only logged; the calculation continues and may produce NaN
@@ -211,7 +211,7 @@ namespace Selratia.Computation.Formulation
 			var solventAmount = viscosityService.CalculateTotalSolventAmount(
 				sample: sample,
 				viscosityUnit: formulationParameters.GetViscosityUnitOrDefault(),
-				amountTypeEnum: AmountTypeEnum.Batch,
+				amountTypeEnum: AmountTypeEnum.HeavyInk,
 				totalAmount: total,
 				targetViscosity: formulationParameters.GetViscosityOrDefault(),
 				progress: progress
@@ -237,8 +237,8 @@ namespace Selratia.Computation.Formulation
 			}
 
 			foreach (var solidRecipe in sample.GetOrderedSolidRecipes()) {
-				var amount = solidRecipe.GetAmount(AmountTypeEnum.Batch) * hundredMinusSolvent;
-				solidRecipe.SetAmount(amount, AmountTypeEnum.Batch);
+				var amount = solidRecipe.GetAmount(AmountTypeEnum.HeavyInk) * hundredMinusSolvent;
+				solidRecipe.SetAmount(amount, AmountTypeEnum.HeavyInk);
 			}
 
 			SubFormulationService.SetSolvent(
@@ -251,7 +251,7 @@ namespace Selratia.Computation.Formulation
 				sample.GetOrderedSolidRecipes(),
 				100.0,
 				WeightMode.WeightOfTotal,
-				AmountTypeEnum.Batch
+				AmountTypeEnum.HeavyInk
 			);
 
 			// Order matters. The paste amounts are derived from Batch before HeavyInkToPrInk
@@ -275,7 +275,7 @@ namespace Selratia.Computation.Formulation
 			SubFormulationService.CopyAmountTo(
 				sample.GetOrderedSolidRecipes(),
 				amountType.Enum,
-				AmountTypeEnum.Amount
+				AmountTypeEnum.Formulation
 			);
 
 			// The solvent is kept only for display types that carry viscosity, and the technical
@@ -288,7 +288,7 @@ namespace Selratia.Computation.Formulation
 				sample.RemoveTechnicalBinder();
 			}
 
-			var solidPercentage = sample.GetOrderedSolidRecipes().Sum(i => i.GetAmount(AmountTypeEnum.Solid));
+			var solidPercentage = sample.GetOrderedSolidRecipes().Sum(i => i.GetAmount(AmountTypeEnum.Concentration));
 			// Only logged; a total below 99 or NaN does not stop the caller.
 			if (solidPercentage < 99.0 || double.IsNaN(solidPercentage)) {
 				Logger.Error("ink formulation calculation failed when trying to get amounts from old concentration.");
@@ -304,7 +304,7 @@ namespace Selratia.Computation.Formulation
 			var fP = formulationParametersFactory.Create(formulationParameters);
 			fP.InkDisplayType = InkDisplayTypeSafe.PrintReadyInk.EnumType;
 			// Set ursprünglich from Meas.
-			SubFormulationService.CopyAmountTo(sampleRow.GetOrderedSolidRecipes(), AmountTypeEnum.Amount, AmountTypeEnum.BatchPrme);
+			SubFormulationService.CopyAmountTo(sampleRow.GetOrderedSolidRecipes(), AmountTypeEnum.Formulation, AmountTypeEnum.PrintReadyInk);
 			CalculateSolidsForSingleSampleForInks(thisFormulation, sampleRow, fP, false, progress);
 		}
 
@@ -317,17 +317,17 @@ namespace Selratia.Computation.Formulation
 			var fP = formulationParametersFactory.Create(formulationParameters);
 			fP.InkDisplayType = InkDisplayTypeSafe.HeavyInk.EnumType;
 			// Set ursprünglich from meas
-			SubFormulationService.CopyAmountTo(sampleRow.GetOrderedSolidRecipes(), AmountTypeEnum.Amount, AmountTypeEnum.Batch);
+			SubFormulationService.CopyAmountTo(sampleRow.GetOrderedSolidRecipes(), AmountTypeEnum.Formulation, AmountTypeEnum.HeavyInk);
 
 			var total = SubFormulationService.GetTotalAmount(
 				sampleRow.GetOrderedSolidRecipes(),
-				AmountTypeEnum.Batch
+				AmountTypeEnum.HeavyInk
 			);
 
 			var solventAmount = viscosityService.CalculateTotalSolventAmount(
 				sampleRow,
 				fP.GetViscosityUnitOrDefault(),
-				AmountTypeEnum.Batch,
+				AmountTypeEnum.HeavyInk,
 				total,
 				fP.GetViscosityOrDefault(),
 				progress
@@ -344,7 +344,7 @@ namespace Selratia.Computation.Formulation
 
 			SubFormulationService.SetSolvent(thisFormulation, sampleRow.GetOrderedSolidRecipes(), solventAmount);
 
-			SubFormulationService.ScaleTo(sampleRow.GetOrderedSolidRecipes(), 100, WeightMode.WeightOfTotal, AmountTypeEnum.Batch);
+			SubFormulationService.ScaleTo(sampleRow.GetOrderedSolidRecipes(), 100, WeightMode.WeightOfTotal, AmountTypeEnum.HeavyInk);
 
 			// Both the solvent and the binder must exist here. SetSolvent and AddSolvent come
 			// before this, so a missing solvent means the recipe list was not updated as expected.
@@ -362,17 +362,17 @@ namespace Selratia.Computation.Formulation
 			// The solvent set by SetSolvent may be negative. Its Batch amount is moved into the
 			// first Binder recipe, and the solvent is zeroed before being removed, so the total
 			// stays at 100.
-			varnishBaugruppe.SetAmount(varnishBaugruppe.GetAmount(AmountTypeEnum.Batch) + solventBaugruppe.GetAmount(AmountTypeEnum.Batch), AmountTypeEnum.Batch); // Add negative solvent amount to varnish
-			solventBaugruppe.SetAmount(0, AmountTypeEnum.Batch); // remove negative solvent amount from this ingridient
+			varnishBaugruppe.SetAmount(varnishBaugruppe.GetAmount(AmountTypeEnum.HeavyInk) + solventBaugruppe.GetAmount(AmountTypeEnum.HeavyInk), AmountTypeEnum.HeavyInk); // Add negative solvent amount to varnish
+			solventBaugruppe.SetAmount(0, AmountTypeEnum.HeavyInk); // remove negative solvent amount from this ingridient
 
 			sampleRow.RemoveSolvent();
 
 			// From Batch to Solid
-			SubFormulationService.CopyAmountTo(sampleRow.GetOrderedSolidRecipes(), AmountTypeEnum.Batch, AmountTypeEnum.Solid);
+			SubFormulationService.CopyAmountTo(sampleRow.GetOrderedSolidRecipes(), AmountTypeEnum.HeavyInk, AmountTypeEnum.Concentration);
 
 			// After scaling to 100, solids are expected to total about 100. A lower value is only
 			// logged and does not throw.
-			var total2 = sampleRow.GetOrderedSolidRecipes().Sum(i => i.GetAmount(AmountTypeEnum.Solid));
+			var total2 = sampleRow.GetOrderedSolidRecipes().Sum(i => i.GetAmount(AmountTypeEnum.Concentration));
 			if (total2 < 99.0 || double.IsNaN(total2)) {
 				Logger.Error("ink formulation calculation failed.");
 			}
@@ -396,18 +396,18 @@ namespace Selratia.Computation.Formulation
 						case IngredientType.WB:
 						case IngredientType.Solvent:
 							solidAmount.SetAmount(
-								solidAmount.GetAmount(AmountTypeEnum.PastePaint),
-								AmountTypeEnum.Batch
+								solidAmount.GetAmount(AmountTypeEnum.PasteInk),
+								AmountTypeEnum.HeavyInk
 							);
 							break;
 						// The technical binder is zeroed in Batch and then removed below, because
 						// its share was folded back into the scaled ingredients.
-						case IngredientType.TechnicalBinder: 
-							solidAmount.SetAmount(0, AmountTypeEnum.Batch);
+						case IngredientType.TechBinder: 
+							solidAmount.SetAmount(0, AmountTypeEnum.HeavyInk);
 							break;
 						case IngredientType.Binder:
 						case IngredientType.Colorant:
-						case IngredientType.Filler: 
+						case IngredientType.Extender: 
 						case IngredientType.Additional:
 							var conc = solidAmount.GetInkPasteConcOrDefault();
 							if (double.IsNaN(conc) || Math.Abs(conc) < 1e-5) {
@@ -430,8 +430,8 @@ namespace Selratia.Computation.Formulation
 								correctionFactor = 1;
 							}
 
-							var amount = solidAmount.GetAmount(AmountTypeEnum.PastePaint) * correctionFactor;
-							solidAmount.SetAmount(amount, AmountTypeEnum.Batch);
+							var amount = solidAmount.GetAmount(AmountTypeEnum.PasteInk) * correctionFactor;
+							solidAmount.SetAmount(amount, AmountTypeEnum.HeavyInk);
 							break;
 						default:
 							throw new ArgumentOutOfRangeException(nameof(solidAmount.GetIngredientType));
@@ -451,19 +451,19 @@ namespace Selratia.Computation.Formulation
 			var solidRecipes = sample.GetOrderedSolidRecipes().ToArray();
 			foreach (var solidAmount in solidRecipes) {
 				if (solidAmount is { }) {
-					var batchAmount = solidAmount.GetAmount(AmountTypeEnum.Batch);
+					var batchAmount = solidAmount.GetAmount(AmountTypeEnum.HeavyInk);
 					switch (solidAmount.GetIngredientType()) {
 						case IngredientType.Additive:
 						case IngredientType.WB:
 						case IngredientType.Solvent:
 						case IngredientType.Additional:
-						case IngredientType.TechnicalBinder: {
-								solidAmount.SetAmount(batchAmount, AmountTypeEnum.PastePaint);
+						case IngredientType.TechBinder: {
+								solidAmount.SetAmount(batchAmount, AmountTypeEnum.PasteInk);
 								break;
 							}
 						case IngredientType.Binder:
 						case IngredientType.Colorant:
-						case IngredientType.Filler: {
+						case IngredientType.Extender: {
 								var conc = solidAmount.GetInkPasteConcOrDefault();
 								// A missing or near-zero paste concentration is treated as 100%,
 								// so nothing moves to the technical binder.
@@ -479,7 +479,7 @@ namespace Selratia.Computation.Formulation
 								var calc = (100 - conc) / 100;
 								var binderFrac = 1 - calc;
 								var pastedInkAmount = batchAmount * binderFrac;
-								solidAmount.SetAmount(pastedInkAmount, AmountTypeEnum.PastePaint);
+								solidAmount.SetAmount(pastedInkAmount, AmountTypeEnum.PasteInk);
 								techBinderAmount += batchAmount * calc;
 								break;
 							}
@@ -494,8 +494,8 @@ namespace Selratia.Computation.Formulation
 			// happen after AddTechnicalBinder above, the sum is dropped.
 			var name = string.IsNullOrEmpty(thisFormulation.TechnicalBinderName) ? LiteralsResx.TECHNICAL_BINDER : thisFormulation.TechnicalBinderName;
 			foreach (var solidAmount in solidRecipes) {
-				if (solidAmount.GetIngredientType() == IngredientType.TechnicalBinder) {
-					solidAmount.SetAmount(techBinderAmount, AmountTypeEnum.PastePaint);
+				if (solidAmount.GetIngredientType() == IngredientType.TechBinder) {
+					solidAmount.SetAmount(techBinderAmount, AmountTypeEnum.PasteInk);
 					solidAmount.SetIngredientName(name);
 					return;
 				}
@@ -518,7 +518,7 @@ namespace Selratia.Computation.Formulation
 				foreach (var solidRecipe in sample.GetOrderedSolidRecipes()) {
 					// Solvent and technical binder are skipped so that they neither change nor add
 					// to the solvent that is recomputed below.
-					if (solidRecipe is null || solidRecipe.GetIngredientType() == IngredientType.Solvent || solidRecipe.GetIngredientType() == IngredientType.TechnicalBinder) {
+					if (solidRecipe is null || solidRecipe.GetIngredientType() == IngredientType.Solvent || solidRecipe.GetIngredientType() == IngredientType.TechBinder) {
 						continue;
 					}
 
@@ -542,9 +542,9 @@ namespace Selratia.Computation.Formulation
 					// Reads from BatchPrme and writes to Batch. The difference between old and new
 					// amounts accumulates into the solvent share. Example: oldSolid 20, factor 2
 					// gives newSolid 10 and adds 10 to solventConc.
-					var oldSolid = solidRecipe.GetAmount(AmountTypeEnum.BatchPrme);
+					var oldSolid = solidRecipe.GetAmount(AmountTypeEnum.PrintReadyInk);
 					var newSolid = oldSolid / thickening;
-					solidRecipe.SetAmount(newSolid, AmountTypeEnum.Batch);
+					solidRecipe.SetAmount(newSolid, AmountTypeEnum.HeavyInk);
 					solventConc += oldSolid - newSolid;
 				}
 
@@ -574,13 +574,13 @@ namespace Selratia.Computation.Formulation
 			// Reversal runs in the opposite order to CalculateBatchInternal: viscosity, then
 			// thickness, then tint strength. Each step undoes the forward step applied last.
 			SubFormulationService.RevertViscosityAdjustment(sample);
-			InkFilmThicknessService.RevertThicknessAdjustment(thisFormulation, sample, fP, AmountTypeEnum.Batch);
+			InkFilmThicknessService.RevertThicknessAdjustment(thisFormulation, sample, fP, AmountTypeEnum.HeavyInk);
 			if (fP.GetUseTintStrength()) {
-				SubFormulationService.ReverseTintStrength(sample.GetOrderedSolidRecipes(), fP, AmountTypeEnum.Batch);
+				SubFormulationService.ReverseTintStrength(sample.GetOrderedSolidRecipes(), fP, AmountTypeEnum.HeavyInk);
 			}
 
-			SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.Batch, AmountTypeEnum.Solid);
-			SubFormulationService.ScaleTo(sample.GetOrderedSolidRecipes(), 100.0, fP.GetWeightMode(), AmountTypeEnum.Solid);
+			SubFormulationService.CopyAmountTo(sample.GetOrderedSolidRecipes(), AmountTypeEnum.HeavyInk, AmountTypeEnum.Concentration);
+			SubFormulationService.ScaleTo(sample.GetOrderedSolidRecipes(), 100.0, fP.GetWeightMode(), AmountTypeEnum.Concentration);
 
 			if (volumetric) {
 				volumetricGravimetricService.FromSolidsToVolumetricContent(sample);
@@ -605,7 +605,7 @@ namespace Selratia.Computation.Formulation
 				switch (solidRecipe.GetIngredientType()) {
 					case IngredientType.Solvent: 
 						break;
-					case IngredientType.TechnicalBinder:
+					case IngredientType.TechBinder:
 						break;
 					default:
 						sumWithoutSolventTechBinder += amount;
@@ -636,9 +636,9 @@ namespace Selratia.Computation.Formulation
 					continue;
 				}
 
-				if (solidRecipe.GetIngredientType() == IngredientType.Solvent || solidRecipe.GetIngredientType() == IngredientType.TechnicalBinder) {
+				if (solidRecipe.GetIngredientType() == IngredientType.Solvent || solidRecipe.GetIngredientType() == IngredientType.TechBinder) {
 					// Do not change solvent - this is updated separately by the code
-					solidRecipe.SetAmount(0, AmountTypeEnum.BatchPrme);
+					solidRecipe.SetAmount(0, AmountTypeEnum.PrintReadyInk);
 					continue;
 				}
 
@@ -651,17 +651,17 @@ namespace Selratia.Computation.Formulation
 				);
 				var lnTarget = Math.Log(targetViscosity);
 				var thickening = lnHeavySolid / lnTarget;
-				var oldAmount = solidRecipe.GetAmount(AmountTypeEnum.Batch);
+				var oldAmount = solidRecipe.GetAmount(AmountTypeEnum.HeavyInk);
 				var valueToSet = oldAmount * thickening;
 				if (double.IsNaN(valueToSet)) {
-					solidRecipe.SetAmount(oldAmount, AmountTypeEnum.BatchPrme);
+					solidRecipe.SetAmount(oldAmount, AmountTypeEnum.PrintReadyInk);
 					continue;
 				}
 
-				solidRecipe.SetAmount(valueToSet, AmountTypeEnum.BatchPrme);
+				solidRecipe.SetAmount(valueToSet, AmountTypeEnum.PrintReadyInk);
 			}
 
-			var totalAfterPri = SubFormulationService.GetTotalAmount(solidRecipeArray, AmountTypeEnum.BatchPrme);
+			var totalAfterPri = SubFormulationService.GetTotalAmount(solidRecipeArray, AmountTypeEnum.PrintReadyInk);
 			Logger.DebugFormat("Total after HI to PRI: {0}", totalAfterPri);
 			// Only an excess over expectedTotal is corrected; a total below it is left as is. The
 			// overflow is taken from Binder recipes only, split by the ratios from
@@ -669,22 +669,22 @@ namespace Selratia.Computation.Formulation
 			if (totalAfterPri > expectedTotal) {
 				Logger.DebugFormat("Too much ink, probably due to rounding we correct it by subtracting it from the binder.");
 				var overflow = totalAfterPri - expectedTotal;
-				var binderAmounts = SubFormulationService.GetBinderAmounts(solidRecipeArray, AmountTypeEnum.BatchPrme);
+				var binderAmounts = SubFormulationService.GetBinderAmounts(solidRecipeArray, AmountTypeEnum.PrintReadyInk);
 				var normalBaugruppes = solidRecipeArray.Where(i => i.GetIngredientType() == IngredientType.Binder).ToList();
 				var ratios = SubFormulationService.GetRatiosInternal(normalBaugruppes, binderAmounts);
 				for (var j = 0; j < normalBaugruppes.Count; j++) {
 					var bm = normalBaugruppes[j];
 					var r = ratios[j];
-					var am = bm.GetAmount(AmountTypeEnum.BatchPrme);
+					var am = bm.GetAmount(AmountTypeEnum.PrintReadyInk);
 
 					var toSubstract = overflow * r;
 				
 					var newAm = am - toSubstract;
 				
-					bm.SetAmount(newAm, AmountTypeEnum.BatchPrme);
+					bm.SetAmount(newAm, AmountTypeEnum.PrintReadyInk);
 				}
 
-				var totalAfterPriCorrection = SubFormulationService.GetTotalAmount(solidRecipeArray, AmountTypeEnum.BatchPrme);
+				var totalAfterPriCorrection = SubFormulationService.GetTotalAmount(solidRecipeArray, AmountTypeEnum.PrintReadyInk);
 				Logger.DebugFormat("Total after PRI correction: {0}", totalAfterPriCorrection);
 			}
 		}

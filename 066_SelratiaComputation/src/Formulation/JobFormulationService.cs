@@ -144,7 +144,7 @@ public class JobFormulationService : IJobFormulationService
                 AbsoluteBatchCorrection(physical, predicted, amountType);
                 break;
 
-            case CQBatchCorrectionModeEnum.None:
+            case CQBatchCorrectionModeEnum.NoBatchCorrection:
                 break;
 
             default:
@@ -222,7 +222,7 @@ public class JobFormulationService : IJobFormulationService
         double totalPredicted = 0;
         var fixedCorrectionPossible = true;
         var fixedContentIngredient = false;
-        var biggestIngredientType = IngredientType.Pigment;
+        var biggestIngredientType = IngredientType.Colorant;
 
         foreach (var predictedIngredient in predicted.Ingredients)
         {
@@ -263,7 +263,7 @@ public class JobFormulationService : IJobFormulationService
 
         if (
             predicted.FormulationParameters.BatchCalculationMode == CQBatchCorrectionModeEnum.Batch &&
-            biggestIngredientType != IngredientType.Pigment &&
+            biggestIngredientType != IngredientType.Colorant &&
             biggestIngredientType != IngredientType.DispersionPigment)
         {
             batchKorr = dosaCorr;

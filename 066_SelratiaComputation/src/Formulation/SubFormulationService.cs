@@ -122,7 +122,7 @@ public class SubFormulationService : ISubFormulationService
                 continue;
             }
 
-            if (solidRecipe.GetIngredientType() is IngredientType.Filler or IngredientType.Binder)
+            if (solidRecipe.GetIngredientType() is IngredientType.Extender or IngredientType.Binder)
             {
                 pigmentSum += solidRecipe.GetAmount(AmountTypeEnum.Concentration);
             }
@@ -142,7 +142,7 @@ public class SubFormulationService : ISubFormulationService
         {
             if (solidRecipe is not null)
             {
-                if (solidRecipe.GetIngredientType() is IngredientType.Filler or IngredientType.Binder)
+                if (solidRecipe.GetIngredientType() is IngredientType.Extender or IngredientType.Binder)
                 {
                     solidRecipe.SetAmount(
                         solidRecipe.GetAmount(AmountTypeEnum.Concentration),
@@ -155,7 +155,7 @@ public class SubFormulationService : ISubFormulationService
         {
             if (solidRecipe is not null)
             {
-                if (solidRecipe.GetIngredientType() is not IngredientType.Filler and not IngredientType.Binder)
+                if (solidRecipe.GetIngredientType() is not IngredientType.Extender and not IngredientType.Binder)
                 {
                     solidRecipe.SetAmount(
                         solidRecipe.GetAmount(AmountTypeEnum.Concentration) * nPigments,
@@ -176,7 +176,7 @@ public class SubFormulationService : ISubFormulationService
         {
             if (x is not null)
             {
-                if (x.GetIngredientType() is IngredientType.Filler or IngredientType.Binder)
+                if (x.GetIngredientType() is IngredientType.Extender or IngredientType.Binder)
                 {
                     pigmentSum += x.GetAmount(AmountTypeEnum.Formulation);
                     cnt++;
@@ -197,7 +197,7 @@ public class SubFormulationService : ISubFormulationService
         {
             if (x is not null)
             {
-                if (x.GetIngredientType() is IngredientType.Filler or IngredientType.Binder)
+                if (x.GetIngredientType() is IngredientType.Extender or IngredientType.Binder)
                 {
                     x.SetAmount(x.GetAmount(AmountTypeEnum.Formulation), AmountTypeEnum.Concentration);
                 }
@@ -211,7 +211,7 @@ public class SubFormulationService : ISubFormulationService
             ISolidRecipe x = solidRecipeArray[i];
             if (x is not null)
             {
-                if (x.GetIngredientType() is not IngredientType.Filler and not IngredientType.Binder)
+                if (x.GetIngredientType() is not IngredientType.Extender and not IngredientType.Binder)
                 {
                     x.SetAmount(x.GetAmount(AmountTypeEnum.Formulation) * nSolids, AmountTypeEnum.Concentration);
                 }
@@ -228,7 +228,7 @@ public class SubFormulationService : ISubFormulationService
             // to the localized default.
             if (solidRecipe is not null && solidRecipe.GetIngredientType() == IngredientType.Solvent)
             {
-                solidRecipe.SetAmount(solventAmount, AmountTypeEnum.Viscosity);
+                solidRecipe.SetAmount(solventAmount, AmountTypeEnum.HeavyInk);
                 string solventName = string.IsNullOrEmpty(thisFormulation.SolventName)
                     ? LiteralsResx.SOLVENT
                     : thisFormulation.SolventName;
@@ -501,7 +501,7 @@ public class SubFormulationService : ISubFormulationService
                 WeightMode weightModeTemp = formulationParameters.GetWeightMode();
                 switch (weightModeTemp.Enum)
                 {
-                    case WeightMode.WeightModeEnum.None:
+                    case WeightMode.WeightModeEnum.Undefined:
                         break;
                     case WeightMode.WeightModeEnum.WeightOfInks:
                         formulationAmount = sum;
@@ -536,7 +536,7 @@ public class SubFormulationService : ISubFormulationService
                 WeightMode weightMode = formulationParameters.GetWeightMode();
                 switch (weightMode.Enum)
                 {
-                    case WeightMode.WeightModeEnum.None:
+                    case WeightMode.WeightModeEnum.Undefined:
                         break;
                     case WeightMode.WeightModeEnum.WeightOfInks:
                         formulationAmount = factor * sum;
@@ -591,7 +591,7 @@ public class SubFormulationService : ISubFormulationService
         // get the current solid amount of the current sample
         double solidsofsample = orderedSolidRecipes.Where(i =>
                 i.GetIngredientType() != IngredientType.Solvent && i.GetIngredientType() != IngredientType.Water)
-            .Sum(i => i.GetAmount(AmountTypeEnum.Viscosity));
+            .Sum(i => i.GetAmount(AmountTypeEnum.HeavyInk));
 
         // find out tcabs oder trel
         double viscosity = fP.GetViscosityOrDefault();
@@ -605,7 +605,7 @@ public class SubFormulationService : ISubFormulationService
         }
 
         double solventAmount =
-            viscosityService.CalculateTotalSolventAmount(sampleRow, viscosityUnit, AmountTypeEnum.Viscosity,
+            viscosityService.CalculateTotalSolventAmount(sampleRow, viscosityUnit, AmountTypeEnum.HeavyInk,
                 solidsofsample, viscosity, progress);
 
         KeyValuePairs? warnings = KeyValuePairs.FromSerialString(sampleRow.SeWarning);
@@ -623,12 +623,12 @@ public class SubFormulationService : ISubFormulationService
         // Fixed rows keep their amounts; only free fillers and binders give up solids to the
         // solvent.
         ISolidRecipe[] fillerRows = orderedSolidRecipes
-            .Where(i => (i.GetIngredientType() == IngredientType.Filler ||
+            .Where(i => (i.GetIngredientType() == IngredientType.Extender ||
                          i.GetIngredientType() == IngredientType.Binder) &&
                         !i.GetIsFixedOrDefault()).ToArray();
 
         //calculate the ration coming from the solid amounts of the filler
-        List<double> ratios = GetFillerRatios(AmountTypeEnum.Viscosity, fillerRows);
+        List<double> ratios = GetFillerRatios(AmountTypeEnum.HeavyInk, fillerRows);
 
         // reduce the binder amounts by the calculated ratio
         for (int i = 0; i < fillerRows.Length; i++)
@@ -638,7 +638,7 @@ public class SubFormulationService : ISubFormulationService
             // Each free row gives up its share of the solvent, so their total drops by
             // solventAmount. Rows of 30 and 20 with a solvent amount of 10 lose 6 and 4.
             double amountToReduce = ratio * solventAmount;
-            double fillerAmount = recipeRow.GetAmount(AmountTypeEnum.Viscosity) - amountToReduce;
+            double fillerAmount = recipeRow.GetAmount(AmountTypeEnum.HeavyInk) - amountToReduce;
             // A negative amount is still written, together with a warning that the target
             // viscosity is too low.
             if (fillerAmount < 0)
@@ -647,7 +647,7 @@ public class SubFormulationService : ISubFormulationService
                     LiteralsResx.TargetViscosityTooLow);
             }
 
-            recipeRow.SetAmount(fillerAmount, AmountTypeEnum.Viscosity);
+            recipeRow.SetAmount(fillerAmount, AmountTypeEnum.HeavyInk);
         }
 
 
@@ -699,7 +699,7 @@ public class SubFormulationService : ISubFormulationService
     {
         // Only Viscosity or HeavyInk amounts in WeightOfInks mode take the ink path. Every other
         // combination, including a null weightMode, goes to ScaleNonInkTo.
-        if (AmountTypeEnum.Viscosity == amountTypeEnum || AmountTypeEnum.HeavyInk == amountTypeEnum)
+        if (AmountTypeEnum.HeavyInk == amountTypeEnum || AmountTypeEnum.HeavyInk == amountTypeEnum)
         {
             if (weightMode is not null && WeightMode.WeightOfInks == weightMode)
             {

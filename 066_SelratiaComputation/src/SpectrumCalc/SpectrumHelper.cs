@@ -87,7 +87,7 @@ public class SpectrumHelper : ISpectrumHelper
     /// </returns>
     public static SpectrumFormat GetSpectrumFormat(int numberOfDataPoints)
     {
-        return SpectrumFormat.GetSelratiaSpectrumFormat(numberOfDataPoints);
+        return SpectrumFormat.GetColibriSpectrumFormat(numberOfDataPoints);
     }
     /// <summary>
     /// Fills X-Axis with values according to SpectrumFormat.First/SpectrumFormat.Step
@@ -679,7 +679,7 @@ public class SpectrumHelper : ISpectrumHelper
 
     public double[] ConvertColibriSpectrumToNewFormat(double[] spectralData, SpectrumFormat targetSpectrumFormat)
     {
-        var selratiaFormat = SpectrumFormat.GetSelratiaSpectrumFormat(spectralData.Length);
+        var selratiaFormat = SpectrumFormat.GetColibriSpectrumFormat(spectralData.Length);
         return ConvertSpectrumFormat(spectralData, selratiaFormat, targetSpectrumFormat);
     }
 
@@ -697,7 +697,7 @@ public class SpectrumHelper : ISpectrumHelper
             {
                 // The format is taken from the first spectrum only, so all spectra are assumed to
                 // have the same length.
-                spectrumFormat = SpectrumFormat.GetSelratiaSpectrumFormat(examplar.Length);
+                spectrumFormat = SpectrumFormat.GetColibriSpectrumFormat(examplar.Length);
             }
 
             if (first)

@@ -24,7 +24,7 @@ namespace Selratia.Computation.Viscosity
     public double ConvertViscosityUnit(double sourceViscosity, VISCOSITY_UNIT sourceUnit, VISCOSITY_UNIT destinationUnit, IProgress<ProgressInformation>? progress)
     {
       // Undefined units give NaN rather than throwing. Callers test for NaN.
-      if (sourceUnit == VISCOSITY_UNIT.UNDEFINED || destinationUnit == VISCOSITY_UNIT.UNDEFINED)
+      if (sourceUnit == VISCOSITY_UNIT.undefined || destinationUnit == VISCOSITY_UNIT.undefined)
       {
         return double.NaN;
       }
@@ -33,7 +33,7 @@ namespace Selratia.Computation.Viscosity
       //Convert mPas viscosity into destination unit
       switch (destinationUnit)
       {
-        case VISCOSITY_UNIT.MPAS:
+        case VISCOSITY_UNIT.mPas:
           return mPasViscosity;
         case VISCOSITY_UNIT.ENGLER_CARD:
           {
@@ -57,27 +57,27 @@ namespace Selratia.Computation.Viscosity
             // inverse, 0.75862 = 1/1.31818 and 0.62069 = 0.81818/1.31818.
             return 1.31818 * eng + 0.81818;
           }
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ1:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_1:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupEz1, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ2:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_2:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupEz2, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ3:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_3:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupEz3, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ4:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_4:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupEz4, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ5:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_5:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupEz5, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE1:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_1:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupSignature1, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE2:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_2:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupSignature2, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE3:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_3:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupSignature3, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE4:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_4:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupSignature4, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE5:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_5:
           return GetViscosityFromMpas(mPasViscosity, ViscosityUnitObject.ZahnCupSignature5, progress);
-        case VISCOSITY_UNIT.UNDEFINED:
+        case VISCOSITY_UNIT.undefined:
           return double.NaN;
         default:
           throw new ApplicationException("Illegal Viscosity unit");
@@ -148,7 +148,7 @@ namespace Selratia.Computation.Viscosity
       const double MX2B = 57.3696;
       switch (unit)
       {
-        case VISCOSITY_UNIT.MPAS:
+        case VISCOSITY_UNIT.mPas:
           vlWork = vis;
           break;
 
@@ -193,27 +193,27 @@ namespace Selratia.Computation.Viscosity
           }
 
           break;
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ1:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_1:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupEz1, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ2:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_2:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupEz2, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ3:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_3:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupEz3, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ4:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_4:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupEz4, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_EZ5:
+        case VISCOSITY_UNIT.Zahn_Cup_EZ_5:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupEz5, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE1:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_1:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupSignature1, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE2:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_2:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupSignature2, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE3:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_3:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupSignature3, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE4:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_4:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupSignature4, progress);
-        case VISCOSITY_UNIT.ZAHN_CUP_SIGNATURE5:
+        case VISCOSITY_UNIT.Zahn_Cup_Signature_5:
           return GetViscosityAsmPas(vis, ViscosityUnitObject.ZahnCupSignature5, progress);
-        case VISCOSITY_UNIT.UNDEFINED:
+        case VISCOSITY_UNIT.undefined:
           return double.NaN;
         default:
           throw new ArgumentOutOfRangeException(nameof(unit), unit, null);

@@ -29,4 +29,6 @@ public enum ColorGroup
    PROCESS,
    Effect,
    Pigment,
+   // used by 066_SelratiaComputation
+   High, Low, DarkRedYellow, StandardRedYellow, DeepRedYellow, YellowGreenOrangeBrown,
 }

@@ -20,4 +20,6 @@ public enum IngredientType
    AdditionalBinder = 17,
    ExcipientOrBinder,
    Extender,
+   // used by 066_SelratiaComputation
+   WB, Additional, White, Water, ParticleBlacklistItem, FinalWhiteInk, FillerSolid, DispersionPigment, CommonSolid, BinderBlend,
 }

@@ -24,4 +24,6 @@ public enum VISCOSITY_UNIT
    // used by the factories of 198_SelratiaBiz
    Pas,
    DP,
+   // used by 066_SelratiaComputation
+   VISCOBALL, ENGLER_CARD, MAIN_ENGLER_CARD,
 }

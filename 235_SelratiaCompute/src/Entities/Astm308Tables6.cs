@@ -13,6 +13,7 @@ namespace Selratia.Compute.Entities;
 public static class Astm308Tables6
 {
     private const string Suffix = "/6";
+    private const string Suffix20 = "/6/20";
 
     public static Astm308Table6Entry E308A3110 => WeightingTableBuilder.GetOrBuild(nameof(E308A3110) + Suffix, () => WeightingTableBuilder.Table6(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.A), ObserverType.TwoDegree));
     public static Astm308Table6Entry E308A6410 => WeightingTableBuilder.GetOrBuild(nameof(E308A6410) + Suffix, () => WeightingTableBuilder.Table6(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.A), ObserverType.TenDegree));
@@ -32,4 +33,24 @@ public static class Astm308Tables6
     public static Astm308Table6Entry E308F76410 => throw WeightingTableBuilder.NoSpectrum("F7");
     public static Astm308Table6Entry E308F113110 => throw WeightingTableBuilder.NoSpectrum("F11");
     public static Astm308Table6Entry E308F116410 => throw WeightingTableBuilder.NoSpectrum("F11");
+
+    // 20 nm interval (360 to 780 nm); rows carry the checksum and white point after the weights.
+    public static Astm308Table6Entry E308A3120 => WeightingTableBuilder.GetOrBuild(nameof(E308A3120) + Suffix20, () => WeightingTableBuilder.Table6For20Nm(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.A), ObserverType.TwoDegree));
+    public static Astm308Table6Entry E308A6420 => WeightingTableBuilder.GetOrBuild(nameof(E308A6420) + Suffix20, () => WeightingTableBuilder.Table6For20Nm(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.A), ObserverType.TenDegree));
+    public static Astm308Table6Entry E308C3120 => WeightingTableBuilder.GetOrBuild(nameof(E308C3120) + Suffix20, () => WeightingTableBuilder.Table6For20Nm(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.C), ObserverType.TwoDegree));
+    public static Astm308Table6Entry E308C6420 => WeightingTableBuilder.GetOrBuild(nameof(E308C6420) + Suffix20, () => WeightingTableBuilder.Table6For20Nm(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.C), ObserverType.TenDegree));
+    public static Astm308Table6Entry E308D503120 => WeightingTableBuilder.GetOrBuild(nameof(E308D503120) + Suffix20, () => WeightingTableBuilder.Table6For20Nm(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.D50), ObserverType.TwoDegree));
+    public static Astm308Table6Entry E308D506420 => WeightingTableBuilder.GetOrBuild(nameof(E308D506420) + Suffix20, () => WeightingTableBuilder.Table6For20Nm(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.D50), ObserverType.TenDegree));
+    public static Astm308Table6Entry E308D553120 => throw WeightingTableBuilder.NoSpectrum("D55");
+    public static Astm308Table6Entry E308D556420 => throw WeightingTableBuilder.NoSpectrum("D55");
+    public static Astm308Table6Entry E308D653120 => WeightingTableBuilder.GetOrBuild(nameof(E308D653120) + Suffix20, () => WeightingTableBuilder.Table6For20Nm(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.D65), ObserverType.TwoDegree));
+    public static Astm308Table6Entry E308D656420 => WeightingTableBuilder.GetOrBuild(nameof(E308D656420) + Suffix20, () => WeightingTableBuilder.Table6For20Nm(WeightingTableBuilder.From10Nm(StandardIlluminantSpectra.D65), ObserverType.TenDegree));
+    public static Astm308Table6Entry E308D753120 => throw WeightingTableBuilder.NoSpectrum("D75");
+    public static Astm308Table6Entry E308D756420 => throw WeightingTableBuilder.NoSpectrum("D75");
+    public static Astm308Table6Entry E308F23120 => throw WeightingTableBuilder.NoSpectrum("F2");
+    public static Astm308Table6Entry E308F26420 => throw WeightingTableBuilder.NoSpectrum("F2");
+    public static Astm308Table6Entry E308F73120 => throw WeightingTableBuilder.NoSpectrum("F7");
+    public static Astm308Table6Entry E308F76420 => throw WeightingTableBuilder.NoSpectrum("F7");
+    public static Astm308Table6Entry E308F113120 => throw WeightingTableBuilder.NoSpectrum("F11");
+    public static Astm308Table6Entry E308F116420 => throw WeightingTableBuilder.NoSpectrum("F11");
 }

@@ -34,9 +34,9 @@ internal static class WeightingTableBuilder
         => new DiscreteSpectrum(370, 780, 5, values);
 
     internal static (double[][] Xyz, double[] CheckSums, double[] WhitePoint) Build(
-        DiscreteSpectrum illuminantSpd, ObserverType observer, bool bandpassCorrection)
+        DiscreteSpectrum illuminantSpd, ObserverType observer, bool bandpassCorrection, int stepSize = 10)
     {
-        var table = CreateUserTable(illuminantSpd, observer, new TableRange { StepSize = 10 },
+        var table = CreateUserTable(illuminantSpd, observer, new TableRange { StepSize = stepSize },
             bandpassCorrection, BandpassCorrectionType.ThreeV1);
         var channels = new[] { table.X, table.Y, table.Z };
         return (
@@ -72,6 +72,28 @@ internal static class WeightingTableBuilder
         return new NonStandardTable6Entry(xyz, new NonStandardTableCheckSums(sums[0], sums[1], sums[2]),
             new NonStandardTableWhitePoint(white[0], white[1], white[2]));
     }
+
+    /// <summary>
+    /// The 20 nm tables (360 to 780 nm, 22 weights per channel) come out of the same Build. Each
+    /// row is laid out as ASTM E308 prints it: the weights, then the channel's checksum and its
+    /// white point (24 entries), which is the layout the 20 nm readers expect.
+    /// </summary>
+    internal static Astm308Table5Entry Table5For20Nm(DiscreteSpectrum spd, ObserverType observer)
+    {
+        var (xyz, sums, white) = Build(spd, observer, false, 20);
+        return new Astm308Table5Entry(WithSumAndWhite(xyz, sums, white), new Astm308TableCheckSums(sums[0], sums[1], sums[2]),
+            new Astm308TableWhitePoint(white[0], white[1], white[2]));
+    }
+
+    internal static Astm308Table6Entry Table6For20Nm(DiscreteSpectrum spd, ObserverType observer)
+    {
+        var (xyz, sums, white) = Build(spd, observer, true, 20);
+        return new Astm308Table6Entry(WithSumAndWhite(xyz, sums, white), new Astm308TableCheckSums(sums[0], sums[1], sums[2]),
+            new Astm308TableWhitePoint(white[0], white[1], white[2]));
+    }
+
+    private static double[][] WithSumAndWhite(double[][] xyz, double[] sums, double[] white)
+        => xyz.Select((row, c) => row.Concat(new[] { sums[c], white[c] }).ToArray()).ToArray();
 
     internal static NotSupportedException NoSpectrum(string illuminant)
         => new($"No spectral power distribution of illuminant {illuminant} is available to build its weighting table.");

@@ -9,7 +9,7 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe;
 public record ColibriColorWithColorInconsistencyDto(
     ColorWithColorInconsistencyDto ColorWithColorInconsistencyDto,
     BandpassCorrectedState BandpassCorrected
-) : IColibriTargetColor
+) : ISelratiaTargetColor
 {
     /// <summary>
     /// Returns the wrapped color itself, so the bandpass state is not carried into the target

@@ -9,7 +9,7 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe;
 public record ColibriColorWithMetamerismsDto(
     ColorWithMetamerismsDto ColorWithMetamerismsDto,
     BandpassCorrectedState BandpassCorrected
-) : IColibriTargetColor
+) : ISelratiaTargetColor
 {
     /// <summary>
     /// Hands back the inner color unchanged; callers lose the bandpass flag here.

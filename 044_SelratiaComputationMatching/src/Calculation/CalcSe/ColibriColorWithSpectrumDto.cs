@@ -9,7 +9,7 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe;
 public record ColibriColorWithSpectrumDto(
     ColorWithSpectrumDto ColorWithSpectrumDto,
     BandpassCorrectedState BandpassCorrected
-) : IColibriTargetColor
+) : ISelratiaTargetColor
 {
     /// <summary>
     /// Exposes the inner spectrum color as the target, without the bandpass state.

@@ -8,7 +8,7 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe;
 /// </summary>
 public record ColibriTargetDto(
     SampleConfigDto SampleConfig,
-    IColibriTargetColor Color,
+    ISelratiaTargetColor Color,
     ITargetContrast Contrast,
     IMeasuredOrCalibratedSubstrate Substrate)
 {

@@ -23,13 +23,13 @@ public record SolidsSeResponse(ResultDto<SolidsResultDto, ErrorDto, DiagnosticsD
 /// </summary>
 public record RecyclingCompoundSeRequest(
         RecipeDto Recipe,
-        List<SelratiaBasicPigmentDto> Pigments
+        List<ColibriBasicPigmentDto> Pigments
     );
 
 public record RecyclingCompoundSeResponse(ResultDto<BasicPigmentDto, ErrorDto, DiagnosticsDto> Result);
 
 public record RefineInkOpticalDataSeRequest(
-        SelratiaInkOpticalDataRefinementInputDto Input
+        ColibriInkOpticalDataRefinementInputDto Input
     );
 
 public record RefineInkOpticalDataSeResponse(ResultDto<InkOpticalDataCalculationResultDto, ErrorDto, DiagnosticsDto> Result);

@@ -328,7 +328,7 @@ public class SelratiaCalc : ISelratiaCalc
     /// Rebuilds the ingredient set for the engine, replacing the wrapped components with plain
     /// component DTOs; every other field is passed through as is.
     /// </summary>
-    private IngredientSetDto ConvertToDto(SelratiaIngredientSetDto selratiaIngredientSetDto)
+    private IngredientSetDto ConvertToDto(ColibriIngredientSetDto selratiaIngredientSetDto)
     {
         return new IngredientSetDto(
             selratiaIngredientSetDto.Model,
@@ -344,7 +344,7 @@ public class SelratiaCalc : ISelratiaCalc
     /// Builds new engine component DTOs from config and optical data only, dropping the bandpass
     /// state carried by the wrapper.
     /// </summary>
-    private List<ComponentDto> ConvertToDto(List<SelratiaComponentDto> components)
+    private List<ComponentDto> ConvertToDto(List<ColibriComponentDto> components)
     {
         // Convert the components to the Dto format again
         return components.Select(c => new ComponentDto(

@@ -47,14 +47,14 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe
     /// </summary>
     public interface ITable5ToTable6Adjuster
     {
-        (TargetDto TargetDto, bool WasConverted) ConvertIfRequired(SelratiaTargetDto selratiaTargetDto);
-        (TargetSampleDto TargetSampleDto, bool WasConverted) ConvertIfRequired(SelratiaTargetSampleDto selratiaTargetSampleDto);
+        (TargetDto TargetDto, bool WasConverted) ConvertIfRequired(ColibriTargetDto selratiaTargetDto);
+        (TargetSampleDto TargetSampleDto, bool WasConverted) ConvertIfRequired(ColibriTargetSampleDto selratiaTargetSampleDto);
         (PredictSeResponse PredictSeResponse, bool WasConverted) ConvertIfRequired(PredictSeResponse predictSeResponse, Compute.Abstractions.Enums.BandpassCorrectedState bandpassCorrected);
-        (MeasuredSubstrateDto MeasuredSubstrateDto, bool WasConverted) ConvertIfRequired(SelratiaMeasuredSubstrateDto selratiaMeasuredSubstrateDto);
-        (List<SePhysicalSampleDto> SePhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaSePhysicalSampleDto> sePhysicalSampleDtos);
-        (List<MeasuredSubstrateDto> MeasuredSubstrateDtos, bool WasConverted) ConvertIfRequired(List<SelratiaMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos);
-        (List<CalibrationSampleDto> CalibrationSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaCalibrationSampleDto> calibrationSamples);
-        (List<PhysicalSampleDto> PhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaPhysicalSampleDto> physicalSamples);
+        (MeasuredSubstrateDto MeasuredSubstrateDto, bool WasConverted) ConvertIfRequired(ColibriMeasuredSubstrateDto selratiaMeasuredSubstrateDto);
+        (List<SePhysicalSampleDto> SePhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriSePhysicalSampleDto> sePhysicalSampleDtos);
+        (List<MeasuredSubstrateDto> MeasuredSubstrateDtos, bool WasConverted) ConvertIfRequired(List<ColibriMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos);
+        (List<CalibrationSampleDto> CalibrationSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriCalibrationSampleDto> calibrationSamples);
+        (List<PhysicalSampleDto> PhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriPhysicalSampleDto> physicalSamples);
     }
     
     /// <summary>

@@ -61,7 +61,7 @@ public class Table5ToTable6Adjuster : ITable5ToTable6Adjuster
     /// through with the flag false. Any other implementation of the interface throws, so a new
     /// colour type needs its own branch here.
     /// </summary>
-    public (ITargetColor result, bool conversionNecessary) ConvertIfRequired(IColibriTargetColor colibriTargetDto)
+    public (ITargetColor result, bool conversionNecessary) ConvertIfRequired(ISelratiaTargetColor colibriTargetDto)
     {
         // The order of these type checks matters if one of these types derives from another: the
         // first matching branch wins.

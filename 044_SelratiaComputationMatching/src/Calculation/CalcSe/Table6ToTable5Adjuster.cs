@@ -28,7 +28,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     ///     <para>Table6.Table5-Rawdaten werden hier umgerechnet</para>
     /// </summary>
     public (List<MeasuredSubstrateDto> MeasuredSubstrateDtos, bool IsBandpassCorrectionPerformed)
-        ConvertIfRequired(List<SelratiaMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos)
+        ConvertIfRequired(List<ColibriMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos)
     {
         var measuredSubstrateDtos = selratiaMeasuredSubstrateDtos.Select(ConvertIfRequired).ToList();
         // The flag is taken from the first substrate only, so the rest of the list is assumed to
@@ -38,7 +38,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (List<CalibrationSampleDto> CalibrationSampleDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        List<SelratiaCalibrationSampleDto> calibrationSamples)
+        List<ColibriCalibrationSampleDto> calibrationSamples)
     {
         var calibrationSampleDtos = calibrationSamples.Select(ConvertIfRequired).ToList();
         // Same rule as for substrates: the first sample decides the flag, and an empty list gives
@@ -49,7 +49,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     private (InkCalibrationSampleDto InkCalibrationSampleDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaInkCalibrationSampleDto selratiaInkCalibrationSampleDto)
+        ColibriInkCalibrationSampleDto selratiaInkCalibrationSampleDto)
     {
         var measurementsWithConversionInformation = ConvertIfRequired(selratiaInkCalibrationSampleDto.Measurements);
         // An ink sample counts as converted if any one of its measurements was converted. An ink
@@ -63,13 +63,13 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
 
     private List<(InkCalibrationSampleMeasurementDto InkCalibrationSampleMeasurementDto,
         bool IsBandpassCorrectionPerformed)> ConvertIfRequired(
-        List<SelratiaInkCalibrationSampleMeasurementDto> selratiaInkCalibrationSampleMeasurementDtos)
+        List<ColibriInkCalibrationSampleMeasurementDto> selratiaInkCalibrationSampleMeasurementDtos)
     {
         return selratiaInkCalibrationSampleMeasurementDtos.Select(ConvertIfRequired).ToList();
     }
 
     private (InkCalibrationSampleMeasurementDto InkCalibrationSampleMeasurementDto, bool IsBandpassCorrectionPerformed)
-        ConvertIfRequired(SelratiaInkCalibrationSampleMeasurementDto selratiaInkCalibrationSampleMeasurementDto)
+        ConvertIfRequired(ColibriInkCalibrationSampleMeasurementDto selratiaInkCalibrationSampleMeasurementDto)
     {
         // Only the remission measurement is converted, and the SubstrateId is kept.
         var spectrumConversionResult = ConvertIfRequired(selratiaInkCalibrationSampleMeasurementDto.RemissionMeasurement);
@@ -80,7 +80,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     private (SpectrumDto Spectrumdto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaSeSpectrumDto selratiaSeSpectrumDto)
+        ColibriSeSpectrumDto selratiaSeSpectrumDto)
     {
         var conversionNeeded = NeedsConversion(selratiaSeSpectrumDto.BandpassCorrected);
         // The record is copied with "with", so only spectral_values changes and every other member
@@ -93,7 +93,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     private (CalibrationSampleDto CalibrationSampleDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaCalibrationSampleDto calibrationSample)
+        ColibriCalibrationSampleDto calibrationSample)
     {
         var conversionNeeded = NeedsConversion(calibrationSample.BandpassCorrected);
 
@@ -109,7 +109,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (CalcDeltaEInputDto CalcDeltaEInputDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaCalcDeltaEInputDto selratiaCalcDeltaEInputDto)
+        ColibriCalcDeltaEInputDto selratiaCalcDeltaEInputDto)
     {
         var conversionNeeded = NeedsConversion(selratiaCalcDeltaEInputDto.BandpassCorrected);
 
@@ -125,7 +125,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (MeasuredSubstrateDto MeasuredSubstrateDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaMeasuredSubstrateDto selratiaMeasuredSubstrateDto)
+        ColibriMeasuredSubstrateDto selratiaMeasuredSubstrateDto)
     {
         var conversionNeeded = NeedsConversion(selratiaMeasuredSubstrateDto.BandpassCorrected);
 
@@ -141,7 +141,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (TargetSampleDto TargetSampleDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaTargetSampleDto selratiaTargetSampleDto)
+        ColibriTargetSampleDto selratiaTargetSampleDto)
     {
         // Both spectra use the one BandpassCorrected state of the target sample, so they are
         // always converted together or not at all.
@@ -161,7 +161,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (TargetDto TargetDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaTargetDto selratiaTargetDto)
+        ColibriTargetDto selratiaTargetDto)
     {
         // The target color decides the flag. SampleConfig, Contrast and Substrate are taken over
         // unchanged.
@@ -173,22 +173,22 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     public (ITargetColor TargetColor, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
         ISelratiaTargetColor selratiaTargetDto)
     {
-        // The concrete type decides the branch. SelratiaColorWithColorInconsistencyDto and
-        // SelratiaColorWithMetamerismsDto are checked before the spectrum type, and any other
+        // The concrete type decides the branch. ColibriColorWithColorInconsistencyDto and
+        // ColibriColorWithMetamerismsDto are checked before the spectrum type, and any other
         // implementation ends in the exception below.
-        if (selratiaTargetDto is SelratiaColorWithColorInconsistencyDto colorWithColorInconsistencyDto)
+        if (selratiaTargetDto is ColibriColorWithColorInconsistencyDto colorWithColorInconsistencyDto)
         {
             var result = ConvertIfRequired(colorWithColorInconsistencyDto);
             return (result.ColorWithColorInconsistencyDto, result.IsBandpassCorrectionPerformed);
         }
 
-        if (selratiaTargetDto is SelratiaColorWithMetamerismsDto selratiaColorWithMetamerismsDto)
+        if (selratiaTargetDto is ColibriColorWithMetamerismsDto selratiaColorWithMetamerismsDto)
         {
             var result = ConvertIfRequired(selratiaColorWithMetamerismsDto);
             return (result.ColorWithMetamerismsDto, result.IsBandpassCorrectionPerformed);
         }
 
-        if (selratiaTargetDto is SelratiaColorWithSpectrumDto selratiaColorWithSpectrumDto)
+        if (selratiaTargetDto is ColibriColorWithSpectrumDto selratiaColorWithSpectrumDto)
         {
             var result = ConvertIfRequired(selratiaColorWithSpectrumDto);
             return (result.ColorWithSpectrumDto, result.IsBandpassCorrectionPerformed);
@@ -201,7 +201,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
 
     public
         (ColorWithColorInconsistencyDto ColorWithColorInconsistencyDto, bool IsBandpassCorrectionPerformed)
-        ConvertIfRequired(SelratiaColorWithColorInconsistencyDto selratiaColorWithColorInconsistencyDto)
+        ConvertIfRequired(ColibriColorWithColorInconsistencyDto selratiaColorWithColorInconsistencyDto)
     {
         // This color carries no spectrum handled here, so it is returned unchanged with the flag
         // always false.
@@ -209,14 +209,14 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (ColorWithMetamerismsDto ColorWithMetamerismsDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaColorWithMetamerismsDto selratiaColorWithMetamerismsDto)
+        ColibriColorWithMetamerismsDto selratiaColorWithMetamerismsDto)
     {
         // Returned unchanged, and the flag is always false.
         return (selratiaColorWithMetamerismsDto.ColorWithMetamerismsDto, false);
     }
 
     public (ColorWithSpectrumDto ColorWithSpectrumDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaColorWithSpectrumDto selratiaColorWithSpectrumDto)
+        ColibriColorWithSpectrumDto selratiaColorWithSpectrumDto)
     {
         // Only the spectrum changes. The flag follows the bandpass state even when the spectrum is
         // empty.
@@ -264,7 +264,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (List<PhysicalSampleDto> PhysicalSampleDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        List<SelratiaPhysicalSampleDto>? selratiaPhysicalSampleDtos)
+        List<ColibriPhysicalSampleDto>? selratiaPhysicalSampleDtos)
     {
         // A null list is accepted and becomes an empty list with no conversion reported.
         if (selratiaPhysicalSampleDtos == null) return (new List<PhysicalSampleDto>(), false);
@@ -280,7 +280,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (List<SePhysicalSampleDto> SePhysicalSampleDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        List<SelratiaSePhysicalSampleDto> selratiaSePhysicalSampleDtos)
+        List<ColibriSePhysicalSampleDto> selratiaSePhysicalSampleDtos)
     {
         var sePhysicalSampleDtos = selratiaSePhysicalSampleDtos.Select(ConvertIfRequired).ToList();
         // The first physical sample decides the flag for the whole list. An empty list gives
@@ -293,7 +293,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (SePhysicalSampleDto SePhysicalSampleDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaSePhysicalSampleDto selratiaSePhysicalSampleDto)
+        ColibriSePhysicalSampleDto selratiaSePhysicalSampleDto)
     {
         var conversionNeeded = NeedsConversion(selratiaSePhysicalSampleDto.BandpassCorrected);
         // Color and contrast spectra share one bandpass state and are converted together.
@@ -307,7 +307,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (List<BasicPigmentDto> BasicPigmentDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        List<SelratiaBasicPigmentDto> selratiaMeasuredSubstrateDtos)
+        List<ColibriBasicPigmentDto> selratiaMeasuredSubstrateDtos)
     {
         // Pigment optical data is never converted here, and the flag is always false whatever the
         // input state.
@@ -315,7 +315,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     public (List<InkCalibrationSampleDto> InkCalibrationSampleDtos, bool IsBandpassCorrectionPerformed)
-        ConvertIfRequired(List<SelratiaInkCalibrationSampleDto> selratiaInkCalibrationSampleDto)
+        ConvertIfRequired(List<ColibriInkCalibrationSampleDto> selratiaInkCalibrationSampleDto)
     {
         var inkCalibrationSampleDtos = selratiaInkCalibrationSampleDto.Select(ConvertIfRequired).ToList();
 
@@ -327,7 +327,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
     }
 
     private (PhysicalSampleDto PhysicalSampleDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
-        SelratiaPhysicalSampleDto selratiaPhysicalSampleDto)
+        ColibriPhysicalSampleDto selratiaPhysicalSampleDto)
     {
         var conversionPerformed = NeedsConversion(selratiaPhysicalSampleDto.BandpassCorrected);
         var physicalSampleDto = selratiaPhysicalSampleDto.PhysicalSampleDto;

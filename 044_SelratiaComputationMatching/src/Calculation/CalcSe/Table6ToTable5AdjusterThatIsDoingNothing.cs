@@ -10,39 +10,39 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe
     /// </summary>
     public class Table6ToTable5AdjusterThatIsDoingNothing : ITable6ToTable5Adjuster
     {
-        public (CalcDeltaEInputDto CalcDeltaEInputDto, bool WasConverted) ConvertIfRequired(SelratiaCalcDeltaEInputDto selratiaCalcDeltaEInputDto)
+        public (CalcDeltaEInputDto CalcDeltaEInputDto, bool WasConverted) ConvertIfRequired(ColibriCalcDeltaEInputDto selratiaCalcDeltaEInputDto)
         {
             // A new input is built from the same light and both spectra; no spectral data is
             // resampled.
             return (new CalcDeltaEInputDto(selratiaCalcDeltaEInputDto.Light, selratiaCalcDeltaEInputDto.SpectrumA, selratiaCalcDeltaEInputDto.SpectrumB), false);
         }
 
-        public (MeasuredSubstrateDto MeasuredSubstrateDto, bool WasConverted) ConvertIfRequired(SelratiaMeasuredSubstrateDto selratiaMeasuredSubstrateDtos)
+        public (MeasuredSubstrateDto MeasuredSubstrateDto, bool WasConverted) ConvertIfRequired(ColibriMeasuredSubstrateDto selratiaMeasuredSubstrateDtos)
         {
             return (selratiaMeasuredSubstrateDtos.MeasuredSubstrateDto, false);
         }
 
-        public (List<MeasuredSubstrateDto> MeasuredSubstrateDtos, bool WasConverted) ConvertIfRequired(List<SelratiaMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos)
+        public (List<MeasuredSubstrateDto> MeasuredSubstrateDtos, bool WasConverted) ConvertIfRequired(List<ColibriMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos)
         {
             return (selratiaMeasuredSubstrateDtos.Select(i => i.MeasuredSubstrateDto).ToList(), false);
         }
 
-        public (List<CalibrationSampleDto> CalibrationSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaCalibrationSampleDto> calibrationSamples)
+        public (List<CalibrationSampleDto> CalibrationSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriCalibrationSampleDto> calibrationSamples)
         {
             return (calibrationSamples.Select(i => i.CalibrationSampleDto).ToList(), false);
         }
 
-        public (TargetSampleDto TargetSampleDto, bool WasConverted) ConvertIfRequired(SelratiaTargetSampleDto selratiaTargetSampleDto)
+        public (TargetSampleDto TargetSampleDto, bool WasConverted) ConvertIfRequired(ColibriTargetSampleDto selratiaTargetSampleDto)
         {
             return (selratiaTargetSampleDto.TargetSampleDto, false);
         }
 
-        public (TargetDto TargetDto, bool WasConverted) ConvertIfRequired(SelratiaTargetDto selratiaTargetDto)
+        public (TargetDto TargetDto, bool WasConverted) ConvertIfRequired(ColibriTargetDto selratiaTargetDto)
         {
             return (new TargetDto(selratiaTargetDto.SampleConfig, selratiaTargetDto.Color.AsTargetColor(), selratiaTargetDto.Contrast, selratiaTargetDto.Substrate), false);
         }
 
-        public (List<PhysicalSampleDto> PhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaPhysicalSampleDto>? selratiaPhysicalSampleDtos)
+        public (List<PhysicalSampleDto> PhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriPhysicalSampleDto>? selratiaPhysicalSampleDtos)
         {
             // A null list yields an empty list rather than null, and null entries or entries
             // without a PhysicalSampleDto are dropped, so the result can be shorter than the
@@ -50,19 +50,19 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe
             return selratiaPhysicalSampleDtos != null ? (selratiaPhysicalSampleDtos.Where(i => i?.PhysicalSampleDto != null).Select(i => i!.PhysicalSampleDto).ToList(), false) : (new List<PhysicalSampleDto>(), false);
         }
 
-        public (List<SePhysicalSampleDto> SePhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaSePhysicalSampleDto> selratiaSePhysicalSampleDtos)
+        public (List<SePhysicalSampleDto> SePhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriSePhysicalSampleDto> selratiaSePhysicalSampleDtos)
         {
             return (selratiaSePhysicalSampleDtos.Select(i => i.SePhysicalSampleDto).ToList(), false);
         }
 
-        public (List<BasicPigmentDto> BasicPigmentDtos, bool WasConverted) ConvertIfRequired(List<SelratiaBasicPigmentDto> selratiaMeasuredSubstrateDtos)
+        public (List<BasicPigmentDto> BasicPigmentDtos, bool WasConverted) ConvertIfRequired(List<ColibriBasicPigmentDto> selratiaMeasuredSubstrateDtos)
         {
             // Only Config and the PigmentOpticalDataDto inside OpticalData are carried over; other
             // fields of the wrapper are not.
             return (selratiaMeasuredSubstrateDtos.Select(i => new BasicPigmentDto(i.Config, i.OpticalData.PigmentOpticalDataDto)).ToList(), false);
         }
 
-        public (List<InkCalibrationSampleDto> InkCalibrationSampleDtos, bool WasConverted) ConvertIfRequired(List<SelratiaInkCalibrationSampleDto> selratiaInkCalibrationSampleDto)
+        public (List<InkCalibrationSampleDto> InkCalibrationSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriInkCalibrationSampleDto> selratiaInkCalibrationSampleDto)
         {
             return (selratiaInkCalibrationSampleDto.Select(i => i.AsInkCalibrationSampleDto).ToList(), false);
         }

@@ -1101,7 +1101,7 @@ public class ColorCoordinateCalculator : IColorCoordinateCalculator
         // Add Solvotia Color Scale
         var labChExclGloss = LabChFromSpectrum(spectrum, LightFactory.GetInstance(SpectrumFormat.GetSpectrumFormatByValuesCount(spectrum.Length), StdIlluminantObserver.CTwoDegree, bandpassCorrected));
         result.SolvotiaColorScaleResult = solvotiaColorScaleCalculator.CalculateColorScaleSolvotia(labChExclGloss.ToLabChDto(IlluminantObserver.CTwo));
-        result.SolvotiaColorScale = result.SolvotiaColorScaleResult.ColorCoordSolvotiaColorScaleInfoString();
+        result.SolvotiaColorScale = ColorCoordSolvotiaColorScaleInfoString(result.SolvotiaColorScaleResult);
 
         return result;
     }

@@ -25,7 +25,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
         /// </summary>
         public ColorGroup ColorGroupFromLChSimple(double l, double c, double h)
         {
-            ColorGroup colorGroup = ColorGroup.Undefined;
+            ColorGroup colorGroup = ColorGroup.None;
 
             if (c <= 10) //Neutrals
             {
@@ -57,7 +57,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             }
             else if ((h > 309.6) && (h <= 327.6))                    // Violet
             {
-                colorGroup = ColorGroup.Violet;
+                colorGroup = ColorGroup.Purple;
             }
             return colorGroup;
         }
@@ -103,7 +103,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             }
 
             log.Debug("We could not find a ColorGroup!");
-            return new Tuple<ColorGroup, List<KeyValuePair<ColorGroup, int>>>(ColorGroup.Undefined, cmMultList);
+            return new Tuple<ColorGroup, List<KeyValuePair<ColorGroup, int>>>(ColorGroup.None, cmMultList);
         }
 
     }

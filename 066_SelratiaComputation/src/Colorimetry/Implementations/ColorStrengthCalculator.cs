@@ -69,7 +69,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
 
         public IColorStrengthResult ColorStrengthDin {
             get {
-                return colorStrengthDin ?? (colorStrengthDin = CalculateColorStrength(ColorStrengthMethodEnum.DIN));
+                return colorStrengthDin ?? (colorStrengthDin = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthDin));
             }
         }
 
@@ -77,7 +77,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthColorDepth != null)
                     return colorStrengthColorDepth;
-                colorStrengthColorDepth = CalculateColorStrength(ColorStrengthMethodEnum.ColorDepth);
+                colorStrengthColorDepth = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthColorDepth);
                 return colorStrengthColorDepth;
             }
         }
@@ -86,7 +86,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthRalletec != null)
                     return colorStrengthRalletec;
-                colorStrengthRalletec = CalculateColorStrength(ColorStrengthMethodEnum.RALLETEC);
+                colorStrengthRalletec = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthRalletec);
                 return colorStrengthRalletec;
             }
         }
@@ -95,7 +95,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthLambdaMaxSwl != null)
                     return colorStrengthLambdaMaxSwl;
-                colorStrengthLambdaMaxSwl = CalculateColorStrength(ColorStrengthMethodEnum.LambdaMaxSWL);
+                colorStrengthLambdaMaxSwl = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthLambdaMaxSwl);
                 return colorStrengthLambdaMaxSwl;
             }
         }
@@ -104,7 +104,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthUserSwl != null)
                     return colorStrengthUserSwl;
-                colorStrengthUserSwl = CalculateColorStrength(ColorStrengthMethodEnum.UserDefinedSWL);
+                colorStrengthUserSwl = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthUserSwl);
                 return colorStrengthUserSwl;
             }
         }
@@ -113,7 +113,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthX != null)
                     return colorStrengthX;
-                colorStrengthX = CalculateColorStrength(ColorStrengthMethodEnum.CIEX);
+                colorStrengthX = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthX);
                 return colorStrengthX;
             }
         }
@@ -122,7 +122,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthY != null)
                     return colorStrengthY;
-                colorStrengthY = CalculateColorStrength(ColorStrengthMethodEnum.CIEY);
+                colorStrengthY = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthY);
                 return colorStrengthY;
             }
         }
@@ -131,7 +131,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthZ != null)
                     return colorStrengthZ;
-                colorStrengthZ = CalculateColorStrength(ColorStrengthMethodEnum.CIEZ);
+                colorStrengthZ = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthZ);
                 return colorStrengthZ;
             }
         }
@@ -140,7 +140,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthSum != null)
                     return colorStrengthSum;
-                colorStrengthSum = CalculateColorStrength(ColorStrengthMethodEnum.Sum);
+                colorStrengthSum = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthSum);
                 return colorStrengthSum;
             }
         }
@@ -149,7 +149,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
             get {
                 if (colorStrengthWSum != null)
                     return colorStrengthWSum;
-                colorStrengthWSum = CalculateColorStrength(ColorStrengthMethodEnum.WSum);
+                colorStrengthWSum = CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthWsum);
                 return colorStrengthWSum;
             }
         }
@@ -159,7 +159,7 @@ namespace Selratia.Computation.Colorimetry.Implementations
                 if (colorStrengthConcentrationThickness != null)
                     return colorStrengthConcentrationThickness;
                 colorStrengthConcentrationThickness =
-                    CalculateColorStrength(ColorStrengthMethodEnum.ConcentrationThickness);
+                    CalculateColorStrength(ColorStrengthMethodEnum.ColorStrengthConcentrationThickness);
                 return colorStrengthConcentrationThickness;
             }
         }

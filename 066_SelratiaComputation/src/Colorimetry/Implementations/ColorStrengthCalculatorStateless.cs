@@ -94,17 +94,17 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
         // Methods not listed return null instead of throwing.
         return method switch
         {
-            ColorStrengthMethodEnum.Iso787_26 => this.StrengthIso787_26(colorStrengthParameters),
-            ColorStrengthMethodEnum.Fati => this.StrengthFati(colorStrengthParameters),
-            ColorStrengthMethodEnum.Ralletec => this.StrengthRalletec(colorStrengthParameters),
-            ColorStrengthMethodEnum.Swl => this.RelativeStrengthSwl(colorStrengthParameters),
-            ColorStrengthMethodEnum.UserDefinedWavelength => this.StrengthUserWavelength(colorStrengthParameters),
-            ColorStrengthMethodEnum.XTk => this.StrengthX(colorStrengthParameters),
-            ColorStrengthMethodEnum.YTk => this.StrengthY(colorStrengthParameters),
-            ColorStrengthMethodEnum.ZTk => this.StrengthZ(colorStrengthParameters),
-            ColorStrengthMethodEnum.SpectrumIntegral => this.RelativeStrengthSum(colorStrengthParameters),
-            ColorStrengthMethodEnum.WeightedSpectrum => this.RelativeStrengthWsum(colorStrengthParameters),
-            ColorStrengthMethodEnum.ConcentrationThickness => this.StrengthConcentrationThickness(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthDin => this.StrengthIso787_26(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthColorDepth => this.StrengthFati(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthRalletec => this.StrengthRalletec(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthLambdaMaxSwl => this.RelativeStrengthSwl(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthUserSwl => this.StrengthUserWavelength(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthX => this.StrengthX(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthY => this.StrengthY(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthZ => this.StrengthZ(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthSum => this.RelativeStrengthSum(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthWsum => this.RelativeStrengthWsum(colorStrengthParameters),
+            ColorStrengthMethodEnum.ColorStrengthConcentrationThickness => this.StrengthConcentrationThickness(colorStrengthParameters),
             ColorStrengthMethodEnum.FatiAbsolute => this.StrengthFati(colorStrengthParameters, adjustToAbsoluteDepth: true),
             _ => null,
         };
@@ -187,7 +187,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
 
         // The index is converted to nm in the target format so that it can be reported.
         int lambdaMax = SpectrumHelper.GetXAt(ColorStrengthParameters.TargetSpectrumFormat, indexlambdaMax);
-        return GetColorStrengthResult(parameters, ColorStrengthMethodEnum.Swl, swl, lambdaMax, colorDepthLevel: null);
+        return GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthLambdaMaxSwl, swl, lambdaMax, colorDepthLevel: null);
     }
 
     private static int GetIndexOfLambdaMax(IReadOnlyCollection<double> reflectionValues)
@@ -252,7 +252,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
         // The correction factor is the reciprocal of the ratio, matching the other methods.
         double ratio = sampleTotalStrength / stdTotalStrength;
         return GetColorStrengthResult(
-            ColorStrengthMethodEnum.Swl,
+            ColorStrengthMethodEnum.ColorStrengthLambdaMaxSwl,
              ratio,
              1 / ratio,
              whitebaseSpectrum,
@@ -291,7 +291,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
         double sampleValue = StrengthWsum(light, parameters.SampleSpectrum, parameters.SampleKind, parameters.DoSaundersonCorrection);
         double ratio = sampleValue / stdValue;
 
-        return GetColorStrengthResult(parameters, ColorStrengthMethodEnum.Swl, ratio, wavelength: null, colorDepthLevel: null);
+        return GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthLambdaMaxSwl, ratio, wavelength: null, colorDepthLevel: null);
     }
 
     private double StrengthWsum(ILight light, ReadOnlyColibriSpectrum values, SeSampleKind sampleKind, bool doSaundersonCorrection)
@@ -352,11 +352,11 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
                     adjustToAbsoluteDepth,
                     parameters.Light.BandpassCorrected);
 
-                return GetColorStrengthResult(parameters, ColorStrengthMethodEnum.Fati, strengthFati, null, colorDepth);
+                return GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthColorDepth, strengthFati, null, colorDepth);
             }
         }
 
-        ColorStrengthResult empty = ColorStrengthResult.Empty(ColorStrengthMethodEnum.Fati);
+        ColorStrengthResult empty = ColorStrengthResult.Empty(ColorStrengthMethodEnum.ColorStrengthColorDepth);
         return empty;
     }
 
@@ -477,7 +477,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
         double farbstarke = this.colorDepthCalculator.CorrFati(stdIlluminantObserver, whiteSpectrum, parameters.SampleSpectrum, out ReadOnlyColibriSpectrum uCorr, colorDepth, parameters.SampleKind, parameters.DoSaundersonCorrection, parameters.Light.BandpassCorrected);
 
         double ratio = fatiStd / farbstarke;
-        var defaultResult = this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.Ralletec, ratio, wavelength: null, colorDepthLevel: null);
+        var defaultResult = this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthRalletec, ratio, wavelength: null, colorDepthLevel: null);
         // The result is rebuilt so that the white-base spectrum is the uCorr returned by CorrFati
         // for the sample, replacing the one from GetColorStrengthResult.
         return new ColorStrengthResult(defaultResult.Method, uCorr, defaultResult.ColorStrength, defaultResult.DeltaColorStrength, defaultResult.ColorCorrectionFactor, defaultResult.WhiteBaseStrength, defaultResult.DeltaWhiteBaseStrength, defaultResult.Wavelength, defaultResult.WhiteBaseCorrectionFactor, defaultResult.ColorDepthLevel);
@@ -541,7 +541,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
         // strength.
         double ratio = (deltaXqProbe > 0 && deltaXqStd > 0) ? (deltaXqProbe / deltaXqStd) : 1.0;
 
-        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.Iso787_26, ratio, wavelength: null, colorDepthLevel: null);
+        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthDin, ratio, wavelength: null, colorDepthLevel: null);
     }
 
     private IColorStrengthResult StrengthConcentrationThickness(IColorStrengthParameters parameters)
@@ -569,7 +569,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
         ratio /= aConc * aThick;
 
         // The ratio goes in as the correction factor, while the strength is NaN.
-        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ConcentrationThickness, double.NaN, ratio, wavelength: null, colorDepthLevel: null);
+        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthConcentrationThickness, double.NaN, ratio, wavelength: null, colorDepthLevel: null);
     }
 
     private IColorStrengthResult StrengthX(IColorStrengthParameters parameters)
@@ -586,7 +586,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
 
         var s = strenght[2];
 
-        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.XTk, s, wavelength: null, colorDepthLevel: null);
+        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthX, s, wavelength: null, colorDepthLevel: null);
     }
 
     private IColorStrengthResult StrengthY(IColorStrengthParameters parameters)
@@ -603,7 +603,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
 
         var s = strength[3];
 
-        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.YTk, s, wavelength: null, colorDepthLevel: null);
+        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthY, s, wavelength: null, colorDepthLevel: null);
     }
 
     private IColorStrengthResult StrengthZ(IColorStrengthParameters parameters)
@@ -620,7 +620,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
 
         var s = strength[4];
 
-        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ZTk, s, wavelength: null, colorDepthLevel: null);
+        return this.GetColorStrengthResult(parameters, ColorStrengthMethodEnum.ColorStrengthZ, s, wavelength: null, colorDepthLevel: null);
     }
 
     private IColorStrengthResult StrengthUserWavelength(IColorStrengthParameters parameters)
@@ -639,7 +639,7 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
 
         return this.GetColorStrengthResult(
             parameters,
-            ColorStrengthMethodEnum.UserDefinedWavelength,
+            ColorStrengthMethodEnum.ColorStrengthUserSwl,
             strength,
             parameters.UserWavelength,
             colorDepthLevel: null);

@@ -51,10 +51,10 @@ public class ContrastOpacityTransparencyCalculator : IContrastOpacityTransparenc
     {
         double yWhite = colorCoordinateCalculator.XYZxyFromSpectrum(
             spectrumHelper.ConvertSpectrumFormat(overwhiteSpectralData, SpectrumFormat.NewDefaultMaxRange),
-            StdIlluminant.C, StdObserver.TwoDegree, BandpassCorrectedState.None).Y;
+            StdIlluminant.C, StdObserver.TwoDegree, BandpassCorrectedState.Unknown).Y;
         double yBlack = colorCoordinateCalculator.XYZxyFromSpectrum(
             spectrumHelper.ConvertSpectrumFormat(overblackSpectralData, SpectrumFormat.NewDefaultMaxRange),
-            StdIlluminant.C, StdObserver.TwoDegree, BandpassCorrectedState.None).Y;
+            StdIlluminant.C, StdObserver.TwoDegree, BandpassCorrectedState.Unknown).Y;
         return Opacity(yWhite, yBlack);
     }
 
@@ -72,10 +72,10 @@ public class ContrastOpacityTransparencyCalculator : IContrastOpacityTransparenc
     {
         double yWhite = colorCoordinateCalculator.XYZxyFromSpectrum(
             spectrumHelper.ConvertSpectrumFormat(overwhiteSpectralData, SpectrumFormat.NewDefaultMaxRange),
-            StdIlluminant.C, StdObserver.TwoDegree, BandpassCorrectedState.None).Y;
+            StdIlluminant.C, StdObserver.TwoDegree, BandpassCorrectedState.Unknown).Y;
         double yBlack = colorCoordinateCalculator.XYZxyFromSpectrum(
             spectrumHelper.ConvertSpectrumFormat(overblackSpectralData, SpectrumFormat.NewDefaultMaxRange),
-            StdIlluminant.C, StdObserver.TwoDegree, BandpassCorrectedState.None).Y;
+            StdIlluminant.C, StdObserver.TwoDegree, BandpassCorrectedState.Unknown).Y;
         return InverseOpacity(yWhite, yBlack);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
 
 namespace Selratia.Computation.Colorimetry.Implementations;

@@ -224,7 +224,7 @@ public class SmartmatchUndertoneCalculator : ISmartmatchUndertoneCalculator
                     kParameters[1]).DeltaCMC;
                 break;
 
-            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CIE94:
+            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E94:
                 deltaE = DeltaE94Calculator.CalcE94(
                     referenceLab,
                     sampleCoordinates,
@@ -233,7 +233,7 @@ public class SmartmatchUndertoneCalculator : ISmartmatchUndertoneCalculator
                     kParameters[2]).DeltaE94;
                 break;
 
-            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CIEDE2000:
+            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000:
                 deltaE = deltaE2000Calculator.Calculate(
                     referenceLab.ToLabChDto(computeIlluminantObserver),
                     sampleCoordinates.ToLabChDto(computeIlluminantObserver),

@@ -16,7 +16,9 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         LIMIT_PERCENT = 1,
         TO_FORMULATION = 2,
         LIMIT_DELTA_E = 3,
-        NONE, ABSOLUTE, PERCENTAGE, WITH_COMPUTATION // values the Cq exchange mappers convert
+        NONE, ABSOLUTE, PERCENTAGE, WITH_COMPUTATION, // values the Cq exchange mappers convert
+        // used by 066_SelratiaComputation
+        Weight, Concentration, Volume, Titer,
     }
 
 }

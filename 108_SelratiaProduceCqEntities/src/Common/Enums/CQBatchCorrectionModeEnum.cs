@@ -20,7 +20,9 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         SingleInspectionLot = 5,
         SingleInspectionLotWithoutBinder = 6,
         RecipeCorrection = 7,
-        Recipe, GivenNumberPigment, MaximumNumberPigments, BestPossibleNumberPigments, MinimalNumberPigments, ParticularPigmentAsTopUp, Normal, StandardRecipe // values the Cq exchange mappers convert
+        Recipe, GivenNumberPigment, MaximumNumberPigments, BestPossibleNumberPigments, MinimalNumberPigments, ParticularPigmentAsTopUp, Normal, StandardRecipe, // values the Cq exchange mappers convert
+        // used by 066_SelratiaComputation
+        Batch, Total, SkipBatchIfBelowSampling, SkipTotalIfBelowSampling, SkipBatchIfBelowPredicted, SkipTotalIfBelowPredicted,
     }
 
 }

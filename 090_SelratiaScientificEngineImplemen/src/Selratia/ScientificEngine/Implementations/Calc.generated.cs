@@ -68,11 +68,11 @@ namespace Selratia.ScientificEngine.Implementations
             // does not depend on native memory after the call.
             result = (*r).ToDto((ref global::Selratia.ScientificEngine.Implementations.LibraryImport.OpticalDataPigmentResult x) => global::Selratia.ScientificEngine.Implementations.LibraryImport.OpticalDataPigmentResultToDtoExtension.ToDto(ref x)).ToList();
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         // Error takes precedence: once an error is reported, any result or diagnostics from the
@@ -134,11 +134,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.CApiSpan<global::Selratia.ScientificEngine.Implementations.LibraryImport.OpticalDataPigmentResult>* r) => {
             result = (*r).ToDto((ref global::Selratia.ScientificEngine.Implementations.LibraryImport.OpticalDataPigmentResult x) => global::Selratia.ScientificEngine.Implementations.LibraryImport.OpticalDataPigmentResultToDtoExtension.ToDto(ref x)).ToList();
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -192,11 +192,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.CalibrationSamplePredictionResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.CalibrationSamplePredictionResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -238,11 +238,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.OpticalDataCalculationResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.OpticalDataCalculationResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -287,11 +287,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.BatchResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.BatchResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -335,11 +335,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.SolidsResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.SolidsResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -406,11 +406,11 @@ namespace Selratia.ScientificEngine.Implementations
             // The returned list keeps the element order of the native span.
             result = (*r).ToDto((ref global::Selratia.ScientificEngine.Implementations.LibraryImport.PredictedSample x) => global::Selratia.ScientificEngine.Implementations.LibraryImport.PredictedSampleToDtoExtension.ToDto(ref x)).ToList();
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -473,11 +473,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.CApiSpan<global::Selratia.ScientificEngine.Implementations.LibraryImport.PigmentColor>* r) => {
             result = (*r).ToDto((ref global::Selratia.ScientificEngine.Implementations.LibraryImport.PigmentColor x) => global::Selratia.ScientificEngine.Implementations.LibraryImport.PigmentColorToDtoExtension.ToDto(ref x)).ToList();
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -540,11 +540,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.PredictedSample* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.PredictedSampleToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -597,11 +597,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.BatchCorrectionResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.BatchCorrectionResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -645,11 +645,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.BasicPigment* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.BasicPigmentToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -690,11 +690,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.CorrectionResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.CorrectionResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -750,11 +750,11 @@ namespace Selratia.ScientificEngine.Implementations
             (global::Selratia.ScientificEngine.Implementations.LibraryImport.CombinatoricsResult* r) => {
               result = global::Selratia.ScientificEngine.Implementations.LibraryImport.CombinatoricsResultToDtoExtension.ToDto(ref *r);
             }, 
-            (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-              error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+            (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+              error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
             }, 
-            (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-              diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+            (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+              diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
             }
           );
           // Cancellation is checked after the native call returns and before any error or result
@@ -803,11 +803,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.RecipeCalculationResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.RecipeCalculationResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -848,11 +848,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.RecipePredictionResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.RecipePredictionResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -894,11 +894,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.InkOpticalDataCalculationResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.InkOpticalDataCalculationResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -940,11 +940,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.InkOpticalDataCalculationResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.InkOpticalDataCalculationResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -985,11 +985,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.InkOpticalDataCalculationResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.InkOpticalDataCalculationResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -1031,11 +1031,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.InkOpticalDataCalculationResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.InkOpticalDataCalculationResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -1076,11 +1076,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.Delta* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.DeltaToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -1121,11 +1121,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.InkSubstratePredictionResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.InkSubstratePredictionResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 
@@ -1166,11 +1166,11 @@ namespace Selratia.ScientificEngine.Implementations
           (global::Selratia.ScientificEngine.Implementations.LibraryImport.VarnishedSubstrateCalibrationResult* r) => {
             result = global::Selratia.ScientificEngine.Implementations.LibraryImport.VarnishedSubstrateCalibrationResultToDtoExtension.ToDto(ref *r);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDto* e) => {
-            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Error* e) => {
+            error = global::Selratia.ScientificEngine.Implementations.LibraryImport.ErrorToDtoExtension.ToDto(ref *e);
           }, 
-          (global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDto* e) => {
-            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsDtoConversionExtension.ToDto(ref *e);
+          (global::Selratia.ScientificEngine.Implementations.LibraryImport.Diagnostics* e) => {
+            diagnostics = global::Selratia.ScientificEngine.Implementations.LibraryImport.DiagnosticsToDtoExtension.ToDto(ref *e);
           }
         );
         if (error != null) 

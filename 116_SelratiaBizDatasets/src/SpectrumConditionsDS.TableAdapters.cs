@@ -1,0 +1,9 @@
+// The TableAdapter of SpectrumConditionsDS. 051's FileConversionForm imports this namespace but calls
+// no adapter member, so the adapter holds none.
+namespace Selratia.Biz.Datasets.SpectrumConditionsDSTableAdapters
+{
+    [System.ComponentModel.DesignerCategory("code")]
+    public partial class SpectrumConditionsTableAdapter : System.ComponentModel.Component
+    {
+    }
+}
