@@ -44,13 +44,13 @@ namespace Selratia.Computation {
       // its own implementation, and both stay resolvable.
       diContainer.Register<Domain.Interfaces.Computation.ISmartmatchUndertoneCalculator, Colorimetry.Implementations.SmartmatchUndertoneCalculator>(LifeStyle.Singleton);
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.ISmartmatchUndertoneCalculator, Compute.Services.Colorimetry.SmartmatchUndertoneCalculator>(LifeStyle.Singleton);
-      diContainer.Register<ISmartmatchCalculator, SmartmatchCalculator>(LifeStyle.Singleton);
-      diContainer.Register<IDeltaECmcCalculator, DeltaECmcCalculator>(LifeStyle.Singleton);
+      diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.ISmartmatchCalculator, Compute.Services.Colorimetry.SmartMatchCalculator>(LifeStyle.Singleton);
+      diContainer.Register<Domain.Interfaces.Computation.IDeltaECmcCalculator, Colorimetry.Implementations.DeltaECmcCalculator>(LifeStyle.Singleton);
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.IDeltaE2000Calculator, Compute.Services.Colorimetry.DeltaE2000Calculator>(LifeStyle.Singleton);
-      diContainer.Register<IDeltaE94Calculator, DeltaE94Calculator>(LifeStyle.Singleton);
+      diContainer.Register<Domain.Interfaces.Computation.IDeltaE94Calculator, Colorimetry.Implementations.DeltaE94Calculator>(LifeStyle.Singleton);
       diContainer.Register<IDeltaEFmc2Calculator, DeltaEFMC2Calculator>(LifeStyle.Singleton);
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.IDeltaFmc2Calculator, Compute.Services.Colorimetry.DeltaFmc2Calculator>(LifeStyle.Singleton);
-      diContainer.Register<IDensitometryCalculatorPoco, DensitometryCalculatorPoco>(LifeStyle.Singleton);
+      diContainer.Register<IDensitometryCalculatorPoco, Colorimetry.Implementations.DensitometryCalculatorPoco>(LifeStyle.Singleton);
       // The same split applies here and to DeltaAudi2000 below. The Domain and
       // Compute.Abstractions interfaces share a simple name and are bound to different classes, so
       // removing either line breaks consumers of that interface.
@@ -61,7 +61,7 @@ namespace Selratia.Computation {
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.IDeltaAudi2000Calculator, Compute.Services.Colorimetry.DeltaAudi2000Calculator>(LifeStyle.Singleton);
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.IMelaninIndexCalculator, Compute.Services.Colorimetry.MelaninIndexCalculator>(LifeStyle.Singleton);
 
-      diContainer.Register<ILightFactory, LightFactory>(LifeStyle.Singleton);
+      diContainer.Register<ILightFactory, Colorimetry.LightFactory>(LifeStyle.Singleton);
       diContainer.Register<IFormulationParametersService, Formulation.FormulationParametersService>(LifeStyle.Singleton);
 
       diContainer.Register<IFormulationService, Formulation.FormulationService>(LifeStyle.Singleton);
@@ -87,16 +87,16 @@ namespace Selratia.Computation {
       // instance is shared between consumers. Switching it to singleton would change that.
       diContainer.Register<ISpectrumEncrypter, SpectrumCalc.SpectrumEncrypter>(LifeStyle.Transient);
       diContainer.Register<ISpectrumDifference, SpectrumCalc.SpectrumDifference>(LifeStyle.Singleton);
-      diContainer.Register<Domain.Interfaces.Computation.IColorimetryEngine, ColorimetryEngine>(LifeStyle.Singleton);
+      diContainer.Register<Domain.Interfaces.Computation.IColorimetryEngine, Colorimetry.Implementations.ColorimetryEngine>(LifeStyle.Singleton);
       diContainer.Register<Domain.Interfaces.Computation.ISpectrumAddSubstract, SpectrumCalc.Implementations.SpectrumAddSubtract>(LifeStyle.Singleton);
       diContainer.Register<IColorStrengthCalculatorStateless, ColorStrengthCalculatorStateless>(LifeStyle.Singleton);
-      diContainer.Register<IKubelkaMunkTransform, KubelkaMunkTransform>(LifeStyle.Singleton);
-      diContainer.Register<IColorDepthCalculator, ColorDepthCalculator>(LifeStyle.Singleton);
+      diContainer.Register<IKubelkaMunkTransform, Colorimetry.Implementations.KubelkaMunkTransform>(LifeStyle.Singleton);
+      diContainer.Register<Domain.Interfaces.Computation.IColorDepthCalculator, Colorimetry.Implementations.ColorDepthCalculator>(LifeStyle.Singleton);
       diContainer.Register<IArtificialSpectrumCalculator, ArtificialSpectrum.ArtificialSpectrumCalculator>(LifeStyle.Singleton);
       diContainer.Register<IOverblackSpectrumCalculator, ArtificialSpectrum.OverblackSpectrumCalculator>(LifeStyle.Singleton);
       diContainer.Register<IArtificialSpectrum, Colorimetry.Implementations.ArtificialSpectrum>(LifeStyle.Singleton);
       diContainer.Register<IToneValue, ToneValue>(LifeStyle.Singleton);
-      diContainer.Register<ISpotColorToneValueCalculator, SpotColorToneValueCalculator>(LifeStyle.Singleton);
+      diContainer.Register<Domain.Interfaces.Computation.ISpotColorToneValueCalculator, Colorimetry.Implementations.SpotColorToneValueCalculator>(LifeStyle.Singleton);
       diContainer.Register<ICmykEstimateCalculator, Colorimetry.Implementations.CmykEstimateCalculator>(LifeStyle.Singleton);
       diContainer.Register<Domain.Interfaces.Computation.IMidToneSpreadCalculator, Colorimetry.Implementations.MidToneSpreadCalculator>(LifeStyle.Singleton);
       diContainer.Register<ICmykClassifier, Colorimetry.Implementations.CmykClassifier>(LifeStyle.Singleton);
@@ -128,7 +128,7 @@ namespace Selratia.Computation {
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.IMidToneSpreadCalculator, Selratia.Compute.Services.Colorimetry.MidToneSpreadCalculator>(LifeStyle.Singleton);
       // This is registered by concrete type only, so consumers must request
       // ColibriSpectrumDtoCalculator itself rather than an interface.
-      diContainer.Register<ColibriSpectrumDtoCalculator>(LifeStyle.Singleton);
+      diContainer.Register<Domain.Attributes.AttributeImplementation._Spectrum.ColibriSpectrumDtoCalculator>(LifeStyle.Singleton);
       diContainer.Register<IMetamerismIndexCalculator, Selratia.Compute.Services.Colorimetry.MetamerismIndexCalculator>(LifeStyle.Singleton);
       diContainer.Register<IHazeCalculator, Selratia.Compute.Services.Colorimetry.HazeCalculator>(LifeStyle.Singleton);
 

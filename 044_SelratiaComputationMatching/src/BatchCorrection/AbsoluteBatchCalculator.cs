@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Extensions;
-using Selratia.Computation.Numerics.SimplexNumUtils;
+//TMP066 using Selratia.Computation.Numerics.SimplexNumUtils;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;

@@ -4,7 +4,6 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Domain.DomainMethods.JobAggregate.JobCalculationExtension;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.ScientificEngine.Abstractions;
 using Selratia.Produce.Cq.Entities;

@@ -1,3 +1,4 @@
+using ColormatchTemplateV2 = Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using System.Diagnostics.CodeAnalysis;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Extensions;
@@ -9,7 +10,6 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Domain.DbEntities.SampleAggregate.InstrumentSettingBlob;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Collections;

@@ -6,7 +6,6 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Domain.Interfaces.ScientificEngine;
 using Selratia.ScientificEngine.Abstractions;
 using Selratia.Domain;
 

@@ -1,3 +1,4 @@
+using IngredientCombiLists = Selratia.Domain.DbEntities.JobAggregate.IngredientCombiLists;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.Interfaces.Biz;

@@ -17,7 +17,6 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Produce.Cq.Integration.Mappers;
-using Selratia.ScientificEngine.WebAPI.Contracts.Mapping;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 
 namespace Selratia.Computation.Matching.Calculation;

@@ -1,7 +1,3 @@
-using Selratia.Computation.Preparation.Interfaces.Goal.Color;
-using Selratia.Computation.Preparation.Interfaces.Goal.Surface;
-using Selratia.Computation.Validation.Exceptions.Data;
-using Selratia.Computation.Validation.Helpers;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;

@@ -1,3 +1,4 @@
+using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Biz;

@@ -1,3 +1,4 @@
+using Substrate = Selratia.Computation.Matching.Domain.Substrate;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Computation.Matching.Extensions;
@@ -52,7 +53,7 @@ public class OpticalDataCalculationInputWrapper
             GetCalibrationSampleDtos(ingredientSet),
             GetPigmentsConfigDtos(ingredientSet),
             GetSubstrateDtos(ingredientSet),
-            GetLightDto(ingredientSet, BandpassCorrectedState.NOT_CORRECTED),
+            GetLightDto(ingredientSet, BandpassCorrectedState.NotCorrected),
             GetSkippedIngredients(ingredientSet.SkippedIngredients));
     }
 
@@ -174,7 +175,7 @@ public class OpticalDataCalculationInputWrapper
                         ingredient.OpticalData?.GB),
                     used = true
                 },
-                ingredient.OpticalData?.BandpassCorrected ?? Selratia.Compute.Abstractions.Enums.BandpassCorrectedState.NOT_CORRECTED)
+                ingredient.OpticalData?.BandpassCorrected ?? Selratia.Compute.Abstractions.Enums.BandpassCorrectedState.NotCorrected)
         ).ToList();
     }
 

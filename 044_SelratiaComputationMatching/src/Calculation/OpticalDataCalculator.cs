@@ -1,9 +1,9 @@
+using Substrate = Selratia.Domain.DbEntities.SampleAggregate.Substrate;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Computation.Matching.Extensions;
 using Selratia.Computation.Matching.Factories;
-using Selratia.Computation.Matching.Mapping;
 using Selratia.Compute.Abstractions;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
@@ -1252,7 +1252,7 @@ namespace Selratia.Computation.Matching.Calculation
             opticalData.Param2Array = opticalDataDto.g_b;
             // The single BR array stores the refractive index for binders and the concentration
             // correction for every other component.
-            opticalData.BrArray = pigmentConfigDto.component_type != ComponentType.Binder ?
+            opticalData.BrArray = pigmentConfigDto.component_type != ComponentType.BINDER ?
                 opticalDataDto.concentration_correction
                 : pigmentConfigDto.refractive_index;
         }

@@ -85,7 +85,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
                 int pigBind = guidToIngredientNumber[attachedIngredient.ParentIngredientOid];
                 // The parent's component type picks the link: a binder parent makes the child a
                 // fixed ratio to that binder, any other parent makes it a parent-linked tint.
-                if (sePigmentList[pigBind].PigmentDto.config.component_type == ComponentType.Binder)
+                if (sePigmentList[pigBind].PigmentDto.config.component_type == ComponentType.BINDER)
                 {
                     switch ((SE_INGREDIENT_CONSTRAINT)sePigmentList[pig].PigmentDto.fix)
                     {
@@ -266,7 +266,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
 
         if (formulationParameters != null)
         {
-            if (formulationParameters.GetBatchAdditionType() == BATCH_ADDITION_TYPE.Absolute)
+            if (formulationParameters.GetBatchAdditionType() == BATCH_ADDITION_TYPE.ABSOLUTE)
             {
                 // With an addition limit of 10 the old concentration is 50 + 9 = 59, and the
                 // factor becomes 1 / 1.59, about 0.63.
@@ -287,7 +287,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
             // Only free pigments (fix about zero) are bounded; binders are included only in
             // extended batch correction.
             if (Math.Abs(pigment.PigmentDto.fix) <= 1E-06 &&
-                (pigment.PigmentDto.config.component_type != ComponentType.Binder ||
+                (pigment.PigmentDto.config.component_type != ComponentType.BINDER ||
                  batchCorrectionMode == BatchCorrectionMode.Extended))
             {
                 var combiPigment =

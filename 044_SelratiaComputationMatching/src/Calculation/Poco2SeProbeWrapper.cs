@@ -1,3 +1,4 @@
+using Measurement = Selratia.Computation.Matching.Domain.Measurement;
 using System;
 using System.Collections.Generic;
 using Selratia.Compute.Abstractions.Enums;
@@ -8,7 +9,6 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.ScientificEngine.Abstractions;
-using Selratia.Computation.Matching.Processors;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;

@@ -1,3 +1,6 @@
+using IColorimetryEngine = Selratia.Domain.Interfaces.Computation.IColorimetryEngine;
+using IDeltaECmcCalculator = Selratia.Domain.Interfaces.Computation.IDeltaECmcCalculator;
+using IDeltaE94Calculator = Selratia.Domain.Interfaces.Computation.IDeltaE94Calculator;
 using System.Globalization;
 using System.Text;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
@@ -27,7 +30,6 @@ using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
-using Selratia.Specify.Interfaces;
 
 namespace Selratia.Computation.Matching.Calculation;
 

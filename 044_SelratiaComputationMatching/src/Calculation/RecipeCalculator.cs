@@ -36,8 +36,6 @@ using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
 using Selratia.ScientificEngine.Abstractions;
-using Selratia.ScientificEngine.DTO;
-using Selratia.ScientificEngine.Implementations.Abstractions;
 using Selratia.ScientificEngine.WebAPI.Contracts;
 
 namespace Selratia.Computation.Matching.Calculation;

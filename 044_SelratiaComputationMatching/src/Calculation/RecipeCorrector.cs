@@ -1,5 +1,6 @@
 namespace Selratia.Computation.Matching.Calculation;
 
+using Substrate = Selratia.Domain.DbEntities.SampleAggregate.Substrate;
 using System.Collections.Concurrent;
 using System.Collections.Immutable;
 using Selratia.Domain.DomainMethods.JobAggregate;

@@ -89,12 +89,12 @@ public class RecipeSummaryService
         return calculationParams.GetDeltaType() switch
         {
             DELTA_TYPE.CMC => colorimetryResult.DeltaECmc.First(),
-            DELTA_TYPE.HUNTER => colorimetryResult.DeltaEHunter,
+            DELTA_TYPE.Hunter => colorimetryResult.DeltaEHunter,
             DELTA_TYPE.DE00 => colorimetryResult.DeltaE00,
             DELTA_TYPE.DE94 => colorimetryResult.DeltaE94,
             DELTA_TYPE.DECMC2 => colorimetryResult.DeltaEFmc2,
-            DELTA_TYPE.CIELAB => colorimetryResult.DeltaELabCh.DeltaE,
-            DELTA_TYPE.None => colorimetryResult.DeltaELabCh.DeltaE,
+            DELTA_TYPE.CIELab => colorimetryResult.DeltaELabCh.DeltaE,
+            DELTA_TYPE.NONE => colorimetryResult.DeltaELabCh.DeltaE,
             _ => colorimetryResult.DeltaELabCh.DeltaE,
         };
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selratia.Computation.Formulation;
+//TMP066 using Selratia.Computation.Formulation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;

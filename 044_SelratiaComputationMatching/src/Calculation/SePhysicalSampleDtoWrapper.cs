@@ -3,7 +3,6 @@ using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.Databridge;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.ScientificEngine.Abstractions;

@@ -1,3 +1,4 @@
+using Measurement = Selratia.Computation.Matching.Domain.Measurement;
 using System;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Domain.Constants;

@@ -1,10 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Computation.Numerics.Optimization;
+//TMP066 using Selratia.Computation.Numerics.Optimization;
 using Selratia.Domain;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Data;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;

@@ -4,7 +4,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Factory;
-using Selratia.Domain.Interfaces.Persistence.Utils;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
@@ -13,7 +12,6 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.ScientificEngine.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Domain;
-using Selratia.Domain.DomainMethods.ColormatchTemplateV2;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 
 namespace Selratia.Computation.Matching.Calculation;

@@ -1,6 +1,4 @@
 using System.Collections.Immutable;
-using Selratia.Computation.Matching.Domain.Combinatorics;
-using Selratia.Computation.Matching.Domain.Correction;
 
 namespace Selratia.Computation.Matching.Domain;
 

@@ -31,7 +31,7 @@ public class Substrate
     {
         return new ColibriMeasuredSubstrateDto(new MeasuredSubstrateDto(GetMeasurementType(Technology, NumberOfMeasurements),
             HasGloss,
-            Technology == SAMPLE_TECHNOLOGY.TRANSPARENT,
+            Technology == SAMPLE_TECHNOLOGY.Transparent,
             Technology == SAMPLE_TECHNOLOGY.OPV ? SubstrateFactor : 0,
             RemissionOverWhite,
             RemissionOverBlack),

@@ -1,3 +1,4 @@
+using Measurement = Selratia.Computation.Matching.Domain.Measurement;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Domain.Constants;

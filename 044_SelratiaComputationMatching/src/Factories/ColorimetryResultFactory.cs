@@ -1,3 +1,7 @@
+using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
+using IColorimetryEngine = Selratia.Domain.Interfaces.Computation.IColorimetryEngine;
+using IDeltaECmcCalculator = Selratia.Domain.Interfaces.Computation.IDeltaECmcCalculator;
+using IDeltaE94Calculator = Selratia.Domain.Interfaces.Computation.IDeltaE94Calculator;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Compute.Abstractions.Enums;

@@ -1,6 +1,5 @@
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Domain;
-using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;

@@ -2,7 +2,6 @@ using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Domain.Computation;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using Selratia.Domain.DbEntities.FoiScheme;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;

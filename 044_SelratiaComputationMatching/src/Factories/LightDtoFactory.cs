@@ -1,5 +1,6 @@
+using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
 using Selratia.Compute.Abstractions.Enums;
-using Selratia.Computation.Colorimetry;
+//TMP066 using Selratia.Computation.Colorimetry;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;

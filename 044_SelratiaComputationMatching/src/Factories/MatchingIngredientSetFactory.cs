@@ -1,3 +1,4 @@
+using Ingredient = Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient;
 using System.Linq;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Domain;

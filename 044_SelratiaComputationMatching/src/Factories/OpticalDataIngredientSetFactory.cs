@@ -10,7 +10,6 @@ using Substrate = Selratia.Computation.Matching.Domain.Substrate;
 using Selratia.Domain;
 using Selratia.Framework.Collections;
 using static Selratia.Domain.DomainMethods.ColorantSetAggregate.ColorantSetExtensions;
-using Selratia.Computation.Matching.Domain.Aggregates;
 
 namespace Selratia.Computation.Matching.Factories;
 public class OpticalDataIngredientSetFactory

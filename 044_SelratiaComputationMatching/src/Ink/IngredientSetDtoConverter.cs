@@ -1,6 +1,6 @@
+using Industry = Selratia.ScientificEngine.WebAPI.Contracts.Industry;
+using IngredientType = Selratia.ScientificEngine.WebAPI.Contracts.IngredientType;
 using Selratia.Computation.Matching.Calculation;
-using Selratia.Computation.Matching.Core;
-using Selratia.Computation.Matching.Helpers;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;

@@ -193,7 +193,7 @@ namespace Selratia.Computation.Colorimetry
             return Math.Abs(sample1h - sample2h);
         }
 
-        private static Light GetLight(int length) => (Light)LightFactory.GetInstance(length, ColorimetryGlobals.OBSERVER, ColorimetryGlobals.ILLUMINANT);
+        private static Light GetLight(int length) => (Light)LightFactory.GetInstance(length, (int)ColorimetryGlobals.OBSERVER, ColorimetryGlobals.ILLUMINANT, BandpassCorrectedState.Unknown);
 
         /// <summary>
         /// Coordinates are recomputed from the spectra on every call. This undoes the normalization
@@ -206,7 +206,7 @@ namespace Selratia.Computation.Colorimetry
             var averageL = 0.0;
             foreach (var tmpStandard in Standards)
             {
-                tmpStandard.ColorCoordinate = ColorCoordinateCalculator.ColorCoordFromSpectrum(tmpStandard.SpectrumOverWhite, GetLight(tmpStandard.SpectrumOverWhite.Length), gloss).LabCh;
+                tmpStandard.ColorCoordinate = ColorCoordinateCalculator.ColorCoordFromSpectrum(tmpStandard.SpectrumOverWhite, GetLight(tmpStandard.SpectrumOverWhite.Length), gloss, BandpassCorrectedState.Unknown).LabCh;
                 averageL += tmpStandard.ColorCoordinate.L;
             }
 
@@ -214,10 +214,10 @@ namespace Selratia.Computation.Colorimetry
             averageL = Standards.Length != 0 ? averageL / Standards.Length : 0;
 
             foreach (var tmpFullTone in FullTones)
-                tmpFullTone.ColorCoordinate = ColorCoordinateCalculator.ColorCoordFromSpectrum(tmpFullTone.SpectrumOverWhite, GetLight(tmpFullTone.SpectrumOverWhite.Length), gloss).LabCh;
+                tmpFullTone.ColorCoordinate = ColorCoordinateCalculator.ColorCoordFromSpectrum(tmpFullTone.SpectrumOverWhite, GetLight(tmpFullTone.SpectrumOverWhite.Length), gloss, BandpassCorrectedState.Unknown).LabCh;
 
             foreach (var tmpSample in Samples)
-                tmpSample.ColorCoordinate = ColorCoordinateCalculator.ColorCoordFromSpectrum(tmpSample.SpectrumOverWhite, GetLight(tmpSample.SpectrumOverWhite.Length), gloss).LabCh;
+                tmpSample.ColorCoordinate = ColorCoordinateCalculator.ColorCoordFromSpectrum(tmpSample.SpectrumOverWhite, GetLight(tmpSample.SpectrumOverWhite.Length), gloss, BandpassCorrectedState.Unknown).LabCh;
 
             if (assignMode == AssignmentModes.OnlyH)
                 return HOnlyAssignColors();

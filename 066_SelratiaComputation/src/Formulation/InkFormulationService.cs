@@ -210,7 +210,7 @@ namespace Selratia.Computation.Formulation
 
 			var solventAmount = viscosityService.CalculateTotalSolventAmount(
 				sample: sample,
-				viscosityUnit: formulationParameters.GetViscosityUnitOrDefault(),
+				targetViscosityUnit: formulationParameters.GetViscosityUnitOrDefault(),
 				amountTypeEnum: AmountTypeEnum.HeavyInk,
 				totalAmount: total,
 				targetViscosity: formulationParameters.GetViscosityOrDefault(),

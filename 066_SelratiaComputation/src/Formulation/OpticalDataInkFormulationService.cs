@@ -29,7 +29,7 @@ public partial class OpticalDataInkFormulationService(
 
         // Partial formulation, parameters and input type depend only on the colorant set, so they
         // are built once and reused for every sample.
-        var partialFormulation = formulationService.CreatePartialFormulation(colorantSet);
+        var partialFormulation = formulationService.CreatePartialFormulation(colorantSet, CoatingTypeEnum.Undefined);
 
         var formulationParameters = formulationParametersFactory.Create(colorantSet);
 

@@ -1,6 +1,5 @@
 using Selratia.Auth.AspNetCore.Domain.Services.Interfaces;
 using Selratia.CustomProperties.Abstractions.Dtos;
-using Selratia.CustomProperties.Abstractions.Requests;
 using Selvera.Evaluation.Application.Dtos;
 using Selvera.Evaluation.Application.Dtos.Responses;
 using Selvera.Evaluation.Application.ExternalServices.Interfaces;

@@ -4,7 +4,6 @@ using System.Linq;
 using Selratia.Compute.Attributes.Abstractions.Dtos;
 using Selratia.Compute.Attributes.Abstractions.Enums;
 using Selratia.Compute.Attributes.Abstractions.Interfaces;
-using Selratia.Compute.Attributes.Abstractions.Types;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Common.Limits;
 using Selratia.Compute.Abstractions.Enums;

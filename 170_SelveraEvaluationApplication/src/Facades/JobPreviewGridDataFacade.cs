@@ -62,11 +62,11 @@ public class JobPreviewGridDataFacade
 
     private IEnumerable<AttributeMapper.AttributeDetails> NonColorDifferenceAttributes(
         IReadOnlyList<AttributeMapper.AttributeDetails> attributeDetails)
-        => attributeDetails.Where(a => a.AttribGroupType != AttributeGroupTypeEnum.ColorDifferenceType);
+        => attributeDetails.Where(a => a.AttribGroupType != AttributeGroupTypeEnum.ColorDifference);
 
     private IEnumerable<AttributeMapper.AttributeDetails> ColorDifferenceAttributes(
         IReadOnlyList<AttributeMapper.AttributeDetails> attributeDetails)
-        => attributeDetails.Where(a => a.AttribGroupType == AttributeGroupTypeEnum.ColorDifferenceType);
+        => attributeDetails.Where(a => a.AttribGroupType == AttributeGroupTypeEnum.ColorDifference);
 
     /// <summary>
     /// Builds one dictionary per (illuminant observer × SCI/SCE spectrum) combination for a job target.
@@ -262,7 +262,7 @@ public class JobPreviewGridDataFacade
                     AttributeGroupTypeEnum.Info => GetInfoValue(
                         new RowContext(target, batchMeasurement, illObsv, component, evaluationKind),
                         attribute, coords, tolerances, label, measurementIndex, date),
-                    AttributeGroupTypeEnum.AttributeIndex => GetIndexValue(attribute,
+                    AttributeGroupTypeEnum.Index => GetIndexValue(attribute,
                         batchMeasurementDto, attributeEvaluationSettingsDto, useLabChDifference),
 
                     _ => throw new InvalidOperationException(

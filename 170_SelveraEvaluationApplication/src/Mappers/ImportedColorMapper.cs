@@ -256,7 +256,7 @@ public static class ImportedColorMapper
     public static ImportedColorSummaryDto ToSummaryDto(
         Job job,
         ImportedColor color,
-        PassFailStatusEnum passFailStatus = PassFailStatusEnum.Pending)
+        PassFailStatusEnum passFailStatus = PassFailStatusEnum.None)
     {
         // Throws when the color has no coordinates; a CXF color with no overwhite spectrum gets
         // none, so this needs at least one computed illuminant.

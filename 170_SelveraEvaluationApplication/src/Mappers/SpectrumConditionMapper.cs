@@ -7,12 +7,10 @@ using Selvera.Evaluation.Domain.Models.ImportedColorAggregate.Enumerations;
 using Selvera.Evaluation.Domain.Models.JobAggregate;
 using CommonGeometryEnum = Selvera.Evaluation.Domain.Models.ImportedColorAggregate.Enumerations.CommonGeometryEnum;
 using CommonFilterEnum = Selvera.Evaluation.Domain.Models.ImportedColorAggregate.Enumerations.CommonFilterEnum;
-using CommonSensorPositionEnum = Selvera.Evaluation.Domain.Models.ImportedColorAggregate.Enumerations.CommonSensorPositionEnum;
 using AspecularAngleEnum = Selratia.Compute.Abstractions.Enums.AspecularAngleEnum;
 using SpecularComponentEnum = Selvera.Evaluation.Domain.Models.Enumerations.SpecularComponentEnum;
 using TorvadexGeometryTypeEnum = Selvera.Evaluation.Application.Dtos.Enumerations.TorvadexGeometryTypeEnum;
 using TorvadexFilterTypeEnum = Selvera.Evaluation.Application.Dtos.Enumerations.TorvadexFilterTypeEnum;
-using TorvadexSensorPositionEnum = Selvera.Evaluation.Application.Dtos.Enumerations.TorvadexSensorPositionEnum;
 
 namespace Selvera.Evaluation.Application.Mappers;
 
@@ -47,20 +45,20 @@ public static class SpectrumConditionMapper
     /// </summary>
     public static GeometryTypeEnum ToGeometryTypeEnum(CommonGeometryEnum geometry) => geometry switch
     {
-        CommonGeometryEnum.Unknown => GeometryTypeEnum.Unknown,
-        CommonGeometryEnum.FortyFive0 => GeometryTypeEnum.ZeroFortyFive,
+        CommonGeometryEnum.Wildcard => GeometryTypeEnum.Wildcard,
+        CommonGeometryEnum.FortyFiveZero => GeometryTypeEnum.FortyFiveZero,
         CommonGeometryEnum.D8Sci => GeometryTypeEnum.D8Sci,
         CommonGeometryEnum.D8Sce => GeometryTypeEnum.D8Sce,
-        CommonGeometryEnum.GeomZeroFortyFive => GeometryTypeEnum.GeomZeroFortyFive,
+        CommonGeometryEnum.D8 => GeometryTypeEnum.D8,
         CommonGeometryEnum.D8SciSce => GeometryTypeEnum.D8SciSce,
-        CommonGeometryEnum.Transmittance => GeometryTypeEnum.Transmittance,
-        CommonGeometryEnum.GeomFortyFive0Diffuse => GeometryTypeEnum.GeomFortyFive0Diffuse,
-        CommonGeometryEnum.GeomSemispherical0Diffuse => GeometryTypeEnum.GeomSemispherical0Diffuse,
-        CommonGeometryEnum.GeomSemisphericalDiffuse0 => GeometryTypeEnum.GeomSemisphericalDiffuse0,
-        CommonGeometryEnum.GeomSemisphericalDiffuse45 => GeometryTypeEnum.GeomSemisphericalDiffuse45,
-        CommonGeometryEnum.GeomSemisphericalDiffuse8 => GeometryTypeEnum.GeomSemisphericalDiffuse8,
-        CommonGeometryEnum.GeomZeroFortyFiveDiffuse => GeometryTypeEnum.GeomZeroFortyFiveDiffuse,
-        _ => GeometryTypeEnum.Unknown
+        CommonGeometryEnum.Transmission => GeometryTypeEnum.Transmission,
+        CommonGeometryEnum.ZeroZero => GeometryTypeEnum.ZeroZero,
+        CommonGeometryEnum.DZero => GeometryTypeEnum.DZero,
+        CommonGeometryEnum.Ma3Circular => GeometryTypeEnum.Ma3Circular,
+        CommonGeometryEnum.Ma4Circular => GeometryTypeEnum.Ma4Circular,
+        CommonGeometryEnum.Ma5Planar => GeometryTypeEnum.Ma5Planar,
+        CommonGeometryEnum.Ma6Planar => GeometryTypeEnum.Ma6Planar,
+        _ => GeometryTypeEnum.Wildcard
     };
 
     /// <summary>
@@ -69,14 +67,14 @@ public static class SpectrumConditionMapper
     /// </summary>
     public static MeasuringModeEnum ToMeasuringModeEnum(CommonFilterEnum filter) => filter switch
     {
-        CommonFilterEnum.M0 => MeasuringModeEnum.ConsCalOff,
-        CommonFilterEnum.M1 => MeasuringModeEnum.ConsCalOn,
-        CommonFilterEnum.M2_400 => MeasuringModeEnum.UV400,
-        CommonFilterEnum.M2_420 => MeasuringModeEnum.UV420,
-        CommonFilterEnum.M2_460 => MeasuringModeEnum.UV460,
-        CommonFilterEnum.M3 => MeasuringModeEnum.User,
-        CommonFilterEnum.None => MeasuringModeEnum.None,
-        _ => MeasuringModeEnum.None
+        CommonFilterEnum.M0 => MeasuringModeEnum.M0,
+        CommonFilterEnum.M1 => MeasuringModeEnum.M1,
+        CommonFilterEnum.M2_400 => MeasuringModeEnum.M2_400,
+        CommonFilterEnum.M2_420 => MeasuringModeEnum.M2_420,
+        CommonFilterEnum.M2_460 => MeasuringModeEnum.M2_460,
+        CommonFilterEnum.M3 => MeasuringModeEnum.M3,
+        CommonFilterEnum.Wildcard => MeasuringModeEnum.Wildcard,
+        _ => MeasuringModeEnum.Wildcard
     };
 
     /// <summary>
@@ -85,12 +83,12 @@ public static class SpectrumConditionMapper
     /// </summary>
     public static GeometryTypeEnum ToGeometryTypeEnum(TorvadexGeometryTypeEnum geometry) => geometry switch
     {
-        TorvadexGeometryTypeEnum.FortyFiveZero => GeometryTypeEnum.ZeroFortyFive,
+        TorvadexGeometryTypeEnum.FortyFiveZero => GeometryTypeEnum.FortyFiveZero,
         TorvadexGeometryTypeEnum.D8Sci => GeometryTypeEnum.D8Sci,
         TorvadexGeometryTypeEnum.D8Sce => GeometryTypeEnum.D8Sce,
         TorvadexGeometryTypeEnum.D8SciSce => GeometryTypeEnum.D8SciSce,
-        TorvadexGeometryTypeEnum.Transmittance => GeometryTypeEnum.Transmittance,
-        _ => GeometryTypeEnum.Unknown
+        TorvadexGeometryTypeEnum.Transmittance => GeometryTypeEnum.Transmission,
+        _ => GeometryTypeEnum.Wildcard
     };
 
     /// <summary>
@@ -99,13 +97,13 @@ public static class SpectrumConditionMapper
     /// </summary>
     public static MeasuringModeEnum ToMeasuringModeEnum(TorvadexFilterTypeEnum filter) => filter switch
     {
-        TorvadexFilterTypeEnum.M0 => MeasuringModeEnum.ConsCalOff,
-        TorvadexFilterTypeEnum.M1 => MeasuringModeEnum.ConsCalOn,
-        TorvadexFilterTypeEnum.M2_400 => MeasuringModeEnum.UV400,
-        TorvadexFilterTypeEnum.M2_420 => MeasuringModeEnum.UV420,
-        TorvadexFilterTypeEnum.M2_460 => MeasuringModeEnum.UV460,
-        TorvadexFilterTypeEnum.M3 => MeasuringModeEnum.User,
-        _ => MeasuringModeEnum.None
+        TorvadexFilterTypeEnum.M0 => MeasuringModeEnum.M0,
+        TorvadexFilterTypeEnum.M1 => MeasuringModeEnum.M1,
+        TorvadexFilterTypeEnum.M2_400 => MeasuringModeEnum.M2_400,
+        TorvadexFilterTypeEnum.M2_420 => MeasuringModeEnum.M2_420,
+        TorvadexFilterTypeEnum.M2_460 => MeasuringModeEnum.M2_460,
+        TorvadexFilterTypeEnum.M3 => MeasuringModeEnum.M3,
+        _ => MeasuringModeEnum.Wildcard
     };
 
     /// <summary>
@@ -114,15 +112,15 @@ public static class SpectrumConditionMapper
     /// </summary>
     public static MeasGeometryTypeEnum ToMeasGeometryTypeEnum(GeometryTypeEnum geometry) => geometry switch
     {
-        GeometryTypeEnum.Unknown => MeasGeometryTypeEnum.UnknownGeometry,
-        GeometryTypeEnum.ZeroFortyFive => MeasGeometryTypeEnum.ZeroFortyFive,
+        GeometryTypeEnum.Wildcard => MeasGeometryTypeEnum.Undefined,
+        GeometryTypeEnum.FortyFiveZero => MeasGeometryTypeEnum.FortyfiveZero,
         GeometryTypeEnum.D8Sci => MeasGeometryTypeEnum.D8Sci,
         GeometryTypeEnum.D8Sce => MeasGeometryTypeEnum.D8Sce,
-        GeometryTypeEnum.Transmittance => MeasGeometryTypeEnum.Transmittance,
-        GeometryTypeEnum.GeomSemisphericalDiffuse0 => MeasGeometryTypeEnum.GeomSemisphericalDiffuse0,
-        GeometryTypeEnum.GeomSemisphericalDiffuse45 => MeasGeometryTypeEnum.GeomSemisphericalDiffuse45,
-        GeometryTypeEnum.GeomSemisphericalDiffuse8 => MeasGeometryTypeEnum.GeomSemisphericalDiffuse8,
-        GeometryTypeEnum.GeomZeroFortyFiveDiffuse => MeasGeometryTypeEnum.GeomZeroFortyFiveDiffuse,
+        GeometryTypeEnum.Transmission => MeasGeometryTypeEnum.Transmittance,
+        GeometryTypeEnum.Ma3Circular => MeasGeometryTypeEnum.Ma3Circular,
+        GeometryTypeEnum.Ma4Circular => MeasGeometryTypeEnum.Ma4Circular,
+        GeometryTypeEnum.Ma5Planar => MeasGeometryTypeEnum.Ma5,
+        GeometryTypeEnum.Ma6Planar => MeasGeometryTypeEnum.Ma6,
         _ => throw new UnsupportedMeasurementConditionException($"geometry type '{geometry}'")
     };
 
@@ -132,13 +130,13 @@ public static class SpectrumConditionMapper
     /// </summary>
     public static MeasIlluminationTypeEnum ToMeasIlluminationTypeEnum(MeasuringModeEnum filter) => filter switch
     {
-        MeasuringModeEnum.None => MeasIlluminationTypeEnum.D65FilterCalibrationOff,
-        MeasuringModeEnum.ConsCalOff => MeasIlluminationTypeEnum.D65FilterCalibrationOff,
-        MeasuringModeEnum.ConsCalOn => MeasIlluminationTypeEnum.D65FilterCalibrationOn,
-        MeasuringModeEnum.UV400 => MeasIlluminationTypeEnum.D65VirtualFilter,
-        MeasuringModeEnum.UV420 => MeasIlluminationTypeEnum.D65VirtualFilter,
-        MeasuringModeEnum.UV460 => MeasIlluminationTypeEnum.D65VirtualFilter,
-        MeasuringModeEnum.User => MeasIlluminationTypeEnum.StandardDaylightFilterCalibrationOff,
+        MeasuringModeEnum.Wildcard => MeasIlluminationTypeEnum.M0,
+        MeasuringModeEnum.M0 => MeasIlluminationTypeEnum.M0,
+        MeasuringModeEnum.M1 => MeasIlluminationTypeEnum.M1,
+        MeasuringModeEnum.M2_400 => MeasIlluminationTypeEnum.M2,
+        MeasuringModeEnum.M2_420 => MeasIlluminationTypeEnum.M2,
+        MeasuringModeEnum.M2_460 => MeasIlluminationTypeEnum.M2,
+        MeasuringModeEnum.M3 => MeasIlluminationTypeEnum.M3,
         _ => throw new UnsupportedMeasurementConditionException($"filter type '{filter}'")
     };
 
@@ -161,7 +159,7 @@ public static class SpectrumConditionMapper
             geometry,
             illumination,
             aspecularAngle,
-            SpectrometerModelEnum.COLOR_i_9_USB,
+            SpectrometerModelEnum.Wildcard,
             serialNumber ?? string.Empty,
             BandpassCorrectedState.Unknown,
             new System.Collections.Generic.Dictionary<SpectrumProcessingTypeEnum, object>());

@@ -19,12 +19,12 @@ public static class TorvadexMeasurementConditionMapper
         // Undefined is passed through here, unlike the engine mapping, which rejects it.
         return geometry switch
         {
-            TorvadexGeometryTypeEnum.Undefined => CommonGeometryEnum.Undefined,
+            TorvadexGeometryTypeEnum.Undefined => CommonGeometryEnum.Wildcard,
             TorvadexGeometryTypeEnum.FortyFiveZero => CommonGeometryEnum.FortyFiveZero,
             TorvadexGeometryTypeEnum.D8Sci => CommonGeometryEnum.D8Sci,
             TorvadexGeometryTypeEnum.D8Sce => CommonGeometryEnum.D8Sce,
             TorvadexGeometryTypeEnum.D8SciSce => CommonGeometryEnum.D8SciSce,
-            TorvadexGeometryTypeEnum.Transmittance => CommonGeometryEnum.Transmittance,
+            TorvadexGeometryTypeEnum.Transmittance => CommonGeometryEnum.Transmission,
             _ => throw new UnsupportedMeasurementConditionException($"geometry type '{geometry}'")
         };
     }
@@ -34,8 +34,8 @@ public static class TorvadexMeasurementConditionMapper
         // Undefined and Wildcard both become Unfiltered, so the facts side cannot tell them apart.
         return filter switch
         {
-            TorvadexFilterTypeEnum.Undefined => CommonFilterEnum.Unfiltered,
-            TorvadexFilterTypeEnum.Wildcard => CommonFilterEnum.Unfiltered,
+            TorvadexFilterTypeEnum.Undefined => CommonFilterEnum.Wildcard,
+            TorvadexFilterTypeEnum.Wildcard => CommonFilterEnum.Wildcard,
             TorvadexFilterTypeEnum.M0 => CommonFilterEnum.M0,
             TorvadexFilterTypeEnum.M1 => CommonFilterEnum.M1,
             TorvadexFilterTypeEnum.M2 => CommonFilterEnum.M2,
@@ -54,10 +54,10 @@ public static class TorvadexMeasurementConditionMapper
         // though the facts mapping accepts them.
         return geometry switch
         {
-            TorvadexGeometryTypeEnum.FortyFiveZero => MeasGeometryTypeEnum._45As0,
-            TorvadexGeometryTypeEnum.D8Sci => MeasGeometryTypeEnum.D0SciEx,
-            TorvadexGeometryTypeEnum.D8Sce => MeasGeometryTypeEnum.D0SceEx,
-            TorvadexGeometryTypeEnum.Transmittance => MeasGeometryTypeEnum.Transmission,
+            TorvadexGeometryTypeEnum.FortyFiveZero => MeasGeometryTypeEnum.FortyfiveZero,
+            TorvadexGeometryTypeEnum.D8Sci => MeasGeometryTypeEnum.D8Sci,
+            TorvadexGeometryTypeEnum.D8Sce => MeasGeometryTypeEnum.D8Sce,
+            TorvadexGeometryTypeEnum.Transmittance => MeasGeometryTypeEnum.Transmittance,
             _ => throw new UnsupportedMeasurementConditionException($"geometry type '{geometry}'")
         };
     }
@@ -110,7 +110,7 @@ public static class TorvadexMeasurementConditionMapper
             geometry,
             illumination,
             aspecular,
-            SpectrometerModelEnum.SelveraJaws,
+            SpectrometerModelEnum.Wildcard,
             facts.InstrumentSerialNumber,
             bandpass,
             new Dictionary<SpectrumProcessingTypeEnum, object>());
@@ -124,11 +124,11 @@ public static class TorvadexMeasurementConditionMapper
     {
         return geometry switch
         {
-            MeasGeometryTypeEnum._45As0 => AspecularAngleEnum._45,
-            MeasGeometryTypeEnum.D0SciEx => AspecularAngleEnum._0,
-            MeasGeometryTypeEnum.D0SceEx => AspecularAngleEnum._0,
-            MeasGeometryTypeEnum.Transmission => AspecularAngleEnum._0,
-            _ => AspecularAngleEnum._0
+            MeasGeometryTypeEnum.FortyfiveZero => AspecularAngleEnum.A45,
+            MeasGeometryTypeEnum.D8Sci => AspecularAngleEnum.Diffuse,
+            MeasGeometryTypeEnum.D8Sce => AspecularAngleEnum.Diffuse,
+            MeasGeometryTypeEnum.Transmittance => AspecularAngleEnum.Diffuse,
+            _ => AspecularAngleEnum.Diffuse
         };
     }
 }

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
-using Selratia.Framework.Abstractions.Extensions;
 using Selratia.Framework.Abstractions.HealthChecks;
 using Selratia.Framework.Extensions;
 using Selratia.SettingsServer.Client;

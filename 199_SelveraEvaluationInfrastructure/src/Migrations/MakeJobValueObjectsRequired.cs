@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Selvera.Evaluation.Infrastructure.Migrations
 {
-    [DbContext(typeof(Selvera.Evaluation.Infrastructure.DbContext.EvaluationDbContext))]
-    [Migration("20260827082733_MakeJobValueObjectsRequired")]
     public partial class MakeJobValueObjectsRequired : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)

@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Selvera.Evaluation.Infrastructure.Migrations;
 
-[DbContext(typeof(EvaluationDbContext))]
-[Migration("20261116214822_RemoveUnusedImportedColorColumns")]
 public partial class RemoveUnusedImportedColorColumns : Migration
 {
     /// <inheritdoc />

@@ -71,9 +71,9 @@ namespace Selvera.Evaluation.Infrastructure.Providers
                 for (var i = 0; i < appliedMigrations.Count; i++)
                     {
                     if (!string.Equals(appliedMigrations[i], assemblyMigrations[i], StringComparison.OrdinalIgnoreCase))
-                        return DatabaseVersionStateEnum.Incompatible;
+                        return DatabaseVersionStateEnum.ConnectedWithOldVersion;
                     }
-                return DatabaseVersionStateEnum.Outdated;
+                return DatabaseVersionStateEnum.NeedsUpgrade;
                 }
 
             // More applied than shipped is always Incompatible, even when every shipped name
@@ -83,19 +83,19 @@ namespace Selvera.Evaluation.Infrastructure.Providers
                 for (var i = 0; i < assemblyMigrations.Count; i++)
                     {
                     if (!string.Equals(appliedMigrations[i], assemblyMigrations[i], StringComparison.OrdinalIgnoreCase))
-                        return DatabaseVersionStateEnum.Incompatible;
+                        return DatabaseVersionStateEnum.ConnectedWithOldVersion;
                     }
-                return DatabaseVersionStateEnum.Incompatible;
+                return DatabaseVersionStateEnum.ConnectedWithOldVersion;
                 }
 
             // Equal counts reach here, including two empty lists, which count as UpToDate.
             for (var i = 0; i < assemblyMigrations.Count; i++)
                 {
                 if (!string.Equals(appliedMigrations[i], assemblyMigrations[i], StringComparison.OrdinalIgnoreCase))
-                    return DatabaseVersionStateEnum.Incompatible;
+                    return DatabaseVersionStateEnum.ConnectedWithOldVersion;
                 }
 
-            return DatabaseVersionStateEnum.UpToDate;
+            return DatabaseVersionStateEnum.VersionsMatch;
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace Selvera.Evaluation.Infrastructure.Queries
 
             // Any strategy other than LastMeasurement falls through to counting across all
             // measurements.
-            return strategy == PassFailStrategyEnum.LastMeasurement
+            return strategy == PassFailStrategyEnum.OnlyConsiderLastBatch
                 ? BuildLastBatchCounters(monitoredBatchCount, measurements)
                 : BuildAllBatchesCounters(monitoredBatchCount, measurements);
         }
@@ -53,9 +53,9 @@ namespace Selvera.Evaluation.Infrastructure.Queries
                 .FirstOrDefault();
 
             // No measurements at all → Pending. With one → grade it.
-            var status = lastBatch is null ? PassFailStatusEnum.Pending : ToGrade(lastBatch.WorstIndex);
+            var status = lastBatch is null ? PassFailStatusEnum.None : ToGrade(lastBatch.WorstIndex);
 
-            return new JobPassFailCounters(totalBatches, CountedStatus: status);
+            return new JobPassFailCounters(totalBatches, status, null, null, null, null);
         }
 
         private static JobPassFailCounters BuildAllBatchesCounters(
@@ -75,8 +75,8 @@ namespace Selvera.Evaluation.Infrastructure.Queries
 
                 switch (ToGrade(m.WorstIndex))
                 {
-                    case PassFailStatusEnum.Accepted: accepted++; break;
-                    case PassFailStatusEnum.Deviated: deviated++; break;
+                    case PassFailStatusEnum.Passed: accepted++; break;
+                    case PassFailStatusEnum.BorderLine: deviated++; break;
                     // Also catches Pending, so a measurement with no attribute results counts as
                     // rejected.
                     default:                          rejected++; break;   // Rejected
@@ -85,11 +85,11 @@ namespace Selvera.Evaluation.Infrastructure.Queries
 
             return new JobPassFailCounters(
                 totalBatches,
-                CountedStatus: null,
-                Accepted: accepted,
-                Rejected: rejected,
-                Deviated: deviated,
-                Excluded: excluded);
+                LastBatchPassFailStatus: null,
+                BatchesPassed: accepted,
+                BatchesFailed: rejected,
+                BatchesBorderline: deviated,
+                BatchesExcluded: excluded);
         }
 
         /// <summary>
@@ -98,10 +98,10 @@ namespace Selvera.Evaluation.Infrastructure.Queries
         /// </summary>
         private static PassFailStatusEnum ToGrade(int? worstIndex) => worstIndex switch
         {
-            null => PassFailStatusEnum.Pending,
-            0    => PassFailStatusEnum.Accepted,
-            1    => PassFailStatusEnum.Deviated,
-            _    => PassFailStatusEnum.Rejected
+            null => PassFailStatusEnum.None,
+            0    => PassFailStatusEnum.Passed,
+            1    => PassFailStatusEnum.BorderLine,
+            _    => PassFailStatusEnum.Failed
         };
 
         /// <summary>

@@ -15,7 +15,7 @@ public class JobPreviewGridQueries : IJobPreviewGridQueries
         _contextProvider = contextProvider;
     }
 
-    public async Task<(IReadOnlyList<BatchMeasurementPreviewRow> Rows, bool HasAdditionalPages)> GetBatchMeasurementPageAsync(
+    public async Task<(IReadOnlyList<BatchMeasurementPreviewRow> Rows, bool HasNext)> GetBatchMeasurementPageAsync(
         Guid targetId,
         int? pageSize,
         int? cursorOffset,
@@ -48,7 +48,7 @@ public class JobPreviewGridQueries : IJobPreviewGridQueries
         var rows = await query
             .Select(x => new BatchMeasurementPreviewRow(
                 BatchId: x.Id,
-                CreationDate: x.CreationDate,
+                BatchCreationDate: x.CreationDate,
                 Measurement: x.Measurement))
             .ToListAsync(ct);
 

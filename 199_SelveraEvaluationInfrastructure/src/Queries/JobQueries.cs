@@ -21,7 +21,7 @@ public partial class JobQueries : IJobQueries
     private readonly IDbContextProvider<EvaluationDbContext> _contextProvider;
     public JobQueries(IDbContextProvider<EvaluationDbContext> contextProvider) => _contextProvider = contextProvider;
 
-    public async Task<(IReadOnlyList<JobSummary> Jobs, int TotalCount, bool HasMore)> GetJobsSummaryAsync(
+    public async Task<(IReadOnlyList<JobSummary> rows, int total, bool hasNext)> GetJobsSummaryAsync(
         int? pageSize,
         int? cursorOffset,
         IReadOnlyList<JobQueryFilter> filters,
@@ -144,7 +144,7 @@ public partial class JobQueries : IJobQueries
             "lastUpdate" => filter.Condition switch
             {
                 FilterConditionEnum.Equals       => query.Where(j => j.ModificationDate.Date ==  dateOnly),
-                FilterConditionEnum.NotEqual     => query.Where(j => j.ModificationDate.Date !=  dateOnly),
+                FilterConditionEnum.DoesNotEqual => query.Where(j => j.ModificationDate.Date !=  dateOnly),
                 FilterConditionEnum.LessThan     => query.Where(j => j.ModificationDate.Date <   dateOnly),
                 FilterConditionEnum.GreaterThan  => query.Where(j => j.ModificationDate.Date >   dateOnly),
                 _ => query
@@ -178,7 +178,7 @@ public partial class JobQueries : IJobQueries
     // Set filters — status (comma-separated values, multiple selection: "completed,idle")
     private static IQueryable<Job> ApplySetFilter(IQueryable<Job> query, JobQueryFilter filter)
     {
-        if (filter.Condition != FilterConditionEnum.InSet)
+        if (filter.Condition != FilterConditionEnum.In)
             throw new NotImplementedException($"Set filter condition '{filter.Condition}' is not supported.");
         
         return filter.Column switch

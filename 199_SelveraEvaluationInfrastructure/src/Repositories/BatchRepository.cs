@@ -1,4 +1,3 @@
-using Selratia.Framework.Infrastructure.Repositories;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using Selvera.Evaluation.Common.Exceptions.Batches;

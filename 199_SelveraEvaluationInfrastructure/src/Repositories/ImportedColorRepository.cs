@@ -1,4 +1,3 @@
-using Selratia.Framework.Infrastructure.Repositories;
 using Selvera.Evaluation.Domain.Interfaces.Repositories;
 using Selvera.Evaluation.Domain.Models.ImportedColorAggregate;
 using Selvera.Evaluation.Infrastructure.DbContext;

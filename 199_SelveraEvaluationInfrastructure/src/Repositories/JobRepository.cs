@@ -1,6 +1,4 @@
 using System.Linq.Expressions;
-using Selratia.Framework.Domain.Pagination;
-using Selratia.Framework.Infrastructure.Repositories;
 using Microsoft.EntityFrameworkCore;
 using Selvera.Evaluation.Common.Exceptions.Jobs;
 using Selvera.Evaluation.Domain.Interfaces.Repositories;

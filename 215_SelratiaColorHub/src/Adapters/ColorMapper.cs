@@ -5,6 +5,7 @@ using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Common;
 using Selratia.Compute.Services.Colorimetry;
 using Selratia.ColorHub.Dtos;
+using ColorDto = Selratia.ColorHub.Abstractions.Dtos.ColorDto;
 
 namespace Selratia.ColorHub.Adapters;
 

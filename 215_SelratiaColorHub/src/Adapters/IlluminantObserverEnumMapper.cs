@@ -1,8 +1,9 @@
 using System.ComponentModel;
-using Abstractions = Selratia.ColorHub.Abstractions.Enums;
-using Domain = Selratia.ColorHub.Domain.ColorAggregate;
 
 namespace Selratia.ColorHub.Adapters;
+
+using Abstractions = Selratia.ColorHub.Abstractions.Enums;
+using Domain = Selratia.ColorHub.Domain.ColorAggregate;
 
 /// <summary>
 /// Pairs each light-source and viewing-angle setting exchanged with outside callers with its

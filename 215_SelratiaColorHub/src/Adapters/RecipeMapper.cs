@@ -1,24 +1,17 @@
 using System.ComponentModel;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
-using Selratia.ColorHub.Abstractions.Dtos.FromPosDtos;
 using Selratia.ColorHub.Domain.ColorAggregate;
-using Selratia.ColorHub.Domain.FormulaAggregate;
 using Selratia.ColorHub.Domain.IngredientAggregate;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 using Selratia.ColorHub.Dtos;
 using Selratia.ColorHub.Exceptions;
-using Selratia.ColorHub.IO.Abbys.Recipe;
-using Selratia.ColorHub.IO.Abbys.Recipe.Components;
-using Selratia.ColorHub.IO.Abbys.Recipe.Formula;
-using Selratia.ColorHub.IO.Dtos;
 using Selratia.ColorHub.Tuples;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Selratia.Compute.Abstractions;
-using Selratia.ColorHub.Exceptions.Dtos;
 
 
 namespace Selratia.ColorHub.Adapters

@@ -3,7 +3,6 @@ using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Domain.ShadeAggregate;
 using Selratia.ColorHub.Dtos;
 using Selratia.Compute.Attributes.Abstractions.Enums;
-using Selratia.Compute.Attributes.Computes;
 
 namespace Selratia.ColorHub.Adapters;
 

@@ -1,6 +1,5 @@
 using Selratia.ColorHub.Domain.AssignmentAggregate;
 using Selratia.ColorHub.Domain.CanAggregate;
-using Selratia.ColorHub.Domain.ConditionsAggregate;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 using Selratia.ColorHub.Domain.ShadeAggregate;
 

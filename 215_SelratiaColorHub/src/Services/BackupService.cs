@@ -1,4 +1,3 @@
-using Selratia.ColorHub.Domain.BackupAggregate;
 using Selratia.ColorHub.Infrastructure.DbContext;
 using Selratia.ColorHub.Utils;
 using Microsoft.EntityFrameworkCore;

@@ -17,6 +17,7 @@ using Selratia.Compute.Services.Colorimetry;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Compute.Abstractions.Enums;
+using IlluminantObserverEnum = Selratia.ColorHub.Domain.ColorAggregate.IlluminantObserverEnum;
 
 namespace Selratia.ColorHub.Services
 {

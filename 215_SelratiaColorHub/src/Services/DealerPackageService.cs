@@ -204,7 +204,7 @@ namespace Selratia.ColorHub.Services
             var shadesFromSource = await singleShadeAliasService.GetSingleShadeAliasesForDealerPackage(dealerPackageId);
             var shadesIdsFromSource = shadesFromSource.Select(s => s.ShadeId).ToList();
             var collectionShadePaginated = new CollectionShadePaginationDto<ShadeRgbDto>(pagingFilteringDto.Page, pagingFilteringDto.PageSize,
-                                                                                   paginatedShades.Result,  paginatedShades.Data, shadesIdsFromSource);
+                                                                                   paginatedShades.totalCount,  paginatedShades.shades, shadesIdsFromSource);
 
             return collectionShadePaginated;
         }

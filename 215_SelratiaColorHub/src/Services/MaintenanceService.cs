@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Logging;
 using System.Data.Common;
 using Selratia.ColorHub.Infrastructure.DbContext;
 using Microsoft.EntityFrameworkCore;

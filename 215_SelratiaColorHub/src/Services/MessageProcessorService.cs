@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Logging;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Infrastructure;
 using Selratia.ColorHub.Infrastructure.DbContext;

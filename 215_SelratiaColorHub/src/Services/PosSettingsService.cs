@@ -4,8 +4,6 @@ using Selratia.ColorHub.Domain.Settings;
 using Selratia.ColorHub.Exceptions;
 using Selratia.ColorHub.Infrastructure.Repositories.Interfaces;
 using Selratia.ColorHub.Services.Interfaces;
-using Selratia.ColorHub.Services.Interfaces.Requests;
-using Selratia.ColorHub.Services.Interfaces.Settings;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -17,8 +17,6 @@ using Selratia.ColorHub.Infrastructure.Repositories.Interfaces;
 using Selratia.ColorHub.Services.Interfaces;
 using Selratia.ColorHub.Tuples;
 using Selratia.Framework.Enum;
-using Selratia.Framework.Helpers.Lite;
-using Selratia.SettingsServer.Abstractions.TheThings.Settings.Values;
 using Microsoft.Extensions.Logging;
 
 

@@ -387,7 +387,7 @@ namespace Selratia.ColorHub.Services
             return await shadeRepository.HasDuplicateShadeNames(collectionId);
         }
 
-        public async Task<(IList<ShadeRgbDto> shades, int totalCount)> GetDuplicateShadeNamesByCollectionPaginated(
+        public async Task<(IList<ShadeRgbDto> Shades, int TotalCount)> GetDuplicateShadeNamesByCollectionPaginated(
             Guid collectionId, PaginationFilteringDto pageFilteringDto)
         {
             pageFilteringDto.SortField = NormalizeParameter(pageFilteringDto.SortField, "Name");

@@ -39,3 +39,34 @@ public record ColibriPigmentDto(
 public record ColibriPigmentOpticalDataDto(
     PigmentOpticalDataDto PigmentOpticalDataDto,
     BandpassCorrectedState BandpassCorrected);
+
+public record ColibriSePhysicalSampleDto(
+    SePhysicalSampleDto SePhysicalSampleDto,
+    BandpassCorrectedState BandpassCorrected);
+
+public record ColibriSeSpectrumDto(
+    SpectrumDto SpectrumDto,
+    BandpassCorrectedState BandpassCorrected);
+
+/// <summary>
+/// An ingredient left out of the optical data calculation; it does not go to the engine but is
+/// handed back with the response.
+/// </summary>
+public record ColibriSkippedIngredientWarningDto(
+    System.Guid IngredientOid,
+    string Name,
+    Selratia.Domain.ColibriWarning ColibriWarning);
+
+public record ColibriRecipeCalculationInputDto(
+    List<IngredientCombinationDto> IngredientCombinations,
+    ColibriTargetDto Target,
+    AbsoluteValueConstraintDto TargetIngredientAmount,
+    ColibriIngredientSetDto IngredientSet,
+    RecipeConstraintsDto RecipeConstraints);
+
+public record ColibriRecipePredictionInputDto(
+    List<RecipeIngredientsDto> Recipes,
+    ColibriTargetDto Target,
+    AbsoluteValueConstraintDto TargetIngredientAmount,
+    ColibriIngredientSetDto IngredientSet,
+    RecipeConstraintsDto RecipeCconstraints);

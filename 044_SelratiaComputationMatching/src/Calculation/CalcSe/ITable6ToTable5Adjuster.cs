@@ -9,14 +9,14 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe;
 /// </summary>
 public interface ITable6ToTable5Adjuster
 {
-    (CalcDeltaEInputDto, bool) ConvertIfRequired(ColibriCalcDeltaEInputDto colibriCalcDeltaEInputDto);
-    (MeasuredSubstrateDto, bool) ConvertIfRequired(ColibriMeasuredSubstrateDto colibriMeasuredSubstrateDtos);
-    (List<MeasuredSubstrateDto>, bool) ConvertIfRequired(List<ColibriMeasuredSubstrateDto> colibriMeasuredSubstrateDtos);
-    (List<CalibrationSampleDto>, bool) ConvertIfRequired(List<ColibriCalibrationSampleDto> calibrationSamples);
-    (TargetSampleDto, bool) ConvertIfRequired(ColibriTargetSampleDto colibriTargetSampleDto);
-    (TargetDto, bool) ConvertIfRequired(ColibriTargetDto colibriTargetDto);
-    (List<PhysicalSampleDto>, bool) ConvertIfRequired(List<ColibriPhysicalSampleDto> colibriPhysicalSampleDtos);
-    (List<SePhysicalSampleDto>, bool) ConvertIfRequired(List<ColibriSePhysicalSampleDto> colibriSePhysicalSampleDtos);
-    (List<BasicPigmentDto>, bool) ConvertIfRequired(List<ColibriBasicPigmentDto> colibriMeasuredSubstrateDtos);
-    (List<InkCalibrationSampleDto>, bool) ConvertIfRequired(List<ColibriInkCalibrationSampleDto> colibriInkCalibrationSampleDto);
+    (CalcDeltaEInputDto CalcDeltaEInputDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(ColibriCalcDeltaEInputDto colibriCalcDeltaEInputDto);
+    (MeasuredSubstrateDto MeasuredSubstrateDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(ColibriMeasuredSubstrateDto colibriMeasuredSubstrateDtos);
+    (List<MeasuredSubstrateDto> MeasuredSubstrateDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(List<ColibriMeasuredSubstrateDto> colibriMeasuredSubstrateDtos);
+    (List<CalibrationSampleDto> CalibrationSampleDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(List<ColibriCalibrationSampleDto> calibrationSamples);
+    (TargetSampleDto TargetSampleDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(ColibriTargetSampleDto colibriTargetSampleDto);
+    (TargetDto TargetDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(ColibriTargetDto colibriTargetDto);
+    (List<PhysicalSampleDto> PhysicalSampleDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(List<ColibriPhysicalSampleDto> colibriPhysicalSampleDtos);
+    (List<SePhysicalSampleDto> SePhysicalSampleDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(List<ColibriSePhysicalSampleDto> colibriSePhysicalSampleDtos);
+    (List<BasicPigmentDto> BasicPigmentDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(List<ColibriBasicPigmentDto> colibriMeasuredSubstrateDtos);
+    (List<InkCalibrationSampleDto> InkCalibrationSampleDtos, bool IsBandpassCorrectionPerformed) ConvertIfRequired(List<ColibriInkCalibrationSampleDto> colibriInkCalibrationSampleDto);
 }

@@ -5,10 +5,8 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Selratia.Compute.Abstractions.Enums;
-using Selratia.Computation.Matching.Interfaces.CalcSe;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.ScientificEngine.Abstractions;
-using Selratia.ScientificEngine.WebAPI.Contracts.CalcSe;
 
 namespace Selratia.Computation.Matching.Calculation.CalcSe;
 

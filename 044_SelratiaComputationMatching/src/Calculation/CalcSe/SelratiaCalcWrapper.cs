@@ -43,18 +43,18 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe
 
     /// <summary>
     /// Adjusts engine inputs and outputs between two table layouts. Each overload reports through
-    /// WasConverted whether a conversion took place.
+    /// conversionNecessary whether a conversion took place.
     /// </summary>
     public interface ITable5ToTable6Adjuster
     {
-        (TargetDto TargetDto, bool WasConverted) ConvertIfRequired(ColibriTargetDto selratiaTargetDto);
-        (TargetSampleDto TargetSampleDto, bool WasConverted) ConvertIfRequired(ColibriTargetSampleDto selratiaTargetSampleDto);
-        (PredictSeResponse PredictSeResponse, bool WasConverted) ConvertIfRequired(PredictSeResponse predictSeResponse, Compute.Abstractions.Enums.BandpassCorrectedState bandpassCorrected);
-        (MeasuredSubstrateDto MeasuredSubstrateDto, bool WasConverted) ConvertIfRequired(ColibriMeasuredSubstrateDto selratiaMeasuredSubstrateDto);
-        (List<SePhysicalSampleDto> SePhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriSePhysicalSampleDto> sePhysicalSampleDtos);
-        (List<MeasuredSubstrateDto> MeasuredSubstrateDtos, bool WasConverted) ConvertIfRequired(List<ColibriMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos);
-        (List<CalibrationSampleDto> CalibrationSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriCalibrationSampleDto> calibrationSamples);
-        (List<PhysicalSampleDto> PhysicalSampleDtos, bool WasConverted) ConvertIfRequired(List<ColibriPhysicalSampleDto> physicalSamples);
+        (TargetDto result, bool conversionNecessary) ConvertIfRequired(ColibriTargetDto selratiaTargetDto);
+        (TargetSampleDto result, bool conversionNecessary) ConvertIfRequired(ColibriTargetSampleDto selratiaTargetSampleDto);
+        (PredictSeResponse result, bool conversionNecessary) ConvertIfRequired(PredictSeResponse predictSeResponse, Compute.Abstractions.Enums.BandpassCorrectedState bandpassCorrected);
+        (MeasuredSubstrateDto result, bool conversionNecessary) ConvertIfRequired(ColibriMeasuredSubstrateDto selratiaMeasuredSubstrateDto);
+        (List<SePhysicalSampleDto> result, bool conversionNecessary) ConvertIfRequired(List<ColibriSePhysicalSampleDto> sePhysicalSampleDtos);
+        (List<MeasuredSubstrateDto> result, bool conversionNecessary) ConvertIfRequired(List<ColibriMeasuredSubstrateDto> selratiaMeasuredSubstrateDtos);
+        (List<CalibrationSampleDto> result, bool conversionNecessary) ConvertIfRequired(List<ColibriCalibrationSampleDto> calibrationSamples);
+        (List<PhysicalSampleDto> result, bool conversionNecessary) ConvertIfRequired(List<ColibriPhysicalSampleDto> physicalSamples);
     }
     
     /// <summary>

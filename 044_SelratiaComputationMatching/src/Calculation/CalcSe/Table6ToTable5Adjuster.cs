@@ -1,17 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selratia.Compute.Abstractions.Entities;
 using Selratia.Compute.Abstractions.Enums;
 using Selratia.ScientificEngine.Abstractions;
-using Selratia.ScientificEngine.Abstractions.CalcDeltaEInput;
-using Selratia.ScientificEngine.Abstractions.InkCalibation;
-using Selratia.ScientificEngine.Abstractions.ParameterObjects.Color;
-using Selratia.ScientificEngine.Abstractions.Physical;
-using Selratia.Compute.Boundary.Returns;
 using Selratia.Compute.SelveraConversion.Infrastructure;
-using Selratia.CQ.Entities.InteropServices;
-using Selratia.ScientificEngine.Implementations.LibraryImports.ParameterObjects.Out;
 
 namespace Selratia.Computation.Matching.Calculation.CalcSe;
 

@@ -747,13 +747,13 @@ public class ColorStrengthCalculatorStateless : IColorStrengthCalculatorStateles
         // R and no strength correction. The sample/std ratios of those K/S values fill slots 2, 3
         // and 4.
         ReadOnlyColibriSpectrum rValueSampleKsr = this.kdsTransform.SpectrumToColorStrength(
-            new ReadOnlyColibriSpectrum([sampleColorCoord.X / 100.0, sampleColorCoord.Y / 100.0, sampleColorCoord.Z / 100.0]),
+            new ReadOnlyColibriSpectrum([sampleColorCoord.X / 100.0, sampleColorCoord.Y / 100.0, sampleColorCoord.Z / 100.0], SpecularType.Wildcard),
             SeSampleKind.R,
-            isStrengthCorrected: false);
+            doSaundersonCorrection: false);
         ReadOnlyColibriSpectrum rValueStdKsr = this.kdsTransform.SpectrumToColorStrength(
-            new ReadOnlyColibriSpectrum([colorCoord.X / 100.0, colorCoord.Y / 100.0, colorCoord.Z / 100.0]),
+            new ReadOnlyColibriSpectrum([colorCoord.X / 100.0, colorCoord.Y / 100.0, colorCoord.Z / 100.0], SpecularType.Wildcard),
             SeSampleKind.R,
-            isStrengthCorrected: false);
+            doSaundersonCorrection: false);
 
         strengths[2] = rValueSampleKsr[0] / rValueStdKsr[0];
         strengths[3] = rValueSampleKsr[1] / rValueStdKsr[1];

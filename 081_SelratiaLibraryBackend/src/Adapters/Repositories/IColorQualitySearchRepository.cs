@@ -2,7 +2,6 @@ using Selratia.Library.Backend.Adapters.Entities.Parameters;
 using Selratia.Library.Backend.Adapters.Entities.Results;
 using Selratia.Library.Backend.Infrastructure.Persister;
 using Selratia.Library.Backend.Infrastructure.Persister.IncludeEnums;
-using Selratia.Library.Backend.UseCases.ColorQualityUseCases;
 using Microsoft.EntityFrameworkCore;
 
 namespace Selratia.Library.Backend.Adapters.Repositories;

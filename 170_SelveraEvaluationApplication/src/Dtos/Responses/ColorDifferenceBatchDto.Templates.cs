@@ -4,28 +4,6 @@ using Selvera.Evaluation.Domain.Models.Enumerations;
 namespace Selvera.Evaluation.Application.Dtos.Responses;
 
 /// <summary>
-/// One measured batch, with its pass flags for each colour-difference metric next to the nullable
-/// values they come from.
-/// </summary>
-public record ColorDifferenceBatchDto(
-    string? Code,
-    string? Name,
-    DateTime ProductionDate,
-    string Color,
-    bool PassesDE76,
-    bool PassesDE2000,
-    bool PassesFMT,
-    bool Returned,
-    double? LValue,
-    double? DeltaE76Value,
-    double? DeltaE2000Value,
-    double? DeltaFmtValue,
-    double? LowerToleranceL,
-    double? UpperToleranceL,
-    ColorXYZDto? XYZ,
-    ColorXYZDto? WhitepointXYZ);
-
-/// <summary>
 /// CIE XYZ tristimulus values, used for both the sample and its white point.
 /// </summary>
 public record ColorXYZDto(

@@ -1,4 +1,3 @@
-using Selvera.Evaluation.Domain.ValuesObjects.Jobs;
 
 namespace Selvera.Evaluation.Application.Dtos.Responses;
 

@@ -24,7 +24,7 @@ public class GenericJsonValueConverter<T>: ValueConverter<T, string>
 }
 
 /// <summary>
-/// This converter passes no conversion functions to the base class.
+/// The same JSON conversion for nullable columns: a null column reads back as default.
 /// </summary>
 public class GenericJsonNullValueConverter<T>: ValueConverter<T, string?>
 {
@@ -33,4 +33,8 @@ public class GenericJsonNullValueConverter<T>: ValueConverter<T, string?>
         WriteIndented = false
     };
  
+    public GenericJsonNullValueConverter() : base(
+        v => JsonSerializer.Serialize(v, Options),
+        v => v == null ? default! : JsonSerializer.Deserialize<T>(v, Options)!)
+    {}
 }

@@ -1,7 +1,6 @@
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Domain.BrandItemAggregate;
 using Selratia.ColorHub.Dtos;
-using Selratia.Utils;
 
 namespace Selratia.ColorHub.Adapters.BrandItems;
 

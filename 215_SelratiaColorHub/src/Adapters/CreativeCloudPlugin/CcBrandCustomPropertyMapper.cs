@@ -1,6 +1,5 @@
 using Selratia.ColorHub.Abstractions.Dtos.CreativeCloudPlugin;
 using Selratia.ColorHub.Domain.BrandItemAggregate;
-using Selratia.Utils;
 
 namespace Selratia.ColorHub.Adapters.CreativeCloudPlugin;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http.Headers;
 using Selratia.ColorHub.Domain.CanAggregate;
-using Selratia.ColorHub.Domain.PropertyTypeAggregates;
 
 namespace Selratia.ColorHub.Domain.PackageAggregate
 {

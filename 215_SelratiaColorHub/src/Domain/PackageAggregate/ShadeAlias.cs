@@ -1,6 +1,5 @@
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.CollectionAggregate;
-using Selratia.ColorHub.Domain.PropertyTypeAggregates;
 using Selratia.ColorHub.Dtos;
 using System;
 

@@ -1,3 +1,5 @@
+using Selratia.ColorHub.Domain.ColorAggregate;
+
 namespace Selratia.ColorHub.Domain.PackageAggregate;
 
 /// <summary>

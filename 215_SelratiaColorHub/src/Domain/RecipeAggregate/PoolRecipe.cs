@@ -2,18 +2,16 @@ using System.Linq.Expressions;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.CanAggregate;
 using Selratia.ColorHub.Domain.IngredientAggregate;
-using Selratia.ColorHub.Domain.ProductTemplateAggregate;
 using Selratia.ColorHub.Exceptions;
 using Selratia.Compute.Abstractions.Common;
-using Selratia.Compute.Abstractions.Common.SpectralCalculatorDomain;
 using Selratia.Compute.Attributes.Abstractions;
 using Selratia.Compute.Abstractions.Common.Colorimetry;
 using Selratia.Compute.Services.Colorimetry;
 using Selratia.Compute.Services.Colorimetry.Spectrum;
 using Selratia.Compute.Abstractions.Enums;
+using IlluminantObserverEnum = Selratia.ColorHub.Domain.ColorAggregate.IlluminantObserverEnum;
 using Selratia.ColorHub.Adapters;
 using System.Text.Json.Serialization;
-using Selratia.ColorHub.Domain.LabourAggregate;
 namespace Selratia.ColorHub.Domain.RecipeAggregate;
 
 /// <summary>

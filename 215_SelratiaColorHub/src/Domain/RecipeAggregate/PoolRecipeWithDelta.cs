@@ -1,7 +1,6 @@
 using Selratia.ColorHub.Domain.CanAggregate;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.IngredientAggregate;
-using Selratia.ColorHub.Domain.ProductTemplateAggregate;
 using System;
 using System.Collections.Generic;
 

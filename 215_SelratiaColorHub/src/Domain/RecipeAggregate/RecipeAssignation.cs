@@ -1,7 +1,6 @@
 using Selratia.ColorHub.Domain;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.IngredientAggregate;
-using Selratia.ColorHub.Domain.PropertyTypeAggregates;
 
 namespace Selratia.ColorHub.Domain.RecipeAggregate
 {

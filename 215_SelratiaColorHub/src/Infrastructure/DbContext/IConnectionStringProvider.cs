@@ -1,7 +1,3 @@
-using Selratia.ColorHub.Domain.Config;
-using Selratia.ColorHub.Domain.SqlServer;
-using Selratia.ColorHub.Infrastructure.Helpers;
-using Selratia.ColorHub.Infrastructure.Logging;
 
 namespace Selratia.ColorHub.Infrastructure.DbContext;
 

@@ -7,5 +7,8 @@ namespace Selratia.ColorHub.Infrastructure.DbContext;
 /// </summary>
 public interface IContextConfiguration
 {
+    /// <summary>
+    /// Single setup hook taking no arguments and returning nothing.
+    /// </summary>
     void Configure();
 }

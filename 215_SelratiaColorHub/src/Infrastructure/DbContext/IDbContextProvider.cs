@@ -1,5 +1,4 @@
 using Microsoft.EntityFrameworkCore;
-using Selratia.ColorHub.Infrastructure.Logging;
 
 namespace Selratia.ColorHub.Infrastructure.DbContext;
 

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Selratia.ColorHub.Domain.Logging;
 using Selratia.SettingsServer.Client;
 using Selratia.SettingsServer.Abstractions.Entities;
 

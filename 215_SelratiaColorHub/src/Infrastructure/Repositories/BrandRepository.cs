@@ -121,6 +121,38 @@ public class BrandRepository(
         return brandItem;
     }
 
+    /// <summary>
+    /// The top-level brand that holds the brand item itself or in one of its direct sub-brands.
+    /// </summary>
+    /// <exception cref="BrandItemNotFoundException">No top-level brand holds the brand item.</exception>
+    public async Task<Brand?> GetBrandByBrandItem(Guid brandItemId)
+    {
+        var brand = (await GetBrandsByBrandItems([brandItemId])).FirstOrDefault();
+        if (brand == null)
+        {
+            throw new BrandItemNotFoundException(brandItemId);
+        }
+
+        return brand;
+    }
+
+    /// <summary>
+    /// The top-level brands that hold any of the brand items themselves or in a direct sub-brand;
+    /// ids that no brand holds are skipped.
+    /// </summary>
+    public async Task<IList<Brand>> GetBrandsByBrandItems(IList<Guid> brandItemIds)
+    {
+        var brands = await Dbset()
+            .Where(b => b.ParentBrandId == null
+                        && (b.BrandItems.Any(bi => brandItemIds.Contains(bi.Id))
+                            || b.SubBrands.Any(sb => sb.BrandItems.Any(bi => brandItemIds.Contains(bi.Id)))))
+            .DefaultBrandIncludes().ToListAsync();
+
+        brands.ForEach(AttachShadeIdsToBrandItems);
+
+        return brands;
+    }
+
     private void AttachShadeIdsToBrandItems(Brand brand)
     {
         foreach (var brandItem in brand.BrandItems)

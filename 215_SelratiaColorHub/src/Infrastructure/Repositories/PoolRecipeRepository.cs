@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Logging;
 using System.Linq.Expressions;
 using Selratia.Compute.Services.Colorimetry;
 using Selratia.ColorHub.Adapters;
@@ -79,7 +80,7 @@ public class PoolRecipeRepository(
         return await Dbset.Invoke().ToListAsync();
     }
 
-    public async Task<(IList<PoolRecipeAndColorAssignment> PoolRecipes, int Count)> GetByPage(string nameFilter,
+    public async Task<(IList<PoolRecipeAndColorAssignment> Results, int TotalCount)> GetByPage(string nameFilter,
         RecipeSearchAssignmentEnum recipeSearchAssignmentEnum,
         RecipeSortFieldEnum sortField,
         string sortOrder,

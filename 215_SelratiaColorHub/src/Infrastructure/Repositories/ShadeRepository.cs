@@ -154,7 +154,7 @@ public class ShadeRepository(
     /// Get paginated duplicate shades by name in a collection.
     /// </summary>
     /// <param name="collectionId">The collection ID to filter by.</param>
-    public async Task<(IList<Shade> Shades, int TotalCount)> GetDuplicateShadeNamesByCollectionPaginated(
+    public async Task<(IList<Shade> Results, int TotalCount)> GetDuplicateShadeNamesByCollectionPaginated(
         Guid collectionId,
         PaginationFilteringDto pageFilteringDto)
     {
@@ -223,7 +223,7 @@ public class ShadeRepository(
     /// <summary>
     /// Get paginated shades by collection ID with search term within shades with color in context of shade sample.
     /// </summary>
-    public async Task<(IList<Shade> PageSample, int TotalCount)> GetShadesByCollectionAndSearchTerm(
+    public async Task<(IList<Shade> shades, int totalCount)> GetShadesByCollectionAndSearchTerm(
         Guid collectionId,
         PaginationFilteringDto pageFilteringDto)
     {

@@ -1,5 +1,4 @@
 using Selratia.ColorHub.ApiExporter.ApiDtos;
-using Selratia.ColorHub.Dtos.Enums;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.ShadeAggregate;
 using Selratia.ColorHub.PackageImporter.JsonModels;

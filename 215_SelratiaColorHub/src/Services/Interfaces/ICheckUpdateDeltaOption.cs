@@ -1,4 +1,3 @@
-using Selratia.ColorHub.Abstractions.Dtos.Color;
 
 namespace Selratia.ColorHub.Services.Interfaces;
 

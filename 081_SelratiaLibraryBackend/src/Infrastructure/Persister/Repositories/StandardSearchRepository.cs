@@ -11,14 +11,12 @@ using Selratia.Library.Backend.Adapters.Entities.Mappings;
 using Selratia.Library.Backend.Adapters.Entities.Parameters;
 using Selratia.Library.Backend.Adapters.Entities.Results;
 using Selratia.Library.Backend.Adapters.Repositories;
-using Selratia.Library.Backend.Adapters.Queries;
 using Selratia.Library.Backend.Infrastructure.Persister.Contexts;
 using System;
 using Selratia.Library.Backend.Infrastructure.Persister.Models;
 using Selratia.Library.Backend.Infrastructure.Persister.Queries;
 using static Selratia.Library.Backend.Infrastructure.Persister.Queries.SampleQueries;
 using Microsoft.EntityFrameworkCore;
-using Spectrum = Selratia.Library.Backend.Adapters.Entities.Results.Spectrum;
 namespace Selratia.Library.Backend.Infrastructure.Persister.Repositories;
 
 /// <summary>

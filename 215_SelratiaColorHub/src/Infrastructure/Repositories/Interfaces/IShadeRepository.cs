@@ -1,5 +1,3 @@
-using Selratia.ColorHub.Abstractions.Dtos.Collection;
-using Selratia.ColorHub.Abstractions.Dtos.ColorAssignment;
 using Selratia.ColorHub.Abstractions.Dtos.Pagination;
 using Selratia.ColorHub.Domain.ShadeAggregate;
 using Selratia.ColorHub.Domain.Search;
@@ -37,7 +35,7 @@ public interface IShadeRepository : IBaseRepository<Shade>
     /// Paging is cursor based, and the cursor and limit are both optional.
     /// </summary>
     Task<InfiniteScrollPaginationResultDto<Shade>> GetAllShadesInCollectionsPaginated(int? cursor, int? limit, string searchTerm, string sortBy, string sortOrder);
-    Task<(IList<Shade> Results, int TotalCount)> GetShadesByCollectionAndSearchTerm(Guid collectionId, PaginationFilteringDto pageFilteringDto);
+    Task<(IList<Shade> shades, int totalCount)> GetShadesByCollectionAndSearchTerm(Guid collectionId, PaginationFilteringDto pageFilteringDto);
     Task<IList<ShadeWithCollectionBrandDetails>> GetAllShadesByFilter(AllShadePaginationFilteringDto pageFiltering);
     /// <summary>
     /// The default empty search string counts every shade in the collection.
