@@ -8,11 +8,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers;
 /// <summary>
 /// The route resolves to api/v1/Brand. The optional oid binds from the query.
 /// </summary>
-[Authorize]
-[Produces("application/json")]
-[Route("api/v1/[controller]")]
-[ApiController]
-public class BrandController
+public partial class BrandController
 {
     /// <summary>
     /// Gets all brands. 

@@ -18,7 +18,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers
     [Produces("application/json")]
     [Route("api/v1/[controller]")]
     [ApiController]
-    public class BrandController
+    public partial class BrandController
     {
         #region Fields
 

@@ -10,11 +10,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers;
 /// The route resolves to api/v1/Can. UserGroups is served by both GET (OIDs in the query) and POST
 /// (OIDs in the body), for lists of different lengths.
 /// </summary>
-[Authorize]
-[Produces("application/json")]
-[Route("api/v1/[controller]")]
-[ApiController]
-public class CanController
+public partial class CanController
 {
     /// <summary>
     /// For every user group, the system checks whether the user is a member or not.
@@ -44,10 +40,10 @@ public class CanController
     /// </summary>
     [HttpGet("LifeCycleTransition/{Oid}")]
     [ProducesResponseType(200)]
-    public Task<Dictionary<LifeCycleStateEnum?, List<LifeCycleTransitionDefinitionDto>?>> LifeCycleTransitions(Guid oid)
+    public Task<Dictionary<LifeCycleStatusEnum?, List<LifeCycleTransitionDefinitionDto>?>> LifeCycleTransitions(Guid oid)
     {
         // The dictionary key is the nullable LifeCycleStateEnum, and each entry holds the
         // transition definitions for that state.
-        return Task.FromResult<Dictionary<LifeCycleStateEnum?, List<LifeCycleTransitionDefinitionDto>?>>(null);
+        return Task.FromResult<Dictionary<LifeCycleStatusEnum?, List<LifeCycleTransitionDefinitionDto>?>>(null);
     }
 }

@@ -9,11 +9,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers;
 /// The full path is api/v1/Cfx3Object/Cfx3Objects/Post, because the action template is appended to
 /// the controller route.
 /// </summary>
-[Authorize]
-[Produces("application/json")]
-[Route("api/v1/[controller]")]
-[ApiController]
-public class Cfx3ObjectController
+public partial class Cfx3ObjectController
 {
     /// <summary>
     /// Batch transfer of CFX-3 objects between the Backend and other consuming services.

@@ -11,7 +11,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers
     [Produces("application/json")]
     [Route("api/v1/[controller]")]
     [ApiController]
-    public class Cfx3ObjectController
+    public partial class Cfx3ObjectController
     {
         #region Fields
 

@@ -10,21 +10,8 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers;
 /// The route resolves to api/v1/ClassicReportTemplate. The request DTOs on the POST actions bind
 /// from the body under ApiController conventions.
 /// </summary>
-[Authorize]
-[Produces("application/json")]
-[Route("api/v1/[controller]")]
-[ApiController]
-public class ClassicReportTemplateController
+public partial class ClassicReportTemplateController
 {
-    /// <summary>
-    /// Get the report template with the given OID.
-    /// </summary>
-    [HttpGet("Detail/{Oid}")]
-    [ProducesResponseType(200)]
-    public Task<ClassicReportTemplateDetailDto> GetDetailsAsync(Guid oid)
-    {
-        return Task.FromResult<ClassicReportTemplateDetailDto>(null);
-    }
     
     /// <summary>
     /// Serialization of the report template.

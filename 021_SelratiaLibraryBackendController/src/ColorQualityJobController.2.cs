@@ -10,11 +10,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers;
 /// The route resolves to api/v1/ColorQualityJob. Route values bind to parameters by name, without
 /// regard to case.
 /// </summary>
-[Authorize]
-[Produces("application/json")]
-[Route("api/v1/[controller]")]
-[ApiController]
-public class ColorQualityJobController
+public partial class ColorQualityJobController
 {        
     /// <summary>
     /// Returns the TimingList of a ColorQualityJob. 

@@ -16,7 +16,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers
     [Produces("application/json")]
     [Route("api/v1/[controller]")]
     [ApiController]
-    public class ColorQualityJobController
+    public partial class ColorQualityJobController
     {
         #region Fields
 

@@ -10,21 +10,8 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers;
 /// The route resolves to api/v1/ColorQualityReportTemplate. Detail and Viewer both bind {Oid} to
 /// oid, matching without regard to case.
 /// </summary>
-[Authorize]
-[Produces("application/json")]
-[Route("api/v1/[controller]")]
-[ApiController]
-public class ColorQualityReportTemplateController
+public partial class ColorQualityReportTemplateController
 {
-    /// <summary>
-    /// Get the report template with the given OID.
-    /// </summary>
-    [HttpGet("Detail/{Oid}")]
-    [ProducesResponseType(200)]
-    public Task<ColorQualityReportTemplateDetailDto> GetDetailsAsync(Guid oid)
-    {
-        return Task.FromResult<ColorQualityReportTemplateDetailDto>(null);
-    }
     
     /// <summary>
     /// Gets the report template for the viewer.

@@ -10,7 +10,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers
     [Produces("application/json")]
     [Route("api/v1/[controller]")]
     [ApiController]
-    public class ColorQualityReportTemplateController
+    public partial class ColorQualityReportTemplateController
     {
         #region Public methods
 

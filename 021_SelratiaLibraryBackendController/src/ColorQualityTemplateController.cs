@@ -12,7 +12,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers
     [Produces("application/json")]
     [Route("api/v1/[controller]")]
     [ApiController]
-    public class ColorQualityTemplateController
+    public partial class ColorQualityTemplateController
     {
         #region Fields
 

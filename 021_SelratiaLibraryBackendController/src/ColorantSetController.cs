@@ -14,7 +14,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers
     [Produces("application/json")]
     [Route("api/v1/[controller]")]
     [ApiController]
-    public class ColorantSetController
+    public partial class ColorantSetController
     {
         #region Fields
 

@@ -9,11 +9,7 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers;
 /// The route resolves to api/v1/ProducedRecipe. The list actions always complete with an empty
 /// array rather than null.
 /// </summary>
-[Authorize]
-[Produces("application/json")]
-[Route("api/v1/[controller]")]
-[ApiController]
-public class ProducedRecipeController
+public partial class ProducedRecipeController
 {
     [HttpGet("InternalRecipeNumberList")]
     [ProducesResponseType(200)]
@@ -30,10 +26,4 @@ public class ProducedRecipeController
         return Task.FromResult(Array.Empty<string>());
     }
     
-    [HttpGet("Detail")]
-    [ProducesResponseType(200)]
-    public Task<ProducedRecipeDetailDto> GetDetailsAsync(Guid oid)
-    {
-        return Task.FromResult<ProducedRecipeDetailDto>(null);
-    }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using Asp.Versioning;
-using Selratia.Auth.Abstractions.Authorization;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;
 using Selratia.ColorHub.Services.Interfaces;
 using Microsoft.AspNetCore.Authorization;

@@ -6,6 +6,7 @@ using Selratia.ColorHub.Abstractions.Dtos.StandardPush;
 using Selratia.ColorHub.Controllers.RestControllers;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;
 using Selratia.ColorHub.Dtos;
+using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.Exceptions;
 using Selratia.ColorHub.Services;
 using Selratia.ColorHub.Services.Interfaces;
@@ -63,7 +64,7 @@ public class CollectionsController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "bff")]
-    public async Task<ActionResult<CollectionDto>> CreateCollection(string platform, [FromBody] CreateCollectionDto dto)
+    public async Task<ActionResult<Dtos.CollectionDto>> CreateCollection(string platform, [FromBody] CreateCollectionDto dto)
     {
         
             // A null name is rejected before any lookup, since CollectionNameExists would
@@ -88,7 +89,7 @@ public class CollectionsController : ControllerBase
             // services read it from the provider rather than taking it as an argument.
             platformProvider.SetPlatformId(platform);
             var collection = await collectionService.CreateCollection(dto.Name);
-            return (CollectionDto)collection;
+            return (Dtos.CollectionDto)collection;
         
     }
 
@@ -100,7 +101,7 @@ public class CollectionsController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "bff")]
-    public async Task<ActionResult<CollectionDto>> DeleteCollection(string platform, string id)
+    public async Task<ActionResult<Dtos.CollectionDto>> DeleteCollection(string platform, string id)
     {
         // Ids arrive as strings; a value that is not a Guid gets 400 here instead of an exception
         // from a later parse.
@@ -147,7 +148,7 @@ public class CollectionsController : ControllerBase
             return BadRequest($"collection with Oid= {oid} could not be deleted");
         }
 
-        return (CollectionDto)removedCollection;
+        return (Dtos.CollectionDto)removedCollection;
     }
 
     [HttpPatch]
@@ -158,7 +159,7 @@ public class CollectionsController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "bff")]
-    public async Task<ActionResult<CollectionDto>> UpdateCollection(string platform, string id,
+    public async Task<ActionResult<Dtos.CollectionDto>> UpdateCollection(string platform, string id,
         [FromBody] CreateCollectionDto dto)
     {
         var parseResult = Guid.TryParse(id, out var oid);
@@ -187,7 +188,7 @@ public class CollectionsController : ControllerBase
             return BadRequest($"collection with Oid= {oid} could not be updated");
         }
 
-        return (CollectionDto)collection;
+        return (Dtos.CollectionDto)collection;
     }
 
     [HttpPost("{platform}/filteredCollections")]
@@ -196,13 +197,13 @@ public class CollectionsController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "bff")]
-    public async Task<IList<CollectionDto>> GetFilteredCollections(string platform,
+    public async Task<IList<Dtos.CollectionDto>> GetFilteredCollections(string platform,
         [FromBody] CollectionSearchRequestDto dto)
     {
         logger.LogDebug("GetFilteredCollections() platform: {Platform}", platform);
         platformProvider.SetPlatformId(platform);
         var collections = await collectionService.GetFilteredCollections(dto);
-        return collections.Select(col => (CollectionDto)col).ToList();
+        return collections.Select(col => (Dtos.CollectionDto)col).ToList();
     }
 
     [HttpGet("{platform}/collections")]
@@ -211,12 +212,12 @@ public class CollectionsController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "bff")]
-    public async Task<ActionResult<IList<CollectionDto>>> GetAllCollections(string platform)
+    public async Task<ActionResult<IList<Dtos.CollectionDto>>> GetAllCollections(string platform)
     {
         logger.LogDebug("GetAllCollections() platform: {Platform}", platform);
         platformProvider.SetPlatformId(platform);
         var collectionsWithColorCount = await collectionService.GetAllCollections();
-        var mappedCollections = collectionsWithColorCount.Select(col => (CollectionDto)col).ToList();
+        var mappedCollections = collectionsWithColorCount.Select(col => (Dtos.CollectionDto)col).ToList();
         return mappedCollections;
     }
 
@@ -230,14 +231,14 @@ public class CollectionsController : ControllerBase
     [ProducesResponseType(500)]
     [Produces("application/json")]
     [ApiExplorerSettings(GroupName = "bff")]
-    public async Task<ActionResult<CollectionDto?>> GetClosedAssignmentCollection(string platform)
+    public async Task<ActionResult<Dtos.CollectionDto?>> GetClosedAssignmentCollection(string platform)
     {
         logger.LogDebug("GetMainCollection() platform: {Platform}", platform);
         platformProvider.SetPlatformId(platform);
         var collection = await collectionService.GetClosedAssignmentCollection();
         if (collection != null)
         {
-            return (CollectionDto)collection;
+            return (Dtos.CollectionDto)collection;
         }
 
         return null;
@@ -256,7 +257,7 @@ public class CollectionsController : ControllerBase
         // This uses the same GetAllCollections call as GetAllCollections, only mapped to
         // HubCollectionDto.
         var collections = await collectionService.GetAllCollections();
-        var hubCollections = collections.Select(col => (HubCollectionDto)col).ToList();
+        var hubCollections = collections.Select(col => CollectionMapper.Map(col)).ToList();
         return hubCollections;
     }
     

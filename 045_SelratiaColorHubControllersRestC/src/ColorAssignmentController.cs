@@ -10,7 +10,6 @@ using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions;
 using Selratia.ColorHub.Tuples;
 using Selratia.ColorHub.Dtos;
-using Selratia.Framework.Dtos.JsonApi.Response;
 using Selratia.ColorHub.Domain.AssignmentAggregate;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;

@@ -156,7 +156,7 @@ public class DealerPackageController : ControllerBase
 
         platformProvider.SetPlatformId(platform);
         // There is no null check on this result, so this action never returns 404 itself.
-        return await dealerPackageService.GetShadeAliasByCollectionAliasAndProduct(packageOid, productAliasId);
+        return new(await dealerPackageService.GetShadeAliasByCollectionAliasAndProduct(packageOid, productAliasId));
     }
 
     /// <summary>
@@ -194,8 +194,8 @@ public class DealerPackageController : ControllerBase
         platformProvider.SetPlatformId(platform);
 
         // The parsed ids keep the request's order, and duplicates are passed through unchanged.
-        return await dealerPackageService.AddCollectionToDealerPackage(packageOid, dto.Collections
-            .Select(col => Guid.Parse(col.Id)).ToList(), productAliasOid);
+        return new(await dealerPackageService.AddCollectionToDealerPackage(packageOid, dto.Collections
+            .Select(col => Guid.Parse(col.Id)).ToList(), productAliasOid));
     }
 
     /// <summary>
@@ -728,7 +728,7 @@ public class DealerPackageController : ControllerBase
         var result = await dealerPackageService.AddSingleShadesToDealerPackage(packageDealerOid,
             dto.Ids.Select(shade => Guid.Parse(shade.ShadeId)).ToList());
 
-        return result;
+        return new(result);
     }
     /// <response code="200">OK</response>
     /// <response code="401">Unauthorized</response>
@@ -851,7 +851,7 @@ public class DealerPackageController : ControllerBase
         var result = await dealerPackageService.AddProductsToDealerPackage(packageCanOid,
             dto.Ids.Select(product => Guid.Parse(product.Id)).ToList());
 
-        return result;
+        return new(result);
     }
 
     /// <summary>
@@ -940,7 +940,7 @@ public class DealerPackageController : ControllerBase
         var result = await dealerPackageService.RenameRecipe(dto.ShadeAliases.ToDictionary(input => Guid.Parse(input.Id),
             input => input.Name));
 
-        return result;
+        return new(result);
     }
 
     /// <summary>
@@ -1030,7 +1030,7 @@ public class DealerPackageController : ControllerBase
         var result = await dealerPackageService.AssignShadePropertyTypes(dealerPackageOid,
             dto.Ids.Select(spt => Guid.Parse(spt.Id)).ToList());
 
-        return result;
+        return new(result);
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Controller;
 using Selratia.ColorHub.Abstractions.Dtos.DirectTrack;
 using Selratia.ColorHub.Abstractions.Dtos.FastTrack;
-using Selratia.ColorHub.Abstractions.Dtos.Inventory;
 using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;
 using Selratia.ColorHub.Facades;

@@ -112,7 +112,7 @@ public class HealthCheckController : ControllerBase
     [HttpGet("{platform}/health")]
     [ApiExplorerSettings(GroupName = "privateServices")]
     public async Task<ActionResult<MonitoringStatus[]>> Health(string platform,
-        [FromQuery] string metrics)
+        [FromQuery] string? metrics)
     {
         platformProvider.SetPlatformId(platform);
         var status = await this.healthCheckService.GetHealth(metrics??"", Request.GetEncodedUrl());
@@ -126,7 +126,7 @@ public class HealthCheckController : ControllerBase
     [ProducesResponseType(500)]
     [HttpGet("health")]
     [ApiExplorerSettings(GroupName = "privateServices")]
-    public async Task<ActionResult<MonitoringStatus[]>> Health(string metrics)
+    public async Task<ActionResult<MonitoringStatus[]>> Health(string? metrics)
     {
         var status = await this.healthCheckService.GetHealthWithoutPlatform(metrics ?? "", Request.GetEncodedUrl());
         return status;

@@ -10,6 +10,7 @@ using Selratia.ColorHub.Responses;
 using Selratia.ColorHub.Services.Interfaces;
 using Selratia.ColorHub.Utils;
 
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Net.Http.Headers;
 

@@ -18,6 +18,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
+using IlluminantObserverDto = Selratia.ColorHub.Dtos.IlluminantObserverDto;
 
 namespace Selratia.ColorHub.Controllers.RestControllers;
 

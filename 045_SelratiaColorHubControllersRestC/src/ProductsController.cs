@@ -6,13 +6,10 @@ using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Dtos.ProductPush;
-using Selratia.ColorHub.Abstractions.Dtos.ToSelratiaDtos;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;
 using Selratia.ColorHub.Domain.ProductAggregate;
-using Selratia.ColorHub.Domain.ToSelratiaAggregate.ToSelratiaLineCleaningRequestAggregate;
 using Selratia.ColorHub.DomainEx.Enums;
 using Selratia.ColorHub.Services.Interfaces;
-using Selratia.Framework.Mediator.Abstractions;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

@@ -1,5 +1,4 @@
 using Asp.Versioning;
-using Selratia.Auth.Abstractions.ExternalApiV1.Attributes;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Domain.PackageAggregate;
 using Selratia.ColorHub.Services.Interfaces;

@@ -1,3 +1,4 @@
+using Selratia.Services.Legacy;
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 [System.ServiceModel.ServiceContractAttribute(Namespace="urn:schemas-iwaysoftware-com:iwse", ConfigurationName="EPQWebService_MultiplexSoap")]
 public interface EPQWebService_MultiplexSoap

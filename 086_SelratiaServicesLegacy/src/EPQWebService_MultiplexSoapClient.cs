@@ -1,3 +1,4 @@
+using Selratia.Services.Legacy;
 [System.Diagnostics.DebuggerStepThroughAttribute()]
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 public class EPQWebService_MultiplexSoapClient : System.ServiceModel.ClientBase<EPQWebService_MultiplexSoap>, EPQWebService_MultiplexSoap

@@ -1,3 +1,4 @@
+using Selratia.Services.Legacy;
 using System.ServiceModel;
 
 [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -7,10 +7,8 @@ using Selratia.Services.Database;
 using Selratia.Services.Eula;
 using Selratia.Services.Filesystem;
 using Selratia.Services.Http;
-using Selratia.Services.Import;
 using Selratia.Services.ImportExport.BelvitoShop;
 using Selratia.Services.ImportExport.Esko;
-using Selratia.Services.ImportExport.Export;
 using Selratia.Services.ImportExport.FileImporter;
 using Selratia.Services.ImportExport.DalvoLin;
 using Selratia.Services.ImportExport.Ifrx;
@@ -28,7 +26,6 @@ using Selratia.Services.Messaging;
 using Selratia.Services.ImportExport.IfCommon;
 using Selratia.Services.SampleUtils;
 using Selratia.Services.Serialization;
-using Selratia.Services.ApplicationUtils.CXF;
 using Selratia.Services.Spectra;
 using Selratia.Services.StringUtils;
 using Selratia.Services.BetaTestClient;
@@ -36,134 +33,54 @@ using Selratia.Services.UnitUtils;
 using Selratia.Services.Time;
 using Selratia.Services.Usb;
 using Selratia.Services.Xml;
-using Selratia.Services.ImportExport.ClassicCustomPropertyExport;
 using Selratia.Services.ImportExport.Handler;
 using Selratia.Services.ImportExport.InkMaker;
 using Selratia.Services.Report;
 using Selratia.Services.ImportExport.Qtx;
-using Selratia.Services.Configuration.SettingsFile;
 using Selratia.Services.ColibriTask;
+using Selratia.Services.SelratiaTask;
 using Selratia.Services.AnalyticEvents;
-using Selratia.Services.AnalyticEvents.Svc;
 
 using System.Data.Common;
 using System.Net.Http;
 using Selratia.Services.BatchCalculation;
-using Colibri.Check.LibraryEntityInContainer.Interfaces;
 using Selratia.Services.ImportExport.Dat;
 using Selratia.Services.ImportExport.FluidDosingSystem;
 using Selratia.Services.ImportExport.UniversalBatchingSystem;
 using Selratia.Services.Shortcuts;
 using Microsoft.Extensions.Logging;
 using Selratia.Licensing.Abstractions;
-using Selratia.Services.Http.Interfaces;
 using Selratia.Services.Concerns.HttpClient;
 using Selratia.Services.Concerns.SpectroServer;
 using Selratia.Services.Concerns.WebApi;
 using Selratia.Services.SettingsServer;
 using Selratia.Services.Interfaces;
-using Selratia.Services.Interfaces.Report;
 using System.Net.Http.Json;
-using Selratia.Services.Report.Jasper;
 using Selratia.Services.Widget;
 using Selratia.Services.WebApp;
 using Selratia.SettingsServer.Client;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.AnalyticEvents;
-using Selratia.Domain.Interfaces.AnalyticEvents;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Concerns;
-using Selratia.Domain.Interfaces.Services.BatchCalculation;
-using Selratia.Domain.Interfaces.Services.Concerns;
 using Selratia.Domain.Interfaces.Services.ColorRationalization;
 using Selratia.Domain.Interfaces.Services.ImportExport;
 using Selratia.Domain.Interfaces.Services.Job;
 using Selratia.Domain.Interfaces.Services.ProductionRecipe;
-using Selratia.Domain.Interfaces.Services.Report;
 using Selratia.Domain.Interfaces.Services.SampleUtils;
 using Selratia.Domain.Interfaces.Services.Spectro;
-using Selratia.Domain.Interfaces.Services.WebApp;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Services.Configuration.AppSettings;
 using Selratia.Services.Concerns.ComputeCpp;
 using Selratia.Services.Concerns.PlatformServices;
-using Selratia.Services.Configuration.ConnectionStrings;
 using Selratia.Services.ImportExport.CxF;
 using Selratia.Services.ImportExport.Jb5;
 using Selratia.Services.ImportExport.Jb5.V8;
-using Selratia.Services.ImportExport.Jb5.V8.Interfaces;
-using Selratia.Services.Interfaces.Concerns;
-using Selratia.Services.Interfaces.Jb5;
-using Selratia.Services.Job.Export;
 using Selratia.Services.ProductionRecipe;
-using Selratia.Services.Shortcuts.Interfaces;
-using Selratia.Services.Spectra.Cie;
-using Selratia.Startup.Common.Abstractions.Attributes;
-using Selratia.Services.Spectra.SpectrumCondition;
 using Selratia.Services.Auth;
-using Colibri.Check.BrokenReference;
-using Colibri.Check.BrokenReference.Interfaces;
-using Selratia.Compute.Abstractions.Container;
-using Selratia.Compute.Abstractions.Settings;
-using Selratia.Compute.Facade;
-using Selratia.Domain.Interfaces.Services.LinkGeneration;
 using Selratia.Services.Concerns.Session;
 using Selratia.Services.CustomProperty;
-using Selratia.Services.Database.Interfaces;
-using Selratia.Services.Database.OptimizeDatabase.CheckPasswordUpdated;
-using Selratia.Services.Database.OptimizeDatabase.CleanNotNeededAttributes;
-using Selratia.Services.Database.OptimizeDatabase.CleanUpCustomPropertyTypeTranslation;
-using Selratia.Services.Database.OptimizeDatabase.CleanUpSparePropertyTypeData;
-using Selratia.Services.Database.OptimizeDatabase.IsEditable;
-using Selratia.Services.Database.OptimizeDatabase.ItemShadeCodeMigration;
-using Selratia.Services.Database.OptimizeDatabase.MissingBrand;
-using Selratia.Services.Database.OptimizeDatabase.MissingItemBrand;
-using Selratia.Services.Database.OptimizeDatabase.MissingItemShadeCode;
-using Selratia.Services.Database.OptimizeDatabase.MissingLabDensity;
-using Selratia.Services.Database.OptimizeDatabase.MissingMaterial;
-using Selratia.Services.Database.OptimizeDatabase.RemoveItemDependOnSubStratem;
-using Selratia.Services.Database.OptimizeDatabase.SpectrumConditionInstrument;
-using Selratia.Services.Database.OptimizeDatabase.SpectrumConditionIrregularInterval;
-using Selratia.Services.Database.OptimizeDatabase.StandardWithoutItemAndRecipe;
-using Selratia.Services.Database.OptimizeDatabase.UserGroupUserMigration;
-using Selratia.Services.Database.UserGroupUser;
-using Selratia.Services.ImportExport.Jb5.Interfaces;
-using Selratia.Services.Messaging.Interfaces;
-using Selratia.Services.Report.Cache;
-using Selratia.Services.Shortcuts.CacheKeeper;
-using Selratia.Services.Spectra.CieGridStepUpgrade;
-using Selratia.Services.Spectra.Cieuv2006Convertor;
-using Selratia.Services.Widget.Interfaces;
-using Colibri.Base.Extensions;
-using Colibri.Base.Extensions.Interfaces;
-using Selratia.Domain.Interfaces.Services.CustomProperty;
-using Selratia.Licensing.Abstractions.Stream;
-using Selratia.Services.ApplicationUtils.Version;
-using Selratia.Services.ApplicationUtils.Version.Helpers;
 using Selratia.Services.BlobMigration;
-using Selratia.Services.Interfaces.BlobMigration;
-using Selratia.Services.Interfaces.CustomProperty;
-using Selratia.Services.Interfaces.Localization;
-using Selratia.Services.Interfaces.Localization.StandardLocalization;
-using Selratia.Services.Interfaces.Spectro;
-using Selratia.Services.Localization.ReportLocalization;
-using Selratia.Services.Localization.StandardLocalization;
-using Selratia.Services.MetaModel;
-using Selratia.Services.Serialization.MetaModel;
 using Selratia.Services.Spectra;
-using Selratia.Services.Spectra.Collation;
-using Selratia.Services.Spectra.Mediation;
-using Selratia.Services.Spectro;
-using Selratia.Services.Spectro.DataFetching;
-using Selratia.Services.Spectro.DataFetching.devices.mac;
-using Selratia.Services.Spectro.DataFetching.devices.pub;
-using Selratia.Services.WebApp.CustomPropertyFor;
-using Selratia.Services.WebApp.CustomPropertyFor.Interfaces;
-using Selratia.Services.WebApp.Spectro.Settings;
-using Selratia.Services.WebApp.Spectro.Settings.Interfaces;
-using ColorHub.Client.HubClient;
-using ColorHub.Client.HubClient.Interface;
-using Selratia.Services.Colorimetry.Collation;
 using Selratia.Domain.Interfaces;
 using Selratia.Services.Permissions;
 using Selratia.Services.RecipeCreation;
@@ -221,8 +138,8 @@ namespace Selratia.Services
             diContainer.Register<IPropertyTypeByTableCacheKeeper, PropertyTypeByTableCacheKeeper>(LifeStyle.Singleton);
             diContainer.Register<IPropertyTypeByIdCache, PropertyTypeByIdCache>(LifeStyle.Singleton);
             diContainer.Register<IPropertyTypeByIdCacheKeeper, PropertyTypeByIdCacheKeeper>(LifeStyle.Singleton);
-            diContainer.Register<IColibriUserGroupCache, ColibriUserGroupCache>(LifeStyle.Singleton);
-            diContainer.Register<IColibriUserGroupCacheKeeper, ColibriUserGroupCacheKeeper>(LifeStyle.Singleton);
+            diContainer.Register<IColibriUserGroupCache, SelratiaUserGroupCache>(LifeStyle.Singleton);
+            diContainer.Register<IColibriUserGroupCacheKeeper, SelratiaUserGroupCacheKeeper>(LifeStyle.Singleton);
             diContainer.Register<IColibriStatusCache, ColibriStatusCache>(LifeStyle.Singleton);
             diContainer.Register<IColibriStatusCacheKeeper, ColibriStatusCacheKeeper>(LifeStyle.Singleton);
             diContainer.Register<IColorantSetPreviewCache, ColorantSetPreviewCache>(LifeStyle.Singleton);
@@ -309,7 +226,7 @@ namespace Selratia.Services
             diContainer.Register<IClassicCustomPropertyService, ClassicCustomPropertyService>(LifeStyle.Singleton);
             diContainer.Register<ICxF3Exporter, CxF3Exporter>(LifeStyle.Singleton);
             diContainer.Register<IQtxImporter, QtxImporter>(LifeStyle.Singleton);
-            diContainer.Register<IRecipeImportHandler, ColibriRecipeImportHandler>(LifeStyle.Singleton);
+            diContainer.Register<IRecipeImportHandler, SelratiaRecipeImportHandler>(LifeStyle.Singleton);
             diContainer.Register<IProductCodeUpdateHandler, ProductCodeUpdateHandler>(LifeStyle.Singleton);
             diContainer.Register<IColorPreviewService, ColorPreviewService>(LifeStyle.Singleton);
             diContainer.Register<IJb5Importer, Jb5Importer>(LifeStyle.Singleton);
@@ -370,11 +287,11 @@ namespace Selratia.Services
             // This is the first of three lines for the token service. It is bound to its interface
             // here and, on the next line, registered under its own concrete type. Consumers that
             // ask for the class directly resolve through that second registration, not this one.
-            diContainer.Register<IColibriJwtService,             ColibriJwtService>(LifeStyle.Singleton);
-            diContainer.Register<ColibriJwtService>(LifeStyle.Singleton);
+            diContainer.Register<IColibriJwtService,             SelratiaJwtService>(LifeStyle.Singleton);
+            diContainer.Register<SelratiaJwtService>(LifeStyle.Singleton);
             // The keeper is registered only as a concrete type. Consumers must depend on the class
             // itself, since no interface maps to it.
-            diContainer.Register<ColibriJwtServiceKeeper>(LifeStyle.Singleton);
+            diContainer.Register<SelratiaJwtServiceKeeper>(LifeStyle.Singleton);
             // Token reader and factory interfaces and their implementations are fully qualified,
             // so they bind the Colibri.Auth types named here.
             diContainer.Register<Selratia.Auth.Abstractions.InternalApiV1.Interfaces.IJwtTokenReader,
@@ -426,7 +343,7 @@ namespace Selratia.Services
             // object. That holds even though the HTTP client services registered above are
             // Singleton.
             diContainer.Register<IHttpClientProvider, HttpClientProvider>(LifeStyle.Transient);
-            diContainer.Register<ColibriRefreshTokenService>(LifeStyle.Singleton);
+            diContainer.Register<SelratiaRefreshTokenService>(LifeStyle.Singleton);
             // The refresh-token repository is Transient, while ColibriRefreshTokenService above is
             // Singleton. Anything that keeps a repository reference holds that one instance for as
             // long as it lives.
@@ -445,7 +362,7 @@ namespace Selratia.Services
             diContainer.Register<IShadeToStandardService, ShadeToStandardService>(LifeStyle.Singleton);
             // The rich-client license type switcher is bound to
             // DummyColibriRichClientLicenseTypeSwitcher.
-            diContainer.Register<IColibriRichClientLicenseTypeSwitcher,DummyColibriRichClientLicenseTypeSwitcher >(LifeStyle.Singleton);
+            diContainer.Register<IColibriRichClientLicenseTypeSwitcher,DummySelratiaRichClientLicenseTypeSwitcher >(LifeStyle.Singleton);
             // Both property-type services are registered by concrete type. PropertyTypeService is
             // additionally bound to IPropertyTypeService two lines below.
             diContainer.Register<WebPropertyTypeService>(LifeStyle.Singleton);

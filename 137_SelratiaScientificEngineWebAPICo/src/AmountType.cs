@@ -9,6 +9,8 @@ public enum AmountType
     /// Members take implicit values 0 and 1, so reordering changes the numeric value.
     /// </summary>
     BasicInkAmount,
-    PrintReadyAmount
+    PrintReadyAmount,
+    // used by 044_SelratiaComputationMatching
+    PercentageSolid, PercentageFormulation,
 #pragma warning restore CS1591
 }

@@ -9,6 +9,8 @@ public enum IngredientSetType
     /// Members take implicit values 0 and 1, so reordering changes the numeric value.
     /// </summary>
     Basic,
-    PrintReady
+    PrintReady,
+    // used by 044_SelratiaComputationMatching
+    WithoutViscosity, WithViscosity,
 #pragma warning restore CS1591
 }

@@ -11,6 +11,8 @@ public enum IngredientType
     Binder,
     White,
     Black,
-    Colorant
+    Colorant,
+    // used by 044_SelratiaComputationMatching
+    Ink, Mixer, LightnessAdjuster, SaturationAdjuster,
 #pragma warning restore CS1591
 }

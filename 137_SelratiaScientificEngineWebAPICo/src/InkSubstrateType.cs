@@ -12,6 +12,8 @@ public enum InkSubstrateType
     Metallic,
     Uncoated,
     BlackCoated,
-    BlackUncoated
+    BlackUncoated,
+    // used by 044_SelratiaComputationMatching
+    White, Black, WhiteNonMetallic, BlackNonMetallic, Variable,
 #pragma warning restore CS1591
 }

@@ -11,6 +11,8 @@ public enum MeasurementConditionEnum
     M0,
     M1,
     M2,
-    M3
+    M3,
+    // used by 044_SelratiaComputationMatching
+    MeasurementConditionC, MeasurementConditionD, MeasurementConditionDLow, MeasurementConditionDHigh,
 #pragma warning restore CS1591
 }

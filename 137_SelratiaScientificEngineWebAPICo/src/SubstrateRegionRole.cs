@@ -5,5 +5,7 @@ public enum SubstrateRegionRole
     /// <summary>Colour region, printed on the primary substrate.</summary>
     Color,
     /// <summary>Contrast region, printed on the black substrate for contrast matching.</summary>
-    Contrast
+    Contrast,
+    // used by 044_SelratiaComputationMatching
+    Invariant, Variant,
 }

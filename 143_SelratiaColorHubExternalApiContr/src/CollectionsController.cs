@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.ColorHub.Abstractions.Exceptions;
 using Selratia.ColorHub.Domain.CollectionAggregate;
 using Selratia.ColorHub.Dtos;
 using Selratia.ColorHub.Exceptions;

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
-using Selratia.ColorHub.Common.Exceptions;
 using Selratia.ColorHub.Domain.PackageAggregate;
 using Selratia.ColorHub.Exceptions;
 using Selratia.ColorHub.Responses;

@@ -104,6 +104,9 @@ namespace Selratia.Startup.ColorHub
                     .UseSqlServer(this.Configuration.GetConnectionString("PosDatabase"), x => x.MigrationsHistoryTable("__MyMigrationsHistory", "pos")),
                 ServiceLifetime.Scoped, ServiceLifetime.Scoped);
             }
+            // net10.0 no longer logs an exception that an IExceptionHandler handled; the handler
+            // below does not log, so the middleware keeps logging it as on the earlier frameworks.
+            services.Configure<Microsoft.AspNetCore.Builder.ExceptionHandlerOptions>(o => o.SuppressDiagnosticsCallback = _ => false);
             services.AddSignalR();
             services.AddSingleton<IPublishProgressTracker, PublishProgressTracker>();
             services.AddScoped<IPublishProgressReporter, SignalRPublishProgressReporter>();
@@ -147,10 +150,10 @@ namespace Selratia.Startup.ColorHub
                               ILoggerFactory loggerFactory,
             IlluminantObserverService illuminantObserverService)
         {
-            IlluminantObserver.Default = IlluminantObserverEnum.D65_10;
-            IlluminantObserver.Rgb = IlluminantObserverEnum.D65_2;
-            IlluminantObserver.Index1 = IlluminantObserverEnum.A_10;
-            IlluminantObserver.Index2 = IlluminantObserverEnum.F11_10;
+            IlluminantObserver.Default = IlluminantObserverEnum.D65Ten;
+            IlluminantObserver.Rgb = IlluminantObserverEnum.D65Two;
+            IlluminantObserver.Index1 = IlluminantObserverEnum.ATen;
+            IlluminantObserver.Index2 = IlluminantObserverEnum.F11Ten;
 
             lifetime.ApplicationStarted.Register(() =>
             {

@@ -7,6 +7,22 @@ using Selratia.Framework.Abstractions;
 using Selratia.Permissions;
 
 using Microsoft.AspNetCore.Diagnostics.HealthChecks;
+using Microsoft.Extensions.Options;
+using Swashbuckle.AspNetCore.SwaggerGen;
+using FluentValidation;
+using Selratia.Compute.Attributes.Infrastructure.DependencyInjection;
+using Selratia.Compute.Infrastructure;
+using Selratia.Licensing.Abstractions;
+using Selratia.Licensing.Web.Services;
+using Selratia.SettingsServer.Client;
+using Selvera.Evaluation.API.Internal.Authorization;
+using Selvera.Evaluation.API.Internal.Exceptions;
+using Selvera.Evaluation.API.Internal.Filters;
+using Selvera.Evaluation.API.Internal.JsonSerialization;
+using Selvera.Evaluation.API.Swagger;
+using Selvera.Evaluation.Application;
+using Selvera.Evaluation.Application.Validators.Interfaces;
+using Selvera.Evaluation.Infrastructure;
 
 namespace Selvera.Evaluation.API
 {
@@ -27,6 +43,80 @@ namespace Selvera.Evaluation.API
             if (!string.IsNullOrWhiteSpace(_config["APPLICATIONINSIGHTS_CONNECTION_STRING"])) return true;
 
             return false;
+        }
+
+        /// <summary>
+        /// Services for what Configure and the controllers use: 170's and 199's registrations, the
+        /// settings-server client, auth, controllers with the validation filter, API versioning and
+        /// swagger, the "CorsPolicy" for the evaluation front end, health checks and the exception
+        /// handler.
+        /// </summary>
+        public void ConfigureServices(IServiceCollection services)
+        {
+            services.AddControllers(options => options.Filters.Add<ValidationActionFilter>())
+                .AddJsonOptions(options => JsonSerializerOptionsConfigurator.Configure(options.JsonSerializerOptions));
+            services.AddScoped<UserGroupScopeActionFilter>();
+
+            services.AddSettingsServiceClient()
+                .AddSelratiaAuthAspNetCore()
+                .AddSelratiaAuthentication();
+            // The web hosts' licence manager, as the other servers register it.
+            services.AddSingleton<ILicenseManager, LicenseManagerWeb>();
+            services.AddDevPrincipal(_env);
+            services.AddAuthorization(options =>
+            {
+                options.AddPolicy(EvaluationAuthorizationPolicies.EditPaintTemplate,
+                    policy => policy.RequireRole(Permission.EvaluationPaintTemplateEdit.Id));
+                options.AddPolicy(EvaluationAuthorizationPolicies.ArchiveEvaluation,
+                    policy => policy.RequireRole(Permission.EvaluationStatusArchived.Id));
+            });
+
+            services.AddApplicationServices();
+            services.AddInfrastructureServices();
+            services.AddColorimetry();
+            services.AddAttributes();
+
+            // The request validators of 170, resolved by ValidationActionFilter as IValidator<T>.
+            foreach (var validatorType in typeof(IDtoValidator).Assembly.GetTypes()
+                         .Where(t => typeof(IDtoValidator).IsAssignableFrom(t) && t is { IsClass: true, IsAbstract: false }))
+            {
+                foreach (var validatorInterface in validatorType.GetInterfaces()
+                             .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IValidator<>)))
+                {
+                    services.AddScoped(validatorInterface, validatorType);
+                }
+            }
+
+            services.AddApiVersioning(options =>
+                {
+                    options.DefaultApiVersion = new Asp.Versioning.ApiVersion(1, 0);
+                    options.AssumeDefaultVersionWhenUnspecified = true;
+                    options.ReportApiVersions = true;
+                })
+                .AddMvc()
+                .AddApiExplorer(options =>
+                {
+                    options.GroupNameFormat = "'v'VVV";
+                    options.SubstituteApiVersionInUrl = true;
+                });
+            services.AddSwaggerGen();
+            services.AddTransient<IConfigureOptions<SwaggerGenOptions>, ConfigureSwaggerOptions>();
+
+            // The desktop passes the front end's address as --EvaluationFrontendUrl.
+            var frontendUrl = _config["EvaluationFrontendUrl"];
+            services.AddCors(o => o.AddPolicy("CorsPolicy", builder =>
+            {
+                builder.AllowAnyMethod()
+                    .AllowAnyHeader();
+                if (!string.IsNullOrWhiteSpace(frontendUrl))
+                {
+                    builder.WithOrigins(frontendUrl.TrimEnd('/')).AllowCredentials();
+                }
+            }));
+
+            services.AddHealthChecks();
+            services.AddExceptionHandler<ExceptionHandler>();
+            services.AddProblemDetails();
         }
 
         public void Configure(IApplicationBuilder app, IWebHostEnvironment environment,

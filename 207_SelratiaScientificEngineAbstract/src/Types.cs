@@ -16,6 +16,8 @@ public enum ComponentType
     METALLIC,
     PEARL,
     SOLVENT,
+    // used by 044_SelratiaComputationMatching
+    Raw, Formula, custom,
 }
 
 /// <summary>
@@ -27,6 +29,8 @@ public enum BoundsProfileKind
     Ink = 0,
     TranslucentPaint = 1,
     OpaquePaint = 2,
+    // used by 044_SelratiaComputationMatching
+    ExtendedIngredientSupport,
 }
 
 public enum ConstraintDomain
@@ -63,6 +67,8 @@ public enum MeasurementType
     TRANSMISSION,
     REMISSION_OVER_WHITE,
     REMISSION_OVER_WHITE_AND_BLACK,
+    // used by 044_SelratiaComputationMatching
+    Reflective, MEASURE_TRANS_OVER_BLACK,
 }
 
 /// <summary>
@@ -92,4 +98,6 @@ public enum PredictionModel
     RteModelTest = 1000,
     RteModel = 1001,
     RteModelOpaque = 1002,
+    // used by 044_SelratiaComputationMatching
+    Default, SimpleRegression, FirstDerive, StrongIntegral, StrongIntegralRgbLab, MultiFluxOptimized16_70_400_700,
 }

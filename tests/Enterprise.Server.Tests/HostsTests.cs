@@ -1,5 +1,7 @@
 using System.Diagnostics;
 using System.Text;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Enterprise.Server.Tests;
@@ -72,6 +74,102 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
         Assert.Contains("\"metric\":\"BdBackendAvailable\",\"value\":null,\"error\":\"This metric requires a platform to be evaluated\"", health);
     }
 
+    [Fact]
+    public async Task EvaluationServerAnswersPingAndListsItsControllers()
+    {
+        using var api = HostProcess.Start("182_SelveraEvaluationAPI", "Selvera.Evaluation.API",
+            "--urls", "http://127.0.0.1:0", "--SettingsServer_ApplicationUri", settings.Url, "--SettingsServer_ApiKey", ApiKey,
+            "--EvaluationFrontendUrl", "http://127.0.0.1:1");
+
+        Assert.Equal("Healthy", await Http.GetStringAsync(api.Url + "/ping"));
+        Assert.Contains("/api/Templates", await Http.GetStringAsync(api.Url + "/swagger/v1/swagger.json"));
+    }
+
+    [Fact]
+    public async Task BrandAndDesignBackendAnswersHealthAndRefusesABrandItStoredOnSqLite()
+    {
+        // As SubProcessRunner starts it, plus the connection strings that choose SQLite (DevEnvBindings)
+        // and the signing key of platform "local".
+        var data = Directory.CreateTempSubdirectory("bd-backend-").FullName;
+        var jwt = new Dictionary<string, string?>
+        {
+            ["Jwt:local:JwtKey:KeyId"] = "local",
+            ["Jwt:local:JwtKey:KeyBase64"] = "a-test-signing-key-of-32-bytes!!",
+            ["Jwt:local:JwtIssuer"] = "selratia",
+            ["Jwt:local:JwtAudience"] = "selratia",
+        };
+        var args = new List<string>
+        {
+            "--urls", "http://127.0.0.1:0", "--SettingsServer_ApplicationUri", settings.Url, "--SettingsServer_ApiKey", ApiKey,
+            "--BrandAndDesignFrontendUrl", "http://127.0.0.1:1",
+            "--ConnectionStrings:BrandAndDesignDatabase=Data Source=" + Path.Combine(data, "BrandAndDesign.db"),
+            "--ConnectionStrings:SelratiaDatabase=Server=127.0.0.1,1;Database=Selratia",
+        };
+        args.AddRange(jwt.Select(setting => "--" + setting.Key + "=" + setting.Value));
+        using var backend = HostProcess.Start("013_SelratiaBrandAndDesignBackend", "Colibri.BrandAndDesign.Backend", args.ToArray());
+
+        var health = await Http.GetStringAsync(backend.Url + "/api/v1/health");
+        Assert.Contains("\"metric\":\"BdBackendAvailable\",\"value\":true", health);
+
+        var token = await SignInAsync(jwt, "local");
+        var brand = "{\"id\":\"B-100\",\"name\":\"Summer\",\"description\":\"Summer range\",\"status\":\"Development\"," +
+                    "\"folderOid\":\"6f1e0c5a-4d2b-4a61-9a55-0b1f3c2d4e5f\",\"propertyData\":{}}";
+
+        // The brand is stored on SQLite; the answer then lists the brand's property types, which come
+        // from the platform services backend (SQL Server), so only the store is looked at here.
+        await SendAsync(HttpMethod.Post, backend.Url + "/api/v1/local/brand", token, brand);
+        Assert.True(File.Exists(Path.Combine(data, "BrandAndDesign.db")));
+
+        // The same name in the same folder again: the unique index of the stored brand refuses it.
+        var again = await SendAsync(HttpMethod.Post, backend.Url + "/api/v1/local/brand", token, brand);
+        var againBody = await again.Content.ReadAsStringAsync();
+        Assert.Equal(409, (int)again.StatusCode);
+        Assert.Contains("Duplicated", againBody);
+    }
+
+    [Fact]
+    public async Task ColorHubServerAnswersItsHealthRouteAndReachesTheSettingsServer()
+    {
+        // As SubProcessRunner starts Colibri.Startup.ColorHub, on a port the system chooses.
+        using var server = HostProcess.Start("165_SelratiaStartupColorHub", "Colibri.Startup.ColorHub",
+            "--urls", "http://127.0.0.1:0", "--SettingsServer_ApplicationUri", settings.Url, "--SettingsServer_ApiKey", ApiKey,
+            "--ColorHubFrontendUrl", "http://127.0.0.1:1");
+
+        var health = await Http.GetStringAsync(server.Url + "/api/health");
+
+        Assert.Contains("\"metric\":\"PosBackendAvailable\",\"value\":true", health);
+        Assert.Contains("\"metric\":\"PosBackendPlatformSettingServiceAvailable\",\"value\":true", health);
+    }
+
+    /// <summary>A token of platform <paramref name="platform"/> signed with its key, as the auth server issues it.</summary>
+    private static async Task<string> SignInAsync(Dictionary<string, string?> jwt, string platform)
+    {
+        var configuration = new Microsoft.Extensions.Configuration.ConfigurationBuilder().AddInMemoryCollection(jwt).Build();
+        var services = new Microsoft.Extensions.DependencyInjection.ServiceCollection().AddLogging()
+            .AddSingleton<Microsoft.Extensions.Configuration.IConfiguration>(configuration)
+            .AddSingleton<Selratia.Licensing.Abstractions.ILicenseManager, Selratia.Licensing.Web.Services.LicenseManagerWeb>();
+        Selratia.Auth.AspNetCore.Infrastructure.DependencyInjection.SelratiaAuthAspNetCoreExtensions.AddSelratiaAuthAspNetCore(services);
+        using var provider = services.BuildServiceProvider();
+        using var scope = provider.CreateScope();
+        var user = new System.Security.Claims.ClaimsPrincipal(new System.Security.Claims.ClaimsIdentity(new[]
+        {
+            new System.Security.Claims.Claim(System.Security.Claims.ClaimTypes.Name, "ann"),
+            new System.Security.Claims.Claim(System.Security.Claims.ClaimTypes.Role, Selratia.Permissions.Permission.ConnectAllowed.Id),
+        }));
+        return await scope.ServiceProvider.GetRequiredService<Selratia.Auth.Abstractions.InternalApiV1.Interfaces.IJwtTokenFactory>()
+            .CreateTokenAsync(user, platform, false);
+    }
+
+    private static Task<HttpResponseMessage> SendAsync(HttpMethod method, string url, string token, string? json)
+    {
+        var request = new HttpRequestMessage(method, url);
+        request.Headers.Add("Authorization", "Bearer " + token);
+        request.Headers.Add("platform", "local");
+        if (json is not null)
+            request.Content = new StringContent(json, Encoding.UTF8, "application/json");
+        return Http.SendAsync(request);
+    }
+
     private static Task<HttpResponseMessage> GetAsync(string url, string apiKey)
     {
         var request = new HttpRequestMessage(HttpMethod.Get, url);
@@ -121,6 +219,9 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
                 lock (log) log.AppendLine(e.Data);
                 if (e.Data?.StartsWith("Port:") == true)
                     port.TrySetResult(int.Parse(e.Data.Substring(5)));
+                // A host that prints no "Port:" line: ASP.NET Core's own log of the bound address.
+                else if (e.Data?.Contains("Now listening on: http://127.0.0.1:") == true)
+                    port.TrySetResult(int.Parse(e.Data.Substring(e.Data.LastIndexOf(':') + 1)));
             };
             process.ErrorDataReceived += (_, e) => { lock (log) log.AppendLine(e.Data); };
             process.Exited += (_, _) => port.TrySetException(new Exception(part + " exited:\n" + log));

@@ -7,5 +7,5 @@ public interface IFolderApi
     /// each folder's display name.
     /// </summary>
     Task<List<Guid>> AccessibleFolderOidsAsync(IList<Guid> userGroupOids, CancellationToken ct);
-    Task<List<(Guid oid, string displayName)>> AccessibleFolderOidsWithNamesAsync(IList<Guid> userGroupOids, CancellationToken ct);
+    Task<List<(Guid FolderOid, string FolderName)>> AccessibleFolderOidsWithNamesAsync(IList<Guid> userGroupOids, CancellationToken ct);
 }

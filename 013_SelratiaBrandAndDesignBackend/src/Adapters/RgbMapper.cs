@@ -17,7 +17,7 @@ public static class RgbMapper
     public static Rgb Map(double? cieL, double? cieA, double? cieB)
     {
         var xyz = CieCoordinateCalculator.CalculateFromLab(cieL ?? double.NaN, cieA ?? double.NaN, cieB ?? double.NaN,
-            IlluminantObserverEnum.D65_10);
+            IlluminantObserverEnum.D65Ten);
         var rgb = RgbCoordinateCalculator.SRgbFromXyz(xyz);
         return new Rgb(rgb.IntR, rgb.IntG, rgb.IntB);
     }

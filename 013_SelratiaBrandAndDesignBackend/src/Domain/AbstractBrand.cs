@@ -72,5 +72,5 @@ public abstract class AbstractBrand : IEntity, IEntityWithCustomProperties
     /// Compares against the enum name, so Status must be stored as Status.ToString() for this to
     /// hold.
     /// </summary>
-    public bool IsApproved => Status == Abstractions.Shared.Status.APPROVED.ToString();
+    public bool IsApproved => Status == Abstractions.Shared.Status.Approved.ToString();
 }

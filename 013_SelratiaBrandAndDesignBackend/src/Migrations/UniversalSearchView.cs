@@ -85,8 +85,8 @@ namespace Selratia.BrandAndDesign.Backend.Migrations
         {
             if (migrationBuilder.IsSqlServer())
             {
-                migrationBuilder.Sql(DbService.DropViewQuery(DatabaseTypeEnum.MsSql, name: "UniversalSearch"));
-                migrationBuilder.Sql(DbService.DropViewQuery(DatabaseTypeEnum.MsSql, name: "SubBrandAndParent"));
+                migrationBuilder.Sql(DbService.DropViewQuery(DatabaseTypeEnum.MsSql, view: "UniversalSearch"));
+                migrationBuilder.Sql(DbService.DropViewQuery(DatabaseTypeEnum.MsSql, view: "SubBrandAndParent"));
             }
         }
 

@@ -32,7 +32,7 @@ public class HealthController : ControllerBase
     [HttpGet("{platform}")]
     [ProducesResponseType(200)]
     [ProducesResponseType(500)]
-    public async Task<ActionResult<MonitoringStatus[]>> Health(string platform, [FromQuery] string metrics)
+    public async Task<ActionResult<MonitoringStatus[]>> Health(string platform, [FromQuery] string? metrics)
     {
         platformProvider.SetPlatformId(platform);
 
@@ -49,7 +49,7 @@ public class HealthController : ControllerBase
     [HttpGet]
     [ProducesResponseType(200)]
     [ProducesResponseType(500)]
-    public async Task<ActionResult<MonitoringStatus[]>> Health([FromQuery] string metrics)
+    public async Task<ActionResult<MonitoringStatus[]>> Health([FromQuery] string? metrics)
     {
         return await Task.Run(() =>
         {

@@ -7,7 +7,6 @@ using Selratia.BrandAndDesign.Backend.Adapters.Facades;
 using Selratia.BrandAndDesign.Backend.Domain;
 using Selratia.BrandAndDesign.Backend.Domain.Shared;
 using Selratia.BrandAndDesign.Abstractions.Exceptions;
-using Selratia.BrandAndDesign.Backend.Extensions;
 using Selratia.BrandAndDesign.Backend.Infrastructure.Repositories.Interfaces;
 using Selratia.BrandAndDesign.Backend.Resources.Request;
 using Microsoft.EntityFrameworkCore;
@@ -29,14 +28,14 @@ namespace Selratia.BrandAndDesign.Backend.Services
         private readonly IBrandItemImageRepository brandItemImageRepository;
         private readonly IStandardPointsRepository standardPointsRepository;
         private readonly IUnitOfWork unitOfWork;
-        private readonly IFromSelratiaStandardRepository standardRepository;
-        private readonly IFromSelratiaColorQualityTemplateRepository colorQualityRepository;
+        private readonly IFromColibriStandardRepository standardRepository;
+        private readonly IFromColibriColorQualityTemplateRepository colorQualityRepository;
         private readonly PropertyFacade propertyFacade;
         private readonly ILogger<BrandItemService> logger;
         private readonly IUniversalSearchRepository universalSearchRepository;
         private readonly BrandItemImageValidatorService brandItemImageValidatorService;
 
-        public BrandItemService(IBrandItemRepository brandItemRepository, IBrandItemImageRepository brandItemImageRepository, IAbstractBrandRepository abstractBrandRepository, IStandardPointsRepository standardPointsRepository, IUnitOfWork unitOfWork, IFromSelratiaColorQualityTemplateRepository colorQualityRepository, IFromSelratiaStandardRepository standardRepository, IBrandRepository brandRepository, PropertyFacade propertyFacade, ILogger<BrandItemService> logger, ISubBrandRepository subBrandRepository, IUniversalSearchRepository universalSearchRepository, BrandItemImageValidatorService brandItemImageValidatorService)
+        public BrandItemService(IBrandItemRepository brandItemRepository, IBrandItemImageRepository brandItemImageRepository, IAbstractBrandRepository abstractBrandRepository, IStandardPointsRepository standardPointsRepository, IUnitOfWork unitOfWork, IFromColibriColorQualityTemplateRepository colorQualityRepository, IFromColibriStandardRepository standardRepository, IBrandRepository brandRepository, PropertyFacade propertyFacade, ILogger<BrandItemService> logger, ISubBrandRepository subBrandRepository, IUniversalSearchRepository universalSearchRepository, BrandItemImageValidatorService brandItemImageValidatorService)
         {
             this.brandItemRepository = brandItemRepository;
             this.brandItemImageRepository = brandItemImageRepository;
@@ -369,9 +368,9 @@ namespace Selratia.BrandAndDesign.Backend.Services
                 imageOidToStandardPoints.Add(img.Oid, standardPoints);
             }
 
-            var imageResponseQc = image.Select(i => new BrandItemImageDetailsForCqDpo(i.ImageBlob, i.Width, i.Height, BrandItemImageTypeMapper.Map(i.Type), imageOidToStandardPoints[i.Oid].Select(sp => StandardPointMapper.Map(sp)).ToList()));
+            var imageResponseQc = image.Select(i => new BrandItemImageDetailsForCqDpo(i.ImageBlob, i.Width, i.Height, BrandItemImageTypeMapper.Map(i.Type), imageOidToStandardPoints[i.Oid].Select(sp => StandardPointMapper.Map(sp)).ToList<IStandardPointsDetailsResponseDto>()));
 
-            return new BrandItemDetailsForCqDpo(brandItemResponseDpo, imageResponseQc.ToList());
+            return new BrandItemDetailsForCqDpo(brandItemResponseDpo, imageResponseQc.ToList<IBrandItemImageDetailsForCqDto>());
         }
 
         public async Task<BrandItemDetailsResponseDpo> GetBrandItemDetailsAsync(Guid brandItemOid, CancellationToken ct)

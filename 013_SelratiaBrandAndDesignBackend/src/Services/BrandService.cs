@@ -26,8 +26,8 @@ public class BrandService(
     IAbstractBrandRepository abstractBrandRepository,
     IUnitOfWork unitOfWork,
     IBrandItemRepository brandItemRepository,
-    IFromSelratiaStandardRepository fromSelratiaStandardRepository,
-    IFromSelratiaColorQualityTemplateRepository fromSelratiaColorQualityTemplateRepository,
+    IFromColibriStandardRepository fromSelratiaStandardRepository,
+    IFromColibriColorQualityTemplateRepository fromSelratiaColorQualityTemplateRepository,
     BrandItemService brandItemService,
     PropertyFacade propertyFacade,
     ILogger<BrandService> logger,
@@ -35,7 +35,7 @@ public class BrandService(
     IColibriPrincipalProvider brandAndDesignClaimsPrincipalProvider,
     IColorHubConcernService colorHubConcernService,
     IFolderApi folderApi,
-    IFromSelratiaColorQualityJobRepository fromSelratiaColorQualityJobRepository)
+    IFromColibriColorQualityJobRepository fromSelratiaColorQualityJobRepository)
 {
     public Task<BrandResponseDpo> InsertBrandAsync(CreateBrandRequestDto createBrand, CancellationToken ct = default)
     {
@@ -499,34 +499,34 @@ public class BrandService(
         var permissions = new List<IBrandPermissionDto>
         {
             new BrandPermissionDpo(Permission.BrandCreate.Oid, principal.HasColibriPermission(Permission.BrandCreate),
-                BrandPermissionEnum.BrandCreate),
+                BrandPermissionEnum.CREATE),
             new BrandPermissionDpo(Permission.BrandView.Oid, principal.HasColibriPermission(Permission.BrandView),
-                BrandPermissionEnum.BrandView),
+                BrandPermissionEnum.VIEW),
             new BrandPermissionDpo(Permission.BrandEdit.Oid, principal.HasColibriPermission(Permission.BrandEdit),
-                BrandPermissionEnum.BrandEdit),
+                BrandPermissionEnum.EDIT),
             new BrandPermissionDpo(Permission.BrandDelete.Oid, principal.HasColibriPermission(Permission.BrandDelete),
-                BrandPermissionEnum.BrandDelete),
+                BrandPermissionEnum.DELETE),
             new BrandPermissionDpo(Permission.BrandPrivatepropertiesR.Oid,
                 principal.HasColibriPermission(Permission.BrandPrivatepropertiesR),
-                BrandPermissionEnum.BrandPrivatepropertiesR),
+                BrandPermissionEnum.PRIVATE_PROPERTIES_R),
             new BrandPermissionDpo(Permission.BrandPrivatepropertiesW.Oid,
                 principal.HasColibriPermission(Permission.BrandPrivatepropertiesW),
-                BrandPermissionEnum.BrandPrivatepropertiesW),
+                BrandPermissionEnum.PRIVATE_PROPERTIES_W),
             new BrandPermissionDpo(Permission.BrandPublicpropertiesR.Oid,
                 principal.HasColibriPermission(Permission.BrandPublicpropertiesR),
-                BrandPermissionEnum.BrandPublicpropertiesR),
+                BrandPermissionEnum.PUBLIC_PROPERTIES_R),
             new BrandPermissionDpo(Permission.BrandPublicpropertiesW.Oid,
                 principal.HasColibriPermission(Permission.BrandPublicpropertiesW),
-                BrandPermissionEnum.BrandPublicpropertiesW),
+                BrandPermissionEnum.PUBLIC_PROPERTIES_W),
             new BrandPermissionDpo(Permission.CopyBrand.Oid,
                 principal.HasColibriPermission(Permission.CopyBrand),
-                BrandPermissionEnum.CopyBrand),
+                BrandPermissionEnum.COPY_BRAND),
             new BrandPermissionDpo(Permission.CutBrand.Oid,
                 principal.HasColibriPermission(Permission.CutBrand),
-                BrandPermissionEnum.CutBrand),
+                BrandPermissionEnum.CUT_BRAND),
             new BrandPermissionDpo(Permission.ChangeBrandFolder.Oid,
                 principal.HasColibriPermission(Permission.ChangeBrandFolder),
-                BrandPermissionEnum.ChangeBrandFolder)
+                BrandPermissionEnum.CHANGE_BRAND_FOLDER)
         };
 
         return permissions;
@@ -1024,7 +1024,7 @@ public class BrandService(
     private static B2BWsAbstractBrandDetailsResponseDpo Map(SubBrand subBrand,
         Guid brandFolderOid,
         IReadOnlyCollection<IB2BWsBrandItemResponseDto> brandItems) => new(
-        id: subBrand.Oid,
+        oid: subBrand.Oid,
         name: subBrand.Name,
         folderOid: brandFolderOid,
         isBrand: false,
@@ -1032,7 +1032,7 @@ public class BrandService(
 
     private static B2BWsAbstractBrandDetailsResponseDpo Map(Brand
         brand, IReadOnlyCollection<IB2BWsBrandItemResponseDto> brandItems) => new(
-        id: brand.Oid,
+        oid: brand.Oid,
         name: brand.Name,
         folderOid: brand.FolderOid,
         isBrand: true,

@@ -102,7 +102,7 @@ public class DbService
         // databases get a bare DROP VIEW without the schema, which fails when the view is missing.
         return databaseType switch
         {
-            DatabaseTypeEnum.SqlServer => $"DROP VIEW IF EXISTS [{Constants.BdSchema}].[{view}]",
+            DatabaseTypeEnum.MsSql => $"DROP VIEW IF EXISTS [{Constants.BdSchema}].[{view}]",
             _ => $"DROP VIEW {view}"
         };
     }
@@ -117,7 +117,7 @@ public class DbService
     {
         return databaseType switch
         {
-            DatabaseTypeEnum.SqlServer => $"DROP TABLE IF EXISTS [{Constants.BdSchema}].[{table}]",
+            DatabaseTypeEnum.MsSql => $"DROP TABLE IF EXISTS [{Constants.BdSchema}].[{table}]",
             _ => $"DROP TABLE {table}"
         };
     }

@@ -99,7 +99,7 @@ public class FolderApi : IFolderApi
         IList<Guid> userGroupOids, CancellationToken ct)
     {
         // Use External API to get folders with proper UserGroup access filtering
-        var folders = await externalFolderApi.GetFoldersFlatByTypeAsync(userGroupOids, FolderTypeDtoEnum.Application);
+        var folders = await externalFolderApi.GetFoldersFlatByTypeAsync(userGroupOids, FolderTypeDtoEnum.BrandId);
 
         // Folder names that are null become empty strings, so callers always get a non-null name.
         return folders.Select(f => (f.Oid, f.Name ?? "")).ToList();

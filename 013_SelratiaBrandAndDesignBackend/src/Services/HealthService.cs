@@ -302,7 +302,7 @@ namespace Selratia.BrandAndDesign.Backend.Services
             try
             {
                 var serviceAvailable = await settingsServiceClient.HasAuthorizedConnection();
-                var settingsRequest = await settingsServiceClient.GetSettings(platfromId: platform, ignoreCache: true);
+                var settingsRequest = await settingsServiceClient.GetSettings(platformId: platform, forceLoad: true);
                 var settingsAvailable = settingsRequest != null;
                 return (
                     serviceAvailable && settingsAvailable,

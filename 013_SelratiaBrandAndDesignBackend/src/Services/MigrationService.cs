@@ -36,9 +36,9 @@ public class MigrationService
 
         return lengthComparison switch
         {
-            -1 => DatabaseVersionState.Update,
-            1 => DatabaseVersionState.Downgrade,
-            0 => DatabaseVersionState.UpToDate,
+            -1 => DatabaseVersionState.NeedsUpgrade,
+            1 => DatabaseVersionState.ConnectedWithOldVersion,
+            0 => DatabaseVersionState.VersionsMatch,
             _ => throw new Exception($"No DatabaseVersionState for result {lengthComparison}")
         };
     }
@@ -56,12 +56,12 @@ public class MigrationService
             await SemaphoreSlim.WaitAsync(ct);
 
             var compareResult = await CompareAssemblyVersionToCurrentDbAsync(ct);
-            if (compareResult == DatabaseVersionState.Downgrade)
+            if (compareResult == DatabaseVersionState.ConnectedWithOldVersion)
             {
                 return false;
             }
 
-            if (compareResult == DatabaseVersionState.Update)
+            if (compareResult == DatabaseVersionState.NeedsUpgrade)
             {
                 await MigrateDatabaseAsync(ct);
                 return true;

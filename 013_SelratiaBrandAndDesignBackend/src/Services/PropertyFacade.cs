@@ -1,3 +1,4 @@
+using System.Security.Claims;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.BrandAndDesign.Abstractions.Dtos.Response.Interfaces;
@@ -162,7 +163,7 @@ public class PropertyFacade
         }
 
         var principal = claimsPrincipalProvider.GetClaimsPrincipal();
-        var currentUserGroupOids = principal?.UserGroupsFromClaims() ?? [];
+        var currentUserGroupOids = (principal as ClaimsPrincipal)?.UserGroupsFromClaims() ?? [];
         var retVal = true;
 
         if (allowedUserGroups.Length != 0)
@@ -202,7 +203,7 @@ public class PropertyFacade
 
     private static BrandAndDesignCustomPropertiesTypeEnum Map(CustomPropertyDefinitionDto type)
     {
-        return type.CustomPropertiesType;
+        return (BrandAndDesignCustomPropertiesTypeEnum)type.CustomPropertiesType;
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using Selratia.BrandAndDesign.Backend.Infrastructure.DbContext;
 using Selratia.BrandAndDesign.Backend.Infrastructure.DbContext.Interfaces;
 using Selratia.BrandAndDesign.Backend.Infrastructure.Repositories.Interfaces;
-using Selratia.BrandAndDesign.Persistence.Entities;
 using Selratia.Framework.Collections;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;

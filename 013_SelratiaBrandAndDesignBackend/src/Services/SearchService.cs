@@ -119,7 +119,7 @@ public class SearchService
 		string name = i.Name;
 		string id = i.Id;
 		// The stored status text is parsed here for every row.
-		var status = i.Status.Parse();
+		var status = StatusExtensions.Parse(i.Status);
 		var shortForParentObject = i.ParentBrandOid;
 		// A missing folder is reported as Guid.Empty, never null.
 		Guid shortForFolderObject = i.FolderOid ?? Guid.Empty;

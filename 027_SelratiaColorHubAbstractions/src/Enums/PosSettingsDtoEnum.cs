@@ -31,5 +31,7 @@ public enum PosSettingsDtoEnum
     ColorimetricDefaultCmcLOid = 20,
     ColorimetricDefaultE00KcOid = 21,
     ColorimetricDefaultE00KhOid = 22,
-    ColorimetricDefaultE00KlOid = 23
+    ColorimetricDefaultE00KlOid = 23,
+    // used by 132_SelratiaServices
+    SysImeIsRecipeProductMapSet, SysImeIsRecipeSkuMapSet, SysImeIsShadeSkuMapSet,
 }

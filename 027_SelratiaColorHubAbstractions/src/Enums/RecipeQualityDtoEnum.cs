@@ -6,5 +6,7 @@ namespace Selratia.ColorHub.Abstractions.Enums;
 public enum RecipeQualityDtoEnum
 {
     Calculated = 0,
-    Engineered = 1
+    Engineered = 1,
+    // used by 132_SelratiaServices
+    Commit, Reference,
 }

@@ -7,5 +7,7 @@ public enum DatabaseVersionState
 {
     NeedsUpgrade = 1,
     VersionsMatch = 2,
-    ConnectedWithOldVersion = 3
+    ConnectedWithOldVersion = 3,
+    // used by 132_SelratiaServices
+    HasUnknownVersion,
 }

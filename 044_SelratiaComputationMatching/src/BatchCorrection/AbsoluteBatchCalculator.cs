@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Extensions;
-//TMP066 using Selratia.Computation.Numerics.SimplexNumUtils;
+using SimplexNumUtils = Selratia.Computation.Numerics.SimplexNumUtils;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
@@ -213,7 +213,7 @@ namespace Selratia.Computation.Matching.BatchCorrection
             if (!IsCorrectionValid(sumDifference))
                 return 10000;
 
-            if (formulationParameters.GetBatchAdditionType() == BATCH_ADDITION_TYPE.DELTA_E)
+            if (formulationParameters.GetBatchAdditionType() == BATCH_ADDITION_TYPE.LIMIT_DELTA_E)
             {
                 // In DELTA_E mode any point at or below the allowed deltaE scores 0, so the search
                 // stops improving once the threshold is reached.

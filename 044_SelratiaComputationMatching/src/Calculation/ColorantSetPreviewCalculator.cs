@@ -16,6 +16,8 @@ using Selratia.Specify.Infrastructure;
 using Selratia.Framework.Extensions;
 using System.Collections.Concurrent;
 using Constants = Selratia.Domain.Constants;
+using IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType;
+using Substrate = Selratia.Domain.DbEntities.SampleAggregate.Substrate;
 
 // Data Exchange with Service
 using Selratia.Computation.Matching.Calculation.CalcSe;
@@ -102,7 +104,9 @@ namespace Selratia.Computation.Matching.Calculation
         {
             // A null pigment list means there is nothing to compute, and it still counts as
             // success.
-            List<ColibriBasicPigmentDto> pigments = poco2SePigmentWrapper.GetBasicPigments(colorantSet, spectrumCondition);
+            // Kubelka-Munk gravimetric optical data is stored for every colorant set (see
+            // OpticalDataCalculator), so the preview reads that.
+            List<ColibriBasicPigmentDto> pigments = poco2SePigmentWrapper.GetBasicPigments(colorantSet, spectrumCondition, Constants.ScientificEngineModel.UniversalKubelkaMunk, false);
             if (pigments == null)
             {
                 return true;

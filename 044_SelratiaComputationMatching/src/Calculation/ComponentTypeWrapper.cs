@@ -29,9 +29,9 @@ namespace Selratia.Computation.Matching.Calculation
                     switch (effectType)
                     {
                         case EffectType.MicaBased:
-                            return ComponentType.EffectMicaBased;
+                            return ComponentType.PEARL;
                         case EffectType.NonMica:
-                            return ComponentType.EffectNonMica;
+                            return ComponentType.METALLIC;
                         default:
                             // Metallic ingredients need a mica-based or non-mica effect; a missing
                             // or other effect throws, naming the ingredient.
@@ -46,11 +46,11 @@ namespace Selratia.Computation.Matching.Calculation
                     switch ((ColorGroup?)colorGroup)
                     {
                         case ColorGroup.White:
-                            return ComponentType.PrimaryWhite;
+                            return ComponentType.WHITE;
                         case ColorGroup.Black:
-                            return ComponentType.PrimaryBlack;
+                            return ComponentType.BLACK;
                         default:
-                            return ComponentType.PrimaryChromatic;
+                            return ComponentType.COLORANT;
                     }
 
                 case IngredientType.Formula:
@@ -59,7 +59,7 @@ namespace Selratia.Computation.Matching.Calculation
 
                 default:
                     // Any other ingredient type falls back to chromatic primary.
-                    return ComponentType.PrimaryChromatic;
+                    return ComponentType.COLORANT;
             }
         }
     }

@@ -4,6 +4,7 @@ using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Extensions;
 using Selratia.Domain;
 using Selratia.Domain.Computation;
+using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
@@ -179,7 +180,7 @@ public class ConvertBackFromSe : IConvertBackFromSe
         {
             // Each prediction is converted to gravimetric and written back into the caller's list,
             // so later readers of that list see the converted value.
-            predictedSampleDtos[tollwoodResultIndex] = volumetricGravimetricService.
+            predictedSampleDtos[tollwoodResultIndex] = ((VolumetricGravimetricService)volumetricGravimetricService).
                 GetPredictedSampleDtoInGravimetric(
                     predictedSampleDtos[tollwoodResultIndex], pigments, calculationParams.Volumetric);
 
@@ -313,7 +314,7 @@ public class ConvertBackFromSe : IConvertBackFromSe
 
         // There is no physical sample, so null is passed; the prediction is converted to
         // gravimetric before the result is built.
-        var result2 = matchingResultFactory.Create(volumetricGravimetricService.GetPredictedSampleDtoInGravimetric(predDto.result,
+        var result2 = matchingResultFactory.Create(((VolumetricGravimetricService)volumetricGravimetricService).GetPredictedSampleDtoInGravimetric(predDto.result,
             pigments, calculationParameters.Volumetric), targetSampleDto, unterlage, pigments, null, combinatoricsParameters, matchingType);
         predictedSampleFactory.FillSolidRecipe(result2, formulationParams, colorantSet, sampleRow, concentrationFactors, null);
         return true;

@@ -1,5 +1,6 @@
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Domain;
+using Selratia.Computation.Matching.Extensions;
 using Selratia.Computation.Matching.Factories;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
@@ -8,6 +9,7 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.ScientificEngine.Abstractions;
 using Selratia.Domain;
+using Selratia.Domain.Constants;
 
 namespace Selratia.Computation.Matching.Calculation;
 
@@ -93,7 +95,7 @@ public class CorrectionInputWrapper
                     recipeConstraintsDtoWrapper
                         .GetTargetIngredientAmount(ingredientSet, formulationParameters));
                 break;
-            case BATCH_ADDITION_TYPE.DELTA_E_MINIMAL_CORRECTION:
+            case BATCH_ADDITION_TYPE.LIMIT_DELTA_E:
                 correctionModeDto = new MinimalAdditionDto(currentIngredientAmounts,
                     formulationParameters.GetBatchAdditionDeltaE());
                 break;

@@ -22,7 +22,7 @@ public class ExcludeListService(IIngredientCombiListService ingredientCombiListS
     {
         // The repository takes a list of ids. Only the first returned list is used, and a null or
         // empty result becomes an empty DTO further down.
-        var list = await ingredientCombiListRepository.LoadIngredientCombiListsFullAsync([excludeListOid]);
+        var list = await ingredientCombiListRepository.LoadIngredientCombiListsFullAsync([excludeListOid], CancellationToken.None);
         var ingredientCombiBlacklists = list?.FirstOrDefault();
 
         return GetCombiListDto(ingredientCombiBlacklists, colorantSet);

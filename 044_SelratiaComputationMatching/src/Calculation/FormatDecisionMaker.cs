@@ -6,7 +6,7 @@ namespace Selratia.Computation.Matching.Calculation;
 public static class FormatDecisionMaker
 {
     public static int GetFormatForSe(IReadonlyCommonSpectrumCondition spectrumCondition) => GetFormatForSe(spectrumCondition.GetSpectrumFormat());
-    public static int GetFormatForSe(SpectrumFormat spectrumFormat) => GetFormatForSe(spectrumFormat.ValuesCount);
+    public static int GetFormatForSe(this SpectrumFormat spectrumFormat) => GetFormatForSe(spectrumFormat.ValuesCount);
     /// <summary>
     /// Passes the value count through unchanged when it matches one of the three supported formats.
     /// Any other count throws, so callers must convert the spectrum first.

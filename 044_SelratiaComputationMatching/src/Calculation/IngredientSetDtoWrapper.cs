@@ -31,8 +31,8 @@ public class IngredientSetDtoWrapper
             ingredientSet.ScientificEngineModel.ToPredictionModelDto(),
             (int)ingredientSet.ScientificEngineFormat,
             GetComponents(ingredientSet).ToList(),
-            isVolumetric ? ScientificEngine.Abstractions.Unit.ByVolume : ScientificEngine.Abstractions.Unit.ByMass,
-            byVolume ? ScientificEngine.Abstractions.Unit.ByVolume : ScientificEngine.Abstractions.Unit.ByMass,
+            isVolumetric ? ScientificEngine.Abstractions.Unit.VOLUMETRIC : ScientificEngine.Abstractions.Unit.GRAVIMETRIC,
+            byVolume ? ScientificEngine.Abstractions.Unit.VOLUMETRIC : ScientificEngine.Abstractions.Unit.GRAVIMETRIC,
             ingredientSet.MatchingIngredients.Select(i => i.Density).ToArray(),
             GetIngredients(ingredientSet, dosage, byVolume)
             );
@@ -74,7 +74,7 @@ public class IngredientSetDtoWrapper
             OpticalData = binder.OpticalData,
             IngredientType = Specify.Domain.Models.ColorantSetAggregate.IngredientType.Solvent,
             Effect = binder.Effect,
-            ColorGroup = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.C,
+            ColorGroup = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Cyan,
             Strength = binder.Strength,
             ExpertKeys = [],
             Density = 1,

@@ -17,6 +17,7 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Produce.Cq.Integration.Mappers;
+using Selratia.Produce.Cq.Entities.Result.Enums;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 
 namespace Selratia.Computation.Matching.Calculation;
@@ -274,9 +275,9 @@ public class JobRecipeCorrector : IJobRecipeCorrector
             substrate,
             target,
             predicted,
-            resultLifeCycleStatus: RESULT_LIFECYCLE_STATUS.Pending,
+            lifecycleStatus: RESULT_LIFECYCLE_STATUS.Pending,
             recipeType: RECIPE_TYPE.Corrected,
-            initializeResultType: initializeResultType
+            resultType: initializeResultType
         );
         // Ink-match sequences mark their predicted sample with the ink-match type so later steps
         // can tell these predictions apart; the same marking is repeated for every following
@@ -326,7 +327,7 @@ public class JobRecipeCorrector : IJobRecipeCorrector
             absoluteThickness,
             substrate,
             target,
-            resultLifeCycleStatus: RESULT_LIFECYCLE_STATUS.Pending,
+            lifecycleStatus: RESULT_LIFECYCLE_STATUS.Pending,
             recipeType: RECIPE_TYPE.Corrected
         );
         IPartialFormulation partialFormulation =

@@ -147,7 +147,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
             throw new InvalidOperationException("For matching, target needs solid recipes.");
         }
         const MANUAL_RECIPE_CALC_MODE mode = MANUAL_RECIPE_CALC_MODE.RECIPE;
-        const MANUAL_RECIPE_INPUT_MODE inputMode = MANUAL_RECIPE_INPUT_MODE.USER;
+        const MANUAL_RECIPE_INPUT_MODE inputMode = MANUAL_RECIPE_INPUT_MODE.MANUAL_CALCULATION;
         const RECIPE_WIZARD_MODE recipeWizardMode = RECIPE_WIZARD_MODE.RECIPE;
         // Match always runs in RECIPE / USER mode. With that mode isWizard is false, so this path
         // always goes through CalculateManualRecipe.
@@ -179,7 +179,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
         manualRecipeInput.CombinatoricsParameters.SolveFlagsConflicts();
 
         var toBeCalculated = new Sample();
-        manualRecipeInput.CombinatoricsParameters.ToSampleBo(volumetricGravimetricService, ref toBeCalculated, manualRecipeInput.FormulationParameters, colorantSet, manualRecipeInput.CalculationParameters.Volumetric, viscosityService);
+        manualRecipeInput.CombinatoricsParameters.ToSampleBo(volumetricGravimetricService, ref toBeCalculated, manualRecipeInput.FormulationParameters, colorantSet, manualRecipeInput.CalculationParameters.Volumetric, viscosityService, null);
 
         var volumetric = manualRecipeInput.CalculationParameters.Volumetric;
         var formulationParameters = formulationParametersService.GetFormulationParamsForCorrection(isInputInRelativeUnits, mode, manualRecipeInput.FormulationParameters);
@@ -228,7 +228,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
 
         if (colorantSet.IsInkIndustry())
         {
-            formulationService.CalculateSolids(partialFormulation, new[] { toBeCalculated }, manualRecipeInput.FormulationParameters.ExportDto(), manualRecipeInput.CalculationParameters.Volumetric);
+            formulationService.CalculateSolids(partialFormulation, new[] { toBeCalculated }, manualRecipeInput.FormulationParameters, manualRecipeInput.CalculationParameters.Volumetric);
         }
         else if (isInputInRelativeUnits)
         {
@@ -236,13 +236,13 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
         }
         else
         {
-            formulationService.CalculateSolids(partialFormulation, new[] { toBeCalculated }, manualRecipeInput.FormulationParameters.ExportDto(), manualRecipeInput.CalculationParameters.Volumetric);
+            formulationService.CalculateSolids(partialFormulation, new[] { toBeCalculated }, manualRecipeInput.FormulationParameters, manualRecipeInput.CalculationParameters.Volumetric);
         }
 
         var combinatoricsParametersCopy = manualRecipeInput.CombinatoricsParameters;
         // A fresh combinatorics parameter set is built from the recalculated sample and given the
         // input's ingredient order. The original set is kept aside for USER mode.
-        var newCombinatoricsParameters = combinatoricsParametersFactory.Create(colorantSet);
+        var newCombinatoricsParameters = combinatoricsParametersFactory.Create(colorantSet, visibilities);
         newCombinatoricsParameters.InitWithRecipe(volumetricGravimetricService, combiParamIngredientFactory, colorantSet.GetIndustryOrDefault(), toBeCalculated, volumetric);
         newCombinatoricsParameters.TakeOverIngredientSequence(manualRecipeInput.CombinatoricsParameters);
 
@@ -255,7 +255,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
         // && binds tighter than ||, so COMPLETE is always a wizard run, and CORRECTION is one only
         // together with the CORRECTION wizard mode.
         bool isWizard = mode == MANUAL_RECIPE_CALC_MODE.COMPLETE || mode == MANUAL_RECIPE_CALC_MODE.CORRECTION &&
-            recipeWizardMode == RECIPE_WIZARD_MODE.CORRECTION;
+            recipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE;
         var sampleListForCorrection = new List<Sample>();
         if (isWizard)
         {
@@ -306,11 +306,11 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
         // the new solids.
         if (response[0].Recipe.FormulationParameters.IsNotABatchCorrection())
         {
-            formulationService.CalculateBatch(partialFormulation, new[] { response[0].Recipe.PredictedSample }, response[0].Recipe.FormulationParameters.ExportDto(), response[0].Recipe.CalculationParameters.Volumetric);
+            formulationService.CalculateBatch(partialFormulation, new[] { response[0].Recipe.PredictedSample }, response[0].Recipe.FormulationParameters, response[0].Recipe.CalculationParameters.Volumetric);
         }
         else
         {
-            formulationService.CalculateBatchAddition(partialFormulation, sampleListForCorrection, response[0].Recipe.PredictedSample, response[0].Recipe.FormulationParameters.ExportDto());
+            formulationService.CalculateBatchAddition(partialFormulation, sampleListForCorrection, response[0].Recipe.PredictedSample, response[0].Recipe.FormulationParameters);
             var sample = response[0].Recipe.PredictedSample;
             response[0].Recipe.FormulationParameters.SetAmountBasedOnSolidRecipe(sample.GetBinderAndWhiteAmount(AmountTypeEnum.Weight), sample.GetBinderAmount(AmountTypeEnum.Weight), sample.GetSumOfFormulationConcentration(), sample.GetInksAmount(AmountTypeEnum.Weight));
         }
@@ -319,7 +319,7 @@ public class ManualRecipeCalculator : IManualRecipeCalculator
 
         // In USER mode the caller's original combinatorics parameters replace the rebuilt ones on
         // the result.
-        if (manualRecipeMode == MANUAL_RECIPE_INPUT_MODE.USER)
+        if (manualRecipeMode == MANUAL_RECIPE_INPUT_MODE.MANUAL_CALCULATION)
         {
             response[0].Recipe.CombinatoricsParameters = combinatoricsParametersCopy;
         }

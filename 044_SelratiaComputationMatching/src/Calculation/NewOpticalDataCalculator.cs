@@ -52,8 +52,8 @@ public class NewOpticalDataCalculator(
         List<ColibriOpticalDataPigmentInputDto> pigmentInputDtos = opticalDataCalculationInputWrapper.GetOpticalDataPigmentInputDtos(ingredientSet);
         List<ColibriCalibrationSampleDto> calibrationSampleDtos =
             opticalDataCalculationInputWrapper.GetCalibrationSampleDtos(ingredientSet);
-        // Prediction asks for the light data with BandpassCorrectedState.None.
-        LightDto lightDto = opticalDataCalculationInputWrapper.GetLightDto(ingredientSet, BandpassCorrectedState.None);
+        // Prediction asks for the light data with BandpassCorrectedState.NotCorrected.
+        LightDto lightDto = opticalDataCalculationInputWrapper.GetLightDto(ingredientSet, BandpassCorrectedState.NotCorrected);
         List<ColibriMeasuredSubstrateDto> measuredSubstrateDtos = opticalDataCalculationInputWrapper.GetSubstrateDtos(ingredientSet);
 
         PredictSeResponse predictSeResponse = calc.Predict(

@@ -126,7 +126,7 @@ public class OpticalDataCalculationInputWrapper
         return calibrationSamples.Select(calibrationSample => new ColibriCalibrationSampleDto(
             new CalibrationSampleDto(
                 new SampleConfigDto(
-                    topcoat: calibrationSample.Topcoat,
+                    topcoat_thickness: calibrationSample.Topcoat,
                     target_titer: calibrationSample.TargetTiter,
                     has_optical_contact: hasOpticalContact,
                     thickness: calibrationSample.Thickness),

@@ -122,7 +122,7 @@ namespace Selratia.Computation.Matching.Calculation
 
             // Kubelka always runs first, because a Multiflux calculation reads the Kubelka data
             // that has just been stored.
-            ScientificEngineModel scientificEngineModel = ScientificEngineModel.Kubelka;
+            ScientificEngineModel scientificEngineModel = ScientificEngineModel.UniversalKubelkaMunk;
             warnings.AddRange(this.CalculateAndUpdateAllOpticalData(colorantSet, scientificEngineModel, volumetric, spectrumCondition));
 
             // Multiflux runs only for users holding the MultifluxAllowed permission. Everyone else
@@ -242,7 +242,7 @@ namespace Selratia.Computation.Matching.Calculation
                 // The permission is checked again for each condition, so the model can differ from
                 // one condition to the next if the user's state changes.
                 var scientificEngineModel = this.objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.MultifluxAllowed) ?
-                    ScientificEngineModel.Multiflux : ScientificEngineModel.Kubelka;
+                    ScientificEngineModel.Multiflux : ScientificEngineModel.UniversalKubelkaMunk;
 
                 IEnumerable<ColibriWarning> warningsForSpectrumCondition = GoThroughIngredients(colorantSet, colorantSetSubstrates, curSpectrumCondition,
                     useInitCalcTrick: true, scientificEngineModel, volumetric: volumetric, onlyRefine, progress);
@@ -273,7 +273,7 @@ namespace Selratia.Computation.Matching.Calculation
             IList<Substrate> colorantSetSubstrates = colorantSet.CollectSubstrates(log);
 
             var scientificEngineModel = this.objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.MultifluxAllowed) ?
-                ScientificEngineModel.Multiflux : ScientificEngineModel.Kubelka;
+                ScientificEngineModel.Multiflux : ScientificEngineModel.UniversalKubelkaMunk;
 
             var warnings = new List<ColibriWarning>();
             // For each condition, volumetric data is computed before gravimetric data. Inside each
@@ -284,7 +284,7 @@ namespace Selratia.Computation.Matching.Calculation
                 // We want optical data which fit to volumetric = true and gravimetric = false.
                 if (this.objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.VolumetricCalculationAllowed))
                 {
-                    if (colorantSet.GravimetricVolumetricModeEnum == OptDatGraVolMode.OptDatGraVolModeEnum.VolAndGrav)
+                    if (colorantSet.GravimetricVolumetricModeEnum == OptDatGraVolMode.OptDatGraVolModeEnum.GravimetricAndVolumetric)
                     {
 
                         // We calculate Kubelka-Model as well.
@@ -293,12 +293,12 @@ namespace Selratia.Computation.Matching.Calculation
                             // Under Multiflux, Kubelka data is calculated first, because
                             // CalcOpticalData refuses any model other than Kubelka when no Kubelka
                             // data exists.
-                            warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.OpticalDatabase, true, ScientificEngineModel.Kubelka, true, progress));
+                            warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.CALCULATE, true, ScientificEngineModel.UniversalKubelkaMunk, true, progress));
                         }
 
                         // The OpticalDatabase pass runs before AtSolidsConcentration so the solids
                         // pass can start from freshly stored data.
-                        warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.OpticalDatabase, true, scientificEngineModel, true, progress));
+                        warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.CALCULATE, true, scientificEngineModel, true, progress));
                         warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.AtSolidsConcentration, true, scientificEngineModel, true, progress));
                     }
                 }
@@ -308,10 +308,10 @@ namespace Selratia.Computation.Matching.Calculation
                 {
                     // This is the gravimetric counterpart of the volumetric Kubelka pre-pass
                     // above.
-                    warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.OpticalDatabase, true, ScientificEngineModel.Kubelka, false, progress));
+                    warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.CALCULATE, true, ScientificEngineModel.UniversalKubelkaMunk, false, progress));
                 }
 
-                warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.OpticalDatabase, true, scientificEngineModel, false, progress));
+                warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.CALCULATE, true, scientificEngineModel, false, progress));
                 warnings.AddRange(Calculate(colorantSet, colorantSetSubstrates, ingredientOidInColorantSet, false, curSpectrumCondition, OPTICAL_DATA_MODE.AtSolidsConcentration, true, scientificEngineModel, false, progress));
                 // The preview is refreshed once per condition, after both the volumetric and the
                 // gravimetric data have been stored.
@@ -353,10 +353,10 @@ namespace Selratia.Computation.Matching.Calculation
                         if (scientificEngineModel == ScientificEngineModel.Multiflux)
                         {
                             warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
-                                            OPTICAL_DATA_MODE.OpticalDatabase, useInitCalcTrick, ScientificEngineModel.Kubelka, volumetric, progress));
+                                            OPTICAL_DATA_MODE.CALCULATE, useInitCalcTrick, ScientificEngineModel.UniversalKubelkaMunk, volumetric, progress));
                         }
                         warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
-                                        OPTICAL_DATA_MODE.OpticalDatabase, useInitCalcTrick, scientificEngineModel, volumetric, progress));
+                                        OPTICAL_DATA_MODE.CALCULATE, useInitCalcTrick, scientificEngineModel, volumetric, progress));
                     }
                     warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
                                         OPTICAL_DATA_MODE.AtSolidsConcentration, useInitCalcTrick, scientificEngineModel, volumetric, progress));
@@ -391,8 +391,8 @@ namespace Selratia.Computation.Matching.Calculation
                 // No concentration correction for default white or black.
                 if (current.Ingredient.ColorGroup.HasValue)
                 {
-                    if (current.Ingredient.ColorGroup.Value == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.BlackDefault ||
-                        current.Ingredient.ColorGroup.Value == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.WhiteDefault)
+                    if (current.Ingredient.ColorGroup.Value == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Black ||
+                        current.Ingredient.ColorGroup.Value == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.White)
                     {
                         if (current.IsDefault)
                         {
@@ -407,10 +407,10 @@ namespace Selratia.Computation.Matching.Calculation
                         if (scientificEngineModel == ScientificEngineModel.Multiflux)
                         {
                             warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
-                                OPTICAL_DATA_MODE.OpticalDatabase, useInitCalcTrick, ScientificEngineModel.Kubelka, volumetric, progress));
+                                OPTICAL_DATA_MODE.CALCULATE, useInitCalcTrick, ScientificEngineModel.UniversalKubelkaMunk, volumetric, progress));
                         }
                         warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
-                                OPTICAL_DATA_MODE.OpticalDatabase, useInitCalcTrick, scientificEngineModel, volumetric, progress));
+                                OPTICAL_DATA_MODE.CALCULATE, useInitCalcTrick, scientificEngineModel, volumetric, progress));
                     }
                     warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
                                     OPTICAL_DATA_MODE.AtSolidsConcentration, useInitCalcTrick, scientificEngineModel, volumetric, progress));
@@ -594,6 +594,28 @@ namespace Selratia.Computation.Matching.Calculation
         }
 
         /// <summary>
+        /// Fills each calibration sample's per-slot concentrations (0 binder, 1 target, 2 white,
+        /// 3 black, 4 and 5 additional ingredients) from its solid recipes, in the amount type the
+        /// colorant set's formulation type gives. Slots without a recipe keep their value.
+        /// </summary>
+        private void SolidRecipesToSampleRows(ColorantSet colorantSet, IList<Sample> calibrationSamples, FORMULATION_TYPE formulationType,
+            Ingredient[] ingredients, Guid targetIngredientOid, IProgress<ProgressInformation> progress)
+        {
+            var amountType = GetAmountType(colorantSet, formulationType);
+            foreach (var sample in calibrationSamples)
+            {
+                var recipeRows = GetRecipe(sample, ingredients, targetIngredientOid, colorantSet);
+                for (int i = 0; i < recipeRows.Length; i++)
+                {
+                    if (recipeRows[i] != null)
+                    {
+                        sample.SetTransientConc(i, recipeRows[i].GetAmount(amountType.Enum));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Outside inks, a Formulation type maps to Concentration and any other type maps to
         /// Formulation. Inks always use Formulation.
         /// </summary>
@@ -675,8 +697,8 @@ namespace Selratia.Computation.Matching.Calculation
             }
 
             // Other models need existing Kubelka optical data.
-            if (scientificEngineModel != ScientificEngineModel.Kubelka
-                && !this.HasData(ingredient, spectrumCondition, ScientificEngineModel.Kubelka, volumetric))
+            if (scientificEngineModel != ScientificEngineModel.UniversalKubelkaMunk
+                && !this.HasData(ingredient, spectrumCondition, ScientificEngineModel.UniversalKubelkaMunk, volumetric))
             {
                 // No optical data for the selected spectrumCondition.
                 return LiteralsResx.Missing6FluxData;
@@ -902,7 +924,7 @@ namespace Selratia.Computation.Matching.Calculation
 
             // The three-way Zip stops at the shortest input, so slots beyond the length of
             // userInput.Selected (six) are ignored.
-            var indexedIngredients = ingredients.Zip(userInput.Selected, Enumerable.Range(0, ingredients.Length))
+            var indexedIngredients = ingredients.Zip(userInput.Selected, (i, s) => (i, s)).Zip(Enumerable.Range(0, ingredients.Length), (p, n) => (p.i, p.s, n))
                 .Where(t => t.Item1 != null)
                 .ToArray();
 
@@ -924,21 +946,21 @@ namespace Selratia.Computation.Matching.Calculation
                 // from the Kubelka result. Fixed components use the stored data of their model.
                 switch (scientificEngineModel, userInput.OpticalDataMode)
                 {
-                    case (ScientificEngineModel.Kubelka, OPTICAL_DATA_MODE.OpticalDatabase):
+                    case (ScientificEngineModel.UniversalKubelkaMunk, OPTICAL_DATA_MODE.CALCULATE):
                         {
                             opticalDataRow = selected
                                 ? null
-                                : this.GetOpticalData(ingredient, spectrumCondition, ScientificEngineModel.Kubelka, isVolumetric);
+                                : this.GetOpticalData(ingredient, spectrumCondition, ScientificEngineModel.UniversalKubelkaMunk, isVolumetric);
                             break;
                         }
-                    case (ScientificEngineModel.Multiflux, OPTICAL_DATA_MODE.OpticalDatabase):
+                    case (ScientificEngineModel.Multiflux, OPTICAL_DATA_MODE.CALCULATE):
                         {
                             opticalDataRow = selected
-                                ? this.GetOpticalData(ingredient, spectrumCondition, ScientificEngineModel.Kubelka, isVolumetric)
+                                ? this.GetOpticalData(ingredient, spectrumCondition, ScientificEngineModel.UniversalKubelkaMunk, isVolumetric)
                                 : this.GetOpticalData(ingredient, spectrumCondition, ScientificEngineModel.Multiflux, isVolumetric);
                             break;
                         }
-                    case (_, OPTICAL_DATA_MODE.Refinement):
+                    case (_, OPTICAL_DATA_MODE.REFINE):
                         {
                             opticalDataRow = selected
                                 ? null
@@ -952,8 +974,8 @@ namespace Selratia.Computation.Matching.Calculation
                         }
                 }
 
-                var pigmentDto = new OpticalDataPigmentInputDto { used = selected };
-                pigmentDto.config = new PigmentConfigDto(
+                var pigmentDto = new OpticalDataPigmentInputDto { used = selected,
+                config = new PigmentConfigDto(
                         ingredient.Oid,
                         ingredient.Name,
                         scientificEngineModel.ToPredictionModelDto(),
@@ -977,8 +999,8 @@ namespace Selratia.Computation.Matching.Calculation
                         ingredient.IsBinder() ?
                             this.GetRefractiveIndexOfBinder(colorantSet, selectedIngredient, opticalDataRow, userInput, selected, format)
                             : Array.Empty<double>()
-                    );
-                pigmentDto.optical_data = this.GetPigmentOpticalData(ingredient, opticalDataRow, format);
+                    ),
+                optical_data = this.GetPigmentOpticalData(ingredient, opticalDataRow, format) };
                 return new ColibriOpticalDataPigmentInputDto(pigmentDto, spectrumCondition.GetBandpassCorrectedState().ConvertToSpecify().ConvertToCompute());
             }
         }
@@ -1413,7 +1435,7 @@ namespace Selratia.Computation.Matching.Calculation
 
             // During a full run the database pass is forced to transparent and the solids pass to
             // opaque, overriding the ingredient's setting.
-            if (useInitCalcTrick && opticalDataMode == OPTICAL_DATA_MODE.OpticalDatabase)
+            if (useInitCalcTrick && opticalDataMode == OPTICAL_DATA_MODE.CALCULATE)
             {
                 isTransparent = true;
             }
@@ -1549,7 +1571,7 @@ namespace Selratia.Computation.Matching.Calculation
                     // for black below.
                     if (colorantSet.WorkWithDefaultWhite.Value && !targetIngredient.IsWhite())
                     {
-                        Ingredient[] defaultWhites = ingredientSet.Where(i => i.ColorGroup.GetValueOrDefault() == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.WhiteDefault
+                        Ingredient[] defaultWhites = ingredientSet.Where(i => i.ColorGroup.GetValueOrDefault() == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.White
                         && i.ColorantSet_Ingredient.First(csi => csi.IngredientOid == i.Oid).Recommended.GetValueOrDefault()).ToArray();
                         if (defaultWhites.Length > 0)
                         {
@@ -1564,7 +1586,7 @@ namespace Selratia.Computation.Matching.Calculation
                 {
                     if (colorantSet.WorkWithDefaultBlack.Value && !targetIngredient.IsBlack())
                     {
-                        Ingredient[] defaultBlacks = ingredientSet.Where(i => i.ColorGroup.GetValueOrDefault() == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.BlackDefault
+                        Ingredient[] defaultBlacks = ingredientSet.Where(i => i.ColorGroup.GetValueOrDefault() == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Black
                         && i.ColorantSet_Ingredient.First(csi => csi.IngredientOid == i.Oid).Recommended.GetValueOrDefault()).ToArray();
                         if (defaultBlacks.Length > 0)
                         {

@@ -25,7 +25,7 @@ public class OpticalDataSpectrumConditionCompatibilityHelper
     public OpticalDataSpectrumConditionCompatibilityHelper(IInstrumentTypeService instrumentTypeService)
     {
         this.instrumentTypeService = instrumentTypeService;
-        SpectrumCompatibilityWarning = SPECTRUM_COMPATIBILITY_WARNING.None;
+        SpectrumCompatibilityWarning = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0;
     }
 
     /// <summary>

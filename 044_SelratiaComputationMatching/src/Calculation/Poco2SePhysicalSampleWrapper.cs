@@ -62,7 +62,7 @@ public class Poco2SePhysicalSampleWrapper
 
         //Puts binder on top
         return sortedSolidRecipes.Where(s =>
-                binderOid != s.IngredientOid && s.GetIngredientType() != IngredientType.EffectPigment &&
+                binderOid != s.IngredientOid && s.GetIngredientType() != IngredientType.Effectpigment &&
                 s.GetIngredientType() != IngredientType.ExtenderPigment).Prepend(binderSolidRecipe)
             .ToList();
     }
@@ -72,6 +72,6 @@ public class Poco2SePhysicalSampleWrapper
     /// </summary>
     public double[] GetPaste(IEnumerable<IReadonlySolidRecipe> solidRecipes)
     {
-        return solidRecipes.Select(s => s.GetAmount(AmountTypeEnum.Weigt)).ToArray();
+        return solidRecipes.Select(s => s.GetAmount(AmountTypeEnum.Weight)).ToArray();
     }
 }

@@ -89,8 +89,8 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
                 {
                     switch ((SE_INGREDIENT_CONSTRAINT)sePigmentList[pig].PigmentDto.fix)
                     {
-                        case SE_INGREDIENT_CONSTRAINT.Off:
-                        case SE_INGREDIENT_CONSTRAINT.Fix:
+                        case SE_INGREDIENT_CONSTRAINT.NONE:
+                        case SE_INGREDIENT_CONSTRAINT.FIXED_SINGLE:
                             //Fixed constant binders
                             int tmp;
                             // When the child sits at index 0 the roles are swapped, so the index 0
@@ -104,7 +104,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
                                 pig = tmp;
                             }
 
-                            sePigmentList[pig].PigmentDto.fix = (double)SE_INGREDIENT_CONSTRAINT.FixToBinderRel;
+                            sePigmentList[pig].PigmentDto.fix = (int)SE_INGREDIENT_CONSTRAINT.FixToBinderRel;
                             sePigmentList[pig].PigmentDto.anchor = pigBind;
                             // The stored ratio is divided by the parent percentage, so a ratio of
                             // 5 with a parent percentage of 50 gives an amount of 0.1; a zero
@@ -122,13 +122,13 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
                 {
                     switch ((SE_INGREDIENT_CONSTRAINT)sePigmentList[pig].PigmentDto.fix)
                     {
-                        case SE_INGREDIENT_CONSTRAINT.Off:
-                        case SE_INGREDIENT_CONSTRAINT.Fix:
+                        case SE_INGREDIENT_CONSTRAINT.NONE:
+                        case SE_INGREDIENT_CONSTRAINT.FIXED_SINGLE:
                         // Parent is listed so one tint can collect several parents, each
                         // attachment adding a slot.
                         case SE_INGREDIENT_CONSTRAINT.Parent:
                             //Fixed constant tints
-                            sePigmentList[pig].PigmentDto.fix = (double)SE_INGREDIENT_CONSTRAINT.Parent;
+                            sePigmentList[pig].PigmentDto.fix = (int)SE_INGREDIENT_CONSTRAINT.Parent;
 
                             sePigmentList[pig].PigmentDto.no_of_parent_pigs++;
                             // Parent arrays were sized to the total attachment count in
@@ -166,7 +166,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         if (pigmentWrapperContainer.RecipeWizardMode == RECIPE_WIZARD_MODE.MATCHING &&
             pigmentWrapperContainer.FormulationParameters != null &&
             pigmentWrapperContainer.FormulationParameters.GetBatchCorrectionModeOrDefault() !=
-            BatchCorrectionMode.Off)
+            BatchCorrectionMode.NoBatchCorrection)
         {
             SetBatchCorrectionConstraints(sePigmentList, pigmentWrapperContainer.CombinatoricsParameters,
                 pigmentWrapperContainer.FormulationParameters);
@@ -212,7 +212,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         // Expert data runs after combinatorics because it may clear the pots those parameters set.
         SetExpertSystemData(sePig, pigmentWrapperContainer, pigIndex);
 
-        return new ColibriPigmentDto(sePig, opticalDataIn?.BandpassCorrected ?? BandpassCorrectedState.NotPresent);
+        return new ColibriPigmentDto(sePig, opticalDataIn?.BandpassCorrected ?? BandpassCorrectedState.Unknown);
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
             pigmentDto.config,
             new ColibriPigmentOpticalDataDto(
                 pigmentDto.optical_data,
-                ingredientRow.OpticalData?.BandpassCorrected ?? BandpassCorrectedState.NotPresent));
+                ingredientRow.OpticalData?.BandpassCorrected ?? BandpassCorrectedState.Unknown));
     }
 
     private static void SetBatchCorrectionConstraints(IEnumerable<ColibriPigmentDto> pigments,
@@ -337,7 +337,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         PIGMENT_OPTIMIZATION_MODE colorantOpt = combiStandardGroup.ColorantLimitsOptimizationMode;
         PIGMENT_OPTIMIZATION_MODE binderOpt = combiStandardGroup.BinderLimitsOptimizationMode;
 
-        if (binderOpt == PIGMENT_OPTIMIZATION_MODE.Limits)
+        if (binderOpt == PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION_WITHIN_LIMITS)
         {
             // Lower bounds that together exceed 100 cannot all be met, so the binder lower bound
             // is cut back against the colorant upper bound; this writes into the shared sum-limits
@@ -357,7 +357,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
 
         // Fixed binder and colorant shares must add to 100; if they differ by more than 1e-6 the
         // binder share is adjusted to fit.
-        if (binderOpt == PIGMENT_OPTIMIZATION_MODE.Fix && Math.Abs(100 - combiStandardGroup.BinderFix -
+        if (binderOpt == PIGMENT_OPTIMIZATION_MODE.FIXED && Math.Abs(100 - combiStandardGroup.BinderFix -
                 combiStandardGroup.ColorantsFix) > 0.000001)
         {
             combiStandardGroup.BinderFix = 100 - combiStandardGroup.ColorantsFix;
@@ -366,20 +366,20 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         // Only the index 0 pigment takes the binder load constraint; if attachments or
         // combinatorics have already constrained it, it is left as is.
         var ingredient = pigment[0];
-        if (ingredient.PigmentDto.fix != (double)SE_INGREDIENT_CONSTRAINT.Off)
+        if (ingredient.PigmentDto.fix != (double)SE_INGREDIENT_CONSTRAINT.NONE)
         {
             return; //then Fix/ParentFix/FixRel constraint is set therefore not needed
         }
 
         // Binder-only load constraints are set here; when colorants are also optimised, nothing is
         // applied to the index 0 pigment.
-        if (colorantOpt == PIGMENT_OPTIMIZATION_MODE.Off && binderOpt > PIGMENT_OPTIMIZATION_MODE.Off)
+        if (colorantOpt == PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION && binderOpt > PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION)
         {
-            ingredient.PigmentDto.fix = binderOpt == PIGMENT_OPTIMIZATION_MODE.Fix
-                ? (double)SE_INGREDIENT_CONSTRAINT.FixRel
-                : (double)SE_INGREDIENT_CONSTRAINT.Scaled;
+            ingredient.PigmentDto.fix = binderOpt == PIGMENT_OPTIMIZATION_MODE.FIXED
+                ? (int)SE_INGREDIENT_CONSTRAINT.FixRel
+                : (int)SE_INGREDIENT_CONSTRAINT.Scaled;
 
-            if (binderOpt == PIGMENT_OPTIMIZATION_MODE.Fix)
+            if (binderOpt == PIGMENT_OPTIMIZATION_MODE.FIXED)
             {
                 ingredient.PigmentDto.amount = combiStandardGroup.BinderFix;
             }
@@ -437,7 +437,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         // A missing fix-formulation flag counts as false.
         bool isFixFormulationCase = combiPigment.FixFormulationConcentration ?? false;
 
-        pig.cost = combiPigment.Price;
+        pig.cost = (double)combiPigment.Price;
         pig.low = ToConcentration(combiPigment.LowConcLimit, pigmentWrapperContainer, ingredientRow,
             isFixFormulationCase);
         pig.high = ToConcentration(combiPigment.UpperConcLimit, pigmentWrapperContainer, ingredientRow,
@@ -476,7 +476,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
         // With a binder load limit or fix active, limits are passed through unchanged, and an
         // absolute limit is only logged and then ignored.
         if (binderLimitOptimizationMode.HasValue && binderLimitOptimizationMode.Value is
-                PIGMENT_OPTIMIZATION_MODE.Limits or PIGMENT_OPTIMIZATION_MODE.Fix)
+                PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION_WITHIN_LIMITS or PIGMENT_OPTIMIZATION_MODE.FIXED)
         {
             if (minMaxFixMode.Equals(MinMaxFixMode.Absolute))
             {

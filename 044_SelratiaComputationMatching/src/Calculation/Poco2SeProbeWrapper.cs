@@ -129,8 +129,8 @@ namespace Selratia.Computation.Matching.Calculation
 
             return new
             (
-                concs: solidRecipesToProcess.Select(s => s.GetContent(volumetric)).ToArray(),
-                pigs: solidRecipesToProcess.Count,
+                concentration: solidRecipesToProcess.Select(s => s.GetContent(volumetric)).ToArray(),
+                number_of_pigments: solidRecipesToProcess.Count,
                 pig: solidRecipesToProcess.Select(s => pigments.FindIndex(p => p.PigmentDto.config.guid == s.IngredientOid)).ToArray()
             );
         }
@@ -197,11 +197,11 @@ namespace Selratia.Computation.Matching.Calculation
 
             var pasteFixedCombiIngreds = sorted
                                         .OrderBy(i => i.Sequence)
-                                        .Where(i => i.GetIngredientTypeSafeOrDefault().EnumType == IngredientType.COLORING && i.GetIsInCalculation() && i.IngredientOid != binderOid);
+                                        .Where(i => i.GetIngredientTypeSafeOrDefault().EnumType == IngredientType.Colorant && i.GetIsInCalculation() && i.IngredientOid != binderOid);
 
             var additiveFixedCombiIngreds = sorted
                                          .OrderBy(i => i.Sequence)
-                                         .Where(i => i.GetIngredientTypeSafeOrDefault().EnumType != IngredientType.COLORING && i.GetIsInCalculation() && i.IngredientOid != binderOid);
+                                         .Where(i => i.GetIngredientTypeSafeOrDefault().EnumType != IngredientType.Colorant && i.GetIsInCalculation() && i.IngredientOid != binderOid);
 
             return pasteFixedCombiIngreds.Prepend(binderFixedCombiIngreds)
                 .Concat(additiveFixedCombiIngreds)

@@ -326,7 +326,7 @@ public class RecipeCalcHelper : IRecipeCalcHelper
             var expertRating = intermediateResults[i].GetExpertRating();
             // UNDEFINED is treated like optimal, so recipes without a rating are never removed by
             // this rule.
-            var removeRecipeOnExpertRating = removeRecipesWithBadExpertRating && expertRating != EXPERTSYSTEM_RATING.FORMULA_OPTIMAL && expertRating != EXPERTSYSTEM_RATING.UNDEFINED;
+            var removeRecipeOnExpertRating = removeRecipesWithBadExpertRating && expertRating != EXPERTSYSTEM_RATING.GREEN && expertRating != EXPERTSYSTEM_RATING.UNDEFINED;
             var result = intermediateResults.GetPredictedSample(i);
             var hasNegativeInkAmountForBinder = result!.HasNegativeInkAmountForBinder();
             var markForRemoval = false;
@@ -533,15 +533,15 @@ public class RecipeCalcHelper : IRecipeCalcHelper
         double initialIndex;
         switch (row.GetExpertRating())
         {
-            case EXPERTSYSTEM_RATING.OPTIMIZATION_POSSIBLE_NOT_RECOMMENDED:
+            case EXPERTSYSTEM_RATING.RED:
                 initialIndex = weightingFactors.ExpertSystemFactor;
                 break;
 
-            case EXPERTSYSTEM_RATING.FORMULA_CORRECT_BUT_UNSAFE:
+            case EXPERTSYSTEM_RATING.ORANGE:
                 initialIndex = weightingFactors.ExpertSystemFactor / 2.0;
                 break;
 
-            case EXPERTSYSTEM_RATING.FORMULA_CORRECT:
+            case EXPERTSYSTEM_RATING.YELLOW:
                 initialIndex = weightingFactors.ExpertSystemFactor / 10.0;
                 break;
 
@@ -1037,30 +1037,30 @@ public class RecipeCalcHelper : IRecipeCalcHelper
         var deltaType = result.CalculationParameters.GetDeltaType();
         switch (deltaType)
         {
-            case DELTA_TYPE.DE76:
+            case DELTA_TYPE.CIELab:
                 intermediateResult.DeltaEWithOffset = intermediateResult.DeltaE;
                 break;
 
-            case DELTA_TYPE.DECMC:
+            case DELTA_TYPE.CMC:
                 intermediateResult.DeltaEWithOffset = intermediateResult.DeltaECmc;
                 break;
 
-            case DELTA_TYPE.DE94:
+            case DELTA_TYPE.E94:
                 intermediateResult.DeltaEWithOffset = intermediateResult.DeltaE94;
                 break;
 
-            case DELTA_TYPE.DE2000:
+            case DELTA_TYPE.E2000:
                 intermediateResult.DeltaEWithOffset = intermediateResult.DeltaE00;
                 break;
 
             case DELTA_TYPE.EUCLIDEAN:
             case DELTA_TYPE.DEAB:
             case DELTA_TYPE.DEFZ:
-            case DELTA_TYPE.DEH:
-            case DELTA_TYPE.DELAB:
-            case DELTA_TYPE.DELCH:
+            case DELTA_TYPE.Hunter:
+            case DELTA_TYPE.Lab:
+            case DELTA_TYPE.LCH:
             case DELTA_TYPE.DEFR:
-            case DELTA_TYPE.DEDIN99:
+            case DELTA_TYPE.DIN99:
             case DELTA_TYPE.DEDIN99D:
             case DELTA_TYPE.DEDIN99E:
             case DELTA_TYPE.DEDIN99BCMNG:

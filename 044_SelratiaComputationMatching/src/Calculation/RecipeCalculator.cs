@@ -21,6 +21,7 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.DomainMethods.JobAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
+using Substrate = Selratia.Domain.DbEntities.SampleAggregate.Substrate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -683,7 +684,7 @@ public class RecipeCalculator : IRecipeCalculator
         // Equal spectrum conditions are merged before choosing one. After converting the target,
         // the best condition is queried again, so the returned condition matches the converted
         // target.
-        sampleService.MergeEqualSpectrumConditions(newTarget, SPECTRUM_COMPATIBILITY_WARNING.NONE);
+        sampleService.MergeEqualSpectrumConditions(newTarget, SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0);
         var bestFitSpectrumCondition = spectrumConditionHelper.GetBestSpectrumCondition(newTarget, colorantSet, scientificEngineModel, isVolumetric, geometry);
         sampleService.Convert(newTarget, bestFitSpectrumCondition);
         

@@ -22,7 +22,7 @@ public class RecipeConstraintsDtoWrapper
         // changes. WeightOfBase sums the inks plus every base-group ingredient.
         return weightMode switch
         {
-            WeightMode.WeightModeEnum.WeightOfAll => ConstraintFactory.GetIngredientAbsoluteValueConstraint(
+            WeightMode.WeightModeEnum.WeightOfTotal => ConstraintFactory.GetIngredientAbsoluteValueConstraint(
                 Enumerable.Range(0, ingredientSet.MatchingIngredients.Count).ToArray(),
                 SampleFormulationService.GetTargetAmount(formulationParameters)),
             WeightMode.WeightModeEnum.WeightOfInks => ConstraintFactory.GetIngredientAbsoluteValueConstraint(
@@ -32,7 +32,7 @@ public class RecipeConstraintsDtoWrapper
                 getInkIndices(ingredientSet).Concat(getBaseIndices(ingredientSet)).ToArray(),
                 SampleFormulationService.GetTargetAmount(formulationParameters)),
             WeightMode.WeightModeEnum.WeightOfInks_NG => throw new ScientificEngineException(0,
-                "New Scientific Engine Correction does not support Weight Of Inks mode."),
+                "New Scientific Engine Correction does not support Weight Of Inks mode.", -1),
             _ => throw new ArgumentOutOfRangeException()
         };
 
@@ -183,7 +183,7 @@ public class RecipeConstraintsDtoWrapper
     {
         // Binders are pinned to their current amount only in WithoutBinder correction mode.
         // Otherwise no constraint is added.
-        if (formulationParameters.GetBatchCorrectionModeOrDefault() != BatchCorrectionMode.WithoutBinder)
+        if (formulationParameters.GetBatchCorrectionModeOrDefault() != BatchCorrectionMode.BatchAbsoluteWithoutBinder)
         {
             return Enumerable.Empty<ConstraintDto>();
         }
@@ -199,7 +199,7 @@ public class RecipeConstraintsDtoWrapper
         IReadOnlyFormulationParameters formulationParameters,
         AmountType amountType)
     {
-        if (formulationParameters.GetBatchAdditionType() != BATCH_ADDITION_TYPE.Limit)
+        if (formulationParameters.GetBatchAdditionType() != BATCH_ADDITION_TYPE.LIMIT_PERCENT)
         {
             return Enumerable.Empty<ConstraintDto>();
         }
@@ -228,17 +228,17 @@ public class RecipeConstraintsDtoWrapper
             .Select(i => i.Value.IsConcentrationFixed()
                 ? formulationParameters.GetMinMaxFixModeEnum() switch
                 {
-                    MinMaxFixMode.MinMaxFixModeEnum.MinMax => ConstraintFactory.GetAbsoluteFixedComponentsConstraint(
+                    MinMaxFixMode.MinMaxFixModeEnum.Absolute => ConstraintFactory.GetAbsoluteFixedComponentsConstraint(
                         i.Key, i.Value.FixConc),
-                    MinMaxFixMode.MinMaxFixModeEnum.LowUpp => ConstraintFactory.GetRelativeFixedComponentsConstraint(
+                    MinMaxFixMode.MinMaxFixModeEnum.Relative => ConstraintFactory.GetRelativeFixedComponentsConstraint(
                         i.Key, i.Value.FixConc),
                     _ => throw new ArgumentOutOfRangeException()
                 }
                 : formulationParameters.GetMinMaxFixModeEnum() switch
                 {
-                    MinMaxFixMode.MinMaxFixModeEnum.MinMax => ConstraintFactory.GetAbsoluteBoundsConstraints(
+                    MinMaxFixMode.MinMaxFixModeEnum.Absolute => ConstraintFactory.GetAbsoluteBoundsConstraints(
                         new[] { i.Key }, i.Value.LowConcLimit, i.Value.UpperConcLimit),
-                    MinMaxFixMode.MinMaxFixModeEnum.LowUpp => ConstraintFactory.GetRelativeComponentBoundsConstraints(
+                    MinMaxFixMode.MinMaxFixModeEnum.Relative => ConstraintFactory.GetRelativeComponentBoundsConstraints(
                         i.Key, i.Value.LowConcLimit, i.Value.UpperConcLimit),
                     _ => throw new ArgumentOutOfRangeException()
                 });
@@ -250,7 +250,7 @@ public class RecipeConstraintsDtoWrapper
     {
         // With mode None, no pigment load constraint is emitted and the binder indices are never
         // computed.
-        if (sumLimits.BinderLimitsOptimizationMode == PIGMENT_OPTIMIZATION_MODE.None)
+        if (sumLimits.BinderLimitsOptimizationMode == PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION)
         {
             yield break;
         }
@@ -261,9 +261,9 @@ public class RecipeConstraintsDtoWrapper
         // BinderUpper. The sequence yields at most one constraint.
         yield return sumLimits.BinderLimitsOptimizationMode switch
         {
-            PIGMENT_OPTIMIZATION_MODE.MinMax => ConstraintFactory.GetFixedPigmentLoadConstraints(binderIndices,
+            PIGMENT_OPTIMIZATION_MODE.FIXED => ConstraintFactory.GetFixedPigmentLoadConstraints(binderIndices,
                 sumLimits.BinderFix),
-            PIGMENT_OPTIMIZATION_MODE.Range => ConstraintFactory.GetPigmentLoadRangeConstraints(binderIndices,
+            PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION_WITHIN_LIMITS => ConstraintFactory.GetPigmentLoadRangeConstraints(binderIndices,
                 sumLimits.BinderLower, sumLimits.BinderUpper),
             _ => throw new ArgumentOutOfRangeException()
         };

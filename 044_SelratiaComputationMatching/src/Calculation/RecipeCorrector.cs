@@ -287,20 +287,20 @@ public class RecipeCorrector : IRecipeCorrector
         firstSequence.CombinatoricsParameters.SetAllInCalculationFlags(true);
 
         var combinatoricsData = recipeSuggestionOfferer.DoCombinatoricsCalculations(
-            firstSequence: firstSequence,
-            newSample: cutPredictedSample,
+            colormatchTemplate: firstSequence,
+            initialPhysicalSample: cutPredictedSample,
             standard: standard,
-            backing: backing,
+            substrate: backing,
             colorantSet: colorantSet,
             ingredientPrices: ingredientPrices,
             concentrationFactors: concentrationFactors,
-            ingredientCombiExcludeLists: excludeLists,
-            numberOfIterations: 20,
-            hasOpticalContact: true,
-            deltaType: calculationParameters.GetDeltaType(),
-            standardVersionInfo: "",
-            targetVersionInfo: "virtual",
-            preferredSpectrumSource: "",
+            excludeLists: excludeLists,
+            maxNumRecipes: 20,
+            keepZeroAmountIngredients: false,
+            deltaTypeEnum: calculationParameters.GetDeltaType(),
+            userId: userId,
+            recipeNamePrefix: "",
+            recipeSavePathSchemaOverride: null,
             ct: ct
         );
 
@@ -353,16 +353,16 @@ public class RecipeCorrector : IRecipeCorrector
 
                         var predictedSample = ir.Recipe.PredictedSample;
                         var localFirstShotSample = sampleFactory.Copy(physicalSample);
-                        localFirstShotSample.SampleType = SampleType.VirtualFirstShotSample;
+                        localFirstShotSample.SampleType = (int)SAMPLE_TYPE.Predicted;
 
                         formulationService.CalculateSolidsForSingleSample(
-                            formulation: formulationService.CreatePartialFormulation(
+                            thisFormulation: formulationService.CreatePartialFormulation(
                                 colorantSet,
                                 calculationParameters.CoatingTypeEnum
                             ),
                             sample: predictedSample,
-                            formParams: ir.Recipe.FormulationParameters,
-                            isVolumetric: ir.Recipe.CalculationParameters.Volumetric
+                            fP: ir.Recipe.FormulationParameters,
+                            volumetric: ir.Recipe.CalculationParameters.Volumetric
                         );
 
                         localFirstShotSample.SolidRecipes.DeleteAllItems();
@@ -374,13 +374,13 @@ public class RecipeCorrector : IRecipeCorrector
                                 name: "temp",
                                 memo: "",
                                 creationDate: now,
-                                inputResult: result,
+                                template: result,
                                 colorantSet: colorantSet,
                                 userId: userId,
-                                subjectiveThickness: predictedSample.Thickness.GetValueOrDefault(),
-                                backingSubstrate: backing,
-                                standardSample: standard,
-                                targetSample: predictedSample,
+                                absoluteThickness: predictedSample.Thickness.GetValueOrDefault(),
+                                substrate: backing,
+                                standard: standard,
+                                predictedSample: predictedSample,
                                 lifecycleStatus: RESULT_LIFECYCLE_STATUS.NEW,
                                 recipeType: RECIPE_TYPE.RECIPE_CORRECTOR,
                                 physicalSample: localFirstShotSample
@@ -486,10 +486,10 @@ public class RecipeCorrector : IRecipeCorrector
 
             // Batch the target
             formulationService.CalculateBatchForSingleSample(
-                formulation: partialFormulation,
-                sample: localTarget,
-                formParams: localFormulationParams,
-                isVolumetric: result.CalculationParameters.Volumetric
+                thisFormulation: partialFormulation,
+                sampleRow: localTarget,
+                fP: localFormulationParams,
+                volumetric: result.CalculationParameters.Volumetric
             );
 
             // Thickness definitions whose batching hits the viscosity binder warning are skipped.
@@ -504,21 +504,21 @@ public class RecipeCorrector : IRecipeCorrector
 
             // Solids the target
             formulationService.CalculateSolidsForSingleSample(
-                formulation: partialFormulation,
+                thisFormulation: partialFormulation,
                 sample: localTarget,
-                formParams: result.FormulationParameters,
-                isVolumetric: result.CalculationParameters.Volumetric
+                fP: result.FormulationParameters,
+                volumetric: result.CalculationParameters.Volumetric
             );
 
             var localFirstShotSampleSequence = recipeFactory
                 .CreateFirstSequenceWithNewCombinatoricsParametersFromColorantSet(
                     name: result.Name,
                     memo: result.Memo,
-                    inputResult: result,
+                    template: result,
                     colorantSet: colorantSet,
                     userId: userId,
-                    standardSample: result.StandardSample,
-                    targetSample: localTarget
+                    standard: result.StandardSample,
+                    predictedSample: localTarget
                 );
 
             localFirstShotSampleSequence.SetPhysicalSample(localTarget);
@@ -716,13 +716,13 @@ public class RecipeCorrector : IRecipeCorrector
             if (batchCalculationMode.IsAbsoluteBatchCorrection())
             {
                 physicalSample.SetLeftoverFixedFormulationConcentrationInSolidRecipeRows(
-                    fixState: !formulationParams.BatchCorrAllowLeftovers, logger: logger
+                    value: !formulationParams.BatchCorrAllowLeftovers, logger: logger
                 );
 
-                if (batchCalculationMode == BatchCorrectionMode.Parameter3)
+                if (batchCalculationMode == BatchCorrectionMode.BatchAbsoluteWithoutBinder)
                 {
                     physicalSample.SetBindersFixFormulationConcentrationInSolidRecipeRows(
-                        fixFormulationConcentration: true, logger
+                        value: true, logger
                     );
                 }
 
@@ -734,7 +734,7 @@ public class RecipeCorrector : IRecipeCorrector
                 {
                     if (ingredient.InCalculation)
                     {
-                        if (batchCalculationMode == BatchCorrectionMode.Parameter3
+                        if (batchCalculationMode == BatchCorrectionMode.BatchAbsoluteWithoutBinder
                             && ingredient.IngredientType == IngredientType.BaseColor)
                         {
                             ingredient.FixFormulationConcentration = true;
@@ -774,7 +774,7 @@ public class RecipeCorrector : IRecipeCorrector
         combinatoricsParams.CopyFixFlagsFrom(physicalSample);
 
         combinatoricsParams.ApplyFixedIngredientOverwrites(
-            poco: physicalSample,
+            samplePoco: physicalSample,
             amountType: colorantSet.GetAmountType(),
             fixedIngredientOverwrites: fixedIngredientOverwrites
         );
@@ -968,8 +968,8 @@ public class RecipeCorrector : IRecipeCorrector
         if (!predictSpectrum && formulationParams.IsABatchCorrection()
                              && formulationParams.BatchCalculationMode is
                                  BatchCorrectionMode.ScientificEngine
-                                 or BatchCorrectionMode.Parameter2
-                             && batchAdditionType == BAT_ADD_DE)
+                                 or BatchCorrectionMode.PigmentAndBinderAllowed
+                             && batchAdditionType == LIMIT_DELTA_E)
         {
             // This is a special case when we have a SE batch correction with limitation.
             // The difference is that we calculate a recipe without batch addition first and then rebatch it.
@@ -1035,7 +1035,7 @@ public class RecipeCorrector : IRecipeCorrector
         var deltaE = bestSoFarResult.DeltaEWithOffset;
         var mi = bestSoFarResult.MetamericIndex2;
         recipeCalcHelper.CalculateRecipeRanking(
-            results, cost: 0.1m, weightingFactorsPoco: weightingFactorsPoco
+            results, costOverride: 0.1m, weightingFactors: weightingFactorsPoco
         );
 
         var intermediateResultsBestSoFar = new SortedList<double, IntermediateResult>();
@@ -1378,15 +1378,15 @@ public class RecipeCorrector : IRecipeCorrector
                 sample: target,
                 colorantSet: colorantSet,
                 scientificEngineModel: scientificEngineModel,
-                volumetric: volumetric,
-                wildCardSpectrumClass: wildcardSpectrumClass
+                isVolumetric: volumetric,
+                preferredGeometry: wildcardSpectrumClass
             );
         }
         catch
         {
             // When the preferred model has no usable condition, fall back to MFlux with a warning.
             // If the model already is MFlux, the error is passed on.
-            if (scientificEngineModel != ScientificEngineModel.MFlux)
+            if (scientificEngineModel != ScientificEngineModel.Multiflux)
             {
                 addWarnings.Put(
                     "COMBINATORICS_WARNING_1_NO_MULTI_FLUX_OPTICAL_DATA_AVAILABLE",
@@ -1394,14 +1394,14 @@ public class RecipeCorrector : IRecipeCorrector
                     LiteralsResx.NO_MULTI_FLUX_OPTICAL_DATA_AVAILABLE
                 );
 
-                scientificEngineModel = ScientificEngineModel.MFlux;
+                scientificEngineModel = ScientificEngineModel.Multiflux;
 
                 bestFitSpectrumConditions = this.spectrumConditionHelper.GetBestSpectrumCondition(
                     sample: target,
                     colorantSet: colorantSet,
                     scientificEngineModel: scientificEngineModel,
-                    volumetric: volumetric,
-                    wildCardSpectrumClass: wildcardSpectrumClass
+                    isVolumetric: volumetric,
+                    preferredGeometry: wildcardSpectrumClass
                 );
             }
             else
@@ -1415,19 +1415,19 @@ public class RecipeCorrector : IRecipeCorrector
         var pigmentBestDwaveLengths = new List<Ingredient_UserGroup_Price>();
         var pigments = this.poco2SePigmentWrapper.GetPigmentsForCorrection(
             colorantSet: colorantSet,
-            expertSystemConfiguration: expertSystemParams,
-            combinatoricsConfiguration: combinatoricsParams,
-            formulationConfiguration: formulationParams,
-            selectedPhysicalSamples: physicalSamples,
+            expertSystemParameters: expertSystemParams,
+            combinatoricsParameters: combinatoricsParams,
+            formulationParameters: formulationParams,
+            physicalSamples: physicalSamples,
             scientificEngineModel: scientificEngineModel,
             volumetric: volumetric,
-            approachType: RECIPE_WIZARD_MODE.MixingRecipeCorrection,
-            captureValues: bestFitSpectrumConditions
+            recipeWizardMode: RECIPE_WIZARD_MODE.MixingRecipeCorrection,
+            targetSpectrumCondition: bestFitSpectrumConditions
         );
 
         // Any pigment without multi-flux optical data forces MFlux. The conditions and pigments
         // are then reloaded for that model.
-        if (scientificEngineModel != ScientificEngineModel.MFlux
+        if (scientificEngineModel != ScientificEngineModel.Multiflux
             && !pigments.All(p => p.PigmentDto.optical_data != null))
         {
             addWarnings.Put(
@@ -1436,33 +1436,33 @@ public class RecipeCorrector : IRecipeCorrector
                 LiteralsResx.NO_MULTI_FLUX_OPTICAL_DATA_AVAILABLE
             );
 
-            scientificEngineModel = ScientificEngineModel.MFlux;
+            scientificEngineModel = ScientificEngineModel.Multiflux;
 
             bestFitSpectrumConditions = this.spectrumConditionHelper.GetBestSpectrumCondition(
                 sample: target,
                 colorantSet: colorantSet,
                 scientificEngineModel: scientificEngineModel,
-                volumetric: volumetric,
-                wildCardSpectrumClass: wildcardSpectrumClass
+                isVolumetric: volumetric,
+                preferredGeometry: wildcardSpectrumClass
             );
             numWavelengths = bestFitSpectrumConditions.GetSpectrumFormat().ValuesCount;
             pigments = this.poco2SePigmentWrapper.GetPigmentsForCorrection(
                 colorantSet: colorantSet,
-                expertSystemConfiguration: expertSystemParams,
-                combinatoricsConfiguration: combinatoricsParams,
-                formulationConfiguration: formulationParams,
-                selectedPhysicalSamples: physicalSamples,
+                expertSystemParameters: expertSystemParams,
+                combinatoricsParameters: combinatoricsParams,
+                formulationParameters: formulationParams,
+                physicalSamples: physicalSamples,
                 scientificEngineModel: scientificEngineModel,
                 volumetric: volumetric,
-                approachType: RECIPE_WIZARD_MODE.MixingRecipeCorrection,
-                captureValues: bestFitSpectrumConditions
+                recipeWizardMode: RECIPE_WIZARD_MODE.MixingRecipeCorrection,
+                targetSpectrumCondition: bestFitSpectrumConditions
             );
         }
 
         cancellationToken.ThrowIfCancellationRequested();
 
         this.sampleService.Convert(
-            sample: target,
+            thisSample: target,
             bestFitSpectrumConditions
         );
         var convertedPhysicalSamples = new List<Sample>();
@@ -1490,8 +1490,8 @@ public class RecipeCorrector : IRecipeCorrector
         physicalSampleBacking =
             this.substrateFactory.CreateSubstrate(physicalSampleBacking);
         this.sampleService.MergeEqualSpectrumConditions(
-            sample: physicalSampleBacking,
-            compatibilityWarning: SPECTRUM_COMPATIBILITY_WARNING.SHOW_EXCEPT_SPECTRUM_CONDITIONS
+            thisSample: physicalSampleBacking,
+            maxWarningLevel: SPECTRUM_COMPATIBILITY_WARNING.SHOW_EXCEPT_SPECTRUM_CONDITIONS
         );
         this.sampleService.Convert(
             physicalSampleBacking,
@@ -1517,7 +1517,7 @@ public class RecipeCorrector : IRecipeCorrector
             bestFitSpectrumConditions,
             formulationParams,
             calculationParams,
-            useParameter3DeepCopy: true,
+            ignoreArtificial: true,
             hasOpticalContact: colorantSet.GetSubIndustryOrDefault().HasOpticalContact
         );
         sampleProbeDto.TargetSampleDto.substrate_index = 0;
@@ -1573,7 +1573,7 @@ public class RecipeCorrector : IRecipeCorrector
         {
             numberOfLoops = 0;
         }
-        else if (scientificEngineModel > ScientificEngineModel.MFlux)
+        else if (scientificEngineModel > ScientificEngineModel.Multiflux)
         {
             numberOfLoops = 1;
 
@@ -1821,7 +1821,7 @@ public class RecipeCorrector : IRecipeCorrector
             // the RecipeCorrection permission.
             if (batchCalculationMode.IsScientificEngineBatchCorrection()
                 && !claims.HasColibriPermission(Permission.BatchCorrection)
-                || batchCalculationMode == BatchCorrectionMode.Parameter7
+                || batchCalculationMode == BatchCorrectionMode.RecipeCorrection
                 && !claims.HasColibriPermission(Permission.RecipeCorrection))
             {
                 throw new ApplicationException(
@@ -1831,11 +1831,11 @@ public class RecipeCorrector : IRecipeCorrector
 
             var correctionResult = this.recipeCorrector.Correct(
                 colorantSet: colorantSet,
-                spectralData: target,
-                inputSamples: physicalSamples,
-                calculationConfiguration: calculationParams,
-                formulationConfiguration: formulationParams,
-                combinatoricsConfiguration: combinatoricsParams,
+                target: target,
+                physicalSamples: physicalSamples,
+                calculationParameters: calculationParams,
+                formulationParameters: formulationParams,
+                combinatoricsParameters: combinatoricsParams,
                 spectrumCondition: bestFitSpectrumConditions
             );
 
@@ -1886,11 +1886,12 @@ public class RecipeCorrector : IRecipeCorrector
         }
 
         var commonSampleFormulation =
-            SampleFormulationService.GetSampleFormulationDtoOrDefault(formulationParams) with { };
-
-        commonSampleFormulation.dosage = 100;
-        commonSampleFormulation.is_volumetric = calculationParams.Volumetric;
-        commonSampleFormulation.batch_amount = 100;
+            SampleFormulationService.GetSampleFormulationDtoOrDefault(formulationParams) with
+            {
+                dosage = 100,
+                is_volumetric = calculationParams.Volumetric,
+                batch_amount = 100
+            };
 
         var sampleFormulation = commonSampleFormulation with
         {
@@ -1909,7 +1910,7 @@ public class RecipeCorrector : IRecipeCorrector
         var increaseStepStart = 1;
         var increaseStepEnd = 2;
         var decreaseStepEnd = 5;
-        if (batchCalculationMode == BatchCorrectionMode.Parameter2)
+        if (batchCalculationMode == BatchCorrectionMode.PigmentAndBinderAllowed)
         {
             increaseStepStart = 0;
             increaseStepEnd = 0;
@@ -2059,7 +2060,7 @@ public class RecipeCorrector : IRecipeCorrector
 
             // Scales the addition down to the limit. For example, an addition of 30 against a
             // limit of 20 gives a factor of 20 / 30 ≈ 0.67 on the paste change.
-            if (batchAdditionType == BAT_ADD_LIMIT && additionalAmount > 0
+            if (batchAdditionType == LIMIT_PERCENT && additionalAmount > 0
                                                    && batchAdditionLimit > 0
                                                    && additionalAmount > batchAdditionLimit)
             {
@@ -2077,7 +2078,7 @@ public class RecipeCorrector : IRecipeCorrector
 
             // Exact mode scales up when the step already adds more than the target. Otherwise it
             // fills the missing amount.
-            if (batchAdditionType == BAT_ADD_EXACT
+            if (batchAdditionType == TO_FORMULATION
                 && Math.Abs(additionalAmount - estimatedFormulationAmount) > 10E-8)
             {
                 if (additionalBatchAdditionAmount < 0)
@@ -2223,7 +2224,7 @@ public class RecipeCorrector : IRecipeCorrector
         );
         var needToRecalculate = false;
 
-        if (batchAdditionType == BAT_ADD_LIMIT && bestFactor < 1)
+        if (batchAdditionType == LIMIT_PERCENT && bestFactor < 1)
         {
             // Limit the addition amount
             needToRecalculate = true;
@@ -2236,7 +2237,7 @@ public class RecipeCorrector : IRecipeCorrector
             );
         }
 
-        if (batchAdditionType == BAT_ADD_EXACT
+        if (batchAdditionType == TO_FORMULATION
             && Math.Abs(bestBatchAdditionAmount) > 10E-8)
         {
             needToRecalculate = true;
@@ -2442,10 +2443,10 @@ public class RecipeCorrector : IRecipeCorrector
             bestFitSpectrumConditions: bestFitSpectrumConditions,
             targetSampleDtos: targetSampleDtos,
             predictedSampleDtos: predictedSampleDtos,
-            unterlage: unterlage,
+            backing: unterlage,
             calculationParams: calculationParams,
-            beforeOptimizeProbeDto: targetProbe,
-            physicalSample: physicalSample,
+            targetProbe: targetProbe,
+            physicalSampleDtos: physicalSample,
             formulationParameters: formulationParameters,
             pigments: pigments,
             combinatoricsParameters: combinatoricsParameters,
@@ -2455,8 +2456,8 @@ public class RecipeCorrector : IRecipeCorrector
             lights: lights,
             expertKeys: expertKeys,
             colorantSet: colorantSet,
-            result: result,
-            seqGroup: RecipeCorrector.SequentialGroupDummy.Create(),
+            parallelTemplate: result,
+            sequentialGroupInfo: RecipeCorrector.SequentialGroupDummy.Create(),
             concentrationFactors: concentrationFactors,
             matchingType: MatchingType.Correction
         );
@@ -2497,7 +2498,7 @@ public class RecipeCorrector : IRecipeCorrector
         // Work on a copy so the caller's formulation parameters keep their original addition type
         // and limit.
         var formulationParameters2 = formulationParameters.DeepCopy<FormulationParameters>();
-        formulationParameters2.BatchAdditionType = BAT_ADD_LIMIT;
+        formulationParameters2.BatchAdditionType = LIMIT_PERCENT;
         formulationParameters2.BatchAdditionLimit = 100;
 
         // First pass predicts the spectrum only, with a limit of 100. If its delta E already meets
@@ -2603,7 +2604,7 @@ public class RecipeCorrector : IRecipeCorrector
                               + (maxAmountLimit - bestAmountLimit)
                               * ((deltaELimit - bestDeltaE) / (maxAmountDeltaE - bestDeltaE));
 
-            formulationParameters2.BatchAdditionType = BAT_ADD_LIMIT;
+            formulationParameters2.BatchAdditionType = LIMIT_PERCENT;
             formulationParameters2.BatchAdditionLimit = amountLimit;
 
             results = this.CalculateCorrectionRecipe3(
@@ -3022,7 +3023,7 @@ public class RecipeCorrector : IRecipeCorrector
         // volume-constant Parameter3.
         if (calculationParameters.Volumetric
             && formulationParameters.GetFormulationTypeOrDefault().IsVolumeConstantCoating()
-            && batchCalculationMode == BatchCorrectionMode.Parameter3
+            && batchCalculationMode == BatchCorrectionMode.BatchAbsoluteWithoutBinder
             || !batchCalculationMode.IsAbsoluteBatchCorrection())
         {
             return;

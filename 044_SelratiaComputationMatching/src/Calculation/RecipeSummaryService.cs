@@ -77,7 +77,7 @@ public class RecipeSummaryService
         <= 0.5 => EXPERTSYSTEM_RATING.GREEN,
         <= 1.5 => EXPERTSYSTEM_RATING.YELLOW,
         not null => EXPERTSYSTEM_RATING.RED,
-        _ => EXPERTSYSTEM_RATING.None,
+        _ => EXPERTSYSTEM_RATING.UNDEFINED,
     };
 
     /// <summary>
@@ -90,9 +90,9 @@ public class RecipeSummaryService
         {
             DELTA_TYPE.CMC => colorimetryResult.DeltaECmc.First(),
             DELTA_TYPE.Hunter => colorimetryResult.DeltaEHunter,
-            DELTA_TYPE.DE00 => colorimetryResult.DeltaE00,
-            DELTA_TYPE.DE94 => colorimetryResult.DeltaE94,
-            DELTA_TYPE.DECMC2 => colorimetryResult.DeltaEFmc2,
+            DELTA_TYPE.E2000 => colorimetryResult.DeltaE00,
+            DELTA_TYPE.E94 => colorimetryResult.DeltaE94,
+            DELTA_TYPE.FMC2 => colorimetryResult.DeltaEFmc2,
             DELTA_TYPE.CIELab => colorimetryResult.DeltaELabCh.DeltaE,
             DELTA_TYPE.NONE => colorimetryResult.DeltaELabCh.DeltaE,
             _ => colorimetryResult.DeltaELabCh.DeltaE,

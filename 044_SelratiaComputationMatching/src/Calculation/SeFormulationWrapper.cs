@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-//TMP066 using Selratia.Computation.Formulation;
+using Selratia.Computation.Formulation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
@@ -48,8 +48,8 @@ public class SeFormulationWrapper : ISeFormulationWrapper
         // the database.
         var formulationType = formulationParams.GetFormulationTypeOrDefault(); //MEMO: einmalig abfangen, da bei der Abfrage "formulationParams.FormulationType" eine DB-Abfrage erfolgt.
         List<PigmentFormulationParameterDto?> pigments;
-        if (formulationType == FORMULATION_TYPE.MasterbatchByVolume ||
-            formulationType == FORMULATION_TYPE.MasterbatchByWeight)
+        if (formulationType == FORMULATION_TYPE.Concentrate ||
+            formulationType == FORMULATION_TYPE.Masterbatch)
         {
             int numberOfBinder = 0;
             foreach (var recipeRow in recipeRows)
@@ -78,9 +78,9 @@ public class SeFormulationWrapper : ISeFormulationWrapper
                     : new PigmentFormulationParameterDto(
                         concentration: GetConcentration(recipe, index),
                         binder_concentration: GetBinderConcentration(recipe, index),
-                        ingredient_density: recipe.GetIngredientDensityOrDefault()))
+                        density: recipe.GetIngredientDensityOrDefault()))
             .ToList();
-        if (mode == CalcMode.Batch)
+        if (mode == CalcMode.Solids2Batch)
         {
             // Clear any earlier failure message so that a successful run does not keep showing it.
             sKeyValues.Delete("Formulation"); //MEMO: Leeren, falls auch eine Meldung angezeigt wird
@@ -108,8 +108,8 @@ public class SeFormulationWrapper : ISeFormulationWrapper
                     }
                 }
                 var recipesInfo = KeyValuePairs.FromSerialString(sampleRow.RecipeInfo);
-                var isConcentrate = formulationType == FORMULATION_TYPE.MasterbatchByVolume;
-                var isMasterBatch = formulationType == FORMULATION_TYPE.MasterbatchByWeight;
+                var isConcentrate = formulationType == FORMULATION_TYPE.Concentrate;
+                var isMasterBatch = formulationType == FORMULATION_TYPE.Masterbatch;
                 // Reads the rows again after SetAmount, so the load reflects the new formulation
                 // amounts.
                 var pigmentLoad = subFormulationService.CalculatePigmentLoad(sampleRow.GetOrderedSolidRecipes(), volumetric);
@@ -188,7 +188,7 @@ public class SeFormulationWrapper : ISeFormulationWrapper
             }
 
         }
-        else if (mode == CalcMode.Solids)
+        else if (mode == CalcMode.Batch2Solids)
         {
             var solidInput = GetSolidInputDto(recipeRows, formulationParams);
             // With no rows, the engine is not called and concentrations keep their previous
@@ -222,10 +222,10 @@ public class SeFormulationWrapper : ISeFormulationWrapper
 
         return new BatchInputDto
         (
-            sample_formulation: SampleFormulationService.GetSampleFormulationDtoOrDefault(formulationParameters),
-            amount: recipeRowsList.Select(r => r.GetAmount(AmountTypeEnum.Concentration)).ToArray(),
+            formulation: SampleFormulationService.GetSampleFormulationDtoOrDefault(formulationParameters),
+            concentration: recipeRowsList.Select(r => r.GetAmount(AmountTypeEnum.Concentration)).ToArray(),
             number_of_pigments: recipeRowsList.Count,
-            pigment_indices: recipeRowsList.Select((_, i) => i).ToArray()
+            pig: recipeRowsList.Select((_, i) => i).ToArray()
         );
     }
 
@@ -241,8 +241,8 @@ public class SeFormulationWrapper : ISeFormulationWrapper
             dosage: sampleParams.dosage,
             by_volume: sampleParams.by_volume,
             number_of_pigments: recipeRowsList.Count,
-            amount: recipeRowsList.Select(r => r.GetAmount(AmountTypeEnum.Formulation)).ToArray(),
-            pigment_indices: recipeRowsList.Select((_, i) => i).ToArray()
+            paste: recipeRowsList.Select(r => r.GetAmount(AmountTypeEnum.Formulation)).ToArray(),
+            pig: recipeRowsList.Select((_, i) => i).ToArray()
         );
     }
 

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Selratia.Auth.Infrastructure.Extensions;
-//TMP066 using Selratia.Computation.Numerics.Optimization;
+using Selratia.Computation.Numerics.Optimization;
 using Selratia.Domain;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
@@ -112,7 +112,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
         ColormatchTemplateData colormatchTemplateData = colormatchTemplateDataFactory.CreateEmpty("", Guid.Empty);
         // This overrides the display type assigned from inkDisplayTypeSafe a few lines above, so
         // the calibration always runs with the normal display type.
-        formulationParameters.InkDisplayType = INK_DISPLAY_TYPE.NORMAL;
+        formulationParameters.InkDisplayType = INK_DISPLAY_TYPE.STANDARD;
         calculationParameters.SetScientificEngineModel(ScientificEngineModel.SubstrateAbsorbencyCalibration);
         // Thicknesses below 1E-07 mm, zero, negatives and NaN are rejected before any template or
         // sample is built; positive infinity still passes.
@@ -130,10 +130,10 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
         // The raw spectrum is converted to the format of the spectrum condition before it is
         // wrapped in a single-spectrum measurement.
         double[] convertedSpectrum = spectrumHelper.ConvertSpectrumToNewFormat(spectrum, spectrumCondition.GetSpectrumFormat());
-        Measurement measurement = measurementFactory.Create(spectrumCondition, new List<double[]> { convertedSpectrum });
+        Measurement measurement = measurementFactory.Create(spectrumCondition, new List<double[]> { convertedSpectrum }, null, null);
         // The measured substrate becomes a development standard of substrate type, using the given
         // thickness and the colorant set's topcoat thickness, titer and optical-contact flag.
-        Standard physicalSample = standardFactory.Create("id", "test", "", DateTime.UtcNow, DateTime.UtcNow, SampleLifeCycleStatus.Development, new Measurement[1] { measurement }, substrateCopy, new List<Breakdown>(), new List<Limit>(), new List<SolidRecipe>(), COLORIMETRY_SAMPLE_TYPE.SUBSTRATE, defaultThickness, formulationParameters.Viscosity, colorantSet.TopcoatThickness, colorantSet.DefaultTiter, colorantSet.HasOpticalContact() ? 1 : 0, null, null, null, null, null, FORMULATION_TYPE.SOLVENT_BORNE, false, null, null, null, null, null, null, null, null);
+        Standard physicalSample = standardFactory.Create("id", "test", "", DateTime.UtcNow, DateTime.UtcNow, SampleLifeCycleStatus.Development, new Measurement[1] { measurement }, substrateCopy, new List<Breakdown>(), new List<Limit>(), new List<SolidRecipe>(), COLORIMETRY_SAMPLE_TYPE.SUBSTRATE, defaultThickness, formulationParameters.Viscosity, colorantSet.TopcoatThickness, colorantSet.DefaultTiter, colorantSet.HasOpticalContact() ? 1 : 0, null, null, null, null, null, FORMULATION_TYPE.SOLVENT_BORNE, false, null, null, null, null, null, null, null, null, null, null, null, null);
         physicalSample.Substrate = substrateCopy;
         Result recipeSequence = recipeFactory.CreateFirstSequenceWithNewCombinatoricsParametersFromColorantSet("test", "", template, colorantSet, "", physicalSample, physicalSample);
         // The physical sample is replaced with a new standard created from the built sample, and
@@ -148,7 +148,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
         // Combinatorics built from the colorant set are discarded, so that only the binder and
         // colorant groups added below take part in the match.
         recipeSequence.CombinatoricsParameters.Clear();
-        SolidRecipe binderRecipe = solidRecipeFactory.Create(1, binder, formulationParameters, null, null, null, null);
+        SolidRecipe binderRecipe = solidRecipeFactory.Create(1, binder, formulationParameters, null, null, null, null, null, null);
         // Binder and colorant shares add up to 100. Example: expectedPercentage 8 gives binder 92
         // and colorant 8.
         binderRecipe.Concentration = 100.0 - expectedPercentage;
@@ -161,7 +161,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
         // When no colorant-set entry matches ingredientOid, colorant is null and is passed on as
         // it is.
         Ingredient colorant = colorantSet.ColorantSetIngredient.FirstOrDefault((ColorantSet_Ingredient i) => i.IngredientOid == ingredientOid)?.Ingredient;
-        SolidRecipe colorantRecipe = solidRecipeFactory.Create(2, colorant, formulationParameters, null, null, null, null);
+        SolidRecipe colorantRecipe = solidRecipeFactory.Create(2, colorant, formulationParameters, null, null, null, null, null, null);
         colorantRecipe.Concentration = expectedPercentage;
         recipeSequence.TargetSample.AddSolidRecipe(colorantRecipe);
         IngredientGroup colorantGroup = combiParamIngredientGroupFactory.Create(IngredientGroupType.Colorant);
@@ -285,7 +285,7 @@ public class SubstrateAbsorbencyCalibrator4 : ISubstrateAbsorbencyCalibrator4
             Result.TargetSample.Substrate.SubstrateFactor = SubstrateAbsorbency;
             // Only the first intermediate result is used; the permission flag is read from the
             // current user state on every evaluation.
-            IntermediateResult intermediateResult = ManualRecipeCalculator.Match(new Recipe(Result), SpectrumCondition, ColorantSet, new Ingredient_UserGroup_Price[0], new Ingredient_UserGroup_Price[0], useSubstrateAbsorbency: true, ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Selratia.Permissions.Permission.BatchCorrectionAbsolute), null, null, null, CancellationToken).First();
+            IntermediateResult intermediateResult = ManualRecipeCalculator.Match(new Recipe(Result), SpectrumCondition, ColorantSet, new Ingredient_UserGroup_Price[0], new Ingredient_UserGroup_Price[0], isInputInRelativeUnits: true, ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Selratia.Permissions.Permission.BatchCorrectionAbsolute), null, null, null, CancellationToken).First();
             SeWarnings = intermediateResult.Recipe.PredictedSample.GetSeWarnings();
             DeltaE00WithOffset = intermediateResult.DeltaEWithOffset;
             // The energy is the squared distance of the trial factor from the expected percentage,

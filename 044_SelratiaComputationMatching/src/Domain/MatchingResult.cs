@@ -34,7 +34,7 @@ public class MatchingResult
     /// <summary>
     /// An OVERALL measurement has an over-black spectrum even when no fit exists.
     /// </summary>
-    public bool HasOverBlackSpectrum => HasOverBlackFit || MeasurementType == MeasurementType.OVERALL;
+    public bool HasOverBlackSpectrum => HasOverBlackFit || MeasurementType == MeasurementType.REMISSION_OVER_WHITE_AND_BLACK;
 
     /// <summary>
     /// A single ingredient line of a result recipe; Index places it in the ingredient set.

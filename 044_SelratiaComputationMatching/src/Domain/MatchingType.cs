@@ -10,4 +10,6 @@ public enum MatchingType
     Combinatorics,
     Correction,
     Manual,
+    LocalReMatching,
+    RecipeReMatching,
 }

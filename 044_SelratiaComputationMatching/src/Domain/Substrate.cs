@@ -50,6 +50,6 @@ public class Substrate
             return MeasurementType.TRANSMISSION;
         }
 
-        return numberOfMeasurements == 2 ? MeasurementType.OVERALL : MeasurementType.OVERWHITE;
+        return numberOfMeasurements == 2 ? MeasurementType.REMISSION_OVER_WHITE_AND_BLACK : MeasurementType.REMISSION_OVER_WHITE;
     }
 }

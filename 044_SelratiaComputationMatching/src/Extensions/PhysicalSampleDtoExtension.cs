@@ -20,8 +20,8 @@ public static class PhysicalSampleDtoExtension
         // Pairs the given formulation with the sample's concentrations and pigment data.
         return new BatchInputDto(
             formulation: sampleFormulationDto,
-            conc: physicalSampleDto.conc,
-            pigs: physicalSampleDto.pigs,
+            concentration: physicalSampleDto.conc,
+            number_of_pigments: physicalSampleDto.pigs,
             pig: physicalSampleDto.pig);
     }
 }

@@ -14,7 +14,7 @@ public static class SampleDtoExtension
     /// Only the wrapped engine sample is used here, so the bandpass state of the wrapper has no
     /// effect on the result.
     /// </summary>
-    public static SolidsInputDto ToSolidsInputDto(ColibriTargetSampleDto targetSampleDto, double[] paste)
+    public static SolidsInputDto ToSolidsInputDto(this ColibriTargetSampleDto targetSampleDto, double[] paste)
     {
         return ToSolidsInputDto(targetSampleDto.TargetSampleDto, paste);
     }
@@ -23,7 +23,7 @@ public static class SampleDtoExtension
     /// The dosage and its by_volume flag are passed through unchanged, so callers must supply the
     /// paste values in the same basis.
     /// </summary>
-    public static SolidsInputDto ToSolidsInputDto(TargetSampleDto targetSampleDto, double[] paste)
+    public static SolidsInputDto ToSolidsInputDto(this TargetSampleDto targetSampleDto, double[] paste)
     {
         return new SolidsInputDto(targetSampleDto.formulation.dosage,
             targetSampleDto.formulation.by_volume,
@@ -68,7 +68,7 @@ public static class SampleDtoExtension
         };
     }
 
-    public static ColibriTargetSampleDto GetTargetSampleDto(ColibriTargetSampleDto targetSampleDto,
+    public static ColibriTargetSampleDto GetTargetSampleDto(this ColibriTargetSampleDto targetSampleDto,
         PredictedSampleDto predictedSampleDto)
     {
         return targetSampleDto with { TargetSampleDto = GetTargetSampleDto(targetSampleDto.TargetSampleDto, predictedSampleDto) };
@@ -78,7 +78,7 @@ public static class SampleDtoExtension
     /// Takes the concentrations, dosage, pigment count, pigment indices and thickness from the
     /// prediction and keeps all other config fields.
     /// </summary>
-    public static TargetSampleDto GetTargetSampleDto(TargetSampleDto targetSampleDto,
+    public static TargetSampleDto GetTargetSampleDto(this TargetSampleDto targetSampleDto,
         PredictedSampleDto predictedSampleDto)
     {
         return new TargetSampleDto(targetSampleDto)

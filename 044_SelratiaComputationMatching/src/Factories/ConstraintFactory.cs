@@ -80,11 +80,11 @@ namespace Selratia.Computation.Matching.Factories
         /// </summary>
         public static AbsoluteValueConstraintDto GetIngredientAbsoluteValueConstraint(int[] indices, double value)
         {
-            return new AbsoluteValueConstraintDto(indices, new AbsoluteValueDto(value), ConstraintDomain.Ingredient);
+            return new AbsoluteValueConstraintDto(indices, new AbsoluteValueDto(value), ConstraintDomain.Ingredients);
         }
         public static AbsoluteValueConstraintDto GetComponentAbsoluteValueConstraint(int[] indices, double value)
         {
-            return new AbsoluteValueConstraintDto(indices, new AbsoluteValueDto(value), ConstraintDomain.Output);
+            return new AbsoluteValueConstraintDto(indices, new AbsoluteValueDto(value), ConstraintDomain.Components);
         }
     }
 }

@@ -116,7 +116,7 @@ namespace Selratia.Computation.Matching.Factories
         {
             // Conversion to the engine format happens before NaN replacement, so defaults land on
             // the resampled points.
-            var converted = input.ConvertSpectrumFormat((int) scientificEngineFormat);
+            var converted = Selratia.Computation.SpectrumCalc.SpectrumHelper.ConvertSpectrumFormat(input, (int) scientificEngineFormat);
             SpectrumEncryptDecrypt.MakeNonNaN(converted, defaultValue);
             return converted;
         }

@@ -1,6 +1,6 @@
 using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
 using Selratia.Compute.Abstractions.Enums;
-//TMP066 using Selratia.Computation.Colorimetry;
+using Selratia.Computation.Colorimetry;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
@@ -32,7 +32,7 @@ public static class LightDtoFactory
     if (illuminant == StdIlluminant.UD1.ToString() || illuminant == StdIlluminant.UD2.ToString())
     {
       var isUd1 = illuminant == StdIlluminant.UD1.ToString();
-      var ud = isUd1 ? LightFactory.GetUd1() : LightFactory.GetUd2();
+      var ud = isUd1 ? LightFactory.LiUd1 : LightFactory.LiUd2;
       // Only the 2 and 10 degree observers are supported; any other value throws before a light is
       // built.
       var illuminantUd = observer switch

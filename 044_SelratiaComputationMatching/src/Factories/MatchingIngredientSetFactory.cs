@@ -1,4 +1,4 @@
-using Ingredient = Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient;
+using Ingredient = Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob.Ingredient;
 using System.Linq;
 using Selratia.Computation.Matching.Domain;
 using Selratia.Domain;

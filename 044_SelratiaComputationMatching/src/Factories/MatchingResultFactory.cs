@@ -45,25 +45,25 @@ namespace Selratia.Computation.Matching.Factories
                 Dosage = formulationParameters.GetDosageOrDefault(),
                 Thickness = combinatoricsInput.Target.SampleConfig.thickness,
                 ColorSpectrumFit = predictedRecipe.color_fit.predicted_color_spectrum,
-            };
             
-            // The contrast fit is optional in the prediction, so it stays null when absent.
-            matching.ContrastSpectrumFit =  predictedRecipe.contrast_fit?.predicted_contrast_spectrum;
+                // The contrast fit is optional in the prediction, so it stays null when absent.
+                ContrastSpectrumFit =  predictedRecipe.contrast_fit?.predicted_contrast_spectrum,
 
-            // Only a target colour given as a spectrum is accepted. Metamerism and
-            // colour-inconsistency targets throw, and so does any other type.
-            matching.ColorSpectrum = combinatoricsInput.Target.Color switch
-            {
-                ColibriColorWithSpectrumDto colorWithSpectrum => colorWithSpectrum.ColorWithSpectrumDto.spectrum,
-                ColibriColorWithMetamerismsDto colorWithMetamer => throw new NotSupportedException("Currently Colibri only uses the ColorWithSpectrumDto."),
-                ColibriColorWithColorInconsistencyDto colorInconsistency => throw new NotSupportedException("Currently Colibri only uses the ColorWithSpectrumDto."),
-                _ => throw new ArgumentOutOfRangeException()
+                // Only a target colour given as a spectrum is accepted. Metamerism and
+                // colour-inconsistency targets throw, and so does any other type.
+                ColorSpectrum = combinatoricsInput.Target.Color switch
+                {
+                    ColibriColorWithSpectrumDto colorWithSpectrum => colorWithSpectrum.ColorWithSpectrumDto.spectrum,
+                    ColibriColorWithMetamerismsDto colorWithMetamer => throw new NotSupportedException("Currently Colibri only uses the ColorWithSpectrumDto."),
+                    ColibriColorWithColorInconsistencyDto colorInconsistency => throw new NotSupportedException("Currently Colibri only uses the ColorWithSpectrumDto."),
+                    _ => throw new ArgumentOutOfRangeException()
+                },
+                // Contrast is set only for a ConstraintContrastDto target and is null for every other
+                // contrast kind.
+                Contrast = (combinatoricsInput.Target.Contrast as ConstraintContrastDto)?.target,
+                MeasurementType = combinatoricsInput.Target.Substrate.GetMeasurementType(),
+                Ingredients = ingredients,
             };
-            // Contrast is set only for a ConstraintContrastDto target and is null for every other
-            // contrast kind.
-            matching.Contrast = (combinatoricsInput.Target.Contrast as ConstraintContrastDto)?.target;
-            matching.MeasurementType = combinatoricsInput.Target.Substrate.GetMeasurementType();
-            matching.Ingredients = ingredients;
 
             return matching;
         }
@@ -175,7 +175,7 @@ namespace Selratia.Computation.Matching.Factories
                 Dosage = predicted.dosage,
                 Thickness = predicted.thickness,
                 ColorSpectrumFit = predicted.rw_fit,
-                ContrastSpectrumFit = measurementType == MeasurementType.measureForTransparency ? null : predicted.rb_fit,
+                ContrastSpectrumFit = measurementType == MeasurementType.TRANSMISSION ? null : predicted.rb_fit,
                 ColorSpectrum = target.rw,
                 Contrast = target.contrast,
                 MeasurementType = measurementType,

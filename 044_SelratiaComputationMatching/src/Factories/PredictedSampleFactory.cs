@@ -43,7 +43,7 @@ public class PredictedSampleFactory(
         var retval = new MasterStandard
         {
             Oid = SequentialGuidCreator.NewGuid(),
-            SampleType = Convert.ToInt32(SAMPLE_TYPE.MASTER_STANDARD),
+            SampleType = Convert.ToInt32(SAMPLE_TYPE.Standard),
             Name = "",
             Memo = "",
             Contrast = colorimetryResult.ContrastFit,

@@ -1,5 +1,6 @@
 using Industry = Selratia.ScientificEngine.WebAPI.Contracts.Industry;
 using IngredientType = Selratia.ScientificEngine.WebAPI.Contracts.IngredientType;
+using AmountType = Selratia.ScientificEngine.WebAPI.Contracts.AmountType;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
@@ -195,12 +196,12 @@ public class IngredientSetDtoConverter(
     {
         // Only the three flexo sub-industries and offset are supported; any other sub-industry
         // throws.
-        return colorantSet.SubIndustryOid == Constants.SUB_INDUSTRY_GUID.FLEXO
-            || colorantSet.SubIndustryOid == Constants.SUB_INDUSTRY_GUID.UV_FLEXO
-            || colorantSet.SubIndustryOid == Constants.SUB_INDUSTRY_GUID.WB_FLEXO
-            ? Industry.Flexo
-            : colorantSet.SubIndustryOid == Constants.SUB_INDUSTRY_GUID.OFFSET
-                ? Industry.Offset
+        return colorantSet.SubIndustryOid == SUB_INDUSTRY_GUID.FLEXO
+            || colorantSet.SubIndustryOid == SUB_INDUSTRY_GUID.UV_FLEXO
+            || colorantSet.SubIndustryOid == SUB_INDUSTRY_GUID.WB_FLEXO
+            ? Industry.Ink_FlexoGravure
+            : colorantSet.SubIndustryOid == SUB_INDUSTRY_GUID.OFFSET
+                ? Industry.Ink_Offset
                 : throw new ArgumentOutOfRangeException(nameof(colorantSet.SubIndustryOid),
                     colorantSet.SubIndustryOid, null);
     }
@@ -242,7 +243,7 @@ public class IngredientSetDtoConverter(
                 ingredient.ColorGroup switch
                 {
                     ColorGroup.Orange => IngredientType.LightnessAdjuster,
-                    ColorGroup.Violet => IngredientType.SaturationAdjuster,
+                    ColorGroup.Purple => IngredientType.SaturationAdjuster,
                     _ => IngredientType.Mixer
                 },
             _ => throw new ArgumentOutOfRangeException()
@@ -260,7 +261,7 @@ public class IngredientSetDtoConverter(
         return viscosityCalibrations.Count > 0 ? new ViscosityCalibrationSeriesDto { ViscosityCalibrations = viscosityCalibrations } : null;
     }
 
-    private static ViscosityCalibrationDto ToViscosityCalibrationDto(Viscosity v)
+    private static ViscosityCalibrationDto ToViscosityCalibrationDto(global::Selratia.Domain.DbEntities.ColorantSetAggregate.Viscosity v)
     {
         return new ViscosityCalibrationDto
         {
@@ -362,12 +363,12 @@ public class IngredientSetDtoConverter(
     {
         return substrate.Technology switch
         {
-            null or Constants.SAMPLE_TECHNOLOGY.PROCESS or
-                Constants.SAMPLE_TECHNOLOGY.FOUR_COLOR => InkSubstrateType.WhiteNonMetallic,
-            Constants.SAMPLE_TECHNOLOGY.WHITE => InkSubstrateType.White,
-            Constants.SAMPLE_TECHNOLOGY.SPOT or Constants.SAMPLE_TECHNOLOGY.SPOT_HEXACHROME
+            null or SAMPLE_TECHNOLOGY.PROCESS or
+                SAMPLE_TECHNOLOGY.FOUR_COLOR => InkSubstrateType.WhiteNonMetallic,
+            SAMPLE_TECHNOLOGY.WHITE => InkSubstrateType.White,
+            SAMPLE_TECHNOLOGY.SPOT or SAMPLE_TECHNOLOGY.SPOT_HEXACHROME
                 => InkSubstrateType.Variable,
-            Constants.SAMPLE_TECHNOLOGY.METALLIC => throw new NotImplementedException(),
+            SAMPLE_TECHNOLOGY.Metallic => throw new NotImplementedException(),
             var _ => throw new ArgumentOutOfRangeException()
         };
     }
@@ -376,11 +377,11 @@ public class IngredientSetDtoConverter(
     {
         return substrate.Technology switch
         {
-            null or Constants.SAMPLE_TECHNOLOGY.PROCESS or
-                Constants.SAMPLE_TECHNOLOGY.FOUR_COLOR => InkSubstrateType.BlackNonMetallic,
-            Constants.SAMPLE_TECHNOLOGY.WHITE => InkSubstrateType.Black,
-            Constants.SAMPLE_TECHNOLOGY.SPOT or Constants.SAMPLE_TECHNOLOGY.SPOT_HEXACHROME => throw new Exception("Currently not supported."),
-            Constants.SAMPLE_TECHNOLOGY.METALLIC => throw new NotImplementedException(),
+            null or SAMPLE_TECHNOLOGY.PROCESS or
+                SAMPLE_TECHNOLOGY.FOUR_COLOR => InkSubstrateType.BlackNonMetallic,
+            SAMPLE_TECHNOLOGY.WHITE => InkSubstrateType.Black,
+            SAMPLE_TECHNOLOGY.SPOT or SAMPLE_TECHNOLOGY.SPOT_HEXACHROME => throw new Exception("Currently not supported."),
+            SAMPLE_TECHNOLOGY.Metallic => throw new NotImplementedException(),
             var _ => throw new ArgumentOutOfRangeException()
         };
     }
@@ -425,7 +426,7 @@ public class IngredientSetDtoConverter(
             InkCalibrationSampleInputTypeEnum.PercentageSolid => AmountType.PercentageSolid,
             InkCalibrationSampleInputTypeEnum.PercentageFormulation => AmountType.PercentageFormulation,
 
-            InkCalibrationSampleInputTypeEnum.None => throw new Exception("Please specify the calibration sample input type."),
+            InkCalibrationSampleInputTypeEnum.Undefined => throw new Exception("Please specify the calibration sample input type."),
             _ => throw new ArgumentOutOfRangeException(nameof(inputType), inputType, null)
         };
         var recipe = new BasicRecipeDto
@@ -559,8 +560,8 @@ public class IngredientSetDtoConverter(
         VISCOSITY_UNIT.FordDIN8 => ViscosityUnitEnum.FordDIN8,
         VISCOSITY_UNIT.KREBS_DIN53211 => ViscosityUnitEnum.KrebsDin53211,
         VISCOSITY_UNIT.DIN1342 => ViscosityUnitEnum.Din1342,
-        VISCOSITY_UNIT.MilliPascal => ViscosityUnitEnum.MilliPascal,
-        VISCOSITY_UNIT.Pascal => ViscosityUnitEnum.Pascal,
+        VISCOSITY_UNIT.mPas => ViscosityUnitEnum.mPas,
+        VISCOSITY_UNIT.Pas => ViscosityUnitEnum.Pascal,
         _ => throw new ArgumentOutOfRangeException(nameof(unit), unit, null)
     };
 }

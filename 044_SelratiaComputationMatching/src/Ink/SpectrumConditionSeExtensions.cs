@@ -21,7 +21,7 @@ namespace Selratia.Computation.Matching.Ink
             // through to the exception.
             if (spectrumCondition.GeometryType == Constants.GeometryType.GEOMETRY_45_0 && spectrumCondition.SpecularType == Constants.SpecularType.SPEX)
             {
-                return Abstractions.Geometry._0_45;
+                return Abstractions.Geometry.FortyfiveZero;
             }
             // Specular included geometry
             else if ((spectrumCondition.GeometryType == Constants.GeometryType.GEOMETRY_D8 ||
@@ -29,7 +29,7 @@ namespace Selratia.Computation.Matching.Ink
                    spectrumCondition.GeometryType == Constants.GeometryType.GEOMETRY_D8_SCI_SCE) &&
                    spectrumCondition.SpecularType == Constants.SpecularType.SPIN)
             {
-                return Abstractions.Geometry._8_d_SPIN;
+                return Abstractions.Geometry.D8Sci;
             }
 
             // Specular excluded geometry
@@ -38,7 +38,7 @@ namespace Selratia.Computation.Matching.Ink
                    spectrumCondition.GeometryType == Constants.GeometryType.GEOMETRY_D8_SCI_SCE) &&
                    spectrumCondition.SpecularType == Constants.SpecularType.SPEX)
             {
-                return Abstractions.Geometry._8_d_SPEX;
+                return Abstractions.Geometry.D8Sce;
             }
             else
             {
@@ -73,9 +73,9 @@ namespace Selratia.Computation.Matching.Ink
             var geometry = spectrumCondition.GetGeometry();
             return geometry switch
             {
-                Abstractions.Geometry._0_45 => Geometry._0_45,
-                Abstractions.Geometry._8_d_SPIN => Geometry._8_d_SPIN,
-                Abstractions.Geometry._8_d_SPEX => Geometry._8_d_SPEX,
+                Abstractions.Geometry.FortyfiveZero => Geometry.FortyfiveZero,
+                Abstractions.Geometry.D8Sci => Geometry.D8Sci,
+                Abstractions.Geometry.D8Sce => Geometry.D8Sce,
                 _ => throw new NotSupportedException($"Geometry type '{geometry}' is not supported for Scientific Engine API.")
             };
         }

@@ -14,5 +14,9 @@ namespace Selratia.Domain.Constants
         Adjusted,
         // used by 066_SelratiaComputation
         AmountQC, AmountPrd, AmountQcPrd,
+        // used by 044_SelratiaComputationMatching
+        Weight,
+        // used by 132_SelratiaServices
+        LATEX, NORMAL, PHLR, UV,
     }
 }

@@ -49,7 +49,10 @@ namespace Selratia.Domain.Constants
         /// Binder can't be added.
         /// </summary>
         RecipeCorrection = 7,
-        Recipe, GivenNumberPigment, MaximumNumberPigments, BestPossibleNumberPigments, MinimalNumberPigments, ParticularPigmentAsTopUp, Normal, StandardRecipe // values the Cq exchange mappers convert
-
+        Recipe, GivenNumberPigment, MaximumNumberPigments, BestPossibleNumberPigments, MinimalNumberPigments, ParticularPigmentAsTopUp, Normal, StandardRecipe, // values the Cq exchange mappers convert
+        // used by 044_SelratiaComputationMatching
+        On, Extended, FixedFormulation, ScientificEngine, FROM_SCRATCH,
+        // used by 132_SelratiaServices
+        Off,
     }
 }

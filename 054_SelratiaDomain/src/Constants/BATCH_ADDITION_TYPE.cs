@@ -12,5 +12,9 @@ namespace Selratia.Domain.Constants
         NONE, ABSOLUTE, PERCENTAGE, WITH_COMPUTATION, // values the Cq exchange mappers convert
         // used by 066_SelratiaComputation
         OLD_NEW_COLORANT,
+        // used by 044_SelratiaComputationMatching
+        FLEXIBLE_BATCH_AMOUNT, BATCH_AMOUNT_CORRECTION, COLORS_ONLY_CORRECTION, TARGET_AMOUNT_CORRECTION,
+        // used by 132_SelratiaServices
+        BY_PREDICTION,
     }
 }

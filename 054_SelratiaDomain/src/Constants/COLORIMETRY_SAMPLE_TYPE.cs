@@ -43,5 +43,9 @@ namespace Selratia.Domain.Constants
         ColorimetricCalculationOnly,
         COLORANT,
         Standard,
+        // used by 044_SelratiaComputationMatching
+        SUBSTRATE, USER_ENTERED,
+        // used by 132_SelratiaServices
+        COATED, ILLUMINANT_D50_10, PREDICTED, PROCESS_REFERENCE_FROM_MMCHUB, shade,
     }
 }

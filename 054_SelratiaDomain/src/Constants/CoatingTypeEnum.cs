@@ -8,6 +8,10 @@ namespace Selratia.Domain.Constants
         Undefined=0,
         Coated=1,
         Uncoated=2,
-        THIN, BALANCED, THICK // values the Cq exchange mappers convert
+        THIN, BALANCED, THICK, // values the Cq exchange mappers convert
+        // used by 044_SelratiaComputationMatching
+        Ink,
+        // used by 132_SelratiaServices
+        Conventional, Wet,
     }
 }

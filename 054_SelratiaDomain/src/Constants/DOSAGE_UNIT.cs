@@ -12,6 +12,9 @@ namespace Selratia.Domain.Constants
         POUND = 4,
         GALLON = 5,
         MILLI_LITER = 6,
-        FL_OZ = 7
+        FL_OZ = 7,
+        QUART, // used by 086_SelratiaServicesLegacy
+        // used by 132_SelratiaServices
+        LYCRA_DROPS, MG, TABLETS, UL, Unit,
     }
 }

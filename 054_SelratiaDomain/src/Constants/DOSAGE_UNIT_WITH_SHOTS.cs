@@ -19,6 +19,8 @@ namespace Selratia.Domain.Constants
         /// <summary>
         /// Only this enum has SHOT; converting 8 to DOSAGE_UNIT gives no named unit.
         /// </summary>
-        SHOT = 8
+        SHOT = 8,
+        // used by 132_SelratiaServices
+        GRAIN_PER_POUND, GRAM_PER_100_GRAMS, GRAM_PER_KG, OUNCE_PER_100_OUNCES, POUNDS_PER_1000_POUNDS, Unit,
     }
 }

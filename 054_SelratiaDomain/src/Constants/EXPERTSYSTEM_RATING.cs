@@ -13,5 +13,7 @@ namespace Selratia.Domain.Constants
         RED = 3,
         // used by the factories of 198_SelratiaBiz
         UNDEFINED,
+        // used by 132_SelratiaServices
+        COMPATIBLE,
     }
 }

@@ -10,6 +10,8 @@ namespace Selratia.Domain.Constants
         TOLERANCE = 1,
         GENERALIZED = 2,
         PROHIBITIVE = 3,
-        RANGE, FIX, FIXRANGE // values the Cq exchange mappers convert
+        RANGE, FIX, FIXRANGE, // values the Cq exchange mappers convert
+        // used by 044_SelratiaComputationMatching
+        SameMax100, SameMin0, Both,
     }
 }

@@ -19,5 +19,11 @@ namespace Selratia.Domain.Constants
         LIQUID,
         // used by 066_SelratiaComputation
         DeltaE, ColorBase, ColorMatch, RelDeltaE, Bronzing, WhiteBasis, MultiColor,
+        // used by 044_SelratiaComputationMatching
+        Formulation, Can, BatchWeight, MVC, SVC, MEASURED, SOLVENT_BORNE, PowderCoating, PlasticColoration, LiquidCoating, LiquidPlasticColoration, MasterbatchPlasticColoration, MasterbatchPowderCoatings, DosageLimited, PARTIAL_FORMULATION, BATCH_FROM_BINDER_AND_PIGMENTS, MIXING,
+        // used by 086_SelratiaServicesLegacy
+        MixingScheme, CmyWeight,
+        // used by 132_SelratiaServices
+        FIXED_PART_TINTING, RECIPE,
     }
 }

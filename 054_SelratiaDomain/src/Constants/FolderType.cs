@@ -186,6 +186,8 @@ public class FolderType
         /// <summary>Folder type folder for ColorQualityReportTemplates</summary>
         ColorQualityReportTemplateId = 25,
         ReferenceStandardId,
+        // used by 132_SelratiaServices
+        BlockList, BlockTemplateList, BrandsRoot, FolderWrapper, FolderWrapperForBlock, VqRangeVisualEvaluationReportTemplate,
     }
 
     private readonly Func<string> displayNameDelegate;

@@ -12,4 +12,6 @@ public enum INK_DISPLAY_TYPE
     RelativeToTransparentBase,
     // used by 066_SelratiaComputation
     QC, PRODUCTION, QC_AND_PRODUCTION,
+    // used by 132_SelratiaServices
+    SOLID, Volume, Weight,
 }

@@ -21,6 +21,7 @@ public enum InkCalibrationSampleInputTypeEnum
     BasicInksWithSolventOnTop = 2,
 
     // used by 066_SelratiaComputation
-    HeavyInkInNewSolidConcentration
-
+    HeavyInkInNewSolidConcentration,
+    // used by 044_SelratiaComputationMatching
+    PercentageSolid, PercentageFormulation,
 }

@@ -14,4 +14,6 @@ public enum JobSequenceClassification
     Target = 4,
     Deleted = 5,
     Active = 6,
+    // used by 132_SelratiaServices
+    LOAD_SEQUENCE,
 }

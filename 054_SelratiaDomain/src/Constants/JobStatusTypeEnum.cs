@@ -16,4 +16,6 @@ public enum JobStatusTypeEnum
     Archived = 5,
     // used by the factories of 198_SelratiaBiz
     NotStarted,
+    // used by 132_SelratiaServices
+    Open,
 }

@@ -23,5 +23,7 @@ public enum MANUAL_RECIPE_CALC_MODE
     /// <summary>
     /// Calculation via Correction
     /// </summary>
-    CORRECTION = 3
+    CORRECTION = 3,
+    // used by 044_SelratiaComputationMatching
+    COMPLETE,
 }

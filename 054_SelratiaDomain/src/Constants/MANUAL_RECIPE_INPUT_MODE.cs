@@ -18,5 +18,7 @@ public enum MANUAL_RECIPE_INPUT_MODE
     /// <summary>
     /// Manual buttons in the editor allow to increase some ingredient by 10%
     /// </summary>
-    MANUAL_CORRECTION = 2
+    MANUAL_CORRECTION = 2,
+    // used by 044_SelratiaComputationMatching
+    Solids, Batch,
 }

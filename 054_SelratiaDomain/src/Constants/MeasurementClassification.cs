@@ -13,4 +13,6 @@ public enum MeasurementClassification
     // used by the factories of 198_SelratiaBiz
     Standard,
     Trial,
+    // used by 132_SelratiaServices
+    CMYK_PRINT, GroundTruthStandard, Reference, Reproduction, TARGET_STANDARD, TARGET_STANDARD_METAMERIC,
 }

@@ -82,6 +82,8 @@ public class MinMaxFixMode
 	{
 		Relative = 0,
 		Absolute = 1,
-		MIN_MAX, FIX // values the Cq exchange mappers convert
+		MIN_MAX, FIX, // values the Cq exchange mappers convert
+		// used by 132_SelratiaServices
+		FixMin,
 	}
 }

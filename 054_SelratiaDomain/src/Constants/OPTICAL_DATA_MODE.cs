@@ -9,4 +9,6 @@ public enum OPTICAL_DATA_MODE
 	REFINE,
 	New_SE,
 	TEST_RUN,
+    // used by 044_SelratiaComputationMatching
+    AtSolidsConcentration, CheckCalibrationSamples,
 }

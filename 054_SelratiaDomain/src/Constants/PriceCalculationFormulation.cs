@@ -7,5 +7,7 @@ public enum PriceCalculationFormulation
     /// </summary>
     Undefined,
     Gravimetric,
-    Volumetric
+    Volumetric,
+    // used by 132_SelratiaServices
+    FixedPart,
 }

@@ -20,4 +20,6 @@ public enum PrintMeasurementClassification
     DataSeries,
     SingleIndependentMeasurement,
     Target,
+    // used by 132_SelratiaServices
+    DuoColor, Process, UserCustomized,
 }

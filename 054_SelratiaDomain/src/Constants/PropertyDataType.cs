@@ -25,4 +25,6 @@ public enum PropertyDataType
     PropertyTypeSelect,
     TimeRange,
     LongText,
+    // used by 132_SelratiaServices
+    ValueListInt16, ValueListInt32, ValueListInt64,
 }

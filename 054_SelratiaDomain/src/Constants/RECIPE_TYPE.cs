@@ -19,4 +19,8 @@ public enum RECIPE_TYPE
     Recipe_Formulation,
     SYSTEM_GENERATED,
     UpdatedRecipe,
+    // used by 044_SelratiaComputationMatching
+    NORMAL, Corrected, RECIPE_CORRECTOR,
+    // used by 132_SelratiaServices
+    INK_RECIPE, PUMP_AUTO_SHADE_MATCH, RECIPEIMPORT,
 }

@@ -9,4 +9,6 @@ public enum RECIPE_WIZARD_MODE
     NEW_TEMPLATE,
     CORRECT_RECIPE,
     EDIT_TEMPLATE,
+    // used by 044_SelratiaComputationMatching
+    NORMAL, MATCHING, RECIPE, MixingRecipeCorrection,
 }

@@ -15,4 +15,6 @@ public enum RENDER_CORRECTION_TYPE : short
     TongueWithSubstrate,
     Stripe,
     StripeWithSubstrate,
+    // used by 044_SelratiaComputationMatching
+    CORRECTED_RENDERED, CORRECTED_RENDERED_CONTRACT_ENHANCEMENT_28032006,
 }

@@ -19,4 +19,8 @@ public enum RESULT_LIFECYCLE_STATUS
     // used by the factories of 198_SelratiaBiz
     FORMULATION,
     Unknown,
+    // used by 044_SelratiaComputationMatching
+    NEW, CREATED, Pending,
+    // used by 132_SelratiaServices
+    APPROVED, EMPTY, READY,
 }

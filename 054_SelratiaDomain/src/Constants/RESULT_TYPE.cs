@@ -62,4 +62,6 @@ public enum RESULT_TYPE
     COLORTOL_RELATED,
     RECIPE,
     RASTERIMAGE,
+    // used by 132_SelratiaServices
+    INK_COORDINATES_CAUGHT_NOT_REMAKEABLE,
 }

@@ -22,4 +22,6 @@ public enum SAMPLE_TYPE
     InkMatchPredicted = 14,
     InkMatchPhysical = 15,
     ExposedPrediction,
+    // used by 132_SelratiaServices
+    BLACKBACK, CALIBRATION_SUBSTRATE, COLORIMETRY, Calculated, INK_BATCH, INK_BATCH_SUBSTRATE_AND_LEFTOVER, Master, SAMPLE, SUBSTRATE,
 }

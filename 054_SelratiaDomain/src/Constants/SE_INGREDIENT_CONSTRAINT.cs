@@ -12,4 +12,6 @@ public enum SE_INGREDIENT_CONSTRAINT
     SUM_OF_GROUP,
     LOWER_UPPER_OF_GROUP,
     MULTIPLE_ATTACHMENT,
+    // used by 044_SelratiaComputationMatching
+    FixToBinderRel, Parent, FixRel, Scaled,
 }

@@ -39,4 +39,6 @@ public enum SampleLifeCycleStatusEnum
     Inactive,
     Locked,
     Invalid,
+    // used by 132_SelratiaServices
+    REJECTED,
 }

@@ -37,4 +37,6 @@ public enum ScientificEngineModel
     // used by the factories of 198_SelratiaBiz
     Unknown,
     UniversalKubelkaMunk,
+    // used by 044_SelratiaComputationMatching
+    Base, Legacy, Original, TENFLUX, SubstrateAbsorbencyCalibration, MultiFluxOptimized16_70_400_700, SimpleRegressionModel, FirstDeriveModel, StrongIntegralModel, StrongIntegralRgbLabModel, LabSegmentedModel, ColorIntegralRgbModel,
 }

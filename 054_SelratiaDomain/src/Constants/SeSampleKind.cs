@@ -11,4 +11,6 @@ public enum SeSampleKind
     Physical, Virtual, None, // values the Cq exchange mappers convert
     // used by 066_SelratiaComputation: R..ST is the range of kinds its colour depth methods accept
     R, Paint, Mesh, MeshWithLowerGloss, ST,
+    // used by 132_SelratiaServices
+    Single, Standard,
 }

@@ -30,4 +30,6 @@ public enum SettingsType
 	// used by the factories of 198_SelratiaBiz
 	AbsorbencyDefinitionEditorSettings = 21,
 	ProductionAssessmentSettings = 22,
+	// used by 132_SelratiaServices
+	Property,
 }

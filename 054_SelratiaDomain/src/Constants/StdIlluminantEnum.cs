@@ -54,5 +54,7 @@ public enum StdIlluminantEnum
     Ud1 = 1001,
 
     Ud2 = 1002,
-    TL83, III_B, D93 // values the Cq exchange mappers convert
+    TL83, III_B, D93, // values the Cq exchange mappers convert
+    // used by 132_SelratiaServices
+    ILLUMINANT_D65_9000KELVIN, ILLUMINANT_F11MODIFIED_12000KELVIN, ILLUMINANT_F11MODIFIED_15000KELVIN, ILLUMINANT_F11_NARROW, ILLUMINANT_F2MODIFIED,
 }

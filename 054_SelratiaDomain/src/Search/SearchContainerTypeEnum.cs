@@ -23,4 +23,6 @@ public enum SearchContainerTypeEnum
     RecipeScanResult,
     ColorQualityJobObsolete,
     ColorQualityResult,
+    // used by 132_SelratiaServices
+    ContainerSku,
 }

@@ -25,4 +25,6 @@ public enum SearchDataTypeEnum
     AbstractSample,
     Job,
     BrandLogo,
+    // used by 132_SelratiaServices
+    Recipe,
 }

@@ -54,8 +54,8 @@ public class CieLabService : ICieLabService
         var cieCoordinatesDto = new CieCoordinatesDto(
             double.NaN, double.NaN,
             double.NaN, double.NaN, double.NaN,
-            cieL: targetL, cieA: targetA, cieB: targetB, cieC: cieC, cieH: cieH,
-            illuminantObserver: (IlluminantObserver)(illuminantObserverEnum ?? IlluminantObserverEnum.D65_1_0deg)
+            L: targetL, a: targetA, b: targetB, C: cieC, h: cieH,
+            illuminantObserver: (IlluminantObserver)(illuminantObserverEnum ?? IlluminantObserverEnum.D65Ten)
         );
 
         foreach (var standard in list)
@@ -73,8 +73,8 @@ public class CieLabService : ICieLabService
             var cieStandardCoordinates = new CieCoordinatesDto(
                 double.NaN, double.NaN,
                 double.NaN, double.NaN, double.NaN,
-                cieL: standard.CieL.Value, cieA: cieStandardA, cieB: cieStandardB, cieC: cieStandardC, cieH: cieStandardH,
-                illuminantObserver: (IlluminantObserver)(illuminantObserverEnum ?? IlluminantObserverEnum.D65_1_0deg)
+                L: standard.CieL.Value, a: cieStandardA, b: cieStandardB, C: cieStandardC, h: cieStandardH,
+                illuminantObserver: (IlluminantObserver)(illuminantObserverEnum ?? IlluminantObserverEnum.D65Ten)
             );
 
             // CIE76 takes precedence: when deltaE is given, DeltaE00 is never computed, even if

@@ -1,4 +1,4 @@
-using Selratia.Domain.SelratiaApp;
+using Selratia.Domain.ColibriApp;
 using Selratia.Licensing.Abstractions;
 
 namespace Selratia.Services.Legacy.ApplicationUtils;
@@ -11,5 +11,5 @@ public class DeploymentTypeProvider : IDeploymentTypeProvider
     /// always false.
     /// </summary>
     public bool IsWindowsInstalled { get { return !IsClickOnce; } }
-    public bool IsClickOnce { get { return SelratiaApplication.IsNetworkDeployed; } }
+    public bool IsClickOnce { get { return ColibriApplication.IsNetworkDeployed; } }
 }

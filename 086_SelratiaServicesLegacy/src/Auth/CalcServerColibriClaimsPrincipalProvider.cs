@@ -11,7 +11,7 @@ namespace Selratia.Services.Legacy.Auth;
 /// Builds a fresh principal on every read; the assigned value is stored but never read back.
 /// </summary>
 public class CalcServerColibriClaimsPrincipalProvider(ICalcServerGroupKeeper calcServerGroupKeeper)
-   : ColibriClaimsPrincipalProviderBase
+   : SelratiaClaimsPrincipalProviderBase
 {
    private const string CalcServerUserName = "CalculationServer";
 

@@ -12,7 +12,7 @@ namespace Selratia.Services.Legacy.Auth;
 /// Client principal that can be narrowed to one license type's permissions while a switch is
 /// active.
 /// </summary>
-public class ColibriRichClientClaimsPrincipalProvider : ColibriClaimsPrincipalProviderBase, IColibriRichClientLicenseTypeSwitcher
+public class ColibriRichClientClaimsPrincipalProvider : SelratiaClaimsPrincipalProviderBase, IColibriRichClientLicenseTypeSwitcher
 {
    private INullPrincipalFactory nullPrincipalFactory;
    /// <summary>

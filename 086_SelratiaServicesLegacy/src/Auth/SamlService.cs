@@ -12,7 +12,7 @@ namespace Selratia.Services.Legacy.Auth;
 /// Signs users in from a SAML response and maps their identity-provider groups to database group
 /// ids and feature codes to build a claims principal.
 /// </summary>
-public class SamlService : SamlFacade, ISelratiaSamlService, ISamlService
+public class SamlService : SamlFacade, IColibriSamlService, ISamlService
 {
     private readonly IColibriLoggerSingleton log;
     private readonly IAuthenticationService authenticationService;

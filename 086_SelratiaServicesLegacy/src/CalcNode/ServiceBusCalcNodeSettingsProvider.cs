@@ -1,4 +1,4 @@
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Services;
 
 namespace Selratia.Services.Legacy.CalcNode

@@ -64,7 +64,8 @@ namespace Selratia.Services.Legacy.CalcServer
                                            content.Issuer,
                                            System.Environment.MachineName,
                                            System.Convert.ToString(System.Environment.CurrentManagedThreadId), 
-                                           content.ColibriTaskOid);
+                                           content.ColibriTaskOid,
+                                           System.Guid.Empty, System.Guid.Empty, System.DateTime.MinValue); // no node has taken the request yet
                 
                 var message = queueService.GetMessage(messageContent);
 

@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.UserAggregate;
-using Selratia.Domain.FileEntities.UserSettings;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence.Repositories;

@@ -100,7 +100,7 @@ public class HealthCheckService : IHealthCheckService
             using var response = await httpClient.SendAsync(request, cts.Token).ConfigureAwait(false);
             try
             {
-                using var responseStream = await response.Content.ReadAsStreamAsync(cts.Token).ConfigureAwait(false);
+                using var responseStream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
                 result.AddRange(GetStatesFromResponse(responseStream, application, requestUrl));
             }
             catch (WebException webException)
@@ -203,7 +203,7 @@ public class HealthCheckService : IHealthCheckService
         return new MonitoringStatus
         {
             Application = application,
-            MetricStatus = MetricStatus.Unhealthy,
+            MetricStatus = MetricStatus.Error,
             Error = e.Message,
             Value = customMessage,
             RequestUrl = requestUrl

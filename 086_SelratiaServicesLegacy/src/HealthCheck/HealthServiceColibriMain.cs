@@ -223,7 +223,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                         RequestUrl = parameters.RequestUrl,
                         Metric = DbCorrectVersionMetric,
                         Value = dboVersionInfoAsString,
-                        MetricStatus = MetricStatus.OK,
+                        MetricStatus = MetricStatus.Ok,
                         Application = Application
                     };
                 }
@@ -246,7 +246,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     RequestUrl = parameters.RequestUrl,
                     Metric = DbAvailableMetric,
-                    MetricStatus = result ? MetricStatus.OK : MetricStatus.Error,
+                    MetricStatus = result ? MetricStatus.Ok : MetricStatus.Error,
                     Application = Application
                 };
             }
@@ -270,7 +270,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     RequestUrl = parameters.RequestUrl,
                     Metric = DbRoundtripMetric,
-                    MetricStatus = MetricStatus.OK,
+                    MetricStatus = MetricStatus.Ok,
                     Value = sw.ElapsedMilliseconds,
                     Application = Application
                 };
@@ -301,7 +301,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                     {
                         RequestUrl = parameters.RequestUrl,
                         Metric = metric,
-                        MetricStatus = MetricStatus.OK,
+                        MetricStatus = MetricStatus.Ok,
                         Application = Application,
                     });
                 }
@@ -310,7 +310,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     RequestUrl = parameters.RequestUrl,
                     Metric = metric,
-                    MetricStatus = MetricStatus.Error | MetricStatus.AutoHeal,
+                    MetricStatus = MetricStatus.Error | MetricStatus.AutoHealingSuggested,
                     Error = typeof(TException).Name + " has been observed. For more information please refer to log file.",
                     Application = Application,
                 });
@@ -326,7 +326,7 @@ namespace Selratia.Services.Legacy.HealthCheck
             MonitoringStatus result = new() { Application = "ObriLin", Metric = RamphastosApiDotCharRoute };
             if (parameters.PlatformUrl == null)
             {
-                result.MetricStatus = MetricStatus.OK;
+                result.MetricStatus = MetricStatus.Ok;
                 result.Error = "parameters or PlatformUrl was null.";
                 return result;
             }
@@ -355,18 +355,18 @@ namespace Selratia.Services.Legacy.HealthCheck
                     var response = await client.GetAsync(requestUrl);
                     if (response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        result.MetricStatus = MetricStatus.AutoHeal;
+                        result.MetricStatus = MetricStatus.AutoHealingSuggested;
                         result.Error =
                             "WebApi routes with dot characters (like e.g. '/ramphastos/Health/dotchar/string.with.dot') not working. File serving api will not work.";
                     }
                     else
                     {
-                        result.MetricStatus = MetricStatus.OK;
+                        result.MetricStatus = MetricStatus.Ok;
                     }
                 }
                 catch (Exception e)
                 {
-                    result.MetricStatus = MetricStatus.OK;
+                    result.MetricStatus = MetricStatus.Ok;
                     result.Error = e.Message;
                 }
 
@@ -388,7 +388,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     RequestUrl = parameters.RequestUrl,
                     Metric = PowerBiAvailableMetric,
-                    MetricStatus = ok ? MetricStatus.OK : MetricStatus.Error,
+                    MetricStatus = ok ? MetricStatus.Ok : MetricStatus.Error,
                     Value = message,
                     Application = Application
                 };
@@ -399,7 +399,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     RequestUrl = parameters.RequestUrl,
                     Metric = PowerBiAvailableMetric,
-                    MetricStatus = MetricStatus.OK,
+                    MetricStatus = MetricStatus.Ok,
                     Value = "PowerBI is not configured.",
                     Application = Application
                 };
@@ -431,7 +431,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     RequestUrl = parameters.RequestUrl,
                     Metric = DevExpressReportMetric,
-                    MetricStatus = ok ? MetricStatus.OK : MetricStatus.Error,
+                    MetricStatus = ok ? MetricStatus.Ok : MetricStatus.Error,
                     Value = ok.ToString(),
                     Application = Application
                 });
@@ -452,7 +452,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     RequestUrl = parameters.RequestUrl,
                     Metric = Is64BitProcessMetric,
-                    MetricStatus = is64BitProcess ? MetricStatus.OK : MetricStatus.Error,
+                    MetricStatus = is64BitProcess ? MetricStatus.Ok : MetricStatus.Error,
                     Value = is64BitProcess.ToString(),
                     Application = Application
                 });
@@ -473,7 +473,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     RequestUrl = parameters.RequestUrl,
                     Metric = AssemblyVersionMetric,
-                    MetricStatus = (assemblyVersion is not null) ? MetricStatus.OK : MetricStatus.Error,
+                    MetricStatus = (assemblyVersion is not null) ? MetricStatus.Ok : MetricStatus.Error,
                     Value = assemblyVersion,
                     Application = Application
                 });
@@ -528,11 +528,11 @@ namespace Selratia.Services.Legacy.HealthCheck
                 case MetricStatus.Error:
                     colibriLogger.ErrorFormat("Error on HealthCheck: {0}", StatusToString(status));
                     return;
-                case MetricStatus.AutoHeal:
+                case MetricStatus.AutoHealingSuggested:
                     colibriLogger.InfoFormat("Auto healing suggested: {0}", StatusToString(status));
                     return;
                 case MetricStatus.None:
-                case MetricStatus.OK:
+                case MetricStatus.Ok:
 					return;
                 default:
                     throw new HealthCheckException("The metric status is not defined. Error was not logged.",

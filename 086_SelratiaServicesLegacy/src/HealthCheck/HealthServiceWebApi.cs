@@ -89,7 +89,7 @@ public class HealthServiceWebApi : IHealthService
                     Application = Application,
                     Error = "Can't find specified metric",
                     Metric = metric,
-                    MetricStatus = MetricStatus.ERROR
+                    MetricStatus = MetricStatus.Error
                 }).ConfigureAwait(false);
             }
             else
@@ -124,7 +124,7 @@ public class HealthServiceWebApi : IHealthService
                     RequestUrl = parameters.RequestUrl,
                     Metric = DbCorrectVersionMetric,
                     Value = dbVersionString,
-                    MetricStatus = MetricStatus.OK,
+                    MetricStatus = MetricStatus.Ok,
                     Application = Application
                 };
             }
@@ -146,7 +146,7 @@ public class HealthServiceWebApi : IHealthService
             {
                 RequestUrl = parameters.RequestUrl,
                 Metric = DbAvailableMetric,
-                MetricStatus = assuredInitialization ? MetricStatus.OK : MetricStatus.ERROR,
+                MetricStatus = assuredInitialization ? MetricStatus.Ok : MetricStatus.Error,
                 Application = Application
             };
         }
@@ -172,7 +172,7 @@ public class HealthServiceWebApi : IHealthService
             {
                 RequestUrl = parameters.RequestUrl,
                 Metric = DbRoundtripMetric,
-                MetricStatus = MetricStatus.OK,
+                MetricStatus = MetricStatus.Ok,
                 Value = sw.ElapsedMilliseconds,
                 Application = Application
             };
@@ -196,7 +196,7 @@ public class HealthServiceWebApi : IHealthService
         {
             RequestUrl = parameters.RequestUrl,
             Metric = metric,
-            MetricStatus = MetricStatus.ERROR,
+            MetricStatus = MetricStatus.Error,
             Error = error,
             Application = Application
         };
@@ -216,17 +216,17 @@ public class HealthServiceWebApi : IHealthService
 
         switch (status.MetricStatus)
         {
-            case MetricStatus.WARNING:
+            case MetricStatus.Warning:
                 colibriLogger.WarnFormat("Warning on HealthCheck: {0}", StatusToString(status));
                 break;
-            case MetricStatus.ERROR:
+            case MetricStatus.Error:
                 colibriLogger.ErrorFormat("Error on HealthCheck: {0}", StatusToString(status));
                 break;
-            case MetricStatus.AUTOHEALING:
+            case MetricStatus.AutoHealingSuggested:
                 colibriLogger.InfoFormat("Auto healing suggested: {0}", StatusToString(status));
                 break;
-            case MetricStatus.UNDEFINED:
-            case MetricStatus.OK:
+            case MetricStatus.None:
+            case MetricStatus.Ok:
                 // nothing to log
                 break;
             default:

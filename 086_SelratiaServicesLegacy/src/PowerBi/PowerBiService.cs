@@ -126,9 +126,9 @@ public class PowerBiService : IPowerBiService
         var embeddingConfig = new EmbeddingConfig(
             reportId,
             embedUrl: report.EmbedUrl,
-            embedToken: embedToken.Token,
+            token: embedToken.Token,
             tokenId: embedToken.TokenId,
-            type: "report",
+            elemType: "report",
             expiration: embedToken.Expiration.DateTime
         );
 
@@ -329,9 +329,9 @@ public class PowerBiService : IPowerBiService
         var embeddingConfig = new EmbeddingConfig(
             dashboardId,
             embedUrl: dashboard.EmbedUrl,
-            embedToken: embedToken.Token,
+            token: embedToken.Token,
             tokenId: embedToken.TokenId,
-            type: "dashboard",
+            elemType: "dashboard",
             expiration: embedToken.Expiration.DateTime
         );
 

@@ -8,7 +8,7 @@ namespace Selratia.Services.Legacy.ServiceBus
 	/// A process-local FIFO queue. Every operation takes the same lock, so it can be used from
 	/// several threads at once.
 	/// </summary>
-	internal class ColibriQueue : IColibriQueue
+	internal class ColibriQueue : ISelratiaQueue
 	{
 		private readonly Queue<IMessage> internalQueue = new Queue<IMessage>();
         private readonly LockObject lockObject = new LockObject();

@@ -15,14 +15,14 @@ namespace Selratia.Services.Legacy.ServiceBus
 		public readonly DateTime CreatedAt = DateTime.UtcNow;
 
 		private readonly IColibriLoggerSingleton log;
-		private readonly IColibriQueue colibriQueue;
+		private readonly ISelratiaQueue colibriQueue;
 		/// <summary>
 		/// This is the wait applied after an empty receive during the background removal and drain
 		/// loops.
 		/// </summary>
 		private readonly TimeSpan timeOut = TimeSpan.FromMilliseconds(200);
 
-		internal ColibriQueueClient(string path, IColibriQueue colibriQueue, IColibriLoggerSingleton log)
+		internal ColibriQueueClient(string path, ISelratiaQueue colibriQueue, IColibriLoggerSingleton log)
 		{
 			Path = path;
 			this.colibriQueue = colibriQueue;

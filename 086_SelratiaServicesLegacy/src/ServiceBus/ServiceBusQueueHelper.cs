@@ -5,7 +5,6 @@ using Azure.Messaging.ServiceBus.Administration;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Services.Legacy.Contracts;
 using Selratia.Framework.Synchronization;
 
 namespace Selratia.Services.Legacy.ServiceBus

@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Services.Legacy.Contracts;
 using Selratia.Framework.Time;
 using Azure.Messaging.ServiceBus;
 

@@ -6,10 +6,7 @@ using Selratia.Domain.Abstractions.Constants;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.DbEntities.JobAggregate.JobRecipeCalculation;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Services.Legacy.Contracts;
 using Azure.Messaging.ServiceBus;
-using Selratia.Services.Legacy.Helpers.UserSettings;
-using Selratia.Framework.SettingsCrypto;
 
 #pragma warning disable 1591
 

@@ -31,4 +31,6 @@ public enum ColorGroup
    Pigment,
    // used by 066_SelratiaComputation
    High, Low, DarkRedYellow, StandardRedYellow, DeepRedYellow, YellowGreenOrangeBrown,
+   // used by 044_SelratiaComputationMatching
+   Base,
 }

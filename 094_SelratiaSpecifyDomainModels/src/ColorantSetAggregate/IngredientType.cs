@@ -22,4 +22,10 @@ public enum IngredientType
    Extender,
    // used by 066_SelratiaComputation
    WB, Additional, White, Water, ParticleBlacklistItem, FinalWhiteInk, FillerSolid, DispersionPigment, CommonSolid, BinderBlend,
+   // used by 044_SelratiaComputationMatching
+   BaseColor, BlackColorant, Clear, ConcentratedColorant, EFFECT, GLITTER, Energiser, ExtenderPigment, Formula, Ink, LabmatchOffset, MediaCorrection, Metallic, Mixer, Pigment, Primary, Raw, SelfExtendingDye, Hmn, InhouseOnly, MonochromeOnlyAxes,
+   // used by 086_SelratiaServicesLegacy
+   BaseOther,
+   // used by 132_SelratiaServices
+   BufferMix, Gloss, Industrial, Matt, Other, Tint, Wax,
 }

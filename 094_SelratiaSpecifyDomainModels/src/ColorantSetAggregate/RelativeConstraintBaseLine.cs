@@ -7,5 +7,7 @@ public enum RelativeConstraintBaseLine
 {
    All = 0,
    ExcludingSolvent = 1,
-   PASTE, FULLFORMULATION // values the Cq exchange mappers convert
+   PASTE, FULLFORMULATION, // values the Cq exchange mappers convert
+   // used by 132_SelratiaServices
+   FFF, Sample,
 }

@@ -26,4 +26,8 @@ public enum VISCOSITY_UNIT
    DP,
    // used by 066_SelratiaComputation
    VISCOBALL, ENGLER_CARD, MAIN_ENGLER_CARD,
+   // used by 044_SelratiaComputationMatching
+   SK1, SK2, SK3, SK4, SK5, SK6, FordDIN4, FordDIN5, FordDIN6, FordDIN8, KREBS_DIN53211, DIN1342, KNOEPNER,
+   // used by 132_SelratiaServices
+   DIN_53214_SEC, DIN_EN_ISO_2431_SEC, ISO2431_3_SEC, ISO2431_4_SEC, ISO5_SEC, ISO6_SEC, PAS_M, PAS_S, POISE,
 }

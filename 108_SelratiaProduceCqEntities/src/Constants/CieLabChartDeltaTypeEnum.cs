@@ -17,5 +17,7 @@ public enum CieLabChartDeltaTypeEnum
     Hunter = 4,
     FMC2 = 5,
     DeltaLab = 6,
-    DeltaLch = 7
+    DeltaLch = 7,
+    // used by 132_SelratiaServices
+    CMetric,
 }

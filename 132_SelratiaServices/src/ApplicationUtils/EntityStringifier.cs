@@ -7,9 +7,7 @@ using Selratia.Domain;
 using Selratia.Domain.Abstractions.Constants;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.Settings;
 using Selratia.Domain.EntitySearchParameters;
-using Selratia.Domain.Interfaces.Blob;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
@@ -492,7 +490,7 @@ namespace Selratia.Services.ApplicationUtils
                             // further here.
                             FolderPkFilterSet filterSet = repositoryService.GetFilterSetByElementType(type, clipboardEntry.ReferenceOids.ToArray());
 
-                            var items = await repositoryService.GetByFilterAsync<ICloneableDetailEntity>(type, filterSet).ConfigureAwait(false);
+                            var items = await repositoryService.GetByFilterAsync<ICloneableDetailEntity>(type, filterSet, cancellationToken).ConfigureAwait(false);
 
                             if (items == null || items.Count == 0)
                             {
@@ -634,8 +632,8 @@ namespace Selratia.Services.ApplicationUtils
             // type returns its own content type.
             switch (folderType.Enum)
             {
-                case FolderType.FolderTypeEnum.QcJobs:
-                case FolderType.FolderTypeEnum.QcJobTemplates:
+                case FolderType.FolderTypeEnum.QcJobFolderId:
+                case FolderType.FolderTypeEnum.QcTemplateFolderId:
                     log.ErrorFormat("'{0}' is not for folders, but for QcJobs.", folderType.DisplayName);
                     return null;
                 case FolderType.FolderTypeEnum.FolderWrapperForBlock:

@@ -1,7 +1,6 @@
 using System;
 
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Framework.Helper;
 
 namespace Selratia.Services.ApplicationUtils
 {

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Extensions;
-using Selratia.Framework.Helper;
 using Selratia.Licensing.Abstractions;
 
 using Semver;

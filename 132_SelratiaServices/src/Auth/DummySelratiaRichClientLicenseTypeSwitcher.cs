@@ -5,7 +5,7 @@ namespace Selratia.Services.Auth
     /// <summary>
     /// Does nothing. The switch is never active, and SwitchTo ignores its argument.
     /// </summary>
-    public class DummySelratiaRichClientLicenseTypeSwitcher : ISelratiaRichClientLicenseTypeSwitcher
+    public class DummySelratiaRichClientLicenseTypeSwitcher : IColibriRichClientLicenseTypeSwitcher
     {
         public bool SwitchActive => false;
 

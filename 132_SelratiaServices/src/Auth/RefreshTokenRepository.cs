@@ -9,19 +9,19 @@ namespace Selratia.Services.Auth;
 /// </summary>
 public class RefreshTokenRepository
 {
-    private readonly ConcurrentDictionary<string, SelratiaSession> dictionary = [];
+    private readonly ConcurrentDictionary<string, ColibriSession> dictionary = [];
 
-    public bool TryRemove(string key, out SelratiaSession selratiaSession)
+    public bool TryRemove(string key, out ColibriSession selratiaSession)
     {
         return this.dictionary.TryRemove(key, out selratiaSession);
     }
 
-    public bool TryAdd(string key, SelratiaSession selratiaSession)
+    public bool TryAdd(string key, ColibriSession selratiaSession)
     {
         return this.dictionary.TryAdd(key, selratiaSession);
     }
 
-    public IReadOnlyCollection<(string, SelratiaSession)> GetAll()
+    public IReadOnlyCollection<(string, ColibriSession)> GetAll()
     {
         // Returns a snapshot array, so callers can remove entries while iterating it.
         return this.dictionary.Select(i => (i.Key, i.Value)).ToArray();

@@ -21,7 +21,7 @@ public class SelratiaJwtService(
     IObjectFactory objectFactory,
     IAppType appType,
     SelratiaJwtServiceKeeper selratiaJwtServiceKeeper)
-    : IColibriJwtService, ISelratiaRichClientJwtService
+    : IColibriJwtService, IColibriRichClientJwtService
 {
     /// <summary>
     /// Generated once per process. Tokens signed with it cannot be verified by another process or

@@ -24,7 +24,7 @@ public class SelratiaRefreshTokenService(
 
         // TryAdd fails only if the same hash is already present.
         var success = refreshTokenRepository.TryAdd(ComputeHash(refreshToken),
-            new SelratiaSession(claimsIdentity, issuedUtc, absoluteExpiration));
+            new ColibriSession(claimsIdentity, issuedUtc, absoluteExpiration));
         if (!success)
         {
             throw new Exception("Refresh token creation failed.");
@@ -46,12 +46,12 @@ public class SelratiaRefreshTokenService(
 
         if (!found)
         {
-            return new TokenRefreshResult(false, "Not found");
+            return new TokenRefreshResult(false, "Not found", null);
         }
 
         if (IsExpired(selratiaSession))
         {
-            return new TokenRefreshResult(false, "Expired");
+            return new TokenRefreshResult(false, "Expired", null);
         }
 
         return new TokenRefreshResult(true, "Success", new ClaimsPrincipal(selratiaSession.Identity));
@@ -91,7 +91,7 @@ public class SelratiaRefreshTokenService(
                 SelratiaJwtService.DefaultRefreshTokenTimeoutSeconds));
     }
 
-    private bool IsExpired(SelratiaSession selratiaSession)
+    private bool IsExpired(ColibriSession selratiaSession)
     {
         var refreshTokenTimeout = GetRefreshTokenTimeout();
         // Expiry is computed from IssuedUtc plus the current timeout setting. Changing

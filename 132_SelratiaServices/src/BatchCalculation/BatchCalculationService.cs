@@ -1,6 +1,5 @@
-using Selratia.Domain.Biz;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.SelratiaTasks;
+using Selratia.Domain.DbEntities.ColibriTasks;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.RepositoryExtensions;
@@ -115,7 +114,7 @@ namespace Selratia.Services.BatchCalculation
         /// </summary>
         public async Task<(bool, IList<Domain.DbEntities.JobAggregate.Recipe>, Domain.DbEntities.ColibriEvents.RecipeCalcDetailInfo)> GetDetailsByRequestIdAsync(Guid selratiaTaskOid)
         {
-            var recipes = await this.recipeCalcCompletedRepository.LoadAllRecipeCalcCompletedAsync(selratiaTaskOid);
+            var recipes = await this.recipeCalcCompletedRepository.LoadAllRecipeCalcCompletedAsync(selratiaTaskOid, CancellationToken.None);
             if (recipes == null || recipes.IsNullOrEmpty())
             {
                 return (true, null, null);

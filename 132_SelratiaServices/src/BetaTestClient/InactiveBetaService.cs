@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain;
 using Selratia.Domain.DbEntities.JobAggregate;
-using Selratia.Domain.DbEntities.Measurement;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3;

@@ -1,8 +1,6 @@
 using System.Collections.Concurrent;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Interfaces.DateTime;
-using static Selratia.Domain.Utils.LogHelperClient;
 
 namespace Selratia.Services.Cache;
 

@@ -28,7 +28,7 @@ public abstract class ColorantSetCacheBase : CacheBaseAsync<Guid, ColorantSet>, 
         this.statusRepository = statusRepository;
         // Entries expire after 6 hours. A change of the COLORANTSET_CHANGE marker forces a reload
         // earlier.
-        this.Init(colorantSetCacheKeeperBase, TimeSpan.FromHours(6)); // 6 hours
+        this.Init(colorantSetCacheKeeperBase as CacheKeeper<Guid, ColorantSet>, TimeSpan.FromHours(6)); // 6 hours
     }
 
     public async Task<ColorantSet?> GetColorantSetByOidAsync(Guid colorantSetOid, CancellationToken cancellationToken)

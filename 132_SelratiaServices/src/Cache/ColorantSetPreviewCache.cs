@@ -1,6 +1,5 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using Selratia.Domain.DbEntities.UserManagement;
 using Selratia.Domain.ExecutionContexts;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
@@ -31,7 +30,7 @@ public class ColorantSetPreviewCache : CacheBaseAsync<Guid, IColorantSetPreview>
         this.folderRepository = folderRepository;
         this.selratiaClaimsPrincipalProvider = selratiaClaimsPrincipalProvider;
         // Entries expire after 15 minutes or when the COLORANTSET_CHANGE marker changes.
-        this.Init(colorantSetPreviewCacheKeeper, TimeSpan.FromMinutes(15)); // 15 Minutes
+        this.Init(colorantSetPreviewCacheKeeper as ColorantSetPreviewCacheKeeper, TimeSpan.FromMinutes(15)); // 15 Minutes
     }
 
     private readonly IStatusRepository statusRepository;

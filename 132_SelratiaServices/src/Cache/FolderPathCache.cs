@@ -40,7 +40,7 @@ public class FolderPathCache : CacheBaseAsync<FolderPathCacheKey, string?>, IFol
         this.statusRepository = statusRepository;
         this.folderRepository = folderRepository;
         // Entries expire after 15 minutes; the extra 30-second interval is passed to Init.
-        this.Init(folderPathCacheKeeper, TimeSpan.FromMinutes(15), TimeSpan.FromSeconds(30));
+        this.Init(folderPathCacheKeeper as FolderPathCacheKeeper, TimeSpan.FromMinutes(15), TimeSpan.FromSeconds(30));
     }
 
     public async Task<string?> GetFolderPathAsync(FolderPathCacheKey folderPathCacheKey, CancellationToken ct)

@@ -2,7 +2,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.DbEntities.UserAggregate;
 using Selratia.Domain.Exceptions;
-using Selratia.Domain.Facades;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.RepositoryExtensions;

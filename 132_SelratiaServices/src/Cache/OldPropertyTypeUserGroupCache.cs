@@ -36,7 +36,7 @@ namespace Selratia.Services.Cache
             this.propertyTypeCache = propertyTypeCache;
             // Unlike the other property type caches, this one also passes a thirty second
             // interval, so group changes reach it on a shorter schedule.
-            Init(propertyTypeUserGroupCacheKeeper, TimeSpan.FromMinutes(10), TimeSpan.FromSeconds(30));
+            Init(propertyTypeUserGroupCacheKeeper as OldPropertyTypeUserGroupCacheKeeper, TimeSpan.FromMinutes(10), TimeSpan.FromSeconds(30));
         }
 
         public Task<PropertyTypeUserGroups> GetPropertyTypeGroupsAsync(string propertyTypeId, System.Threading.CancellationToken ct)

@@ -33,7 +33,7 @@ namespace Selratia.Services.Cache
             this.propertyTypeCache = propertyTypeCache;
             this.statusRepository = statusRepository;
 
-            Init(propertyTypeByIdCacheKeeper, TimeSpan.FromHours(1));
+            Init(propertyTypeByIdCacheKeeper as PropertyTypeByIdCacheKeeper, TimeSpan.FromHours(1));
         }
 
 

@@ -33,7 +33,7 @@ namespace Selratia.Services.Cache
 
             // Builds on PropertyTypeByIdCache, which has its own one hour timing and checks the
             // same marker, so both rebuild after a marker change.
-            Init(propertyTypeByTableCacheKeeper, TimeSpan.FromHours(1));
+            Init(propertyTypeByTableCacheKeeper as PropertyTypeByTableCacheKeeper, TimeSpan.FromHours(1));
         }
 
         protected override Task<bool> IsItemOutdatedAsync(byte key, CancellationToken cancellationToken)

@@ -37,7 +37,7 @@ namespace Selratia.Services.Cache
         {
             this.statusRepository = statusRepository;
             this.customPropertyTypeProvider = customPropertyTypeProvider;
-            Init(propertyTypeCacheKeeper, TimeSpan.FromHours(1));
+            Init(propertyTypeCacheKeeper as PropertyTypeCacheKeeper, TimeSpan.FromHours(1));
         }
 
         public async Task<IReadOnlyCollection<CustomPropertyTypeReadOnlyModel>> GetAllAsync(CancellationToken ct)
@@ -162,7 +162,7 @@ namespace Selratia.Services.Cache
             var loaded = new List<CustomPropertyTypeReadOnlyModel>();
 
             // Requests the types with the default group included.
-            var json = await customPropertyTypeProvider.GetAllTypesReadonly(useDefaultGroup: true, ct).ConfigureAwait(false);
+            var json = await customPropertyTypeProvider.GetAllTypesReadonly(true, ct).ConfigureAwait(false);
             loaded.AddRange(json);
             return loaded;
         }

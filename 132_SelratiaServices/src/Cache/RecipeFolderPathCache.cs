@@ -32,7 +32,7 @@ public class RecipeFolderPathCache : CacheBaseAsync<string, Guid>, IRecipeFolder
     /// New result folders created here do not take permission groups from their parent folder.
     /// </summary>
     private static readonly FolderCreationOption FolderCreationOption =
-        new(FolderCreationGroupInheritanceEnum.DoesNotInheritPermissionGroupsFromParent);
+        new(FolderCreationGroupInheritanceEnum.UseOnlyDefaultFolderAccessGroup);
 
     public RecipeFolderPathCache(
         IColibriLoggerSingleton loggerSingleton,

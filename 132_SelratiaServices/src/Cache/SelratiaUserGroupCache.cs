@@ -13,37 +13,37 @@ namespace Selratia.Services.Cache;
 /// Caches user groups by OID. The whole set is reloaded when the stored user group status marker
 /// changes; single items are never treated as outdated.
 /// </summary>
-public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, IColibriUserGroupCache
+public class SelratiaUserGroupCache : CacheBaseAsync<Guid, ColibriUserGroup>, IColibriUserGroupCache
 {
-    private readonly ISelratiaUserGroupRepository selratiaUserGroupRepository;
+    private readonly IColibriUserGroupRepository selratiaUserGroupRepository;
     private readonly IStatusRepository statusRepository;
     private readonly SemaphoreSlimExtended semaphore = new SemaphoreSlimExtended(1);
 
     public SelratiaUserGroupCache(
         IColibriLoggerSingleton log,
-        ISelratiaUserGroupCacheKeeper selratiaUserGroupCacheKeeper,
+        IColibriUserGroupCacheKeeper selratiaUserGroupCacheKeeper,
         IStatusRepository statusRepository,
-        ISelratiaUserGroupRepository selratiaUserGroupRepository)
+        IColibriUserGroupRepository selratiaUserGroupRepository)
         : base(log)
     {
 
         this.statusRepository = statusRepository;
         this.selratiaUserGroupRepository = selratiaUserGroupRepository;
 
-        this.Init(selratiaUserGroupCacheKeeper, TimeSpan.FromMinutes(5));
+        this.Init(selratiaUserGroupCacheKeeper as SelratiaUserGroupCacheKeeper, TimeSpan.FromMinutes(5));
     }
 
-    public Task<IReadOnlyCollection<SelratiaUserGroup>> GetAllColibriUserGroupsAsync(CancellationToken ct)
+    public Task<IReadOnlyCollection<ColibriUserGroup>> GetAllColibriUserGroupsAsync(CancellationToken ct)
     {
         return this.GetAllAsync(ct);
     }
 
-    public Task<SelratiaUserGroup?> GetAsync(Guid oid, CancellationToken ct)
+    public Task<ColibriUserGroup?> GetAsync(Guid oid, CancellationToken ct)
     {
         return this.GetValueAsync(oid, ct);
     }
 
-    private async Task<IReadOnlyCollection<SelratiaUserGroup>> GetAllAsync(CancellationToken ct)
+    private async Task<IReadOnlyCollection<ColibriUserGroup>> GetAllAsync(CancellationToken ct)
     {
         var waitSuccess = false;
         try
@@ -54,7 +54,7 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, I
             if (!waitSuccess)
             {
                 this.Log.Debug("was not able to enter semaphore slim");
-                return new List<SelratiaUserGroup>();
+                return new List<ColibriUserGroup>();
             }
 
 
@@ -64,7 +64,7 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, I
             if (ct.IsCancellationRequested)
             {
                 this.Log.Debug($"{nameof(this.IsCacheRefreshRequiredAsync)} was cancelled");
-                return new List<SelratiaUserGroup>();
+                return new List<ColibriUserGroup>();
             }
 
             if (!needToLoad)
@@ -80,7 +80,7 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, I
             if (ct.IsCancellationRequested)
             {
                 this.Log.Debug($"{nameof(this.LoadAllValuesAsync)} was cancelled");
-                return new List<SelratiaUserGroup>();
+                return new List<ColibriUserGroup>();
             }
 
             this.SetAllValues(loaded);
@@ -112,7 +112,7 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, I
         {
             // A missing status row or value becomes an empty string, and the value is lower-cased
             // so a change in case alone does not force a reload.
-            var newStatus = (await this.statusRepository.GetSingleAsync(StatusKey.SelratiaUserGroupCacheStatusGuid, ct).ConfigureAwait(false))?.StatusValue?.ToLowerInvariant() ?? string.Empty;
+            var newStatus = (await this.statusRepository.GetSingleAsync(StatusKey.ColibriUserGroupCacheStatusGuid, ct).ConfigureAwait(false))?.StatusValue?.ToLowerInvariant() ?? string.Empty;
 
             if (newStatus == CacheStatus)
             {
@@ -124,7 +124,7 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, I
         }
     }
 
-    protected override async Task<SelratiaUserGroup?> GetFreshValueAsync(Guid key, CancellationToken ct)
+    protected override async Task<ColibriUserGroup?> GetFreshValueAsync(Guid key, CancellationToken ct)
     {
         Guid selratiaUserGroupOid = key;
         if (selratiaUserGroupOid == Guid.Empty)
@@ -145,7 +145,7 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, SelratiaUserGroup>, I
         return null;
     }
 
-    private async Task<Dictionary<Guid, SelratiaUserGroup>> LoadAllValuesAsync(CancellationToken ct)
+    private async Task<Dictionary<Guid, ColibriUserGroup>> LoadAllValuesAsync(CancellationToken ct)
     {
         var loaded = await this.selratiaUserGroupRepository.GetAllAsync(ct).ConfigureAwait(false);
         // ToDictionary throws if the repository returns two groups with the same OID.

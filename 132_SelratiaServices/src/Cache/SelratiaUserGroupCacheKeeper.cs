@@ -7,6 +7,6 @@ using Selratia.Domain.Interfaces.Services;
 /// <summary>
 /// Storage for SelratiaUserGroupCache; it adds nothing to its base.
 /// </summary>
-public class SelratiaUserGroupCacheKeeper : CacheKeeper<Guid, SelratiaUserGroup>, ISelratiaUserGroupCacheKeeper
+public class SelratiaUserGroupCacheKeeper : CacheKeeper<Guid, ColibriUserGroup>, IColibriUserGroupCacheKeeper
 {
 }

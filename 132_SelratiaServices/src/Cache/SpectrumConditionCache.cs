@@ -127,7 +127,7 @@ public class SpectrumConditionCache : CacheBaseAsync<Guid, SpectrumCondition>, I
 
                     // The object is detached before the oid is set; from here on the spectrum
                     // refers to the condition only by oid.
-                    overwhiteSpectrum.SetSpectrumConditionForOverwhiteAndOverblack(spectrumCondition: null);
+                    overwhiteSpectrum.SetSpectrumConditionForOverwhiteAndOverblack(newSpectrumCondition: null);
                     overwhiteSpectrum.SpectrumConditionsOid = cacheSpectrumCondition.Oid;
 
                     if (overwhiteSpectrum.OverblackSpectrum != null)

@@ -8,7 +8,6 @@ using Selratia.Domain.DbEntities.ColibriTasks;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.Interfaces.Persistence.Repositories.Base;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.Time;
@@ -149,7 +148,7 @@ namespace Selratia.Services.ColibriTask
 
         private async Task CheckRunningTaskAsync(RecipeCalculationTask recipeCalculationTask, CancellationToken cancellationToken)
         {
-            if (recipeCalculationTask is not { ColibriTaskStatus: ColibriTaskStatus.Running })
+            if (!ColibriTaskStatus.Running.Equals(recipeCalculationTask?.ColibriTaskStatus))
                 return;
 
             var taskResult = recipeCalculationTask.RecipeCalculationTaskResult;

@@ -18,7 +18,6 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.JobAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.ExecutionContexts;
-using Selratia.Domain.ExtensionMethods;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
@@ -382,7 +381,7 @@ namespace Selratia.Services.ColibriTask
                         double pigmentLoad3 = double.NaN;
                         if (inRecipe.CombinatoricsParameters != null)
                         {
-                            inRecipe.CombinatoricsParameters.GetPigmentLoad(ref pigmentLoad1, ref pigmentLoad2, ref pigmentLoad3);
+                            inRecipe.CombinatoricsParameters.GetPigmentLoad(out pigmentLoad1, out pigmentLoad2, out pigmentLoad3);
                         }
 
                         RecipeCalcCompletedInfo completedInfo = new RecipeCalcCompletedInfo();

@@ -1,4 +1,3 @@
-using Selratia.Domain.Abstractions.Trackables.Users;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.BrandAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
@@ -261,7 +260,7 @@ public class ColorRationalizationBizService : IColorRationalizationBizService
         {
             filter.Status = new HashSet<SampleLifeCycleStatusEnum?>
             {
-                SampleLifeCycleStatusEnum.APPROVED
+                SampleLifeCycleStatusEnum.Approved
             };
         }
 

@@ -1,5 +1,4 @@
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.StringKeys;
 
 namespace Selratia.Services.Colorants
 {

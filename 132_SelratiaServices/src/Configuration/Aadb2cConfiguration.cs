@@ -1,7 +1,9 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Extensions;
+#if NET
 using Microsoft.Identity.Web;
+#endif
 
 namespace Selratia.Services.Configuration;
 
@@ -29,8 +31,11 @@ public class Aadb2cConfiguration : IAadb2cConfiguration
     {
         // Enabled either by the App Service authentication platform or by the
         // UseExternalIdentityProvider setting; either one alone is enough.
-        IsEnabled = AppServicesAuthenticationInformation.IsAppServicesAadAuthenticationEnabled
-            || configurationManager.GetSettingAsBool("UseExternalIdentityProvider", false);
+        IsEnabled =
+#if NET
+            AppServicesAuthenticationInformation.IsAppServicesAadAuthenticationEnabled ||
+#endif
+            configurationManager.GetSettingAsBool("UseExternalIdentityProvider", false);
 
         LoginUrl = configurationManager
             .GetSetting("Aadb2cLoginUrl", ".auth/login/aad");
@@ -58,7 +63,7 @@ public class Aadb2cConfiguration : IAadb2cConfiguration
     /// </summary>
     private static List<Guid> ParseColibriUserGroups(string groups, string separator = ",")
     {
-        var splitGroups = groups.Split(separator, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        var splitGroups = groups.Split(new[] { separator }, StringSplitOptions.None).Select(s => s.Trim()).Where(s => s.Length > 0);
 
         var result = new List<Guid>();
         foreach (var splitGroup in splitGroups)

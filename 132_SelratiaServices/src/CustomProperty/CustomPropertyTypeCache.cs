@@ -58,7 +58,7 @@ public class CustomPropertyTypeCache : ICustomPropertyTypeCache
                 continue;
             }
 
-            domainProperties.Add(new ColorQualityJobMeasurementDomainCustomProperty(property, propertyType));
+            domainProperties.Add(new ColorQualityJobMeasurementDomainCustomProperty(property.RecordOid, property.Oid, new CustomPropertyReadWriteModel(propertyType, property.PropertyValue)));
         }
 
         jobMeasurement.DomainCustomProperties = domainProperties;
@@ -84,7 +84,7 @@ public class CustomPropertyTypeCache : ICustomPropertyTypeCache
                 continue;
             }
 
-            domainProperties.Add(new ColorQualityDomainCustomProperty(property, propertyType));
+            domainProperties.Add(new ColorQualityDomainCustomProperty(property.RecordOid, property.Oid, new CustomPropertyReadWriteModel(propertyType, property.PropertyValue)));
         }
 
         colorQuality.DomainCustomProperties = domainProperties;
@@ -111,7 +111,7 @@ public class CustomPropertyTypeCache : ICustomPropertyTypeCache
                 continue;
             }
 
-            domainProperties.Add(new ColorQualityDomainCustomProperty(property, propertyType));
+            domainProperties.Add(new ColorQualityDomainCustomProperty(property.RecordOid, property.Oid, new CustomPropertyReadWriteModel(propertyType, property.PropertyValue)));
         }
 
         colorQuality.DomainCustomProperties = domainProperties;

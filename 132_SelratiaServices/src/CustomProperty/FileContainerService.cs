@@ -92,7 +92,7 @@ public class FileContainerService : IFileContainerService
         error = string.Empty;
         switch (fileContainerSettings.FileContainerTypeEnum)
         {
-            case FileContainerTypeEnum.Filesystem:
+            case FileContainerTypeEnum.FileStorage:
                 fileContainerSettings.Uri = fileContainerSettings.Uri.TrimEnd('\\');
                 if (!Directory.Exists(fileContainerSettings.Uri))
                 {

@@ -53,7 +53,7 @@ public class FileCustomPropertyService : IFileCustomPropertyService
             return null;
         }
 
-        if (container.FileContainerTypeEnum == FileContainerTypeEnum.DbStorage)
+        if (container.FileContainerTypeEnum == FileContainerTypeEnum.DatabaseStorage)
         {
             return propertyValue;
         }
@@ -89,7 +89,7 @@ public class FileCustomPropertyService : IFileCustomPropertyService
                 blobStorageService.SaveToBlobStorage(fileCustomProperty.EditValue, fileKey,
                     container.ConnectionString, container.Container);
                 break;
-            case FileContainerTypeEnum.Filesystem:
+            case FileContainerTypeEnum.FileStorage:
                 fileStorageService.SaveToFileStorage(fileCustomProperty.EditValue, fileKey, container.Uri);
                 break;
             default:
@@ -130,11 +130,11 @@ public class FileCustomPropertyService : IFileCustomPropertyService
                 fileCustomProperty.EditValue = blobStorageService.LoadFromBlobStorage(fileCustomProperty.FileKey,
                     container.ConnectionString, container.Container);
                 break;
-            case FileContainerTypeEnum.Filesystem:
+            case FileContainerTypeEnum.FileStorage:
                 fileCustomProperty.EditValue =
                     fileStorageService.LoadFromFileStorage(fileCustomProperty.FileKey, container.Uri);
                 break;
-            case FileContainerTypeEnum.DbStorage:
+            case FileContainerTypeEnum.DatabaseStorage:
                 //Do nothing, nothing to read.
                 break;
             default:

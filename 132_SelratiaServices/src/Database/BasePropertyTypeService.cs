@@ -122,7 +122,7 @@ namespace Selratia.Services.Database
                     // Unlike the measurement overloads, every color quality type is checked, even
                     // when the property already exists. One wrong type throws, and properties
                     // added before it stay added.
-                    if (!propertyType.Entities.Contains(CustomPropertyEntityTypeEnum.ColorQuality))
+                    if (!propertyType.Entities.Contains(CustomPropertyEntityTypeEnum.ColorQualityJob))
                     {
                         throw new Exception("AddMissingCustomProperties wrong propertyType type:" + propertyType.PropertyTypeId);
                     }
@@ -337,8 +337,8 @@ namespace Selratia.Services.Database
             var customPropertyTypes = await GetCustomPropertiesAsync(customPropertiesType, ct).ConfigureAwait(false);
             var result = new List<CustomPropertyTypeReadOnlyModel>();
 
-            Permissions.Permission publicPermission = customPropertiesType.PublicReadPermission;
-            Permissions.Permission privatePermission = customPropertiesType.PrivateReadPermission;
+            Selratia.Permissions.Permission publicPermission = customPropertiesType.PublicReadPermission;
+            Selratia.Permissions.Permission privatePermission = customPropertiesType.PrivateReadPermission;
             var selratiaClaimsPrincipalProvider = _objectFactory.Create<IColibriClaimsPrincipalProvider>();
             foreach (var customPropertyType in customPropertyTypes)
             {

@@ -89,10 +89,10 @@ namespace Selratia.Services.Database
             var retVal = new Dictionary<string, Dictionary<string, string>>();
             var filterSet = new PropertyEnumerationTranslationFilterSet();
             filterSet.AddLanguageCodes(languageCode);
-            var propertyEnumerationTranslations = this.propertyEnumerationTranslationRepository.GetByFilter(filterSet);
+            var propertyEnumerationTranslations = this.propertyEnumerationTranslationRepository.GetByFilter(filterSet, CancellationToken.None);
             // GetAllAsync is run on the thread pool and blocked on, because this method is
             // synchronous and is called under a lock, where awaiting is not allowed.
-            var propertyTypes = Task.Run(() => this.propertyTypeRepository.GetAllAsync()).Result;
+            var propertyTypes = Task.Run(() => this.propertyTypeRepository.GetAllAsync(CancellationToken.None)).Result;
 
             foreach (var translation in propertyEnumerationTranslations)
             {
@@ -137,7 +137,7 @@ namespace Selratia.Services.Database
 
                     var entities =
                         this.propertyEnumerationUserGroupRepository
-                            .GetByFilter(filterSet);
+                            .GetByFilter(filterSet, CancellationToken.None);
 
                     var ids = new HashSet<Guid>();
 
@@ -179,6 +179,6 @@ namespace Selratia.Services.Database
         /// The type-level check is handled by the business service and uses none of the caches
         /// here.
         /// </summary>
-        public bool HasValidUserGroup(string propertyTypeId) => this.customPropertyBizService.HasValidUserGroup(propertyTypeId);
+        public bool HasValidUserGroup(string propertyTypeId) => this.customPropertyBizService.HasValidUserGroup(propertyTypeId, CancellationToken.None);
     }
 }

@@ -15,7 +15,6 @@ namespace Selratia.Services.Database
 {
     using System.Threading;
 
-    using Selratia.Domain.Interfaces.Base;
     using Selratia.Localization.Abstractions;
     using Selratia.Startup.Common.Abstractions;
 
@@ -57,7 +56,7 @@ namespace Selratia.Services.Database
 
             switch (concernUpgradeInfo.RelevantDbVersion)
             {
-                case DatabaseVersionState.IsOutdated:
+                case DatabaseVersionState.NeedsUpgrade:
                 case DatabaseVersionState.HasUnknownVersion:
                     this.logger.InfoFormat("Incompatible database version for concerns: DbState='{0}' | Incompatible concerns: '{1}'" 
                         , concernUpgradeInfo.RelevantDbVersion
@@ -66,7 +65,7 @@ namespace Selratia.Services.Database
                     // user message lists Concern names with ';'.
                     return new Tuple<bool, string>(false, $"{LiteralsResx.IncompatibleDatabaseVersion} ({combinedVersion})" + 
                                    $" ({string.Concat(concernUpgradeInfo.IncompatibleConcerns.Select(c => c.Concern + ";"))})");
-                case DatabaseVersionState.IsUpToDate:
+                case DatabaseVersionState.VersionsMatch:
                     this.logger.Debug("Concern database versions are all compatible.");
                     return new Tuple<bool, string>(true, $"({combinedVersion})"); 
                 default: 

@@ -53,7 +53,7 @@ namespace Selratia.Services.Database
             // repository calls can be limited.
             var parallelOptions = new ParallelOptions { MaxDegreeOfParallelism = this.parallelOptionsProvider.GetMaxDegreeOfParallelism() };
 
-            await Parallel.ForEachAsync(folders, parallelOptions, async (folder, ct) =>
+            Func<LibraryFolder, CancellationToken, Task> body = async (folder, ct) =>
             {
                 // The query runs outside the try block, so a failure here ends the whole
                 // ForEachAsync with an exception instead of being logged and skipped.
@@ -90,7 +90,35 @@ namespace Selratia.Services.Database
                         this.logger.Error("Error during contrast calculation of standards.", ex);
                     }
                 }
-            });
+            };
+
+            // netstandard2.0 has no Parallel.ForEachAsync: the same loop, at most the given degree
+            // of folders at once, and no folder started after one has failed.
+            var degree = parallelOptions.MaxDegreeOfParallelism > 0 ? parallelOptions.MaxDegreeOfParallelism : Environment.ProcessorCount;
+            using (var throttle = new SemaphoreSlim(degree))
+            using (var failed = new CancellationTokenSource())
+            {
+                await Task.WhenAll(folders.Select(async folder =>
+                {
+                    await throttle.WaitAsync().ConfigureAwait(false);
+                    try
+                    {
+                        if (!failed.IsCancellationRequested)
+                        {
+                            await body(folder, failed.Token).ConfigureAwait(false);
+                        }
+                    }
+                    catch
+                    {
+                        failed.Cancel();
+                        throw;
+                    }
+                    finally
+                    {
+                        throttle.Release();
+                    }
+                })).ConfigureAwait(false);
+            }
 
             return true;
         }

@@ -138,13 +138,13 @@ public partial class CustomPropertyService : ICustomPropertyService
 
         if (type.IsAssignableFrom(typeof(Domain.DbEntities.SampleAggregate.Sample))) return true;
 
-        if (type.IsAssignableFrom(typeof(Domain.DbModelFragments.Folder.LibraryRecipeDto))) return true;
+        if (type.IsAssignableFrom(typeof(Domain.DbModelFragments.SpectralPrediction.LibraryRecipeDto))) return true;
 
-        if (type.IsAssignableFrom(typeof(Domain.DbModelFragments.Folder.LibraryStandardDto))) return true;
+        if (type.IsAssignableFrom(typeof(Domain.DbModelFragments.Standards.LibraryStandardDto))) return true;
 
         if (type.IsAssignableFrom(typeof(Domain.DbModelFragments.Folder.LibraryColorQualityDto))) return true;
 
-        if (type.IsAssignableFrom(typeof(Domain.DbModelFragments.Folder.LibraryQcJobDto))) return true;
+        if (type.IsAssignableFrom(typeof(Domain.DbModelFragments.QualityControl.LibraryQcJobDto))) return true;
 
         // Besides the fixed types above, any folder type that declares custom properties and a
         // content type matches when that content type is assignable from the given type.
@@ -269,7 +269,7 @@ public partial class CustomPropertyService : ICustomPropertyService
             // Properties with no type id, with a type missing from the cache, or never modified
             // are left out of the save.
             if (propertyTypeId == null || !typeDictionary.ContainsKey(propertyTypeId) ||
-                propertyValue.TrackingState == TrackingState.Untouched)
+                propertyValue.TrackingState == TrackingState.Unchanged)
                 continue;
 
             var property =

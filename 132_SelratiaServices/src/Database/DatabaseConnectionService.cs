@@ -77,7 +77,7 @@ namespace Selratia.Services.Database
         {
             // The same user id and password are passed as both credential pairs.
             var connection = colibriDbConnectionFactory.Create(serverName, databaseName, connectionType, databaseUserId, databasePassword, databaseUserId, databasePassword, encrypt,
-                                                               trustServerCertificate, schema: schema);
+                                                               trustServerCertificate, null, null, schema: schema);
             return CheckConnection(connection, false);
         }
 
@@ -99,7 +99,7 @@ namespace Selratia.Services.Database
         )
         {
             var readonlyDbConnection = colibriDbConnectionFactory.Create(serverName, databaseName, DatabaseConnectionTypeSafe.SqlServerAuthentication, null, null, sqlUserId, sqlUserPassword,
-                                                                         encrypt, trustServerCertificate);
+                                                                         encrypt, trustServerCertificate, null, null);
             return CheckConnection(readonlyDbConnection);
         }
 
@@ -110,7 +110,7 @@ namespace Selratia.Services.Database
             bool trustServerCertificate
         )
         {
-            var readonlyDbConnection = colibriDbConnectionFactory.Create(serverName, databaseName, DatabaseConnectionTypeSafe.WindowsAuthentication, null, null, null, null, encrypt, trustServerCertificate);
+            var readonlyDbConnection = colibriDbConnectionFactory.Create(serverName, databaseName, DatabaseConnectionTypeSafe.WindowsAuthentication, null, null, null, null, encrypt, trustServerCertificate, null, null);
 
             return CheckConnection(readonlyDbConnection);
         }
@@ -171,7 +171,7 @@ namespace Selratia.Services.Database
             {
                 // A fresh SqlConnection is made on every attempt and disposed at the end of it, so
                 // a failed open never carries over into the next try.
-                await using (var sqlCon = new SqlConnection(connectionStringBuilder.ConnectionString))
+                using (var sqlCon = new SqlConnection(connectionStringBuilder.ConnectionString))
                 {
                     Exception capturedException = null;
                     Tuple<bool, string> result = null;
@@ -449,7 +449,7 @@ namespace Selratia.Services.Database
             var type = DatabaseConnectionTypeSafe.FromIsTrusted(String.IsNullOrEmpty(genericUserId) && String.IsNullOrEmpty(genericPassword));
             // The two-second connect timeout added here keeps the scan from stalling on a server
             // that cannot be reached; any failure to open returns an empty list.
-            con.ConnectionString = colibriDbConnectionFactory.Create(serverName, "master", type, genericUserId, genericPassword, genericUserId, genericPassword, encrypt, trustServerCertificate)
+            con.ConnectionString = colibriDbConnectionFactory.Create(serverName, "master", type, genericUserId, genericPassword, genericUserId, genericPassword, encrypt, trustServerCertificate, null, null)
                 .ConnectionString + ";Connection Timeout=2";
 
             try
@@ -476,7 +476,7 @@ namespace Selratia.Services.Database
                 try
                 {
                     var con2 = new SqlConnection();
-                    con2.ConnectionString = colibriDbConnectionFactory.Create(serverName, databaseName, type, genericUserId, genericPassword, genericUserId, genericPassword, encrypt, trustServerCertificate)
+                    con2.ConnectionString = colibriDbConnectionFactory.Create(serverName, databaseName, type, genericUserId, genericPassword, genericUserId, genericPassword, encrypt, trustServerCertificate, null, null)
                         .ConnectionString;
                     con2.Open();
                     try

@@ -67,7 +67,7 @@ public class IngredientUserGroupPriceService : IIngredientUserGroupPriceService
             return new List<Ingredient_UserGroup_Price>();
 
         var filter = new IngredientUserGroupPriceFilterSet();
-        filter.AddSelratiaUserGroupOid(selratiaUserGroupOid);
+        filter.AddColibriUserGroupOid(selratiaUserGroupOid);
         // The ingredient filter narrows the result to the requested ingredients within the group;
         // the group filter is always applied as well.
         filter.AddIngredientOids(ingredientOids);
@@ -92,7 +92,7 @@ public class IngredientUserGroupPriceService : IIngredientUserGroupPriceService
             return new List<Ingredient_UserGroup_Price>();
 
         var filter = new IngredientUserGroupPriceFilterSet();
-        filter.AddSelratiaUserGroupOid(selratiaUserGroupOid);
+        filter.AddColibriUserGroupOid(selratiaUserGroupOid);
         return new List<Ingredient_UserGroup_Price>(await ingredientUserGroupPriceRepository
             .GetByFilterAsync(filter, cancellationToken).ConfigureAwait(false));
     }

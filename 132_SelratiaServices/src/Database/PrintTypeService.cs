@@ -33,7 +33,7 @@ public class PrintTypeService
         {
             // One shared BlobSample instance is assigned to every standard that lacks one, so all
             // of them reference the same object.
-            var spotBlob = new BlobSample {PrintType = ClassicPrintTypeEnum.Spot_Color};
+            var spotBlob = new BlobSample {PrintType = ClassicPrintTypeEnum.SpotColor};
             // Oids are loaded first with a lightweight query and then handled in chunks, so each
             // full load stays bounded.
             var standardOidsInChunks = await GetStandardOidsInChunks(cancellationToken).ConfigureAwait(false);
@@ -63,7 +63,7 @@ public class PrintTypeService
                     }
                     else if (standard.BlobSample.PrintType == ClassicPrintTypeEnum.Undefined)
                     {
-                        standard.BlobSample.PrintType = ClassicPrintTypeEnum.Spot_Color;
+                        standard.BlobSample.PrintType = ClassicPrintTypeEnum.SpotColor;
                         count++;
                     }
                 }

@@ -25,6 +25,9 @@ using Selratia.Domain.DbEntities.SystemManagement;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.DbEntities.UserAggregate;
 using Selratia.Domain.DbModelFragments.Folder;
+using Selratia.Domain.DbModelFragments.QualityControl;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
+using Selratia.Domain.DbModelFragments.Standards;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Domain;
@@ -205,7 +208,7 @@ namespace Selratia.Services.Database
             {typeof(ReportSettingsRelation), typeof(ReportSettingsRelationFilterSet)},
             {typeof(AniloxRoller), typeof(FilterSet)},
             {typeof(AbsorbencyDefinition), typeof(AbsorbencyDefinitionFilterSet)},
-            {typeof(ColibriTask), typeof(ColibriTaskFilterSet)},
+            {typeof(Selratia.Domain.DbEntities.ColibriTasks.ColibriTask), typeof(ColibriTaskFilterSet)},
             {typeof(ColibriTaskEvent), typeof(ColibriTaskEventFilterSet)},
             {typeof(JobBase), typeof(JobFilterSet)},
             {typeof(Brand), typeof(BrandFilterSet)},
@@ -832,7 +835,7 @@ namespace Selratia.Services.Database
                 var allEntities = await jobRepository.GetByFilterAsync(filterSetByOid, cancellationToken)
                     .ConfigureAwait(false);
 
-                entity = allEntities.FirstOrDefault(i => i.Oid == entity.Oid)
+                entity = (INameableWithParentFolderOid)allEntities.FirstOrDefault(i => i.Oid == entity.Oid)
                          ?? throw new Exception($"Could not load QC Job '{entity.Oid}'.");
             }
 

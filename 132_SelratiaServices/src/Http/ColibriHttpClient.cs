@@ -100,7 +100,7 @@ public class ColibriHttpClient : IColibriHttpClient
 	public Task<HttpResponseMessage> PatchAsync(Uri uri, string content, CancellationToken ct = default)
 	{
 		return httpClientService.SendWithUtf8JsonHttpContentAsync(
-			() => GetRequestMessage(uri, GetToken(), GetWebApiKey(), HttpMethod.Patch, GetPlatform(), GetSession()), content, true, TryRefreshTokenInternalAsync, ct);
+			() => GetRequestMessage(uri, GetToken(), GetWebApiKey(), new HttpMethod("PATCH"), GetPlatform(), GetSession()), content, true, TryRefreshTokenInternalAsync, ct);
 	}
 
 	public Task<HttpResponseMessage> DeleteAsync(Uri uri, CancellationToken ct = default)
@@ -226,7 +226,7 @@ public class ColibriHttpClient : IColibriHttpClient
 
 	protected virtual Uri CreateLoginRequestUri(Uri webApiUrl)
 	{
-		var loginRequestUri = new UriBuilder(ColibriHttpPathBuilder.CreatePath(webApiUrl.ToString(), TokenPath)).Uri;
+		var loginRequestUri = new UriBuilder(SelratiaHttpPathBuilder.CreatePath(webApiUrl.ToString(), TokenPath)).Uri;
 		return loginRequestUri;
 	}
 
@@ -259,7 +259,7 @@ public class ColibriHttpClient : IColibriHttpClient
 			databaseConnectionUri.Scheme,
 			databaseConnectionUri.Host,
 			userDbConnection.WebApiDbAccessPort,
-			ColibriHttpPathBuilder.CreatePath(userDbConnection.WebApiDbAccessAbsolutePath, TokenPath)
+			SelratiaHttpPathBuilder.CreatePath(userDbConnection.WebApiDbAccessAbsolutePath, TokenPath)
 		);
 
 		loginRequestUri = loginRequestUriBuilder.Uri;
@@ -485,11 +485,11 @@ public class ColibriHttpClient : IColibriHttpClient
 
 			// A non-empty "WebApiUrl" setting replaces the path derived from the connection's base
 			// URI and the default path.
-			var mainUri = !string.IsNullOrEmpty(setting) ? new UriBuilder(setting).Uri : new UriBuilder(baseUri.Scheme, baseUri.Host, baseUri.Port, ColibriHttpPathBuilder.CreatePath(absolutePath, webApiDbAccessDefaultPathProvider.DefaultPath)).Uri;
+			var mainUri = !string.IsNullOrEmpty(setting) ? new UriBuilder(setting).Uri : new UriBuilder(baseUri.Scheme, baseUri.Host, baseUri.Port, SelratiaHttpPathBuilder.CreatePath(absolutePath, webApiDbAccessDefaultPathProvider.DefaultPath)).Uri;
 
 			var directoryPath = mainUri.AbsolutePath;
 
-			var helloWorldUri = new UriBuilder(ColibriHttpPathBuilder.CreatePath(mainUri.ToString(), "api/HelloWorld")).Uri;
+			var helloWorldUri = new UriBuilder(SelratiaHttpPathBuilder.CreatePath(mainUri.ToString(), "api/HelloWorld")).Uri;
 
 			var responseMessage = await httpClientService.SendAsync(() =>
 			{
@@ -506,7 +506,7 @@ public class ColibriHttpClient : IColibriHttpClient
 				directoryPath = absolutePath;
 
 				// The fallback probes the connection's own path without the default path segment.
-				var helloWorldUri2 = new UriBuilder(ColibriHttpPathBuilder.CreatePath(baseUri.ToString(), directoryPath, "api/HelloWorld")).Uri;
+				var helloWorldUri2 = new UriBuilder(SelratiaHttpPathBuilder.CreatePath(baseUri.ToString(), directoryPath, "api/HelloWorld")).Uri;
 
 				var response2 = await httpClientService.SendAsync(() =>
 				{
@@ -530,7 +530,7 @@ public class ColibriHttpClient : IColibriHttpClient
 
 			// Scheme, host and port always come from the connection's base URI, even when the
 			// WebApiUrl setting names another host. Only the probed path is kept.
-			var newWebApiUri = new UriBuilder(baseUri.Scheme, baseUri.Host, baseUri.Port, ColibriHttpPathBuilder.CreatePath(baseUri.AbsolutePath, directoryPath)).Uri;
+			var newWebApiUri = new UriBuilder(baseUri.Scheme, baseUri.Host, baseUri.Port, SelratiaHttpPathBuilder.CreatePath(baseUri.AbsolutePath, directoryPath)).Uri;
 
 			return newWebApiUri;
 		}

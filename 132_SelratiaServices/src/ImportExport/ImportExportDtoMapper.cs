@@ -53,7 +53,7 @@ public static class ImportExportDtoMapper
 		SpecifyIngredientType.Gloss  => IngredientType.Gloss,
 		SpecifyIngredientType.Wax    => IngredientType.Wax,
 		SpecifyIngredientType.Binder => IngredientType.Binder,
-		SpecifyIngredientType.Effect => IngredientType.Effect,
+		SpecifyIngredientType.EFFECT => IngredientType.Effectpigment,
 		SpecifyIngredientType.Water  => IngredientType.Water,
 		_                            => throw new ArgumentOutOfRangeException(nameof(type), type, null)
 	};

@@ -85,7 +85,7 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
         // With no constraints it falls back to TOTAL. Baselines on later constraints still go out
         // per constraint, but they do not affect the target amount.
         var relativeConstraintBaseLine = recipe.CombinatoricsParameters.Constraints.FirstOrDefault()?.relativeConstraintBaseLine ??
-            CQRelativeConstraintBaseLine.TOTAL;
+            CQRelativeConstraintBaseLine.All;
 
         // The request carries both spectra, the current non-solvent amounts, optional viscosity,
         // relative constraints and leftovers. Any unmapped enum in these inputs throws while
@@ -121,7 +121,7 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
                     {
                         TargetBaseline = Map(relativeConstraintBaseLine),
                         Value = recipe.Ingredients
-                            .Where(i => relativeConstraintBaseLine != CQRelativeConstraintBaseLine.INGREDIENTS_ONLY || !i.IngredientType.Equals(IngredientType.Solvent))
+                            .Where(i => relativeConstraintBaseLine != CQRelativeConstraintBaseLine.ExcludingSolvent || !i.IngredientType.Equals(IngredientType.Solvent))
                             .Sum(i => i.GetAmount(ToDomainAmountType(recipe.FormulationParameters.InkDisplayType)))
                     }
                 },
@@ -202,8 +202,8 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
             // request.
             return constraintBaseLine switch
             {
-                CQRelativeConstraintBaseLine.TOTAL => RelativeConstraintBaselineType.Total,
-                CQRelativeConstraintBaseLine.INGREDIENTS_ONLY => RelativeConstraintBaselineType.IngredientsOnly,
+                CQRelativeConstraintBaseLine.All => RelativeConstraintBaselineType.All,
+                CQRelativeConstraintBaseLine.ExcludingSolvent => RelativeConstraintBaselineType.ExcludingSolvent,
                 _ => throw new ArgumentOutOfRangeException(nameof(constraintBaseLine), constraintBaseLine, null)
             };
         }
@@ -242,49 +242,49 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
         return illuminantObserver.TypeEnum switch
         {
             Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.Unknown => IlluminantObserverEnum.Unknown,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.A_2 => IlluminantObserverEnum.A_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.A_10 => IlluminantObserverEnum.A_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.C_2 => IlluminantObserverEnum.C_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.C_10 => IlluminantObserverEnum.C_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D50_2 => IlluminantObserverEnum.D50_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D50_10 => IlluminantObserverEnum.D50_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D55_2 => IlluminantObserverEnum.D55_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D55_10 => IlluminantObserverEnum.D55_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D60_2 => IlluminantObserverEnum.D60_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D60_10 => IlluminantObserverEnum.D60_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D65_2 => IlluminantObserverEnum.D65_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D65_10 => IlluminantObserverEnum.D65_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D75_2 => IlluminantObserverEnum.D75_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D75_10 => IlluminantObserverEnum.D75_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F1_2 => IlluminantObserverEnum.F1_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F1_10 => IlluminantObserverEnum.F1_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F2_2 => IlluminantObserverEnum.F2_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F2_10 => IlluminantObserverEnum.F2_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F3_2 => IlluminantObserverEnum.F3_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F3_10 => IlluminantObserverEnum.F3_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F4_2 => IlluminantObserverEnum.F4_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F4_10 => IlluminantObserverEnum.F4_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F5_2 => IlluminantObserverEnum.F5_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F5_10 => IlluminantObserverEnum.F5_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F6_2 => IlluminantObserverEnum.F6_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F6_10 => IlluminantObserverEnum.F6_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F7_2 => IlluminantObserverEnum.F7_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F7_10 => IlluminantObserverEnum.F7_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F8_2 => IlluminantObserverEnum.F8_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F8_10 => IlluminantObserverEnum.F8_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F9_2 => IlluminantObserverEnum.F9_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F9_10 => IlluminantObserverEnum.F9_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F10_2 => IlluminantObserverEnum.F10_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F10_10 => IlluminantObserverEnum.F10_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F11_2 => IlluminantObserverEnum.F11_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F11_10 => IlluminantObserverEnum.F11_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F12_2 => IlluminantObserverEnum.F12_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F12_10 => IlluminantObserverEnum.F12_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.LED_B1_2 => IlluminantObserverEnum.LED_B1_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.LED_B1_10 => IlluminantObserverEnum.LED_B1_10,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.LED_B2_2 => IlluminantObserverEnum.LED_B2_2,
-            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.Horizon_2 or
-                Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.Horizon_5 =>
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.ATwo => IlluminantObserverEnum.ATwo,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.ATen => IlluminantObserverEnum.ATen,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.CTwo => IlluminantObserverEnum.CTwo,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.CTen => IlluminantObserverEnum.CTen,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D50Two => IlluminantObserverEnum.D50Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D50Ten => IlluminantObserverEnum.D50Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D55Two => IlluminantObserverEnum.D55Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D55Ten => IlluminantObserverEnum.D55Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D60Two => IlluminantObserverEnum.D60Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D60Ten => IlluminantObserverEnum.D60Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D65Two => IlluminantObserverEnum.D65Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D65Ten => IlluminantObserverEnum.D65Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D75Two => IlluminantObserverEnum.D75Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.D75Ten => IlluminantObserverEnum.D75Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F1Two => IlluminantObserverEnum.F1Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F1Ten => IlluminantObserverEnum.F1Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F2Two => IlluminantObserverEnum.F2Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F2Ten => IlluminantObserverEnum.F2Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F3Two => IlluminantObserverEnum.F3Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F3Ten => IlluminantObserverEnum.F3Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F4Two => IlluminantObserverEnum.F4Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F4Ten => IlluminantObserverEnum.F4Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F5Two => IlluminantObserverEnum.F5Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F5Ten => IlluminantObserverEnum.F5Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F6Two => IlluminantObserverEnum.F6Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F6Ten => IlluminantObserverEnum.F6Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F7Two => IlluminantObserverEnum.F7Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F7Ten => IlluminantObserverEnum.F7Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F8Two => IlluminantObserverEnum.F8Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F8Ten => IlluminantObserverEnum.F8Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F9Two => IlluminantObserverEnum.F9Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F9Ten => IlluminantObserverEnum.F9Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F10Two => IlluminantObserverEnum.F10Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F10Ten => IlluminantObserverEnum.F10Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F11Two => IlluminantObserverEnum.F11Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F11Ten => IlluminantObserverEnum.F11Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F12Two => IlluminantObserverEnum.F12Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.F12Ten => IlluminantObserverEnum.F12Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.LedB1Two => IlluminantObserverEnum.LedB1Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.LedB1Ten => IlluminantObserverEnum.LedB1Ten,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.LedB2Two => IlluminantObserverEnum.LedB2Two,
+            Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.HorizonTwo or
+                Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum.HorizonFive =>
                 throw new NotImplementedException("Horizon illuminant is not yet supported by the ScientificEngine."),
             _ => throw new ArgumentOutOfRangeException(nameof(illuminantObserver.TypeEnum), illuminantObserver.TypeEnum,
                 null)
@@ -297,37 +297,37 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
         // D8 and D8 SCI/SCE both go to the engine as plain D8.
         if (geometryType == GeometryType.GEOMETRY_D8 || geometryType == GeometryType.GEOMETRY_D8_SCI_SCE)
         {
-            return ScientificEngine.WebAPI.Contracts.Geometry.GEOMETRY_D8;
+            return ScientificEngine.WebAPI.Contracts.Geometry.D8;
         }
 
         if (geometryType == GeometryType.GEOMETRY_45_0)
         {
-            return ScientificEngine.WebAPI.Contracts.Geometry.Geometry_45_0;
+            return ScientificEngine.WebAPI.Contracts.Geometry.FortyfiveZero;
         }
 
         if (geometryType == GeometryType.GEOMETRY_MA3_Circular)
         {
-            return ScientificEngine.WebAPI.Contracts.Geometry.GEOMETRY_MA3_Circular;
+            return ScientificEngine.WebAPI.Contracts.Geometry.Ma3Circular;
         }
 
         if (geometryType == GeometryType.GEOMETRY_MA4_Circular)
         {
-            return ScientificEngine.WebAPI.Contracts.Geometry.GEOMETRY_MA4_Circular;
+            return ScientificEngine.WebAPI.Contracts.Geometry.Ma4Circular;
         }
 
         if (geometryType == GeometryType.GEOMETRY_MA5_Planar)
         {
-            return ScientificEngine.WebAPI.Contracts.Geometry.GEOMETRY_MA5_Planar;
+            return ScientificEngine.WebAPI.Contracts.Geometry.Ma5Planar;
         }
 
         if (geometryType == GeometryType.GEOMETRY_MA6_Planar)
         {
-            return ScientificEngine.WebAPI.Contracts.Geometry.GEOMETRY_MA6_Planar;
+            return ScientificEngine.WebAPI.Contracts.Geometry.Ma6Planar;
         }
 
         if (geometryType == GeometryType.GEOMETRY_TRANSMISSION)
         {
-            return ScientificEngine.WebAPI.Contracts.Geometry.GEOMETRY_TRANSMISSION;
+            return ScientificEngine.WebAPI.Contracts.Geometry.Transmission;
         }
 
         // 0/0 and D0 geometries are known but refused for correction with a specific message. Any
@@ -352,7 +352,7 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
         var correctionDto = new SpectralDataDto(data.GetDefaultOverwhiteSpectrum().ToImmutableArray(),
             format?.FirstValue ?? 0,
             format?.Step ?? 0, ToScientificEngineGeometryType(data.GeometryType()),
-            BandpassCorrectionStatus.Uncorrected);
+            BandpassCorrectionStatus.NotBandpassCorrected);
 
         return correctionDto;
     }
@@ -366,28 +366,28 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
     public static ViscosityUnitEnum ToViscosityUnitEnum(Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum value) =>
         value switch
         {
-            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_ZAHN_1 =>
+            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.ZahnCup1 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecZahn1,
-            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_ZAHN_2 =>
-                ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecZahn2,
-            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_ZAHN_3 =>
+            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.Zahn_Cup_2 =>
+                ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.Zahn_Cup_2,
+            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.ZahnCup3 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecZahn3,
-            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_ZAHN_4 =>
+            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.ZahnCup4 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecZahn4,
-            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_ZAHN_5 =>
+            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.ZahnCup5 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecZahn5,
-            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_ZAHN_6 =>
+            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.ZahnCup6 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecZahn6,
             Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_ZAHN_7 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecZahn7,
             Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_FORD_3 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecFord3,
-            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_FORD_4 =>
-                ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecFord4,
+            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.Ford_Cup_4 =>
+                ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.Ford_Cup_4,
             Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_FORD_5 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecFord5,
-            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_DIN_4 =>
-                ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecDin4,
+            Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.DIN_Cup_4 =>
+                ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.DIN_Cup_4,
             Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_DIN_6 =>
                 ScientificEngine.WebAPI.Contracts.ViscosityUnitEnum.SecDin6,
             Produce.Cq.Entities.Common.Enums.CQVISCOSITY_UNITEnum.SEC_FLOW_CUP_4 =>

@@ -1,8 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
-using Selratia.CustomProperties.Abstractions.DbEntities.Entities;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
-using Selratia.CustomProperties.Abstractions.PublishedLanguage.Commands;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Attributes;
@@ -15,20 +13,13 @@ using Selratia.Domain.Converters;
 using Selratia.Domain.DataContext.WidgetDataSource;
 using static Selratia.Domain.DataContext.WidgetDataSource.TrendCurve;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.ImportExportTasks;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.CQScore;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.Services.Computation.Model;
 using Selratia.Domain.Interfaces.Services.Job;
-using Selratia.Domain.Interfaces.Services.PredictedLookup.CSharp.Request;
-using Selratia.Domain.Interfaces.Services.PredictedLookup.CSharp.Response;
 using Selratia.Domain.Interfaces.Ui.Widgets;
-using Selratia.Domain.Services.Job.ColorQualityImport.ExcelImport.XmlImport.Models;
-using Selratia.Domain.Tuples.CQScore.Nested;
 using Selratia.Domain.Tuples.CustomProperties;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
@@ -70,7 +61,7 @@ namespace Selratia.Services.Job
             string? name = null;
             // CMYK prints and colour standards are named by their standard, else by the generic
             // display name; target sequences by target name plus sequence number.
-            if (jobMeasurement.Classification == MeasurementClassification.CMYK_PRINT || jobMeasurement.Classification == MeasurementClassification.COLOR_STANDARD)
+            if (jobMeasurement.Classification == MeasurementClassification.CMYK_PRINT || jobMeasurement.Classification == MeasurementClassification.Standard)
             {
                 if (jobMeasurement.ColorStandard != null)
                 {
@@ -81,7 +72,7 @@ namespace Selratia.Services.Job
                     name = jobMeasurement.GetMetaData<JobMeasurementMetaDataCmykPrint>()?.GenericDisplayName ?? "";
                 }
             }
-            else if (jobMeasurement.Classification == MeasurementClassification.TARGET_SEQUENCE)
+            else if (jobMeasurement.Classification == MeasurementClassification.Target)
             {
                 if (jobMeasurement.JobSequence is JobSequence jobSequence && jobMeasurement.TargetMeasurement != null)
                 {
@@ -118,7 +109,7 @@ namespace Selratia.Services.Job
 
                 // Target and load sequences are left out; only production sequences give physical
                 // and predicted curves.
-                var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.TARGET_SEQUENCE && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
+                var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.Target && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
                 foreach (JobSequence jobSequence in jobSequences)
                 {
                     if (targetMeasurement != null)
@@ -234,7 +225,7 @@ namespace Selratia.Services.Job
             // Target and load sequences are not plotted as samples; the standard coordinates are
             // still filled for them.
             if (jobSequence == null 
-                || jobSequence.Classification == JobSequenceClassification.TARGET_SEQUENCE
+                || jobSequence.Classification == JobSequenceClassification.Target
                 || jobSequence.Classification == JobSequenceClassification.LOAD_SEQUENCE)
             {
                 return;
@@ -264,7 +255,7 @@ namespace Selratia.Services.Job
 
             PopulateStandardCoordinates(targetMeasurement, condition, standardCoordinates);
 
-            var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.TARGET_SEQUENCE && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
+            var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.Target && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
             foreach (var sequence in jobSequences)
             {
                 PopulateChartSamples(colorQuality, targetMeasurement, condition, chartSamples, sequence);
@@ -326,7 +317,7 @@ namespace Selratia.Services.Job
             var type = MapClassification(measurement);
             // Predicted samples get a prefixed label so they can be told apart from the physical
             // measurement of the same name.
-            var name = type == ChartSampleClassification.PREDICTED ? LiteralsResx.Predicted2 + $" ({measurement.Name})" : measurement.Name ?? "";
+            var name = type == ChartSampleClassification.Predicted ? LiteralsResx.Predicted2 + $" ({measurement.Name})" : measurement.Name ?? "";
 
             return new ChartSample(selectionOid, name, index, dictionary, type);
         }
@@ -335,11 +326,11 @@ namespace Selratia.Services.Job
         {
             return measurement.Classification switch
             {
-                MeasurementClassification.CMYK_PRINT => ChartSampleClassification.SAMPLE,
-                MeasurementClassification.TARGET_SEQUENCE => ChartSampleClassification.TARGET,
-                MeasurementClassification.TARGET_STANDARD_METAMERIC => ChartSampleClassification.PREDICTED,
-                MeasurementClassification.TARGET_STANDARD => ChartSampleClassification.TARGET,
-                MeasurementClassification.COLOR_STANDARD => throw new NotImplementedException(),
+                MeasurementClassification.CMYK_PRINT => ChartSampleClassification.Physical,
+                MeasurementClassification.Target => ChartSampleClassification.Target,
+                MeasurementClassification.TARGET_STANDARD_METAMERIC => ChartSampleClassification.Predicted,
+                MeasurementClassification.TARGET_STANDARD => ChartSampleClassification.Target,
+                MeasurementClassification.Standard => throw new NotImplementedException(),
                 _ => throw new ArgumentOutOfRangeException(measurement.Classification.ToString())
             };
         }
@@ -506,7 +497,7 @@ namespace Selratia.Services.Job
                 // Only sequence-level limits are collected here, and each target adds its own
                 // curves to one flat list.
                 NumericTrendChartData tempData = GetNumericTrendChartDataForAllTolerancesForThisLevel(colorQuality, doPrognosis, jobCondition, jobMeasurement,
-                    LimitLevelTypeEnum.SEQUENCE_LIMIT_CQ);
+                    LimitLevelTypeEnum.SequenceEvaluation);
                 foreach (var trendCurveAndLimit in tempData.Data)
                 {
                     trendChartData.Curves.Add(trendCurveAndLimit.Value.Curve);
@@ -590,7 +581,7 @@ namespace Selratia.Services.Job
             var numericTrendChartData = new NumericTrendChartData();
             numericTrendChartData.Name = jobCondition.Name;
 
-            var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.TARGET_SEQUENCE && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
+            var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.Target && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
             int numberSequences = jobSequences.Count;
             // The column count is raised before the empty checks below, so it must be counted from
             // the real sequences first.
@@ -730,9 +721,9 @@ namespace Selratia.Services.Job
             // levels throw.
             return attributeType.AttributeLevel switch
             {
-                LimitLevelTypeEnum.MEASUREMENT_LIMIT_CQ =>
+                LimitLevelTypeEnum.JobMeasurementEvaluation =>
                   jobSequenceGet()?.GetById(jobMeasurementGet().Id)?.GetOrCreateEvaluation(jobCondition!)?.AttributeContext,
-                LimitLevelTypeEnum.SEQUENCE_LIMIT_CQ =>
+                LimitLevelTypeEnum.SequenceEvaluation =>
                   jobSequenceGet()?.GetOrCreateEvaluation(jobCondition!, true)?.AttributeContext,
                 LimitLevelTypeEnum.TARGET_LIMIT_CQ =>
                   jobSequenceGet()?.AttributeContext,
@@ -740,7 +731,7 @@ namespace Selratia.Services.Job
                     ?.AttributeContext,
                 LimitLevelTypeEnum.CATEGORY_LIMIT_CQ => throw new NotImplementedException(
                     $"Not implemented level: {attributeType.AttributeLevel}."),
-                LimitLevelTypeEnum.JOB_LIMIT_CQ => colorQuality.AttributeContext,
+                LimitLevelTypeEnum.JobEvaluation => colorQuality.AttributeContext,
                 LimitLevelTypeEnum.ENTITY_LIMIT => throw new NotImplementedException(
                     $"Not implemented level: {attributeType.AttributeLevel}."),
                 _ => throw new ArgumentOutOfRangeException($"Unknown level: {attributeType.AttributeLevel}."),
@@ -822,7 +813,7 @@ namespace Selratia.Services.Job
             }
             
             var nonBaseEvaluations = new List<IEntityWithAttributeContext>();
-            var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.TARGET_SEQUENCE && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
+            var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.Target && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
             foreach (var jobSequence in jobSequences)
             {
                 var measurementId = targetMeasurement.Id;
@@ -908,7 +899,7 @@ namespace Selratia.Services.Job
         public Dictionary<int, int> GetLimitSummaryInformation(IReadOnlyCollection<IEvaluation> colorConditions, ColorQuality colorQuality)
         {
             var keyValuePairs = new Dictionary<int, int>();
-            var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.TARGET_SEQUENCE && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
+            var jobSequences = new ManualTrackingCollection<JobSequence>(colorQuality.JobSequences.Where(js => js.Classification != JobSequenceClassification.Target && js.Classification != JobSequenceClassification.LOAD_SEQUENCE).ToList());
             foreach (var condition in colorConditions)
             {
                 foreach (var jobSequence in jobSequences)

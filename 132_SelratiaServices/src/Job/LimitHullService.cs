@@ -169,7 +169,7 @@ namespace Selratia.Services.Job
             var targetAndJobLimits = colorQualityService.GetTargetAndJobLimits(limitPreference, condition, targetMeasurement);
             switch (deltaType)
             {
-                case CieLabChartDeltaTypeEnum.None:
+                case CieLabChartDeltaTypeEnum.NONE:
                 case CieLabChartDeltaTypeEnum.CMetric:
                     {
                         // Throw an excpetion: not supported.
@@ -203,14 +203,14 @@ namespace Selratia.Services.Job
                         deltaEList = GetDeltaEListForDeltaE2000Limit(targetAndJobLimits, numHulls);
                         return;
                     }
-                case CieLabChartDeltaTypeEnum.DeltaEHunter:
+                case CieLabChartDeltaTypeEnum.Hunter:
                     {
                         // Parameters: none
                         parametersList = GetEmptyParametersList(numHulls);
                         deltaEList = GetDeltaEListForDeltaEHunterLimit(targetAndJobLimits, numHulls);
                         return;
                     }
-                case CieLabChartDeltaTypeEnum.DeltaEFMC2:
+                case CieLabChartDeltaTypeEnum.FMC2:
                     {
                         // Parameters: none
                         parametersList = GetEmptyParametersList(numHulls);
@@ -224,7 +224,7 @@ namespace Selratia.Services.Job
                         deltaEList = GetEmptyDeltaEList(numHulls);
                         return;
                     }
-                case CieLabChartDeltaTypeEnum.DeltaLCh:
+                case CieLabChartDeltaTypeEnum.DeltaLch:
                     {
                         // Parameters: delta l, c, h from LCh limit
                         parametersList = GetParametersForLChLimit(targetAndJobLimits, numHulls);
@@ -500,14 +500,14 @@ namespace Selratia.Services.Job
         {
             return cieEnum switch
             {
-                CieLabChartDeltaTypeEnum.None => DELTA_TYPE.NONE,
+                CieLabChartDeltaTypeEnum.NONE => DELTA_TYPE.NONE,
                 CieLabChartDeltaTypeEnum.CMetric => DELTA_TYPE.CMETRIC,
-                CieLabChartDeltaTypeEnum.DeltaE => DELTA_TYPE.DELTAE,
-                CieLabChartDeltaTypeEnum.DeltaECmc => DELTA_TYPE.DELTAECMC,
-                CieLabChartDeltaTypeEnum.DeltaEHunter => DELTA_TYPE.DELTAEHUNTER,
-                CieLabChartDeltaTypeEnum.DeltaEFMC2 => DELTA_TYPE.DELTAEFMC2,
-                CieLabChartDeltaTypeEnum.DeltaE94 => DELTA_TYPE.DELTAE94,
-                CieLabChartDeltaTypeEnum.DeltaE2000 => DELTA_TYPE.DELTAE2000,
+                CieLabChartDeltaTypeEnum.DeltaE => DELTA_TYPE.CIELab,
+                CieLabChartDeltaTypeEnum.DeltaECmc => DELTA_TYPE.CMC,
+                CieLabChartDeltaTypeEnum.Hunter => DELTA_TYPE.Hunter,
+                CieLabChartDeltaTypeEnum.FMC2 => DELTA_TYPE.FMC2,
+                CieLabChartDeltaTypeEnum.DeltaE94 => DELTA_TYPE.E94,
+                CieLabChartDeltaTypeEnum.DeltaE2000 => DELTA_TYPE.E2000,
                 _ => DELTA_TYPE.UNKNOWN
             };
         }

@@ -54,7 +54,7 @@ namespace Selratia.Services.Job
             List<LimitIdentifier> selectedLimits;
             switch (attributeTypeListEnum)
             {
-                case AttributeTypeListEnum.Print:
+                case AttributeTypeListEnum.Printing:
                     selectedLimits = OrderedLimitsForPrint;
                     break;
 
@@ -91,7 +91,7 @@ namespace Selratia.Services.Job
             List<LimitIdentifier> selectedLimits;
             switch (attributeTypeListEnum)
             {
-                case AttributeTypeListEnum.Print:
+                case AttributeTypeListEnum.Printing:
                     selectedLimits = GetOrderedLimitsForPrintingAndGivenLimitGroupType(claimsPrincipal, jobLimitGroupType);
                     break;
 
@@ -221,7 +221,7 @@ namespace Selratia.Services.Job
             {
                 // All falls back to the full print list, which holds limits that none of the
                 // single group lists contain, such as DeltaX, DeltaE94 and AllActiveLimitsPassed.
-                var selectedLimits = GetOrderedLimits(claimsPrincipal, AttributeTypeListEnum.Print);
+                var selectedLimits = GetOrderedLimits(claimsPrincipal, AttributeTypeListEnum.Printing);
                 return selectedLimits;
             }
 

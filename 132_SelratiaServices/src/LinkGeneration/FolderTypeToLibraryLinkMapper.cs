@@ -19,7 +19,7 @@ namespace Selratia.Services.LinkGeneration
             {
                 // Standards is the only folder type that gets a link segment; every other value
                 // throws NotSupportedException.
-                case FolderType.FolderTypeEnum.Standards:
+                case FolderType.FolderTypeEnum.StandardId:
                     return "standards";
 
                 default:

@@ -3,7 +3,6 @@ namespace Selratia.Services.Permissions;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain;
-using Selratia.Domain.DbEntities.Auth;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Permissions;
 

@@ -2,7 +2,6 @@ namespace Selratia.Services.Permissions;
 
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain;
-using Selratia.Domain.DbEntities.Auth;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Permissions;

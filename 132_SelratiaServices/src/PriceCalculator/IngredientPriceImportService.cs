@@ -1,4 +1,3 @@
-using Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.PriceCalculationAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
@@ -116,7 +115,7 @@ namespace Selratia.Services.PriceCalculator
         {
             if (!condition)
             {
-                importInformation.Add(new ImportInformation(message, lineNumber, ToastrMessageTypeEnum.Error));
+                importInformation.Add(new ImportInformation(message, lineNumber, Selratia.Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastError));
             }
 
             return !condition;

@@ -6,29 +6,13 @@ using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.PriceCalculationAggregate;
-using Selratia.Domain.Entities.ImportExportDataModel.Database.ColorantSet;
 using Selratia.Domain.Extensions;
-using Selratia.Domain.Helpers;
-using Selratia.Domain.Interfaces.ImportExportTools;
-using Selratia.Domain.Interfaces.Repositories;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.Services.ServiceCodes;
-using Selratia.Domain.Tuples.ImportExportDataModel.Errors;
-using Selratia.Domain.Tuples.ImportExportDataModel.ServiceCodes.Arguments;
 using Selratia.Domain.Tuples.PriceCalculation;
-using Selratia.Domain.UnitOfWork.Exceptions;
-using Selratia.Framework.Abstractions.Interfaces;
 using Selratia.Framework.Entities;
-using Selratia.Framework.RulesEngine;
 using Selratia.ImportExportTools;
-using Selratia.ImportExportTools.Formats.Xml.Serialization;
 using Selratia.Localization.Abstractions;
-using Selratia.Services.ColorantDescription.XYZ;
 using Selratia.Specify;
-using Selratia.Specify.Domain.Helpers.Extensions;
-using Selratia.Specify.Domain.Infrastructure.Reflection;
-using Selratia.Specify.Domain.UnitOfWork;
-using Selratia.Specify.Logging;
 
 namespace Selratia.Services.PriceCalculator
 {

@@ -2,7 +2,6 @@ namespace Selratia.Services.PriceCalculator;
 
 using System.Globalization;
 using System.Linq;
-using Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.PriceCalculationAggregate;
 using Selratia.Domain.Interfaces.Factory;
@@ -114,7 +113,7 @@ public class PriceGroupImportService : IPriceGroupImportService
 	{
 		if (!condition)
 		{
-			importInformation.Add(new ImportInformation(message, lineNumber, ToastrMessageTypeEnum.Error));
+			importInformation.Add(new ImportInformation(message, lineNumber, Selratia.Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastError));
 		}
 
 		return !condition;

@@ -5,12 +5,8 @@ using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
-using Selratia.Domain.DbEntities.JobAggregate.OrbRecipeV2.FormulationParameters;
-using Selratia.Domain.DbEntities.JobAggregate.OrbRecipeV2.Quality;
-using Selratia.Domain.DbEntities.JobAggregate.OrbRecipeV2.Quality.Positions;
-using Selratia.Domain.DbEntities.JobAggregate.OrbRecipeV2.RecipeSequence;
-using Selratia.Domain.DbEntities.JobAggregate.OrbRecipeV2.RecipeSequence.Additions;
 using Selratia.Domain.DbEntities.SampleAggregate;
+using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz;
@@ -25,6 +21,7 @@ using Selratia.Domain.RepositoryExtensions.Settings;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Interfaces;
 using Selratia.Spectrometer.Abstractions.Constants;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.Services.ProductionRecipe;
 

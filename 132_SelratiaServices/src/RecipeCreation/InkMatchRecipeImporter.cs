@@ -260,7 +260,7 @@ public class InkMatchRecipeImporter(
             now,
             dateTimeAdapter.UtcNow,
             SampleLifeCycleStatus.Approved,
-            [standardMeasurement]);
+            [standardMeasurement], null, null, null, null, ColorimetrySampleType.DEFAULT.Code, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
         return standard;
     }
 
@@ -282,7 +282,7 @@ public class InkMatchRecipeImporter(
         // The amount type chosen from InkDisplayType decides the whole import: print-ready means
         // each ingredient takes its print-ready amount and no solvent row is added; any other type
         // takes basic-ink amounts and adds a solvent row later.
-        var importOnPrintReadyValuesOnly = amountTypeEnum == AmountTypeEnum.PRINT_READY;
+        var importOnPrintReadyValuesOnly = amountTypeEnum == AmountTypeEnum.PrintReadyInk;
         // ToDictionary throws on duplicate leftover oids, so each leftover oid must appear only
         // once in the request.
         var leftoverByOid = leftoverDtos.ToDictionary(l => l.InkMatchLeftoverOid, l => l);
@@ -327,7 +327,7 @@ public class InkMatchRecipeImporter(
                 solidRecipe = solidRecipeFactory.Create(
                     i + 1,
                     leftoverDto.InkMatchLeftoverOid,
-                    IngredientType.LeftOverIngredient,
+                    IngredientType.Leftover,
                     leftoverDto.Name,
                     null,
                     null,
@@ -387,7 +387,7 @@ public class InkMatchRecipeImporter(
             string.Empty,
             now,
             now,
-            SampleLifeCycleStatus.GetStatusOrDefault(SampleLifeCycleStatusEnum.APPROVED),
+            SampleLifeCycleStatus.GetStatusOrDefault(SampleLifeCycleStatusEnum.Approved),
             [measurement],
             substrate,
             COLORIMETRY_SAMPLE_TYPE.COATED,
@@ -403,7 +403,7 @@ public class InkMatchRecipeImporter(
             false,
             null,
             null,
-            FORMULATION_TYPE.MULTICOLOR,
+            FORMULATION_TYPE.MultiColor,
             false,
             null
         );
@@ -456,20 +456,20 @@ public class InkMatchRecipeImporter(
     private VISCOSITY_UNIT? Map(LeftoverViscosityUnitEnum? value) => value switch
     {
         null => null,
-        LeftoverViscosityUnitEnum.PAS => VISCOSITY_UNIT.PAS,
+        LeftoverViscosityUnitEnum.PAS => VISCOSITY_UNIT.Pas,
         LeftoverViscosityUnitEnum.DIN_EN_ISO_2431_SEC => VISCOSITY_UNIT.DIN_EN_ISO_2431_SEC,
-        LeftoverViscosityUnitEnum.DIN_53211_SEC => VISCOSITY_UNIT.DIN_53211_SEC,
+        LeftoverViscosityUnitEnum.DIN_Cup_4 => VISCOSITY_UNIT.DIN_Cup_4,
         LeftoverViscosityUnitEnum.DIN_53214_SEC => VISCOSITY_UNIT.DIN_53214_SEC,
         LeftoverViscosityUnitEnum.PAS_S => VISCOSITY_UNIT.PAS_S,
         LeftoverViscosityUnitEnum.PAS_M => VISCOSITY_UNIT.PAS_M,
         LeftoverViscosityUnitEnum.POISE => VISCOSITY_UNIT.POISE,
-        LeftoverViscosityUnitEnum.CST => VISCOSITY_UNIT.CST,
-        LeftoverViscosityUnitEnum.FORD4_SEC => VISCOSITY_UNIT.FORD4_SEC,
+        LeftoverViscosityUnitEnum.CST => VISCOSITY_UNIT.cSt,
+        LeftoverViscosityUnitEnum.Ford_Cup_4 => VISCOSITY_UNIT.Ford_Cup_4,
         LeftoverViscosityUnitEnum.ISO2431_3_SEC => VISCOSITY_UNIT.ISO2431_3_SEC,
         LeftoverViscosityUnitEnum.ISO2431_4_SEC => VISCOSITY_UNIT.ISO2431_4_SEC,
         LeftoverViscosityUnitEnum.ISO5_SEC => VISCOSITY_UNIT.ISO5_SEC,
         LeftoverViscosityUnitEnum.ISO6_SEC => VISCOSITY_UNIT.ISO6_SEC,
-        LeftoverViscosityUnitEnum.MPAS => VISCOSITY_UNIT.MPAS,
+        LeftoverViscosityUnitEnum.mPas => VISCOSITY_UNIT.mPas,
         _ => throw new ArgumentOutOfRangeException(nameof(value), value, "Unknown enum value.")
     };
 

@@ -40,7 +40,7 @@ public class SampleTypeHelper {
             case SAMPLE_TYPE.Calibration:
                 name = LiteralsResx.SAMPLE_TYPE_Calibration;
                 break;
-            case SAMPLE_TYPE.CalibrationBacking:
+            case SAMPLE_TYPE.Calibration_Backing:
                 name = LiteralsResx.SAMPLE_TYPE_Calibration_Backing;
                 break;
             case SAMPLE_TYPE.Produced:

@@ -163,31 +163,31 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
         }
     }
 
-    private async Task<IList<D.DbEntities.SelratiaTasks.RecipeCalculationTask>> GetCancellationRequestedTasksAsync(CancellationToken cancellationToken)
+    private async Task<IList<D.DbEntities.ColibriTasks.RecipeCalculationTask>> GetCancellationRequestedTasksAsync(CancellationToken cancellationToken)
     {
-        return await this.recipeCalculationTaskLoadSaveService.LoadAsync(D.Constants.SelratiaTaskStatus.CancellationRequested, cancellationToken).ConfigureAwait(false);
+        return await this.recipeCalculationTaskLoadSaveService.LoadAsync(D.Constants.ColibriTaskStatus.CancellationRequested, cancellationToken).ConfigureAwait(false);
     }
 
-    private async Task<IList<D.DbEntities.SelratiaTasks.RecipeCalculationTask>> GetCancellingCalculationTasksAsync(CancellationToken cancellationToken)
+    private async Task<IList<D.DbEntities.ColibriTasks.RecipeCalculationTask>> GetCancellingCalculationTasksAsync(CancellationToken cancellationToken)
     {
-        return await this.recipeCalculationTaskLoadSaveService.LoadAsync(D.Constants.SelratiaTaskStatus.Cancelling, cancellationToken).ConfigureAwait(false);
+        return await this.recipeCalculationTaskLoadSaveService.LoadAsync(D.Constants.ColibriTaskStatus.Cancelling, cancellationToken).ConfigureAwait(false);
     }
 
-    private async Task<IList<D.DbEntities.SelratiaTasks.RecipeCalculationTask>> GetStartingRunningCalculationTasksAsync(CancellationToken cancellationToken)
+    private async Task<IList<D.DbEntities.ColibriTasks.RecipeCalculationTask>> GetStartingRunningCalculationTasksAsync(CancellationToken cancellationToken)
     {
         return await this.recipeCalculationTaskLoadSaveService.LoadAsync(
-            [D.Constants.SelratiaTaskStatus.Starting, D.Constants.SelratiaTaskStatus.Running],
+            [D.Constants.ColibriTaskStatus.Starting, D.Constants.ColibriTaskStatus.Running],
             cancellationToken).ConfigureAwait(false);
     }
 
     private async Task CheckCancellationRequestedTaskAsync(
-        D.DbEntities.SelratiaTasks.RecipeCalculationTask recipeCalculationTask,
+        D.DbEntities.ColibriTasks.RecipeCalculationTask recipeCalculationTask,
         Action<Guid, CancellationToken> action,
         CancellationToken cancellationToken)
     {
         // The list was loaded by this status, but the row can change before it is handled. This
         // guard keeps an already-changed task from being cancelled again.
-        if (recipeCalculationTask.SelratiaTaskStatus != D.Constants.SelratiaTaskStatus.CancellationRequested)
+        if (recipeCalculationTask.ColibriTaskStatus != D.Constants.ColibriTaskStatus.CancellationRequested)
         {
             return;
         }
@@ -202,7 +202,7 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
     }
 
     private async Task CheckCancellingTaskAsync(
-        D.DbEntities.SelratiaTasks.RecipeCalculationTask recipeCalculationTask,
+        D.DbEntities.ColibriTasks.RecipeCalculationTask recipeCalculationTask,
         CancellationToken cancellationToken)
     {
         // A null TimeFinished becomes DateTime.MinValue, so the elapsed time is huge and the task
@@ -224,7 +224,7 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
     /// does not parse as a Guid counts as foreign.
     /// </summary>
     private async Task CheckIfTaskIsFromEarlierInstanceAsync(
-        D.DbEntities.SelratiaTasks.RecipeCalculationTask recipeCalculationTask,
+        D.DbEntities.ColibriTasks.RecipeCalculationTask recipeCalculationTask,
         CancellationToken cancellationToken)
     {
         if (recipeCalculationTask.TaskType != D.Constants.TaskType.Local)

@@ -65,7 +65,7 @@ public class RecipeCalculationTaskDeleter : D.Interfaces.Services.IRecipeCalcula
     private async Task CheckDeletedTasksAsync(CancellationToken cancellationToken)
     {
         var tasks =
-            await this.recipeCalculationTaskLoadSaveService.LoadAsync(D.Constants.SelratiaTaskStatus.Deleted, cancellationToken).ConfigureAwait(false);
+            await this.recipeCalculationTaskLoadSaveService.LoadAsync(D.Constants.ColibriTaskStatus.Deleted, cancellationToken).ConfigureAwait(false);
 
         foreach (var calculationTask in tasks)
         {
@@ -86,11 +86,11 @@ public class RecipeCalculationTaskDeleter : D.Interfaces.Services.IRecipeCalcula
     /// finished at 08:00 is purged on the first poll after 20:00.
     /// </summary>
     private async Task CheckDeletedTaskAsync(
-        D.DbEntities.SelratiaTasks.RecipeCalculationTask? task,
+        D.DbEntities.ColibriTasks.RecipeCalculationTask? task,
         CancellationToken cancellationToken)
     {
         if (task == null
-            || task.SelratiaTaskStatus != D.Constants.SelratiaTaskStatus.Deleted
+            || task.ColibriTaskStatus != D.Constants.ColibriTaskStatus.Deleted
             || task.TimeFinished == null)
         {
             return;

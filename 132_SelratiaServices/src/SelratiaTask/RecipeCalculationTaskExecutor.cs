@@ -1,6 +1,6 @@
 namespace Selratia.Services.SelratiaTask;
 
-using Selratia.Domain.DbEntities.SelratiaTasks;
+using Selratia.Domain.DbEntities.ColibriTasks;
 using Domain.DbEntities.JobAggregate.JobRecipeCalculation;
 
 using D = Selratia.Domain;
@@ -27,7 +27,7 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
     private readonly TimeSpan dbPollInterval = TimeSpan.FromSeconds(2);
     private readonly D.Interfaces.Services.ISearchAndCorrectTaskService searchAndCorrectTaskService;
     private readonly D.Interfaces.Services.IRecipeCalcAnswerSaver recipeCalcAnswerSaver;
-    private readonly D.Interfaces.Services.ISelratiaTaskEventWriter selratiaTaskEventWriter;
+    private readonly D.Interfaces.Services.IColibriTaskEventWriter selratiaTaskEventWriter;
 
     public RecipeCalculationTaskExecutor(
         D.Interfaces.Services.IColibriLoggerSingleton log,
@@ -37,7 +37,7 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
         D.Interfaces.Services.ICalcServerGroupUpdater calcServGroupUpdater,
         D.Interfaces.Services.ISearchAndCorrectTaskService searchAndCorrectTaskService,
         D.Interfaces.Services.IRecipeCalcAnswerSaver recipeCalcAnswerSaver,
-        D.Interfaces.Services.ISelratiaTaskEventWriter selratiaTaskEventWriter)
+        D.Interfaces.Services.IColibriTaskEventWriter selratiaTaskEventWriter)
     {
         this.log = log;
         this.batchRecipeCalcCalculator = batchRecipeCalcCalculator;
@@ -80,12 +80,12 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
                 // The task is saved as Starting before any work begins. If another worker already
                 // took it, the save raises a concurrency exception, which is caught below and
                 // skipped quietly.
-                recipeCalculationTask.Status = D.Constants.SelratiaTaskStatus.Starting.Status;
+                recipeCalculationTask.Status = D.Constants.ColibriTaskStatus.Starting.Status;
                 await this.recipeCalculationTaskLoadSaveService.SaveAsync(recipeCalculationTask, cancellationToken).ConfigureAwait(false);
 
                 await this.FillInTaskAsync(requestClient, recipeCalculationTask, cancellationToken).ConfigureAwait(false);
 
-                recipeCalculationTask.Status = D.Constants.SelratiaTaskStatus.Running.Status;
+                recipeCalculationTask.Status = D.Constants.ColibriTaskStatus.Running.Status;
                 await this.recipeCalculationTaskLoadSaveService.SaveAsync(recipeCalculationTask, cancellationToken).ConfigureAwait(false);
             }
             catch (Exception e)
@@ -120,7 +120,7 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
 
                     // The task is marked Error only when it was actually loaded. The task log
                     // grows by appending, so earlier entries are kept.
-                    recipeCalculationTask.Status = D.Constants.SelratiaTaskStatus.Error.Status;
+                    recipeCalculationTask.Status = D.Constants.ColibriTaskStatus.Error.Status;
                     recipeCalculationTask.TaskLog += error;
                     await this.recipeCalculationTaskLoadSaveService.SaveAsync(recipeCalculationTask, cancellationToken).ConfigureAwait(false);
                 }
@@ -178,7 +178,7 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
                 log.Error(errorMessage);
             }
 
-            await selratiaTaskEventWriter.WriteSelratiaTaskEventAsync(recipeCalcAnswer, successfullySavedRecipe, errorMessage, warningMessage, cancellationToken).ConfigureAwait(false);
+            await selratiaTaskEventWriter.WriteColibriTaskEventAsync(recipeCalcAnswer, successfullySavedRecipe, errorMessage, warningMessage, cancellationToken).ConfigureAwait(false);
         }
 
         if (recipeCalcRequest.Standards.Count == 0)
@@ -202,7 +202,7 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
             RecipeCalculationTimeEstimate = TimeSpan.Zero,
         };
 
-        recipeCalcRequest.SelratiaTaskOid = recipeCalculationTask.Oid;
+        recipeCalcRequest.ColibriTaskOid = recipeCalculationTask.Oid;
         recipeCalcRequest.Issuer = recipeCalculationTask.SelratiaUser;
 
         return recipeCalcRequest;

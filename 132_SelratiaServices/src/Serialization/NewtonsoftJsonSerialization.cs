@@ -222,27 +222,27 @@ public class NewtonsoftJsonSerialization : ISerializationService
         var jsonSettings = new JsonSerializerSettings
         {
             DefaultValueHandling = colibriSettings.DefaultValueHandling != null ? 
-                (DefaultValueHandling) colibriSettings.DefaultValueHandling : 
+                (DefaultValueHandling) colibriSettings.DefaultValueHandling.Value : 
                 ColibriBlobDeblobSettings.Value.DefaultValueHandling,
             
-            TypeNameHandling = colibriSettings.ColibriTypeNameHandling != null ? 
-                (TypeNameHandling) colibriSettings.ColibriTypeNameHandling : 
+            TypeNameHandling = colibriSettings.SelratiaTypeNameHandling != null ? 
+                (TypeNameHandling) colibriSettings.SelratiaTypeNameHandling.Value : 
                 ColibriBlobDeblobSettings.Value.TypeNameHandling,
             
-            ReferenceLoopHandling = colibriSettings.ColibriReferenceLoopHandling != null ? 
-                (ReferenceLoopHandling) colibriSettings.ColibriReferenceLoopHandling : 
+            ReferenceLoopHandling = colibriSettings.SelratiaReferenceLoopHandling != null ? 
+                (ReferenceLoopHandling) colibriSettings.SelratiaReferenceLoopHandling.Value : 
                 ColibriBlobDeblobSettings.Value.ReferenceLoopHandling,
             
-            MissingMemberHandling = colibriSettings.ColibriMissingMemberHandling != null ? 
-                (MissingMemberHandling) colibriSettings.ColibriMissingMemberHandling : 
+            MissingMemberHandling = colibriSettings.SelratiaMissingMemberHandling != null ? 
+                (MissingMemberHandling) colibriSettings.SelratiaMissingMemberHandling.Value : 
                 ColibriBlobDeblobSettings.Value.MissingMemberHandling,
             
             ContractResolver = colibriSettings.ContractResolverType switch
             {
-                SerializerSettingsEnumerations.ColibriSerializationContractResolverType.Newtonsoft => 
+                var r when r == SerializerSettingsEnumerations.SelratiaSerializationContractResolverType.Newtonsoft => 
                     new DefaultContractResolver(),
                 
-                SerializerSettingsEnumerations.ColibriSerializationContractResolverType.
+                var r when r == SerializerSettingsEnumerations.SelratiaSerializationContractResolverType.
                 NewtonsoftCamelCasePropertyNamesButNotDictionariesContractResolver => 
                     new DefaultContractResolver 
                     {   

@@ -6,6 +6,7 @@ using Selratia.Auth.Abstractions.ExternalApiV1.DataContracts;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
+using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;

@@ -97,10 +97,10 @@ namespace Selratia.Services.Shortcuts
             {
                 switch (commandUserShortcutSettings.CommandTypeEnum)
                 {
-                    case CommandTypeEnum.OpenColorQuality:
+                    case CommandTypeEnum.OpenColorQualityFromColorQualityTemplate:
                         tasks.Add(CheckAndFromColorQualityTemplateCommandShortcutsSettingsUpdateAsync(commandUserShortcutSettings, invalidPartsPerShortcutSettings, cancellationToken));
                         break;
-                    case CommandTypeEnum.OpenRecipe:
+                    case CommandTypeEnum.NewRecipeFromTemplate:
                         tasks.Add(CheckAndUpdateFromRecipeCommandShortcutsSettingsAsync(commandUserShortcutSettings, invalidPartsPerShortcutSettings, cancellationToken));
                         break;
                     case CommandTypeEnum.Undefined:

@@ -394,7 +394,7 @@ public class PathBuilderService : IPathBuilderService
 
                 // A step that cannot be parsed keeps the factor at 1, which means rounding to
                 // whole numbers.
-                if (FloatingPointExtensions.TryParseInvariant(originalRoundToFactor, out var parsedRoundToFactor))
+                if (FloatingPointExtensions.TryParseInvariant(originalRoundToFactor, out double parsedRoundToFactor))
                 {
                     roundToFactor = parsedRoundToFactor;
                 }

@@ -30,11 +30,11 @@ public class UnitHelper : IUnitHelper
             case DOSAGE_UNIT.TABLETS:
                 break;
 
-            case DOSAGE_UNIT.G:
+            case DOSAGE_UNIT.GRAMM:
                 factor *= 1.0 / 1000.0;
                 break;
 
-            case DOSAGE_UNIT.Kg:
+            case DOSAGE_UNIT.KG:
                 factor *= 0.45359237;
                 break;
 
@@ -44,15 +44,15 @@ public class UnitHelper : IUnitHelper
 
             // Liquids
 
-            case DOSAGE_UNIT.Gal:
+            case DOSAGE_UNIT.GALLON:
                 factor *= 3.78541;
                 break;
 
-            case DOSAGE_UNIT.ML:
+            case DOSAGE_UNIT.MILLI_LITER:
                 factor *= 1.0 / 1000.0;
                 break;
 
-            case DOSAGE_UNIT.oz:
+            case DOSAGE_UNIT.FL_OZ:
                 factor *= 0.0295735;
                 break;
 
@@ -69,11 +69,11 @@ public class UnitHelper : IUnitHelper
             case DOSAGE_UNIT.TABLETS:
                 break;
 
-            case DOSAGE_UNIT.G:
+            case DOSAGE_UNIT.GRAMM:
                 factor *= 1000;
                 break;
 
-            case DOSAGE_UNIT.Kg:
+            case DOSAGE_UNIT.KG:
                 factor /= 0.45359237;
                 break;
 
@@ -83,15 +83,15 @@ public class UnitHelper : IUnitHelper
 
             // Liquids
 
-            case DOSAGE_UNIT.Gal:
+            case DOSAGE_UNIT.GALLON:
                 factor /= 3.78541;
                 break;
 
-            case DOSAGE_UNIT.ML:
+            case DOSAGE_UNIT.MILLI_LITER:
                 factor *= 1000;
                 break;
 
-            case DOSAGE_UNIT.oz:
+            case DOSAGE_UNIT.FL_OZ:
                 factor /= 0.0295735;
                 break;
 
@@ -108,16 +108,16 @@ public class UnitHelper : IUnitHelper
     public FORMULATION_TYPE GetFormulationTypeFromDosageUnit(DOSAGE_UNIT dosageUnit)
     {
         if (
-            dosageUnit == DOSAGE_UNIT.Gal
-            || dosageUnit == DOSAGE_UNIT.ML
-            || dosageUnit == DOSAGE_UNIT.oz
+            dosageUnit == DOSAGE_UNIT.GALLON
+            || dosageUnit == DOSAGE_UNIT.MILLI_LITER
+            || dosageUnit == DOSAGE_UNIT.FL_OZ
             || dosageUnit == DOSAGE_UNIT.Unit
         )
         {
             return FORMULATION_TYPE.LIQUID;
         }
 
-        return FORMULATION_TYPE.SOLID;
+        return FORMULATION_TYPE.Solid;
     }
 
     /// <summary>
@@ -126,16 +126,16 @@ public class UnitHelper : IUnitHelper
     public FORMULATION_TYPE GetFormulationTypeFromDosageUnit(DOSAGE_UNIT_WITH_SHOTS dosageUnit)
     {
         if (
-            dosageUnit == DOSAGE_UNIT_WITH_SHOTS.Gal
-            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.ML
-            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.oz
+            dosageUnit == DOSAGE_UNIT_WITH_SHOTS.GALLON
+            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.MILLI_LITER
+            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.FL_OZ
             || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.Unit
-            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.Shots
+            || dosageUnit == DOSAGE_UNIT_WITH_SHOTS.SHOT
         )
         {
             return FORMULATION_TYPE.LIQUID;
         }
 
-        return FORMULATION_TYPE.SOLID;
+        return FORMULATION_TYPE.Solid;
     }
 }

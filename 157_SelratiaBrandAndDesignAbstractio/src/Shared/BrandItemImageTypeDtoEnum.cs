@@ -8,5 +8,7 @@ public enum BrandItemImageTypeDtoEnum
 	Jpeg,
 	Jpg,
 	Png,
-	Tiff
+	Tiff,
+	// used by 132_SelratiaServices
+	GrayScale, Ink, LineLayout, UCR,
 }

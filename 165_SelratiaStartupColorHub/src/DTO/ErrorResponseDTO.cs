@@ -1,7 +1,6 @@
 using System.Collections.Frozen;
 using System.Security.AccessControl;
 using System.Security.Cryptography.X509Certificates;
-using Selratia.ColorHub.Models.HelperModels;
 
 namespace Selratia.Startup.ColorHub.DTO
 {

@@ -14,13 +14,13 @@ public record AttributeEvaluationOutcome(IReadOnlyList<BatchMeasurementAttribute
     public PassFailStatusEnum ToPassFailStatus()
     {
         // No results gives Unknown, never Pass1.
-        if (Results.Count == 0) return PassFailStatusEnum.Unknown;
+        if (Results.Count == 0) return PassFailStatusEnum.None;
         // The worst attribute decides: indexes 0,1,2 give Fail; any index above 1 fails.
         return Results.Max(r => r.Index) switch
         {
-            0 => PassFailStatusEnum.Pass1,
-            1 => PassFailStatusEnum.Pass2,
-            _ => PassFailStatusEnum.Fail,
+            0 => PassFailStatusEnum.Passed,
+            1 => PassFailStatusEnum.BorderLine,
+            _ => PassFailStatusEnum.Failed,
         };
     }
 }

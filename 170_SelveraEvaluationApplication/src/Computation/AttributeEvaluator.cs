@@ -127,7 +127,7 @@ public class AttributeEvaluator : IAttributeEvaluator
                 _logger.LogWarning(ex, "Failed to build standard/batch measurement for pass/fail evaluation.");
                 // Without the two DTOs no spectral pass can run, so the whole evaluation stops and
                 // is flagged as an error.
-                return new AttributeEvaluationOutcome([], HadEvaluationError: true);
+                return new AttributeEvaluationOutcome([], HadComputeFailure: true);
             }
         }
 
@@ -231,11 +231,11 @@ public class AttributeEvaluator : IAttributeEvaluator
         };
 
         // Tier table: inner, outer and beyond the outer bound.
-        LimitToleranceDto limitTolerance = LimitToleranceDto.Create(evaluationIndex: 0, toleranceValues:
+        LimitToleranceDto limitTolerance = LimitToleranceDto.Create(passedIndex: 0, toleranceValues:
         [
-            ToleranceValueDto.Create(from: 0, evaluationIndex: 0, to: configuration.UpperInner),
-            ToleranceValueDto.Create(from: configuration.UpperInner, evaluationIndex: 1, to: configuration.UpperOuter),
-            ToleranceValueDto.Create(from: configuration.UpperOuter, evaluationIndex: 2, to: double.MaxValue),
+            ToleranceValueDto.Create(lower: 0, evaluationIndex: 0, upper: configuration.UpperInner),
+            ToleranceValueDto.Create(lower: configuration.UpperInner, evaluationIndex: 1, upper: configuration.UpperOuter),
+            ToleranceValueDto.Create(lower: configuration.UpperOuter, evaluationIndex: 2, upper: double.MaxValue),
         ]);
 
         AttributeEvaluationRequestDto request = AttributeEvaluationRequestDto.CreateSimpleWithTarget(attribType, evaluationSettings, standardMeasurementDto, limitTolerance);

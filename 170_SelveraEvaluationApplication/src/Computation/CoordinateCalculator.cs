@@ -130,7 +130,7 @@ public class CoordinateCalculator : ICoordinateCalculator
     {
         // No angle override is passed, so the mapper uses whatever geometry the spectrum itself
         // carries.
-        var measurementConditionsDto = SpectrumConditionMapper.ToMeasurementConditionsDto(spectrum, measAngleOverride: null);
+        var measurementConditionsDto = SpectrumConditionMapper.ToMeasurementConditionsDto(spectrum, serialNumber: null);
         // A null reflectance curve becomes an empty array; Colibri then decides whether an empty
         // spectrum is rejected, and no exception translation is done here.
         var spectrumDto = new SpectrumDto(spectrum.ReflectanceCurve ?? Array.Empty<double>(), measurementConditionsDto);
@@ -306,7 +306,7 @@ public class CoordinateCalculator : ICoordinateCalculator
             .WithSpectrum(normalizedSpectrum)
             .WithBandpassCorrectedState(BandpassCorrectedState.Unknown)
             .MeasuredWithInstrumentModel(SpectrometerModelEnum.Unknown)
-            .WithMeasurementGeometry(MeasGeometryTypeEnum.D0)
+            .WithMeasurementGeometry(MeasGeometryTypeEnum.D8Sci)
             .Build();
 
         // Unlike the other overload, Colibri validation failures in this loop are not translated

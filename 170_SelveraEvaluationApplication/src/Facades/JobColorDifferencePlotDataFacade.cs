@@ -67,9 +67,9 @@ public class JobColorDifferencePlotDataFacade(
             // The query is deferred, so it runs again on each enumeration, including the Any check
             // below.
             var linearToleranceLimits = illuminantLimit.LimitConfigurations.Where(lc =>
-                lc.LimitAttributeType == AttributeTypeCore.DeltaE76.AttributeOid ||
-                lc.LimitAttributeType == AttributeTypeCore.DeltaE94.AttributeOid ||
-                lc.LimitAttributeType == AttributeTypeCore.DeltaE2000.AttributeOid ||
+                lc.LimitAttributeType == AttributeTypeCore.DeltaE.AttributeOid ||
+                lc.LimitAttributeType == AttributeTypeCore.DeltaE94DeltaE.AttributeOid ||
+                lc.LimitAttributeType == AttributeTypeCore.DeltaE2000DeltaE.AttributeOid ||
                 lc.LimitAttributeType == AttributeTypeCore.DeltaL.AttributeOid ||
                 lc.LimitAttributeType == AttributeTypeCore.DeltaA.AttributeOid ||
                 lc.LimitAttributeType == AttributeTypeCore.DeltaB.AttributeOid);

@@ -552,13 +552,13 @@ public class JobPreviewGridDataFacade
             var geometry = GetDisplaySpectrum(row).Geometry;
             // An unknown geometry or filter shows the wildcard "*", while other missing info
             // values show N/A.
-            return geometry != GeometryTypeEnum.Unknown ? geometry.ToString() : WildcardValue;
+            return geometry != GeometryTypeEnum.Wildcard ? geometry.ToString() : WildcardValue;
         }
 
         if (attribute.TypeOid == AttributeTypeCore.Filter.AttributeOid)
         {
             var filter = GetDisplaySpectrum(row).Filter;
-            return filter != MeasuringModeEnum.Unknow ? filter.ToString() : WildcardValue;
+            return filter != MeasuringModeEnum.Wildcard ? filter.ToString() : WildcardValue;
         }
 
         if (attribute.TypeOid == AttributeTypeCore.SpecularComponent.AttributeOid)

@@ -68,11 +68,11 @@ public static class MeasurementDtoBuilder
             // The effective specular component is used here, while IsSciScePair reads the raw
             // SpecularComponent, so the two checks can classify the same spectrum differently.
             if (spectrum.GetEffectiveSpecularComponent() == SpecularComponentEnum.Sce)
-                return SpectrumEvaluationKind.Sce;
+                return SpectrumEvaluationKind.D8Sce;
         }
 
         // Empty, null, or two-spectrum sets, and a single SCI or unset spectrum, all give Unset.
-        return SpectrumEvaluationKind.Unset;
+        return SpectrumEvaluationKind.Default;
     }
 
     /// <summary>
@@ -85,7 +85,7 @@ public static class MeasurementDtoBuilder
         var fromOverWhite = GetEvaluationKind(overWhite);
         // The other set is consulted only when the first yields Unset, so an SCE result from the
         // first set always takes precedence.
-        return fromOverWhite == SpectrumEvaluationKind.Unset
+        return fromOverWhite == SpectrumEvaluationKind.Default
             ? GetEvaluationKind(otherOverWhite)
             : fromOverWhite;
     }
@@ -98,8 +98,8 @@ public static class MeasurementDtoBuilder
     public static SpectrumEvaluationKind GetEvaluationKind(SpecularComponentEnum? component, IReadOnlyList<Spectrum>? overWhite, IReadOnlyList<Spectrum>? otherOverWhite)
         => component switch
         {
-            SpecularComponentEnum.Sci => SpectrumEvaluationKind.Sci,
-            SpecularComponentEnum.Sce => SpectrumEvaluationKind.Sce,
+            SpecularComponentEnum.Sci => SpectrumEvaluationKind.D8Sci,
+            SpecularComponentEnum.Sce => SpectrumEvaluationKind.D8Sce,
             _ => GetEvaluationKind(overWhite, otherOverWhite)
         };
 
@@ -201,14 +201,14 @@ public static class MeasurementDtoBuilder
             throw new InvalidMeasurementSpectraException($"Two {spectrumLabel} spectra must be exactly one SCI and one SCE.");
         }
 
-        if (sci[0].Geometry != GeometryTypeEnum.DEG8)
+        if (sci[0].Geometry != GeometryTypeEnum.D8Sci)
         {
-            throw new InvalidMeasurementSpectraException($"The {spectrumLabel} SCI spectrum must have geometry {GeometryTypeEnum.DEG8}, found {sci[0].Geometry}.");
+            throw new InvalidMeasurementSpectraException($"The {spectrumLabel} SCI spectrum must have geometry {GeometryTypeEnum.D8Sci}, found {sci[0].Geometry}.");
         }
 
-        if (sce[0].Geometry != GeometryTypeEnum.DEG0)
+        if (sce[0].Geometry != GeometryTypeEnum.D8Sce)
         {
-            throw new InvalidMeasurementSpectraException($"The {spectrumLabel} SCE spectrum must have geometry {GeometryTypeEnum.DEG0}, found {sce[0].Geometry}.");
+            throw new InvalidMeasurementSpectraException($"The {spectrumLabel} SCE spectrum must have geometry {GeometryTypeEnum.D8Sce}, found {sce[0].Geometry}.");
         }
     }
 

@@ -37,7 +37,7 @@ public class PropertyFacade
     public async Task<IReadOnlyList<CustomPropertyDto>> GetTargetPropertiesAsync(Dictionary<string, string> targetValues, CancellationToken ct)
     {
         var definitionDtos = await _externalPlatformService.GetCustomPropertiesDefinitionsAsync(ct);
-        var dtoEntityType = CustomPropertyEntityTypeMapper.ToDto(CustomPropertyEntityTypeEnum.TargetFormulation);
+        var dtoEntityType = CustomPropertyEntityTypeMapper.ToDto(CustomPropertyEntityTypeEnum.EvaluationTarget);
         var definitions = definitionDtos
             .Where(t => t.EntityTypes != null && t.EntityTypes.Contains(dtoEntityType))
             .OrderBy(t => t.SortOrder);
@@ -47,7 +47,7 @@ public class PropertyFacade
     public async Task<IReadOnlyList<CustomPropertyDto>> GetJobPropertiesAsync(Dictionary<string, string> jobValues, CancellationToken ct)
     {
         var definitionDtos = await _externalPlatformService.GetCustomPropertiesDefinitionsAsync(ct);
-        var dtoEntityType = CustomPropertyEntityTypeMapper.ToDto(CustomPropertyEntityTypeEnum.Job);
+        var dtoEntityType = CustomPropertyEntityTypeMapper.ToDto(CustomPropertyEntityTypeEnum.EvaluationJob);
         var definitions = definitionDtos
             .Where(t => t.EntityTypes != null && t.EntityTypes.Contains(dtoEntityType))
             .OrderBy(t => t.SortOrder);

@@ -39,7 +39,7 @@ public static class BatchMapper
         var specularComponentIncluded = new Spectrum(
             color.Spectra[0].Values,
             SpectrumConditionMapper.ToGeometryTypeEnum(geometry.GetValueOrDefault()),
-            SpectrumConditionMapper.ToMeasuringModeEnum(filter ?? Domain.Models.ImportedColorAggregate.Enumerations.CommonFilterEnum.Unknown),
+            SpectrumConditionMapper.ToMeasuringModeEnum(filter ?? Domain.Models.ImportedColorAggregate.Enumerations.CommonFilterEnum.Wildcard),
             aperture!, specularComponent);
 
         // Only a second imported spectrum yields an alternate entry. Otherwise spectrumAlt stays
@@ -47,23 +47,22 @@ public static class BatchMapper
         Spectrum? specularComponentExcluded = color.Spectra.Count > 1
             ? new Spectrum(color.Spectra[1].Values,
                 SpectrumConditionMapper.ToGeometryTypeEnum(geometry.GetValueOrDefault()),
-                SpectrumConditionMapper.ToMeasuringModeEnum(filter ?? Domain.Models.ImportedColorAggregate.Enumerations.CommonFilterEnum.Unknown),
+                SpectrumConditionMapper.ToMeasuringModeEnum(filter ?? Domain.Models.ImportedColorAggregate.Enumerations.CommonFilterEnum.Wildcard),
                 aperture!, specularComponent)
             : null;
 
         return new BatchMeasurement(
             jobId: jobId,
-            orderIndex: 1,
-            measurementName: measurementName,
-            spectrum: [specularComponentIncluded],
-            spectrumAlt: specularComponentExcluded != null ? [specularComponentExcluded] : [],
-            colorCoordinates: colorCoordinates,
-            colorCoordinatesAlt: [],
-            passFailStatus: PassFailStatusEnum.Unknown,
-            hasWarning: false,
+            sequenceNumber: 1,
+            name: measurementName,
+            reflectanceSpectrumOverWhite: [specularComponentIncluded],
+            reflectanceSpectrumOverBlack: specularComponentExcluded != null ? [specularComponentExcluded] : [],
+            colorCoordinatesOverWhite: colorCoordinates,
+            colorCoordinatesOverBlack: [],
+            passFailStatus: PassFailStatusEnum.None,
             viewing: color.Viewing,
             measurementDeviceParams: color.MeasurementDeviceParams,
-            instrumentSerialNumber: color.InstrumentSerialNumber,
+            serialNumber: color.InstrumentSerialNumber,
             instrumentType: color.InstrumentType,
             gloss: color.Gloss,
             surfaceTemperature: color.SurfaceTemperature,
@@ -95,17 +94,16 @@ public static class BatchMapper
             : null;
         return new BatchMeasurement(
             jobId: jobId,
-            orderIndex: 1,
-            measurementName: measurementName,
-            spectrum: [specularComponentIncluded],
-            spectrumAlt: specularComponentExcluded != null ? [specularComponentExcluded] : [],
-            colorCoordinates: ToColorCoordinates(coordinatesOverWhite),
-            colorCoordinatesAlt: coordinatesOverBlack != null ? ToColorCoordinates(coordinatesOverBlack) : [],
-            passFailStatus: PassFailStatusEnum.Unknown,
-            hasWarning: false,
+            sequenceNumber: 1,
+            name: measurementName,
+            reflectanceSpectrumOverWhite: [specularComponentIncluded],
+            reflectanceSpectrumOverBlack: specularComponentExcluded != null ? [specularComponentExcluded] : [],
+            colorCoordinatesOverWhite: ToColorCoordinates(coordinatesOverWhite),
+            colorCoordinatesOverBlack: coordinatesOverBlack != null ? ToColorCoordinates(coordinatesOverBlack) : [],
+            passFailStatus: PassFailStatusEnum.None,
             viewing: null,
             measurementDeviceParams: null,
-            instrumentSerialNumber: factsCondition.InstrumentSerialNumber,
+            serialNumber: factsCondition.InstrumentSerialNumber,
             instrumentType: factsCondition.InstrumentType,
             gloss: gloss,
             surfaceTemperature: surfaceTemperature,
@@ -135,26 +133,25 @@ public static class BatchMapper
 
         return new BatchMeasurement(
             jobId: jobId,
-            orderIndex: 1,
-            measurementName: measurementName,
-            spectrum:
+            sequenceNumber: 1,
+            name: measurementName,
+            reflectanceSpectrumOverWhite:
             [
-                new Spectrum(spectrumSci, GeometryTypeEnum.SpecularIncluded, measuringMode, aperture, SpecularComponentEnum.Sci),
-                new Spectrum(spectrumSce, GeometryTypeEnum.SpecularExcluded, measuringMode, aperture,
+                new Spectrum(spectrumSci, GeometryTypeEnum.D8Sci, measuringMode, aperture, SpecularComponentEnum.Sci),
+                new Spectrum(spectrumSce, GeometryTypeEnum.D8Sce, measuringMode, aperture,
                     SpecularComponentEnum.Sce)
             ],
-            spectrumAlt: [],
-            colorCoordinates:
+            reflectanceSpectrumOverBlack: [],
+            colorCoordinatesOverWhite:
             [
                 ..ToColorCoordinates(coordinatesSci, SpecularComponentEnum.Sci),
                 ..ToColorCoordinates(coordinatesSce, SpecularComponentEnum.Sce)
             ],
-            colorCoordinatesAlt: [],
-            passFailStatus: PassFailStatusEnum.Unknown,
-            hasWarning: false,
+            colorCoordinatesOverBlack: [],
+            passFailStatus: PassFailStatusEnum.None,
             viewing: null,
             measurementDeviceParams: null,
-            instrumentSerialNumber: factsCondition.InstrumentSerialNumber,
+            serialNumber: factsCondition.InstrumentSerialNumber,
             instrumentType: factsCondition.InstrumentType,
             gloss: gloss,
             surfaceTemperature: surfaceTemperature,

@@ -20,13 +20,13 @@ public static class ColorDifferenceToleranceTypeMapper
     {
         if (toleranceType == AttributeTypeCore.DeltaE.AttributeOid)
         {
-            return (DeltaTypeEnum.E1976, new CieLabParametersDto());
+            return (DeltaTypeEnum.CieLab, new CieLabParametersDto());
         }
 
         if (toleranceType == AttributeTypeCore.DeltaECmc.AttributeOid)
         {
             // CMC uses lightness factor 2 and chroma factor 1 here, not 1:1.
-            return (DeltaTypeEnum.ECmc, new CmcParameterDto(2, 1));
+            return (DeltaTypeEnum.CMC, new CmcParameterDto(2, 1));
         }
 
         if (toleranceType == AttributeTypeCore.DeltaE2000DeltaE.AttributeOid)

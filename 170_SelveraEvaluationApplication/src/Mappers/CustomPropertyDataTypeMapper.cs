@@ -15,21 +15,20 @@ public static class CustomPropertyDataTypeMapper
     /// </summary>
     public static CustomPropertyDataTypeEnum ToDto(PropertyDataTypeDtoEnum? dataType) => dataType switch
     {
-        PropertyDataTypeDtoEnum.Boolean => CustomPropertyDataTypeEnum.Boolean,
+        PropertyDataTypeDtoEnum.Bool => CustomPropertyDataTypeEnum.Bool,
         PropertyDataTypeDtoEnum.DateTime => CustomPropertyDataTypeEnum.DateTime,
-        PropertyDataTypeDtoEnum.Decimal => CustomPropertyDataTypeEnum.Decimal,
+        PropertyDataTypeDtoEnum.Real => CustomPropertyDataTypeEnum.Real,
         PropertyDataTypeDtoEnum.Integer => CustomPropertyDataTypeEnum.Integer,
         PropertyDataTypeDtoEnum.Text => CustomPropertyDataTypeEnum.Text,
-        PropertyDataTypeDtoEnum.Enumeration => CustomPropertyDataTypeEnum.Enumeration,
-        PropertyDataTypeDtoEnum.Example => CustomPropertyDataTypeEnum.Example,
-        PropertyDataTypeDtoEnum.Object => CustomPropertyDataTypeEnum.Object,
-        PropertyDataTypeDtoEnum.MultilineText => CustomPropertyDataTypeEnum.Multiline,
-        PropertyDataTypeDtoEnum.Email => CustomPropertyDataTypeEnum.Email,
-        PropertyDataTypeDtoEnum.Telephone => CustomPropertyDataTypeEnum.Telephone,
-        PropertyDataTypeDtoEnum.Example_entitiesWithoutTypeParam => CustomPropertyDataTypeEnum.ExampleEntitiesWithoutTypeParam,
-        PropertyDataTypeDtoEnum.ListOfIntegers => CustomPropertyDataTypeEnum.ListOfIntegers,
-        PropertyDataTypeDtoEnum.ListOfText => CustomPropertyDataTypeEnum.ListOfText,
-        PropertyDataTypeDtoEnum.MultiselectEnumeration => CustomPropertyDataTypeEnum.MultiselectEnumeration,
+        PropertyDataTypeDtoEnum.Enum => CustomPropertyDataTypeEnum.Enum,
+        PropertyDataTypeDtoEnum.String => CustomPropertyDataTypeEnum.String,
+        PropertyDataTypeDtoEnum.Date => CustomPropertyDataTypeEnum.Date,
+        PropertyDataTypeDtoEnum.Time => CustomPropertyDataTypeEnum.Time,
+        PropertyDataTypeDtoEnum.Url => CustomPropertyDataTypeEnum.Url,
+        PropertyDataTypeDtoEnum.RadioEnum => CustomPropertyDataTypeEnum.RadioEnum,
+        PropertyDataTypeDtoEnum.ReadOnlyString => CustomPropertyDataTypeEnum.ReadOnlyString,
+        PropertyDataTypeDtoEnum.File => CustomPropertyDataTypeEnum.File,
+        PropertyDataTypeDtoEnum.LookupEnum => CustomPropertyDataTypeEnum.LookupEnum,
         _ => throw new ArgumentOutOfRangeException(nameof(dataType), $"Not expected data type value: {dataType}")
     };
 }

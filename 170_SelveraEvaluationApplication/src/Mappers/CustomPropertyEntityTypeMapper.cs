@@ -11,8 +11,8 @@ public static class CustomPropertyEntityTypeMapper
 {
     public static PropertyEntityTypeDtoEnum ToDto(CustomPropertyEntityTypeEnum entityTypeEnum) => entityTypeEnum switch
     {
-        CustomPropertyEntityTypeEnum.Ecf => PropertyEntityTypeDtoEnum.Ecf,
-        CustomPropertyEntityTypeEnum.ReferenceColor => PropertyEntityTypeDtoEnum.ReferenceColor,
+        CustomPropertyEntityTypeEnum.EvaluationJob => PropertyEntityTypeDtoEnum.EvaluationJob,
+        CustomPropertyEntityTypeEnum.EvaluationTarget => PropertyEntityTypeDtoEnum.EvaluationTarget,
         _ => throw new ArgumentOutOfRangeException(nameof(entityTypeEnum), $"Not expected entity type enum value: {entityTypeEnum}")
     };
 }

@@ -61,14 +61,14 @@ public static class ImportedColorMapper
             instrumentSerialNumber: dto.Measurement.InstrumentSerialNumber,
             standardId: standardId,
             measurementDeviceParams: dto.MeasurementDeviceParams,
-            specularType: dto.Measurement.Specular is { } spec
+            specular: dto.Measurement.Specular is { } spec
                 ? (QtxSpecularTypeEnum)(int)spec
                 : null,
             viewing: dto.Measurement.Viewing,
-            uvContent: dto.Measurement.UVContent is { } uvc
+            uVContent: dto.Measurement.UVContent is { } uvc
                 ? (QtxUVContentEnum)(int)uvc
                 : null,
-            uvCutoff: dto.Measurement.UVCutoff is { } uvt
+            uVCutoff: dto.Measurement.UVCutoff is { } uvt
                 ? (QtxUVCutoffEnum)(int)uvt
                 : null,
             geometryType: null,
@@ -76,7 +76,7 @@ public static class ImportedColorMapper
             aperture: dto.Measurement.Area ?? ParseDeviceParam(dto.MeasurementDeviceParams, "MeasArea"),
             bandpassCorrected: null,
             geometry: ParseDeviceParam(dto.MeasurementDeviceParams, "Geometry"),
-            glossSpotName: null,
+            uvFilter: null,
             gloss: dto.Measurement.GlossValue,
             surfaceTemperature: dto.Measurement.SurfaceTemperatureCelsius,
             ambientTemperature: null,
@@ -124,8 +124,8 @@ public static class ImportedColorMapper
             { } bp
                 ? bp switch
                 {
-                    ImportExportBandpassCorrectedState.True => true,
-                    ImportExportBandpassCorrectedState.False => false,
+                    ImportExportBandpassCorrectedState.Corrected => true,
+                    ImportExportBandpassCorrectedState.NotCorrected => false,
                     _ => null
                 }
                 : null;
@@ -145,10 +145,10 @@ public static class ImportedColorMapper
             instrumentSerialNumber: measurement.FactsConditions?.InstrumentSerialNumber,
             standardId: null,
             measurementDeviceParams: null,
-            specularType: null,
+            specular: null,
             viewing: null,
-            uvContent: null,
-            uvCutoff: null,
+            uVContent: null,
+            uVCutoff: null,
             geometryType: measurement.FactsConditions?.GeometryType is { } geo
                 ? (CxfGeometryTypeEnum)(int)geo
                 : null,
@@ -158,7 +158,7 @@ public static class ImportedColorMapper
             aperture: measurement.FactsConditions?.Aperture,
             bandpassCorrected: bandpassCorrected,
             geometry: null,
-            glossSpotName: null,
+            uvFilter: null,
             gloss: null,
             surfaceTemperature: null,
             ambientTemperature: null,
@@ -213,29 +213,29 @@ public static class ImportedColorMapper
             fileId: fileId,
             externalColorId: baseData.UniqueId ?? string.Empty,
             name: baseData.Name ?? string.Empty,
-            sourceFormat: SourceFormatEnum.Spectramagic,
+            sourceFormat: SourceFormatEnum.Mes,
             comment: baseData.Comment,
             spectralStart: spectralStart,
             spectralStep: spectralStep,
             spectra: spectra,
             instrumentType: GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.InstrumentName),
-            instrumentSerialNumber: GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.InstrumentSerialNumber),
+            instrumentSerialNumber: GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.SerialNumber),
             standardId: null,
             measurementDeviceParams: null,
-            specularType: null,
+            specular: null,
             viewing: null,
-            uvContent: null,
-            uvCutoff: null,
+            uVContent: null,
+            uVCutoff: null,
             geometryType: null,
             filterType: null,
-            aperture: GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.Aperture),
+            aperture: GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.MeasurementArea),
             bandpassCorrected: null,
             geometry: GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.Geometry),
-            glossSpotName: GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.GlossSpotName),
+            uvFilter: GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.UvSetting),
             // Gloss is double.NaN when the instrument produced no gloss reading;
             // store null rather than propagating NaN into the nullable Gloss column.
             gloss: double.IsNaN(baseData.Gloss) ? null : baseData.Gloss,
-            surfaceTemperature: ParseTemperature(GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.CurrentTemperature)),
+            surfaceTemperature: ParseTemperature(GetAttribute(baseData, SmnxInstrumentAttribute.InstrumentAttribute.Temperature)),
             ambientTemperature: null,
             creationDate: timestamp,
             modificationDate: timestamp);
@@ -269,7 +269,7 @@ public static class ImportedColorMapper
             ExternalColorId: color.ExternalColorId,
             Name: color.Name,
             Rgb: new ColorRgbDto(primary.RgbR, primary.RgbG, primary.RgbB),
-            ConditionsMismatch: conditionsMismatch,
+            ConditionMismatch: conditionsMismatch,
             IsStandard: !color.IsBatch,
             PassFailStatus: passFailStatus);
     }
@@ -313,13 +313,13 @@ public static class ImportedColorMapper
             Rgb: new ColorRgbDto(primary.RgbR, primary.RgbG, primary.RgbB),
             Coordinates: coordinatesDto,
             ToleranceLimits: toleranceLimitsDto,
-            MeasurementConditions: measurementConditions,
-            JobMeasurementConditions: MapJobConditions(job.MeasurementControl),
+            StandardConditions: measurementConditions,
+            JobConditions: MapJobConditions(job.MeasurementControl),
             Spectra: spectraDto,
-            Gloss: color.Gloss,
+            Gloss60: color.Gloss,
             SurfaceTemperature: color.SurfaceTemperature,
             AmbientTemperature: color.AmbientTemperature,
-            Comment: color.Comment);
+            Notes: color.Comment);
 
         return new GetColorDetailResponseDto(detail);
     }
@@ -336,32 +336,32 @@ public static class ImportedColorMapper
         // Geometry: GeometryTypeEnum → CommonGeometryEnum
         CommonGeometryEnum? commonGeometry = control.GeometryType switch
         {
-            GeometryTypeEnum.Unknown                   => CommonGeometryEnum.Unknown,
-            GeometryTypeEnum.Geo_45a_0                 => CommonGeometryEnum.Ill_45_View_0,
-            GeometryTypeEnum.Geo_0_45a                 => CommonGeometryEnum.Ill_0_View_45,
-            GeometryTypeEnum.Geo_45c_x                 => CommonGeometryEnum.Ill_45_View_NA,
-            GeometryTypeEnum.Geo_x_45c                 => CommonGeometryEnum.Ill_NA_View_45,
-            GeometryTypeEnum.Geo_d_8                   => CommonGeometryEnum.Ill_D_View_2,
-            GeometryTypeEnum.Geo_de_8                  => CommonGeometryEnum.Ill_D_View_10,
-            GeometryTypeEnum.Geo_8_d_SpinUV            => CommonGeometryEnum.Ill_2_View_D_SpinUV,
-            GeometryTypeEnum.Geo_8_d_SpexcSpinUV       => CommonGeometryEnum.Ill_2_View_D_SpexcSpinUV,
-            GeometryTypeEnum.Geo_8_d                   => CommonGeometryEnum.Ill_2_View_D,
-            GeometryTypeEnum.Geo_8_de                  => CommonGeometryEnum.Ill_2_View_10,
-            GeometryTypeEnum.Geo_0_de                  => CommonGeometryEnum.Ill_0_View_10,
-            GeometryTypeEnum.Geo_0_d                   => CommonGeometryEnum.Ill_0_View_D,
+            GeometryTypeEnum.Wildcard                  => CommonGeometryEnum.Wildcard,
+            GeometryTypeEnum.FortyFiveZero             => CommonGeometryEnum.FortyFiveZero,
+            GeometryTypeEnum.D8Sci                     => CommonGeometryEnum.D8Sci,
+            GeometryTypeEnum.D8Sce                     => CommonGeometryEnum.D8Sce,
+            GeometryTypeEnum.D8SciSce                  => CommonGeometryEnum.D8SciSce,
+            GeometryTypeEnum.Transmission              => CommonGeometryEnum.Transmission,
+            GeometryTypeEnum.D8                        => CommonGeometryEnum.D8,
+            GeometryTypeEnum.ZeroZero                  => CommonGeometryEnum.ZeroZero,
+            GeometryTypeEnum.DZero                     => CommonGeometryEnum.DZero,
+            GeometryTypeEnum.Ma3Circular               => CommonGeometryEnum.Ma3Circular,
+            GeometryTypeEnum.Ma4Circular               => CommonGeometryEnum.Ma4Circular,
+            GeometryTypeEnum.Ma5Planar                 => CommonGeometryEnum.Ma5Planar,
+            GeometryTypeEnum.Ma6Planar                 => CommonGeometryEnum.Ma6Planar,
             _                                          => null
         };
 
         // Filter: MeasuringModeEnum → CommonFilterEnum
         CommonFilterEnum? commonFilter = control.MeasuringMode switch
         {
-            MeasuringModeEnum.IncludingSpecular           => CommonFilterEnum.Spin_UV,
-            MeasuringModeEnum.ExcludingSpecular           => CommonFilterEnum.Spex_UV,
-            MeasuringModeEnum.IncludingAndExcludingSpecular => CommonFilterEnum.Both_UV,
-            MeasuringModeEnum.UvCutFilter                 => CommonFilterEnum.Spin_420,
-            MeasuringModeEnum.PolarisationSpin            => CommonFilterEnum.Spin,
-            MeasuringModeEnum.PolarisationSpex            => CommonFilterEnum.Spex,
-            MeasuringModeEnum.PolarisationBoth            => CommonFilterEnum.Both,
+            MeasuringModeEnum.Wildcard                      => CommonFilterEnum.Wildcard,
+            MeasuringModeEnum.M0                            => CommonFilterEnum.M0,
+            MeasuringModeEnum.M1                            => CommonFilterEnum.M1,
+            MeasuringModeEnum.M2_400                        => CommonFilterEnum.M2_400,
+            MeasuringModeEnum.M2_420                        => CommonFilterEnum.M2_420,
+            MeasuringModeEnum.M2_460                        => CommonFilterEnum.M2_460,
+            MeasuringModeEnum.M3                            => CommonFilterEnum.M3,
             _                                             => null
         };
 
@@ -428,7 +428,7 @@ public static class ImportedColorMapper
     private static DateTime ParseSmnxTimestamp(SmnxBaseData baseData, CultureInfo? cultureInfo)
     {
         if (baseData.InstrumentAttributeList.TryGetValue(
-                SmnxInstrumentAttribute.InstrumentAttribute.TimeStamp,
+                SmnxInstrumentAttribute.InstrumentAttribute.Timestamp,
                 out SmnxInstrumentAttribute? attr) &&
             !string.IsNullOrWhiteSpace(attr.SettingsString))
         {

@@ -9,5 +9,5 @@ public static class JobTypeMapper
     /// The only job type offered, with its display text.
     /// </summary>
     public static IReadOnlyList<JobTypeDto> ToJobTypeDtos()
-        => [new JobTypeDto(JobTypeEnum.Pastes_SingleStandard, "Paints single standard")];
+        => [new JobTypeDto(JobTypeEnum.PaintsSingleStandard, "Paints single standard")];
 }

@@ -24,11 +24,11 @@ public static class MeasuredColorMapper
     {
         var geometry = facts.GeometryType switch
         {
-            Dtos.Enumerations.TorvadexGeometryTypeEnum.FortyFiveZero => CommonGeometryEnum.FortyFive_Zero,
-            Dtos.Enumerations.TorvadexGeometryTypeEnum.D8Sci => CommonGeometryEnum.DiffuseEightDegreeSCI,
-            Dtos.Enumerations.TorvadexGeometryTypeEnum.D8Sce => CommonGeometryEnum.DiffuseEightDegreeSCE,
-            Dtos.Enumerations.TorvadexGeometryTypeEnum.D8SciSce => CommonGeometryEnum.DiffuseEightDegree_Both,
-            Dtos.Enumerations.TorvadexGeometryTypeEnum.Transmittance => CommonGeometryEnum.Transmittance,
+            Dtos.Enumerations.TorvadexGeometryTypeEnum.FortyFiveZero => CommonGeometryEnum.FortyFiveZero,
+            Dtos.Enumerations.TorvadexGeometryTypeEnum.D8Sci => CommonGeometryEnum.D8Sci,
+            Dtos.Enumerations.TorvadexGeometryTypeEnum.D8Sce => CommonGeometryEnum.D8Sce,
+            Dtos.Enumerations.TorvadexGeometryTypeEnum.D8SciSce => CommonGeometryEnum.D8SciSce,
+            Dtos.Enumerations.TorvadexGeometryTypeEnum.Transmittance => CommonGeometryEnum.Transmission,
             _ => (CommonGeometryEnum?)null
         };
 
@@ -38,13 +38,13 @@ public static class MeasuredColorMapper
         // gives a null filter.
         var commonFilter = facts.FilterType switch
         {
-            Dtos.Enumerations.TorvadexFilterTypeEnum.M0 => CommonFilterEnum.NoFilter,
-            Dtos.Enumerations.TorvadexFilterTypeEnum.M1 => CommonFilterEnum.UVExcluded,
-            Dtos.Enumerations.TorvadexFilterTypeEnum.M2 => CommonFilterEnum.F1,
-            Dtos.Enumerations.TorvadexFilterTypeEnum.M2_400 => CommonFilterEnum.F2,
-            Dtos.Enumerations.TorvadexFilterTypeEnum.M2_420 => CommonFilterEnum.F3,
-            Dtos.Enumerations.TorvadexFilterTypeEnum.M2_460 => CommonFilterEnum.F6,
-            Dtos.Enumerations.TorvadexFilterTypeEnum.M3 => CommonFilterEnum.F7,
+            Dtos.Enumerations.TorvadexFilterTypeEnum.M0 => CommonFilterEnum.M0,
+            Dtos.Enumerations.TorvadexFilterTypeEnum.M1 => CommonFilterEnum.M1,
+            Dtos.Enumerations.TorvadexFilterTypeEnum.M2 => CommonFilterEnum.M2,
+            Dtos.Enumerations.TorvadexFilterTypeEnum.M2_400 => CommonFilterEnum.M2_400,
+            Dtos.Enumerations.TorvadexFilterTypeEnum.M2_420 => CommonFilterEnum.M2_420,
+            Dtos.Enumerations.TorvadexFilterTypeEnum.M2_460 => CommonFilterEnum.M2_460,
+            Dtos.Enumerations.TorvadexFilterTypeEnum.M3 => CommonFilterEnum.M3,
             _ => (CommonFilterEnum?)null
         };
 
@@ -130,14 +130,14 @@ public static class MeasuredColorMapper
         IReadOnlyList<ToleranceLimitDto>? toleranceLimits,
         MeasurementConditionsDto jobConditions)
         => new(new MeasuredColorDetailDto(
-            MeasurementProcedureId: null,
-            LimitsUsed: null,
+            Id: null,
+            Name: null,
             Components: components,
             ToleranceLimits: toleranceLimits,
-            CommonConditions: ToCommonMeasurementConditionsDto(factsCondition),
+            StandardConditions: ToCommonMeasurementConditionsDto(factsCondition),
             JobConditions: jobConditions,
             Gloss60: gloss60,
             SurfaceTemperature: surfaceTemperature,
             AmbientTemperature: ambientTemperature,
-            ErrorMessage: null));
+            Notes: null));
 }

@@ -142,7 +142,7 @@ public static class QtxExportMapper
         {
             GeometryTypeEnum.D8Sci => ("%R", "SCI"),
             GeometryTypeEnum.D8Sce => ("%R", "SCE"),
-            GeometryTypeEnum.Transmittance => ("%T", null),
+            GeometryTypeEnum.Transmission => ("%T", null),
             _ => throw new UnsupportedMeasurementConditionException($"geometry type '{geometry}'")
         };
 
@@ -153,11 +153,11 @@ public static class QtxExportMapper
     private static string MapFilter(MeasuringModeEnum filter)
         => filter switch
         {
-            MeasuringModeEnum.ConsCalOff => "UV Inc",
-            MeasuringModeEnum.ConsCalOn => "UV Cal",
-            MeasuringModeEnum.UV400 => "UV 400",
-            MeasuringModeEnum.UV420 => "UV 420",
-            MeasuringModeEnum.UV460 => "UV 460",
+            MeasuringModeEnum.M0 => "UV Inc",
+            MeasuringModeEnum.M1 => "UV Cal",
+            MeasuringModeEnum.M2_400 => "UV 400",
+            MeasuringModeEnum.M2_420 => "UV 420",
+            MeasuringModeEnum.M2_460 => "UV 460",
             _ => throw new UnsupportedMeasurementConditionException($"filter type '{filter}'")
         };
 }

@@ -34,7 +34,7 @@ public static class TargetColorMapper
         var targetSpectrum = new Spectrum(
             color.Spectra[0].Values,
             SpectrumConditionMapper.ToGeometryTypeEnum(geometry.GetValueOrDefault()),
-            SpectrumConditionMapper.ToMeasuringModeEnum(filter ?? CommonFilterEnum.D65),
+            SpectrumConditionMapper.ToMeasuringModeEnum(filter ?? CommonFilterEnum.M1),
             aperture,
             SpectrumConditionMapper.ToSpecularComponent(geometry));
 
@@ -44,7 +44,7 @@ public static class TargetColorMapper
             ? new Spectrum(
                 color.Spectra[1].Values,
                 SpectrumConditionMapper.ToGeometryTypeEnum(geometry.GetValueOrDefault()),
-                SpectrumConditionMapper.ToMeasuringModeEnum(filter ?? CommonFilterEnum.D65),
+                SpectrumConditionMapper.ToMeasuringModeEnum(filter ?? CommonFilterEnum.M1),
                 aperture,
                 SpectrumConditionMapper.ToSpecularComponent(geometry))
             : null;
@@ -59,13 +59,13 @@ public static class TargetColorMapper
         // Imported colors carry no over-black coordinates, so that list is always empty even when
         // an over-black spectrum exists.
         return new TargetMeasurement(
-            spectra: spectra,
-            spectraOverBlack: spectraOverBlack,
+            reflectanceSpectrumOverWhite: spectra,
+            reflectanceSpectrumOverBlack: spectraOverBlack,
             colorCoordinatesOverWhite: coordinates,
             colorCoordinatesOverBlack: new List<ColorCoordinates>(),
             viewing: color.Viewing,
             measurementDeviceParams: color.MeasurementDeviceParams,
-            instrumentSerialNumber: color.InstrumentSerialNumber,
+            serialNumber: color.InstrumentSerialNumber,
             instrumentType: color.InstrumentType,
             gloss: color.Gloss,
             surfaceTemperature: color.SurfaceTemperature,
@@ -131,13 +131,13 @@ public static class TargetColorMapper
         // Freshly measured colors carry no viewing or device parameters, so both are passed as
         // null.
         return new TargetMeasurement(
-            spectra: spectra,
-            spectraOverBlack: spectraOverBlack,
+            reflectanceSpectrumOverWhite: spectra,
+            reflectanceSpectrumOverBlack: spectraOverBlack,
             colorCoordinatesOverWhite: colorCoordinatesOverWhite,
             colorCoordinatesOverBlack: colorCoordinatesOverBlack,
             viewing: null,
             measurementDeviceParams: null,
-            instrumentSerialNumber: factsCondition.InstrumentSerialNumber,
+            serialNumber: factsCondition.InstrumentSerialNumber,
             instrumentType: factsCondition.InstrumentType,
             gloss: gloss,
             surfaceTemperature: surfaceTemperature,
@@ -173,8 +173,8 @@ public static class TargetColorMapper
         // component.
         var spectra = new[]
         {
-            new Spectrum(spectrumSci, GeometryTypeEnum.DE_di_8, measuringMode, factsCondition.Aperture, SpecularComponentEnum.Sci),
-            new Spectrum(spectrumSce, GeometryTypeEnum.DE_8_de, measuringMode, factsCondition.Aperture, SpecularComponentEnum.Sce),
+            new Spectrum(spectrumSci, GeometryTypeEnum.D8Sci, measuringMode, factsCondition.Aperture, SpecularComponentEnum.Sci),
+            new Spectrum(spectrumSce, GeometryTypeEnum.D8Sce, measuringMode, factsCondition.Aperture, SpecularComponentEnum.Sce),
         }.AsReadOnly();
         // SCI/SCE measurements have no over-black part, so both over-black collections stay empty.
         var spectraOverBlack = Array.Empty<Spectrum>();
@@ -205,13 +205,13 @@ public static class TargetColorMapper
         var colorCoordinatesOverBlack = new List<ColorCoordinates>();
 
         return new TargetMeasurement(
-            spectra: spectra,
-            spectraOverBlack: spectraOverBlack,
+            reflectanceSpectrumOverWhite: spectra,
+            reflectanceSpectrumOverBlack: spectraOverBlack,
             colorCoordinatesOverWhite: colorCoordinatesOverWhite,
             colorCoordinatesOverBlack: colorCoordinatesOverBlack,
             viewing: null,
             measurementDeviceParams: null,
-            instrumentSerialNumber: factsCondition.InstrumentSerialNumber,
+            serialNumber: factsCondition.InstrumentSerialNumber,
             instrumentType: factsCondition.InstrumentType,
             gloss: gloss,
             surfaceTemperature: surfaceTemperature,

@@ -25,7 +25,7 @@ public static class TemplateMapper
             Description: template.Description,
             User: template.User,
             JobType: template.JobType,
-            JobStatus: template.TemplateStatus,
+            TemplateStatus: template.TemplateStatus,
             IsDefaultTemplate: template.IsDefaultTemplate,
             CreationDate: template.CreationDate,
             ModificationDate: template.ModificationDate,
@@ -89,7 +89,7 @@ public static class TemplateMapper
             Id: template.Id,
             TemplateDisplayId: template.TemplateDisplayId,
             Name: template.Name,
-            JobStatus: template.TemplateStatus,
+            TemplateStatus: template.TemplateStatus,
             JobType: template.JobType,
             User: template.User,
             IsDefaultTemplate: template.IsDefaultTemplate,
@@ -108,7 +108,7 @@ public static class TemplateMapper
         new(
             name: request.TemplateName,
             description: null,
-            status: Domain.Models.Enumerations.JobStatusEnum.Ok,
+            templateStatus: Domain.Models.Enumerations.JobStatusEnum.Setup,
             jobType: request.JobType,
             user: user,
             false,
@@ -158,8 +158,8 @@ public static class TemplateMapper
     {
         return passFailSettings != null
             ? new TemplatePassFailSettingsDto(
-                PassFailStrategy: passFailSettings.PassFailStrategy,
-                JobLimitsOverrideTargetLimits: passFailSettings.JobLimitsOverrideTargetLimits)
+                passFailStrategy: passFailSettings.PassFailStrategy,
+                jobLimitsOverrideTargetLimits: passFailSettings.JobLimitsOverrideTargetLimits)
             : null;
     }
 

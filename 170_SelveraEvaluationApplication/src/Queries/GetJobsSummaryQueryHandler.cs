@@ -31,10 +31,10 @@ public class GetJobsSummaryQueryHandler(IJobQueries jobQueries) : IGetJobsSummar
         // Convert request filters to query filters
         var filters = pagingRequest.FilterParams?.Select(kvp =>
             new JobQueryFilter(
-                Field: kvp.Key,
+                Column: kvp.Key,
                 FilterType: kvp.Value.FilterType,
-                Type: Enum.Parse<FilterConditionEnum>(kvp.Value.Type, true),
-                Filter: kvp.Value.Filter
+                Condition: Enum.Parse<FilterConditionEnum>(kvp.Value.Type, true),
+                Value: kvp.Value.Filter
             ))?.ToList() ?? [];
 
         // Convert request sorts to query sorts
@@ -44,15 +44,15 @@ public class GetJobsSummaryQueryHandler(IJobQueries jobQueries) : IGetJobsSummar
         if (pagingRequest.SortParams != null)
         {
             sort = new JobQuerySort(
-                Field: pagingRequest.SortParams.ColId,
-                Asc: pagingRequest.SortParams.Sort == Dtos.Enumerations.SortDirectionEnum.Asc
+                Column: pagingRequest.SortParams.ColId,
+                Ascending: pagingRequest.SortParams.Sort == Dtos.Enumerations.SortDirectionEnum.Asc
             );
         }
 
         // Execute the query with paging
         var (items, totalCount, hasNext) = await _jobQueries.GetJobsSummaryAsync(
             pageSize: pagingRequest.PageSize,
-            offset: cursor?.Offset,
+            cursorOffset: cursor?.Offset,
             filters: filters,
             sort: sort,
             ct: ct
@@ -69,9 +69,9 @@ public class GetJobsSummaryQueryHandler(IJobQueries jobQueries) : IGetJobsSummar
 
         // TotalItems counts all matches, not only this page.
         return new GetJobsSummaryResponseDto(
-            TotalItems: totalCount,
-            Jobs: dtos,
-            NextCursor: nextCursor
+            TotalCount: totalCount,
+            JobsSummary: dtos,
+            Cursor: nextCursor
         );
     }
 }

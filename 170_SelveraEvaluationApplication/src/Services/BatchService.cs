@@ -314,7 +314,7 @@ public class BatchService : IBatchService
 
         // Deletion is limited to jobs that are NotStarted or InProgress; any other status throws
         // before the remove.
-        if (job.JobStatus is not (JobStatusEnum.NotStarted or JobStatusEnum.InProgress))
+        if (job.JobStatus is not (JobStatusEnum.Setup or JobStatusEnum.Production))
             throw new BatchDeleteNotAllowedForJobStatusException(batchId);
 
         await _batchRepository.RemoveEntityAsync(batch, ct);
@@ -337,7 +337,7 @@ public class BatchService : IBatchService
         var job = await _jobRepository.GetEntityByIdAsync(batch.JobId, false, ct)
                   ?? throw new JobNotFoundException(batch.JobId);
 
-        if (job.JobStatus is not (JobStatusEnum.NotStarted or JobStatusEnum.InProgress))
+        if (job.JobStatus is not (JobStatusEnum.Setup or JobStatusEnum.Production))
             throw new BatchRenameNotAllowedForJobStatusException(batchId);
 
         // Validation and the duplicate check both use the trimmed name, so names differing only by
@@ -347,7 +347,7 @@ public class BatchService : IBatchService
 
         // Rule B: renaming to the name the batch already carries is a no-op.
         if (batch.Measurements.All(m => m.Name == trimmedName))
-            return new RenameBatchResult(batch.Id, job.Id, trimmedName, Renamed: false);
+            return new RenameBatchResult(batch.Id, job.Id, trimmedName, Changed: false);
 
         // Rule A: no other batch in the job may own this name.
         if (await _batchRepository.NameExistsInJobAsync(job.Id, trimmedName, batch.Id, ct))
@@ -355,7 +355,7 @@ public class BatchService : IBatchService
 
         batch.Rename(trimmedName);
         await _batchRepository.UpdateEntityAsync(batch, ct);
-        return new RenameBatchResult(batch.Id, job.Id, trimmedName, Renamed: true);
+        return new RenameBatchResult(batch.Id, job.Id, trimmedName, Changed: true);
     }
 
     private static string GetMeasurementSchemaName(Job job)

@@ -207,7 +207,7 @@ public class HealthService(IEvaluationDatabaseProvider databaseProvider, IColibr
         {
             Application = Application,
             Metric = metric,
-            MetricStatus = MetricStatus.OK,
+            MetricStatus = MetricStatus.Ok,
             Error = string.Empty,
             RequestUrl = requestUri,
             Value = value

@@ -447,7 +447,7 @@ namespace Selvera.Evaluation.Application.Services
             var color = await _importedColorRepository.GetByIdWithCoordinatesAsync(importedColorId, ct);
             // The color is checked before the job. When both are missing,
             // ImportedColorNotFoundException is the one reported.
-            color ??= throw new ImportedColorNotFoundException(importedColorId);
+            color = color ?? throw new ImportedColorNotFoundException(importedColorId);
 
             var job = await _jobRepository.GetEntityByIdAsync(jobId, ct) ??
                       throw new JobNotFoundException(jobId);

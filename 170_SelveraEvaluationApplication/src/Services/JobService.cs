@@ -179,7 +179,7 @@ namespace Selvera.Evaluation.Application.Services
                 // Without pass/fail settings, the job falls back to the DeltaEStarChart strategy
                 // and does not override target limits.
                 var passFailStrategy = template.PassFailSettings?.PassFailStrategy
-                    ?? PassFailStrategyEnum.DeltaEStarChart;
+                    ?? PassFailStrategyEnum.OnlyConsiderLastBatch;
 
                 var jobLimitsOverrideTargetLimits = template.PassFailSettings?.JobLimitsOverrideTargetLimits ?? false;
 
@@ -246,7 +246,7 @@ namespace Selvera.Evaluation.Application.Services
                           ?? throw new JobNotFoundException(jobId);
 
                 // Targets can only be deleted while the job is New or InProgress.
-                if (job.JobStatus != JobStatusEnum.New && job.JobStatus != JobStatusEnum.InProgress)
+                if (job.JobStatus != JobStatusEnum.Setup && job.JobStatus != JobStatusEnum.Production)
                 {
                     throw new InvalidJobStateForOperationException(jobId);
                 }
@@ -875,7 +875,7 @@ namespace Selvera.Evaluation.Application.Services
             var measurementConditions = new MeasurementConditionsDto(
                 "Manual",
                 null,
-                CommonGeometryEnum.D65_10,
+                CommonGeometryEnum.Wildcard,
                 null,
                 null,
                 null);
@@ -1331,17 +1331,17 @@ namespace Selvera.Evaluation.Application.Services
         {
             return coordinateSpace switch
             {
-                ColorCoordinateSpaceEnum.CIELab => _coordinateCalculator.LabToCoordinates(
+                ColorCoordinateSpaceEnum.Lab => _coordinateCalculator.LabToCoordinates(
                     coordinate1,
                     coordinate2,
                     coordinate3,
                     illuminantObserver),
-                ColorCoordinateSpaceEnum.CIELCh => _coordinateCalculator.LChToCoordinates(
+                ColorCoordinateSpaceEnum.LCh => _coordinateCalculator.LChToCoordinates(
                     coordinate1,
                     coordinate2,
                     coordinate3,
                     illuminantObserver),
-                ColorCoordinateSpaceEnum.CIEXYZ => _coordinateCalculator.XYZToCoordinates(
+                ColorCoordinateSpaceEnum.XYZ => _coordinateCalculator.XYZToCoordinates(
                     coordinate1,
                     coordinate2,
                     coordinate3,

@@ -192,7 +192,7 @@ public static partial class SchemaResolver
             return value;
         }
 
-        if (definition.DataType != PropertyDataTypeDtoEnum.Enumeration)
+        if (definition.DataType != PropertyDataTypeDtoEnum.Enum)
         {
             return value;
         }

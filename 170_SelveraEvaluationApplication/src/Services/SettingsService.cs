@@ -45,9 +45,9 @@ public class SettingsService : ISettingsService
         // With no HTTP context or no user, every permission reports false rather than throwing.
         var user = _httpContextAccessor.HttpContext?.User;
         var permissions = new GetPermissionsResponseDto(
-            CanChangeTemplateAssignments: user?.IsInRole(Permission.EvaluationPaintTemplateEdit.Id) ?? false,
-            CanUse: user?.IsInRole(Permission.EvaluationUsageAllowed.Id) ?? false,
-            CanArchive: user?.IsInRole(Permission.EvaluationStatusArchived.Id) ?? false);
+            CanEditPaintTemplate: user?.IsInRole(Permission.EvaluationPaintTemplateEdit.Id) ?? false,
+            CanAccessEvaluation: user?.IsInRole(Permission.EvaluationUsageAllowed.Id) ?? false,
+            CanArchiveEvaluation: user?.IsInRole(Permission.EvaluationStatusArchived.Id) ?? false);
 
         // Nothing here awaits, so the result is wrapped in a completed task and the token is not
         // observed.

@@ -36,7 +36,7 @@ public class TemplateService : ITemplateService
         Template template;
         // Only ContractAccept templates start from the seeded default and inherit its full
         // configuration; every other job type is built from the request alone.
-        if (request.JobType == JobTypeEnum.ContractAccept)
+        if (request.JobType == JobTypeEnum.PaintsSingleStandard)
         {
             // Loaded untracked (false), so the edits below change only this in-memory copy and not
             // the stored default.
@@ -81,7 +81,7 @@ public class TemplateService : ITemplateService
         duplicateTemplate.UpdateUser(userName);
         // A Draft source stays Draft; any other status becomes New, so a duplicate never keeps a
         // later lifecycle state.
-        duplicateTemplate.UpdateStatus(duplicateTemplate.TemplateStatus == JobStatusEnum.Draft ? JobStatusEnum.Draft : JobStatusEnum.New);
+        duplicateTemplate.UpdateStatus(duplicateTemplate.TemplateStatus == JobStatusEnum.Basic ? JobStatusEnum.Basic : JobStatusEnum.Setup);
         duplicateTemplate.ClearDefaultTemplateFlag();
         duplicateTemplate.UpdateUserGroup(await _userGroupService.ResolveUserGroupOidAsync(ct));
         // Must run after all edits and before AddEntityAsync, so the source graph is saved as new
@@ -128,7 +128,7 @@ public class TemplateService : ITemplateService
         var existingTemplate = await _templateRepository.GetEntityByIdAsync(templateId, trackChanges: false, ct)
             ?? throw new TemplateNotFoundException(templateId.ToString());
         var properties = await _propertyFacade.GetTemplatePropertiesAsync(existingTemplate, ct);
-        return new GetTemplateResponseDto(TemplateMapper.ToDto(existingTemplate, properties: properties));
+        return new GetTemplateResponseDto(TemplateMapper.ToDto(existingTemplate, customProperties: properties));
     }
 
     public async Task<UpdateTemplateResponseDto> UpdateTemplateAsync(UpdateTemplateRequestDto request, string userName, CancellationToken ct)
@@ -151,7 +151,7 @@ public class TemplateService : ITemplateService
         // Properties are read after the save so the response reflects the updated custom
         // properties.
         var properties = await _propertyFacade.GetTemplatePropertiesAsync(existingTemplate, ct);
-        return new UpdateTemplateResponseDto(TemplateMapper.ToDto(existingTemplate, properties: properties));
+        return new UpdateTemplateResponseDto(TemplateMapper.ToDto(existingTemplate, customProperties: properties));
     }
 
     private async Task<Template> GetTemplateAsync(Guid templateId, bool trackChanges, CancellationToken ct)
@@ -291,7 +291,7 @@ public class TemplateService : ITemplateService
 
         return
         [
-            new TemplatePreviewWidgetDefinition(WidgetTypeEnum.LastColorReadings, lastColorReadings, "")
+            new TemplatePreviewWidgetDefinition(WidgetTypeEnum.Grid, lastColorReadings, "")
         ];
     }
 }

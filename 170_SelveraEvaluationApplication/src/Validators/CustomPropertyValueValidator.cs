@@ -65,11 +65,11 @@ public static class CustomPropertyValueValidator
         var valid = definition.DataType switch
         {
             PropertyDataTypeDtoEnum.Integer => long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out _),
-            PropertyDataTypeDtoEnum.Float => decimal.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out _),
+            PropertyDataTypeDtoEnum.Real => decimal.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out _),
             PropertyDataTypeDtoEnum.DateTime => DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out _),
             PropertyDataTypeDtoEnum.Date => DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out _),
-            PropertyDataTypeDtoEnum.Boolean => bool.TryParse(value, out _),
-            PropertyDataTypeDtoEnum.Enumeration => ValidateEnumValue(value, definition),
+            PropertyDataTypeDtoEnum.Bool => bool.TryParse(value, out _),
+            PropertyDataTypeDtoEnum.Enum => ValidateEnumValue(value, definition),
             _ => true
         };
 
@@ -126,7 +126,7 @@ public static class CustomPropertyValueValidator
         switch (definition.DataType)
         {
             case PropertyDataTypeDtoEnum.Integer:
-            case PropertyDataTypeDtoEnum.Float:
+            case PropertyDataTypeDtoEnum.Real:
                 ValidateDecimalRange(key, value, definition);
                 break;
 

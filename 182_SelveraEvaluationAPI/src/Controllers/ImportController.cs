@@ -34,7 +34,7 @@ public class ImportController(IImportService importService) : BaseEvaluationCont
         [FromRoute] Guid fileId,
         [FromQuery] Guid jobId,
         IFormFile file,
-        [FromQuery] ImportTypeEnum importType = ImportTypeEnum.Samples,
+        [FromQuery] ImportTypeEnum importType = ImportTypeEnum.StandardsOnly,
         [FromQuery] Guid? targetId = null,
         [FromQuery] bool batchImport = false,
         CancellationToken ct = default)

@@ -24,6 +24,8 @@ public enum ImportExportGeometryType
     Ma6Planar,
     Transmission,
     Unknown,
+    // used by 132_SelratiaServices
+    EightD,
 }
 
 /// <summary>

@@ -22,7 +22,6 @@ public static class ColorGroupMapper
             ColorGroupDtoEnum.Black => ColorGroupEnum.Black,
             ColorGroupDtoEnum.Blue => ColorGroupEnum.Blue,
             ColorGroupDtoEnum.Brown => ColorGroupEnum.Brown,
-            ColorGroupDtoEnum.Cyan => ColorGroupEnum.Green,
             ColorGroupDtoEnum.Green => ColorGroupEnum.Green,
             ColorGroupDtoEnum.Purple => ColorGroupEnum.Purple,
             ColorGroupDtoEnum.Red => ColorGroupEnum.Red,

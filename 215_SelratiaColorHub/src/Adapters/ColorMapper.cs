@@ -65,9 +65,9 @@ public static class ColorMapper
         // Indexing the converted arrays at [0] throws when the push holds no spectra, even though
         // the metadata above tolerates an empty list.
         return new Color(
-            shadeId: shadeId,
+            sourceOid: shadeId,
             spectralData: firstSpectrumDoubleArrays,
-            measGeometryType: MeasurementGeometryMapper.MapFromString(firstSpectrum?.GeometryType, firstSpectrum?.SpecularType),
+            measurementConditionsDto: MeasurementGeometryMapper.MapFromString(firstSpectrum?.GeometryType, firstSpectrum?.SpecularType),
             rgb: new Rgb(dto.R, dto.G, dto.B),
             instrumentType: firstSpectrum?.InstrumentType ?? string.Empty,
             instrumentSerialNumber: firstSpectrum?.InstrumentSerialNumber ?? string.Empty,
@@ -76,7 +76,7 @@ public static class ColorMapper
             gloss60: dto.Gloss60,
             contrast: dto.Contrast,
             coordinates: [CalculateColorCoordinates(firstSpectrumDoubleArrays[0], illuminantObserver, dto.BandpassCorrected.ConvertToDomain())],
-            bandpassCorrected: dto.BandpassCorrected.ConvertToDomain()
+            hubBandpassCorrected: dto.BandpassCorrected.ConvertToDomain()
         );
     }
 

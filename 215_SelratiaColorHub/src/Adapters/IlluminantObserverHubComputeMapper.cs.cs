@@ -22,7 +22,7 @@ public static class IlluminantObserverHubComputeMapper
     /// Thrown if we cannot map <paramref name="dtoEnum"/> to a
     /// <see cref="Selratia.Compute.Abstractions.Enums.IlluminantObserver"/>
     /// </exception>
-    public static Selratia.Compute.Abstractions.Enums.IlluminantObserver ToComputeEnum(IlluminantObserverEnum dtoEnum) =>
+    public static Selratia.Compute.Abstractions.Enums.IlluminantObserver ToComputeEnum(this IlluminantObserverEnum dtoEnum) =>
     dtoEnum switch
     {
         IlluminantObserverEnum.D50Two        => Compute.Abstractions.Enums.IlluminantObserver.D50Two,

@@ -38,7 +38,7 @@ public static class MeasurementGeometryMapper
     /// <param name="measurementGeometry"></param>
     /// <returns></returns>
     /// <exception cref="ArgumentOutOfRangeException"></exception>
-    public static MeasGeometryTypeEnum MapToCompute(MeasurementGeometryEnum measurementGeometry)
+    public static MeasGeometryTypeEnum MapToCompute(this MeasurementGeometryEnum measurementGeometry)
     {
         // Not symmetric with Map: D8SciSce becomes D8Sci, and multi-angle geometries have no
         // compute counterpart and throw.
@@ -71,10 +71,10 @@ public static class MeasurementGeometryMapper
             MeasurementGeometryDtoEnum.D8Sci => MeasurementGeometryEnum.D8Sci,
             MeasurementGeometryDtoEnum.D8Sce => MeasurementGeometryEnum.D8Sce,
             MeasurementGeometryDtoEnum.D8SciSce => MeasurementGeometryEnum.D8SciSce,
-            MeasurementGeometryDtoEnum.MultiAngle3Circular => MeasurementGeometryEnum.MultiAngle3Circular,
-            MeasurementGeometryDtoEnum.MultiAngle4Circular => MeasurementGeometryEnum.MultiAngle4Circular,
-            MeasurementGeometryDtoEnum.MultiAngle5 => MeasurementGeometryEnum.MultiAngle5,
-            MeasurementGeometryDtoEnum.MultiAngle6 => MeasurementGeometryEnum.MultiAngle6,
+            MeasurementGeometryDtoEnum.Ma3Circular => MeasurementGeometryEnum.MultiAngle3Circular,
+            MeasurementGeometryDtoEnum.Ma4Circular => MeasurementGeometryEnum.MultiAngle4Circular,
+            MeasurementGeometryDtoEnum.Ma5 => MeasurementGeometryEnum.MultiAngle5,
+            MeasurementGeometryDtoEnum.Ma6 => MeasurementGeometryEnum.MultiAngle6,
             MeasurementGeometryDtoEnum.Transmittance => MeasurementGeometryEnum.Transmittance,
             _ => throw new ArgumentOutOfRangeException(nameof(measGeometryTypeEnum), measGeometryTypeEnum, null)
         };
@@ -96,10 +96,10 @@ public static class MeasurementGeometryMapper
             MeasurementGeometryEnum.D8Sce => MeasurementGeometryDtoEnum.D8Sce,
             MeasurementGeometryEnum.Transmittance => MeasurementGeometryDtoEnum.Transmittance,
             MeasurementGeometryEnum.D8SciSce => MeasurementGeometryDtoEnum.D8SciSce,
-            MeasurementGeometryEnum.MultiAngle3Circular => MeasurementGeometryDtoEnum.MultiAngle3Circular,
-            MeasurementGeometryEnum.MultiAngle4Circular => MeasurementGeometryDtoEnum.MultiAngle4Circular,
-            MeasurementGeometryEnum.MultiAngle5 => MeasurementGeometryDtoEnum.MultiAngle5,
-            MeasurementGeometryEnum.MultiAngle6 => MeasurementGeometryDtoEnum.MultiAngle6,
+            MeasurementGeometryEnum.MultiAngle3Circular => MeasurementGeometryDtoEnum.Ma3Circular,
+            MeasurementGeometryEnum.MultiAngle4Circular => MeasurementGeometryDtoEnum.Ma4Circular,
+            MeasurementGeometryEnum.MultiAngle5 => MeasurementGeometryDtoEnum.Ma5,
+            MeasurementGeometryEnum.MultiAngle6 => MeasurementGeometryDtoEnum.Ma6,
             _ => throw new ArgumentOutOfRangeException(nameof(measurementGeometry), measurementGeometry, null)
         };
     }
@@ -108,7 +108,7 @@ public static class MeasurementGeometryMapper
     /// Default sequence index per geometry: single-angle geometries use 0, multi-angle ones pick an
     /// index inside their angle set, e.g. MultiAngle4Circular and MultiAngle5 both use 2.
     /// </summary>
-    public static int DefaultSequenceIndex(MeasurementGeometryEnum measurementGeometry)
+    public static int DefaultSequenceIndex(this MeasurementGeometryEnum measurementGeometry)
     {
         return measurementGeometry switch
         {

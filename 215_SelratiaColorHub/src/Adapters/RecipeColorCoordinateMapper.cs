@@ -12,11 +12,11 @@ public static class RecipeColorCoordinateMapper
     public static RecipeColorCoordinate Map(FromColibriColorCoordinateDto dto)
     {
         return new RecipeColorCoordinate(
-            cieL: dto.CieL,
-            cieA: dto.CieA,
-            cieB: dto.CieB,
-            C: dto.C,
-            H: dto.H,
+            ciel: dto.CieL,
+            ciea: dto.CieA,
+            cieb: dto.CieB,
+            c: dto.C,
+            h: dto.H,
             IlluminantObserverEnumMapper.ToHubDomainEnum(dto.IlluminantObserver));
     }
 

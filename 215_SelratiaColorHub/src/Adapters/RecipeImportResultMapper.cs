@@ -68,35 +68,35 @@ public static class RecipeImportResultMapper
           var poolRecipe = new PoolRecipe(
               sourceId: recipe.SourceId,
               sourceName: recipe.SourceName,
-              sequence: recipe.SourceSequence,
+              sourceSequence: recipe.SourceSequence,
               opacity: recipe.Opacity,
               thickness: recipe.Thickness,
               spectralData: recipe.SpectralData,
               unit: Adapters.UnitEnumMapper.DtoToUnitEnum(recipe.Unit),
-              recipeColorCoordinates: recipe.ColorCoordinates.Select(cc => new RecipeColorCoordinate(
+              coordinates: recipe.ColorCoordinates.Select(cc => new RecipeColorCoordinate(
                 cc.CieL,
                 cc.CieA,
                 cc.CieB,
                 cc.C,
                 cc.H,
                 Adapters.IlluminantObserverEnumMapper.ToHubDomainEnum(cc.IlluminantObserver))).ToList(),
-              recipeComponents: recipeComponents,
-              recipeProperties: recipe.Properties.Select(p => new RecipeProperty(
+              components: recipeComponents,
+              properties: recipe.Properties.Select(p => new RecipeProperty(
                 p.PropertyTypeId,
                 p.Value)).ToList(),
-              rgb: new Domain.ColorAggregate.Rgb(
-                red: recipe.Rgb.R,
-                green: recipe.Rgb.G,
-                blue: recipe.Rgb.B
+              previewRgb: new Domain.ColorAggregate.Rgb(
+                r: recipe.Rgb.R,
+                g: recipe.Rgb.G,
+                b: recipe.Rgb.B
                 ),
-              recipeQuality: Adapters.RecipeQualityMapper.MapToRecipeQuality(recipe.RecipeQuality),
-              measurementGeometry: Adapters.MeasurementGeometryMapper.Map(recipe.MeasurementGeometry),
-              created: DateTime.UtcNow,
-              updated: DateTime.UtcNow,
+              quality: Adapters.RecipeQualityMapper.MapToRecipeQuality(recipe.RecipeQuality),
+              measGeometryType: Adapters.MeasurementGeometryMapper.Map(recipe.MeasurementGeometry),
+              creationDate: DateTime.UtcNow,
+              modificationDate: DateTime.UtcNow,
               sku: recipe.Sku,
               contrast: recipe.Contrast,
               sampleSourceId: recipe.SampleSourceId,
-              bandpassCorrected: recipe.BandpassCorrected.ConvertToDomain());
+              hubBandpassCorrected: recipe.BandpassCorrected.ConvertToDomain());
 
             // The lookup cannot fail since the dictionary holds every recipe source id.
             poolRecipeDetailsWithTargetCoordsList.Add(new PoolRecipeDetailsWithTargetCoordinates(poolRecipe, ingredients, guidToTargetColorCoordsDict[poolRecipe.SourceId]));

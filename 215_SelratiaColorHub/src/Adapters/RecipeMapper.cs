@@ -85,12 +85,12 @@ namespace Selratia.ColorHub.Adapters
         /// The SKU override is each recipe's own Sku, and every recipe uses the full ingredient set
         /// from the map.
         /// </summary>
-        public static List<PosRecipeDto> Map(IEnumerable<PoolRecipeWithIngredients> fromSelratiaRecipes, IngredientMap ingredientMap)
+        public static List<PosRecipeDto> Map(this IEnumerable<PoolRecipeWithIngredients> fromSelratiaRecipes, IngredientMap ingredientMap)
         {
             return fromSelratiaRecipes.Select(r => MapPoolRecipeToDto(r, ingredientMap.GetIngredients(), r.Sku)).ToList();
         }
 
-        public static List<PosRecipeDto> Map(IEnumerable<PoolRecipe> fromSelratiaRecipes, IngredientMap ingredientMap)
+        public static List<PosRecipeDto> Map(this IEnumerable<PoolRecipe> fromSelratiaRecipes, IngredientMap ingredientMap)
         {
             return fromSelratiaRecipes.Select(r => MapPoolRecipeToDto(r, ingredientMap.GetIngredients(), r.Sku)).ToList();
         }
@@ -177,7 +177,7 @@ namespace Selratia.ColorHub.Adapters
         /// The recipe's Shade, Product and Collection must be loaded; each is dereferenced without
         /// a null check.
         /// </summary>
-        public static PosProductionRecipeDto MapProductionRecipeDto(PoolRecipeWithIngredientsAndProductCollectionShade poolRecipe, Color shadeColor, String skuOverride,IlluminantObserverEnum defaultIllObs)
+        public static PosProductionRecipeDto MapProductionRecipeDto(this PoolRecipeWithIngredientsAndProductCollectionShade poolRecipe, Color shadeColor, String skuOverride,IlluminantObserverEnum defaultIllObs)
         {
             // The intermediate DTO is used only for its ordered components and properties; the
             // other production fields are read straight from the pool recipe.
@@ -187,30 +187,30 @@ namespace Selratia.ColorHub.Adapters
                         p => new PosRecipePropertyDto(p.PropertyTypeId, p.Value)).
                     ToArray();
 
-            ColorDto colorDto = ColorMapper.Map(shadeColor);
+            Selratia.ColorHub.Abstractions.Dtos.ColorDto colorDto = ColorMapper.Map(shadeColor);
 
             PosShadeDto shadeDto = new(
-                Id: poolRecipe.Shade.Id,
-                Name: poolRecipe.Shade.Name,
-                PreviewRgb: new PosRgbDto(
+                id: poolRecipe.Shade.Id,
+                name: poolRecipe.Shade.Name,
+                rgb: new PosRgbDto(
                     poolRecipe.Shade.PreviewRgb.R,
                     poolRecipe.Shade.PreviewRgb.G,
                     poolRecipe.Shade.PreviewRgb.B
                 ),
-                Sku: poolRecipe.Shade.Sku,
-                ColorId: poolRecipe.Shade.ColorId,
-                ModificationDate: poolRecipe.Shade.ModificationDate,
-                Description: poolRecipe.Shade.Description,
-                CustomProperties: poolRecipe.Shade.CustomProperties.ToList(),
-                CollectionId: poolRecipe.Shade.CollectionId,
-                CollectionName: null,
-                Color: colorDto,
-                Code: shadeColor.SourceId,
-                Tolerances: poolRecipe.Shade.Tolerances,
-                OffsetL: poolRecipe.Shade.OffsetL,
-                OffsetA: poolRecipe.Shade.OffsetA,
-                OffsetB: poolRecipe.Shade.OffsetB,
-                OffsetGloss: poolRecipe.Shade.OffsetGloss
+                sku: poolRecipe.Shade.Sku,
+                colorId: poolRecipe.Shade.ColorId,
+                modificationDate: poolRecipe.Shade.ModificationDate,
+                description: poolRecipe.Shade.Description,
+                properties: poolRecipe.Shade.CustomProperties.ToList(),
+                collectionId: poolRecipe.Shade.CollectionId,
+                brandItemId: poolRecipe.Shade.BrandItemId,
+                color: colorDto,
+                sourceId: shadeColor.SourceId,
+                tolerances: poolRecipe.Shade.Tolerances,
+                offsetL: poolRecipe.Shade.OffsetL,
+                offsetA: poolRecipe.Shade.OffsetA,
+                offsetB: poolRecipe.Shade.OffsetB,
+                offsetGloss: poolRecipe.Shade.OffsetGloss
             );
 
             PosProductDto productDto = ProductMapper.Map(poolRecipe.Product);
@@ -232,13 +232,13 @@ namespace Selratia.ColorHub.Adapters
                 product: productDto,
                 collectionName: poolRecipe.Collection.Name,
                 shade: shadeDto,
-                coordinate: coordinate,
+                colorCoordinates: coordinate,
                 thickness: poolRecipe.Thickness,
                 deltaE: poolRecipe.DeltaE,
                 spectralData: poolRecipe.SpectralData,
                 creationDate: poolRecipe.CreationDate,
-                color: colorDto,
-                code: poolRecipe.SourceId
+                shadeColor: colorDto,
+                sourceId: poolRecipe.SourceId
             );
         }
 
@@ -283,29 +283,29 @@ namespace Selratia.ColorHub.Adapters
         public static PoolRecipeWithIngredientsAndDeltaNeedsUpdateDto MapToPoolRecipeWithIngredientsAndDeltaNeedsUpdateDto(PoolRecipeWithIngredientsAndDeltaNeedsUpdate recipe)
         {
             return new PoolRecipeWithIngredientsAndDeltaNeedsUpdateDto(
-                Id: recipe.Id, 
-                SourceId: recipe.SourceId, 
-                SourceName: recipe.SourceName ?? "", 
-                SourceSequence: recipe.SourceSequence, 
-                Opacity: recipe.Opacity, 
-                Thickness: recipe.Thickness, 
-                SpectralData: recipe.SpectralData, 
-                Coordinates: recipe.Coordinates.ToList(), 
-                Components: recipe.Components.ToList(), 
-                Properties: recipe.Properties.ToList(), 
-                PreviewRgb: recipe.PreviewRgb.ToRgbDto(), 
-                Quality: recipe.Quality, 
-                MeasGeometryTypeEnum: recipe.MeasGeometryTypeEnum, 
-                Ingredients: recipe.Ingredients.ToList(),
-                DeltaE: recipe.DeltaE, 
-                DeltaE2000: recipe.DeltaE2000, 
-                DeltaECmc: recipe.DeltaECmc, 
-                NeedsUpdate: recipe.NeedsUpdate, 
-                CreationDate: recipe.CreationDate, 
-                ModificationDate: recipe.ModificationDate, 
-                Sku: recipe.Sku, 
-                Contrast: recipe.Contrast, 
-                SampleSourceId: recipe.SampleSourceId
+                id: recipe.Id, 
+                sourceId: recipe.SourceId, 
+                sourceName: recipe.SourceName ?? "", 
+                sourceSequence: recipe.SourceSequence, 
+                opacity: recipe.Opacity, 
+                thickness: recipe.Thickness, 
+                spectalData: recipe.SpectralData, 
+                coordinates: recipe.Coordinates.ToList(), 
+                components: recipe.Components.ToList(), 
+                properties: recipe.Properties.ToList(), 
+                previewRgb: recipe.PreviewRgb.ToRgbDto(), 
+                quality: recipe.Quality, 
+                measurementGeometryEnum: recipe.MeasGeometryTypeEnum, 
+                ingredients: recipe.Ingredients.ToList(),
+                deltaE: recipe.DeltaE, 
+                deltaE2000: recipe.DeltaE2000, 
+                deltaECmc: recipe.DeltaECmc, 
+                needsUpdate: recipe.NeedsUpdate, 
+                creationDate: recipe.CreationDate, 
+                modificationDate: recipe.ModificationDate, 
+                sku: recipe.Sku, 
+                contrast: recipe.Contrast, 
+                sampleSourceId: recipe.SampleSourceId
             );
         }
 

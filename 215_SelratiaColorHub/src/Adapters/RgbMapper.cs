@@ -15,7 +15,7 @@ public static class RgbMapper
         return new Rgb(dto.R, dto.G, dto.B);
     }
 
-    public static PosRgbDto ToRgbDto(Rgb rgb)
+    public static PosRgbDto ToRgbDto(this Rgb rgb)
     {
         return new PosRgbDto(rgb.R, rgb.G, rgb.B);
     }

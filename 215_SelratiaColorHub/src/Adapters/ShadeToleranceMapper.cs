@@ -52,7 +52,7 @@ public static class ShadeToleranceMapper
         return new ShadeToleranceDto(
             shadeTolerance.Id.ToString(),
             attribute,
-            new IlluminantObserverDto(
+            new Selratia.ColorHub.Abstractions.Dtos.IlluminantObserverDto(
                 computeObserver.DisplayName,
                 IlluminantObserverEnumMapper.ToDtoEnum(shadeTolerance.IlluminantObserver)
             ),

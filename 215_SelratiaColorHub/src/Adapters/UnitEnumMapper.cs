@@ -14,7 +14,7 @@ public static class UnitEnumMapper
     {
         switch (dtoEnum)
         {
-            case UnitDtoEnum.Gram: return UnitEnum.Gram;
+            case UnitDtoEnum.Gramm: return UnitEnum.Gram;
             case UnitDtoEnum.Kg: return UnitEnum.Kg;
             case UnitDtoEnum.Liter: return UnitEnum.Liter;
             default:
@@ -26,7 +26,7 @@ public static class UnitEnumMapper
     {
         switch (unitEnum)
         {
-            case UnitEnum.Gram: return UnitDtoEnum.Gram;
+            case UnitEnum.Gram: return UnitDtoEnum.Gramm;
             case UnitEnum.Kg: return UnitDtoEnum.Kg;
             case UnitEnum.Liter: return UnitDtoEnum.Liter;
             default:

@@ -1,3 +1,4 @@
+using Selratia.ColorHub.Adapters;
 using System.Text.Json.Serialization;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Enums;
@@ -54,6 +55,6 @@ public readonly struct ColorDto
     {
         // Components must not be null, because Select throws on null. SpectralData and the lists
         // are passed by reference. The default RGB value, if PreviewRgb is a struct, gives black.
-        return new Domain.ColorAggregate.Color(Id, SourceId, SpectralData, MeasurementGeometryEnum, new Rgb(PreviewRgb.R, PreviewRgb.G, PreviewRgb.B), InstrumentType, InstrumentSerialNumber, Aperture, Cutoff, Gloss60, Contrast, Components.Select(c => new ColorCoordinate(c.Ciel, c.Ciea, c.Cieb, c.C, c.H, c.IlluminantObserver)).ToList(), BandpassCorrected.ConvertToDomain());
+        return new Domain.ColorAggregate.Color(Id, SourceId, SpectralData, MeasurementGeometryEnum, new Rgb(PreviewRgb.R, PreviewRgb.G, PreviewRgb.B), InstrumentType, InstrumentSerialNumber, Aperture, Cutoff, Gloss60, Contrast, Components.Select(c => new ColorCoordinate(c.Ciel, c.Ciea, c.Cieb, c.C, c.H, c.IlluminantObserver.ToHubDomainEnum())).ToList(), BandpassCorrected.ConvertToDomain());
     }
 }

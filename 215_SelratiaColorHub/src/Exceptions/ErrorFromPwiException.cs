@@ -17,4 +17,14 @@ public partial class ErrorFromPwiException : PwiException
     public ErrorFromPwiException(PosRecipeDto recipe, string destination, string error, HttpStatusCode httpResultCode) : this(new List<PosRecipeDto> { recipe }, destination, error, httpResultCode)
     {
     }
+
+    /// <summary>
+    /// The items (recipes, shades or assignments) sent in the failed request, the service it was
+    /// sent to, the error text the service returned and its status code.
+    /// </summary>
+    public ErrorFromPwiException(IEnumerable<object> items, string destination, string error, HttpStatusCode httpResultCode)
+        : base($"Error from PWI '{destination}' ({(int)httpResultCode}) for {items.Count()} item(s): {error}")
+    {
+        HttpResultCode = httpResultCode;
+    }
 }

@@ -251,7 +251,7 @@ public class PushRecipeOnlyFacade
         foreach (var group in perProduct)
         {
             var targets = group
-                .Select(item => new ColorAssignmentCreationItem(TargetColorId: item.TargetColorId, RecipeId: item.RecipeId))
+                .Select(item => new ColorAssignmentCreationItem(targetColorId: item.TargetColorId, recipeId: item.RecipeId))
                 .ToArray();
 
             var restored = await colorAssignmentService.Create(new ColorAssignmentCreation(group.Key, targets));

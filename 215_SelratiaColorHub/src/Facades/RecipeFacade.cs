@@ -262,7 +262,7 @@ public class RecipeFacade
         Shade shadeByRecipe = shadesByColors.Where(s => s.CollectionId == collectionsByRecipe.First().Id).ToList().First();
 
         //Shade Rgb
-        ColorDto colorDto = new(colorByRecipe.Id, colorByRecipe.SourceId,
+        Selratia.ColorHub.Dtos.ColorDto colorDto = new(colorByRecipe.Id, colorByRecipe.SourceId,
             [.. colorByRecipe.Coordinates.Select(ColorCoordinateMapper.ToCoordinateDto)],
             colorByRecipe.SpectralData,
             RgbMapper.ToRgbDto(colorByRecipe.PreviewRgb),

@@ -149,7 +149,7 @@ namespace Selratia.ColorHub.Services
                 return new List<PoolRecipeWithDelta>();
             }
 
-            IList<Guid> productComponents = product.Components;
+            IReadOnlyList<Guid> productComponents = product.Components;
 
             var poolRecipesWithDelta = await recipeService.GetLatestVersion(recipeId, targetColor.Coordinates, productComponents.ToList());
 
@@ -591,8 +591,8 @@ namespace Selratia.ColorHub.Services
             var recipeCoordinatesComponent = poolRecipe.GetColorCoordinateForIlluminantObserver(defaultIllObs);
             // Lab is converted to full CIE coordinates with the coordinate's own illuminant and
             // observer before ΔE2000 uses the kL, kC and kH weights.
-            var colorCieCoordinatesComponent = cieCoordinateCalculator.CalculateFromLab(colorCoordinatesComponent.Ciel, colorCoordinatesComponent.Ciea, colorCoordinatesComponent.Cieb, IlluminantObserverEnumComputeMapper.ToComputeEnum(IlluminantObserverEnumMapper.ToDtoEnum(colorCoordinatesComponent.IlluminantObserver)));
-            var recipeCieCoordinatesComponent = cieCoordinateCalculator.CalculateFromLab(recipeCoordinatesComponent.Ciel, recipeCoordinatesComponent.Ciea, recipeCoordinatesComponent.Cieb, IlluminantObserverEnumComputeMapper.ToComputeEnum(IlluminantObserverEnumMapper.ToDtoEnum(recipeCoordinatesComponent.IlluminantObserver)));
+            var colorCieCoordinatesComponent = cieCoordinateCalculator.CalculateFromLab(colorCoordinatesComponent.Ciel, colorCoordinatesComponent.Ciea, colorCoordinatesComponent.Cieb, IlluminantObserverHubComputeMapper.ToComputeEnum(colorCoordinatesComponent.IlluminantObserver));
+            var recipeCieCoordinatesComponent = cieCoordinateCalculator.CalculateFromLab(recipeCoordinatesComponent.Ciel, recipeCoordinatesComponent.Ciea, recipeCoordinatesComponent.Cieb, IlluminantObserverHubComputeMapper.ToComputeEnum(recipeCoordinatesComponent.IlluminantObserver));
             var deltaE2000Result = deltaE2000Calculator.Calculate(colorCieCoordinatesComponent, recipeCieCoordinatesComponent, defaults.Kl, defaults.Kc, defaults.Kh);
             return deltaE2000Result.DeltaE2000;
         }

@@ -134,8 +134,8 @@ public class CreativeCloudPluginService
               })
               .ToList();
       return new CcCollectionDto(
-              Name: collection.Name,
-              Shades: shadesInCollection);
+              name: collection.Name,
+              shades: shadesInCollection);
     }).ToList();
   }
 
@@ -170,12 +170,12 @@ public class CreativeCloudPluginService
             .ToList();
 
     return new CcBrandDto(
-            Name: brand.Name,
-            ExternalId: brand.Sku,
-            Description: brand.Description,
-            CustomProperties: brandProperties,
-            SubBrands: subBrands,
-            BrandItems: brandItems);
+            name: brand.Name,
+            sku: brand.Sku,
+            description: brand.Description,
+            customProperties: brandProperties,
+            subBrands: subBrands,
+            brandItems: brandItems);
   }
 
   /// <summary>
@@ -198,10 +198,10 @@ public class CreativeCloudPluginService
             .ToList();
 
     return new CcBrandItemDto(
-            Name: brandItem.Name,
-            ExternalId: brandItem.Sku,
-            Description: brandItem.Description,
-            Shades: shadesInBrandItem,
-            CustomProperties: customProperties);
+            name: brandItem.Name,
+            sku: brandItem.Sku,
+            description: brandItem.Description,
+            shades: shadesInBrandItem,
+            customProperties: customProperties);
   }
 }

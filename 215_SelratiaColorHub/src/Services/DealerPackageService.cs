@@ -1090,7 +1090,7 @@ namespace Selratia.ColorHub.Services
             foreach (var shade in shades)
             {
                 // First throws if a shade's colour is missing from the colour lookup.
-                var color = (ColorDto)colors.First(c => c.Id == shade.ColorId);
+                var color = (Selratia.ColorHub.Dtos.ColorDto)colors.First(c => c.Id == shade.ColorId);
                 var shadeRgbDto = await shadeService.ToShadeWithColorAsync(shade, color);
                 shadeRgbDtos.Add(shadeRgbDto);
             }

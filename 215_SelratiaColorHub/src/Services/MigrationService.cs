@@ -31,9 +31,9 @@ public class MigrationService
 
         return (dbCount.CompareTo(assemblyCount)) switch
         {
-            -1 => DatabaseVersionState.NotUpToDate, // Migration Required.
-            0 => DatabaseVersionState.CurrentCount, // DB is up to date.
-            1 => DatabaseVersionState.DbHigherThanCode,
+            -1 => DatabaseVersionState.NeedsUpgrade, // Migration Required.
+            0 => DatabaseVersionState.VersionsMatch, // DB is up to date.
+            1 => DatabaseVersionState.ConnectedWithOldVersion,
             _ => throw new Exception($"No DatabaseVersionState for result {dbCount.CompareTo(assemblyCount)}")
         };
     }
@@ -57,12 +57,12 @@ public class MigrationService
         try
         {
             var migrateFlag = await CompareAssemblyVersionToCurrentDb();
-            if (migrateFlag == DatabaseVersionState.DbHigherThanCode)
+            if (migrateFlag == DatabaseVersionState.ConnectedWithOldVersion)
             {
                 return false;
             }
 
-            if (migrateFlag == DatabaseVersionState.NotUpToDate)
+            if (migrateFlag == DatabaseVersionState.NeedsUpgrade)
             {
                 await MigrateDatabase();
 

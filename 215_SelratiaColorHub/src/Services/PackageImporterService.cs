@@ -122,10 +122,10 @@ namespace Selratia.ColorHub.Services
                     // Throws if the colour number or SKU is missing from the maps, for example a
                     // shade that no collection lists.
                     Shade shade = JsonShadeMapper.ToEntity(
-                        jsonShade: jsonShade,
+                        shade: jsonShade,
                         colorId: colorNumberToIdMap[jsonShade.ColorNumber],
-                        colelctionId: shadeSkuToCollectionIdMap[jsonShade.Sku],
-                        recipeId: null);
+                        collectionId: shadeSkuToCollectionIdMap[jsonShade.Sku],
+                        brandItemId: null);
                     shades.Add(shade);
                 }
             }
@@ -142,7 +142,7 @@ namespace Selratia.ColorHub.Services
             {
                 Color color = JsonColorMapper.ToEntity(
                     jsonColor: jsonColor,
-                    id: colorNumberToIdMap[jsonColor.ColorNumber]);
+                    colorId: colorNumberToIdMap[jsonColor.ColorNumber]);
                 colors.Add(color);
             }
 

@@ -709,7 +709,7 @@ namespace Selratia.ColorHub.Services
 
         public async Task<string> GetShadeAliasCsv(Guid collectionAliasId)
         {
-            var shadeAliasWithShades = await shadeAliasRepository.AssignedShadeAliasWithShades(collectionAliasId);
+            var shadeAliasWithShades = await shadeAliasRepository.AssignedShadeAliasWithShades([collectionAliasId]);
             // Builds a semicolon-separated CSV whose first line is always the header. Rows are
             // joined with "\n", and no value is quoted or escaped. An alias set with no rows
             // returns just the header. One row gives
@@ -1065,6 +1065,7 @@ namespace Selratia.ColorHub.Services
                     logger.LogError("Corrupt shade: {ShadeId}, missing color: {ColorId}", shade.Id, shade.ColorId);
                     continue;
                 }
+                Selratia.ColorHub.Dtos.ColorDto colorDto = color;
                 
                 var toleranceDtos = shade.Tolerances
                     .Select(ShadeToleranceMapper.ToShadeToleranceDto)
@@ -1097,9 +1098,9 @@ namespace Selratia.ColorHub.Services
                     shade.CollectionId,
                     shade.BrandItemId,
                     shade.Status,
-                    color.Components,
-                    color.PreviewRgb,
-                    color,
+                    colorDto.Components,
+                    colorDto.PreviewRgb,
+                    colorDto,
                     shade.Sku,
                     shade.Description,
                     shade.CustomProperties.Select(CustomPropertyMapper.ToCustomPropertyDto).ToArray(),

@@ -44,6 +44,17 @@ namespace Selratia.ColorHub.Tuples
             return this.allIngredients.ToArray();
         }
 
+        /// <summary>
+        /// Looks up by source id only, for callers that carry no SKU.
+        /// </summary>
+        public Ingredient Get(Guid ingredientSourceId)
+        {
+            if (this.sourceOidMap.TryGetValue(ingredientSourceId, out Ingredient ingredient))
+                return ingredient;
+
+            throw new IngredientNotFoundException(ingredientSourceId, string.Empty);
+        }
+
         public Ingredient Get(Guid ingredientSourceId, string sku)
         {
             if (this.sourceOidMap.TryGetValue(ingredientSourceId, out Ingredient ingredient))

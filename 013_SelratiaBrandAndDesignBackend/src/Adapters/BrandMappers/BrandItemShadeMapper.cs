@@ -12,13 +12,13 @@ public static class BrandItemShadeMapper
     public static BrandItemShadeDto Map(StandardDpo dpo)
     {
         return new BrandItemShadeDto(
-            oid: dpo.Oid,
+            shadeId: dpo.Oid,
             name: dpo.Name ?? "",
-            recipeNo: "",
-            batchNo: "",
-            red: dpo.PreviewRgb?.R ?? 0,
-            green: dpo.PreviewRgb?.G ?? 0,
-            blue: dpo.PreviewRgb?.B ?? 0,
+            sku: "",
+            description: "",
+            r: dpo.PreviewRgb?.R ?? 0,
+            g: dpo.PreviewRgb?.G ?? 0,
+            b: dpo.PreviewRgb?.B ?? 0,
             contrast: dpo.Contrast,
             cieL: dpo.CieL,
             cieA: dpo.CieA,
@@ -33,7 +33,10 @@ public static class BrandItemShadeMapper
             offsetL: dpo.OffsetL,
             offsetA: dpo.OffsetA,
             offsetB: dpo.OffsetB,
-            offsetGloss: dpo.OffsetGloss
+            offsetGloss: dpo.OffsetGloss,
+            // A standard carries no gloss or cutoff of its own.
+            gloss60: null,
+            cutoff: default
         );
     }
 }

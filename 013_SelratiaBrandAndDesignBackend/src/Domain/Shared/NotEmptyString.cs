@@ -30,4 +30,4 @@ public class NotEmptyString
     public static implicit operator NotEmptyString(string value) => new NotEmptyString(value);
 }
 
-public class EmptyValueException() : HttpException(detail: "Mandatory value is not provided", statusCode: 400, errorCode: ErrorCode.BD3);
+public class EmptyValueException() : HttpException(message: "Mandatory value is not provided", httpCode: 400, errorCode: ErrorCode.BD3);

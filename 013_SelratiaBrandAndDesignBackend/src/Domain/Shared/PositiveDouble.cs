@@ -21,4 +21,4 @@ public class PositiveDouble
     public static implicit operator PositiveDouble(double value) => new PositiveDouble(value);
 }
 
-public class InvalidNegativeNumberException() : HttpException(detail: "Value must be positive", statusCode: 400, errorCode: ErrorCode.BD14);
+public class InvalidNegativeNumberException() : HttpException(message: "Value must be positive", httpCode: 400, errorCode: ErrorCode.BD14);

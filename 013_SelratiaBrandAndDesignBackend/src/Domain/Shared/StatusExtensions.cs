@@ -25,7 +25,7 @@ public class StatusExtensions
 namespace Exceptions
 {
     public class InvalidStatusException(string status) : HttpException(
-        detail: $"Status provided ({status}) is not valid. " +
+        message: $"Status provided ({status}) is not valid. " +
                 "Must be one of DEVELOPMENT, APPROVED, ARCHIVED",
-        statusCode: 400, errorCode: ErrorCode.BD5);
+        httpCode: 400, errorCode: ErrorCode.BD5);
 } }

@@ -5,7 +5,8 @@ using System.Text;
 using System.Threading.Tasks;
 using Selratia.Auth.AspNetCore.Domain.Services.Interfaces;
 using Selratia.Auth.AspNetCore.Infrastructure.Extensions;
-using Selratia.BrandAndDesign.Backend.Infrastructure.ColibriApi.Dtos;
+using Selratia.BrandAndDesign.Backend.Infrastructure.SelratiaApi;
+using Selratia.BrandAndDesign.Backend.Infrastructure.SelratiaApi.Dtos;
 using Selratia.BrandAndDesign.Backend.Infrastructure.ExternalServices.Interfaces;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
@@ -17,7 +18,7 @@ namespace Selratia.BrandAndDesign.Backend.Infrastructure.ColibriApi;
 /// carries the current user's token and platform header, and any non-success status is logged and
 /// then thrown.
 /// </summary>
-public class ColibriLibraryBackendProvider : IColibriLibraryBackendProvider
+public class ColibriLibraryBackendProvider : ISelratiaLibraryBackendProvider
 {
     private readonly HttpClient httpClient;
     private readonly IServiceEndpointProvider serviceEndpointProvider;

@@ -67,6 +67,16 @@ public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignD
     {
         var platformId = this.platformProvider.GetPlatformId();
         var connectionString = await this.connectionStringProvider.GetBrandAndDesignConnectionStringAsync(platformId);
+
+        // The callers build SQLite's SQL when the database type is SQLite, so the context follows it.
+        if (DatabaseType() == DatabaseTypeEnum.SqLite)
+        {
+            var sqLiteDbContext = new BrandAndDesignDbContext(new DbContextOptionsBuilder<BrandAndDesignDbContext>()
+                .UseSqlite(OpenSqLiteDb(connectionString))
+                .Options);
+            SqLiteSchema.EnsureCreated(sqLiteDbContext);
+            return sqLiteDbContext;
+        }
         
         DbContextOptions<BrandAndDesignDbContext> options = new DbContextOptionsBuilder<BrandAndDesignDbContext>()
             .UseSqlServer(connectionString, x => 
@@ -77,11 +87,12 @@ public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignD
     }
     
     /// <summary>
-    /// Unlike SQL Server, every call opens a new connection and replaces the stored context without
-    /// disposing the previous one.
+    /// Like SQL Server, the context is created once and reused for the provider's lifetime, so the
+    /// repositories and the unit of work of one request share its changes.
     /// </summary>
     private BrandAndDesignDbContext SqLiteBrandAndDesignDbContext()
     {
+        if (this.dbContext is not null) return this.dbContext;
         string platformId = this.platformProvider.GetPlatformId();
 
         string connectionString =
@@ -93,6 +104,7 @@ public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignD
             .Options;
 
         this.dbContext = new BrandAndDesignDbContext(options);
+        SqLiteSchema.EnsureCreated(this.dbContext);
         return this.dbContext;
     }
 

@@ -1,5 +1,5 @@
 using Selratia.BrandAndDesign.Backend.Adapters.Facades;
-using Selratia.BrandAndDesign.Backend.Infrastructure.ColibriApi;
+using Selratia.BrandAndDesign.Backend.Infrastructure.SelratiaApi;
 using Selratia.BrandAndDesign.Backend.Infrastructure.Repositories.Interfaces;
 using Microsoft.Extensions.Logging;
 
@@ -12,10 +12,10 @@ namespace Selratia.BrandAndDesign.Backend.Infrastructure.Repositories;
 public class FromColibriColorQualityJobRepository : IFromColibriColorQualityJobRepository
 {
     private readonly ILogger<FromColibriColorQualityJobRepository> logger;
-    private readonly IColibriLibraryBackendProvider colibriLibraryBackendProvider;
+    private readonly ISelratiaLibraryBackendProvider colibriLibraryBackendProvider;
 
     public FromColibriColorQualityJobRepository(ILogger<FromColibriColorQualityJobRepository> logger,
-        IColibriLibraryBackendProvider colibriLibraryBackendProvider)
+        ISelratiaLibraryBackendProvider colibriLibraryBackendProvider)
     {
         this.logger = logger;
         this.colibriLibraryBackendProvider = colibriLibraryBackendProvider;
@@ -41,7 +41,7 @@ public class FromColibriColorQualityJobRepository : IFromColibriColorQualityJobR
     /// Returns the jobs keyed by (template oid, brand item oid). Pairs the service leaves out have
     /// no key, so callers must use TryGetValue rather than the indexer.
     /// </summary>
-    public async Task<Dictionary<(Guid ColorQualityTemplateOid, Guid BrandItemOid), List<ColorQualityJobDpo>>> SearchByBrandItemsAndTemplatesAsync(
+    public async Task<Dictionary<(Guid TemplateOid, Guid BrandItemOid), List<ColorQualityJobDpo>>> SearchByBrandItemsAndTemplatesAsync(
         IReadOnlyCollection<Guid> colorQualityTemplateOids,
         IReadOnlyCollection<Guid> brandItemOids,
         CancellationToken ct = default)

@@ -1,5 +1,5 @@
 using Selratia.BrandAndDesign.Backend.Adapters.Facades;
-using Selratia.BrandAndDesign.Backend.Infrastructure.ColibriApi;
+using Selratia.BrandAndDesign.Backend.Infrastructure.SelratiaApi;
 using Selratia.BrandAndDesign.Backend.Infrastructure.Repositories.Interfaces;
 using Selratia.Library.Backend.Abstractions.Interfaces.ExternalApi;
 using Microsoft.Extensions.Logging;
@@ -14,11 +14,11 @@ public class FromColibriColorQualityTemplateRepository : IFromColibriColorQualit
 {
     private readonly IExternalColorQualityTemplateApi externalColorQualityTemplateApi;
     private readonly ILogger<FromColibriColorQualityTemplateRepository> logger;
-    private readonly IColibriLibraryBackendProvider colibriLibraryBackendProvider;
+    private readonly ISelratiaLibraryBackendProvider colibriLibraryBackendProvider;
     public FromColibriColorQualityTemplateRepository(
         IExternalColorQualityTemplateApi externalColorQualityTemplateApi,
         ILogger<FromColibriColorQualityTemplateRepository> logger,
-        IColibriLibraryBackendProvider colibriLibraryBackendProvider)
+        ISelratiaLibraryBackendProvider colibriLibraryBackendProvider)
     {
         this.externalColorQualityTemplateApi = externalColorQualityTemplateApi;
         this.logger = logger;

@@ -74,8 +74,8 @@ public class UnitOfWork : IUnitOfWork
     {
         // The enum values are compared through GetHashCode, which for an enum equals its
         // underlying number.
-        if (ex.InnerException is SqlException sqlException && (SqlExceptions.DuplicatedKey.GetHashCode() == sqlException.Number ||
-                                                               SqlExceptions.ViolationOfPrimaryKeyConstraint
+        if (ex.InnerException is SqlException sqlException && (SqlExceptions.DuplicatedKeyError.GetHashCode() == sqlException.Number ||
+                                                               SqlExceptions.UniqueConstraintError
                                                                    .GetHashCode() == sqlException.Number))
         {
             throw new DuplicatedKeyException();

@@ -24,7 +24,7 @@ using System.Text.RegularExpressions;
 
 public partial class UniversalSearchEfRepository(
     ILogger<UniversalSearchEfRepository> logger,
-    IFromSelratiaStandardRepository fromSelratiaStandardRepository,
+    IFromColibriStandardRepository fromSelratiaStandardRepository,
     IExternalFolderApi externalFolderApi,
     IMaintenanceRepository maintenanceRepository,
     IFolderApi folderApi,
@@ -148,7 +148,7 @@ public partial class UniversalSearchEfRepository(
                 // This expands the group into its flat folder list. An entry with no folder is
                 // compared as Guid.Empty, so it matches only if Guid.Empty is among the returned
                 // folders.
-                var folders = await externalFolderApi.GetFoldersFlatByTypeAsync(new List<Guid> { searchFilter.GroupOid.Value });
+                var folders = await externalFolderApi.GetFoldersFlatAsync(new List<Guid> { searchFilter.GroupOid.Value });
 
                 var folderOids = new HashSet<Guid>(folders.Select(f => f.Oid));
                 Expression<Func<UniversalSearch, bool>> predGroup = (UniversalSearch entity) =>
@@ -320,7 +320,7 @@ public partial class UniversalSearchEfRepository(
             // Access filtering runs after paging. A returned page can therefore hold fewer than
             // pageSize rows even when later pages still have accessible entries.
             var identity = claimsPrincipalProvider.GetClaimsPrincipal();
-            var userGroups = identity.UserGroupsFromClaims();
+            var userGroups = ((System.Security.Claims.ClaimsPrincipal)identity).UserGroupsFromClaims();
 
             if (logger.IsEnabled(LogLevel.Debug))
             {

@@ -9,7 +9,7 @@ using Microsoft.Extensions.Logging;
 
 namespace Selratia.BrandAndDesign.Backend.Infrastructure.SelratiaApi;
 
-public class FromSelratiaStandardRepository : IFromSelratiaStandardRepository
+public class FromSelratiaStandardRepository : IFromColibriStandardRepository
 {
     private readonly ISelratiaLibraryBackendProvider externalStandardApi;
     private readonly ILogger<FromSelratiaStandardRepository> logger;
@@ -59,36 +59,36 @@ public class FromSelratiaStandardRepository : IFromSelratiaStandardRepository
         // OrderBy is stable, so standards with equal names keep the order the library returned
         // them in.
         return [.. selratiaStandards.OrderBy(i => i.Name).Select(i => new StandardDpo(
-                                                           Oid: i.Oid,
-                                                           FulltoneSampleOid: i.FulltoneSampleOid,
-                                                           Name: i.Name,
-                                                           CieL: i.CieL,
-                                                           CieA: i.CieA,
-                                                           CieB: i.CieB,
-                                                           CieC: i.CieC,
-                                                           CieH: i.CieH,
-                                                           Contrast: i.Contrast,
-                                                           ColorPreview: RgbMapper.Map(i.CieL, i.CieA, i.CieB),
-                                                           CreatedAt: i.CreationDate,
-                                                           ModifiedAt: i.ModificationDate,
-                                                           BreakdownLevel: i.BreakdownLevel,
-                                                           CustomProperties:(i.CustomProperties ?? [])
-                                                                                .Select(c=>new CustomPropertyDto(
-                                                                                                PropertyTypeId: c.PropertyTypeId,
-                                                                                                DisplayValue: c.DisplayValue))
+                                                           oid: i.Oid,
+                                                           fulltoneSampleOid: i.FulltoneSampleOid,
+                                                           name: i.Name,
+                                                           cieL: i.CieL,
+                                                           cieA: i.CieA,
+                                                           cieB: i.CieB,
+                                                           cieC: i.CieC,
+                                                           cieH: i.CieH,
+                                                           contrast: i.Contrast,
+                                                           previewRgb: RgbMapper.Map(i.CieL, i.CieA, i.CieB),
+                                                           createdAt: i.CreationDate,
+                                                           modifiedAt: i.ModificationDate,
+                                                           breakdownLevel: i.BreakdownLevel,
+                                                           customProperties:(i.CustomProperties ?? [])
+                                                                                .Select(c=>new Abstractions.Dtos.Request.CustomPropertyDto(
+                                                                                                propertyTypeId: c.PropertyTypeId,
+                                                                                                value: c.DisplayValue))
                                                                                 .ToList(),
-                                                           Spectra:(i.Spectrum ?? [])
+                                                           spectrum:(i.Spectrum ?? [])
                                                                        .Select(SpectrumMapper.Map)
                                                                        .ToList(),
-                                                           Tolerances: i.Tolerances
+                                                           tolerances: i.Tolerances
                                                                 .Select(t=> ToleranceMapper.Map(t))
                                                                 .ToList(),
-                                                            IlluminantOid: i.Illuminant,
-                                                            Observer: i.Observer,
-                                                            OffsetL: i.OffsetL,
-                                                            OffsetA: i.OffsetA,
-                                                            OffsetB: i.OffsetB,
-                                                            OffsetGloss: i.OffsetGloss
+                                                            illuminant: i.Illuminant,
+                                                            observer: i.Observer,
+                                                            offsetL: i.OffsetL,
+                                                            offsetA: i.OffsetA,
+                                                            offsetB: i.OffsetB,
+                                                            offsetGloss: i.OffsetGloss
                                                            ))];
     }
 
@@ -135,9 +135,9 @@ public class FromSelratiaStandardRepository : IFromSelratiaStandardRepository
             pageNumber);
         // Oid on the search result is nullable, so the mapped value may be null.
         return [.. result.Select(i => new StandardSearchDpo(
-                                               Oid: i.Oid,
-                                               Name: i.Name,
-                                               Id: i.Id
+                                               oid: i.Oid,
+                                               name: i.Name,
+                                               id: i.Id
                                                ))];
     }
 

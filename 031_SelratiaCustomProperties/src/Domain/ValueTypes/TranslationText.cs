@@ -1,4 +1,3 @@
-using Selratia.Framework.SharedKernel.Domain;
 
 namespace Selratia.CustomProperties.Domain.ValueTypes;
 

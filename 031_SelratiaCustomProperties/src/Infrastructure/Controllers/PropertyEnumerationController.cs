@@ -33,7 +33,7 @@ public class PropertyEnumerationController(
         // An unknown type id gives an empty list with 200, not 404.
         var result = await propertyEnumerationFacade.GetAllByPropertyTypeIdAsync(propertyTypeId);
 
-        return PropertyEnumerationMapper.MapToDto(result);
+        return Ok(PropertyEnumerationMapper.MapToDto(result));
     }
 
     public override async Task<ActionResult<IReadOnlyCollection<PropertyEnumerationDto>>>

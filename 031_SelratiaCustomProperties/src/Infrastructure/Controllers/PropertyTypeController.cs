@@ -24,7 +24,7 @@ public class PropertyTypeController(IPropertyTypeFacade propertyTypeFacade) : Pr
     {
         var result = await propertyTypeFacade.GetAllAsync();
 
-        return PropertyTypeMapper.MapToDto(result);
+        return Ok(PropertyTypeMapper.MapToDto(result));
     }
 
     public override async Task<ActionResult<IReadOnlyCollection<PropertyTypeDto>>>
@@ -34,7 +34,7 @@ public class PropertyTypeController(IPropertyTypeFacade propertyTypeFacade) : Pr
 
         var result = await propertyTypeFacade.GetByEntityTypesAsync(entityTypeEntity);
 
-        return PropertyTypeMapper.MapToDto(result);
+        return Ok(PropertyTypeMapper.MapToDto(result));
     }
 
     public override async Task<ActionResult<PropertyTypeDto>> AddOrUpdatePropertyTypeAsync(

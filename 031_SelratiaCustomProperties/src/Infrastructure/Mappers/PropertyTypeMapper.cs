@@ -154,8 +154,8 @@ namespace Selratia.CustomProperties.Infrastructure.Mappers
             var entities = new List<PropertyTypeTranslationEntity>();
             foreach (var i in translations)
                 entities.Add(new PropertyTypeTranslationEntity(
-                    languageCode: new LanguageCode(i.LanguageCode),
-                    translationText: new TranslationText(i.TranslationText)));
+                    LanguageCode: new LanguageCode(i.LanguageCode),
+                    TranslationText: new TranslationText(i.TranslationText)));
             return entities;
         }
         

@@ -89,7 +89,7 @@ public class SelratiaCalc : ISelratiaCalc
         var pigments = predictSeRequest.Pigments.Select(i => i.OpticalDataPigmentInputDto).ToList();
         // All() returns true on an empty pigment list, so an empty list picks the Table5-to-Table6
         // path.
-        var isInputInTable5 = predictSeRequest.Pigments.All(i => i.BandpassCorrected == BandpassCorrectedState.Table5);
+        var isInputInTable5 = predictSeRequest.Pigments.All(i => i.BandpassCorrected == BandpassCorrectedState.Corrected);
         // When every pigment is already in Table5, the inputs are converted toward Table6;
         // otherwise they are converted toward Table5, so the measurements end up in the same state
         // as the pigments.
@@ -163,7 +163,7 @@ public class SelratiaCalc : ISelratiaCalc
     {
         Dump(combinatoricsSeRequest);
         var pigments = combinatoricsSeRequest.Pigments.Select(i => i.PigmentDto).ToList();
-        var isInputInTable5 = combinatoricsSeRequest.Pigments.All(i => i.BandpassCorrected == BandpassCorrectedState.Table5);
+        var isInputInTable5 = combinatoricsSeRequest.Pigments.All(i => i.BandpassCorrected == BandpassCorrectedState.Corrected);
         Dump(pigments, isInputInTable5);
         var (target, isTargetBandpassCorrected) = isInputInTable5
             ? table5ToTable6Adjuster.ConvertIfRequired(combinatoricsSeRequest.Target)
@@ -200,7 +200,7 @@ public class SelratiaCalc : ISelratiaCalc
         // Unlike the other methods, the pigments are always converted with the Table6-to-Table5
         // adjuster, and only the substrate direction depends on the original pigment state read
         // here.
-        var isInputInTable5 = pigmentColorsSeRequest.Pigments.All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Table5);
+        var isInputInTable5 = pigmentColorsSeRequest.Pigments.All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Corrected);
         var (substrate, isSubstratesBandpassCorrected) = isInputInTable5
             ? table5ToTable6Adjuster.ConvertIfRequired(pigmentColorsSeRequest.Substrates)
             : table6ToTable5Adjuster.ConvertIfRequired(pigmentColorsSeRequest.Substrates);
@@ -222,7 +222,7 @@ public class SelratiaCalc : ISelratiaCalc
     {
         Dump(recipeSeRequest);
         var pigments = recipeSeRequest.Pigments.Select(i => i.PigmentDto).ToList();
-        var isInputInTable5 = recipeSeRequest.Pigments.All(i => i.BandpassCorrected == BandpassCorrectedState.Table5);
+        var isInputInTable5 = recipeSeRequest.Pigments.All(i => i.BandpassCorrected == BandpassCorrectedState.Corrected);
         var (targetSample, isTargetSampleBandpassCorrected) = isInputInTable5
             ? table5ToTable6Adjuster.ConvertIfRequired(recipeSeRequest.TargetSample)
             : table6ToTable5Adjuster.ConvertIfRequired(recipeSeRequest.TargetSample);
@@ -287,7 +287,7 @@ public class SelratiaCalc : ISelratiaCalc
         var (pigmentDtos, arePigmentsBandpassCorrected) = table6ToTable5Adjuster.ConvertIfRequired(recyclingCompoundSeRequest.Pigments);
         // The Table5 flag is computed from the unconverted pigments and is only dumped; it does
         // not change what is sent to the engine.
-        var isInputInTable5 = recyclingCompoundSeRequest.Pigments.All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Table5);
+        var isInputInTable5 = recyclingCompoundSeRequest.Pigments.All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Corrected);
         Dump(recyclingCompoundSeRequest.Recipe, pigmentDtos, isInputInTable5);
         var seResponse = new RecyclingCompoundSeResponse(calc.RecyclingCompound(recyclingCompoundSeRequest.Recipe, pigmentDtos));
         Dump(seResponse);
@@ -301,7 +301,7 @@ public class SelratiaCalc : ISelratiaCalc
         // stripped to engine DTOs, because the converted DTOs no longer carry the
         // BandpassCorrected state.
         var isInputInTable5 = calculateCorrectionSeRequest.CorrectionInput.IngredientSet.Components
-            .All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Table5);
+            .All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Corrected);
         // Components pass through unconverted; only the target and physical samples are adjusted
         // to match them.
         var ingredientSetDto = ConvertToDto(calculateCorrectionSeRequest.CorrectionInput.IngredientSet);
@@ -357,7 +357,7 @@ public class SelratiaCalc : ISelratiaCalc
         // On an empty component list All() is true, so the target is converted with the
         // Table5-to-Table6 adjuster.
         var isInputInTable5 = calculateCombinatoricsSeRequest.CombinatoricsInput.IngredientSet.Components
-            .All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Table5);
+            .All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Corrected);
         var ingredientSetDto = ConvertToDto(calculateCombinatoricsSeRequest.CombinatoricsInput.IngredientSet);
         var (target, isTargetBandpassCorrected) = isInputInTable5
             ? table5ToTable6Adjuster.ConvertIfRequired(calculateCombinatoricsSeRequest.CombinatoricsInput.Target)
@@ -379,7 +379,7 @@ public class SelratiaCalc : ISelratiaCalc
         // The conversion direction follows the ingredient components, so the target ends up in the
         // same bandpass state as the optical data.
         var isInputInTable5 = calculateRecipeSeRequest.RecipeCalculationInput.IngredientSet.Components
-            .All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Table5);
+            .All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Corrected);
         var ingredientSetDto = ConvertToDto(calculateRecipeSeRequest.RecipeCalculationInput.IngredientSet);
         var (target, isTargetBandpassCorrected) = isInputInTable5
             ? table5ToTable6Adjuster.ConvertIfRequired(calculateRecipeSeRequest.RecipeCalculationInput.Target)
@@ -401,7 +401,7 @@ public class SelratiaCalc : ISelratiaCalc
         // Same rule as in CalculateRecipe: the components' original state decides which way the
         // target is converted.
         var isInputInTable5 = predictRecipeSeRequest.RecipePredictionInput.IngredientSet.Components
-            .All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Table5);
+            .All(i => i.OpticalData.BandpassCorrected == BandpassCorrectedState.Corrected);
         var ingredientSetDto = ConvertToDto(predictRecipeSeRequest.RecipePredictionInput.IngredientSet);
         var (target, isTargetBandpassCorrected) = isInputInTable5
             ? table5ToTable6Adjuster.ConvertIfRequired(predictRecipeSeRequest.RecipePredictionInput.Target)

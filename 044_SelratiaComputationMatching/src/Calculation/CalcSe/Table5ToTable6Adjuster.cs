@@ -223,5 +223,5 @@ public class Table5ToTable6Adjuster : ITable5ToTable6Adjuster
     /// Only the On state triggers conversion; every other value of the enum is treated as already
     /// uncorrected.
     /// </summary>
-    private bool NeedsConversion(BandpassCorrectedState bandpassCorrected) => bandpassCorrected == BandpassCorrectedState.On;
+    private bool NeedsConversion(BandpassCorrectedState bandpassCorrected) => bandpassCorrected == BandpassCorrectedState.Corrected;
 }

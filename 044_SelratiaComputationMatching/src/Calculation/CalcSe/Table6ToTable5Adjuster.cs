@@ -11,7 +11,7 @@ namespace Selratia.Computation.Matching.Calculation.CalcSe;
 ///     Die Selratia.Compute-Schichten bzw. generell die Wissenschaftsschichten rechnen im <see cref="Wavelengths.Table5" />
 ///     Histogrammformat;
 ///     Gecrawlte Daten, die bereits mit dem Format <see cref="Wavelengths.Table6" /> gemessen wurden, werden aus den
-///     <see cref="Selratia.CQ.Entities" />-Schichten im Format <see cref="BandpassCorrectedState.Yes" />
+///     <see cref="Selratia.CQ.Entities" />-Schichten im Format <see cref="BandpassCorrectedState.Corrected" />
 ///     an Calc gelegt; Hier werden die Daten dann separat behandelt
 /// </summary>
 public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
@@ -357,8 +357,8 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
 
     private bool NeedsConversion(BandpassCorrectedState bandpassCorrected)
     {
-        // Only BandpassCorrectedState.Yes triggers the Table6 to Table5 conversion. Every other
+        // Only BandpassCorrectedState.Corrected triggers the Table6 to Table5 conversion. Every other
         // state leaves the values untouched and reports no conversion.
-        return bandpassCorrected == BandpassCorrectedState.Yes;
+        return bandpassCorrected == BandpassCorrectedState.Corrected;
     }
 }

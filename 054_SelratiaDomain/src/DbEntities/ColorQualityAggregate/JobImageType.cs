@@ -15,6 +15,8 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
         Jpeg = 0,
         Jpg = 1,
         Png = 2,
-        Tiff = 3
+        Tiff = 3,
+        // used by 132_SelratiaServices
+        GrayScale, Ink, LineLayout, UCR,
     }
 }

@@ -6,7 +6,7 @@ namespace Selratia.Domain.Interfaces.Services;
 /// The set-level parts of a formulation that stay fixed across samples: industry, solvent,
 /// technical binder and coating type.
 /// </summary>
-public interface IPartialFormulation : IHasSolventName, IHasTechnicalBinderName // base interfaces used by 066_SelratiaComputation
+public interface IPartialFormulation : IHasSolventName, IHasTechnicalBinderName, IHasIndustryOid // base interfaces used by 066_SelratiaComputation; IHasIndustryOid used by 044_SelratiaComputationMatching
 {
     Guid IndustryOid { get; }
     string SolventName { get; }

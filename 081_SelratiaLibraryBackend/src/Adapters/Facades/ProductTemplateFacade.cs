@@ -17,7 +17,7 @@ public class ProductTemplateFacade
 
   public async Task<IEnumerable<ProductTemplateSearchResult>> GetAllAsync()
   {
-    var result = await productTemplateRepository.GetAllAsync();
+    var result = await productTemplateRepository.GetAllAsync(default);
     return result;
   }
 
@@ -26,7 +26,7 @@ public class ProductTemplateFacade
   /// </summary>
   public async Task<ProductTemplateDetailDto> GetDetailsAsync(Guid oid)
   {
-    var details = await productTemplateRepository.GetDetailsAsync(oid);
+    var details = await productTemplateRepository.GetDetailsAsync(oid, default);
     if(details == null)
     {
       return null;

@@ -177,7 +177,7 @@ public class StandardSearchFacade
     {
         // The weighting factors kL, kC and kH are fixed at 1 and the illuminant/observer at
         // FourteenDegree; callers cannot change them through SearchAsync.
-        CalculateDeltaEDeltaE00(results, cieL, cieA, cieB, deltaE, deltaE00, 1, 1, 1, Compute.Abstractions.Enums.IlluminantObserverEnum.FourteenDegree);
+        CalculateDeltaEDeltaE00(results, cieL, cieA, cieB, deltaE, deltaE00, 1, 1, 1, Compute.Abstractions.Enums.IlluminantObserverEnum.D65Ten);
 
         // Sorting and filtering run on the page the repository already returned, so order and
         // totals apply within that page only.

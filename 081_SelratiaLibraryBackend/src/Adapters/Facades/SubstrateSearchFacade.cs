@@ -64,21 +64,21 @@ public class SubstrateSearchFacade(
 		var customProperties = CustomPropertiesStringParser.Parse(customPropertyString);
 
 		var parameters = new SubstrateSearchParameters(
-			Name: name,
-			Id: id,
-			StatusEnum: (int?)status,
-			FolderOid: null,
-			CreationDateStart: null,
-			CreationDateEnd: null,
-			ModificationDateStart: null,
-			ModificationDateEnd: null,
-			CustomProperties: customProperties,
-			PageSize: pageSize,
-			PageNumber: pageNumber,
-			SortingKey: null,
-			SortDescending: false,
-			OnlyWithSpectrum: false,
-			IncludeSpectra: includeSpectra);
+			name: name,
+			id: id,
+			status: (int?)status,
+			folderOid: null,
+			creationDateStart: null,
+			creationDateEnd: null,
+			modificationDateStart: null,
+			modificationDateEnd: null,
+			customProperties: customProperties,
+			pageSize: pageSize,
+			pageNumber: pageNumber,
+			sortingKey: null,
+			sortDescending: false,
+			onlyWithSpectrum: false,
+			includeSpectra: includeSpectra);
 
 		return searchRepository.SearchSubstratesAsync(parameters);
 	}
@@ -94,21 +94,21 @@ public class SubstrateSearchFacade(
 		bool includeSpectra)
 	{
 		var parameters = new SubstrateSearchParameters(
-			Name: name,
-			Id: null,
-			StatusEnum: null,
-			FolderOid: folderOid,
-			CreationDateStart: null,
-			CreationDateEnd: null,
-			ModificationDateStart: null,
-			ModificationDateEnd: null,
-			CustomProperties: [],
-			PageSize: pageSize,
-			PageNumber: pageNumber,
-			SortingKey: sortingKey,
-			SortDescending: sortDescending,
-			OnlyWithSpectrum: onlyWithSpectrum,
-			IncludeSpectra: includeSpectra);
+			name: name,
+			id: null,
+			status: null,
+			folderOid: folderOid,
+			creationDateStart: null,
+			creationDateEnd: null,
+			modificationDateStart: null,
+			modificationDateEnd: null,
+			customProperties: [],
+			pageSize: pageSize,
+			pageNumber: pageNumber,
+			sortingKey: sortingKey,
+			sortDescending: sortDescending,
+			onlyWithSpectrum: onlyWithSpectrum,
+			includeSpectra: includeSpectra);
 
 		// PagedList reports the total match count, so TotalCount can exceed the number of results
 		// on this page.

@@ -17,6 +17,7 @@ using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Services.Legacy.ColorHubExporters.ColibriReader.Entities;
 using Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint;
+using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader;
 
 namespace Selratia.Services.Legacy.ColorHubExporters.ColibriReader;
 
@@ -36,7 +37,7 @@ public class ColibriRecipeLoader {
   /// cancellation escapes, so a consumer must also watch the token.
   /// </summary>
   public async Task LoadRecipesAsync(
-      ColibriDataCache colibriDataCache,
+      SelratiaDataCache colibriDataCache,
       IList<Guid> recipeFolderOids,
       IFolderRepository folderRepository,
       IResultRepository resultRepository,
@@ -262,7 +263,7 @@ public class ColibriRecipeLoader {
   /// the CSV.
   /// </summary>
   [SuppressMessage("ReSharper", "HeuristicUnreachableCode")]
-  private string ValidateRecipe(ColibriDataCache colibriDataCache, Result result, CancellationToken cancellationToken) {
+  private string ValidateRecipe(SelratiaDataCache colibriDataCache, Result result, CancellationToken cancellationToken) {
     Guid colorantSetOid;
     if (result.ColorantSetOid.HasValue) {
       colorantSetOid = result.ColorantSetOid.Value;

@@ -41,14 +41,14 @@ public static class MelvatiaHelper
     /// Execute a NonQuery command asynchronously. The command is retried up to <paramref name="maxRepetitions"/> times.
     /// </summary>
     /// <param name="connection">The DI database connection that the command will be executed on.</param>
-    /// <param name="writeMode">Modus for writing files. If set to <c>WriteMode.DiffOnly</c> this method returns immediately</param>
+    /// <param name="writeMode">Modus for writing files. If set to <c>WriteMode.DryRun</c> this method returns immediately</param>
     /// <param name="commandText">The text of the sql command to be executed.</param>
     /// <param name="cT">Cancellation token to cancel looping commands during runtime.</param>
     /// <inheritdoc cref="DbCommand"/>
     public static async Task ExecuteNonQueryCommandAsync(DbConnection connection, WriteMode writeMode, string commandText, CancellationToken cT, int maxRepetitions = 100)
     {
         // In DiffOnly mode nothing is written and the semaphore is never taken.
-        if (writeMode == WriteMode.DiffOnly)
+        if (writeMode == WriteMode.DryRun)
             return;
 
         // Tracks whether the semaphore was actually acquired, so the finally block releases only

@@ -27,7 +27,7 @@ public static class MelvatiaRecipeLoader
     {
         // Only Overwrite mode replaces the files with empty schema copies; every other mode keeps
         // the existing databases and their data.
-        if (writeMode != WriteMode.Overwrite)
+        if (writeMode != WriteMode.DeleteAndInsert)
             return;
 
         MelvatiaFileGenerator.CopyMdbunvRecipesSchema(recipeFilePath);

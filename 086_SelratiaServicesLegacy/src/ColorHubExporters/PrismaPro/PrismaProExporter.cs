@@ -1,5 +1,3 @@
-using Selratia.Domain.DbEntities.Results;
-using Selratia.Domain.Enum;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ColorHubExporters;
@@ -51,7 +49,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.PrismaPro
                 Tuple<int, int> counters;
                 // The cache is shared by the loader and the writer, and disposal waits until both
                 // have finished or the method has returned early.
-                using (var colibriDataCache = new ColibriDataCache())
+                using (var colibriDataCache = new SelratiaReader.SelratiaDataCache())
                 {
                     // All cans must be loaded before the recipes, because the recipe loader and
                     // the writer look cans up in the same cache.

@@ -1,8 +1,8 @@
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.RepositoryExtensions;
-using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader.Entities;
+using Selratia.Services.Legacy.ColorHubExporters.ColibriReader.Entities;
 using Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint;
 using System.Collections.Concurrent;
 

@@ -45,6 +45,8 @@ public class SmnxInstrumentAttribute
         EuropeanPharmacopoeiaR = 2038,
         UsPharmacopoeia = 2039,
 
+        // used by 132_SelratiaServices
+        Otherinformation = 2100, Targetreading = 2101,
     }
 
     public InstrumentAttribute Id { get; set; }

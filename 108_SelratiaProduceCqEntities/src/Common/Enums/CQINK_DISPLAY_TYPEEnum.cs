@@ -8,5 +8,7 @@ public enum CQINK_DISPLAY_TYPEEnum
     HeavyInk = 0,
     PasteInk = 1,
     PrintReadyInk = 2,
-    NONE, STANDARD, WITHINLEFTOVER // values the Cq exchange mappers convert
+    NONE, STANDARD, WITHINLEFTOVER, // values the Cq exchange mappers convert
+    // used by 132_SelratiaServices
+    LIQUID, SOLID, UV,
 }

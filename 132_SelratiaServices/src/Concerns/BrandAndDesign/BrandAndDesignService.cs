@@ -7,7 +7,7 @@ using Selratia.BrandAndDesign.Abstractions.Dtos.Response.Interfaces;
 using Selratia.BrandAndDesign.Abstractions.Dtos.Response.Interfaces.B2BWs;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.EntitySearchParameters;
@@ -22,7 +22,6 @@ using Selratia.Domain.Tuples.BrandAndDesign;
 using Selratia.Framework.Architecture;
 using Selratia.Permissions;
 using Selratia.Services.Concerns.BrandAndDesign.Dtos;
-using Selratia.Services.Concerns.BrandAndDesign.Dtos.B2BWs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,9 +52,9 @@ public class BrandAndDesignService(
 
     private readonly SerializerSettings serializerSettings = new()
     {
-        ContractResolverType = ColibriSerializationContractResolverType.NewtonsoftCamelCasePropertyNamesButNotDictionariesContractResolver,
-        ColibriTypeNameHandling = ColibriTypeNameHandling.None,
-        DefaultValueHandling = ColibriDefaultValueHandling.Include,
+        ContractResolverType = SelratiaSerializationContractResolverType.NewtonsoftCamelCasePropertyNamesButNotDictionariesContractResolver,
+        SelratiaTypeNameHandling = SelratiaTypeNameHandling.None,
+        DefaultValueHandling = SelratiaDefaultValueHandling.Include,
     };
 
     public async Task BrandRenameAsync(Guid brandOid, string newName, CancellationToken ct = default)
@@ -410,7 +409,7 @@ public class BrandAndDesignService(
 
                 foreach (var convertedImage in convertedSku.Images)
                 {
-                    var addImageRequest = AddColibriImageToBrandItemRequestDto.Create(convertedImage.Name, convertedImage.MimeType, convertedImage.ImageBlob);
+                    var addImageRequest = AddSelratiaImageToBrandItemRequestDto.Create(convertedImage.Name, convertedImage.MimeType, convertedImage.ImageBlob);
                     var uriOfImage = new Uri($"{ExternalUrlBrandAndDesignBackend}/api/v1/{GetCurrentPlatformId()}/brandItem/{skuOid}/colibri-images");
                     var responseImage = await PostAsync(uriOfImage, addImageRequest, ct).ConfigureAwait(false);
                     var addImageToBrandItemResponseDto = await ReadAsAsync<AddImageToSkuResponseDto>(responseImage, ct).ConfigureAwait(false);
@@ -648,7 +647,7 @@ public class BrandAndDesignService(
             {
                 // Map runs inside a synchronous Select, so the folder path lookup blocks here.
                 // Task.Run keeps the awaited work off the caller's context.
-                folderPath = Task.Run(() => folderPathCache.GetFolderPathAsync(new(folderOid, FolderType.FolderTypeEnum.BrandsRoot), ct), ct).GetAwaiter().GetResult();
+                folderPath = Task.Run(() => folderPathCache.GetFolderPathAsync(new FolderPathCacheKey(folderOid, FolderType.FolderTypeEnum.BrandsRoot), ct), ct).GetAwaiter().GetResult();
 
                 folderOidToPathCache.Add(folderOid, folderPath);
             }
@@ -683,17 +682,17 @@ public class BrandAndDesignService(
     /// </summary>
     private static SearchContainerTypeEnum GetSearchContainerTypeEnum(SearchResponseDto i) => i.TypeEnum switch
     {
-        SearchResultTypeDtoEnum.ResultBrand => SearchContainerTypeEnum.ContainerBrand,
-        SearchResultTypeDtoEnum.ResultSubBrand => SearchContainerTypeEnum.ContainerSubBrand,
-        SearchResultTypeDtoEnum.ResultSku => SearchContainerTypeEnum.ContainerSku,
+        SearchResultTypeDtoEnum.Brand => SearchContainerTypeEnum.Brand,
+        SearchResultTypeDtoEnum.SubBrand => SearchContainerTypeEnum.SubBrand,
+        SearchResultTypeDtoEnum.BrandItem => SearchContainerTypeEnum.ContainerSku,
         _ => throw new ArgumentOutOfRangeException(nameof(i.TypeEnum), i.TypeEnum.ToString()),
     };
 
     private static SearchDataTypeEnum GetSearchDataTypeEnum(SearchResponseDto i) => i.TypeEnum switch
     {
-        SearchResultTypeDtoEnum.ResultBrand => SearchDataTypeEnum.DataBrand,
-        SearchResultTypeDtoEnum.ResultSubBrand => SearchDataTypeEnum.DataSubBrand,
-        SearchResultTypeDtoEnum.ResultSku => SearchDataTypeEnum.DataSku,
+        SearchResultTypeDtoEnum.Brand => SearchDataTypeEnum.Brand,
+        SearchResultTypeDtoEnum.SubBrand => SearchDataTypeEnum.SubBrand,
+        SearchResultTypeDtoEnum.BrandItem => SearchDataTypeEnum.Sku,
         _ => throw new ArgumentOutOfRangeException(nameof(i.TypeEnum), i.TypeEnum.ToString()),
     };
 

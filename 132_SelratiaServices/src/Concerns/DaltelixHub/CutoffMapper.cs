@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Selratia.Spectrometer.Abstractions.Constants;
 using HubCutoffDtoEnum = Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum;
-using UtilCutoffDtoEnum = Selratia.Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum;
+using UtilCutoffDtoEnum = Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum;
 
 namespace Selratia.Services.Concerns.DaltelixHub;
 

@@ -1,5 +1,5 @@
 using Selratia.Domain.Abstractions.Constants;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
 
 namespace Selratia.Services.Concerns.DaltelixHub;
@@ -19,10 +19,10 @@ public class HubClientService
 
     private readonly SerializerSettings serializerSettings = new SerializerSettings
     {
-        ContractResolverType = ColibriSerializationContractResolverType.
+        ContractResolverType = SelratiaSerializationContractResolverType.
             NewtonsoftCamelCasePropertyNamesButNotDictionariesContractResolver,
-        ColibriTypeNameHandling = ColibriTypeNameHandling.None,
-        DefaultValueHandling = ColibriDefaultValueHandling.Include,
+        SelratiaTypeNameHandling = SelratiaTypeNameHandling.None,
+        DefaultValueHandling = SelratiaDefaultValueHandling.Include,
     };
 
     public string Serialize(object dto)

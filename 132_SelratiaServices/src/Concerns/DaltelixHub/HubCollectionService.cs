@@ -7,7 +7,7 @@ using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Dtos.StandardPush;
 using Selratia.Domain.Abstractions.Constants;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;

@@ -3,7 +3,6 @@ using System.Linq;
 using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
 using Selratia.Services.Hub.Util.Abstractions.FromColibriDtos;
-using Selratia.Services.Hub.Util.Abstractions.Utility;
 
 namespace Selratia.Services.Concerns.DaltelixHub;
 
@@ -41,23 +40,23 @@ public class HubMapper
     /// Colour mapping is delegated to SelratiaColorDtoMapper, so colour fields are shaped there
     /// rather than by the coordinate and property overloads in this class.
     /// </summary>
-    public FromColibriColorDto Map(ColibriColorDto color) => SelratiaColorDtoMapper.Map(color);
+    public FromColibriColorDto Map(ColibriColorDto color) => ColibriColorDtoMapper.Map(color);
 
     /// <summary>
     /// Cutoff values are matched member by member rather than cast, so a value added to the local
     /// enum without an arm here throws ArgumentOutOfRangeException instead of passing through under
     /// a mismatched number.
     /// </summary>
-    public CutoffDtoEnum Map(Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum colorCutoff)
+    public CutoffDtoEnum Map(Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum colorCutoff)
         => colorCutoff switch
         {
-            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum.None      => CutoffDtoEnum.None,
-            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum.SixteenHz => CutoffDtoEnum.SixteenHz,
-            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum.TwentyHz  => CutoffDtoEnum.TwentyHz,
-            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum.ThirtyHz  => CutoffDtoEnum.ThirtyHz,
-            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum._590Blank => CutoffDtoEnum._590Blank,
-            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum._540Blank => CutoffDtoEnum._540Blank,
-            Services.Hub.Util.Abstractions.Enum.CutoffDtoEnum._490Blank => CutoffDtoEnum._490Blank,
+            Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum.None      => CutoffDtoEnum.None,
+            Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum.SixteenHz => CutoffDtoEnum.SixteenHz,
+            Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum.TwentyHz  => CutoffDtoEnum.TwentyHz,
+            Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum.ThirtyHz  => CutoffDtoEnum.ThirtyHz,
+            Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum._590Blank => CutoffDtoEnum._590Blank,
+            Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum._540Blank => CutoffDtoEnum._540Blank,
+            Selratia.ColorHub.Abstractions.Enums.CutoffDtoEnum._490Blank => CutoffDtoEnum._490Blank,
             _ => throw new System.ArgumentOutOfRangeException(nameof(colorCutoff), colorCutoff, null)
         };
 
@@ -90,11 +89,11 @@ public class HubMapper
     /// Only Reference and Commit are accepted; any other quality throws, which aborts the mapping
     /// of the whole recipe.
     /// </summary>
-    private RecipeQualityDtoEnum Map(Selratia.Services.Hub.Util.Abstractions.Enum.RecipeQualityDtoEnum recipeQuality) 
+    private RecipeQualityDtoEnum Map(Selratia.ColorHub.Abstractions.Enums.RecipeQualityDtoEnum recipeQuality) 
         => recipeQuality switch
         {
-            Selratia.Services.Hub.Util.Abstractions.Enum.RecipeQualityDtoEnum.Reference      => RecipeQualityDtoEnum.Reference,
-            Selratia.Services.Hub.Util.Abstractions.Enum.RecipeQualityDtoEnum.Commit  => RecipeQualityDtoEnum.Commit,
+            Selratia.ColorHub.Abstractions.Enums.RecipeQualityDtoEnum.Reference      => RecipeQualityDtoEnum.Reference,
+            Selratia.ColorHub.Abstractions.Enums.RecipeQualityDtoEnum.Commit  => RecipeQualityDtoEnum.Commit,
             _ => throw new System.ArgumentOutOfRangeException(nameof(recipeQuality), recipeQuality, null)
         };
     
@@ -121,12 +120,12 @@ public class HubMapper
     /// Units are translated arm by arm like the cutoffs; an unlisted unit throws rather than being
     /// cast across.
     /// </summary>
-    private UnitDtoEnum Map(Services.Hub.Util.Abstractions.Enum.UnitDtoEnum unit)
+    private UnitDtoEnum Map(Selratia.ColorHub.Abstractions.Enums.UnitDtoEnum unit)
         => unit switch
         {
-            Services.Hub.Util.Abstractions.Enum.UnitDtoEnum.Weight  => UnitDtoEnum.Weight,
-            Services.Hub.Util.Abstractions.Enum.UnitDtoEnum.Percent => UnitDtoEnum.Percent,
-            Services.Hub.Util.Abstractions.Enum.UnitDtoEnum.Volume  => UnitDtoEnum.Volume,
+            Selratia.ColorHub.Abstractions.Enums.UnitDtoEnum.Weight  => UnitDtoEnum.Weight,
+            Selratia.ColorHub.Abstractions.Enums.UnitDtoEnum.Percent => UnitDtoEnum.Percent,
+            Selratia.ColorHub.Abstractions.Enums.UnitDtoEnum.Volume  => UnitDtoEnum.Volume,
             _ => throw new System.ArgumentOutOfRangeException(nameof(unit), unit, null)
         };
 }

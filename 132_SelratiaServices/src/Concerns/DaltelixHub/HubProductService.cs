@@ -1,12 +1,11 @@
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos.ProductPush;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.Services.Hub;
 using Selratia.Domain.Tuples.ColorManager;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;

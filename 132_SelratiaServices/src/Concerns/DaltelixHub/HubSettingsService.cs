@@ -3,14 +3,13 @@ using System.Globalization;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Enums;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.Services.Hub;
 using Selratia.Framework.Interfaces;
 
 namespace Selratia.Services.Concerns.DaltelixHub;
@@ -60,7 +59,7 @@ public class HubSettingsService : IHubSettingService
     /// </summary>
     public async Task<MeasurementGeometryDtoEnum?> GetDefaultSpectrumConditionSettingsValueAsync(CancellationToken ct = default)
     {
-        var settingDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.MmdInitialSpectrometerMeasurementGeometryId, ct);
+        var settingDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.DefaultMeasurementGeometryId, ct);
 
         return GetMeasurementGeometryDtoEnumFromSetting(settingDto.Value);
     }
@@ -71,7 +70,7 @@ public class HubSettingsService : IHubSettingService
     /// </summary>
     public async Task<IlluminantObserverDtoEnum> GetRgbIlluminantObserverAsync(CancellationToken ct = default)
     {
-        var settingDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.MmdRgbIlluminantObserverSet, ct);
+        var settingDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.DefaultRgbIlluminantObserverId, ct);
 
         return GetIlluminantObserverDtoEnumFromSetting(settingDto.Value);
     }
@@ -138,7 +137,7 @@ public class HubSettingsService : IHubSettingService
     /// </summary>
     public async Task<Guid> GetClosedAssignmentCollectionOidAsync(CancellationToken ct = default)
     {
-        var settingDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.AssignmentsClosedAssignmentCollectionOid, ct);
+        var settingDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.ClosedAssignmentCollectionId, ct);
 
         string value = settingDto.Value ?? "";
 
@@ -166,7 +165,7 @@ public class HubSettingsService : IHubSettingService
         }
 
         // Second request to the hub. A null map value is returned as an empty string.
-        var shadeSkuMapDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.SysImeShadeSkuMap, ct);
+        var shadeSkuMapDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.ShadeSkuPropertyTypeId, ct);
 
         return shadeSkuMapDto.Value ?? "";
     }
@@ -187,7 +186,7 @@ public class HubSettingsService : IHubSettingService
             return "";
         }
 
-        var recipeSkuMapDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.SysImeRecipeSkuMap, ct);
+        var recipeSkuMapDto = await GetSettingsDtoAsync(PosSettingsDtoEnum.RecipeSkuPropertyTypeId, ct);
 
         return recipeSkuMapDto.Value ?? "";
     }
@@ -205,7 +204,7 @@ public class HubSettingsService : IHubSettingService
 
     public async Task<HubPhysicalOrPredictedMode> GetHubPhysicalOrPredictedModeAsync(CancellationToken ct = default)
     {
-        var physicalOrPredictedModeJso = await GetSettingsDtoAsync(PosSettingsDtoEnum.LgiHubPhysicalOrPredictedMode, ct);
+        var physicalOrPredictedModeJso = await GetSettingsDtoAsync(PosSettingsDtoEnum.PhysicalOrPredictedMode, ct);
 
         // The parse result is ignored, so a missing or non-integer value leaves enumValue at 0 and
         // the mode becomes whatever member has value 0.

@@ -7,15 +7,11 @@ using System.Threading.Tasks;
 
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
-using Selratia.Domain.Biz.Gui.Modal.UserInteraction;
-using Selratia.Domain.Biz.Language;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Domain.Constants.ColorimetricFormats;
-using Selratia.Domain.Constants.DisplayCulture;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.ValueTypes;
 using Selratia.Domain.Extensions;
@@ -26,6 +22,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Domain.Tuples.ColorManager;
 using Selratia.Services.Hub.Util.Mappers;
+using Selratia.Services.Hub.Converter;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Services.Concerns.DaltelixHub
@@ -50,7 +47,7 @@ namespace Selratia.Services.Concerns.DaltelixHub
         /// zeros and false still appear in request bodies.
         /// </summary>
         private readonly SerializerSettings serializerSettings = new()
-            { ContractResolverType = ColibriSerializationContractResolverType.NewtonsoftCamelCasePropertyNamesButNotDictionariesContractResolver, ColibriTypeNameHandling = ColibriTypeNameHandling.None, DefaultValueHandling = ColibriDefaultValueHandling.Include };
+            { ContractResolverType = SelratiaSerializationContractResolverType.NewtonsoftCamelCasePropertyNamesButNotDictionariesContractResolver, SelratiaTypeNameHandling = SelratiaTypeNameHandling.None, DefaultValueHandling = SelratiaDefaultValueHandling.Include };
 
         public HubShadeService(
             IUserState userState,
@@ -241,7 +238,7 @@ namespace Selratia.Services.Concerns.DaltelixHub
                 instrumentType.GuessBandpassCorrectedState()
             );
 
-            Measurement sampleMeasurement = this.ifrxImporterMeasurementFactory.Create(condition, spectrumsConverted);
+            Measurement sampleMeasurement = this.ifrxImporterMeasurementFactory.Create(condition, spectrumsConverted, null, null);
 
             List<Limit> limits = new List<Limit>();
 
@@ -250,7 +247,7 @@ namespace Selratia.Services.Concerns.DaltelixHub
             // equality, equal conditions in separate instances produce separate limits.
             foreach (var tolerancesByIlluminant in posShadeDto.Tolerances.GroupBy(i => i.IlluminantObserverDto))
             {
-                StdIlluminantObserver     stdIlluminantObserver = tolerancesByIlluminant.Key.IlluminantObserverDtoEnum.From();
+                StdIlluminantObserver     stdIlluminantObserver = IlluminantObserverConverter.Map(tolerancesByIlluminant.Key.IlluminantObserverDtoEnum);
                 
                 Limit limit = this.limitFactory.Create(new CoordCalcConditionPoco()
                 {
@@ -305,7 +302,7 @@ namespace Selratia.Services.Concerns.DaltelixHub
 
             // Creation and modification time both take UtcNow, read twice, so they can differ by a
             // few ticks. The standard always starts in Development with a single measurement and
-            // no breakdowns or recipes. The color's Contrast value is passed as whiteness.
+            // no breakdowns or recipes. The color's Contrast value is passed as the contrast.
             return this.standardFactory.Create(
                 posShadeDto.Sku,
                 posShadeDto.Name,
@@ -318,27 +315,31 @@ namespace Selratia.Services.Concerns.DaltelixHub
                 new List<Breakdown>(),
                 limits,
                 new List<SolidRecipe>(),
-                sampleType: COLORIMETRY_SAMPLE_TYPE.shade,
-                psi: null,
-                contrast: null,
-                youngevgen: null,
-                scatteringStrength: null,
-                laserAblationTolerance: null,
-                glossExcludeMinMultiplierUntil700Nm: null,
+                colorimetrySampleType: COLORIMETRY_SAMPLE_TYPE.shade,
+                thickness: null,
+                viscosity: null,
+                topcoat: null,
+                titer: null,
+                contact: null,
+                selectedCalibration: null,
+                batchAmount: null,
+                metallic: null,
+                concentration: null,
+                renderCorrection: null,
                 formulationType: null,
-                formulationForceErrorIfBadMatch: null,
-                pigment: null,
-                whiteness: color.Contrast,
-                sampleBlob: null,
+                manuallyChanged: null,
+                samplingAmount: null,
+                contrast: color.Contrast,
+                blobSample: null,
                 offsetL: posShadeDto.OffsetL,
                 offsetA: posShadeDto.OffsetA,
                 offsetB: posShadeDto.OffsetB,
                 offsetC: null,
                 offsetH: null,
-                batchExpirationDate: null,
+                expirationDate: null,
                 whitebase: null,
-                spectrumRenderingIntent: null,
-                domainCustomProperties: domainCustomProperties
+                seWarning: null,
+                customProperties: domainCustomProperties
             );
         }
 

@@ -3,7 +3,7 @@ using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.ColorHub.Abstractions.Enums;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Extensions;
@@ -38,10 +38,10 @@ public class PushStandardService(
     /// </summary>
     private readonly SerializerSettings serializerSettings = new()
     {
-        ContractResolverType = ColibriSerializationContractResolverType
+        ContractResolverType = SelratiaSerializationContractResolverType
             .NewtonsoftCamelCasePropertyNamesButNotDictionariesContractResolver,
-        ColibriTypeNameHandling = ColibriTypeNameHandling.None,
-        DefaultValueHandling = ColibriDefaultValueHandling.Include
+        SelratiaTypeNameHandling = SelratiaTypeNameHandling.None,
+        DefaultValueHandling = SelratiaDefaultValueHandling.Include
     };
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace Selratia.Services.Concerns.HttpClient;
 /// Web client that authenticates with the concern JWT held in the user settings rather than a
 /// login, refresh token flow.
 /// </summary>
-public class ConcernHttpClient : Selratia.Services.Http.SelratiaHttpClient, IConcernHttpClient
+public class ConcernHttpClient : Selratia.Services.Http.ColibriHttpClient, IConcernHttpClient
 {
     private readonly IUserState userState;
     private readonly IColibriPlatformProvider platformProvider;

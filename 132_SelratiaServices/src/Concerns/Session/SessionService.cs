@@ -1,4 +1,3 @@
-using Selratia.Auth.AspNetCore.Infrastructure.DTOs;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Concerns;

@@ -41,7 +41,7 @@ public class WebPlatformSpectroHttpClient : ColibriHttpClient, IWebPlatformSpect
 
     private Uri CreateEmeasLoginRequestUri()
     {
-        var path = ColibriHttpPathBuilder.CreatePath(state.SpectroServerUrl, TokenPath);
+        var path = SelratiaHttpPathBuilder.CreatePath(state.SpectroServerUrl, TokenPath);
         var requestUri = new UriBuilder(path).Uri;
         return requestUri;
     }

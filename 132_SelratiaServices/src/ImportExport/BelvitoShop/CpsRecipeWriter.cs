@@ -130,11 +130,11 @@ namespace Selratia.Services.ImportExport.BelvitoShop
                 // Only the first can is used, so every recipe gets that can's size and dosage
                 // unit; an empty collection throws here.
                 var can = cans.ElementAt(0);
-                var dosageUnitConversionFactor = unitHelper.UnitConversionFactor(can.DosageUnit, DOSAGE_UNIT.ML);
+                var dosageUnitConversionFactor = unitHelper.UnitConversionFactor((DOSAGE_UNIT)can.DosageUnit, DOSAGE_UNIT.MILLI_LITER);
                 // Example: a minimum amount of 1 with a factor of 1000 to millilitres gives "1000
                 // ml".
                 cpsRecipe.CanSize = (can.MinimumAmount * dosageUnitConversionFactor).ToString() + " ml";
-                var isRecipeByWeight = unitHelper.GetFormulationTypeFromDosageUnit(can.DosageUnit) == FORMULATION_TYPE.BY_WEIGHT;
+                var isRecipeByWeight = unitHelper.GetFormulationTypeFromDosageUnit((DOSAGE_UNIT)can.DosageUnit) == FORMULATION_TYPE.Weight;
                 cpsRecipe.Comment = recipe.Memo;
                 cpsRecipe.Fraction = Fraction.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 cpsRecipe.Key1 = recipe.Name;
@@ -164,7 +164,7 @@ namespace Selratia.Services.ImportExport.BelvitoShop
                         continue;
                     }
 
-                    IsAmountValid(amountMl, DOSAGE_UNIT.ML);
+                    IsAmountValid(amountMl, DOSAGE_UNIT.MILLI_LITER);
 
                     var colorant = new CpsColorant
                     {

@@ -96,9 +96,9 @@ internal class CxF3ColorSpecificationFactory
         colSpec.TristimulusSpec = new TristimulusSpec();
         colSpec.TristimulusSpec.Observer = new Observer();
         // Any observer other than the 1931 2 degree one is written as 1964 10 degree.
-        colSpec.TristimulusSpec.Observer.Value = observer.Enum == StdObserverEnum.CIE_1931_2DEG ? EObserverType.CIE_1931_2DEG : EObserverType.CIE_1964_10DEG;
+        colSpec.TristimulusSpec.Observer.Value = observer.Enum == StdObserverEnum.Two ? EObserverType.Item2_Degree : EObserverType.Item10_Degree;
         // Only the On state gives the bandpass-corrected table; every other state gives ASTM E308.
-        colSpec.TristimulusSpec.Method = bandpassCorrected == BandpassCorrectedState.On ? EAstmTableType.Bandpass_corrected : EAstmTableType.ASTM_E308;
+        colSpec.TristimulusSpec.Method = bandpassCorrected == BandpassCorrectedState.Corrected ? EAstmTableType.E308_Table6 : EAstmTableType.E308_Table5;
         var newIlluminant = new Illuminant();
         switch (illuminant.Enum)
         {
@@ -114,19 +114,19 @@ internal class CxF3ColorSpecificationFactory
             case StdIlluminantEnum.D75:
                 newIlluminant.Value = EIlluminantType.D75;
                 break;
-            case StdIlluminantEnum.ILLUMINANT_A:
+            case StdIlluminantEnum.A:
                 newIlluminant.Value = EIlluminantType.A;
                 break;
-            case StdIlluminantEnum.ILLUMINANT_C:
+            case StdIlluminantEnum.C:
                 newIlluminant.Value = EIlluminantType.C;
                 break;
-            case StdIlluminantEnum.ILLUMINANT_F2:
+            case StdIlluminantEnum.F2:
                 newIlluminant.Value = EIlluminantType.F2;
                 break;
-            case StdIlluminantEnum.ILLUMINANT_F7:
+            case StdIlluminantEnum.F7:
                 newIlluminant.Value = EIlluminantType.F7;
                 break;
-            case StdIlluminantEnum.ILLUMINANT_F11:
+            case StdIlluminantEnum.F11:
                 newIlluminant.Value = EIlluminantType.F11;
                 break;
             case StdIlluminantEnum.ILLUMINANT_F11_NARROW:
@@ -171,13 +171,13 @@ internal class CxF3ColorSpecificationFactory
         if (geometry == GeometryType.GEOMETRY_D8 || geometry == GeometryType.GEOMETRY_D8_SCI_SCE)
         {
             var type = specularGeometry.GetSpecularType();
-            ((GeometryChoiceType)colSpec.MeasurementSpec.GeometryChoice).Item = type == SpecularType.SPIN ? ESphereType.SPIN : ESphereType.SPEX;
+            ((GeometryChoiceType)colSpec.MeasurementSpec.GeometryChoice).Item = type == SpecularType.SPIN ? ESphereType.Specular_Included : ESphereType.Specular_Excluded;
             colSpec.MeasurementSpec.Device.DevicePolarizationSpecified = false;
         }
         else if (geometry == GeometryType.GEOMETRY_45_0)
         {
             ((GeometryChoiceType)colSpec.MeasurementSpec.GeometryChoice).Item = new SingleAngleType();
-            ((SingleAngleType)((GeometryChoiceType)colSpec.MeasurementSpec.GeometryChoice).Item).SingleAngleConfiguration = ESingleAngleConfigurationType.Config_45a_0;
+            ((SingleAngleType)((GeometryChoiceType)colSpec.MeasurementSpec.GeometryChoice).Item).SingleAngleConfiguration = ESingleAngleConfigurationType.Annular;
             ((SingleAngleType)((GeometryChoiceType)colSpec.MeasurementSpec.GeometryChoice).Item).IlluminationAngle = 45d;
             ((SingleAngleType)((GeometryChoiceType)colSpec.MeasurementSpec.GeometryChoice).Item).MeasurementAngle = 0d;
             // For 45/0 polarization is marked as specified, which makes it part of the key.
@@ -187,7 +187,7 @@ internal class CxF3ColorSpecificationFactory
         {
             ((GeometryChoiceType)colSpec.MeasurementSpec.GeometryChoice).Item = ESphereType.Undefined;
             // Transmission is the only branch that sets the measurement type.
-            colSpec.MeasurementSpec.MeasurementType = ESpectrumType.Transmission;
+            colSpec.MeasurementSpec.MeasurementType = ESpectrumType.Spectrum_Transmittance;
         }
         else if (geometry.IsReallyMultiAngle)
         {

@@ -26,8 +26,14 @@ using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using Object = Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.Object;
 using Thickness = Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.Thickness;
+using IDeltaECmcCalculator = Selratia.Domain.Interfaces.Computation.IDeltaECmcCalculator;
+using IDeltaE94Calculator = Selratia.Domain.Interfaces.Computation.IDeltaE94Calculator;
 
-namespace Selratia.Services.ImportExport.Cxf;
+namespace Selratia.Services.ImportExport.CxF;
+
+// The namespace of this file is also named CxF, so the CxF3 root type is named through an alias.
+using CxF = Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.CxF;
+using Resources = Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.Resources;
 
 /// <summary>
 /// Provider to export data to the CxF3 Format.

@@ -5,7 +5,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
-using Selratia.Domain.DbEntities.Validators;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Extensions;
@@ -34,6 +33,10 @@ using System.Xml;
 using System.Xml.Serialization;
 
 namespace Selratia.Services.ImportExport.CxF;
+
+// The namespace of this file is also named CxF, so the CxF3 root type is named through an alias.
+using CxF = Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.CxF;
+using Measurement = Selratia.Domain.DbEntities.SampleAggregate.Measurement;
 public class Cxf3ToA15Converter : ICxf3ToA15Converter
 {
 	private readonly IColibriLoggerSingleton logger;
@@ -157,7 +160,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 				case SAMPLE_TYPE.BLACKBACK:
 					breakdowns.Add(sample.MyId, SampleMapper.ToCQAbstractSample(sample));
 					break;
-				case SAMPLE_TYPE.STANDARD:
+				case SAMPLE_TYPE.Standard:
 					targets.Add(SampleMapper.ToCQAbstractSample(sample));
 					standardIndexes.Add(sample.MyId, index);
 					index++;
@@ -176,7 +179,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 		// Create target with existing Targets (Standards).
 		// Use conditions from template but add additional filters.
 		JobCondition condition = template.DefaultCondition;
-		List<JobMeasurement> targetJobMeasurements = this.jobMeasurementFactory.CreateFromClassicStandardWithLimits(targets, template.Settings.LimitTemplate, condition, template.JobTypeEnum, template.Conditions);
+		List<JobMeasurement> targetJobMeasurements = this.jobMeasurementFactory.CreateFromClassicStandardWithLimits(targets, template.Settings.LimitTemplate, condition, template.JobTypeEnum, template.Conditions, null);
 		JobTarget target = jobTargetFactory.CreateTarget(template.JobTypeEnum, null, targetJobMeasurements, condition);
 
 		List<JobSequence> jobSequences = new List<JobSequence>();
@@ -397,7 +400,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 				// Create solid recipes.
 				IList<SolidRecipe> solidRecipes = GetSolidRecipesExperimental(importExportStandard.RecipeComponents);
 
-				Standard sample = this.standardFactory.Create(importExportStandard.Properties.SampleId, importExportStandard.Properties.Name, importExportStandard.Properties.Memo, importExportStandard.Properties.CreationDate, importExportStandard.Properties.ModificationDate, SampleLifeCycleStatus.Undefined, measurements, null);
+				Standard sample = this.standardFactory.Create(importExportStandard.Properties.SampleId, importExportStandard.Properties.Name, importExportStandard.Properties.Memo, importExportStandard.Properties.CreationDate, importExportStandard.Properties.ModificationDate, SampleLifeCycleStatus.Undefined, measurements, null, null, null, null, ColorimetrySampleType.DEFAULT.Code, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
 				// Set after creation so a caller's sample type override applies to standards too.
 				sample.SampleType = (int)sampleType;
 
@@ -477,7 +480,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 				else if (attType == AttributeTypeCore.DeltaE)
 				{
 					newLimit.dE_CIELab = tolerance.UpperOuter;
-					limitsOrder.Add(DELTA_TYPE.DELTA_E_CIELAB);
+					limitsOrder.Add(DELTA_TYPE.CIELab);
 				}
 				else if (attType == AttributeTypeCore.DeltaECmc)
 				{
@@ -485,7 +488,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 					// Kl and Kc stay null when the parameters are absent or of another type.
 					newLimit.dCMC_l = (tolerance.Parameters as ImportExportToleranceParametersDeltaECmc)?.Kl;
 					newLimit.dCMC_c = (tolerance.Parameters as ImportExportToleranceParametersDeltaECmc)?.Kc;
-					limitsOrder.Add(DELTA_TYPE.DELTA_E_CMC);
+					limitsOrder.Add(DELTA_TYPE.CMC);
 				}
 				else if (attType == AttributeTypeCore.DeltaE2000DeltaE)
 				{
@@ -493,7 +496,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 					newLimit.dE_2000_kl = (tolerance.Parameters as ImportExportToleranceParametersDeltaE2000)?.Kl;
 					newLimit.dE_2000_kc = (tolerance.Parameters as ImportExportToleranceParametersDeltaE2000)?.Kc;
 					newLimit.dE_2000_kh = (tolerance.Parameters as ImportExportToleranceParametersDeltaE2000)?.Kh;
-					limitsOrder.Add(DELTA_TYPE.DELTA_E_2000);
+					limitsOrder.Add(DELTA_TYPE.E2000);
 				}
 				else if (attType == AttributeTypeCore.DeltaE94DeltaE)
 				{
@@ -501,7 +504,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 					newLimit.dE_94_kl = (tolerance.Parameters as ImportExportToleranceParametersDeltaE94)?.Kl;
 					newLimit.dE_94_kc = 1;
 					newLimit.dE_94_kh = 1;
-					limitsOrder.Add(DELTA_TYPE.DELTA_E_94);
+					limitsOrder.Add(DELTA_TYPE.E94);
 				}
 			}
 
@@ -529,13 +532,13 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 		{
 			newSubstrate = this.substrateFactory.CreateSubstrate(
 			id, name, cxfObjectGuidAsMemo, SampleLifeCycleStatus.Undefined, measurements, technology?.EnumType,
-			createDate: dtCreationDate, modificationDate: now);
+			null, dtCreationDate, now, null, null, null);
 		}
 		else if (sampleType == SAMPLE_TYPE.CALIBRATION_SUBSTRATE)
 		{
 			newSubstrate = substrateFactory.CreateCalibrationSubstrate(
 			id, name, cxfObjectGuidAsMemo, SampleLifeCycleStatus.Undefined, measurements, technology?.EnumType,
-			createDate: dtCreationDate, modificationDate: now);
+			null, dtCreationDate, now, null, null, null);
 		}
 		else
 		{

@@ -32,7 +32,7 @@ public class ColorBookExporter : IColorBookExporter
         // The writer is closed at the end and on cancellation, which also closes the caller's
         // stream.
         StreamWriter streamWriter = new(stream);
-        var light = lightFactory.GetInstance();
+        var light = lightFactory.GetInstance(Selratia.Spectrometer.Abstractions.Constants.SpectrumFormat.R4001031, Selratia.Domain.Constants.StdIlluminantObserver.D50TwoDegree, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.Unknown);
 
         streamWriter.WriteLine("ArtPro Color Book File v1.0");
         // Header fields are tab separated with fixed padding; the colour count is taken from
@@ -69,7 +69,7 @@ public class ColorBookExporter : IColorBookExporter
             double[] cmyk = [];
             // The transform fills cmyk with four channels in C, M, Y, K order; the indexes below
             // rely on that output layout.
-            littleCms.CmsDoTransform(labToCmykTransform, labColor, ref cmyk);
+            littleCms.CmsDoTransform(labToCmykTransform, labColor, out cmyk);
             var c = cmyk[0];
             var m = cmyk[1];
             var y = cmyk[2];
@@ -80,7 +80,7 @@ public class ColorBookExporter : IColorBookExporter
             // gives 12.35 and 0.5 gives 0.5; the current culture decides the decimal separator.
             streamWriter.WriteLine("DALTELIX " + sample.Name + "\t{0:##0.##}\t{1:##0.##}\t{2:##0.##}\t{3:##0.##}", c, m, y, k);
             i++;
-            progress?.Report(new ProgressInformation($"Ink Book exporter: sample: {sample.Name}", Input: i, Max: max));
+            progress?.Report(new ProgressInformation($"Ink Book exporter: sample: {sample.Name}", Selratia.Domain.Constants.ProgressInfoType.Ok, currentProgress: i, progressMaximum: max));
             //{0:##0.##} a placeholder string where variables are inserted later on.
             //\t - tab
             //## - 2 digits

@@ -31,7 +31,7 @@ public class InkBookExporter : IInkBookExporter
         // The writer is closed at the end and on cancellation, which also closes the caller's
         // stream.
         StreamWriter streamWriter = new(stream);
-        var light = lightFactory.GetInstance();
+        var light = lightFactory.GetInstance(Selratia.Spectrometer.Abstractions.Constants.SpectrumFormat.R4001031, Selratia.Domain.Constants.StdIlluminantObserver.D50TwoDegree, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.Unknown);
 
         streamWriter.WriteLine("Artpro Ink Table File v1.0");
         streamWriter.WriteLine("Name" + "\t\t\t\t\t" + bookName + "\t\t" + "Cyvavo Ltd" + "\t\t\t\t");
@@ -57,7 +57,7 @@ public class InkBookExporter : IInkBookExporter
             //LittleCMS labToCmykTransform must match the lab values (e.g its illuminant)
             double[] labColor = [l, A, B];
             double[] cmyk = [];
-            littleCms.CmsDoTransform(labToCmykTransform, labColor, ref cmyk);
+            littleCms.CmsDoTransform(labToCmykTransform, labColor, out cmyk);
             var c = cmyk[0];
             var m = cmyk[1];
             var y = cmyk[2];
@@ -75,7 +75,7 @@ public class InkBookExporter : IInkBookExporter
             //## - 2 digits after decimal separator
             //{x} - x is index of replaced string
             i++;
-            progress?.Report(new ProgressInformation($"Ink Book exporter: sample: {sample.Name}",Input:i,Max:max));
+            progress?.Report(new ProgressInformation($"Ink Book exporter: sample: {sample.Name}", Selratia.Domain.Constants.ProgressInfoType.Ok, currentProgress: i, progressMaximum: max));
             if (cancellationToken.IsCancellationRequested)
             {
                 Console.WriteLine("! InkBookExporter Canceled!");

@@ -11,6 +11,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
 using System.Diagnostics.CodeAnalysis;
 using AbstractionsSerializationContext = Selratia.Domain.Abstractions.Constants.SerializationContext;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.Services.ImportExport.FileImporter;
 
@@ -90,7 +91,7 @@ public class FileImporter : IFileImporter
                 // The folder is loaded only to name it in the message; a missing folder prints an
                 // empty name rather than failing.
                 var folder = await folderRepository.GetSingleAsync(folderUid, cancellationToken).ConfigureAwait(false);
-                progress.Report(new ProgressInformation($"No Recipe found {recipeName} in {folder?.Name}.", Constants.ProgressInfoType.Error, Input: givenCurrentProgress));
+                progress.Report(new ProgressInformation($"No Recipe found {recipeName} in {folder?.Name}.", Constants.ProgressInfoType.Error, currentProgress: givenCurrentProgress));
                 log.ErrorFormat("No Recipe '{0}' found in folder '{1}'.", recipeName, folder?.Name);
                 return false;
             }
@@ -98,7 +99,7 @@ public class FileImporter : IFileImporter
             if (recipes.Count > 1)
             {
                 var folder = await folderRepository.GetSingleAsync(folderUid, cancellationToken).ConfigureAwait(false);
-                progress.Report(new ProgressInformation($"Duplicate Recipe found {recipeName} in {folder?.Name}.", Constants.ProgressInfoType.Error, Input: givenCurrentProgress));
+                progress.Report(new ProgressInformation($"Duplicate Recipe found {recipeName} in {folder?.Name}.", Constants.ProgressInfoType.Error, currentProgress: givenCurrentProgress));
                 log.ErrorFormat("Duplicate Recipe '{0}' found in folder '{1}'.", recipeName, folder?.Name);
                 return false;
             }
@@ -109,7 +110,7 @@ public class FileImporter : IFileImporter
             // A recipe with no results is refused before any property is looked up or created.
             if (recipe.Results.Count == 0)
             {
-                progress.Report(new ProgressInformation("Recipe " + recipe.Name + " (" + recipe.Oid + ") has no sequences.", Constants.ProgressInfoType.Error, Input: givenCurrentProgress));
+                progress.Report(new ProgressInformation("Recipe " + recipe.Name + " (" + recipe.Oid + ") has no sequences.", Constants.ProgressInfoType.Error, currentProgress: givenCurrentProgress));
                 log.ErrorFormat("Recipe '{0}' ({1}) has no sequences.", recipe.Name, recipe.Oid);
                 return false;
             }
@@ -117,7 +118,7 @@ public class FileImporter : IFileImporter
             // filter is still refused when its name differs only in case or other characters.
             if (!recipe.Name.Equals(recipeName))
             {
-                progress.Report(new ProgressInformation("Could not find recipe " + recipeName, Constants.ProgressInfoType.Error, Input: givenCurrentProgress));
+                progress.Report(new ProgressInformation("Could not find recipe " + recipeName, Constants.ProgressInfoType.Error, currentProgress: givenCurrentProgress));
                 log.WarnFormat("Could not find recipe with name '{0}', was {1}", recipeName, recipe.Name);
                 return false;
             }
@@ -125,7 +126,7 @@ public class FileImporter : IFileImporter
             searchSet.AddRecordOids(recipe.RecipeOid);
             // At most one property per type is kept on a recipe: an existing one of the same type
             // has its value replaced, otherwise a new one is created.
-            var property = (await propertyRepository.GetByFilterAsync(searchSet).ConfigureAwait(false)).FirstOrDefault(i => i.PropertyTypeId == propertyType.PropertyTypeId);
+            var property = (await propertyRepository.GetByFilterAsync(searchSet, cancellationToken).ConfigureAwait(false)).FirstOrDefault(i => i.PropertyTypeId == propertyType.PropertyTypeId);
 
             if (property is null)
             {
@@ -137,7 +138,7 @@ public class FileImporter : IFileImporter
             }
             // Success is reported before the dry-run check, so a dry run reports the same result
             // as a real import without saving.
-            progress.Report(new ProgressInformation("Added custom property for " + recipeName, Constants.ProgressInfoType.Ok, Input: givenCurrentProgress));
+            progress.Report(new ProgressInformation("Added custom property for " + recipeName, Constants.ProgressInfoType.Ok, currentProgress: givenCurrentProgress));
             properties.Add(property);
             
             if(dryRunActive)

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using System.Reflection;
-using Selratia.Domain.Abstractions.LocalizationKey;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
@@ -8,12 +7,9 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.Events;
 using Selratia.Domain.ImportExport.Hero;
-using Selratia.Domain.Interfaces.Factories;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
-using Selratia.Domain.Localizations;
-using Selratia.Domain.ModelProperty;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Interfaces;
@@ -158,7 +154,7 @@ public class HeroRecipeWriter : IHeroExporter
             // quantity in every recipe. cans must therefore hold at least one entry, or ElementAt
             // throws. That exception is only logged, and the formula queue is then never
             // completed.
-            var unitConversionFactor = unitHelper.UnitConversionFactor(cans.ElementAt(0).DosageUnit, isWeight ? DOSAGE_UNIT.WEIGHT_G : DOSAGE_UNIT.VOLUME_ML);
+            var unitConversionFactor = unitHelper.UnitConversionFactor((DOSAGE_UNIT)cans.ElementAt(0).DosageUnit, isWeight ? DOSAGE_UNIT.GRAMM : DOSAGE_UNIT.MILLI_LITER);
 
             while (!recipes.IsCompleted)
             {
@@ -201,14 +197,14 @@ public class HeroRecipeWriter : IHeroExporter
                 // concentration, so the strongest colorant lands in Colorant1. If there are
                 // several bases, the last one processed, which is the one with the lowest
                 // concentration, overwrites Base.
-                var formulas = recipe.PredictedSample.SolidRecipes.Where(i => i.IngredientType == IngredientType.BASE).OrderByDescending(i => i.FormulationConcentration).ToList();
-                formulas.AddRange(recipe.PredictedSample.SolidRecipes.Where(i => i.IngredientType != IngredientType.BASE).OrderByDescending(i => i.FormulationConcentration).ToList());
+                var formulas = recipe.PredictedSample.SolidRecipes.Where(i => i.IngredientType == IngredientType.Base).OrderByDescending(i => i.FormulationConcentration).ToList();
+                formulas.AddRange(recipe.PredictedSample.SolidRecipes.Where(i => i.IngredientType != IngredientType.Base).OrderByDescending(i => i.FormulationConcentration).ToList());
                 var colorantCount = 1;
                 foreach (var formula in formulas)
                 {
                     switch (formula.IngredientType)
                     {
-                        case IngredientType.BASE:
+                        case IngredientType.Base:
                             heroFormula.Base = formula.ProductCode;
                             // A null concentration gives a quantity of 0 through the lifted
                             // multiplication and ??.
@@ -326,7 +322,7 @@ public class HeroRecipeWriter : IHeroExporter
                 {
                     foreach (var item in colorantSet.ColorantSetIngredient)
                     {
-                        if (item.Ingredient.IngredientType == IngredientType.BASE)
+                        if (item.Ingredient.IngredientType == IngredientType.Base)
                         {
                             localizationDict.Add(item.Ingredient.Oid, item.Ingredient.Name);
                         }
@@ -335,7 +331,7 @@ public class HeroRecipeWriter : IHeroExporter
                 foreach (var solidRecipe in solidRecipes)
                 {
                     var code = solidRecipe.ProductCode;
-                    if (solidRecipe.IngredientType == IngredientType.BASE && !baseCodeList.Contains(solidRecipe.IngredientOid))
+                    if (solidRecipe.IngredientType == IngredientType.Base && !baseCodeList.Contains(solidRecipe.IngredientOid))
                     {
                         var heroBase = new HeroBase();
                         heroBase.Code = code;
@@ -386,7 +382,7 @@ public class HeroRecipeWriter : IHeroExporter
             {
                 foreach (var solidRecipe in solidRecipes)
                 {
-                    if (solidRecipe.IngredientType != IngredientType.BASE && !baseCodeList.Contains(solidRecipe.IngredientOid))
+                    if (solidRecipe.IngredientType != IngredientType.Base && !baseCodeList.Contains(solidRecipe.IngredientOid))
                     {
                         var heroColorant = new HeroColorant();
                         // If the current set has no matching ingredient, displayColor stays empty.
@@ -447,7 +443,7 @@ public class HeroRecipeWriter : IHeroExporter
             foreach (var can in cans)
             {
                 // Can capacities are always converted to millilitres, whatever isWeight says.
-                var unitConversionFactor = unitHelper.UnitConversionFactor(can.DosageUnit, DOSAGE_UNIT.VOLUME_ML);
+                var unitConversionFactor = unitHelper.UnitConversionFactor((DOSAGE_UNIT)can.DosageUnit, DOSAGE_UNIT.MILLI_LITER);
                 var heroCan = new HeroCan();
                 heroCan.Code = can.ProductName;
                 heroCan.Description = can.Name;
@@ -700,7 +696,7 @@ public class HeroRecipeWriter : IHeroExporter
 
     internal static async Task WriteTemplateToFileAsync(string path, Stream stream, CancellationToken cancellationToken)
     {
-        await using var fileStream = File.Create(path);
+        using var fileStream = File.Create(path);
         // Rewinds before copying so the retry in CreateFromTemplateAndSaveAsync writes the whole
         // template again, even after a failed first attempt has already read part of the same
         // stream.

@@ -14,7 +14,6 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
-using Selratia.Domain.Interfaces.Localization;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
@@ -144,7 +143,7 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
             log.DebugFormat("template and colorant set loaded - total time elapsed={0}ms", stopwatch.ElapsedMilliseconds);
 
             var leafFolder = await folderRepository.TryCreateFolderPathAndGetLeafFolderAsync(userState, targetfolderPath, FolderType.Result,
-                new FolderCreationOption(FolderCreationGroupInheritanceEnum.DoNotCopyGroupsFromParent), log, folderFactory,
+                new FolderCreationOption(FolderCreationGroupInheritanceEnum.UseOnlyDefaultFolderAccessGroup), log, folderFactory,
                 userGroupFolderFactory, cancellationToken).ConfigureAwait(false);
 
             var totalConvertedRecipeCount = 0; // #3337
@@ -522,7 +521,7 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
         measurement.ColibriUser = ifrxRecipe.StandardOwner();
 
         return standardFactory.Create("", ifrxRecipe.StandardName(), ifrxRecipe.StandardMemo(), ifrxRecipe.StandardCreationDate(), dateTimeAdapter.UtcNow, SampleLifeCycleStatus.Approved,
-            new List<Measurement> { measurement });
+            new List<Measurement> { measurement }, null, null, null, null, ColorimetrySampleType.DEFAULT.Code, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
     }
 
     private Sample? CreatePredictedSample(InkFormulationRecipe ifrxRecipe, Substrate substrate, Result template, ref int currentRecipeCount, ref int totalRecipeCount, ref bool hasErrorsInSingleRecipe,
@@ -622,7 +621,7 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
 
         // If there is no binder, the solvent amount is dropped here, and ValidateRecipeAmounts
         // then adds a blank binder to balance the comparison.
-        var solidSR = solidRecipes.SingleOrDefault(r => r.IngredientType == IngredientType.BINDER);
+        var solidSR = solidRecipes.SingleOrDefault(r => r.IngredientType == IngredientType.Binder);
         if (solidSR != null) //solid can be null and it should
         {
             // The solvent must be removed and its amount merged into the binder before the sample
@@ -682,7 +681,7 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
             var ingredientName = StringHelper.RemoveWhitespaces(ifrxRecipe.IngredientName(i)).ToLowerInvariant();
             //At this point the ingredient is not supposed to be an empty Guid
             var ingredient = ingredients.Find(ingredientName);
-            if (ingredient is { IngredientType: IngredientType.BINDER })
+            if (ingredient is { IngredientType: IngredientType.Binder })
             {
                 binderOid = ingredient.Oid;
             }
@@ -777,7 +776,7 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
     {
         // Only a mandatory binder from the template combinatorics is used; without one, the lookup
         // yields Guid.Empty and the method throws.
-        var binderOid = template.CombinatoricsParameters.Ingredients.FirstOrDefault(i => i.IngredientType == IngredientType.BINDER && i.Mandatory)?.IngredientOid ?? Guid.Empty;
+        var binderOid = template.CombinatoricsParameters.Ingredients.FirstOrDefault(i => i.IngredientType == IngredientType.Binder && i.Mandatory)?.IngredientOid ?? Guid.Empty;
         var binderIngredient = ingredients.FromOid(binderOid);
         if (binderIngredient == null)
         {

@@ -7,7 +7,6 @@ using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Domain.DbEntities.SampleAggregate.LimitBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.ExecutionContexts;
@@ -27,7 +26,6 @@ using Selratia.Framework.Architecture;
 using Selratia.Framework.Logging;
 using Selratia.Localization.Abstractions;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Computation.ColorantSetInk;
 using Selratia.Domain.Localization;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Specify.Domain.Models.SampleAggregate;
@@ -207,7 +205,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 						}
 					}
 				}
-				if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentData.Thickness.FirstOrDefault()?.Default, out var val2))
+				if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentData.Thickness.FirstOrDefault()?.Default, out double val2))
 				{
 					return new Tuple<double, ThicknessUnit>(val2, unit);
 				}
@@ -337,7 +335,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					ColorantViscosityParametersViscosityParameter[] viscosityParameters = colorant.ViscosityParameters;
 					foreach (ColorantViscosityParametersViscosityParameter colorantViscosityParametersViscosityParameter in viscosityParameters)
 					{
-						if (!string.IsNullOrWhiteSpace(colorantViscosityParametersViscosityParameter?.Viscosity) && FloatingPointExtensions.TryParseInvariant(colorantViscosityParametersViscosityParameter.Viscosity, out var val))
+						if (!string.IsNullOrWhiteSpace(colorantViscosityParametersViscosityParameter?.Viscosity) && FloatingPointExtensions.TryParseInvariant(colorantViscosityParametersViscosityParameter.Viscosity, out double val))
 						{
 							num += val;
 						}
@@ -398,7 +396,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			InkFormulationAssortmentAssortmentData[] assortmentData = inkFormulationAssortment.AssortmentData;
 			foreach (InkFormulationAssortmentAssortmentData inkFormulationAssortmentAssortmentData in assortmentData)
 			{
-				if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentData.Viscosity, out var val))
+				if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentData.Viscosity, out double val))
 				{
 					result = val;
 					break;
@@ -673,7 +671,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				// can still pick defaults.
 				if (!IfsxPreImportContext.IsPreImport)
 				{
-					Ingredient[] array = concurrentDictionary.Values.Where((Ingredient i) => i.ColorGroup == ColorGroup.POSITIVE_NEUTRAL).ToArray();
+					Ingredient[] array = concurrentDictionary.Values.Where((Ingredient i) => i.ColorGroup == ColorGroup.White).ToArray();
 					if (colorantSet.IsWorkingWithDefaultWhite())
 					{
 						if ((colorantSetImportSettingsTuple.DefaultWhiteNames == null || colorantSetImportSettingsTuple.DefaultWhiteNames.Count == 0) && array.Length > 1)
@@ -681,7 +679,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 							throw new TooManyUndefinedBlackIngredientsException(string.Concat(array.Select((Ingredient i) => "'" + i.Name + "' | ")).TrimEnd(' ', '|'));
 						}
 					}
-					Ingredient[] array2 = concurrentDictionary.Values.Where((Ingredient i) => i.ColorGroup == ColorGroup.NEGATIVE_NEUTRAL).ToArray();
+					Ingredient[] array2 = concurrentDictionary.Values.Where((Ingredient i) => i.ColorGroup == ColorGroup.Black).ToArray();
 					if (colorantSet.IsWorkingWithDefaultBlack() && (colorantSetImportSettingsTuple.DefaultBlackNames == null || colorantSetImportSettingsTuple.DefaultBlackNames.Count == 0) && array2.Length > 1)
 					{
 						throw new TooManyUndefinedBlackIngredientsException(string.Concat(array2.Select((Ingredient i) => "'" + i.Name + "' | ")).TrimEnd(' ', '|'));
@@ -756,7 +754,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		thicknessDefinition.Unit = InkFormulationThicknessType.FromInkFormulationUnitStringOrDefault(unit).Unit;
 		thicknessDefinition.PrintProcess = GetPrintProcessFromIfsxString(printProcessIfsxString);
 		// A missing or unparsable relative thickness becomes 1.0.
-		thicknessDefinition.RelativeThickness = (FloatingPointExtensions.TryParseInvariant(thickness, out var val) ? val : 1.0);
+		thicknessDefinition.RelativeThickness = (FloatingPointExtensions.TryParseInvariant(thickness, out double val) ? val : 1.0);
 		return thicknessDefinition;
 	}
 
@@ -787,26 +785,26 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				progress.Report(GetProgress(string.Format(LiteralsResx.TransformingIngredient, header.Name)));
 			}
 			// A missing or unparsable specific weight becomes 1.0.
-			if (!FloatingPointExtensions.TryParseInvariant(colorant.SpecificWeight, out var val))
+			if (!FloatingPointExtensions.TryParseInvariant(colorant.SpecificWeight, out double val))
 			{
 				val = 1.0;
 			}
 			string info = header.Info;
 			DateTime dt = TryParseDateTime(header);
 			decimal? num2 = null;
-			if (FloatingPointExtensions.TryParseInvariant(colorant.Price, ref price))
+			if (FloatingPointExtensions.TryParseInvariant(colorant.Price, out price))
 			{
 				num2 = price;
 			}
 			double? num3 = null;
 			// Relative dye strength is a fraction. Example: 0.95 becomes 95 %.
-			if (FloatingPointExtensions.TryParseInvariant(colorant.RelativeDyeStrength, out var val3))
+			if (FloatingPointExtensions.TryParseInvariant(colorant.RelativeDyeStrength, out double val3))
 			{
 				num3 = val3 * 100.0;
 			}
 			// The type and colour group are placeholders here and are replaced by one of the
 			// SetIngredientAs… methods below.
-			Ingredient ingredient = ingredientFactory.CreateIngredient(IngredientType.INVALID_INGREDIENT_TYPE, header.Name, colorant.IDNumber, header.Name, val, null, null, 100.0, num2, "", "", ColorGroup.INVALID_COLOR_GROUP, null, null, info, "", null, null, 0, isDefaultBinder: false, null, dt, dt, isDefaultBlack: false, isDefaultWhite: true, null, num3);
+			Ingredient ingredient = ingredientFactory.CreateIngredient(IngredientType.None, header.Name, colorant.IDNumber, header.Name, val, null, null, 100.0, num2, "", "", ColorGroup.None, null, null, info, "", null, null, 0, isDefaultBinder: false, null, dt, dt, isDefaultBlack: false, isDefaultWhite: true, null, num3);
 			if (colorant.ViscosityParameters != null && colorant.ViscosityParameters.Length != 0)
 			{
 				// Sequence numbers count only the accepted entries, so they stay 0, 1, 2, … even
@@ -883,13 +881,13 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 	/// </summary>
 	private static Viscosity CreateViscosityCalibrationEntry(ColorantSet colorantSet, ColorantViscosityParametersViscosityParameter viscosityParameter, Ingredient ingredient, ref int sequence)
 	{
-		FloatingPointExtensions.TryParseInvariant(viscosityParameter.Viscosity, out var val);
+		FloatingPointExtensions.TryParseInvariant(viscosityParameter.Viscosity, out double val);
 		if (!(val > 0.0))
 		{
 			return null;
 		}
-		FloatingPointExtensions.TryParseInvariant(viscosityParameter.SolventPercentage, out var val2);
-		FloatingPointExtensions.TryParseInvariant(viscosityParameter.ViscoParameter, out var val3);
+		FloatingPointExtensions.TryParseInvariant(viscosityParameter.SolventPercentage, out double val2);
+		FloatingPointExtensions.TryParseInvariant(viscosityParameter.ViscoParameter, out double val3);
 		Viscosity viscosity = new Viscosity();
 		viscosity.SetIngredient(ingredient);
 		viscosity.Sequence = sequence;
@@ -904,20 +902,20 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private static void SetIngredientAsLeftover(Ingredient ingredient)
 	{
-		ingredient.IngredientType = IngredientType.LEFTOVER;
+		ingredient.IngredientType = IngredientType.Leftover;
 		ingredient.Conc = 100.0;
 		ingredient.BindConc = 0.0;
 		ingredient.MaxConc = 100.0;
 		ingredient.MinConc = 0.0;
-		ingredient.ColorGroup = ColorGroup.INVALID_COLOR_GROUP;
+		ingredient.ColorGroup = ColorGroup.None;
 	}
 
 	private static void SetIngredientAsAdditive(Ingredient ingredient)
 	{
-		ingredient.IngredientType = IngredientType.ADDITIVE;
+		ingredient.IngredientType = IngredientType.Additive;
 		ingredient.Conc = 100.0;
 		ingredient.BindConc = 0.0;
-		ingredient.ColorGroup = ColorGroup.INVALID_COLOR_GROUP;
+		ingredient.ColorGroup = ColorGroup.None;
 	}
 
 	/// <summary>
@@ -925,43 +923,43 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 	/// </summary>
 	private static void SetIngredientAsBinder(Ingredient ingredient)
 	{
-		ingredient.IngredientType = IngredientType.BINDER;
+		ingredient.IngredientType = IngredientType.Binder;
 		ingredient.Conc = 0.0;
 		ingredient.BindConc = 100.0;
-		ingredient.ColorGroup = ColorGroup.INVALID_COLOR_GROUP;
+		ingredient.ColorGroup = ColorGroup.None;
 	}
 
 	private static void SetIngredientAsWhite(Ingredient ingredient, bool useConcentrationCorrectionForWhite)
 	{
-		ingredient.IngredientType = IngredientType.COLORANT;
+		ingredient.IngredientType = IngredientType.Colorant;
 		ingredient.Conc = 100.0;
 		ingredient.BindConc = 0.0;
 		ingredient.MaxConc = 100.0;
 		ingredient.MinConc = 0.0;
 		ingredient.IsConcCorr = useConcentrationCorrectionForWhite;
-		ingredient.ColorGroup = ColorGroup.POSITIVE_NEUTRAL;
+		ingredient.ColorGroup = ColorGroup.White;
 	}
 
 	private static void SetIngredientAsBlack(Ingredient ingredient, bool useConcentrationCorrectionForBlack)
 	{
-		ingredient.IngredientType = IngredientType.COLORANT;
+		ingredient.IngredientType = IngredientType.Colorant;
 		ingredient.Conc = 100.0;
 		ingredient.BindConc = 0.0;
 		ingredient.MaxConc = 100.0;
 		ingredient.MinConc = 0.0;
 		ingredient.IsConcCorr = useConcentrationCorrectionForBlack;
-		ingredient.ColorGroup = ColorGroup.NEGATIVE_NEUTRAL;
+		ingredient.ColorGroup = ColorGroup.Black;
 	}
 
 	private static void SetIngredientAsNormalColorant(Ingredient ingredient, bool useConcentrationCorrectionForColorants)
 	{
-		ingredient.IngredientType = IngredientType.COLORANT;
+		ingredient.IngredientType = IngredientType.Colorant;
 		ingredient.Conc = 100.0;
 		ingredient.BindConc = 0.0;
 		ingredient.MaxConc = 100.0;
 		ingredient.MinConc = 0.0;
 		ingredient.IsConcCorr = useConcentrationCorrectionForColorants;
-		ingredient.ColorGroup = ColorGroup.INVALID_COLOR_GROUP;
+		ingredient.ColorGroup = ColorGroup.None;
 	}
 
 	private DateTime TryParseDateTime(Header header)
@@ -1016,7 +1014,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				{
 					throw new InvalidOperationException($"Could not find ingredient '{ingOid}' in ColorantSet!");
 				}
-				if (colorantSet.IsWorkingWithDefaultBlack() && ingredient.ColorGroup == ColorGroup.NEGATIVE_NEUTRAL && (defaultBlackNames == null || defaultBlackNames.Count == 0))
+				if (colorantSet.IsWorkingWithDefaultBlack() && ingredient.ColorGroup == ColorGroup.Black && (defaultBlackNames == null || defaultBlackNames.Count == 0))
 				{
 					list2.Add(item2);
 					if (guid == Guid.Empty)
@@ -1024,7 +1022,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 						guid = ingredient.Oid;
 					}
 				}
-				else if (colorantSet.IsWorkingWithDefaultWhite() && ingredient.ColorGroup == ColorGroup.POSITIVE_NEUTRAL && (defaultWhiteNames == null || defaultWhiteNames.Count == 0))
+				else if (colorantSet.IsWorkingWithDefaultWhite() && ingredient.ColorGroup == ColorGroup.White && (defaultWhiteNames == null || defaultWhiteNames.Count == 0))
 				{
 					list2.Add(item2);
 					if (guid2 == Guid.Empty)
@@ -1061,22 +1059,22 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					{
 						throw new InvalidOperationException($"cachedIngredient '{solidRecipe.IngredientOid}' not found!");
 					}
-					if (ingredient2.IngredientType == IngredientType.BINDER)
+					if (ingredient2.IngredientType == IngredientType.Binder)
 					{
 						num2++;
 					}
-					else if ((ingredient2.ColorGroup != ColorGroup.NEGATIVE_NEUTRAL || guid != ingredient2.Oid) && (ingredient2.ColorGroup != ColorGroup.POSITIVE_NEUTRAL || guid2 != ingredient2.Oid))
+					else if ((ingredient2.ColorGroup != ColorGroup.Black || guid != ingredient2.Oid) && (ingredient2.ColorGroup != ColorGroup.White || guid2 != ingredient2.Oid))
 					{
 						list4.Add(ingredient2);
 					}
-					else if (colorantSet.IsWorkingWithDefaultBlack() && ingredient2.ColorGroup == ColorGroup.NEGATIVE_NEUTRAL)
+					else if (colorantSet.IsWorkingWithDefaultBlack() && ingredient2.ColorGroup == ColorGroup.Black)
 					{
 						if (guid == Guid.Empty)
 						{
 							guid = ingredient2.Oid;
 						}
 					}
-					else if (colorantSet.IsWorkingWithDefaultWhite() && ingredient2.ColorGroup == ColorGroup.POSITIVE_NEUTRAL)
+					else if (colorantSet.IsWorkingWithDefaultWhite() && ingredient2.ColorGroup == ColorGroup.White)
 					{
 						if (guid2 == Guid.Empty)
 						{
@@ -1142,7 +1140,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		Guid defaultBinderOid = Guid.Empty;
 		foreach (ColorantSet_Ingredient item3 in colorantSet.ColorantSetIngredient)
 		{
-			if (item3.Ingredient.ColorGroup == ColorGroup.INVALID_COLOR_GROUP && item3.Ingredient.IngredientType != IngredientType.BINDER)
+			if (item3.Ingredient.ColorGroup == ColorGroup.None && item3.Ingredient.IngredientType != IngredientType.Binder)
 			{
 				List<Spectrum> list5 = new List<Spectrum>();
 				foreach (IngredientCalibration ingredientCalibration in item3.Ingredient.IngredientCalibrations)
@@ -1188,32 +1186,32 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				// This re-check is always true here, because the enclosing condition already
 				// required INVALID_COLOR_GROUP. It keeps the guess block self-contained if the
 				// outer condition changes.
-				if (item3.Ingredient.ColorGroup == ColorGroup.INVALID_COLOR_GROUP)
+				if (item3.Ingredient.ColorGroup == ColorGroup.None)
 				{
 					log.Debug("The color group is not set, we have to guess it via spectral data.");
 					var (colorGroup, list6) = colorGroupService.GuessIngredientColorGroupFromCalibrationSampleSpectra(list5);
 					// The name check wins over the spectral statistics. A colorant measured as
 					// white-like but named with "black" (any case) is forced to NEGATIVE_NEUTRAL.
-					if (colorGroup == ColorGroup.POSITIVE_NEUTRAL && item3.Ingredient.Name.Contains("black", StringComparison.OrdinalIgnoreCase))
+					if (colorGroup == ColorGroup.White && item3.Ingredient.Name.Contains("black", StringComparison.OrdinalIgnoreCase))
 					{
 						log.DebugFormat("From statistics, ingredient '{0}' looks like color group white, but in the name we have the word black.", item3.Ingredient.Name);
-						colorGroup = ColorGroup.NEGATIVE_NEUTRAL;
+						colorGroup = ColorGroup.Black;
 					}
-					else if ((colorGroup == ColorGroup.POSITIVE_NEUTRAL || colorGroup == ColorGroup.NEGATIVE_NEUTRAL) && optionalColorantNames != null && optionalColorantNames.Contains(item3.Ingredient.Name))
+					else if ((colorGroup == ColorGroup.White || colorGroup == ColorGroup.Black) && optionalColorantNames != null && optionalColorantNames.Contains(item3.Ingredient.Name))
 					{
 						log.DebugFormat("From statistics, ingredient '{0}' looks like {1}, but it is in the list of colorants.", item3.Ingredient.Name, colorGroup);
 						// When the spectral guess says neutral but the name is on the user's
 						// colorant list, the second-ranked guess is used instead. If the guesser
 						// returned one candidate or none, the group stays INVALID_COLOR_GROUP.
-						colorGroup = ((list6.Count <= 1) ? ColorGroup.INVALID_COLOR_GROUP : list6[1].Key);
+						colorGroup = ((list6.Count <= 1) ? ColorGroup.None : list6[1].Key);
 					}
-					else if (colorGroup == ColorGroup.POSITIVE_NEUTRAL && item3.Ingredient.IngredientType == IngredientType.COLORANT && !item3.Ingredient.Name.Contains("white", StringComparison.OrdinalIgnoreCase))
+					else if (colorGroup == ColorGroup.White && item3.Ingredient.IngredientType == IngredientType.Colorant && !item3.Ingredient.Name.Contains("white", StringComparison.OrdinalIgnoreCase))
 					{
 						// This rule applies only when neither of the name rules above matched. A
 						// "white" guess on a colorant whose name lacks "white" falls back to the
 						// second-ranked group, the same way as for listed colorants.
 						log.DebugFormat("From statistics, ingredient '{0}' looks like {1}, but we know it is a colorant, and colorants for ink are not white if they are not explicitly called like this.", item3.Ingredient.Name, colorGroup);
-						colorGroup = ((list6.Count <= 1) ? ColorGroup.INVALID_COLOR_GROUP : list6[1].Key);
+						colorGroup = ((list6.Count <= 1) ? ColorGroup.None : list6[1].Key);
 					}
 					item3.Ingredient.ColorGroup = colorGroup;
 				}
@@ -1223,7 +1221,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			// up not recommended. Such ingredients are those neither binder nor neutral, or
 			// neutral without the matching default mode.
 			item3.Recommended = false;
-			if (ingredient5.IngredientType == IngredientType.BINDER)
+			if (ingredient5.IngredientType == IngredientType.Binder)
 			{
 				if (defaultBinderNames == null || defaultBinderNames.Count == 0)
 				{
@@ -1247,10 +1245,10 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					item3.Recommended = false;
 				}
 			}
-			if (ingredient5.IngredientType != IngredientType.BINDER)
+			if (ingredient5.IngredientType != IngredientType.Binder)
 			{
 				Ingredient ingredient6 = ingredient5;
-				if (ingredient6.ColorGroup == ColorGroup.NEGATIVE_NEUTRAL)
+				if (ingredient6.ColorGroup == ColorGroup.Black)
 				{
 					if (defaultBlackNames != null && defaultBlackNames.Count != 0)
 					{
@@ -1288,10 +1286,10 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			}
 			if (defaultWhiteNames == null || defaultWhiteNames.Count == 0)
 			{
-				if (ingredient5.IngredientType != IngredientType.BINDER)
+				if (ingredient5.IngredientType != IngredientType.Binder)
 				{
 					Ingredient ingredient6 = ingredient5;
-					if (ingredient6.ColorGroup == ColorGroup.POSITIVE_NEUTRAL)
+					if (ingredient6.ColorGroup == ColorGroup.White)
 					{
 						if (!colorantSet.IsWorkingWithDefaultWhite())
 						{
@@ -1309,10 +1307,10 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					}
 				}
 			}
-			else if (ingredient5 != null && ingredient5.IngredientType != IngredientType.BINDER)
+			else if (ingredient5 != null && ingredient5.IngredientType != IngredientType.Binder)
 			{
 				Ingredient ingredient6 = ingredient5;
-				if (ingredient6.ColorGroup == ColorGroup.POSITIVE_NEUTRAL)
+				if (ingredient6.ColorGroup == ColorGroup.White)
 				{
 					if (colorantSet.IsWorkingWithDefaultWhite() && defaultWhiteNames.Contains(item3.Ingredient.Name))
 					{
@@ -1332,7 +1330,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			// Only the chosen default black or default white with calibrations continues here.
 			// Their calibrations that contain any binder recipe are moved to list2, so they are
 			// reassigned to a binder below.
-			if (colorantSetIngredient.Ingredient == null || colorantSetIngredient.Ingredient.IngredientType == IngredientType.BINDER || ((colorantSetIngredient.Ingredient.ColorGroup != ColorGroup.NEGATIVE_NEUTRAL || guid != colorantSetIngredient.IngredientOid) && (colorantSetIngredient.Ingredient.ColorGroup != ColorGroup.POSITIVE_NEUTRAL || guid2 != colorantSetIngredient.IngredientOid)) || colorantSetIngredient.Ingredient.IngredientCalibrations == null || colorantSetIngredient.Ingredient.IngredientCalibrations.Count <= 0)
+			if (colorantSetIngredient.Ingredient == null || colorantSetIngredient.Ingredient.IngredientType == IngredientType.Binder || ((colorantSetIngredient.Ingredient.ColorGroup != ColorGroup.Black || guid != colorantSetIngredient.IngredientOid) && (colorantSetIngredient.Ingredient.ColorGroup != ColorGroup.White || guid2 != colorantSetIngredient.IngredientOid)) || colorantSetIngredient.Ingredient.IngredientCalibrations == null || colorantSetIngredient.Ingredient.IngredientCalibrations.Count <= 0)
 			{
 				continue;
 			}
@@ -1386,7 +1384,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			// A calibration in list2 goes to the first binder it contains, but only if every other
 			// ingredient in it is recommended. One non-recommended ingredient stops the binder
 			// loop for this sample.
-			foreach (ColorantSet_Ingredient colorantSetIngredientWithBinder in colorantSet.ColorantSetIngredient.Where((ColorantSet_Ingredient i) => i.Ingredient?.IngredientType == IngredientType.BINDER))
+			foreach (ColorantSet_Ingredient colorantSetIngredientWithBinder in colorantSet.ColorantSetIngredient.Where((ColorantSet_Ingredient i) => i.Ingredient?.IngredientType == IngredientType.Binder))
 			{
 				if (item6.Sample.SolidRecipes.FirstOrDefault((SolidRecipe i) => i.IngredientOid == colorantSetIngredientWithBinder.Ingredient.Oid) == null)
 				{
@@ -1425,7 +1423,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			{
 				if (!flag2)
 				{
-					Ingredient ingredient7 = colorantSet.ColorantSetIngredient.FirstOrDefault((ColorantSet_Ingredient i) => i.Ingredient.IngredientType == IngredientType.BINDER)?.Ingredient;
+					Ingredient ingredient7 = colorantSet.ColorantSetIngredient.FirstOrDefault((ColorantSet_Ingredient i) => i.Ingredient.IngredientType == IngredientType.Binder)?.Ingredient;
 					if (ingredient7 == null)
 					{
 						throw new InvalidOperationException("No binder found!");
@@ -1440,7 +1438,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					// the query is what keeps binders out.
 					HashSet<Guid> nonBinderOids = new HashSet<Guid>(item6.Sample.SolidRecipes.Select((SolidRecipe sr) => sr.IngredientOid));
 					Ingredient ingredient8 = (from i in colorantSet.ColorantSetIngredient
-						where i.Ingredient.IngredientType != IngredientType.BINDER
+						where i.Ingredient.IngredientType != IngredientType.Binder
 						where nonBinderOids.Contains(i.IngredientOid)
 						select i).FirstOrDefault()?.Ingredient;
 					if (ingredient8 != null)
@@ -1519,11 +1517,11 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		foreach (ColorantSet_Ingredient colorantSetIngredient in colorantSet.ColorantSetIngredient)
 		{
 			colorantSetIngredient.Ingredient.IsTransparent = !colorantSetImportSettingsTuple.Scattering;
-			if (colorantSetIngredient.Ingredient.IngredientType == IngredientType.BINDER)
+			if (colorantSetIngredient.Ingredient.IngredientType == IngredientType.Binder)
 			{
 				colorantSetIngredient.Ingredient.IsConcCorr = colorantSetImportSettingsTuple.OpaqueBinder;
 			}
-			else if (colorantSetIngredient.Ingredient.IngredientType == IngredientType.COLORANT)
+			else if (colorantSetIngredient.Ingredient.IngredientType == IngredientType.Colorant)
 			{
 				if (colorantSetIngredient.Ingredient.ColorGroupTypeSafe == ColorGroupTypeSafe.White)
 				{
@@ -1582,7 +1580,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					string text2 = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Header[0].Name;
 					// A concentration that cannot be parsed only drops that one recipe line. The
 					// sample is still imported without it.
-					if (!FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Concentration, out var val))
+					if (!FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Concentration, out double val))
 					{
 						progress?.Report(GetProgress(LiteralsResx.INPUT_ERROR + ":" + inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Concentration));
 						continue;
@@ -1608,7 +1606,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					// ink amount and the formulation concentration.
 					item.PrInkAmount = val * 100.0;
 					item.FormulationConcentration = val * 100.0;
-					item.IngredientColorGroup = ColorGroup.INVALID_COLOR_GROUP;
+					item.IngredientColorGroup = ColorGroup.None;
 					if (inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Header.Length != 0)
 					{
 						item.Comment = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Header[0].Info;
@@ -1616,7 +1614,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					}
 					item.InkPasteConc = 100.0;
 					item.FixFormulationConcentration = false;
-					if (value.IngredientType == IngredientType.BINDER)
+					if (value.IngredientType == IngredientType.Binder)
 					{
 						item.Sequence = 1;
 					}
@@ -1637,7 +1635,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				// With weight-per-area thickness, a positive parsable per-sample value replaces
 				// the default thickness. It is converted to millimetres using the import's
 				// thickness unit, and a NaN conversion keeps the default.
-				if (useIndividualWeightPerArea && !string.IsNullOrEmpty(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.WeightPerArea) && FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.WeightPerArea, out var val2) && val2 > 0.0)
+				if (useIndividualWeightPerArea && !string.IsNullOrEmpty(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.WeightPerArea) && FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.WeightPerArea, out double val2) && val2 > 0.0)
 				{
 					double num3 = ThicknessUnit.ThicknessToMillimeter(val2, thicknessUnit.UnitEnum);
 					if (!double.IsNaN(num3))
@@ -1771,7 +1769,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		Value[] value = spectrum.Value;
 		foreach (Value value2 in value)
 		{
-			if (FloatingPointExtensions.TryParseInvariant(value2.Value1, out var val))
+			if (FloatingPointExtensions.TryParseInvariant(value2.Value1, out double val))
 			{
 				list.Add(val);
 			}
@@ -2022,7 +2020,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 						string name = text + " | " + header.Name;
 						// The standard's thickness and optical contact come from the import
 						// arguments, not from the file.
-						Standard transformedStandard = standardFactory.Create("", name, header.Info, dt, dt, SampleLifeCycleStatus.Undefined, list2, null, null, null, null, COLORIMETRY_SAMPLE_TYPE.INVALID_COLORIMETRY, thicknessInMm, null, null, null, opticalContact ? 1 : 0);
+						Standard transformedStandard = standardFactory.Create("", name, header.Info, dt, dt, SampleLifeCycleStatus.Undefined, list2, null, null, null, null, COLORIMETRY_SAMPLE_TYPE.Unknown, thicknessInMm, null, null, null, opticalContact ? 1 : 0, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
 						transformedStandard.FolderOid = targetFolder?.Oid;
 						if (transformedStandard.Measurements != null && transformedStandard.Measurements.Count > 0)
 						{

@@ -148,7 +148,7 @@ public class IfsxColorantSetUpdater(
 
                     break;
 
-                case IngredientUpdateType.Disapprove:
+                case IngredientUpdateType.NoUpdateAndSetToNotApproved:
                     var origCSItem = origColorantSet.ColorantSetIngredient.FirstOrDefault(i => i.IngredientOid == configItem.OldIngredient!.Oid);
                     var origIngredient = origCSItem?.Ingredient;
                     if (origIngredient is not null)
@@ -185,7 +185,7 @@ public class IfsxColorantSetUpdater(
                     // reaches the throw.
                     throw new ArgumentOutOfRangeException(nameof(configItem.IngredientUpdateType), configItem.IngredientUpdateType, "unknown IngredientUpdateType");
 
-                case IngredientUpdateType.Ignore:
+                case IngredientUpdateType.NoUpdate:
                     break;
             }
         }

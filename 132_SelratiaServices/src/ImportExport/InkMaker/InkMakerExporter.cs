@@ -1,7 +1,6 @@
 using Selratia.Domain.Interfaces.Biz.ImportExport;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
-using Selratia.Services.ImportExport.InkMaker.InkMakerDataModels;
 using System.IO;
 
 namespace Selratia.Services.ImportExport.InkMaker

@@ -10,7 +10,6 @@ using Selratia.Domain.Tracking;
 using Selratia.Framework;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -141,7 +140,7 @@ public class Iso12642DescriptorToJobMeasurementConverter : IIso12642DescriptorTo
             // the value it sets.
             SetClassification(dataSet, jobMeasurementMetaDataCmykPrint);
 
-            if (PrintMeasurementClassification.PureSingle == jobMeasurementMetaDataCmykPrint.Classification)
+            if (PrintMeasurementClassification.Primary == jobMeasurementMetaDataCmykPrint.Classification)
             {
                 // Group Fulltone and ToneValues from same ink
                 AddToDescriptors(jobMeasurementMetaDataCmykPrint, fullToneToneValuesDescriptors, jobMeasurement);
@@ -261,16 +260,16 @@ public class Iso12642DescriptorToJobMeasurementConverter : IIso12642DescriptorTo
             // with no composition.
             jobMeasurementMetaDataCmykPrint.Classification = count switch
             {
-                0 => PrintMeasurementClassification.Neutral,
-                1 => PrintMeasurementClassification.PureSingle,
-                2 => PrintMeasurementClassification.PureSecondaryOverprint,
-                3 => PrintMeasurementClassification.ThreeColorOverprint,
-                _ => PrintMeasurementClassification.NotDefined,
+                0 => PrintMeasurementClassification.GrayBalance,
+                1 => PrintMeasurementClassification.Primary,
+                2 => PrintMeasurementClassification.Secondary,
+                3 => PrintMeasurementClassification.Tertiary,
+                _ => PrintMeasurementClassification.Undefined,
             };
         }
         else
         {
-            jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.NotDefined;
+            jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.Undefined;
         }
     }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Selratia.Framework.Model;
 
 namespace Selratia.Services.ImportExport.Jb5;
 

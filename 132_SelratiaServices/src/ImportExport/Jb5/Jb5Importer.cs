@@ -263,7 +263,7 @@ public class Jb5Importer : IJb5Importer
             log.Warn(message);
             if (progress != null)
             {
-                progress.Report(new ProgressInformation(message, ProgressInfoType.Warning, sequence: 85));
+                progress.Report(new ProgressInformation(message, ProgressInfoType.Warning, currentProgress: 85));
             }
         }
 
@@ -608,7 +608,7 @@ public class Jb5Importer : IJb5Importer
             {
                 // cmykInfos gets an entry for every target index, so CreateJobSequences can look
                 // it up by iTarget without a missing key.
-                var cmykInfo = new CmykInfo(0, 0, 0, 0, 100, PrintMeasurementClassification.Spot, -1);
+                var cmykInfo = new CmykInfo(0, 0, 0, 0, 100, PrintMeasurementClassification.SpotColor, -1);
                 cmykInfos[i] = cmykInfo;
                 jobMeasurements.Add(CreateJobCmykMeasurement(jb5Target.SampleData, cmykInfo, MeasurementClassification.Target, i, kubelkaMunkTransform));
             }
@@ -620,7 +620,7 @@ public class Jb5Importer : IJb5Importer
         if (jb5Job.Substrates.Count > substrateIndex)
         {
             var jb5Substrate = jb5Job.Substrates[substrateIndex];
-            var spotCmykInfo = new CmykInfo(0, 0, 0, 0, 100, PrintMeasurementClassification.Unspecified, -1);
+            var spotCmykInfo = new CmykInfo(0, 0, 0, 0, 100, PrintMeasurementClassification.Undefined, -1);
             jobMeasurements.Add(CreateJobCmykMeasurement(
                 jb5Substrate.SampleData, spotCmykInfo, MeasurementClassification.Substrate, jb5Job.Targets.Count, kubelkaMunkTransform));
             substrateIndex++;
@@ -734,7 +734,7 @@ public class Jb5Importer : IJb5Importer
             if (jb5Job.Substrates.Count > substrateIndex)
             {
                 var jb5Substrate = jb5Job.Substrates[substrateIndex];
-                var spotCmykInfo = new CmykInfo(0, 0, 0, 0, 100, PrintMeasurementClassification.Unspecified, -1);
+                var spotCmykInfo = new CmykInfo(0, 0, 0, 0, 100, PrintMeasurementClassification.Undefined, -1);
                 jobMeasurements.Add(CreateJobCmykMeasurement(
                     jb5Substrate.SampleData, spotCmykInfo, MeasurementClassification.Substrate,
                     jb5Job.Targets.Count, kubelkaMunkTransform));

@@ -6,7 +6,6 @@ using System.IO;
 using Domain.ImportExport.Largo;
 using Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Services.Serialization;
-using Specify.Domain.Entities.SpectrumAggregate;
 
 public class LargoLrfReader : LargoReader {
 	public static LargoLrfHeader ReadHeader(BinaryReader reader) {
@@ -63,7 +62,7 @@ public class LargoLrfReader : LargoReader {
 		recipe.Date = TryReadDate(r);
 		recipe.Unknown1 = r.ReadBytes(2);
 
-		LargoLrfRecipeIngredient @base = CreateIngredient(IngredientType.BASE);
+		LargoLrfRecipeIngredient @base = CreateIngredient(IngredientType.Base);
 		ReadAndAddNameToIngredient(r, @base);
 		ReadAndAddConcentrationToIngredient(r, @base);
 		recipe.Ingredients[0] = @base;
@@ -71,7 +70,7 @@ public class LargoLrfReader : LargoReader {
 		// Colorant names all come before their concentrations, so names and amounts are read in
 		// two separate passes.
 		for (int i = 1; i < recipe.Ingredients.Length; i++) {
-			LargoLrfRecipeIngredient ingredient = CreateIngredient(IngredientType.COLORANT);
+			LargoLrfRecipeIngredient ingredient = CreateIngredient(IngredientType.Colorant);
 			ReadAndAddNameToIngredient(r, ingredient);
 			recipe.Ingredients[i] = ingredient;
 			// IngredientsCount becomes one past the last non-empty name, so empty slots in between

@@ -3,8 +3,6 @@ namespace Selratia.Services.ImportExport.Largo;
 using System.Collections.Concurrent;
 
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Refactoring;
-using Selratia.Domain.AggregateRoots;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;

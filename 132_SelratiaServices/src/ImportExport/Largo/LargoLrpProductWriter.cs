@@ -246,7 +246,7 @@ namespace Selratia.Services.ImportExport.Largo
                         // bs. The writer emits each flag as a short, so every matching can adds 20
                         // bytes to the record.
                         var comp = new bool[10];
-                        var conversionFactor = this.unitHelper.UnitConversionFactor(can.DosageUnit, DOSAGE_UNIT.UL);
+                        var conversionFactor = this.unitHelper.UnitConversionFactor((DOSAGE_UNIT)can.DosageUnit, DOSAGE_UNIT.UL);
                         // Nominal size is the can's minimum amount converted to microlitres. A
                         // missing amount becomes 0. For example, 1 L with a factor of 1,000,000
                         // gives 1,000,000 µL.

@@ -313,7 +313,7 @@ public class QtxImporter : IQtxImporter
                 breakdowns: null,
                 limits: null,
                 solidRecipes: null,
-                sampleType: COLORIMETRY_SAMPLE_TYPE.STANDARD,
+                sampleType: COLORIMETRY_SAMPLE_TYPE.Standard,
                 null,
                 null,
                 null,
@@ -404,7 +404,7 @@ public class QtxImporter : IQtxImporter
                 instrumentTypeId: measurementDto.InstrumentType ?? InstrumentType.Wildcard.InstrumentId,
                 geometryType: GetGeometryFromViewing(measurementDto.Viewing),
                 instrumentSerialNumber: "",
-                filterType: ImportExportTools.Abstractions.Dtos.ImportExportFilterType.None,
+                filterType: ImportExportTools.Abstractions.Dtos.ImportExportFilterType.Undefined,
                 aperture: measurementDto.Area ?? "",
                 spectrumFormat: new ImportExportTools.Abstractions.Dtos.ImportExportSpectrumFormat(measurementDto.SpectralData.Start, 10, measurementDto.SpectralData.Length),
                 bandpassCorrectedState: null);
@@ -418,22 +418,22 @@ public class QtxImporter : IQtxImporter
     {
         if (string.IsNullOrWhiteSpace(viewing))
         {
-            return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.WILDCARD;
+            return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.Wildcard;
         }
         if (viewing.Contains("45/0"))
         {
-            return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.GEOMETRY_45_0;
+            return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.FortyFiveZero;
         }
         if (viewing.Contains("SCI"))
         {
-            return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.GEOMETRY_D8;
+            return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.D8;
         }
         if (viewing.Contains("SCE"))
         {
-            return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.GEOMETRY_8D;
+            return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.EightD;
         }
 
-        return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.WILDCARD;
+        return ImportExportTools.Abstractions.Dtos.ImportExportGeometryType.Wildcard;
     }
 
     /// <summary>

@@ -80,7 +80,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
             errorMessage = string.Empty;
             
             sample.InstrumentAttributeList.TryGetValue(
-                SmnxInstrumentAttribute.InstrumentAttribute.Creationdate, out var instrumentAttribute);
+                SmnxInstrumentAttribute.InstrumentAttribute.Timestamp, out var instrumentAttribute);
 
             if (instrumentAttribute == null)
                 return true;
@@ -190,7 +190,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                 // quantities.
                 var light = Light.GetInstance(targetSpectrumFormat.ValuesCount, 
                     observer.Observer, illuminantCode,
-                    BandpassCorrectedState.NoCorrection);
+                    BandpassCorrectedState.NotCorrected);
                 // The x and y chromaticity are passed as 0; only X, Y and Z feed the conversion to
                 // Lab.
                 var colorCoord = ColorCoordinateCalculator.ColorCoordFromXYZxy(
@@ -201,7 +201,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                 
                 var artificialSpectrum = this.artificialSpectrumCalculator.GetArtificialSpectrum(
                     colorCoordinatesArray, new List<StdIlluminant>(1) {illuminant}, observer,
-                    targetSpectrumFormat.ValuesCount, BandpassCorrectedState.NoCorrection);
+                    targetSpectrumFormat.ValuesCount, BandpassCorrectedState.NotCorrected);
                     
                     
                 // Check if artificial spectrum has identical CIELab values:
@@ -347,7 +347,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
             var newPropertyType = propertyTypeFactory.Create(
                 propertyTypeId,
                 new List<CustomPropertiesType> { CustomPropertiesType.STANDARD, CustomPropertiesType.SAMPLE },
-                PropertyDataType.String,
+                PropertyDataType.STRING,
                 string.Empty, string.Empty, string.Empty, defaultLabel, 0, false, false, null,
                 string.Empty, string.Empty);
 
@@ -415,7 +415,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
             }
             else
             {
-                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.Typedescription, out var instrumentAttribute);
+                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.InstrumentName, out var instrumentAttribute);
 
                 // The TargetName lookup decides whether the per-target mapping can serve as the
                 // first fallback in every block below.
@@ -486,7 +486,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                 }
                 
 
-                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.Specexcludelight, out instrumentAttribute);
+                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.SpecularComponent, out instrumentAttribute);
                 if (instrumentAttribute != null)
                 {
                     if (instrumentAttribute.Settings == 0)
@@ -510,7 +510,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                         // other codes leave Specular unset.
                         conditionsModel.Geometry = GeometryType.GEOMETRY_D8_SCI_SCE.Code;
 
-                        sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.Spin_spex,
+                        sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.SpecularComponent,
                             out instrumentAttribute);
                         if (instrumentAttribute != null && instrumentAttribute.Settings == 101)
                             conditionsModel.Specular = SpecularType.SPIN.SpecularTypeCode;
@@ -527,7 +527,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                     conditionsModel.Specular = SpecularType.Wildcard.SpecularTypeCode;
                 }
 
-                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.Aperture, out instrumentAttribute);
+                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.MeasurementArea, out instrumentAttribute);
                 if (instrumentAttribute != null)
                 {
                     conditionsModel.Aperture = instrumentAttribute.SettingsString;
@@ -542,7 +542,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                     }
                 }
 
-                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.Uvfilter, out instrumentAttribute);
+                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.UvSetting, out instrumentAttribute);
                 if (instrumentAttribute != null)
                 {
                     if (instrumentAttribute.Settings == 0)
@@ -596,7 +596,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                         // lookup. Codes 301, 302 and 303 map to 0, 400 and 400; any other code
                         // leaves CutOff unset. Codes 16 and 17 then raise a 400 result to 420.
                         var settings = instrumentAttribute.Settings;
-                        sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.Spin_spex, out instrumentAttribute);
+                        sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.SpecularComponent, out instrumentAttribute);
                         if (instrumentAttribute != null && instrumentAttribute.Settings == 301)
                             conditionsModel.CutOff = 0;
                         else if (instrumentAttribute != null && instrumentAttribute.Settings == 302)
@@ -612,7 +612,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                 }
 
 
-                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.Targetmode, out instrumentAttribute);
+                sampleBaseData.InstrumentAttributeList.TryGetValue(SmnxInstrumentAttribute.InstrumentAttribute.MeasurementType, out instrumentAttribute);
                 if (instrumentAttribute != null)
                 {
                     switch (instrumentAttribute.Settings)

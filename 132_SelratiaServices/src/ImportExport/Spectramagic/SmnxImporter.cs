@@ -2,7 +2,6 @@ using System.Globalization;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
-using Selratia.Domain.DbEntities.MeasurementInstrument;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
 using Selratia.Domain.DomainMethods.ColorQualityAggregate;
@@ -13,21 +12,14 @@ using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Repository;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.SequentialGuids;
 using Selratia.ImportExportTools.Infrastructure.Spectramagic.Biz;
 using Selratia.Localization.Abstractions;
-using Selratia.Produce.Cq.Domain.ProductTypes;
-using Selratia.Produce.Cq.Entities.Product;
-using Selratia.Produce.Cq.Entities.ProductType;
 using Selratia.Produce.Cq.Entities.Sample;
-using Selratia.Produce.Cq.Entities.Sequence;
 using Selratia.Produce.Cq.Integration.Mappers;
-using Selratia.Produce.Cq.Trademark;
-using Selratia.Produce.Palette.Domain.PaletteOperations;
 using Selratia.Services.ImportExport.Spectramagic.ConversionModels;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
@@ -298,13 +290,13 @@ public class SmnxImporter
                     // GroupTrait 101 marks the SCI half of an SCI/SCE pair; UseSCI is set to 3
                     // before conversion so the spectrum and condition are read as combined SCI and
                     // SCE.
-                    case 2 when targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 101:
+                    case 2 when targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 101:
                     {
-                        targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.UseSCI].Settings = 3; //Sci Sce
+                        targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.SpecularComponent].Settings = 3; //Sci Sce
 
                         if (smnxBaseDataList.Count > i + 1)
                         {
-                            _ = smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings;
+                            _ = smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings;
                         }
 
                         // The Try methods take the index by ref and advance it past the entries
@@ -313,16 +305,16 @@ public class SmnxImporter
                         sample = TryAddSciSceSample(smnxBaseDataList, cultureInfoToUse, asStandard, smnxListSection, ref i);
                         break;
                     }
-                    case 2 when targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 401:
+                    case 2 when targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 401:
                         sample = TryAddBlackWhiteSample(smnxBaseDataList, cultureInfoToUse, asStandard, smnxListSection, ref i);
                         break;
                     // GroupTrait 201 starts a three-angle group; UseMAP is set to 4 so the entries
                     // are read as multi-angle data.
-                    case > 2 when targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 201:
-                        targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.UseMAP].Settings = 4; //Multi
+                    case > 2 when targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 201:
+                        targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.Geometry].Settings = 4; //Multi
                         sample = TryAddMultiAngleSample(smnxBaseDataList, cultureInfoToUse, asStandard, smnxListSection, ref i);
                         break;
-                    case > 2 when targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 301:
+                    case > 2 when targetBaseData.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 301:
                         sample = TryAddUv100Uv0UvAdj(smnxBaseDataList, cultureInfoToUse, asStandard, smnxListSection, ref i);
                         break;
                     // Entries that match no known grouping fall back to a single sample.
@@ -355,10 +347,10 @@ public class SmnxImporter
                                     useSciText = SpecularType.SPIN.SpecularTypeCode;
                                 }
 
-                                smnxBaseDataList[i].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.UseSCI] = new
+                                smnxBaseDataList[i].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.SpecularComponent] = new
                                     SmnxInstrumentAttribute
                                     {
-                                        Id = SmnxInstrumentAttribute.InstrumentAttribute.UseSCI,
+                                        Id = SmnxInstrumentAttribute.InstrumentAttribute.SpecularComponent,
                                         Settings = useSci, //Sci Sce
                                         SettingsString = useSciText
                                     };
@@ -382,7 +374,7 @@ public class SmnxImporter
                     if (asStandard)
                     {
                         var standard = sample as Standard;
-                        sample.SampleType = SAMPLE_TYPE.STANDARD;
+                        sample.SampleType = SAMPLE_TYPE.Standard;
                         if (save)
                         {
                             await standardRepository.SaveAsync(standard, ct);
@@ -728,16 +720,16 @@ public class SmnxImporter
         // Three entries are needed from i onwards, tagged 301, 302 and 303 in that order;
         // otherwise only entry i is imported as a single sample.
         if (smnxBaseDataList.Count > i + 2
-            && smnxBaseDataList[i].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 301 //UV format 100%
-            && smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 302 //UV format 0%
-            && smnxBaseDataList[i + 2].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 303) //UV format 1050nm spec
+            && smnxBaseDataList[i].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 301 //UV format 100%
+            && smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 302 //UV format 0%
+            && smnxBaseDataList[i + 2].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 303) //UV format 1050nm spec
         {
             IList<SmnxBaseData> allMeasurementsForThisSample = new List<SmnxBaseData>(3);
             var groupTraitSettings = new[] { 301, 302, 303 };
             for (var j = 0; j < 3; j++)
             {
                 allMeasurementsForThisSample.Add(smnxBaseDataList[i + j]);
-                if (smnxBaseDataList[i + j].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings != groupTraitSettings[j])
+                if (smnxBaseDataList[i + j].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings != groupTraitSettings[j])
                 {
                     ReportProgressError(LiteralsResx.SMNX_ERROR_WITH_GROUPTRAITS);
                     return null;
@@ -756,16 +748,16 @@ public class SmnxImporter
     private Sample TryAddMultiAngleSample(IList<SmnxBaseData> smnxBaseDataList, CultureInfo cultureInfoToUse, bool asStandard, SmnxListSection smnxListSection, ref int i)
     {
         if (smnxBaseDataList.Count > i + 2
-            && smnxBaseDataList[i].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 201
-            && smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 202
-            && smnxBaseDataList[i + 2].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 203)
+            && smnxBaseDataList[i].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 201
+            && smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 202
+            && smnxBaseDataList[i + 2].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 203)
         {
             IList<SmnxBaseData> allMeasurementsForThisSample = new List<SmnxBaseData>(3);
             var groupTraitSettings = new[] { 201, 202, 203 };
             for (var j = 0; j < 3; j++)
             {
                 allMeasurementsForThisSample.Add(smnxBaseDataList[i + j]);
-                if (smnxBaseDataList[i + j].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings != groupTraitSettings[j])
+                if (smnxBaseDataList[i + j].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings != groupTraitSettings[j])
                 {
                     ReportProgressError(LiteralsResx.SMNX_ERROR_WITH_GROUPTRAITS);
                     return null;
@@ -786,12 +778,12 @@ public class SmnxImporter
         var targetBaseDataWhite = smnxBaseDataList[i]; // first one is the white measurement
         // The pair is used only when the next entry is tagged 402 (black); otherwise the white
         // entry is imported alone.
-        if (smnxBaseDataList.Count > i + 1 && smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 402)
+        if (smnxBaseDataList.Count > i + 1 && smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 402)
         {
             // Pre-increment consumes the black entry so the caller skips it.
             var targetBaseDataBlack = smnxBaseDataList[++i];
-            if (targetBaseDataWhite.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings != 401 // white
-                || targetBaseDataBlack.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings != 402) // black
+            if (targetBaseDataWhite.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings != 401 // white
+                || targetBaseDataBlack.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings != 402) // black
             {
                 ReportProgressError(LiteralsResx.SMNX_ERROR_WITH_GROUPTRAITS);
                 return null;
@@ -810,11 +802,11 @@ public class SmnxImporter
         // target baseDatas in the smnxFile.
         var targetBaseDataSci = smnxBaseDataList[i]; // first one is the SCI measurement
         // Without a following 102 entry, the SCI entry is imported alone with UseSCI set to 1.
-        if (smnxBaseDataList.Count > i + 1 && smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings == 102)
+        if (smnxBaseDataList.Count > i + 1 && smnxBaseDataList[i + 1].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings == 102)
         {
             var targetBaseDataSce = smnxBaseDataList[++i]; // second one is the SCE measurement
-            if (targetBaseDataSci.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings != 101 // SCI
-                || targetBaseDataSce.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTrait].Settings != 102) // SCE
+            if (targetBaseDataSci.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings != 101 // SCI
+                || targetBaseDataSce.InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.GroupTraits].Settings != 102) // SCE
             {
                 ReportProgressError(LiteralsResx.SMNX_ERROR_WITH_GROUPTRAITS);
                 return null;
@@ -823,7 +815,7 @@ public class SmnxImporter
             return AddSciSceSample(targetBaseDataSci, targetBaseDataSce, cultureInfoToUse, asStandard, smnxListSection);
         }
 
-        smnxBaseDataList[i].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.UseSCI].Settings = 1; //Sci
+        smnxBaseDataList[i].InstrumentAttributeList[SmnxInstrumentAttribute.InstrumentAttribute.SpecularComponent].Settings = 1; //Sci
         return AddSingleSample(smnxBaseDataList[i], cultureInfoToUse, asStandard, smnxListSection);
     }
 

@@ -27,7 +27,7 @@ public static class FormulationParametersMapper
             BatchAdditionDeltaE = 1,
             BatchAdditionLimit = 10,
             BatchAdditionType = BATCH_ADDITION_TYPE.BY_PREDICTION,
-            BatchCalculationMode = BatchCorrectionMode.NotBatch,
+            BatchCalculationMode = BatchCorrectionMode.NoBatchCorrection,
             BatchCorrAllowLeftovers = false,
             CanSize = 100,
             ExistingBatchAmount = existingBatchAmount,

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Selratia.ColorHub.Exceptions;
-using Selratia.Startup.ColorHub.Controllers;
 using Selratia.ColorHub.Controllers.RestControllers.ControllerDtos;
 using Selratia.Startup.ColorHub.DTO;
 using Microsoft.AspNetCore.Diagnostics;

@@ -13,5 +13,7 @@ public enum IngredientType
     Solvent = 6,
     Hardener = 7,
     TechBinder = 8,
-    InkmatchLeftover = 9
+    InkmatchLeftover = 9,
+    // used by 132_SelratiaServices
+    Base, Gloss, Matt, Other, Tint, Water, Wax,
 }

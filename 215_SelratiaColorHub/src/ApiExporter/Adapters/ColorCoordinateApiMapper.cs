@@ -1,3 +1,4 @@
+using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.ApiExporter.ApiDtos;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 using Selratia.ColorHub.Abstractions.Dtos;
@@ -19,6 +20,6 @@ public class ColorCoordinateApiMapper
 	public static ColorCoordinateApiDto Map(RecipeColorCoordinate component)
 	{
 		return new ColorCoordinateApiDto(
-			component.Ciel, component.Ciea, component.Cieb, component.C, component.H, component.IlluminantObserver);
+			component.Ciel, component.Ciea, component.Cieb, component.C, component.H, component.IlluminantObserver.ToDtoEnum());
 	}
 }

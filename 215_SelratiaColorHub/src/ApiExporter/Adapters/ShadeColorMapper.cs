@@ -39,8 +39,7 @@ public class ShadeColorMapper
         // coordinate record carries the same illuminant/observer it was calculated with.
         var defaultIlluminantObserver = await posSettingsService.GetDefaultIlluminantObserver();
         var illuminantObserverCompute = IlluminantObserverHubComputeMapper.ToComputeEnum(defaultIlluminantObserver);
-        var illuminantObserverDto = IlluminantObserverEnumComputeMapper.ToDtoEnum(
-            (Selratia.Compute.Abstractions.Enums.IlluminantObserverEnum)illuminantObserverCompute);
+        var illuminantObserverDto = IlluminantObserverEnumMapper.ToDtoEnum(defaultIlluminantObserver);
         
         var rgbIlluminantObserver = await posSettingsService.GetRgbIlluminantObserver();
 

@@ -41,6 +41,11 @@ public class Ingredient : DomainObjectWithSourceId
     public double Density { get; set; }
     public bool Discontinued { get; set; }
 
+    /// <summary>
+    /// Links to the products that hold this ingredient; loaded by EF Core only.
+    /// </summary>
+    public List<ProductAggregate.ProductIngredient>? ProductIngredients { get; set; }
+
     public override bool Equals(object? o)
     {
         if (o is not Ingredient other)

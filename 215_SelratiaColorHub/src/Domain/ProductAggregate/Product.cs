@@ -158,7 +158,7 @@ namespace Selratia.ColorHub.Domain.ProductAggregate
                     var binder = can.Components.FirstOrDefault()?.BinderId;
                     // True only when that binder exists and equals Guid.Empty; a missing first
                     // component or any other binder gives the invalid-binder message.
-                    if (binder is not null and Guid.Empty)
+                    if (binder == Guid.Empty)
                     {
 
                         logger.Log(LogLevel.Warning, "The following can had no binder");

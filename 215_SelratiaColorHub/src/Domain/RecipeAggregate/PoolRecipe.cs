@@ -288,13 +288,13 @@ public class PoolRecipe : DomainObjectWithSourceId
 
             // An empty Id marks the coordinate as new; it is not given an identity here.
             var coord = new RecipeColorCoordinate(
-                        Id: Guid.Empty,
-                        L: result.L,
-                        A: result.a,
-                        B: result.b,
-                        C: result.C,
-                        H: result.h,
-                        IlluminantObserver: defaultIlluminantObserver
+                        id: Guid.Empty,
+                        ciel: result.L,
+                        ciea: result.a,
+                        cieb: result.b,
+                        c: result.C,
+                        h: result.h,
+                        illuminantObserver: defaultIlluminantObserver
                         );
 
             Coordinates.Add(coord);

@@ -11,7 +11,7 @@ public abstract class BaseContextConfiguration<T> : IContextConfiguration where 
 {
     protected readonly EntityTypeBuilder<T> Builder;
 
-    public virtual void Configure() { }
+    public abstract void Configure();
 
     protected BaseContextConfiguration(EntityTypeBuilder<T> builder)
     {

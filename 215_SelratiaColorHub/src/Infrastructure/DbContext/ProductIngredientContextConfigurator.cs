@@ -22,7 +22,7 @@ public class ProductIngredientContextConfigurator : IContextConfiguration
         Builder.HasKey(pi => new { pi.IngredientId, pi.ProductId });
         
         Builder.HasOne(pi => pi.Ingredient)
-            .WithMany()
+            .WithMany(i => i.ProductIngredients)
             .HasForeignKey(pi => pi.IngredientId)
             .OnDelete(DeleteBehavior.Cascade);
         

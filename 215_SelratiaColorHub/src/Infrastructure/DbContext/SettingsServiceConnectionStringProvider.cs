@@ -24,14 +24,12 @@ public class SettingsServiceConnectionStringProvider : IConnectionStringProvider
     }
 
     /// <summary>
-    /// The non-hardware-specific setting wins; the hardware-specific one is read only when the
-    /// first lookup yields null.
+    /// The settings client keeps no hardware-specific level; on a miss in its cache it reloads
+    /// from the server once by itself.
     /// </summary>
     private async Task<CustomSetting?> TryGetSetting(string platformId, string settingId)
     {
-        var result = await settingsServiceClient.TryGetSetting(platformId, settingId, hardwareSpecific: false);
-
-        result ??= await settingsServiceClient.TryGetSetting(platformId, settingId, hardwareSpecific: true);
+        var result = await settingsServiceClient.TryGetSetting(platformId, settingId);
 
         return result;
     }

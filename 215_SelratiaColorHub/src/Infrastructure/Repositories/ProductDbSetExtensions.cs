@@ -15,6 +15,6 @@ public static class ProductDbSetExtensions
         // Loads only the direct ingredient links, not the Ingredient entity behind each link;
         // callers that need it include the deeper path themselves.
         return dbSet
-            .Include(nameof(Product.InternalIngredients));
+            .Include("InternalIngredients");
     }
 }

@@ -40,7 +40,7 @@ public class ProductRepository : BaseRepository<Product>, IProductRepository
         // Uses the two-level path so each ingredient link also carries its Ingredient, unlike the
         // default includes.
         var products = await Dbset()
-            .Include($"{nameof(Product.InternalIngredients)}.Ingredient")
+            .Include("InternalIngredients.Ingredient")
             .ToListAsync();
 
         return products.Select(i => new ProductWithIngredients(i)).ToList();
@@ -166,7 +166,7 @@ public class ProductRepository : BaseRepository<Product>, IProductRepository
     private async Task<IList<Product>> SearchByName(string name)
     {
         return await Dbset()
-            .Include(nameof(Product.InternalIngredients) + ".Ingredient")
+            .Include("InternalIngredients.Ingredient")
             .Where(product => product.Name == name)
             .ToListAsync();
     }

@@ -377,31 +377,24 @@ public class ShadeRepository(
             .ToListAsync();
 
         var brands = await ContextProvider.GetDbContext().Brands
-            .Include(brand => brand.CustomProperties)
+            .Where(brand => brand.ParentBrandId == null)
+            .DefaultBrandIncludes()
             .AsNoTracking()
             .ToListAsync();
 
-        // Shades whose BrandId matches no brand are left out of the result, because this is an
+        // Shades whose BrandItemId matches no brand item are left out of the result, because this is an
         // inner join.
         var shadesWithCollectionBrandDetails = shades
             .Join(
-                brands,
-                s => s.BrandId,
-                brandCustomProperties => brandCustomProperties.Id,
-                (s, brandCustomProperties) => new ShadeWithCollectionBrandDetails
+                brands.SelectMany(brand => brand.BrandItems.Concat(brand.SubBrands.SelectMany(subBrand => subBrand.BrandItems)),
+                    (brand, brandItem) => (Brand: brand, BrandItemId: (Guid?)brandItem.Id)),
+                s => s.BrandItemId,
+                brandOfItem => brandOfItem.BrandItemId,
+                (s, brandOfItem) =>
                 {
-                    ShadeId = s.Id,
-                    ShadeSku = s.Sku,
-                    ShadeName = s.Name,
-                    ShadeStatus = s.Status,
-                    ShadeColorId = s.ColorId,
-                    BrandProductDirection = brandCustomProperties.ProductDirection,
-                    BrandProductAbbreviation = brandCustomProperties.ProductAbbreviation,
-                    CollectionId = s.CollectionId,
-                    BrandItemId = s.BrandItemId,
-                    BrandHexNumber = s.BrandHexNumber,
-                    BrandColorName = s.BrandColorName,
-                    BrandProductLine = s.BrandProductLine
+                    var details = brandOfItem.Brand.GetBrandItemDetails(s.BrandItemId!.Value);
+                    return new ShadeWithCollectionBrandDetails(s, details.brandName, details.subBrandName,
+                        details.brandItemName, details.BrandItemCustomProperties);
                 }).ToList();
 
         // This second join puts a Suppliers list on each row. The list comes from the
@@ -410,7 +403,7 @@ public class ShadeRepository(
         // without a collection are then dropped.
         var shadesWithSuppliers = shades.Join(shadesWithCollectionBrandDetails, shade => shade.Id, sample => sample.ShadeId, (shade, sample) =>
         {
-            sample.Suppliers = shade.CustomProperties.FirstOrDefault(x => x.Key == "Suppliers")?.Value?.Split(",")
+            sample.Suppliers = shade.CustomProperties.FirstOrDefault(x => x.PropertyTypeId == "Suppliers")?.Value?.Split(",")
                 .Select(x => x.TrimStart()).ToList() ?? [];
             return sample;
         }).Where(shade => shade.CollectionId != null);

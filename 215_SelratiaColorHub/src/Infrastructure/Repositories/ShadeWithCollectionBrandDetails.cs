@@ -42,6 +42,15 @@ public class ShadeWithCollectionBrandDetails
 
     public Shade Shade { get; set; }
 
+    public Guid ShadeId => Shade.Id;
+
+    public Guid? CollectionId => Shade.CollectionId;
+
+    /// <summary>
+    /// Entries of the shade's comma-separated "Suppliers" custom property.
+    /// </summary>
+    public List<string> Suppliers { get; set; } = [];
+
     public string? CollectionName { get; set; }
     
     public string? BrandName { get; set; }

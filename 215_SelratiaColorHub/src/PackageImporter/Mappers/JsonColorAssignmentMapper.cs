@@ -22,7 +22,7 @@ public static class JsonColorAssignmentMapper
         return new ColorAssignment(
             recipeId: recipeId,
             productId: productId,
-            colorId: colorId,
+            targetColorId: colorId,
             metamerism: colorAssignment.Metamerism,
             metamerism2: colorAssignment.Metamerism2,
             deltaE2000: colorAssignment.DeltaE2000,
@@ -35,12 +35,12 @@ public static class JsonColorAssignmentMapper
         return new JsonColorAssignment(
             recipeNumber: colorAssignmentApiDto.RecipeNumber,
             colorNumber: colorAssignmentApiDto.ColorNumber,
-            productName: colorAssignmentApiDto.ProductName ?? "",
+            product: colorAssignmentApiDto.ProductName ?? "",
             metamerism: colorAssignmentApiDto.Metamerism,
             metamerism2: colorAssignmentApiDto.Metamerism2,
             deltaE2000: colorAssignmentApiDto.DeltaE2000,
             deltaE76: colorAssignmentApiDto.DeltaE76,
-            deltaECMC: colorAssignmentApiDto.DeltaECMC
+            deltaEcmc: colorAssignmentApiDto.DeltaECMC
         );
     }
 }

@@ -16,10 +16,10 @@ public static class JsonColorCoordinateMapper
     public static RecipeColorCoordinate ToRecipeColorCoordinate(JsonColorCoordinate jsonColorCoordinate)
     {
         return new RecipeColorCoordinate(
-            recipeId: SequentialGuidCreatorStatic.NewGuid(),
+            id: SequentialGuidCreatorStatic.NewGuid(),
             ciel: jsonColorCoordinate.Ciel,
-            cieA: jsonColorCoordinate.Ciea,
-            cieB: jsonColorCoordinate.Cieb,
+            ciea: jsonColorCoordinate.Ciea,
+            cieb: jsonColorCoordinate.Cieb,
             c: jsonColorCoordinate.C,
             h: jsonColorCoordinate.H,
             illuminantObserver: jsonColorCoordinate.IlluminantObserver

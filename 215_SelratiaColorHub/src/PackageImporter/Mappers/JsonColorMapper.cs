@@ -18,9 +18,9 @@ public static class JsonColorMapper
     {
         return new Color(
             id: colorId,
-            sourceId: jsonColor.SourceId,
+            sourceOid: jsonColor.SourceId,
             spectralData: jsonColor.SpectralData.ToArray(),
-            measurementGeometryEnum: jsonColor.MeasurementGeometryEnum,
+            measurementConditionsDto: jsonColor.MeasurementGeometryEnum,
             rgb: new Rgb(jsonColor.R, jsonColor.G, jsonColor.B),
             instrumentType: jsonColor.InstrumentType,
             instrumentSerialNumber: jsonColor.InstrumentSerialNumber,
@@ -28,7 +28,7 @@ public static class JsonColorMapper
             cutoff: jsonColor.Cutoff,
             gloss60: jsonColor.Gloss60,
             contrast: jsonColor.Contrast,
-            colorCoordinates: jsonColor.ColorCoordinates
+            coordinates: jsonColor.ColorCoordinates
                 .Select(JsonColorCoordinateMapper.ToColorCoordinate)
                 .ToList(),
             bandpassCorrected: jsonColor.BandpassCorrected.ConvertToDomain()

@@ -20,10 +20,10 @@ public static class JsonIngredientMapper
             sourceId: ingredient.SourceId,
             name: ingredient.Name,
             sku: ingredient.Sku,
-            type: type,
+            typeEnum: type,
             density: ingredient.Density,
             rgb: new Rgb(ingredient.R, ingredient.G, ingredient.B),
-            colorGroup: ingredient.ColorGroupEnum,
+            groupEnum: ingredient.ColorGroupEnum,
             discontinued: ingredient.Discontinued
         );
     }

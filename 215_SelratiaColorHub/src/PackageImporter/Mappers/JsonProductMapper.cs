@@ -15,10 +15,10 @@ public static class JsonProductMapper
     public static Product ToEntity(JsonProduct product)
     {
         return new Product(
-            sourceOid: product.SourceOid,
+            sourceId: product.SourceOid,
             templateName: product.TemplateName,
             name: string.IsNullOrEmpty(product.Name) ? product.TemplateName : product.Name,
-            ingredientIds: new List<Guid>()
+            components: new List<Guid>()
         );
     }
 

@@ -23,7 +23,7 @@ public static class JsonRecipeComponentMapper
     public static JsonRecipeComponent ToJson(RecipeComponentApiDto recipeComponentApiDto)
     {
         return new JsonRecipeComponent(
-            sku: recipeComponentApiDto.IngredientSku,
+            ingredientSku: recipeComponentApiDto.IngredientSku,
             amount: recipeComponentApiDto.Amount,
             density: recipeComponentApiDto.Density,
             sequence: recipeComponentApiDto.Sequence

@@ -1,5 +1,7 @@
 using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.ApiExporter.ApiDtos;
+using Selratia.ColorHub.Domain;
+using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.RecipeAggregate;
 using Selratia.ColorHub.PackageImporter.JsonModels;
 
@@ -32,6 +34,34 @@ namespace Selratia.ColorHub.PackageImporter.Mappers
             }).ToList();
         }
         
+        /// <summary>
+        /// Builds a new pool recipe (new id) from a package recipe; the first stored spectrum is the
+        /// recipe's spectrum, as ToJson writes it. One unknown ingredient SKU aborts the recipe.
+        /// </summary>
+        public static PoolRecipe ToEntity(JsonRecipe jsonRecipe, Dictionary<string, Guid> ingredientSkuIdMap)
+        {
+            return new PoolRecipe(
+                jsonRecipe.SourceOid,
+                jsonRecipe.SourceName,
+                jsonRecipe.Sequence,
+                jsonRecipe.Opacity,
+                jsonRecipe.Thickness,
+                jsonRecipe.SpectralData.FirstOrDefault() ?? [],
+                UnitEnumMapper.DtoToUnitEnum(jsonRecipe.Unit),
+                jsonRecipe.Coordinates.Select(JsonColorCoordinateMapper.ToRecipeColorCoordinate).ToList(),
+                MapComponents(jsonRecipe.Components ?? [], ingredientSkuIdMap),
+                (jsonRecipe.Properties ?? []).Select(p => new RecipeProperty(p.Key, p.Value)).ToList(),
+                new Rgb(jsonRecipe.R, jsonRecipe.G, jsonRecipe.B),
+                jsonRecipe.Quality,
+                jsonRecipe.MeasurementGeometryTypeEnum,
+                jsonRecipe.CreationDate,
+                jsonRecipe.ModificationDate,
+                jsonRecipe.Sku,
+                jsonRecipe.Contrast,
+                jsonRecipe.SampleSourceId,
+                jsonRecipe.BandpassCorrected.ConvertToDomain());
+        }
+
         /// <summary>
         /// The recipe number comes from the caller, so color assignments can refer to this recipe
         /// by number.

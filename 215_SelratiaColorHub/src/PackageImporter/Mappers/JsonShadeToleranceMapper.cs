@@ -1,3 +1,4 @@
+using Selratia.ColorHub.Adapters;
 using Selratia.ColorHub.ApiExporter.ApiDtos;
 using Selratia.ColorHub.Domain.ColorAggregate;
 using Selratia.ColorHub.Domain.ShadeAggregate;
@@ -19,7 +20,7 @@ namespace Selratia.ColorHub.PackageImporter.Mappers
         {
             // The argument order here differs from ToEntity. The illuminant comes first and the
             // bands run lower-outer, lower-inner, upper-inner, upper-outer.
-            return new JsonShadeTolerance(shadeToleranceApiDto.IlluminantObserverDto.IlluminantObserverDtoEnum, shadeToleranceApiDto.ToleranceTypeId, shadeToleranceApiDto.ToleranceTypeName,
+            return new JsonShadeTolerance(shadeToleranceApiDto.IlluminantObserverDto.IlluminantObserverDtoEnum.ToHubDomainEnum(), shadeToleranceApiDto.ToleranceTypeId, shadeToleranceApiDto.ToleranceTypeName,
                 shadeToleranceApiDto.LowerOuterTolerance, shadeToleranceApiDto.LowerInnerTolerance,
                 shadeToleranceApiDto.UpperInnerTolerance, shadeToleranceApiDto.UpperOuterTolerance);
         }

@@ -1,5 +1,5 @@
 using Selratia.BrandAndDesign.Backend.Adapters.Facades;
-using Selratia.BrandAndDesign.Backend.Infrastructure.ColibriApi.Dtos;
+using Selratia.BrandAndDesign.Backend.Infrastructure.SelratiaApi.Dtos;
 
 namespace Selratia.BrandAndDesign.Backend.Infrastructure.Repositories.Interfaces;
 

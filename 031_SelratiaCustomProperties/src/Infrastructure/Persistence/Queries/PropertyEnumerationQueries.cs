@@ -19,7 +19,7 @@ public static class PropertyEnumerationQueries
       context.PropertyEnumerations
         .AsNoTracking()
         .Single(e => e.PropertyTypeId == propertyTypeId
-            && e.InternalValue == internalValue));
+            && e.PropertyValue == internalValue));
 
   /// <summary>
   /// Results are streamed without tracking; an unknown property type ID gives an empty sequence,

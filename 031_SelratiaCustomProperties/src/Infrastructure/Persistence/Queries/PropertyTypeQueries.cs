@@ -15,9 +15,7 @@ public static class PropertyTypeQueries
         EF.CompileAsyncQuery(
             (CustomPropertiesDbContext context, string entityTypeConstant) =>
                 context.PropertyTypes
-                    .Include(t => t.UserGroups)
-                    .Include(t => t.Enumerations)
-                    .ThenInclude(t => t.UserGroups)
+                    .Include(t => t.PropertyEnumerations)
                     .AsNoTracking()
                     .FirstOrDefault(t => t.TableName == entityTypeConstant)
         );

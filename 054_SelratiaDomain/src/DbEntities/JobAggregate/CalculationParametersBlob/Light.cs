@@ -26,4 +26,10 @@ public class Light : ModelBase, IReadOnlyLight
     {
         return StdIlluminantObserver.TryFromIllAndObs(StdIlluminant.FromString(Illuminant), StdObserver.TryGetFromInt(Observer));
     }
+
+    // used by 044_SelratiaComputationMatching
+    public StdIlluminant GetStdIlluminant()
+    {
+        return StdIlluminant.FromString(Illuminant);
+    }
 }

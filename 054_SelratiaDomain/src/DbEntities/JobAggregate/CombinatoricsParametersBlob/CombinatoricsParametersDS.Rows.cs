@@ -51,6 +51,19 @@ public partial class CombinatoricsParametersDS
         public bool IsConcentrationFixed() => !IsfixNull() && fix;
 
         public bool IsIngredientFixed() => !IsFixFormulationConcentrationNull() && FixFormulationConcentration;
+
+        // used by 044_SelratiaComputationMatching
+        bool IReadonlyCombiParamIngredient.Pot1 => !IsPot1Null() && Pot1;
+
+        bool IReadonlyCombiParamIngredient.Pot2 => !IsPot2Null() && Pot2;
+
+        bool IReadonlyCombiParamIngredient.Pot3 => !IsPot3Null() && Pot3;
+
+        bool IReadonlyCombiParamIngredient.Fix => !IsfixNull() && fix;
+
+        bool? IReadonlyCombiParamIngredient.FixFormulationConcentration => IsFixFormulationConcentrationNull() ? null : FixFormulationConcentration;
+
+        decimal IReadonlyCombiParamIngredient.Price => IsPriceNull() ? 0 : Price;
     }
 
     public partial class AttachedIngredientRow : IReadOnlyAttachedIngredient

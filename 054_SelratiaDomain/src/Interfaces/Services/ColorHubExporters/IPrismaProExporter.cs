@@ -66,7 +66,10 @@ namespace Selratia.Domain.Interfaces.Services.ColorHubExporters
         /// Other
         /// </summary>
         [StringValue("OTHER")]
-        OTHER
+        OTHER,
+
+        // used by 086_SelratiaServicesLegacy (PRISMAPRO export targets)
+        PrismaPro, PrismaPro1Gallon, PrismaPro2_5Liter, Selvera, SelveraFormulaMixingMachine,
     }
 
     /// <summary>

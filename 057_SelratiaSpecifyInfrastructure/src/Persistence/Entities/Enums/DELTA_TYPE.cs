@@ -34,5 +34,9 @@ public enum DELTA_TYPE
     BrillianceIndex,
     DeltaBrillianceIndex,
     SurfaceTemperature,
-    K1_K2_K3, D1STAR, DSCE, DSCG, DSDWO, DSDWG, DSIB, DSIW, DSTM, DSE, D2_WO, XLAB_2, XLCH_2, CMC11, CMC21, DScWG, DIN99 // values the Cq exchange mappers convert
+    K1_K2_K3, D1STAR, DSCE, DSCG, DSDWO, DSDWG, DSIB, DSIW, DSTM, DSE, D2_WO, XLAB_2, XLCH_2, CMC11, CMC21, DScWG, DIN99, // values the Cq exchange mappers convert
+    // used by 044_SelratiaComputationMatching
+    EUCLIDEAN, DEAB, DEFZ, DEFR, DEDIN99D, DEDIN99E, DEDIN99BCMNG, DEDIN99BCM, DEDIN99NG, DECIE2000OFFSET, DEAPPARENCE, SHADE,
+    // used by 132_SelratiaServices
+    CMETRIC, CsInCoordCalcCondition, LsInCoordCalcCondition,
 }

@@ -28,7 +28,9 @@ namespace Selratia.Services.Hub.Util.Abstractions.Enum
         M3 = 3,
         M2_400 = 4,
         M2_420 = 5,
-        M2_460 = 6
+        M2_460 = 6,
+        // used by 132_SelratiaServices
+        None, SixteenHz, ThirtyHz, TwentyHz, _490Blank, _540Blank, _590Blank,
     }
 
     /// <summary>
@@ -52,13 +54,17 @@ namespace Selratia.Services.Hub.Util.Abstractions.Enum
         /// Calculated is 0 and is therefore the value of an unset field.
         /// </summary>
         Calculated = 0,
-        Engineered = 1
+        Engineered = 1,
+        // used by 132_SelratiaServices
+        Commit, Reference,
     }
 
     public enum UnitDtoEnum
     {
         Kg = 1,
         Gramm = 2,
-        Liter = 3
+        Liter = 3,
+        // used by 132_SelratiaServices
+        Percent, Volume, Weight,
     }
 }

@@ -258,21 +258,21 @@ public static class MappingExtensions
         {
             return sourceCustomPropertiesType switch
             {
-                PropertyDataType.INTEGER => CustomPropertiesTypeEnum.INTEGER,
-                PropertyDataType.REAL => CustomPropertiesTypeEnum.REAL,
-                PropertyDataType.STRING => CustomPropertiesTypeEnum.STRING,
-                PropertyDataType.READONLY_STRING => CustomPropertiesTypeEnum.DISPLAY_STRING,
-                PropertyDataType.DATE => CustomPropertiesTypeEnum.DATE,
-                PropertyDataType.TIME => CustomPropertiesTypeEnum.TIME,
-                PropertyDataType.DATETIME => CustomPropertiesTypeEnum.DATETIME,
+                PropertyDataType.INTEGER => CustomPropertiesTypeEnum.Integer,
+                PropertyDataType.REAL => CustomPropertiesTypeEnum.Real,
+                PropertyDataType.STRING => CustomPropertiesTypeEnum.String,
+                PropertyDataType.READONLY_STRING => CustomPropertiesTypeEnum.ReadOnlyString,
+                PropertyDataType.DATE => CustomPropertiesTypeEnum.Date,
+                PropertyDataType.TIME => CustomPropertiesTypeEnum.Time,
+                PropertyDataType.DATETIME => CustomPropertiesTypeEnum.DateTime,
 
-                PropertyDataType.ENUM => CustomPropertiesTypeEnum.ENUM,
-                PropertyDataType.URL => CustomPropertiesTypeEnum.URL,
-                PropertyDataType.RADIO_ENUM => CustomPropertiesTypeEnum.RADIO_ENUM,
-                PropertyDataType.BOOL => CustomPropertiesTypeEnum.BOOL,
-                PropertyDataType.File => CustomPropertiesTypeEnum.FILE,
-                PropertyDataType.LookupEnum => CustomPropertiesTypeEnum.LOOKUP_ENUM,
-                PropertyDataType.Text => CustomPropertiesTypeEnum.TEXT,
+                PropertyDataType.ENUM => CustomPropertiesTypeEnum.Enum,
+                PropertyDataType.URL => CustomPropertiesTypeEnum.Url,
+                PropertyDataType.RADIO_ENUM => CustomPropertiesTypeEnum.RadioEnum,
+                PropertyDataType.BOOL => CustomPropertiesTypeEnum.Bool,
+                PropertyDataType.File => CustomPropertiesTypeEnum.File,
+                PropertyDataType.LookupEnum => CustomPropertiesTypeEnum.LookupEnum,
+                PropertyDataType.Text => CustomPropertiesTypeEnum.Text,
                 _ => throw new ArgumentOutOfRangeException(nameof(sourceCustomPropertiesType), sourceCustomPropertiesType, "")
             };
         }

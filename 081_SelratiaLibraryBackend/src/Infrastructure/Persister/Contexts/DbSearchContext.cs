@@ -71,19 +71,19 @@ public class DbSearchContext : DbContext
 
             entity.HasIndex(e => e.ClassicDesignOid);
 
-            entity.HasIndex(e => e.ColorQualityReportTemplateOid).HasDatabaseName("IX_ColorQualityReportTemplateOid");
+            entity.HasIndex(e => e.ColorQualityReportTemplateOid).HasName("IX_ColorQualityReportTemplateOid");
 
-            entity.HasIndex(e => e.ColorQualityTemplateOid).HasDatabaseName("IX_ColorQualityTemplate_Oid");
+            entity.HasIndex(e => e.ColorQualityTemplateOid).HasName("IX_ColorQualityTemplate_Oid");
 
             entity.HasIndex(e => e.DefaultConditionOid);
 
-            entity.HasIndex(e => e.FolderOid).HasDatabaseName("IX_FolderOid");
+            entity.HasIndex(e => e.FolderOid).HasName("IX_FolderOid");
 
-            entity.HasIndex(e => e.SettingsOid).HasDatabaseName("IX_Settings_Oid");
+            entity.HasIndex(e => e.SettingsOid).HasName("IX_Settings_Oid");
 
-            entity.HasIndex(e => e.SubstrateOid).HasDatabaseName("IX_SubstrateOid");
+            entity.HasIndex(e => e.SubstrateOid).HasName("IX_SubstrateOid");
 
-            entity.HasIndex(e => e.TargetOid).HasDatabaseName("IX_ColorQualiy_TargetOid");
+            entity.HasIndex(e => e.TargetOid).HasName("IX_ColorQualiy_TargetOid");
 
             entity.HasIndex(e => new { e.FolderOid, e.Name });
 
@@ -91,7 +91,7 @@ public class DbSearchContext : DbContext
             // database. An insert without an Oid writes the CLR default.
             entity.Property(e => e.Oid).ValueGeneratedNever();
             entity.Property(e => e.BusinessId).HasMaxLength(255);
-            entity.Property(e => e.SelratiaUser).HasMaxLength(255);
+            entity.Property(e => e.ColibriUser).HasMaxLength(255);
             entity.Property(e => e.ColorQualityTemplateOid).HasColumnName("ColorQualityTemplate_Oid");
             entity.Property(e => e.CreationDate).HasColumnType("datetime");
             entity.Property(e => e.ModificationDate).HasColumnType("datetime");
@@ -117,14 +117,14 @@ public class DbSearchContext : DbContext
             // IsClustered from IX_Folder.
             entity.HasKey(e => e.FolderOid).IsClustered(false);
 
-            entity.HasIndex(e => e.ParentFolderOid).HasDatabaseName("IX_Folder").IsClustered();
+            entity.HasIndex(e => e.ParentFolderOid).HasName("IX_Folder").IsClustered();
 
             entity.HasIndex(e => e.SharedBlobOid);
 
-            entity.HasIndex(e => new { e.CreationDate, e.FolderOid, e.ModificationDate, e.Name, e.FolderType, e.Id }).HasDatabaseName("IX_Folder_FolderType_ID_Include");
+            entity.HasIndex(e => new { e.CreationDate, e.FolderOid, e.ModificationDate, e.Name, e.FolderType, e.Id }).HasName("IX_Folder_FolderType_ID_Include");
 
             entity.Property(e => e.FolderOid).HasColumnName("Folder_OID");
-            entity.Property(e => e.SelratiaUser).HasMaxLength(255);
+            entity.Property(e => e.ColibriUser).HasMaxLength(255);
             entity.Property(e => e.ColorPreview).HasMaxLength(1000);
             entity.Property(e => e.CreationDate).HasColumnType("datetime");
             // Rows inserted without a discriminator get 'Legacy' from the server default. The
@@ -164,13 +164,13 @@ public class DbSearchContext : DbContext
 
             entity.ToTable("Folder_Sample");
 
-            entity.HasIndex(e => e.SampleOid).HasDatabaseName("IX_Folder_Sample").IsClustered();
+            entity.HasIndex(e => e.SampleOid).HasName("IX_Folder_Sample").IsClustered();
 
             // The database rejects a second link between the same folder and sample. Code that
             // adds a sample to a folder has to check first or handle the unique-key violation.
-            entity.HasIndex(e => new { e.FolderOid, e.SampleOid }).HasDatabaseName("UNI_FolderOID_SampleOID").IsUnique();
+            entity.HasIndex(e => new { e.FolderOid, e.SampleOid }).HasName("UNI_FolderOID_SampleOID").IsUnique();
 
-            entity.HasIndex(e => new { e.FolderSampleOid, e.FolderOid }).HasDatabaseName("IX_Folder_Sample_Folder_OID");
+            entity.HasIndex(e => new { e.FolderSampleOid, e.FolderOid }).HasName("IX_Folder_Sample_Folder_OID");
 
             entity.Property(e => e.FolderSampleOid).HasColumnName("Folder_Sample_OID");
             entity.Property(e => e.FolderOid).HasColumnName("Folder_OID");
@@ -196,20 +196,20 @@ public class DbSearchContext : DbContext
             // together.
             entity.HasKey(e => e.PropertyOid).IsClustered(false);
 
-            entity.HasIndex(e => e.ColorQualityOid).HasDatabaseName("IX_ColorQualityOid");
+            entity.HasIndex(e => e.ColorQualityOid).HasName("IX_ColorQualityOid");
 
-            entity.HasIndex(e => e.JobMeasurementOid).HasDatabaseName("IX_JobMeasurementOid");
+            entity.HasIndex(e => e.JobMeasurementOid).HasName("IX_JobMeasurementOid");
 
-            entity.HasIndex(e => e.RecordOid).HasDatabaseName("IX_Property_Record").IsClustered();
+            entity.HasIndex(e => e.RecordOid).HasName("IX_Property_Record").IsClustered();
 
             // Within one record and color quality, each property type can appear only once for
             // each Record_Sequence value. Repeated values of a type have to use a different
             // sequence number.
-            entity.HasIndex(e => new { e.PropertyTypeId, e.RecordOid, e.ColorQualityOid, e.RecordSequence }).HasDatabaseName("IX_Property").IsUnique();
+            entity.HasIndex(e => new { e.PropertyTypeId, e.RecordOid, e.ColorQualityOid, e.RecordSequence }).HasName("IX_Property").IsUnique();
 
-            entity.HasIndex(e => new { e.ColorQualityOid, e.PropertyOid, e.PropertyValue, e.RecordSequence, e.PropertyTypeId }).HasDatabaseName("IX_Property_PropertyType_ID");
+            entity.HasIndex(e => new { e.ColorQualityOid, e.PropertyOid, e.PropertyValue, e.RecordSequence, e.PropertyTypeId }).HasName("IX_Property_PropertyType_ID");
 
-            entity.HasIndex(e => new { e.PropertyOid, e.PropertyTypeId, e.PropertyValue, e.RecordSequence, e.ColorQualityOid }).HasDatabaseName("IX_Property_ColorQualityOid_Include");
+            entity.HasIndex(e => new { e.PropertyOid, e.PropertyTypeId, e.PropertyValue, e.RecordSequence, e.ColorQualityOid }).HasName("IX_Property_ColorQualityOid_Include");
 
             entity.Property(e => e.PropertyOid).HasColumnName("Property_OID");
             // PropertyType_ID has to keep the same length of 20 here, in PropertyEnumeration and
@@ -237,11 +237,11 @@ public class DbSearchContext : DbContext
             // lets the user-group table refer to it.
             entity.HasKey(e => new { e.PropertyTypeId, e.PropertyValue }).IsClustered(false);
 
-            entity.HasIndex(e => e.PropertyEnumerationOid).HasDatabaseName("IX_PropertyEnumeration").IsUnique();
+            entity.HasIndex(e => e.PropertyEnumerationOid).HasName("IX_PropertyEnumeration").IsUnique();
 
             // The enumeration's clustered index is on the type id, so all allowed values of one
             // type are read as one range.
-            entity.HasIndex(e => e.PropertyTypeId).HasDatabaseName("IX_PropertyEnumeration_PropertyType").IsClustered();
+            entity.HasIndex(e => e.PropertyTypeId).HasName("IX_PropertyEnumeration_PropertyType").IsClustered();
 
             entity.Property(e => e.PropertyTypeId)
                 .HasMaxLength(20)
@@ -263,7 +263,7 @@ public class DbSearchContext : DbContext
         {
             // PropertyType_OID is unique even though it is not the key, so other tables can point
             // at a type by this id.
-            entity.HasIndex(e => e.PropertyTypeOid).HasDatabaseName("IX_PropertyType").IsUnique();
+            entity.HasIndex(e => e.PropertyTypeOid).HasName("IX_PropertyType").IsUnique();
 
             entity.Property(e => e.PropertyTypeId)
                 .HasMaxLength(20)
@@ -288,7 +288,7 @@ public class DbSearchContext : DbContext
 
             entity.ToTable("PropertyTypeUserGroup");
 
-            entity.HasIndex(e => e.Oid, "IX_PropertyTypeUserGroupOid");
+            entity.HasIndex(e => e.Oid).HasName("IX_PropertyTypeUserGroupOid");
 
             // The server fills Oid with newid() only when the insert leaves it at its default.
             entity.Property(e => e.Oid).HasDefaultValueSql("(newid())");
@@ -300,7 +300,7 @@ public class DbSearchContext : DbContext
 
             entity.ToTable("PropertyEnumerationUserGroup");
 
-            entity.HasIndex(e => e.PropertyEnumerationOid, "IX_PropertyEnumerationOid");
+            entity.HasIndex(e => e.PropertyEnumerationOid).HasName("IX_PropertyEnumerationOid");
 
             entity.Property(e => e.Oid).HasDefaultValueSql("(newid())");
         });
@@ -314,7 +314,7 @@ public class DbSearchContext : DbContext
             // This index and Result_OID are both marked clustered, but SQL Server allows only one
             // clustered index per table. Any schema created from this model has to resolve which
             // one wins.
-            entity.HasIndex(e => e.Sequence).HasDatabaseName("Sequence").IsClustered();
+            entity.HasIndex(e => e.Sequence).HasName("Sequence").IsClustered();
 
             entity.HasIndex(e => e.CalculationParametersOid);
 
@@ -330,10 +330,10 @@ public class DbSearchContext : DbContext
 
             entity.HasIndex(e => e.PredictedSampleOid);
 
-            entity.HasIndex(e => e.ResultOid).HasDatabaseName("Result_OID").IsClustered();
+            entity.HasIndex(e => e.ResultOid).HasName("Result_OID").IsClustered();
 
             // Result_OID_rep is unique on its own, while Result_OID can repeat across sequences.
-            entity.HasIndex(e => e.ResultOidRep).HasDatabaseName("IX_Result_5").IsUnique();
+            entity.HasIndex(e => e.ResultOidRep).HasName("IX_Result_5").IsUnique();
 
             entity.HasIndex(e => e.StandardSampleOid);
 
@@ -346,7 +346,7 @@ public class DbSearchContext : DbContext
             entity.Property(e => e.Sequence).HasColumnName("Sequence");
             entity.Property(e => e.ResultOid).HasColumnName("Result_OID");
             entity.Property(e => e.Category).HasMaxLength(50);
-            entity.Property(e => e.SelratiaUser).HasMaxLength(255);
+            entity.Property(e => e.ColibriUser).HasMaxLength(255);
             entity.Property(e => e.ColorPreview).HasMaxLength(500);
             entity.Property(e => e.CreationDate).HasColumnType("datetime");
             entity.Property(e => e.FolderOid).HasColumnName("Folder_OID");
@@ -417,7 +417,7 @@ public class DbSearchContext : DbContext
 
             // This composite index serves searches that filter on the fulltone sample and sample
             // type and read the L, a and b values with them.
-            entity.HasIndex(e => new { e.B, e.L, e.FulltoneSampleOid, e.SampleType, e.A }).HasDatabaseName("IX_Sample_Fulltone_Sample_OID_SampleType");
+            entity.HasIndex(e => new { e.B, e.L, e.FulltoneSampleOid, e.SampleType, e.A }).HasName("IX_Sample_Fulltone_Sample_OID_SampleType");
 
             entity.Property(e => e.SampleOid).HasColumnName("Sample_OID");
             // These a, b and h columns keep lower-case names. Renaming the properties must not
@@ -529,18 +529,18 @@ public class DbSearchContext : DbContext
 
         modelBuilder.Entity<UserGroupFolder>(entity =>
         {
-            entity.HasKey(e => e.SelratiaUserGroupFolderOid).IsClustered(false);
+            entity.HasKey(e => e.ColibriUserGroupFolderOid).IsClustered(false);
 
             entity.ToTable("UserGroup_Folder");
 
-            entity.HasIndex(e => e.SelratiaUserGroupOid);
+            entity.HasIndex(e => e.ColibriUserGroupOid);
 
             // User-group rows are clustered by folder, so the groups that can see one folder are
             // read together.
-            entity.HasIndex(e => e.FolderOid).HasDatabaseName("IX_UserGroup_Folder").IsClustered();
+            entity.HasIndex(e => e.FolderOid).HasName("IX_UserGroup_Folder").IsClustered();
 
-            entity.Property(e => e.SelratiaUserGroupFolderOid).HasColumnName("SelratiaUserGroup_Folder_OID");
-            entity.Property(e => e.SelratiaUserGroupOid).HasColumnName("SelratiaUserGroup_OID");
+            entity.Property(e => e.ColibriUserGroupFolderOid).HasColumnName("SelratiaUserGroup_Folder_OID");
+            entity.Property(e => e.ColibriUserGroupOid).HasColumnName("SelratiaUserGroup_OID");
             entity.Property(e => e.EmailNotification).HasColumnName("EMailNotification");
             entity.Property(e => e.FolderOid).HasColumnName("Folder_OID");
 

@@ -113,7 +113,7 @@ public class ColorQualityQueries
         // A record matches if any user group folder of its folder belongs to one of the given
         // groups; an empty set therefore matches nothing.
         colorQualityQueryable = colorQualityQueryable
-            .Where(c => c.Folder.UserGroupFolder.Any(ugf => selratiaUserGroupOids.Contains(ugf.SelratiaUserGroupOid)));
+            .Where(c => c.Folder.UserGroupFolder.Any(ugf => selratiaUserGroupOids.Contains(ugf.ColibriUserGroupOid)));
     }
     
     public static void SearchByColorQualityTemplateOidAndClassicDesignOid(ref IQueryable<ColorQuality> colorQualities, Guid colorQualityTemplateOid, Guid brandItemOid)

@@ -25,7 +25,7 @@ public static class ColorantSetQueries
                 folder =>
                     folder.Discriminator == "Folder" &&
                     folder.UserGroupFolder.Any(
-                        ugf => selratiaUserGroupOids.Contains(ugf.SelratiaUserGroupOid)))
+                        ugf => selratiaUserGroupOids.Contains(ugf.ColibriUserGroupOid)))
             .Select(f => f.FolderOid)
             .ToList();
 

@@ -25,7 +25,7 @@ public static class FolderQueries
                     .Where(folder =>
                         folder.Discriminator == "Folder" &&
                             folder.FolderOid == folderOid &&
-                            folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.SelratiaUserGroupOid)))
+                            folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.ColibriUserGroupOid)))
                     .Select(x => new FolderNode
                     {
                         Oid = x.FolderOid,
@@ -43,7 +43,7 @@ public static class FolderQueries
                 context.Folder
                     .Where(folder =>
                         folder.Discriminator == "Folder" &&
-                            folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.SelratiaUserGroupOid)))
+                            folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.ColibriUserGroupOid)))
                         .Select(x => new FolderNode
                         {
                             Oid = x.FolderOid,
@@ -64,7 +64,7 @@ public static class FolderQueries
                     .Where(folder =>
                         folder.Discriminator == "Folder" &&
                             folder.FolderType == folderType &&
-                            folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.SelratiaUserGroupOid)))
+                            folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.ColibriUserGroupOid)))
                         .Select(x => new FolderNode
                         {
                             Oid = x.FolderOid,
@@ -85,7 +85,7 @@ public static class FolderQueries
                     .Where(folder =>
                         folder.Discriminator == "Folder" &&
                             folderTypes.Contains(folder.FolderType) &&
-                            folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.SelratiaUserGroupOid)))
+                            folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.ColibriUserGroupOid)))
                         .Select(x => new FolderNode
                         {
                             Oid = x.FolderOid,
@@ -113,7 +113,7 @@ public static class FolderQueries
                                 folder.FolderType == folderType &&
                                 folder.ParentFolderOid != null &&
                                 folder.ParentFolderO.ParentFolderOid == null &&
-                                folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.SelratiaUserGroupOid)))
+                                folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.ColibriUserGroupOid)))
                         .Select(x => new FolderNode
                         {
                             Oid = x.FolderOid,
@@ -134,7 +134,7 @@ public static class FolderQueries
                     .Where(folder =>
                             folder.Discriminator == "Folder" &&
                                 folder.ParentFolderOid == parentFolderOid &&
-                                folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.SelratiaUserGroupOid)))
+                                folder.UserGroupFolder.Any(ugf => userGroups.Contains(ugf.ColibriUserGroupOid)))
                         .Select(x => new FolderNode
                         {
                             Oid = x.FolderOid,

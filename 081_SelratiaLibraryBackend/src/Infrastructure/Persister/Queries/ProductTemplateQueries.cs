@@ -29,7 +29,7 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
                     .Where(sg => sg.ProductTemplateOid == oid)
                     .Join(colorCollectionItems,
                         sg => sg.ParallelTemplateCollectionOid,
-                        cci => cci.SelratiaCollectionOid,
+                        cci => cci.ColibriCollectionOid,
                         (sg, cci) => cci.ItemOid)
                     .Join(results,
                         cci => cci,
@@ -57,11 +57,11 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
                 Substrate = MapSubstrate(sample),
                 ThicknessDefinitionName = "CalSet (100%)",
                 FilmWeight = 1.7,
-                ThicknessUnit = ThicknessUnitEnum.Micrometer,
+                ThicknessUnit = ThicknessUnitEnum.microns,
                 Weight = 5,
                 Viscosity = 20,
-                ViscosityUnit = ViscosityUnitEnum.MilliliterPerSeconds,
-                PrintProcess = PrintProcessEnum.UVScreenPrinting
+                ViscosityUnit = ViscosityUnitEnum.mPas,
+                PrintProcess = PrintProcessEnum.UvCured
             };
         }
 
@@ -111,7 +111,7 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
             var allowedFoldersOids = dbSearchContext.Folder
                 .Where(folder => folder.Discriminator == nameof(Folder)
                     && folder.UserGroupFolder
-                        .Any(ugf => selratiaUserGroupOids.Contains(ugf.SelratiaUserGroupOid)))
+                        .Any(ugf => selratiaUserGroupOids.Contains(ugf.ColibriUserGroupOid)))
                 .Select(f => f.FolderOid).ToList();
 
             // The cast means a template with a null FolderOid is never meant to match an allowed

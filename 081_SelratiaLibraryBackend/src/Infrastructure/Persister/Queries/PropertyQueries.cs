@@ -15,30 +15,30 @@ public static class PropertyQueries
         IEnumerable<CustomPropertyDefinition>> CustomPropertyDefinitions =
         EF.CompileQuery(
             (DbSearchContext context, string oid) =>
-                context.MasterMetaModel
+                context.PropertyType
                     .Where(x =>
-                        x.Oid == Guid.Parse(oid))
+                        x.TableName == oid)
                     .Select(x => new CustomPropertyDefinition()
                     {
                         PropertyTypeId = x.PropertyTypeId,
-                        DisplayName = x.DisplayName,
-                        CustomPropertiesType = (PropertyDataType)(x.Type??0),
+                        DisplayName = x.DefaultLabel,
+                        CustomPropertiesType = (PropertyDataType)x.DataType,
                         MinValue = x.MinValue,
                         MaxValue = x.MaxValue,
                         RegEx = x.RegEx,
-                        Label = x.Label,
-                        SortOrder = x.SortOrder,
-                        Private = x.Private,
-                        Mandatory = x.Mandatory,
+                        Label = x.DefaultLabel,
+                        SortOrder = x.SortOrder ?? 0,
+                        Private = x.Private ?? false,
+                        Mandatory = x.Mandatory ?? false,
                         DefaultValue = x.DefaultValue,
                         ParentId = x.ParentId,
-                        PropertyEnumerations = context.MasterMetaPropertyEnum
-                            .Where(xx => xx.PropertyTypeFk == x.PropertyTypeId)
+                        PropertyEnumerations = context.PropertyEnumeration
+                            .Where(xx => xx.PropertyTypeId == x.PropertyTypeId)
                             .Select(xx => new PropertyEnumerationDefinition()
                             {
                                 PropertyValue = xx.PropertyValue,
-                                DisplayName = xx.DisplayName,
-                                SortOrder = xx.SortOrder,
+                                DisplayName = xx.Label,
+                                SortOrder = xx.SortOrder ?? 0,
                                 AllowedParentValuesRegEx = xx.AllowedParentValuesRegEx
                             })
                             .ToList()

@@ -118,6 +118,47 @@ public static class ResultQueries
     }
 
     /// <summary>
+    /// Each property adds its own Where, so a result row must match all of them; a property belongs
+    /// to a result row through Record_OID and Record_Sequence.
+    /// </summary>
+    public static void SearchByProperties(DbSearchContext searchContext, ref IQueryable<Result> results,
+        IDictionary<ResultIncludes, bool> includes, IList<PropertySearchParameter>? customProperties)
+    {
+        if (customProperties is null || customProperties.Count == 0)
+        {
+            return;
+        }
+
+        includes[ResultIncludes.CustomProperties] = true;
+
+        foreach (var property in customProperties)
+        {
+            var preparedPropertyValue = Preparation.PrepareSearchString(property.PropertyValue);
+
+            results = results.Where(r => searchContext.Property.Any(p =>
+                p.RecordOid == r.ResultOid &&
+                p.RecordSequence == r.Sequence &&
+                p.PropertyTypeId == property.PropertyTypeId &&
+                EF.Functions.Like(p.PropertyValue, preparedPropertyValue)));
+        }
+    }
+
+    /// <summary>
+    /// When asked for, keeps of each result only the row with the highest sequence among the rows
+    /// that matched so far.
+    /// </summary>
+    public static void FilterForOnlyLastSequenceRow(ref IQueryable<Result> results, bool? searchOnLast)
+    {
+        if (searchOnLast is not true)
+        {
+            return;
+        }
+
+        var matched = results;
+        results = matched.Where(r => r.Sequence == matched.Where(o => o.ResultOid == r.ResultOid).Max(o => o.Sequence));
+    }
+
+    /// <summary>
     /// Keeps only recipe-type results.
     /// </summary>
     public static void FilterOnlyResultsInRecipeFolders(ref IQueryable<Result> results)
@@ -175,6 +216,6 @@ public static class ResultQueries
         results = results.Where(r => 
             r.FolderO == null || 
             r.FolderO.UserGroupFolder.Any(ugf => 
-                selratiaUserGroupOids.Contains(ugf.SelratiaUserGroupOid)));
+                selratiaUserGroupOids.Contains(ugf.ColibriUserGroupOid)));
     }
 }

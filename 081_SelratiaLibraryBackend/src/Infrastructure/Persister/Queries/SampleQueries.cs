@@ -138,6 +138,14 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
         }
 
         /// <summary>
+        /// Keeps the samples whose discriminator is one of the given kinds.
+        /// </summary>
+        public static void SearchByDiscriminators(ref IQueryable<Models.Sample> samples, string[] discriminators)
+        {
+            samples = samples.Where(s => discriminators.Contains(s.Discriminator));
+        }
+
+        /// <summary>
         /// Each property adds its own Where, so a sample must match all of them. Each property can
         /// be satisfied by a different property row.
         /// </summary>
@@ -218,12 +226,12 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
             // the same SQL statement.
             samples = samples.Where(s => s.FolderSample
                                   .Any(fs => fs.FolderO.UserGroupFolder
-                                      .Any(ugf => selratiaUserGroupOids.Contains(ugf.SelratiaUserGroupOid)))
+                                      .Any(ugf => selratiaUserGroupOids.Contains(ugf.ColibriUserGroupOid)))
                               || searchContext.Sample.Any(masterSample => masterSample.SampleOid == s.MasterSampleOid &&
                                                                           masterSample.FolderSample.Any(fs =>
                                                                               fs.FolderO.UserGroupFolder.Any(ugf =>
                                                                                   selratiaUserGroupOids.Contains(
-                                                                                      ugf.SelratiaUserGroupOid)))));
+                                                                                      ugf.ColibriUserGroupOid)))));
         }
 
         /// <summary>
@@ -255,7 +263,7 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
 
                     samples = modificationOrderedSamples;
                     break;
-                case nameof(StandardLibraryResult.Status):
+                case nameof(Models.Sample.Status):
                     var statusOrderedSamples =
                         sortDescending is true
                             ? samples.OrderByDescending(s => s.Status)
@@ -284,20 +292,14 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
         /// </summary>
         internal static readonly Func<DbSearchContext, Guid, IAsyncEnumerable<StandardLibraryResult>>
             GetStandardsByFolderQuery = EF.CompileAsyncQuery((DbSearchContext context, Guid folderOid) =>
-                context.Sample.Where(standard => standard.StandardFolder.FolderOid == folderOid)
-                    .Include(standard => standard.SampleUserGroup)
-                    .Include(standard => standard.StandardValue)
+                context.Sample.Where(standard => standard.FolderSample.Any(sf => sf.FolderOid == folderOid))
                     .Select(s => new StandardLibraryResult
                     {
-                        StandardOid = s.SampleOid,
-                        StandardName = s.Name,
+                        Oid = s.SampleOid,
+                        Name = s.Name,
                         CreationDate = s.CreationDate,
                         ModificationDate = s.ModificationDate,
-                        UserGroups = s.SampleUserGroup.Select(ug => ug.UserGroupOid).ToList(),
-                        StandardID = s.Id,
-                        StandardValue = s.StandardValue.StandardValue1,
-                        StandardDescription = s.StandardValue.Description,
-                        StandardValueType = s.StandardValue.StandardValueType
+                        Id = s.Id
                     }));
 
         /// <summary>
@@ -307,15 +309,12 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
         /// </summary>
         internal static readonly Func<DbSearchContext, Guid, IAsyncEnumerable<SubstrateLibraryResult>>
             GetSubstratesByFolderQuery = EF.CompileAsyncQuery((DbSearchContext context, Guid folderOid) =>
-                context.Sample.Where(substrate => substrate.SubstrateFolders.Any(sf => sf.FolderOid == folderOid))
-                    .SelectMany(substrate => substrate.CalculatedSamples,
+                context.Sample.Where(substrate => substrate.FolderSample.Any(sf => sf.FolderOid == folderOid))
+                    .SelectMany(substrate => substrate.InverseBackingSampleO,
                         (substrate, sample) => new SubstrateLibraryResult
                         {
-                            SubstrateOid = substrate.SampleOid,
-                            SubstrateName = substrate.Name,
-                            SampleOid = sample.SampleOid,
-                            SampleName = sample.Name,
-                            UserGroups = substrate.SampleUserGroup.Select(ug => ug.UserGroupOid).ToList(),
+                            Oid = substrate.SampleOid,
+                            Name = substrate.Name,
                             CreationDate = sample.CreationDate,
                             ModificationDate = sample.ModificationDate
                         }));

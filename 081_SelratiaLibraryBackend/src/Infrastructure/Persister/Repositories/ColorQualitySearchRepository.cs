@@ -93,7 +93,7 @@ public class ColorQualitySearchRepository(
             Passed = cq.Passed,
             Status = cq.Status,
             ModificationDate = cq.ModificationDate,
-            UserModified = cq.SelratiaUser
+            UserModified = cq.ColibriUser
         };
     }
 
@@ -125,7 +125,7 @@ public class ColorQualitySearchRepository(
             Passed = cq.Passed,
             Status = cq.Status,
             ModificationDate = cq.ModificationDate,
-            UserModified = cq.SelratiaUser
+            UserModified = cq.ColibriUser
         }).ToList();
     }
 
@@ -220,7 +220,7 @@ public class ColorQualitySearchRepository(
             Passed = colorQuality.Passed,
             Status = colorQuality.Status,
             ModificationDate = colorQuality.ModificationDate,
-            UserModified = colorQuality.SelratiaUser
+            UserModified = colorQuality.ColibriUser
         };
     }
 }

@@ -126,8 +126,8 @@ public class ColorantSetSearchRepository(
             MaxConc = ingredient.MaxConc,
             IsDefault = recommended,
             IsApproved = ingredient.Approved,
-            IsWhite = ingredient.IngredientType == (int)IngredientType.BASESOLUTION && ingredient.ColorGroup == (int)ColorGroup.WHITE,
-            IsBlack = ingredient.IngredientType == (int)IngredientType.BASESOLUTION && ingredient.ColorGroup == (int)ColorGroup.BLACK,
+            IsWhite = ingredient.IngredientType == (int)IngredientType.Base && ingredient.ColorGroup == (int)ColorGroup.White,
+            IsBlack = ingredient.IngredientType == (int)IngredientType.Base && ingredient.ColorGroup == (int)ColorGroup.Black,
             SpectrumConditions = spectrumConditions
         };
     }

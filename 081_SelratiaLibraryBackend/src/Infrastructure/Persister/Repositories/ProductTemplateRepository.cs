@@ -39,7 +39,7 @@ public class ProductTemplateRepository : IProductTemplateRepository
 
         // Group filtering must run before ToList so that only rows the user's groups may see are
         // loaded.
-        ProductTemplateQueries.SearchByGroupAccess(context, ref query, [.. claimsPrincipal.UserGroupsFromClaims()]);
+        ProductTemplateQueries.SearchByGroupAccess(context, ref query, claimsPrincipal.UserGroupsFromClaims().ToHashSet());
 
         // Mapping happens in memory after ToList, so the returned sequence is lazily projected
         // from already loaded rows.
@@ -69,7 +69,7 @@ public class ProductTemplateRepository : IProductTemplateRepository
 
         var claimsPrincipal = claimsPrincipalProvider.GetClaimsPrincipal() as ClaimsPrincipal ?? throw new Exception("No claims principal");
 
-        ProductTemplateQueries.SearchByGroupAccess(context, ref query, [.. claimsPrincipal.UserGroupsFromClaims()]);
+        ProductTemplateQueries.SearchByGroupAccess(context, ref query, claimsPrincipal.UserGroupsFromClaims().ToHashSet());
 
         // This query only checks visibility; details are loaded separately once access is
         // confirmed.

@@ -47,7 +47,7 @@ public class RecipeSearchRepository : IRecipeSearchRepository
 
         var claimsPrincipal = claimsPrincipalProvider.GetClaimsPrincipal() as ClaimsPrincipal ?? throw new Exception("No claims principal");
 
-        ResultQueries.SearchByGroupAccess(context, ref query, [.. claimsPrincipal.UserGroupsFromClaims()]);
+        ResultQueries.SearchByGroupAccess(context, ref query, claimsPrincipal.UserGroupsFromClaims().ToHashSet());
 
         ResultQueries.SearchOlderThanModificationDate(ref query, recipeSearchParameters.ModificationDateStart);
         ResultQueries.SearchYoungerThanModificationDate(ref query, recipeSearchParameters.ModificationDateEnd);
@@ -60,7 +60,7 @@ public class RecipeSearchRepository : IRecipeSearchRepository
 
         // These filters receive the include dictionary and may mark data they touch as needed in
         // the result.
-        ResultQueries.SearchByProperties(ref query, includes, recipeSearchParameters.CustomProperties);
+        ResultQueries.SearchByProperties(context, ref query, includes, recipeSearchParameters.CustomProperties);
         ResultQueries.SearchByLabBoundaries(ref query, includes, recipeSearchParameters.LabBoundaries);
         ResultQueries.SearchHigherThanViscosity(ref query, includes, recipeSearchParameters.MinViscosity);
         ResultQueries.SearchLowerThanViscosity(ref query, includes, recipeSearchParameters.MaxViscosity);
@@ -100,7 +100,7 @@ public class RecipeSearchRepository : IRecipeSearchRepository
 
         var claimsPrincipal = claimsPrincipalProvider.GetClaimsPrincipal() as ClaimsPrincipal ?? throw new Exception("No claims principal");
 
-        ResultQueries.SearchByGroupAccess(context, ref query, [.. claimsPrincipal.UserGroupsFromClaims()]);
+        ResultQueries.SearchByGroupAccess(context, ref query, claimsPrincipal.UserGroupsFromClaims().ToHashSet());
 
         // No filter sets an include here, so Lab and viscosity values come back as null.
         var result = SelectRecipeSearchResults(query, includes);

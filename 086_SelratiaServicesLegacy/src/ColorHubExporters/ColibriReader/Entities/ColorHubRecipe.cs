@@ -16,7 +16,7 @@ public class ColorHubRecipe {
       throw new Exception("Result (Colibri recipe) has invalid values: Colorant Set Oid missing");
     }
 
-    if (recipe.CreationDate.HasValue == false) {
+    if (recipe.CreationDate == default) {
       throw new Exception("Result (Colibri recipe) has invalid values: CreationDate missing");
     }
 
@@ -35,7 +35,7 @@ public class ColorHubRecipe {
     // Throws if there are no measurements or no over-white spectrum.
     this.SpectralData = recipe.PredictedSample.Measurements.First().SpectraOverWhite.First().SpectralData; // Spectrum of the first channel that is over white (instead of over black).
     this.ColorantSetOid = recipe.ColorantSetOid.Value;
-    this.CreationDate = recipe.CreationDate.Value;
+    this.CreationDate = recipe.CreationDate;
     if (recipe.FolderOid.HasValue) {
       this.FolderOid = recipe.FolderOid.Value;
     }

@@ -146,7 +146,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
                          && melvatiaDataCache.ExistingBaseCans.ContainsKey(UniqueKey(baseCan));
             // An existing row is replaced only when overwriting is requested; otherwise it is left
             // unchanged.
-            if (exists && writeMode == WriteMode.Overwrite)
+            if (exists && writeMode == WriteMode.DeleteAndInsert)
             {
                 await UpdateAsync(connection, writeMode, baseCan, cT).ConfigureAwait(false);
             }

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Text;
 using Selratia.Domain.Interfaces.Services.ColorHubExporters;
 using Selratia.Localization.Abstractions;
-using Selratia.Services.Legacy.ColorHubExporters.ColibriReader;
+using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader;
 using Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.Entities;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
@@ -148,7 +148,7 @@ public static class MelvatiaBaseOtherReaderWriter
     /// <summary>
     ///     Insert or Update the base others for the specified brand
     /// </summary>
-    public static async Task InsertOrUpdateAsync(ColibriDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache,
+    public static async Task InsertOrUpdateAsync(SelratiaDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache,
         DbConnection connection, WriteMode writeMode,
         MelvatiaPaintBrand brand, CancellationToken cT)
     {
@@ -168,7 +168,7 @@ public static class MelvatiaBaseOtherReaderWriter
     /// of type BaseOther and is approved. Only the brand id and the product code come from the
     /// catalogue.
     /// </summary>
-    private static IEnumerable<MelvatiaPaintBaseOther> TransformBaseOthers(ColibriDataCache colibriDataCache, MelvatiaPaintBrand brand, CancellationToken cancellationToken)
+    private static IEnumerable<MelvatiaPaintBaseOther> TransformBaseOthers(SelratiaDataCache colibriDataCache, MelvatiaPaintBrand brand, CancellationToken cancellationToken)
     {
         IList<MelvatiaPaintBaseOther> melvatiaPaintBaseOthers = new List<MelvatiaPaintBaseOther>();
 
@@ -213,7 +213,7 @@ public static class MelvatiaBaseOtherReaderWriter
 
         // When the row exists and overwriting is not requested, nothing is written and the
         // existing row stays as it is.
-        if (alreadyExists && writeMode == WriteMode.Overwrite)
+        if (alreadyExists && writeMode == WriteMode.DeleteAndInsert)
         {
             await UpdateAsync(connection, writeMode, baseOther, cT).ConfigureAwait(false);
         }

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Text;
 using Selratia.Domain.Interfaces.Services.ColorHubExporters;
 using Selratia.Localization.Abstractions;
-using Selratia.Services.Legacy.ColorHubExporters.ColibriReader;
+using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader;
 using Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.Entities;
 
 namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWriter;
@@ -108,7 +108,7 @@ public static class MelvatiaIngredientDataReaderWriter
     /// own statement, in colorant-set order.
     /// </summary>
     [SuppressMessage("ReSharper", "CommentTypo")]
-    public static async Task InsertOrUpdateAsync(ColibriDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode,
+    public static async Task InsertOrUpdateAsync(SelratiaDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode,
         MelvatiaPaintBrand brand, CancellationToken cT)
     {
         // The whole set is built first, so a missing colorant set throws before any row is
@@ -123,7 +123,7 @@ public static class MelvatiaIngredientDataReaderWriter
     /// Builds one row per approved ingredient of the brand's colorant set. Unapproved or unset
     /// approval is skipped, and ingredients with an empty product code are not filtered out here.
     /// </summary>
-    private static IEnumerable<MelvatiaPaintIngredientData> TransformIngredientData(ColibriDataCache colibriDataCache, MelvatiaPaintBrand brand, CancellationToken cancellationToken)
+    private static IEnumerable<MelvatiaPaintIngredientData> TransformIngredientData(SelratiaDataCache colibriDataCache, MelvatiaPaintBrand brand, CancellationToken cancellationToken)
     {
         IList<MelvatiaPaintIngredientData> melvatiaPaintIngredientDataOutput = new List<MelvatiaPaintIngredientData>();
 
@@ -187,7 +187,7 @@ public static class MelvatiaIngredientDataReaderWriter
 
         // In Replace mode an existing row is deleted and written again; in any other mode an
         // existing row is left untouched.
-        if (recordExistsInDb && writeMode == WriteMode.Replace)
+        if (recordExistsInDb && writeMode == WriteMode.InsertOrUpdate)
         {
             await UpdateAsync(connection, writeMode, ingredientData, cT).ConfigureAwait(false);
         }

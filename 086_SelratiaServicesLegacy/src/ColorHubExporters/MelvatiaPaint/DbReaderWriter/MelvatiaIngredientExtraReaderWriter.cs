@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Text;
 using Selratia.Domain.Interfaces.Services.ColorHubExporters;
 using Selratia.Localization.Abstractions;
-using Selratia.Services.Legacy.ColorHubExporters.ColibriReader;
+using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader;
 using Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.Entities;
 
 namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWriter;
@@ -69,7 +69,7 @@ public static class MelvatiaIngredientExtraReaderWriter
     #region Insert or Update
 
     [SuppressMessage("ReSharper", "CommentTypo")]
-    public static async Task InsertOrUpdateAsync(ColibriDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode,
+    public static async Task InsertOrUpdateAsync(SelratiaDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode,
         MelvatiaPaintBrand brand, CancellationToken cT)
     {
         foreach (var ingredientExtra in TransformIngredientExtra(colibriDataCache, brand, cT))
@@ -82,7 +82,7 @@ public static class MelvatiaIngredientExtraReaderWriter
     /// Ingredients need both approval and a non-empty product code, because the product code
     /// becomes the key column.
     /// </summary>
-    private static IEnumerable<MelvatiaPaintIngredientExtra> TransformIngredientExtra(ColibriDataCache colibriDataCache, MelvatiaPaintBrand brand, CancellationToken cancellationToken)
+    private static IEnumerable<MelvatiaPaintIngredientExtra> TransformIngredientExtra(SelratiaDataCache colibriDataCache, MelvatiaPaintBrand brand, CancellationToken cancellationToken)
     {
         IList<MelvatiaPaintIngredientExtra> melvatiaPaintIngredientExtraOutput = new List<MelvatiaPaintIngredientExtra>();
 
@@ -136,7 +136,7 @@ public static class MelvatiaIngredientExtraReaderWriter
     {
         var recordExistInDb = melvatiaDataCache.ExistingIngredientExtra != null && melvatiaDataCache.ExistingIngredientExtra.ContainsKey(UniqueKey(ingredientExtra));
 
-        if (recordExistInDb && writeMode == WriteMode.Replace)
+        if (recordExistInDb && writeMode == WriteMode.InsertOrUpdate)
         {
             await UpdateAsync(connection, writeMode, ingredientExtra, cT).ConfigureAwait(false);
         }

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.Interfaces.Services.ColorHubExporters;
 using Selratia.Localization.Abstractions;
-using Selratia.Services.Legacy.ColorHubExporters.ColibriReader;
+using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader;
 using Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.Entities;
 
 namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWriter
@@ -122,7 +122,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
         /// Entries are written one at a time in colorant-set order, and each write sees the cache
         /// updates made by the previous ones.
         /// </summary>
-        public static async Task InsertOrUpdateAsync(ColibriDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode, MelvatiaPaintBrand brand, CancellationToken cT)
+        public static async Task InsertOrUpdateAsync(SelratiaDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode, MelvatiaPaintBrand brand, CancellationToken cT)
         {
             var ingredientKandSe = TransformIngredientKandS(colibriDataCache, brand, cT);
             foreach (var ingredientKandS in ingredientKandSe)
@@ -135,7 +135,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
         /// Entries are built only from approved ingredients that have a product code. The K and S
         /// values come from CreateWithValuesInitialized, not from this method.
         /// </summary>
-        private static IEnumerable<MelvatiaPaintIngredientKandS> TransformIngredientKandS(ColibriDataCache colibriDataCache, MelvatiaPaintBrand brand, CancellationToken cancellationToken)
+        private static IEnumerable<MelvatiaPaintIngredientKandS> TransformIngredientKandS(SelratiaDataCache colibriDataCache, MelvatiaPaintBrand brand, CancellationToken cancellationToken)
         {
             IList<MelvatiaPaintIngredientKandS> lIngredientKandS = new List<MelvatiaPaintIngredientKandS>();
             var colorantSet = colibriDataCache.GetColorantSet(brand.ColorantSetOid, cancellationToken);
@@ -187,7 +187,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
             // and none is ever updated.
             var exists = melvatiaDataCache.ExistingIngredientKandS?.ContainsKey(UniqueKey(ingredientKandS)) == true;
 
-            if (exists == true && writeMode == WriteMode.Update)
+            if (exists == true && writeMode == WriteMode.InsertOrUpdate)
             {
                 await UpdateAsync(connection, writeMode, ingredientKandS, cT).ConfigureAwait(false);
             }

@@ -1,4 +1,5 @@
 using Selratia.Domain.Abstractions.Factory;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Services;
@@ -103,7 +104,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
         /// <param name="writeMode"></param>
         /// <param name="colorHubRecipe">recipe to write - if null, FormulaDetailKey will already be present in melvatiaRecipe</param>
         /// <param name="cT">cancellation Token</param>
-        public static async Task InsertOrUpdateAsync(ColibriReader.ColibriDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode, ColorHubRecipe colorHubRecipe, CancellationToken cT)
+        public static async Task InsertOrUpdateAsync(SelratiaReader.SelratiaDataCache colibriDataCache, MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode, ColorHubRecipe colorHubRecipe, CancellationToken cT)
         {
             await InsertOrUpdateAsync(melvatiaDataCache, connection, writeMode, TransformRecipe(melvatiaDataCache, colibriDataCache, colorHubRecipe, cT), cT).ConfigureAwait(false);
         }
@@ -118,7 +119,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
         /// <param name="cT">cancellation Token</param>
         public static async Task InsertOrUpdateAsync(MelvatiaDataCache melvatiaDataCache, DbConnection connection, WriteMode writeMode, MelvatiaPaintMasterTable melvatiaRecipe, CancellationToken cT)
         {
-            if (writeMode == WriteMode.WriteRecords)
+            if (writeMode == WriteMode.InsertOrUpdate)
             {
                 // The existing FormulaDetailsKey is reused, so a replaced row keeps its key. New
                 // rows draw the next key from the cache counter.
@@ -262,7 +263,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
         /// <param name="cancellationToken"></param>
         /// <returns></returns>
         /// <exception cref="GeneralExportException"></exception>
-        private static MelvatiaPaintMasterTable TransformRecipe(MelvatiaDataCache melvatiaDataCache, ColibriReader.ColibriDataCache colibriDataCache, ColorHubRecipe colorHubRecipe, CancellationToken cancellationToken)
+        private static MelvatiaPaintMasterTable TransformRecipe(MelvatiaDataCache melvatiaDataCache, SelratiaReader.SelratiaDataCache colibriDataCache, ColorHubRecipe colorHubRecipe, CancellationToken cancellationToken)
         {
             var colorantSetOid = colorHubRecipe.ColorantSetOid;
 
@@ -362,7 +363,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
         /// <param name="melvatiaRecipe"></param>
         /// <param name="binderOidName"></param>
         /// <exception cref="GeneralExportException"></exception>
-        private static void AddIngredients(ColibriReader.ColibriDataCache colibriDataCache, ColorHubRecipe colorHubRecipe, MelvatiaPaintMasterTable melvatiaRecipe, Dictionary<Guid, string> binderOidName)
+        private static void AddIngredients(SelratiaReader.SelratiaDataCache colibriDataCache, ColorHubRecipe colorHubRecipe, MelvatiaPaintMasterTable melvatiaRecipe, Dictionary<Guid, string> binderOidName)
         {
             var unitHelper = ObjectFactory.Create<IUnitHelper>();
 
@@ -385,7 +386,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
 
             //Convert all master ingredients to tint units
             var conversion = unitHelper.UnitConversionFactor((Selratia.Domain.Constants.DOSAGE_UNIT)matchingCan.DosageUnit,
-                isWeight ? Selratia.Domain.Constants.DOSAGE_UNIT.GRAM : Selratia.Domain.Constants.DOSAGE_UNIT.MILLILITER);
+                isWeight ? Selratia.Domain.Constants.DOSAGE_UNIT.GRAMM : Selratia.Domain.Constants.DOSAGE_UNIT.MILLI_LITER);
 
             melvatiaRecipe.CanSize = matchingCan.Name;
 
@@ -447,7 +448,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
         /// <param name="baseAmount"></param>
         /// <param name="isWeight"></param>
         /// <returns></returns>
-        private static CanData GetBelvatiaCanData(ColibriReader.ColibriDataCache colibriDataCache, ColorHubRecipe recipe, Guid recipeBinderOid, double? baseAmount, bool isWeight)
+        private static CanData GetBelvatiaCanData(SelratiaReader.SelratiaDataCache colibriDataCache, ColorHubRecipe recipe, Guid recipeBinderOid, double? baseAmount, bool isWeight)
         {
             var unitHelper = ObjectFactory.Create<IUnitHelper>();
 
@@ -473,7 +474,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
                 if (baseAmount != null && canBinderData.PrefilledAmount != null)
                 {
                     //Convert the can amount to the formula amount to accommodate mixed unit container sizes (this is uncommon, but happens sometimes)
-                    var containerConversion = unitHelper.UnitConversionFactor((Selratia.Domain.Constants.DOSAGE_UNIT)canDataBinder.CanData.DosageUnit, isWeight ? Selratia.Domain.Constants.DOSAGE_UNIT.GRAM : Selratia.Domain.Constants.DOSAGE_UNIT.MILLILITER);
+                    var containerConversion = unitHelper.UnitConversionFactor((Selratia.Domain.Constants.DOSAGE_UNIT)canDataBinder.CanData.DosageUnit, isWeight ? Selratia.Domain.Constants.DOSAGE_UNIT.GRAMM : Selratia.Domain.Constants.DOSAGE_UNIT.MILLI_LITER);
 
                     var diff = Math.Abs(canBinderData.PrefilledAmount.Value * containerConversion - baseAmount.Value);
                     const double tolerance = 0.05;

@@ -1,5 +1,5 @@
 using Selratia.Domain.Interfaces.Services.ColorHubExporters;
-using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader.Entities;
+using Selratia.Services.Legacy.ColorHubExporters.ColibriReader.Entities;
 using Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.Entities;
 using System.Collections.Concurrent;
 using System.Data.Common;
@@ -118,7 +118,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
                 && melvatiaDataCache.ExistingSelveraProducts.ContainsKey(UniqueKey(product));
 
             // If record exists AND this is a CFU, then delete and re-insert the product.
-            if (recordExistsInCache && writeMode == WriteMode.CFU)
+            if (recordExistsInCache && writeMode == WriteMode.InsertOrUpdate)
             {
                 await UpdateAsync(connection, writeMode, product, cT).ConfigureAwait(false);
             }

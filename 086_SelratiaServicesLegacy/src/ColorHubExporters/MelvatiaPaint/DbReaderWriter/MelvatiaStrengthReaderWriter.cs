@@ -108,7 +108,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
             // Get all the approved base (i.e. product).
             foreach (Domain.DbEntities.ColorantSetAggregate.ColorantSet_Ingredient powerDesignIngredient in colorantSet.ColorantSetIngredient)
             {
-                if (powerDesignIngredient.Ingredient.IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.BASE)
+                if (powerDesignIngredient.Ingredient.IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.Base)
                 {
                     if (powerDesignIngredient.Ingredient.Approved.GetValueOrDefault())
                     {
@@ -126,16 +126,16 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
                     Domain.DbEntities.ColorantSetAggregate.Ingredient chromaticIngredient = colorantIngredient.Ingredient;
 
                     // If chromatic, accept black, white, and colorant types only.
-                    if (chromaticIngredient.IngredientType != Specify.Domain.Models.ColorantSetAggregate.IngredientType.BASE)
+                    if (chromaticIngredient.IngredientType != Specify.Domain.Models.ColorantSetAggregate.IngredientType.Base)
                     {
                         // Some products have a range of approved or not approved.
                         if (chromaticIngredient.Approved.GetValueOrDefault())
                         {
                             MelvatiaPaintStrength ingredientStrength = MelvatiaPaintStrength.CreateWithValuesInitialized(
-                                    brandId: brand.SysBrandId,
-                                    colorantIngredient: chromaticIngredient.ProductCode,
-                                    baseIngredient: selectedBase.ProductCode,
-                                    strength: chromaticIngredient.Strength);
+                                    sysBrandId: brand.SysBrandId,
+                                    ingredientProductCode: chromaticIngredient.ProductCode,
+                                    binderProductCode: selectedBase.ProductCode,
+                                    ingredientStrength: chromaticIngredient.Strength);
 
                             strengths.Add(ingredientStrength);
                         }
@@ -179,7 +179,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
                 && melvatiaDataCache.ExistingStrengths.ContainsKey(UniqueKey(strength));
 
             // If record exists AND this is a CFU, then delete row and replace row.
-            if (recordExistsInCache && writeMode == WriteMode.CFU)
+            if (recordExistsInCache && writeMode == WriteMode.InsertOrUpdate)
             {
                 await UpdateAsync(connection, writeMode, strength, cT).ConfigureAwait(false);
             }

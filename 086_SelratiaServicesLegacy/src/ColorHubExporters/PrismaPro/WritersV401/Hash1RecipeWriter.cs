@@ -5,7 +5,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ColorHubExporters;
 using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader;
-using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader.Entities;
+using Selratia.Services.Legacy.ColorHubExporters.ColibriReader.Entities;
 using Selratia.Services.Legacy.ColorHubExporters.PrismaPro.Entities;
 
 namespace Selratia.Services.Legacy.ColorHubExporters.PrismaPro.WritersV401;
@@ -61,7 +61,7 @@ public static class Hash1RecipeWriter
                 // Base ingredients (type 1) come first, then the rest, each group ordered by
                 // descending amount. The base lookup below therefore finds the largest base.
                 prismaProIngredients.AddRange(posRecipe.Ingredients.Where(i => i.IngredientType != 1).OrderByDescending(i => i.Amount).ToList());
-                var baseSolidRecipe = prismaProIngredients.FirstOrDefault(solidRecipe => solidRecipe.IngredientType == (int)SelratiaIngredientType.Base);
+                var baseSolidRecipe = prismaProIngredients.FirstOrDefault(solidRecipe => solidRecipe.IngredientType == (int)Specify.Domain.Models.ColorantSetAggregate.IngredientType.Base);
                 // A recipe with no base ingredient gets an empty base code, not null, so its CSV
                 // column stays present.
                 prismaProFormula.BaseCode = baseSolidRecipe == null ? "" : baseSolidRecipe.ProductCode;
@@ -85,7 +85,7 @@ public static class Hash1RecipeWriter
                 {
                     // Only colourants reach the output. They keep their order in the source
                     // recipe, not the sorted order built above.
-                    if (selratiaColorant.IngredientType != (int)SelratiaIngredientType.Colorant)
+                    if (selratiaColorant.IngredientType != (int)Specify.Domain.Models.ColorantSetAggregate.IngredientType.Colorant)
                         continue;
 
                     var dosageUnit = ConvertUnitSpecificationNameToDosageUnit(unitSpecificationName);
@@ -182,9 +182,9 @@ public static class Hash1RecipeWriter
         unitSpecificationName switch
         {
             UnitSpecificationName.PrismaPro => DOSAGE_UNIT.QUART,
-            UnitSpecificationName.PrismaPro1Gallon => DOSAGE_UNIT.GAL,
-            UnitSpecificationName.PrismaPro2_5Liter => DOSAGE_UNIT.L,
-            UnitSpecificationName.Selvera => DOSAGE_UNIT.oz,
-            _ => DOSAGE_UNIT.L
+            UnitSpecificationName.PrismaPro1Gallon => DOSAGE_UNIT.GALLON,
+            UnitSpecificationName.PrismaPro2_5Liter => DOSAGE_UNIT.LITER,
+            UnitSpecificationName.Selvera => DOSAGE_UNIT.FL_OZ,
+            _ => DOSAGE_UNIT.LITER
         };
 }

@@ -22,5 +22,7 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         FullTone,
         /// <remarks/>
         Tint,
+        // used by 132_SelratiaServices
+        White,
     }
 }

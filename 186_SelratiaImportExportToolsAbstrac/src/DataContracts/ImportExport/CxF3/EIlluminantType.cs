@@ -36,5 +36,7 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         UL50,
         Custom,
         DE5000,
+        // used by 132_SelratiaServices
+        CWF,
     }
 }

@@ -12,5 +12,7 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         Specular_Included,
         Specular_Excluded,
         Diffuse,
+        // used by 132_SelratiaServices
+        Undefined,
     }
 }

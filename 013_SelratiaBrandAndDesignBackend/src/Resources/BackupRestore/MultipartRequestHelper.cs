@@ -1,0 +1,34 @@
+using Microsoft.Net.Http.Headers;
+
+namespace Selratia.BrandAndDesign.Backend.Resources.BackupRestore;
+
+/// <summary>
+/// Reads the multipart content type and boundary of a backup upload (RestoreController).
+/// </summary>
+public static class MultipartRequestHelper
+{
+    // Content-Type: multipart/form-data; boundary="----WebKitFormBoundarymx2fSWqWSd0OxQqq"
+    // RFC 2046 section 5.1 states that 70 characters is a reasonable limit.
+    public static string GetBoundary(MediaTypeHeaderValue contentType, int lengthLimit)
+    {
+        var boundary = HeaderUtilities.RemoveQuotes(contentType.Boundary).Value;
+
+        if (string.IsNullOrWhiteSpace(boundary))
+        {
+            throw new InvalidDataException("Missing content-type boundary.");
+        }
+
+        if (boundary.Length > lengthLimit)
+        {
+            throw new InvalidDataException($"Multipart boundary length limit {lengthLimit} exceeded.");
+        }
+
+        return boundary;
+    }
+
+    public static bool IsMultipartContentType(string contentType)
+    {
+        return !string.IsNullOrEmpty(contentType)
+               && contentType.IndexOf("multipart/", StringComparison.OrdinalIgnoreCase) >= 0;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Selratia.Library.Backend.Abstractions.Dto;
+
+/// <summary>
+/// Switches a classic report template on or off.
+/// </summary>
+public class ModifyClassicReportTemplateIsActiveRequestDto
+{
+}

@@ -1,0 +1,8 @@
+namespace Selratia.Library.Backend.Abstractions.Dto;
+
+/// <summary>
+/// A change to a classic report template.
+/// </summary>
+public class PatchTemplateRequestDto
+{
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using System.Security.Claims;
+using System.Security.Principal;
+using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
+using Selratia.Library.Backend;
+using Selratia.Library.Backend.Adapters.Contexts;
+using Selratia.Library.Backend.Adapters.Facades;
+using Selratia.Library.Backend.Infrastructure.Persister.Contexts;
+using Selratia.Library.Backend.Infrastructure.Persister.Models;
+using Selratia.Library.Backend.Infrastructure.Persister.Repositories;
+using Selratia.Library.Backend.UseCases;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    public class LibraryBackendTests
+    {
+        [Fact]
+        public async Task LibraryBackendFindsTheStandardStoredInAFolderAndNoOther()
+        {
+            var database = Guid.NewGuid().ToString();
+            var folder = Guid.NewGuid();
+            var standard = Guid.NewGuid();
+            using (var db = InMemoryLibrary.Create(database))
+            {
+                db.Sample.Add(new Sample { SampleOid = standard, Name = "Red 485", Id = "R485", Discriminator = Constants.StandardDiscriminator, CreationDate = new DateTime(2024, 1, 2) });
+                db.FolderSample.Add(new FolderSample { FolderSampleOid = Guid.NewGuid(), SampleOid = standard, FolderOid = folder });
+                var elsewhere = Guid.NewGuid();
+                db.Sample.Add(new Sample { SampleOid = elsewhere, Name = "Blue 072", Discriminator = Constants.StandardDiscriminator, CreationDate = new DateTime(2024, 1, 3) });
+                db.FolderSample.Add(new FolderSample { FolderSampleOid = Guid.NewGuid(), SampleOid = elsewhere, FolderOid = Guid.NewGuid() });
+                db.SaveChanges();
+            }
+
+            var provider = new InMemoryLibrary(database);
+            var facade = new StandardSearchFacade(
+                new StandardSearchRepository(provider, new GivenPrincipal(new ClaimsPrincipal())),
+                new StatusRepository(provider), new CieLabService(), null!);
+
+            var found = await facade.GetByFolderAsync(folder, default);
+
+            var entry = Assert.Single(found);
+            Assert.Equal(standard, entry.Oid);
+            Assert.Equal("Red 485", entry.Name);
+            Assert.Equal("R485", entry.Id);
+            Assert.Empty(await facade.GetByFolderAsync(Guid.NewGuid(), default));
+        }
+
+        private sealed class GivenPrincipal : IColibriPrincipalProvider
+        {
+            private IPrincipal principal;
+            public GivenPrincipal(IPrincipal principal) => this.principal = principal;
+            public IPrincipal GetClaimsPrincipal() => principal;
+            public void SetClaimsPrincipal(IPrincipal value) => principal = value;
+        }
+
+        /// <summary>The library database in memory, as SQL Server is not at hand.</summary>
+        private sealed class InMemoryLibrary : IDbSearchContextProvider
+        {
+            private readonly string database;
+            public InMemoryLibrary(string database) => this.database = database;
+            public static DbSearchContext Create(string database) =>
+                new DbSearchContext(new DbContextOptionsBuilder<DbSearchContext>().UseInMemoryDatabase(database).Options);
+            public DbSearchContext CreateDbSearchContext() => Create(database);
+        }
+    }
+}
