@@ -11,7 +11,7 @@ namespace Selratia.Root.Services
         {
             // The factory picks the web-API or database implementation per resolution, based on
             // the user's current data access mode.
-            diContainer.Register<IPropertyTypeService>( LifeStyle.Cascading, ColibriSimpleInjectorServiceFactory.GetIPropertyTypeService );
+            diContainer.Register<IPropertyTypeService>( LifeStyle.Transient, ColibriSimpleInjectorServiceFactory.GetIPropertyTypeService );
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Selratia.AspNet {
   /// <summary>
   /// Reads settings straight from the host configuration, for example appsettings.json.
   /// </summary>
-  public class AppSettingsJsonConfigManager : IConfigurationManager {
+  public class AppSettingsJsonConfigManager : Selratia.Domain.Interfaces.Services.IConfigurationManager {
 
     public AppSettingsJsonConfigManager(IConfiguration configuration) {
       this.configuration = configuration;

@@ -1,4 +1,3 @@
-using Colibri.Common;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Licensing.Abstractions;
 using Selratia.Licensing.Web.Services;

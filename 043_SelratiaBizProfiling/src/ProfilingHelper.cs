@@ -81,7 +81,7 @@ public class ProfilingHelper
             //Single measurements means just observe indivilal wavelength absorbtion
             for (int i = 0; i < noOfWavelengths; i++)
             {
-                alpha[i] = masterMeasList[0].OverWhiteSpectrum.GetSpectrum(sampleIndex:1).YData[i] - instrumentMeasList[0].OverWhiteSpectrum.GetSpectrum(1).YData[i];
+                alpha[i] = masterMeasList[0].OverWhiteSpectrum.GetSpectrum(sequence:1).YData[i] - instrumentMeasList[0].OverWhiteSpectrum.GetSpectrum(1).YData[i];
                 beta[i] = 1;
             }
 
@@ -148,7 +148,7 @@ public class ProfilingHelper
         for (int instIndex = 0; instIndex < instrumentMeas.Count; instIndex++)
         {
             double[] sampleSpectrum =
-                instrumentMeas[instIndex].OverWhiteSpectrum.GetSpectrum(sampleIndex: 1).YData;
+                instrumentMeas[instIndex].OverWhiteSpectrum.GetSpectrum(sequence: 1).YData;
             double[] xDataInstSample = SpectrumHelper.GetXData(sampleSpectrum);
             instResponseNewX[instIndex] =
                 LagrangeInterpolation.Interpolate(xDataInstSample,
@@ -158,7 +158,7 @@ public class ProfilingHelper
         List<double[]> masterData = new List<double[]>();
         foreach (var masterSpektrum in masterMeas)
         {
-            masterData.Add(masterSpektrum.OverWhiteSpectrum.GetSpectrum(sampleIndex: 1).YData);
+            masterData.Add(masterSpektrum.OverWhiteSpectrum.GetSpectrum(sequence: 1).YData);
         }
 
         for (int indexWaveLength = 0; indexWaveLength < noOfWavelengths; indexWaveLength++)

@@ -1,5 +1,4 @@
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Services.Job;
 using Selratia.Framework.DependencyInjection;
 
 namespace Selratia

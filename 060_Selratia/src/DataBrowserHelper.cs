@@ -1,6 +1,5 @@
 using Selratia.Biz.Datasets;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
-using Selratia.Domain.Interfaces.Adapters;
 using Selratia.Framework.SequentialGuids;
 using System;
 using System.Collections.Generic;

@@ -564,11 +564,11 @@ namespace Selratia.Biz.Datasets {
                         double FlopIndex, 
                         double JETNESS_MC, 
                         double JETNESS_DM, 
-                        double UNDERTONE_ASSESSMENT, 
+                        string UNDERTONE_ASSESSMENT, 
                         double Transparency, 
                         double Contrast, 
                         double WhitenessBerger, 
-                        double SolvotiaColorScaleASTM_D1544, 
+                        string SolvotiaColorScaleASTM_D1544, 
                         double LRV, 
                         double InverseOpacity) {
                 ColorCoordinateRow rowColorCoordinateRow = ((ColorCoordinateRow)(this.NewRow()));
@@ -732,7 +732,7 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnJETNESS_MC);
                 this.columnJETNESS_DM = new System.Data.DataColumn("JETNESS_DM", typeof(double), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnJETNESS_DM);
-                this.columnUNDERTONE_ASSESSMENT = new System.Data.DataColumn("UNDERTONE_ASSESSMENT", typeof(double), null, System.Data.MappingType.Element);
+                this.columnUNDERTONE_ASSESSMENT = new System.Data.DataColumn("UNDERTONE_ASSESSMENT", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnUNDERTONE_ASSESSMENT);
                 this.columnTransparency = new System.Data.DataColumn("Transparency", typeof(double), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnTransparency);
@@ -740,7 +740,7 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnContrast);
                 this.columnWhitenessBerger = new System.Data.DataColumn("WhitenessBerger", typeof(double), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnWhitenessBerger);
-                this.columnSolvotiaColorScaleASTM_D1544 = new System.Data.DataColumn("SolvotiaColorScaleASTM_D1544", typeof(double), null, System.Data.MappingType.Element);
+                this.columnSolvotiaColorScaleASTM_D1544 = new System.Data.DataColumn("SolvotiaColorScaleASTM_D1544", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnSolvotiaColorScaleASTM_D1544);
                 this.columnLRV = new System.Data.DataColumn("LRV", typeof(double), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnLRV);
@@ -1251,10 +1251,10 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            public double UNDERTONE_ASSESSMENT {
+            public string UNDERTONE_ASSESSMENT {
                 get {
                     try {
-                        return ((double)(this[this.tableColorCoordinate.UNDERTONE_ASSESSMENTColumn]));
+                        return ((string)(this[this.tableColorCoordinate.UNDERTONE_ASSESSMENTColumn]));
                     }
                     catch (System.InvalidCastException e) {
                         throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
@@ -1307,10 +1307,10 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            public double SolvotiaColorScaleASTM_D1544 {
+            public string SolvotiaColorScaleASTM_D1544 {
                 get {
                     try {
-                        return ((double)(this[this.tableColorCoordinate.SolvotiaColorScaleASTM_D1544Column]));
+                        return ((string)(this[this.tableColorCoordinate.SolvotiaColorScaleASTM_D1544Column]));
                     }
                     catch (System.InvalidCastException e) {
                         throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);

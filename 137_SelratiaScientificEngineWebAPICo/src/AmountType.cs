@@ -12,5 +12,7 @@ public enum AmountType
     PrintReadyAmount,
     // used by 044_SelratiaComputationMatching
     PercentageSolid, PercentageFormulation,
+    // used by 132_SelratiaServices
+    PercentageWt, PhTr,
 #pragma warning restore CS1591
 }

@@ -13,7 +13,7 @@ public class LocalLicensingBindings : ColibriDiBindings
         container.Register<IColibriVersionProvider, VersionHelper>(LifeStyle.Singleton);
         container.Register<IDeploymentTypeProvider, DeploymentTypeProvider>(LifeStyle.Singleton);
         container.Register<ILicenseManager, LicenseManager>(LifeStyle.Singleton);
-        container.Register<ISelratiaDeviceLicensePathChecker, ColibriDeviceLicensePathChecker>(LifeStyle.Singleton);
+        container.Register<ISelratiaDeviceLicensePathChecker, SelratiaDeviceLicensePathChecker>(LifeStyle.Singleton);
         // Always reports a non-remote, non-web session, so licensing logic that depends on the
         // session type follows the local path.
         container.Register<ISessionTypeProvider, DummySessionTypeProvider>(LifeStyle.Singleton);

@@ -3,6 +3,7 @@ using Selratia.Domain.Interfaces.Persistence.Handlers;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Persistence.Common.Handlers;
+using Selratia.Persistence.Ef6Persistence;
 using Selratia.Persistence.Common.Handlers.ColibriUserGroupHandler;
 using Selratia.Persistence.Common.Handlers.ColorantSetHandler;
 using Selratia.Persistence.Common.Handlers.ColorQualityHandler;

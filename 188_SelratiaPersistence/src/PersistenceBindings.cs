@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Handlers;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.Interfaces.Persistence.Repositories.GenericRepository;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Abstractions.Dtos;
 using Selratia.Framework.DependencyInjection;
@@ -47,7 +46,6 @@ using Selratia.Persistence.SqlServer.DropCreate;
 using Selratia.Persistence.SqlServer.Legacy;
 using Selratia.Persistence.SqlServer.Migration;
 using Selratia.Persistence.SqlServer.Migration.MigrationScripts;
-using Selratia.Persistence.SqlServer.Migration.MigrationScripts.Placeholders;
 using Selratia.Persistence.WebApiPersistence.Client;
 using Selratia.Persistence.WebApiPersistence.Client.GenericRepository;
 using Selratia.Persistence.WebApiPersistence.Server;
@@ -103,7 +101,7 @@ public class PersistenceBindings : ColibriDiBindings
         diContainer.Register<IColorHubBackupService, ColorHubBackupService>(LifeStyle.Singleton);
 
         // The all-concerns migration resolves to a Dummy that always reports
-        // DatabaseVersionState.Ok with no concerns to upgrade. Any version check routed through
+        // DatabaseVersionState.VersionsMatch with no concerns to upgrade. Any version check routed through
         // this interface therefore never asks for an upgrade.
         diContainer.Register<IAllConcernsMigrationService, DummyAllConcernsMigrationService>(LifeStyle.Singleton);
         diContainer.Register<IColorHubMigrationService, ColorHubMigrationService>(LifeStyle.Singleton);
@@ -980,7 +978,7 @@ public class PersistenceBindings : ColibriDiBindings
         /// </summary>
         public Task<AllConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlyColibriDbConnection colibriDbConnection, CancellationToken cancellationToken = default)
         {
-            return Task.FromResult(new AllConcernUpgradeInfo(DatabaseVersionState.Ok, Array.Empty<ConcernUpgradeInfo>(), Array.Empty<ConcernUpgradeInfo>()));
+            return Task.FromResult(new AllConcernUpgradeInfo(DatabaseVersionState.VersionsMatch, Array.Empty<ConcernUpgradeInfo>(), Array.Empty<ConcernUpgradeInfo>()));
         }
 
         /// <summary>

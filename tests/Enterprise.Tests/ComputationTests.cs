@@ -33,5 +33,61 @@ namespace Enterprise.Tests
                 BandpassCorrectedState.Unknown);
             Assert.True(ArtificialSpectrumCalculator.DeltaE(lab, target) < 0.01);
         }
+
+        [Fact]
+        public void ProfiledSpectrumAppliesOffsetGainAndHalfStepShift()
+        {
+            // 31 values = 400..700 nm in 10 nm steps; y[i] = 0.5 + 0.01 * i rises 0.001 per nm.
+            // y_prof[i] = alpha + beta * y(x_i + shift): alpha 0.1, beta 2.
+            var source = new double[31];
+            var alpha = new double[31];
+            var beta = new double[31];
+            var shift = new double[31];
+            for (int i = 0; i < 31; i++)
+            {
+                source[i] = 0.5 + 0.01 * i;
+                alpha[i] = 0.1;
+                beta[i] = 2;
+            }
+            shift[5] = 5;   // 450 nm read at 455 nm: 0.55 + 0.005 = 0.555 -> 0.1 + 2 * 0.555 = 1.21
+            shift[12] = -5; // 520 nm read at 515 nm: 0.62 - 0.005 = 0.615 -> 0.1 + 2 * 0.615 = 1.33
+            shift[0] = -5;  // no neighbour below 400 nm: shift ignored -> 0.1 + 2 * 0.5 = 1.1
+
+            double[] profiled = Selratia.Biz.Profiling.ProfilingHelper.GetProfiledSpectrum(source, alpha, beta, shift);
+
+            Assert.Equal(31, profiled.Length);
+            Assert.Equal(1.1, profiled[0], 9);
+            Assert.Equal(0.1 + 2 * 0.53, profiled[3], 9);
+            Assert.Equal(1.21, profiled[5], 9);
+            Assert.Equal(1.33, profiled[12], 9);
+        }
+
+        [Fact]
+        public void CieLabToleranceSolidIsASphereAroundTheStandard()
+        {
+            // With the CIELab difference, dE = 2 is the sphere of radius 2 around L 50, a 10, b -20.
+            // The first point (polar angle 0) lies straight up the L axis: (52, 10, -20); the
+            // second (polar 90 deg, azimuth 0) on the a axis: (50, 12, -20).
+            var standard = new Selratia.Controls.Coordinates(50, 10, -20,
+                Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.NotCorrected);
+            double[] kParams = { 2, 1, 1, 1, 1, 1, 1, 1 };
+
+            Selratia.Controls.Colordiff.GetLab3D(
+                Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CIELab, kParams, 4,
+                standard, 2.0, out var plotL, out var plotA, out var plotB);
+
+            Assert.Equal(8, plotL.Count);
+            Assert.Equal(52, plotL[0], 6);
+            Assert.Equal(10, plotA[0], 6);
+            Assert.Equal(-20, plotB[0], 6);
+            Assert.Equal(50, plotL[1], 6);
+            Assert.Equal(12, plotA[1], 6);
+            Assert.Equal(-20, plotB[1], 6);
+            for (int i = 0; i < plotL.Count; i++)
+            {
+                double dE = System.Math.Sqrt(System.Math.Pow(plotL[i] - 50, 2) + System.Math.Pow(plotA[i] - 10, 2) + System.Math.Pow(plotB[i] + 20, 2));
+                Assert.Equal(2.0, dE, 6);
+            }
+        }
     }
 }

@@ -24,5 +24,7 @@ public enum CustomPropertyEntityTypeEnum
     ColorQualityTarget,
     ColorQualitySample,
     EvaluationJob,
-    EvaluationTarget
+    EvaluationTarget,
+    Assessment, // used by 025_SelratiaProduceProductionAssessm
+    ClrRecipes, // used by 025_SelratiaProduceProductionAssessm
 }

@@ -11,5 +11,10 @@ namespace Selratia.Spectrometer.Abstractions.Constants
         // used by 066_SelratiaComputation: the two correction methods its conversions name
         Simple,
         Advanced,
+        // used by 118_SelratiaBizObjectViewer3D
+        Emission,
+        Absorption,
+        Illuminant,
+        Reflectance,
     }
 }

@@ -7,5 +7,6 @@ public enum BatchCorrectionStrategy
 {
     MinimalAdditionNoBinder = 0,
     MinimalAdditionWithBinder = 1,
-    TargetTotalAmount = 2
+    TargetTotalAmount = 2,
+    NoStrategy, // used by 025_SelratiaProduceProductionAssessm
 }

@@ -24,52 +24,52 @@ public class ComputeAttributeBindings : ColibriDiBindings
 
         // Every service below is registered with the singleton lifestyle, so one instance serves
         // all resolutions and implementations must hold no per-call state.
-        container.Register<ISpectrumDtoBuilder, SpectrumDtoBuilder>(LifeStyle.Singelton);
-        container.Register<ICieCoordinateCalculator, CieCoordinateCalculator>(LifeStyle.Singelton);
+        container.Register<ISpectrumDtoBuilder, SpectrumDtoBuilder>(LifeStyle.Singleton);
+        container.Register<ICieCoordinateCalculator, CieCoordinateCalculator>(LifeStyle.Singleton);
         // Each colour difference formula has its own interface, so consumers ask for the specific
         // formula rather than choosing one at run time.
-        container.Register<IDeltaECalculator, DeltaECalculator>(LifeStyle.Singelton);
-        container.Register<IDeltaE2000Calculator, DeltaE2000Calculator>(LifeStyle.Singelton);
-        container.Register<IDeltaE94Calculator, DeltaE94Calculator>(LifeStyle.Singelton);
-        container.Register<IDeltaFmc2Calculator, DeltaFmc2Calculator>(LifeStyle.Singelton);
-        container.Register<IDeltaECmcCalculator, DeltaECmcCalculator>(LifeStyle.Singelton);
-        container.Register<IDeltaEDin99Calculator, DeltaEDin99Calculator>(LifeStyle.Singelton);
-        container.Register<IRgbCoordinateCalculator, RGBCoordinateCalculator>(LifeStyle.Singelton);
-        container.Register<IChromaticAdaptationCalculator, ChromaticAdaptationCalculator>(LifeStyle.Singelton);
-        container.Register<IArtificialSpectrumBuilder, ArtificialSpectrumBuilder>(LifeStyle.Singelton);
-        container.Register<ILightReflectanceValueCalculator, LightReflectanceValueCalculator>(LifeStyle.Singelton);
-        container.Register<IColorDepthCalculator, ColorDepthCalculator>(LifeStyle.Singelton);
-        container.Register<ISmartmatchCalculator, SmartMatchCalculator>(LifeStyle.Singelton);
-        container.Register<IDensitometryCalculator, DensitometryCalculator>(LifeStyle.Singelton);
-        container.Register<IGlobalColorStrengthCalculator, GlobalColorStrengthCalculator>(LifeStyle.Singelton);
+        container.Register<IDeltaECalculator, DeltaECalculator>(LifeStyle.Singleton);
+        container.Register<IDeltaE2000Calculator, DeltaE2000Calculator>(LifeStyle.Singleton);
+        container.Register<IDeltaE94Calculator, DeltaE94Calculator>(LifeStyle.Singleton);
+        container.Register<IDeltaFmc2Calculator, DeltaFmc2Calculator>(LifeStyle.Singleton);
+        container.Register<IDeltaECmcCalculator, DeltaECmcCalculator>(LifeStyle.Singleton);
+        container.Register<IDeltaEDin99Calculator, DeltaEDin99Calculator>(LifeStyle.Singleton);
+        container.Register<IRgbCoordinateCalculator, RGBCoordinateCalculator>(LifeStyle.Singleton);
+        container.Register<IChromaticAdaptationCalculator, ChromaticAdaptationCalculator>(LifeStyle.Singleton);
+        container.Register<IArtificialSpectrumBuilder, ArtificialSpectrumBuilder>(LifeStyle.Singleton);
+        container.Register<ILightReflectanceValueCalculator, LightReflectanceValueCalculator>(LifeStyle.Singleton);
+        container.Register<IColorDepthCalculator, ColorDepthCalculator>(LifeStyle.Singleton);
+        container.Register<ISmartmatchCalculator, SmartMatchCalculator>(LifeStyle.Singleton);
+        container.Register<IDensitometryCalculator, DensitometryCalculator>(LifeStyle.Singleton);
+        container.Register<IGlobalColorStrengthCalculator, GlobalColorStrengthCalculator>(LifeStyle.Singleton);
         // Each colour strength method is registered under its own interface, so a method is chosen
         // by resolving its interface.
-        container.Register<IColorStrengthRalletecCalculator, ColorStrengthRalletecCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthColorDepthFatiCalculator, ColorStrengthColorDepthFatiCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthColorDepthSelfFatiCalculator, ColorStrengthColorDepthSelfFatiCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthConcentrationThicknessCalculator, ColorStrengthConcentrationThicknessCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthIso787_26Calculator, ColorStrengthIso787_26Calculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthRelativeStrengthSumCalculator, ColorStrengthRelativeStrengthSumCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthRelativeStrengthSwlCalculator, ColorStrengthRelativeStrengthSwlCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthRelativeStrengthWsumCalculator, ColorStrengthRelativeStrengthWsumCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthUserWavelengthCalculator, ColorStrengthUserWavelengthCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthXCalculator, ColorStrengthXCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthYCalculator, ColorStrengthYCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthZCalculator, ColorStrengthZCalculator>(LifeStyle.Singelton);
-        container.Register<IColorStrengthDin55603V2003Dash01Calculator, ColorStrengthDin55603V2003Dash01Calculator>(LifeStyle.Singelton);
-        container.Register<IMetamerismIndexCalculator, MetamerismIndexCalculator>(LifeStyle.Singelton);
-        container.Register<IHunterCoordinateCalculator, HunterCoordinateCalculator>(LifeStyle.Singelton);
-        container.Register<IDin99CoordinateCalculator, Din99CoordinateCalculator>(LifeStyle.Singelton);
-        container.Register<ISpotColorToneValueCalculator, SpotColorToneValueCalculator>(LifeStyle.Singelton);
-        container.Register<IContrastCalculator, ContrastCalculator>(LifeStyle.Singelton);
-        container.Register<IOpacityCalculator, OpacityCalculator>(LifeStyle.Singelton);
-        container.Register<IInverseOpacityCalculator, InverseOpacityCalculator>(LifeStyle.Singelton);
-        container.Register<IWhitenessCalculator, WhitenessCalculator>(LifeStyle.Singelton);
-        container.Register<ITintingCalculator, TintingCalculator>(LifeStyle.Singelton);
-        container.Register<IHazeCalculator, HazeCalculator>(LifeStyle.Singelton);
-        container.Register<IDeltaXYZxyCalculator, DeltaXYZxyCalculator>(LifeStyle.Singelton);
+        container.Register<IColorStrengthRalletecCalculator, ColorStrengthRalletecCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthColorDepthFatiCalculator, ColorStrengthColorDepthFatiCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthColorDepthSelfFatiCalculator, ColorStrengthColorDepthSelfFatiCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthConcentrationThicknessCalculator, ColorStrengthConcentrationThicknessCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthIso787_26Calculator, ColorStrengthIso787_26Calculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthRelativeStrengthSumCalculator, ColorStrengthRelativeStrengthSumCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthRelativeStrengthSwlCalculator, ColorStrengthRelativeStrengthSwlCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthRelativeStrengthWsumCalculator, ColorStrengthRelativeStrengthWsumCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthUserWavelengthCalculator, ColorStrengthUserWavelengthCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthXCalculator, ColorStrengthXCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthYCalculator, ColorStrengthYCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthZCalculator, ColorStrengthZCalculator>(LifeStyle.Singleton);
+        container.Register<IColorStrengthDin55603V2003Dash01Calculator, ColorStrengthDin55603V2003Dash01Calculator>(LifeStyle.Singleton);
+        container.Register<IMetamerismIndexCalculator, MetamerismIndexCalculator>(LifeStyle.Singleton);
+        container.Register<IHunterCoordinateCalculator, HunterCoordinateCalculator>(LifeStyle.Singleton);
+        container.Register<IDin99CoordinateCalculator, Din99CoordinateCalculator>(LifeStyle.Singleton);
+        container.Register<ISpotColorToneValueCalculator, SpotColorToneValueCalculator>(LifeStyle.Singleton);
+        container.Register<IContrastCalculator, ContrastCalculator>(LifeStyle.Singleton);
+        container.Register<IOpacityCalculator, OpacityCalculator>(LifeStyle.Singleton);
+        container.Register<IInverseOpacityCalculator, InverseOpacityCalculator>(LifeStyle.Singleton);
+        container.Register<IWhitenessCalculator, WhitenessCalculator>(LifeStyle.Singleton);
+        container.Register<ITintingCalculator, TintingCalculator>(LifeStyle.Singleton);
+        container.Register<IHazeCalculator, HazeCalculator>(LifeStyle.Singleton);
+        container.Register<IDeltaXYZxyCalculator, DeltaXYZxyCalculator>(LifeStyle.Singleton);
         // The colorimetry engine is registered last; if it takes the calculators above as
         // dependencies, a singleton engine keeps the singleton instances it receives.
-        container.Register<IColorimetryEngine, ColorimetryEngine>(LifeStyle.Singelton);
+        container.Register<IColorimetryEngine, ColorimetryEngine>(LifeStyle.Singleton);
     }
 }

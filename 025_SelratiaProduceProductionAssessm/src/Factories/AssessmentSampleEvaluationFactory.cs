@@ -5,6 +5,7 @@ using Selratia.Compute.Attributes.Abstractions.Enums;
 using Selratia.Compute.Attributes.Abstractions.Interfaces;
 using Selratia.Compute.Services.Colorimetry.Spectrum;
 using Selratia.Computation.Colorimetry;
+using Selratia.Computation.Extensions;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
@@ -147,7 +148,7 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
 
                 var assessmentSampleEvaluation = new AssessmentSampleEvaluation(
                     new AssessmentPassedInfo(evaluation.EvaluationPassed ?? (assessmentTolerance.Limits.Any() ? false : null),
-                        evaluation.EvaluationIndex ?? (assessmentTolerance.Limits.Any() ? (int)MeasuredPass.Fail : null)),
+                        evaluation.EvaluationIndex ?? (assessmentTolerance.Limits.Any() ? (int)PassedEnum.Failed : null)),
                     assessmentTolerance,
                     new AssessmentValue(valueAsString, evaluation.ValueAsObject, valueAsDouble));
 
@@ -202,7 +203,7 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
         // single spectrum throws from ElementAt(1), and that throw is caught and logged per
         // tolerance by CreateInternal. The over-black list is indexed the same way without any
         // guard.
-        if (spectralData.ConditionOverWhite.GeometryType == GeometryTypeEnum.SciSce)
+        if (spectralData.ConditionOverWhite.GeometryType == GeometryTypeEnum.D8SciSce)
         {
             var overWhiteSci = new SpectrumDtoBuilder();
             overWhiteSci.WithSpectrum(
@@ -212,7 +213,7 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
             // The SCI/SCE split is forced here regardless of the tolerance's SpectrumEvaluation,
             // because MapMeasurementGeometry picks the geometry from this value for SciSce
             // conditions.
-            SetMeasurementProperties(overWhiteSci, spectralData.ConditionOverWhite, SpectrumEvaluationTypeEnum.SpectralExcluded);
+            SetMeasurementProperties(overWhiteSci, spectralData.ConditionOverWhite, SpectrumEvaluationTypeEnum.D8Sci);
 
             var sciOverWhite = overWhiteSci.Build();
 
@@ -221,7 +222,7 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
                 LegacySpectrumConverter.ConvertSpectrum(
                     [.. spectralData.SpectraOverWhite.ElementAt(1)])); // Use element 1 for SCE
 
-            SetMeasurementProperties(overWhiteSce, spectralData.ConditionOverWhite, SpectrumEvaluationTypeEnum.SpectralIncluded);
+            SetMeasurementProperties(overWhiteSce, spectralData.ConditionOverWhite, SpectrumEvaluationTypeEnum.D8Sce);
 
             var sceOverWhite = overWhiteSce.Build();
 
@@ -232,7 +233,7 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
                     LegacySpectrumConverter.ConvertSpectrum(
                         [.. measurementOverBlack.SpectraOverBlack.ElementAt(0)])); // Use element 0 for SCI
 
-                SetMeasurementProperties(overBlackSci, measurementOverBlack.ConditionOverBlack, SpectrumEvaluationTypeEnum.SpectralExcluded);
+                SetMeasurementProperties(overBlackSci, measurementOverBlack.ConditionOverBlack, SpectrumEvaluationTypeEnum.D8Sci);
 
                 var sciOverBlack = overBlackSci.Build();
 
@@ -241,15 +242,15 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
                     LegacySpectrumConverter.ConvertSpectrum(
                         [.. measurementOverBlack.SpectraOverBlack.ElementAt(1)])); // Use element 1 for SCE
 
-                SetMeasurementProperties(overBlackSce, measurementOverBlack.ConditionOverBlack, SpectrumEvaluationTypeEnum.SpectralIncluded);
+                SetMeasurementProperties(overBlackSce, measurementOverBlack.ConditionOverBlack, SpectrumEvaluationTypeEnum.D8Sce);
 
                 var sceOverBlack = overBlackSce.Build();
 
                 return MeasurementDto.CreateSciSceOverWhiteAndOverBlack(
                     sciOverWhite, sceOverWhite, sciOverBlack, sceOverBlack,
-                    contrast: measurementOverBlack.Contrast,
-                    contrastEpsilon: measurementOverBlack.Contrast, // Contrast and epsilon same for retired methods
-                    gloss60: measurementOverBlack.Gloss60);
+                    contrastOverrideSci: measurementOverBlack.Contrast,
+                    contrastOverrideSce: measurementOverBlack.Contrast, // Contrast and epsilon same for retired methods
+                    glossOverrideOverWhite: measurementOverBlack.Gloss60, glossOverrideOverBlack: measurementOverBlack.Gloss60);
             }
 
             return MeasurementDto.CreateSciSceOverWhite(sciOverWhite, sceOverWhite, spectralData.Gloss60);
@@ -296,14 +297,14 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
 
     private MeasGeometryTypeEnum MapMeasurementGeometry(GeometryTypeEnum measurementGeometry, SpectrumEvaluationTypeEnum spectrumEvaluation)
     {
-        if (measurementGeometry == GeometryTypeEnum.SciSce)
+        if (measurementGeometry == GeometryTypeEnum.D8SciSce)
         {
             // For retired methods, read the geometry from the evaluation type
             return spectrumEvaluation switch
             {
                 SpectrumEvaluationTypeEnum.SpectralOnly => MeasGeometryTypeEnum.eMapB,
-                SpectrumEvaluationTypeEnum.SpectralExcluded => MeasGeometryTypeEnum.eMapB,
-                SpectrumEvaluationTypeEnum.SpectralIncluded => MeasGeometryTypeEnum.eMapM,
+                SpectrumEvaluationTypeEnum.D8Sci => MeasGeometryTypeEnum.eMapB,
+                SpectrumEvaluationTypeEnum.D8Sce => MeasGeometryTypeEnum.eMapM,
                 _ => MeasGeometryTypeEnum.eMapB
             }; // Default fallback
         }
@@ -369,7 +370,7 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
 
     private static bool IsSciSceGeometry(IAssessmentFactsCondition condition)
     {
-        return condition.GeometryType == GeometryTypeEnum.SciSce;
+        return condition.GeometryType == GeometryTypeEnum.D8SciSce;
     }
 
     private MeasurementDto? CreateSciSceOverWhiteAndOverBlackWhitebase(IAssessmentMeasurement referenceMeasurement)
@@ -384,16 +385,16 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
         var whitebase = GetDefaultWhitebase();
 
         var sciOverWhite = CreateWhitebaseSpectrum(
-            whitebase, overBlackData.ConditionOverWhite, SpectrumEvaluationTypeEnum.SpectralExcluded);
+            whitebase, overBlackData.ConditionOverWhite, SpectrumEvaluationTypeEnum.D8Sci);
 
         var sceOverWhite = CreateWhitebaseSpectrum(
-            whitebase, overBlackData.ConditionOverWhite, SpectrumEvaluationTypeEnum.SpectralIncluded);
+            whitebase, overBlackData.ConditionOverWhite, SpectrumEvaluationTypeEnum.D8Sce);
 
         var sciOverBlack = CreateWhitebaseSpectrum(
-            whitebase, overBlackData.ConditionOverBlack, SpectrumEvaluationTypeEnum.SpectralExcluded);
+            whitebase, overBlackData.ConditionOverBlack, SpectrumEvaluationTypeEnum.D8Sci);
 
         var sceOverBlack = CreateWhitebaseSpectrum(
-            whitebase, overBlackData.ConditionOverBlack, SpectrumEvaluationTypeEnum.SpectralIncluded);
+            whitebase, overBlackData.ConditionOverBlack, SpectrumEvaluationTypeEnum.D8Sce);
 
         if (sciOverWhite == null || sceOverWhite == null || sciOverBlack == null || sceOverBlack == null)
         {
@@ -403,13 +404,13 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
         // Contrast, epsilon and gloss are left null because the white base is a synthetic
         // reference with no measured values of its own.
         return MeasurementDto.CreateSciSceOverWhiteAndOverBlack(
-            sciOverWhite: sciOverWhite,
-            sceOverWhite: sceOverWhite,
-            sciOverBlack: sciOverBlack,
-            sceOverBlack: sceOverBlack,
-            contrast: null,
-            contrastEpsilon: null,
-            gloss60: null);
+            spectrumDtoOverWhiteSci: sciOverWhite,
+            spectrumDtoOverWhiteSce: sceOverWhite,
+            spectrumDtoOverBlackSci: sciOverBlack,
+            spectrumDtoOverBlackSce: sceOverBlack,
+            contrastOverrideSci: null,
+            contrastOverrideSce: null,
+            glossOverrideOverWhite: null, glossOverrideOverBlack: null);
     }
 
     private MeasurementDto? CreateSciSceOverWhiteWhitebase(IAssessmentSpectralDataOverWhite spectralData)
@@ -417,10 +418,10 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
         var whitebase = GetDefaultWhitebase();
 
         var sciOverWhite = CreateWhitebaseSpectrum(
-            whitebase, spectralData.ConditionOverWhite, SpectrumEvaluationTypeEnum.SpectralExcluded);
+            whitebase, spectralData.ConditionOverWhite, SpectrumEvaluationTypeEnum.D8Sci);
 
         var sceOverWhite = CreateWhitebaseSpectrum(
-            whitebase, spectralData.ConditionOverWhite, SpectrumEvaluationTypeEnum.SpectralIncluded);
+            whitebase, spectralData.ConditionOverWhite, SpectrumEvaluationTypeEnum.D8Sce);
 
         if (sciOverWhite == null || sceOverWhite == null)
         {
@@ -428,9 +429,9 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
         }
 
         return MeasurementDto.CreateSciSceOverWhite(
-            sciOverWhite: sciOverWhite,
-            sceOverWhite: sceOverWhite,
-            gloss60: null);
+            spectrumDtoSci: sciOverWhite,
+            spectrumDtoSce: sceOverWhite,
+            glossOverride: null);
     }
 
     private MeasurementDto? CreateSingleOverWhiteAndOverBlackWhitebase(IAssessmentMeasurement referenceMeasurement)
@@ -456,10 +457,10 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
         }
 
         return MeasurementDto.CreateSingleOverWhiteAndOverBlack(
-            overWhitePlaque: overWhite,
-            overBlackPlaque: overBlack,
-            contrast: null,
-            gloss60: null);
+            spectrumDtoOverWhite: overWhite,
+            spectrumDtoOverBlack: overBlack,
+            contrastOverride: null,
+            glossOverride: null);
     }
 
     private MeasurementDto? CreateSingleOverWhiteWhitebase(IAssessmentSpectralDataOverWhite spectralData)
@@ -475,8 +476,8 @@ public class AssessmentSampleEvaluationFactory : IAssessmentSampleEvaluationFact
         }
 
         return MeasurementDto.CreateSingleOverWhite(
-            overWhitePlaque: overWhite,
-            gloss60: null);
+            spectrumDto: overWhite,
+            glossOverride: null);
     }
 
     /// <summary>

@@ -6,7 +6,6 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Ui.LibraryPreviewElements;
 using Selratia.Produce.ProductionAssessment.Abstractions.Dto;
 using Selratia.Produce.ProductionAssessment.Abstractions.Enum;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
@@ -99,7 +98,7 @@ public class ProductionAssessmentFactory : IProductionAssessmentFactory
                 },
                 Job = new JobDto
                 {
-                    Type = ProductionAssessmentContainerType.Job,
+                    Type = ProductionAssessmentContainerType.ColorQualityJob,
                     Id = Framework.SequentialGuids.SequentialGuidCreator.NewGuid().ToString(),
                 }
             },
@@ -269,20 +268,20 @@ public class ProductionAssessmentFactory : IProductionAssessmentFactory
 
         var instrumentSerialNumber = assessmentFactsCondition.InstrumentSerialNumber;
 
-        (FilterType filterType, FilterCutoffType filterCutoffType) = filterMapper.MapFilterType(assessmentFactsCondition.FilterType);
+        (Selratia.Spectrometer.Abstractions.Constants.FilterType filterType, FilterCutoffType filterCutoffType) = filterMapper.MapFilterType(assessmentFactsCondition.FilterType);
 
         var aperture = assessmentFactsCondition.Aperture;
 
         // The condition is always marked as measured, with no scan count.
         SpectrumCondition spectrumCondition = spectrumConditionFactory.Create(spectrumFormat: spectrumFormat,
-                                                   geometryType: geometryType,
-                                                   originType: SpectrumOriginType.Measured,
-                                                   instrumentType: InstrumentType.FromIdOrDefault(instrumentTypeId),
-                                                   instrumentSerialNumber: instrumentSerialNumber,
+                                                   specularGeometryType: geometryType,
+                                                   origin: SpectrumOriginType.Measured,
+                                                   instrument: InstrumentType.FromIdOrDefault(instrumentTypeId),
+                                                   serialNumber: instrumentSerialNumber,
                                                    aperture: aperture,
                                                    filter: filterType,
-                                                   filterCutoffType: filterCutoffType,
-                                                   scanCount: null,
+                                                   filterCutoff: filterCutoffType,
+                                                   uvCutoff: null,
                                                    bandpassCorrectedState: assessmentFactsCondition.BandpassCorrectedState.ConvertToSpectrometer());
 
         return spectrumConditionFactory.CreateFactsCondition(spectrumCondition);

@@ -60,7 +60,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Interfaces
         /// Pairs each tolerance with the job condition it came from, so callers can map results
         /// back to conditions.
         /// </summary>
-        IReadOnlyCollection<(JobCondition sourceJobCondition, IAssessmentTolerance tolerance)> CreateTolerancesWithSourceConditions(ColorQuality job);
+        IReadOnlyCollection<(JobCondition Condition, IAssessmentTolerance Tolerance)> CreateTolerancesWithSourceConditions(ColorQuality job);
         /// <summary>
         /// Limits come from the limit together with the job settings, not from the limit alone.
         /// </summary>

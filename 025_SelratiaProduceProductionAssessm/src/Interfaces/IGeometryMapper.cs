@@ -3,6 +3,7 @@ using Selratia.Compute.Abstractions.Enums;
 using Selratia.Produce.ProductionAssessment.Abstractions.Enum;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
+using GeometryType = Selratia.Produce.ProductionAssessment.Abstractions.Enum.GeometryType;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Interfaces
 {

@@ -3,6 +3,8 @@ using Selratia.Domain.Interfaces.Domain;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;
+using Selratia.Produce.Cq.Entities.Common.Enums;
+using Selratia.Produce.ProductionAssessment.Domain.Enums;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Mappers;
 
@@ -22,7 +24,7 @@ public static class AssessmentFactsConditionMapper
             factsConditions.InstrumentSerialNumber,
             filterMapper.Map(factsConditions.FilterType()),
             factsConditions.Aperture,
-            factsConditions.BandpassCorrectedState.GetValueOrDefault()
+            factsConditions.BandpassCorrectedState.GetValueOrDefault().ConvertToSpectrometer().ConvertToProductionAssessment()
         );
     }
 }

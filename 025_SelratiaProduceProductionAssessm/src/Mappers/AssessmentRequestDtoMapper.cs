@@ -114,7 +114,7 @@ public class AssessmentRequestDtoMapper : IAssessmentRequestDtoMapper
     {
         if (dto is not null)
         {
-            return BuildFactsCondition(dto, FilterTypeEnum.None);
+            return BuildFactsCondition(dto, FilterTypeEnum.Undefined);
         }
 
         return null;
@@ -133,7 +133,7 @@ public class AssessmentRequestDtoMapper : IAssessmentRequestDtoMapper
                 ? nullFilterFallback
                 : productionAssessmentMapper.MapFilterType(dto.FilterType),
             dto.Aperture ?? "",
-            dto.BandpassCorrectedState.GetValueOrDefault());
+            (ProductionAssessmentBandpassCorrectedState)dto.BandpassCorrectedState.GetValueOrDefault());
     }
 
     /// <summary>
@@ -144,10 +144,10 @@ public class AssessmentRequestDtoMapper : IAssessmentRequestDtoMapper
     {
         return new AssessmentFactsCondition(
             "",
-            GeometryTypeEnum.None,
+            GeometryTypeEnum.Undefined,
             "",
             FilterTypeEnum.Beam,
             "",
-            ProductionAssessmentBandpassCorrectedState.None);
+            ProductionAssessmentBandpassCorrectedState.Unknown);
     }
 }

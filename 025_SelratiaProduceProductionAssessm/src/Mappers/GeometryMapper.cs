@@ -5,6 +5,7 @@ using Selratia.Produce.ProductionAssessment.Abstractions.Enum;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
+using GeometryType = Selratia.Produce.ProductionAssessment.Abstractions.Enum.GeometryType;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 {
@@ -18,10 +19,9 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
         {
             return measurementGeometry switch
             {
-                MeasurementGeometryDtoEnum.Legacy00_D8 => SpectrumEvaluationType.Legacy00_D8,
-                MeasurementGeometryDtoEnum.Legacy45_0 => SpectrumEvaluationType.Legacy45_0,
-                MeasurementGeometryDtoEnum.Transmission => SpectrumEvaluationType.Legacy00_D8,
-                _ => SpectrumEvaluationType.Undefined
+                MeasurementGeometryDtoEnum.FortyfiveZero => SpectrumEvaluationType.Legacy45_0,
+                MeasurementGeometryDtoEnum.Transmittance => SpectrumEvaluationType.Legacy00_D8,
+                _ => SpectrumEvaluationType.Default
             };
         }
         /// <summary>
@@ -34,7 +34,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
             return geometryType switch
             {
                 GeometryTypeEnum.Undefined => throw new NotSupportedException("GeometryTypeEnum.Undefined"),
-                GeometryTypeEnum.Legacy450 => MeasGeometryTypeEnum.D85,
+                GeometryTypeEnum.FortyfiveZero => MeasGeometryTypeEnum.FortyfiveZero,
                 GeometryTypeEnum.D8Sci => MeasGeometryTypeEnum.D8Sci,
                 GeometryTypeEnum.D8Sce => MeasGeometryTypeEnum.D8Sce,
                 GeometryTypeEnum.D8SciSce => throw new NotSupportedException("GeometryTypeEnum.D8SciSce"),
@@ -51,7 +51,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
             // Wildcard maps to Undefined, which MapGeometryType maps back to Wildcard, so the two
             // methods round-trip for every value listed here.
             if (specularGeometryType == SpecularGeometryType.FourtyFiveZero)
-                return GeometryTypeEnum.Legacy450;
+                return GeometryTypeEnum.FortyfiveZero;
             if (specularGeometryType == SpecularGeometryType.D8Sci)
                 return GeometryTypeEnum.D8Sci;
             if (specularGeometryType == SpecularGeometryType.D8Sce)
@@ -71,7 +71,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
             return geometryTypeEnum switch
             {
                 GeometryTypeEnum.Undefined => SpecularGeometryType.Wildcard,
-                GeometryTypeEnum.Legacy450 => SpecularGeometryType.FourtyFiveZero,
+                GeometryTypeEnum.FortyfiveZero => SpecularGeometryType.FourtyFiveZero,
                 GeometryTypeEnum.D8Sci => SpecularGeometryType.D8Sci,
                 GeometryTypeEnum.D8Sce => SpecularGeometryType.D8Sce,
                 GeometryTypeEnum.D8SciSce => SpecularGeometryType.D8SciSce,
@@ -87,17 +87,14 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
         public GeometryType MapMeasurementGeometryToGeometryType(MeasurementGeometryDtoEnum? geometryType)
         {
             if (geometryType == null)
-                return GeometryType.None;
+                return GeometryType.Undefined;
 
             // Values without an arm fall through to None instead of throwing.
             return geometryType switch
             {
-                MeasurementGeometryDtoEnum.Undefined => GeometryType.Undefined,
-                MeasurementGeometryDtoEnum.Legacy00_D8 => GeometryType.D8,
-                MeasurementGeometryDtoEnum.Legacy45_0 => GeometryType.FourtyFiveZero,
-                MeasurementGeometryDtoEnum.Transmission => GeometryType.Transmission,
-                MeasurementGeometryDtoEnum.Unknown => GeometryType.Unknown,
-                _ => GeometryType.None
+                MeasurementGeometryDtoEnum.FortyfiveZero => GeometryType.FortyfiveZero,
+                MeasurementGeometryDtoEnum.Transmittance => GeometryType.Transmittance,
+                _ => GeometryType.Undefined
             };
         }
     }

@@ -23,69 +23,69 @@ public static class IlluminantObserverMapper
         return MapIlluminantObserverEnum(illuminantObserverEnum);
     }
 
-    public static StdIlluminantObserver MapIlluminantObserverEnum(IlluminantObserverEnum illuminantObserverEnum)
+    public static StdIlluminantObserver MapIlluminantObserverEnum(this IlluminantObserverEnum illuminantObserverEnum)
     {
         // Each internal member maps to the standard member of the same name; the discard arm
         // catches values cast from integers that name no member.
         return illuminantObserverEnum switch
         {
-            IlluminantObserverEnum.D65TenDegree => StdIlluminantObserver.D65TenDegree,
-            IlluminantObserverEnum.D50TenDegree => StdIlluminantObserver.D50TenDegree,
-            IlluminantObserverEnum.D55TenDegree => StdIlluminantObserver.D55TenDegree,
-            IlluminantObserverEnum.D75TenDegree => StdIlluminantObserver.D75TenDegree,
+            IlluminantObserverEnum.D65Ten => StdIlluminantObserver.D65TenDegree,
+            IlluminantObserverEnum.D50Ten => StdIlluminantObserver.D50TenDegree,
+            IlluminantObserverEnum.D55Ten => StdIlluminantObserver.D55TenDegree,
+            IlluminantObserverEnum.D75Ten => StdIlluminantObserver.D75TenDegree,
 
-            IlluminantObserverEnum.D65TwoDegree => StdIlluminantObserver.D65TwoDegree,
-            IlluminantObserverEnum.D50TwoDegree => StdIlluminantObserver.D50TwoDegree,
-            IlluminantObserverEnum.D55TwoDegree => StdIlluminantObserver.D55TwoDegree,
-            IlluminantObserverEnum.D75TwoDegree => StdIlluminantObserver.D75TwoDegree,
+            IlluminantObserverEnum.D65Two => StdIlluminantObserver.D65TwoDegree,
+            IlluminantObserverEnum.D50Two => StdIlluminantObserver.D50TwoDegree,
+            IlluminantObserverEnum.D55Two => StdIlluminantObserver.D55TwoDegree,
+            IlluminantObserverEnum.D75Two => StdIlluminantObserver.D75TwoDegree,
 
-            IlluminantObserverEnum.D65UvCutTwoDegree => StdIlluminantObserver.D65UvCutTwoDegree,
-            IlluminantObserverEnum.D65UvCutTenDegree => StdIlluminantObserver.D65UvCutTenDegree,
+            IlluminantObserverEnum.D65UvCutTwo => StdIlluminantObserver.D65UvCutTwoDegree,
+            IlluminantObserverEnum.D65UvCutTen => StdIlluminantObserver.D65UvCutTenDegree,
 
-            IlluminantObserverEnum.ATwoDegree => StdIlluminantObserver.ATwoDegree,
-            IlluminantObserverEnum.ATenDegree => StdIlluminantObserver.ATenDegree,
+            IlluminantObserverEnum.ATwo => StdIlluminantObserver.ATwoDegree,
+            IlluminantObserverEnum.ATen => StdIlluminantObserver.ATenDegree,
 
-            IlluminantObserverEnum.CTwoDegree => StdIlluminantObserver.CTwoDegree,
-            IlluminantObserverEnum.CTenDegree => StdIlluminantObserver.CTenDegree,
+            IlluminantObserverEnum.CTwo => StdIlluminantObserver.CTwoDegree,
+            IlluminantObserverEnum.CTen => StdIlluminantObserver.CTenDegree,
 
-            IlluminantObserverEnum.F2TwoDegree => StdIlluminantObserver.F2TwoDegree,
-            IlluminantObserverEnum.F2TenDegree => StdIlluminantObserver.F2TenDegree,
+            IlluminantObserverEnum.F2Two => StdIlluminantObserver.F2TwoDegree,
+            IlluminantObserverEnum.F2Ten => StdIlluminantObserver.F2TenDegree,
 
-            IlluminantObserverEnum.F7TwoDegree => StdIlluminantObserver.F7TwoDegree,
-            IlluminantObserverEnum.F7TenDegree => StdIlluminantObserver.F7TenDegree,
+            IlluminantObserverEnum.F7Two => StdIlluminantObserver.F7TwoDegree,
+            IlluminantObserverEnum.F7Ten => StdIlluminantObserver.F7TenDegree,
 
-            IlluminantObserverEnum.F11TwoDegree => StdIlluminantObserver.F11TwoDegree,
-            IlluminantObserverEnum.F11TenDegree => StdIlluminantObserver.F11TenDegree,
+            IlluminantObserverEnum.F11Two => StdIlluminantObserver.F11TwoDegree,
+            IlluminantObserverEnum.F11Ten => StdIlluminantObserver.F11TenDegree,
 
-            IlluminantObserverEnum.NaTwoDegree => StdIlluminantObserver.NaTwoDegree,
-            IlluminantObserverEnum.NaTenDegree => StdIlluminantObserver.NaTenDegree,
+            IlluminantObserverEnum.NaTwo => StdIlluminantObserver.NaTwoDegree,
+            IlluminantObserverEnum.NaTen => StdIlluminantObserver.NaTenDegree,
 
-            IlluminantObserverEnum.Ul30TwoDegree => StdIlluminantObserver.Ul30TwoDegree,
-            IlluminantObserverEnum.Ul30TenDegree => StdIlluminantObserver.Ul30TenDegree,
+            IlluminantObserverEnum.Ul30Two => StdIlluminantObserver.Ul30TwoDegree,
+            IlluminantObserverEnum.Ul30Ten => StdIlluminantObserver.Ul30TenDegree,
 
             //Led
-            IlluminantObserverEnum.LedB1TenDegree         => StdIlluminantObserver.LedB1TenDegree,
-            IlluminantObserverEnum.LedB1TwoDegree         => StdIlluminantObserver.LedB1TwoDegree,
-            IlluminantObserverEnum.LedB2TenDegree         => StdIlluminantObserver.LedB2TenDegree,
-            IlluminantObserverEnum.LedB2TwoDegree         => StdIlluminantObserver.LedB2TwoDegree,
-            IlluminantObserverEnum.LedB3TenDegree         => StdIlluminantObserver.LedB3TenDegree,
-            IlluminantObserverEnum.LedB3TwoDegree         => StdIlluminantObserver.LedB3TwoDegree,
-            IlluminantObserverEnum.LedB4TenDegree         => StdIlluminantObserver.LedB4TenDegree,
-            IlluminantObserverEnum.LedB4TwoDegree         => StdIlluminantObserver.LedB4TwoDegree,
-            IlluminantObserverEnum.LedB5TenDegree         => StdIlluminantObserver.LedB5TenDegree,
-            IlluminantObserverEnum.LedB5TwoDegree         => StdIlluminantObserver.LedB5TwoDegree,
-            IlluminantObserverEnum.LedBh1TenDegree        => StdIlluminantObserver.LedBh1TenDegree,
-            IlluminantObserverEnum.LedBh1TwoDegree        => StdIlluminantObserver.LedBh1TwoDegree,
-            IlluminantObserverEnum.LedRgb1TenDegree       => StdIlluminantObserver.LedRgb1TenDegree,
-            IlluminantObserverEnum.LedRgb1TwoDegree       => StdIlluminantObserver.LedRgb1TwoDegree,
-            IlluminantObserverEnum.LedV1TenDegree         => StdIlluminantObserver.LedV1TenDegree,
-            IlluminantObserverEnum.LedV1TwoDegree         => StdIlluminantObserver.LedV1TwoDegree,
-            IlluminantObserverEnum.LedV2TenDegree         => StdIlluminantObserver.LedV2TenDegree,
-            IlluminantObserverEnum.LedV2TwoDegree         => StdIlluminantObserver.LedV2TwoDegree,
+            IlluminantObserverEnum.LedB1Ten         => StdIlluminantObserver.LedB1TenDegree,
+            IlluminantObserverEnum.LedB1Two         => StdIlluminantObserver.LedB1TwoDegree,
+            IlluminantObserverEnum.LedB2Ten         => StdIlluminantObserver.LedB2TenDegree,
+            IlluminantObserverEnum.LedB2Two         => StdIlluminantObserver.LedB2TwoDegree,
+            IlluminantObserverEnum.LedB3Ten         => StdIlluminantObserver.LedB3TenDegree,
+            IlluminantObserverEnum.LedB3Two         => StdIlluminantObserver.LedB3TwoDegree,
+            IlluminantObserverEnum.LedB4Ten         => StdIlluminantObserver.LedB4TenDegree,
+            IlluminantObserverEnum.LedB4Two         => StdIlluminantObserver.LedB4TwoDegree,
+            IlluminantObserverEnum.LedB5Ten         => StdIlluminantObserver.LedB5TenDegree,
+            IlluminantObserverEnum.LedB5Two         => StdIlluminantObserver.LedB5TwoDegree,
+            IlluminantObserverEnum.LedBh1Ten        => StdIlluminantObserver.LedBh1TenDegree,
+            IlluminantObserverEnum.LedBh1Two        => StdIlluminantObserver.LedBh1TwoDegree,
+            IlluminantObserverEnum.LedRgb1Ten       => StdIlluminantObserver.LedRgb1TenDegree,
+            IlluminantObserverEnum.LedRgb1Two       => StdIlluminantObserver.LedRgb1TwoDegree,
+            IlluminantObserverEnum.LedV1Ten         => StdIlluminantObserver.LedV1TenDegree,
+            IlluminantObserverEnum.LedV1Two         => StdIlluminantObserver.LedV1TwoDegree,
+            IlluminantObserverEnum.LedV2Ten         => StdIlluminantObserver.LedV2TenDegree,
+            IlluminantObserverEnum.LedV2Two         => StdIlluminantObserver.LedV2TwoDegree,
             
             //Color temperatures
-            IlluminantObserverEnum.HorizonTenDegree       => StdIlluminantObserver.HorizonTenDegree,
-            IlluminantObserverEnum.HorizonTwoDegree       => StdIlluminantObserver.HorizonTwoDegree,
+            IlluminantObserverEnum.HorizonTen       => StdIlluminantObserver.HorizonTenDegree,
+            IlluminantObserverEnum.HorizonTwo       => StdIlluminantObserver.HorizonTwoDegree,
 
             _ => throw new ArgumentOutOfRangeException(nameof(illuminantObserverEnum), illuminantObserverEnum, "Unknown value")
         };
@@ -104,7 +104,7 @@ public static class IlluminantObserverMapper
     /// Works from the observer and illuminant parts of the constant rather than from its identity,
     /// so any instance with a supported pair maps, whichever instance it is.
     /// </summary>
-    public static IlluminantObserverEnum MapIlluminantObserverEnum(StdIlluminantObserver stdIlluminantObserver)
+    public static IlluminantObserverEnum MapIlluminantObserverEnum(this StdIlluminantObserver stdIlluminantObserver)
     {
         // A null input is reported as ArgumentOutOfRangeException rather than
         // ArgumentNullException, so callers that catch by exception type see the same type as for
@@ -116,44 +116,44 @@ public static class IlluminantObserverMapper
 
         // Only the ten-degree and two-degree observers are mapped; any other observer falls
         // through to the final else and throws with the display name.
-        if (stdIlluminantObserver.Observer.Enum == StdObserverEnum.TenDegree)
+        if (stdIlluminantObserver.Observer.Enum == StdObserverEnum.Ten)
         {
             // The ten-degree and two-degree switches list the same illuminants in the same order;
             // a new illuminant has to be added to both, or it maps under one observer and throws
             // under the other.
             switch (stdIlluminantObserver.Illuminant.Enum)
             {
-                case StdIlluminantEnum.D65: return IlluminantObserverEnum.D65TenDegree;
-                case StdIlluminantEnum.D50: return IlluminantObserverEnum.D50TenDegree;
+                case StdIlluminantEnum.D65: return IlluminantObserverEnum.D65Ten;
+                case StdIlluminantEnum.D50: return IlluminantObserverEnum.D50Ten;
                 // Custom, D2000K and D3000K exist on the standard constants but have no
                 // public-contract member, so they throw NotImplementedException instead of the
                 // out-of-range error used for unknown values.
                 case StdIlluminantEnum.Custom: throw new NotImplementedException();
-                case StdIlluminantEnum.F2: return IlluminantObserverEnum.F2TenDegree;
-                case StdIlluminantEnum.F7: return IlluminantObserverEnum.F7TenDegree;
-                case StdIlluminantEnum.F11: return IlluminantObserverEnum.F11TenDegree;
-                case StdIlluminantEnum.Na: return IlluminantObserverEnum.NaTenDegree;
-                case StdIlluminantEnum.Ul30: return IlluminantObserverEnum.Ul30TenDegree;
-                case StdIlluminantEnum.D55: return IlluminantObserverEnum.D55TenDegree;
-                case StdIlluminantEnum.D75: return IlluminantObserverEnum.D75TenDegree;
-                case StdIlluminantEnum.A: return IlluminantObserverEnum.ATenDegree;
-                case StdIlluminantEnum.C: return IlluminantObserverEnum.CTenDegree;
+                case StdIlluminantEnum.F2: return IlluminantObserverEnum.F2Ten;
+                case StdIlluminantEnum.F7: return IlluminantObserverEnum.F7Ten;
+                case StdIlluminantEnum.F11: return IlluminantObserverEnum.F11Ten;
+                case StdIlluminantEnum.Na: return IlluminantObserverEnum.NaTen;
+                case StdIlluminantEnum.Ul30: return IlluminantObserverEnum.Ul30Ten;
+                case StdIlluminantEnum.D55: return IlluminantObserverEnum.D55Ten;
+                case StdIlluminantEnum.D75: return IlluminantObserverEnum.D75Ten;
+                case StdIlluminantEnum.A: return IlluminantObserverEnum.ATen;
+                case StdIlluminantEnum.C: return IlluminantObserverEnum.CTen;
                 // The standard illuminant names for LED sources carry no Led prefix, but the
                 // internal names do.
-                case StdIlluminantEnum.B1: return IlluminantObserverEnum.LedB1TenDegree;
-                case StdIlluminantEnum.B2: return IlluminantObserverEnum.LedB2TenDegree;
-                case StdIlluminantEnum.B3: return IlluminantObserverEnum.LedB3TenDegree;
-                case StdIlluminantEnum.B4: return IlluminantObserverEnum.LedB4TenDegree;
-                case StdIlluminantEnum.B5: return IlluminantObserverEnum.LedB5TenDegree;
-                case StdIlluminantEnum.Bh1: return IlluminantObserverEnum.LedBh1TenDegree;
-                case StdIlluminantEnum.Rgb1: return IlluminantObserverEnum.LedRgb1TenDegree;
-                case StdIlluminantEnum.V1: return IlluminantObserverEnum.LedV1TenDegree;
-                case StdIlluminantEnum.V2: return IlluminantObserverEnum.LedV2TenDegree;
-                case StdIlluminantEnum.Horizon: return IlluminantObserverEnum.HorizonTenDegree;
+                case StdIlluminantEnum.LedB1: return IlluminantObserverEnum.LedB1Ten;
+                case StdIlluminantEnum.LedB2: return IlluminantObserverEnum.LedB2Ten;
+                case StdIlluminantEnum.LedB3: return IlluminantObserverEnum.LedB3Ten;
+                case StdIlluminantEnum.LedB4: return IlluminantObserverEnum.LedB4Ten;
+                case StdIlluminantEnum.LedB5: return IlluminantObserverEnum.LedB5Ten;
+                case StdIlluminantEnum.LedBh1: return IlluminantObserverEnum.LedBh1Ten;
+                case StdIlluminantEnum.LedRgb1: return IlluminantObserverEnum.LedRgb1Ten;
+                case StdIlluminantEnum.LedV1: return IlluminantObserverEnum.LedV1Ten;
+                case StdIlluminantEnum.LedV2: return IlluminantObserverEnum.LedV2Ten;
+                case StdIlluminantEnum.Horizon: return IlluminantObserverEnum.HorizonTen;
                 // The standard D65Uv420 illuminant becomes the UV-cut contract value here, paired
                 // with the observer; the public type names the two-degree variant D65Uv420 as
                 // well.
-                case StdIlluminantEnum.D65Uv420: return IlluminantObserverEnum.D65UvCutTenDegree;
+                case StdIlluminantEnum.D65UvCut: return IlluminantObserverEnum.D65UvCutTen;
                 case StdIlluminantEnum.D2000K: throw new NotImplementedException();
                 case StdIlluminantEnum.D3000K: throw new NotImplementedException();
                 // The parameter name passed is the literal "Enum", taken from nameof on the member
@@ -161,37 +161,37 @@ public static class IlluminantObserverMapper
                 default: throw new ArgumentOutOfRangeException(nameof(StdIlluminantObserver.Illuminant.Enum), stdIlluminantObserver.Illuminant.Enum.ToString(), "illuminant enum out of range");
             }
         }
-        else if (stdIlluminantObserver.Observer.Enum == StdObserverEnum.TwoDegree)
+        else if (stdIlluminantObserver.Observer.Enum == StdObserverEnum.Two)
         {
             // Mirrors the ten-degree switch case for case, with each result taking the two-degree
             // suffix.
             switch (stdIlluminantObserver.Illuminant.Enum)
             {
-                case StdIlluminantEnum.D65: return IlluminantObserverEnum.D65TwoDegree;
-                case StdIlluminantEnum.D50: return IlluminantObserverEnum.D50TwoDegree;
+                case StdIlluminantEnum.D65: return IlluminantObserverEnum.D65Two;
+                case StdIlluminantEnum.D50: return IlluminantObserverEnum.D50Two;
                 case StdIlluminantEnum.Custom: throw new NotImplementedException();
-                case StdIlluminantEnum.F2: return IlluminantObserverEnum.F2TwoDegree;
-                case StdIlluminantEnum.F7: return IlluminantObserverEnum.F7TwoDegree;
-                case StdIlluminantEnum.F11: return IlluminantObserverEnum.F11TwoDegree;
-                case StdIlluminantEnum.Na: return IlluminantObserverEnum.NaTwoDegree;
-                case StdIlluminantEnum.Ul30: return IlluminantObserverEnum.Ul30TwoDegree;
-                case StdIlluminantEnum.D55: return IlluminantObserverEnum.D55TwoDegree;
-                case StdIlluminantEnum.D75: return IlluminantObserverEnum.D75TwoDegree;
-                case StdIlluminantEnum.A: return IlluminantObserverEnum.ATwoDegree;
-                case StdIlluminantEnum.C: return IlluminantObserverEnum.CTwoDegree;
-                case StdIlluminantEnum.B1: return IlluminantObserverEnum.LedB1TwoDegree;
-                case StdIlluminantEnum.B2: return IlluminantObserverEnum.LedB2TwoDegree;
-                case StdIlluminantEnum.B3: return IlluminantObserverEnum.LedB3TwoDegree;
-                case StdIlluminantEnum.B4: return IlluminantObserverEnum.LedB4TwoDegree;
-                case StdIlluminantEnum.B5: return IlluminantObserverEnum.LedB5TwoDegree;
-                case StdIlluminantEnum.Bh1: return IlluminantObserverEnum.LedBh1TwoDegree;
-                case StdIlluminantEnum.Rgb1: return IlluminantObserverEnum.LedRgb1TwoDegree;
-                case StdIlluminantEnum.V1: return IlluminantObserverEnum.LedV1TwoDegree;
-                case StdIlluminantEnum.V2: return IlluminantObserverEnum.LedV2TwoDegree;
-                case StdIlluminantEnum.Horizon: return IlluminantObserverEnum.HorizonTwoDegree;
+                case StdIlluminantEnum.F2: return IlluminantObserverEnum.F2Two;
+                case StdIlluminantEnum.F7: return IlluminantObserverEnum.F7Two;
+                case StdIlluminantEnum.F11: return IlluminantObserverEnum.F11Two;
+                case StdIlluminantEnum.Na: return IlluminantObserverEnum.NaTwo;
+                case StdIlluminantEnum.Ul30: return IlluminantObserverEnum.Ul30Two;
+                case StdIlluminantEnum.D55: return IlluminantObserverEnum.D55Two;
+                case StdIlluminantEnum.D75: return IlluminantObserverEnum.D75Two;
+                case StdIlluminantEnum.A: return IlluminantObserverEnum.ATwo;
+                case StdIlluminantEnum.C: return IlluminantObserverEnum.CTwo;
+                case StdIlluminantEnum.LedB1: return IlluminantObserverEnum.LedB1Two;
+                case StdIlluminantEnum.LedB2: return IlluminantObserverEnum.LedB2Two;
+                case StdIlluminantEnum.LedB3: return IlluminantObserverEnum.LedB3Two;
+                case StdIlluminantEnum.LedB4: return IlluminantObserverEnum.LedB4Two;
+                case StdIlluminantEnum.LedB5: return IlluminantObserverEnum.LedB5Two;
+                case StdIlluminantEnum.LedBh1: return IlluminantObserverEnum.LedBh1Two;
+                case StdIlluminantEnum.LedRgb1: return IlluminantObserverEnum.LedRgb1Two;
+                case StdIlluminantEnum.LedV1: return IlluminantObserverEnum.LedV1Two;
+                case StdIlluminantEnum.LedV2: return IlluminantObserverEnum.LedV2Two;
+                case StdIlluminantEnum.Horizon: return IlluminantObserverEnum.HorizonTwo;
                 // The two-degree UV-cut pair becomes D65UvCutTwoDegree;
                 // MapIlluminantObserverEnumToType later renames that value D65Uv420.
-                case StdIlluminantEnum.D65Uv420: return IlluminantObserverEnum.D65UvCutTwoDegree;
+                case StdIlluminantEnum.D65UvCut: return IlluminantObserverEnum.D65UvCutTwo;
                 case StdIlluminantEnum.D2000K: throw new NotImplementedException();
                 case StdIlluminantEnum.D3000K: throw new NotImplementedException();
                 default: throw new ArgumentOutOfRangeException(nameof(StdIlluminantObserver.Illuminant.Enum), stdIlluminantObserver.Illuminant.Enum.ToString(), "illuminant enum out of range");
@@ -213,50 +213,49 @@ public static class IlluminantObserverMapper
     {
         return illuminantObserverEnum switch
         {
-            IlluminantObserverDtoEnum.D65TenDegree      => IlluminantObserverType.D65TenDegree,
-            IlluminantObserverDtoEnum.D50TenDegree      => IlluminantObserverType.D50TenDegree,
-            IlluminantObserverDtoEnum.D55TenDegree      => IlluminantObserverType.D55TenDegree,
-            IlluminantObserverDtoEnum.D75TenDegree      => IlluminantObserverType.D75TenDegree,
-            IlluminantObserverDtoEnum.D65TwoDegree      => IlluminantObserverType.D65TwoDegree,
-            IlluminantObserverDtoEnum.D50TwoDegree      => IlluminantObserverType.D50TwoDegree,
-            IlluminantObserverDtoEnum.D55TwoDegree      => IlluminantObserverType.D55TwoDegree,
-            IlluminantObserverDtoEnum.D75TwoDegree      => IlluminantObserverType.D75TwoDegree,
-            IlluminantObserverDtoEnum.D65Uv420          => IlluminantObserverType.D65Uv420,
-            IlluminantObserverDtoEnum.D65UvCutTenDegree => IlluminantObserverType.D65UvCutTenDegree,
-            IlluminantObserverDtoEnum.ATwoDegree        => IlluminantObserverType.ATwoDegree,
-            IlluminantObserverDtoEnum.ATenDegree        => IlluminantObserverType.ATenDegree,
-            IlluminantObserverDtoEnum.CTwoDegree        => IlluminantObserverType.CTwoDegree,
-            IlluminantObserverDtoEnum.CTenDegree        => IlluminantObserverType.CTenDegree,
-            IlluminantObserverDtoEnum.F2TwoDegree       => IlluminantObserverType.F2TwoDegree,
-            IlluminantObserverDtoEnum.F2TenDegree       => IlluminantObserverType.F2TenDegree,
-            IlluminantObserverDtoEnum.F7TwoDegree       => IlluminantObserverType.F7TwoDegree,
-            IlluminantObserverDtoEnum.F7TenDegree       => IlluminantObserverType.F7TenDegree,
-            IlluminantObserverDtoEnum.F11TwoDegree      => IlluminantObserverType.F11TwoDegree,
-            IlluminantObserverDtoEnum.F11TenDegree      => IlluminantObserverType.F11TenDegree,
-            IlluminantObserverDtoEnum.NaTwoDegree       => IlluminantObserverType.NaTwoDegree,
-            IlluminantObserverDtoEnum.NaTenDegree       => IlluminantObserverType.NaTenDegree,
-            IlluminantObserverDtoEnum.Ul30TwoDegree     => IlluminantObserverType.Ul30TwoDegree,
-            IlluminantObserverDtoEnum.Ul30TenDegree     => IlluminantObserverType.Ul30TenDegree,
-            IlluminantObserverDtoEnum.LedB1TenDegree    => IlluminantObserverType.LedB1TenDegree,
-            IlluminantObserverDtoEnum.LedB1TwoDegree    => IlluminantObserverType.LedB1TwoDegree,
-            IlluminantObserverDtoEnum.LedB2TenDegree    => IlluminantObserverType.LedB2TenDegree,
-            IlluminantObserverDtoEnum.LedB2TwoDegree    => IlluminantObserverType.LedB2TwoDegree,
-            IlluminantObserverDtoEnum.LedB3TenDegree    => IlluminantObserverType.LedB3TenDegree,
-            IlluminantObserverDtoEnum.LedB3TwoDegree    => IlluminantObserverType.LedB3TwoDegree,
-            IlluminantObserverDtoEnum.LedB4TenDegree    => IlluminantObserverType.LedB4TenDegree,
-            IlluminantObserverDtoEnum.LedB4TwoDegree    => IlluminantObserverType.LedB4TwoDegree,
-            IlluminantObserverDtoEnum.LedB5TenDegree    => IlluminantObserverType.LedB5TenDegree,
-            IlluminantObserverDtoEnum.LedB5TwoDegree    => IlluminantObserverType.LedB5TwoDegree,
-            IlluminantObserverDtoEnum.LedBh1TenDegree   => IlluminantObserverType.LedBh1TenDegree,
-            IlluminantObserverDtoEnum.LedBh1TwoDegree   => IlluminantObserverType.LedBh1TwoDegree,
-            IlluminantObserverDtoEnum.LedRgb1TenDegree  => IlluminantObserverType.LedRgb1TenDegree,
-            IlluminantObserverDtoEnum.LedRgb1TwoDegree  => IlluminantObserverType.LedRgb1TwoDegree,
-            IlluminantObserverDtoEnum.LedV1TenDegree    => IlluminantObserverType.LedV1TenDegree,
-            IlluminantObserverDtoEnum.LedV1TwoDegree    => IlluminantObserverType.LedV1TwoDegree,
-            IlluminantObserverDtoEnum.LedV2TenDegree    => IlluminantObserverType.LedV2TenDegree,
-            IlluminantObserverDtoEnum.LedV2TwoDegree    => IlluminantObserverType.LedV2TwoDegree,
-            IlluminantObserverDtoEnum.HorizonTenDegree  => IlluminantObserverType.HorizonTenDegree,
-            IlluminantObserverDtoEnum.HorizonTwoDegree  => IlluminantObserverType.HorizonTwoDegree,
+            IlluminantObserverDtoEnum.D65Ten      => IlluminantObserverType.D65Ten,
+            IlluminantObserverDtoEnum.D50Ten      => IlluminantObserverType.D50Ten,
+            IlluminantObserverDtoEnum.D55Ten      => IlluminantObserverType.D55Ten,
+            IlluminantObserverDtoEnum.D75Ten      => IlluminantObserverType.D75Ten,
+            IlluminantObserverDtoEnum.D65Two      => IlluminantObserverType.D65Two,
+            IlluminantObserverDtoEnum.D50Two      => IlluminantObserverType.D50Two,
+            IlluminantObserverDtoEnum.D55Two      => IlluminantObserverType.D55Two,
+            IlluminantObserverDtoEnum.D75Two      => IlluminantObserverType.D75Two,
+            IlluminantObserverDtoEnum.D65UvCutTen => IlluminantObserverType.D65UvCutTen,
+            IlluminantObserverDtoEnum.ATwo        => IlluminantObserverType.ATwo,
+            IlluminantObserverDtoEnum.ATen        => IlluminantObserverType.ATen,
+            IlluminantObserverDtoEnum.CTwo        => IlluminantObserverType.CTwo,
+            IlluminantObserverDtoEnum.CTen        => IlluminantObserverType.CTen,
+            IlluminantObserverDtoEnum.F2Two       => IlluminantObserverType.F2Two,
+            IlluminantObserverDtoEnum.F2Ten       => IlluminantObserverType.F2Ten,
+            IlluminantObserverDtoEnum.F7Two       => IlluminantObserverType.F7Two,
+            IlluminantObserverDtoEnum.F7Ten       => IlluminantObserverType.F7Ten,
+            IlluminantObserverDtoEnum.F11Two      => IlluminantObserverType.F11Two,
+            IlluminantObserverDtoEnum.F11Ten      => IlluminantObserverType.F11Ten,
+            IlluminantObserverDtoEnum.NaTwo       => IlluminantObserverType.NaTwo,
+            IlluminantObserverDtoEnum.NaTen       => IlluminantObserverType.NaTen,
+            IlluminantObserverDtoEnum.Ul30Two     => IlluminantObserverType.Ul30Two,
+            IlluminantObserverDtoEnum.Ul30Ten     => IlluminantObserverType.Ul30Ten,
+            IlluminantObserverDtoEnum.LedB1Ten    => IlluminantObserverType.LedB1Ten,
+            IlluminantObserverDtoEnum.LedB1Two    => IlluminantObserverType.LedB1Two,
+            IlluminantObserverDtoEnum.LedB2Ten    => IlluminantObserverType.LedB2Ten,
+            IlluminantObserverDtoEnum.LedB2Two    => IlluminantObserverType.LedB2Two,
+            IlluminantObserverDtoEnum.LedB3Ten    => IlluminantObserverType.LedB3Ten,
+            IlluminantObserverDtoEnum.LedB3Two    => IlluminantObserverType.LedB3Two,
+            IlluminantObserverDtoEnum.LedB4Ten    => IlluminantObserverType.LedB4Ten,
+            IlluminantObserverDtoEnum.LedB4Two    => IlluminantObserverType.LedB4Two,
+            IlluminantObserverDtoEnum.LedB5Ten    => IlluminantObserverType.LedB5Ten,
+            IlluminantObserverDtoEnum.LedB5Two    => IlluminantObserverType.LedB5Two,
+            IlluminantObserverDtoEnum.LedBh1Ten   => IlluminantObserverType.LedBh1Ten,
+            IlluminantObserverDtoEnum.LedBh1Two   => IlluminantObserverType.LedBh1Two,
+            IlluminantObserverDtoEnum.LedRgb1Ten  => IlluminantObserverType.LedRgb1Ten,
+            IlluminantObserverDtoEnum.LedRgb1Two  => IlluminantObserverType.LedRgb1Two,
+            IlluminantObserverDtoEnum.LedV1Ten    => IlluminantObserverType.LedV1Ten,
+            IlluminantObserverDtoEnum.LedV1Two    => IlluminantObserverType.LedV1Two,
+            IlluminantObserverDtoEnum.LedV2Ten    => IlluminantObserverType.LedV2Ten,
+            IlluminantObserverDtoEnum.LedV2Two    => IlluminantObserverType.LedV2Two,
+            IlluminantObserverDtoEnum.HorizonTen  => IlluminantObserverType.HorizonTen,
+            IlluminantObserverDtoEnum.HorizonTwo  => IlluminantObserverType.HorizonTwo,
 
             _ => throw new ArgumentOutOfRangeException(nameof(illuminantObserverEnum), illuminantObserverEnum, null)
         };
@@ -270,50 +269,50 @@ public static class IlluminantObserverMapper
     {
         return illuminantObserverEnum switch
         {
-            IlluminantObserverEnum.D65TenDegree => IlluminantObserverType.D65TenDegree,
-            IlluminantObserverEnum.D50TenDegree => IlluminantObserverType.D50TenDegree,
-            IlluminantObserverEnum.D55TenDegree => IlluminantObserverType.D55TenDegree,
-            IlluminantObserverEnum.D75TenDegree => IlluminantObserverType.D75TenDegree,
-            IlluminantObserverEnum.D65TwoDegree => IlluminantObserverType.D65TwoDegree,
-            IlluminantObserverEnum.D50TwoDegree => IlluminantObserverType.D50TwoDegree,
-            IlluminantObserverEnum.D55TwoDegree => IlluminantObserverType.D55TwoDegree,
-            IlluminantObserverEnum.D75TwoDegree => IlluminantObserverType.D75TwoDegree,
-            IlluminantObserverEnum.D65UvCutTwoDegree => IlluminantObserverType.D65Uv420,
-            IlluminantObserverEnum.D65UvCutTenDegree => IlluminantObserverType.D65UvCutTenDegree,
-            IlluminantObserverEnum.ATwoDegree => IlluminantObserverType.ATwoDegree,
-            IlluminantObserverEnum.ATenDegree => IlluminantObserverType.ATenDegree,
-            IlluminantObserverEnum.CTwoDegree => IlluminantObserverType.CTwoDegree,
-            IlluminantObserverEnum.CTenDegree => IlluminantObserverType.CTenDegree,
-            IlluminantObserverEnum.F2TwoDegree => IlluminantObserverType.F2TwoDegree,
-            IlluminantObserverEnum.F2TenDegree => IlluminantObserverType.F2TenDegree,
-            IlluminantObserverEnum.F7TwoDegree => IlluminantObserverType.F7TwoDegree,
-            IlluminantObserverEnum.F7TenDegree => IlluminantObserverType.F7TenDegree,
-            IlluminantObserverEnum.F11TwoDegree => IlluminantObserverType.F11TwoDegree,
-            IlluminantObserverEnum.F11TenDegree => IlluminantObserverType.F11TenDegree,
-            IlluminantObserverEnum.NaTwoDegree => IlluminantObserverType.NaTwoDegree,
-            IlluminantObserverEnum.NaTenDegree => IlluminantObserverType.NaTenDegree,
-            IlluminantObserverEnum.Ul30TwoDegree => IlluminantObserverType.Ul30TwoDegree,
-            IlluminantObserverEnum.Ul30TenDegree => IlluminantObserverType.Ul30TenDegree,
-            IlluminantObserverEnum.LedB1TenDegree => IlluminantObserverType.LedB1TenDegree,
-            IlluminantObserverEnum.LedB1TwoDegree => IlluminantObserverType.LedB1TwoDegree,
-            IlluminantObserverEnum.LedB2TenDegree => IlluminantObserverType.LedB2TenDegree,
-            IlluminantObserverEnum.LedB2TwoDegree => IlluminantObserverType.LedB2TwoDegree,
-            IlluminantObserverEnum.LedB3TenDegree => IlluminantObserverType.LedB3TenDegree,
-            IlluminantObserverEnum.LedB3TwoDegree => IlluminantObserverType.LedB3TwoDegree,
-            IlluminantObserverEnum.LedB4TenDegree => IlluminantObserverType.LedB4TenDegree,
-            IlluminantObserverEnum.LedB4TwoDegree => IlluminantObserverType.LedB4TwoDegree,
-            IlluminantObserverEnum.LedB5TenDegree => IlluminantObserverType.LedB5TenDegree,
-            IlluminantObserverEnum.LedB5TwoDegree => IlluminantObserverType.LedB5TwoDegree,
-            IlluminantObserverEnum.LedBh1TenDegree => IlluminantObserverType.LedBh1TenDegree,
-            IlluminantObserverEnum.LedBh1TwoDegree => IlluminantObserverType.LedBh1TwoDegree,
-            IlluminantObserverEnum.LedRgb1TenDegree => IlluminantObserverType.LedRgb1TenDegree,
-            IlluminantObserverEnum.LedRgb1TwoDegree => IlluminantObserverType.LedRgb1TwoDegree,
-            IlluminantObserverEnum.LedV1TenDegree => IlluminantObserverType.LedV1TenDegree,
-            IlluminantObserverEnum.LedV1TwoDegree => IlluminantObserverType.LedV1TwoDegree,
-            IlluminantObserverEnum.LedV2TenDegree => IlluminantObserverType.LedV2TenDegree,
-            IlluminantObserverEnum.LedV2TwoDegree => IlluminantObserverType.LedV2TwoDegree,
-            IlluminantObserverEnum.HorizonTenDegree => IlluminantObserverType.HorizonTenDegree,
-            IlluminantObserverEnum.HorizonTwoDegree => IlluminantObserverType.HorizonTwoDegree,
+            IlluminantObserverEnum.D65Ten => IlluminantObserverType.D65Ten,
+            IlluminantObserverEnum.D50Ten => IlluminantObserverType.D50Ten,
+            IlluminantObserverEnum.D55Ten => IlluminantObserverType.D55Ten,
+            IlluminantObserverEnum.D75Ten => IlluminantObserverType.D75Ten,
+            IlluminantObserverEnum.D65Two => IlluminantObserverType.D65Two,
+            IlluminantObserverEnum.D50Two => IlluminantObserverType.D50Two,
+            IlluminantObserverEnum.D55Two => IlluminantObserverType.D55Two,
+            IlluminantObserverEnum.D75Two => IlluminantObserverType.D75Two,
+            IlluminantObserverEnum.D65UvCutTwo => IlluminantObserverType.D65Uv420,
+            IlluminantObserverEnum.D65UvCutTen => IlluminantObserverType.D65UvCutTen,
+            IlluminantObserverEnum.ATwo => IlluminantObserverType.ATwo,
+            IlluminantObserverEnum.ATen => IlluminantObserverType.ATen,
+            IlluminantObserverEnum.CTwo => IlluminantObserverType.CTwo,
+            IlluminantObserverEnum.CTen => IlluminantObserverType.CTen,
+            IlluminantObserverEnum.F2Two => IlluminantObserverType.F2Two,
+            IlluminantObserverEnum.F2Ten => IlluminantObserverType.F2Ten,
+            IlluminantObserverEnum.F7Two => IlluminantObserverType.F7Two,
+            IlluminantObserverEnum.F7Ten => IlluminantObserverType.F7Ten,
+            IlluminantObserverEnum.F11Two => IlluminantObserverType.F11Two,
+            IlluminantObserverEnum.F11Ten => IlluminantObserverType.F11Ten,
+            IlluminantObserverEnum.NaTwo => IlluminantObserverType.NaTwo,
+            IlluminantObserverEnum.NaTen => IlluminantObserverType.NaTen,
+            IlluminantObserverEnum.Ul30Two => IlluminantObserverType.Ul30Two,
+            IlluminantObserverEnum.Ul30Ten => IlluminantObserverType.Ul30Ten,
+            IlluminantObserverEnum.LedB1Ten => IlluminantObserverType.LedB1Ten,
+            IlluminantObserverEnum.LedB1Two => IlluminantObserverType.LedB1Two,
+            IlluminantObserverEnum.LedB2Ten => IlluminantObserverType.LedB2Ten,
+            IlluminantObserverEnum.LedB2Two => IlluminantObserverType.LedB2Two,
+            IlluminantObserverEnum.LedB3Ten => IlluminantObserverType.LedB3Ten,
+            IlluminantObserverEnum.LedB3Two => IlluminantObserverType.LedB3Two,
+            IlluminantObserverEnum.LedB4Ten => IlluminantObserverType.LedB4Ten,
+            IlluminantObserverEnum.LedB4Two => IlluminantObserverType.LedB4Two,
+            IlluminantObserverEnum.LedB5Ten => IlluminantObserverType.LedB5Ten,
+            IlluminantObserverEnum.LedB5Two => IlluminantObserverType.LedB5Two,
+            IlluminantObserverEnum.LedBh1Ten => IlluminantObserverType.LedBh1Ten,
+            IlluminantObserverEnum.LedBh1Two => IlluminantObserverType.LedBh1Two,
+            IlluminantObserverEnum.LedRgb1Ten => IlluminantObserverType.LedRgb1Ten,
+            IlluminantObserverEnum.LedRgb1Two => IlluminantObserverType.LedRgb1Two,
+            IlluminantObserverEnum.LedV1Ten => IlluminantObserverType.LedV1Ten,
+            IlluminantObserverEnum.LedV1Two => IlluminantObserverType.LedV1Two,
+            IlluminantObserverEnum.LedV2Ten => IlluminantObserverType.LedV2Ten,
+            IlluminantObserverEnum.LedV2Two => IlluminantObserverType.LedV2Two,
+            IlluminantObserverEnum.HorizonTen => IlluminantObserverType.HorizonTen,
+            IlluminantObserverEnum.HorizonTwo => IlluminantObserverType.HorizonTwo,
             _ => throw new InvalidEnumArgumentException(nameof(illuminantObserverEnum), (int)illuminantObserverEnum, typeof(IlluminantObserverEnum))
         };
     }
@@ -328,50 +327,49 @@ public static class IlluminantObserverMapper
         // the discard and throws InvalidEnumArgumentException carrying that integer.
         return illuminantObserverType switch
         {
-            IlluminantObserverType.D65TenDegree => IlluminantObserverEnum.D65TenDegree,
-            IlluminantObserverType.D50TenDegree => IlluminantObserverEnum.D50TenDegree,
-            IlluminantObserverType.D55TenDegree => IlluminantObserverEnum.D55TenDegree,
-            IlluminantObserverType.D75TenDegree => IlluminantObserverEnum.D75TenDegree,
-            IlluminantObserverType.D65TwoDegree => IlluminantObserverEnum.D65TwoDegree,
-            IlluminantObserverType.D50TwoDegree => IlluminantObserverEnum.D50TwoDegree,
-            IlluminantObserverType.D55TwoDegree => IlluminantObserverEnum.D55TwoDegree,
-            IlluminantObserverType.D75TwoDegree => IlluminantObserverEnum.D75TwoDegree,
-            IlluminantObserverType.D65Uv420 => IlluminantObserverEnum.D65UvCutTwoDegree,
-            IlluminantObserverType.D65UvCutTenDegree => IlluminantObserverEnum.D65UvCutTenDegree,
-            IlluminantObserverType.ATwoDegree => IlluminantObserverEnum.ATwoDegree,
-            IlluminantObserverType.ATenDegree => IlluminantObserverEnum.ATenDegree,
-            IlluminantObserverType.CTwoDegree => IlluminantObserverEnum.CTwoDegree,
-            IlluminantObserverType.CTenDegree => IlluminantObserverEnum.CTenDegree,
-            IlluminantObserverType.F2TwoDegree => IlluminantObserverEnum.F2TwoDegree,
-            IlluminantObserverType.F2TenDegree => IlluminantObserverEnum.F2TenDegree,
-            IlluminantObserverType.F7TwoDegree => IlluminantObserverEnum.F7TwoDegree,
-            IlluminantObserverType.F7TenDegree => IlluminantObserverEnum.F7TenDegree,
-            IlluminantObserverType.F11TwoDegree => IlluminantObserverEnum.F11TwoDegree,
-            IlluminantObserverType.F11TenDegree => IlluminantObserverEnum.F11TenDegree,
-            IlluminantObserverType.NaTwoDegree => IlluminantObserverEnum.NaTwoDegree,
-            IlluminantObserverType.NaTenDegree => IlluminantObserverEnum.NaTenDegree,
-            IlluminantObserverType.Ul30TwoDegree => IlluminantObserverEnum.Ul30TwoDegree,
-            IlluminantObserverType.Ul30TenDegree => IlluminantObserverEnum.Ul30TenDegree,
-            IlluminantObserverType.LedB1TenDegree => IlluminantObserverEnum.LedB1TenDegree,
-            IlluminantObserverType.LedB1TwoDegree => IlluminantObserverEnum.LedB1TwoDegree,
-            IlluminantObserverType.LedB2TenDegree => IlluminantObserverEnum.LedB2TenDegree,
-            IlluminantObserverType.LedB2TwoDegree => IlluminantObserverEnum.LedB2TwoDegree,
-            IlluminantObserverType.LedB3TenDegree => IlluminantObserverEnum.LedB3TenDegree,
-            IlluminantObserverType.LedB3TwoDegree => IlluminantObserverEnum.LedB3TwoDegree,
-            IlluminantObserverType.LedB4TenDegree => IlluminantObserverEnum.LedB4TenDegree,
-            IlluminantObserverType.LedB4TwoDegree => IlluminantObserverEnum.LedB4TwoDegree,
-            IlluminantObserverType.LedB5TenDegree => IlluminantObserverEnum.LedB5TenDegree,
-            IlluminantObserverType.LedB5TwoDegree => IlluminantObserverEnum.LedB5TwoDegree,
-            IlluminantObserverType.LedBh1TenDegree => IlluminantObserverEnum.LedBh1TenDegree,
-            IlluminantObserverType.LedBh1TwoDegree => IlluminantObserverEnum.LedBh1TwoDegree,
-            IlluminantObserverType.LedRgb1TenDegree => IlluminantObserverEnum.LedRgb1TenDegree,
-            IlluminantObserverType.LedRgb1TwoDegree => IlluminantObserverEnum.LedRgb1TwoDegree,
-            IlluminantObserverType.LedV1TenDegree => IlluminantObserverEnum.LedV1TenDegree,
-            IlluminantObserverType.LedV1TwoDegree => IlluminantObserverEnum.LedV1TwoDegree,
-            IlluminantObserverType.LedV2TenDegree => IlluminantObserverEnum.LedV2TenDegree,
-            IlluminantObserverType.LedV2TwoDegree => IlluminantObserverEnum.LedV2TwoDegree,
-            IlluminantObserverType.HorizonTenDegree => IlluminantObserverEnum.HorizonTenDegree,
-            IlluminantObserverType.HorizonTwoDegree => IlluminantObserverEnum.HorizonTwoDegree,
+            IlluminantObserverType.D65Ten => IlluminantObserverEnum.D65Ten,
+            IlluminantObserverType.D50Ten => IlluminantObserverEnum.D50Ten,
+            IlluminantObserverType.D55Ten => IlluminantObserverEnum.D55Ten,
+            IlluminantObserverType.D75Ten => IlluminantObserverEnum.D75Ten,
+            IlluminantObserverType.D65Two => IlluminantObserverEnum.D65Two,
+            IlluminantObserverType.D50Two => IlluminantObserverEnum.D50Two,
+            IlluminantObserverType.D55Two => IlluminantObserverEnum.D55Two,
+            IlluminantObserverType.D75Two => IlluminantObserverEnum.D75Two,
+            IlluminantObserverType.D65UvCutTen => IlluminantObserverEnum.D65UvCutTen,
+            IlluminantObserverType.ATwo => IlluminantObserverEnum.ATwo,
+            IlluminantObserverType.ATen => IlluminantObserverEnum.ATen,
+            IlluminantObserverType.CTwo => IlluminantObserverEnum.CTwo,
+            IlluminantObserverType.CTen => IlluminantObserverEnum.CTen,
+            IlluminantObserverType.F2Two => IlluminantObserverEnum.F2Two,
+            IlluminantObserverType.F2Ten => IlluminantObserverEnum.F2Ten,
+            IlluminantObserverType.F7Two => IlluminantObserverEnum.F7Two,
+            IlluminantObserverType.F7Ten => IlluminantObserverEnum.F7Ten,
+            IlluminantObserverType.F11Two => IlluminantObserverEnum.F11Two,
+            IlluminantObserverType.F11Ten => IlluminantObserverEnum.F11Ten,
+            IlluminantObserverType.NaTwo => IlluminantObserverEnum.NaTwo,
+            IlluminantObserverType.NaTen => IlluminantObserverEnum.NaTen,
+            IlluminantObserverType.Ul30Two => IlluminantObserverEnum.Ul30Two,
+            IlluminantObserverType.Ul30Ten => IlluminantObserverEnum.Ul30Ten,
+            IlluminantObserverType.LedB1Ten => IlluminantObserverEnum.LedB1Ten,
+            IlluminantObserverType.LedB1Two => IlluminantObserverEnum.LedB1Two,
+            IlluminantObserverType.LedB2Ten => IlluminantObserverEnum.LedB2Ten,
+            IlluminantObserverType.LedB2Two => IlluminantObserverEnum.LedB2Two,
+            IlluminantObserverType.LedB3Ten => IlluminantObserverEnum.LedB3Ten,
+            IlluminantObserverType.LedB3Two => IlluminantObserverEnum.LedB3Two,
+            IlluminantObserverType.LedB4Ten => IlluminantObserverEnum.LedB4Ten,
+            IlluminantObserverType.LedB4Two => IlluminantObserverEnum.LedB4Two,
+            IlluminantObserverType.LedB5Ten => IlluminantObserverEnum.LedB5Ten,
+            IlluminantObserverType.LedB5Two => IlluminantObserverEnum.LedB5Two,
+            IlluminantObserverType.LedBh1Ten => IlluminantObserverEnum.LedBh1Ten,
+            IlluminantObserverType.LedBh1Two => IlluminantObserverEnum.LedBh1Two,
+            IlluminantObserverType.LedRgb1Ten => IlluminantObserverEnum.LedRgb1Ten,
+            IlluminantObserverType.LedRgb1Two => IlluminantObserverEnum.LedRgb1Two,
+            IlluminantObserverType.LedV1Ten => IlluminantObserverEnum.LedV1Ten,
+            IlluminantObserverType.LedV1Two => IlluminantObserverEnum.LedV1Two,
+            IlluminantObserverType.LedV2Ten => IlluminantObserverEnum.LedV2Ten,
+            IlluminantObserverType.LedV2Two => IlluminantObserverEnum.LedV2Two,
+            IlluminantObserverType.HorizonTen => IlluminantObserverEnum.HorizonTen,
+            IlluminantObserverType.HorizonTwo => IlluminantObserverEnum.HorizonTwo,
             _ => throw new InvalidEnumArgumentException(nameof(illuminantObserverType), (int)illuminantObserverType, typeof(IlluminantObserverType))
         };
     }
@@ -385,30 +383,29 @@ public static class IlluminantObserverMapper
     {
         return computeEnum switch
         {
-            IlluminantObserverDtoEnum.D50TwoDegree => IlluminantObserverType.D50TwoDegree,
-            IlluminantObserverDtoEnum.D50TenDegree => IlluminantObserverType.D50TenDegree,
-            IlluminantObserverDtoEnum.D55TwoDegree => IlluminantObserverType.D55TwoDegree,
-            IlluminantObserverDtoEnum.D55TenDegree => IlluminantObserverType.D55TenDegree,
-            IlluminantObserverDtoEnum.D65TwoDegree => IlluminantObserverType.D65TwoDegree,
-            IlluminantObserverDtoEnum.D65Uv420 => IlluminantObserverType.D65Uv420,
-            IlluminantObserverDtoEnum.D65UvCutTenDegree => IlluminantObserverType.D65UvCutTenDegree,
-            IlluminantObserverDtoEnum.D65TenDegree => IlluminantObserverType.D65TenDegree,
-            IlluminantObserverDtoEnum.D75TwoDegree => IlluminantObserverType.D75TwoDegree,
-            IlluminantObserverDtoEnum.D75TenDegree => IlluminantObserverType.D75TenDegree,
-            IlluminantObserverDtoEnum.ATwoDegree => IlluminantObserverType.ATwoDegree,
-            IlluminantObserverDtoEnum.ATenDegree => IlluminantObserverType.ATenDegree,
-            IlluminantObserverDtoEnum.CTwoDegree => IlluminantObserverType.CTwoDegree,
-            IlluminantObserverDtoEnum.CTenDegree => IlluminantObserverType.CTenDegree,
-            IlluminantObserverDtoEnum.F2TwoDegree => IlluminantObserverType.F2TwoDegree,
-            IlluminantObserverDtoEnum.F2TenDegree => IlluminantObserverType.F2TenDegree,
-            IlluminantObserverDtoEnum.F7TwoDegree => IlluminantObserverType.F7TwoDegree,
-            IlluminantObserverDtoEnum.F7TenDegree => IlluminantObserverType.F7TenDegree,
-            IlluminantObserverDtoEnum.F11TwoDegree => IlluminantObserverType.F11TwoDegree,
-            IlluminantObserverDtoEnum.F11TenDegree => IlluminantObserverType.F11TenDegree,
-            IlluminantObserverDtoEnum.NaTwoDegree => IlluminantObserverType.NaTwoDegree,
-            IlluminantObserverDtoEnum.NaTenDegree => IlluminantObserverType.NaTenDegree,
-            IlluminantObserverDtoEnum.Ul30TwoDegree => IlluminantObserverType.Ul30TwoDegree,
-            IlluminantObserverDtoEnum.Ul30TenDegree => IlluminantObserverType.Ul30TenDegree,
+            IlluminantObserverDtoEnum.D50Two => IlluminantObserverType.D50Two,
+            IlluminantObserverDtoEnum.D50Ten => IlluminantObserverType.D50Ten,
+            IlluminantObserverDtoEnum.D55Two => IlluminantObserverType.D55Two,
+            IlluminantObserverDtoEnum.D55Ten => IlluminantObserverType.D55Ten,
+            IlluminantObserverDtoEnum.D65Two => IlluminantObserverType.D65Two,
+            IlluminantObserverDtoEnum.D65UvCutTen => IlluminantObserverType.D65UvCutTen,
+            IlluminantObserverDtoEnum.D65Ten => IlluminantObserverType.D65Ten,
+            IlluminantObserverDtoEnum.D75Two => IlluminantObserverType.D75Two,
+            IlluminantObserverDtoEnum.D75Ten => IlluminantObserverType.D75Ten,
+            IlluminantObserverDtoEnum.ATwo => IlluminantObserverType.ATwo,
+            IlluminantObserverDtoEnum.ATen => IlluminantObserverType.ATen,
+            IlluminantObserverDtoEnum.CTwo => IlluminantObserverType.CTwo,
+            IlluminantObserverDtoEnum.CTen => IlluminantObserverType.CTen,
+            IlluminantObserverDtoEnum.F2Two => IlluminantObserverType.F2Two,
+            IlluminantObserverDtoEnum.F2Ten => IlluminantObserverType.F2Ten,
+            IlluminantObserverDtoEnum.F7Two => IlluminantObserverType.F7Two,
+            IlluminantObserverDtoEnum.F7Ten => IlluminantObserverType.F7Ten,
+            IlluminantObserverDtoEnum.F11Two => IlluminantObserverType.F11Two,
+            IlluminantObserverDtoEnum.F11Ten => IlluminantObserverType.F11Ten,
+            IlluminantObserverDtoEnum.NaTwo => IlluminantObserverType.NaTwo,
+            IlluminantObserverDtoEnum.NaTen => IlluminantObserverType.NaTen,
+            IlluminantObserverDtoEnum.Ul30Two => IlluminantObserverType.Ul30Two,
+            IlluminantObserverDtoEnum.Ul30Ten => IlluminantObserverType.Ul30Ten,
             _ => throw new ArgumentOutOfRangeException(nameof(computeEnum), computeEnum, null)
         };
     }
@@ -423,50 +420,50 @@ public static class IlluminantObserverMapper
         // throw InvalidEnumArgumentException; code that catches these must allow for both types.
         return illuminantObserverEnum switch
         {
-            IlluminantObserverEnum.D65TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D65TenDegree,
-            IlluminantObserverEnum.D50TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D50TenDegree,
-            IlluminantObserverEnum.D55TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D55TenDegree,
-            IlluminantObserverEnum.D75TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D75TenDegree,
-            IlluminantObserverEnum.D65TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D65TwoDegree,
-            IlluminantObserverEnum.D50TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D50TwoDegree,
-            IlluminantObserverEnum.D55TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D55TwoDegree,
-            IlluminantObserverEnum.D75TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D75TwoDegree,
-            IlluminantObserverEnum.D65UvCutTwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D65UvCutTwoDegree,
-            IlluminantObserverEnum.D65UvCutTenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.D65UvCutTenDegree,
-            IlluminantObserverEnum.ATwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.ATwoDegree,
-            IlluminantObserverEnum.ATenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.ATenDegree,
-            IlluminantObserverEnum.CTwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.CTwoDegree,
-            IlluminantObserverEnum.CTenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.CTenDegree,
-            IlluminantObserverEnum.F2TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.F2TwoDegree,
-            IlluminantObserverEnum.F2TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.F2TenDegree,
-            IlluminantObserverEnum.F7TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.F7TwoDegree,
-            IlluminantObserverEnum.F7TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.F7TenDegree,
-            IlluminantObserverEnum.F11TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.F11TwoDegree,
-            IlluminantObserverEnum.F11TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.F11TenDegree,
-            IlluminantObserverEnum.NaTwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.NaTwoDegree,
-            IlluminantObserverEnum.NaTenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.NaTenDegree,
-            IlluminantObserverEnum.Ul30TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.Ul30TwoDegree,
-            IlluminantObserverEnum.Ul30TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.Ul30TenDegree,
-            IlluminantObserverEnum.LedB1TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB1TenDegree,
-            IlluminantObserverEnum.LedB1TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB1TwoDegree,
-            IlluminantObserverEnum.LedB2TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB2TenDegree,
-            IlluminantObserverEnum.LedB2TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB2TwoDegree,
-            IlluminantObserverEnum.LedB3TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB3TenDegree,
-            IlluminantObserverEnum.LedB3TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB3TwoDegree,
-            IlluminantObserverEnum.LedB4TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB4TenDegree,
-            IlluminantObserverEnum.LedB4TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB4TwoDegree,
-            IlluminantObserverEnum.LedB5TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB5TenDegree,
-            IlluminantObserverEnum.LedB5TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB5TwoDegree,
-            IlluminantObserverEnum.LedBh1TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedBh1TenDegree,
-            IlluminantObserverEnum.LedBh1TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedBh1TwoDegree,
-            IlluminantObserverEnum.LedRgb1TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedRgb1TenDegree,
-            IlluminantObserverEnum.LedRgb1TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedRgb1TwoDegree,
-            IlluminantObserverEnum.LedV1TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedV1TenDegree,
-            IlluminantObserverEnum.LedV1TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedV1TwoDegree,
-            IlluminantObserverEnum.LedV2TenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedV2TenDegree,
-            IlluminantObserverEnum.LedV2TwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.LedV2TwoDegree,
-            IlluminantObserverEnum.HorizonTenDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.HorizonTenDegree,
-            IlluminantObserverEnum.HorizonTwoDegree => Compute.Abstractions.Enums.IlluminantObserverEnum.HorizonTwoDegree,
+            IlluminantObserverEnum.D65Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.D65Ten,
+            IlluminantObserverEnum.D50Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.D50Ten,
+            IlluminantObserverEnum.D55Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.D55Ten,
+            IlluminantObserverEnum.D75Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.D75Ten,
+            IlluminantObserverEnum.D65Two => Compute.Abstractions.Enums.IlluminantObserverEnum.D65Two,
+            IlluminantObserverEnum.D50Two => Compute.Abstractions.Enums.IlluminantObserverEnum.D50Two,
+            IlluminantObserverEnum.D55Two => Compute.Abstractions.Enums.IlluminantObserverEnum.D55Two,
+            IlluminantObserverEnum.D75Two => Compute.Abstractions.Enums.IlluminantObserverEnum.D75Two,
+            IlluminantObserverEnum.D65UvCutTwo => Compute.Abstractions.Enums.IlluminantObserverEnum.D65UvCutTwo,
+            IlluminantObserverEnum.D65UvCutTen => Compute.Abstractions.Enums.IlluminantObserverEnum.D65UvCutTen,
+            IlluminantObserverEnum.ATwo => Compute.Abstractions.Enums.IlluminantObserverEnum.ATwo,
+            IlluminantObserverEnum.ATen => Compute.Abstractions.Enums.IlluminantObserverEnum.ATen,
+            IlluminantObserverEnum.CTwo => Compute.Abstractions.Enums.IlluminantObserverEnum.CTwo,
+            IlluminantObserverEnum.CTen => Compute.Abstractions.Enums.IlluminantObserverEnum.CTen,
+            IlluminantObserverEnum.F2Two => Compute.Abstractions.Enums.IlluminantObserverEnum.F2Two,
+            IlluminantObserverEnum.F2Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.F2Ten,
+            IlluminantObserverEnum.F7Two => Compute.Abstractions.Enums.IlluminantObserverEnum.F7Two,
+            IlluminantObserverEnum.F7Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.F7Ten,
+            IlluminantObserverEnum.F11Two => Compute.Abstractions.Enums.IlluminantObserverEnum.F11Two,
+            IlluminantObserverEnum.F11Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.F11Ten,
+            IlluminantObserverEnum.NaTwo => Compute.Abstractions.Enums.IlluminantObserverEnum.NaTwo,
+            IlluminantObserverEnum.NaTen => Compute.Abstractions.Enums.IlluminantObserverEnum.NaTen,
+            IlluminantObserverEnum.Ul30Two => Compute.Abstractions.Enums.IlluminantObserverEnum.Ul30Two,
+            IlluminantObserverEnum.Ul30Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.Ul30Ten,
+            IlluminantObserverEnum.LedB1Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB1Ten,
+            IlluminantObserverEnum.LedB1Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB1Two,
+            IlluminantObserverEnum.LedB2Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB2Ten,
+            IlluminantObserverEnum.LedB2Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB2Two,
+            IlluminantObserverEnum.LedB3Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB3Ten,
+            IlluminantObserverEnum.LedB3Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB3Two,
+            IlluminantObserverEnum.LedB4Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB4Ten,
+            IlluminantObserverEnum.LedB4Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB4Two,
+            IlluminantObserverEnum.LedB5Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB5Ten,
+            IlluminantObserverEnum.LedB5Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedB5Two,
+            IlluminantObserverEnum.LedBh1Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedBh1Ten,
+            IlluminantObserverEnum.LedBh1Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedBh1Two,
+            IlluminantObserverEnum.LedRgb1Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedRgb1Ten,
+            IlluminantObserverEnum.LedRgb1Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedRgb1Two,
+            IlluminantObserverEnum.LedV1Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedV1Ten,
+            IlluminantObserverEnum.LedV1Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedV1Two,
+            IlluminantObserverEnum.LedV2Ten => Compute.Abstractions.Enums.IlluminantObserverEnum.LedV2Ten,
+            IlluminantObserverEnum.LedV2Two => Compute.Abstractions.Enums.IlluminantObserverEnum.LedV2Two,
+            IlluminantObserverEnum.HorizonTen => Compute.Abstractions.Enums.IlluminantObserverEnum.HorizonTen,
+            IlluminantObserverEnum.HorizonTwo => Compute.Abstractions.Enums.IlluminantObserverEnum.HorizonTwo,
             _ => throw new ArgumentOutOfRangeException(nameof(illuminantObserverEnum), illuminantObserverEnum, null)
         };
     }

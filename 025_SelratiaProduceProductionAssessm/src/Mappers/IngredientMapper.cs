@@ -4,12 +4,10 @@ using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.Enums;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Produce.ProductionAssessment.Abstractions.Dto;
-using Selratia.Produce.ProductionAssessment.Abstractions.Enums;
 using Selratia.Produce.Cq.Entities.Sample;
 using Selratia.Produce.Cq.Integration.Mappers;
 using Selratia.Produce.ProductionAssessment.Domain.Exceptions;
@@ -83,21 +81,21 @@ public class IngredientMapper
             // A null SKU is looked up as the empty string. The map never holds empty keys, so a
             // DTO without a SKU always ends in IngredientNotFoundException.
             if (!ingredientSkuToOidMap.TryGetValue(dto.Sku ?? "", out var ingredientOid))
-                throw new IngredientNotFoundException(dto.Sku);
+                throw new Selratia.Produce.ProductionAssessment.Domain.Exceptions.IngredientNotFoundException(dto.Sku);
 
             // Only approved ingredients are in the map, so an unapproved ingredient is reported as
             // not found even when its SKU exists in the colorant set.
             var byOid = colorantSet.ColorantSetIngredient.FirstOrDefault(i => i.IngredientOid == ingredientOid);
             var ingredient = byOid?.Ingredient;
             if (ingredient is null)
-                throw new IngredientNotFoundException(ingredientOid.ToString());
+                throw new Selratia.Produce.ProductionAssessment.Domain.Exceptions.IngredientNotFoundException(ingredientOid.ToString());
 
             // The position of the ingredient in the colorant set becomes the sort key, so the
             // output follows colorant-set order no matter what order the DTOs arrive in.
             var colorantSetIngredientIndex = colorantSet.ColorantSetIngredient.IndexOf(byOid!);
             // A sequence of -1 is a placeholder; the renumbering loop below replaces it on every
             // recipe.
-            SolidRecipe solidRecipe = this.solidRecipeFactory.Create(-1, ingredient, formulationParameters, null, dto.Amount, null);
+            SolidRecipe solidRecipe = this.solidRecipeFactory.Create(-1, ingredient, formulationParameters, null, dto.Amount, null, null, null, null);
             solidRecipe.IngredientName = ingredient.GetTradeNameOrName();
             ((Selratia.Framework.Interfaces.IColibriLogger)this.logger).DebugFormat("Mapped SKU '{0}' to ingredient '{1}' ({2}).", solidRecipe.ProductCode, solidRecipe.IngredientName, solidRecipe.IngredientOid);
             // SortedList.Add throws ArgumentException when two DTOs resolve to the same
@@ -179,7 +177,7 @@ public class IngredientMapper
     /// ingredient objects.</returns>
     /// <exception cref="InvalidFixedIngredientsException">Thrown when one or more SKUs in <paramref name="fixedIngredientSkus"/> cannot be resolved to a valid ingredient OID in the
     /// specified colorant set.</exception>
-    public IReadOnlySet<Guid> ResolveFixedIngredientOids(IReadOnlyList<string> fixedIngredientSkus, ColorantSet colorantSet)
+    public HashSet<Guid> ResolveFixedIngredientOids(IReadOnlyList<string> fixedIngredientSkus, ColorantSet colorantSet)
     {
         // The map is rebuilt on every call; the same approval and duplicate rules apply as for
         // recipe mapping.

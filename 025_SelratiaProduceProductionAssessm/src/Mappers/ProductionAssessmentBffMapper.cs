@@ -1,7 +1,6 @@
 using System.Linq;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.Settings;
-using Selratia.Domain.Enums;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Localization.Abstractions;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
@@ -91,7 +90,7 @@ public class ProductionAssessmentBffMapper
     /// buttons all depend on this.
     /// </summary>
     private static bool HasRecipe(AssessmentTypeEnum assessmentTypeEnum) =>
-        assessmentTypeEnum is AssessmentTypeEnum.Colorimetry or AssessmentTypeEnum.Visual;
+        assessmentTypeEnum is AssessmentTypeEnum.ColorimetricWithRecipe or AssessmentTypeEnum.VisualWithRecipe;
     
     private static List<RecipeIngredientJob> GetRecipeIngredients(ProcessJobResult processJobResult) =>
         !HasRecipe(processJobResult.AssessmentType)
@@ -115,14 +114,14 @@ public class ProductionAssessmentBffMapper
         var recipeExists = HasRecipe(assessmentTypeEnum);
         // ShowOpen is derived from this below. Physical forces false, Colorimetry and Thickness
         // give null, and Visual gives false.
-        var showAttributes = assessmentTypeEnum is AssessmentTypeEnum.Colorimetry or AssessmentTypeEnum.Physical or AssessmentTypeEnum.Thickness;
+        var showAttributes = assessmentTypeEnum is AssessmentTypeEnum.ColorimetricWithRecipe or AssessmentTypeEnum.Physical or AssessmentTypeEnum.Thickness;
         var showPhysical = assessmentTypeEnum is AssessmentTypeEnum.Physical;
 
         return new AssessmentJobFlagsInfo
         {
             // Allow measurement only for non-visual assessments.
-            AllowMeasurement = assessmentTypeEnum != AssessmentTypeEnum.Visual,
-            ShowSpectrumCondition = assessmentTypeEnum != AssessmentTypeEnum.Visual,
+            AllowMeasurement = assessmentTypeEnum != AssessmentTypeEnum.VisualWithRecipe,
+            ShowSpectrumCondition = assessmentTypeEnum != AssessmentTypeEnum.VisualWithRecipe,
             ShowTargetAmount = recipeExists ? null : false,
             ShowMaxCapacity = recipeExists && maximumCapacity.HasValue,
             ShowWarningMessage = recipeExists ? null : false,
@@ -136,7 +135,7 @@ public class ProductionAssessmentBffMapper
             ShowRefreshRecipeButton = recipeExists,
             ShowAttributes = showAttributes,
             ShowRecipeIngredients = recipeExists,
-            ShowCorrection = assessmentTypeEnum == AssessmentTypeEnum.Colorimetry
+            ShowCorrection = assessmentTypeEnum == AssessmentTypeEnum.ColorimetricWithRecipe
         };
     }
 
@@ -235,12 +234,12 @@ public class ProductionAssessmentBffMapper
                 processJobResult.AssessmentJob.Identifier.SampleId,
                 processJobResult.AssessmentJob.Identifier.AssessmentType,
                 processJobResult.AssessmentJob.Identifier.AssessmentContainerType),
-            AllowMeasurement = assessmentType != AssessmentTypeEnum.Visual,
-            AllowMeasurementSelection = assessmentType != AssessmentTypeEnum.Visual &&
+            AllowMeasurement = assessmentType != AssessmentTypeEnum.VisualWithRecipe,
+            AllowMeasurementSelection = assessmentType != AssessmentTypeEnum.VisualWithRecipe &&
                                       processJobResult.IsProductionAssessmentSelectMeasurementsAllowed,
             EnableMeasurement = processJobResult.IsProductionAssessmentEditSampleAllowed ||
                                 processJobResult.AssessmentJob is not IAssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted,
-            ShowSpectrumCondition = assessmentType != AssessmentTypeEnum.Visual,
+            ShowSpectrumCondition = assessmentType != AssessmentTypeEnum.VisualWithRecipe,
             SpectrumCondition = processJobResult.FilterCondition,
             Properties = customProperties.Select(ConvertIAssessmentCustomPropertyToSampleAssessmentDetailProperty),
             AssessmentTypeChoices = CreateAssessmentTypeChoices(assessmentType),
@@ -277,7 +276,7 @@ public class ProductionAssessmentBffMapper
             ShowRefreshRecipeButton = flags.ShowRefreshRecipeButton,
             ShowAttributes = flags.ShowAttributes,
             RequiresTargetMeasurement = processJobResult.RequiresTargetMeasurement ?? processJobResult.AssessmentJob is IAssessmentJobWithNoTargetMeasurement,
-            ShowCorrection = assessmentType == AssessmentTypeEnum.Colorimetry,
+            ShowCorrection = assessmentType == AssessmentTypeEnum.ColorimetricWithRecipe,
             CorrectionPassed = processJobResult.CorrectionPassed,
             ShowRecipeIngredients = flags.ShowRecipeIngredients,
             RecipeIngredients = recipeIngredients,
@@ -333,8 +332,8 @@ public class ProductionAssessmentBffMapper
         // InvalidOperationException. The query is lazy, so that throw happens inside string.Join
         // below, not at this statement.
         var warningList = rawWarningsCommaSeparated
-            .Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries)
-            .Select(line => line.Split("|@|", StringSplitOptions.None).FirstOrDefault())
+            .Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
+            .Select(line => line.Split(new[] { "|@|" }, StringSplitOptions.None).FirstOrDefault())
             .Where(code => !string.IsNullOrEmpty(code))
             .Select(code => SeDomainWarningCodeMapping.TryGetValue(code!, out var mappedCode) ? mappedCode : throw new InvalidOperationException($"Scientific Engine warning code '{code}' not mapped."));
 
@@ -411,15 +410,16 @@ public class ProductionAssessmentBffMapper
     /// </summary>
     private static FilterTypeDtoEnum? ConvertFilterTypeToConcernsDTO(FilterTypeEnum? filterType) => filterType switch
     {
-        FilterTypeEnum.None => FilterTypeDtoEnum.None,
-        FilterTypeEnum.UvCut400 => FilterTypeDtoEnum.UVCut400,
-        FilterTypeEnum.UvCut420 => FilterTypeDtoEnum.UVCut420,
-        FilterTypeEnum.UvCut430 => FilterTypeDtoEnum.UVCut430,
-        FilterTypeEnum.UvCut780 => FilterTypeDtoEnum.UVCut780,
-        FilterTypeEnum.UvCut800 => FilterTypeDtoEnum.UVCut800,
-        FilterTypeEnum.UvNoFluorescence => FilterTypeDtoEnum.UV,
-        FilterTypeEnum.UvNoFluorescencePlus => FilterTypeDtoEnum.UV,
-        FilterTypeEnum.UvCutLd420 => FilterTypeDtoEnum.UV420,
+        // this version's members (the arms that stood here named another version's)
+        FilterTypeEnum.Undefined => FilterTypeDtoEnum.Undefined,
+        FilterTypeEnum.M0 => FilterTypeDtoEnum.M0,
+        FilterTypeEnum.M1 => FilterTypeDtoEnum.M1,
+        FilterTypeEnum.M2 => FilterTypeDtoEnum.M2,
+        FilterTypeEnum.M3 => FilterTypeDtoEnum.M3,
+        FilterTypeEnum.Wildcard => FilterTypeDtoEnum.Wildcard,
+        FilterTypeEnum.M2_400 => FilterTypeDtoEnum.M2_400,
+        FilterTypeEnum.M2_420 => FilterTypeDtoEnum.M2_420,
+        FilterTypeEnum.M2_460 => FilterTypeDtoEnum.M2_460,
         _ => throw new ArgumentOutOfRangeException(nameof(filterType), filterType, null)
     };
 
@@ -428,12 +428,13 @@ public class ProductionAssessmentBffMapper
     /// </summary>
     private static GeometryTypeDtoEnum? ConvertGeometryTypeToConcernsDTO(GeometryTypeEnum geometryType) => geometryType switch
     {
-        GeometryTypeEnum.SciSpin => GeometryTypeDtoEnum.SciSpin,
-        GeometryTypeEnum.De => GeometryTypeDtoEnum.De,
-        GeometryTypeEnum.Da => GeometryTypeDtoEnum.Da,
-        GeometryTypeEnum.Dfc => GeometryTypeDtoEnum.Dfc,
-        GeometryTypeEnum.SpinGloss => GeometryTypeDtoEnum.SpinGloss,
-        GeometryTypeEnum.None => GeometryTypeDtoEnum.None,
+        // this version's members (the arms that stood here named another version's)
+        GeometryTypeEnum.Undefined => GeometryTypeDtoEnum.Undefined,
+        GeometryTypeEnum.FortyfiveZero => GeometryTypeDtoEnum.FortyFiveZero,
+        GeometryTypeEnum.D8Sci => GeometryTypeDtoEnum.D8Sci,
+        GeometryTypeEnum.D8Sce => GeometryTypeDtoEnum.D8Sce,
+        GeometryTypeEnum.D8SciSce => GeometryTypeDtoEnum.D8SciSce,
+        GeometryTypeEnum.Transmittance => GeometryTypeDtoEnum.Transmittance,
         _ => throw new ArgumentOutOfRangeException(nameof(geometryType), geometryType, null)
     };
 
@@ -451,10 +452,10 @@ public class ProductionAssessmentBffMapper
     /// </summary>
     private static List<AssessmentTypeChoice> CreateAssessmentTypeChoices(AssessmentTypeEnum assessmentType) => assessmentType switch
     {
-        AssessmentTypeEnum.Colorimetry or AssessmentTypeEnum.Visual =>
+        AssessmentTypeEnum.ColorimetricWithRecipe or AssessmentTypeEnum.VisualWithRecipe =>
         [
-            new AssessmentTypeChoice(AssessmentTypeEnum.Colorimetry, LiteralsResx.Colorimetry, assessmentType == AssessmentTypeEnum.Colorimetry),
-            new AssessmentTypeChoice(AssessmentTypeEnum.Visual, LiteralsResx.Visual, assessmentType == AssessmentTypeEnum.Visual)
+            new AssessmentTypeChoice(AssessmentTypeEnum.ColorimetricWithRecipe, LiteralsResx.Colorimetry, assessmentType == AssessmentTypeEnum.ColorimetricWithRecipe),
+            new AssessmentTypeChoice(AssessmentTypeEnum.VisualWithRecipe, LiteralsResx.Visual, assessmentType == AssessmentTypeEnum.VisualWithRecipe)
         ],
         _ => []
     };

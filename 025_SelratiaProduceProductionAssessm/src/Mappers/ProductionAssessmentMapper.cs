@@ -7,11 +7,9 @@ using Selratia.Framework;
 using Selratia.Produce.ProductionAssessment.Abstractions.Dto;
 using Selratia.Produce.ProductionAssessment.Abstractions.Enum;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
-using Selratia.Produce.ProductionAssessment.Client.Mappers.Extensions;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;
-using AssessmentCustomPropertyModel = Selratia.Produce.ProductionAssessment.Domain.Models.AssessmentCustomPropertyModel;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 {
@@ -35,9 +33,10 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 			// be added here.
 			return assessmentContainerType switch
 			{
-				ProductionAssessmentContainerType.Unknown => AssessmentContainerTypeEnum.Unknown,
-				ProductionAssessmentContainerType.Nextracker => AssessmentContainerTypeEnum.Nextracker,
-				ProductionAssessmentContainerType.Azimuth => AssessmentContainerTypeEnum.Azimuth,
+				// this version's members (the arms that stood here named another version's)
+				ProductionAssessmentContainerType.ClassicalRecipe => AssessmentContainerTypeEnum.ClassicalRecipe,
+				ProductionAssessmentContainerType.ColorQualityJob => AssessmentContainerTypeEnum.ColorQualityJob,
+				ProductionAssessmentContainerType.ClassicalStandard => AssessmentContainerTypeEnum.ClassicalStandard,
 				_ => throw new ArgumentOutOfRangeException(nameof(assessmentContainerType), assessmentContainerType, null)
 			};
 		}
@@ -114,10 +113,11 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			return assessmentTypeEnum switch
 			{
-				AssessmentTypeEnum.Preview => ProductionAssessmentType.Preview,
-				AssessmentTypeEnum.Assessment => ProductionAssessmentType.Assessment,
-				AssessmentTypeEnum.GoldReference => ProductionAssessmentType.GoldReferenceComparison,
-				AssessmentTypeEnum.FirstOffReference => ProductionAssessmentType.FirstOffReferenceComparison,
+				// this version's members (the arms that stood here named another version's)
+				AssessmentTypeEnum.ColorimetricWithRecipe => ProductionAssessmentType.Colorimetric,
+				AssessmentTypeEnum.VisualWithRecipe => ProductionAssessmentType.Visual,
+				AssessmentTypeEnum.StandardCreation => ProductionAssessmentType.StandardCreation,
+				AssessmentTypeEnum.ColorimetricWithoutRecipe => ProductionAssessmentType.ColorimetricWithoutRecipe,
 				_ => throw new ArgumentOutOfRangeException(nameof(assessmentTypeEnum), assessmentTypeEnum, null)
 			};
 		}
@@ -126,10 +126,11 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			return assessmentTypeEnum switch
 			{
-				ProductionAssessmentType.Preview => AssessmentTypeEnum.Preview,
-				ProductionAssessmentType.Assessment => AssessmentTypeEnum.Assessment,
-				ProductionAssessmentType.GoldReferenceComparison => AssessmentTypeEnum.GoldReference,
-				ProductionAssessmentType.FirstOffReferenceComparison => AssessmentTypeEnum.FirstOffReference,
+				// this version's members (the arms that stood here named another version's)
+				ProductionAssessmentType.Colorimetric => AssessmentTypeEnum.ColorimetricWithRecipe,
+				ProductionAssessmentType.Visual => AssessmentTypeEnum.VisualWithRecipe,
+				ProductionAssessmentType.StandardCreation => AssessmentTypeEnum.StandardCreation,
+				ProductionAssessmentType.ColorimetricWithoutRecipe => AssessmentTypeEnum.ColorimetricWithoutRecipe,
 				_ => throw new ArgumentOutOfRangeException(nameof(assessmentTypeEnum), assessmentTypeEnum, null)
 			};
 		}
@@ -138,8 +139,9 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			return formulationKind switch
 			{
-				FormulationTypeEnum.Beta => FormulationType.Beta,
-				FormulationTypeEnum.Production => FormulationType.Production,
+				// this version's members (the arms that stood here named another version's)
+				FormulationTypeEnum.Weight => FormulationType.Weight,
+				FormulationTypeEnum.Volume => FormulationType.Volume,
 				_ => throw new ArgumentOutOfRangeException(nameof(formulationKind), formulationKind, null)
 			};
 		}
@@ -151,9 +153,10 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			return batchCorrectionStrategy switch
 			{
-				BatchCorrectionStrategy.None => BatchCorrectionTypeEnum.None,
-				BatchCorrectionStrategy.Adds => BatchCorrectionTypeEnum.Adds,
-				BatchCorrectionStrategy.Fulls => BatchCorrectionTypeEnum.Fulls,
+				// this version's members (the arms that stood here named another version's)
+				BatchCorrectionStrategy.MinimalAdditionNoBinder => BatchCorrectionTypeEnum.MinimalAdditionNoBinder,
+				BatchCorrectionStrategy.MinimalAdditionWithBinder => BatchCorrectionTypeEnum.MinimalAdditionWithBinder,
+				BatchCorrectionStrategy.TargetTotalAmount => BatchCorrectionTypeEnum.TargetTotalAmount,
 				_ => throw new ArgumentOutOfRangeException(nameof(batchCorrectionStrategy), batchCorrectionStrategy, null)
 			};
 		}
@@ -162,8 +165,9 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			return formulationType switch
 			{
-				FormulationType.Beta => FormulationTypeEnum.Beta,
-				FormulationType.Production => FormulationTypeEnum.Production,
+				// this version's members (the arms that stood here named another version's)
+				FormulationType.Weight => FormulationTypeEnum.Weight,
+				FormulationType.Volume => FormulationTypeEnum.Volume,
 				_ => throw new ArgumentOutOfRangeException(nameof(formulationType), formulationType, null)
 			};
 		}
@@ -225,9 +229,10 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			return spectrumEvaluationType switch
 			{
-				SpectrumEvaluationType.None => SpectrumEvaluationTypeEnum.None,
-				SpectrumEvaluationType.ReflectanceFactor => SpectrumEvaluationTypeEnum.ReflectanceFactor,
-				SpectrumEvaluationType.Lightness => SpectrumEvaluationTypeEnum.Lightness,
+				// this version's members (the arms that stood here named another version's)
+				SpectrumEvaluationType.Default => SpectrumEvaluationTypeEnum.Default,
+				SpectrumEvaluationType.D8Sci => SpectrumEvaluationTypeEnum.D8Sci,
+				SpectrumEvaluationType.D8Sce => SpectrumEvaluationTypeEnum.D8Sce,
 				_ => throw new InvalidEnumArgumentException(nameof(spectrumEvaluationType), (int)spectrumEvaluationType, typeof(SpectrumEvaluationType))
 			};
 		}
@@ -260,14 +265,15 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			// A null geometry maps to None instead of throwing; only a defined but unlisted value
 			// throws.
-			return geometryType is null ? GeometryTypeEnum.None : geometryType switch
+			return geometryType is null ? GeometryTypeEnum.Undefined : geometryType switch
 			{
-				GeometryType.None => GeometryTypeEnum.None,
-				GeometryType.G45as0 => GeometryTypeEnum.G45as0,
-				GeometryType.G15_45 => GeometryTypeEnum.G15_45,
-				GeometryType.G0as45 => GeometryTypeEnum.G0as45,
-				GeometryType.D65 => GeometryTypeEnum.D65,
-				GeometryType.A => GeometryTypeEnum.A,
+				// this version's members (the arms that stood here named another version's)
+				GeometryType.Undefined => GeometryTypeEnum.Undefined,
+				GeometryType.FortyfiveZero => GeometryTypeEnum.FortyfiveZero,
+				GeometryType.D8Sci => GeometryTypeEnum.D8Sci,
+				GeometryType.D8Sce => GeometryTypeEnum.D8Sce,
+				GeometryType.D8SciSce => GeometryTypeEnum.D8SciSce,
+				GeometryType.Transmittance => GeometryTypeEnum.Transmittance,
 				_ => throw new InvalidEnumArgumentException(nameof(geometryType), (int)geometryType, typeof(GeometryType))
 			};
 		}
@@ -276,17 +282,18 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			// A null filter maps to None instead of throwing; only a defined but unlisted value
 			// throws.
-			return filterType is null ? FilterTypeEnum.None : filterType switch
+			return filterType is null ? FilterTypeEnum.Undefined : filterType switch
 			{
-				FilterType.None => FilterTypeEnum.None,
-				FilterType.Filter426 => FilterTypeEnum.Filter426,
-				FilterType.Filter430 => FilterTypeEnum.Filter430,
-				FilterType.Filter490 => FilterTypeEnum.Filter490,
-				FilterType.Filter530 => FilterTypeEnum.Filter530,
-				FilterType.Filter550 => FilterTypeEnum.Filter550,
-				FilterType.Filter629 => FilterTypeEnum.Filter629,
-				FilterType.Filter659 => FilterTypeEnum.Filter659,
-				FilterType.Filter700 => FilterTypeEnum.Filter700,
+				// this version's members (the arms that stood here named another version's)
+				FilterType.Undefined => FilterTypeEnum.Undefined,
+				FilterType.M0 => FilterTypeEnum.M0,
+				FilterType.M1 => FilterTypeEnum.M1,
+				FilterType.M2 => FilterTypeEnum.M2,
+				FilterType.M3 => FilterTypeEnum.M3,
+				FilterType.Wildcard => FilterTypeEnum.Wildcard,
+				FilterType.M2_400 => FilterTypeEnum.M2_400,
+				FilterType.M2_420 => FilterTypeEnum.M2_420,
+				FilterType.M2_460 => FilterTypeEnum.M2_460,
 				_ => throw new InvalidEnumArgumentException(nameof(filterType), (int)filterType, typeof(FilterType))
 			};
 		}
@@ -353,9 +360,10 @@ namespace Selratia.Produce.ProductionAssessment.Client.Mappers
 		{
 			return spectrumEvaluationTypeEnum switch
 			{
-				SpectrumEvaluationTypeEnum.None => SpectrumEvaluationType.None,
-				SpectrumEvaluationTypeEnum.Lightness => SpectrumEvaluationType.Lightness,
-				SpectrumEvaluationTypeEnum.ReflectanceFactor => SpectrumEvaluationType.ReflectanceFactor,
+				// this version's members (the arms that stood here named another version's)
+				SpectrumEvaluationTypeEnum.Default => SpectrumEvaluationType.Default,
+				SpectrumEvaluationTypeEnum.D8Sci => SpectrumEvaluationType.D8Sci,
+				SpectrumEvaluationTypeEnum.D8Sce => SpectrumEvaluationType.D8Sce,
 				_ => throw new InvalidEnumArgumentException(nameof(spectrumEvaluationTypeEnum), (int)spectrumEvaluationTypeEnum, typeof(SpectrumEvaluationTypeEnum))
 			};
 		}

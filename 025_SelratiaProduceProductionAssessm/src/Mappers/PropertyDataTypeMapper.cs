@@ -18,20 +18,10 @@ public class PropertyDataTypeMapper
             // upstream fails here until it is mapped.
             return propertyDataType switch
             {
-                CustomPropertyDataTypeEnum.BOOL => PropertyDataTypeEnum.BOOL,
-                CustomPropertyDataTypeEnum.BYTE => PropertyDataTypeEnum.BYTE,
-                CustomPropertyDataTypeEnum.INT => PropertyDataTypeEnum.INT,
-                CustomPropertyDataTypeEnum.LONG => PropertyDataTypeEnum.LONG,
-                CustomPropertyDataTypeEnum.SHORT => PropertyDataTypeEnum.SHORT,
-                CustomPropertyDataTypeEnum.UNSIGNEDINT => PropertyDataTypeEnum.UNSIGNEDINT,
-                CustomPropertyDataTypeEnum.UNSIGNEDLONG => PropertyDataTypeEnum.UNSIGNEDLONG,
-                CustomPropertyDataTypeEnum.UNSIGNEDSHORT => PropertyDataTypeEnum.UNSIGNEDSHORT,
-                CustomPropertyDataTypeEnum.STRING => PropertyDataTypeEnum.STRING,
-                CustomPropertyDataTypeEnum.DOUBLE => PropertyDataTypeEnum.FLOAT,
-                CustomPropertyDataTypeEnum.UNSIGNEDBYTE => PropertyDataTypeEnum.UNSIGNEDBYTE,
-                CustomPropertyDataTypeEnum.SIGNEDBYTE => PropertyDataTypeEnum.SIGNEDBYTE,
-                CustomPropertyDataTypeEnum.UNIXDATETIME => PropertyDataTypeEnum.UNIXDATETIME,
-                CustomPropertyDataTypeEnum.UNIXDATETIMENULLABLE => PropertyDataTypeEnum.UNIXDATETIMENULLABLE,
+                CustomPropertyDataTypeEnum.Bool => PropertyDataTypeEnum.Bool,
+                CustomPropertyDataTypeEnum.Integer => PropertyDataTypeEnum.Integer,
+                CustomPropertyDataTypeEnum.String => PropertyDataTypeEnum.String,
+                CustomPropertyDataTypeEnum.Real => PropertyDataTypeEnum.Real,
                 _ => throw new InvalidEnumArgumentException(nameof(propertyDataType), (int)propertyDataType, typeof(PropertyDataType))
             };
         }
@@ -44,20 +34,10 @@ public class PropertyDataTypeMapper
         {
             return propertyDataType switch
             {
-                PropertyDataType.BOOL => PropertyDataTypeEnum.BOOL,
-                PropertyDataType.BYTE => PropertyDataTypeEnum.BYTE,
-                PropertyDataType.INT => PropertyDataTypeEnum.INT,
-                PropertyDataType.LONG => PropertyDataTypeEnum.LONG,
-                PropertyDataType.SHORT => PropertyDataTypeEnum.SHORT,
-                PropertyDataType.UNSIGNEDINT=> PropertyDataTypeEnum.UNSIGNEDINT,
-                PropertyDataType.UNSIGNEDLONG => PropertyDataTypeEnum.UNSIGNEDLONG,
-                PropertyDataType.UNSIGNEDSHORT => PropertyDataTypeEnum.UNSIGNEDSHORT,
-                PropertyDataType.DOUBLE => PropertyDataTypeEnum.FLOAT,
-                PropertyDataType.STRING => PropertyDataTypeEnum.STRING,
-                PropertyDataType.UNSIGNEDBYTE => PropertyDataTypeEnum.UNSIGNEDBYTE,
-                PropertyDataType.SIGNEDBYTE => PropertyDataTypeEnum.SIGNEDBYTE,
-                PropertyDataType.UNIXDATETIME => PropertyDataTypeEnum.UNIXDATETIME,
-                PropertyDataType.UNIXDATETIMENULLABLE => PropertyDataTypeEnum.UNIXDATETIMENULLABLE,
+                PropertyDataType.BOOL => PropertyDataTypeEnum.Bool,
+                PropertyDataType.INTEGER => PropertyDataTypeEnum.Integer,
+                PropertyDataType.REAL => PropertyDataTypeEnum.Real,
+                PropertyDataType.STRING => PropertyDataTypeEnum.String,
                 _ => throw new InvalidEnumArgumentException(nameof(propertyDataType), (int)propertyDataType, typeof(PropertyDataType)),
             };
         }
@@ -70,20 +50,10 @@ public class PropertyDataTypeMapper
         {
             return propertyDataType switch
             {
-                CustomPropertyDataTypeEnum.BOOL => PropertyDataTypeEnum.BOOL,
-                CustomPropertyDataTypeEnum.BYTE => PropertyDataTypeEnum.BYTE,
-                CustomPropertyDataTypeEnum.INT => PropertyDataTypeEnum.INT,
-                CustomPropertyDataTypeEnum.LONG => PropertyDataTypeEnum.LONG,
-                CustomPropertyDataTypeEnum.SHORT => PropertyDataTypeEnum.SHORT,
-                CustomPropertyDataTypeEnum.UNSIGNEDINT => PropertyDataTypeEnum.UNSIGNEDINT,
-                CustomPropertyDataTypeEnum.UNSIGNEDLONG => PropertyDataTypeEnum.UNSIGNEDLONG,
-                CustomPropertyDataTypeEnum.UNSIGNEDSHORT => PropertyDataTypeEnum.UNSIGNEDSHORT,
-                CustomPropertyDataTypeEnum.STRING => PropertyDataTypeEnum.STRING,
-                CustomPropertyDataTypeEnum.DOUBLE => PropertyDataTypeEnum.FLOAT,
-                CustomPropertyDataTypeEnum.UNSIGNEDBYTE => PropertyDataTypeEnum.UNSIGNEDBYTE,
-                CustomPropertyDataTypeEnum.SIGNEDBYTE => PropertyDataTypeEnum.SIGNEDBYTE,
-                CustomPropertyDataTypeEnum.UNIXDATETIME => PropertyDataTypeEnum.UNIXDATETIME,
-                CustomPropertyDataTypeEnum.UNIXDATETIMENULLABLE => PropertyDataTypeEnum.UNIXDATETIMENULLABLE,
+                CustomPropertyDataTypeEnum.Bool => PropertyDataTypeEnum.Bool,
+                CustomPropertyDataTypeEnum.Integer => PropertyDataTypeEnum.Integer,
+                CustomPropertyDataTypeEnum.String => PropertyDataTypeEnum.String,
+                CustomPropertyDataTypeEnum.Real => PropertyDataTypeEnum.Real,
                 _ => throw new InvalidEnumArgumentException(nameof(propertyDataType), (int)propertyDataType, typeof(PropertyDataType)),
             };
         }

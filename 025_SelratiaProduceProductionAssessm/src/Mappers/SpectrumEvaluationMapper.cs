@@ -17,11 +17,9 @@ public static class SpectrumEvaluationMapper
         // diffuse as SPIN, and 45/0 with gloss as SPEX.
         return geometryTypeEnum switch
         {
-            GeometryTypeEnum.D0_45_DIFFUSE_GLOSS => SpectrumEvaluationTypeEnum.Wildcard,
-            GeometryTypeEnum.D0_45_GLOSS_CONTROL => SpectrumEvaluationTypeEnum.Wildcard,
-            GeometryTypeEnum.D0_45 => SpectrumEvaluationTypeEnum.Wildcard,
-            GeometryTypeEnum.D0_45_DIFFUSE => SpectrumEvaluationTypeEnum.SPIN,
-            GeometryTypeEnum._45_0D_GLOSS => SpectrumEvaluationTypeEnum.SPEX,
+            // this version's members (the arms that stood here named another version's)
+            GeometryTypeEnum.D8Sci => SpectrumEvaluationTypeEnum.D8Sci,
+            GeometryTypeEnum.D8Sce => SpectrumEvaluationTypeEnum.D8Sce,
             GeometryTypeEnum.WildCard => throw new InvalidOperationException("Spectrum Evaluation Type not supported here"),
             _ => throw new ArgumentOutOfRangeException(nameof(geometryTypeEnum), geometryTypeEnum, null)
         };
@@ -36,7 +34,7 @@ public static class SpectrumEvaluationMapper
     {
         // With a WildCard over-white condition the spectra list holds more than one entry, and
         // SPEX reads the second one; every other case reads the first.
-        var isSpectrumOverWhiteSpex = spectralData.ConditionOverWhite.GeometryType == GeometryTypeEnum.WildCard && spectrumEvaluation == SpectrumEvaluationTypeEnum.SPEX;
+        var isSpectrumOverWhiteSpex = spectralData.ConditionOverWhite.GeometryType == GeometryTypeEnum.WildCard && spectrumEvaluation == SpectrumEvaluationTypeEnum.D8Sce;
         // ElementAtOrDefault gives null instead of throwing when the list is shorter than the
         // index, for example index 1 on a one-entry list.
         var spectrumOverWhite = spectralData.SpectraOverWhite.ElementAtOrDefault(isSpectrumOverWhiteSpex ? 1 : 0);
@@ -47,9 +45,9 @@ public static class SpectrumEvaluationMapper
     {
         return spectrumEvaluationTypeEnum switch
         {
-            SpectrumEvaluationTypeEnum.Wildcard => SpecularType.Wildcard,
-            SpectrumEvaluationTypeEnum.SPIN => SpecularType.SPIN,
-            SpectrumEvaluationTypeEnum.SPEX => SpecularType.SPEX,
+            SpectrumEvaluationTypeEnum.Default => SpecularType.Wildcard,
+            SpectrumEvaluationTypeEnum.D8Sci => SpecularType.SPIN,
+            SpectrumEvaluationTypeEnum.D8Sce => SpecularType.SPEX,
             _ => throw new ArgumentOutOfRangeException(nameof(spectrumEvaluationTypeEnum), spectrumEvaluationTypeEnum, null)
         };
     }
@@ -61,9 +59,9 @@ public static class SpectrumEvaluationMapper
     {
         return spectrumEvaluationType switch
         {
-            SpectrumEvaluationTypeEnum.Wildcard => SpectrumEvaluationKind.All,
-            SpectrumEvaluationTypeEnum.SPIN => SpectrumEvaluationKind.Diffuse,
-            SpectrumEvaluationTypeEnum.SPEX => SpectrumEvaluationKind.Specular,
+            SpectrumEvaluationTypeEnum.Default => SpectrumEvaluationKind.Default,
+            SpectrumEvaluationTypeEnum.D8Sci => SpectrumEvaluationKind.D8Sci,
+            SpectrumEvaluationTypeEnum.D8Sce => SpectrumEvaluationKind.D8Sce,
             _ => throw new ArgumentOutOfRangeException(nameof(spectrumEvaluationType), spectrumEvaluationType, null)
         };
     }
@@ -75,9 +73,9 @@ public static class SpectrumEvaluationMapper
     {
         return spectrumEvaluationType switch
         {
-            SpectrumEvaluationTypeEnum.Wildcard => SpecularType.Wildcard,
-            SpectrumEvaluationTypeEnum.SPIN => SpecularType.SPIN,
-            SpectrumEvaluationTypeEnum.SPEX => SpecularType.SPEX,
+            SpectrumEvaluationTypeEnum.Default => SpecularType.Wildcard,
+            SpectrumEvaluationTypeEnum.D8Sci => SpecularType.SPIN,
+            SpectrumEvaluationTypeEnum.D8Sce => SpecularType.SPEX,
             _ => throw new ArgumentOutOfRangeException(nameof(spectrumEvaluationType), spectrumEvaluationType, null)
         };
     }

@@ -70,7 +70,7 @@ public class AssessmentCustomPropertyService : IAssessmentCustomPropertyService
 
         // Empty optional properties are filtered only after ordering. A mandatory property stays
         // even when empty, so it can still be filled in.
-        return sortedProperties.Values.Where(p => p.Mandatory || p.PropertyValue is { Length: > 0 }).ToArray();
+        return sortedProperties.Values.Where(p => p.Mandatory == true || p.Value is { Length: > 0 }).ToArray();
     }
 
     private static int GetSortOrder(CustomPropertyTypeReadOnlyModel? matchingType,

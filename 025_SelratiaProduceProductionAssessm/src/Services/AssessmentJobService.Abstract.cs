@@ -37,7 +37,7 @@ public partial class AssessmentJobService
     public abstract Task<IAssessmentJobBase> EditPhysicalAsync(IAssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted assessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted, IAssessmentPhysical physical, CancellationToken ct = default);
     public abstract Task<IAssessmentJobBase> CalculatePredictionAsync(IAssessmentJobWithTargetAndPhysical assessmentJobWithTargetAndPhysical, IAssessmentCorrectionOptions correctionOptionsOverride, CancellationToken ct = default);
     public abstract Task<object?> GetEntityAsync(IAssessmentIdentifier identifier, CancellationToken ct = default);
-    public abstract Task<(string OpeningLink, Guid EntityOid)> GetEntityOpeningInfoAsync(IAssessmentIdentifier identifier, CancellationToken ct = default);
+    public abstract Task<(string Category, Guid Oid)> GetEntityOpeningInfoAsync(IAssessmentIdentifier identifier, CancellationToken ct = default);
     public abstract Task<int?> GetFormulationDecimalsAsync(IAssessmentIdentifier identifier, CancellationToken ct = default);
     public abstract Task ApproveWithCorrectionAsync(IAssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted assessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted, CancellationToken ct = default);
     public abstract Task ApproveWithoutCorrectionAsync(IAssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted assessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted, CancellationToken ct = default);

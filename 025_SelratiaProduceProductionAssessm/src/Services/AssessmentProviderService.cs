@@ -38,8 +38,8 @@ public class AssessmentProviderService : IAssessmentProviderService
         return assessmentContainerTypeEnum switch
         {
             AssessmentContainerTypeEnum.ClassicalRecipe => classicalRecipeIAssessmentJobService,
-            AssessmentContainerTypeEnum.ColorQuality => colorQualityAssessmentJobService,
-            AssessmentContainerTypeEnum.ClassicalStandardCreation => classicalStandardCreationAssessmentJobService,
+            AssessmentContainerTypeEnum.ColorQualityJob => colorQualityAssessmentJobService,
+            AssessmentContainerTypeEnum.ClassicalStandard => classicalStandardCreationAssessmentJobService,
             _ => throw new InvalidEnumArgumentException(nameof(assessmentContainerTypeEnum), (int)assessmentContainerTypeEnum, typeof(AssessmentContainerTypeEnum)),
         };
     }

@@ -2,7 +2,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Attributes;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Factory;
-using Selratia.Domain.Services;
 using Selratia.Produce.Cq.Integration.Mappers;
 using Selratia.Produce.ProductionAssessment.Client.Mappers;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;

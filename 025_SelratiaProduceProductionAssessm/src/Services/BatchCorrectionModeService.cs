@@ -24,13 +24,13 @@ public class BatchCorrectionModeService : IBatchCorrectionModeService
     {
         switch (batchCorrectionTypeEnum)
         {
-            case BatchCorrectionTypeEnum.WithTinting:
-                return Selratia.Domain.Constants.BatchCorrectionMode.WithTinting;
-            case BatchCorrectionTypeEnum.WithBinder:
+            case BatchCorrectionTypeEnum.MinimalAdditionNoBinder:
+                return Selratia.Domain.Constants.BatchCorrectionMode.PigmentAdditionOnly;
+            case BatchCorrectionTypeEnum.MinimalAdditionWithBinder:
             // Binder with additive maps to the same mode as plain binder; the additive distinction
             // is lost here.
             case BatchCorrectionTypeEnum.WithBinderWithAdditive:
-                return Selratia.Domain.Constants.BatchCorrectionMode.WithBinder;
+                return Selratia.Domain.Constants.BatchCorrectionMode.PigmentAndBinderAllowed;
 
             default:
                 // Throws for any correction type not listed above.
@@ -51,10 +51,10 @@ public class BatchCorrectionModeService : IBatchCorrectionModeService
 
         if (!batchCorrectionMode.IsWithBinder)
         {
-            return BatchCorrectionTypeEnum.WithTinting;
+            return BatchCorrectionTypeEnum.MinimalAdditionNoBinder;
         }
 
-        return BatchCorrectionTypeEnum.WithBinder;
+        return BatchCorrectionTypeEnum.MinimalAdditionWithBinder;
     }
 
     public FormulationTypeEnum MapFormulationType(FormulationTypeSafe formulationType)
@@ -71,11 +71,7 @@ public class BatchCorrectionModeService : IBatchCorrectionModeService
 
             // These formulation types are known but rejected with a general exception; unknown
             // values fall through to ArgumentOutOfRangeException instead.
-            case FORMULATION_TYPE.TI:
             case FORMULATION_TYPE.PIGMENT:
-            case FORMULATION_TYPE.TINTER:
-            case FORMULATION_TYPE.TINTER_TI_WHITE:
-            case FORMULATION_TYPE.TINTER_TI_BLACK:
                 throw new Exception($"formulation type '{formulationType.DisplayName}' not supported");
 
             default:

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Domain.Constants.SpectrumAdjustmentMode;
+using static Selratia.Domain.Constants.SpectrumAdjustmentMode;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Framework.Collections;
@@ -127,12 +127,12 @@ public class ClassicalLimitFactory
                 if (t.ToleranceAttributeOid == AttributeType.DeltaE2000DeltaE.AttributeOid)
                 {
                     limitDE2000 = GetUpperBound(t.Limits);
-                    limitsOrder.Add(DELTA_TYPE.E00);
+                    limitsOrder.Add(DELTA_TYPE.E2000);
                 }
                 else if (t.ToleranceAttributeOid == AttributeType.DeltaE.AttributeOid)
                 {
                     limitDE = GetUpperBound(t.Limits);
-                    limitsOrder.Add(DELTA_TYPE.E);
+                    limitsOrder.Add(DELTA_TYPE.CIELab);
                 }
                 else if (t.ToleranceAttributeOid == AttributeType.DeltaL.AttributeOid)
                 {
@@ -141,12 +141,12 @@ public class ClassicalLimitFactory
                 else if (t.ToleranceAttributeOid == AttributeType.DeltaA.AttributeOid)
                 {
                     limitDA = GetDualBoundCriteria(t.Limits);
-                    limitsOrder.Add(DELTA_TYPE.LAB);
+                    limitsOrder.Add(DELTA_TYPE.Lab);
                 }
                 else if (t.ToleranceAttributeOid == AttributeType.DeltaB.AttributeOid)
                 {
                     limitDB = GetDualBoundCriteria(t.Limits);
-                    limitsOrder.Add(DELTA_TYPE.LAB);
+                    limitsOrder.Add(DELTA_TYPE.Lab);
                 }
                 else if (t.ToleranceAttributeOid == AttributeType.DeltaC.AttributeOid)
                 {
@@ -166,7 +166,7 @@ public class ClassicalLimitFactory
                 else if (t.ToleranceAttributeOid == AttributeType.DeltaE94DeltaE.AttributeOid)
                 {
                     limitDE94 = GetUpperBound(t.Limits);
-                    limitsOrder.Add(DELTA_TYPE.DE94);
+                    limitsOrder.Add(DELTA_TYPE.E94);
                 }
                 else
                 {
@@ -274,7 +274,7 @@ public class ClassicalLimitFactory
         // double.IsNormal drops NaN, infinities, subnormals and also zero, so a lower limit of 0
         // counts as no limit.
         var values = PassedLimits(tolerances).Select(i => (double)i.Lower).
-            Where(i=>double.IsNormal(i)).
+            Where(i=>!double.IsNaN(i) && !double.IsInfinity(i) && Math.Abs(i) >= 2.2250738585072014E-308 /* double.IsNormal, not on netstandard2.0 */).
             Select(i => (double)i).
             OrderByDescending(i => i).
             ToArray();
@@ -294,7 +294,7 @@ public class ClassicalLimitFactory
         // Note: We discard the NaN values here!
         var values = PassedLimits(tolerances).
             Select(i => (double)i.Upper).
-            Where(i => double.IsNormal(i)).
+            Where(i => !double.IsNaN(i) && !double.IsInfinity(i) && Math.Abs(i) >= 2.2250738585072014E-308 /* double.IsNormal, not on netstandard2.0 */).
             Select(i => (double)i).
             OrderBy(i => i).
             ToArray();

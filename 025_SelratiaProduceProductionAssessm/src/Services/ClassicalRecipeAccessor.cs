@@ -488,7 +488,7 @@ public class ClassicalRecipeAccessor : IClassicalRecipeAccessor
             limits,
             null,
             colormatchTemplate.TargetSample.GetColorimetrySampleTypeOrDefault().Code,
-            thicknessInMm: sampleThicknessInMm,
+            thickness: sampleThicknessInMm,
             viscosity: colormatchTemplate.TargetSample.Viscosity,
             topcoat: colormatchTemplate.TargetSample.Topcoat,
             titer: colormatchTemplate.TargetSample.Titer,
@@ -538,7 +538,7 @@ public class ClassicalRecipeAccessor : IClassicalRecipeAccessor
             return new List<Measurement>();
         }
 
-        return new List<Measurement> { ifrxImporterMeasurementFactory.Create(targetSpectrumCondition, overWhiteSpectra, overBlackSpectra) };
+        return new List<Measurement> { ifrxImporterMeasurementFactory.Create(targetSpectrumCondition, overWhiteSpectra, overBlackSpectra, null) };
     }
 
     private void SetFacts(IAssessmentFactsCondition from, SampleFactsConditionFilter to)
@@ -571,7 +571,7 @@ public class ClassicalRecipeAccessor : IClassicalRecipeAccessor
     {
         Standard result = standardFactory.Create(correctedSample);
         // The copy is retyped as Predicted, so the source sample's type is not carried over.
-        result.SampleType = SampleTypeEnum.Predicted;
+        result.SampleType = (int)SAMPLE_TYPE.Predicted;
         return result;
     }
 

@@ -4,15 +4,12 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Computation.Factory;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
-using Selratia.Domain.Abstractions.Extensions;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
-using Selratia.Domain.DbEntities.JobAggregate.FormulationParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
 using Selratia.Domain.DomainMethods.JobAggregate;
@@ -25,7 +22,6 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Interfaces;
-using Selratia.Produce.Cq.Services.Interfaces;
 using Selratia.Produce.ProductionAssessment.Abstractions.Dto;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Client.Mappers;
@@ -35,7 +31,6 @@ using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;
 using Selratia.Produce.ProductionAssessment.Services.Interfaces;
 using Selratia.Spectrometer.Abstractions.Constants;
-using AssessmentCalculationOptions = Selratia.Produce.ProductionAssessment.Domain.Models.AssessmentCalculationOptions;
 using AssessmentLimitTemplate = Selratia.Produce.ProductionAssessment.Domain.Models.AssessmentLimitTemplate;
 using AssessmentTolerance = Selratia.Produce.ProductionAssessment.Domain.Models.AssessmentTolerance;
 
@@ -292,10 +287,10 @@ public class ClassicalRecipeAssessmentJobService
 
             switch (request.AssessmentType)
             {
-                case AssessmentTypeEnum.Colorimetric:
+                case AssessmentTypeEnum.ColorimetricWithRecipe:
                 case AssessmentTypeEnum.FormulationColorimetric:
                     return await CreateColorimetricAssessmentJobAsync(request, jobProperties, identifier, tolerances, assessmentSettings, ct).ConfigureAwait(false);
-                case AssessmentTypeEnum.Visual:
+                case AssessmentTypeEnum.VisualWithRecipe:
                     return await CreateVisualAssessmentJobAsync(request, jobProperties, identifier, tolerances, assessmentSettings, ct).ConfigureAwait(false);
                 case AssessmentTypeEnum.FormulationComparison:
                     throw new NotSupportedException($"Assessment type '{request.AssessmentType}' does not work for recipes.");
@@ -326,7 +321,7 @@ public class ClassicalRecipeAssessmentJobService
         {
             throw new PreviousSampleNotMeasuredException(lastSequence.PhysicalSample.MyId);
         }
-        var isVisual = request.AssessmentType == AssessmentTypeEnum.Visual;
+        var isVisual = request.AssessmentType == AssessmentTypeEnum.VisualWithRecipe;
         // A sequence without a colorant set oid is looked up with the empty guid.
         var colorantSet = await colorantSetWithoutCalibrationSamplesCache.GetColorantSetByOidAsync(lastSequence.ColorantSetOid ?? Guid.Empty, ct).ConfigureAwait(false);
         // Visual requests get a sequence with the target's measurements copied as the physical
@@ -725,7 +720,7 @@ public class ClassicalRecipeAssessmentJobService
         Result sequenceOut;
         switch (identifier.AssessmentType)
         {
-            case AssessmentTypeEnum.Visual:
+            case AssessmentTypeEnum.VisualWithRecipe:
                 // Visual jobs store the request's options and contrast limits, then save the
                 // physical sample as both physical and predicted sample.
                 KeepRequestCorrectionOptions(sequence, assessmentCorrectionOptions);
@@ -739,7 +734,7 @@ public class ClassicalRecipeAssessmentJobService
                 // in from the physical one after the reload.
                 recipeOut = await classicalRecipeAccessor.ReplaceSamplesAndReloadAsync(sequence, newPhysicalSample, null, ct);
                 break;
-            case AssessmentTypeEnum.Colorimetric:
+            case AssessmentTypeEnum.ColorimetricWithRecipe:
                 var correction =
                     await CorrectKeepingNewMeasurementOnFailureAsync(sequence, newPhysicalSample, physicalSample, identifier, assessmentCorrectionOptions, assessmentTarget, ct);
 
@@ -857,7 +852,7 @@ public class ClassicalRecipeAssessmentJobService
         // The new sample is marked as a manually changed production sample and falls back to the
         // added classical formulation type.
         newSample.ManuallyChanged = true;
-        newSample.SampleType = (int)SampleTypeEnum.InProduction;
+        newSample.SampleType = (int)SAMPLE_TYPE.Produced;
         newSample.FormulationType = predecessorSequence.FormulationParameters.FormulationType ?? FORMULATION_TYPE.Classical_Added;
         ((AbstractSample)newSample).MyId = identifier.SampleId;
         // Limits copied from the target are cleared so the physical sample carries none of its
@@ -901,7 +896,7 @@ public class ClassicalRecipeAssessmentJobService
             factsCondition.Aperture,
             filterMapper.MapFilterTypeCombined(factsCondition.FilterType).CutOff,
             factsCondition.BandpassCorrectedState.ConvertToSpectrometer());
-        var measurement = ifrxImporterMeasurementFactory.Create(spectrumCondition, spectraOverWhiteToArrays, spectraOverBlackToArrays);
+        var measurement = ifrxImporterMeasurementFactory.Create(spectrumCondition, spectraOverWhiteToArrays, spectraOverBlackToArrays, null);
         var contrast = measurement.CalculateContrast(colorCoordinateCalculator, colorDifferenceCalculator);
         // The total amount is the plain sum of component amounts; an empty recipe gives zero.
         var sum = recipeComponents.Components.Sum(i => i.Amount);
@@ -958,7 +953,7 @@ public class ClassicalRecipeAssessmentJobService
         return await classicalRecipeAccessor.LoadExistingRecipeAsync(recipeOid, ct);
     }
 
-    public override async Task<(string TenantId, Guid OrganisationOid)> GetEntityOpeningInfoAsync(IAssessmentIdentifier identifier, CancellationToken ct = default)
+    public override async Task<(string Category, Guid Oid)> GetEntityOpeningInfoAsync(IAssessmentIdentifier identifier, CancellationToken ct = default)
     {
         var recipeOid = await FindRecipeOidOrThrowAsync(identifier, ct);
         // The classical recipe has no tenant id, so an empty one is returned with the recipe oid.
@@ -1010,7 +1005,7 @@ public class ClassicalRecipeAssessmentJobService
         Check.ArgumentNullCheck(assessmentJob, nameof(assessmentJob), nameof(ApproveWithoutCorrectionAsync));
         // For colorimetric jobs the stored prediction is replaced by the physical sample before
         // sending, so the sent result matches what is stored.
-        if (assessmentJob.Identifier.AssessmentType == AssessmentTypeEnum.Colorimetric)
+        if (assessmentJob.Identifier.AssessmentType == AssessmentTypeEnum.ColorimetricWithRecipe)
         {
             await classicalRecipeAccessor.OverwritePredictedSampleWithPhysicalSampleAsync(assessmentJob.Identifier, ct);
         }

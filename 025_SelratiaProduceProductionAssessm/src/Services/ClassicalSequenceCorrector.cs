@@ -73,7 +73,7 @@ public class ClassicalSequenceCorrector(
         // The batch addition is only computed when the chosen correction left an addition mode; it
         // starts from the corrected physical copy when there is one, else from the input's
         // physical sample.
-        if (result.FormulationParameters.BatchCalculationMode.GetValueOrDefault().FromEnumOrDefault().IsAdditionMode)
+        if (BatchCorrectionModeTypeSafe.FromEnumOrDefault(result.FormulationParameters.BatchCalculationMode.GetValueOrDefault()).IsAdditionMode)
         {
             var partialFormulation = formulationService.CreatePartialFormulation(colorantSet.GetIndustryOrDefault().IndustryGuid, colorantSet.SolventName, colorantSet.TechnicalBinderName, result.CalculationParameters.CoatingTypeEnum);
             formulationService.CalculateBatchAddition(partialFormulation, sampleForCalculatingBatchAddition, result.PredictedSample, result.FormulationParameters);
@@ -107,7 +107,7 @@ public class ClassicalSequenceCorrector(
             .Where(ingredient => ingredient.FixFormulationConcentration.GetValueOrDefault())
             .Select(ingredient => ingredient.IngredientOid)
             .ToHashSet(),
-        limit: true);
+        overwritesPersistedFixedIngredients: true);
 
     /// <summary>
     /// A physical sample with no solid recipes cannot be corrected by amount, so the correction
@@ -126,7 +126,7 @@ public class ClassicalSequenceCorrector(
         bool isVirtualCorrection,
         CancellationToken ct)
     {
-        IPartialFormulation partialFormulation = formulationService.CreatePartialFormulation(colorantSet);
+        IPartialFormulation partialFormulation = formulationService.CreatePartialFormulation(colorantSet, input.CalculationParameters.CoatingTypeEnum);
         formulationService.CalculateSolids(partialFormulation, input);
 
         IReadOnlyList<Ingredient_UserGroup_Price> ingredientPrices = await ingredientUserGroupPriceService.TryGetIngredientPricesAsync(userState, ct).ConfigureAwait(false);

@@ -134,7 +134,7 @@ public class ClassicalStandardAccessor : IClassicalStandardAccessor
         string? folderPath = null, folderAndName = null;
         // SplitPathAndName fills both ref arguments, so folderPath receives the folder part and
         // folderAndName the trailing name part of the combined string.
-        pathBuilderService.SplitPathAndName(folderNameAndSchema, ref folderPath, ref folderAndName);
+        pathBuilderService.SplitPathAndName(folderNameAndSchema, out folderPath, out folderAndName);
         if (!string.IsNullOrEmpty(request.DesiredContainerName))
         {
             logger.Debug("The request defines a desired container name, we use this instead of the schema.");
@@ -144,14 +144,14 @@ public class ClassicalStandardAccessor : IClassicalStandardAccessor
         }
 
         Folder? folder = await folderRepository.TryCreateFolderPathAndGetLeafFolderAsync(
-            user: userState,
+            userState: userState,
             folderPath: folderPath, 
             folderType: folderType,
-            folderCreationOption: new FolderCreationOption(FolderCreationGroupInheritanceEnum.None),
+            folderCreationOption: new FolderCreationOption(FolderCreationGroupInheritanceEnum.UseOnlyDefaultFolderAccessGroup),
             logger: logger, 
-            folderFactory: folderFactory, 
+            entityFactory: folderFactory, 
             userGroupFolderFactory: userGroupFolderFactory, 
-            ct: ct
+            cancellationToken: ct
         );
         if (folder == null)
         {
@@ -199,7 +199,7 @@ public class ClassicalStandardAccessor : IClassicalStandardAccessor
         double? gloss60 = (assessmentMeasurement.SpectralData as IAssessmentSpectralDataOverWhite)?.Gloss60;
 
         IFactsCondition ifactsCondition = CreateFactsCondition(assessmentMeasurement, overWhiteSpectra);
-        Measurement measurement = ifrxImporterMeasurementFactory.Create(spectrumConditionFactory.Create(ifactsCondition), overWhiteSpectra, overBlackSpectra);
+        Measurement measurement = ifrxImporterMeasurementFactory.Create(spectrumConditionFactory.Create(ifactsCondition), overWhiteSpectra, overBlackSpectra, null);
         // A gloss value the database cannot store yields no value, and the measurement is then
         // saved without an extension.
         double? sqlCompatibleGloss60 = gloss60.GetSqlCompatibleValue();
@@ -286,7 +286,7 @@ public class ClassicalStandardAccessor : IClassicalStandardAccessor
         // instead of picking one.
         if (standards.Count > 1)
         {
-            throw new DuplicateNameException(id);
+            throw new Selratia.Produce.ProductionAssessment.Domain.Exceptions.DuplicateNameException(id);
         }
 
         if (standards.Count == 0)
@@ -316,12 +316,12 @@ public class ClassicalStandardAccessor : IClassicalStandardAccessor
         // The standard is created without measurements; they are added later through
         // AddMeasurementAsync.
         Standard standard = await standardService.CreateStandardAsync(
-            sampleTemplate: standardTemplate,
-            measurements: new List<Measurement>(),
-            properties: customProperties,
+            standardTemplate: standardTemplate,
+            newMeasurements: new List<Measurement>(),
+            optionalCustomProperties: customProperties,
             folderType: destinationFolder.FolderTypeClass,
             folderOid: destinationFolder.Oid,
-            productionCaseName: request.DesiredContainerName,
+            elementName: request.DesiredContainerName,
             ct: ct
         );
         // MyId is set to the batch id so that later GetStandardAsync calls for the same batch find

@@ -1,13 +1,10 @@
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
-using Selratia.Domain.Abstractions.Validation;
-using Selratia.Domain.Biz;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Entities.Dbo;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;
 using Selratia.Produce.ProductionAssessment.Abstractions.Dto;
@@ -175,11 +172,11 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
         if (standard == null)
         {
             (string sampleId, Guid oid) = await GetEntityOpeningInfoAsync(current.Identifier, ct);
-            return new AssessmentProcessResult(current, sampleId, oid, true);
+            return new AssessmentProcessResult(current, sampleId, oid, true, null);
         }
         else
         {
-            return new AssessmentProcessResult(current, string.Empty, standard.Oid, true);
+            return new AssessmentProcessResult(current, string.Empty, standard.Oid, true, null);
         }
     }
 
@@ -193,7 +190,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
         }
 
         IAssessmentJobBase job = ProjectToJob(identifier, standard);
-        return new AssessmentProcessResult(job, string.Empty, standard.Oid, true);
+        return new AssessmentProcessResult(job, string.Empty, standard.Oid, true, null);
     }
 
     public override async Task<AssessmentProcessResult> AssociateMeasurementAsync(
@@ -291,8 +288,8 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
             // It keeps the target stage valid before any measurement exists.
             return new AssessmentTarget(new AssessmentTargetProperties(standard.Thickness, null, "", Array.Empty<IAssessmentCustomProperty>()),
                                         new AssessmentMeasurement(new AssessmentSpectralDataOverWhite(new List<IReadOnlyCollection<double>>(),
-                                                     new AssessmentFactsCondition("", GeometryTypeEnum.DirectionalAndDiffuse, "",
-                                                                                  FilterTypeEnum.None, "", ProductionAssessmentBandpassCorrectedState.NotDefined), double.NaN)),
+                                                     new AssessmentFactsCondition("", GeometryTypeEnum.D8SciSce, "",
+                                                                                  FilterTypeEnum.Undefined, "", ProductionAssessmentBandpassCorrectedState.Unknown), double.NaN)),
                                         new AssessmentColorPreview("", 0, 0, 0));
         }
 
@@ -311,8 +308,8 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
         AssessmentContainerTypeEnum container = CreateContainerType();
         BatchCorrectionTypeEnum batchType = CreateBatchCorrectionType();
         FormulationTypeEnum formulationType = CreateFormulationType();
-        AssessmentCorrectionOptions correctionOptions = new AssessmentCorrectionOptions(batchType, formulationType,
-            contrastLowerLimit: new ContrastLowerLimit(), contrastUpperLimit: new ContrastUpperLimit());
+        AssessmentCorrectionOptions correctionOptions = new AssessmentCorrectionOptions(batchType, formulationType, targetAmount: null, maxAdditionAmount: null, maxAdditionDeltaE: null, maximumCapacity: null,
+            contrastLowerLimit: new ContrastLowerLimit(null), contrastUpperLimit: new ContrastUpperLimit(null));
         string batchId = identifier.BatchId;
         string sampleId = identifier.SampleId;
         // The request is rebuilt with an empty template, target id and filter condition. Only the
@@ -320,7 +317,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
         AssessmentRequestTemplateSelection templateData = new AssessmentRequestTemplateSelection(Guid.Empty, "");
         string id = "";
         double? contrast = standard.Contrast;
-        AssessmentRequestTarget target = new AssessmentRequestTarget(id, null, null, contrast, null);
+        AssessmentRequestTarget target = new AssessmentRequestTarget(id, null, null, contrast, null, null);
         // A standard without thickness is reported as 0 mm. The job properties still get the
         // nullable thickness from the standard.
         double sampleThicknessInMm = standard.Thickness ?? 0;
@@ -332,10 +329,10 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
         var tolerances = assessmentRequestKeeper.Get(identifier)?.Evaluation.Tolerances;
         AssessmentRequest request = new AssessmentRequest(type, container, correctionOptions, batchId, sampleId, null, templateData, target,
             physicalSample: new AssessmentRequestPhysicalSample(null, sampleThicknessInMm, hiding),
-            evaluation: new AssessmentRequestEvaluation(illuminantObserverEnum, new List<IAssessmentTolerance>(tolerances ?? Array.Empty<IAssessmentTolerance>()),
-                new AssessmentFactsCondition("", GeometryTypeEnum.DirectionalAndDiffuse, "",
-                    FilterTypeEnum.None, "", ProductionAssessmentBandpassCorrectedState.NotDefined)),
-            customProperties: GetCustomProperties(standard));
+            evaluation: new AssessmentRequestEvaluation(illuminantObserverEnum, new List<IAssessmentTolerance>((IEnumerable<IAssessmentTolerance>?)tolerances ?? Array.Empty<IAssessmentTolerance>()),
+                new AssessmentFactsCondition("", GeometryTypeEnum.D8SciSce, "",
+                    FilterTypeEnum.Undefined, "", ProductionAssessmentBandpassCorrectedState.Unknown)),
+            properties: GetCustomProperties(standard));
         return request;
     }
 
@@ -367,7 +364,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
 
     private static AssessmentContainerTypeEnum CreateContainerType()
     {
-        return AssessmentContainerTypeEnum.Cylindrical;
+        return AssessmentContainerTypeEnum.ClassicalStandard;
     }
 
     public override async Task<IAssessmentJobBase> CreateAsync(IAssessmentRequest request, CancellationToken ct = default)
@@ -438,7 +435,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
 
     private static AssessmentTypeEnum GetAssessmentType()
     {
-        return AssessmentTypeEnum.Formulation;
+        return AssessmentTypeEnum.StandardCreation;
     }
 
     public override IAssessmentTarget CreateTarget(IAssessmentTargetProperties targetProperties,
@@ -538,8 +535,8 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
     /// </summary>
     private AssessmentCorrectionOptions CreateCorrectionOptions()
     {
-        return new AssessmentCorrectionOptions(BatchCorrectionTypeEnum.None, FormulationTypeEnum.Auto, contrastLowerLimit: new ContrastLowerLimit(),
-            contrastUpperLimit: new ContrastUpperLimit());
+        return new AssessmentCorrectionOptions(BatchCorrectionTypeEnum.None, FormulationTypeEnum.Auto, targetAmount: null, maxAdditionAmount: null, maxAdditionDeltaE: null, maximumCapacity: null, contrastLowerLimit: new ContrastLowerLimit(null),
+            contrastUpperLimit: new ContrastUpperLimit(null));
     }
 
     /// <summary>
@@ -629,7 +626,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
         return await classicalStandardAccessor.GetStandardAsync(identifier, ct);
     }
 
-    public override async Task<(string SampleId, Guid Oid)> GetEntityOpeningInfoAsync(IAssessmentIdentifier identifier,
+    public override async Task<(string Category, Guid Oid)> GetEntityOpeningInfoAsync(IAssessmentIdentifier identifier,
                                                                                       CancellationToken ct = default)
     {
         Standard? standard = await classicalStandardAccessor.GetStandardAsync(identifier, ct);
@@ -671,7 +668,7 @@ public class ClassicalStandardCreationAssessmentJobService : AssessmentJobServic
             return new List<IAssessmentCustomProperty>().AsReadOnly();
         }
 
-        return await GetCustomPropertiesInRequestByCustomPropertiesType(request, CustomPropertyEntityTypeEnum.Target);
+        return await GetCustomPropertiesInRequestByCustomPropertiesType(request, CustomPropertyEntityTypeEnum.ColorQualityTarget);
     }
 
     public override Task<IReadOnlyCollection<IAssessmentCustomProperty>> GetSampleCustomPropertiesAsync(IAssessmentRequest request,

@@ -32,7 +32,7 @@ public class ColorQualityAccessor : IColorQualityAccessor
     {
         // The sequence starts with an empty measurement list and status New, and takes its
         // metadata from the target.
-        var jobSequence = this.jobSequenceFactory.CreateSequence(colorQuality.JobTypeEnum, colorQuality.Target.GetMetaDataAs<AbstractJobSequenceMetaData>(), [], colorQuality.DefaultCondition, JobStatusTypeEnum.New);
+        var jobSequence = this.jobSequenceFactory.CreateSequence(colorQuality.JobTypeEnum, colorQuality.Target.GetMetaDataAs<AbstractJobSequenceMetaData>(), [], colorQuality.DefaultCondition, JobStatusTypeEnum.NotStarted);
         // The sequence is added through the aggregate so the repository is passed along with it;
         // the same instance is returned to the caller.
         colorQuality.AddNewSequences(this.colorQualityRepository, [jobSequence]);
@@ -61,7 +61,7 @@ public class ColorQualityAccessor : IColorQualityAccessor
 
     public JobMeasurement GetPhysicalSampleJobMeasurement(JobSequence currentJobSequence, IAssessmentIdentifier identifier)
     {
-        var sampleJobMeasurement = this.TryGetJobMeasurement(currentJobSequence, identifier.SampleId, MeasurementClassificationType.Physical);
+        var sampleJobMeasurement = TryGetJobMeasurement(currentJobSequence, identifier.SampleId, MeasurementClassificationType.Physical);
         if (sampleJobMeasurement == null)
         {
             this.logger.ErrorFormat("Could not find a sample job measurement with sampleId '{0}' in job with batchId '{1}'.", identifier.SampleId, identifier.BatchId);
@@ -131,7 +131,7 @@ public class ColorQualityAccessor : IColorQualityAccessor
         // ID, and the first sequence in enumeration order that has one wins.
         foreach (var member in colorQualityJob.JobSequences)
         {
-            var result = this.TryGetJobMeasurement(member, targetId, MeasurementClassificationType.Physical);
+            var result = TryGetJobMeasurement(member, targetId, MeasurementClassificationType.Physical);
             if (result != null)
             {
                 return result;

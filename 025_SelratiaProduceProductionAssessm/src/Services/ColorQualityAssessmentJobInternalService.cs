@@ -96,7 +96,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
         // A new sequential GUID is used as the business id. This keeps each job created from the
         // same template distinct when found by batch id.
         ColorQuality colorQualityJob = CreateColorQualityFromTemplate(colorQualityTemplate, SequentialGuidCreator.NewGuid().ToString());
-        colorQualityJob.CurrentStatusType = JobStatusTypeEnum.Active;
+        colorQualityJob.CurrentStatusType = JobStatusTypeEnum.Open;
 
         // With no request, the job name comes from the path schema and only the missing default
         // custom properties are added.
@@ -193,13 +193,13 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
     public async Task SetCustomPropertiesAsync(ColorQuality job, IReadOnlyCollection<CustomPropertyReadWriteModel> optionalCustomProperties)
     {
         IReadOnlyCollection<CustomPropertyTypeReadOnlyModel> jobPropertyTypes =
-            await propertyTypeService.GetCustomPropertiesAsync(CustomPropertiesType.ColorQualityJob).ConfigureAwait(false);
+            await propertyTypeService.GetCustomPropertiesAsync(CustomPropertiesType.ColorQualityJob, default).ConfigureAwait(false);
 
         IReadOnlyCollection<CustomPropertyTypeReadOnlyModel> targetPropertyTypes =
-            await propertyTypeService.GetCustomPropertiesAsync(CustomPropertiesType.ColorQualityTarget).ConfigureAwait(false);
+            await propertyTypeService.GetCustomPropertiesAsync(CustomPropertiesType.ColorQualityTarget, default).ConfigureAwait(false);
 
         IReadOnlyCollection<CustomPropertyTypeReadOnlyModel> measurementPropertyTypes =
-            await propertyTypeService.GetCustomPropertiesAsync(CustomPropertiesType.ColorQualitySample).ConfigureAwait(false);
+            await propertyTypeService.GetCustomPropertiesAsync(CustomPropertiesType.ColorQualitySample, default).ConfigureAwait(false);
 
         // Missing job, target and sample properties are added first, so the lookups below can find
         // a slot to overwrite.
@@ -334,7 +334,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
         // arbitrary pick.
         if (found.Count > 1)
         {
-            throw new DuplicateNameException(batchId);
+            throw new Selratia.Produce.ProductionAssessment.Domain.Exceptions.DuplicateNameException(batchId);
         }
 
         // The first search only identifies the job's Oid, with navigation loading. This second
@@ -515,8 +515,8 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
     {
         return new AssessmentToleranceLimit(
             index: i.Index,
-            lowerBoundary: jobLimit.GetLowerBorderLimitValue(i.Index),
-            upperBoundary: jobLimit.GetUpperBorderLimitValue(i.Index)
+            lower: jobLimit.GetLowerBorderLimitValue(i.Index),
+            upper: jobLimit.GetUpperBorderLimitValue(i.Index)
         );
     }
 }

@@ -4,19 +4,16 @@ using System.Linq;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.ColorHub.Abstractions.Enums;
 using Selratia.Compute.Attributes;
-using Selratia.Compute.Interfaces.Produce;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Attributes.AttributeImplementation.TransparencyContrastOpacity;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Attributes;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.FilterSettings;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
-using Selratia.Produce.Cq.Entities.ResultCalculation;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Client.Mappers;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
@@ -69,7 +66,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         return new AssessmentSubstrate(measurement, CreateAssessmentColorPreview(measurement, illuminantObserverEnum));
     }
 
-    IAssessmentPhysical CreatePhysical(IAssessmentIdentifier identifier, IlluminantObserverEnum illuminantObserver, AmountType amountType, ColorQuality job, IReadOnlySet<string>? requestedPropertyTypeIds)
+    IAssessmentPhysical CreatePhysical(IAssessmentIdentifier identifier, IlluminantObserverEnum illuminantObserver, AmountType amountType, ColorQuality job, HashSet<string>? requestedPropertyTypeIds)
     {
         var jobMeasurement =
             colorQualityAccessor.TryGetPhysical(job, identifier)
@@ -87,7 +84,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         return new AssessmentPhysical(assessmentProperties, measurement, recipeComponents, assessmentColorPreview);
     }
 
-    IAssessmentTarget CreateTarget(JobMeasurement targetJobMeasurement, IlluminantObserverEnum illuminantObserver, ColorQuality job, IReadOnlySet<string>? requestedPropertyTypeIds)
+    IAssessmentTarget CreateTarget(JobMeasurement targetJobMeasurement, IlluminantObserverEnum illuminantObserver, ColorQuality job, HashSet<string>? requestedPropertyTypeIds)
     {
         var measurement = CreateAssessmentMeasurement(targetJobMeasurement);
         // A missing thickness becomes NaN so the target properties always hold a number.
@@ -100,7 +97,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         return CreateAssessmentTarget(measurement, illuminantObserver, properties);
     }
 
-    IAssessmentJobProperties CreateProperties(IAssessmentIdentifier identifier, IAssessmentCorrectionOptions correctionOptions, ColorQuality job, string targetId, IReadOnlySet<string>? requestedPropertyTypeIds)
+    IAssessmentJobProperties CreateProperties(IAssessmentIdentifier identifier, IAssessmentCorrectionOptions correctionOptions, ColorQuality job, string targetId, HashSet<string>? requestedPropertyTypeIds)
     {
         var userId = selratiaClaimsPrincipalProvider.ClaimsPrincipal.UserId();
         var passedIndex = job.Settings.PassedIndex;
@@ -150,7 +147,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
     /// A null set keeps the list unchanged; an empty set goes to the filter and is not treated as
     /// null.
     /// </summary>
-    static IReadOnlyCollection<IAssessmentCustomProperty> FilterToPropertyTypeIds(IReadOnlyCollection<IAssessmentCustomProperty> properties, IReadOnlySet<string>? propertyTypeIds)
+    static IReadOnlyCollection<IAssessmentCustomProperty> FilterToPropertyTypeIds(IReadOnlyCollection<IAssessmentCustomProperty> properties, HashSet<string>? propertyTypeIds)
     {
         return propertyTypeIds != null ? RequestedCustomPropertyFilter.FilterToPropertyTypeIds(properties, propertyTypeIds) : properties;
     }

@@ -2,7 +2,6 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
 using System.Collections.Concurrent;
 using System.ComponentModel;
-using Selratia.ColorHub.Abstractions.Extensions;
 using Selratia.Domain;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Abstractions;
@@ -11,15 +10,8 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.Exceptions.DomainExceptions;
-using Selratia.Domain.Helpers;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Domain.Services;
-using Selratia.Domain.Services.Exceptions;
 using Selratia.Produce.Cq.Entities.Result.Parameters;
-using Selratia.Produce.Cq.Entities.Result.Parameters.Strategies;
-using Selratia.Produce.Cq.Entities.Result.Parameters.Strategies.OverwhiteAndOverblack;
-using Selratia.Produce.Cq.Entities.Result.Parameters.Strategies.OverwhiteOnly;
 using Selratia.Produce.Cq.Integration.Extensions;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Client.Mappers;
@@ -72,9 +64,6 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
                 identifier,
                 properties,
                 physical),
-            AssessmentTypeEnum.VisualWithoutRecipe => throw new ProductionAssessmentException(
-                    $"Cannot calculate prediction for production assessment {identifier.BatchId}.",
-                    new InvalidEnumArgumentException(nameof(identifier.AssessmentType), (int)identifier.AssessmentType, identifier.AssessmentType.GetType())),
             _ => throw new ArgumentOutOfRangeException(nameof(identifier.AssessmentType), identifier.AssessmentType, "Unknown AssessmentType")
         };
 
@@ -304,7 +293,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
                 .Where(ingredient => ingredient.FixFormulationConcentration == true)
                 .Select(ingredient => ingredient.IngredientOid)
                 .ToHashSet(),
-            OverwritesPersistedFixedIngredients: true);
+            overwritesPersistedFixedIngredients: true);
     }
 
     /// <summary>

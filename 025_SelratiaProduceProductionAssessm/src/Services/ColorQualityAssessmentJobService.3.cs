@@ -1,39 +1,27 @@
-using Selratia.Auth.Infrastructure.Abstractions;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.ColorHub.Abstractions;
 using Selratia.Compute.Attributes;
-using Selratia.Compute.Attributes.Abstractions.Extensions;
-using Selratia.Compute.Math;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using Selratia.Domain.DbEntities.ColorantSetAggregate.Builders;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.ColorQualityAggregate.Factories;
 using Selratia.Domain.DbEntities.JobAggregate.IngredientCombiLists;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Extensions.Domain;
-using Selratia.Domain.Interfaces.Repositories;
-using Selratia.Domain.Interfaces.Repositories.Sample;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Repositories;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
 using Selratia.Produce.Cq.Entities.Sample;
 using Selratia.Produce.Cq.Integration.Mappers;
-using Selratia.Produce.ProductionAssessment.Abstractions.Interfaces;
-using Selratia.Produce.ProductionAssessment.Client.Extensions;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
 using Selratia.Produce.ProductionAssessment.Domain.Exceptions;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;
-using Selratia.Produce.ProductionAssessment.Domain.Resources;
 using Selratia.Produce.ProductionAssessment.Services.Interfaces;
-using Selratia.Produce.Spectrometer.Infrastructure.Services.Interfaces;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using System.Linq;
 
@@ -86,7 +74,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
                     "Could not find unique ingredient with product code '{0}' in ColorantSet '{1}'.",
                     solidRecipe.ProductCode,
                     colorantSet.Name);
-                throw new IngredientNotFoundException(solidRecipe.ProductCode);
+                throw new Selratia.Produce.ProductionAssessment.Domain.Exceptions.IngredientNotFoundException(solidRecipe.ProductCode);
             }
 
             var ing = ings.SingleOrDefault();
@@ -96,7 +84,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
                     "Could not find ingredient with code '{0}' in ColorantSet '{1}'.",
                     solidRecipe.ProductCode,
                     colorantSet.Name);
-                throw new IngredientNotFoundException(solidRecipe.ProductCode);
+                throw new Selratia.Produce.ProductionAssessment.Domain.Exceptions.IngredientNotFoundException(solidRecipe.ProductCode);
             }
 
             var ingredientRef = jobRecipeIngredientFactory.Create(

@@ -18,6 +18,7 @@ using Selratia.Produce.ProductionAssessment.Services;
 using Selratia.Produce.ProductionAssessment.Services.Interfaces;
 using Selratia.Framework.Interfaces;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
+using Selratia.Produce.Cq.Entities.Common.Enums;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Services
 {
@@ -49,7 +50,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 			    data.InstrumentSerialNumber,
 			    filterMapper.Map(data.ColorQualityFilterType),
 			    data.Aperture,
-			    data.BandpassCorrectedState.GetValueOrDefault()
+			    data.BandpassCorrectedState.GetValueOrDefault().ConvertToSpectrometer().ConvertToProductionAssessment()
 		    );
 	    }
 
@@ -61,7 +62,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 			    jobCondition.InstrumentSerialNumber,
 			    filterMapper.Map(jobCondition.FilterType()),
 			    jobCondition.Aperture,
-			    jobCondition.BandpassCorrectedState.GetValueOrDefault()
+			    jobCondition.BandpassCorrectedState.GetValueOrDefault().ConvertToSpectrometer().ConvertToProductionAssessment()
 		    );
 	    }
 
@@ -280,17 +281,17 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 				return null;
 			}
 
-			if (listCustomPropertiesType.Contains(CustomPropertyEntityTypeEnum.CqAssessmentJob))
+			if (listCustomPropertiesType.Contains(CustomPropertyEntityTypeEnum.ColorQualityJob))
 			{
 				return AssessmentCustomPropertyContextEnum.Request;
 			}
 
-			if (listCustomPropertiesType.Contains(CustomPropertyEntityTypeEnum.CqAssessmentTarget))
+			if (listCustomPropertiesType.Contains(CustomPropertyEntityTypeEnum.ColorQualityTarget))
 			{
 				return AssessmentCustomPropertyContextEnum.Target;
 			}
 
-			if (listCustomPropertiesType.Contains(CustomPropertyEntityTypeEnum.CqAssessmentSample))
+			if (listCustomPropertiesType.Contains(CustomPropertyEntityTypeEnum.ColorQualitySample))
 			{
 				return AssessmentCustomPropertyContextEnum.Sample;
 			}
@@ -308,9 +309,6 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 			// visual assessments build a job straight away.
 			return request.AssessmentType switch
 			{
-				AssessmentTypeEnum.Target => new AssessmentJobStarter(identifier, jobProperties),
-				AssessmentTypeEnum.Sample => new AssessmentJobStarter(identifier, jobProperties),
-				AssessmentTypeEnum.Visual => await CreateVisualAssessmentJobAsync(request, jobProperties, identifier, ct).ConfigureAwait(false),
 				_ => throw new ProductionAssessmentException("Unknown assessment type '{0}'.", request.AssessmentType)
 			};
 		}
@@ -351,7 +349,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 			return await GetEntityInternalAsync(identifier, ct);
 		}
 
-		public override async Task<(string openingLink, Guid entityOid)> GetEntityOpeningInfoAsync(IAssessmentIdentifier identifier, CancellationToken ct = default)
+		public override async Task<(string Category, Guid Oid)> GetEntityOpeningInfoAsync(IAssessmentIdentifier identifier, CancellationToken ct = default)
 		{
 			var colorQuality = await GetEntityInternalAsync(identifier, ct);
 
@@ -377,7 +375,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 			}
 
 			// The cancellation token is not forwarded here; default is passed instead.
-			var result = await GetCustomPropertiesInRequestByCustomPropertiesType(request, CustomPropertyEntityTypeEnum.CqAssessmentTarget, default);
+			var result = await GetCustomPropertiesInRequestByCustomPropertiesType(request, CustomPropertyEntityTypeEnum.ColorQualityTarget, default);
 
 			return result;
 		}
@@ -391,7 +389,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 				return new List<IAssessmentCustomProperty>().AsReadOnly();
 			}
 
-			var result = await GetCustomPropertiesInRequestByCustomPropertiesType(request, CustomPropertyEntityTypeEnum.CqAssessmentSample, default);
+			var result = await GetCustomPropertiesInRequestByCustomPropertiesType(request, CustomPropertyEntityTypeEnum.ColorQualitySample, default);
 
 			return result;
 		}

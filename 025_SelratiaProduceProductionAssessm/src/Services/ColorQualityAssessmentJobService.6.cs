@@ -10,7 +10,6 @@ using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
-using Selratia.Domain.DbEntities.OptionalInstrumentAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.DomainMethods.ColorantSetAggregate;
 using Selratia.Domain.Exceptions;
@@ -18,7 +17,6 @@ using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Models.Domain;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Interfaces;
 using Selratia.Produce.Cq.Entities.Common.Enums;
@@ -28,7 +26,7 @@ using Selratia.Produce.ProductionAssessment.Client.Mappers;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;
 using Selratia.Spectrometer.Abstractions.Constants;
-using SequenceNumberMode = Selratia.Domain.Constants.SequenceNumberMode;
+using Selratia.Produce.ProductionAssessment.Domain.Enums;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
@@ -49,7 +47,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
     // Wildcard geometries and d8 without a specular type cannot be turned into measurement data
     // and are rejected before any spectra are read.
     if (geometryType == GeometryType.Wildcard ||
-        (geometryType == GeometryType.GEOMETRY_D8 && ((ISpecularCondition)targetSpectrumCondition).SpecularTypeEnum == ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.None))
+        (geometryType == GeometryType.GEOMETRY_D8 && ((ISpecularCondition)targetSpectrumCondition).SpecularTypeEnum == ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.Na))
     {
       throw new ArgumentException($"Geometry {geometryType}|{((ISpecularCondition)targetSpectrumCondition).SpecularTypeEnum} is not supported for facts condition.");
     }
@@ -162,7 +160,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
       filterType,
       condition.Aperture ?? "",
       spectrumFormat,
-      condition.BandpassCorrectedState
+      condition.BandpassCorrectedState.ConvertToSpectrometer().ConvertToColorQuality()
     );
   }
 
@@ -386,7 +384,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
       // Take thickness from colormatch if not set
       if (thicknessInMm < double.Epsilon)
       {
-        thicknessInMm = colormatchTemplate.TargetSample.Thickness;
+        thicknessInMm = colormatchTemplate.TargetSample.Thickness.GetValueOrDefault();
       }
     }
 

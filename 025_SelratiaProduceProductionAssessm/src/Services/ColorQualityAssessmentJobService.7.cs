@@ -49,7 +49,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         return jobMeasurementRecipe;
     }
 
-    private AssessmentTargetProperties CreateAssessmentTargetProperties(JobTarget jobTarget, IReadOnlySet<string> requestedPropertyTypeIds)
+    private AssessmentTargetProperties CreateAssessmentTargetProperties(JobTarget jobTarget, HashSet<string> requestedPropertyTypeIds)
     {
         // Single throws when the target has no measurement classified as Measurement, or more than
         // one.
@@ -140,7 +140,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         return new AssessmentColorPreview(colorPreview, rgb.R, rgb.G, rgb.B);
     }
 
-    private AssessmentTarget CreateAssessmentTarget(JobTarget jobTarget, IReadOnlySet<string> requestedPropertyTypeIds)
+    private AssessmentTarget CreateAssessmentTarget(JobTarget jobTarget, HashSet<string> requestedPropertyTypeIds)
     {
         var jobMeasurement = jobTarget.Measurements.Single(x => x.Classification == Selratia.Domain.Constants.MeasurementClassification.Measurement);
         var assessmentTargetProperties = CreateAssessmentTargetProperties(jobTarget, requestedPropertyTypeIds);
@@ -166,7 +166,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         return new AssessmentRecipeComponents(formulationRecipe);
     }
 
-    private AssessmentPhysical CreateAssessmentPhysical(JobMeasurement physicalJobMeasurement, AmountTypeEnum amountType, IReadOnlySet<string> requestedPropertyTypeIds)
+    private AssessmentPhysical CreateAssessmentPhysical(JobMeasurement physicalJobMeasurement, AmountTypeEnum amountType, HashSet<string> requestedPropertyTypeIds)
     {
         // Only custom properties whose type id is in the requested set are kept. They are then
         // enhanced using all of the measurement's raw properties.

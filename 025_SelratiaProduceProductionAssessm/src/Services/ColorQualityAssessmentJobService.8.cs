@@ -2,7 +2,6 @@ using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Services;
 using Selratia.Framework.Interfaces;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
@@ -68,7 +67,7 @@ public partial class ColorQualityAssessmentJobService
         var properties = assessmentJob.Properties;
         // Single throws unless the target holds exactly one measurement classified Unknown.
         var target = colorQuality.Target.Measurements
-            .Single(x => x.Classification == Selratia.Domain.Constants.MeasurementClassification.Unknown);
+            .Single(x => x.Classification == Selratia.Domain.Constants.MeasurementClassification.Undefined);
         var propertyTypeIdBuckets = CreateRequestedPropertyBuckets(identifier, colorQuality, target, physicalJobMeasurement);
         var assessmentTarget = CreateAssessmentTarget(
             colorQuality.Target,

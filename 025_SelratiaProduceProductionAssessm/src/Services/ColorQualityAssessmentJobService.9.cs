@@ -1,22 +1,16 @@
 using System.Collections.Concurrent;
-using Selratia.ColorHub.Abstractions.PublishedLanguage;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Abstractions.Constants;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.ColorQualityAggregate.MeasurementData.Target;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Extensions;
-using Selratia.Domain.Helper;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
-using Selratia.Domain.Tracking.ColorQualityCreation;
-using Selratia.Domain.Tracking.ColorQualityUpdate;
 using Selratia.Framework.Interfaces;
-using Selratia.Library.Abstractions.Color;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Client.Mappers;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
@@ -24,7 +18,6 @@ using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;
 using Selratia.Produce.ProductionAssessment.Services.Interfaces;
 using Selratia.Spectrometer.Abstractions;
-using BatchCorrectionTypeEnum = Selratia.Domain.Constants.BatchCorrectionTypeEnum;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
@@ -114,7 +107,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
 
         AssessmentMeasurement substrateMeasurement = CreateAssessmentMeasurement(colorQuality.Substrate.Measurement);
         var substrate = new AssessmentSubstrate(measurement: substrateMeasurement,
-            colorPreview: CreateAssessmentColorPreview(measurement: substrateMeasurement, illuminantObserver: illuminantObserverEnum));
+            colorPreview: CreateAssessmentColorPreview(measurement: substrateMeasurement, illuminantObserverEnum: illuminantObserverEnum));
 
         var correctionInfo = new AssessmentCorrectionInfo(message: "");
 
@@ -161,7 +154,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         string targetId = request.Target.Id;
         // A target already stored in the job takes precedence over any spectra sent in the
         // request.
-        JobMeasurement? targetInApp = colorQualityAccessor.FindJobMeasurementByTargetId(colorQuality: colorQualityJob, targetId);
+        JobMeasurement? targetInApp = colorQualityAccessor.FindJobMeasurementByTargetId(colorQualityJob: colorQualityJob, targetId);
         if (targetInApp != null)
         {
             List<IAssessmentCustomProperty> customProperties = commonAssessmentJobService.CreateCustomProperties(
@@ -175,7 +168,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
                     customProperties: EnhanceCustomProperties(customProperties,
                         targetInApp.DomainCustomProperties
                         .Select(i => new CustomPropertyReadWriteModel(i.Type, i.PropertyValue ?? "")).ToList())), measurement: measurement,
-                illuminantObserver: request.Evaluation.DefaultIlluminantObserver, ct);
+                illuminantObserverEnum: request.Evaluation.DefaultIlluminantObserver, ct);
 
             return await AddTargetInternalAsync(trackApp: colorQualityJob, jobStarter: assessmentJob, request, target, ct);
         }
@@ -196,7 +189,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         var target2 = CreateTarget(
             targetProperties: new AssessmentTargetProperties(thicknessInMm: request.PhysicalSample.SampleThicknessInMm,
                 targetContrast: request.Target.Contrast, targetId: request.Target.Id, customProperties: requestCustomProperties), measurement: targetMeasurement,
-            illuminantObserver: request.Evaluation.DefaultIlluminantObserver, ct);
+            illuminantObserverEnum: request.Evaluation.DefaultIlluminantObserver, ct);
 
         return await AddTargetInternalAsync(trackApp: colorQualityJob, jobStarter: assessmentJob, request, target2, ct);
     }
@@ -240,7 +233,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         IAssessmentCorrectionOptions correctionOptions = CreateCorrectionOptions(identifier, colorQualityJob);
         IlluminantObserverEnum illuminantObserver = CreateIlluminantObserver(colorQualityJob.DefaultCondition);
 
-        JobMeasurement? foundPhysical = colorQualityAccessor.TryGetPhysical(colorQuality: colorQualityJob, identifier: identifier);
+        JobMeasurement? foundPhysical = colorQualityAccessor.TryGetPhysical(job: colorQualityJob, identifier: identifier);
         JobMeasurement? foundTarget = colorQualityAccessor.FindTargetMeasurementOrDefault(colorQuality: colorQualityJob, targetId: targetId);
         RequestedPropertyTypeIdBuckets? requestedProperties = CreateRequestedPropertyBuckets(identifier: identifier,
             colorQualityJob: colorQualityJob, targetMeasurement: foundTarget, physicalMeasurement: foundPhysical);
@@ -272,7 +265,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
             return jobWithTarget;
         }
 
-        JobMeasurement? foundPredicted = colorQualityAccessor.TryGetPredicted(colorQuality: colorQualityJob, identifier: identifier);
+        JobMeasurement? foundPredicted = colorQualityAccessor.TryGetPredicted(job: colorQualityJob, identifier: identifier);
 
         ColorantSet? colorant1 = null;
         // Only correction jobs that have a physical recipe load a colorant set. Its amount type is

@@ -1,7 +1,5 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.FormulationAggregate;
-using Selratia.Domain.DbEntities.IngredientAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -10,29 +8,15 @@ using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Models.Domain;
-using Selratia.Framework.Concurrency;
-using Selratia.Produce.ProductionAssessment.Abstractions.Constants;
 using Selratia.Produce.ProductionAssessment.Abstractions.Dto;
-using Selratia.Produce.ProductionAssessment.Abstractions.ValueObjects;
 using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Client.Mappers;
-using Selratia.Produce.ProductionAssessment.Client.Services.Categories;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
 using Selratia.Produce.ProductionAssessment.Domain.Exceptions;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;
-using Selratia.Produce.ProductionAssessment.Domain.Models.Physical;
-using Selratia.Produce.ProductionAssessment.Domain.Models.Standards;
-using Selratia.Produce.ProductionAssessment.Domain.Models.Substrate;
 using Selratia.Produce.ProductionAssessment.Services.Interfaces;
-using Selratia.Produce.ProductionAssessment.Services.Mappers;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.ValueObjects;
-using Selratia.Spectrometer.Domain.Constants;
-using Selratia.Spectrometer.Domain.DataFactories;
-using Selratia.Spectrometer.Domain.Instruments.Enums;
-using Selratia.Spectrometer.Domain.ValueObjects;
 
 namespace Selratia.Produce.ProductionAssessment.Client.Services;
 
@@ -373,7 +357,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         // The colorant set is taken from the old recipe's colorant set oid, so the new measurement
         // keeps the same colorant set.
         var colorantSet = await colorantSetWithoutCalibrationSamplesCache.GetColorantSetByOidAsync(jobMeasurementRecipe.ColorantSetOid, ct);
-        var jobMeasurement = CreateJobMeasurement(identifier, colorQuality, physicalSample, jobMeasurementRecipe, colorantSet, targetMeasurement, MeasurementClassification.PhysicalSample);
+        var jobMeasurement = CreateJobMeasurement(identifier, colorQuality, physicalSample, jobMeasurementRecipe, colorantSet, targetMeasurement, MeasurementClassification.Physical);
         // The measurement is added under the job's default condition, whatever condition the
         // deleted one had.
         currentJobSequence.AddMeasurement(jobMeasurement, colorQuality.DefaultCondition);

@@ -62,7 +62,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
             // the target sample's own. Conditions are collected from the over-white spectra of
             // every measurement, so duplicates across measurements are possible and order follows
             // measurement order.
-            SpectrumCondition[] targetSpectrumConditions = (lastSequenceResult.TargetSample.Substrate ?? lastSequenceResult.TargetSample).Measurements.SelectMany(m => m.SpectraOverWhite).Select(s => s.SpectrumCondition).ToArray();
+            SpectrumCondition[] targetSpectrumConditions = ((AbstractSample?)lastSequenceResult.TargetSample.Substrate ?? lastSequenceResult.TargetSample).Measurements.SelectMany(m => m.SpectraOverWhite).Select(s => s.SpectrumCondition).ToArray();
             String geometry = lastSequenceResult.CalculationParameters.GetGeometry();
             GeometryType targetGeometryType = GeometryType.GetGeometryType(geometry);
             // Falls back to the first condition of any geometry when none matches the template's
@@ -285,7 +285,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
         ResultFilterSet filter = new ResultFilterSet();
         // Restricts matches to official templates, so other result types sharing the same code are
         // not returned.
-        filter.AddResultType(ResultType.OfficialTemplate);  // Only looking for CM templates
+        filter.AddResultType((int)Selratia.Domain.Constants.RESULT_TYPE.COLORMATCH_TEMPLATE);  // Only looking for CM templates
         filter.AddResultCodes(businessId);   // matches Result.ResultCode
         // Two results are enough to detect a non-unique code without loading every match.
         filter.MaxResults = 2;

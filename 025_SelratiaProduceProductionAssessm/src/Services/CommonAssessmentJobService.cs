@@ -130,20 +130,20 @@ public class CommonAssessmentJobService
         // geometry is evaluated as standard.
         if (specularGeometryType == SpecularGeometryType.D8SciSce)
         {
-            return evaluationSpecularType == SpecularType.SPIN ? SpectrumEvaluationTypeEnum.SPIN :
-                SpectrumEvaluationTypeEnum.SPEX;
+            return evaluationSpecularType == SpecularType.SPIN ? SpectrumEvaluationTypeEnum.D8Sci :
+                SpectrumEvaluationTypeEnum.D8Sce;
         }
 
         if (specularGeometryType == SpecularGeometryType.D8Sci)
         {
-            return SpectrumEvaluationTypeEnum.SPIN;
+            return SpectrumEvaluationTypeEnum.D8Sci;
         }
         else if (specularGeometryType == SpecularGeometryType.D8Sce)
         {
-            return SpectrumEvaluationTypeEnum.SPEX;
+            return SpectrumEvaluationTypeEnum.D8Sce;
         }
 
-        return SpectrumEvaluationTypeEnum.Standard;
+        return SpectrumEvaluationTypeEnum.Default;
     }
 
     public AssessmentFactsCondition CreateAssessmentFactsCondition(IFactsFilterCondition factsFilterCondition)
@@ -152,7 +152,7 @@ public class CommonAssessmentJobService
             factsFilterCondition.InstrumentSerialnumber,
             factsFilterCondition.Filter.Filter,
             factsFilterCondition.Filter.FilterCutoff, factsFilterCondition.Aperture,
-            factsFilterCondition.BandpassCorrectedState);
+            factsFilterCondition.BandpassCorrectedState.ConvertToProductionAssessment());
     }
 
     public AssessmentFactsCondition CreateAssessmentFactsCondition(IReadonlyCommonSpectrumCondition spectrumCondition)

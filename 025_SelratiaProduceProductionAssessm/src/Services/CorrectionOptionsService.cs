@@ -29,17 +29,17 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 				case Domain.Enums.BatchCorrectionTypeEnum.MinimalAmount:
 				case Domain.Enums.BatchCorrectionTypeEnum.MinimalBatchVariation:
 				{
-					if (currentAdditionType == BATCH_ADDITION_TYPE.TargetAmount)
+					if (currentAdditionType == BATCH_ADDITION_TYPE.TARGET_AMOUNT_CORRECTION)
 					{
-						batchAdditionType = BATCH_ADDITION_TYPE.None;
+						batchAdditionType = BATCH_ADDITION_TYPE.NONE;
 					}
 
 					break;
 				}
 
-				case Domain.Enums.BatchCorrectionTypeEnum.TargetAmount:
+				case Domain.Enums.BatchCorrectionTypeEnum.TargetTotalAmount:
 				{
-					batchAdditionType = BATCH_ADDITION_TYPE.TargetAmount;
+					batchAdditionType = BATCH_ADDITION_TYPE.TARGET_AMOUNT_CORRECTION;
 
 					break;
 				}
@@ -54,7 +54,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 			double? batchAdditionLimitAbsolute = null;
 			if (maxAdditionDeltaE != null && maxAdditionDeltaE > 1e-7)
 			{
-				batchAdditionType = BATCH_ADDITION_TYPE.DeltaE;
+				batchAdditionType = BATCH_ADDITION_TYPE.LIMIT_DELTA_E;
 				batchAdditionLimitAbsolute = maxAdditionDeltaE;
 			}
 
@@ -66,7 +66,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 			double? batchAdditionLimit = null;
 			if (batchAdditionLimitPercent != null && batchAdditionLimitPercent > 1e-7)
 			{
-				batchAdditionType = BATCH_ADDITION_TYPE.Percentage;
+				batchAdditionType = BATCH_ADDITION_TYPE.PERCENTAGE;
 				batchAdditionLimit = batchAdditionLimitPercent.Value * 100;
 				// After the check above the product is always at least 1e-5, so this fallback to
 				// 10 is not reached.

@@ -18,7 +18,6 @@ public class CorrectionResultCriteriaService : ICorrectionResultCriteriaService
 		return batchCorrectionTypeEnum switch
 		{
 			BatchCorrectionTypeEnum.MinimalAmount or BatchCorrectionTypeEnum.MinimalBatchVariation => GetBestResultForMinimalAmountCorrection(intermediateResults),
-			BatchCorrectionTypeEnum.TargetAmount => GetBestResultForTargetAmountCorrection(intermediateResults, targetContrast),
 			_ => throw new ArgumentOutOfRangeException()
 		};
 	}

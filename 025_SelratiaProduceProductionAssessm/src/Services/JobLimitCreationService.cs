@@ -55,7 +55,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 				if (jobLimit == null)
 				{
 					// First element in iteration
-					var queueMiddle = indices.SkipLast(1).Last();
+					var queueMiddle = indices.Take(indices.Length - 1).Last() /* SkipLast(1): not on netstandard2.0 */;
 					// The two highest indices are consumed together to create the limit, so the
 					// loop resumes at the third highest.
 					i--;
@@ -152,7 +152,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 				if (jobLimit == null)
 				{
 					// First element in iteration
-					var queueMiddle = indices.SkipLast(1).Last();
+					var queueMiddle = indices.Take(indices.Length - 1).Last() /* SkipLast(1): not on netstandard2.0 */;
 					i--;
 
 					lastValue = indexToUpperLower.TryGetValue(currentIndex, out var minMax) ? minMax.Item1 : PositiveInfinity;

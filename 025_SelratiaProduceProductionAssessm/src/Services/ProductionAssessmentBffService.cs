@@ -1,9 +1,7 @@
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
-using Selratia.CustomProperties.Services.Abstractions;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Attributes;
 using Selratia.Domain.DbEntities.CustomProperties;
-using Selratia.Domain.DbEntities.Produce;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Extensions;
@@ -23,13 +21,10 @@ using Selratia.Produce.ProductionAssessment.Client.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
 using Selratia.Produce.ProductionAssessment.Domain.Exceptions;
-using Selratia.Produce.ProductionAssessment.Domain.Extensions;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;
 using Selratia.Produce.ProductionAssessment.Services.Interfaces;
-using Selratia.Specify.Client.Models;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.Models;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -504,9 +499,9 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
             // Return paginated result
             return new ProductionAssessmentPageResponse<IEnumerable<AssessmentCustomPropertyEnumItem>>(
                 mappedItems,
-                totalItems: filteredEnumerations.Count,
+                totalRecords: filteredEnumerations.Count,
                 pageSize: pageSize,
-                pageNum: pageNum
+                currentPage: pageNum
             );
         }
 
@@ -593,18 +588,12 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 
             switch (foundPropertyType.DataType)
             {
-                case CustomPropertyDataTypeEnum.Number:
-                case CustomPropertyDataTypeEnum.Decimal:
-                case CustomPropertyDataTypeEnum.Money:
-                case CustomPropertyDataTypeEnum.Percent:
-                case CustomPropertyDataTypeEnum.Rank:
+                case CustomPropertyDataTypeEnum.Integer:
+                case CustomPropertyDataTypeEnum.Real:
                     return UiGridDataType.Number;
 
-                case CustomPropertyDataTypeEnum.Longtext:
                 case CustomPropertyDataTypeEnum.Text:
-                case CustomPropertyDataTypeEnum.Textarea:
-                case CustomPropertyDataTypeEnum.Email:
-                case CustomPropertyDataTypeEnum.Link:
+                case CustomPropertyDataTypeEnum.Url:
                     return UiGridDataType.String;
 
                 case CustomPropertyDataTypeEnum.Date:
@@ -612,7 +601,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
                 case CustomPropertyDataTypeEnum.DateTime:
                     return UiGridDataType.Date;
 
-                case CustomPropertyDataTypeEnum.Boolean:
+                case CustomPropertyDataTypeEnum.Bool:
                     return UiGridDataType.Boolean;
 
                 default:
@@ -631,26 +620,21 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 
             switch (foundPropertyType.DataType)
             {
-                case PropertyDataType.ADecimal:
-                case PropertyDataType.ANumber:
-                case PropertyDataType.AMoney:
-                case PropertyDataType.APercent:
-                case PropertyDataType.ARank:
+                case PropertyDataType.REAL:
+                case PropertyDataType.INTEGER:
                     return UiGridDataType.Number;
 
-                case PropertyDataType.AText:
-                case PropertyDataType.ALongText:
-                case PropertyDataType.ATextArea:
-                case PropertyDataType.AUrlLink:
-                case PropertyDataType.AEmail:
+                case PropertyDataType.Text:
+                case PropertyDataType.LongText:
+                case PropertyDataType.URL:
                     return UiGridDataType.String;
 
-                case PropertyDataType.ADate:
-                case PropertyDataType.ATime:
-                case PropertyDataType.ADateTime:
+                case PropertyDataType.DATE:
+                case PropertyDataType.TIME:
+                case PropertyDataType.DATETIME:
                     return UiGridDataType.Date;
 
-                case PropertyDataType.ABool:
+                case PropertyDataType.BOOL:
                     return UiGridDataType.Boolean;
 
                 default:
@@ -941,7 +925,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
                 string ingredient = sampleSolidRecipe?.Name ?? predictedSampleSolidRecipe?.Name ?? "<?>";
                 string sku = sampleSolidRecipe?.Sku ?? predictedSampleSolidRecipe?.Sku ?? "<?>";
                 int base_sequence = sequence;
-                string ingredientColor = sampleSolidRecipe?.ColorPreview.ColibriColorPreview ?? predictedSampleSolidRecipe?.ColorPreview.ColibriColorPreview ?? "";
+                string ingredientColor = sampleSolidRecipe?.ColorPreview.SelratiaColorPreview ?? predictedSampleSolidRecipe?.ColorPreview.SelratiaColorPreview ?? "";
                 double base_req_per_100_parts_base = 0;
                 double sample_amount = Math.Round(sampleSolidRecipe?.Amount ?? 0, 4, MidpointRounding.AwayFromZero);
                 // base_current equals sample_amount except that a negative physical amount is
@@ -1005,7 +989,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
             {
                 return "";
             }
-            var displayText = assessmentTolerance.SpectrumEvaluation.MapToSpecularType().DisplayName;
+            var displayText = assessmentTolerance.SpectrumEvaluation.ToSpecularType().DisplayName;
             return displayText ?? "";
         }
 

@@ -8,6 +8,17 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 {
     public partial class ProductionAssessmentFactsCondition : IFactsCondition, ISpecularCondition, IFilterTypePropertyInternals
     {
+        private readonly ColorQualitySpectrumFormat spectrumFormat;
+
+        public string Geometry { get; set; }
+        public string InstrumentTypeId { get; set; }
+        public string InstrumentSerialNumber { get; set; }
+        public string Aperture { get; set; }
+        public ColorQualityBandpassCorrectedState? BandpassCorrectedState { get; set; }
+        public ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum SpecularTypeEnum { get; set; }
+        public string FilterTypeId { get; set; }
+        public int? CutOff { get; set; }
+
         /// <summary>
         /// Builds the facts lookup key from spectrometer settings by converting each one into its
         /// color quality domain value. A null bandpass corrected state is kept as null.

@@ -21,6 +21,6 @@ internal static class RequestedCustomPropertyFilter
     /// </summary>
     public static IReadOnlyCollection<IAssessmentCustomProperty> FilterToPropertyTypeIds(
         IReadOnlyCollection<IAssessmentCustomProperty> properties,
-        IReadOnlySet<string> propertyTypeIds) =>
+        HashSet<string> propertyTypeIds) =>
         properties.Where(p => propertyTypeIds.Contains(p.PropertyTypeId)).ToList();
 }

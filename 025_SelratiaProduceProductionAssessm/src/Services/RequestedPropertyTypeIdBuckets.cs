@@ -7,9 +7,9 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services;
 /// using the persisted JobType / TargetType / SampleType id sets.
 /// </summary>
 internal sealed record RequestedPropertyTypeIdBuckets(
-    IReadOnlySet<string> Job,
-    IReadOnlySet<string> Target,
-    IReadOnlySet<string> Sample)
+    HashSet<string> Job,
+    HashSet<string> Target,
+    HashSet<string> Sample)
 {
     /// <summary>
     /// Convenience overload that reduces the requested properties to their distinct type ids.
@@ -32,7 +32,7 @@ internal sealed record RequestedPropertyTypeIdBuckets(
         IEnumerable<string> persistedJobTypeIds,
         IEnumerable<string> persistedTargetTypeIds,
         IEnumerable<string> persistedSampleTypeIds,
-        IReadOnlySet<string> requested)
+        HashSet<string> requested)
     {
         var job = persistedJobTypeIds.Where(requested.Contains).ToHashSet();
         // Excluding job ids here is what enforces the Job-first precedence, so job must be built

@@ -53,7 +53,7 @@ public class ShadeToleranceConverter(IGeometryMapper geometryMapper) : IShadeTol
         // SetCount makes two slots usable for the span writes below. Both slots are filled, so no
         // default entries remain.
         var list = new List<ToleranceLimitDto>(2);
-        CollectionsMarshal.SetCount(list, 2);
+        list.AddRange(new ToleranceLimitDto[2]); // CollectionsMarshal.SetCount is not on netstandard2.0
         var span = CollectionsMarshal.AsSpan(list);
         // The inner tolerance bounds the passed index.
         span[0] = new ToleranceLimitDto(

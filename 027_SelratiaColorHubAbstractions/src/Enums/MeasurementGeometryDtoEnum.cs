@@ -14,5 +14,6 @@ public enum MeasurementGeometryDtoEnum
     Ma5 = 5,
     Ma6 = 6,
     Transmittance = 7,
-    D8SciSce = 8
+    D8SciSce = 8,
+    DRflTwoTimes, // used by 025_SelratiaProduceProductionAssessm
 }

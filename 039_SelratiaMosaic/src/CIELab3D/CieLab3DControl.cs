@@ -4,6 +4,7 @@ using Selratia.Localization.Abstractions;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using Selratia.Domain.Abstractions;
 
 namespace Selratia.Mosaic.CIELab3D
@@ -102,7 +103,7 @@ namespace Selratia.Mosaic.CIELab3D
 
     private void EnginePropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
     {
-      if (sender is not Engine) return;
+      if (sender is not Selratia.Mosaic.CIELab3D.Engine) return;
 
       if (propertyChangedEventArgs.PropertyName == "ErrorWhileRendering")
       {

@@ -13,5 +13,17 @@ namespace Selratia.Mosaic.CIELab3D
     public readonly int Action=0;
 
     public ContextChangeArg(int num) { Action = num; }
+
+    /// <summary>
+    /// The action codes ContextCieLab3D sends and Engine.OnContextChanged tells apart, numbered as
+    /// ContextChangeAction; LAB_MESH stands for both meshes, which the engine disposes together.
+    /// </summary>
+    public static class ACTION
+    {
+      public const int RESET_DEFAULT_VIEW = (int)ContextChangeAction.CameraRotMode;
+      public const int BACKGROUND_COLOR = (int)ContextChangeAction.ClearColor;
+      public const int LAB_MESH = (int)ContextChangeAction.LabMeshCreate;
+      public const int SPHERE_BUFFER = (int)ContextChangeAction.SphereChanged;
+    }
   }
 }

@@ -618,7 +618,7 @@ namespace Selratia.Mosaic.CIELab3D
 
         public float[] AddToleranceEllipsoid(string key, DELTA_TYPE deltaType, double[] k, VertexV3F coordStd, double tolerance, System.Drawing.Color color)
         {
-            Coordinates coord = new Coordinates(coordStd.position.X, coordStd.position.Y, coordStd.position.Z, BandpassCorrectedState.None);
+            Coordinates coord = new Coordinates(coordStd.position.X, coordStd.position.Y, coordStd.position.Z, BandpassCorrectedState.NotCorrected);
             IList<double> lGamut, aGamut, bGamut;
             // The 50 is passed to GetLab3D as shown. Duplicate vertices are dropped before the
             // hull is built, because an exact repeat adds nothing to the hull.

@@ -1,3 +1,5 @@
+using Selratia.Mosaic.CIELab3D;
+
 namespace Selratia.Mosaic.StackPlot3D
 {
     /// <summary>

@@ -10,4 +10,5 @@ public enum DatabaseVersionState
     ConnectedWithOldVersion = 3,
     // used by 132_SelratiaServices
     HasUnknownVersion,
+    Obsolete, // used by 188_SelratiaPersistence
 }

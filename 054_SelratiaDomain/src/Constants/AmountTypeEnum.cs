@@ -18,5 +18,7 @@ namespace Selratia.Domain.Constants
         Weight,
         // used by 132_SelratiaServices
         LATEX, NORMAL, PHLR, UV,
+        DyeingArea, // used by 025_SelratiaProduceProductionAssessm
+        Solid, // used by 025_SelratiaProduceProductionAssessm
     }
 }

@@ -4,6 +4,8 @@ namespace Selratia.Domain.Constants
     {
         None,
         Shades,
-        Recipes
+        Recipes,
+        ProductionAssessment, // used by 025_SelratiaProduceProductionAssessm
+        RealTime, // used by 025_SelratiaProduceProductionAssessm
     }
 }

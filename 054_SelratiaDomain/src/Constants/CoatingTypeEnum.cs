@@ -13,5 +13,7 @@ namespace Selratia.Domain.Constants
         Ink,
         // used by 132_SelratiaServices
         Conventional, Wet,
+        Any, // used by 025_SelratiaProduceProductionAssessm
+        Solvent, // used by 025_SelratiaProduceProductionAssessm
     }
 }

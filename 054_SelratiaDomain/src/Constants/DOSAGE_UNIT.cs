@@ -16,5 +16,7 @@ namespace Selratia.Domain.Constants
         QUART, // used by 086_SelratiaServicesLegacy
         // used by 132_SelratiaServices
         LYCRA_DROPS, MG, TABLETS, UL, Unit,
+        // used by 122_SelratiaServicesLegacy
+        OUNCE, VOLUMETRIC,
     }
 }

@@ -25,5 +25,7 @@ namespace Selratia.Domain.Constants
         MixingScheme, CmyWeight,
         // used by 132_SelratiaServices
         FIXED_PART_TINTING, RECIPE,
+        BATCH, // used by 025_SelratiaProduceProductionAssessm
+        Classical_Added, // used by 025_SelratiaProduceProductionAssessm
     }
 }

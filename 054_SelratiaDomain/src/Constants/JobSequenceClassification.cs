@@ -16,4 +16,5 @@ public enum JobSequenceClassification
     Active = 6,
     // used by 132_SelratiaServices
     LOAD_SEQUENCE,
+    ExtrapolatedRecipes, // used by 025_SelratiaProduceProductionAssessm
 }

@@ -10,4 +10,5 @@ public enum LimitType
     PositiveAndNegative,
     // used by 066_SelratiaComputation
     GLOSS,
+    Target, // used by 025_SelratiaProduceProductionAssessm
 }

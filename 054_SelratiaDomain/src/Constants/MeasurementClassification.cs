@@ -15,4 +15,8 @@ public enum MeasurementClassification
     Trial,
     // used by 132_SelratiaServices
     CMYK_PRINT, GroundTruthStandard, Reference, Reproduction, TARGET_STANDARD, TARGET_STANDARD_METAMERIC,
+    Compare, // used by 025_SelratiaProduceProductionAssessm
+    Measurement, // used by 025_SelratiaProduceProductionAssessm
+    TargetPhysical, // used by 025_SelratiaProduceProductionAssessm
+    SHADE_INFORMATION, // used by 188_SelratiaPersistence
 }

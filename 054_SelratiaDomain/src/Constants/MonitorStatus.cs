@@ -8,5 +8,6 @@ public enum MonitorStatus
 	Failed,
 	Running,
 	Completed,
-	NotMonitored
+	NotMonitored,
+	Idle, // used by 188_SelratiaPersistence
 }

@@ -27,4 +27,5 @@ public enum PropertyDataType
     LongText,
     // used by 132_SelratiaServices
     ValueListInt16, ValueListInt32, ValueListInt64,
+    CustomProperty, // used by 188_SelratiaPersistence
 }

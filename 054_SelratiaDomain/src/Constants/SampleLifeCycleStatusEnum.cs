@@ -41,4 +41,5 @@ public enum SampleLifeCycleStatusEnum
     Invalid,
     // used by 132_SelratiaServices
     REJECTED,
+    IN_CREATION, IN_PROGRESS, CREATED, MODIFIED, DELETED, // used by 188_SelratiaPersistence
 }

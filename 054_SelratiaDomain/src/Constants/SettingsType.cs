@@ -32,4 +32,5 @@ public enum SettingsType
 	ProductionAssessmentSettings = 22,
 	// used by 132_SelratiaServices
 	Property,
+	User, // used by 188_SelratiaPersistence
 }

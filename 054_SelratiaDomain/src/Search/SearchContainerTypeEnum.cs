@@ -25,4 +25,5 @@ public enum SearchContainerTypeEnum
     ColorQualityResult,
     // used by 132_SelratiaServices
     ContainerSku,
+    ColorQuality, Job, RecipeSample, QcJobSample, DependentStandard, // used by 188_SelratiaPersistence
 }

@@ -10,7 +10,8 @@ public enum FolderCreationGroupInheritanceEnum
     [System.Obsolete("Don't use any longer!")]
     TakeGroupsFromParent = 1,
     
-    IntersectionOfOwnGroupsAndGroupsFromParent = 2
+    IntersectionOfOwnGroupsAndGroupsFromParent = 2,
+    GroupAdminInheritance, // used by 025_SelratiaProduceProductionAssessm
 }
 
 /*

@@ -5,15 +5,15 @@ using System.Drawing;
 
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Compute.Abstractions.Enums;
-using Selratia.Compute.Core.ResourceContainers.Colorimetry;
 using Selratia.Compute.Services.Colorimetry;
 using Selratia.Compute.Services.Limits;
 using Selratia.Framework.Collections;
-using Selratia.Framework.Numerics;
 using Selratia.Computation.Colorimetry.Implementations;
 using Selratia.Computation.Numerics.Optimization;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using Selratia.Domain.Interfaces.Computation;
+using DeltaECmcCalculator = Selratia.Computation.Colorimetry.Implementations.DeltaECmcCalculator;
+using DeltaE94Calculator = Selratia.Computation.Colorimetry.Implementations.DeltaE94Calculator;
 
 namespace Selratia.Controls
 {
@@ -70,12 +70,12 @@ namespace Selratia.Controls
                     // the fitter drives the radius onto the tolerance contour.
                     result -= x[8];
                     break;
-                case DELTA_TYPE.CIE94:
+                case DELTA_TYPE.E94:
                     result = DeltaE94Calculator.CalcE94(standardCoordinate, sampleCoordinate, k[0], k[1], k[2]).DeltaE94;
                     result -= x[8];
                     break;
-                case DELTA_TYPE.CIE2000:
-                    const IlluminantObserver illuminantObserver = IlluminantObserver.D65Ten;
+                case DELTA_TYPE.E2000:
+                    IlluminantObserver illuminantObserver = IlluminantObserver.D65Ten;
                     result = deltaE2000Calculator.Calculate(
                         standardCoordinate.ToLabChDto(illuminantObserver),
                         sampleCoordinate.ToLabChDto(illuminantObserver),
@@ -87,7 +87,7 @@ namespace Selratia.Controls
                     // XYZ has no contour here; NaN is returned to the fitter.
                     result = Double.NaN;
                     break;
-                case DELTA_TYPE.ONE_TO_ONE_DE:
+                case DELTA_TYPE.LCH:
                     IDeltaELabCHResult DeltaLabCH = ColorDifferenceCalculator.DeltaLabCH(standardCoordinate, sampleCoordinate);
 
                     // determine the tolerance limits
@@ -175,12 +175,12 @@ namespace Selratia.Controls
                     result = DeltaECmcCalculator.CalcCmc(standardCoordinate, sampleCoordinate, CMC_l, CMC_c).DeltaCMC;
                     result -= x[9];
                     break;
-                case DELTA_TYPE.CIE94:
+                case DELTA_TYPE.E94:
                     result = DeltaE94Calculator.CalcE94(standardCoordinate, sampleCoordinate, E_94_kl, E_94_kc, E_94_kh).DeltaE94;
                     result -= x[9];
                     break;
-                case DELTA_TYPE.CIE2000:
-                    const IlluminantObserver illuminantObserver = IlluminantObserver.D65Ten;
+                case DELTA_TYPE.E2000:
+                    IlluminantObserver illuminantObserver = IlluminantObserver.D65Ten;
                     result = deltaE2000Calculator.Calculate(
                         standardCoordinate.ToLabChDto(illuminantObserver),
                         sampleCoordinate.ToLabChDto(illuminantObserver),
@@ -210,7 +210,7 @@ namespace Selratia.Controls
             if (standard.b > 150) standard.b = 150;
             if (standard.b < -150) standard.b = -150;
 
-            if (delta_type == DELTA_TYPE.ONE_TO_ONE)
+            if (delta_type == DELTA_TYPE.Lab)
             {
 			    // Box types skip fitting. The quadrant of the angle in degrees selects which
 			    // signed k offset limits a or b.
@@ -223,7 +223,7 @@ namespace Selratia.Controls
 				else
 					return standard.b - delta_k[4];
             }
-            else if (delta_type == DELTA_TYPE.ONE_TO_ONE_DE)
+            else if (delta_type == DELTA_TYPE.LCH)
             {
 				if (angle < 45)
 					return standard.a + delta_k[3];
@@ -262,7 +262,7 @@ namespace Selratia.Controls
             x[1] = angle;
 
 
-            Mat.Taylor(FitX, x, margin, null, null, iter, ref fret, iterLimit: 20, baseIteration: 1, dimensions: 8, ref epsilon);
+            Mat.Taylor(FitX, x, margin, null, null, iter, ref fret, itmax: 20, m: 1, n: 8, ref epsilon);
 
             if (isA)
                 return x[6];
@@ -438,7 +438,7 @@ namespace Selratia.Controls
             k[4] = delta_k[4];
             k[5] = delta_k[5];
 
-            if (deltatype == DELTA_TYPE.ONE_TO_ONE)
+            if (deltatype == DELTA_TYPE.Lab)
             {
                 // E shrinks the box: with E = 1 the offsets are zero and the full k limits apply,
                 // while with E = 0 each side moves halfway toward the centre.
@@ -496,10 +496,10 @@ namespace Selratia.Controls
                 x[4] = standard.b;
                 x[5] = sample_L;
 
-                if (delta_type != DELTA_TYPE.ONE_TO_ONE_DE)
-                    Mat.Taylor(FitX, x, margin, null, null, iter, ref fret, iterLimit: 20, baseIteration: 1, dimensions: 8, ref epsilon);
+                if (delta_type != DELTA_TYPE.LCH)
+                    Mat.Taylor(FitX, x, margin, null, null, iter, ref fret, itmax: 20, m: 1, n: 8, ref epsilon);
                 else
-                    Mat.Bubi(FitX, x, k, iterLimit: 20);
+                    Mat.Bubi(FitX, x, k, itmax: 20);
 
                 plotA[i] = x[6];
                 plotB[i] = x[7];
@@ -584,7 +584,7 @@ namespace Selratia.Controls
                     param[4] = standard.a;
                     param[5] = standard.b;
 
-                    Mat.Taylor(FitXSpherical, param, gammas, null, null, iter, ref fret, iterLimit: 20, baseIteration: 1, dimensions: 9, ref epsilon);
+                    Mat.Taylor(FitXSpherical, param, gammas, null, null, iter, ref fret, itmax: 20, m: 1, n: 9, ref epsilon);
 
                     plotL.Add(param[6]);
                     plotA.Add(param[7]);
@@ -639,7 +639,7 @@ namespace Selratia.Controls
             k[4] = delta_k[4];	// k_T-
             k[5] = delta_k[5];
 
-            if (deltatype == DELTA_TYPE.ONE_TO_ONE || deltatype == DELTA_TYPE.ONE_TO_ONE_DE)
+            if (deltatype == DELTA_TYPE.Lab || deltatype == DELTA_TYPE.LCH)
             {
                 // For box types, L+ uses k[1] and L- uses k[0] directly.
                 plotL[0] = standard.L + k[1];
@@ -688,7 +688,7 @@ namespace Selratia.Controls
                 // Starts one fit at standard.L + E and one at standard.L − E, giving the upper
                 // limit in plotL[0] and the lower limit in plotL[1].
                 x[5] = standard.L + Math.Pow(-1, i) * E;
-                Mat.Taylor(FitX, x, margin, null, null, iter, ref fret, iterLimit: 20, baseIteration: 1, dimensions: 8, ref epsilon);
+                Mat.Taylor(FitX, x, margin, null, null, iter, ref fret, itmax: 20, m: 1, n: 8, ref epsilon);
                 plotL[i] = x[5];
             }
         }

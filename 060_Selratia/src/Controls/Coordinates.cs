@@ -44,7 +44,7 @@ namespace Selratia.Controls
         /// Derives C and h from Lab, then RGB via XYZ under the global observer and illuminant; X,
         /// Y and Z stay 0.
         /// </summary>
-        public Coordinates(double L, double a, double b, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState bandpassCorrected= Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.NOT_BANDPASSED)
+        public Coordinates(double L, double a, double b, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState bandpassCorrected= Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.NotCorrected)
         {
             Name = "";
             this.L = L;
@@ -90,7 +90,7 @@ namespace Selratia.Controls
             ColorCoordinateDS.ColorCoordinateRow coordRow = coord.ColorCoordinate[0];
             // Hunter mode takes the Hunter L, a and b but leaves C and h from any earlier values,
             // since the row gives no Hunter C or h.
-            if (deltaType != DELTA_TYPE.HUNTER)
+            if (deltaType != DELTA_TYPE.Hunter)
             {
                 L = coordRow.L;
                 a = coordRow.a;

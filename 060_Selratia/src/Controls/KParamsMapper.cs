@@ -13,7 +13,7 @@ namespace Selratia.Controls
         {
             switch(deltaType)
             {
-                case DELTA_TYPE.CIELAB:
+                case DELTA_TYPE.CIELab:
                     return new CieLabParametersDto();
                 case DELTA_TYPE.CMC:
                     return new CmcParameterDto(kParams[0], kParams[1]);
@@ -23,9 +23,9 @@ namespace Selratia.Controls
                     return new E2000ParametersDto(kParams[0],kParams[1],kParams[2]);
                 case DELTA_TYPE.FMC2:
                     return new Fmc2ParametersDto();
-                case DELTA_TYPE.HUNTER:
+                case DELTA_TYPE.Hunter:
                     return new HunterParametersDto(); 
-                case DELTA_TYPE.LAB:
+                case DELTA_TYPE.Lab:
                     return new LabParametersDto(kParams[0],kParams[1],kParams[2],kParams[3],kParams[4],kParams[5]);
                 case DELTA_TYPE.LCH:
                     return new LchParametersDto(kParams[0],kParams[1],kParams[2],kParams[3],kParams[4],kParams[5]);

@@ -10,5 +10,6 @@ public enum LifeCycleStatusEnum
     Approved,
     Expired,
     Archived,
-    Historized
+    Historized,
+    IN_CREATION, IN_PROGRESS, CREATED, MODIFIED, DELETED, // used by 188_SelratiaPersistence
 }

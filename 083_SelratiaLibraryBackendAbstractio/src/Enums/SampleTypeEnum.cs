@@ -18,5 +18,6 @@ public enum SampleTypeEnum
     Temporary,
     JobLimitHolder,
     StandardTemplate,
-    Whitebase
+    Whitebase,
+    COLOR, COMPLEXCOLOR, GLOSS, HAZE, DOI, COLORRANGE, IMAGE, FILE, GLONEAR, GLODISTINCT, PATTERN, SLS, DOIMEASURED, STANDARDPATTERN, // used by 188_SelratiaPersistence
 }

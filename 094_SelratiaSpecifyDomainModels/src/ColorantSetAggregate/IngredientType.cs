@@ -28,4 +28,6 @@ public enum IngredientType
    BaseOther,
    // used by 132_SelratiaServices
    BufferMix, Gloss, Industrial, Matt, Other, Tint, Wax,
+   // used by 122_SelratiaServicesLegacy
+   Generic,
 }

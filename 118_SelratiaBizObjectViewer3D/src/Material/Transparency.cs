@@ -1,4 +1,3 @@
-using Selratia.Domain.ColibriML.Structure;
 using OpenTK.Graphics.OpenGL;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -1,4 +1,3 @@
-using Selratia.Biz.ObjectViewer3D.Rendering;
 
 namespace Selratia.Biz.ObjectViewer3D.Tools
 {

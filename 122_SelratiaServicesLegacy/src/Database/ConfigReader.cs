@@ -53,7 +53,7 @@ public class ConfigReader : IConfigReader
 		MDictionary<string, ServerAccess> result = new MDictionary<string, ServerAccess>();
 		try
 		{
-			string configFile = SelratiaPaths.Instance.UserConfigurationPath + ConfigFile;
+			string configFile = ColibriPaths.Instance.UserConfigurationPath + ConfigFile;
 			if (!File.Exists(configFile))
 				return result;
 
@@ -129,7 +129,7 @@ public class ConfigReader : IConfigReader
 
 	private void WriteToFile()
 	{
-		using (StreamWriter sw = new StreamWriter(SelratiaPaths.Instance.UserConfigurationPath + ConfigFile, false))
+		using (StreamWriter sw = new StreamWriter(ColibriPaths.Instance.UserConfigurationPath + ConfigFile, false))
 		{
 			sw.Write(ServerAccessListEncrypted);
 		}

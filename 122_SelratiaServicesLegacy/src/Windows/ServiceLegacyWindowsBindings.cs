@@ -35,11 +35,11 @@ public class ServiceLegacyWindowsBindings : ColibriDiBindings
 		diContainer.AllowOverrides = true;
 
 		// This interface can return different instances
-		diContainer.Register<IColibriPaths>(LifeStyle.Scoped, () => SelratiaPaths.Instance);
+		diContainer.Register<IColibriPaths>(LifeStyle.Scoped, () => ColibriPaths.Instance);
 
 		// Spectrometer injection Complete
 		diContainer.Register<ISpectrometerPathService, SpectrometerPathService>(LifeStyle.Scoped);
-		diContainer.Register<ISpectrometerSelratiaPermissionValidator, SpectrometerSelratiaPermissionValidator>(LifeStyle.Scoped);
+		diContainer.Register<ISpectrometerColibriPermissionValidator, SpectrometerSelratiaPermissionValidator>(LifeStyle.Scoped);
 
 		diContainer.Register<IConfigReader, ConfigReader>(LifeStyle.Scoped);
 		diContainer.Register<ILegacyLoginService, LegacyLoginService>(LifeStyle.Scoped);
@@ -55,7 +55,7 @@ public class ServiceLegacyWindowsBindings : ColibriDiBindings
 		diContainer.Register<IAdsService, AdsService>(LifeStyle.Scoped);
 		diContainer.Register<IWindowsAuthenticationService, WindowsAuthenticationService>(LifeStyle.Scoped);
 		diContainer.Register<SelveraIngredientExtraFactory>(LifeStyle.Scoped);
-		diContainer.Register<IColibriPaths>(LifeStyle.Scoped, () => SelratiaPaths.Instance);
+		diContainer.Register<IColibriPaths>(LifeStyle.Scoped, () => ColibriPaths.Instance);
 		diContainer.Register<IMelvatiaRecipeExporter, MelvatiaRecipeExporter>(LifeStyle.Scoped);
 	}
 }

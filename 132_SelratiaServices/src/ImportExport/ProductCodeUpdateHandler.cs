@@ -282,6 +282,14 @@ namespace Selratia.Services.ImportExport
       {
       }
 
+      public UpdatableRecipe(Recipe recipe) :
+        this(
+          recipe.LastSequenceResult?.GetColorantSetOid() ?? Guid.Empty,
+          recipe.RecipeOid,
+          recipe.Results.Select(i => new UpdatableResult(i)).ToArray())
+      {
+      }
+
       public Guid ColorantSetOid { get; }
 
       public Guid ResultOid { get; }
@@ -438,6 +446,15 @@ namespace Selratia.Services.ImportExport
           solidRecipe.IngredientName,
           () => solidRecipe.ProductCode,
           productCode => solidRecipe.SetProductCode(productCode))
+      {
+      }
+
+      public UpdatableIngredient(IExportIngredientData ingredient) :
+        this(
+          ingredient.IngredientOid,
+          ingredient.IngredientName,
+          () => ingredient.ProductCode,
+          productCode => ingredient.SetProductCode(productCode))
       {
       }
 

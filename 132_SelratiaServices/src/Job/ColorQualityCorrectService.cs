@@ -26,6 +26,8 @@ using Selratia.Produce.Cq.Entities.Result.Parameters;
 using Selratia.Produce.Cq.Integration.Mappers;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
+using AmountType = Selratia.ScientificEngine.WebAPI.Contracts.AmountType;
+using IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType;
 
 
 namespace Selratia.Services.Job;

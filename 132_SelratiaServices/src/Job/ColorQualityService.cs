@@ -189,7 +189,7 @@ namespace Selratia.Services.Job
             spectralCurveService.AddSpectralCurvesFromSpectralData(spectralCurves,
                 LiteralsResx.SpectrumNameOverWhitePrefix + name,
                 associatedMeasurementOid, curveType,
-                spectrumData);
+                spectrumData, SpectralCurveSpecularEnum.Undefined);
 
             var attributeSpecularSpectrum = eval.AttributeContext.GetOrCreateAttribute<AttrSpectrumOverBlack>().Value;
             var whiteCorrectedSpectrum = attributeSpecularSpectrum?.SpectrumDto?.SpectralData;
@@ -200,7 +200,7 @@ namespace Selratia.Services.Job
                 spectralCurveService.AddOverBlackSpectralCurvesFromSpectralData(spectralCurves,
                     LiteralsResx.SpectrumNameOverBlackPrefix + name,
                     associatedMeasurementOid, curveType,
-                    whiteCorrectedSpectrum);
+                    whiteCorrectedSpectrum, SpectralCurveSpecularEnum.Undefined);
             }
         }
         

@@ -34,7 +34,7 @@ public class ColorQualityValidationService : IColorQualityValidationService
         Check.ArgumentNullCheck(colorQuality, nameof(colorQuality), nameof (HasValidJobType));
         warnings = [];
         // Any job type other than none is accepted; only the unset value yields a warning.
-        if (colorQuality.JobTypeEnum != eJobType.none)
+        if (colorQuality.JobTypeEnum != Selratia.Domain.Constants.JobTypeEnum.Undefined)
         {
             return true;
         }

@@ -64,7 +64,7 @@ namespace Selratia.Services.Job
                 // plotA and plotB are passed by ref and reused on each iteration. The call is
                 // expected to fill them with paired a/b coordinates at the target's lightness,
                 // using 100 as the point count.
-                colorDiffWrapperService.GetLimitHullForAAndB(MapToDeltaType(deltaType), parametersList[angle], 100, targetColor, targetColor.L, deltaEList[angle], ref plotA, ref plotB);          // ab
+                colorDiffWrapperService.GetLimitHullForAAndB(MapToDeltaType(deltaType), parametersList[angle], 100, targetColor, targetColor.L, deltaEList[angle], out plotA, out plotB, out _, false);          // ab
                 // Zips the a and b arrays into [a, b] point pairs; this relies on plotB being at
                 // least as long as plotA.
                 var resultItem = plotA.Select((value, index) => new double[] { plotA[index], plotB[index] }).ToArray();
@@ -95,7 +95,7 @@ namespace Selratia.Services.Job
             {
                 // The same plotL reference is added on each iteration. The hulls stay distinct
                 // only if the wrapper assigns a fresh array each call.
-                colorDiffWrapperService.GetLimitHullForL(MapToDeltaType(deltaType), parametersList[angle], targetColor, ref plotL, targetColor.a, targetColor.b, deltaEList[angle]);              // l
+                colorDiffWrapperService.GetLimitHullForL(MapToDeltaType(deltaType), parametersList[angle], targetColor, out plotL, targetColor.a, targetColor.b, deltaEList[angle], false);              // l
                 result.Add(plotL);
             }
 
@@ -127,7 +127,7 @@ namespace Selratia.Services.Job
 
             for (var angle = 0; angle < numAngles; angle++)
             {
-                colorDiffWrapperService.GetLimitHullForLAndAAndB(MapToDeltaType(deltaType), parametersList[angle], Steps, targetColor, deltaEList[angle], out var plotL, out var plotA, out var plotB);
+                colorDiffWrapperService.GetLimitHullForLAndAAndB(MapToDeltaType(deltaType), parametersList[angle], Steps, targetColor, deltaEList[angle], out var plotL, out var plotA, out var plotB, false);
                 // An empty plotL is treated the same as NaN, so an empty outline ends the whole
                 // method with an empty result, even if earlier hulls were already built.
                 if (double.IsNaN(plotL.Count > 0 ? plotL[0] : double.NaN) || double.IsNaN(plotL.Count > 0 ? plotA[0] : double.NaN) || double.IsNaN(plotL.Count > 0 ? plotB[0] : double.NaN))

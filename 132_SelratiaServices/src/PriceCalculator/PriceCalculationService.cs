@@ -76,10 +76,10 @@ namespace Selratia.Services.PriceCalculator
                 return new CalculationResult();
             }
 
-            var calculationAlgorithm = PriceCalculationAlgorithmType.FromEnumOrDefault(parameters.PriceList.CalculationAlgorithmEnum);
+            var calculationAlgorithm = parameters.PriceList.CalculationAlgorithmEnum;
 
             PriceGroup priceGroup = null;
-            if (calculationAlgorithm == PriceCalculationAlgorithmType.LookupPriceGroup)
+            if (calculationAlgorithm == PriceCalculationAlgorithm.LookupPriceGroup)
             {
                 priceGroup = GetPriceGroupByCollectionOrShade(parameters.PriceList, parameters.ColorantSet, parameters.Collection, parameters.Shade);
             }
@@ -141,7 +141,7 @@ namespace Selratia.Services.PriceCalculator
 
             // A price group's fixed per-unit price replaces the computed paste cost, except under
             // the Mathematical algorithm, which always uses the ingredient prices.
-            if (priceGroup != null && calculationAlgorithm != PriceCalculationAlgorithmType.Mathematical)
+            if (priceGroup != null && calculationAlgorithm != PriceCalculationAlgorithm.Mathematical)
             {
                 calculationResult.UsedPriceGroupDisplayName = priceGroup.Name;
                 if (priceGroup.Price == null)

@@ -342,7 +342,7 @@ public class ProductionRecipeContainerService : IProductionRecipeContainerServic
         
         // Marks this sample as the predicted one; CreateSample leaves the sample type from the
         // target sample.
-        resultSample.SampleType = Constants.SampleType.ColormatchTemplatePredictedSample.Code;
+        resultSample.SampleType = (int)Constants.SampleType.Predicted.EnumType;
         return resultSample;
     }
 

@@ -85,7 +85,8 @@ public class InkMatchRecipeImporter(
             inkRecipe.FormulationParameters,
             substrate?.SubstrateFactor,
             colorantSet.DefaultViscosity,
-            colorantSet.GetDefaultViscosityUnit()
+            colorantSet.GetDefaultViscosityUnit(),
+            null
         );
         var dt = formulationParameters.InkDisplayType ?? throw new Exception("InkDisplayType must be defined");
         var amountTypeEnum = AmountType.GetAmountTypeFromInkDisplayType(dt);
@@ -159,7 +160,7 @@ public class InkMatchRecipeImporter(
                     observerEnum,
                     inkRecipe.Substrate?.StartWavelength ?? 0,
                     inkRecipe.Substrate?.StepSize ?? 0,
-                    GeometryEnumExtensions.GetGeometry(inkRecipe.Substrate?.Geometry ?? string.Empty).ToSpecularGeometryType().GetTypeEnum(),
+                    GeometryEnumExtensions.ToSpecularGeometryType(GeometryEnumExtensions.GetGeometry(inkRecipe.Substrate?.Geometry ?? string.Empty)).GetTypeEnum(),
                     inkRecipe.Substrate?.CieL ?? 0,
                     inkRecipe.Substrate?.CieA ?? 0,
                     inkRecipe.Substrate?.CieB ?? 0,
@@ -405,6 +406,9 @@ public class InkMatchRecipeImporter(
             null,
             FORMULATION_TYPE.MultiColor,
             false,
+            null,
+            null,
+            new BlobSample(),
             null
         );
 
@@ -477,7 +481,7 @@ public class InkMatchRecipeImporter(
     {
         ArgumentNullException.ThrowIfNull(inkSpectralDataDto);
 
-        var geometry = inkSpectralDataDto.Geometry.GetGeometry();
+        var geometry = GeometryEnumExtensions.GetGeometry(inkSpectralDataDto.Geometry);
         var inkInstrumentSerialNumber = inkSpectralDataDto.InstrumentSerialNumber ?? "";
         var inkInstrumentType = inkSpectralDataDto.InstrumentType ?? "";
         var dataLength = inkSpectralDataDto.Data.Length;
@@ -505,7 +509,7 @@ public class InkMatchRecipeImporter(
         string inkSerialNumber,
         string physicalFilter)
     {
-        var ourGeometry = inkGeometry.ToSpecularGeometryType();
+        var ourGeometry = GeometryEnumExtensions.ToSpecularGeometryType(inkGeometry);
         var physicalFilterInternal = InkRecipePhysicalFilter.ToFilterTypeCombined(physicalFilter);
         // An empty instrument type becomes UNKNOWN; otherwise the closest known type is used, and
         // the bandpass state below is derived from it.

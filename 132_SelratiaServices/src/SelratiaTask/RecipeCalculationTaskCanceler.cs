@@ -232,7 +232,7 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
             return;
         }
 
-        if (recipeCalculationTask.SelratiaUser != GetCurrentSelratiaUser())
+        if (recipeCalculationTask.ColibriUser != GetCurrentSelratiaUser())
         {
             return;
         }
@@ -248,7 +248,7 @@ public class RecipeCalculationTaskCanceler : D.Interfaces.Services.IRecipeCalcul
             recipeCalculationTask.Oid,
             Localization.Abstractions.LiteralsResx.EXPIRED,
             cancellationToken).ConfigureAwait(false);
-        this.log.WarnFormat("Set task '{0}' ({1}) from user '{2}' and issuer '{3}' to status 'error' because is from an earlier Selratia instance.", recipeCalculationTask.Name, recipeCalculationTask.Oid, recipeCalculationTask.SelratiaUser, recipeCalculationTask.IssuerId);
+        this.log.WarnFormat("Set task '{0}' ({1}) from user '{2}' and issuer '{3}' to status 'error' because is from an earlier Selratia instance.", recipeCalculationTask.Name, recipeCalculationTask.Oid, recipeCalculationTask.ColibriUser, recipeCalculationTask.IssuerId);
     }
 
     /// <summary>

@@ -203,7 +203,7 @@ public class RecipeCalculationTaskExecutor : D.Interfaces.Services.IRecipeCalcul
         };
 
         recipeCalcRequest.ColibriTaskOid = recipeCalculationTask.Oid;
-        recipeCalcRequest.Issuer = recipeCalculationTask.SelratiaUser;
+        recipeCalcRequest.Issuer = recipeCalculationTask.ColibriUser;
 
         return recipeCalcRequest;
     }

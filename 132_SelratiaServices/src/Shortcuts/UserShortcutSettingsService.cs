@@ -114,7 +114,7 @@ namespace Selratia.Services.Shortcuts
             await Task.WhenAll(tasks);
             // The result is copied into a plain Dictionary with the same comparer. Callers get a
             // snapshot separate from the concurrent map the tasks wrote into.
-            return new Dictionary<Guid, List<InvalidCommandShortcutsSettingsPart>>(invalidPartsPerShortcutSettings, invalidPartsPerShortcutSettings.Comparer);
+            return new Dictionary<Guid, List<InvalidCommandShortcutsSettingsPart>>(invalidPartsPerShortcutSettings, EqualityComparer<Guid>.Default);
         }
 
         /// <summary>

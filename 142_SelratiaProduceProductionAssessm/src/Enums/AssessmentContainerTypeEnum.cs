@@ -19,6 +19,7 @@ namespace Selratia.Produce.ProductionAssessment.Domain.Enums
         /// No instance maps this value in AssessmentContainerType; keep both types in step when
         /// adding members.
         /// </summary>
-        ClassicalStandard
+        ClassicalStandard,
+        Sample, // used by 025_SelratiaProduceProductionAssessm
     }
 }

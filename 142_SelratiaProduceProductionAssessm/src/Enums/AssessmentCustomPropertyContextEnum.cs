@@ -16,5 +16,8 @@ public enum AssessmentCustomPropertyContextEnum
     /// <summary>
     /// Sample condition
     /// </summary>
-    Sample
+    Sample,
+    Request, // used by 025_SelratiaProduceProductionAssessm
+    Result, // used by 025_SelratiaProduceProductionAssessm
+    Standard, // used by 025_SelratiaProduceProductionAssessm
 }

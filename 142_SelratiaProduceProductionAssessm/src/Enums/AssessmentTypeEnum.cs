@@ -20,5 +20,24 @@ public enum AssessmentTypeEnum
     /// <summary>
     /// Colorimetric assessment without a recipe (e.g. container job).
     /// </summary>
-    ColorimetricWithoutRecipe
+    ColorimetricWithoutRecipe,
+    AcceptExisting, // used by 025_SelratiaProduceProductionAssessm
+    Baseline, // used by 025_SelratiaProduceProductionAssessm
+    Batch, // used by 025_SelratiaProduceProductionAssessm
+    BatchCorrectionColoristFormulation, // used by 025_SelratiaProduceProductionAssessm
+    Certified, // used by 025_SelratiaProduceProductionAssessm
+    ColorFormula, // used by 025_SelratiaProduceProductionAssessm
+    ColorFormulaAccessorName, // used by 025_SelratiaProduceProductionAssessm
+    FormulationColorimetric, // used by 025_SelratiaProduceProductionAssessm
+    FormulationComparison, // used by 025_SelratiaProduceProductionAssessm
+    Known, // used by 025_SelratiaProduceProductionAssessm
+    LegacyWithoutRecipes, // used by 025_SelratiaProduceProductionAssessm
+    Measured, // used by 025_SelratiaProduceProductionAssessm
+    MonoAssessment, // used by 025_SelratiaProduceProductionAssessm
+    Physical, // used by 025_SelratiaProduceProductionAssessm
+    RecipeKnownSubstrate, // used by 025_SelratiaProduceProductionAssessm
+    Spot, // used by 025_SelratiaProduceProductionAssessm
+    StandardOnly, // used by 025_SelratiaProduceProductionAssessm
+    Thickness, // used by 025_SelratiaProduceProductionAssessm
+    Unknown, // used by 025_SelratiaProduceProductionAssessm
 }

@@ -44,5 +44,6 @@ public enum FilterTypeEnum
     /// <summary>
     /// User defined illumination filter type.
     /// </summary>
-    UserIllumination
+    UserIllumination,
+    Beam, // used by 025_SelratiaProduceProductionAssessm
 }

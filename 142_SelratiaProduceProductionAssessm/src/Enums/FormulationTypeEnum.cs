@@ -12,5 +12,9 @@ public enum FormulationTypeEnum
     /// <summary>
     /// Volume formulation type. Used to calculate parts by volume (pbv).
     /// </summary>
-    Volume
+    Volume,
+    Auto, // used by 025_SelratiaProduceProductionAssessm
+    Batch, // used by 025_SelratiaProduceProductionAssessm
+    MatchAndCorrect, // used by 025_SelratiaProduceProductionAssessm
+    Recipe, // used by 025_SelratiaProduceProductionAssessm
 }

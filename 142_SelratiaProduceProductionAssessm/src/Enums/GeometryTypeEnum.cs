@@ -28,5 +28,7 @@ public enum GeometryTypeEnum
     /// <summary>
     /// Transmittance geometry type.
     /// </summary>
-    Transmittance
+    Transmittance,
+    GeometricResponse, // used by 025_SelratiaProduceProductionAssessm
+    WildCard, // used by 025_SelratiaProduceProductionAssessm
 }

@@ -16,5 +16,8 @@ public enum SpectrumEvaluationTypeEnum
     /// <summary>
     /// Calculate the spectrum for all limits with d/8° SCE values.
     /// </summary>
-    D8Sce = 2
+    D8Sce = 2,
+    Gloss, // used by 025_SelratiaProduceProductionAssessm
+    NoGeometry, // used by 025_SelratiaProduceProductionAssessm
+    SpectralOnly, // used by 025_SelratiaProduceProductionAssessm
 }

@@ -56,7 +56,7 @@ public class LabBoundingBoxCalculator : ILabBoundingBoxCalculator
         // that is set is used.
         if (filterSet.DeltaE00 != null)
         {
-            deltaType = DELTA_TYPE.DELTA_E00;
+            deltaType = DELTA_TYPE.E2000;
             // Weighting factors kL:kC:kH of 1:1:1 for CIEDE2000.
             weightingFactors = new[] { 1D, 1D, 1D };
             deltaValue = filterSet.DeltaE00.Value;

@@ -25,7 +25,7 @@ namespace Selratia.Persistence.FilePersistence
             var newList = new List<ColibriDbConnection>();
             if (databaseDs == null)
                 return newList;
-            foreach (var row in databaseDs.DatabaseInfo)
+            foreach (DatabaseDS.DatabaseInfoRow row in databaseDs.DatabaseInfo)
             {
                 var connection = oldDbConverter.FromOlDbConnection(row);
                 var existingList = newList.FirstOrDefault(cdb =>

@@ -43,12 +43,12 @@ namespace Selratia.Persistence.FilePersistence
                 sqlUserId = sqlDecryptedUserId;
                 // The configuration reader yields plaintext, which is encrypted before it is
                 // stored in the DTO.
-                sqlEncryptedPassword = sqlDecryptedPassword.EncryptPassword();
+                sqlEncryptedPassword = ColibriDbConnectionDtoExtensions.EncryptPassword(sqlDecryptedPassword);
             }
 
             var userId = databaseInfoRow.IsUserIDNull() ? null : databaseInfoRow.UserID;
             // EncryptPassword is also called when the stored password is null.
-            var encryptedPassword = (databaseInfoRow.IsPasswordNull() ? null : databaseInfoRow.Password).EncryptPassword();
+            var encryptedPassword = ColibriDbConnectionDtoExtensions.EncryptPassword(databaseInfoRow.IsPasswordNull() ? null : databaseInfoRow.Password);
 
             var connectViaAds = !databaseInfoRow.IsConnectViaADSNull() && databaseInfoRow.ConnectViaADS;
             var lastConnection = !databaseInfoRow.IsLastConnectionNull() && databaseInfoRow.LastConnection;
@@ -67,24 +67,25 @@ namespace Selratia.Persistence.FilePersistence
             var databaseInfoRowOid = databaseInfoRow.DatabaseInfo_OID;
 
             return ColibriDbConnectionDtoFactory.Create(
-                dbMode: DbAccessMode.GetDbAccessMode(server),
+                mode: DbAccessMode.GetDbAccessMode(server),
                 server: server,
                 catalog: catalog,
-                isSqlTrustedConnection: dbConnectionType.IsTrustedSqlConnection,
+                isTrustedSqlConnection: dbConnectionType.IsTrustedSqlConnection,
                 sqlUserId: sqlUserId,
                 sqlEncryptedPassword: sqlEncryptedPassword,
-                userId: userId,
-                encryptedPassword: encryptedPassword,
-                useColibriLogin: connectViaAds,
+                colibriUserId: userId,
+                colibriEncryptedPassword: encryptedPassword,
+                useWindowsIdentityForColibriLogin: connectViaAds,
                 baseUri: null,
-                lastConnection: lastConnection,
-                lastRemoteConnection: lastRemoteConnection,
+                isLastConnection: lastConnection,
+                isLastRemoteConnection: lastRemoteConnection,
                 lastConnectionDateTime: lastConnectionDateTime,
                 lastConnectionLocalDateTime: lastConnectionLocalDateTime,
                 forceLoginWindow: forceLoginWindow,
-                version: version, 
+                dbVersion: version, 
                 new System.Guid(databaseInfoRowOid),
-                DbSchema.DefaultSchema.ToString());
+                DbSchema.DefaultSchema.ToString(),
+                false, false, null, null);
         }
     }
 }

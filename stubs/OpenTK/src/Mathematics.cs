@@ -158,6 +158,13 @@ namespace OpenTK.Mathematics
 
         public float Length => (float)Math.Sqrt(X * X + Y * Y + Z * Z + W * W);
 
+        /// <summary>Scales this vector (all four components) to unit length; a zero vector gives NaN components.</summary>
+        public void Normalize()
+        {
+            float scale = 1.0f / Length;
+            X *= scale; Y *= scale; Z *= scale; W *= scale;
+        }
+
         /// <summary>Rotates the vector by the quaternion: q * v * q^-1 (W is kept).</summary>
         public static Vector4 Transform(Vector4 vec, Quaternion quat)
         {

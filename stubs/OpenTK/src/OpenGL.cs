@@ -96,6 +96,7 @@ namespace OpenTK.Graphics.OpenGL
         public static void Uniform4(int location, float v0, float v1, float v2, float v3) { }
         public static void Uniform4(int location, Vector4 vector) { }
         public static void Uniform4(int location, Color4 color) { }
+        public static void Uniform4(int location, System.Drawing.Color color) { }
         public static void UniformMatrix4(int location, bool transpose, ref Matrix4 matrix) { }
         public static void UseProgram(int program) { }
         public static void VertexAttribPointer(int index, int size, VertexAttribPointerType type, bool normalized, int stride, int offset) { }
@@ -135,7 +136,7 @@ namespace OpenTK.Graphics.OpenGL
     public enum PixelFormat { DepthComponent = 0x1902, Rgb = 0x1907, Rgba = 0x1908, Bgr = 0x80E0, Bgra = 0x80E1 }
     public enum PixelInternalFormat { Rgb = 0x1907, Rgba = 0x1908, Rgb32f = 0x8815, DepthComponent32f = 0x8CAC }
     public enum PixelType { UnsignedByte = 0x1401, UnsignedInt = 0x1405, Float = 0x1406 }
-    public enum PrimitiveType { Points = 0x0000, Lines = 0x0001, LineLoop = 0x0002, LineStrip = 0x0003, Triangles = 0x0004 }
+    public enum PrimitiveType { Points = 0x0000, Lines = 0x0001, LineLoop = 0x0002, LineStrip = 0x0003, Triangles = 0x0004, TriangleStrip = 0x0005 }
     public enum ReadBufferMode { None = 0, Front = 0x0404, Back = 0x0405, ColorAttachment0 = 0x8CE0 }
     public enum ShaderParameter { CompileStatus = 0x8B81 }
     public enum ShaderType { FragmentShader = 0x8B30, VertexShader = 0x8B31 }

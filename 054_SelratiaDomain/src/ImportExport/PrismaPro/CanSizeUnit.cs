@@ -16,5 +16,7 @@ public enum CanSizeUnit
     [StringValue("LT")]
     LT,
     [StringValue("ML")]
-    ML
+    ML,
+    // used by 122_SelratiaServicesLegacy
+    PoundCan
 }

@@ -37,5 +37,7 @@ public enum UnitSpecificationName
     /// OTHER is the only member without a summary.
     /// </summary>
     [StringValue("OTHER")]
-    OTHER
+    OTHER,
+    // used by 122_SelratiaServicesLegacy
+    Ounce
 }

@@ -71,12 +71,12 @@ public interface IEntityRepository<TEntity, in TId>
    Task<IList<TEntity>> GetByFilterAsync<TOrderBy>(
       CancellationToken cancellationToken,
       IList<Expression<Func<TEntity, bool>>>? predicates,
-      Expression<Func<TEntity, object?>>[]? includeProperties,
-      Expression<Func<TEntity, TOrderBy>>? orderBy,
-      int? skipResults,
-      int? maxResults,
-      Expression<Func<TEntity, TOrderBy>>? groupBy,
-      Expression<Func<TEntity, int>>? havingMax,
+      Expression<Func<TEntity, object?>>[]? includeProperties = null,
+      Expression<Func<TEntity, TOrderBy>>? orderBy = null,
+      int? skipResults = null,
+      int? maxResults = null,
+      Expression<Func<TEntity, TOrderBy>>? groupBy = null,
+      Expression<Func<TEntity, int>>? havingMax = null,
       bool orderByDesc = false );
 
    /// <summary>
@@ -96,12 +96,12 @@ public interface IEntityRepository<TEntity, in TId>
       CancellationToken cancellationToken,
       IColibriDbContext ctx,
       IList<Expression<Func<TEntity, bool>>>? predicates,
-      Expression<Func<TEntity, object?>>[]? includeProperties,
-      Expression<Func<TEntity, TOrderBy>>? orderBy,
-      int? skipResults,
-      int? maxResults,
-      Expression<Func<TEntity, TOrderBy>>? groupBy,
-      Expression<Func<TEntity, int>>? havingMax,
+      Expression<Func<TEntity, object?>>[]? includeProperties = null,
+      Expression<Func<TEntity, TOrderBy>>? orderBy = null,
+      int? skipResults = null,
+      int? maxResults = null,
+      Expression<Func<TEntity, TOrderBy>>? groupBy = null,
+      Expression<Func<TEntity, int>>? havingMax = null,
       bool orderByDesc = false );
 
    /// <summary>

@@ -32,7 +32,7 @@ public class ArtificialSpectrumBo(IObjectFactory objectFactory) : ArtificialSpec
         // Uses a smoothed spectrum with a fixed 31 points, while the datapoints overload uses the
         // plain variant.
         var spectrum = GetSmoothArtificialSpectrumFromLCh(cieL, cieC, cieh,
-            (int)ColorimetryGlobals.OBSERVER, ColorimetryGlobals.ILLUMINANT, true, 31, BandpassCorrectedState.None);
+            (int)ColorimetryGlobals.OBSERVER, ColorimetryGlobals.ILLUMINANT, true, 31, BandpassCorrectedState.Unknown);
         var sampleDS = CalcSampleFromSpectrum(spectrum, geometryType);
         // The requested L, C and h replace the values in the row, so the sample shows exactly what
         // was asked for even if the fitted spectrum differs slightly. a and b are left as the
@@ -61,7 +61,7 @@ public class ArtificialSpectrumBo(IObjectFactory objectFactory) : ArtificialSpec
         // format from that length.
         double[] newSpectrum =
             GetArtificialSpectrumFromLCh(cieL, cieC, cieh, (int)ColorimetryGlobals.OBSERVER,
-                ColorimetryGlobals.ILLUMINANT, true, datapoints, BandpassCorrectedState.None);
+                ColorimetryGlobals.ILLUMINANT, true, datapoints, BandpassCorrectedState.Unknown);
         // Sample[0] is the row that CalcSampleFromSpectrum just added to a fresh dataset.
         var valueDS = CalcSampleFromSpectrum(newSpectrum, geometryType);
         valueDS.Sample[0].L = cieL;
@@ -86,7 +86,7 @@ public class ArtificialSpectrumBo(IObjectFactory objectFactory) : ArtificialSpec
         // Like the LCh variant: smoothed, 31 points, and the requested L, a and b are written back
         // over the row values.
         var spectrum = GetSmoothArtificialSpectrumFromLab(cieL, ciea, cieb, 
-            (int)ColorimetryGlobals.OBSERVER, ColorimetryGlobals.ILLUMINANT, true, 31, BandpassCorrectedState.None);
+            (int)ColorimetryGlobals.OBSERVER, ColorimetryGlobals.ILLUMINANT, true, 31, BandpassCorrectedState.Unknown);
         var sampleDS = CalcSampleFromSpectrum(spectrum, geometryType);
         sampleDS.Sample[0].L = cieL;
         sampleDS.Sample[0].a = ciea;
@@ -111,7 +111,7 @@ public class ArtificialSpectrumBo(IObjectFactory objectFactory) : ArtificialSpec
     {
         // Only L, a and b are written back; C and h are left as the sample row holds them.
         var spectrum = GetArtificialSpectrumFromLab(cieL, ciea, cieb, (int)ColorimetryGlobals.OBSERVER,
-            ColorimetryGlobals.ILLUMINANT, true, datapoints, BandpassCorrectedState.None);
+            ColorimetryGlobals.ILLUMINANT, true, datapoints, BandpassCorrectedState.Unknown);
         var sampleDS = CalcSampleFromSpectrum(spectrum, geometryType);
         sampleDS.Sample[0].L = cieL;
         sampleDS.Sample[0].a = ciea;
@@ -140,12 +140,12 @@ public class ArtificialSpectrumBo(IObjectFactory objectFactory) : ArtificialSpec
         ccc[3] = 0;
         ccc[4] = 0;
         // Writes into the caller's spectrum array, which must already have the intended length.
-        SpectrumFromLab(ccc, light, gloss, spectrum, BandpassCorrectedState.None);
+        SpectrumFromLab(ccc, light, gloss, spectrum, BandpassCorrectedState.Unknown);
 
         // Coordinates come from the fitted spectrum, so they can differ slightly from the input
         // Lab.
         return ColorCoordinateCalculator.ColorCoordFromSpectrum(spectrum, light, gloss,
-            BandpassCorrectedState.None);
+            BandpassCorrectedState.Unknown);
     }
 
     /// <param name="spectrum">the spectrum values to store.</param>

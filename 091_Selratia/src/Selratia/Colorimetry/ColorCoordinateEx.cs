@@ -12,6 +12,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Utils.Converters;
+using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
 
 namespace Selratia.Colorimetry
 {
@@ -48,7 +49,7 @@ namespace Selratia.Colorimetry
             // caller chose. The spectrum format is inferred from the number of values.
             var colorCoord = ColorCoordinateCalculator.LabChFromSpectrum(
                 spectrum,
-                LightFactory.GetInstance(SpectrumFormat.GetSpectrumFormatByValuesCount(spectrum.Length), StdIlluminantObserver.CTwoDegree, bandpassCorrected));
+                new LightFactory().GetInstance(SpectrumFormat.GetSpectrumFormatByValuesCount(spectrum.Length), StdIlluminantObserver.CTwoDegree, bandpassCorrected));
             SolvotiaColorScaleResult = SolvotiaColorScaleCalculator.CalculateColorScaleSolvotia(colorCoord.ToLabChDto(IlluminantObserver.CTwo));
             SolvotiaColorScale = AttrSolvotiaColorScaleDisplayString.ColorCoordSolvotiaColorScaleInfoString(this.SolvotiaColorScaleResult);
 
@@ -72,7 +73,7 @@ namespace Selratia.Colorimetry
                     StdIlluminantObserver.TryFromIllAndObs(light.StdIlluminant, light.StdObserver),
                     readWhiteBase,
                     readRemission,
-                    ref readResult,
+                    out readResult,
                     targetColorDepth,
                     spectrumDescriptor.ColorimetrySampleType.SE_SampleKind,
                     spectrumDescriptor.ColorimetrySampleType.DoSaunderson,
@@ -271,7 +272,8 @@ namespace Selratia.Colorimetry
                         double.NaN, double.NaN,
                         colCoordinate.WhitenessBerger,
                         colCoordinate.SolvotiaColorScale,
-                      colCoordinate.LightReflectanceValue);
+                      colCoordinate.LightReflectanceValue,
+                      double.NaN);
 
             return ds;
         }

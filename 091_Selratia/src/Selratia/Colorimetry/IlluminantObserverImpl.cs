@@ -91,7 +91,7 @@ namespace Selratia.Colorimetry
 		/// </summary>
 		public static bool IlluminantExists(string illuminant)
 		{
-			foreach (var ill in LightFactory.GetAllIlluminants())
+			foreach (var ill in new LightFactory().GetAllIlluminants())
 			{
 				if (ill == illuminant)
 				{
@@ -106,7 +106,7 @@ namespace Selratia.Colorimetry
 		/// </summary>
 		public static IIlluminantObserver[] GetIlluminants(OBSERVER observer)
 		{
-			var illuminants = LightFactory.GetActiveIlluminants();
+			var illuminants = new LightFactory().GetActiveIlluminants();
 			var result = new IIlluminantObserver[illuminants.Length];
 			for (int i = 0; i < illuminants.Length; i++)
 			{

@@ -37,7 +37,7 @@ namespace Selratia.Colorimetry
 			{
 				// Always uses 31 points and NOT_CHECKED here, whatever bandpass state is later
 				// passed to DoCalculation.
-				light = (Light) LightFactory.GetInstance(Format, value.Observer, value.Illuminant, BandpassCorrectedState.NOT_CHECKED);
+				light = (Light) LightFactory.GetInstance(Format, value.Observer, value.Illuminant, BandpassCorrectedState.Unknown);
 			}
 		}
 		public double[] KParameters { private get; set; }

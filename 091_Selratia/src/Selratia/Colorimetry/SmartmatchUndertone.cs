@@ -41,7 +41,7 @@ namespace Selratia.Colorimetry
 		{
 			set
 			{
-				light = (Light) LightFactory.GetInstance(31, value.Observer, value.Illuminant, BandpassCorrectedState.NOT_CHECKED);
+				light = (Light) LightFactory.GetInstance(31, value.Observer, value.Illuminant, BandpassCorrectedState.Unknown);
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace Selratia.Colorimetry
 				Deltatype,
 				light.StdIlluminant,
 				light.StdObserver,
-				BandpassCorrectedState.NOT_CHECKED);
+				BandpassCorrectedState.Unknown);
 		}
 
 		public void AddUndertoneSpectrum(double undertoneLevel, double[] spectrum)

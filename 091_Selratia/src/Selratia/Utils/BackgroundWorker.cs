@@ -2,7 +2,7 @@ namespace Selratia.Utils
 {
 	using System;
 	using System.ComponentModel;
-	using Selratia.Framework.Architecture.SelratiaThreading;
+	using static Selratia.Framework.Architecture.SelratiaThreading;
 	using System.Threading;
 	using log4net;
 

@@ -8,7 +8,7 @@ namespace Selratia.Utils
 	using Selratia.Domain.Constants;
 
 	using log4net;
-	using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+	using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 	using Selratia.Domain.Interfaces.Services;
 
 	/// <summary>

@@ -4,7 +4,8 @@ using Selratia.Domain;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services.ColorHubExporters;
 using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader;
-using Selratia.Services.Legacy.ColorHubExporters.SelratiaReader.Entities;
+using Selratia.Services.Legacy.ColorHubExporters.ColibriReader;
+using Selratia.Services.Legacy.ColorHubExporters.ColibriReader.Entities;
 
 namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint;
 
@@ -14,11 +15,11 @@ public class MelvatiaRecipeExporter : IMelvatiaRecipeExporter
 	private readonly IFolderRepository folderRepository;
 	private readonly IResultRepository resultRepository;
 	private readonly ICanDataRepository canDataRepository;
-	private readonly SelratiaRecipeLoader selratiaRecipeLoader;
+	private readonly ColibriRecipeLoader selratiaRecipeLoader;
 	#endregion Fields Complete
 
 	#region Construction
-	public MelvatiaRecipeExporter(IFolderRepository folderRepository, IResultRepository resultRepository, ICanDataRepository canDataRepository, SelratiaRecipeLoader selratiaRecipeLoader)
+	public MelvatiaRecipeExporter(IFolderRepository folderRepository, IResultRepository resultRepository, ICanDataRepository canDataRepository, ColibriRecipeLoader selratiaRecipeLoader)
 	{
 		this.resultRepository = resultRepository;
 		this.folderRepository = folderRepository;
@@ -34,8 +35,8 @@ public class MelvatiaRecipeExporter : IMelvatiaRecipeExporter
 			{
 				string connectionStringRecipe = $"Provider = Microsoft.ACE.OLEDB.12.0; Data Source = {msAccessTargetFile};Persist Security Info = False;";
 				string connectionStringPalette = $"Provider = Microsoft.ACE.OLEDB.12.0; Data Source = {paletteFile};Persist Security Info = False;";
-				await using OleDbConnection connectionRecipe = new(connectionStringRecipe);
-				await using OleDbConnection connectionPalette = new(connectionStringPalette);
+				using OleDbConnection connectionRecipe = new(connectionStringRecipe);
+				using OleDbConnection connectionPalette = new(connectionStringPalette);
 				using SelratiaDataCache selratiaDataCache = new();
 				using MelvatiaDataCache melvatiaDataCache = new();
 				MelvatiaRecipeLoader.PrepareAccessDb(msAccessTargetFile, paletteFile, writeMode);

@@ -391,7 +391,7 @@ public class ItaltintoRecipeWriter : IItaltintoExporter
             italtintoRecipe.L          = recipe.PredictedSample!.L ?? default;
             italtintoRecipe.A          = recipe.PredictedSample.a ?? default;
             italtintoRecipe.B          = recipe.PredictedSample.b ?? default;
-            italtintoRecipe.CreationDate = (DateTime)(recipe.CreationDate ?? DateTime.Now);
+            italtintoRecipe.CreationDate = (DateTime)(recipe.CreationDate);
             // Only the first can's dosage unit sets the conversion factor for every recipe.
             var can = cans.ElementAt(0);
             var factor = can != null ? unitHelper.UnitConversionFactor((DOSAGE_UNIT)can.DosageUnit, DOSAGE_UNIT.VOLUMETRIC) : 1;

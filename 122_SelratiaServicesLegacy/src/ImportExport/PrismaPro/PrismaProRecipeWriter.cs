@@ -47,7 +47,7 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
         /// This is one fixed file in the user configuration folder. Every export that does not
         /// disable the temp file uses the same path.
         /// </summary>
-        private static readonly string TempFilePath = string.Format(SelratiaPaths.Instance.UserConfigurationPath + "{0}",
+        private static readonly string TempFilePath = string.Format(ColibriPaths.Instance.UserConfigurationPath + "{0}",
             "\\prismaproExportTempFile.tmp");
 
         public PrismaProRecipeWriter(IUnitHelper unitHelper, IColorantSetRepository colorantSetRepository, 
@@ -64,8 +64,8 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
             // Defaults: quantities and colourant prices are in millilitres as a volume, with a
             // unit ratio of 0.001. A MinimalDosageAmount of -1 makes the threshold in
             // IsAmountValid negative.
-            UnitSpecificationName = UnitSpecificationName.Milliliter;
-            UnitSpecificationType = UnitSpecificationType.Volume;
+            UnitSpecificationName = UnitSpecificationName.ML;
+            UnitSpecificationType = UnitSpecificationType.LT;
             Ratio = 0.001M;
             MinimalDosageAmount = -1;
         }
@@ -174,8 +174,8 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
         {
             return new PrismaProFile
             {
-                FormulaType = FormulaType.Normal,
-                FormulaSet = FormulaSet.Normal,
+                FormulaType = FormulaType.STANDARD,
+                FormulaSet = FormulaSet.COMPLETE,
                 CreationDate = DateTime.Now,
                 FormulaQuantityUnitSpecificationName = UnitSpecificationName,
                 FormulaQuantityUnitSpecificationType = UnitSpecificationType,
@@ -284,7 +284,7 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
                         {
                             Code = colorantSetIngredient.Ingredient.ProductCode ?? string.Empty,
                             Density = (decimal)(colorantSetIngredient.Ingredient.Density ?? 0),
-                            Kind = ColorantKind.Normal,
+                            Kind = ColorantKind.DISPENSED,
                             Name = colorantSetIngredient.Ingredient.Name ?? string.Empty,
                             PricePerUnit = colorantSetIngredient.Ingredient.GlobalPrice ?? decimal.Zero,
                             Rgb = this.GetBgrValue(colorantSetIngredient.Ingredient.DisplayColorOverWhiteBlack),
@@ -576,7 +576,7 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
 
                             // For Kilogram, the factor is divided by Ratio. With the default Ratio
                             // of 0.001, this multiplies the amount by 1000.
-                            if (UnitSpecificationName == UnitSpecificationName.Kilogram)
+                            if (UnitSpecificationName == UnitSpecificationName.KG)
                                 unitConversionFactor /= (double)(this.Ratio);
 
                             // A missing concentration gives an amount of zero. The writer then
@@ -595,7 +595,7 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
 
                     prismaProFormula.Surcharge = Decimal.Zero;
                     prismaProFormula.Rgb = this.GetBgrValue(slimRecipe.ColorPreview);
-                    prismaProFormula.FormulaKind = FormulaKind.Normal;
+                    prismaProFormula.FormulaKind = FormulaKind.COLLECTION;
                     while (!prismaProFormulas.TryAdd(prismaProFormula, 100))
                     {
                         cancellationToken.ThrowIfCancellationRequested();
@@ -653,10 +653,10 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
         {
             switch (unitSpecificationName)
             {
-                case UnitSpecificationName.Milliliter: return DOSAGE_UNIT.MILLILITER;
-                case UnitSpecificationName.Liter: return DOSAGE_UNIT.LITER;
+                case UnitSpecificationName.ML: return DOSAGE_UNIT.MILLI_LITER;
+                case UnitSpecificationName.LITER: return DOSAGE_UNIT.LITER;
                 case UnitSpecificationName.Ounce: return DOSAGE_UNIT.OUNCE;
-                case UnitSpecificationName.Gram: return DOSAGE_UNIT.GRAMS;
+                case UnitSpecificationName.GRAM: return DOSAGE_UNIT.GRAMM;
                 default: return DOSAGE_UNIT.LITER;
             }
         }
@@ -668,7 +668,7 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
         /// </summary>
         private bool IsAmountValid(double amount, DOSAGE_UNIT dosageUnit)
         {
-            var unitConversionFactor = unitHelper.UnitConversionFactor(DOSAGE_UNIT.MICROLITER, dosageUnit);
+            var unitConversionFactor = unitHelper.UnitConversionFactor(DOSAGE_UNIT.UL, dosageUnit);
 
             if (amount >= MinimalDosageAmount / 384 * unitConversionFactor)
             {
@@ -1262,15 +1262,15 @@ namespace Selratia.Services.Legacy.ImportExport.PrismaPro
         {
             switch (unit)
             {
-                case DOSAGE_UNIT.GRAMS: return CanSizeUnit.Kilogram;
-                case DOSAGE_UNIT.LITER: return CanSizeUnit.Liter;
-                case DOSAGE_UNIT.MILLILITER: return CanSizeUnit.Milliliter;
-                case DOSAGE_UNIT.MICROLITER: return CanSizeUnit.Liter;
+                case DOSAGE_UNIT.GRAMM: return CanSizeUnit.KG;
+                case DOSAGE_UNIT.LITER: return CanSizeUnit.LT;
+                case DOSAGE_UNIT.MILLI_LITER: return CanSizeUnit.ML;
+                case DOSAGE_UNIT.UL: return CanSizeUnit.LT;
                 case DOSAGE_UNIT.OUNCE: return CanSizeUnit.PoundCan;
-                case DOSAGE_UNIT.POUND: return CanSizeUnit.Kilogram;
-                case DOSAGE_UNIT.KILOGRAM: return CanSizeUnit.Kilogram;
-                case DOSAGE_UNIT.OUNCE2: return CanSizeUnit.Liter;
-                default: return CanSizeUnit.Kilogram;
+                case DOSAGE_UNIT.POUND: return CanSizeUnit.KG;
+                case DOSAGE_UNIT.KG: return CanSizeUnit.KG;
+                case DOSAGE_UNIT.FL_OZ: return CanSizeUnit.LT;
+                default: return CanSizeUnit.KG;
             }
         }
 

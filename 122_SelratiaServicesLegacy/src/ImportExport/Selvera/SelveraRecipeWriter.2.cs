@@ -14,6 +14,7 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
+using Selratia.Domain.RepositoryExtensions;
 using Selratia.Domain.Tuples;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -300,7 +301,7 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
 				// Every amount written below is multiplied by this factor; without a licensed
 				// formulation type it stays 1 and amounts are written unconverted.
 				factor = unitHelper.UnitConversionFactor((DOSAGE_UNIT)can.DosageUnit,
-					wantsWeight ? DOSAGE_UNIT.GRAM : DOSAGE_UNIT.MILLILITER);
+					wantsWeight ? DOSAGE_UNIT.GRAMM : DOSAGE_UNIT.MILLI_LITER);
 			}
 
 			// When a recipe has no base ingredient, the base fields are left unset and the first
@@ -456,8 +457,8 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
 
 		CanData fallBackCan = null;
 		FORMULATION_TYPE expectedFormulationType = isWeight
-			? FORMULATION_TYPE.WEIGHT_BASED
-			: FORMULATION_TYPE.VOLUME_BASED;
+			? FORMULATION_TYPE.Weight
+			: FORMULATION_TYPE.Volume;
 
 		// Cans are scanned in repository order; the first can within tolerance wins even if a
 		// later one is closer.
@@ -482,7 +483,7 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
 				// milliliter for volume recipes, so that the prefilled amount is comparable with
 				// the recipe's base amount.
 				double unitConversionFactor = unitHelper.UnitConversionFactor((DOSAGE_UNIT)canData.DosageUnit,
-					isWeight ? DOSAGE_UNIT.GRAM : DOSAGE_UNIT.MILLILITER);
+					isWeight ? DOSAGE_UNIT.GRAMM : DOSAGE_UNIT.MILLI_LITER);
 
 				// if the recipe baseAmount and the can baseAmount are equal up until 5%
 				if (Math.Abs(canBinderData.PrefilledAmount.Value * unitConversionFactor -

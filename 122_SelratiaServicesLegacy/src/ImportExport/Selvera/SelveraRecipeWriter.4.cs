@@ -53,7 +53,7 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
             IList<Ingredient> bases = new List<Ingredient>();
             foreach (var item in currentColorantSet.ColorantSetIngredient)
             {
-                if (item.Ingredient.IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.BASE)
+                if (item.Ingredient.IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.Base)
                 {
                     // A null Approved counts as not approved.
                     if (item.Ingredient.Approved.HasValue && item.Ingredient.Approved.Value)
@@ -72,7 +72,7 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
                 foreach (var colorant in bases)
                 {
                     var ingredient = item.Ingredient;
-                    if (ingredient.IngredientType != Specify.Domain.Models.ColorantSetAggregate.IngredientType.BASE)
+                    if (ingredient.IngredientType != Specify.Domain.Models.ColorantSetAggregate.IngredientType.Base)
                     {
                         if (ingredient.Approved.HasValue && ingredient.Approved.Value)
                         {

@@ -6,18 +6,13 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Extensions;
-using Selratia.Domain.Helpers;
 using Selratia.Domain.ImportExport;
-using Selratia.Domain.ImportExport.SelveRa;
 using Selratia.Domain.ImportExport.Selvera;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
-using Selratia.Domain.Interfaces.Visiolite;
 using Selratia.Domain.RepositoryExtensions;
-using Selratia.Infrastructure.Extensions.SyncAsync.Services.Logger;
 using Selratia.Localization.Abstractions;
-using Selratia.Services.Legacy.ImportExport.SelveRa;
 using Selratia.Services.Legacy.Windows.ImportExport.Selvera;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 

@@ -13,7 +13,6 @@ using Selratia.Domain.ImportExport.Selvera;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.Utils;
 using Selratia.Localization.Abstractions;
 
 namespace Selratia.Services.Legacy.ImportExport.Selvera {
@@ -39,7 +38,7 @@ namespace Selratia.Services.Legacy.ImportExport.Selvera {
                 // drained. A 100 ms TryTake timeout keeps the loop from blocking forever, so
                 // cancellation is checked even while the queue is empty.
                 while ( !baseOthers.IsCompleted) {
-                    bool item = baseOthers.TryTake(out SelveraBaseOther baseOther, timeout: 100);
+                    bool item = baseOthers.TryTake(out SelveraBaseOther baseOther, millisecondsTimeout: 100);
 
                     // An empty poll is not an error; it only gives the loop a point to honour
                     // cancellation before polling again.

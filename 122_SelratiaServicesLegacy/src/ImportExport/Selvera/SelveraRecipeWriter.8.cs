@@ -362,9 +362,4 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
         InsertOrUpdateIngredientKandSDataIntoAccessFile(ingredientKandSCollection, null, path, progress, cancellationToken, false);
     }
 
-    /// <summary>
-    /// Each single quote is doubled so that it stays inside the SQL string literal; for example,
-    /// O'Neil becomes O''Neil. A null input returns null.
-    /// </summary>
-    private static string? EscapeSqlText(string? value) => value?.Replace("'", "''");
 }

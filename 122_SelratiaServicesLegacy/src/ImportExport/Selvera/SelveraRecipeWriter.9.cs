@@ -9,7 +9,6 @@ using Selratia.Domain.DbEntities;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.ImportExport;
 using Selratia.Domain.ImportExport.Selvera;
-using Selratia.Domain.Interfaces.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
 using Selratia.Localization.Abstractions;

@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using Selratia.Auth.Infrastructure.Constants;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
@@ -204,7 +203,7 @@ namespace Selratia.Services.Legacy.ImportExport.Selvera
                 // The temp-file reader fills the same slim-recipe collection the product transform
                 // would otherwise have filled, so the recipe transform reads from one source
                 // either way.
-                taskList.Add(Task.Run(() => importExportHelper.ReadRecipesFromTempFile(slimRecipes, tempFilePath, cancellationToken), cancellationToken));
+                taskList.Add(Task.Run(() => importExportHelper.ReadRecipesFromTempFile(slimRecipes, tempFilePath, cancellationToken, cancellationTokenSource), cancellationToken));
                 }
 
             var selveraMasterTable = new BlockingCollection<SelveraMasterTable>(recipes.BoundedCapacity);

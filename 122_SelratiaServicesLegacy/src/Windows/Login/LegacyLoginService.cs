@@ -26,7 +26,7 @@ public class LegacyLoginService : ILegacyLoginService
 	#region Methods
 	public void InitializeBeforeLogin()
 	{
-		ISelratiaClassicUi selratiaClassicUi = ServiceLocator.ObjectFactory.Create<ISelratiaClassicUi>();
+		IColibriClassicUi selratiaClassicUi = ServiceLocator.ObjectFactory.Create<IColibriClassicUi>();
 		// is the old desktop ui.
 		if (!selratiaClassicUi.UseClassicMode() && !selratiaClassicUi.UseClassicHybridMode())
 		{
@@ -39,7 +39,7 @@ public class LegacyLoginService : ILegacyLoginService
 		if (initializeUip == false)
 			return;
 		
-		ISelratiaClassicUi selratiaClassicUi = ServiceLocator.ObjectFactory.Create<ISelratiaClassicUi>();
+		IColibriClassicUi selratiaClassicUi = ServiceLocator.ObjectFactory.Create<IColibriClassicUi>();
 		// is the old desktop ui.
 		if (selratiaClassicUi.UseClassicMode() || selratiaClassicUi.UseClassicHybridMode())
 		{

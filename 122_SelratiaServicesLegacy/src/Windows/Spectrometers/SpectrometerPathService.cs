@@ -13,7 +13,7 @@ namespace Selratia.Services.Legacy.Windows.Spectrometers
 
 		public string GetConfigurationPath()
 		{
-			return SelratiaPaths.Instance.ConfigurationPath;
+			return ColibriPaths.Instance.ConfigurationPath;
 		}
 
 		public string GetDriverPath()

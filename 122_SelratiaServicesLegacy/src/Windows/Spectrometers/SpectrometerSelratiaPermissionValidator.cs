@@ -5,7 +5,7 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 
 namespace Selratia.Services.Legacy.Windows.Spectrometers
 {
-	public class SpectrometerSelratiaPermissionValidator : ISpectrometerSelratiaPermissionValidator
+	public class SpectrometerSelratiaPermissionValidator : ISpectrometerColibriPermissionValidator
 	{
 		private IColibriClaimsPrincipalProvider claimsPrincipalProvider;
 		public SpectrometerSelratiaPermissionValidator (IColibriClaimsPrincipalProvider claimsPrincipalProvider)

@@ -110,7 +110,7 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
 
     try
     {
-      var recipes = await colibriRecipeRepository.GetRecipesFromColibriAsync(
+      var recipes = await colibriRecipeRepository.GetRecipesFromSelratiaAsync(
         recipeOids.ToList(),
         illuminants,
         rgbIlluminant,
@@ -271,7 +271,7 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
 
     try
     {
-      var recipes = await colibriRecipeRepository.GetRecipesFromColibriAsync(
+      var recipes = await colibriRecipeRepository.GetRecipesFromSelratiaAsync(
         recipeOids.ToList(),
         illuminants,
         rgbIlluminant,
@@ -382,7 +382,7 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
 
     try
     {
-      var recipes = await colibriRecipeRepository.GetRecipesFromColibriAsync(
+      var recipes = await colibriRecipeRepository.GetRecipesFromSelratiaAsync(
         recipeOids.ToList(),
         illuminants,
         rgbIlluminant,
@@ -471,7 +471,7 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
       string? optionalPropertyTypeIdForRecipe = await GetOptionalPropertyTypeIdForSkuAsync(ct);
       var hubPhysicalOrPredictedMode = await hubSettingService.GetHubPhysicalOrPredictedModeAsync(ct);
 
-      var recipes = await colibriRecipeRepository.GetRecipesFromColibriAsync(
+      var recipes = await colibriRecipeRepository.GetRecipesFromSelratiaAsync(
         recipeOids.ToList(),
         illuminants,
         rgbIlluminant,
@@ -653,7 +653,7 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
   {
     // Recipes are read before the product is looked up, so a recipe error is raised before the
     // product check.
-    var recipes = await colibriRecipeRepository.GetRecipesFromColibriAsync(
+    var recipes = await colibriRecipeRepository.GetRecipesFromSelratiaAsync(
       recipeOids.ToArray(),
       illuminants.ToArray(),
       rgbIlluminant,

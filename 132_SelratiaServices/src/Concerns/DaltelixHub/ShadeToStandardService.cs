@@ -16,6 +16,7 @@ using Selratia.Services.Hub.Util.Mappers;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Computation;
 using Selratia.Domain.DbEntities.SampleAggregate.ValueTypes;
+using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
 
 namespace Selratia.Services.Concerns.DaltelixHub
 {
@@ -76,27 +77,47 @@ namespace Selratia.Services.Concerns.DaltelixHub
             Dictionary<string, Domain.Tracking.DomainCustomProperty> properties = CreateProperties(shade);
 
             var standardFromShade = standardFactory.Create(
-                sku: shade.Sku,
-                description: shade.Description,
+                myId: shade.Sku,
                 name: shade.Name,
+                memo: shade.Description,
                 creationDate: dateTimeAdapter.UtcNow,
                 modificationDate: shade.ModificationDate,
-                lifeCycleStatus: SampleLifeCycleStatus.Undefined,
+                status: SampleLifeCycleStatus.Undefined,
                 measurements: measurements,
+                substrate: null,
+                breakdowns: new List<Breakdown>(),
                 limits: limits,
-                sampleType: Domain.Constants.COLORIMETRY_SAMPLE_TYPE.PROCESS_REFERENCE_FROM_MMCHUB,
-                verificationDate: shade.ModificationDate,
-                contrast: colorDto.Contrast,
-                computationProperties: properties,
+                solidRecipes: new List<SolidRecipe>(),
+                colorimetrySampleType: Domain.Constants.COLORIMETRY_SAMPLE_TYPE.PROCESS_REFERENCE_FROM_MMCHUB,
+                thickness: null,
+                viscosity: null,
+                topcoat: null,
+                titer: null,
+                contact: null,
+                selectedCalibration: null,
+                batchAmount: null,
+                metallic: null,
+                concentration: null,
+                renderCorrection: null,
                 formulationType: FormulationTypeSafe.Default().TypeEnum,
+                manuallyChanged: null,
+                samplingAmount: null,
+                contrast: colorDto.Contrast,
+                blobSample: new BlobSample(),
                 offsetL: shade.OffsetL,
                 offsetA: shade.OffsetA,
-                offsetB: shade.OffsetB
+                offsetB: shade.OffsetB,
+                offsetC: null,
+                offsetH: null,
+                expirationDate: null,
+                whitebase: null,
+                seWarning: null,
+                customProperties: properties
             );
 
             // The factory receives the process reference sample type, and the standard's
             // SampleType is then set to REFERENCE afterwards.
-            standardFromShade.SampleType = SampleType.REFERENCE;
+            standardFromShade.SampleType = (int)SampleType.Standard.EnumType;
 
             return standardFromShade;
         }
@@ -121,15 +142,15 @@ namespace Selratia.Services.Concerns.DaltelixHub
 
             var cutoff = CutoffMapper.MapToFilterTypeCombined(colorDto.Cutoff);
             var condition = spectrumConditionFactory.Create(
-                format: spectrumFormatCreated,
-                illuminationMode: measurementGeometryDto,
-                protocol: SpectrumOriginType.Wildcard,
-                instrumentType: instrumentType,
-                instrumentSerialNumber: colorDto.InstrumentSerialNumber,
-                illuminationPortSize: colorDto.Aperture,
-                filterType: cutoff.Filter,
-                filterCutOff: cutoff.FilterCutoff,
-                outputFormat: null,
+                spectrumFormat: spectrumFormatCreated,
+                specularGeometryType: measurementGeometryDto,
+                origin: SpectrumOriginType.Wildcard,
+                instrument: instrumentType,
+                serialNumber: colorDto.InstrumentSerialNumber,
+                aperture: colorDto.Aperture,
+                filter: cutoff.Filter,
+                filterCutoff: cutoff.FilterCutoff,
+                uvCutoff: null,
                 bandpassCorrectedState: BandpassCorrectedStateExtensions.GuessBandpassCorrectedState(instrumentType)
                 );
             // Set again after creation so the serial number, origin and origin info on the

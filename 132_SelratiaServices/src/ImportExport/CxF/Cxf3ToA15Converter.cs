@@ -280,7 +280,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 				spectrumConditionOverride.GetFilterTypeCombined().ToImportExportFilterType(),
 				spectrumConditionOverride.Aperture,
 				spectrumConditionOverride.GetSpectrumFormat().ToImportExportSpectrumFormat(),
-				spectrumConditionOverride.BandpassCorrectedState.ConvertToSpectrometer());
+				ImportExportBandpassCorrectedStateExtensions.ConvertToImportExport(spectrumConditionOverride.BandpassCorrectedState.ConvertToSpectrometer()));
 		}
 		// Reader warnings do not stop the import. They are only forwarded as progress messages.
 		var (importExportSamples, warnings) = cxF3Reader.ReadSamples(cxf, importExportSpectrumCondition);
@@ -368,7 +368,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 					   importExportSc.Aperture,
 					   filterType.Filter,
 					   filterType.FilterCutoff,
-					   bandpassCorrectedState: convertedState
+					   uvCutoff: null, bandpassCorrectedState: convertedState
 					   );
 				// Serial number and origin are set again after creation so the stored condition
 				// always reads as CxF with a wildcard origin.

@@ -24,6 +24,8 @@ using Selratia.Framework.Interfaces;
 using Selratia.Framework.StringUtils;
 using Selratia.Localization.Abstractions;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
+using Selratia.Specify.Domain.Models.SampleAggregate;
+using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using System.Diagnostics;
@@ -206,10 +208,10 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
                             // Delete the replaced versions. This is valid only when ImportAsIs chosen
                             foreach (var existingRecipe in existingRecipes ?? [])
                             {
-                                existingRecipe.TrackingState = TrackingState.Delete;
+                                existingRecipe.TrackingState = TrackingState.Deleted;
                                 foreach (var existingRecipeResult in existingRecipe.Results)
                                 {
-                                    existingRecipeResult.TrackingState = TrackingState.Delete;
+                                    existingRecipeResult.TrackingState = TrackingState.Deleted;
                                 }
                             }
 
@@ -600,7 +602,7 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
             var viscosity = viscosityService.GetClosestViscosityCalibration(template.FormulationParameters, ingredient, progress);
             var sr = solidRecipeFactory.Create(
                 i + 1, ingredient.Oid, ingredient.IngredientType, string.IsNullOrWhiteSpace(ingredient.TradeName) ? ingredient.Name : ingredient.TradeName, 0, ingredient.BindConc, ingredient.Conc,
-                ingredient.Density, 0, 0, viscosity?.Viscosity1.GetValueOrDefault(1), viscosity?.GetSolvConcOrDefault(), viscosity?.GetInkConcOrDefault(), viscosity?.GetViscosityUnitOrDefault() ?? VISCOSITY_UNIT.MPAS_MILLIPASCALSECONDS
+                ingredient.Density, 0, 0, viscosity?.Viscosity1.GetValueOrDefault(1), viscosity?.GetSolvConcOrDefault(), viscosity?.GetInkConcOrDefault(), viscosity?.GetViscosityUnitOrDefault() ?? VISCOSITY_UNIT.mPas
                 , EXPERTSYSTEM_RATING.COMPATIBLE, ingredient.GlobalPrice ?? 0.0M, false, ingredient.DisplayColorOverWhiteBlack, ingredient.ColorIndex, ingredient.ColorGroup.GetValueOrDefault(), ingredient.InkPasteConc, ingredient.ProductCode ?? (string.IsNullOrWhiteSpace(ingredient.TradeName) ? ingredient.Name : ingredient.TradeName)
                 , "", "", false, ingredientHeavyInkConcentrationBasicMaterial, ingredientHeavyInkConcentrationBasicMaterial, ingredientHeavyInkConcentrationBasicMaterial, null, null);
             solidRecipes.Add(sr);
@@ -637,7 +639,8 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
         var predicted = sampleFactory.Create(SAMPLE_TYPE.COLORIMETRY, "", ifrxRecipe.PredictedSampleName(),
             ifrxRecipe.PredictedSampleMemo(), ifrxRecipe.PredictedSampleCreationDate(),
             ifrxRecipe.PredictedSampleCreationDate(), SampleLifeCycleStatus.GetStatusOrDefault(SampleLifeCycleStatusEnum.REJECTED), new List<Measurement> { measurement },
-            substrate, COLORIMETRY_SAMPLE_TYPE.PREDICTED, solidRecipes, null, template.TargetSample.Thickness);
+            substrate, COLORIMETRY_SAMPLE_TYPE.PREDICTED, solidRecipes, null, template.TargetSample.Thickness,
+            null, null, null, null, null, null, null, null, null, null, null, null, null, new BlobSample(), null);
         if (string.IsNullOrWhiteSpace(predicted.Name))
         {
             predicted.Name = recipeName;
@@ -788,7 +791,7 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
         binder.HeavyInkAmount = 0;
         predicted.AddSolidRecipe(binder);
         predicted.Rearrange();
-        importedRecipe.Add(binder.IngredientOid, binder.GetAmount());
+        importedRecipe.Add(binder.IngredientOid, binder.GetAmount(AmountTypeEnum.HeavyInk));
         return binder.IngredientOid;
     }
 

@@ -515,8 +515,8 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private FormulationParameters CreateFormulationParameters(INK_DISPLAY_TYPE inkDisplayType, VISCOSITY_UNIT? viscosityUnit, double? defaultViscosity)
 	{
-		return formulationParametersFactory.Create(FORMULATION_TYPE.Weight, WeightMode.WeightOfTotal, 100.0, null, null, null, null, null, null, BatchCorrectionModeTypeSafe.NoBatchCorrection, defaultViscosity, ViscosityUnitObject.FromEnumOrDefault(viscosityUnit), inkDisplayType, null, 1.0, 29.57, 384.0, isHiding: false, null, 10.0, includeMetamers: false, 0, 1.0, BatchAdditionTypeSafe.NoLimit.TypeEnum,
-			correctBaseVehicle: true, batchCorrectOnlyColorants: false, null, isBypassed: false, MinMaxFixMode.MinMaxFixModeEnum.FixMin, 100.0, verifyOnlyWeight: false);
+		return formulationParametersFactory.Create(FORMULATION_TYPE.Weight, WeightMode.WeightOfTotal, 100.0, null, null, null, null, null, null, BatchCorrectionModeTypeSafe.NoBatchCorrection, defaultViscosity, ViscosityUnitObject.FromEnumOrDefault(viscosityUnit), inkDisplayType, null, 1.0, 29.57, 384.0, useTintStrength: false, null, 10.0, showPercentage: false, 0, 1.0, BatchAdditionTypeSafe.NoLimit.TypeEnum,
+			batchCorrAllowLeftovers: true, fixFormulationConcentration: false, null, useThicknessDefinition: false, MinMaxFixMode.MinMaxFixModeEnum.FixMin, 100.0, keepPigmentLoadDuringCorrection: false);
 	}
 
 	private async Task CalculateOpticalDataAsync(ColorantSet colorantSet, IProgress<ProgressInformation> progress, CancellationToken cancellationToken)
@@ -527,7 +527,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		{
 			await Task.Run(delegate
 			{
-				foreach (ColibriWarning item in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetricCalculation: false, progress))
+				foreach (ColibriWarning item in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetric: false, progress))
 				{
 					warningsBag.Add(item);
 				}
@@ -541,7 +541,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				{
 					if (colorantSet.GravimetricVolumetricModeEnum.GetValueOrDefault() != OptDatGraVolMode.OptDatGraVolModeEnum.GravimetricOnly)
 					{
-						foreach (ColibriWarning item2 in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetricCalculation: true, progress))
+						foreach (ColibriWarning item2 in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetric: true, progress))
 						{
 							warningsBag.Add(item2);
 						}
@@ -651,7 +651,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			// A set has viscosity only when a default viscosity is configured.
 			// TransformSolventInformation depends on this flag.
 			bool flag = colorantSetImportSettingsTuple.DefaultViscosityInUserUnits.HasValue;
-			ColorantSet colorantSet = colorantSetFactory.CreateEmpty(name, FormulationTypeSafe.Weight, colorantSetImportSettingsTuple.SubIndustryType, Guid.Empty, colorantSetImportSettingsTuple.DefaultThicknessInMm, colorantSetImportSettingsTuple.ThicknessUnit.UnitEnum, colorantSetImportSettingsTuple.WorkWithDefaultBlack, colorantSetImportSettingsTuple.WorkWithDefaultWhite, isVolumetric: false, batchCorrectBaseVehicle: false, hasViscosity: flag, colorantSetImportSettingsTuple.InkDisplayType.EnumType, null, "", 0.0, 0.0, colorantSetImportSettingsTuple.ViscosityUnit?.Unit, header.Info, null, colorantSetImportSettingsTuple.OpaqueBinder, !colorantSetImportSettingsTuple.Scattering, null, null, null, null, null, null, OptDatGraVolMode.GravimetricOnly, null, colorantSetImportSettingsTuple.DefaultViscosityInUserUnits, colorantSetImportSettingsTuple.InkInputType.TypeEnum);
+			ColorantSet colorantSet = colorantSetFactory.CreateEmpty(name, FormulationTypeSafe.Weight, colorantSetImportSettingsTuple.SubIndustryType, Guid.Empty, colorantSetImportSettingsTuple.DefaultThicknessInMm, colorantSetImportSettingsTuple.ThicknessUnit.UnitEnum, colorantSetImportSettingsTuple.WorkWithDefaultBlack, colorantSetImportSettingsTuple.WorkWithDefaultWhite, hasSolvent: false, hasTechnicalBinder: false, hasViscosity: flag, colorantSetImportSettingsTuple.InkDisplayType.EnumType, null, "", 0.0, 0.0, colorantSetImportSettingsTuple.ViscosityUnit?.Unit, header.Info, null, colorantSetImportSettingsTuple.OpaqueBinder, !colorantSetImportSettingsTuple.Scattering, null, null, null, null, null, null, OptDatGraVolMode.GravimetricOnly, null, colorantSetImportSettingsTuple.DefaultViscosityInUserUnits, colorantSetImportSettingsTuple.InkInputType.TypeEnum);
 			InkFormulationAssortmentAssortmentData[] assortmentData = inkFormulationAssortment.AssortmentData;
 			foreach (InkFormulationAssortmentAssortmentData inkFormulationAssortmentAssortmentData in assortmentData)
 			{
@@ -804,7 +804,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			}
 			// The type and colour group are placeholders here and are replaced by one of the
 			// SetIngredientAs… methods below.
-			Ingredient ingredient = ingredientFactory.CreateIngredient(IngredientType.None, header.Name, colorant.IDNumber, header.Name, val, null, null, 100.0, num2, "", "", ColorGroup.None, null, null, info, "", null, null, 0, isDefaultBinder: false, null, dt, dt, isDefaultBlack: false, isDefaultWhite: true, null, num3);
+			Ingredient ingredient = ingredientFactory.CreateIngredient(IngredientType.None, header.Name, colorant.IDNumber, header.Name, val, null, null, 100.0, num2, "", "", ColorGroup.None, null, null, info, "", null, null, 0, special: false, null, dt, dt, isTransparent: false, approved: true, null, num3, null, null, null, null);
 			if (colorant.ViscosityParameters != null && colorant.ViscosityParameters.Length != 0)
 			{
 				// Sequence numbers count only the accepted entries, so they stay 0, 1, 2, … even
@@ -1645,7 +1645,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				}
 				// The same measurement object is passed to the factory and then added again
 				// through AddMeasurement.
-				Sample sample = sampleFactory.Create(SAMPLE_TYPE.Calibration, "", text, info, dateTime, dateTime, SampleLifeCycleStatus.Undefined, new List<Measurement>(1) { transformInkFormulationMeasurements }, inkFormulationSubstrate, COLORIMETRY_SAMPLE_TYPE.ILLUMINANT_D50_10, list2, null, num2, viscosity, null, null, opticalContact ? 1 : 0, isUsedForCalibration: true, 100.0, null, null, null, FORMULATION_TYPE.Weight);
+				Sample sample = sampleFactory.Create(SAMPLE_TYPE.Calibration, "", text, info, dateTime, dateTime, SampleLifeCycleStatus.Undefined, new List<Measurement>(1) { transformInkFormulationMeasurements }, inkFormulationSubstrate, COLORIMETRY_SAMPLE_TYPE.ILLUMINANT_D50_10, list2, null, num2, viscosity, null, null, opticalContact ? 1 : 0, selectedCalibration: true, 100.0, null, null, null, FORMULATION_TYPE.Weight, null, null, null, new BlobSample(), null);
 				sample.Rearrange();
 				sample.AddMeasurement(transformInkFormulationMeasurements);
 				IngredientCalibration item2 = new IngredientCalibration();
@@ -1807,7 +1807,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		// distance. Ties keep the earlier entry in GetAll. The matched result is cached under the
 		// raw text.
 		Tuple<int, InstrumentType> tuple = new Tuple<int, InstrumentType>(int.MaxValue, InstrumentType.Wildcard);
-		InstrumentType[] getAll = InstrumentType.GetAll;
+		ICollection<InstrumentType> getAll = InstrumentType.GetAll;
 		foreach (InstrumentType instrumentType2 in getAll)
 		{
 			int item = LevenshteinDistance.Distance(text, instrumentType2.InstrumentId);
@@ -1858,7 +1858,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		}
 		SampleTechnologyType technologyType = GetSubstrateType(inkFormSubstrate).TechnologyType;
 		Measurement measurementFromSubstrate = GetMeasurementFromSubstrate(inkFormSubstrate, assortmentType, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
-		Substrate substrate = substrateFactory.CreateCalibrationSubstrate("", name, info, SampleLifeCycleStatus.Undefined, new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null);
+		Substrate substrate = substrateFactory.CreateCalibrationSubstrate("", name, info, SampleLifeCycleStatus.Undefined, new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null, new BlobSample(), null);
 		if (substrateFolder != null)
 		{
 			substrate.FolderOid = substrateFolder.Oid;
@@ -1929,7 +1929,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 						InkFormulationAssortmentType assortmentType2 = GetAssortmentType(inkFormulationAssortmentAssortmentData);
 						SampleTechnologyType technologyType = GetSubstrateType(inkFormSubstrate).TechnologyType;
 						Measurement measurementFromSubstrate = GetMeasurementFromSubstrate(inkFormSubstrate, assortmentType2, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
-						Substrate substrate3 = substrateFactory.CreateSubstrate("", name, info, SampleLifeCycleStatus.Undefined, new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null);
+						Substrate substrate3 = substrateFactory.CreateSubstrate("", name, info, SampleLifeCycleStatus.Undefined, new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null, new BlobSample(), null);
 						if (substrateFolder != null)
 						{
 							substrate3.FolderOid = substrateFolder.Oid;

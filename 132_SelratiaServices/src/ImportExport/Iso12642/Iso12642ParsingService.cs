@@ -5,6 +5,7 @@ using System.Linq;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Localization.Abstractions;
 
 namespace Selratia.Services.ImportExport.Iso12642

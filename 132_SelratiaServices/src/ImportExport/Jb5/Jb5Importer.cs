@@ -252,7 +252,8 @@ public class Jb5Importer : IJb5Importer
                     defaultStdIlluminant,
                     defaultStdObserver,
                     SpecularGeometryType.Wildcard,
-                    name
+                    name,
+                    null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null
                 );
             }
         }
@@ -292,7 +293,8 @@ public class Jb5Importer : IJb5Importer
                         templateCondition.StdObserver,
                         GeometryType.GetGeometryType(templateCondition.GeometryType.Code),
                         templateCondition.SpecularType,
-                        templateCondition.Name));
+                        templateCondition.Name,
+                        null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
                 }
 
                 cq.DefaultConditionOid = template.DefaultConditionOid;
@@ -398,7 +400,7 @@ public class Jb5Importer : IJb5Importer
             return colorQualityFactory.CreateFromTemplate(
                 template,
                 jobSequences: jobSequences,
-                jobTarget: jobTarget);
+                target: jobTarget);
         }
 
         var cq = colorQualityFactory.CreateEmpty(jobTypeEnum);
@@ -540,7 +542,7 @@ public class Jb5Importer : IJb5Importer
     {
         var jmdSingle = CreateJobMeasurementDataSingle(sampleData);
         var jmd = jobMeasurementDataFactory.Create(jmdSingle);
-        var jobMeasurement = jobMeasurementFactory.Create(jmd.Data, measurementClassification: measurementClassification, id: id, kubelkaMunkTransform: kubelkaMunkTransform, name: sampleData.Name, measureTime: sampleData.Date);
+        var jobMeasurement = jobMeasurementFactory.Create(jmd.Data, jobMeasurementMetaData: null, thicknessInMm: null, concentration: null, measurementClassification: measurementClassification, colorStandard: null, id: id, name: sampleData.Name, creationDate: sampleData.Date, modificationDate: null, memo: null, kubelkaMunkBoundaryCondition: kubelkaMunkTransform, jobMeasurementEvaluations: null, customProperties: null, businessId: null);
         // The name passed to the factory is set again here only when not empty, so an empty sample
         // name leaves the factory's name in place.
         if (!string.IsNullOrEmpty(sampleData.Name))
@@ -762,11 +764,11 @@ public class Jb5Importer : IJb5Importer
         var jmdSingle = CreateJobMeasurementDataSingle(sampleData);
         var printMeasurementMetaData = jobMeasurementMetaDataCmykPrintFactory.Create(cmykInfo.Cyan,
             cmykInfo.Magenta, cmykInfo.Yellow, cmykInfo.Black, cmykInfo.Breakdown, cmykInfo.PrintMeasurementClassification,
-            cmykInfo.FulltoneId);
+            cmykInfo.FulltoneId, 0, 0, null, null, null, null);
 
         // The fixed colour tolerance of 0.001 is applied to every CMYK, spot and substrate
         // measurement of this import.
-        var jobMeasurement = jobMeasurementFactory.Create(jmdSingle, printMeasurementMetaData, colourTolerance: 0.001, measurementClassification: measurementClassification, id: id, name: sampleData.Name, kubelkaMunkTransform: kubelkaMunkTransform);
+        var jobMeasurement = jobMeasurementFactory.Create(jmdSingle, printMeasurementMetaData, thicknessInMm: null, concentration: null, measurementClassification: measurementClassification, colorStandard: null, id: id, name: sampleData.Name, creationDate: null, modificationDate: null, memo: null, kubelkaMunkBoundaryCondition: kubelkaMunkTransform, jobMeasurementEvaluations: null, customProperties: null, businessId: null);
         if (!string.IsNullOrEmpty(sampleData.Name))
         {
             jobMeasurement.Name = sampleData.Name;
@@ -806,7 +808,10 @@ public class Jb5Importer : IJb5Importer
             condition.InstrumentSerialNumber,
             condition.Aperture.Name,
             ColorQualityFilterType.FromId(condition.Filter.FilterId),
-            BandpassCorrected: condition.Instrument.GuessBandpassCorrectedState().ConvertToColorQuality()
+            gloss: null,
+            surfaceTemperature: null,
+            ambientTemperature: null,
+            bandpassCorrectedState: condition.Instrument.GuessBandpassCorrectedState().ConvertToColorQuality()
         );
 
         return jmdSingle;

@@ -257,7 +257,7 @@ public class LargoLrfWriter : LargoWriter, ILargoRecipeExporter {
 
             largoLrfRecipe.IngredientsCount = solidRecipes.Count;
             // Throws when the recipe has no alias entry. AliasId is narrowed to short.
-            largoLrfRecipe.ProductId = (short)largoExportParameter.RecipeAliasIdDictionary[recipe.Oid].AliasId;
+            largoLrfRecipe.ProductId = (short)largoExportParameter.RecipeAliasIdDictionary[recipe.Oid].Item1;
             largoLrfRecipe.SpMode = "CRIIL";
             // Throws when the predicted sample has no measurement or no spectrum over white. The
             // spectrum is converted to the R3602020 layout before it is written.

@@ -263,8 +263,8 @@ public class QtxImporter : IQtxImporter
         // The conversion needs the file's own format, taken from start, 10 nm step and length, as
         // the source.
         newVals = spectrumHelper.ConvertSpectrumFormat(newVals,
-                gotSf: spectrumFormat,
-                wantedSf: newSf);
+                sourceFormat: spectrumFormat,
+                targetFormat: newSf);
 
         // The manufacturer is passed empty, so the closest-match fallback uses the device name
         // alone.
@@ -281,7 +281,8 @@ public class QtxImporter : IQtxImporter
                         importExportFactsConditions.Aperture,
                         filterTypeCombined.Filter,
                         filterTypeCombined.FilterCutoff,
-                        guessBandpassCorrectedState: instrumentType.GuessBandpassCorrectedState());
+                        uvCutoff: null,
+                        bandpassCorrectedState: instrumentType.GuessBandpassCorrectedState());
         // Serial number and origin are set again after the factory call, so these values are the
         // ones that end up stored.
         sampleSpectrumCondition.InstrumentSerialNumber = importExportFactsConditions.InstrumentSerialNumber;
@@ -289,7 +290,7 @@ public class QtxImporter : IQtxImporter
         sampleSpectrumCondition.OriginInfo = "QTX";
 
         /* Measurement */
-        var measurement = measurementFactory.Create(sampleSpectrumCondition, [newVals], breakdowns: overblackSpectrum is null ? null : [overblackSpectrum], creationDate?.UtcDateTime);
+        var measurement = measurementFactory.Create(sampleSpectrumCondition, [newVals], overBlackSpectra: overblackSpectrum is null ? null : [overblackSpectrum], creationDate?.UtcDateTime);
 
         /* Recalculate Colors */
         measurement.CalculateColorPreview(colorCoordinateCalculator);
@@ -302,18 +303,18 @@ public class QtxImporter : IQtxImporter
 
         /* Sample */
         var standard = standardFactory.Create(
-                sampleId: colorId.ToString(),
+                myId: colorId.ToString(),
                 name: name,
-                comment: comment,
+                memo: comment,
                 creationDate: creationDate?.UtcDateTime ?? standardNow,
                 modificationDate: modificationDate?.UtcDateTime ?? standardNow,
-                sampleLifeCycleStatus: SampleLifeCycleStatus.Undefined,
+                status: SampleLifeCycleStatus.Undefined,
                 measurements: [measurement],
                 substrate: null,
                 breakdowns: null,
                 limits: null,
                 solidRecipes: null,
-                sampleType: COLORIMETRY_SAMPLE_TYPE.Standard,
+                colorimetrySampleType: COLORIMETRY_SAMPLE_TYPE.Standard,
                 null,
                 null,
                 null,
@@ -401,13 +402,13 @@ public class QtxImporter : IQtxImporter
     private static ImportExportTools.Abstractions.Dtos.ImportExportFactsConditions CreateImportExportFactsConditions(ImportExportTools.Abstractions.Dtos.Qtx.QtxColorMeasurementDto measurementDto)
     {
         return new ImportExportTools.Abstractions.Dtos.ImportExportFactsConditions(
-                instrumentTypeId: measurementDto.InstrumentType ?? InstrumentType.Wildcard.InstrumentId,
-                geometryType: GetGeometryFromViewing(measurementDto.Viewing),
-                instrumentSerialNumber: "",
-                filterType: ImportExportTools.Abstractions.Dtos.ImportExportFilterType.Undefined,
-                aperture: measurementDto.Area ?? "",
-                spectrumFormat: new ImportExportTools.Abstractions.Dtos.ImportExportSpectrumFormat(measurementDto.SpectralData.Start, 10, measurementDto.SpectralData.Length),
-                bandpassCorrectedState: null);
+                InstrumentTypeId: measurementDto.InstrumentType ?? InstrumentType.Wildcard.InstrumentId,
+                GeometryType: GetGeometryFromViewing(measurementDto.Viewing),
+                InstrumentSerialNumber: "",
+                FilterType: ImportExportTools.Abstractions.Dtos.ImportExportFilterType.Undefined,
+                Aperture: measurementDto.Area ?? "",
+                SpectrumFormat: new ImportExportTools.Abstractions.Dtos.ImportExportSpectrumFormat(measurementDto.SpectralData.Start, 10, measurementDto.SpectralData.Length),
+                BandpassCorrected: null);
     }
 
     /// <summary>

@@ -194,7 +194,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
                 // The x and y chromaticity are passed as 0; only X, Y and Z feed the conversion to
                 // Lab.
                 var colorCoord = ColorCoordinateCalculator.ColorCoordFromXYZxy(
-                    new ColorCoordXYZxy(sampleBaseData.ColorData.PrimaryXyz.X, sampleBaseData.ColorData.PrimaryXyz.Y, sampleBaseData.ColorData.PrimaryXyz.Z, 0, 0), light);
+                    new Selratia.Domain.Interfaces.Computation.ColorCoordXYZxy(sampleBaseData.ColorData.PrimaryXyz.X, sampleBaseData.ColorData.PrimaryXyz.Y, sampleBaseData.ColorData.PrimaryXyz.Z, 0, 0), light);
                 
                 var colorCoordinatesArray = new List<double[]>(1);
                 colorCoordinatesArray.Add(new double[] { colorCoord.L, colorCoord.a, colorCoord.b });

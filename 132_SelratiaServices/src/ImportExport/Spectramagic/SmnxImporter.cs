@@ -374,7 +374,7 @@ public class SmnxImporter
                     if (asStandard)
                     {
                         var standard = sample as Standard;
-                        sample.SampleType = SAMPLE_TYPE.Standard;
+                        sample.SampleType = (int)SAMPLE_TYPE.Standard;
                         if (save)
                         {
                             await standardRepository.SaveAsync(standard, ct);
@@ -395,7 +395,7 @@ public class SmnxImporter
                             targetBaseData.TargetNumber = 1;
                         }
 
-                        sample.SampleType = SAMPLE_TYPE.SAMPLE;
+                        sample.SampleType = (int)SAMPLE_TYPE.SAMPLE;
                         if (!targetNumberSampleDictionary.ContainsKey(targetBaseData.TargetNumber))
                         {
                             targetNumberSampleDictionary.Add(targetBaseData.TargetNumber, [sample]);
@@ -648,11 +648,20 @@ public class SmnxImporter
             var standard = standardFactory.Create(
                 sampleBaseData.UniqueId,
                 sampleBaseData.Name,
-                comment: sampleBaseData.Comment,
+                memo: sampleBaseData.Comment,
                 creationDate: creationDate,
                 modificationDate: creationDate,
-                lifeCycleStatus: Selratia.Domain.Constants.SampleLifeCycleStatus.Undefined,
-                measurements: measurements);
+                status: Selratia.Domain.Constants.SampleLifeCycleStatus.Undefined,
+                measurements: measurements,
+                substrate: null,
+                breakdowns: null,
+                limits: null,
+                solidRecipes: null,
+                colorimetrySampleType: ColorimetrySampleType.DEFAULT.Code,
+                null, null, null, null, null, null, null, null, null, null, null, null, null, null,
+                blobSample: new BlobSample(),
+                null, null, null, null, null, null, null, null,
+                customProperties: null);
             if (smnxImportSettings.Save)
             {
                 standard.FolderOid = targetStandardFolderOid;
@@ -668,11 +677,18 @@ public class SmnxImporter
             SAMPLE_TYPE.SAMPLE,
             sampleBaseData.UniqueId,
             sampleBaseData.Name,
-            comment: sampleBaseData.Comment,
+            memo: sampleBaseData.Comment,
             creationDate: creationDate,
             modificationDate: creationDate,
-            lifeCycleStatus: Selratia.Domain.Constants.SampleLifeCycleStatus.Undefined,
-            measurements: measurements);
+            status: Selratia.Domain.Constants.SampleLifeCycleStatus.Undefined,
+            measurements: measurements,
+            substrate: null,
+            colorimetrySampleType: null,
+            solidRecipes: null,
+            breakdowns: null,
+            null, null, null, null, null, null, null, null, null, null, null, null, null, null,
+            blobSample: new BlobSample(),
+            customProperties: null);
         AddCustomProperties(sampleBaseData, sample);
         return sample;
     }
@@ -1076,26 +1092,27 @@ public class SmnxImporter
         if (!jobConditionsCache.ContainsKey(keyJobCondition))
         {
             var jobCondition = jobConditionFactory.Create(
-                illuminant: conditionsModel.Illuminant,
-                observer: conditionsModel.Observer,
-                geometry: colorCoordinateGeometryType,
-                specular: colorCoordinateSpecularType,
-                medium: string.Empty,
-                day: null,
-                usePolarisationFilter: null,
-                useUv: null,
-                colorScaleTransmissionCoefficient: null,
-                isTransferred: null,
-                temperature: null,
-                pressure: null,
-                relativeHumidity: null,
+                stdIlluminant: conditionsModel.Illuminant,
+                stdObserver: conditionsModel.Observer,
+                geometryType: colorCoordinateGeometryType,
+                specularType: colorCoordinateSpecularType,
+                name: string.Empty,
+                angleSequence: null,
+                applySaunderson: null,
+                subtractGlossStd: null,
+                glossSubtractionStd: null,
+                subtractGlossSample: null,
+                glossSubtractionSample: null,
+                instrumentFactor: null,
+                instrumentOffset: null,
                 instrumentType: instrumentType,
                 instrumentSerialNumber: conditionsModel.InstrumentSerialNumber,
                 spectrumAdjustmentMode: SpectrumAdjustmentMode.None,
                 spectrumFormat: spectrumFormat,
                 filterType: spectralFilterType.ToColorQualityFilterType(),
-                limits: null,
-                aperture: conditionsModel.Aperture);
+                jobLimits: null,
+                aperture: conditionsModel.Aperture,
+                sequence: null);
             jobConditionsCache.Add(keyJobCondition, jobCondition);
         }
     }

@@ -12,7 +12,7 @@ public static class JsonBlobHelper
     /// </summary>
     public static string CreateJsonBlob<T>(T obj, ISerializationService serializationService, IStreamCompressor streamCompressor)
     {
-        return streamCompressor.Compress(writer: stream => serializationService.Serialize(obj, stream, SerializationContext.BlobDeblob));
+        return streamCompressor.Compress(writeAction: stream => serializationService.Serialize(obj, stream, SerializationContext.BlobDeblob));
     }
 
     /// <summary>

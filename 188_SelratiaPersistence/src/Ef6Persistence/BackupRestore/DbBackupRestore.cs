@@ -2,11 +2,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
-using Selratia.Domain.Abstractions.Entities;
-using Selratia.Domain.Abstractions.Enums;
-using Selratia.Domain.Abstractions.Persistence.Backup;
-using Selratia.Domain.Abstractions.Persistence.Queries;
-using Selratia.Domain.Domain;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Framework.DependencyInjection;
 

@@ -1,5 +1,4 @@
 using System;
-using Selratia.Framework.Tasks;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz;
 using System.Threading.Tasks;

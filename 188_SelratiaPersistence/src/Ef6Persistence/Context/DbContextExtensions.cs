@@ -1,5 +1,4 @@
 using Selratia.Domain.Abstractions.Interfaces;
-using Selratia.Domain.Abstractions.Persistence.Common;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Persistence.Ef6Persistence.GenericContext;
 using System;

@@ -18,6 +18,7 @@ using Selratia.Domain.Tracking;
 using Selratia.Persistence.Ef6Persistence.Context;
 
 using LinqKit;
+using LinqKit.Core;
 
 namespace Selratia.Persistence.Ef6Persistence.GenericRepository;
 
@@ -58,12 +59,12 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
   /// </summary>
   public async Task<IList<TEntity>> GetAllAsync(CancellationToken cancellationToken, params Expression<Func<TEntity, object>>[] includeProperties)
   {
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
+    using IColibriDbContext ctx = new ColibriDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
     return await this.GetAllAsync(cancellationToken, ctx, includeProperties).ConfigureAwait(false);
   }
 
-  public async Task<IList<TEntity>> GetAllAsync(CancellationToken cancellationToken, ISelratiaDbContext ctx, params Expression<Func<TEntity, object>>[] includeProperties)
+  public async Task<IList<TEntity>> GetAllAsync(CancellationToken cancellationToken, IColibriDbContext ctx, params Expression<Func<TEntity, object>>[] includeProperties)
   {
     // The loading context is held for the whole call and is disposed after the load pipeline has
     // processed the results.
@@ -94,7 +95,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
   public async Task<TEntity> GetSingleAsync(CancellationToken cancellationToken, TId oid)
   {
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
+    using IColibriDbContext ctx = new ColibriDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
     return await this.GetSingleAsync(cancellationToken, ctx, oid).ConfigureAwait(false);
   }
@@ -112,7 +113,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
     try
     {
-      using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
+      using IColibriDbContext ctx = new ColibriDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
       var entity = await Filter(GetIQueryable(ctx, includeProperties), x => x.Oid, oid)
         .FirstOrDefaultAsync(cancellationToken).ConfigureAwait(false);
@@ -136,7 +137,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
   public async Task<TEntity> GetSingleAsync(
     CancellationToken cancellationToken,
-    ISelratiaDbContext ctx,
+    IColibriDbContext ctx,
     TId oid,
     params Expression<Func<TEntity, object>>[] includeProperties)
   {
@@ -183,7 +184,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
     Expression<Func<TEntity, int>> havingMax,
     bool orderByDesc = false)
   {
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
+    using IColibriDbContext ctx = new ColibriDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
     return await this.GetByFilterAsync(cancellationToken, ctx, predicates, includeProperties, orderBy, skipResults, maxResults, groupBy, havingMax, orderByDesc)
       .ConfigureAwait(false);
@@ -192,7 +193,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
   public async Task<IList<TEntity>> GetByFilterAsync<TOrderBy>(
     CancellationToken cancellationToken,
-    ISelratiaDbContext ctx,
+    IColibriDbContext ctx,
     IList<Expression<Func<TEntity, bool>>> predicates,
     Expression<Func<TEntity, object>>[] includeProperties,
     Expression<Func<TEntity, TOrderBy>> orderBy,
@@ -350,7 +351,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
     // An empty list returns 0 without opening a context or running the save pipeline.
     if (entities.Count == 0) return 0;
 
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
+    using IColibriDbContext ctx = new ColibriDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
     try
     {
@@ -435,7 +436,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
   public void Edit(TEntity entity)
   {
-    using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
+    using IColibriDbContext ctx = new ColibriDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
     ctx.SetAsModified(entity);
   }
 
@@ -467,7 +468,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
   {
     try
     {
-      using ISelratiaDbContext ctx = new SelratiaDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
+      using IColibriDbContext ctx = new ColibriDbContext(this.userDbConnection.ReadonlyColibriDbConnection);
 
       int count = 0;
       var queryable = GetIQueryable(ctx);
@@ -512,7 +513,7 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
 
   private async Task<TEntity> GetSingleAsync(
     CancellationToken cancellationToken,
-    ISelratiaDbContext ctx,
+    IColibriDbContext ctx,
     TId oid)
   {
     using var executionContext = new DataLoadingContext();
@@ -549,12 +550,12 @@ public class EntityEf6Repository<TEntity, TId> : IEntityRepository<TEntity, TId>
     }
   }
 
-  private static IQueryable<TEntity> GetIQueryable(ISelratiaDbContext ctx)
+  private static IQueryable<TEntity> GetIQueryable(IColibriDbContext ctx)
   {
     return ctx.GetSet<TEntity>();
   }
 
-  private static IQueryable<TEntity> GetIQueryable(ISelratiaDbContext ctx, params Expression<Func<TEntity, object>>[] includeProperties)
+  private static IQueryable<TEntity> GetIQueryable(IColibriDbContext ctx, params Expression<Func<TEntity, object>>[] includeProperties)
   {
     var query = GetIQueryable(ctx);
 

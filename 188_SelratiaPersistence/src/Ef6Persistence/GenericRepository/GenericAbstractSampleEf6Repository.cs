@@ -7,7 +7,6 @@ using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.Enums;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
@@ -83,14 +82,14 @@ namespace Selratia.Persistence.Ef6Persistence.GenericRepository
         /// </summary>
         internal async Task<IList<TEntity>> GetByFilterAsync(IColibriDbContext ctx, SampleFilterSet filterSet, CancellationToken cancellationToken)
         {
-            var entities = await Repository.GetByFilterAsync(
+            var entities = await Repository.GetByFilterAsync<TEntity>(
                 cancellationToken,
                 ctx,
                 GetPredicateExpression(filterSet, cancellationToken),
                 GetIncludes(filterSet),
                 default,
                 null,
-                maxResult: filterSet.MaxResults).ConfigureAwait(false);
+                maxResults: filterSet.MaxResults).ConfigureAwait(false);
 
             // Sub-entities load only after the main query, and through the same context, so they
             // attach to the entities just returned.
@@ -114,14 +113,14 @@ namespace Selratia.Persistence.Ef6Persistence.GenericRepository
         public override async Task<IList<TEntity>> GetByFilterAsync(FilterSet filterSet, CancellationToken cancellationToken)
         {
             using IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
-            var entities = await Repository.GetByFilterAsync(
+            var entities = await Repository.GetByFilterAsync<TEntity>(
                 cancellationToken,
                 ctx,
                 GetPredicateExpression(filterSet, cancellationToken),
                 GetIncludes(filterSet),
                 default,
                 null,
-                maxResult: filterSet.MaxResults).ConfigureAwait(false);
+                maxResults: filterSet.MaxResults).ConfigureAwait(false);
 
             await LoadSubEntitiesAsync(ctx, entities, filterSet, cancellationToken).ConfigureAwait(false);
             entities = await abstractSampleReportSettingsRelationService.LoadReportSettingsRelationAsync(entities, cancellationToken).ConfigureAwait(false);
@@ -291,16 +290,16 @@ namespace Selratia.Persistence.Ef6Persistence.GenericRepository
             var deltaEFilterExpression = (filterSet.L != null && filterSet.a != null && filterSet.b != null && filterSet.DeltaE != null)
                 ? (Expression<Func<TEntity, bool>>)(entity => entity.L != null && entity.a != null && entity.b != null
                     && Math.Pow((entity.L - filterSet.L) ?? 0.0, 2) + Math.Pow((entity.a - filterSet.a) ?? 0.0, 2) + Math.Pow((entity.b - filterSet.b) ?? 0.0, 2) <= Math.Pow((double)filterSet.DeltaE, 2))
-                : PredicateBuilder.New<TEntity>(true);
+                : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
 
             // The L, a and b bounds are strict, so a value equal to a bound is excluded. Samples
             // with a null component are excluded whenever that bound is set.
-            var maxL = filterSet.MaxL != null ? (Expression<Func<TEntity, bool>>)(entity => entity.L != null && entity.L < filterSet.MaxL) : PredicateBuilder.New<TEntity>(true);
-            var minL = filterSet.MinL != null ? (Expression<Func<TEntity, bool>>)(entity => entity.L != null && entity.L > filterSet.MinL) : PredicateBuilder.New<TEntity>(true);
-            var maxA = filterSet.MaxA != null ? (Expression<Func<TEntity, bool>>)(entity => entity.a != null && entity.a < filterSet.MaxA) : PredicateBuilder.New<TEntity>(true);
-            var minA = filterSet.MinA != null ? (Expression<Func<TEntity, bool>>)(entity => entity.a != null && entity.a > filterSet.MinA) : PredicateBuilder.New<TEntity>(true);
-            var maxB = filterSet.MaxB != null ? (Expression<Func<TEntity, bool>>)(entity => entity.b != null && entity.b < filterSet.MaxB) : PredicateBuilder.New<TEntity>(true);
-            var minB = filterSet.MinB != null ? (Expression<Func<TEntity, bool>>)(entity => entity.b != null && entity.b > filterSet.MinB) : PredicateBuilder.New<TEntity>(true);
+            var maxL = filterSet.MaxL != null ? (Expression<Func<TEntity, bool>>)(entity => entity.L != null && entity.L < filterSet.MaxL) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
+            var minL = filterSet.MinL != null ? (Expression<Func<TEntity, bool>>)(entity => entity.L != null && entity.L > filterSet.MinL) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
+            var maxA = filterSet.MaxA != null ? (Expression<Func<TEntity, bool>>)(entity => entity.a != null && entity.a < filterSet.MaxA) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
+            var minA = filterSet.MinA != null ? (Expression<Func<TEntity, bool>>)(entity => entity.a != null && entity.a > filterSet.MinA) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
+            var maxB = filterSet.MaxB != null ? (Expression<Func<TEntity, bool>>)(entity => entity.b != null && entity.b < filterSet.MaxB) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
+            var minB = filterSet.MinB != null ? (Expression<Func<TEntity, bool>>)(entity => entity.b != null && entity.b > filterSet.MinB) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
 
             var geometryTypeFilterExpression = GetCollectionExpression(filterSet.GeometryTypes, (current, geometryTypeQuery) =>
             {
@@ -367,7 +366,7 @@ namespace Selratia.Persistence.Ef6Persistence.GenericRepository
             // null Contrast are then excluded.
             var contrastRange = (filterSet.Contrast != null && filterSet.DeltaContrast != null)
                 ? (Expression<Func<TEntity, bool>>)(entity => entity.Contrast != null && contrastLower <= entity.Contrast && entity.Contrast <= contrastUpper)
-                : LinqKit.PredicateBuilder.New<TEntity>(true);
+                : (Expression<Func<TEntity, bool>>)LinqKit.PredicateBuilder.New<TEntity>(true);
 
             var sampleTypeFilterExpression = GetCollectionExpression(filterSet.SampleTypes, (current, sampleTypeQuery) =>
             {
@@ -381,10 +380,10 @@ namespace Selratia.Persistence.Ef6Persistence.GenericRepository
 
             // "Before" bounds include the given instant and "After" bounds exclude it. Rows with a
             // null modification date are dropped once either modification bound is set.
-            var modificationDateBefore = filterSet.ModificationDateBefore != null ? (Expression<Func<TEntity, bool>>)(sample => (sample.ModificationDate != null && sample.ModificationDate <= filterSet.ModificationDateBefore)) : PredicateBuilder.New<TEntity>(true);
-            var modificationDateAfter = filterSet.ModificationDateAfter != null ? (Expression<Func<TEntity, bool>>)(sample => (sample.ModificationDate != null && sample.ModificationDate > filterSet.ModificationDateAfter)) : PredicateBuilder.New<TEntity>(true);
-            var creationDateBefore = filterSet.CreationDateBefore != null ? (Expression<Func<TEntity, bool>>)(sample => (DateTime?)sample.CreationDate <= filterSet.CreationDateBefore) : PredicateBuilder.New<TEntity>(true);
-            var creationDateAfter = filterSet.CreationDateAfter != null ? (Expression<Func<TEntity, bool>>)(sample => (DateTime?)sample.CreationDate > filterSet.CreationDateAfter) : PredicateBuilder.New<TEntity>(true);
+            var modificationDateBefore = filterSet.ModificationDateBefore != null ? (Expression<Func<TEntity, bool>>)(sample => (sample.ModificationDate != null && sample.ModificationDate <= filterSet.ModificationDateBefore)) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
+            var modificationDateAfter = filterSet.ModificationDateAfter != null ? (Expression<Func<TEntity, bool>>)(sample => (sample.ModificationDate != null && sample.ModificationDate > filterSet.ModificationDateAfter)) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
+            var creationDateBefore = filterSet.CreationDateBefore != null ? (Expression<Func<TEntity, bool>>)(sample => (DateTime?)sample.CreationDate <= filterSet.CreationDateBefore) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
+            var creationDateAfter = filterSet.CreationDateAfter != null ? (Expression<Func<TEntity, bool>>)(sample => (DateTime?)sample.CreationDate > filterSet.CreationDateAfter) : (Expression<Func<TEntity, bool>>)PredicateBuilder.New<TEntity>(true);
 
             // In quick search the sample-code match is ORed with the key and name expressions, so
             // any of them is enough. Otherwise it is ANDed as one more required condition.

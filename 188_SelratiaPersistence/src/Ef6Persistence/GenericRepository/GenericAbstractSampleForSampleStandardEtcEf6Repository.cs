@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using Selratia.Domain.Abstractions.ResultTypes;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Extensions;

@@ -1,6 +1,5 @@
 using System.Data.Entity.Core;
 using System.Linq.Expressions;
-using Selratia.Domain.Abstractions.ResultTypes;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Extensions;

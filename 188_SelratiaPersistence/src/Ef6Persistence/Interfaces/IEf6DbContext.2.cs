@@ -8,11 +8,8 @@ namespace Selratia.Persistence.Ef6Persistence.Interfaces
     /// Exposes the Entity Framework 6 DbContext members this layer uses, so code can depend on the
     /// interface.
     /// </summary>
-    public interface IEf6DbContext : IColibriDbContext, IDisposable
+    public partial interface IEf6DbContext : IColibriDbContext, IDisposable
     {
         IDbSet<TEntity> Set<TEntity>() where TEntity : class;
-        DbContextConfiguration Configuration { get; }
-        DbEntityEntry Entry(object entity);
-        Database Database { get; }
     }
 }

@@ -6,7 +6,7 @@ namespace Selratia.Persistence.Ef6Persistence.Interfaces  {
     /// <summary>
     /// Interface definition of Ef6 DbContext.
     /// </summary>
-    public interface IEf6DbContext {
+    public partial interface IEf6DbContext {
         /// <summary>
         /// Context configuration.
         /// </summary>

@@ -16,7 +16,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
 			Property(t => t.Oid).HasColumnName("Oid").HasColumnOrder(0);
 			Property(t => t.Name).HasColumnName("Name").HasMaxLength(255).HasColumnOrder(2);
 			Property(t => t.Factor).HasColumnName("Factor").HasColumnOrder(3);
-			Property(t => t.ColibriUser).HasColumnName("ColibriUser").HasMaxLength(255).HasColumnOrder(4);
+			Property(t => t.SelratiaUser).HasColumnName("ColibriUser").HasMaxLength(255).HasColumnOrder(4);
 			Property(t => t.CreationDate).HasColumnName("CreationDate").HasColumnOrder(5);
 			Property(t => t.ModificationDate).HasColumnName("ModificationDate").HasColumnOrder(6);
 			Property(t => t.ColorantSetOid).HasColumnName("ColorantSetOid").HasColumnOrder(7);

@@ -26,7 +26,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
 			Property(ar => ar.SupplierId).HasColumnName("SupplierId").HasMaxLength(250);
 			Property(t => t.CreationDate).HasColumnName("CreationDate");
 			Property(t => t.ModificationDate).HasColumnName("ModificationDate");
-			Property(t => t.ColibriUser).HasColumnName("ColibriUser").HasMaxLength(2000);
+			Property(t => t.SelratiaUser).HasColumnName("ColibriUser").HasMaxLength(2000);
 
 			ToTable("AniloxRoller", dbSchema);
 

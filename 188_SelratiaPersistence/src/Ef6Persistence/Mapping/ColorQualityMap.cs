@@ -3,7 +3,6 @@ using System.Data.Entity.ModelConfiguration;
 namespace Selratia.Persistence.Ef6Persistence.Mapping
 {
     using Selratia.Domain.Attributes.AttributeContextImplementation;
-    using Selratia.Persistence.Ef6Persistence.Mapping.Base;
     using Domain.DbEntities.ColorQualityAggregate;
 
     /// <summary>

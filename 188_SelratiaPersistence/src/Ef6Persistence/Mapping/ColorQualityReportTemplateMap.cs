@@ -1,6 +1,5 @@
 using Selratia.Domain.Reporting;
 using System.Data.Entity.ModelConfiguration;
-using Selratia.Persistence.Ef6Persistence.Mapping.Base;
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping

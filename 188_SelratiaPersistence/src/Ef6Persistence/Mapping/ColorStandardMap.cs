@@ -2,7 +2,6 @@ using System.Data.Entity.ModelConfiguration;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping
 {
-    using Selratia.Persistence.Ef6Persistence.Mapping.Base;
     using Domain.DbEntities.ColorQualityAggregate;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Data.Entity.ModelConfiguration;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities;
-using Selratia.Domain.Constants.OptDatGraVolMode;
+using static Selratia.Domain.Constants.OptDatGraVolMode;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Abstractions.Tracking;
 

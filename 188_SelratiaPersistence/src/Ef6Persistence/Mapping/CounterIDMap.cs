@@ -3,7 +3,6 @@ using System.Data.Entity.ModelConfiguration;
 namespace Selratia.Persistence.Ef6Persistence.Mapping
 {
     using Selratia.Domain.Abstractions.Tracking;
-    using Selratia.Persistence.Ef6Persistence.Mapping.Base;
     using Domain.DbEntities.SystemManagement;
 
     /// <summary>

@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Persistence.Ef6Persistence.Properties;
 using System.Data.Entity.ModelConfiguration;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping

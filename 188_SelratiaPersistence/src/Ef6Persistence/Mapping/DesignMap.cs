@@ -1,6 +1,5 @@
 using System.Data.Entity.ModelConfiguration;
 using Selratia.Domain.DbEntities.BrandAggregate;
-using Selratia.Persistence.Ef6Persistence.Properties;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping
 {

@@ -1,7 +1,7 @@
 using System.Data.Entity.ModelConfiguration;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType;
+using static Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType;
 using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping

@@ -1,9 +1,9 @@
 using System.Data.Entity.ModelConfiguration;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.SpectrumAdjustmentMode;
+using static Selratia.Domain.Constants.SpectrumAdjustmentMode;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType;
-using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpectrumFormat;
+using static Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpecularGeometryType;
+using static Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpectrumFormat;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping

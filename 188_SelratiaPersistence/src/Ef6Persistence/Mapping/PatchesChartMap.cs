@@ -45,7 +45,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
             Property(t => t.Index).HasColumnName("Index");
             Property(t => t.CreationDate).HasColumnName("CreationDate");
             Property(t => t.ModificationDate).HasColumnName("ModificationDate");
-            Property(t => t.ColibriUser).HasColumnName("ColibriUser");
+            Property(t => t.SelratiaUser).HasColumnName("ColibriUser");
             Property(t => t.TimeStamp).HasColumnName("TimeStamp");
 
             // Ignore objects that are not persistent

@@ -87,6 +87,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
             this.Ignore(t => t.CalculationParameters);
             this.Ignore(t => t.ExpertSystemParameters);
             this.Ignore(t => t.ColorantSet);
+            this.Ignore(t => t.ColorantSetName);
 
             // Each relation is optional, so a result may have no folder or sample and the
             // foreign-key column stays null.

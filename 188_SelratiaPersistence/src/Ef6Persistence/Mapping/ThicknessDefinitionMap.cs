@@ -1,7 +1,7 @@
 using System.Data.Entity.ModelConfiguration;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.SpeedUnit;
+using static Selratia.Domain.Constants.SpeedUnit;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 
@@ -36,7 +36,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
             this.Property(t => t.TapeInfo).HasColumnName("TapeInfo").HasMaxLength(500).HasColumnOrder(15);
             this.Property(t => t.CreationDate).HasColumnName("CreationDate").HasColumnOrder(16);
             this.Property(t => t.ModificationDate).HasColumnName("ModificationDate").HasColumnOrder(17);
-            this.Property(t => t.SelratiaUser).HasColumnName("SelratiaUser").HasMaxLength(2000).HasColumnOrder(18);
+            this.Property(t => t.ColibriUser).HasColumnName("SelratiaUser").HasMaxLength(2000).HasColumnOrder(18);
             this.Property(t => t.RelativeThickness).HasColumnName("RelativeThickness").HasColumnOrder(19);
             this.Property(t => t.LastAutomaticCalibrationDate).HasColumnName("LastAutomaticCalibrationDate").HasColumnOrder(20);
             this.Property(t => t.StateEnum).HasColumnName("StateEnum").HasColumnOrder(21);

@@ -14,7 +14,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
             this.HasKey(t => t.Oid);
             this.ToTable("UserGroup_Folder", dbSchema);
             this.Property(t => t.Oid).HasColumnName("SelratiaUserGroup_Folder_OID");
-            this.Property(t => t.SelratiaUserGroupOid).HasColumnName("SelratiaUserGroup_OID");
+            this.Property(t => t.ColibriUserGroupOid).HasColumnName("SelratiaUserGroup_OID");
             this.Property(t => t.FolderOid).HasColumnName("Folder_OID");
             this.Property(t => t.Type).HasColumnName("Type");
             this.Property(t => t.EMailNotification).HasColumnName("EMailNotification");
@@ -24,7 +24,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
 
             // Both ends are required, so a row cannot exist without a user group and a folder, and
             // the two foreign-key columns are non-nullable.
-            this.HasRequired(t => t.SelratiaUserGroup).WithMany(t => t.UserGroup_Folder).HasForeignKey(d => d.SelratiaUserGroupOid);
+            this.HasRequired(t => t.ColibriUserGroup).WithMany(t => t.UserGroup_Folder).HasForeignKey(d => d.ColibriUserGroupOid);
             this.HasRequired(t => t.Folder).WithMany(t => t.UserGroupFolder).HasForeignKey(d => d.FolderOid);
         }
     }

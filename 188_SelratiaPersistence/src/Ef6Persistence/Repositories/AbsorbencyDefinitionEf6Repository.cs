@@ -66,12 +66,12 @@ public class AbsorbencyDefinitionEf6Repository
         var colorantSetKeyExpression = this.GetCollectionExpression(filterSet.ColorantSetKeys, (current, colorantSetOid) =>
         {
             return current.Or(td => td.ColorantSet.Oid == colorantSetOid);
-        }, disjunctionOrConjunction: false);
+        }, quickSearch: false);
 
         var substrateKeyExpression = this.GetCollectionExpression(filterSet.SubstrateKeys, (current, substrateOid) =>
         {
             return current.Or(td => td.Substrate.Oid == substrateOid);
-        }, disjunctionOrConjunction: false);
+        }, quickSearch: false);
 
         // Both key filters are ANDed onto the key and name predicates, so a match must satisfy
         // each filter that is supplied.

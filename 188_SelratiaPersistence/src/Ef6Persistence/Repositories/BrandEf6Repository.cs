@@ -115,7 +115,7 @@ public class BrandEf6Repository : Ef6RepositoryBase<Brand>, IBrandRepository
 
     private IList<Expression<Func<Brand, bool>>> GetPredicateExpression(BrandFilterSet brandFilterSet,
         CancellationToken cancellationToken)
-        => GetPredicateExpressionFolderPk(brandFilterSet, false, cancellationToken);
+        => GetPredicateExpressionFolderPk<Brand>(brandFilterSet, false, cancellationToken);
 
     #endregion Predicate
 

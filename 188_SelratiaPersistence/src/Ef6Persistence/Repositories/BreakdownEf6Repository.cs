@@ -4,8 +4,6 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.DbEntities.SampleAggregate.KeyFigures;
-using Selratia.Domain.DbEntities.SampleAggregate.SampleConsumption;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
@@ -84,7 +82,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         protected override IList<Expression<Func<Breakdown, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
         {
             RemoveEmptyGuids(filterSet);
-            return GetPrimaryKeyAndNameExpressions(filterSet);
+            return GetPrimaryKeyAndNameExpressions<Breakdown>(filterSet);
         }
 
         /// <summary>

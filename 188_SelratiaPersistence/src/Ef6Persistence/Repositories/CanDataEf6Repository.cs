@@ -98,14 +98,14 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             // ones can be left out on request.
             if (!filterSet.ExcludeCustomProperties)
             {
-                var nonCustomPropertiesList = await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
+                var nonCustomPropertiesList = await Repository.GetByFilterAsync<CanData>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
 
                 return await customPropertyService.LoadCustomPropertiesAsync(nonCustomPropertiesList.ToList(),
                     filterSet.ExcludePrivateCustomProperties,
                     cancellationToken).ConfigureAwait(false);
             }
             
-            return await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
+            return await Repository.GetByFilterAsync<CanData>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
         }
         /// <summary>
         /// Synchronous wrapper; the work runs on the thread pool and blocks on Result, so a fault

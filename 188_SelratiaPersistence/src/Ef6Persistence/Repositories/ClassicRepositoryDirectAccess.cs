@@ -215,7 +215,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// </summary>
         public Task<bool> CheckColibriUserAsync(string userId, string password, int defaultTimeoutInSeconds, CancellationToken cancellationToken)
         {
-            return Task.FromResult(SqlHelper.CheckColibriUser(GetConnectionString(), userId, password, defaultTimeoutInSeconds));
+            return Task.FromResult(SqlHelper.CheckSelratiaUser(GetConnectionString(), userId, password, defaultTimeoutInSeconds));
         }
     }
 }

@@ -1,4 +1,3 @@
-using Selratia.Domain.Biz;
 using Selratia.Domain.Constants;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -230,7 +229,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
             var predicateExpression = await GetCqPredicateExpressionAsync(filter, cancellationToken).ConfigureAwait(false);
 
-            var sortAsc = filter.SortDirection == SortingDirectionEnum.Asc;
+            var sortAsc = filter.SortDirection == SortingDirectionEnum.Ascending;
 
             IList<ColorQuality> colorQualities;
             switch (filter.SortKey)
@@ -306,12 +305,12 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
         protected override IList<Expression<Func<ColorQuality, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
         {
-            return GetPrimaryKeyAndNameExpressions(filterSet);
+            return GetPrimaryKeyAndNameExpressions<ColorQuality>(filterSet);
         }
 
         protected override IList<Expression<Func<ColorQuality, bool>>> GetPredicateExpression(FilterSet filterSet, bool quickSearch, CancellationToken cancellationToken)
         {
-            return GetPrimaryKeyAndNameExpressions(filterSet, quickSearch);
+            return GetPrimaryKeyAndNameExpressions<ColorQuality>(filterSet, quickSearch);
         }
 
         private async Task<IList<Expression<Func<ColorQuality, bool>>>> GetCqPredicateExpressionAsync(ColorQualityFilterSet filterSet, CancellationToken cancellationToken)

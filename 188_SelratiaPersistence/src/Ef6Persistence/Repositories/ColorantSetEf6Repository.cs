@@ -2,13 +2,11 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories;
 
 using System.Linq.Expressions;
 using Domain.DbEntities.ColorantSetAggregate;
-using Domain.DbEntities.IngredientAggregate;
 using Domain.DomainMethods.ColorantSetAggregate;
 using Domain.EntitySearchParameters;
 using Domain.Interfaces.Persistence;
 using Domain.Interfaces.Persistence.Repositories;
 using Context;
-using Extensions;
 
 public class ColorantSetEf6Repository(
     IEntityRepository<ColorantSet, Guid> entityRepository,
@@ -27,7 +25,7 @@ public class ColorantSetEf6Repository(
         // The context is disposed when this method returns, so every navigation the caller needs
         // must be included or loaded before then.
         using var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
-        var colorantSets = await Repository.GetByFilterAsync(
+        var colorantSets = await Repository.GetByFilterAsync<ColorantSet>(
             cancellationToken,
             ctx,
             GetPredicateExpression(filterSet, cancellationToken),
@@ -84,7 +82,7 @@ public class ColorantSetEf6Repository(
         CancellationToken cancellationToken)
     {
         using var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
-        var colorantSets = await Repository.GetByFilterAsync(
+        var colorantSets = await Repository.GetByFilterAsync<ColorantSet>(
             cancellationToken,
             ctx,
             GetPredicateExpression(filterSet, cancellationToken),
@@ -250,7 +248,7 @@ public class ColorantSetEf6Repository(
     protected override IList<Expression<Func<ColorantSet, bool>>> GetPredicateExpression(FilterSet filterSet,
         CancellationToken cancellationToken)
     {
-        return GetPrimaryKeyAndNameExpressions(filterSet, false);
+        return GetPrimaryKeyAndNameExpressions<ColorantSet>(filterSet, false);
     }
 
     /// <summary>
@@ -260,7 +258,7 @@ public class ColorantSetEf6Repository(
     private IList<Expression<Func<ColorantSet, bool>>> GetPredicateExpression(ColorantSetFilterSet filterSet,
         CancellationToken cancellationToken)
     {
-        return GetPredicateExpressionFolderPk(filterSet, false, cancellationToken);
+        return GetPredicateExpressionFolderPk<ColorantSet>(filterSet, false, cancellationToken);
     }
 
     protected override Expression<Func<ColorantSet, object>>[] GetIncludesFull()

@@ -69,7 +69,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories {
             Expression<Func<DealerMargin, object>>[] includes = filterSet.OnlyUserGroups ? GetIncludesOnlyUserGroups() : GetIncludes(filterSet);
             // The two nulls are passed through to the repository unchanged; MaxResults caps the
             // number of rows returned.
-            return await Repository.GetByFilterAsync( cancellationToken,
+            return await Repository.GetByFilterAsync<DealerMargin>( cancellationToken,
                 GetPredicateExpression(filterSet, cancellationToken),
                 includes,
                 null,

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
-using Selratia.CustomProperties.Abstractions.Dto;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence;
@@ -68,7 +67,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories {
                 return current.Or(entity =>
                     ((T)entity).MasterSample.FolderSamples.Any(folder => folder.FolderOid == folderPkQuery));
             });
-            IList<Expression<Func<DependentStandard, bool>>> expressions = new List<Expression<Func<DependentStandard, bool>>> { folderExpression };
+            var expressions = new List<Expression<Func<DependentStandard, bool>>> { folderExpression };
             // The folder clause is handed to the base overload, which combines it with the
             // remaining folder and quick-search conditions.
             return GetPredicateExpressionFolderPk<T>(filterSet, filterSetQuickSearch, expressions, cancellationToken);

@@ -205,7 +205,8 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             return result;
         }
 
-        protected abstract IList<Expression<Func<TEntity, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken);
+        protected virtual IList<Expression<Func<TEntity, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
+            => GetPrimaryKeyExpressions(filterSet);
 
         /// <summary>
         /// This overload ignores the quick search flag unless a subclass overrides it.
@@ -254,6 +255,18 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             var splittedContacts = filterObjects.SplitInChunks(maxSize);
             return splittedContacts;
         }
+
+        /// <summary>
+        /// Same split for a LinqKit predicate start (PredicateBuilder.New), in chunks of 200 unless
+        /// told otherwise.
+        /// </summary>
+        protected static List<Expression<Func<TEntity2, bool>>>
+            GetSplitExpressions<T, TEntity2>(
+                ExpressionStarter<TEntity2> whereClauseToAppendTo,
+                ICollection<T> filterObjects,
+                Func<Expression<Func<TEntity2, bool>>,
+                    T, Expression<Func<TEntity2, bool>>> whereClauseToAppendFrom, int maxSize = 200)
+            => GetSplitExpressions((Expression<Func<TEntity2, bool>>)whereClauseToAppendTo, filterObjects, whereClauseToAppendFrom, maxSize);
 
         protected static List<Expression<Func<TEntity2, bool>>>
             GetSplitExpressions<T, TEntity2>(

@@ -392,7 +392,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 {
                     using var _ = new StandardInFolderOnlySearchContext();
                     var f = await CreateFilterSetAsync(filterSet, filterSet.StandardPropertyTypeIdValues,
-                        SAMPLE_TYPE.STANDARD, cancellationToken).ConfigureAwait(false);
+                        SAMPLE_TYPE.Standard, cancellationToken).ConfigureAwait(false);
                     if (f == null)
                         return null;
                     f.ForNavigation = forNavigation;
@@ -401,7 +401,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
                 using var _2 = new StandardInFolderOnlySearchContext();
                 var f2 = await CreateFilterSetAsync(filterSet, filterSet.StandardPropertyTypeIdValues,
-                    SAMPLE_TYPE.STANDARD, cancellationToken).ConfigureAwait(false);
+                    SAMPLE_TYPE.Standard, cancellationToken).ConfigureAwait(false);
                 if (f2 == null)
                     return null;
                 f2.ForNavigation = forNavigation;
@@ -563,7 +563,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             if (filterSet.SearchStandardInFolder)
             {
                 await CreateSearchResultsAsync(samples, folders, searchResults, colorCoordinateTarget,
-                        SearchDataTypeEnum.Standard, SearchContainerTypeEnum.Folder, cancellationToken)
+                        SearchDataTypeEnum.Standard, SearchContainerTypeEnum.StandardFolder, cancellationToken)
                     .ConfigureAwait(false);
             }
 
@@ -571,9 +571,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             {
                 var resultTypes = new List<RESULT_TYPE>();
                 if (filterSet.SearchStandardInRecipe) resultTypes.Add(RESULT_TYPE.RECIPE);
-                if (filterSet.SearchStandardInQcJob) resultTypes.Add(RESULT_TYPE.QC_JOB);
+                if (filterSet.SearchStandardInQcJob) resultTypes.Add(RESULT_TYPE.QC);
 
-                var results = await LoadResultsBySample(samples, SAMPLE_TYPE.STANDARD, resultTypes, filterSet,
+                var results = await LoadResultsBySample(samples, SAMPLE_TYPE.Standard, resultTypes, filterSet,
                     cancellationToken).ConfigureAwait(false);
 
                 CreateSearchResults(results, folders, searchResults, colorCoordinateTarget,
@@ -685,10 +685,10 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 {
                     using var _ = new StandardInFolderOnlySearchContext();
                     return await CreateFilterSetAsync(filterSet, filterSet.CatalogPropertyTypeIdValues,
-                        SAMPLE_TYPE.CATALOG, cancellationToken).ConfigureAwait(false);
+                        SAMPLE_TYPE.CatalogShade, cancellationToken).ConfigureAwait(false);
                 }
 
-                return await CreateFilterSetAsync(filterSet, filterSet.CatalogPropertyTypeIdValues, SAMPLE_TYPE.CATALOG,
+                return await CreateFilterSetAsync(filterSet, filterSet.CatalogPropertyTypeIdValues, SAMPLE_TYPE.CatalogShade,
                     cancellationToken).ConfigureAwait(false);
             }
 
@@ -700,17 +700,17 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             if (filterSet.SearchCatalogInFolder)
             {
                 await CreateSearchResultsAsync(samples, folders, searchResults, colorCoordinateTarget,
-                        SearchDataTypeEnum.Catalog, SearchContainerTypeEnum.Catalog, cancellationToken)
+                        SearchDataTypeEnum.Catalog, SearchContainerTypeEnum.CatalogFolder, cancellationToken)
                     .ConfigureAwait(false);
             }
 
             if (filterSet.SearchCatalogInQcJob || filterSet.SearchCatalogInRecipe)
             {
                 var resultTypes = new List<RESULT_TYPE>();
-                if (filterSet.SearchCatalogInQcJob) resultTypes.Add(RESULT_TYPE.QC_JOB);
+                if (filterSet.SearchCatalogInQcJob) resultTypes.Add(RESULT_TYPE.QC);
                 if (filterSet.SearchCatalogInRecipe) resultTypes.Add(RESULT_TYPE.RECIPE);
 
-                var results = await LoadResultsBySample(samples.ToList(), SAMPLE_TYPE.CATALOG, resultTypes, filterSet,
+                var results = await LoadResultsBySample(samples.ToList(), SAMPLE_TYPE.CatalogShade, resultTypes, filterSet,
                     cancellationToken).ConfigureAwait(false);
                 CreateSearchResults(results, folders, searchResults, colorCoordinateTarget,
                     SearchDataTypeEnum.Catalog, filterSet);
@@ -734,7 +734,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             if (filterSet.SearchSubstratesInFolder)
             {
                 await CreateSearchResultsAsync(samples, folders, searchResults, colorCoordinateTarget,
-                    SearchDataTypeEnum.Substrate, SearchContainerTypeEnum.Substrate, cancellationToken)
+                    SearchDataTypeEnum.Substrate, SearchContainerTypeEnum.SubstrateFolder, cancellationToken)
                     .ConfigureAwait(false);
             }
         }
@@ -1040,7 +1040,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             if (samples.Count == 0) return;
 
             var resultTypes = new List<RESULT_TYPE>();
-            if (filterSet.SearchSampleInQcJob) resultTypes.Add(RESULT_TYPE.QC_JOB);
+            if (filterSet.SearchSampleInQcJob) resultTypes.Add(RESULT_TYPE.QC);
             if (filterSet.SearchSampleInRecipe) resultTypes.Add(RESULT_TYPE.RECIPE);
 
             var results = await LoadResultsBySample(samples.ToList(), SAMPLE_TYPE.SAMPLE, resultTypes, filterSet,
@@ -1076,7 +1076,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             if (!filterSet.SearchPrediction) return;
 
             var sampleFilterSet =
-                await CreateSampleFilterSetAsync(filterSet, SAMPLE_TYPE.PREDICTION, cancellationToken)
+                await CreateSampleFilterSetAsync(filterSet, SAMPLE_TYPE.Predicted, cancellationToken)
                     .ConfigureAwait(false);
             if (sampleFilterSet == null) return;
             
@@ -1088,7 +1088,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             if (samples.Count == 0) return;
 
             // Predictions are looked up only inside recipes.
-            var results = await LoadResultsBySample(samples.ToList(), SAMPLE_TYPE.PREDICTION,
+            var results = await LoadResultsBySample(samples.ToList(), SAMPLE_TYPE.Predicted,
                 new List<RESULT_TYPE> { RESULT_TYPE.RECIPE }, filterSet, cancellationToken).ConfigureAwait(false);
 
             foreach (var result in results)
@@ -1096,7 +1096,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 if (result.Folder != null)
                 {
                     var searchResult = CreateSearchResult(result, colorCoordinateTarget,
-                        SearchDataTypeEnum.Predicted, filterSet, Array.Empty<IColorantSetPreview>());
+                        SearchDataTypeEnum.Prediction, filterSet, Array.Empty<IColorantSetPreview>());
 
                     if (result.Folder is Folder folder)
                     {
@@ -1228,10 +1228,10 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             var excludeSampleResults = false;
             switch (sampleType)
             {
-                case SAMPLE_TYPE.CATALOG:
+                case SAMPLE_TYPE.CatalogShade:
                     excludeSampleResults = filterSet.SearchCatalogInQcJob || filterSet.SearchCatalogInRecipe;
                     break;
-                case SAMPLE_TYPE.STANDARD:
+                case SAMPLE_TYPE.Standard:
                     excludeSampleResults = filterSet.SearchStandardInQcJob || filterSet.SearchStandardInRecipe;
                     break;
             }
@@ -1700,9 +1700,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             var resultFilterSet = new ResultFilterSet
             {
                 ExcludePhysical = sampleType != SAMPLE_TYPE.SAMPLE,
-                ExcludePredicted = sampleType != SAMPLE_TYPE.PREDICTION,
+                ExcludePredicted = sampleType != SAMPLE_TYPE.Predicted,
                 ExcludeSharedBlobs = true,
-                ExcludeStandard = sampleType != SAMPLE_TYPE.STANDARD && sampleType != SAMPLE_TYPE.CATALOG,
+                ExcludeStandard = sampleType != SAMPLE_TYPE.Standard && sampleType != SAMPLE_TYPE.CatalogShade,
                 ExcludeTarget = true,
                 ExcludeSubstrate = true,
                 ExcludeWhitebase = true,
@@ -1725,7 +1725,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             {
                 // The key set for the current sample kind is cleared before each chunk. Otherwise
                 // keys from earlier chunks would accumulate into every later query.
-                if (sampleType == SAMPLE_TYPE.STANDARD || sampleType == SAMPLE_TYPE.CATALOG)
+                if (sampleType == SAMPLE_TYPE.Standard || sampleType == SAMPLE_TYPE.CatalogShade)
                 {
                     resultFilterSet.StandardSamplePk = null;
                 }
@@ -1733,14 +1733,14 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 {
                     resultFilterSet.PhysicalSamplePk = null;
                 }
-                else if (sampleType == SAMPLE_TYPE.PREDICTION)
+                else if (sampleType == SAMPLE_TYPE.Predicted)
                 {
                     resultFilterSet.PredictedSamplePk = null;
                 }
 
                 foreach (var i in sampleBatch)
                 {
-                    if (sampleType == SAMPLE_TYPE.STANDARD || sampleType == SAMPLE_TYPE.CATALOG)
+                    if (sampleType == SAMPLE_TYPE.Standard || sampleType == SAMPLE_TYPE.CatalogShade)
                     {
                         resultFilterSet.AddStandardSamplePks(i.Oid);
                     }
@@ -1748,7 +1748,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                     {
                         resultFilterSet.AddPhysicalSamplePks(i.Oid);
                     }
-                    else if (sampleType == SAMPLE_TYPE.PREDICTION)
+                    else if (sampleType == SAMPLE_TYPE.Predicted)
                     {
                         resultFilterSet.AddPredictedSamplePks(i.Oid);
                     }
@@ -1892,7 +1892,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 sample = result.PhysicalSample;
                 sampleOid = result.PhysicalSampleOid;
             }
-            else if (searchDataType == SearchDataTypeEnum.Predicted)
+            else if (searchDataType == SearchDataTypeEnum.Prediction)
             {
                 sample = result.PredictedSample;
                 sampleOid = result.PredictedSampleOid;
@@ -2160,7 +2160,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                     dto["DeltaE2000"] = deltaE2000Calculator.Calculate(
                         colorCoordinateTarget.ToLabChDto(illuminantObserver),
                         colorCoordinateSample.ToLabChDto(illuminantObserver)).DeltaE2000;
-                    dto["DeltaECmc"] = deltaECmcCalculator.CalcCmc(colorCoordinateTarget, colorCoordinateSample).DeltaCMC;
+                    dto["DeltaECmc"] = deltaECmcCalculator.CalcCmc(colorCoordinateTarget, colorCoordinateSample, Selratia.Domain.Constants.Constants.DefaultDeltaECmcL, Selratia.Domain.Constants.Constants.DefaultDeltaECmcC).DeltaCMC;
                     dto["deltaE"] = deltaLabChResult.DeltaE;
                     dto["deltaL"] = deltaLabChResult.DeltaL;
                     dto["deltaa"] = deltaLabChResult.DeltaA;

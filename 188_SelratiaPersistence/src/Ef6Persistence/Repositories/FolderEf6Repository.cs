@@ -22,7 +22,6 @@ using Selratia.Framework;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.Utilities;
 using Selratia.Library.Backend.Abstractions.Dto;
 using Selratia.Library.Backend.Abstractions.Enums;
 using Selratia.Library.Backend.Abstractions.Interfaces.ExternalApi;
@@ -76,7 +75,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         
         private async Task<IList<Folder>> GetFolderTrees(IList<Guid> oids, Expression<Func<Folder, object>>[] includes, int numLevels, bool checkUserGroups, bool excludeCustomProperties, CancellationToken ct)
         { 
-            using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+            using (var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 // Include paths whose text mentions AbstractChildFolders are dropped, so children
                 // are never eager-loaded through an include. Each level is fetched by LoadChildren
@@ -114,7 +113,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// negative numLevels never reaches 0 or 1 by counting down, so the walk only ends when a
         /// level returns no children.
         /// </summary>
-        private async Task<IList<Folder>> LoadChildren(IList<Guid> parentFolderOids, CancellationToken cancellationToken, ISelratiaDbContext ctx, int numLevels, bool checkUserGroups, bool excludeCustomProperties, params Expression<Func<Folder, object>>[] includes)
+        private async Task<IList<Folder>> LoadChildren(IList<Guid> parentFolderOids, CancellationToken cancellationToken, IColibriDbContext ctx, int numLevels, bool checkUserGroups, bool excludeCustomProperties, params Expression<Func<Folder, object>>[] includes)
         {
             var filterSet = new FolderFilterSet();            
             if (checkUserGroups)
@@ -200,7 +199,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             filterSet.ExcludePrivateCustomProperties = excludeCustomProperties;
 
             IList<Folder> folders;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+            using (IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folders = await Repository.GetByFilterAsync<Folder>(ct, ctx, GetPredicateExpression(filterSet, ct), includes).ConfigureAwait(false);                
             }
@@ -269,7 +268,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
             Expression<Func<Folder, object>>[] includes = { x => x.UserGroupFolder };
 
-            using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+            using (var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folders.AddRange(await Repository.GetByFilterAsync<Folder>(ct, ctx, GetPredicateExpression(filterSet, ct), includes).ConfigureAwait(false));                
             }
@@ -280,7 +279,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         public override async Task<IList<Folder>> GetByFilterAsync(FilterSet filterSet, CancellationToken cancellationToken)
         {
             IList<Folder> folders;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+            using (IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folders = await Repository.GetByFilterAsync<Folder>(cancellationToken, ctx, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
                 // Custom properties are loaded only on request, and while the context is still
@@ -304,7 +303,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             }
 
             IList<Folder> folders;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+            using (IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 // A SelectedOid selects navigation mode, which cannot be combined with primary-key
                 // or parent-key filters. It also cannot be combined with top-level-only when a
@@ -328,7 +327,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                     }
                     else
                     {
-                        var folder = await Repository.GetSingleAsync(cancellationToken, (ISelratiaDbContext)ctx, filterSet.SelectedOid).ConfigureAwait(false);
+                        var folder = await Repository.GetSingleAsync(cancellationToken, (IColibriDbContext)ctx, filterSet.SelectedOid).ConfigureAwait(false);
                         await GetFoldersRecursiveAsync(ctx, folder, filterSet.Depth, filterSet.UserGroups, cancellationToken).ConfigureAwait(false);
                         folders = new List<Folder> { folder };
                     }
@@ -362,7 +361,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         public override async Task<Folder> GetSingleAsync(Guid id, CancellationToken cancellationToken)
         {
             Folder folder;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+            using (IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folder = await Repository.GetSingleAsync(cancellationToken, ctx, id, GetIncludesFull()).ConfigureAwait(false);
 
@@ -373,7 +372,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         public async Task<FolderSlim> GetSingleSlimAsync(Guid oid, CancellationToken cancellationToken)
         {
             AbstractFolder folder;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+            using (IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folder = await Repository.GetSingleAsync(cancellationToken, ctx, oid).ConfigureAwait(false);
 
@@ -384,7 +383,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         public override async Task<IList<Folder>> GetAllAsync(CancellationToken cancellationToken)
         {
             IList<Folder> folders;
-            using (ISelratiaDbContext ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+            using (IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
             {
                 folders = await Repository.GetAllAsync(cancellationToken, ctx, GetIncludesFull()).ConfigureAwait(false);
 
@@ -421,7 +420,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                     RemoveInaccessibleChildFolders(folder.AbstractChildFolders[i], userGroupOids);
 
                     // A child with no UserGroupFolder entries at all is always removed.
-                    if (folder.AbstractChildFolders[i].UserGroupFolder.FirstOrDefault(ugf => userGroupOids.Any(ugo => ugo == ugf.SelratiaUserGroupOid)) == null)
+                    if (folder.AbstractChildFolders[i].UserGroupFolder.FirstOrDefault(ugf => userGroupOids.Any(ugo => ugo == ugf.ColibriUserGroupOid)) == null)
                     {                        
                         folder.AbstractChildFolders.RemoveAt(i);
                     }
@@ -484,7 +483,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// group filter. It then follows RealChildFolders. A depth of 0 stops at once, and a
         /// negative depth keeps going until a folder has no children.
         /// </summary>
-        private async Task GetFoldersRecursiveAsync(ISelratiaDbContext ctx, AbstractFolder givenFolder, int depth, HashSet<Guid> givenUserGroups, CancellationToken cancellationToken)
+        private async Task GetFoldersRecursiveAsync(IColibriDbContext ctx, AbstractFolder givenFolder, int depth, HashSet<Guid> givenUserGroups, CancellationToken cancellationToken)
         {
             if (depth == 0)
             {
@@ -622,7 +621,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
         protected override IList<Expression<Func<Folder, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
         {
-            return this.GetPrimaryKeyAndNameExpressions(filterSet, false);
+            return this.GetPrimaryKeyAndNameExpressions<Folder>(filterSet, false);
 
         }
         
@@ -660,7 +659,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 .Or(entity => entity.FolderType == folderTypeQuery), false);
 
             var expressionUserGroups = GetCollectionExpression(filterSet.UserGroups, (current, userGroupOid) => (current)
-                .Or(folder => folder.UserGroupFolder.Any(userGroupFolder => userGroupFolder.SelratiaUserGroupOid == userGroupOid))
+                .Or(folder => folder.UserGroupFolder.Any(userGroupFolder => userGroupFolder.ColibriUserGroupOid == userGroupOid))
                 , false);
 
 

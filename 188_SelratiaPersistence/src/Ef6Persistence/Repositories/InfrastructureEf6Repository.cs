@@ -31,7 +31,7 @@ public class InfrastructureEf6Repository : IEf6Repository, IInfrastructureReposi
         // string.
         FormattableString sqlQuery = $"SELECT @@VERSION";
 
-        return _sqlScriptRunner.ExecuteScriptWithResultAsTypeAsync<string>(dbConnection, true, sqlQuery, cancellationToken: ct);
+        return _sqlScriptRunner.ExecuteScriptWithResultAsTypeAsync<string>(dbConnection, true, sqlQuery, timeOutFactor: null, ct: ct);
     }
 
     /// <summary>
@@ -50,6 +50,6 @@ public class InfrastructureEf6Repository : IEf6Repository, IInfrastructureReposi
         // matches the database that connection points at.
         FormattableString sqlQuery = $"SELECT compatibility_level FROM sys.databases WHERE name = '{dbConnection.Catalog}'";
 
-        return _sqlScriptRunner.ExecuteScriptWithResultAsValueAsync<byte>(dbConnection, true, sqlQuery, cancellationToken: ct);
+        return _sqlScriptRunner.ExecuteScriptWithResultAsValueAsync<byte>(dbConnection, true, sqlQuery, timeOutFactor: null, ct: ct);
     }
 }

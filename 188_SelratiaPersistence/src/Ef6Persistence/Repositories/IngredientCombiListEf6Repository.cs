@@ -36,8 +36,9 @@ public class IngredientCombiListEf6Repository : Ef6RepositoryBase<IngredientComb
             cancellationToken,
             GetPredicateExpression(filterSet, cancellationToken),
             GetIncludes(filterSet),
-            orderByDescending: entity => entity.ModificationDate,
-            rowCountLimit: filterSet.MaxResults).ConfigureAwait(false);
+            orderBy: entity => entity.ModificationDate,
+            maxResults: filterSet.MaxResults,
+            orderByDesc: true).ConfigureAwait(false);
     }
 
     public IList<IngredientCombiList> GetByFilter(IngredientCombiListFilterSet filterSet, CancellationToken cancellationToken)

@@ -132,7 +132,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             // avoiding lazy loads per row.
             return new System.Linq.Expressions.Expression<System.Func<Ingredient_UserGroup_Price, object>>[]
             {
-                i => i.SelratiaUserGroup,
+                i => i.ColibriUserGroup,
                 i => i.Ingredient,
             };
         }
@@ -149,9 +149,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             // Several user group ids are ORed: a row matches if its group is any of them. The
             // false seed lets the first Or decide alone.
             var selratiaUserGroupOidExpression = GetCollectionExpression(
-                filterSet.SelratiaUserGroupOids,
+                filterSet.ColibriUserGroupOids,
                 (current, selratiaUserGroupOid) =>
-                    current.Or(entity => entity.SelratiaUserGroupOid == selratiaUserGroupOid),
+                    current.Or(entity => entity.ColibriUserGroupOid == selratiaUserGroupOid),
                 false
             );
 

@@ -6,7 +6,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using Selratia.Domain.Constants.FolderType;
+using static Selratia.Domain.Constants.FolderType;
 using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.EntitySearchParameters;
@@ -60,7 +60,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
         {
             // The predicates and includes both depend on filterSet, and MaxResults caps the number
             // of rows.
-            var jobs = await Repository.GetByFilterAsync(cancellationToken, ctx, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), null, null, filterSet.MaxResults, null, null, false).ConfigureAwait(false);
+            var jobs = await Repository.GetByFilterAsync<JobBase>(cancellationToken, ctx, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), null, null, filterSet.MaxResults, null, null, false).ConfigureAwait(false);
 
             if (!filterSet.ForNavigation)
             {
@@ -181,7 +181,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
                 {
                     // Expand inlines any LinqKit invocations in the predicate built so far, so the
                     // tree stays translatable once the hand-built lambda is OR-ed onto it.
-                    var original = colorDifferenceExpression.Expand();
+                    var original = ((Expression<Func<JobBase, bool>>)colorDifferenceExpression).Expand();
 
                     var job = Expression.Parameter(typeof(JobBase), "job");
 
@@ -292,7 +292,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
 
                 if (filterSet.SearchColorByPredictedSample)
                 {
-                    var original = colorDifferenceExpression.Expand();
+                    var original = ((Expression<Func<JobBase, bool>>)colorDifferenceExpression).Expand();
 
                     var job = Expression.Parameter(typeof(JobBase), "job");
 
@@ -401,7 +401,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
 
                 if (filterSet.SearchColorByPhysicalSample)
                 {
-                    var original = colorDifferenceExpression.Expand();
+                    var original = ((Expression<Func<JobBase, bool>>)colorDifferenceExpression).Expand();
 
                     var job = Expression.Parameter(typeof(JobBase), "job");
 
@@ -508,7 +508,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
 
                 if (filterSet.SearchColorByTargetSample)
                 {
-                    var original = colorDifferenceExpression.Expand();
+                    var original = ((Expression<Func<JobBase, bool>>)colorDifferenceExpression).Expand();
 
                     var job = Expression.Parameter(typeof(JobBase), "job");
 
@@ -641,7 +641,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
             {
                 if (filterSet.SearchColorByStandardSample)
                 {
-                    var original = contrastDifferenceExpression.Expand();
+                    var original = ((Expression<Func<JobBase, bool>>)contrastDifferenceExpression).Expand();
 
                     var job = Expression.Parameter(typeof(JobBase), "job");
 
@@ -696,7 +696,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
 
                 if (filterSet.SearchColorByPredictedSample)
                 {
-                    var original = contrastDifferenceExpression.Expand();
+                    var original = ((Expression<Func<JobBase, bool>>)contrastDifferenceExpression).Expand();
 
                     var job = Expression.Parameter(typeof(JobBase), "job");
 
@@ -748,7 +748,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
 
                 if (filterSet.SearchColorByPhysicalSample)
                 {
-                    var original = contrastDifferenceExpression.Expand();
+                    var original = ((Expression<Func<JobBase, bool>>)contrastDifferenceExpression).Expand();
 
                     var job = Expression.Parameter(typeof(JobBase), "job");
 
@@ -800,7 +800,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
 
                 if (filterSet.SearchColorByTargetSample)
                 {
-                    var original = contrastDifferenceExpression.Expand();
+                    var original = ((Expression<Func<JobBase, bool>>)contrastDifferenceExpression).Expand();
 
                     var job = Expression.Parameter(typeof(JobBase), "job");
 
@@ -962,7 +962,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
     {
         using IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
         {
-            var jobs = await Repository.GetByFilterAsync(cancellationToken, ctx, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), null, null, filterSet.MaxResults, null, null, false).ConfigureAwait(false);
+            var jobs = await Repository.GetByFilterAsync<JobBase>(cancellationToken, ctx, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), null, null, filterSet.MaxResults, null, null, false).ConfigureAwait(false);
 
             if (jobs.Count == 0)
             {

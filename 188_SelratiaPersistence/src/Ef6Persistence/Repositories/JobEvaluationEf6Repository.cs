@@ -47,7 +47,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
         public new async Task<IList<JobEvaluation>> GetByFilterAsync(JobEvaluationFilterSet filterSet, CancellationToken cancellationToken)
         {
-            var jobSequences = await this.Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
+            var jobSequences = await this.Repository.GetByFilterAsync<JobEvaluation>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
             return jobSequences;
         }
 

@@ -53,7 +53,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
         public async Task<IList<JobMeasurementData>> GetByFilterAsync(JobMeasurementDataFilterSet filterSet, CancellationToken cancellationToken)
         {
-           var jobMeasurements = await this.Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
+           var jobMeasurements = await this.Repository.GetByFilterAsync<JobMeasurementData>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
            return jobMeasurements;
         }
 

@@ -55,7 +55,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// </summary>
         internal async Task<IList<JobMeasurement>> GetByFilterAsync(IColibriDbContext ctx, JobMeasurementFilterSet filterSet, CancellationToken cancellationToken)
         {
-            IList<JobMeasurement> jobMeasurements = await Repository.GetByFilterAsync(cancellationToken, ctx, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
+            IList<JobMeasurement> jobMeasurements = await Repository.GetByFilterAsync<JobMeasurement>(cancellationToken, ctx, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
             return jobMeasurements;
         }
 

@@ -68,9 +68,9 @@ public class JobSettingsEf6Repository : Ef6RepositoryBase<JobSettings>, IJobSett
     {
         // ConfigureAwait(false) lets the continuation run without the caller's synchronization
         // context.
-        return await Repository.GetByFilterAsync(cancellationToken,
-                                                  predicateExpression: GetPredicateExpression(filterSet, cancellationToken),
-                                                  includes: GetIncludes(filterSet),
+        return await Repository.GetByFilterAsync<JobSettings>(cancellationToken,
+                                                  predicates: GetPredicateExpression(filterSet, cancellationToken),
+                                                  includeProperties: GetIncludes(filterSet),
                                                   maxResults: filterSet.MaxResults).
             ConfigureAwait(continueOnCapturedContext: false);
     }

@@ -72,9 +72,9 @@ public class JobTargetEf6Repository : Ef6RepositoryBase<JobTarget>, IJobTargetRe
                                                                 CancellationToken cancellationToken)
     {
         // ConfigureAwait(false) means the continuation does not return to the caller's context.
-        return await Repository.GetByFilterAsync(cancellationToken,
-                                                  predicateExpression: GetPredicateExpression(filterSet, cancellationToken),
-                                                  includes: GetIncludes(filterSet),
+        return await Repository.GetByFilterAsync<JobTarget>(cancellationToken,
+                                                  predicates: GetPredicateExpression(filterSet, cancellationToken),
+                                                  includeProperties: GetIncludes(filterSet),
                                                   maxResults: filterSet.MaxResults).
             ConfigureAwait(continueOnCapturedContext: false);
     }

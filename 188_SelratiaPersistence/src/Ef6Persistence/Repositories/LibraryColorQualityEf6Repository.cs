@@ -5,7 +5,6 @@ using Selratia.Domain;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.FolderAggregate;
-using Selratia.Domain.DbEntities.Translations;
 using Selratia.Domain.DbModelFragments;
 using Selratia.Domain.DbModelFragments.Folder;
 using Selratia.Domain.DbModelFragments.Search;
@@ -28,7 +27,7 @@ public class LibraryColorQualityEf6Repository(
     public async Task<IReadOnlyCollection<LibraryColorQualityDto>> GetColorQualityByFolderAsync(Guid folderOid,
         CancellationToken ct = default)
     {
-        await using var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
+        using var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
 
         using var _ = new ReadonlyRepositoryContext();
 
@@ -78,7 +77,7 @@ public class LibraryColorQualityEf6Repository(
             ColorQualitySortingKeyEnum sortKey, SortingDirectionEnum sortDirection,
             CancellationToken ct = default)
     {
-        await using var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
+        using var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
 
         using var _ = new ReadonlyRepositoryContext();
         
@@ -121,7 +120,7 @@ public class LibraryColorQualityEf6Repository(
         // tie-breaker, so jobs with equal names or dates can move between pages.
         IQueryable<LibraryColorQualityDto> orderedQuery = sortKey switch
         {
-            ColorQualitySortingKeyEnum.Alphabetical => sortDirection == SortingDirectionEnum.Descending
+            ColorQualitySortingKeyEnum.Name => sortDirection == SortingDirectionEnum.Descending
                 ? query.OrderByDescending(c => c.Name)
                 : query.OrderBy(c => c.Name),
             ColorQualitySortingKeyEnum.ModificationDate => sortDirection == SortingDirectionEnum.Descending
@@ -157,7 +156,7 @@ public class LibraryColorQualityEf6Repository(
         // expression, so the Contains below becomes an IN list over these group ids.
         IReadOnlyCollection<Guid> userGroups = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserGroupsFromClaims();
 
-        await using var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
+        using var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
 
         using var _ = new ReadonlyRepositoryContext();
 

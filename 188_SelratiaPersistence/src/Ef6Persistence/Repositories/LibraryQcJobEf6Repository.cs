@@ -1,3 +1,4 @@
+using Selratia.Domain.DbModelFragments.QualityControl;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -29,7 +30,7 @@ public class LibraryQcJobEf6Repository : IEf6Repository, ILibraryQcJobRepository
     {
         // The context uses the read-only connection and is disposed on return, so nothing here may
         // write or be lazily loaded afterwards.
-        using (var ctx = new SelratiaDbContext(userDbConnection.ReadonlyColibriDbConnection))
+        using (var ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection))
         {
             using (new ReadonlyRepositoryContext())
             {

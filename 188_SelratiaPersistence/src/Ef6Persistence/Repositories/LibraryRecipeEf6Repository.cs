@@ -1,3 +1,4 @@
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
@@ -41,7 +42,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 			// The caller's token is linked with a five-minute timeout. Whichever fires first
 			// cancels the queries.
 			using (var readonlySelratiaDbContext =
-				   new SelratiaDbContext(_userDbConnection.ReadonlyColibriDbConnection))
+				   new ColibriDbContext(_userDbConnection.ReadonlyColibriDbConnection))
 			using (var readonlyContext = new ReadonlyRepositoryContext())
 			using (var timeoutCts = new CancellationTokenSource(TimeSpan.FromMinutes(5)))
 			using (var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(ct, timeoutCts.Token))
@@ -137,7 +138,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 		{
 			// This mirrors the context, timeout and cancellation setup of GetRecipeByFolderAsync.
 			using (var readonlySelratiaDbContext =
-				   new SelratiaDbContext(_userDbConnection.ReadonlyColibriDbConnection))
+				   new ColibriDbContext(_userDbConnection.ReadonlyColibriDbConnection))
 			using (var readonlyContext = new ReadonlyRepositoryContext())
 			using (var timeoutCts = new CancellationTokenSource(TimeSpan.FromMinutes(5)))
 			using (var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(ct, timeoutCts.Token))

@@ -1,4 +1,4 @@
-using Selratia.Compute.Abstractions.Core.Infrastructure;
+using Selratia.Domain.DbModelFragments.Standards;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
@@ -141,8 +141,8 @@ public class LibraryStandardEf6Repository(
                 SampleLifeCycleStatusEnum.IN_PROGRESS,
             Selratia.Library.Backend.Abstractions.Enums.LifeCycleStatusEnum.CREATED =>
                 SampleLifeCycleStatusEnum.CREATED,
-            Selratia.Library.Backend.Abstractions.Enums.LifeCycleStatusEnum.ARCHIVED =>
-                SampleLifeCycleStatusEnum.ARCHIVED,
+            Selratia.Library.Backend.Abstractions.Enums.LifeCycleStatusEnum.Archived =>
+                SampleLifeCycleStatusEnum.Archived,
             Selratia.Library.Backend.Abstractions.Enums.LifeCycleStatusEnum.MODIFIED =>
                 SampleLifeCycleStatusEnum.MODIFIED,
             Selratia.Library.Backend.Abstractions.Enums.LifeCycleStatusEnum.DELETED =>

@@ -1,4 +1,3 @@
-using Selratia.Compute.Abstractions.Core.Infrastructure;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.License;
 using Selratia.Domain.EntitySearchParameters;
@@ -60,7 +59,7 @@ public class LicenseEf6Repository : Ef6RepositoryBase<License>, ILicenseReposito
         var predicateExpressions = GetPredicateExpression(filterSet, cancellationToken);
         var includes = GetIncludes(filterSet);
 
-        var licensees = await Repository.GetByFilterAsync(cancellationToken, predicateExpressions, includes,
+        var licensees = await Repository.GetByFilterAsync<License>(cancellationToken, predicateExpressions, includes,
             maxResults: filterSet.MaxResults).ConfigureAwait(false);
 
         return licensees;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.EntityContracts;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;

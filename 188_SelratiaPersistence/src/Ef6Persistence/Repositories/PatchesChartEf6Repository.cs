@@ -74,8 +74,8 @@ public class PatchesChartEf6Repository :
             cancellationToken,
             GetPredicateExpression(filter, cancellationToken),
             includeProperties: GetIncludes(filter),
-            skip: null,
-            max: filter.MaxResults
+            skipResults: null,
+            maxResults: filter.MaxResults
             ).ConfigureAwait(false);
 
         // An empty result returns a new empty list, and sample loading is skipped.
@@ -215,7 +215,7 @@ public class PatchesChartEf6Repository :
         )
     {
         // get the default Predicate expressions
-        IList<Expression<Func<PatchesChart, bool>>> expressions = GetPredicateExpressionFolderPk<PatchesChart>(filterSet, cancellationToken: cancellationToken);
+        IList<Expression<Func<PatchesChart, bool>>> expressions = GetPredicateExpressionFolderPk<PatchesChart>(filterSet, false, cancellationToken);
 
         // Colorquality
         Expression<Func<PatchesChart, bool>> qualityColorPredicate = GetCollectionExpression(filterSet.ColorQualityPk, (current, qcId) => current.Or(pc => pc.ColorQualityId == qcId));

@@ -29,7 +29,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
     {
       // Plain filter sets match only on primary key and name; the user-group condition exists only
       // in the PriceListFilterSet overload.
-      return GetPrimaryKeyAndNameExpressions(filterSet);
+      return GetPrimaryKeyAndNameExpressions<PriceList>(filterSet);
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
       // OnlyUserGroups takes precedence over whatever include level the filter set requests.
       Expression<Func<PriceList, object>>[] includes = filterSet.OnlyUserGroups ? GetIncludesOnlyUserGroups() : GetIncludes(filterSet);
 
-      return (await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), includes, maximumResults: filterSet.MaxResults)
+      return (await Repository.GetByFilterAsync<PriceList>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), includes, maxResults: filterSet.MaxResults)
         .ConfigureAwait(false));
     }
 

@@ -29,7 +29,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
     {
       // Only the folder and key conditions apply, together with the include level the filter
       // requests and MaxResults.
-      return (await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filter, cancellationToken), GetIncludes(filter), maximumResults: filter.MaxResults).ConfigureAwait(false));
+      return (await Repository.GetByFilterAsync<ProductTemplate>(cancellationToken, GetPredicateExpression(filter, cancellationToken), GetIncludes(filter), maxResults: filter.MaxResults).ConfigureAwait(false));
     }
 
     public IList<ProductTemplate> GetByFilter(ProductTemplateFilterSet filter, CancellationToken cancellationToken)
@@ -52,7 +52,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
       // Removes empty GUIDs from the filter set itself before building predicates, so the caller's
       // filter set is changed.
       RemoveEmptyGuids(filterSet);
-      return GetPrimaryKeyAndNameExpressions(filterSet);
+      return GetPrimaryKeyAndNameExpressions<ProductTemplate>(filterSet);
     }
 
 
@@ -60,7 +60,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
     {
       // Goes through the folder-and-key builder with false, the same as the production data
       // lookup.
-      return GetPredicateExpressionFolderPk(filterSet, false, cancellationToken);
+      return GetPredicateExpressionFolderPk<ProductTemplate>(filterSet, false, cancellationToken);
     }
 
     /// <inheritdoc/>

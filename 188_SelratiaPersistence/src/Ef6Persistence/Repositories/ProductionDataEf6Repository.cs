@@ -42,14 +42,14 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 			// filter does not exclude them.
 			if (!filterSet.ExcludeCustomProperties)
 			{
-				var fullyPopulatedProductionDatas = await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maximumResults: filterSet.MaxResults).ConfigureAwait(false);
+				var fullyPopulatedProductionDatas = await Repository.GetByFilterAsync<ProductionData>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
 				// ExcludePrivateCustomProperties is passed through so that the service decides
 				// which properties are loaded.
 				return await customPropertyService.LoadCustomPropertiesAsync(fullyPopulatedProductionDatas.ToList(), filterSet.ExcludePrivateCustomProperties, cancellationToken).ConfigureAwait(false);
 			}
 
 			// Without custom properties, the entities come back exactly as the query returns them.
-			return await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maximumResults: filterSet.MaxResults).ConfigureAwait(false);
+			return await Repository.GetByFilterAsync<ProductionData>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
 		}
 
 		public IList<ProductionData> GetByFilter(ProductionDataFilterSet filterSet, CancellationToken cancellationToken)
@@ -83,7 +83,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 		{
 			// Passing false to the folder lookup is kept the same as in the product template
 			// repository.
-			IList<Expression<Func<ProductionData, bool>>> expressions = GetPredicateExpressionFolderPk(productionDataFilterSet, false, cancellationToken);
+			IList<Expression<Func<ProductionData, bool>>> expressions = GetPredicateExpressionFolderPk<ProductionData>(productionDataFilterSet, false, cancellationToken);
 
 			// Matches any of the requested can-data keys, for example keys {A, B} match CanDataOid
 			// A or B.

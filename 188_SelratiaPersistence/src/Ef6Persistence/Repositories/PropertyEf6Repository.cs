@@ -162,10 +162,10 @@ public class PropertyEf6Repository : Ef6RepositoryBase<Property>, IPropertyRepos
                 GetPredicateExpression(filterSet, cancellationToken),
                 GetIncludes(filterSet),
                 orderBy: null,
-                skip: null,
-                top: filterSet.MaxResults,
-                selectExpression: null,
-                splitNextQuery: null, false)
+                skipResults: null,
+                maxResults: filterSet.MaxResults,
+                groupBy: null,
+                havingMax: null, false)
             .ConfigureAwait(false);
 
         // The filter query loads properties without their types, so the types are attached from

@@ -64,7 +64,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         {
             return
             [
-                i  =>   i.SelratiaTask
+                i  =>   i.ColibriTask
             ];
         }
 
@@ -85,8 +85,8 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         {
             // Within SelratiaTaskKeys the keys are OR-ed, so a record matches if it belongs to any
             // listed task; the EventStatus values are OR-ed among themselves in the same way.
-            Expression<Func<RecipeCalcCompleted, bool>> wouldBeWhereClauseTaskKeyCollection = GetCollectionExpression(filterSet.SelratiaTaskKeys,
-                (current, taskKeyQuery) => current.Or(entity => entity.SelratiaTaskOid == taskKeyQuery));
+            Expression<Func<RecipeCalcCompleted, bool>> wouldBeWhereClauseTaskKeyCollection = GetCollectionExpression(filterSet.ColibriTaskKeys,
+                (current, taskKeyQuery) => current.Or(entity => entity.ColibriTaskOid == taskKeyQuery));
 
             Expression<Func<RecipeCalcCompleted, bool>> query = GetCollectionExpression(filterSet.EventStatus,
                 (current, eventStatus) => current.Or(entity => entity.EventStatus == eventStatus));

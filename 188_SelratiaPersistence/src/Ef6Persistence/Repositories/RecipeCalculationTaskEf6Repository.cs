@@ -1,12 +1,10 @@
+using Selratia.Domain.DbEntities.ColibriTasks;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.TaskType;
+using static Selratia.Domain.Constants.TaskType;
 using Selratia.Domain.DbEntities;
-using Selratia.Domain.DbEntities.SelratiaTasks;
-using Selratia.Domain.Entities;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -37,7 +35,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                                                      .ConfigureAwait(false);
         }
 
-        public async Task<IList<RecipeCalculationTask>> GetByFilterAsync(SelratiaTaskFilterSet filterSet, CancellationToken cancellationToken)
+        public async Task<IList<RecipeCalculationTask>> GetByFilterAsync(ColibriTaskFilterSet filterSet, CancellationToken cancellationToken)
         {
             return await Repository.GetByFilterAsync( cancellationToken,
                                                       GetPredicateExpression(filterSet, cancellationToken),
@@ -49,7 +47,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// Blocks the caller until the async query finishes; running it on Task.Run keeps the await
         /// off the caller's synchronization context.
         /// </summary>
-        public IList<RecipeCalculationTask> GetByFilter(SelratiaTaskFilterSet filterSet, CancellationToken cancellationToken)
+        public IList<RecipeCalculationTask> GetByFilter(ColibriTaskFilterSet filterSet, CancellationToken cancellationToken)
         {
             return Task.Run(() => GetByFilterAsync(filterSet, cancellationToken), cancellationToken).Result;
         }
@@ -61,7 +59,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         protected override IList<Expression<Func<RecipeCalculationTask, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
         {
             RemoveEmptyGuids(filterSet);
-            return GetPrimaryKeyAndNameExpressions(filterSet);
+            return GetPrimaryKeyAndNameExpressions<RecipeCalculationTask>(filterSet);
         }
 
         /// <summary>
@@ -69,7 +67,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// key and name conditions. For example, Status {A,B} with IssuerIds {X} keeps tasks in (A
         /// or B) and issued by X.
         /// </summary>
-        private IList<Expression<Func<RecipeCalculationTask, bool>>> GetPredicateExpression(SelratiaTaskFilterSet filterSet, CancellationToken cancellationToken)
+        private IList<Expression<Func<RecipeCalculationTask, bool>>> GetPredicateExpression(ColibriTaskFilterSet filterSet, CancellationToken cancellationToken)
         {            
             IList<Expression<Func<RecipeCalculationTask, bool>>> predicateExpressions = GetPredicateExpression((FilterSet)filterSet, cancellationToken);
 
@@ -81,8 +79,8 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             var typeExpression = GetCollectionExpression(filterSet.TaskTypes, (current, type) =>
                 PredicateBuilder.Or(current, entity => entity.TaskTypeEnum.HasValue && (int)entity.TaskTypeEnum.Value == (int)type));
 
-            var userIdExpression = GetCollectionExpression(filterSet.SelratiaUserIds, (current, selratiaUserId) =>
-                PredicateBuilder.Or(current, entity => entity.SelratiaUser == selratiaUserId));
+            var userIdExpression = GetCollectionExpression(filterSet.ColibriUserIds, (current, selratiaUserId) =>
+                PredicateBuilder.Or(current, entity => entity.ColibriUser == selratiaUserId));
 
             var issuerIdExpression = GetCollectionExpression(filterSet.IssuerIds, (current, selratiaIssuerId) =>
                 PredicateBuilder.Or(current, entity => entity.IssuerId == selratiaIssuerId));
@@ -97,7 +95,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         {
             return new Expression<Func<RecipeCalculationTask, object>>[]
             {
-                i => i.SelratiaTaskEvents
+                i => i.ColibriTaskEvents
             };
         }
 
@@ -105,9 +103,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// Leaving ExcludeSelratiaTaskEvents false eager-loads the event history; setting it true
         /// returns tasks without their events.
         /// </summary>
-        protected Expression<Func<RecipeCalculationTask, object>>[] GetIncludes(SelratiaTaskFilterSet selratiaTaskFilterSet)
+        protected Expression<Func<RecipeCalculationTask, object>>[] GetIncludes(ColibriTaskFilterSet selratiaTaskFilterSet)
         {
-            if (!selratiaTaskFilterSet.ExcludeSelratiaTaskEvents)
+            if (!selratiaTaskFilterSet.ExcludeColibriTaskEvents)
                 return GetIncludesFull();
             else
                 return new Expression<Func<RecipeCalculationTask, object>>[] { };
@@ -118,12 +116,12 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
         /// Uses the same predicates as GetByFilterAsync, but MaxResults is ignored, so the count
         /// can exceed what a filtered query returns.
         /// </summary>
-        public async Task<int> CountAsync(SelratiaTaskFilterSet filterSet, CancellationToken cancellationToken)
+        public async Task<int> CountAsync(ColibriTaskFilterSet filterSet, CancellationToken cancellationToken)
         {
             return await Repository.CountAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken)).ConfigureAwait(false);
         }
 
-        public int Count(SelratiaTaskFilterSet filterSet, CancellationToken cancellationToken)
+        public int Count(ColibriTaskFilterSet filterSet, CancellationToken cancellationToken)
         {
             return Task.Run(() => CountAsync(filterSet, cancellationToken), cancellationToken).Result;
         }

@@ -1,4 +1,3 @@
-using Selratia.Domain.DbEntities.CqDbEntities;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Persistence.Common;

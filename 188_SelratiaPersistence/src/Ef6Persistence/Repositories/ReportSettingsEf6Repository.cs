@@ -19,7 +19,7 @@ public class ReportSettingsEf6Repository(IEntityRepository<ReportSettings, Guid>
     public async Task<IList<ReportSettings>> GetByFilterAsync(ReportSettingsFilterSet filterSet,
         CancellationToken cancellationToken)
     {
-        return await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken),
+        return await Repository.GetByFilterAsync<ReportSettings>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken),
             GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
     }
 

@@ -44,7 +44,7 @@ public class ReportSettingsRelationEf6Repository(IEntityRepository<ReportSetting
     public async Task<IList<ReportSettingsRelation>> GetByFilterAsync(ReportSettingsRelationFilterSet filterSet,
         CancellationToken cancellationToken)
     {
-        return await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet),
+        return await Repository.GetByFilterAsync<ReportSettingsRelation>(cancellationToken, GetPredicateExpression(filterSet),
             GetIncludes(filterSet), maxResults: filterSet.MaxResults).ConfigureAwait(false);
     }
 

@@ -16,7 +16,7 @@ public class ResultCodeWarningEf6 : IResultCodeWarning
     public async Task<string> GetLongResultCodeWarningAsync(IReadonlyColibriDbConnection selratiaDbConnection,
         CancellationToken ct = default)
     {
-        using var ctx = new SelratiaDbContext(selratiaDbConnection);
+        using var ctx = new ColibriDbContext(selratiaDbConnection);
         // Only counts rows, so change tracking is turned off.
         var totalRecords = await ctx.Results.AsNoTracking()
             .CountAsync(r => r.ResultCode.Length > 50, ct)

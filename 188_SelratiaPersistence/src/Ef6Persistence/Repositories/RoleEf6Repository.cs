@@ -40,7 +40,7 @@ public class RoleEf6Repository : Ef6RepositoryBase<Role>, IRoleRepository
     /// </summary>
     protected override IList<Expression<Func<Role, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
     {
-        return GetPrimaryKeyAndNameExpressions(filterSet, false);
+        return GetPrimaryKeyAndNameExpressions<Role>(filterSet, false);
     }
 
     /// <summary>
@@ -75,7 +75,7 @@ public class RoleEf6Repository : Ef6RepositoryBase<Role>, IRoleRepository
     /// </summary>
     internal async Task<IList<Role>> GetByFilterAsync(IColibriDbContext colibriDbContext, RoleFilterSet filterSet, CancellationToken cancellationToken)
     {
-        return await Repository.GetByFilterAsync(cancellationToken, colibriDbContext, GetPredicateExpression(filterSet, cancellationToken), GetIncludesFull(), null, null, filterSet.MaxResults, null).ConfigureAwait(false);
+        return await Repository.GetByFilterAsync<Role>(cancellationToken, colibriDbContext, GetPredicateExpression(filterSet, cancellationToken), GetIncludesFull(), null, null, filterSet.MaxResults, null).ConfigureAwait(false);
     }
 
     public IList<Role> GetByFilter(RoleFilterSet filterSet, CancellationToken cancellationToken)

@@ -57,7 +57,7 @@ public class SettingsEf6Repository(IEntityRepository<Settings, Guid> entityRepos
     public async Task<IList<Settings>> GetByFilterAsync(SettingsFilterSet filterSet, CancellationToken cancellationToken)
     {
         // Includes come from the filter set, so callers choose which related data is loaded.
-        return await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), null, null, filterSet.MaxResults, null).ConfigureAwait(false);
+        return await Repository.GetByFilterAsync<Settings>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), GetIncludes(filterSet), null, null, filterSet.MaxResults, null).ConfigureAwait(false);
     }
 
     public IList<Settings> GetByFilter(SettingsFilterSet filterSet, CancellationToken cancellationToken)

@@ -30,7 +30,7 @@ public class SlotEf6Repository : Ef6RepositoryBase<Slot>, ISlotRepository
     protected override IList<Expression<Func<Slot, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
     {
         RemoveEmptyGuids(filterSet);
-        return GetPrimaryKeyAndNameExpressions(filterSet);
+        return GetPrimaryKeyAndNameExpressions<Slot>(filterSet);
     }
 
     /// <summary>
@@ -77,7 +77,7 @@ public class SlotEf6Repository : Ef6RepositoryBase<Slot>, ISlotRepository
     internal async Task<IList<Slot>> GetByFilterAsync(IColibriDbContext ctx, SlotFilterSet slotFilterSet,
         CancellationToken cancellationToken)
     {
-        return await Repository.GetByFilterAsync(cancellationToken, ctx, GetPredicateExpression(slotFilterSet, cancellationToken),
+        return await Repository.GetByFilterAsync<Slot>(cancellationToken, ctx, GetPredicateExpression(slotFilterSet, cancellationToken),
             GetIncludesFull(), maxResults:slotFilterSet.MaxResults).ConfigureAwait(false);
     }
 

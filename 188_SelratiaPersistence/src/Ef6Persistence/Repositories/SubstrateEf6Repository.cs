@@ -41,6 +41,6 @@ public class SubstrateEf6Repository : GenericAbstractSampleForSubstrateAndWhiteb
     {
         // Empty GUIDs are removed first so they are not used as primary-key filters.
         RemoveEmptyGuids(filterSet);
-        return GetPrimaryKeyAndNameExpressions(filterSet);
+        return GetPrimaryKeyAndNameExpressions<Substrate>(filterSet);
     }
 }

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
-using ConcurrencyException = Selratia.Domain.Exceptions.ConcurrencyException;
+using ConcurrencyException = Selratia.Domain.Exceptions.ColibriDbUpdateConcurrencyException;
 
 namespace Selratia.Persistence.Ef6Persistence.Repositories;
 
@@ -68,7 +68,7 @@ public class ThicknessDefinitionEf6Repository : Ef6RepositoryBase<ThicknessDefin
     {
         RemoveEmptyGuids(filterSet);
 
-        return GetPrimaryKeyAndNameExpressions(filterSet);
+        return GetPrimaryKeyAndNameExpressions<ThicknessDefinition>(filterSet);
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
-using ConcurrencyException = Selratia.Domain.Exceptions.ConcurrencyException;
+using ConcurrencyException = Selratia.Domain.Exceptions.ColibriDbUpdateConcurrencyException;
 
 namespace Selratia.Persistence.Ef6Persistence.Repositories;
 

@@ -37,7 +37,7 @@ public class UserEf6Repository : Ef6RepositoryBase<ColibriUser>, IUserRepository
 
     protected override IList<Expression<Func<ColibriUser, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
     {
-        return GetPrimaryKeyAndNameExpressions(filterSet);
+        return GetPrimaryKeyAndNameExpressions<ColibriUser>(filterSet);
     }
 
     /// <summary>
@@ -104,7 +104,7 @@ public class UserEf6Repository : Ef6RepositoryBase<ColibriUser>, IUserRepository
     /// </summary>
     private async Task<IList<ColibriUser>> GetByFilterAsync(IColibriDbContext ctx, FilterSet filterSet, CancellationToken cancellationToken)
     {
-        return await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), 
+        return await Repository.GetByFilterAsync<ColibriUser>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken), 
                 GetIncludes(filterSet), null, null, filterSet.MaxResults)
             .ConfigureAwait(continueOnCapturedContext: false);
     }
@@ -115,7 +115,7 @@ public class UserEf6Repository : Ef6RepositoryBase<ColibriUser>, IUserRepository
     /// </summary>
     private async Task<IList<ColibriUser>> GetByFilterAsync(IColibriDbContext ctx, ColibriUserFilterSet filterSet, CancellationToken cancellationToken)
     {
-        return await Repository.GetByFilterAsync(cancellationToken, GetPredicateExpression(filterSet, cancellationToken),
+        return await Repository.GetByFilterAsync<ColibriUser>(cancellationToken, GetPredicateExpression(filterSet, cancellationToken),
                 GetIncludes(filterSet), null, null, filterSet.MaxResults)
             .ConfigureAwait(continueOnCapturedContext: false);
     }

@@ -5,7 +5,6 @@ using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Persistence.Ef6Persistence.GenericRepository;
-using Selratia.Persistence.Ef6Persistence.Utils;
 using LinqKit;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -36,7 +35,7 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
       protected override IList<Expression<Func<Whitebase, bool>>> GetPredicateExpression(FilterSet filterSet, CancellationToken cancellationToken)
       {
          RemoveEmptyGuids(filterSet);
-         return GetPrimaryKeyAndNameExpressions(filterSet);
+         return GetPrimaryKeyAndNameExpressions<Whitebase>(filterSet);
       }
    }
 }

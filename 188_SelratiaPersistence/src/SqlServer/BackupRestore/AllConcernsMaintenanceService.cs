@@ -1,6 +1,5 @@
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Persistence.Maintenance;
 
 namespace Selratia.Persistence.SqlServer.BackupRestore;
 

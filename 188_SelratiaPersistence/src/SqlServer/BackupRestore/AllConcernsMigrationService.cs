@@ -3,7 +3,6 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;
-using Selratia.Persistence.Utilities;
 using Selratia.Framework.Abstractions.Dtos;
 
 namespace Selratia.Persistence.SqlServer.BackupRestore;
@@ -93,14 +92,14 @@ public class AllConcernsMigrationService : IAllConcernsMigrationService
         if (obsoleteDbs.Length > 0) {
             return new AllConcernUpgradeInfo(DatabaseVersionState.Obsolete, obsoleteDbs, concernVersionComparisons);
         }
-        var updatableDbs = concernVersionComparisons.Where(i => i.DbState == DatabaseVersionState.Updatable).ToArray();
+        var updatableDbs = concernVersionComparisons.Where(i => i.DbState == DatabaseVersionState.NeedsUpgrade).ToArray();
         if (updatableDbs.Length > 0) {
-            return new AllConcernUpgradeInfo(DatabaseVersionState.Updatable, updatableDbs, concernVersionComparisons);
+            return new AllConcernUpgradeInfo(DatabaseVersionState.NeedsUpgrade, updatableDbs, concernVersionComparisons);
         }
         // This is reached only when no module is Obsolete or Updatable. Any other state falls
         // through to the exception.
-        if (concernVersionComparisons.All(i => i.DbState == DatabaseVersionState.UpToDate)) {
-            return new AllConcernUpgradeInfo(DatabaseVersionState.UpToDate, [], concernVersionComparisons);
+        if (concernVersionComparisons.All(i => i.DbState == DatabaseVersionState.VersionsMatch)) {
+            return new AllConcernUpgradeInfo(DatabaseVersionState.VersionsMatch, [], concernVersionComparisons);
         }
 
         throw new Exception("Something went wrong when checking concern database versions");

@@ -12,7 +12,6 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;
-using Selratia.Domain.Ui;
 using Selratia.Framework.Interfaces;
 #pragma warning disable CS1591 // Missing XML comment for publicly visible type or member
 namespace Selratia.Persistence.SqlServer.BackupRestore
@@ -106,7 +105,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
 
                             // The response is not disposed here; the caller owns the returned
                             // stream and must consume it before the next part.
-                            return await response.Content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false);
+                            return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
                         }
                         catch (Exception e)
                         {

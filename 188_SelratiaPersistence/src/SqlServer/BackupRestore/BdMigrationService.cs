@@ -10,7 +10,6 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;
-using Selratia.Domain.Ui;
 using Selratia.Framework.Abstractions.Dtos;
 using Selratia.Framework.Interfaces;
 #pragma warning disable CS1591 // Missing XML comment for publicly visible type or member

@@ -7,7 +7,6 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;
-using Selratia.Domain.Ui;
 using Selratia.Framework.Abstractions.Dtos;
 using Selratia.Framework.Interfaces;
 using Selratia.Persistence.Ef6Persistence.Context;
@@ -42,24 +41,24 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
                 // refuses to upgrade it.
                 if (dbVersionInfo.IsUndefined)
                 {
-                    return new ConcernUpgradeInfo(DatabaseVersionState.Ok, " (Colibri)");
+                    return new ConcernUpgradeInfo(DatabaseVersionState.VersionsMatch, " (Colibri)");
                 }
 
                 if (dbVersionInfo.IsSchemaVersionCorrect)
                 {
-                    return new ConcernUpgradeInfo(DatabaseVersionState.Ok, " (Colibri)");
+                    return new ConcernUpgradeInfo(DatabaseVersionState.VersionsMatch, " (Colibri)");
                 }
 
                 if (dbVersionInfo.NeedsModernSchemaUpdate || dbVersionInfo.NeedsLegacySchemaUpdate)
                 {
-                    return new ConcernUpgradeInfo(DatabaseVersionState.UpgradeNeeded, " (Colibri)");
+                    return new ConcernUpgradeInfo(DatabaseVersionState.NeedsUpgrade, " (Colibri)");
                 }
 
                 // Checked after the upgrade cases, so a schema flagged both as needing an update
                 // and too new reports UpgradeNeeded.
                 if (dbVersionInfo.SchemaTooNew)
                 {
-                    return new ConcernUpgradeInfo(DatabaseVersionState.TooNew, " (Colibri)");
+                    return new ConcernUpgradeInfo(DatabaseVersionState.ConnectedWithOldVersion, " (Colibri)");
                 }
 
                 // Reached only when none of the known states apply.

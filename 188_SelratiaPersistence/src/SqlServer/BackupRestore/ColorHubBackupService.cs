@@ -12,7 +12,6 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;
-using Selratia.Domain.Ui;
 using Selratia.Framework.Interfaces;
 #pragma warning disable CS1591 // Missing XML comment for publicly visible type or member
 namespace Selratia.Persistence.SqlServer.BackupRestore
@@ -99,7 +98,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
 
                             // The caller owns the returned stream; the response itself is left
                             // undisposed.
-                            return await response.Content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false);
+                            return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
                         }
                         catch (Exception e)
                         {

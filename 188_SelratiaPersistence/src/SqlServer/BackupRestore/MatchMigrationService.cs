@@ -20,7 +20,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         {
             // Always reports Ok with an empty label, since no match database version can be
             // checked.
-            return Task.FromResult(new ConcernUpgradeInfo(DatabaseVersionState.Ok, ""));
+            return Task.FromResult(new ConcernUpgradeInfo(DatabaseVersionState.VersionsMatch, ""));
         }
 
         /// <inheritdoc />

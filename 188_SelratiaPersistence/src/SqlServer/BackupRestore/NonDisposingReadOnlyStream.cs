@@ -33,7 +33,9 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         /// <summary>
         /// Also a no-op so async disposal leaves the inner stream open.
         /// </summary>
+#if NETCOREAPP3_0_OR_GREATER
         public override ValueTask DisposeAsync() => ValueTask.CompletedTask;
+#endif
 
         /// <inheritdoc />
         public override void Flush()

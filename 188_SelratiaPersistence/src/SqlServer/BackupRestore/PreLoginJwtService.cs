@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.Setup;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Synchronization;
 
@@ -38,7 +37,7 @@ public class PreLoginJwtService : IPreLoginJwtService
             // The platform is taken from the current user connection, so options follow whichever
             // database is active.
             var platform = objectFactory.Create<IUserDbConnection>().ReadonlyColibriDbConnection.GetPlatform();
-            var jwtOptions = selratiaJwtService.GetJwtOptions(platform);
+            var jwtOptions = selratiaJwtService.GetJwtOptions(platform, false);
 
             // The key id and key material together identify the options written; a changed key
             // under the same id is written again.

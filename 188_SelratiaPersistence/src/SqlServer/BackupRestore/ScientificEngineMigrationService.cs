@@ -19,7 +19,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         public Task<ConcernUpgradeInfo> CompareDbToAssemblyVersionAsync(IReadonlyColibriDbConnection selratiaDbConnection, CancellationToken cancellationToken = default)
         {
             // Always Ok; the "se" label just marks the source.
-            return Task.FromResult(new ConcernUpgradeInfo(DatabaseVersionState.Ok, "se"));
+            return Task.FromResult(new ConcernUpgradeInfo(DatabaseVersionState.VersionsMatch, "se"));
         }
 
         /// <inheritdoc />

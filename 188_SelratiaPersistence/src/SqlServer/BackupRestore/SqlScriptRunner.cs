@@ -38,7 +38,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
             IProgress<Domain.ProgressInformation> progress,
             CancellationToken ct = default)
         {
-            await using (var connection = new SqlConnection(priviledged ? dbConnection.ConnectionStringPrivileged : dbConnection.ConnectionString))
+            using (var connection = new SqlConnection(priviledged ? dbConnection.ConnectionStringPrivileged : dbConnection.ConnectionString))
             {
                 await connection.OpenAsync(ct).ConfigureAwait(false);
                 await ExecuteScriptsAsync(
@@ -64,7 +64,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         {
             try
             {
-                await using (var connection = new SqlConnection(privileged ? dbConnection.ConnectionStringPrivileged : dbConnection.ConnectionString))
+                using (var connection = new SqlConnection(privileged ? dbConnection.ConnectionStringPrivileged : dbConnection.ConnectionString))
                 {
                     await connection.OpenAsync(ct).ConfigureAwait(false);
                     // The FormattableString is flattened with ToString, so its arguments are
@@ -123,7 +123,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
         {
             try
             {
-                await using (var connection = new SqlConnection(privileged ? dbConnection.ConnectionStringPrivileged : dbConnection.ConnectionString))
+                using (var connection = new SqlConnection(privileged ? dbConnection.ConnectionStringPrivileged : dbConnection.ConnectionString))
                 {
                     await connection.OpenAsync(ct).ConfigureAwait(false);
                     var result = await CreateSqlCommand(

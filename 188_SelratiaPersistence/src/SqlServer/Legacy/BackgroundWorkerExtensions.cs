@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain;
-using Selratia.Framework.Architecture.SelratiaThreading;
+using static Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Framework.Interfaces;
 
 namespace Selratia.Persistence.SqlServer.Legacy

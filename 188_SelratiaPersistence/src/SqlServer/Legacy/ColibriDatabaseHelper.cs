@@ -87,7 +87,7 @@ public class ColibriDatabaseHelper : IColibriDatabaseHelper
     {
         // Wait() wraps any failure in an AggregateException, unlike GetAwaiter().GetResult() used
         // elsewhere.
-        Task.Run(() => objectFactory.Create<IAllConcernsMigrationService>().TryUpgradeDbsAsync(colibriDbConnection))
+        Task.Run(() => objectFactory.Create<IAllConcernsMigrationService>().TryUpgradeDbsAsync(colibriDbConnection, null))
             .Wait();
     }
 
@@ -863,7 +863,7 @@ public class ColibriDatabaseHelper : IColibriDatabaseHelper
         bool trustServerCertificate)
     {
         var con = new SqlConnection(connectionFactory.Create(serverName, "master",
-                connectionType, userId, password, userId, password, encrypt, trustServerCertificate)
+                connectionType, userId, password, userId, password, encrypt, trustServerCertificate, null, null)
             .ConnectionString);
 
         KillSqlProcesses(con, databaseName);

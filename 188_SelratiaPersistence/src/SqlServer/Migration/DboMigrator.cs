@@ -52,7 +52,7 @@ namespace Selratia.Persistence.SqlServer.Migration
 
 				// One connection is shared by update scripts, stored procedures and optimisation,
 				// so they run in that order on the same session.
-				await using var sqlConnection = new SqlConnection( dbConnection.ConnectionString );
+				using var sqlConnection = new SqlConnection( dbConnection.ConnectionString );
 
 				try
 				{

@@ -118,13 +118,13 @@ namespace Selratia.Persistence.WebApiPersistence.Client
                 // Failure wins once every task is done; failedTasks is never cleared here, so the
                 // status stays failed.
                 if (failedTasks.Count > 0)
-                    Status = MonitorStatus.TasksFailed;
+                    Status = MonitorStatus.Failed;
                 else
-                    Status = MonitorStatus.TasksCompleted;
+                    Status = MonitorStatus.Completed;
             }
             else
             {
-                Status = MonitorStatus.RunningTasks;
+                Status = MonitorStatus.Running;
             }
         }
 

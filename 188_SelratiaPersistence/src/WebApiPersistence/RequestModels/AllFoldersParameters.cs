@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Constants.FolderType;
-using Selratia.Domain.Constants.UserGroup;
+using static Selratia.Domain.Constants.FolderType;
 
 namespace Selratia.Persistence.WebApiPersistence.RequestModels
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Constants.FolderType;
+using static Selratia.Domain.Constants.FolderType;
 
 namespace Selratia.Persistence.WebApiPersistence.RequestModels
 {

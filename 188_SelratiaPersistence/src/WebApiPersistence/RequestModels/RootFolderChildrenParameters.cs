@@ -1,5 +1,5 @@
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Constants.FolderType;
+using static Selratia.Domain.Constants.FolderType;
 using System.Collections.Generic;
 
 namespace Selratia.Persistence.WebApiPersistence.RequestModels

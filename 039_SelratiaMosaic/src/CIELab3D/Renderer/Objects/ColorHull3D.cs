@@ -1,6 +1,5 @@
 using System.Drawing;
 using CIELab3D.ConvexHull;
-using Selratia.Mosaic.CIELab3D.Renderer.Utils;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Mathematics;
 

@@ -16,6 +16,18 @@ namespace Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 /// </summary>
 public class CalculationParameters : ModelBase, IReadOnlyCalculationParameters, IReadOnlySubCalculationParameters, IWeightingInfluence
 {
+    // Defaults a blob column missing from an older blob loads as (used by 188_SelratiaPersistence).
+    public const int DEFAULT_NUMBER_OF_RECIPES = Constants.Constants.DefaultNumberOfRecipes;
+    public const int DEFAULT_NO_DIGITS_COLORIMETRY = Constants.Constants.DefaultNumDigitsColorimetry;
+    public const int DEFAULT_NO_DIGITS_CONC = Constants.Constants.DefaultNumDigitsConcentration;
+    public const int DEFAULT_NO_DIGITS_THICKNESS = Constants.Constants.DefaultNumDigitsThickness;
+    public const double DEFAULT_MAX_DELTA_E = Constants.Constants.DefaultMaxDeltaE;
+    public const double DEFAULT_MAX_MI1 = Constants.Constants.DefaultMaxMi1;
+    public const double DEFAULT_MAX_MI2 = Constants.Constants.DefaultMaxMi2;
+    public const double DEFAULT_CONTRAST_LOWER_LIMIT = Constants.Constants.DefaultContrastLowerLimit;
+    public const double DEFAULT_CONTRAST_UPPER_LIMIT = Constants.Constants.DefaultContrastUpperLimit;
+    public const double DEFAULT_TARGET_CONTRAST = Constants.Constants.DefaultContrast;
+
     /// <summary>
     /// [DefaultValue] only describes a value and never assigns it. A new instance starts with the
     /// field initializers below, or the type default where a field has none.

@@ -12,6 +12,10 @@ namespace Selratia.XSLT.DataSetNavigator
 		Cell
 	};
 
+	/// <summary>
+	/// The position type says which getters have meaning; a DataSet position carries no row and no
+	/// column index.
+	/// </summary>
 	public interface IDataSetPosition
 	{
 		DataSet GetDataSet();

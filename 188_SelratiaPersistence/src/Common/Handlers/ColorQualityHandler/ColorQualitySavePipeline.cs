@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Infrastructure.Persistence.Handlers;
 using Selratia.Persistence.Common.Handlers.Deletion;
 
 namespace Selratia.Persistence.Common.Handlers.ColorQualityHandler;

@@ -1,9 +1,9 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Infrastructure.Persistence.Handlers;
 using Selratia.Domain.Interfaces.Persistence.Handlers;
 using System.Collections.Generic;
 
 namespace Selratia.Persistence.Common.Handlers.ColorQualityHandler;
+using JobCondition = Selratia.Domain.DbEntities.ColorQualityAggregate.JobCondition;
 
 /// <summary>
 /// Gathers the conditions of every job into one list so the condition pipeline runs once per batch

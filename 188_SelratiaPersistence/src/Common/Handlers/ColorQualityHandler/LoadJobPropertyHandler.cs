@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Infrastructure.Persistence.Handlers;
 using Selratia.Domain.Interfaces.Services;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Infrastructure.Persistence.Handlers;
 using Selratia.Domain.Interfaces.Persistence.Handlers;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,9 +1,9 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Infrastructure.Persistence.Handlers;
 using Selratia.Domain.Interfaces.Persistence.Handlers;
 using System.Collections.Generic;
 
 namespace Selratia.Persistence.Common.Handlers.ColorQualityHandler;
+using JobCondition = Selratia.Domain.DbEntities.ColorQualityAggregate.JobCondition;
 
 /// <summary>
 /// Gathers every job's conditions into one list and saves them in one batch.

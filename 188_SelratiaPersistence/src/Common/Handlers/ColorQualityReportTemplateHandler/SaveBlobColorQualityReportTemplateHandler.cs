@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
-using Selratia.Domain.Infrastructure.Persistence.Handlers;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Abstractions.Constants;
 using Selratia.Domain.Abstractions.Interfaces;

@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using Selratia.Domain.Infrastructure.Persistence.Handlers;
 
 namespace Selratia.Persistence.Common.Handlers.ColorantSetHandler;
 

@@ -93,9 +93,9 @@ namespace Selratia.Persistence.Common.Handlers.FormulationParametersHandler
                 formulationParameters.ThicknessDefinitionAbsoluteThickness = row.IsThicknessDefinitionAbsoluteThicknessNull() ? 0 : row.ThicknessDefinitionAbsoluteThickness;
                 // Missing thickness enums fall back to MICROMETERS_WET, OFFSET and
                 // ABSOLUTE_THICKNESS.
-                formulationParameters.ThicknessDefinitionUnitEnum = (Specify.Domain.Models.SampleAggregate.THICKNESS_UNIT)(row.IsThicknessDefinitionUnitEnumNull() ? (int)Specify.Domain.Models.SampleAggregate.THICKNESS_UNIT.MICROMETERS_WET : row.ThicknessDefinitionUnitEnum);
-                formulationParameters.ThicknessDefinitionPrintProcessEnum = (Domain.Constants.PrintProcessEnum)(row.IsThicknessDefinitionPrintProcessEnumNull() ? (int)Domain.Constants.PrintProcessEnum.OFFSET : row.ThicknessDefinitionPrintProcessEnum);
-                formulationParameters.ThicknessDefinitionModeEnum = (Domain.Constants.ThicknessDefinitionModeEnum)(row.IsThicknessDefinitionModeEnumNull() ? (int)Domain.Constants.ThicknessDefinitionModeEnum.ABSOLUTE_THICKNESS : row.ThicknessDefinitionModeEnum);
+                formulationParameters.ThicknessDefinitionUnitEnum = (Specify.Domain.Models.SampleAggregate.THICKNESS_UNIT)(row.IsThicknessDefinitionUnitEnumNull() ? (int)Specify.Domain.Models.SampleAggregate.THICKNESS_UNIT.microns : row.ThicknessDefinitionUnitEnum);
+                formulationParameters.ThicknessDefinitionPrintProcessEnum = (Domain.Constants.PrintProcessEnum)(row.IsThicknessDefinitionPrintProcessEnumNull() ? (int)Domain.Constants.PrintProcessEnum.Offset : row.ThicknessDefinitionPrintProcessEnum);
+                formulationParameters.ThicknessDefinitionModeEnum = (Domain.Constants.ThicknessDefinitionModeEnum)(row.IsThicknessDefinitionModeEnumNull() ? (int)Domain.Constants.ThicknessDefinitionModeEnum.Absolute : row.ThicknessDefinitionModeEnum);
                 formulationParameters.ThicknessDefinitionColorantSetOid = row.IsThicknessDefinitionColorantSetOidNull() ? Guid.Empty : row.ThicknessDefinitionColorantSetOid;
                 formulationParameters.UseThicknessDefinition = !row.IsUseThicknessDefinitionNull() && row.UseThicknessDefinition;
                 // A missing CanSize becomes 100.0 and a missing relative thickness becomes 1.0,

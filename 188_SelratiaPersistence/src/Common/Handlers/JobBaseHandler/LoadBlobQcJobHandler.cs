@@ -6,6 +6,7 @@ using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.QcJobBlob;
+using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
 using Selratia.Domain.Interfaces.Services;
 
 namespace Selratia.Persistence.Common.Handlers.JobBaseHandler;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.MixingSystemAggregate;
 using Selratia.Domain.Interfaces.Persistence.Handlers;
 
 namespace Selratia.Persistence.Common.Handlers.JobSubstrateHandler;

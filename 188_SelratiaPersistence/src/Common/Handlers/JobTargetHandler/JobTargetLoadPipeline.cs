@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.MixingSystemAggregate;
 using Selratia.Domain.DbEntities.PatchesChartAggregate;
 using Selratia.Domain.Interfaces.Persistence.Handlers;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.MixingSystemAggregate;
 using Selratia.Domain.Interfaces.Persistence.Handlers;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;

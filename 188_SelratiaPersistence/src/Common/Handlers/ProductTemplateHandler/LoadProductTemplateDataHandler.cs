@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
+using static Selratia.Domain.Abstractions.Constants.SerializerSettingsEnumerations;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.Interfaces.Services;
@@ -20,7 +20,7 @@ namespace Selratia.Persistence.Common.Handlers.ProductTemplateHandler
         /// </summary>
         readonly SerializerSettings serializerSettings = new SerializerSettings
         {
-            ColibriMissingMemberHandling = Domain.Abstractions.Constants.SerializerSettingsEnumerations.ColibriMissingMemberHandling.Ignore
+            SelratiaMissingMemberHandling = Domain.Abstractions.Constants.SerializerSettingsEnumerations.SelratiaMissingMemberHandling.Ignore
         };
 
         public LoadProductTemplateDataHandler(ISerializationService serializationService, IStreamCompressor streamCompressor)

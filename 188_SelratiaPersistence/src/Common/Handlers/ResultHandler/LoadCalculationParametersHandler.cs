@@ -7,7 +7,6 @@ using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
-using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob.Dataset;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;

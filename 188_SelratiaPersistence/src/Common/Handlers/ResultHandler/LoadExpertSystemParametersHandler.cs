@@ -7,7 +7,6 @@ using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Queries;
 
 namespace Selratia.Persistence.Common.Handlers.ResultHandler;
 

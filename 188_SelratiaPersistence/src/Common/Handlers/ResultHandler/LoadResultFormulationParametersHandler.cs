@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Selratia.Domain.DbEntities.JobAggregate;
-using Selratia.Domain.DbEntities.JobAggregate.FormulationParametersBlob;
-using Selratia.Domain.DbEntities.ProductionAggregate;
 using Selratia.Persistence.Common.Handlers.FormulationParametersHandler;
 
 namespace Selratia.Persistence.Common.Handlers.ResultHandler;

@@ -3,9 +3,7 @@ using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Handlers;
-using Selratia.Domain.Queries.ColorantSetRepository;
 using Selratia.Persistence.Common.Handlers.SampleHandler;
-using Selratia.Persistence.Properties;
 
 namespace Selratia.Persistence.Common.Handlers.ResultHandler;
 

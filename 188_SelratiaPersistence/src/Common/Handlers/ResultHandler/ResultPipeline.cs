@@ -3,7 +3,6 @@ using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Repository;
 using Selratia.Domain.Interfaces.Services;
 
 namespace Selratia.Persistence.Common.Handlers.ResultHandler

@@ -68,7 +68,7 @@ public class LoadAdditionalLimitValuesHandler<TEntity> : GenericHandler<TEntity>
         {
             // Failures are only logged, so the entity keeps its previous AdditionalLimitValues and
             // processing goes on.
-            this.logger.Error(message: "Load additional limit blob failed.", ex: e);
+            this.logger.Error(message: "Load additional limit blob failed.", exception: e);
         }
     }
 }

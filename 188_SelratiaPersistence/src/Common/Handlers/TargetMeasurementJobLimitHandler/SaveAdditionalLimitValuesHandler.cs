@@ -53,12 +53,12 @@ public class SaveAdditionalLimitValuesHandler<TEntity> : GenericHandler<TEntity>
                 return;
             }
 
-            abstractJobLimit.AdditionalLimitValuesBlob = this.streamCompressor.Compress(writer: stream => this.serializationService.Serialize(abstractJobLimit.AdditionalLimitValues, stream, SerializationContext.BlobDeblob));
+            abstractJobLimit.AdditionalLimitValuesBlob = this.streamCompressor.Compress(writeAction: stream => this.serializationService.Serialize(abstractJobLimit.AdditionalLimitValues, stream, SerializationContext.BlobDeblob));
         }
         catch (Exception e)
         {
             // Failures are only logged, and the entity keeps its old blob.
-            this.logger.Error(message: "Save additional limit values blob failed.", ex: e);
+            this.logger.Error(message: "Save additional limit values blob failed.", exception: e);
         }
     }
 }

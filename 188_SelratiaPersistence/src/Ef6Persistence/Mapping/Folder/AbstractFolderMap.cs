@@ -1,6 +1,6 @@
 using System.Data.Entity.ModelConfiguration;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.Constants.FolderType;
+using static Selratia.Domain.Constants.FolderType;
 using Selratia.Domain.DbEntities.FolderAggregate;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping.Folder

@@ -1,5 +1,4 @@
 using Selratia.Domain.DbEntities.PriceCalculationAggregate;
-using Selratia.Domain.DbObjects;
 using System.Data.Entity.ModelConfiguration;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping.PriceCalculation

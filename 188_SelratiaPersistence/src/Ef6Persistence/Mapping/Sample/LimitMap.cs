@@ -1,6 +1,6 @@
 using System.Data.Entity.ModelConfiguration;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.Constants.SpectrumAdjustmentMode;
+using static Selratia.Domain.Constants.SpectrumAdjustmentMode;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping.Sample;
 

@@ -1,6 +1,5 @@
 using System.Data.Entity.ModelConfiguration;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.DbEntities.UserContext;
 
 namespace Selratia.Persistence.Ef6Persistence.Mapping.Sample
 {

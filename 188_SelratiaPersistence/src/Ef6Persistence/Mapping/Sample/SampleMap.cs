@@ -1,5 +1,4 @@
 using System.Data.Entity.ModelConfiguration;
-using Selratia.Domain.DbEntities.GranularityAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SharedBlob;
 using Selratia.Domain.Constants;

@@ -169,7 +169,7 @@ public class V1001BandpassCorrectionAttribute : ICodeMigration
 					continue;
 				}
 
-				await using var stream = streamCompressor.DeCompressIntoStream( blob );
+				using var stream = streamCompressor.DeCompressIntoStream( blob );
 
 				if ( stream == null || !stream.CanRead )
 				{
@@ -188,7 +188,7 @@ public class V1001BandpassCorrectionAttribute : ICodeMigration
 				var baPa = node[ "BaPa" ]?.GetValue<int>();
 				// Only records without a valid corrected or uncorrected value are rewritten, which
 				// makes reruns leave already migrated rows untouched.
-				if ( baPa is not ( (int) ColorQualityBandpassCorrectedState.Corrected or (int) ColorQualityBandpassCorrectedState.Uncorrected ) )
+				if ( baPa is not ( (int) ColorQualityBandpassCorrectedState.Corrected or (int) ColorQualityBandpassCorrectedState.NotCorrected ) )
 				{
 					var id = node[ "InTy" ]?.GetValue<string>();
 					// The state is guessed from the instrument type id stored under "InTy".

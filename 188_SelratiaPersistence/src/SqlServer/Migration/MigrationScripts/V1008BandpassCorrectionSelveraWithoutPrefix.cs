@@ -15,7 +15,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;
-using Selratia.Persistence.Ef6Persistence.ConfigHelper;
 using Selratia.Persistence.Ef6Persistence.GenericContext;
 using Selratia.Framework.Collections;
 
@@ -192,7 +191,7 @@ namespace Selratia.Persistence.SqlServer.Migration.MigrationScripts
                         continue;
                     }
                     
-                    await using Stream? stream = streamCompressor.DeCompressIntoStream(blob);
+                    using Stream? stream = streamCompressor.DeCompressIntoStream(blob);
                     if (stream is null || !stream.CanRead)
                     {
                         oids.Remove(jmd.Oid);

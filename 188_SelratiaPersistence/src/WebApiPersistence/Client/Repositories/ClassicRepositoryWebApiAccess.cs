@@ -572,7 +572,7 @@ using Newtonsoft.Json;
                 { this.logger.Error("Cannot adjust webApi uri"); }
 
             var requestUri = CreateClassicUserLoginUriForAction("CheckColibriUser");
-            var requestParameters = new Selratia.Persistence.WebApiPersistence.RequestModels.CheckColibriUserParameters(userId,password, defaultTimeoutInSeconds);
+            var requestParameters = new Selratia.Persistence.WebApiPersistence.RequestModels.CheckSelratiaUserParameters(userId,password, defaultTimeoutInSeconds);
 
             using var response = await this.httpClient.PostAsync(requestUri, Serialize(requestParameters), cancellationToken).ConfigureAwait(false);
             // A non-success status throws OperationFailed, while rejected credentials come back as

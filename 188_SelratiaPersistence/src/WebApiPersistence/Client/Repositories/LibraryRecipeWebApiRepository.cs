@@ -1,3 +1,4 @@
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
 using Selratia.Domain.Abstractions.Constants;
 using Selratia.Domain.DbModelFragments.Folder;
 using Selratia.Domain.Interfaces.Biz.AppState;

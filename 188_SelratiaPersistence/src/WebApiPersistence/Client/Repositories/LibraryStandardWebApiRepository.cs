@@ -1,3 +1,4 @@
+using Selratia.Domain.DbModelFragments.Standards;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Abstractions.Constants;
 using Selratia.Domain.DbModelFragments.Folder;
@@ -7,7 +8,6 @@ using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Resources;
 using Selratia.Persistence.Common;
 using System;
 using System.Collections.Concurrent;

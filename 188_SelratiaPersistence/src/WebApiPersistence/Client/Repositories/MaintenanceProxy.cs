@@ -66,7 +66,7 @@ public class MaintenanceProxy : IMaintenanceProxy
         // The status code is not checked; an error response body is returned as if it were the
         // backup stream.
         HttpResponseMessage response = await httpClient.GetAsync(this.requestUriBackupRestore, cancellationToken).ConfigureAwait(false);
-        return await response.Content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false);
+        return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
     }
 
     public async Task<HttpResponseMessage> CreateAsync(bool fillInitialData, CancellationToken cancellationToken)

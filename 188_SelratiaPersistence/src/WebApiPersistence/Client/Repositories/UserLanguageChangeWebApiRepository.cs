@@ -17,7 +17,7 @@ namespace Selratia.Persistence.WebApiPersistence.Client.Repositories
     public class UserLanguageChangeWebApiRepository : IUserLanguageChangeRepository
     {
         private readonly UriCreationService uriCreationService;
-        private readonly ISelratiaHttpClient selratiaHttpClient;
+        private readonly IColibriHttpClient selratiaHttpClient;
         private readonly ISerializationService serializationService;
         private readonly IObjectFactory objectFactory;
 
@@ -30,7 +30,7 @@ namespace Selratia.Persistence.WebApiPersistence.Client.Repositories
             ISerializationService serializationService)
         {
             // One HTTP client is created here and reused for every call on this instance.
-            this.selratiaHttpClient = objectFactory.Create<ISelratiaHttpClient>();
+            this.selratiaHttpClient = objectFactory.Create<IColibriHttpClient>();
             this.objectFactory = objectFactory;
             this.uriCreationService = uriCreationService;
             this.serializationService = serializationService;

@@ -1,0 +1,10 @@
+namespace Selratia.Colorimetry;
+
+/// <summary>
+/// Sequence of a spectrum within its sample (the Sample_Spectrum row's Sequence).
+/// </summary>
+public enum AccessSpectrumType
+{
+    // The sample's main spectrum is sequence 1, as 197's CVizSampleBO numbers it.
+    Sample = 1,
+}

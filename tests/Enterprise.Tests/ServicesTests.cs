@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using Microsoft.Extensions.Configuration;
+using Selratia.Services.Logger;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    public class ServicesTests
+    {
+        [Fact]
+        public void ColibriLoggerWritesTheLineToTheFileItsLog4NetConfigurationNames()
+        {
+            // No log4net section and no Log4NetConfig setting: ColibriLogger falls back to the
+            // configuration embedded in 132, which writes to the LogPath property.
+            var logPath = Path.Combine(Path.GetTempPath(), "colibri_log_" + Guid.NewGuid().ToString("N") + ".txt");
+            log4net.GlobalContext.Properties["LogPath"] = logPath;
+            var logger = new ColibriLogger(new ConfigurationBuilder().Build());
+            var line = "services test line " + Guid.NewGuid().ToString("N");
+
+            logger.Info(line);
+
+            string content;
+            using (var stream = new FileStream(logPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+            using (var reader = new StreamReader(stream))
+            {
+                content = reader.ReadToEnd();
+            }
+            Assert.Contains("INFO", content);
+            Assert.Contains(line, content);
+        }
+    }
+}
