@@ -3,7 +3,7 @@ using Selratia.DORRORO.Colibri.Biz.AppState.PreLogin.Handlers;
 using Selratia.DORRORO.Colibri.Biz.AppState.PreLogin.Sequences;
 using Selratia.DORRORO.Colibri.Domain.Interfaces;
 using Selratia.DORRORO.Colibri.Services.ApplicationUtils;
-using Selratia.DORRORO.Colibri.Services.WebApi;
+using Selratia.DORRORO.Selratia.Services.WebApi;
 using Selratia.Biz.AppState;
 using Selratia.Biz.AppState.Abstractions;
 using Selratia.Biz.AppState.Application;
@@ -63,11 +63,11 @@ namespace Selratia.Startup.DORRORO.WindowsService
                 Selratia.Auth.Adapters.Facades.JwtTokenReader>(
                 LifeStyle.Singleton);
             container.Register<IJwtOptionsProvider, ColibriJwtOptionsProvider>(LifeStyle.Singleton);
-            container.Register<IColibriJwtService, ColibriJwtService>(LifeStyle.Singleton);
+            container.Register<IColibriJwtService, SelratiaJwtService>(LifeStyle.Singleton);
             // The concrete type gets its own singleton registration next to the interface, so code
             // that asks for the class directly still gets a container-managed instance.
-            container.Register<ColibriJwtService>(LifeStyle.Singleton);
-            container.Register<ColibriJwtServiceKeeper>(LifeStyle.Transient);
+            container.Register<SelratiaJwtService>(LifeStyle.Singleton);
+            container.Register<SelratiaJwtServiceKeeper>(LifeStyle.Transient);
             container.Register<IConfigurationManager, LocalConfigurationManager>(LifeStyle.Singleton);
             
             // Application-service: (user-db login, connecting to a specific user-db work with this user-db)
@@ -86,7 +86,7 @@ namespace Selratia.Startup.DORRORO.WindowsService
             // (Connecting to a specific system-db as Keeper, is not really a service)
             container.Register<UserDbConnectionKeeper>(LifeStyle.Transient);
             container.Register<IUserDbConnection, UserDbConnectionLocalService>(LifeStyle.Singleton);
-            container.Register<IDispatcher, ColibriNotDispatcher>(LifeStyle.Transient);
+            container.Register<IDispatcher, SelratiaNotDispatcher>(LifeStyle.Transient);
             
             // When the local app gets used in the distribution service
             // (like the desktop app has a user-db on their machine that gets automatically connected,

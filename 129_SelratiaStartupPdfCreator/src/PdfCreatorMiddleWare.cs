@@ -68,7 +68,7 @@ namespace Selratia.Startup.PdfCreator
 
                 var reader = DiContainer.CreateScoped<IJwtTokenReader>();
 
-                ClaimsPrincipal principal = await reader.ReadJwtTokenAsync(token, platformId);
+                ClaimsPrincipal principal = await reader.ReadJwtTokenAsync(token, platformId, false);
 
                 return principal;
             }

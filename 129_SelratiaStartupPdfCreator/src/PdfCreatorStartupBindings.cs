@@ -48,19 +48,19 @@ namespace Selratia.Startup.PdfCreator
             container.Register<IDateTimeAdapter, SystemDateTimeAdapter>(LifeStyle.Scoped);
             container.Register<UserDbConnectionKeeper>(LifeStyle.Scoped);
             container.Register<IUserDbConnection, UserDbConnectionCoreWebApplication>(LifeStyle.Singleton);
-            container.Register<IDispatcher, ColibriNotDispatcher>(LifeStyle.Scoped);
+            container.Register<IDispatcher, SelratiaNotDispatcher>(LifeStyle.Scoped);
             container.Register<IConfigReader,DummyDbConfigReader>(LifeStyle.Scoped);
 
             // PdfCreatorMiddleWare resolves this and IColibriPlatformProvider on each request
             // through DiContainer.CreateScoped.
             container.Register<IJwtTokenReader,JwtTokenReader>(LifeStyle.Scoped);
-            container.Register<IJwtOptionsProvider, ColibriJwtOptionsProvider>(LifeStyle.Scoped);
-            container.Register<IColibriJwtService, ColibriJwtService>(LifeStyle.Scoped);
+            container.Register<IJwtOptionsProvider, SelratiaJwtOptionsProvider>(LifeStyle.Scoped);
+            container.Register<IColibriJwtService, SelratiaJwtService>(LifeStyle.Scoped);
 
             // Also registered as its own concrete type, so it can be resolved directly as well as
             // through IColibriJwtService.
-            container.Register<ColibriJwtService>(LifeStyle.Scoped);
-            container.Register<ColibriJwtServiceKeeper>(LifeStyle.Scoped);
+            container.Register<SelratiaJwtService>(LifeStyle.Scoped);
+            container.Register<SelratiaJwtServiceKeeper>(LifeStyle.Scoped);
 
             container.Register<IConfigurationManager,AppSettingsJsonConfigManager>(LifeStyle.Scoped);
 

@@ -14,7 +14,6 @@ using Microsoft.Extensions.DependencyInjection;
 using SimpleInjector;
 using SimpleInjector.Lifestyles;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.SimpleInjector.Adapters;
 using Selratia.Services;
 
 namespace Selratia.Startup.PdfCreator
@@ -26,7 +25,7 @@ namespace Selratia.Startup.PdfCreator
             Container? simpleInjectorContainer = null;
             ISimpleInjectorContainer? colibriSimpleInjectorContainer = null;
 
-            services.UseColibriBindingsWithSimpleInjector(c =>
+            var selratiaServices = services.UseSelratiaBindingsWithSimpleInjector(c =>
             {
                 c.Options.ResolveUnregisteredConcreteTypes = true;
                 c.Options.EnableAutoVerification = false;
@@ -49,13 +48,13 @@ namespace Selratia.Startup.PdfCreator
                 colibriSimpleInjectorContainer = s;
             });
 
-            services.Add<AuthBindings>();
-            services.Add<AuthEfCoreBindings>();
-            services.Add(new AuthAspNetCoreBindings(null, null));
-            services.Add<DomainBindings>();
-            services.Add<ServiceBindings>();
-            services.Add<BizBindings>();
-            services.Add<PdfCreatorStartupBindings>();
+            selratiaServices.Add<AuthBindings>();
+            selratiaServices.Add<AuthEfCoreBindings>();
+            selratiaServices.Add(new AuthAspNetCoreBindings(null, null));
+            selratiaServices.Add<DomainBindings>();
+            selratiaServices.Add<ServiceBindings>();
+            selratiaServices.Add<BizBindings>();
+            selratiaServices.Add<PdfCreatorStartupBindings>();
 
             services.AddSettingsServiceClient();
 

@@ -82,9 +82,9 @@ namespace Selratia.Startup.PdfCreator
             services.AddSingleton<ILocalServiceSettingsReadService, DummyServiceSettingsReadService>();
             services.AddSingleton<IJwtOptionsProvider, SelratiaJwtOptionsProvider>();
             services.AddSingleton<ILicenseManager, LicenseManagerWeb>();
-            services.AddSingleton<IConfigurationManager, AppSettingsJsonConfigManager>();
+            services.AddSingleton<Selratia.Domain.Interfaces.Services.IConfigurationManager, AppSettingsJsonConfigManager>();
 
-            services.AddSingleton<IColibriLoggerSingleton, AspNetSelratiaLogger>();
+            services.AddSingleton<IColibriLoggerSingleton, AspNetColibriLogger>();
 
             services.AddSingleton<IAppType>(AppType.PdfCreator);
 

@@ -92,9 +92,9 @@ public class CalculationWorkerBindings : ColibriDiBindings
         container.Register<ICalcServerSettingsProvider, ColibriCalcServerSettingsProvider>(LifeStyle.Singleton);
         container.Register<ICalcNodeSettingsProvider, ColibriCalcNodeSettingsProvider>(LifeStyle.Singleton);
         container.Register<IDateTimeAdapter, SystemDateTimeAdapter>(LifeStyle.Singleton);
-        container.Register<IDispatcher, ColibriNotDispatcher>(LifeStyle.Singleton);
-        container.Register<IMeasurementApiV1, DummyMeasurementApiV1>(LifeStyle.Singleton);
-        container.Register<IJwtOptionsProvider, ColibriJwtOptionsProvider>(LifeStyle.Singleton);
+        container.Register<IDispatcher, SelratiaNotDispatcher>(LifeStyle.Singleton);
+        container.Register<IMeasurementApiV1, Selratia.LocalApp.DummyMeasurementApiV1>(LifeStyle.Singleton);
+        container.Register<IJwtOptionsProvider, SelratiaJwtOptionsProvider>(LifeStyle.Singleton);
         container.Register<IDbConnectionProvider, CalculationWorkerDbConnectionProvider>(LifeStyle.Singleton);
         container.Register<IColibriPlatformProvider, CalculationWorkerPlatformProvider>(LifeStyle.Singleton);
         container.Register<IColibriClaimsPrincipalProvider, CalculationWorkerClaimsPrincipalProvider>(LifeStyle.Singleton);

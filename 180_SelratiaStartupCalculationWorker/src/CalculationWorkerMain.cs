@@ -69,7 +69,7 @@ internal class CalculationWorkerMain
         if (!licenseManager.TryGetLicense(out var license, LicenseType.All))
             throw new Exception("License is missing.");
         await loginStateController.LoginToOnlineDbAsync(cancellationToken);
-        if (!loginStateController.IsInState(AppStates.APP_LOGGED_IN))
+        if (!loginStateController.IsInState(AppStates.LoggedIn))
             throw new Exception("Login failed - please check the command line arguments.");
         log.InfoFormat("Logging in for worker main.");
         var oid = GetLifeTimeOidFromArgs(args);

@@ -1,4 +1,4 @@
-using Selratia.DORRORO.Colibri.Services.WebApi;
+using Selratia.DORRORO.Selratia.Services.WebApi;
 using Microsoft.AspNetCore.Builder;
 
 namespace Selratia.Startup.DORRORO.WebApi;

@@ -4,7 +4,7 @@ using Selratia.Auth.Adapters.Facades;
 using Selratia.DORRORO.Colibri.Biz.AppState.PreLogin.Handlers;
 using Selratia.DORRORO.Colibri.Biz.AppState.PreLogin.Sequences;
 using Selratia.DORRORO.Colibri.Services.ApplicationUtils;
-using Selratia.DORRORO.Colibri.Services.WebApi;
+using Selratia.DORRORO.Selratia.Services.WebApi;
 using Selratia.Biz.AppState.Application;
 using Selratia.Biz.AppState.Connection;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -16,14 +16,11 @@ using Selratia.Licensing.Web.Services;
 using Selratia.AspNet;
 using Selratia.Services.Auth;
 using Selratia.Services.Time;
-using Selratia.Biz.AppState.Preference;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.SpectroAbstraction.Interfaces;
 using Selratia.Biz.AppState;
 using Selratia.Domain.Interfaces.Biz.Controller;
-using Selratia.Domain.Interfaces.Biz.SetupModel;
-using Selratia.Domain.Interfaces.Services.Reporting;
 using Selratia.Framework.Architecture;
 
 namespace Selratia.Startup.DORRORO.WebApi;
@@ -41,11 +38,11 @@ public class B01WebApiStartupBindings : ColibriDiBindings
         container.Register<IJwtTokenReader, JwtTokenReader>(LifeStyle.Singleton);
 
         container.Register<IJwtOptionsProvider, ColibriJwtOptionsProvider>(LifeStyle.Singleton);
-        container.Register<IColibriJwtService, ColibriJwtService>(LifeStyle.Singleton);
+        container.Register<IColibriJwtService, SelratiaJwtService>(LifeStyle.Singleton);
         // The concrete type is registered separately from its interface so both resolve as
         // singletons; resolving one does not imply the other returns the same instance.
-        container.Register<ColibriJwtService>(LifeStyle.Singleton);
-        container.Register<ColibriJwtServiceKeeper>(LifeStyle.Singleton);
+        container.Register<SelratiaJwtService>(LifeStyle.Singleton);
+        container.Register<SelratiaJwtServiceKeeper>(LifeStyle.Singleton);
 
         container.Register<Domain.Interfaces.Services.IConfigurationManager, AppSettingsJsonConfigManager>(LifeStyle.Singleton);
 
@@ -65,7 +62,7 @@ public class B01WebApiStartupBindings : ColibriDiBindings
         container.Register<UserDbConnectionKeeper>(LifeStyle.Singleton);
         container.Register<IUserDbConnection, UserDbConnectionCoreWebApplication>(LifeStyle.Singleton);
 
-        container.Register<IDispatcher, ColibriNotDispatcher>(LifeStyle.Singleton);
+        container.Register<IDispatcher, SelratiaNotDispatcher>(LifeStyle.Singleton);
 
         container.Register<IConfigReader, DummyConfigReader>(LifeStyle.Singleton);
         container.Register<IDbConnectionFileRepository, DummyDbConnectionFileRepository>(LifeStyle.Singleton);

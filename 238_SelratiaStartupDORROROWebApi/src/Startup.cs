@@ -2,7 +2,7 @@ using Selratia.Auth.AspNetCore.Infrastructure.DependencyInjection;
 using Selratia.Auth.Entities.Session;
 using Selratia.DORRORO.Colibri.Root;
 using Selratia.Biz;
-using Selratia.DORRORO.Colibri.Services.WebApi;
+using Selratia.DORRORO.Selratia.Services.WebApi;
 using Selratia.Framework.AspNetCore.ApiAccess;
 using Selratia.Computation;
 using Selratia.Computation.Matching;
@@ -13,7 +13,6 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.MicrosoftDependencyInjection.BindingExtensions;
 using Selratia.Framework.SimpleInjector;
 using Selratia.Framework.SimpleInjector.AspNetCoreExtensions.BindingExtensions;
-using Selratia.Framework.SimpleInjector.AspNetCoreExtensions.Scoped;
 using Selratia.ImportExportTools.Infrastructure.IocBindings;
 using Selratia.Library.Backend;
 using Selratia.Persistence;
@@ -99,7 +98,7 @@ public class Startup
                 options.OutputFormatters.Add(new XmlDataContractSerializerOutputFormatter());
             });
           
-        var diBinding = services.UseColibriBindingsWithSimpleInjector(c =>
+        var diBinding = services.UseSelratiaBindingsWithSimpleInjector(c =>
             {
                 // Concrete types are resolved without registration, and verification stays off, so
                 // wiring errors show up only when a type is first resolved.

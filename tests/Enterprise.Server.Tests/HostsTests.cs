@@ -141,6 +141,33 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
         Assert.Contains("\"metric\":\"PosBackendPlatformSettingServiceAvailable\",\"value\":true", health);
     }
 
+    [Fact]
+    public async Task PdfCreatorTurnsAPostedDomIntoAPdfOfTheTemplatesPageSize()
+    {
+        // As 217's PdfCreationRunner starts Colibri.Startup.PdfCreator: a shared secret, a loopback port.
+        using var creator = HostProcess.Start("129_SelratiaStartupPdfCreator", "Colibri.Startup.PdfCreator",
+            "--Secret=pdf-tests-secret", "--urls", "http://127.0.0.1:0");
+
+        var refused = await Http.PostAsync(creator.Url + "/api/auth", new FormUrlEncodedContent(new Dictionary<string, string> { ["secret"] = "wrong" }));
+        Assert.Equal(401, (int)refused.StatusCode);
+        var auth = await Http.PostAsync(creator.Url + "/api/auth", new FormUrlEncodedContent(new Dictionary<string, string> { ["secret"] = "pdf-tests-secret" }));
+        var token = System.Text.Json.JsonDocument.Parse(await auth.Content.ReadAsStringAsync()).RootElement.GetProperty("accessToken").GetString()!;
+
+        var dom = new MemoryStream();
+        using (var deflate = new System.IO.Compression.DeflateStream(dom, System.IO.Compression.CompressionMode.Compress, true))
+            deflate.Write(Encoding.UTF8.GetBytes("<html><body><h1>Report</h1></body></html>"));
+        // Template: page size A3 (PaSi 3), landscape (Or 1).
+        var model = System.Text.Json.JsonSerializer.Serialize(new { compressedDom = Convert.ToBase64String(dom.ToArray()), colorQualityReportTemplateSerializedString = "{\"PaSi\":3,\"Or\":1}", delay = 0 });
+
+        Assert.Equal(401, (int)(await SendAsync(HttpMethod.Post, creator.Url + "/api/pdfcreator/CreatePdfReportFromDom", "not-a-token", model)).StatusCode);
+        var created = await SendAsync(HttpMethod.Post, creator.Url + "/api/pdfcreator/CreatePdfReportFromDom", token, model);
+        Assert.Equal(200, (int)created.StatusCode);
+
+        var pdf = Encoding.ASCII.GetString(Convert.FromBase64String(await created.Content.ReadAsStringAsync()));
+        Assert.StartsWith("%PDF-", pdf);
+        Assert.Contains("/MediaBox [0 0 1190.55 841.89]", pdf);
+    }
+
     /// <summary>A token of platform <paramref name="platform"/> signed with its key, as the auth server issues it.</summary>
     private static async Task<string> SignInAsync(Dictionary<string, string?> jwt, string platform)
     {

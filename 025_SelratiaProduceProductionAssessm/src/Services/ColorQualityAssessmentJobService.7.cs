@@ -45,7 +45,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         // Correction options are resolved against this recipe's own formulation parameters, so
         // this must run after the recipe is built from the template.
         var correctionOptionsDto = correctionOptionsService.GetCorrectionOptions(correctionOptions, jobMeasurementRecipe.FormulationParameters);
-        SetCorrectionOptions(jobMeasurementRecipe, correctionOptionsDto);
+        SetCorrectionOptions(jobMeasurementRecipe, correctionOptionsDto, null);
         return jobMeasurementRecipe;
     }
 
@@ -59,10 +59,10 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
 
         // A missing recipe or calculation parameters gives a NaN contrast, and a missing name
         // gives an empty dataset id.
-        return new AssessmentTargetProperties(Thickness: jobMeasurement.Thickness,
-            Contrast: jobMeasurement.MeasurementRecipe?.CalculationParameters?.TargetContrast ?? double.NaN,
-            DatasetId: jobMeasurement.Name ?? "",
-            CustomProperties: EnhanceCustomProperties(customProps, jobMeasurement.DomainCustomProperties
+        return new AssessmentTargetProperties(thicknessInMm: jobMeasurement.Thickness,
+            targetContrast: jobMeasurement.MeasurementRecipe?.CalculationParameters?.TargetContrast ?? double.NaN,
+            targetId: jobMeasurement.Name ?? "",
+            customProperties: EnhanceCustomProperties(customProps, jobMeasurement.DomainCustomProperties
                 .Select(i => new CustomPropertyReadWriteModel(i.Type, i.PropertyValue ?? ""))
                 .ToList()));
     }
@@ -85,11 +85,11 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         // over-white condition and has no gloss (NaN).
         var spectralData = overblack == null
             ? new AssessmentSpectralDataOverWhite(abstractJobMeasurementData.GetOnlyOverwhiteSpectra(),
-                ConditionOverWhite: receiverConditionOverWhite, Gloss: gloss)
+                conditionOverWhite: receiverConditionOverWhite, gloss60: gloss)
             : new AssessmentSpectralDataOverWhiteAndOverBlack(abstractJobMeasurementData.GetOnlyOverwhiteSpectra(),
-                ConditionOverWhite: receiverConditionOverWhite, gloss,
+                conditionOverWhite: receiverConditionOverWhite, gloss,
                 abstractJobMeasurementData.GetOnlyOverblackSpectra(),
-                ConditionOverBlack: receiverConditionOverWhite, double.NaN);
+                conditionOverBlack: receiverConditionOverWhite, double.NaN);
         return new AssessmentMeasurement(spectralData);
     }
 
@@ -172,8 +172,8 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         // enhanced using all of the measurement's raw properties.
         var customProps = FilterToPropertyTypeIds(commonAssessmentJobService.CreateCustomProperties(physicalJobMeasurement.DomainCustomProperties),
             requestedPropertyTypeIds);
-        var assessmentPhysicalProperties = new AssessmentPhysicalProperties(Thickness: physicalJobMeasurement.Thickness,
-            CustomProperties: EnhanceCustomProperties(customProps, physicalJobMeasurement.DomainCustomProperties
+        var assessmentPhysicalProperties = new AssessmentPhysicalProperties(thicknessInMm: physicalJobMeasurement.Thickness,
+            customProperties: EnhanceCustomProperties(customProps, physicalJobMeasurement.DomainCustomProperties
                 .Select(i => new CustomPropertyReadWriteModel(i.Type, i.PropertyValue ?? ""))
                 .ToList()));
         var measurement = CreateAssessmentMeasurement(physicalJobMeasurement);

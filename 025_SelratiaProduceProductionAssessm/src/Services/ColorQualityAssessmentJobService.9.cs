@@ -36,20 +36,20 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
             targetProperties: new AssessmentTargetProperties(thicknessInMm: request.PhysicalSample.SampleThicknessInMm,
                 targetContrast: request.Target.Contrast, targetId: request.Target.Id, customProperties: targetCustomProperties),
             measurement: new AssessmentMeasurement(
-                spectralData: new AssessmentSpectralDataOverWhite(spectraWithOptionalLayer: request.Target.Spectra, factsCondition,
+                spectralData: new AssessmentSpectralDataOverWhite(spectraOverWhite: request.Target.Spectra, factsCondition,
                     gloss60: request.Target.Gloss60 ?? double.NaN)),
-            illuminantObserver: request.Evaluation.DefaultIlluminantObserver, ct);
+            illuminantObserverEnum: request.Evaluation.DefaultIlluminantObserver, ct);
 
         // No existing ColorQuality is passed here, so the target always comes from the request's
         // own spectra.
-        IAssessmentJobBase jobWithTarget = (await AddTargetInternalAsync(trackApp: null, jobStarter: jobStarter, request, assessmentTarget, ct)).Item2;
+        IAssessmentJobBase jobWithTarget = (await AddTargetInternalAsync(preloadedColorQuality: null, jobStarter: jobStarter, request, assessmentTarget, ct)).Item2;
 
         IReadOnlyCollection<IAssessmentCustomProperty> sampleCustomProperties = await GetSampleCustomPropertiesAsync(request, ct);
         // The physical sample reuses the target's measurement, so target and physical start out
         // spectrally identical.
         var assessmentPhysical = CreatePhysical(
             physicalProperties: new AssessmentPhysicalProperties(thicknessInMm: request.PhysicalSample.SampleThicknessInMm,
-                customProperties: sampleCustomProperties), measurement1: assessmentTarget.Measurement, colorant1FromAssessmentPhysical: null,
+                customProperties: sampleCustomProperties), measurement: assessmentTarget.Measurement, optionalRecipeComponents: null,
             illuminantObserver: request.Evaluation.DefaultIlluminantObserver);
 
         IAssessmentJobWithTargetAndPhysical jobWithTargetAndPhysical = await AddPhysicalInternalAsync(jobWithTarget, assessmentPhysical, ct);
@@ -63,8 +63,8 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         // The target measurement that is copied must have the same Id as the sample's measurement.
         // Single throws when there is no match or more than one.
         JobMeasurement jobMeasurement = colorQuality.Target.Measurements.Single(x => x.Id == sampleJobMeasurement.Id);
-        JobMeasurement newMeasurement = jobMeasurementFactory.Create(jobMeasurement: jobMeasurement, factsCondition: colorQuality.DefaultCondition,
-            definedConditions: colorQuality.Conditions, classificationType: MeasurementClassification.Compare);
+        JobMeasurement newMeasurement = jobMeasurementFactory.Create(jobMeasurement: jobMeasurement, condition: colorQuality.DefaultCondition,
+            allConditions: colorQuality.Conditions, newClassification: MeasurementClassification.Compare);
         JobMeasurementRecipe jobMeasurementRecipe = jobMeasurementRecipeFactory.Create(sampleJobMeasurement.MeasurementRecipe);
 
         // A ratio of 1 leaves the recipe amounts unchanged unless the job's correction type is
@@ -109,7 +109,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         var substrate = new AssessmentSubstrate(measurement: substrateMeasurement,
             colorPreview: CreateAssessmentColorPreview(measurement: substrateMeasurement, illuminantObserverEnum: illuminantObserverEnum));
 
-        var correctionInfo = new AssessmentCorrectionInfo(message: "");
+        var correctionInfo = new AssessmentCorrectionInfo(seWarning: "");
 
         // The predicted result reuses the target measurement together with the physical sample's
         // recipe components and preview.
@@ -143,7 +143,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
 
         // The visual job has no sample or predicted evaluations yet, so both lists start empty.
         return new AssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted(identifier: identifier, properties: jobProperties2,
-            target: target3, physical: physical2, sampleEvaluations: new List<IAssessmentSampleEvaluation>(), substrate: substrate,
+            target: target3, physical: physical2, physicalEvaluations: new List<IAssessmentSampleEvaluation>(), substrate: substrate,
             predicted: predicted, predictedEvaluations: new List<IAssessmentSampleEvaluation>(), status: new AssessmentStatus());
     }
 
@@ -170,7 +170,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
                         .Select(i => new CustomPropertyReadWriteModel(i.Type, i.PropertyValue ?? "")).ToList())), measurement: measurement,
                 illuminantObserverEnum: request.Evaluation.DefaultIlluminantObserver, ct);
 
-            return await AddTargetInternalAsync(trackApp: colorQualityJob, jobStarter: assessmentJob, request, target, ct);
+            return await AddTargetInternalAsync(preloadedColorQuality: colorQualityJob, jobStarter: assessmentJob, request, target, ct);
         }
 
         // Null or empty spectra cannot be used to build a new target once the stored lookup has
@@ -191,7 +191,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
                 targetContrast: request.Target.Contrast, targetId: request.Target.Id, customProperties: requestCustomProperties), measurement: targetMeasurement,
             illuminantObserverEnum: request.Evaluation.DefaultIlluminantObserver, ct);
 
-        return await AddTargetInternalAsync(trackApp: colorQualityJob, jobStarter: assessmentJob, request, target2, ct);
+        return await AddTargetInternalAsync(preloadedColorQuality: colorQualityJob, jobStarter: assessmentJob, request, target2, ct);
     }
 
     /// <summary>
@@ -236,9 +236,9 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         JobMeasurement? foundPhysical = colorQualityAccessor.TryGetPhysical(job: colorQualityJob, identifier: identifier);
         JobMeasurement? foundTarget = colorQualityAccessor.FindTargetMeasurementOrDefault(colorQuality: colorQualityJob, targetId: targetId);
         RequestedPropertyTypeIdBuckets? requestedProperties = CreateRequestedPropertyBuckets(identifier: identifier,
-            colorQualityJob: colorQualityJob, targetMeasurement: foundTarget, physicalMeasurement: foundPhysical);
+            job: colorQualityJob, target: foundTarget, physical: foundPhysical);
         IAssessmentJobProperties jobProperties = CreateProperties(identifier: identifier, correctionOptions: correctionOptions,
-            colorQuality: colorQualityJob, targetId: targetId, customPropertyIds: requestedProperties?.Job);
+            job: colorQualityJob, targetId: targetId, requestedPropertyTypeIds: requestedProperties?.Job);
         IAssessmentJobStarter assessmentJob = new AssessmentJobStarter(identifier: identifier, properties: jobProperties);
 
         // Without a target measurement there are two outcomes. A job that has a target entity but
@@ -257,9 +257,9 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
             return assessmentJob;
         }
 
-        IAssessmentTarget target = CreateTarget(measurement: foundTarget, colorQualityJob: colorQualityJob,
-            illuminantObserver: illuminantObserver, customPropertyIds: requestedProperties?.Target);
-        var jobWithTarget = new AssessmentJobWithTarget(assessmentJob: assessmentJob, target: target, status: CreateStatus());
+        IAssessmentTarget target = CreateTarget(targetJobMeasurement: foundTarget, job: colorQualityJob,
+            illuminantObserver: illuminantObserver, requestedPropertyTypeIds: requestedProperties?.Target);
+        var jobWithTarget = new AssessmentJobWithTarget(jobStarter: assessmentJob, target: target, status: CreateStatus());
         if (foundPhysical == null)
         {
             return jobWithTarget;
@@ -277,13 +277,13 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         }
 
         IAssessmentPhysical assessmentPhysical = CreatePhysical(identifier: identifier, illuminantObserver: illuminantObserver,
-            amountType: colorant1?.GetAmountType() ?? AmountType.Formulation, colorQualityJob: colorQualityJob,
-            customPropertyIds: requestedProperties?.Sample);
+            amountType: colorant1?.GetAmountType() ?? AmountType.Formulation, job: colorQualityJob,
+            requestedPropertyTypeIds: requestedProperties?.Sample);
         IReadOnlyCollection<IAssessmentSampleEvaluation> evaluations =
             assessmentSampleEvaluationFactory.Create(jobWithTarget.Identifier, jobProperties, target, assessmentPhysical.Measurement);
 
-        var jobWithTargetAndPhysical = new AssessmentJobWithTargetAndPhysical(jobWithTarget: jobWithTarget, physical: assessmentPhysical,
-            evaluations: evaluations, status: CreateStatus());
+        var jobWithTargetAndPhysical = new AssessmentJobWithTargetAndPhysical(job: jobWithTarget, physical: assessmentPhysical,
+            physicalEvaluations: evaluations, status: CreateStatus());
 
         // Legacy jobs without recipes have no predicted measurement of their own, so the physical
         // measurement stands in as the prediction.
@@ -300,8 +300,8 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
 
         IAssessmentFactsCondition factsCondition = CreateFactsCondition(foundPredicted);
 
-        IAssessmentSubstrate substrate = CreateSubstrate(colorQualityJob: colorQualityJob, condition: factsCondition,
-            illuminantObserver: illuminantObserver);
+        IAssessmentSubstrate substrate = CreateSubstrate(job: colorQualityJob, factsCondition: factsCondition,
+            illuminantObserverEnum: illuminantObserver);
 
         IAssessmentCorrectionInfo correctionInfo = CreateCorrectionInfo();
         // Loads the colorant set from the predicted recipe only when the physical recipe did not
@@ -312,13 +312,13 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
                 foundPredicted.MeasurementRecipe.ColorantSetOid, ct);
         }
 
-        IAssessmentPredicted predicted = CreatePredicted(identifier: identifier, colorQualityJob: colorQualityJob, physical: assessmentPhysical,
-            colorant1: colorant1, correctionInfo: correctionInfo);
+        IAssessmentPredicted predicted = CreatePredicted(identifier: identifier, job: colorQualityJob, physical: assessmentPhysical,
+            optionalColorantSet: colorant1, correctionInfo: correctionInfo);
 
         IReadOnlyCollection<IAssessmentSampleEvaluation> predictedEvaluation =
             assessmentSampleEvaluationFactory.Create(identifier, jobProperties, target, predicted.Measurement);
 
-        return new AssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted(jobWithTargetAndPhysical: jobWithTargetAndPhysical,
+        return new AssessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted(assessmentJobWithTargetAndPhysical: jobWithTargetAndPhysical,
             substrate: substrate, predicted: predicted, predictedEvaluations: predictedEvaluation, status: CreateStatus());
     }
 
@@ -336,7 +336,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         return CreateAssessmentFactsCondition(data);
     }
 
-    private IAssessmentCorrectionInfo CreateCorrectionInfo() => new AssessmentCorrectionInfo(message: "");
+    private IAssessmentCorrectionInfo CreateCorrectionInfo() => new AssessmentCorrectionInfo(seWarning: "");
 
     private IlluminantObserverEnum CreateIlluminantObserver(IEvaluationCondition defaultCondition) =>
         IlluminantObserverMapper.MapIlluminantObserverEnum(defaultCondition.GetStdIlluminantObserver());

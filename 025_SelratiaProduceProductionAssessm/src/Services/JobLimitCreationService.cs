@@ -80,7 +80,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 					currentValue = lastValue - 1e-7;
 				}
 
-				var jobLimitValue = jobLimitValueFactory.Create(currentValue, s: i, index: currentIndex, deltaE: 0);
+				var jobLimitValue = jobLimitValueFactory.Create(currentValue, stepPercentage: i, index: currentIndex, scoringParameter: 0);
 				jobLimit.AddAdditionalLimitValue(jobLimitValue);
 				lastValue = currentValue;
 			}
@@ -107,7 +107,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 					currentValue = lastValue + 1e-7;
 				}
 
-				var jobLimitValue = jobLimitValueFactory.Create(currentValue, s: index, index: index, deltaE: 0);
+				var jobLimitValue = jobLimitValueFactory.Create(currentValue, stepPercentage: index, index: index, scoringParameter: 0);
 				valueQueue.Enqueue(jobLimitValue);
 				lastValue = currentValue;
 			}
@@ -173,7 +173,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 				}
 
 				// Unlike the two-sided limit, delta E here carries the loop position instead of 0.
-				var jobLimitValue = jobLimitValueFactory.Create(currentValue, s: i, index: currentIndex, deltaE: i);
+				var jobLimitValue = jobLimitValueFactory.Create(currentValue, stepPercentage: i, index: currentIndex, scoringParameter: i);
 				jobLimit!.AddAdditionalLimitValue(jobLimitValue);
 				lastValue = currentValue;
 			}

@@ -39,4 +39,6 @@ public enum ScientificEngineModel
     UniversalKubelkaMunk,
     // used by 044_SelratiaComputationMatching
     Base, Legacy, Original, TENFLUX, SubstrateAbsorbencyCalibration, MultiFluxOptimized16_70_400_700, SimpleRegressionModel, FirstDeriveModel, StrongIntegralModel, StrongIntegralRgbLabModel, LabSegmentedModel, ColorIntegralRgbModel,
+    // used by 125_SelratiaDORROROColibri
+    SixFlux,
 }

@@ -30,4 +30,6 @@ public enum IngredientType
    BufferMix, Gloss, Industrial, Matt, Other, Tint, Wax,
    // used by 122_SelratiaServicesLegacy
    Generic,
+   // used by 125_SelratiaDORROROColibri
+   Varnish,
 }

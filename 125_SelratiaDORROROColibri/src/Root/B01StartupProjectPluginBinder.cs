@@ -1,7 +1,7 @@
 using Selratia.DORRORO.Colibri.Biz.AppState.PreLogin.Handlers;
 using Selratia.DORRORO.Colibri.Biz.AppState.PreLogin.Sequences;
 using Selratia.DORRORO.Colibri.Services.ApplicationUtils;
-using Selratia.DORRORO.Colibri.Services.WebApi;
+using Selratia.DORRORO.Selratia.Services.WebApi;
 using Selratia.Domain.Interfaces.Biz.Controller;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;

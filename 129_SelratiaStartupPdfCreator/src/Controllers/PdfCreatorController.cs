@@ -16,7 +16,7 @@ namespace Selratia.Startup.PdfCreator.Controllers
     /// <summary>
     /// API for PDF creation.
     /// </summary>
-    [PdfSelratiaAuthorize]
+    [PdfColibriAuthorize]
     [Route("api/pdfcreator")]
     public class PdfCreatorController : ControllerBase
     {
@@ -130,7 +130,7 @@ namespace Selratia.Startup.PdfCreator.Controllers
                 }
             }
 
-            bool allOkay = statuses.All(s => s.MetricStatus == MetricStatus.Success);
+            bool allOkay = statuses.All(s => s.MetricStatus == MetricStatus.Ok);
             if (allOkay == false)
             {
                 ActionResult<List<MonitoringStatus>> result = new ActionResult<List<MonitoringStatus>>(statuses);
@@ -163,7 +163,7 @@ namespace Selratia.Startup.PdfCreator.Controllers
             {
                 Application = Application,
                 Metric = metric,
-                MetricStatus = MetricStatus.Success,
+                MetricStatus = MetricStatus.Ok,
                 Error = string.Empty,
                 RequestUrl = new Uri(this.Request.GetDisplayUrl()).AbsoluteUri,
                 Value = value

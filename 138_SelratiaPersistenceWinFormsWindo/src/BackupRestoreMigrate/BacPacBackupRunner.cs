@@ -53,7 +53,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
                 // is overwritten.
                 var bacpacTask = Task.Run(async () =>
                 {
-                    await using var bacPacFile = new FileStream(backupFileName, FileMode.Create);
+                    using var bacPacFile = new FileStream(backupFileName, FileMode.Create); // net48: FileStream has no DisposeAsync
                     BackupWorker.ExecuteBackup(connection, bacPacFile, ct);
                 }, ct);
 
@@ -74,7 +74,7 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
                 ct.ThrowIfCancellationRequested();
                 progress?.Report(new ProgressInformation(LiteralsResx.COMPLETED, ProgressInfoType.Ok, 98));
 
-                await connection.CloseAsync();
+                connection.Close(); // net48: SqlConnection has no CloseAsync
 
                 m_logger.Info("BacPacBackupRunner finished.");
                 return new Tuple<bool, string>(true, string.Empty);

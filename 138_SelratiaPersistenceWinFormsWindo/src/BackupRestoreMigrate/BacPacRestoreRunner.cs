@@ -50,7 +50,7 @@ public class BacPacRestoreRunner : IBacPacRestoreRunner
         try
         {
             var tempFile = File.Create(tempFileAbsolutePath);
-            await using (tempFile.ConfigureAwait(false))
+            using (tempFile) // net48: FileStream has no DisposeAsync
             {
                 await bacpacStream.CopyToAsync(tempFile, ct).ConfigureAwait(false);
                 await tempFile.FlushAsync(ct);
@@ -186,6 +186,7 @@ public class BacPacRestoreRunner : IBacPacRestoreRunner
             await sqlScriptRunner.ExecuteScriptsAsync(dbConnection,
                                                       true,
                                                       new[] { addScript.ToString() },
+                                                      timeOutFactor: null,
                                                       progress: progress,
                                                       ct: ct)
                                  .ConfigureAwait(false);
@@ -288,7 +289,8 @@ public class BacPacRestoreRunner : IBacPacRestoreRunner
 
         return new()
         {
-            ArgumentList = { @"--mode=Restore", @"--file=" + bacpacFilePath, @"--connection=" + conString },
+            // net48 has no ArgumentList: the three arguments quoted into one string.
+            Arguments = "\"--mode=Restore\" \"--file=" + bacpacFilePath + "\" \"--connection=" + conString + "\"",
             WindowStyle = ProcessWindowStyle.Hidden,
             CreateNoWindow = true,
             UseShellExecute = false,

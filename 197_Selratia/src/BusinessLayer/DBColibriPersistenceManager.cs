@@ -8,7 +8,7 @@ using Selratia.Biz.Datasets;
 using Selratia.Domain.Constants;
 using Selratia.DataLayer;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Tuples;
 
@@ -18,7 +18,7 @@ namespace Selratia.BusinessLayer
     /// Persistence facade over the data layer. The connection string lives in a shared singleton,
     /// so every instance sees the same value and disposing any one of them clears it for all.
     /// </summary>
-    public class DBColibriPersistenceManager : IColibriPersistenceManager, IDisposable
+    public class DBColibriPersistenceManager : ISelratiaPersistenceManager, IDisposable
     {
         /// <summary>
         /// Sets the process-wide connection string used by every data-access object created
@@ -143,7 +143,7 @@ namespace Selratia.BusinessLayer
             }
         }
 
-        public ColibriUserDS GetColibriUserDS()
+        public ColibriUserDS GetSelratiaUserDS()
         {
             using (var dataLayer = new UserGroupDO())
             {
@@ -178,7 +178,7 @@ namespace Selratia.BusinessLayer
             return Samples.GetSample(sampleOid);
         }
 
-        public ImageDS GetColibriImage(Guid imageOid)
+        public ImageDS GetSelratiaImage(Guid imageOid)
         {
             using (var dataLayer = new ImageDO())
             {
@@ -188,7 +188,7 @@ namespace Selratia.BusinessLayer
             }
         }
 
-        public ImageDS GetColibriImage(string hashkey)
+        public ImageDS GetSelratiaImage(string hashkey)
         {
             using (var dataLayer = new ImageDO())
             {
@@ -285,9 +285,9 @@ namespace Selratia.BusinessLayer
         /// Case-insensitive lookup done in memory after loading every user. Returns Guid.Empty when
         /// no name matches, and throws if userName is null.
         /// </summary>
-        public Guid GetColibriUserOIDByUserName(string userName)
+        public Guid GetSelratiaUserOIDByUserName(string userName)
         {
-            var ds = GetColibriUserDS();
+            var ds = GetSelratiaUserDS();
             var enumarator = ds.ColibriUser.GetEnumerator();
             userName = userName.ToLower();
             while (enumarator.MoveNext())

@@ -7,7 +7,7 @@ using Selratia.Biz.Temporary;
 using Selratia.BusinessObject;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Domain.Interfaces.Computation;
@@ -39,7 +39,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
    private static readonly IVolumetricGravimetricService VolumetricGravimetricService =
       ObjectFactory.Create<IVolumetricGravimetricService>();
 
-   private static readonly IColibriCalc Calc = ObjectFactory.Create<IColibriCalc>();
+   private static readonly ISelratiaCalc Calc = ObjectFactory.Create<ISelratiaCalc>();
 
    private readonly Guid industryOid;
    private ColorantSetDS colorantSetDs;

@@ -11,7 +11,6 @@ using Selratia.BusinessObject;
 using Selratia.Data.Core;
 
 using Selratia.DataLayer;
-using Selratia.Library.FrameworkEx;
 
 namespace Selratia.BusinessLayer
 {

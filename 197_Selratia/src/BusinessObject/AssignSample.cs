@@ -9,7 +9,6 @@ using Selratia.Biz.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces;
 using C5;
-using Selratia.Specify.Infrastructure.Helper;
 
 using Enumerable = System.Linq.Enumerable;
 namespace Selratia.BusinessObject

@@ -9,12 +9,10 @@ namespace Selratia.BusinessObject
     using System.Runtime.CompilerServices;
     using System.Text;
     using Selratia.Biz;
-    using Selratia.Biz.DataSet;
     using Selratia.Biz.Datasets;
     using Selratia.Biz.Interfaces;
     using Selratia.Biz.Sample;
     using Selratia.Biz.Spectrum;
-    using Selratia.BusinessObject.DataSet;
     using Selratia.Colorimetry;
     using Selratia.Computation.Colorimetry;
     using Selratia.Computation.Colorimetry.Implementations;

@@ -21,9 +21,6 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.LubricatorAggregate.Poco;
-using Selratia.Domain.SampleSetCompositionAggregate;
-using Selratia.Framework.Diagnostics;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 

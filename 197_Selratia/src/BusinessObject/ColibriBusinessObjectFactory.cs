@@ -26,6 +26,7 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;

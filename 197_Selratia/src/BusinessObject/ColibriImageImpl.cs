@@ -9,7 +9,7 @@ using Selratia.BusinessLayer;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.DataLayer;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Localization.Abstractions;
 using Selratia.Persistence;

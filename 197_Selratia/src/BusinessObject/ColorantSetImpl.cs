@@ -19,7 +19,6 @@ using Selratia.Biz;
 using Selratia.Biz.Datasets;
 
 using Selratia.Biz.Interfaces;
-using Selratia.Biz.Utils;
 using Selratia.BusinessLayer;
 using Selratia.Computation.SpectrumCalc;
 
@@ -35,17 +34,12 @@ using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Repositories;
 
-using Selratia.Domain.Models.Biz;
 
-using Selratia.Domain.Models.MatrixConcentration;
 
 using Selratia.Framework.Collections;
 using Selratia.Framework.SequentialGuids;
-using Colibri.LibraryFactory.ServiceLocator;
 using Selratia.Services.Compressors;
-using Selratia.Domain.Models.Properties;
 
 using Selratia.Specify.Domain.Models.SampleAggregate;
 

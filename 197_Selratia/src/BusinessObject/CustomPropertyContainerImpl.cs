@@ -1,4 +1,3 @@
-using Selratia.BusinessLayer.Mappings;
 using Selratia.Framework.Collections;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;

@@ -19,10 +19,8 @@ using static Selratia.Domain.Constants.Industry;
 using FormulationParametersBO = Selratia.Biz.Temporary.FormulationParametersBO;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Computation.Matching.Calculation.CalcSe;
-using Selratia.Biz.Service;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.ScientificEngine.Abstractions;
-using InputConverter.BusinessObject;
 
 namespace Selratia.BusinessObject
 {

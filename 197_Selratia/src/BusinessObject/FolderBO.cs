@@ -9,7 +9,7 @@ using System.Threading;
 
 using Selratia.Biz.Datasets;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Extensions;
@@ -336,10 +336,10 @@ namespace Selratia.BusinessObject
                     return groupsForNewFolder.Single();
                 }
 
-                else if (!groupsForNewFolder.Contains(userGroupFolderRow.SelratiaUserGroup_OID))
+                else if (!groupsForNewFolder.Contains(userGroupFolderRow.ColibriUserGroup_OID))
                     return Guid.Empty;
 
-                return userGroupFolderRow.SelratiaUserGroup_OID;
+                return userGroupFolderRow.ColibriUserGroup_OID;
             }
 
             FolderDS.UserGroup_FolderDataTable userGroup_FolderTable = folderDs.UserGroup_Folder;
@@ -372,7 +372,7 @@ namespace Selratia.BusinessObject
 
 
                 var groupsForNewFolder = new HashSet<Guid> (FolderRepositoryExtension.GetUserGroupsForNewFolder(
-                    new HashSet<Guid>(  groupToFolderAccessOfParent.Select(i=>i.SelratiaUserGroup_OID)),     
+                    new HashSet<Guid>(  groupToFolderAccessOfParent.Select(i=>i.ColibriUserGroup_OID)),     
                     folderCreationOption,
                     userState,
                     log
@@ -399,7 +399,7 @@ namespace Selratia.BusinessObject
             else
             {
                 // we are a top level folder
-                // get default id for SelratiaUserGroup_OID
+                // get default id for ColibriUserGroup_OID
                 var guidDefaultGroup = userState.GetFolderAccessDefaultGroupOid(log);
 
                 if (guidDefaultGroup == Guid.Empty)
@@ -555,7 +555,7 @@ namespace Selratia.BusinessObject
                foreach (var groupToInclude in groupsToAddToChildren)
                {
                    // Group names are left empty on the copied child entries.
-                   structure.UserGroup_Folder.AddUserGroup_FolderRow(Guid.NewGuid(), groupToInclude.SelratiaUserGroup_OID, sourceFolder, 
+                   structure.UserGroup_Folder.AddUserGroup_FolderRow(Guid.NewGuid(), groupToInclude.ColibriUserGroup_OID, sourceFolder, 
                         groupToInclude.IsTypeNull() ? 0 : groupToInclude.Type, 
                         !groupToInclude.IsEMailNotificationNull() && groupToInclude.EMailNotification, "");
                }

@@ -10,7 +10,6 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.Recipe;
 using Selratia.BusinessLayer;
-using Selratia.BusinessObject.Utilities;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Domain.Abstractions.Factory;

@@ -10,10 +10,9 @@ using Selratia.Framework.Exceptions;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Computation.Matching;
 
 namespace Selratia.BusinessObject
 {

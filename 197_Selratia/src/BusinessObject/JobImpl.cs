@@ -17,9 +17,6 @@ using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.BusinessObject.Export;
 using Selratia.Colorimetry;
-using Selratia.Computation.Colors;
-using Selratia.Computation.Colors.Structs;
-using Selratia.Configuration;
 using Selratia.DataLayer;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Computation;
@@ -34,7 +31,6 @@ using Selratia.Framework;
 using Selratia.Framework.Collections;
 using Selratia.Permissions;
 using Selratia.Services.Compressors;
-using Selratia.Services.Constants;
 using Selratia.Services.Enumerations;
 using Selratia.Spectrometer;
 using Selratia.Spectrometer.Abstractions;
@@ -755,7 +751,7 @@ namespace Selratia.BusinessObject
                 // Only partner rows of this job that are not deleted are copied; a null type maps
                 // to partner type 0.
                 if((row.RowState != DataRowState.Deleted) && (row.Folder_OID == this.OID))
-                    ret.AddPartner(SelratiaBusinessObjectFactory.GetPartner(row.SelratiaUserGroup_OID), (PARTNER_FOLDER_TYPE) (row.IsTypeNull()? 0 : row.Type));
+                    ret.AddPartner(SelratiaBusinessObjectFactory.GetPartner(row.ColibriUserGroup_OID), (PARTNER_FOLDER_TYPE) (row.IsTypeNull()? 0 : row.Type));
             }
             
 
@@ -984,9 +980,9 @@ namespace Selratia.BusinessObject
         {
             var assignedUsers = this.GetAssignedUsers(true, true);
 
-            var retList = new List<string>(assignedUsers.SelratiaUser.Count);
+            var retList = new List<string>(assignedUsers.ColibriUser.Count);
 
-            foreach (SelratiaUserDS.SelratiaUserRow row in assignedUsers.SelratiaUser)
+            foreach (ColibriUserDS.ColibriUserRow row in assignedUsers.ColibriUser)
             {
                 retList.Add(row.EMail);
             }
@@ -2700,9 +2696,9 @@ namespace Selratia.BusinessObject
             return substrates;
         }
 
-        public SelratiaUserDS GetAssignedUsers(bool exludeUsersWithoutEMail, bool notificationSubscribersOnly)
+        public ColibriUserDS GetAssignedUsers(bool exludeUsersWithoutEMail, bool notificationSubscribersOnly)
         {
-            var assignedUsers = new SelratiaUserDS();
+            var assignedUsers = new ColibriUserDS();
 
             using (var seEnumerator = this.AllPartnerEnum)
             {
@@ -2716,14 +2712,14 @@ namespace Selratia.BusinessObject
                         {
                             while (U.MoveNext())
                             {
-                                var row = U.Current.SelratiaUserRow;
+                                var row = U.Current.ColibriUserRow;
                                 // A user reached through several partners is imported once; users
                                 // without an e-mail are skipped on request.
-                                if (null == assignedUsers.SelratiaUser.FindBySelratiaUser_OID(row.SelratiaUser_OID))
+                                if (null == assignedUsers.ColibriUser.FindByColibriUser_OID(row.ColibriUser_OID))
                                 {
                                     if (!exludeUsersWithoutEMail || (!row.IsEMailNull() && !string.IsNullOrEmpty(row.EMail)))
                                     {
-                                        assignedUsers.SelratiaUser.ImportRow(row);
+                                        assignedUsers.ColibriUser.ImportRow(row);
                                     }
                                 }
                             }
@@ -2787,7 +2783,7 @@ namespace Selratia.BusinessObject
             {
                 var row = (FolderBO.UserGroup_FolderRow)folderEnumerator.Current;
                 if ((row.RowState != DataRowState.Deleted) && (row.Folder_OID == this.OID) &&
-                    (row.SelratiaUserGroup_OID == partner.OID) && (!row.IsEMailNotificationNull()) &&
+                    (row.ColibriUserGroup_OID == partner.OID) && (!row.IsEMailNotificationNull()) &&
                     row.EMailNotification)
                 {
                     return true;
@@ -2809,7 +2805,7 @@ namespace Selratia.BusinessObject
             {
                 FolderBO.UserGroup_FolderRow row = (FolderBO.UserGroup_FolderRow) folderEnumerator.Current;
                 if ((row.RowState != DataRowState.Deleted) && (row.Folder_OID == this.OID) &&
-                    (row.SelratiaUserGroup_OID == partner.OID))
+                    (row.ColibriUserGroup_OID == partner.OID))
                 {
                     row.EMailNotification = notify;
                 }
@@ -2917,14 +2913,14 @@ namespace Selratia.BusinessObject
                 url.Append(to.Replace(",", addressDelimiter));
             }
 
-            var assignedUsers = new SelratiaUserDS();
+            var assignedUsers = new ColibriUserDS();
             if (ClaimsPrincipalExtensions.HasColibriPermission(ServiceLocator.ObjectFactory.Create<IUserState>().Principal,
                     Permission.AllusersR))
             {
                 assignedUsers = this.GetAssignedUsers(true, true);
             }
 
-            foreach (SelratiaUserDS.SelratiaUserRow row in assignedUsers.SelratiaUser)
+            foreach (ColibriUserDS.ColibriUserRow row in assignedUsers.ColibriUser)
             {
                 if (first)
                 {

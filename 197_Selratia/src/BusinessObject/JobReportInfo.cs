@@ -4,7 +4,6 @@ using Selratia.Biz;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.Sample;
-using Selratia.Biz.Libr;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.CustomProperties;
 using Selratia.Domain.Constants;

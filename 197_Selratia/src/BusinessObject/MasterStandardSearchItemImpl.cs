@@ -1,7 +1,6 @@
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using static Selratia.Domain.Constants.SampleLifeCycleStatus;
-using Selratia.Domain.BusinessObjectEntities;
 
 using System;
 

@@ -26,10 +26,10 @@ namespace Selratia.BusinessObject
         /// Keeps the row's data set, so the first accesses work on that instance rather than
         /// fetching a new one.
         /// </summary>
-        public PartnerImpl(UserGroupDS userGroupDS, UserGroupDS.SelratiaUserGroupRow selratiaUserGroupRow)
+        public PartnerImpl(UserGroupDS userGroupDS, UserGroupDS.ColibriUserGroupRow selratiaUserGroupRow)
         {
             this.userGroupDS = userGroupDS;
-            partnerOID = selratiaUserGroupRow.SelratiaUserGroup_OID;
+            partnerOID = selratiaUserGroupRow.ColibriUserGroup_OID;
         }
 
         /// <summary>
@@ -55,11 +55,11 @@ namespace Selratia.BusinessObject
 
         /// <summary>
         /// Throws a NullReferenceException if the row is not in the data set, unlike
-        /// SelratiaUserGroupRow, which throws an ApplicationException.
+        /// ColibriUserGroupRow, which throws an ApplicationException.
         /// </summary>
         public DataRowState RowState
         {
-            get { return GetUserGroupDS().SelratiaUserGroup.FindBySelratiaUserGroup_OID(partnerOID).RowState; }
+            get { return GetUserGroupDS().ColibriUserGroup.FindByColibriUserGroup_OID(partnerOID).RowState; }
         }
 
         private ICustomPropertyContainer properties;
@@ -155,14 +155,14 @@ namespace Selratia.BusinessObject
         /// Looks the row up on every access, because the cached data set may have been replaced
         /// after Save or Reload.
         /// </summary>
-        public UserGroupDS.SelratiaUserGroupRow SelratiaUserGroupRow
+        public UserGroupDS.ColibriUserGroupRow ColibriUserGroupRow
         {
             get
             {
-                UserGroupDS.SelratiaUserGroupRow selratiaUserGroupRow = GetUserGroupDS().SelratiaUserGroup.FindBySelratiaUserGroup_OID(OID);
+                UserGroupDS.ColibriUserGroupRow selratiaUserGroupRow = GetUserGroupDS().ColibriUserGroup.FindByColibriUserGroup_OID(OID);
                 if (selratiaUserGroupRow == null)
                 {
-                    throw new ApplicationException("Cannot access entity SelratiaUserGroup_OID " + OID.ToString());
+                    throw new ApplicationException("Cannot access entity ColibriUserGroup_OID " + OID.ToString());
                 }
                 return selratiaUserGroupRow;
             }
@@ -178,21 +178,21 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                if (SelratiaUserGroupRow.IsNameNull())
+                if (ColibriUserGroupRow.IsNameNull())
                 {
                     return "";
                 }
-                return SelratiaUserGroupRow.Name;
+                return ColibriUserGroupRow.Name;
             }
             set
             {
                 if (value == null)
                 {
-                    SelratiaUserGroupRow.SetNameNull();
+                    ColibriUserGroupRow.SetNameNull();
                 }
                 else
                 {
-                    SelratiaUserGroupRow.Name = value;
+                    ColibriUserGroupRow.Name = value;
                 }
             }
         }
@@ -204,15 +204,15 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                if (SelratiaUserGroupRow.IsIDNull())
+                if (ColibriUserGroupRow.IsIDNull())
                 {
                     return null;
                 }
-                return SelratiaUserGroupRow.ID;
+                return ColibriUserGroupRow.ID;
             }
             set
             {
-                SelratiaUserGroupRow.ID = value;
+                ColibriUserGroupRow.ID = value;
             }
         }
 
@@ -220,11 +220,11 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                return SelratiaUserGroupRow.EMail;
+                return ColibriUserGroupRow.EMail;
             }
             set
             {
-                SelratiaUserGroupRow.EMail = value;
+                ColibriUserGroupRow.EMail = value;
             }
         }
 
@@ -234,18 +234,18 @@ namespace Selratia.BusinessObject
         /// </summary>
         public IEnumerator<IUser> GetUserEnum()
         {
-            SelratiaUserDS selratiaUserDS = SelratiaPersistenceManager.Instance.GetSelratiaUserDS();
+            ColibriUserDS selratiaUserDS = SelratiaPersistenceManager.Instance.GetSelratiaUserDS();
             List<IUser> userList = new List<IUser>();
 
-            System.Collections.IEnumerator enumer = selratiaUserDS.SelratiaUserGroup_User.GetEnumerator();
+            System.Collections.IEnumerator enumer = selratiaUserDS.ColibriUserGroup_User.GetEnumerator();
             while (enumer.MoveNext())
             {
-                SelratiaUserDS.SelratiaUserGroup_UserRow selratiaUserGroupUserRow = (SelratiaUserDS.SelratiaUserGroup_UserRow)enumer.Current;
+                ColibriUserDS.ColibriUserGroup_UserRow selratiaUserGroupUserRow = (ColibriUserDS.ColibriUserGroup_UserRow)enumer.Current;
                 if (selratiaUserGroupUserRow.RowState != DataRowState.Deleted)
                 {
-                    if (selratiaUserGroupUserRow.SelratiaUserGroup_OID == this.OID)
+                    if (selratiaUserGroupUserRow.ColibriUserGroup_OID == this.OID)
                     {
-                        userList.Add(new UserImpl(selratiaUserDS, selratiaUserDS.SelratiaUser.FindBySelratiaUser_OID(selratiaUserGroupUserRow.SelratiaUser_OID)));
+                        userList.Add(new UserImpl(selratiaUserDS, selratiaUserDS.ColibriUser.FindByColibriUser_OID(selratiaUserGroupUserRow.ColibriUser_OID)));
                     }
                 }
             }
@@ -260,15 +260,15 @@ namespace Selratia.BusinessObject
         {
             List<IRole> roleList = new List<IRole>();
 
-            System.Collections.IEnumerator enumer = GetRoleDS().SelratiaUserGroup_Role.GetEnumerator();
+            System.Collections.IEnumerator enumer = GetRoleDS().ColibriUserGroup_Role.GetEnumerator();
 
             HashSet<Guid> roleSet = new HashSet<Guid>();
             while (enumer.MoveNext())
             {
-                RoleDS.SelratiaUserGroup_RoleRow selratiaUserGroupRoleRow = (RoleDS.SelratiaUserGroup_RoleRow)enumer.Current;
+                RoleDS.ColibriUserGroup_RoleRow selratiaUserGroupRoleRow = (RoleDS.ColibriUserGroup_RoleRow)enumer.Current;
                 if (selratiaUserGroupRoleRow.RowState != DataRowState.Deleted)
                 {
-                    if (selratiaUserGroupRoleRow.SelratiaUserGroup_OID == this.OID)
+                    if (selratiaUserGroupRoleRow.ColibriUserGroup_OID == this.OID)
                     {
                         if (!roleSet.Contains(selratiaUserGroupRoleRow.Role_OID))
                         {
@@ -286,11 +286,11 @@ namespace Selratia.BusinessObject
         /// </summary>
         public bool IsPartner()
         {
-            if (SelratiaUserGroupRow.IsTypeNull())
+            if (ColibriUserGroupRow.IsTypeNull())
             {
                 return false;
             }
-            return 1 == SelratiaUserGroupRow.Type;
+            return 1 == ColibriUserGroupRow.Type;
         }
 
         /// <summary>
@@ -299,18 +299,18 @@ namespace Selratia.BusinessObject
         /// </summary>
         public void SoftDelete()
         {
-            SelratiaUserGroupRow.RecordStatus = 1;
+            ColibriUserGroupRow.RecordStatus = 1;
             Save();
         }
 
         public bool IsSoftDeleted()
         {
-            if (SelratiaUserGroupRow.IsRecordStatusNull())
+            if (ColibriUserGroupRow.IsRecordStatusNull())
             {
                 return false;
             }
 
-            return SelratiaUserGroupRow.RecordStatus == 1;
+            return ColibriUserGroupRow.RecordStatus == 1;
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace Selratia.BusinessObject
 
         public Guid OID
         {
-            get { return searchResultRow.SelratiaUserGroup_OID; }
+            get { return searchResultRow.ColibriUserGroup_OID; }
         }
 
         /// <summary>

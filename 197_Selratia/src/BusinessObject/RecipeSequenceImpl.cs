@@ -10,40 +10,26 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
-using Selratia.Biz.Carrier;
 using Selratia.Biz.Spectrum;
-using Selratia.Biz.Base;
-using Selratia.Biz.Port;
-using Selratia.Biz.Abstactions;
-using Selratia.Biz.Cache;
-using Selratia.Biz.Monitor;
-using Selratia.Biz.Port.Processing;
 using Selratia.Biz.Recipe;
 using Selratia.Biz.Sample;
 using Selratia.Biz.Temporary;
-using Selratia.Biz.Userinfo;
 using Selratia.Colorimetry;
 using Selratia.Domain.Computation;
-using Selratia.Domain.Definition; 
 using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Localization;
 using Selratia.Auth.Infrastructure.Extensions;
-using C8;
 using C5;
 using C5.Interfaces;
 using Selratia.BusinessLayer;
 using Selratia.Framework;
 using Selratia.Framework.Collections;
 using Selratia.Services;
-using livecolor.MrMachinery;
-using livecolor.MrRecipeFormulation.Data;
 using Selratia.Localization.Abstractions;
-using Selratia.Biz.Externals.MrRecipeSearcher;
 using Selratia.Data.ColorantSet;
-using Selratia.Data.Extensions;
-using ObjectFactory = Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.BusinessObject
 {
@@ -1284,6 +1270,11 @@ namespace Selratia.BusinessObject
 			get {
 				return recipeSequenceRow.Result_OID;
 			}
+		}
+
+		public override System.Data.DataRowState RowState
+		{
+			get { return recipeSequenceRow.RowState; }
 		}
 
 		public override bool Save()

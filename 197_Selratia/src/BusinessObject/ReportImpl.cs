@@ -7,7 +7,6 @@ using Selratia.DataLayer;
 using Selratia.Framework;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Datasets.Specify;
 using Selratia.Domain.Constants;
 using Selratia.Services.Compressors;
 using Selratia.Services.Enumerations;
@@ -652,7 +651,7 @@ namespace Selratia.BusinessObject
         }
 
         [System.ComponentModel.DesignerSerializationVisibility( System.ComponentModel.DesignerSerializationVisibility.Hidden )]
-        public Dictionary<Guid, SelratiaImageImpl> SelratiaImages
+        public Dictionary<Guid, ColibriImageImpl> SelratiaImages
         {
             get
             {
@@ -756,14 +755,14 @@ namespace Selratia.BusinessObject
                 ISelratiaImage image = SelratiaImagePool.Instance.GetSelratiaImage( imageOid );
                 if( image != null )
                 {
-                    return ((SelratiaImageImpl)image).Image;
+                    return ((ColibriImageImpl)image).Image;
                 }
             }
 
             return null;
         }
 
-        public void AddImage( SelratiaImageImpl image )
+        public void AddImage( ColibriImageImpl image )
         {
             // The indexer overwrites an entry with the same ImageOid, so adding an image twice
             // keeps one entry. The image is also put in the shared pool so that GetImageFromText
@@ -785,7 +784,7 @@ namespace Selratia.BusinessObject
             return null;
         }
 
-        private Dictionary<Guid, SelratiaImageImpl> selratiaImages = new Dictionary<Guid, SelratiaImageImpl>();
+        private Dictionary<Guid, ColibriImageImpl> selratiaImages = new Dictionary<Guid, ColibriImageImpl>();
 
         public IEnumerable<HeaderFooterBlockImpl> HeaderFooterBlocks
         {
@@ -923,7 +922,7 @@ namespace Selratia.BusinessObject
                     row.Delete();
             }
 
-            foreach( SelratiaImageImpl image in selratiaImages.Values )
+            foreach( ColibriImageImpl image in selratiaImages.Values )
             {
                 // Only images not already loaded for this report are imported. A relation row is
                 // added unless a relation row that is not deleted already points at the image, so
@@ -970,7 +969,7 @@ namespace Selratia.BusinessObject
             ReportImpl impl = new ReportImpl( base.Clone() );
             // The clone gets its own dictionary but shares the image objects with the source.
             // Adding or removing images on one report does not affect the other.
-            var images = new Dictionary<Guid, SelratiaImageImpl>();
+            var images = new Dictionary<Guid, ColibriImageImpl>();
             foreach( var item in SelratiaImages )
             {
                 images.Add( item.Key, item.Value );

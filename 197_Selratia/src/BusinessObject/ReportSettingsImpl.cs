@@ -3,10 +3,8 @@ using Selratia.Biz.Datasets;
 using Selratia.DataLayer;
 using System.Data;
 using Selratia.Domain.Constants;
-using Selratia.FT.Stream;
 using Selratia.Framework;
 using Selratia.Biz.Interfaces;
-using KeyValue = Selratia.Domain.KeyValue;
 
 using Enumerable = System.Linq.Enumerable;
 namespace Selratia.BusinessObject

@@ -168,7 +168,7 @@ namespace Selratia.BusinessObject
 					return null;
 				}
 
-				Guid userGuid = SelratiaPersistenceManager.Instance.GetSelratiaUserOIDByUserName(ResultRow.SelratiaUser);
+				Guid userGuid = SelratiaPersistenceManager.Instance.GetSelratiaUserOIDByUserName(ResultRow.ColibriUser);
 				if ((userGuid == Guid.Empty))
 				{
 					return null;

@@ -1,8 +1,7 @@
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Datasets.SpectrumDS;
+using static Selratia.Biz.Datasets.SpectrumDS;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.Spectrum;
-using Selratia.Biz.Standard;
 using Selratia.Colorimetry;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.DbEntities;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Selratia.Biz.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.QcJobBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;

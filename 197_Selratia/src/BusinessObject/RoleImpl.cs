@@ -51,7 +51,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public void AddPartner(IPartner partner)
         {
-            RoleDS.SelratiaUserGroup_RoleRow selratiaUserGroupRoleRow = GetRoleDs().SelratiaUserGroup_Role.AddSelratiaUserGroup_RoleRow(SequentialGuidCreator.NewGuid(), partner.OID, RoleRow);
+            RoleDS.ColibriUserGroup_RoleRow selratiaUserGroupRoleRow = GetRoleDs().ColibriUserGroup_Role.AddColibriUserGroup_RoleRow(SequentialGuidCreator.NewGuid(), partner.OID, RoleRow);
         }
 
         /// <summary>
@@ -59,15 +59,15 @@ namespace Selratia.BusinessObject
         /// </summary>
         public void RemovePartner(IPartner partner)
         {
-            System.Collections.IEnumerator enumer = GetRoleDs().SelratiaUserGroup_Role.GetEnumerator();
+            System.Collections.IEnumerator enumer = GetRoleDs().ColibriUserGroup_Role.GetEnumerator();
             while (enumer.MoveNext())
             {
-                RoleDS.SelratiaUserGroup_RoleRow selratiaUserGroupRoleRow = (RoleDS.SelratiaUserGroup_RoleRow)enumer.Current;
+                RoleDS.ColibriUserGroup_RoleRow selratiaUserGroupRoleRow = (RoleDS.ColibriUserGroup_RoleRow)enumer.Current;
                 if (selratiaUserGroupRoleRow.RowState != System.Data.DataRowState.Deleted)
                 {
                     if (selratiaUserGroupRoleRow.Role_OID == this.OID)
                     {
-                        if (selratiaUserGroupRoleRow.SelratiaUserGroup_OID == partner.OID)
+                        if (selratiaUserGroupRoleRow.ColibriUserGroup_OID == partner.OID)
                         {
                             selratiaUserGroupRoleRow.Delete();
                         }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Temporary;
@@ -28,7 +28,7 @@ public class SEPigmentWrapper
     /// The spectrum condition is the first one of the colorant set's target, or null when the
     /// target has none.
     /// </summary>
-    public List<SelratiaPigmentDto> GetPigmentsForCombinatorics(
+    public List<ColibriPigmentDto> GetPigmentsForCombinatorics(
         ColorantSetBO colorantset, 
         CombinatoricsParametersBO combinatoricsParameters, 
         FormulationParametersBO formulationParametersBo, 
@@ -60,7 +60,7 @@ public class SEPigmentWrapper
     /// Works like the combinatorics variant, but the ingredient set is built from the given
     /// physical samples, as needed to correct an existing recipe.
     /// </summary>
-    public List<SelratiaPigmentDto> GetPigmentsForCorrection(ColorantSetBO colorantset, CombinatoricsParametersBO combinatoricsParameters, 
+    public List<ColibriPigmentDto> GetPigmentsForCorrection(ColorantSetBO colorantset, CombinatoricsParametersBO combinatoricsParameters, 
         FormulationParametersBO formulationParameters, ExpertSystemParametersBO expertSystemParameters, 
         SampleDS physicalSamples, ScientificEngineModel scientificEngineModel, bool volumetric, RECIPE_WIZARD_MODE recipeWizardMode)
     {
@@ -87,7 +87,7 @@ public class SEPigmentWrapper
     /// Returns pigment data with no combinatorics, formulation or expert-system settings applied; a
     /// null spectrum condition dataset passes null on to the factory.
     /// </summary>
-    public List<SelratiaBasicPigmentDto> GetBasicPigments(ColorantSetBO colorantset, SpectrumConditionsDS targetSpectrumConditions, 
+    public List<ColibriBasicPigmentDto> GetBasicPigments(ColorantSetBO colorantset, SpectrumConditionsDS targetSpectrumConditions, 
         ScientificEngineModel scientificEngineModel, bool volumetric)
     {
         var pigmentRows = dsMatchingIngredientSetFactory.Create(colorantset, scientificEngineModel, volumetric, 

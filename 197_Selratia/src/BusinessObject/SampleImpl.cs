@@ -40,7 +40,6 @@ using Selratia.Services.Compressors;
 using Selratia.BusinessObject.Export;
 using Selratia.BusinessLayer;
 using Selratia.Biz.Recipe;
-using Selratia.Biz.Common;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using Selratia.BusinessObject;
 using C5.Interfaces;

@@ -1,7 +1,7 @@
 using System.Linq;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Temporary;
@@ -38,7 +38,7 @@ public class SeCorrectionInputWrapper
     /// Only the first row is read from the colorant set, calculation, formulation and spectrum
     /// condition datasets, so each must hold at least one row or indexing throws.
     /// </summary>
-    public SelratiaCorrectionInputDto GetCorrectionInputDto(ColorantSetDS colorantSet, 
+    public ColibriCorrectionInputDto GetCorrectionInputDto(ColorantSetDS colorantSet, 
                                                            SampleBO target, 
                                                            SampleBO targetSubstrate, 
                                                            SampleBO physicalSample,
@@ -74,7 +74,7 @@ public class SeCorrectionInputWrapper
                 index)).ToList();
 
         // Optical contact is taken from the sub-industry of the first colorant set row.
-        return new SelratiaCorrectionInputDto(targetDtoWrapper.GetTargetDto(target, targetSubstrate, calculationParameters, spectrumCondition, 
+        return new ColibriCorrectionInputDto(targetDtoWrapper.GetTargetDto(target, targetSubstrate, calculationParameters, spectrumCondition, 
                 colorantSet.ColorantSet.First().GetSubIndustryOrDefault().HasOpticalContact), 
                 correctionInputWrapper
                     .GetCorrectionMode(formulationParameters.FormulationParameter[0], ingredientSet, originalAmounts),

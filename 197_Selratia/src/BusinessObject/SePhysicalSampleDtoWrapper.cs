@@ -14,7 +14,7 @@ namespace Selratia.BusinessObject;
 /// </summary>
 public class SePhysicalSampleDtoWrapper
 {
-    public SelratiaSePhysicalSampleDto GetSePhysicalSampleDto(MatchingIngredientSet ingredientSet,
+    public ColibriSePhysicalSampleDto GetSePhysicalSampleDto(MatchingIngredientSet ingredientSet,
                                                              SampleBO physicalSample,
                                                              SampleBO substrate,
                                                              SpectrumConditionsDS spectrumCondition,
@@ -27,7 +27,7 @@ public class SePhysicalSampleDtoWrapper
         
         // The sample configuration always comes from the first row, while concentrations and
         // measurements come from the row at the given index.
-        return new SelratiaSePhysicalSampleDto(
+        return new ColibriSePhysicalSampleDto(
             new SePhysicalSampleDto(
                 SampleConfigWrapper.GetSampleConfigDto(physicalSample.Sample[0], ingredientSet.HasOpticalContact),
                 Selratia.Computation.Matching.Calculation.SePhysicalSampleDtoWrapper.GetComponentConcentrations(ingredientSet, physicalSample.Sample[index]),

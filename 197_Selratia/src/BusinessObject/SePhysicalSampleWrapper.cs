@@ -3,7 +3,7 @@ using System.Linq;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Domain.Interfaces.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.ScientificEngine.Abstractions;
 using Selratia.Biz.Datasets;
@@ -20,7 +20,7 @@ public static class SEPhysicalSampleWrapper
     private static readonly Poco2SePhysicalSampleWrapper PocoPhysicalSampleWrapper =
         ObjectFactory.Create<Poco2SePhysicalSampleWrapper>();
 
-    public static SelratiaPhysicalSampleDto GetPhysicalSampleDto(
+    public static ColibriPhysicalSampleDto GetPhysicalSampleDto(
         SampleBO sampleBo,
         Guid[] pigmentOids,
         SpectrumConditionsDS.SpectrumConditionsRow specCondRow,
@@ -53,7 +53,7 @@ public static class SEPhysicalSampleWrapper
             .Select(s => s.GetContentOrThrow(volumetric))
             .ToArray();
 
-        return new SelratiaPhysicalSampleDto(
+        return new ColibriPhysicalSampleDto(
             new PhysicalSampleDto(
                 measurement.NumberOfMeasurements,
                 measurement.HasGloss,

@@ -53,7 +53,7 @@ namespace Selratia.BusinessObject
             return shiftedTarget;
         }
 
-        public IColibriTargetColor GetColorDto(SampleBO target, CalculationParametersBO calculationParameters,
+        public ISelratiaTargetColor GetColorDto(SampleBO target, CalculationParametersBO calculationParameters,
             SpectrumConditionsDS spectrumCondition)
         {
             return GetColorWithSpectrum(target, calculationParameters, spectrumCondition);

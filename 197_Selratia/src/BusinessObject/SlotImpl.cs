@@ -5,6 +5,7 @@ using Selratia.Biz.Interfaces;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;

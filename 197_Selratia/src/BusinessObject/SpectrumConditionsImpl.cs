@@ -17,6 +17,7 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using Selratia.Domain.Interfaces.Computation;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Utils.Converters;
 

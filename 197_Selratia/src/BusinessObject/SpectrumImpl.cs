@@ -10,6 +10,7 @@ using Selratia.Colorimetry;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using Selratia.Framework.Collections;
 using Selratia.Spectrometer.Abstractions.Constants;
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Selratia.Biz.Datasets;
 using Selratia.Computation.Matching.Domain;
+using Measurement = Selratia.Computation.Matching.Domain.Measurement;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Spectrometer.Abstractions.Constants;

@@ -6,7 +6,6 @@ using System.Data;
 using Selratia.BusinessObject;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz;
-using Selratia.FT.Stream;
 using Selratia.Framework;
 using Selratia.Biz.Interfaces;
 using Selratia.Services.Compressors;

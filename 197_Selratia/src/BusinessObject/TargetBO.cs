@@ -1,10 +1,8 @@
 using System;
 using System.Runtime.Serialization;
-using Selratia.Biz.Common;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Persistence;
 using Microsoft.ApplicationBlocks.UIProcess;
-using Util = Selratia.Framework.Util;
 
 
 namespace Selratia.BusinessObject

@@ -13,6 +13,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Localization.Abstractions;
+using Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint;
 using Selratia.Services.Legacy.Windows.ImportExport.Selvera;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
@@ -38,12 +39,12 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
                 // Comparison uses the value trimmed to 250 characters, the same length the INSERT
                 // stores, so names longer than that still match an existing row. A null existing
                 // collection means every name gets inserted.
-                if (existingMfgProducts == null || !existingMfgProducts.Contains(StringExtensions.TrimValueToSize(mfgProduct, 250)))
+                if (existingMfgProducts == null || !existingMfgProducts.Contains(MelvatiaHelper.TrimValueToSize(mfgProduct, 250)))
                 {
                     // Single quotes are doubled so that names containing apostrophes stay valid
                     // inside the Jet SQL string literal.
                     var cmd =
-                        $"INSERT INTO FBMfgProductName (MfgProductName) VALUES ('{StringExtensions.TrimValueToSize(mfgProduct, 250)?.Replace("'", "''")}')";
+                        $"INSERT INTO FBMfgProductName (MfgProductName) VALUES ('{MelvatiaHelper.TrimValueToSize(mfgProduct, 250)?.Replace("'", "''")}')";
                     SelveRaHelper.ExecuteNonQueryCommand(objConn, cmd, 100);
                 }
 
@@ -285,7 +286,7 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
                                         {
                                             var ingredient = colorantSetIngredient.Ingredient;
                                             if (existingIngredientExtra.All(ie =>
-                                                    ie.IngredientId != ingredient.ProductCode.TrimValueToSize(17)))
+                                                    ie.IngredientId != MelvatiaHelper.TrimValueToSize(ingredient.ProductCode, 17)))
                                             {
                                                 var ingredientExtra =
                                                     this.selveraIngredientExtraFactory.CreateWithValuesInitialized(
@@ -418,9 +419,9 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
                 var update = false;
                 long primaryKeyValidator = -1;
                 var existingEntry = existingBaseCans?.SingleOrDefault(existingBaseCan =>
-                    existingBaseCan.SysBrandId.Equals(baseCan.SysBrandId.TrimValueToSize(10)) &&
-                    existingBaseCan.IngredientId.Equals(baseCan.IngredientId.TrimValueToSize(17)) &&
-                    existingBaseCan.CanSizeLabel.Equals(baseCan.CanSizeLabel.TrimValueToSize(35)));
+                    existingBaseCan.SysBrandId.Equals(MelvatiaHelper.TrimValueToSize(baseCan.SysBrandId, 10)) &&
+                    existingBaseCan.IngredientId.Equals(MelvatiaHelper.TrimValueToSize(baseCan.IngredientId, 17)) &&
+                    existingBaseCan.CanSizeLabel.Equals(MelvatiaHelper.TrimValueToSize(baseCan.CanSizeLabel, 35)));
                 if (existingEntry != null)
                 {
                     primaryKeyValidator = existingEntry.PrimaryKeyValidator;
@@ -432,14 +433,14 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
                     // Numbers are formatted with the invariant culture so the decimal point stays
                     // "." in the SQL text whatever the machine's culture.
                     cmd =
-                      $"INSERT INTO BaseCan (SysBrandID, IngredientID, CanSizeLabel, ShortFill, FullFill, OverFill, CorrectFill, TotalColorantMin, Barcode) VALUES ('{baseCan.SysBrandId.TrimValueToSize(10)?.Replace("'", "''")}', '{baseCan.IngredientId.TrimValueToSize(17)?.Replace("'", "''")}', '{baseCan.CanSizeLabel.TrimValueToSize(35)?.Replace("'", "''")}', {baseCan.ShortFill.ToString(CultureInfo.InvariantCulture)}, {baseCan.FullFill.ToString(CultureInfo.InvariantCulture)}, {baseCan.OverFill.ToString(CultureInfo.InvariantCulture)}, {baseCan.CorrectFill.ToString(CultureInfo.InvariantCulture)}, {baseCan.TotalColorantMin.ToString(CultureInfo.InvariantCulture)}, '{baseCan.Barcode.TrimValueToSize(50)?.Replace("'", "''")}')";
+                      $"INSERT INTO BaseCan (SysBrandID, IngredientID, CanSizeLabel, ShortFill, FullFill, OverFill, CorrectFill, TotalColorantMin, Barcode) VALUES ('{MelvatiaHelper.TrimValueToSize(baseCan.SysBrandId, 10)?.Replace("'", "''")}', '{MelvatiaHelper.TrimValueToSize(baseCan.IngredientId, 17)?.Replace("'", "''")}', '{MelvatiaHelper.TrimValueToSize(baseCan.CanSizeLabel, 35)?.Replace("'", "''")}', {baseCan.ShortFill.ToString(CultureInfo.InvariantCulture)}, {baseCan.FullFill.ToString(CultureInfo.InvariantCulture)}, {baseCan.OverFill.ToString(CultureInfo.InvariantCulture)}, {baseCan.CorrectFill.ToString(CultureInfo.InvariantCulture)}, {baseCan.TotalColorantMin.ToString(CultureInfo.InvariantCulture)}, '{MelvatiaHelper.TrimValueToSize(baseCan.Barcode, 50)?.Replace("'", "''")}')";
                 }
                 else
                 {
                     // The update targets the existing row by its PrimaryKeyValidator and rewrites
                     // the key columns with the same trimmed values.
                     cmd =
-                        $"UPDATE BaseCan SET SysBrandID='{baseCan.SysBrandId.TrimValueToSize(10)?.Replace("'", "''")}', IngredientID='{baseCan.IngredientId.TrimValueToSize(17)?.Replace("'", "''")}', CanSizeLabel='{baseCan.CanSizeLabel.TrimValueToSize(35)?.Replace("'", "''")}', ShortFill={baseCan.ShortFill.ToString(CultureInfo.InvariantCulture)}, FullFill={baseCan.FullFill.ToString(CultureInfo.InvariantCulture)}, OverFill={baseCan.OverFill.ToString(CultureInfo.InvariantCulture)}, CorrectFill={baseCan.CorrectFill.ToString(CultureInfo.InvariantCulture)}, TotalColorantMin={baseCan.TotalColorantMin.ToString(CultureInfo.InvariantCulture)}, Barcode='{baseCan.Barcode.TrimValueToSize(50)?.Replace("'", "''")}'" + 
+                        $"UPDATE BaseCan SET SysBrandID='{MelvatiaHelper.TrimValueToSize(baseCan.SysBrandId, 10)?.Replace("'", "''")}', IngredientID='{MelvatiaHelper.TrimValueToSize(baseCan.IngredientId, 17)?.Replace("'", "''")}', CanSizeLabel='{MelvatiaHelper.TrimValueToSize(baseCan.CanSizeLabel, 35)?.Replace("'", "''")}', ShortFill={baseCan.ShortFill.ToString(CultureInfo.InvariantCulture)}, FullFill={baseCan.FullFill.ToString(CultureInfo.InvariantCulture)}, OverFill={baseCan.OverFill.ToString(CultureInfo.InvariantCulture)}, CorrectFill={baseCan.CorrectFill.ToString(CultureInfo.InvariantCulture)}, TotalColorantMin={baseCan.TotalColorantMin.ToString(CultureInfo.InvariantCulture)}, Barcode='{MelvatiaHelper.TrimValueToSize(baseCan.Barcode, 50)?.Replace("'", "''")}'" + 
                         $" WHERE PrimaryKeyValidator={primaryKeyValidator}";
                 }
 

@@ -113,7 +113,7 @@ public class MetaDataFactory(IColibriLoggerSingleton logger) : IMetaDataFactory
         TapeInfo = thicknessDefinition.TapeInfo,
         Thickness = thicknessDefinition.RelativeThickness ?? 1.0,
         ThicknessUnit =
-            Selratia.Domain.Constants.Enumerations.EvmeriaControlThickness.Percent.XmlId,
+            Colibri.Domain.Constants.Enumerations.EvmeriaControlThickness.Percent.XmlId,
         AniloxRollerId = aniloxRoller?.Id
     };
 }

@@ -24,20 +24,20 @@ public static class Enumerations
         private static readonly Dictionary<string, EvmeriaControlDeltaType> _type = [];
 
         public static readonly EvmeriaControlDeltaType DeltaE =
-            new("dE", DELTA_TYPE.E1976);
+            new("dE", DELTA_TYPE.CIELab);
 
         public static readonly EvmeriaControlDeltaType DeltaECmc21 =
-            new("dEcmc2_1", DELTA_TYPE.CMC2_1);
+            new("dEcmc2_1", DELTA_TYPE.CMC);
 
         /// <summary>
         /// This value maps to the same delta type as DeltaECmc21, so the two differ only in their
         /// XML value.
         /// </summary>
         public static readonly EvmeriaControlDeltaType DeltaECmc11 =
-            new("dEcmc1_1", DELTA_TYPE.CMC2_1);
+            new("dEcmc1_1", DELTA_TYPE.CMC);
 
         public static readonly EvmeriaControlDeltaType DeltaE94 =
-            new("dE94", DELTA_TYPE.DE_1994);
+            new("dE94", DELTA_TYPE.E94);
 
         public static readonly EvmeriaControlDeltaType DeltaE2000 =
             new("dE2000", DELTA_TYPE.E2000);

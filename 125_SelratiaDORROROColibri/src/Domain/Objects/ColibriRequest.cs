@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Selratia.DORRORO.Colibri.Domain.Constants.Enumerations;
+using static Selratia.DORRORO.Colibri.Domain.Constants.Enumerations;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3;
 

@@ -3,7 +3,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.DORRORO.Colibri.Domain.Interfaces;
-using Selratia.DORRORO.Colibri.Services.WebApi;
+using Selratia.DORRORO.Selratia.Services.WebApi;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
@@ -55,7 +55,7 @@ namespace Selratia.DORRORO.Colibri.Services.BetaTestClient
             // An Initial result type leads to a first-calculation request. Every other type leads
             // to a correction request. LastSequenceResult must not be null, because it is not
             // checked here.
-            if (recipe.LastSequenceResult.GetResultType() == RESULT_TYPE.Initial)
+            if (recipe.LastSequenceResult.GetResultType() == RESULT_TYPE.COLORMATCH_TEMPLATE)
             {
                 return evmeriaControlRecipeRequestCreator.CreateInitialRequest("... 1st calculation", jobId, jobName,
                                                                    recipe.LastSequenceResult.GetAmountType().Enum,
@@ -78,10 +78,10 @@ namespace Selratia.DORRORO.Colibri.Services.BetaTestClient
             Check.ArgumentNullCheck(request, nameof(request), nameof(ProcessRequestAsync));
             // The streams are kept in memory and released when the method ends. The answer is read
             // from answerStream only after the handler has finished.
-            await using Stream requestStream = new MemoryStream();
+            using Stream requestStream = new MemoryStream();
             cxF3StreamWriter.WriteToStream(requestStream, request);
 
-            await using Stream answerStream = new MemoryStream();
+            using Stream answerStream = new MemoryStream();
             await this.evmeriaControlCorrectRecipeRequestHandler.CorrectRecipeAsync(requestStream, answerStream, progress, ct).ConfigureAwait(false);
             var cxFanswer = this.cxF3StreamReader.ReadFromStream(answerStream);
             return cxFanswer;
@@ -107,7 +107,7 @@ namespace Selratia.DORRORO.Colibri.Services.BetaTestClient
 
         public Permission[] GetRequiredPermissions()
         {
-            return EvmeriaControlRequireColibriLicenseHandler.Permissions;
+            return EvmeriaControlRequireSelratiaLicenseHandler.Permissions;
         }
     }
 }

@@ -1,6 +1,6 @@
 using Selratia.DORRORO.Colibri.Domain.Exceptions;
 using Selratia.DORRORO.Colibri.Domain.Interfaces;
-using Selratia.DORRORO.Colibri.Services.WebApi;
+using Selratia.DORRORO.Selratia.Services.WebApi;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
@@ -36,7 +36,7 @@ public class EvmeriaControlUserLoginService : IEvmeriaControlUserLoginService
 
     public Permission[] GetRequiredPermissions()
     {
-        return EvmeriaControlRequireColibriLicenseHandler.Permissions;
+        return EvmeriaControlRequireSelratiaLicenseHandler.Permissions;
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ public class EvmeriaControlUserLoginService : IEvmeriaControlUserLoginService
 
         var permissionsQueue = new Queue<Permission>();
 
-        foreach (var permission in EvmeriaControlRequireColibriLicenseHandler.Permissions)
+        foreach (var permission in EvmeriaControlRequireSelratiaLicenseHandler.Permissions)
         {
             if (!principal.HasColibriPermission(permission))
             {

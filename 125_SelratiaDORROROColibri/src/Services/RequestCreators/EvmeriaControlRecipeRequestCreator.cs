@@ -1,4 +1,4 @@
-using Selratia.DORRORO.Colibri.Domain.Constants.Enumerations;
+using static Selratia.DORRORO.Colibri.Domain.Constants.Enumerations;
 using Selratia.DORRORO.Colibri.Domain.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
@@ -8,7 +8,6 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services.ImportExport;
 using Selratia.Domain.ImportExport.Dispensing;
 using Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3;
-using Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.Attributes;
 using Selratia.ImportExportTools.Infrastructure.Cxf;
 using System;
 using System.Collections.Generic;
@@ -88,24 +87,24 @@ public class EvmeriaControlRecipeRequestCreator : IEvmeriaControlRecipeRequestCr
 
         // The sample type decides how the exporter classifies each sample, so target, real and
         // backing must be set before export.
-        targetSampleClone.SampleType = SampleType.Target.EnumType;
+        targetSampleClone.SampleType = (int)SampleType.Target.EnumType;
         targetSampleClone.TransientInkFilmThickness = targetSampleRelativeInkFilmThickness;
 
         var physicalSampleClone = sampleFactory.Clone(physicalSample);
 
-        physicalSampleClone.SampleType = SampleType.Real.EnumType;
+        physicalSampleClone.SampleType = (int)SampleType.Real.EnumType;
         physicalSampleClone.TransientInkFilmThickness = physicalSampleRelativeInkFilmThickness;
 
         var substrateClone = substrateFactory.CreateSubstrate(substrateSample);
 
-        substrateClone.SampleType = SampleType.Backing.EnumType;
+        substrateClone.SampleType = (int)SampleType.Backing.EnumType;
 
         var cxf3 = cxF3Exporter.Samples(cxF3ExportSettings, new IExportAbstractSample[]
         {
             new ExportSample(targetSampleClone, amountTypeEnum),
             new ExportSample(physicalSampleClone, amountTypeEnum),
             new ExportSubstrate(substrateClone)
-        }, tags);
+        }, tags, null, null);
 
         cxf3.FileInformation.Description = description;
 

@@ -1,11 +1,10 @@
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.DORRORO.Colibri.Domain.Constants;
-using Selratia.DORRORO.Colibri.Domain.Constants.Enumerations;
+using static Selratia.DORRORO.Colibri.Domain.Constants.Enumerations;
 using Selratia.DORRORO.Colibri.Domain.Exceptions;
 using Selratia.DORRORO.Colibri.Domain.Interfaces;
 using Selratia.DORRORO.Colibri.Domain.Objects;
 using Selratia.DORRORO.Colibri.Domain.Tuples;
-using Selratia.DORRORO.RequestHandlers.XmlRequestDto;
 using Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces;
 using Selratia.Compute.Abstractions.Enums;
 using Selratia.Domain;
@@ -25,6 +24,8 @@ using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
+using IColorimetryEngine = Selratia.Domain.Interfaces.Computation.IColorimetryEngine;
+using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
@@ -35,15 +36,12 @@ using Selratia.Domain.Tuples;
 using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.SequentialGuids;
-using Selratia.ImportExportTools.Abstractions.Exceptions;
 using Selratia.ImportExportTools.Abstractions.Xml;
-using Selratia.ImportExportTools.Xml;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Exceptions;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
-using Selratia.Specify.Infrastructure.DTO.DORRORO.Interface;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
 using System.Text;
@@ -709,7 +707,7 @@ namespace Selratia.DORRORO.Colibri.Services.RequestHandlers
 
         private static void AddTemplateSettingWarningIfRequired(ConcurrentBag<Warning> warnings, Result template)
         {
-            if (template.CalculationParameters.GetScientificEngineModel() == EScientificEngineModel.SixFlux)
+            if (template.CalculationParameters.GetScientificEngineModel() == ScientificEngineModel.SixFlux)
             {
                 warnings.Add(Warning.Only6Flux);
             }
@@ -824,7 +822,7 @@ namespace Selratia.DORRORO.Colibri.Services.RequestHandlers
             double[] substrateSpectrum = substrate.Measurements.FirstOrDefault()?.SpectraOverWhite.FirstOrDefault()?.SpectralData ??
                                          throw new Exception("Missing substrate spectrum.");
 
-            IColorCoordLabCh substrateIdx = colorCoordinateCalculator.LabChFromSpectrum(substrateSpectrum, stdIlluminant, stdObserver, substrate.Measurements.FirstOrDefault()!.SpectraOverWhite.First().SpectrumCondition?.GetBandpassCorrectedState() ?? BandpassCorrectedState.NotBandpassCorrected);
+            IColorCoordLabCh substrateIdx = colorCoordinateCalculator.LabChFromSpectrum(substrateSpectrum, stdIlluminant, stdObserver, substrate.Measurements.FirstOrDefault()!.SpectraOverWhite.First().SpectrumCondition?.GetBandpassCorrectedState() ?? BandpassCorrectedState.NotCorrected);
 
             // An L* value below 5 for the substrate only adds a DarkSubstrate warning.
             if (substrateIdx.L < 5)
@@ -838,9 +836,9 @@ namespace Selratia.DORRORO.Colibri.Services.RequestHandlers
             double[] targetSpectrum = standard.Measurements.FirstOrDefault()?.SpectraOverWhite.FirstOrDefault()?.SpectralData ??
                                       throw new Exception("Missing target spectrum.");
 
-            IColorCoordLabCh trialIdx = colorCoordinateCalculator.LabChFromSpectrum(trialSpectrum, stdIlluminant, stdObserver, physicalSample.Measurements.FirstOrDefault()?.SpectraOverWhite.First().SpectrumCondition?.GetBandpassCorrectedState() ?? BandpassCorrectedState.NotBandpassCorrected);
+            IColorCoordLabCh trialIdx = colorCoordinateCalculator.LabChFromSpectrum(trialSpectrum, stdIlluminant, stdObserver, physicalSample.Measurements.FirstOrDefault()?.SpectraOverWhite.First().SpectrumCondition?.GetBandpassCorrectedState() ?? BandpassCorrectedState.NotCorrected);
                 
-            IColorCoordLabCh targetIdx = colorCoordinateCalculator.LabChFromSpectrum(targetSpectrum, stdIlluminant, stdObserver, standard.Measurements.FirstOrDefault()?.SpectraOverWhite.First().SpectrumCondition?.GetBandpassCorrectedState() ?? BandpassCorrectedState.NotBandpassCorrected);
+            IColorCoordLabCh targetIdx = colorCoordinateCalculator.LabChFromSpectrum(targetSpectrum, stdIlluminant, stdObserver, standard.Measurements.FirstOrDefault()?.SpectraOverWhite.First().SpectrumCondition?.GetBandpassCorrectedState() ?? BandpassCorrectedState.NotCorrected);
 
             StdIlluminantObserver stdIlluminantObserver = StdIlluminantObserver.TryFromIllAndObs(stdIlluminant, stdObserver);
             IlluminantObserver illuminantObserver = stdIlluminantObserverMapper.ToCompute(stdIlluminantObserver);
@@ -930,7 +928,7 @@ namespace Selratia.DORRORO.Colibri.Services.RequestHandlers
                 new ReadOnlyColibriSpectrum(sample, SpecularType.Wildcard),
                 stdObserver,
                 stdIlluminant1,
-                stdIlluminant2, BandpassCorrectedState.Unspecified);
+                stdIlluminant2, BandpassCorrectedState.Unknown);
             return indexOfMetamerism;
         }
 

@@ -47,7 +47,7 @@ namespace Selratia.DORRORO.Colibri.Services.RequestHandlers
             try
             {
                 var resultFilterSet = new ResultFilterSet();
-                resultFilterSet.AddResultType(ResultType.Job);
+                resultFilterSet.AddResultType((int)RESULT_TYPE.COLORMATCH_TEMPLATE);
                 var templates = await resultRepository.GetByFilterAsync(resultFilterSet, cancellationToken).ConfigureAwait(false);
 
                 var thicknessDefinitionFilterSet = new ThicknessDefinitionFilterSet();

@@ -164,7 +164,7 @@ namespace Selratia.Persistence.WinForms.Windows.Ef6Persistence.BackupRestore
         /// </summary>
         void RestoreTables(Stream backupDataStream, int cbakSchemaVersion, IReadonlyColibriDbConnection selratiaDbConnection, DboSchemaVersionInfo? dboSchemaVersionInfoFromBackup)
         {
-            using (var context = new SelratiaDbContext(selratiaDbConnection))
+            using (var context = new ColibriDbContext(selratiaDbConnection))
             {
                 try
                 {
@@ -341,10 +341,10 @@ namespace Selratia.Persistence.WinForms.Windows.Ef6Persistence.BackupRestore
         /// </summary>
         static void PostProcessing(IReadonlyColibriDbConnection selratiaDbConnection, DboSchemaVersionInfo? dboSchemaVersionInfoFromBackup)
         {
-            using (var context = new SelratiaDbContext(selratiaDbConnection))
+            using (var context = new ColibriDbContext(selratiaDbConnection))
             {
                 // do sequential updates
-                string[] commands = InitialData.GetVersionStatus(dboSchemaVersionInfoFromBackup);
+                var commands = InitialData.GetVersionStatus(dboSchemaVersionInfoFromBackup);
 
                 foreach (var command in commands)
                 {

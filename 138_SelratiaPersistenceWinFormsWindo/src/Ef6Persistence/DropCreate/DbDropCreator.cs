@@ -8,7 +8,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Entities.Core;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;

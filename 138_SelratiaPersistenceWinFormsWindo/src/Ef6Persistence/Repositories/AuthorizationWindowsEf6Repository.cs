@@ -76,7 +76,7 @@ public class AuthorizationWindowsEf6Repository : IAuthorizationWindowsRepository
             userGroupNames = adsService.GetAdUserGroupNames(userName, ldapConfig != null ? ldapConfig.Root : string.Empty);
         }
 
-        var colibriUserGroupIDs = windowsAuthenticationService.GetColibriUserGroupIDs(userGroupNames, currentIdentity, cancellationToken);
+        var colibriUserGroupIDs = windowsAuthenticationService.GetSelratiaUserGroupIDs(userGroupNames, currentIdentity, cancellationToken);
 
         // A user with no mapped application group is denied login.
         if (colibriUserGroupIDs.Count == 0)

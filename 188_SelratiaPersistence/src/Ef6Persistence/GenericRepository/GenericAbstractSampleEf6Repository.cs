@@ -319,8 +319,9 @@ namespace Selratia.Persistence.Ef6Persistence.GenericRepository
 
             // With ExcludeSamplesInResults set, only folder membership counts for user groups.
             if (!filterSet.ExcludeSamplesInResults)
+            // Another version's sample types, mapped by meaning: Batch = physical (Real), its Standard = the predicted sample these results hold, AuxStandard = Standard, CalibrationStandard = Calibration.
             {
-                if (filterSet.SampleTypes == null || filterSet.SampleTypes.Contains((int)ESampleType.Batch))
+                if (filterSet.SampleTypes == null || filterSet.SampleTypes.Contains((int)SAMPLE_TYPE.Real))
                 {
                     var batchhUserGroupsFilterExpression = GetCollectionExpression(filterSet.UserGroups, (current, userGroupOid) =>
                     {
@@ -330,7 +331,7 @@ namespace Selratia.Persistence.Ef6Persistence.GenericRepository
                     AttachToExpressionOr(ref allUserGroupsFilterExpression, batchhUserGroupsFilterExpression);
                 }
 
-                if (filterSet.SampleTypes == null || filterSet.SampleTypes.Contains((int)ESampleType.Standard))
+                if (filterSet.SampleTypes == null || filterSet.SampleTypes.Contains((int)SAMPLE_TYPE.Predicted))
                 {
                     var batchhUserGroupsFilterExpression = GetCollectionExpression(filterSet.UserGroups, (current, userGroupOid) =>
                     {
@@ -339,7 +340,7 @@ namespace Selratia.Persistence.Ef6Persistence.GenericRepository
 
                     AttachToExpressionOr(ref allUserGroupsFilterExpression, batchhUserGroupsFilterExpression);
                 }
-                if (filterSet.SampleTypes == null || filterSet.SampleTypes.Contains((int)ESampleType.AuxStandard) || filterSet.SampleTypes.Contains((int)ESampleType.CalibrationStandard))
+                if (filterSet.SampleTypes == null || filterSet.SampleTypes.Contains((int)SAMPLE_TYPE.Standard) || filterSet.SampleTypes.Contains((int)SAMPLE_TYPE.Calibration))
                 {
                     var standardUserGroupsFilterExpression = GetCollectionExpression(filterSet.UserGroups, (current, userGroupOid) =>
                     {

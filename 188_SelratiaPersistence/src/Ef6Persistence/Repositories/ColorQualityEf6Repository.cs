@@ -650,9 +650,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                         ? GetCollectionAndExpression(filterSet.PropertyTypeIdValues, (current, propertyTypeIdValue) => current.Or(
                             colorQuality => colorQuality.Properties.Any(property => property.PropertyTypeId == propertyTypeIdValue.Key && (
                                             (property.PropertyTypeId == propertyTypeIdValue.Key) && (property.PropertyValue == propertyTypeIdValue.Value || (
-                                                (property.PropertyType.DataType == PropertyDataTypeEnum.Text
-                                              || property.PropertyType.DataType == PropertyDataTypeEnum.Text_Autocomplete
-                                              || property.PropertyType.DataType == PropertyDataTypeEnum.Rich_Text)
+                                                (property.PropertyType.DataType == PropertyDataType.Text
+                                              || property.PropertyType.DataType == PropertyDataType.STRING
+                                              || property.PropertyType.DataType == PropertyDataType.LongText)
                                                     && SqlFunctions.PatIndex(propertyTypeIdValue.Value, property.PropertyValue) > 0)
                                             )
                                           )
@@ -664,9 +664,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                         ? GetCollectionAndExpression(filterSet.PropertyTypeIdValues, (current, propertyTypeIdValue) => current.And(
                             colorQuality => colorQuality.Properties.Any(property => property.PropertyTypeId == propertyTypeIdValue.Key && (
                                             (property.PropertyTypeId == propertyTypeIdValue.Key) && (property.PropertyValue == propertyTypeIdValue.Value || (
-                                                (property.PropertyType.DataType == PropertyDataTypeEnum.Text
-                                              || property.PropertyType.DataType == PropertyDataTypeEnum.Text_Autocomplete
-                                              || property.PropertyType.DataType == PropertyDataTypeEnum.Rich_Text)
+                                                (property.PropertyType.DataType == PropertyDataType.Text
+                                              || property.PropertyType.DataType == PropertyDataType.STRING
+                                              || property.PropertyType.DataType == PropertyDataType.LongText)
                                                     && SqlFunctions.PatIndex(propertyTypeIdValue.Value, property.PropertyValue) > 0)
                                             )
                                           )
@@ -686,9 +686,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                         ? GetCollectionAndExpression(filterSet.MeasurementPropertyTypeIdValues, (current, propertyTypeIdValue) => current.Or(
                             cq => cq.JobSequences.Any(sequence => sequence.Measurements.Any(measurement => measurement.Properties.Any(property => property.PropertyTypeId == propertyTypeIdValue.Key && (
                                             (property.PropertyTypeId == propertyTypeIdValue.Key) && (property.PropertyValue == propertyTypeIdValue.Value || (
-                                                (property.PropertyType.DataType == PropertyDataTypeEnum.Text
-                                              || property.PropertyType.DataType == PropertyDataTypeEnum.Text_Autocomplete
-                                              || property.PropertyType.DataType == PropertyDataTypeEnum.Rich_Text)
+                                                (property.PropertyType.DataType == PropertyDataType.Text
+                                              || property.PropertyType.DataType == PropertyDataType.STRING
+                                              || property.PropertyType.DataType == PropertyDataType.LongText)
                                                     && SqlFunctions.PatIndex(propertyTypeIdValue.Value, property.PropertyValue) > 0)
                                             )
                                           )
@@ -700,9 +700,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                         ? GetCollectionAndExpression(filterSet.MeasurementPropertyTypeIdValues, (current, propertyTypeIdValue) => current.And(
                             cq => cq.JobSequences.Any(sequence => sequence.Measurements.Any(measurement => measurement.Properties.Any(property => property.PropertyTypeId == propertyTypeIdValue.Key && (
                                             (property.PropertyTypeId == propertyTypeIdValue.Key) && (property.PropertyValue == propertyTypeIdValue.Value || (
-                                                (property.PropertyType.DataType == PropertyDataTypeEnum.Text
-                                              || property.PropertyType.DataType == PropertyDataTypeEnum.Text_Autocomplete
-                                              || property.PropertyType.DataType == PropertyDataTypeEnum.Rich_Text)
+                                                (property.PropertyType.DataType == PropertyDataType.Text
+                                              || property.PropertyType.DataType == PropertyDataType.STRING
+                                              || property.PropertyType.DataType == PropertyDataType.LongText)
                                                     && SqlFunctions.PatIndex(propertyTypeIdValue.Value, property.PropertyValue) > 0)
                                             )
                                           )

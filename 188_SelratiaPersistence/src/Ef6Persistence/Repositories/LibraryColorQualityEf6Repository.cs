@@ -88,7 +88,7 @@ public class LibraryColorQualityEf6Repository(
         var query = 
             from cq in ctx.ColorQuality.AsNoTracking()
             join f in ctx.Folders on cq.FolderOid equals f.Oid
-            where (int)f.FolderType == (int)FolderTypesEnum.ColorQualityTemplateJobFolder
+            where (int)f.FolderType == (int)FolderType.FolderTypeEnum.ColorQualityTemplateId
                   && cq.IsTemplate
                   && cq.Name.Contains(searchTerm)
             select new LibraryColorQualityDto
@@ -167,7 +167,7 @@ public class LibraryColorQualityEf6Repository(
         var query =
             from cq in ctx.ColorQuality.AsNoTracking()
             join f in ctx.Folders on cq.FolderOid equals f.Oid
-            where (int)f.FolderType == (int)FolderTypesEnum.ColorQualityJobFolder &&
+            where (int)f.FolderType == (int)FolderType.FolderTypeEnum.ColorQualityId &&
                   (name == null || cq.Name.Contains(name)) &&
                   (start == null || cq.ModificationDate >= start.Value) &&
                   (end == null || cq.ModificationDate <= end.Value) &&

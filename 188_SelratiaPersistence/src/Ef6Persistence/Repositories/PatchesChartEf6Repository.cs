@@ -240,7 +240,7 @@ public class PatchesChartEf6Repository :
                 // The groups from the caller's claims are added before the requested groups, so
                 // the folder lookup covers both sets.
                 folderFilterSet.AddUserGroups(colibriClaimsPrincipalProvider.ClaimsPrincipal.UserGroupsFromClaims());
-                folderFilterSet.AddFolderTypes(FolderType.FolderTypeEnum.PatchChart);
+                folderFilterSet.AddFolderTypes(FolderType.FolderTypeEnum.ColorChartId);
                 folderFilterSet.AddUserGroups(filterSet.UserGroups);
 
                 List<Folder> folders = folderRepository.GetByFilter(folderFilterSet, cancellationToken).ToList();

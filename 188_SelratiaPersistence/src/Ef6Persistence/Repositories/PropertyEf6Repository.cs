@@ -4,6 +4,7 @@ using System.Data.Entity.Infrastructure;
 using System.Data.Entity.SqlServer;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
+using Selratia.Domain.Constants;
 using Selratia.Domain.Abstractions.ExecutionContexts;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.DbEntities.FolderAggregate;
@@ -105,9 +106,9 @@ public class PropertyEf6Repository : Ef6RepositoryBase<Property>, IPropertyRepos
                 (current, propertyTypeIdValue) => current.Or(property =>
                         (property.PropertyTypeId == propertyTypeIdValue.Key &&
                          property.PropertyValue == propertyTypeIdValue.Value)
-                        || ((property.PropertyType.DataType == DataTypeEnum.String
-                             || property.PropertyType.DataType == DataTypeEnum.Text
-                             || property.PropertyType.DataType == DataTypeEnum.AlphaNumericCode) &&
+                        // PropertyDataType has no alphanumeric-code type, so only the two string types are matched by pattern.
+                        || ((property.PropertyType.DataType == PropertyDataType.STRING
+                             || property.PropertyType.DataType == PropertyDataType.Text) &&
                             property.PropertyTypeId == propertyTypeIdValue.Key &&
                             SqlFunctions.PatIndex(propertyTypeIdValue.Value, property.PropertyValue) > 0)),
                 false)

@@ -206,33 +206,13 @@ public class StatusEf6Repository : Ef6RepositoryBase<Status>, IStatusRepository
     {
         switch (folderType.Enum)
         {
-            case FolderType.FolderTypeEnum.Archive:
-            case FolderType.FolderTypeEnum.Brand:
-            case FolderType.FolderTypeEnum.Deleted:
-            case FolderType.FolderTypeEnum.Device:
-            case FolderType.FolderTypeEnum.Draft:
-            case FolderType.FolderTypeEnum.LedCheck:
-            case FolderType.FolderTypeEnum.Library:
-            case FolderType.FolderTypeEnum.Product:
-            case FolderType.FolderTypeEnum.Properties:
-            case FolderType.FolderTypeEnum.PropertyTest:
-            case FolderType.FolderTypeEnum.Recipe:
-            case FolderType.FolderTypeEnum.ReduceColorants:
-            case FolderType.FolderTypeEnum.Reflectance:
-            case FolderType.FolderTypeEnum.Sample:
-            case FolderType.FolderTypeEnum.Simulation:
-            case FolderType.FolderTypeEnum.Standard:
-            case FolderType.FolderTypeEnum.Substrate:
-            case FolderType.FolderTypeEnum.Transmission:
-            case FolderType.FolderTypeEnum.Trash:
-            case FolderType.FolderTypeEnum.UserSampleSet:
-            case FolderType.FolderTypeEnum.Verification:
-            case FolderType.FolderTypeEnum.Limit:
-            case FolderType.FolderTypeEnum.CustomerSampleDataGroup:
+            // Another version's folder types, mapped by meaning (Recipe: results, Substrate: backing, Device: spectrometer); those with no counterpart and Root are left out.
+            case FolderType.FolderTypeEnum.BrandId:
+            case FolderType.FolderTypeEnum.SpectroMeterId:
+            case FolderType.FolderTypeEnum.ResultId:
+            case FolderType.FolderTypeEnum.StandardId:
+            case FolderType.FolderTypeEnum.BackingId:
                 return FolderCacheStatusEntity(folderType.Enum);
-
-            case FolderType.FolderTypeEnum.Root:
-                return null;
 
             default:
                 throw new Exception("Could not find folder-type in FolderCacheStatus: " + folderType);

@@ -7,13 +7,11 @@ using System.Linq;
 using Selratia.BusinessLayer.I_BL_DALTELIX_API;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Extensions;
-using Selratia.Domain.Colors;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
-using Selratia.Specify.Domain.Models.MeasurementAggregate;
 using Selratia.ScientificEngine.Abstractions;
 using log4net;
 
@@ -26,10 +24,10 @@ namespace Selratia.Biz.ColorantSet;
 public class ColorPreviewCalculator : IColorPreviewCalculator
 {
   private IColorCoordinateCalculator? colorCoordinateCalculator;
-  private IColibriCalc? calc;
+  private ISelratiaCalc? calc;
   private SEPigmentWrapper? sePigmentWrapper;
   
-  public ColorPreviewCalculator(IColorCoordinateCalculator colorCoordinateCalculator, IColibriCalc calc, SEPigmentWrapper sePigmentWrapper)
+  public ColorPreviewCalculator(IColorCoordinateCalculator colorCoordinateCalculator, ISelratiaCalc calc, SEPigmentWrapper sePigmentWrapper)
   {
     this.colorCoordinateCalculator = colorCoordinateCalculator;
     this.calc = calc;

@@ -1,17 +1,13 @@
 using System.ComponentModel;
 using System;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Datasets.Abstractions;
 using Selratia.BusinessObject;
 using Selratia.DataLayer;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Constants.IO;
-using Selratia.Domain.Entities.Biz;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Framework.StringUtil;
 
 namespace Selratia.Biz.DBAdmin;
 

@@ -1,7 +1,6 @@
 using System;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
-using Selratia.Domain.Abstractions.Configuration;
 using System.IO;
 
 namespace Selratia.Biz.ExternalExtensions;

@@ -808,4 +808,14 @@ public class CalculationParametersImpl : BOImpl, ICalculationParameters
         var illuminant = row.Illuminant;
         return new CoordCalcConditionImpl(row.Observer, illuminant);
     }
+
+    // Like the other parameter wrappers of this folder (ExpertSystemParametersImpl, ...).
+    public override Guid OID => throw new NotImplementedException();
+
+    public override bool Save()
+    {
+        throw new NotImplementedException();
+    }
+
+    public override System.Data.DataRowState RowState => throw new NotImplementedException();
 }

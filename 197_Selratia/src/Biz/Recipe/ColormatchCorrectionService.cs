@@ -13,21 +13,15 @@ using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Extensions;
 using Selratia.Computation.Matching.Factories;
-using Selratia.Computation.Matching.Factories.Abstractions;
-using Selratia.Computation.Matching.Factories.Se;
-using Selratia.Computation.Matching.Ingredients.Filters;
-using Selratia.Computation.Matching.Ingredients.IngredientCombinations.Static;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.DomainMethods.JobAggregate;
-using Colibri.DomainApi.Extensions;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Computation.Matching;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
@@ -35,7 +29,6 @@ using Selratia.Ui.Message;
 using Selratia.Permissions;
 using Selratia.ScientificEngine.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
-using C8.Extensions;
 using C15.Biz.Recipe;
 using log4net;
 
@@ -44,10 +37,6 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Biz.Temporary;
-using Selratia.Domain.Abstractions.Services;
-using Selratia.Computation.Matching.Calculation.Factories;
-using Selratia.Computation.Matching.Filters.IngredientCombinationsMatching;
-using Colibri.DomainApi.Extensions.Computation;
 
 // ReSharper disable SuggestVarOrType_BuiltInTypes
 // ReSharper disable ConvertIfStatementToNullCoalescingAssignment
@@ -62,7 +51,7 @@ namespace Selratia.Biz.Recipe
         private static readonly IVolumetricGravimetricService VolumetricGravimetricService = ObjectFactory.Create<IVolumetricGravimetricService>();
         private static readonly IColibriStatusPoco ColibriStatusPoco = ObjectFactory.Create<IColibriStatusPoco>();
         private static readonly SeNewRecipeCorrector RecipeCorrector = ObjectFactory.Create<SeNewRecipeCorrector>();
-        private static readonly IColibriCalc Calc = ObjectFactory.Create<IColibriCalc>();
+        private static readonly ISelratiaCalc Calc = ObjectFactory.Create<ISelratiaCalc>();
         private static readonly SePredictedSampleFactory PredictedSampleFactory = ObjectFactory.Create<SePredictedSampleFactory>();
         private static readonly MatchingResultFactory MatchingResultFactory = ObjectFactory.Create<MatchingResultFactory>();
         private static readonly IngredientCombiListServiceForDataSet IngredientCombiListServiceForDataSet = ObjectFactory.Create<IngredientCombiListServiceForDataSet>();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Data;
 using Selratia.BusinessObject;
+using Selratia.Biz.Temporary;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 
 namespace Selratia.Biz.Recipe;

@@ -8,10 +8,8 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Jobs.ComputeJobs;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Services.Factory;
 using log4net;
 
 namespace Selratia.Biz.Recipe;

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.IngredientCombiLists;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Computation.Infrastructure.BaseImplementations;
 using Selratia.Domain.Exceptions;
-using Selratia.Domain.Interfaces.Jobs.ComputeJobs;
 using log4net;
 
 

@@ -9,8 +9,6 @@ using Selratia.BusinessLayer;
 using Selratia.BusinessLayer.I_BL_DALTELIX_API;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Computation;
-using Selratia.Domain.GlobalSettings;
-using Selratia.Domain.Misc;
 using Selratia.Utils.Converters;
 
 namespace Selratia.Biz.Recipe {
@@ -39,7 +37,7 @@ namespace Selratia.Biz.Recipe {
     readonly IDictionary<string, ResultBO> templateBOs;
     readonly IDictionary<Guid, SampleBO> sampleBOs;
     readonly IDictionary<Guid, ColorantSetBO> colorantSetBOs;
-    private readonly Colorimetry.IArtificialSpectrumBo artificialSpectrum;
+    private readonly Selratia.Colorimetry.IArtificialSpectrumBo artificialSpectrum;
 
     /// <summary>
     /// Constructor.

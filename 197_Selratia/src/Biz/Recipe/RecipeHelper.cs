@@ -6,7 +6,6 @@ using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Computation;
 using Selratia.Spectrometer.Abstractions.Constants;
-using SearchRangesParametersBO = Selratia.Biz.Temporary.SearchRangesParametersBO;
 
 namespace Selratia.Biz.Recipe {
   /// <summary>

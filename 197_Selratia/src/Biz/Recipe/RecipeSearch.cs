@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Data;
-using Selratia.Biz.BusinessObject;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Sample;
 using Selratia.BusinessObject;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Biz.BO;
 using Selratia.Framework;
 
 namespace Selratia.Biz.Recipe

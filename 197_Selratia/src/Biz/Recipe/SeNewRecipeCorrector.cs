@@ -9,9 +9,9 @@ namespace Selratia.Biz.Recipe
     public class SeNewRecipeCorrector
     {
         private SeCorrectionInputWrapper correctionInputWrapper;
-        private IColibriCalc calc;
+        private ISelratiaCalc calc;
 
-        public SeNewRecipeCorrector(SeCorrectionInputWrapper correctionInputWrapper, IColibriCalc calc)
+        public SeNewRecipeCorrector(SeCorrectionInputWrapper correctionInputWrapper, ISelratiaCalc calc)
         {
             this.correctionInputWrapper = correctionInputWrapper;
             this.calc = calc;

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using C15.Biz.Extensions;
-using C15.Domain.Constants;
-using C15.Domain.ValueObjects.Constants;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
-using Selratia.Computation.DeltaE;
 using Selratia.Computation.Matching;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Domain;
@@ -22,14 +19,12 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Computation.Biz;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using log4net;
-using IColorSpectrumCalculator = Selratia.Domain.Interfaces.Computation.IColorSpectrumCalculator;
 
 namespace Selratia.Biz.Recipe
 {

@@ -4,12 +4,8 @@ using Selratia.BusinessObject;
 using Selratia.Framework.Collections;
 using Selratia.Domain.Constants;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Constants.TECHNICAL_ID;
-using Selratia.Domain.Constants.KEYS;
-using Selratia.Domain.Constants.LABELS;
 using System.Data;
 using System.Runtime.CompilerServices;
-using Selratia.BusinessLayer.Extensions;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Biz.Reporting;
 

@@ -6,10 +6,9 @@ using Selratia.Biz.Datasets;
 using Selratia.Domain.Constants;
 using Selratia.BusinessObject;
 using Selratia.Biz.Sample;
-using Selratia.BusinessObject.BOs;
-using Selratia.Biz.Datasets.BaseDS;
 using Selratia.Biz.Recipe;
 using Selratia.Biz.Colorimetry;
+using Selratia.Biz.Interfaces;
 
 namespace Selratia.Biz.Sample
 {

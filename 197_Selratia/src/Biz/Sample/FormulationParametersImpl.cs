@@ -2,8 +2,8 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using Selratia.Biz.Temporary;
-using Colibri.ClassExtensions;
-using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParametersDS;
+using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
+using static Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParametersDS;
 
 namespace Selratia.Biz.Sample
 {

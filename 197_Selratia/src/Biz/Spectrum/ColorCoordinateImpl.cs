@@ -1269,5 +1269,13 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
     public int NumberOfAngles => colorCoordinateDs.ColorCoordinate.Count;
     public override Guid OID => this.guid;
 
+    // Like the other wrappers of Selratia.Biz (ExpertSystemParametersImpl, ...).
+    public override bool Save()
+    {
+        throw new NotImplementedException();
+    }
+
+    public override DataRowState RowState => throw new NotImplementedException();
+
     #endregion
 }

@@ -1,5 +1,5 @@
 using System;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Services;
 using Microsoft.ApplicationBlocks.UIProcess;
 using System.Runtime.Serialization;

@@ -1,11 +1,10 @@
 using System.Buffers;
 using System.Runtime.Serialization;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
-using Selratia.Services.CQ;
 using Microsoft.ApplicationBlocks.UIProcess;
 
 namespace Selratia.Biz.Temporary;

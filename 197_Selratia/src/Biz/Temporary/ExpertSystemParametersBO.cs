@@ -4,9 +4,8 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Localization.Abstractions;
 using Microsoft.ApplicationBlocks.UIProcess;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
-using Selratia.Services.CQ;
 
 namespace Selratia.Biz.Temporary;
 

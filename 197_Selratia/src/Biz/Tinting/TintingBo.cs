@@ -10,7 +10,7 @@ using log4net;
 using Selratia.Biz.Datasets;
 using Selratia.DataLayer;
 using Selratia.BusinessObject;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.SequentialGuids;
 using static Selratia.Biz.Datasets.TintingDS;

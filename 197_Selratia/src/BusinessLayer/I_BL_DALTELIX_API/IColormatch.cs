@@ -5,8 +5,8 @@ using Selratia.Biz.Temporary;
 using Selratia.BusinessObject;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
-using Selratia.Domain.DbEntities.SampleAggregate.CombinatoricsParametersBlob;
-using Selratia.Domain.DbEntities.SampleAggregate.ExpertSystemParametersBlob;
+using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
+using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
 
 #endregion
 

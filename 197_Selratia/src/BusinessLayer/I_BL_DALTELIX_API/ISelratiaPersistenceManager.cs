@@ -6,8 +6,6 @@ using System.Data;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Tuples.CoatedSpecimen;
-using Selratia.Domain.Tuples.GetBrands;
 
 #endregion
 
@@ -53,7 +51,7 @@ namespace Selratia.BusinessLayer.I_BL_DALTELIX_API
         /// the given user OID.
         /// </summary>
         UserGroupDS GetUserGroupDS(Guid userGroupOid);
-        SelratiaUserDS GetSelratiaUserDS();
+        ColibriUserDS GetSelratiaUserDS();
         RoleDS GetRoleDS();
         RoleDS GetUserRoleDS(Guid userOid);
         /// <summary>
@@ -196,7 +194,7 @@ namespace Selratia.BusinessLayer.I_BL_DALTELIX_API
         void Save(FolderDS ds);
         void Save(UserGroupDS ds);
         void Save(RoleDS ds);
-        void Save(SelratiaUserDS ds);
+        void Save(ColibriUserDS ds);
         bool Save(SampleDS ds);
         /// <summary>
         /// Saves several sample business objects in one call.
@@ -298,8 +296,8 @@ namespace Selratia.BusinessLayer.I_BL_DALTELIX_API
         void Search(SubstrateSearchDS searchDs);
         void Search(SubstrateSearchDS searchDs, bool appendWildcardsToName);
 
-        void Search(SelratiaUserSearchDS searchDs);
-        void Search(SelratiaUserSearchDS searchDs, bool appendWildcardsToName);
+        void Search(ColibriUserSearchDS searchDs);
+        void Search(ColibriUserSearchDS searchDs, bool appendWildcardsToName);
 
         #endregion
 

@@ -2,17 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
-using Selratia.Biz.Constants;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Computation.SpectrumCalc;
-using Selratia.CustomProperties.Constants;
 using Selratia.Domain.Constants;
 using Selratia.Framework;
 using Selratia.Framework.Collections;
 using Selratia.Framework.EncryptionDecryption;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Specify.Infrastructure.CustomPropertyUiGenerator;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 

@@ -78,7 +78,7 @@ namespace Selratia.BusinessObject.Export
             throw new NotImplementedException();
         }
 
-        public SelratiaUserDS GetSelratiaUserDS()
+        public ColibriUserDS GetSelratiaUserDS()
         {
             throw new NotImplementedException();
         }
@@ -213,7 +213,7 @@ namespace Selratia.BusinessObject.Export
             throw new NotImplementedException();
         }
 
-        public void Save(SelratiaUserDS ds)
+        public void Save(ColibriUserDS ds)
         {
             throw new NotImplementedException();
         }
@@ -355,12 +355,12 @@ namespace Selratia.BusinessObject.Export
             throw new NotImplementedException();
         }
 
-        public void Search(SelratiaUserSearchDS searchDs)
+        public void Search(ColibriUserSearchDS searchDs)
         {
             throw new NotImplementedException();
         }
 
-        public void Search(SelratiaUserSearchDS searchDs, bool appendWildcardsToName)
+        public void Search(ColibriUserSearchDS searchDs, bool appendWildcardsToName)
         {
             throw new NotImplementedException();
         }

@@ -4,7 +4,6 @@ using Selratia.Services.Compressors;
 using System.IO;
 using System.Xml;
 using log4net;
-using Selratia.Archive.Implementation;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessLayer;

@@ -10,7 +10,6 @@ using Selratia.BusinessLayer;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.BoProperty;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Framework.SequentialGuids;

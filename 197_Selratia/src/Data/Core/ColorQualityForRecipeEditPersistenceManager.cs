@@ -31,7 +31,7 @@ using Selratia.Biz.Datasets;
 
 namespace Selratia.Data.Core;
 
-public class ColorQualityForRecipeEditPersistenceManager : IColibriPersistenceManager, IDisposable
+public class ColorQualityForRecipeEditPersistenceManager : ISelratiaPersistenceManager, IDisposable
 {
     private readonly IUserDbConnection userDbConnection;
     private readonly JobRecipeCorrector jobRecipeCorrector;
@@ -468,7 +468,7 @@ public class ColorQualityForRecipeEditPersistenceManager : IColibriPersistenceMa
         throw new NotAvailableException();
     }
 
-    public ColibriUserDS GetColibriUserDS()
+    public ColibriUserDS GetSelratiaUserDS()
     {
         throw new NotAvailableException();
     }
@@ -592,7 +592,7 @@ public class ColorQualityForRecipeEditPersistenceManager : IColibriPersistenceMa
         throw new NotAvailableException();
     }
 
-    public Guid GetColibriUserOIDByUserName(string userName)
+    public Guid GetSelratiaUserOIDByUserName(string userName)
     {
         throw new NotAvailableException();
     }
@@ -823,12 +823,12 @@ public class ColorQualityForRecipeEditPersistenceManager : IColibriPersistenceMa
         throw new NotAvailableException();
     }
 
-    public ImageDS GetColibriImage(Guid imageOid)
+    public ImageDS GetSelratiaImage(Guid imageOid)
     {
         throw new NotAvailableException();
     }
 
-    public ImageDS GetColibriImage(string hashkey)
+    public ImageDS GetSelratiaImage(string hashkey)
     {
         throw new NotAvailableException();
     }

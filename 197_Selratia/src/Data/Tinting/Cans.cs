@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Selratia.Biz.Datasets;
-using Selratia.BusinessObject.DataObject;
 using Selratia.DataLayer;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Tracking;

@@ -721,4 +721,14 @@ public class CalculationParameters : ModelBase, IReadOnlyCalculationParameters, 
     /// can never differ.
     /// </summary>
     public int GetNoDigitsColorimetry() => NoDigitsColorimetry;
+
+    // used by 188_SelratiaPersistence
+    /// <summary>The FilterStandardStatus initial value, for blobs that carry none.</summary>
+    public const string DEFAULT_STATUS_FILTER = "StatusT";
+
+    /// <summary>Stored Model values; Unkown is the empty bit vector, which decodes to ScientificEngineModel.Na.</summary>
+    public enum Models
+    {
+        Unkown = (int)ScientificEngineModel.Na,
+    }
 }

@@ -32,4 +32,10 @@ public class Light : ModelBase, IReadOnlyLight
     {
         return StdIlluminant.FromString(Illuminant);
     }
+
+    // used by 125_SelratiaDORROROColibri
+    public StdObserver GetStdObserver()
+    {
+        return StdObserver.TryGetFromInt(Observer);
+    }
 }

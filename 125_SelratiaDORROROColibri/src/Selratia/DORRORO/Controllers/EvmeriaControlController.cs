@@ -6,8 +6,8 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using global::Selratia.DORRORO.Selratia.Domain.Interfaces;
-using global::Selratia.DORRORO.Selratia.Domain.Objects;
+using global::Selratia.DORRORO.Colibri.Domain.Interfaces;
+using global::Selratia.DORRORO.Colibri.Domain.Objects;
 using global::Selratia.Domain.Interfaces.Biz.AppState;
 using global::Selratia.Domain.Interfaces.Services;
 using global::Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3;
@@ -63,7 +63,7 @@ public class EvmeriaControlController : ControllerBase, IEvmeriaControlControlle
         if (loginStateController.IsLoggedOut())
         {
             logger.Debug("Not logged in. Stop.");
-            return Unauthorized("Not logged in. Stop.");
+            return StatusCode(401, "Not logged in. Stop.");
         }
 
         MemoryStream reqStream = new MemoryStream();

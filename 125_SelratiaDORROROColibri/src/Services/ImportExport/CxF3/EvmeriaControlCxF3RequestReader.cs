@@ -52,9 +52,9 @@ public class EvmeriaControlCxF3RequestReader : IEvmeriaControlCxF3RequestReader
 
         // The target is the sample read back as a standard, matching the Target object written by
         // the request creator.
-        var target = samples.FirstOrDefault(s => s.GetSampleType() == SAMPLE_TYPE.STANDARD) as Standard;
+        var target = samples.FirstOrDefault(s => s.GetSampleType() == SAMPLE_TYPE.Standard) as Standard;
         var substrate = samples.FirstOrDefault(s => s.GetSampleType() == SAMPLE_TYPE.SUBSTRATE) as Substrate;
-        var real = samples.FirstOrDefault(s => s.GetSampleType() == SAMPLE_TYPE.REAL) as Standard;
+        var real = samples.FirstOrDefault(s => s.GetSampleType() == SAMPLE_TYPE.Real) as Standard;
 
         if (substrate != null)
         {

@@ -13,7 +13,6 @@ using Selratia.Computation.Matching.Domain;
 using Selratia.Computation.Matching.Extensions;
 using Selratia.Computation.Matching.Factories;
 using Selratia.Computation.SpectrumCalc;
-using Selratia.ConstantManager;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Computation;
@@ -22,8 +21,6 @@ using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.ColorantSetAggregate;
 using Selratia.Domain.DomainMethods.SampleAggregate;
-using Selratia.Domain.DomainPocos;
-using Selratia.Domain.DomainPocos.ColorantSet;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -46,7 +43,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 
 namespace Selratia.C15.Biz.ColorantSet;
 
-public class OpticalData : I_BL_DALTELIX_API.IOpticalData
+public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
 {
     private const string RememberSelectedCalibrationColumnName = "RememberedSelectedCalibration";
 
@@ -549,8 +546,8 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
         return null;
     }
 
-    private List<SelratiaCalibrationSampleDto> SetAllToUsed(
-        IEnumerable<SelratiaCalibrationSampleDto> calibrationSampleDtos) =>
+    private List<ColibriCalibrationSampleDto> SetAllToUsed(
+        IEnumerable<ColibriCalibrationSampleDto> calibrationSampleDtos) =>
         calibrationSampleDtos.Select(c => c with
         {
             CalibrationSampleDto = c.CalibrationSampleDto with
@@ -602,7 +599,7 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
         }
     }
 
-    private static List<SelratiaMeasuredSubstrateDto> GetSubstrateDtos(IList<SampleBO> substrates,
+    private static List<ColibriMeasuredSubstrateDto> GetSubstrateDtos(IList<SampleBO> substrates,
         SpectrumConditionsDS.SpectrumConditionsRow spectrumCondition) =>
         substrates
             .Select(s => s.GetSubstrateDto(spectrumCondition))
@@ -657,7 +654,7 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
     /// filtered samples. A sample counts as used only when it is selected and contains an
     /// ingredient the user selected.
     /// </summary>
-    private List<SelratiaCalibrationSampleDto> GetCalibrationSampleDtos(CalibrationSampleBO calibrationSampleBo,
+    private List<ColibriCalibrationSampleDto> GetCalibrationSampleDtos(CalibrationSampleBO calibrationSampleBo,
         IEnumerable<SampleDS.SampleRow> filteredCalibrationSamples, IList<SampleBO> substrates,
         OpticalDataUserInput userInput, bool volumetric) =>
         filteredCalibrationSamples
@@ -697,7 +694,7 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
                     measurement.RemissionOverBlack,
                     userInput.IsTransparent);
 
-                return new SelratiaCalibrationSampleDto(calibrationSampleDto,
+                return new ColibriCalibrationSampleDto(calibrationSampleDto,
                     selectedSpectrumCondition.GetBandpassCorrectedState().ConvertToSpecify()
                         .ConvertToCompute());
             })
@@ -864,7 +861,7 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
         }
     }
 
-    private List<SelratiaOpticalDataPigmentInputDto>
+    private List<ColibriOpticalDataPigmentInputDto>
         GetOpticalDataPigmentInputDtos(CalibrationSampleBO calibSamples, OpticalDataUserInput userInput,
             ScientificEngineModel scientificEngineModel, bool isVolumetric)
     {
@@ -881,7 +878,7 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
             .Select(t => GetSelratiaOpticalDataPigmentInputDto(t.Item1, t.Item2, t.Item3))
             .ToList();
 
-        SelratiaOpticalDataPigmentInputDto GetSelratiaOpticalDataPigmentInputDto(
+        ColibriOpticalDataPigmentInputDto GetSelratiaOpticalDataPigmentInputDto(
             ColorantSetDS.IngredientRow ingredient, bool selected, int index)
         {
             var numberOfValues = selectedSpectrumCondition.ValuesCount;
@@ -959,7 +956,7 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
                 optical_data = GetPigmentOpticalData(ingredient, opticalDataRow, numberOfValues)
             };
 
-            return new SelratiaOpticalDataPigmentInputDto(pigment,
+            return new ColibriOpticalDataPigmentInputDto(pigment,
                 selectedSpectrumCondition.GetBandpassCorrectedState().ConvertToSpecify()
                     .ConvertToCompute());
         }
@@ -1046,7 +1043,7 @@ public class OpticalData : I_BL_DALTELIX_API.IOpticalData
     /// first result goes into slot 0. Every model other than SixSigma is written to the 16 arrays.
     /// </summary>
     private void FillStandardDeviations(ScientificEngineModel scientificEngineModel, bool volumetric,
-        List<SelratiaOpticalDataPigmentInputDto> pigments,
+        List<ColibriOpticalDataPigmentInputDto> pigments,
         OpticalDataPigmentResultDto[] opticalDataPigmentResultDtos)
     {
         if (selectedIngredient.IngredientType == 1)

@@ -1,11 +1,9 @@
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Tuples.Commons;
 
 namespace C15.Biz.Extensions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Helper.Ext;
 
 /// <summary>
 /// Extension helpers that turn nullable SampleDS spectrum columns into typed values, so callers

@@ -9,7 +9,7 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
     /// <summary>
     /// Supplies the permission list that the base licence handler checks.
     /// </summary>
-    public class EvmeriaControlRequireSelratiaLicenseHandler : RequireSelratiaLicenseHandler
+    public class EvmeriaControlRequireSelratiaLicenseHandler : RequireColibriLicenseHandler
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="EvmeriaControlRequireSelratiaLicenseHandler"/> class.

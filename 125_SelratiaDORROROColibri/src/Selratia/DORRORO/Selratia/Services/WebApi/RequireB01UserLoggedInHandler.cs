@@ -5,7 +5,7 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
     using System.Runtime.CompilerServices;
     using System.Threading;
     using System.Threading.Tasks;
-    using global::Selratia.DORRORO.Selratia.Domain.Interfaces;
+    using global::Selratia.DORRORO.Colibri.Domain.Interfaces;
     using global::Selratia.Domain.Abstractions.Factory;
     using global::Selratia.Domain.Constants;
     using global::Selratia.Domain.Exceptions;
@@ -135,7 +135,7 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
             {
                 var server = userDbConnection.ReadonlyColibriDbConnection.Server;
                 var database = userDbConnection.ReadonlyColibriDbConnection.Catalog;
-                var user = userDbConnection.SelratiaUserId;
+                var user = userDbConnection.ColibriUserId;
                 // Only UserFriendlyException supplies a specific reason; other exceptions get the
                 // generic error literal. Server, database and user go only to the log, never into
                 // the response body.

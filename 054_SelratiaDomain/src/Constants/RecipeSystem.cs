@@ -1,0 +1,11 @@
+// used by 122_SelratiaServicesLegacy (SelveraRecipeWriter.6: the recipe system reported in progress)
+namespace Selratia.Domain.Constants;
+
+/// <summary>
+/// The recipe system a Selvera export writes for.
+/// </summary>
+public enum RecipeSystem
+{
+    Schulz,
+    MaxVest
+}

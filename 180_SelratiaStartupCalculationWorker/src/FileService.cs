@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Security.AccessControl;
+using System.Security.Principal;
+using Selratia.Domain.WinForms.Interfaces.Services;
+
+namespace Selratia.Domain.WinForms.Windows.Services;
+
+/// <summary>
+/// Gives every user full access to a file, or to a directory it creates: on Windows through the
+/// "Everyone" group's access rule, elsewhere through the file's read/write(/execute) mode bits.
+/// </summary>
+public class FileService : IFileService
+{
+    public void GiveFullPermissionToEverybody(string fileName)
+    {
+        if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+        {
+            var info = new FileInfo(fileName);
+            var security = info.GetAccessControl();
+            security.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null),
+                FileSystemRights.FullControl, AccessControlType.Allow));
+            info.SetAccessControl(security);
+            return;
+        }
+
+        File.SetUnixFileMode(fileName, File.GetUnixFileMode(fileName)
+            | UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.GroupRead | UnixFileMode.GroupWrite
+            | UnixFileMode.OtherRead | UnixFileMode.OtherWrite);
+    }
+
+    public void CreateDirectoryWithFullPermissionToEverybody(string path)
+    {
+        var directory = Directory.CreateDirectory(path);
+        if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+        {
+            var security = directory.GetAccessControl();
+            security.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null),
+                FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
+                PropagationFlags.None, AccessControlType.Allow));
+            directory.SetAccessControl(security);
+            return;
+        }
+
+        File.SetUnixFileMode(path, (UnixFileMode)0b111_111_111);
+    }
+}
