@@ -8,6 +8,7 @@ using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Persistence.SqlServer.Legacy;
+using Constants = Selratia.Domain.Constants;
 
 
 namespace Selratia.DataLayer
@@ -39,7 +40,7 @@ namespace Selratia.DataLayer
             DataHelper?.FillDataset(
                 FillDataSetParameters.Create(colorantSetListDs)
                     .AddFillDataSetQuery([colorantSetListDs.ColorantSet.TableName, colorantSetListDs.SubIndustry_ColorantSet.TableName, colorantSetListDs.ColorantSet_Ingredient.TableName],
-                                         Query.Create("usp_Select_ColorantSet_ByUserGroupList_Complete").AddParameter("@UserGroupList", ColibriUserGroupList)));
+                                         Query.Create("usp_Select_ColorantSet_ByUserGroupList_Complete").AddParameter("@UserGroupList", SelratiaUserGroupList)));
         }
 
         public void GetColorantSetName(ColorantSetListDS colorantSetListDs, Guid colorantSetOid)
@@ -507,7 +508,7 @@ namespace Selratia.DataLayer
                 {
                     // WhiteBase is stored as the enum's integer value when no formulation type is
                     // set.
-                    colorantSet.DefaultFormulationType = (int)ColorantSet.FormulationTypeEnum.WhiteBase;
+                    colorantSet.DefaultFormulationType = (int)Constants.FORMULATION_TYPE.WhiteBasis;
                 }
 
                 if (colorantSet.IsDefaultTiterNull())

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Security.Claims;
 using System.Security.Principal;
 using System.Text;
-using Selratia.Auth.Domain.Entities.Authorization;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
@@ -15,13 +14,9 @@ using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Persistence.SqlServer.Legacy;
 using log4net;
 using Microsoft.Data.SqlClient;
-using Selratia.Domain.Constants.Auth;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Abstractions.Biz;
 using Selratia.Domain.Abstractions.Constants;
 using Selratia.Domain.AppState;
-using Selratia.Domain.Entities;
-using Selratia.Domain.Entities.Biz.StaticPart;
 using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.DataLayer
@@ -150,9 +145,9 @@ namespace Selratia.DataLayer
 				_do.GetUserGroups(userGroupDS);
 			}
 
-			foreach (UserGroupDS.SelratiaUserGroupRow userGroup in userGroupDS.SelratiaUserGroup)
+			foreach (UserGroupDS.ColibriUserGroupRow userGroup in userGroupDS.ColibriUserGroup)
 			{
-				sb.Append("'" + userGroup.SelratiaUserGroup_OID + "',");
+				sb.Append("'" + userGroup.ColibriUserGroup_OID + "',");
 			}
 
 			return FixUserGroupList(sb);
@@ -322,7 +317,7 @@ namespace Selratia.DataLayer
 		/// Parameter names must carry the @ prefix. NULL column values are passed as null.
 		/// DateTime, int and double values keep their type. All other types are sent as strings.
 		/// </summary>
-		protected static void SetQueryParameter(Query query, string parameterName, DataRow dataRow, string columnName, bool addWildcards)
+		protected static void SetQueryParameter(Query query, string parameterName, DataRow dataRow, string columnName, bool addWildcards = false)
 		{
 			if (!parameterName.StartsWith("@"))
 				throw new ArgumentException("wrong parameter format for " + parameterName + ": must start with an @");

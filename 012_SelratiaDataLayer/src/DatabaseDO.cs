@@ -35,7 +35,7 @@ namespace Selratia.DataLayer
 					// Fallback when usp_StoredProcedure_Exist itself fails; this reads the system
 					// catalog directly.
 					var query = "select * from dbo.sysobjects where id = object_id(N'[dbo].[" + escapedName + "]') and OBJECTPROPERTY(id, N'IsProcedure') = 1";
-					var dataValues = SqlHelper.ExecuteReaderOneRow(ConnectionString.Instance.Value, query, CommandType.Text);
+					var dataValues = SqlHelper.ExecuteReaderOneRow(ConnectionString.Instance.Value, query, CommandType.Text, SqlHelper.DefaultTimeout, CommandBehavior.Default);
 					var result = dataValues.Length > 0 && dataValues[0] != null;
 					StoredProcedures.Add(uspName, result);
 					return result;

@@ -1,10 +1,8 @@
 using System;
 using Selratia.Biz.Datasets;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.DomainFramework;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DomainFramework;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Persistence.SqlServer.Legacy;
 
@@ -54,7 +52,7 @@ public class ExtendedSearchDO : DataLayerBase
 
         // Unlike the other searches, a null group list is passed through as is, with no user-name
         // fallback.
-        string userGroupList = ColibriUserGroupList;
+        string userGroupList = SelratiaUserGroupList;
         query.AddParameter("@UserGroupList", userGroupList);
 
         // At least one ReferenceColor row must exist; [0] throws on an empty table.
@@ -243,7 +241,7 @@ public class ExtendedSearchDO : DataLayerBase
         string userName, userGroupList;
         // Exactly one of @UserName and @UserGroupList is non-null. The user name is used only when
         // no group list exists.
-        userGroupList = GetColibriUserGroupList(out userName);
+        userGroupList = GetSelratiaUserGroupList(out userName);
         if (userGroupList == null)
         {
             query.AddParameter("@UserName", userName);
@@ -496,7 +494,7 @@ public class ExtendedSearchDO : DataLayerBase
         string userName = null;
         // With allGroups, every group is used and userName stays null. If that list is null as
         // well, both @UserName and @UserGroupList go out as null.
-        var userGroupList = allGroups ? GetAllColibriUserGroupList() : GetColibriUserGroupList(out userName);
+        var userGroupList = allGroups ? GetAllSelratiaUserGroupList() : GetSelratiaUserGroupList(out userName);
         if (userGroupList == null)
         {
             query.AddParameter("@UserName", userName);
@@ -844,7 +842,7 @@ public class ExtendedSearchDO : DataLayerBase
             // none is given.
             if (userGroupList == null)
             {
-                userGroupList = ColibriUserGroupList;
+                userGroupList = SelratiaUserGroupList;
             }
 
             if (userGroupList == null)
@@ -1128,7 +1126,7 @@ public class ExtendedSearchDO : DataLayerBase
         // Exactly one of @UserName and @UserGroupList is non-null, depending on whether a group
         // list exists.
         string userName, userGroupList;
-        userGroupList = GetColibriUserGroupList(out userName);
+        userGroupList = GetSelratiaUserGroupList(out userName);
         if (userGroupList == null)
         {
             query.AddParameter("@UserName", userName);
@@ -1213,7 +1211,7 @@ public class ExtendedSearchDO : DataLayerBase
         // Exactly one of @UserName and @UserGroupList is non-null. The user name is used only when
         // no group list is available.
         string userName, userGroupList;
-        userGroupList = GetColibriUserGroupList(out userName);
+        userGroupList = GetSelratiaUserGroupList(out userName);
         if (userGroupList == null)
         {
             query.AddParameter("@UserName", userName);
@@ -1409,7 +1407,7 @@ public class ExtendedSearchDO : DataLayerBase
         SetQueryParameter(query, "@IncludeDependentStandards", standardProperties, "IncludeDependentStandards");
         SetQueryParameter(query, "@Depth", standardProperties, "Depth");
 
-        string userGroupList = ColibriUserGroupList;
+        string userGroupList = SelratiaUserGroupList;
 
         if (userGroupList == null)
         {

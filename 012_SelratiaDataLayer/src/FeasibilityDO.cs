@@ -1,5 +1,4 @@
 using System;
-using Selratia.Biz.Datasets.Extensions;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Persistence.SqlServer.Legacy;
 using log4net;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Datasets.Extensions;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Persistence.SqlServer.Legacy;
@@ -28,7 +27,7 @@ namespace Selratia.DataLayer
         public FolderDS GetFolders(FolderDS foldersDs, FolderType folderType, Guid userGroupId)
         {
             // Wraps the group id in single quotes, the same list-style format as
-            // ColibriUserGroupList passed by the other overloads.
+            // SelratiaUserGroupList passed by the other overloads.
             var user = "'" + userGroupId + "'";
 
             var param = FillDataSetParameters.Create(foldersDs)
@@ -79,7 +78,7 @@ namespace Selratia.DataLayer
             else
             {
                 //HINT : Alle Folders aus dem Cache holen, welche noch nicht verändert wurden.
-                string userGroup = DataLayerBase.ColibriUserGroupList;
+                string userGroup = DataLayerBase.SelratiaUserGroupList;
 
                 FolderCache folderCache = FolderCache.Instance;
                 folderCache.Init(userGroup);
@@ -196,7 +195,7 @@ namespace Selratia.DataLayer
 
         public FolderDS GetFolders(FolderDS foldersDs, FolderType folderType)
         {
-            string userGroup = DataLayerBase.ColibriUserGroupList;
+            string userGroup = DataLayerBase.SelratiaUserGroupList;
 
             FolderCache folderCache = FolderCache.Instance;
             folderCache.Init(userGroup);
@@ -276,10 +275,10 @@ namespace Selratia.DataLayer
             if (withUserGroupCheck)
             {
                 string userGroup, userName;
-                userGroup = GetColibriUserGroupList(out userName);
+                userGroup = GetSelratiaUserGroupList(out userName);
 
                 // Without a group list, filtering falls back to the user name that
-                // GetColibriUserGroupList returns.
+                // GetSelratiaUserGroupList returns.
                 if (userGroup == null)
                 {
                     var param = FillDataSetParameters.Create(foldersDs)
@@ -375,7 +374,7 @@ namespace Selratia.DataLayer
         /// </summary>
         public FolderDS GetFoldersByListOfFolderOids(FolderDS folderDs, ICollection<Guid> folderOidList)
         {
-            string userGroup = DataLayerBase.ColibriUserGroupList;
+            string userGroup = DataLayerBase.SelratiaUserGroupList;
             var folderOidString =
                 DataLayerBase.BuildOidString(
                     folderOidList);

@@ -102,7 +102,7 @@ public class ImageDO : DataLayerBase
     private void SaveImages(ImageDS imageDs, ref IClassicTransaction tran)
     {
         // This may reset rows to unchanged, so HasChanges is tested only afterwards.
-        UpdatePreparation.UnchangeChanges(imageDs, ignoreIdColumns: true);
+        UpdatePreparation.UnchangeChanges(imageDs);
         if (imageDs.HasChanges())
         {
             // The table keys "Image" and "ImageRelation" must match the keys registered in

@@ -22,7 +22,7 @@ namespace Selratia.DataLayer
     public ReportSettingsDS GetReportSettings(ReportSettingsDS reportSettingsDs)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(reportSettingsDs)
-                              .AddFillDataSetQuery(reportSettingsDs.ReportSettings.TableName,
+                              .AddFillDataSetQuery(new[] { reportSettingsDs.ReportSettings.TableName },
                                                    Query.Create("usp_Select_ReportSettings")));
       return (reportSettingsDs);
     }

@@ -36,7 +36,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResult(ResultDS result)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result")));
       return (result);
     }
@@ -44,7 +44,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResult(ResultDS result, string resultCode)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByResultCode")
                                                         .AddParameter("@ResultCode", resultCode)));
       return (result);
@@ -53,7 +53,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResultByName(ResultDS result, string name)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByName")
                                                         .AddParameter("@Name", name)));
       return (result);
@@ -62,7 +62,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResult(ResultDS result, Guid resultOid)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByResult")
                                                         .AddParameter("@Result_OID", resultOid)));
       return (result);
@@ -71,7 +71,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResult(ResultDS result, Guid resultOid, int sequence)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByResult_BySequence")
                                                         .AddParameter("@Result_OID", resultOid)
                                                         .AddParameter("@Sequence", sequence)));
@@ -81,7 +81,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResult(Guid folderOid, ResultDS result)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByFolder")
                                                         .AddParameter("@Folder_OID", folderOid)));
       return (result);
@@ -95,7 +95,7 @@ namespace Selratia.DataLayer
     {
       string folderOidListString = BuildOidString(folderOidList);
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByFolderList")
                                                         .AddParameter("@Folder_OID_List", folderOidListString)));
       return (result);
@@ -104,7 +104,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResult(Guid folderOid, ResultDS result, RESULT_TYPE resultType)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByFolder_ByType")
                                                         .AddParameter("@Folder_OID", folderOid)
                                                         .AddParameter("@ResultType", resultType)));
@@ -114,7 +114,7 @@ namespace Selratia.DataLayer
     public void GetResultByType(ResultDS result, RESULT_TYPE resultType)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByType")
                                                         .AddParameter("@ResultType", resultType)));
     }
@@ -123,7 +123,7 @@ namespace Selratia.DataLayer
     {
       // This query is created with 60 given as an extra argument, unlike the other loads here.
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_All_ByFolder", 60)
                                                         .AddParameter("@Folder_OID", folderOid)));
     }
@@ -131,7 +131,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResultByPhysicalSample(ResultDS result, Guid physicalSampleOid)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByPhysicalSample")
                                                         .AddParameter("@Physical_Sample_OID", physicalSampleOid)));
       return (result);
@@ -140,7 +140,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResultByPhysicalOrPredictedSample(ResultDS result, Guid sampleOid)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByPhysicalOrPredictedSample")
                                                         .AddParameter("@Sample_OID", sampleOid)));
       return (result);
@@ -149,7 +149,7 @@ namespace Selratia.DataLayer
     public ResultDS GetResultByStandardSample(ResultDS result, Guid standardSampleOid)
     {
       DataHelper.FillDataset(FillDataSetParameters.Create(result)
-                              .AddFillDataSetQuery(result.Result.TableName,
+                              .AddFillDataSetQuery(new[] { result.Result.TableName },
                                                    Query.Create("usp_Select_Result_ByStandardSample")
                                                         .AddParameter("@Standard_Sample_OID", standardSampleOid)));
       return (result);
@@ -202,7 +202,7 @@ namespace Selratia.DataLayer
       {
         if (row.RowState != DataRowState.Deleted && (RESULT_TYPE)row.ResultType == RESULT_TYPE.Physical)
         {
-          if (row.IsRecipeTypeNull() || (RECIPE_TYPE)row.RecipeType == RECIPE_TYPE.NotSpecified)
+          if (row.IsRecipeTypeNull() || (RECIPE_TYPE)row.RecipeType == RECIPE_TYPE.UNKNOWN)
           {
             throw new ApplicationException("The new field 'Result.RecipeType' must not be 0!");
           }

@@ -191,7 +191,7 @@ namespace Selratia.DataLayer
                     Query.Create("usp_Select_Sample_ByBrandFolder")
                          .AddParameter("@Folder_OID", brandFolderOid)
                          .AddParameter("@Depth", depth)
-                         .AddParameter("@UserGroupList", DataLayerBase.ColibriUserGroupList)));
+                         .AddParameter("@UserGroupList", DataLayerBase.SelratiaUserGroupList)));
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Selratia.DataLayer
         {
             // While the navigation context is active, only the Sample table is filled. Callers
             // then get no recipes, spectra, limits or folder links.
-            if (ExecutionContexts.ClassicRepositoryLoadSampleForNavigationContext.IsActive)
+            if (Selratia.Domain.ExecutionContexts.ClassicRepositoryLoadSampleForNavigationContext.IsActive)
             {
                 return GetSamplesForNavigation(sampleDs, folderOid);
             }
@@ -359,7 +359,7 @@ namespace Selratia.DataLayer
                 sampleDs.Spectrum.RemoveSpectrumRow(row2);
                 sampleDs.Spectrum.AddSpectrumRow(row);
             }
-            using (IEnumerator enumerator = sampleDs.Tables.GetEnumerator() as IEnumerator as IDisposableEnumerator ?? null)
+            using (IDisposableEnumerator enumerator = sampleDs.Tables.GetEnumerator() as IEnumerator as IDisposableEnumerator ?? null)
             {
             }
         }

@@ -214,7 +214,7 @@ namespace Selratia.DataLayer
         //	Calling the update on the data table in the Data Set.
         //	An update is executed on the manually inserted stored procedures.
         //-------------------------------------------------------------------------------------
-            UpdateDatasetParameter updateParam1 = UpdateDatasetParameter.Create(sharedBlobDs.SharedBlob.TableName).AddInsertQuery("usp_Insert_SharedBlob", CommandTimeout_Normal, new string[]{"SharedBlob_OID", "Type", "Hashkey", "Data"}).AddUpdateQuery("usp_Update_SharedBlob",CommandTimeout_Normal, new string[]{"SharedBlob_OID", "Type", "Hashkey", "Data"}).AddDeleteQuery("usp_Delete_SharedBlob", CommandTimeout_Normal, new string[]{"SharedBlob_OID"});
+            UpdateDatasetParameter updateParam1 = UpdateDatasetParameter.Create(sharedBlobDs.SharedBlob.TableName).AddInsertQuery("usp_Insert_SharedBlob", new string[]{"SharedBlob_OID", "Type", "Hashkey", "Data"}).AddUpdateQuery("usp_Update_SharedBlob", new string[]{"SharedBlob_OID", "Type", "Hashkey", "Data"}).AddDeleteQuery("usp_Delete_SharedBlob", new string[]{"SharedBlob_OID"});
             
             DataHelper.UpdateDataset(ref tran, sharedBlobDs, updateParam1);
 

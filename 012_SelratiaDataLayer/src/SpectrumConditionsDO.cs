@@ -167,10 +167,10 @@ namespace Selratia.DataLayer
             
             // The insert and update columns come from the provider, so a column added to the table
             // is saved without this list being edited, while delete needs only the key.
-            updateParams.Add(UpdateDatasetParameter.Create(spectrumConditionsDs.SpectrumConditions.TableName).AddInsertQuery("usp_Insert_SpectrumConditions", persistentColumnsProvider.GetColumnNames(spectrumConditionsDs.SpectrumConditions.TableName)).AddUpdateQuery("usp_Update_SpectrumConditions", persistentColumnsProvider.GetColumnNames(spectrumConditionsDs.SpectrumConditions.TableName)).AddDeleteQuery("usp_Delete_SpectrumConditions", CommandTimeout_Normal, new string[] { "SpectrumConditions_OID" }));
+            updateParams.Add(UpdateDatasetParameter.Create(spectrumConditionsDs.SpectrumConditions.TableName).AddInsertQuery("usp_Insert_SpectrumConditions", persistentColumnsProvider.GetColumnNames(spectrumConditionsDs.SpectrumConditions.TableName)).AddUpdateQuery("usp_Update_SpectrumConditions", persistentColumnsProvider.GetColumnNames(spectrumConditionsDs.SpectrumConditions.TableName)).AddDeleteQuery("usp_Delete_SpectrumConditions", new string[] { "SpectrumConditions_OID" }));
             // The Slot column list is fixed, and every name in it has to match both a DataTable
             // column and a procedure parameter.
-            updateParams.Add(UpdateDatasetParameter.Create(spectrumConditionsDs.Slot.TableName).AddInsertQuery("usp_Insert_Slot", new string[] { "Slot_OID", "SpectrumConditions_OID", "Name", "Active", "SortOrder" }).AddUpdateQuery("usp_Update_Slot", new string[] { "Slot_OID", "SpectrumConditions_OID", "Name", "Active", "SortOrder" }).AddDeleteQuery("usp_Delete_Slot", CommandTimeout_Normal, new string[] { "Slot_OID" }));
+            updateParams.Add(UpdateDatasetParameter.Create(spectrumConditionsDs.Slot.TableName).AddInsertQuery("usp_Insert_Slot", new string[] { "Slot_OID", "SpectrumConditions_OID", "Name", "Active", "SortOrder" }).AddUpdateQuery("usp_Update_Slot", new string[] { "Slot_OID", "SpectrumConditions_OID", "Name", "Active", "SortOrder" }).AddDeleteQuery("usp_Delete_Slot", new string[] { "Slot_OID" }));
 
             DataHelper.UpdateDataset(ref tran, spectrumConditionsDs, updateParams.ToArray());
 

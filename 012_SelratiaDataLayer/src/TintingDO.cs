@@ -40,7 +40,7 @@ namespace Selratia.DataLayer
       queryProductionData.AddParameter("@ColorantSet_OID",
         searchCriteria.IsColorantSet_OIDNull()
           ? null
-          : searchCriteria.ColorantSet_OID.ToString(CultureInfo.InvariantCulture));
+          : searchCriteria.ColorantSet_OID.ToString());
       queryProductionData.AddParameter("@MinimumAmount",
         searchCriteria.IsMinimumAmountNull() ? null : searchCriteria.MinimumAmount);
       queryProductionData.AddParameter("@MaximumAmount",

@@ -59,7 +59,7 @@ namespace Selratia.PlatformServices.Startup
         /// <summary>
         /// Implementation of IColibriClaimsPrincipalProvider for Platform Services.
         /// </summary>
-        public class PlatformColibriClaimsPrincipalProvider(IColibriPrincipalProvider colibriPrincipalProvider) : ColibriClaimsPrincipalProviderBase
+        public class PlatformColibriClaimsPrincipalProvider(IColibriPrincipalProvider colibriPrincipalProvider) : SelratiaClaimsPrincipalProviderBase
         {
 #pragma warning disable CS0414
             PlatformServicePrincipal? platformServicePrincipal;

@@ -10,12 +10,12 @@ using Selratia.Framework.Architecture;
 using Selratia.Persistence.SqlServer.Legacy;
 using Selratia.Persistence.WebApiPersistence.RequestModels.Server;
 using Selratia.Persistence.WebApiPersistence.Server;
-using Selratia.Persistence.WebApiPersistence.Server.Controllers;
+using Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Data.SqlClient;
 using log4net;
-using ObjectFactory = Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
 {

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Selratia.Domain.DbEntities.PriceCalculationAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Persistence.WebApiPersistence.Server.Controllers;
+using Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

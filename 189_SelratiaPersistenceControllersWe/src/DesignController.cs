@@ -5,7 +5,7 @@ using Selratia.Domain.DbEntities.BrandAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.ExecutionContexts;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Persistence.WebApiPersistence.Server.Controllers;
+using Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

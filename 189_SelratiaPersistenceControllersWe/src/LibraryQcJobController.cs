@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Selratia.Domain.DbModelFragments.Folder;
+using Selratia.Domain.DbModelFragments.QualityControl;
 using Selratia.Domain.Tuples;
 using Selratia.Persistence.Ef6Persistence.Repositories;
 

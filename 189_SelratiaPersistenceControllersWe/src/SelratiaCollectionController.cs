@@ -14,9 +14,9 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
     [Route("api/[controller]")]
     public class SelratiaCollectionController : ControllerBase<ColibriCollection>
     {
-        private readonly ISelratiaCollectionRepository repository;
+        private readonly IColibriCollectionRepository repository;
 
-        public SelratiaCollectionController(ISelratiaCollectionRepository repository) : base(repository)
+        public SelratiaCollectionController(IColibriCollectionRepository repository) : base(repository)
         {
             this.repository = repository;
         }

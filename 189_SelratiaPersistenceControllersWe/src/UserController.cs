@@ -12,7 +12,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
 {
 	[Route("api/[controller]")]
 	[Authorize]
-	public class UserController : ControllerBase<SelratiaUser>
+	public class UserController : ControllerBase<ColibriUser>
 	{
 		private readonly IUserRepository repository;
 
@@ -20,7 +20,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
 			this.repository = repository;
 
 		[HttpPost]
-		public async Task<IEnumerable<SelratiaUser>> Post([FromBody] SelratiaUserFilterSet filter,
+		public async Task<IEnumerable<ColibriUser>> Post([FromBody] ColibriUserFilterSet filter,
 			CancellationToken cancellationToken)
 		{
 			using var x = new LoadSaveHandlersDisabledContext();
@@ -28,7 +28,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
 		}
 
 		[HttpPost("PostCount")]
-		public async Task<int> PostCountAsync([FromBody] SelratiaUserFilterSet filter, CancellationToken cancellationToken)
+		public async Task<int> PostCountAsync([FromBody] ColibriUserFilterSet filter, CancellationToken cancellationToken)
 		{
 			using var x = new LoadSaveHandlersDisabledContext();
 			return await Repository.CountAsync(filter, cancellationToken);

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Selratia.Biz.Datasets;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Interfaces.Entities;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Tuples.IngredientVisibility;
-using Selratia.DataLayer.Persistence.Exceptions;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 

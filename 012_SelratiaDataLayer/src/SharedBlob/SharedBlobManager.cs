@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using Selratia.Biz.Datasets;
 using Selratia.Domain;
-using Selratia.Framework.Util;
 using Selratia.Persistence.SqlServer.Legacy;
 
 namespace Selratia.DataLayer.SharedBlob;

@@ -56,4 +56,9 @@ public interface IClassicalRecipeAccessor
     /// is the recipe's first one.
     /// </summary>
     Task AddTargetMeasurement(Result sequence, bool isFirstSequence, IAssessmentMeasurement measurement, CancellationToken ct);
+    /// <summary>
+    /// The sample's main measurement: its first one, as the job service reads the target's spectrum
+    /// condition; null when the sample has none.
+    /// </summary>
+    Measurement? FindMainMeasurement(AbstractSample? sample);
 }

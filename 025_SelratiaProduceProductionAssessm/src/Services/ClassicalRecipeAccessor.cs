@@ -396,6 +396,11 @@ public class ClassicalRecipeAccessor : IClassicalRecipeAccessor
         }).ToList(), colorantSet, result.FormulationParameters);
     }
 
+    public Measurement? FindMainMeasurement(AbstractSample? sample)
+    {
+        return sample?.Measurements.FirstOrDefault();
+    }
+
     public async Task AddTargetMeasurement(Result sequence, bool isFirstSequence, IAssessmentMeasurement measurement, CancellationToken ct)
     {
         Result template = await colormatchTemplateService.ResolveFromSequenceDataAsync(sequence.TemplateData.TemplateOid, sequence.TemplateData.ProductTemplateOid, ct).ConfigureAwait(false);

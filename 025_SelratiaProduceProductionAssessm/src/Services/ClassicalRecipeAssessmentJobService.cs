@@ -789,7 +789,7 @@ public class ClassicalRecipeAssessmentJobService
         var targetSpectrumCondition = targetMeasurement.GetDefaultSpectrumCondition();
         // The new physical sample is used when present, otherwise the one already on the sequence.
         var standard = standardFactory.Create((Sample?)newPhysicalSample ?? physicalSample) ?? throw new Exception("");
-        return await classicalSequenceCorrector.CorrectKeepingNewMeasurementOnFailure(sequence, standard, assessmentTarget, targetSpectrumCondition, identifier, false, ct);
+        return await classicalSequenceCorrector.CorrectAsync(sequence, (Sample?)newPhysicalSample ?? physicalSample, identifier, assessmentCorrectionOptions, assessmentTarget, ct);
     }
         
     private void KeepRequestCorrectionOptions(Result sequence, IAssessmentCorrectionOptions assessmentCorrectionOptions)

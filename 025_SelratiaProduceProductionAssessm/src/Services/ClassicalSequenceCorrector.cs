@@ -160,11 +160,11 @@ public class ClassicalSequenceCorrector(
                     amountSource.Substrate,
                     false,
                     userState.Principal.HasColibriPermission(Permission.BatchCorrectionAbsolute),
-                    useSpectralIv030: true,
-                    spectrumCondensingStepSize: 10,
+                    allowAdditionalColorants: true,
+                    desiredNumberOfCorrections: int.MaxValue,
                     ingredientPrices,
                     concentrationFactors,
-                    fixedCombiLists: [],
+                    excludeLists: [],
                     ct));
         }
         else if (batchCorrectionMode is not null)

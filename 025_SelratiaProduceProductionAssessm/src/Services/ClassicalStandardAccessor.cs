@@ -391,7 +391,7 @@ public class ClassicalStandardAccessor : IClassicalStandardAccessor
                 }
                 JobLimit jobLimit = jobLimitCreationService.CreateLimit(jobLimitTemplate, limitIdentifier, limitCounter, assessmentTolerance);
                 // Each accepted tolerance adds a job limit to the limit of its group.
-                limit.SetJobLimit(jobLimit);
+                limit.SetJobLimit(jobLimit, passedIndex: 0, borderlineIndex: 1);
             }
 
             // A limit is added even when every tolerance in its group was skipped, giving a limit

@@ -259,7 +259,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
     }
 
     public async Task<bool> DeleteColorQualityAsync(ColorQuality colorQualityJob, CancellationToken cancellationToken = default) =>
-        await colorQualityRepository.DeleteAsync(colorQualityJob, cancellationToken);
+        await colorQualityRepository.DeleteAsync(colorQualityJob, cancellationToken, progress: null);
 
     public async Task<ColorQuality> AddTargetMeasurementsAsync(ColorQuality colorQualityJob, IEnumerable<Selratia.Domain.DbEntities.SampleAggregate.Sample> standards, CancellationToken cancellationToken = default)
     {
@@ -273,7 +273,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
                 colorQualityJob,
                 standards.Select(SampleMapper.ToCQSample<Produce.Cq.Entities.Sample.CQSample>).ToList(),
                 Enumerable.Empty<JobTargetImage>().ToList(),
-                returnWithTracking: false
+                excludeSubstrate: false
             );
         }
         catch (Exception e)

@@ -112,8 +112,8 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
             currentJobSequence,
             ct);
 
-        AssessmentAmountTypeEnum assessmentAmountTypeEnum = colorantSet.GetAmountType().Enum;
-        IAssessmentSampleProperties? requestedPropertiesSample = this.CreateRequestedPropertyBuckets(
+        AmountTypeEnum assessmentAmountTypeEnum = colorantSet.GetAmountType().Enum;
+        HashSet<string>? requestedPropertiesSample = this.CreateRequestedPropertyBuckets(
             identifier,
             colorQuality,
             targetJobMeasurement,

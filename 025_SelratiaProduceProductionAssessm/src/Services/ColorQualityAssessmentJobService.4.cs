@@ -103,7 +103,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 					throw new Exception("Either request or job must be defined");
 				}
 
-				(colorQuality, current) = await CreateCoreAsync(request, ct);
+				(colorQuality, current) = await CreateAssessmentJobBaseAsync(request, ct);
 			}
 			else
 			{
@@ -163,7 +163,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 
 			var (openingLink, hasValidCustomProperties) = GetOpeningInfo(colorQuality, current.Identifier);
 
-			var formulationDecimals = await GetFormulationDecimalsAsync(colorQuality, current.Identifier, ct);
+			var formulationDecimals = await TryGetFormulationDecimalsAsync(colorQuality, current.Identifier, ct);
 
 			return new AssessmentProcessResult(
 				current,
@@ -188,7 +188,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 
 			var (openingLink, hasValidCustomProperties) = GetOpeningInfo(colorQualityJob, identifier);
 
-			var formulationDecimals = await GetFormulationDecimalsAsync(colorQualityJob, job.Identifier, ct);
+			var formulationDecimals = await TryGetFormulationDecimalsAsync(colorQualityJob, job.Identifier, ct);
 
 			return new AssessmentProcessResult(job, openingLink, colorQualityJob.Oid, hasValidCustomProperties, formulationDecimals);
 		}
@@ -238,7 +238,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 
         public override async Task<IAssessmentJobBase> CreateAsync(IAssessmentRequest request, CancellationToken ct = default)
 		{
-			return (await CreateCoreAsync(request, ct)).Item2;
+			return (await CreateAssessmentJobBaseAsync(request, ct)).Item2;
 		}
 
 		private AssessmentJobProperties CreateJobProperties(
@@ -361,7 +361,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 		public override async Task<int?> GetFormulationDecimalsAsync(IAssessmentIdentifier identifier, CancellationToken ct = default)
 		{
 			var colorQuality = await GetEntityInternalAsync(identifier, ct);
-			return await GetFormulationDecimalsAsync(colorQuality, identifier, ct);
+			return await TryGetFormulationDecimalsAsync(colorQuality, identifier, ct);
 		}
 
 		public override async Task<IReadOnlyCollection<IAssessmentCustomProperty>> GetTargetCustomPropertiesAsync(

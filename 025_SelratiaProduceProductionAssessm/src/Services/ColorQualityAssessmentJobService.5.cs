@@ -230,7 +230,8 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
             ColorQualitySpectrumFormat.Wildcard,
             job.DefaultCondition.FilterType(),
             new List<JobLimit>(),
-            job.DefaultCondition.Aperture
+            job.DefaultCondition.Aperture,
+            null
         );
 
         // The limit's condition must satisfy the job's facts filter; a mismatch stops the merge
@@ -344,13 +345,13 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
             defaultJobCondition.InstrumentTypeId = instrumentType.InstrumentId;
         }
 
-        if (!instrumentSerialNumber.IsInstrumentSerialNumberWildcard())
+        if (!global::Selratia.Domain.Constants.Constants.IsInstrumentSerialNumberWildcard(instrumentSerialNumber))
         {
             takeOver = true;
             defaultJobCondition.InstrumentSerialNumber = instrumentSerialNumber!;
         }
 
-        if (!aperture.IsApertureWildcard())
+        if (!global::Selratia.Domain.Constants.Constants.IsApertureWildcard(aperture))
         {
             takeOver = true;
             defaultJobCondition.Aperture = aperture!;
@@ -423,7 +424,8 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
             ColorQualitySpectrumFormat.Wildcard,
             filterType,
             new List<JobLimit>(),
-            aperture
+            aperture,
+            null
         );
     }
 

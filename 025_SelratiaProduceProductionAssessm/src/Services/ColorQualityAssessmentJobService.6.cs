@@ -191,7 +191,8 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
       null,
       null,
       null,
-      new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>()
+      new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>(),
+      null
     );
     jobMeasurement.Name = identifier;
 
@@ -321,11 +322,11 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
   /// Each target ingredient keeps its product code, sequence, name and preview, and its amount is
   /// read in the given amount type.
   /// </summary>
-  private static AssessmentRecipeComponents CreateRecipeComponents(JobMeasurementRecipe jobMeasurementRecipeTarget, AmountType amountType)
+  private AssessmentRecipeComponents CreateRecipeComponents(JobMeasurementRecipe jobMeasurementRecipeTarget, AmountType amountType)
   {
     return new AssessmentRecipeComponents(jobMeasurementRecipeTarget.Ingredients.Select(i =>
     {
-      return new AssessmentRecipeComponent(i.ProductCode, i.GetAmount(amountType.Enum), new AssessmentColorPreview(i.ColorPreview), i.Sequence, i.IngredientName);
+      return new AssessmentRecipeComponent(i.ProductCode, i.GetAmount(amountType.Enum), CreateAssessmentColorPreview(i.ColorPreview), i.Sequence, i.IngredientName);
     }));
   }
 

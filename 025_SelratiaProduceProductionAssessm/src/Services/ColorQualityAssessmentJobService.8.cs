@@ -131,7 +131,7 @@ public partial class ColorQualityAssessmentJobService
         // still returned carrying the correction-not-possible warning.
         if (assessmentCorrectionOptions.BatchCorrectionTypeEnum == Domain.Enums.BatchCorrectionTypeEnum.ForcedColorant)
         {
-            var formulation = formulationService.CreatePartialFormulation(colorantSet);
+            var formulation = formulationService.CreatePartialFormulation(colorantSet, Selratia.Produce.Cq.Integration.Mappers.ResultMapper.ToCoatingTypeEnum(measurement.MeasurementRecipe.CalculationParameters.CoatingTypeEnum));
             var formulationParameters =
                 Selratia.Produce.Cq.Integration.Mappers.SampleMapper.ToFormulationParameters(measurement.MeasurementRecipe.FormulationParameters);
             var volumetric = measurement.MeasurementRecipe.CalculationParameters.Volumetric;
@@ -165,7 +165,7 @@ public partial class ColorQualityAssessmentJobService
     /// </summary>
     private async Task<(ColorQuality NewJob, IAssessmentJobBase NewAssessmentJob)> AddTargetInternalAsync(
         ColorQuality preloadedColorQuality,
-        IAssessmentJobStarter jobStarter,
+        IAssessmentJobBase jobStarter,
         IAssessmentRequest request,
         IAssessmentTarget target,
         CancellationToken ct = default)

@@ -266,7 +266,9 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
     public override async Task<IAssessmentJobBase> AddTargetAsync(IAssessmentJobStarter jobStarter,
         IAssessmentTarget target, CancellationToken ct = default)
     {
-        return (await AddTargetInternalAsync(null, jobStarter, GetRequestFake(), target, ct)).Item2;
+        var request = assessmentRequestKeeper.Get(jobStarter.Identifier) ??
+                      throw new ProductionAssessmentException($"Assessment request not found. Id: {jobStarter.Identifier}");
+        return (await AddTargetInternalAsync(null, jobStarter, request, target, ct)).Item2;
     }
 
     public override async Task<IAssessmentJobBase> AddTargetMeasurementAsync(IAssessmentJobWithNoTargetMeasurement jobWithNoTargetMeasurement,

@@ -64,7 +64,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 					ReplaceWithInfinity(ref lastValue);
 					var queueIndexValue = indexToUpperLower.TryGetValue(queueMiddle, out var tuple) ? tuple.Item1 : lastValue;
 					ReplaceWithInfinity(ref queueIndexValue);
-					jobLimit = jobLimitFactory.CreateTargetLimit(limitIdentifier, sortOrderCounter, queueIndexValue, currentIndex, queueMiddle, 0, 0);
+					jobLimit = jobLimitFactory.CreateTargetLimit(limitIdentifier, sortOrderCounter, queueIndexValue, currentIndex, queueMiddle, 0, 0, active: true, isAbsolute: false, customAttribute: null, jobLimitExtension: null, targetMeasurementOid: null, additionalLimitValues: null!);
 					lastValue = queueIndexValue;
 					continue;
 				}
@@ -159,7 +159,7 @@ namespace Selratia.Produce.ProductionAssessment.Client.Services
 					ReplaceWithInfinity(ref lastValue);
 					var queueIndexValue = indexToUpperLower.TryGetValue(queueMiddle, out var tuple) ? tuple.Item1 : lastValue;
 					ReplaceWithInfinity(ref queueIndexValue);
-					jobLimit = jobLimitFactory.CreateTargetLimit(limitIdentifier, sortOrderCounter, queueIndexValue, currentIndex, queueMiddle, 0, 0);
+					jobLimit = jobLimitFactory.CreateTargetLimit(limitIdentifier, sortOrderCounter, queueIndexValue, currentIndex, queueMiddle, 0, 0, active: true, isAbsolute: false, customAttribute: null, jobLimitExtension: null, targetMeasurementOid: null, additionalLimitValues: null!);
 					lastValue = queueIndexValue;
 					continue;
 				}

@@ -60,6 +60,6 @@ public class LibrarySampleMeasurementSource(
 
         // Both layers share the over-white facts condition, since only the over-white model's
         // condition is mapped.
-        return new AssessmentSpectralDataOverWhiteAndOverBlack(overWhiteSpectra, facts, source.Gloss, overBlackSpectra, facts);
+        return new AssessmentSpectralDataOverWhiteAndOverBlack(overWhiteSpectra, facts, source.Gloss, overBlackSpectra, facts, contrast: null);
     }
 }

@@ -5,7 +5,6 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Biz.Controller;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.DependencyInjection.Abstractions;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.AspNet;
 using Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services;

@@ -3,8 +3,6 @@ using Selratia.Framework;
 using Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Dtos;
 using Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Dtos.CustomProperties;
 using Selratia.Produce.ProductionAssessment.Client.Mappers;
-using Selratia.Produce.ProductionAssessment.Common.Abstractions.Interfaces.Specify.DTOs.JobDetail;
-using Selratia.Produce.ProductionAssessment.Common.Abstractions.Interfaces.Specify.DTOs.Measurements;
 using Selratia.Produce.ProductionAssessment.Domain.Enums;
 using Selratia.Produce.ProductionAssessment.Domain.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Models;

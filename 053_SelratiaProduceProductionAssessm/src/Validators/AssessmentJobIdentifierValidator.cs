@@ -1,5 +1,4 @@
 using Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Dtos;
-using Selratia.Services.Concerns.Abstractions.Assessment;
 using FluentValidation;
 
 namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Validators

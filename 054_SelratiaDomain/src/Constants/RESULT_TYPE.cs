@@ -64,4 +64,5 @@ public enum RESULT_TYPE
     RASTERIMAGE,
     // used by 132_SelratiaServices
     INK_COORDINATES_CAUGHT_NOT_REMAKEABLE,
+    Physical, // used by 012_SelratiaDataLayer
 }

@@ -2,6 +2,7 @@ using Selratia.Auth.Entities.Shared.Exceptions;
 using Selratia.Domain.Exceptions;
 using Selratia.Framework.Interfaces;
 using Selratia.Produce.ProductionAssessment.Domain.Exceptions;
+using UnauthorizedException = Selratia.Auth.Entities.Shared.Exceptions.UnauthorizedException;
 using Microsoft.AspNetCore.Diagnostics;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

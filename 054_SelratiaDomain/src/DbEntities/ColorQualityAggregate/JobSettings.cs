@@ -207,5 +207,22 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
         {
             this.TrackingState = TrackingState.Deleted;
         }
+
+        // used by 025_SelratiaProduceProductionAssessm: the metamerism index parameters are those
+        // MetamerismIndexResult owns in the job's attribute settings (added with defaults when absent).
+        [DoNotSerializeToUi]
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        [Newtonsoft.Json.JsonIgnore]
+        [XmlIgnore]
+        public Selratia.Domain.Attributes.AttributeImplementation.Parameters.ParametersIndexOfMetamerism ParametersIndexOfMetamerism =>
+            this.JobAttributeSettings.GetParameter<Selratia.Domain.Attributes.AttributeImplementation.Parameters.ParametersIndexOfMetamerism>(
+                Selratia.Domain.Constants.Attributes.AttributeType.MetamerismIndexResult.AttributeOid);
+
+        // used by 025_SelratiaProduceProductionAssessm: after parameters were changed in place, the
+        // attribute settings are reported as changed, so the save handler writes them into the blob again.
+        public void SerializeParameters()
+        {
+            this.JobAttributeSettingsChangedEventHandler();
+        }
     }
 }
