@@ -37,7 +37,7 @@ public class B01WebApiStartupBindings : ColibriDiBindings
         container.Register<ILicenseManager, LicenseManagerWeb>(LifeStyle.Singleton);
         container.Register<IJwtTokenReader, JwtTokenReader>(LifeStyle.Singleton);
 
-        container.Register<IJwtOptionsProvider, ColibriJwtOptionsProvider>(LifeStyle.Singleton);
+        container.Register<IJwtOptionsProvider, SelratiaJwtOptionsProvider>(LifeStyle.Singleton);
         container.Register<IColibriJwtService, SelratiaJwtService>(LifeStyle.Singleton);
         // The concrete type is registered separately from its interface so both resolve as
         // singletons; resolving one does not imply the other returns the same instance.

@@ -1,13 +1,11 @@
 namespace Selratia.Ui.ApplicationUtils;
 
 using System.Linq;
-using Domain.Biz.Util.Conversion;
 using Domain.Interfaces.Biz;
 using Domain.Interfaces.Computation;
 using Domain.Interfaces.Services;
 using global::Selratia.Spectrometer.Abstractions.Constants;
 using global::Selratia.Ui.Interfaces;
-using Local.Computation.XYZ;
 using Modal;
 
 /// <summary>

@@ -2,16 +2,9 @@ using Selratia.Ui.Grid;
 using Selratia.Ui.Grid.ViewModels;
 using ObriLin.Core;
 using ObriLin.Core.Files;
-using Selratia.Ui.Concern.Conquer;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.DbEntities.ColibriEvents;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Ui.Common.Fonts;
-using Selratia.Ui.Common.Grid;
-using Selratia.Ui.Concern.ApplicationInsights;
-using Selratia.Ui.Concern.Bootstrap;
-using Selratia.Ui.Concern.Fontawesome;
-using Selratia.Ui.Concern.RamDate;
 using Selratia.Ui.BatchCalculationMonitor.Grid;
 using Selratia.Ui.BatchCalculationMonitor.ViewModels;
 

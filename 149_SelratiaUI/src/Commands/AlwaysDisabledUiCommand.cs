@@ -4,7 +4,6 @@ using Selratia.Domain.Interfaces.Ui.Commands;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
-using Selratia.Ui.Commands.Organization;
 using Selratia.Ui.Interfaces;
 
 namespace Selratia.Ui.Commands;

@@ -1,5 +1,5 @@
 using Selratia.Domain.Commands;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Events;
 using Selratia.Domain.Exceptions;
 using Selratia.Framework.Interfaces;

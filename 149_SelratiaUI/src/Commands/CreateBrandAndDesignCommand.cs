@@ -6,7 +6,6 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.BrandAndDesign.ViewModels;
 using Selratia.Ui.Interfaces;
-using Selratia.Ui.ViewModelBase;
 
 namespace Selratia.Ui.Commands;
 

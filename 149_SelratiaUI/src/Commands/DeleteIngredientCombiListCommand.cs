@@ -39,9 +39,9 @@ public class DeleteIngredientCombiListCommand : BaseCommandAsyncWithBaseResult<D
         /// <summary>
         /// The message box is carried for the context-menu caller; this command does not use it.
         /// </summary>
-        public BelvanoMessageBox MessageBox { get; }
+        public RamphastosMessageBox MessageBox { get; }
 
-        public Parameters(IngredientCombiListEditorViewModel ingredientCombiListViewModel, BelvanoMessageBox messageBox)
+        public Parameters(IngredientCombiListEditorViewModel ingredientCombiListViewModel, RamphastosMessageBox messageBox)
         {
             IngredientCombiListViewModel = ingredientCombiListViewModel;
             MessageBox = messageBox;

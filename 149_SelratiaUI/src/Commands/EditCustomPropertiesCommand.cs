@@ -1,7 +1,6 @@
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Parameters;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.CustomPropertyEditor.App;
 using Selratia.Ui.CustomPropertyEditor.ViewModels;

@@ -9,12 +9,7 @@ using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Time;
 using Selratia.Ui.Interfaces;
-using Selratia.Ui.Library.LibraryMain.ViewModels;
 using Selratia.Ui.Modal;
-using Selratia.Ui.Modal.Factory;
-using Selratia.Ui.Modal.SupportingProperties;
-using Selratia.Ui.Settings.Preferences.ViewModels;
-using Selratia.Ui.ViewModels;
 
 namespace Selratia.Ui.Commands;
 

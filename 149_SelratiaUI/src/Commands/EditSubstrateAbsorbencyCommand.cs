@@ -4,7 +4,6 @@ using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
-using Selratia.Ui.Library.LibraryMain.ViewModels;
 
 namespace Selratia.Ui.Commands;
 

@@ -1,5 +1,4 @@
 using Selratia.Domain.Commands;
-using Selratia.Domain.Commands.CommandInterfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;

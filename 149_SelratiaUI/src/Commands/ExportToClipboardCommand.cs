@@ -1,5 +1,4 @@
 using Selratia.Domain.Commands;
-using Selratia.Domain.ComputeEntities.DataObjects;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Permissions;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;

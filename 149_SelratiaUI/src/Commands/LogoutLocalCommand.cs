@@ -4,7 +4,6 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.Commands;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
-using Selratia.Ui.Main.New;
 
 namespace Selratia.Ui.Commands;
 

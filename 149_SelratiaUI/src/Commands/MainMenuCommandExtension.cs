@@ -1,6 +1,5 @@
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.ColibriData;
 using Selratia.Domain.Events;
 using Selratia.Domain.Exceptions;
 using Selratia.Framework.Interfaces;

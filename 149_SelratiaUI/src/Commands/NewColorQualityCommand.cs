@@ -5,11 +5,9 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
-using Selratia.Domain.Persistence.FileSystem;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
-using Selratia.Ui.ColorQualityEditor.Wizard;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Main;
 

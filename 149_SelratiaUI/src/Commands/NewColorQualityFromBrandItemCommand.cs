@@ -9,7 +9,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.ExecutionContexts;
-using Selratia.Domain.Identifiers.Implementation.ExecutionContexts;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;

@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Events;
-using Selratia.Domain.Identifiers.Implementation.ExecutionContexts;
-using Selratia.Domain.Interfaces.DataContexts;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;

@@ -7,7 +7,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Events;
 using Selratia.Domain.ExecutionContexts;
-using Selratia.Domain.Identifiers.Implementation.ExecutionContexts;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;

@@ -6,7 +6,6 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
-using Selratia.Domain.Repositories;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Localization.Abstractions;

@@ -7,7 +7,6 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Repositories;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
 using ObriLin.Core;

@@ -8,7 +8,6 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Repositories;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
 

@@ -4,7 +4,7 @@ using System;
 using System.Threading;
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.ExecutionContexts;

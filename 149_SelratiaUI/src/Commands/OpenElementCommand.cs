@@ -1,14 +1,11 @@
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.BrandAndDesign;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Domain.Tuples.BrandAndDesign;
-using Selratia.Framework.Attributes;
-using Selratia.Framework.Constants;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Utilities;

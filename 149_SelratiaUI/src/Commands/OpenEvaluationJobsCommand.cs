@@ -1,7 +1,6 @@
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Framework.Attributes;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Evaluation.ViewModels;
 using Selratia.Ui.Interfaces;

@@ -4,8 +4,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
-using Selratia.Framework.Attributes;
-using Selratia.Framework.Constants;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
 

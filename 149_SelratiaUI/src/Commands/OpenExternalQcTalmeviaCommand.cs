@@ -2,8 +2,6 @@ using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
-using Selratia.Framework.Attributes;
-using Selratia.Framework.Constants;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
 

@@ -9,7 +9,6 @@ namespace Selratia.Ui.Commands
     using Selratia.Framework.DependencyInjection;
     using Selratia.Services;
     using Selratia.Ui.Interfaces;
-    using Selratia.Ui.MainMenu.Redesign.Commands;
 
     /// <summary>
     /// Opens the 3D object viewer through the main controller after a short loading animation.

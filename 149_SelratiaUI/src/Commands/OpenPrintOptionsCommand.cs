@@ -9,7 +9,6 @@ namespace Selratia.Ui.Commands
     using Selratia.Framework.DependencyInjection;
     using Selratia.Services;
     using Selratia.Ui.Interfaces;
-    using Selratia.Ui.MainMenu.Redesign.Commands;
 
     /// <summary>
     /// Opens print options through the main controller, loading the screen asynchronously.

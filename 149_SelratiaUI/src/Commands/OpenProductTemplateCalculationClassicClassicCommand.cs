@@ -9,7 +9,6 @@ namespace Selratia.Ui.Commands
     using Selratia.Framework.DependencyInjection;
     using Selratia.Services;
     using Selratia.Ui.Interfaces;
-    using Selratia.Ui.MainMenu.Redesign.Commands;
 
     /// <summary>
     /// Opens the product template calculation screen through the main controller. The class name

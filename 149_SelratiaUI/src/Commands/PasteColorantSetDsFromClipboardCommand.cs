@@ -1,7 +1,6 @@
 using Selratia.ColorHub.Abstractions;
 using Selratia.Domain;
 using Selratia.Domain.Commands;
-using Selratia.Domain.Concerns;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities;
 using Selratia.Domain.Interfaces.Services;

@@ -4,7 +4,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Permissions;
 using Selratia.Domain.DbEntities;
 using Selratia.Domain.DbEntities.FolderAggregate;
-using Selratia.Domain.Dto.GetBase;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;

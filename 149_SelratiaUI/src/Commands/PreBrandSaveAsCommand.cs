@@ -5,7 +5,6 @@ using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Ramphastos.DataUpdateEventArgs;
 using Selratia.Domain.Search;
 using Selratia.Domain.Tuples.BrandAndDesign;
 using Selratia.Framework.DependencyInjection;

@@ -5,7 +5,6 @@ using Selratia.Domain.DbModelFragments.Folder;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Ramphastos.DataUpdateEventArgs;
 using Selratia.Domain.Search;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Permissions;

@@ -1,6 +1,5 @@
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.LibraryAggregate;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Domain.Search;

@@ -1,6 +1,6 @@
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;

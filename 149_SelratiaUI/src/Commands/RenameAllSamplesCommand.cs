@@ -3,7 +3,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.EntitySearchParameters;
-using Selratia.Domain.EntitySearchParameters.Queries;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;

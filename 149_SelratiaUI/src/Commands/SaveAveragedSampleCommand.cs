@@ -2,7 +2,6 @@ using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Framework.DataBinding;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Interfaces;

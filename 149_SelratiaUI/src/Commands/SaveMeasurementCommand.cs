@@ -1,6 +1,6 @@
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Interfaces.Services;
@@ -12,8 +12,6 @@ using Selratia.Ui.Interfaces;
 using Selratia.Ui.Library.ViewModels;
 using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
-using Selratia.Ui.Modal.Models.Buttons;
-using Selratia.Ui.Modal.Models.ElementViewModels;
 using Selratia.Ui.Modal.ViewModels;
 using Selratia.Ui.Main.Services;
 using Selratia.Domain.Interfaces.Persistence.Repositories;

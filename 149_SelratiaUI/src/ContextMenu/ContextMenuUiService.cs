@@ -13,7 +13,6 @@ using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Framework.Abstractions.Architecture;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;

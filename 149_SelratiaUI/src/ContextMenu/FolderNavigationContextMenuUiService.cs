@@ -20,7 +20,7 @@ using Selratia.Ui.Main.Models;
 using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Modal.Services;
-using Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Domain.Interfaces.Biz.AppState;
 using ObriLin.Core.MessageBox;
 

@@ -11,7 +11,6 @@ using Selratia.Ui.Widgets.LibraryContentTilesChart.App;
 using Selratia.Ui.Widgets.LibraryContentTilesChart.ViewModels;
 using Selratia.Ui.Widgets.LibraryContentTilesChart.Views;
 using ObriLin.Core;
-using ObriLin.Core.RamphastosApp;
 
 namespace Selratia.Ui.Data
 {

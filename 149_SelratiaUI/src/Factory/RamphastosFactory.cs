@@ -1,5 +1,4 @@
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Interfaces.ObjectBuilding;
 using ObriLin.Core.Factory;
 
 namespace Selratia.Ui.Factory;

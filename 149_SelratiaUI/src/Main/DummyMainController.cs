@@ -4,11 +4,8 @@ using System;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Ui;
-using Selratia.Domain.Recipe;
-using Selratia.Domain.RecipeSettingHistory;
 using Selratia.Framework.DependencyInjection;
 using ObriLin.Core.Commands;
-using ObriLin.Core.Constants;
 using Constants;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using System;
 using System.Threading.Tasks;
 

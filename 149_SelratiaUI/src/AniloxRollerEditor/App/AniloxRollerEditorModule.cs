@@ -1,5 +1,3 @@
-using Selratia.Ui.AniloxRollerEditor.Components;
-using Selratia.Ui.AniloxRollerEditor.Services;
 using Selratia.Ui.AniloxRollerEditor.ViewModels;
 using Selratia.Ui.AniloxRollerEditor.Views;
 using Selratia.Ui.Grid;

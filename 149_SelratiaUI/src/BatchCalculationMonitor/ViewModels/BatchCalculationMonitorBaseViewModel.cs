@@ -1,8 +1,6 @@
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Domain.Abstractions.Persistence.Cq.Filter;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.RecipeCalculationTasks;
-using Selratia.Domain.Constants.TaskType;
+using static Selratia.Domain.Constants.TaskType;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.Domain.Interfaces.Biz;

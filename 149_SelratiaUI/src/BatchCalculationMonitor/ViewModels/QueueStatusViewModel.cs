@@ -3,7 +3,7 @@ using Selratia.Domain.Interfaces.Services;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
-using Selratia.Domain.Constants.TaskType;
+using static Selratia.Domain.Constants.TaskType;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Interfaces;
 using ObriLin.Core;

@@ -10,12 +10,10 @@ using Selratia.Framework.Synchronization;
 using Selratia.Framework.Time;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.BatchCalculationMonitor.Grid;
-using Selratia.Ui.BatchCalculationMonitor.Utils;
 using Selratia.Ui.Grid.uiGrid;
 using Selratia.Ui.Grid.ViewModels;
 using ObriLin.Core;
 using ObriLin.Core.Commands;
-using ObriLin.Core.Services;
 using Timer = System.Timers.Timer;
 namespace Selratia.Ui.BatchCalculationMonitor.ViewModels;
 

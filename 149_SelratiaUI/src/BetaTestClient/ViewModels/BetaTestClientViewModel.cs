@@ -7,7 +7,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain;
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Biz;
@@ -20,7 +20,6 @@ using Framework.Interfaces;
 using Interfaces;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Files;
-using ObriLin.Core.Interfaces;
 using Services;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using ObriLin.Core.Types;
 using Selratia.Domain.Extensions;
 
 namespace Selratia.Ui.CieLabDefinition.Models

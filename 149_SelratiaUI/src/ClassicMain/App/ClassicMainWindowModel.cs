@@ -3,8 +3,6 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.ClassicMain.ViewModels;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Main;
-using ObriLin.Core.Atomics;
-using ObriLin.Core.Dialog;
 using ObriLin.Core.Node;
 using ObriLin.Core.Serialization;
 

@@ -1,12 +1,9 @@
 using Selratia.Domain.Interfaces.Ui;
-using Selratia.Ui.Main.Interfaces;
 using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Modal.ViewModels;
 using ObriLin.Core.Serialization;
-using ObriLin.Core.Enums;
 using ObriLin.Core.Files;
-using ObriLin.Core.Notifications;
 using ObriLin.Core.Routing;
 
 namespace Selratia.Ui.ClassicMain.ViewModels;
@@ -16,7 +13,6 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.Collections;
-using Selratia.Framework.Observer.Abstractions.Messages;
 using Selratia.Ui.Interfaces;
 using System;
 using System.Collections.Generic;

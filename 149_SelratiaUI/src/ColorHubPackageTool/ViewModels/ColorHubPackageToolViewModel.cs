@@ -3,7 +3,6 @@ using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.Abstractions.Dtos;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Ui.Colors.ViewModels;
 using Selratia.Ui.Interfaces;
 using ObriLin.Core.Files;
 using ObriLin.Core.Routing;

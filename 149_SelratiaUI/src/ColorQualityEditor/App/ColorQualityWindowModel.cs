@@ -1,9 +1,7 @@
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Ui.Colors.App;
 using Selratia.Ui.ColorQualityEditor.ViewModels;
-using ObriLin.Core.Dialog;
 using ObriLin.Core.Serialization;
 
 namespace Selratia.Ui.ColorQualityEditor.App;

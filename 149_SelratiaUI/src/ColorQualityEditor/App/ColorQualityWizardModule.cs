@@ -1,6 +1,5 @@
 using Selratia.Ui.ColorQualityEditor.Views.Tabs;
 using Selratia.Ui.ColorQualityEditor.Views.Wizard;
-using Selratia.Ui.FontAwesome.App;
 using ObriLin.Core;
 using ObriLin.Core.Files;
 using Selratia.Ui.Gridster;
@@ -8,26 +7,17 @@ using Selratia.Ui.ColorQualityEditor.ViewModels;
 using Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
 using Selratia.Ui.ColorQualityEditor.Views;
 using Selratia.Ui.ColorQualityEditor.ViewModels.Tabs;
-using Selratia.Ui.Gridster.App;
 using Selratia.Ui.LimitCreation.App;
-using Selratia.Ui.ProgressBar.App;
 using Selratia.Ui.ProgressBar.ViewModels;
 using Selratia.Ui.ProgressBar.Views;
 using Selratia.Ui.Gridster.ViewModels;
 using Selratia.Ui.Gridster.Views;
 using Selratia.Ui.Widgets.LimitDetails.App;
 using Selratia.Ui.Widgets.SingleAndMultiTargetSelection.App;
-using Selratia.Ui.Bootstrap.App;
-using Selratia.Ui.Chart.App;
-using Selratia.Ui.Mosaic.App;
 using Selratia.Ui.StripChartDefinition.Main.App;
-using Selratia.Ui.TabMenu.App;
-using Selratia.Ui.Theme.App;
-using Selratia.Ui.Utilities.App;
 
 namespace Selratia.Ui.ColorQualityEditor.App;
 
-using Selratia.ImportExportTools.Exporters;
 using ViewModels.Wizard;
 using Views.Wizard;
 

@@ -3,7 +3,6 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
-using ObriLin.Core.Dialog;
 using ObriLin.Core.Serialization;
 
 namespace Selratia.Ui.ColorQualityEditor.App;

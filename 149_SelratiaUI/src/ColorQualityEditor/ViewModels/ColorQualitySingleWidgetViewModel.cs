@@ -1,14 +1,12 @@
 using System;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DataContext;
-using Selratia.Domain.DtoEntities.Files.Base;
 using Selratia.Domain.Events;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
 using Selratia.Framework;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Library.Backend.Abstractions.Repositories.DataContext.Base;
 using Selratia.Localization.Abstractions;
 namespace Selratia.Ui.ColorQualityEditor.ViewModels;
 

@@ -9,13 +9,11 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain;
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.SelratiaModule;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DataContext;
 using Selratia.Domain.DataContext.ColorQualityDataContext;
 using Selratia.Domain.DataContext.ColorQualityDataContext.DataSource;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.LibraryAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Events;
 using Selratia.Domain.ExecutionContexts;
@@ -44,7 +42,6 @@ using Selratia.Ui.Commands;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.SingleReports.ViewModels;
 using Selratia.Ui.Widgets.ColorQualitySummary.ViewModels;
-using Selratia.Ramphastos.ViewModels;
 using ObriLin.Core.Commands;
 #endregion
 

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.ImportExportTools.Abstractions.Interfaces.Cxf;
 using Selratia.Localization.Abstractions;

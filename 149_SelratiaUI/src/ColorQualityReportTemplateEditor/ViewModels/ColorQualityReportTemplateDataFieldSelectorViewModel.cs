@@ -1,12 +1,11 @@
 using System.Text;
-using Selratia.Ui.ColorQualityReportTemplateEditor.Controls.GridsterItem;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Ui.ColorQualityReportTemplateEditor.Model;
 using Selratia.Domain.Constants;
 using Selratia.Localization.Abstractions;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using ObriLin.Core.Files;
 
 namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels

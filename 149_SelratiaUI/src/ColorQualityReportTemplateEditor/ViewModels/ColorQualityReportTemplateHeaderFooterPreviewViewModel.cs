@@ -6,7 +6,6 @@ using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Reporting;
 using Selratia.Ui.ColorQualityReportTemplateEditor.Model;
-using ObriLin.Core.Attributes;
 using ObriLin.Core.Commands;
 
 namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels;

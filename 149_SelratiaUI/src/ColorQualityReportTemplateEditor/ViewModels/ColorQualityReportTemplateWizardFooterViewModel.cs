@@ -1,7 +1,6 @@
 using System;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DataTransferObjects.ColorQualityReportTemplateDataTransferObjects;
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
 using Selratia.Domain.ExecutionContexts;
 using Selratia.Domain.Interfaces.Services;

@@ -1,6 +1,5 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DataTransferObjects.ColorQualityReportTemplateDataTransferObjects;
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
 using Selratia.Domain.ExecutionContexts;
 using Selratia.Domain.Interfaces.Services;

@@ -8,7 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Ui;

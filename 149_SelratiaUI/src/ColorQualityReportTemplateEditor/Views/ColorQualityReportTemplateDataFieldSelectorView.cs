@@ -1,5 +1,4 @@
 using ObriLin.Core;
-using ObriLin.Core.Views.Abstractions;
 
 namespace Selratia.Ui.ColorQualityReportTemplateEditor.Views
 {

@@ -1,4 +1,3 @@
-using ObriLin.Core.Views.Abstractions;
 using ObriLin.Core;
 
 namespace Selratia.Ui.ColorQualityReportTemplateEditor.Views

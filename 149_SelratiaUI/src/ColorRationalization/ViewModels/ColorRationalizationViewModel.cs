@@ -23,7 +23,7 @@ using ObriLin.Core.Commands;
 using ObriLin.Core.MessageBox;
 using ObriLin.Core.Routing;
 using ObriLin.Core.Serialization;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 
 namespace Selratia.Ui.ColorRationalization.ViewModels;
 

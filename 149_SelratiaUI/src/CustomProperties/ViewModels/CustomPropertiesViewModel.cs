@@ -10,7 +10,6 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Search;
 using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Eventing;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.CustomProperties.Models;

@@ -1,5 +1,4 @@
 using ObriLin.Core;
-using Selratia.Ui.Mosaic;
 using Selratia.Ui.Grid;
 using Selratia.Ui.Modal;
 

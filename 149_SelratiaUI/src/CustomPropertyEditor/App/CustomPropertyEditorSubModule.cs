@@ -4,7 +4,6 @@ using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.CustomProperty;
 using ObriLin.Core;
 using Selratia.Ui.CustomPropertyEditor.Models;
-using Selratia.Ui.CustomPropertyEditor.Views;
 using Selratia.Ui.CustomPropertyEditor.ViewModels;
 
 namespace Selratia.Ui.CustomPropertyEditor.App;

@@ -13,7 +13,6 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
     using ObriLin.Core;
     using ObriLin.Core.Commands;
     using ObriLin.Core.MessageBox;
-    using Selratia.Constants;
     using Selratia.Domain.Abstractions.Tracking;
     using Selratia.Domain.Constants;
     using Selratia.Domain.Extensions;
@@ -23,27 +22,19 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
     using Selratia.Framework.Collections;
     using Selratia.Ui.ContextMenu;
     using static Selratia.Ui.CustomPropertyEditor.Models.ViewModels;
-    using Selratia.Ui.Grid.Events;
     using Selratia.Ui.Grid.uiGrid;
     using Selratia.Ui.Grid.ViewModels;
     using Selratia.Domain.Events;
     using System.Collections.Specialized;
-    using Selratia.Domain.Constants.ToastModel;
+    using static Selratia.Domain.Constants.ToastModel;
     using Selratia.Framework.Interfaces;
     using Logging = Framework.Logging;
     using Selratia.Domain.RepositoryExtensions.Delete;
     using System.Linq;
     using Newtonsoft.Json;
     using Selratia.Domain.DbEntities.SystemManagement;
-    using Selratia.Localization.Abstractions.Extensions;
     using Selratia.Domain.Commands;
-    using Selratia.Ui.JsonTests;
-    using Selratia.Framework.UI;
-    using Selratia.Ui.Loader;
-    using Selratia.Ui.Main.Extensions;
-    using Selratia.Ui.CustomPropertyEditor.validators;
     using Selratia.Ui.Modal.Models;
-    using ObriLin.DependencyInjection;
     using Selratia.Domain.Interfaces.Ui;
 
     /// <summary>

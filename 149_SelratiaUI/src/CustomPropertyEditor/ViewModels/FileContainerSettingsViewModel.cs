@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.CustomProperty;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Services;

@@ -6,8 +6,7 @@ using ObriLin.Core.Serialization;
 
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.Annotations;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
@@ -24,7 +23,6 @@ using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.ModelBlobs.SampleBlob;
 using Selratia.Domain.Tracking;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Architecture;
@@ -45,9 +43,7 @@ using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
 using Selratia.Domain;
 using Selratia.Ui.Widgets.TargetOrSubstrateAveraging.ViewModels;
-using Selratia.Domain.Interfaces.Domain.SlimModels;
 using Selratia.Ui.Widgets.ThicknessDefinitionSelection.ViewModels;
-using Selratia.Ui.ViewModels.Helper;
 
 namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 {

@@ -1,10 +1,8 @@
 using System.Text.RegularExpressions;
-using Selratia.Domain.Interfaces.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using ObriLin.Core;
 using ObriLin.Core.Commands;
-using ObriLin.Core.Insight;
 
 namespace Selratia.Ui.Error.ViewModels;
 

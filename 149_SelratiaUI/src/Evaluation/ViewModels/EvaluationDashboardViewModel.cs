@@ -3,10 +3,8 @@ using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Concerns;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Http.ClientRequests;
 using Selratia.Framework.Interfaces;
 using Selratia.Ui.Interfaces;
-using ObriLin.Core.Navigation;
 using ObriLin.Core.Routing;
 
 namespace Selratia.Ui.Evaluation.ViewModels;

@@ -5,11 +5,9 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Concerns;
 using Selratia.Framework.Abstractions.Dtos;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Http.ClientRequests;
 using Selratia.Framework.Interfaces;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Widgets.TargetOrSubstrateAveraging.ViewModels;
-using ObriLin.Core.Navigation;
 using ObriLin.Core.Routing;
 
 namespace Selratia.Ui.Evaluation.ViewModels;

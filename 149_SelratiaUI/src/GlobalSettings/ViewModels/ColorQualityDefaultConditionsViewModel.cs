@@ -1,15 +1,12 @@
 using System.Threading.Tasks;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
-using Selratia.Domain.Excpetions;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
-using Selratia.Ui.Services;
-using ObriLin.Core.Navigation;
 
 namespace Selratia.Ui.GlobalSettings.ViewModels;
 

@@ -4,8 +4,6 @@ using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
-using Selratia.Ui.Services;
-using ObriLin.Core.Navigation;
 
 namespace Selratia.Ui.GlobalSettings.ViewModels;
 

@@ -4,7 +4,6 @@ using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
-using ObriLin.Core.Navigation;
 
 namespace Selratia.Ui.GlobalSettings.ViewModels;
 

@@ -1,4 +1,4 @@
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -11,7 +11,7 @@ using Selratia.Ui.ColorQualityEditor.Interfaces;
 using ObriLin.Core.Commands;
 
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 
 namespace Selratia.Ui.GlobalSettings.ViewModels;
 

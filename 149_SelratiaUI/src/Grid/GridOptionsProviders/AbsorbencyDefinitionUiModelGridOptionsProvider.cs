@@ -1,4 +1,3 @@
-using Selratia.Domain.Constants.Ephesia;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;

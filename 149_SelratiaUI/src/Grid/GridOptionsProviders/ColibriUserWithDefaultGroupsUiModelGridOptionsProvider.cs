@@ -3,7 +3,6 @@ using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Administration.Models;
 using Selratia.Ui.Grid.uiGrid;
-using ObriLin.Core.Administration.PermissionProfile.View;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders;
 

@@ -6,7 +6,6 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Grid.uiGrid;
-using ObriLin.Core.Administration.PermissionProfile.View;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders;
 

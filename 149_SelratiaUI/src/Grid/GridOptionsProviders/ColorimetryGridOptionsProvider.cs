@@ -3,7 +3,6 @@ using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Grid.uiGrid;
 using Selratia.Ui.Widgets.Colorimetry.App;
-using ObriLin.Core.Administration.PermissionProfile.View;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders;
 

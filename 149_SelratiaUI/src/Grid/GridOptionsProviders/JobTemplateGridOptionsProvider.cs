@@ -1,11 +1,7 @@
 using System.Threading.Tasks;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
-using Selratia.Domain.Exceptions.BackendError;
-using Selratia.Domain.HttpModels;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.UseCases;
-using Selratia.Domain.UseCases.Widgets;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Grid.uiGrid;

@@ -1,18 +1,12 @@
 using System.ComponentModel.DataAnnotations;
-using Selratia.BrandAndDesign.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
-using Selratia.Domain.DbEntities.JobAggregate.ColorimetricData;
-using Selratia.Domain.Helpers;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples;
-using Selratia.Domain.Types;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.Interfaces;
-using Selratia.Specify.Domain.Interfaces;
 using Selratia.Ui.Grid.uiGrid;
-using Selratia.Ui.Permission.Abstractions;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders
 {

@@ -1,15 +1,10 @@
 using System.ComponentModel.DataAnnotations;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.CustomProperties;
-using Selratia.Domain.DbEntities.JobAggregate.OwnData;
-using Selratia.Domain.DbEntities.ProductionAssessment;
-using Selratia.Domain.Helpers;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Collections;
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using Selratia.Localization.Abstractions;
-using Selratia.ProductionAssessment.Models;
-using Selratia.Specify.Domain.Interfaces;
 using Selratia.Ui.Grid.uiGrid;
 using Selratia.Ui.ProductionAssessment.Models;
 

@@ -2,26 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Threading.Tasks;
-using Selratia.BrandAndDesign.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.ColorantBook;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.DbEntities.JobAggregate;
-using Selratia.Domain.DbEntities.JobAggregate.OwnData;
-using Selratia.Domain.Helpers;
-using Selratia.Domain.Helpers.ProductionAssessment;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Types;
 using Selratia.Framework.Collections;
-using Selratia.ImportExportTools.Abstractions.Import;
 using Selratia.ImportExportTools.Abstractions.Interfaces;
 using Selratia.Localization.Abstractions;
-using Selratia.ProductionAssessment.Models;
 using Selratia.Specify;
-using Selratia.Specify.Domain.Interfaces;
 using Selratia.Ui.Grid.uiGrid;
 using Selratia.Ui.Library.Models;
-using Selratia.Ui.Permission.Abstractions;
 using ColumnDefiniton = Selratia.Ui.Grid.uiGrid.ColumnDefiniton;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders

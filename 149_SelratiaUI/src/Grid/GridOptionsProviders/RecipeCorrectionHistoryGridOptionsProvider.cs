@@ -1,20 +1,13 @@
 using System.ComponentModel.DataAnnotations;
-using Selratia.BrandAndDesign.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.DbEntities.JobAggregate;
-using Selratia.Domain.DbEntities.JobAggregate.ColorimetricData;
-using Selratia.Domain.Helpers;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Lists;
 using Selratia.Domain.Tuples;
-using Selratia.Domain.Types;
 using Selratia.Framework.Collections;
-using Selratia.ImportExportTools.Abstractions.Import;
 using Selratia.ImportExportTools.Abstractions.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Specify;
-using Selratia.Specify.Domain.Interfaces;
 using Selratia.Ui.Grid.uiGrid;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders

@@ -1,23 +1,13 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using Selratia.BrandAndDesign.Abstractions.Interfaces;
-using Selratia.ColorimetricTools.Abstr;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.ColorantBook;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.Reporting;
-using Selratia.Domain.Helpers;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Types;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
-using Selratia.ProductionAssessment.Models;
 using Selratia.Spectrometer.Abstractions.Interfaces;
-using Selratia.Specify.Domain.Helpers;
-using Selratia.Specify.Domain.Interfaces;
 using Selratia.Ui.Grid.uiGrid;
-using Selratia.Ui.Measurement.Models;
-using Selratia.Ui.Permission.Abstractions;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders
 {

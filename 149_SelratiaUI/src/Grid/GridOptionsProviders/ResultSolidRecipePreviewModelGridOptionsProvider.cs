@@ -1,7 +1,6 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Collections;
-using Selratia.Ui.ExtensionMethods;
 using Selratia.Ui.Grid.uiGrid;
 using Selratia.Ui.Library.Models;
 using Selratia.Localization.Abstractions;

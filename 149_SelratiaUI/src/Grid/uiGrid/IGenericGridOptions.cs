@@ -2,7 +2,6 @@ using Selratia.Framework.Collections;
 using Selratia.Ui.Interfaces;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Ui.CustomProperties.Models;
-using Selratia.Domain.Configurations;
 
 namespace Selratia.Ui.Grid.uiGrid
 {

@@ -1,4 +1,3 @@
-using Selratia.Ui.RecipesList;
 using ObriLin.Core;
 
 namespace Selratia.Ui.Hub.App

@@ -2,7 +2,7 @@ namespace Selratia.Ui.Hub.Services;
 
 using Selratia.Domain;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Domain.Exceptions;

@@ -1,5 +1,5 @@
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbModelFragments.Folder;
 using Selratia.Domain.Events;

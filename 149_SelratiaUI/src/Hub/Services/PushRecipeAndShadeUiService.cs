@@ -1,6 +1,5 @@
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
-using Selratia.Domain.DbEntities.Common;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces;

@@ -8,7 +8,7 @@ using Selratia.ColorHub.Abstractions.Dtos.DirectTrack;
 using Selratia.Domain;
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples.ColorManager;
 using Selratia.Framework.Interfaces;

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.ColorHub.Abstractions.Dtos.FromColibriDtos;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.ExecutionContexts;
 using Selratia.Domain.Exceptions;
@@ -20,19 +20,14 @@ using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Exceptions;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.Utilities;
 using Selratia.Localization.Abstractions;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui.Commands;
-using Selratia.Ui.Enums;
 using Selratia.Ui.Library.Models;
 using Selratia.Ui.Library.ViewModels;
 using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
-using Selratia.Ui.RecipesList;
 using Selratia.Ui.Toastr;
-using Selratia.Ui.Toastr.Models;
-using Selratia.Ui.Toastr.Types;
 using ObriLin.Core.MessageBox;
 
 namespace Selratia.Ui.Hub.Services

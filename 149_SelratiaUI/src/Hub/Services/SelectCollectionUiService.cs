@@ -1,6 +1,6 @@
 using System;
 using System.Buffers;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples.ColorManager;
@@ -12,8 +12,6 @@ using Selratia.Ui.Library.Models;
 using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Toastr;
-using Selratia.Ui.Toastr.Models;
-using Selratia.Ui.Toastr.Types;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;

@@ -15,7 +15,6 @@ using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services.ImportExport;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements.Default;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.Collections;
 using Selratia.Framework.Interfaces;

@@ -1,4 +1,3 @@
-using Selratia.Domain.Interfaces.Code;
 using ObriLin.Core;
 
 namespace Selratia.Ui.ImportExport.CxF3;

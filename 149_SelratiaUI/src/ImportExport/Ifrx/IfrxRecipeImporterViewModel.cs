@@ -23,7 +23,6 @@ using Selratia.Localization.Abstractions;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui.ImportExport.Parent.ViewModels;
 using Selratia.Ui.Interfaces;
-using Selratia.Ui.Postpones;
 using ObriLin.Core;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Files;

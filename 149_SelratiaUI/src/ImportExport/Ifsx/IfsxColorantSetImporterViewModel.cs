@@ -30,7 +30,6 @@ using Selratia.Ui.Interfaces;
 using Selratia.Ui.ImportExport.Parent.ViewModels;
 using Selratia.Ui.Widgets.SpectrumConditionsEditor.ViewModels;
 using ObriLin.Core.Commands;
-using ObriLin.Core.Constants;
 using ObriLin.Core.Files;
 using ObriLin.Core.Node;
 

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Selratia.Domain.Constants;
 using Selratia.Framework.Interfaces;
-using Selratia.Domain.Constants.License;
 using Selratia.Ui.InstrumentDataTransfer.Models;
 using Selratia.Domain.SpectroAbstraction.Interfaces.V2;
 using Selratia.Framework.Collections;
 using Selratia.Framework.Time;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Dto;
-using Selratia.Framework.Constants;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Claims;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Domain.Constants.License;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
 

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.DbModelFragments.Folder;
-using Selratia.Domain.DbModelFragments.Library;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework;

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.DbModelFragments.Folder;
 using Selratia.Domain.EntitySearchParameters;

@@ -1,5 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Events;

@@ -1,7 +1,6 @@
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Ui.Routes;
 using ObriLin.Core.Routing;
 
 namespace Selratia.Ui.Library.ViewModels;

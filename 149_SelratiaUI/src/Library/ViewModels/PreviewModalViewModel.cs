@@ -8,11 +8,9 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Ui;
-using Selratia.Services.Logging;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Modal;
-using Selratia.Ui.Routes;
 using ObriLin.Core.Routing;
 
 namespace Selratia.Ui.Library.ViewModels;

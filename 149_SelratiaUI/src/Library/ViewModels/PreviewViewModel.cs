@@ -1,4 +1,4 @@
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;

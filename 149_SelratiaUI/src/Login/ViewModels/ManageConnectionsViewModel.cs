@@ -22,7 +22,6 @@ using Selratia.Domain.Constants;
 using Selratia.Ui.Settings.DatabaseSettings.ViewModels;
 using ObriLin.Core;
 using ObriLin.Core.Commands;
-using ObriLin.Core.Extensions;
 using ObriLin.Core.MessageBox;
 
 namespace Selratia.Ui.Login.ViewModels

@@ -1,7 +1,6 @@
 using System;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Globalization;
 using Selratia.Ui.Login.Views;
 
 namespace Selratia.Ui.Login.ViewModels

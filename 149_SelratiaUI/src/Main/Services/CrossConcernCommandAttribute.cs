@@ -1,5 +1,4 @@
 using Selratia.Domain.Interfaces.Services;
-using ObriLin.Core.Abstractions.Services;
 using ObriLin.Core.Commands;
 using System;
 using Selratia.Framework.Extensions;

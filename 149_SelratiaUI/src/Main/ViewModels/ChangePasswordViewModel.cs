@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.DbEntities.UserAggregate;
 using Selratia.Domain.Events;
-using Selratia.Domain.Constants.SelratiaModule;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Ui.Modal;

@@ -37,7 +37,6 @@ using ObriLin.Core.Files;
 using ObriLin.Core.MessageBox;
 using ObriLin.Core.Routing;
 using Selratia.Ui.Main.App;
-using Selratia.Ui.HubAi.Animation;
 
 using Selratia.Ui.BrandAndDesign.ViewModels;
 using Selratia.SpectroServer.Abstraction.Dto;

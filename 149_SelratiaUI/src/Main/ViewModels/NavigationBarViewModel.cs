@@ -1,6 +1,6 @@
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.Settings.UserShortcuts;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
@@ -15,7 +15,6 @@ using Selratia.Ui.Interfaces;
 using Selratia.Ui.Main.App;
 using Selratia.Ui.Main.Models;
 using Newtonsoft.Json;
-using Selratia.Ui.Tools.Converters;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;
 using System;

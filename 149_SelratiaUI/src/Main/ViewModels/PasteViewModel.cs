@@ -1,4 +1,4 @@
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;

@@ -1,4 +1,4 @@
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;

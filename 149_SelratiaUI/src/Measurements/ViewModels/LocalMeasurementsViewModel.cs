@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Selratia.Domain.Commands;
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.DataContext.DataSource;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;

@@ -2,20 +2,13 @@ namespace Selratia.Ui.Measurements.ViewModels;
 
 using Domain.Computation;
 using Grid.GridOptionsProviders;
-using Grid.Interfaces;
-using Biz.Model;
 using Commands;
 using ContextMenu;
-using ConnectDevice.ViewModels;
 using Constants;
 using Domain.Constants;
-using Domain.Constants.ToastModel;
-using Domain.Constants.Vendor;
+using static Selratia.Domain.Constants.ToastModel;
 using Main.App;
-using Selratia.Library.Backend.Service;
 using Selratia.Auth.Abstractions;
-using Selratia.Framework.Common;
-using Selratia.Framework.ExtensionMethods;
 using Selratia.Framework.Interfaces;
 using Selratia.Services.Concerns.Abstractions;
 using Selratia.Ui.Interfaces;
@@ -25,7 +18,6 @@ using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;
 using ObriLin.Core.Threading;
 using Biz;
-using Domain.Constants.Colibri_Communication;
 using Domain.DataContext.DataSource;
 using Domain.Exceptions;
 using Domain.Extensions;
@@ -34,7 +26,6 @@ using Domain.Interfaces.Biz.AppState;
 using Domain.Interfaces.Computation;
 using Domain.Interfaces.Factory;
 using Domain.Interfaces.Services;
-using Domain.Interfaces.SpectroAbstraction;
 using Selratia.Ui.Widgets.SpectrumChart.ViewModels;
 using Selratia.Auth.Infrastructure.Extensions;
 using System;
@@ -48,7 +39,6 @@ using Domain.SpectroAbstraction.Interfaces;
 using Domain.SpectroAbstraction.Interfaces.V2;
 using Domain.Interfaces.Ui;
 using Framework.DependencyInjection;
-using Domain.Interfaces.SpectroAbstraction.V2;
 
 /// <summary>
 /// Measurements screen for spectrometers reached through the web platform; it keeps the active

@@ -4,7 +4,7 @@ using Selratia.Domain;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.PriceCalculationAggregate;
 using Selratia.Localization.Abstractions;

@@ -1,7 +1,7 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Commands;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.PriceCalculationAggregate;
 using Selratia.Domain.DbEntities.UserAggregate;
 using Selratia.Domain.Events;

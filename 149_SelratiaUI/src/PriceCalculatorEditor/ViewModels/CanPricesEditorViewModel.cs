@@ -6,7 +6,7 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Commands;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.PriceCalculationAggregate;
 using Selratia.Domain.DbEntities.TintingAggregate;
@@ -30,7 +30,6 @@ using Selratia.Ui.PriceCalculatorEditor.Models;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Files;
 using ObriLin.Core.MessageBox;
-using ObriLin.Core.ModalStack.Interfaces;
 
 public class CanPricesEditorViewModel : SelratiaViewModel, IDisposable, IPriceCalculationViewModel
 {

@@ -13,7 +13,6 @@ using Selratia.Domain.RepositoryExtensions.Delete;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
-using Selratia.Produce.Cq.Entities.PriceList;
 using Selratia.Ui.ContextMenu;
 using Selratia.Ui.PriceCalculatorEditor.Models;
 

@@ -4,11 +4,8 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Biz.Abstractions.Extensions;
-using Selratia.Biz.AppState.Abstractions;
 using Selratia.Compute.Abstractions;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Entities.Composite;
 using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
@@ -17,22 +14,11 @@ using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Extensions;
-using Selratia.Framework.Validation;
 using Selratia.Library.Backend.Abstractions;
 using Selratia.Localization.Abstractions;
-using Selratia.Localization.Abstractions.Extensions;
-using Selratia.Ui.NavigationTabControl.ViewModels;
 using Selratia.Ui.PriceCalculatorEditor.Models;
 using Selratia.Ui.PriceCalculatorEditor.Views;
-using Selratia.Ui.PriceGroupSelection.UserControls;
-using Selratia.Ui.PriceGroupSelection.ViewModels;
-using Selratia.Ui.Resources.ColibriControls.ViewModels.InputFields;
-using Selratia.Ui.ViewModels;
 using ObriLin.Core.Commands;
-using ObriLin.Core.Dialog;
-using ObriLin.Core.Interfaces;
-using ObriLin.Framework.Commands;
-using ObriLin.Framework.Extensions;
 
 namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 {

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Events;

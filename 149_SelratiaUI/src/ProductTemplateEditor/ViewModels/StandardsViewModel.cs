@@ -3,7 +3,6 @@ using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
-using Selratia.Ui.ViewModels;
 using System;
 using System.Threading.Tasks;
 using static Selratia.Domain.Localization.CustomizedLiterals;

@@ -4,7 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.ColorHub.Abstractions.Dtos;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Services.ProductionRecipe;

@@ -1,11 +1,7 @@
-using Selratia.Domain.Constants.VisualisationChannels;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
-using Selratia.Domain.DbEntities.Connect;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
-using Selratia.Domain.DbEntities.SpectroSettings.tbI_MeasurementSettings;
-using Selratia.Domain.Exceptions.Colour;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;

@@ -1,4 +1,3 @@
-using Selratia.Ui.SingleReports.ViewModels.Widgets.WidgetReportDescriptions;
 using ObriLin.Core;
 using ObriLin.Core.Node;
 

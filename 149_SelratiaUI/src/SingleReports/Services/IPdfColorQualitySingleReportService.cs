@@ -2,8 +2,6 @@ using Selratia.Ui.SingleReports.ViewModels;
 using Selratia.Ui.TabMenu.ViewModels;
 using HtmlAgilityPack;
 using ObriLin.Core;
-using ObriLin.Core.RamphastosTemplateRenderers;
-using ObriLin.Services.UiJavaScriptServices;
 using Task = System.Threading.Tasks.Task;
 
 namespace Selratia.Ui.SingleReports.Services

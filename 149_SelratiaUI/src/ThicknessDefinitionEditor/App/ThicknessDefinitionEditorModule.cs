@@ -1,14 +1,7 @@
 using Selratia.Ui.Grid;
 using Selratia.Ui.ThicknessDefinitionEditor.Views;
-using Selratia.Ui.Utils;
 using ObriLin.Core;
 using ObriLin.Core.Files;
-using ObriLin.ThirdParty.Animation;
-using ObriLin.ThirdParty.Bootstrap;
-using ObriLin.ThirdParty.FontAwesome;
-using ObriLin.ThirdParty.Mosaic;
-using ObriLinExtensions.Inits;
-using ObriLinExtensions.TreeStyle;
 using Selratia.Ui.ThicknessDefinitionEditor.ViewModels;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Ui.Grid.ViewModels;

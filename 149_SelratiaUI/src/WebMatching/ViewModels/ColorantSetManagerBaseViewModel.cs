@@ -7,7 +7,6 @@ using Selratia.Ui.Interfaces;
 using Selratia.Ui.Widgets.TargetOrSubstrateAveraging.ViewModels;
 using Selratia.Domain.Interfaces.Concerns;
 using Selratia.Domain.Extensions;
-using Selratia.Startup.Common.Constants;
 using ObriLin.Core.Routing;
 using static Selratia.Domain.Constants.ColibriModule;
 

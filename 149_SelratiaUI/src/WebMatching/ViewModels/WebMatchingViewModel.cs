@@ -7,7 +7,6 @@ using Selratia.Domain.Interfaces.Concerns;
 using Selratia.Framework.Interfaces;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Widgets.TargetOrSubstrateAveraging.ViewModels;
-using Selratia.Startup.Common.Constants;
 using ObriLin.Core.Routing;
 using static Selratia.Domain.Constants.ColibriModule;
 

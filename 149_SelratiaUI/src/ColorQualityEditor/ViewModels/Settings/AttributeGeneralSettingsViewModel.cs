@@ -15,13 +15,11 @@ using Selratia.Framework.Collections;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Produce.Cq.Entities.Constants;
-using Selratia.Ui.Exceptions;
 using Selratia.Ui.Modal;
 using Selratia.Ui.Widgets.AttributeParametersEditor.App;
 using Selratia.Ui.Widgets.AttributeParametersEditor.ViewModels;
 using ObriLin.Core;
 using ObriLin.Core.Commands;
-using ObriLin.Core.ContextualValidation;
 
 namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings;
 

@@ -4,21 +4,16 @@ using System.Linq;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Conditions;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services.Job;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.Interfaces;
-using Selratia.Ui.ColorQualityEditor.Models.ButtonBars;
 using Selratia.Ui.ColorQualityEditor.Models.Tabs.Limit;
-using Selratia.Ui.Extensions.DataValidation;
 using Selratia.Ui.LimitCreation.Interfaces;
 using Selratia.Ui.LimitCreation.ViewModels;
-using Selratia.Ui.Messages;
 using Selratia.Ui.Utilities;
 using Selratia.Ui.Widgets.LimitDetails.Interfaces;
 using Selratia.Ui.Widgets.LimitDetails.ViewModels;
-using Selratia.Framework.Extensions.DependencyInjectionExtensions;
 
 namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs;
 

@@ -1,11 +1,10 @@
 using System.Threading.Tasks;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Architecture;
 using Selratia.Ui.Interfaces;
-using Selratia.Ui.Properties;
 using Selratia.Ui.Widgets.JobConditions.ViewModels;
 
 namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;

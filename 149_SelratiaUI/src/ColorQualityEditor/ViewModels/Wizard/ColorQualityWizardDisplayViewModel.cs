@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DataContext;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
@@ -17,7 +17,6 @@ using Selratia.Ui.ColorQualityEditor.Service;
 using Selratia.Ui.Gridster.Models;
 using Selratia.Ui.Gridster.ViewModels;
 using Selratia.Ui.Interfaces;
-using Selratia.Ui.Properties;
 using Selratia.Ui.TabMenu.Models;
 using Selratia.Ui.TabMenu.ViewModels;
 

@@ -7,7 +7,6 @@ using Selratia.Domain.DataContext;
 using Selratia.Domain.DataContext.ColorQualityDataContext;
 using Selratia.Domain.DataContext.ColorQualityDataContext.DataSource;
 using Selratia.Domain.DataContext.DataSource.Interface;
-using Selratia.Domain.DataContext.DataSource.Interface.Static;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;

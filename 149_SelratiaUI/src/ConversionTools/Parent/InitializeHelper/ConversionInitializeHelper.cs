@@ -4,7 +4,6 @@ using Selratia.Domain.Commands;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui.Commands;
-using Selratia.Ui.ConversionTools.Parent.Interfaces;
 using Selratia.Ui.ConversionTools.Parent.Models;
 using Selratia.Ui.ConversionTools.Parent.ViewModels;
 using Selratia.Ui.Interfaces;

@@ -3,7 +3,6 @@ using Selratia.Domain;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.FolderAggregate;
-using Selratia.Domain.DbEntities.Security;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.C15;
 using Selratia.Domain.Interfaces.Factory;

@@ -1,6 +1,5 @@
 namespace Selratia.Ui.ConversionTools.QcJobConversion.Views;
 using ObriLin.Core;
-using ObriLin.Core.Attributes;
 
 /// <summary>
 /// Screen with an empty container; it has no members of its own.

@@ -7,7 +7,6 @@ using Selratia.Domain.Search;
 using Selratia.Framework.Collections;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
-using Selratia.Ui.CustomProperties.Commands.Views;
 using Selratia.Ui.CustomProperties.Models;
 using ObriLin.Core.Commands;
 using System;

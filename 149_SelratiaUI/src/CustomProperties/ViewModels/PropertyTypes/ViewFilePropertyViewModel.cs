@@ -1,5 +1,5 @@
 using Selratia.Domain.Abstractions.Constants;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Attributes;
 using Selratia.Domain.CustomProperty;

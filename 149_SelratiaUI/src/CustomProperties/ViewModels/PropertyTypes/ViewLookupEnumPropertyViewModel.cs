@@ -1,17 +1,9 @@
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
-using Selratia.Domain.DbEntities.Batches;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Search;
 using Selratia.Domain.Tracking;
 using Selratia.Localization.Abstractions;
-using Selratia.Library.Backend.Abstractions.TranslationsCache;
-using Selratia.Ui.CustomProperties.ViewModels.TrackingPropertyViewModels;
-using Selratia.Ui.Tracking.Wrappers;
-using Selratia.Ui.WebCameraAccess.ImageCommunication;
-using ObriLin.Core.Attributes;
-using ObriLin.Core.Extensions;
-using ObriLin.Core.Interfaces.Navigation;
 using System.Linq;
 using System.Threading.Tasks;
 

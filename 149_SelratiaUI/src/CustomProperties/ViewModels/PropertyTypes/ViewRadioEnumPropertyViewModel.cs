@@ -7,12 +7,6 @@ using Selratia.Domain.Search;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Collections;
 using Selratia.Ui.CustomProperties.Models;
-using Selratia.Ui.VitalSelect.SelectableTypes;
-using Selratia.Ui.WebCameraAccess.ImageCommunication;
-using ObriLin.Core.Attributes;
-using ObriLin.Core.DataBinding;
-using ObriLin.Core.Extensions;
-using ObriLin.Core.Interfaces.Navigation;
 
 namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
 {

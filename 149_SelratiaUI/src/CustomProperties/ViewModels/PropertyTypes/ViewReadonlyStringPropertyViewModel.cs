@@ -1,6 +1,4 @@
 using Selratia.Domain.Search;
-using ObriLin.Core.Attributes;
-using ObriLin.Core.Interfaces.Navigation;
 
 namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
 {

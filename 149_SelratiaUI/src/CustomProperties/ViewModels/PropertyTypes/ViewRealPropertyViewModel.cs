@@ -1,9 +1,6 @@
 using Selratia.CustomProperties.Abstractions;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.Search;
-using Selratia.Ui.WebCameraAccess.ImageCommunication;
-using ObriLin.Core.Attributes;
-using ObriLin.Core.Interfaces.Navigation;
 using System.Globalization;
 
 namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes

@@ -1,7 +1,4 @@
 using Selratia.Domain.Search;
-using Selratia.Ui.CustomProperties.ViewModels.TrackingPropertyViewModels;
-using ObriLin.Core.Attributes;
-using ObriLin.Core.Interfaces.Navigation;
 
 namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
 {

@@ -1,8 +1,5 @@
 using Selratia.Domain.Search;
 using Selratia.Domain.Tracking;
-using Selratia.Ui.WebCameraAccess.ImageCommunication;
-using ObriLin.Core.Attributes;
-using ObriLin.Core.Interfaces.Navigation;
 
 namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
 {

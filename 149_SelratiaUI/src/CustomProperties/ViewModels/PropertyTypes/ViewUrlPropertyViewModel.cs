@@ -1,7 +1,4 @@
 using Selratia.Domain.Search;
-using Selratia.Ui.WebCameraAccess.ImageCommunication;
-using ObriLin.Core.Attributes;
-using ObriLin.Core.Interfaces.Navigation;
 
 namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
 {

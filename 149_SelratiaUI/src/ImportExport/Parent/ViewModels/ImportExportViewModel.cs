@@ -1,5 +1,5 @@
 using Selratia.Domain;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.Collections;

@@ -11,7 +11,7 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Exceptions;
 using Selratia.Framework;

@@ -1,5 +1,3 @@
-using Selratia.Domain.Constants.LibraryMaterial.TransientMaterials;
-using Selratia.Domain.DbNonEntitities;
 using Selratia.Framework;
 using Selratia.Ui.Library.Models;
 

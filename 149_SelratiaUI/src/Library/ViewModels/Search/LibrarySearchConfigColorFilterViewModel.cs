@@ -1,9 +1,6 @@
 using System;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Events;
-using Selratia.Domain.Interfaces.LibraryPreviewElements;
-using Selratia.Domain.Interfaces.Qc.Qcjobs;
-using Selratia.Domain.Interfaces.QcJobs;
 using Selratia.Localization.Abstractions;
 using Selratia.Domain.Search;
 using Selratia.Framework.Interfaces;

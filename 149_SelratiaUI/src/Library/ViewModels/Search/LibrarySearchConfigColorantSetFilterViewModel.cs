@@ -4,8 +4,6 @@ using System.Linq;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.Events;
-using Selratia.Domain.Interfaces.LibraryPreviewElements;
-using Selratia.Domain.Interfaces.Services.Biz.Color;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Localization.Abstractions;
 using Selratia.Domain.Search;

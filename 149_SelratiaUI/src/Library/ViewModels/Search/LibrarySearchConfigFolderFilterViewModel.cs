@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Events;
-using Selratia.Domain.Interfaces.LibraryPreviewElements;
 using ObriLin.Core.Commands;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Localization.Abstractions;

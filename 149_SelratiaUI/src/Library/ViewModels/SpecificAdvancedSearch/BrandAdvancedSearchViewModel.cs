@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.SelratiaModule;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Localization;
 using Selratia.Domain.Search;

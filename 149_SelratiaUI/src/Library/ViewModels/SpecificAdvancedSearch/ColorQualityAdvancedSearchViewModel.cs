@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Search;
 using Selratia.Domain.Search.SpecificAdvancedSearch;

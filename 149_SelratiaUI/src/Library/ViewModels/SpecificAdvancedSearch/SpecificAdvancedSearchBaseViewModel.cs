@@ -8,7 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain.Search;
 using Selratia.SpectroServer.Abstraction.Dto;
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.DbEntities.SampleAggregate;
 
 namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch

@@ -15,7 +15,6 @@ using Selratia.Framework.Interfaces;
 using Selratia.SpectroServer.Abstraction.Dto;
 using Selratia.Ui.CustomProperties.ViewModels;
 using Selratia.Ui.Library.ViewModels.Search;
-using Ramphastos.Backend.Abstractions;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;
 

@@ -1,6 +1,5 @@
 using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;
-using ObriLin.Core.UI.ViewModel;
 using System;
 using System.Linq;
 using System.Security.Principal;

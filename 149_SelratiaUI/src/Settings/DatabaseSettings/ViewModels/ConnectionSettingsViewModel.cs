@@ -6,7 +6,6 @@ using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Modal;
 using ObriLin.Core.Commands;
-using ObriLin.Core.UI.ViewModel;
 using System;
 using System.Threading.Tasks;
 

@@ -1,6 +1,5 @@
-using Selratia.Domain.ColorManager;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.Events;
 using Selratia.Domain.EntitySearchParameters;

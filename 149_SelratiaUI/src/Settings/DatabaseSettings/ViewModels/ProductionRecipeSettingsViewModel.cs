@@ -3,8 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.Settings;
-using Selratia.Domain.DbEntities.SettingsAggregate;
-using Selratia.Domain.DbEntities.User;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.RepositoryExtensions;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Modal.Services;

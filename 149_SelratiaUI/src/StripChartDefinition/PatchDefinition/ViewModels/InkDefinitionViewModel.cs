@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Selratia.Localization.Abstractions;
-using Selratia.Ui.Common;
-using Selratia.Ui.Common.CollectionSourceWrapper;
 using Selratia.Ui.StripChartDefinition.PatchDefinition.Interfaces;
 using ObriLin.Core.Commands;
 

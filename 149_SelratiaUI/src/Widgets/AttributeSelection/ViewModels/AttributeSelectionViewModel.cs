@@ -2,7 +2,6 @@
 
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Attributes;
-using Selratia.Domain.ConstantsExtensions;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;

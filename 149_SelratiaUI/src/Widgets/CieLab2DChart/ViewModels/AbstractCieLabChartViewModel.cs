@@ -20,7 +20,6 @@ using Selratia.Localization.Abstractions;
 using Selratia.Produce.Cq.Entities.Constants;
 using Selratia.Ui.Widgets.Common;
 using Selratia.Ui.Widgets.Common.ViewModels;
-using Selratia.Ui.Widgets.EvaluationConditionSelection.Interfaces;
 using Selratia.Ui.Widgets.EvaluationConditionSelection.Types;
 using Selratia.Ui.Widgets.EvaluationConditionSelection.ViewModels;
 using ObriLin.Core.Serialization;

@@ -10,7 +10,6 @@ using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Localization.Abstractions;
 using Selratia.Produce.Cq.Entities.Constants;
-using Selratia.Ui.Widgets.EvaluationConditionSelection.Interfaces;
 using Selratia.Ui.Widgets.EvaluationConditionSelection.ViewModels;
 using ObriLin.Core.Serialization;
 

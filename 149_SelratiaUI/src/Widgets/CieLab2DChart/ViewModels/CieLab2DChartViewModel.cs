@@ -1,9 +1,6 @@
-using Selratia.Domain.DataContext.DataBase;
-using Selratia.Domain.DataContext.DataSource.Base;
 using Selratia.Domain.DataContext.DataSource.Interface;
 using Selratia.Domain.DataContext.WidgetDataSource;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;
-using Selratia.Domain.EntityModel.Experivo;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.Widgets;
 using Selratia.Framework.Collections;

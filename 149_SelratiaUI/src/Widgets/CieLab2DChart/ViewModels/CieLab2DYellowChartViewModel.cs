@@ -1,8 +1,6 @@
 using Selratia.Domain.Constants;
-using Selratia.Domain.DataContext.DataBase;
 using Selratia.Domain.DataContext.DataSource.Interface;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;
-using Selratia.Domain.EntityModel.Experivo;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.Widgets;
 using Selratia.Framework.DependencyInjection;

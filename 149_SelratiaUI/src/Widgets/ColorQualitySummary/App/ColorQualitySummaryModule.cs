@@ -1,7 +1,6 @@
 using Selratia.Ui.Widgets.ColorQualitySummary.ViewModels;
 using Selratia.Ui.Widgets.ColorQualitySummary.Views;
 using ObriLin.Core;
-using ObriLin.Core.Abstractions;
 using System.Runtime.CompilerServices;
 
 namespace Selratia.Ui.Widgets.ColorQualitySummary.App;

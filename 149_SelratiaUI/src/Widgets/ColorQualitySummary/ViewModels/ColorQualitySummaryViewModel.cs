@@ -10,7 +10,6 @@ using Selratia.Domain.Interfaces.Services.Job;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Interfaces.Ui.Widgets;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
-using Selratia.Domain.Interfaces.Ui.Widgets.Settings.Model;
 using Selratia.Domain.Tracking;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
@@ -19,7 +18,6 @@ using Selratia.Framework.Time;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.CustomProperties;
 using Selratia.Ui.CustomProperties.ViewModels;
-using Selratia.ColorHub.Abstractions.Constants;
 using Selratia.Permissions;
 using Selratia.Produce.Cq.Entities.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
@@ -34,7 +32,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Framework.Extensions;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Interfaces.Ui.Widgets.Settings.Model.Model.CQ;
 
 namespace Selratia.Ui.Widgets.ColorQualitySummary.ViewModels;
 /// <summary>

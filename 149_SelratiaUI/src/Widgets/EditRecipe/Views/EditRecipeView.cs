@@ -1,6 +1,5 @@
 using HtmlAgilityPack;
 using ObriLin.Core;
-using ObriLin.Core.ServiceProvider;
 using System.Reflection.Emit;
 
 namespace Selratia.Ui.Widgets.EditRecipe.Views

@@ -1,11 +1,10 @@
 using System;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Ui.Widgets;
-using Selratia.Domain.Interfaces.Ui.Widgets.GridMinus;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Widgets.AttributeSelection;

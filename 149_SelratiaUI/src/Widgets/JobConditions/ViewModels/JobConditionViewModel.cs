@@ -13,7 +13,6 @@ using Selratia.Domain.Interfaces.Ui;
 using Selratia.Localization.Abstractions;
 using Selratia.Produce.Cq.Entities.Constants;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Ui.Widgets.JobConditions.Extensions;
 using Selratia.Ui.Widgets.JobConditions.Models;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;

@@ -4,7 +4,7 @@ using System.Linq;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;

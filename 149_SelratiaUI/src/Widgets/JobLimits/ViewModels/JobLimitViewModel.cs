@@ -11,7 +11,6 @@ using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
-using Colibri.GuiSettingsProvider.Abstractions.BusinessClasses;
 using Selratia.Localization.Abstractions;
 using Selratia.Produce.Cq.Entities.Constants;
 using Selratia.Specify.Domain.Models.SampleAggregate;

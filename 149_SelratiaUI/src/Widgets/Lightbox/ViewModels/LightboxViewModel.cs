@@ -1,25 +1,18 @@
 using Selratia.Domain.Constants;
 using Selratia.Domain.DataContext.DataSource.Interface;
-using Selratia.Domain.DataContext.DataSource.Interface._4RecipesMeasurement;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.DbEntities.RecipesAggregate;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
 using Selratia.Domain.Interfaces.Ui.Widgets;
 using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.DependencyInjection.Scopes;
-using Selratia.Services.Services;
 using Selratia.Ui.Widgets.Common.ViewModels;
 using Selratia.Ui.Widgets.Shade.ViewModels;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Localization.Abstractions;
-using Selratia.Specify.Infrastructure.Initializers.Mutations;
-using Selratia.Framework.DependencyInjection.Settings;
-using Selratia.Framework.Concurrency;
 
 namespace Selratia.Ui.Widgets.Lightbox.ViewModels
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selratia.Domain.Abstractions.Domain;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;

@@ -1,6 +1,5 @@
 using System;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Domain;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 using Selratia.Domain.Interfaces.Domain;

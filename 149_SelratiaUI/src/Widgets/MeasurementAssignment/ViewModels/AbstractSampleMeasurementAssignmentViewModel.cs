@@ -3,7 +3,6 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Framework.Interfaces;
 using Selratia.SpectroServer.Abstraction.Dto;
-using Selratia.Ui.Tables.ViewModels;
 
 namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
 {

@@ -1,5 +1,5 @@
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities;
 using Selratia.Domain.Events;
 using Selratia.Domain.Exceptions;
@@ -17,7 +17,6 @@ using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.SpectroServer.Abstraction.Dto;
 using Selratia.Ui.Measurements.ViewModels;
 using Selratia.Ui.Modal;
-using Selratia.Ui.Tables.ViewModels;
 using Selratia.Ui.Widgets.MeasurementAssignment.Models;
 using Selratia.Ui.Widgets.MeasurementsAveraging.ViewModels;
 using FluentValidation;

@@ -1,24 +1,19 @@
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Notification;
-using Selratia.Domain.Abstractions.Settings;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.Events;
-using Selratia.Domain.Interface.StatusBar;
 using Selratia.Domain.Interfaces.Biz;
-using Selratia.Domain.Interfaces.CustomProperties;
 using Selratia.Domain.Interfaces.Domain;
 using Selratia.Domain.Tuples.Measurements;
 using Selratia.Framework;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Exceptions;
-using Selratia.Framework.Extensions.ArrayExtensions;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.Synchronization;
 using Selratia.Localization.Abstractions;
-using Selratia.Produce.Cq.Entities.Measurements.Dto;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using Selratia.Ui.Measurements.ViewModels;
 using Selratia.Ui.Modal;
@@ -29,9 +24,8 @@ using ObriLin.Core.Serialization;
 
 namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
 {
-    using Selratia.Domain.Constants.ColibriModule;
+    using static Selratia.Domain.Constants.ColibriModule;
     using Selratia.Domain.DbEntities;
-    using Selratia.Domain.DbEntities.ColorQualityAggregate.Measurement;
     using Selratia.Domain.Interfaces.Computation;
     using Selratia.Domain.SpectroAbstraction.Dto;
     using Selratia.SpectroServer.Abstraction.Dto;

@@ -7,7 +7,6 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Tracking;
-using Selratia.Domain.ColorStandards;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
@@ -42,10 +41,8 @@ using Selratia.Ui.Measurements.ViewModels;
 using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Widgets.SingleAndMultiTargetSelection.Models;
-using Selratia.Ui.Widgets.Toastr.Model;
 using ObriLin.Core.Commands;
 using Selratia.SpectroServer.Abstraction.Dto;
-using Selratia.Domain.AppSettings;
 
 namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
 {

@@ -9,7 +9,6 @@ using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Grid.GridOptionsProviders;
-using Selratia.Ui.Grid.Models;
 using Selratia.Ui.Grid.ViewModels;
 using Selratia.Ui.Widgets.Common.ViewModels;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
-using Selratia.Domain.Entities;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Factory;
@@ -13,7 +12,6 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.Collections;
 using Selratia.Specify.Domain.Models.SampleAggregate;
-using Selratia.Ui.ViewModels.Common;
 
 namespace Selratia.Ui.Widgets.ThicknessDefinitionSelection.ViewModels
 {

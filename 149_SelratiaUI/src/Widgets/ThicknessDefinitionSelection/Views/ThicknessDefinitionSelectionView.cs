@@ -1,7 +1,5 @@
-using Selratia.Ui.Widgets.Utils;
 using ObriLin.Core;
 using ObriLin.Core.Files;
-using ObriLin.Core.Resources;
 
 namespace Selratia.Ui.Widgets.ThicknessDefinitionSelection.Views
 {

@@ -9,7 +9,6 @@ using Selratia.Domain.DbEntities.ColorQualityAggregate.WidgetSettings;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Ui.Widgets;
 using Selratia.Domain.Interfaces.Ui.Widgets.Settings;
-using Selratia.Domain.Interfaces.Visitor;
 using Selratia.Domain.Notification;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Interfaces;
@@ -443,7 +442,7 @@ public class SpotColorToneValueChartViewModel : DataContextWidgetViewModel<Guid,
         set => SetValue(ref selectedSample, value);
     }
 
-    [BelvanoWatchOnClient]
+    [RamphastosWatchOnClient]
     public Guid Selected
     {
         get => selected;

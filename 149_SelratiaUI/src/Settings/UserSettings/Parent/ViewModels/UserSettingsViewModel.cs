@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selratia.Domain.Constants.LocalKeySharedModel;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Settings.UserSettings.Parent.Models;
 using Selratia.Ui.Settings.UserSettings.Parent.Services;
-using Selratia.Ui.Settings.UserSettings.UserProfile.ViewModels;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;
 using ObriLin.Core.Routing;

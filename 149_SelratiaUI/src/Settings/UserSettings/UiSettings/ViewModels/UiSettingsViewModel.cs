@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selratia.Domain.Constants.ColibriModule;
-using Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ColibriModule;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
@@ -12,7 +12,6 @@ using Selratia.Framework.Interfaces;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Localization.Abstractions;
-using Selratia.Domain.Constants.WindowName;
 using Selratia.Domain.ExecutionContexts;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;

@@ -1,18 +1,15 @@
-using Selratia.Domain.DbEntities.Settings.ScreenSettings.SettingsMesh;
 using Selratia.Domain.DbEntities.Settings.UserShortcuts;
 using Selratia.Domain.Events;
 using Selratia.Domain.ExecutionContexts;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
-using Selratia.Domain.QueryOptions;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.Time;
 using Selratia.Ui.Interfaces;
 using System.Threading.Tasks;
 using Selratia.Domain.Constants;
-using Selratia.Framework.System;
 using ObriLin.Core.Commands;
 
 namespace Selratia.Ui.Settings.UserSettings.UserShortcutSettings.ViewModels
