@@ -5,7 +5,6 @@ using Selratia.DORRORO.Colibri.Domain.Interfaces;
 using Selratia.DORRORO.Colibri.Services.ApplicationUtils;
 using Selratia.DORRORO.Selratia.Services.WebApi;
 using Selratia.Biz.AppState;
-using Selratia.Biz.AppState.Abstractions;
 using Selratia.Biz.AppState.Application;
 using Selratia.Biz.AppState.Connection;
 using Selratia.Framework.Architecture;
@@ -24,7 +23,6 @@ using Selratia.Services.SettingsServer;
 using Selratia.Services.Time;
 using Selratia.Startup.Common;
 using Selratia.Startup.Common.Abstractions;
-using Selratia.Startup.Common.Settings;
 
 namespace Selratia.Startup.DORRORO.WindowsService
 {
@@ -62,7 +60,7 @@ namespace Selratia.Startup.DORRORO.WindowsService
             container.Register<Selratia.Auth.Abstractions.InternalApiV1.Interfaces.IJwtTokenReader, 
                 Selratia.Auth.Adapters.Facades.JwtTokenReader>(
                 LifeStyle.Singleton);
-            container.Register<IJwtOptionsProvider, ColibriJwtOptionsProvider>(LifeStyle.Singleton);
+            container.Register<IJwtOptionsProvider, SelratiaJwtOptionsProvider>(LifeStyle.Singleton);
             container.Register<IColibriJwtService, SelratiaJwtService>(LifeStyle.Singleton);
             // The concrete type gets its own singleton registration next to the interface, so code
             // that asks for the class directly still gets a container-managed instance.

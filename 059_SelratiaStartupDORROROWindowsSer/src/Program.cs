@@ -3,7 +3,6 @@ using Selratia.Domain.ColibriPaths;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Startup.DORRORO.WebApi;
 using Selratia.Startup.DORRORO.WindowsService;
-using Selratia.Startup.Common.Settings;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 

@@ -7,6 +7,7 @@ using Selratia.Computation;
 using Selratia.Computation.Matching;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
+using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.SimpleInjector;
 using Selratia.Framework.SimpleInjector.Extensions;
 using Selratia.Library.Backend;
@@ -17,7 +18,6 @@ using Selratia.Services;
 using Selratia.Services.Http;
 using Selratia.Services.Legacy;
 using Selratia.Specify.Application.Bindings;
-using Selratia.Startup.Common.Settings;
 using Selratia.Domain.WinForms.Windows;
 using Selratia.Root.Services;
 using System.Net.Http;
@@ -33,7 +33,7 @@ public static class SimpleInjectorContainerFactory
 
         // The options below are applied in the configure callback, and that callback also hands
         // out the raw container that is used after the fluent chain.
-        ColibriDiBuilderSimpleInjector builder = ColibriDependencyInjection.Build()
+        SelratiaDiBuilderSimpleInjector builder = ColibriDependencyInjection.Build()
             .UseSimpleInjector(c => {
                 c.Options.AllowOverridingRegistrations = true;
                 // Concrete classes that are not registered, such as the keepers, are resolved on

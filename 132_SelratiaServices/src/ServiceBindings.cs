@@ -376,9 +376,7 @@ namespace Selratia.Services
             // The SAML and AADB2C configurations are each one shared instance.
             diContainer.Register<ISamlSsoConfiguration, SamlSsoConfiguration>(LifeStyle.Singleton);
             diContainer.Register<IAadb2cConfiguration, Aadb2cConfiguration>(LifeStyle.Singleton);
-            // The lifestyle here is Transient, whatever the interface name says. The container
-            // follows this argument, so each resolution gets a new ColibriLogger.
-            diContainer.Register<IColibriLoggerSingleton, ColibriLogger>(LifeStyle.Transient);
+            diContainer.Register<IColibriLoggerSingleton, ColibriLogger>(LifeStyle.Singleton);
             // JSON serialization uses Newtonsoft.Json through a Transient wrapper.
             diContainer.Register<ISerializationService, NewtonsoftJsonSerialization>(LifeStyle.Transient);
             diContainer.Register<IWidgetSettingsSerializationService, WidgetSettingsSerializationService>(LifeStyle.Transient);

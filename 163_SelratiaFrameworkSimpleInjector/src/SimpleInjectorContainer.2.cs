@@ -27,6 +27,10 @@ public class SimpleInjectorContainer<TFactory> : ISimpleInjectorContainerInterna
     this.diBootstrapLogger = diBootstrapLogger;
     // The constructor itself makes this factory the global service locator, so every new container
     // replaces the one before.
+    // The parts' bindings hand stateless Transient helpers (IProductInfoHelper, ISerializationService,
+    // IStreamCompressor ...) to Singletons; the programs turn verification off, and this keeps
+    // SimpleInjector from refusing those pairs when it resolves them.
+    Container.Options.SuppressLifestyleMismatchVerification = true;
     factory                =  new TFactory();
     factory.Container      =  Container;
 

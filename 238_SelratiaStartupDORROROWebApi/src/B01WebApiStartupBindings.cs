@@ -34,6 +34,7 @@ public class B01WebApiStartupBindings : ColibriDiBindings
     public override void Register(IContainer container)
     {
         container.Register<IDbConnectionProvider, B01WebApiDbConnectionProvider>(LifeStyle.Singleton);
+        container.Register<IColibriClaimsPrincipalProvider, B01WebApiClaimsPrincipalProvider>(LifeStyle.Singleton);
         container.Register<ILicenseManager, LicenseManagerWeb>(LifeStyle.Singleton);
         container.Register<IJwtTokenReader, JwtTokenReader>(LifeStyle.Singleton);
 

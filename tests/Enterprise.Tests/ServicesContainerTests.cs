@@ -40,11 +40,26 @@ namespace Enterprise.Tests
                         container = c;
                     },
                     s => { s.SessionLifeStyle = Lifestyle.Scoped; })
+                .Bind<Selratia.Auth.Infrastructure.IocBindings.AuthBindings>()
+                .Bind<Selratia.Auth.EfCore.Infrastructure.IocBindings.AuthEfCoreBindings>()
+                .Bind(new Selratia.Auth.AspNetCore.Infrastructure.DependencyInjection.AuthAspNetCoreBindings(null, null))
+                .Bind<Selratia.Domain.DomainBindings>()
                 .Bind<ServiceBindings>()
+                .Bind<Selratia.Services.Hub.HubBindings>()
                 .Bind<ServiceLegacyBindings>()
                 .Bind<ServiceLegacyWindowsBindings>()
                 .Bind<RootServiceBindings>()
+                .Bind<Selratia.Services.Pdf.ServicePdfBindings>()
+                .Bind<Selratia.Services.ReportConverter.ServiceReportConverterBindings>()
+                .Bind<Selratia.Services.SpectroAbstraction.ServicesSpectroAbstractionBindings>()
+                .Bind<Selratia.Biz.BizBindings>()
                 .Bind<LocalLicensingBindings>()
+                .Bind<Selratia.Computation.ComputationBindings>()
+                .Bind<Selratia.Computation.Matching.ComputationMatchingBindings>()
+                .Bind<Selratia.Persistence.PersistenceBindings>()
+                .Bind<Selratia.Root.Persistence.SimpleInjector.DiBindings.RootPersistenceBindingsForRichClient>()
+                .Bind<Selratia.Library.Backend.LibraryBackendBindings>()
+                .Bind<Selratia.Specify.Application.Bindings.SpecifyApplicationBindings>()
                 .Bind<LocalAppBindings>()
                 .Bind<PwiClientBindings>()
                 .Bind<ConfigurationBindings>();
@@ -55,16 +70,16 @@ namespace Enterprise.Tests
         [Fact]
         public void MainServicesOfEachServicePartResolveFromTheDesktopContainer()
         {
-            // Only the service parts' modules are bound; services whose constructors need the
-            // repositories, factories and calculators of the persistence, domain and computation
-            // modules (IFolderRepository, IColorantSetRepository, IColorCoordinateCalculator,
-            // IColibriClaimsPrincipalProvider ...) are left out here. So are the 132 singletons that
-            // take IColibriLoggerSingleton: 132 registers that logger Transient, and SimpleInjector
-            // refuses a singleton holding a transient (lifestyle mismatch) - see the report.
+            // The modules 242 binds that are built are bound; what only 242's own bindings register
+            // (IAppType, IUserState, IColibriClaimsPrincipalProvider ...) is not, so services that
+            // need those are left out here.
             var (_, container) = Build();
             using (AsyncScopedLifestyle.BeginScope(container))
             {
-                // 132
+                // 132: singletons that hold the logger and the Transient product-info helper.
+                Assert.Same(container.GetInstance<Selratia.Domain.Interfaces.Services.IColibriLoggerSingleton>(),
+                    container.GetInstance<Selratia.Domain.Interfaces.Services.IColibriLoggerSingleton>());
+                Assert.NotNull(container.GetInstance<Selratia.Licensing.Abstractions.IColibriLicensingHttpClient>());
                 Assert.IsType<Selratia.Services.ImportExport.ExportExceptionHandler>(
                     container.GetInstance<Selratia.Domain.Interfaces.Services.ImportExport.IExportExceptionHandler>());
                 // 086: the node settings the calculation node starts from (server and node themselves need the

@@ -29,6 +29,8 @@ public class B01Bindings : ColibriDiBindings
         container.Register<IEvmeriaControlCxF3AnswerCreator, EvmeriaControlCxF3AnswerCreator>(LifeStyle.Transient);
         
         container.Register<IEvmeriaControlConfig, EvmeriaControlConfig>(LifeStyle.Transient);
+        // EvmeriaControlConfig reads its file from the program's paths.
+        container.Register<IColibriPaths>(LifeStyle.Singleton, () => global::Selratia.Domain.WinForms.Services.ColibriPaths.Instance);
         // The settings cache is the only singleton here, so one instance and its cached state are
         // shared by every resolve. The plugin binder registers it as transient instead.
         container.Register<IEvmeriaControlSettingsCache, EvmeriaControlSettingsCache>(LifeStyle.Singleton);

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Security.AccessControl;
@@ -9,7 +10,8 @@ namespace Selratia.Domain.WinForms.Windows.Services;
 
 /// <summary>
 /// Gives every user full access to a file, or to a directory it creates: on Windows through the
-/// "Everyone" group's access rule, elsewhere through the file's read/write(/execute) mode bits.
+/// "Everyone" group's access rule, elsewhere through the file's read/write(/execute) mode bits
+/// (under Mono, which has no call for them, through the chmod tool).
 /// </summary>
 public class FileService : IFileService
 {
@@ -25,9 +27,13 @@ public class FileService : IFileService
             return;
         }
 
+#if NET
         File.SetUnixFileMode(fileName, File.GetUnixFileMode(fileName)
             | UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.GroupRead | UnixFileMode.GroupWrite
             | UnixFileMode.OtherRead | UnixFileMode.OtherWrite);
+#else
+        Chmod("a+rw", fileName);
+#endif
     }
 
     public void CreateDirectoryWithFullPermissionToEverybody(string path)
@@ -43,6 +49,25 @@ public class FileService : IFileService
             return;
         }
 
+#if NET
         File.SetUnixFileMode(path, (UnixFileMode)0b111_111_111);
+#else
+        Chmod("777", path);
+#endif
     }
+
+#if !NET
+    /// <summary>
+    /// The desktop's net48 build under Mono off Windows: the framework has no call for the mode bits.
+    /// </summary>
+    private static void Chmod(string mode, string path)
+    {
+        using var process = Process.Start(new ProcessStartInfo("chmod", $"{mode} \"{path}\"") { UseShellExecute = false });
+        process.WaitForExit();
+        if (process.ExitCode != 0)
+        {
+            throw new IOException($"chmod {mode} \"{path}\" exited with {process.ExitCode}.");
+        }
+    }
+#endif
 }
