@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Auth.Abstractions.InternalApiV1.Interfaces;
+using SimpleInjector.Lifestyles;
 
 namespace Selratia.Startup.CalculationWorker;
 
@@ -38,7 +39,11 @@ internal class CalculationWorkerMain
 
     public CalculationWorkerMain(string[] args)
     {
-        this.factory = SimpleInjectorContainerFactory.Create(args).ObjectFactory;
+        var container = SimpleInjectorContainerFactory.Create(args);
+        this.factory = container.ObjectFactory;
+        // One scope for the worker's whole life (as 242 opens one for its main thread): the server's
+        // and node's singletons hold 188's scoped repositories. It flows into StartAsync's tasks.
+        AsyncScopedLifestyle.BeginScope(container.Container);
         // Paths and log file names are set right after the container is built and before any
         // service below is resolved.
         Selratia.Domain.ColibriPaths.ColibriPathProvider.SetUserConfigurationPath(Domain.WinForms.Services.ColibriPaths.Instance);

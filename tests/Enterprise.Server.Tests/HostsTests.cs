@@ -86,6 +86,18 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
     }
 
     [Fact]
+    public async Task DorroroWebApiAnswersItsHelloRouteAndRefusesDataWithoutADatabase()
+    {
+        using var api = HostProcess.Start("238_SelratiaStartupDORROROWebApi", "238_SelratiaStartupDORROROWebApi",
+            "--urls", "http://127.0.0.1:0");
+
+        Assert.Contains("HelloWorld from EvmeriaControl!", await Http.GetStringAsync(api.Url + "/bobstcontrolhelloworld"));
+        // Every other route logs the DORRORO user in first; with no database connection that fails: 503.
+        var metaData = await Http.GetAsync(api.Url + "/api/EvmeriaControl/MetaData");
+        Assert.Equal(System.Net.HttpStatusCode.ServiceUnavailable, metaData.StatusCode);
+    }
+
+    [Fact]
     public async Task BrandAndDesignBackendAnswersHealthAndRefusesABrandItStoredOnSqLite()
     {
         // As SubProcessRunner starts it, plus the connection strings that choose SQLite (DevEnvBindings)

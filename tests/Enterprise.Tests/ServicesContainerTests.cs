@@ -57,6 +57,7 @@ namespace Enterprise.Tests
                 .Bind<Selratia.Computation.ComputationBindings>()
                 .Bind<Selratia.Computation.Matching.ComputationMatchingBindings>()
                 .Bind<Selratia.Persistence.PersistenceBindings>()
+                .Bind<Selratia.Persistence.WinForms.Windows.PersistenceWinFormsBindings>()
                 .Bind<Selratia.Root.Persistence.SimpleInjector.DiBindings.RootPersistenceBindingsForRichClient>()
                 .Bind<Selratia.Library.Backend.LibraryBackendBindings>()
                 .Bind<Selratia.Specify.Application.Bindings.SpecifyApplicationBindings>()
@@ -64,6 +65,7 @@ namespace Enterprise.Tests
                 .Bind<PwiClientBindings>()
                 .Bind<ConfigurationBindings>();
             RootServiceBindingsStatic.DoServiceBindingsLogger(container, ConfigurationBindings.Configuration, Lifestyle.Scoped);
+            container.Register<System.Net.Http.IHttpClientFactory, Selratia.Services.Http.StaticHttpClientFactory>(Lifestyle.Singleton);
             return (builder.Complete(), container);
         }
 
@@ -96,6 +98,32 @@ namespace Enterprise.Tests
                 // picks its implementation through the persistence module's IUserDbConnection).
                 Assert.NotNull(container.GetInstance<Microsoft.Extensions.Configuration.IConfiguration>());
             }
+        }
+    
+        [Fact]
+        public void PersistenceBindingsHandTheDesktopTheEf6RepositoriesForALocalDatabase()
+        {
+            // 242's ColibriMainBindings register the desktop's app type and connection state this way.
+            var (_, container) = Build();
+            container.Register<Selratia.Startup.Common.Abstractions.IAppType>(() => Selratia.Startup.Common.AppType.Colibri);
+            container.Register<Selratia.Domain.Interfaces.Biz.AppState.IApplication, Selratia.Biz.AppState.Application.ApplicationRichClient>(Lifestyle.Singleton);
+            container.Register<Selratia.Domain.Interfaces.Biz.AppState.IUserState, Selratia.Biz.AppState.UserStateLocale>(Lifestyle.Singleton);
+            container.Register<Selratia.Services.SettingsServer.ISettingsServiceClientService, Selratia.Services.SettingsServer.RichClientSettingsServiceClientService>(Lifestyle.Singleton);
+            container.Register<Selratia.Domain.Interfaces.Biz.AppState.IColibriClaimsPrincipalProvider, Selratia.Services.Legacy.Auth.ColibriRichClientClaimsPrincipalProvider>(Lifestyle.Singleton);
+            container.Register<Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider, GivenConnection>(Lifestyle.Singleton);
+            container.Register<Selratia.Domain.Interfaces.Persistence.IUserDbConnection, Selratia.Biz.AppState.Connection.UserDbConnectionRichClient>(Lifestyle.Singleton);
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                Assert.IsType<Selratia.Persistence.Ef6Persistence.Repositories.FolderEf6Repository>(
+                    container.GetInstance<Selratia.Domain.Interfaces.Persistence.Repositories.IFolderRepository>());
+            }
+        }
+    
+        /// <summary>Stands for 242's private RichClientDbConnectionProvider (the user's readonly connection).</summary>
+        private sealed class GivenConnection : Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider
+        {
+            public System.Threading.Tasks.Task<string> GetConnectionStringAsync(System.Threading.CancellationToken ct = default) =>
+                System.Threading.Tasks.Task.FromResult("Server=127.0.0.1;Database=Colibri");
         }
     }
 }

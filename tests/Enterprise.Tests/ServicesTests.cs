@@ -20,8 +20,12 @@ namespace Enterprise.Tests
 
             logger.Info(line);
 
+            // log4net is configured once per process: by this logger, or by a ColibriLogger an
+            // earlier test's container made. Either way the line goes to the file appender it set up.
+            var file = log4net.LogManager.GetRepository(typeof(ColibriLogger).Assembly).GetAppenders()
+                .OfType<log4net.Appender.FileAppender>().Single().File;
             string content;
-            using (var stream = new FileStream(logPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+            using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
             using (var reader = new StreamReader(stream))
             {
                 content = reader.ReadToEnd();

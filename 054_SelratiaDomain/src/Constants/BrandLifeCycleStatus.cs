@@ -15,7 +15,7 @@ namespace Selratia.Domain.Constants
 		public static readonly BrandLifeCycleStatus Undefined = new(BrandLifeCycleStatusEnum.Undefined, "-", () => "-", new Guid("67947E4A-54C9-4AA0-9778-05C719E8E8C7"));
 		public static readonly BrandLifeCycleStatus Development = new(BrandLifeCycleStatusEnum.Development, "BrandLifeCycleStatusDevelopment", () => CustomizedLiterals.BrandStatusDevelopment, new Guid("FAFE9591-9654-4E0B-9ADA-31FB133EEBCA"));
 		public static readonly BrandLifeCycleStatus Approved = new(BrandLifeCycleStatusEnum.Approved, "BrandLifeCycleStatusApproved", () => CustomizedLiterals.BrandStatusApproved, new Guid("4BC614FF-3001-482F-BCC2-54359FDB8A5A"));
-		public static readonly BrandLifeCycleStatus Archived = new(BrandLifeCycleStatusEnum.Archived, "BrandLifeCycleStatusArchived", () => CustomizedLiterals.BrandStatusArchived, new Guid("EC143772-6CDE-4F80-DORRORO4-FF982E58CBEC"));
+		public static readonly BrandLifeCycleStatus Archived = new(BrandLifeCycleStatusEnum.Archived, "BrandLifeCycleStatusArchived", () => CustomizedLiterals.BrandStatusArchived, new Guid("EC143772-6CDE-4F80-0004-FF982E58CBEC"));
 		private BrandLifeCycleStatus(BrandLifeCycleStatusEnum statusEnum, string name, Func<string> displayNameDelegate, Guid itemOid)
 		{
 			StatusEnum = statusEnum;

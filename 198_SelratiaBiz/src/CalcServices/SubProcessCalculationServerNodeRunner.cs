@@ -143,7 +143,7 @@ public class SubProcessCalculationServerNodeRunner : ICalculationServiceRunner
                         $"--platform {platformOid} " +
                         $"--lifetimeid {appId} " +
                         $" --username \"{userId}\" --password \"{encryptedPassword}\" " +
-                        $" --ForceSelratiaInMemoryQueue true ";
+                        $" --ForceColibriInMemoryQueue true ";
         return arguments;
     }
 

@@ -488,7 +488,7 @@ namespace Selratia.Biz.StatusBizServices
             new Guid("{F7DBF251-123C-4e0a-9F4D-A4E2939E0178}"),
             new Guid("{9A38D346-05D7-452a-991C-E17BE6FDADE8}"),
             new Guid("{D3A7C982-A61F-438d-992C-41471E3F7225}"),
-            new Guid("{B3DORRORO691-6F4B-4682-A08E-E1B04F67C95B}"),
+            new Guid("{B3000691-6F4B-4682-A08E-E1B04F67C95B}"),
             new Guid("{21F7621A-775F-4f2a-B0D0-F170FA198111}"),
             new Guid("{32A9CA6A-6A83-4e1f-AB3E-97A8DE463FDB}"),
             new Guid("{F7246AD5-B85F-44ba-AFDF-8259CE18B8D7}"),

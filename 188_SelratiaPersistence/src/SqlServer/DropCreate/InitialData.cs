@@ -331,7 +331,7 @@ namespace Selratia.Persistence.SqlServer.DropCreate {
             arrList.Add("INSERT Role_Permission VALUES('20430008-C36B-4D8D-8A69-87EF9F71DFDD', '" + Domain.Constants.DefaultRole.Expert + "', '" + Permissions.Permission.ShowQcJobInTemplateSelection.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('BAC6F12D-B984-441F-9A9C-B2AFB153307E', '" + Domain.Constants.DefaultRole.Expert + "', '" + Permissions.Permission.SapqsisAllowed.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('CAC5F02D-B884-440F-9A8C-B1AFB053307E', '" + Domain.Constants.DefaultRole.Expert + "', '" + Permissions.Permission.NewMasterstandardAllowed.Id + "')");
-            arrList.Add("INSERT Role_Permission VALUES('58347DORRORO-33B5-42B2-8D81-2E59D7B576ED', '" + Domain.Constants.DefaultRole.Expert + "', '" + Permissions.Permission.NewMasterstandardFromDefaultAllowed.Id + "')");
+            arrList.Add("INSERT Role_Permission VALUES('58347000-33B5-42B2-8D81-2E59D7B576ED', '" + Domain.Constants.DefaultRole.Expert + "', '" + Permissions.Permission.NewMasterstandardFromDefaultAllowed.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('22AD400D-87E6-44C4-8551-C1D719291893', '" + Domain.Constants.DefaultRole.Expert + "', '" + Permissions.Permission.NewMasterstandardFromTemplateAllowed.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('A6B3EE73-3F02-4DD5-B35A-A3EA418618BF', '" + Domain.Constants.DefaultRole.Expert + "', '" + Permissions.Permission.WriteQcResultAllowed.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('138C0EFA-DE45-4087-957F-5613E1042586', '" + Domain.Constants.DefaultRole.Expert + "', '" + Permissions.Permission.ShowCost.Id + "')");
@@ -494,7 +494,7 @@ namespace Selratia.Persistence.SqlServer.DropCreate {
             arrList.Add("INSERT Role_Permission VALUES('EFA0D4A5-1DC7-4651-8096-24EA420505FC', '" + Domain.Constants.DefaultRole.QcExpert + "', '" + Permissions.Permission.AdminStandardAllowed.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('41823A35-EF8B-4360-8E85-807CCF00B7F0', '" + Domain.Constants.DefaultRole.QcExpert + "', '" + Permissions.Permission.ExitApplicationAllowed.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('53D11B53-8BDF-4eca-915C-DF6CB9E2A7E9', '" + Domain.Constants.DefaultRole.QcExpert + "', '" + Permissions.Permission.CatalogW.Id + "')");
-            arrList.Add("INSERT Role_Permission VALUES('458E5EB4-BCE5-4750-B3B3-E1A16DORRORO89D0', '" + Domain.Constants.DefaultRole.QcExpert + "', '" + Permissions.Permission.QcTemplateW.Id + "')");
+            arrList.Add("INSERT Role_Permission VALUES('458E5EB4-BCE5-4750-B3B3-E1A1600089D0', '" + Domain.Constants.DefaultRole.QcExpert + "', '" + Permissions.Permission.QcTemplateW.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('B3BFFA4C-4D7F-4aed-9142-3E575B81C3EB', '" + Domain.Constants.DefaultRole.QcExpert + "', '" + Permissions.Permission.StandardRw.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('06DAA4E6-644C-45B6-9794-D1527C004DBA', '" + Domain.Constants.DefaultRole.QcExpert + "', '" + Permissions.Permission.StandardTemplateW.Id + "')");
             arrList.Add("INSERT Role_Permission VALUES('124C6644-8483-46e0-A5C3-771D914CFF90', '" + Domain.Constants.DefaultRole.QcExpert + "', '" + Permissions.Permission.SubstrateW.Id + "')");
