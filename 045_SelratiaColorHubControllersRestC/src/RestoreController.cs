@@ -1,3 +1,4 @@
+using ObriLin.Web.Helpers;
 using Asp.Versioning;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Services;

@@ -1,3 +1,4 @@
+using ObriLin.Web.Helpers;
 using Selratia.BrandAndDesign.Backend.Resources.BackupRestore;
 using Selratia.BrandAndDesign.Backend.Services;
 using Microsoft.AspNetCore.Authorization;

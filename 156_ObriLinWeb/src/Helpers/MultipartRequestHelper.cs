@@ -4,7 +4,7 @@ using Microsoft.Net.Http.Headers;
 
 namespace ObriLin.Web.Helpers
 {
-    internal class MultipartRequestHelper
+    public class MultipartRequestHelper
     {
         // Content-Type: multipart/form-data; boundary="----WebKitFormBoundarymx2fSWqWSd0OxQqq"
         // The spec at https://tools.ietf.org/html/rfc2046#section-5.1 states that 70 characters is a reasonable limit.
