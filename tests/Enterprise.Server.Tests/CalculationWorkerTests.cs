@@ -8,6 +8,10 @@ using Selratia.Startup.CalculationWorker;
 using SimpleInjector.Lifestyles;
 using Xunit;
 
+// The calculation node reads its settings through the static ServiceLocator, which every container
+// built in this assembly replaces: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Enterprise.Server.Tests;
 
 /// <summary>

@@ -26,4 +26,9 @@ public static class ColibriApplication
 
     public static Version? CurrentVersion => null;
 
+    /// <summary>
+    /// Not deployed, so there is no deployment to download a file group from.
+    /// </summary>
+    public static void DownloadFileGroup(string isoCode) => throw new InvalidOperationException("The application is not network deployed."); // used by 073_C5
+
 }

@@ -11,4 +11,6 @@ public enum RECIPE_WIZARD_MODE
     EDIT_TEMPLATE,
     // used by 044_SelratiaComputationMatching
     NORMAL, MATCHING, RECIPE, MixingRecipeCorrection,
+    NONE, // used by 197_Selratia
+    DEFAULT, // used by 073_C5
 }

@@ -35,10 +35,10 @@ public class BalanceReaderBase : IDisposable
                 return measuredAmount;
             }
 
-            if (DOSAGE_UNIT.gram == desiredUnit)
+            if (DOSAGE_UNIT.GRAMM == desiredUnit)
             {
                 // The milligram entry has no Unit set, so it is also recognised by its symbol.
-                if (Unit == DOSAGE_UNIT.kilo_gram || DOSAGE_UNIT.milli_gram == Unit || "mg" == UnitSymbol)
+                if (Unit == DOSAGE_UNIT.KG || DOSAGE_UNIT.MG == Unit || "mg" == UnitSymbol)
                 {
                     ok = true;
                     // SiConversionFactor is relative to kilograms, so 2 kg gives 2 * 1 * 1000 =
@@ -46,17 +46,17 @@ public class BalanceReaderBase : IDisposable
                     return measuredAmount * SiConversionFactor * 1000.0;
                 }
             }
-            else if (desiredUnit == DOSAGE_UNIT.kilo_gram)
+            else if (desiredUnit == DOSAGE_UNIT.KG)
             {
-                if (DOSAGE_UNIT.gram == Unit || DOSAGE_UNIT.milli_gram == Unit || "mg" == UnitSymbol)
+                if (DOSAGE_UNIT.GRAMM == Unit || DOSAGE_UNIT.MG == Unit || "mg" == UnitSymbol)
                 {
                     ok = true;
                     return measuredAmount * SiConversionFactor;
                 }
             }
-            else if (DOSAGE_UNIT.milli_gram == desiredUnit)
+            else if (DOSAGE_UNIT.MG == desiredUnit)
             {
-                if (DOSAGE_UNIT.gram == Unit || Unit == DOSAGE_UNIT.kilo_gram || "mg" == UnitSymbol)
+                if (DOSAGE_UNIT.GRAMM == Unit || Unit == DOSAGE_UNIT.KG || "mg" == UnitSymbol)
                 {
                     ok = true;
                     // Example: 5 g gives 5 * 0.001 * 0.001 = 0.000005, not 5000 mg.
@@ -594,13 +594,13 @@ public class BalanceReaderBase : IDisposable
             unitConversions = new List<UnitWithConversionFactor>();
 
             var pound = new UnitWithConversionFactor();
-            pound.Unit = DOSAGE_UNIT.pound;
+            pound.Unit = DOSAGE_UNIT.POUND;
             pound.UnitSymbol = "lb";
             pound.SiConversionFactor = 0.45359237;
             unitConversions.Add(pound);
 
             var kg = new UnitWithConversionFactor();
-            kg.Unit = DOSAGE_UNIT.kilo_gram;
+            kg.Unit = DOSAGE_UNIT.KG;
             kg.UnitSymbol = "kg";
             kg.SiConversionFactor = 1;
             unitConversions.Add(kg);
@@ -611,7 +611,7 @@ public class BalanceReaderBase : IDisposable
             unitConversions.Add(mg);
 
             var gram = new UnitWithConversionFactor();
-            gram.Unit = DOSAGE_UNIT.gram;
+            gram.Unit = DOSAGE_UNIT.GRAMM;
             gram.UnitSymbol = "g";
             gram.SiConversionFactor = 0.001;
             unitConversions.Add(gram);

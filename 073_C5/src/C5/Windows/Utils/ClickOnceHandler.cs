@@ -1,5 +1,5 @@
 using Selratia.Domain.ColibriApp;
-using Selratia.Domain.Services;
+using Selratia.Domain.Tuples;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraBars;
 using Microsoft.ApplicationBlocks.UIProcess;
