@@ -198,8 +198,9 @@ public static class IngredientUiModelExtension
 		return ingredientUiModels.Where(d => d?.PhysicalSampleIngredient != null).Select(d => d.PhysicalSampleIngredient).ToList();
 	}
     
+	// Extension form (this): used by 149_SelratiaUI, which calls it on the physical ingredients.
 	[return: NotNull]
-	public static List<IngredientUiModel<TIngredient>> Create<TIngredient>(IList<TIngredient> physicalRecipes, IList<TIngredient> predictedIngredients, AmountType amountType, int numDigits, BatchCorrectionModeTypeSafe batchCorrectionMode, IList<TIngredient>? lastPhysicalIngredients = null, JobMeasurementRecipe? jobMeasurementRecipe = null) where TIngredient : class, IRecipeIngredient
+	public static List<IngredientUiModel<TIngredient>> Create<TIngredient>(this IList<TIngredient> physicalRecipes, IList<TIngredient> predictedIngredients, AmountType amountType, int numDigits, BatchCorrectionModeTypeSafe batchCorrectionMode, IList<TIngredient>? lastPhysicalIngredients = null, JobMeasurementRecipe? jobMeasurementRecipe = null) where TIngredient : class, IRecipeIngredient
 	{
 		List<IngredientUiModel<TIngredient>> result = new();
 		HashSet<Guid> physicalIngredientOids = [];

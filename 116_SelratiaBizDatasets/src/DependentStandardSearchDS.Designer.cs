@@ -1240,6 +1240,12 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnStatus;
 
+            private System.Data.DataColumn columnID;
+
+            private System.Data.DataColumn columnMasterStandard_OID;
+
+            private System.Data.DataColumn columnMasterStandardID;
+
             public SearchResultDataTable() {
                 this.TableName = "SearchResult";
                 this.InitClass();
@@ -1285,6 +1291,24 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn IDColumn {
+                get {
+                    return this.columnID;
+                }
+            }
+
+            public System.Data.DataColumn MasterStandard_OIDColumn {
+                get {
+                    return this.columnMasterStandard_OID;
+                }
+            }
+
+            public System.Data.DataColumn MasterStandardIDColumn {
+                get {
+                    return this.columnMasterStandardID;
+                }
+            }
+
             public SearchResultRow this[int index] {
                 get {
                     return ((SearchResultRow)(this.Rows[index]));
@@ -1303,11 +1327,14 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public SearchResultRow AddSearchResultRow(System.Guid Sample_OID, int Status) {
+            public SearchResultRow AddSearchResultRow(System.Guid Sample_OID, int Status, string ID, System.Guid MasterStandard_OID, string MasterStandardID) {
                 SearchResultRow rowSearchResultRow = ((SearchResultRow)(this.NewRow()));
                 rowSearchResultRow.ItemArray = new object[] {
                         Sample_OID,
-                        Status};
+                        Status,
+                        ID,
+                        MasterStandard_OID,
+                        MasterStandardID};
                 this.Rows.Add(rowSearchResultRow);
                 return rowSearchResultRow;
             }
@@ -1324,6 +1351,9 @@ namespace Selratia.Biz.Datasets {
             internal void InitVars() {
                 this.columnSample_OID = this.Columns["Sample_OID"];
                 this.columnStatus = this.Columns["Status"];
+                this.columnID = this.Columns["ID"];
+                this.columnMasterStandard_OID = this.Columns["MasterStandard_OID"];
+                this.columnMasterStandardID = this.Columns["MasterStandardID"];
             }
 
             private void InitClass() {
@@ -1331,6 +1361,12 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnSample_OID);
                 this.columnStatus = new System.Data.DataColumn("Status", typeof(int), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnStatus);
+                this.columnID = new System.Data.DataColumn("ID", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnID);
+                this.columnMasterStandard_OID = new System.Data.DataColumn("MasterStandard_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnMasterStandard_OID);
+                this.columnMasterStandardID = new System.Data.DataColumn("MasterStandardID", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnMasterStandardID);
                 this.columnSample_OID.AllowDBNull = false;
             }
 
@@ -1412,12 +1448,78 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public string ID {
+                get {
+                    try {
+                        return ((string)(this[this.tableSearchResult.IDColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.IDColumn] = value;
+                }
+            }
+
+            public System.Guid MasterStandard_OID {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableSearchResult.MasterStandard_OIDColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.MasterStandard_OIDColumn] = value;
+                }
+            }
+
+            public string MasterStandardID {
+                get {
+                    try {
+                        return ((string)(this[this.tableSearchResult.MasterStandardIDColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.MasterStandardIDColumn] = value;
+                }
+            }
+
             public bool IsStatusNull() {
                 return this.IsNull(this.tableSearchResult.StatusColumn);
             }
 
             public void SetStatusNull() {
                 this[this.tableSearchResult.StatusColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsIDNull() {
+                return this.IsNull(this.tableSearchResult.IDColumn);
+            }
+
+            public void SetIDNull() {
+                this[this.tableSearchResult.IDColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsMasterStandard_OIDNull() {
+                return this.IsNull(this.tableSearchResult.MasterStandard_OIDColumn);
+            }
+
+            public void SetMasterStandard_OIDNull() {
+                this[this.tableSearchResult.MasterStandard_OIDColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsMasterStandardIDNull() {
+                return this.IsNull(this.tableSearchResult.MasterStandardIDColumn);
+            }
+
+            public void SetMasterStandardIDNull() {
+                this[this.tableSearchResult.MasterStandardIDColumn] = System.Convert.DBNull;
             }
         }
 

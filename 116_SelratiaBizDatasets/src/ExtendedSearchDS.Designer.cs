@@ -1482,7 +1482,7 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public ReferenceColorRow AddReferenceColorRow(int PrimaryKey, double L, double a, double b, double DeltaEmax, bool IncludeInSearch, int CalculationMode, byte[] CompressedSample) {
+            public ReferenceColorRow AddReferenceColorRow(int PrimaryKey, double L, double a, double b, double DeltaEmax, bool IncludeInSearch, int CalculationMode, string CompressedSample) {
                 ReferenceColorRow rowReferenceColorRow = ((ReferenceColorRow)(this.NewRow()));
                 rowReferenceColorRow.ItemArray = new object[] {
                         PrimaryKey,
@@ -1537,7 +1537,7 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnIncludeInSearch);
                 this.columnCalculationMode = new System.Data.DataColumn("CalculationMode", typeof(int), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnCalculationMode);
-                this.columnCompressedSample = new System.Data.DataColumn("CompressedSample", typeof(byte[]), null, System.Data.MappingType.Element);
+                this.columnCompressedSample = new System.Data.DataColumn("CompressedSample", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnCompressedSample);
                 this.Constraints.Add(new System.Data.UniqueConstraint("ExtendedSearchDSKey3", new System.Data.DataColumn[] {
                                 this.columnPrimaryKey}, true));
@@ -1693,10 +1693,10 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            public byte[] CompressedSample {
+            public string CompressedSample {
                 get {
                     try {
-                        return ((byte[])(this[this.tableReferenceColor.CompressedSampleColumn]));
+                        return ((string)(this[this.tableReferenceColor.CompressedSampleColumn]));
                     }
                     catch (System.InvalidCastException e) {
                         throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
@@ -1823,6 +1823,18 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnAutoCorrectionState;
 
+            private System.Data.DataColumn columnDeltaE;
+
+            private System.Data.DataColumn columnDeltaL;
+
+            private System.Data.DataColumn columnDeltaa;
+
+            private System.Data.DataColumn columnDeltab;
+
+            private System.Data.DataColumn columnDeltaC;
+
+            private System.Data.DataColumn columnDeltaH;
+
             public SearchResultDataTable() {
                 this.TableName = "SearchResult";
                 this.InitClass();
@@ -1946,6 +1958,42 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn DeltaEColumn {
+                get {
+                    return this.columnDeltaE;
+                }
+            }
+
+            public System.Data.DataColumn DeltaLColumn {
+                get {
+                    return this.columnDeltaL;
+                }
+            }
+
+            public System.Data.DataColumn DeltaaColumn {
+                get {
+                    return this.columnDeltaa;
+                }
+            }
+
+            public System.Data.DataColumn DeltabColumn {
+                get {
+                    return this.columnDeltab;
+                }
+            }
+
+            public System.Data.DataColumn DeltaCColumn {
+                get {
+                    return this.columnDeltaC;
+                }
+            }
+
+            public System.Data.DataColumn DeltaHColumn {
+                get {
+                    return this.columnDeltaH;
+                }
+            }
+
             public SearchResultRow this[int index] {
                 get {
                     return ((SearchResultRow)(this.Rows[index]));
@@ -1964,7 +2012,28 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public SearchResultRow AddSearchResultRow(int PrimaryKey, System.Guid Result_OID, short ResultSequence, string Name, int RecipeType, int SampleType, System.Guid Folder_OID, string FolderPath, System.Guid ColorantSet_OID, string ColorantSetName, double L, double a, double b, string ColorPreview, int AutoCorrectionState) {
+            public SearchResultRow AddSearchResultRow(
+                        int PrimaryKey, 
+                        System.Guid Result_OID, 
+                        short ResultSequence, 
+                        string Name, 
+                        int RecipeType, 
+                        int SampleType, 
+                        System.Guid Folder_OID, 
+                        string FolderPath, 
+                        System.Guid ColorantSet_OID, 
+                        string ColorantSetName, 
+                        double L, 
+                        double a, 
+                        double b, 
+                        string ColorPreview, 
+                        int AutoCorrectionState, 
+                        double DeltaE, 
+                        double DeltaL, 
+                        double Deltaa, 
+                        double Deltab, 
+                        double DeltaC, 
+                        double DeltaH) {
                 SearchResultRow rowSearchResultRow = ((SearchResultRow)(this.NewRow()));
                 rowSearchResultRow.ItemArray = new object[] {
                         PrimaryKey,
@@ -1981,7 +2050,13 @@ namespace Selratia.Biz.Datasets {
                         a,
                         b,
                         ColorPreview,
-                        AutoCorrectionState};
+                        AutoCorrectionState,
+                        DeltaE,
+                        DeltaL,
+                        Deltaa,
+                        Deltab,
+                        DeltaC,
+                        DeltaH};
                 this.Rows.Add(rowSearchResultRow);
                 return rowSearchResultRow;
             }
@@ -2016,6 +2091,12 @@ namespace Selratia.Biz.Datasets {
                 this.columnb = this.Columns["b"];
                 this.columnColorPreview = this.Columns["ColorPreview"];
                 this.columnAutoCorrectionState = this.Columns["AutoCorrectionState"];
+                this.columnDeltaE = this.Columns["DeltaE"];
+                this.columnDeltaL = this.Columns["DeltaL"];
+                this.columnDeltaa = this.Columns["Deltaa"];
+                this.columnDeltab = this.Columns["Deltab"];
+                this.columnDeltaC = this.Columns["DeltaC"];
+                this.columnDeltaH = this.Columns["DeltaH"];
             }
 
             private void InitClass() {
@@ -2049,6 +2130,18 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnColorPreview);
                 this.columnAutoCorrectionState = new System.Data.DataColumn("AutoCorrectionState", typeof(int), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnAutoCorrectionState);
+                this.columnDeltaE = new System.Data.DataColumn("DeltaE", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDeltaE);
+                this.columnDeltaL = new System.Data.DataColumn("DeltaL", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDeltaL);
+                this.columnDeltaa = new System.Data.DataColumn("Deltaa", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDeltaa);
+                this.columnDeltab = new System.Data.DataColumn("Deltab", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDeltab);
+                this.columnDeltaC = new System.Data.DataColumn("DeltaC", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDeltaC);
+                this.columnDeltaH = new System.Data.DataColumn("DeltaH", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDeltaH);
                 this.Constraints.Add(new System.Data.UniqueConstraint("ExtendedSearchDSKey4", new System.Data.DataColumn[] {
                                 this.columnPrimaryKey}, true));
                 this.columnPrimaryKey.AllowDBNull = false;
@@ -2311,6 +2404,90 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public double DeltaE {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.DeltaEColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.DeltaEColumn] = value;
+                }
+            }
+
+            public double DeltaL {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.DeltaLColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.DeltaLColumn] = value;
+                }
+            }
+
+            public double Deltaa {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.DeltaaColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.DeltaaColumn] = value;
+                }
+            }
+
+            public double Deltab {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.DeltabColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.DeltabColumn] = value;
+                }
+            }
+
+            public double DeltaC {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.DeltaCColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.DeltaCColumn] = value;
+                }
+            }
+
+            public double DeltaH {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.DeltaHColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.DeltaHColumn] = value;
+                }
+            }
+
             public bool IsResultSequenceNull() {
                 return this.IsNull(this.tableSearchResult.ResultSequenceColumn);
             }
@@ -2413,6 +2590,54 @@ namespace Selratia.Biz.Datasets {
 
             public void SetAutoCorrectionStateNull() {
                 this[this.tableSearchResult.AutoCorrectionStateColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDeltaENull() {
+                return this.IsNull(this.tableSearchResult.DeltaEColumn);
+            }
+
+            public void SetDeltaENull() {
+                this[this.tableSearchResult.DeltaEColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDeltaLNull() {
+                return this.IsNull(this.tableSearchResult.DeltaLColumn);
+            }
+
+            public void SetDeltaLNull() {
+                this[this.tableSearchResult.DeltaLColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDeltaaNull() {
+                return this.IsNull(this.tableSearchResult.DeltaaColumn);
+            }
+
+            public void SetDeltaaNull() {
+                this[this.tableSearchResult.DeltaaColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDeltabNull() {
+                return this.IsNull(this.tableSearchResult.DeltabColumn);
+            }
+
+            public void SetDeltabNull() {
+                this[this.tableSearchResult.DeltabColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDeltaCNull() {
+                return this.IsNull(this.tableSearchResult.DeltaCColumn);
+            }
+
+            public void SetDeltaCNull() {
+                this[this.tableSearchResult.DeltaCColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDeltaHNull() {
+                return this.IsNull(this.tableSearchResult.DeltaHColumn);
+            }
+
+            public void SetDeltaHNull() {
+                this[this.tableSearchResult.DeltaHColumn] = System.Convert.DBNull;
             }
         }
 

@@ -6,6 +6,17 @@ namespace Selratia.Biz.Datasets {
             /// The Sample_Spectrum row (FK_Sample_Spectrum_Spectrum) that ties this spectrum to its sample.
             /// </summary>
             public Sample_SpectrumRow SampleSpectrumRow => this.Sample_SpectrumRow;
+
+            /// <summary>
+            /// The over-black spectrum measured with this over-white one: the first spectrum row whose
+            /// OverwhiteSpectrum_Oid points here (FK_Spectrum_Spectrum), or null when there is none.
+            /// </summary>
+            public SpectrumRow OverBlackSpectrumRow {
+                get {
+                    var overBlackRows = this.GetSpectrumRows();
+                    return overBlackRows.Length > 0 ? overBlackRows[0] : null;
+                }
+            }
         }
     }
 }

@@ -1002,6 +1002,8 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnB;
 
+            private System.Data.DataColumn columnIsVisible;
+
             public SpectrumDataTable() {
                 this.TableName = "Spectrum";
                 this.InitClass();
@@ -1143,6 +1145,12 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn IsVisibleColumn {
+                get {
+                    return this.columnIsVisible;
+                }
+            }
+
             public SpectrumRow this[int index] {
                 get {
                     return ((SpectrumRow)(this.Rows[index]));
@@ -1179,7 +1187,8 @@ namespace Selratia.Biz.Datasets {
                         double h, 
                         double R, 
                         double G, 
-                        double B) {
+                        double B, 
+                        bool IsVisible) {
                 SpectrumRow rowSpectrumRow = ((SpectrumRow)(this.NewRow()));
                 rowSpectrumRow.ItemArray = new object[] {
                         Spectrum_OID,
@@ -1199,7 +1208,8 @@ namespace Selratia.Biz.Datasets {
                         h,
                         R,
                         G,
-                        B};
+                        B,
+                        IsVisible};
                 this.Rows.Add(rowSpectrumRow);
                 return rowSpectrumRow;
             }
@@ -1237,6 +1247,7 @@ namespace Selratia.Biz.Datasets {
                 this.columnR = this.Columns["R"];
                 this.columnG = this.Columns["G"];
                 this.columnB = this.Columns["B"];
+                this.columnIsVisible = this.Columns["IsVisible"];
             }
 
             private void InitClass() {
@@ -1276,6 +1287,8 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnG);
                 this.columnB = new System.Data.DataColumn("B", typeof(double), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnB);
+                this.columnIsVisible = new System.Data.DataColumn("IsVisible", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnIsVisible);
                 this.Constraints.Add(new System.Data.UniqueConstraint("SpectrumKey", new System.Data.DataColumn[] {
                                 this.columnSpectrum_OID}, true));
                 this.columnSpectrum_OID.AllowDBNull = false;
@@ -1584,6 +1597,20 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public bool IsVisible {
+                get {
+                    try {
+                        return ((bool)(this[this.tableSpectrum.IsVisibleColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSpectrum.IsVisibleColumn] = value;
+                }
+            }
+
             public SpectrumConditionsRow SpectrumConditionsRow {
                 get {
                     return ((SpectrumConditionsRow)(this.GetParentRow(this.Table.ParentRelations["FK_SpectrumConditions_Spectrum"])));
@@ -1727,6 +1754,14 @@ namespace Selratia.Biz.Datasets {
 
             public void SetBNull() {
                 this[this.tableSpectrum.BColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsIsVisibleNull() {
+                return this.IsNull(this.tableSpectrum.IsVisibleColumn);
+            }
+
+            public void SetIsVisibleNull() {
+                this[this.tableSpectrum.IsVisibleColumn] = System.Convert.DBNull;
             }
         }
 

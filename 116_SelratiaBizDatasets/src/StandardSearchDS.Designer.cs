@@ -1345,6 +1345,14 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnStatus;
 
+            private System.Data.DataColumn columnL;
+
+            private System.Data.DataColumn columna;
+
+            private System.Data.DataColumn columnb;
+
+            private System.Data.DataColumn columnDelta;
+
             public SearchResultDataTable() {
                 this.TableName = "SearchResult";
                 this.InitClass();
@@ -1390,6 +1398,30 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn LColumn {
+                get {
+                    return this.columnL;
+                }
+            }
+
+            public System.Data.DataColumn aColumn {
+                get {
+                    return this.columna;
+                }
+            }
+
+            public System.Data.DataColumn bColumn {
+                get {
+                    return this.columnb;
+                }
+            }
+
+            public System.Data.DataColumn DeltaColumn {
+                get {
+                    return this.columnDelta;
+                }
+            }
+
             public SearchResultRow this[int index] {
                 get {
                     return ((SearchResultRow)(this.Rows[index]));
@@ -1408,11 +1440,15 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public SearchResultRow AddSearchResultRow(System.Guid Sample_OID, int Status) {
+            public SearchResultRow AddSearchResultRow(System.Guid Sample_OID, int Status, double L, double a, double b, double Delta) {
                 SearchResultRow rowSearchResultRow = ((SearchResultRow)(this.NewRow()));
                 rowSearchResultRow.ItemArray = new object[] {
                         Sample_OID,
-                        Status};
+                        Status,
+                        L,
+                        a,
+                        b,
+                        Delta};
                 this.Rows.Add(rowSearchResultRow);
                 return rowSearchResultRow;
             }
@@ -1429,6 +1465,10 @@ namespace Selratia.Biz.Datasets {
             internal void InitVars() {
                 this.columnSample_OID = this.Columns["Sample_OID"];
                 this.columnStatus = this.Columns["Status"];
+                this.columnL = this.Columns["L"];
+                this.columna = this.Columns["a"];
+                this.columnb = this.Columns["b"];
+                this.columnDelta = this.Columns["Delta"];
             }
 
             private void InitClass() {
@@ -1436,6 +1476,14 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnSample_OID);
                 this.columnStatus = new System.Data.DataColumn("Status", typeof(int), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnStatus);
+                this.columnL = new System.Data.DataColumn("L", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnL);
+                this.columna = new System.Data.DataColumn("a", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columna);
+                this.columnb = new System.Data.DataColumn("b", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnb);
+                this.columnDelta = new System.Data.DataColumn("Delta", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDelta);
                 this.columnSample_OID.AllowDBNull = false;
             }
 
@@ -1517,12 +1565,100 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public double L {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.LColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.LColumn] = value;
+                }
+            }
+
+            public double a {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.aColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.aColumn] = value;
+                }
+            }
+
+            public double b {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.bColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.bColumn] = value;
+                }
+            }
+
+            public double Delta {
+                get {
+                    try {
+                        return ((double)(this[this.tableSearchResult.DeltaColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableSearchResult.DeltaColumn] = value;
+                }
+            }
+
             public bool IsStatusNull() {
                 return this.IsNull(this.tableSearchResult.StatusColumn);
             }
 
             public void SetStatusNull() {
                 this[this.tableSearchResult.StatusColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsLNull() {
+                return this.IsNull(this.tableSearchResult.LColumn);
+            }
+
+            public void SetLNull() {
+                this[this.tableSearchResult.LColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsaNull() {
+                return this.IsNull(this.tableSearchResult.aColumn);
+            }
+
+            public void SetaNull() {
+                this[this.tableSearchResult.aColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsbNull() {
+                return this.IsNull(this.tableSearchResult.bColumn);
+            }
+
+            public void SetbNull() {
+                this[this.tableSearchResult.bColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDeltaNull() {
+                return this.IsNull(this.tableSearchResult.DeltaColumn);
+            }
+
+            public void SetDeltaNull() {
+                this[this.tableSearchResult.DeltaColumn] = System.Convert.DBNull;
             }
         }
 
@@ -1556,6 +1692,16 @@ namespace Selratia.Biz.Datasets {
         public partial class DependentSearchResultDataTable : System.Data.TypedTableBase<DependentSearchResultRow> {
 
             private System.Data.DataColumn columnMaster_Sample_OID;
+
+            private System.Data.DataColumn columnStatus;
+
+            private System.Data.DataColumn columnL;
+
+            private System.Data.DataColumn columna;
+
+            private System.Data.DataColumn columnb;
+
+            private System.Data.DataColumn columnDelta;
 
             public DependentSearchResultDataTable() {
                 this.TableName = "DependentSearchResult";
@@ -1596,6 +1742,36 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn StatusColumn {
+                get {
+                    return this.columnStatus;
+                }
+            }
+
+            public System.Data.DataColumn LColumn {
+                get {
+                    return this.columnL;
+                }
+            }
+
+            public System.Data.DataColumn aColumn {
+                get {
+                    return this.columna;
+                }
+            }
+
+            public System.Data.DataColumn bColumn {
+                get {
+                    return this.columnb;
+                }
+            }
+
+            public System.Data.DataColumn DeltaColumn {
+                get {
+                    return this.columnDelta;
+                }
+            }
+
             public DependentSearchResultRow this[int index] {
                 get {
                     return ((DependentSearchResultRow)(this.Rows[index]));
@@ -1614,10 +1790,15 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public DependentSearchResultRow AddDependentSearchResultRow(System.Guid Master_Sample_OID) {
+            public DependentSearchResultRow AddDependentSearchResultRow(System.Guid Master_Sample_OID, int Status, double L, double a, double b, double Delta) {
                 DependentSearchResultRow rowDependentSearchResultRow = ((DependentSearchResultRow)(this.NewRow()));
                 rowDependentSearchResultRow.ItemArray = new object[] {
-                        Master_Sample_OID};
+                        Master_Sample_OID,
+                        Status,
+                        L,
+                        a,
+                        b,
+                        Delta};
                 this.Rows.Add(rowDependentSearchResultRow);
                 return rowDependentSearchResultRow;
             }
@@ -1633,11 +1814,26 @@ namespace Selratia.Biz.Datasets {
 
             internal void InitVars() {
                 this.columnMaster_Sample_OID = this.Columns["Master_Sample_OID"];
+                this.columnStatus = this.Columns["Status"];
+                this.columnL = this.Columns["L"];
+                this.columna = this.Columns["a"];
+                this.columnb = this.Columns["b"];
+                this.columnDelta = this.Columns["Delta"];
             }
 
             private void InitClass() {
                 this.columnMaster_Sample_OID = new System.Data.DataColumn("Master_Sample_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnMaster_Sample_OID);
+                this.columnStatus = new System.Data.DataColumn("Status", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnStatus);
+                this.columnL = new System.Data.DataColumn("L", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnL);
+                this.columna = new System.Data.DataColumn("a", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columna);
+                this.columnb = new System.Data.DataColumn("b", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnb);
+                this.columnDelta = new System.Data.DataColumn("Delta", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDelta);
             }
 
             public DependentSearchResultRow NewDependentSearchResultRow() {
@@ -1709,12 +1905,122 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public int Status {
+                get {
+                    try {
+                        return ((int)(this[this.tableDependentSearchResult.StatusColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDependentSearchResult.StatusColumn] = value;
+                }
+            }
+
+            public double L {
+                get {
+                    try {
+                        return ((double)(this[this.tableDependentSearchResult.LColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDependentSearchResult.LColumn] = value;
+                }
+            }
+
+            public double a {
+                get {
+                    try {
+                        return ((double)(this[this.tableDependentSearchResult.aColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDependentSearchResult.aColumn] = value;
+                }
+            }
+
+            public double b {
+                get {
+                    try {
+                        return ((double)(this[this.tableDependentSearchResult.bColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDependentSearchResult.bColumn] = value;
+                }
+            }
+
+            public double Delta {
+                get {
+                    try {
+                        return ((double)(this[this.tableDependentSearchResult.DeltaColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDependentSearchResult.DeltaColumn] = value;
+                }
+            }
+
             public bool IsMaster_Sample_OIDNull() {
                 return this.IsNull(this.tableDependentSearchResult.Master_Sample_OIDColumn);
             }
 
             public void SetMaster_Sample_OIDNull() {
                 this[this.tableDependentSearchResult.Master_Sample_OIDColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsStatusNull() {
+                return this.IsNull(this.tableDependentSearchResult.StatusColumn);
+            }
+
+            public void SetStatusNull() {
+                this[this.tableDependentSearchResult.StatusColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsLNull() {
+                return this.IsNull(this.tableDependentSearchResult.LColumn);
+            }
+
+            public void SetLNull() {
+                this[this.tableDependentSearchResult.LColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsaNull() {
+                return this.IsNull(this.tableDependentSearchResult.aColumn);
+            }
+
+            public void SetaNull() {
+                this[this.tableDependentSearchResult.aColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsbNull() {
+                return this.IsNull(this.tableDependentSearchResult.bColumn);
+            }
+
+            public void SetbNull() {
+                this[this.tableDependentSearchResult.bColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDeltaNull() {
+                return this.IsNull(this.tableDependentSearchResult.DeltaColumn);
+            }
+
+            public void SetDeltaNull() {
+                this[this.tableDependentSearchResult.DeltaColumn] = System.Convert.DBNull;
             }
         }
 

@@ -645,7 +645,10 @@ public class ColibriViewModel : RamphastosViewModel, IMeasurementSubscriber, INo
             float processMemoryMb = processUsedBytes / (1024f * 1024f);
             
             // Get system memory info
-            long totalMemoryBytes = GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
+            // GC.GetGCMemoryInfo is not part of netstandard2.0, so it is looked up on the running
+            // runtime; where it is missing (.NET Framework, Mono) the total stays 0.
+            var gcMemoryInfo = typeof(GC).GetMethod("GetGCMemoryInfo", Type.EmptyTypes)?.Invoke(null, null);
+            long totalMemoryBytes = (long?)gcMemoryInfo?.GetType().GetProperty("TotalAvailableMemoryBytes")?.GetValue(gcMemoryInfo) ?? 0;
             // Percentage of the memory the GC reports as available. Zero is guarded so there is no
             // division by zero.
             float percentMemUsed = totalMemoryBytes > 0 

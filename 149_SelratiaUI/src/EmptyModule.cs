@@ -9,9 +9,9 @@ public class EmptyModule : RamphastosModule
     protected override void Configure()
     {
         DataTemplateManager.RegisterDataTemplate<SelratiaEmptyViewModel, SelratiaEmptyView>();
-        // Registers the base SelratiaViewModel type itself against the empty view, so it renders
+        // Registers the base ColibriViewModel type itself against the empty view, so it renders
         // as a blank placeholder.
-        DataTemplateManager.RegisterDataTemplate<SelratiaViewModel, SelratiaEmptyView>();
+        DataTemplateManager.RegisterDataTemplate<ColibriViewModel, SelratiaEmptyView>();
         DataTemplateManager.RegisterDataTemplate<SimpleErrorMessageViewModel, SimpleErrorMessageView>();
     }
 }

@@ -3,6 +3,6 @@ namespace Selratia.Ui;
 /// <summary>
 /// View model without members; EmptyModule pairs it with SelratiaEmptyView.
 /// </summary>
-public class SelratiaEmptyViewModel : SelratiaViewModel
+public class SelratiaEmptyViewModel : ColibriViewModel
 {
 }

@@ -134,7 +134,9 @@ namespace ObriLin.Core.Configuration
     {
         None,
         RamLocalize,
-        SatelliteAssembly
+        SatelliteAssembly,
+        // used by 149_SelratiaUI
+        Inline,
     }
 
     internal static class RamphastosConfigDefaults

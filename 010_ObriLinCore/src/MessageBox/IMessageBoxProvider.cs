@@ -14,7 +14,9 @@ namespace ObriLin.Core.MessageBox
         OkCancel,
         RetryCancel,
         YesNo,
-        YesNoCancel
+        YesNoCancel,
+        // used by 149_SelratiaUI
+        YesPreselected,
     }
 
     /// <summary>
@@ -29,6 +31,8 @@ namespace ObriLin.Core.MessageBox
         Retry,
         Yes,
         No,
-        Ignore
+        Ignore,
+        // used by 149_SelratiaUI
+        Help,
     }
 }

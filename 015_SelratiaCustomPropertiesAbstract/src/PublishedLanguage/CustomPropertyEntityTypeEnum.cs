@@ -27,4 +27,7 @@ public enum CustomPropertyEntityTypeEnum
     EvaluationTarget,
     Assessment, // used by 025_SelratiaProduceProductionAssessm
     ClrRecipes, // used by 025_SelratiaProduceProductionAssessm
+    // used by 149_SelratiaUI
+    SAMPLE_QCJOB, JobConfig, StdMaster, ColorSpecification, SpectroSku, Job, JobMeasurement,
+    ColibriSearchSubFolder,
 }

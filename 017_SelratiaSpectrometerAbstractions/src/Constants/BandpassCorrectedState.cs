@@ -16,5 +16,7 @@ namespace Selratia.Spectrometer.Abstractions.Constants
         Absorption,
         Illuminant,
         Reflectance,
+        // used by 149_SelratiaUI
+        Will,
     }
 }

@@ -30,5 +30,7 @@ namespace Selratia.Domain.Constants
         OnlineLoginState,
         OfflineLoggedInState,
         None,
+        // used by 149_SelratiaUI
+        UserLoginChecked,
     }
 }

@@ -20,5 +20,7 @@ namespace Selratia.Domain.Constants
         LATEX, NORMAL, PHLR, UV,
         DyeingArea, // used by 025_SelratiaProduceProductionAssessm
         Solid, // used by 025_SelratiaProduceProductionAssessm
+        // used by 149_SelratiaUI
+        Percent, Sample, Scan,
     }
 }

@@ -241,6 +241,17 @@ namespace Selratia.Domain.Constants
             AttributeTagEnum.TargetPosition,
             () => LiteralsResx.TargetPosition);
 
+        // used by 149_SelratiaUI (attribute selection tree); like Extended, the spectral standard
+        // tag has no resource and shows a literal name.
+        public static readonly AttributeTag SpectralStandard = new(
+            AttributeTagEnum.SpectralStandard,
+            () => "Spectral Standard");
+
+        // used by 149_SelratiaUI (attribute selection tree)
+        public static readonly AttributeTag External = new(
+            AttributeTagEnum.External,
+            () => LiteralsResx.External);
+
         /// <summary>
         /// Private so the static fields stay the only instances; each one registers itself in
         /// Dictionary.

@@ -60,6 +60,9 @@ namespace Selratia.Domain.Constants
         Haze,
         Brightness,
         Chroma,
-        TargetPosition
+        TargetPosition,
+        // used by 149_SelratiaUI (attribute selection tree)
+        SpectralStandard,
+        External
     };
 }

@@ -54,5 +54,8 @@ namespace Selratia.Domain.Constants
         On, Extended, FixedFormulation, ScientificEngine, FROM_SCRATCH,
         // used by 132_SelratiaServices
         Off,
+        MIXED_COLOR_PASTE, ABSOLUTE_COLOR, ScientificEngineRecipe, // used by 197_Selratia
+        // used by 149_SelratiaUI
+        Absolute,
     }
 }

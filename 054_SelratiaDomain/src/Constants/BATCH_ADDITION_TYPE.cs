@@ -16,5 +16,6 @@ namespace Selratia.Domain.Constants
         FLEXIBLE_BATCH_AMOUNT, BATCH_AMOUNT_CORRECTION, COLORS_ONLY_CORRECTION, TARGET_AMOUNT_CORRECTION,
         // used by 132_SelratiaServices
         BY_PREDICTION,
+        THEORY_VS_PHYSICAL, // used by 197_Selratia
     }
 }

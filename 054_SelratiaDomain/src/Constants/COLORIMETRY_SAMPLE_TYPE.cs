@@ -47,5 +47,7 @@ namespace Selratia.Domain.Constants
         SUBSTRATE, USER_ENTERED,
         // used by 132_SelratiaServices
         COATED, ILLUMINANT_D50_10, PREDICTED, PROCESS_REFERENCE_FROM_MMCHUB, shade,
+        // used by 149_SelratiaUI
+        THICKNESS_DEFINITION,
     }
 }

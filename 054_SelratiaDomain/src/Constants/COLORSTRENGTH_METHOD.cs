@@ -39,5 +39,6 @@ namespace Selratia.Domain.Constants
         WavelengthRanged,
         // used by 066_SelratiaComputation
         FatiAbsolute,
+        ADJUST_CS_GALL, // used by 197_Selratia
     };
 }

@@ -8,5 +8,7 @@ public enum ClipboardCommandType
     Unknown = 0,
     Copy = 1,
     Cut = 2,
-    ExportToClipboard = 3
+    ExportToClipboard = 3,
+    // used by 149_SelratiaUI
+    Import = 4,
 }

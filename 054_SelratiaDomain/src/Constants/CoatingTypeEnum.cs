@@ -15,5 +15,6 @@ namespace Selratia.Domain.Constants
         Conventional, Wet,
         Any, // used by 025_SelratiaProduceProductionAssessm
         Solvent, // used by 025_SelratiaProduceProductionAssessm
+        REFERENCE, // used by 197_Selratia
     }
 }

@@ -18,5 +18,6 @@ namespace Selratia.Domain.Constants
         LYCRA_DROPS, MG, TABLETS, UL, Unit,
         // used by 122_SelratiaServicesLegacy
         OUNCE, VOLUMETRIC,
+        WEIGHT, // used by 197_Selratia
     }
 }

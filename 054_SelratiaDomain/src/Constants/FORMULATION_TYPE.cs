@@ -27,5 +27,8 @@ namespace Selratia.Domain.Constants
         FIXED_PART_TINTING, RECIPE,
         BATCH, // used by 025_SelratiaProduceProductionAssessm
         Classical_Added, // used by 025_SelratiaProduceProductionAssessm
+        BINDER_SOLUTION, COLOR_PASTE, BATCH_ADDITION, UNDEFINED, DEFAULT, VOLUME_TO_SURFACE, TONE_AND_MODIFICATION, // used by 197_Selratia
+        // used by 149_SelratiaUI
+        SOLIDS_ONLY, Manual,
     }
 }

@@ -188,6 +188,16 @@ public class FolderType
         ReferenceStandardId,
         // used by 132_SelratiaServices
         BlockList, BlockTemplateList, BrandsRoot, FolderWrapper, FolderWrapperForBlock, VqRangeVisualEvaluationReportTemplate,
+        // used by 149_SelratiaUI
+        SearchRoot, Measurement, Compute, StrategyInspectCheckup, ProduceCq, Measure, NumericValue,
+        NumericValueNominal, IngredientList, Price, Inspect, SimpleValue, MixingRatio, DoubleValue, IntValue,
+        StringValue, TenantHierarchy, ConvertingSegment, QualityCommunication, SpectroElement, Specify,
+        PigmentWebElement, PigmentDropDownElement, SequencesSpectro, Trial, Batch, Sample, Recipe,
+        KnittingRecipe, VisualCalibration, VisualCalibrationResult, UnitFormulation, GenericFormulation,
+        GenericProof, UnitProof, GenericMaterials, GenericSubstrates, ColorSets, QcSampleType,
+        ColorQualityReport, Jobs, ProductTemplateColorMatch, Settings, CqReportTemplates, Root,
+        TintingComponents, GenericMeasurements, GenericProductTemplateRecipe, JobDashboards,
+        ColorQualityFactoryBatch,
     }
 
     private readonly Func<string> displayNameDelegate;

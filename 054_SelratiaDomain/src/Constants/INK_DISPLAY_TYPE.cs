@@ -14,4 +14,6 @@ public enum INK_DISPLAY_TYPE
     QC, PRODUCTION, QC_AND_PRODUCTION,
     // used by 132_SelratiaServices
     SOLID, Volume, Weight,
+    // used by 149_SelratiaUI
+    LAB,
 }

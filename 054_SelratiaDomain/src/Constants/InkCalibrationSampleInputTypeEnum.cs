@@ -24,4 +24,6 @@ public enum InkCalibrationSampleInputTypeEnum
     HeavyInkInNewSolidConcentration,
     // used by 044_SelratiaComputationMatching
     PercentageSolid, PercentageFormulation,
+    // used by 149_SelratiaUI
+    Sheet, SheetAndViscosity,
 }

@@ -17,4 +17,6 @@ public enum JobSequenceClassification
     // used by 132_SelratiaServices
     LOAD_SEQUENCE,
     ExtrapolatedRecipes, // used by 025_SelratiaProduceProductionAssessm
+    // used by 149_SelratiaUI
+    Calibration, Broken, Yellow,
 }

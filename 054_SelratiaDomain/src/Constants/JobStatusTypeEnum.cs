@@ -18,4 +18,6 @@ public enum JobStatusTypeEnum
     NotStarted,
     // used by 132_SelratiaServices
     Open,
+    // used by 149_SelratiaUI
+    Idle,
 }

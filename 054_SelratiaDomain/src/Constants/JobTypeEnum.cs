@@ -59,4 +59,12 @@ public enum JobTypeEnum
     ColorAndMattingFlop,
     AirFuelMixture,
     JobTypeCount,
+    // used by 149_SelratiaUI
+    SingleColorimetricColorCorrection, MultipleColorimetricColorCorrectionWithFixedStandard,
+    SingleColormatchColorCorrection, MultipleColormatchColorCorrectionWithFixedStandard,
+    SingleColorimetricColorControl, MultipleColorimetricColorControl, MultidensityColorControl, JOB_SINGLE,
+    JOB_COLOR_TV, JOB_CMYK_DENSITY, JOB_CMYK_COLORIMETRIC, JOB_CMYK_COLORIMETRIC_DENSITY_4C, J_2_INDUSTRIAL,
+    J_2_WOOD_INDUSTRIAL, Single, Multi, SingleColor, SingleColorWithCorrection, CmykWithCorrection,
+    PrintProductions, CmykOpv, Smartmatch, SmartmatchUndertone, CanMatch, ScannerColorQuality,
+    Unknown,
 }

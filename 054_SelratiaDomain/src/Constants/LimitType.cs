@@ -11,4 +11,6 @@ public enum LimitType
     // used by 066_SelratiaComputation
     GLOSS,
     Target, // used by 025_SelratiaProduceProductionAssessm
+    // used by 149_SelratiaUI
+    Lower, UpperLower,
 }

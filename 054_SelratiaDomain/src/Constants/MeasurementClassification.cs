@@ -19,4 +19,6 @@ public enum MeasurementClassification
     Measurement, // used by 025_SelratiaProduceProductionAssessm
     TargetPhysical, // used by 025_SelratiaProduceProductionAssessm
     SHADE_INFORMATION, // used by 188_SelratiaPersistence
+    // used by 149_SelratiaUI
+    Sample, NoSample, Patch,
 }

@@ -11,4 +11,5 @@ public enum OPTICAL_DATA_MODE
 	TEST_RUN,
     // used by 044_SelratiaComputationMatching
     AtSolidsConcentration, CheckCalibrationSamples,
+    ONE_STEP, TWO_STEP_VENDLA, THREE_STEP_VENDLA, // used by 197_Selratia
 }

@@ -13,5 +13,6 @@ public enum PARTNER_FOLDER_TYPE
     /// <summary>
     /// Determines if the Partner is the Owner of a Project/Job
     /// </summary>
-    JobOwner
+    JobOwner,
+    MEMBER, CONSUMER, // used by 197_Selratia
 }

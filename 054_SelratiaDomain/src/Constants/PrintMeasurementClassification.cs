@@ -22,4 +22,7 @@ public enum PrintMeasurementClassification
     Target,
     // used by 132_SelratiaServices
     DuoColor, Process, UserCustomized,
+    // used by 149_SelratiaUI
+    StandardPatchFullTone, PureColor, Control, Proof, Scale, ColorantOverprint, ColorantOverprintAdditive,
+    GammaRamp, Calibration, GDI,
 }

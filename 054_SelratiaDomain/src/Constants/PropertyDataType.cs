@@ -28,4 +28,5 @@ public enum PropertyDataType
     // used by 132_SelratiaServices
     ValueListInt16, ValueListInt32, ValueListInt64,
     CustomProperty, // used by 188_SelratiaPersistence
+    ENUM_MULTI, ENUM_COLORSCT, ENUM_DOUBLE, // used by 197_Selratia
 }

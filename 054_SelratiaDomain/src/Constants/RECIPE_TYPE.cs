@@ -23,4 +23,5 @@ public enum RECIPE_TYPE
     NORMAL, Corrected, RECIPE_CORRECTOR,
     // used by 132_SelratiaServices
     INK_RECIPE, PUMP_AUTO_SHADE_MATCH, RECIPEIMPORT,
+    PREDICTED_RECIPE, SpectrumExpress, // used by 197_Selratia
 }

@@ -65,4 +65,7 @@ public enum RESULT_TYPE
     // used by 132_SelratiaServices
     INK_COORDINATES_CAUGHT_NOT_REMAKEABLE,
     Physical, // used by 012_SelratiaDataLayer
+    Target, DESIGN, // used by 197_Selratia
+    // used by 149_SelratiaUI
+    RecipeMeasurement,
 }

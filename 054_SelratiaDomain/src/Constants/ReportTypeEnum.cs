@@ -11,4 +11,6 @@ public enum ReportTypeEnum
     RecipeReport,
     AdvancedStandardReport,
     AdvancedRecipeReport,
+    // used by 149_SelratiaUI
+    ColorantList, Qc,
 }

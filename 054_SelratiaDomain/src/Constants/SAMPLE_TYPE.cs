@@ -27,4 +27,9 @@ public enum SAMPLE_TYPE
     // used by 091_Selratia
     STD_CALIBRATE, STD_TARGET, STD_CORRECT_ON, STD_CORRECT_OFF, STD_VERIFY,
     COLOR, COMPLEXCOLOR, GLOSS, HAZE, DOI, COLORRANGE, IMAGE, FILE, GLONEAR, GLODISTINCT, PATTERN, SLS, DOIMEASURED, STANDARDPATTERN, // used by 188_SelratiaPersistence
+    RECIPE, NORMAL, DEPENDENT_STANDARD, DEPENDENT_STANDARD_FULLTONE, DEPENDENT_STANDARD_BREAKDOWN, DEPENDENT_SAMPLE_BREAKDOWN, Batch, BatchPredicted, RECALL_INPUT, Gas, Lights, // used by 197_Selratia
+    // used by 149_SelratiaUI
+    LIQUID, TweAKSolidSample, Cal_Raw, Cal_Predicted, Cal_Weighted, Stylemaster, Digicol, Ral, NCol_Standard,
+    DigicolEffect, StylemasterEffect,
+    ThicknessDefinition,
 }

@@ -9,5 +9,6 @@ public enum SPECTRUM_SEQUENCE
     [Obsolete("TODO don't use old Sample_Spectrum (Sequence, MeasurementID, Spectrum_OID) for OverBlack COL-3767")]
     SPECTRUM_OVER_WHITE = 1,
     [Obsolete("TODO don't use old Sample_Spectrum (Sequence, MeasurementID, Spectrum_OID) for OverBlack COL-3767")]
-    SPECTRUM_OVER_BLACK = 2 
+    SPECTRUM_OVER_BLACK = 2,
+    SAMPLE = 0, // used by 197_Selratia
 }

@@ -41,4 +41,5 @@ public enum ScientificEngineModel
     Base, Legacy, Original, TENFLUX, SubstrateAbsorbencyCalibration, MultiFluxOptimized16_70_400_700, SimpleRegressionModel, FirstDeriveModel, StrongIntegralModel, StrongIntegralRgbLabModel, LabSegmentedModel, ColorIntegralRgbModel,
     // used by 125_SelratiaDORROROColibri
     SixFlux,
+    MonoFlux, SixSigma, FourSigma, SixteenSigma, Monte, SYSTELLAR, Ckm, CkmAnisotrop, CkmPSPigment, CkmPSPigmentAnisotrop, // used by 197_Selratia
 }

@@ -13,4 +13,6 @@ public enum SeSampleKind
     R, Paint, Mesh, MeshWithLowerGloss, ST,
     // used by 132_SelratiaServices
     Single, Standard,
+    // used by 149_SelratiaUI
+    Sheet,
 }

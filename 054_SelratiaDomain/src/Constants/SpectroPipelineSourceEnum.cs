@@ -10,5 +10,7 @@ public enum SpectroPipelineSourceEnum
     ///<summary>
     /// Library with standard data is the origin of the measurement
     ///</summary>
-    Library
+    Library,
+    // used by 149_SelratiaUI
+    FromCloud, GetAnalysis, InProduceClassic, Unknown, Unspecified, FirstBest,
 }

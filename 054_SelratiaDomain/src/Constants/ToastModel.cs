@@ -21,6 +21,14 @@ namespace Selratia.Domain.Constants
             ToastColorHub,
             ToastColorQualityAndCorrect,
             ToastAnalytics,
+            Information, // used by 149_SelratiaUI
+            Critical, // used by 149_SelratiaUI
+            // used by 149_SelratiaUI
+            Error, Warning, Success, Toast, Exclamation, Ui, Temporary, Permanent, None, Hmi, NavigationPane,
+            Toastr_Small, TOASTR, TaskDone, BottomRightCorner, ColorQualityReport, Danger, Attention,
+            Standard, Save, Failed, HubPushSuccess, Other, ErrorMessage, ALERT, FULL, Titled, System, Regular,
+            Positionned, FlyOver, Positive, CommitTransaction, Text, Red, SnackbarWithActionButton, Popup,
+            Notification, WarningMessage,
         }
 
         public class ToastrType
@@ -70,6 +78,47 @@ namespace Selratia.Domain.Constants
             public static readonly ToastrType ToastAnalytics =
                 new ToastrType(ToastrTypeEnum.ToastAnalytics, "toast-analytics");
 
+            // used by 149_SelratiaUI
+            public static readonly ToastrType Error = new ToastrType(ToastrTypeEnum.Error, "toast-error");
+            public static readonly ToastrType Warning = new ToastrType(ToastrTypeEnum.Warning, "toast-warning");
+            public static readonly ToastrType Success = new ToastrType(ToastrTypeEnum.Success, "toast-success");
+            public static readonly ToastrType Toast = new ToastrType(ToastrTypeEnum.Toast, "toast-toast");
+            public static readonly ToastrType Exclamation = new ToastrType(ToastrTypeEnum.Exclamation, "toast-exclamation");
+            public static readonly ToastrType Ui = new ToastrType(ToastrTypeEnum.Ui, "toast-ui");
+            public static readonly ToastrType Temporary = new ToastrType(ToastrTypeEnum.Temporary, "toast-temporary");
+            public static readonly ToastrType Permanent = new ToastrType(ToastrTypeEnum.Permanent, "toast-permanent");
+            public static readonly ToastrType None = new ToastrType(ToastrTypeEnum.None, "toast-none");
+            public static readonly ToastrType Hmi = new ToastrType(ToastrTypeEnum.Hmi, "toast-hmi");
+            public static readonly ToastrType NavigationPane = new ToastrType(ToastrTypeEnum.NavigationPane, "toast-navigation-pane");
+            public static readonly ToastrType Toastr_Small = new ToastrType(ToastrTypeEnum.Toastr_Small, "toast-toastr-small");
+            public static readonly ToastrType TOASTR = new ToastrType(ToastrTypeEnum.TOASTR, "toast-toastr");
+            public static readonly ToastrType TaskDone = new ToastrType(ToastrTypeEnum.TaskDone, "toast-task-done");
+            public static readonly ToastrType BottomRightCorner = new ToastrType(ToastrTypeEnum.BottomRightCorner, "toast-bottom-right-corner");
+            public static readonly ToastrType ColorQualityReport = new ToastrType(ToastrTypeEnum.ColorQualityReport, "toast-color-quality-report");
+            public static readonly ToastrType Danger = new ToastrType(ToastrTypeEnum.Danger, "toast-danger");
+            public static readonly ToastrType Attention = new ToastrType(ToastrTypeEnum.Attention, "toast-attention");
+            public static readonly ToastrType Standard = new ToastrType(ToastrTypeEnum.Standard, "toast-standard");
+            public static readonly ToastrType Save = new ToastrType(ToastrTypeEnum.Save, "toast-save");
+            public static readonly ToastrType Failed = new ToastrType(ToastrTypeEnum.Failed, "toast-failed");
+            public static readonly ToastrType HubPushSuccess = new ToastrType(ToastrTypeEnum.HubPushSuccess, "toast-hub-push-success");
+            public static readonly ToastrType Other = new ToastrType(ToastrTypeEnum.Other, "toast-other");
+            public static readonly ToastrType ErrorMessage = new ToastrType(ToastrTypeEnum.ErrorMessage, "toast-error-message");
+            public static readonly ToastrType ALERT = new ToastrType(ToastrTypeEnum.ALERT, "toast-alert");
+            public static readonly ToastrType FULL = new ToastrType(ToastrTypeEnum.FULL, "toast-full");
+            public static readonly ToastrType Titled = new ToastrType(ToastrTypeEnum.Titled, "toast-titled");
+            public static readonly ToastrType System = new ToastrType(ToastrTypeEnum.System, "toast-system");
+            public static readonly ToastrType Regular = new ToastrType(ToastrTypeEnum.Regular, "toast-regular");
+            public static readonly ToastrType Positionned = new ToastrType(ToastrTypeEnum.Positionned, "toast-positionned");
+            public static readonly ToastrType FlyOver = new ToastrType(ToastrTypeEnum.FlyOver, "toast-fly-over");
+            public static readonly ToastrType Positive = new ToastrType(ToastrTypeEnum.Positive, "toast-positive");
+            public static readonly ToastrType CommitTransaction = new ToastrType(ToastrTypeEnum.CommitTransaction, "toast-commit-transaction");
+            public static readonly ToastrType Text = new ToastrType(ToastrTypeEnum.Text, "toast-text");
+            public static readonly ToastrType Red = new ToastrType(ToastrTypeEnum.Red, "toast-red");
+            public static readonly ToastrType SnackbarWithActionButton = new ToastrType(ToastrTypeEnum.SnackbarWithActionButton, "toast-snackbar-with-action-button");
+            public static readonly ToastrType Popup = new ToastrType(ToastrTypeEnum.Popup, "toast-popup");
+            public static readonly ToastrType Notification = new ToastrType(ToastrTypeEnum.Notification, "toast-notification");
+            public static readonly ToastrType WarningMessage = new ToastrType(ToastrTypeEnum.WarningMessage, "toast-warning-message");
+
             /// <summary>
             /// ToastColibri is the fallback for both a null input and an enum value with no
             /// registered instance.
@@ -118,6 +167,15 @@ namespace Selratia.Domain.Constants
             ToastSuccess,
             ToastWarning,
             ToastError,
+            Toast, // used by 149_SelratiaUI
+            Normal, // used by 149_SelratiaUI
+            // used by 149_SelratiaUI
+            Shown, Exception, Attention, Client, RestApi, Message, None, Blocking, Short, doesNotClose,
+            Publish, Thrown, Persistent, ImportantMessage, Dialog, ModalDialog, Rampastos, Modal, SERVERERROR,
+            Override, Negative, Manual, Danger, ExclamationSign, NOTSUCCESS, LogDetails, ServerMessage,
+            Result, LocalizationId, SimpleText, STICK, ShownForSeconds, FixedOnScreen, Positive, Html, Debug,
+            Code, NotOverWritable, Text, Static, Common, Fatal, Undefined, Gentle, Application, Exclamation,
+            Language, ServerException, AutoHide, NonBlocking, Else,
         }
 
         /// <summary>
@@ -154,6 +212,59 @@ namespace Selratia.Domain.Constants
             public static readonly ToastrMessageType ToastWarning = new ToastrMessageType(ToastrMessageTypeEnum.ToastWarning, "warning");
 
             public static readonly ToastrMessageType ToastError = new ToastrMessageType(ToastrMessageTypeEnum.ToastError, "error");
+
+            // used by 149_SelratiaUI; the instance of Exception is named ExceptionType because the property Exception holds that name
+            public static readonly ToastrMessageType Shown = new ToastrMessageType(ToastrMessageTypeEnum.Shown, "shown");
+            public static readonly ToastrMessageType ExceptionType = new ToastrMessageType(ToastrMessageTypeEnum.Exception, "exception");
+            public static readonly ToastrMessageType Attention = new ToastrMessageType(ToastrMessageTypeEnum.Attention, "attention");
+            public static readonly ToastrMessageType Client = new ToastrMessageType(ToastrMessageTypeEnum.Client, "client");
+            public static readonly ToastrMessageType RestApi = new ToastrMessageType(ToastrMessageTypeEnum.RestApi, "rest-api");
+            public static readonly ToastrMessageType Message = new ToastrMessageType(ToastrMessageTypeEnum.Message, "message");
+            public static readonly ToastrMessageType None = new ToastrMessageType(ToastrMessageTypeEnum.None, "none");
+            public static readonly ToastrMessageType Blocking = new ToastrMessageType(ToastrMessageTypeEnum.Blocking, "blocking");
+            public static readonly ToastrMessageType Short = new ToastrMessageType(ToastrMessageTypeEnum.Short, "short");
+            public static readonly ToastrMessageType doesNotClose = new ToastrMessageType(ToastrMessageTypeEnum.doesNotClose, "does-not-close");
+            public static readonly ToastrMessageType Publish = new ToastrMessageType(ToastrMessageTypeEnum.Publish, "publish");
+            public static readonly ToastrMessageType Thrown = new ToastrMessageType(ToastrMessageTypeEnum.Thrown, "thrown");
+            public static readonly ToastrMessageType Persistent = new ToastrMessageType(ToastrMessageTypeEnum.Persistent, "persistent");
+            public static readonly ToastrMessageType ImportantMessage = new ToastrMessageType(ToastrMessageTypeEnum.ImportantMessage, "important-message");
+            public static readonly ToastrMessageType Dialog = new ToastrMessageType(ToastrMessageTypeEnum.Dialog, "dialog");
+            public static readonly ToastrMessageType ModalDialog = new ToastrMessageType(ToastrMessageTypeEnum.ModalDialog, "modal-dialog");
+            public static readonly ToastrMessageType Rampastos = new ToastrMessageType(ToastrMessageTypeEnum.Rampastos, "rampastos");
+            public static readonly ToastrMessageType Modal = new ToastrMessageType(ToastrMessageTypeEnum.Modal, "modal");
+            public static readonly ToastrMessageType SERVERERROR = new ToastrMessageType(ToastrMessageTypeEnum.SERVERERROR, "servererror");
+            public static readonly ToastrMessageType Override = new ToastrMessageType(ToastrMessageTypeEnum.Override, "override");
+            public static readonly ToastrMessageType Negative = new ToastrMessageType(ToastrMessageTypeEnum.Negative, "negative");
+            public static readonly ToastrMessageType Manual = new ToastrMessageType(ToastrMessageTypeEnum.Manual, "manual");
+            public static readonly ToastrMessageType Danger = new ToastrMessageType(ToastrMessageTypeEnum.Danger, "danger");
+            public static readonly ToastrMessageType ExclamationSign = new ToastrMessageType(ToastrMessageTypeEnum.ExclamationSign, "exclamation-sign");
+            public static readonly ToastrMessageType NOTSUCCESS = new ToastrMessageType(ToastrMessageTypeEnum.NOTSUCCESS, "notsuccess");
+            public static readonly ToastrMessageType LogDetails = new ToastrMessageType(ToastrMessageTypeEnum.LogDetails, "log-details");
+            public static readonly ToastrMessageType ServerMessage = new ToastrMessageType(ToastrMessageTypeEnum.ServerMessage, "server-message");
+            public static readonly ToastrMessageType Result = new ToastrMessageType(ToastrMessageTypeEnum.Result, "result");
+            public static readonly ToastrMessageType LocalizationId = new ToastrMessageType(ToastrMessageTypeEnum.LocalizationId, "localization-id");
+            public static readonly ToastrMessageType SimpleText = new ToastrMessageType(ToastrMessageTypeEnum.SimpleText, "simple-text");
+            public static readonly ToastrMessageType STICK = new ToastrMessageType(ToastrMessageTypeEnum.STICK, "stick");
+            public static readonly ToastrMessageType ShownForSeconds = new ToastrMessageType(ToastrMessageTypeEnum.ShownForSeconds, "shown-for-seconds");
+            public static readonly ToastrMessageType FixedOnScreen = new ToastrMessageType(ToastrMessageTypeEnum.FixedOnScreen, "fixed-on-screen");
+            public static readonly ToastrMessageType Positive = new ToastrMessageType(ToastrMessageTypeEnum.Positive, "positive");
+            public static readonly ToastrMessageType Html = new ToastrMessageType(ToastrMessageTypeEnum.Html, "html");
+            public static readonly ToastrMessageType Debug = new ToastrMessageType(ToastrMessageTypeEnum.Debug, "debug");
+            public static readonly ToastrMessageType Code = new ToastrMessageType(ToastrMessageTypeEnum.Code, "code");
+            public static readonly ToastrMessageType NotOverWritable = new ToastrMessageType(ToastrMessageTypeEnum.NotOverWritable, "not-over-writable");
+            public static readonly ToastrMessageType Text = new ToastrMessageType(ToastrMessageTypeEnum.Text, "text");
+            public static readonly ToastrMessageType Static = new ToastrMessageType(ToastrMessageTypeEnum.Static, "static");
+            public static readonly ToastrMessageType Common = new ToastrMessageType(ToastrMessageTypeEnum.Common, "common");
+            public static readonly ToastrMessageType Fatal = new ToastrMessageType(ToastrMessageTypeEnum.Fatal, "fatal");
+            public static readonly ToastrMessageType Undefined = new ToastrMessageType(ToastrMessageTypeEnum.Undefined, "undefined");
+            public static readonly ToastrMessageType Gentle = new ToastrMessageType(ToastrMessageTypeEnum.Gentle, "gentle");
+            public static readonly ToastrMessageType Application = new ToastrMessageType(ToastrMessageTypeEnum.Application, "application");
+            public static readonly ToastrMessageType Exclamation = new ToastrMessageType(ToastrMessageTypeEnum.Exclamation, "exclamation");
+            public static readonly ToastrMessageType Language = new ToastrMessageType(ToastrMessageTypeEnum.Language, "language");
+            public static readonly ToastrMessageType ServerException = new ToastrMessageType(ToastrMessageTypeEnum.ServerException, "server-exception");
+            public static readonly ToastrMessageType AutoHide = new ToastrMessageType(ToastrMessageTypeEnum.AutoHide, "auto-hide");
+            public static readonly ToastrMessageType NonBlocking = new ToastrMessageType(ToastrMessageTypeEnum.NonBlocking, "non-blocking");
+            public static readonly ToastrMessageType Else = new ToastrMessageType(ToastrMessageTypeEnum.Else, "else");
 
             /// <summary>
             /// Info is the severity used when none is given or the value is not registered.

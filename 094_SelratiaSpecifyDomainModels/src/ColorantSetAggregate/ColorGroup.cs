@@ -33,4 +33,7 @@ public enum ColorGroup
    High, Low, DarkRedYellow, StandardRedYellow, DeepRedYellow, YellowGreenOrangeBrown,
    // used by 044_SelratiaComputationMatching
    Base,
+   GoldSilver, PearlescentPigments, // used by 197_Selratia
+   // used by 149_SelratiaUI
+   GENERIC,
 }

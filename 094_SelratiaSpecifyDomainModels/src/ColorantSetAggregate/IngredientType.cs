@@ -32,4 +32,7 @@ public enum IngredientType
    Generic,
    // used by 125_SelratiaDORROROColibri
    Varnish,
+   SPECIAL, Catalyst, Tinter, ColorantAddition, DryPigmentPowder, PigmentPasteOnBase, BasePasteModified, // used by 197_Selratia
+   // used by 149_SelratiaUI
+   TypeOpaque, TypeDiluent, Illuminant, Vehicle,
 }

@@ -40,4 +40,6 @@ public enum AssessmentTypeEnum
     StandardOnly, // used by 025_SelratiaProduceProductionAssessm
     Thickness, // used by 025_SelratiaProduceProductionAssessm
     Unknown, // used by 025_SelratiaProduceProductionAssessm
+    // used by 149_SelratiaUI
+    Evaluation,
 }

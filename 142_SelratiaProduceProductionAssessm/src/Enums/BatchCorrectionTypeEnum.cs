@@ -29,4 +29,6 @@ public enum BatchCorrectionTypeEnum
     StartWithTargetAmount, // used by 025_SelratiaProduceProductionAssessm
     UseTarget, // used by 025_SelratiaProduceProductionAssessm
     WithBinderWithAdditive, // used by 025_SelratiaProduceProductionAssessm
+    // used by 149_SelratiaUI
+    BatchAbsoluteWithBinder, BatchAbsoluteWithBinderAndRejectIfIncomease,
 }

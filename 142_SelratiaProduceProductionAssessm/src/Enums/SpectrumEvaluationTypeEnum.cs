@@ -20,4 +20,6 @@ public enum SpectrumEvaluationTypeEnum
     Gloss, // used by 025_SelratiaProduceProductionAssessm
     NoGeometry, // used by 025_SelratiaProduceProductionAssessm
     SpectralOnly, // used by 025_SelratiaProduceProductionAssessm
+    // used by 149_SelratiaUI
+    SpecificValue,
 }

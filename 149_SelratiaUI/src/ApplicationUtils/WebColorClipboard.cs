@@ -13,11 +13,11 @@ namespace Selratia.UI.ApplicationUtils;
 /// </summary>
 public class WebColorClipboard : Ui.ApplicationUtils.ColorClipboard, Ui.Interfaces.IColorClipboard
 {
-    private readonly ISelratiaUiClipboardService webSelratiaUiClipboardService;
+    private readonly IColibriUiClipboardService webSelratiaUiClipboardService;
 
     public WebColorClipboard
     (
-        ISelratiaUiClipboardService selratiaUiClipboardService,
+        IColibriUiClipboardService selratiaUiClipboardService,
         IClipboardHelper clipboardHelper,
         IColorCoordinateCalculator colorCoordinateCalculator,
         IColibriStatusPoco selratiaStatusPoco,

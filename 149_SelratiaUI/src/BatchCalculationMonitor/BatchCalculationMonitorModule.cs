@@ -36,7 +36,7 @@ public class BatchCalculationMonitorModule : RamphastosModule
         Import(new ApplicationInsightsModule(configurationManager));
         // Each grid row type needs its own generic grid registration; a row type without one has
         // no template to render with.
-        DataTemplateManager.RegisterDataTemplate<GenericGridViewModel<SelratiaTaskEvent>, Selratia.Ui.Grid.Views.GridView>();
+        DataTemplateManager.RegisterDataTemplate<GenericGridViewModel<ColibriTaskEvent>, Selratia.Ui.Grid.Views.GridView>();
         
         // ReSharper disable once StringLiteralTypo
         DataTemplateManager.RegisterDataTemplate<BatchCalculationMonitorBaseViewModel>("BatchCalculationMonitor.Views.BatchCalculationMonitorBaseViewNew.html");

@@ -38,7 +38,7 @@ public abstract class AbstractExportToFileCommand : BaseCommandAsyncWithBaseResu
 {
     private readonly IClipboardPermissionMap clipboardPermissionMap;
     private readonly IFolderWrapperRepository folderWrapperRepository;
-    private readonly ISelratiaUiFileService selratiaUiFileService;
+    private readonly IColibriUiFileService selratiaUiFileService;
     private readonly IEntityStringifier entityStringifier;
     private readonly IDataBrowserBizService dataBrowserBizService;
     private readonly ExportColorantSetDsToFileCommand exportColorantSetDsToFileCommand;
@@ -48,7 +48,7 @@ public abstract class AbstractExportToFileCommand : BaseCommandAsyncWithBaseResu
     public AbstractExportToFileCommand(IClipboardPermissionMap clipboardPermissionMap,
         IFolderWrapperRepository folderWrapperRepository,
         IColibriLoggerSingleton logger,
-        ISelratiaUiFileService selratiaUiFileService,
+        IColibriUiFileService selratiaUiFileService,
         IEntityStringifier entityStringifier,
         ExportColorantSetDsToFileCommand exportColorantSetDsToFileCommand,
         IDataBrowserBizService dataBrowserBizService,
@@ -136,7 +136,7 @@ public abstract class AbstractExportToFileCommand : BaseCommandAsyncWithBaseResu
                 .GetByFoldersAsync(contentType, folderOids, cancellationToken).ConfigureAwait(false);
 
             data = entityStringifier.GetStringifiedElements(folderWrappers,
-                ClipboardCommandType.EXPORT_DATA, parameters.FolderType, true);
+                ClipboardCommandType.ExportToClipboard, parameters.FolderType, true);
             // The file is named after the first folder; an empty name falls back to a dated
             // default below.
             objectName = folderWrappers.FirstOrDefault()?.Name ?? "";
@@ -172,7 +172,7 @@ public abstract class AbstractExportToFileCommand : BaseCommandAsyncWithBaseResu
             List<ColorQuality> colorQualities = (await dataBrowserBizService.LoadElementsAsync(loadDataAsync,
                 cancellationToken).ConfigureAwait(false)).IgnoringCast<ColorQuality>();
             data = entityStringifier.GetStringifiedElements(colorQualities,
-                ClipboardCommandType.EXPORT_DATA, parameters.FolderType, false);
+                ClipboardCommandType.ExportToClipboard, parameters.FolderType, false);
             objectName = colorQualities.FirstOrDefault()?.Name ?? "";
         }
         else if (type == typeof(ColorQualityReportTemplate) || type == typeof(IPreviewColorQualityReportTemplate))
@@ -181,7 +181,7 @@ public abstract class AbstractExportToFileCommand : BaseCommandAsyncWithBaseResu
                 .LoadElementsAsync(loadDataAsync,
                     cancellationToken).ConfigureAwait(false)).IgnoringCast<ColorQualityReportTemplate>();
             data = entityStringifier.GetStringifiedElements(templates,
-                ClipboardCommandType.EXPORT_DATA, parameters.FolderType, false);
+                ClipboardCommandType.ExportToClipboard, parameters.FolderType, false);
 
             objectName = templates.FirstOrDefault()?.Name ?? "";
         }
@@ -189,7 +189,7 @@ public abstract class AbstractExportToFileCommand : BaseCommandAsyncWithBaseResu
         {
             List<ProductTemplate> templates = (await dataBrowserBizService.LoadElementsAsync(loadDataAsync,
                 cancellationToken).ConfigureAwait(false)).IgnoringCast<ProductTemplate>();
-            data = entityStringifier.GetStringifiedElements(templates, ClipboardCommandType.EXPORT_DATA,
+            data = entityStringifier.GetStringifiedElements(templates, ClipboardCommandType.ExportToClipboard,
                 parameters.FolderType, false);
 
             objectName = templates.FirstOrDefault()?.Name ?? "";
@@ -318,7 +318,7 @@ public abstract class AbstractExportToFileCommand : BaseCommandAsyncWithBaseResu
         return HasExportToFilePermission(folderType, type, contentType);
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.ExportToFileSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.ExportToFileColibriCommand;
 
 
     public bool CanExecute(ExportToFileCommandParameters contextMenuParameters)

@@ -1,3 +1,22 @@
+using Selratia.Domain.Commands;
+using Selratia.Domain.Constants;
+using Selratia.Domain.Constants.Permissions;
+using Selratia.Domain.Interfaces.Services;
+using Selratia.Framework.DependencyInjection;
+using Selratia.Library.Backend.Abstractions.Interfaces;
+using Selratia.Ui.Interfaces;
+using Selratia.Ui.Modal;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate;
+using Selratia.Domain.DbEntities.FolderAggregate;
+using Selratia.Domain.DbEntities.JobAggregate;
+using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
+using Selratia.Domain.DbEntities.SampleAggregate;
+using Selratia.Ui.Library.ViewModels;
+using Selratia.Ui.Modal.Models;
+using Selratia.Localization.Abstractions;
+using Selratia.Ui.Modal.Services;
+using System.Text;
 namespace Selratia.Ui.Commands;
 
 /// <summary>
@@ -10,14 +29,14 @@ public abstract class AbstractImportFromFileCommand(
     IColibriLoggerSingleton logger,
     IEntityStringifier entityStringifier,
     ImportColorantSetDsFromFileCommand importColorantSetDsFromFileCommand,
-    ISelratiaUiFileService selratiaUiFileService,
+    IColibriUiFileService selratiaUiFileService,
     IObjectFactory objectFactory,
     IFolderDsPaste folderDsPaste,
     IFolderDsDelete folderDsDelete)
     : BaseCommandAsyncWithBaseResult<ImportFromFileCommandParameters>(logger, objectFactory),
         IContextMenuCommand<ImportFromFileCommandParameters>
 {
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.ImportFromFileSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.ImportFromFileColibriCommand;
 
     /// <summary>
     /// Runs the same checks as execution, so the menu entry and the command cannot disagree about
@@ -79,7 +98,7 @@ public abstract class AbstractImportFromFileCommand(
                     folderDsPaste.Paste(
                         stringifiedElement,
                         parameters.ParentFolderOid,
-                        overrideCancelAllRenameQuestionSaveAnswer: (s, r) =>
+                        overrideCancelRenameQuestion: (s, r) =>
                         {
                             ShowRenameDialog(cancellationToken, parameters, LiteralsResx.NameAlreadyExists, s, r, LiteralsResx.RENAME, LiteralsResx.CANCEL, out bool change, out string newName);
                             // ButtonA means rename with the new name, ButtonB means skip. The
@@ -88,7 +107,7 @@ public abstract class AbstractImportFromFileCommand(
                             return new OverrideSaveAnswerRenameTuple(change ? ButtonAnswerEnum.ButtonA : ButtonAnswerEnum.ButtonB, false, newName);
                         },
                         overrideFatalError: exception => throw exception,
-                        overrideYesAllYesNoQuestionSaveAnswer: s =>
+                        overrideUpdate: s =>
                         {
                             if (rememberedSavedAnswerValue)
                             {
@@ -449,7 +468,7 @@ public abstract class AbstractImportFromFileCommand(
                 response.Action = ReplaceCloneCancelDialogSettings.GetButtonAnswer(results.MyResponse);
                 response.SavedAnswer = results.RememberMyResponse;
                 response.Done = true;
-            }, true, SelratiaModule.ColorQuality);
+            }, true, ColibriModule.ColorQuality);
 
         customModalDialogProvider.PushCustomModalDialog(replaceCloneSettings);
         while (!cancellationToken.IsCancellationRequested)
@@ -488,7 +507,7 @@ public abstract class AbstractImportFromFileCommand(
             response.UpdateElement = results.MyResponse == options[0];
             response.SavedAnswer = results.RememberMyResponse;
             response.Done = true;
-        }, showRememberAnswer, SelratiaModule.ColorQuality);
+        }, showRememberAnswer, ColibriModule.ColorQuality);
 
         customModalDialogProvider.PushCustomModalDialog(settings);
         while (!cancellationToken.IsCancellationRequested)

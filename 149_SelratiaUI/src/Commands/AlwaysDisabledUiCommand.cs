@@ -244,4 +244,19 @@ public class AlwaysDisabledUiCommand : IDispenserMachineConfigCommand,
     {
         return Task.FromResult((ICommandResultBase)new CommandResult(false, notAllowed));
     }
+
+    // Same as the overload above, for the variant that starts from a template.
+    public Task<ICommandResultBase> ExecuteAsync(NewMasterStandardFromTemplateFromMeasurementCommandParameters parameters, CancellationToken cancellationToken = default)
+    {
+        return Task.FromResult((ICommandResultBase)new CommandResult(false, notAllowed));
+    }
+
+    public async Task<ICommandResultBase> ExecuteAsync(NewRecipeFromTemplateCommandParameters parameters, CancellationToken cancellationToken = default)
+    {
+        await Task.Delay(0, cancellationToken);
+
+        LogMessage();
+
+        return new CommandResult(false, notAllowed);
+    }
 }

@@ -16,7 +16,7 @@ namespace Selratia.Ui.Commands
             FolderType folderType,
             bool validateAllSteps,
             bool createdFromScratch,
-            ColorQualityWizardStepEnumeration colorQualityWizardStep = ColorQualityWizardStepEnumeration.Color)
+            ColorQualityWizardStepEnumeration colorQualityWizardStep = ColorQualityWizardStepEnumeration.JobInformation)
             : base(colorQualityElement, mainViewModel, folderType)
         {
             // Set once here and exposed read-only, so the options cannot change after the command

@@ -5,6 +5,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Permissions;
 using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.DbEntities.JobAggregate;
+using Selratia.Domain.DbEntities.Reporting;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Services;
@@ -74,7 +75,7 @@ public class CopyCommand :
       if (type == typeof(JobBase) || contentType == typeof(JobBase))
         return new CommandResult(false, LiteralsResx.INVALID);
 
-      if (type == typeof(ReportTemplate) || contentType == typeof(ReportTemplate))
+      if (type == typeof(ReportSettings) || contentType == typeof(ReportSettings))
         return new CommandResult(false, LiteralsResx.INVALID);
 
       if (!HasCopyPermission(contextMenuParameters.FolderType, type, contentType))
@@ -123,7 +124,7 @@ public class CopyCommand :
           .ConfigureAwait(false)).IgnoringCast<IPreviewElement>();
     }
 
-    clipboardHelper.WriteToClipboard(elementsInItemFolderTypeOrder, ClipboardCommandType.CopyColibriCommand, parameters.FolderType, isFolderWrapper);
+    clipboardHelper.WriteToClipboard(elementsInItemFolderTypeOrder, ClipboardCommandType.Copy, parameters.FolderType, isFolderWrapper);
 
     return new CommandResult(true, string.Empty);
   }

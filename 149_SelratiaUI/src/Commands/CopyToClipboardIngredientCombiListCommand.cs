@@ -56,7 +56,7 @@ public class CopyToClipboardIngredientCombiListCommand :
       var dataTransferContainerModel = ingredientCombiListService.ToImportExportModel(ingredientCombiListsFromDb);
       // No folder type applies to these lists, so null is passed and they are not marked as a
       // folder wrapper.
-      clipboardHelper.WriteToClipboard(dataTransferContainerModel, ClipboardCommandType.CopyToClipboardIngredientCombiListColibriCommand, null,
+      clipboardHelper.WriteToClipboard(dataTransferContainerModel, ClipboardCommandType.Copy, null,
         false);
     }
     finally

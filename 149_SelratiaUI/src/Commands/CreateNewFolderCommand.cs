@@ -62,12 +62,12 @@ namespace Selratia.Ui.Commands
 
                     (Folder newTopLevelFolder, bool folderCreated) = await folderRepository.CreateTopLevelFolderIfNotExistsAsync(
                             userState: userState,
-                            newTopLevelFolderName: folderName,
-                            newTopLevelFolderType: folderType,
-                            factory: ObjectFactory.Create<IUserGroupFolderFactory>(),
-                            folderFactory: ObjectFactory.Create<IFolderFactory>(),
-                            selratiaLogger: Logger,
-                            cancellationToken: cancellationToken)
+                            name: folderName,
+                            folderType: folderType,
+                            userGroupFolderFactory: ObjectFactory.Create<IUserGroupFolderFactory>(),
+                            entityFactory: ObjectFactory.Create<IFolderFactory>(),
+                            logger: Logger,
+                            ct: cancellationToken)
                         .ConfigureAwait(false);
 
                     // The repository reports an existing folder of the same name by returning
@@ -96,13 +96,13 @@ namespace Selratia.Ui.Commands
                     // the parent folder.
                     Folder newChildFolder = await folderRepository.AddNewChildFolderAsync(
                         userState: userState,
-                        parent: parentFolder,
-                        newSubName: newFolderName,
+                        folder: parentFolder,
+                        newName: newFolderName,
                         folderCreationOption: new FolderCreationOption(
-                            FolderCreationGroupInheritanceEnum.CopyGroupsFromParentFolder),
-                        selratiaLogger: Logger,
-                        description: "",
-                        folderFactory: ObjectFactory.Create<IFolderFactory>(),
+                            FolderCreationGroupInheritanceEnum.TakeGroupsFromParent),
+                        logger: Logger,
+                        newMemo: "",
+                        entityFactory: ObjectFactory.Create<IFolderFactory>(),
                         userGroupFolderFactory: ObjectFactory.Create<IUserGroupFolderFactory>(),
                         cancellationToken: cancellationToken).ConfigureAwait(false);
 
@@ -133,7 +133,7 @@ namespace Selratia.Ui.Commands
             }
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.CreateNewFolderSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.CreateNewFolderColibriCommand;
 
         public class CreateNewFolderCommandCommandResult : CommandResult
         {

@@ -76,6 +76,6 @@ namespace Selratia.Ui.Commands
             }
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.CreateReportFromColorQualityReportTemplateSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.CreateReportFromColorQualityReportTemplateColibriCommand;
     }
 }

@@ -179,7 +179,7 @@ namespace Selratia.Ui.Commands
             return clipboardPermissionMap.HasCutPermission(folderType, type, contentType);
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.CutSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.CutColibriCommand;
 
         public class Parameters : ContextMenuParameters
         {

@@ -36,6 +36,6 @@ namespace Selratia.Ui.Commands
             return Task.FromResult((ICommandResult<CxF3SettingsBaseViewModel>)new CommandResult<CxF3SettingsBaseViewModel>(true, "", cxF3ViewModel));
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.CxF3SettingsSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.CxF3SettingsColibriCommand;
     }
 }

@@ -35,7 +35,7 @@ namespace Selratia.Ui.Commands
             return cxF3ViewModel;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.CxfImporterViewModelSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.CxfImporterViewModelColibriCommand;
 
         public Func<string> DisplayNameDelegate()
         {

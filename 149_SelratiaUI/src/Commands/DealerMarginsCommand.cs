@@ -36,6 +36,6 @@ namespace Selratia.Ui.Commands
             return CommandResult.CreateSuccessCommandResult();
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DealerMarginsSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.DealerMarginsColibriCommand;
     }
 }

@@ -36,7 +36,7 @@ namespace Selratia.Ui.Commands
             return contextMenuParameters.AbsorbencyDefinitionEditorMainViewModel.GetAllSelectedAbsorbencyDefinitionOids().Count>0;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeleteAbsorbencyDefinitionSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeleteAbsorbencyDefinitionColibriCommand;
 
         public class Parameters : ContextMenuParameters
         {

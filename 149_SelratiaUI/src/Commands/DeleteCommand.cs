@@ -63,7 +63,7 @@ public class DeleteCommand(
         return contextMenuParameters.Entities.Count >= 1;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeleteSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeleteColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(
         DeleteCommandParameters parameters,
@@ -200,7 +200,7 @@ public class DeleteCommand(
                         }
                     },
                     false,
-                    SelratiaModule.General));
+                    ColibriModule.General));
 
             return CommandResult.CreateSuccessCommandResult();
         }
@@ -232,7 +232,7 @@ public class DeleteCommand(
             }
             catch (Exception ex)
             {
-                parameters.CurrentViewModel.ShowErrorAndLogDetails(this.logger, ex, SelratiaModule.SelratiaModuleEnum.General, nameof(this.OnExecuteAsync));
+                parameters.CurrentViewModel.ShowErrorAndLogDetails(this.logger, ex, ColibriModule.ColibriModuleEnum.General, nameof(this.OnExecuteAsync));
             }
             finally
             {
@@ -268,7 +268,7 @@ public class DeleteCommand(
         ClaimsPrincipal principal = objectItem.Principal;
         switch ((folderType.Enum))
         {
-            case (FolderType.FolderTypeEnum.Standard):
+            case (FolderType.FolderTypeEnum.StandardId):
             case (FolderType.FolderTypeEnum.Trial):
             case (FolderType.FolderTypeEnum.Batch):
             case (FolderType.FolderTypeEnum.Sample):
@@ -290,7 +290,7 @@ public class DeleteCommand(
                 this.Logger.Debug("No permission to delete recipes.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
-            case (FolderType.FolderTypeEnum.Brand):
+            case (FolderType.FolderTypeEnum.BrandId):
                 if (principal.HasColibriPermission(Permission.BrandDelete))
                 {
                     return new CommandResult(true, "");
@@ -307,7 +307,7 @@ public class DeleteCommand(
                 this.Logger.Debug("No permission to delete jobs.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
-            case (FolderType.FolderTypeEnum.Design):
+            case (FolderType.FolderTypeEnum.DesignId):
                 if (principal.HasColibriPermission(Permission.DesignDelete))
                 {
                     return new CommandResult(true, "");
@@ -315,7 +315,7 @@ public class DeleteCommand(
                 this.Logger.Debug("No permission to delete designs.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
-            case (FolderType.FolderTypeEnum.ColorQualityReportTemplate):
+            case (FolderType.FolderTypeEnum.ColorQualityReportTemplateId):
                 if (principal.HasColibriPermission(Permission.ColorQualityReportTemplateEdit))
                 {
                     return new CommandResult(true, "");
@@ -324,7 +324,7 @@ public class DeleteCommand(
                 this.Logger.Debug("No permission to delete color quality report template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
-            case (FolderType.FolderTypeEnum.CalibrationSubstrate):
+            case (FolderType.FolderTypeEnum.CalibrationBackingId):
                 if (principal.HasColibriPermission(Permission.CalibrationSubstrateW))
                 {
                     return new CommandResult(true, "");
@@ -332,7 +332,7 @@ public class DeleteCommand(
                 this.Logger.Debug("No permission to delete calibration substrate.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
-            case (FolderType.FolderTypeEnum.QcJob):
+            case (FolderType.FolderTypeEnum.QcJobId):
                 if (principal.HasColibriPermission(Permission.JobDelete))
                 {
                     return new CommandResult(true, "");
@@ -340,14 +340,14 @@ public class DeleteCommand(
                 this.Logger.Debug("No permission to delete a qc job.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
-            case (FolderType.FolderTypeEnum.QcJobTemplate):
+            case (FolderType.FolderTypeEnum.QcTemplateId):
                 if (principal.HasColibriPermission(Permission.QcTemplateW))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete a qc job template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
-            case (FolderType.FolderTypeEnum.Can):
+            case (FolderType.FolderTypeEnum.CanId):
                 if (principal.HasColibriPermission(Permission.CanW))
                 {
                     return new CommandResult(true, "");
@@ -355,7 +355,7 @@ public class DeleteCommand(
                 this.Logger.Debug("No permission to delete a can.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
-            case (FolderType.FolderTypeEnum.Colorantset):
+            case (FolderType.FolderTypeEnum.ColorantSetId):
                 if (principal.HasColibriPermission(Permission.ColorantsetW))
                 {
                     return new CommandResult(true, "");
@@ -363,35 +363,35 @@ public class DeleteCommand(
                 this.Logger.Debug("No permission to delete colorant set.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
 
-            case (FolderType.FolderTypeEnum.ReportTemplate):
+            case (FolderType.FolderTypeEnum.ReportTemplateId):
                 if (principal.HasColibriPermission(Permission.ReportTemplateEdit))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete report template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
-            case (FolderType.FolderTypeEnum.ProductTemplate):
+            case (FolderType.FolderTypeEnum.ProductTemplateId):
                 if (principal.HasColibriPermission(Permission.ProductTemplateEdit))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete product template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
-            case (FolderType.FolderTypeEnum.ColorQuality):
+            case (FolderType.FolderTypeEnum.ColorQualityId):
                 if (principal.HasColibriPermission(Permission.ColorQualityEdit))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete color quality.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
-            case (FolderType.FolderTypeEnum.ColorQualityTemplate):
+            case (FolderType.FolderTypeEnum.ColorQualityTemplateId):
                 if (principal.HasColibriPermission(Permission.ColorQualityTemplateEdit))
                 {
                     return new CommandResult(true, "");
                 }
                 this.Logger.Debug("No permission to delete color quality template.");
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
-            case (FolderType.FolderTypeEnum.Substrate):
+            case (FolderType.FolderTypeEnum.BackingId):
                 if (principal.HasColibriPermission(Permission.SubstrateW))
                 {
                     return new CommandResult(true, "");
@@ -400,9 +400,9 @@ public class DeleteCommand(
                 return new CommandResult(false, LiteralsResx.USER_HAS_NO_PERMISSIONS);
             // These folder types need no permission at all. Any folder type not listed here
             // throws.
-            case (FolderType.FolderTypeEnum.Unknown):
-            case (FolderType.FolderTypeEnum.Catalog):
-            case (FolderType.FolderTypeEnum.Result):
+            case (FolderType.FolderTypeEnum.UnknownId):
+            case (FolderType.FolderTypeEnum.CatalogId):
+            case (FolderType.FolderTypeEnum.ResultId):
                 return new CommandResult(true, "");
             default:
                 throw new ArgumentOutOfRangeException();
@@ -416,7 +416,7 @@ public class DeleteCommand(
 /// </summary>
 public class DeleteCommandParameters : ContextMenuParameters
 {
-    public DeleteCommandParameters(IReadOnlyCollection<IPreviewElement> entities, SelratiaViewModel currentViewModel, FolderType folderType, Guid toastrOid)
+    public DeleteCommandParameters(IReadOnlyCollection<IPreviewElement> entities, ColibriViewModel currentViewModel, FolderType folderType, Guid toastrOid)
     {
         this.Entities = entities;
         this.CurrentViewModel = currentViewModel;
@@ -428,7 +428,7 @@ public class DeleteCommandParameters : ContextMenuParameters
 
     public IReadOnlyCollection<IPreviewElement> Entities { get; }
 
-    public SelratiaViewModel CurrentViewModel { get; }
+    public ColibriViewModel CurrentViewModel { get; }
 
     /// <summary>
     /// Guid.Empty turns off the final toast update. Progress updates are still sent with this id.

@@ -29,8 +29,8 @@ public class DeleteCustomPropertyCommand(
         }
     }
 
-    public override SelratiaCommandType SelratiaCommandType =>
-        SelratiaCommandType.DeleteCustomPropertySelratiaCommand;
+    public override ColibriCommandType ColibriCommandType =>
+        ColibriCommandType.DeleteCustomPropertyColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(Parameters parameters, CancellationToken cancellationToken)
     {

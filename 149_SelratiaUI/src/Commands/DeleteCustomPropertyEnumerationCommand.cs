@@ -26,7 +26,7 @@ public class DeleteCustomPropertyEnumerationCommand(IColibriLoggerSingleton logg
         }
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeleteCustomPropertyEnumerationSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeleteCustomPropertyEnumerationColibriCommand;
 
     protected override Task<ICommandResultBase> OnExecuteAsync(Parameters parameters, CancellationToken cancellationToken)
     {

@@ -37,7 +37,7 @@ public class DeleteFileContainerSettingsCommand : BaseCommandAsyncWithBaseResult
 	    return contextMenuParameters.FileContainerSettingsViewModel.CurrentFileContainerSettingsOid != Guid.Empty;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeleteFileContainerSettingsSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeleteFileContainerSettingsColibriCommand;
 
     public class Parameters : ContextMenuParameters
     {

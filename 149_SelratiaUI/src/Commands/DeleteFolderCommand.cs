@@ -16,6 +16,7 @@ using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Modal.Services;
+using Selratia.Domain.Interfaces.Domain;
 
 namespace Selratia.Ui.Commands;
 
@@ -82,7 +83,7 @@ public class DeleteFolderCommand : BaseCommandAsyncWithBaseResult<DeleteCommandP
 							await DoDelete().ConfigureAwait(false);
 						}, cancellationToken);
 					}
-				}, false, SelratiaModule.General));
+				}, false, ColibriModule.General));
 		}
 		else
 		{
@@ -110,7 +111,7 @@ public class DeleteFolderCommand : BaseCommandAsyncWithBaseResult<DeleteCommandP
 			{
 				// Exceptions are caught here because a deletion started from the dialog callback
 				// has no caller that would observe them.
-				parameters.CurrentViewModel.ShowErrorAndLogDetails(logger, exception, SelratiaModule.Library, nameof(OnExecuteAsync));
+				parameters.CurrentViewModel.ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.Library, nameof(OnExecuteAsync));
 			}
 			finally
 			{
@@ -150,7 +151,7 @@ public class DeleteFolderCommand : BaseCommandAsyncWithBaseResult<DeleteCommandP
 
 		switch (folderTypeEnum)
 		{
-			case FolderType.FolderTypeEnum.Unknown:
+			case FolderType.FolderTypeEnum.UnknownId:
 			case FolderType.FolderTypeEnum.Compute:
 			case FolderType.FolderTypeEnum.StrategyInspectCheckup:
 			    throw new InvalidOperationException($"Unsupported folder type '{folderTypeEnum}' for deletion.");
@@ -230,5 +231,5 @@ public class DeleteFolderCommand : BaseCommandAsyncWithBaseResult<DeleteCommandP
 		return CommandResult.CreateSuccessCommandResult();
 	}
 
-	public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeleteFolderSelratiaCommand;
+	public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeleteFolderColibriCommand;
 }

@@ -33,7 +33,7 @@ public class DeleteGenericUserGroupCommand<TEntity> : BaseCommandAsyncWithBaseRe
         return contextMenuParameters.BaseEditUserGroupViewModel.UserGroupsGridViewModel.FirstSelectedElementOid != Guid.Empty;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeleteGenericUserGroupSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeleteGenericUserGroupColibriCommand;
 
     public class Parameters : ContextMenuParameters
     {

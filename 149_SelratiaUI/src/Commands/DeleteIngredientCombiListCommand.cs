@@ -31,7 +31,7 @@ public class DeleteIngredientCombiListCommand : BaseCommandAsyncWithBaseResult<D
         return Task.FromResult<ICommandResultBase>(CommandResult.CreateSuccessCommandResult());
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeleteIngredientCombiListSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeleteIngredientCombiListColibriCommand;
 
     public class Parameters : ContextMenuParameters
     {

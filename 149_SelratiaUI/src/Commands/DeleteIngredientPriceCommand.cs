@@ -29,7 +29,7 @@ public class DeleteIngredientPriceCommand : BaseCommandAsyncWithBaseResult<Delet
         return contextMenuParameters.CostsEditorViewModel.CurrentIngredientOid != Guid.Empty;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeleteIngredientPriceSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeleteIngredientPriceColibriCommand;
 
     public class Parameters : ContextMenuParameters
     {

@@ -30,7 +30,7 @@ public class DeletePriceGroupCommand : BaseCommandAsyncWithBaseResult<DeletePric
         return contextMenuParameters.PriceGroupEditorViewModel.AllPriceGroupsGridViewModel.FirstSelectedElementOid != Guid.Empty;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.DeletePriceGroupSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.DeletePriceGroupColibriCommand;
 
     public class Parameters : ContextMenuParameters
     {

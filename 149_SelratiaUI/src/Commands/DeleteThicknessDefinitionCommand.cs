@@ -51,9 +51,9 @@ namespace Selratia.Ui.Commands
             return contextMenuParameters.ThicknessDefinitionEditorBaseViewModel.AllSelectedThicknessDefinitionsOids.Any();
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.DeleteThicknessDefinitionSelratiaCommand; }
+            get { return ColibriCommandType.DeleteThicknessDefinitionColibriCommand; }
         }
     }
 }

@@ -41,9 +41,9 @@ namespace Selratia.Ui.Commands
         }
 
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.DispenserMachineConfigSelratiaCommand; }
+            get { return ColibriCommandType.DispenserMachineConfigColibriCommand; }
         }
     }
 }

@@ -49,9 +49,9 @@ namespace Selratia.Ui.Commands
             return contextMenuParameters.AbsorbencyDefinitionEditorMainViewModel.SingleSelectedAbsorbencyDefinitionOrEmpty != Guid.Empty;
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditAbsorbencyDefinitionSelratiaCommand; }
+            get { return ColibriCommandType.EditAbsorbencyDefinitionColibriCommand; }
         }
     }
 }

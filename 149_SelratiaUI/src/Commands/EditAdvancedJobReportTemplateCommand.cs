@@ -38,9 +38,9 @@ namespace Selratia.Ui.Commands
             return new CommandResult(true, string.Empty);
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditAdvancedJobReportTemplateSelratiaCommand; }
+            get { return ColibriCommandType.EditAdvancedJobReportTemplateColibriCommand; }
         }
     }
 }

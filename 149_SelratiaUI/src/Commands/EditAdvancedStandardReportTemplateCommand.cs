@@ -39,9 +39,9 @@ namespace Selratia.Ui.Commands
             return new CommandResult(true, string.Empty);
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditAdvancedStandardReportTemplateSelratiaCommand; }
+            get { return ColibriCommandType.EditAdvancedStandardReportTemplateColibriCommand; }
         }
     }
 }

@@ -47,9 +47,9 @@ namespace Selratia.Ui.Commands
             return contextMenuParameters.AniloxRollerEditorBaseViewModel.CurrentAniloxRollerOid != Guid.Empty;
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditAniloxRollerSelratiaCommand; }
+            get { return ColibriCommandType.EditAniloxRollerColibriCommand; }
         }
     }
 }

@@ -43,9 +43,9 @@ namespace Selratia.Ui.Commands
             return viewModel;
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditAniloxRollersSelratiaCommand; }
+            get { return ColibriCommandType.EditAniloxRollersColibriCommand; }
         }
     }
 }

@@ -29,9 +29,9 @@ namespace Selratia.Ui.Commands
             this.objectFactory = objectFactory;
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditBrandAndDesignCommand; }
+            get { return ColibriCommandType.EditBrandAndDesignCommand; }
         }
 
         public bool CanExecute(EditBrandAndDesignSkuCommandParameters parameters)

@@ -37,9 +37,9 @@ namespace Selratia.Ui.Commands
             return new CommandResult(true, string.Empty);
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditCanSelratiaCommand; }
+            get { return ColibriCommandType.EditCanColibriCommand; }
         }
     }
 }

@@ -56,9 +56,9 @@ namespace Selratia.Ui.Commands
         }
 
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditCatalogSelratiaCommand; }
+            get { return ColibriCommandType.EditCatalogColibriCommand; }
         }
     }
 }

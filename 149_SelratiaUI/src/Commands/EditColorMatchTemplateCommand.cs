@@ -26,13 +26,13 @@ namespace Selratia.Ui.Commands
             this.whiteLabelService = whiteLabelService;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditColorMatchTemplateSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditColorMatchTemplateColibriCommand;
 
         /// <summary>
         /// The command type's display name is passed through the white-label service before it is
         /// shown.
         /// </summary>
-        public override string DisplayName => whiteLabelService.Whiten(SelratiaCommandType.DisplayName);
+        public override string DisplayName => whiteLabelService.Whiten(ColibriCommandType.DisplayName);
 
         protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters,
             CancellationToken cancellationToken)

@@ -19,7 +19,7 @@ namespace Selratia.Ui.Commands
         {
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditColorQualityAsRecipeCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditColorQualityAsRecipeCommand;
 
         /// <summary>
         /// Hides or greys out the command wherever enablement is honoured.

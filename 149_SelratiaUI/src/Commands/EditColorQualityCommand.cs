@@ -34,7 +34,7 @@ namespace Selratia.Ui.Commands
             this.libraryUiService = libraryUiService;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditColorQualitySelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditColorQualityColibriCommand;
 
         public override string DisplayName => whiteLabelService.OpenColorQuality();
 
@@ -51,7 +51,7 @@ namespace Selratia.Ui.Commands
             // earlier would see the previous modal or null.
             modalViewModel = await libraryUiService
                 .SelectColorQualityFromModalLibraryAsync(parameters.CurrentViewModel,
-                    openElementEventHandlerAsync, cancellationToken: cancellationToken).ConfigureAwait(false);
+                    openElementEventHandlerAsync, cancelAction: null, cancellationToken: cancellationToken).ConfigureAwait(false);
 
             return new CommandResult(true, string.Empty);
         }

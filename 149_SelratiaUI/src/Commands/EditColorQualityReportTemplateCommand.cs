@@ -34,7 +34,7 @@ namespace Selratia.Ui.Commands
             this.libraryUiService = libraryUiService;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditColorQualityReportTemplateSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditColorQualityReportTemplateColibriCommand;
 
         public override string DisplayName => whiteLabelService.EditColorQualityReportTemplate();
 
@@ -51,7 +51,7 @@ namespace Selratia.Ui.Commands
             // still holds the previous modal, or null on first use.
             modalViewModel = await libraryUiService
                 .SelectColorQualityReportTemplateFromModalLibraryAsync(parameters.CurrentViewModel,
-                    openElementEventHandlerAsync, cancellationToken: cancellationToken).ConfigureAwait(false);
+                    openElementEventHandlerAsync, cancelAction: null, cancellationToken: cancellationToken).ConfigureAwait(false);
 
             return new CommandResult(true, string.Empty);
         }

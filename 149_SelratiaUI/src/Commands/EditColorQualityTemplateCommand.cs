@@ -34,7 +34,7 @@ namespace Selratia.Ui.Commands
             this.libraryUiService = libraryUiService;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditColorQualityTemplateSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditColorQualityTemplateColibriCommand;
 
         public override string DisplayName => whiteLabelService.EditColorQualityTemplate();
 
@@ -51,7 +51,7 @@ namespace Selratia.Ui.Commands
             // earlier modal or null.
             modalViewModel = await libraryUiService
                 .SelectColorQualityTemplateFromModalLibraryAsync(parameters.CurrentViewModel,
-                    openElementEventHandlerAsync, cancellationToken: cancellationToken).ConfigureAwait(false);
+                    openElementEventHandlerAsync, cancelAction: null, cancellationToken: cancellationToken).ConfigureAwait(false);
 
             return new CommandResult(true, string.Empty);
         }

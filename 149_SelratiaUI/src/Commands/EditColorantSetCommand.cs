@@ -31,9 +31,9 @@ namespace Selratia.Ui.Commands
             this.whiteLabelService = whiteLabelService;
         }
 
-        public override SelratiaCommandType SelratiaCommandType
+        public override ColibriCommandType ColibriCommandType
         {
-            get { return SelratiaCommandType.EditColorantSetSelratiaCommand; }
+            get { return ColibriCommandType.EditColorantSetColibriCommand; }
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Selratia.Ui.Commands
         /// </summary>
         public override string DisplayName
         {
-            get { return whiteLabelService.Whiten(SelratiaCommandType.DisplayName); }
+            get { return whiteLabelService.Whiten(ColibriCommandType.DisplayName); }
         }
 
         protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)

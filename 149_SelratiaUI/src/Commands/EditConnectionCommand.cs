@@ -38,7 +38,7 @@ namespace Selratia.Ui.Commands
             return new CommandResult(true, "");
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditConnectionSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditConnectionColibriCommand;
 
         public class Parameters : ContextMenuParameters
         {

@@ -24,7 +24,7 @@ namespace Selratia.Ui.Commands
             this.mainController = mainController;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditCostsSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditCostsColibriCommand;
 
         protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters,
             CancellationToken cancellationToken)

@@ -24,7 +24,7 @@ namespace Selratia.Ui.Commands
             this.customPropertyEditorWindowModel = customPropertyEditorWindowModel;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditCustomPropertiesSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditCustomPropertiesColibriCommand;
 
         /// <summary>
         /// Builds a new editor view model on every execution rather than reusing one.

@@ -21,7 +21,7 @@ namespace Selratia.Ui.Commands
         {
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditCustomPropertySelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditCustomPropertyColibriCommand;
         
         /// <summary>
         /// Cancellation is ignored; the edit call receives no token.

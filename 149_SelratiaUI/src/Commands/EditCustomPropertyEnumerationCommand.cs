@@ -22,7 +22,7 @@ namespace Selratia.Ui.Commands
         {
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditCustomPropertyEnumerationSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditCustomPropertyEnumerationColibriCommand;
         
         /// <summary>
         /// Marked async with no await, so it runs synchronously and returns a completed task;

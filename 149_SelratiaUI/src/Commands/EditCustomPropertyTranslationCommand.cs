@@ -22,7 +22,7 @@ namespace Selratia.Ui.Commands
         {
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditCustomPropertyTranslationSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditCustomPropertyTranslationColibriCommand;
         
         /// <summary>
         /// The token is not passed to the edit call, so a running edit cannot be cancelled from

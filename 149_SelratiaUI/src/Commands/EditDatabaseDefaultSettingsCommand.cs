@@ -24,7 +24,7 @@ public class EditDatabaseDefaultSettingsCommand : BaseCommandAsync<DatabaseDefau
         this.databaseDefaultSettingsBaseViewModelFactory = databaseDefaultSettingsBaseViewModelFactory;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditDatabaseDefaultSettingsSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditDatabaseDefaultSettingsColibriCommand;
 
     /// <summary>
     /// No parameters and no await: the view model is built synchronously and wrapped in a completed

@@ -39,5 +39,5 @@ public class EditDefaultGroupSettingsCommand : BaseCommandAsyncWithBaseResult<IM
     /// </summary>
     public override bool IsEnabled => false;
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.EditDefaultGroupSettingsCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.EditDefaultGroupSettingsCommand;
 }

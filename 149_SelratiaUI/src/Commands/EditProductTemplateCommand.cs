@@ -32,7 +32,7 @@ namespace Selratia.Ui.Commands
             // The callback runs on selection and reads modalViewModel, which is assigned only
             // after this await completes.
             var modalLibraryViewModel = await libraryUiService
-                .SelectProductTemplateFromModalLibraryAsync(parameters.CurrentViewModel, async (_, e) => await OpenElementEventHandlerProductTemplate(e, parameters, cancellationToken).ConfigureAwait(false), cancellationToken: cancellationToken)
+                .SelectProductTemplateFromModalLibraryAsync(parameters.CurrentViewModel, async (_, e) => await OpenElementEventHandlerProductTemplate(e, parameters, cancellationToken).ConfigureAwait(false), cancelAction: null, cancellationToken: cancellationToken)
                 .ConfigureAwait(false);
             // Stored on the instance, so two overlapping runs share one field and the last
             // assignment wins.

@@ -34,7 +34,7 @@ public class EditSubstrateAbsorbencyCommand : BaseCommandAsyncWithBaseResult<IMo
             .SelectSubstrateFromModalLibraryAsync(
                 parameters!.CurrentViewModel, 
                 (_,  e) => OpenElementEventHandler(e, parameters.CurrentViewModel.Root as IModalStackProviderAndMainViewModel, cancellationToken),
-                cancellationToken: cancellationToken)
+                cancelAction: null, cancellationToken: cancellationToken)
             .ConfigureAwait(false);
 
         return new CommandResult(true, string.Empty);

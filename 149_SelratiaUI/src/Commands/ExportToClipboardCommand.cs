@@ -118,7 +118,7 @@ namespace Selratia.Ui.Commands
 				{
 					// Other items are loaded in full before being written, not copied from their
 					// preview data.
-					var ds = (await dataBrowserBizService.LoadElementsAsync(parameters.Items, cancellationToken).ConfigureAwait(false)).IgnoringCast<IPreviewElement>();
+					IReadOnlyCollection<IPreviewElement> ds = (await dataBrowserBizService.LoadElementsAsync(parameters.Items, cancellationToken).ConfigureAwait(false)).IgnoringCast<IPreviewElement>();
 
 					clipboardHelper.WriteToClipboard<IPreviewElement>(ds, ClipboardCommandType.Copy, folderType, false);
 				}

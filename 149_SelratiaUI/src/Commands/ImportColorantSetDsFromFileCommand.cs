@@ -128,7 +128,7 @@ namespace Selratia.Ui.Commands
 
         private void ErrorHandler(IMainViewModel mainViewModel, Exception exception)
         {
-            mainViewModel.ShowMessage(LiteralsResx.ERROR, LiteralsResx.EXPORT_COLORANT_SET, ToastModel.ToastrTypeEnum.Warning, ToastModel.ToastrMessageTypeEnum.Error, exception);
+            mainViewModel.ShowMessage(LiteralsResx.ERROR, LiteralsResx.EXPORT_COLORANT_SET, ToastModel.ToastrTypeEnum.Warning, ToastModel.ToastrMessageTypeEnum.ToastError, exception);
         }
 
         public override ColibriCommandType ColibriCommandType => ColibriCommandType.ImportColorantSetDsFromFileCommand;

@@ -1,3 +1,7 @@
+using Selratia.Domain.Constants;
+using Selratia.Ui.ContextMenu;
+using Selratia.Ui.Interfaces;
+using Selratia.Ui.Modal;
 namespace Selratia.Ui.Commands;
 
 /// <summary>

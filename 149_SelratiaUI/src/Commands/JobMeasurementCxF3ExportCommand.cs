@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.ImportExport.Dispensing;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
@@ -50,7 +51,7 @@ namespace Selratia.Ui.Commands
 				// export throws.
 				var cxf = this.cxF3Exporter.Samples(this.colibriStatusPoco.CxF3ExportSettings, parameters.JobMeasurements
 					.Select(i => new ExportSample(i, null, i.JobSequence.ColorQuality.DefaultCondition, null))
-					.ToArray());
+					.ToArray(), null, null, null);
 				var viewModel = this.objectFactory.Create<CxFDownloadViewModel>();
 				var modalDialog = parameters.MainViewModel.CurrentViewModel.PushModalDialog(LiteralsResx.Cxf, viewModel,
 					LiteralsResx.CANCEL, CancelAction, ModalDialogSize.Small);
@@ -61,7 +62,7 @@ namespace Selratia.Ui.Commands
 			catch (Exception e)
 			{
 				parameters.MainViewModel.CurrentViewModel.CreateToastr(LiteralsResx.ERROR,
-					ColibriModule.ColorQuality.DisplayName, ToastModel.ToastrTypeEnum.Error, ToastModel.ToastrMessageTypeEnum.Error, e);
+					ColibriModule.ColorQuality.DisplayName, ToastModel.ToastrTypeEnum.Error, ToastModel.ToastrMessageTypeEnum.ToastError, e);
 				Logger.Error("Error in OnExecuteAsync", e);
 				throw;
 			}

@@ -56,8 +56,8 @@ namespace Selratia.Ui.Commands
             this.skuImageMapper = skuImageMapper;
         }
 
-        public override SelratiaCommandType SelratiaCommandType =>
-            SelratiaCommandType.NewColorQualitySelratiaFromBrandItemCommand;
+        public override ColibriCommandType ColibriCommandType =>
+            ColibriCommandType.NewColorQualityColibriFromBrandItemCommand;
 
         protected override async Task<ICommandResultBase> OnExecuteAsync(
             NewColorQualityFromBrandItemCommandParameters parameters,

@@ -31,7 +31,7 @@ public class NewColorQualityFromRecipeWithSelectionCommand : BaseCommandAsyncWit
         this.libraryUiService = libraryUiService;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewColorQualityFromRecipeWithSelectionSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewColorQualityFromRecipeWithSelectionColibriCommand;
 
     public override string DisplayName => whiteLabelService.NewColorQualityFromRecipe();
 
@@ -46,7 +46,7 @@ public class NewColorQualityFromRecipeWithSelectionCommand : BaseCommandAsyncWit
                 // OpenElementOverrideWithCatchAsync rather than escaping the callback.
                 await this.OpenElementOverrideWithCatchAsync(Logger, OnRecipesSelectedAsync, sender,
                     elementSelectedEventArgs.GetNonGenericArgs(), parameters, cancellationToken).ConfigureAwait(false);
-            }, saveDataContext: null,
+            }, cancelAction: null,
             cancellationToken: cancellationToken).ConfigureAwait(false);
 
         // Success here only means the selection dialog ran, not that a job was created.

@@ -30,7 +30,7 @@ public class NewColorQualityFromStandardCommand : BaseCommandAsyncWithBaseResult
         this.libraryUiService = libraryUiService;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewColorQualityFromStandardSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewColorQualityFromStandardColibriCommand;
 
     public override string DisplayName => whiteLabelService.NewColorQualityFromSample();
 
@@ -43,7 +43,7 @@ public class NewColorQualityFromStandardCommand : BaseCommandAsyncWithBaseResult
             {
                 await this.OpenElementOverrideWithCatchAsync(Logger, OnSamplesSelectedAsync, sender,
                     elementSelectedEventArgs, parameters, cancellationToken).ConfigureAwait(false);
-            }, saveDataContext: null,
+            }, cancelAction: null,
             cancellationToken: cancellationToken).ConfigureAwait(false);
 
         // Success here only means the selection dialog ran, not that a job was created.

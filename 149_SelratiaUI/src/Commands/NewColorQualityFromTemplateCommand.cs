@@ -38,7 +38,7 @@ public class NewColorQualityFromTemplateCommand : BaseCommandAsyncWithBaseResult
         this.colorQualityRepository = colorQualityRepository;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewColorQualityFromTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewColorQualityFromTemplateColibriCommand;
 
     public override string DisplayName => whiteLabelService.NewColorQualityFromTemplate();
 

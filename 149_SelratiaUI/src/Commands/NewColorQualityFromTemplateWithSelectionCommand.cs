@@ -36,7 +36,7 @@ public class NewColorQualityFromTemplateWithSelectionCommand(
     public delegate Task<ICommandResultBase> OnColorQualityTemplateSelectedDelegate(object sender,
         ElementSelectedEventArgs elementSelectedEventArgs, IMainViewModel mainViewModel, CancellationToken cancellationToken);
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewColorQualityFromTemplateWithSelectionSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewColorQualityFromTemplateWithSelectionColibriCommand;
 
     public override string DisplayName => whiteLabelService.NewColorQualityFromTemplate();
 
@@ -51,7 +51,7 @@ public class NewColorQualityFromTemplateWithSelectionCommand(
                 {
                     await this.OpenElementOverrideWithCatchAsync(Logger, OnColorQualityTemplateSelectedAsync, sender,
                         elementSelectedEventArgs.GetNonGenericArgs(), parameters, cancellationToken).ConfigureAwait(false);
-                }, saveDataContext: null,
+                }, cancelAction: null,
                 cancellationToken: cancellationToken).ConfigureAwait(false);
 
             // Success here only means the dialog ran; the result also carries the handler for

@@ -22,7 +22,7 @@ public class NewColorQualityReportTemplateCommand : BaseCommandAsyncWithBaseResu
     private readonly IColorQualityReportTemplateFactory colorQualityReportTemplateFactory;
     private readonly IColorQualityReportTemplateRepository colorQualityReportTemplateRepository;
 
-    public override Domain.Constants.SelratiaCommandType SelratiaCommandType => Domain.Constants.SelratiaCommandType.NewColorQualityReportTemplateSelratiaCommand;
+    public override Domain.Constants.ColibriCommandType ColibriCommandType => Domain.Constants.ColibriCommandType.NewColorQualityReportTemplateColibriCommand;
 
     public override string DisplayName => whiteLabelService.NewColorQualityReportTemplate();
 
@@ -46,9 +46,9 @@ public class NewColorQualityReportTemplateCommand : BaseCommandAsyncWithBaseResu
         // itself is never handed to the wizard.
         var colorQualityReportTemplate = colorQualityReportTemplateFactory.CreateFromTemplate(defaultColorQualityTemplate);
 
-        // false and ColorQualityReportTemplateWizardStepEnumeration.First open the wizard at its
+        // false and ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation open the wizard at its
         // first step for a template not yet saved.
-        colorQualityReportTemplateWizardMainViewModel.Initialize(colorQualityReportTemplate, false, ColorQualityReportTemplateWizardStepEnumeration.First);
+        colorQualityReportTemplateWizardMainViewModel.Initialize(colorQualityReportTemplate, false, ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation);
 
         await parameters.SetCurrentViewModelAsync(colorQualityReportTemplateWizardMainViewModel, cancellationToken).ConfigureAwait(false);
         // The secondary menu is set only after the wizard has become the current view model, so it

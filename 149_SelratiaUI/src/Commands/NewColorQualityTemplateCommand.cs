@@ -18,7 +18,7 @@ public class NewColorQualityTemplateCommand : BaseCommandAsyncWithBaseResult<IMo
     private readonly OpenColorQualityWizardCommand openColorQualityWizardCommand;
     private readonly IColorQualityRepository colorQualityRepository;
 
-    public override Domain.Constants.SelratiaCommandType SelratiaCommandType => Domain.Constants.SelratiaCommandType.NewColorQualityTemplateSelratiaCommand;
+    public override Domain.Constants.ColibriCommandType ColibriCommandType => Domain.Constants.ColibriCommandType.NewColorQualityTemplateColibriCommand;
 
     public override string DisplayName => whiteLabelService.NewColorQualityTemplate();
 

@@ -19,7 +19,7 @@ public class NewInkMatchTicketCommand : BaseCommandAsyncWithBaseResult<IModalSta
         this.objectFactory = objectFactory;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewInkMatchTicketCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewInkMatchTicketCommand;
 
     /// <summary>
     /// The only step is a fresh ticket view model that becomes the current view. No data is loaded

@@ -18,7 +18,7 @@ public class NewJobReportTemplateCommand : BaseCommandAsyncWithBaseResult<IModal
         this.mainController = mainController;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewJobReportTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewJobReportTemplateColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
     {

@@ -43,7 +43,7 @@ public class NewMasterStandardFromMeasurementCommand : BaseCommandAsyncWithBaseR
         this.quickStandardFromMeasurementHistoryCommand = quickStandardFromMeasurementHistoryCommand;
     }
 
-    public override Domain.Constants.SelratiaCommandType SelratiaCommandType => Domain.Constants.SelratiaCommandType.NewMasterStandardFromMeasurementSelratiaCommand;
+    public override Domain.Constants.ColibriCommandType ColibriCommandType => Domain.Constants.ColibriCommandType.NewMasterStandardFromMeasurementColibriCommand;
 
     /// <summary>
     /// Returns the inner command's task directly, so its result and any exception reach the caller

@@ -42,7 +42,7 @@ public class NewMasterStandardFromTemplateFromMeasurementCommand : BaseCommandAs
         this.quickStandardFromMeasurementHistoryCommand = quickStandardFromMeasurementHistoryCommand;
     }
 
-    public override Domain.Constants.SelratiaCommandType SelratiaCommandType => Domain.Constants.SelratiaCommandType.NewMasterStandardFromTemplateFromMeasurementSelratiaCommand;
+    public override Domain.Constants.ColibriCommandType ColibriCommandType => Domain.Constants.ColibriCommandType.NewMasterStandardFromTemplateFromMeasurementColibriCommand;
 
     /// <summary>
     /// Success is returned once the picker call completes. The standard itself is created in the

@@ -18,7 +18,7 @@ public class NewMeasurementCommand : BaseCommandAsyncWithBaseResult<IModalStackP
         this.mainController = mainController;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewMeasurementSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewMeasurementColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
     {

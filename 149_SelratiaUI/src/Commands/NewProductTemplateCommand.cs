@@ -26,7 +26,7 @@ public class NewProductTemplateCommand : BaseCommandAsyncWithBaseResult<IModalSt
         this.objectFactory = objectFactory;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewProductTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewProductTemplateColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
     {

@@ -18,7 +18,7 @@ public class NewQcJobFromTemplateCommand : BaseCommandAsyncWithBaseResult<IModal
         this.mainController = mainController;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewQcJobFromTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewQcJobFromTemplateColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
     {

@@ -18,7 +18,7 @@ public class NewQcTemplateCommand : BaseCommandAsyncWithBaseResult<IModalStackPr
         this.mainController = mainController;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewQcTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewQcTemplateColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
     {

@@ -18,7 +18,7 @@ public class NewRecipeFromDefaultCommand : BaseCommandAsyncWithBaseResult<IModal
         this.mainController = mainController;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewRecipeFromDefaultTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewRecipeFromDefaultTemplateColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
     {

@@ -35,7 +35,7 @@ public class NewRecipeFromTemplateCommand : BaseCommandAsyncWithBaseResult<NewRe
         this.mainController = mainController;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewRecipeFromTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewRecipeFromTemplateColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(NewRecipeFromTemplateCommandParameters parameters, CancellationToken cancellationToken)
     {

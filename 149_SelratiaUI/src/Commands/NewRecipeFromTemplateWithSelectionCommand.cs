@@ -22,7 +22,7 @@ public class NewRecipeFromTemplateWithSelectionCommand : BaseCommandAsyncWithBas
     /// Uses the same command type as NewRecipeFromTemplateCommand, so the command type alone does
     /// not tell the two commands apart.
     /// </summary>
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.NewRecipeFromTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.NewRecipeFromTemplateColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
     {

@@ -71,8 +71,8 @@ namespace Selratia.Ui.Commands
                                                                   vm,
                                                                   LiteralsResx.CLOSE,
                                                                   string.Empty,
-                                                                  onOkDelegate: () => true,
-                                                                  onCancelDelegate: () => true,
+                                                                  action: () => true,
+                                                                  cancelAction: () => true,
                                                                   ModalDialogSize.Large);
 
 

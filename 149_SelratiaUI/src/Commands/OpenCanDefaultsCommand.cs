@@ -34,6 +34,6 @@ public class OpenCanDefaultsCommand : BaseCommandAsyncWithBaseResult<IModalStack
 
 		this.mainController.ToCanDefaults();
 
-		return new CommandResult(true);
+		return new CommandResult(true, string.Empty);
 	}
 }

@@ -34,6 +34,6 @@ public class OpenClassicDataBrowserCommand : BaseCommandAsyncWithBaseResult<IMod
 
 		this.mainController.ToBrowseWorkingDB();
 
-		return new CommandResult(true);
+		return new CommandResult(true, string.Empty);
 	}
 }

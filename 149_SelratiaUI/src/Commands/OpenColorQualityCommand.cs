@@ -101,7 +101,7 @@ public class OpenColorQualityCommand : BaseCommandAsyncWithBaseResult<IOpenEntit
 					FolderType.ColorQuality,
 					true,
 					false,
-					stepToOpen ?? ColorQualityWizardStepEnumeration.LAYOUT
+					stepToOpen ?? ColorQualityWizardStepEnumeration.Display
 				), cancellationToken).ConfigureAwait(false);
 
 				// A failed wizard open shows its message as a warning; on success every wizard
@@ -112,7 +112,7 @@ public class OpenColorQualityCommand : BaseCommandAsyncWithBaseResult<IOpenEntit
 						this.whiteLabelService.ModuleName(ColibriModule.ColorQuality),
 						ToastrTypeEnum.Warning,
 						ToastrMessageTypeEnum.Exclamation,
-						exception: new ExceptionWithStacktrace()
+						e: new ExceptionWithStacktrace()
 					);
 				} else {
 					(parameters.MainViewModel.CurrentViewModel as ColorQualityWizardMainViewModel)?
@@ -125,7 +125,7 @@ public class OpenColorQualityCommand : BaseCommandAsyncWithBaseResult<IOpenEntit
 					LiteralsResx.SomeDataIsMissing, 
 					this.whiteLabelService.ModuleName(ColibriModule.ColorQuality),
 					ToastrTypeEnum.Warning,
-					ToastrMessageTypeEnum.Info
+					ToastrMessageTypeEnum.ToastInfo
 				);
 
 				// Reported as success even when the wizard failed to open; the failure is surfaced

@@ -59,7 +59,7 @@ public class OpenColorQualityReportTemplateCommand : BaseCommandAsyncWithBaseRes
 			element,
 			parameters.MainViewModel,
 			validateAllSteps: true,
-			colorQualityReportTemplateWizardStep: ColorQualityReportTemplateWizardStepEnumeration.GENERAL
+			colorQualityReportTemplateWizardStep: ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation
 		), cancellationToken).ConfigureAwait(false);
 	}
 }

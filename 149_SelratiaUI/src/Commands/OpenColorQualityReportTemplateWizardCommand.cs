@@ -62,7 +62,7 @@ public class ColorQualityReportTemplateWizardOpenFileCommandParameters : OpenMod
 		ColorQualityReportTemplate colorQualityReportTemplateElement,
 		IMainViewModel mainViewModel,
 		bool validateAllSteps,
-		ColorQualityReportTemplateWizardStepEnumeration colorQualityReportTemplateWizardStep = ColorQualityReportTemplateWizardStepEnumeration.GENERAL
+		ColorQualityReportTemplateWizardStepEnumeration colorQualityReportTemplateWizardStep = ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation
 	) : base(colorQualityReportTemplateElement, mainViewModel, FolderType.ColorQualityReportTemplate) {
 		this.ValidateAllSteps = validateAllSteps;
 		this.ColorQualityReportTemplateWizardStep = colorQualityReportTemplateWizardStep;

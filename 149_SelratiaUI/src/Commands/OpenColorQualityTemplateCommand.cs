@@ -58,9 +58,9 @@ public class OpenColorQualityTemplateCommand : BaseCommandAsyncWithBaseResult<IO
 
 		element.FixAndUpgrade();
 		// Correction job types start at the target color step; all others start at GENERAL.
-		var stepToOpen = ColorQualityWizardStepEnumeration.GENERAL;
+		var stepToOpen = ColorQualityWizardStepEnumeration.JobInformation;
 		if (element.JobType.IsCorrection) {
-			stepToOpen = ColorQualityWizardStepEnumeration.TARGET_COLOR;
+			stepToOpen = ColorQualityWizardStepEnumeration.Targets;
 		}
 
 		return await this.openColorQualityWizardCommand.ExecuteAsync(new ColorQualityWizardOpenFileCommandParameters(

@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -41,6 +42,6 @@ public class OpenDispenserMaintenanceCommand
         // Navigation runs synchronously through the main controller; the command reports success
         // whatever the controller does afterwards.
         mainController.ToDispenserMaintenance();
-        return new CommandResult(true);
+        return new CommandResult(true, string.Empty);
     }
 }

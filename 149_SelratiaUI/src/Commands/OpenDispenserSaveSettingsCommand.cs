@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -40,6 +41,6 @@ public class OpenDispenserSaveSettingsCommand
         // Navigation runs synchronously through the main controller, and the result is always
         // success once this call returns.
         mainController.ToDispenserSaveSettings();
-        return new CommandResult(true);
+        return new CommandResult(true, string.Empty);
     }
 }

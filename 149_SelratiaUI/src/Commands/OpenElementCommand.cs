@@ -9,6 +9,7 @@ using Selratia.Domain.Tuples.BrandAndDesign;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Utilities;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -81,7 +82,7 @@ public class OpenElementCommand
 
         // This check depends on the folder, not the element type, so any element in a
         // quality-template folder needs template edit rights.
-        if (contextMenuParameters.OptionalFolderType == FolderType.FolderQualityTemplate &&
+        if (contextMenuParameters.OptionalFolderType == FolderType.ColorQualityTemplate &&
             !objectFactory.Create<IUserState>().Principal.HasColibriPermissions(
                 ColibriCommandType.EditColorQualityTemplateColibriCommand.Permissions))
         {

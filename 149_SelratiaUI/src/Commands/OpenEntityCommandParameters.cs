@@ -38,6 +38,15 @@ public class OpenModelBaseEntityCommandParameters<T> : OpenEntityCommandParamete
     where T : ModelBase
 {
     /// <summary>
+    ///     The oid passed to the base parameters is the element's own.
+    /// </summary>
+    public OpenModelBaseEntityCommandParameters(T element, IMainViewModel mainViewModel, FolderType folderType)
+        : base(element.Oid, mainViewModel, folderType)
+    {
+        Element = element;
+    }
+
+    /// <summary>
     ///     Publically visible for binding only.
     /// </summary>
     public T Element { get; }

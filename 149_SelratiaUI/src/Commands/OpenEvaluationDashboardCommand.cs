@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Evaluation.ViewModels;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 

@@ -6,6 +6,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 

@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -39,6 +40,6 @@ public class OpenExtendedSearchCommand
         // The flag passed to the controller is always true from this command; what it switches is
         // up to the controller.
         mainController.ToExtendedSearch(true);
-        return new CommandResult(true);
+        return new CommandResult(true, string.Empty);
     }
 }

@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -39,6 +40,6 @@ public class OpenExternalQcConfigurationDravavoCommand
         await parameters.StartArtificialDelayForLoadingAnimation().ConfigureAwait(true);
         // Navigation is synchronous, and success is reported unconditionally afterwards.
         mainController.ToExternalQCConfigurationDravavo();
-        return new CommandResult(true);
+        return new CommandResult(true, string.Empty);
     }
 }

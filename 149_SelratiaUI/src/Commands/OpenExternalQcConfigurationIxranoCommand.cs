@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -40,6 +41,6 @@ public class OpenExternalQcConfigurationIxranoCommand
         // The command always reports success once the controller returns; it has no failure
         // result.
         mainController.ToExternalQcConfigurationIxrano();
-        return new CommandResult(true);
+        return new CommandResult(true, string.Empty);
     }
 }

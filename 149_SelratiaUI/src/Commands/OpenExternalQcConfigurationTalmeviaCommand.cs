@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -40,6 +41,6 @@ public class OpenExternalQcConfigurationTalmeviaCommand
         // Navigation is synchronous, and the command reports success unconditionally after it
         // returns.
         mainController.ToExternalQCConfigurationTalmevia();
-        return new CommandResult(true);
+        return new CommandResult(true, string.Empty);
     }
 }

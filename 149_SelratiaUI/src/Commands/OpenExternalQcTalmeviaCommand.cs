@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -38,6 +39,6 @@ public class OpenExternalQcTalmeviaCommand
         await parameters.StartArtificialDelayForLoadingAnimation().ConfigureAwait(true);
         // The command always reports success once this synchronous navigation call returns.
         mainController.ToExternalQCTalmevia();
-        return new CommandResult(true);
+        return new CommandResult(true, string.Empty);
     }
 }

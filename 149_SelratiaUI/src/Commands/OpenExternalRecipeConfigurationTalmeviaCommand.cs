@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Interfaces;
+using Selratia.Framework.Attributes;
 
 namespace Selratia.Ui.Commands;
 
@@ -40,6 +41,6 @@ public class OpenExternalRecipeConfigurationTalmeviaCommand
         // This opens the recipe configuration, not the QC configuration, even though the class
         // summary reads the same. Success is always reported afterwards.
         mainController.ToExternalRecipeConfigurationTalmevia();
-        return new CommandResult(true);
+        return new CommandResult(true, string.Empty);
     }
 }

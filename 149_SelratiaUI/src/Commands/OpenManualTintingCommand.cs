@@ -32,10 +32,10 @@ namespace Selratia.Ui.Commands
             // A 500 ms loading animation runs first. Resuming on the captured context keeps the
             // controller call on that context.
             await parameters.StartArtificialDelayForLoadingAnimation(500).ConfigureAwait(true);
-            this.mainController.ToManualTinting(asyncLoading: true);
+            this.mainController.ToManualTinting(showInTaskbar: true);
             // Always reports success with an empty message, because the controller call returns
             // nothing that could be checked.
-            return new CommandResult(isSuccessful: true, message: string.Empty);
+            return new CommandResult(success: true, message: string.Empty);
         }
     }
 }

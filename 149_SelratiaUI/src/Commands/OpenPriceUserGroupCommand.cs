@@ -32,10 +32,10 @@ namespace Selratia.Ui.Commands
             // The loading animation runs for 500 ms before navigation. ConfigureAwait(true) keeps
             // the controller call on the captured context.
             await parameters.StartArtificialDelayForLoadingAnimation(500).ConfigureAwait(true);
-            this.mainController.ToSetPriceUserGroup(asyncLoading: true);
+            this.mainController.ToSetPriceUserGroup(showInTaskbar: true);
             // Success is reported unconditionally, because the controller call gives nothing back
             // to check.
-            return new CommandResult(isSuccessful: true, message: string.Empty);
+            return new CommandResult(success: true, message: string.Empty);
         }
     }
 }

@@ -32,10 +32,10 @@ namespace Selratia.Ui.Commands
             // A 500 ms artificial delay shows the loading animation first. Execution then resumes
             // on the captured context for navigation.
             await parameters.StartArtificialDelayForLoadingAnimation(500).ConfigureAwait(true);
-            this.mainController.ToPrintOptions(asyncLoading: true);
+            this.mainController.ToPrintOptions(showInTaskbar: true);
             // Always reports success with an empty message, because the controller call returns no
             // result.
-            return new CommandResult(isSuccessful: true, message: string.Empty);
+            return new CommandResult(success: true, message: string.Empty);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Selratia.Ui.Commands
                 entity,
                 permissionRemoteCalculationAllowed,
                 permissionLocalCalculationAllowed,
-                isInDesignMode: !IsInProductionMode,
+                isInEditMode: !IsInProductionMode,
                 isInProductionMode: IsInProductionMode,
                 permissionEdit).ConfigureAwait(false);
             // The view model is initialised before it is shown, so the editor appears with the

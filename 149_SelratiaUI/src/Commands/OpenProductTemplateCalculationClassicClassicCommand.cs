@@ -31,9 +31,9 @@ namespace Selratia.Ui.Commands
             // A 500 ms loading animation runs first. The captured context is kept for the
             // controller call that follows.
             await parameters.StartArtificialDelayForLoadingAnimation(500).ConfigureAwait(true);
-            this.mainController.ToProductTemplateCalculation(asyncLoading: true);
+            this.mainController.ToProductTemplateCalculation(showInTaskbar: true);
             // Reports success unconditionally, because the controller call returns no result.
-            return new CommandResult(isSuccessful: true, message: string.Empty);
+            return new CommandResult(success: true, message: string.Empty);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Selratia.Ui.Commands
             await parameters.SetCurrentViewModelAsync(viewModel, cancellationToken)
                 .ConfigureAwait(false);
 
-            return new CommandResult(isSuccessful: true, message: string.Empty);
+            return new CommandResult(success: true, message: string.Empty);
         }
     }
 }

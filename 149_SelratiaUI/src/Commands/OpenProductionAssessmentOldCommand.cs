@@ -41,7 +41,7 @@ namespace Selratia.Ui.Commands
             // changes what the user sees during loading.
             await viewModel.InitAsync().ConfigureAwait(false);
 
-            return new CommandResult(isSuccessful: true, message: string.Empty);
+            return new CommandResult(success: true, message: string.Empty);
         }
     }
 }

@@ -5,6 +5,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.ProductionRecipe.ViewModels;
+using Selratia.Ui.Interfaces;
 
 namespace Selratia.Ui.Commands
 {

@@ -3,6 +3,7 @@ using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Constants.Permissions;
 using Selratia.Domain.DbEntities;
+using JobAggregate = Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.FolderAggregate;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
@@ -10,12 +11,14 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui.Modal;
+using Selratia.Ui.Modal.Services;
 using Selratia.Ui.Modal.Models;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
 using YesNoResult = Selratia.Domain.Commands.CommandResult<bool>;
 using static Selratia.Localization.Abstractions.LiteralsResx;
+using Selratia.Ui.Interfaces;
 
 
 namespace Selratia.Ui.Commands
@@ -279,7 +282,7 @@ namespace Selratia.Ui.Commands
             savedAnswer = myResponse.SavedAnswer;
 
             // Anything other than an explicit Yes, including no answer, maps to Clone.
-            updateElement = myResponse.UpdateElement ? ReplaceCloneAnswer.Update : ReplaceCloneAnswer.Clone;
+            updateElement = myResponse.UpdateElement ? ReplaceCloneAnswer.Replace : ReplaceCloneAnswer.Clone;
         }
 
         /// <summary>

@@ -103,8 +103,8 @@ namespace Selratia.Ui.Commands
 						{
 							// Setting tuple ends the wait loop below; the dialog callback is the
 							// only place that sets it.
-							tuple = new OverrideSaveAnswerTuple(YesNoCancelDialogSettings.GetButtonAnswer(result.MyResponse));
-						});
+							tuple = new OverrideSaveAnswerTuple(YesNoCancelDialogSettings.GetButtonAnswer(result.MyResponse), false);
+						}, false, ColibriModule.General);
 
 					parameters.CustomModalDialogProvider.PushCustomModalDialog(dialog);
 

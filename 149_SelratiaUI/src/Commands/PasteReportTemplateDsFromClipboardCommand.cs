@@ -110,7 +110,7 @@ namespace Selratia.Ui.Commands
 
 					messageBox.Show(message, LiteralsResx.INFORMATION, MessageBoxButtons.YesNo, m =>
 					{
-						tuple = new OverrideSaveAnswerTuple(ButtonAnswer.Convert(m));
+						tuple = new OverrideSaveAnswerTuple(ButtonAnswer.Convert(m), false);
 					});
 
 					// Blocks until the message box callback sets tuple; after the shared timeout
@@ -123,7 +123,7 @@ namespace Selratia.Ui.Commands
 
 					return tuple;
 				}),  
-				new OverrideCancelAllRenameQuestionSaveAnswer((_, _) => new OverrideSaveAnswerRenameTuple(ButtonAnswerEnum.Yes)),
+				new OverrideCancelAllRenameQuestionSaveAnswer((_, _) => new OverrideSaveAnswerRenameTuple(ButtonAnswerEnum.Yes, false)),
 				new OverrideFatalError(e => { ErrorHandler(mainViewModel, e); })
 			);
 
@@ -132,7 +132,7 @@ namespace Selratia.Ui.Commands
 
 		private void ErrorHandler(IMainViewModel mainViewModel, Exception exception)
 		{
-			mainViewModel.ShowMessage(LiteralsResx.Failed, LiteralsResx.ERROR, Selratia.Domain.Constants.ToastModel.ToastrTypeEnum.Info,
+			mainViewModel.ShowMessage(LiteralsResx.Failed, LiteralsResx.ERROR, Selratia.Domain.Constants.ToastModel.ToastrTypeEnum.Information,
 				Selratia.Domain.Constants.ToastModel.ToastrMessageTypeEnum.doesNotClose, exception);
 		}
 

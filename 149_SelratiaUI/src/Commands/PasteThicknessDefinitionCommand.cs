@@ -7,6 +7,7 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui.Interfaces;
+using Selratia.Ui.Modal;
 using Selratia.Ui.ThicknessDefinitionEditor.ViewModels;
 
 using System;

@@ -156,7 +156,7 @@ public class PreBrandSaveAsCommand : BaseCommandAsyncWithBaseResult<PreBrandSave
         // provider is given, the failure is silent.
         if (result.Success == false)
         {
-            toastProvider?.CreateToastr(result.Message, LiteralsResx.ERROR, ToastModel.ToastrTypeEnum.Red);
+            toastProvider?.CreateToastr(result.Message, LiteralsResx.ERROR, ToastModel.ToastrTypeEnum.Red, ToastModel.ToastrMessageTypeEnum.ToastError);
             return;
         }
 

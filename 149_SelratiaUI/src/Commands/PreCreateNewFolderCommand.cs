@@ -16,7 +16,6 @@ using ObriLin.Core.MessageBox;
 using Selratia.Framework.Architecture;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Localization.Abstractions;
-using BaseCommand = Selratia.Domain.Commands.BaseCommand;
 
 namespace Selratia.Ui.Commands;
 
@@ -91,7 +90,7 @@ public class PreCreateNewFolderCommand(
                 {
                     // Creation failures are shown in a message box, and the dialog still closes
                     // because true is returned below.
-                    parameters.RamphastosFolderMessageBox.Show(commandResult.Message, "", MessageBoxButtons.OK);
+                    parameters.RamphastosFolderMessageBox.Show(commandResult.Message, "", MessageBoxButtons.Ok);
                 }
                 else
                 {

@@ -9,7 +9,6 @@ using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Modal.Services;
 using Selratia.Ui.Toastr;
 using Selratia.Framework.Interfaces;
-using BaseCommand = Selratia.Domain.Commands.BaseCommand;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Localization.Abstractions;
 

@@ -73,7 +73,7 @@ namespace Selratia.Ui.Commands
                                                                                                                                                  parameters.Elements,
                                                                                                                                                  parameters.MainViewModel,
                                                                                                                                                  cancellationToken).ConfigureAwait(false),
-                                                                                   cancellationToken: cancellationToken);
+                                                                                   cancelAction: null, cancellationToken: cancellationToken);
             return CommandResult.CreateSuccessCommandResult();
         }
 
@@ -105,10 +105,10 @@ namespace Selratia.Ui.Commands
             {
                 Logger.Error(exception);
 
-                (mainViewModel as SelratiaViewModel)?.ShowErrorAndLogDetails(Logger, exception, Domain.Constants.SelratiaModule.SelratiaModuleEnum.Dashboard, nameof(OpenElementEventHandlerColorQualityAsync));
+                (mainViewModel as ColibriViewModel)?.ShowErrorAndLogDetails(Logger, exception, Domain.Constants.ColibriModule.ColibriModuleEnum.Dashboard, nameof(OpenElementEventHandlerColorQualityAsync));
             }
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.PreQuickColorQualityJobFromTemplateSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.PreQuickColorQualityJobFromTemplateColibriCommand;
     }
 }

@@ -53,7 +53,7 @@ namespace Selratia.Ui.Commands
         /// other elements.
         /// </summary>
         public bool CanExecute(PreRenameElementCommandParameters contextMenuParameters) => renameElementCommand.CanRename(contextMenuParameters.Entity, contextMenuParameters.FolderType);
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.PreRenameElementSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.PreRenameElementColibriCommand;
 
         protected override async Task<ICommandResultBase> OnExecuteAsync(PreRenameElementCommandParameters parameters, 
                                                                          CancellationToken cancellationToken)
@@ -135,7 +135,7 @@ namespace Selratia.Ui.Commands
                                        parameters.MainViewModel.ShowMessage(commandResult.Message,
                                                                             LiteralsResx.ERROR,
                                                                             ToastrTypeEnum.Popup,
-                                                                            ToastrMessageTypeEnum.Error);
+                                                                            ToastrMessageTypeEnum.ToastError);
                                    }
 
                                    return true;
@@ -147,7 +147,7 @@ namespace Selratia.Ui.Commands
         private static bool IsFolder(IPreviewElement entity) => entity is IPreviewFolder;
 
         private static string GetTypeName(ModelBase selectedElement) =>
-            selectedElement is ISelratiaTypeName typeName ? typeName.GetTypeDisplayName() : selectedElement.GetType().Name;
+            selectedElement is IColibriTypeName typeName ? typeName.GetTypeDisplayName() : selectedElement.GetType().Name;
 
         /// <summary>
         /// After either rename, the current folder is reloaded and its parent refreshed so the

@@ -25,7 +25,7 @@ namespace Selratia.Ui.Commands
         }
 
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.PriceCalculationSelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.PriceCalculationColibriCommand;
 
         protected override async Task<ICommandResultBase> OnExecuteAsync(IModalStackProviderAndMainViewModel parameters, CancellationToken cancellationToken)
         {

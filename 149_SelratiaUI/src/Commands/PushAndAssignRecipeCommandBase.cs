@@ -6,10 +6,12 @@ using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbModelFragments.Folder;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Hub.Services;
+using Selratia.Ui.Interfaces;
 
 namespace Selratia.Ui.Commands
 {

@@ -26,7 +26,7 @@ namespace Selratia.Ui.Commands
             this.pushUiService = pushUiService;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.PushAndForwardRecipeAndShadePhysicalCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.PushAndForwardRecipeAndShadePhysicalCommand;
 
         protected override Task<ICommandResultBase> OnExecuteAsync(SendRecipeToDestinationParameters parameters, CancellationToken cancellationToken)
         {

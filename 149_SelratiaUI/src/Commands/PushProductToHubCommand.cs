@@ -57,8 +57,8 @@ public class PushProductToHubCommand : BaseCommandAsyncWithBaseResult<PushProduc
                 commandParameters
                     .MainViewModel
                     .CurrentViewModel
-                    .CreateToastr(LiteralsResx.ProductPushSuccessMessage, LiteralsResx.ProductPushSuccessTitle, ToastModel.ToastrTypeEnum.Default,
-                        ToastModel.ToastrMessageTypeEnum.Success);
+                    .CreateToastr(LiteralsResx.ProductPushSuccessMessage, LiteralsResx.ProductPushSuccessTitle, ToastModel.ToastrTypeEnum.ToastColibri,
+                        ToastModel.ToastrMessageTypeEnum.ToastSuccess);
 
                 return CommandResult.CreateSuccessCommandResult();
             }
@@ -73,7 +73,7 @@ public class PushProductToHubCommand : BaseCommandAsyncWithBaseResult<PushProduc
             if (string.IsNullOrEmpty(nameViewModel.Name))
             {
                 commandParameters.RamphastosNameExistsMessageBox.Show(LiteralsResx.ProductNameCannotBeEmpty, "",
-                    MessageBoxButtons.OK, null);
+                    MessageBoxButtons.Ok, null);
 
                 return false;
             }
@@ -81,7 +81,7 @@ public class PushProductToHubCommand : BaseCommandAsyncWithBaseResult<PushProduc
             if (await this.hubProductService.ProductNameExistsInHubAsync(nameViewModel.Name, cancellationToken))
             {
                 commandParameters.RamphastosNameExistsMessageBox.Show(LiteralsResx.ProductNameExistsInHub, "",
-                    MessageBoxButtons.OK, null);
+                    MessageBoxButtons.Ok, null);
 
                 return false;
             }
@@ -92,7 +92,7 @@ public class PushProductToHubCommand : BaseCommandAsyncWithBaseResult<PushProduc
                     .MainViewModel
                     .CurrentViewModel
                     .CreateToastr(LiteralsResx.ProductPushSuccessMessage, LiteralsResx.ProductPushSuccessTitle, ToastModel.ToastrTypeEnum.HubPushSuccess,
-                        ToastModel.ToastrMessageTypeEnum.Success);
+                        ToastModel.ToastrMessageTypeEnum.ToastSuccess);
             }
             else
             {
@@ -100,7 +100,7 @@ public class PushProductToHubCommand : BaseCommandAsyncWithBaseResult<PushProduc
                     .MainViewModel
                     .CurrentViewModel
                     .CreateToastr(LiteralsResx.ProductPushFailedMessage, LiteralsResx.ProductPushFailedTitle, ToastModel.ToastrTypeEnum.HubPushSuccess,
-                        ToastModel.ToastrMessageTypeEnum.Error);
+                        ToastModel.ToastrMessageTypeEnum.ToastError);
             }
 
             // The dialog closes after a push attempt even when it failed, because the error toast

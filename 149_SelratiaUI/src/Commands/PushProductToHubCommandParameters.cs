@@ -16,7 +16,7 @@ public class PushProductToHubCommandParameters : ContextMenuParameters
     public PushProductToHubCommandParameters(IReadOnlyCollection<IPreviewElement> items, FolderType folderType, IMainViewModel mainViewModel,
         IModalStackProvider? modalStackProvider, RamphastosMessageBox ramphastosNameExistsMessageBox)
     {
-        Check.ArgumentNullCheck(items);
+        Check.ArgumentNullCheck(items, nameof(items));
 
         Items = items;
         FolderType = folderType;

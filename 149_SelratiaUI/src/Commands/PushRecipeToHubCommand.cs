@@ -2,6 +2,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Hub.Services;
+using Selratia.Domain.Commands;
 
 namespace Selratia.Ui.Commands;
 

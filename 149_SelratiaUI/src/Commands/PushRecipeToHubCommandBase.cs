@@ -7,6 +7,7 @@ using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.Hub.Services;
 using Selratia.Ui.Interfaces;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
 
 namespace Selratia.Ui.Commands;
 

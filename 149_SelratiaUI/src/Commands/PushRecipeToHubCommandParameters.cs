@@ -14,7 +14,7 @@ public class PushRecipeToHubCommandParameters : ContextMenuParameters
 {
     public PushRecipeToHubCommandParameters(IReadOnlyCollection<IPreviewElement> items, Guid folderOid, FolderType folderType, IToastProvider toastProvider)
     {
-        Check.ArgumentNullCheck(items);
+        Check.ArgumentNullCheck(items, nameof(items));
 
         Items = items;
         FolderOid = folderOid;

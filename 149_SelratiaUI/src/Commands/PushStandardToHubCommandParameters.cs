@@ -16,7 +16,7 @@ public class PushStandardToHubCommandParameters : ContextMenuParameters
     public PushStandardToHubCommandParameters(IReadOnlyCollection<IPreviewElement> items, FolderType folderType, IMainViewModel mainViewModel,
         IModalStackProvider? modalStackProvider, Guid folderOid, IToastProvider toastProvider)
     {
-        Check.ArgumentNullCheck(items);
+        Check.ArgumentNullCheck(items, nameof(items));
 
         Items = items;
         FolderType = folderType;

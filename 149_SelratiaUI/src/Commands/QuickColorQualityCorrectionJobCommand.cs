@@ -196,7 +196,7 @@ namespace Selratia.Ui.Commands
             // Without a folder type from the caller, the job is placed under ColorQuality. It
             // opens without being brought to the foreground.
             return new Tuple<ColorQualityOpenCommandParameters, IList<Recipe>>(new ColorQualityOpenCommandParameters(colorQuality,
-                contextMenuParameters.MainViewModel, contextMenuParameters.OptionalFolderType ?? FolderType.ColorQuality, bringToForeground: false), recipes);
+                contextMenuParameters.MainViewModel, contextMenuParameters.OptionalFolderType ?? FolderType.ColorQuality, newFromTemplate: false), recipes);
         }
     }
 }

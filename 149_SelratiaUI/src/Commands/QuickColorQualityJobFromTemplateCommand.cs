@@ -93,7 +93,7 @@ public class QuickColorQualityJobFromTemplateCommand : BaseCommandAsyncWithBaseR
         return false;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.QuickColorQualityJobFromTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.QuickColorQualityJobFromTemplateColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync
     (
@@ -190,9 +190,9 @@ public class QuickColorQualityJobFromTemplateCommand : BaseCommandAsyncWithBaseR
             // for every mismatching sample.
             messages.Add(message);
 
-            await parameters.MainViewModel.CreateToastrAsync(
+            parameters.MainViewModel.CreateToastr(
                 message,
-                whiteLabelService.ModuleName(SelratiaModule.ColorQuality),
+                whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                 ToastModel.ToastrTypeEnum.Warning,
                 ToastModel.ToastrMessageTypeEnum.Application
                 );
@@ -208,13 +208,13 @@ public class QuickColorQualityJobFromTemplateCommand : BaseCommandAsyncWithBaseR
         }
 
         var properties = await propertyTypeService.GetCustomPropertiesAsync(
-            CustomPropertiesType.ColorQualityJob
+            CustomPropertiesType.ColorQualityJob, cancellationToken
         ).ConfigureAwait(false);
         var target = await propertyTypeService.GetCustomPropertiesAsync(
-            CustomPropertiesType.ColorQualityTarget
+            CustomPropertiesType.ColorQualityTarget, cancellationToken
         ).ConfigureAwait(false);
         var sampleProperties = await propertyTypeService.GetCustomPropertiesAsync(
-            CustomPropertiesType.ColorQualitySample
+            CustomPropertiesType.ColorQualitySample, cancellationToken
         ).ConfigureAwait(false);
         // Job, target and sample property definitions are added first so that the values copied
         // from the elements below have a place to go.
@@ -255,7 +255,7 @@ public class QuickColorQualityJobFromTemplateCommand : BaseCommandAsyncWithBaseR
         // The open command replaces the current tab or opens a new one, and its result is returned
         // unchanged as this command's result.
         var commandResult = await openColorQualityCommand.ExecuteAsync(
-            new ColorQualityOpenCommandParameters(result, parameters.MainViewModel, FolderType.ColorQuality, replaceTabOrOpenNew: true),
+            new ColorQualityOpenCommandParameters(result, parameters.MainViewModel, FolderType.ColorQuality, newFromTemplate: true),
             cancellationToken
         ).ConfigureAwait(false);
 

@@ -49,7 +49,7 @@ namespace Selratia.Ui.Commands
             return true;
         }
 
-        public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.QuickCreateReportFromColorQualitySelratiaCommand;
+        public override ColibriCommandType ColibriCommandType => ColibriCommandType.QuickCreateReportFromColorQualityColibriCommand;
 
         protected override Task<ICommandResultBase> OnExecuteAsync(
             QuickCreateReportFromColorQualityContextMenuCommandParameters parameters,

@@ -195,8 +195,8 @@ public class
         return quality;
     }
 
-    public override SelratiaCommandType SelratiaCommandType =>
-        SelratiaCommandType.QuickCreateReportFromColorQualityReportTemplateSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType =>
+        ColibriCommandType.QuickCreateReportFromColorQualityReportTemplateColibriCommand;
 }
 
 public class QuickCreateReportFromColorQualityReportTemplateContextMenuCommandParameters : ContextMenuParameters

@@ -71,7 +71,7 @@ public class QuickStandardCommand :
         return i is IPreviewMeasurementHistoryModel;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.QuickStandardSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.QuickStandardColibriCommand;
 
     protected override async Task<ICommandResultBase?> OnExecuteAsync(
         OpenPreviewElementsCommandParameters parameters,

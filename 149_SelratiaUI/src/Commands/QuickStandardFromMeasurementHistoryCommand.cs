@@ -168,18 +168,18 @@ public class QuickStandardFromMeasurementHistoryCommand : BaseCommandAsyncWithBa
                 // the error toast.
                 IPreviewElement item = folderElement.FolderType.Enum switch
                 {
-                    FolderType.FolderTypeEnum.Catalog or FolderType.FolderTypeEnum.Standard => await SaveAsStandardOrCatalogAsync(
+                    FolderType.FolderTypeEnum.CatalogId or FolderType.FolderTypeEnum.StandardId => await SaveAsStandardOrCatalogAsync(
                             parameters,
                             args,
                             ct)
                         .ConfigureAwait(false),
-                    FolderType.FolderTypeEnum.Backing => await SaveAsSubstrateAsync(parameters, args, ct).ConfigureAwait(false),
+                    FolderType.FolderTypeEnum.BackingId => await SaveAsSubstrateAsync(parameters, args, ct).ConfigureAwait(false),
                     _ => throw new ArgumentOutOfRangeException(nameof(args.Folder.FolderType), folderElement.FolderType, "Unsupported folder type for this workflow.")
                 };
 
                 parameters.Root.CurrentViewModel.CreateToastr(LiteralsResx.SuccessfullySaved,
                     LiteralsResx.ColorSpec,
-                    ToastModel.ToastrTypeEnum.Info,
+                    ToastModel.ToastrTypeEnum.Information,
                     ToastModel.ToastrMessageTypeEnum.Language);
 
                 // Fire-and-forget: the handler returns right after saving while selection and
@@ -204,8 +204,8 @@ public class QuickStandardFromMeasurementHistoryCommand : BaseCommandAsyncWithBa
                         {
                             parameters.Root.CurrentViewModel.CreateToastr(LiteralsResx.OpeningElement,
                                 LiteralsResx.ColorSpec,
-                                ToastModel.ToastrTypeEnum.Info,
-                                ToastModel.ToastrMessageTypeEnum.Default);
+                                ToastModel.ToastrTypeEnum.Information,
+                                ToastModel.ToastrMessageTypeEnum.ToastInfo);
 
                             await SleepService.WaitAsync(TimeSpan.FromSeconds(2), ct);
                             // Opening the item touches the UI, so it is marshalled onto the
@@ -226,8 +226,8 @@ public class QuickStandardFromMeasurementHistoryCommand : BaseCommandAsyncWithBa
                 Logger.Error(e.Message, e);
                 parameters.Root.CurrentViewModel.CreateToastr(LiteralsResx.ErrorDuringSaving,
                     LiteralsResx.ERROR,
-                    ToastModel.ToastrTypeEnum.Info,
-                    ToastModel.ToastrMessageTypeEnum.Error,
+                    ToastModel.ToastrTypeEnum.Information,
+                    ToastModel.ToastrMessageTypeEnum.ToastError,
                     e);
             }
         };
@@ -319,7 +319,7 @@ public class QuickStandardFromMeasurementHistoryCommand : BaseCommandAsyncWithBa
         substrate.ChangeFolder(args.Folder.Oid);
 
         CustomPropertiesType customPropertiesType = CustomPropertiesType.SUBSTRATE;
-        IReadOnlyCollection<CustomProperties.Abstractions.PublishedLanguage.CustomPropertyTypeReadOnlyModel> properties =
+        IReadOnlyCollection<Selratia.CustomProperties.Abstractions.PublishedLanguage.CustomPropertyTypeReadOnlyModel> properties =
             await propertyTypeService.GetCustomPropertiesAsync(customPropertiesType, ct);
 
         // Adds the substrate custom property types that are defined but missing on the copied

@@ -46,7 +46,7 @@ public class RecipeCxF3ExportStreamCommand : BaseCommandSyncWithBaseResult<Recip
         parameters.Stream.Position = 0;
 
         var cxf = cxF3Exporter.Recipes(colibriStatusPoco.CxF3ExportSettings,
-            parameters.Results.Select(i => new ExportRecipe ( i)).ToArray());
+            parameters.Results.Select(i => new ExportRecipe ( i)).ToArray(), null);
 
         cxF3StreamWriter.WriteToStream(parameters.Stream, cxf);
         // The stream is rewound again so the caller can read the export from the start without

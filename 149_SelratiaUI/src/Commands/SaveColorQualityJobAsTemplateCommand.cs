@@ -114,11 +114,12 @@ namespace Selratia.Ui.Commands
                 OpenFolder, [ FolderType.ColorQualityTemplate
                 ],
                 ColibriModule.ColorQuality,
+                folderOid: null,
                 nameSuggestion: parameters.NameSuggestion,
-                onClickCancel: () =>
+                cancelAction: () =>
                 {
                 },
-                existsInFolder: colorQualityUiService.DoesItemWithThisNameAlreadyExistInFolderAsyncDelegate,
+                doesItemWithThisNameAlreadyExistInFolderAsyncDelegate: colorQualityUiService.DoesItemWithThisNameAlreadyExistInFolderAsyncDelegate,
                 cancellationToken: cancellationToken).ConfigureAwait(false);
 
             // Success is returned once the dialog call completes; the save itself happens in
@@ -151,7 +152,7 @@ namespace Selratia.Ui.Commands
 
                 (parameters.MainViewModel as ColibriViewModel)?.CreateToastr(
                     LiteralsResx.SuccessfullySaved,
-                    LiteralsResx.INFORMATION);
+                    LiteralsResx.INFORMATION, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastSuccess);
             }
         }
 

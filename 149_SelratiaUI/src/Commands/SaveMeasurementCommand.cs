@@ -72,7 +72,7 @@ namespace Selratia.Ui.Commands
                     return Task.CompletedTask;
                 },
                 [ FolderType.Standard ],
-                cancellationToken: cancellationToken
+                cancelAction: null, cancellationToken: cancellationToken
             );
 
             // Polls every 10 ms until the modal closes; cancelling the token throws from
@@ -115,7 +115,7 @@ namespace Selratia.Ui.Commands
                 ((colibriViewModel as ObriLin.Core.RamphastosViewModel)
                         ?.Root as IModalStackProvider)
                 ?.ModalStackViewModel.PushModalDialog(LiteralsResx.NAME_EXISTS_IN_FOLDER, changeNameViewModel,
-                    LiteralsResx.RENAME, LiteralsResx.CANCEL, okFunc: async () =>
+                    LiteralsResx.RENAME, LiteralsResx.CANCEL, action: async () =>
                     {
                         // The new name is written to the measurement before it is checked, so a
                         // rejected name stays on the object.
@@ -127,7 +127,7 @@ namespace Selratia.Ui.Commands
                             Logger.ErrorFormat("New Name already exists {0}",
                                 jobMeasurement.Name);
                             colibriViewModel.CreateToastr(LiteralsResx.NameAlreadyExists,
-                                whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Error);
+                                whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
                             // Returning false keeps the rename dialog open so the user can try
                             // another name.
                             return false;
@@ -139,8 +139,8 @@ namespace Selratia.Ui.Commands
                             AmountTypeEnum.Percent, ct);
                         return true;
                     },
-                    cancelFunc: () => true,
-                    modalDialogSize: ModalDialogSize.Small);
+                    cancelAction: () => true,
+                    size: ModalDialogSize.Small);
             }
             else
             {

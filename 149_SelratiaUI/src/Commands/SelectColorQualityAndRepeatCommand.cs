@@ -62,7 +62,7 @@ namespace Selratia.Ui.Commands
             modalViewModel = await libraryUiService.SelectColorQualityFromModalLibraryAsync(
                 parameters.CurrentViewModel,
                 async (s, e) => { await OpenElementEventHandlerColorQuality(e, parameters, cancellationToken).ConfigureAwait(false);},
-                cancellationToken: cancellationToken).ConfigureAwait(false);
+                cancelAction: null, cancellationToken: cancellationToken).ConfigureAwait(false);
 
             return new CommandResult(true, String.Empty);
         }

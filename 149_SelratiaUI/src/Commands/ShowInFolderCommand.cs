@@ -114,5 +114,5 @@ public class ShowInFolderCommand : BaseCommandAsyncWithBaseResult<ShowInFolderCo
         return new CommandResult(false, string.Empty);
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.ShowInFolderSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.ShowInFolderColibriCommand;
 }

@@ -23,7 +23,7 @@ public class SmnxImporterViewModelCommand : BaseCommandSync<ImportExportViewMode
         this.objectFactory = objectFactory;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.SmnxImporterViewModelSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.SmnxImporterViewModelColibriCommand;
 
     /// <summary>
     /// The name is read from the localized resource on each access, so it follows the current UI

@@ -63,7 +63,7 @@ public class SwapStandardCommand : BaseCommandAsyncWithBaseResult<SwapStandardCo
                && contextMenuParameters.MeasurementToSwap != null;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.SwapStandardSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.SwapStandardColibriCommand;
 
     protected override async Task<ICommandResultBase> OnExecuteAsync(Parameters parameters, CancellationToken cancellationToken)
     {
@@ -155,8 +155,8 @@ public class SwapStandardCommand : BaseCommandAsyncWithBaseResult<SwapStandardCo
     /// </summary>
     private ColorQuality SwapStandard(Parameters parameters)
     {
-        ThrowIfNull(parameters.ColorQuality);
-        ThrowIfNull(parameters.MeasurementToSwap);
+        ArgumentNullException.ThrowIfNull(parameters.ColorQuality);
+        ArgumentNullException.ThrowIfNull(parameters.MeasurementToSwap);
         
         ColorQuality colorQualityToSwap = parameters.ColorQuality;
         JobMeasurement measurementToSwap = parameters.MeasurementToSwap;
@@ -188,7 +188,7 @@ public class SwapStandardCommand : BaseCommandAsyncWithBaseResult<SwapStandardCo
         JobMeasurement clonedStandardMeasurement = jobMeasurementFactory.Create(
             measurementToSwap,
             colorQuality.DefaultCondition,
-            colorQuality.Conditions);
+            colorQuality.Conditions, null);
         
         // Sequence metadata is carried over only when the current target is an
         // AbstractJobSequence; otherwise null is passed.
@@ -238,7 +238,7 @@ public class SwapStandardCommand : BaseCommandAsyncWithBaseResult<SwapStandardCo
         {
             JobMeasurement clonedMeasurement = jobMeasurementFactory.Create(measurement, 
                 colorQualityClone.DefaultCondition, 
-                colorQualityClone.Conditions);
+                colorQualityClone.Conditions, null);
             
             sequenceWithMeasurementClone.AddMeasurement(clonedMeasurement, colorQuality.DefaultCondition);
         }

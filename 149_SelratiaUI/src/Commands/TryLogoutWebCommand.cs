@@ -30,7 +30,7 @@ public class TryLogoutWebCommand(IColibriLoggerSingleton logger, ILoginStateCont
             // The current view is replaced with an empty view model before the login state
             // changes, so no view that depends on the session remains shown. The value 10000 is
             // passed through as given.
-            await parameters.ForceSetCurrentViewModelAsync(new ColibriEmptyViewModel(), cancellationToken, 10000).ConfigureAwait(false);
+            await parameters.ForceSetCurrentViewModelAsync(new SelratiaEmptyViewModel(), cancellationToken, 10000).ConfigureAwait(false);
             // The state changes before the transition, so the login screen opens already logged
             // out.
             await loginStateController.ToLogoutStateAsync(cancellationToken).ConfigureAwait(false);
@@ -51,7 +51,7 @@ public class TryLogoutWebCommand(IColibriLoggerSingleton logger, ILoginStateCont
                                            // The non-short-circuit | evaluates both sides, so
                                            // CanClose() is called even when the view is already
                                            // empty.
-                                           if (parameters.CurrentViewModel is ColibriEmptyViewModel | (parameters.CurrentViewModel as IClosableAware)?.CanClose() == true)
+                                           if (parameters.CurrentViewModel is SelratiaEmptyViewModel | (parameters.CurrentViewModel as IClosableAware)?.CanClose() == true)
                                            {
                                                await loginStateController.ToLogoutStateAsync(cancellationToken).ConfigureAwait(false);
                                                await parameters.DoTransitionToLoginAsync(cancellationToken).ConfigureAwait(false);
@@ -61,7 +61,7 @@ public class TryLogoutWebCommand(IColibriLoggerSingleton logger, ILoginStateCont
                                                // The view still cannot close here, so it is forced
                                                // to an empty view model with 0 passed instead of
                                                // 10000, then logout continues the same way.
-                                               await parameters.ForceSetCurrentViewModelAsync(new ColibriEmptyViewModel(), cancellationToken, 0).ConfigureAwait(false);
+                                               await parameters.ForceSetCurrentViewModelAsync(new SelratiaEmptyViewModel(), cancellationToken, 0).ConfigureAwait(false);
                                                await loginStateController.ToLogoutStateAsync(cancellationToken).ConfigureAwait(false);
                                                await parameters.DoTransitionToLoginAsync(cancellationToken).ConfigureAwait(false);
                                            }

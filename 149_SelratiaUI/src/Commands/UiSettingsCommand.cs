@@ -18,7 +18,7 @@ public class UiSettingsCommand : BaseCommandSync<UiSettingsViewModel>, IUserSett
     {
         this.objectFactory = objectFactory;
     }
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.UiSettingsSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.UiSettingsColibriCommand;
 
     protected override UiSettingsViewModel OnExecute()
     {

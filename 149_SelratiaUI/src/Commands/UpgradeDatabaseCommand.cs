@@ -20,7 +20,7 @@ public class UpgradeDatabaseCommand : BaseCommandSync<bool>
         this.mainController = mainController;
     }
     
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.UpgradeDatabaseSelratiaCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.UpgradeDatabaseColibriCommand;
 
     protected override bool OnExecute()
     {

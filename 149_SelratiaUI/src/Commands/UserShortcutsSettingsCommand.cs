@@ -21,7 +21,7 @@ public class UserShortcutsSettingsCommand : BaseCommandSync<UserShortcutSettings
         this.objectFactory = objectFactory;
     }
 
-    public override SelratiaCommandType SelratiaCommandType => SelratiaCommandType.UserShortcutsSettingsCommand;
+    public override ColibriCommandType ColibriCommandType => ColibriCommandType.UserShortcutsSettingsCommand;
 
     protected override UserShortcutSettingsViewModel OnExecute()
     {

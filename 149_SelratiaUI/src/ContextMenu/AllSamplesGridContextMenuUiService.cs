@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain;
+using Constants = Selratia.Domain.Constants;
 using Selratia.Domain.Commands;
 using Selratia.Domain.DataContext.DataSource.Interface;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;

@@ -24,7 +24,7 @@ public class ContextMenuItem<T> : MenuLeaf, IContextMenuItem where T : IContextM
         string fontAwesomeCssClass = null)
         : base(isRightAligned,
             imageCssClass,
-            fontAwesomeCssClass)
+            fontAwesomeCssClass, false, false)
     {
         // All three arguments are required; a null throws at construction rather than later when
         // the menu is rendered.

@@ -236,7 +236,7 @@ public class ContextMenuUiService
         menuGroups.Add(new MenuGroup([..new List<MenuNode>
             {
                 new ContextMenuItem<ShowInFolderCommandParameters>(
-                    new ShowInFolderCommandParameters(items, mainViewModel), showInFolderCommand,
+                    new ShowInFolderCommandParameters(items, mainViewModel, dataViewModel as DataViewModel), showInFolderCommand,
                     showInFolderCommand.Identifier)
             }
             .Where(i => i != null)]));
@@ -996,7 +996,7 @@ public class ContextMenuUiService
             // runs with CancellationToken.None, so once loading finishes it can no longer be
             // cancelled from the toast.
             ICommandResultBase commandResult = await exportToClipboardCommand.ExecuteAsync(
-                new ExportToClipboardCommand.Parameters(new ReadOnlyCollection<IPreviewElement>(loadedElements.IgnoringCast<IPreviewElement>().ToList()), folderType, mainViewModel, mainViewModel as IModalStackProvider),
+                new ExportToClipboardCommand.Parameters(new System.Collections.ObjectModel.ReadOnlyCollection<IPreviewElement>(loadedElements.IgnoringCast<IPreviewElement>().ToList()), folderType, mainViewModel, mainViewModel as IModalStackProvider),
                 CancellationToken.None).ConfigureAwait(false);
             // The toast is marked done (3 of 3) again after the export.
             dataViewModel.ShowNotLoading();

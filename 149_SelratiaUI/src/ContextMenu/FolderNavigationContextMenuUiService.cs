@@ -20,6 +20,7 @@ using Selratia.Ui.Main.Models;
 using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Modal.Services;
+using Selratia.Domain.Abstractions.Factory;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Domain.Interfaces.Biz.AppState;
 using ObriLin.Core.MessageBox;
@@ -123,7 +124,7 @@ public class FolderNavigationContextMenuUiService
                             currentFolder.FolderTypeClass,
                             customModalDialogProvider,
                             mainViewModel,
-                            dataViewModel),
+                            dataViewModel, true),
                         prePasteCommand, prePasteCommand.Identifier),
                 ]),
                 new MenuGroup(
@@ -213,7 +214,7 @@ public class FolderNavigationContextMenuUiService
                     new ContextMenuItem<DeleteCommandParameters>(
                         new DeleteCommandParameters([currentFolder],
                             mainViewModel.CurrentViewModel,
-                            currentFolder.FolderTypeClass), deleteFolderCommand, deleteFolderCommand.Identifier)
+                            currentFolder.FolderTypeClass, Guid.Empty), deleteFolderCommand, deleteFolderCommand.Identifier)
                 ]),
                 new MenuGroup(
                 [
@@ -256,13 +257,13 @@ public class FolderNavigationContextMenuUiService
             var toastr = await dataViewModel.CreateToastrAsync(
                     $"{LiteralsResx.PastingInFolder} {currentSelectedFolder.Name}",
                     LiteralsResx.PASTING,
-                    ToastrTypeEnum.INFORMATIONAL, ToastrMessageTypeEnum.MESSAGE, 2, 1,
+                    ToastrTypeEnum.Information, ToastrMessageTypeEnum.Message, 2, 1,
                     () => linkedToken.Cancel())
                 .ConfigureAwait(false);
             
             var commandResult = await prePasteCommand.ExecuteAsync(new PrePasteCommandParameters(
                     currentSelectedFolder.Oid, currentFolderType,
-                    customModalDialogProvider, mainViewModel, dataViewModel),
+                    customModalDialogProvider, mainViewModel, dataViewModel, true),
                     linkedToken.Token)
                 .ConfigureAwait(false);
 
@@ -290,7 +291,7 @@ public class FolderNavigationContextMenuUiService
 
             // This toast is raised whatever the copy result reports.
             dataViewModel.CreateToastr(string.Format(LiteralsResx.FolderCopiedMessage, currentSelectedFolder.Name), LiteralsResx.FolderCopied,
-                ToastrTypeEnum.INFORMATIONAL);
+                ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastInfo);
             return commandResult;
         }
 
@@ -301,7 +302,7 @@ public class FolderNavigationContextMenuUiService
 
             // This toast is raised whatever the cut result reports.
             dataViewModel.CreateToastr(string.Format(LiteralsResx.FolderCutMessage, currentSelectedFolder.Name), LiteralsResx.FolderCutTitle,
-                ToastrTypeEnum.INFORMATIONAL);
+                ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastInfo);
             return commandResult;
         }
 
@@ -341,7 +342,7 @@ public class FolderNavigationContextMenuUiService
                                         await dataViewModel
                                             .CreateToastrAsync(LiteralsResx.Deleting, LiteralsResx.INFORMATION,
                                                 ToastModel.FromColibriModule(colibriModule).TypeEnum,
-                                                ToastrMessageTypeEnum.MESSAGE, 5, 0)
+                                                ToastrMessageTypeEnum.Message, 5, 0)
                                             .ConfigureAwait(false);
                                     // The parent is read before the folder is deleted. It is then
                                     // used to refresh the view and navigate there, since the
@@ -369,7 +370,7 @@ public class FolderNavigationContextMenuUiService
                                     else
                                     {
                                         logger.ErrorFormat("Could not successfully delete the selected entities. Reason: '{0}.", deletionResult.Message);
-                                        dataViewModel.ShowMessage(deletionResult.Message, LiteralsResx.ERROR, ToastrTypeEnum.INFORMATIONAL, ToastrMessageTypeEnum.ERROR);
+                                        dataViewModel.ShowMessage(deletionResult.Message, LiteralsResx.ERROR, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastError);
                                     }
                                 }
                                 catch (Exception e)

@@ -22,7 +22,7 @@ public static class LibraryUiProgressService
         // Creates the toast once, up front, so every later progress report updates the same toast
         // through its id.
         var toastrOid = await toastProvider.CreateToastrAsync(LiteralsResx.Started, LiteralsResx.INFORMATION,
-            Domain.Constants.ToastModel.ToastrTypeEnum.Info, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Else,
+            Domain.Constants.ToastModel.ToastrTypeEnum.Information, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Else,
             10, 0, () => { });
         // Progress<T> raises this callback on the captured synchronization context, if there is
         // one. Blocking it with Wait holds that thread until each toast update finishes.

@@ -9,7 +9,7 @@ namespace Selratia.Ui.ContextMenu;
 /// Clipboard service that skips any dialog and runs the follow-up task directly. The modal stack,
 /// main view model and name are ignored.
 /// </summary>
-public class LocalSelratiaUiClipboardService : ISelratiaUiClipboardService
+public class LocalSelratiaUiClipboardService : IColibriUiClipboardService
 {
     public async Task<bool> SetStringAsync(IModalStackProvider modalStackProvider, IMainViewModel mainViewModel, string name,
         Func<Task<bool>> taskAfterOk)

@@ -12,7 +12,7 @@ namespace Selratia.Ui.ContextMenu;
 /// File service that exchanges files through the main view model's upload and download slots
 /// instead of native file dialogs. The filter only contributes the file ending when saving.
 /// </summary>
-public class RamphastosSelratiaUiFileService : ISelratiaUiFileService
+public class RamphastosSelratiaUiFileService : IColibriUiFileService
 {
     public Task<Func<Stream>> SelectFileAsync(IMainViewModel mainViewModel, FileDialogFilter fileFilter)
     {

@@ -11,7 +11,7 @@ namespace Selratia.Ui.ContextMenu;
 /// Clipboard service for the browser client, where text cannot always pass through the system
 /// clipboard, so a modal dialog lets the user paste or copy the text by hand.
 /// </summary>
-public class WebSelratiaUiClipboardService : ISelratiaUiClipboardService
+public class WebSelratiaUiClipboardService : IColibriUiClipboardService
 {
     private readonly IClipboardHelper clipboardHelper;
 
@@ -49,7 +49,7 @@ public class WebSelratiaUiClipboardService : ISelratiaUiClipboardService
         // The result is true only when a dialog was pushed; the OK handler's outcome is not part
         // of this return value.
         return modalStackProvider.ModalStackViewModel.PushModalDialog(Localization.Abstractions.LiteralsResx.DoPaste,
-            dialog: pasteViewModel, Localization.Abstractions.LiteralsResx.OK,
+            viewModel: pasteViewModel, Localization.Abstractions.LiteralsResx.OK,
             Localization.Abstractions.LiteralsResx.CANCEL, async () =>
             {
                 try
@@ -65,11 +65,11 @@ public class WebSelratiaUiClipboardService : ISelratiaUiClipboardService
                     log.Error(exception);
 
                     // The error is only shown to the user when the main view model is a
-                    // SelratiaViewModel; otherwise it is logged and nothing more.
-                    if (mainViewModel is SelratiaViewModel selratiaViewModel)
+                    // ColibriViewModel; otherwise it is logged and nothing more.
+                    if (mainViewModel is ColibriViewModel selratiaViewModel)
                     {
                         selratiaViewModel.ShowErrorAndLogDetails(log, exception,
-                            Domain.Constants.SelratiaModule.SelratiaModuleEnum.DataBrowser, nameof(SetStringAsync));
+                            Domain.Constants.ColibriModule.ColibriModuleEnum.DataBrowser, nameof(SetStringAsync));
                     }
 
                     return false;
@@ -93,7 +93,7 @@ public class WebSelratiaUiClipboardService : ISelratiaUiClipboardService
         pasteViewModel.InitForCopy(name, value);
 
         return modalStackProvider.ModalStackViewModel.PushModalDialog(Localization.Abstractions.LiteralsResx.DoPaste,
-            dialog: pasteViewModel, Localization.Abstractions.LiteralsResx.OK,
+            viewModel: pasteViewModel, Localization.Abstractions.LiteralsResx.OK,
             Localization.Abstractions.LiteralsResx.CANCEL, async () =>
             {
                 try
@@ -108,10 +108,10 @@ public class WebSelratiaUiClipboardService : ISelratiaUiClipboardService
                 {
                     log.Error(exception);
 
-                    if (mainViewModel is SelratiaViewModel selratiaViewModel)
+                    if (mainViewModel is ColibriViewModel selratiaViewModel)
                     {
                         selratiaViewModel.ShowErrorAndLogDetails(log, exception,
-                            Domain.Constants.SelratiaModule.SelratiaModuleEnum.DataBrowser, nameof(GetStringAsync));
+                            Domain.Constants.ColibriModule.ColibriModuleEnum.DataBrowser, nameof(GetStringAsync));
                     }
 
                     return false;

@@ -25,6 +25,9 @@ using Selratia.Ui.AbsorbencyDefinitionEditor.Models;
 using Selratia.Ui.ColorQualityEditor.Models.Tabs.Limit.LimitSummary;
 using Selratia.Domain.DbModelFragments.Folder;
 using Selratia.Ui.CustomPropertyEditor.Models;
+using Selratia.Domain.DbModelFragments.QualityControl;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
+using Selratia.Domain.DbModelFragments.Standards;
 
 namespace Selratia.Ui.Grid
 {

@@ -3,7 +3,7 @@ using Selratia.Domain.Commands;
 
 namespace Selratia.Ui.Interfaces
 {
-    public interface IConversionCommand<in TParameters, out TResult> : IBaseCommandSync<TParameters, TResult>
+    public interface IConversionCommand<in TParameters, out TResult> : ICommand, IBaseCommandSync<TParameters, TResult>
         where TResult : ColibriViewModel
     {
         /// <summary>

@@ -6,7 +6,7 @@ namespace Selratia.Ui.Interfaces;
 /// <summary>
 /// Import or export command that runs synchronously and returns a view model.
 /// </summary>
-public interface IImportExportCommand<in TParameters, out TResult> : IBaseCommandSync<TParameters, TResult>
+public interface IImportExportCommand<in TParameters, out TResult> : ICommand, IBaseCommandSync<TParameters, TResult>
     where TResult : ColibriViewModel
 {
     /// <summary>

@@ -6,7 +6,6 @@ using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using ObriLin.Core.Commands;
-using Constants;
 
 /// <summary>
 /// Implements IMainControllerPoco with no navigation: every method throws NotImplementedException,

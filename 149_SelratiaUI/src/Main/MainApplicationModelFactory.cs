@@ -1,6 +1,5 @@
 namespace Selratia.Ui.Main;
 
-using Constants;
 using Selratia.Licensing.Abstractions;
 using ObriLin.Core;
 using ObriLin.Core.Serialization;

@@ -107,7 +107,7 @@ namespace Selratia.Ui.Main
             Import(new EditSpectrumConditionsViewModule());
             Import(new DataAnalyticsModule());
             Import(new CxF3SettingsModule());
-            Import(new SelratiaStartMeasureApp());
+            Import(new ColibriStartMeasureApp());
             Import(new PlaygroundSubModule());
             Import(new GlobalSettingsModule());
             Import(new UserSettingsModule());

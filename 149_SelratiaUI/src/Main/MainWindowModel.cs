@@ -19,6 +19,7 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Interfaces;
+using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Ui.Main
 {
@@ -26,18 +27,18 @@ namespace Selratia.Ui.Main
     /// Window model for the main screen. It owns the root MainViewModel, turns "main/..." routes
     /// into child view models, and switches to the login application when the user is logged out.
     /// </summary>
-    public class MainWindowModel : SelratiaWindowModel, IMainWindowModel
+    public class MainWindowModel : ColibriWindowModel, IMainWindowModel
     {
         private readonly IObjectFactory objectFactory;
         private readonly LoginApplicationModelFactory loginApplicationModelFactory;
         private readonly IColibriLogger log;
         private readonly IApplicationHelper applicationHelper;
         private readonly IAppType appType;
-        private readonly ISelratiaSessionIdGenerator selratiaSessionIdGenerator;
+        private readonly IColibriSessionIdGenerator selratiaSessionIdGenerator;
         private readonly ISamlSsoConfiguration samlSsoConfiguration;
         private readonly IAadb2cConfiguration aadb2cConfiguration;
 
-        public MainWindowModel(IObjectFactory objectFactory, LoginApplicationModelFactory loginApplicationModelFactory, IColibriLogger log, IApplicationHelper applicationHelper, IAppType appType, ISelratiaSessionIdGenerator selratiaSessionIdGenerator, ISamlSsoConfiguration samlSsoConfiguration, IAadb2cConfiguration aadb2cConfiguration)
+        public MainWindowModel(IObjectFactory objectFactory, LoginApplicationModelFactory loginApplicationModelFactory, IColibriLogger log, IApplicationHelper applicationHelper, IAppType appType, IColibriSessionIdGenerator selratiaSessionIdGenerator, ISamlSsoConfiguration samlSsoConfiguration, IAadb2cConfiguration aadb2cConfiguration)
         {
             this.objectFactory = objectFactory;
             this.loginApplicationModelFactory = loginApplicationModelFactory;
@@ -191,7 +192,7 @@ namespace Selratia.Ui.Main
                         if (routeParams.Length > 0)
                         {
                             routeParams = routeParams.Remove(0, 1);
-                            var arguments = routeParams.Split("/").ToList();
+                            var arguments = routeParams.Split('/').ToList();
                             var subRoute = arguments.First();
                             string[] subRouteArguments = arguments.Skip(1).ToArray();
 
@@ -235,10 +236,10 @@ namespace Selratia.Ui.Main
         public override RamphastosViewModel OnRouteNotFound()
         {
             log.Debug("Route not found.");
-            if (RootViewModel is SelratiaViewModel viewModel)
+            if (RootViewModel is ColibriViewModel viewModel)
             {
                 // Shows a routing error toast, then keeps the current root view model displayed.
-                viewModel.ShowMessage(LiteralsResx.CouldNotFindRouteOrError, LiteralsResx.RoutingError, ToastrTypeEnum.Success, ToastrMessageTypeEnum.Warning, new ExceptionWithStacktrace());
+                viewModel.ShowMessage(LiteralsResx.CouldNotFindRouteOrError, LiteralsResx.RoutingError, ToastrTypeEnum.Success, ToastrMessageTypeEnum.ToastWarning, new ExceptionWithStacktrace());
             }
             
             return RootViewModel;

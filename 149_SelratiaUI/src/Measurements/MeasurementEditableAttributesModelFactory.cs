@@ -62,6 +62,6 @@ public class MeasurementEditableAttributesModelFactory
 
         // Name and memo start empty; thickness, concentration and boundary condition are carried
         // over from the target measurement, and gloss is not set.
-        return new MeasurementEditableAttributesModel("", mustHaveThickness, targetMeasurement.Thickness, targetMeasurement.Concentration, "", targetMeasurement.KubelkaMunkBoundaryCondition, properties);
+        return new MeasurementEditableAttributesModel("", mustHaveThickness, targetMeasurement.Thickness, targetMeasurement.Concentration, "", targetMeasurement.KubelkaMunkBoundaryCondition, properties, null);
     }
 }

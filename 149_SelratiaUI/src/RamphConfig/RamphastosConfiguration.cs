@@ -17,7 +17,6 @@ using ObriLin.Core.Localization;
 using ObriLin.Core.Logging;
 using ObriLin.Core.Routing;
 using ObriLin.Core.Serialization;
-using CultureFactory = ObriLin.Core.Threading.CultureFactory;
 
 namespace Selratia.Ui.RamphConfig
 {
@@ -163,7 +162,7 @@ namespace Selratia.Ui.RamphConfig
                 MosaicModule.CustomerMainBackground,
                 MosaicModule.CustomerMainBackgroundDarkMode,
 
-                MosaicModule.ColibriLogo32,
+                MosaicModule.SelratiaLogo32,
 
                 MosaicModule.CustomerLibraryLogo,
                 MosaicModule.CustomerLibraryColorSpecLogo,

@@ -32,7 +32,7 @@ namespace Selratia.BusinessLayer
         private int resultSequence;
         private bool autoFixIngredients;
         private ResultDS result;
-        private OPTIMIZATION_TYPE optimizationType = OPTIMIZATION_TYPE.AUTOMATIC;
+        private OPTIMIZATION_TYPE optimizationType = OPTIMIZATION_TYPE.FROM_TEMPLATE;
         private KeyValuePairs seWarnings;
 
         /// <summary>
@@ -94,8 +94,8 @@ namespace Selratia.BusinessLayer
                 // AUTOMATIC keeps the contrast setting as it was loaded. SHADE_MATCHING turns
                 // contrast optimization off, and every other explicit type turns it on. The change
                 // is written into the shared calculation parameters, not into a copy.
-                if(this.optimizationType!=OPTIMIZATION_TYPE.AUTOMATIC)
-                    this.calculationParams.CalculationParameters[0].DisableContrastOptimization = this.optimizationType == OPTIMIZATION_TYPE.SHADE_MATCHING;
+                if(this.optimizationType!=OPTIMIZATION_TYPE.FROM_TEMPLATE)
+                    this.calculationParams.CalculationParameters[0].DisableContrastOptimization = this.optimizationType == OPTIMIZATION_TYPE.DELTAE_ONLY;
 
                 colormatch.CalculateCorrectionRecipeII(this.correctedRecipe, recipeSummaries, this.physicalSample, this.physicalSampleBacking, this.targetSample, this.colorantSet, this.backing, 
                     this.calculationParams, this.expertSystemParams, this.formulationParams, this.combinatoricsParams, false);

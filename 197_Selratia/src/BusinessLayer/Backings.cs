@@ -21,7 +21,7 @@ namespace Selratia.BusinessLayer
         public Backings()
         {
             folderDO = new FolderDO(FolderType.Backing);
-            sampleDO = new SampleDO(SAMPLE_TYPE.BACKING);
+            sampleDO = new SampleDO(SAMPLE_TYPE.Backing);
         }
 
         #region Overridden from IBacking
@@ -85,8 +85,8 @@ namespace Selratia.BusinessLayer
         public SampleBO GetCalibrationBackings()
         {
             SampleBO ds = new SampleBO();
-            sampleDO.GetSamples(ds, SAMPLE_TYPE.CALIBRATIONBACKING);
-            sampleDO.GetSamples(ds, SAMPLE_TYPE.BACKING);
+            sampleDO.GetSamples(ds, SAMPLE_TYPE.Calibration_Backing);
+            sampleDO.GetSamples(ds, SAMPLE_TYPE.Backing);
             return ds;
         }
 

@@ -15,6 +15,7 @@ using Selratia.Data.ColorantSet;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Domain.Constants;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
@@ -744,27 +745,27 @@ namespace Selratia.BusinessLayer
 
                 switch (deltaType)
                 {
-                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE_CMC:
+                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC:
                         {
                             batchDeltaE = cdRow.CMC;
                             break;
                         }
-                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE_Hunter:
+                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.Hunter:
                         {
                             batchDeltaE = cdRow.dE_Hunter;
                             break;
                         }
-                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE_00:
+                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000:
                         {
                             batchDeltaE = cdRow.E00;
                             break;
                         }
-                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE94:
+                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E94:
                         {
                             batchDeltaE = cdRow.E94;
                             break;
                         }
-                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE_FMC2:
+                    case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.FMC2:
                         {
                             batchDeltaE = cdRow.FMC2;
                             break;
@@ -808,7 +809,7 @@ namespace Selratia.BusinessLayer
                         var numPigments = 0;
                         foreach (SampleDS.SolidRecipeRow oldSolidRecipeRow in oldRecipeSample.SolidRecipe)
                         {
-                            if (oldSolidRecipeRow.Ingredient_Type == (int)INGREDIENT_TYPE.PIGMENT)
+                            if (oldSolidRecipeRow.Ingredient_Type == (int)IngredientType.Pigment)
                             {
                                 oldPigmentLoad += oldSolidRecipeRow.Concentration;
                                 numPigments++;
@@ -823,7 +824,7 @@ namespace Selratia.BusinessLayer
                             // total is fixed through the sum limits: binder fix = load, colorants
                             // fix = 100 - load. Example: 30% pigment gives BinderFix 30 and
                             // ColorantsFix 70.
-                            if (numPigments > 1 || ingredientRow == null || ingredientRow.IngredientType != (int)INGREDIENT_TYPE.PIGMENT)
+                            if (numPigments > 1 || ingredientRow == null || ingredientRow.IngredientType != (int)IngredientType.Pigment)
                             {
 
                                 combinatoricsParametersBo.SumLimits[0].BinderFix = oldPigmentLoad;
@@ -897,27 +898,27 @@ namespace Selratia.BusinessLayer
 
                         switch (deltaType)
                         {
-                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE_CMC:
+                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC:
                                 {
                                     initialDeltaE = cdRowInitialColor.CMC;
                                     break;
                                 }
-                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE_Hunter:
+                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.Hunter:
                                 {
                                     initialDeltaE = cdRowInitialColor.dE_Hunter;
                                     break;
                                 }
-                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE_00:
+                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000:
                                 {
                                     initialDeltaE = cdRowInitialColor.E00;
                                     break;
                                 }
-                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE94:
+                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E94:
                                 {
                                     initialDeltaE = cdRowInitialColor.E94;
                                     break;
                                 }
-                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.dE_FMC2:
+                            case Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.FMC2:
                                 {
                                     initialDeltaE = cdRowInitialColor.FMC2;
                                     break;
@@ -1032,7 +1033,7 @@ namespace Selratia.BusinessLayer
                     rRow.ModificationDate = DateTime.UtcNow;
                     var appState = ServiceLocator.ObjectFactory.Create<IUserState>();
                     rRow.ColibriUser = appState.GetUserId();
-                    rRow.RecipeType = (int)RECIPE_TYPE.CORRECTION;
+                    rRow.RecipeType = (int)RECIPE_TYPE.Corrected;
                     // default is STANDARD (0) in database, CORRECTION = 2, QUALITY_IND = 1                 
 
                     standardSample.CalculateLabAndColorPreview(true);

@@ -14,7 +14,7 @@ namespace Selratia.BusinessLayer
         public Calibration()
         {
             // Every query through this instance is limited to samples of the CALIBRATION type.
-            sampleDO = new SampleDO(Domain.Constants.SAMPLE_TYPE.CALIBRATION);
+            sampleDO = new SampleDO(Domain.Constants.SAMPLE_TYPE.Calibration);
         }
         #endregion
 

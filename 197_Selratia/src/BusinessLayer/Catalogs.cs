@@ -19,7 +19,7 @@ namespace Selratia.BusinessLayer
         public Catalogs()
         {
             _catalogs = new FolderDO(FolderType.Catalog);
-            _shades = new SampleDO(SAMPLE_TYPE.CATALOGSHADE);
+            _shades = new SampleDO(SAMPLE_TYPE.CatalogShade);
         }
 
         #region Overridden from ICatalog

@@ -250,7 +250,7 @@ namespace Selratia.BusinessLayer
 
         public SampleDS GetSampleDSByResultDS(ResultDS result)
         {
-            return Samples.GetSamplesByResult(result);
+            return Samples.GetSamplesByResult(result, 0, new HashSet<string>());
         }
 
         public SampleDS GetSampleDSByJob(Guid jobOid)

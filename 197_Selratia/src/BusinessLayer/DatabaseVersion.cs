@@ -3,7 +3,7 @@ using Selratia.DataLayer;
 using Selratia.Domain.RepositoryExtensions;
 using Selratia.Persistence.SqlServer.Legacy;
 
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Tuples;
 using Task = System.Threading.Tasks.Task;

@@ -196,8 +196,8 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
                   CalculatePercentage(sampleRow, formulationParameters.Weight, "FormulationConcentration");
                }
                break;
-            case FORMULATION_TYPE.MASTER_BATCH:
-            case FORMULATION_TYPE.CONCENTRATE:
+            case FORMULATION_TYPE.Masterbatch:
+            case FORMULATION_TYPE.Concentrate:
                if (formulationParameters.IsPHR)
                {
                   CalculatePhr(sampleRow, formulationParameters.MasterBatch_Production, false);
@@ -218,13 +218,13 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
 
                break;
             case FORMULATION_TYPE.BINDER_SOLUTION:
-            case FORMULATION_TYPE.SHOT:
+            case FORMULATION_TYPE.Shots:
                if (formulationParameters.IsPHR)
                {
                   CalculatePhr(sampleRow, formulationParameters.Volume, formulationParameters.IsBinderAndWhiteCombined);
                }
 
-               if (formulationParameters.FormulationType == (int)FORMULATION_TYPE.SHOT)
+               if (formulationParameters.FormulationType == (int)FORMULATION_TYPE.Shots)
                {
                   CalculateShot(sampleRow, fP);
                }
@@ -237,7 +237,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
                }
 
                break;
-            case FORMULATION_TYPE.PIGMENT_RATIO:
+            case FORMULATION_TYPE.PigmentRatio:
                Solids2PigmentRatio(sampleRow);
                break;
          }
@@ -293,7 +293,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
                INDUSTRY_GUID.PLASTICS == industryOid)
       {
          // Pigment ratio is converted locally and does not call the engine.
-         if (fP.FormulationParameter[0].FormulationType != (int)FORMULATION_TYPE.PIGMENT_RATIO)
+         if (fP.FormulationParameter[0].FormulationType != (int)FORMULATION_TYPE.PigmentRatio)
          {
             Calculate(CalcMode.Batch2Solids, sampleRow, fP, isVolumetric);
          }
@@ -409,21 +409,21 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       {
          switch (inkDisplayType)
          {
-            case INK_DISPLAY_TYPE.PASTE_INK:
+            case INK_DISPLAY_TYPE.PasteInk:
             {
                batchAdditionColumn = physicalSample.SolidRecipe.PasteInkAmountColumn;
                newRecipeColumn = correctedRecipe.SolidRecipe.PasteInkAmountColumn;
                oldRecipeColumn = correctedRecipe.SolidRecipe.PasteInkAdditionColumn;
             }
                break;
-            case INK_DISPLAY_TYPE.HEAVY_INK:
+            case INK_DISPLAY_TYPE.HeavyInk:
             {
                batchAdditionColumn = physicalSample.SolidRecipe.HeavyInkAmountColumn;
                newRecipeColumn = correctedRecipe.SolidRecipe.HeavyInkAmountColumn;
                oldRecipeColumn = correctedRecipe.SolidRecipe.HeavyInkAdditionColumn;
             }
                break;
-            case INK_DISPLAY_TYPE.P_R_INK:
+            case INK_DISPLAY_TYPE.PrintReadyInk:
             {
                batchAdditionColumn = physicalSample.SolidRecipe.PRInkAmountColumn;
                newRecipeColumn = correctedRecipe.SolidRecipe.PRInkAmountColumn;
@@ -474,7 +474,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       {
          var limit = 0.0;
          var colorimetricLimit = 0.0;
-         var type = IngredientType.NONE;
+         var type = IngredientType.None;
          var oldSum = 0.0;
          var newSum = 0.0;
          var allFixed = true;
@@ -726,9 +726,9 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
          switch (formulationType)
          {
             case FORMULATION_TYPE.UNDEFINED:
-            case FORMULATION_TYPE.SHOT:
+            case FORMULATION_TYPE.Shots:
                // An undefined type is treated as a shot. Rounding 0 turns the rounding off.
-               initializedFormulationParameters.FormulationType = (int)FORMULATION_TYPE.SHOT;
+               initializedFormulationParameters.FormulationType = (int)FORMULATION_TYPE.Shots;
                initializedFormulationParameters.ShotVolume = dispenserVolume;
                initializedFormulationParameters.ShotFraction = dispenserFraction;
                initializedFormulationParameters.ShotRounding =
@@ -784,14 +784,14 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       var initializedFormulationParameters = formulationParams.FormulationParameter[0];
       var formulationType = (FORMULATION_TYPE)initializedFormulationParameters.FormulationType;
 
-      if (formulationType == FORMULATION_TYPE.CONCENTRATE ||
-          formulationType == FORMULATION_TYPE.MASTER_BATCH)
+      if (formulationType == FORMULATION_TYPE.Concentrate ||
+          formulationType == FORMULATION_TYPE.Masterbatch)
       {
          var nrOfBinders = 0;
          foreach (SampleDS.SolidRecipeRow recipeRow in recipeRows)
          {
             if (recipeRow.RowState != DataRowState.Deleted &&
-                recipeRow.Ingredient_Type == (int)IngredientType.BINDER)
+                recipeRow.Ingredient_Type == (int)IngredientType.Binder)
             {
                nrOfBinders++;
             }
@@ -872,8 +872,8 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
             var sampleBo = (SampleBO)sampleRow.Table.DataSet;
 
             KeyValuePairs recipeInfo = sampleBo.GetRecipeInfo(sampleRow.Sample_OID);
-            var isMasterBatch = formulationType == FORMULATION_TYPE.MASTER_BATCH;
-            var isConcentrate = formulationType == FORMULATION_TYPE.CONCENTRATE;
+            var isMasterBatch = formulationType == FORMULATION_TYPE.Masterbatch;
+            var isConcentrate = formulationType == FORMULATION_TYPE.Concentrate;
             double pigmentLoad = sampleRow.CalculatePigmentLoad(isVolumetric);
             recipeInfo.Delete("PIGMENT_LOAD");
 
@@ -886,8 +886,8 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
                {
                   if (concentrationInputRow.RowState != DataRowState.Deleted)
                   {
-                     if (concentrationInputRow.Ingredient_Type == (int)IngredientType.SOLVENT ||
-                         concentrationInputRow.Ingredient_Type == (int)IngredientType.BINDER ||
+                     if (concentrationInputRow.Ingredient_Type == (int)IngredientType.Solvent ||
+                         concentrationInputRow.Ingredient_Type == (int)IngredientType.Binder ||
                          concentrationInputRow.Ingredient_Type == (int)IngredientType.SPECIAL)
                      {
                         // The master-batch pigment load sums the solvent, binder and special share
@@ -1004,10 +1004,10 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
             index++;
             int type = recipeRow.Ingredient_Type;
             var whiteIngredient = !recipeRow.IsIngredient_ColorGroupNull() &&
-                                  recipeRow.Ingredient_ColorGroup == (int)CGROUP.WHITE;
+                                  recipeRow.Ingredient_ColorGroup == (int)ColorGroup.White;
             // The PHR base is the sum of binders, of whites when binder and white are combined,
             // and of a special ingredient that is the first row that is not deleted.
-            if (type == (int)IngredientType.BINDER ||
+            if (type == (int)IngredientType.Binder ||
                 (isBinderAndWhiteCombined && whiteIngredient) ||
                 (type == (int)IngredientType.SPECIAL && index == 1))
             {
@@ -1102,7 +1102,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       {
          if (recipeRow.RowState != DataRowState.Deleted)
          {
-            if (recipeRow.Ingredient_Type == (int)IngredientType.PIGMENT || recipeRow.Ingredient_Type == (int)IngredientType.BINDER)
+            if (recipeRow.Ingredient_Type == (int)IngredientType.Pigment || recipeRow.Ingredient_Type == (int)IngredientType.Binder)
             {
                d += recipeRow.Concentration;
                ++nrOfColorants;
@@ -1126,7 +1126,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       {
          if (recipeRow.RowState != DataRowState.Deleted)
          {
-            if (recipeRow.Ingredient_Type == (int)IngredientType.PIGMENT || recipeRow.Ingredient_Type == (int)IngredientType.BINDER)
+            if (recipeRow.Ingredient_Type == (int)IngredientType.Pigment || recipeRow.Ingredient_Type == (int)IngredientType.Binder)
             {
                recipeRow.FormulationConcentration = recipeRow.Concentration;
             }
@@ -1139,8 +1139,8 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       {
          SampleDS.SolidRecipeRow recipeRow = recipeRows[i];
          if (recipeRow.RowState != DataRowState.Deleted &&
-             recipeRow.Ingredient_Type != (int)IngredientType.PIGMENT &&
-             recipeRow.Ingredient_Type != (int)IngredientType.BINDER)
+             recipeRow.Ingredient_Type != (int)IngredientType.Pigment &&
+             recipeRow.Ingredient_Type != (int)IngredientType.Binder)
          {
             recipeRow.FormulationConcentration = recipeRow.Concentration * factor;
          }
@@ -1160,7 +1160,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       {
          if (recipeRow.RowState != DataRowState.Deleted)
          {
-            if (recipeRow.Ingredient_Type == (int)IngredientType.PIGMENT || recipeRow.Ingredient_Type == (int)IngredientType.BINDER)
+            if (recipeRow.Ingredient_Type == (int)IngredientType.Pigment || recipeRow.Ingredient_Type == (int)IngredientType.Binder)
             {
                pigmentRatioSum += recipeRow.FormulationConcentration;
             }
@@ -1181,7 +1181,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       {
          if (recipeRow.RowState != DataRowState.Deleted)
          {
-            if (recipeRow.Ingredient_Type == (int)IngredientType.PIGMENT || recipeRow.Ingredient_Type == (int)IngredientType.BINDER)
+            if (recipeRow.Ingredient_Type == (int)IngredientType.Pigment || recipeRow.Ingredient_Type == (int)IngredientType.Binder)
             {
                recipeRow.Concentration = recipeRow.FormulationConcentration;
             }
@@ -1191,8 +1191,8 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       foreach (SampleDS.SolidRecipeRow recipeRow in recipeRows)
       {
          if (recipeRow.RowState != DataRowState.Deleted &&
-             recipeRow.Ingredient_Type != (int)IngredientType.PIGMENT &&
-             recipeRow.Ingredient_Type != (int)IngredientType.BINDER)
+             recipeRow.Ingredient_Type != (int)IngredientType.Pigment &&
+             recipeRow.Ingredient_Type != (int)IngredientType.Binder)
          {
             recipeRow.Concentration = recipeRow.FormulationConcentration * factor;
          }
@@ -1238,9 +1238,9 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
          var ingredientType = (IngredientType)recipeRow.Ingredient_Type;
          // Binder rows, and white specials when binder and white are combined, are left out of
          // both the tint-strength scaling and the totals used for normalisation.
-         if (ingredientType == IngredientType.BINDER ||
+         if (ingredientType == IngredientType.Binder ||
              (ingredientType == IngredientType.SPECIAL &&
-              recipeRow.Ingredient_ColorGroup == (int)CGROUP.WHITE &&
+              recipeRow.Ingredient_ColorGroup == (int)ColorGroup.White &&
               formulationParameters.IsBinderAndWhiteCombined))
          {
             continue;
@@ -1273,9 +1273,9 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
          foreach (SampleDS.SolidRecipeRow recipeRow in recipeRows)
          {
             var ingredientType = (IngredientType)recipeRow.Ingredient_Type;
-            if (ingredientType == IngredientType.BINDER ||
+            if (ingredientType == IngredientType.Binder ||
                 (ingredientType == IngredientType.SPECIAL &&
-                 recipeRow.Ingredient_ColorGroup == (int)CGROUP.WHITE &&
+                 recipeRow.Ingredient_ColorGroup == (int)ColorGroup.White &&
                  formulationParameters.IsBinderAndWhiteCombined))
             {
                continue;
@@ -1410,17 +1410,17 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       switch ((FORMULATION_TYPE)fP.FormulationParameter[0].FormulationType)
       {
          case FORMULATION_TYPE.BINDER_SOLUTION: isLiquid = true; break;
-         case FORMULATION_TYPE.SHOT:
+         case FORMULATION_TYPE.Shots:
             // The shot normalisation divides the shot volume by 1000 and then by the shot
             // fraction, the same conversion CalculateShot uses.
             normalizationFactor = fP.FormulationParameter[0].ShotVolume / 1000 / fP.FormulationParameter[0].ShotFraction;
             isLiquid = true;
             isPlastics = true;
             break;
-         case FORMULATION_TYPE.PIGMENT_RATIO: isPigmentRatio = true; break;
+         case FORMULATION_TYPE.PigmentRatio: isPigmentRatio = true; break;
          case FORMULATION_TYPE.COLOR_PASTE: break;
-         case FORMULATION_TYPE.MASTER_BATCH: break;
-         case FORMULATION_TYPE.CONCENTRATE: break;
+         case FORMULATION_TYPE.Masterbatch: break;
+         case FORMULATION_TYPE.Concentrate: break;
          // Any type not listed here gets a price of -1 and is not priced.
          default: calculateTotalPrice = true; break;
       }
@@ -1449,9 +1449,9 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
             {
                foreach (SampleDS.SolidRecipeRow concentrationInputRow in recipeRows)
                {
-                  if (concentrationInputRow.Ingredient_Type != (int)IngredientType.BINDER &&
+                  if (concentrationInputRow.Ingredient_Type != (int)IngredientType.Binder &&
                       concentrationInputRow.Ingredient_Type != (int)IngredientType.SPECIAL &&
-                      concentrationInputRow.Ingredient_Type != (int)IngredientType.SOLVENT)
+                      concentrationInputRow.Ingredient_Type != (int)IngredientType.Solvent)
                   {
                      pigmentRatioSum += concentrationInputRow.Concentration;
                   }
@@ -1489,7 +1489,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
                   // Only a binder that appears earlier in the row order affects the colorants that
                   // follow it. Colorants listed before the binder are priced without the binder
                   // share.
-                  if (binder == null && ingredient.IngredientType == (int)IngredientType.BINDER)
+                  if (binder == null && ingredient.IngredientType == (int)IngredientType.Binder)
                   {
                      binder = ingredient;
                      binderPrice = ingredientPrice;
@@ -1515,14 +1515,14 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
                   }
 
                   // volumetric costs if required
-                  var recipeAmount = isVolumetric ? concentrationInputRow.VolumetricContent.Value : concentrationInputRow.GetAmount(AmountTypeEnum.SOLIDS);
+                  var recipeAmount = isVolumetric ? concentrationInputRow.VolumetricContent.Value : concentrationInputRow.GetAmount(AmountTypeEnum.Solid);
 
                   if (isPigmentRatio)
                   {
                      //  do not adapt also binder like in other formiulation types, instead use the same calculation but sum of the other ingredients
                      double ingredientDensity = isVolumetric ? (ingredientPrice * (ingredient.IsDensityNull() ? 1 : ingredient.Density)) : ingredientPrice;
                      foramountrel = ((recipeAmount) * (ingredientDensity) / 100);
-                     if (ingredient.IngredientType != (int)IngredientType.BINDER)
+                     if (ingredient.IngredientType != (int)IngredientType.Binder)
                      {
                         // Binder rows add only to the relative price. Other rows are priced by
                         // their share of the pigment-ratio sum.
@@ -1554,7 +1554,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
                         // The share of the row that is not IngredientConc percent is charged at
                         // the first binder found so far. Example: IngredientConc 40, colorant
                         // price 10 and binder price 2 give 0.4*10 + 0.6*2 = 5.2 per unit.
-                        if (binder != null && ingredient != binder && ingredient.IngredientType != (int)IngredientType.BINDER)
+                        if (binder != null && ingredient != binder && ingredient.IngredientType != (int)IngredientType.Binder)
                         {
                            //  deduct from price the water in the binder
                            binderAmount = concentrationInputRow.IngredientConc / 100.0;
@@ -1649,7 +1649,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
       SampleBO samples)
    {
       var normalized = formulationCost;
-      if (fP.FormulationParameter[0].FormulationType != (int)FORMULATION_TYPE.PIGMENT_RATIO)
+      if (fP.FormulationParameter[0].FormulationType != (int)FORMULATION_TYPE.PigmentRatio)
       {
          // This is a plain division. If the sum of formulation concentrations is zero, the result
          // is infinity or NaN.

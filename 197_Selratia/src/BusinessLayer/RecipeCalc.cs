@@ -21,7 +21,7 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
 using Selratia.Domain.Interfaces.Biz;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Localization.Abstractions;
 using Selratia.Biz.Interfaces;
 using Selratia.Framework.SequentialGuids;
@@ -121,7 +121,7 @@ namespace Selratia.BusinessLayer
         private string mandatoryWhiteProductCode = string.Empty;
         private string mandatoryEffectPigProductCode = string.Empty;
 
-        private PotSelection colorantsPotSelection = PotSelection.none;
+        private PotSelection colorantsPotSelection = PotSelection.Unchanged;
 
         /// <summary>
         /// A NaN value means "not set". A fixed load takes precedence over the lower and upper
@@ -229,7 +229,7 @@ namespace Selratia.BusinessLayer
             // GUIDs, and is marked as calculated.
             PredictedBo = new SampleBO(PhysicalBo);
             PredictedBo.CreateNewGuids();
-            PredictedBo.Sample[0].SampleType = SampleType.CALCULATED_SAMPLE;
+            PredictedBo.Sample[0].SampleType = (int)SAMPLE_TYPE.Calculated;
 
             newRow.Physical_Sample_OID = PhysicalBo.Sample[0].Sample_OID;
             newRow.Predicted_Sample_OID = PredictedBo.Sample[0].Sample_OID;
@@ -915,7 +915,7 @@ namespace Selratia.BusinessLayer
                 calcParamsBo.Light[1].Illuminant = m3Illuminant;
                 calcParamsBo.CalculationParameters[0].ShowMetamerism3 = true;
             }
-            if (scientificEngineModel != ScientificEngineModel.NONE)
+            if (scientificEngineModel != ScientificEngineModel.Na)
             {
                 calcParamsBo.CalculationParameters[0].SetScientificEngineModel(scientificEngineModel);
             }
@@ -947,11 +947,11 @@ namespace Selratia.BusinessLayer
                     SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.White, mandatoryWhiteProductCode);
                     // The black code is matched against White-type ingredients.
                     SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.White, mandatoryBlackProductCode);
-                    SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.EffectPigment, mandatoryEffectPigProductCode);
+                    SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.Effectpigment, mandatoryEffectPigProductCode);
                 }
             }
 
-            if (colorantsPotSelection != PotSelection.none)
+            if (colorantsPotSelection != PotSelection.Unchanged)
             {
                 foreach (CombinatoricsParametersDS.IngredientRow ingrRow in cp.Ingredient)
                 {
@@ -962,9 +962,9 @@ namespace Selratia.BusinessLayer
                         // The comparison relies on the order of the enum values: a selection at or
                         // above a pot's level enables that pot. Gold/silver and pearlescent colour
                         // groups are left unchanged.
-                        ingrRow.Pot1 = (int)colorantsPotSelection >= (int)PotSelection.only_pot1;
-                        ingrRow.Pot2 = (int)colorantsPotSelection >= (int)PotSelection.only_pot2;
-                        ingrRow.Pot3 = (int)colorantsPotSelection >= (int)PotSelection.only_pot3;
+                        ingrRow.Pot1 = (int)colorantsPotSelection >= (int)PotSelection.OnePot;
+                        ingrRow.Pot2 = (int)colorantsPotSelection >= (int)PotSelection.TwoPots;
+                        ingrRow.Pot3 = (int)colorantsPotSelection >= (int)PotSelection.ThreePots;
                     }
                 }
             }
@@ -1344,7 +1344,7 @@ namespace Selratia.BusinessLayer
 
             row.Result_OID = SequentialGuidCreator.NewGuid();
             row.Sequence = 1;
-            row.ResultType = (int)ResultType.Target;
+            row.ResultType = (int)RESULT_TYPE.Target;
             row.SetFolder_OIDNull();
             row.Standard_Sample_OID = standard.Sample[0].Sample_OID;
             row.Target_Sample_OID = TargetSample.Sample[0].Sample_OID;
@@ -1397,7 +1397,7 @@ namespace Selratia.BusinessLayer
 
                 resultRow.Result_OID = SequentialGuidCreator.NewGuid();
                 resultRow.Sequence = 1;
-                resultRow.ResultType = (int)ResultType.Target;
+                resultRow.ResultType = (int)RESULT_TYPE.Target;
                 resultRow.SetFolder_OIDNull();
                 resultRow.Standard_Sample_OID = standard.Sample[0].Sample_OID;
                 resultRow.Target_Sample_OID = TargetSample.Sample[0].Sample_OID;

@@ -8,6 +8,7 @@ using Selratia.BusinessObject;
 using Selratia.Data.Sample;
 using Selratia.DataLayer;
 using Selratia.Domain.Constants;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Persistence.SqlServer.Legacy;
 
@@ -423,8 +424,8 @@ namespace Selratia.BusinessLayer
                 // Deleted or detached rows cannot be read or deleted again, so they are skipped.
                 if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached)
                 {
-                    if (row.Ingredient_Type == (int)SOLID_INGREDIENT_TYPE.SOLVENT ||
-                        row.Ingredient_Type == (int)SOLID_INGREDIENT_TYPE.TECH_BINDER)
+                    if (row.Ingredient_Type == (int)IngredientType.Solvent ||
+                        row.Ingredient_Type == (int)IngredientType.TechBinder)
                     {
                         row.Delete();
                     }

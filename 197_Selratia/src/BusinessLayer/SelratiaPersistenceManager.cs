@@ -87,9 +87,9 @@ namespace Selratia.BusinessLayer
 
                         // Cached business objects belong to the old connection, so the cache is
                         // cleared before the new manager is built.
-                        Selratia.BusinessObject.SelratiaBusinessObjectFactory.ClearCache(false);
+                        Selratia.BusinessObject.ColibriBusinessObjectFactory.ClearCache(false);
                         ConnectionString.Instance.BeginInit();
-						var dbSelratiaPersistenceManager = new DBSelratiaPersistenceManager();
+						var dbSelratiaPersistenceManager = new DBColibriPersistenceManager();
 						dbSelratiaPersistenceManager.InitWithConnectionString(connectionString);
 						// With suppressEndInit set, the caller must call
 						// ConnectionString.Instance.EndInit itself.

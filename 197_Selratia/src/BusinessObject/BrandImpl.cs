@@ -275,7 +275,7 @@ namespace Selratia.BusinessObject
 
                 foreach (var sample in Samples)
                 {
-                    if (sample.SampleType == SAMPLE_TYPE.STANDARD)
+                    if (sample.SampleType == SAMPLE_TYPE.Standard)
                     {
                         var masterStandardBo = sample as IMasterStandard;
 
@@ -383,7 +383,7 @@ namespace Selratia.BusinessObject
         {
             if (RowState != System.Data.DataRowState.Deleted)
                 PerformFolderCheck();
-            ColibriPersistenceManager.Instance.Save(brandBo);
+            SelratiaPersistenceManager.Instance.Save(brandBo);
             return true;
         }
 

@@ -53,7 +53,7 @@ namespace Selratia.BusinessObject
 
         public void Search()
         {
-            ColibriPersistenceManager.Instance.Search(BrandSearchDS);
+            SelratiaPersistenceManager.Instance.Search(BrandSearchDS);
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public void Search(bool appendWildcardsToName)
         {
-            ColibriPersistenceManager.Instance.Search(BrandSearchDS, appendWildcardsToName);
+            SelratiaPersistenceManager.Instance.Search(BrandSearchDS, appendWildcardsToName);
         }
 
         public void SearchAppend()

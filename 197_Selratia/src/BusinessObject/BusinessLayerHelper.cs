@@ -29,7 +29,7 @@ namespace Selratia.BusinessObject
       var compareConditionsRow =  SpectrumConditionsBO.ToSpectrumConditionsRow(specCondRow);
       // Starts at HARD so any spectrum rated lower replaces it; a sample with no live spectra
       // returns HARD.
-      var result = SPECTRUM_COMPATIBILITY_WARNING.HARD;
+      var result = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_10;
       foreach (var ssRow in sampleRow.GetSample_SpectrumRows())
       {
         if (ssRow.RowState != DataRowState.Deleted)
@@ -134,15 +134,15 @@ namespace Selratia.BusinessObject
     {
       // ReSharper disable PossibleNullReferenceException, RedundantTernaryExpressionWarning)
       if (targetConditions.OID == compareConditions.OID)
-        return SPECTRUM_COMPATIBILITY_WARNING.NONE;
+        return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0;
       
       // singles wavelenghts
       if (targetConditions.Mode != compareConditions.Mode)
-        return SPECTRUM_COMPATIBILITY_WARNING.HARD; 
+        return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_10; 
       
       // reflectance vs transmission
       if (targetConditions.Geometry != compareConditions.Geometry)
-        return SPECTRUM_COMPATIBILITY_WARNING.WARNING;
+        return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_5;
 
       // both targetConditions and compareConditions are gemetry d8: testing specular:  
       if (targetConditions.Geometry == GeometryType.GEOMETRY_D8.Code)
@@ -153,7 +153,7 @@ namespace Selratia.BusinessObject
                             ? ((targetConditions.IsSpecularNull() != compareConditions.IsSpecularNull()) ? false : true)
                             : (targetConditions.Specular == compareConditions.Specular));
         if (!localCheck)
-          return SPECTRUM_COMPATIBILITY_WARNING.SOFT;
+          return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_4;
       }
 
       // Only instrument types (meas and inst type) that can never be matched are considered not compatible.
@@ -162,7 +162,7 @@ namespace Selratia.BusinessObject
         // Exactly one side without an instrument type is NEVER_COMPATIBLE; both null is treated as
         // equal and the checks go on.
         if (targetConditions.IsInstrumentTypeNull() != compareConditions.IsInstrumentTypeNull())
-          return SPECTRUM_COMPATIBILITY_WARNING.NEVER_COMPATIBLE;
+          return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_3;
       }
       else if (targetConditions.InstrumentType != compareConditions.InstrumentType)
       {
@@ -170,7 +170,7 @@ namespace Selratia.BusinessObject
         // more than zero; zero or less lets the comparison go on. The cast means the service
         // passed in must be an InstrumentTypeService, or an InvalidCastException is thrown.
         if (((InstrumentTypeService)instrumentTypeService).GetMatchPoints(targetConditions.InstrumentType, compareConditions.InstrumentType) > 0)
-          return SPECTRUM_COMPATIBILITY_WARNING.NEVER_COMPATIBLE;
+          return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_3;
       }
       
       // Cut-off, values count, step and first value all follow the same null rule: both null
@@ -215,31 +215,31 @@ namespace Selratia.BusinessObject
       // The checks run from most to least severe, and each one returns at once. So the order of
       // the blocks sets which level wins when several fields differ.
       if (!cutOffCheck || !firstValueCheck || !countCheck || !stepCheck)
-        return SPECTRUM_COMPATIBILITY_WARNING.MEDIUM;
+        return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_2;
       
       // Aperture and serial number only give LITTLE, so they are checked after every more severe
       // difference has been ruled out.
       if (targetConditions.IsApertureNull() || compareConditions.IsApertureNull())
       {
         if (targetConditions.IsApertureNull() != compareConditions.IsApertureNull())
-          return SPECTRUM_COMPATIBILITY_WARNING.LITTLE;
+          return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_1;
       }
       else if (targetConditions.Aperture != compareConditions.Aperture)
-        return SPECTRUM_COMPATIBILITY_WARNING.LITTLE;
+        return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_1;
       
       // Do not check orgin here since it is applied for reformat measurement files. 
      
       if (targetConditions.IsInstrumentSerialNumberNull() || compareConditions.IsInstrumentSerialNumberNull())
       {
         if (targetConditions.IsInstrumentSerialNumberNull() != compareConditions.IsInstrumentSerialNumberNull())
-          return SPECTRUM_COMPATIBILITY_WARNING.LITTLE;
+          return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_1;
       }
       else if (targetConditions.InstrumentSerialNumber != compareConditions.InstrumentSerialNumber)
-        return SPECTRUM_COMPATIBILITY_WARNING.LITTLE;
+        return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_1;
      
       // Origin, supplier, units and origin info are not compared, so conditions differing only in
       // those still rate NONE.
-      return SPECTRUM_COMPATIBILITY_WARNING.NONE;
+      return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0;
       //ReSharper restore PossibleNullReferenceException, RedundantTernaryExpressionWarning)
     }
     
@@ -546,7 +546,7 @@ namespace Selratia.BusinessObject
 
           // UNDEFINED turns off filtering; otherwise a row is kept only when both its model and
           // its volumetric flag match.
-          if (scientificEngineModel != ScientificEngineModel.UNDEFINED)
+          if (scientificEngineModel != ScientificEngineModel.Unknown)
           {
             var sem = opRow.ScientificEngineModel;
             var vol = opRow.Volumetric;
@@ -613,7 +613,7 @@ namespace Selratia.BusinessObject
     /// </summary>
     /// <param name="numberOfDatapoints">The number of datapoints.</param>
     /// <returns>The spectrum format.</returns>
-    public static SpectrumFormat GetSpectrumFormat(int numberOfDatapoints)
+    public static SpectrumFormat GetSpectrumFormat(this int numberOfDatapoints)
     {
       // This default is always overwritten or the switch throws; only 16, 31 and 36 points are
       // accepted.
@@ -652,7 +652,7 @@ namespace Selratia.BusinessObject
     /// </summary>
     /// <param name="spectrumConditions">The spectrum conditions dataset.</param>
     /// <returns>The SpectrumFormat corresponding to the given spectrum conditions.</returns>
-    public static SpectrumFormat GetSpectrumFormat(SpectrumConditionsDS spectrumConditions)
+    public static SpectrumFormat GetSpectrumFormat(this SpectrumConditionsDS spectrumConditions)
     {
       // Only the first row decides the format; an empty table throws.
       return GetSpectrumFormat(spectrumConditions.SpectrumConditions[0]);

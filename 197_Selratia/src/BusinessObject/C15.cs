@@ -24,6 +24,7 @@ namespace Selratia.BusinessObject
     using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
     using Selratia.Domain.Interfaces.Biz;
     using Selratia.Domain.Interfaces.Computation;
+    using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
     using Selratia.Localization.Abstractions;
     using Selratia.Spectrometer.Abstractions.Constants;
 
@@ -151,7 +152,7 @@ namespace Selratia.BusinessObject
                         // angles.
                         if (multiAngleSequence != null && spectrumMeasurement.Geometry.IsMultiAngle)
                         {
-                            _ = overBlackCoord.SetMultiAngleSpectrum(spectrumMeasurement.OverBlackSpectrum, multiAngleSequence, spectrumMeasurement.Geometry.DefaultSequence);
+                            overBlackCoord.SetMultiAngleSpectrum(spectrumMeasurement.OverBlackSpectrum, multiAngleSequence, spectrumMeasurement.Geometry.DefaultSequence);
                         }
                         CalculateColorPreview(overBlackCoord);
                         if (standard.Substrate != null)

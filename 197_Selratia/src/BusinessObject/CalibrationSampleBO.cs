@@ -164,7 +164,7 @@ namespace Selratia.BusinessObject
 		{
 			// Spectra that do not fit the chosen conditions are removed before the selection is
 			// read, so the preview is computed only from compatible spectra.
-			new SampleDO(SAMPLE_TYPE.CALIBRATION).GetSampleByIngredient(sampleBO, targetIngredientOID);
+			new SampleDO(SAMPLE_TYPE.Calibration).GetSampleByIngredient(sampleBO, targetIngredientOID);
 			sampleBO.CopyCreationDateToModificationDateIfEmpty();
 			sampleBO.AddMeasurementIDColumn();
 			sampleBO.DeleteNonCompatibleSpectra(spectrumConditionsRow, SpectrumConditions);
@@ -318,7 +318,51 @@ namespace Selratia.BusinessObject
 
 		public void SetCalibrationSamplesByColorantSet(Guid colorantSetOID)
 		{
-			new SampleDO(SAMPLE_TYPE.CALIBRATION).GetSampleByColorantSetWithIngredientCalibration(this, colorantSetOID);
+			new SampleDO(SAMPLE_TYPE.Calibration).GetSampleByColorantSetWithIngredientCalibration(this, colorantSetOID);
+		}
+
+		/// <summary>
+		/// Adds the ingredient to the recipe of the sample as its next row, with what the colorant
+		/// set knows of it; both concentrations start at 0 for the caller to set.
+		/// </summary>
+		public SampleDS.SolidRecipeRow AddIngredientToSolidRecipe(SampleDS.SampleRow sampleRow, ColorantSetDS.IngredientRow ingredientRow)
+		{
+			SampleDS.SolidRecipeRow recipeRow = SolidRecipe.NewSolidRecipeRow();
+			recipeRow.SolidRecipe_OID = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
+			recipeRow.Sample_OID = sampleRow.Sample_OID;
+			recipeRow.Sequence = SolidRecipe.Count(r => r.RowState != DataRowState.Deleted && r.Sample_OID == sampleRow.Sample_OID) + 1;
+			recipeRow.Ingredient_OID = ingredientRow.Ingredient_OID;
+			recipeRow.Ingredient_Type = ingredientRow.IngredientType;
+			recipeRow.IngredientName = ingredientRow.Name;
+			recipeRow.Concentration = 0;
+			recipeRow.FormulationConcentration = 0;
+			if (!ingredientRow.IsColorGroupNull())
+			{
+				recipeRow.Ingredient_ColorGroup = ingredientRow.ColorGroup;
+			}
+
+			if (!ingredientRow.IsDisplayColorOverWhiteBlackNull())
+			{
+				recipeRow.ColorPreview = ingredientRow.DisplayColorOverWhiteBlack;
+			}
+
+			if (!ingredientRow.IsDensityNull())
+			{
+				recipeRow.IngredientDensity = ingredientRow.Density;
+			}
+
+			if (!ingredientRow.IsBindConcNull())
+			{
+				recipeRow.IngredientBindConc = ingredientRow.BindConc;
+			}
+
+			if (!ingredientRow.IsConcNull())
+			{
+				recipeRow.IngredientConc = ingredientRow.Conc;
+			}
+
+			SolidRecipe.AddSolidRecipeRow(recipeRow);
+			return recipeRow;
 		}
 
 		/// <summary>
@@ -433,7 +477,7 @@ namespace Selratia.BusinessObject
 					// Finding a compatible row here means the condition is already covered, so no
 					// new row is added.
 					if (BusinessLayerHelper.IsSpectrumConditionCompatible(SpectrumConditionsBO.ToSpectrumConditionsRow(row), row2,
-						    SelratiaStatus.GetCompatibleWarningLevel(), InstrumentTypeService))
+						    ColibriStatus.GetCompatibleWarningLevel(), InstrumentTypeService))
 					{
 						addRow = true;
 
@@ -597,7 +641,7 @@ namespace Selratia.BusinessObject
 		{
 			FormulationTypeSafe mainType = FormulationTypeSafe.FromEnumOrDefault(ColorantSet.FormulationType);
 
-			RecalculateConcentrations(FORMULATION_TYPE.SOLID, mainType.TypeEnum);
+			RecalculateConcentrations(FORMULATION_TYPE.Solid, mainType.TypeEnum);
 
 			foreach(SampleDS.SampleRow sampleRow in Sample)
 			{
@@ -618,7 +662,7 @@ namespace Selratia.BusinessObject
 							colorantSetRow.IsNameNull() ? "<?>" : colorantSetRow.Name, colorantSetRow.Oid,
 							sampleRow.IsNameNull() ? "<?>" : colorantSetRow.Name, sampleRow.IsNameNull() ? "<?>" : colorantSetRow.Name);
 
-						IPartialFormulation csIn = FormulationService.CreatePartialFormulation(colorantSetRow, COATING_TYPE.REFERENCE);
+						IPartialFormulation csIn = FormulationService.CreatePartialFormulation(colorantSetRow, CoatingTypeEnum.REFERENCE);
 						FormulationParameters fp = FormulationParametersFactory.Create(colorantSetRow);
 						ColorantSet.ColorantSet[0].FixViscosityProperties(
 							sampleRow,
@@ -766,7 +810,7 @@ namespace Selratia.BusinessObject
 								}
 								else
 								{
-									if(ColorantSet.FormulationType == FORMULATION_TYPE.SOLID)
+									if(ColorantSet.FormulationType == FORMULATION_TYPE.Solid)
 									{
 										recipeRow.Concentration = amount;
 									}
@@ -800,7 +844,7 @@ namespace Selratia.BusinessObject
 
 			// The conversion runs after every row is rebuilt, because it reads the recipes through
 			// GetRecipe.
-			RecalculateConcentrations(ColorantSet.FormulationType, FORMULATION_TYPE.SOLID);
+			RecalculateConcentrations(ColorantSet.FormulationType, FORMULATION_TYPE.Solid);
 		}
 
 		public IReadOnlyCommonViscosity ViscosityCalibrationGetter(IReadOnlyCommonIngredient ingredientArg, ViscosityUnitObject viscosityUnitArg, double targetViscosityArg)
@@ -913,7 +957,7 @@ namespace Selratia.BusinessObject
 						ColorantSet.ColorantSet.FirstOrDefault().FixViscosityProperties(row, solidRecipeRows, IngredientGetter(), ViscosityCalibrationGetter, formulationParametersRow);
 					}
 
-					if(oldType == FORMULATION_TYPE.SOLID)
+					if(oldType == FORMULATION_TYPE.Solid)
 					{
 
 						if(!row.IsBatchAmountNull())
@@ -932,12 +976,12 @@ namespace Selratia.BusinessObject
 					}
 					else
 					{
-						if(newType == FORMULATION_TYPE.SOLID)
+						if(newType == FORMULATION_TYPE.Solid)
 						{
 							if(ColorantSet.IsInks)
 							{
 								ColorantSet.ColorantSet[0].FixViscosityProperties(row, solidRecipeRows, IngredientGetter(), ViscosityCalibrationGetter, null);
-								IPartialFormulation csIn = FormulationService.CreatePartialFormulation(ColorantSet.ColorantSetDs.ColorantSet[0], COATING_TYPE.REFERENCE);
+								IPartialFormulation csIn = FormulationService.CreatePartialFormulation(ColorantSet.ColorantSetDs.ColorantSet[0], CoatingTypeEnum.REFERENCE);
 								InkFormulationService.CalculateSolidsForSingleCalibrationSampleForInks(csIn, row, formulationParametersRow,
 									ColorantSet.ColorantSet[0].GetInkCalibrationSampleInputTypeOrDefault(), null);
 							}

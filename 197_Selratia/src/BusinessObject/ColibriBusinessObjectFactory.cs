@@ -134,7 +134,7 @@ public class ColibriBusinessObjectFactory
             ClearCache(true);
         }
 
-        var ds = ColibriPersistenceManager.Instance.GetColibriUserDS();
+        var ds = SelratiaPersistenceManager.Instance.GetSelratiaUserDS();
         var itr = ds.ColibriUser.GetEnumerator();
         while (itr.MoveNext())
         {
@@ -244,7 +244,7 @@ public class ColibriBusinessObjectFactory
     /// </summary>
     public static string CheckDatabaseVersion()
     {
-        var result = ColibriPersistenceManager.Instance.GetDatabaseVersion().VersionInfo;
+        var result = SelratiaPersistenceManager.Instance.GetDatabaseVersion().VersionInfo;
 
         if (result.IsSchemaVersionCorrect)
         {
@@ -371,7 +371,7 @@ public class ColibriBusinessObjectFactory
         var collection = (RoleCollectionImpl) GetFromCache(AllRolesUid);
         if (collection == null)
         {
-            collection = new RoleCollectionImpl(ColibriPersistenceManager.Instance.GetRoleDS());
+            collection = new RoleCollectionImpl(SelratiaPersistenceManager.Instance.GetRoleDS());
 
             PutIntoCache(AllRolesUid, collection);
         }
@@ -424,7 +424,7 @@ public class ColibriBusinessObjectFactory
         // An empty set skips the database round trip.
         if (oidsToLoadFromDB.Count > 0)
         {
-            var sampleBO = ColibriPersistenceManager.Instance.GetSamplesByListOfSampleOIDs(oidsToLoadFromDB);
+            var sampleBO = SelratiaPersistenceManager.Instance.GetSamplesByListOfSampleOIDs(oidsToLoadFromDB);
 
             foreach (var row in sampleBO.Sample)
             {
@@ -551,7 +551,7 @@ public class ColibriBusinessObjectFactory
 
         if (design == null)
         {
-            var designDs = ColibriPersistenceManager.Instance.GetDesign(designOid);
+            var designDs = SelratiaPersistenceManager.Instance.GetDesign(designOid);
             if (designDs.Design.Count > 0)
             {
                 design = new DesignImpl(designDs.Design[0]);
@@ -567,7 +567,7 @@ public class ColibriBusinessObjectFactory
     /// </summary>
     public static IDesign GetDesignByJob(IJob job)
     {
-        var designDs = ColibriPersistenceManager.Instance.GetDesignByJobOID(job.OID);
+        var designDs = SelratiaPersistenceManager.Instance.GetDesignByJobOID(job.OID);
 
         if (designDs.Design.Count > 0)
         {
@@ -583,7 +583,7 @@ public class ColibriBusinessObjectFactory
 
     public static ReportSettingsBO GetReportSettingsByFolder(Guid folderOid)
     {
-        return ColibriPersistenceManager.Instance.GetReportSettingsByFolderOID(folderOid);
+        return SelratiaPersistenceManager.Instance.GetReportSettingsByFolderOID(folderOid);
     }
 
     #endregion
@@ -596,7 +596,7 @@ public class ColibriBusinessObjectFactory
     /// </summary>
     public static List<ISample> GetSamplesByResult(IResult result)
     {
-        var sampleList = SampleImpl.CreateSamples(ColibriPersistenceManager.Instance.GetSampleDSByResultDS(((ResultImpl) result).ResultBO));
+        var sampleList = SampleImpl.CreateSamples(SelratiaPersistenceManager.Instance.GetSampleDSByResultDS(((ResultImpl) result).ResultBO));
         foreach(var sample in sampleList)
         {
             PutIntoCache(sample.OID, sample);
@@ -656,7 +656,7 @@ public class ColibriBusinessObjectFactory
         {
             // FolderType.Unknown looks up by OID regardless of type, so jobs and templates can
             // come back too; CreateFolder picks the matching class.
-            var folderBO = ColibriPersistenceManager.Instance.GetFolderBO(FolderType.Unknown, folderOid);
+            var folderBO = SelratiaPersistenceManager.Instance.GetFolderBO(FolderType.Unknown, folderOid);
 
             if (folderBO.Folder.Count == 0)
             {
@@ -769,7 +769,7 @@ public class ColibriBusinessObjectFactory
     {
         var name = LiteralsResx.IMPORT;
         var folderType = FolderType.Backing;
-        var folderBO = ColibriPersistenceManager.Instance.GetFolderBO(folderType, Guid.Empty);
+        var folderBO = SelratiaPersistenceManager.Instance.GetFolderBO(folderType, Guid.Empty);
 
         // Exact string match. Renaming the folder, or switching to a language with another
         // literal, makes this create a second folder.
@@ -1170,7 +1170,7 @@ public class ColibriBusinessObjectFactory
     /// </summary>
     public static IRecipeResult GetRecipeResultByPhysicalSample(Guid physicalSampleOid)
     {
-        var resultDS = ColibriPersistenceManager.Instance.GetResultDSByPhysicalSample(physicalSampleOid);
+        var resultDS = SelratiaPersistenceManager.Instance.GetResultDSByPhysicalSample(physicalSampleOid);
         if (resultDS.Result.Count == 0)
         {
             return null;
@@ -1294,7 +1294,7 @@ public class ColibriBusinessObjectFactory
         }
 
         // Guid.Empty from the database means no user row has this name.
-        var userOid = ColibriPersistenceManager.Instance.GetColibriUserOIDByUserName(userNameLower);
+        var userOid = SelratiaPersistenceManager.Instance.GetSelratiaUserOIDByUserName(userNameLower);
 
         if (userOid == Guid.Empty)
         {
@@ -1364,7 +1364,7 @@ public class ColibriBusinessObjectFactory
     /// </summary>
     public IRole GetRole(Guid oid)
     {
-        var ds = ColibriPersistenceManager.Instance.GetRoleDS();
+        var ds = SelratiaPersistenceManager.Instance.GetRoleDS();
         return new RoleImpl(ds, ds.Role.FindByRole_OID(oid));
     }
 
@@ -1426,7 +1426,7 @@ public class ColibriBusinessObjectFactory
         // The Create methods build new in-memory rows marked IsNew. Nothing is saved or cached
         // until the caller saves.
         var sampleBO = new SampleBO();
-        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.MasterStandard);
+        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.Standard);
         return new SampleImpl(sampleBO, row)
         {
             IsNew = true,
@@ -1459,7 +1459,7 @@ public class ColibriBusinessObjectFactory
         }
 
         var export = new ExportSamples();
-        export.SetCompressedXml(result[1]);
+        export.SetCompressedXml(result[1], null);
         export.Store(true);
 
         return export.Samples;
@@ -1478,7 +1478,7 @@ public class ColibriBusinessObjectFactory
         var sampleBO = new SampleBO();
         // Uses the MasterStandard sample type, like CreateMasterStandard; only the returned
         // interface differs.
-        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.MasterStandard);
+        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.Standard);
         return new SampleImpl(sampleBO, row)
         {
             IsNew = true,
@@ -1489,7 +1489,7 @@ public class ColibriBusinessObjectFactory
     public static ISample CreatePhysicalSample()
     {
         var sampleBO = new SampleBO();
-        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.PhysicalSample);
+        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.Real);
         return new SampleImpl(sampleBO, row) { IsNew = true };
     }
 
@@ -1512,7 +1512,7 @@ public class ColibriBusinessObjectFactory
         physicalSample.Metallic = standard.Metallic;
         physicalSample.ColorimetrySampleTypeAttribute = standard.ColorimetrySampleTypeAttribute;
         physicalSample.SampleRow.Name = "";
-        physicalSample.SampleRow.SampleType = (int)SAMPLE_TYPE.PhysicalSample;
+        physicalSample.SampleRow.SampleType = (int)SAMPLE_TYPE.Real;
 
         var now = DateTime.Now;
         physicalSample.SampleRow.CreationDate = now;
@@ -1528,7 +1528,7 @@ public class ColibriBusinessObjectFactory
     public static ISubstrate CreateSubstrate()
     {
         var sampleBO = new SampleBO();
-        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.Substrate);
+        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.SUBSTRATE);
         return new SampleImpl(sampleBO, row)
         {
             IsNew = true,
@@ -1543,7 +1543,7 @@ public class ColibriBusinessObjectFactory
     public static ISubstrate CreateCalibrationSubstrate()
     {
         var sampleBO = new SampleBO();
-        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.SubstrateForCalibration);
+        var row = sampleBO.AddEmptySampleRow(SAMPLE_TYPE.CALIBRATION_SUBSTRATE);
         return new SampleImpl(sampleBO, row)
         {
             IsNew = true,
@@ -1645,7 +1645,7 @@ public class ColibriBusinessObjectFactory
 
         if (setJobOwner)
         {
-            InitFolderPartner(job, PARTNER_FOLDER_TYPE.OWNER);
+            InitFolderPartner(job, PARTNER_FOLDER_TYPE.JobOwner);
         }
 
         return job;
@@ -1671,7 +1671,7 @@ public class ColibriBusinessObjectFactory
         folder.SetIDNull();
         var bo = new JobImpl(folderBo, folder)
             { IsNew = true, ResultStrategyAttribute = ResultStrategy.RESULT_STRATEGY_LAST };
-        InitFolderPartner(bo, PARTNER_FOLDER_TYPE.OWNER);
+        InitFolderPartner(bo, PARTNER_FOLDER_TYPE.JobOwner);
         return bo;
     }
 
@@ -1685,7 +1685,7 @@ public class ColibriBusinessObjectFactory
         var oid = SequentialGuidCreator.NewGuid();
         // The two partner factories differ only in the partner flag, true for a real partner and
         // false for a plain user group.
-        userGroupDs.ColibriUserGroup.AddColibriUserGroupRow(oid, "", "", "", "", (int)IS_PARTNER.TRUE, 0, // 0 new partner
+        userGroupDs.ColibriUserGroup.AddColibriUserGroupRow(oid, "", "", "", "", (int)COLIBRIUSERGROUP_TYPE.PARTNER, 0, // 0 new partner
             "");
         userGroupDs.ColibriUserGroup.FindByColibriUserGroup_OID(oid).SetIDNull();
 
@@ -1696,7 +1696,7 @@ public class ColibriBusinessObjectFactory
     {
         var userGroupDs = new UserGroupDS();
         var oid = SequentialGuidCreator.NewGuid();
-        userGroupDs.ColibriUserGroup.AddColibriUserGroupRow(oid, "", "", "", "", (int)IS_PARTNER.FALSE, 0, // 0 new partner
+        userGroupDs.ColibriUserGroup.AddColibriUserGroupRow(oid, "", "", "", "", (int)COLIBRIUSERGROUP_TYPE.DEFAULT, 0, // 0 new partner
             "");
         userGroupDs.ColibriUserGroup.FindByColibriUserGroup_OID(oid).SetIDNull();
 
@@ -1736,7 +1736,7 @@ public class ColibriBusinessObjectFactory
             return null;
         }
 
-        var sampleDS = ColibriPersistenceManager.Instance.GetSampleDS(sampleOid);
+        var sampleDS = SelratiaPersistenceManager.Instance.GetSampleDS(sampleOid);
         if (sampleDS.Sample.FindBySample_OID(sampleOid) == null)
         {
             return null;
@@ -1753,7 +1753,7 @@ public class ColibriBusinessObjectFactory
             return null;
         }
 
-        var resultDs = ColibriPersistenceManager.Instance.GetResultDS(resultOid);
+        var resultDs = SelratiaPersistenceManager.Instance.GetResultDS(resultOid);
         if (resultDs.Result.Count == 0)
         {
             return null;
@@ -1772,7 +1772,7 @@ public class ColibriBusinessObjectFactory
             return null;
         }
 
-        var folderBO = ColibriPersistenceManager.Instance.GetFolderBO(FolderType.QcJob, jobOid.Value);
+        var folderBO = SelratiaPersistenceManager.Instance.GetFolderBO(FolderType.QcJob, jobOid.Value);
         if (folderBO.Folder.Count == 0)
         {
             return null;
@@ -1791,7 +1791,7 @@ public class ColibriBusinessObjectFactory
             return null;
         }
 
-        var folderBO = ColibriPersistenceManager.Instance.GetFolderBO(FolderType.Unknown, folderOid);
+        var folderBO = SelratiaPersistenceManager.Instance.GetFolderBO(FolderType.Unknown, folderOid);
         if (folderBO.Folder.Count == 0)
         {
             return null;
@@ -2241,9 +2241,9 @@ public class ColibriBusinessObjectFactory
 
             // Before the persistence manager is ready, slots come from a static source, which
             // ignores showOnlyActive.
-            var ds = ColibriPersistenceManager.IsInitialized
-                ? ColibriPersistenceManager.Instance.GetSlots(showOnlyActive)
-                : ColibriPersistenceManager.GetAllSlotsSpectrumConditionsDS();
+            var ds = SelratiaPersistenceManager.IsInitialized
+                ? SelratiaPersistenceManager.Instance.GetSlots(showOnlyActive)
+                : SelratiaPersistenceManager.GetAllSlotsSpectrumConditionsDS();
 
             var array = new ISlot[ds.Slot.Count];
 
@@ -2271,7 +2271,7 @@ public class ColibriBusinessObjectFactory
         {
             // Guid.Empty loads all user groups, so plain user groups are returned as well as real
             // partners.
-            var ds = ColibriPersistenceManager.Instance.GetUserGroupDS(Guid.Empty);
+            var ds = SelratiaPersistenceManager.Instance.GetUserGroupDS(Guid.Empty);
             var itr = ds.ColibriUserGroup.GetEnumerator();
             var partners = new List<IPartner>();
 
@@ -2287,7 +2287,7 @@ public class ColibriBusinessObjectFactory
 
     public static IUser[] GetAllUsers()
     {
-        var ds = ColibriPersistenceManager.Instance.GetColibriUserDS();
+        var ds = SelratiaPersistenceManager.Instance.GetSelratiaUserDS();
         var itr = ds.ColibriUser.GetEnumerator();
         var list = new List<IUser>();
 
@@ -2308,7 +2308,7 @@ public class ColibriBusinessObjectFactory
     {
         var list = new List<IColorantSet>();
 
-        var ds = ColibriPersistenceManager.Instance.GetColorantSetListDS();
+        var ds = SelratiaPersistenceManager.Instance.GetColorantSetListDS();
         var itr = ds.ColorantSet.GetEnumerator();
         while (itr.MoveNext())
         {

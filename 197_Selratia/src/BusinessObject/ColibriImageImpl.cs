@@ -9,7 +9,7 @@ using Selratia.BusinessLayer;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.DataLayer;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Localization.Abstractions;
 using Selratia.Persistence;
@@ -297,7 +297,7 @@ namespace Selratia.BusinessObject
       // Unchanged rows are not written, and the result is true either way.
       if (RowState != DataRowState.Unchanged)
       {
-        ColibriPersistenceManager.Instance.Save(ImageDs);
+        SelratiaPersistenceManager.Instance.Save(ImageDs);
       }
       return true;
     }

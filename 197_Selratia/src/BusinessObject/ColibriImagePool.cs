@@ -68,7 +68,7 @@ namespace Selratia.BusinessObject
 
     private static ColibriImageImpl LoadFromImageOid(Guid imageOid)
     {
-      var imageDs = ColibriPersistenceManager.Instance.GetColibriImage(imageOid);
+      var imageDs = SelratiaPersistenceManager.Instance.GetSelratiaImage(imageOid);
 
       // Only the first row is used if several share a key, which can happen with hash lookups when
       // identical pictures were stored separately.
@@ -77,7 +77,7 @@ namespace Selratia.BusinessObject
 
     private static ColibriImageImpl LoadFromHashkey(string hashkey)
     {
-      var imageDs = ColibriPersistenceManager.Instance.GetColibriImage(hashkey);
+      var imageDs = SelratiaPersistenceManager.Instance.GetSelratiaImage(hashkey);
       return imageDs.Image.Count > 0 ? new ColibriImageImpl(imageDs.Image[0]) : null;
     }
 

@@ -199,7 +199,7 @@ namespace Selratia.BusinessObject
         public SPECTRUM_COMPATIBILITY_WARNING getCompatibility(ISlot slot)
         {
             if (colorDiffCache.TryGetValue(slot.OID, out var colorDiffResult)) return colorDiffResult.Compatibility;
-            return SPECTRUM_COMPATIBILITY_WARNING.HARD;
+            return SPECTRUM_COMPATIBILITY_WARNING.LEVEL_10;
         }
 
         /// <summary>
@@ -287,7 +287,7 @@ namespace Selratia.BusinessObject
             retSampleMeas = null;
             // Starting at HARD means a HARD pair is never selected in the loop. If only HARD pairs
             // exist, the fallback below picks arbitrary measurements and the method reports HARD.
-            var maxWarningLevel = SPECTRUM_COMPATIBILITY_WARNING.HARD;
+            var maxWarningLevel = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_10;
             var smEnum = sample.GetCompatibleSpectrumMeasEnum(slot);
             while (smEnum.MoveNext())
             {
@@ -299,7 +299,7 @@ namespace Selratia.BusinessObject
                     var currentStd = stdEnum.Current;
                     var warn = BusinessLayerHelper.GetSpectrumConditionsWarningLevel(
                         currentStd?.SpectrumConditions, currentSpectrumConditions, InstrumentTypeService, true);
-                    if (warn <= SPECTRUM_COMPATIBILITY_WARNING.NONE)
+                    if (warn <= SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0)
                     {
                         retStandardMeas = currentStd;
                         retSampleMeas = currentSm;
@@ -522,7 +522,7 @@ namespace Selratia.BusinessObject
                                 ReadOnlyColibriSpectrum newYData = default;
 
                                 ColorDepthCalculator.CorrFati(illuminantObserver, new ReadOnlyColibriSpectrum(smpWhiteBaseSpectrum, speculartype, false, false),
-                                    new ReadOnlyColibriSpectrum(stdSpectrumObject.YData, speculartype, false, false), ref newYData, colorDepthLevel,
+                                    new ReadOnlyColibriSpectrum(stdSpectrumObject.YData, speculartype, false, false), out newYData, colorDepthLevel,
                                     standard.ColorimetrySampleTypeAttribute.SE_SampleKind,
                                     standard.ColorimetrySampleTypeAttribute == ColorimetrySampleType.WHITE_REDUCTION,
                                     stdSpectrumObject.SpectrumConditions.GetBandpassCorrected());
@@ -531,7 +531,7 @@ namespace Selratia.BusinessObject
                                 spectrumBO.SpectrumConditions.ImportRow(stdSpectrumObject.SpectrumConditions.SpectrumConditionsRow.DataRow);
                                 spectrumBO.AddSpectrum(newYData.ToArray());
 
-                                var backingSampleBO = SelratiaBusinessObjectFactory.CreatePhysicalSample();
+                                var backingSampleBO = ColibriBusinessObjectFactory.CreatePhysicalSample();
                                 backingSampleBO.SpectrumMeasCollection.AddMeasurement(spectrumBO);
                                 using (IEnumerator<ISpectrumMeas> ism = backingSampleBO.SpectrumMeasCollection.DefaultSpectrumMeasEnum)
                                 {
@@ -813,9 +813,9 @@ namespace Selratia.BusinessObject
             ISubstrate optionalSubstrateOverride, IReadOnlyQcJobBlob optionalQcJobBlob,
             IReadOnlyBlobSample optionalBlobSampleOfTarget, IReadOnlyBlobSample optionalBlobSampleOfSample)
         {
-            var cdi = new ColorDifferenceImpl(SelratiaBusinessObjectFactory.CreateMasterStandard().AddLimit(Selratia.Colorimetry.CoordCalcConditionImpl.DEFAULT_COORD_CALC_COND),
+            var cdi = new ColorDifferenceImpl(ColibriBusinessObjectFactory.CreateMasterStandard().AddLimit(Selratia.Colorimetry.CoordCalcConditionImpl.DEFAULT_COORD_CALC_COND),
                                               Selratia.Colorimetry.CoordCalcConditionImpl.DEFAULT_COORD_CALC_COND, standard, sample, optionalSubstrateOverride, optionalQcJobBlob, optionalBlobSampleOfTarget, optionalBlobSampleOfSample);
-            foreach (var slot in SelratiaBusinessObjectFactory.GetAllSlots())
+            foreach (var slot in ColibriBusinessObjectFactory.GetAllSlots())
             {
                 if (sample.GetHasSpectrumMeasCollection(slot))
                     return cdi.GetColorDifferenceRow(slot);

@@ -418,9 +418,9 @@ namespace Selratia.BusinessObject
         }
         #endregion
 
-        public int WhiteCount => GetIngredientDataView(IngredientType.Colorant, ColorGroup.WHITE).Count;
+        public int WhiteCount => GetIngredientDataView(IngredientType.Colorant, ColorGroup.White).Count;
 
-        public int BlackCount => GetIngredientDataView(IngredientType.Colorant, ColorGroup.BLACK).Count;
+        public int BlackCount => GetIngredientDataView(IngredientType.Colorant, ColorGroup.Black).Count;
 
         public bool HasBinder => GetIngredientDataView(IngredientType.Binder).Count > 0;
 
@@ -537,7 +537,7 @@ namespace Selratia.BusinessObject
             get
             {
                 string strSelection = "IngredientType = " + ((int)IngredientType.Colorant).ToString()
-                                      + " AND ColorGroup = " + ((int)ColorGroup.WHITE).ToString() + " AND Recommended = true";
+                                      + " AND ColorGroup = " + ((int)ColorGroup.White).ToString() + " AND Recommended = true";
                 DataView dv = new DataView(Ingredient, strSelection, "", DataViewRowState.CurrentRows);
 
                 if (dv.Count == 0)
@@ -562,7 +562,7 @@ namespace Selratia.BusinessObject
             get
             {
                 string strSelection = "IngredientType = " + ((int)IngredientType.Colorant).ToString()
-                                                          + " AND ColorGroup = " + ((int)ColorGroup.BLACK).ToString() +
+                                                          + " AND ColorGroup = " + ((int)ColorGroup.Black).ToString() +
                                                           " AND Recommended = true";
                 DataView dv = new DataView(Ingredient, strSelection, "", DataViewRowState.CurrentRows);
 
@@ -1419,7 +1419,7 @@ namespace Selratia.BusinessObject
                     bool volumetric = odRow.Volumetric;
                     switch (model)
                     {
-                        case ScientificEngineModel.Nothing:
+                        case ScientificEngineModel.Na:
                             break;
                         case ScientificEngineModel.Ckm:
                             gravimetricCkm = true;

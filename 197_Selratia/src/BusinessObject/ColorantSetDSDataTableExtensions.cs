@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Selratia.Biz.Datasets;
 using Selratia.Domain.Constants;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.BusinessObject
 {
@@ -58,7 +59,7 @@ namespace Selratia.BusinessObject
 
         public static bool IsLeftOver(this ColorantSetDS.IngredientRow ingredientRow)
         {
-            return (IngredientType)ingredientRow.IngredientType == IngredientType.LeftOver;
+            return (IngredientType)ingredientRow.IngredientType == IngredientType.Leftover;
         }
 
         public static bool IsIngredientColor(this ColorantSetDS.IngredientRow ingredientRow,
@@ -68,11 +69,11 @@ namespace Selratia.BusinessObject
             // yield false instead of throwing; any other value matches every row.
             switch (ingredientColor)
             {
-                case IngredientColor.B_W:
+                case IngredientColor.WhiteBlack:
                     return !ingredientRow.IsColorGroupNull() && !ingredientRow.IsIngredientTypeNull() &&
                            (ingredientRow.IsBlack() || ingredientRow.IsWhite());
 
-                case IngredientColor.Regular:
+                case IngredientColor.Colored:
                     return !ingredientRow.IsColorGroupNull() && !ingredientRow.IsIngredientTypeNull() &&
                            ingredientRow.IsColorant() && !ingredientRow.IsBlack() &&
                            !ingredientRow.IsWhite();

@@ -205,7 +205,7 @@ namespace Selratia.BusinessObject
 				newSample.SampleRow, string.Empty);
 
 			// add spectrum conditions to the list
-			var newSpectrumConditions = ((SpectrumConditionsImpl.SearchSameSpectrumCondition(spectrumConditions.SpectrumConditions[0].GetSpectrumConditionsKey()) ??
+			var newSpectrumConditions = (SpectrumConditionsDS.SpectrumConditionsRow)((SpectrumConditionsImpl.SearchSameSpectrumCondition(spectrumConditions.SpectrumConditions[0].GetSpectrumConditionsKey()) ??
 										  new SpectrumConditionsImpl(spectrumConditions.SpectrumConditions[0])).SpectrumConditionsRow);
 
 
@@ -297,7 +297,7 @@ namespace Selratia.BusinessObject
             Log.Info("Settings for optical data calculations " + calcSettings);
 
 			// take the options and calculate the optical data for ingredient
-            var parameters = new OpticalDataUserInput(defaultArray, useTransparent, false, useConcCorr, false, defaultIndex, refractiveIndex, OPTICAL_DATA_MODE.NEW_CALCULATION);
+            var parameters = new OpticalDataUserInput(defaultArray, useTransparent, false, useConcCorr, false, defaultIndex, refractiveIndex, OPTICAL_DATA_MODE.CALCULATE);
 
 			// The stored flags come from the binder row when there is one. For PERFUME this keeps
 			// the binder's IsTransparent even when useTransparent was computed differently.
@@ -322,7 +322,7 @@ namespace Selratia.BusinessObject
 			// The first pass runs as a new calculation. Only when it returns a non-empty error is
 			// a second pass run in refine mode with the same sample, backing and parameters, and
 			// an error from that pass ends the method with an ApplicationException.
-			var error = opticalDataImpl.CalcOpticalDataVolumetricAndGravimetric(calibSampleBO, backing, parameters, OPTICAL_DATA_MODE.NEW_CALCULATION, ScientificEngineModel.SYSTELLAR, ColorantSetRow.GetOptDatMode());
+			var error = opticalDataImpl.CalcOpticalDataVolumetricAndGravimetric(calibSampleBO, backing, parameters, OPTICAL_DATA_MODE.CALCULATE, ScientificEngineModel.SYSTELLAR, ColorantSetRow.GetOptDatMode());
             Log.Info("CalcOpticalData first iteration done");
 			if (!string.IsNullOrEmpty(error))
 			{
@@ -364,7 +364,7 @@ namespace Selratia.BusinessObject
 		{
 			if (colorantSetDs != null)
 			{
-				ColibriPersistenceManager.Instance.Save(colorantSetDs);
+				SelratiaPersistenceManager.Instance.Save(colorantSetDs);
 
 				IsNew = false;
 			}
@@ -1070,7 +1070,7 @@ namespace Selratia.BusinessObject
 				return GetIngredientEnum(
 					true,
 					IngredientType.Pigment,
-					IngredientColor.Polychromatic);
+					IngredientColor.All);
 			}
 		}
 
@@ -1166,7 +1166,7 @@ namespace Selratia.BusinessObject
 			if (colorantSetRow.IsDefaultThicknessUnitNull())
 				colorantSetRow.DefaultThicknessUnit = (int)subIndustryType.DefaultThicknessUnit.UnitEnum;
 			if (colorantSetRow.IsDefaultFormulationTypeNull())
-				colorantSetRow.DefaultFormulationType = (int)Constants.FORMULATION_TYPE.TONE_AND_MODIFICATION;
+				colorantSetRow.DefaultFormulationType = (int)FORMULATION_TYPE.TONE_AND_MODIFICATION;
 			if (colorantSetRow.IsDefaultTiterNull())
 				colorantSetRow.DefaultTiter = subIndustryType.DefaultTiter;
 			if (colorantSetRow.IsHasViscosityNull())

@@ -128,7 +128,7 @@ namespace Selratia.BusinessObject
                     // Loading all the custom properties, including the ones of a former version, may leave
                     // properties without a value in the given database row. Such properties are removed when the
                     // container is reinitialized, so the missing properties are created explicitly after loading.
-                    PropertiesDS propertiesDS = BusinessLayer.ColibriPersistenceManager.Instance.GetPropertiesDS(propertiesTableType, recordOid, sequence);
+                    PropertiesDS propertiesDS = BusinessLayer.SelratiaPersistenceManager.Instance.GetPropertiesDS(propertiesTableType, recordOid, sequence);
                     propertiesBo = new PropertiesBO(propertiesDS);
                     // Runs right after loading, because properties without a value are dropped
                     // when the container is reinitialized.
@@ -211,7 +211,7 @@ namespace Selratia.BusinessObject
         public void CopyProperties(Guid newRecordOid)
         {
             bool copiedSomething = false;
-            Selratia.Biz.Datasets.PropertiesDS propertiesDS = BusinessLayer.ColibriPersistenceManager.Instance.GetPropertiesDS(this.propertiesTableType, this.recordOid, sequence);
+            Selratia.Biz.Datasets.PropertiesDS propertiesDS = BusinessLayer.SelratiaPersistenceManager.Instance.GetPropertiesDS(this.propertiesTableType, this.recordOid, sequence);
 
             foreach (PropertiesDS.PropertyRow prop in propertiesDS.Property)
             {
@@ -229,7 +229,7 @@ namespace Selratia.BusinessObject
             // Skips the database round trip when there is nothing to insert.
             if (copiedSomething)
             {
-                BusinessLayer.ColibriPersistenceManager.Instance.Save(propertiesDS);
+                BusinessLayer.SelratiaPersistenceManager.Instance.Save(propertiesDS);
             }
         }
 
@@ -427,7 +427,7 @@ namespace Selratia.BusinessObject
             // successful.
             if(propertiesBo != null)
             {
-                BusinessLayer.ColibriPersistenceManager.Instance.Save(this.propertiesBo.DataSet);
+                BusinessLayer.SelratiaPersistenceManager.Instance.Save(this.propertiesBo.DataSet);
             }
             return true;
         }
@@ -456,7 +456,7 @@ namespace Selratia.BusinessObject
             DataLayerBase.CreateDataHelper().ExecuteNonQuery(query);
             // Reconnects after each definition change so the persistence layer picks up the
             // changed property schema.
-            BusinessLayer.ColibriPersistenceManager.Reconnect();
+            BusinessLayer.SelratiaPersistenceManager.Reconnect();
         }
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace Selratia.BusinessObject
             query.AddParameter("@ParentId", customPropertyType.ParentId);
             query.AddParameter("@ContainerOid", customPropertyType.ContainerOid);
             DataLayerBase.CreateDataHelper().ExecuteNonQuery(query);
-            BusinessLayer.ColibriPersistenceManager.Reconnect();
+            BusinessLayer.SelratiaPersistenceManager.Reconnect();
         }
 
 
@@ -502,7 +502,7 @@ namespace Selratia.BusinessObject
             query.AddParameter("@ParentId", customPropertyType.ParentId);
             query.AddParameter("@ContainerOid", customPropertyType.ContainerOid);
             DataLayerBase.CreateDataHelper().ExecuteNonQuery(query);
-            BusinessLayer.ColibriPersistenceManager.Reconnect();
+            BusinessLayer.SelratiaPersistenceManager.Reconnect();
         }
 
         public static bool ExistsPropertyTypeInDatabase(ICustomPropertyType customPropertyType)
@@ -523,7 +523,7 @@ namespace Selratia.BusinessObject
             query.AddParameter("@PropertyType_ID", customPropertyEnum.Id);
             query.AddParameter("@PropertyValue", customPropertyEnum.Value);
             DataLayerBase.CreateDataHelper().ExecuteNonQuery(query);
-            BusinessLayer.ColibriPersistenceManager.Reconnect();
+            BusinessLayer.SelratiaPersistenceManager.Reconnect();
         }
 
         public static void InsertPropertyEnumerationIntoDatabase(Selratia.Data.Properties.PropertyEnum customPropertyEnum)
@@ -536,7 +536,7 @@ namespace Selratia.BusinessObject
             query.AddParameter("@SortOrder", customPropertyEnum.SortOrder);
             query.AddParameter("@AllowedParentValuesRegEx", customPropertyEnum.AllowedParentValuesRegEx);
             DataLayerBase.CreateDataHelper().ExecuteNonQuery(query);
-            BusinessLayer.ColibriPersistenceManager.Reconnect();
+            BusinessLayer.SelratiaPersistenceManager.Reconnect();
         }
 
         public static void UpdatePropertyEnumerationInDatabase(Selratia.Data.Properties.PropertyEnum customPropertyEnum)
@@ -549,7 +549,7 @@ namespace Selratia.BusinessObject
             query.AddParameter("@SortOrder", customPropertyEnum.SortOrder);
             query.AddParameter("@AllowedParentValuesRegEx", customPropertyEnum.AllowedParentValuesRegEx);
             DataLayerBase.CreateDataHelper().ExecuteNonQuery(query);
-            BusinessLayer.ColibriPersistenceManager.Reconnect();
+            BusinessLayer.SelratiaPersistenceManager.Reconnect();
         }
 
         public static bool ExistsPropertyEnumerationInDatabase(Selratia.Data.Properties.PropertyEnum customPropertyEnum)

@@ -64,7 +64,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public void Search(bool appendWildcardsToName)
         {
-            ColibriPersistenceManager.Instance.Search(DependentStandardSearchDS, appendWildcardsToName);
+            SelratiaPersistenceManager.Instance.Search(DependentStandardSearchDS, appendWildcardsToName);
 
 
             // Remove archived or historized samples from search results

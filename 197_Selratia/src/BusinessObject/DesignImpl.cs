@@ -123,7 +123,7 @@ namespace Selratia.BusinessObject
                 // also honor folder
                 if (JobFolderOid != Guid.Empty)
                 {
-                    FolderBO folderBO = ColibriPersistenceManager.Instance.GetChildFolderBO(FolderType.QcJob, JobFolderOid);
+                    FolderBO folderBO = SelratiaPersistenceManager.Instance.GetChildFolderBO(FolderType.QcJob, JobFolderOid);
                     foreach (FolderDS.FolderRow row in folderBO.Folder)
                     {
                         IJob job = new JobImpl(folderBO, row);
@@ -777,7 +777,7 @@ namespace Selratia.BusinessObject
             foreach (IResult result in Results)
             {
                 // keep shared results (no need for states, shared results are always LIVE)
-                if (result.LastResultSequence.ResultRow.ResultType == (int)(ResultType.DESIGN))
+                if (result.LastResultSequence.ResultRow.ResultType == (int)(RESULT_TYPE.DESIGN))
                 {
                     result.Delete();
                     result.Save();
@@ -952,7 +952,7 @@ namespace Selratia.BusinessObject
             // that have been saved.
             if (DesignDs.HasChanges())
             {
-                ColibriPersistenceManager.Instance.Save(DesignDs);
+                SelratiaPersistenceManager.Instance.Save(DesignDs);
             }
 
             if (customProperties != null)
@@ -981,7 +981,7 @@ namespace Selratia.BusinessObject
                 FeasibilityDS feasibilityDs;
                 if (feasibilitiyList.Count == 0) feasibilityDs = new FeasibilityDS();
                 else feasibilityDs = feasibilitiyList[0].DataSet as FeasibilityDS ?? new FeasibilityDS();
-                ColibriPersistenceManager.Instance.Save(feasibilityDs);
+                SelratiaPersistenceManager.Instance.Save(feasibilityDs);
             }
 
             return true;

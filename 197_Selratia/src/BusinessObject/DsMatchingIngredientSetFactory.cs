@@ -115,6 +115,7 @@ namespace Selratia.BusinessObject
                        ScientificEngineFormat = format,
                        CalibrationTiter = GetCalibrationTiter(colorantSet),
                        HasOpticalContact = colorantSet.ColorantSet.First().GetSubIndustryOrDefault().HasOpticalContact,
+                       IsFibers = colorantSet.ColorantSet.First().GetSubIndustryOrDefault() == SubIndustryTypeSafe.Fibers,
                        Volumetric = volumetric,
                        Industry = colorantSet.ColorantSet.First().GetIndustryOrDefault()
                    };

@@ -308,7 +308,7 @@ namespace Selratia.BusinessObject
             // The whole FeasibilityDS is persisted, so sibling rows in the same dataset are saved
             // too.
             if (this.RowState != DataRowState.Unchanged)
-                ColibriPersistenceManager.Instance.Save(FeasibilityDS);
+                SelratiaPersistenceManager.Instance.Save(FeasibilityDS);
 
             // The replaced result is deleted only after the row has been persisted with its new
             // reference.

@@ -9,7 +9,7 @@ using System.Threading;
 
 using Selratia.Biz.Datasets;
 using Selratia.Domain;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Extensions;
@@ -571,7 +571,7 @@ namespace Selratia.BusinessObject
             {
                 // QC folders pull in SOG folders loaded separately, so the identity cache is
                 // cleared to drop their stale copies.
-                SelratiaBusinessObjectFactory.ClearIdentityCache();
+                ColibriBusinessObjectFactory.ClearIdentityCache();
             }
         }
 

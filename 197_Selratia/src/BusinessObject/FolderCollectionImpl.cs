@@ -53,13 +53,13 @@ namespace Selratia.BusinessObject
             {
                 if (childrenList)
                 {
-                    folderBo = ColibriPersistenceManager.Instance.GetChildFolderBO(FolderType, parentFolderOid, withUserGroupCheck);
+                    folderBo = SelratiaPersistenceManager.Instance.GetChildFolderBO(FolderType, parentFolderOid, withUserGroupCheck);
                 }
                 else
                 {
                     // Whole-type mode passes Guid.Empty as the parent and never applies the
                     // user-group check flag.
-                    folderBo = ColibriPersistenceManager.Instance.GetFolderBO(FolderType, Guid.Empty);
+                    folderBo = SelratiaPersistenceManager.Instance.GetFolderBO(FolderType, Guid.Empty);
                 }
             }
             return folderBo;
@@ -78,7 +78,7 @@ namespace Selratia.BusinessObject
             if (folderBo != null)
             {
                 // Does nothing if nothing was loaded, so there can be no pending changes to write.
-                ColibriPersistenceManager.Instance.Save(folderBo);
+                SelratiaPersistenceManager.Instance.Save(folderBo);
                 folderBo = null;
             }
         }

@@ -166,7 +166,7 @@ public abstract class FolderImpl : BOImpl, IFolder
                 if (oid != Guid.Empty)
                 {
                     var partner = ColibriBusinessObjectFactory.GetPartner(oid);
-                    AddPartner(partner, PARTNER_FOLDER_TYPE.UNDEFINED);
+                    AddPartner(partner, PARTNER_FOLDER_TYPE.Unspecified);
                 }
             }
             else
@@ -177,7 +177,7 @@ public abstract class FolderImpl : BOImpl, IFolder
                 {
                     foreach (var partner in enumerator)
                     {
-                        AddPartner(partner, PARTNER_FOLDER_TYPE.UNDEFINED);
+                        AddPartner(partner, PARTNER_FOLDER_TYPE.Unspecified);
                     }
                 }
             }
@@ -219,7 +219,7 @@ public abstract class FolderImpl : BOImpl, IFolder
                 }
             }
         }
-        return PARTNER_FOLDER_TYPE.UNDEFINED;
+        return PARTNER_FOLDER_TYPE.Unspecified;
     }
 
     /// <returns>Returns false if there are no changes in DataSet</returns>
@@ -275,10 +275,10 @@ public abstract class FolderImpl : BOImpl, IFolder
                 // it again.
                 if (needSaveBlob)
                 {
-                    ColibriPersistenceManager.Instance.SaveSharedBlobIfNeeded(folderRow);
+                    SelratiaPersistenceManager.Instance.SaveSharedBlobIfNeeded(folderRow);
                     needSaveBlob = false;
                 }
-                ColibriPersistenceManager.Instance.Save(FolderBO);
+                SelratiaPersistenceManager.Instance.Save(FolderBO);
             }
 
             SaveResultChildren();
@@ -333,7 +333,7 @@ public abstract class FolderImpl : BOImpl, IFolder
 
                 ColibriBusinessObjectFactory.RemoveFromCache(changeLogResult.OID);
             }
-            ColibriPersistenceManager.Instance.Save(samples);
+            SelratiaPersistenceManager.Instance.Save(samples);
 
             if (log != null)
             {
@@ -354,7 +354,7 @@ public abstract class FolderImpl : BOImpl, IFolder
                 }
             }
 
-            ColibriPersistenceManager.Instance.Save(resultBo);
+            SelratiaPersistenceManager.Instance.Save(resultBo);
         }
     }
 
@@ -386,7 +386,7 @@ public abstract class FolderImpl : BOImpl, IFolder
         {
             if (folderBo == null)
             {
-                folderBo = ColibriPersistenceManager.Instance.GetFolderBO(FolderType.Unknown, OID);
+                folderBo = SelratiaPersistenceManager.Instance.GetFolderBO(FolderType.Unknown, OID);
             }
             return folderBo;
         }
@@ -415,7 +415,7 @@ public abstract class FolderImpl : BOImpl, IFolder
         {
             if (resultBo == null)
             {
-                var resultDs = ColibriPersistenceManager.Instance.GetResultDSByFolder(OID);
+                var resultDs = SelratiaPersistenceManager.Instance.GetResultDSByFolder(OID);
 
                 SetResultDS(resultDs);
             }
@@ -438,7 +438,7 @@ public abstract class FolderImpl : BOImpl, IFolder
         // The pool is refilled from the job's samples before the result dataset is replaced, so
         // results resolve their samples against the new data.
         BOPool.Clear();
-        var sampleDs = ColibriPersistenceManager.Instance.GetSampleDSByJob(OID);
+        var sampleDs = SelratiaPersistenceManager.Instance.GetSampleDSByJob(OID);
         BOPool.PutSamples(sampleDs);
         if (resultDs is ResultBO bo)
             resultBo = bo;
@@ -452,7 +452,7 @@ public abstract class FolderImpl : BOImpl, IFolder
         {
             if (sampleBo == null)
             {
-                sampleBo = ColibriPersistenceManager.Instance.GetSampleDSByFolder(OID);
+                sampleBo = SelratiaPersistenceManager.Instance.GetSampleDSByFolder(OID);
                 // Archived and historized samples are removed, and AcceptChanges then makes these
                 // removals local only, so a later save does not delete them in the database.
                 sampleBo.RemoveSamplesWithStatus(SampleLifeCycleStatus.Archived);
@@ -810,7 +810,7 @@ public abstract class FolderImpl : BOImpl, IFolder
                 if (row.Folder_OID == OID)
                 {
                     // UNDEFINED works as a wildcard and removes the partner under every type.
-                    if (partnerFolderType == PARTNER_FOLDER_TYPE.UNDEFINED || row.Type == (int)partnerFolderType)
+                    if (partnerFolderType == PARTNER_FOLDER_TYPE.Unspecified || row.Type == (int)partnerFolderType)
                     {
                         if (partnerOid == row.ColibriUserGroup_OID)
                         {
@@ -1012,7 +1012,7 @@ public abstract class FolderImpl : BOImpl, IFolder
         FolderRow.Delete();
         if (doSave)
         {
-            ColibriPersistenceManager.Instance.Save(FolderBO);
+            SelratiaPersistenceManager.Instance.Save(FolderBO);
             ColibriBusinessObjectFactory.RemoveFromCache(OID);
             folderBo = null;
         }
@@ -1159,8 +1159,8 @@ public abstract class FolderImpl : BOImpl, IFolder
                 var standard = results.Current.DependentStandard;
                 if (standard != null)
                 {
-                    if (standard.SampleType != SAMPLE_TYPE.BACKING
-                        && standard.SampleType != SAMPLE_TYPE.CALIBRATION_BACKING)
+                    if (standard.SampleType != SAMPLE_TYPE.Backing
+                        && standard.SampleType != SAMPLE_TYPE.Calibration_Backing)
                     {
                         colors += standard.ColorPreview;
                         if (!standard.ColorPreview.EndsWith(";"))
@@ -1244,7 +1244,7 @@ public abstract class FolderImpl : BOImpl, IFolder
                     // that it was Unchanged lets the row be reset so a read alone does not make
                     // Save think the folder changed.
                     var unchanged = row.RowState == DataRowState.Unchanged;
-                    ColibriPersistenceManager.Instance.LoadSharedBlobIfNeeded(row);
+                    SelratiaPersistenceManager.Instance.LoadSharedBlobIfNeeded(row);
                     if (unchanged)
                         row.AcceptChanges();
                 }
@@ -1267,7 +1267,7 @@ public abstract class FolderImpl : BOImpl, IFolder
             var row = FolderRow;
             if (!needSaveBlob)
             {
-                ColibriPersistenceManager.Instance.LoadSharedBlobIfNeeded(row);
+                SelratiaPersistenceManager.Instance.LoadSharedBlobIfNeeded(row);
             }
             if (row.IsSharedBlobDataNull())
             {
@@ -1618,13 +1618,13 @@ public abstract class FolderImpl : BOImpl, IFolder
         {
             if (FolderToSampleMapping.Count == 0)
             {
-                FolderToSampleMapping.Add(FolderType.Backing, SAMPLE_TYPE.BACKING);
-                FolderToSampleMapping.Add(FolderType.CalibrationBacking, SAMPLE_TYPE.CALIBRATION_BACKING);
+                FolderToSampleMapping.Add(FolderType.Backing, SAMPLE_TYPE.Backing);
+                FolderToSampleMapping.Add(FolderType.CalibrationBacking, SAMPLE_TYPE.Calibration_Backing);
                 FolderToSampleMapping.Add(FolderType.Catalog, SAMPLE_TYPE.NORMAL);
-                FolderToSampleMapping.Add(FolderType.Calibration, SAMPLE_TYPE.CALIBRATION);
-                FolderToSampleMapping.Add(FolderType.Standard, SAMPLE_TYPE.STANDARD);
-                FolderToSampleMapping.Add(FolderType.Brand, SAMPLE_TYPE.STANDARD);
-                FolderToSampleMapping.Add(FolderType.StandardTemplate, SAMPLE_TYPE.STANDARD_TEMPLATE);
+                FolderToSampleMapping.Add(FolderType.Calibration, SAMPLE_TYPE.Calibration);
+                FolderToSampleMapping.Add(FolderType.Standard, SAMPLE_TYPE.Standard);
+                FolderToSampleMapping.Add(FolderType.Brand, SAMPLE_TYPE.Standard);
+                FolderToSampleMapping.Add(FolderType.StandardTemplate, SAMPLE_TYPE.StandardTemplate);
             }
         }
         // Folder types that are not in the map give the default value of SAMPLE_TYPE.

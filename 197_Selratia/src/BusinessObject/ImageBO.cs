@@ -40,7 +40,7 @@ namespace Selratia.BusinessObject
             byte[] imageBytes = ServiceLocator.ObjectFactory.Create<IImageConverter>().ImageToByteArrayUsingPngFormat(image);
             // The image is always stored as PNG. Null source and remarks become empty strings, and
             // the preview fields are reset to null straight after the row is added.
-            ImageDS.ImageRow row = Image.AddImageRow(SequentialGuids.SequentialGuidCreator.NewGuid(),
+            ImageDS.ImageRow row = Image.AddImageRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                 sequence, "image/png", imageService.GetWidth(image),
                 imageService.GetHeight(image), (int)imageService.GetPixelFormat(image),
                 source ?? "", imageBytes, remarks ?? "", 0, 0, 0, 0, null);
@@ -51,7 +51,7 @@ namespace Selratia.BusinessObject
 
             // An empty key adds only the image, with no relation. AddForeignKeyToAllImages can
             // link it later.
-            if (foreignKey != Guid.Empty) ImageRelation.AddImageRelationRow(SequentialGuids.SequentialGuidCreator.NewGuid(), row, foreignKey, foreignKeyTable);
+            if (foreignKey != Guid.Empty) ImageRelation.AddImageRelationRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), row, foreignKey, foreignKeyTable);
         }
 
         public void AddImage(IColibriImage colibriImage, DataRow dataRow)
@@ -89,7 +89,7 @@ namespace Selratia.BusinessObject
         {
             // Every image row gets a new relation, including rows that are already linked.
             foreach (ImageRow row in Image)
-                ImageRelation.AddImageRelationRow(SequentialGuids.SequentialGuidCreator.NewGuid(), row, foreignKey,
+                ImageRelation.AddImageRelationRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), row, foreignKey,
                     foreignKeyTable);
         }
 

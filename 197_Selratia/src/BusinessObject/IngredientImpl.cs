@@ -280,7 +280,7 @@ namespace Selratia.BusinessObject
                 }
                 else
                 {
-                    return ColorGroup.Undefined;
+                    return ColorGroup.None;
                 }
             }
             set

@@ -88,7 +88,7 @@ namespace Selratia.BusinessObject
             /* we may return 0 or 1 and only 1 owner */
             get
             {
-                using (var owners = this.GetPartnerEnum(PARTNER_FOLDER_TYPE.JOB_OWNER))
+                using (var owners = this.GetPartnerEnum(PARTNER_FOLDER_TYPE.JobOwner))
                 {
                     if (owners.MoveNext())
                     {
@@ -109,7 +109,7 @@ namespace Selratia.BusinessObject
                 {
                     this.RemovePartner(owner);
                 }
-                this.AddPartner(value, PARTNER_FOLDER_TYPE.JOB_OWNER);
+                this.AddPartner(value, PARTNER_FOLDER_TYPE.JobOwner);
             }
         }
 
@@ -187,7 +187,7 @@ namespace Selratia.BusinessObject
                     var standard = result.DependentStandard;
                     if (standard != null)
                     {
-                        if ((standard.SampleType == SAMPLE_TYPE.BACKING) || (standard.SampleType == SAMPLE_TYPE.SUBSTRATE))
+                        if ((standard.SampleType == SAMPLE_TYPE.Backing) || (standard.SampleType == SAMPLE_TYPE.SUBSTRATE))
                         {
                             return (ISubstrate) standard;
                         }
@@ -214,7 +214,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public IResultSequence SetSubstrate(ISubstrate substrate, bool doSave)
         {
-            if ((substrate != null) && (substrate.SampleType != SAMPLE_TYPE.BACKING))
+            if ((substrate != null) && (substrate.SampleType != SAMPLE_TYPE.Backing))
             {
                 if (substrate.SampleType != SAMPLE_TYPE.SUBSTRATE)
                     throw new ApplicationException("Substrate is not of type SAMPLE_TYPE.Backing");
@@ -229,7 +229,7 @@ namespace Selratia.BusinessObject
                 while (resultEnumerator.MoveNext())
                 {
                     var result = resultEnumerator.Current;
-                    if (result.DependentStandard.SampleType == SAMPLE_TYPE.BACKING)
+                    if (result.DependentStandard.SampleType == SAMPLE_TYPE.Backing)
                     {
                         remove.Add(result);
                         changed = true;
@@ -331,7 +331,7 @@ namespace Selratia.BusinessObject
                             // Substrates and backings are excluded, and each standard appears once
                             // even if several results reference it.
                             var standard = resultEnumerator.Current.DependentStandard;
-                            if (standard != null && !oids.Contains(standard.OID) && standard.SampleType != SAMPLE_TYPE.BACKING && standard.SampleType != SAMPLE_TYPE.SUBSTRATE)
+                            if (standard != null && !oids.Contains(standard.OID) && standard.SampleType != SAMPLE_TYPE.Backing && standard.SampleType != SAMPLE_TYPE.SUBSTRATE)
                             {
                                 oids.Add(standard.OID);
                                 retList.Add(standard);
@@ -457,7 +457,7 @@ namespace Selratia.BusinessObject
                     this.WhiteBase = dependentStandard.WhiteBase;
                 }
 
-                var newResult = this.ResultBO.CreateResultRow(RESULT_TYPE.Undefined);
+                var newResult = this.ResultBO.CreateResultRow(RESULT_TYPE.Unknown);
                 newResult.RecipeType = 5;
                 newResult.Folder_OID = this.OID;
                 newResult.Standard_Sample_OID = dependentStandard.OID;
@@ -520,7 +520,7 @@ namespace Selratia.BusinessObject
 
             if (this.Slot == null)
             {
-                foreach (var slot in SelratiaBusinessObjectFactory.GetAllSlots())
+                foreach (var slot in ColibriBusinessObjectFactory.GetAllSlots())
                 {
                     // A standard with a master standard but no own measurements uses the master's
                     // measurements.
@@ -687,7 +687,7 @@ namespace Selratia.BusinessObject
 
         public bool MayEditStandards()
         {
-            return SelratiaBusinessObjectFactory.HasCurrentUserPermission(Permission.JobEdit);
+            return ColibriBusinessObjectFactory.HasCurrentUserPermission(Permission.JobEdit);
         }
 
         public IJob Clone()
@@ -717,7 +717,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public IJob Clone(bool doSave, bool includeStandards, bool includeSamples, bool includeDesign)
         {
-            JobImpl ret = (JobImpl) SelratiaBusinessObjectFactory.CreateJob(false);
+            JobImpl ret = (JobImpl) ColibriBusinessObjectFactory.CreateJob(false);
             
             // Pending changes to the blob dataset are compressed into Blob first, so the copy gets
             // the current blob content.
@@ -751,7 +751,7 @@ namespace Selratia.BusinessObject
                 // Only partner rows of this job that are not deleted are copied; a null type maps
                 // to partner type 0.
                 if((row.RowState != DataRowState.Deleted) && (row.Folder_OID == this.OID))
-                    ret.AddPartner(SelratiaBusinessObjectFactory.GetPartner(row.ColibriUserGroup_OID), (PARTNER_FOLDER_TYPE) (row.IsTypeNull()? 0 : row.Type));
+                    ret.AddPartner(ColibriBusinessObjectFactory.GetPartner(row.ColibriUserGroup_OID), (PARTNER_FOLDER_TYPE) (row.IsTypeNull()? 0 : row.Type));
             }
             
 
@@ -833,7 +833,7 @@ namespace Selratia.BusinessObject
                 var designOid = (this.Design?.OID) ?? Guid.Empty;
                 if (Guid.Empty != designOid)
                 {
-                    var design = SelratiaBusinessObjectFactory.GetDesign(designOid);
+                    var design = ColibriBusinessObjectFactory.GetDesign(designOid);
                     design.AddJob(ret);
                     if (doSave)
                     {
@@ -927,7 +927,7 @@ namespace Selratia.BusinessObject
             else
             {
                 /* get newest version of old standard */
-                standard = currentStandard.NewestStandard;
+                standard = (IDependentStandard)currentStandard.NewestStandard;
             }
             
             ret?.AddDependentStandard(standard, doSave, sortOrderOverride);
@@ -1261,7 +1261,7 @@ namespace Selratia.BusinessObject
 
             using (var enumerator = this.DependentStandardEnum)
             {
-                var slots = SelratiaBusinessObjectFactory.GetAllSlots();
+                var slots = ColibriBusinessObjectFactory.GetAllSlots();
 
                 while (enumerator.MoveNext())
                 {
@@ -1306,11 +1306,11 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                return MEASURE_POLICY.IsSet(this.FolderRow, MEASURE_POLICY_TYPE.ALLOW_EDIT_SAMPLE);
+                return MEASURE_POLICY.IsSet(this.FolderRow, MEASURE_POLICY_TYPE.ALLOW_EDIT_SAMPLES);
             }
             set
             {
-                MEASURE_POLICY.Set(this.FolderRow, MEASURE_POLICY_TYPE.ALLOW_EDIT_SAMPLE, value);
+                MEASURE_POLICY.Set(this.FolderRow, MEASURE_POLICY_TYPE.ALLOW_EDIT_SAMPLES, value);
             }
         }
 
@@ -1379,11 +1379,11 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                return MEASURE_POLICY.IsSet(this.FolderRow, MEASURE_POLICY_TYPE.JOB_BEFORE_SAMPLE_LIMITS);
+                return MEASURE_POLICY.IsSet(this.FolderRow, MEASURE_POLICY_TYPE.JOB_BEFORE_STANDARD_LIMITS);
             }
             set
             {
-                MEASURE_POLICY.Set(this.FolderRow, MEASURE_POLICY_TYPE.JOB_BEFORE_SAMPLE_LIMITS, value);
+                MEASURE_POLICY.Set(this.FolderRow, MEASURE_POLICY_TYPE.JOB_BEFORE_STANDARD_LIMITS, value);
             }
         }
 
@@ -1448,7 +1448,7 @@ namespace Selratia.BusinessObject
             else
             {
                 blobQcJobDs = new BlobQCJobDS();
-                blobQcJobDs.Merge(SelratiaBusinessObjectFactory.GetDefaultBlobQCJobDS());
+                blobQcJobDs.Merge(ColibriBusinessObjectFactory.GetDefaultBlobQCJobDS());
             }
         }
         
@@ -1498,7 +1498,7 @@ namespace Selratia.BusinessObject
                 ret.Put("Brand", literals.GetLiteral("Brand"), this.Design?.Brand?.Name);
 
 
-                if (SelratiaStatus.ChangeLogEnabled)
+                if (ColibriStatus.ChangeLogEnabled)
                 {
                     ret.Put("ApprovedBy", literals.GetLiteral("ApprovedBy"), ApprovedBy);
                     ret.Put("ApprovedDate", literals.GetLiteral("ApprovedDate"), dateTimeToString(ApprovedDate));
@@ -2319,7 +2319,7 @@ namespace Selratia.BusinessObject
 
             if (adhocCreate)
             {
-                limitHolderStandard = SelratiaBusinessObjectFactory.CreateJobLimitHolder();
+                limitHolderStandard = ColibriBusinessObjectFactory.CreateJobLimitHolder();
                 limitHolderStandard.Name = LimitHolderName;
                 this.AddSample(limitHolderStandard);
 
@@ -2329,7 +2329,7 @@ namespace Selratia.BusinessObject
                 }
                 else
                 {
-                    IStandard defaultLimitHolderStandard = ((JobImpl) SelratiaBusinessObjectFactory.GetDefaultJobTemplate()).GetLimitHolderStandard(false);
+                    IStandard defaultLimitHolderStandard = ((JobImpl) ColibriBusinessObjectFactory.GetDefaultJobTemplate()).GetLimitHolderStandard(false);
                     if (defaultLimitHolderStandard != null)
                     {
                         limitHolderStandard.CopyLimitsFrom(defaultLimitHolderStandard);
@@ -2407,7 +2407,7 @@ namespace Selratia.BusinessObject
                     }
                     else
                     {
-                        IJob defaultJobTemplate = SelratiaBusinessObjectFactory.GetDefaultJobTemplate();
+                        IJob defaultJobTemplate = ColibriBusinessObjectFactory.GetDefaultJobTemplate();
                         if (defaultJobTemplate != null && this.OID != defaultJobTemplate.OID)
                         {
                             return defaultJobTemplate.JobLimits;
@@ -2585,7 +2585,7 @@ namespace Selratia.BusinessObject
             {
                 if (!this.design.HasValue)
                 {
-                    this.design.Value = SelratiaBusinessObjectFactory.GetDesignByJob(this);
+                    this.design.Value = ColibriBusinessObjectFactory.GetDesignByJob(this);
                 }
 
                 return this.design.Value;
@@ -2614,7 +2614,7 @@ namespace Selratia.BusinessObject
 
                 foreach (Guid oid in substrates)
                 {
-                    tmp.Add(SelratiaBusinessObjectFactory.GetSubstrate(oid));
+                    tmp.Add(ColibriBusinessObjectFactory.GetSubstrate(oid));
                 }
 
                 tmp.Sort(new SampleDateComparer());
@@ -2971,15 +2971,15 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                if (this.HasReportSettings(ReportTypeEnum.Job))
+                if (this.HasReportSettings(ReportTypeEnum.JobReport))
                 {
                     return
-                        new JobReportSettingsImpl(this.GetReportSettings(ReportTypeEnum.Job));
+                        new JobReportSettingsImpl(this.GetReportSettings(ReportTypeEnum.JobReport));
                 }
                 else if (!this.IsDefaultQCTemplate)
                 {
                     return
-                        ((JobImpl) SelratiaBusinessObjectFactory.GetDefaultJobTemplate()).
+                        ((JobImpl) ColibriBusinessObjectFactory.GetDefaultJobTemplate()).
                             JobReportSettingsImpl;
                 }
                 else

@@ -27,7 +27,7 @@ public class JobReportSettingsImpl : ReportImpl
     private SpectrumChartSettingsDS spectrumChartSettings;
 
     public JobReportSettingsImpl()
-        : base(ReportTypeEnum.JOB_REPORT)
+        : base(ReportTypeEnum.JobReport)
     {
     }
 
@@ -42,12 +42,12 @@ public class JobReportSettingsImpl : ReportImpl
     }
 
     public JobReportSettingsImpl(Guid folderOID)
-        : base(folderOID, ReportTypeEnum.JOB_REPORT)
+        : base(folderOID, ReportTypeEnum.JobReport)
     {
     }
 
     public JobReportSettingsImpl(ReportSettingsDS reportSettingsDs)
-        : base(reportSettingsDs, ReportTypeEnum.JOB_REPORT)
+        : base(reportSettingsDs, ReportTypeEnum.JobReport)
     {
     }
 
@@ -56,7 +56,7 @@ public class JobReportSettingsImpl : ReportImpl
     {
     }
 
-    public JobReportSettingsImpl(string compressedString) : base(compressedString, ReportTypeEnum.JOB_REPORT)
+    public JobReportSettingsImpl(string compressedString) : base(compressedString, ReportTypeEnum.JobReport)
     {
     }
 

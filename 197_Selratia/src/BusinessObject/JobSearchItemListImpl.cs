@@ -92,7 +92,7 @@ internal class JobSearchItemListImpl : IJobSearchItemList
     /// </summary>
     public void Search(bool appendWildcardsToId, bool appendWildcardsToName, bool appendWildcardsToCustomProperties, bool allGroups, bool appendWildcardsToBrandName)
     {
-        ColibriPersistenceManager.Instance.Search(GetJobSearchDS(), appendWildcardsToId, appendWildcardsToName, appendWildcardsToCustomProperties, allGroups, appendWildcardsToBrandName);
+        SelratiaPersistenceManager.Instance.Search(GetJobSearchDS(), appendWildcardsToId, appendWildcardsToName, appendWildcardsToCustomProperties, allGroups, appendWildcardsToBrandName);
 
         //remove these rows from the search result
         for (int i = GetJobSearchDS().SearchResult.Count - 1; i >= 0; i--)

@@ -53,7 +53,7 @@ namespace Selratia.BusinessObject
 		{
 			IList<ILimit> displayLimits = new List<ILimit>();
 
-			IEnumerator<ILimit> limitEnum = SelratiaBusinessObjectFactory.GetDefaultJobTemplate().JobLimitEnum;
+			IEnumerator<ILimit> limitEnum = ColibriBusinessObjectFactory.GetDefaultJobTemplate().JobLimitEnum;
 			while (limitEnum.MoveNext())
 			{
 				if (limitEnum.Current.Display)
@@ -62,7 +62,7 @@ namespace Selratia.BusinessObject
 
 			if (displayLimits.Count == 0)
 			{
-				limitEnum = SelratiaBusinessObjectFactory.GetDefaultStandard().LimitEnum;
+				limitEnum = ColibriBusinessObjectFactory.GetDefaultStandard().LimitEnum;
 
 				while (limitEnum.MoveNext())
 				{
@@ -73,7 +73,7 @@ namespace Selratia.BusinessObject
 
 			if (displayLimits.Count == 0)
 			{
-				var masterStandard = (IStandard)SelratiaBusinessObjectFactory.CreateMasterStandard();
+				var masterStandard = (IStandard)ColibriBusinessObjectFactory.CreateMasterStandard();
 				var limit = masterStandard.AddLimit(CoordCalcConditionImpl.DEFAULT_COORD_CALC_COND);
 				displayLimits.Add(limit);
 			}
@@ -89,7 +89,7 @@ namespace Selratia.BusinessObject
 
 		public LimitImpl(Guid sampleOid, Guid limitOid)
 		{
-			sample = SelratiaBusinessObjectFactory.GetStandard(sampleOid);
+			sample = ColibriBusinessObjectFactory.GetStandard(sampleOid);
 			this.limitOid = limitOid;
 		}
 
@@ -841,7 +841,7 @@ namespace Selratia.BusinessObject
 
 		            if ((other == null || ((DataRow) other.Sample_LimitsRow).IsNull(groupParameter)) || isJobLimit) {
 			            if (blobQcJobDs == null) {
-				            blobQcJobDs = SelratiaBusinessObjectFactory.GetDefaultBlobQCJobDS();
+				            blobQcJobDs = ColibriBusinessObjectFactory.GetDefaultBlobQCJobDS();
 			            }
 			            currentLimit[groupParameter] = GetDefaultDisplayParameter(blobQcJobDs, groupParameter);
 		            }
@@ -856,7 +856,7 @@ namespace Selratia.BusinessObject
 		            LimitsOrder = LimitsOrder + "," + attributeGroup.DeltaTypeName + ",";
 	            }
 
-	            if (DeltaType == DELTA_TYPE.UNDEFINED || DeltaType == DELTA_TYPE.TOLERANCE) {
+	            if (DeltaType == DELTA_TYPE.UNKNOWN || DeltaType == DELTA_TYPE.TOLERANCE) {
 		            DeltaType = attributeGroup.DeltaType;
 	            }
 
@@ -1011,65 +1011,65 @@ namespace Selratia.BusinessObject
                 mySample.Concentration,
                 mySample.Thickness);
 
-			ColorStrengthMethodEnum color_method = ColorStrengthMethodEnum.NONE;
+			ColorStrengthMethodEnum color_method = ColorStrengthMethodEnum.None;
 			ColorDepthLevel colorDepthType = null;
 
 			if (SpectrumAdjustmentModeAttribute.Code == SpectrumAdjustmentMode.AdjustConcentrationThickness.Code) {
-				color_method = ColorStrengthMethodEnum.ADJUST_CONCENTRATION_THICKNESS;
+				color_method = ColorStrengthMethodEnum.ColorStrengthConcentrationThickness;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorStrengthGall) {
 				color_method = ColorStrengthMethodEnum.ADJUST_CS_GALL;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorStrengthRalletec) {
-				color_method = ColorStrengthMethodEnum.ADJUST_CS_RALLETEC;
+				color_method = ColorStrengthMethodEnum.ColorStrengthRalletec;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorStrengthDin) {
-				color_method = ColorStrengthMethodEnum.ADJUST_CS_DIN;
+				color_method = ColorStrengthMethodEnum.ColorStrengthDin;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustStrengthSum) {
-				color_method = ColorStrengthMethodEnum.ADJUST_STRENGTH_SUM;
+				color_method = ColorStrengthMethodEnum.ColorStrengthSum;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustStrengthWsum) {
-				color_method = ColorStrengthMethodEnum.ADJUST_STRENGTH_WSUM;
+				color_method = ColorStrengthMethodEnum.ColorStrengthWsum;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustStrengthX) {
-				color_method = ColorStrengthMethodEnum.ADJUST_STRENGTH_X;
+				color_method = ColorStrengthMethodEnum.ColorStrengthX;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustStrengthY) {
-				color_method = ColorStrengthMethodEnum.ADJUST_STRENGTH_Y;
+				color_method = ColorStrengthMethodEnum.ColorStrengthY;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustStrengthZ) {
-				color_method = ColorStrengthMethodEnum.ADJUST_STRENGTH_Z;
+				color_method = ColorStrengthMethodEnum.ColorStrengthZ;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustStrengthLambdamax) {
-				color_method = ColorStrengthMethodEnum.ADJUST_STRENGTH_LAMBDAMAX;
+				color_method = ColorStrengthMethodEnum.ColorStrengthLambdaMaxSwl;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorDepthAuto) {
-				color_method = ColorStrengthMethodEnum.ADJUST_COLOR_DEPTH;
+				color_method = ColorStrengthMethodEnum.ColorStrengthColorDepth;
 				colorDepthType = Selratia.Domain.Constants.ColorDepthLevel.AUTO;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorDepth1) {
-				color_method = ColorStrengthMethodEnum.ADJUST_COLOR_DEPTH;
+				color_method = ColorStrengthMethodEnum.ColorStrengthColorDepth;
 				colorDepthType = Selratia.Domain.Constants.ColorDepthLevel._1;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorDepth3) {
-				color_method = ColorStrengthMethodEnum.ADJUST_COLOR_DEPTH;
+				color_method = ColorStrengthMethodEnum.ColorStrengthColorDepth;
 				colorDepthType = Selratia.Domain.Constants.ColorDepthLevel._3;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorDepth9) {
-				color_method = ColorStrengthMethodEnum.ADJUST_COLOR_DEPTH;
+				color_method = ColorStrengthMethodEnum.ColorStrengthColorDepth;
 				colorDepthType = Selratia.Domain.Constants.ColorDepthLevel._9;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorDepth25) {
-				color_method = ColorStrengthMethodEnum.ADJUST_COLOR_DEPTH;
+				color_method = ColorStrengthMethodEnum.ColorStrengthColorDepth;
 				colorDepthType = Selratia.Domain.Constants.ColorDepthLevel._25;
 			}
 			else if (SpectrumAdjustmentModeAttribute == SpectrumAdjustmentMode.AdjustColorDepth200) {
-				color_method = ColorStrengthMethodEnum.ADJUST_COLOR_DEPTH;
+				color_method = ColorStrengthMethodEnum.ColorStrengthColorDepth;
 				colorDepthType = Selratia.Domain.Constants.ColorDepthLevel._200;
 			}
 
-			if (color_method != ColorStrengthMethodEnum.NONE)
+			if (color_method != ColorStrengthMethodEnum.None)
 			{
                 IColorStrengthCalculator calc = new ColorStrengthCalculator(
                     new ColorStrengthCalculatorStateless(

@@ -72,7 +72,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public void Search(bool appendWildcardsToName)
         {
-            ColibriPersistenceManager.Instance.Search(MasterStandardSearchDS, appendWildcardsToName);
+            SelratiaPersistenceManager.Instance.Search(MasterStandardSearchDS, appendWildcardsToName);
             // Now let us purge the dependent searchresult and the searchresult rows 
             // for archived and historized samples
 

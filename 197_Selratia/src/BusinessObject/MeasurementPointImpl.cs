@@ -112,7 +112,7 @@ namespace Selratia.BusinessObject
                     return (MEASUREMENT_POINT_SHAPE)this.measurementPointRow.Shape;
 
                 else
-                    return MEASUREMENT_POINT_SHAPE.ELLIPSE;
+                    return MEASUREMENT_POINT_SHAPE.ELLIPSIS;
             }
             set
             {
@@ -270,7 +270,7 @@ namespace Selratia.BusinessObject
             // returns true.
             if (this.RowState != DataRowState.Unchanged)
             {
-                Selratia.BusinessLayer.ColibriPersistenceManager.Instance.Save(DesignDs);
+                Selratia.BusinessLayer.SelratiaPersistenceManager.Instance.Save(DesignDs);
             }
             return true;
         }

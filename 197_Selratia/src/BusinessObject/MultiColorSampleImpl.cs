@@ -237,7 +237,7 @@ namespace Selratia.BusinessObject
                         if (physicalSample.WhiteBase == null)
                             physicalSample.WhiteBase = job.WhiteBase;
                     }
-                    tResult.SetPhysicalSample(physicalSample);
+                    tResult.SetPhysicalSample(physicalSample, false);
 
                     return tResult;
                 }
@@ -341,7 +341,7 @@ namespace Selratia.BusinessObject
             {
                 if (tResult != null && tResult.IsActive != active)
                 {
-                    tResult.SetActive(active);
+                    tResult.SetActive(active, false);
                     tChanges = true;
                 }
             }
@@ -380,7 +380,7 @@ namespace Selratia.BusinessObject
                 tRet = newSequence.GetPassed(job.Slot);
 
                 // Remove the sample physical info 
-                newSequence.SetPhysicalSample(null);
+                newSequence.SetPhysicalSample(null, false);
 
                 // Remove the new sequence 
                 result.Delete(newSequence.Sequence);

@@ -133,7 +133,7 @@ namespace Selratia.BusinessObject
             userGroupDS = null;
             isNew = false;
 
-            SelratiaBusinessObjectFactory.RemoveFromCache(OID);
+            ColibriBusinessObjectFactory.RemoveFromCache(OID);
 
             return true;
         }
@@ -148,7 +148,7 @@ namespace Selratia.BusinessObject
             properties = null;
             userGroupDS = null;
 
-            SelratiaBusinessObjectFactory.RemoveFromCache(OID);
+            ColibriBusinessObjectFactory.RemoveFromCache(OID);
         }
 
         /// <summary>

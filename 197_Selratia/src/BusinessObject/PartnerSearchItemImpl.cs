@@ -24,7 +24,7 @@ namespace Selratia.BusinessObject
 
         public IPartner Partner
         {
-            get { return SelratiaBusinessObjectFactory.GetPartner(OID); }
+            get { return ColibriBusinessObjectFactory.GetPartner(OID); }
         }
 
         public string Name

@@ -425,6 +425,14 @@ namespace Selratia.BusinessObject
         {
             return StreamCompressor.Compress(this.DataSet);
         }
+
+        /// <summary>
+        /// The properties as plain XML (without schema), as the exports write them.
+        /// </summary>
+        public String GetXml()
+        {
+            return this.DataSet.GetXml();
+        }
     }
 
     #endregion PropertiesBO

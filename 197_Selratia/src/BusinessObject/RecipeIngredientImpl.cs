@@ -470,7 +470,7 @@ namespace Selratia.BusinessObject
                 }
                 else
                 {
-                    return ColorGroup.UnSpecified;
+                    return ColorGroup.None;
                 }
             }
         }

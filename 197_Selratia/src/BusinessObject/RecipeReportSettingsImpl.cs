@@ -21,7 +21,7 @@ namespace Selratia.BusinessObject
 
     #region Constructors
 
-    public RecipeReportSettingsImpl() : base(ReportTypeEnum.RecipeReportSettings)
+    public RecipeReportSettingsImpl() : base(ReportTypeEnum.RecipeReport)
     {
     }
    
@@ -41,11 +41,11 @@ namespace Selratia.BusinessObject
     /// </summary>
     /// <param name="folderOID"></param>
     public RecipeReportSettingsImpl(Guid folderOID)
-      : base(folderOID, ReportTypeEnum.RecipeReportSettings)
+      : base(folderOID, ReportTypeEnum.RecipeReport)
     { }
 
     public RecipeReportSettingsImpl(ReportSettingsDS reportSettingsDs)
-      : base(reportSettingsDs, ReportTypeEnum.RecipeReportSettings)
+      : base(reportSettingsDs, ReportTypeEnum.RecipeReport)
     { }
 
     public RecipeReportSettingsImpl(ReportSettingsImpl reportSettingsImpl) 

@@ -39,7 +39,7 @@ namespace Selratia.BusinessObject
                 if (slot != null) return slot;
                 IDependentStandard dependentStandard = DependentStandard;
                 if (dependentStandard == null) return null;          
-                foreach(ISlot rcpSlot in SelratiaBusinessObjectFactory.GetAllSlots())
+                foreach(ISlot rcpSlot in ColibriBusinessObjectFactory.GetAllSlots())
                 {
                     // The first slot, in GetAllSlots order, for which the standard has a spectrum
                     // measurement collection wins; later matches are ignored.

@@ -19,6 +19,7 @@ using Selratia.Domain.Computation;
 using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using Selratia.Domain.Localization;
 using Selratia.Auth.Infrastructure.Extensions;
 using C5;
@@ -462,7 +463,7 @@ namespace Selratia.BusinessObject
 				if (value == recipeSequenceRow.ResultCode) return;
 				// The length is validated before the row is touched, so an invalid code leaves the
 				// old value in place.
-				value.ValidateResultCodeLength();
+				ResultExtensions.ValidateResultCodeLength(value);
 				recipeSequenceRow.ResultCode = value;
 				Changed("ResultCode");
 			}
@@ -1372,7 +1373,7 @@ namespace Selratia.BusinessObject
 			newTargetSampleBo.CreateNewGuids();
 			// The copied target is stored with the Recipe sample type, whatever type the source
 			// target had.
-			newTargetSampleBo.Sample[0].SampleType = (int)SampleTypeEnum.Recipe;
+			newTargetSampleBo.Sample[0].SampleType = (int)SAMPLE_TYPE.RECIPE;
 
 			//get and copy the physical sample if any
 			if (!(ResultRow.IsPhysical_Sample_OIDNull())) {
@@ -1500,22 +1501,22 @@ namespace Selratia.BusinessObject
 					case FORMULATION_TYPE.BATCH_ADDITION:
 						value = lits.GetLiteral("CONCENTRATE");
 						break;
-					case FORMULATION_TYPE.MASTERBATCH:
+					case FORMULATION_TYPE.Masterbatch:
 						value = lits.GetLiteral("MASTERBATCH");
 						break;
-					case FORMULATION_TYPE.RATIO:
+					case FORMULATION_TYPE.PigmentRatio:
 						value = lits.GetLiteral("RATIO");
 						break;
-					case FORMULATION_TYPE.SHOTS:
+					case FORMULATION_TYPE.Shots:
 						value = lits.GetLiteral("SHOTS");
 						break;
-					case FORMULATION_TYPE.SOLIDS:
+					case FORMULATION_TYPE.Solid:
 						value = lits.GetLiteral("SOLIDS");
 						break;
-					case FORMULATION_TYPE.VOLUME:
+					case FORMULATION_TYPE.Volume:
 						value = lits.GetLiteral("VOLUME");
 						break;
-					case FORMULATION_TYPE.WEIGHT:
+					case FORMULATION_TYPE.Weight:
 						value = lits.GetLiteral("WEIGHT");
 						break;
 				}
@@ -1527,10 +1528,10 @@ namespace Selratia.BusinessObject
 					value = "";
 					Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob.CombinatoricsParametersDS.SumLimitsRow sumLimits = CombinatoricsParameters.SumLimitsRow;
 					switch ((PIGMENT_OPTIMIZATION_MODE)sumLimits.NumberOfColorantLimits) {
-						case PIGMENT_OPTIMIZATION_MODE.NO_LIMITS:
+						case PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION:
 							value = lits.GetLiteral("PIGMENT_LOAD_OPTIMIZATION_FULL");
 							break;
-						case PIGMENT_OPTIMIZATION_MODE.LIMITS:
+						case PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION_WITHIN_LIMITS:
 							// Percentages are formatted with two decimals, so limits of 1.5 and 3
 							// show as "(1.50% - 3.00%)".
 							value = lits.GetLiteral("PIGMENT_LOAD_OPTIMIZATION_LIMITS") + " (" + (sumLimits.ColorantsLower).ToString("f2") + "% - " + (sumLimits.ColorantsUpper).ToString("f2") + "%)";
@@ -1696,7 +1697,7 @@ namespace Selratia.BusinessObject
 				// an empty string, and RecipeInfo then skips the entry.
 				if (CalculationParameters.Model == ScientificEngineModel.SixFlux)
 					return ("6 Flux");
-				else if (CalculationParameters.Model == ScientificEngineModel.SixteenFlux) {
+				else if (CalculationParameters.Model == ScientificEngineModel.Multiflux) {
 					return ("16 Flux");
 				} else {
 					return String.Empty;
@@ -1825,14 +1826,14 @@ namespace Selratia.BusinessObject
 			if (PhysicalSample != null) {
 				var sumSamplePartsColorant = PhysicalSample.SolidRecipe.GetIngredients(false).Sum(i => Formulation.GetWeightVolumeConvertedAmount(
 					i.GetAmount(type.Enum), (FORMULATION_TYPE)this.formulationParameters.FormulationType, i.Density,
-					this.FormulationParameters.FormulationParameters.GetInitializedUnitValues()));
+					this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(UnitIngredientType.Sum)));
 
 				// The sum is rounded to 6 decimals, away from zero, before unit conversion. For
 				// example, 2.0000005 becomes 2.000001. The number of shown digits comes from
 				// NoDigitsFormulation, with an invariant culture so the format string is always
 				// "N" followed by plain digits.
 				this.sumPhysicalFormulationInUnits =  Formulation.ConvertToUserUnits(Math.Round(sumSamplePartsColorant, 6, MidpointRounding.AwayFromZero),
-                (FORMULATION_TYPE)this.formulationParameters.FormulationType, 1, this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(),
+                (FORMULATION_TYPE)this.formulationParameters.FormulationType, 1, this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(UnitIngredientType.Sum),
                 $"N{this.CalculationParameters.NoDigitsFormulation.ToString(CultureInfo.InvariantCulture)}");
 			}
 
@@ -1840,22 +1841,22 @@ namespace Selratia.BusinessObject
 			if (PredictedSample != null) {
 				var sumPredictedPartsColorant = PredictedSample.SolidRecipe.GetIngredients(false).Sum(i => Formulation.GetWeightVolumeConvertedAmount(
 					i.GetAmount(type.Enum), (FORMULATION_TYPE)this.formulationParameters.FormulationType, i.Density,
-					this.FormulationParameters.FormulationParameters.GetInitializedUnitValues()));
+					this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(UnitIngredientType.Sum)));
 
 				sumPredictedFormulationInUnits = Formulation.ConvertToUserUnits(Math.Round(sumPredictedPartsColorant, 6, MidpointRounding.AwayFromZero),
-				(FORMULATION_TYPE)this.formulationParameters.FormulationType, 1, this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(),
+				(FORMULATION_TYPE)this.formulationParameters.FormulationType, 1, this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(UnitIngredientType.Sum),
 				$"N{this.CalculationParameters.NoDigitsFormulation.ToString(CultureInfo.InvariantCulture)}");
 
 				// We sum only intake ingredients in order to avoid duplicates due to color inks.
 				var sumDeltaPartsColorant = PredictedSample.SolidRecipe.GetIngredients(false).Sum(i => Formulation.GetWeightVolumeConvertedAmount(
 					i.GetDeltaAmount(type.Enum), (FORMULATION_TYPE)this.formulationParameters.FormulationType, i.Density,
-					this.FormulationParameters.FormulationParameters.GetInitializedUnitValues()));
+					this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(UnitIngredientType.Sum)));
 
 				// The delta total is shown only when there is a physical sample to compare
 				// against. Otherwise it stays "-" even though the delta sum was computed.
 				if (PhysicalSample != null) {
 					this.sumDeltaFormulationInUnits = Formulation.ConvertToUserUnits(Math.Round(sumDeltaPartsColorant, 6, MidpointRounding.AwayFromZero),
-                    (FORMULATION_TYPE)this.formulationParameters.FormulationType, 1, this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(),
+                    (FORMULATION_TYPE)this.formulationParameters.FormulationType, 1, this.FormulationParameters.FormulationParameters.GetInitializedUnitValues(UnitIngredientType.Sum),
                     $"N{this.CalculationParameters.NoDigitsFormulation.ToString(CultureInfo.InvariantCulture)}");
 				}
 				else {

@@ -576,23 +576,23 @@ namespace Selratia.BusinessObject
             {
                 List<IBuildingBlock> buildingBlockList = new List<IBuildingBlock>();
 
-                if( ReportType == ReportTypeEnum.Standard ) 
+                if( ReportType == ReportTypeEnum.StandardReport ) 
                 {
                     buildingBlockList = BuildingBlock.standardBuildingBlockCollection;
-                    if( SelratiaStatus.ChangeLogEnabled )
+                    if( ColibriStatus.ChangeLogEnabled )
                     {
                         buildingBlockList.Add( BuildingBlock.ChangeLog );
                     }
                 } 
-                else if( ReportType == ReportTypeEnum.QC )
+                else if( ReportType == ReportTypeEnum.JobReport )
                 {
                     buildingBlockList = BuildingBlock.qcBuildingBlockCollection;
-                    if( SelratiaStatus.ChangeLogEnabled )
+                    if( ColibriStatus.ChangeLogEnabled )
                     {
                         buildingBlockList.Add( BuildingBlock.ChangeLog );
                     }
                 }
-                else if( ReportType == ReportTypeEnum.Recipe )
+                else if( ReportType == ReportTypeEnum.RecipeReport )
                 {
                     buildingBlockList = BuildingBlock.recipeBuildingBlockCollection;
                 }
@@ -752,7 +752,7 @@ namespace Selratia.BusinessObject
             // queried.
             if( imageOid != Guid.Empty )
             {
-                ISelratiaImage image = SelratiaImagePool.Instance.GetSelratiaImage( imageOid );
+                IColibriImage image = ColibriImagePool.Instance.GetColibriImage( imageOid );
                 if( image != null )
                 {
                     return ((ColibriImageImpl)image).Image;
@@ -768,7 +768,7 @@ namespace Selratia.BusinessObject
             // keeps one entry. The image is also put in the shared pool so that GetImageFromText
             // can resolve it.
             selratiaImages[ image.ImageOid ] = image;
-            SelratiaImagePool.Instance.AddItem( image );
+            ColibriImagePool.Instance.AddItem( image );
         }
 
         public HeaderFooterBlockImpl GetHeaderFooterBlockImpl( REPORT_TEXT_POSITION position )

@@ -24,16 +24,16 @@ namespace Selratia.BusinessObject
 			ReportSettingsDs = new ReportSettingsDS();
 			// The new row gets a fresh sequential OID, an empty name, and null shared blob and
 			// design, so the getters below must handle the null columns.
-			ReportSettingsRow = ReportSettingsDs.ReportSettings.AddReportSettingsRow(SequentialGuids.SequentialGuidCreator.NewGuid(), "", (int)reportType, null, null);
+			ReportSettingsRow = ReportSettingsDs.ReportSettings.AddReportSettingsRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), "", (int)reportType, null, null);
 		}
 		// ------------------------------------------------------
 		public ReportSettingsImpl(Guid folderOid, ReportTypeEnum reportType)
 		{
 			ReportSettingsDs = new ReportSettingsDS();
-			ReportSettingsRow = ReportSettingsDs.ReportSettings.AddReportSettingsRow(SequentialGuids.SequentialGuidCreator.NewGuid(), "", (int)reportType, null, null);
+			ReportSettingsRow = ReportSettingsDs.ReportSettings.AddReportSettingsRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), "", (int)reportType, null, null);
             // The folder link is added with the row object itself, so it refers to the new OID
             // before anything is saved.
-            ReportSettingsDs.Folder_ReportSettings.AddFolder_ReportSettingsRow(SequentialGuids.SequentialGuidCreator.NewGuid(), folderOid, ReportSettingsRow);
+            ReportSettingsDs.Folder_ReportSettings.AddFolder_ReportSettingsRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), folderOid, ReportSettingsRow);
 		}
 
 		// ------------------------------------------------------
@@ -128,7 +128,7 @@ namespace Selratia.BusinessObject
 			ReportSettingsDs = new ReportSettingsDS();
 			// The compressed string goes into the shared blob column, which is where derived
 			// classes decompress their section settings from.
-			ReportSettingsRow = ReportSettingsDs.ReportSettings.AddReportSettingsRow(SequentialGuids.SequentialGuidCreator.NewGuid(), "", (int)reportType, compressedString, null);
+			ReportSettingsRow = ReportSettingsDs.ReportSettings.AddReportSettingsRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), "", (int)reportType, compressedString, null);
 		}
 
 		// ------------------------------------------------------
@@ -222,7 +222,7 @@ namespace Selratia.BusinessObject
 				{
 					// Only links to folders that still exist and are report template folders are
 					// deleted; links to other folder types stay.
-					var folder = SelratiaBusinessObjectFactory.GetFolderIfExists(folderReportSettingsRow.Folder_OID);
+					var folder = ColibriBusinessObjectFactory.GetFolderIfExists(folderReportSettingsRow.Folder_OID);
 					if(folder != null && folder.FolderType == FolderType.ReportTemplate) folderReportSettingsRow.Delete();
 				}
 			}
@@ -240,7 +240,7 @@ namespace Selratia.BusinessObject
 				}
 			}
 
-            ReportSettingsDs.Folder_ReportSettings.AddFolder_ReportSettingsRow(SequentialGuids.SequentialGuidCreator.NewGuid(), folder.OID, ReportSettingsRow);
+            ReportSettingsDs.Folder_ReportSettings.AddFolder_ReportSettingsRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), folder.OID, ReportSettingsRow);
 		}
 
 		// -------------------------------------------------------------------------------
@@ -250,7 +250,7 @@ namespace Selratia.BusinessObject
             {
                 // Deleted link rows are not skipped here, so a folder just unlinked in memory is
                 // still checked.
-                Selratia.Biz.Interfaces.IFolder folder = Selratia.BusinessObject.SelratiaBusinessObjectFactory.GetFolderIfExists(folderReportSettingsRow.Folder_OID);
+                Selratia.Biz.Interfaces.IFolder folder = Selratia.BusinessObject.ColibriBusinessObjectFactory.GetFolderIfExists(folderReportSettingsRow.Folder_OID);
                 if (folder != null && folder.FolderType == FolderType.ReportTemplate)
                 {
                     ReportSettingsDO reportDataDo = new ReportSettingsDO();
@@ -278,7 +278,7 @@ namespace Selratia.BusinessObject
             if(ReportSettingsDs != null)
             {
                 // The cache entry is dropped first so later factory lookups reload from the store.
-                SelratiaBusinessObjectFactory.RemoveFromCache(OID);
+                ColibriBusinessObjectFactory.RemoveFromCache(OID);
                 // Only the set is replaced; ReportSettingsRow still points into the old set, and
                 // any derived cached state is not cleared.
                 ReportSettingsDs = new ReportSettingsDS();
@@ -294,7 +294,7 @@ namespace Selratia.BusinessObject
 			ReportSettingsDS reportSettingsDs = new ReportSettingsDS();
 
 			// The clone gets a new OID and no folder links; the caller has to file and save it.
-			Guid guid = SequentialGuids.SequentialGuidCreator.NewGuid();
+			Guid guid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
 
 			reportSettingsDs.ReportSettings.AddReportSettingsRow(guid, ReportSettingsRow.Name, ReportSettingsRow.ReportType, null, null);
 

@@ -1,6 +1,6 @@
 using Selratia.Biz.Datasets;
 using Selratia.DataLayer;
-using Selratia.Domain.Abstractions.Factory;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -115,7 +115,7 @@ namespace Selratia.BusinessObject
                     {
                         sampleBO.Clear();
                         sampleDO.GetSample(sampleBO, sample_OID);
-                        sampleBO.CalculateLabAndColorPreview(calculateColorPreview: true);
+                        sampleBO.CalculateLabAndColorPreview(force: true);
                         // Null Lab/Ch values from the sample leave the row's existing values in
                         // place instead of overwriting them.
                         if (!sampleBO.Sample[0].IsLNull())
@@ -234,7 +234,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public ResultDS.ResultRow CreateResultRow(RESULT_TYPE resultType)
         {
-            var result_oid = SequentialGuids.SequentialGuidCreator.NewGuid();
+            var result_oid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
             var utcNow = System.DateTime.UtcNow;
             var userState = ObjectFactory.Create<IUserState>();
             // ResultCode is the last GUID group in upper case. The "D" string is 36 characters
@@ -368,7 +368,7 @@ namespace Selratia.BusinessObject
         public ResultDS.ResultRow CloneResultSequence(ResultDS.ResultRow resultRow)
         {
             var utcNow = System.DateTime.UtcNow;
-            Guid result_oid = SequentialGuids.SequentialGuidCreator.NewGuid();
+            Guid result_oid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
             int sequence = 1;
             var userState = ObjectFactory.Create<IUserState>();
             ResultDS.ResultRow resultRow2 = this.Result.AddResultRow(result_oid, (Int32)sequence, resultRow.ResultType,
@@ -484,7 +484,7 @@ namespace Selratia.BusinessObject
             {
                 Guid result_oid = Guid.Empty;
                 int sequence = -1;
-                int resultType = (int)ResultBO.RESULT_TYPE.MATCH;
+                int resultType = (int)RESULT_TYPE.COLORMATCH;
                 string name = "";
                 string memo = "";
                 Guid folder_oid = Guid.Empty;
@@ -616,7 +616,7 @@ namespace Selratia.BusinessObject
         {
             foreach (ResultDS.ResultRow row in this.Result)
             {
-                if (row.IsRecipeTypeNull()) row.RecipeType = (int)RECIPE_TYPE.UNDEFINED;
+                if (row.IsRecipeTypeNull()) row.RecipeType = (int)RECIPE_TYPE.UNKNOWN;
             }
         }
 
@@ -628,7 +628,7 @@ namespace Selratia.BusinessObject
             // Unlike SetRecipeTypeWhereUndefined, this does not skip deleted rows.
             foreach (ResultDS.ResultRow row in this.Result)
             {
-                if (row.IsRecipeTypeNull() || row.RecipeType == (int)RECIPE_TYPE.UNDEFINED)
+                if (row.IsRecipeTypeNull() || row.RecipeType == (int)RECIPE_TYPE.UNKNOWN)
                     row.RecipeType = (int)recipeType;
             }
         }
@@ -641,7 +641,7 @@ namespace Selratia.BusinessObject
             foreach (var row in this.Result)
             {
                 if (row.RowState != DataRowState.Deleted &&
-                    (row.IsRecipeTypeNull() || row.RecipeType == (int)RECIPE_TYPE.UNDEFINED))
+                    (row.IsRecipeTypeNull() || row.RecipeType == (int)RECIPE_TYPE.UNKNOWN))
                 {
                     row.RecipeType = (int)recipeType;
                 }

@@ -501,21 +501,11 @@ namespace Selratia.BusinessObject
 					physFulltoneBlobRow = phys.BlobSampleDS?.Blob?.FirstOrDefault();
 				IReadOnlyBlobSample physFulltoneBlob = physFulltoneBlobRow;
 
-				// With no limit, the calculation condition is built from defaults: default colour
-				// depth and scan direction, Utilmate spec mode, and zero tone spread and area
-				// coverage.
+				// With no limit, the difference is calculated under the default condition (default
+				// illuminant and observer) and the default colour depth.
 				if (limit is null)
 				{
-					colorDifference = new ColorDifferenceImpl(
-						new CoordCalcConditionImpl(
-							limit?.BackGround,
-							limit?.CoordCalcCondition.View,
-							limit?.CoordCalcCondition.Observer,
-							ColorDepthLevel.DEFAULT,
-							limit?.CoordCalcCondition.SpecMode ?? SpecMode.Utilmate,
-							limit?.CoordCalcCondition.ToneSpread ?? 0,
-							limit?.CoordCalcCondition.AreaCoverage ?? 0,
-							ColorDepthScanDirection.DEFAULT),
+					colorDifference = new ColorDifferenceImpl(null, CoordCalcConditionImpl.DEFAULT_COORD_CALC_COND,
 						std, phys, multiAngleSequence, substrate, stdBlob, physFulltoneBlob, stdFulltoneBlob);
 				}
 				else
@@ -603,7 +593,7 @@ namespace Selratia.BusinessObject
 				}
 				else if (adHocCreate)
 				{
-					physicalSample = SelratiaBusinessObjectFactory.CreatePhysicalSampleFromStandard(DependentStandard);
+					physicalSample = ColibriBusinessObjectFactory.CreatePhysicalSampleFromStandard(DependentStandard);
 					ResultRow.Physical_Sample_OID = ((IBO)physicalSample).OID;
 				}
 

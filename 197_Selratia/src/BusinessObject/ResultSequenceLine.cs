@@ -9,6 +9,7 @@ using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.QcJobBlob;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -1801,7 +1802,7 @@ public class ResultSequenceLine : IResultSequenceLine
 			retVal = new ColorCoordinateImpl(blackYData,
 			  new SpectrumDescriptorImpl(blackSpectrum), conditon,
 			  blackwhiteBaseSpectrum, ColorDepthLevel.DEFAULT,
-			  blackSpectrum.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.None);
+			  blackSpectrum.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.Unknown);
 
 			// Transparency is stored on this line's coordinates as a side effect, and only when a
 			// substrate over-white spectrum exists.
@@ -1851,7 +1852,7 @@ public class ResultSequenceLine : IResultSequenceLine
 			colorCoordinates = new ColorCoordinateImpl(yData, new SpectrumDescriptorImpl(whiteSpectrum),
 				limit == null ? CoordCalcConditionImpl.DEFAULT_COORD_CALC_COND : limit.CoordCalcCondition,
 				whiteBase, targetColorDepth,
-				whiteSpectrum.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.None);
+				whiteSpectrum.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.Unknown);
 		}
 
 		int[] sequences = null;

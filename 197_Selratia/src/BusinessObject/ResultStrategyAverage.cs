@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Selratia.Biz.Interfaces;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.QcJobBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
@@ -106,13 +106,13 @@ namespace Selratia.BusinessObject
 				return new ResultStrategyAll().Rate(slot, result, limit, optionalQcJobBlob, out numberOfActiveSamples);
 			}
 
-			ISample averageSample = SelratiaBusinessObjectFactory.CreateAverageSample(slot, activePrintSamples);
+			ISample averageSample = ColibriBusinessObjectFactory.CreateAverageSample(slot, activePrintSamples);
 
 			if (activeSubstrateSamples.Count > 0)
 			{
 				// The averaged substrate is attached only when the factory returns an ISubstrate;
 				// otherwise the average sample keeps no substrate.
-				if ((SelratiaBusinessObjectFactory.CreateAverageSample(slot, activeSubstrateSamples) is ISubstrate avgSubstrate))
+				if ((ColibriBusinessObjectFactory.CreateAverageSample(slot, activeSubstrateSamples) is ISubstrate avgSubstrate))
 				{
 					averageSample.Substrate = avgSubstrate;
 				}
@@ -120,13 +120,13 @@ namespace Selratia.BusinessObject
 
 			if (activeFullToneSamples.Count > 0)
 			{
-				if ((SelratiaBusinessObjectFactory.CreateAverageSample(slot, activeFullToneSamples) is IDependentStandard avgFullTone))
+				if ((ColibriBusinessObjectFactory.CreateAverageSample(slot, activeFullToneSamples) is IDependentStandard avgFullTone))
 				{
 					averageSample.Fulltone = avgFullTone;
 
 					if (activeFullToneSubstrateSamples.Count > 0)
 					{
-						if ((SelratiaBusinessObjectFactory.CreateAverageSample(slot, activeFullToneSubstrateSamples) is ISubstrate avgFulltoneSubstrate))
+						if ((ColibriBusinessObjectFactory.CreateAverageSample(slot, activeFullToneSubstrateSamples) is ISubstrate avgFulltoneSubstrate))
 						{
 							((ISample)averageSample.Fulltone).Substrate = avgFulltoneSubstrate;
 						}
@@ -155,10 +155,10 @@ namespace Selratia.BusinessObject
 					coordCalcCondition: limit.CoordCalcCondition,
 					standard: (IStandard)dependentStandard,
 					sample: averageSample,
-					substrate: null,
+					optionalSubstrateOverride: null,
 					optionalQcJobBlob:  optionalQcJobBlob,
-					optionalBlobStandard: blobStandard,
-					optionalSampleBlob: blobSampleExplicit
+					optionalBlobSampleOfTarget: blobStandard,
+					optionalBlobSampleOfSample: blobSampleExplicit
 				);
 
 				// The mean spread is set on the colour difference as well as on the average

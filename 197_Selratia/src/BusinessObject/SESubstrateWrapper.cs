@@ -3,6 +3,8 @@ using Selratia.Biz.Datasets;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Domain;
+using Measurement = Selratia.Computation.Matching.Domain.Measurement;
+using Substrate = Selratia.Computation.Matching.Domain.Substrate;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Spectrometer.Abstractions.Constants;

@@ -84,8 +84,8 @@ namespace Selratia.BusinessObject
 
             // A new sample is a STANDARD with thickness and concentration defaulted. Its optional
             // links and expiration date are set to null below.
-            SampleDS.SampleRow sampleRow = sampleDs.Sample.AddSampleRow(SequentialGuids.SequentialGuidCreator.NewGuid(),
-                (int)SAMPLE_TYPE.STANDARD, Guid.Empty, Guid.Empty, "", "", 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, utcNow,
+            SampleDS.SampleRow sampleRow = sampleDs.Sample.AddSampleRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
+                (int)SAMPLE_TYPE.Standard, Guid.Empty, Guid.Empty, "", "", 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, utcNow,
                 utcNow, 0, 0.0m, false, 100, false, 100, "", // thickness default = 100 (thickness in min ink was 0, this is wrong)
                 0, utcNow, 0, 0, 0, "", 0, 0, false, "");
 
@@ -217,7 +217,7 @@ namespace Selratia.BusinessObject
                     break;
                 }
 
-                case SAMPLE_TYPE.CALIBRATIONSUBSTRATE:
+                case SAMPLE_TYPE.CALIBRATION_SUBSTRATE:
                 {
                     if (!principal.HasColibriPermission(Permissions.Permission.CalibrationSubstrateW))
                     {
@@ -227,7 +227,7 @@ namespace Selratia.BusinessObject
                     break;
                 }
 
-                case SAMPLE_TYPE.CATALOG:
+                case SAMPLE_TYPE.CatalogShade:
                 {
                     if (!principal.HasColibriPermission(Permissions.Permission.CatalogW))
                     {
@@ -237,7 +237,7 @@ namespace Selratia.BusinessObject
                     break;
                 }
 
-                case SAMPLE_TYPE.STANDARD:
+                case SAMPLE_TYPE.Standard:
                 {
                     if (!principal.HasColibriPermission(Permissions.Permission.StandardRw))
                     {
@@ -252,7 +252,7 @@ namespace Selratia.BusinessObject
                 case SAMPLE_TYPE.DEPENDENT_STANDARD_BREAKDOWN:
                 case SAMPLE_TYPE.DEPENDENT_SAMPLE_BREAKDOWN:
                 case SAMPLE_TYPE.SAMPLE:
-                case SAMPLE_TYPE.CALIBRATIONSAMPLE:
+                case SAMPLE_TYPE.Calibration:
                 default:
                     break;
             }
@@ -282,7 +282,7 @@ namespace Selratia.BusinessObject
                     break;
                 }
 
-                case SAMPLE_TYPE.CALIBRATIONSUBSTRATE:
+                case SAMPLE_TYPE.CALIBRATION_SUBSTRATE:
                 {
                     if (!principal.HasColibriPermission(Permissions.Permission.CalibrationSubstrateW) &&
                         !principal.HasColibriPermission(Permissions.Permission.CalibrationSubstrateR))
@@ -293,7 +293,7 @@ namespace Selratia.BusinessObject
                     break;
                 }
 
-                case SAMPLE_TYPE.CATALOG:
+                case SAMPLE_TYPE.CatalogShade:
                 {
                     if (!principal.HasColibriPermission(Permissions.Permission.CatalogW) &&
                         !principal.HasColibriPermission(Permissions.Permission.CatalogR))
@@ -304,7 +304,7 @@ namespace Selratia.BusinessObject
                     break;
                 }
 
-                case SAMPLE_TYPE.STANDARD:
+                case SAMPLE_TYPE.Standard:
                 {
                     if (!principal.HasColibriPermission(Permissions.Permission.StandardRw) &&
                         !principal.HasColibriPermission(Permissions.Permission.StandardR))
@@ -320,7 +320,7 @@ namespace Selratia.BusinessObject
                 case SAMPLE_TYPE.DEPENDENT_STANDARD_BREAKDOWN:
                 case SAMPLE_TYPE.DEPENDENT_SAMPLE_BREAKDOWN:
                 case SAMPLE_TYPE.SAMPLE:
-                case SAMPLE_TYPE.CALIBRATIONSAMPLE:
+                case SAMPLE_TYPE.Calibration:
                 default:
                     break;
             }
@@ -444,12 +444,12 @@ namespace Selratia.BusinessObject
                 var dataLayerBase = new SampleDO();
                 var sampleBo = new SampleBO();
 
-                dataLayerBase.GetSamplesByIDTypeFolder(sampleBo, id, SAMPLE_TYPE.STANDARD, Guid.Empty);
+                dataLayerBase.GetSamplesByIDTypeFolder(sampleBo, id, SAMPLE_TYPE.Standard, Guid.Empty);
                 dataLayerBase.Dispose();
 
                 if (sampleBo.Sample.Count > 0)
                 {
-                    return SelratiaBusinessObjectFactory.GetSampleIfExists(sampleBo.Sample[0].Sample_OID);
+                    return ColibriBusinessObjectFactory.GetSampleIfExists(sampleBo.Sample[0].Sample_OID);
                 }
                 else
                 {
@@ -758,7 +758,7 @@ namespace Selratia.BusinessObject
 
             // The report template is copied only when this sample has its own standard report
             // settings that differ from the default template.
-            if (HasReportSettings(ReportTypeEnum.Standard) && !StandardReportSettingsImpl.IsDefaultStandardReportTemplate)
+            if (HasReportSettings(ReportTypeEnum.StandardReport) && !StandardReportSettingsImpl.IsDefaultStandardReportTemplate)
             {
                 newStandard.ReportSettingsBO.AddReportTemplate(newStandard.OID, StandardReportSettingsImpl.ReportSettingsRow, "Sample");
             }
@@ -1378,14 +1378,14 @@ namespace Selratia.BusinessObject
             // saved at once.
             if (folder.FolderType == FolderType.StandardTemplate)
             {
-                SampleType = SAMPLE_TYPE.STANDARD_TEMPLATE;
+                SampleType = SAMPLE_TYPE.StandardTemplate;
                 using (var it = GetDependentStandardEnum())
                 {
                     while (it.MoveNext())
                     {
                         if (it.Current != null)
                         {
-                            it.Current.SampleType = SAMPLE_TYPE.STANDARD_TEMPLATE;
+                            it.Current.SampleType = SAMPLE_TYPE.StandardTemplate;
                             it.Current.Save();
                         }
                     }
@@ -1409,7 +1409,7 @@ namespace Selratia.BusinessObject
             {
                 throw new ApplicationException("Folder already contains this sample");
             }
-            _ = SampleBO.Folder_Sample.AddFolder_SampleRow(SequentialGuids.SequentialGuidCreator.NewGuid(), folderOid, SampleRow);
+            _ = SampleBO.Folder_Sample.AddFolder_SampleRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), folderOid, SampleRow);
             SetChanged();
         }
 
@@ -1459,7 +1459,7 @@ namespace Selratia.BusinessObject
                 {
                     if (aRow.RowState != DataRowState.Deleted)
                     {
-                        IFolder folder = SelratiaBusinessObjectFactory.GetFolder(aRow.Folder_OID);
+                        IFolder folder = ColibriBusinessObjectFactory.GetFolder(aRow.Folder_OID, CustomPropertiesType.NONE);
                         if (folder != null)
                         {
                             folders.Add(folder);
@@ -1483,7 +1483,7 @@ namespace Selratia.BusinessObject
                 {
                     if (aRow.Sample_OID == OID)
                     {
-                        IFolder folder = SelratiaBusinessObjectFactory.GetFolder(aRow.Folder_OID);
+                        IFolder folder = ColibriBusinessObjectFactory.GetFolder(aRow.Folder_OID, CustomPropertiesType.NONE);
                         if (folder != null && folder.FolderType == folderType)
                         {
                             folders.Add(folder);
@@ -1523,7 +1523,7 @@ namespace Selratia.BusinessObject
 
             // The OID is cleared after the delete, so later use of this instance fails in
             // LoadSampleBO.
-            SelratiaBusinessObjectFactory.RemoveFromCache(sampleOid);
+            ColibriBusinessObjectFactory.RemoveFromCache(sampleOid);
             sampleOid = Guid.Empty;
         }
 
@@ -1568,17 +1568,17 @@ namespace Selratia.BusinessObject
             set => SampleRow.Contact = value == false ? 0 : 1;
         }
 
-        public bool IsSubstrate => SampleType == SAMPLE_TYPE.SUBSTRATE || SampleType == SAMPLE_TYPE.CALIBRATIONSUBSTRATE;
+        public bool IsSubstrate => SampleType == SAMPLE_TYPE.SUBSTRATE || SampleType == SAMPLE_TYPE.CALIBRATION_SUBSTRATE;
 
-        public bool IsCatalog => SampleType == SAMPLE_TYPE.CATALOG;
+        public bool IsCatalog => SampleType == SAMPLE_TYPE.CatalogShade;
 
-        public bool IsStandardTemplate => SampleType == SAMPLE_TYPE.STANDARD_TEMPLATE;
+        public bool IsStandardTemplate => SampleType == SAMPLE_TYPE.StandardTemplate;
 
         public bool IsSample => SampleType == SAMPLE_TYPE.SAMPLE;
 
-        public bool IsCalibrationSubstrate => SampleType == SAMPLE_TYPE.CALIBRATIONSUBSTRATE;
+        public bool IsCalibrationSubstrate => SampleType == SAMPLE_TYPE.CALIBRATION_SUBSTRATE;
 
-        public bool IsCalibrationSample => SampleType == SAMPLE_TYPE.CALIBRATIONSAMPLE;
+        public bool IsCalibrationSample => SampleType == SAMPLE_TYPE.Calibration;
 
         public string AllWarningsAsString
         {
@@ -1814,7 +1814,7 @@ namespace Selratia.BusinessObject
                 }
 
                 // Remove from cache here
-                SelratiaBusinessObjectFactory.RemoveFromCache(sampleOid);
+                ColibriBusinessObjectFactory.RemoveFromCache(sampleOid);
 
                 if (sampleBo.ImageBos != null && sampleBo.ImageBos.Count > 1)
                 {
@@ -1832,7 +1832,7 @@ namespace Selratia.BusinessObject
                             }
                         }
 
-                        _ = SelratiaPersistenceManager.Instance.Save(imageBo);
+                        SelratiaPersistenceManager.Instance.Save(imageBo);
                     }
                 }
                 else if (sampleBo.ImageBo != null && sampleBo.ImageBo.Image.Count > 0)
@@ -1847,7 +1847,7 @@ namespace Selratia.BusinessObject
                         }
                     }
 
-                    _ = SelratiaPersistenceManager.Instance.Save(sampleBo.ImageBo);
+                    SelratiaPersistenceManager.Instance.Save(sampleBo.ImageBo);
                 }
 
                 if (sampleDs == null && recipeResult != null && saveRecipeResult)
@@ -1927,7 +1927,7 @@ namespace Selratia.BusinessObject
             {
                 // A linked white base is always saved with the WHITE_BASE type, whatever type it
                 // had.
-                whitebase.SampleType = SAMPLE_TYPE.WHITE_BASE;
+                whitebase.SampleType = SAMPLE_TYPE.Whitebase;
                 whitebase.Save();
             }
 
@@ -1964,7 +1964,7 @@ namespace Selratia.BusinessObject
                 row = null;
                 properties = null;
                 fulltone = null;
-                SelratiaBusinessObjectFactory.RemoveFromCache(OID);
+                ColibriBusinessObjectFactory.RemoveFromCache(OID);
                 breakdownSamples = null;
                 deletedBreakdownSamples = null;
             }
@@ -2085,7 +2085,7 @@ namespace Selratia.BusinessObject
                     sampleLimitsRow.AcceptChanges(); // columns keep modification state during copy
                     sampleLimitsRow.SetAdded();
 
-                    sampleLimitsRow.Sample_Limits_OID = SequentialGuids.SequentialGuidCreator.NewGuid();
+                    sampleLimitsRow.Sample_Limits_OID = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
                     sampleLimitsRow.Sample_OID = OID;
                     limitsCopied = true;
                 }
@@ -2238,7 +2238,7 @@ namespace Selratia.BusinessObject
             string attributeLimitName = attributeGroup.Name;
             if (!IsJobLimitHolder)
             {
-                var recipeParamLimit = SelratiaBusinessObjectFactory.GetDefaultStandardLimit(attributeGroup);
+                var recipeParamLimit = ColibriBusinessObjectFactory.GetDefaultStandardLimit(attributeGroup);
                 if (recipeParamLimit != null)
                 {
                     coordCalcCondition = recipeParamLimit.CoordCalcCondition;
@@ -2261,7 +2261,7 @@ namespace Selratia.BusinessObject
 
             // DIN 6175-1 limits always use the global illuminant and observer with no spectrum
             // adjustment, and their automatic limits are computed at once.
-            if (attributeGroup.DeltaType == DELTA_TYPE.DE6175_1)
+            if (attributeGroup.DeltaType == DELTA_TYPE.dE_Limit_DIN6175_1)
             {
                 limit.SpectrumAdjustmentModeAttribute = SpectrumAdjustmentMode.None;
                 limit.Name = Literals.Instance.GetLiteral("DIN6175_1");
@@ -2325,7 +2325,7 @@ namespace Selratia.BusinessObject
 
         public IDependentStandard AddBreakdownLevel(double breakdownLevel)
         {
-            IDependentStandard depStandard = SelratiaBusinessObjectFactory.CreateDependentStandard();
+            IDependentStandard depStandard = ColibriBusinessObjectFactory.CreateDependentStandard();
             depStandard.Fulltone = this;
             depStandard.BreakdownLevel = breakdownLevel;
             UpdateBreakdownName(depStandard);
@@ -2556,10 +2556,10 @@ namespace Selratia.BusinessObject
         public IStandard Historize()
         {
             if (MasterStandard == null
-                && (SampleType == SAMPLE_TYPE.STANDARD
-                    || SampleType == SAMPLE_TYPE.CATALOG
-                    || SampleType == SAMPLE_TYPE.STANDARD_TEMPLATE
-                    || SampleType == SAMPLE_TYPE.SUBSTRATE || SampleType == SAMPLE_TYPE.CALIBRATIONSUBSTRATE))
+                && (SampleType == SAMPLE_TYPE.Standard
+                    || SampleType == SAMPLE_TYPE.CatalogShade
+                    || SampleType == SAMPLE_TYPE.StandardTemplate
+                    || SampleType == SAMPLE_TYPE.SUBSTRATE || SampleType == SAMPLE_TYPE.CALIBRATION_SUBSTRATE))
             {
                 var sampleRow = SampleRow;
                 // A standard that was never historized uses its own OID as the group key, so all
@@ -2663,7 +2663,7 @@ namespace Selratia.BusinessObject
                     }
                 }
 
-                var currentStandard = SelratiaBusinessObjectFactory.GetSampleIfExists(groupingOid);
+                var currentStandard = ColibriBusinessObjectFactory.GetSampleIfExists(groupingOid);
                 if (currentStandard != null)
                 {
                     history.Add((SampleImpl)currentStandard);
@@ -3009,7 +3009,7 @@ namespace Selratia.BusinessObject
         public ColorDifferenceDS.ColorDifferenceRow DeltaEtoMaster()
         {
             ISlot slot = null;
-            foreach (var tSlot in SelratiaBusinessObjectFactory.GetAllSlots())
+            foreach (var tSlot in ColibriBusinessObjectFactory.GetAllSlots())
             {
                 // The first slot in which this sample has a measurement is used.
                 IEnumerator<ISpectrumMeas> it = SpectrumMeasCollection.GetSpectrumMeasEnum(tSlot);
@@ -3039,7 +3039,7 @@ namespace Selratia.BusinessObject
 
             // An unsaved dependent standard serves only as a holder for a limit with fixed
             // tolerances for the difference calculation.
-            var sample = (SampleImpl)SelratiaBusinessObjectFactory.CreateDependentStandard();
+            var sample = (SampleImpl)ColibriBusinessObjectFactory.CreateDependentStandard();
             ILimit limit = sample.AddLimit(coordCalcCondition);
             limit.Sample_LimitsRow.dCMC = 10;
             limit.Sample_LimitsRow.dCMC_l = 2;
@@ -3101,7 +3101,7 @@ namespace Selratia.BusinessObject
             }
 
             var spectrumCopied = false;
-            foreach (var slot in SelratiaBusinessObjectFactory.GetAllSlots())
+            foreach (var slot in ColibriBusinessObjectFactory.GetAllSlots())
             {
                 // Slots that already have measurements are skipped unless overriding is requested.
                 if (overrideExisting || !GetHasSpectrumMeasCollection(slot))
@@ -3388,7 +3388,7 @@ namespace Selratia.BusinessObject
             set => SampleRow.ColorimetrySampleType = (int)(value == null ? ColorimetrySampleType.DEFAULT.Code : value.Code);
         }
 
-        public bool IsJobLimitHolder => SampleRow.SampleType == (int)SAMPLE_TYPE.JOB_LIMIT_HOLDER;
+        public bool IsJobLimitHolder => SampleRow.SampleType == (int)SAMPLE_TYPE.JobLimitHolder;
 
         public static List<ISample> CreateSamples(SampleDS sampleDs)
         {
@@ -3526,7 +3526,7 @@ namespace Selratia.BusinessObject
             {
                 if (recipeResultIsValid == false)
                 {
-                    recipeResult = SelratiaBusinessObjectFactory.GetRecipeResultByPhysicalSample(OID);
+                    recipeResult = ColibriBusinessObjectFactory.GetRecipeResultByPhysicalSample(OID);
                     // Only results with a type of 1 or lower count as this sample's recipe. Others
                     // are ignored and the property gives null.
                     if (recipeResult != null && recipeResult.LastResultSequence.ResultRow.ResultType > 1)
@@ -3581,10 +3581,10 @@ namespace Selratia.BusinessObject
 
             // Physical sample does not exist in normal predict (target) to pigment
             // Target pigment sample
-            if (SampleType != SAMPLE_TYPE.STANDARD)
+            if (SampleType != SAMPLE_TYPE.Standard)
             {
                 var standardSample = Clone(false, false, false, false, false);
-                standardSample.SampleType = SAMPLE_TYPE.STANDARD;
+                standardSample.SampleType = SAMPLE_TYPE.Standard;
                 standardSample.RemoveFromAllFolders();
                 standardSample.CalculateLabAndColorPreview(true);
                 standardSample.Save();
@@ -3597,7 +3597,7 @@ namespace Selratia.BusinessObject
             }
 
             var targetSample = Clone(false, false, false, false, false);
-            targetSample.SampleType = SAMPLE_TYPE.PIGMENT_SAMPLE;
+            targetSample.SampleType = SAMPLE_TYPE.Target;
             targetSample.RemoveFromAllFolders();
             // A target thickness of zero is replaced by the original result target's thickness.
             if (Math.Abs(targetSample.Thickness) < 1e-7) // Simulated Thickness may be 0
@@ -3610,7 +3610,7 @@ namespace Selratia.BusinessObject
 
             // Predicted Sample
             var predictedSample = Clone(false, true, false, false, false);
-            predictedSample.SampleType = SAMPLE_TYPE.PREDICTED_SAMPLE;
+            predictedSample.SampleType = SAMPLE_TYPE.Predicted;
             predictedSample.Thickness = targetSample.Thickness;
             predictedSample.CalculateLabAndColorPreview(true);
             predictedSample.RemoveFromAllFolders();
@@ -3915,7 +3915,7 @@ namespace Selratia.BusinessObject
                 ColorimetrySampleTypeAttribute.ToString());
             keyValuePairs.Put("Memo", literals.GetLiteral("MEMO"), Memo);
 
-            if (SelratiaStatus.ChangeLogEnabled)
+            if (ColibriStatus.ChangeLogEnabled)
             {
                 keyValuePairs.Put("ApprovedBy", literals.GetLiteral("ApprovedBy"),
                     ApprovedBy);
@@ -3964,15 +3964,15 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                if (HasReportSettings(ReportTypeEnum.Standard))
+                if (HasReportSettings(ReportTypeEnum.StandardReport))
                 {
-                    return new StandardReportSettingsImpl(GetReportSettings(ReportTypeEnum.Standard));
+                    return new StandardReportSettingsImpl(GetReportSettings(ReportTypeEnum.StandardReport));
                 }
                 else if (!IsDefaultStandard)
                 {
                     // Samples without their own settings use the default standard's settings. The
                     // default standard itself falls back to the default template.
-                    return ((SampleImpl)SelratiaBusinessObjectFactory.GetDefaultStandard()).StandardReportSettingsImpl;
+                    return ((SampleImpl)ColibriBusinessObjectFactory.GetDefaultStandard()).StandardReportSettingsImpl;
                 }
                 else
                 {
@@ -3992,7 +3992,7 @@ namespace Selratia.BusinessObject
                 }
                 else if (!IsDefaultStandard)
                 {
-                    return ((SampleImpl)SelratiaBusinessObjectFactory.GetDefaultStandard()).ReportSettingsImpl;
+                    return ((SampleImpl)ColibriBusinessObjectFactory.GetDefaultStandard()).ReportSettingsImpl;
                 }
                 else
                 {
@@ -4207,7 +4207,7 @@ namespace Selratia.BusinessObject
                     }
                     else
                     {
-                        using var customPropEnum = SelratiaBusinessObjectFactory.GetCustomPropertyTypeEnumForStandard();
+                        using var customPropEnum = ColibriBusinessObjectFactory.GetCustomPropertyTypeEnumForStandard();
                         while (customPropEnum.MoveNext())
                         {
                             var propType = customPropEnum.Current;

@@ -5,6 +5,7 @@ using Selratia.Biz.Temporary;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Domain;
+using Measurement = Selratia.Computation.Matching.Domain.Measurement;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Domain;
 using C15.Biz.Recipe;
@@ -64,7 +65,7 @@ namespace Selratia.BusinessObject
         {
             // A contrast constraint is built only over a measured reflecting substrate with
             // contrast optimization enabled. Every other case accepts any contrast.
-            if (measurementType != MeasurementType.MeasuredReflectingSubstrate ||
+            if (measurementType != MeasurementType.Reflective ||
                 calculationParameters.CalculationParameters[0].DisableContrastOptimization)
             {
                 return new AnyContrastDto();

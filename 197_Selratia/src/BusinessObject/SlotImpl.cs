@@ -289,7 +289,7 @@ namespace Selratia.BusinessObject
       // than NO_WARNING means the slot does not contain the conditions.
       SPECTRUM_COMPATIBILITY_WARNING warningLevel =
         BusinessLayerHelper.GetSpectrumConditionsWarningLevel (this, spectrumConditions, InstrumentTypeService, false);
-      return warningLevel == SPECTRUM_COMPATIBILITY_WARNING.NO_WARNING;
+      return warningLevel == SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0;
     }
 
     public bool Contains (SpectrumConditionsDS spectrumConditions)
@@ -315,7 +315,7 @@ namespace Selratia.BusinessObject
       // default.
       SPECTRUM_COMPATIBILITY_WARNING warningLevel =
         BusinessLayerHelper.GetSpectrumConditionsWarningLevel (this, spectrumConditions, InstrumentTypeService, includeCompatibleGeometries);
-      return warningLevel == SPECTRUM_COMPATIBILITY_WARNING.NO_WARNING;
+      return warningLevel == SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0;
     }
 
     public bool ContainsCompatible (SpectrumConditionsDS spectrumConditions, bool includeCompatibleGeometries = true)

@@ -184,7 +184,7 @@ namespace Selratia.BusinessObject {
                 if (isValid) {
                     isValid &= masterProfile.AreMeasurementsCompatible;
                     isValid &= AreMeasurementsCompatible;
-                    isValid &= masterProfile.SpectrumConditions.IsCompatibleWarningLevel(SpectrumConditions, SPECTRUM_COMPATIBILITY_WARNING.INFORMAL_UNIMPORTANT_SPECTRUM_CONDITION_DIFFERENCE);
+                    isValid &= masterProfile.SpectrumConditions.IsCompatibleWarningLevel(SpectrumConditions, SPECTRUM_COMPATIBILITY_WARNING.LEVEL_1);
                 }
                 return isValid;
             }

@@ -413,7 +413,7 @@ namespace Selratia.BusinessObject
 
             // Compares all columns except the OID, so two rows with different OIDs but equal data
             // are equal.
-            return DataLayerBase.CompareDataRows(sc1, sc2, "SpectrumConditions_OID");
+            return DataLayerBase.CompareDataRows(sc1, sc2, new[] { "SpectrumConditions_OID" });
         } // CompareSpectrumConditions()
 
         /// <summary>
@@ -454,7 +454,7 @@ namespace Selratia.BusinessObject
 
             // The OIDs are excluded so slots pointing at different but equal conditions still
             // compare equal.
-            return DataLayerBase.CompareDataRows(slotRow1, slotRow2, "SpectrumConditions_OID", "Slot_OID");
+            return DataLayerBase.CompareDataRows(slotRow1, slotRow2, new[] { "SpectrumConditions_OID", "Slot_OID" });
         } // CompareSlotRows()
 
         /// <summary>

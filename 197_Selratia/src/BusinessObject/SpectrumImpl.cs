@@ -371,7 +371,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
         /// </summary>
         public override bool Save()
         {
-            ColibriPersistenceManager.Instance.Save(SampleDs);
+            SelratiaPersistenceManager.Instance.Save(SampleDs);
             return true;
         }
     }

@@ -195,7 +195,7 @@ using Selratia.Framework.Collections;
             ISpectrumConditions? preferredSlot)
         {
             IEnumerator<ISpectrumMeas> iter = GetCompatibleSpectrumMeasEnum(slot);
-            SPECTRUM_COMPATIBILITY_WARNING result = SPECTRUM_COMPATIBILITY_WARNING.INCOMPATIBLE;
+            SPECTRUM_COMPATIBILITY_WARNING result = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_10;
             List<ISpectrumMeas> spectrumMeasList = new();
             while (iter.MoveNext())
             {
@@ -417,7 +417,7 @@ using Selratia.Framework.Collections;
             ISpectrumMeas spectrumMeas = new SpectrumMeasImpl(sample,
                 sampleSpectrumRow);
 
-            System.Guid userId = ServiceLocator.ObjectFactory.Create<IUserState>().GetUserId();
+            string userId = ServiceLocator.ObjectFactory.Create<IUserState>().GetUserId();
 
             //Neu erstellte Messungen werden mit der Zeit der Messung angelegt!
             sampleSpectrumRow.ColibriUser = userId;

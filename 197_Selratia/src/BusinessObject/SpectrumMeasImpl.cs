@@ -200,7 +200,7 @@ public class SpectrumMeasImpl : ISpectrumMeas, IMeasurementData
             }
             // A new collection wrapper is built on every access, so each call enumerates from the
             // start.
-            return new SpectrumCollectionImpl(sample, sampleSpectrumRow, SPECTRUM_SEQUENCE.OVER_WHITE);
+            return new SpectrumCollectionImpl(sample, sampleSpectrumRow, SPECTRUM_SEQUENCE.SPECTRUM_OVER_WHITE);
         }
     }
 
@@ -217,7 +217,7 @@ public class SpectrumMeasImpl : ISpectrumMeas, IMeasurementData
             {
                 return null;
             }
-            return new SpectrumCollectionImpl(sample, sampleSpectrumRow, SPECTRUM_SEQUENCE.OVER_BLACK);
+            return new SpectrumCollectionImpl(sample, sampleSpectrumRow, SPECTRUM_SEQUENCE.SPECTRUM_OVER_BLACK);
         }
     }
 
@@ -386,7 +386,7 @@ public class SpectrumMeasImpl : ISpectrumMeas, IMeasurementData
                     Constants.DEFAULT_WHITEBASE(),
                     ColorDepthLevel.DEFAULT,
                     overBlack.Name,
-                    overBlack.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.None);
+                    overBlack.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.Unknown);
             }
             return null;
         }
@@ -490,7 +490,7 @@ public class SpectrumMeasImpl : ISpectrumMeas, IMeasurementData
         // collection for the caller.
         SampleBo.SetOverBlackSpectrum(spectrum, sampleSpectrumRow, true);
 
-        return new SpectrumCollectionImpl(sample, sampleSpectrumRow, SPECTRUM_SEQUENCE.OVER_BLACK);
+        return new SpectrumCollectionImpl(sample, sampleSpectrumRow, SPECTRUM_SEQUENCE.SPECTRUM_OVER_BLACK);
     }
 
     /// <summary>
@@ -826,7 +826,7 @@ public class SpectrumMeasImpl : ISpectrumMeas, IMeasurementData
                  Constants.DEFAULT_WHITEBASE(),
                  ColorDepthLevel.DEFAULT,
                  overWhite.Name,
-                 SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.None);
+                 SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.Unknown);
 
         colorCoordinate.CalculateContrast(overWhite, overBlack, coordCalcCondition);
         return colorCoordinate;
@@ -896,7 +896,7 @@ public class SpectrumMeasImpl : ISpectrumMeas, IMeasurementData
                 Constants.DEFAULT_WHITEBASE(),
                 ColorDepthLevel.DEFAULT,
                 $"{measurement.Sample.BreakdownLevel}% {current.Name}",
-                current.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.None);
+                current.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.Unknown);
 
             ISpectrumLegacy ow2 = ow.GetSpectrum(current.Sequence);
             colorCoordinate.CalculateContrast(current, ow2, coordCalcCondition);

@@ -30,16 +30,16 @@ namespace Selratia.BusinessObject
 		private SpectrumChartSettingsDS spectrumChartSettings;
 
 		// ------------------------------------------------------
-		public StandardReportSettingsImpl() : base(ReportTypeEnum.StandardDataReport) {}
+		public StandardReportSettingsImpl() : base(ReportTypeEnum.StandardReport) {}
 
 		// ------------------------------------------------------
 		public StandardReportSettingsImpl(ReportSettingsDS reportSettingsDs, ReportSettingsDS.ReportSettingsRow reportSettingsRow) : base(reportSettingsDs, reportSettingsRow) {}
 		// ------------------------------------------------------
 		public StandardReportSettingsImpl(ReportSettingsDS.ReportSettingsRow reportSettingsRow) : base(reportSettingsRow) {}
 		// ------------------------------------------------------
-		public StandardReportSettingsImpl(Guid folderOID) : base(folderOID, ReportTypeEnum.StandardDataReport) {}
+		public StandardReportSettingsImpl(Guid folderOID) : base(folderOID, ReportTypeEnum.StandardReport) {}
 		// ------------------------------------------------------
-		public StandardReportSettingsImpl(ReportSettingsDS reportSettingsDs) : base(reportSettingsDs, ReportTypeEnum.StandardDataReport) {}
+		public StandardReportSettingsImpl(ReportSettingsDS reportSettingsDs) : base(reportSettingsDs, ReportTypeEnum.StandardReport) {}
 		// ------------------------------------------------------
 		public StandardReportSettingsImpl(ReportSettingsImpl reportSettingsImpl) : base(reportSettingsImpl) {}
 
@@ -90,7 +90,7 @@ namespace Selratia.BusinessObject
 					}
 					else
 					{
-						standardReportSettingsRow = StandardReportSettingsDs.StandardReportSettings.AddStandardReportSettingsRow(SequentialGuids.SequentialGuidCreator.NewGuid(), null, null, null, null, null, null, null);
+						standardReportSettingsRow = StandardReportSettingsDs.StandardReportSettings.AddStandardReportSettingsRow(Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), null, null, null, null, null, null, null);
 					}
 
 				}
@@ -179,7 +179,7 @@ namespace Selratia.BusinessObject
 			{
 				// Compares by OID against the default standard's template, so another object
 				// loaded for the same template still matches.
-				return ((SampleImpl)(SelratiaBusinessObjectFactory.GetDefaultStandard())).StandardReportSettingsImpl.OID == this.OID;
+				return ((SampleImpl)(ColibriBusinessObjectFactory.GetDefaultStandard())).StandardReportSettingsImpl.OID == this.OID;
 			}
 		}
 		// ------------------------------------------------------

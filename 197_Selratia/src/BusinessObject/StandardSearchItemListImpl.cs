@@ -70,7 +70,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public void Search(bool appendWildcardToName)
         {
-            ColibriPersistenceManager.Instance.Search(GetStandardSearchDS(), appendWildcardToName);
+            SelratiaPersistenceManager.Instance.Search(GetStandardSearchDS(), appendWildcardToName);
 
             // Walks backwards so that deleting rows does not shift the indexes still to be
             // visited.

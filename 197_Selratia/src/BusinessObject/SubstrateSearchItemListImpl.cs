@@ -43,7 +43,7 @@ namespace Selratia.BusinessObject
         /// </summary>
         public void Search(bool appendWildcardsToName)
         {
-            BusinessLayer.ColibriPersistenceManager.Instance.Search(SubstrateSearchDS, appendWildcardsToName);
+            BusinessLayer.SelratiaPersistenceManager.Instance.Search(SubstrateSearchDS, appendWildcardsToName);
 
             bool removed = false;
             // Iterates backwards so that deleting rows does not skip any index.

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Selratia.Domain.Constants;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Persistence;
 using Microsoft.ApplicationBlocks.UIProcess;
@@ -50,7 +51,7 @@ namespace Selratia.BusinessObject
             // so they may differ by a few ticks. The display range on X runs from 15 to 40.
             Sample.AddSampleRow(
                 SequentialGuidCreator.NewGuid(), //Sample_OID
-                (short) SampleSubTypeEnum.Target, //SampleSubType			
+                (short) SAMPLE_TYPE.Target, //SampleSubType			
                 Guid.Empty, //DisplayedSpectrum_OID
                 Guid.Empty, //DisplayedAccord_OID
                 "", //SampleName

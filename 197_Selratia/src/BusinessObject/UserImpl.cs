@@ -75,7 +75,7 @@ namespace Selratia.BusinessObject
         {
             // Loads the dataset on first access and caches it until Save or Reload clears the
             // field.
-            get { return this.colibriUserDS ?? (this.colibriUserDS = @ColibriPersistenceManager.Instance.GetColibriUserDS()); }
+            get { return this.colibriUserDS ?? (this.colibriUserDS = @SelratiaPersistenceManager.Instance.GetSelratiaUserDS()); }
         }
         #endregion
 
@@ -498,7 +498,7 @@ namespace Selratia.BusinessObject
                     userGroups[partner.OID] = partner.Name;
                 }
 
-                RoleDS roleDS = ColibriPersistenceManager.Instance.GetRoleDS();
+                RoleDS roleDS = SelratiaPersistenceManager.Instance.GetRoleDS();
                 IEnumerator en = roleDS.ColibriUserGroup_Role.GetEnumerator();
                 while (en.MoveNext())
                 {
@@ -601,7 +601,7 @@ namespace Selratia.BusinessObject
 
             // then remove the user row
             ColibriUserRow.Delete();
-            ColibriPersistenceManager.Instance.Save(ds);
+            SelratiaPersistenceManager.Instance.Save(ds);
             ColibriBusinessObjectFactory.RemoveFromCache(OID);
             userOID = Guid.Empty;
         }
@@ -625,7 +625,7 @@ namespace Selratia.BusinessObject
             // and clearing the cache entry stops the factory from handing out stale state.
             if (this.colibriUserDS != null)
             {
-                ColibriPersistenceManager.Instance.Save(this.colibriUserDS);
+                SelratiaPersistenceManager.Instance.Save(this.colibriUserDS);
                 this.colibriUserDS = null;
                 this.isNew = false;
                 ColibriBusinessObjectFactory.RemoveFromCache(OID);

@@ -47,7 +47,7 @@ namespace Selratia.BusinessObject
 		{
 			// The search result is loaded into the same dataset; GetSearchResult then prunes rows
 			// the viewer may not see.
-			ColibriPersistenceManager.Instance.Search(GetColibriUserSearchDS(), appendWildcardsToName);
+			SelratiaPersistenceManager.Instance.Search(GetColibriUserSearchDS(), appendWildcardsToName);
 			this.GetSearchResult();
 		}
 

@@ -11,6 +11,8 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
         ScrollHorizontal = 2,
         Fixed = 3,
         VerticalFixed = 4,
-        HorizontalFixed = 5
+        HorizontalFixed = 5,
+        // used by 149_SelratiaUI
+        GridsterGridTypeUnset = 6, SixtyFour = 7,
     }
 }

@@ -27,7 +27,8 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 		IFilterTypePropertyInternals,
 		IEvaluationConditionWithConditionOidAndName,
 		IEvaluationCondition,
-		INameable
+		INameable,
+		IHasReadableNameAndOid // used by 149_SelratiaUI (condition selection lists)
 	{
 		private ColorQuality colorQuality;
 		private Guid colorQualityOid;

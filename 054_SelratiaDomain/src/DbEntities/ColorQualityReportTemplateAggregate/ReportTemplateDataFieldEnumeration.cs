@@ -17,6 +17,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate
         ColorQualityScore,
         ColorQualityPassedFailed,
         ColorQualityUser,
-        ColorQualityFolderPath
+        ColorQualityFolderPath,
+        Spectrum, // used by 149_SelratiaUI
+        // used by 149_SelratiaUI
+        SpectralMeasurementFile, ImportedLibraryFile, Static,
     }
 }

@@ -10,5 +10,7 @@ public enum UiStyleEnumeration
     Halloween = 2,
     Christmas,
     StarWars,
-    StPatricksDay
+    StPatricksDay,
+    // used by 149_SelratiaUI
+    Standard = 6, Dark = 7, DesertSand = 8,
 }

@@ -70,4 +70,32 @@ public static class SpectrumConditionsRowDefaults
 	/// SpectrumType.FromString.
 	/// </summary>
 	public static SpectrumType GetSpectrumTypeOfMode(ISpectrumConditionsRow row) => SpectrumType.FromString(row.Mode);
+
+	// used by 197_Selratia: the remaining read-only members, read the way SpectrumCondition reads them.
+
+	/// <summary>
+	/// Geometry and specular code combined; an unknown or null specular code counts as the wildcard.
+	/// </summary>
+	public static SpecularGeometryType GetSpecularGeometryType(ISpectrumConditionsRow row) =>
+		SpecularGeometryType.FromSpecularAndGeometryOrDefault(GeometryType.GetGeometryType(row.Geometry),
+			SpecularType.GetSpecularTypeByCode(row.IsSpecularNull() ? null : row.Specular) ?? SpecularType.Wildcard);
+
+	public static SpectrumOriginType GetSpectrumOriginType(ISpectrumConditionsRow row) =>
+		SpectrumOriginType.FromIdOrDefault(row.IsOriginNull() ? null : row.Origin);
+
+	public static string GetInstrumentSupplier(ISpectrumConditionsRow row) => row.IsInstrumentSupplierNull() ? null : row.InstrumentSupplier;
+
+	public static InstrumentType GetInstrumentType(ISpectrumConditionsRow row) => InstrumentType.FromId(row.IsInstrumentTypeNull() ? null : row.InstrumentType);
+
+	public static string GetInstrumentSerialNumber(ISpectrumConditionsRow row) => row.IsInstrumentSerialNumberNull() ? null : row.InstrumentSerialNumber;
+
+	public static string GetAperture(ISpectrumConditionsRow row) => row.IsApertureNull() ? null : row.Aperture;
+
+	public static int? GetCutOff(ISpectrumConditionsRow row) => row.IsCutOffNull() ? null : row.CutOff;
+
+	/// <summary>
+	/// The cutoff value gives both the filter code and the cutoff, as in SpectrumCondition.
+	/// </summary>
+	public static FilterTypeCombined GetFilterTypeCombined(ISpectrumConditionsRow row) =>
+		FilterTypeCombined.TryGetFromFilterAndCutoff(FilterType.GetFilterTypeByCode(GetCutOff(row)), FilterCutoffType.FromCutoffOrNull(GetCutOff(row)));
 }

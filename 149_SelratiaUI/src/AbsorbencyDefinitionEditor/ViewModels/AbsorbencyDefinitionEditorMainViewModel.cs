@@ -442,7 +442,7 @@ namespace Selratia.Ui.AbsorbencyDefinitionEditor.ViewModels
                 this.InitContextMenu();
                 // The menu is rebuilt on every request before it is sent to the client, so the
                 // items reflect the current selection and mode.
-                this.JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(this.ContextMenuItems);
+                ((dynamic)this.JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(this.ContextMenuItems);
             }
             catch (Exception e)
             {
@@ -568,7 +568,7 @@ namespace Selratia.Ui.AbsorbencyDefinitionEditor.ViewModels
 
                     // An unsuccessful result is shown to the user as a warning with its message; a
                     // successful one shows nothing.
-                    this.RamphastosMessageBox.Show(result.Message, LiteralsResx.WARNING, MessageBoxButtons.OK, null);
+                    this.RamphastosMessageBox.Show(result.Message, LiteralsResx.WARNING, MessageBoxButtons.Ok, null);
                 }, this.RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current);
             }
             catch (Exception e)
@@ -635,7 +635,7 @@ namespace Selratia.Ui.AbsorbencyDefinitionEditor.ViewModels
             filter.AddPrimaryKeys(this.GetAllSelectedAbsorbencyDefinitionOids());
             var allCalibrations = await this.absorbencyDefinitionRepository.GetByFilterAsync(filter, RamphastosCancellationToken).ConfigureAwait(false);
             
-            await this.absorbencyDefinitionRepository.DeleteAsync(this.propertyRepository, allCalibrations, RamphastosCancellationToken).ConfigureAwait(false);
+            await this.absorbencyDefinitionRepository.DeleteAsync(this.propertyRepository, allCalibrations, RamphastosCancellationToken, null).ConfigureAwait(false);
         }
         
         private async Task SaveAbsorbencyDefinitionAsync()

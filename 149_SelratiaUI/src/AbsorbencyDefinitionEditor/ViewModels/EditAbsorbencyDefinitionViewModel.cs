@@ -36,7 +36,7 @@ namespace Selratia.Ui.AbsorbencyDefinitionEditor.ViewModels
             private set => SetValue(ref editSubstrateAbsorbencyViewModel, value);
         }
         
-        [RamphastosWatchOnClient(propagateToViewModel:false)]
+        [RamphastosWatchOnClient]
         public string Name
         {
             // Reads from the entity, not the backing field, so after Reset the view shows an empty
@@ -60,12 +60,12 @@ namespace Selratia.Ui.AbsorbencyDefinitionEditor.ViewModels
                 // This raises the entity member names, which match the ModificationDate and
                 // ColibriUser properties of this view model.
                 OnPropertyChanged(nameof(absorbencyDefinition.ModificationDate));
-                absorbencyDefinition.ColibriUser = objectFactory.Create<IUserState>().GetUserId();
-                OnPropertyChanged(nameof(absorbencyDefinition.ColibriUser));
+                absorbencyDefinition.SelratiaUser = objectFactory.Create<IUserState>().GetUserId();
+                OnPropertyChanged(nameof(ColibriUser));
             }
         }
 
-        public string ColibriUser => absorbencyDefinition?.ColibriUser;
+        public string ColibriUser => absorbencyDefinition?.SelratiaUser;
 
         public DateTime? CreationDate => absorbencyDefinition?.CreationDate;
 

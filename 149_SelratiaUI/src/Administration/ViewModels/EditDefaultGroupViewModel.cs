@@ -99,12 +99,12 @@ public class EditDefaultGroupViewModel : ColibriViewModel, IModalDialogViewModel
 
     public void SetUser(ColibriUserWithGroupsUiModel userWithGroups)
     {
-        Check.ArgumentNullCheck(userWithGroups);
+        Check.ArgumentNullCheck(userWithGroups, nameof(userWithGroups));
         
         var userWithDefaultGroups = userWithGroups.UserWithDefaultGroups;
         var groups = userWithGroups.Groups;
-        Check.ArgumentNullCheck(userWithDefaultGroups);
-        Check.ArgumentNullCheck(groups);
+        Check.ArgumentNullCheck(userWithDefaultGroups, nameof(userWithDefaultGroups));
+        Check.ArgumentNullCheck(groups, nameof(groups));
 
         groupsOfUser.Clear();
         // Sorted by name for display.

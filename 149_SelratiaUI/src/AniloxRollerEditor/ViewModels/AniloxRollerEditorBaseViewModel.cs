@@ -111,7 +111,7 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 	public EditAniloxRollerViewModel EditAniloxRollerViewModel
 	{
 		get => this.editAniloxRollerViewModel;
-		private set => this.SetValue(value: value, backingField: ref this.editAniloxRollerViewModel);
+		private set => this.SetValue(value: value, field: ref this.editAniloxRollerViewModel);
 	}
 
 	public GenericGridViewModel<AniloxRoller> AniloxRollerGridViewModel
@@ -122,7 +122,7 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 		}
 		private set
 		{
-			this.SetValue(value: value, backingField: ref this.aniloxRollerGridViewModel);
+			this.SetValue(value: value, field: ref this.aniloxRollerGridViewModel);
 		}
 	}
 
@@ -134,7 +134,7 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 		}
 		private set
 		{
-			this.SetValue(value: value, backingField: ref this.loadingAniloxRollers);
+			this.SetValue(value: value, field: ref this.loadingAniloxRollers);
 		}
 	}
 
@@ -146,7 +146,7 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 		}
 		set
 		{
-			this.SetValue(value: value, backingField: ref this.currentAniloxRollerOid);
+			this.SetValue(value: value, field: ref this.currentAniloxRollerOid);
 		}
 	}
 
@@ -160,7 +160,7 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 		}
 		set
 		{
-			this.SetValue(value: value, backingField:ref this.settingsTitle);
+			this.SetValue(value: value, field: ref this.settingsTitle);
 		}
 	} 
 
@@ -172,13 +172,14 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 		}
 		private set
 		{
-			this.SetValue(value: value, backingField: ref this.aniloxRollers);
+			this.SetValue(value: value, field: ref this.aniloxRollers);
 		}
 	}
 
 	public RamphastosVoidCommand AddNewAniloxRollerCommand => this.addNewAniloxRollerCommand ??= this.CreateCommand(
-		execute: this.AddNewAniloxRoller,
-		name: nameof(this.AddNewAniloxRollerCommand));
+		ref this.addNewAniloxRollerCommand,
+		action: this.AddNewAniloxRoller,
+		propertyName: nameof(this.AddNewAniloxRollerCommand));
 
 	/// <summary>
 	/// The grid must be set up before loading, so that the reloaded collection is shown by the
@@ -251,7 +252,7 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 		{
 			var aniloxRoller = this.EditAniloxRollerViewModel.GetAniloxRoller();
 			aniloxRoller.ModificationDate = this.dateTimeAdapter.UtcNow;
-			aniloxRoller.ColibriUser = this.objectFactory.Create<IUserState>().GetUserId();
+			aniloxRoller.SelratiaUser = this.objectFactory.Create<IUserState>().GetUserId();
 			var saveCount = await this.aniloxRollerRepository.SaveAsync(aniloxRoller, this.RamphastosCancellationToken).ConfigureAwait(false);
 			this.logger.DebugFormat("Saving of edited AniloxRoller affected {0} row(s).", saveCount);
 		}
@@ -284,14 +285,15 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 	{
 		var aniloxRoller = this.aniloxRollerFactory.Create(
 			name: string.Empty,
-			manufacturer: string.Empty,
+			id: string.Empty,
 			rollerLinesUnit: RollerLinesUnit.LinesPerCentimeter,
-			rollerLines: 0,
+			lines: 0,
 			rollerVolumeUnit: RollerVolumeUnit.CubicCentimeterPerSquareMeter,
-			rollerVolume: 0,
-			companyName: string.Empty,
-			description: string.Empty,
-			engravingType: string.Empty);
+			volume: 0,
+			supplier: string.Empty,
+			supplierId: string.Empty,
+			printingPressId: string.Empty,
+			printUnitNumber: null);
 
 		this.SetForEditing(aniloxRoller);
 	}
@@ -423,8 +425,9 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 	}
 	
 	public RamphastosVoidCommand UpdateContextMenuCommand => this.updateContextMenuCommand ??= this.CreateCommand(
-		execute: this.TriggerContextMenuUpdate,
-		name: nameof(this.UpdateContextMenuCommand));
+		ref this.updateContextMenuCommand,
+		action: this.TriggerContextMenuUpdate,
+		propertyName: nameof(this.UpdateContextMenuCommand));
 	
 	/// <summary>
 	/// The menu is rebuilt on each request so its entries match the current selection; it is then
@@ -445,8 +448,9 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 	}
 	
 	public RamphastosCommand ExecuteContextMenuCommand => this.executeContextMenuCommand ??= this.CreateCommand<string>(
-		execute: this.ExecuteContextMenuCommandItem,
-		name: nameof(this.ExecuteContextMenuCommand), null);
+		ref this.executeContextMenuCommand,
+		action: this.ExecuteContextMenuCommandItem,
+		propertyName: nameof(this.ExecuteContextMenuCommand), null);
 	
 	/// <summary>
 	/// The command is started without being awaited, so the catch here only sees errors from
@@ -481,6 +485,6 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 	public ImprovedObservableCollection<MenuNode> ContextMenuItems
 	{
 		get => this.contextMenuItems; 
-		private set => this.SetValue(value: value, backingField: ref this.contextMenuItems);
+		private set => this.SetValue(value: value, field: ref this.contextMenuItems);
 	}
 }

@@ -209,7 +209,7 @@ public class EditAniloxRollerViewModel : RamphastosViewModel, IModalDialogViewMo
         }
     }
 
-    public string? ColibriUser => AniloxRoller?.ColibriUser;
+    public string? ColibriUser => AniloxRoller?.SelratiaUser;
 
     /// <summary>
     /// Without a roller the dates fall back to the current UTC time rather than a default date.

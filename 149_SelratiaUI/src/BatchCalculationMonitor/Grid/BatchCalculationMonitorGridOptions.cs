@@ -34,7 +34,7 @@ internal sealed class BatchCalculationMonitorGridOptions : GenericAbstractGridOp
 			
 		set 
 		{
-			this.SetValue(value: value, backingField: ref this.privateData);
+			this.SetValue(value: value, field: ref this.privateData);
 		} 
 	}
 

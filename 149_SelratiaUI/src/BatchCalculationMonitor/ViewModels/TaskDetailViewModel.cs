@@ -73,7 +73,7 @@ namespace Selratia.Ui.BatchCalculationMonitor.ViewModels {
         /// Exceptions are caught inside the command and shown through the parent's ErrorMessage, so
         /// the UI thread does not receive an unhandled exception.
         /// </summary>
-        public RamphastosVoidCommand RefreshSelectedCommand => refreshSelectedCommand ??= CreateCommand(
+        public RamphastosVoidCommand RefreshSelectedCommand => refreshSelectedCommand ??= CreateCommand(ref refreshSelectedCommand,
             async () => {
                 try {
                     await RefreshSelectedAsync().ConfigureAwait(false);
@@ -82,7 +82,7 @@ namespace Selratia.Ui.BatchCalculationMonitor.ViewModels {
                     batchCalculationMonitorBaseViewModel.ErrorMessage = LiteralsResx.ERROR;
                 }
             });
-        public RamphastosVoidCommand UseAsStandardListCommand => useAsStandardListCommand ??= CreateCommand(
+        public RamphastosVoidCommand UseAsStandardListCommand => useAsStandardListCommand ??= CreateCommand(ref useAsStandardListCommand,
             async () => {
                 try {
                     // Unlike refresh, the UI context is resumed here, because the continuation
@@ -94,7 +94,7 @@ namespace Selratia.Ui.BatchCalculationMonitor.ViewModels {
                 }
             });
         public RamphastosVoidCommand CopyStandardListToClipboardCommand => copyStandardListToClipboardCommand ??=
-            CreateCommand(async () => {
+            CreateCommand(ref copyStandardListToClipboardCommand, async () => {
                 try {
                     await CopyStandardListToClipboardAsync().ConfigureAwait(true);
                 } catch (Exception ex) {

@@ -391,25 +391,25 @@ public class TaskListViewModel : RamphastosViewModel, IDisposable
     private async Task<List<RecipeCalculationTask>> LoadTasksForNavigationAsync(CancellationToken cancellationToken)
     {
         List<RecipeCalculationTask> tasksShown = new List<RecipeCalculationTask>();
-        if (this.batchCalculationMonitorBaseViewModel.SelectedTaskTypeEnum == TaskType.TaskTypeEnum.LocalGUiTaskType)
+        if (this.batchCalculationMonitorBaseViewModel.SelectedTaskTypeEnum == TaskType.TaskTypeEnum.Local)
         {
             var tasks = await this.localRecipeCalculationTaskLoadSaveService.LoadAllTasksForNavigationAsync(cancellationToken).ConfigureAwait(false);
             // Sorted by start time descending so the newest task comes first and becomes the
             // default selection.
             foreach (var colibriTask in tasks.OrderByDescending(t => t.TimeStarted))
             {
-                if (colibriTask.Status != ColibriTaskStatusEnum.TaskDeleted)
+                if (colibriTask.Status != ColibriTaskStatusEnum.Deleted)
                 {
                     tasksShown.Add(colibriTask);
                 }
             }
         }
-        else if (this.batchCalculationMonitorBaseViewModel.SelectedTaskTypeEnum == TaskType.TaskTypeEnum.RemoteTaskType)
+        else if (this.batchCalculationMonitorBaseViewModel.SelectedTaskTypeEnum == TaskType.TaskTypeEnum.Remote)
         {
             var tasks = await this.remoteRecipeCalculationTaskLoadSaveService.LoadAllTasksForNavigationAsync(cancellationToken).ConfigureAwait(false);
             foreach (var colibriTask in tasks.OrderByDescending(t => t.TimeStarted))
             {
-                if (colibriTask.Status != ColibriTaskStatusEnum.TaskDeleted)
+                if (colibriTask.Status != ColibriTaskStatusEnum.Deleted)
                 {
                     tasksShown.Add(colibriTask);
                 }

@@ -160,7 +160,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 	public List<BetaTestFile> CreatedResponseMessages => createdResponseMessages;
 
 	public RamphastosVoidCommand SelectRecipeCommand
-		=> selectRecipeCommand ??= CreateCommand(async () =>
+		=> selectRecipeCommand ??= CreateCommand(ref selectRecipeCommand, async () =>
 			{
 				var waitSuccess = false;
 				try
@@ -172,7 +172,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 					// The loading-animation wait runs alongside the library selection, and the
 					// command finishes only when both are done.
 					var waitForLoadingTask = Task.Run(() => SleepService.WaitForLoadingAnimationAsync(RamphastosCancellationToken), RamphastosCancellationToken);
-					await libraryUiService.SelectColormatchTemplateAsync(this, OnRecipeOrTemplateSelected, cancellationToken: RamphastosCancellationToken);
+					await libraryUiService.SelectColormatchTemplateAsync(this, OnRecipeOrTemplateSelected, cancelAction: null, cancellationToken: RamphastosCancellationToken);
 					await waitForLoadingTask.ConfigureAwait(false);
 				}
 				catch (Exception e)
@@ -194,7 +194,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 			}, nameof(SelectRecipeCommand));
 
 	public RamphastosVoidCommand SelectPhysicalSampleCommand
-		=> selectPhysicalSampleCommand ??= CreateCommand(async () =>
+		=> selectPhysicalSampleCommand ??= CreateCommand(ref selectPhysicalSampleCommand, async () =>
 			{
 				var waitSuccess = false;
 				try
@@ -203,7 +203,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 					OnPropertyChanged(nameof(Loading));
 					var waitForLoadingTask = Task.Run(() => SleepService.WaitForLoadingAnimationAsync(RamphastosCancellationToken), RamphastosCancellationToken);
 
-					await libraryUiService.SelectSampleFromModalLibraryAsync(this, OnPhysicalSampleSelected, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
+					await libraryUiService.SelectSampleFromModalLibraryAsync(this, OnPhysicalSampleSelected, cancelAction: null, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
 
 					await waitForLoadingTask.ConfigureAwait(false);
 				}
@@ -223,7 +223,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 			}, nameof(SelectPhysicalSampleCommand));
 
 	public RamphastosVoidCommand SelectTargetSampleCommand
-		=> selectTargetSampleCommand ??= CreateCommand(async () =>
+		=> selectTargetSampleCommand ??= CreateCommand(ref selectTargetSampleCommand, async () =>
 			{
 				var waitSuccess = false;
 				try
@@ -231,7 +231,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 					waitSuccess = await loadingSemaphore.WaitAsync(Timeout.Infinite, RamphastosCancellationToken).ConfigureAwait(false);
 					OnPropertyChanged(nameof(Loading));
 					var waitForLoadingTask = Task.Run(() => SleepService.WaitForLoadingAnimationAsync(RamphastosCancellationToken), RamphastosCancellationToken);
-					await libraryUiService.SelectSampleFromModalLibraryAsync(this, OnTargetSampleSelected, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
+					await libraryUiService.SelectSampleFromModalLibraryAsync(this, OnTargetSampleSelected, cancelAction: null, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
 					await waitForLoadingTask.ConfigureAwait(false);
 				}
 				catch (Exception e)
@@ -250,7 +250,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 			}, nameof(SelectTargetSampleCommand));
 
 	public RamphastosVoidCommand SelectSubstrateCommand
-		=> selectSubstrateCommand ??= CreateCommand(async () =>
+		=> selectSubstrateCommand ??= CreateCommand(ref selectSubstrateCommand, async () =>
 			{
 				var waitSuccess = false;
 				try
@@ -258,7 +258,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 					waitSuccess = await loadingSemaphore.WaitAsync(Timeout.Infinite, RamphastosCancellationToken).ConfigureAwait(false);
 					OnPropertyChanged(nameof(Loading));
 					var waitForLoadingTask = Task.Run(() => SleepService.WaitForLoadingAnimationAsync(RamphastosCancellationToken), RamphastosCancellationToken);
-					await libraryUiService.SelectSubstrateFromModalLibraryAsync(this, OnSubstrateSelected, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
+					await libraryUiService.SelectSubstrateFromModalLibraryAsync(this, OnSubstrateSelected, cancelAction: null, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
 					await waitForLoadingTask.ConfigureAwait(false);
 				}
 				catch (Exception e)
@@ -277,7 +277,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 			}, nameof(SelectSubstrateCommand));
 
 	public RamphastosVoidCommand ProcessCommand
-		=> processCommand ??= CreateCommand(async () =>
+		=> processCommand ??= CreateCommand(ref processCommand, async () =>
 			{
 				var waitSuccess = false;
 				try
@@ -322,7 +322,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 			}, nameof(ProcessCommand));
 
 	public RamphastosVoidCommand ClearCommand
-		=> clearCommand ??= CreateCommand(() =>
+		=> clearCommand ??= CreateCommand(ref clearCommand, () =>
 			{
 				try
 				{
@@ -484,7 +484,7 @@ public class BetaTestClientViewModel : ColibriViewModel
 			await libraryUiService.SelectSingleSampleAsync(
 				this,
 				previewElement,
-				openSelectedEventHandlerAsync: (s, e)
+				openElementEventHandlerAsync: (s, e)
 					=> OpenSingleSampleSelectedEventHandlerAsync(e, sampleSetter, cancellationToken),
 				cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
 		}

@@ -76,7 +76,8 @@ public class BrandAndDesignViewModel(IObjectFactory objectFactory)
                 BackendUrl,
                 PlatformId,
                 ColibriMain,
-                RichClientAccessToken);
+                RichClientAccessToken,
+                "");
             return injectionDto.ToString()!;
         }
     }

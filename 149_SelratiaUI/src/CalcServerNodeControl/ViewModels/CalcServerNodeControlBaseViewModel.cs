@@ -56,7 +56,7 @@ public class CalcServerNodeControlBaseViewModel : RamphastosViewModel, IDisposab
 
     private RamphastosCommand closeCommand;
 
-    public RamphastosCommand CloseCommand => CreateCommandSimple(ref closeCommand, async () =>
+    public RamphastosCommand CloseCommand => CreateCommand(ref closeCommand, async () =>
     {
         try
         {

@@ -14,7 +14,7 @@ using System;
 /// <summary>
 /// Window that hosts the classic main view model.
 /// </summary>
-public class ClassicMainWindowModel : SelratiaWindowModel, IMainWindowModel
+public class ClassicMainWindowModel : ColibriWindowModel, IMainWindowModel
 {
     private readonly IObjectFactory objectFactory;
     private readonly IColibriLogger logger;

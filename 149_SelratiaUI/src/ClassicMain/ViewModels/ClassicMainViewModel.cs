@@ -23,11 +23,11 @@ using System.Threading.Tasks;
 /// Main view model for the classic window. It holds the current view model and the modal stack;
 /// most interface members throw NotImplementedException.
 /// </summary>
-public class ClassicMainViewModel : SelratiaViewModel,
+public class ClassicMainViewModel : ColibriViewModel,
     IModalStackProviderAndMainViewModel, IMainViewModel, ICrossConcernCommandHandler, IWindowName
 {
      private ModalStackViewModel modalStackViewModel;
-     private SelratiaViewModel currentViewModel;
+     private ColibriViewModel currentViewModel;
 
      public ClassicMainViewModel(SelratiaEmptyViewModel selratiaEmptyViewModel,
          ModalStackViewModel modalStackViewModel)
@@ -73,12 +73,12 @@ public class ClassicMainViewModel : SelratiaViewModel,
         throw new NotImplementedException();
     }
 
-    public Task<bool> SetCurrentViewModelAsync(SelratiaViewModel newViewModel, CancellationToken ct, int loadingUpdateDelay = 0)
+    public Task<bool> SetCurrentViewModelAsync(ColibriViewModel newViewModel, CancellationToken ct, int loadingUpdateDelay = 0)
     {
         throw new NotImplementedException();
     }
 
-    public Task<bool> ForceSetCurrentViewModelAsync(SelratiaViewModel newViewModel, CancellationToken ct, int loadingUpdateDelay = 0)
+    public Task<bool> ForceSetCurrentViewModelAsync(ColibriViewModel newViewModel, CancellationToken ct, int loadingUpdateDelay = 0)
     {
         throw new NotImplementedException();
     }
@@ -98,7 +98,7 @@ public class ClassicMainViewModel : SelratiaViewModel,
         throw new NotImplementedException();
     }
 
-    public SelratiaViewModel CurrentViewModel
+    public ColibriViewModel CurrentViewModel
     {
         get => currentViewModel;
         set => SetValue(ref currentViewModel, value);
@@ -124,7 +124,7 @@ public class ClassicMainViewModel : SelratiaViewModel,
         throw new NotImplementedException();
     }
 
-    public void MarkUiElementActive(SelratiaCommandType selratiaCommandType)
+    public void MarkUiElementActive(ColibriCommandType selratiaCommandType)
     {
         throw new NotImplementedException();
     }

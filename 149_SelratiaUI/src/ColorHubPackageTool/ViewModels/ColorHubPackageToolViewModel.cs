@@ -7,6 +7,7 @@ using Selratia.Ui.Interfaces;
 using ObriLin.Core.Files;
 using ObriLin.Core.Routing;
 using ObriLin.Core.Serialization;
+using ObriLin.Core;
 
 namespace Selratia.Ui.ColorHubPackageTool.ViewModels;
 
@@ -17,7 +18,7 @@ using System.Linq;
 /// The route template's SelectedElements segment is filled through Set.
 /// </summary>
 [RamphastosRouting(Route)]
-public class ColorHubPackageToolViewModel : SelratiaViewModel, IRouting, IRoutingParams, IExternalSettingsInjectionProvider
+public class ColorHubPackageToolViewModel : ColibriViewModel, IRouting, IRoutingParams, IExternalSettingsInjectionProvider
 {
     private readonly IObjectFactory objectFactory;
     public const string BaseRoute = "ColorHub";

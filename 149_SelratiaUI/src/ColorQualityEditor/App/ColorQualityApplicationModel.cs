@@ -3,7 +3,7 @@ using ObriLin.Core;
 
 namespace Selratia.Ui.ColorQualityEditor.App;
 
-public class ColorQualityApplicationModel : ColibriApplicationModel
+public class ColorQualityApplicationModel : SelratiaApplicationModel
 {
 	#region Construction
 

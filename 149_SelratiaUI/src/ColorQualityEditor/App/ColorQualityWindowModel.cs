@@ -3,6 +3,7 @@ using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.ColorQualityEditor.ViewModels;
 using ObriLin.Core.Serialization;
+using ObriLin.Core;
 
 namespace Selratia.Ui.ColorQualityEditor.App;
 

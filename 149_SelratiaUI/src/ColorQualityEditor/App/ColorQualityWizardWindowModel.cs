@@ -4,6 +4,7 @@ using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
 using ObriLin.Core.Serialization;
+using ObriLin.Core;
 
 namespace Selratia.Ui.ColorQualityEditor.App;
 
@@ -31,11 +32,11 @@ public class ColorQualityWizardWindowModel : RamphastosWindowModel
         WindowTitle = whiteLabelService.JobName();
         var colorQualityWizardMainViewModel = objectFactory.Create<ColorQualityWizardMainViewModel>();
         // The wizard always starts from an empty job of the Empty type.
-        var cq = colorQualityFactory.CreateEmpty(Domain.Constants.JobTypeEnum.Empty);
+        var cq = colorQualityFactory.CreateEmpty(Domain.Constants.JobTypeEnum.Undefined);
         // Task.Run moves the async setup to the thread pool, and Wait blocks until it finishes, so
         // RootViewModel is only set once setup is done. If setup fails, Wait throws an
         // AggregateException.
-        Task.Run(() => colorQualityWizardMainViewModel.InitializeAsync(cq, Domain.Constants.FolderType.ColorQuality))
+        Task.Run(() => colorQualityWizardMainViewModel.InitializeAsync(cq, Domain.Constants.FolderType.ColorQuality, false, true))
             .Wait();
         RootViewModel = colorQualityWizardMainViewModel;
         // Subscribed after RootViewModel is set, so OnClose can find the wizard to dispose.

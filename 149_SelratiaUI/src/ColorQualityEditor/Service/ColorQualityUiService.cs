@@ -200,7 +200,7 @@ namespace Selratia.Ui.ColorQualityEditor.Service
             }
 
             // A null oid and an empty oid both count as having no folder.
-            if (colorQuality.FolderOid is null or Guid.Empty)
+            if ((colorQuality.FolderOid ?? Guid.Empty) == Guid.Empty)
             {
                 if (isNotTemplate)
                 {
@@ -215,7 +215,7 @@ namespace Selratia.Ui.ColorQualityEditor.Service
 
             // This is checked again because the schema step above may have set the folder. Only a
             // job that still has no folder falls through to the manual picker.
-            if (colorQuality.FolderOid is null or Guid.Empty)
+            if ((colorQuality.FolderOid ?? Guid.Empty) == Guid.Empty)
             {
                 this.logger.Debug("No folder set...");
 
@@ -243,7 +243,7 @@ namespace Selratia.Ui.ColorQualityEditor.Service
             // A job that lacks a name or a folder is sent to the save-as-new picker when it is a
             // template, or when the schemas cannot produce a valid path and name. In every other
             // case the checked save fills in the gaps.
-            if (string.IsNullOrEmpty(colorQuality.Name) || colorQuality.FolderOid is null or Guid.Empty)
+            if (string.IsNullOrEmpty(colorQuality.Name) || (colorQuality.FolderOid ?? Guid.Empty) == Guid.Empty)
             {
                 if (colorQuality.IsTemplate)
                 {
@@ -351,7 +351,7 @@ namespace Selratia.Ui.ColorQualityEditor.Service
             {
                 this.logger.Error(ex.Message, ex);
 
-                thisViewModel.CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastModel.ToastrTypeEnum.Warning, ToastModel.ToastrMessageTypeEnum.Error, ex);
+                thisViewModel.CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastModel.ToastrTypeEnum.Warning, ToastModel.ToastrMessageTypeEnum.ToastError, ex);
 
                 return false;
             }
@@ -421,8 +421,8 @@ namespace Selratia.Ui.ColorQualityEditor.Service
 
         public async Task<bool> DoesItemWithThisNameAlreadyExistInFolderAsyncDelegate(string name, string folderOid, CancellationToken ct)
         {
-            Check.ArgumentNullCheck(name);
-            Check.ArgumentNullCheck(folderOid);
+            Check.ArgumentNullCheck(name, nameof(name));
+            Check.ArgumentNullCheck(folderOid, nameof(folderOid));
 
             var filters = new ColorQualityFilterSet();
             filters.AddNames(name);

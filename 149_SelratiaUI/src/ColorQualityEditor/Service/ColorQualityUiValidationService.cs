@@ -78,13 +78,13 @@ public class ColorQualityUiValidationService : IColorQualityUiValidationService
 
         if (false == IsConditionStepValid(colorQuality, out _))
         {
-            invalidStep = ColorQualityWizardStepEnumeration.Condition;
+            invalidStep = ColorQualityWizardStepEnumeration.Conditions;
             return false;
         }
 
         if (false == IsTargetStepValid(colorQuality))
         {
-            invalidStep = ColorQualityWizardStepEnumeration.Target;
+            invalidStep = ColorQualityWizardStepEnumeration.Targets;
             return false;
         }
 
@@ -642,7 +642,7 @@ public class ColorQualityUiValidationService : IColorQualityUiValidationService
         }
 
         var classification = groupClassifications[0];
-        if ((PrintMeasurementClassification.PureColor != classification) && (PrintMeasurementClassification.SpotColorPureColor != classification))
+        if ((PrintMeasurementClassification.PureColor != classification) && (PrintMeasurementClassification.SpotColor != classification))
         {
             AddGroupToInvalidMeasurements(groupMembers, invalidMeasurements);
             return false;

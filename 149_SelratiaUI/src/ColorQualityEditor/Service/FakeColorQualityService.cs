@@ -163,7 +163,7 @@ public class FakeColorQualityService : IFakeColorQualityService
         var jobType = cq.JobTypeEnum;
         switch (jobType)
         {
-            case JobTypeEnum.JOB_UNDEFINED:
+            case JobTypeEnum.Undefined:
                 throw new UndefinedJobTypeException();
             case JobTypeEnum.JOB_SINGLE:
             case JobTypeEnum.JOB_COLOR_TV:
@@ -216,9 +216,8 @@ public class FakeColorQualityService : IFakeColorQualityService
         // observer. It is marked fake so CleanOutFakeDataFrom removes it again.
         if (cq.Conditions == null || cq.Conditions.Count == 0)
         {
-            var aJobCondition = jobConditionFactory.Create(ColorimetryGlobals.Illuminant, ColorimetryGlobals.Observer,
-                Spectrometer.Abstractions.Constants.SpecularGeometryType.Wildcard,
-                Spectrometer.Abstractions.Constants.InstrumentType.Wildcard.InstrumentId);
+            var aJobCondition = jobConditionFactory.CreateWildcard(ColorimetryGlobals.Illuminant, ColorimetryGlobals.Observer,
+                new List<JobLimit>());
             aJobCondition.Oid = NewFakeOid();
             cq.AddNewCondition(aJobCondition);
         }
@@ -354,7 +353,8 @@ public class FakeColorQualityService : IFakeColorQualityService
                     RandomGloss(), new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                     new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                     cq.DefaultCondition.BandpassCorrectedState);
-            var newMeasurement1 = jobMeasurementFactory.Create(jobMeasurementDataSciSce1);
+            var newMeasurement1 = jobMeasurementFactory.Create(jobMeasurementDataSciSce1, null, null, null, MeasurementClassification.Target,
+                null, null, null, null, null, null, null, null, null, null);
             jobMeasurementList.Add(newMeasurement1);
 
 
@@ -369,7 +369,8 @@ public class FakeColorQualityService : IFakeColorQualityService
                 new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                 cq.DefaultCondition.BandpassCorrectedState);
 
-            var newMeasurement2 = jobMeasurementFactory.Create(jobMeasurementDataSciSce2);
+            var newMeasurement2 = jobMeasurementFactory.Create(jobMeasurementDataSciSce2, null, null, null, MeasurementClassification.Target,
+                null, null, null, null, null, null, null, null, null, null);
             jobMeasurementList.Add(newMeasurement2);
         }
         else
@@ -384,7 +385,8 @@ public class FakeColorQualityService : IFakeColorQualityService
                     RandomGloss(), new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                     new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                     cq.DefaultCondition.BandpassCorrectedState);
-            var newMeasurement1 = jobMeasurementFactory.Create(jobMeasurementDataSingle1);
+            var newMeasurement1 = jobMeasurementFactory.Create(jobMeasurementDataSingle1, null, null, null, MeasurementClassification.Target,
+                null, null, null, null, null, null, null, null, null, null);
             jobMeasurementList.Add(newMeasurement1);
 
             var jobMeasurementDataSingle2 =
@@ -399,7 +401,8 @@ public class FakeColorQualityService : IFakeColorQualityService
                     new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                     new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                     cq.DefaultCondition.BandpassCorrectedState);
-            var newMeasurement2 = jobMeasurementFactory.Create(jobMeasurementDataSingle2);
+            var newMeasurement2 = jobMeasurementFactory.Create(jobMeasurementDataSingle2, null, null, null, MeasurementClassification.Target,
+                null, null, null, null, null, null, null, null, null, null);
             jobMeasurementList.Add(newMeasurement2);
         }
 
@@ -473,7 +476,8 @@ public class FakeColorQualityService : IFakeColorQualityService
                 new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                     cq.DefaultCondition.BandpassCorrectedState);
 
-            var newMeasurement = jobMeasurementFactory.Create(jobMeasurementDataSciSce);
+            var newMeasurement = jobMeasurementFactory.Create(jobMeasurementDataSciSce, null, null, null, MeasurementClassification.Target,
+                null, null, null, null, null, null, null, null, null, null);
             jobMeasurementList.Add(newMeasurement);
         }
         else
@@ -488,7 +492,8 @@ public class FakeColorQualityService : IFakeColorQualityService
                 new Specify.Domain.Models.SampleAggregate.Temperature(RandomTemperature(), UserDefinedUnitDelegate()),
                     cq.DefaultCondition.BandpassCorrectedState);
 
-            var newMeasurement = jobMeasurementFactory.Create(jobMeasurementDataSingle);
+            var newMeasurement = jobMeasurementFactory.Create(jobMeasurementDataSingle, null, null, null, MeasurementClassification.Target,
+                null, null, null, null, null, null, null, null, null, null);
             jobMeasurementList.Add(newMeasurement);
         }
 
@@ -557,7 +562,8 @@ public class FakeColorQualityService : IFakeColorQualityService
         var metaData = jobMeasurementMetaDataCmykPrintFactory.Create(cyan, magenta, yellow, black, breakdown, classification, fulltoneId,
         0,0,nominalTvi, nominalSctv, manualDensity, manualDensityLambdaMax);
 
-        var jobMeasurement = jobMeasurementFactory.Create(jobMeasurementData, metaData, 1.0e-3);
+        var jobMeasurement = jobMeasurementFactory.Create(jobMeasurementData, metaData, 1.0e-3, null, MeasurementClassification.Target,
+            null, null, null, null, null, null, null, null, null, null);
 
         return jobMeasurement;
     }
@@ -637,12 +643,12 @@ public class FakeColorQualityService : IFakeColorQualityService
 
         // Each ingredient gets a fake Oid from the factory call and another one assigned below.
         // Only the later assignment is kept.
-        var ingredient1 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Binder", "-1", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeBinder, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Undefined, 21.2536391428, 0, EXPERTSYSTEM_RATING.UNDEFINED, 100, 0, 1, 60, 100, 0, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.COEPS, false, 0.0m, "", "", "", 1, 60, 0, 0);
+        var ingredient1 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Binder", "-1", Specify.Domain.Models.ColorantSetAggregate.IngredientType.Binder, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.None, 21.2536391428, 0, EXPERTSYSTEM_RATING.UNDEFINED, 100, 0, 1, 60, 100, 0, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.COEPS, false, 0.0m, "", "", "", 1, 60, 0, 0);
         var ingredient2 = jobRecipeIngredientFactory.Create(NewFakeOid(), "White", "-1", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeOpaque, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.White, 34.112153928, 1, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.COEPS, false, 0.0m, "", "", "", 1, 60, 0, 0);
         var ingredient3 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Black", "-14079187", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeOpaque, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Black, 0.6587850941, 2, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.COEPS, false, 0.0m, "", "", "", 1, 60, 0, 0);
         var ingredient4 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Green", "-16718918", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeOpaque, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Cyan, 17.9188719437, 3, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.COEPS, false, 0.0m, "", "", "", 1, 60, 0, 0);
         var ingredient5 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Yellow", "-10496", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeOpaque, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Yellow, 19.6761571086, 4, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.COEPS, false, 0.0m, "", "", "", 1, 60, 0, 0);
-        var ingredient6 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Solvent", "-1", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeDiluent, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Undefined, 6.3803927829, 5, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.COEPS, false, 0.0m, "", "", "", 1, 60, 0, 0);
+        var ingredient6 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Solvent", "-1", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeDiluent, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.None, 6.3803927829, 5, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.COEPS, false, 0.0m, "", "", "", 1, 60, 0, 0);
 
         ingredient1.Oid = NewFakeOid();
         ingredient2.Oid = NewFakeOid();
@@ -679,7 +685,7 @@ public class FakeColorQualityService : IFakeColorQualityService
 
         // The gravimetric contents of these four ingredients add up to 100 (99.842 + 0 + 0.056 +
         // 0.102). RandomizeIngredientsGravimetricContent rebalances toward that total.
-        var ingredient1 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Binder 1", "-1", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeBinder, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Undefined, 99.842, 0, EXPERTSYSTEM_RATING.UNDEFINED, 100, 0, 1, 60, 100, 0, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.MEQ, false, 0.0m,"","","", 1, 60, 0, 0);
+        var ingredient1 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Binder 1", "-1", Specify.Domain.Models.ColorantSetAggregate.IngredientType.Binder, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.None, 99.842, 0, EXPERTSYSTEM_RATING.UNDEFINED, 100, 0, 1, 60, 100, 0, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.MEQ, false, 0.0m,"","","", 1, 60, 0, 0);
         var ingredient2 = jobRecipeIngredientFactory.Create(NewFakeOid(), "White 1", "-1", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeOpaque, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.White, 0, 1, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.MEQ, false, 0.0m, "", "", "", 1, 60, 0, 0);
         var ingredient3 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Yellow 5", "-11630", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeOpaque, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Yellow, 0.056, 2, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.MEQ, false, 0.0m, "", "", "", 1, 60, 0, 0);
         var ingredient4 = jobRecipeIngredientFactory.Create(NewFakeOid(), "Red 2", "-2085376", Specify.Domain.Models.ColorantSetAggregate.IngredientType.TypeOpaque, Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Magenta, 0.102, 3, EXPERTSYSTEM_RATING.UNDEFINED, 0, 100, 1, 60, 0, 100, Specify.Domain.Models.SampleAggregate.VISCOSITY_UNIT.MEQ, false, 0.0m, "", "", "", 1, 60, 0, 0);
@@ -776,7 +782,7 @@ public class FakeColorQualityService : IFakeColorQualityService
 
             // Sequence measurements are recalculated only after the sequence is added to the job.
             // Evaluations computed earlier were based on the unmodified spectra and are discarded.
-            cq.AddOrReplaceNewSequence(colorQualityRepository, jobSequence);
+            cq.AddOrReplaceNewSequence(colorQualityRepository, jobSequence, null);
             // Recalculate the evaluations with the given spectrums
             foreach (var measurement in jobSequence.Measurements)
             {

@@ -70,7 +70,7 @@ public class JobTargetUiService : IJobTargetUiService
         this.colorantSetWithoutCalibrationSamplesCache = colorantSetWithoutCalibrationSamplesCache;
     }
 
-    public async Task OnMultipleElementsSelectedAsync(SelratiaViewModel selratiaViewModel,
+    public async Task OnMultipleElementsSelectedAsync(ColibriViewModel selratiaViewModel,
         Dictionary<int, JobMeasurement> patchIdJobMeasurementDictionary,
         IReadOnlyCollection<IPreviewElement> previewElements,
         JobLimitTemplate jobLimitTemplate, JobCondition condition, JobTypeEnum jobTypeEnum,
@@ -118,7 +118,7 @@ public class JobTargetUiService : IJobTargetUiService
         return await dataBrowserBizService.LoadElementsAsync(previewElements, cancellationToken).ConfigureAwait(false);
     }
 
-    public async Task OnMultipleElementsMeasuredAsync(SelratiaViewModel selratiaViewModel,
+    public async Task OnMultipleElementsMeasuredAsync(ColibriViewModel selratiaViewModel,
         Dictionary<int, JobMeasurement> patchIdJobMeasurementDictionary,
         ICollection<AbstractSample> measuredSamples,
         JobLimitTemplate jobLimitTemplate, JobCondition condition, JobTypeEnum jobTypeEnum,
@@ -210,7 +210,7 @@ public class JobTargetUiService : IJobTargetUiService
             {
                 logger.Warn(LiteralsResx.SampleAlreadyAssigned);
                 toastProvider.CreateToastr(LiteralsResx.SampleAlreadyAssigned, 
-                    whiteLabelService.ModuleName(SelratiaModule.ColorQuality),
+                    whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                     ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Thrown);
                 // An occupied patch is never overwritten. The measurement is skipped with a
                 // warning toast and the loop moves on to the next one.
@@ -221,7 +221,7 @@ public class JobTargetUiService : IJobTargetUiService
             // the selected instance. The preview, tooltip and over-black flag are all read from
             // that new object.
             var newJobMeasurement =
-                jobMeasurementFactory.Create(jobMeasurement, condition, allConditions);
+                jobMeasurementFactory.Create(jobMeasurement, condition, allConditions, null);
             patchIdJobMeasurementDictionary[patchId] = newJobMeasurement;
 
             if (patch is ITargetModel patchModel)
@@ -292,7 +292,7 @@ public class JobTargetUiService : IJobTargetUiService
                     type, name, oid, condition.FactsDisplayString());
                 toastProvider.CreateToastr(
                     string.Format(LiteralsResx.NoMeasurementForCondition0, condition.FactsDisplayString()),
-                    this.whiteLabelService.ModuleName(SelratiaModule.ColorQuality),
+                    this.whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                     ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Thrown);
                 // Returning null here and for the automatic cases means only a shown selection
                 // dialog produces a ModalViewModel for the caller to collect.
@@ -316,7 +316,7 @@ public class JobTargetUiService : IJobTargetUiService
                 toastProvider.CreateToastr(
                     string.Format(LiteralsResx.MultipleMeasurementsForCondition0,
                         condition.FactsDisplayString()),
-                    this.whiteLabelService.ModuleName(SelratiaModule.ColorQuality),
+                    this.whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                     ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Thrown);
 
                 // The dialog result is returned to the caller, while the chosen measurements are
@@ -493,7 +493,7 @@ public class JobTargetUiService : IJobTargetUiService
             List<JobMeasurement> selratiaJobMeasurements = new List<JobMeasurement>();
             foreach (var measurement in job.Target.Measurements)
             {
-                selratiaJobMeasurements.Add(jobMeasurementFactory.Create(measurement, condition, allConditions));
+                selratiaJobMeasurements.Add(jobMeasurementFactory.Create(measurement, condition, allConditions, null));
             }
 
             jobMeasurements.AddRange(selratiaJobMeasurements);
@@ -513,7 +513,7 @@ public class JobTargetUiService : IJobTargetUiService
 
         foreach (var jobMeasurement in jobMeasurementList)
         {
-            jobMeasurements.Add(jobMeasurementFactory.Create(jobMeasurement, condition, allConditions));
+            jobMeasurements.Add(jobMeasurementFactory.Create(jobMeasurement, condition, allConditions, null));
         }
 
         processJobMeasurements(jobMeasurements);

@@ -34,8 +34,10 @@ using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
+using Selratia.Framework.SequentialGuids;
 using Selratia.Framework.Time;
 using Selratia.Localization;
+using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
 using Selratia.Produce.Cq.Entities.Common.Enums;
 using Selratia.Produce.Cq.Entities.Sample;
@@ -46,18 +48,25 @@ using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Ui.ColorQualityEditor.Models;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Main;
+using Selratia.Ui.Modal;
 using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Modal.Services;
 using Selratia.Ui.TabMenu.Models;
 using Selratia.Ui.Widgets.MeasurementAssignment.Models;
 using Selratia.Ui.Widgets.MeasurementAssignment.ViewModels;
+using ObriLin.Core.Routing;
+using Selratia.Domain.Abstractions;
+using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Domain.Tuples.Measurements;
+using Selratia.Ui.Measurements;
+using Selratia.Ui.Widgets.MeasurementAssignment;
 
 #endregion
 
 namespace Selratia.Ui.ColorQualityEditor.ViewModels
 {
     [RamphastosRouting("colorquality/{ColorQualityOid}")]
-    public class ColorQualityMainViewModel : SelratiaViewModel,
+    public class ColorQualityMainViewModel : ColibriViewModel,
                                              IDisposable,
                                              IClosableAware,
                                              IRouting,
@@ -164,9 +173,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
             {
                 Check.ArgumentNullCheck(newColorQuality, nameof(newColorQuality), nameof(Init));
 
-                SetSecondaryMenu(icon: "fas fa-tachometer-alt",
+                SetSecondaryMenu(cssClass: "fas fa-tachometer-alt",
                                  module: SecondaryMenuModuleEnum.SecondaryMenuColorQuality,
-                                 menuTitle: LiteralsResx.SUMMARY);
+                                 toolTip: LiteralsResx.SUMMARY);
 
                 ColorQuality = newColorQuality;
 
@@ -174,12 +183,12 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                 var folder = !ColorQuality.FolderOid.HasValue
                                  ? null
                                  : objectFactory.Create<IFolderRepository>()
-                                                .GetSingle(oid: ColorQuality.FolderOid.Value,
-                                                           ct: RamphastosCancellationToken);
+                                                .GetSingle(ColorQuality.FolderOid.Value,
+                                                           RamphastosCancellationToken);
 
                 var userState = objectFactory.Create<IUserState>();
                 if (!userState.HasAccessTo(ColorQuality,
-                                           folder?.UserGroupFolder.Select(group => group.SelratiaUserGroupOid).ToList()))
+                                           folder?.UserGroupFolder.Select(group => group.ColibriUserGroupOid).ToList()))
                 {
                     throw new NotEnoughPermissionsException();
                 }
@@ -287,8 +296,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                     {
                         var spectrumList = overWhiteSpectra[index];
                         overWhiteSpectra[index] = spectrumHelper.ConvertSpectrumToNewFormat(
-                                                                 spectrumList: spectrumList,
-                                                                 spectrumFormatNew: spectrumFormatNew);
+                                                                 spectralData: spectrumList,
+                                                                 targetSpectrumFormat: spectrumFormatNew);
                     }
 
                     // A missing filter on the default condition is treated as the wildcard filter.
@@ -303,18 +312,18 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                                               .ToSpectrumOriginType(),
                                                                             InstrumentType.FromIdOrDefault(jobMeasurementData.InstrumentTypeId),
                                                                             jobMeasurementData.InstrumentSerialNumber,
-                                                                            illInObserver: null,
-                                                                            activeFilter: filterCombined?.Filter,
+                                                                            aperture: null,
+                                                                            filter: filterCombined?.Filter,
                                                                             filterCutoff: filterCombined?.FilterCutoff,
-                                                                            cutOff: filterCombined?.CutOff,
+                                                                            uvCutoff: filterCombined?.CutOff,
                                                                             bandpassCorrectedState: defaultCondition
                                                                                 .BandpassCorrectedState
                                                                                 .ConvertToSpectrometer());
 
                     var measurement = measurementFactory.Create(spectrumCondition: spectrumCondition,
                                                                 overWhiteSpectra: overWhiteSpectra,
-                                                                blackSpectra: null,
-                                                                datetimeMeasured: null);
+                                                                overBlackSpectra: null,
+                                                                creationDate: null);
 
                     overWhiteSpectraList.AddRange(measurement.SpectraOverWhite);
                 }
@@ -357,9 +366,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                 {   
                     // Every measurement is converted to the job's default condition before
                     // reassignment.
-                    var jobMeasurement = jobMeasurementFactory.Create(sourceJobMeasurement: measurement,
-                                                                      conditionToBeChangedTo: this.colorQuality.DefaultCondition,
-                                                                      availableConditions: this.colorQuality.Conditions);
+                    var jobMeasurement = jobMeasurementFactory.Create(jobMeasurement: measurement,
+                                                                      condition: this.colorQuality.DefaultCondition,
+                                                                      allConditions: this.colorQuality.Conditions, newClassification: null);
 
                     jobMeasurements.Add(jobMeasurement);
                 }
@@ -371,17 +380,17 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
             catch (UserFriendlyException e)
             {
                 log.Debug(e);
-                CreateToastr(reason: e.Reason,
-                             headLine: whiteLabelService.ModuleName(SelratiaModule.ColorQuality),
+                CreateToastr(message: e.Reason,
+                             title: whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                              type: ToastModel.ToastrTypeEnum.Error,
-                             messageType: ToastModel.ToastrMessageTypeEnum.Warn);
+                             messageType: ToastModel.ToastrMessageTypeEnum.ToastWarning);
             }
             catch (Exception exception)
             {
-                ShowErrorAndLogDetails(log: log,
-                                       exception: exception,
-                                       moduleInErrorState: SelratiaModule.ColorQuality,
-                                       methodName: nameof(ReassignMeasurementsAsync));
+                ShowErrorAndLogDetails(logger: log,
+                                       e: exception,
+                                       colibriModule: ColibriModule.ColorQuality.EnumValue,
+                                       callerMemberName: nameof(ReassignMeasurementsAsync));
             }
         }
         
@@ -440,9 +449,12 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
             var incomingCondition = jobConditionFactory.Create(
                                                                spectrumCondition: spectrumCondition.ToCQSpectrumCondition(),
-                                                               stdInIll: condition.StdIlluminant,
+                                                               stdIlluminant: condition.StdIlluminant,
                                                                stdObserver: condition.StdObserver,
-                                                               name: condition.Name);
+                                                               conditionName: condition.Name,
+                                                               null, null, null, null, null, null, null, null,
+                                                               SpectrumAdjustmentMode.Wildcard,
+                                                               null);
 
             throw new FilterMismatchException(condition,
                                               incomingCondition);
@@ -484,8 +496,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                      .ToList();
 
                 var jobMeasurements = jobMeasurementFactory.CreateFromClassicSample(sampleList: list,
-                                                                                    onlyMeasurementCondition: ColorQuality.DefaultCondition,
-                                                                                    targetJobTypeId: ColorQuality.JobTypeEnum);
+                                                                                    condition: ColorQuality.DefaultCondition,
+                                                                                    jobTypeEnum: ColorQuality.JobTypeEnum);
                 // Runs before the empty check because it only mutates items. For library data, the
                 // colour standard's name becomes the measurement name before the standard is
                 // detached, and a missing standard gives an empty name.
@@ -499,7 +511,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                     CreateToastr(message,
                                  LiteralsResx.MEASUREMENT,
                                  ToastModel.ToastrTypeEnum.Error,
-                                 ToastModel.ToastrMessageTypeEnum.Warn);
+                                 ToastModel.ToastrMessageTypeEnum.ToastWarning);
 
                     return false;
                 }
@@ -589,10 +601,10 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
             catch (UserFriendlyException e)
             {
                 log.Debug(e);
-                CreateToastr(reason: e.Reason,
-                             headLine: whiteLabelService.ModuleName(SelratiaModule.ColorQuality),
+                CreateToastr(message: e.Reason,
+                             title: whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                              type: ToastModel.ToastrTypeEnum.Error,
-                             messageType: ToastModel.ToastrMessageTypeEnum.Warn);
+                             messageType: ToastModel.ToastrMessageTypeEnum.ToastWarning);
                 // Resets any half-filled assignment dialog so a failed batch leaves no partial
                 // state behind for the next one.
                 await StopAssignmentModalAsync()
@@ -600,10 +612,10 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
             }
             catch (Exception exception)
             {
-                ShowErrorAndLogDetails(log: log,
-                                       exception: exception,
-                                       moduleInErrorState: SelratiaModule.ColorQuality,
-                                       methodName: nameof(HandleIncomingMeasurementAsync));
+                ShowErrorAndLogDetails(logger: log,
+                                       e: exception,
+                                       colibriModule: ColibriModule.ColorQuality.EnumValue,
+                                       callerMemberName: nameof(HandleIncomingMeasurementAsync));
                 await StopAssignmentModalAsync()
                     .ConfigureAwait(false);
             }
@@ -618,7 +630,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
         }
 
         private bool MeasurementModalVisible =>
-            ((this.Root as IModalProvider)?.ModalViewModel.DialogViewModel is IModalMeasurementsAssignedDialogViewModel);
+            ((this.Root as IModalStackProvider)?.ModalStackViewModel?.GetTopModal()?.ModalDialogViewModel is IModalMeasurementsAssignedDialogViewModel);
         
         [DoNotSerializeToUi]
         public AveragingMeasurementAssignmentViewModel AveragingMeasurementAssignmentViewModel
@@ -710,9 +722,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
             {
                 PushModalDialog(LiteralsResx.MEASUREMENT,
                                 AveragingMeasurementAssignmentViewModel,
-                                okText: LiteralsResx.OK,
-                                cancelText: LiteralsResx.CANCEL, 
-                                okAction: async () =>
+                                actionButtonName: LiteralsResx.OK,
+                                cancelButtonName: LiteralsResx.CANCEL,
+                                action: async () =>
                                           {
                                               if (!AveragingMeasurementAssignmentViewModel.AllMeasurementsAssigned)
                                               {
@@ -720,7 +732,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                   CreateToastr(LiteralsResx.NotEnoughMeasurements,
                                                                whiteLabelService.JobName(),
                                                                ToastModel.ToastrTypeEnum.Error,
-                                                               ToastModel.ToastrMessageTypeEnum.Info);
+                                                               ToastModel.ToastrMessageTypeEnum.ToastInfo);
                                                   return false;
                                               }
 
@@ -733,13 +745,13 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                               }
 
                                               string reason;
-                                              if (!AveragingMeasurementAssignmentViewModel.AreMeasurementsValid(reason: out reason))
+                                              if (!AveragingMeasurementAssignmentViewModel.AreMeasurementsValid(message: out reason))
                                               {
                                                   log.Error(reason);
                                                   CreateToastr(reason,
                                                                whiteLabelService.JobName(),
                                                                ToastModel.ToastrTypeEnum.Error,
-                                                               ToastModel.ToastrMessageTypeEnum.Warn);
+                                                               ToastModel.ToastrMessageTypeEnum.ToastWarning);
                                                   return false;
                                               }
 
@@ -796,23 +808,23 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
             var selectedTargetIndex = this.TryGetSelectedTargetViaCurrentTabModel();
             this.AveragingMeasurementAssignmentViewModel = this.objectFactory.Create<AveragingMeasurementAssignmentViewModel>();
             this.AveragingMeasurementAssignmentViewModel.Initialize(
-                measurementAveragingEnabled: templateData.MeasurementAveragingEnabled == true,
-                allOverWhiteMeasurementsFirst: templateData.AllOverWhiteMeasurementsFirst ?? true,
-                minNumberOfMeasurementToAverage: templateData.MinimumNumberOfMeasurementsToAverage ?? 3,
-                maxNumberOfMeasurementsToAverage: templateData.MaximumNumberOfMeasurementsToAverage,
-                automaticallyCloseDialogWhenAllMeasurementAreAssigned: templateData.AutomaticallyCloseDialogWhenAllMeasurementsAreAssigned,
-                samples: overWhiteAndBlackModelConverter.ConvertToOverWhiteAndBlackModels(targetMeasurements),
-                extendedOverWhiteAndBlackModelDictionary: ConvertJobMeasurementsIntoExtendedOverWhiteAndBlackModelDictionary(currentJobSequence?.Measurements),
-                illInObserver: StdIlluminantObserver.TryFromIllAndObs(illuminant: this.colorQuality.DefaultCondition.StdIlluminant,
-                                                                      observer: this.colorQuality.DefaultCondition.StdObserver),
-                overWhiteAndBlackModelConverter: overWhiteAndBlackModelConverter,
-                templateJobCondition: this.colorQuality.DefaultCondition,
-                displayMeasurementPropertyWindow: displayMeasurementPropertyWindow,
-                measurementEditableAttributesModels: measurementEditableAttributesPerTarget,
-                MeasurementNameMandatory: templateData.MeasurementNameMandatory,
-                selectedTargetIndex: selectedTargetIndex,
-                pointsDictionary: this.GetPointsDictionary(), 
-                imageModels: this.GetImageModels());
+                templateData.MeasurementAveragingEnabled == true,
+                templateData.AllOverWhiteMeasurementsFirst ?? true,
+                templateData.MinimumNumberOfMeasurementsToAverage ?? 3,
+                templateData.MaximumNumberOfMeasurementsToAverage,
+                templateData.AutomaticallyCloseDialogWhenAllMeasurementsAreAssigned,
+                overWhiteAndBlackModelConverter.ConvertToOverWhiteAndBlackModels(targetMeasurements),
+                ConvertJobMeasurementsIntoExtendedOverWhiteAndBlackModelDictionary(currentJobSequence?.Measurements),
+                StdIlluminantObserver.TryFromIllAndObs(illuminant: this.colorQuality.DefaultCondition.StdIlluminant,
+                                                       observer: this.colorQuality.DefaultCondition.StdObserver),
+                overWhiteAndBlackModelConverter,
+                this.colorQuality.DefaultCondition,
+                displayMeasurementPropertyWindow,
+                measurementEditableAttributesPerTarget,
+                templateData.MeasurementNameMandatory,
+                selectedTargetIndex,
+                this.GetPointsDictionary(), 
+                this.GetImageModels());
         }
         
         private Dictionary<int, List<MeasurementPointModel>> GetPointsDictionary()
@@ -831,10 +843,10 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
             // Each image gets a fresh Oid on every call, so image models from two calls never
             // compare equal by Oid.
             return this.colorQuality.Target.Images.Select(i => new ImageModel(oid: SequentialGuidCreator.NewGuid(),
-                                                                              pointIds: i.Points.Select(p => p.Id).ToList(),
-                                                                              imageData: i.ImageData,
-                                                                              base64String: Convert.ToBase64String(i.ImageData.Bytes),
-                                                                              imageExtension: i.ImageData.ImageType.ToString().ToLowerInvariant())).ToList();
+                                                                              ids: i.Points.Select(p => p.Id).ToList(),
+                                                                              jobTargetImageData: i.ImageData,
+                                                                              encodedImageString: Convert.ToBase64String(i.ImageData.Bytes),
+                                                                              imageType: i.ImageData.ImageType.ToString().ToLowerInvariant())).ToList();
         }
         
         private Dictionary<int, IOverWhiteAndBlackModel> ConvertJobMeasurementsIntoExtendedOverWhiteAndBlackModelDictionary(IList<JobMeasurement> jobMeasurements)
@@ -866,7 +878,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                 CreateToastr(LiteralsResx.NoAssignedMeasurement,
                              whiteLabelService.JobName(),
                              ToastModel.ToastrTypeEnum.Error,
-                             ToastModel.ToastrMessageTypeEnum.Info);
+                             ToastModel.ToastrMessageTypeEnum.ToastInfo);
                 return;
             }
             
@@ -878,7 +890,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                 var jobMeasurement = extendedOverWhiteAndBlackModelConverter.GetOverWhiteAndOverBlackJobMeasurement(
                     targetIndex: assignedOverWhiteAndBlackModel.Key,
                     targetMeasurements: this.colorQuality.Target.Measurements,
-                    overWhiteAndBlackModel: assignedOverWhiteAndBlackModel.Value);
+                    extendedOverWhiteAndBlackModel: assignedOverWhiteAndBlackModel.Value);
                 
                 finalJobMeasurements.Add(jobMeasurement);
             }
@@ -941,9 +953,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                 {
                     PushModalDialog(LiteralsResx.MEASUREMENT,
                                     MeasurementAssignmentViewModel,
-                                    okText: LiteralsResx.OK,
-                                    cancelText: LiteralsResx.CANCEL, 
-                                    okAction: async () =>
+                                    actionButtonName: LiteralsResx.OK,
+                                    cancelButtonName: LiteralsResx.CANCEL,
+                                    action: async () =>
                                               {
                                                   if (MeasurementAssignmentViewModel.EditMode)
                                                   {
@@ -956,10 +968,10 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                        LiteralsResx
                                                                            .YouNeedToAssignAllPatches,
                                                                        whiteLabelService.ModuleName(
-                                                                                                    SelratiaModule
+                                                                                                    ColibriModule
                                                                                                         .ColorQuality),
                                                                        ToastModel.ToastrTypeEnum.Error,
-                                                                       ToastModel.ToastrMessageTypeEnum.Info);
+                                                                       ToastModel.ToastrMessageTypeEnum.ToastInfo);
 
                                                           return false;
                                                       }
@@ -983,7 +995,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                        .SubstratePatchesMustBeAssigned,
                                                                    whiteLabelService.JobName(),
                                                                    ToastModel.ToastrTypeEnum.Error,
-                                                                   ToastModel.ToastrMessageTypeEnum.Warn);
+                                                                   ToastModel.ToastrMessageTypeEnum.ToastWarning);
 
                                                       return false;
                                                   }
@@ -995,7 +1007,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                       CreateToastr(reason,
                                                                    whiteLabelService.JobName(),
                                                                    ToastModel.ToastrTypeEnum.Error,
-                                                                   ToastModel.ToastrMessageTypeEnum.Warn);
+                                                                   ToastModel.ToastrMessageTypeEnum.ToastWarning);
                                                       return false;
                                                   }
 
@@ -1055,16 +1067,16 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
             MeasurementAssignmentViewModel = this.objectFactory.Create<JobMeasurementMeasurementAssignmentViewModel>();
             await MeasurementAssignmentViewModel.InitializeAsync(
-                                                                 maxDeltaE: templateData.MaxDeltaE, 
-                                                                 alwaysAutoAssignSingleTarget: templateData.AlwaysAutoAssignSingleTarget,
-                                                                 automaticallyCloseDialogWhenAllMeasurementsAreAssigned: templateData.AutomaticallyCloseDialogWhenAllMeasurementsAreAssigned,
-                                                                 targetMeasturements: targetMeasurements,
-                                                                 displayMeasurementPropertyWindow: displayMeasurementPropertyWindow,
-                                                                 forceSubstrateMeasurement: this.colorQuality.Settings.TemplateData.ForceSubstrateMeasurement,
-                                                                 measurementEditableAttributesModels: measurementEditableAttributesPerTarget,
-                                                                 MeasurementNameMandatory: templateData.MeasurementNameMandatory,
-                                                                 pointsDictionary: this.GetPointsDictionary(), 
-                                                                 imageModels: this.GetImageModels()).ConfigureAwait(false);
+                                                                 templateData.MaxDeltaE, 
+                                                                 templateData.AlwaysAutoAssignSingleTarget,
+                                                                 templateData.AutomaticallyCloseDialogWhenAllMeasurementsAreAssigned,
+                                                                 targetMeasurements,
+                                                                 displayMeasurementPropertyWindow,
+                                                                 this.colorQuality.Settings.TemplateData.ForceSubstrateMeasurement,
+                                                                 measurementEditableAttributesPerTarget,
+                                                                 templateData.MeasurementNameMandatory,
+                                                                 this.GetPointsDictionary(), 
+                                                                 this.GetImageModels()).ConfigureAwait(false);
             
         }
 
@@ -1232,13 +1244,13 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                 MeasurementEditableAttributesModel measurementEditableAttributesModel;
                 if (associatedMeasurement != null)
                 {
-                    measurementEditableAttributesModel = this.measurementEditableAttributesModelFactory.CreateForExistingMeasurement(measurementShouldHaveThickness: this.colorQuality.MeasurementShouldHaveThickness(targetMeasurement),
-                                                                                                                                    existingJobMeasurement: associatedMeasurement);
+                    measurementEditableAttributesModel = this.measurementEditableAttributesModelFactory.CreateForExistingMeasurement(mustHaveThickness: this.colorQuality.MeasurementShouldHaveThickness(targetMeasurement),
+                                                                                                                                    jobMeasurementToEdit: associatedMeasurement);
                 }
                 else
                 {
-                    measurementEditableAttributesModel = await this.measurementEditableAttributesModelFactory.CreateAsync(measurementShouldHaveThickness: this.colorQuality.MeasurementShouldHaveThickness(targetMeasurement),
-                                                                                                                           jobMeasurement: targetMeasurement,
+                    measurementEditableAttributesModel = await this.measurementEditableAttributesModelFactory.CreateAsync(mustHaveThickness: this.colorQuality.MeasurementShouldHaveThickness(targetMeasurement),
+                                                                                                                           targetMeasurement: targetMeasurement,
                                                                                                                            ct: ct);
                 }
                 
@@ -1252,11 +1264,11 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                           int? replacementJobSequence = null)
         {
             var sequence = 
-                jobSequenceFactory.CreateSequence(targetJobTypeId: colorQuality.JobTypeEnum,
+                jobSequenceFactory.CreateSequence(jobTypeEnum: colorQuality.JobTypeEnum,
                                                   metaData: null,
-                                                  measurements: finalJobMeasurements,
+                                                  jobMeasurements: finalJobMeasurements,
                                                   condition: ColorQuality.DefaultCondition,
-                                                  statusType: ColorQuality.CurrentStatusType);
+                                                  jobStatusType: ColorQuality.CurrentStatusType);
             
             // A non-null replacementJobSequence swaps out that sequence instead of appending a new
             // one.
@@ -1274,7 +1286,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                          LiteralsResx.MeasurementsSuccessfullyAssigned,
                          whiteLabelService.JobName(),
                          ToastModel.ToastrTypeEnum.Error,
-                         ToastModel.ToastrMessageTypeEnum.Success);
+                         ToastModel.ToastrMessageTypeEnum.ToastSuccess);
         }
 
         private void DisplayUnsuccessfulAssignmentWithoutMeasurementToasterMessage()
@@ -1283,7 +1295,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                          LiteralsResx.NoMeasurementsNoSequenceGotAddedToJob,
                          LiteralsResx.NoAssignedMeasurement,
                          ToastModel.ToastrTypeEnum.Error,
-                         ToastModel.ToastrMessageTypeEnum.Info);
+                         ToastModel.ToastrMessageTypeEnum.ToastInfo);
         }
 
         private async Task<bool> AutoSaveWhenNotHavingNoAutoSavePermissionAsync(CancellationToken ct = default)
@@ -1308,8 +1320,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
                 // This is to give the UI chance to update
                 await SleepService.WaitAsync(
-                                             delay: TimeSpan.FromMilliseconds(200),
-                                             ct: ct)
+                                             waitTime: TimeSpan.FromMilliseconds(200),
+                                             cancellationToken: ct)
                                   .ConfigureAwait(false);
 
                 // Memos edited in the grid live only in the grid models, so they are copied into
@@ -1321,9 +1333,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                FolderType.ColorQuality,
                                                                
                                                                // This is no real update from the server, so the best is to do nothing as the list will not refresh anyway. We could consider on refreshing this view. 
-                                                               updateCallbackAsync: () => Task.CompletedTask,
+                                                               actionBeforeSave: () => Task.CompletedTask,
 
-                                                               newColorQualityOidCallback: (oid) =>
+                                                               actionAfterSave: (oid) =>
                                                                                            {
                                                                                                // We need to do a refresh on the SummaryWithActionsViewModel as the 
                                                                                                // ColorQuality could have been changed on save
@@ -1337,10 +1349,10 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
             }
             catch (Exception exception)
             {
-                ShowErrorAndLogDetails(log: log,
-                                       exception: exception,
-                                       moduleInErrorState: SelratiaModule.ColorQuality,
-                                       methodName: nameof(AutoSaveWhenNotHavingNoAutoSavePermissionAsync));
+                ShowErrorAndLogDetails(logger: log,
+                                       e: exception,
+                                       colibriModule: ColibriModule.ColorQuality.EnumValue,
+                                       callerMemberName: nameof(AutoSaveWhenNotHavingNoAutoSavePermissionAsync));
 
                 result = false;
             }
@@ -1449,7 +1461,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                 CustomDialogUiService.SaveDoNotSaveCancelAsync(
                                                                title: LiteralsResx.QUESTION,
                                                                message: LiteralsResx.DoYouWantToSaveYourChanges,
-                                                               action: async (result) =>
+                                                               response: async (result) =>
                                                                        {
                                                                            if (result.MyResponse ==
                                                                                SaveDoNotSaveCancelDialogSettingsAsync.Save)
@@ -1462,8 +1474,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                                    // afterwards, so the saving indicator stays visible
                                                                                    // for at least 200 ms.
                                                                                    Task delayTask = SleepService.WaitAsync(
-                                                                                       delay: TimeSpan.FromMilliseconds(200),
-                                                                                       ct: ct);
+                                                                                       waitTime: TimeSpan.FromMilliseconds(200),
+                                                                                       cancellationToken: ct);
 
                                                                                    OnManualSaveTriggered(this, EventArgs.Empty);
 
@@ -1475,9 +1487,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                                        this.log.Warn(LiteralsResx.SavingCustomPropertiesFailed);
                                                                                        CreateToastr(
                                                                                                     LiteralsResx.SavingCustomPropertiesFailed, 
-                                                                                                    whiteLabelService.ModuleName(SelratiaModule.ColorQuality), 
+                                                                                                    whiteLabelService.ModuleName(ColibriModule.ColorQuality), 
                                                                                                     ToastModel.ToastrTypeEnum.Error, 
-                                                                                                    ToastModel.ToastrMessageTypeEnum.Warn);
+                                                                                                    ToastModel.ToastrMessageTypeEnum.ToastWarning);
                                                                                    }
                                                                                    else
                                                                                    {
@@ -1486,8 +1498,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                                                                            this,
                                                                                                                            ColorQuality,
                                                                                                                            FolderType.ColorQuality,
-                                                                                                                           updateCallbackAsync: () => Task.CompletedTask,
-                                                                                                                           newColorQualityOidCallback: (Guid oid) => closingActionToBeContinued.Invoke(),
+                                                                                                                           actionBeforeSave: () => Task.CompletedTask,
+                                                                                                                           actionAfterSave: (Guid oid) => closingActionToBeContinued.Invoke(),
                                                                                                                            ct)
                                                                                            .ConfigureAwait(false);
                                                                                    }
@@ -1525,10 +1537,10 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                                throw new Exception("Unknown response: " + result.MyResponse);
                                                                            }
                                                                        },
-                                                               allowBackdropClose: false,
-                                                               SelratiaModule.ColorQuality);
+                                                               showRememberMyResponseMessage: false,
+                                                               ColibriModule.ColorQuality);
 
-            this.PushCustomModalDialog(dialog: saveDoNotSaveCancelSettings);
+            this.PushCustomModalDialog(customDialogSettings: saveDoNotSaveCancelSettings);
         }
 
         /// <summary>

@@ -135,7 +135,7 @@ public class ColorQualitySingleWidgetViewModel : ColibriViewModel, IDisposable
         catch (UserFriendlyException ex)
         {
             logger.Warn(nameof(InitializeWidget), ex);
-            ShowMessage(ex.Reason, LiteralsResx.WARNING, ToastModel.ToastrTypeEnum.ERROR);
+            ShowMessage(ex.Reason, LiteralsResx.WARNING, ToastModel.ToastrTypeEnum.Error);
             WidgetViewModel = new Widgets.SimpleErrorMessage.ViewModels.SimpleErrorMessageViewModel()
             {
                 ErrorMessage = widgetType.Name + " : " + ex.Reason

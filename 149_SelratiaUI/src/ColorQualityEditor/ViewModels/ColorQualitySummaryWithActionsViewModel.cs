@@ -53,7 +53,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
   /// must be called before any command or UpdateColorQualityProperties, which dereference the job
   /// and the summary widget.
   /// </summary>
-  public class ColorQualitySummaryWithActionsViewModel : SelratiaViewModel, IDisposable
+  public class ColorQualitySummaryWithActionsViewModel : ColibriViewModel, IDisposable
   {
     private readonly IObjectFactory objectFactory;
     private readonly ISampleFactory sampleFactory;
@@ -193,7 +193,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
       }
       catch (Exception exception)
       {
-        ShowErrorAndLogDetails(logger, exception, SelratiaModuleEnum.ColorQuality, nameof(SelectFromLibraryCommand));
+        ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQuality, nameof(SelectFromLibraryCommand));
       }
       finally
       {
@@ -239,7 +239,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
       }
       catch (Exception exception)
       {
-        ShowErrorAndLogDetails(logger, exception, SelratiaModuleEnum.ColorQuality, nameof(OnSelectionAsync));
+        ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQuality, nameof(OnSelectionAsync));
       }
     }
 
@@ -282,7 +282,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
       }
       catch (Exception exception)
       {
-        ShowErrorAndLogDetails(logger, exception, SelratiaModuleEnum.ColorQuality, nameof(MeasureCommand));
+        ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQuality, nameof(MeasureCommand));
       }
     }
 
@@ -307,7 +307,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
       if (!summaryViewModel.IsValid())
       {
         logger.Warn(LiteralsResx.SavingCustomPropertiesFailed);
-        CreateToastr(LiteralsResx.SavingCustomPropertiesFailed, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Toast);
+        CreateToastr(LiteralsResx.SavingCustomPropertiesFailed, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Toast);
         return;
       }
 
@@ -360,12 +360,12 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
       catch (UserFriendlyException userFriendlyException)
       {
         logger.Debug(userFriendlyException);
-        CreateToastr(userFriendlyException.Reason, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Modal);
+        CreateToastr(userFriendlyException.Reason, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Modal);
       }
       catch (Exception exception)
       {
         logger.Error(exception.Message, exception);
-        CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Toast, exception);
+        CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Toast, exception);
       }
       finally
       {
@@ -412,7 +412,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
               catch (Exception saveException)
               {
                 logger.Error(saveException.Message, saveException);
-                CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Toast, saveException);
+                CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Toast, saveException);
               }
             },
             CancellationToken)
@@ -421,7 +421,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
       catch (Exception exception)
       {
         logger.Error(exception.Message, exception);
-        CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Toast, exception);
+        CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Toast, exception);
       }
       finally
       {
@@ -469,8 +469,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
         var parameters = new ColorQualityWizardOpenFileCommandParameters(colorQuality,
           Root as IMainViewModel,
           FolderType.ColorQuality,
-          isEditMode: true,
-          showSaveToLibrary: false,
+          validateAllSteps: true,
+          createdFromScratch: false,
           JobType.GetLastWizardStep());
 
         var result = await openColorQualityWizardCommand.ExecuteAsync(parameters, CancellationToken);
@@ -484,7 +484,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
     /// <summary>
     /// When the job has no visibility settings, the report button defaults to enabled.
     /// </summary>
-    private GuiElementStateEnum JobReportVisibility => colorQuality?.Settings?.TemplateData?.JobVisibilitySettings?.JobVisibilityJobExecutionSettings?.JobReport ?? GuiElementStateEnum.Enabled;
+    private GuiElementStateEnum JobReportVisibility => colorQuality?.Settings?.TemplateData?.JobVisibilitySettings?.JobVisibilityJobExecutionSettings?.JobReport ?? GuiElementStateEnum.ENABLED;
 
     private bool HasReportPermissions
     {
@@ -526,15 +526,15 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
       switch (JobReportVisibility)
       {
-        case GuiElementStateEnum.Enabled:
+        case GuiElementStateEnum.ENABLED:
           ReportButtonIsDisabled = false;
           ReportButtonIsShown = true;
           break;
-        case GuiElementStateEnum.Disabled:
+        case GuiElementStateEnum.DISABLED:
           ReportButtonIsDisabled = true;
           ReportButtonIsShown = true;
           break;
-        case GuiElementStateEnum.NotVisible:
+        case GuiElementStateEnum.HIDDEN:
           // NotVisible leaves ReportButtonIsDisabled unchanged and only hides the button.
           ReportButtonIsShown = false;
           break;

@@ -70,9 +70,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 		/// Missing settings count as Visible, so widgets show unless the template hides them
 		/// explicitly.
 		/// </summary>
-		public bool IsAllSequenceSettingsSetToVisible => (ColorQuality?.Settings?.TemplateData?.JobVisibilitySettings?.JobVisibilityTargetSettings?.AllSequences ?? GuiElementStateEnum.Visible) == GuiElementStateEnum.Visible;
+		public bool IsAllSequenceSettingsSetToVisible => (ColorQuality?.Settings?.TemplateData?.JobVisibilitySettings?.JobVisibilityTargetSettings?.AllSequences ?? GuiElementStateEnum.ENABLED) == GuiElementStateEnum.ENABLED;
 
-		public bool IsEditSequenceSettingsSetToVisible => (ColorQuality?.Settings?.TemplateData?.JobVisibilitySettings?.JobVisibilityTargetSettings?.EditSequence ?? GuiElementStateEnum.Visible) == GuiElementStateEnum.Visible;
+		public bool IsEditSequenceSettingsSetToVisible => (ColorQuality?.Settings?.TemplateData?.JobVisibilitySettings?.JobVisibilityTargetSettings?.EditSequence ?? GuiElementStateEnum.ENABLED) == GuiElementStateEnum.ENABLED;
 
 		/// <summary>
 		/// Editing measurement assignment applies only to industrial jobs whose template skips the
@@ -242,7 +242,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 		[RamphastosCommand]
 		public void GoToFirstSequence()
 		{
-			var oid = ColorQuality?.JobSequences?.Where(s => s.Classification != JobSequenceClassification.Removed).OrderBy(s => s.Sequence).Select(i => i.Oid).FirstOrDefault() ?? Guid.Empty;
+			var oid = ColorQuality?.JobSequences?.Where(s => s.Classification != JobSequenceClassification.Deleted).OrderBy(s => s.Sequence).Select(i => i.Oid).FirstOrDefault() ?? Guid.Empty;
 			SelectSequence(oid);
 		}
 
@@ -254,12 +254,12 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
 		private int GetNumberOfIncludedSequences()
 		{
-			return ColorQuality?.JobSequences?.Count(s => s.Classification != JobSequenceClassification.Removed) ?? 0;
+			return ColorQuality?.JobSequences?.Count(s => s.Classification != JobSequenceClassification.Deleted) ?? 0;
 		}
 
 		private Guid GetLastSequenceOid()
 		{
-			return ColorQuality?.JobSequences?.Where(s => s.Classification != JobSequenceClassification.Removed).OrderBy(s => s.Sequence).Select(i => i.Oid).LastOrDefault() ?? Guid.Empty;
+			return ColorQuality?.JobSequences?.Where(s => s.Classification != JobSequenceClassification.Deleted).OrderBy(s => s.Sequence).Select(i => i.Oid).LastOrDefault() ?? Guid.Empty;
 		}
 
 		[RamphastosCommand]
@@ -284,7 +284,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 			// FindIndex returns -1; "next" then lands on index 0 (the first sequence) and
 			// "previous" on -2, which the bounds check rejects.
 			var currentSequence = ColorQuality.JobSequences.FirstOrDefault(i => i.Oid == selectedSequenceOid)?.Sequence ?? int.MaxValue;
-			var sequences = ColorQuality.JobSequences.Where(s => s.Classification != JobSequenceClassification.Removed).OrderBy(i => i.Sequence).ToArray();
+			var sequences = ColorQuality.JobSequences.Where(s => s.Classification != JobSequenceClassification.Deleted).OrderBy(i => i.Sequence).ToArray();
 
 			// Matching is by Sequence number, not Oid, so a Removed selection whose number is
 			// shared by an included sequence moves relative to that included one.
@@ -308,7 +308,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 			if (ColorQuality?.JobSequences == null || ColorQuality.JobSequences.Count < 2) return;
 			if (!int.TryParse(indexAsString, out int index)) return;
 
-			var sequences = ColorQuality.JobSequences.Where(s => s.Classification != JobSequenceClassification.Removed).OrderBy(i => i.Sequence).ToArray();
+			var sequences = ColorQuality.JobSequences.Where(s => s.Classification != JobSequenceClassification.Deleted).OrderBy(i => i.Sequence).ToArray();
 			// The argument is a 1-based position among non-Removed sequences ordered by Sequence;
 			// "1" selects the first. Values outside 1..count make the array index throw, as
 			// nothing here catches it.
@@ -353,11 +353,11 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
 				// toggle disabled --> enabled 
 				// toggle enabled --> disabled
-				selectedJobSequence.Classification = selectedJobSequence.Classification == JobSequenceClassification.IgnoreMeasurement
+				selectedJobSequence.Classification = selectedJobSequence.Classification == JobSequenceClassification.Ignored
 					// enabled 
-					? JobSequenceClassification.Ok
+					? JobSequenceClassification.Active
 					// disabled
-					: JobSequenceClassification.IgnoreMeasurement;
+					: JobSequenceClassification.Ignored;
 				SelectSequence(selectedJobSequence);
 			}
 			catch (Exception err)
@@ -416,7 +416,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
 			foreach (var sequence in colorQuality.JobSequences)
 			{
-				if (sequence.Classification != JobSequenceClassification.Removed)
+				if (sequence.Classification != JobSequenceClassification.Deleted)
 				{
 					counter++;
 
@@ -438,8 +438,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 		{
 			var selectedJobSequence = TryGetSelectedSequence();
 			return selectedJobSequence != null &&
-				 selectedJobSequence.Classification != JobSequenceClassification.IgnoreMeasurement &&
-				 selectedJobSequence.Classification != JobSequenceClassification.Removed;
+				 selectedJobSequence.Classification != JobSequenceClassification.Ignored &&
+				 selectedJobSequence.Classification != JobSequenceClassification.Deleted;
 		}
 
 		private void InitTabs()
@@ -524,7 +524,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
 			foreach (var js in colorQuality.JobSequences)
 			{
-				if (js.Classification != JobSequenceClassification.Removed)
+				if (js.Classification != JobSequenceClassification.Deleted)
 				{
 					var data = objectFactory.Create<JobSequenceModel>();
 					data.Oid = js.Oid;
@@ -615,7 +615,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
 			// Unlike the toolbar command, which toggles, this sets the state the grid asked for,
 			// so repeated clicks are idempotent.
-			jobSequence.Classification = enableSequence ? JobSequenceClassification.Ok : JobSequenceClassification.IgnoreMeasurement;
+			jobSequence.Classification = enableSequence ? JobSequenceClassification.Active : JobSequenceClassification.Ignored;
 			SelectSequence(jobSequence);
 		}
 
@@ -650,7 +650,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
 			// Deletion only marks the sequence Removed, so it stays in the collection and every
 			// query here filters it out; selection then falls back to the last included sequence.
-			jobSequence.Classification = JobSequenceClassification.Removed;
+			jobSequence.Classification = JobSequenceClassification.Deleted;
 			NumberOfAllMeasStrips = GetNumberOfIncludedSequences();
 			GoToLastSequence();
 		}

@@ -14,7 +14,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels;
 /// <summary>
 /// Displays a cxf file to be downloaded.
 /// </summary>
-public class CxFDownloadViewModel : SelratiaViewModel, IModalDialogViewModel
+public class CxFDownloadViewModel : ColibriViewModel, IModalDialogViewModel
 {
     private readonly IColibriLoggerSingleton logger;
     private readonly ICxF3StreamWriter cxF3StreamWriter;
@@ -66,7 +66,7 @@ public class CxFDownloadViewModel : SelratiaViewModel, IModalDialogViewModel
         }
         catch (Exception e)
         {
-            CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorQuality.DisplayName, ToastrTypeEnum.Success, ToastrMessageTypeEnum.SERVERERROR, e);
+            CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Success, ToastrMessageTypeEnum.SERVERERROR, e);
             logger.Error("Error in OnCxF3Download", e);
             throw;
         }

@@ -37,7 +37,7 @@ public class ColorQualityReportTemplateWizardApplicationModel : RamphastosWindow
 		viewModel.Initialize(
 			colorQualityReportTemplateFactory.CreateWithDefaultValues(), 
 			false,
-			ColorQualityReportTemplateWizardStepEnumeration.Layout);
+			ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateLayout);
 		this.RootViewModel = viewModel;
 		// The handler disposes the root view model when the window closes, because the window does
 		// not release it by itself. The close is never cancelled.

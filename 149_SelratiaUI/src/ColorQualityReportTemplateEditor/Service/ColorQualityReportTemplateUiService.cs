@@ -48,7 +48,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 	/// true here does not mean the template was saved.
 	/// </summary>
 	public async Task<bool> SaveColorQualityReportTemplateWithCheckAsync(
-		SelratiaViewModel thisViewModel,
+		ColibriViewModel thisViewModel,
 		ColorQualityReportTemplate colorQualityReportTemplate,
 		FolderType folderType,
 		Action actionBeforeSave,
@@ -64,7 +64,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 				LiteralsResx.NAME_MISSING,
 				LiteralsResx.ReportTemplate,
 				ToastrTypeEnum.NavigationPane,
-				ToastrMessageTypeEnum.Error,
+				ToastrMessageTypeEnum.ToastError,
 				null);
 			return false;
 		}
@@ -99,7 +99,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 	/// reaches the user as a notice.
 	/// </summary>
 	public async Task<bool> SaveAsNewColorQualityReportTemplateAsync(
-		SelratiaViewModel thisViewModel,
+		ColibriViewModel thisViewModel,
 		ColorQualityReportTemplate colorQualityReportTemplate,
 		FolderType folderType,
 		Action actionBeforeSave,
@@ -149,7 +149,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 								colorQualityReportTemplate.Name),
 							LiteralsResx.ReportTemplate,
 							ToastrTypeEnum.NavigationPane,
-							ToastrMessageTypeEnum.Error,
+							ToastrMessageTypeEnum.ToastError,
 							null);
 						return false;
 					}
@@ -169,7 +169,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 								colorQualityReportTemplate.Name),
 							LiteralsResx.ReportTemplate,
 							ToastrTypeEnum.NavigationPane,
-							ToastrMessageTypeEnum.Error,
+							ToastrMessageTypeEnum.ToastError,
 							null);
 						return false;
 					}
@@ -189,7 +189,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 				LiteralsResx.SuccessfullySaved,
 				LiteralsResx.ReportTemplate,
 				ToastrTypeEnum.NavigationPane,
-				ToastrMessageTypeEnum.Success,
+				ToastrMessageTypeEnum.ToastSuccess,
 				null);
 		}
 		catch (Exception ex)
@@ -212,7 +212,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 	/// folder in the callback fails the null check instead of saving.
 	/// </summary>
 	private async Task ShowFolderSelectionForSavingAsync(
-		SelratiaViewModel thisViewModel,
+		ColibriViewModel thisViewModel,
 		ColorQualityReportTemplate colorQualityReportTemplate,
 		FolderType folderType,
 		Action actionBeforeSave,
@@ -233,7 +233,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 					ct).ConfigureAwait(false);
 			}),
 			new List<FolderType> { folderType },
-			module: null,
+			cancelAction: null,
 			ct).ConfigureAwait(false);
 	}
 
@@ -243,7 +243,7 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 	/// accepting them.
 	/// </summary>
 	private async Task ShowFolderAndNameSelectionForColorQualityReportTemplateAsync(
-		SelratiaViewModel thisViewModel,
+		ColibriViewModel thisViewModel,
 		ColorQualityReportTemplate colorQualityReportTemplate,
 		FolderType folderType,
 		Action actionBeforeSave,
@@ -271,10 +271,10 @@ public class ColorQualityReportTemplateUiService : IColorQualityReportTemplateUi
 					ct).ConfigureAwait(false);
 			}),
 			new List<FolderType> { folderType },
-			SelratiaModule.ColorQuality,
+			ColibriModule.ColorQuality,
 			colorQualityReportTemplate.FolderOid,
 			$"{colorQualityReportTemplate.Name} (2)",
-			canChangeFolders: null,
+			cancelAction: null,
 			DoesItemWithThisNameAlreadyExistInFolderAsyncDelegate,
 			ct).ConfigureAwait(false);
 	}

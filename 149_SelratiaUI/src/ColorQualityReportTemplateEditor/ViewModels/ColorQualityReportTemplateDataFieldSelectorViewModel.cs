@@ -217,7 +217,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
                 // No file shows a warning toast and leaves the slot unchanged.
                 if (fileLoadResults == null || fileLoadResults.Count == 0)
                 {
-                    this.CreateToastr(LiteralsResx.EMPTY, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Warning, null);
+                    this.CreateToastr(LiteralsResx.EMPTY, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastWarning, null);
                     this.log.WarnFormat("ColorQualityReportTemplateDataFieldSelectorViewModel no File.");
                     return;
                 }
@@ -270,7 +270,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
                     this.log.ErrorFormat("ColorQualityReportTemplateDataFieldSelectorViewModel OnImageFileLoad {0} {1}", fileLoadResults[0].Filename, ex.Message);
                 }
 
-                this.CreateToastr(ex.Message, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Error, ex);
+                this.CreateToastr(ex.Message, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastError, ex);
             }
         }
 

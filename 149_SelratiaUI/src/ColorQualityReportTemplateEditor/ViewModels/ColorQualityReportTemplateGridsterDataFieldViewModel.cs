@@ -61,7 +61,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
                     return (ReportTemplateDataFieldEnumeration)enumValue;
                 }
 
-                return ReportTemplateDataFieldEnumeration.Unknown;
+                return ReportTemplateDataFieldEnumeration.Empty;
             }
         }
 

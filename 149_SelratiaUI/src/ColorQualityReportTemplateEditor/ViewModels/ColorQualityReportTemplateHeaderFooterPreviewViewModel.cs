@@ -10,7 +10,7 @@ using ObriLin.Core.Commands;
 
 namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels;
 
-public class ColorQualityReportTemplateHeaderFooterPreviewViewModel : SelratiaViewModel, IDisposable
+public class ColorQualityReportTemplateHeaderFooterPreviewViewModel : ColibriViewModel, IDisposable
 {
     private readonly IColibriLoggerSingleton log;
     private readonly IReportUnitHelper        reportUnitHelper;
@@ -86,7 +86,7 @@ public class ColorQualityReportTemplateHeaderFooterPreviewViewModel : SelratiaVi
         // Relays a change on the template, its data or the watched header or footer parts as a
         // change of this view model. Several view-model properties derive from one model property,
         // so each derived name has to be raised here as well.
-        if (e.PropertyName is "Margin" or nameof(ReportTemplateFooterHeaderStaticData.Margin))
+        if (e.PropertyName is "Margin" or nameof(ColorQualityReportTemplateStyle.Margin))
         {
             OnPropertyChanged(nameof(HeaderFooterMargin));
             OnPropertyChanged(nameof(DimensionYMargin));
@@ -112,7 +112,7 @@ public class ColorQualityReportTemplateHeaderFooterPreviewViewModel : SelratiaVi
             OnPropertyChanged(e.PropertyName);
             OnPropertyChanged(nameof(DimensionYHeaderFooterContainer));
         }
-        else if (e.PropertyName == nameof(ColorQualityReportTemplateHeaderFooterDataStyle.FontStyle))
+        else if (e.PropertyName == nameof(ColorQualityReportTemplateStyle.FontStyle))
         {
             // FontStyle is a flag value that drives three strings, so TextDecoration and
             // FontWeight have to be raised with it.
@@ -297,7 +297,7 @@ public class ColorQualityReportTemplateHeaderFooterPreviewViewModel : SelratiaVi
             // the empty string.
             var res = string.Empty;
 
-            if (fontStyle.HasFlag(ColorQualityReportFontStyle.StrikeOut))
+            if (fontStyle.HasFlag(ColorQualityReportFontStyle.Strikeout))
             {
                 res += "line-through ";
             }
@@ -361,7 +361,7 @@ public class ColorQualityReportTemplateHeaderFooterPreviewViewModel : SelratiaVi
     public string PageSize
     {
             // withPlusPlus is passed as given to ReportTemplatePageSize.
-            get { return ReportTemplatePageSize.GetDimensionStringForSpecificUnit(ColorQualityReportTemplate.PageSize, ColorQualityReportTemplate.Unit, ColorQualityReportTemplate.Orientation, withPlusPlus: true); }
+            get { return ReportTemplatePageSize.GetDimensionStringForSpecificUnit(ColorQualityReportTemplate.PageSize, ColorQualityReportTemplate.Unit, ColorQualityReportTemplate.Orientation, true); }
     }
 
     public string DimensionX

@@ -16,14 +16,14 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels;
 /// setter writes into the template before raising change notification, so the template never lags
 /// behind the screen.
 /// </summary>
-public class ColorQualityReportTemplateHeaderFooterStyleViewModel: SelratiaViewModel, IDisposable
+public class ColorQualityReportTemplateHeaderFooterStyleViewModel: ColibriViewModel, IDisposable
 {
     readonly IColibriLoggerSingleton log;
-    readonly ISelratiaFontFamilyService selratiaFontFamilyService;
+    readonly IColibriFontFamilyService selratiaFontFamilyService;
 
     
     public ColorQualityReportTemplateHeaderFooterStyleViewModel(IColibriLoggerSingleton log, 
-        ISelratiaFontFamilyService selratiaFontFamilyService)
+        IColibriFontFamilyService selratiaFontFamilyService)
     {
         // Change tracking is switched on before any property is assigned, so that Initialize
         // already counts as a tracked change.
@@ -355,7 +355,7 @@ public class ColorQualityReportTemplateHeaderFooterStyleViewModel: SelratiaViewM
         OnPropertyChanged(nameof(IsItalic));
     });
 
-    public bool IsUnderlined => CurrentFontStyle.HasFlag(ColorQualityReportFontStyle.Underlined);
+    public bool IsUnderlined => CurrentFontStyle.HasFlag(ColorQualityReportFontStyle.Underline);
     private RamphastosVoidCommand? underlineCommand;
     /// <summary>
     /// Same toggle pattern as Bold, applied to the Underlined flag alone.
@@ -364,13 +364,13 @@ public class ColorQualityReportTemplateHeaderFooterStyleViewModel: SelratiaViewM
     {
         if (IsUnderlined)
         {
-            if (CurrentFontStyle.HasFlag(ColorQualityReportFontStyle.Underlined))
-                CurrentFontStyle = currentFontStyle & ~ColorQualityReportFontStyle.Underlined;
+            if (CurrentFontStyle.HasFlag(ColorQualityReportFontStyle.Underline))
+                CurrentFontStyle = currentFontStyle & ~ColorQualityReportFontStyle.Underline;
         }
         else
         {
-            if (!CurrentFontStyle.HasFlag(ColorQualityReportFontStyle.Underlined))
-                CurrentFontStyle = currentFontStyle | ColorQualityReportFontStyle.Underlined;
+            if (!CurrentFontStyle.HasFlag(ColorQualityReportFontStyle.Underline))
+                CurrentFontStyle = currentFontStyle | ColorQualityReportFontStyle.Underline;
         }
         OnPropertyChanged(nameof(IsUnderlined));
     });

@@ -23,7 +23,7 @@ using System.Threading.Tasks;
 
 namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
 {
-    public class ColorQualityReportTemplateLayoutPageViewModel : SelratiaViewModel, IDisposable
+    public class ColorQualityReportTemplateLayoutPageViewModel : ColibriViewModel, IDisposable
     {
         private readonly IColibriLoggerSingleton log;
         private readonly IObjectFactory objectFactory;
@@ -272,7 +272,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
                 // Each flag appends its keyword plus a space, so with both flags set the result is
                 // "line-through underline " and with none it is empty.
                 var textDecoration = string.Empty;
-                if (fontStyle.HasFlag(ColorQualityReportFontStyle.StrikeThrough))
+                if (fontStyle.HasFlag(ColorQualityReportFontStyle.Strikeout))
                 {
                     textDecoration += "line-through ";
                 }
@@ -575,14 +575,14 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
         }
 
         private GridsterItem CreateDataFieldGridsterItem(string id, int sizeX, int sizeY, int col, int row,
-            ReportTemplateDataFieldEnumeration dataFieldEnumeration = ReportTemplateDataFieldEnumeration.Unset)
+            ReportTemplateDataFieldEnumeration dataFieldEnumeration = ReportTemplateDataFieldEnumeration.Empty)
         {
             return CreateDataFieldGridsterItem(id, sizeX, sizeY, col, row, 2, 1, 24, 1, dataFieldEnumeration);
         }
 
         private GridsterItem CreateDataFieldGridsterItem(string id, int sizeX, int sizeY, int col, int row,
             int minSizeX, int minSizeY, int maxSizeX, int maxSizeY,
-            ReportTemplateDataFieldEnumeration dataFieldEnumeration = ReportTemplateDataFieldEnumeration.Unset)
+            ReportTemplateDataFieldEnumeration dataFieldEnumeration = ReportTemplateDataFieldEnumeration.Empty)
         {
             return new GridsterItem
             {
@@ -684,7 +684,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
             // For a horizontal page the X dimension is used as the width, otherwise the Y
             // dimension.
             double pageSizeInPixel = ColorQualityReportTemplate.Orientation ==
-                                  ReportTemplateOrientationEnumeration.Horizontal
+                                  ReportTemplateOrientationEnumeration.Landscape
                 ? (float)reportUnitHelper.ConvertUnit(pageSize.X, pageSize.UnitEnumeration, ReportTemplateUnitEnumeration.Pixel, false)
                 : (float)reportUnitHelper.ConvertUnit(pageSize.Y, pageSize.UnitEnumeration, ReportTemplateUnitEnumeration.Pixel, false);
 

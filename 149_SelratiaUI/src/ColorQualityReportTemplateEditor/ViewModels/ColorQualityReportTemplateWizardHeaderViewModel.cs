@@ -7,7 +7,6 @@ using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Interfaces;
-using RegionNames = Selratia.Ui.ColorQualityReportTemplateEditor.Constants.RegionNames;
 
 namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
 {

@@ -181,7 +181,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
     /// <summary>
     /// Toggle command for waterMarkBold
     /// </summary>
-    public RamphastosVoidCommand TextWaterMarkBoldCommand => textWaterMarkBoldCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand TextWaterMarkBoldCommand => textWaterMarkBoldCommand ??= CreateCommand(ref textWaterMarkBoldCommand, () =>
     {
         // Only the bold bit flips and the other style bits are kept. For example, toggling bold on
         // Bold|Italic leaves Italic.
@@ -195,7 +195,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
     /// <summary>
     /// Toggle command for waterMarkItalic
     /// </summary>
-    public RamphastosVoidCommand TextWaterMarkItalicCommand => textWaterMarkItalicCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand TextWaterMarkItalicCommand => textWaterMarkItalicCommand ??= CreateCommand(ref textWaterMarkItalicCommand, () =>
     {
         // Only the italic bit flips. For example, Italic|Underline becomes Underline.
         if (TextWaterMarkIsItalic)
@@ -728,7 +728,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
     /// <summary>
     /// Select a folder form the library
     /// </summary>
-    public RamphastosVoidCommand SelectFolderCommand => selectFolderCommand ??= CreateCommand(async () =>
+    public RamphastosVoidCommand SelectFolderCommand => selectFolderCommand ??= CreateCommand(ref selectFolderCommand, async () =>
     {
         try
         {
@@ -754,7 +754,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
     /// <summary>
     /// Toggle command for colibri report template font style bold
     /// </summary>
-    public RamphastosVoidCommand BoldCommand => boldCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand BoldCommand => boldCommand ??= CreateCommand(ref boldCommand, () =>
     {
         // The flag is cleared only when it is set and added only when it is missing, so the other
         // style bits survive. For example, toggling bold on Bold|Strikeout leaves Strikeout.
@@ -774,7 +774,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
     /// <summary>
     /// Toggle command for colibri report template font style italic
     /// </summary>
-    public RamphastosVoidCommand ItalicCommand => italicCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand ItalicCommand => italicCommand ??= CreateCommand(ref italicCommand, () =>
     {
         // Flips only the italic bit and keeps the rest of the style.
         if (IsItalic)
@@ -793,7 +793,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
     /// <summary>
     /// Toggle command for colibri report template font style underline
     /// </summary>
-    public RamphastosVoidCommand UnderlineCommand => underlineCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand UnderlineCommand => underlineCommand ??= CreateCommand(ref underlineCommand, () =>
     {
         // Flips only the underline bit and keeps the rest of the style.
         if (IsUnderlined)
@@ -812,7 +812,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
     /// <summary>
     /// Toggle command for colibri report template font style strikeout
     /// </summary>
-    public RamphastosVoidCommand StrikeoutCommand => strikeoutCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand StrikeoutCommand => strikeoutCommand ??= CreateCommand(ref strikeoutCommand, () =>
     {
         // Flips only the strikeout bit and keeps the rest of the style.
         if (IsStrikeout)
@@ -831,7 +831,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
     /// <summary>
     /// Toggle command for removing the current watermark
     /// </summary>
-    public RamphastosVoidCommand RemoveWaterMarkCommand => removeWaterMarkCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand RemoveWaterMarkCommand => removeWaterMarkCommand ??= CreateCommand(ref removeWaterMarkCommand, () =>
     {
         // Setting the watermark to null removes the image from the template itself, not just from
         // the view.
@@ -884,7 +884,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
             // untouched.
             if (fileLoadResults is not {Count: > 0} )
             {
-                CreateToastr(LiteralsResx.EMPTY, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Warning);
+                CreateToastr(LiteralsResx.EMPTY, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastWarning);
                 log.WarnFormat($"{nameof(ColorQualityReportTemplateDataFieldSelectorViewModel)} no File.");
                 return;
             }
@@ -936,7 +936,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
             if (fileLoadResults is {Count: > 0} )
                 log.ErrorFormat($"{nameof(ColorQualityReportTemplateDataFieldSelectorViewModel)} OnImageFileLoad {{0}} {{1}}",
                     fileLoadResults[0].Filename, ex.Message);
-            CreateToastr(ex.Message, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error, ex);
+            CreateToastr(ex.Message, ColibriModule.ColorQuality.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, ex);
         }
     }
 
@@ -956,7 +956,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
             isValid = false;
             NameNotValid = true;
             log.Debug(@"Name of report template is not valid.");
-            CreateToastr(LiteralsResx.NameIsMandatoryAndMustBeFilled, LiteralsResx.Validation, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Warning);
+            CreateToastr(LiteralsResx.NameIsMandatoryAndMustBeFilled, LiteralsResx.Validation, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastWarning);
         }
         else NameNotValid = false;
 
@@ -966,7 +966,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
             isValid = false;
             FolderNotValid = true;
             log.Debug(@"Folder of report template is not valid.");
-            CreateToastr(LiteralsResx.FolderIsMandatoryAndMustBeSet, LiteralsResx.Validation, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Warning);
+            CreateToastr(LiteralsResx.FolderIsMandatoryAndMustBeSet, LiteralsResx.Validation, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastWarning);
         }
         else FolderNotValid = false;
 

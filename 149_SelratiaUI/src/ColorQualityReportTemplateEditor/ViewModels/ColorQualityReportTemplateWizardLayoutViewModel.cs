@@ -345,7 +345,7 @@ public class ColorQualityReportTemplateWizardLayoutViewModel
 
     private ColorQuality SetAllVisible(ColorQuality colorQuality)
     {
-        colorQuality.Settings.TemplateData.JobVisibilitySettings.SetAllSettingsRecursive(GuiElementStateEnum.Visible);
+        colorQuality.Settings.TemplateData.JobVisibilitySettings.SetAllSettingsRecursive(GuiElementStateEnum.ENABLED);
         colorQuality.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts = true;
         return colorQuality;
     }

@@ -60,7 +60,7 @@ public class ColorQualityReportTemplateWizardMainViewModel : ColibriViewModel,
         this.whiteLabelService = whiteLabelService;
         this.colorQualityReportTemplateUiService = colorQualityReportTemplateUiService;
         // A placeholder widget lets the view bind before Initialize chooses a real step.
-        CurrentStepWidget = new ColibriEmptyViewModel();
+        CurrentStepWidget = new SelratiaEmptyViewModel();
     }
 
     public static string BuildRoute(Guid colorQualityReportTemplateOid)
@@ -86,7 +86,7 @@ public class ColorQualityReportTemplateWizardMainViewModel : ColibriViewModel,
     private ColibriViewModel currentStepWidget;
 
     public void Initialize(ColorQualityReportTemplate newColorQualityReportTemplate, bool validateAllSteps,
-                           ColorQualityReportTemplateWizardStepEnumeration wizardStep=ColorQualityReportTemplateWizardStepEnumeration.Information)
+                           ColorQualityReportTemplateWizardStepEnumeration wizardStep=ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation)
     {
         log.Debug("Initialize ColorQualityReportTemplateWizardMainViewModel");
         // The template must be set before the progress bar is built. NavigateTo creates the first
@@ -115,7 +115,7 @@ public class ColorQualityReportTemplateWizardMainViewModel : ColibriViewModel,
     }
 
     private void InitProgressBar(bool validateAllSteps=false,
-                                 ColorQualityReportTemplateWizardStepEnumeration selectedWizardStep=ColorQualityReportTemplateWizardStepEnumeration.Information)
+                                 ColorQualityReportTemplateWizardStepEnumeration selectedWizardStep=ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation)
     {
         log.Debug("Create Wizard Steps");
 
@@ -123,12 +123,12 @@ public class ColorQualityReportTemplateWizardMainViewModel : ColibriViewModel,
         ImprovedObservableCollection<ProgressBarStep> steps = new();
 
         int stepIndex = 0;
-        steps.Add(CreateWizardStep(stepIndex++, ColorQualityReportTemplateWizardStepEnumeration.Information, LiteralsResx.INFORMATION, selectedWizardStep));
-        steps.Add(CreateWizardStep(stepIndex++, ColorQualityReportTemplateWizardStepEnumeration.Header, LiteralsResx.Header, selectedWizardStep));
-        steps.Add(CreateWizardStep(stepIndex++, ColorQualityReportTemplateWizardStepEnumeration.Footer, LiteralsResx.Footer, selectedWizardStep));
+        steps.Add(CreateWizardStep(stepIndex++, ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation, LiteralsResx.INFORMATION, selectedWizardStep));
+        steps.Add(CreateWizardStep(stepIndex++, ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateHeader, LiteralsResx.Header, selectedWizardStep));
+        steps.Add(CreateWizardStep(stepIndex++, ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateFooter, LiteralsResx.Footer, selectedWizardStep));
         // The last step does not increment, so indices are 0 to 3. Adding a step means moving the
         // increment, or the new step reuses index 3.
-        steps.Add(CreateWizardStep(stepIndex, ColorQualityReportTemplateWizardStepEnumeration.Layout, LiteralsResx.DISPLAY, selectedWizardStep));
+        steps.Add(CreateWizardStep(stepIndex, ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateLayout, LiteralsResx.DISPLAY, selectedWizardStep));
 
         ProgressBarViewModel.Steps = steps;
 
@@ -192,22 +192,22 @@ public class ColorQualityReportTemplateWizardMainViewModel : ColibriViewModel,
     {
         ColibriViewModel newViewModel;
         switch (wizardStep) {
-            case ColorQualityReportTemplateWizardStepEnumeration.Information:
+            case ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation:
                 newViewModel = GetOrCreateInformationViewModel();
                 CurrentHelpText = whiteLabelService.Whiten(LiteralsResx.ColorQualityReportTemplateInformationHelpText);
                 ToDoListVisible = false;
                 break;
-            case ColorQualityReportTemplateWizardStepEnumeration.Header:
+            case ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateHeader:
                 newViewModel = GetOrCreateHeaderViewModel();
                 CurrentHelpText = whiteLabelService.Whiten(LiteralsResx.ColorQualityReportTemplateHeaderHelpText);
                 ToDoListVisible = false;
                 break;
-            case ColorQualityReportTemplateWizardStepEnumeration.Footer:
+            case ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateFooter:
                 newViewModel = GetOrCreateFooterViewModel();
                 CurrentHelpText = whiteLabelService.Whiten(LiteralsResx.ColorQualityReportTemplateFooterHelpText);
                 ToDoListVisible = false;
                 break;
-            case ColorQualityReportTemplateWizardStepEnumeration.Layout:
+            case ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateLayout:
                 newViewModel = GetOrCreateLayoutViewModel();
                 CurrentHelpText = whiteLabelService.Whiten(LiteralsResx.ColorQualityReportTemplateLayoutHelpText);
                 ToDoListVisible = true;
@@ -230,13 +230,13 @@ public class ColorQualityReportTemplateWizardMainViewModel : ColibriViewModel,
 
     private ColibriViewModel GetStepViewModel(ColorQualityReportTemplateWizardStepEnumeration wizardStepEnumeration) {
         switch (wizardStepEnumeration) {
-            case ColorQualityReportTemplateWizardStepEnumeration.Information:
+            case ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateInformation:
                 return GetOrCreateInformationViewModel();
-            case ColorQualityReportTemplateWizardStepEnumeration.Header:
+            case ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateHeader:
                 return GetOrCreateHeaderViewModel();
-            case ColorQualityReportTemplateWizardStepEnumeration.Footer:
+            case ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateFooter:
                 return GetOrCreateFooterViewModel();
-            case ColorQualityReportTemplateWizardStepEnumeration.Layout:
+            case ColorQualityReportTemplateWizardStepEnumeration.ReportTemplateLayout:
                 return GetOrCreateLayoutViewModel();
             default:
                 throw new ArgumentOutOfRangeException(nameof(wizardStepEnumeration), wizardStepEnumeration, null);
@@ -521,7 +521,7 @@ public class ColorQualityReportTemplateWizardMainViewModel : ColibriViewModel,
         } catch (Exception ex) {
             // Save failures are reported under the BrandAndDesign module, while user-friendly
             // errors above use ColorQuality.
-            ShowErrorAndLogDetails(log, ex, ColibriModule.BrandAndDesign, nameof(SaveCommand));
+            ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.BrandAndDesign, nameof(SaveCommand));
         } finally {
             Saving = false;
         }

@@ -33,7 +33,7 @@ namespace Selratia.Ui.ColorRationalization.ViewModels;
 /// standards to a destination folder.
 /// </summary>
 [RamphastosRouting(Route)]
-public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindowName
+public class ColorRationalizationViewModel : ColibriViewModel, IRouting, IWindowName
 {
     public const string Route = "colorrationalization";
     
@@ -231,7 +231,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
     #region Commands
 
     public RamphastosVoidCommand EditSearchCustomPropertiesCommand
-        => editSearchCustomPropertiesCommand ??= CreateCommand(async () =>
+        => editSearchCustomPropertiesCommand ??= CreateCommand(ref editSearchCustomPropertiesCommand, async () =>
         {
             var editViewModel = objectFactory.Create<EditSearchCustomPropertiesForColorRationalizationViewModel>();
             await editViewModel.InitializeAsync(searchProperties)
@@ -253,7 +253,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
     
     
     public RamphastosVoidCommand AddSearchFolderCommand
-        => addSearchFolderCommand ??= CreateCommand(async () =>
+        => addSearchFolderCommand ??= CreateCommand(ref addSearchFolderCommand, async () =>
         {
             var waitSuccess = false;
             try
@@ -278,7 +278,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.ColormatchAdministration, nameof(AddSearchFolderCommand));
+                ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.ColormatchAdministration, nameof(AddSearchFolderCommand));
             }
             finally
             {
@@ -288,7 +288,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
         }, nameof(AddSearchFolderCommand));
 
     public RamphastosVoidCommand AddDestinationFolderCommand
-        => addDestinationFolderCommand ??= CreateCommand(async () =>
+        => addDestinationFolderCommand ??= CreateCommand(ref addDestinationFolderCommand, async () =>
         {
             var waitSuccess = false;
             try
@@ -309,7 +309,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.ColormatchAdministration, nameof(AddDestinationFolderCommand));
+                ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.ColormatchAdministration, nameof(AddDestinationFolderCommand));
             }
             finally
             {
@@ -320,7 +320,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
 
 
     public RamphastosVoidCommand RemoveSearchFolderCommand
-        => removeSearchFolderCommand ??= CreateCommand(async () =>
+        => removeSearchFolderCommand ??= CreateCommand(ref removeSearchFolderCommand, async () =>
         {
             var waitSuccess = false;
             try
@@ -328,7 +328,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                 if (SearchFolderOid == Guid.Empty)
                 {
                     CreateToastr(LiteralsResx.NoFolderToRemove, LiteralsResx.Info, 
-                        ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                        ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                 }
                 waitSuccess = await loadingSemaphoreSlim.WaitAsync(-1, RamphastosCancellationToken)
                     .ConfigureAwait(false);
@@ -343,7 +343,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.ColormatchAdministration, nameof(RemoveSearchFolderCommand));
+                ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.ColormatchAdministration, nameof(RemoveSearchFolderCommand));
             }
             finally
             {
@@ -353,7 +353,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
         }, nameof(RemoveSearchFolderCommand));
 
     public RamphastosVoidCommand RemoveDestinationFolderCommand
-        => removeDestinationFolderCommand ??= CreateCommand(async () =>
+        => removeDestinationFolderCommand ??= CreateCommand(ref removeDestinationFolderCommand, async () =>
         {
             var waitSuccess = false;
             try
@@ -361,7 +361,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                 if (SearchFolderOid == Guid.Empty)
                 {
                     CreateToastr(LiteralsResx.NoFolderToRemove, LiteralsResx.Info, 
-                        ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                        ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                 }
                 waitSuccess = await loadingSemaphoreSlim.WaitAsync(-1, RamphastosCancellationToken)
                     .ConfigureAwait(false);
@@ -376,7 +376,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.ColormatchAdministration, nameof(RemoveDestinationFolderCommand));
+                ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.ColormatchAdministration, nameof(RemoveDestinationFolderCommand));
             }
             finally
             {
@@ -386,7 +386,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
         }, nameof(RemoveDestinationFolderCommand));
 
     public RamphastosVoidCommand SearchCommand
-        => searchCommand ??= CreateCommand(async () =>
+        => searchCommand ??= CreateCommand(ref searchCommand, async () =>
         {
             var waitSuccess = false;
             try
@@ -399,7 +399,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.ColormatchAdministration, nameof(SearchCommand));
+                ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.ColormatchAdministration, nameof(SearchCommand));
             }
             finally
             {
@@ -410,7 +410,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
     
 
     public RamphastosVoidCommand RunColorRationalizationCommand
-        => runColorRationalizationCommand ??= CreateCommand(async () =>
+        => runColorRationalizationCommand ??= CreateCommand(ref runColorRationalizationCommand, async () =>
         {
             var waitSuccess = false;
             try
@@ -426,12 +426,12 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                     CreateToastr(LiteralsResx.PleaseSpecifyDeltaE, 
                         LiteralsResx.CannotStartColorRationalization, 
                         ToastrTypeEnum.Toast, 
-                        ToastrMessageTypeEnum.Error);
+                        ToastrMessageTypeEnum.ToastError);
                     
                     return;
                 }
                 
-                CreateToastr(LiteralsResx.StartingColorRationalization, LiteralsResx.Task, ToastrTypeEnum.Toast);
+                CreateToastr(LiteralsResx.StartingColorRationalization, LiteralsResx.Task, ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastInfo);
                 
                 
                 var oridinalStandards = await standardRepository.GetByOidsAsync(
@@ -446,7 +446,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                     CreateToastr(string.Format(LiteralsResx.NoSamplesToReplace), 
                         LiteralsResx.NoSearchResults, 
                         ToastrTypeEnum.Toast, 
-                        ToastrMessageTypeEnum.Warning);
+                        ToastrMessageTypeEnum.ToastWarning);
                     
                     return;
                 }
@@ -462,7 +462,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                             NumOfClusters,
                             CustomizedLiterals.Standards,
                             oridinalStandards.Count), 
-                        LiteralsResx.ERROR, ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                        LiteralsResx.ERROR, ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                     
                     return;
                 }
@@ -474,7 +474,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                 {
                     CreateToastr(string.Format(LiteralsResx.CouldNotFindReplacement0, CustomizedLiterals.Standards),
                         LiteralsResx.ColorRationalizationWasNotSuccessful,
-                        ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Info);
+                        ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastInfo);
                     
                     return;
                 }
@@ -493,13 +493,13 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                 CreateToastr(LiteralsResx.PleaseTryIncreasingDeltaE,
                     LiteralsResx.ColorRationalizationWasNotSuccessful,
                     ToastrTypeEnum.Toast, 
-                    ToastrMessageTypeEnum.Error);
+                    ToastrMessageTypeEnum.ToastError);
                 
                 log.Error(e.Message);
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.ColormatchAdministration, nameof(RunColorRationalizationCommand));
+                ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.ColormatchAdministration, nameof(RunColorRationalizationCommand));
             }
             finally
             {
@@ -510,7 +510,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
 
 
     public RamphastosVoidCommand ReplaceCommand
-        => replaceCommand ??= CreateCommand(() =>
+        => replaceCommand ??= CreateCommand(ref replaceCommand, () =>
         {
             try
             {
@@ -518,10 +518,10 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                 switch (colorRationalizationItems.Count)
                 {
                     case 0:
-                        CreateToastr("Nothing to replace.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                        CreateToastr("Nothing to replace.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                         return;
                     case 1:
-                        CreateToastr("A single standard will not be replaced by itself.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                        CreateToastr("A single standard will not be replaced by itself.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                         return;
                 }
 
@@ -529,7 +529,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                 // Guid.Empty when no replacement has been assigned.
                 if (colorRationalizationItems.All(cri => cri.OidOfReplacementStandard.Equals(null) || cri.OidOfReplacementStandard.Equals(Guid.Empty)))
                 {
-                    CreateToastr("Nothing to replace.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                    CreateToastr("Nothing to replace.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                     return;
                 }
 
@@ -538,7 +538,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                 // rejected.
                 if (NumberOfStandardsToBeReplaced == NumberOfDistinctReplacementStandards)
                 {
-                    CreateToastr("Nothing to replace.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                    CreateToastr("Nothing to replace.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                     return;
                 }
 
@@ -551,7 +551,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.ColormatchAdministration, nameof(ReplaceCommand));
+                ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.ColormatchAdministration, nameof(ReplaceCommand));
             }
 
         }, nameof(ReplaceCommand));
@@ -634,7 +634,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
             var oidsOfRelevantDesigns = colorRationalizationBizService.GetRelevantDesignOids(colorRationalizationItems);
             if (oidsOfRelevantDesigns.Count == 0)
             {
-                CreateToastr("No designs found.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                CreateToastr("No designs found.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                 return;
             }
 
@@ -642,7 +642,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                     RamphastosCancellationToken).ConfigureAwait(false);
             if (relevantDesigns.Count == 0)
             {
-                CreateToastr("Could not load designs.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                CreateToastr("Could not load designs.", "", ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
                 return;
             }
             
@@ -656,7 +656,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
                 .ConfigureAwait(false);
             
             CreateToastr("Successfully replaced standards on designs and saved to the database.",
-                LiteralsResx.Success, ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Success);
+                LiteralsResx.Success, ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastSuccess);
             
             // A fresh search refreshes the items and the grid after the standards have been moved
             // and their status changed.
@@ -664,7 +664,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.ColormatchAdministration, nameof(ReplaceActionAsync));
+            ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.ColormatchAdministration, nameof(ReplaceActionAsync));
         }
         finally
         {
@@ -740,7 +740,7 @@ public class ColorRationalizationViewModel : SelratiaViewModel, IRouting, IWindo
         if (searchResults.Count == 0)
         {
             CreateToastr(string.Format(LiteralsResx.NoSamplesFound), 
-                LiteralsResx.Task, ToastrTypeEnum.Toast, ToastrMessageTypeEnum.Warning);
+                LiteralsResx.Task, ToastrTypeEnum.Toast, ToastrMessageTypeEnum.ToastWarning);
             return;
         }
         

@@ -17,7 +17,7 @@ using Selratia.Ui.CustomProperties.ViewModels.PropertyTypes;
 
 namespace Selratia.Ui.CustomProperties.ViewModels
 {
-    public class CustomPropertiesViewModel : SelratiaViewModel, IDisposable
+    public class CustomPropertiesViewModel : ColibriViewModel, IDisposable
     {
         private CustomPropertiesContainer customPropertiesContainer;
         private int numCustomPropertiesChecked;
@@ -26,7 +26,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels
         private string title = LiteralsResx.CustomProperties;
         private bool showCheckboxes;
         private RenderStyle renderStyle;
-        private SelratiaModule selratiaModule = SelratiaModule.General;
+        private ColibriModule selratiaModule = ColibriModule.General;
         private bool displayedWithRows;
         private bool rightAligned;
         private bool showAllFilter;
@@ -566,7 +566,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels
             return allowedEnums;
         }
 
-        public SelratiaModule SelratiaModule
+        public ColibriModule ColibriModule
         {
             get
             {

@@ -5,6 +5,7 @@ using Selratia.Domain.CustomProperty;
 using ObriLin.Core;
 using Selratia.Ui.CustomPropertyEditor.Models;
 using Selratia.Ui.CustomPropertyEditor.ViewModels;
+using Selratia.Ui.CustomPropertyEditor.Views;
 
 namespace Selratia.Ui.CustomPropertyEditor.App;
 

@@ -21,7 +21,6 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
     using Selratia.Domain.Interfaces.Services;
     using Selratia.Framework.Collections;
     using Selratia.Ui.ContextMenu;
-    using static Selratia.Ui.CustomPropertyEditor.Models.ViewModels;
     using Selratia.Ui.Grid.uiGrid;
     using Selratia.Ui.Grid.ViewModels;
     using Selratia.Domain.Events;
@@ -36,11 +35,12 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
     using Selratia.Domain.Commands;
     using Selratia.Ui.Modal.Models;
     using Selratia.Domain.Interfaces.Ui;
+    using Selratia.Domain.ExecutionContexts;
 
     /// <summary>
     /// Defines the <see cref="CustomPropertyEditorBaseViewModel" />.
     /// </summary>
-    public class CustomPropertyEditorBaseViewModel : SelratiaViewModel, IHasContextMenu, IDisposable
+    public class CustomPropertyEditorBaseViewModel : ColibriViewModel, IHasContextMenu, IDisposable
     {
         private readonly IColibriLogger logger;
         private readonly IPropertyTypeFactory propertyTypeFactory;
@@ -51,10 +51,10 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         private readonly IPropertyEnumerationFactory propertyEnumerationFactory;
         private readonly CustomPropertyContextMenuUiService customPropertyContextMenuUiService;
         private readonly IFileContainerService fileContainerService;
-        private readonly ISelratiaUserGroupRepository selratiaUserGroupRepository;
+        private readonly IColibriUserGroupRepository selratiaUserGroupRepository;
         private readonly IPropertyEnumerationUserGroupRepository propertyEnumerationUserGroupRepository;
         private readonly IPropertyTypeUserGroupRepository propertyTypeUserGroupRepository;
-        private List<SelratiaUserGroup>? allSelratiaUserGroups = null;
+        private List<ColibriUserGroup>? allSelratiaUserGroups = null;
         private GenericGridViewModel<PropertyTypeGridModel>? propertyTypeGridViewModel;
         private GenericGridViewModel<PropertyEnumerationGridModel>? propertyEnumerationGridViewModel;
         private bool showPropertyEnumerations;
@@ -92,7 +92,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         /// <param name="propertyEnumerationTranslationRepository">The propertyEnumerationTranslationRepository<see cref="IPropertyEnumerationTranslationRepository"/>.</param>
         /// <param name="translationRepository">The translationRepository<see cref="ITranslationRepository"/>.</param>
         /// <param name="editPropertyTranslationVm">The editPropertyTranslationVm<see cref="EditPropertyTranslationViewModel"/>.</param>
-        /// <param name="selratiaUserGroupRepository">The selratiaUserGroupRepository<see cref="ISelratiaUserGroupRepository"/>.</param>
+        /// <param name="selratiaUserGroupRepository">The selratiaUserGroupRepository<see cref="IColibriUserGroupRepository"/>.</param>
         /// <param name="propertyEnumerationUserGroupRepository">The propertyEnumerationUserGroupRepository<see cref="IPropertyEnumerationUserGroupRepository"/>.</param>
         public CustomPropertyEditorBaseViewModel(
             EditPropertyEnumerationViewModel editPropertyEnumerationVm,
@@ -107,7 +107,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             CustomPropertyContextMenuUiService customPropertyContextMenuUiService,
             IPropertyEnumerationTranslationRepository propertyEnumerationTranslationRepository,
             ITranslationRepository translationRepository,
-            ISelratiaUserGroupRepository selratiaUserGroupRepository,
+            IColibriUserGroupRepository selratiaUserGroupRepository,
             IPropertyEnumerationUserGroupRepository propertyEnumerationUserGroupRepository,
             IWhiteLabelService whiteLabelService,
             IPropertyTypeUserGroupRepository propertyTypeUserGroupRepository)
@@ -379,7 +379,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             }
             catch (Exception e)
             {
-                this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                 this.logger.Error("FilterCustomPropertiesByEntityTypeCommand", e);
             }
         }
@@ -399,7 +399,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                     }
                     catch (Exception e)
                     {
-                        this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                        this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                         this.logger.Error("AddNewPropertyTypeCommand", e);
                     }
                 });
@@ -421,7 +421,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
 
                     catch (Exception e)
                     {
-                        this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                        this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                         this.logger.Error("DeletePropertyTypeCommand", e);
                     }
                 });
@@ -442,7 +442,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                     }
                     catch (Exception e)
                     {
-                        this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                        this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                         this.logger.Error("AddNewPropertyEnumerationCommand", e);
                     }
                 });
@@ -463,7 +463,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                     }
                     catch (Exception e)
                     {
-                        this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                        this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                         this.logger.Error("DeletePropertyEnumerationCommand", e);
                     }
                 });
@@ -826,7 +826,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             var hasEnumerations = false;
             IList<Guid> propertyEnumerationOids = new List<Guid>();
             // Enumerations are fully on database. They must be loaded before removing parent property type
-            if (prop.DataType == PropertyDataType.Enumeration)
+            if (prop.DataType == PropertyDataType.ENUM)
             {
                 if (prop.PropertyEnumeration?.Count > 0)
                 {
@@ -887,7 +887,12 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                 string.Empty,
                 ".*",
                 string.Empty,
-                0);
+                0,
+                false,
+                false,
+                null,
+                string.Empty,
+                string.Empty);
         }
 
         /// <summary>
@@ -935,7 +940,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             }
             catch (Exception e)
             {
-                this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                 this.logger.Error("Could not save edited property type.", e);
             }
 
@@ -993,7 +998,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             }
             catch (Exception e)
             {
-                this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                 this.logger.Error("Could not save edited property type.", e);
             }
 
@@ -1063,7 +1068,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                 }
                 else
                 {
-                    this.CreateToastr(LiteralsResx.NoParentFoundForId + " " + parentId, LiteralsResx.ParentNotFound, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.WARNING, null);
+                    this.CreateToastr(LiteralsResx.NoParentFoundForId + " " + parentId, LiteralsResx.ParentNotFound, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastWarning, null);
                 }
 
                 this.EditPropertyEnumerationViewModel.AllowedParentValues.Clear();
@@ -1218,7 +1223,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             }
             catch (Exception e)
             {
-                this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                 this.logger.Error("Could not save edited PropertyEnumeration.", e);
             }
 
@@ -1250,7 +1255,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             }
             catch (Exception e)
             {
-                this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                 this.logger.Error("PropertyTypeGridChanged", e);
             }
         }
@@ -1268,7 +1273,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             }
             catch (Exception e)
             {
-                this.CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.toast_error, ToastrMessageTypeEnum.ERROR, e);
+                this.CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
                 this.logger.Error("PropertyEnumerationGridChanged", e);
             }
         }
@@ -1598,7 +1603,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             try
             {
                 this.InitContextMenu();
-                this.JavaScriptViewModel.renderContextMenuCallBack(this.ContextMenuPropertyTypeItems);
+                ((dynamic)this.JavaScriptViewModel).renderContextMenuCallBack(this.ContextMenuPropertyTypeItems);
             }
             catch (Exception e)
             {
@@ -1610,7 +1615,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             try
             {
                 this.InitContextMenu();
-                this.JavaScriptViewModel.renderContextMenuCallBack(this.ContextMenuPropertyEnumerationItems);
+                ((dynamic)this.JavaScriptViewModel).renderContextMenuCallBack(this.ContextMenuPropertyEnumerationItems);
             }
             catch (Exception e)
             {

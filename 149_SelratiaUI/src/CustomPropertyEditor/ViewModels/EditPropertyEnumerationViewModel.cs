@@ -117,7 +117,7 @@ public class EditPropertyEnumerationViewModel : RamphastosViewModel, IModalDialo
     {
         var peugFilter = new PropertyEnumerationUserGroupFilterSet();
         peugFilter.AddPropertyEnumerationOids(propertyEnumerationOid);
-        PropertyEnumerationUserGroups = propertyEnumerationUserGroupRepository.GetByFilter(peugFilter).ToList();
+        PropertyEnumerationUserGroups = propertyEnumerationUserGroupRepository.GetByFilter(peugFilter, RamphastosCancellationToken).ToList();
 
         // A fresh list replaces the previous enumeration's selection, and its items are added only
         // after assignment, so bindings see the empty list and no later additions.

@@ -31,7 +31,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels;
 /// is a normal enum kind, the translated labels of each enumeration value for the language chosen
 /// in the property grid. Removed items are kept in the delete lists rather than only dropped.
 /// </summary>
-public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogViewModel
+public class EditPropertyTranslationViewModel : ColibriViewModel, IModalDialogViewModel
 {
     private readonly ITranslationRepository translationRepository;
     private readonly IPropertyEnumerationTranslationRepository propertyEnumerationTranslationRepository;
@@ -72,21 +72,21 @@ public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogV
     }
 
     /// <summary>
-    /// Method initializes all available languages as <see cref="SelratiaLanguageUiModel"/>.
+    /// Method initializes all available languages as <see cref="ColibriLanguageUiModel"/>.
     /// </summary>
     private void InitAllAvailableLanguages()
     {
-        AllAvailableLanguages = SelratiaLanguage.AllLanguages().Select(i => new SelratiaLanguageUiModel(i.Iso639TwoLetterCode, i.DisplayName)).ToList();
+        AllAvailableLanguages = ColibriLanguage.AllLanguages().Select(i => new ColibriLanguageUiModel(i.Iso639TwoLetterCode, i.DisplayName)).ToList();
     }
 
     /// <summary>
-    /// Method initializes all available languages as <see cref="SelratiaLanguageUiModel"/> for combobox usage.
+    /// Method initializes all available languages as <see cref="ColibriLanguageUiModel"/> for combobox usage.
     /// </summary>
     private void InitAvailableLanguages()
     {
         // Copies the list so that removing entries in AddTranslation never changes
         // AllAvailableLanguages.
-        AvailableLanguages = new List<SelratiaLanguageUiModel>(AllAvailableLanguages);
+        AvailableLanguages = new List<ColibriLanguageUiModel>(AllAvailableLanguages);
 
         // A set of codes already used, for example "de" and "fr", leaves only the languages
         // without a translation.
@@ -117,7 +117,7 @@ public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogV
             Translations = await translationRepository.GetByFilterAsync(filterSet, RamphastosCancellationToken);
             foreach (var translation in Translations)
             {
-                TranslationsForGrid.Add(new PropertyTypeWithTranslation(PropertyType.DefaultLabel, SelratiaLanguage.FromCodeOrDefault(translation.LanguageCode).DisplayName,
+                TranslationsForGrid.Add(new PropertyTypeWithTranslation(PropertyType.DefaultLabel, ColibriLanguage.FromCodeOrDefault(translation.LanguageCode).DisplayName,
                     translation));
             }
 
@@ -172,7 +172,7 @@ public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogV
     /// <summary>
     /// Get or sets all available languages for combobox.
     /// </summary>
-    public IList<SelratiaLanguageUiModel> AvailableLanguages
+    public IList<ColibriLanguageUiModel> AvailableLanguages
     {
         get => availableLanguages;
         set
@@ -185,7 +185,7 @@ public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogV
     /// <summary>
     /// Get or sets all known languages.
     /// </summary>
-    public IList<SelratiaLanguageUiModel> AllAvailableLanguages { get; private set; }
+    public IList<ColibriLanguageUiModel> AllAvailableLanguages { get; private set; }
 
     /// <summary>
     /// Get or sets translations for grid.
@@ -254,7 +254,7 @@ public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogV
     private readonly ImprovedObservableCollection<ColumnDefiniton> propertyTranslationsColumns = new();
     private PropertyType propertyType;
     private List<string> selectedCustomPropertiesTypes;
-    private IList<SelratiaLanguageUiModel> availableLanguages;
+    private IList<ColibriLanguageUiModel> availableLanguages;
     private string selectedLanguage;
     private IList<Translation> translations;
     private IList<Translation> translationsToDelete;
@@ -434,8 +434,8 @@ public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogV
         }
         catch (Exception ex)
         {
-            CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.Error,
-                ToastrMessageTypeEnum.Errors, ex);
+            CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error,
+                ToastrMessageTypeEnum.ToastError, ex);
             logger.Error(nameof(PropertyTypeGridChanged), ex);
         }
     }
@@ -467,14 +467,14 @@ public class EditPropertyTranslationViewModel : SelratiaViewModel, IModalDialogV
             {
                 enumTranslation = propertyEnumerationTranslationFactory.Create(propertyEnumeration, elementLanguageCode, "");
                 var propertyEnumerationWithTranslation =
-                    new PropertyEnumerationWithTranslation(propertyEnumeration.Label, SelratiaLanguage.FromCodeOrDefault(elementLanguageCode).Iso639TwoLetterCode, enumTranslation,
+                    new PropertyEnumerationWithTranslation(propertyEnumeration.Label, ColibriLanguage.FromCodeOrDefault(elementLanguageCode).Iso639TwoLetterCode, enumTranslation,
                         true);
                 propertyEnumerationWithTranslations.Add(propertyEnumerationWithTranslation);
             }
             else
             {
                 var propertyEnumerationWithTranslation =
-                    new PropertyEnumerationWithTranslation(propertyEnumeration.Label, SelratiaLanguage.FromCodeOrDefault(elementLanguageCode).Iso639TwoLetterCode, enumTranslation,
+                    new PropertyEnumerationWithTranslation(propertyEnumeration.Label, ColibriLanguage.FromCodeOrDefault(elementLanguageCode).Iso639TwoLetterCode, enumTranslation,
                         false);
                 propertyEnumerationWithTranslations.Add(propertyEnumerationWithTranslation);
             }

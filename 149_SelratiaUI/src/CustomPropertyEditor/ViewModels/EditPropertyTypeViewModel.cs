@@ -17,7 +17,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
     /// Dialog model for one property type: the data types it may hold, the user groups allowed to
     /// use it, and the file storage settings offered with it.
     /// </summary>
-    public class EditPropertyTypeViewModel : SelratiaViewModel, IModalDialogViewModel
+    public class EditPropertyTypeViewModel : ColibriViewModel, IModalDialogViewModel
     {
         private readonly IPropertyTypeUserGroupRepository propertyTypeUserGroupRepository;
 
@@ -37,7 +37,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
 
         private List<string> allUserGroupNames;
 
-        private List<SelratiaUserGroup> allUserGroups;
+        private List<ColibriUserGroup> allUserGroups;
 
         private List<string> selectedUserGroups;
 
@@ -54,7 +54,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             FileContainerSettings = new ImprovedObservableCollection<FileContainerSettings>();
 
             AllUserGroupNames = new List<string>();
-            AllUserGroups = new List<SelratiaUserGroup>();
+            AllUserGroups = new List<ColibriUserGroup>();
         }
 
         public PropertyType PropertyType
@@ -133,7 +133,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             set => SetValue(ref allUserGroupNames, value);
         }
 
-        public List<SelratiaUserGroup> AllUserGroups
+        public List<ColibriUserGroup> AllUserGroups
         {
             get => allUserGroups;
             // Sets the field without a change notice; only the derived name list notifies the
@@ -173,7 +173,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         {
             PropertyTypeUserGroupFilterSet filterSet = new PropertyTypeUserGroupFilterSet();
             filterSet.AddPropertyOids(propertyTypeOid);
-            PropertyTypeUserGroups = propertyTypeUserGroupRepository.GetByFilter(filterSet).ToList();
+            PropertyTypeUserGroups = propertyTypeUserGroupRepository.GetByFilter(filterSet, RamphastosCancellationToken).ToList();
 
             // Always replaced with a new list, so groups selected before the load never carry
             // over.

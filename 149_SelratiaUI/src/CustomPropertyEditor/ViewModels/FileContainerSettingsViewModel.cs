@@ -27,7 +27,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
     /// Grid of storage configurations. Add, edit and delete all change the grid's data and then
     /// save the whole list through the service.
     /// </summary>
-    public class FileContainerSettingsViewModel : SelratiaViewModel, IHasContextMenu, IDisposable
+    public class FileContainerSettingsViewModel : ColibriViewModel, IHasContextMenu, IDisposable
     {
         private readonly IColibriLogger logger;
 
@@ -339,7 +339,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             // message type.
             if (!fileContainerService.Validate(editFileContainerSettingsViewModel.FileContainerSettings, out string message))
             {
-                CreateToastr(message, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.LocalizationId);
+                CreateToastr(message, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.LocalizationId);
                 return;
             }
 
@@ -351,7 +351,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         {
             if (!fileContainerService.Validate(editFileContainerSettingsViewModel.FileContainerSettings, out string message))
             {
-                this.CreateToastr(message, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.LocalizationId);
+                this.CreateToastr(message, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.LocalizationId);
                 return;
             }
             
@@ -402,7 +402,6 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
 
         private RamphastosVoidCommand updateContextMenuCommand;
 
-        [CommandMethod("ContextMenuItems", "trigger before context menu open", false)]
         public RamphastosVoidCommand UpdateContextMenuCommand
         {
             get
@@ -422,7 +421,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             {
                 InitContextMenu();
                 // Sends the new items straight to the JavaScript side after rebuilding them.
-                JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(this.ContextMenuItems);
+                ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(this.ContextMenuItems);
             }
             catch (Exception e)
             {
@@ -436,7 +435,6 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
 
         private RamphastosCommand executeContextMenuCommand;
 
-        [CommandMethod<string>("context menu added", "run command when context menu item (mouse, key or gesture) triggired")]
         public RamphastosCommand ExecuteContextMenuCommand
         {
             get
@@ -485,7 +483,6 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         #region ContextMenu
         private ImprovedObservableCollection<MenuNode> contextMenuItems;
 
-        [Observable("OnContextMenuChanged", "new contextmenuitems available", false, NoWatch = true)]
         public ImprovedObservableCollection<MenuNode> ContextMenuItems
         {
             get => contextMenuItems;
@@ -501,7 +498,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         /// <summary>
         /// Called from the view; does the same as AddNewFileContainerSettingsCommand.
         /// </summary>
-        [JavaScriptMethod]
+        [RamphastosCommand]
         private void AddNewFileContainerSettings()
         {
             try
@@ -530,13 +527,13 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             }
         }
 
-        [JavaScriptMethod]
+        [RamphastosCommand]
         private void UpdateContextMenu()
         {
             TriggerContextMenuUpdate();
         }
 
-        [JavaScriptMethod]
+        [RamphastosCommand]
         private void ExecuteContextMenu(string itemId)
         {
             ExecuteContextMenuCommandItem(itemId);

@@ -57,15 +57,17 @@ using ObriLin.Core.Files;
 using ObriLin.Core.Node;
 using ObriLin.Core.Serialization;
 using ObriLin.Core.ViewModels;
-using SelratiaModule = Selratia.Domain.Constants.SelratiaModule;
-using SelratiaModuleEnum = Selratia.Domain.Constants.SelratiaModule.SelratiaModuleEnum;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
+using Selratia.Domain.DbModelFragments.Standards;
+using ColibriModule = Selratia.Domain.Constants.ColibriModule;
+using ColibriModuleEnum = Selratia.Domain.Constants.ColibriModule.ColibriModuleEnum;
 using ToastrMessageTypeEnum = Selratia.Domain.Constants.ToastModel.ToastrMessageTypeEnum;
 using ToastrTypeEnum = Selratia.Domain.Constants.ToastModel.ToastrTypeEnum;
 using ViewMode = Selratia.Ui.Data.Configuration.ViewMode;
 
 namespace Selratia.Ui.Data.ViewModels;
 
-public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu, IDisposable, Selratia.Ui.Modal.IModalDialogViewModel
+public class DataViewModel : ColibriViewModel, IDataViewModel, IHasContextMenu, IDisposable, Selratia.Ui.Modal.IModalDialogViewModel
 {
     private readonly IColibriLoggerSingleton log;
     private readonly ISubstrateRepository substrateRepository;
@@ -335,7 +337,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
         {
             InitContextMenu();
             // script call
-            JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuItems);
+            ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuItems);
         }
         catch (Exception ex)
         {
@@ -502,7 +504,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
         // Parallel.ForEachAsync stops on cancellation of ct; per-recipe failures other than
         // cancellation are only logged, so one bad recipe leaves its ColorInconstancy unset
         // without aborting the others.
-        await Parallel.ForEachAsync(recipes, parallelOptions, async (recipe, token) =>
+        Func<LibraryRecipeDto, CancellationToken, Task> body = async (recipe, token) =>
         {
             try
             {
@@ -512,7 +514,26 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
             {
                 log.Error($"Could not calculate color inconstancy for recipe '{recipe.Oid}'.", e);
             }
-        }).ConfigureAwait(false);
+        };
+
+        // netstandard2.0 has no Parallel.ForEachAsync: the same loop, at most the given degree of
+        // recipes at once, and none started once ct is cancelled.
+        var degree = parallelOptions.MaxDegreeOfParallelism > 0 ? parallelOptions.MaxDegreeOfParallelism : Environment.ProcessorCount;
+        using (var throttle = new SemaphoreSlim(degree))
+        {
+            await Task.WhenAll(recipes.Select(async recipe =>
+            {
+                await throttle.WaitAsync(parallelOptions.CancellationToken).ConfigureAwait(false);
+                try
+                {
+                    await body(recipe, parallelOptions.CancellationToken).ConfigureAwait(false);
+                }
+                finally
+                {
+                    throttle.Release();
+                }
+            })).ConfigureAwait(false);
+        }
     }
 
     private void CalculateLrvIfNeeded<T>(IReadOnlyCollection<T> data)
@@ -774,7 +795,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
                     break;
                 case FolderTypeEnum.GenericProof:
                 case FolderTypeEnum.UnitProof:
-                case FolderTypeEnum.Measurements:
+                case FolderTypeEnum.Measurement:
                     await SetDataIfNotCancelledAsync(await libraryStandardRepository.GetStandardsByFolderAsync(folder.Oid, ct), folder, ct).ConfigureAwait(false);
                     break;
                 case FolderTypeEnum.GenericMaterials:
@@ -801,19 +822,19 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
                     await SetDataIfNotCancelledAsync(colorantSets, folder, ct).ConfigureAwait(false);
                     break;
                 case FolderTypeEnum.QcSampleType:
-                case FolderTypeEnum.QcJob:
+                case FolderTypeEnum.QcJobId:
                     var qcJobs = await libraryQcJobRepository.GetQcJobsByFolderAsync(folder.Oid, entityLoadingSelratiaCancellationTokenSource.CancellationTokenSource.Token)
                         .ConfigureAwait(false);
                     await SetDataIfNotCancelledAsync(qcJobs, folder, ct).ConfigureAwait(false);
                     break;
-                case FolderTypeEnum.Brands:
+                case FolderTypeEnum.BrandId:
                     var brands = await brandAndDesignService
                                     .GetBrandUiModelsByFolderIdAsync(
                                         folder.Oid,
                                         ct);
                     await SetDataIfNotCancelledAsync(brands, folder, ct).ConfigureAwait(false);
                     break;
-                case FolderTypeEnum.Cans:
+                case FolderTypeEnum.CanId:
                     var canDatas = await canDataRepository
                                   .GetByFolderAsync(
                                       folder.Oid,
@@ -825,7 +846,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
                     await SetDataIfNotCancelledAsync(canDatas, folder, ct).ConfigureAwait(false);
                     break;
                 case FolderTypeEnum.ColorQualityReport:
-                case FolderTypeEnum.ColorQualityReportTemplate:
+                case FolderTypeEnum.ColorQualityReportTemplateId:
                     var colorQualityReports = await libraryColorQualityRepository.GetColorQualityByFolderAsync(folder.Oid, entityLoadingSelratiaCancellationTokenSource.CancellationTokenSource.Token)
                         .ConfigureAwait(false);
                     await SetDataIfNotCancelledAsync(colorQualityReports, folder, ct).ConfigureAwait(false);
@@ -863,12 +884,12 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
                     await SetDataIfNotCancelledAsync(cqrtSettingsList, folder, ct).ConfigureAwait(false);
                     break;
                 case FolderTypeEnum.Root:
-                case FolderTypeEnum.Template:
+                case FolderTypeEnum.TemplateId:
                 case FolderTypeEnum.TintingComponents:
                 case FolderTypeEnum.GenericMeasurements:
                 case FolderTypeEnum.GenericProductTemplateRecipe:
                 case FolderTypeEnum.JobDashboards:
-                case FolderTypeEnum.Undefined:
+                case FolderTypeEnum.UnknownId:
                     log.ErrorFormat("Wrong FolderType {0}.", folder.FolderType);
                     ShowNotLoading();
 
@@ -889,7 +910,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(log, e, SelratiaModuleEnum.UiLibrary, nameof(SetFolderAsync));
+            ShowErrorAndLogDetails(log, e, ColibriModuleEnum.UiLibrary, nameof(SetFolderAsync));
         }
     }
 
@@ -1214,7 +1235,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModuleEnum.UiLibrary, nameof(SelectionUpdateAsync));
+                ShowErrorAndLogDetails(log, e, ColibriModuleEnum.UiLibrary, nameof(SelectionUpdateAsync));
             }
             finally
             {
@@ -1287,7 +1308,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
                     return;
                 }
 
-                CreateToastr(res.Message, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.None);
+                CreateToastr(res.Message, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.None);
             }, contextMenuCommandSelratiaCancellationTokenSource.CancellationTokenSource.Token, TaskCreationOptions.None, TaskScheduler.Current);
         }
         catch (OperationCanceledException e)
@@ -1296,7 +1317,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(log, e, SelratiaModuleEnum.UiLibrary, nameof(ExecuteContextMenuCommandItem));
+            ShowErrorAndLogDetails(log, e, ColibriModuleEnum.UiLibrary, nameof(ExecuteContextMenuCommandItem));
         }
     }
 
@@ -1340,7 +1361,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(log, e, SelratiaModuleEnum.UiLibrary, nameof(DoubleClickedAsync));
+            ShowErrorAndLogDetails(log, e, ColibriModuleEnum.UiLibrary, nameof(DoubleClickedAsync));
         }
         finally
         {
@@ -1464,7 +1485,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
                                                                                .Where(i => i != CustomPropertiesType.NONE)
                                                                                .Where(
                                                                                     i =>
-                                                                                        principal.HasOneOfSelratiaPermissions(i.PublicReadPermission, i.PrivateReadPermission) ||
+                                                                                        principal.HasOneOfColibriPermissions(i.PublicReadPermission, i.PrivateReadPermission) ||
                                                                                         i.PublicReadPermission == null ||
                                                                                         i.PrivateReadPermission == null)
                                                                                .ToArray();
@@ -1849,11 +1870,11 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
             CreateToastr(command.DisplayName,
                 LiteralsResx.Success,
                 ToastrTypeEnum.Warning,
-                ToastrMessageTypeEnum.Success);
+                ToastrMessageTypeEnum.ToastSuccess);
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(log, e, SelratiaModuleEnum.UiLibrary, nameof(ImportFromFileAsync));
+            ShowErrorAndLogDetails(log, e, ColibriModuleEnum.UiLibrary, nameof(ImportFromFileAsync));
         }
         finally
         {
@@ -1896,7 +1917,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
                 CreateToastr(command.DisplayName,
                     LiteralsResx.Success,
                     ToastrTypeEnum.Warning,
-                    ToastrMessageTypeEnum.Success);
+                    ToastrMessageTypeEnum.ToastSuccess);
 
             }
             // The export result is taken from the main view model; when the command fails this
@@ -1905,7 +1926,7 @@ public class DataViewModel : SelratiaViewModel, IDataViewModel, IHasContextMenu,
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(log, e, SelratiaModuleEnum.UiLibrary, nameof(ExportToFileAsync));
+            ShowErrorAndLogDetails(log, e, ColibriModuleEnum.UiLibrary, nameof(ExportToFileAsync));
             return FileLoadResult.None;
         }
         finally

@@ -451,7 +451,7 @@ public class IngredientCombiListEditorViewModel
         {
             logger.Error(e);
             CreateToastr(e.Message, LiteralsResx.ColorMatch,
-                ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+                ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
         }
 
         // Runs after a caught error as well, so the busy indicator is cleared on every path except
@@ -503,7 +503,7 @@ public class IngredientCombiListEditorViewModel
         {
             logger.Error(e);
             CreateToastr(e.Message, LiteralsResx.ColorMatch,
-                ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+                ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
         }
         finally
         {
@@ -549,7 +549,7 @@ public class IngredientCombiListEditorViewModel
     private void TriggerContextMenu()
     {
         InitContextMenu();
-        JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuItems);
+        ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuItems);
     }
 
     #endregion
@@ -606,7 +606,7 @@ public class IngredientCombiListEditorViewModel
         if (ingredientCombiList is null)
         {
             CreateToastr(LiteralsResx.NoElementSelected, LiteralsResx.ColorMatch,
-                ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+                ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
             logger.Error(LiteralsResx.NoElementSelected);
             Loading = false;
             return;
@@ -643,7 +643,7 @@ public class IngredientCombiListEditorViewModel
         if (original is null)
         {
             CreateToastr(LiteralsResx.NoElementSelected, LiteralsResx.ColorMatch,
-                ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+                ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
             logger.Error(LiteralsResx.NoElementSelected);
             Loading = false;
             return;
@@ -710,7 +710,7 @@ public class IngredientCombiListEditorViewModel
             if (success)
             {
                 CreateToastr(LiteralsResx.SuccessfullyDeletedIngredientCombiList, LiteralsResx.ColorMatch,
-                    ToastrTypeEnum.Error, ToastrMessageTypeEnum.Default);
+                    ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastInfo);
                 logger.DebugFormat("{0} ({1}).", LiteralsResx.SuccessfullyDeletedIngredientCombiList, elementOid);
                 // Reloads after every single delete, so deleting n lists does n reloads. Each
                 // reload also resets CurrentIngredientCombiListOid to empty.
@@ -720,7 +720,7 @@ public class IngredientCombiListEditorViewModel
             else
             {
                 CreateToastr(LiteralsResx.CouldNotDeleteIngredientCombiList, LiteralsResx.ColorMatch,
-                    ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+                    ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
                 logger.ErrorFormat("{0} ({1}).", LiteralsResx.CouldNotDeleteIngredientCombiList, elementOid);
             }
         }
@@ -742,7 +742,7 @@ public class IngredientCombiListEditorViewModel
 
         if (combiListModel is null)
         {
-            CreateToastr(LiteralsResx.CouldNotImportIngredientCombiList + " Error:2", LiteralsResx.ColorMatch, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+            CreateToastr(LiteralsResx.CouldNotImportIngredientCombiList + " Error:2", LiteralsResx.ColorMatch, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
             Loading = false;
             return;
         }
@@ -752,7 +752,7 @@ public class IngredientCombiListEditorViewModel
 
         if (colorantSetDTM is null)
         {
-            CreateToastr(LiteralsResx.CouldNotImportIngredientCombiList + " Error:3", LiteralsResx.ColorMatch, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+            CreateToastr(LiteralsResx.CouldNotImportIngredientCombiList + " Error:3", LiteralsResx.ColorMatch, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
             Loading = false;
             return;
         }
@@ -808,7 +808,7 @@ public class IngredientCombiListEditorViewModel
         {
             logger.Error(e);
             CreateToastr(e.Message, LiteralsResx.ColorMatch,
-                ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+                ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
         }
 
         return loaded;
@@ -844,14 +844,14 @@ public class IngredientCombiListEditorViewModel
         {
             logger.Error(e);
             CreateToastr(e.Message, LiteralsResx.ColorMatch,
-                ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error);
+                ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError);
             Loading = false;
             return;
         }
 
         Loading = false;
         CreateToastr(LiteralsResx.SuccessfullySavedIngredientCombinationList, LiteralsResx.ColorMatch,
-            ToastrTypeEnum.Error, ToastrMessageTypeEnum.Default);
+            ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastInfo);
     }
 
     #endregion

@@ -147,7 +147,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
         /// </summary>
         public SAMPLE_TECHNOLOGY? SubstrateTechnology => substrate?.TechnologyType?.EnumType;
 
-        public bool ValidTechnology => substrate?.Technology == SAMPLE_TECHNOLOGY.UNCOATED_PAPER;
+        public bool ValidTechnology => substrate?.Technology == SAMPLE_TECHNOLOGY.UncoatedPaper;
 
         public IReadOnlyCollection<SampleTechnologyType> SampleTechnologyTypes => SampleTechnologyType.ALL_SUBSTRATE_TECHNOLOGIES;
 
@@ -319,7 +319,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 
                 // A calibration sample without a base colorant is only logged. The ingredient then
                 // becomes Guid.Empty, and CreateSampleFromIngredient gives null.
-                var baseIngredient = SelectedSample?.GetOrderedSolidRecipes()?.FirstOrDefault(i => i.GetIngredientType() == IngredientType.BASE);
+                var baseIngredient = SelectedSample?.GetOrderedSolidRecipes()?.FirstOrDefault(i => i.GetIngredientType() == IngredientType.Base);
                 if (baseIngredient == null)
                 {
                     logger.WarnFormat("Selected sample '{0}' ({1}) has no colorant!", calibrationSampleOid, SelectedSample?.Name ?? "<?>");
@@ -329,7 +329,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
                 {
                     var formulationParameters = CreateFormulationParameters();
                     var partialFormulation = CreatePartialFormulation();
-                    _ = inkFormulationService.CalculateBatchForSingleSampleForInks(partialFormulation, SelectedSample, formulationParameters, false, progress);
+                    inkFormulationService.CalculateBatchForSingleSampleForInks(partialFormulation, SelectedSample, formulationParameters, false, progress);
                 }
 
                 // The backing field is written directly so that the IngredientAmount setter does
@@ -373,7 +373,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 
         public bool Calibrating => Loading;
 
-        public bool HasUnsavedChanges => substrate?.TrackingState == TrackingState.MODIFIED;
+        public bool HasUnsavedChanges => substrate?.TrackingState == TrackingState.Modified;
 
         public string ColorantSetName => colorantSetWithoutCalibrationSamples?.Name ?? "";
 
@@ -436,11 +436,11 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
                 measuredSpectrum = value;
                 try
                 {
-                    MeasurementColorPreview = colorCoordinateCalculator.ColorPreview([measuredSpectrum], [], GetStdIlluminantObserver());
+                    MeasurementColorPreview = colorCoordinateCalculator.ColorPreview([measuredSpectrum], [], GetStdIlluminantObserver(), BandpassCorrectedState.NotCorrected);
                 }
                 catch (Exception ex)
                 {
-                    ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, caption: nameof(MeasuredSpectrum));
+                    ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, nameof(MeasuredSpectrum));
                 }
             }
         }
@@ -457,7 +457,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, caption: nameof(SelectSampleCommand));
+                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, nameof(SelectSampleCommand));
             }
         }, nameof(SelectSampleCommand));
 
@@ -476,12 +476,12 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 
                 // Any error text from MeasureAsync is replaced by a generic error box. The text
                 // itself is not shown.
-                RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.OK);
+                RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
                 logger.Error("Measurement was not successful.");
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, caption: nameof(MeasureCommand));
+                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, nameof(MeasureCommand));
             }
         }, nameof(MeasureCommand));
 
@@ -496,7 +496,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, caption: nameof(CorrectWrongSubstrateTechnologyCommand));
+                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, nameof(CorrectWrongSubstrateTechnologyCommand));
             }
         }, nameof(CorrectWrongSubstrateTechnologyCommand));
 
@@ -532,7 +532,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, caption: nameof(InitAsync));
+                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, nameof(InitAsync));
             }
         }
 
@@ -562,7 +562,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, caption: nameof(SetSubstrateDataAsync));
+                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, nameof(SetSubstrateDataAsync));
             }
             finally
             {
@@ -583,7 +583,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
         private async Task SetColorantSetDataAsync(ColorantSet newColorantSetWithCalibrationSamples, ColorantSet newColorantSetWithoutCalibrationSamples)
         {
             MeasurementColorPreview = "";
-            WeightModeEnum = WeightMode.WeightModeEnum.UNDEFINED;
+            WeightModeEnum = WeightMode.WeightModeEnum.Undefined;
             // The field is cleared directly to avoid the color preview call in the
             // MeasuredSpectrum setter. The preview is reset on the line above.
             measuredSpectrum = null;
@@ -637,7 +637,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
         }
 
         public override MeasurementReceivedHandler MeasurementReceived(ImprovedObservableCollection<AbstractSample> sampleList, SpectroPipelineSourceEnum spectroPipelineSourceEnum) =>
-            TryToAverage(sampleList);
+            TryToAverage(sampleList, spectroPipelineSourceEnum);
 
         /// <summary>
         /// The same oid is looked up in both caches. One view has calibration samples and one does
@@ -661,7 +661,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, caption: nameof(SetColorantSetAsync));
+                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, nameof(SetColorantSetAsync));
             }
             finally
             {
@@ -741,7 +741,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             ingredientsForSelection.Clear();
             IngredientsForSelection = [];
 
-            var ingredientsAccordingToFilter = colorantSet.ColorantSetIngredient.Where(i => (i.Ingredient.IngredientType == IngredientType.BASE)).Select(i => i.Ingredient).ToArray();
+            var ingredientsAccordingToFilter = colorantSet.ColorantSetIngredient.Where(i => (i.Ingredient.IngredientType == IngredientType.Base)).Select(i => i.Ingredient).ToArray();
 
             foreach (var ingredient in ingredientsAccordingToFilter)
             {
@@ -827,7 +827,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, caption: nameof(ReCalcAbsorbencyAsync));
+                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.BIZ, nameof(ReCalcAbsorbencyAsync));
             }
             finally
             {
@@ -851,7 +851,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 
             // First throws if the rebuilt sample has no base recipe. When the sample cannot be
             // built at all, the Guid.Empty fallback makes the method stop here.
-            var ingredient = CreateSampleFromIngredient()?.SolidRecipes.First(i => i.IngredientType == IngredientType.BASE).IngredientOid ?? Guid.Empty;
+            var ingredient = CreateSampleFromIngredient()?.SolidRecipes.First(i => i.IngredientType == IngredientType.Base).IngredientOid ?? Guid.Empty;
             if (ingredient == Guid.Empty)
             {
                 logger.Debug("No ingredient selected. Cannot define substrate absorbency.");
@@ -903,7 +903,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
         }
 
         private double GetExpectedPercentageFromSample() =>
-            SelectedSample?.GetOrderedSolidRecipes()?.FirstOrDefault(i => i?.GetIngredientType() == IngredientType.BASE)?.GetAmount() ?? 0;
+            SelectedSample?.GetOrderedSolidRecipes()?.FirstOrDefault(i => i?.GetIngredientType() == IngredientType.Base)?.GetAmount(GetCurrentAmountType().Enum) ?? 0;
 
         private async Task OnSampleSelectedAsync(object sender, ElementSelectedEventArgs e)
         {
@@ -1016,7 +1016,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
         /// dialog are created only when the averaging modal is not already on top. Later
         /// measurements are added to the open dialog. OK is refused until the average is valid.
         /// </summary>
-        private MeasurementReceivedHandler TryToAverage(ImprovedObservableCollection<AbstractSample> sampleList)
+        private MeasurementReceivedHandler TryToAverage(ImprovedObservableCollection<AbstractSample> sampleList, SpectroPipelineSourceEnum spectroPipelineSourceEnum)
         {
             var averageMeasurementModalVisible = AverageMeasurementModalVisible;
             if (!averageMeasurementModalVisible)
@@ -1024,7 +1024,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
                 CreateAndInitializeTargetOrSubstrateAveragingViewModel();
             }
 
-            var measurementReceivedHandler = targetOrSubstrateAveragingViewModel.MeasurementReceived(sampleList);
+            var measurementReceivedHandler = targetOrSubstrateAveragingViewModel.MeasurementReceived(sampleList, spectroPipelineSourceEnum);
             if (!averageMeasurementModalVisible)
             {
                 PushModalDialog(LiteralsResx.MEASURE,
@@ -1088,19 +1088,19 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 
         private void DisplayToastrSuccessMessage(string message)
         {
-            DisplayToastrMessage(message, ToastrMessageTypeEnum.SUCCESS);
+            DisplayToastrMessage(message, ToastrMessageTypeEnum.ToastSuccess);
         }
 
         private void DisplayToastrWarningMessage(string message)
         {
             logger.Info(message);
-            DisplayToastrMessage(message, ToastrMessageTypeEnum.WARNING);
+            DisplayToastrMessage(message, ToastrMessageTypeEnum.ToastWarning);
         }
 
         private void DisplayToastrErrorMessage(string message, Exception exception = null)
         {
             logger.Error(message);
-            DisplayToastrMessage(message, ToastrMessageTypeEnum.ERROR, exception);
+            DisplayToastrMessage(message, ToastrMessageTypeEnum.ToastError, exception);
         }
 
         private void DisplayToastrMessage(string message, ToastrMessageTypeEnum messageType, Exception exception = null)
@@ -1118,17 +1118,17 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 
         private void ShowInfo(string message, string title)
         {
-            ShowMessage(message, title, ToastrTypeEnum.TOASTR, ToastrMessageTypeEnum.INFO);
+            ShowMessage(message, title, ToastrTypeEnum.TOASTR, ToastrMessageTypeEnum.ToastInfo);
         }
 
         private void ShowWarning(string message, string title)
         {
-            ShowMessage(message, title, ToastrTypeEnum.TOASTR, ToastrMessageTypeEnum.WARNING);
+            ShowMessage(message, title, ToastrTypeEnum.TOASTR, ToastrMessageTypeEnum.ToastWarning);
         }
 
         private void ShowError(string message, string title)
         {
-            ShowMessage(message, title, ToastrTypeEnum.TOASTR, ToastrMessageTypeEnum.ERROR);
+            ShowMessage(message, title, ToastrTypeEnum.TOASTR, ToastrMessageTypeEnum.ToastError);
         }
 
         /// <summary>
@@ -1149,7 +1149,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             if (ingredient == null)
             {
                 logger.DebugFormat("Could not find ingredient '{0}'!", SelectedIngredientOid);
-                CreateToastr(LiteralsResx.INVALID, LiteralsResx.ERROR, ToastrTypeEnum.ALERT, ToastrMessageTypeEnum.ERROR);
+                CreateToastr(LiteralsResx.INVALID, LiteralsResx.ERROR, ToastrTypeEnum.ALERT, ToastrMessageTypeEnum.ToastError);
                 return null;
             }
 
@@ -1157,7 +1157,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             if (binderIngredient == null)
             {
                 logger.DebugFormat("Could not find binder!");
-                RamphastosMessageBox.Show(LiteralsResx.INVALID, "", MessageBoxButtons.OK);
+                RamphastosMessageBox.Show(LiteralsResx.INVALID, "", MessageBoxButtons.Ok);
                 return null;
             }
 
@@ -1170,8 +1170,8 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             var binderAmount = 100 - amount;
             // The binder is created at position 0 and the base ingredient at position 1, and they
             // are passed to the factory in that same order.
-            var base1 = solidRecipeFactory.Create(0, binderIngredient, formulationParameters);
-            var ingredientA = solidRecipeFactory.Create(1, ingredient, formulationParameters);
+            var base1 = solidRecipeFactory.Create(0, binderIngredient, formulationParameters, null, null, null, null, null, null);
+            var ingredientA = solidRecipeFactory.Create(1, ingredient, formulationParameters, null, null, null, null, null, null);
             var currentAmountType = GetCurrentAmountType();
             base1.SetAmount(binderAmount, currentAmountType.Enum);
             ingredientA.SetAmount(amount, currentAmountType.Enum);
@@ -1213,8 +1213,8 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 
             // Solids are calculated before the batch on the same sample. Both results are
             // discarded because the calls work on the sample itself.
-            _ = inkFormulationService.CalculateSolidsForSingleSampleForInks(partialFormulation, sample, formulationParameters, false, progress);
-            _ = inkFormulationService.CalculateBatchForSingleSampleForInks(partialFormulation, sample, formulationParameters, false, progress);
+            inkFormulationService.CalculateSolidsForSingleSampleForInks(partialFormulation, sample, formulationParameters, false, progress);
+            inkFormulationService.CalculateBatchForSingleSampleForInks(partialFormulation, sample, formulationParameters, false, progress);
 
             // Warnings from the formulation run come back as a serialized key-value string on the
             // sample and are shown through Warning.
@@ -1226,7 +1226,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
 
         private IPartialFormulation CreatePartialFormulation()
         {
-            return formulationService.CreatePartialFormulation(colorantSetWithoutCalibrationSamples);
+            return formulationService.CreatePartialFormulation(colorantSetWithoutCalibrationSamples, CoatingTypeEnum.Undefined);
         }
 
         /// <summary>
@@ -1238,7 +1238,7 @@ namespace Selratia.Ui.EditSubstrateAbsorbency.ViewModels
             var formulationParameters = formulationParametersFactory.Create(colorantSetWithCalibrationSamples);
             formulationParameters.Viscosity = Viscosity;
             formulationParameters.ViscosityUnit = ViscosityUnitObject.Unit;
-            _ = formulationParameters.SetAllAmounts(TotalAmount ?? 100d);
+            formulationParameters.SetAllAmounts(TotalAmount ?? 100d);
             formulationParameters.InkDisplayType = InkDisplayType;
             formulationParameters.SetWeightMode(WeightMode.GetFromEnumOrDefault(WeightModeEnum));
             return formulationParameters;

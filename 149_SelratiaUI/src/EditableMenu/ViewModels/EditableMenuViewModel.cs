@@ -17,7 +17,7 @@ namespace Selratia.Ui.EditableMenu.ViewModels
     /// Keeps an ordered list of menu entries with at most one marked current, and raises events on
     /// change, add and remove.
     /// </summary>
-    public class EditableMenuViewModel : SelratiaViewModel, IDisposable
+    public class EditableMenuViewModel : ColibriViewModel, IDisposable
     {
         readonly IColibriLoggerSingleton log;
         ImprovedObservableCollection<EditableMenuEntry> editableMenuEntries;

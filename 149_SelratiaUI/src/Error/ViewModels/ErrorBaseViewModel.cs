@@ -48,7 +48,7 @@ public class ErrorBaseViewModel : RamphastosViewModel
     }
 
     public RamphastosVoidCommand CopyDetailsToClipboardCommand =>
-        copyDetailsToClipboardCommand ??= CreateCommand(() => { CopyDetailsToClipboard(); }, nameof(CopyDetailsToClipboardCommand));
+        copyDetailsToClipboardCommand ??= CreateCommand(ref copyDetailsToClipboardCommand, () => { CopyDetailsToClipboard(); }, nameof(CopyDetailsToClipboardCommand));
 
     public void CopyDetailsToClipboard()
     {

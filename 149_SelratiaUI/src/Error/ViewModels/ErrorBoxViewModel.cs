@@ -20,7 +20,7 @@ public class ErrorBoxViewModel : RamphastosViewModel
     /// openFilePathCommand is set only when the log path is shown, so executing this command
     /// otherwise has no command to run.
     /// </summary>
-    public RamphastosVoidCommand OpenLogCommand => openLogCommand ??= CreateCommand(() => { openFilePathCommand.Execute(LogFilePath); });
+    public RamphastosVoidCommand OpenLogCommand => openLogCommand ??= CreateCommand(ref openLogCommand, () => { openFilePathCommand.Execute(LogFilePath); });
 
     public ErrorBoxViewModel(string message) : this(message, false)
     {

@@ -44,13 +44,13 @@ public class ColorQualityDefaultJobInformationViewModel : ColorQualityDefaultSet
         if (ColorQuality.Target != null)
         {
             ColorQuality.SetTarget(null);
-            CreateToastrInternal(LiteralsResx.CQDefaultSettingsTargetErasedDueToUndefinedJob, ToastModel.ToastrMessageTypeEnum.Warning);
+            CreateToastrInternal(LiteralsResx.CQDefaultSettingsTargetErasedDueToUndefinedJob, ToastModel.ToastrMessageTypeEnum.ToastWarning);
         }
 
         if (ColorQuality.Substrate != null)
         {
             ColorQuality.Substrate = null;
-            CreateToastrInternal(LiteralsResx.CQDefaultSettingsSubstrateErasedDueToUndefinedJob, ToastModel.ToastrMessageTypeEnum.Warning);
+            CreateToastrInternal(LiteralsResx.CQDefaultSettingsSubstrateErasedDueToUndefinedJob, ToastModel.ToastrMessageTypeEnum.ToastWarning);
         }
 
         // The null-conditional chain gives null when any link is missing, and null > 0 is false,
@@ -61,7 +61,7 @@ public class ColorQualityDefaultJobInformationViewModel : ColorQualityDefaultSet
             // The tab list's job type is reset together with the tabs, so it stays in line with
             // the Undefined job.
             ColorQuality.Settings.LayoutSettings.JobLayoutTabSettings.JobTypeEnum = JobType.Undefined.TypeEnum;
-            CreateToastrInternal(LiteralsResx.CQDefaultSettingsJobLayoutTabErasedDueToUndefinedJob, ToastModel.ToastrMessageTypeEnum.Warning);
+            CreateToastrInternal(LiteralsResx.CQDefaultSettingsJobLayoutTabErasedDueToUndefinedJob, ToastModel.ToastrMessageTypeEnum.ToastWarning);
         }
 
         return Task.CompletedTask;

@@ -40,7 +40,7 @@ public abstract class ColorQualityDefaultSettingsBaseViewModel<TColorQualitySubV
     private const int SavingSemaphoreCount = 1;
     private readonly SemaphoreSlim savingSemaphoreSlim = new SemaphoreSlim(SavingSemaphoreCount, SavingSemaphoreCount);
 
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
     private CancellationToken CancellationToken => colibriCancellationTokenSource.CancellationTokenSource.Token;
 
     /// <summary>
@@ -63,7 +63,7 @@ public abstract class ColorQualityDefaultSettingsBaseViewModel<TColorQualitySubV
     /// <summary>
     /// Created lazily and cached, so every binding gets the same command instance.
     /// </summary>
-    public RamphastosVoidCommand SaveCommand => saveCommand ??= CreateCommand(async () =>
+    public RamphastosVoidCommand SaveCommand => saveCommand ??= CreateCommand(ref saveCommand, async () =>
     {
         await this.SaveSettingsAsync()
             .ConfigureAwait(false);
@@ -191,7 +191,7 @@ public abstract class ColorQualityDefaultSettingsBaseViewModel<TColorQualitySubV
             await this.colorQualityRepository.SaveAsync(ColorQuality, CancellationToken)
                       .ConfigureAwait(false);
 
-            this.CreateToastrInternal(LiteralsResx.CQDefaultSettingsSuccessfullySaved, ToastrMessageTypeEnum.Success);
+            this.CreateToastrInternal(LiteralsResx.CQDefaultSettingsSuccessfullySaved, ToastrMessageTypeEnum.ToastSuccess);
         }
         catch (UserFriendlyException ex)
         {
@@ -235,7 +235,7 @@ public abstract class ColorQualityDefaultSettingsBaseViewModel<TColorQualitySubV
     public void Dispose()
     {
         log.DebugFormat("{0} Dispose()", GetType());
-        this.TryTriggerDispose();
+        this.TryTriggerDispose(true);
         // Disposes the token source after the base dispose has run.
         colibriCancellationTokenSource.Dispose();
     }

@@ -38,7 +38,7 @@ public abstract class ColorQualityReportTemplateDefaultSettingsBaseViewModel<TCo
     private const int SavingSemaphoreCount = 1;
     private readonly SemaphoreSlim savingSemaphoreSlim = new SemaphoreSlim(SavingSemaphoreCount, SavingSemaphoreCount);
 
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
     private CancellationToken CancellationToken => colibriCancellationTokenSource.CancellationTokenSource.Token;
 
     public bool Loading => loadingSemaphoreSlim.CurrentCount < LoadingSemaphoreCount;
@@ -55,7 +55,7 @@ public abstract class ColorQualityReportTemplateDefaultSettingsBaseViewModel<TCo
 
     private RamphastosVoidCommand saveCommand;
 
-    public RamphastosVoidCommand SaveCommand => saveCommand ??= CreateCommand(async () =>
+    public RamphastosVoidCommand SaveCommand => saveCommand ??= CreateCommand(ref saveCommand, async () =>
     {
         await this.SaveSettingsAsync()
             .ConfigureAwait(false);
@@ -149,7 +149,7 @@ public abstract class ColorQualityReportTemplateDefaultSettingsBaseViewModel<TCo
             await this.colorQualityReportTemplateRepository.SaveAsync(ColorQualityReportTemplate, CancellationToken)
                       .ConfigureAwait(false);
 
-            CreateToastrInternal(LiteralsResx.CQRTDefaultSettingsSuccessfullySaved, ToastrMessageTypeEnum.Success);
+            CreateToastrInternal(LiteralsResx.CQRTDefaultSettingsSuccessfullySaved, ToastrMessageTypeEnum.ToastSuccess);
         }
         catch (UserFriendlyException ex)
         {
@@ -197,7 +197,7 @@ public abstract class ColorQualityReportTemplateDefaultSettingsBaseViewModel<TCo
     /// </summary>
     public void Dispose()
     {
-        this.TryTriggerDispose();
+        this.TryTriggerDispose(true);
         colibriCancellationTokenSource.Dispose();
     }
 }

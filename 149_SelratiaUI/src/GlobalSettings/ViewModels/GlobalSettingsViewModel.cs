@@ -60,7 +60,7 @@ public class GlobalSettingsViewModel : ColibriViewModel,
     public const string Route = "globalsettings";
 
     private readonly SemaphoreSlim _loadingSemaphoreSlim = new(1, 1);
-    private readonly ColibriCancellationTokenSource _colibriCancellationTokenSource = new();
+    private readonly SelratiaCancellationTokenSource _colibriCancellationTokenSource = new();
     private Domain.DbEntities.ColorQualityAggregate.ColorQuality? _defaultTemplate;
     private Domain.DbEntities.ColorQualityReportTemplateAggregate.ColorQualityReportTemplate? _defaultColorQualityReportTemplate;
     /// <summary>
@@ -133,7 +133,7 @@ public class GlobalSettingsViewModel : ColibriViewModel,
 
         // Set before any load so MeasurementReceived and bindings have a target before InitAsync
         // selects a page.
-        CurrentSettingsViewModel = new ColibriEmptyViewModel();
+        CurrentSettingsViewModel = new SelratiaEmptyViewModel();
         ColorToolsSettings = new ImprovedObservableCollection<IGlobalSettingsModel>();
         ColorMatchSettings = new ImprovedObservableCollection<IGlobalSettingsModel>();
         ColorQualitySettings = new ImprovedObservableCollection<IGlobalSettingsModel>();
@@ -443,7 +443,7 @@ public class GlobalSettingsViewModel : ColibriViewModel,
     /// <summary>
     /// Command for setting settings value
     /// </summary>
-    public RamphastosParameterCommand<GlobalSettingsTypeEnum> SetCurrentSettingsCommand => setCurrentSettingsCommand ??= CreateValueCommand<GlobalSettingsTypeEnum>(async newSetting =>
+    public RamphastosParameterCommand<GlobalSettingsTypeEnum> SetCurrentSettingsCommand => setCurrentSettingsCommand ??= CreateValueCommand<GlobalSettingsTypeEnum>(ref setCurrentSettingsCommand, async newSetting =>
     {
         var waitSuccess = false;
         try
@@ -670,7 +670,7 @@ public class GlobalSettingsViewModel : ColibriViewModel,
         if (settingsType is null)
         {
             logger.WarnFormat("No settings for '{0}'!", setting);
-            CurrentSettingsViewModel = new ColibriEmptyViewModel();
+            CurrentSettingsViewModel = new SelratiaEmptyViewModel();
             return;
         }
 
@@ -695,13 +695,13 @@ public class GlobalSettingsViewModel : ColibriViewModel,
             await EnsureDefaultTemplate().ConfigureAwait(false);
             // _defaultTemplate is non-null here because EnsureDefaultTemplate has just run and
             // completed without throwing.
-            await colorQualityGeneralSettingsViewModel.InitAsync(_defaultTemplate!).ConfigureAwait(false);
+            await colorQualityGeneralSettingsViewModel.InitAsync(_defaultTemplate!, false, false).ConfigureAwait(false);
             SetCurrentViewModel(colorQualityGeneralSettingsViewModel, false);
         }
         else if (settingsType == GlobalSettingsType.ColorQualityVisibilitySettings)
         {
             await EnsureDefaultTemplate().ConfigureAwait(false);
-            await colorQualityVisibilitySettingsViewModel.InitAsync(_defaultTemplate!).ConfigureAwait(false);
+            await colorQualityVisibilitySettingsViewModel.InitAsync(_defaultTemplate!, false, false).ConfigureAwait(false);
             SetCurrentViewModel(colorQualityVisibilitySettingsViewModel, false);
         }
         else if (settingsType == GlobalSettingsType.ColorQualityDefaultJobInformation)

@@ -40,7 +40,7 @@ public class ColorantSetIngredientGridOptionsProvider : GenericGridOptionsProvid
         // either member changes this path through nameof.
         columnDefinitions.Add(new ColumnDefiniton
         {
-            name = nameof(Ingredient.IngredientTypeSafe) + "." + nameof(Ingredient.IngredientType.DisplayName),
+            name = nameof(Ingredient.IngredientTypeSafe) + "." + nameof(Ingredient.IngredientTypeSafe.DisplayName),
             displayName = LiteralsResx.Type,
             enableSorting = true,
             enableColumnMenu = false,

@@ -22,7 +22,7 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
             ImprovedObservableCollection<ColumnDefiniton> result = new();
             
             result.Add(new ColumnDefiniton(){name=nameof(DatabaseConnectionUiModel.DisplayName),displayName=LiteralsResx.DATABASE, enableSorting=true,enableColumnMenu=false, enableFiltering = true, width = "350"});
-            result.Add(new ColumnDefiniton(){name=nameof(DatabaseConnectionUiModel.SelratiaUserId),displayName=LiteralsResx.SELRATIA_USER, enableSorting=true,enableColumnMenu=false, enableFiltering = true});
+            result.Add(new ColumnDefiniton(){name=nameof(DatabaseConnectionUiModel.ColibriUserId),displayName=LiteralsResx.COLIBRI_USER, enableSorting=true,enableColumnMenu=false, enableFiltering = true});
             result.Add(new ColumnDefiniton(){name=nameof(DatabaseConnectionUiModel.AccessMode), displayName=LiteralsResx.MODE, enableSorting=true,enableColumnMenu=false, enableFiltering = true, width = "70"});
             // Priority 0 makes last login the primary sort, descending, so the most recently used
             // connection is listed first.

@@ -11,6 +11,9 @@ using Selratia.Domain.DbEntities.Reporting;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.DbModelFragments.Folder;
+using Selratia.Domain.DbModelFragments.QualityControl;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
+using Selratia.Domain.DbModelFragments.Standards;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Search;
 using Selratia.Domain.Tuples;
@@ -66,7 +69,7 @@ public class GridOptionProviderFactory
     private readonly ColorantSetIngredientGridOptionsProvider colorantSetIngredientGridOptionsProvider;
     private readonly ColorQualityReportTemplateGridOptionsProvider colorQualityReportTemplateGridOptionsProvider;
     private readonly IngredientCombiListGridOptionsProvider ingredientCombiListGridOptionsProvider;
-    private readonly SelratiaUserWithDefaultGroupsUiModelGridOptionsProvider selratiaUserWithDefaultGroupsUiModelGridOptionsProvider;
+    private readonly ColibriUserWithDefaultGroupsUiModelGridOptionsProvider selratiaUserWithDefaultGroupsUiModelGridOptionsProvider;
     private readonly ColorRationalizationReportItemGridOptionsProvider colorRationalizationReportItemGridOptionsProvider;
     private readonly MeasurementsComparisonGridOptionsProvider measurementsComparisonGridOptionsProvider;
     private readonly MeasurementAverageGridOptionsProvider measurementAverageGridOptionsProvider;
@@ -117,7 +120,7 @@ public class GridOptionProviderFactory
         ColorantSetIngredientGridOptionsProvider colorantSetIngredientGridOptionsProvider,
         ColorQualityReportTemplateGridOptionsProvider colorQualityReportTemplateGridOptionsProvider,
         IngredientCombiListGridOptionsProvider ingredientCombiListGridOptionsProvider,
-        SelratiaUserWithDefaultGroupsUiModelGridOptionsProvider selratiaUserWithDefaultGroupsUiModelGridOptionsProvider,
+        ColibriUserWithDefaultGroupsUiModelGridOptionsProvider selratiaUserWithDefaultGroupsUiModelGridOptionsProvider,
         ColorRationalizationReportItemGridOptionsProvider colorRationalizationReportItemGridOptionsProvider,
 
         MeasurementsComparisonGridOptionsProvider measurementsComparisonGridOptionsProvider,
@@ -211,15 +214,15 @@ public class GridOptionProviderFactory
             // these comparisons and ends in the sample configuration. Sample and Standard share
             // this whole selection, so the folder decides the grid, not which of the two types was
             // asked for.
-            if (folderType == FolderType.Catalog || folderType == (FolderType)2)
+            if (folderType == FolderType.Catalog || folderType == FolderType.GetFolderType(2))
             {
                 retVal = catalogGridOptionsProvider as GridOptionsProvider<T>;
             }
-            else if (folderType == FolderType.Standard || folderType == (FolderType)3)
+            else if (folderType == FolderType.Standard || folderType == FolderType.GetFolderType(3))
             {
                 retVal = standardGridOptionsProvider as GridOptionsProvider<T>;
             }
-            else if (folderType == FolderType.StandardTemplate || folderType == (FolderType)18)
+            else if (folderType == FolderType.StandardTemplate || folderType == FolderType.GetFolderType(18))
             {
                 retVal = standardTemplateGridOptionsProvider as GridOptionsProvider<T>;
             }
@@ -256,7 +259,7 @@ public class GridOptionProviderFactory
         {
             // Library standards only distinguish catalog folders; every other folder kind, and
             // null, uses the library standard configuration.
-            if (folderType == FolderType.Catalog || folderType == (FolderType)2)
+            if (folderType == FolderType.Catalog || folderType == FolderType.GetFolderType(2))
             {
                 retVal = libraryCatalogGridOptionsProvider as GridOptionsProvider<T>;
             }
@@ -277,11 +280,11 @@ public class GridOptionProviderFactory
         {
             // Jobs in QcJob folders, and under the two extra numeric values, get the job
             // configuration.
-            if (folderType == FolderType.QcJob || folderType == (FolderType)10 || folderType == (FolderType)16)
+            if (folderType == FolderType.QcJob || folderType == FolderType.GetFolderType(10) || folderType == FolderType.GetFolderType(16))
             {
                 retVal = jobGridOptionsProvider as GridOptionsProvider<T>;
             }
-            else if (folderType == FolderType.QcTemplate || folderType == (FolderType)14 || folderType == (FolderType)13)
+            else if (folderType == FolderType.QcTemplate || folderType == FolderType.GetFolderType(14) || folderType == FolderType.GetFolderType(13))
             {
                 // Template folders, matched by name and by two numeric values, get the job
                 // template configuration.
@@ -372,7 +375,7 @@ public class GridOptionProviderFactory
         {
             retVal = ingredientCombiListGridOptionsProvider as GridOptionsProvider<T>;
         }
-        else if (typeof(T) == typeof(SelratiaUserWithDefaultGroupsUiModel))
+        else if (typeof(T) == typeof(ColibriUserWithDefaultGroupsUiModel))
         {
             // Only this user model type is mapped; other user models fall back to the generic
             // configuration.

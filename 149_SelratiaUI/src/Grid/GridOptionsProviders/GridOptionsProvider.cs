@@ -83,7 +83,7 @@ public abstract class GridOptionsProvider<T> where T : INotifyPropertyChanged, I
 	/// </summary>
 	protected async Task<List<ColumnDefiniton>> GetColumnDefinitionListForPropertyTypesAsync(IReadOnlyCollection<CustomPropertiesType> customPropertiesTypes, string prefix = "")
 	{
-		var customPropertyTypeReadOnlyModels = await this.propertyTypeCache.GetAllAsync().ConfigureAwait(false);
+		var customPropertyTypeReadOnlyModels = await this.propertyTypeCache.GetAllAsync(CancellationToken.None).ConfigureAwait(false);
 		var customPropertiesCols = new List<ColumnDefiniton>();
 
 		if (customPropertyTypeReadOnlyModels is null or { Count: 0 })
@@ -131,18 +131,18 @@ public abstract class GridOptionsProvider<T> where T : INotifyPropertyChanged, I
 
 				switch (col.DataType)
 				{
-					case CustomPropertyDataTypeEnum.Boolean:
+					case CustomPropertyDataTypeEnum.Bool:
 						colDefinition.DataType = UiGridDataType.Boolean;
 						break;
-					case CustomPropertyDataTypeEnum.DecimalValue:
+					case CustomPropertyDataTypeEnum.Real:
 						colDefinition.cellFilter = UiGridConstants.DefaultDecimalNumberUiGridCellFilterFormat;
 						colDefinition.DataType = UiGridDataType.Number;
 						break;
-					case CustomPropertyDataTypeEnum.WholeNumberValue:
+					case CustomPropertyDataTypeEnum.Integer:
 						colDefinition.DataType = UiGridDataType.Number;
 						break;
-					case CustomPropertyDataTypeEnum.DateStampUtc:
-					case CustomPropertyDataTypeEnum.DateTimeStampUtc:
+					case CustomPropertyDataTypeEnum.Date:
+					case CustomPropertyDataTypeEnum.Timestamp:
 						colDefinition.DataType = UiGridDataType.Date;
 						break;
 					case CustomPropertyDataTypeEnum.Composite:

@@ -112,8 +112,8 @@ public class IngredientUiModelGridOptionsProvider<TIngredient> : GridOptionsProv
 			aggregationType = UiGridConstants.AggregationTypes.Sum,
 			aggregationHideLabel = true,
 			maxWidth = 120,
-			cellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3),
-			footerCellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3)
+			cellFilter = UiGridConstants.NumberFilter(decimals: 3),
+			footerCellFilter = UiGridConstants.NumberFilter(decimals: 3)
 		};
 	}
 	private static ColumnDefiniton GetPredictedAmountInUserUnitsColumn()
@@ -129,8 +129,8 @@ public class IngredientUiModelGridOptionsProvider<TIngredient> : GridOptionsProv
 			aggregationType = UiGridConstants.AggregationTypes.Sum,
 			aggregationHideLabel = true,
 			maxWidth = 120,
-			cellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3),
-			footerCellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3)
+			cellFilter = UiGridConstants.NumberFilter(decimals: 3),
+			footerCellFilter = UiGridConstants.NumberFilter(decimals: 3)
 		};
 	}
 	private static ColumnDefiniton GetPhysicalAmountInUserUnitsColumn()
@@ -146,8 +146,8 @@ public class IngredientUiModelGridOptionsProvider<TIngredient> : GridOptionsProv
 			aggregationType = UiGridConstants.AggregationTypes.Sum,
 			aggregationHideLabel = true,
 			maxWidth = 120,
-			cellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3),
-			footerCellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3)
+			cellFilter = UiGridConstants.NumberFilter(decimals: 3),
+			footerCellFilter = UiGridConstants.NumberFilter(decimals: 3)
 		};
 	}
 	private static ColumnDefiniton GetLastPhysicalAmountInUserUnitsColumn()
@@ -163,8 +163,8 @@ public class IngredientUiModelGridOptionsProvider<TIngredient> : GridOptionsProv
 			aggregationType = UiGridConstants.AggregationTypes.Sum,
 			aggregationHideLabel = true,
 			maxWidth = 120,
-			cellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3),
-			footerCellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3),
+			cellFilter = UiGridConstants.NumberFilter(decimals: 3),
+			footerCellFilter = UiGridConstants.NumberFilter(decimals: 3),
 			visible = false,
 		};
 	}
@@ -181,8 +181,8 @@ public class IngredientUiModelGridOptionsProvider<TIngredient> : GridOptionsProv
 			aggregationType = UiGridConstants.AggregationTypes.Sum,
 			aggregationHideLabel = true,
 			maxWidth = 120,
-			cellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3),
-			footerCellFilter = UiGridConstants.NumberFilter(decimalPlaces: 3),
+			cellFilter = UiGridConstants.NumberFilter(decimals: 3),
+			footerCellFilter = UiGridConstants.NumberFilter(decimals: 3),
 			enableCellEditOnFocus = true,
 			enableCellEdit = true,
 			editableCellTemplate = "ramphastos/File/Selratia.Ui/Selratia.Ui/Grid/template/editableNumberCell.html",

@@ -82,7 +82,7 @@ public class JobMeasurementGridOptionsProvider(
             },
             new()
             {
-                name = $"{nameof(JobMeasurement.ClassificationType)}.{nameof(JobMeasurement.DisplayName)}",
+                name = $"{nameof(JobMeasurement.ClassificationType)}.{nameof(MeasurementClassificationType.DisplayName)}",
                 displayName = $"{LiteralsResx.Type}",
                 enableSorting = true,
                 enableColumnMenu = false,

@@ -5,6 +5,7 @@ using Selratia.Domain.DbModelFragments.Folder;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Collections;
 using Selratia.Ui.Grid.uiGrid;
+using Selratia.Domain.DbModelFragments.QualityControl;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders;
 

@@ -7,6 +7,7 @@ using Selratia.Framework.Collections;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Grid.uiGrid;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders
 {

@@ -5,6 +5,7 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Grid.uiGrid;
+using Selratia.Domain.DbModelFragments.Standards;
 
 namespace Selratia.Ui.Grid.GridOptionsProviders
 {

@@ -395,11 +395,11 @@ namespace Selratia.Ui.Grid.GridOptionsProviders
 
             // The column name is built from nameof as "Properties.DeltaE2000", which must stay
             // equal to the name given in GetColumnDefinitions or the First lookup will throw.
-            SetVisibilityOfColumnDefinition(colDefs, firstSearchResult, nameof(SearchResult.DeltaE2000),
-                $"{nameof(SearchResult.Properties)}.{nameof(SearchResult.DeltaE2000)}");
+            SetVisibilityOfColumnDefinition(colDefs, firstSearchResult, SearchResultConstants.DeltaE2000,
+                $"{nameof(SearchResult.Properties)}.{SearchResultConstants.DeltaE2000}");
 
-            SetVisibilityOfColumnDefinition(colDefs, firstSearchResult, nameof(SearchResult.DeltaECmc),
-                $"{nameof(SearchResult.Properties)}.{nameof(SearchResult.DeltaECmc)}");
+            SetVisibilityOfColumnDefinition(colDefs, firstSearchResult, SearchResultConstants.DeltaECmc,
+                $"{nameof(SearchResult.Properties)}.{SearchResultConstants.DeltaECmc}");
         }
         
         /// <summary>

@@ -40,7 +40,7 @@ public class GenericGridViewModel<T> : BaseGridViewModel, IGridViewModel, IEntit
     public IAttributeVisibilityProvider AttributeVisibilityProvider;
 
 
-    private readonly IColibriLoggerSingleton logger = ObjectFactory.Create<IColibriLoggerSingleton>();
+    private readonly IColibriLoggerSingleton logger = ServiceLocator.ObjectFactory.Create<IColibriLoggerSingleton>();
 
     public event SelectionChangedHandler SelectionChanged;
 
@@ -89,9 +89,9 @@ public class GenericGridViewModel<T> : BaseGridViewModel, IGridViewModel, IEntit
         // width update is silent to the user.
         try
         {
-            var columnName = o.ReadProperty<string>("name");
-            var newColumnWidth = o.ReadProperty<string>("width");
-            var gridWidth = o.ReadProperty<string>("gridWidth");
+            var columnName = RamphastosCommand.ReadProperty<string>(o, "name");
+            var newColumnWidth = RamphastosCommand.ReadProperty<string>(o, "width");
+            var gridWidth = RamphastosCommand.ReadProperty<string>(o, "gridWidth");
             ColumnWidthChanged?.Invoke(this, new ColumnWidthChangedEventArgs(columnName, newColumnWidth, gridWidth));
         }
         catch (Exception e)
@@ -118,8 +118,8 @@ public class GenericGridViewModel<T> : BaseGridViewModel, IGridViewModel, IEntit
     {
         try
         {
-            var columnName = o.ReadProperty<string>("name");
-            var isVisible = o.ReadProperty<bool>("value");
+            var columnName = RamphastosCommand.ReadProperty<string>(o, "name");
+            var isVisible = RamphastosCommand.ReadProperty<bool>(o, "value");
             ColumnVisibilityChanged?.Invoke(this, new ColumnVisibilityChangedEventArgs(columnName, isVisible));
         }
         catch (Exception e)
@@ -340,7 +340,7 @@ public class GenericGridViewModel<T> : BaseGridViewModel, IGridViewModel, IEntit
         {
             OnPropertyChanged(nameof(Options));
 
-            JavaScriptViewModel.NotifyOptionsDataChange();
+            ((dynamic)JavaScriptViewModel).NotifyOptionsDataChange();
         }
         catch (Exception ex)
         {
@@ -412,7 +412,7 @@ public class GenericGridViewModel<T> : BaseGridViewModel, IGridViewModel, IEntit
         // may not match.
         try
         {
-            JavaScriptViewModel.SetRowSelectionFromOids(selectedOids, autoScrollToSelection);
+            ((dynamic)JavaScriptViewModel).SetRowSelectionFromOids(selectedOids, autoScrollToSelection);
         }
         catch (Exception e)
         {
@@ -483,9 +483,9 @@ public class GenericGridViewModel<T> : BaseGridViewModel, IGridViewModel, IEntit
             logger.DebugFormat("CustomActionCommand: '{0}'", o);
             // A missing or bad Oid leaves oid as Guid.Empty. The action is still raised, so
             // listeners must handle an empty Oid.
-            Guid.TryParse(o.ReadProperty<string>("Oid") ?? "", out var oid);
-            var actionName = o.ReadProperty<string>("ActionName") ?? "";
-            var jToken = o.ReadProperty<object>("Value");
+            Guid.TryParse(RamphastosCommand.ReadProperty<string>(o, "Oid") ?? "", out var oid);
+            var actionName = RamphastosCommand.ReadProperty<string>(o, "ActionName") ?? "";
+            var jToken = RamphastosCommand.ReadProperty<object>(o, "Value");
 
             OnCustomAction(new CustomActionEventHandlerArgs() { Oid = oid, ActionName = actionName, Value = jToken });
         }

@@ -34,7 +34,7 @@ namespace Selratia.Ui.Gridster.Models
         {
             // Every tile starts with an empty view model, so ViewModel is never null after
             // construction.
-            ViewModel = new ColibriEmptyViewModel();
+            ViewModel = new SelratiaEmptyViewModel();
 
             // The prefix keeps the id from starting with a digit, so it can be used as a DOM id.
             Id = "id-" + SequentialGuidCreator.NewGuid();

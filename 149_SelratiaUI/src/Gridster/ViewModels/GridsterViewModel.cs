@@ -228,7 +228,7 @@ namespace Selratia.Ui.Gridster.ViewModels
             // The client script is only present once the view is bound, so calls made earlier are
             // skipped.
             if (this.JavaScriptViewModel != null)
-                this.JavaScriptViewModel.optionsChanged();
+                ((dynamic)this.JavaScriptViewModel).optionsChanged();
         }
 
         [RamphastosCommand()]

@@ -121,7 +121,7 @@ public class HubProductGuessingUiService : IHubProductGuessingService
             foreach (SequentialGroup sequentialGroup in productTemplate.GetOrderedSequentialGroups().Where(i => i.SequentialGroupType == SequentialGroupType.Calculate))
             {
                 Guid[] collectionItemResultOids = sequentialGroup.ParallelTemplateCollection.ColibriCollectionItems
-                    .Where(i => i.ItemType == SelratiaCollectionItemTypeEnum.Result)
+                    .Where(i => i.ItemType == SelratiaCollectionItemTypeEnum.ResultItem)
                     .Select(i => i.ItemOid)
                     .ToArray();
 

@@ -209,7 +209,7 @@ public class PushAndAssignRecipeUiService
                         // Relative hub path to the first assignment step, for example
                         // "collection/{oid}/multicolorassignment/step1?productId=42".
                         assignColorHubPackageViewModel.SelectedElements = $"collection/{collectionOid}/multicolorassignment/step1?productId={product.ProductId}";
-                        await parameters.MainViewModel.SetCurrentViewModelAsync(assignColorHubPackageViewModel, cancellationToken, ticks: 0).ConfigureAwait(false);
+                        await parameters.MainViewModel.SetCurrentViewModelAsync(assignColorHubPackageViewModel, cancellationToken, loadingUpdateDelay: 0).ConfigureAwait(false);
                         return;
                     }
 

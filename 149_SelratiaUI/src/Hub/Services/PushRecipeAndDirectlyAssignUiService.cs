@@ -2,6 +2,7 @@ using Selratia.Domain.Constants;
 using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbModelFragments.Folder;
+using Selratia.Domain.DbModelFragments.SpectralPrediction;
 using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Services;

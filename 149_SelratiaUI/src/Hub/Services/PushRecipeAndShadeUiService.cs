@@ -77,7 +77,7 @@ namespace Selratia.Ui.Hub.Services
             // recipe.
             return
                 (parameters.FolderOid != Guid.Empty
-                || (firstItem is Result || firstItem is Recipe || firstItem is Selratia.Domain.DbModelFragments.Folder.LibraryRecipeDto))
+                || (firstItem is Result || firstItem is Recipe || firstItem is Selratia.Domain.DbModelFragments.SpectralPrediction.LibraryRecipeDto))
             ;
         }
 
@@ -97,7 +97,7 @@ namespace Selratia.Ui.Hub.Services
             async Task<Guid> SelectCollectionDelegate()
             {
                 Guid collectionOid = Guid.Empty;
-                await selectCollectionUiService.SelectCollectionAsync(parameters.ToastProvider, parameters.ModalStackProvider, includeExternalCollection: false, new CollectionSelectedEventHandlerAsync((_, collection) =>
+                await selectCollectionUiService.SelectCollectionAsync(parameters.ToastProvider, parameters.ModalStackProvider, false, new CollectionSelectedEventHandlerAsync((_, collection) =>
                 {
                     collectionOid = collection.Oid;
                     return Task.CompletedTask;
@@ -236,7 +236,7 @@ namespace Selratia.Ui.Hub.Services
                 catch (Exception ex)
                 {
                     logger.Error("Sending recipes to Hub failed.", ex);
-                    toastProvider?.CreateToastr(LiteralsResx.ERROR, LiteralsResx.ERROR, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error, ex);
+                    toastProvider?.CreateToastr(LiteralsResx.ERROR, LiteralsResx.ERROR, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, ex);
                 }
             }, noCancelForLongPushOperations);
             return Task.CompletedTask;
@@ -273,7 +273,7 @@ namespace Selratia.Ui.Hub.Services
                     warning.Description,
                     warning.Name,
                     ToastrTypeEnum.Error,
-                    ToastrMessageTypeEnum.Warning,
+                    ToastrMessageTypeEnum.ToastWarning,
                     null);
             }
         }

@@ -176,7 +176,7 @@ public class PushRecipeToColorHubUiService
                 LiteralsResx.ValidatingRecipes,
                 LiteralsResx.Info,
                 ToastrTypeEnum.Ui,
-                ToastrMessageTypeEnum.Info).ConfigureAwait(false);
+                ToastrMessageTypeEnum.ToastInfo, 1, 0).ConfigureAwait(false);
         }
 
         var (simulated, simulateReason, result) = await simulate().ConfigureAwait(false);
@@ -186,7 +186,7 @@ public class PushRecipeToColorHubUiService
         if (validatingToastrOid != Guid.Empty)
         {
             await parameters.ToastProvider
-                .UpdateToastrProgressAsync(validatingToastrOid, LiteralsResx.COMPLETED, 1d, 1d)
+                .UpdateToastrProgressAsync(validatingToastrOid, LiteralsResx.COMPLETED, 1, 1)
                 .ConfigureAwait(false);
         }
 
@@ -199,7 +199,7 @@ public class PushRecipeToColorHubUiService
                 simulateReason,
                 LiteralsResx.ERROR,
                 ToastrTypeEnum.Ui,
-                ToastrMessageTypeEnum.Error);
+                ToastrMessageTypeEnum.ToastError);
             return CommandResult.CreateFailedCommandResult(simulateReason);
         }
 
@@ -213,7 +213,7 @@ public class PushRecipeToColorHubUiService
                     errorMessage,
                     LiteralsResx.ERROR,
                     ToastrTypeEnum.Ui,
-                    ToastrMessageTypeEnum.Error);
+                    ToastrMessageTypeEnum.ToastError);
             }
 
             // Error messages are joined with a trailing "|" after each, e.g. "a|b|".
@@ -296,7 +296,7 @@ public class PushRecipeToColorHubUiService
                 LiteralsResx.EMPTY,
                 LiteralsResx.Info,
                 ToastrTypeEnum.Ui,
-                ToastrMessageTypeEnum.Info);
+                ToastrMessageTypeEnum.ToastInfo);
             return CommandResult.CreateSuccessCommandResult();
         }
 
@@ -313,7 +313,7 @@ public class PushRecipeToColorHubUiService
                 LiteralsResx.PushSuccessful,
                 LiteralsResx.Success,
                 ToastrTypeEnum.Ui,
-                ToastrMessageTypeEnum.Success);
+                ToastrMessageTypeEnum.ToastSuccess);
 
             return CommandResult.CreateSuccessCommandResult();
         }
@@ -334,7 +334,7 @@ public class PushRecipeToColorHubUiService
                 LiteralsResx.PushFailed,
                 LiteralsResx.ERROR,
                 ToastrTypeEnum.Ui,
-                ToastrMessageTypeEnum.Error);
+                ToastrMessageTypeEnum.ToastError);
             return CommandResult.CreateFailedCommandResult(reason);
         }
 
@@ -344,7 +344,7 @@ public class PushRecipeToColorHubUiService
                 errorMessage,
                 LiteralsResx.ERROR,
                 ToastrTypeEnum.Ui,
-                ToastrMessageTypeEnum.Error);
+                ToastrMessageTypeEnum.ToastError);
         }
 
         return CommandResult.CreateFailedCommandResult(

@@ -145,8 +145,8 @@ namespace Selratia.Ui.Hub.Services
             var type = ToastrTypeEnum.Hmi;
             // Partial success counts as an error toast even though the heading says success.
             var ramphastosType = pushSuccess && !anyExcludedStandards
-                ? ToastrMessageTypeEnum.Success
-                : ToastrMessageTypeEnum.Error;
+                ? ToastrMessageTypeEnum.ToastSuccess
+                : ToastrMessageTypeEnum.ToastError;
             
             parameters.MainViewModel.CurrentViewModel.CreateToastr(
                 toastrMessage,
@@ -172,7 +172,7 @@ namespace Selratia.Ui.Hub.Services
                 {
                     parameters.RamphastosNameExistsMessageBox.Show(
                         LiteralsResx.CollectionNameCannotBeEmpty, "",
-                        MessageBoxButtons.OK);
+                        MessageBoxButtons.Ok);
                     return false;
                 }
 
@@ -184,7 +184,7 @@ namespace Selratia.Ui.Hub.Services
                 if (collectionNameExists)
                 {
                     parameters.RamphastosNameExistsMessageBox.Show(LiteralsResx.CollectionNameExistsInHub, "",
-                        MessageBoxButtons.OK);
+                        MessageBoxButtons.Ok);
                     return false;
                 }
 
@@ -205,12 +205,12 @@ namespace Selratia.Ui.Hub.Services
                     if (pushSuccessful)
                     {
                         parameters.MainViewModel.CurrentViewModel.CreateToastr(LiteralsResx.StandardPushSuccessMessage,
-                            LiteralsResx.StandardPushSuccessTitle, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.Success, null);
+                            LiteralsResx.StandardPushSuccessTitle, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.ToastSuccess, null);
                     }
                     else
                     {
                         parameters.MainViewModel.CurrentViewModel.CreateToastr(LiteralsResx.StandardPushFailedMessage,
-                            LiteralsResx.StandardPushFailedTitle, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.Error,
+                            LiteralsResx.StandardPushFailedTitle, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.ToastError,
                             null);
                     }
                 }
@@ -218,14 +218,14 @@ namespace Selratia.Ui.Hub.Services
                 {
                     logger.Error(badRequestException);
 
-                    parameters.MainViewModel.CurrentViewModel.CreateToastr(badRequestException.Reason, LiteralsResx.StandardPushFailedTitle, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.Error, null);
+                    parameters.MainViewModel.CurrentViewModel.CreateToastr(badRequestException.Reason, LiteralsResx.StandardPushFailedTitle, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.ToastError, null);
                 }
                 catch (Exception exception)
                 {
                     logger.Error(exception);
 
                     parameters.MainViewModel.CurrentViewModel.CreateToastr(LiteralsResx.StandardPushFailedMessage,
-                        LiteralsResx.StandardPushFailedTitle, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.Error,
+                        LiteralsResx.StandardPushFailedTitle, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.ToastError,
                         null);
                 }
 

@@ -119,7 +119,7 @@ namespace Selratia.Ui.Hub.Services
             catch (Exception ex)
             {
                 toastProvider.CreateToastr(LiteralsResx.SomethingWentWrongPleaseContactSupport,
-                    LiteralsResx.ERROR, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.Error, ex);
+                    LiteralsResx.ERROR, ToastrTypeEnum.Hmi, ToastrMessageTypeEnum.ToastError, ex);
                 return false;
             }
         }

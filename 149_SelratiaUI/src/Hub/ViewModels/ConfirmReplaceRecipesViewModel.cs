@@ -14,7 +14,7 @@ using ObriLin.Core.Commands;
 /// Modal dialog that lets the user tick which recipes to replace and hands the ticked oids to a
 /// callback on OK.
 /// </summary>
-public class ConfirmReplaceRecipesViewModel : SelratiaViewModel, IClosableModalDialogViewModel
+public class ConfirmReplaceRecipesViewModel : ColibriViewModel, IClosableModalDialogViewModel
 {
     private string title;
     private List<SelectionModel>? selectionModels;

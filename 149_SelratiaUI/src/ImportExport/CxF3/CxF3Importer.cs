@@ -81,7 +81,7 @@ public class CxF3Importer
             //load and convert samples to a15
             IList<AbstractSample>? samples = await Task.Run(() =>
                 cxf3ToA15Converter.ReadSamples(cxf3, progress,
-                    spectrumCondition: spectrumCondition), ct);
+                    spectrumConditionOverride: spectrumCondition), ct);
 
             // A file that yields no samples counts as a failure. Only the file header fields are
             // logged, because there is no sample to name.
@@ -102,7 +102,7 @@ public class CxF3Importer
                 await libraryUiService.SelectMultipleFromMultipleElementsAsync(
                     libraryUiService.GetModalStackProviderFromRoot(thisViewModel),
                     new ImprovedObservableCollection<AbstractSample>(
-                        samples), onSelectedAsync: async (_, args) =>
+                        samples), openElementEventHandlerAsync: async (_, args) =>
                 {
                     await HandleSamplesAsync(cxF3ImportSettings,
                         standardFolderOid,
@@ -196,7 +196,7 @@ public class CxF3Importer
                     logger.Error(
                         "Sample is null. Cannot import something which is null!");
                     continue;
-                case SAMPLE_TYPE.Substrate:
+                case SAMPLE_TYPE.SUBSTRATE:
                     await HandleSubstratesAsync(substrateFolderOid, cxF3ImportSettings, dryRunActive, abstractSample, progress, ct)
                         .ConfigureAwait(false);
                     break;
@@ -225,7 +225,7 @@ public class CxF3Importer
                 // Every listed legacy or special type is saved as a plain standard. The default
                 // case does the same, so a new enum value still gets imported instead of being
                 // dropped.
-                case SAMPLE_TYPE.Unknown or SAMPLE_TYPE.Standard or SAMPLE_TYPE.Cal_Raw or SAMPLE_TYPE.Cal_Predicted or SAMPLE_TYPE.Cal_Weighted or SAMPLE_TYPE.Stylemaster or SAMPLE_TYPE.Digicol or SAMPLE_TYPE.Ral or SAMPLE_TYPE.NCol_Standard or SAMPLE_TYPE.DigicolEffect or SAMPLE_TYPE.StylemasterEffect:
+                case SAMPLE_TYPE.Unspecified or SAMPLE_TYPE.Standard or SAMPLE_TYPE.Cal_Raw or SAMPLE_TYPE.Cal_Predicted or SAMPLE_TYPE.Cal_Weighted or SAMPLE_TYPE.Stylemaster or SAMPLE_TYPE.Digicol or SAMPLE_TYPE.Ral or SAMPLE_TYPE.NCol_Standard or SAMPLE_TYPE.DigicolEffect or SAMPLE_TYPE.StylemasterEffect:
                     await HandleStandardAsync(standardFolderOid, cxF3ImportSettings, dryRunActive,
                             abstractSample, progress, ct)
                         .ConfigureAwait(false);
@@ -281,13 +281,13 @@ public class CxF3Importer
                     ? await colorQualityRepository.GetOrCreateDefaultTemplateAsync(ct)
                         .ConfigureAwait(false)
                     : (await colorQualityRepository
-                            .GetByOidsAsync([colorQualityTemplateOid], ct: ct)
+                            .GetByOidsAsync([colorQualityTemplateOid], cancellationToken: ct)
                             .ConfigureAwait(false))
                         .FirstOrDefault()!;
 
             ColorQuality colorQuality = cxf3ToA15Converter.ReadColorQuality(cxf3,
                 templateColorQuality, progress,
-                spectrumCondition: spectrumCondition);
+                spectrumConditionOverride: spectrumCondition);
 
             // The result is saved only outside a dry run and only with a target folder. Otherwise
             // it is built and then discarded, which lets a trial run still check the conversion.
@@ -443,7 +443,7 @@ public class CxF3Importer
 
         // Type and folder are set before the dry-run check, so even a trial run leaves the
         // in-memory sample changed to a standard in the target folder.
-        abstractSample.SampleType = SAMPLE_TYPE.Standard;
+        abstractSample.SampleType = (int)SAMPLE_TYPE.Standard;
         abstractSample.FolderOid = standardFolderOid;
 
         if (dryRunActive)

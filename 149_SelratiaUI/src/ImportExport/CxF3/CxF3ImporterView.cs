@@ -1,4 +1,5 @@
 using ObriLin.Core;
+using Selratia.Domain.Interfaces.Code;
 
 namespace Selratia.Ui.ImportExport.CxF3;
 

@@ -53,7 +53,7 @@ public class CxF3ImporterViewModel : ColibriViewModel, IDisposable
     private readonly IProgress<ProgressInformation> progress;
     private int progressUpdateCount;
     private static volatile LockObject lockProgressObject = new();
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource;
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource;
     private Folder? standardTargetFolder;
     private Folder? substrateTargetFolder;
     private Folder? colorQualityTargetFolder;
@@ -97,7 +97,7 @@ public class CxF3ImporterViewModel : ColibriViewModel, IDisposable
         ImportColorQuality = IsColorQualityImportAllowed;
         // The token source is created last in the constructor. Nothing before this line reads the
         // CancellationToken property.
-        colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+        colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
     }
 
     #region Properties
@@ -519,7 +519,7 @@ public class CxF3ImporterViewModel : ColibriViewModel, IDisposable
         // cancellation.
         await SleepService.WaitForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
         await libraryUiService.SelectFolderFromModalLibraryAsync(
-            this, OnStandardTargetFolderSelected, [FolderType.Standard], cancellationToken: CancellationToken).ConfigureAwait(false);
+            this, OnStandardTargetFolderSelected, [FolderType.Standard], null, cancellationToken: CancellationToken).ConfigureAwait(false);
     }
 
     private async Task SelectSubstrateTargetFolderAsync()
@@ -529,7 +529,7 @@ public class CxF3ImporterViewModel : ColibriViewModel, IDisposable
 
         await SleepService.WaitForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
         await libraryUiService.SelectFolderFromModalLibraryAsync(
-            this, OnSubstrateTargetFolderSelected, [FolderType.Backing], cancellationToken: CancellationToken).ConfigureAwait(false);
+            this, OnSubstrateTargetFolderSelected, [FolderType.Backing], null, cancellationToken: CancellationToken).ConfigureAwait(false);
     }
 
     private async Task SelectColorQualityTargetFolderAsync()
@@ -539,7 +539,7 @@ public class CxF3ImporterViewModel : ColibriViewModel, IDisposable
 
         await SleepService.WaitForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
         await libraryUiService.SelectFolderFromModalLibraryAsync(
-            this, OnColorQualityTargetFolderSelected, [FolderType.ColorQuality], cancellationToken: CancellationToken).ConfigureAwait(false);
+            this, OnColorQualityTargetFolderSelected, [FolderType.ColorQuality], null, cancellationToken: CancellationToken).ConfigureAwait(false);
     }
 
     private async Task SelectColorQualityTemplateAsync()
@@ -550,7 +550,7 @@ public class CxF3ImporterViewModel : ColibriViewModel, IDisposable
         await SleepService.WaitForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
         await libraryUiService
             .SelectColorQualityTemplateFromModalLibraryAsync(
-                this, OnColorQualityTemplateSelected, cancellationToken: CancellationToken)
+                this, OnColorQualityTemplateSelected, null, cancellationToken: CancellationToken)
             .ConfigureAwait(false);
     }
 
@@ -776,8 +776,8 @@ public class CxF3ImporterViewModel : ColibriViewModel, IDisposable
                 new(
                     $"{LiteralsResx.ImportingFile.FormatString(tuple.Item1)}",
                     infoType: null,
-                    progress: 0,
-                    current: LogViewModel.CurrentItem,
+                    progressMinimum: 0,
+                    currentProgress: LogViewModel.CurrentItem,
                     tuple.Item2.Resources.ObjectCollection.Length));
 
             bool success;

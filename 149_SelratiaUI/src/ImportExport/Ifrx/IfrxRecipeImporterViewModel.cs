@@ -42,8 +42,8 @@ public class IfrxRecipeImporterViewModel : ColibriViewModel, IDisposable
     private readonly IAppType appType;
     private readonly List<InkFormulation> sourceFiles = new List<InkFormulation>();
     private readonly IWindowsFolderSelectionService windowsFolderSelectionService;
-    private readonly Progress<ProgressInformation> progress;
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource;
+    private readonly IProgress<ProgressInformation> progress;
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource;
 
     public IfrxRecipeImporterViewModel(
         LogViewModel lvm,
@@ -76,7 +76,7 @@ public class IfrxRecipeImporterViewModel : ColibriViewModel, IDisposable
         // Progress raises UpdateProgress on the context it was created on. That is the context
         // running this constructor.
         progress = new Progress<ProgressInformation>(UpdateProgress);
-        colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+        colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
     }
 
     public LogViewModel LogViewModel

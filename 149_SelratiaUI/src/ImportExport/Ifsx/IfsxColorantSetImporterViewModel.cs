@@ -35,7 +35,7 @@ using ObriLin.Core.Node;
 
 namespace Selratia.Ui.ImportExport.Ifsx
 {
-    public class IfsxColorantSetImporterViewModel : SelratiaViewModel, IDisposable
+    public class IfsxColorantSetImporterViewModel : ColibriViewModel, IDisposable
     {
         #region Fields
 
@@ -492,7 +492,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
                 }
                 catch (Exception e)
                 {
-                    ShowErrorAndLogDetails(log, e, location: nameof(SelectTargetFolderCommand));
+                    ShowErrorAndLogDetails(log, e, callerMemberName: nameof(SelectTargetFolderCommand));
                 }
                 finally
                 {
@@ -522,7 +522,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
                 }
                 catch (Exception e)
                 {
-                    ShowErrorAndLogDetails(log, e, location: nameof(SelectColorantSetToUpdateCommand));
+                    ShowErrorAndLogDetails(log, e, callerMemberName: nameof(SelectColorantSetToUpdateCommand));
                 }
                 finally
                 {
@@ -547,7 +547,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
                 }
                 catch (Exception e)
                 {
-                    ShowErrorAndLogDetails(log, e, location: nameof(SelectSubstrateFolderCommand));
+                    ShowErrorAndLogDetails(log, e, callerMemberName: nameof(SelectSubstrateFolderCommand));
                 }
                 finally
                 {
@@ -627,7 +627,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, location: nameof(Init));
+                ShowErrorAndLogDetails(log, e, callerMemberName: nameof(Init));
                 default_ = null;
             }
 
@@ -674,7 +674,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             if (sourceFiles.Count == 0)
             {
                 UpdateProtocol(LiteralsResx.PleaseSelectSourceFile);
-                CreateToastr(LiteralsResx.PleaseSelectSourceFile, SelratiaModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Info, ToastModel.ToastrMessageTypeEnum.Warning);
+                CreateToastr(LiteralsResx.PleaseSelectSourceFile, ColibriModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastWarning);
 
                 return;
             }
@@ -682,7 +682,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             if (sourceFiles.Count > 1)
             {
                 UpdateProtocol(LiteralsResx.PleaseSelectOnlyOneSourceFile);
-                CreateToastr(LiteralsResx.PleaseSelectOnlyOneSourceFile, SelratiaModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Info, ToastModel.ToastrMessageTypeEnum.Warning);
+                CreateToastr(LiteralsResx.PleaseSelectOnlyOneSourceFile, ColibriModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastWarning);
                 return;
             }
 
@@ -711,7 +711,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             if (sourceFiles.Count == 0)
             {
                 UpdateProtocol(LiteralsResx.PleaseSelectSourceFile);
-                CreateToastr(LiteralsResx.PleaseSelectSourceFile, SelratiaModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Info, ToastModel.ToastrMessageTypeEnum.Warning);
+                CreateToastr(LiteralsResx.PleaseSelectSourceFile, ColibriModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastWarning);
                 return false;
             }
 
@@ -720,7 +720,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             if (targetFolder == null && ImportMode != ColorantSetManualUpdate && ImportMode != ColorantSetAutoUpdate)
             {
                 UpdateProtocol(LiteralsResx.PleaseSelectTargetFolder);
-                CreateToastr(LiteralsResx.PleaseSelectTargetFolder, SelratiaModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Info, ToastModel.ToastrMessageTypeEnum.Warning);
+                CreateToastr(LiteralsResx.PleaseSelectTargetFolder, ColibriModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastWarning);
                 return false;
             }
 
@@ -821,17 +821,17 @@ namespace Selratia.Ui.ImportExport.Ifsx
                     newColorantSetFromIfsx, true, true, progress, selratiaCancellationTokenSource.CancellationTokenSource.Token).ConfigureAwait(false);
 
                 UpdateProtocol($"{Environment.NewLine}{LiteralsResx.DONE}");
-                CreateToastr($"{LiteralsResx.Update}: {Environment.NewLine}{SourceFileNames()} {LiteralsResx.DONE}", SelratiaModule.ColorTools.DisplayName,
-                    ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.Info);
+                CreateToastr($"{LiteralsResx.Update}: {Environment.NewLine}{SourceFileNames()} {LiteralsResx.DONE}", ColibriModule.ColorTools.DisplayName,
+                    ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.ToastInfo);
             }
             catch (UserFriendlyException exception)
             {
                 // A user-level failure only shows its reason text as a toast; it is not logged.
-                CreateToastr(exception.Reason, SelratiaModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.Info);
+                CreateToastr(exception.Reason, ColibriModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.ToastInfo);
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, location: nameof(UpdateAsync));
+                ShowErrorAndLogDetails(log, e, callerMemberName: nameof(UpdateAsync));
             }
             finally
             {
@@ -1025,7 +1025,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
                                 {
                                     log.Warn("No default binder defined.");
                                     CreateToastr(LiteralsResx.NO_DEFAULT_BINDER_SPECIFIED, LiteralsResx.ERROR,
-                                        ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.Error);
+                                        ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.ToastError);
                                     return;
                                 }
 
@@ -1043,7 +1043,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
                                 {
                                     log.Warn("Neither default white nor default black defined!");
                                     CreateToastr(LiteralsResx.NeitherDefaultWhiteNorDefaultBlackDefined, LiteralsResx.ERROR,
-                                        ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.Error);
+                                        ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.ToastError);
                                     return;
                                 }
 
@@ -1102,8 +1102,8 @@ namespace Selratia.Ui.ImportExport.Ifsx
                 if (ImportMode.Equals(ColorantSetImport))
                 {
                     UpdateProtocol($"{Environment.NewLine}{LiteralsResx.DONE}");
-                    CreateToastr($"{LiteralsResx.IMPORT}: {Environment.NewLine}{SourceFileNames()} {LiteralsResx.DONE}", SelratiaModule.ColorTools.DisplayName,
-                        ToastModel.ToastrTypeEnum.Info, ToastModel.ToastrMessageTypeEnum.Info);
+                    CreateToastr($"{LiteralsResx.IMPORT}: {Environment.NewLine}{SourceFileNames()} {LiteralsResx.DONE}", ColibriModule.ColorTools.DisplayName,
+                        ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastInfo);
                 }
             }
             catch (OperationCanceledException e)
@@ -1114,7 +1114,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             catch (Exception exception)
             {
                 UpdateProtocol(LiteralsResx.ERROR);
-                ShowErrorAndLogDetails(log, exception, location: nameof(ImportAsync));
+                ShowErrorAndLogDetails(log, exception, callerMemberName: nameof(ImportAsync));
                 LogViewModel.AppendToLog(exception.Message);
             }
             finally
@@ -1365,7 +1365,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, location: nameof(OnIfsxFileLoad));
+                ShowErrorAndLogDetails(log, e, callerMemberName: nameof(OnIfsxFileLoad));
             }
         }
 
@@ -1375,7 +1375,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
         private void OnOperationCanceledException()
         {
             UpdateProtocol(LiteralsResx.ImportCanceled);
-            CreateToastr(LiteralsResx.ImportCanceled, SelratiaModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Info, ToastModel.ToastrMessageTypeEnum.Info);
+            CreateToastr(LiteralsResx.ImportCanceled, ColibriModule.ColorTools.DisplayName, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastInfo);
             selratiaCancellationTokenSource?.RecreateToken();
             CancelButtonDisabled = true;
             AssureCorrectlyEnabledButtons();
@@ -1395,7 +1395,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             if (targetFolder == null)
             {
                 ShowMessage(LiteralsResx.MissingTargetFolder, LiteralsResx.IfsxColorantSetImporter, ToastModel.ToastrTypeEnum.Success,
-                    ToastModel.ToastrMessageTypeEnum.Warning);
+                    ToastModel.ToastrMessageTypeEnum.ToastWarning);
             }
         }
 
@@ -1405,7 +1405,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             if (previewElement is null)
             {
                 ShowMessage(LiteralsResx.MissingColorantSet, LiteralsResx.IfsxColorantSetImporter, ToastModel.ToastrTypeEnum.Success,
-                    ToastModel.ToastrMessageTypeEnum.Warning);
+                    ToastModel.ToastrMessageTypeEnum.ToastWarning);
                 return;
             }
 
@@ -1438,7 +1438,7 @@ namespace Selratia.Ui.ImportExport.Ifsx
             if (substrateFolder == null)
             {
                 ShowMessage(LiteralsResx.MissingSubstrateFolder, LiteralsResx.IfsxColorantSetImporter, ToastModel.ToastrTypeEnum.Success,
-                    ToastModel.ToastrMessageTypeEnum.Warning);
+                    ToastModel.ToastrMessageTypeEnum.ToastWarning);
             }
         }
 

@@ -35,7 +35,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
 {
     private const string Jb5SearchPattern = "*.jb5";
 
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource;
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource;
 
     private readonly IProgress<ProgressInformation> progress;
 
@@ -92,7 +92,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
         // progress reports are posted back to the thread that created this view model.
         progress = new Progress<ProgressInformation>(UpdateProgress);
         sourceFiles = new List<Tuple<string, MemoryStream>>();
-        colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+        colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
     }
 
     /// <inheritdoc />
@@ -181,7 +181,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
             await libraryUiService.SelectColorQualityOrTemplateFromModalLibraryAsync(
                 this,
                 OpenColorQualityOrTemplateHandler,
-                cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
+                null, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
         }
         catch (OperationCanceledException e)
         {
@@ -390,7 +390,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
             this,
             OnTargetFolderSelected,
             [FolderType.ColorQuality],
-            cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
+            null, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
     }
 
     private async Task OnTargetFolderSelected(object sender, FolderSelectedEventArgs folderSelectedEventArgs)
@@ -529,7 +529,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
         // errors. Its title carries the processed-file count.
         var toastrMessage = LiteralsResx.IMPORT + " " + LiteralsResx.DONE;
         var toastrTitle = LiteralsResx.IMPORT + " " + LiteralsResx.DONE + " (" + LiteralsResx.ALL_FILES + ": " + totalNumberOfImportedFiles + ")";
-        CreateToastr(toastrTitle, toastrMessage, ToastModel.ToastrTypeEnum.Success);
+        CreateToastr(toastrTitle, toastrMessage, ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.ToastSuccess);
     }
 
     private async Task<bool> ImportJb5Async(Stream jb5Stream, string jobName, string targetFolderPath)

@@ -53,7 +53,7 @@ public class QtxImporterViewModel: ColibriViewModel, IDisposable
     private readonly IDataBrowserBizService dataBrowserBizService;
     private readonly ISpectrumConditionFactory spectrumConditionFactory;
 
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource;
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource;
 
     private bool loading;
     
@@ -113,7 +113,7 @@ public class QtxImporterViewModel: ColibriViewModel, IDisposable
         // to be built on the UI context for updates to arrive there.
         progress = new Progress<ProgressInformation>(UpdateProgress);
 
-        colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+        colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
 
         var claimsPrincipal = objectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal ?? new ClaimsPrincipal();
         CustomPropertiesImportAllowed = claimsPrincipal.HasColibriPermissions(Permission.EditCustomPropertiesAllowed);
@@ -362,7 +362,7 @@ public class QtxImporterViewModel: ColibriViewModel, IDisposable
 
         await SleepService.WaitForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
 
-        await libraryUiService.SelectFolderFromModalLibraryAsync(this, OnStandardTargetFolderSelected, types: [FolderType.Standard], token: CancellationToken).ConfigureAwait(false);
+        await libraryUiService.SelectFolderFromModalLibraryAsync(this, OnStandardTargetFolderSelected, [FolderType.Standard], null, CancellationToken).ConfigureAwait(false);
     }
 
     /// <summary>
@@ -470,7 +470,7 @@ public class QtxImporterViewModel: ColibriViewModel, IDisposable
         foreach (var sourceFile in sourceFiles)
         {
             LogViewModel.CurrentItem = ++current;
-            UpdateProgress(new ProgressInformation(string.Format(LiteralsResx.ImportingFile, sourceFile.Item1), ProgressInfoType: null, disableDelay: 0, LogViewModel.CurrentItem));
+            UpdateProgress(new ProgressInformation(string.Format(LiteralsResx.ImportingFile, sourceFile.Item1), infoType: null, progressMinimum: 0, LogViewModel.CurrentItem));
             // Files are imported one after another with the same settings and condition. A failure
             // stops the loop, and files already imported stay imported.
             await qtxImporter.ImportAsync(sourceFile.Item2, GetQtxImportSettings(), standardTargetFolderOid, smnxSpectrumConditionViewModel.GetEditedSpectrumCondition(), progress, CancellationToken).ConfigureAwait(false);

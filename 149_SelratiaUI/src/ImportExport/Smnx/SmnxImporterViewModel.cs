@@ -36,7 +36,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 
 namespace Selratia.Ui.ImportExport.Smnx;
 
-public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
+public class SmnxImporterViewModel : ColibriViewModel, IDisposable
 {
     #region Fields
 
@@ -332,7 +332,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.UI, nameof(OnSmnxFileLoadAsync));
+            ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.UI, nameof(OnSmnxFileLoadAsync));
         }
     }
 
@@ -355,7 +355,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.UI,
+            ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.UI,
                 nameof(SelectStandardTargetFolderCommand));
         }
         finally
@@ -375,7 +375,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.UI,
+            ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.UI,
                 nameof(SelectColorQualityTargetFolderCommand));
         }
         finally
@@ -395,7 +395,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.UI,
+            ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.UI,
                 nameof(SelectColorQualityTemplateCommand));
         }
         finally
@@ -432,7 +432,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.UI,
+            ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.UI,
                 nameof(ImportCommand));
         }
         finally
@@ -478,7 +478,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
             .ConfigureAwait(false);
 
         await libraryUiService.SelectFolderFromModalLibraryAsync(this,
-            OnStandardTargetFolderSelected, [FolderType.Standard], cancellationToken: CancellationToken)
+            OnStandardTargetFolderSelected, [FolderType.Standard], null, cancellationToken: CancellationToken)
             .ConfigureAwait(false);
     }
 
@@ -489,7 +489,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
             .ConfigureAwait(false);
 
         await libraryUiService.SelectFolderFromModalLibraryAsync(this,
-            OnColorQualityTargetFolderSelected, [FolderType.ColorQuality], cancellationToken: CancellationToken)
+            OnColorQualityTargetFolderSelected, [FolderType.ColorQuality], null, cancellationToken: CancellationToken)
             .ConfigureAwait(false);
     }
 
@@ -501,7 +501,7 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
             .ConfigureAwait(false);
 
         await libraryUiService.SelectColorQualityTemplateFromModalLibraryAsync(this,
-            OnColorQualityTemplateSelected, cancellationToken: CancellationToken)
+            OnColorQualityTemplateSelected, null, cancellationToken: CancellationToken)
             .ConfigureAwait(false);
     }
 
@@ -761,12 +761,12 @@ public class SmnxImporterViewModel : SelratiaViewModel, IDisposable
     /// run, so nothing is stored.
     /// </summary>
     private SmnxImportSettings GetSmnxImportSettings() => new SmnxImportSettings(
-        performPersisting: !DryRunActive,
+        save: !DryRunActive,
         importCustomProperties: ImportCustomProperties,
         user1Illuminant: StdIlluminant.TryGetFromEnum(User1Illuminant),
         user2Illuminant: StdIlluminant.TryGetFromEnum(User2Illuminant),
         user3Illuminant: StdIlluminant.TryGetFromEnum(User3Illuminant),
-        cultureInfo: CultureInfo.GetCultureInfo(CultureInfoId)
+        cultureInfoToUse: CultureInfo.GetCultureInfo(CultureInfoId)
     );
 
     #region log

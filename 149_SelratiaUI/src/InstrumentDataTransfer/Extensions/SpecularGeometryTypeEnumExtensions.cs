@@ -15,34 +15,34 @@ public static class SpecularGeometryTypeEnumExtensions
    {
       switch (specularGeometryType)
       {
-         case SpecularGeometryTypeEnum.GEOMETRY_D8:
+         case SpecularGeometryTypeEnum.D8:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_D8;
          // D8 with specular included still yields plain D8; the SCI part is kept only by the
          // specular type mapping.
-         case SpecularGeometryTypeEnum.GEOMETRY_D8_SCI:
+         case SpecularGeometryTypeEnum.D8Sci:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_D8;
          // The 8D SCE value also becomes D8, so D8, D8 SCI and 8D SCE cannot be told apart by
          // geometry alone.
-         case SpecularGeometryTypeEnum.GEOMETRY_8D_SCE:
+         case SpecularGeometryTypeEnum.D8Sce:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_D8;
          // The combined SCI/SCE geometry keeps its own value rather than folding into D8.
-         case SpecularGeometryTypeEnum.GEOMETRY_D8_SCI_SCE:
+         case SpecularGeometryTypeEnum.D8SciSce:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_D8_SCI_SCE;
-         case SpecularGeometryTypeEnum.GEOMETRY_45_0:
+         case SpecularGeometryTypeEnum.FortyFiveZero:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_45_0;
-         case SpecularGeometryTypeEnum.GEOMETRY_0_0:
+         case SpecularGeometryTypeEnum.ZeroZero:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_0_0;
-         case SpecularGeometryTypeEnum.GEOMETRY_D0:
+         case SpecularGeometryTypeEnum.DZero:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_D0;
-         case SpecularGeometryTypeEnum.GEOMETRY_MA3_Circular:
+         case SpecularGeometryTypeEnum.Ma3Circular:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_MA3_Circular;
-         case SpecularGeometryTypeEnum.GEOMETRY_MA4_Circular:
+         case SpecularGeometryTypeEnum.Ma4Circular:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_MA4_Circular;
-         case SpecularGeometryTypeEnum.GEOMETRY_MA5_Planar:
+         case SpecularGeometryTypeEnum.Ma5Planar:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_MA5_Planar;
-         case SpecularGeometryTypeEnum.GEOMETRY_MA6_Planar:
+         case SpecularGeometryTypeEnum.Ma6Planar:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_MA6_Planar;
-         case SpecularGeometryTypeEnum.GEOMETRY_TRANSMISSION:
+         case SpecularGeometryTypeEnum.Transmission:
             return ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_TRANSMISSION;
          case SpecularGeometryTypeEnum.NA:
          // Any value not listed, including ones added to the instrument enum later, maps to NA
@@ -60,25 +60,25 @@ public static class SpecularGeometryTypeEnumExtensions
    {
       switch (specularGeometryType)
       {
-         case SpecularGeometryTypeEnum.GEOMETRY_D8_SCI:
-            return ColorQualitySpecularTypeEnum.SCI;
-         case SpecularGeometryTypeEnum.GEOMETRY_8D_SCE:
-            return ColorQualitySpecularTypeEnum.SCE;
-         case SpecularGeometryTypeEnum.GEOMETRY_D0:
-         case SpecularGeometryTypeEnum.GEOMETRY_D8:
-         case SpecularGeometryTypeEnum.GEOMETRY_D8_SCI_SCE:
-         case SpecularGeometryTypeEnum.GEOMETRY_0_0:
-         case SpecularGeometryTypeEnum.GEOMETRY_45_0:
-         case SpecularGeometryTypeEnum.GEOMETRY_TRANSMISSION:
-         case SpecularGeometryTypeEnum.GEOMETRY_MA3_Circular:
-         case SpecularGeometryTypeEnum.GEOMETRY_MA4_Circular:
-         case SpecularGeometryTypeEnum.GEOMETRY_MA5_Planar:
+         case SpecularGeometryTypeEnum.D8Sci:
+            return ColorQualitySpecularTypeEnum.SpIn;
+         case SpecularGeometryTypeEnum.D8Sce:
+            return ColorQualitySpecularTypeEnum.SpEx;
+         case SpecularGeometryTypeEnum.DZero:
+         case SpecularGeometryTypeEnum.D8:
+         case SpecularGeometryTypeEnum.D8SciSce:
+         case SpecularGeometryTypeEnum.ZeroZero:
+         case SpecularGeometryTypeEnum.FortyFiveZero:
+         case SpecularGeometryTypeEnum.Transmission:
+         case SpecularGeometryTypeEnum.Ma3Circular:
+         case SpecularGeometryTypeEnum.Ma4Circular:
+         case SpecularGeometryTypeEnum.Ma5Planar:
          case SpecularGeometryTypeEnum.NA:
-         case SpecularGeometryTypeEnum.GEOMETRY_MA6_Planar:
+         case SpecularGeometryTypeEnum.Ma6Planar:
          // Unlisted values fall through to Unknown as well, so a new SCI or SCE geometry needs its
          // own case here.
          default:
-            return ColorQualitySpecularTypeEnum.Unknown;
+            return ColorQualitySpecularTypeEnum.Na;
       }
    }
 }

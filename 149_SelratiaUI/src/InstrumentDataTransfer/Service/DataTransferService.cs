@@ -136,7 +136,7 @@ public class DataTransferService : IDataTransferService
         var jmd = jobMeasurementDataFactory.CreateSingle(standardAndJobDetailsDto.Spectrum, colorQualitySpecularType, colorQualityGeometryType,
             ColorQualitySpectrumOriginType.Measured, instrumentType, serialNumber, aperture, colorQualityFilterType, standardAndJobDetailsDto.Gloss, null, null,
             standardAndJobDetailsDto.MeasurementParameters.BandpassCorrectedState.ConvertToSpecify().ConvertToSpectrometer().ConvertToColorQuality());
-        var jobMeasurement = jobMeasurementFactory.Create(jmd, null, null, null, MeasurementClassification.STANDARD, null, null, null, creationTime, modifiedTime,
+        var jobMeasurement = jobMeasurementFactory.Create(jmd, null, null, null, MeasurementClassification.Standard, null, null, null, creationTime, modifiedTime,
             null, null, [], [], null);
 
         // The color preview is computed for the job's default condition before the standard
@@ -167,7 +167,7 @@ public class DataTransferService : IDataTransferService
             var jobMeasurementData = jobMeasurementDataFactory.CreateSingle(batch.Spectrum, colorQualitySpecularType, colorQualityGeometryType,
                 ColorQualitySpectrumOriginType.Measured, batch.MeasurementParameters.InstrumentType, serialNumber, aperture, colorQualityFilterType, batch.Gloss, null, null,
                 batch.MeasurementParameters.BandpassCorrectedState.ConvertToSpecify().ConvertToSpectrometer().ConvertToColorQuality());
-            var sampleMeasurement = jobMeasurementFactory.Create(jobMeasurementData, null, null, null, MeasurementClassification.SAMPLE, null, null, null, creationTime, modifiedTime,
+            var sampleMeasurement = jobMeasurementFactory.Create(jobMeasurementData, null, null, null, MeasurementClassification.Sample, null, null, null, creationTime, modifiedTime,
                 null, null, [], [], null);
             await jobMeasurementRepository.SaveAsync(sampleMeasurement, ct);
             
@@ -185,7 +185,7 @@ public class DataTransferService : IDataTransferService
             
             // The repository is passed so the job can look up or replace an existing sequence
             // while the sequence is added.
-            job.AddOrReplaceNewSequence(colorQualityRepository, sampleSequence);
+            job.AddOrReplaceNewSequence(colorQualityRepository, sampleSequence, null);
         }
         
         // Called after all sequences are added and before the single save of the job.
@@ -252,62 +252,62 @@ public class DataTransferService : IDataTransferService
         {
             if (specularGeometryType.GetGeometryType().DefaultSpecularTypeClass == SpecularType.SPIN)
             {
-                return SpecularGeometryTypeEnum.SpecularGeometryTypeD8Spin;
+                return SpecularGeometryTypeEnum.D8Sci;
             }
            
             if (specularGeometryType.GetGeometryType().DefaultSpecularTypeClass == SpecularType.SPEX)
             {
-                return SpecularGeometryTypeEnum.SpecularGeometryTypeD8SPEX;
+                return SpecularGeometryTypeEnum.D8Sce;
             }
             
             // A D8 geometry whose default class is neither SPIN nor SPEX still maps to the D8SPIN
             // value.
-            return SpecularGeometryTypeEnum.SpecularGeometryTypeD8SPIN;
+            return SpecularGeometryTypeEnum.D8Sci;
         }
 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_45_0.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryType45_0;
+            return SpecularGeometryTypeEnum.FortyFiveZero;
         }
 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_D8_SCI_SCE.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryTypeD8Both;
+            return SpecularGeometryTypeEnum.D8SciSce;
         }
 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_0_0.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryType0_0;
+            return SpecularGeometryTypeEnum.ZeroZero;
         }
 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_D0.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryTypeD0;
+            return SpecularGeometryTypeEnum.DZero;
         }
 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_TRANSMISSION.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryTypeTance;
+            return SpecularGeometryTypeEnum.Transmission;
         }
 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_MA3_Circular.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryTypeMa3_Circular;
+            return SpecularGeometryTypeEnum.Ma3Circular;
         }
 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_MA4_Circular.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryTypeMa4_Circular;
+            return SpecularGeometryTypeEnum.Ma4Circular;
         }
                 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_MA5_Planar.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryTypeMa5_Planar;
+            return SpecularGeometryTypeEnum.Ma5Planar;
         }
                 
         if (specularGeometryType.GetGeometryType().Code == ColorQualitySpecularGeometryType.ColorQualityGeometryType.GEOMETRY_MA6_Planar.Code)
         {
-            return SpecularGeometryTypeEnum.SpecularGeometryTypeMa6_Planar;
+            return SpecularGeometryTypeEnum.Ma6Planar;
         }
                 
         return SpecularGeometryTypeEnum.Unknown;

@@ -18,7 +18,7 @@ namespace Selratia.Ui.InstrumentDataTransfer.ViewModels
   /// Shows the standards stored on the instrument as one root folder. Users select files in it and
   /// delete them.
   /// </summary>
-  public class DataTransferDeviceViewModel : SelratiaViewModel
+  public class DataTransferDeviceViewModel : ColibriViewModel
   {
     private readonly IColibriLogger logger;
     private readonly IUploadDownloadDataService uploadDownloadDataService;
@@ -132,15 +132,15 @@ namespace Selratia.Ui.InstrumentDataTransfer.ViewModels
       }
     }
 
-    private SelratiaModule? selratiaModule;
+    private ColibriModule? selratiaModule;
 
-    public SelratiaModule? SelratiaModule
+    public ColibriModule? ColibriModule
     {
       get => selratiaModule;
       private set => SetValue(ref selratiaModule, value);
     }
 
-    public SelratiaModule.SelratiaModuleEnum SelratiaModuleEnum => SelratiaModule?.EnumValue ?? SelratiaModule.SelratiaModuleEnum.Maintenance;
+    public ColibriModule.ColibriModuleEnum ColibriModuleEnum => ColibriModule?.EnumValue ?? ColibriModule.ColibriModuleEnum.Maintenance;
 
     private DeviceNode? selectedFolder;
 
@@ -198,12 +198,12 @@ namespace Selratia.Ui.InstrumentDataTransfer.ViewModels
         {
           ClearSelection();
           await InitWithDataFromDeviceAsync().ConfigureAwait(false);
-          ShowMessage(LiteralsResx.DELETE_SUCCESSFUL, LiteralsResx.Success, ToastModel.ToastrTypeEnum.Info);
+          ShowMessage(LiteralsResx.DELETE_SUCCESSFUL, LiteralsResx.Success, ToastModel.ToastrTypeEnum.Information);
         }
       }
       catch (Exception exception)
       {
-        ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.Maintenance, nameof(Delete));
+        ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.Maintenance, nameof(Delete));
       }
       finally
       {
@@ -258,7 +258,7 @@ namespace Selratia.Ui.InstrumentDataTransfer.ViewModels
         };
 
         WatchPropertyChanges = false;
-        SelratiaModule = SelratiaModule.General;
+        ColibriModule = ColibriModule.General;
         // SelectedOids is computed from Children, so it needs its own notification after Children
         // is replaced.
         OnPropertyChanged(nameof(SelectedOids));

@@ -12,7 +12,7 @@ namespace Selratia.Ui.InstrumentDataTransfer.ViewModels
   /// Library side of the transfer screen. It wraps a LibraryViewModel limited to standards and
   /// color quality folders.
   /// </summary>
-  public class DataTransferLibraryViewModel : SelratiaViewModel
+  public class DataTransferLibraryViewModel : ColibriViewModel
   {
     private LibraryViewModel libraryViewModel;
 
@@ -39,7 +39,7 @@ namespace Selratia.Ui.InstrumentDataTransfer.ViewModels
     public async Task InitAsync(CancellationToken cancellationToken = default)
     {
       await LibraryViewModel.InitAsync(false, cancellationToken).ConfigureAwait(false);
-      await LibraryViewModel.SetSelratiaModuleAndFolderTypesAsync(SelratiaModule.AllModules, [FolderType.Standard, FolderType.ColorQuality]);
+      await LibraryViewModel.SetColibriModuleAndFolderTypesAsync(ColibriModule.AllModules, [FolderType.Standard, FolderType.ColorQuality]);
       LibraryViewModel.IsDetailViewVisible = false;
       LibraryViewModel.ShowNamingTextBoxForSaveAs = false;
       LibraryViewModel.ShowSpecificAdvancedSearch = false;

@@ -114,7 +114,7 @@ public class DataTransferViewModel : ColibriViewModel, IUploadDownloadDataProvid
                     {
                         // Only Standard and ColorQualityFactoryBatch folders take data; for any
                         // other folder type nothing is saved and the success toast is still shown.
-                        if (selectedFolder.FolderType == FolderType.FolderTypeEnum.Standard)
+                        if (selectedFolder.FolderType == FolderType.FolderTypeEnum.StandardId)
                         {
                             var standard =
                                 await uploadDownloadDataService.DownloadStandardAsync(selectedNode.Oid.ToString(), selectedNode.Name, RamphastosCancellationToken);
@@ -238,7 +238,7 @@ public class DataTransferViewModel : ColibriViewModel, IUploadDownloadDataProvid
             
             // The instrument accepts only standards; batch and other folder types are refused
             // before any upload.
-            if (selectedFolder.FolderType != FolderType.FolderTypeEnum.Standard)
+            if (selectedFolder.FolderType != FolderType.FolderTypeEnum.StandardId)
             {
                 this.ShowMessage(LiteralsResx.ONLY_STANDARDS_CAN_BE_MOVED_TO_THE_INSTRUMENT, LiteralsResx.WARNING,
                     ToastModel.ToastrTypeEnum.Temporary);

@@ -97,7 +97,7 @@ public class LibraryUiService : ILibraryUiService
         if (element == null)
         {
             parameters.ShowMessage(LiteralsResx.NoElementSelected,
-                LiteralsResx.Library, ToastrTypeEnum.None, ToastrMessageTypeEnum.Warning);
+                LiteralsResx.Library, ToastrTypeEnum.None, ToastrMessageTypeEnum.ToastWarning);
             return new CommandResult(false, LiteralsResx.NoElementSelected);
         }
 
@@ -213,7 +213,7 @@ public class LibraryUiService : ILibraryUiService
         Check.ArgumentNullCheck(modalStackProvider, nameof(modalStackProvider),
             nameof(SelectFromMultipleElementsAsync));
         var modalDataViewModel = objectFactory.Create<DataViewModel>();
-        await modalDataViewModel.SetDataAsync(samples).ConfigureAwait(false);
+        await modalDataViewModel.SetDataAsync(samples, null, null).ConfigureAwait(false);
         // Subscribed so that opening an element inside the dialog reaches the caller; both the
         // confirm and cancel paths unsubscribe it.
         modalDataViewModel.OpenElement += openElementEventHandlerAsync;
@@ -1021,7 +1021,7 @@ public class LibraryUiService : ILibraryUiService
     {
         modalLibraryViewModel.IsDetailViewVisible = false;
         await modalLibraryViewModel
-            .SetSelratiaModuleAndFolderTypesAsync(SelratiaModule.AllModules, folderTypes).ConfigureAwait(false);
+            .SetColibriModuleAndFolderTypesAsync(ColibriModule.AllModules, folderTypes).ConfigureAwait(false);
     }
 
     /// <summary>
@@ -1118,7 +1118,7 @@ public class LibraryUiService : ILibraryUiService
             log.Debug(
                 "The selected folder is a root folder. You may not select them because they don't exist on the database.");
             modalLibraryViewModel.ShowMessage(LiteralsResx.NOT_ROOT_FOLDER,
-                LiteralsResx.Library, ToastrTypeEnum.None, ToastrMessageTypeEnum.Warning);
+                LiteralsResx.Library, ToastrTypeEnum.None, ToastrMessageTypeEnum.ToastWarning);
             return false;
         }
 
@@ -1143,7 +1143,7 @@ public class LibraryUiService : ILibraryUiService
         {
             log.Debug("No element name");
             modalLibraryViewModel.ShowMessage(LiteralsResx.PleaseEnterAName,
-                LiteralsResx.Library, ToastrTypeEnum.None, ToastrMessageTypeEnum.Warning);
+                LiteralsResx.Library, ToastrTypeEnum.None, ToastrMessageTypeEnum.ToastWarning);
             return false;
         }
 
@@ -1182,7 +1182,7 @@ public class LibraryUiService : ILibraryUiService
             }
 
             modalLibraryViewModel.CreateToastr(LiteralsResx.PleaseSelectOnlyOneElement,
-                LiteralsResx.WARNING, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Warning);
+                LiteralsResx.WARNING, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastWarning);
 
             log.Debug("Selection not equal to one element. Not allowed.");
 
@@ -1261,7 +1261,7 @@ public class LibraryUiService : ILibraryUiService
     /// </summary>
     public async Task<ModalViewModel?> SelectFolderAndNameForItemFromModalLibraryAsync(
         RamphastosViewModel thisViewModel, OpenFolderEventHandlerAsync openFolderEventHandlerAsync,
-        IReadOnlyCollection<FolderType> folderTypes, SelratiaModule selratiaModule, Guid? folderOid,
+        IReadOnlyCollection<FolderType> folderTypes, ColibriModule selratiaModule, Guid? folderOid,
         string nameSuggestion, Action? cancelAction,
         DoesItemWithThisNameAlreadyExistInFolderAsyncDelegate doesItemWithThisNameAlreadyExistInFolderAsyncDelegate, CancellationToken cancellationToken)
     {
@@ -1322,7 +1322,7 @@ public class LibraryUiService : ILibraryUiService
             {
                 log.Debug("Element already exists in selected folder");
                 modalLibraryViewModel.ShowMessage(LiteralsResx.NameAlreadyExists,
-                    LiteralsResx.Library, ToastrTypeEnum.None, ToastrMessageTypeEnum.Warning);
+                    LiteralsResx.Library, ToastrTypeEnum.None, ToastrMessageTypeEnum.ToastWarning);
                 return false;
             }
 

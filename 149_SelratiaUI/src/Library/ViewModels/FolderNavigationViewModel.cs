@@ -212,7 +212,7 @@ IDisposable
         try
         {
             InitContextMenu();
-            JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuItems);
+            ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuItems);
         }
         catch(Exception e)
         {
@@ -424,7 +424,7 @@ IDisposable
                     // children yet.
                     SyncFoldersLoadedFromSettings(folders);
 
-                    JavaScriptViewModel.OpenFoldersFromSettings(filteredFolders);
+                    ((dynamic)JavaScriptViewModel).OpenFoldersFromSettings(filteredFolders);
                 }
                 catch(Exception e)
                 {
@@ -584,12 +584,12 @@ IDisposable
             if(!commandResult.Success)
             {
                 CreateToastr(commandResult.Message, LiteralsResx.WARNING,
-                    ToastModel.ToastrTypeEnum.Default, ToastModel.ToastrMessageTypeEnum.Warning, null);
+                    ToastModel.ToastrTypeEnum.ToastColibri, ToastModel.ToastrMessageTypeEnum.ToastWarning, null);
             }
             else
             {
                 CreateToastr(command.DisplayName, LiteralsResx.Success,
-                    ToastModel.ToastrTypeEnum.Default, ToastModel.ToastrMessageTypeEnum.Success, null);
+                    ToastModel.ToastrTypeEnum.ToastColibri, ToastModel.ToastrMessageTypeEnum.ToastSuccess, null);
             }
         }
         catch(Exception ex)
@@ -633,12 +633,12 @@ IDisposable
             if(!commandResult.Success)
             {
                 CreateToastr(commandResult.Message, LiteralsResx.WARNING,
-                    ToastModel.ToastrTypeEnum.Default, ToastModel.ToastrMessageTypeEnum.Warning, null);
+                    ToastModel.ToastrTypeEnum.ToastColibri, ToastModel.ToastrMessageTypeEnum.ToastWarning, null);
             }
             else
             {
                 CreateToastr(command.DisplayName, LiteralsResx.Success,
-                    ToastModel.ToastrTypeEnum.Default, ToastModel.ToastrMessageTypeEnum.Success, null);
+                    ToastModel.ToastrTypeEnum.ToastColibri, ToastModel.ToastrMessageTypeEnum.ToastSuccess, null);
             }
 
             // The exported file is handed over by the main view model after the command ran, also

@@ -15,7 +15,7 @@ namespace Selratia.Ui.Library.ViewModels;
 /// Hosts the quick search beside the folder trees and keeps the two in step: a folder pick sets the
 /// search type, and the search settings panel state is pushed to the trees.
 /// </summary>
-public class LibraryBrowseViewModel : SelratiaViewModel, IMeasurementReceiver, IDisposable
+public class LibraryBrowseViewModel : ColibriViewModel, IMeasurementReceiver, IDisposable
 {
     private QuickSearchViewModel quickSearchViewModel;
     public QuickSearchViewModel QuickSearchViewModel { 

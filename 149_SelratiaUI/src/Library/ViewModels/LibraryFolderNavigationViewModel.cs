@@ -92,36 +92,36 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
 
     public bool QuickSearchAllowed => objectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.QuickSearchAllowed);
 
-    public string ColorSpecModuleName => whiteLabelService.ModuleName(SelratiaModule.ColorSpec);
-    public string ColorMatchModuleName => whiteLabelService.ModuleName(SelratiaModule.ColorMatch);
-    public string ColorQualityModuleName => whiteLabelService.ModuleName(SelratiaModule.ColorQuality);
-    public string ColorTintModuleName => whiteLabelService.ModuleName(SelratiaModule.ColorTint);
+    public string ColorSpecModuleName => whiteLabelService.ModuleName(ColibriModule.ColorSpec);
+    public string ColorMatchModuleName => whiteLabelService.ModuleName(ColibriModule.ColorMatch);
+    public string ColorQualityModuleName => whiteLabelService.ModuleName(ColibriModule.ColorQuality);
+    public string ColorTintModuleName => whiteLabelService.ModuleName(ColibriModule.ColorTint);
         
     /// <summary>
     /// Stores the module and folder types first so the rebuild below uses them; existing trees are
     /// updated in place, then all trees are rebuilt anyway. A null collection is passed through
     /// unchanged to every tree.
     /// </summary>
-    public async Task SetAllowedFolderTypesAsync(SelratiaModule newSelratiaModule, IReadOnlyCollection<FolderType> value = null)
+    public async Task SetAllowedFolderTypesAsync(ColibriModule newSelratiaModule, IReadOnlyCollection<FolderType> value = null)
     {
         RamphastosCancellationToken.ThrowIfCancellationRequested();
-        SelratiaModule = newSelratiaModule;
+        ColibriModule = newSelratiaModule;
         folderTypes = value;
 
         if (colorSpecFolderNavigationViewModel != null)
-            await colorSpecFolderNavigationViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.ColorSpec, value).ConfigureAwait(false);
+            await colorSpecFolderNavigationViewModel.SetModuleAndFolderTypeAsync(ColibriModule.ColorSpec, value).ConfigureAwait(false);
             
         if (colorMatchFolderNavigationViewModel != null)
-            await colorMatchFolderNavigationViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.ColorMatch, value).ConfigureAwait(false);
+            await colorMatchFolderNavigationViewModel.SetModuleAndFolderTypeAsync(ColibriModule.ColorMatch, value).ConfigureAwait(false);
             
         if (colorQualityFolderNavigationViewModel != null)
-            await colorQualityFolderNavigationViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.ColorQuality, value).ConfigureAwait(false);
+            await colorQualityFolderNavigationViewModel.SetModuleAndFolderTypeAsync(ColibriModule.ColorQuality, value).ConfigureAwait(false);
                         
         if (colorTintFolderNavigationViewModel != null)
-            await colorTintFolderNavigationViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.ColorTint, value).ConfigureAwait(false);
+            await colorTintFolderNavigationViewModel.SetModuleAndFolderTypeAsync(ColibriModule.ColorTint, value).ConfigureAwait(false);
             
         if (generalFolderNavigationViewModel != null)
-            await generalFolderNavigationViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.General, value).ConfigureAwait(false);
+            await generalFolderNavigationViewModel.SetModuleAndFolderTypeAsync(ColibriModule.General, value).ConfigureAwait(false);
 
         await UpdateAfterModuleChangedAsync().ConfigureAwait(false);
     }
@@ -156,14 +156,14 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
         private set => SetValue (ref generalVisible, value, nameof(GeneralVisible));
     }
 
-    private SelratiaModule selratiaModule;
+    private ColibriModule selratiaModule;
     /// <summary>
     /// Serialized for the session only, so a restored session rebuilds the same module's trees.
     /// </summary>
     [JsonProperty, RamphastosSerializeSessionOnly]
-    public SelratiaModule SelratiaModule { 
+    public ColibriModule ColibriModule { 
         get => selratiaModule;
-        private set => SetValue (ref selratiaModule, value, nameof(SelratiaModule));
+        private set => SetValue (ref selratiaModule, value, nameof(ColibriModule));
     }
 
     private IReadOnlyCollection<FolderType> folderTypes;
@@ -209,7 +209,7 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
         FolderNavigationViewModel previouslyViewModelWithSelectedFolder = null;
         FolderNavigationViewModel newViewModelWithSelectedFolder = null;
 
-        if (selratiaModule == SelratiaModule.AllModules || selratiaModule == SelratiaModule.ColorSpec)
+        if (selratiaModule == ColibriModule.AllModules || selratiaModule == ColibriModule.ColorSpec)
         {
             var tmpViewModel = objectFactory.Create<FolderNavigationViewModel>();
               
@@ -222,7 +222,7 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
             }
             // Loaded and hooked before being assigned, so the public property never exposes a
             // half-initialised tree.
-            await tmpViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.ColorSpec, folderTypes).ConfigureAwait(false);
+            await tmpViewModel.SetModuleAndFolderTypeAsync(ColibriModule.ColorSpec, folderTypes).ConfigureAwait(false);
             tmpViewModel.SelectFolderChanged += OnSelectedFolderChangedAsync;
             tmpViewModel.ShowFolderIcon = true;
             // The setter also moves the loading listener onto the new tree.
@@ -230,7 +230,7 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
             ColorSpecVisible = ColorSpecFolderNavigationViewModel.Visible;
         }
                     
-        if (selratiaModule == SelratiaModule.AllModules || selratiaModule == SelratiaModule.ColorMatch)
+        if (selratiaModule == ColibriModule.AllModules || selratiaModule == ColibriModule.ColorMatch)
         {
             var tmpViewModel = objectFactory.Create<FolderNavigationViewModel>();
               
@@ -240,14 +240,14 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
                 newViewModelWithSelectedFolder = tmpViewModel;
             }
 
-            await tmpViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.ColorMatch, folderTypes).ConfigureAwait(false);
+            await tmpViewModel.SetModuleAndFolderTypeAsync(ColibriModule.ColorMatch, folderTypes).ConfigureAwait(false);
             tmpViewModel.SelectFolderChanged += OnSelectedFolderChangedAsync;
             tmpViewModel.ShowFolderIcon = true;
             ColorMatchFolderNavigationViewModel = tmpViewModel;
             ColorMatchVisible = ColorMatchFolderNavigationViewModel.Visible;
         }
             
-        if (selratiaModule == SelratiaModule.AllModules || selratiaModule == SelratiaModule.ColorQuality)
+        if (selratiaModule == ColibriModule.AllModules || selratiaModule == ColibriModule.ColorQuality)
         {
             var tmpViewModel = objectFactory.Create<FolderNavigationViewModel>();
               
@@ -257,14 +257,14 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
                 newViewModelWithSelectedFolder = tmpViewModel;
             }
 
-            await tmpViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.ColorQuality, folderTypes).ConfigureAwait(false);
+            await tmpViewModel.SetModuleAndFolderTypeAsync(ColibriModule.ColorQuality, folderTypes).ConfigureAwait(false);
             tmpViewModel.SelectFolderChanged += OnSelectedFolderChangedAsync;
             tmpViewModel.ShowFolderIcon = true; 
             ColorQualityFolderNavigationViewModel = tmpViewModel;
             ColorQualityVisible = ColorQualityFolderNavigationViewModel.Visible;
         }
             
-        if (selratiaModule == SelratiaModule.AllModules || selratiaModule == SelratiaModule.ColorTint)
+        if (selratiaModule == ColibriModule.AllModules || selratiaModule == ColibriModule.ColorTint)
         {
             var tmpViewModel = objectFactory.Create<FolderNavigationViewModel>();
               
@@ -273,14 +273,14 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
                 previouslyViewModelWithSelectedFolder = ColorTintFolderNavigationViewModel;
                 newViewModelWithSelectedFolder = tmpViewModel;
             }
-            await tmpViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.ColorTint, folderTypes).ConfigureAwait(false);
+            await tmpViewModel.SetModuleAndFolderTypeAsync(ColibriModule.ColorTint, folderTypes).ConfigureAwait(false);
             tmpViewModel.SelectFolderChanged += OnSelectedFolderChangedAsync;
             tmpViewModel.ShowFolderIcon = true;
             ColorTintFolderNavigationViewModel = tmpViewModel;
             ColorTintVisible = ColorTintFolderNavigationViewModel.Visible;
         }
             
-        if (selratiaModule == SelratiaModule.AllModules || selratiaModule == SelratiaModule.General)
+        if (selratiaModule == ColibriModule.AllModules || selratiaModule == ColibriModule.General)
         {
             var tmpViewModel = objectFactory.Create<FolderNavigationViewModel>();
               
@@ -289,7 +289,7 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
                 previouslyViewModelWithSelectedFolder = GeneralFolderNavigationViewModel;
                 newViewModelWithSelectedFolder = tmpViewModel;
             }
-            await tmpViewModel.SetModuleAndFolderTypeAsync(SelratiaModule.General, folderTypes).ConfigureAwait(false);
+            await tmpViewModel.SetModuleAndFolderTypeAsync(ColibriModule.General, folderTypes).ConfigureAwait(false);
             tmpViewModel.SelectFolderChanged += OnSelectedFolderChangedAsync;
             tmpViewModel.ShowFolderIcon = true;
             GeneralFolderNavigationViewModel = tmpViewModel;
@@ -319,19 +319,19 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
             return;
         }
 
-        if (colorSpecFolderNavigationViewModel != null && e.SelratiaModule != SelratiaModule.ColorSpec)
+        if (colorSpecFolderNavigationViewModel != null && e.ColibriModule != ColibriModule.ColorSpec)
             colorSpecFolderNavigationViewModel.SelectedFolder = null;
             
-        if (colorMatchFolderNavigationViewModel != null && e.SelratiaModule != SelratiaModule.ColorMatch)
+        if (colorMatchFolderNavigationViewModel != null && e.ColibriModule != ColibriModule.ColorMatch)
             colorMatchFolderNavigationViewModel.SelectedFolder = null;
             
-        if (colorTintFolderNavigationViewModel != null && e.SelratiaModule != SelratiaModule.ColorTint)
+        if (colorTintFolderNavigationViewModel != null && e.ColibriModule != ColibriModule.ColorTint)
             colorTintFolderNavigationViewModel.SelectedFolder = null;
             
-        if (generalFolderNavigationViewModel != null && e.SelratiaModule != SelratiaModule.General)
+        if (generalFolderNavigationViewModel != null && e.ColibriModule != ColibriModule.General)
             generalFolderNavigationViewModel.SelectedFolder = null;
             
-        if (colorQualityFolderNavigationViewModel != null && e.SelratiaModule != SelratiaModule.ColorQuality)
+        if (colorQualityFolderNavigationViewModel != null && e.ColibriModule != ColibriModule.ColorQuality)
             colorQualityFolderNavigationViewModel.SelectedFolder = null;
             
         // Checked for null because nobody may have subscribed; the clearing above still happens
@@ -433,11 +433,11 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
         var selratiaModule = Selratia.Domain.Constants.FolderModuleType.FromFolderType (folderType);
         FolderNavigationViewModel result = selratiaModule.EnumValue switch
         {
-            SelratiaModule.SelratiaModuleEnum.ColorSpec => ColorSpecFolderNavigationViewModel,
-            SelratiaModule.SelratiaModuleEnum.ColorMatch => ColorMatchFolderNavigationViewModel,
-            SelratiaModule.SelratiaModuleEnum.ColorQuality => ColorQualityFolderNavigationViewModel,
-            SelratiaModule.SelratiaModuleEnum.ColorTint => ColorTintFolderNavigationViewModel,
-            SelratiaModule.SelratiaModuleEnum.General => GeneralFolderNavigationViewModel,
+            ColibriModule.ColibriModuleEnum.ColorSpec => ColorSpecFolderNavigationViewModel,
+            ColibriModule.ColibriModuleEnum.ColorMatch => ColorMatchFolderNavigationViewModel,
+            ColibriModule.ColibriModuleEnum.ColorQuality => ColorQualityFolderNavigationViewModel,
+            ColibriModule.ColibriModuleEnum.ColorTint => ColorTintFolderNavigationViewModel,
+            ColibriModule.ColibriModuleEnum.General => GeneralFolderNavigationViewModel,
             _ => throw new ArgumentOutOfRangeException("selratiaModule1", selratiaModule, @"Unsupported module")
         };
 

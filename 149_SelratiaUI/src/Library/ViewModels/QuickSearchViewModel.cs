@@ -21,7 +21,7 @@ using ObriLin.Core.Serialization;
 
 namespace Selratia.Ui.Library.ViewModels;
 
-public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
+public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
 {
     private readonly IColibriLogger log;
     private readonly ISearchService searchService;
@@ -168,7 +168,7 @@ public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
             }
             catch (Exception exc)
             {
-                ShowErrorAndLogDetails(log, exc, SelratiaModule.SelratiaModuleEnum.WebApp);
+                ShowErrorAndLogDetails(log, exc, ColibriModule.ColibriModuleEnum.WebApp);
             }
         }
     }
@@ -187,7 +187,7 @@ public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
             }
             catch (Exception exc)
             {
-                ShowErrorAndLogDetails(log, exc, SelratiaModule.SelratiaModuleEnum.WebApp);
+                ShowErrorAndLogDetails(log, exc, ColibriModule.ColibriModuleEnum.WebApp);
             }
 
             // Changing the search type can change every per-category flag, so all related bindings
@@ -357,7 +357,7 @@ public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
         }
         catch (Exception exc)
         {
-            ShowErrorAndLogDetails(log, exc, SelratiaModule.SelratiaModuleEnum.WebApp);
+            ShowErrorAndLogDetails(log, exc, ColibriModule.ColibriModuleEnum.WebApp);
         }
     }
 
@@ -421,7 +421,7 @@ public class QuickSearchViewModel : SelratiaViewModel, IMeasurementReceiver
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(log, ex, SelratiaModule.SelratiaModuleEnum.WebApp);
+            ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.WebApp);
         }
     }, nameof(SearchCommand));
 

@@ -9,7 +9,7 @@ using ObriLin.Core.Commands;
 
 namespace Selratia.Ui.Library.ViewModels;
 
-public class SelectCollectionViewModel : SelratiaViewModel, IModalSubmitDialogViewModel
+public class SelectCollectionViewModel : ColibriViewModel, IModalSubmitDialogViewModel
 {
     private readonly IColibriLogger logger;
     private readonly IHubCollectionService hubCollectionService;
@@ -66,7 +66,7 @@ public class SelectCollectionViewModel : SelratiaViewModel, IModalSubmitDialogVi
         }
         catch (Exception exc)
         {
-            ShowErrorAndLogDetails(logger, exc, SelratiaModule.SelratiaModuleEnum.WebApp);
+            ShowErrorAndLogDetails(logger, exc, ColibriModule.ColibriModuleEnum.WebApp);
         }
     }
 
@@ -103,7 +103,7 @@ public class SelectCollectionViewModel : SelratiaViewModel, IModalSubmitDialogVi
         }
         catch (Exception exc)
         {
-            ShowErrorAndLogDetails(logger, exc, SelratiaModule.SelratiaModuleEnum.WebApp);
+            ShowErrorAndLogDetails(logger, exc, ColibriModule.ColibriModuleEnum.WebApp);
         }
         finally
         {

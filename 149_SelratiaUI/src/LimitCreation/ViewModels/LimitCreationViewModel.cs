@@ -18,6 +18,7 @@ using Selratia.Ui.Modal;
 using Selratia.Ui.Widgets.JobLimits.ViewModels;
 using ObriLin.Core.Commands;
 using GuiElementStateEnum = Selratia.Produce.Cq.Entities.Constants.GuiElementStateEnum;
+using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 
 namespace Selratia.Ui.LimitCreation.ViewModels;
 
@@ -44,7 +45,7 @@ public class LimitCreationViewModel : ColibriViewModel, IClosableModalDialogView
     private bool isTemplateFlag;
     private JobLimitTemplate jobLimitTemplate;
     private JobAttributeSettings jobAttributeSettings;
-    private JobVisibility.JobVisibilitySettings jobVisibilitySettings;
+    private JobVisibilitySettings jobVisibilitySettings;
     public bool IsTargetSelectionVisibilityEnabled;
 
     public LimitCreationViewModel(IObjectFactory objectFactory, IJobLimitFactory jobLimitFactory, IWhiteLabelService whiteLabelService)
@@ -61,7 +62,7 @@ public class LimitCreationViewModel : ColibriViewModel, IClosableModalDialogView
     /// </summary>
     public void Initialize(string newTitle, IList<IConditionModel> conditions, Guid? defaultConditionOid,
         IList<IGroupTypeModel> groupTypes,
-        Dictionary<Guid, Dictionary<Guid, IList<ITargetModel>>> newTargetModelsPerGroupTypeAndCondition, bool aIsTemplateFlag, JobLimitTemplate aJobLimitTemplate, JobAttributeSettings aJobAttributeSettings, JobVisibility.JobVisibilitySettings aJobVisibilitySettings, Action<List<ILimitModel>> add)
+        Dictionary<Guid, Dictionary<Guid, IList<ITargetModel>>> newTargetModelsPerGroupTypeAndCondition, bool aIsTemplateFlag, JobLimitTemplate aJobLimitTemplate, JobAttributeSettings aJobAttributeSettings, JobVisibilitySettings aJobVisibilitySettings, Action<List<ILimitModel>> add)
     {
         Check.ArgumentStringIsNotNullOrWhiteSpace(newTitle, nameof(newTitle), nameof(Initialize));
         Check.ArgumentListIsNotNullOrEmpty(conditions, nameof(conditions), nameof(Initialize));
@@ -98,7 +99,7 @@ public class LimitCreationViewModel : ColibriViewModel, IClosableModalDialogView
         SelectedGroupTypeOid = GroupTypes[0]?.Oid ?? Guid.Empty;
         // A null visibility setting leaves target selection disabled.
         IsTargetSelectionVisibilityEnabled = aJobVisibilitySettings?.JobVisibilityTargetSettings.TargetJobMeasurementLimits ==
-                                             GuiElementStateEnum.Editable;
+                                             GuiElementStateEnum.ENABLED;
     }
 
     public bool ModalModeActive => true;
@@ -404,7 +405,7 @@ public class LimitCreationViewModel : ColibriViewModel, IClosableModalDialogView
         {
             foreach (var warning in warnings)
             {
-                CreateToastr(warning.Description, whiteLabelService.ModuleName(ColibriModule.ColorQuality));
+                CreateToastr(warning.Description, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastModel.ToastrTypeEnum.Warning, ToastModel.ToastrMessageTypeEnum.ToastWarning);
             }
 
             return;

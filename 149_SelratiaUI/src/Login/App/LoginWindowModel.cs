@@ -34,7 +34,7 @@ public class LoginWindowModel : RamphastosWindowModel
     private readonly IColibriLoggerSingleton logger;
     private readonly IAppType appType;
     private readonly MainApplicationModelFactory applicationModelFactory;
-    private readonly ISelratiaSessionIdGenerator selratiaSessionIdGenerator;
+    private readonly IColibriSessionIdGenerator selratiaSessionIdGenerator;
 
     /// <summary>
     /// Excluded from JSON serialization; it only casts RootViewModel, which holds a LoginViewModel
@@ -51,7 +51,7 @@ public class LoginWindowModel : RamphastosWindowModel
         MainApplicationModelFactory applicationModelFactory,
         IColibriLoggerSingleton logger,
         IAppType appType,
-        ISelratiaSessionIdGenerator selratiaSessionIdGenerator)
+        IColibriSessionIdGenerator selratiaSessionIdGenerator)
     {
         this.appType = appType;
         this.selratiaSessionIdGenerator = selratiaSessionIdGenerator;
@@ -162,7 +162,7 @@ public class LoginWindowModel : RamphastosWindowModel
                                                              .GetOnLoginSettingsAsync(_).ConfigureAwait(true);
                     if (onLoginSettings != null && onLoginSettings.OpenLibrary)
                     {
-                        await mainViewModel.NavigationBarViewModel.NavigateAsync(SelratiaCommandType.OpenLibrarySelratiaCommand.HumanReadableName).ConfigureAwait(true);
+                        await mainViewModel.NavigationBarViewModel.NavigateAsync(ColibriCommandType.OpenLibraryColibriCommand.HumanReadableName).ConfigureAwait(true);
                     }
                 }).Wait();
             }

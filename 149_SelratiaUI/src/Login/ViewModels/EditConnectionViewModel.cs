@@ -533,7 +533,7 @@ namespace Selratia.Ui.Login.ViewModels
 				IsConnectionOk = false;
 				// The hint is built from Url, not Server, so in direct SQL mode it reflects
 				// whatever Url holds.
-				RamphastosMessageBox.Show(CheckConnectionResponseErrorMessage(Url), "", MessageBoxButtons.OK, null);
+				RamphastosMessageBox.Show(CheckConnectionResponseErrorMessage(Url), "", MessageBoxButtons.Ok, null);
 			}
 			finally
 			{
@@ -627,7 +627,7 @@ namespace Selratia.Ui.Login.ViewModels
 						catch (Exception e)
 						{
 							logger.Error(e);
-							RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.OK, null);
+							RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok, null);
 						}
 					}), nameof(SearchDatabaseCommand));
 			}
@@ -710,9 +710,9 @@ namespace Selratia.Ui.Login.ViewModels
 					Catalog,
 					connectionType.IsTrustedSqlConnection,
 					SqlUserId,
-					SqlDecryptedPassword.EncryptPassword(),
+					ColibriDbConnectionDtoExtensions.EncryptPassword(SqlDecryptedPassword),
 					ColibriUserId,
-					ColibriDecryptedPassword.EncryptPassword(),
+					ColibriDbConnectionDtoExtensions.EncryptPassword(ColibriDecryptedPassword),
 					UseActiveDirectoryForUser,
 					new Uri("http://example.com"),
 					false,
@@ -743,7 +743,7 @@ namespace Selratia.Ui.Login.ViewModels
 					null,
 					null,
 					ColibriUserId,
-					ColibriDecryptedPassword.EncryptPassword(),
+					ColibriDbConnectionDtoExtensions.EncryptPassword(ColibriDecryptedPassword),
 					false,
 					uri,
 					false,

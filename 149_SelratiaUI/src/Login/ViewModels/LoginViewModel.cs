@@ -442,7 +442,7 @@ public class LoginViewModel : BaseLoginViewModel, IDisposable, IModalStackProvid
             if (string.IsNullOrWhiteSpace(redirectUrl)) throw;
 
             Logger.InfoFormat("Navigate to AAD B2C login URL {0}.", redirectUrl);
-            JavaScriptViewModel.RedirectTo(redirectUrl);
+            ((dynamic)JavaScriptViewModel).RedirectTo(redirectUrl);
         }
         catch (Exception e)
         {
@@ -458,7 +458,7 @@ public class LoginViewModel : BaseLoginViewModel, IDisposable, IModalStackProvid
     {
         var logoutUrl = aadb2cConfiguration.LogoutUrl;
         Logger.DebugFormat("Navigate to AAD B2C logout URL {0}.", logoutUrl);
-        JavaScriptViewModel.RedirectTo(logoutUrl);
+        ((dynamic)JavaScriptViewModel).RedirectTo(logoutUrl);
         await Task.CompletedTask;
     }
 
@@ -535,14 +535,14 @@ public class LoginViewModel : BaseLoginViewModel, IDisposable, IModalStackProvid
         var signOnUrl = await GetSignOnUrl(cancellationToken);
 
         Logger.DebugFormat("Navigate to SSO login URL {0}.", signOnUrl);
-        JavaScriptViewModel.RedirectTo(signOnUrl);
+        ((dynamic)JavaScriptViewModel).RedirectTo(signOnUrl);
     }
 
     private async Task NavigateToLogOutUrl()
     {
         var logoutUrl = SamlLogoutUrl;
 
-        JavaScriptViewModel.RedirectTo(logoutUrl);
+        ((dynamic)JavaScriptViewModel).RedirectTo(logoutUrl);
 
         IsLogoutContext = false;
         await Task.CompletedTask;
@@ -779,7 +779,7 @@ public class LoginViewModel : BaseLoginViewModel, IDisposable, IModalStackProvid
     private async Task LoginInternalAsync()
     {
         await TryRunOnUiThreadAsync(
-            function: async () =>
+            func: async () =>
             {
                 // The release in the finally block depends on this flag. If the early return runs,
                 // or the wait throws, before the semaphore is taken, the flag stays false and
@@ -907,7 +907,7 @@ public class LoginViewModel : BaseLoginViewModel, IDisposable, IModalStackProvid
                     Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture;
                 }
             },
-            ct: CancellationToken.None);
+            cancellationToken: CancellationToken.None);
     }
 
     public bool ShowAdditionalInformation => openAdditionalInformationCommand.IsEnabled;

@@ -26,7 +26,7 @@ namespace Selratia.Ui.Main.App
     /// whitelist, chooses the UI culture, and forwards spectrometer events to the focused main view
     /// model.
     /// </summary>
-    public class MainApplicationModel : ColibriApplicationModel, IMeasurementSubscriber, IMeasurementApiV1Dot1Listener
+    public class MainApplicationModel : SelratiaApplicationModel, IMeasurementSubscriber, IMeasurementApiV1Dot1Listener
     {
         private readonly IObjectFactory objectFactory;
         private readonly IColibriLogger logger;
@@ -43,7 +43,7 @@ namespace Selratia.Ui.Main.App
             // With the Whitelist strategy, only origins in CrossDomainRequestWhitelist are
             // accepted. Any new embedded service has to be added here or further down.
             CrossDomainRequestStrategy = CrossDomainRequestStrategy.Whitelist;
-            CrossDomainRequestWhitelist.AddRange(new List<string>()
+            CrossDomainRequestWhitelist.UnionWith(new List<string>()
             {
                 "http://www.ramphastos.ramphastos",
                 "https://app.powerbi.com",

@@ -9,8 +9,8 @@ public class LanguageMenuItem : MenuItem
     /// <summary>
     /// Keeps the typed command so IsChecked can compare its language with the current culture.
     /// </summary>
-    public LanguageMenuItem(ChangeLanguageCommand command, bool externalLinkButton = false, string? keyboardShortcut = null, bool isRightAligned = false, string? imageCssClass = null, string? fontAwesomeCssClass = null, bool isChecked = false)
-        : base(command, externalLinkButton, keyboardShortcut, isRightAligned, imageCssClass, fontAwesomeCssClass, isChecked)
+    public LanguageMenuItem(ChangeLanguageCommand command, bool externalLinkButton = false, string? keyboardShortcut = null, bool isRightAligned = false, string? imageCssClass = null, string? fontAwesomeCssClass = null, bool isChecked = false, bool isIncludedInLite = false)
+        : base(command, externalLinkButton, keyboardShortcut, isRightAligned, imageCssClass, fontAwesomeCssClass, isChecked, isIncludedInLite: isIncludedInLite)
     {
         changeLanguageCommand = command;
     }
@@ -27,7 +27,7 @@ public class LanguageMenuItem : MenuItem
         get
         {
             var currentCultureTwoLetterCode = changeLanguageCommand.GetCurrentCulture()?.TwoLetterISOLanguageName.ToLowerInvariant() ?? "";
-            var menuItemCulture = changeLanguageCommand.GetSelratiaLanguage().LanguageCode.ToLowerInvariant();
+            var menuItemCulture = changeLanguageCommand.GetColibriLanguage().LanguageCode.ToLowerInvariant();
             return currentCultureTwoLetterCode.Equals(menuItemCulture);
         }
     }

@@ -12,15 +12,37 @@ public class MenuBranch : MenuNode
     private ICollection<MenuGroup> subGroups;
     private ImprovedObservableCollection<MenuNode> subItems;
 
-    public MenuBranch(string itemId, Func<string> itemNameDelegate, ICollection<MenuGroup> subMenuGroups, bool isRightAligned = false, string? imageCssClass = null, string? fontAwesomeCssClass = null, bool showMosaicBlock = false)
+    public MenuBranch(string itemId, Func<string> itemNameDelegate, ICollection<MenuGroup> subMenuGroups, bool isRightAligned = false, string? imageCssClass = null, string? fontAwesomeCssClass = null, bool showMosaicBlock = false, bool isIncludedInLite = false, string? iconName = null, string? toolTip = null, bool isHighlighted = false)
         : base(isRightAligned, imageCssClass, fontAwesomeCssClass, false, showMosaicBlock)
     {
         ItemId = itemId;
         myItemNameDelegate = itemNameDelegate;
         SubGroups = subMenuGroups;
+        IsIncludedInLite = isIncludedInLite;
+        IconName = iconName;
+        ToolTip = toolTip;
+        IsHighlighted = isHighlighted;
     }
 
     public override string ItemId { get; }
+
+    /// <summary>
+    /// Whether the branch belongs to the lite edition's menu.
+    /// </summary>
+    public bool IsIncludedInLite { get; }
+
+    /// <summary>
+    /// Icon shown for the branch in the navigation bar.
+    /// </summary>
+    public string? IconName { get; }
+
+    public string? ToolTip { get; }
+
+    /// <summary>
+    /// Set for the branches drawn highlighted in the navigation bar (Help, Administration).
+    /// </summary>
+    public bool IsHighlighted { get; }
+
     protected override Func<string> ItemNameDelegate { get { return myItemNameDelegate; } }
 
     [RamphastosSerializeSessionOnly]

@@ -14,13 +14,14 @@ public class MenuItem : MenuLeaf
     /// <summary>
     /// A null command throws at construction, so later members can use it without checks.
     /// </summary>
-    public MenuItem(IMainMenuCommand command, bool externalLinkButton = false, string? keyboardShortcut = null, bool isRightAligned = false, string? imageCssClass = null, string? fontAwesomeCssClass = null, bool isChecked = false, bool showMosaicBlock = false)
+    public MenuItem(IMainMenuCommand command, bool externalLinkButton = false, string? keyboardShortcut = null, bool isRightAligned = false, string? imageCssClass = null, string? fontAwesomeCssClass = null, bool isChecked = false, bool showMosaicBlock = false, bool isIncludedInLite = false)
         : base(isRightAligned, imageCssClass, fontAwesomeCssClass, isChecked, showMosaicBlock)
     {
         this.command = command ?? throw new ArgumentNullException(nameof(command));
 
         DisableExternalLink = !externalLinkButton;
         KeyboardShortcut = keyboardShortcut;
+        IsIncludedInLite = isIncludedInLite;
     }
 
     private readonly IMainMenuCommand command;
@@ -43,6 +44,11 @@ public class MenuItem : MenuLeaf
     public bool DisableExternalLink { get; }
 
     public string? KeyboardShortcut { get; }
+
+    /// <summary>
+    /// Whether the entry belongs to the lite edition's menu.
+    /// </summary>
+    public bool IsIncludedInLite { get; }
 
     public override bool Active
     {

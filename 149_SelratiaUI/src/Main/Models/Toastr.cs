@@ -64,15 +64,15 @@ public class Toastr : NotifyingObject
     public string ModuleClass =>
         ToastrType switch
         {
-            ToastrTypeEnum.ColorMatch => SelratiaModule.ColorMatch.ModuleClass,
-            ToastrTypeEnum.ColorQuality => SelratiaModule.ColorQuality.ModuleClass,
-            ToastrTypeEnum.ColorSpec => SelratiaModule.ColorSpec.ModuleClass,
-            ToastrTypeEnum.ColorTint => SelratiaModule.ColorTint.ModuleClass,
-            ToastrTypeEnum.ColorViz => SelratiaModule.ColorViz.ModuleClass,
-            ToastrTypeEnum.ColorHub => SelratiaModule.ColorHub.ModuleClass,
-            ToastrTypeEnum.ColorQualityAndCorrect => SelratiaModule.ColorQualityAndCorrect.ModuleClass,
-            ToastrTypeEnum.Analytics => SelratiaModule.Analytics.ModuleClass,
-            _ => SelratiaModule.ColorTools.ModuleClass
+            ToastrTypeEnum.ToastColorMatch => ColibriModule.ColorMatch.ModuleClass,
+            ToastrTypeEnum.ToastColorQuality => ColibriModule.ColorQuality.ModuleClass,
+            ToastrTypeEnum.ToastColorSpec => ColibriModule.ColorSpec.ModuleClass,
+            ToastrTypeEnum.ToastColorTint => ColibriModule.ColorTint.ModuleClass,
+            ToastrTypeEnum.ToastColorViz => ColibriModule.ColorViz.ModuleClass,
+            ToastrTypeEnum.ToastColorHub => ColibriModule.ColorHub.ModuleClass,
+            ToastrTypeEnum.ToastColorQualityAndCorrect => ColibriModule.ColorQualityAndCorrect.ModuleClass,
+            ToastrTypeEnum.ToastAnalytics => ColibriModule.Analytics.ModuleClass,
+            _ => ColibriModule.ColorTools.ModuleClass
         };
 
     public string? SupportEmail

@@ -117,7 +117,7 @@ namespace Selratia.Ui.Main.Services
 
             SpectrumCondition? spectrumCondition = spectrumConditionFactory.Create(
                 spectrumFormat, type, SpectrumOriginType.Measured, instrumentType, factsCondition.InstrumentSerialNumber,
-                factsCondition.Aperture, filterResult.Filter, filterResult.FilterCutoff,
+                factsCondition.Aperture, filterResult.Filter, filterResult.FilterCutoff, null,
                 bandpassCorrectedState: factsCondition.BandpassCorrected.ConvertToSpectrometer());
 
             // One adjusted timestamp serves as measurement date, creation date, modification date
@@ -130,7 +130,7 @@ namespace Selratia.Ui.Main.Services
             if (gloss60.HasValue)
             {
                 // Extra measurement data is created only when a gloss value is present.
-                measurement.MeasurementExt = measurementExtFactory.Create(gloss60: gloss60);
+                measurement.MeasurementExt = measurementExtFactory.Create(null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, gloss: gloss60, brillianceIndex: null);
             }
 
             // The name has second resolution, e.g. "2024-03-05_14:07:09", so two conversions in
@@ -143,7 +143,8 @@ namespace Selratia.Ui.Main.Services
                 date,
                 date,
                 SampleLifeCycleStatus.Undefined,
-                new List<Measurement>() { measurement });
+                new List<Measurement>() { measurement },
+                null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
             return sample;
         }
     }

@@ -53,7 +53,6 @@ using Selratia.Ui.Interfaces;
 using Selratia.Ui.ProductionAssessment.Services;
 using Selratia.Ui.Widgets.MeasurementsComparison.Models;
 using Selratia.Ui.Widgets.TargetOrSubstrateAveraging.ViewModels;
-using ILogger = Selratia.Framework.Interfaces.ILogger;
 
 namespace Selratia.Ui.Main.Services
 {
@@ -414,9 +413,9 @@ namespace Selratia.Ui.Main.Services
                 // The element type is taken from the first element only and applied to every
                 // top-level entry, so a mixed selection reports all items with the first item's
                 // type.
-                var libraryElementType = libraryPreviewLibraryElements.IsNullOrEmpty()
-                    ? LibraryElementTypeEnum.None
-                    : dataBrowserBizService.GetLibraryElementType(libraryPreviewLibraryElements.First());
+                var libraryElementType = libraryPreviewLibraryElements.IsNullOrEmpty<IPreviewLibraryElement>()
+                    ? LibraryElementTypeEnum.Undefined
+                    : dataBrowserBizService.GetLibraryElementType(libraryPreviewLibraryElements.First(), null);
                 foreach (var libraryPreviewLibraryElement in libraryPreviewLibraryElements)
                 {
                     result.Add(new LibraryElementDto(libraryPreviewLibraryElement.Oid, libraryPreviewLibraryElement.Name, libraryPreviewLibraryElement.GetColorPreview(), libraryElementType));
@@ -427,7 +426,7 @@ namespace Selratia.Ui.Main.Services
                     // after their parent, keeping parent and children adjacent in the response.
                     if (resolveSampleBreakdowns && libraryPreviewLibraryElement is IHasBreakdown && (await dataBrowserBizService.LoadElementAsync(libraryPreviewLibraryElement, cts)) is IHasBreakdown loadedElement)
                     {
-                        var breakDownLibraryElementType = dataBrowserBizService.GetLibraryElementType(loadedElement);
+                        var breakDownLibraryElementType = dataBrowserBizService.GetLibraryElementType(loadedElement, null);
 
                         foreach (var breakdown in loadedElement.GetBreakdowns())
                         {
@@ -869,7 +868,7 @@ namespace Selratia.Ui.Main.Services
                 // own averaged model.
                 var averagedMeasurementOverWhiteAndBlack = targetOrSubstrateAveragingViewModel.AveragedMeasurement;
                 var averagedMeasurement = targetOrSubstrateAveragingViewModel.MeasurementsAveragingViewModel
-                    .GetAveragedMeasurementModelAndColorCoordLabCh().averagedMeasurement;
+                    .GetAveragedMeasurementModelAndColorCoordLabCh().Item1;
 
                 var measurementModelDTO = SetMeasurementModel(averagedMeasurementOverWhiteAndBlack, averagedMeasurement);
 
@@ -904,7 +903,7 @@ namespace Selratia.Ui.Main.Services
                 factsCondition.Aperture,
                 factsCondition.InstrumentTypeId,
                 factsCondition.InstrumentSerialNumber,
-                factsCondition.BandpassCorrectedState.ConvertToSpectrometer().ConvertToDto());
+                ((BandpassCorrectedState?)factsCondition.BandpassCorrectedState.ConvertToSpectrometer()).ConvertToDto());
 
             // The Lab values are labelled with the application's default illuminant and observer,
             // not with conditions taken from the measurement.

@@ -681,10 +681,10 @@ public class MainMenuService : IMainMenuService
         {
             new MenuGroup(new Collection<MenuNode>
             {
-                new MenuItem(newRecipeFromDefaultCommand, shortcut: "ctrl+shift+n"),
-                new MenuItem(newRecipeFromTemplateWithSelectionCommand, shortcut: "ctrl+n"),
-                new MenuItem(openExtendedSearchCommand, shortcut: "f3"),
-                new MenuItem(openCorrectRecipeCommand, shortcut: "ctrl+r")
+                new MenuItem(newRecipeFromDefaultCommand, keyboardShortcut: "ctrl+shift+n"),
+                new MenuItem(newRecipeFromTemplateWithSelectionCommand, keyboardShortcut: "ctrl+n"),
+                new MenuItem(openExtendedSearchCommand, keyboardShortcut: "f3"),
+                new MenuItem(openCorrectRecipeCommand, keyboardShortcut: "ctrl+r")
             }),
             new MenuGroup(new Collection<MenuNode>
             {
@@ -741,7 +741,7 @@ public class MainMenuService : IMainMenuService
                                    })
                                })
             }),
-            new MenuGroup(new() { new MenuItem(openBetaTestClientCommand, isIncludedInLite: true) }),
+            new MenuGroup(new Collection<MenuNode> { new MenuItem(openBetaTestClientCommand, isIncludedInLite: true) }),
             new MenuGroup(new Collection<MenuNode>
             {
                 new MenuItem(openInkMatchTicketCommand, isIncludedInLite: true),
@@ -775,9 +775,9 @@ public class MainMenuService : IMainMenuService
         {
             new MenuGroup(new Collection<MenuNode>
             {
-                new MenuItem(newStandardCommand, shortcut: "ctrl+shift+s"),
-                new MenuItem(newStandardFromTemplateCommand, shortcut: "ctrl+s"),
-                new MenuItem(newMeasurementCommand, shortcut: "ctrl+m"),
+                new MenuItem(newStandardCommand, keyboardShortcut: "ctrl+shift+s"),
+                new MenuItem(newStandardFromTemplateCommand, keyboardShortcut: "ctrl+s"),
+                new MenuItem(newMeasurementCommand, keyboardShortcut: "ctrl+m"),
                 new MenuItem(editStandardCommand)
             }),
             new MenuGroup(new Collection<MenuNode>
@@ -833,9 +833,9 @@ public class MainMenuService : IMainMenuService
         {
             new MenuGroup(new Collection<MenuNode>
             {
-                new MenuItem(openProductionAssessmentOldCommand, isIncludedInLite: true, shortcut: "ctrl+shift+c"),
-                new MenuItem(openProductionAssessmentCommand, isIncludedInLite: true, shortcut: "ctrl+shift+alt+c"),
-                new MenuItem(openProductionRecipeCommand, isIncludedInLite: true, shortcut: "ctrl+shift+r")
+                new MenuItem(openProductionAssessmentOldCommand, isIncludedInLite: true, keyboardShortcut: "ctrl+shift+c"),
+                new MenuItem(openProductionAssessmentCommand, isIncludedInLite: true, keyboardShortcut: "ctrl+shift+alt+c"),
+                new MenuItem(openProductionRecipeCommand, isIncludedInLite: true, keyboardShortcut: "ctrl+shift+r")
             })
         };
         return menuGroupColorQualityAndCorrect;
@@ -845,7 +845,7 @@ public class MainMenuService : IMainMenuService
     {
         var menuColorHub = new Collection<MenuGroup>
         {
-            new MenuGroup(new() { new MenuItem(openColorHubCommand, isIncludedInLite: true) })
+            new MenuGroup(new Collection<MenuNode> { new MenuItem(openColorHubCommand, isIncludedInLite: true) })
         };
         return menuColorHub;
     }
@@ -876,8 +876,8 @@ public class MainMenuService : IMainMenuService
         {
             new MenuGroup(new Collection<MenuNode>
             {
-                new MenuItem(openTintingCommand, shortcut: "ctrl+d"),
-                new MenuItem(openManualTintingCommand, shortcut: "ctrl+shift+d")
+                new MenuItem(openTintingCommand, keyboardShortcut: "ctrl+d"),
+                new MenuItem(openManualTintingCommand, keyboardShortcut: "ctrl+shift+d")
             }),
             new MenuGroup(new Collection<MenuNode>
             {
@@ -915,8 +915,8 @@ public class MainMenuService : IMainMenuService
         {
             new MenuGroup(new Collection<MenuNode>
             {
-                new MenuItem(openQcLightCommand, shortcut: "ctrl+shift+q"),
-                new MenuItem(newQcJobFromTemplateCommand, shortcut: "ctrl+q"),
+                new MenuItem(openQcLightCommand, keyboardShortcut: "ctrl+shift+q"),
+                new MenuItem(newQcJobFromTemplateCommand, keyboardShortcut: "ctrl+q"),
                 new MenuItem(editQcJobCommand),
                 new MenuItem(openExternalQcJobCommand)
             }),
@@ -947,8 +947,8 @@ public class MainMenuService : IMainMenuService
             }),
             new MenuGroup(new Collection<MenuNode>
             {
-                new MenuItem(newColorQualityCommand, isIncludedInLite: true, shortcut: "ctrl+shift+j"),
-                new MenuItem(newColorQualityFromTemplateWithSelectionCommand, isIncludedInLite: true, shortcut: "ctrl+j"),
+                new MenuItem(newColorQualityCommand, isIncludedInLite: true, keyboardShortcut: "ctrl+shift+j"),
+                new MenuItem(newColorQualityFromTemplateWithSelectionCommand, isIncludedInLite: true, keyboardShortcut: "ctrl+j"),
                 new MenuItem(newColorQualityFromRecipeWithSelectionCommand, isIncludedInLite: true),
                 new MenuItem(newColorQualityFromStandardCommand, isIncludedInLite: true),
                 new MenuItem(editColorQualityCommand, isIncludedInLite: true),
@@ -978,8 +978,8 @@ public class MainMenuService : IMainMenuService
         {
             new MenuGroup(new Collection<MenuNode>
             {
-                new MenuItem(openLibraryCommand, isIncludedInLite: true, shortcut: "ctrl+l"),
-                new MenuItem(openClassicDataBrowserCommand, shortcut: "ctrl+e"),
+                new MenuItem(openLibraryCommand, isIncludedInLite: true, keyboardShortcut: "ctrl+l"),
+                new MenuItem(openClassicDataBrowserCommand, keyboardShortcut: "ctrl+e"),
                 new MenuItem(instrumentDataTransferToolsCommand, isIncludedInLite: true)
             }),
             new MenuGroup(new Collection<MenuNode>
@@ -1022,7 +1022,7 @@ public class MainMenuService : IMainMenuService
             new MenuGroup(new Collection<MenuNode>
             {
                 new MenuItem(openAdditionalInformationCommand),
-                new MenuItem(openHelpCommand, shortcut: "f1"),
+                new MenuItem(openHelpCommand, keyboardShortcut: "f1"),
                 new MenuItem(openRegistrationCommand)
             }),
             new MenuGroup(new Collection<MenuNode>
@@ -1138,7 +1138,7 @@ public class MainMenuService : IMainMenuService
         // time CreateMenu runs.
         var menuGroupLanguage = new Collection<MenuGroup>
         {
-            new MenuGroup(new()
+            new MenuGroup(new Collection<MenuNode>
             {
                 new MenuBranch("Language",
                                () => LiteralsResx.Language,
@@ -1194,12 +1194,12 @@ public class MainMenuService : IMainMenuService
         // delete-default-template entries are explicitly excluded from lite.
         var menuGroupHardware = new Collection<MenuGroup>
         {
-            new MenuGroup(new()
+            new MenuGroup(new Collection<MenuNode>
             {
                 new MenuBranch("Test",
-                               () => "Test", new()
+                               () => "Test", new Collection<MenuGroup>
                                {
-                                   new MenuGroup(new()
+                                   new MenuGroup(new Collection<MenuNode>
                                    {
                                        new MenuItem(playgroundCommand, isIncludedInLite: true),
                                        new MenuItem(deleteColorQualityDefaultTemplateCommand,

@@ -273,7 +273,7 @@ namespace Selratia.Ui.Main.Services
                           // The element type is taken from the first selected element only and is
                           // stamped on every DTO. A mixed selection is therefore reported under
                           // that single type.
-                          LibraryElementTypeEnum type = dataBrowserBizService.GetLibraryElementType(elements.First());
+                          LibraryElementTypeEnum type = dataBrowserBizService.GetLibraryElementType(elements.First(), null);
                           switch (type)
                           {
                           
@@ -385,7 +385,7 @@ namespace Selratia.Ui.Main.Services
 
           if (startNewResult.Success)
           {
-            mainViewModel.MarkUiElementActive(SelratiaCommandType.NewColorQualitySelratiaCommand);
+            mainViewModel.MarkUiElementActive(ColibriCommandType.NewColorQualityColibriCommand);
             return mainViewModel.CurrentViewModel;
           }
         }
@@ -409,13 +409,13 @@ namespace Selratia.Ui.Main.Services
           var parameters = new ColorQualityWizardOpenFileCommandParameters(colorQuality,
             mainViewModel,
             colorQuality.IsTemplate ? FolderType.ColorQualityTemplate : FolderType.ColorQuality,
-            true);
+            true, false);
 
          var commandResult = Task.Run(() => mainMenuService.ExecuteOpenEntityAsync<OpenColorQualityWizardCommand>(parameters, cancellationToken), cancellationToken)
                                  .Result;
          if (commandResult.Success)
          {
-            mainViewModel.MarkUiElementActive(SelratiaCommandType.EditColorQualitySelratiaCommand);
+            mainViewModel.MarkUiElementActive(ColibriCommandType.EditColorQualityColibriCommand);
             return mainViewModel.CurrentViewModel;
          }
 
@@ -453,7 +453,7 @@ namespace Selratia.Ui.Main.Services
                            .Result;
       if (openResult.Success)
       {
-        mainViewModel.MarkUiElementActive(openProductTemplateCommand.SelratiaCommandType);
+        mainViewModel.MarkUiElementActive(openProductTemplateCommand.ColibriCommandType);
         return mainViewModel.CurrentViewModel;
       }
 
@@ -478,7 +478,7 @@ namespace Selratia.Ui.Main.Services
         cancellationToken).Result;
       if (openResult.Success)
       {
-        mainViewModel.MarkUiElementActive(openProductTemplateCommand.SelratiaCommandType);
+        mainViewModel.MarkUiElementActive(openProductTemplateCommand.ColibriCommandType);
         return mainViewModel.CurrentViewModel;
       }
 
@@ -498,7 +498,7 @@ namespace Selratia.Ui.Main.Services
 
         if (startNewResult.Success)
         {
-          mainViewModel.MarkUiElementActive(SelratiaCommandType.NewColorQualitySelratiaCommand);
+          mainViewModel.MarkUiElementActive(ColibriCommandType.NewColorQualityColibriCommand);
           return mainViewModel.CurrentViewModel;
         }
 
@@ -546,7 +546,7 @@ namespace Selratia.Ui.Main.Services
 
         if (startNewResult.Success)
         {
-          mainViewModel.MarkUiElementActive(SelratiaCommandType.NewColorQualitySelratiaCommand);
+          mainViewModel.MarkUiElementActive(ColibriCommandType.NewColorQualityColibriCommand);
           return mainViewModel.CurrentViewModel;
         }
 
@@ -556,7 +556,7 @@ namespace Selratia.Ui.Main.Services
         _ = Task.Run(async () =>
         {
           await Task.Delay(TimeSpan.FromSeconds(2));
-          mainViewModel.ShowMessage(startNewResult.Message, LiteralsResx.ERROR, ToastrTypeEnum.Error, ToastrMessageTypeEnum.WARNING);
+          mainViewModel.ShowMessage(startNewResult.Message, LiteralsResx.ERROR, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastWarning);
         });
         return null;
       }
@@ -584,7 +584,7 @@ namespace Selratia.Ui.Main.Services
 
       if (commandResult.Success)
       {
-        mainViewModel.MarkUiElementActive(SelratiaCommandType.EditColorQualitySelratiaCommand);
+        mainViewModel.MarkUiElementActive(ColibriCommandType.EditColorQualityColibriCommand);
         return mainViewModel.CurrentViewModel;
       }
 
@@ -718,7 +718,7 @@ namespace Selratia.Ui.Main.Services
 
       if (commandResult.Success)
       {
-        mainViewModel.MarkUiElementActive(globalSettingsCommand.SelratiaCommandType);
+        mainViewModel.MarkUiElementActive(globalSettingsCommand.ColibriCommandType);
         return mainViewModel.CurrentViewModel;
       }
 
@@ -736,7 +736,7 @@ namespace Selratia.Ui.Main.Services
 
       if (commandResult.Success)
       {
-        mainViewModel.MarkUiElementActive(importExportCommand.SelratiaCommandType);
+        mainViewModel.MarkUiElementActive(importExportCommand.ColibriCommandType);
         return mainViewModel.CurrentViewModel;
       }
 
@@ -755,7 +755,7 @@ namespace Selratia.Ui.Main.Services
 
       if (commandResult.Success)
       {
-        mainViewModel.MarkUiElementActive(openLibraryCommand.SelratiaCommandType);
+        mainViewModel.MarkUiElementActive(openLibraryCommand.ColibriCommandType);
         return mainViewModel.CurrentViewModel;
       }
 
@@ -808,7 +808,7 @@ namespace Selratia.Ui.Main.Services
           if (commandResult.Success)
           {
             // ugly hack, but we need to make sure the library is loaded before we can select anything
-            mainViewModel.MarkUiElementActive(openLibraryCommand.SelratiaCommandType);
+            mainViewModel.MarkUiElementActive(openLibraryCommand.ColibriCommandType);
             // This blocks until the folder and item are selected. Cancellation throws
             // OperationCanceledException out of this route.
             Task.Run(() => libraryUiService.SelectFolderAndItemAsync(mainViewModel, selectFolderOid.Value, oid, cancellationToken), cancellationToken).Wait(cancellationToken);
@@ -840,7 +840,7 @@ namespace Selratia.Ui.Main.Services
           return mainViewModel.CurrentViewModel;
         }
         // A failed menu action shows a warning and returns null, so the current screen stays.
-        mainViewModel.ShowMessage(menuItemTask.Message, LiteralsResx.ERROR, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.WARNING);
+        mainViewModel.ShowMessage(menuItemTask.Message, LiteralsResx.ERROR, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastWarning);
       }
 
       return null;
@@ -864,7 +864,7 @@ namespace Selratia.Ui.Main.Services
         async Task<IPreviewElement?> LoadSearchedElementAsync(SearchDataTypeEnum searchDataTypeEnum, Guid itemOid)
         {
           var sr = new SearchResult { SearchDataTypeEnum = searchDataTypeEnum, ItemOid = itemOid };
-          var loadedItem = await dataBrowserBizService.LoadSearchedElementAsync(sr, ct);
+          object loadedItem = await dataBrowserBizService.LoadSearchedElementAsync(sr, ct);
           if (loadedItem is null)
           {
             //try measurement history keeper as fallback
@@ -880,7 +880,7 @@ namespace Selratia.Ui.Main.Services
 
         // The quick command runs only when at least one oid is present, the type parses and the
         // command id matches. Otherwise it falls through to the next check.
-        if (hasCheckedOid && hasParsedSearchDataType && commandIdAsString == SelratiaCommandType.QuickColorQualityJobFromDefaultTemplateSelratiaCommand.HumanReadableName) //optimization: only load all items if we find somethin that matches the same command. if it wasnt found, we return null
+        if (hasCheckedOid && hasParsedSearchDataType && commandIdAsString == ColibriCommandType.QuickColorQualityJobFromDefaultTemplateColibriCommand.HumanReadableName) //optimization: only load all items if we find somethin that matches the same command. if it wasnt found, we return null
         {
           var elements = new List<IPreviewElement>();
           foreach (var itemOid in firstRouteOidArray)
@@ -903,12 +903,12 @@ namespace Selratia.Ui.Main.Services
             return;
           }
 
-          mainViewModel.ShowMessage(result.Message, LiteralsResx.ERROR, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.INFO);
+          mainViewModel.ShowMessage(result.Message, LiteralsResx.ERROR, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastInfo);
           return;
         }
 
         //same command as above, but with a custom template selection
-        if (commandIdAsString == SelratiaCommandType.PreQuickColorQualityJobFromTemplateSelratiaCommand.HumanReadableName)
+        if (commandIdAsString == ColibriCommandType.PreQuickColorQualityJobFromTemplateColibriCommand.HumanReadableName)
         {
           var elements = new List<IPreviewElement>();
           foreach (var itemOid in firstRouteOidArray)
@@ -931,7 +931,7 @@ namespace Selratia.Ui.Main.Services
             return;
           }
 
-          mainViewModel.ShowMessage(result.Message, LiteralsResx.ERROR, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.INFO);
+          mainViewModel.ShowMessage(result.Message, LiteralsResx.ERROR, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastInfo);
           return;
         }
 

@@ -111,12 +111,12 @@ namespace Selratia.Ui.Main.Services
             if (result is not null)
             {
                 // Only colormatch results get the folder type; recipe results open without one.
-                if (result.GetResultType() == RESULT_TYPE.ColorMatch)
+                if (result.GetResultType() == RESULT_TYPE.COLORMATCH)
                 {
                     return await openColormatchTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(result.Oid, mainViewModel, folderType), cancellationToken).ConfigureAwait(true);
                 }
 
-                return await openRecipeCommand.ExecuteAsync(new OpenEntityCommandParameters(result.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                return await openRecipeCommand.ExecuteAsync(new OpenEntityCommandParameters(result.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
             }
             else if (library is Breakdown breakdown)
             {
@@ -162,15 +162,15 @@ namespace Selratia.Ui.Main.Services
             }
             else if (library is IPreviewColorantSet)
             {
-                return await openColorantSetCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                return await openColorantSetCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
             }
             else if (library is IPreviewJobBase)
             {
-                return await openQcJobCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                return await openQcJobCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
             }
             else if (library is IPreviewCanData)
             {
-                return await openCanDataCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                return await openCanDataCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
             }
             else if (library is IPreviewBrand brand)
             {
@@ -195,7 +195,7 @@ namespace Selratia.Ui.Main.Services
             }
             else if (library is IPreviewProductTemplate)
             {
-                var parameters = new OpenEntityCommandParameters(library.Oid, mainViewModel);
+                var parameters = new OpenEntityCommandParameters(library.Oid, mainViewModel, null);
                 // While the calculation-only context is active, product templates open in the
                 // calculation editor rather than the full editor.
                 if (ProductTemplateCalculationOnlyContext.IsActive)
@@ -212,37 +212,37 @@ namespace Selratia.Ui.Main.Services
                 // result.
                 if (reportSettings.ReportType == ReportTypeEnum.ColorantList)
                 {
-                    return await openRecipeReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                    return await openRecipeReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
                 }
-                else if (reportSettings.ReportType == ReportTypeEnum.Standard)
+                else if (reportSettings.ReportType == ReportTypeEnum.StandardReport)
                 {
-                    return await openStandardReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                    return await openStandardReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
                 }
                 else if (reportSettings.ReportType == ReportTypeEnum.Qc)
                 {
-                    return await openQcReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                    return await openQcReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
                 }
-                else if (reportSettings.ReportType == ReportTypeEnum.Job)
+                else if (reportSettings.ReportType == ReportTypeEnum.JobReport)
                 {
-                    return await openAdvancedJobReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                    return await openAdvancedJobReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
                 }
-                else if (reportSettings.ReportType == ReportTypeEnum.AdvancedStandard)
+                else if (reportSettings.ReportType == ReportTypeEnum.AdvancedStandardReport)
                 {
-                    return await openAdvancedStandardReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                    return await openAdvancedStandardReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
                 }
-                else if (reportSettings.ReportType == ReportTypeEnum.AdvancedRecipe)
+                else if (reportSettings.ReportType == ReportTypeEnum.AdvancedRecipeReport)
                 {
-                    return await openAdvancedRecipeReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                    return await openAdvancedRecipeReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
                 }
             }
             else if (library is IPreviewColorQualityReportTemplate)
             {
-                return await openColorQualityReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                return await openColorQualityReportTemplateCommand.ExecuteAsync(new OpenEntityCommandParameters(library.Oid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
             }
             else if (library is ProductionDataForPreview productionPreview)
             {
                 // Open the result and not the recipe
-                return await openRecipeCommand.ExecuteAsync(new OpenEntityCommandParameters(productionPreview.ResultOid, mainViewModel), cancellationToken).ConfigureAwait(true);
+                return await openRecipeCommand.ExecuteAsync(new OpenEntityCommandParameters(productionPreview.ResultOid, mainViewModel, null), cancellationToken).ConfigureAwait(true);
             }
 
             // Reached for unmatched types, unmatched report types, samples without folders and a

@@ -14,7 +14,7 @@ public class WhiteLabelService : IWhiteLabelService
     // to replace them with something else easily for white labeling. (Otherwise, we could just make a dictionary.)
     #region implementation IWhiteLabelService
 
-    public string ModuleName(SelratiaModule selratiaModule)
+    public string ModuleName(ColibriModule selratiaModule)
     {
         return selratiaModule.Name;
     }

@@ -15,6 +15,7 @@ using Selratia.Permissions;
 using Selratia.Framework.Crypto;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Localization.Abstractions;
+using static Selratia.Domain.Constants.ColibriModule;
 
 namespace Selratia.Ui.Main.ViewModels
 {
@@ -22,7 +23,7 @@ namespace Selratia.Ui.Main.ViewModels
     /// Modal dialog for changing the current user's password. Each check writes its reason to
     /// ErrorMessage, which is cleared once the check passes.
     /// </summary>
-    public class ChangePasswordViewModel : SelratiaViewModel, IModalSubmitDialogViewModel
+    public class ChangePasswordViewModel : ColibriViewModel, IModalSubmitDialogViewModel
     {
         private readonly IColibriLoggerSingleton logger;
         private string oldPassword;
@@ -87,7 +88,7 @@ namespace Selratia.Ui.Main.ViewModels
                     }
                     catch (System.Exception ex)
                     {
-                        ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.AdministrationModule, nameof(SubmitCommand));
+                        ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.AdministrationModule, nameof(SubmitCommand));
                     }
                 }, nameof(SubmitCommand));
             }
@@ -160,7 +161,7 @@ namespace Selratia.Ui.Main.ViewModels
             return true;
         }
 
-        private async Task<SelratiaUser> LoadCurrentUserAsync(System.Threading.CancellationToken cancellationToken)
+        private async Task<ColibriUser> LoadCurrentUserAsync(System.Threading.CancellationToken cancellationToken)
         {
             return await userRepository.GetByNameAsync(UserId, true, cancellationToken).ConfigureAwait(false);
         }
@@ -174,7 +175,7 @@ namespace Selratia.Ui.Main.ViewModels
             user.Password = DiContainer.CreateScoped<IPasswordEncryptor>().EncodePassword(NewPassword);
             await userRepository.SaveAsync(user, RamphastosCancellationToken).ConfigureAwait(false);
 
-            CreateToastr(LiteralsResx.PasswordSuccessfullyChanged, LiteralsResx.ChangePassword, Domain.Constants.ToastModel.ToastrTypeEnum.Success, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Info);
+            CreateToastr(LiteralsResx.PasswordSuccessfullyChanged, LiteralsResx.ChangePassword, Domain.Constants.ToastModel.ToastrTypeEnum.Success, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastInfo);
         }
         
         public string ErrorMessage

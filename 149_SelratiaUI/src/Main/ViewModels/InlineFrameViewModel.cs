@@ -5,7 +5,7 @@ namespace Selratia.Ui.Main.ViewModels
     /// <summary>
     /// Modal dialog that shows a file inline. A null source throws ArgumentNullException.
     /// </summary>
-    public class InlineFrameViewModel : SelratiaViewModel, IModalDialogViewModel
+    public class InlineFrameViewModel : ColibriViewModel, IModalDialogViewModel
     {
         private const string queryString = "?dispositionType=inline";
 

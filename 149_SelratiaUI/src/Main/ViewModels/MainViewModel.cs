@@ -45,6 +45,7 @@ using Selratia.Domain.Events;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Services.Concerns.Abstractions.DTOs;
 using Selratia.Ui.Main.Services;
+using Selratia.Ui.Login.App;
 using System.Text.Json;
 using Selratia.Framework.Time;
 using static Selratia.Ui.Main.Services.MainConcernCommands;
@@ -159,7 +160,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
 
         this.log = log;
 
-        CurrentViewModel = new ColibriEmptyViewModel();
+        CurrentViewModel = new SelratiaEmptyViewModel();
         SystemInformationViewModel = s;
         this.mainUiService = mainUiService;
 
@@ -251,7 +252,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
             // are non-empty.
             if (specialStyleActive && !string.IsNullOrEmpty(specialStyleMessage) && !string.IsNullOrEmpty(specialStyleTitle))
             {
-                CreateToastr(specialStyleMessage, specialStyleTitle, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Info);
+                CreateToastr(specialStyleMessage, specialStyleTitle, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastInfo);
             }
 
             return true;
@@ -290,7 +291,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
             foreach (var colibriWarning in resultOfCheck)
             {
                 log.DebugFormat("StartupCheck '{0}':'{1}'.", colibriWarning.Name, colibriWarning.Description);
-                CreateToastr(colibriWarning.Description, colibriWarning.Name, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Warning);
+                CreateToastr(colibriWarning.Description, colibriWarning.Name, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastWarning);
             }
         }
         catch (Exception e)
@@ -319,7 +320,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
                 foreach (var colibriInformation in resultOfGetColibriInformationList)
                 {
                     log.DebugFormat("Info '{0}':'{1}'.", colibriInformation.Title, colibriInformation.Message);
-                    CreateToastr(colibriInformation.Message, colibriInformation.Title, ToastModel.FromColibriModule(colibriInformation.Module).TypeEnum, ToastrMessageTypeEnum.Info);
+                    CreateToastr(colibriInformation.Message, colibriInformation.Title, ToastModel.FromColibriModule(colibriInformation.Module).TypeEnum, ToastrMessageTypeEnum.ToastInfo);
                 }
 
                 // wait 30min
@@ -353,9 +354,9 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
                                 // The screen is replaced with an empty one only if it is not
                                 // already empty, so closing twice does not dispose and switch
                                 // again.
-                                if (CurrentViewModel is not ColibriEmptyViewModel)
+                                if (CurrentViewModel is not SelratiaEmptyViewModel)
                                 {
-                                    await ForceSetCurrentViewModelAsync(new ColibriEmptyViewModel(), CancellationToken.None).ConfigureAwait(false);
+                                    await ForceSetCurrentViewModelAsync(new SelratiaEmptyViewModel(), CancellationToken.None).ConfigureAwait(false);
                                 }
                             }, CancellationToken.None);
         }).Result;
@@ -407,7 +408,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
         catch (UserFriendlyException e)
         {
             log.Warn(e.Reason, e);
-            CreateToastr(e.Reason, LiteralsResx.WARNING, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Warning);
+            CreateToastr(e.Reason, LiteralsResx.WARNING, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastWarning);
         }
         catch (Exception e)
         {
@@ -531,7 +532,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
                 CreateToastr(LiteralsResx.NewMeasurementInMeasurementsAreaAvailable, 
                     LiteralsResx.Spectrometer,
                     ToastrTypeEnum.Warning,
-                    ToastrMessageTypeEnum.Info);
+                    ToastrMessageTypeEnum.ToastInfo);
                 
                 // Counts batches that no screen or dialog took. The field comment says the counter
                 // is reset when the user navigates away.
@@ -541,7 +542,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
         catch (UserFriendlyException e)
         {
             log.Warn(e.Reason, e);
-            CreateToastr(e.Reason, LiteralsResx.WARNING, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Warning);
+            CreateToastr(e.Reason, LiteralsResx.WARNING, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastWarning);
         }
         catch (Exception e)
         {
@@ -947,7 +948,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
                             string.Format(LiteralsResx.SuccessfullyChangedThemeTo, styleName),
                             LiteralsResx.Theme,
                             ToastrTypeEnum.Warning,
-                            ToastrMessageTypeEnum.Success);
+                            ToastrMessageTypeEnum.ToastSuccess);
 
                     }
                 }
@@ -959,7 +960,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
                 CreateToastr(LiteralsResx.SaveThemeChangesFailed,
                     LiteralsResx.Theme,
                     ToastrTypeEnum.Warning,
-                    ToastrMessageTypeEnum.Error);
+                    ToastrMessageTypeEnum.ToastError);
             }
 
         });
@@ -1006,8 +1007,8 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
         {
             if (DateTime.Now.Day == 31)
             {
-                CurrentStyle = UiStyleEnumeration.SpecialHalloween;
-                ActiveSpecialStyle = UiStyleEnumeration.SpecialHalloween;
+                CurrentStyle = UiStyleEnumeration.Halloween;
+                ActiveSpecialStyle = UiStyleEnumeration.Halloween;
                 SpecialStyleActive = true;
                 specialStyleMessage = "It's Halloween today! That's why we have Colibri appear in a very special Halloween costume. But don't worry, you can always change the style to \"Light\" or \"Dark\".";
                 specialStyleTitle = "Happy Halloween!";
@@ -1019,8 +1020,8 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
             (DateTime.Now.Month == 12 && DateTime.Now.Day == 24) ||
             (DateTime.Now.Month == 12 && DateTime.Now.Day == 25))
         {
-            CurrentStyle = UiStyleEnumeration.SpecialChristmas;
-            ActiveSpecialStyle = UiStyleEnumeration.SpecialChristmas;
+            CurrentStyle = UiStyleEnumeration.Christmas;
+            ActiveSpecialStyle = UiStyleEnumeration.Christmas;
             SpecialStyleActive = true;
             specialStyleMessage = "It's Christmas (Christmas Eve or \"Santiklaus\") today! That's why we have Colibri appear in a very special Christmas costume. But don't worry, you can always change the style to \"Light\" or \"Dark\".";
             specialStyleTitle = "Merry Christmas! HoHoHo!";
@@ -1031,8 +1032,8 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
         {
             if (DateTime.Now.Day == 17)
             {
-                CurrentStyle = UiStyleEnumeration.SpecialStPatrick;
-                ActiveSpecialStyle = UiStyleEnumeration.SpecialStPatrick;
+                CurrentStyle = UiStyleEnumeration.StPatricksDay;
+                ActiveSpecialStyle = UiStyleEnumeration.StPatricksDay;
                 SpecialStyleActive = true;
                 specialStyleMessage = "It's St. Patrick's Day today! That's why we have Colibri appear in a very special St. Patrick's Day costume. But don't worry, you can always change the style to \"Light\" or \"Dark\".";
                 specialStyleTitle = "Happy St. Patrick's Day!";
@@ -1044,8 +1045,8 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
         {
             if (DateTime.Now.Day == 4)
             {
-                CurrentStyle = UiStyleEnumeration.SpecialStarWars;
-                ActiveSpecialStyle = UiStyleEnumeration.SpecialStarWars;
+                CurrentStyle = UiStyleEnumeration.StarWars;
+                ActiveSpecialStyle = UiStyleEnumeration.StarWars;
                 SpecialStyleActive = true;
                 specialStyleMessage = "It's Star Wars Day today! That's why we have Colibri appear in a very special Star Wars costume. But don't worry, you can always change the style to \"Light\" or \"Dark\".";
                 specialStyleTitle = "May the force be with you!";
@@ -1220,13 +1221,13 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
         {
             exception = null;
             message = userFriendlyException.Reason;
-            messageType = ToastrMessageTypeEnum.Warning;
+            messageType = ToastrMessageTypeEnum.ToastWarning;
         }
 
         // Sequential GUIDs let toasts be ordered by id as well as by timestamp.
         var id = SequentialGuidCreator.NewGuid();
 
-        Toastr toastr = new Toastr()
+        var toastr = new Models.Toastr()
         {
             Id = id,
             Title = title,
@@ -1256,7 +1257,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
     {
         var id = SequentialGuidCreator.NewGuid();
 
-        Toastr toastr = new Toastr()
+        var toastr = new Models.Toastr()
         {
             Id = id,
             Title = title,
@@ -1461,7 +1462,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
             // toast with a null result.
             if (!IsSpectroSelected())
             {
-                CreateToastr(LiteralsResx.NoSpectrometerSelected, LiteralsResx.Info, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Info);
+                CreateToastr(LiteralsResx.NoSpectrometerSelected, LiteralsResx.Info, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastInfo);
                 return null;
             }
 
@@ -1489,7 +1490,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
         {
             if (!IsSpectroSelected())
             {
-                CreateToastr(LiteralsResx.NoSpectrometerSelected, LiteralsResx.Info, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Info);
+                CreateToastr(LiteralsResx.NoSpectrometerSelected, LiteralsResx.Info, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastInfo);
                 return;
             }
 
@@ -1547,7 +1548,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
             OnPropertyChanged(nameof(ActiveSpecialStyleThemeCssClass));
         }
 
-        JavaScriptViewModel.initializeTheme();
+        ((dynamic)JavaScriptViewModel).initializeTheme();
     }
 
     public override UiStyleEnumeration? GetCurrentStyle()
@@ -1636,14 +1637,14 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
     {
         string serializedResponseObject = MainConcernCommands.SerializeForUi(responseObject);
 
-        JavaScriptViewModel.RespondToPostMessageCommand(commandMessageId, serializedResponseObject);
+        ((dynamic)JavaScriptViewModel).RespondToPostMessageCommand(commandMessageId, serializedResponseObject);
     }
 
     public void SendPostMessageCommand(object commandObjJson)
     {
         string serializedCommandObjJson = MainConcernCommands.SerializeForUi(commandObjJson);
 
-        JavaScriptViewModel.SendPostMessageCommand(serializedCommandObjJson);
+        ((dynamic)JavaScriptViewModel).SendPostMessageCommand(serializedCommandObjJson);
     }
 
     #endregion

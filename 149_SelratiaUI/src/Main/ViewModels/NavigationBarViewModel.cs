@@ -167,7 +167,7 @@ namespace Selratia.Ui.Main.ViewModels
                 // On a failed load only the menu shortcuts are published, so the menu's own keys
                 // keep working.
                 this.KeyboardShortcuts = this.ExtractKeyboardShortcuts();
-                this.ShowErrorAndLogDetails(this.log, exception, ColibriModule.Ui, nameof(this.CreateAndPopulateCustomUserShortcutsDictionaryAsync));
+                this.ShowErrorAndLogDetails(this.log, exception, ColibriModule.ColibriModuleEnum.Ui, nameof(this.CreateAndPopulateCustomUserShortcutsDictionaryAsync));
             }
         }
 
@@ -195,7 +195,7 @@ namespace Selratia.Ui.Main.ViewModels
             {
                 switch (userCommandShortcuts.CommandTypeEnum)
                 {
-                    case CommandTypeEnum.ColorQualityTemplate:
+                    case CommandTypeEnum.OpenColorQualityFromColorQualityTemplate:
                         {
                             // Shortcuts of a kind the user is not permitted to use are left out of
                             // the dictionary. Their keys are then never sent to the view.
@@ -204,7 +204,7 @@ namespace Selratia.Ui.Main.ViewModels
 
                             break;
                         }
-                    case CommandTypeEnum.Recipe:
+                    case CommandTypeEnum.NewRecipeFromTemplate:
                         {
                             if (this.recipeShortcutsAllowed)
                                 newDictionary[userCommandShortcuts.KeyCode.Id] = userCommandShortcuts;
@@ -226,7 +226,7 @@ namespace Selratia.Ui.Main.ViewModels
             if (initialisationPhase)
                 return;
 
-            this.JavaScriptViewModel.RefreshCurrentKeyboardShortcuts();
+            ((dynamic)this.JavaScriptViewModel).RefreshCurrentKeyboardShortcuts();
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace Selratia.Ui.Main.ViewModels
                 this.log.DebugFormat("UserCommandShortcut received '{0}'", keyboardShortcut);
                 switch (userCommandShortcutsSettings.CommandTypeEnum)
                 {
-                    case CommandTypeEnum.ColorQualityTemplate:
+                    case CommandTypeEnum.OpenColorQualityFromColorQualityTemplate:
                         {
                             // The permission is checked again here because it is read only once,
                             // at menu init.
@@ -344,7 +344,7 @@ namespace Selratia.Ui.Main.ViewModels
                             this.ShowMessage(commandResult.Message, LiteralsResx.UserShortcutsSettings, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Publish);
                             return;
                         }
-                    case CommandTypeEnum.Recipe:
+                    case CommandTypeEnum.NewRecipeFromTemplate:
                         {
                             if (!this.recipeShortcutsAllowed)
                             {
@@ -443,11 +443,11 @@ namespace Selratia.Ui.Main.ViewModels
                     return;
 
                 this.log.ErrorFormat("Could not execute command. Reason: '{0}'", pageChangedResult.Message);
-                _ = this.CreateToastr(pageChangedResult.Message, this.whiteLabelService.ModuleName(ColibriModule.AllModules), ToastrTypeEnum.Error, ToastrMessageTypeEnum.Publish);
+                this.CreateToastr(pageChangedResult.Message, this.whiteLabelService.ModuleName(ColibriModule.AllModules), ToastrTypeEnum.Error, ToastrMessageTypeEnum.Publish);
             }
             catch (Exception exception)
             {
-                this.ShowErrorAndLogDetails(this.log, exception, ColibriModule.Ui, nameof(this.NavigateAsync));
+                this.ShowErrorAndLogDetails(this.log, exception, ColibriModule.ColibriModuleEnum.Ui, nameof(this.NavigateAsync));
             }
             finally
             {

@@ -12,11 +12,13 @@ using Selratia.Localization.Abstractions;
 
 namespace Selratia.Ui.Main.ViewModels
 {
+    using Toastr = Selratia.Ui.Main.Models.Toastr;
+
     /// <summary>
     /// Keeps the list of open toastrs in step with the JavaScript side and with the open-count
     /// shown to the user.
     /// </summary>
-    public class ToastrViewModel : SelratiaViewModel
+    public class ToastrViewModel : ColibriViewModel
     {
         private readonly IColibriLoggerSingleton log;
 
@@ -100,7 +102,7 @@ namespace Selratia.Ui.Main.ViewModels
                                     // the JavaScript side.
                                     if (toastr.OnCancelAction != null)
                                     {
-                                        JavaScriptViewModel.removeToastr(toastr.Id.ToString());
+                                        ((dynamic)JavaScriptViewModel).removeToastr(toastr.Id.ToString());
                                     }
                                     #endregion
                                     // Ids are taken as unique, so the search stops at the first
@@ -111,7 +113,7 @@ namespace Selratia.Ui.Main.ViewModels
                     }
                     catch (Exception e)
                     {
-                        ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.Global, nameof(RemoveToastrCommand));
+                        ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.Global, nameof(RemoveToastrCommand));
                     }
                 }, nameof(RemoveToastrCommand));
             }
@@ -147,11 +149,11 @@ namespace Selratia.Ui.Main.ViewModels
                         // instance through the property setter.
                         ToastrList = new ImprovedObservableCollection<Toastr>();
                         Notifications = 0;
-                        JavaScriptViewModel.clearAllToastrs();
+                        ((dynamic)JavaScriptViewModel).clearAllToastrs();
                     }
                     catch (Exception e)
                     {
-                        ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.Global, nameof(ClearAllToastrsCommand));
+                        ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.Global, nameof(ClearAllToastrsCommand));
                     }
                 }, nameof(ClearAllToastrsCommand));
             }
@@ -195,7 +197,7 @@ namespace Selratia.Ui.Main.ViewModels
                     }
                     catch (Exception e)
                     {
-                        ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.Global, nameof(CancelProgressCommand));
+                        ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.Global, nameof(CancelProgressCommand));
                     }
                 }, nameof(CancelProgressCommand));
             }
@@ -207,13 +209,13 @@ namespace Selratia.Ui.Main.ViewModels
             ToastrList.Add(toastr);
             // Each open adds one to the count, which closing a single toastr later takes back.
             Notifications = Notifications + 1;
-            JavaScriptViewModel.openToast(toastr);
+            ((dynamic)JavaScriptViewModel).openToast(toastr);
         }
         public void OpenProgressToastr(Toastr toastr)
         {
             ToastrList.Add(toastr);
             Notifications = Notifications + 1;
-            JavaScriptViewModel.openProgressToast(toastr);
+            ((dynamic)JavaScriptViewModel).openProgressToast(toastr);
         }
 
         public void UpdateToastrProgress(Guid toastId, string message, int progressMax, int progressValue)
@@ -233,7 +235,7 @@ namespace Selratia.Ui.Main.ViewModels
                     // So give a small delay
                     Thread.Sleep(100);
                     // Run the JS updates via the main JavaScriptViewModel
-                    JavaScriptViewModel.updateProgressToast(t);
+                    ((dynamic)JavaScriptViewModel).updateProgressToast(t);
 
                     // Only the first toastr with this id is updated.
                     break;
@@ -241,7 +243,7 @@ namespace Selratia.Ui.Main.ViewModels
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(log, e, SelratiaModule.SelratiaModuleEnum.Global, nameof(UpdateToastrProgress));
+                ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.Global, nameof(UpdateToastrProgress));
             }
         }
 

@@ -11,7 +11,7 @@ namespace Selratia.Ui.Measurements.ViewModels;
 /// Form view model for editing a job measurement. Initialize must run before any property or
 /// validation is used, because both read the model it sets.
 /// </summary>
-public sealed class EditJobMeasurementViewModel : SelratiaViewModel, IDisposable
+public sealed class EditJobMeasurementViewModel : ColibriViewModel, IDisposable
 {
     private IValidator<MeasurementEditableAttributesModel> _measurementEditableAttributesValidationRules;
     private CustomPropertiesViewModel _customPropertiesViewModel;
@@ -25,7 +25,7 @@ public sealed class EditJobMeasurementViewModel : SelratiaViewModel, IDisposable
     {
         CustomPropertiesViewModel = customPropertiesViewModel;
         _customPropertiesContainer = customPropertiesContainer;
-        CustomPropertiesViewModel.SelratiaModule = SelratiaModule.ColorQuality;
+        CustomPropertiesViewModel.ColibriModule = ColibriModule.ColorQuality;
         CustomPropertiesViewModel.EditMode = true;
         CustomPropertiesViewModel.RenderStyle = CustomProperties.ViewModels.RenderStyle.FormStyle;
     }

@@ -58,7 +58,7 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
     private ImprovedObservableCollection<string> patchesColorPreviews;
     private MeasurementMetaData measurementMetaData;
     protected readonly IMeasurementApiV1 MeasurementApi;
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new();
     private readonly MeasurementContextMenuUiService measurementContextMenuUiService;
     private readonly ILibraryUiService libraryUiService;
     protected readonly IColibriLogger Logger;
@@ -243,12 +243,12 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
             var (success, errorInformation) = await MeasurementApi.TriggerMeasurementAsync(RamphastosCancellationToken).ConfigureAwait(false);
             if (!success)
             {
-                CreateToastr(errorInformation,  ToastrMessageTypeEnum.Error, new ExceptionWithStacktrace());
+                CreateToastr(errorInformation,  ToastrMessageTypeEnum.ToastError, new ExceptionWithStacktrace());
             }
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(Logger, ex, ColibriModule.PluginUi, nameof(MeasureCommand));
+            ShowErrorAndLogDetails(Logger, ex, ColibriModule.ColibriModuleEnum.PluginUi, nameof(MeasureCommand));
         }
     }
 
@@ -261,12 +261,12 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
             var (success, errorInformation) = MeasurementApi?.TriggerCalibration() ?? new Tuple<bool, string>(false, LiteralsResx.ERROR);
             if (!success)
             {
-                CreateToastr(errorInformation,  ToastrMessageTypeEnum.Error, new ExceptionWithStacktrace());
+                CreateToastr(errorInformation,  ToastrMessageTypeEnum.ToastError, new ExceptionWithStacktrace());
             }
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(Logger, ex, ColibriModule.PluginUi, nameof(Calibrate));
+            ShowErrorAndLogDetails(Logger, ex, ColibriModule.ColibriModuleEnum.PluginUi, nameof(Calibrate));
         }
     }
 
@@ -278,12 +278,12 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
             // Loading stays true for the whole modal selection and is reset in finally, also on
             // error.
             Loading = true;
-            await libraryUiService.SelectMultipleSamplesFromModalLibraryAsync(this, OpenElementsSelectedEventHandlerAsync, false, cancellationToken: CancellationToken).ConfigureAwait(false);
+            await libraryUiService.SelectMultipleSamplesFromModalLibraryAsync(this, OpenElementsSelectedEventHandlerAsync, false, null, cancellationToken: CancellationToken).ConfigureAwait(false);
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(Logger, e, ColibriModule.PluginUi, nameof(SelectCommand));
-            ShowMessage(LiteralsResx.ERROR, LiteralsResx.MEASUREMENT, ToastrTypeEnum.Standard, ToastrMessageTypeEnum.Error, e);
+            ShowErrorAndLogDetails(Logger, e, ColibriModule.ColibriModuleEnum.PluginUi, nameof(SelectCommand));
+            ShowMessage(LiteralsResx.ERROR, LiteralsResx.MEASUREMENT, ToastrTypeEnum.Standard, ToastrMessageTypeEnum.ToastError, e);
             Logger.Error(e);
         }
         finally
@@ -331,7 +331,7 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
         // Waits two seconds before forwarding the loaded elements, honouring cancellation;
         // elements that are not samples are dropped by the cast.
         await SleepService.WaitAsync(TimeSpan.FromSeconds(2), CancellationToken).ConfigureAwait(false);
-        mainViewModel.TopLevelOnMeasurementReceived(new ImprovedObservableCollection<AbstractSample>(elements.IgnoringCast<AbstractSample>()), SpectroPipelineSourceEnum.DataBrowser);
+        mainViewModel.TopLevelOnMeasurementReceived(new ImprovedObservableCollection<AbstractSample>(elements.IgnoringCast<AbstractSample>()), SpectroPipelineSourceEnum.Library);
     }
 
     [RamphastosCommand]
@@ -345,7 +345,7 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
         try
         {
             ContextMenuItems = InitContextMenu();
-            JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuItems);
+            ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuItems);
         }
         catch (Exception ex)
         {
@@ -368,7 +368,7 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
         }
         catch (Exception ex)
         {
-            CreateToastr(ex.Message, ToastrMessageTypeEnum.Error, ex);
+            CreateToastr(ex.Message, ToastrMessageTypeEnum.ToastError, ex);
         }
     }
 
@@ -575,7 +575,7 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
 
         if (selectedItems.Count == 0)
         {
-            CreateToastr(LiteralsResx.NoElementSelected, ToastrMessageTypeEnum.Warning);
+            CreateToastr(LiteralsResx.NoElementSelected, ToastrMessageTypeEnum.ToastWarning);
             return new ImprovedObservableCollection<MenuNode>();
         }
 
@@ -592,7 +592,7 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
 
             if (selectedItems.Count == 0)
             {
-                CreateToastr(LiteralsResx.NoElementSelected, ToastrMessageTypeEnum.Warning);
+                CreateToastr(LiteralsResx.NoElementSelected, ToastrMessageTypeEnum.ToastWarning);
                 return;
             }
 
@@ -606,14 +606,14 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
                 if (!result.Success)
                 {
                     Logger.Error(result.Message);
-                    CreateToastr(result.Message, ToastrMessageTypeEnum.Error, new ExceptionWithStacktrace());
+                    CreateToastr(result.Message, ToastrMessageTypeEnum.ToastError, new ExceptionWithStacktrace());
                 }
             }, CancellationToken);
         }
         catch (Exception ex)
         {
             Logger.Error(ex.Message, ex);
-            CreateToastr(ex.Message, ToastrMessageTypeEnum.Error, ex);
+            CreateToastr(ex.Message, ToastrMessageTypeEnum.ToastError, ex);
         }
     }
 

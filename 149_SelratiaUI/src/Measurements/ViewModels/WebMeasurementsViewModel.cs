@@ -4,7 +4,6 @@ using Domain.Computation;
 using Grid.GridOptionsProviders;
 using Commands;
 using ContextMenu;
-using Constants;
 using Domain.Constants;
 using static Selratia.Domain.Constants.ToastModel;
 using Main.App;
@@ -122,7 +121,7 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
             ShowErrorAndLogDetails(
                 Logger,
                 e,
-                ColibriModule.COLIBRI_UI,
+                ColibriModule.ColibriModuleEnum.Ui,
                 nameof(SetLastActiveSpectroAsync)
             );
         }
@@ -138,7 +137,7 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
             ShowErrorAndLogDetails(
                 Logger,
                 e,
-                ColibriModule.COLIBRI_UI,
+                ColibriModule.ColibriModuleEnum.Ui,
                 nameof(RefreshSpectroDevices)
             );
         }
@@ -162,7 +161,7 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
                 ShowErrorAndLogDetails(
                     Logger,
                     e,
-                    ColibriModule.COLIBRI_UI,
+                    ColibriModule.ColibriModuleEnum.Ui,
                     nameof(SpectroIdentifiers)
                 );
 
@@ -199,7 +198,7 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
                 ShowErrorAndLogDetails(
                     Logger,
                     e,
-                    ColibriModule.COLIBRI_UI,
+                    ColibriModule.ColibriModuleEnum.Ui,
                     nameof(SetupDownloadPath)
                 );
 
@@ -270,7 +269,7 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
                 ShowErrorAndLogDetails(
                     Logger,
                     e,
-                    ColibriModule.COLIBRI_UI,
+                    ColibriModule.ColibriModuleEnum.Ui,
                     nameof(AppParameter)
                 );
                 // Any failure gives an empty parameter, the same as a missing execution context.
@@ -311,13 +310,13 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
             var (success, message) = await MeasurementApi.SetActiveSpectroIdentifierAsync(newActiveDeviceId).ConfigureAwait(true);
 
             if (success) {
-                CreateToastr(string.Format(LiteralsResx.Device0SuccessfullyActivated, newActiveDeviceId), ToastrMessageTypeEnum.Success);
+                CreateToastr(string.Format(LiteralsResx.Device0SuccessfullyActivated, newActiveDeviceId), ToastrMessageTypeEnum.ToastSuccess);
             } else {
                 SelectedSpectroDeviceId = "";
-                CreateToastr(message, ToastrMessageTypeEnum.Warning);
+                CreateToastr(message, ToastrMessageTypeEnum.ToastWarning);
             }
         } catch (Exception e) {
-            CreateToastr(string.Format(LiteralsResx.Device0CouldNotBeActived, newActiveDeviceId), ToastrMessageTypeEnum.Error, e);
+            CreateToastr(string.Format(LiteralsResx.Device0CouldNotBeActived, newActiveDeviceId), ToastrMessageTypeEnum.ToastError, e);
             Logger.Error(e.Message, e);
         } finally {
             // Raised in every case, including after an exception, so the client picks up the final
@@ -332,13 +331,13 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
             var (success, message) = MeasurementApi.TriggerConfiguration();
 
             if (!success) {
-                CreateToastr(message, ToastrMessageTypeEnum.Error, new ExceptionWithStacktrace());
+                CreateToastr(message, ToastrMessageTypeEnum.ToastError, new ExceptionWithStacktrace());
             }
         } catch (Exception e) {
             ShowErrorAndLogDetails(
                 Logger,
                 e,
-                ColibriModule.COLIBRI_UI,
+                ColibriModule.ColibriModuleEnum.Ui,
                 nameof(Configure)                
             );
         }
@@ -356,7 +355,7 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
                 Logger.DebugFormat("Re-activate: '{0}'", message);
                 
                 if (!success) {
-                    CreateToastr(string.Format(LiteralsResx.Device0CouldNotBeActived, SelectedSpectroDeviceId), ToastrMessageTypeEnum.Warning);
+                    CreateToastr(string.Format(LiteralsResx.Device0CouldNotBeActived, SelectedSpectroDeviceId), ToastrMessageTypeEnum.ToastWarning);
                     return;
                 }
             } catch (Exception e) {
@@ -368,16 +367,16 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
             Logger.DebugFormat("Re-connect: '{0}'", reconnectMessage);
             
             if (!reconnectSuccess) {
-                CreateToastr(string.Format(LiteralsResx.Device0CouldNotBeActived, SelectedSpectroDeviceId), ToastrMessageTypeEnum.Warning);
+                CreateToastr(string.Format(LiteralsResx.Device0CouldNotBeActived, SelectedSpectroDeviceId), ToastrMessageTypeEnum.ToastWarning);
                 return;
             }
             
-            CreateToastr(string.Format(LiteralsResx.Device0SuccessfullyActivated, SelectedSpectroDeviceId), ToastrMessageTypeEnum.Success);
+            CreateToastr(string.Format(LiteralsResx.Device0SuccessfullyActivated, SelectedSpectroDeviceId), ToastrMessageTypeEnum.ToastSuccess);
         } catch (Exception e) {
             ShowErrorAndLogDetails(
                 Logger,
                 e,
-                ColibriModule.COLIBRI_UI,
+                ColibriModule.ColibriModuleEnum.Ui,
                 nameof(Reconnect)                
             );
         }
@@ -398,7 +397,7 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
             ShowErrorAndLogDetails(
                 Logger,
                 e,
-                ColibriModule.COLIBRI_UI,
+                ColibriModule.ColibriModuleEnum.Ui,
                 nameof(OpenWebCommand)                
             );
         }
@@ -412,7 +411,7 @@ public class WebMeasurementsViewModel : MeasurementsViewModel {
             ShowErrorAndLogDetails(
                 Logger,
                 e,
-                ColibriModule.COLIBRI_UI,
+                ColibriModule.ColibriModuleEnum.Ui,
                 nameof(HideDownloadFallbackCommand)                
             );
         }

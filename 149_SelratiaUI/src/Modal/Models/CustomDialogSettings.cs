@@ -16,7 +16,7 @@ public abstract class CustomDialogSettings
                                    string message,
                                    CustomDialogOption[] options,
                                    Guid oidOfCancelOption,
-                                   bool showRememberMyResponseMessage, SelratiaModule newSelratiaModule)
+                                   bool showRememberMyResponseMessage, ColibriModule newSelratiaModule)
     {
         // Null title, message, options or module throw here, so every settings object carries all
         // four; an empty options array is not rejected.
@@ -32,7 +32,7 @@ public abstract class CustomDialogSettings
         Options = options;
         OidOfCancelOption = oidOfCancelOption;
         ShowRememberMyResponseMessage = showRememberMyResponseMessage;
-        SelratiaModule = newSelratiaModule;
+        ColibriModule = newSelratiaModule;
     }
 
     public string Title { get; }
@@ -40,7 +40,7 @@ public abstract class CustomDialogSettings
     public CustomDialogOption[] Options { get; }
     public Guid OidOfCancelOption { get; }
     public bool ShowRememberMyResponseMessage { get; }
-    public SelratiaModule SelratiaModule { get; }
+    public ColibriModule ColibriModule { get; }
 }
 
 public class CustomDialogSettingsSync : CustomDialogSettings
@@ -50,7 +50,7 @@ public class CustomDialogSettingsSync : CustomDialogSettings
                                     CustomDialogOption[] options,
                                     Guid oidOfCancelOption,
                                     Action<CustomDialogResult> response,
-                                    bool showRememberMyResponseMessage, SelratiaModule newSelratiaModule) : base(title, message, options, oidOfCancelOption, showRememberMyResponseMessage, newSelratiaModule)
+                                    bool showRememberMyResponseMessage, ColibriModule newSelratiaModule) : base(title, message, options, oidOfCancelOption, showRememberMyResponseMessage, newSelratiaModule)
     {
         ArgumentNullException.ThrowIfNull(response);
         Response = response;
@@ -67,7 +67,7 @@ public class CustomDialogSettingsAsync : CustomDialogSettings
                                      Guid oidOfCancelOption,
                                      Func<CustomDialogResult, Task> responseAsync, 
                                      bool showRememberMyResponseMessage, 
-                                     SelratiaModule newSelratiaModule) : base(title, message, options, oidOfCancelOption, showRememberMyResponseMessage, newSelratiaModule)
+                                     ColibriModule newSelratiaModule) : base(title, message, options, oidOfCancelOption, showRememberMyResponseMessage, newSelratiaModule)
     {
         ArgumentNullException.ThrowIfNull(responseAsync);
         ResponseAsync = responseAsync;
@@ -103,7 +103,7 @@ public abstract class OkDialogSettings : CustomDialogSettingsSync
     /// <summary>
     /// OK is both the only button and the cancel option, so dismissing the dialog reports Ok.
     /// </summary>
-    protected OkDialogSettings(string title, string message, Action<CustomDialogResult> response, bool showRememberMyResponseMessage, SelratiaModule newSelratiaModule) : base(title, message, [Ok], Ok.Oid, response, showRememberMyResponseMessage, newSelratiaModule)
+    protected OkDialogSettings(string title, string message, Action<CustomDialogResult> response, bool showRememberMyResponseMessage, ColibriModule newSelratiaModule) : base(title, message, [Ok], Ok.Oid, response, showRememberMyResponseMessage, newSelratiaModule)
     {
     }
 }
@@ -117,7 +117,7 @@ public abstract class YesNoCancelDialogSettings : CustomDialogSettingsSync
     protected YesNoCancelDialogSettings(string title,
                                         string message,
                                         Action<CustomDialogResult> response,
-                                        bool showRememberMyResponseMessage, SelratiaModule newSelratiaModule)
+                                        bool showRememberMyResponseMessage, ColibriModule newSelratiaModule)
         : base(title, message, [Yes, No, Cancel], Cancel.Oid, response, showRememberMyResponseMessage, newSelratiaModule)
     {
     }
@@ -141,7 +141,7 @@ public class ReplaceCloneCancelDialogSettings : CustomDialogSettingsSync
     public static readonly CustomDialogOption Clone = new CustomDialogOption(() => LiteralsResx.CLONE);
     public static readonly CustomDialogOption Cancel = new CustomDialogOption(() => LiteralsResx.CANCEL);
 
-    public ReplaceCloneCancelDialogSettings(Action<CustomDialogResult> response, bool showRememberMyResponseMessage, SelratiaModule newSelratiaModule)
+    public ReplaceCloneCancelDialogSettings(Action<CustomDialogResult> response, bool showRememberMyResponseMessage, ColibriModule newSelratiaModule)
        : base(LiteralsResx.EntityAlreadyExistsInFolder, LiteralsResx.EntityAlreadyExistsInFolderMessage, [Replace, Clone, Cancel], Cancel.Oid, response, showRememberMyResponseMessage, newSelratiaModule)
     {
     }
@@ -168,7 +168,7 @@ public abstract class YesNoDialogSettings : CustomDialogSettingsSync
     protected YesNoDialogSettings(string title,
                                   string message,
                                   Action<CustomDialogResult> response,
-                                  bool showRememberMyResponseMessage, SelratiaModule newSelratiaModule) : base(
+                                  bool showRememberMyResponseMessage, ColibriModule newSelratiaModule) : base(
         title, message, [Yes, No], No.Oid, response, showRememberMyResponseMessage, newSelratiaModule)
     {
     }
@@ -180,7 +180,7 @@ public abstract class SaveDoNotSaveCancelDialogSettings : CustomDialogSettingsSy
     public static readonly CustomDialogOption DoNotSave = new CustomDialogOption(() => LiteralsResx.DO_NOT_SAVE);
     public static readonly CustomDialogOption Cancel = new CustomDialogOption(() => LiteralsResx.CANCEL);
 
-    protected SaveDoNotSaveCancelDialogSettings(string title, string message, Action<CustomDialogResult> response, bool showRememberMyResponseMessage, SelratiaModule newSelratiaModule)
+    protected SaveDoNotSaveCancelDialogSettings(string title, string message, Action<CustomDialogResult> response, bool showRememberMyResponseMessage, ColibriModule newSelratiaModule)
         : base(title, message, [Save, DoNotSave, Cancel], Cancel.Oid, response, showRememberMyResponseMessage, newSelratiaModule)
     {
     }
@@ -196,7 +196,7 @@ public abstract class SaveDoNotSaveCancelDialogSettingsAsync : CustomDialogSetti
     public static readonly CustomDialogOption DoNotSave = SaveDoNotSaveCancelDialogSettings.DoNotSave;
     public static readonly CustomDialogOption Cancel = SaveDoNotSaveCancelDialogSettings.Cancel;
 
-    protected SaveDoNotSaveCancelDialogSettingsAsync(string title, string message, Func<CustomDialogResult, Task> responseAsync, bool showRememberMyResponseMessage, SelratiaModule newSelratiaModule)
+    protected SaveDoNotSaveCancelDialogSettingsAsync(string title, string message, Func<CustomDialogResult, Task> responseAsync, bool showRememberMyResponseMessage, ColibriModule newSelratiaModule)
         : base(title, message, [Save, DoNotSave, Cancel], Cancel.Oid, responseAsync, showRememberMyResponseMessage, newSelratiaModule)
     {
     }

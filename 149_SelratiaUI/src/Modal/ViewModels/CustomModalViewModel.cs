@@ -110,7 +110,7 @@ public class CustomModalViewModel : AbstractModalViewModel
       (customDialogSettings as CustomDialogSettingsSync)?.Response,
       (customDialogSettings as CustomDialogSettingsAsync)?.ResponseAsync,
       customDialogSettings.ShowRememberMyResponseMessage,
-      customDialogSettings.SelratiaModule,
+      customDialogSettings.ColibriModule,
       modalStackViewModel);
   }
 
@@ -122,7 +122,7 @@ public class CustomModalViewModel : AbstractModalViewModel
     Action<CustomDialogResult>? response,
     Func<CustomDialogResult, Task>? responseAsync,
     bool newShowRememberMyResponseMessage,
-    SelratiaModule newSelratiaModule,
+    ColibriModule newSelratiaModule,
     IModalStackViewModel newStackParent)
   {
     ArgumentNullException.ThrowIfNull(newTitle);
@@ -159,7 +159,7 @@ public class CustomModalViewModel : AbstractModalViewModel
     }
     catch (Exception ex)
     {
-      ShowErrorAndLogDetails(log, ex, SelratiaModule.SelratiaModuleEnum.Ui);
+      ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui);
     }
   }
 
@@ -172,7 +172,7 @@ public class CustomModalViewModel : AbstractModalViewModel
     }
     catch (Exception ex)
     {
-      ShowErrorAndLogDetails(log, ex, SelratiaModule.SelratiaModuleEnum.Ui);
+      ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui);
     }
   }
 

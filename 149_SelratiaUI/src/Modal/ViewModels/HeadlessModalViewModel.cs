@@ -103,7 +103,7 @@ public class HeadlessModalViewModel : AbstractModalWithSubViewModel
     }
     catch (Exception ex)
     {
-      ShowErrorAndLogDetails(log, ex, SelratiaModule.SelratiaModuleEnum.Ui);
+      ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui);
     }
   }
 }

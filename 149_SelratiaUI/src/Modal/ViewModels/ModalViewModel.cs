@@ -133,7 +133,7 @@ public class ModalViewModel : AbstractModalWithSubViewModel
     }
     catch (Exception ex)
     {
-      ShowErrorAndLogDetails(log, ex, SelratiaModule.SelratiaModuleEnum.Ui);
+      ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui);
     }
     finally
     {
@@ -167,7 +167,7 @@ public class ModalViewModel : AbstractModalWithSubViewModel
     }
     catch (Exception ex)
     {
-      ShowErrorAndLogDetails(log, ex, SelratiaModule.SelratiaModuleEnum.Ui);
+      ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui);
     }
     finally
     {
@@ -263,7 +263,7 @@ public class ModalViewModel : AbstractModalWithSubViewModel
     }
     catch (Exception ex)
     {
-      ShowErrorAndLogDetails(log, ex, SelratiaModule.SelratiaModuleEnum.Ui);
+      ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui);
     }
   }
 

@@ -29,7 +29,7 @@ using System.Threading.Tasks;
 
 namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 {
-    public abstract class BaseEditUserGroupViewModel<TEntity> : SelratiaViewModel, IPriceCalculationViewModel, IDisposable
+    public abstract class BaseEditUserGroupViewModel<TEntity> : ColibriViewModel, IPriceCalculationViewModel, IDisposable
        where TEntity : ModelBase, INameable
     {
         #region Fields
@@ -51,9 +51,9 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         public ImprovedObservableCollection<PriceCalculatorGroupModel> AvailableGroups;
         private readonly SelratiaCancellationTokenSource usersCancellationToken = new SelratiaCancellationTokenSource();
 
-        private IList<SelratiaUserGroup> allGroups;
+        private IList<ColibriUserGroup> allGroups;
 
-        private readonly ISelratiaUserGroupRepository selratiaUserGroupRepository;
+        private readonly IColibriUserGroupRepository selratiaUserGroupRepository;
         private readonly IColibriLogger logger;
         private readonly GenericUserGroupContextMenuUiService<TEntity> genericUserGroupContextMenuUiService;
 
@@ -107,29 +107,29 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         #region RamphastosCommands
 
         private RamphastosVoidCommand addSelectedUser;
-        public RamphastosVoidCommand AddSelectedUserCommand => addSelectedUser ??= CreateCommand(() =>
+        public RamphastosVoidCommand AddSelectedUserCommand => addSelectedUser ??= CreateCommand(ref addSelectedUser, () =>
         {
             AddSelectedUser();
 
         });
 
         private RamphastosVoidCommand removeSelectedUserCommand;
-        public RamphastosVoidCommand RemoveSelectedUserCommand => removeSelectedUserCommand ??= CreateCommand(() =>
+        public RamphastosVoidCommand RemoveSelectedUserCommand => removeSelectedUserCommand ??= CreateCommand(ref removeSelectedUserCommand, () =>
         {
             RemoveSelectedUser();
         });
 
         private RamphastosVoidCommand updateContextMenuCommand;
-        public RamphastosVoidCommand UpdateContextMenuCommand => updateContextMenuCommand ??= CreateCommand(() =>
+        public RamphastosVoidCommand UpdateContextMenuCommand => updateContextMenuCommand ??= CreateCommand(ref updateContextMenuCommand, () =>
         {
             // The menu is rebuilt on every request, so its items reflect the current state before
             // they are sent to the client.
             InitContextMenu();
-            JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuUserGroupItems);
+            ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuUserGroupItems);
         });
 
         private RamphastosVoidCommand createUserGroupCommand;
-        public RamphastosVoidCommand CreateUserGroupCommand => createUserGroupCommand ??= CreateCommand(async () =>
+        public RamphastosVoidCommand CreateUserGroupCommand => createUserGroupCommand ??= CreateCommand(ref createUserGroupCommand, async () =>
         {
             // Without the permission an exception is thrown rather than a toast shown. An empty
             // name only shows an error toast.
@@ -147,7 +147,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                 }
                 else
                 {
-                    CreateToastr(LiteralsResx.NAME_MISSING, LiteralsResx.NotAllowed, ToastrTypeEnum.ERROR, ToastrMessageTypeEnum.ExclamationSign);
+                    CreateToastr(LiteralsResx.NAME_MISSING, LiteralsResx.NotAllowed, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ExclamationSign);
                 }
             }
             else
@@ -175,7 +175,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 
         #region Initializsation
 
-        protected BaseEditUserGroupViewModel(IColibriLogger logger, GenericUserGroupContextMenuUiService<TEntity> genericUserGroupContextMenuUiService, ISelratiaUserGroupRepository selratiaUserGroupRepository)
+        protected BaseEditUserGroupViewModel(IColibriLogger logger, GenericUserGroupContextMenuUiService<TEntity> genericUserGroupContextMenuUiService, IColibriUserGroupRepository selratiaUserGroupRepository)
         {
             this.logger = logger;
             this.genericUserGroupContextMenuUiService = genericUserGroupContextMenuUiService;
@@ -250,7 +250,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             // "Da". Otherwise it runs at once.
             if (RaiseQuestionOnCurrentUserGroupDeletion())
             {
-                RamphastosMessageBox.Show(GetDeleteCurrentUserGroupQuestion(), string.Empty, MessageBoxButtons.DaNe, DeleteUserGroupQuestionCallback);
+                RamphastosMessageBox.Show(GetDeleteCurrentUserGroupQuestion(), string.Empty, MessageBoxButtons.YesNo, DeleteUserGroupQuestionCallback);
             }
             else
             {
@@ -261,7 +261,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 
         private void DeleteUserGroupQuestionCallback(MessageBoxButton button)
         {
-            if (button == MessageBoxButton.Da)
+            if (button == MessageBoxButton.Yes)
             {
                 // The message box callback is synchronous, so the deletion is run on the thread
                 // pool and blocked on until it finishes.
@@ -274,7 +274,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         {
             // Entries still in the Create state were never stored, so removing them from the list
             // is enough. Only stored entries are queued for deletion on save.
-            if (SelectedEntity.TrackingState != TrackingState.Create)
+            if (SelectedEntity.TrackingState != TrackingState.Added)
                 UserGroupsToDelete.Add(SelectedEntity);
             AllGroupEntities.Remove(SelectedEntity);
             // Clearing the selection makes InitUsersGridDataAsync take its no-selection branch.
@@ -290,7 +290,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                 .ConfigureAwait(false);
             // The toast title depends on whether TEntity is PriceList. Any other type is shown as
             // dealer margins.
-            CreateToastr(LiteralsResx.SuccessfullySaved, (typeof(TEntity) == typeof(PriceList) ? LiteralsResx.PriceLists : LiteralsResx.DealerMargins), ToastrTypeEnum.ERROR);
+            CreateToastr(LiteralsResx.SuccessfullySaved, (typeof(TEntity) == typeof(PriceList) ? LiteralsResx.PriceLists : LiteralsResx.DealerMargins), ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastSuccess);
         }
 
         public virtual void CancelAll()
@@ -314,7 +314,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         #endregion
         #region ActionsForUsers
 
-        private ImprovedObservableCollection<PriceCalculatorGroupModel> ConvertUserToUiModel(IList<SelratiaUserGroup> users)
+        private ImprovedObservableCollection<PriceCalculatorGroupModel> ConvertUserToUiModel(IList<ColibriUserGroup> users)
         {
             return new ImprovedObservableCollection<PriceCalculatorGroupModel>(users.Select(u => new PriceCalculatorGroupModel(u)).ToList());
         }
@@ -378,7 +378,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                     messageGroups = string.Format(LiteralsResx.NotAllGroupsAllowedMessage, userGroupsAlreadyAssigned);
                 }
 
-                CreateToastr(messageGroups, LiteralsResx.NotAllGroupsAllowed, ToastrTypeEnum.ERROR, ToastrMessageTypeEnum.ExclamationSign);
+                CreateToastr(messageGroups, LiteralsResx.NotAllGroupsAllowed, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ExclamationSign);
             }
 
         }
@@ -391,7 +391,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 
             // Entries created in this session exist only in AllGroupEntities, so they are added
             // here to be checked too.
-            foreach (var entity in AllGroupEntities.Where(i => i.TrackingState == TrackingState.Create))
+            foreach (var entity in AllGroupEntities.Where(i => i.TrackingState == TrackingState.Added))
                 allAndCurrentPriceList.Add(entity);
 
             // Entries queued for deletion no longer count as owners of a group, so their groups
@@ -563,7 +563,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             // between members and available.
             if (allGroups == null)
             {
-                IEnumerable<SelratiaUserGroup> result = await selratiaUserGroupRepository.GetAllAsync(usersCancellationToken.CancellationTokenSource.Token)
+                IEnumerable<ColibriUserGroup> result = await selratiaUserGroupRepository.GetAllAsync(usersCancellationToken.CancellationTokenSource.Token)
                 .ConfigureAwait(false);
                 allGroups = result.ToList();
             }
@@ -571,8 +571,8 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             if (SelectedEntity != null)
             {
                 var memberUserOids = GetSelectedUserGroupUserIds();
-                IList<SelratiaUserGroup> groupAssignedUsers = new List<SelratiaUserGroup>();
-                IList<SelratiaUserGroup> groupAvailableUsers = new List<SelratiaUserGroup>();
+                IList<ColibriUserGroup> groupAssignedUsers = new List<ColibriUserGroup>();
+                IList<ColibriUserGroup> groupAvailableUsers = new List<ColibriUserGroup>();
 
                 // Every group lands in exactly one of the two lists, depending on whether its Oid
                 // is among the selected entry's user ids.
@@ -612,7 +612,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 
         public RamphastosCommand ExecuteContextMenuCommand
         {
-            get { return executeContextMenuCommand ??= CreateCommand<string>(itemId => ExecuteContextMenuCommandItem(itemId)); }
+            get { return executeContextMenuCommand ??= CreateCommand<string>(ref executeContextMenuCommand, itemId => ExecuteContextMenuCommandItem(itemId)); }
         }
 
         private void ExecuteContextMenuCommandItem(string itemId)

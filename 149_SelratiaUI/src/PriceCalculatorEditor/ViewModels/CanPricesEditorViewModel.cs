@@ -31,7 +31,7 @@ using ObriLin.Core.Commands;
 using ObriLin.Core.Files;
 using ObriLin.Core.MessageBox;
 
-public class CanPricesEditorViewModel : SelratiaViewModel, IDisposable, IPriceCalculationViewModel
+public class CanPricesEditorViewModel : ColibriViewModel, IDisposable, IPriceCalculationViewModel
 {
 
     private readonly IColibriLogger logger;
@@ -176,7 +176,7 @@ public class CanPricesEditorViewModel : SelratiaViewModel, IDisposable, IPriceCa
     public RamphastosVoidCommand UpdateContextMenuCommand => this.updateContextMenuCommand ?? this.CreateCommand(ref this.updateContextMenuCommand, () =>
     {
         this.InitContextMenu();
-        this.JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(this.ContextMenuCanSizeItems);
+        ((dynamic)this.JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(this.ContextMenuCanSizeItems);
     }, nameof(this.UpdateContextMenuCommand));
 
     public RamphastosCommand ExecuteContextMenuCommand => this.executeContextMenuCommand ?? this.CreateCommand<string>(ref this.executeContextMenuCommand, itemId => this.ExecuteContextMenuCommandItem(itemId), nameof(this.ExecuteContextMenuCommand));
@@ -202,7 +202,7 @@ public class CanPricesEditorViewModel : SelratiaViewModel, IDisposable, IPriceCa
         // Saves every loaded price list, not just the selected one, because imports can change any
         // of them.
         await this.priceListRepository.SaveAsync(this.AllPriceLists, cancellationToken).ConfigureAwait(false);
-        this.CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.CanPrices);
+        this.CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.CanPrices, ToastrTypeEnum.Success, ToastrMessageTypeEnum.ToastSuccess);
     }
 
     public void OnImportFromFile(IList<FileLoadResult> fileLoadResults)
@@ -247,18 +247,18 @@ public class CanPricesEditorViewModel : SelratiaViewModel, IDisposable, IPriceCa
 
                 foreach (ImportInformation information in importResult.Errors)
                 {
-                    this.CreateToastr($"{LiteralsResx.LINE} {information.LineNumber}: {information.Message}", LiteralsResx.ImportInformation, ToastrTypeEnum.Info, information.Type);
+                    this.CreateToastr($"{LiteralsResx.LINE} {information.LineNumber}: {information.Message}", LiteralsResx.ImportInformation, ToastrTypeEnum.Information, information.Type);
                 }
 
                 if (importResult.Results.Count > 0)
                 {
-                    this.CreateToastr($"{LiteralsResx.IMPORTED} {importResult.Results.Count} {LiteralsResx.CanPrices}", LiteralsResx.SUCCESSFULLY_IMPORTED);
+                    this.CreateToastr($"{LiteralsResx.IMPORTED} {importResult.Results.Count} {LiteralsResx.CanPrices}", LiteralsResx.SUCCESSFULLY_IMPORTED, ToastrTypeEnum.Success, ToastrMessageTypeEnum.ToastSuccess);
                 }
             }
         }
         catch (Exception ex)
         {
-            this.CreateToastr(LiteralsResx.ImportOfFileFailed, LiteralsResx.CANCEL_IMPORT, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Error, ex);
+            this.CreateToastr(LiteralsResx.ImportOfFileFailed, LiteralsResx.CANCEL_IMPORT, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastError, ex);
         }
         // Runs even when the import failed, so prices applied before the exception still show in
         // the grid.

@@ -46,7 +46,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         private readonly IRecipeRepository recipeRepository;
         private readonly IFolderRepository folderRepository;
         private readonly IPriceCalculationHelper priceCalculationHelper;
-        private readonly ColibriCancellationTokenSource productCancellationToken = new ColibriCancellationTokenSource();
+        private readonly SelratiaCancellationTokenSource productCancellationToken = new SelratiaCancellationTokenSource();
         private readonly ContextMenuTrigger contextMenuTrigger;
         private ImprovedObservableCollection<MenuNode> contextMenuCollectionShadeLookupItems;
         private bool loading = false;
@@ -179,7 +179,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             try
             {
                 InitContextMenu();
-                JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuCollectionShadeLookupItems);
+                ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuCollectionShadeLookupItems);
             }
             catch (Exception e)
             {
@@ -249,13 +249,13 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 
                     if (importInfo.Results.Count > 0)
                     {
-                        CreateToastr(LiteralsResx.IMPORTED + $" {importInfo.Results.Count} " + LiteralsResx.CollectionShadeLookups, LiteralsResx.SUCCESSFULLY_IMPORTED, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Information);
+                        CreateToastr(LiteralsResx.IMPORTED + $" {importInfo.Results.Count} " + LiteralsResx.CollectionShadeLookups, LiteralsResx.SUCCESSFULLY_IMPORTED, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastInfo);
                     }
                 }
             }
             catch (Exception e)
             {
-                CreateToastr(LiteralsResx.ImportOfFileFailed, LiteralsResx.CANCEL_IMPORT, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error, e);
+                CreateToastr(LiteralsResx.ImportOfFileFailed, LiteralsResx.CANCEL_IMPORT, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, e);
             }
             // Runs on success and on failure alike, so the grid shows whatever entries made it
             // into the price list before an error.
@@ -372,7 +372,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             }
             catch (Exception ex)
             {
-                CreateToastr(LiteralsResx.FAILED_TO_LOAD, LiteralsResx.ERROR_TITLE, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Error, ex);
+                CreateToastr(LiteralsResx.FAILED_TO_LOAD, LiteralsResx.ERROR_TITLE, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastError, ex);
             }
         }
 
@@ -382,7 +382,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             // price list or colorant set are saved together.
             await priceListRepository.SaveAsync(AllPriceLists, cancellationToken).ConfigureAwait(false);
 
-            CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.CollectionShadeLookups, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Information);
+            CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.CollectionShadeLookups, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastInfo);
         }
 
         public void CancelAll()

@@ -68,21 +68,21 @@ public class EditDealerUserGroupViewModel : BaseEditUserGroupViewModel<DealerMar
     /// so re-adding it to the selected margin passes.
     /// </summary>
     protected override bool IsGroupAlreadyAssigned(PriceCalculatorGroupModel selectedGroup, System.Collections.Generic.IList<DealerMargin> allAndCurrentDealerMargins) 
-        => allAndCurrentDealerMargins.Any(u => u.ExternalUserGroups.Any(c => c.SelratiaUserGroupOid == selectedGroup.Oid && c.DealerMarginOid != SelectedEntity.Oid));
+        => allAndCurrentDealerMargins.Any(u => u.ExternalUserGroups.Any(c => c.ColibriUserGroupOid == selectedGroup.Oid && c.DealerMarginOid != SelectedEntity.Oid));
 
     protected override void AddUsersToUserGroup(PriceCalculatorGroupModel selectedGroup)
     {
         // Skips the add when the group is already linked, so a margin never holds the same group
         // twice.
-        if (SelectedEntity.ExternalUserGroups.Any(i => i.SelratiaUserGroupOid == selectedGroup.Oid) == false)
+        if (SelectedEntity.ExternalUserGroups.Any(i => i.ColibriUserGroupOid == selectedGroup.Oid) == false)
         {
-            SelectedEntity.ExternalUserGroups.Add(new DealerMarginSelratiaUserGroup(SelectedEntity, selectedGroup.Oid));
+            SelectedEntity.ExternalUserGroups.Add(new DealerMarginColibriUserGroup(SelectedEntity, selectedGroup.Oid));
         }
     }
 
     protected override void RemoveUsersFromUserGroup(PriceCalculatorGroupModel selectedGroup)
     {
-        var element = SelectedEntity.ExternalUserGroups.FirstOrDefault(i => i.SelratiaUserGroupOid == selectedGroup.Oid);
+        var element = SelectedEntity.ExternalUserGroups.FirstOrDefault(i => i.ColibriUserGroupOid == selectedGroup.Oid);
         // Removing a group that is not linked does nothing.
         if (element != null)
         {
@@ -110,12 +110,12 @@ public class EditDealerUserGroupViewModel : BaseEditUserGroupViewModel<DealerMar
     protected override async Task<System.Collections.Generic.IList<DealerMargin>> InitUserGroupsGridDataAsync(System.Threading.CancellationToken cancellationToken)
         => await dealerMarginRepository.GetAllAsync(System.Threading.CancellationToken.None);
 
-    protected override System.Collections.Generic.List<Guid> GetSelectedUserGroupUserIds() => SelectedEntity.ExternalUserGroups.Select(u => u.SelratiaUserGroupOid).ToList();
+    protected override System.Collections.Generic.List<Guid> GetSelectedUserGroupUserIds() => SelectedEntity.ExternalUserGroups.Select(u => u.ColibriUserGroupOid).ToList();
 
     public EditDealerUserGroupViewModel(
         GenericUserGroupContextMenuUiService<DealerMargin> genericUserGroupContextMenuUiService,
         IColibriLogger logger,
-        ISelratiaUserGroupRepository selratiaUserGroupRepository,
+        IColibriUserGroupRepository selratiaUserGroupRepository,
         IDealerMarginFactory dealerMarginFactory,
         IDealerMarginRepository dealerMarginRepository,
         IObjectFactory objectFactory) : base(logger, genericUserGroupContextMenuUiService, selratiaUserGroupRepository)

@@ -43,13 +43,13 @@ public class EditPriceListUserGroupViewModel : BaseEditUserGroupViewModel<PriceL
     /// Asks for confirmation only when the list already exists in storage; a list created in this
     /// session and not yet saved is deleted without a question.
     /// </summary>
-    protected override bool RaiseQuestionOnCurrentUserGroupDeletion() => SelectedEntity.TrackingState != Selratia.Domain.Abstractions.Tracking.TrackingState.Created;
+    protected override bool RaiseQuestionOnCurrentUserGroupDeletion() => SelectedEntity.TrackingState != Selratia.Domain.Abstractions.Tracking.TrackingState.Added;
     /// <summary>
     /// A group counts as taken only when it is linked to a list other than the selected one, so the
     /// selected list may keep its own groups.
     /// </summary>
     protected override bool IsGroupAlreadyAssigned(PriceCalculatorGroupModel selectedGroup, System.Collections.Generic.IList<PriceList> allAndCurrentPriceList) 
-        => allAndCurrentPriceList.Any(u => u.ExternalUserGroups.Any(c => c.SelratiaUserGroupOid == selectedGroup.Oid && c.PriceListOid != SelectedEntity.Oid));
+        => allAndCurrentPriceList.Any(u => u.ExternalUserGroups.Any(c => c.ColibriUserGroupOid == selectedGroup.Oid && c.PriceListOid != SelectedEntity.Oid));
 
     /// <summary>
     /// Loads every list from the database and replaces each one also held in AllGroupEntities with
@@ -76,15 +76,15 @@ public class EditPriceListUserGroupViewModel : BaseEditUserGroupViewModel<PriceL
     {
         // Skips the add when the group is already linked, keeping each group at most once per
         // list.
-        if (SelectedEntity.ExternalUserGroups.Any(i => i.SelratiaUserGroupOid == selectedGroup.Oid) == false)
+        if (SelectedEntity.ExternalUserGroups.Any(i => i.ColibriUserGroupOid == selectedGroup.Oid) == false)
         {
-            SelectedEntity.ExternalUserGroups.Add(new PriceListSelratiaUserGroup(SelectedEntity, selectedGroup.Oid));
+            SelectedEntity.ExternalUserGroups.Add(new PriceListColibriUserGroup(SelectedEntity, selectedGroup.Oid));
         }
     }
 
     protected override void RemoveUsersFromUserGroup(PriceCalculatorGroupModel selectedGroup)
     {
-        var element = SelectedEntity.ExternalUserGroups.FirstOrDefault(i => i.SelratiaUserGroupOid == selectedGroup.Oid);
+        var element = SelectedEntity.ExternalUserGroups.FirstOrDefault(i => i.ColibriUserGroupOid == selectedGroup.Oid);
         // Removing a group that is not linked does nothing.
         if (element != null)
         {
@@ -111,14 +111,14 @@ public class EditPriceListUserGroupViewModel : BaseEditUserGroupViewModel<PriceL
     protected override async Task<System.Collections.Generic.IList<PriceList>> InitUserGroupsGridDataAsync(System.Threading.CancellationToken cancellationToken) 
         => await priceListRepository.GetAllAsync(RamphastosCancellationToken).ConfigureAwait(false);
 
-    protected override System.Collections.Generic.List<Guid> GetSelectedUserGroupUserIds() => SelectedEntity.ExternalUserGroups.Select(u => u.SelratiaUserGroupOid).ToList();
+    protected override System.Collections.Generic.List<Guid> GetSelectedUserGroupUserIds() => SelectedEntity.ExternalUserGroups.Select(u => u.ColibriUserGroupOid).ToList();
 
     public EditPriceListUserGroupViewModel(
         GenericUserGroupContextMenuUiService<PriceList> genericUserGroupContextMenuUiService,
         IColibriLogger logger,
         IPriceListFactory priceListFactory,
         IPriceListRepository priceListRepository,
-        ISelratiaUserGroupRepository selratiaUserGroupRepository,
+        IColibriUserGroupRepository selratiaUserGroupRepository,
         IObjectFactory objectFactory,
         IParallelOptionsProvider parallelOptionsProvider) : base(logger, genericUserGroupContextMenuUiService, selratiaUserGroupRepository)
     {

@@ -16,7 +16,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels;
 /// Editor for the percentages of the dealer margins the current user may edit; changes stay in
 /// memory until saved.
 /// </summary>
-public class MarginEditorViewModel : SelratiaViewModel, IDisposable, IWindowName
+public class MarginEditorViewModel : ColibriViewModel, IDisposable, IWindowName
 {
     private DealerMargin selectedDealerMargin;
     private System.Collections.Generic.IList<DealerMargin> allDealerMargins;
@@ -114,7 +114,7 @@ public class MarginEditorViewModel : SelratiaViewModel, IDisposable, IWindowName
     public async Task SaveUiValuesAsync()
     {
         await dealerMarginRepository.SaveAsync(AllDealerMargins, System.Threading.CancellationToken.None).ConfigureAwait(false);
-        CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.MARGINS, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Success);
+        CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.MARGINS, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastSuccess);
     }
     
     /// <summary>

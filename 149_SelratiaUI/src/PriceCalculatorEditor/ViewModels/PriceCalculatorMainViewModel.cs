@@ -27,7 +27,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         private readonly SemaphoreSlim
             loadingSemaphoreSlim = new SemaphoreSlim(LoadingSemaphoreCount, LoadingSemaphoreCount);
 
-        private readonly ColibriCancellationTokenSource cancellationTokenSave = new ColibriCancellationTokenSource();
+        private readonly SelratiaCancellationTokenSource cancellationTokenSave = new SelratiaCancellationTokenSource();
 
         private readonly IColibriLoggerSingleton logger;
         private readonly PricesEditorViewModel costsEditorViewModel;
@@ -78,7 +78,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             this.objectFactory = objectFactory;
             // Starts with the empty placeholder so the view has something to bind to, and Save
             // stays hidden until Init picks an editor.
-            CurrentSettingsViewModel = new ColibriEmptyViewModel();
+            CurrentSettingsViewModel = new SelratiaEmptyViewModel();
             WatchPropertyChanges = true;
         }
 
@@ -272,7 +272,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             if (!Enum.IsDefined(typeof(PriceCalculationSettingsTypeEnum), setting))
             {
                 logger.Debug("No settings!");
-                CurrentSettingsViewModel = new ColibriEmptyViewModel();
+                CurrentSettingsViewModel = new SelratiaEmptyViewModel();
                 return;
             }
 
@@ -336,7 +336,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             }
             else
             {
-                CurrentSettingsViewModel = new ColibriEmptyViewModel();
+                CurrentSettingsViewModel = new SelratiaEmptyViewModel();
                 logger.ErrorFormat("Unknown setting '{0}'.", setting);
             }
 

@@ -37,7 +37,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         private readonly IPriceGroupImportService importService;
         private readonly IPriceCalculationHelper priceCalculationHelper;
         private readonly IPriceListRepository priceListRepository;
-        private readonly ColibriCancellationTokenSource productCancellationToken = new ColibriCancellationTokenSource();
+        private readonly SelratiaCancellationTokenSource productCancellationToken = new SelratiaCancellationTokenSource();
         private readonly ContextMenuTrigger contextMenuTrigger;
 
         private PriceList selectedPriceList;
@@ -210,7 +210,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                         CreateToastr(
                             LiteralsResx.LINE + " " + item.LineNumber + ": " + item.Message,
                             LiteralsResx.ImportInformation,
-                            Domain.Constants.ToastModel.ToastrTypeEnum.Info,
+                            Domain.Constants.ToastModel.ToastrTypeEnum.Information,
                             item.Type);
                     }
                     // The success notification is shown only when at least one row was imported.
@@ -220,13 +220,13 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                         CreateToastr(
                             $"{LiteralsResx.IMPORTED} {errorAndResultList.Results.Count} {LiteralsResx.CollectionShadeLookups}",
                             LiteralsResx.SUCCESSFULLY_IMPORTED,
-                            Domain.Constants.ToastModel.ToastrTypeEnum.Info);
+                            Domain.Constants.ToastModel.ToastrTypeEnum.Information, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastSuccess);
                     }
                 }
             }
             catch (Exception exc)
             {
-                CreateToastr(LiteralsResx.ImportOfFileFailed, LiteralsResx.CANCEL_IMPORT, Domain.Constants.ToastModel.ToastrTypeEnum.Info, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Error, exc);
+                CreateToastr(LiteralsResx.ImportOfFileFailed, LiteralsResx.CANCEL_IMPORT, Domain.Constants.ToastModel.ToastrTypeEnum.Information, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastError, exc);
             }
             // Runs after both success and failure, so the grid reflects any groups that were
             // merged before an exception.
@@ -260,7 +260,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             try
             {
                 InitContextMenu();
-                JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuPriceGroupItems);
+                ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuPriceGroupItems);
             }
             catch (Exception exc)
             {
@@ -313,7 +313,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
 
             CreateToastr(
                 LiteralsResx.SuccessfullySaved,
-                LiteralsResx.PriceGroups);
+                LiteralsResx.PriceGroups, Domain.Constants.ToastModel.ToastrTypeEnum.Success, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastSuccess);
         }
 
         public void CancelAll()
@@ -392,14 +392,14 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                     if (!result.Success)
                     {
                         RamphastosMessageBox.Show(result.Message, LiteralsResx.WARNING,
-                            MessageBoxButtons.OK);
+                            MessageBoxButtons.Ok);
                     }
                 },
                 RamphastosCancellationToken);
             }
             catch (Exception exc)
             {
-                RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.OK);
+                RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
                 logger.Error("Error while executing ExecuteContextMenuCommand command", exc);
             }
         }

@@ -25,7 +25,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels;
 /// around the selected list's lookups, so edits land on the same PriceList objects that
 /// SaveUiValuesAsync writes back.
 /// </summary>
-public class PriceGroupRangesEditorViewModel : SelratiaViewModel, IDisposable, IPriceCalculationViewModel
+public class PriceGroupRangesEditorViewModel : ColibriViewModel, IDisposable, IPriceCalculationViewModel
 {
     private readonly IPriceCalculationHelper priceCalculationHelper;
 
@@ -173,7 +173,7 @@ public class PriceGroupRangesEditorViewModel : SelratiaViewModel, IDisposable, I
     public async Task SaveUiValuesAsync(CancellationToken cancellationToken)
     {
         await priceListRepository.SaveAsync(AllPriceLists, cancellationToken);
-        CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.PriceGroups);
+        CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.PriceGroups, Domain.Constants.ToastModel.ToastrTypeEnum.Success, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastSuccess);
     }
 
     public void CancelAll()

@@ -17,7 +17,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels;
 /// Edits the settings of one price list at a time: algorithm, currency label, quantity unit and
 /// ingredient label. Saving writes all loaded lists.
 /// </summary>
-public class PriceListViewModel : SelratiaViewModel, IDisposable, IPriceCalculationViewModel
+public class PriceListViewModel : ColibriViewModel, IDisposable, IPriceCalculationViewModel
 {
     private readonly IPriceListRepository priceListRepository;
 
@@ -33,9 +33,9 @@ public class PriceListViewModel : SelratiaViewModel, IDisposable, IPriceCalculat
 
     public PriceCalculationAlgorithm AlgorithmEnum
     {
-        // Falls back to AveragePriceForFarbe while nothing is selected, so the bound selector
+        // Falls back to Mathematical while nothing is selected, so the bound selector
         // always has a value; with no selection, setting it has no effect.
-        get => SelectedPriceList?.CalculationAlgorithmEnum ?? PriceCalculationAlgorithm.AveragePriceForFarbe;
+        get => SelectedPriceList?.CalculationAlgorithmEnum ?? PriceCalculationAlgorithm.Mathematical;
         set
         {
             if (SelectedPriceList != null)
@@ -59,7 +59,7 @@ public class PriceListViewModel : SelratiaViewModel, IDisposable, IPriceCalculat
     public PriceCalculationFormulation QuantityUnit
     {
         // Shows Gram while no list is selected; a write with no selection is dropped.
-        get => SelectedPriceList?.QuantityUnit ?? PriceCalculationFormulation.Gram;
+        get => SelectedPriceList?.QuantityUnit ?? PriceCalculationFormulation.Gravimetric;
         set
         {
             if (SelectedPriceList != null)
@@ -135,7 +135,7 @@ public class PriceListViewModel : SelratiaViewModel, IDisposable, IPriceCalculat
         // parameter does not stop the save.
         await priceListRepository.SaveAsync(AllPriceLists, RamphastosCancellationToken)
             .ConfigureAwait(false);
-        CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.Prices);
+        CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.Prices, ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.ToastSuccess);
     }
 
     public void CancelAll()

@@ -178,7 +178,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             try
             {
                 InitContextMenu();
-                JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuCostItems);
+                ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuCostItems);
             }
             catch (Exception ex)
             {
@@ -254,7 +254,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                         CreateToastr(
                             $"{LiteralsResx.LINE} {error.LineNumber}: {error.Message}",
                             LiteralsResx.ImportInformation,
-                            ToastrTypeEnum.Info,
+                            ToastrTypeEnum.Information,
                             error.Type);
                     }
 
@@ -265,8 +265,8 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                         CreateToastr(
                             LiteralsResx.IMPORTED + $" {result.Results.Count} " + LiteralsResx.Prices,
                             LiteralsResx.SUCCESSFULLY_IMPORTED,
-                            ToastrTypeEnum.Info,
-                            ToastrMessageTypeEnum.Success);
+                            ToastrTypeEnum.Information,
+                            ToastrMessageTypeEnum.ToastSuccess);
                     }
                 }
             }
@@ -275,8 +275,8 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                 CreateToastr(
                     LiteralsResx.ImportOfFileFailed,
                     LiteralsResx.CANCEL_IMPORT,
-                     ToastrTypeEnum.Info,
-                     ToastrMessageTypeEnum.Error,
+                     ToastrTypeEnum.Information,
+                     ToastrMessageTypeEnum.ToastError,
                     exception);
             }
 
@@ -345,7 +345,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             if (IsValid())
             {
                 await this.priceListRepository.SaveAsync(AllPriceLists, RamphastosCancellationToken).ConfigureAwait(false);
-                CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.Prices, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Success);
+                CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.Prices, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastSuccess);
             }
         }
 
@@ -453,7 +453,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(this.logger, ex, ColibriModule.ColorTools, "UpdateIngredients");
+                ShowErrorAndLogDetails(this.logger, ex, ColibriModule.ColorTools.EnumValue, "UpdateIngredients");
             }
             finally
             {
@@ -579,7 +579,7 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             }
             catch (Exception ex)
             {
-                CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Info, ToastrMessageTypeEnum.Error, ex);
+                CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastError, ex);
                 this.logger.Error("CostGridChanged", ex);
             }
         }

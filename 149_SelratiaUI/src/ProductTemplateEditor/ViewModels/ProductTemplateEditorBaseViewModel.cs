@@ -512,15 +512,16 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
                         var result = await SaveSilentlyAsync(saveAs).ConfigureAwait(false);
                         isSuccessful = result;
                     },
-                    folderTypeList: [FolderType.ProductTemplate],
-                    colibriModuleEnum: ColibriModule.ColorMatch,
-                    currentFolderOid: ProductTemplate.Folder?.Oid ?? Guid.Empty,
-                    suggestedName: string.IsNullOrEmpty(ProductTemplate?.Name)
+                    folderTypes: [FolderType.ProductTemplate],
+                    colibriModule: ColibriModule.ColorMatch,
+                    folderOid: ProductTemplate.Folder?.Oid ?? Guid.Empty,
+                    nameSuggestion: string.IsNullOrEmpty(ProductTemplate?.Name)
                         ? ""
                         : ProductTemplate.Name + " (2)",
                     doesItemWithThisNameAlreadyExistInFolderAsyncDelegate:
                     DoesItemWithThisNameAlreadyExistInFolderAsyncDelegate,
-                    ct: RamphastosCancellationToken).ConfigureAwait(false);
+                    cancelAction: null,
+                    cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
 
                 return isSuccessful;
             }
@@ -565,7 +566,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
             if (!success)
             {
                 CreateToastr(string.Format(LiteralsResx.CannotStartBatchCalculation0, error),
-                    LiteralsResx.Task, ToastrTypeEnum.Success, ToastrMessageTypeEnum.Error);
+                    LiteralsResx.Task, ToastrTypeEnum.Success, ToastrMessageTypeEnum.ToastError);
                 log.Info("Cannot start batch calculation: " + error);
                 return;
             }
@@ -579,7 +580,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
             {
                 CreateToastr(string.Format(LiteralsResx.CannotStartBatchCalculation0,
                     LiteralsResx.WARNING), LiteralsResx.Task, ToastrTypeEnum.Success,
-                    ToastrMessageTypeEnum.Error);
+                    ToastrMessageTypeEnum.ToastError);
                 log.Info("Cannot start batch calculation because there are warnings.");
                 return;
             }
@@ -589,7 +590,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
 
             var (isSuccessful, errorMessage) =
                 await batchCalculationService.EnqueueBatchCalculationAsync(
-                                       isRemoteCalculation: isRemoteInsteadOfLocal, productTemplate: ProductTemplate,
+                                       isRemoteInsteadOfLocal: isRemoteInsteadOfLocal, productTemplate: ProductTemplate,
                                        ct: RamphastosCancellationToken);
             if (isSuccessful)
             {
@@ -627,7 +628,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
             foreach (ColibriWarning warning in warnings)
             {
                 CreateToastr(warning.Name + ": " + warning.Description, LiteralsResx.ProductTemplateEditor,
-                    ToastrTypeEnum.Success, ToastrMessageTypeEnum.Error);
+                    ToastrTypeEnum.Success, ToastrMessageTypeEnum.ToastError);
             }
         }
     }

@@ -21,20 +21,20 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
     /// <summary>
     /// Viewmodel for the properties tab, containing general information about the recipe.
     /// </summary>
-    public class PropertiesViewModel : SelratiaViewModel
+    public class PropertiesViewModel : ColibriViewModel
     {
         #region Dependency injection
                 
         private readonly IColibriLogger log;
-        private readonly ISelratiaUserGroupFactory selratiaUserGroupFactory;
-        private readonly ISelratiaUserGroupRepository selratiaUserGroupRepository;
+        private readonly IColibriUserGroupFactory selratiaUserGroupFactory;
+        private readonly IColibriUserGroupRepository selratiaUserGroupRepository;
         private readonly IRecipePathBuilderPoco recipePathBuilderPoco;
         private readonly IProductTemplateBizService productTemplateBizService;
         private readonly ILibraryUiService libraryUiService;
 
         public PropertiesViewModel(IColibriLogger log,
-                                   ISelratiaUserGroupFactory selratiaUserGroupFactory,
-                                   ISelratiaUserGroupRepository selratiaUserGroupRepository,
+                                   IColibriUserGroupFactory selratiaUserGroupFactory,
+                                   IColibriUserGroupRepository selratiaUserGroupRepository,
                                    IRecipePathBuilderPoco recipePathBuilderPoco,
                                    IProductTemplateBizService productTemplateBizService,
                                    ILibraryUiService libraryUiService)
@@ -78,7 +78,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
 
             // The collection is created before the await so bindings see an empty list rather than
             // null while the groups load.
-            SelratiaUserGroups = new ImprovedObservableCollection<SelratiaUserGroup>();
+            SelratiaUserGroups = new ImprovedObservableCollection<ColibriUserGroup>();
             var selratiaUserGroups =
                 await selratiaUserGroupRepository.LoadAllAccessibleSelratiaUserGroupsAsync().ConfigureAwait(false);
             // Groups are sorted by name first, so the placeholder inserted afterwards stays at the
@@ -110,7 +110,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         /// <summary>
         /// Returns an empty string before InitAsync has run, so bindings never receive null.
         /// </summary>
-        public string SelratiaUser => ProductTemplate?.SelratiaUser ?? "";
+        public string SelratiaUser => ProductTemplate?.ColibriUser ?? "";
 
         private string id;
         public string Id
@@ -194,8 +194,8 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
             }
         }
 
-        private ImprovedObservableCollection<SelratiaUserGroup> selratiaUserGroups;
-        public ImprovedObservableCollection<SelratiaUserGroup> SelratiaUserGroups
+        private ImprovedObservableCollection<ColibriUserGroup> selratiaUserGroups;
+        public ImprovedObservableCollection<ColibriUserGroup> SelratiaUserGroups
         {
             get => selratiaUserGroups;
             private set => SetValue(ref selratiaUserGroups, value);
@@ -239,7 +239,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
                 await libraryUiService.SelectFolderFromModalLibraryAsync(this,
                     OnRecipeSaveFolderSelectedAsync,
                     new[] { FolderType.Result },
-                    folderExtensions: null,
+                    null,
                     cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
             }
             catch (OperationCanceledException canceled)
@@ -252,8 +252,8 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
             {
                 ShowErrorAndLogDetails(log,
                     ex,
-                    moduleEnum: SelratiaModule.SelratiaModuleEnum.UiJobManager,
-                    additionalCaption: nameof(ChooseRecipeSaveDestinationFolderWithDialogCommand));
+                    ColibriModule.ColibriModuleEnum.UiJobManager,
+                    nameof(ChooseRecipeSaveDestinationFolderWithDialogCommand));
             }
             finally
             {
@@ -303,7 +303,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         /// </summary>
         private void AddEmptyGroup()
         {
-            var emptyGroup = selratiaUserGroupFactory.CreateSelratiaUserGroup();
+            var emptyGroup = selratiaUserGroupFactory.CreateColibriUserGroup();
             emptyGroup.Oid = Guid.Empty;
             emptyGroup.Name = "---";
             SelratiaUserGroups.Insert(0, emptyGroup);

@@ -8,7 +8,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
     /// <summary>
     /// Viewmodel for the CIELch color recipe mode, containing the color search parameters.
     /// </summary>
-    public class StandardScanRangeLchViewModel : SelratiaViewModel, IDisposable
+    public class StandardScanRangeLchViewModel : ColibriViewModel, IDisposable
     {
         /// <summary>
         /// Tracks the Steps subscriptions on the current ranges so they can be dropped when the

@@ -110,7 +110,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
                     // library is open.
                     OnPropertyChanged(nameof(Loading));
                     await libraryUiService.SelectMultipleSamplesFromModalLibraryAsync(this, OnSamplesSelectedAsync, false,
-                        cancellationToken:RamphastosCancellationToken).ConfigureAwait(false);
+                        null, cancellationToken:RamphastosCancellationToken).ConfigureAwait(false);
                 }
                 catch (OperationCanceledException ex)
                 {
@@ -152,7 +152,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
                     await libraryUiService.SelectFolderFromModalLibraryAsync(this,
                         OnFolderSelectedAsync,
                         new []{FolderType.Standard, FolderType.Catalog, FolderType.Result},
-                        cancellationToken:RamphastosCancellationToken).ConfigureAwait(false);
+                        null, cancellationToken:RamphastosCancellationToken).ConfigureAwait(false);
                 }
                 catch (OperationCanceledException ex)
                 {

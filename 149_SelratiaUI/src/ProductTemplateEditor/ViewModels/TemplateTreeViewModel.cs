@@ -148,7 +148,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(AddTemplateCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(AddTemplateCommand));
         }
         finally
         {
@@ -196,7 +196,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(RemoveTemplateCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(RemoveTemplateCommand));
         }
         finally
         {
@@ -224,7 +224,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(AddSequentialGroupCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(AddSequentialGroupCommand));
         }
       });
 
@@ -243,7 +243,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(RemoveSequentialGroupCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(RemoveSequentialGroupCommand));
         }
       });
 
@@ -282,7 +282,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(ToggleSequentialGroupCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(ToggleSequentialGroupCommand));
         }
       });
 
@@ -300,7 +300,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(MoveSequentialGroupCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(MoveSequentialGroupCommand));
         }
       });
 
@@ -325,7 +325,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(MoveParallelTemplateCmd));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(MoveParallelTemplateCmd));
         }
       });
 
@@ -351,7 +351,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
           await this.libraryUiService.SelectFolderFromModalLibraryAsync(this,
             (_, args) => this.OnFolderSelectedToAddNewAsync(_, args, group),
             new[] { FolderType.Result },
-            cancellationToken: this.RamphastosCancellationToken).ConfigureAwait(false);
+            null, cancellationToken: this.RamphastosCancellationToken).ConfigureAwait(false);
         }
         catch (OperationCanceledException Opc)
         {
@@ -359,7 +359,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(AddFolderCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(AddFolderCommand));
         }
         finally
         {
@@ -400,14 +400,14 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
             await this.libraryUiService.SelectFolderFromModalLibraryAsync(this,
               (_, args) => this.OnFolderSelectedToReplaceAsync(_, args, group, fOid),
               new[] { FolderType.Result },
-              cancellationToken: this.RamphastosCancellationToken).ConfigureAwait(false);
+              null, cancellationToken: this.RamphastosCancellationToken).ConfigureAwait(false);
           }
           else
           {
             await this.libraryUiService.SelectFolderFromModalLibraryAsync(this,
               (_, args) => this.OnFolderSelectedToAddNewAsync(_, args, group),
               new[] { FolderType.Result },
-              cancellationToken: this.RamphastosCancellationToken).ConfigureAwait(false);
+              null, cancellationToken: this.RamphastosCancellationToken).ConfigureAwait(false);
           }
         }
         catch (OperationCanceledException Opc)
@@ -416,7 +416,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(SelectFolderCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(SelectFolderCommand));
         }
         finally
         {
@@ -472,11 +472,11 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
         catch (NullReferenceException Nre)
         {
           log.Debug(Nre);
-          this.CreateToastr(LiteralsResx.NoFolderToRemove, LiteralsResx.WARNING, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Info);
+          this.CreateToastr(LiteralsResx.NoFolderToRemove, LiteralsResx.WARNING, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastInfo);
         }
         catch (Exception ex)
         {
-          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(RemoveFolderCommand));
+          ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(RemoveFolderCommand));
         }
         finally
         {
@@ -612,7 +612,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
           .ConfigureAwait(false);
 
         this.CreateToastr(string.Format(LiteralsResx.FilterLimitSettingsForSequentialGroup0TakenFromColormatchTemplate1, sequentialGroup.Name, firstItem.Name),
-          this.ProductTemplate?.Name, ToastrTypeEnum.Warning);
+          this.ProductTemplate?.Name, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastWarning);
         log.DebugFormat("Set values of Result ({0}) for SequentialGroup '{1}' ({2}).", oidOfAlphanumericallyFirstParallelTemplate, sequentialGroup.Name, sequentialGroup.Oid);
       }
     }
@@ -642,7 +642,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
       var success = this.productTemplateService.RemoveColormatchTemplate(this.ProductTemplate, groupOid, templateOid);
       if (success)
       {
-        this.CreateToastr(LiteralsResx.SuccessfullyRemovedTheParallelTemplate, LiteralsResx.RemovedParallelTemplate, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Success);
+        this.CreateToastr(LiteralsResx.SuccessfullyRemovedTheParallelTemplate, LiteralsResx.RemovedParallelTemplate, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastSuccess);
       }
 
       await this.RefreshSequentialGroupsAsync().ConfigureAwait(false);
@@ -667,7 +667,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
       var success = this.productTemplateService.RemoveFolder(this.ProductTemplate, groupOid, folderOid);
       if (success)
       {
-        this.CreateToastr(LiteralsResx.SuccessfullyRemovedTheFolder, LiteralsResx.RemovedFolder, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Success);
+        this.CreateToastr(LiteralsResx.SuccessfullyRemovedTheFolder, LiteralsResx.RemovedFolder, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastSuccess);
       }
 
       await this.RefreshSequentialGroupsAsync().ConfigureAwait(false);
@@ -720,7 +720,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
       }
       catch (Exception ex)
       {
-        ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(RemoveFolderActionAsync));
+        ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(RemoveFolderActionAsync));
       }
     }
 
@@ -739,7 +739,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
       }
       catch (Exception ex)
       {
-        ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriUi, nameof(RefreshSequentialGroupsAsync));
+        ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.Ui, nameof(RefreshSequentialGroupsAsync));
       }
     }
 
@@ -776,7 +776,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
       await this.libraryUiService.SelectMultipleColormatchTemplatesAsync(
         this,
         (_, e) => this.OnColormatchTemplatesSelectedAsync(group, e),
-        cancellationToken: this.RamphastosCancellationToken).ConfigureAwait(false);
+        null, cancellationToken: this.RamphastosCancellationToken).ConfigureAwait(false);
     }
 
     private async Task OnColormatchTemplatesSelectedAsync(SequentialGroup group, ElementSelectedEventArgsGeneric<IPreviewElement> elementSelectedEventArgsGeneric)
@@ -801,7 +801,7 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
       if (sequentialGroup.ParallelTemplateCollection.ColibriCollectionItems
         .FirstOrDefault(t => t.ItemOid == templateGuid) != null)
       {
-        this.CreateToastr(LiteralsResx.TheTemplateHasAlreadyBeenAddedToThisGroup, sequentialGroup.Name, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Info);
+        this.CreateToastr(LiteralsResx.TheTemplateHasAlreadyBeenAddedToThisGroup, sequentialGroup.Name, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ToastInfo);
         return false;
       }
 

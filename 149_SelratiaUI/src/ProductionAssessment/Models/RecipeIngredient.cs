@@ -73,7 +73,7 @@ namespace Selratia.Ui.ProductionAssessment.Models
         /// </summary>
         public VISCOSITY_UNIT GetViscosityUnitOrDefault()
         {
-            return VISCOSITY_UNIT.SECONDS_DIN4;
+            return VISCOSITY_UNIT.DIN_Cup_4;
         }
 
         public double GetSolvConcOrDefault()
@@ -118,7 +118,7 @@ namespace Selratia.Ui.ProductionAssessment.Models
 
         public IngredientType GetIngredientType()
         {
-            return IngredientType.UNKNOWN;
+            return IngredientType.None;
         }
 
         public ColorGroup GetIngredientColorGroup()

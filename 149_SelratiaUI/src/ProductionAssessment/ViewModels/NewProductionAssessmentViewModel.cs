@@ -61,7 +61,7 @@ namespace Selratia.Ui.ProductionAssessment.ViewModels
 
                 // Trailing route separators are trimmed so the front end can append paths; a
                 // missing setting gives an empty string.
-                return dto?.ExternalUrlSubProcessFrontend != null ? dto.ExternalUrlSubProcessFrontend.TrimEnd(ColibriCharacters.RouteSeparator) : "";
+                return dto?.ExternalUrlSubProcessFrontend != null ? dto.ExternalUrlSubProcessFrontend.TrimEnd(RamphastosCharacters.RouteSeparator) : "";
             }
         }
         public string PlatformId => colibriPlatformProvider.GetPlatformId();
@@ -77,7 +77,7 @@ namespace Selratia.Ui.ProductionAssessment.ViewModels
             {
                 var dto = userState.GetSettingsDto();
 
-                return dto?.ExternalUrlPlatformServicesBackend != null ? dto.ExternalUrlPlatformServicesBackend.TrimEnd(ColibriCharacters.RouteSeparator) : "";
+                return dto?.ExternalUrlPlatformServicesBackend != null ? dto.ExternalUrlPlatformServicesBackend.TrimEnd(RamphastosCharacters.RouteSeparator) : "";
             }
         }
 

@@ -57,7 +57,7 @@ using ObriLin.Core.Serialization;
 
 namespace Selratia.Ui.ProductionAssessment.ViewModels;
 
-public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
+public class ProductionAssessmentViewModel : ColibriViewModel, IDisposable
 {
     [NotNull] private readonly IColibriLogger logger;
     [NotNull] private readonly IAssessmentRequestService assessmentRequestService;
@@ -171,14 +171,14 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         // Property changes are not watched automatically. Derived flags such as Loading and
         // HasSpectrum are raised by hand throughout this class.
         WatchPropertyChanges = false;
-        var tempRecipeIngredientViewModel = new GenericGridViewModel<IngredientUiModel<RecipeIngredient>>(new(new(), new()));
+        var tempRecipeIngredientViewModel = new GenericGridViewModel<IngredientUiModel<RecipeIngredient>>(new GridOptions<IngredientUiModel<RecipeIngredient>>(new(), new()));
         recipeIngredientGridViewModel = tempRecipeIngredientViewModel;
         RecipeIngredientGridViewModel = tempRecipeIngredientViewModel;
         // The settings are loaded synchronously on a thread-pool thread, so the constructor blocks
         // until they arrive. The field is readonly, and the same instance is saved again in
         // Dispose.
-        userSettings = Task.Run(() => productionAssessmentUserSettingsSaveLoadService.LoadSettingsForCurrentUserAsync()).Result;
-        var tempSearchResultsGridViewModel = new GenericGridViewModel<ProductionAssessmentSearchResult>(new(new(), new()));
+        userSettings = Task.Run(() => productionAssessmentUserSettingsSaveLoadService.LoadSettingsForCurrentUserAsync(CancellationToken.None)).Result;
+        var tempSearchResultsGridViewModel = new GenericGridViewModel<ProductionAssessmentSearchResult>(new GridOptions<ProductionAssessmentSearchResult>(new(), new()));
         searchResultsGridViewModel = tempSearchResultsGridViewModel;
         SearchResultsGridViewModel = tempSearchResultsGridViewModel;
         SearchResultsGridViewModel.ColumnVisibilityChanged += SearchResultsGridViewModel_ColumnVisibilityChanged;
@@ -189,7 +189,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         dataContext.Initialize(shadePreviewDataSource);
         // The shade widget and the preview data source share one data context. Update refreshes
         // the colours shown by calling shadePreviewDataSource.Initialize.
-        var temp = widgetCreationFactory.CreateWidget<IShadeWidget>(myWidgetDataContext: dataContext);
+        var temp = widgetCreationFactory.CreateWidget<IShadeWidget>(null, dataContext);
         shadeViewModel = (ShadeViewModel)temp;
         ShadeViewModel = (ShadeViewModel)temp;
         gloss60 = null;
@@ -324,7 +324,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
     public string SpectrumConditionDisplayString =>
         filterFactsCondition == null
             ? ""
-            : productionAssessmentFactory.CreateFactsCondition(filterFactsCondition, Constants.SpectrumFormat.Wildcard).FactsDisplayString();
+            : productionAssessmentFactory.CreateFactsCondition(filterFactsCondition, Spectrometer.Abstractions.Constants.SpectrumFormat.Wildcard).FactsDisplayString();
 
     private List<double[]> MeasuredSpectrumOverWhite { [CanBeNull] get; [CanBeNull] set; }
 
@@ -509,12 +509,12 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
             var measurementError = await MeasureAsync(RamphastosCancellationToken).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(measurementError))
             {
-                ShowMessage(measurementError, LiteralsResx.ERROR, Domain.Constants.ToastModel.ToastrTypeEnum.Danger, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Info);
+                ShowMessage(measurementError, LiteralsResx.ERROR, Domain.Constants.ToastModel.ToastrTypeEnum.Danger, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastInfo);
             }
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
         finally
         {
@@ -534,11 +534,11 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         {
             waitSuccess = await semaphoreSlim.WaitAsync(-1, RamphastosCancellationToken).ConfigureAwait(false);
             OnPropertyChanged(nameof(Loading));
-            await libraryUiService.SelectSampleFromModalLibraryAsync(this, OpenElementEventHandlerAsync, cancellationToken:RamphastosCancellationToken);
+            await libraryUiService.SelectSampleFromModalLibraryAsync(this, OpenElementEventHandlerAsync, null, cancellationToken:RamphastosCancellationToken);
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, e, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
         finally
         {
@@ -603,10 +603,10 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         // measurement can be converted.
         var factsCondition = FilterFactsCondition == null
             ? null
-            : productionAssessmentFactory.CreateFactsCondition(FilterFactsCondition, Constants.SpectrumFormat.Wildcard);
+            : productionAssessmentFactory.CreateFactsCondition(FilterFactsCondition, Spectrometer.Abstractions.Constants.SpectrumFormat.Wildcard);
         // A factory-built condition takes priority. The wildcard condition is created only when no
         // filter is set.
-        var finalFactsCondition = factsCondition ?? spectrumConditionFactory.CreateFactsCondition(spectrumConditionFactory.CreateWildcardSpectrumCondition(Constants.SpectrumFormat.Wildcard));
+        var finalFactsCondition = factsCondition ?? spectrumConditionFactory.CreateFactsCondition(spectrumConditionFactory.CreateWildcardSpectrumCondition(Spectrometer.Abstractions.Constants.SpectrumFormat.Wildcard));
         var overWhiteAndBlackModel = overWhiteAndBlackModelConverter.ConvertToOverWhiteAndBlackModel(sample, finalFactsCondition);
 
         if (overWhiteAndBlackModel == null)
@@ -658,7 +658,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.Search);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.Search);
             shadePreviewDataSource.Initialize(null);
         }
         finally
@@ -718,7 +718,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
             shadePreviewDataSource.Initialize(null);
         }
         finally
@@ -767,7 +767,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
     }
 
@@ -830,7 +830,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
 
         RecipeIngredientGridViewModel = new GenericGridViewModel<IngredientUiModel<RecipeIngredient>>(recipeIngredientGridOptions);
@@ -943,7 +943,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
 
         switch (foundPropertyType.DataType)
         {
-            case CustomPropertyDataTypeEnum.Decimal:
+            case CustomPropertyDataTypeEnum.Real:
             case CustomPropertyDataTypeEnum.Integer:
             case CustomPropertyDataTypeEnum.Number:
             case CustomPropertyDataTypeEnum.Rank:
@@ -959,7 +959,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
             case CustomPropertyDataTypeEnum.DateTime:
             case CustomPropertyDataTypeEnum.MonthAndYear:
                 return UiGridDataType.Date;
-            case CustomPropertyDataTypeEnum.Boolean:
+            case CustomPropertyDataTypeEnum.Bool:
                 return UiGridDataType.Boolean;
         }
 
@@ -1026,7 +1026,9 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
             var additionIngredient = new IngredientUiModel<RecipeIngredient>(
                 physicalSampleIngredient,
                 predictedIngredient,
-                amountType: AmountType.Formulation);
+                amountType: AmountType.Formulation,
+                numDigits: 4,
+                batchCorrectionMode: BatchCorrectionModeTypeSafe.Default());
 
             ingredientModels.Add(additionIngredient);
         }
@@ -1073,7 +1075,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
         finally
         {
@@ -1166,7 +1168,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
                     MeasuredSpectrumOverBlack
                     ?? throw new Exception("Over-black spectral data missing."),
                     filterFactsCondition,
-                    reflectanceNear: double.NaN)
+                    contrast: double.NaN)
                 : new AssessmentSpectralDataOverWhite(
                     MeasuredSpectrumOverWhite,
                     filterFactsCondition,
@@ -1292,7 +1294,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
         finally
         {
@@ -1330,7 +1332,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
         finally
         {
@@ -1405,14 +1407,14 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
                         // method's own Loading check has already passed by the time the dialog is
                         // answered.
                         Task.Run(() => ReallySendCorrectionAsync(assessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted)).Wait();
-                    });
+                    }, false, Domain.Constants.ColibriModule.FromEnumOrDefault(Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment));
 
                 PushCustomModalDialog(dialogSettings);
             }
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
     }
 
@@ -1440,7 +1442,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
         finally
         {
@@ -1499,13 +1501,13 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
                     }
 
                     Task.Run(() => ReallyAcceptExistingAsync(assessmentJobWithTargetAndPhysicalAndSubstrateAndPredicted)).Wait();
-                });
+                }, false, Domain.Constants.ColibriModule.FromEnumOrDefault(Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment));
 
             PushCustomModalDialog(dialogSettings);
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
     }
 
@@ -1532,7 +1534,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
         finally
         {
@@ -1590,7 +1592,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
         finally
         {
@@ -1622,7 +1624,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         BatchAdditionDeltaE = assessmentJob?.Properties.CorrectionOptions.MaxAdditionDeltaE;
         TargetAmount = assessmentJob?.Properties.CorrectionOptions.TargetAmount;
         // Only the 10-degree observer gets a label. Every other observer shows as an empty string.
-        IlluminantObserverDisplayName = assessmentJob?.Properties.IlluminantObserver == IlluminantObserverEnum.Observer10
+        IlluminantObserverDisplayName = assessmentJob?.Properties.IlluminantObserver == IlluminantObserverEnum.D65Ten
             ? "D65/10°"
             : "";
         AssessmentKind = assessmentJob?.Identifier.AssessmentType ?? default;
@@ -1688,7 +1690,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
     /// Determines the display name for a given assessment's spectral evaluation type.
     private static string GetDisplayName(IAssessmentTolerance assessmentTolerance)
     {
-        return assessmentTolerance.SpectrumEvaluation == SpectrumEvaluationTypeEnum.SpecificValue ? "" : assessmentTolerance.SpectrumEvaluation.MapToSpecularType().DisplayName ?? "";
+        return assessmentTolerance.SpectrumEvaluation == SpectrumEvaluationTypeEnum.SpecificValue ? "" : assessmentTolerance.SpectrumEvaluation.ToSpecularType().DisplayName ?? "";
     }
 
     /// <summary>
@@ -1921,7 +1923,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
 
         var filter = FilterFactsCondition == null
             ? null
-            : productionAssessmentFactory.CreateFactsCondition(FilterFactsCondition, Constants.SpectrumFormat.Wildcard);
+            : productionAssessmentFactory.CreateFactsCondition(FilterFactsCondition, Spectrometer.Abstractions.Constants.SpectrumFormat.Wildcard);
         // A measurement whose condition does not fit the request filter throws. Nothing in this
         // method catches it, so the exception reaches the caller of MeasurementReceived.
         if (filter != null && !spectrumContext.FitsFilter(filter))
@@ -1968,7 +1970,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
                     }
                     catch(Exception ex)
                     {
-                        ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+                        ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
                         return false;
                     }
                 },
@@ -1988,7 +1990,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         // The previous averaging view model is disposed before it is replaced, so a new dialog
         // never shares state with an old one.
         targetOrSubstrateAveragingViewModel?.Dispose();
-        targetOrSubstrateAveragingViewModel = targetOrSubstrateAveragingViewModelProvider.CreateAndInitialize(NeedsOverBlackMeasurement, productionAssessmentSettings?.MinimumNumberOfAverages);
+        targetOrSubstrateAveragingViewModel = targetOrSubstrateAveragingViewModelProvider.CreateAndInitialize(NeedsOverBlackMeasurement, productionAssessmentSettings?.MinimumNumberOfAverages, null);
     }
 
     private void SetAveragedMeasurement()
@@ -2006,7 +2008,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
     }
 
@@ -2035,19 +2037,19 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
     /// The method produces a success notification, utilizing the provided message and specific configuration values.
     /// This is typically used to indicate to the user that an operation was completed successfully.
     private void ShowSuccessMessage(string message) =>
-        CreateToastr(message, LiteralsResx.INFORMATION, Domain.Constants.ToastModel.ToastrTypeEnum.BottomRightCorner, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Success);
+        CreateToastr(message, LiteralsResx.INFORMATION, Domain.Constants.ToastModel.ToastrTypeEnum.BottomRightCorner, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastSuccess);
 
     /// Displays an informational message to the user using a toaster notification.
     /// Configures the notification with a predefined title, type, and message style,
     /// utilizing the application's notification system to create and show the message.
     private void ShowInfoMessage(string message) =>
-        CreateToastr(message, LiteralsResx.INFORMATION, Domain.Constants.ToastModel.ToastrTypeEnum.BottomRightCorner, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Info);
+        CreateToastr(message, LiteralsResx.INFORMATION, Domain.Constants.ToastModel.ToastrTypeEnum.BottomRightCorner, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastInfo);
 
     /// Displays a warning message as a non-blocking toaster notification.
     /// Constructs and shows a toast message with a predetermined title, type, and message style.
     /// This method is used to alert users in a non-intrusive manner regarding warnings or critical notices.
     private void ShowWarningMessage(string message) =>
-        CreateToastr(message, LiteralsResx.WARNING, Domain.Constants.ToastModel.ToastrTypeEnum.BottomRightCorner, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Warning);
+        CreateToastr(message, LiteralsResx.WARNING, Domain.Constants.ToastModel.ToastrTypeEnum.BottomRightCorner, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastWarning);
 
     private async Task OpenInNewWindow(IAssessmentIdentifier identifier, IAssessmentJobBase job, CancellationToken cancellationToken)
     {
@@ -2103,7 +2105,7 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
             SearchResultsGridViewModel.DoubleClick -= SearchResultsGridViewModel_DoubleClick;
             // This blocks disposal until the column settings have been saved. Any exception from
             // it is logged and not rethrown.
-            Task.Run(() => productionAssessmentUserSettingsSaveLoadService.SaveSettingsForCurrentUserAsync(userSettings)).Wait();
+            Task.Run(() => productionAssessmentUserSettingsSaveLoadService.SaveSettingsForCurrentUserAsync(userSettings, CancellationToken.None)).Wait();
         }
         catch (Exception ex)
         {
@@ -2149,13 +2151,13 @@ public class ProductionAssessmentViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, Domain.Constants.SelratiaModule.SelratiaModuleEnum.ProductionAssessment);
+            ShowErrorAndLogDetails(logger, ex, Domain.Constants.ColibriModule.ColibriModuleEnum.ProductionAssessment);
         }
     }
 
     private void DisplayToastrInfoMessage(string message)
     {
-        DisplayToastrMessage(message, Domain.Constants.ToastModel.ToastrMessageTypeEnum.Info);
+        DisplayToastrMessage(message, Domain.Constants.ToastModel.ToastrMessageTypeEnum.ToastInfo);
     }
 
     private void DisplayToastrMessage(string message, Domain.Constants.ToastModel.ToastrMessageTypeEnum messageType, Exception? exception = null)

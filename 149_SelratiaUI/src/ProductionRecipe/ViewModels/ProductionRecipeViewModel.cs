@@ -247,7 +247,7 @@ namespace Selratia.Ui.ProductionRecipe.ViewModels
 
             // forceValidation makes errors show even on fields not yet touched; raising the change
             // lets the client render them.
-            if (!CustomPropertiesViewModel.IsValid(forceValidation: true))
+            if (!CustomPropertiesViewModel.IsValid(true))
             {
                 OnPropertyChanged(nameof(CustomPropertiesViewModel));
                 return;
@@ -271,7 +271,7 @@ namespace Selratia.Ui.ProductionRecipe.ViewModels
                 OnPropertyChanged(nameof(Loading));
 
                 CreateToastr(LiteralsResx.SavedProductionRecipe, whiteLabelService.ModuleName(ColibriModule.ColorQualityAndCorrect),
-                    ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.Success);
+                    ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.ToastSuccess);
 
                 await openingService.OpenElementAsync(Root as IModalStackProviderAndMainViewModel, recipe, FolderType.Result, RamphastosCancellationToken);
 
@@ -286,7 +286,7 @@ namespace Selratia.Ui.ProductionRecipe.ViewModels
             {
                 logger.LogException(ex);
                 CreateToastr(LiteralsResx.ErrorSavingProductionRecipe, whiteLabelService.ModuleName(ColibriModule.ColorQualityAndCorrect),
-                    ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.Error, ex);
+                    ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.ToastError, ex);
             }
             finally
             {
@@ -380,7 +380,7 @@ namespace Selratia.Ui.ProductionRecipe.ViewModels
             {
                 logger.DebugFormat("No product template {ProductTemplateOid} found", productionRecipeDto.Product.ProductTemplateOid);
                 CreateToastr(LiteralsResx.NoProductTemplateFound, whiteLabelService.ModuleName(ColibriModule.ColorQualityAndCorrect),
-                    ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.Error);
+                    ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.ToastError);
             }
 
             productTemplate = loadedProductTemplate;
@@ -396,7 +396,7 @@ namespace Selratia.Ui.ProductionRecipe.ViewModels
                 // branch runs.
                 logger.DebugFormat("No colormatch template for product {ProductTemplateOid} found", productTemplate.Id);
                 CreateToastr(LiteralsResx.NoProductTemplateFound, whiteLabelService.ModuleName(ColibriModule.ColorQualityAndCorrect),
-                    ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.Error);
+                    ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.ToastError);
             }
 
             return loadedResult;
@@ -452,7 +452,7 @@ namespace Selratia.Ui.ProductionRecipe.ViewModels
                 logger.LogException(ex);
                 // The exception message is shown to the user as is.
                 CreateToastr(ex.Message, whiteLabelService.ModuleName(ColibriModule.ColorQualityAndCorrect),
-                        ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.Error);
+                        ToastrTypeEnum.Toastr_Small, ToastrMessageTypeEnum.ToastError);
             }
             finally
             {

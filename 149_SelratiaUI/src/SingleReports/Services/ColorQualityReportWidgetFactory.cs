@@ -255,7 +255,7 @@ public class ColorQualityReportWidgetFactory : IColorQualityReportWidgetFactory
 			         .ReportTemplateGridsterItems.OrderBy(i => i.Row))
 			switch (colorQualityReportTemplateGridsterItem.GridsterElementType)
 			{
-				case ReportTemplateGridsterElementType.Data:
+				case ReportTemplateGridsterElementType.DataField:
 					gridsterItems.Add(CreateDataViewModel(colorQualityReportTemplateGridsterItem, rowOffset));
 					break;
 				case ReportTemplateGridsterElementType.Label:
@@ -502,7 +502,7 @@ public class ColorQualityReportWidgetFactory : IColorQualityReportWidgetFactory
 		{
 			str = "label-value";
 		}
-		else if (gridsterElementType == ReportTemplateGridsterElementType.Data)
+		else if (gridsterElementType == ReportTemplateGridsterElementType.DataField)
 		{
 			str = "data-field-value";
 		}

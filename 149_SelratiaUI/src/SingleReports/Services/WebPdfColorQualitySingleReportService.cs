@@ -38,7 +38,7 @@ namespace Selratia.Ui.SingleReports.Services
             //get HTML DOM
             var stream = await windowModel.GetHtmlDomSnapshotAsync(linkedCts.Token).ConfigureAwait(false);
             string dom = await new StreamReader(stream).ReadToEndAsync(linkedCts.Token);
-            dom = IPdfColorQualitySingleReportService.CleanUpHtmlDom(dom);
+            dom = ColorQualitySingleReportHtml.CleanUpHtmlDom(dom);
             return await CreatePdfFromPdfServerAsync(colorQualitySingleReportViewModel, dom, linkedCts.Token);
         }
 

@@ -122,7 +122,7 @@ namespace Selratia.Ui.SingleReports.ViewModels
                 {
                     // Only non-static items are looked up; their label text is overwritten only
                     // when the data field maps to a non-null value.
-                    if (dataFieldGridsterItem.GridsterElementType != ReportTemplateGridsterElementType.StaticDataField)
+                    if (dataFieldGridsterItem.GridsterElementType != ReportTemplateGridsterElementType.DataField)
                     {
                         //Static Data Field doesn't have DataFieldEnumeration assigned
                         CopyDataFieldEnumerationToLabelValue(dataFieldGridsterItem);
@@ -158,23 +158,23 @@ namespace Selratia.Ui.SingleReports.ViewModels
         {
             switch (dataFieldEnumeration)
             {
-                case ReportTemplateDataFieldEnumeration.Description:
+                case ReportTemplateDataFieldEnumeration.ColorQualityComment:
                     return colorQuality.Memo;
-                case ReportTemplateDataFieldEnumeration.Name:
+                case ReportTemplateDataFieldEnumeration.ColorQualityName:
                     return colorQuality.Name;
-                case ReportTemplateDataFieldEnumeration.ColorQualityPath:
+                case ReportTemplateDataFieldEnumeration.ColorQualityFolderPath:
                     return colorQuality.FolderPath;
-                case ReportTemplateDataFieldEnumeration.PassedIfIndex:
+                case ReportTemplateDataFieldEnumeration.ColorQualityPassedFailed:
                     return colorQuality.PassedIndex;
-                case ReportTemplateDataFieldEnumeration.Score:
+                case ReportTemplateDataFieldEnumeration.ColorQualityScore:
                     return colorQuality.Score;
-                case ReportTemplateDataFieldEnumeration.Author:
+                case ReportTemplateDataFieldEnumeration.ColorQualityUser:
                     return colorQuality.ColibriUser;
-                case ReportTemplateDataFieldEnumeration.PageNumber:
+                case ReportTemplateDataFieldEnumeration.Page:
                     // These page placeholders are returned as literal text for the PDF renderer to
                     // replace, not resolved here.
                     return "&P;";
-                case ReportTemplateDataFieldEnumeration.PageNumberAndNumberOfPages:
+                case ReportTemplateDataFieldEnumeration.PageXofY:
                     return "Page &p; of &P;";
                 case ReportTemplateDataFieldEnumeration.Date:
                     // Dates use the current local time and culture short formats at the moment the
@@ -362,7 +362,7 @@ namespace Selratia.Ui.SingleReports.ViewModels
                 // trailing space; with neither the result is empty.
                 string isUnderlined = string.Empty;
 
-                if (fontStyle.HasFlag(ColorQualityReportFontStyle.Strikethrough))
+                if (fontStyle.HasFlag(ColorQualityReportFontStyle.Strikeout))
                 {
                     isUnderlined += "line-through ";
                 }
@@ -399,17 +399,17 @@ namespace Selratia.Ui.SingleReports.ViewModels
                 var generated = await pdfColorQualitySingleReportService.CreatePdfAsync(this, WindowModel, htmlDomTimeout).ConfigureAwait(true);
                 if (generated)
                 {
-                    CreateToastr(LiteralsResx.PdfCreationSuccessful, LiteralsResx.ReportTemplate, ToastrTypeEnum.ColorQualityReport, ToastrMessageTypeEnum.Info);
+                    CreateToastr(LiteralsResx.PdfCreationSuccessful, LiteralsResx.ReportTemplate, ToastrTypeEnum.ColorQualityReport, ToastrMessageTypeEnum.ToastInfo);
                 }
                 else
                 {
-                    CreateToastr(LiteralsResx.Cancelled, LiteralsResx.ReportTemplate, ToastrTypeEnum.ColorQualityReport, ToastrMessageTypeEnum.Warning);
+                    CreateToastr(LiteralsResx.Cancelled, LiteralsResx.ReportTemplate, ToastrTypeEnum.ColorQualityReport, ToastrMessageTypeEnum.ToastWarning);
                 }
             }
             catch (Exception ex)
             {
                 log.Error(MethodBase.GetCurrentMethod()?.Name, ex);
-                CreateToastr(ex.Message, LiteralsResx.ReportTemplate, ToastrTypeEnum.ColorQualityReport, ToastrMessageTypeEnum.Error, ex);
+                CreateToastr(ex.Message, LiteralsResx.ReportTemplate, ToastrTypeEnum.ColorQualityReport, ToastrMessageTypeEnum.ToastError, ex);
             }
             finally
             {
@@ -418,7 +418,7 @@ namespace Selratia.Ui.SingleReports.ViewModels
                 // including cancellation and errors.
                 DisableButtons = false;
                 //restore html layout
-                JavaScriptViewModel.reportRecovery();
+                ((dynamic)JavaScriptViewModel).reportRecovery();
             }
         }
 
@@ -436,12 +436,12 @@ namespace Selratia.Ui.SingleReports.ViewModels
                     GeneratingReport = false;
                     DisableButtons = false;
                     log.Error(MethodBase.GetCurrentMethod()?.Name, ex);
-                    CreateToastr(ex.Message, LiteralsResx.ReportTemplate, ToastrTypeEnum.ColorQualityReport, ToastrMessageTypeEnum.Error, ex);
+                    CreateToastr(ex.Message, LiteralsResx.ReportTemplate, ToastrTypeEnum.ColorQualityReport, ToastrMessageTypeEnum.ToastError, ex);
                 }
                 finally
                 {
                     // Margins are added back after every print attempt, successful or failed.
-                    JavaScriptViewModel.addMargins();
+                    ((dynamic)JavaScriptViewModel).addMargins();
                     GeneratingReport = false;
                     DisableButtons = false;
                 }

@@ -98,9 +98,9 @@ public class PatchModelFactory : IDisposable
         // The measurement is always classified as a patch of sheet sample kind, with the caller's
         // id. Its position comes only from the metadata coordinates.
         JobMeasurement jobMeasurement = jobMeasurementFactory.Create(jobMeasurementData, jobMeasurementMetaData, null, null,
-                                                   classification: MeasurementClassification.Patch, null,
-                                                   id: id, null, null, null, null, sampleKind: SeSampleKind.Sheet, null,
-                                                   new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>());
+                                                   measurementClassification: MeasurementClassification.Patch, null,
+                                                   id: id, null, null, null, null, kubelkaMunkBoundaryCondition: SeSampleKind.Sheet, null,
+                                                   new Dictionary<string, ColorQualityJobMeasurementDomainCustomProperty>(), null);
         // The measurement starts with an empty property dictionary, so every property type from
         // the cached list is filled in here.
         AddMissingCustomProperties(jobMeasurement);

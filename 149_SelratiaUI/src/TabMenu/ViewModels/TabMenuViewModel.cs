@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using static Selratia.Domain.Constants.ColibriModule;
 
 namespace Selratia.Ui.TabMenu.ViewModels
 {
@@ -18,7 +19,7 @@ namespace Selratia.Ui.TabMenu.ViewModels
     /// Tab strip whose selected tab and sub-menu decide which content view model is shown. Adding
     /// and removing sub-menus is only announced through events; handlers make the change.
     /// </summary>
-    public class TabMenuViewModel : SelratiaViewModel, IDisposable
+    public class TabMenuViewModel : ColibriViewModel, IDisposable
     {
         private readonly IColibriLoggerSingleton logger;
 
@@ -133,7 +134,7 @@ namespace Selratia.Ui.TabMenu.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.Ui, nameof(ShowTabCommand));
+                        ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(ShowTabCommand));
                     }
                     finally
                     { 
@@ -168,7 +169,7 @@ namespace Selratia.Ui.TabMenu.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.Ui, nameof(ShowSubMenuCommand));
+                    ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(ShowSubMenuCommand));
                 }
                 finally
                 {
@@ -197,7 +198,7 @@ namespace Selratia.Ui.TabMenu.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.Ui, nameof(RemoveSubMenuCommand));
+                    ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(RemoveSubMenuCommand));
                 }
             });
         }
@@ -219,7 +220,7 @@ namespace Selratia.Ui.TabMenu.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.Ui, nameof(AddSubMenuCommand));
+                        ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(AddSubMenuCommand));
                     }
                 });
         }

@@ -36,10 +36,11 @@ using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.DomainMethods.ColorantSetAggregate;
 using Selratia.Domain.EntitySearchParameters;
+using static Selratia.Domain.Constants.ColibriModule;
 
 namespace Selratia.Ui.ThicknessDefinitionEditor.ViewModels;
 
-public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDisposable, IHasContextMenu
+public class ThicknessDefinitionEditorBaseViewModel : ColibriViewModel, IDisposable, IHasContextMenu
 {
     private readonly IColibriLoggerSingleton logger;
     private readonly IThicknessDefinitionFactory thicknessDefinitionFactory;
@@ -150,7 +151,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
     /// </summary>
     public ThicknessDefinitionEditorDetailViewModel TryGetDetailViewModel()
     {
-        return (RamphastosViewModel as IModalStackProvider)?.ModalStackViewModel?.ModalViewModels?.Select(i => i as ModalViewModel)
+        return (Root as IModalStackProvider)?.ModalStackViewModel?.ModalViewModels?.Select(i => i as ModalViewModel)
             .FirstOrDefault(i => i?.ModalDialogViewModel is ThicknessDefinitionEditorDetailViewModel)?.ModalDialogViewModel as
             ThicknessDefinitionEditorDetailViewModel;
     }
@@ -161,7 +162,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
     /// </summary>
     public ThicknessDefinitionEditorCalibrationViewModel TryGetCalibrationViewModel()
     {
-        return (RamphastosViewModel as IModalStackProvider)?.ModalStackViewModel?.ModalViewModels?.Select(i => i as ModalViewModel)
+        return (Root as IModalStackProvider)?.ModalStackViewModel?.ModalViewModels?.Select(i => i as ModalViewModel)
             .FirstOrDefault(i => i?.ModalDialogViewModel is ThicknessDefinitionEditorCalibrationViewModel)?.ModalDialogViewModel as
             ThicknessDefinitionEditorCalibrationViewModel;
     }
@@ -285,7 +286,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
 
     public RamphastosVoidCommand AddCommand
     {
-        get => addCommand ??= CreateCommand(async () =>
+        get => addCommand ??= CreateCommand(ref addCommand, async () =>
         {
             try
             {
@@ -293,14 +294,14 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
             }
             catch (Exception exception)
             {
-                ShowErrorAndLogDetails(logger, exception, SelratiaModuleEnum.UiAvalonia, nameof(AddCommand));
+                ShowErrorAndLogDetails(logger, exception, ColibriModuleEnum.UiAvalonia, nameof(AddCommand));
             }
         }, nameof(AddCommand));
     }
 
     public RamphastosVoidCommand DeleteCommand
     {
-        get => deleteCommand ??= CreateCommand(async () =>
+        get => deleteCommand ??= CreateCommand(ref deleteCommand, async () =>
         {
             try
             {
@@ -308,12 +309,12 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
             }
             catch (Exception exception)
             {
-                ShowErrorAndLogDetails(logger, exception, SelratiaModuleEnum.UiAvalonia, nameof(DeleteCommand));
+                ShowErrorAndLogDetails(logger, exception, ColibriModuleEnum.UiAvalonia, nameof(DeleteCommand));
             }
         }, nameof(DeleteCommand));
     }
 
-    public RamphastosVoidCommand ConfirmDeleteCommand => confirmDeleteCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand ConfirmDeleteCommand => confirmDeleteCommand ??= CreateCommand(ref confirmDeleteCommand, () =>
     {
         try
         {
@@ -321,7 +322,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModuleEnum.UiAvalonia, nameof(ConfirmDeleteCommand));
+            ShowErrorAndLogDetails(logger, exception, ColibriModuleEnum.UiAvalonia, nameof(ConfirmDeleteCommand));
         }
     }, nameof(ConfirmDeleteCommand));
 
@@ -422,7 +423,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModuleEnum.UiAvalonia, nameof(LoadColorantSetsAsync));
+            ShowErrorAndLogDetails(logger, e, ColibriModuleEnum.UiAvalonia, nameof(LoadColorantSetsAsync));
         }
         finally
         {
@@ -445,7 +446,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModuleEnum.UiAvalonia, nameof(LoadAniloxRollersAsync));
+            ShowErrorAndLogDetails(logger, e, ColibriModuleEnum.UiAvalonia, nameof(LoadAniloxRollersAsync));
         }
         finally
         {
@@ -520,7 +521,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModuleEnum.UiAvalonia, nameof(LoadThicknessDefinitionsAsync));
+            ShowErrorAndLogDetails(logger, e, ColibriModuleEnum.UiAvalonia, nameof(LoadThicknessDefinitionsAsync));
         }
         finally
         {
@@ -545,7 +546,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModuleEnum.UiAvalonia, nameof(LoadSingleThicknessDefinitionAsync));
+            ShowErrorAndLogDetails(logger, e, ColibriModuleEnum.UiAvalonia, nameof(LoadSingleThicknessDefinitionAsync));
         }
 
         LoadingSingleThicknessDefinition = false;
@@ -712,7 +713,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModuleEnum.UiAvalonia, nameof(SaveAsync));
+            ShowErrorAndLogDetails(logger, exception, ColibriModuleEnum.UiAvalonia, nameof(SaveAsync));
         }
 
         SavingSingleThicknessDefinition = false;
@@ -747,7 +748,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
     private async Task SaveChangesAsync(ThicknessDefinition thicknessDefinition)
     {
         thicknessDefinition.ModificationDate = dateTimeAdapter.UtcNow;
-        thicknessDefinition.SelratiaUser = objectFactory.Create<IUserState>().GetUserId();
+        thicknessDefinition.ColibriUser = objectFactory.Create<IUserState>().GetUserId();
 
         await SaveAsync(thicknessDefinition).ConfigureAwait(false);
     }
@@ -851,7 +852,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         ContextMenuItems = new ImprovedObservableCollection<MenuNode>(menu.SubItems.ToList());
     }
 
-    public RamphastosVoidCommand UpdateContextMenuCommand => updateContextMenuCommand ??= CreateCommand(() =>
+    public RamphastosVoidCommand UpdateContextMenuCommand => updateContextMenuCommand ??= CreateCommand(ref updateContextMenuCommand, () =>
     {
         TriggerContextMenuUpdate();
     }, nameof(UpdateContextMenuCommand));
@@ -865,7 +866,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         {
             InitContextMenu();
 
-            JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuItems);
+            ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuItems);
         }
         catch (Exception exception)
         {
@@ -873,7 +874,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         }
     }
 
-    public RamphastosCommand ExecuteContextMenuCommand => executeContextMenuCommand ??= CreateCommand<string>(itemId =>
+    public RamphastosCommand ExecuteContextMenuCommand => executeContextMenuCommand ??= CreateCommand<string>(ref executeContextMenuCommand, itemId =>
     {
         ExecuteContextMenuCommandItem(itemId);
     }, nameof(ExecuteContextMenuCommand));
@@ -902,7 +903,7 @@ public class ThicknessDefinitionEditorBaseViewModel : SelratiaViewModel, IDispos
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModuleEnum.UiAvalonia, nameof(ExecuteContextMenuCommandItem));
+            ShowErrorAndLogDetails(logger, exception, ColibriModuleEnum.UiAvalonia, nameof(ExecuteContextMenuCommandItem));
         }
     }
 

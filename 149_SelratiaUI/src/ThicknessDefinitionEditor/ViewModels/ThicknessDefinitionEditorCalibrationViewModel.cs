@@ -221,7 +221,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 	/// <summary>
 	/// With no display type, the default one decides which amounts are listed.
 	/// </summary>
-	public IReadOnlyCollection<InkSolidRecipeUiModel> ProductionSolidRecipes => InkSolidRecipeUiModel.Create(SelectedSample?.SolidRecipes?? [], (InkDisplayType ?? InkDisplayTypeSafe.Default().EnumType).GetAmountTypeFromInkDisplayType());
+	public IReadOnlyCollection<InkSolidRecipeUiModel> ProductionSolidRecipes => InkSolidRecipeUiModel.Create(SelectedSample?.SolidRecipes?? [], AmountType.GetAmountTypeFromInkDisplayType(InkDisplayType ?? InkDisplayTypeSafe.Default().EnumType));
 
 	#region InkDisplayType
 
@@ -240,7 +240,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 
 	private AmountType GetCurrentAmountType()
 	{
-		return (InkDisplayType ?? InkDisplayTypeSafe.Default().EnumType).GetAmountTypeFromInkDisplayType();
+		return AmountType.GetAmountTypeFromInkDisplayType(InkDisplayType ?? InkDisplayTypeSafe.Default().EnumType);
 	}
 	#endregion
 	#region WeightMode
@@ -273,7 +273,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 
 	#region Substrates
 
-	[SyncOnly(nameof(IHasGlobalIntId.Oid),nameof(INameable.Name))]
+	[SyncOnly(nameof(Substrate.Oid),nameof(INameable.Name))]
 	public ImprovedObservableCollection<Substrate> Substrates
 	{
 		get => substrates;
@@ -315,7 +315,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 		       spectrumConditions.FirstOrDefault();
 	}
 
-	[SyncOnly(nameof(IHasGlobalIntId.Oid), nameof(IHasDisplayableName.TransientDisplayName))]
+	[SyncOnly(nameof(SpectrumCondition.Oid), nameof(SpectrumCondition.TransientDisplayName))]
 	public ImprovedObservableCollection<SpectrumCondition> SpectrumConditions
 	{
 		get => spectrumConditions;
@@ -390,7 +390,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 
 			// The backing field is set directly instead of through IngredientAmount. The setter
 			// would rebuild the sample and start a recalculation on every sample change.
-			ingredientAmount = vehicle?.GetAmount((inkDisplayType ?? InkDisplayTypeSafe.Default().EnumType).GetAmountTypeFromInkDisplayType().Enum);
+			ingredientAmount = vehicle?.GetAmount(AmountType.GetAmountTypeFromInkDisplayType(inkDisplayType ?? InkDisplayTypeSafe.Default().EnumType).Enum);
 			OnPropertyChanged(nameof(IngredientAmount));
 			// Set last, because its setter rebuilds SelectedSample from the ingredient and amount
 			// chosen above. That replaces the stored calibration sample that was just selected.
@@ -458,7 +458,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 		        // A preview failure is shown and logged but does not undo the stored spectrum, so
 		        // a later recalculation still uses it.
 		        MeasurementColorPreview = colorCoordinateCalculator.ColorPreview(
-			        [measuredSpectrum], [], GetStdIlluminantObserver(), BandpassCorrectedState.NotUsed);
+			        [measuredSpectrum], [], GetStdIlluminantObserver(), BandpassCorrectedState.NotCorrected);
 	        }
 	        catch (Exception e)
 	        {
@@ -508,7 +508,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
             {
                 try
                 {
-                    await libraryUiService.SelectSampleFromModalLibraryAsync(this, OnSampleSelectedAsync, token: RamphastosCancellationToken).ConfigureAwait(false);
+                    await libraryUiService.SelectSampleFromModalLibraryAsync(this, OnSampleSelectedAsync, null, RamphastosCancellationToken).ConfigureAwait(false);
                 }
                 catch (Exception ex)
                 {
@@ -522,7 +522,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 		                                                                  {
 			                                                                  try
 			                                                                  {
-				                                                                  await libraryUiService.SelectSubstrateFromModalLibraryAsync(this, OnSubstrateSelectedAsync, token: RamphastosCancellationToken).ConfigureAwait(false);
+				                                                                  await libraryUiService.SelectSubstrateFromModalLibraryAsync(this, OnSubstrateSelectedAsync, null, RamphastosCancellationToken).ConfigureAwait(false);
 			                                                                  }
 			                                                                  catch (Exception ex)
 			                                                                  {
@@ -682,7 +682,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
     public override MeasurementReceivedHandler MeasurementReceived(ImprovedObservableCollection<AbstractSample> sampleList,
 			SpectroPipelineSourceEnum spectroPipelineSourceEnum)
     {
-        return TryToAverage(sampleList);
+        return TryToAverage(sampleList, spectroPipelineSourceEnum);
     }
 
     #endregion
@@ -698,7 +698,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
         allCalibrationSamples.Clear();
         SelectedSample = null;
         CalibrationSamples = [];
-        List<Sample> recommended = thicknessDefinitionService.RecommendCalibrationSamples(colorantSet);
+        IList<Sample> recommended = thicknessDefinitionService.RecommendCalibrationSamples(colorantSet);
         HashSet<Guid> recommendedOids = new HashSet<Guid>(recommended.Select(i => i.Oid));
         foreach (ColorantSet_Ingredient csi in colorantSet.ColorantSetIngredient.OrderBy(csi => csi.Ingredient.Name))
         {
@@ -788,7 +788,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 	/// The first measurement opens the averaging dialog. Later ones, while it is on top, are only
 	/// added to the existing averaging model.
 	/// </summary>
-	private MeasurementReceivedHandler TryToAverage(ImprovedObservableCollection<AbstractSample> sampleList)
+	private MeasurementReceivedHandler TryToAverage(ImprovedObservableCollection<AbstractSample> sampleList, SpectroPipelineSourceEnum spectroPipelineSourceEnum)
     {
 	    var isVisibleBeforeTheIntent = AverageMeasurementModalVisible;
 	    if (!isVisibleBeforeTheIntent)
@@ -798,7 +798,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 
 	    // Sent to the averaging model before the dialog is pushed, so the dialog opens already
 	    // holding the first measurement.
-	    var ret = targetOrSubstrateAveragingViewModel!.MeasurementReceived(sampleList);
+	    var ret = targetOrSubstrateAveragingViewModel!.MeasurementReceived(sampleList, spectroPipelineSourceEnum);
 
 	    // Just run for a single turn to make sure we come back.
 	    if(!isVisibleBeforeTheIntent) PushModalDialog(LiteralsResx.MEASURE, targetOrSubstrateAveragingViewModel!, LiteralsResx.OK, LiteralsResx.CANCEL, () =>
@@ -1087,8 +1087,8 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
         {
             logger.DebugFormat("Could not find ingredient '{0}'!", SelectedIngredientOid);
             CreateToastr(
-                LiteralsResx.INVALID, LiteralsResx.ERROR, ToastModel.ToastrTypeEnum.Info,
-			    ToastModel.ToastrMessageTypeEnum.Error);
+                LiteralsResx.INVALID, LiteralsResx.ERROR, ToastModel.ToastrTypeEnum.Information,
+			    ToastModel.ToastrMessageTypeEnum.ToastError);
 			return null;
         }
         Ingredient ingredient = ingredientOrNull;
@@ -1123,22 +1123,21 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
         vehicleRecipe.SetAmount(vehiclePart,  amountType.Enum);
 
         Sample sample = sampleFactory.Create(
-	        SampleType.ThicknessDefinition  ,
-	        /* sampleNote */ string.Empty, /* name */ ingredient.Name, /* variant */ string.Empty,
+	        SampleType.ThicknessDefinition.EnumType,
+	        /* myId */ string.Empty, /* name */ ingredient.Name, /* memo */ string.Empty,
 	        dateTimeAdapter.UtcNow, dateTimeAdapter.UtcNow,
 	        SampleLifeCycleStatus.Undefined,
 	        [], substrate: GetSelectedSubstrate(),
-	        sampleColorimetryType: COLORIMETRY_SAMPLE_TYPE.THICKNESS_DEFINITION ,
-	        solidRecipes: [ingredientRecipe, vehicleRecipe],
-            defaultFilmThickness: colorantSetWithCalibrationSamples.DefaultThickness,
+	        colorimetrySampleType: COLORIMETRY_SAMPLE_TYPE.THICKNESS_DEFINITION ,
+	        solidRecipes: [ingredientRecipe, vehicleRecipe], breakdowns: null,
+            thickness: colorantSetWithCalibrationSamples.DefaultThickness,
 	        viscosity: Viscosity,
-	        topCoateThickness: colorantSetWithCalibrationSamples.TopcoatThickness,
+	        topcoat: colorantSetWithCalibrationSamples.TopcoatThickness,
             titer: colorantSetWithCalibrationSamples.DefaultTiter,
-	        colorimetrySampleTypeCreateMissingRecords: colorantSetWithCalibrationSamples.HasOpticalContact() ? 1 : 0,
-	        dryToWetRatio:false,  division: 100, calculateWetVariant: null, instruction1k: null, instruction2k: null,
-	        instruction1k1: null, instruction2k2: null,
-	        formulationType: FormulationType.Manual, applicationMethod: null,
-	        colorInformation: null);
+	        contact: colorantSetWithCalibrationSamples.HasOpticalContact() ? 1 : 0,
+	        selectedCalibration:false,  batchAmount: 100, metallic: null, concentration: null, renderCorrection: null,
+	        formulationType: FORMULATION_TYPE.Manual, manuallyChanged: null,
+	        samplingAmount: null, contrast: null, blobSample: null, customProperties: null);
 
         IPartialFormulation partialFormulation = CreatePartialFormulation();
 
@@ -1167,7 +1166,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 
     private IPartialFormulation CreatePartialFormulation()
     {
-	    return formulationService.CreatePartialFormulation(colorantSetWithoutCalibrationSamples!);
+	    return formulationService.CreatePartialFormulation(colorantSetWithoutCalibrationSamples!, CoatingTypeEnum.Undefined);
     }
 
     private FormulationParameters CreateFormulationParameters()
@@ -1201,7 +1200,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
     private void DisplayToastrErrorMessage(string message, Exception? exception = null)
     {
         logger.Error(message);
-        DisplayToastrMessage(message, ToastModel.ToastrMessageTypeEnum.Error, exception);
+        DisplayToastrMessage(message, ToastModel.ToastrMessageTypeEnum.ToastError, exception);
     }
 
     /// <summary>
@@ -1211,17 +1210,17 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
     {
         logger.Info(message);
 
-        DisplayToastrMessage(message, ToastModel.ToastrMessageTypeEnum.Warning);
+        DisplayToastrMessage(message, ToastModel.ToastrMessageTypeEnum.ToastWarning);
     }
 
     private void DisplayToastrInfoMessage(string message)
     {
-        DisplayToastrMessage(message, ToastModel.ToastrMessageTypeEnum.Info);
+        DisplayToastrMessage(message, ToastModel.ToastrMessageTypeEnum.ToastInfo);
     }
 
     private void DisplayToastrSuccessMessage(string message)
     {
-        DisplayToastrMessage(message, ToastModel.ToastrMessageTypeEnum.Success);
+        DisplayToastrMessage(message, ToastModel.ToastrMessageTypeEnum.ToastSuccess);
     }
 
     private void DisplayToastrMessage(string message, ToastModel.ToastrMessageTypeEnum messageType, Exception? exception = null)

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Selratia.Domain.Constants;
 using static Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.SpeedUnit;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -243,7 +244,7 @@ namespace Selratia.Ui.ThicknessDefinitionEditor.ViewModels
         [RamphastosWatchOnClient]
         public THICKNESS_UNIT UnitEnum
         {
-            get { return ThicknessDefinition?.UnitEnum ?? THICKNESS_UNIT.MIKRON; }
+            get { return ThicknessDefinition?.UnitEnum ?? THICKNESS_UNIT.microns; }
             set
             {
                 if (ThicknessDefinition == null)
@@ -606,7 +607,7 @@ namespace Selratia.Ui.ThicknessDefinitionEditor.ViewModels
         [RamphastosWatchOnClient]
         public THICKNESS_UNIT PlateThicknessUnitEnum
         {
-            get { return ThicknessDefinition?.PlateThicknessUnitEnum ?? THICKNESS_UNIT.MIKRON; }
+            get { return ThicknessDefinition?.PlateThicknessUnitEnum ?? THICKNESS_UNIT.microns; }
             set
             {
                 if (ThicknessDefinition == null)
@@ -791,16 +792,16 @@ namespace Selratia.Ui.ThicknessDefinitionEditor.ViewModels
         {
             ShowMessage(msg,
                 LiteralsResx.ThicknessDefinition,
-                ToastrTypeEnum.Info,
-                ToastrMessageTypeEnum.Warning);
+                ToastrTypeEnum.Information,
+                ToastrMessageTypeEnum.ToastWarning);
         }
 
         private void ShowSuccess(string msg)
         {
             ShowMessage(msg,
                 LiteralsResx.ThicknessDefinition,
-                ToastrTypeEnum.Info,
-                ToastrMessageTypeEnum.Success);
+                ToastrTypeEnum.Information,
+                ToastrMessageTypeEnum.ToastSuccess);
         }
 
         /// <summary>

@@ -25,14 +25,14 @@ public class TargetOrSubstrateAveragingViewModelProvider(
     {
         var targetOrSubstrateAveragingViewModel= objectFactory.Create<TargetOrSubstrateAveragingViewModel>();
         targetOrSubstrateAveragingViewModel.Initialize(
-                needsOverBlackMeasurement: needsOverBlackMeasurement,
-                needsSingleMeasurement: true,
-                needsTransmission: true, 
-                minimumNumberOfMeasurements: minimumNumberOfAverages ?? 3,
-                maximumNumberOfMeasurements:maximumNumberOfMeasurements,
-                stdIlluminantObserver: GetStdIlluminantObserver(),
-                overWhiteAndBlackModelConverter: overWhiteAndBlackModelConverter,
-                spectrumCondition: spectrumConditionFactory.CreateFactsCondition(
+                needsOverBlackMeasurement,
+                true,
+                true,
+                minimumNumberOfAverages ?? 3,
+                maximumNumberOfMeasurements,
+                GetStdIlluminantObserver(),
+                overWhiteAndBlackModelConverter,
+                spectrumConditionFactory.CreateFactsCondition(
                     spectrumConditionFactory.CreateWildcardSpectrumCondition(SpectrumFormat.Wildcard))
             );
 

@@ -35,7 +35,7 @@ public class ColorantSetManagerBaseViewModel(
 
     public string GetRoute()
     {
-        return RamphastosRoutingHelper.RAMPHASTOS_ROUTE_MAIN + RamphastosRoutingHelper.RAMPHASTOS_ROUTE_SEPARATOR + Route;
+        return RamphastosCharacters.Main + RamphastosCharacters.RouteSeparator + Route;
     }
 
     public async Task InitAsync()
@@ -63,7 +63,7 @@ public class ColorantSetManagerBaseViewModel(
             .ExternalUrlColorantSetManagerBackend?.TrimEnd('/')
         ?? ""; 
     
-    public string ColibriMain => ColibriRoutingConstants.ColibriBase;
+    public string ColibriMain => RamphastosCharacters.RouteSeparator + RamphastosCharacters.Main + RamphastosCharacters.RouteSeparator;
 
     public string PlatformId => 
         objectFactory
@@ -89,12 +89,12 @@ public class ColorantSetManagerBaseViewModel(
     /// here; TriggerSettingsChange only re-raises the notification for the same cached JSON.
     /// </summary>
     public string InjectionDtoJson => (injectionDto ??= new ExternalSettingsInjectionDto(
-        version: "1",
-        backendUrl: BackendUrl,
-        platformId: PlatformId,
-        colibriMain: ColibriMain,
-        richClientAccessToken: RichClientAccessToken,
-        sessionId: SessionId
+        "1",
+        BackendUrl,
+        PlatformId,
+        ColibriMain,
+        RichClientAccessToken,
+        SessionId
     )).ToString();
     
     public void TriggerSettingsChange() => 

@@ -33,7 +33,7 @@ public class WebMatchingViewModel(
     
     public string GetRoute()
     {
-        return RamphastosRoutingHelper.RAMPHASTOS_ROUTE_MAIN + RamphastosRoutingHelper.RAMPHASTOS_ROUTE_SEPARATOR + Route;
+        return RamphastosCharacters.Main + RamphastosCharacters.RouteSeparator + Route;
     }
     
     public async Task InitAsync()
@@ -61,7 +61,7 @@ public class WebMatchingViewModel(
             .ExternalUrlWebMatchingBackend?.TrimEnd('/')
         ?? ""; 
     
-    public string ColibriMain => ColibriRoutingConstants.ColibriBase;
+    public string ColibriMain => RamphastosCharacters.RouteSeparator + RamphastosCharacters.Main + RamphastosCharacters.RouteSeparator;
 
     public string PlatformId => 
         objectFactory
@@ -87,12 +87,12 @@ public class WebMatchingViewModel(
     /// here; TriggerSettingsChange only re-raises the notification for the same cached JSON.
     /// </summary>
     public string InjectionDtoJson => (injectionDto ??= new ExternalSettingsInjectionDto(
-        version: "1",
-        backendUrl: BackendUrl,
-        platformId: PlatformId,
-        colibriMain: ColibriMain,
-        richClientAccessToken: RichClientAccessToken,
-        sessionId: SessionId
+        "1",
+        BackendUrl,
+        PlatformId,
+        ColibriMain,
+        RichClientAccessToken,
+        SessionId
     )).ToString();
     
     

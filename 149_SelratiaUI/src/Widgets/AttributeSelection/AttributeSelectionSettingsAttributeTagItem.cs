@@ -17,7 +17,7 @@ namespace Selratia.Ui.Widgets.AttributeSelection
         /// A null children list gives an empty collection, so Children is never null after
         /// construction.
         /// </summary>
-        public AttributeSelectionSettingsAttributeTagItem(AttributeTag attributeTag, List<AttributeSelectionSettingsAttributeTagItem>? children)
+        public AttributeSelectionSettingsAttributeTagItem(AttributeTag attributeTag, List<AttributeSelectionSettingsAttributeTagItem>? children = null)
         {
             this.AttributeTag = attributeTag;
             

@@ -51,7 +51,7 @@ namespace Selratia.Ui.Widgets.AttributeSelection
                     new AttributeSelectionSettingsAttributeTagItem(Automotive),
                     new AttributeSelectionSettingsAttributeTagItem(Haze)
                 }),
-                new AttributeSelectionSettingsAttributeTagItem(Index, new List<AttributeSelectionSettingsAttributeTagItem>
+                new AttributeSelectionSettingsAttributeTagItem(AttributeTag.Index, new List<AttributeSelectionSettingsAttributeTagItem>
                 {
                     new AttributeSelectionSettingsAttributeTagItem(Yellowness),
                     new AttributeSelectionSettingsAttributeTagItem(Whiteness),
@@ -67,7 +67,7 @@ namespace Selratia.Ui.Widgets.AttributeSelection
                 {
                     new AttributeSelectionSettingsAttributeTagItem(Strength),
                     new AttributeSelectionSettingsAttributeTagItem(Depth),
-                    new AttributeSelectionSettingsAttributeTagItem(Delta),
+                    new AttributeSelectionSettingsAttributeTagItem(AttributeTag.Delta),
                     new AttributeSelectionSettingsAttributeTagItem(NoDelta),
                     new AttributeSelectionSettingsAttributeTagItem(ColorStrength),
                     new AttributeSelectionSettingsAttributeTagItem(DeltaColorStrength),
@@ -82,7 +82,7 @@ namespace Selratia.Ui.Widgets.AttributeSelection
                     new AttributeSelectionSettingsAttributeTagItem(DotGain),
                     new AttributeSelectionSettingsAttributeTagItem(Density),
                     new AttributeSelectionSettingsAttributeTagItem(Smartmatch),
-                    new AttributeSelectionSettingsAttributeTagItem(Delta),
+                    new AttributeSelectionSettingsAttributeTagItem(AttributeTag.Delta),
                     new AttributeSelectionSettingsAttributeTagItem(NoDelta)
                 }),
                 new AttributeSelectionSettingsAttributeTagItem(TransparencyContrastOpacity, new List<AttributeSelectionSettingsAttributeTagItem>
@@ -90,17 +90,17 @@ namespace Selratia.Ui.Widgets.AttributeSelection
                     new AttributeSelectionSettingsAttributeTagItem(Contrast),
                     new AttributeSelectionSettingsAttributeTagItem(Opacity),
                     new AttributeSelectionSettingsAttributeTagItem(Transparency),
-                    new AttributeSelectionSettingsAttributeTagItem(Delta),
+                    new AttributeSelectionSettingsAttributeTagItem(AttributeTag.Delta),
                     new AttributeSelectionSettingsAttributeTagItem(NoDelta)
                 }),
                 new AttributeSelectionSettingsAttributeTagItem(Info, new List<AttributeSelectionSettingsAttributeTagItem>
                 {
-                    new AttributeSelectionSettingsAttributeTagItem(SpectrumConditions),
+                    new AttributeSelectionSettingsAttributeTagItem(AttributeTag.SpectrumConditions),
                     new AttributeSelectionSettingsAttributeTagItem(JobInfo),
                     new AttributeSelectionSettingsAttributeTagItem(SampleInfo),
                     new AttributeSelectionSettingsAttributeTagItem(Texture)
                 }),
-                new AttributeSelectionSettingsAttributeTagItem(CustomProperties, new List<AttributeSelectionSettingsAttributeTagItem>()),
+                new AttributeSelectionSettingsAttributeTagItem(AttributeTag.CustomProperties, new List<AttributeSelectionSettingsAttributeTagItem>()),
                 new AttributeSelectionSettingsAttributeTagItem(TargetPosition)
             });
 
@@ -122,7 +122,7 @@ namespace Selratia.Ui.Widgets.AttributeSelection
             }
 
             // except this
-            attributeTagItemRoot = attributeTagItemRoot.Where(i => i.Children.Count > 0 || i.AttributeTag == CustomProperties)
+            attributeTagItemRoot = attributeTagItemRoot.Where(i => i.Children.Count > 0 || i.AttributeTag == AttributeTag.CustomProperties)
                 .ToList();
 
             return attributeTagItemRoot;

@@ -80,7 +80,7 @@ public class InputMeasurementModelConverter {
                         measurementModel.DeltaB = deltaE.DeltaB;
                         // Every sample compared with the average is marked Normal first; only the
                         // single candidate may be raised afterwards.
-                        measurementModel.Outlier = OutlierStatus.Normal;
+                        measurementModel.Outlier = OutlierStatus.Good;
 
                         if (deltaE.DeltaE > highestDeltaE) {
                             highestDeltaE = deltaE.DeltaE;
@@ -136,10 +136,10 @@ public class InputMeasurementModelConverter {
         // Caution and 1.0 gives Warning.
         if (inputMeasurementModels.Count >= 3 && outlierCandidate != null) {
             if (highestDeltaE < 0.1) {
-                outlierCandidate.Outlier = OutlierStatus.Normal;
+                outlierCandidate.Outlier = OutlierStatus.Good;
             }
             else {
-                outlierCandidate.Outlier = highestDeltaE < 1 ? OutlierStatus.Caution : OutlierStatus.Warning;
+                outlierCandidate.Outlier = highestDeltaE < 1 ? OutlierStatus.Borderline : OutlierStatus.Bad;
             }
         }
 

@@ -88,7 +88,7 @@ public class ColorPreviewCalculator : IColorPreviewCalculator
                   currentIngredient.DisplayColorOverWhiteBlack.Trim().Length == 0 ||
                   currentIngredient.DisplayColorOverWhiteBlack == "-16777216, -16777216")
               {
-                List<ColibriBasicPigmentDto>? basicPigs = sePigmentWrapper?.GetBasicPigments(colorantSet, spectrumConditionsDs);
+                List<ColibriBasicPigmentDto>? basicPigs = sePigmentWrapper?.GetBasicPigments(colorantSet, spectrumConditionsDs, ScientificEngineModel.UniversalKubelkaMunk, false);
 
                 int i;
                 if (basicPigs != null)
@@ -178,7 +178,7 @@ public class ColorPreviewCalculator : IColorPreviewCalculator
                       case IngredientType.Base:
                       case IngredientType.Catalyst:
                       case IngredientType.Tinter:
-                      case IngredientType.ExtraPigment:
+                      case IngredientType.AdditionalPigment:
                         // These types are treated as full-strength, at concentration 100.
                         ingredientConcentrationG = 100.0;
                         break;
@@ -202,7 +202,7 @@ public class ColorPreviewCalculator : IColorPreviewCalculator
                     // pigment's own format.
                     LightDto ligth = new(pigmentConfigList[0].Config.format, (int)StdObserver.TenDegree,
                       new IlluminantNameDto(StdIlluminant.D65.Illuminant));
-                    PredictionModel model = PredictionModel.DEFAULT;
+                    PredictionModel model = PredictionModel.Default;
                     // Blocks on the asynchronous result while the type lock is held.
                     ResultDto<List<PigmentColorDto>, ErrorDto, DiagnosticsDto> result = calc.PigmentColors(new PigmentColorsSeRequest(pigmentConfigList, substrateDto, ligth, model, isDispersion != 0, ingredientConcentrationG, thickness)).Result;
                     if (result.is_error)

@@ -195,19 +195,19 @@ public static class ExternalRecipeImplHelper
                         // Invariant culture, so "0.5" is read the same on any machine locale; a
                         // malformed value throws FormatException.
                         concentration = double.Parse(pRow.Amount, CultureInfo.InvariantCulture);
-                        formulationParametersBo.FormulationParameter[0].FormulationType = (int)FormulationTypeBO.CONCENTRATE_BASED;
+                        formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.Solid;
                     }
                     else
                     {
                         if (!pRow.IsAmountWeightNull())
                         {
                             formulationConcentration = double.Parse(pRow.AmountWeight, CultureInfo.InvariantCulture);
-                            formulationParametersBo.FormulationParameter[0].FormulationType = (int)FormulationTypeBO.WEIGHT_BASED;
+                            formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.Weight;
                         }
                         else if (!pRow.IsAmountVolumeNull())
                         {
                             formulationConcentration = double.Parse(pRow.AmountVolume, CultureInfo.InvariantCulture);
-                            formulationParametersBo.FormulationParameter[0].FormulationType = (int)FormulationTypeBO.VOLUME_BASED;
+                            formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.Volume;
                         }
                         else
                         {
@@ -264,7 +264,7 @@ public static class ExternalRecipeImplHelper
                 formulationParametersBo.FormulationParameter[0].Volume = lastBatchAmount;
                 exportedBO.Sample[0].BatchAmount = lastBatchAmount;
                 exportedBO.Sample[0].FormulationType = formulationParametersBo.FormulationParameter[0].FormulationType;
-                exportedBO.Sample[0].SampleType = (int)SampleType.Batch;
+                exportedBO.Sample[0].SampleType = (int)SAMPLE_TYPE.Batch;
 
                 SampleDS.SpectrumConditionsRow conditionsRow = recipeImpl.LastRecipeSequence.StandardSample.SingleSampleDS.SpectrumConditions[0];
                 // The target spectrum format comes from the standard sample's value count; the
@@ -310,7 +310,7 @@ public static class ExternalRecipeImplHelper
                     SequentialGuidCreator.NewGuid(),
                     sampleRowMid,
                     Guid.Empty,
-                    (int)MeasurementTypes.SIMPLE_MEASUREMENT,
+                    (int)SPECTRUM_SEQUENCE.SPECTRUM_OVER_WHITE,
                     "",
                     0,
                     dateTimeNow,
@@ -474,19 +474,19 @@ public static class ExternalRecipeImplHelper
                     if (massNotVolumetricFormulation)
                     {
                         concentration = double.Parse(predictedRecipeIngredientRow.Amount, CultureInfo.InvariantCulture);
-                        formulationParametersBo.FormulationParameter[0].FormulationType = (int)FormulationTypeBO.CONCENTRATE_BASED;
+                        formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.Solid;
                     }
                     else
                     {
                         if (!predictedRecipeIngredientRow.IsAmountWeightNull())
                         {
                             formulationConcentration = double.Parse(predictedRecipeIngredientRow.AmountWeight, CultureInfo.InvariantCulture);
-                            formulationParametersBo.FormulationParameter[0].FormulationType = (int)FormulationTypeBO.WEIGHT_BASED;
+                            formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.Weight;
                         }
                         else if (!predictedRecipeIngredientRow.IsAmountVolumeNull())
                         {
                             formulationConcentration = double.Parse(predictedRecipeIngredientRow.AmountVolume, CultureInfo.InvariantCulture);
-                            formulationParametersBo.FormulationParameter[0].FormulationType = (int)FormulationTypeBO.VOLUME_BASED;
+                            formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.Volume;
                         }
                         else
                         {
@@ -527,14 +527,14 @@ public static class ExternalRecipeImplHelper
             recipeImpl.LastRecipeSequence.FormulationParameters.FormulationParameterRow.Volume = lastBatchAmount;
             targetBO.Sample[0].BatchAmount = lastBatchAmount;
             targetBO.Sample[0].FormulationType = formulationParametersBo.FormulationParameter[0].FormulationType;
-            targetBO.Sample[0].SampleType = (int)SampleType.BatchPredicted;
+            targetBO.Sample[0].SampleType = (int)SAMPLE_TYPE.BatchPredicted;
             targetBO.CalculateLabAndColorPreview();
             // ALLWAYS a predicted recipe!
             recipeImpl.AddPredicted(new SampleImpl(targetBO));
             // Note: Only the predicted sample has a spectrum and a spectrumMeasurement ->
             // and must be copied to the target sample
             // And Note: The target sample IS the standard sample of the recipe!
-            recipeImpl.LastRecipeSequence.PredictedSample.CopySpectrumFrom(recipeImpl.LastRecipeSequence.TargetSample, voidLab: true);
+            recipeImpl.LastRecipeSequence.PredictedSample.CopySpectrumFrom(recipeImpl.LastRecipeSequence.TargetSample, overrideExisting: true);
 
             // A second sequence holding the measured sample is added only when physical sample
             // rows exist, so it becomes the last sequence.
@@ -608,7 +608,7 @@ public static class ExternalRecipeImplHelper
         {
             SampleDS.SampleRow sampleRowTemp = sampleBo.Sample.AddSampleRow(
                 sampleRowMid,
-                (int)SampleType.BatchPredicted,
+                (int)SAMPLE_TYPE.BatchPredicted,
                 targetSampleRow.Backing_Sample_OID,
                 Guid.Empty,
                 recipeRow.RecipeName,
@@ -904,7 +904,7 @@ public static class ExternalRecipeImplHelper
             p.Add(t);
         }
 
-        return SelratiaBusinessObjectFactory.CreatePath(FolderType.Result, p).OID;
+        return ColibriBusinessObjectFactory.CreatePath(FolderType.Result, p).OID;
     }
 
     /// <summary>

@@ -575,7 +575,7 @@ namespace Selratia.Biz.Recipe
 
                         if (template != null && template.CombinatoricsParamsBOs != null && template.CombinatoricsParamsBOs.Count > 0)
                         {
-                            combinatoricsParametersBO.GetPigmentLoad(ref calculatedPigmentLoad, ref calculatedPigmentLoadMin, ref calculatedPigmentLoadMax);
+                            combinatoricsParametersBO.GetPigmentLoad(out calculatedPigmentLoad, out calculatedPigmentLoadMin, out calculatedPigmentLoadMax);
                         }
 
                         #endregion Prepare for RecipeCut
@@ -865,7 +865,7 @@ namespace Selratia.Biz.Recipe
             {
                 #region Prepare a results dataset to save a recipe
 
-                targetSample.Sample[0].SampleType = (int)SampleType.MATCH_TARGET;
+                targetSample.Sample[0].SampleType = (int)SAMPLE_TYPE.Target;
                 SampleBO recipeCopy = new SampleBO();
                 recipeCopy.Merge(targetSample);
 
@@ -879,7 +879,7 @@ namespace Selratia.Biz.Recipe
                 UpdatePreparation.UnchangeChanges(theRecipe.Standard);
                 if (theRecipe.Standard.HasChanges())
                 {
-                    theRecipe.Standard.Sample[0].SampleType = (int)SampleType.RECALL_INPUT;
+                    theRecipe.Standard.Sample[0].SampleType = (int)SAMPLE_TYPE.RECALL_INPUT;
                     ApplySpectrumConditionsCache(theRecipe.Standard);
                     theRecipe.Standard.CreateNewGuids();
                     recipeCopy.Merge(theRecipe.Standard);
@@ -922,8 +922,8 @@ namespace Selratia.Biz.Recipe
 
                 resultDs.Result.AddResultRow(
                     resultGuid,
-                    (int)ResultType.RECIPE,
-                    (int)RecipeType.CORRECTION,
+                    (int)RESULT_TYPE.RECIPE,
+                    (int)RECIPE_TYPE.Corrected,
                     resultName,
                     recipeComment + "Batch Calculated",
                     folderGuid,

@@ -48,6 +48,9 @@ using Selratia.ScientificEngine.Abstractions;
 
 namespace Selratia.Biz.Recipe
 {
+    // Selratia.Biz.BusinessLayerHelper (198) would otherwise hide the DataSet helper inside this namespace.
+    using BusinessLayerHelper = Selratia.BusinessObject.BusinessLayerHelper;
+
     public class Colormatch : IColormatch
     {
         private static readonly ILog Log = LogManager.GetLogger(typeof(Colormatch));
@@ -372,7 +375,7 @@ namespace Selratia.Biz.Recipe
             crp.TargetBo.MergeEqualSpectrumConditions(SPECTRUM_COMPATIBILITY_WARNING.USE_BIGGER_SPECTRUM_CONDITION); // this was in front of everything also for recalc recipe or manual recipe, but for correction and revval
             crp.TargetBo.RemoveUnusedSpectrumConditions();
             var colorantSet = new ColorantSetBO(crp.ColorantSetDs);
-            var bestFitSc = SpectrumConditionHelper.GetBestSpectrumConditions(crp.TargetBo, colorantSet, ScientificEngineModel.Colibri3, volumetric, geometry);
+            var bestFitSc = SpectrumConditionHelper.GetBestSpectrumConditions(crp.TargetBo, colorantSet, ScientificEngineModel.Flux3, volumetric, geometry);
             var spectrumCondition = bestFitSc.SpectrumConditions[0];
             var spectralPoints = bestFitSc.SpectrumConditions[0].ValuesCount;
             crp.TargetBo.Convert(spectrumCondition);
@@ -381,8 +384,8 @@ namespace Selratia.Biz.Recipe
                         spectrumCondition,
                         crp.FormulationParams,
                         crp.CalculationParams,
-                        ink_id: 0,
-                        useFlu: false,
+                        sampleIndex: 0,
+                        ignoreArtificial: false,
                         colorantSet.GetSubIndustryOrDefault().HasOpticalContact);
 
             colorantSet.SetTargetSpectrumConditions(bestFitSc);
@@ -391,7 +394,7 @@ namespace Selratia.Biz.Recipe
                 crp.CombinatoricsParams,
                 crp.FormulationParams,
                 crp.ExpertSystemParams,
-                ScientificEngineModel.Colibri3, volumetric, RECIPE_WIZARD_MODE.NONE);
+                ScientificEngineModel.Flux3, volumetric, RECIPE_WIZARD_MODE.NONE);
             var backing = SESubstrateWrapper.GetSubstrateDto(crp.BackingBo, spectrumCondition);
             var lights = crp.CalculationParams.GetLightDtos(spectralPoints, spectrumCondition.GetBandpassCorrectedState());
             // Asks the engine for twice the wanted number of recipes, held within 50..300. Asking
@@ -421,7 +424,7 @@ namespace Selratia.Biz.Recipe
 
             // Run Combinatorics
             var start = DateTime.UtcNow.Ticks;
-            var combinatoricsResultDto = Calc.Combinatorics(new CombinatoricsSeRequest(target, pigments, backing, lights, ScientificEngineModel.Colibri3.ToPredictionModelDto(), batchCount, expertKeys, combiList)
+            var combinatoricsResultDto = Calc.Combinatorics(new CombinatoricsSeRequest(target, pigments, backing, lights, ScientificEngineModel.Flux3.ToPredictionModelDto(), batchCount, expertKeys, combiList)
             ).Result;
             combinatoricsResultDto.ThrowScientificEngineExceptionIfErrorInCombinatorics();
 
@@ -461,7 +464,7 @@ namespace Selratia.Biz.Recipe
             List<ColibriMeasuredSubstrateDto> tmpUnterlage;
             // Multi-flux refinement runs only for a non-3-flux model, or for volumetric
             // volume-to-surface work.
-            if (calcModel != ScientificEngineModel.Colibri3 || isVolumetric)
+            if (calcModel != ScientificEngineModel.Flux3 || isVolumetric)
             {
                 try
                 {
@@ -474,7 +477,7 @@ namespace Selratia.Biz.Recipe
                         crp.ExpertSystemParams,
                         calcModel,
                         volumetric,
-                        mode: RECIPE_WIZARD_MODE.NONE);
+                        recipeWizardMode: RECIPE_WIZARD_MODE.NONE);
 
                     // Any pigment without data for the chosen model leads the catch below to fall
                     // back to 3-flux and add a warning.
@@ -492,7 +495,7 @@ namespace Selratia.Biz.Recipe
                 {
                     // The client is told the run used 3-flux, and the recipes keep their 3-flux
                     // predictions.
-                    calcParamDs.SetScientificEngineModel(ScientificEngineModel.Colibri3); // switch to 3-flux, so client behaves correctly
+                    calcParamDs.SetScientificEngineModel(ScientificEngineModel.Flux3); // switch to 3-flux, so client behaves correctly
                     warnings.Put("COMBINATORICS_WARNING_1_NO_MULTI_FLUX_OPTICAL_DATA_AVAILABLE", LiteralsResx.WARNING, LiteralsResx.NO_MULTI_FLUX_OPTICAL_DATA_AVAILABLE);
                 }
 
@@ -510,11 +513,11 @@ namespace Selratia.Biz.Recipe
                         {
                             try
                             {
-                                var r = Calc.Recipe(new RecipeSeRequest(targetSampleDtos[i], physicalSample, pigments, tmpUnterlage, lights, calcModel.ToPredictionModelDto(), expertKeys, bestOfN: 20)).Result;
+                                var r = Calc.Recipe(new RecipeSeRequest(targetSampleDtos[i], physicalSample, pigments, tmpUnterlage, lights, calcModel.ToPredictionModelDto(), expertKeys, MaxIter: 20)).Result;
                                 if (r.is_error)
                                 {
                                     Log.ErrorFormat("A SE error: {0}", r.error.error_message);
-                                    SeRcAnalysis.AnalyzeCalcRecipeRc(r.error.GetReturnCode());
+                                    SeRcAnalysis.AnalyzeCalcRecipeRc(r.error.GetReturnCode(), -1);
                                 }
 
                                 predictedSampleDtos[i] = r.result;
@@ -546,7 +549,7 @@ namespace Selratia.Biz.Recipe
                                     if (r.is_error)
                                     {
                                         Log.ErrorFormat("A SE error: {0}", r.error.error_message);
-                                        SeRcAnalysis.AnalyzeCalcRecipeRc(r.error.GetReturnCode());
+                                        SeRcAnalysis.AnalyzeCalcRecipeRc(r.error.GetReturnCode(), -1);
                                     }
                                     
                                     predictedSampleDtos[i] = r.result;
@@ -1013,8 +1016,8 @@ namespace Selratia.Biz.Recipe
             }
             catch (Exception)
             {
-                calcModel = ScientificEngineModel.Colibri3;
-                calcParamDs.SetScientificEngineModel(ScientificEngineModel.Colibri3); // switch to 3-flux, so client behaves correctly
+                calcModel = ScientificEngineModel.Flux3;
+                calcParamDs.SetScientificEngineModel(ScientificEngineModel.Flux3); // switch to 3-flux, so client behaves correctly
                 warnings.Put("COMBINATORICS_WARNING_1_NO_MULTI_FLUX_OPTICAL_DATA_AVAILABLE", LiteralsResx.WARNING, LiteralsResx.NO_MULTI_FLUX_OPTICAL_DATA_AVAILABLE);
                 bestFitSpectrumCondition = SpectrumConditionHelper.GetBestSpectrumConditions(target, colorantSetBo, calcModel, volumetric, geometry);
             }
@@ -1027,18 +1030,18 @@ namespace Selratia.Biz.Recipe
             var tmpUnterlage = new List<ColibriMeasuredSubstrateDto> { SESubstrateWrapper.GetSubstrateDto(backing, spectrumCondition) };
             colorantSetBo.SetTargetSpectrumConditions(bestFitSpectrumCondition);
             var pigments = SePigmentWrapper.GetPigmentsForCombinatorics(colorantSetBo,
-                combinatoricsParams, formulationParams, expertSystemParams, calcModel, volumetric, mode: RECIPE_WIZARD_MODE.NONE);
+                combinatoricsParams, formulationParams, expertSystemParams, calcModel, volumetric, recipeWizardMode: RECIPE_WIZARD_MODE.NONE);
 
             try
             {
-                if (calcModel != ScientificEngineModel.Colibri3)
+                if (calcModel != ScientificEngineModel.Flux3)
                 {
                     foreach (var pigment in pigments)
                     {
                         if (pigment.PigmentDto.config.model != calcModel.ToPredictionModelDto())
                         {
-                            calcModel = ScientificEngineModel.Colibri3;
-                            calcParamDs.SetScientificEngineModel(ScientificEngineModel.Colibri3); // switch to 3-flux, so client behaves correctly
+                            calcModel = ScientificEngineModel.Flux3;
+                            calcParamDs.SetScientificEngineModel(ScientificEngineModel.Flux3); // switch to 3-flux, so client behaves correctly
                             pigments = SePigmentWrapper.GetPigmentsForCombinatorics(
                                 colorantSetBo,
                                 combinatoricsParams,
@@ -1046,7 +1049,7 @@ namespace Selratia.Biz.Recipe
                                 expertSystemParams,
                                 calcModel,
                                 volumetric,
-                                mode: RECIPE_WIZARD_MODE.NONE);
+                                recipeWizardMode: RECIPE_WIZARD_MODE.NONE);
                             // Pigments are already reloaded for 3-flux; the throw only leads to
                             // the catch that adds the warning.
                             throw new Exception("16 flux data not found!"); // multi-flux optical data not available for all ingredients, so switch to 3-flux complete for combi
@@ -1063,11 +1066,11 @@ namespace Selratia.Biz.Recipe
                 target,
                 combinatoricsParams,
                 pigments.ToPigmentOids(),
-                sc: bestFitSpectrumCondition.SpectrumConditions[0],
-                formulationParameters: formulationParams,
+                specCondRow: bestFitSpectrumCondition.SpectrumConditions[0],
+                formulationParams: formulationParams,
                 calculationParams: calculationParams,
-                ink_id: 0,
-                useFlu: false,
+                sampleIndex: 0,
+                ignoreArtificial: false,
                 colorantSetBo.GetSubIndustryOrDefault().HasOpticalContact);
             var physicalSample = new List<ColibriPhysicalSampleDto>();
             var lights = calculationParams.GetLightDtos(spectralPoints, spectrumCondition.GetBandpassCorrectedState());
@@ -1090,7 +1093,7 @@ namespace Selratia.Biz.Recipe
             if (recipe.is_error)
             {
                 Log.ErrorFormat("A SE error: {0}", recipe.error.error_message);
-                SeRcAnalysis.AnalyzeCalcRecipeRc(recipe.error.GetReturnCode());
+                SeRcAnalysis.AnalyzeCalcRecipeRc(recipe.error.GetReturnCode(), -1);
             }
 
             SeRcAnalysis.AnalyzeCalcRecipeRc(recipe.diagnostics.return_code, recipe.diagnostics.iterations);
@@ -1099,7 +1102,7 @@ namespace Selratia.Biz.Recipe
 
             // On this substrate type, the recipe is computed again without contrast optimization,
             // and the better of the two is kept.
-            if (bestOfN > 0 && tmpUnterlage[0].MeasuredSubstrateDto.measurement_type == MeasurementType.ColibriSubstrate24)
+            if (bestOfN > 0 && tmpUnterlage[0].MeasuredSubstrateDto.measurement_type == MeasurementType.MEASURE_TRANS_OVER_BLACK)
             {
                 if (!target2.TargetSampleDto.is_contrast_optimization_disabled)
                 {
@@ -1112,7 +1115,7 @@ namespace Selratia.Biz.Recipe
                     if (recipe2Dto.is_error)
                     {
                         Log.ErrorFormat("A SE error: {0}", recipe2Dto.error.error_message);
-                        SeRcAnalysis.AnalyzeCalcRecipeRc(recipe2Dto.error.GetReturnCode());
+                        SeRcAnalysis.AnalyzeCalcRecipeRc(recipe2Dto.error.GetReturnCode(), -1);
                     }
 
                     SeRcAnalysis.AnalyzeCalcRecipeRc(recipe2Dto.diagnostics.return_code, recipe2Dto.diagnostics.iterations);
@@ -1297,7 +1300,7 @@ namespace Selratia.Biz.Recipe
             var formulationParams = new FormulationParametersBO();
             formulationParams.Clear();
             formulationParams.FormulationParameter.AddFormulationParameterRow(2, 100, 100, 2, 0, 0, "", false, false, 0, 0, 1, 1,
-                          false, 1, "FooBar", 0, 1, 29.57, 96, false, 1, 0, false, 0, 0, 0, true, false, Guid.Empty, string.Empty, string.Empty, string.Empty, 0.0, 0, 0, 0, Guid.Empty, fix: false, (int)MinMaxFixMode.Relative.Enum, 100, null, 1, -1, false);
+                          false, 1, "FooBar", 0, 1, 29.57, 96, false, 1, 0, false, 0, 0, 0, true, false, Guid.Empty, string.Empty, string.Empty, string.Empty, 0.0, 0, 0, 0, Guid.Empty, UseThicknessDefinition: false, (int)MinMaxFixMode.Relative.Enum, 100, null, 1, -1, false);
             formulationParams.AcceptChanges();
 
             
@@ -1333,10 +1336,10 @@ namespace Selratia.Biz.Recipe
             // only keep necessary data in order to prevent warnings SE warnings and save CPU time during optical calculation
             limitedColorantSet.DeleteIngredientsNotInRecipe(recipeList);
 
-            var basicPigmentsColibri3 = SePigmentWrapper.GetBasicPigments(limitedColorantSet, limitedColorantSet.GetTargetSprectrumCondition(), ScientificEngineModel.Colibri3, volumetric);
+            var basicPigmentsColibri3 = SePigmentWrapper.GetBasicPigments(limitedColorantSet, limitedColorantSet.GetTargetSprectrumCondition(), ScientificEngineModel.Flux3, volumetric);
 
             // merge of Pigments
-            var sampleRecipeForSE = SEProbeWrapper.GetSampleDtoForRecyclingCompound(newSample, basicPigmentsColibri3.ToPigmentOids(), calculationParams);
+            var sampleRecipeForSE = SEProbeWrapper.GetSampleDtoForRecyclingCompound(newSample, basicPigmentsColibri3.ToPigmentOids(), calculationParams, 0);
             var leftOverOpticalDataColibri3 = Calc.RecyclingCompound(new RecyclingCompoundSeRequest(sampleRecipeForSE, basicPigmentsColibri3)).Result;
             if (leftOverOpticalDataColibri3.is_error)
             {
@@ -1352,7 +1355,7 @@ namespace Selratia.Biz.Recipe
 
             if (basicPigmentsMultiFlux != null)
             {
-                sampleRecipeForSE = SEProbeWrapper.GetSampleDtoForRecyclingCompound(newSample, basicPigmentsMultiFlux.ToPigmentOids(), calculationParams);
+                sampleRecipeForSE = SEProbeWrapper.GetSampleDtoForRecyclingCompound(newSample, basicPigmentsMultiFlux.ToPigmentOids(), calculationParams, 0);
                 var allVolumeScatteringPigments = sampleRecipeForSE.GetAllVolumeScatteringPigments(basicPigmentsMultiFlux);
                 // Multi-flux data is computed only when every pigment in the recipe is of the
                 // volume-scattering type.
@@ -1428,15 +1431,15 @@ namespace Selratia.Biz.Recipe
             // The third spectrum is the concentration correction for non-colorants and the
             // refractive index for colorants.
             colorantSetBo.OpticalData.AddOpticalDataRow(opticalDataOid, colorantSetSpectrumConditionsRow, ingredientRow,
-                              leftOverOpticalData.optical_data.omega.SpectrumArrayToString(),
-                              leftOverOpticalData.optical_data.tau.SpectrumArrayToString(),
-                              (leftOverOpticalData.config.component_type != ComponentType.Colorant ? leftOverOpticalData.optical_data.concentration_correction : leftOverOpticalData.config.refractive_index).SpectrumArrayToString(),
-                              (int)ScientificEngineModel.Colibri3,
-                              kx: null,
-                              ky: null,
-                              lambda_max: null,
-                              s_max: null,
-                              s_min: null);
+                              SpectrumHelper.SpectrumArrayToString(leftOverOpticalData.optical_data.omega),
+                              SpectrumHelper.SpectrumArrayToString(leftOverOpticalData.optical_data.tau),
+                              SpectrumHelper.SpectrumArrayToString(leftOverOpticalData.config.component_type != ComponentType.COLORANT ? leftOverOpticalData.optical_data.concentration_correction : leftOverOpticalData.config.refractive_index),
+                              (int)ScientificEngineModel.Flux3,
+                              null,
+                              null,
+                              null,
+                              null,
+                              null);
 
             // The multi-flux row is added only when data exists and a measurement or geometry is
             // set.
@@ -1444,15 +1447,15 @@ namespace Selratia.Biz.Recipe
             {
                 var opticalDataOidN = SequentialGuidCreator.NewGuid();
                 colorantSetBo.OpticalData.AddOpticalDataRow(opticalDataOidN, colorantSetSpectrumConditionsRow, ingredientRow,
-                                  multiFluxOpticalData.optical_data.omega.SpectrumArrayToString(),
-                                  multiFluxOpticalData.optical_data.tau.SpectrumArrayToString(),
-                                  (multiFluxOpticalData.config.component_type != ComponentType.Colorant ? multiFluxOpticalData.optical_data.concentration_correction : multiFluxOpticalData.config.refractive_index).SpectrumArrayToString(),
+                                  SpectrumHelper.SpectrumArrayToString(multiFluxOpticalData.optical_data.omega),
+                                  SpectrumHelper.SpectrumArrayToString(multiFluxOpticalData.optical_data.tau),
+                                  SpectrumHelper.SpectrumArrayToString(multiFluxOpticalData.config.component_type != ComponentType.COLORANT ? multiFluxOpticalData.optical_data.concentration_correction : multiFluxOpticalData.config.refractive_index),
                                   (int)model,
-                                  kx: null,
-                                  ky: null,
-                                  lambda_max: null,
-                                  s_max: null,
-                                  s_min: null);
+                                  null,
+                                  null,
+                                  null,
+                                  null,
+                                  null);
             }
 
             if (!double.IsNaN(viscosity) && colorantSetBo.Viscosity.Count > 0)

@@ -8,14 +8,17 @@ using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Computation;
 using Selratia.Computation.Colorimetry;
+using Selratia.Computation.Extensions;
 using Selratia.Computation.Matching.BatchCorrection;
 using Selratia.Computation.Matching.Calculation;
+using SePhysicalSampleDtoWrapper = Selratia.Computation.Matching.Calculation.SePhysicalSampleDtoWrapper;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Extensions;
 using Selratia.Computation.Matching.Factories;
 using Selratia.Biz.Datasets;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.DomainMethods.JobAggregate;
 using Selratia.Domain.Extensions;
@@ -158,7 +161,7 @@ namespace Selratia.Biz.Recipe
                 matchingType);
             // Master formulations are filled once, then converted to solid concentrations. Each
             // sample is re-predicted with them and the datasets are filled again.
-            if (formulationParameters.FormulationParameter[0].FormulationType == (int)FORMULATION_TYPE.Master)
+            if (formulationParameters.FormulationParameter[0].FormulationType == (int)FORMULATION_TYPE.Masterbatch)
             {
                 SampleBO calcBO = new SampleBO(recipeList);
                 var formulation = new Formulation(colorantSetDs);
@@ -192,7 +195,7 @@ namespace Selratia.Biz.Recipe
                             backing,
                             lights,
                             scientificEngineModel.ToPredictionModelDto(),
-                            expertKeys)).Result;
+                            expertKeys, 0)).Result;
                     if (result.is_error)
                     {
                         throw new ApplicationException("error message:" + result.error.error_message);
@@ -321,7 +324,7 @@ namespace Selratia.Biz.Recipe
                 physicalSample,
                 scientificEngineModel,
                 volumetric,
-                RECIPE_WIZARD_MODE.COLORMATCH_CORRECTION);
+                RECIPE_WIZARD_MODE.CORRECT_RECIPE);
 
             // Pigments without optical data also force MonoFlux. Spectrum conditions, wavelength
             // count and pigments are then rebuilt for that model, because all of them depend on
@@ -353,7 +356,7 @@ namespace Selratia.Biz.Recipe
                     physicalSample,
                     scientificEngineModel,
                     volumetric,
-                    RECIPE_WIZARD_MODE.COLORMATCH_CORRECTION);
+                    RECIPE_WIZARD_MODE.CORRECT_RECIPE);
             }
 
             // Target and samples are converted to the first best-fit conditions row, read before a
@@ -362,12 +365,12 @@ namespace Selratia.Biz.Recipe
 
             physicalSample = new SampleBO(physicalSample);
             Formulation.FromSolidsToVolumetricContent(physicalSample);
-            physicalSample.MergeEqualSpectrumConditions(SPECTRUM_COMPATIBILITY_WARNING.NO_WARNING);
+            physicalSample.MergeEqualSpectrumConditions(SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0);
             physicalSample.Convert(spectrumConditionsRow);
             physicalSample.RemoveSamplesWithoutSpectra();
 
             physicalSampleBacking = new SampleBO(physicalSampleBacking);
-            physicalSampleBacking.MergeEqualSpectrumConditions(SPECTRUM_COMPATIBILITY_WARNING.WARNING);
+            physicalSampleBacking.MergeEqualSpectrumConditions(SPECTRUM_COMPATIBILITY_WARNING.LEVEL_5);
             physicalSampleBacking.Convert(spectrumConditionsRow);
             physicalSampleBacking.RemoveSamplesWithoutSpectra();
 
@@ -441,7 +444,7 @@ namespace Selratia.Biz.Recipe
             else if (scientificEngineModel > ScientificEngineModel.MonoFlux)
             {
                 numLearningIterations = 1;
-                if (scientificEngineModel > ScientificEngineModel.TriFlux)
+                if (scientificEngineModel > ScientificEngineModel.Flux3)
                 {
                     numLearningIterations = 0;
                 }
@@ -583,7 +586,7 @@ namespace Selratia.Biz.Recipe
                     expertKeys,
                     colorantSet,
                     ref backingOid,
-                    MatchingType.RECIPE_CORRECTION_CHECK);
+                    MatchingType.Correction);
                 if (massDesign && predictSpectrum)
                 {
                     seWarnings.Put(
@@ -608,7 +611,7 @@ namespace Selratia.Biz.Recipe
                     formulationParams,
                     combinatoricsParams,
                     colorantSet,
-                    MatchingType.RECIPE_CORRECTION_CHECK);
+                    MatchingType.Correction);
                 return;
             }
 
@@ -658,7 +661,7 @@ namespace Selratia.Biz.Recipe
                         substrates,
                         lights,
                         scientificEngineModel.ToPredictionModelDto(),
-                        expertKeys)).Result;
+                        expertKeys, 0)).Result;
 
                 if (optimizationResult.is_error)
                 {
@@ -689,7 +692,7 @@ namespace Selratia.Biz.Recipe
                     expertKeys,
                     colorantSet,
                     ref backingOid,
-                    MatchingType.RECIPE_CORRECTION_CHECK);
+                    MatchingType.Correction);
                 SampleBO.SetSEWarnings(recipeList.Sample[0], seWarnings);
                 
                 // Is making use of COLIBRITARGETSAMPLEDTO inside CheckAndHandleNegativeBinderCase.
@@ -707,7 +710,7 @@ namespace Selratia.Biz.Recipe
                     formulationParams,
                     combinatoricsParams,
                     colorantSet,
-                    MatchingType.RECIPE_CORRECTION_CHECK);
+                    MatchingType.Correction);
 
                 return;
             }
@@ -761,7 +764,7 @@ namespace Selratia.Biz.Recipe
                         substrates,
                         lights,
                         scientificEngineModel.ToPredictionModelDto(),
-                        expertKeys)).Result;
+                        expertKeys, 0)).Result;
                 if (calcCorSeResult.is_error)
                 {
                     throw new ApplicationException("error message:" + calcCorSeResult.error.error_message);
@@ -791,23 +794,25 @@ namespace Selratia.Biz.Recipe
                     expertKeys,
                     colorantSet,
                     ref backingOid,
-                    MatchingType.RECIPE_CORRECTION_CHECK);
+                    MatchingType.Correction);
                 
                 SampleBO.SetSEWarnings(recipeList.Sample[0], seWarnings);
                 return;
             }
 
             // Batch correction
-            var sampleFormulation =
-                SampleFormulationService.GetSampleFormulationDtoOrDefault(formulationParameterRow) with { };
-            // The batch search works on a normalised 100-unit batch at 100 % dosage.
-            sampleFormulation.dosage = 100;
-            sampleFormulation.is_volumetric = calculationParams.CalculationParameters[0].Volumetric;
-            sampleFormulation.batch_amount = 100;
             var formulationType = (FORMULATION_TYPE)formulationParameterRow.FormulationType;
-            sampleFormulation.by_volume = formulationType is
-                FORMULATION_TYPE.Volumetric or
-                FORMULATION_TYPE.Master;
+            // The batch search works on a normalised 100-unit batch at 100 % dosage.
+            var sampleFormulation =
+                SampleFormulationService.GetSampleFormulationDtoOrDefault(formulationParameterRow) with
+                {
+                    dosage = 100,
+                    is_volumetric = calculationParams.CalculationParameters[0].Volumetric,
+                    batch_amount = 100,
+                    by_volume = formulationType is
+                        FORMULATION_TYPE.Volume or
+                        FORMULATION_TYPE.Masterbatch
+                };
 
             SampleFormulationDto inputSampleForm = sampleFormulation;
 
@@ -829,7 +834,7 @@ namespace Selratia.Biz.Recipe
             {
                 bestBatchCorrection = 0;
                 minBatchCorrection = 0;
-                if (pigments[0].PigmentDto.fix == (int)ColibriPigmentDto.FixType.Binder)
+                if (pigments[0].PigmentDto.fix == (int)SE_INGREDIENT_CONSTRAINT.FixToBinderRel)
                 {
                     maxBatchCorrection = 1;
                 }
@@ -928,7 +933,7 @@ namespace Selratia.Biz.Recipe
                             substrates,
                             lights,
                             scientificEngineModel.ToPredictionModelDto(),
-                            expertKeys)).Result;
+                            expertKeys, 0)).Result;
 
                     var cor100PredictedSampleDto = opt.result;
 
@@ -945,7 +950,7 @@ namespace Selratia.Biz.Recipe
                 // Example: formulationAmount1 10 and deltaBatchAmount 12 give addAmount -2, so the
                 // recipe is scaled down by 10 / 12.
                 var addAmount = formulationAmount1 - deltaBatchAmount;
-                if (batchAdditionType == BATCH_ADDITION_TYPE.Factor)
+                if (batchAdditionType == BATCH_ADDITION_TYPE.LIMIT_PERCENT)
                 {
                     var addAmountOrig = deltaBatchAmount;
                     // Example: a needed addition of 20 with a limit of 5 scales the paste change
@@ -968,7 +973,7 @@ namespace Selratia.Biz.Recipe
                     }
                 }
 
-                if (batchAdditionType == BATCH_ADDITION_TYPE.Amount)
+                if (batchAdditionType == BATCH_ADDITION_TYPE.TO_FORMULATION)
                 {
                     if (Math.Abs(deltaBatchAmount - formulationAmount1) > 1e-7)
                     {
@@ -1009,7 +1014,7 @@ namespace Selratia.Biz.Recipe
                         substrates,
                         lights,
                         scientificEngineModel.ToPredictionModelDto(),
-                        expertKeys)).Result;
+                        expertKeys, 0)).Result;
 
                 if (result_iter.is_error)
                 {
@@ -1019,7 +1024,7 @@ namespace Selratia.Biz.Recipe
                 var cor100PredictedSampleDto2 = result_iter.result;
                 cor100TargetSampleDto = cor100TargetSampleDto.GetTargetSampleDto(cor100PredictedSampleDto2);
                 var pigmentLoad = cor100PredictedSampleDto2.GetPigmentLoad(pigments);
-                global::Selratia.Computation.Matching.Calculation.RecipeCorrector.ValidatePigmentLoadConstraints(combinatoricsParams, calculationParams, pigmentLoad, ref pigmentLoadRangeOk, ref pigmentLoadFixOk);
+                global::Selratia.Computation.Matching.Calculation.RecipeCorrector.ValidatePigmentLoadConstraints(combinatoricsParams, calculationParams, pigmentLoad, out pigmentLoadRangeOk, out pigmentLoadFixOk);
                 Log.DebugFormat("Pigment load of '{0}' is valid for: 1.) range: '{1}' 2.) fix: '{2}'.", pigmentLoad, pigmentLoadRangeOk, pigmentLoadFixOk);
 
                 // <= lets a later variant with equal deltaE replace an earlier one. The
@@ -1064,7 +1069,7 @@ namespace Selratia.Biz.Recipe
             var dcor100TargetSampleDto = targetSampleDto.GetSampleDtoFromBatchCorrectionResult(dcor100BatchResult);
 
             var changed = false;
-            if (batchAdditionType == BATCH_ADDITION_TYPE.Factor &&
+            if (batchAdditionType == BATCH_ADDITION_TYPE.LIMIT_PERCENT &&
                 bestFactor < 1)
             {
                 changed = true;
@@ -1076,7 +1081,7 @@ namespace Selratia.Biz.Recipe
                     bestFactor);
             }
 
-            if (batchAdditionType == BATCH_ADDITION_TYPE.Amount &&
+            if (batchAdditionType == BATCH_ADDITION_TYPE.TO_FORMULATION &&
                 Math.Abs(bestAdditionalAmount) > 1e-7)
             {
                 changed = true;
@@ -1119,7 +1124,7 @@ namespace Selratia.Biz.Recipe
                         substrates,
                         lights,
                         scientificEngineModel.ToPredictionModelDto(),
-                        expertKeys)).Result;
+                        expertKeys, 0)).Result;
 
                 if (result.is_error)
                 {
@@ -1161,7 +1166,7 @@ namespace Selratia.Biz.Recipe
                 expertKeys,
                 colorantSet,
                 ref backingOid,
-                MatchingType.RECIPE_CORRECTION_CHECK);
+                MatchingType.Correction);
             AddMaxBatchAmountColumnIfNecessary(recipeList);
             SetMaxBatchAmount(recipeList, maxBatchAmount);
             SampleBO.SetSEWarnings(recipeList.Sample[0], seWarnings);
@@ -1178,7 +1183,7 @@ namespace Selratia.Biz.Recipe
                 formulationParams,
                 combinatoricsParams,
                 colorantSet,
-                MatchingType.RECIPE_CORRECTION_CHECK);
+                MatchingType.Correction);
         }
 
         private void CheckCorrectionResultAndAddWarnings(
@@ -1241,7 +1246,7 @@ namespace Selratia.Biz.Recipe
                     (BatchCorrectionMode)formulationParameters.BatchCalculationMode ==
                     BatchCorrectionMode.ABSOLUTE_COLOR)
                 {
-                    if (batchAdditionType == BATCH_ADDITION_TYPE.DeltaE)
+                    if (batchAdditionType == BATCH_ADDITION_TYPE.LIMIT_DELTA_E)
                     {
                         CalcDeltaELimitBatchCorrection(
                             recipeList,
@@ -1591,7 +1596,7 @@ namespace Selratia.Biz.Recipe
             // Works on a copy with a Factor limit of 100, so the caller's BatchAdditionType and
             // limit are not overwritten by the search below.
             var basicFormulationParams = new FormulationParametersBO(formulationParams);
-            basicFormulationParams.FormulationParameter[0].BatchAdditionType = (int)BATCH_ADDITION_TYPE.Factor;
+            basicFormulationParams.FormulationParameter[0].BatchAdditionType = (int)BATCH_ADDITION_TYPE.LIMIT_PERCENT;
             basicFormulationParams.FormulationParameter[0].BatchAdditionLimit = 100;
 
             // Startwert abschätzen
@@ -1681,7 +1686,7 @@ namespace Selratia.Biz.Recipe
                 // Take linear relation to estimate next point.
                 var calcedAdditiveRatio = additiveRatioLower + (additiveRatioHigher - additiveRatioLower) *
                     ((targetDeltaE - deltaELower) / (deltaEHigher - deltaELower));
-                basicFormulationParams.FormulationParameter[0].BatchAdditionType = (int)BATCH_ADDITION_TYPE.Factor;
+                basicFormulationParams.FormulationParameter[0].BatchAdditionType = (int)BATCH_ADDITION_TYPE.LIMIT_PERCENT;
                 basicFormulationParams.FormulationParameter[0].BatchAdditionLimit = calcedAdditiveRatio;
 
                 this.CalculateCorrectionRecipeV3(
@@ -2022,7 +2027,7 @@ namespace Selratia.Biz.Recipe
                 substrates,
                 lights,
                 scientificEngineModel.ToPredictionModelDto(),
-                expertKeys)).Result;
+                expertKeys, 0)).Result;
 
             if (opt.is_error)
             {

@@ -30,7 +30,7 @@ public class IngredientCombiListServiceForDataSet
 		{
 			return new List<LinkedList<Guid>>();
 		}
-		IngredientCombiList ingredientCombiList = ingredientCombiListRepository.GetSingle(ingredientCombiExcludeListOid);
+		IngredientCombiList ingredientCombiList = ingredientCombiListRepository.GetSingle(ingredientCombiExcludeListOid, CancellationToken.None);
 		if (ingredientCombiList == null)
 		{
 			// A set id that does not resolve is an error; the message carries the template name

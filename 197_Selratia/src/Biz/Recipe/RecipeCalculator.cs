@@ -8,6 +8,7 @@ using Selratia.DataLayer.SharedBlob;
 using Selratia.BusinessLayer;
 using Selratia.BusinessLayer.I_BL_DALTELIX_API;
 using Selratia.Domain.Abstractions;
+using Factory = Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Computation;
 using Selratia.Utils.Converters;
 
@@ -46,7 +47,7 @@ namespace Selratia.Biz.Recipe {
     public RecipeCalculator() {
       // Used only when ForceMatchingSpectra is set, to reshape the predicted spectrum toward the
       // target.
-      artificialSpectrum = Factory.ServiceLocator.ObjectFactory.Create<Colorimetry.ArtificialSpectrumBo>();
+      artificialSpectrum = Factory.ServiceLocator.ObjectFactory.Create<Selratia.Colorimetry.ArtificialSpectrumBo>();
       templateBOs = new Dictionary<string, ResultBO>();
       sampleBOs = new Dictionary<Guid, SampleBO>();
       colorantSetBOs = new Dictionary<Guid, ColorantSetBO>();
@@ -439,7 +440,7 @@ namespace Selratia.Biz.Recipe {
         calculationParametersBo, expertSystemParametersBo, localFormulationParameters,
         combinatoricsParametersBo, templateResultRow.Name);
 
-      colormatch.CalculateRecipesII(predictedSampleDs, localRecipeSummaryDS, calculateRecipesParameters);
+      colormatch.CalculateRecipesII(predictedSampleDs, localRecipeSummaryDS, calculateRecipesParameters, null);
 
       if (predictedSampleDs.Sample.Count > 0) {
         RecipeSummaryDS.RecipeSummaryRow localRecipeSummaryRow = localRecipeSummaryDS.RecipeSummary[0];

@@ -4,6 +4,7 @@ using Selratia.BusinessObject;
 using Selratia.Colorimetry;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.Abstractions;
+using Factory = Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Computation;
 using Selratia.Spectrometer.Abstractions.Constants;
 

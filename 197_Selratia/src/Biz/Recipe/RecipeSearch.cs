@@ -9,6 +9,9 @@ using Selratia.Framework;
 
 namespace Selratia.Biz.Recipe
 {
+    // The namespace Selratia.CustomProperties would otherwise hide the search's custom property class.
+    using CustomProperties = Selratia.Biz.Sample.CustomProperties;
+
     public class RecipeSearch : BOImpl
     {
         private ExtendedSearchBo extendedSearchBo = new ExtendedSearchBo();
@@ -100,7 +103,7 @@ namespace Selratia.Biz.Recipe
         /// A search is never stored. Its OID is a fresh sequential Guid per instance, Save does
         /// nothing, and the row state always reads as Unchanged.
         /// </summary>
-        public override System.Guid OID { get; } = SequentialGuids.SequentialGuidCreator.NewGuid();
+        public override System.Guid OID { get; } = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
         public override bool Save()
         {
             return true;

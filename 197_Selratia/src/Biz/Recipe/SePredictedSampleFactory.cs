@@ -69,7 +69,7 @@ namespace Selratia.Biz.Recipe
             // because a predicted sample has no measurement of its own.
             var sampleRow = recipeDs.Sample.AddSampleRow(
                 sampleGuid, //sampleOID
-                Convert.ToInt32(SAMPLE_TYPE.PredictedSample),//sampletype
+                Convert.ToInt32(SAMPLE_TYPE.Predicted),//sampletype
                 backingOid, //backgroundOID
                 Guid.Empty, //recommendedLayerOID
                 "", //targetsampleid
@@ -164,7 +164,7 @@ namespace Selratia.Biz.Recipe
                 // without a null check.
                 var ingredientRow = colorantSetDs.Ingredient.FindByIngredient_OID(ingredient.Oid);
 
-                var ingredientViscosity = ViscosityService.GetViscosity(formulationParameters.FormulationParameter[0], ingredientRow);
+                var ingredientViscosity = ViscosityService.GetViscosity(formulationParameters.FormulationParameter[0], ingredientRow, null);
 
                 // The position is one-based and comes from the ingredient's index. NaN marks a
                 // missing viscosity, while 1 is used when a viscosity object exists but defines no
@@ -270,7 +270,7 @@ namespace Selratia.Biz.Recipe
                 "",
                 "",
                 "",
-                spectralFit.SpectrumArrayToString(),
+                SpectrumHelper.SpectrumArrayToString(spectralFit),
                 "",
                 "",
                 1,

@@ -12,6 +12,9 @@ using Selratia.Domain.Interfaces.Computation;
 
 namespace Selratia.Biz.Recipe
 { 
+    // Selratia.Biz.BusinessLayerHelper (198) would otherwise hide the DataSet helper inside this namespace.
+    using BusinessLayerHelper = Selratia.BusinessObject.BusinessLayerHelper;
+
     /// <summary>
     /// Chooses which measurement conditions of the colorant set to match against.
     /// </summary>

@@ -35,7 +35,7 @@ namespace Selratia.Biz.Sample
             AttributeGroupsIndex = new Dictionary<DELTA_TYPE, AttributeGroup>();
 
             var lg = new AttributeGroup(
-                DELTA_TYPE.DeltaE,
+                DELTA_TYPE.CIELab,
                 new[] { "dE_CIELab_i", "dE_CIELab" },
                 new[] { LimitAttribute.AttributeIndex.dE },
                 new string[0]);
@@ -44,7 +44,7 @@ namespace Selratia.Biz.Sample
             AttributeGroupsIndex[lg.DeltaType] = lg;
 
             lg = new AttributeGroup(
-                DELTA_TYPE.DeltaCMC,
+                DELTA_TYPE.CMC,
                 new[] { "dCMC_i", "dCMC" },
                 new[] { LimitAttribute.AttributeIndex.dCMC },
                 new[] { "dCMC_l", "dCMC_c" });
@@ -53,7 +53,7 @@ namespace Selratia.Biz.Sample
             AttributeGroupsIndex[lg.DeltaType] = lg;
 
             // DeltaLab
-            lg = new AttributeGroup(DELTA_TYPE.DeltaLab,
+            lg = new AttributeGroup(DELTA_TYPE.Lab,
                 new[]
                 {
                     "lL", "lL_i", "uL_i", "uL", "la", "la_i", "ua_i", "ua", "lb", "lb_i", "ub_i", "ub"
@@ -71,7 +71,7 @@ namespace Selratia.Biz.Sample
 
             // DeltaLCh
             lg = new AttributeGroup(
-                DELTA_TYPE.DeltaLCh,
+                DELTA_TYPE.LCH,
                 new[]
                 {
                     "lL", "lL_i", "uL_i", "uL", "lC", "lC_i", "uC_i", "uC", "lh", "lh_i", "uh_i", "uh"
@@ -88,7 +88,7 @@ namespace Selratia.Biz.Sample
             AttributeGroupsIndex[lg.DeltaType] = lg;
 
             // DeltaXYZ
-            lg = new AttributeGroup(DELTA_TYPE.DeltaXYZ,
+            lg = new AttributeGroup(DELTA_TYPE.XYZ,
                 new[]
                 {
                     "lX", "lX_i", "uX_i", "uX", "lY", "lY_i", "uY_i", "uY", "lZ", "lZ_i", "uZ_i", "uZ"
@@ -106,7 +106,7 @@ namespace Selratia.Biz.Sample
 
             // FMC2
             lg = new AttributeGroup(
-                DELTA_TYPE.DeltaFMC2,
+                DELTA_TYPE.FMC2,
                 new[] { "dFMC2_i", "dFMC2" },
                 new[] { LimitAttribute.AttributeIndex.dFMC2 },
                 new string[0]);
@@ -116,7 +116,7 @@ namespace Selratia.Biz.Sample
 
             // Hunter
             lg = new AttributeGroup(
-                DELTA_TYPE.DeltaHunter,
+                DELTA_TYPE.Hunter,
                 new[] { "dE_Hunter_i", "dE_Hunter" },
                 new[] { LimitAttribute.AttributeIndex.dE_Hunter },
                 new string[0]);
@@ -126,7 +126,7 @@ namespace Selratia.Biz.Sample
 
             // DeltaE_94
             lg = new AttributeGroup(
-                DELTA_TYPE.DeltaE_94,
+                DELTA_TYPE.E94,
                 new[] { "dE_94_i", "dE_94" },
                 new[] { LimitAttribute.AttributeIndex.dE94 },
                 new[] { "dE_94_kl", "dE_94_kc", "dE_94_kh" });
@@ -136,7 +136,7 @@ namespace Selratia.Biz.Sample
 
             // DeltaE_2000
             lg = new AttributeGroup(
-                DELTA_TYPE.DeltaE_2000,
+                DELTA_TYPE.E2000,
                 new[] { "dE_2000_i", "dE_2000" },
                 new[] { LimitAttribute.AttributeIndex.dE00 },
                 new[] { "dE_2000_kl", "dE_2000_kc", "dE_2000_kh" });
@@ -146,7 +146,7 @@ namespace Selratia.Biz.Sample
 
             // dE
             lg = new AttributeGroup(
-                DELTA_TYPE.dE,
+                DELTA_TYPE.CIELab,
                 new[] { "dE_CIELab_i", "dE_CIELab" },
                 new[] { LimitAttribute.AttributeIndex.dE },
                 new string[0]);
@@ -156,7 +156,7 @@ namespace Selratia.Biz.Sample
 
             // DIN6175-2
             lg = new AttributeGroup(
-                DELTA_TYPE.DeltaDIN6175_2,
+                DELTA_TYPE.DIN6175_2,
                 new[] { "dDIN6175_2_i", "dDIN6175_2", "dDIN6175_2_paintout_i", "dDIN6175_2_paintout" },
                 new[]
                 {
@@ -168,7 +168,7 @@ namespace Selratia.Biz.Sample
             AttributeGroupsIndex[lg.DeltaType] = lg;
 
             // DeltaGloss
-            lg = new AttributeGroup(DELTA_TYPE.DeltaGloss,
+            lg = new AttributeGroup(DELTA_TYPE.Gloss,
                 new[] { "lGloss", "lGloss_i", "uGloss_i", "uGloss" },
                 new[] { LimitAttribute.AttributeIndex.DeltaGloss },
                 new string[0]);

@@ -428,7 +428,7 @@ namespace Selratia.Biz.Sample
         {
             Light light = (Light)LightFactory.GetInstance(31, (int)ColorimetryGlobals.OBSERVER,
                                                           ColorimetryGlobals.ILLUMINANT,
-                                                          Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.NONE);
+                                                          Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.Unknown);
             foreach(SearchResult searchResult in searchResultSet.ListOfInstances)
             {
                 double L    = searchResult.DataRow.L;

@@ -181,7 +181,7 @@ namespace Selratia.Biz.Sample
 
         #region BOImpl
 
-        private Guid oid = SequentialGuids.SequentialGuidCreator.NewGuid();
+        private Guid oid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
 
         public override Guid OID
         {

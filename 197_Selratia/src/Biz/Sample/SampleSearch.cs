@@ -186,7 +186,7 @@ namespace Selratia.Biz.Sample
 
         private readonly SampleSearchDS sampleSearchDs = new SampleSearchDS();
 
-        private readonly Guid oid = SequentialGuids.SequentialGuidCreator.NewGuid();
+        private readonly Guid oid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
 
         public override Guid OID
         {

@@ -52,7 +52,7 @@ namespace Selratia.Biz.Tinting
         /// solvent-based formulation and weight dosage.
         /// </summary>
         public string Name { get { return canDataRow.IsNameNull() ? "" : canDataRow.Name; } set { canDataRow.Name = value; } }
-        public FORMULATION_TYPE FormulationType { get { return canDataRow.IsFormulationTypeNull() ? FORMULATION_TYPE.SOLVENT_BASED : (FORMULATION_TYPE)canDataRow.FormulationType; } set { canDataRow.FormulationType = (int)value; } }
+        public FORMULATION_TYPE FormulationType { get { return canDataRow.IsFormulationTypeNull() ? FORMULATION_TYPE.SOLVENT_BORNE : (FORMULATION_TYPE)canDataRow.FormulationType; } set { canDataRow.FormulationType = (int)value; } }
         public double PrefilledAmount { get { return canDataRow.IsPrefilledAmountNull() ? 0d : canDataRow.PrefilledAmount; } set { canDataRow.PrefilledAmount = value; } }
         public double TotalAmount { get { return canDataRow.IsTotalAmountNull() ? 0d : canDataRow.TotalAmount; } set { canDataRow.TotalAmount = value; } }
         public double MinimumAmount { get { return canDataRow.IsMinimumAmountNull() ? 0d : canDataRow.MinimumAmount; } set { canDataRow.MinimumAmount = value; } }
@@ -74,7 +74,7 @@ namespace Selratia.Biz.Tinting
         /// <summary>
         /// A null column reads as FULL dispensing mode.
         /// </summary>
-        public DISPENSING_MODE ShowDispensePercentage { get { return canDataRow.IsShowDispensePercentageNull() ? DISPENSING_MODE.FULL : canDataRow.ShowDispensePercentageEnum; } set { canDataRow.ShowDispensePercentageEnum = value; } }
+        public DISPENSING_MODE ShowDispensePercentage { get { return canDataRow.IsShowDispensePercentageNull() ? DISPENSING_MODE.INITIAL_AND_BATCH_CORRECTION : canDataRow.ShowDispensePercentageEnum; } set { canDataRow.ShowDispensePercentageEnum = value; } }
         public Guid GroupingOid { get { return canDataRow.IsGrouping_OIDNull() ? Guid.Empty : canDataRow.Grouping_OID; } set { canDataRow.Grouping_OID = value; } }
         public string ProductName { get { return canDataRow.IsProductNameNull() ? "" : canDataRow.ProductName; } set { canDataRow.ProductName = value; } }
         public int NumberOfDecimalsPercent { get { return canDataRow.IsNumberOfDecimalsPercentNull() ? 0 : canDataRow.NumberOfDecimalsPercent; } set { canDataRow.NumberOfDecimalsPercent = value; } }

@@ -407,7 +407,7 @@ namespace Selratia.Biz.Tinting
                 isComplete = false;
             else if (productionDataRow.IsCanAmountNull() || productionDataRow.CanAmount <= 0)
                 isComplete = false;
-            else if (productionDataRow.IsColorantset_OIDNull() || productionDataRow.Colorantset_OID == Guid.Empty)
+            else if (productionDataRow.IsColorantSet_OIDNull() || productionDataRow.ColorantSet_OID == Guid.Empty)
                 isComplete = false;
             else if (productionDataRow.IsMachine_OIDNull() || productionDataRow.Machine_OID == Guid.Empty)
                 isComplete = false;

@@ -23,7 +23,7 @@ namespace Selratia.BusinessLayer.I_BL_DALTELIX_API
         /// </summary>
         void CalculateRecipesII(SampleBO recipeList, RecipeSummaryDS recipeSummaries, CalculateRecipesParameters crp, bool? moreMultiflux);
 
-	    void CalculateRecipesV3(SampleBO recipeList, RecipeSummaryDS recipeSummaries, CalculateRecipesParameters crp, bool? moreMultiflux);
+	    void CalculateRecipesV3(SampleBO recipeList, RecipeSummaryDS recipeSummaries, CalculateRecipesParameters crp, bool? moreMultiflux = null);
 
         /// <summary>
         /// Corrects recipe by ICS and/or Vizcelity

@@ -347,7 +347,7 @@ namespace Selratia.BusinessObject.Export
       {
         var msgService = ServiceLocator.ObjectFactory.Create<IMessageBoxService>();
         MessageBoxExResult result = msgService.YesAllYesNoQuestion(s);
-        return new OverrideSaveAnswerTuple(result.Button, result.SaveAnswer);
+        return new OverrideSaveAnswerTuple(result.Button.ToButtonAnswer(), result.SaveAnswer);
       });
     }
 
@@ -371,7 +371,7 @@ namespace Selratia.BusinessObject.Export
           for (int i = count; i >= 0; i--)
           {
             FolderDS.FolderRow fodrow = (FolderDS.FolderRow)FolderBo.Folder[i];
-            IJob test = SelratiaBusinessObjectFactory.GetJobIfExists(fodrow.Folder_OID);
+            IJob test = ColibriBusinessObjectFactory.GetJobIfExists(fodrow.Folder_OID);
             if (test != null)
             {
               bool doOverride;
@@ -539,7 +539,7 @@ namespace Selratia.BusinessObject.Export
         // ref parameter.
         if (slots == null)
         {
-          slots = SelratiaBusinessObjectFactory.GetAllSlots(false);
+          slots = ColibriBusinessObjectFactory.GetAllSlots(false);
         }
         Guid slotOid = row.Slot_OID;
         bool addSlotToDb = true;
@@ -623,7 +623,7 @@ namespace Selratia.BusinessObject.Export
       if (offline)
       {
         var ejqpm = new ExportQCJobPersistenceManager(ejq);
-        SelratiaBusinessObjectFactory.ClearCache(false);
+        ColibriBusinessObjectFactory.ClearCache(false);
         SelratiaPersistenceManager.Init(ejqpm);
       }
       List<IJob> ret = ejq.AllJobs;

@@ -56,7 +56,7 @@ namespace Selratia.BusinessObject.Export
             }
             else
             {
-                foreach (IResultSequence rs in result.GetResultSequenceEnum())
+                foreach (IResultSequence rs in result.GetResultSequence(true, null))
                 {
                     AddResultSequence(rs);
                     ret++;
@@ -77,11 +77,11 @@ namespace Selratia.BusinessObject.Export
             exportSamples.AddSample(rs.DependentStandard, true, null);
             var row = ((ResultSequenceImpl)rs).ResultRow;
             if (!row.IsPredicted_Sample_OIDNull())
-                exportSamples.AddSample(SelratiaBusinessObjectFactory.GetSampleIfExists(row.Predicted_Sample_OID), true, null);
+                exportSamples.AddSample(ColibriBusinessObjectFactory.GetSampleIfExists(row.Predicted_Sample_OID), true, null);
             if (!row.IsSearchSample_OIDNull())
-                exportSamples.AddSample(SelratiaBusinessObjectFactory.GetSampleIfExists(row.SearchSample_OID), true, null);
+                exportSamples.AddSample(ColibriBusinessObjectFactory.GetSampleIfExists(row.SearchSample_OID), true, null);
             if (!row.IsTarget_Sample_OIDNull())
-                exportSamples.AddSample(SelratiaBusinessObjectFactory.GetSampleIfExists(row.Target_Sample_OID), true, null);
+                exportSamples.AddSample(ColibriBusinessObjectFactory.GetSampleIfExists(row.Target_Sample_OID), true, null);
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace Selratia.BusinessObject.Export
 
         private void ExtractCompressedSamples(IResult result)
         {
-            foreach (IResultSequence resultSequence in result.GetResultSequenceEnum())
+            foreach (IResultSequence resultSequence in result.GetResultSequence(true, null))
             {
                 var resultRow = ((ResultSequenceImpl)resultSequence).ResultRow;
                 // Only rows that carry a non-empty packed block contribute; in an export built by
@@ -206,7 +206,7 @@ namespace Selratia.BusinessObject.Export
                 var resultsDictionary = GetResults(folder, resultBo);
                 foreach (var guid in resultsDictionary.Keys)
                 {
-                    var resultAlreadyExists = SelratiaBusinessObjectFactory.GetResultIfExists(guid);
+                    var resultAlreadyExists = ColibriBusinessObjectFactory.GetResultIfExists(guid);
                     var newResultToExport = resultsDictionary[guid];
                     if (resultAlreadyExists == null)
                     {
@@ -219,7 +219,7 @@ namespace Selratia.BusinessObject.Export
                         // replaced only when the user answers Yes.
                         if (silent ||
                             ServiceLocator.ObjectFactory.Create<IMessageBoxService>().YesNoQuestion(resultAlreadyExists.OID + " " + Literals.Instance.GetLiteral("ALREADY_EXIST_IN_DATABASE")
-                                                                           + "\n\r" + Literals.Instance.GetLiteral("YOU_WANT_TO_UPDATE_IT")).Button == MessageButton.Yes)
+                                                                           + "\n\r" + Literals.Instance.GetLiteral("YOU_WANT_TO_UPDATE_IT")).Button == Ui.Message.MessageBoxEx.MessageBoxExResult.ButtonEnum.Yes)
                         {
                             // The stored result is deleted before its samples are extracted, so
                             // the import replaces it instead of colliding with its OID.
@@ -232,7 +232,7 @@ namespace Selratia.BusinessObject.Export
                             // When the user refuses, the incoming rows are deleted and
                             // AcceptChanges drops them from the DataSet, so the final Save leaves
                             // the existing result untouched.
-                            foreach (var resultSequence in newResultToExport.GetResultSequenceEnum())
+                            foreach (var resultSequence in newResultToExport.GetResultSequence(true, null))
                             {
                                 ((ResultSequenceImpl)resultSequence).ResultRow.Delete();
                             }

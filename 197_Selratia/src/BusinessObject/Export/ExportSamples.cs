@@ -328,7 +328,7 @@ namespace Selratia.BusinessObject.Export
 						continue;
 					}
 
-					ISample existingSample = SelratiaBusinessObjectFactory.GetSampleIfExists(sample.OID);
+					ISample existingSample = ColibriBusinessObjectFactory.GetSampleIfExists(sample.OID);
 
 					if (existingSample != null)
 					{
@@ -486,7 +486,7 @@ namespace Selratia.BusinessObject.Export
 							if (destinationFolder == null || destinationFolder.FolderType != FolderType.Backing)
 							{
 								// import bk's into default backing folder
-								sample.MoveToFolder(SelratiaBusinessObjectFactory.GetBackingImportFolder(tran), false);
+								sample.MoveToFolder(ColibriBusinessObjectFactory.GetBackingImportFolder(tran), false);
 
 								if (sample.IsNameUniqueInParentFolders)
 								{

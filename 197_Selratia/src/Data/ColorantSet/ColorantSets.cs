@@ -131,7 +131,7 @@ namespace Selratia.Data.ColorantSet
             // A null column maps to Undefined rather than being cast.
             if (row.IsDefaultFormulationTypeNull())
             {
-                colorantSetBo.FormulationType = FORMULATION_TYPE.Undefined;
+                colorantSetBo.FormulationType = FORMULATION_TYPE.UNDEFINED;
                 return;
             }
 

@@ -132,7 +132,7 @@ public class ColorQualityForRecipeEditPersistenceManager : ISelratiaPersistenceM
             var myJobRecipe = jobRecipeCorrector.GetRecipeWithoutPredictedSampleOnFirstSequence(firstSequenceJobMeasurementsPhysical, targetJobMeasurement,
                 substrate, colorantSet, standard, targetJobMeasurement.MeasurementRecipe.CalculationParameters.DeltaType.ToDELTA_TYPEEnum());
 
-            var partialFormulation = formulationService.CreatePartialFormulation(colorantSet);
+            var partialFormulation = formulationService.CreatePartialFormulation(colorantSet, CoatingTypeEnum.Undefined);
             // Only results that have both a physical and a predicted sample get their batch
             // addition computed into FormulationParameters.
             foreach (var result in myJobRecipe.Results)
@@ -355,7 +355,7 @@ public class ColorQualityForRecipeEditPersistenceManager : ISelratiaPersistenceM
                 obList.Add(ob);
             }
 
-            var myMeasurement = ifrxImporterMeasurementFactory.Create(mySpectrumCondition ?? throw new Exception("Spectrum condition not defined"), owList, obList);
+            var myMeasurement = ifrxImporterMeasurementFactory.Create(mySpectrumCondition ?? throw new Exception("Spectrum condition not defined"), owList, obList, null);
             var myCustomProperties = foundPhysical.DomainCustomProperties.Where(d => d.PropertyTypeId != null)
                 .ToDictionary(i => i.PropertyTypeId!, j => j);
 
@@ -390,7 +390,7 @@ public class ColorQualityForRecipeEditPersistenceManager : ISelratiaPersistenceM
                     r.GetIngredientColorGroup(),
                     r.GetAmount(colorantSet.GetAmountType().Enum),
                     r.GetSequence(),
-                    EXPERTSYSTEM_RATING.Invalid,
+                    EXPERTSYSTEM_RATING.UNDEFINED,
                     r.GetIngredientBindConcOrDefault(),
                     r.GetIngredientConcOrDefault(),
                     r.GetIngredientDensityOrDefault(),

@@ -40,13 +40,13 @@ namespace Selratia.Data.Core
             if (sampleRow != null)
                 switch (sampleRow.SampleType)
                 {
-                    case (int)Domain.Constants.SampleType.Standard:
-                    case (int)Domain.Constants.SampleType.Gas:
-                    case (int)Domain.Constants.SampleType.Lights:
+                    case (int)Domain.Constants.SAMPLE_TYPE.Standard:
+                    case (int)Domain.Constants.SAMPLE_TYPE.Gas:
+                    case (int)Domain.Constants.SAMPLE_TYPE.Lights:
                         type = typeof(Standard);
                         break;
 
-                    case (int)Domain.Constants.SampleType.DependentStandard:
+                    case (int)Domain.Constants.SAMPLE_TYPE.DEPENDENT_STANDARD:
                         // The order of these checks sets precedence: a master link wins over a
                         // fulltone link, and a row with neither becomes a MasterStandard.
                         if (!sampleRow.IsMaster_Sample_OIDNull())
@@ -59,13 +59,13 @@ namespace Selratia.Data.Core
                         }
                         break;
 
-                    case (int)Domain.Constants.SampleType.Substrate:
-                    case (int)Domain.Constants.SampleType.PaperWhite:
+                    case (int)Domain.Constants.SAMPLE_TYPE.SUBSTRATE:
+                    case (int)Domain.Constants.SAMPLE_TYPE.Whitebase:
                         type = typeof(Substrate);
                         break;
 
                     default:
-                        type = typeof(Sample);
+                        type = typeof(Domain.DbEntities.SampleAggregate.Sample);
                         break;
                 }
 
@@ -113,7 +113,7 @@ namespace Selratia.Data.Core
                     break;
 
                 case DataRowState.Unchanged:
-                    domainRow.TrackingState = TrackingState.Untouched;
+                    domainRow.TrackingState = TrackingState.Unchanged;
                     break;
             }
 
@@ -134,7 +134,7 @@ namespace Selratia.Data.Core
 
 
                 // The rename applies only to the exact Sample type, not to its subclasses.
-                if (type == typeof(Sample) && colName == "Sample_OID")
+                if (type == typeof(Domain.DbEntities.SampleAggregate.Sample) && colName == "Sample_OID")
                 {
                     colName = "Oid";
                 }

@@ -380,7 +380,7 @@ namespace Selratia.Data.DataBrowser
                     folder_deleted.SetIDNull ();
                     folder_deleted.Status = LifeCycleStatus.CREATION.Code;
                     folder_deleted.Passed = Passed.UNDEFINED.Code;
-                    folder_deleted.SelratiaUser = userState.GetUserId ();
+                    folder_deleted.ColibriUser = userState.GetUserId ();
                     folder_deleted.RecordStatus = 0;
                     folder_deleted.Parent_Folder_OID = folderType.RootFolderOid;
                     folderDs.Folder.AddFolderRow (folder_deleted);

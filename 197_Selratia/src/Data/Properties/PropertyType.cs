@@ -45,7 +45,7 @@ namespace Selratia.Data.Properties
 			: base(propertyTypeRow, parentTypeSet)
 		{
 			propertiesDs = parentTypeSet.ParentBO.DataSet;
-			if ( dataRow.DataType == ((short)PropertyDataType.ListSingleSelection) || dataRow.DataType == ((short)PropertyDataType.ListMultibleSelection) ) InitEnums(propertiesDs);
+			if ( dataRow.DataType == ((short)PropertyDataType.ENUM) || dataRow.DataType == ((short)PropertyDataType.ENUM_MULTI) ) InitEnums(propertiesDs);
 		}
 
 		/// <summary>
@@ -153,7 +153,7 @@ namespace Selratia.Data.Properties
 
 		public PropertyDataType DataType
 		{
-			get { return DataRow.IsDataTypeNull() ? PropertyDataType.String : ((PropertyDataType) DataRow.DataType); }
+			get { return DataRow.IsDataTypeNull() ? PropertyDataType.STRING : ((PropertyDataType) DataRow.DataType); }
 			set { DataRow.DataType = (short)value; }
 		}
 

@@ -5,6 +5,7 @@ using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.DbEntities.JobAggregate;
+using ExpertSystemParametersBlob = Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
 using Selratia.Framework.SequentialGuids;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;

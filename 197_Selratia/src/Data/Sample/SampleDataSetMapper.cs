@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Threading;
 using Selratia.BusinessObject;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
@@ -42,7 +43,7 @@ internal class SampleDataSetMapper
 		log.Debug("Create Filter: " + watch.Elapsed);
 
 		watch.Restart();
-		IList<MasterStandard> lsms = masterStandardRepository.GetByFilter(sampleFilterSet);
+		IList<MasterStandard> lsms = masterStandardRepository.GetByFilter(sampleFilterSet, CancellationToken.None);
 		watch.Stop();
 		log.Debug("Proxy read: " + watch.Elapsed);
 

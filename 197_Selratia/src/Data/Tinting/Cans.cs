@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Selratia.Biz.Datasets;
 using Selratia.DataLayer;
 using Selratia.Domain.Abstractions.Factory;
@@ -382,7 +383,7 @@ namespace Selratia.Data.Tinting
 		/// </summary>
 		public void SaveCanDataBinders(Guid canDataOid, List<CanData_Binder> canDataBinders)
 		{
-			CanData canData  = canDataRepository.GetSingle(canDataOid);
+			CanData canData  = canDataRepository.GetSingle(canDataOid, CancellationToken.None);
 
 			if (canData != null)
 			{
@@ -426,7 +427,7 @@ namespace Selratia.Data.Tinting
 						canData.AddCanDataBinder(newCanDataBinder);
 					}
 				}
-				canDataRepository.Save(canData);
+				canDataRepository.Save(canData, CancellationToken.None);
 			}
 		}
 	}

@@ -1,4 +1,10 @@
 using System.Data;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Text;
+using Selratia.Domain.Constants;
+using Selratia.Domain.Interfaces.Services;
+using Microsoft.ApplicationBlocks.UIProcess;
 
 namespace Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 
@@ -7,6 +13,85 @@ namespace Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 /// </summary>
 public partial class ColormatchTemplateDS
 {
+    // used by 197_Selratia (ColormatchTemplateBO): the compressor reads and writes the blob form;
+    // state and key are set only by the state-backed constructor, and FireChangedEvent does
+    // nothing without them.
+    private readonly IStreamCompressor streamCompressor;
+    private readonly State state;
+    private readonly string key;
+
+    [DInject]
+    public ColormatchTemplateDS(IStreamCompressor streamCompressor) : this()
+    {
+        this.streamCompressor = streamCompressor;
+    }
+
+    [Obsolete("Obsolete")]
+    public ColormatchTemplateDS(IStreamCompressor streamCompressor, SerializationInfo info, StreamingContext context) : this(info, context)
+    {
+        this.streamCompressor = streamCompressor;
+    }
+
+    public ColormatchTemplateDS(IStreamCompressor streamCompressor, State state, string key) : this(streamCompressor)
+    {
+        this.state = state;
+        this.key = key;
+    }
+
+    public ColormatchTemplateDS(IStreamCompressor streamCompressor, string compressedData) : this(streamCompressor)
+    {
+        Set(compressedData);
+    }
+
+    /// <summary>
+    /// A copy whose rows start with no pending changes; state and key are not copied.
+    /// </summary>
+    public ColormatchTemplateDS(IStreamCompressor streamCompressor, ColormatchTemplateDS colormatchTemplate) : this(streamCompressor)
+    {
+        Merge(colormatchTemplate);
+        AcceptChanges();
+    }
+
+    public void Set(string compressedData)
+    {
+        using (var stream = streamCompressor.DeCompressIntoStream(compressedData))
+        {
+            Set(new StreamReader(stream, Encoding.UTF8));
+        }
+    }
+
+    public void Set(ColormatchTemplateDS colormatchTemplate)
+    {
+        Clear();
+        Merge(colormatchTemplate);
+        AcceptChanges();
+        FireChangedEvent();
+    }
+
+    public void Set(TextReader stream)
+    {
+        Clear();
+        ReadXml(stream);
+        AcceptChanges();
+        FireChangedEvent();
+    }
+
+    public string GetCompressedData()
+    {
+        return streamCompressor.Compress(this);
+    }
+
+    /// <summary>
+    /// Puts this set into the UI state under its key, so that other views see the change.
+    /// </summary>
+    public void FireChangedEvent()
+    {
+        if (state != null && key != null)
+        {
+            state[key] = this;
+        }
+    }
+
     // used by 188_SelratiaPersistence
     /// <summary>
     /// Gives every control-state table its one row (the wizard screens read row 0) and fills each

@@ -8,10 +8,30 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.SampleBlob;
 /// </summary>
 public partial class BlobSampleDS
 {
-    public partial class BlobRow
+    public partial class BlobRow : IReadOnlyBlobSample
     {
         public string GetIlluminant() => IsIlluminantNull() ? nameof(StdIlluminant.D65) : Illuminant;
 
         public int GetObserver() => IsObserverNull() ? 10 : Observer;
+
+        // used by 197_Selratia: the blob row read as BlobSample (IReadOnlyBlobSample) reads itself.
+
+        /// <summary>
+        /// The stored print type, or null when none is stored.
+        /// </summary>
+        public ClassicPrintType GetPrintType() => IsPrintTypeNull() ? null : ClassicPrintType.FromEnumOrDefault((ClassicPrintTypeEnum)PrintType);
+
+        /// <summary>
+        /// The stored print type, or the default print type when none is stored.
+        /// </summary>
+        public ClassicPrintType GetClassicPrintType() => ClassicPrintType.FromEnumOrDefault(IsPrintTypeNull() ? (ClassicPrintTypeEnum?)null : (ClassicPrintTypeEnum)PrintType);
+
+        public string GetBreakdownLevels() => IsBreakdownLevelsNull() ? null : BreakdownLevels;
+
+        public string GetTargetTviValues() => IsTargetTviValuesNull() ? null : TargetTviValues;
+
+        public string GetTargetDensityIsoEValues() => IsTargetDensityIsoEValuesNull() ? null : TargetDensityIsoEValues;
+
+        public string GetTargetDensityIsoTValues() => IsTargetDensityIsoTValuesNull() ? null : TargetDensityIsoTValues;
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using Selratia.Domain.Abstractions.Interfaces;
 
 namespace Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 
@@ -6,7 +8,6 @@ namespace Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 /// An element shown in the library or data browser, identified by its Oid; the full entity is
 /// loaded from it when it is opened.
 /// </summary>
-public interface IPreviewElement
+public interface IPreviewElement : INotifyPropertyChanged, IEntity<Guid> // bases used by 149_SelratiaUI (grids of preview elements)
 {
-    Guid Oid { get; }
 }

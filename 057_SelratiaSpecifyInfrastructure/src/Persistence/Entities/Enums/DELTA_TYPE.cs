@@ -39,4 +39,5 @@ public enum DELTA_TYPE
     EUCLIDEAN, DEAB, DEFZ, DEFR, DEDIN99D, DEDIN99E, DEDIN99BCMNG, DEDIN99BCM, DEDIN99NG, DECIE2000OFFSET, DEAPPARENCE, SHADE,
     // used by 132_SelratiaServices
     CMETRIC, CsInCoordCalcCondition, LsInCoordCalcCondition,
+    BreakdownLevelLimits, DotGainBreakdown, SpotColorToneValueIncreaseBreakdown, ToneSpreadBreakdown, DeltaSpotColorToneValueBreakdown, OPTIONAL_5, OPTIONAL_6, OPTIONAL_7, TOLERANCE, DIN6175_1_GRAY_LEVEL_DIFFERENCE, // used by 197_Selratia
 }

@@ -23,7 +23,7 @@ using ObriLin.Core.Commands;
 
 namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings;
 
-public class AttributeGeneralSettingsViewModel : SelratiaViewModel, IModalSubmitDialogViewModel
+public class AttributeGeneralSettingsViewModel : ColibriViewModel, IModalSubmitDialogViewModel
 {
     private readonly IColibriLoggerSingleton log;
 
@@ -168,7 +168,7 @@ public class AttributeGeneralSettingsViewModel : SelratiaViewModel, IModalSubmit
         catch (Exception exc)
         {
             log.Error("Exception while trying to set parameter view-model", exc);
-            ShowErrorAndLogDetails(log, exc, SelratiaModule.SelratiaModuleEnum.UiSelratia5, nameof(SetParameterEditorViewModel));
+            ShowErrorAndLogDetails(log, exc, ColibriModule.ColibriModuleEnum.UiSelratia5, nameof(SetParameterEditorViewModel));
             ParametersEditorViewModel = new SelratiaEmptyViewModel();
         }
         // Runs after both success and failure, so the new editor always gets the current
@@ -181,7 +181,7 @@ public class AttributeGeneralSettingsViewModel : SelratiaViewModel, IModalSubmit
     /// <summary>
     /// When there are no limit strategy settings, the parameters stay editable.
     /// </summary>
-    public GuiElementStateEnum AttributeParametersVisibility => jobVisibilitySettings.JobVisibilityLimitStrategySettings?.AttributeParameters ?? GuiElementStateEnum.Editable;
+    public GuiElementStateEnum AttributeParametersVisibility => jobVisibilitySettings.JobVisibilityLimitStrategySettings?.AttributeParameters ?? GuiElementStateEnum.ENABLED;
 
     public void UpdateVisibility()
     {

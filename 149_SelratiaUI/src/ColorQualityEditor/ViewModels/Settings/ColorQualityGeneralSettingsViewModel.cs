@@ -26,6 +26,7 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Produce.Cq.Entities.Constants;
+using DeltaAttributeType = Selratia.Domain.Constants.DeltaAttributeType;
 using Selratia.Services;
 using Selratia.Specify.Domain;
 using Selratia.Specify.Infrastructure.Persistence;
@@ -59,7 +60,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
         private readonly IObjectFactory objectFactory;
         private ColorQuality colorQuality;
 
-        private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+        private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
 
         private readonly FolderNameValidator folderNameValidator;
         public readonly IReadOnlyCollection<ColorQualityLimitPreference> AllLimitPreferences;
@@ -219,7 +220,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
         /// </summary>
         private GuiElementStateEnum LimitStrategyVisibility =>
             colorQuality?.Settings?.TemplateData?.JobVisibilitySettings?.JobVisibilityLimitStrategySettings
-                ?.LimitStrategySettings ?? GuiElementStateEnum.Enabled;
+                ?.LimitStrategySettings ?? GuiElementStateEnum.ENABLED;
 
         private bool HasTarget => colorQuality?.Target?.Measurements?.Any() == true;
         private bool HasSubstrate => colorQuality?.Substrate?.Measurement != null;
@@ -241,7 +242,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
             }
         }
 
-        public bool ShowLimitStrategy => LimitStrategyVisibility == GuiElementStateEnum.Enabled;
+        public bool ShowLimitStrategy => LimitStrategyVisibility == GuiElementStateEnum.ENABLED;
         
         private ImprovedObservableCollection<JobLimitValueTemplateItem> jobLimitValueTemplateItems;
 
@@ -469,7 +470,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
 
         public void ScrollToBottom()
         {
-            JavaScriptViewModel.scrollToBottom();
+            ((dynamic)JavaScriptViewModel).scrollToBottom();
         }
 
         private string rootFolderName;
@@ -797,8 +798,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
         [ModelProperty(PropertyAlias = "SelectedRecipeCorrectionDeltaType")]
         public DELTA_TYPE? SelectedRecipeCorrectionDeltaType
         {
-            get => colorQuality?.Settings?.TemplateData?.RecipeCorrectionDeltaType ?? DELTA_TYPE.CIE2000;
-            set => colorQuality.Settings.TemplateData.RecipeCorrectionDeltaType = value ?? DELTA_TYPE.CIE2000;
+            get => colorQuality?.Settings?.TemplateData?.RecipeCorrectionDeltaType ?? DELTA_TYPE.E2000;
+            set => colorQuality.Settings.TemplateData.RecipeCorrectionDeltaType = value ?? DELTA_TYPE.E2000;
         }
 
         public IReadOnlyCollection<DefaultKubelkaMunkBoundaryConditionType> AllDefaultKubelkaMunkBoundaryConditionTypes
@@ -816,11 +817,11 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
         
         public bool HideLimitPreferenceSettings => colorQuality?.Settings?.TemplateData?.JobVisibilitySettings
             ?.JobVisibilityLimitStrategySettings?.LimitPreference
-            is GuiElementStateEnum.Hidden;
+            is GuiElementStateEnum.HIDDEN;
 
         public GuiElementStateEnum LimitPreferenceVisibilitySettings =>
             colorQuality?.Settings?.TemplateData?.JobVisibilitySettings?.JobVisibilityLimitStrategySettings
-                ?.LimitPreference ?? GuiElementStateEnum.Hidden;
+                ?.LimitPreference ?? GuiElementStateEnum.HIDDEN;
 
         public ColorQualityLimitPreference GetLimitPreference() =>
             ColorQualityLimitPreference.GetFromEnumOrDefault(LimitPreference);
@@ -1068,7 +1069,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
 
                 OnPropertyChanged(nameof(SavePathSchema));
 
-                AttributeGeneralSettingsViewModel.Initialize(colorQuality);
+                AttributeGeneralSettingsViewModel.Initialize(colorQuality, false);
 
                 // A fresh collection is created here because ApplyPreset and
                 // SetJobLimitValueTemplateFromColorQuality only work on an existing collection,
@@ -1124,7 +1125,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
             catch (UserFriendlyException u)
             {
                 log.Debug(u);
-                CreateToastrInternal(u.Reason, ToastrMessageTypeEnum.Error);
+                CreateToastrInternal(u.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception e)
             {
@@ -1221,17 +1222,17 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
                 await SaveUiValuesToColorQualityAsync().ConfigureAwait(false);
                 await colorQualityRepository.SaveAsync(colorQuality, CancellationToken).ConfigureAwait(false);
 
-                CreateToastrInternal(LiteralsResx.CQDefaultSettingsSuccessfullySaved, ToastrMessageTypeEnum.Success);
+                CreateToastrInternal(LiteralsResx.CQDefaultSettingsSuccessfullySaved, ToastrMessageTypeEnum.ToastSuccess);
             }
             catch (UserFriendlyException u)
             {
                 log.Debug(u);
-                CreateToastrInternal(u.Reason, ToastrMessageTypeEnum.Error);
+                CreateToastrInternal(u.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception e)
             {
                 log.Error(e);
-                CreateToastrInternal(LiteralsResx.CQDefaultSettingsErrorSaving, ToastrMessageTypeEnum.Error, e);
+                CreateToastrInternal(LiteralsResx.CQDefaultSettingsErrorSaving, ToastrMessageTypeEnum.ToastError, e);
             }
             finally
             {
@@ -1260,7 +1261,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
         {
             if (!ValidateAndResetPassedIndex())
             {
-                CreateToastrInternal(LiteralsResx.LimitPassedIndexReset, ToastrMessageTypeEnum.Info);
+                CreateToastrInternal(LiteralsResx.LimitPassedIndexReset, ToastrMessageTypeEnum.ToastInfo);
             }
 
             colorQuality.Settings.PassedIndex = PassedIndex;
@@ -1397,7 +1398,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
         public void Dispose()
         {
             log.DebugFormat("'{0}' Dispose()", GetType());
-            TryTriggerDispose();
+            TriggerChildDispose(true);
             colibriCancellationTokenSource.Dispose();
         }
 

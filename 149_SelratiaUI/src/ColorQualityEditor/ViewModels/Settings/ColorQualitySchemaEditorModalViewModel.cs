@@ -53,7 +53,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     private readonly SemaphoreSlim loadingSemaphoreSlim = new(LoadingSemaphoreCount, LoadingSemaphoreCount);
     private const int LoadingSemaphoreCount = 1;
 
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new();
     private string? schemaStringPreview;
     private string? numericPreviewString;
 
@@ -140,7 +140,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     public SchemaKeywords[] SchemaKeywordsStandard =>
         SchemaKeywords
             .SchemaKeywordsDict.Values.Where(keyword =>
-                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.standard)
+                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.Standard)
             .ToArray();
 
     /// <summary>
@@ -149,7 +149,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     public SchemaKeywords[] SchemaKeywordsFolder =>
         SchemaKeywords
             .SchemaKeywordsDict.Values.Where(keyword =>
-                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.folder)
+                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.Folder)
             .ToArray();
 
     /// <summary>
@@ -158,7 +158,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     public SchemaKeywords[] SchemaKeywordsDate =>
         SchemaKeywords
             .SchemaKeywordsDict.Values.Where(keyword =>
-                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.date)
+                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.Date)
             .ToArray();
 
     /// <summary>
@@ -167,7 +167,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     public SchemaKeywords[] SchemaKeywordsNumeric =>
         SchemaKeywords
             .SchemaKeywordsDict.Values.Where(keyword =>
-                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.numeric)
+                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.Numeric)
             .ToArray();
 
     /// <summary>
@@ -176,7 +176,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     public SchemaKeywords[] SchemaKeywordsUserInfo =>
         SchemaKeywords
             .SchemaKeywordsDict.Values.Where(keyword =>
-                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.userSystemInfo)
+                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.UserInfo)
             .ToArray();
 
     /// <summary>
@@ -185,7 +185,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     public SchemaKeywords[] SchemaKeywordsBrandInfo =>
         SchemaKeywords
             .SchemaKeywordsDict.Values.Where(keyword =>
-                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.brandInfo)
+                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.BrandInfo)
             .ToArray();
 
     /// <summary>
@@ -194,7 +194,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     public SchemaKeywords[] SchemaKeywordsJobInfo =>
         SchemaKeywords
             .SchemaKeywordsDict.Values.Where(keyword =>
-                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.jobInfo)
+                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.JobInfo)
             .ToArray();
 
     /// <summary>
@@ -203,7 +203,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     public SchemaKeywords[] SchemaKeywordsCustom =>
         SchemaKeywords
             .SchemaKeywordsDict.Values.Where(keyword =>
-                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.custom)
+                keyword.SchemaKeywordCategory == SchemaKeywords.SchemaKeywordCategoryEnum.Custom)
             .ToArray();
 
     #endregion

@@ -42,7 +42,7 @@ public class ColorQualityVisibilitySettingsViewModel : ColibriViewModel, IModalS
     private const int LoadingSemaphoreCount = 1;
     private readonly SemaphoreSlim savingSemaphoreSlim = new(SavingSemaphoreCount, SavingSemaphoreCount);
     private const int SavingSemaphoreCount = 1;
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new();
     private CancellationToken CancellationToken => colibriCancellationTokenSource.CancellationTokenSource.Token;
     private readonly IColorQualityRepository colorQualityRepository;
     private readonly IColibriLoggerSingleton log;
@@ -385,17 +385,17 @@ public class ColorQualityVisibilitySettingsViewModel : ColibriViewModel, IModalS
             await colorQualityRepository.SaveAsync(colorQuality, CancellationToken).ConfigureAwait(false);
 
             // Only reached after the repository save returns without error.
-            CreateToastrInternal(LiteralsResx.JobVisibilitySettingsSuccessfullySaved, ToastrMessageTypeEnum.Information);
+            CreateToastrInternal(LiteralsResx.JobVisibilitySettingsSuccessfullySaved, ToastrMessageTypeEnum.ToastInfo);
         }
         catch (UserFriendlyException userFriendlyException)
         {
             log.Debug(userFriendlyException);
-            CreateToastrInternal(userFriendlyException.Reason, ToastrMessageTypeEnum.Error);
+            CreateToastrInternal(userFriendlyException.Reason, ToastrMessageTypeEnum.ToastError);
         }
         catch (Exception e)
         {
             log.Error(e);
-            CreateToastrInternal(LiteralsResx.JobVisibilitySettingsErrorSaving, ToastrMessageTypeEnum.Error, e);
+            CreateToastrInternal(LiteralsResx.JobVisibilitySettingsErrorSaving, ToastrMessageTypeEnum.ToastError, e);
         }
         finally
         {

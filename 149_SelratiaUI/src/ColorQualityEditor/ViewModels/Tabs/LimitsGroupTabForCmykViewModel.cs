@@ -46,7 +46,7 @@ public class LimitsGroupTabForCmykViewModel : LimitsGroupTabViewModel
     {
         // Rejects a null or empty list, since every list built by this tab is driven by these
         // group types.
-        Check.ArgumentListIsNotNullOrEmpty(newAssociatedGroupTypes);
+        Check.ArgumentListIsNotNullOrEmpty(newAssociatedGroupTypes, nameof(newAssociatedGroupTypes));
         associatedGroupTypes = newAssociatedGroupTypes;
         InitializeInternal(aColorQuality);
     }

@@ -25,7 +25,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs
     /// <summary>
     ///     View model for tabs with a limit group treeview.
     /// </summary>
-    public abstract class LimitsGroupTabViewModel : SelratiaViewModel, ILimitTabViewModel, IDisposable
+    public abstract class LimitsGroupTabViewModel : ColibriViewModel, ILimitTabViewModel, IDisposable
     {
         private readonly LimitCreationViewModel limitCreationViewModel;
         protected readonly IColibriLogger Logger;
@@ -191,7 +191,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs
 
         public bool ShowAllUiParts => jobVisibilitySettings?.ShowAllUiParts ?? false;
 
-        public GuiElementStateEnum AddRemoveLimitsVisibility => jobVisibilitySettings?.JobVisibilityConditionSettings?.AddRemoveLimits ?? GuiElementStateEnum.SHOW_BOTH;
+        public GuiElementStateEnum AddRemoveLimitsVisibility => jobVisibilitySettings?.JobVisibilityConditionSettings?.AddRemoveLimits ?? GuiElementStateEnum.ENABLED;
 
         /// <summary>
         /// Stores the new settings, forwards them to the details view model, then raises change
@@ -354,7 +354,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs
                 // Clears the select-all state after deletion, because the deleted limits were the
                 // selected ones.
                 AllLimitsSelected = false;
-            }, false, SelratiaModule.ColorQuality);
+            }, false, ColibriModule.ColorQuality);
             PushCustomModalDialog(yesNoDialogSettings);
         }
 
@@ -373,8 +373,8 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs
 
         private void CreateErrorToastr(string errorMessage)
         {
-            CreateToastr(errorMessage, whiteLabelService.ModuleName(SelratiaModule.ColorQuality),
-                             ToastrTypeEnum.FULL, ToastrMessageTypeEnum.ERROR, null);
+            CreateToastr(errorMessage, whiteLabelService.ModuleName(ColibriModule.ColorQuality),
+                             ToastrTypeEnum.FULL, ToastrMessageTypeEnum.ToastError, null);
         }
     }
 }

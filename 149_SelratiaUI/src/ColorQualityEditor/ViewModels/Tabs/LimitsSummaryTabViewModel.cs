@@ -234,8 +234,8 @@ public class LimitsSummaryTabViewModel : ColibriViewModel, ILimitTabViewModel
                     measurement.ColorPreview,
                     measurement.Name,
                     condition.Name,
-                    classification: cmykMetaData?.GenericDisplayName,
-                    position: cmykMetaData?.Coordinates
+                    targetClassification: cmykMetaData?.GenericDisplayName,
+                    targetPosition: cmykMetaData?.Coordinates
                 );
                 foreach (var orderedLimitIdentifier in orderedLimitIdentifiers)
                 {

@@ -15,7 +15,7 @@ using ObriLin.Core.Commands;
 
 namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs;
 
-public class LimitsTabsViewModel : SelratiaViewModel, IDisposable
+public class LimitsTabsViewModel : ColibriViewModel, IDisposable
 {
     private readonly IObjectFactory objectFactory;
 

@@ -13,7 +13,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
 /// Wizard step for the job conditions; enter, exit and validation share one lock so they never
 /// interleave.
 /// </summary>
-public class ColorQualityWizardConditionsViewModel : SelratiaViewModel, IColorQualityWizardStep
+public class ColorQualityWizardConditionsViewModel : ColibriViewModel, IColorQualityWizardStep
 {
     private readonly IColorQualityUiValidationService colorQualityUiValidationService;
 

@@ -26,7 +26,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
 /// Wizard step for the tabbed widget layout. It may edit a supplemented clone instead of the real
 /// quality; only the tab layout settings are copied back on exit.
 /// </summary>
-public class ColorQualityWizardDisplayViewModel : SelratiaViewModel, IColorQualityWizardStep
+public class ColorQualityWizardDisplayViewModel : ColibriViewModel, IColorQualityWizardStep
 {
     private readonly IColibriLoggerSingleton logger;
     private readonly IJobSettingsFactory jobSettingsFactory;
@@ -223,7 +223,7 @@ public class ColorQualityWizardDisplayViewModel : SelratiaViewModel, IColorQuali
 
         var item =
             jobGridsterItemService.CreateGridsterItemWidgetChooser(dataContext, authorizedWidgets,
-                preferredWidgetType: defaultWidget, 12, 4, col, row);
+                widgetType: defaultWidget, 12, 4, col, row);
         
         gridsterViewModel.GridsterItems.Add(item);
     }
@@ -243,7 +243,7 @@ public class ColorQualityWizardDisplayViewModel : SelratiaViewModel, IColorQuali
         if (gridsterViewModel.GridsterItems.Count == 1)
         {
             logger.Info("At least one gridster element is required.");
-            CreateToastr(LiteralsResx.NotAllowed, whiteLabelService.ModuleName(Selratia.Domain.Constants.SelratiaModule.ColorQuality), ToastrTypeEnum.Success, ToastrMessageTypeEnum.INFORMATION);
+            CreateToastr(LiteralsResx.NotAllowed, whiteLabelService.ModuleName(Selratia.Domain.Constants.ColibriModule.ColorQuality), ToastrTypeEnum.Success, ToastrMessageTypeEnum.ToastInfo);
             return;
         }
 
@@ -281,7 +281,7 @@ public class ColorQualityWizardDisplayViewModel : SelratiaViewModel, IColorQuali
 
                 foreach (var warning in warnings)
                 {
-                    CreateToastr(warning.Description, warning.Name, ToastrTypeEnum.Success, ToastrMessageTypeEnum.WARNING);
+                    CreateToastr(warning.Description, warning.Name, ToastrTypeEnum.Success, ToastrMessageTypeEnum.ToastWarning);
                 }
 
                 return valid;

@@ -33,7 +33,7 @@ using Selratia.Framework.Architecture;
 
 namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
 
-public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, IColorQualityWizardStep, IDisposable
+public class ColorQualityWizardJobInformationViewModel : ColibriViewModel, IColorQualityWizardStep, IDisposable
 {
     public ColorQualityWizardJobInformationViewModel(
         CustomPropertiesViewModelFactory newCustomPropertiesViewModelFactory,
@@ -258,7 +258,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
     /// <summary>
     ///     Gets the System user who created the color quality.
     /// </summary>
-    public string SelratiaUser => ColorQuality == null ? string.Empty : ColorQuality.SelratiaUser;
+    public string SelratiaUser => ColorQuality == null ? string.Empty : ColorQuality.ColibriUser;
 
     /// <summary>
     ///     ame of the QC related memo, memo is a string value that can be added to the color quality
@@ -281,7 +281,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
     /// <summary>
     ///     Gets or sets value indicating whether memo can be edited by the user.
     /// </summary>
-    public bool MemoEditable => JobMemoVisibility == Produce.Cq.Entities.Constants.GuiElementStateEnum.Show;
+    public bool MemoEditable => JobMemoVisibility == Produce.Cq.Entities.Constants.GuiElementStateEnum.ENABLED;
 
     /// <summary>
     ///     Gets or sets value indicating whether show all ui parts is enabled.
@@ -293,13 +293,13 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
     ///     If the job is not of a Show type, and settings are not to show the id and creation date then we will hide them.
     /// </summary>
     public Produce.Cq.Entities.Constants.GuiElementStateEnum JobIdVisibility => ColorQuality?.Settings.TemplateData?
-        .JobVisibilitySettings?.JobVisibilityJobInformationSettings?.JobIdState ?? Produce.Cq.Entities.Constants.GuiElementStateEnum.Hidden;
+        .JobVisibilitySettings?.JobVisibilityJobInformationSettings?.JobIdState ?? Produce.Cq.Entities.Constants.GuiElementStateEnum.HIDDEN;
 
     /// <summary>
     ///     Gets or sets visibility of the Job Memo UI element.
     /// </summary>
     public Produce.Cq.Entities.Constants.GuiElementStateEnum JobMemoVisibility => ColorQuality?.Settings.TemplateData?
-        .JobVisibilitySettings?.JobVisibilityJobInformationSettings?.JobMemoState ?? Produce.Cq.Entities.Constants.GuiElementStateEnum.ReadOnly;
+        .JobVisibilitySettings?.JobVisibilityJobInformationSettings?.JobMemoState ?? Produce.Cq.Entities.Constants.GuiElementStateEnum.DISABLED;
 
     /// <summary>
     ///     Updates the job visibility settings of the color quality and notifies the dependent properties.
@@ -329,14 +329,14 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
         {
             // The getter overwrites the backing field with the model value, so SetValue in the
             // setter compares against the current model rather than a stale value.
-            currentJobTypeEnum = ColorQuality?.JobTypeEnum ?? JobTypeEnum.Empty;
+            currentJobTypeEnum = ColorQuality?.JobTypeEnum ?? JobTypeEnum.Undefined;
             return currentJobTypeEnum;
         }
         set
         {
-            // A null selection is stored in the model as JobTypeEnum.Empty. The backing field
+            // A null selection is stored in the model as JobTypeEnum.Undefined. The backing field
             // keeps the null until the next get.
-            ColorQuality!.JobTypeEnum = value ?? JobTypeEnum.Empty;
+            ColorQuality!.JobTypeEnum = value ?? JobTypeEnum.Undefined;
             SetValue(ref currentJobTypeEnum, value);
         }
     }
@@ -348,7 +348,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
     ///     no substrate and no condition limits.
     /// </summary>
     public bool JobTypeEditable =>
-        ColorQuality.JobType.TypeEnum is JobTypeEnum.Empty ||
+        ColorQuality.JobType.TypeEnum is JobTypeEnum.Undefined ||
         (ColorQuality.IsTemplate &&
          !(ColorQuality.Target?.Measurements?.Count > 0) &&
          ColorQuality.Substrate == null &&
@@ -414,12 +414,12 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
 
                     await libraryUiService
                         .SelectFolderFromModalLibraryAsync(this, async (_, e) => { await OnFolderSelectedAsync(e); },
-                            new List<FolderType> { FolderType }, cancellationToken: RamphastosCancellationToken)
+                            new List<FolderType> { FolderType }, cancelAction: null, cancellationToken: RamphastosCancellationToken)
                         .ConfigureAwait(false);
                 }
                 catch (Exception ex)
                 {
-                    ShowErrorAndLogDetails(logger, ex, SelratiaModule.SelratiaModuleEnum.ColorQuality, nameof(SelectFolderCommand));
+                    ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.ColorQuality, nameof(SelectFolderCommand));
                 }
                 finally
                 {
@@ -467,12 +467,12 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
 
                     await libraryUiService
                         .SelectColorQualityReportTemplateFromModalLibraryAsync(this,
-                            OnReportTemplateSelected, cancellationToken: RamphastosCancellationToken)
+                            OnReportTemplateSelected, cancelAction: null, cancellationToken: RamphastosCancellationToken)
                         .ConfigureAwait(false);
                 }
                 catch (Exception ex)
                 {
-                    ShowErrorAndLogDetails(logger, ex, SelratiaModule.SelratiaModuleEnum.ColorQuality, nameof(SelectReportTemplateCommand));
+                    ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.ColorQuality, nameof(SelectReportTemplateCommand));
                 }
                 finally
                 {
@@ -580,7 +580,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
     ///     Gets or sets whether the job id is editable.
     ///     We need to check the Job Visibility Settings from the job type selected.
     /// </summary>
-    public bool JobIdEditable => JobIdVisibility is Produce.Cq.Entities.Constants.GuiElementStateEnum.Show;
+    public bool JobIdEditable => JobIdVisibility is Produce.Cq.Entities.Constants.GuiElementStateEnum.ENABLED;
 
     /// <summary>
     ///     Gets the current state of the job.
@@ -680,7 +680,7 @@ public class ColorQualityWizardJobInformationViewModel : SelratiaViewModel, ICol
 
             foreach (var warning in warningCollection)
             {
-                CreateToastr(warning.Description, warning.Name);
+                CreateToastr(warning.Description, warning.Name, ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.ToastWarning);
             }
 
             // The validation service's out flags are negated before being stored, so

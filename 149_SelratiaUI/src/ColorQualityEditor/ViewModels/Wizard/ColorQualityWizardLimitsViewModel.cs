@@ -11,7 +11,7 @@ using Selratia.Localization.Abstractions;
 
 namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
 
-public class ColorQualityWizardLimitsViewModel : SelratiaViewModel, IColorQualityWizardStep, IDisposable
+public class ColorQualityWizardLimitsViewModel : ColibriViewModel, IColorQualityWizardStep, IDisposable
 {
     private ColorQuality          colorQuality;
     private string                settingsTitle;

@@ -51,7 +51,7 @@ using ObriLin.Core.Routing;
 namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard;
 
 [RamphastosRouting(Route + "/{ColorQualityOid}")]
-public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IClosableAware, IRouting, IWindowName
+public class ColorQualityWizardMainViewModel: ColibriViewModel, IDisposable, IClosableAware, IRouting, IWindowName
 {
     public const string Route = "colorqualitywizard";
     private readonly IObjectFactory objectFactory;
@@ -106,7 +106,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         folderType = FolderType.ColorQuality;
     }
 
-    public async Task InitializeAsync(ColorQuality newColorQuality, FolderType newFolderType, bool validateAllSteps, bool aColorQualityFromScratchFlag, ColorQualityWizardStepEnumeration colorQualityWizardStep = ColorQualityWizardStepEnumeration.Information)
+    public async Task InitializeAsync(ColorQuality newColorQuality, FolderType newFolderType, bool validateAllSteps, bool aColorQualityFromScratchFlag, ColorQualityWizardStepEnumeration colorQualityWizardStep = ColorQualityWizardStepEnumeration.JobInformation)
     {
         Check.NullCheck(newFolderType, nameof(newFolderType), nameof(InitializeAsync));
         Check.NullCheck(newColorQuality, nameof(newColorQuality), nameof(InitializeAsync));
@@ -116,7 +116,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
 
         // A job without a folder passes null groups to the access check; a folder that is not
         // found also yields null.
-        List<Guid>? userGroupOids = ColorQuality.FolderOid is null ? null : (await objectFactory.Create<IFolderRepository>().GetSingleAsync(ColorQuality.FolderOid.Value, CancellationToken).ConfigureAwait(false))?.UserGroupFolder.Select(group => group.SelratiaUserGroupOid).ToList();
+        List<Guid>? userGroupOids = ColorQuality.FolderOid is null ? null : (await objectFactory.Create<IFolderRepository>().GetSingleAsync(ColorQuality.FolderOid.Value, CancellationToken).ConfigureAwait(false))?.UserGroupFolder.Select(group => group.ColibriUserGroupOid).ToList();
 
         if (!userState.HasAccessTo(ColorQuality, userGroupOids))
         {
@@ -128,7 +128,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
 
 
         // New jobs with no status start as Idle; existing jobs keep their stored status.
-        if (!ExistingColorQuality && ColorQuality.CurrentStatusType == JobStatusTypeEnum.NotSet)
+        if (!ExistingColorQuality && ColorQuality.CurrentStatusType == JobStatusTypeEnum.Undefined)
         {
             ColorQuality.CurrentStatusType = JobStatusTypeEnum.Idle;
         }
@@ -218,9 +218,9 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
     }
 
 
-    private SelratiaViewModel currentStepWidget;
+    private ColibriViewModel currentStepWidget;
 
-    public SelratiaViewModel CurrentStepWidget
+    public ColibriViewModel CurrentStepWidget
     {
         get { return currentStepWidget; }
         private set { SetValue(ref currentStepWidget, value); }
@@ -404,7 +404,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.ColorQualityEditor, nameof(SaveOnlyCommand));
+            ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.ColorQualityEditor, nameof(SaveOnlyCommand));
         }
         finally
         {
@@ -451,12 +451,12 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         catch (UserFriendlyException ufe)
         {
             logger.Debug(ufe);
-            CreateToastr(ufe.Reason, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
+            CreateToastr(ufe.Reason, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
         }
         catch (Exception exception)
         {
             logger.Error(exception.Message, exception);
-            CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown, exception);
+            CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown, exception);
         }
         finally
         {
@@ -492,12 +492,12 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         catch (UserFriendlyException ufe)
         {
             logger.Debug(ufe);
-            CreateToastr(ufe.Reason, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
+            CreateToastr(ufe.Reason, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
         }
         catch (Exception exception)
         {
             logger.Error(exception.Message, exception);
-            CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown, exception);
+            CreateToastr(LiteralsResx.ErrorDuringSaving, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown, exception);
         }
         finally
         {
@@ -542,11 +542,11 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         catch (UserFriendlyException ufe)
         {
             logger.Debug(ufe);
-            CreateToastr(ufe.Reason, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
+            CreateToastr(ufe.Reason, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.ColorQualityEditor, nameof(TrySaveWithFurtherActionAsync));
+            ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQualityEditor, nameof(TrySaveWithFurtherActionAsync));
         }
         finally
         {
@@ -583,7 +583,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
                         }
 
                         logger.WarnFormat("Could not open ColorQuality: '{0}'.", command.Message);
-                        CreateToastr(command.Message, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
+                        CreateToastr(command.Message, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
                     }
                 }).ConfigureAwait(false);
             }, nameof(SaveAndStartMeasureCommand));
@@ -620,11 +620,11 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
                 catch (UserFriendlyException ufe)
                 {
                     logger.Debug(ufe);
-                    CreateToastr(ufe.Reason, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
+                    CreateToastr(ufe.Reason, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown);
                 }
                 catch (Exception exception)
                 {
-                    ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.ColorQualityEditor, nameof(StartMeasureCommand));
+                    ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQualityEditor, nameof(StartMeasureCommand));
                 }
             }, nameof(StartMeasureCommand));
         }
@@ -644,7 +644,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
                 }
                 catch (Exception exception)
                 {
-                    ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.ColorQualityEditor, nameof(EditSettingsCommand));
+                    ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQualityEditor, nameof(EditSettingsCommand));
                 }
             }, nameof(EditSettingsCommand));
         }
@@ -687,7 +687,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.ColorQualityEditor, nameof(EditSettingsWithPreSelectedAttributeAsync));
+            ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQualityEditor, nameof(EditSettingsWithPreSelectedAttributeAsync));
         }
     }
 
@@ -735,7 +735,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.ColorQualityEditor, nameof(EditVisibilitySettingsAsync));
+            ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQualityEditor, nameof(EditVisibilitySettingsAsync));
         }
     }
 
@@ -767,7 +767,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         GetOrCreateLimitsViewModel().UpdateSettings(colorQuality.Settings);
     }
 
-    private async Task InitProgressBarAsync(bool validateAllSteps = false, ColorQualityWizardStepEnumeration selectedColorQualityWizardStep = ColorQualityWizardStepEnumeration.Information)
+    private async Task InitProgressBarAsync(bool validateAllSteps = false, ColorQualityWizardStepEnumeration selectedColorQualityWizardStep = ColorQualityWizardStepEnumeration.JobInformation)
     {
         logger.Debug($"Create Wizard Steps");
 
@@ -776,10 +776,10 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         // the optional Recipe step is inserted.
         ImprovedObservableCollection<ProgressBarStep> wizardSteps = new ImprovedObservableCollection<ProgressBarStep>
         {
-            CreateWizardStep(-1, ColorQualityWizardStepEnumeration.Information, LiteralsResx.INFORMATION, selectedColorQualityWizardStep),
-            CreateWizardStep(-1, ColorQualityWizardStepEnumeration.Condition, LiteralsResx.Condition, selectedColorQualityWizardStep),
-            CreateWizardStep(-1, ColorQualityWizardStepEnumeration.Target, LiteralsResx.TARGET, selectedColorQualityWizardStep),
-            CreateWizardStep(-1, ColorQualityWizardStepEnumeration.Limit, LiteralsResx.LIMIT, selectedColorQualityWizardStep),
+            CreateWizardStep(-1, ColorQualityWizardStepEnumeration.JobInformation, LiteralsResx.INFORMATION, selectedColorQualityWizardStep),
+            CreateWizardStep(-1, ColorQualityWizardStepEnumeration.Conditions, LiteralsResx.Condition, selectedColorQualityWizardStep),
+            CreateWizardStep(-1, ColorQualityWizardStepEnumeration.Targets, LiteralsResx.TARGET, selectedColorQualityWizardStep),
+            CreateWizardStep(-1, ColorQualityWizardStepEnumeration.Limits, LiteralsResx.LIMIT, selectedColorQualityWizardStep),
             CreateWizardStep(-1, ColorQualityWizardStepEnumeration.Display, LiteralsResx.DISPLAY, selectedColorQualityWizardStep),
         };
 
@@ -812,7 +812,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
 
         // Recipe goes right after Target. When Target is missing, or is the last step, Recipe is
         // appended to the end; the second case is still logged as "not found".
-        int recipeTargetIndex = wizardSteps.FindIndex(s => s.StepId == ColorQualityWizardStepEnumeration.Target.ToString());
+        int recipeTargetIndex = wizardSteps.FindIndex(s => s.StepId == ColorQualityWizardStepEnumeration.Targets.ToString());
         if (0 <= recipeTargetIndex && recipeTargetIndex + 1 < wizardSteps.Count)
         {
             wizardSteps.Insert(recipeTargetIndex + 1, recipeWizardStep);
@@ -873,7 +873,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
 
             switch (colorQualityWizardStep)
             {
-                case ColorQualityWizardStepEnumeration.Information:
+                case ColorQualityWizardStepEnumeration.JobInformation:
                 {
                     // Every branch saves the outgoing step's values into the ColorQuality before
                     // the next widget replaces CurrentStepWidget. Without this, edits on the old
@@ -888,7 +888,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
                     await jobInformationVm.OnEnterStepAsync(colorQuality).ConfigureAwait(false);
                     break;
                 }
-                case ColorQualityWizardStepEnumeration.Condition:
+                case ColorQualityWizardStepEnumeration.Conditions:
                 {
                     await ExitCurrentStepAsync().ConfigureAwait(false);
 
@@ -912,7 +912,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
                     await recipeViewModel.OnEnterStepAsync(colorQuality).ConfigureAwait(false);
                     break;
                 }
-                case ColorQualityWizardStepEnumeration.Target:
+                case ColorQualityWizardStepEnumeration.Targets:
                 {
                     await ExitCurrentStepAsync().ConfigureAwait(false);
                     
@@ -923,7 +923,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
                     await targetViewModel.OnEnterStepAsync(colorQuality).ConfigureAwait(false);
                     break;
                 }
-                case ColorQualityWizardStepEnumeration.Limit:
+                case ColorQualityWizardStepEnumeration.Limits:
                 {
                     await ExitCurrentStepAsync().ConfigureAwait(false);
                     
@@ -953,7 +953,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.ColorQualityEditor, nameof(NavigateToAsync));
+            ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ColorQualityEditor, nameof(NavigateToAsync));
         }
         finally
         {
@@ -976,15 +976,15 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         }
     }
 
-    private SelratiaViewModel GetStepViewModel(ColorQualityWizardStepEnumeration colorQualityWizardStepEnumeration)
+    private ColibriViewModel GetStepViewModel(ColorQualityWizardStepEnumeration colorQualityWizardStepEnumeration)
     {
         return colorQualityWizardStepEnumeration switch
         {
-            ColorQualityWizardStepEnumeration.Information => GetOrCreateJobInformationViewModel(),
-            ColorQualityWizardStepEnumeration.Condition => GetOrCreateConditionsViewModel(),
+            ColorQualityWizardStepEnumeration.JobInformation => GetOrCreateJobInformationViewModel(),
+            ColorQualityWizardStepEnumeration.Conditions => GetOrCreateConditionsViewModel(),
             ColorQualityWizardStepEnumeration.Recipe => GetOrCreateRecipeViewModel(),
-            ColorQualityWizardStepEnumeration.Target => GetOrCreateTargetViewModel(),
-            ColorQualityWizardStepEnumeration.Limit => GetOrCreateLimitsViewModel(),
+            ColorQualityWizardStepEnumeration.Targets => GetOrCreateTargetViewModel(),
+            ColorQualityWizardStepEnumeration.Limits => GetOrCreateLimitsViewModel(),
             ColorQualityWizardStepEnumeration.Display => GetOrCreateDisplayViewModel(),
             _ => throw new ArgumentOutOfRangeException(nameof(colorQualityWizardStepEnumeration), colorQualityWizardStepEnumeration, null)
         };
@@ -1019,7 +1019,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
         catch (Exception exception)
         {
             logger.Error(exception.Message, exception);
-            CreateToastr(exception.Message, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown, exception);
+            CreateToastr(exception.Message, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Exclamation, ToastrMessageTypeEnum.Shown, exception);
             isValid = false;
         }
     }
@@ -1034,7 +1034,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
     {
         // when Information step is validated, check if template type (job with sample or target template) has changed.
         // If so, re-init progress buttons
-        if (colorQualityWizardStepEnumeration != ColorQualityWizardStepEnumeration.Information)
+        if (colorQualityWizardStepEnumeration != ColorQualityWizardStepEnumeration.JobInformation)
         {
             return;
         }
@@ -1055,7 +1055,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
 
             // Information is passed as the active step so the newly inserted Recipe step is not
             // marked as active.
-            AddRecipeWizardStepToList(ColorQualityWizardStepEnumeration.Information, ProgressBarViewModel.Steps);
+            AddRecipeWizardStepToList(ColorQualityWizardStepEnumeration.JobInformation, ProgressBarViewModel.Steps);
         }
         else
         {
@@ -1193,7 +1193,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
     [RamphastosCommand]
     public void PreviousStepCommand()
     {
-        ProgressBarViewModel.PreviousStep(enforceNavigation: true);
+        ProgressBarViewModel.PreviousStep(true);
         DisplayPreviousAndNextButtons();
     }
 
@@ -1201,7 +1201,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
     [RamphastosCommand]
     public void NextStepCommand()
     {
-        ProgressBarViewModel.NextStep(enforceNavigation: true);
+        ProgressBarViewModel.NextStep(true);
         DisplayPreviousAndNextButtons();
     }
 
@@ -1319,7 +1319,7 @@ public class ColorQualityWizardMainViewModel: SelratiaViewModel, IDisposable, IC
                 {
                     throw new Exception($"Unknown response: {result.MyResponse}");
                 }
-            }, false, SelratiaModule.ColorQuality));
+            }, false, ColibriModule.ColorQuality));
     }
 
     /// <summary>

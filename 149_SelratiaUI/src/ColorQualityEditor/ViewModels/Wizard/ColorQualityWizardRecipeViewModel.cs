@@ -576,12 +576,12 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
 
         private void ShowError(string msg)
         {
-            Show(msg, ToastrMessageTypeEnum.Error);
+            Show(msg, ToastrMessageTypeEnum.ToastError);
         }
 
         private void ShowWarning(string msg)
         {
-            Show(msg, ToastrMessageTypeEnum.Warning);
+            Show(msg, ToastrMessageTypeEnum.ToastWarning);
         }
         private void Show(string msg, ToastrMessageTypeEnum messageTypeEnum)
         {

@@ -78,7 +78,7 @@ public class ColorQualityWizardTargetViewModel : ColibriViewModel, IColorQuality
                 this.SelectByJobType();
                 await this.stripChartDefinitionViewModel.InitializeAsync();
                 break;
-            case JobTypeEnum.SingleMulti:
+            case JobTypeEnum.SingleMultiColor:
             case JobTypeEnum.Multi:
             case JobTypeEnum.Unknown:
             case JobTypeEnum.CanMatch:

@@ -142,7 +142,7 @@ public class ColorQualityWizardWidgetChooserViewModel : ColibriViewModel, IDispo
         }
         catch (UserFriendlyException exception) {
             this.logger.Warn("InitializeWidget", exception);
-            this.ShowMessage(exception.Reason, LiteralsResx.WARNING, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Warning);
+            this.ShowMessage(exception.Reason, LiteralsResx.WARNING, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastWarning);
             // The error widget names the widget type and the reason so the user sees which widget
             // failed.
             this.SelectedWidget = new SimpleErrorMessageViewModel { ErrorMessage = widgetType.Name + " : " + exception.Reason };

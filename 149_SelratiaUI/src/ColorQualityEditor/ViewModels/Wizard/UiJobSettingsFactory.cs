@@ -98,7 +98,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
                 if (tabType.IsOverview())
                 {
                     tabModel.SetVisibleDelegate(() => {
-                        return (aColorQuality.Settings.TemplateData?.JobVisibilitySettings?.JobVisibilityLayoutSettings?.OverviewTab).GetValueOrDefault() == GuiElementStateEnum.Visible;
+                        return (aColorQuality.Settings.TemplateData?.JobVisibilitySettings?.JobVisibilityLayoutSettings?.OverviewTab).GetValueOrDefault() == GuiElementStateEnum.ENABLED;
                     });
                 }
                 tabModels.Add(tabModel);
@@ -175,7 +175,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
                     if (tabType.IsOverview()) 
                     {
                         tabModel.SetVisibleDelegate(() => {
-                            return (aColorQuality.Settings.TemplateData?.JobVisibilitySettings?.JobVisibilityLayoutSettings?.OverviewTab).GetValueOrDefault() == GuiElementStateEnum.Visible;
+                            return (aColorQuality.Settings.TemplateData?.JobVisibilitySettings?.JobVisibilityLayoutSettings?.OverviewTab).GetValueOrDefault() == GuiElementStateEnum.ENABLED;
                         });
                     }
                     tabModels.Add(tabModel);

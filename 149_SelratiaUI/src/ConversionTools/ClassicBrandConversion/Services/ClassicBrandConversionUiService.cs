@@ -52,7 +52,7 @@ public class ClassicBrandConversionUiService
         IProgress<ProgressInformation>? progress, CancellationToken ct)
     {
         IList<Brand> unconvertedBrands =
-            await brandRepository.GetByFolderAsync(sourceFolderOid, convertClassic: true, useBrand: true, usePrinters: true, ct: ct).ConfigureAwait(false);
+            await brandRepository.GetByFolderAsync(sourceFolderOid, true, true, true, ct).ConfigureAwait(false);
         // Names are grouped by exact, case-sensitive equality, so "Red" and "red" are not treated
         // as duplicates; three brands named "A" still report "A" once.
         var duplicateNames = unconvertedBrands
@@ -143,7 +143,7 @@ public class ClassicBrandConversionUiService
             Folder? sourceChildFolder = await folderRepository.GetSingleAsync(subSourceFolder.Oid, ct).ConfigureAwait(false);
             progress?.Report(new ProgressInformation(Localization.Abstractions.LiteralsResx.Folder + ": '" + folderName + "'"));
             // Mirrored folders do not inherit group settings from their parent.
-            var folderCreationOption = new FolderCreationOption(FolderCreationGroupInheritanceEnum.No);
+            var folderCreationOption = new FolderCreationOption(FolderCreationGroupInheritanceEnum.NONE);
             var createdFolder =
                 await folderRepository.TryCreateFolderPathAndGetLeafFolderAsync(
                     objectFactory.Create<Domain.Interfaces.Biz.AppState.IUserState>(), targetFolder, folderName,
@@ -174,8 +174,8 @@ public class ClassicBrandConversionUiService
         Ui.ImportExport.Parent.ViewModels.IItemStatusLogViewModel logViewModel,
         IProgress<ProgressInformation>? progress, CancellationToken ct)
     {
-        IList<Brand> brandsForNavigation = (await brandRepository.GetByFolderAsync(brandSourceFolderOid, convertClassic: true,
-            useBrand: true, usePrinters: true, ct: ct).ConfigureAwait(false));
+        IList<Brand> brandsForNavigation = (await brandRepository.GetByFolderAsync(brandSourceFolderOid, true,
+            true, true, ct).ConfigureAwait(false));
 
         int total = brandsForNavigation.Count;
         int current = 0;

@@ -26,7 +26,7 @@ namespace Selratia.Ui.ConversionTools.ClassicBrandConversion.ViewModels;
 /// Converts legacy brand records from a selected source brand folder into a target brand folder,
 /// reporting progress and a log, with optional dry run and cancellation.
 /// </summary>
-public class ClassicBrandConversionViewModel : SelratiaViewModel, IDisposable
+public class ClassicBrandConversionViewModel : ColibriViewModel, IDisposable
 {
     private readonly IColibriLogger logger;
     private readonly ILibraryUiService libraryUiService;
@@ -184,7 +184,7 @@ public class ClassicBrandConversionViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.ImportExport, nameof(ConvertAsync));
+            ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ImportExport, nameof(ConvertAsync));
         }
         finally
         {
@@ -205,7 +205,7 @@ public class ClassicBrandConversionViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception exception)
         {
-            ShowErrorAndLogDetails(logger, exception, SelratiaModule.SelratiaModuleEnum.ImportExport, nameof(Cancel));
+            ShowErrorAndLogDetails(logger, exception, ColibriModule.ColibriModuleEnum.ImportExport, nameof(Cancel));
         }
     }
 

@@ -29,9 +29,9 @@ public class ConversionInitializeHelper : IConversionInitializeHelper
         classicBrandConversionViewModelCommand = objectFactory.Create<ClassicBrandConversionViewModelCommand>();
     }
 
-    private List<IConversionCommand<ConversionViewModel, SelratiaViewModel>> GetConversionCommands()
+    private List<IConversionCommand<ConversionViewModel, ColibriViewModel>> GetConversionCommands()
     {
-        return new List<IConversionCommand<ConversionViewModel, SelratiaViewModel>>
+        return new List<IConversionCommand<ConversionViewModel, ColibriViewModel>>
         {
             qcJobConversionViewModelCommand,
             classicBrandConversionViewModelCommand
@@ -43,11 +43,11 @@ public class ConversionInitializeHelper : IConversionInitializeHelper
         return CreateList(GetConversionCommands());
     }
 
-    private static IList<IConversionUiModel> CreateList(IEnumerable<IConversionCommand<ConversionViewModel, SelratiaViewModel>> commands)
+    private static IList<IConversionUiModel> CreateList(IEnumerable<IConversionCommand<ConversionViewModel, ColibriViewModel>> commands)
     {
         IList<IConversionUiModel> conversionUiModelList = new List<IConversionUiModel>();
         // Disabled commands are dropped here, so an empty list is returned when none is enabled.
-        foreach (IConversionCommand<ConversionViewModel, SelratiaViewModel> command in commands.Where(c => c.IsEnabled))
+        foreach (IConversionCommand<ConversionViewModel, ColibriViewModel> command in commands.Where(c => c.IsEnabled))
         {
             conversionUiModelList.Add(CreateModel(command));
         }
@@ -57,7 +57,7 @@ public class ConversionInitializeHelper : IConversionInitializeHelper
         return conversionUiModelList.OrderBy(i => i.DisplayName).ToList();
     }
 
-    private static ConversionUiModel CreateModel(IConversionCommand<ConversionViewModel, SelratiaViewModel> command)
+    private static ConversionUiModel CreateModel(IConversionCommand<ConversionViewModel, ColibriViewModel> command)
     {
         ConversionUiModel model =
             new ConversionUiModel

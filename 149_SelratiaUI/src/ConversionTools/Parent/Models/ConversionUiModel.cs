@@ -16,5 +16,5 @@ public class ConversionUiModel : IConversionUiModel
     /// </summary>
     public Func<string> DisplayNameDelegate { private get; set; }
 
-    public IConversionCommand<ConversionViewModel, SelratiaViewModel> ConversionCommand { get; set; }
+    public IConversionCommand<ConversionViewModel, ColibriViewModel> ConversionCommand { get; set; }
 }

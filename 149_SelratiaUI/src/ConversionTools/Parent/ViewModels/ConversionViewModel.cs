@@ -15,7 +15,7 @@ namespace Selratia.Ui.ConversionTools.Parent.ViewModels;
 /// Host screen that lists the conversion tools and shows the one that is selected.
 /// </summary>
 [RamphastosRouting(Route)]
-public class ConversionViewModel : SelratiaViewModel, Selratia.Ui.Modal.IModalStackProvider, IRouting, Selratia.Domain.Interfaces.Ui.IWindowName
+public class ConversionViewModel : ColibriViewModel, Selratia.Ui.Modal.IModalStackProvider, IRouting, Selratia.Domain.Interfaces.Ui.IWindowName
 {
     private readonly IColibriLogger log;
     private readonly IConversionInitializeHelper conversionInitializeHelper;
@@ -24,7 +24,7 @@ public class ConversionViewModel : SelratiaViewModel, Selratia.Ui.Modal.IModalSt
     private ImprovedObservableCollection<IConversionUiModel> conversionTools;
     private string selectedTool;
     private TitleViewModel titleViewModel;
-    private SelratiaViewModel conversionTool;
+    private ColibriViewModel conversionTool;
 
     public ConversionViewModel(IConversionInitializeHelper conversionInitializeHelper, ModalStackViewModel m, TitleViewModel t, IColibriLogger log)
     {
@@ -94,7 +94,7 @@ public class ConversionViewModel : SelratiaViewModel, Selratia.Ui.Modal.IModalSt
         private set => SetValue(ref this.titleViewModel, value, nameof(TitleViewModel));
     }
 
-    public SelratiaViewModel ConversionTool
+    public ColibriViewModel ConversionTool
     {
         get => this.conversionTool;
         set => SetValue(ref this.conversionTool, value, nameof(ConversionTool));

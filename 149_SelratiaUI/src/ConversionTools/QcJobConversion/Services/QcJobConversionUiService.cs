@@ -136,7 +136,7 @@ public class QcJobConversionUiService
                 objectFactory.Create<IUserState>(),
                 targetFolder,
                 childFolderName,
-                new FolderCreationOption(FolderCreationGroupInheritanceEnum.INHERIT_FOLDER_GROUPS),
+                new FolderCreationOption(FolderCreationGroupInheritanceEnum.TakeGroupsFromParent),
                 logger,
                 folderFactory,
                 objectFactory.Create<IUserGroupFolderFactory>(),
@@ -170,9 +170,9 @@ public class QcJobConversionUiService
     {
         IList<Domain.DbEntities.JobAggregate.JobBase> qcJobsForNavigation = await jobRepository.GetByFolderAsync(
             qcJobFolderOid,
-            forUiNavigation: true,
-            loadVerificationRuns: true,
-            loadReplicates: true,
+            true,
+            true,
+            true,
             ct).ConfigureAwait(false);
 
         int total = qcJobsForNavigation.Count;
@@ -245,15 +245,15 @@ public class QcJobConversionUiService
     private CustomPropertyMappingUiModelCategory GetClassification(CustomPropertyEntityTypeEnum customPropertiesType)
     {
         Check.ArgumentNullCheck(customPropertiesType, nameof(customPropertiesType), nameof(GetClassification));
-        if (customPropertiesType == CustomPropertyEntityTypeEnum.QC_JOB || customPropertiesType == CustomPropertyEntityTypeEnum.COLOR_QUALITY_JOB)
+        if (customPropertiesType == CustomPropertyEntityTypeEnum.QcJob || customPropertiesType == CustomPropertyEntityTypeEnum.ColorQualityJob)
         {
             return CustomPropertyMappingUiModelCategory.Job;
         }
-        if (customPropertiesType == CustomPropertyEntityTypeEnum.QC_JOB_2 || customPropertiesType == CustomPropertyEntityTypeEnum.COLOR_QUALITY_TARGET)
+        if (customPropertiesType == CustomPropertyEntityTypeEnum.QcJob || customPropertiesType == CustomPropertyEntityTypeEnum.ColorQualityTarget)
         {
             return CustomPropertyMappingUiModelCategory.Target;
         }
-        if (customPropertiesType == CustomPropertyEntityTypeEnum.SAMPLE_QCJOB || customPropertiesType == CustomPropertyEntityTypeEnum.COLOR_QUALITY_SAMPLE)
+        if (customPropertiesType == CustomPropertyEntityTypeEnum.SAMPLE_QCJOB || customPropertiesType == CustomPropertyEntityTypeEnum.ColorQualitySample)
         {
             return CustomPropertyMappingUiModelCategory.Sample;
         }
@@ -274,9 +274,9 @@ public class QcJobConversionUiService
             filteredCategories =
                 colorQualityService.GetMatchingPropertyTypes(
                     allCustomProperties.ToList(),
-                    CustomPropertiesType.JOB,
+                    [CustomPropertiesType.JOB,
                     CustomPropertiesType.STANDARD,
-                    CustomPropertiesType.SAMPLE);
+                    CustomPropertiesType.SAMPLE]);
 
         foreach (KeyValuePair<CustomPropertyEntityTypeEnum, List<Selratia.CustomProperties.Abstractions.PublishedLanguage.CustomPropertyTypeReadOnlyModel>> filteredList in filteredCategories)
         {
@@ -309,9 +309,9 @@ public class QcJobConversionUiService
             filteredCategories =
                 colorQualityService.GetMatchingPropertyTypes(
                     allCustomProperties.ToList(),
-                    CustomPropertiesType.ColorQualityJob,
+                    [CustomPropertiesType.ColorQualityJob,
                     CustomPropertiesType.ColorQualityTarget,
-                    CustomPropertiesType.ColorQualitySample);
+                    CustomPropertiesType.ColorQualitySample]);
 
         foreach (KeyValuePair<CustomPropertyEntityTypeEnum, List<Selratia.CustomProperties.Abstractions.PublishedLanguage.CustomPropertyTypeReadOnlyModel>> filteredList in filteredCategories)
         {

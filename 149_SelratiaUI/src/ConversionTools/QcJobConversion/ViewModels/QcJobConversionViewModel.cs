@@ -42,7 +42,7 @@ namespace Selratia.Ui.ConversionTools.QcJobConversion.ViewModels
 
         private readonly Progress<ProgressInformation> progress;
 
-        private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new();
+        private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new();
 
         private readonly LockObject lockProgressObject = new();
 

@@ -156,7 +156,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
                             // The type's own warning is preferred, and the generic mandatory
                             // message is used only when none is given.
                             string warning = validation.Warning?.ToString() ?? string.Format(LiteralsResx.Property0IsMandatoryAndMustBeFilled, Property.Type.DisplayLabel());
-                            CreateToastr(warning, LiteralsResx.Validation, ToastModel.ToastrTypeEnum.Error);
+                            CreateToastr(warning, LiteralsResx.Validation, ToastModel.ToastrTypeEnum.Error, ToastModel.ToastrMessageTypeEnum.ToastError);
                         }
                     }
                 }
@@ -174,7 +174,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
 
                         if (showMessage)
                         {
-                            CreateToastr(string.Format(LiteralsResx.PropertyRegExIsNotValid, Property.Type.DisplayLabel()), LiteralsResx.Validation, ToastModel.ToastrTypeEnum.Error);
+                            CreateToastr(string.Format(LiteralsResx.PropertyRegExIsNotValid, Property.Type.DisplayLabel()), LiteralsResx.Validation, ToastModel.ToastrTypeEnum.Error, ToastModel.ToastrMessageTypeEnum.ToastError);
                         }
                     }
                 }

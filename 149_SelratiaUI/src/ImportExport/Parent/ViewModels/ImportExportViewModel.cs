@@ -50,7 +50,7 @@ public class ImportExportViewModel : ColibriViewModel, IModalStackProvider, IRou
 
         this.TitleViewModel = t;           
         // An empty placeholder keeps the content slot from being null before a tool is chosen.
-        ImportExportTool = new ColibriEmptyViewModel();
+        ImportExportTool = new SelratiaEmptyViewModel();
         ModalStackViewModel = m;
     }
 

@@ -253,13 +253,13 @@ public class MultiPreviewViewModel : ColibriViewModel, IDisposable
 	{
 		// Substrates are sorted by name before their samples are flattened, so the file order
 		// follows the names and not the selection order.
-		var parameter = (await substrateRepository.GetByOidsAsync(SelectedSubstrates!.Select((IPreviewSubstrate i) => i.Oid).ToList(), cancellationToken).ConfigureAwait(continueOnCapturedContext: false)).OrderBy((i) => i.Name).SelectMany((i) => i.GetExportSamples()).ToArray();
+		var parameter = (await substrateRepository.GetByOidsAsync(SelectedSubstrates!.Select((IPreviewSubstrate i) => i.Oid).ToList(), cancellationToken).ConfigureAwait(continueOnCapturedContext: false)).OrderBy((i) => i.Name).SelectMany((i) => i.GetExportSamples(AmountTypeEnum.Formulation)).ToArray();
 		return SampleCxF3ExportStreamCommand.Execute(new SampleCxF3ExportStreamCommand.SampleCxf3ExportParameters(parameter, stream));
 	}
 
 	private async Task<ICommandResultBase> ExportStandardsAsync(Stream stream, CancellationToken cancellationToken)
 	{
-		var parameter = (await sampleRepository.GetByOidsAsync(SelectedStandards!.Select((IPreviewStandard i) => i.Oid).ToList(), asNoTracking: false, cancellationToken).ConfigureAwait(continueOnCapturedContext: false)).OrderBy((i) => i.Name).SelectMany((i) => i.GetExportSamples()).ToArray();
+		var parameter = (await sampleRepository.GetByOidsAsync(SelectedStandards!.Select((IPreviewStandard i) => i.Oid).ToList(), forNavigation: false, cancellationToken).ConfigureAwait(continueOnCapturedContext: false)).OrderBy((i) => i.Name).SelectMany((i) => i.GetExportSamples(AmountTypeEnum.Formulation)).ToArray();
 		return SampleCxF3ExportStreamCommand.Execute(new SampleCxF3ExportStreamCommand.SampleCxf3ExportParameters(parameter, stream));
 	}
 }

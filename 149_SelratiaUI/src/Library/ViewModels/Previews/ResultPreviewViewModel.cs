@@ -232,7 +232,7 @@ namespace Selratia.Ui.Library.ViewModels.Previews
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(Logger, e, ColibriModule.ColibriEngine, nameof(InitializeAsync));
+                ShowErrorAndLogDetails(Logger, e, ColibriModule.ColibriModuleEnum.ColibriEngine, nameof(InitializeAsync));
             }
 
             LimitShownElements = shallLimitShownElements;
@@ -377,19 +377,19 @@ namespace Selratia.Ui.Library.ViewModels.Previews
             var formulationType = formulationParameters.GetFormulationTypeOrDefault();
             switch (formulationType)
             {
-                case FORMULATION_TYPE.WEIGHT_FORMULATION:
+                case FORMULATION_TYPE.Weight:
                     SetAmountColumnNames(LiteralsResx.Weight_Percent);
 
                     // Weight and volume formulations are shown as percentages of a total of 100
                     // under a weight-of-total mode, e.g. an amount of 12.5 reads as 12.5 % of the
                     // batch.
                     formulationParameters.Weight = 100;
-                    formulationParameters.SetWeightMode(Constants.WeightMode.WeightOfTotal);
+                    formulationParameters.SetWeightMode(WeightMode.WeightOfTotal);
                     break;
-                case FORMULATION_TYPE.VOLUME_FORMULATION:
+                case FORMULATION_TYPE.Volume:
                     SetAmountColumnNames(LiteralsResx.Volume_Percent);
                     formulationParameters.Volume = 100;
-                    formulationParameters.SetWeightMode(Constants.WeightMode.WeightOfTotal);
+                    formulationParameters.SetWeightMode(WeightMode.WeightOfTotal);
                     break;
                 default:
                     SetAmountColumnNames(LiteralsResx.FORMULATION);
@@ -555,7 +555,7 @@ namespace Selratia.Ui.Library.ViewModels.Previews
 
             foreach (var solidRecipe in solidRecipes)
             {
-                if (solidRecipe.IngredientOid == Constants.INGREDIENT_GUID.TECHNICAL_BINDER_OID && solidRecipe.GetAmount(amountTypeEnum) <= 1e-7)
+                if (solidRecipe.IngredientOid == INGREDIENT_GUID.TECHNICAL_BINDER_OID && solidRecipe.GetAmount(amountTypeEnum) <= 1e-7)
                 {
                     continue;
                 }
@@ -633,12 +633,12 @@ namespace Selratia.Ui.Library.ViewModels.Previews
                 }
                 // A failed export is reported by toast and returns no file rather than throwing;
                 // an exception is toasted, logged and rethrown.
-                CreateToastr(commandResult.Message, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Info, new ExceptionWithStacktrace());
+                CreateToastr(commandResult.Message, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastInfo, new ExceptionWithStacktrace());
                 return FileLoadResult.None;
             }
             catch (Exception e)
             {
-                CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Info, e);
+                CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.ToastInfo, e);
                 Logger.Error("Error in OnCxF3Download", e);
                 throw;
             }
@@ -663,7 +663,7 @@ namespace Selratia.Ui.Library.ViewModels.Previews
                 Logger.Error("Could not create report!", e);
                 // The error is shown to the user and then rethrown so the caller also sees the
                 // failure.
-                RamphastosMessageBox.Show(LiteralsResx.ERROR, string.Empty, ObriLin.Core.MessageBox.MessageBoxButtons.OK, null);
+                RamphastosMessageBox.Show(LiteralsResx.ERROR, string.Empty, ObriLin.Core.MessageBox.MessageBoxButtons.Ok, null);
                 throw;
             }
         }

@@ -209,9 +209,9 @@ namespace Selratia.Ui.Library.ViewModels.Previews
             {
                 ShowErrorAndLogDetails(
                     logger,
-                    exception: ex,
-                    moduleEnum: ColibriModule.ColibriModuleEnum.BrandAndDesign,
-                    caption: $"{nameof(LoadAsync)}");
+                    ex,
+                    ColibriModule.ColibriModuleEnum.BrandAndDesign,
+                    $"{nameof(LoadAsync)}");
             }
             finally
             {
@@ -323,9 +323,9 @@ namespace Selratia.Ui.Library.ViewModels.Previews
             {
                 ShowErrorAndLogDetails(
                     logger,
-                    exception: ex,
-                    moduleEnum: ColibriModule.ColibriModuleEnum.BrandAndDesign,
-                    caption: $"{nameof(OnCustomAction)}");
+                    ex,
+                    ColibriModule.ColibriModuleEnum.BrandAndDesign,
+                    $"{nameof(OnCustomAction)}");
             }
         }
 

@@ -29,7 +29,7 @@ using ObriLin.Core.Serialization;
 namespace Selratia.Ui.Library.ViewModels.Previews;
 
 public class StandardPreviewViewModel
-    : SelratiaViewModel
+    : ColibriViewModel
 {
     readonly IColorCoordinateCalculator colorColorCoordinateCalculator;
     readonly ISubstrateRepository substrateRepository;
@@ -78,7 +78,7 @@ public class StandardPreviewViewModel
         spectrumChartDataSource.Initialize();
 
         SpectrumChartViewModel = spectrumChartViewModel;
-        SpectrumChartViewModel.SetContext(group: null, spectrumChartDataSource);
+        SpectrumChartViewModel.SetContext(null, spectrumChartDataSource);
         SpectrumChartViewModel.Initialize(userState.WidgetSettings.SpectrumChartSettingsForLibraryPreview);
 
         AllStdIlluminantObservers = new ImprovedObservableCollection<StdIlluminantObserver>();
@@ -140,7 +140,7 @@ public class StandardPreviewViewModel
             }
             catch (Exception ex)
             {
-                this.ShowErrorAndLogDetails(logger, ex, SelratiaModule.ColorTools, nameof(SelectedSpectrumConditionOid));
+                this.ShowErrorAndLogDetails(logger, ex, ColibriModule.ColorTools.EnumValue, nameof(SelectedSpectrumConditionOid));
             }
         }
     }
@@ -204,7 +204,7 @@ public class StandardPreviewViewModel
     public ImprovedObservableCollection<StdIlluminantDisplayValues> AllStdIlluminantDisplayValues { get; private set; }
 
     public int CustomPropertiesCount => SelectedSample?.CustomProperties?.Count ?? 0;
-    public bool IsTemplate => SelectedSample?.GetSampleType() == SAMPLE_TYPE.TEMPLATES;
+    public bool IsTemplate => SelectedSample?.GetSampleType() == SAMPLE_TYPE.StandardTemplate;
     public bool ShowCxf3Download => sampleCxF3ExportStreamCommand.IsEnabled;
 
     public bool HasOverBlackMeasurement
@@ -257,7 +257,7 @@ public class StandardPreviewViewModel
         }
         catch (Exception ex)
         {
-            this.ShowErrorAndLogDetails(logger, ex, SelratiaModule.ColorTools);
+            this.ShowErrorAndLogDetails(logger, ex, ColibriModule.ColorTools.EnumValue);
         }
     }
 
@@ -373,12 +373,12 @@ public class StandardPreviewViewModel
             List<AbstractSample> samples = CreateForExport();
             var result = sampleCxF3ExportStreamCommand.Execute(
                 new SampleCxF3ExportStreamCommand.SampleCxf3ExportParameters(
-                    samples.SelectMany(i => i.GetExportSamples())
+                    samples.SelectMany(i => i.GetExportSamples(AmountTypeEnum.Formulation))
                            .ToArray(), stream));
 
             if (result.Success == false)
             {
-                CreateToastr(result.Message, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ServerMessage, new ExceptionWithStacktrace());
+                CreateToastr(result.Message, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ServerMessage, new ExceptionWithStacktrace());
                 return FileLoadResult.None;
             }
 
@@ -386,7 +386,7 @@ public class StandardPreviewViewModel
         }
         catch (Exception ex)
         {
-            CreateToastr(LiteralsResx.ERROR, SelratiaModule.ColorTools.DisplayName, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ServerMessage, ex);
+            CreateToastr(LiteralsResx.ERROR, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Warning, ToastrMessageTypeEnum.ServerMessage, ex);
             logger.Error("Error in OnCxF3Download", ex);
             throw;
         }

@@ -556,7 +556,7 @@ namespace Selratia.Ui.Library.ViewModels.Search
         }
 
         public RamphastosVoidCommand SelectTargetCmd =>
-            selectTargetCmd ??= CreateCommand(SelectTargetCmdFunc, nameof(SelectTargetCmd));
+            selectTargetCmd ??= CreateCommand(ref selectTargetCmd, SelectTargetCmdFunc, nameof(SelectTargetCmd));
 
         private async Task SelectTargetCmdFunc()
         {
@@ -572,7 +572,7 @@ namespace Selratia.Ui.Library.ViewModels.Search
         }
 
         public RamphastosVoidCommand ValueChangedCommand =>
-            valueChangedCommand ??= CreateCommand(ValueChangedCommandFunc, nameof(ValueChangedCommand));
+            valueChangedCommand ??= CreateCommand(ref valueChangedCommand, ValueChangedCommandFunc, nameof(ValueChangedCommand));
 
         private void ValueChangedCommandFunc()
         {
@@ -581,7 +581,7 @@ namespace Selratia.Ui.Library.ViewModels.Search
 
         public RamphastosParameterCommand<bool> PasteTargetCmd =>
             pasteTargetCmd ??=
-                CreateValueCommand<bool>(async shiftKey => await PasteTargetCmdFunc(shiftKey), nameof(PasteTargetCmd));
+                CreateValueCommand<bool>(ref pasteTargetCmd, async shiftKey => await PasteTargetCmdFunc(shiftKey), nameof(PasteTargetCmd));
 
         private async Task PasteTargetCmdFunc(bool shiftKey)
         {

@@ -16,6 +16,7 @@ using Selratia.Ui.CustomProperties.ViewModels;
 using Selratia.Ui.Library.ViewModels.Search;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Serialization;
+using static Selratia.Domain.Constants.ColibriModule;
 
 namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch;
 
@@ -24,7 +25,7 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch;
 /// typed lookups on request and passes a BrandAdvancedSearchModel to the callback given to
 /// Initialize.
 /// </summary>
-public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
+public class BrandAdvancedSearchViewModel : ColibriViewModel, IDisposable
 {
     private readonly IColibriLogger logger;
     private readonly ISearchBizService searchBizService;
@@ -81,7 +82,7 @@ public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         SpecificCustomPropertiesViewModel.RightAligned = false;
         SpecificCustomPropertiesViewModel.EditMode = true;
         SpecificCustomPropertiesViewModel.ShowCheckboxes = false;
-        SpecificCustomPropertiesViewModel.SelratiaModule = SelratiaModule.ColorSpec;
+        SpecificCustomPropertiesViewModel.ColibriModule = ColibriModule.ColorSpec;
     }
 
     public ColorPickerViewModel SpecificColorPickerViewModel
@@ -249,7 +250,7 @@ public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModuleEnum.ColorSpec, nameof(RefreshFoldersCommand));
+            ShowErrorAndLogDetails(logger, e, ColibriModuleEnum.ColorSpec, nameof(RefreshFoldersCommand));
         }
     }
 
@@ -270,7 +271,7 @@ public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModuleEnum.ColorSpec, nameof(RefreshPartnersCommand));
+            ShowErrorAndLogDetails(logger, e, ColibriModuleEnum.ColorSpec, nameof(RefreshPartnersCommand));
         }
     }
 
@@ -291,7 +292,7 @@ public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModuleEnum.ColorSpec, nameof(RefreshBrandItemsCommand));
+            ShowErrorAndLogDetails(logger, e, ColibriModuleEnum.ColorSpec, nameof(RefreshBrandItemsCommand));
         }
     }
 
@@ -312,7 +313,7 @@ public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception e)
         {
-            ShowErrorAndLogDetails(logger, e, SelratiaModuleEnum.ColorSpec, nameof(RefreshSubBrandsCommand));
+            ShowErrorAndLogDetails(logger, e, ColibriModuleEnum.ColorSpec, nameof(RefreshSubBrandsCommand));
         }
     }
 
@@ -469,7 +470,7 @@ public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
             // Waits synchronously for the definitions, which are grouped by entity type. Only the
             // ColorSpecBrand entry is used, and a missing entry gives an empty form.
             IReadOnlyCollection<SearchCustomProperty> definedCustomProperties = Task.Run(() => searchBizService.GetSearchCustomPropertiesAsync(ct), ct).GetAwaiter().GetResult()
-                    .TryGetValue(CustomPropertyEntityTypeEnum.ColorSpecBrand, out var definedCustomPropertiesBackingList) 
+                    .TryGetValue(CustomPropertyEntityTypeEnum.Brand, out var definedCustomPropertiesBackingList) 
                 ? definedCustomPropertiesBackingList 
                 : new List<SearchCustomProperty>();
             
@@ -513,9 +514,9 @@ public class BrandAdvancedSearchViewModel : SelratiaViewModel, IDisposable
                 model.CieA = a;
                 model.CieB = b;
             }, 
-                deltaEFunc: (out double? d) => d = model.DeltaE, deltaESetter: (double? d) => model.DeltaE = d
-                , deltaE00func: (out double? d) => d = model.DeltaE00, deltaE00Setter: (double? d) => model.DeltaE00 = d
-                , deltaECmcFunc: (out double? d) => d = model.DeltaECmc, deltaECmcSetter: (double? d) => model.DeltaECmc = d
+                (out double? d) => d = model.DeltaE, (double? d) => model.DeltaE = d
+                , (out double? d) => d = model.DeltaE00, (double? d) => model.DeltaE00 = d
+                , (out double? d) => d = model.DeltaECmc, (double? d) => model.DeltaECmc = d, null
             );
 
             #endregion

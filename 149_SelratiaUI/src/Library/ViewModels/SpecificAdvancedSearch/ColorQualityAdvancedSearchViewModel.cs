@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
+using Selratia.Domain.Constants;
 using static Selratia.Domain.Constants.ColibriModule;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Search;
@@ -348,7 +349,7 @@ public class ColorQualityAdvancedSearchViewModel : ColibriViewModel, IDisposable
             var allCustomPropertiesResult = Task.Run(() => searchBizService.GetSearchCustomPropertiesAsync(ct), ct).GetAwaiter().GetResult();
             // A missing ColorQuality entry, or a null list for it, gives an empty container
             // instead of an error.
-            var allCustomProperties = allCustomPropertiesResult.GetValueOrDefault(CustomPropertyEntityTypeEnum.ColorQuality) ?? new List<SearchCustomProperty>();
+            var allCustomProperties = allCustomPropertiesResult.GetValueOrDefault(CustomPropertyEntityTypeEnum.ColorQualityJob) ?? new List<SearchCustomProperty>();
             foreach (var property in allCustomProperties)
             {
                 // Values from the incoming model are copied onto the freshly fetched properties by

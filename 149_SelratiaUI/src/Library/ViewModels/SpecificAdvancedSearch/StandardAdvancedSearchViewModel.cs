@@ -20,10 +20,11 @@ using CustomPropertyEntityTypeEnum = Selratia.CustomProperties.Abstractions.Publ
 using CustomPropertiesExtensions = Selratia.CustomProperties.Abstractions.PublishedLanguage.CustomPropertiesExtensions;
 using LiteralsResx = Selratia.Localization.Abstractions.LiteralsResx;
 using SpectroMeasurement = Selratia.SpectroServer.Abstraction.Dto.MeasurementReceivedHandler;
+using static Selratia.Domain.Constants.ColibriModule;
 
 namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch;
 
-public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
+public class StandardAdvancedSearchViewModel : ColibriViewModel, IDisposable
 {
     private readonly IColibriLogger logger;
     private readonly ISearchBizService searchBizService;
@@ -79,7 +80,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         SpecificCustomPropertiesViewModel.RightAligned = false;
         SpecificCustomPropertiesViewModel.EditMode = true;
         SpecificCustomPropertiesViewModel.ShowCheckboxes = false;
-        SpecificCustomPropertiesViewModel.SelratiaModule = SelratiaModuleEnum.ColorSpec;
+        SpecificCustomPropertiesViewModel.ColibriModule = ColibriModule.ColorSpec;
     }
 
     #region Labels
@@ -288,7 +289,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.ColorSpec, nameof(RefreshFoldersCommand));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.ColorSpec, nameof(RefreshFoldersCommand));
         }
     }
 
@@ -311,7 +312,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.ColorSpec, nameof(RefreshPartnersCommand));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.ColorSpec, nameof(RefreshPartnersCommand));
         }
     }
 
@@ -334,7 +335,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.ColorSpec, nameof(RefreshSubstratesCommand));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.ColorSpec, nameof(RefreshSubstratesCommand));
         }
     }
 
@@ -357,7 +358,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.ColorSpec, nameof(RefreshBrandsCommand));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.ColorSpec, nameof(RefreshBrandsCommand));
         }
     }
 
@@ -380,7 +381,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.ColorSpec, nameof(RefreshBrandItemsCommand));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.ColorSpec, nameof(RefreshBrandItemsCommand));
         }
     }
 
@@ -403,7 +404,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.ColorSpec, nameof(RefreshSubBrandsCommand));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.ColorSpec, nameof(RefreshSubBrandsCommand));
         }
     }
 
@@ -559,7 +560,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.ColorSpec, nameof(NewStandardCommandAsync));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.ColorSpec, nameof(NewStandardCommandAsync));
         }
     }
 
@@ -590,7 +591,7 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, SelratiaModuleEnum.ColorSpec, nameof(NewStandardFromTemplateCommandAsync));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.ColorSpec, nameof(NewStandardFromTemplateCommandAsync));
         }
     }
 
@@ -730,7 +731,8 @@ public class StandardAdvancedSearchViewModel : SelratiaViewModel, IDisposable
                 (out double? d) => d = model.DeltaE00,
                 d => model.DeltaE00 = d,
                 (out double? d) => d = model.DeltaECmc,
-                d =>  model.DeltaECmc = d
+                d =>  model.DeltaECmc = d,
+                null
             );
 
         }

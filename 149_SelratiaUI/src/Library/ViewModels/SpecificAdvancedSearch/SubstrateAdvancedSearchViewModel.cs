@@ -20,7 +20,7 @@ using ObriLin.Core.Serialization;
 
 namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch
 {
-    public class SubstrateAdvancedSearchViewModel : SelratiaViewModel, IDisposable
+    public class SubstrateAdvancedSearchViewModel : ColibriViewModel, IDisposable
     {
         private readonly IColibriLogger logger;
         private readonly ISearchBizService searchBizService;
@@ -60,7 +60,7 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch
             SpecificCustomPropertiesViewModel.ShowCheckboxes = false;
             // Custom properties are edited as a flat list without checkboxes and are scoped to the
             // ColorSpec module.
-            SpecificCustomPropertiesViewModel.SelratiaModule = SelratiaModule.ColorSpec;
+            SpecificCustomPropertiesViewModel.ColibriModule = ColibriModule.ColorSpec;
         }
 
         public ColorPickerViewModel SpecificColorPickerViewModel
@@ -257,43 +257,43 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch
                 // into the passed model. Edits in the picker therefore change the caller's model
                 // object and are not held in a copy.
                 SpecificColorPickerViewModel.Initialize(
-                    getLab: (out double? l, out double? a, out double? b) =>
+                    (out double? l, out double? a, out double? b) =>
                     {
                         l = model.CieL;
                         a = model.CieA;
                         b = model.CieB;
                     },
-                    setLab: (l, a, b) =>
+                    (l, a, b) =>
                     {
                         model.CieL = l;
                         model.CieA = a;
                         model.CieB = b;
                     },
-                    getDeltaE: (out double? d) =>
+                    (out double? d) =>
                     {
                         d = model.DeltaE;
                     },
-                    setDeltaE: (d) =>
+                    (d) =>
                     {
                         model.DeltaE = d;
                     },
-                    getDeltaE00: (out double? d00) =>
+                    (out double? d00) =>
                     {
                         d00 = model.DeltaE00;
                     },
-                    setDeltaE00: (d00) =>
+                    (d00) =>
                     {
                         model.DeltaE00 = d00;
                     },
-                    getDeltaECmc: (out double? cmc) =>
+                    (out double? cmc) =>
                     {
                         cmc = model.DeltaECmc;
                     },
-                    setDeltaECmc: (cmc) =>
+                    (cmc) =>
                     {
                         model.DeltaECmc = cmc;
                     },
-                    getMode: null);
+                    null);
             }
             catch (Exception e)
             {

@@ -18,6 +18,8 @@ using Selratia.Framework.Crypto;
 using Selratia.Framework.Interfaces;
 using Selratia.Domain.Tuples;
 using Selratia.Permissions;
+using static Selratia.Domain.Constants.ToastModel;
+using static Selratia.Domain.Constants.ColibriModule;
 
 namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels;
 
@@ -79,7 +81,7 @@ public class B01SettingsViewModel : ColibriViewModel
         ServiceStatus = LiteralsResx.UNKNOWN;
     }
 
-    public override string Title => CustomerLiteralsResx.EvmeriaControl;
+    public string Title => CustomerLiteralsResx.EvmeriaControl;
 
     public bool HasAdminRights
     {
@@ -285,7 +287,7 @@ public class B01SettingsViewModel : ColibriViewModel
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, ColibriModule.Ui, nameof(SetDefaults));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(SetDefaults));
         }
     }
 
@@ -310,7 +312,7 @@ public class B01SettingsViewModel : ColibriViewModel
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, ColibriModule.Ui, nameof(TrySaveSettingsToConfiguration));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(TrySaveSettingsToConfiguration));
         }
     }
 
@@ -325,7 +327,7 @@ public class B01SettingsViewModel : ColibriViewModel
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, ColibriModule.Ui, nameof(TryDeleteSettingsInConfiguration));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(TryDeleteSettingsInConfiguration));
         }
     }
 
@@ -372,7 +374,7 @@ public class B01SettingsViewModel : ColibriViewModel
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, ColibriModule.Ui, nameof(GetAndUpdateWindowsServiceStatusAsync));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(GetAndUpdateWindowsServiceStatusAsync));
         }
     }
 
@@ -403,7 +405,7 @@ public class B01SettingsViewModel : ColibriViewModel
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, ColibriModule.Ui, nameof(TryReadSettingsFromConfiguration));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(TryReadSettingsFromConfiguration));
         }
     }
 
@@ -416,12 +418,12 @@ public class B01SettingsViewModel : ColibriViewModel
         try
         {
             ICommandResultBase result = await windowsServiceUserConfigurationCommand.ExecuteAsync(new WindowsServiceUserConfigurationParameters(WindowsServiceType.EvmeriaControl, WindowsServiceUser, windowsServicePassword ?? ""), RamphastosCancellationToken).ConfigureAwait(false);
-            if (result.Success) CreateToastr("Successfully changed service account.", LiteralsResx.Success, ToastrTypeEnum.Permanent, ToastrMessageTypeEnum.Info);
+            if (result.Success) CreateToastr("Successfully changed service account.", LiteralsResx.Success, ToastrTypeEnum.Permanent, ToastrMessageTypeEnum.ToastInfo);
             else CreateErrorToastr(result.Message);
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, ColibriModule.Ui, nameof(ChangeServiceAccountAsync));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(ChangeServiceAccountAsync));
         }
     }
 
@@ -439,7 +441,7 @@ public class B01SettingsViewModel : ColibriViewModel
         // This call sits outside any try block, so an exception here or in GrantDatabaseAccess is
         // not handled by this method.
         ColibriDatabaseConnection databaseConnection = colibriDbConnectionFactory.CreateFromConnectionString(ConnectionString);
-        if (configurationService.GrantDatabaseAccess(databaseConnection, WindowsServiceUser, out string message)) CreateToastr("Successfully granted database access.", LiteralsResx.Success, ToastrTypeEnum.Permanent, ToastrMessageTypeEnum.Info);
+        if (configurationService.GrantDatabaseAccess(databaseConnection, WindowsServiceUser, out string message)) CreateToastr("Successfully granted database access.", LiteralsResx.Success, ToastrTypeEnum.Permanent, ToastrMessageTypeEnum.ToastInfo);
         else
         {
             logger.InfoFormat("Could not grant database access: {0}", message);
@@ -455,12 +457,12 @@ public class B01SettingsViewModel : ColibriViewModel
             // The status is refreshed before the result toast is shown, even when the command
             // failed, so the display reflects the service's actual state.
             await GetAndUpdateWindowsServiceStatusAsync(windowsServiceCommandType).ConfigureAwait(false);
-            if (result.Success) CreateToastr(LiteralsResx.Success, LiteralsResx.Success, ToastrTypeEnum.Permanent, ToastrMessageTypeEnum.Info);
+            if (result.Success) CreateToastr(LiteralsResx.Success, LiteralsResx.Success, ToastrTypeEnum.Permanent, ToastrMessageTypeEnum.ToastInfo);
             else CreateErrorToastr(result.Message);
         }
         catch (Exception ex)
         {
-            ShowErrorAndLogDetails(logger, ex, ColibriModule.Ui, nameof(ExecuteWindowsServiceAsync));
+            ShowErrorAndLogDetails(logger, ex, ColibriModuleEnum.Ui, nameof(ExecuteWindowsServiceAsync));
         }
     }
 }

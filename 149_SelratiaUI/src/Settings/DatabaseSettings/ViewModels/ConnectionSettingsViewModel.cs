@@ -8,6 +8,7 @@ using Selratia.Ui.Modal;
 using ObriLin.Core.Commands;
 using System;
 using System.Threading.Tasks;
+using static Selratia.Domain.Constants.ToastModel;
 
 namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels;
 
@@ -147,7 +148,7 @@ public class ConnectionSettingsViewModel : ColibriViewModel, IModalDialogViewMod
             logger.Error(ex);
             // A thrown exception is reported as a connection failure. The fields set in
             // CheckConnectionAsync are not reset, so ConnectionTesting may stay true.
-            ShowMessage(LiteralsResx.ConnectionFailed, LiteralsResx.ERROR, ToastrTypeEnum.Permanent, ToastrMessageTypeEnum.Success);
+            ShowMessage(LiteralsResx.ConnectionFailed, LiteralsResx.ERROR, ToastrTypeEnum.Permanent, ToastrMessageTypeEnum.ToastSuccess);
         }
     }
 

@@ -14,7 +14,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
     /// Edits a local reference to the status object's CxF3 export settings and writes it back on
     /// Dispose, so Init must run before any property is read or set.
     /// </summary>
-    public class CxF3SettingsBaseViewModel : SelratiaViewModel, IDisposable
+    public class CxF3SettingsBaseViewModel : ColibriViewModel, IDisposable
     {
         private readonly IColibriLogger logger;
         private readonly IColibriStatusPoco selratiaStatusPoco;

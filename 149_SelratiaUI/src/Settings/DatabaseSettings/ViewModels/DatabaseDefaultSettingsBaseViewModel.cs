@@ -20,7 +20,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
     /// both only on Dispose; the detail view and ingredient visibility settings write straight
     /// through to the status object.
     /// </summary>
-    public class DatabaseDefaultSettingsBaseViewModel : SelratiaViewModel, IDisposable
+    public class DatabaseDefaultSettingsBaseViewModel : ColibriViewModel, IDisposable
     {
         private readonly IColibriStatusPoco selratiaStatusPoco;
         private readonly IObjectFactory objectFactory;

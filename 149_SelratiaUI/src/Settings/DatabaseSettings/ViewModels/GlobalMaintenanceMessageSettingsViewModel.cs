@@ -15,7 +15,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
     /// Reads and saves the maintenance message through the settings repository; edits stay in the
     /// view model until the save command runs.
     /// </summary>
-    public class GlobalMaintenanceMessageSettingsViewModel : SelratiaViewModel
+    public class GlobalMaintenanceMessageSettingsViewModel : ColibriViewModel
     {
         private readonly IColibriLogger logger;
         private readonly ISettingsRepository settingsRepository;
@@ -94,7 +94,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
             {
                 // Any failure, including during fetch, is reported to the user and logged; the
                 // returned task never faults.
-                ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.WpfFramework, nameof(TrySaveSettingsAsync));
+                ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.WpfFramework, nameof(TrySaveSettingsAsync));
             }
         }
 
@@ -107,7 +107,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.WpfFramework, nameof(TryReadSettingsFromConfigurationAsync));
+                ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.WpfFramework, nameof(TryReadSettingsFromConfigurationAsync));
             }
         }
 
@@ -115,7 +115,7 @@ namespace Selratia.Ui.Settings.DatabaseSettings.ViewModels
         {
             await settingsRepository.SaveGlobalMaintenanceMessageSettingsAsync(settings, RamphastosCancellationToken).ConfigureAwait(false);
             // The success toast is shown only after the save completed without throwing.
-            CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.INFORMATION, ToastModel.ToastrTypeEnum.Success);
+            CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.INFORMATION, ToastModel.ToastrTypeEnum.Success, ToastModel.ToastrMessageTypeEnum.ToastSuccess);
         }
     }
 }

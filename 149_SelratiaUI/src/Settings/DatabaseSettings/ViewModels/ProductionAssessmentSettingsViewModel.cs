@@ -40,7 +40,7 @@ public class ProductionAssessmentSettingsViewModel : ColibriViewModel
     private readonly SelectCollectionUiService selectCollectionUiService;
     private readonly CorrectionWorkflowSettingsSaveLoadService correctionWorkflowSettingsSaveLoadService;
     private readonly SemaphoreSlim loadingSemaphoreSlim = new(LoadingSemaphoreCount, LoadingSemaphoreCount);
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new();
     private const int LoadingSemaphoreCount = 1;
     private string productionAssessmentUrl;
     private string productionAssessmentApiKey;

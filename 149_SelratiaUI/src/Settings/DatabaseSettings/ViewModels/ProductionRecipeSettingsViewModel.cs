@@ -36,7 +36,7 @@ public class ProductionRecipeSettingsViewModel : ColibriViewModel
     /// is in progress.
     /// </summary>
     private readonly SemaphoreSlim loadingSemaphoreSlim = new SemaphoreSlim(LoadingSemaphoreCount, LoadingSemaphoreCount);
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
     #endregion
 
     #region Constructors
@@ -271,7 +271,7 @@ public class ProductionRecipeSettingsViewModel : ColibriViewModel
         await settingsRepository.SaveProductionRecipeSettingsAsync(settings, RamphastosCancellationToken)
             .ConfigureAwait(false);
         // The success toast appears only after the repository save has finished without throwing.
-        CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.INFORMATION);
+        CreateToastr(LiteralsResx.SuccessfullySaved, LiteralsResx.INFORMATION, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastSuccess);
     }
 
     #endregion

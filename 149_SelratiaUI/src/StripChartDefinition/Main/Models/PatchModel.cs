@@ -143,14 +143,14 @@ public class PatchModel : NotifyingObject, IPatchModel, IChartItemModel
             }
             else if (PatchType.SolidSpotColor == value)
             {
-                jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.SpotColorPatchFullTone;
+                jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.SpotColor;
                 // A solid spot patch carries no breakdown level, so any level left over from a
                 // tone value type is cleared.
                 jobMeasurementMetaDataCmykPrint.BreakdownLevel = null;
             }
             else if (PatchType.ToneValueSpotColor == value)
             {
-                jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.SpotColorPatchFullTone;
+                jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.SpotColor;
             }
             else if (PatchType.Secondary == value)
             {
@@ -174,7 +174,7 @@ public class PatchModel : NotifyingObject, IPatchModel, IChartItemModel
             }
             else
             {
-                jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.Unrecognized;
+                jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.Undefined;
             }
 
             // These notifications fire before the field changes, so listeners that react to them
@@ -476,10 +476,10 @@ public class PatchModel : NotifyingObject, IPatchModel, IChartItemModel
         // Classification back or raises change notifications; an unknown classification throws.
         patchType = jobMeasurementMetaDataCmykPrint.Classification switch
         {
-            PrintMeasurementClassification.Unrecognized => PatchType.Undefined,
+            PrintMeasurementClassification.Undefined => PatchType.Undefined,
             PrintMeasurementClassification.StandardPatchFullTone => jobMeasurementMetaDataCmykPrint.IsFullTone() ? PatchType.SolidProcessColor : PatchType.ToneValueProcessColor,
             PrintMeasurementClassification.Secondary => PatchType.Secondary,
-            PrintMeasurementClassification.SpotColorPatchFullTone => jobMeasurementMetaDataCmykPrint.IsFullToneSpotColor() ? PatchType.SolidSpotColor : PatchType.ToneValueSpotColor,
+            PrintMeasurementClassification.SpotColor => jobMeasurementMetaDataCmykPrint.IsFullToneSpotColor() ? PatchType.SolidSpotColor : PatchType.ToneValueSpotColor,
             PrintMeasurementClassification.Substrate => PatchType.Substrate,
             PrintMeasurementClassification.Tertiary => PatchType.Tertiary,
             PrintMeasurementClassification.GrayBalance => jobMeasurementMetaDataCmykPrint.IsGrayBalanceK() ? PatchType.GrayBalanceK : PatchType.GrayBalanceCmy,

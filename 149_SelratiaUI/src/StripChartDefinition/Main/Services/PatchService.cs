@@ -44,7 +44,7 @@ public static class PatchService
         // and lambda-max data.
         if ( patchType == PatchType.SolidProcessColor )
         {
-            jobMeasurementMetaData.Classification = PrintMeasurementClassification.ProcessColor;
+            jobMeasurementMetaData.Classification = PrintMeasurementClassification.Process;
             jobMeasurementMetaData.BreakdownLevel         = null;
             jobMeasurementMetaData.NominalTvi             = null;
             jobMeasurementMetaData.NominalSctv            = null;
@@ -56,7 +56,7 @@ public static class PatchService
         // dot-gain nominal.
         if ( patchType == PatchType.ToneValueProcessColor )
         {
-            jobMeasurementMetaData.Classification = PrintMeasurementClassification.ProcessColor;
+            jobMeasurementMetaData.Classification = PrintMeasurementClassification.Process;
             jobMeasurementMetaData.BreakdownLevel         = null;
             jobMeasurementMetaData.NominalSctv            = null;
             jobMeasurementMetaData.ManualDensityLambdaMax = null;

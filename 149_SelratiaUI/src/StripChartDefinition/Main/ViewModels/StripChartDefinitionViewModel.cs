@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Selratia.Domain;
+using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
@@ -53,6 +54,9 @@ using Selratia.Ui.StripChartDefinition.ToneValueSelection.Models;
 using Selratia.Ui.StripChartDefinition.ToneValueSelection.ViewModels;
 using Newtonsoft.Json;
 using ObriLin.Core.Files;
+using Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
+using static Selratia.Domain.Constants.ToastModel;
+using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 
 namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
 {
@@ -81,7 +85,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
         private readonly CgatsImportDefinitionViewModel cgatsImportDefinitionViewModel;
         private readonly IDataBrowserBizService dataBrowserBizService;
         private readonly List<PatchModel> currentPatchGroup = new List<PatchModel>();
-        private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+        private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
         private CancellationToken CancellationToken => colibriCancellationTokenSource.CancellationTokenSource.Token;
 
         private JobType jobType;
@@ -271,7 +275,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
             AccordionViewModel.UpdateAttributeSettings(jobAttributeSettings);
         }
 
-        public void UpdateVisibility(JobVisibility.JobVisibilitySettings jobVisibilitySettings)
+        public void UpdateVisibility(JobVisibilitySettings jobVisibilitySettings)
         {
             accordionViewModel.UpdateVisibility(jobVisibilitySettings);
         }
@@ -449,7 +453,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
             Func<IReadOnlyCollection<JobCondition>> newGetConditionsDelegate,
             JobTarget aJobTarget,
             JobType newJobType, bool newIsTemplate,
-            JobAttributeSettings jobAttributeSettings, JobVisibility.JobVisibilitySettings jobVisibilitySettings)
+            JobAttributeSettings jobAttributeSettings, JobVisibilitySettings jobVisibilitySettings)
         {
             Check.ArgumentNullCheck(aJobLimitTemplate, nameof(aJobLimitTemplate), nameof(OnEnter));
             Check.ArgumentNullCheck(aJobTarget, nameof(aJobTarget), nameof(OnEnter));
@@ -629,7 +633,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
                     // overprints, ramps, calibration and GDI patches never refer to a full tone.
                     switch (metaData.Classification)
                     {
-                        case PrintMeasurementClassification.Spot:
+                        case PrintMeasurementClassification.SpotColor:
                             if (metaData.IsFullToneSpotColor())
                             {
                                 metaData.FulltoneId = -1;
@@ -1038,7 +1042,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
             {
                 selectionModels.Add(
                     new SelectionModel(abstractSample.Oid, abstractSample.Name + "(" + abstractSample.SampleTypeTypeSafe.DisplayName + ")",
-                        abstractSample.ColorPreview));
+                        abstractSample.ColorPreview, false));
             }
 
             return selectionModels;
@@ -1084,7 +1088,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
                 await libraryUiService.ShortSleepForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
                 await libraryUiService.SelectMultipleSamplesFromModalLibraryAsync(
                     this,
-                    (_, e) => OnImportFromDatabaseSelectionAsync(e), cancellationToken: CancellationToken).ConfigureAwait(false);
+                    (_, e) => OnImportFromDatabaseSelectionAsync(e), false, null, cancellationToken: CancellationToken).ConfigureAwait(false);
             }
             catch (UserFriendlyException ufe)
             {
@@ -1150,13 +1154,13 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
         {
             var models = new List<SelectionModel>
             {
-                new SelectionModel(standard.Oid, standard.Name + " (100%)", standard.ColorPreview)
+                new SelectionModel(standard.Oid, standard.Name + " (100%)", standard.ColorPreview, false)
             };
 
             foreach (var breakdown in standard.Breakdowns.OrderByDescending(t => t.BreakdownLevel))
             {
                 models.Add(new SelectionModel(breakdown.Oid, breakdown.BreakdownLevel + "%",
-                    breakdown.ColorPreview));
+                    breakdown.ColorPreview, false));
             }
 
             return new ToneValueSelectionModel(standard.ColorPreview, models);
@@ -2127,7 +2131,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
 
         private void DisplayToastrWarningMessage(string message)
         {
-            DisplayToastrMessage(message, ToastrMessageTypeEnum.Warning);
+            DisplayToastrMessage(message, ToastrMessageTypeEnum.ToastWarning);
         }
 
         private void DisplayToastrErrorMessage(string message, Exception exception = null)

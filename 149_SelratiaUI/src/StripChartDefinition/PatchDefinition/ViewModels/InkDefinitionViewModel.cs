@@ -10,7 +10,7 @@ namespace Selratia.Ui.StripChartDefinition.PatchDefinition.ViewModels
     /// Edits a patch's ink, CMYK composition and tone value, writing straight through to the patch
     /// model; it can be locked when the patch cannot be modified.
     /// </summary>
-    public class InkDefinitionViewModel : SelratiaViewModel
+    public class InkDefinitionViewModel : ColibriViewModel
     {
         private bool patchCannotBeModified;
         private bool noChangesAllowed;

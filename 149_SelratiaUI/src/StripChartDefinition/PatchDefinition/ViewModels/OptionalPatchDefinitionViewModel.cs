@@ -67,12 +67,12 @@ public class OptionalPatchDefinitionViewModel : ColibriViewModel
     /// No visibility settings, or no target settings, counts as Enabled, so the field then shows
     /// whenever the patch has a nominal TVI.
     /// </summary>
-    private GuiElementStateEnum NominalTviVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.NominalTvi ?? GuiElementStateEnum.Enabled;
+    private GuiElementStateEnum NominalTviVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.NominalTvi ?? GuiElementStateEnum.ENABLED;
     /// <summary>
     /// Any state other than Enabled hides the field here; unlike the buttons of the patch
     /// definition, there is no show-all override.
     /// </summary>
-    public bool DisplayNominalTvi => HasNominalTvi && NominalTviVisibility == GuiElementStateEnum.Enabled;
+    public bool DisplayNominalTvi => HasNominalTvi && NominalTviVisibility == GuiElementStateEnum.ENABLED;
     public double? NominalTvi
     {
         get => patchModel?.NominalTvi;
@@ -80,8 +80,8 @@ public class OptionalPatchDefinitionViewModel : ColibriViewModel
     }
 
     private bool HasNominalSctv => patchModel?.HasNominalSctv() ?? false;
-    private GuiElementStateEnum NominalSctvVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.NominalSctv ?? GuiElementStateEnum.Enabled;
-    public bool DisplayNominalSctv => HasNominalSctv && NominalSctvVisibility == GuiElementStateEnum.Enabled;
+    private GuiElementStateEnum NominalSctvVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.NominalSctv ?? GuiElementStateEnum.ENABLED;
+    public bool DisplayNominalSctv => HasNominalSctv && NominalSctvVisibility == GuiElementStateEnum.ENABLED;
     public double? NominalSctv
     {
         get => patchModel?.NominalSctv;

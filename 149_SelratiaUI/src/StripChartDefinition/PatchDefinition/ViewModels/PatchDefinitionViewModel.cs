@@ -91,7 +91,7 @@ public class PatchDefinitionViewModel : ColibriViewModel
     /// </summary>
     public void Update(IPatchModel newPatchModel)
     {
-        Check.ArgumentNullCheck(newPatchModel);
+        Check.ArgumentNullCheck(newPatchModel, nameof(newPatchModel));
         
         patchModel = newPatchModel;
         HasPatch = true;
@@ -374,26 +374,26 @@ public class PatchDefinitionViewModel : ColibriViewModel
     
     private bool ShowAllUiParts => jobVisibilitySettings?.ShowAllUiParts ?? false;
 
-    private GuiElementStateEnum MeasurementButtonVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.CmykPatchDefinitionMeasurementButton ?? GuiElementStateEnum.Enabled;
+    private GuiElementStateEnum MeasurementButtonVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.CmykPatchDefinitionMeasurementButton ?? GuiElementStateEnum.ENABLED;
     /// <summary>
     /// Buttons default to Enabled when no target settings exist. Visible and HiddenForTemplateStyle
     /// are computed separately, so a HiddenInTemplate button on a template is hidden and also
     /// flagged for template styling.
     /// </summary>
-    public bool MeasurementButtonVisible => MeasurementButtonVisibility == GuiElementStateEnum.Enabled || ShowAllUiParts;
-    public bool MeasurementButtonHiddenForTemplateStyle => isTemplate && MeasurementButtonVisibility == GuiElementStateEnum.HiddenInTemplate;
+    public bool MeasurementButtonVisible => MeasurementButtonVisibility == GuiElementStateEnum.ENABLED || ShowAllUiParts;
+    public bool MeasurementButtonHiddenForTemplateStyle => isTemplate && MeasurementButtonVisibility == GuiElementStateEnum.HIDDEN;
     
-    private GuiElementStateEnum CxfButtonVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.CmykPatchDefinitionCxFImportButton ?? GuiElementStateEnum.Enabled;
-    public bool CxfButtonVisible => CxfButtonVisibility == GuiElementStateEnum.Enabled || ShowAllUiParts;
-    public bool CxfButtonHiddenForTemplateStyle => isTemplate && CxfButtonVisibility == GuiElementStateEnum.HiddenInTemplate;
+    private GuiElementStateEnum CxfButtonVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.CmykPatchDefinitionCxFImportButton ?? GuiElementStateEnum.ENABLED;
+    public bool CxfButtonVisible => CxfButtonVisibility == GuiElementStateEnum.ENABLED || ShowAllUiParts;
+    public bool CxfButtonHiddenForTemplateStyle => isTemplate && CxfButtonVisibility == GuiElementStateEnum.HIDDEN;
 
-    private GuiElementStateEnum DatabaseButtonVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.CmykPatchDefinitionDatabaseImportButton ?? GuiElementStateEnum.Enabled;
-    public bool DataBaseButtonVisible => DatabaseButtonVisibility == GuiElementStateEnum.Enabled || ShowAllUiParts;
-    public bool DatabaseButtonHiddenForTemplateStyle => isTemplate && DatabaseButtonVisibility == GuiElementStateEnum.HiddenInTemplate;
+    private GuiElementStateEnum DatabaseButtonVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.CmykPatchDefinitionDatabaseImportButton ?? GuiElementStateEnum.ENABLED;
+    public bool DataBaseButtonVisible => DatabaseButtonVisibility == GuiElementStateEnum.ENABLED || ShowAllUiParts;
+    public bool DatabaseButtonHiddenForTemplateStyle => isTemplate && DatabaseButtonVisibility == GuiElementStateEnum.HIDDEN;
     
-    private GuiElementStateEnum CieLabButtonVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.CmykPatchDefinitionCieLabButton ?? GuiElementStateEnum.Enabled;
-    public bool CieLabButtonVisible => CieLabButtonVisibility == GuiElementStateEnum.Enabled || ShowAllUiParts;
-    public bool CieLabButtonHiddenForTemplateStyle => isTemplate && CieLabButtonVisibility == GuiElementStateEnum.HiddenInTemplate;
+    private GuiElementStateEnum CieLabButtonVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.CmykPatchDefinitionCieLabButton ?? GuiElementStateEnum.ENABLED;
+    public bool CieLabButtonVisible => CieLabButtonVisibility == GuiElementStateEnum.ENABLED || ShowAllUiParts;
+    public bool CieLabButtonHiddenForTemplateStyle => isTemplate && CieLabButtonVisibility == GuiElementStateEnum.HIDDEN;
     
     /// <summary>
     /// The child model is updated first, and then every button flag pair is re-notified, because

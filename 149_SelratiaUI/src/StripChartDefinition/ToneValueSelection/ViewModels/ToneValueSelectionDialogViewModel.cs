@@ -15,7 +15,7 @@ namespace Selratia.Ui.StripChartDefinition.ToneValueSelection.ViewModels
     /// back through the callback passed to Initialize.
     /// </summary>
     public class
-        ToneValueSelectionDialogViewModel : SelratiaViewModel, IClosableModalDialogViewModel
+        ToneValueSelectionDialogViewModel : ColibriViewModel, IClosableModalDialogViewModel
     {
         private string title;
         private Action<IReadOnlyCollection<Guid>, List<IPreviewElement>> okAction;

@@ -4,5 +4,11 @@ namespace Selratia.Ui.Utilities.ColorQualityLimitTemplate.App
 {
     public class ColorQualityLimitTemplateModule : RamphastosModule
     {
+        /// <summary>
+        /// The folder holds no views or view models of its own, so there is nothing to register.
+        /// </summary>
+        protected override void Configure()
+        {
+        }
     }
 }

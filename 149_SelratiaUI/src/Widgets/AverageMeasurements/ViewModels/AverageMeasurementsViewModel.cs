@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
+using static Selratia.Domain.Constants.ToastModel;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.Domain.DomainMethods.ColorQualityAggregate;
 using Selratia.Domain.Events;
@@ -223,7 +224,7 @@ namespace Selratia.Ui.Widgets.AverageMeasurements.ViewModels
 
                 var overWhiteMeasurementModel = InputMeasurementModel.CreateOverWhiteMeasurementModel(measurementNumber++);
                 
-                overWhiteMeasurementModel.AffectMeasure(overWhiteAndBlackModel.OverWhiteModel.Oid, overWhiteAndBlackModel.OverWhiteModel);
+                overWhiteMeasurementModel.AffectMeasure(overWhiteAndBlackModel.OverWhiteModel.Oid, overWhiteAndBlackModel.OverWhiteModel, jobMeasurement.ColorPreview);
                 measurementModelToJobMeasurement[overWhiteAndBlackModel.OverWhiteModel.Oid] = jobMeasurement.Oid;
                 
                 allMeasurementModels.Add(overWhiteMeasurementModel);
@@ -234,7 +235,7 @@ namespace Selratia.Ui.Widgets.AverageMeasurements.ViewModels
 
                 var overBlackMeasurementModel = InputMeasurementModel.CreateOverWhiteMeasurementModel(measurementNumber++);
                 
-                overBlackMeasurementModel.AffectMeasure(overWhiteAndBlackModel.OverBlackModel.Oid, overWhiteAndBlackModel.OverBlackModel);
+                overBlackMeasurementModel.AffectMeasure(overWhiteAndBlackModel.OverBlackModel.Oid, overWhiteAndBlackModel.OverBlackModel, string.Empty);
                 measurementModelToJobMeasurement[overWhiteAndBlackModel.OverBlackModel.Oid] = jobMeasurement.Oid;
                 
                 overBlackMeasurementModels.Add(overBlackMeasurementModel);
@@ -473,14 +474,14 @@ namespace Selratia.Ui.Widgets.AverageMeasurements.ViewModels
         }
         private void CreateToastrInfo(string message)
         {
-            CreateToastr(message, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Info);
+            CreateToastr(message, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastInfo);
         }
         
         private void CreateToastrError(string message)
         {
             // Passes Info as the toastr type with an Error message type, so errors show in the
             // info style marked as errors.
-            CreateToastr(message, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Info, ToastrMessageTypeEnum.Error);
+            CreateToastr(message, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastError);
         }
 
         public event Action? Close;

@@ -12,6 +12,7 @@ using Selratia.Localization.Abstractions;
 using Selratia.Produce.Cq.Entities.Constants;
 using Selratia.Ui.Widgets.EvaluationConditionSelection.ViewModels;
 using ObriLin.Core.Serialization;
+using Selratia.Domain.Events;
 
 namespace Selratia.Ui.Widgets.CieLab2DChart.ViewModels
 {

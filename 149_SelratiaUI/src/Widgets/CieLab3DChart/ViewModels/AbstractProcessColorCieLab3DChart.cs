@@ -56,7 +56,7 @@ namespace Selratia.Ui.Widgets.CieLab3DChart.ViewModels
             // one, or Delta00 when none is allowed.
             if (!AllCieLabChartDeltaTypes.Contains(CieLabChartDeltaType.FromEnumOrDefault(CieLab3DSettings.DeltaType)))
             {
-                CieLab3DSettings.DeltaType = AllCieLabChartDeltaTypes.FirstOrDefault()?.TypeEnum ?? CieLabChartDeltaTypeEnum.Delta00;
+                CieLab3DSettings.DeltaType = AllCieLabChartDeltaTypes.FirstOrDefault()?.TypeEnum ?? CieLabChartDeltaTypeEnum.DeltaE2000;
             }
 
             StandardCoordinates = DataSource.StandardCoordinates(CieLab3DSettings.ChartDeltaType, conditionOid);
@@ -176,7 +176,7 @@ namespace Selratia.Ui.Widgets.CieLab3DChart.ViewModels
 
             if (!AllCieLabChartDeltaTypes.Contains(CieLabChartDeltaType.FromEnumOrDefault(CieLab3DSettings.DeltaType)))
             {
-                CieLab3DSettings.DeltaType = AllCieLabChartDeltaTypes.FirstOrDefault()?.TypeEnum ?? CieLabChartDeltaTypeEnum.Delta00;
+                CieLab3DSettings.DeltaType = AllCieLabChartDeltaTypes.FirstOrDefault()?.TypeEnum ?? CieLabChartDeltaTypeEnum.DeltaE2000;
             }
             
             StandardCoordinates = DataSource.StandardCoordinates(processColorIndex, CieLab3DSettings.ChartDeltaType, conditionOid);

@@ -44,7 +44,7 @@ public class ColorQualitySummaryViewModel : DataContextWidgetViewModel<Guid, IHa
     /// Cancelled only through Dispose, so background loads started in Initialize end once the
     /// widget is disposed.
     /// </summary>
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new();
 
     #region members
     private readonly IColibriLogger logger;
@@ -217,7 +217,7 @@ public class ColorQualitySummaryViewModel : DataContextWidgetViewModel<Guid, IHa
             // Report views are always read-only, whatever the permission or template says.
             if (DataSource.IsReportView) return false;
             return colibriClaimsPrincipalProvider.ClaimsPrincipal.HasColibriPermission(Permission.ColorQualityChangeStateAllowed) &&
-                   JobStateVisibility == GuiElementStateEnum.Editable;
+                   JobStateVisibility == GuiElementStateEnum.ENABLED;
         }
     }
     /// <summary>
@@ -294,14 +294,14 @@ public class ColorQualitySummaryViewModel : DataContextWidgetViewModel<Guid, IHa
         get
         {
             if (DataSource.IsReportView) return false;
-            return JobMemoVisibility == GuiElementStateEnum.Editable;
+            return JobMemoVisibility == GuiElementStateEnum.ENABLED;
         }
     }
 
 
     public bool ShowMemo
     {
-        get => JobMemoVisibility == GuiElementStateEnum.Editable || JobMemoVisibility == GuiElementStateEnum.ReadOnly;
+        get => JobMemoVisibility == GuiElementStateEnum.ENABLED || JobMemoVisibility == GuiElementStateEnum.DISABLED;
     }
 
     /// <summary>
@@ -310,7 +310,7 @@ public class ColorQualitySummaryViewModel : DataContextWidgetViewModel<Guid, IHa
     /// </summary>
     private GuiElementStateEnum JobMemoVisibility =>
         ColorQuality.Settings.TemplateData?.JobVisibilitySettings?.JobVisibilityJobExecutionSettings?.JobMemoSummaryState ??
-        GuiElementStateEnum.ReadOnly;
+        GuiElementStateEnum.DISABLED;
 
     public bool HasCustomProperties
     {
@@ -419,11 +419,11 @@ public class ColorQualitySummaryViewModel : DataContextWidgetViewModel<Guid, IHa
         // Disabled and broken sequences are excluded here; only disabled ones are counted
         // separately below, so broken ones appear in neither number.
         NumberOfSequences = ColorQuality?.JobSequences.Count(js =>
-            js.Classification != JobSequenceClassification.Disabled &&
+            js.Classification != JobSequenceClassification.Ignored &&
             js.Classification != JobSequenceClassification.Broken) ?? 0;
         NumberOfTargetMeasurements = ColorQuality?.Target?.Measurements.Count ?? 0;
         NumberOfDisabledSequences = ColorQuality?.JobSequences.Count(js =>
-                                        js.Classification == JobSequenceClassification.Disabled) ?? 0;
+                                        js.Classification == JobSequenceClassification.Ignored) ?? 0;
         JobType = ColorQuality?.JobType ?? JobType.Undefined;
         TotalScore = ColorQuality?.CalculatedScore ?? 0;
         Passed = ColorQuality?.CalculatedPassed ?? false;
@@ -449,7 +449,7 @@ public class ColorQualitySummaryViewModel : DataContextWidgetViewModel<Guid, IHa
     private async Task UpdateCustomPropertiesAsync()
     {
         var editable = !DataSource.IsReportView &&
-                       (ColorQuality.Settings.TemplateData?.JobVisibilitySettings?.JobVisibilityJobExecutionSettings?.JobCustomPropertiesSummaryState ?? GuiElementStateEnum.ReadOnly) == GuiElementStateEnum.Editable;
+                       (ColorQuality.Settings.TemplateData?.JobVisibilitySettings?.JobVisibilityJobExecutionSettings?.JobCustomPropertiesSummaryState ?? GuiElementStateEnum.DISABLED) == GuiElementStateEnum.ENABLED;
         // The previous instance is disposed before a replacement is created, so reloading never
         // leaves two alive.
         CustomPropertiesViewModel?.Dispose();

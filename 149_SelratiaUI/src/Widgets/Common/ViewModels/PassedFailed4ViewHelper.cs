@@ -15,9 +15,9 @@ public class PassedFailed4ViewHelper
             passedVal switch
             {
                 PassedEnum.Inconclusive => "",
-                PassedEnum.F4Failed => "svg-icon x-icon",
-                PassedEnum.F4Warning => "svg-icon exclaim-icon",
-                PassedEnum.F4Passed => "svg-icon tick-icon",
+                PassedEnum.Failed => "svg-icon x-icon",
+                PassedEnum.Border => "svg-icon exclaim-icon",
+                PassedEnum.Passed => "svg-icon tick-icon",
                 _ => "",
             };
 
@@ -30,9 +30,9 @@ public class PassedFailed4ViewHelper
             passedVal switch
             {
                 PassedEnum.Inconclusive => "#000000",
-                PassedEnum.F4Failed => "#aa0000",
-                PassedEnum.F4Warning => "#ffcc00",
-                PassedEnum.F4Passed => "#00cc00",
+                PassedEnum.Failed => "#aa0000",
+                PassedEnum.Border => "#ffcc00",
+                PassedEnum.Passed => "#00cc00",
                 _ => "",
             };
 }

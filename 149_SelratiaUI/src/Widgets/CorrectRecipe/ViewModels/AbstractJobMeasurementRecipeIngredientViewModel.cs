@@ -15,6 +15,7 @@ using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
+using Selratia.Domain.RepositoryExtensions;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Collections;
 using Selratia.Framework.DependencyInjection;
@@ -162,7 +163,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
 
         private void CreateWarningToastrInternal(string message)
         {
-            CreateToastr(message, whiteLabelService.ModuleName(ColibriModuleEnum.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Text);
+            CreateToastr(message, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Warning, ToastrMessageTypeEnum.Text);
         }
         
         #endregion

@@ -87,7 +87,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
         private readonly IIngredientCombiListRepository ingredientCombiListRepository;
         private readonly ISumLimitsFactory sumLimitsFactory;
         private readonly SemaphoreSlimExtended loadingSemaphoreSlim = new SemaphoreSlimExtended();
-        private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+        private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
         private Ingredient_UserGroup_Price[] ingredientUserGroupPricesAndConcentrationFactors;
 
         // properties
@@ -387,7 +387,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 var reportId =
                     colorQuality.Target?.GetById(lastSampleMeasurementId)
                         ?.MeasurementRecipe?.ColormatchTemplateOid ??
-                    ReportTemplate.DefaultRecipeReportTemplateOid;
+                    DEFAULT_ITEMS.DEFAULT_COLORMATCH_TEMPLATE_OID;
                 MemoryStream reportMemoryStream =
                     (MemoryStream)reportService.CreateReport(reportData, reportId);
                 if (reportData.LastRecipeSequenceData == null)
@@ -829,7 +829,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 PredictionBeforeManualEdit = DataSource.LastPredictedMeasurement == null
                     ? null
                     : jobMeasurementFactory.Create(DataSource.LastPredictedMeasurement, DataSource.DefaultCondition,
-                        DataSource.JobConditions);
+                        DataSource.JobConditions, null);
 
                 ColorQualityWizardRecipeSettings cqWzSettings = DataSource.Settings.TemplateData.ColorQualityWizardRecipeSettings;
 
@@ -936,7 +936,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 */
                 JobMeasurement editedPhysicalTransient =
                     jobMeasurementFactory.Create(currentPhysicalTransient, DataSource.DefaultCondition,
-                        DataSource.JobConditions);
+                        DataSource.JobConditions, null);
 
                 // The cloned recipe must be emptied before the edited ingredients are added.
                 // Otherwise the old and new ingredients would both end up in the recipe.
@@ -1025,7 +1025,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
 
                     JobMeasurement editedPredictionTransient = jobMeasurementFactory.Create(predictionTransient,
                         DataSource.DefaultCondition,
-                        DataSource.JobConditions);
+                        DataSource.JobConditions, null);
 
                     var sequence = predictionTransient.JobSequence;
                     sequence.Measurements.DeleteItem(predictionTransient);
@@ -1100,7 +1100,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 {
                     prediction = jobMeasurementFactory.Create(DataSource.LastSampleMeasurement,
                         DataSource.DefaultCondition,
-                        DataSource.JobConditions, MeasurementClassification.Synthetic);
+                        DataSource.JobConditions, MeasurementClassification.Predicted);
                 }
 
                 var measurementRecipe = EditPredictionRecipeViewModel.GetEditedObject();
@@ -1213,7 +1213,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
 
                     JobMeasurement measurementTransient = jobMeasurementFactory.Create(DataSource.LastSampleMeasurement,
                         DataSource.DefaultCondition,
-                        DataSource.JobConditions, MeasurementClassification.Synthetic);
+                        DataSource.JobConditions, MeasurementClassification.Predicted);
 
                     // With no exclude list on the sample, an empty combi list is passed.
                     // GetByFilter may also yield null through FirstOrDefault.
@@ -1381,7 +1381,8 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
             List<JobMeasurement> measurementRecipePredictedJobMeasurement = jobMeasurementFactory.CreateFromClassicSample(
                 im.Recipe.PredictedSample.ToCQSample<CQSample>(), jobConditionFactory.CreateWildcard(
                     DataSource.DefaultCondition.StdIlluminant,
-                    DataSource.DefaultCondition.StdObserver
+                    DataSource.DefaultCondition.StdObserver,
+                    new List<JobLimit>()
                 ),
                 DataSource.JobType.TypeEnum);
             List<JobMeasurement> filterDefaultMeasurements = new List<JobMeasurement>();
@@ -1441,7 +1442,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 CreateJobMeasurementRecipeFromIntermediateResult(im, measurementRecipe);
             measurementRecipePredictedJobMeasurementFirstOrDefault.SetJobMeasurementRecipe(
                 currentPredictedJobMeasurementRecipe);
-            measurementRecipePredictedJobMeasurementFirstOrDefault.Classification = MeasurementClassification.Synthetic;
+            measurementRecipePredictedJobMeasurementFirstOrDefault.Classification = MeasurementClassification.Predicted;
             // The target's Id ties the prediction to its target so that ReplaceCurrentPrediction
             // can find it.
             measurementRecipePredictedJobMeasurementFirstOrDefault.Id = DataSource.TargetMeasurement.Id;
@@ -1605,7 +1606,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 message,
                 whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                 ToastrTypeEnum.TaskDone,
-                ToastrMessageTypeEnum.Success);
+                ToastrMessageTypeEnum.ToastSuccess);
         }
 
         private void CreateWarningToastrInternal(string message)
@@ -1614,7 +1615,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 message,
                 whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                 ToastrTypeEnum.TaskDone,
-                ToastrMessageTypeEnum.Warning);
+                ToastrMessageTypeEnum.ToastWarning);
         }
 
         private void CreateInfoToastrInternal(string message)
@@ -1623,7 +1624,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 message,
                 whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                 ToastrTypeEnum.TaskDone,
-                ToastrMessageTypeEnum.Info);
+                ToastrMessageTypeEnum.ToastInfo);
         }
 
         private void CreateErrorToastrInternal(string message)
@@ -1632,7 +1633,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 message,
                 whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                 ToastrTypeEnum.TaskDone,
-                ToastrMessageTypeEnum.Error);
+                ToastrMessageTypeEnum.ToastError);
         }
 
         private async Task CorrectionSuggestionSelectedAsync()

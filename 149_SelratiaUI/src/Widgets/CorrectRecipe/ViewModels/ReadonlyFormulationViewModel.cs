@@ -20,7 +20,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
     /// Read-only view of one recipe in one of three grids. At most one of the Show flags is true
     /// after a load. All three grids share the same row collection.
     /// </summary>
-    public class ReadonlyFormulationViewModel : SelratiaViewModel
+    public class ReadonlyFormulationViewModel : ColibriViewModel
     {
         private readonly IColibriLoggerSingleton logger;
 
@@ -195,7 +195,7 @@ namespace Selratia.Ui.Widgets.CorrectRecipe.ViewModels
                 {
                     return;
                 }
-                else if (newJobMeasurementRecipePredicted.FormulationParameters?.BatchCalculationMode == Produce.Cq.Entities.Common.Enums.CQBatchCorrectionModeEnum.NoBatchCorrectionMode)
+                else if (newJobMeasurementRecipePredicted.FormulationParameters?.BatchCalculationMode == Produce.Cq.Entities.Common.Enums.CQBatchCorrectionModeEnum.NoBatchCorrection)
                 {
                     ShowNoBatchCorrection = true;
                     await RefreshGridAfterVisibleAsync(RecipeIngredientNoBatchCorrectionGridViewModel);

@@ -930,7 +930,8 @@ public class EditRecipeViewModel : ColibriViewModel
             .SolveColorantSetConflicts(
                 combiParamIngredientFactory,
                 combiParamIngredientGroupFactory,
-                colorantSetForRecipe
+                colorantSetForRecipe,
+                Array.Empty<Ingredient_UserGroup_Price>()
             );
 
         if(combinatoricsParametersResult is { Item2: true })
@@ -948,7 +949,8 @@ public class EditRecipeViewModel : ColibriViewModel
             .SolveColorantSetConflicts(
                 combiParamIngredientFactory,
                 combiParamIngredientGroupFactory,
-                colorantSetForRecipe
+                colorantSetForRecipe,
+                Array.Empty<Ingredient_UserGroup_Price>()
             );
 
         if(combinatoricsParametersResultPhysical is { Item2: true })
@@ -966,7 +968,8 @@ public class EditRecipeViewModel : ColibriViewModel
             .SolveColorantSetConflicts(
                 combiParamIngredientFactory,
                 combiParamIngredientGroupFactory,
-                colorantSetForRecipe
+                colorantSetForRecipe,
+                Array.Empty<Ingredient_UserGroup_Price>()
             );
 
         if(combinatoricsParametersResultLastPhysical is { Item2: true })
@@ -1970,9 +1973,9 @@ public class EditRecipeViewModel : ColibriViewModel
                     thicknessDefinition?.Id ?? "",
                     thicknessDefinition?.Name ?? "",
                     thicknessDefinition?.Info ?? "",
-                    thicknessDefinition?.UnitEnum?.ToCQTHICKNESS_UNITEnum() ?? ThicknessUnit.Default().UnitEnum.ToCQTHICKNESS_UNITEnum(),
+                    thicknessDefinition?.UnitEnum.ToCQTHICKNESS_UNITEnum() ?? ThicknessUnit.Default().UnitEnum.ToCQTHICKNESS_UNITEnum(),
                     thicknessDefinition?.PrintProcessEnum.ToCQPrintProcessEnum() ?? PrintProcess.Default().Enum.ToCQPrintProcessEnum(),
-                    thicknessDefinition?.ModeEnum?.ToCQThicknessDefinitionModeEnum() ?? ThicknessDefinitionModeEnum.Automatic.ToCQThicknessDefinitionModeEnum(),
+                    thicknessDefinition?.ModeEnum.ToCQThicknessDefinitionModeEnum() ?? ThicknessDefinitionModeEnum.Automatic.ToCQThicknessDefinitionModeEnum(),
                     thicknessDefinition?.ColorantSetOid ?? Guid.Empty,
                     thicknessDefinition?.RelativeThickness ?? 1d
                 );

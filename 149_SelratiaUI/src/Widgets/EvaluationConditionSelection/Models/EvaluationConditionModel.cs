@@ -29,13 +29,13 @@ public class EvaluationConditionModel : IEvaluationCondition, ISpecularCondition
     /// </summary>
     public void SetWildcardEvaluation()
     {
-        this.StdIlluminantEnum = StdIlluminantEnum.All;
-        this.StdObserverEnum = StdObserverEnum.All;
-        this.SpectrumFormatEnum = ColorQualitySpectrumFormat.SpectrumFormatEnum.All;
+        this.StdIlluminantEnum = StdIlluminantEnum.Wildcard;
+        this.StdObserverEnum = StdObserverEnum.Wildcard;
+        this.SpectrumFormatEnum = ColorQualitySpectrumFormat.SpectrumFormatEnum.Wildcard;
         // Adjustment mode is cleared to null because this code never assigns it an All value.
         this.SpectrumAdjustmentModeEnum = null;
         // Specular type is not nullable, so it takes All rather than null.
-        this.SpecularTypeEnum = ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.All;
+        this.SpecularTypeEnum = ColorQualitySpecularGeometryType.ColorQualitySpecularTypeEnum.Na;
         this.SubtractGlossStd = null;
         this.GlossSubtractionStd = null;
         this.SubtractGlossSample = null;

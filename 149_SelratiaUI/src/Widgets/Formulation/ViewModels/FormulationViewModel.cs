@@ -23,7 +23,7 @@ namespace Selratia.Ui.Widgets.Formulation.ViewModels
 	/// and, once SetData has supplied the parameter objects, writes straight through to
 	/// FormulationParameters or CalculationParameters; before that only the local field changes.
 	/// </summary>
-	public class FormulationViewModel : SelratiaViewModel
+	public class FormulationViewModel : ColibriViewModel
 	{
 		private readonly IColibriLoggerSingleton logger;
 		private readonly IViscosityService viscosityService;
@@ -257,12 +257,12 @@ namespace Selratia.Ui.Widgets.Formulation.ViewModels
 		/// <summary>
 		/// For consistency with web-app since there the enum can be used directly
 		/// </summary>
-		public BATCH_ADDITION_TYPE BatchAdditionTypeLimitPercent => BATCH_ADDITION_TYPE.BATCH_ADDITION_TYPE_LIMIT_PERCENT;
+		public BATCH_ADDITION_TYPE BatchAdditionTypeLimitPercent => BATCH_ADDITION_TYPE.LIMIT_PERCENT;
 
 		/// <summary>
 		/// For consistency with web-app since there the enum can be used directly
 		/// </summary>
-		public BATCH_ADDITION_TYPE BatchAdditionTypeLimitDeltaE => BATCH_ADDITION_TYPE.BATCH_ADDITION_TYPE_LIMIT_DELTA_E;
+		public BATCH_ADDITION_TYPE BatchAdditionTypeLimitDeltaE => BATCH_ADDITION_TYPE.LIMIT_DELTA_E;
 
 		public bool AllowAdditionalPigmentInCorrection
 		{
@@ -696,7 +696,7 @@ namespace Selratia.Ui.Widgets.Formulation.ViewModels
 			catch (Exception e)
 			{
 				logger.Error(e);
-				RamphastosMessageBox.Show(LiteralsResx.ERROR, "", ObriLin.Core.MessageBox.MessageBoxButtons.OK, null);
+				RamphastosMessageBox.Show(LiteralsResx.ERROR, "", ObriLin.Core.MessageBox.MessageBoxButtons.Ok, null);
 			}
 		}
 
@@ -712,7 +712,7 @@ namespace Selratia.Ui.Widgets.Formulation.ViewModels
 			ViscosityInUserUnits = 60;
 			UseThicknessDefinition = false;
 			InkFilmThickness = 1;
-			BatchCorrectionModeEnum = BatchCorrectionMode.NONE;
+			BatchCorrectionModeEnum = BatchCorrectionMode.NoBatchCorrection;
 			AllowAdditionalPigmentInCorrection = false;
 			BatchCorrAllowLeftovers = true;
 			FormulationTypeEnum = default;
@@ -748,9 +748,9 @@ namespace Selratia.Ui.Widgets.Formulation.ViewModels
 		private void ProgressInfoHandler(ProgressInformation progressInformation)
 		{
 			if (progressInformation.InfoType == ProgressInfoType.Warning)
-				CreateToastr(progressInformation.LogEntry, progressInformation.Status, ToastModel.ToastrTypeEnum.Info, ToastModel.ToastrMessageTypeEnum.Warning, null);
+				CreateToastr(progressInformation.LogEntry, progressInformation.Status, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastWarning, null);
 			if (progressInformation.InfoType == ProgressInfoType.Error)
-				CreateToastr(progressInformation.LogEntry, progressInformation.Status, ToastModel.ToastrTypeEnum.Info, ToastModel.ToastrMessageTypeEnum.Error, null);
+				CreateToastr(progressInformation.LogEntry, progressInformation.Status, ToastModel.ToastrTypeEnum.Information, ToastModel.ToastrMessageTypeEnum.ToastError, null);
 		}
 	}
 }

@@ -53,7 +53,7 @@ public abstract class AbstractColorQualityFilteredBaseGridWidgetViewModel : Abst
   public RamphastosVoidCommand UpdateContextMenuCommand => updateContextMenuCommand ?? CreateCommand(ref updateContextMenuCommand, delegate
   {
     InitContextMenu();
-    base.JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuItems);
+    ((dynamic)base.JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuItems);
   }, "UpdateContextMenuCommand");
 
   public RamphastosCommand ExecuteContextMenuCommand => executeContextMenuCommand ?? CreateCommand<string>(ref executeContextMenuCommand, delegate(string itemId)

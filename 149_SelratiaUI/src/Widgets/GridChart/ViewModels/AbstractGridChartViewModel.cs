@@ -287,6 +287,29 @@ public abstract partial class AbstractGridChartViewModel<TAttributeContext, TDat
         UpdateFromGridSettings(DataSource.JobType);
     }
 
+    /// <summary>
+    /// Adds the rows of one tuple to the collection context. With ShowTarget the target contexts
+    /// are rows of their own and come before the measurements, so the highlighted first row is the
+    /// target; otherwise the target values are shown as columns through the linked target context.
+    /// Only the measurement rows are kept as entities for the selection mapping.
+    /// </summary>
+    private void UpdateInternal(MeasurementsTargetTuple measurementsTargetTuple)
+    {
+        if (AttributeSelectionViewModel.AttributeSelectionSettings.ShowTarget)
+        {
+            foreach (var targetAttributeContext in measurementsTargetTuple.TargetAttributeContexts)
+            {
+                CollectionAttributeContext.AddContext(targetAttributeContext);
+            }
+        }
+
+        foreach (var entityWithAttributeContext in measurementsTargetTuple.EntitiesWithAttributeContexts)
+        {
+            entities.Add(entityWithAttributeContext);
+            CollectionAttributeContext.AddContext((AttributeContext)entityWithAttributeContext.AttributeContext);
+        }
+    }
+
     public event EntitiesSelectionUpdateEventHandler<IEntityWithNotifyingOid> EntitiesSelectionUpdateEvent;
 
     private void AttributeGridViewModelOnEntitiesSelectionUpdateEvent(

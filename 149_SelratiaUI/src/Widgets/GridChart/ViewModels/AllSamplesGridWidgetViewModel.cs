@@ -131,7 +131,7 @@ public class AllSamplesGridWidgetViewModel(IColibriLoggerSingleton log, Attribut
     public RamphastosVoidCommand UpdateContextMenuCommand => updateContextMenuCommand ?? CreateCommand(ref updateContextMenuCommand, () =>
     {
         this.InitContextMenu();
-        this.JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuItems);
+        ((dynamic)this.JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuItems);
     }, "UpdateContextMenuCommand");
 
     public RamphastosCommand ExecuteContextMenuCommand => executeContextMenuCommand ?? CreateCommand(ref executeContextMenuCommand, (string itemId) =>

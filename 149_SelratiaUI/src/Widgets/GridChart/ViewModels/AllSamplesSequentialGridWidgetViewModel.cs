@@ -175,7 +175,7 @@ public class AllSamplesSequentialGridWidgetViewModel
                                                              // script side, so the rendered items always match
                                                              // the current selection.
                                                              InitContextMenu();
-                                                             JavaScriptViewModel.renderContextMenuCallBackWithMenuItems(ContextMenuItems);
+                                                             ((dynamic)JavaScriptViewModel).renderContextMenuCallBackWithMenuItems(ContextMenuItems);
                                                          });
 
     /// <summary>

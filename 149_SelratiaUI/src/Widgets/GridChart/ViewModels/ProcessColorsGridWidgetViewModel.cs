@@ -87,7 +87,7 @@ public class ProcessColorsGridWidgetViewModel
     #region override overridables
 
     /// <inheritdoc/>
-    protected override PrintMeasurementClassification? PrintMeasurementClassificationFilter => PrintMeasurementClassification.ProcessColor;
+    protected override PrintMeasurementClassification? PrintMeasurementClassificationFilter => PrintMeasurementClassification.Process;
 
     /// <summary>
     /// Title

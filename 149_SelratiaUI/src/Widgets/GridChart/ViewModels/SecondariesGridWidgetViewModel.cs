@@ -29,7 +29,7 @@ public class SecondariesGridWidgetViewModel
     }
 
     /// <inheritdoc/>
-    protected override PrintMeasurementClassification? PrintMeasurementClassificationFilter => PrintMeasurementClassification.SecondaryColor;
+    protected override PrintMeasurementClassification? PrintMeasurementClassificationFilter => PrintMeasurementClassification.Secondary;
 
     #endregion
 

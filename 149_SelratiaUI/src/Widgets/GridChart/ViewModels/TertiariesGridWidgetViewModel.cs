@@ -28,7 +28,7 @@ public class TertiariesGridWidgetViewModel
     }
 
     /// <inheritdoc/>
-    protected override PrintMeasurementClassification? PrintMeasurementClassificationFilter => PrintMeasurementClassification.TertiaryColor;
+    protected override PrintMeasurementClassification? PrintMeasurementClassificationFilter => PrintMeasurementClassification.Tertiary;
 
     #endregion
 

@@ -77,27 +77,27 @@ public class FilterJobConditionViewModel : RamphastosViewModel
     /// </summary>
     public GuiElementStateEnum GeometryVisibility
     {
-        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.Geometry ?? GuiElementStateEnum.Hidden;
+        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.Geometry ?? GuiElementStateEnum.HIDDEN;
     }
 
     public GuiElementStateEnum MeasuringModeVisibility
     {
-        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.MeasuringMode ?? GuiElementStateEnum.Hidden;
+        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.MeasuringMode ?? GuiElementStateEnum.HIDDEN;
     }
 
     public GuiElementStateEnum ModelVisibility
     {
-        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.Model ?? GuiElementStateEnum.Hidden;
+        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.Model ?? GuiElementStateEnum.HIDDEN;
     }
 
     public GuiElementStateEnum SerialNumberVisibility
     {
-        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.SerialNumber ?? GuiElementStateEnum.Hidden;
+        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.SerialNumber ?? GuiElementStateEnum.HIDDEN;
     }
 
     public GuiElementStateEnum ApertureVisibility
     {
-        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.Aperture ?? GuiElementStateEnum.Hidden;
+        get => jobVisibilitySettings?.JobVisibilityConditionSettings?.Aperture ?? GuiElementStateEnum.HIDDEN;
     }
 
     /// <summary>
@@ -113,11 +113,11 @@ public class FilterJobConditionViewModel : RamphastosViewModel
     {
         // Content shows if the global switch is on or at least one field is not Hidden.
         ShowContent = ShowAllUiParts ||
-                      GeometryVisibility != GuiElementStateEnum.Hidden ||
-                      MeasuringModeVisibility != GuiElementStateEnum.Hidden ||
-                      ModelVisibility != GuiElementStateEnum.Hidden ||
-                      SerialNumberVisibility != GuiElementStateEnum.Hidden ||
-                      ApertureVisibility != GuiElementStateEnum.Hidden;
+                      GeometryVisibility != GuiElementStateEnum.HIDDEN ||
+                      MeasuringModeVisibility != GuiElementStateEnum.HIDDEN ||
+                      ModelVisibility != GuiElementStateEnum.HIDDEN ||
+                      SerialNumberVisibility != GuiElementStateEnum.HIDDEN ||
+                      ApertureVisibility != GuiElementStateEnum.HIDDEN;
 
         // Per-field changes are raised by hand, since these getters have no backing fields for
         // SetValue to track.

@@ -185,7 +185,7 @@ public class JobConditionViewModel : ColibriViewModel, IDisposable
                 // The enum is converted back to a format. If no format matches, NewDefaultMaxRange
                 // is stored instead.
                 jobCondition.SpectrumFormat = ColorQualitySpectrumFormat.GetSpectrumFormatByEnumOrDefault(
-                    this.SpectrumFormatEnum,
+                    (int)this.SpectrumFormatEnum,
                     ColorQualitySpectrumFormat.NewDefaultMaxRange);
             }
         }
@@ -206,6 +206,12 @@ public class JobConditionViewModel : ColibriViewModel, IDisposable
         get => this.settingsTitle;
         set => this.SetValue(ref this.settingsTitle, value, nameof(this.SettingsTitle));
     }
+
+    /// <summary>
+    /// The edited condition's display name; the setters that change what it is built from raise
+    /// its change.
+    /// </summary>
+    public string DisplayName => jobCondition.DisplayName;
 
     public bool IsGlobalSettingsContextActive => GlobalSettingsContext.GlobalSettingsContextActive;
 
@@ -504,43 +510,43 @@ public class JobConditionViewModel : ColibriViewModel, IDisposable
     public bool ShowAllUiParts => this.jobVisibilitySettings?.ShowAllUiParts ?? false;
 
     public GuiElementStateEnum GeometryVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.Geometry ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.Geometry ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum IlluminantObserverVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.IlluminantObserver ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.IlluminantObserver ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum SpectralRangeVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.SpectralRange ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.SpectralRange ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum AngleVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.Angle ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.Angle ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum GlossSubtractionStandardVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.GlossSubstractionStandard ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.GlossSubstractionStandard ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum GlossSubtractionSampleVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.GlossSubstractionSample ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.GlossSubstractionSample ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum InstrumentFactorVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.InstrumentFactor ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.InstrumentFactor ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum InstrumentOffsetVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.InstrumentOffset ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.InstrumentOffset ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum SmartmatchVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.Smartmatch ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.Smartmatch ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum SaundersonCorrectionVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.SaundersonCorrection ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.SaundersonCorrection ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum ConditionNameVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.ConditionName ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.ConditionName ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum DefaultConditionVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.DefaultCondition ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.DefaultCondition ?? GuiElementStateEnum.DISABLED;
 
     public GuiElementStateEnum AddRemoveConditionsVisibility =>
-        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.AddRemoveConditions ?? GuiElementStateEnum.Disabled;
+        this.jobVisibilitySettings?.JobVisibilityConditionSettings?.AddRemoveConditions ?? GuiElementStateEnum.DISABLED;
 
     public bool ShowUseSection
     {
@@ -560,37 +566,37 @@ public class JobConditionViewModel : ColibriViewModel, IDisposable
     /// settings say.
     /// </summary>
     public bool ShowGeometryVisibilitySection=>
-        ShowSciSceSelection && (ShowAllUiParts || GeometryVisibility != GuiElementStateEnum.Disabled);
+        ShowSciSceSelection && (ShowAllUiParts || GeometryVisibility != GuiElementStateEnum.DISABLED);
 
     public bool ShowIlluminantObserverSection =>
-        ShowAllUiParts || IlluminantObserverVisibility != GuiElementStateEnum.Disabled;
+        ShowAllUiParts || IlluminantObserverVisibility != GuiElementStateEnum.DISABLED;
 
     public bool ShowSpectralRangeSection =>
-        ShowAllUiParts || SpectralRangeVisibility != GuiElementStateEnum.Disabled;
+        ShowAllUiParts || SpectralRangeVisibility != GuiElementStateEnum.DISABLED;
 
     /// <summary>
     /// The angle section needs a multi-angle filter. A null filter condition hides it.
     /// </summary>
     public bool ShowAngleSection => FilterJobCondition?.IsMultiAngle == true &&
-                                    (ShowAllUiParts || AngleVisibility != GuiElementStateEnum.Disabled);
+                                    (ShowAllUiParts || AngleVisibility != GuiElementStateEnum.DISABLED);
 
     public bool ShowGlossSubtractionStandardSection =>
-        ShowAllUiParts || GlossSubtractionStandardVisibility != GuiElementStateEnum.Disabled;
+        ShowAllUiParts || GlossSubtractionStandardVisibility != GuiElementStateEnum.DISABLED;
 
     public bool ShowGlossSubtractionSampleSection =>
-        ShowAllUiParts || GlossSubtractionSampleVisibility != GuiElementStateEnum.Disabled;
+        ShowAllUiParts || GlossSubtractionSampleVisibility != GuiElementStateEnum.DISABLED;
 
     public bool ShowInstrumentFactorSection =>
-        ShowAllUiParts || InstrumentFactorVisibility != GuiElementStateEnum.Disabled;
+        ShowAllUiParts || InstrumentFactorVisibility != GuiElementStateEnum.DISABLED;
 
     public bool ShowInstrumentOffsetSection =>
-        ShowAllUiParts || InstrumentOffsetVisibility != GuiElementStateEnum.Disabled;
+        ShowAllUiParts || InstrumentOffsetVisibility != GuiElementStateEnum.DISABLED;
 
     public bool ShowSmartmatchSection =>
-        ShowAllUiParts || SmartmatchVisibility != GuiElementStateEnum.Disabled;
+        ShowAllUiParts || SmartmatchVisibility != GuiElementStateEnum.DISABLED;
 
     public bool ShowSaundersonCorrectionSection =>
-        ShowAllUiParts || SaundersonCorrectionVisibility != GuiElementStateEnum.Disabled;
+        ShowAllUiParts || SaundersonCorrectionVisibility != GuiElementStateEnum.DISABLED;
 
     /// <summary>
     /// New settings take effect only through this call. The Show* values are computed properties,

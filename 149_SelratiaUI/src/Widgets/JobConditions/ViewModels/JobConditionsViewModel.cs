@@ -248,10 +248,10 @@ namespace Selratia.Ui.Widgets.JobConditions.ViewModels
         {
             // A new condition uses the default illuminant/observer and a wildcard specular
             // geometry.
-            var jobCondition = jobConditionFactory.Create(
+            var jobCondition = jobConditionFactory.CreateWildcard(
                 defaultIlluminantObserver.Illuminant,
                 defaultIlluminantObserver.Observer,
-                SpecularGeometryType.Wildcard);
+                new List<JobLimit>());
             CurrentColorQuality.DeleteEvaluations();
             CurrentColorQuality.AddNewCondition(jobCondition);
             return jobCondition;
@@ -441,7 +441,7 @@ namespace Selratia.Ui.Widgets.JobConditions.ViewModels
         private JobVisibilitySettings CurrentJobVisibilitySettings { get; set; }
 
         public GuiElementStateEnum AddRemoveConditionsVisibility => CurrentJobVisibilitySettings?.JobVisibilityConditionSettings?.AddRemoveConditions
-                                                               ?? GuiElementStateEnum.Disabled;
+                                                               ?? GuiElementStateEnum.DISABLED;
 
         public void UpdateVisibility(JobVisibilitySettings newJobVisibilitySettings)
         {

@@ -4,8 +4,6 @@ using ObriLin.Core.Notification;
 
 namespace Selratia.Ui.Widgets.JobLimits.Models;
 
-public delegate void UpperLowerEventHandler(object sender, EventArgs e);
-
 /// <summary>
 /// Template row for one limit band; listeners learn of bound changes through registered actions and
 /// an event.

@@ -249,7 +249,7 @@ public class JobLimitViewModel : ColibriViewModel, IDisposable
 
         if (userState?.UiSettings != null)
         {
-            convertedTolValue = TemperatureUnits.Convert(toleranceValue, TemperatureUnitsEnum.CelsiusDegree, userState.UiSettings.TemperatureUnit);
+            convertedTolValue = TemperatureUnits.Convert(toleranceValue, TemperatureUnitsEnum.Celsius, userState.UiSettings.TemperatureUnit);
         }
 
         return convertedTolValue;
@@ -268,7 +268,7 @@ public class JobLimitViewModel : ColibriViewModel, IDisposable
         double convertedTolValue = toleranceValue;
         if (userState?.UiSettings != null)
         {
-            convertedTolValue = TemperatureUnits.Convert(toleranceValue, userState.UiSettings.TemperatureUnit, TemperatureUnitsEnum.CelsiusDegree);
+            convertedTolValue = TemperatureUnits.Convert(toleranceValue, userState.UiSettings.TemperatureUnit, TemperatureUnitsEnum.Celsius);
         }
 
         return convertedTolValue;
@@ -479,7 +479,7 @@ public class JobLimitViewModel : ColibriViewModel, IDisposable
     public bool HasParameters
     {
         // An empty model stands in when the attribute has no parameter configuration.
-        get { return ParametersViewModel != null && ParametersViewModel.GetType() != typeof(ColibriEmptyViewModel); }
+        get { return ParametersViewModel != null && ParametersViewModel.GetType() != typeof(SelratiaEmptyViewModel); }
     }
 
     private void InitializeParametersViewModel(AttributeType jobLimitAttributeType, JobAttributeSettings jobAttributeSettings)
@@ -488,14 +488,14 @@ public class JobLimitViewModel : ColibriViewModel, IDisposable
 
         if (jobAttributeConfiguration == null)
         {
-            ParametersViewModel = new ColibriEmptyViewModel();
+            ParametersViewModel = new SelratiaEmptyViewModel();
             return;
         }
 
         AttributeParametersEditorViewModel attributeParametersEditorViewModel =
             attributeParameterViewModelFactory.Create(jobAttributeConfiguration.Parameters.GetType(), jobAttributeConfiguration.Parameters);
         // Parameters are shown read only here.
-        attributeParametersEditorViewModel.AttributeParametersVisibility = GuiElementStateEnum.Read;
+        attributeParametersEditorViewModel.AttributeParametersVisibility = GuiElementStateEnum.DISABLED;
         
         ParametersViewModel = attributeParametersEditorViewModel;
     }
@@ -504,10 +504,10 @@ public class JobLimitViewModel : ColibriViewModel, IDisposable
     #region visibility
 
     public bool ShowAllUiParts => jobVisibilitySettings?.ShowAllUiParts ?? false;
-    public GuiElementStateEnum LimitActiveVisibility => jobVisibilitySettings?.JobVisibilityConditionSettings?.LimitActive ?? GuiElementStateEnum.Invisible;
-    public GuiElementStateEnum LimitRangeVisibility => jobVisibilitySettings?.JobVisibilityConditionSettings?.LimitRange ?? GuiElementStateEnum.Invisible;
-    public GuiElementStateEnum LimitPenaltyScoreVisibility => jobVisibilitySettings?.JobVisibilityConditionSettings?.LimitPenaltyScore ?? GuiElementStateEnum.Invisible;
-    public GuiElementStateEnum AttributeSelectionVisibility => jobVisibilitySettings?.JobVisibilityAttributeSettings?.AttributeSelectionEnum ?? GuiElementStateEnum.Invisible;
+    public GuiElementStateEnum LimitActiveVisibility => jobVisibilitySettings?.JobVisibilityConditionSettings?.LimitActive ?? GuiElementStateEnum.HIDDEN;
+    public GuiElementStateEnum LimitRangeVisibility => jobVisibilitySettings?.JobVisibilityConditionSettings?.LimitRange ?? GuiElementStateEnum.HIDDEN;
+    public GuiElementStateEnum LimitPenaltyScoreVisibility => jobVisibilitySettings?.JobVisibilityConditionSettings?.LimitPenaltyScore ?? GuiElementStateEnum.HIDDEN;
+    public GuiElementStateEnum AttributeSelectionVisibility => jobVisibilitySettings?.JobVisibilityAttributeSettings?.AttributeSelectionEnum ?? GuiElementStateEnum.HIDDEN;
 
     /// <summary>
     /// Replaces the settings and raises change notices so bound visibility states refresh; missing

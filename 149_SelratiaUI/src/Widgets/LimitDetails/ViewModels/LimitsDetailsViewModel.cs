@@ -20,7 +20,7 @@ namespace Selratia.Ui.Widgets.LimitDetails.ViewModels;
 /// Lists all limits for a job, filtered by the selected condition. It must be disposed to
 /// unsubscribe from the condition selector.
 /// </summary>
-public class LimitsDetailsViewModel : SelratiaViewModel, IDisposable
+public class LimitsDetailsViewModel : ColibriViewModel, IDisposable
 {
     private readonly IObjectFactory objectFactory;
     private ImprovedObservableCollection<SingleLimitDetailsViewModel> singleLimitDetailsViewModels;

@@ -14,7 +14,7 @@ namespace Selratia.Ui.Widgets.LimitDetails.ViewModels;
 /// Base view model for one limit entry. Derived types must call InitializeInternal before use,
 /// because the Oid properties dereference the model without a null check.
 /// </summary>
-public class SingleLimitDetailsViewModel : SelratiaViewModel
+public class SingleLimitDetailsViewModel : ColibriViewModel
 {
     private bool isSelected;
     private JobLimitViewModel jobLimitViewModel;

@@ -32,7 +32,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
     /// entry per reference target, all sharing the same index i. Targets count as filled only
     /// through the averaged-by-index dictionary.
     /// </summary>
-    public class AveragingMeasurementAssignmentViewModel : SelratiaViewModel,
+    public class AveragingMeasurementAssignmentViewModel : ColibriViewModel,
         IModalMeasurementsAssignedDialogViewModel, IModalDialogViewModel, IDisposable
     {
         // Services
@@ -204,7 +204,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
         /// </summary>
         public bool ShowTargetAssignment => TargetMeasurements?.Count > 1;
 
-        public override MeasurementReceivedHandler MeasurementReceived(ImprovedObservableCollection<SampleAggregate.AbstractSample> sampleList, SpectroPipelineSourceEnum spectroPipelineSourceEnum)
+        public override MeasurementReceivedHandler MeasurementReceived(ImprovedObservableCollection<Selratia.Domain.DbEntities.SampleAggregate.AbstractSample> sampleList, SpectroPipelineSourceEnum spectroPipelineSourceEnum)
         {
             // Only the first sample of the incoming list is converted. With no converter set the
             // result is null and is passed on as such.
@@ -430,11 +430,11 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
             catch (UserFriendlyException ex)
             {
                 logger.Debug(ex);
-                CreateToaster(ex.Reason, ToastrMessageTypeEnum.Error);
+                CreateToaster(ex.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception ex)
             {
-                ShowErrorAndLogDetails(logger, ex, SelratiaModule.SelratiaModuleEnum.ColorQuality, nameof(SelectTargetCommand));
+                ShowErrorAndLogDetails(logger, ex, ColibriModule.ColibriModuleEnum.ColorQuality, nameof(SelectTargetCommand));
             }
         }
 
@@ -479,7 +479,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
                 else
                 {
                     EditJobMeasurementViewModel editJobMeasurementViewModel = objectFactory.Create<EditJobMeasurementViewModel>();
-                    editJobMeasurementViewModel.Initialize(characteristics: averagedMeasurementEditableAttributesModels[i], isMeasurementNameMandatory: isMeasurementNameMandatory);
+                    editJobMeasurementViewModel.Initialize(averagedMeasurementEditableAttributesModels[i], isMeasurementNameMandatory);
                     editJobMeasurementViewModels.Add(editJobMeasurementViewModel);
                 }
             }
@@ -557,7 +557,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
 
         private void CreateToaster(string message, ToastrMessageTypeEnum messageType, Exception e = null)
         {
-            CreateToastr(message, whiteLabelService.ModuleName(SelratiaModule.ColorQuality), ToastrTypeEnum.Regular, messageType, e);
+            CreateToastr(message, whiteLabelService.ModuleName(ColibriModule.ColorQuality), ToastrTypeEnum.Regular, messageType, e);
         }
         #endregion
     }

@@ -572,7 +572,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
         }
 
         public RamphastosVoidCommand UnassignAllCommand => this.unassignAllCommand ??=
-        this.CreateCommand(() =>
+        this.CreateCommand(ref this.unassignAllCommand, () =>
         {
             try
             {
@@ -585,7 +585,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
         }, nameof(this.UnassignAllCommand));
 
         public RamphastosVoidCommand AssignAllCommand => this.assignAllCommand ??=
-            this.CreateCommand(() =>
+            this.CreateCommand(ref this.assignAllCommand, () =>
             {
                 try
                 {
@@ -598,7 +598,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
             }, nameof(this.AssignAllCommand));
 
         public RamphastosVoidCommand ForceAssignAllCommand => this.forceAssignAllCommand ??=
-            this.CreateCommand(() =>
+            this.CreateCommand(ref this.forceAssignAllCommand, () =>
             {
                 try
                 {
@@ -611,7 +611,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
             }, nameof(this.ForceAssignAllCommand));
 
         public RamphastosParameterCommand<SampleAssignmentModel> ItemMovedCommand => itemMovedCommand ??=
-            this.CreateCommand<SampleAssignmentModel>(sampleAssignmentModel =>
+            this.CreateCommand<SampleAssignmentModel>(ref this.itemMovedCommand, sampleAssignmentModel =>
                 {
                     try
                     {
@@ -633,7 +633,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
         protected abstract double GetDistance(IMeasurementObjectWithModel<T> target, IMeasurementObjectWithModel<T> sample);
 
         public RamphastosParameterCommand<Guid> UnassignMeasurementCommand => this.unassignMeasurementCommand ??=
-            this.CreateCommand<Guid>(
+            this.CreateValueCommand<Guid>(ref this.unassignMeasurementCommand,
             targetOid =>
             {
                 try
@@ -662,7 +662,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
             }, nameof(this.UnassignMeasurementCommand));
 
         public RamphastosParameterCommand<Guid> RemoveMeasurementCommand => this.removeMeasurementCommand ??=
-            this.CreateCommand<Guid>(sampleOid =>
+            this.CreateValueCommand<Guid>(ref this.removeMeasurementCommand, sampleOid =>
                 {
                     try
                     {
@@ -684,7 +684,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
                 }, nameof(this.RemoveMeasurementCommand));
 
         public RamphastosVoidCommand ApplyScanningModeSettingsCommand => this.applyScanningModeSettingsCommand ??=
-            this.CreateCommand(async () =>
+            this.CreateCommand(ref this.applyScanningModeSettingsCommand, async () =>
             {
                 try
                 {
@@ -704,7 +704,7 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
 
 
         public RamphastosParameterCommand<Guid> SelectTargetCommand => this.selectTargetCommand ??=
-            this.CreateCommand<Guid>(async oid =>
+            this.CreateValueCommand<Guid>(ref this.selectTargetCommand, async oid =>
             {
                 try
                 {

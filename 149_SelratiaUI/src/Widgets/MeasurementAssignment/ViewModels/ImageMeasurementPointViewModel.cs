@@ -4,7 +4,7 @@ using ObriLin.Core.Commands;
 
 namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels;
 
-public class ImageMeasurementPointViewModel:SelratiaViewModel
+public class ImageMeasurementPointViewModel:ColibriViewModel
 {
     List<ImageModel> imageModels = new();
     public List<ImageModel> ImageModels

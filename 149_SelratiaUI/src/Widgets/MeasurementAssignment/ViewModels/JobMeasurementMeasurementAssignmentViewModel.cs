@@ -36,8 +36,8 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
             IMeasurementObjectWithModel<JobMeasurement> sample
         )
         {
-            var illPos = SelratiaStatusPoco.DefaultStdIlluminant;
-            var obs = SelratiaStatusPoco.DefaultStdObserver;
+            var illPos = ColibriStatusPoco.DefaultStdIlluminant;
+            var obs = ColibriStatusPoco.DefaultStdObserver;
 
             var targetSpectra = target.GetModel().GetDataAs<AbstractJobMeasurementData>().GetSpectra();
             int nt = targetSpectra.Count;

@@ -11,6 +11,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Ui.Widgets.MeasurementAssignment.Models;
 using Selratia.Ui.Widgets.MeasurementsAveragingAssignment;
 using Selratia.Ui.Widgets.MeasurementsAveragingAssignment.Models;
+using MeasurementModel = Selratia.Ui.Widgets.MeasurementsAveragingAssignment.Models.MeasurementModel;
 using Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels;
 using Selratia.Ui.Widgets.MeasurementsComparison;
 using Selratia.Ui.Widgets.MeasurementsComparison.Models;
@@ -22,7 +23,7 @@ namespace Selratia.Ui.Widgets.MeasurementsAveraging.ViewModels;
 /// Coordinates slot assignment of readings and the comparison table, and raises
 /// MeasurementValuesHaveChanged after each recomputation.
 /// </summary>
-public class MeasurementsAveragingViewModel : SelratiaViewModel, IDisposable
+public class MeasurementsAveragingViewModel : ColibriViewModel, IDisposable
 {
     private readonly IColibriLogger logger;
     private readonly SingleMeasurementAssignmentViewModel singleMeasurementAssignmentViewModel;
@@ -331,7 +332,7 @@ public class MeasurementsAveragingViewModel : SelratiaViewModel, IDisposable
                 source.GetDefaultSpectrum(),
                 this.illuminantObserver.Illuminant,
                 this.illuminantObserver.Observer,
-                BandpassCorrectedState: source.FactsCondition.BandpassCorrectedState.ConvertToSpectrometer());
+                bandpassCorrected: source.FactsCondition.BandpassCorrectedState.ConvertToSpectrometer());
         }
 
         var averageOverBlackSpectrum = this.MeasurementsAveragingAssignmentViewModel.AverageOverBlackMeasurementModel?.Spectrum;
@@ -342,7 +343,7 @@ public class MeasurementsAveragingViewModel : SelratiaViewModel, IDisposable
             averageOverBlackSpectrum?.GetDefaultSpectrum(),
             out var effectiveColorCoordLabCh,
             colorCoordLabCh,
-            BandpassCorrectedState: this.MeasurementsAveragingAssignmentViewModel.AverageOverWhiteMeasurementModel?.Spectrum?.FactsCondition?.BandpassCorrectedState.ConvertToSpectrometer() ?? 
+            bandpassCorrectedState: this.MeasurementsAveragingAssignmentViewModel.AverageOverWhiteMeasurementModel?.Spectrum?.FactsCondition?.BandpassCorrectedState.ConvertToSpectrometer() ?? 
                                     default(BandpassCorrectedState));
 
         return (averagedMeasurementModel, effectiveColorCoordLabCh);

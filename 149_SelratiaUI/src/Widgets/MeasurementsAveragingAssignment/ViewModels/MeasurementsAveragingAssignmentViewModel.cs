@@ -24,7 +24,7 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
     /// Keeps over white and over black slots paired by index, along with their averages and
     /// optional targets. Call InitializeInternal before using any slot member.
     /// </summary>
-    public abstract class MeasurementsAveragingAssignmentViewModel : SelratiaViewModel
+    public abstract class MeasurementsAveragingAssignmentViewModel : ColibriViewModel
     {
         #region contructor
 
@@ -147,7 +147,7 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
                 {
                     if (isModalCall)
                     {
-                        CreateToaster(LiteralsResx.CannotOverwriteMeasurement, ToastrMessageTypeEnum.Error);
+                        CreateToaster(LiteralsResx.CannotOverwriteMeasurement, ToastrMessageTypeEnum.ToastError);
                     }
                     // The flag flips on every rejected overwrite, so the error toast appears on
                     // the first rejection, not on the second, appears again on the third, and so
@@ -390,11 +390,11 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
             catch (UserFriendlyException ufe)
             {
                 logger.Debug(ufe);
-                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.Error);
+                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.ColorQuality, "AddMeasurementSlotCommand");
+                ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.ColorQuality, "AddMeasurementSlotCommand");
             }
         }
 
@@ -469,11 +469,11 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
             catch (UserFriendlyException ufe)
             {
                 logger.Debug(ufe);
-                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.Error);
+                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.ColorQuality, "RemoveMeasurementSlotCommand");
+                ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.ColorQuality, "RemoveMeasurementSlotCommand");
             }
         }
 
@@ -515,11 +515,11 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
             catch (UserFriendlyException ufe)
             {
                 logger.Debug(ufe);
-                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.Error);
+                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.ColorQuality, "SelectOverWhiteMeasurementCommand");
+                ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.ColorQuality, "SelectOverWhiteMeasurementCommand");
             }
         }
 
@@ -533,11 +533,11 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
             catch (UserFriendlyException ufe)
             {
                 logger.Debug(ufe);
-                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.Error);
+                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.ColorQuality, "SelectOverBlackMeasurementCommand");
+                ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.ColorQuality, "SelectOverBlackMeasurementCommand");
             }
         }
         public void Select(Guid? oid)
@@ -724,11 +724,11 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
             catch (UserFriendlyException ufe)
             {
                 logger.Debug(ufe);
-                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.Error);
+                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.ColorQuality, "ResetOverBlackMeasureCommand");
+                ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.ColorQuality, "ResetOverBlackMeasureCommand");
             }
         }
 
@@ -754,11 +754,11 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
             catch (UserFriendlyException ufe)
             {
                 logger.Debug(ufe);
-                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.Error);
+                CreateToaster(ufe.Reason, ToastrMessageTypeEnum.ToastError);
             }
             catch (Exception e)
             {
-                ShowErrorAndLogDetails(logger, e, SelratiaModule.SelratiaModuleEnum.ColorQuality, "ResetOverWhiteMeasureCommand");
+                ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.ColorQuality, "ResetOverWhiteMeasureCommand");
             }
         }
 
@@ -769,7 +769,7 @@ namespace Selratia.Ui.Widgets.MeasurementsAveragingAssignment.ViewModels
         private void CreateToaster(string message, ToastrMessageTypeEnum messageType, Exception e = null)
         {
             CreateToastr(message,
-                whiteLabelService.ModuleName(SelratiaModule.ColorQuality),
+                whiteLabelService.ModuleName(ColibriModule.ColorQuality),
                 ToastrTypeEnum.Positionned,
                 messageType,
                 e);

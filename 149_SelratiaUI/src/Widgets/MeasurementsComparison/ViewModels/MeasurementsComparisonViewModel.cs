@@ -31,7 +31,7 @@ namespace Selratia.Ui.Widgets.MeasurementsComparison.ViewModels
 /// are raised as MeasurementsMustBeRemoved and MeasurementMustBeSelected for the owner to handle,
 /// and the owner is expected to call Update or UpdateSelection in response.
 /// </summary>
-public class MeasurementsComparisonViewModel : SelratiaViewModel, IDisposable
+public class MeasurementsComparisonViewModel : ColibriViewModel, IDisposable
 {
 	private readonly IColibriLogger logger;
 	private readonly MeasurementsComparisonGridOptionsProvider measurementsComparisonGridOptionsProvider;
@@ -206,7 +206,7 @@ public class MeasurementsComparisonViewModel : SelratiaViewModel, IDisposable
 					SequentialGuidCreator.NewGuid(),
 					model.Name + " " + LiteralsResx.OVER_WHITE,
 					model.OverWhiteSpectraData,
-					SpectrumFromSpectrumModelDataSource.SpectrumType.Averaged
+					SpectrumFromSpectrumModelDataSource.SpectrumType.Average
 				);
 			spectrumModels.Add(aModel);
 		}
@@ -222,7 +222,7 @@ public class MeasurementsComparisonViewModel : SelratiaViewModel, IDisposable
 					SequentialGuidCreator.NewGuid(),
 					model.Name + " " + LiteralsResx.OVER_BLACK,
 					model.OverBlackSpectraData,
-					SpectrumFromSpectrumModelDataSource.SpectrumType.Averaged
+					SpectrumFromSpectrumModelDataSource.SpectrumType.Average
 				);
 			spectrumModels.Add(aModel);
 		}
@@ -238,7 +238,7 @@ public class MeasurementsComparisonViewModel : SelratiaViewModel, IDisposable
 					model.OverWhiteOid,
 					LiteralsResx.OVER_WHITE + " " + model.Number,
 					model.OverWhiteSpectraData,
-					SpectrumFromSpectrumModelDataSource.SpectrumType.Single
+					SpectrumFromSpectrumModelDataSource.SpectrumType.Measurement
 				);
 			spectrumModels.Add(aModel);
 		}
@@ -254,7 +254,7 @@ public class MeasurementsComparisonViewModel : SelratiaViewModel, IDisposable
 					model.OverBlackOid,
 					LiteralsResx.OVER_BLACK + " " + model.Number,
 					model.OverBlackSpectraData,
-					SpectrumFromSpectrumModelDataSource.SpectrumType.Single
+					SpectrumFromSpectrumModelDataSource.SpectrumType.Measurement
 				);
 			spectrumModels.Add(aModel);
 		}

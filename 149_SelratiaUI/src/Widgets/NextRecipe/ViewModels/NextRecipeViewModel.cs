@@ -109,7 +109,7 @@ public class NextRecipeViewModel : DataContextWidgetViewModel<Guid, IHasColorime
 
         // Falls back to 100 when no formulation parameters exist, so amounts come out as
         // percentages.
-        double originalAmount = recipe.FormulationParameters?.GetAmount() ?? 100;
+        double originalAmount = recipe.FormulationParameters?.GetAmount(100, 0.0000001) ?? 100;
         // Scales a copy made by the factory instead of the source recipe, so repeated refreshes do
         // not compound the scaling.
         JobMeasurementRecipe toDisplayRecipe = this.jobMeasurementRecipeFactory.Create(recipe);

@@ -43,6 +43,9 @@ using Selratia.Ui.Modal.Models;
 using Selratia.Ui.Widgets.SingleAndMultiTargetSelection.Models;
 using ObriLin.Core.Commands;
 using Selratia.SpectroServer.Abstraction.Dto;
+using Selratia.Domain.DomainMethods.ColorQualityAggregate.Jobs;
+using static Selratia.Domain.Constants.ToastModel;
+using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
 
 namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
 {
@@ -64,11 +67,11 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
         private readonly TemplateDataAdjuster templateDataAdjuster;
         private const int UndefinedTargetId = -1;
         protected readonly Dictionary<int, JobMeasurement> TargetOidJobMeasurementDataDictionary = new Dictionary<int, JobMeasurement>();
-        private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new ColibriCancellationTokenSource();
+        private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new SelratiaCancellationTokenSource();
         private JobLimitTemplate? jobLimitTemplate;
         protected JobCondition? Condition;
         private JobType? jobType;
-        private JobVisibility.JobVisibilitySettings? jobVisibilitySettings;
+        private JobVisibilitySettings? jobVisibilitySettings;
         protected JobTemplateData? TemplateData;
         protected JobSettings? JobSettings;
         private bool isTemplate;
@@ -109,7 +112,7 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
 
             WatchPropertyChanges = true;
 
-            EditJobMeasurementViewModel = new ColibriEmptyViewModel();
+            EditJobMeasurementViewModel = new SelratiaEmptyViewModel();
             AllTargets = new ImprovedObservableCollection<TargetModel>();
         }
 
@@ -196,7 +199,7 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
             {
                 if (editJobMeasurementViewModel.HasCustomProperties)
                 {
-                    isValidMeasurement = editJobMeasurementViewModel.CustomPropertiesViewModel.IsValid();
+                    isValidMeasurement = editJobMeasurementViewModel.CustomPropertiesViewModel.IsValid(true);
                 }
             }
 
@@ -222,7 +225,7 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
 
         private void DisposeEditJobMeasurementViewModel()
         {
-            SafeChildPropertyNullAndDispose(() => EditJobMeasurementViewModel, () => EditJobMeasurementViewModel = new ColibriEmptyViewModel());
+            SafeChildPropertyNullAndDispose(() => EditJobMeasurementViewModel, () => EditJobMeasurementViewModel = new SelratiaEmptyViewModel());
         }
 
         private CancellationToken CancellationToken => colibriCancellationTokenSource.CancellationTokenSource.Token;
@@ -288,27 +291,27 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
                     return true;
                 }
 
-                return EditTargetVisibility != GuiElementStateEnum.Hidden;
+                return EditTargetVisibility != GuiElementStateEnum.HIDDEN;
             }
         }
 
-        private GuiElementStateEnum SelectShadeVisiblity => jobVisibilitySettings?.JobVisibilityTargetSettings?.SelectShade ?? GuiElementStateEnum.Hidden;
+        private GuiElementStateEnum SelectShadeVisiblity => jobVisibilitySettings?.JobVisibilityTargetSettings?.SelectShade ?? GuiElementStateEnum.HIDDEN;
 
-        public bool SelectShadeHidden => SelectShadeVisiblity == GuiElementStateEnum.Hidden || (!ColorHubSelectShadeAllowed);
+        public bool SelectShadeHidden => SelectShadeVisiblity == GuiElementStateEnum.HIDDEN || (!ColorHubSelectShadeAllowed);
 
-        private GuiElementStateEnum EditTargetVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.EditTarget ?? GuiElementStateEnum.Hidden;
+        private GuiElementStateEnum EditTargetVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.EditTarget ?? GuiElementStateEnum.HIDDEN;
 
-        public bool EditTargetHiddenForTemplateStyle => isTemplate && EditTargetVisibility == GuiElementStateEnum.Hidden;
+        public bool EditTargetHiddenForTemplateStyle => isTemplate && EditTargetVisibility == GuiElementStateEnum.HIDDEN;
 
-        public bool EditTargetDisabledForTemplateStyle => isTemplate && EditTargetVisibility == GuiElementStateEnum.Disabled;
+        public bool EditTargetDisabledForTemplateStyle => isTemplate && EditTargetVisibility == GuiElementStateEnum.DISABLED;
 
-        public GuiElementStateEnum SubstrateVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.JobSubstrate ?? GuiElementStateEnum.Hidden;
+        public GuiElementStateEnum SubstrateVisibility => jobVisibilitySettings?.JobVisibilityTargetSettings?.JobSubstrate ?? GuiElementStateEnum.HIDDEN;
 
-        public bool SubstrateHiddenForTemplateStyle => isTemplate && SubstrateVisibility == GuiElementStateEnum.Hidden;
+        public bool SubstrateHiddenForTemplateStyle => isTemplate && SubstrateVisibility == GuiElementStateEnum.HIDDEN;
 
-        public bool SubstrateDisabledForTemplateStyle => isTemplate && SubstrateVisibility == GuiElementStateEnum.Disabled;
+        public bool SubstrateDisabledForTemplateStyle => isTemplate && SubstrateVisibility == GuiElementStateEnum.DISABLED;
 
-        public void UpdateVisibility(JobVisibility.JobVisibilitySettings newJobVisibilitySettings)
+        public void UpdateVisibility(JobVisibilitySettings newJobVisibilitySettings)
         {
             jobVisibilitySettings = newJobVisibilitySettings;
 
@@ -532,7 +535,7 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
                 Loading = true;
 
                 await libraryUiService.ShortSleepForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
-                await libraryUiService.SelectSampleFromModalLibraryAsync(this, async (_, e) => await OnSelectionAsync(e), cancelToken: CancellationToken).ConfigureAwait(false);
+                await libraryUiService.SelectSampleFromModalLibraryAsync(this, async (_, e) => await OnSelectionAsync(e), cancelAction: null, cancellationToken: CancellationToken).ConfigureAwait(false);
             }
             catch (UserFriendlyException e)
             {
@@ -562,7 +565,7 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
                 Loading = true;
 
                 await libraryUiService.ShortSleepForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
-                await libraryUiService.SelectSubstrateFromModalLibraryAsync(this, async (_, e) => await OnSubstrateSelectionAsync(e), cancelToken: CancellationToken).ConfigureAwait(false);
+                await libraryUiService.SelectSubstrateFromModalLibraryAsync(this, async (_, e) => await OnSubstrateSelectionAsync(e), cancelAction: null, cancellationToken: CancellationToken).ConfigureAwait(false);
             }
             catch (UserFriendlyException e)
             {
@@ -593,7 +596,7 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
                 Loading = true;
 
                 await libraryUiService.ShortSleepForLoadingAnimationAsync(CancellationToken).ConfigureAwait(false);
-                await libraryUiService.SelectMultipleSamplesFromModalLibraryAsync(this, async (_, e) => await OnSelectionAsync(e), true, cancelToken: CancellationToken).ConfigureAwait(false);
+                await libraryUiService.SelectMultipleSamplesFromModalLibraryAsync(this, async (_, e) => await OnSelectionAsync(e), true, null, cancellationToken: CancellationToken).ConfigureAwait(false);
             }
             catch (UserFriendlyException e)
             {
@@ -646,8 +649,9 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
                                                                          },
                                                                          null,
                                                                          GetConditionsDelegate() ?? [],
-                                                                         preferredCondition: null,
-                                                                         cancelToken: CancellationToken,
+                                                                         optionalFilter: null,
+                                                                         optionalIdGenerator: null,
+                                                                         cancellationToken: CancellationToken,
                                                                          addCondition: c => 
                                                                          {
                                                                              var colorQuality = JobTarget.ColorQuality;
@@ -868,7 +872,7 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
                                                                                   async () => await SelectLastTargetAsync().ConfigureAwait(false),
                                                                                   null,
                                                                                   GetConditionsDelegate() ?? [],
-                                                                                  cancelToken: CancellationToken),
+                                                                                  cancellationToken: CancellationToken),
                          CancellationToken).ConfigureAwait(false);
 
             return new MeasurementReceivedHandler { MeasurementWasHandled = true, ResponsibleObjectType = GetType() };
@@ -886,7 +890,9 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
                                                                                   async () => await SelectLastTargetAsync().ConfigureAwait(false),
                                                                                   null,
                                                                                   GetConditionsDelegate() ?? [],
-                                                                                  cancelToken: CancellationToken,
+                                                                                  optionalFilter: null,
+                                                                                  optionalIdGenerator: null,
+                                                                                  cancellationToken: CancellationToken,
                                                                                   addCondition: c => JobTarget.ColorQuality.AddNewCondition(c)),
                          CancellationToken).ConfigureAwait(false);
 
@@ -1337,19 +1343,19 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
 
         protected void DisplayToastrSuccessMessage(string message)
         {
-            DisplayToastrMessage(message, ToastrMessageTypeEnum.Success);
+            DisplayToastrMessage(message, ToastrMessageTypeEnum.ToastSuccess);
         }
 
         protected void DisplayToastrWarningMessage(string message)
         {
             logger.Info(message);
-            DisplayToastrMessage(message, ToastrMessageTypeEnum.Warning);
+            DisplayToastrMessage(message, ToastrMessageTypeEnum.ToastWarning);
         }
 
         protected void DisplayToastrErrorMessage(string message, Exception? exception = null)
         {
             logger.Error(message);
-            DisplayToastrMessage(message, ToastrMessageTypeEnum.Error, exception);
+            DisplayToastrMessage(message, ToastrMessageTypeEnum.ToastError, exception);
         }
 
         private void DisplayToastrMessage(string message, ToastrMessageTypeEnum messageType, Exception? exception = null)
@@ -1426,7 +1432,9 @@ namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
                                                                          },
                                                                          null,
                                                                          GetConditionsDelegate() ?? [],
-                                                                         cancelToken: CancellationToken,
+                                                                         optionalFilter: null,
+                                                                         optionalIdGenerator: null,
+                                                                         cancellationToken: CancellationToken,
                                                                          addCondition: c => 
                                                                          {
                                                                              var colorQuality = JobTarget.ColorQuality;

@@ -22,6 +22,7 @@ using Selratia.Domain.Abstractions;
 using Selratia.Domain;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Newtonsoft.Json;
+using Selratia.Domain.DomainMethods.ColorQualityAggregate.Jobs;
 
 namespace Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels
 {

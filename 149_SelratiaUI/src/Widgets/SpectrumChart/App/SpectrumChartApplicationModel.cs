@@ -7,7 +7,7 @@ namespace Selratia.Ui.Widgets.SpectrumChart.App
     /// Application model for the standalone spectrum chart; it supplies only the window that opens
     /// by default.
     /// </summary>
-    public class SpectrumChartApplicationModel : ColibriApplicationModel
+    public class SpectrumChartApplicationModel : SelratiaApplicationModel
     {
         public SpectrumChartApplicationModel(IObjectFactory objectFactory) : base(objectFactory)
         {

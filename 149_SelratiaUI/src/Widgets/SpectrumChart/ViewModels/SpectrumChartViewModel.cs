@@ -294,7 +294,7 @@ public class SpectrumChartViewModel
     private double[,]? maxExtent;
 
     [RamphastosWatchOnClient]
-    [IgnoreForRamphastosJsonSerialization]
+    [RamphastosNoSerialize]
     public double[,]? MaxExtent
     {
         get => maxExtent;
@@ -361,7 +361,7 @@ public class SpectrumChartViewModel
 
     private string[,]? spectrumGradient;
 
-    [IgnoreForRamphastosJsonSerialization]
+    [RamphastosNoSerialize]
     public string[,]? SpectrumGradient
     {
         get => spectrumGradient;
@@ -370,7 +370,7 @@ public class SpectrumChartViewModel
 
     private ImprovedObservableCollection<ISpectralCurve>? curves;
 
-    [IgnoreForRamphastosJsonSerialization]
+    [RamphastosNoSerialize]
     public ImprovedObservableCollection<ISpectralCurve>? Curves
     {
         get => curves;
@@ -379,7 +379,7 @@ public class SpectrumChartViewModel
 
     private ImprovedObservableCollection<ISpectralCurve>? deviationCurves;
 
-    [IgnoreForRamphastosJsonSerialization]
+    [RamphastosNoSerialize]
     public ImprovedObservableCollection<ISpectralCurve>? DeviationCurves
     {
         get => deviationCurves;

@@ -104,7 +104,7 @@ public class
                         predictedEvaluation, substrateEvaluation),
                 CreateRow<AttrGeometry>(LiteralsResx.GEOMETRY, targetEvaluation, sampleEvaluation,
                         predictedEvaluation, substrateEvaluation),
-                CreateRow<AttrSpecularComponent>(LiteralsResx.SPECULAR_COMPONENT, targetEvaluation,
+                CreateRow<AttrSpecularComponent>(LiteralsResx.SpecularComponent, targetEvaluation,
                         sampleEvaluation, predictedEvaluation, substrateEvaluation),
                 CreateRow<AttrSpectrumRange>(LiteralsResx.RANGE, targetEvaluation, sampleEvaluation,
                         predictedEvaluation, substrateEvaluation),

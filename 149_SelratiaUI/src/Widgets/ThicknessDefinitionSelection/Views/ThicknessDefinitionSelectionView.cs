@@ -6,7 +6,7 @@ namespace Selratia.Ui.Widgets.ThicknessDefinitionSelection.Views
     /// <summary>
     /// Has no members; all behaviour comes from RamphastosView.
     /// </summary>
-    public class ThicknessDefinitionSelectionView : RamphastosView
+    public partial class ThicknessDefinitionSelectionView : RamphastosView
     {
     }
 }

@@ -377,6 +377,22 @@ namespace Selratia.Ui.Widgets.ToneValueChart.ViewModels
         {
             return ChartSettings;
         }
+
+        /// <summary>
+        /// Settings of another type are ignored and the defaults from the constructor stay in use.
+        /// The watchers and the condition selection are set up before the first chart is drawn.
+        /// </summary>
+        public override void Initialize(IWidgetSettingsModel widgetSettings)
+        {
+            if (widgetSettings is TTviChartSettings tviChartSettings)
+            {
+                ChartSettings = tviChartSettings;
+            }
+
+            InitializePropertyChangedHandlerManager();
+            InitializeConditionSelectionViewModel();
+            UpdateCharFromDataSourceAction();
+        }
         
         protected void UpdateCharFromDataSourceAction()
         {

@@ -626,7 +626,7 @@ namespace Selratia.Ui.Widgets.TrendChart.ViewModels
             if (InvalidData)
                 return;
 
-            JavaScriptViewModel.update();
+            ((dynamic)JavaScriptViewModel).update();
         }
         
         /// <summary>

@@ -6,10 +6,12 @@ using System.Linq;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
+using SpectrumMeasurementService = Selratia.BusinessObject.SpectrumMeasurementService;
 using Selratia.Computation.Matching;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Computation.Matching.Calculation.CalcSe;
 using Selratia.Computation.Matching.Domain;
+using Measurement = Selratia.Computation.Matching.Domain.Measurement;
 using Selratia.Computation.Matching.Extensions;
 using Selratia.Computation.Matching.Factories;
 using Selratia.Computation.SpectrumCalc;
@@ -177,7 +179,7 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
             if (!BusinessLayerHelper.IsSpectrumConditionCompatible(
                     BusinessLayerHelper.ToSpectrumConditionsRow(spectrumConditionsRow),
                     selectedSpectrumCondition,
-                    SelratiaStatus.GetCompatibleWarningLevel(),
+                    ColibriStatus.GetCompatibleWarningLevel(),
                     InstrumentTypeService))
             {
                 continue;
@@ -389,7 +391,7 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
         var colorantSet = calibrationSamples.ColorantSet;
         var sample = calibrationSamples.Sample;
         var partialFormulation = FormulationService.CreatePartialFormulation(
-            colorantSet.ColorantSet.FirstOrDefault(), CoatingTypeEnum.Unknown);
+            colorantSet.ColorantSet.FirstOrDefault(), CoatingTypeEnum.Undefined);
         var formulationParameters =
             FormulationParametersFactory.Create(colorantSet.ColorantSet.FirstOrDefault());
         var inkCalibrationSampleInputType = colorantSet.ColorantSet[0].GetInkCalibrationSampleInputTypeOrDefault();
@@ -872,7 +874,7 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
             throw new ApplicationException("Too many ingredients are used in the calibration samples.");
         }
 
-        return calibSamples.Ingredients.Zip(userInput.Selected, Enumerable.Range(0, calibSamples.Ingredients.Length))
+        return calibSamples.Ingredients.Zip(userInput.Selected, (i, s) => (i, s)).Zip(Enumerable.Range(0, calibSamples.Ingredients.Length), (p, n) => (p.i, p.s, n))
             .ToArray()
             .Where(t => t.Item1 is not null)
             .Select(t => GetSelratiaOpticalDataPigmentInputDto(t.Item1, t.Item2, t.Item3))

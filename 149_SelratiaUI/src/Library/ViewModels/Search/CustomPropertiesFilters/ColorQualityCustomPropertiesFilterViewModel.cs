@@ -18,6 +18,6 @@ public class ColorQualityCustomPropertiesFilterViewModel : CustomPropertiesFilte
         Dictionary<CustomPropertyEntityTypeEnum, IReadOnlyCollection<SearchCustomProperty>> searchCustomProperties)
     {
         // Only the ColorQuality entry of the dictionary is used.
-        InitCustomPropertyViews(searchCustomProperties, CustomPropertyEntityTypeEnum.ColorQuality);
+        InitCustomPropertyViews(searchCustomProperties, CustomPropertyEntityTypeEnum.ColorQualityJob);
     }
 }

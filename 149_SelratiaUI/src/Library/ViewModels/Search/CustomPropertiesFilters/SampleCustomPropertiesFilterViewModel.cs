@@ -18,6 +18,6 @@ public class SampleCustomPropertiesFilterViewModel : CustomPropertiesFilterViewM
         Dictionary<CustomPropertyEntityTypeEnum, IReadOnlyCollection<SearchCustomProperty>> searchCustomProperties)
     {
         // Samples are keyed as SpectroSample in the dictionary.
-        InitCustomPropertyViews(searchCustomProperties, CustomPropertyEntityTypeEnum.SpectroSample);
+        InitCustomPropertyViews(searchCustomProperties, CustomPropertyEntityTypeEnum.Sample);
     }
 }

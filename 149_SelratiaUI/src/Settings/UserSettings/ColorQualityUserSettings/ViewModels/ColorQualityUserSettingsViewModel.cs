@@ -37,7 +37,7 @@ public class ColorQualityUserSettingsViewModel : ColibriViewModel
     /// One token source for this view model; its token cancels template lookups and the library
     /// dialog.
     /// </summary>
-    private readonly ColibriCancellationTokenSource colibriCancellationTokenSource = new();
+    private readonly SelratiaCancellationTokenSource colibriCancellationTokenSource = new();
     private CancellationToken CancellationToken => colibriCancellationTokenSource.CancellationTokenSource.Token;
     private string title;
     private Guid colorQualityTemplateOidAssociatedToQuickJob;
@@ -249,7 +249,7 @@ public class ColorQualityUserSettingsViewModel : ColibriViewModel
             // leaving the previous choice unchanged.
             if (colorQuality is not { JobType.IsCorrection: true })
             {
-                CreateToastrInternal(LiteralsResx.CQDefaultSettingsNotACorrectionTemplate, ToastModel.ToastrMessageTypeEnum.Warning);
+                CreateToastrInternal(LiteralsResx.CQDefaultSettingsNotACorrectionTemplate, ToastModel.ToastrMessageTypeEnum.ToastWarning);
                 return;
             }
             

@@ -28,7 +28,7 @@ namespace Selratia.Ui.Settings.UserSettings.Parent.ViewModels
             this.userSettingsUiService = userSettingsUiService;
             this.logger = logger;
             WatchPropertyChanges = false;
-            CurrentSettingsViewModel = new ColibriEmptyViewModel();
+            CurrentSettingsViewModel = new SelratiaEmptyViewModel();
         }
 
         public static string BuildRoute() => $"main/{Route}";
@@ -66,7 +66,7 @@ namespace Selratia.Ui.Settings.UserSettings.Parent.ViewModels
         public ColibriViewModel CurrentSettingsViewModel
         {
             // Never returns null, so the view always has something to render.
-            get => currentSettingsViewModel ?? new ColibriEmptyViewModel();
+            get => currentSettingsViewModel ?? new SelratiaEmptyViewModel();
             private set => SetValue(ref currentSettingsViewModel, value);
         }
 
@@ -87,7 +87,7 @@ namespace Selratia.Ui.Settings.UserSettings.Parent.ViewModels
                 return;
             }
 
-            CurrentSettingsViewModel = currentSettingsModel.GetViewModel() ?? new ColibriEmptyViewModel();
+            CurrentSettingsViewModel = currentSettingsModel.GetViewModel() ?? new SelratiaEmptyViewModel();
         }
     }
 }

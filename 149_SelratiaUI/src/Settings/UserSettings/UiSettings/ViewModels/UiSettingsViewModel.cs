@@ -95,7 +95,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
                 // Status-bar flags update the live status bar before they are saved; the
                 // illuminant and temperature settings below skip this step.
                 UpdateStatusBar(uiSettings);
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -106,7 +106,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
             {
                 uiSettings.StatusBarDisplayDatabase = value;
                 UpdateStatusBar(uiSettings);
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -119,7 +119,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
             {
                 uiSettings.StatusBarDisplayUsername = value;
                 UpdateStatusBar(uiSettings);
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -130,7 +130,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
             {
                 uiSettings.StatusBarDisplayVersion = value;
                 UpdateStatusBar(uiSettings);
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -141,7 +141,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
             {
                 uiSettings.StatusBarDisplaySpectrometer = value;
                 UpdateStatusBar(uiSettings);
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -152,7 +152,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
             {
                 uiSettings.StatusBarDisplayRemainingLicensePeriod = value;
                 UpdateStatusBar(uiSettings);
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -166,7 +166,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
             {
                 uiSettings.StatusBarDisplayMemoryUsage = value;
                 UpdateStatusBar(uiSettings);
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -176,7 +176,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
             set
             {
                 uiSettings.ShadePreviewDisplayValuesForAllIlluminants = value;
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -186,7 +186,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
             set
             {
                 uiSettings.TemperatureUnit = value;
-                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings).Wait();
+                settingsRepository.SaveUiSettingsForCurrentUserAsync(uiSettings, CancellationToken.None).Wait();
             }
         }
 
@@ -206,7 +206,7 @@ namespace Selratia.Ui.Settings.UserSettings.UiSettings.ViewModels
                 // default columns.
                 userState.LibraryStateSettings.SearchGridColumnDefinitions.ColumnSettingsByPropertyName.Clear();
                 userState.LibraryStateSettings.GenericSearchGridColumnDefinitions.Clear();
-                CreateToastr(LiteralsResx.DONE, General.DisplayName);
+                CreateToastr(LiteralsResx.DONE, General.DisplayName, ToastrTypeEnum.Information, ToastrMessageTypeEnum.ToastSuccess);
             }
             catch (Exception ex)
             {

@@ -205,7 +205,7 @@ namespace Selratia.Ui.Settings.UserSettings.UserShortcutSettings.ViewModels
                     await SelectColorqualityTemplateAsync();
                     break;
                     
-                case CommandTypeEnum.OpenRecipeFromTemplate:
+                case CommandTypeEnum.NewRecipeFromTemplate:
                     await SelectColormatchTemplateAsync();
                     break;
                     
@@ -230,7 +230,7 @@ namespace Selratia.Ui.Settings.UserSettings.UserShortcutSettings.ViewModels
                 setLoadingAction?.Invoke(true);
                 // Waits for the loading animation to start before the modal library opens.
                 await SleepService.WaitForLoadingAnimationAsync(RamphastosCancellationToken).ConfigureAwait(false);
-                await libraryUiService.SelectColorQualityTemplateFromModalLibraryAsync(this, OnColorQualityTemplateSelected, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
+                await libraryUiService.SelectColorQualityTemplateFromModalLibraryAsync(this, OnColorQualityTemplateSelected, cancelAction: null, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
             }
             finally
             {
@@ -278,7 +278,7 @@ namespace Selratia.Ui.Settings.UserSettings.UserShortcutSettings.ViewModels
                 // colormatch templates covers only this call.
                 using (new OnlyColormatchTemplateContext())
                 {
-                    await libraryUiService.SelectColormatchTemplateAsync(this, OnRecipeSelected, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
+                    await libraryUiService.SelectColormatchTemplateAsync(this, OnRecipeSelected, cancelAction: null, cancellationToken: RamphastosCancellationToken).ConfigureAwait(false);
                 }
             }
             finally

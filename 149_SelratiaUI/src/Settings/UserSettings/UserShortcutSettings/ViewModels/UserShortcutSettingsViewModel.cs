@@ -76,14 +76,14 @@ public class UserShortcutSettingsViewModel : ColibriViewModel
                         logger.ErrorFormat("Undefined shortcut loaded. It will be skipped. " +
                                            "That must not append if the list is correctly validated.");
                         break;
-                    case CommandTypeEnum.ColorQualityTemplate:
+                    case CommandTypeEnum.OpenColorQualityFromColorQualityTemplate:
                         if (colorQualityTemplateShortcutsAllowed)
                         {
                             AddShortcutSettingsViewModel(userCommandShortcutsSettings,
                                 shortcutSettingsViewModelCollection);
                         }
                         break;
-                    case CommandTypeEnum.Recipe:
+                    case CommandTypeEnum.NewRecipeFromTemplate:
                         if (recipeShortcutsAllowed)
                         {
                             AddShortcutSettingsViewModel(userCommandShortcutsSettings,
@@ -197,11 +197,11 @@ public class UserShortcutSettingsViewModel : ColibriViewModel
             List<UserCommandShortcutsSettings> shortcutsToSave = new();
             if (colorQualityTemplateShortcutsAllowed)
             {
-                shortcutsToSave.AddRange(shortcutSettings.Where(s => s.CommandTypeEnum == CommandTypeEnum.ColorQualityTemplate));
+                shortcutsToSave.AddRange(shortcutSettings.Where(s => s.CommandTypeEnum == CommandTypeEnum.OpenColorQualityFromColorQualityTemplate));
             }
             if (recipeShortcutsAllowed)
             {
-                shortcutsToSave.AddRange(shortcutSettings.Where(s => s.CommandTypeEnum == CommandTypeEnum.Recipe));
+                shortcutsToSave.AddRange(shortcutSettings.Where(s => s.CommandTypeEnum == CommandTypeEnum.NewRecipeFromTemplate));
             }
 
             await Save(shortcutsToSave).ConfigureAwait(false);
@@ -249,7 +249,7 @@ public class UserShortcutSettingsViewModel : ColibriViewModel
             ShowMessage(LiteralsResx.SuccessfullySaved,
                         LiteralsResx.UserShortcutsSettings,
                         ToastrTypeEnum.Save,
-                        ToastrMessageTypeEnum.Success);
+                        ToastrMessageTypeEnum.ToastSuccess);
         }
         else
         {
@@ -257,7 +257,7 @@ public class UserShortcutSettingsViewModel : ColibriViewModel
             ShowMessage(LiteralsResx.ErrorSaving,
                         LiteralsResx.UserShortcutsSettings,
                         ToastrTypeEnum.Save,
-                        ToastrMessageTypeEnum.Error);
+                        ToastrMessageTypeEnum.ToastError);
         }
     }
 }

@@ -1,0 +1,12 @@
+using Selratia.Domain.Commands;
+using Selratia.Domain.Tuples;
+
+namespace Selratia.Domain.Interfaces.Ui.Commands;
+
+// used by 149_SelratiaUI
+/// <summary>
+/// Queries the status of a Windows service.
+/// </summary>
+public interface IWindowsServiceStatusCommand : IBaseCommandAsync<WindowsServiceStatusCommandParameters, WindowsServiceStatus>
+{
+}

@@ -1,0 +1,7 @@
+using Selratia.Domain.Commands;
+
+namespace Selratia.Ui.Commands;
+
+public interface INewRecipeFromTemplateCommand : ICommand, IBaseCommandAsyncWithBaseResult<NewRecipeFromTemplateCommandParameters>
+{
+}

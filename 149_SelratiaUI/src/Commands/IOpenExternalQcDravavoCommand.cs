@@ -1,0 +1,7 @@
+using Selratia.Ui.Interfaces;
+
+namespace Selratia.Ui.Commands;
+
+public interface IOpenExternalQcDravavoCommand : IMainMenuCommand
+{
+}

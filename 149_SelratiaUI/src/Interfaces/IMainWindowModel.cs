@@ -1,0 +1,8 @@
+namespace Selratia.Ui.Interfaces;
+
+/// <summary>
+/// Marks the window model that hosts a main view model.
+/// </summary>
+public interface IMainWindowModel
+{
+}
