@@ -53,7 +53,7 @@ namespace Selratia.BusinessObject
 		{
 			// Bar layouts are applied only before the form is shown; a null layoutView means
 			// nothing was saved and the designer layout stays.
-			if (restorePhase == RESTORE_PHASE.BEFORE_SHOW && !dataRow.IslayoutViewNull())
+			if (restorePhase == RESTORE_PHASE.LOAD && !dataRow.IslayoutViewNull())
 			{
 				Stream stream = StreamCompressor.DeCompressIntoStream(dataRow.layoutView);
 				barDockControl.Manager.RestoreLayoutFromStream(stream);

@@ -7,7 +7,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 
 using Selratia.Biz.Datasets;
-using Selratia.Framework.DataMember;
 using GridControl = DevExpress.XtraGrid.GridControl;
 using GridHitInfo = DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo;
 using GridView = DevExpress.XtraGrid.Views.Grid.GridView;

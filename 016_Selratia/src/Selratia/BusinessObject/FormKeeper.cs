@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using Selratia.Biz.Datasets;
 using Selratia.Framework;
-using Selratia.Framework.DataMember;
-using Selratia.Framework.Message;
 using ObriLin.CefGlue.WinForms.EmbeddedBrowser;
 
 namespace Selratia.BusinessObject
@@ -66,7 +64,7 @@ namespace Selratia.BusinessObject
 
 		public void Restore(Form form, RESTORE_PHASE restorePhase)
 		{
-			if (restorePhase == RESTORE_PHASE.BEFORE_SHOW)
+			if (restorePhase == RESTORE_PHASE.LOAD)
 			{
 				Rectangle workingRectangle = Rectangle.Empty;
 				// Top-level forms are fitted to the whole virtual screen; MDI children are fitted

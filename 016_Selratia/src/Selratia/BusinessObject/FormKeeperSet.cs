@@ -6,9 +6,6 @@ using DevExpress.XtraGrid;
 
 using Selratia.Biz.Datasets;
 using Selratia.Framework;
-using Selratia.Framework.DataMember;
-using Selratia.Framework.Message;
-using Selratia.Framework.Utils;
 
 namespace Selratia.BusinessObject
 {
@@ -134,7 +131,7 @@ namespace Selratia.BusinessObject
 			{
 				formKeeper.Restore(form, restorePhase);
 			}
-			else if(restorePhase == RESTORE_PHASE.BEFORE_SHOW)
+			else if(restorePhase == RESTORE_PHASE.LOAD)
 			{
 				#region displacement-to-current-screen solution
 				origin = FormKeeper.GetColibriScreenOrigin();

@@ -44,7 +44,7 @@ namespace Selratia.BusinessObject
 		{
 			foreach (BaseView baseView in grid.Views)
 			{
-				if (restorePhase == RESTORE_PHASE.BEFORE_SHOW && !dataRow.IslayoutViewNull())
+				if (restorePhase == RESTORE_PHASE.LOAD && !dataRow.IslayoutViewNull())
 				{
 					Stream stream = StreamCompressor.DeCompressIntoStream(dataRow.layoutView);
 					baseView.RestoreLayoutFromStream(stream);

@@ -33,7 +33,7 @@ namespace Selratia.BusinessObject
         {
 			get
             {
-                return new SettingsFileType(SelratiaPaths.Instance.UserConfigurationPath + @"\UIForms.xml");
+                return new SettingsFileType(Path.Combine(ColibriPaths.Instance.UserConfigurationPath, "UIForms.xml"));
             }
         }
 
@@ -62,7 +62,7 @@ namespace Selratia.BusinessObject
 
         public static UIFormsBO CreateFromDefaultFile()
         {
-            return CreateFromFile(SelratiaPaths.Instance.GetExistingFileName(SelratiaPaths.Instance.UserConfigurationPath, "UIForms.xml"));
+            return CreateFromFile(ColibriPaths.Instance.GetExistingFileName(ColibriPaths.Instance.UserConfigurationPath, "UIForms.xml"));
         }
 
         public static UIFormsBO CreateFromFile(string filename)

@@ -1,15 +1,11 @@
 using System.Windows.Forms;
 using Selratia.Auth.Infrastructure.Extensions;
-using Colibri.Base;
-using Selratia.Biz.ModelInteractions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.DbEntities;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Permissions;
 using DevExpress.XtraTab;
-using Selratia.Biz.Constants;
 using Selratia.Domain.Constants;
-using Selratia.Biz.Recipe.ModelInteractions;
 
 namespace Selratia.Biz.Recipe
 {

@@ -10,7 +10,7 @@ using Selratia.Localization.Abstractions;
 using Selratia.Print;
 using Selratia.Spectrometer.Abstractions;
 using NPlot;
-using NPlot.Windows;
+using PlotSurface2D = NPlot.Windows.PlotSurface2D;
 
 namespace Selratia.UI.Charts;
 
@@ -322,7 +322,7 @@ public class QcSpectrumChartNplot : IRepaintable
       sampleOverWhiteSpectrum.Clear();
       sampleOverBlackSpectrum.Clear();
       // Any geometry other than transmission is treated as reflectance.
-      IsReflectance = standardMeas.Geometry != Constants.GeometryType.GEOMETRY_TRANSMISSION;
+      IsReflectance = standardMeas.Geometry != Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_TRANSMISSION;
       standardOverWhiteSpectrum = standardMeas.OverWhiteSpectrum;
       standardOverBlackSpectrum = standardMeas.OverBlackSpectrum;
       foreach (ISpectrumMeas sampleMeas in sampleMeasList)
@@ -541,7 +541,7 @@ public class QcSpectrumChartNplot : IRepaintable
             }
         }
 
-        plotSurface2D1.Add(lp, PlotSurface2D.XAxisPosition.Bottom, PlotSurface2D.YAxisPosition.Left);
+        plotSurface2D1.Add(lp, NPlot.PlotSurface2D.XAxisPosition.Bottom, NPlot.PlotSurface2D.YAxisPosition.Left);
       }
 
       // The margin is in axis units: 0.05 absorbance or 5 percentage points. For example, data
@@ -603,7 +603,7 @@ public class QcSpectrumChartNplot : IRepaintable
         grid.MajorGridPen = grid.MinorGridPen;
         grid.VerticalGridType = Grid.GridType.Coarse;
         // A z-order of -1 puts the grid behind the curves.
-        plotSurface2D1.Add(grid,PlotSurface2D.XAxisPosition.Bottom,PlotSurface2D.YAxisPosition.Left, -1);
+        plotSurface2D1.Add(grid,NPlot.PlotSurface2D.XAxisPosition.Bottom,NPlot.PlotSurface2D.YAxisPosition.Left, -1);
       }
       plotSurface2D1.Refresh();
     }

@@ -106,7 +106,7 @@ namespace C15.Windows.Biz.BrandMigration
         private List<ConvertedImage> Images(DesignImpl designImpl)
         {
             var convertedImages = new List<ConvertedImage>();
-            var imageConverter = Factory.ServiceLocator.ObjectFactory.Create<IImageConverter>();
+            var imageConverter = Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IImageConverter>();
             
             foreach (var artwork in designImpl.Artworks)
             {
@@ -114,8 +114,8 @@ namespace C15.Windows.Biz.BrandMigration
                 // drawn bitmap reports MemoryBmp as its format.
                 var outputImageFormat = ((ArtworkImpl)artwork).Image.RawFormat;
                 
-                var selratiaImage = artwork.SelratiaImage;
-                var selratiaImageImage = ((SelratiaImageImpl)selratiaImage).Image;
+                var selratiaImage = artwork.ColibriImage;
+                var selratiaImageImage = ((ColibriImageImpl)selratiaImage).Image;
                 var resizedImage = ResizeSelratiaImageToMax1024(selratiaImageImage);
 
                 var imageBlob = imageConverter.ImageToByteArray(
@@ -197,7 +197,7 @@ namespace C15.Windows.Biz.BrandMigration
 
         private static string GetFileNameWithExtension(Selratia.Biz.Interfaces.IArtwork artwork)
         {
-            var mimeType = MimeTypeFileEnding.TryGetFromMimeType(artwork.SelratiaImage.MimeType);
+            var mimeType = MimeTypeFileEnding.TryGetFromMimeType(artwork.ColibriImage.MimeType);
             // First throws if the MIME type has no known extension.
             var fileEnding = mimeType.Extensions.First();
             return artwork.Name + fileEnding;

@@ -293,8 +293,8 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
         colorQuality.Settings.TemplateData.DestinationFolderPath = "";
         colorQuality.Settings.TemplateData.SavePathSchema = qcJob.AutoSavePathTemplate;
         colorQuality.Settings.TemplateData.LimitPreference = qcJob.JobBeforeStandardLimits
-                                                                 ? ColorQualityLimitPreferenceEnum.JobLimits
-                                                                 : ColorQualityLimitPreferenceEnum.StandardLimits;
+                                                                 ? ColorQualityLimitPreferenceEnum.PreferJobLimits
+                                                                 : ColorQualityLimitPreferenceEnum.PreferTargetLimits;
         // jobAttributeSettings
         var resultStrategy = qcJob.ResultStrategyAttribute;
         if (resultStrategy == Selratia.Services.Enumerations.ResultStrategy.RESULT_STRATEGY_ALL) {
@@ -379,7 +379,7 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
                                                          ClassicStrategy classicStrategy,
                                                          CancellationToken ct) {
         colorQuality.DeleteConditions();
-        var limitHolder = qcJob.GetLimitHolderStandard();
+        var limitHolder = qcJob.GetLimitHolderStandard(false);
         if (limitHolder != null) {
             var standard = await standardRepository.GetSingleAsync(limitHolder.OID, ct);
             if (standard?.Limits != null) {
@@ -546,7 +546,7 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
             loadedSampleCache.Add(standard.Oid, standard);
         }
         // Guid.Empty is asked for when there is no limit holder, and is expected to give null.
-        jobMapping.JobLimitHolder = await standardRepository.GetSingleAsync(qcJob.GetLimitHolderStandard()?.OID ?? Guid.Empty, ct)
+        jobMapping.JobLimitHolder = await standardRepository.GetSingleAsync(qcJob.GetLimitHolderStandard(false)?.OID ?? Guid.Empty, ct)
                                                             .ConfigureAwait(false);
         var count = 0;
         foreach (var dependentStandard in qcJob.DependentStandards) {
@@ -718,7 +718,7 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
             if (colorQuality.JobType.IsCmyk()) {
                 if (cqSample is CQSubstrate) {
                     var metaDataCmykPrint = jobMeasurement.GetMetaData<JobMeasurementMetaDataCmykPrint>();
-                    metaDataCmykPrint.Classification = PrintMeasurementClassification.SubstrateReference;
+                    metaDataCmykPrint.Classification = PrintMeasurementClassification.Substrate;
                 }
                 if (cqSample is CQStandard) {
                     var metaDataCmykPrint = jobMeasurement.GetMetaData<JobMeasurementMetaDataCmykPrint>();
@@ -911,7 +911,7 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
     private void TryToFixMetaData(JobMapping jobMapping,
                                   JobMeasurementMetaDataCmykPrint fullToneMetaData,
                                   JobMeasurement bestMatchTargetJobMeasurement) {
-        if (fullToneMetaData.Classification != PrintMeasurementClassification.Unknown) {
+        if (fullToneMetaData.Classification != PrintMeasurementClassification.Undefined) {
             return;
         }
         var substrateSpectralData = jobMapping.Substrates.Values.FirstOrDefault()?.Substrate?.DefaultSpectrum();
@@ -921,25 +921,25 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
                                                                   .ConvertToSpectrometer();
         var result = cmykClassifier.Guess(spectrum, substrateSpectralData, bandpassCorrectedState);
         switch (result.CmykClassification) {
-            case CmykClassifierEnum.Unknown:
+            case CmykClassifierEnum.Undefined:
                 logger.DebugFormat("Could not guess the CMYK classification.");
-                fullToneMetaData.Classification = PrintMeasurementClassification.FullTone;
+                fullToneMetaData.Classification = PrintMeasurementClassification.SpotColor;
                 return;
             case CmykClassifierEnum.Cyan:
                 fullToneMetaData.Cyan = 100.0;
-                fullToneMetaData.Classification = PrintMeasurementClassification.FullTonePure;
+                fullToneMetaData.Classification = PrintMeasurementClassification.Primary;
                 return;
             case CmykClassifierEnum.Magenta:
                 fullToneMetaData.Magenta = 100.0;
-                fullToneMetaData.Classification = PrintMeasurementClassification.FullTonePure;
+                fullToneMetaData.Classification = PrintMeasurementClassification.Primary;
                 return;
             case CmykClassifierEnum.Yellow:
                 fullToneMetaData.Yellow = 100.0;
-                fullToneMetaData.Classification = PrintMeasurementClassification.FullTonePure;
+                fullToneMetaData.Classification = PrintMeasurementClassification.Primary;
                 return;
             case CmykClassifierEnum.Black:
                 fullToneMetaData.Black = 100.0;
-                fullToneMetaData.Classification = PrintMeasurementClassification.FullTonePure;
+                fullToneMetaData.Classification = PrintMeasurementClassification.Primary;
                 return;
             default:
                 throw new ArgumentOutOfRangeException(nameof(result.CmykClassification), result.CmykClassification, "Unknown CmykClassification");
@@ -998,12 +998,12 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
             if (colorQuality.JobType.IsCmyk()) {
                 // NOTE add substrate(s)
                 if (jobMeasurements.Count(m => m.Item1.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>()
-                                                 .Classification == PrintMeasurementClassification.SubstrateReference) == 0) {
+                                                 .Classification == PrintMeasurementClassification.Substrate) == 0) {
                     var firstOrDefault = colorQuality.Target!
                                                      .Measurements
                                                      .OrderBy(m => m.Id)
                                                      .FirstOrDefault(m => m.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>().Classification
-                                                                       == PrintMeasurementClassification.SubstrateReference);
+                                                                       == PrintMeasurementClassification.Substrate);
                     if (firstOrDefault == null) {
                         logger.WarnFormat("We could not find a target substrate for '{0}'.", colorQuality.Name);
                     } else {
@@ -1025,12 +1025,12 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
             // number the sequence ends up with is the classic one.
             target.Sequence = sequence.Value.SequenceNumber;
             target.Classification = active
-                                        ? JobSequenceClassification.Passed
-                                        : JobSequenceClassification.Rejected;
+                                        ? JobSequenceClassification.Active
+                                        : JobSequenceClassification.Ignored;
             target.ColibriUser = colorQuality.ColibriUser;
             target.ColibriUserOid = colorQuality.ColibriUserOid;
             ReMapSampleCustomProperties(target.Measurements, qcJobConversionSettings, types, progress);
-            colorQuality.AddOrReplaceNewSequence(colorQualityRepository, target);
+            colorQuality.AddOrReplaceNewSequence(colorQualityRepository, target, null);
             target.Sequence = sequence.Value.SequenceNumber;
             colorQuality.LastSequenceNumber = target.Sequence;
         }
@@ -1043,7 +1043,7 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
         var substrateMeasurement = abstractJobSequence.Measurements
                                                       .OrderBy(m => m.Id)
                                                       .LastOrDefault(m => m.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>().Classification
-                                                                       == PrintMeasurementClassification.SubstrateReference);
+                                                                       == PrintMeasurementClassification.Substrate);
         if (substrateMeasurement == null) {
             // This id is fixed, so every substrate added while none exists gets it, until the
             // first one added is found by the next call.
@@ -1084,7 +1084,7 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
                 if (colorQuality.Target!.Measurements.Count(i => i.Name == substrateJobMeasurement.Name) <= 0) {
                     substrateJobMeasurement.Id = GetSubstrateIdForPrint(colorQuality.Target!);
                     substrateJobMeasurement.GetMetaData<JobMeasurementMetaDataCmykPrint>()
-                                           .Classification = PrintMeasurementClassification.SubstrateReference;
+                                           .Classification = PrintMeasurementClassification.Substrate;
                     colorQuality.Target!.AddMeasurement(substrateJobMeasurement, filterCondition);
                 }
             }
@@ -1155,7 +1155,7 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
         var newJobLimits = new List<JobLimit>();
         foreach (var jobLimit in jobLimitsSelected) {
             var attributeType = AttributeType.GetAttributeType(jobLimit.AttributeTypeOid);
-            if (attributeType == null || attributeType.AttributeLevel != LimitLevelTypeEnum.JobMeasurement) {
+            if (attributeType == null || attributeType.AttributeLevel != LimitLevelTypeEnum.JobMeasurementEvaluation) {
                 continue;
             }
             var targetLimit = jobLimitFactory.CreateTargetLimit(jobLimit, targetMeasurementOid);

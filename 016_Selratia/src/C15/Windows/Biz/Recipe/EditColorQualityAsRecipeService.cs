@@ -1,8 +1,6 @@
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessLayer.I_BL_DALTELIX_API;
-using Selratia.Domain.Abstractions.SolidRecipe;
 using Selratia.Domain.DbEntities.ColorQualityAggregate;
-using Selratia.Domain.Interfaces.ColorQuality;
 using Selratia.Data.Core;
 using DevExpress.XtraEditors;
 using Selratia.Domain.WinForms.Interfaces.Services;
@@ -28,7 +26,7 @@ namespace C15.Windows.Biz.Recipe
             colorQualityForRecipeEditPersistenceManager.Initialize(colorquality, targetId, sampleId);
             // The manager is published before navigation so that the recipe loading started below
             // can work on this colour quality.
-            ColorQualityForRecipeEditPersistenceManagerProvider.ContextDependentManager.Value = (IColibriPersistenceManager)colorQualityForRecipeEditPersistenceManager;
+            ColorQualityForRecipeEditPersistenceManagerProvider.ContextDependentManager.Value = (ISelratiaPersistenceManager)colorQualityForRecipeEditPersistenceManager;
 
 			var mainController = objectFactory.Create<IMainController>();
             // The colour quality is opened through its Oid, and no further loading argument is

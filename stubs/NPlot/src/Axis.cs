@@ -1,0 +1,304 @@
+// NPlot stand-in: a linear axis and its placement between two physical points.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+
+namespace NPlot
+{
+    /// <summary>
+    /// A linear axis over the world range WorldMin..WorldMax. It draws its line, a tick at each
+    /// round step (1, 2 or 5 times a power of ten) with the value beside it, and its label.
+    /// </summary>
+    public class Axis : ICloneable
+    {
+        private const int TickLength = 4;
+        private const int TextGap = 2;
+        // Roughly one tick for every this many pixels of axis length.
+        private const int PixelsPerTick = 60;
+
+        public Axis()
+        {
+            WorldMin = double.NaN;
+            WorldMax = double.NaN;
+        }
+
+        public Axis(double worldMin, double worldMax)
+        {
+            WorldMin = worldMin;
+            WorldMax = worldMax;
+        }
+
+        public double WorldMin { get; set; }
+
+        public double WorldMax { get; set; }
+
+        public string Label { get; set; } = "";
+
+        public bool HideTickText { get; set; }
+
+        /// <summary>A hidden axis still maps world to physical coordinates but draws nothing.</summary>
+        public bool Hidden { get; set; }
+
+        internal Font TickTextFont { get; set; } = new Font(FontFamily.GenericSansSerif, 8f);
+
+        internal Font LabelFont { get; set; } = new Font(FontFamily.GenericSansSerif, 9f);
+
+        /// <summary>
+        /// Which side the ticks, values and label go, as a unit step: (0, 1) below, (0, -1) above,
+        /// (-1, 0) left, (1, 0) right. The plot surface sets it for the position it draws the axis at.
+        /// </summary>
+        internal Point TextSide { get; set; } = new Point(0, 1);
+
+        /// <summary>
+        /// Draws the axis from physicalMin (where WorldMin lies) to physicalMax (where WorldMax
+        /// lies) and gives the box of everything drawn.
+        /// </summary>
+        public virtual void Draw(Graphics g, Point physicalMin, Point physicalMax, out Rectangle boundingBox)
+        {
+            boundingBox = Normalize(physicalMin, physicalMax);
+            if (Hidden)
+            {
+                return;
+            }
+
+            using (var pen = new Pen(Color.Black))
+            using (var brush = new SolidBrush(Color.Black))
+            {
+                g.DrawLine(pen, physicalMin, physicalMax);
+
+                Point side = TextSide;
+                bool horizontal = physicalMin.Y == physicalMax.Y;
+                float textExtent = 0;
+                foreach (double tick in LargeTickPositions(Distance(physicalMin, physicalMax)))
+                {
+                    PointF p = WorldToPhysical(tick, physicalMin, physicalMax);
+                    var tickEnd = new PointF(p.X + side.X * TickLength, p.Y + side.Y * TickLength);
+                    g.DrawLine(pen, p, tickEnd);
+                    boundingBox = Rectangle.Union(boundingBox, Rectangle.Round(Normalize(p, tickEnd)));
+                    if (HideTickText)
+                    {
+                        continue;
+                    }
+
+                    string text = tick.ToString("G5", CultureInfo.CurrentCulture);
+                    SizeF size = g.MeasureString(text, TickTextFont);
+                    RectangleF textBox = PlaceBeside(tickEnd, size, side);
+                    g.DrawString(text, TickTextFont, brush, textBox.Location);
+                    boundingBox = Rectangle.Union(boundingBox, Rectangle.Ceiling(textBox));
+                    textExtent = Math.Max(textExtent, horizontal ? size.Height : size.Width);
+                }
+
+                if (!string.IsNullOrEmpty(Label))
+                {
+                    SizeF size = g.MeasureString(Label, LabelFont);
+                    float offset = TickLength + TextGap + textExtent + TextGap;
+                    var middle = new PointF((physicalMin.X + physicalMax.X) / 2f, (physicalMin.Y + physicalMax.Y) / 2f);
+                    var anchor = new PointF(middle.X + side.X * offset, middle.Y + side.Y * offset);
+                    RectangleF labelBox;
+                    if (horizontal)
+                    {
+                        labelBox = PlaceBeside(anchor, size, side);
+                        g.DrawString(Label, LabelFont, brush, labelBox.Location);
+                    }
+                    else
+                    {
+                        // Vertical axes carry their label turned a quarter to the left, read bottom to top.
+                        var turned = new SizeF(size.Height, size.Width);
+                        labelBox = PlaceBeside(anchor, turned, side);
+                        var state = g.Save();
+                        g.TranslateTransform(labelBox.Left, labelBox.Bottom);
+                        g.RotateTransform(-90);
+                        g.DrawString(Label, LabelFont, brush, 0, 0);
+                        g.Restore(state);
+                    }
+
+                    boundingBox = Rectangle.Union(boundingBox, Rectangle.Ceiling(labelBox));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates a copy of an axis, not including links.
+        /// </summary>
+        public virtual object Clone()
+        {
+            if (GetType() != typeof(Axis))
+            {
+                throw new NPlotException("Clone not defined in derived type.");
+            }
+
+            var axis = new Axis();
+            DoClone(this, axis);
+            return axis;
+        }
+
+        /// <summary>Copies the settings of b into a.</summary>
+        protected static void DoClone(Axis b, Axis a)
+        {
+            a.WorldMin = b.WorldMin;
+            a.WorldMax = b.WorldMax;
+            a.Label = b.Label;
+            a.HideTickText = b.HideTickText;
+            a.Hidden = b.Hidden;
+            a.TickTextFont = b.TickTextFont;
+            a.LabelFont = b.LabelFont;
+            a.TextSide = b.TextSide;
+        }
+
+        /// <summary>Widens this axis so that it also covers the world range of other.</summary>
+        internal void Include(Axis other)
+        {
+            if (other == null)
+            {
+                return;
+            }
+
+            WorldMin = double.IsNaN(WorldMin) ? other.WorldMin : Math.Min(WorldMin, other.WorldMin);
+            WorldMax = double.IsNaN(WorldMax) ? other.WorldMax : Math.Max(WorldMax, other.WorldMax);
+        }
+
+        internal bool HasRange => !double.IsNaN(WorldMin) && !double.IsNaN(WorldMax) && WorldMax != WorldMin;
+
+        /// <summary>The point on the line physicalMin..physicalMax where world lies.</summary>
+        internal PointF WorldToPhysical(double world, Point physicalMin, Point physicalMax)
+        {
+            double fraction = HasRange ? (world - WorldMin) / (WorldMax - WorldMin) : 0.5;
+            return new PointF(
+                (float)(physicalMin.X + fraction * (physicalMax.X - physicalMin.X)),
+                (float)(physicalMin.Y + fraction * (physicalMax.Y - physicalMin.Y)));
+        }
+
+        /// <summary>The world value at the point's projection onto the line physicalMin..physicalMax.</summary>
+        internal double PhysicalToWorld(PointF point, Point physicalMin, Point physicalMax)
+        {
+            double dx = physicalMax.X - physicalMin.X;
+            double dy = physicalMax.Y - physicalMin.Y;
+            double lengthSquared = dx * dx + dy * dy;
+            if (lengthSquared == 0 || !HasRange)
+            {
+                return WorldMin;
+            }
+
+            double fraction = ((point.X - physicalMin.X) * dx + (point.Y - physicalMin.Y) * dy) / lengthSquared;
+            return WorldMin + fraction * (WorldMax - WorldMin);
+        }
+
+        /// <summary>
+        /// The world positions of the ticks for an axis of the given physical length: multiples of
+        /// a round step (1, 2 or 5 times a power of ten) inside the world range.
+        /// </summary>
+        internal IList<double> LargeTickPositions(double physicalLength)
+        {
+            var ticks = new List<double>();
+            if (!HasRange)
+            {
+                return ticks;
+            }
+
+            double min = Math.Min(WorldMin, WorldMax);
+            double max = Math.Max(WorldMin, WorldMax);
+            int wanted = Math.Max(2, (int)(physicalLength / PixelsPerTick));
+            double step = RoundStep((max - min) / wanted);
+            double first = Math.Ceiling(min / step - 1e-9) * step;
+            for (int i = 0; ; i++)
+            {
+                double tick = first + i * step;
+                if (tick > max + step * 1e-9)
+                {
+                    break;
+                }
+
+                ticks.Add(tick);
+            }
+
+            return ticks;
+        }
+
+        private static double RoundStep(double rough)
+        {
+            double power = Math.Pow(10, Math.Floor(Math.Log10(rough)));
+            double mantissa = rough / power;
+            double nice = mantissa <= 1 ? 1 : mantissa <= 2 ? 2 : mantissa <= 5 ? 5 : 10;
+            return nice * power;
+        }
+
+        private static RectangleF PlaceBeside(PointF anchor, SizeF size, Point side)
+        {
+            float x = anchor.X + side.X * TextGap;
+            float y = anchor.Y + side.Y * TextGap;
+            if (side.X == 0)
+            {
+                x -= size.Width / 2;
+                if (side.Y < 0)
+                {
+                    y -= size.Height;
+                }
+            }
+            else
+            {
+                y -= size.Height / 2;
+                if (side.X < 0)
+                {
+                    x -= size.Width;
+                }
+            }
+
+            return new RectangleF(x, y, size.Width, size.Height);
+        }
+
+        private static double Distance(Point a, Point b)
+        {
+            double dx = b.X - a.X;
+            double dy = b.Y - a.Y;
+            return Math.Sqrt(dx * dx + dy * dy);
+        }
+
+        private static Rectangle Normalize(Point a, Point b)
+        {
+            return Rectangle.FromLTRB(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Max(a.X, b.X), Math.Max(a.Y, b.Y));
+        }
+
+        private static RectangleF Normalize(PointF a, PointF b)
+        {
+            return RectangleF.FromLTRB(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Max(a.X, b.X), Math.Max(a.Y, b.Y));
+        }
+    }
+
+    /// <summary>An axis laid between two physical points of the plot area.</summary>
+    public class PhysicalAxis
+    {
+        public PhysicalAxis(Axis axis, Point physicalMin, Point physicalMax)
+        {
+            Axis = axis;
+            PhysicalMin = physicalMin;
+            PhysicalMax = physicalMax;
+        }
+
+        public Axis Axis { get; }
+
+        public Point PhysicalMin { get; }
+
+        public Point PhysicalMax { get; }
+
+        public PointF WorldToPhysical(double world)
+        {
+            return Axis.WorldToPhysical(world, PhysicalMin, PhysicalMax);
+        }
+
+        public double PhysicalToWorld(PointF point)
+        {
+            return Axis.PhysicalToWorld(point, PhysicalMin, PhysicalMax);
+        }
+
+        internal double PhysicalLength
+        {
+            get
+            {
+                double dx = PhysicalMax.X - PhysicalMin.X;
+                double dy = PhysicalMax.Y - PhysicalMin.Y;
+                return Math.Sqrt(dx * dx + dy * dy);
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+// NPlot stand-in: grid lines at the axes' ticks.
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace NPlot
+{
+    /// <summary>Draws lines across the plot area at the large ticks of the x axis (vertical lines) and of the y axis (horizontal lines).</summary>
+    public class Grid : IDrawable
+    {
+        public enum GridType
+        {
+            None,
+            Coarse
+        }
+
+        public GridType HorizontalGridType { get; set; } = GridType.Coarse;
+
+        public GridType VerticalGridType { get; set; } = GridType.Coarse;
+
+        public Pen MajorGridPen { get; set; } = new Pen(Color.LightGray);
+
+        public Pen MinorGridPen { get; set; } = new Pen(Color.LightGray) { DashStyle = DashStyle.Dot };
+
+        public void Draw(Graphics g, PhysicalAxis xAxis, PhysicalAxis yAxis)
+        {
+            if (VerticalGridType == GridType.Coarse)
+            {
+                foreach (double x in xAxis.Axis.LargeTickPositions(xAxis.PhysicalLength))
+                {
+                    float px = xAxis.WorldToPhysical(x).X;
+                    g.DrawLine(MajorGridPen, px, yAxis.PhysicalMin.Y, px, yAxis.PhysicalMax.Y);
+                }
+            }
+
+            if (HorizontalGridType == GridType.Coarse)
+            {
+                foreach (double y in yAxis.Axis.LargeTickPositions(yAxis.PhysicalLength))
+                {
+                    float py = yAxis.WorldToPhysical(y).Y;
+                    g.DrawLine(MajorGridPen, xAxis.PhysicalMin.X, py, xAxis.PhysicalMax.X, py);
+                }
+            }
+        }
+    }
+}
