@@ -327,6 +327,17 @@ namespace Selratia.DataLayer
             }
         }
 
+        /// <summary>
+        /// Deletes the Sample rows the caller marked deleted, through the save that deletes a
+        /// single sample, in one transaction; the dataset then holds no pending deletions, so the
+        /// caller can mark and flush more rows.
+        /// </summary>
+        public void DeleteSampleBulk(SampleDS sampleDs) // used by 197_Selratia
+        {
+            this.SaveSamples(sampleDs);
+            sampleDs.AcceptChanges();
+        }
+
         public void SaveSamples(SampleDS sampleDs, ref IClassicTransaction tran)
         {
             // Shared blobs are handled for every Sample row, whatever its state, before any limits

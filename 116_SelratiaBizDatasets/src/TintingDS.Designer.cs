@@ -4275,7 +4275,7 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public TintCustomPropertiesRow AddTintCustomPropertiesRow(int PropertyType_ID, string Value) {
+            public TintCustomPropertiesRow AddTintCustomPropertiesRow(string PropertyType_ID, string Value) {
                 TintCustomPropertiesRow rowTintCustomPropertiesRow = ((TintCustomPropertiesRow)(this.NewRow()));
                 rowTintCustomPropertiesRow.ItemArray = new object[] {
                         PropertyType_ID,
@@ -4299,7 +4299,7 @@ namespace Selratia.Biz.Datasets {
             }
 
             private void InitClass() {
-                this.columnPropertyType_ID = new System.Data.DataColumn("PropertyType_ID", typeof(int), null, System.Data.MappingType.Element);
+                this.columnPropertyType_ID = new System.Data.DataColumn("PropertyType_ID", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnPropertyType_ID);
                 this.columnValue = new System.Data.DataColumn("Value", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnValue);
@@ -4360,10 +4360,10 @@ namespace Selratia.Biz.Datasets {
                 this.tableTintCustomProperties = ((TintCustomPropertiesDataTable)(this.Table));
             }
 
-            public int PropertyType_ID {
+            public string PropertyType_ID {
                 get {
                     try {
-                        return ((int)(this[this.tableTintCustomProperties.PropertyType_IDColumn]));
+                        return ((string)(this[this.tableTintCustomProperties.PropertyType_IDColumn]));
                     }
                     catch (System.InvalidCastException e) {
                         throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);

@@ -647,7 +647,7 @@ public class ColibriViewModel : RamphastosViewModel, IMeasurementSubscriber, INo
             // Get system memory info
             // GC.GetGCMemoryInfo is not part of netstandard2.0, so it is looked up on the running
             // runtime; where it is missing (.NET Framework, Mono) the total stays 0.
-            var gcMemoryInfo = typeof(GC).GetMethod("GetGCMemoryInfo", Type.EmptyTypes)?.Invoke(null, null);
+            var gcMemoryInfo = typeof(GC).GetMethod("GetGCMemoryInfo", System.Type.EmptyTypes)?.Invoke(null, null);
             long totalMemoryBytes = (long?)gcMemoryInfo?.GetType().GetProperty("TotalAvailableMemoryBytes")?.GetValue(gcMemoryInfo) ?? 0;
             // Percentage of the memory the GC reports as available. Zero is guarded so there is no
             // division by zero.

@@ -91,7 +91,7 @@ public class UiBindings : ColibriDiBindings
         container.Register<ITargetOrSubstrateAveragingViewModelProvider, TargetOrSubstrateAveragingViewModelProvider>(LifeStyle.Singleton);
         container.Register<IEditRecipeService, EditRecipeService>(LifeStyle.Singleton);
 
-        container.Register<IColibriUiFileService, RamphastosColibriUiFileService>(LifeStyle.Singleton);
+        container.Register<IColibriUiFileService, RamphastosSelratiaUiFileService>(LifeStyle.Singleton);
         container.Register<IColorQualityUiValidationService, ColorQualityUiValidationService>(LifeStyle.Singleton);
         // Transient, so each consumer gets its own clipboard adapter. The clipboard service at the
         // Local registration below is a shared singleton instead.
@@ -102,7 +102,7 @@ public class UiBindings : ColibriDiBindings
 
         container.Register<IConversionInitializeHelper, ConversionInitializeHelper>(LifeStyle.Singleton);
 
-        container.Register<IColibriUiClipboardService, LocalColibriUiClipboardService>(LifeStyle.Singleton);
+        container.Register<IColibriUiClipboardService, LocalSelratiaUiClipboardService>(LifeStyle.Singleton);
         // Transient, so each resolution builds a fresh menu service instead of sharing one.
         container.Register<IMainMenuService, MainMenuService>(LifeStyle.Transient);
 

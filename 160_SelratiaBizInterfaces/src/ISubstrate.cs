@@ -4,7 +4,7 @@ namespace Selratia.Biz.Interfaces
     /// A sample used as the substrate (backing) of a job or sample; the factory hands out a stored
     /// standard under this type.
     /// </summary>
-    public interface ISubstrate : ISample
+    public interface ISubstrate : IDependentStandard
     {
     }
 }

@@ -117,11 +117,18 @@ public abstract class AdvancedNotifyingObject : NotifyingObject
         return true;
     }
 
+    private bool disposeTriggered;
+
     /// <summary>
-    /// Disposes this object when it is IDisposable; its children first when asked to.
+    /// Disposes this object when it is IDisposable, once; its children first when asked to. The
+    /// view models' own Dispose calls it too, and then it returns at once.
     /// </summary>
-    public void TryTriggerDispose(bool triggerChildDispose)
+    public void TryTriggerDispose(bool triggerChildDispose = true)
     {
+        if (disposeTriggered)
+            return;
+        disposeTriggered = true;
+
         if (triggerChildDispose)
         {
             TriggerChildDispose(true);

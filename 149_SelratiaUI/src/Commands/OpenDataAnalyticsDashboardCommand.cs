@@ -2,6 +2,7 @@ using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.DependencyInjection;
+using Selratia.Ui.DataAnalytics.ViewModels;
 using Selratia.Ui.Interfaces;
 using System.Threading.Tasks;
 

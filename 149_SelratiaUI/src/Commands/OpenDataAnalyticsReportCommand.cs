@@ -3,6 +3,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Framework.DependencyInjection;
+using Selratia.Ui.DataAnalytics.ViewModels;
 using Selratia.Ui.Interfaces;
 using System.Threading.Tasks;
 

@@ -2,6 +2,7 @@ using Selratia.Services.Concerns;
 using Selratia.Ui.ColorRationalization;
 using Selratia.Ui.Evaluation;
 using Selratia.Ui.CustomPropertyEditor.App;
+using Selratia.Ui.DataAnalytics.App;
 using Selratia.Ui.ThicknessDefinitionEditor.App;
 using Selratia.Ui.AniloxRollerEditor.App;
 using Selratia.Ui.Administration.App;
@@ -147,7 +148,7 @@ namespace Selratia.Ui.Main
             DataTemplateManager.RegisterDataTemplate<SystemInformationViewModel, Views.SystemInformationView>();
             DataTemplateManager.RegisterDataTemplate<StatusBarViewModel, Views.StatusBarView>();
             DataTemplateManager.RegisterDataTemplate<MainViewModel, Views.MainView>();
-            DataTemplateManager.RegisterDataTemplate<Dashboard.ViewModels.DashboardViewModel, Dashboard.Views.DashboardView>();
+            DataTemplateManager.RegisterDataTemplate<DataAnalytics.ViewModels.DashboardViewModel, DataAnalytics.Views.DashboardView>();
             DataTemplateManager.RegisterDataTemplate<ColorQualitySingleReportViewModel, SingleReports.Views.ColorQualitySingleReportView>();
             DataTemplateManager.RegisterDataTemplate<Selratia.Ui.ColorQualityEditor.ViewModels.ColorQualityMainViewModel, Selratia.Ui.ColorQualityEditor.Views.ColorQualityMainView>();
             DataTemplateManager.RegisterDataTemplate<ImportExportViewModel, ImportExportView>();

@@ -141,7 +141,7 @@ namespace Selratia.Ui.RamphConfig
             ObriLin.Core.RamphastosConfig.LiveEditFiles = new List<RamphastosResource>() {
                 MosaicModule.MosaicStyleCustomCssFile,
 
-                Login.App.ColibriLoginLogoAnimationModule.ColibriLoginLogoAnimationTemplate,
+                Login.App.SelratiaLoginLogoAnimationModule.SelratiaLoginLogoAnimationTemplate,
 
                 MosaicModule.CustomerPlatformLogo,
                 MosaicModule.CustomerPlatformLogoPng,

@@ -874,7 +874,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
             KeyValuePairs recipeInfo = sampleBo.GetRecipeInfo(sampleRow.Sample_OID);
             var isMasterBatch = formulationType == FORMULATION_TYPE.Masterbatch;
             var isConcentrate = formulationType == FORMULATION_TYPE.Concentrate;
-            double pigmentLoad = sampleRow.CalculatePigmentLoad(isVolumetric);
+            double pigmentLoad = ObjectFactory.Create<ISubFormulationService>().CalculatePigmentLoad(sampleRow.GetOrderedSolidRecipes(), isVolumetric);
             recipeInfo.Delete("PIGMENT_LOAD");
 
             recipeInfo.Put("PIGMENT_LOAD", literals.GetLiteral("PIGMENT_LOAD"), $"{pigmentLoad:f2} %");

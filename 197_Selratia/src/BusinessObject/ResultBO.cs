@@ -490,7 +490,7 @@ namespace Selratia.BusinessObject
                 Guid folder_oid = Guid.Empty;
                 Guid industry_oid = Guid.Empty;
                 Guid subIndustry_oid = Guid.Empty;
-                string colorantSet = "";
+                Guid colorantSet = Guid.Empty;
                 string light = "";
                 Guid standard_OID = Guid.Empty;
                 Guid target_OID = Guid.Empty;

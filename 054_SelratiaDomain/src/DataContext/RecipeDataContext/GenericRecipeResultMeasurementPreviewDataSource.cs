@@ -12,7 +12,8 @@ namespace Selratia.Domain.DataContext.RecipeDataContext;
 /// Dispose is empty and owns nothing, hence the suppressed disposal-pattern warning.
 /// </summary>
 [SuppressMessage("Microsoft.Design", "CA1063")]
-public class GenericRecipeResultMeasurementPreviewDataSource : IRecipeResultMeasurementPreviewDataSource
+public class GenericRecipeResultMeasurementPreviewDataSource : IRecipeResultMeasurementPreviewDataSource,
+    IDataSource // used by 149_SelratiaUI
 {
     private IHasRecipeResultMeasurementPreviews data;
 

@@ -200,6 +200,26 @@ public class LRUCache<T> where T : class
         }
     }
 
+    /// <summary>Puts the item into the cache under its key in every index, replacing the entries it had.</summary>
+    public void AddItem(T item) // used by 197_Selratia
+    {
+        lock (syncRoot)
+        {
+            foreach (Index index in indexes.Values)
+            {
+                Entry stale = index.Find(item);
+                if (stale != null)
+                    RemoveEntry(stale);
+            }
+            DateTime now = DateTime.Now;
+            var entry = new Entry { Value = item, Created = now, LastUsed = now };
+            entry.Node = usage.AddFirst(entry);
+            foreach (Index index in indexes.Values)
+                index.Add(entry);
+            Purge(now);
+        }
+    }
+
     /// <summary>Empties the cache; the indexes stay.</summary>
     public void Clear()
     {

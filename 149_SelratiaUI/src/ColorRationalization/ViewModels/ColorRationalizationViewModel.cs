@@ -437,7 +437,7 @@ public class ColorRationalizationViewModel : ColibriViewModel, IRouting, IWindow
                 var oridinalStandards = await standardRepository.GetByOidsAsync(
                         colorRationalizationItems.Select(i => 
                             i.OidOfOriginalStandard).ToList(),
-                        ignoreDeletedItems: false, RamphastosCancellationToken)
+                        forNavigation: false, RamphastosCancellationToken)
                     .ConfigureAwait(false);
                 // No standards loaded from the current items means there is nothing to group, so
                 // the run stops before calling the service.
@@ -731,8 +731,7 @@ public class ColorRationalizationViewModel : ColibriViewModel, IRouting, IWindow
         }
         
         var searchResults = await colorRationalizationBizService.GetSearchResultsAsync(
-            SearchName, folderOids, SearchProperties, RamphastosCancellationToken,
-            includeFolderSearch: true)
+            SearchName, folderOids, SearchProperties, RamphastosCancellationToken)
             .ConfigureAwait(false);
 
         // On an empty result the previous items and grid rows are kept, and only a warning is

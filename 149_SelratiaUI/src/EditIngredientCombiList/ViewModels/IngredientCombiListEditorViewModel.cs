@@ -649,7 +649,7 @@ public class IngredientCombiListEditorViewModel
             return;
         }
 
-        var newList = original.DeepClone();
+        var newList = original.DeepClone<IngredientCombiList>();
         newList.Name = newList.Name + "_" + LiteralsResx.COPY;
         newList.ModificationDate = DateTime.UtcNow;
 

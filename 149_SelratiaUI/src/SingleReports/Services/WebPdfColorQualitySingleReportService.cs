@@ -1,3 +1,4 @@
+using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Ui.SingleReports.ViewModels;
@@ -51,7 +52,7 @@ namespace Selratia.Ui.SingleReports.Services
             // The layout is replaced with an empty one before the template is sent, so the server
             // receives page settings and the rendered DOM but not the widget layout.
             colorQualitySingleReportViewModel.ColorQualityReportTemplate.Data.Layout = colorQualityReportTemplateFactory.CreateEmptyLayout();
-            colorQualitySingleReportViewModel.PdfBase64 = await pdfCreatorRestClientService.GetPdfBase64FromDomAsync(dom, colorQualitySingleReportViewModel.ColorQualityReportTemplate, cancellationToken: cancellationToken).ConfigureAwait(false);
+            colorQualitySingleReportViewModel.PdfBase64 = await pdfCreatorRestClientService.GetPdfBase64FromDomAsync(dom, colorQualitySingleReportViewModel.ColorQualityReportTemplate, PdfCreationServiceConstants.DefaultBaseUrl, null, null, cancellationToken).ConfigureAwait(false);
             // Download is offered only after the server returned the PDF data.
             colorQualitySingleReportViewModel.DownloadAvailable = true;
             return true;

@@ -140,7 +140,7 @@ public static class ExternalRecipeImplHelper
             Temporary.FormulationParametersBO formulationParametersBo = recipeImpl.LastRecipeSequence.FormulationParametersBO;
             if (hasPhysicalSample)
             {
-                Log.Info("hasPhysicalSample -> AddSampleRow targetBo: " + targetBo?.Key);
+                Log.Info("hasPhysicalSample -> AddSampleRow targetBo: " + targetBo?.Sample.FirstOrDefault()?.Sample_OID);
                 var sampleRowMid = AddSampleRow(recipeRow, exportedBO, targetBo);
 
                 bool massNotVolumetricFormulation = true;

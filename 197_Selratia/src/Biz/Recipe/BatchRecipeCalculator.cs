@@ -922,8 +922,8 @@ namespace Selratia.Biz.Recipe
 
                 resultDs.Result.AddResultRow(
                     resultGuid,
+                    1,
                     (int)RESULT_TYPE.RECIPE,
-                    (int)RECIPE_TYPE.Corrected,
                     resultName,
                     recipeComment + "Batch Calculated",
                     folderGuid,
@@ -935,7 +935,7 @@ namespace Selratia.Biz.Recipe
                     targetSample.Sample[0].Sample_OID,
                     theRecipe.TheRecipe.Sample[0].Sample_OID,
                     System.Guid.Empty,
-                    (int)QualityLevel.Unknown,
+                    (int)SampleLifeCycleStatusEnum.Undefined,
                     theRecipe.Template.ResultRow.TemplateData,
                     theRecipe.Template.CombinatoricsParamsBOs[templateIndex].GetCompressedData(),
                     theRecipe.Template.FormulationParamsBO.GetCompressedData(),
@@ -976,7 +976,7 @@ namespace Selratia.Biz.Recipe
                     string.Empty,
                     0, 
                     true,
-                    (int)ErrorLevel.NoError);
+                    (int)RECIPE_TYPE.Corrected);
 
                 resultDs.Result[0].SetPhysical_Sample_OIDNull();
                 BusinessLayer.Results.SaveResults(resultDs);

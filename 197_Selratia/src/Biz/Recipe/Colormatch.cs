@@ -1423,7 +1423,7 @@ namespace Selratia.Biz.Recipe
 
             colorantSetBo.ColorantSet_Ingredient.AddColorantSet_IngredientRow(SequentialGuidCreator.NewGuid(), colorantSetBo.ColorantSet[0], ingredientRow, true);
 
-            var scTarget = SpectrumConditionHelper.GetBestSpectrumConditions(targetBo, colorantSetBo, targetBo.Sample[0].ScientificEngineModel, volumetric, geometry: memo);
+            var scTarget = SpectrumConditionHelper.GetBestSpectrumConditions(targetBo, colorantSetBo, model, volumetric, memo);
             var standardSpectrumConditionsOid = scTarget.SpectrumConditions[0].SpectrumConditions_OID;
             var colorantSetSpectrumConditionsRow = colorantSetBo.SpectrumConditions.FindBySpectrumConditions_OID(standardSpectrumConditionsOid);
 

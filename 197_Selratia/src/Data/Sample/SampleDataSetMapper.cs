@@ -52,56 +52,11 @@ internal class SampleDataSetMapper
 		SampleBO sampleBo = new SampleBO();
 		foreach (MasterStandard masterStandard in lsms)
 		{
-			// Arguments are positional in the generated row column order; fields not held on
-			// MasterStandard get fixed values such as 0, 100 opacity and a factor of 1.0.
-			sampleBo.Sample.AddSampleRow(masterStandard.Oid, 
-				masterStandard.SampleType, 
-				masterStandard.SubstrateOid,
-				masterStandard.WhitebaseOid, 
-				masterStandard.Name, 
-				masterStandard.Memo, 
-				masterStandard.Contrast,
-				masterStandard.Thickness,
-				masterStandard.Viscosity,
-				masterStandard.Topcoat,
-				masterStandard.Titer,
-				0,
-				masterStandard.Contact,
-				masterStandard.L, 
-				masterStandard.a, 
-				masterStandard.b,
-				masterStandard.C, 
-				masterStandard.h, 
-				masterStandard.Offset_L,
-				masterStandard.Offset_a,
-				masterStandard.Offset_b,
-				masterStandard.Offset_C,
-				masterStandard.Offset_h, 
-				masterStandard.Offset_Gloss,
-				masterStandard.CreationDate,
-				masterStandard.ModificationDate,
-				masterStandard.ColorPreview,
-				masterStandard.SelectedCalibration,
-				masterStandard.BatchAmount,
-				masterStandard.Metallic,
-				100, // Opacity
-				null, // DefaultWorkingfolderOid
-				masterStandard.GroupingSampleOid, 
-				masterStandard.MyId,
-				null, // SubstrateOwnerFolder
-				(int)masterStandard.Status,
-				masterStandard.ExpirationDate,
-				masterStandard.Concentration, // Concentration
-				1.0, 
-				masterStandard.RenderCorrection, 
-				masterStandard.SampleCode,
-				(int)masterStandard.FormulationType, 
-				(int)masterStandard.ColorimetrySampleType,
-				masterStandard.ManuallyChanged,
-				null, // LastSampleRecipe
-				masterStandard.SamplingAmount, // RemainingSampleAmount 
-				masterStandard.FormulationParametersBlob // ExpertSystemParameterBlob
-			);
+			// Each property goes to the column of its name; the fields not held on MasterStandard get
+			// fixed values: technology 0 and a substrate factor of 1.0 (the sample table has no opacity).
+			var sampleRow = sampleBo.Sample.AddSampleRow(masterStandard);
+			sampleRow.Technology = 0;
+			sampleRow.SubstrateFactor = 1.0;
 		}
 		watch.Stop();
 		log.Debug("Map to dataset: " + watch.Elapsed);

@@ -17,7 +17,8 @@ namespace Selratia.Domain.DbEntities.JobAggregate.IngredientCombiLists
     /// An ingredient combination list tied to one colorant set, holding colour group combinations
     /// and ingredient combinations that are tracked separately for saving.
     /// </summary>
-    public class IngredientCombiList : ModelBase, IRoot, INameable, IPreviewElement, IDeletableRootEntity, IModificationDate
+    public class IngredientCombiList : ModelBase, IRoot, INameable, IPreviewElement, IDeletableRootEntity, IModificationDate,
+        Selratia.Domain.Abstractions.Interfaces.ICloneableDetailEntity // used by 149_SelratiaUI
     {
         private string name;
         private Guid colorantSetOid;

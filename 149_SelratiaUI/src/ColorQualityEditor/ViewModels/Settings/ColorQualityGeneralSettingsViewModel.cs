@@ -1398,7 +1398,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings
         public void Dispose()
         {
             log.DebugFormat("'{0}' Dispose()", GetType());
-            TriggerChildDispose(true);
+            TryTriggerDispose();
             colibriCancellationTokenSource.Dispose();
         }
 

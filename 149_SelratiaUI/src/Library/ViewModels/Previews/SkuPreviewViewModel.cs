@@ -55,9 +55,9 @@ namespace Selratia.Ui.Library.ViewModels.Previews
             this.newColorQualityFromBrandItemCommand = newColorQualityFromBrandItemCommand;
 
             SkuStandardGridViewModel = new GenericGridViewModel<SkuStandardUiModel>(
-                    options: skuStandardUiModelGridOptionsProvider.GetGridOptions(skip_PersistenceOptions: null));
+                    options: skuStandardUiModelGridOptionsProvider.GetGridOptions(data: null));
             SkuColorQualityTemplateGridViewModel = new GenericGridViewModel<SkuColorQualityTemplateUiModel>(
-                options: skuColorQualityTemplateUiModelGridOptionsProvider.GetGridOptions(skip_PersistenceOptions: null));
+                options: skuColorQualityTemplateUiModelGridOptionsProvider.GetGridOptions(data: null));
 
 
             SkuColorQualityTemplateGridViewModel.CustomAction += OnCustomAction;
@@ -130,7 +130,7 @@ namespace Selratia.Ui.Library.ViewModels.Previews
                 // The semaphore lets only one load run at a time, so a second Initialize waits for
                 // the first load to finish instead of mixing its rows and slides into the grids.
                 waitSuccess = await semaphoreSlim
-                    .WaitAsync(timeout: Timeout.Infinite, cancellationToken)
+                    .WaitAsync(millisecondsTimeout: Timeout.Infinite, cancellationToken)
                     .ConfigureAwait(continueOnCapturedContext: false);
 
                 // A null SKU or an empty Oid means there is nothing to fetch, so the grids and
@@ -148,8 +148,8 @@ namespace Selratia.Ui.Library.ViewModels.Previews
                 IBrandItemDetailsResponseDto brandItemSkuResponse =
                     await brandAndDesignService
                         .GetSkuDetailsAsync(
-                            skuOid: sku.Oid,
-                            ct: CancellationToken.None)
+                            oid: sku.Oid,
+                            cancellationToken: CancellationToken.None)
                         .ConfigureAwait(continueOnCapturedContext: false);
 
                 List<SkuStandardUiModel> skuStandards = brandItemSkuResponse
@@ -187,7 +187,7 @@ namespace Selratia.Ui.Library.ViewModels.Previews
                         brandAndDesignService: brandAndDesignService,
                         logger: logger,
                         imageOid: response.Oid,
-                        name: response.Name);
+                        caption: response.Name);
                     newSlides.Add(carouselSlide);
                     Task initTask = carouselSlide.InitAsync(
                         ct: CancellationToken.None);
@@ -238,11 +238,11 @@ namespace Selratia.Ui.Library.ViewModels.Previews
             return new SkuColorQualityTemplateUiModel(
                 oid: i.Oid,
                 name: i.Name,
-                jobOwner: i.JobOwner,
-                modified_UTC_Dt: i.ModifiedAt,
+                owner: i.JobOwner,
+                modifiedAt: i.ModifiedAt,
                 startJobModel: new StartJobModel(
                         oid: i.Oid,
-                        startJobVisible: SelectedSku.Status == BrandLifeCycleStatus.Approved));
+                        isStartJobAllowed: SelectedSku.Status == BrandLifeCycleStatus.Approved));
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace Selratia.Ui.Library.ViewModels.Previews
 
             return new SkuStandardUiModel(
                 oid: i.Oid,
-                rgbHex: standardRgbHex,
+                colorPreview: standardRgbHex,
             name: i.Name,
                 cieL: i.CieL,
                 cieA: i.CieA,
@@ -287,7 +287,7 @@ namespace Selratia.Ui.Library.ViewModels.Previews
                     templateOid);
 
             var startJobOperationResult = await newColorQualityFromBrandItemCommand.ExecuteAsync(
-                multipleParameters: startNewJobCmdParams,
+                parameters: startNewJobCmdParams,
                 cancellationToken: RamphastosCancellationToken);
 
             if (startJobOperationResult.Success)
@@ -298,9 +298,9 @@ namespace Selratia.Ui.Library.ViewModels.Previews
             ShowMessage(
                     message: startJobOperationResult.Message,
                     title: LiteralsResx.ERROR,
-                    toastrType: ToastrTypeEnum.Error,
-                    toastrMessageType: ToastrMessageTypeEnum.Modal,
-                    resource: null);
+                    toastrTypeEnum: ToastrTypeEnum.Error,
+                    toastrMessageTypeEnum: ToastrMessageTypeEnum.Modal,
+                    e: null);
         }
 
         #region Events

@@ -278,7 +278,7 @@ public class B01SettingsViewModel : ColibriViewModel
             // user's connection. The four credential arguments are blank, so the default
             // connection string carries no user credentials.
             var currentUserDbConnection = objectFactory.Create<IUserState>().GetCurrentUserDbConnection().ReadonlyColibriDbConnection;
-            ColibriDatabaseConnection defaultConnection = colibriDbConnectionFactory.Create(currentUserDbConnection.Server, currentUserDbConnection.Catalog, currentUserDbConnection.GetConnectionType(), "", "", "", "", currentUserDbConnection.Encrypt, currentUserDbConnection.TrustServerCertificate);
+            ColibriDatabaseConnection defaultConnection = colibriDbConnectionFactory.Create(currentUserDbConnection.Server, currentUserDbConnection.Catalog, currentUserDbConnection.GetConnectionType(), "", "", "", "", currentUserDbConnection.Encrypt, currentUserDbConnection.TrustServerCertificate, null, null);
             ConnectionString = defaultConnection.ConnectionString;
             // Credentials are blanked along with the connection string, so a later save does not
             // pair old credentials with the default connection.

@@ -45,7 +45,7 @@ public class ConnectionSettingsViewModel : ColibriViewModel, IModalDialogViewMod
         ProxySettingsEnum = connectionSettings.ProxySettingsEnum;
         // The boolean system-credentials flag is mapped to the two-value credentials enum. The
         // reverse mapping is in SetConnectionSettings.
-        ProxyCredentialsEnum = connectionSettings.UseSystemCredentials ? ProxyCredentialsEnum.SystemCredentials : ProxyCredentialsEnum.DefinedCredentials;
+        ProxyCredentialsEnum = connectionSettings.UseSystemCredentials ? ProxyCredentialsEnum.SystemCredentials : ProxyCredentialsEnum.ManualCredentials;
         Proxy = connectionSettings.Proxy;
         Port = connectionSettings.Port;
         Username = connectionSettings.UserName;

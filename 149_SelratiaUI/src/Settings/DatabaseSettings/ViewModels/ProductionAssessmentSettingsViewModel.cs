@@ -275,13 +275,13 @@ public class ProductionAssessmentSettingsViewModel : ColibriViewModel
 
         switch (folderType)
         {
-            case FolderType.VisualRecipe:
+            case var _ when folderType == FolderType.VisualRecipe:
                 RecipeSaveDestinationPathOverride = folderPath;
                 break;
-            case FolderType.ColorQuality:
+            case var _ when folderType == FolderType.ColorQuality:
                 ColorQualitySaveDestinationPathOverride = folderPath;
                 break;
-            case FolderType.ProductionAssessment:
+            case var _ when folderType == FolderType.ProductionAssessment:
                 StandardSaveDestinationPathOverride = folderPath;
                 break;
             default:

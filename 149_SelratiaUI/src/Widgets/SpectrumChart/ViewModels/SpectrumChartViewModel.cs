@@ -98,7 +98,7 @@ public class SpectrumChartViewModel
     private PropertyChangedHandlerManager? propertyChangedHandlerManager;
 
     public SpectrumChartViewModel(IObjectFactory objectFactory, ISpectrumChartColorGenerator colorGenerator)
-        : base(objectFactory)
+        : base()
     {
         this.objectFactory = objectFactory;
         this.colorGenerator = colorGenerator;

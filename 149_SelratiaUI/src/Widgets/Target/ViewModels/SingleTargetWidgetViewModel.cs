@@ -448,8 +448,8 @@ namespace Selratia.Ui.Widgets.Target.ViewModels {
         void Initialize(Guid conditionOid) {
             // Only the first target job measurement is shown; any further ones in the data source
             // are ignored.
-            var measurement = ((Selratia.Domain.DataContext.DataSource.Interface.IHasTargetJobMeasurements)DataSource).TargetJobMeasurements?.FirstOrDefault() ?? throw new ArgumentNullException(nameof(measurement));
-            var evaluationCondition = ((Selratia.Domain.DataContext.DataSource.Interface.IHasJobConditions)DataSource).JobConditions?.FirstOrDefault(c => c.Oid.Equals(conditionOid)) ?? throw new ArgumentNullException(nameof(evaluationCondition));
+            var measurement = ((Selratia.Domain.DataContext.DataSource.Interface.IHasTargetJobMeasurements)DataSource).TargetJobMeasurements?.FirstOrDefault() ?? throw new ArgumentNullException("measurement");
+            var evaluationCondition = ((Selratia.Domain.DataContext.DataSource.Interface.IHasJobConditions)DataSource).JobConditions?.FirstOrDefault(c => c.Oid.Equals(conditionOid)) ?? throw new ArgumentNullException("evaluationCondition");
             // The same passed index is used for all five limit ranges, so the L, a, b, C and h
             // limits always come from one index.
             var measurementPassedIndex = ((Selratia.Domain.DataContext.DataSource.Interface.IHasSettingsPassedIndex)DataSource).PassedIndex;

@@ -14,19 +14,19 @@ namespace Selratia.Ui.Widgets.ToneValueChart.App
             Import(new BaseChartModule());
             Import(new MosaicCheckboxModule());
 
-            _ = LoadCssFile("Selratia.Ui", "Widgets/ToneValueChart/style/toneValueChart.css");
+            LoadCssFile("Selratia.Ui", "Widgets/ToneValueChart/style/toneValueChart.css");
 
             // The directive script is registered under the AngularJS module "tviChartApp", which
             // the views depend on.
             var angularLoadersModule = new AngularJsModule("tviChartApp");
-            _ = angularLoadersModule.AddFile(new JsFile("Selratia.Ui", "Widgets/ToneValueChart/js/toneValueChartDirective.js"));
+            angularLoadersModule.AddFile(new JsFile("Selratia.Ui", "Widgets/ToneValueChart/js/toneValueChartDirective.js"));
             AngularJsModules.Add(angularLoadersModule);
 
             // Maps each view model to its view, so the three chart widgets pick their view by
             // type.
-            _ = DataTemplateManager.RegisterDataTemplate<ToneValueChartViewModel, ToneValueChartView>();
-            _ = DataTemplateManager.RegisterDataTemplate<ToneSpreadChartViewModel, ToneSpreadChartView>();
-            _ = DataTemplateManager.RegisterDataTemplate<SpotColorToneValueChartViewModel, SpotColorToneValueChartView>();
+            DataTemplateManager.RegisterDataTemplate<ToneValueChartViewModel, ToneValueChartView>();
+            DataTemplateManager.RegisterDataTemplate<ToneSpreadChartViewModel, ToneSpreadChartView>();
+            DataTemplateManager.RegisterDataTemplate<SpotColorToneValueChartViewModel, SpotColorToneValueChartView>();
         }
     }
 }

@@ -18,8 +18,9 @@ namespace Selratia.Ui.Widgets.TrafficLight.App
             // "TrafficLight".
             var angularModule = new AngularJsModule(
                 "TrafficLight", 
+                new FileBase[] {
                 new HtmlTemplate("Selratia.Ui", "Widgets/TrafficLight/template/trafficLightElement.html"),
-                new JsFile("Selratia.Ui", "Widgets/TrafficLight/js/trafficLightElement.js"));
+                new JsFile("Selratia.Ui", "Widgets/TrafficLight/js/trafficLightElement.js") });
             AngularJsModules.Add(angularModule);
             
             DataTemplateManager.RegisterDataTemplate<TrafficLightViewModel, TrafficLightView>();

@@ -1,0 +1,10 @@
+namespace Selratia.Domain.Constants;
+
+// used by 197_Selratia
+/// <summary>
+/// The entries of an optical data row's Br spectrum string, by index.
+/// </summary>
+public enum OPTICAL_DATA_BR_TYPE
+{
+    SURFACE_CORR
+}

@@ -1,0 +1,10 @@
+using ObriLin.Core;
+
+namespace Selratia.Ui.DataAnalytics.Views;
+
+/// <summary>
+/// View for ReportViewModel.
+/// </summary>
+public class ReportView : RamphastosView
+{
+}
