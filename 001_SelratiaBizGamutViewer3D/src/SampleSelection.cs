@@ -10,7 +10,7 @@ using Selratia.BusinessObject;
 using Selratia.Colorimetry;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Extensions;

@@ -4,7 +4,7 @@ using Selratia.Biz.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Framework.Collections;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Extensions;
 using Selratia.Domain;

@@ -139,7 +139,7 @@ namespace Selratia.PlatformServices.Startup
                     client.Timeout = TimeSpan.FromMinutes(5);
                 });
             });
-            services.AddProductionAssessmentBff(domainServicesDiBindings);
+            services.AddProductionAssessmentBff([domainServicesDiBindings]);
             services.AddSpecifyApplication();
             services.AddSpecifyCustomProperties(configuration);
             services.AddMatchingBindings();

@@ -41,7 +41,7 @@ namespace Selratia.PlatformServices.Startup
             container.Register<IJwtTokenFactory, JwtTokenFactory>(LifeStyle.Scoped);
 
             container.Register<IWebPlatformSpectroRestClientService, DummyWebPlatformSpectroRestClientService>(LifeStyle.Transient);
-            container.Register<IConfigurationManager, AppSettingsJsonConfigManager>(LifeStyle.Transient);
+            container.Register<Selratia.Domain.Interfaces.Services.IConfigurationManager, AppSettingsJsonConfigManager>(LifeStyle.Transient);
 
             // The factory always returns AppType.PlatformServices, so every consumer sees this
             // process as the platform services host.

@@ -7,5 +7,11 @@ public enum GeometryTypeDtoEnum
     D8Sci,
     D8Sce,
     D8SciSce,
-    Transmittance
+    Transmittance,
+    D4dIn, // used by 053_SelratiaProduceProductionAssessm
+    DefinitiveNoUv, // used by 053_SelratiaProduceProductionAssessm
+    D8dIn, // used by 053_SelratiaProduceProductionAssessm
+    D0175DegreeRing, // used by 053_SelratiaProduceProductionAssessm
+    NoneEpsilon, // used by 053_SelratiaProduceProductionAssessm
+    D110In, // used by 053_SelratiaProduceProductionAssessm
 }

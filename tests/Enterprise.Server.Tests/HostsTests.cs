@@ -140,6 +140,15 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
     }
 
     [Fact]
+    public async Task PlatformServicesAnswerTheirHealthRoute()
+    {
+        using var services = HostProcess.Start("166_SelratiaPlatformServicesStartup", "Colibri.PlatformServices.Startup",
+            "--urls", "http://127.0.0.1:0", "--SettingsServer_ApplicationUri", settings.Url, "--SettingsServer_ApiKey", ApiKey);
+
+        Assert.Contains("PlatformServiceBackendAssemblyVersion", await Http.GetStringAsync(services.Url + "/api/v1/health"));
+    }
+
+    [Fact]
     public async Task ColorHubServerAnswersItsHealthRouteAndReachesTheSettingsServer()
     {
         // As SubProcessRunner starts Colibri.Startup.ColorHub, on a port the system chooses.

@@ -12,14 +12,18 @@ using Selratia.ImportExportTools.Infrastructure.IocBindings;
 using Selratia.Library.Backend;
 using Selratia.Persistence;
 using Selratia.Produce.ProductionAssessment.Client.Bindings;
+#if NETFRAMEWORK
 using Selratia.Reporting;
+#endif
 using Selratia.Services;
 using Selratia.Services.Hub;
 using Selratia.Services.Legacy;
 using Selratia.Services.SpectroAbstraction;
 using Selratia.Specify.Application.Bindings;
 using Selratia.Spectrometer.Legacy;
+#if NETFRAMEWORK
 using C15;
+#endif
 
 namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.DiBindings;
 
@@ -67,10 +71,14 @@ public class ProductionAssessmentBffAllDiBindings : ColibriDiBindings
         container.Bind<LicensingBindings>();
         container.Bind<ServicesSpectroAbstractionBindings>();
         container.Bind<C7Bindings>();
+#if NETFRAMEWORK
+        // The desktop's Windows Forms modules (012, 197, 203, 061) build for net48 only; nothing the
+        // net10.0 platform services resolve needs them.
         container.Bind<C8Bindings>();
         container.Bind<C15Bindings>();
         container.Bind<C1Bindings>();
         container.Bind<C13Bindings>();
+#endif
         container.Bind<PowerBiBindings>();
 
         // Bound by its full namespace-qualified name.

@@ -43,7 +43,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.DiBindings
             container.Register<ICbakRestorer, DummyCbakRestorer>(LifeStyle.Scoped);
             container.Register<IDbDropCreator, DummyDbDropCreator>(LifeStyle.Scoped);
             container.Register<IApplicationRichClient, ApplicationRichClientDummy>(LifeStyle.Singleton);
-            container.Register<ISelratiaDatabaseHelper, DummySelratiaDatabaseHelper>(LifeStyle.Scoped);
+            container.Register<IColibriDatabaseHelper, DummyColibriDatabaseHelper>(LifeStyle.Scoped);
             container.Register<Selratia.Framework.Architecture.IDispatcher, DummyDispatcher>(LifeStyle.Scoped);
             container.Register<Selratia.Domain.Interfaces.Ui.IMainControllerPoco, DummyMainController>(LifeStyle.Scoped);
             container.Register<IDbConnectionProvider, SettingsServiceDbConnectionProvider>(LifeStyle.Scoped);

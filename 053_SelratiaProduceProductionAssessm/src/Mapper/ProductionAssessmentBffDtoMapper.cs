@@ -455,7 +455,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Mapper
                 assessmentFactsCondition.InstrumentSerialNumber ?? "",
                 ConvertFilterType(assessmentFactsCondition.FilterType),
                 assessmentFactsCondition.Aperture ?? "",
-                assessmentFactsCondition.BandpassCorrected ?? false);
+                (ProductionAssessmentBandpassCorrectedState)assessmentFactsCondition.BandpassCorrected.GetValueOrDefault());
         }
 
 

@@ -39,10 +39,10 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 		/// </summary>
 		static readonly Dictionary<Guid, (DELTA_TYPE DeltaType, double[] KParams, string SpaceName)> DeltaETypeMap = new()
 		{
-			[LimitIdentifier.DeltaE.AttributeTypeOid] = (DELTA_TYPE.CIE_LAB, [], CieLabSpaceName),
-			[LimitIdentifier.DeltaE2000.AttributeTypeOid] = (DELTA_TYPE.CIE_2000, [1, 1, 1], Cie2000SpaceName),
+			[LimitIdentifier.DeltaE.AttributeTypeOid] = (DELTA_TYPE.CIELab, [], CieLabSpaceName),
+			[LimitIdentifier.DeltaE2000.AttributeTypeOid] = (DELTA_TYPE.E2000, [1, 1, 1], Cie2000SpaceName),
 			[LimitIdentifier.DeltaECmc.AttributeTypeOid] = (DELTA_TYPE.CMC, [2, 1], CmcSpaceName),
-			[LimitIdentifier.DeltaE94.AttributeTypeOid] = (DELTA_TYPE.CIE_94, [1, 1, 1], Cie94SpaceName),
+			[LimitIdentifier.DeltaE94.AttributeTypeOid] = (DELTA_TYPE.E94, [1, 1, 1], Cie94SpaceName),
 		};
 
 		/// <summary>
@@ -377,7 +377,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			// Resolve the selection based on the container type
 			var plotBuildResult = containerType switch
 			{
-				AssessmentContainerTypeEnum.Batch =>
+				AssessmentContainerTypeEnum.ColorQualityJob =>
 					await BuildColorQualityPlotDataAsync(identifier, request.SelectedToleranceSpaceId,
 						request.SelectedIlluminantObserverId, ct),
 				AssessmentContainerTypeEnum.ClassicalRecipe =>
@@ -410,7 +410,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			if (!double.IsNaN(deInnerTolerance))
 			{
 				colorDiffWrapperService.GetLimitHullForAAndB(deltaType, kParams, Steps, standardLabCh, standardLabCh.L,
-					deInnerTolerance, out var innerPlotA, out var innerPlotB, out _);
+					deInnerTolerance, out var innerPlotA, out var innerPlotB, out _, false);
 				// Hull points are shifted by the standard's a/b so the plot is centred on the
 				// standard at (0, 0).
 				innerPlotAb = innerPlotA is not null && innerPlotB is not null
@@ -435,7 +435,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 					deTolerance,
 					out var plotA,
 					out var plotB,
-					out _);
+					out _, false);
 
 				plotAb = plotA is not null && plotB is not null
 					? plotA.Select((_, i) =>
@@ -787,7 +787,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			{
 				return new PlotBuildResult(colorCoordinateCalculator.LabChFromLab(0, 0, 0), [], double.NaN,
 					double.NaN,
-					[], DELTA_TYPE.CIE_LAB, [], CieLabSpaceName, resolvedIlluminantObserverId, settings);
+					[], DELTA_TYPE.CIELab, [], CieLabSpaceName, resolvedIlluminantObserverId, settings);
 			}
 
 			tolerances = UpToPassedIndex(tolerances, 2);
@@ -839,7 +839,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 				}
 			}
 
-			return (double.NaN, double.NaN, DELTA_TYPE.CIE_LAB, [], CieLabSpaceName);
+			return (double.NaN, double.NaN, DELTA_TYPE.CIELab, [], CieLabSpaceName);
 		}
 
 		/// <summary>
@@ -898,23 +898,23 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			var limits = inner is not null
 				? new List<IAssessmentToleranceLimit>
 				{
-					new AssessmentToleranceLimit(Index: 0, Lower: double.NaN, Upper: inner.Value),
-					new AssessmentToleranceLimit(Index: 1, Lower: double.NaN, Upper: outer ?? double.NaN)
+					new AssessmentToleranceLimit(index: 0, lower: double.NaN, upper: inner.Value),
+					new AssessmentToleranceLimit(index: 1, lower: double.NaN, upper: outer ?? double.NaN)
 				}
 				: new List<IAssessmentToleranceLimit>
 				{
-					new AssessmentToleranceLimit(Index: 0, Lower: double.NaN, Upper: outer ?? double.NaN),
-					new AssessmentToleranceLimit(Index: 1, Lower: double.NaN, Upper: double.NaN)
+					new AssessmentToleranceLimit(index: 0, lower: double.NaN, upper: outer ?? double.NaN),
+					new AssessmentToleranceLimit(index: 1, lower: double.NaN, upper: double.NaN)
 				};
 
 			// The illuminant/observer fields are set to fixed values. The illuminant/observer
 			// actually used travels separately in ToleranceWithIlluminantObserverId.
 			tolerances.Add(new AssessmentTolerance(
-				ToleranceAttributeOid: oid,
-				Limits: limits,
-				IlluminantObserver1: IlluminantObserverEnum.A,
-				IlluminantObserver2: IlluminantObserverEnum.A,
-				SpectrumEvaluation: SpectrumEvaluationTypeEnum.Error));
+				attributeTypeOid: oid,
+				limits: limits,
+				illuminantObserver1: IlluminantObserverEnum.A,
+				illuminantObserver2: IlluminantObserverEnum.A,
+				spectrumEvaluation: SpectrumEvaluationTypeEnum.Error));
 		}
 
 		private static void TryAddComponentTolerance(
@@ -928,20 +928,20 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			var limits = lowerInner is not null || upperInner is not null
 				? new List<IAssessmentToleranceLimit>
 				{
-					new AssessmentToleranceLimit(Index: 0, Lower: lowerInner ?? double.NaN, Upper: upperInner ?? double.NaN),
-					new AssessmentToleranceLimit(Index: 1, Lower: lowerOuter ?? double.NaN, Upper: upperOuter ?? double.NaN)
+					new AssessmentToleranceLimit(index: 0, lower: lowerInner ?? double.NaN, upper: upperInner ?? double.NaN),
+					new AssessmentToleranceLimit(index: 1, lower: lowerOuter ?? double.NaN, upper: upperOuter ?? double.NaN)
 				}
 				: new List<IAssessmentToleranceLimit>
 				{
-					new AssessmentToleranceLimit(Index: 0, Lower: lowerOuter ?? double.NaN, Upper: upperOuter ?? double.NaN)
+					new AssessmentToleranceLimit(index: 0, lower: lowerOuter ?? double.NaN, upper: upperOuter ?? double.NaN)
 				};
 
 			tolerances.Add(new AssessmentTolerance(
-				ToleranceAttributeOid: oid,
-				Limits: limits,
-				IlluminantObserver1: IlluminantObserverEnum.A,
-				IlluminantObserver2: IlluminantObserverEnum.A,
-				SpectrumEvaluation: SpectrumEvaluationTypeEnum.Error));
+				attributeTypeOid: oid,
+				limits: limits,
+				illuminantObserver1: IlluminantObserverEnum.A,
+				illuminantObserver2: IlluminantObserverEnum.A,
+				spectrumEvaluation: SpectrumEvaluationTypeEnum.Error));
 		}
 
 		/// <summary>
@@ -1009,7 +1009,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 				throw new InvalidOperationException("No default observer configured.");
 			var measurementCount =
 				overwhiteSpectrum.SpectrumCondition?.GetBandpassCorrectedState() ??
-				BandpassCorrectedState.Uncorrected;
+				BandpassCorrectedState.NotCorrected;
 
 			return colorCoordinateCalculator.LabChFromSpectrum(data, illuminant, observer, measurementCount);
 		}
@@ -1158,12 +1158,12 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			IColorCoordLabCh standardLabCh, IColorCoordLabCh batchLabCh, double cieLabDeltaE) =>
 			deltaType switch
 			{
-				DELTA_TYPE.CMC when kParams.Length >= 2 => DeltaECmcCalculator
+				DELTA_TYPE.CMC when kParams.Length >= 2 => Selratia.Computation.Colorimetry.Implementations.DeltaECmcCalculator
 					.CalcCmc(standardLabCh, batchLabCh, kParams[0], kParams[1]).DeltaCMC,
-				DELTA_TYPE.CIE_94 when kParams.Length >= 3 => DeltaE94Calculator
+				DELTA_TYPE.E94 when kParams.Length >= 3 => Selratia.Computation.Colorimetry.Implementations.DeltaE94Calculator
 					.CalcE94(standardLabCh, batchLabCh, kParams[0], kParams[1], kParams[2]).DeltaE94,
-				DELTA_TYPE.CIE_2000 when kParams.Length >= 3 => DeltaE2000Calc.Calculate(
-					standardLabCh.ToLabChDto(), batchLabCh.ToLabChDto(), kParams[0], kParams[1],
+				DELTA_TYPE.E2000 when kParams.Length >= 3 => DeltaE2000Calc.Calculate(
+					standardLabCh.ToLabChDto(null), batchLabCh.ToLabChDto(null), kParams[0], kParams[1],
 					kParams[2]).DeltaE2000,
 				_ => cieLabDeltaE,
 			};
@@ -1225,7 +1225,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 				deltaCUpper, -deltaHLower, deltaHUpper, 1.0, 1.0,
 			};
 
-			colorDiffWrapperService.GetLimitHullForAAndB(DELTA_TYPE.CIE_LCH, ab, Steps, standardLabCh,
+			colorDiffWrapperService.GetLimitHullForAAndB(DELTA_TYPE.LCH, ab, Steps, standardLabCh,
 				standardLabCh.L, 1.0, out var plotA, out var plotB, out _, true);
 
 			if (plotA is null || plotB is null)
@@ -1266,8 +1266,8 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 
 			var ab = new[] { -lLower, lUpper, -aLower, aUpper, -bLower, bUpper };
 
-			colorDiffWrapperService.GetLimitHullForAAndB(DELTA_TYPE.LAB, ab, Steps, standardLabCh, standardLabCh.L,
-				1.0, out var plotA, out var plotB, out _);
+			colorDiffWrapperService.GetLimitHullForAAndB(DELTA_TYPE.Lab, ab, Steps, standardLabCh, standardLabCh.L,
+				1.0, out var plotA, out var plotB, out _, false);
 
 			if (plotA is null || plotB is null)
 			{
@@ -1296,7 +1296,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			if (!double.IsNaN(deInnerTolerance))
 			{
 				colorDiffWrapperService.GetLimitHullForL(deltaType, kParams, standardLabCh, out var limitsL,
-					standardLabCh.a, standardLabCh.b, deInnerTolerance);
+					standardLabCh.a, standardLabCh.b, deInnerTolerance, false);
 				if (limitsL is { Length: > 0 })
 				{
 					// The left boundary is the highest L* offset and the right the lowest.
@@ -1312,7 +1312,7 @@ namespace Selratia.Produce.ProductionAssessment.Bff.Infrastructure.Services
 			if (!double.IsNaN(deTolerance))
 			{
 				colorDiffWrapperService.GetLimitHullForL(deltaType, kParams, standardLabCh, out var limitsL,
-					standardLabCh.a, standardLabCh.b, deTolerance);
+					standardLabCh.a, standardLabCh.b, deTolerance, false);
 				if (limitsL is { Length: > 0 })
 				{
 					outerLeftBoundary =  limitsL.Max() - standardLabCh.L;

@@ -32,5 +32,7 @@ namespace Selratia.Domain.Constants
         None,
         // used by 149_SelratiaUI
         UserLoginChecked,
+        // used by 203_Selratia
+        OnlineNotLoggedIn,
     }
 }

@@ -19,8 +19,9 @@ namespace Selratia.Domain.Constants
         // used by 132_SelratiaServices
         LATEX, NORMAL, PHLR, UV,
         DyeingArea, // used by 025_SelratiaProduceProductionAssessm
-        Solid, // used by 025_SelratiaProduceProductionAssessm
         // used by 149_SelratiaUI
         Percent, Sample, Scan,
+        // The solids concentration that 025 and 197 read is the concentration.
+        Solid = Concentration, // used by 025_SelratiaProduceProductionAssessm
     }
 }

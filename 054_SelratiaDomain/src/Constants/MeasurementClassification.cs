@@ -21,4 +21,5 @@ public enum MeasurementClassification
     SHADE_INFORMATION, // used by 188_SelratiaPersistence
     // used by 149_SelratiaUI
     Sample, NoSample, Patch,
+    AcceptanceSample, // used by 053_SelratiaProduceProductionAssessm
 }

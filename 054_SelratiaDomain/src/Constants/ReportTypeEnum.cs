@@ -13,4 +13,6 @@ public enum ReportTypeEnum
     AdvancedRecipeReport,
     // used by 149_SelratiaUI
     ColorantList, Qc,
+    // used by 203_Selratia: the report templates whose images travel with a copied template
+    FiguresOut, ProtocolOut, SingleSpectra,
 }

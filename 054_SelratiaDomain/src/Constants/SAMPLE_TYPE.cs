@@ -32,4 +32,5 @@ public enum SAMPLE_TYPE
     LIQUID, TweAKSolidSample, Cal_Raw, Cal_Predicted, Cal_Weighted, Stylemaster, Digicol, Ral, NCol_Standard,
     DigicolEffect, StylemasterEffect,
     ThicknessDefinition,
+    FULLSHADE_SMPL, // used by 203_Selratia
 }

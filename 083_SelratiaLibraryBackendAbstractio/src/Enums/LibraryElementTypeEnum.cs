@@ -25,5 +25,7 @@ public enum LibraryElementTypeEnum
     NewSku,
     SearchResult,
     JobMeasurement,
-    Transient
+    Transient,
+    ProductionMeasurement, // used by 053_SelratiaProduceProductionAssessm
+    ReferenceMeasurement, // used by 053_SelratiaProduceProductionAssessm
 }

@@ -31,7 +31,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTab;
 using Microsoft.ApplicationBlocks.UIProcess.Pipeline.Abstractions;
-using Microsoft.ApplicationBlocks.UIProcess.State;
+using static Microsoft.ApplicationBlocks.UIProcess.State;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -49,7 +49,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using DevExpress.XtraEditors;
 using Microsoft.ApplicationBlocks.UIProcess;
-using Microsoft.ApplicationBlocks.UIProcess.State;
+using static Microsoft.ApplicationBlocks.UIProcess.State;
 using C19.Windows.Properties;
 using Selratia.Domain.Interfaces.Computation.Colorants;
 using Selratia.Domain.Interfaces.Computation.Matching;

@@ -20,4 +20,5 @@ public enum AssessmentCustomPropertyContextEnum
     Request, // used by 025_SelratiaProduceProductionAssessm
     Result, // used by 025_SelratiaProduceProductionAssessm
     Standard, // used by 025_SelratiaProduceProductionAssessm
+    SpecifySampleAssessment, // used by 053_SelratiaProduceProductionAssessm
 }

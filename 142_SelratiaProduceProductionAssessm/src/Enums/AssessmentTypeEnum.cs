@@ -42,4 +42,7 @@ public enum AssessmentTypeEnum
     Unknown, // used by 025_SelratiaProduceProductionAssessm
     // used by 149_SelratiaUI
     Evaluation,
+    Reference, // used by 053_SelratiaProduceProductionAssessm
+    ProductionAssessment, // used by 053_SelratiaProduceProductionAssessm
+    BatchCorrection, // used by 053_SelratiaProduceProductionAssessm
 }

@@ -46,4 +46,12 @@ public enum FilterTypeEnum
     /// </summary>
     UserIllumination,
     Beam, // used by 025_SelratiaProduceProductionAssessm
+    Clear, // used by 053_SelratiaProduceProductionAssessm
+    FourHundredTwenty, // used by 053_SelratiaProduceProductionAssessm
+    FourHundredSixty, // used by 053_SelratiaProduceProductionAssessm
+    Xy6mm, // used by 053_SelratiaProduceProductionAssessm
+    None, // used by 053_SelratiaProduceProductionAssessm
+    Out, // used by 053_SelratiaProduceProductionAssessm
+    UV, // used by 053_SelratiaProduceProductionAssessm
+    Polarized, // used by 053_SelratiaProduceProductionAssessm
 }

@@ -31,4 +31,10 @@ public enum GeometryTypeEnum
     Transmittance,
     GeometricResponse, // used by 025_SelratiaProduceProductionAssessm
     WildCard, // used by 025_SelratiaProduceProductionAssessm
+    D4dIn, // used by 053_SelratiaProduceProductionAssessm
+    DefinitiveNoUv, // used by 053_SelratiaProduceProductionAssessm
+    D8dIn, // used by 053_SelratiaProduceProductionAssessm
+    D0175DegreeRing, // used by 053_SelratiaProduceProductionAssessm
+    NoneEpsilon, // used by 053_SelratiaProduceProductionAssessm
+    D110In, // used by 053_SelratiaProduceProductionAssessm
 }

@@ -22,4 +22,5 @@ public enum SpectrumEvaluationTypeEnum
     SpectralOnly, // used by 025_SelratiaProduceProductionAssessm
     // used by 149_SelratiaUI
     SpecificValue,
+    Error, // used by 053_SelratiaProduceProductionAssessm
 }

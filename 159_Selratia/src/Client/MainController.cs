@@ -76,7 +76,7 @@ using Selratia.RecipeCalculation;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using Objects3D;
-using Microsoft.ApplicationBlocks.UIProcess.State;
+using static Microsoft.ApplicationBlocks.UIProcess.State;
 using Selratia.Ui.Validators;
 using Selratia.Client.Windows;
 using Selratia.Dispenser.UI;

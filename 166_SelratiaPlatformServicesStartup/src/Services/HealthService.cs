@@ -1,4 +1,5 @@
 using Selratia.Framework.Abstractions.HealthChecks;
+using Selratia.Framework.Extensions;
 
 namespace Selratia.PlatformServices.Startup.Services
 {

@@ -1515,7 +1515,7 @@ public class Formulation : I_BL_DALTELIX_API.IFormulation
                   }
 
                   // volumetric costs if required
-                  var recipeAmount = isVolumetric ? concentrationInputRow.VolumetricContent.Value : concentrationInputRow.GetAmount(AmountTypeEnum.Solid);
+                  var recipeAmount = isVolumetric ? concentrationInputRow.VolumetricContent.Value : concentrationInputRow.GetAmount(AmountTypeEnum.Concentration);
 
                   if (isPigmentRatio)
                   {

@@ -21,7 +21,7 @@ using Selratia.Localization.Abstractions;
 using CC.Windows.Controls;
 using DevExpress.XtraEditors.Controls;
 using Selratia.Startup.Common.Abstractions;
-using Microsoft.ApplicationBlocks.UIProcess.State;
+using static Microsoft.ApplicationBlocks.UIProcess.State;
 using Colibri.Labs.Abstractions;
 using Colibri.PrintLayoutUtils;
 using Colibri.Labs.Startup.ToBeReplacedWinForms;

@@ -275,13 +275,13 @@ public class ProductionAssessmentSettingsViewModel : ColibriViewModel
 
         switch (folderType)
         {
-            case var _ when folderType == FolderType.VisualRecipe:
+            case var _ when folderType == FolderType.Result:
                 RecipeSaveDestinationPathOverride = folderPath;
                 break;
             case var _ when folderType == FolderType.ColorQuality:
                 ColorQualitySaveDestinationPathOverride = folderPath;
                 break;
-            case var _ when folderType == FolderType.ProductionAssessment:
+            case var _ when folderType == FolderType.Standard:
                 StandardSaveDestinationPathOverride = folderPath;
                 break;
             default:

@@ -170,7 +170,7 @@ public class ProductionRecipeSettingsViewModel : ColibriViewModel
         saveRootPath = saveRootPath.Substring(1); //remove leading '/'
         // Only production recipe folders are accepted; any other type throws, and the exception is
         // caught by the dialog command's handler.
-        if (folderType == FolderType.ProductionRecipe)
+        if (folderType == FolderType.Result)
         {
             RecipeSaveDestinationPathOverride = saveRootPath;
         }

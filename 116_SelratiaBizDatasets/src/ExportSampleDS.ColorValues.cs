@@ -1,0 +1,30 @@
+using Selratia.Domain.Constants;
+
+namespace Selratia.Biz.Datasets {
+    // Hand-kept: the colour values an export row carries, read by the import (203's
+    // ArtificialSpectrumForImport and CieLabFromExportSampleDsExtractor).
+    public partial class ExportSampleDS {
+        public partial class SampleRow {
+            /// <summary>
+            /// L, a, b, C and h of the row; a value the row does not hold reads as NaN.
+            /// </summary>
+            public void GetLabCh(out double l, out double a, out double b, out double c, out double h) {
+                l = IsLNull() ? double.NaN : L;
+                a = IsaNull() ? double.NaN : this.a;
+                b = IsbNull() ? double.NaN : this.b;
+                c = IsCNull() ? double.NaN : C;
+                h = IshNull() ? double.NaN : this.h;
+            }
+
+            /// <summary>
+            /// The illuminant/observer pair the colour values were taken under; null when the row
+            /// names no known pair.
+            /// </summary>
+            public StdIlluminantObserver GetIlluminantObserver() {
+                return StdIlluminantObserver.TryFromIllAndObs(
+                    IsIlluminantNull() ? null : StdIlluminant.FromString(Illuminant),
+                    IsObserverNull() ? null : StdObserver.TryGetFromInt(Observer));
+            }
+        }
+    }
+}
