@@ -20,8 +20,8 @@ public class C1Bindings : ColibriDiBindings
         // These commands are registered by class so that the Ds wrappers, such as
         // ColorantSetDsPaste and ColorantSetDsExportToClipboard, can take them as constructor
         // arguments.
-        container.Register<ColorantSetPaste>(LifeStyle.Single);
-        container.Register<ColorantSetCopy>(LifeStyle.Single);
+        container.Register<ColorantSetPaste>(LifeStyle.Singleton);
+        container.Register<ColorantSetCopy>(LifeStyle.Singleton);
         container.Register<IRecipeDsPaste, DummyRecipeDsPaste>();
         container.Register<IRecipeDsExportToClipboard, DummyRecipeDsExportToClipboard>(LifeStyle.Transient);
         container.Register<IFolderDsExportToFile, FolderDsExportToFile>();
@@ -30,13 +30,13 @@ public class C1Bindings : ColibriDiBindings
         container.Register<IFolderDsDelete, FolderDsDelete>();
         container.Register<IReportTemplateDsExportToClipboard, ReportTemplateDsExportToClipboard>();
         container.Register<IReportTemplateDsPaste, ReportTemplateDsPaste>();
-        container.Register<ReportTemplateCopy>(LifeStyle.Single);
-        container.Register<ReportTemplatePaste>(LifeStyle.Single);
-        container.Register<DatabaseInfoCreator>(LifeStyle.Single);
+        container.Register<ReportTemplateCopy>(LifeStyle.Singleton);
+        container.Register<ReportTemplatePaste>(LifeStyle.Singleton);
+        container.Register<DatabaseInfoCreator>(LifeStyle.Singleton);
         // ArtificialSpectrumForImport takes the next two classes as constructor arguments, so all
         // three are registered as concrete types.
-        container.Register<Selratia.ImportExport.CieLabFromExportSampleDsExtractor>(LifeStyle.Single);
-        container.Register<Selratia.ImportExport.ArtificialSpectrumForImport>(LifeStyle.Single);
-        container.Register<Selratia.ImportExport.ArtificialSpectrumWithFallback>(LifeStyle.Single);
+        container.Register<Selratia.ImportExport.CieLabFromExportSampleDsExtractor>(LifeStyle.Singleton);
+        container.Register<Selratia.ImportExport.ArtificialSpectrumForImport>(LifeStyle.Singleton);
+        container.Register<Selratia.ImportExport.ArtificialSpectrumWithFallback>(LifeStyle.Singleton);
     }
 }

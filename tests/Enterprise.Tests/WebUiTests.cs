@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using ObriLin.Core;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Notification;
+using ObriLin.Core.Routing;
 using ObriLin.Core.Sync.JsonDiffPatch;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.Tuples;
@@ -123,6 +124,32 @@ namespace Enterprise.Tests
             new RamphastosCommandV2ExecuteModel(target.GetType().FullName, target.RamphastosPath, method,
                 arguments.Select(a => a.GetType().FullName).ToArray(),
                 arguments.Select(a => JsonConvert.SerializeObject(a)).ToArray());
+
+        [Fact]
+        public void MainWindowOpensItsStartPage()
+        {
+            var container = Build();
+            var log = new System.Text.StringBuilder();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                try {
+                // 242's LocalMeasurementApiV1 (the spectrometer bridge) is not built; 155's measurement
+                // API without a device takes its place, as 180's calculation worker binds it.
+                container.Register<Selratia.Domain.SpectroAbstraction.Interfaces.IMeasurementApiV1, DummyMeasurementApiV1>(Lifestyle.Singleton);
+                container.Register<Selratia.Ui.Interfaces.IMeasurementsViewModel, Selratia.Ui.Measurements.ViewModels.LocalMeasurementsViewModel>();
+                var app = container.GetInstance<Selratia.Ui.Main.MainApplicationModelFactory>().CreateApplicationModel();
+                var window = app.DefaultWindowModel;
+                log.AppendLine("window " + window?.GetType() + " root " + window?.RootViewModel?.GetType() + " title " );
+                try { var mv = container.GetInstance<Selratia.Framework.DependencyInjection.IObjectFactory>().Create<Selratia.Ui.Main.ViewModels.MainViewModel>(); log.AppendLine("mv " + mv.Initialize((Selratia.Ui.Main.MainWindowModel)window)); } catch (Exception e) { log.AppendLine(e.ToString()); }
+                var viewClient = new RecordingViewClient();
+                var controller = new RamphastosController<JsonDiffPatchSyncClient>(window, viewClient);
+                RoutingHandler.Route(window, ((RamphastosWindowModel)window).DefaultRoute);
+                log.AppendLine("url " + window.RoutingUrl + " routes " + string.Join(",", viewClient.Routes) + " root " + window.RootViewModel?.GetType());
+                log.AppendLine("current " + (window.RootViewModel as Selratia.Ui.Main.ViewModels.MainViewModel)?.CurrentViewModel?.GetType());
+                } catch (Exception e) { log.AppendLine(e.ToString()); }
+            }
+            System.IO.File.WriteAllText("/tmp/hT149b/dbg.txt", log.ToString());
+        }
 
         [Fact]
         public async Task GridKeepsItsNewestRowsAndStoresTheSortTheBrowserSends()

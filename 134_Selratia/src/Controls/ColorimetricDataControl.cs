@@ -1665,8 +1665,8 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
     {
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Selratia.Controls.ColorimetricDataControl));
         DevExpress.XtraGrid.GridLevelNode gridLevelNode1 = new DevExpress.XtraGrid.GridLevelNode();
-        this.gridControlColorimetricData = new Selratia.XtraGrid.ColibriGridControl();
-        this.gridViewColorimetricData = new Selratia.XtraGrid.ColibriGridView();
+        this.gridControlColorimetricData = new Selratia.XtraGrid.SelratiaGridControl();
+        this.gridViewColorimetricData = new Selratia.XtraGrid.SelratiaGridView();
         this.colParameter = new Selratia.XtraGrid.ColibriGridColumn();
         this.colTarget = new Selratia.XtraGrid.ColibriGridColumn();
         this.colPhysicalSampleData = new Selratia.XtraGrid.ColibriGridColumn();
@@ -1954,7 +1954,7 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
 
     private Selratia.XtraGrid.ColibriGridColumn colTarget;
 
-    private Selratia.XtraGrid.ColibriGridControl gridControlColorimetricData;
+    private Selratia.XtraGrid.SelratiaGridControl gridControlColorimetricData;
 
-    private Selratia.XtraGrid.ColibriGridView gridViewColorimetricData;
+    private Selratia.XtraGrid.SelratiaGridView gridViewColorimetricData;
 }

@@ -27,12 +27,12 @@ namespace Selratia.Controls {
             this.groupControlDelta = new DevExpress.XtraEditors.GroupControl();
             this.gridControlColorimetricData = new Selratia.XtraGrid.SelratiaGridControl();
             this.gridViewColorimetricData = new Selratia.XtraGrid.SelratiaGridView();
-            this.colParameter = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colTarget = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colPhysical = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colDeltaPhysical = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colPredicted = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colDeltaPredicted = new Selratia.XtraGrid.SelratiaGridColumn();
+            this.colParameter = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colTarget = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colPhysical = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colDeltaPhysical = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colPredicted = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colDeltaPredicted = new Selratia.XtraGrid.ColibriGridColumn();
             ((System.ComponentModel.ISupportInitialize)(this.groupControlDelta)).BeginInit();
             this.groupControlDelta.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gridControlColorimetricData)).BeginInit();
@@ -242,13 +242,13 @@ namespace Selratia.Controls {
 
         private DevExpress.XtraEditors.GroupControl groupControlDelta;
         private Selratia.XtraGrid.SelratiaGridView gridViewColorimetricData;
-        private Selratia.XtraGrid.SelratiaGridColumn colParameter;
-        private Selratia.XtraGrid.SelratiaGridColumn colTarget;
-        private Selratia.XtraGrid.SelratiaGridColumn colPhysical;
-        private Selratia.XtraGrid.SelratiaGridColumn colPredicted;
-        private Selratia.XtraGrid.SelratiaGridColumn colDeltaPredicted;
+        private Selratia.XtraGrid.ColibriGridColumn colParameter;
+        private Selratia.XtraGrid.ColibriGridColumn colTarget;
+        private Selratia.XtraGrid.ColibriGridColumn colPhysical;
+        private Selratia.XtraGrid.ColibriGridColumn colPredicted;
+        private Selratia.XtraGrid.ColibriGridColumn colDeltaPredicted;
         private Selratia.XtraGrid.SelratiaGridControl gridControlColorimetricData;
-        private Selratia.XtraGrid.SelratiaGridColumn colDeltaPhysical;
+        private Selratia.XtraGrid.ColibriGridColumn colDeltaPhysical;
 
 
     }

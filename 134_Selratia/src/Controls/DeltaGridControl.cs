@@ -13,7 +13,7 @@ using System.Reflection;
 using System.Windows.Forms;
 
 namespace Selratia.Controls {
-    public class DeltaGridControl : XtraUserControl, ISupportInitialize {
+    public partial class DeltaGridControl : XtraUserControl, ISupportInitialize {
         bool inInit = false;
 		IDependentStandard target;
 		ISample physical;

@@ -6,7 +6,7 @@ namespace Selratia.Controls {
    using DevExpress.XtraEditors;
    using DevExpress.XtraEditors.Repository;
 
-   using Selratia.Biz.Datasets.SampleDS;
+   using static Selratia.Biz.Datasets.SampleDS;
 
    using C5;
    using C5.Windows.Utils;

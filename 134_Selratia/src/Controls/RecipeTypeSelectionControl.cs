@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using Selratia.Domain.Constants;
+using Constants = Selratia.Domain.Constants;
 using Selratia.Images;
 
 using DevExpress.XtraEditors;

@@ -64,12 +64,12 @@ namespace Selratia.Controls {
         private IContainer components = null;
         private SelratiaGridControl gridControl;
         private SelratiaGridView gridView;
-        private SelratiaGridColumn colItem;
-        private SelratiaGridColumn colStandard;
-        private SelratiaGridColumn colTarget;
-        private SelratiaGridColumn colSample;
-        private SelratiaGridColumn colPredicted;
-        private SelratiaGridColumn colSubstrate;
+        private ColibriGridColumn colItem;
+        private ColibriGridColumn colStandard;
+        private ColibriGridColumn colTarget;
+        private ColibriGridColumn colSample;
+        private ColibriGridColumn colPredicted;
+        private ColibriGridColumn colSubstrate;
 
         public SpectrumConditionsControl() {
             // This call is required by the Windows.Forms Designer.
@@ -457,12 +457,12 @@ namespace Selratia.Controls {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(SpectrumConditionsControl));
             this.gridControl = new Selratia.XtraGrid.SelratiaGridControl();
             this.gridView = new Selratia.XtraGrid.SelratiaGridView();
-            this.colItem = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colStandard = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colTarget = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colSubstrate = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colSample = new Selratia.XtraGrid.SelratiaGridColumn();
-            this.colPredicted = new Selratia.XtraGrid.SelratiaGridColumn();
+            this.colItem = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colStandard = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colTarget = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colSubstrate = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colSample = new Selratia.XtraGrid.ColibriGridColumn();
+            this.colPredicted = new Selratia.XtraGrid.ColibriGridColumn();
             ((ISupportInitialize)(this.gridControl)).BeginInit();
             ((ISupportInitialize)(this.gridView)).BeginInit();
             this.SuspendLayout();

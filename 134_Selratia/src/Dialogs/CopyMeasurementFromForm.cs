@@ -114,8 +114,8 @@ namespace Selratia.Dialogs
 		
 		private DevExpress.XtraEditors.SimpleButton buttonOK;
 		private DevExpress.XtraEditors.SimpleButton buttonCancel;
-		private ColibriGridControl gridControl;
-		private ColibriGridView gridView;
+		private SelratiaGridControl gridControl;
+		private SelratiaGridView gridView;
 		private ColibriGridColumn colDestinationSample;
 		private ColibriGridColumn colSelected;
 		private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit checkEditSelected;
@@ -133,8 +133,8 @@ namespace Selratia.Dialogs
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CopyMeasurementFromForm));
 			this.buttonOK = new DevExpress.XtraEditors.SimpleButton();
 			this.buttonCancel = new DevExpress.XtraEditors.SimpleButton();
-			this.gridControl = new Selratia.XtraGrid.ColibriGridControl();
-			this.gridView = new Selratia.XtraGrid.ColibriGridView();
+			this.gridControl = new Selratia.XtraGrid.SelratiaGridControl();
+			this.gridView = new Selratia.XtraGrid.SelratiaGridView();
 			this.colDestinationSample = new Selratia.XtraGrid.ColibriGridColumn();
 			this.colDestPreview = new Selratia.XtraGrid.ColibriGridColumn();
 			this.colGeometry = new Selratia.XtraGrid.ColibriGridColumn();

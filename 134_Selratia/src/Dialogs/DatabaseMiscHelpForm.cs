@@ -91,8 +91,8 @@ partial class DatabaseMiscHelpForm
         buttonCancel       = new SimpleButton();
         _selratiaGridControl      = new SelratiaGridControl();
         _selratiaGridView         = new SelratiaGridView();
-        gridColumnKey      = new SelratiaGridColumn();
-        gridColumnValue    = new SelratiaGridColumn();
+        gridColumnKey      = new ColibriGridColumn();
+        gridColumnValue    = new ColibriGridColumn();
         var labelControl = new LabelControl();
         ((ISupportInitialize)_selratiaGridControl).BeginInit();
         ((ISupportInitialize)_selratiaGridView).BeginInit();
@@ -162,6 +162,6 @@ partial class DatabaseMiscHelpForm
     SimpleButton       buttonCancel;
     SelratiaGridControl _selratiaGridControl;
     SelratiaGridView    _selratiaGridView;
-    SelratiaGridColumn  gridColumnKey;
-    SelratiaGridColumn  gridColumnValue;
+    ColibriGridColumn  gridColumnKey;
+    ColibriGridColumn  gridColumnValue;
 }

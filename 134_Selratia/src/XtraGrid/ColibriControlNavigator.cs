@@ -12,8 +12,8 @@ namespace Selratia.XtraGrid
 		private int currentPage;
 		private int maxPages;
 
-		private readonly ColibriGridViewPaging gridView;
-		private readonly ColibriGridControlPaging gridControl;
+		private readonly SelratiaGridViewPaging gridView;
+		private readonly SelratiaGridControlPaging gridControl;
 		
 		public int GridCurrentPage
 		{
@@ -85,7 +85,7 @@ namespace Selratia.XtraGrid
 			: this(null, null)
 		{ }
 		
-		public ColibriControlNavigator(ColibriGridControlPaging gridControlPaging, ColibriGridViewPaging gridViewPaging)
+		public ColibriControlNavigator(SelratiaGridControlPaging gridControlPaging, SelratiaGridViewPaging gridViewPaging)
 			: base(gridControlPaging)
 		{
 			this.gridView = gridViewPaging;

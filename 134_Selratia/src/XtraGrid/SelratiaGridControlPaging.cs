@@ -13,11 +13,11 @@ namespace Selratia.XtraGrid
         public SpinEdit ResultPageSpinEdit = new SpinEdit { Padding = new System.Windows.Forms.Padding(1), Margin = new System.Windows.Forms.Padding(0) };
 
         private int placeHolderButtonCount;
-        private SelratiaControlNavigator navigator;
+        private ColibriControlNavigator navigator;
 
         protected override ControlNavigator CreateEmbeddedNavigator()
         {
-            navigator = new SelratiaControlNavigator(this, MainView as SelratiaGridViewPaging);
+            navigator = new ColibriControlNavigator(this, MainView as SelratiaGridViewPaging);
 
             navigator.Buttons.NextPage.Visible = false;
             navigator.Buttons.PrevPage.Visible = false;

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using Colibri.Common;
 using Selratia.Domain.Tuples;
 using ICSharpCode.SharpZipLib.Zip;
 using log4net;

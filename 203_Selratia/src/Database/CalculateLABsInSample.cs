@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Selratia.BusinessObject;
-using Colibri.Common;
 using Selratia.DataLayer;
 using Selratia.Utils;
 using log4net;

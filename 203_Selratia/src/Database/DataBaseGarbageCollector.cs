@@ -7,9 +7,10 @@ using Selratia.BusinessLayer;
 using Selratia.Biz.Datasets;
 using Selratia.DataLayer;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz;
 using log4net;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.Database;
 
@@ -223,7 +224,7 @@ public class DataBaseGarbageCollector
 
         using (var resultDO = new ResultDO())
         {
-            resultDO.GetResultByType(resultDS, Constants.RESULT_TYPE.RESULT_EXPIRES);
+            resultDO.GetResultByType(resultDS, Constants.RESULT_TYPE.TEMPORARY);
         }
 
         Log.Debug("There are " + resultDS.Result.Count + " temporary Results in the database!");

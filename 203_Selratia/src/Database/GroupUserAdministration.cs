@@ -99,7 +99,7 @@ public class GroupUserAdministration : IDisposable
 
 
 
-        var dbVersion = Selratia.BusinessLayer.ColibriPersistenceManager.Instance.GetDatabaseVersion();
+        var dbVersion = Selratia.BusinessLayer.SelratiaPersistenceManager.Instance.GetDatabaseVersion();
         connectedDbVersion = dbVersion.SchemaVersion;
         Log.Info("Database Version: " + dbVersion);
         if (dbVersion.SqlServerVersion != null)

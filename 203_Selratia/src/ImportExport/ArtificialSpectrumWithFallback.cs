@@ -1,5 +1,5 @@
 using Selratia.Colorimetry;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Services;

@@ -1,6 +1,6 @@
 using Selratia.Biz.Datasets;
 using Selratia.Colorimetry;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Computation;
 
 namespace Selratia.ImportExport;

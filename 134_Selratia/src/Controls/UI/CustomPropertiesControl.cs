@@ -44,7 +44,7 @@ namespace Selratia.Controls.UI
 
         private Selratia.BusinessObject.PropertiesBO propertiesBo;
 
-        private readonly IDictionary<Control, Property> controlToProperty;
+        private readonly IDictionary<Control, BusinessObject.Property> controlToProperty;
 
         private IDictionary<Control, ErrorProvider> errorProviders;
 
@@ -67,7 +67,7 @@ namespace Selratia.Controls.UI
             hasCheckBoxes = false;
             hasEditFields = true;
             myControls = new List<Control>();
-            controlToProperty = new Dictionary<Control, Property>();
+            controlToProperty = new Dictionary<Control, BusinessObject.Property>();
             this.InitializeComponent();
             DevExpress.XtraEditors.Controls.Localizer.Active = new Translator();
         }
@@ -395,7 +395,7 @@ namespace Selratia.Controls.UI
         /// <param name="propertyIndex"></param>
         /// <returns></returns>
         private int AddCustomPropertyToDialog(
-            Property property,
+            BusinessObject.Property property,
             Font valueFont, int charWidth, int valueLeft, int yPosition, int valueRight,
             Font labelFont, int labelLeft, int labelRight, int vSpacing,
             ref int propertyIndex)

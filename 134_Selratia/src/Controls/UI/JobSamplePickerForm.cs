@@ -208,12 +208,12 @@ public class JobSamplePickerForm : RootForm2
 	private SimpleButton simpleButtonCancel;
 	private Selratia.XtraGrid.SelratiaGridControl gridControlSamples;
 	private Selratia.XtraGrid.SelratiaGridView gridViewSamples;
-	private Selratia.XtraGrid.SelratiaGridColumn gridColumnPassed;
-	private Selratia.XtraGrid.SelratiaGridColumn gridColumnName;
-	private Selratia.XtraGrid.SelratiaGridColumn gridColumnPreviewColor;
-	private Selratia.XtraGrid.SelratiaGridColumn gridColumnNumber;
-	private SelratiaGridColumn gridColumnDate;
-	private SelratiaGridColumn gridColumnID;
+	private Selratia.XtraGrid.ColibriGridColumn gridColumnPassed;
+	private Selratia.XtraGrid.ColibriGridColumn gridColumnName;
+	private Selratia.XtraGrid.ColibriGridColumn gridColumnPreviewColor;
+	private Selratia.XtraGrid.ColibriGridColumn gridColumnNumber;
+	private ColibriGridColumn gridColumnDate;
+	private ColibriGridColumn gridColumnID;
 
 	private void InitializeComponent()
 	{
@@ -222,12 +222,12 @@ public class JobSamplePickerForm : RootForm2
 		this.simpleButtonCancel = new DevExpress.XtraEditors.SimpleButton();
 		this.gridControlSamples = new Selratia.XtraGrid.SelratiaGridControl();
 		this.gridViewSamples = new Selratia.XtraGrid.SelratiaGridView();
-		this.gridColumnPreviewColor = new Selratia.XtraGrid.SelratiaGridColumn();
-		this.gridColumnNumber = new Selratia.XtraGrid.SelratiaGridColumn();
-		this.gridColumnName = new Selratia.XtraGrid.SelratiaGridColumn();
-		this.gridColumnID = new Selratia.XtraGrid.SelratiaGridColumn();
-		this.gridColumnDate = new Selratia.XtraGrid.SelratiaGridColumn();
-		this.gridColumnPassed = new Selratia.XtraGrid.SelratiaGridColumn();
+		this.gridColumnPreviewColor = new Selratia.XtraGrid.ColibriGridColumn();
+		this.gridColumnNumber = new Selratia.XtraGrid.ColibriGridColumn();
+		this.gridColumnName = new Selratia.XtraGrid.ColibriGridColumn();
+		this.gridColumnID = new Selratia.XtraGrid.ColibriGridColumn();
+		this.gridColumnDate = new Selratia.XtraGrid.ColibriGridColumn();
+		this.gridColumnPassed = new Selratia.XtraGrid.ColibriGridColumn();
 		((System.ComponentModel.ISupportInitialize)(this.gridControlSamples)).BeginInit();
 		((System.ComponentModel.ISupportInitialize)(this.gridViewSamples)).BeginInit();
 		this.SuspendLayout();

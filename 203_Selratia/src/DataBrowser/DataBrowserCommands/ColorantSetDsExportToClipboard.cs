@@ -20,7 +20,7 @@ public class ColorantSetDsExportToClipboard : IColorantSetDsExportToClipboard
     /// </summary>
     public string CopyToClipboard(Guid oid, OverrideFatalError errorHandler)
     {
-        Biz.Datasets.ColorantSetListDS.ColorantSetRow colSetRow = ColibriPersistenceManager.Instance.GetColorantSetListDS().ColorantSet
+        Biz.Datasets.ColorantSetListDS.ColorantSetRow colSetRow = SelratiaPersistenceManager.Instance.GetColorantSetListDS().ColorantSet
             .FirstOrDefault(colorantSet => colorantSet.ColorantSet_OID == oid);
         // A fixed marker that is written as the first field of the copied string.
         const string key = "{6103B530-6D34-45B8-BAAC-587F53CE30CB}";

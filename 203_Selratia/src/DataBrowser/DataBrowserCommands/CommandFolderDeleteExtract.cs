@@ -66,7 +66,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
                     // Folder progress counts from 1: with 3 folders, i = 2, 1, 0 reports steps 1,
                     // 2, 3 of 3.
-                    fireProgressChanged(new ProgressEventArgs(progressTotalCount: 0, progressItemValue: 0,
+                    fireProgressChanged(new ProgressEventArgs(maxCountItem: 0, progressItem: 0,
                         itemToDelete.Name, "", indexOfLast + 1, indexOfLast - i + 1,
                         LiteralsResx.ProgressDeleteFolder, LiteralsResx.ProgressItemDeleteFolder));
                     if (folderType != 16)
@@ -121,8 +121,8 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
                                             // Sample progress runs from 2 to c + 1 out of c + 1:
                                             // with c = 3, index 2, 1, 0 gives 2, 3, 4 of 4.
-                                            fireProgressChanged(new ProgressEventArgs(progressTotalCount: c + 1,
-                                                progressItemValue: c - index + 1, itemToDelete.Name,
+                                            fireProgressChanged(new ProgressEventArgs(maxCountItem: c + 1,
+                                                progressItem: c - index + 1, itemToDelete.Name,
                                                 sampleDs.Sample[index].Name, indexOfLast + 1, indexOfLast - i + 1,
                                                 LiteralsResx.ProgressDeleteFolder,
                                                 LiteralsResx.ProgressItemDeleteFolder));

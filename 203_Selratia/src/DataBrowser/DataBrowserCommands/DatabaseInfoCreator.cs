@@ -13,7 +13,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		/// </summary>
 		public DatabaseInfoDS CreateDatabaseInfoDs()
 		{
-            var constr = ColibriPersistenceManager.Instance.ConnectionString;
+            var constr = SelratiaPersistenceManager.Instance.ConnectionString;
             
             // An HTTP connection string cannot be parsed as SQL, so the string itself is used as
             // both server and path.

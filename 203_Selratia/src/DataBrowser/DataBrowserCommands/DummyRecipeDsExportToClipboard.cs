@@ -1,8 +1,6 @@
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using System;
 using System.Collections.Generic;
-using Selratia.Domain.Abstractions.DbEntities.JobAggregate.FormulationTemplateV2;
-using Selratia.Domain.Abstractions.Repositories;
 
 namespace Selratia.DataBrowser.DataBrowserCommands
 {

@@ -1,7 +1,5 @@
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using System;
-using Selratia.Domain.Abstractions.DbEntities.JobAggregate.FormulationTemplateV2;
-using Selratia.Domain.Abstractions.Repositories;
 
 namespace Selratia.DataBrowser.DataBrowserCommands
 {

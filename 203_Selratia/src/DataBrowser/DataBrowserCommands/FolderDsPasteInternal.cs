@@ -9,7 +9,6 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
 using Selratia.BusinessObject.Export;
-using Selratia.Computation.Interfaces;
 using Selratia.DataLayer;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Abstractions.Tracking;
@@ -24,7 +23,6 @@ using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Library.Backend.Abstractions.Interfaces;
-using Selratia.Library.Datasets;
 using Selratia.Localization.Abstractions;
 using Selratia.Services.Compressors;
 
@@ -98,7 +96,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                                         {
                                             abc.Append(qcStrings[i]).Append(":");
                                         }
-                                        exportQcJob.SetCompressedXml(abc.ToString().TrimEnd(':').Replace(':', '|'));
+                                        exportQcJob.SetCompressedXml(abc.ToString().TrimEnd(':').Replace(':', '|'), null);
                                         // Only the first data part is read as a folder set; it
                                         // supplies the parent folder of the copied job.
                                         var fBO = StreamCompressor.DeCompressToDataSet<FolderBO>(qcStrings[1]);
@@ -189,7 +187,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
                 StreamCompressor.DeCompress(folderDsDataSet, folderDsDataXml);
 
-                var currentFolders = Selratia.Data.DataBrowser.Folders.GetFolders(parentFolderType, includeSubPaths: true);
+                var currentFolders = Selratia.Data.DataBrowser.Folders.GetFolders(parentFolderType, true);
 
                 // Each copied folder is checked for an OID clash with the existing folders, then
                 // for a name clash inside its destination.
@@ -534,7 +532,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                         }
 
                         // Results without a recipe type are saved as formulations.
-                        resultBO.SetAllEmptyRecipeTypesTo(RECIPE_TYPE.FORMULATION);
+                        resultBO.SetAllEmptyRecipeTypesTo(RECIPE_TYPE.Recipe_Formulation);
 
                         Selratia.BusinessLayer.Results.SaveResults(resultBO, ref transaction);
 

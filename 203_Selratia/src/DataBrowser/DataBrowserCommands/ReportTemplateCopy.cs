@@ -5,6 +5,7 @@ using Selratia.DataLayer.SharedBlob;
 using Selratia.Services.Compressors;
 using System;
 using System.Collections.Generic;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser.DataBrowserCommands
 {
@@ -35,9 +36,9 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 					{
 						// Only these three report types are given their images; other template
 						// types are copied without any.
-						if (reportSettingsRow.ReportType == (int)Constants.TypeReport.FiguresOut ||
-							reportSettingsRow.ReportType == (int)Constants.TypeReport.ProtocolOut ||
-							reportSettingsRow.ReportType == (int)Constants.TypeReport.SingleSpectra)
+						if (reportSettingsRow.ReportType == (int)Constants.ReportTypeEnum.FiguresOut ||
+							reportSettingsRow.ReportType == (int)Constants.ReportTypeEnum.ProtocolOut ||
+							reportSettingsRow.ReportType == (int)Constants.ReportTypeEnum.SingleSpectra)
 						{
 							imageDO.GetImages(imageDs, reportSettingsRow.ReportSettings_OID);
 						}

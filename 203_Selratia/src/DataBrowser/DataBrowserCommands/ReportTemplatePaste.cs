@@ -9,6 +9,7 @@ using Selratia.Localization.Abstractions;
 using Selratia.Services;
 using Selratia.Services.Compressors;
 using System;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser.DataBrowserCommands
 {

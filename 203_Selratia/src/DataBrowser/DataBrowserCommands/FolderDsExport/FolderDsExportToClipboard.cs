@@ -5,6 +5,7 @@ using Selratia.Domain.Abstractions.Factory;
 using Selratia.Library.Backend.Abstractions.Enums;
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using System;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser.DataBrowserCommands.FolderDsExport;
 
@@ -33,7 +34,7 @@ public class FolderDsExportToClipboard : IFolderDsExportToClipboard
 		var recipeFolder = GetFolder(Constants.FolderType.Result, folderOid);
 
 		// The CXF export paths always throw here, so only plain copy format is supported.
-		ExportCxf exportCxfTwoParams = (_, _) => throw new NotSupportedException("Operation not supported in Web version");
+		SampleFolderDsExport.ExportCxf exportCxfTwoParams = (_, _) => throw new NotSupportedException("Operation not supported in Web version");
 
 		ExportCxf3 exportCxfThreeParams = (_, _, _) => throw new NotSupportedException("Operation not supported in Web version");
 

@@ -13,21 +13,21 @@ public class FolderDsExportToFile : IFolderDsExportToFile
 		var folderDsExportToClipboard = new FolderDsExportToClipboard();
 		switch (folderType)
 		{
-			case FolderTypeDtoEnum.ReportTemplate:
+			case FolderTypeDtoEnum.ReportTemplateId:
 				return folderDsExportToClipboard.CopyReportTemplateFolder(folderOid);
-			case FolderTypeDtoEnum.Template:
+			case FolderTypeDtoEnum.ColorMatchTemplateId:
 			// Both template folder kinds take the same template copy path.
-			case FolderTypeDtoEnum.TemplateIca:
+			case FolderTypeDtoEnum.ProductTemplateId:
 				return folderDsExportToClipboard.CopyTemplateFolder(folderOid);
-			case FolderTypeDtoEnum.Result:
+			case FolderTypeDtoEnum.RecipeId:
 				return folderDsExportToClipboard.CopyRecipeFolder(folderOid, overrideErrorOrWarning);
-			case FolderTypeDtoEnum.QcJobFolder:
+			case FolderTypeDtoEnum.QcJobFolderId:
 				return folderDsExportToClipboard.CopyQcJobFolder(folderOid);
-			case FolderTypeDtoEnum.Sample:
-			case FolderTypeDtoEnum.Raw:
-			case FolderTypeDtoEnum.Appliance:
-			case FolderTypeDtoEnum.Source:
-			case FolderTypeDtoEnum.Paste:
+			case FolderTypeDtoEnum.StandardId:
+			case FolderTypeDtoEnum.SubstrateId:
+			case FolderTypeDtoEnum.CalibrationSubstrateId:
+			case FolderTypeDtoEnum.CatalogId:
+			case FolderTypeDtoEnum.StandardTemplateId:
 				return folderDsExportToClipboard.CopySampleFolder(folderOid, folderType, overrideErrorOrWarning);
 			default:
 				// Any folder kind not listed here cannot be exported.

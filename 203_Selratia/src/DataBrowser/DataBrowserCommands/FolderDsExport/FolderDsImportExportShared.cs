@@ -6,6 +6,7 @@ using Selratia.Domain.Constants;
 using Selratia.Services.Compressors;
 using System.Data;
 using System.Text;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser.DataBrowserCommands.FolderDsExport;
 

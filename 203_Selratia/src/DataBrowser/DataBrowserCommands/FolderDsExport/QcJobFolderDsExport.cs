@@ -5,6 +5,7 @@ using Selratia.Data.DataBrowser;
 using Selratia.Domain.Constants;
 using Selratia.Services.Compressors;
 using System.Text;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser.DataBrowserCommands.FolderDsExport;
 

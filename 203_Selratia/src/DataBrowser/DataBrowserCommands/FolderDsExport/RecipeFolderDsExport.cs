@@ -5,7 +5,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.DataLayer;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Localization.Abstractions;
 using Selratia.Library.Backend.Abstractions.Interfaces;

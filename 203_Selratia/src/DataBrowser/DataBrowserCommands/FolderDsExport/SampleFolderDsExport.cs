@@ -3,7 +3,7 @@ using Selratia.Biz.Datasets;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.DataLayer.SharedBlob;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Localization.Abstractions;
 using Selratia.Library.Backend.Abstractions.Interfaces;

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Selratia.Ui.Validators
+{
+	/// <summary>
+	/// A component that checks the text of one control (ControlToValidate) when the control is
+	/// left or when Validate is called, and shows an error icon with ErrorMessage beside the
+	/// control while the check fails. Every validator that has a control is known to the container
+	/// validators, which find the validators of the controls they hold.
+	/// </summary>
+	[ToolboxItemFilter("System.Windows.Forms")]
+	public abstract class BaseValidator : Component
+	{
+		private static readonly List<BaseValidator> validators = new List<BaseValidator>();
+
+		private readonly ErrorProvider errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
+		private Control controlToValidate;
+		private string errorMessage = string.Empty;
+		private bool isValid = true;
+
+		[Category("Behavior"), DefaultValue(null)]
+		public Control ControlToValidate
+		{
+			get => controlToValidate;
+			set
+			{
+				if (controlToValidate != null)
+				{
+					controlToValidate.Validating -= ControlToValidate_Validating;
+				}
+				controlToValidate = value;
+				lock (validators)
+				{
+					validators.Remove(this);
+					if (controlToValidate != null)
+					{
+						validators.Add(this);
+					}
+				}
+				if (controlToValidate != null)
+				{
+					controlToValidate.Validating += ControlToValidate_Validating;
+				}
+			}
+		}
+
+		[Category("Appearance"), DefaultValue("")]
+		public string ErrorMessage
+		{
+			get => errorMessage;
+			set
+			{
+				errorMessage = value ?? string.Empty;
+				if (!isValid && controlToValidate != null)
+				{
+					errorProvider.SetError(controlToValidate, errorMessage);
+				}
+			}
+		}
+
+		/// <summary>The icon shown beside the control while the check fails.</summary>
+		[Category("Appearance")]
+		public Icon Icon
+		{
+			get => errorProvider.Icon;
+			set => errorProvider.Icon = value;
+		}
+
+		[Browsable(false)]
+		public bool IsValid => isValid;
+
+		/// <summary>Checks the control now and shows or clears the error icon.</summary>
+		public void Validate()
+		{
+			if (controlToValidate == null)
+			{
+				isValid = true;
+				return;
+			}
+
+			isValid = EvaluateIsValid();
+			errorProvider.SetError(controlToValidate, isValid ? string.Empty : errorMessage);
+		}
+
+		/// <summary>Whether the control's present value passes this validator's check.</summary>
+		protected abstract bool EvaluateIsValid();
+
+		/// <summary>The validators whose control lies in <paramref name="container"/> (itself included), in tab order.</summary>
+		internal static List<BaseValidator> ValidatorsWithin(Control container)
+		{
+			var found = new List<BaseValidator>();
+			if (container == null)
+			{
+				return found;
+			}
+
+			lock (validators)
+			{
+				foreach (BaseValidator validator in validators)
+				{
+					for (Control control = validator.controlToValidate; control != null; control = control.Parent)
+					{
+						if (control == container)
+						{
+							found.Add(validator);
+							break;
+						}
+					}
+				}
+			}
+
+			found.Sort((a, b) => a.controlToValidate.TabIndex.CompareTo(b.controlToValidate.TabIndex));
+			return found;
+		}
+
+		private void ControlToValidate_Validating(object sender, CancelEventArgs e)
+		{
+			Validate();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				ControlToValidate = null;
+				errorProvider.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+	}
+}
