@@ -3,7 +3,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Collections;
-using Selratia.Framework.Collections.KeyValuePairs;
+using static Selratia.Framework.Collections.KeyValuePairs;
 using Selratia.Reporting.Reports;
 using System;
 using System.Collections.Generic;

@@ -29,7 +29,7 @@ public class AdvancedRecipeReport : AdvancedReport
     }
 
     public AdvancedRecipeReport(BindingList<IRecipeData> data, Func<IList<IRecipeData>, object> createDataSource = null)
-        : this(data, new ReportSettingsImpl(ReportTypeEnum.ColorMatch), createDataSource)
+        : this(data, new ReportSettingsImpl(ReportTypeEnum.AdvancedRecipeReport), createDataSource)
     {
     }
 
@@ -44,7 +44,7 @@ public class AdvancedRecipeReport : AdvancedReport
     }
 
     public AdvancedRecipeReport(Stream stream, Func<IList<IRecipeData>, object> createDataSource = null)
-        : this([], new ReportSettingsImpl(ReportTypeEnum.ColorMatch), stream, createDataSource)
+        : this([], new ReportSettingsImpl(ReportTypeEnum.AdvancedRecipeReport), stream, createDataSource)
     {
     }
 

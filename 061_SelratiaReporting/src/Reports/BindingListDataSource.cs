@@ -18,4 +18,8 @@ public class BindingListDataSource<T> : BindingList<T>, IReportDataSource
         : base(list)
     {
     }
+
+    string DevExpress.Data.IDisplayNameProvider.GetFieldDisplayName(string[] fieldAccessors) => ReportDataSourceDisplayNames.GetFieldDisplayName(fieldAccessors);
+
+    string DevExpress.Data.IDisplayNameProvider.GetDataSourceDisplayName() => ReportDataSourceDisplayNames.GetDataSourceDisplayName();
 }

@@ -94,6 +94,9 @@ public class XRControl : Component
 
     public string StyleName { get; set; }
 
+    /// <summary>What the control shows from the current data row, e.g. Text from "[Name]".</summary>
+    public List<ExpressionBinding> ExpressionBindings { get; } = new List<ExpressionBinding>();
+
     public event EventHandler<CancelEventArgs> BeforePrint;
 
     internal bool RaiseBeforePrint()
@@ -146,6 +149,28 @@ public class XRControlCollection : CollectionBase
         InnerList.Remove(control);
         InnerList.Insert(Math.Min(index, InnerList.Count), control);
     }
+}
+
+/// <summary>
+/// Binds a control property to a field of the current data row: "[Field]", "[Field.Sub]",
+/// "[List[1].Field]"; "^." steps out to the row of the enclosing report band.
+/// </summary>
+public class ExpressionBinding
+{
+    public ExpressionBinding(string propertyName, string expression) : this("BeforePrint", propertyName, expression) { }
+
+    public ExpressionBinding(string eventName, string propertyName, string expression)
+    {
+        EventName = eventName;
+        PropertyName = propertyName;
+        Expression = expression;
+    }
+
+    public string EventName { get; set; }
+
+    public string PropertyName { get; set; }
+
+    public string Expression { get; set; }
 }
 
 public class XRLabel : XRControl

@@ -21,7 +21,7 @@ namespace DevExpress.XtraReports.UI;
 
 public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter, Pixels }
 
-public class XtraReport : Band
+public class XtraReport : Band, ISupportInitialize
 {
     private DXPaperKind paperKind = DXPaperKind.A4;
     private ReportUnit reportUnit = ReportUnit.HundredthsOfAnInch;
@@ -35,6 +35,11 @@ public class XtraReport : Band
     }
 
     public BandCollection Bands { get; }
+
+    // The designer code brackets its settings with these; this report applies each setting at once, so nothing waits for EndInit.
+    void ISupportInitialize.BeginInit() { }
+
+    void ISupportInitialize.EndInit() { }
 
     public XRControlCollection CrossBandControls { get; }
 
@@ -153,6 +158,10 @@ public class XtraReport : Band
             new XAttribute("fore", c.ForeColor.ToArgb()), new XAttribute("back", c.BackColor.ToArgb()),
             new XAttribute("font", new FontConverter().ConvertToInvariantString(c.Font)), new XAttribute("borders", (int)c.Borders),
             new XAttribute("align", (int)c.TextAlignment), new XAttribute("visible", c.Visible));
+        if (c is DetailReportBand d && !string.IsNullOrEmpty(d.DataMember)) e.Add(new XAttribute("member", d.DataMember));
+        if (c is XRLabel l && !string.IsNullOrEmpty(l.TextFormatString)) e.Add(new XAttribute("format", l.TextFormatString));
+        foreach (var binding in c.ExpressionBindings)
+            e.Add(new XElement("binding", new XAttribute("event", binding.EventName ?? string.Empty), new XAttribute("property", binding.PropertyName), new XAttribute("expression", binding.Expression)));
         if (c is XtraReport r)
             e.Add(new XAttribute("paper", (int)r.PaperKind), new XAttribute("landscape", r.Landscape), new XAttribute("unit", (int)r.ReportUnit),
                 new XAttribute("margins", $"{r.Margins.Left},{r.Margins.Right},{r.Margins.Top},{r.Margins.Bottom}"));
@@ -191,6 +200,11 @@ public class XtraReport : Band
         c.Borders = (BorderSide)((int?)e.Attribute("borders") ?? 0);
         c.TextAlignment = (TextAlignment)((int?)e.Attribute("align") ?? 0);
         c.Visible = (bool?)e.Attribute("visible") ?? true;
+        if (c is DetailReportBand d) d.DataMember = (string)e.Attribute("member");
+        if (c is XRLabel l) l.TextFormatString = (string)e.Attribute("format");
+        c.ExpressionBindings.Clear();
+        foreach (var binding in e.Elements("binding"))
+            c.ExpressionBindings.Add(new ExpressionBinding((string)binding.Attribute("event"), (string)binding.Attribute("property"), (string)binding.Attribute("expression")));
         if (c is XtraReport r && e.Attribute("paper") != null)
         {
             r.PaperKind = (DXPaperKind)(int)e.Attribute("paper");
@@ -255,12 +269,115 @@ public class XtraReport : Band
         ExportToPdf(f);
     }
 
-    /// <summary>Writes a PDF of the report's texts, one line each, in the order of the bands.</summary>
+    /// <summary>
+    /// Writes a PDF of the report's texts, one line each, in the order of the bands. Detail bands
+    /// repeat for each row of the data source, a detail report band for each row of its data
+    /// member, and a control bound to a field shows that field of the current row.
+    /// </summary>
     public void ExportToPdf(Stream stream)
     {
         CreateDocument();
-        var lines = Bands.Cast<Band>().Where(b => b.Visible).SelectMany(b => b.AllControls()).Where(c => c.Visible && !string.IsNullOrEmpty(c.Text) && !(c is Band)).Select(c => c.Text).ToList();
+        var lines = BandLines(Bands.Cast<Band>(), Rows(DataSource), new List<object>()).ToList();
         SimplePdf.Write(stream, lines, Landscape ? 842 : 595, Landscape ? 595 : 842);
+    }
+
+    // ---------------------------------------------------------------- data
+
+    /// <summary>The rows of a data source: a list's items, or the object itself (null when none).</summary>
+    private static IList<object> Rows(object source) => source switch
+    {
+        null => new object[] { null },
+        string _ => new[] { source },
+        System.Collections.IEnumerable list => list.Cast<object>().ToList(),
+        _ => new[] { source },
+    };
+
+    /// <summary>Texts of bands printed over rows: details once per row, other bands once with the first row.</summary>
+    private static IEnumerable<string> BandLines(IEnumerable<Band> bands, IList<object> rows, List<object> outer)
+    {
+        foreach (var band in bands.Where(b => b.Visible))
+        {
+            var repeat = band is DetailBand || band is DetailReportBand;
+            foreach (var row in repeat ? rows : rows.Take(1))
+            {
+                var context = new List<object>(outer) { row };
+                if (band is DetailReportBand d)
+                {
+                    var member = d.DataMember;
+                    // A member given from the report's root ("Parent.Child") is taken below the enclosing band's row.
+                    if (!string.IsNullOrEmpty(member) && member.Contains('.') && FieldValue(row, member) == null)
+                        member = member.Substring(member.LastIndexOf('.') + 1);
+                    var subRows = d.DataSource != null ? Rows(d.DataSource) : string.IsNullOrEmpty(member) ? new[] { row } : Rows(FieldValue(row, member) ?? new object[0]);
+                    foreach (var line in BandLines(d.Bands.Cast<Band>(), subRows, context)) yield return line;
+                }
+                else
+                {
+                    foreach (XRControl c in band.Controls)
+                        foreach (var line in ControlLines(c, context)) yield return line;
+                }
+            }
+        }
+    }
+
+    private static IEnumerable<string> ControlLines(XRControl c, List<object> context)
+    {
+        if (!c.Visible) yield break;
+        var text = c.Text;
+        var binding = c.ExpressionBindings.FirstOrDefault(b => b.PropertyName == "Text");
+        if (binding != null)
+        {
+            var value = Evaluate(binding.Expression, context);
+            var format = (c as XRLabel)?.TextFormatString;
+            text = value == null ? string.Empty : string.IsNullOrEmpty(format) ? Convert.ToString(value, CultureInfo.CurrentCulture) : string.Format(CultureInfo.CurrentCulture, format, value);
+        }
+        if (!string.IsNullOrEmpty(text) && !(c is Band)) yield return text;
+        foreach (XRControl child in c.Controls)
+            foreach (var line in ControlLines(child, context)) yield return line;
+    }
+
+    /// <summary>A field reference "[A.B]" on the current row; each "^." goes to the enclosing row.</summary>
+    private static object Evaluate(string expression, List<object> context)
+    {
+        var path = (expression ?? string.Empty).Trim();
+        if (path.StartsWith("[") && path.EndsWith("]")) path = path.Substring(1, path.Length - 2);
+        var level = context.Count - 1;
+        while (path.StartsWith("^."))
+        {
+            level--;
+            path = path.Substring(2);
+        }
+        return level < 0 ? null : FieldValue(context[level], path);
+    }
+
+    /// <summary>
+    /// Follows a field path ("A.B", "List[1].B") through properties and data rows; a list met on
+    /// the way stands for its first row, as the current row of an unbound list.
+    /// </summary>
+    private static object FieldValue(object row, string path)
+    {
+        object value = row;
+        foreach (var part in path.Split('.'))
+        {
+            if (value == null) return null;
+            var name = part;
+            int? index = null;
+            var open = part.IndexOf('[');
+            if (open > 0)
+            {
+                index = int.Parse(part.Substring(open + 1, part.Length - open - 2), CultureInfo.InvariantCulture);
+                name = part.Substring(0, open);
+            }
+            if (value is System.Collections.IList first && !(value is System.Data.DataRowView)) value = first.Count > 0 ? first[0] : null;
+            if (value == null) return null;
+            if (value is System.Data.DataRow dataRow) value = dataRow.Table.Columns.Contains(name) && !dataRow.IsNull(name) ? dataRow[name] : null;
+            else value = TypeDescriptor.GetProperties(value).Find(name, false)?.GetValue(value);
+            if (index.HasValue)
+            {
+                var list = value as System.Collections.IList;
+                value = list != null && index.Value < list.Count ? list[index.Value] : null;
+            }
+        }
+        return value;
     }
 
     /// <summary>Prints the rendered page to the default printer.</summary>
