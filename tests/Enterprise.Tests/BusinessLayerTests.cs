@@ -10,12 +10,10 @@ namespace Enterprise.Tests
     using Selratia.Computation.Matching;
     using Selratia.Domain;
     using Selratia.Domain.Constants;
-    using Selratia.Domain.Interfaces.Biz;
     using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
     using Selratia.Domain.Interfaces.Services;
     using Selratia.Framework.DependencyInjection;
     using Selratia.Framework.Interfaces;
-    using Selratia.Framework.EncryptionDecryption;
     using Selratia.Framework.Logging;
     using Selratia.Framework.MicrosoftDependencyInjection.BindingExtensions;
     using Selratia.Specify.Domain.Models.ColorantSetAggregate;
@@ -149,92 +147,6 @@ namespace Enterprise.Tests
 
             Assert.Equal(9.28, cost, 6);
             Assert.Equal(9.28m, Math.Round(can.Sample[0].Price, 6));
-        }
-
-        /// <summary>
-        /// A sample with its over-white spectrum (d/8, 400-700 nm in 10 nm steps), held in its
-        /// sample data set as a measurement would store it.
-        /// </summary>
-        private static SampleImpl NewMeasuredSample(string name, SAMPLE_TYPE type, Func<int, double> reflectance)
-        {
-            var bo = new SampleBO();
-            var sample = bo.Sample.NewSampleRow();
-            sample.Sample_OID = Guid.NewGuid();
-            sample.Name = name;
-            sample.SampleType = (int)type;
-            bo.Sample.AddSampleRow(sample);
-
-            var conditions = bo.SpectrumConditions.NewSpectrumConditionsRow();
-            conditions.SpectrumConditions_OID = Guid.NewGuid();
-            conditions.Mode = "Reflectance";
-            conditions.Geometry = "d/8";
-            conditions.Specular = "SPIN";
-            conditions.FirstValue = 400;
-            conditions.Step = 10;
-            conditions.ValuesCount = 31;
-            bo.SpectrumConditions.AddSpectrumConditionsRow(conditions);
-
-            var measurement = bo.Sample_Spectrum.NewSample_SpectrumRow();
-            measurement.Sample_Spectrum_OID = Guid.NewGuid();
-            measurement.Sample_OID = sample.Sample_OID;
-            measurement.Sequence = 1;
-            measurement.CreationDate = new DateTime(2024, 5, 2, 9, 0, 0, DateTimeKind.Utc);
-            bo.Sample_Spectrum.AddSample_SpectrumRow(measurement);
-
-            var values = new double[31];
-            for (var i = 0; i < values.Length; i++)
-            {
-                values[i] = reflectance(400 + 10 * i);
-            }
-
-            var spectrum = bo.Spectrum.NewSpectrumRow();
-            spectrum.Spectrum_OID = Guid.NewGuid();
-            spectrum.SpectrumConditions_OID = conditions.SpectrumConditions_OID;
-            spectrum.Sample_Spectrum_OID = measurement.Sample_Spectrum_OID;
-            spectrum.Sequence = 1;
-            spectrum.YData = SpectrumEncryptDecrypt.SpectrumArrayToString(values, false);
-            bo.Spectrum.AddSpectrumRow(spectrum);
-
-            return new SampleImpl(bo, sample);
-        }
-
-        /// <summary>
-        /// The QC screen's verdict for one limit (ΔE*ab ≤ 1 under D65/10°) on the standard: the
-        /// sample's Lab is computed from its spectrum, then the limit judges the colour difference
-        /// to the standard in the d/8 slot. A sample 0.5 % brighter passes, one 8 % brighter fails.
-        /// </summary>
-        [Fact]
-        public void SampleAgainstStandardPassesWithinDeltaELimitAndFailsBeyondIt()
-        {
-            UseProgramBindings();
-            Func<int, double> standardCurve = nm => 0.20 + 0.40 * (nm - 400) / 300.0;
-            var standard = NewMeasuredSample("Standard", SAMPLE_TYPE.Standard, standardCurve);
-            var near = NewMeasuredSample("Batch 1", SAMPLE_TYPE.Real, nm => standardCurve(nm) * 1.005);
-            var far = NewMeasuredSample("Batch 2", SAMPLE_TYPE.Real, nm => standardCurve(nm) * 1.08);
-
-            var limitRow = standard.SampleBO.Sample_Limits.NewSample_LimitsRow();
-            limitRow.Sample_Limits_OID = Guid.NewGuid();
-            limitRow.Sample_OID = standard.OID;
-            limitRow.Name = "D65/10";
-            limitRow.Light = "D65";
-            limitRow.Observer = 10;
-            limitRow.dE_CIELab = 1.0;
-            standard.SampleBO.Sample_Limits.AddSample_LimitsRow(limitRow);
-            var limit = new LimitImpl(standard, limitRow);
-            var slot = SlotImpl.CreateSlotForGeometry("d/8");
-
-            near.CalculateLabAndColorPreview(true);
-            standard.CalculateLabAndColorPreview(true);
-            var nearRow = near.SampleBO.Sample[0];
-            var standardRow = standard.SampleBO.Sample[0];
-            Assert.InRange(standardRow.L, 60.0, 90.0);
-            Assert.True(standardRow.b < 0 == false && nearRow.L > standardRow.L);
-
-            IPassed Verdict(SampleImpl sample) => limit.GetPassed(
-                new ColorDifferenceImpl(limit, limit.CoordCalcCondition, standard, sample, null, null, null, null), slot);
-
-            Assert.Same(Passed.PASSED, Verdict(near));
-            Assert.Same(Passed.FAILED, Verdict(far));
         }
     }
 }

@@ -207,6 +207,8 @@ public class ColorimetricCalculator(
             {
                 if (column.DataType == typeof(double)) row[column] = double.NaN;
             }
+            // No density channel either (197's density attributes read it without a null check).
+            row.CMYK = "";
 
             row.Light = lightName;
             row.Observer = observer;
@@ -292,7 +294,9 @@ public class ColorimetricCalculator(
             new ReadOnlyColibriSpectrum(standard, specularType, false, false),
             new ReadOnlyColibriSpectrum(sample, specularType, false, false),
             new ReadOnlyColibriSpectrum(whitebase, specularType, false, false),
-            spectrumDescriptorSample.ColorimetrySampleType.SE_SampleKind, spectrumDescriptorSample.ColorimetrySampleType.DoSaunderson,
+            // 066 names an opaque layer R (plain reflectance), as its Kubelka-Munk transform does.
+            spectrumDescriptorSample.ColorimetrySampleType.SE_SampleKind is SeSampleKind.Opaque ? SeSampleKind.R : spectrumDescriptorSample.ColorimetrySampleType.SE_SampleKind,
+            spectrumDescriptorSample.ColorimetrySampleType.DoSaunderson,
             userWavelength, StdIlluminant.FromString(lightName), StdObserver.FromInt(observer), 1, 1, 1, 1, bandpassCorrected);
 
         foreach (var (method, suffix) in StrengthColumns)
