@@ -27,6 +27,8 @@ namespace Selratia.Biz.Datasets {
 
         private SpectrumHistoryDataTable tableSpectrumHistory;
 
+        private LocalTriggerSettingsDataTable tableLocalTriggerSettings;
+
         public SimulationConfigDS() {
             this.BeginInit();
             this.InitClass();
@@ -54,6 +56,9 @@ namespace Selratia.Biz.Datasets {
                 }
                 if ((ds.Tables["SpectrumHistory"] != null)) {
                     this.Tables.Add(new SpectrumHistoryDataTable(ds.Tables["SpectrumHistory"]));
+                }
+                if ((ds.Tables["LocalTriggerSettings"] != null)) {
+                    this.Tables.Add(new LocalTriggerSettingsDataTable(ds.Tables["LocalTriggerSettings"]));
                 }
                 this.DataSetName = ds.DataSetName;
                 this.Prefix = ds.Prefix;
@@ -88,6 +93,14 @@ namespace Selratia.Biz.Datasets {
         public SpectrumHistoryDataTable SpectrumHistory {
             get {
                 return this.tableSpectrumHistory;
+            }
+        }
+
+        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.DesignerSerializationVisibilityAttribute(System.ComponentModel.DesignerSerializationVisibility.Content)]
+        public LocalTriggerSettingsDataTable LocalTriggerSettings {
+            get {
+                return this.tableLocalTriggerSettings;
             }
         }
 
@@ -131,6 +144,9 @@ namespace Selratia.Biz.Datasets {
             if ((ds.Tables["SpectrumHistory"] != null)) {
                 this.Tables.Add(new SpectrumHistoryDataTable(ds.Tables["SpectrumHistory"]));
             }
+            if ((ds.Tables["LocalTriggerSettings"] != null)) {
+                this.Tables.Add(new LocalTriggerSettingsDataTable(ds.Tables["LocalTriggerSettings"]));
+            }
             this.DataSetName = ds.DataSetName;
             this.Prefix = ds.Prefix;
             this.Namespace = ds.Namespace;
@@ -161,6 +177,12 @@ namespace Selratia.Biz.Datasets {
                     this.tableSpectrumHistory.InitVars();
                 }
             }
+            this.tableLocalTriggerSettings = ((LocalTriggerSettingsDataTable)(this.Tables["LocalTriggerSettings"]));
+            if ((initTable == true)) {
+                if ((this.tableLocalTriggerSettings != null)) {
+                    this.tableLocalTriggerSettings.InitVars();
+                }
+            }
         }
 
         private void InitClass() {
@@ -174,6 +196,8 @@ namespace Selratia.Biz.Datasets {
             this.Tables.Add(this.tableConfiguration);
             this.tableSpectrumHistory = new SpectrumHistoryDataTable();
             this.Tables.Add(this.tableSpectrumHistory);
+            this.tableLocalTriggerSettings = new LocalTriggerSettingsDataTable();
+            this.Tables.Add(this.tableLocalTriggerSettings);
         }
 
         private bool ShouldSerializeConfiguration() {
@@ -181,6 +205,10 @@ namespace Selratia.Biz.Datasets {
         }
 
         private bool ShouldSerializeSpectrumHistory() {
+            return false;
+        }
+
+        private bool ShouldSerializeLocalTriggerSettings() {
             return false;
         }
 
@@ -193,6 +221,8 @@ namespace Selratia.Biz.Datasets {
         public delegate void ConfigurationRowChangeEventHandler(object sender, ConfigurationRowChangeEvent e);
 
         public delegate void SpectrumHistoryRowChangeEventHandler(object sender, SpectrumHistoryRowChangeEvent e);
+
+        public delegate void LocalTriggerSettingsRowChangeEventHandler(object sender, LocalTriggerSettingsRowChangeEvent e);
 
         [System.Serializable()]
         [System.Diagnostics.DebuggerStepThrough()]
@@ -1064,6 +1094,572 @@ namespace Selratia.Biz.Datasets {
             }
 
             public SpectrumHistoryRow Row {
+                get {
+                    return this.eventRow;
+                }
+            }
+
+            public System.Data.DataRowAction Action {
+                get {
+                    return this.eventAction;
+                }
+            }
+        }
+
+        [System.Serializable()]
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class LocalTriggerSettingsDataTable : System.Data.TypedTableBase<LocalTriggerSettingsRow> {
+
+            private System.Data.DataColumn columnOffsetL;
+
+            private System.Data.DataColumn columnOffsetA;
+
+            private System.Data.DataColumn columnOffsetB;
+
+            private System.Data.DataColumn columnOffsetC;
+
+            private System.Data.DataColumn columnOffsetH;
+
+            private System.Data.DataColumn columnScanningMode;
+
+            private System.Data.DataColumn columnUseOffsets;
+
+            private System.Data.DataColumn columnUseOffsetsMultiAngle;
+
+            private System.Data.DataColumn columnRadioButtonNumber;
+
+            private System.Data.DataColumn columnCatalogPath;
+
+            private System.Data.DataColumn columnLastSpectrumId;
+
+            private System.Data.DataColumn columnAddMelveNexValues;
+
+            public LocalTriggerSettingsDataTable() {
+                this.TableName = "LocalTriggerSettings";
+                this.InitClass();
+            }
+
+            protected LocalTriggerSettingsDataTable(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : 
+                    base(info, context) {
+                this.InitVars();
+            }
+
+            internal LocalTriggerSettingsDataTable(System.Data.DataTable table) {
+                this.TableName = table.TableName;
+                if ((table.CaseSensitive != table.DataSet.CaseSensitive)) {
+                    this.CaseSensitive = table.CaseSensitive;
+                }
+                if ((table.Locale.ToString() != table.DataSet.Locale.ToString())) {
+                    this.Locale = table.Locale;
+                }
+                if ((table.Namespace != table.DataSet.Namespace)) {
+                    this.Namespace = table.Namespace;
+                }
+                this.Prefix = table.Prefix;
+                this.MinimumCapacity = table.MinimumCapacity;
+                this.DisplayExpression = table.DisplayExpression;
+            }
+
+            [System.ComponentModel.Browsable(false)]
+            public int Count {
+                get {
+                    return this.Rows.Count;
+                }
+            }
+
+            public System.Data.DataColumn OffsetLColumn {
+                get {
+                    return this.columnOffsetL;
+                }
+            }
+
+            public System.Data.DataColumn OffsetAColumn {
+                get {
+                    return this.columnOffsetA;
+                }
+            }
+
+            public System.Data.DataColumn OffsetBColumn {
+                get {
+                    return this.columnOffsetB;
+                }
+            }
+
+            public System.Data.DataColumn OffsetCColumn {
+                get {
+                    return this.columnOffsetC;
+                }
+            }
+
+            public System.Data.DataColumn OffsetHColumn {
+                get {
+                    return this.columnOffsetH;
+                }
+            }
+
+            public System.Data.DataColumn ScanningModeColumn {
+                get {
+                    return this.columnScanningMode;
+                }
+            }
+
+            public System.Data.DataColumn UseOffsetsColumn {
+                get {
+                    return this.columnUseOffsets;
+                }
+            }
+
+            public System.Data.DataColumn UseOffsetsMultiAngleColumn {
+                get {
+                    return this.columnUseOffsetsMultiAngle;
+                }
+            }
+
+            public System.Data.DataColumn RadioButtonNumberColumn {
+                get {
+                    return this.columnRadioButtonNumber;
+                }
+            }
+
+            public System.Data.DataColumn CatalogPathColumn {
+                get {
+                    return this.columnCatalogPath;
+                }
+            }
+
+            public System.Data.DataColumn LastSpectrumIdColumn {
+                get {
+                    return this.columnLastSpectrumId;
+                }
+            }
+
+            public System.Data.DataColumn AddMelveNexValuesColumn {
+                get {
+                    return this.columnAddMelveNexValues;
+                }
+            }
+
+            public LocalTriggerSettingsRow this[int index] {
+                get {
+                    return ((LocalTriggerSettingsRow)(this.Rows[index]));
+                }
+            }
+
+            public event LocalTriggerSettingsRowChangeEventHandler LocalTriggerSettingsRowChanged;
+
+            public event LocalTriggerSettingsRowChangeEventHandler LocalTriggerSettingsRowChanging;
+
+            public event LocalTriggerSettingsRowChangeEventHandler LocalTriggerSettingsRowDeleted;
+
+            public event LocalTriggerSettingsRowChangeEventHandler LocalTriggerSettingsRowDeleting;
+
+            public void AddLocalTriggerSettingsRow(LocalTriggerSettingsRow row) {
+                this.Rows.Add(row);
+            }
+
+            public LocalTriggerSettingsRow AddLocalTriggerSettingsRow(double OffsetL, double OffsetA, double OffsetB, double OffsetC, double OffsetH, int ScanningMode, bool UseOffsets, bool UseOffsetsMultiAngle, int RadioButtonNumber, string CatalogPath, System.Guid LastSpectrumId, bool AddMelveNexValues) {
+                LocalTriggerSettingsRow rowLocalTriggerSettingsRow = ((LocalTriggerSettingsRow)(this.NewRow()));
+                rowLocalTriggerSettingsRow.ItemArray = new object[] {
+                        OffsetL,
+                        OffsetA,
+                        OffsetB,
+                        OffsetC,
+                        OffsetH,
+                        ScanningMode,
+                        UseOffsets,
+                        UseOffsetsMultiAngle,
+                        RadioButtonNumber,
+                        CatalogPath,
+                        LastSpectrumId,
+                        AddMelveNexValues};
+                this.Rows.Add(rowLocalTriggerSettingsRow);
+                return rowLocalTriggerSettingsRow;
+            }
+            public override System.Data.DataTable Clone() {
+                LocalTriggerSettingsDataTable cln = ((LocalTriggerSettingsDataTable)(base.Clone()));
+                cln.InitVars();
+                return cln;
+            }
+
+            protected override System.Data.DataTable CreateInstance() {
+                return new LocalTriggerSettingsDataTable();
+            }
+
+            internal void InitVars() {
+                this.columnOffsetL = this.Columns["OffsetL"];
+                this.columnOffsetA = this.Columns["OffsetA"];
+                this.columnOffsetB = this.Columns["OffsetB"];
+                this.columnOffsetC = this.Columns["OffsetC"];
+                this.columnOffsetH = this.Columns["OffsetH"];
+                this.columnScanningMode = this.Columns["ScanningMode"];
+                this.columnUseOffsets = this.Columns["UseOffsets"];
+                this.columnUseOffsetsMultiAngle = this.Columns["UseOffsetsMultiAngle"];
+                this.columnRadioButtonNumber = this.Columns["RadioButtonNumber"];
+                this.columnCatalogPath = this.Columns["CatalogPath"];
+                this.columnLastSpectrumId = this.Columns["LastSpectrumId"];
+                this.columnAddMelveNexValues = this.Columns["AddMelveNexValues"];
+            }
+
+            private void InitClass() {
+                this.columnOffsetL = new System.Data.DataColumn("OffsetL", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnOffsetL);
+                this.columnOffsetA = new System.Data.DataColumn("OffsetA", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnOffsetA);
+                this.columnOffsetB = new System.Data.DataColumn("OffsetB", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnOffsetB);
+                this.columnOffsetC = new System.Data.DataColumn("OffsetC", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnOffsetC);
+                this.columnOffsetH = new System.Data.DataColumn("OffsetH", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnOffsetH);
+                this.columnScanningMode = new System.Data.DataColumn("ScanningMode", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnScanningMode);
+                this.columnUseOffsets = new System.Data.DataColumn("UseOffsets", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnUseOffsets);
+                this.columnUseOffsetsMultiAngle = new System.Data.DataColumn("UseOffsetsMultiAngle", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnUseOffsetsMultiAngle);
+                this.columnRadioButtonNumber = new System.Data.DataColumn("RadioButtonNumber", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnRadioButtonNumber);
+                this.columnCatalogPath = new System.Data.DataColumn("CatalogPath", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCatalogPath);
+                this.columnLastSpectrumId = new System.Data.DataColumn("LastSpectrumId", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnLastSpectrumId);
+                this.columnAddMelveNexValues = new System.Data.DataColumn("AddMelveNexValues", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAddMelveNexValues);
+            }
+
+            public LocalTriggerSettingsRow NewLocalTriggerSettingsRow() {
+                return ((LocalTriggerSettingsRow)(this.NewRow()));
+            }
+
+            protected override System.Data.DataRow NewRowFromBuilder(System.Data.DataRowBuilder builder) {
+                return new LocalTriggerSettingsRow(builder);
+            }
+
+            protected override System.Type GetRowType() {
+                return typeof(LocalTriggerSettingsRow);
+            }
+
+            protected override void OnRowChanged(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowChanged(e);
+                if ((this.LocalTriggerSettingsRowChanged != null)) {
+                    this.LocalTriggerSettingsRowChanged(this, new LocalTriggerSettingsRowChangeEvent(((LocalTriggerSettingsRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowChanging(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowChanging(e);
+                if ((this.LocalTriggerSettingsRowChanging != null)) {
+                    this.LocalTriggerSettingsRowChanging(this, new LocalTriggerSettingsRowChangeEvent(((LocalTriggerSettingsRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowDeleted(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowDeleted(e);
+                if ((this.LocalTriggerSettingsRowDeleted != null)) {
+                    this.LocalTriggerSettingsRowDeleted(this, new LocalTriggerSettingsRowChangeEvent(((LocalTriggerSettingsRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowDeleting(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowDeleting(e);
+                if ((this.LocalTriggerSettingsRowDeleting != null)) {
+                    this.LocalTriggerSettingsRowDeleting(this, new LocalTriggerSettingsRowChangeEvent(((LocalTriggerSettingsRow)(e.Row)), e.Action));
+                }
+            }
+
+            public void RemoveLocalTriggerSettingsRow(LocalTriggerSettingsRow row) {
+                this.Rows.Remove(row);
+            }
+        }
+
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class LocalTriggerSettingsRow : System.Data.DataRow {
+
+            private LocalTriggerSettingsDataTable tableLocalTriggerSettings;
+
+            internal LocalTriggerSettingsRow(System.Data.DataRowBuilder rb) : 
+                    base(rb) {
+                this.tableLocalTriggerSettings = ((LocalTriggerSettingsDataTable)(this.Table));
+            }
+
+            public double OffsetL {
+                get {
+                    try {
+                        return ((double)(this[this.tableLocalTriggerSettings.OffsetLColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.OffsetLColumn] = value;
+                }
+            }
+
+            public double OffsetA {
+                get {
+                    try {
+                        return ((double)(this[this.tableLocalTriggerSettings.OffsetAColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.OffsetAColumn] = value;
+                }
+            }
+
+            public double OffsetB {
+                get {
+                    try {
+                        return ((double)(this[this.tableLocalTriggerSettings.OffsetBColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.OffsetBColumn] = value;
+                }
+            }
+
+            public double OffsetC {
+                get {
+                    try {
+                        return ((double)(this[this.tableLocalTriggerSettings.OffsetCColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.OffsetCColumn] = value;
+                }
+            }
+
+            public double OffsetH {
+                get {
+                    try {
+                        return ((double)(this[this.tableLocalTriggerSettings.OffsetHColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.OffsetHColumn] = value;
+                }
+            }
+
+            public int ScanningMode {
+                get {
+                    try {
+                        return ((int)(this[this.tableLocalTriggerSettings.ScanningModeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.ScanningModeColumn] = value;
+                }
+            }
+
+            public bool UseOffsets {
+                get {
+                    try {
+                        return ((bool)(this[this.tableLocalTriggerSettings.UseOffsetsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.UseOffsetsColumn] = value;
+                }
+            }
+
+            public bool UseOffsetsMultiAngle {
+                get {
+                    try {
+                        return ((bool)(this[this.tableLocalTriggerSettings.UseOffsetsMultiAngleColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.UseOffsetsMultiAngleColumn] = value;
+                }
+            }
+
+            public int RadioButtonNumber {
+                get {
+                    try {
+                        return ((int)(this[this.tableLocalTriggerSettings.RadioButtonNumberColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.RadioButtonNumberColumn] = value;
+                }
+            }
+
+            public string CatalogPath {
+                get {
+                    try {
+                        return ((string)(this[this.tableLocalTriggerSettings.CatalogPathColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.CatalogPathColumn] = value;
+                }
+            }
+
+            public System.Guid LastSpectrumId {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableLocalTriggerSettings.LastSpectrumIdColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.LastSpectrumIdColumn] = value;
+                }
+            }
+
+            public bool AddMelveNexValues {
+                get {
+                    try {
+                        return ((bool)(this[this.tableLocalTriggerSettings.AddMelveNexValuesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableLocalTriggerSettings.AddMelveNexValuesColumn] = value;
+                }
+            }
+
+            public bool IsOffsetLNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.OffsetLColumn);
+            }
+
+            public void SetOffsetLNull() {
+                this[this.tableLocalTriggerSettings.OffsetLColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsOffsetANull() {
+                return this.IsNull(this.tableLocalTriggerSettings.OffsetAColumn);
+            }
+
+            public void SetOffsetANull() {
+                this[this.tableLocalTriggerSettings.OffsetAColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsOffsetBNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.OffsetBColumn);
+            }
+
+            public void SetOffsetBNull() {
+                this[this.tableLocalTriggerSettings.OffsetBColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsOffsetCNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.OffsetCColumn);
+            }
+
+            public void SetOffsetCNull() {
+                this[this.tableLocalTriggerSettings.OffsetCColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsOffsetHNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.OffsetHColumn);
+            }
+
+            public void SetOffsetHNull() {
+                this[this.tableLocalTriggerSettings.OffsetHColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsScanningModeNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.ScanningModeColumn);
+            }
+
+            public void SetScanningModeNull() {
+                this[this.tableLocalTriggerSettings.ScanningModeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsUseOffsetsNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.UseOffsetsColumn);
+            }
+
+            public void SetUseOffsetsNull() {
+                this[this.tableLocalTriggerSettings.UseOffsetsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsUseOffsetsMultiAngleNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.UseOffsetsMultiAngleColumn);
+            }
+
+            public void SetUseOffsetsMultiAngleNull() {
+                this[this.tableLocalTriggerSettings.UseOffsetsMultiAngleColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsRadioButtonNumberNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.RadioButtonNumberColumn);
+            }
+
+            public void SetRadioButtonNumberNull() {
+                this[this.tableLocalTriggerSettings.RadioButtonNumberColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCatalogPathNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.CatalogPathColumn);
+            }
+
+            public void SetCatalogPathNull() {
+                this[this.tableLocalTriggerSettings.CatalogPathColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsLastSpectrumIdNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.LastSpectrumIdColumn);
+            }
+
+            public void SetLastSpectrumIdNull() {
+                this[this.tableLocalTriggerSettings.LastSpectrumIdColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAddMelveNexValuesNull() {
+                return this.IsNull(this.tableLocalTriggerSettings.AddMelveNexValuesColumn);
+            }
+
+            public void SetAddMelveNexValuesNull() {
+                this[this.tableLocalTriggerSettings.AddMelveNexValuesColumn] = System.Convert.DBNull;
+            }
+        }
+
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class LocalTriggerSettingsRowChangeEvent : System.EventArgs {
+
+            private LocalTriggerSettingsRow eventRow;
+
+            private System.Data.DataRowAction eventAction;
+
+            public LocalTriggerSettingsRowChangeEvent(LocalTriggerSettingsRow row, System.Data.DataRowAction action) {
+                this.eventRow = row;
+                this.eventAction = action;
+            }
+
+            public LocalTriggerSettingsRow Row {
                 get {
                     return this.eventRow;
                 }

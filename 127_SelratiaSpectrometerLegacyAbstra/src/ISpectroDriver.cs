@@ -11,10 +11,8 @@ namespace Selratia.Spectrometer.Legacy.Abstractions;
 /// </summary>
 public interface ISpectroDriver : IDisposable
 {
-    /// <summary>
-    /// Shared default retry count for device communication, used by upload and download defaults.
-    /// </summary>
-    const int NumberOfCommunicationTries = 5;
+    // The shared retry count (NumberOfCommunicationTries) lives on DriverBase: net48 has no
+    // constants in interfaces.
 
     string DriverDisplayName { get; }
     string InstrumentDriverId { get; }

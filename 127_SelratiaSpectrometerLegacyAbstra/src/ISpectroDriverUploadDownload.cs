@@ -14,10 +14,10 @@ public interface ISpectroDriverUploadDownload
     /// Retry counts default to the shared communication constant, so changing it changes every
     /// caller that omits them.
     /// </summary>
-    Task<StandardsListDto> GetStandardsAsync(int numberOfTriesToDo = ISpectroDriver.NumberOfCommunicationTries, CancellationToken ct = default);
-    Task<StandardAndJobDetailsDto> DownloadStandardAsync(string standardOid, string standardName, int numberOfTriesToDo = ISpectroDriver.NumberOfCommunicationTries, CancellationToken ct = default);
+    Task<StandardsListDto> GetStandardsAsync(int numberOfTriesToDo = DriverBase.NumberOfCommunicationTries, CancellationToken ct = default);
+    Task<StandardAndJobDetailsDto> DownloadStandardAsync(string standardOid, string standardName, int numberOfTriesToDo = DriverBase.NumberOfCommunicationTries, CancellationToken ct = default);
     Task<UploadResponseDto> UploadStandardAsync(StandardAndJobDetailsDto dto, CancellationToken ct = default);
     Task DownloadBatchesAsync(StandardAndJobDetailsDto standardDetailsDto, CancellationToken ct = default);
-    Task DeleteStandardAsync(string standardOid, string standardName, int numberOfTriesToDo = ISpectroDriver.NumberOfCommunicationTries, CancellationToken ct = default);
+    Task DeleteStandardAsync(string standardOid, string standardName, int numberOfTriesToDo = DriverBase.NumberOfCommunicationTries, CancellationToken ct = default);
     bool UploadDownloadFeatureAvailable();
 }

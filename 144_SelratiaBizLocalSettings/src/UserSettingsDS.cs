@@ -38,7 +38,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class ColorantSetEditorRowChangeEvent : EventArgs {
+        public partial class ColorantSetEditorRowChangeEvent : EventArgs {
             
             private ColorantSetEditorRow eventRow;
             
@@ -72,7 +72,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class ImageViewerRowChangeEvent : EventArgs {
+        public partial class ImageViewerRowChangeEvent : EventArgs {
             
             private ImageViewerRow eventRow;
             
@@ -106,7 +106,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class CIELabChartConfigRowChangeEvent : EventArgs {
+        public partial class CIELabChartConfigRowChangeEvent : EventArgs {
             
             private CIELabChartConfigRow eventRow;
             
@@ -140,7 +140,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class SampleExportImportRowChangeEvent : EventArgs {
+        public partial class SampleExportImportRowChangeEvent : EventArgs {
             
             private SampleExportImportRow eventRow;
             
@@ -174,7 +174,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class QCJobExportImportRowChangeEvent : EventArgs {
+        public partial class QCJobExportImportRowChangeEvent : EventArgs {
             
             private QCJobExportImportRow eventRow;
             
@@ -208,7 +208,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class TrendChartSettingsRowChangeEvent : EventArgs {
+        public partial class TrendChartSettingsRowChangeEvent : EventArgs {
             
             private TrendChartSettingsRow eventRow;
             
@@ -242,7 +242,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class CIELabChart3DConfigRowChangeEvent : EventArgs {
+        public partial class CIELabChart3DConfigRowChangeEvent : EventArgs {
             
             private CIELabChart3DConfigRow eventRow;
             
@@ -276,7 +276,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class GamutViewer3DConfigRowChangeEvent : EventArgs {
+        public partial class GamutViewer3DConfigRowChangeEvent : EventArgs {
             
             private GamutViewer3DConfigRow eventRow;
             
@@ -310,7 +310,7 @@ namespace Selratia.Biz.LocalSettings {
         ///Row event argument class.
         ///</summary>
         [GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
-        public class RecipeExportImportRowChangeEvent : EventArgs {
+        public partial class RecipeExportImportRowChangeEvent : EventArgs {
             
             private RecipeExportImportRow eventRow;
             

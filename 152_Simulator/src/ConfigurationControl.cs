@@ -30,7 +30,7 @@ public class ConfigurationControl : Selratia.Spectrometer.Windows.OnTheWayOut.UI
         public static readonly string D0 = Selratia.Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D0.Code;
     }
 
-    private readonly SimulationConfigDS? configurationDs;
+    private readonly Selratia.Biz.Datasets.SimulationConfigDS? configurationDs;
     private bool inInit;
     private Selratia.Spectrometer.Private.Windows.UI.SpectroSnapSpinEdit spinEditRandomness = null!;
     private DevExpress.XtraEditors.GroupControl groupBoxMode = null!;
@@ -61,7 +61,7 @@ public class ConfigurationControl : Selratia.Spectrometer.Windows.OnTheWayOut.UI
         InitializeComponent();
         // A dataset of any other type leaves this null, and Load then fails on the first row
         // access.
-        configurationDs = configuration as SimulationConfigDS;
+        configurationDs = configuration as Selratia.Biz.Datasets.SimulationConfigDS;
     }
 
     public ConfigurationControl() => InitializeComponent();

@@ -10,12 +10,11 @@ namespace Simulator
     using System.IO;
     using System.Windows.Forms;
 
+    using Selratia.Biz.Datasets;
     using Selratia.BusinessObject;
     using Selratia.Framework;
     using Selratia.Framework.EncryptionDecryption;
     using Selratia.Framework.Interfaces;
-    using Selratia.Framework.UI.Windows.Helper;
-    using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enumerations;
     using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
     using Selratia.Spectrometer.Localization.Abstractions;
     using Selratia.Spectrometer.Private.Windows.UI;

@@ -18,5 +18,7 @@ namespace Selratia.Spectrometer.Abstractions.Constants
         Reflectance,
         // used by 149_SelratiaUI
         Will,
+        // used by 152_Simulator: colour of a spectrum whose bandpass state was not worked out
+        NotCalculated,
     }
 }

@@ -16,6 +16,7 @@ namespace Selratia.Domain.Constants
         /// <summary>
         /// Displays measurement metamerism intensitities
         /// </summary>
-        METAMERISM = 2
+        METAMERISM = 2,
+        DELTA_ONLY, // used by 134_Selratia
     }
 }

@@ -42,4 +42,5 @@ public enum ScientificEngineModel
     // used by 125_SelratiaDORROROColibri
     SixFlux,
     MonoFlux, SixSigma, FourSigma, SixteenSigma, Monte, SYSTELLAR, Ckm, CkmAnisotrop, CkmPSPigment, CkmPSPigmentAnisotrop, // used by 197_Selratia
+    CLR, C27, // used by 134_Selratia
 }

@@ -155,7 +155,7 @@ public class NewtonsoftJsonSerialization : ISerializationService
         var serSettings = GetSerializerSettings(serializationContext);
         var formatting = GetFormatting(serializationContext);
 
-        using (var writer = new StreamWriter(outputStream, Encoding.UTF8, -1, true))
+        using (var writer = new StreamWriter(outputStream, Encoding.UTF8, 1024, true))
         {
             using var jsonWriter = new JsonTextWriter(writer);
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Selratia.Biz.Interfaces;
-using Selratia.Controls.Helpers;
 using Selratia.Domain.Constants;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using Selratia.NPlotPlus;
@@ -288,7 +287,7 @@ namespace Selratia.Controls
         }
 
 
-        [DefaultValue(DELTA_TYPE.CIEDE2000)]
+        [DefaultValue(DELTA_TYPE.E2000)]
         public DELTA_TYPE DeltaType
         {
             [System.Diagnostics.DebuggerStepThrough]

@@ -14,11 +14,7 @@ namespace Selratia.Controls
     using Selratia.Biz.Interfaces;
     using Selratia.BusinessObject;
     using Selratia.Colorimetry;
-    using Selratia.Compute.Colorimetry;
     using Selratia.Computation.Colorimetry;
-    using Selratia.Controls.Factory;
-    using Selratia.Controls.Factory.Factories;
-    using Selratia.Services.Impl;
     using Selratia.Spectrometer;
     using Selratia.Spectrometer.Abstractions;
     using Selratia.Spectrometer.Abstractions.Interfaces;
@@ -27,7 +23,6 @@ namespace Selratia.Controls
     using NPlot;
     using Selratia.Domain;
     using Selratia.Domain.Constants;
-    using Selratia.Domain.Constants.Persistence;
     using Selratia.Framework;
     using Selratia.Framework.Enum;
     using Selratia.Localization.Abstractions;
@@ -35,8 +30,6 @@ namespace Selratia.Controls
     using Selratia.Print;
     using Selratia.Services;
     using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
-    using Selratia.Framework.Model.Extensions;
-    using Selratia.Domain.User;
 
     public class CieLabChartNplot : IRepaintable, ISupportInitialize
     {
@@ -178,7 +171,7 @@ namespace Selratia.Controls
             this.eLimit = 1d;
             this.eBorderLine = 0.8d;
             this.lLevelOfStandard = 0d;
-            this.deltaType = DELTA_TYPE.UNDEFINED;
+            this.deltaType = DELTA_TYPE.UNKNOWN;
             this.plotSize = new double[3][];
             this.plotSize[0] = new double[4];
             this.plotSize[1] = new double[4];
@@ -279,7 +272,7 @@ namespace Selratia.Controls
                 }
 
                 // Update string variables to show in chart title
-                this.deltaType = DELTA_TYPE.UNDEFINED;
+                this.deltaType = DELTA_TYPE.UNKNOWN;
                 this.eLimit = 1d;
                 // Defaults before the limit is read: limit 1, borderline 90 % of it.
                 this.eBorderLine = this.eLimit * 0.9d;
@@ -873,19 +866,19 @@ namespace Selratia.Controls
             // set before this is called.
             switch (this.deltaType) {
                 case DELTA_TYPE.dE_cieLCH:
-                case DELTA_TYPE.dE_cieLab:
+                case DELTA_TYPE.CIELab:
                     this.eLimit = 0d;
                     this.eBorderLine = this.eLimit * borderLinePercent;
                     this.title = illuminantObserver;
                     break;
-                case DELTA_TYPE.dE_cmc10:
+                case DELTA_TYPE.CMC:
                     this.k[0] = limitRow.dCMC_l;
                     this.k[1] = limitRow.dCMC_c;
                     this.eLimit = limitRow.dCMC;
                     this.eBorderLine = limitRow.dCMC_i;
                     this.title = "CMC(" + this.k[0] + ":" + this.k[1] + "), " + illuminantObserver;
                     break;
-                case DELTA_TYPE.dE_94:
+                case DELTA_TYPE.E94:
                     this.k[0] = limitRow.dE_94_kl;
                     this.k[1] = limitRow.dE_94_kc;
                     this.k[2] = limitRow.dE_94_kh;
@@ -898,7 +891,7 @@ namespace Selratia.Controls
                     this.title = "ΔE94(" + this.k[0] + ":" + this.k[1] + ":" + this.k[2] + "), " + illuminantObserver;
 
                     break;
-                case DELTA_TYPE.dE_2000:
+                case DELTA_TYPE.E2000:
                     this.k[0] = limitRow.dE_2000_kl;
                     this.k[1] = limitRow.dE_2000_kc;
                     this.k[2] = limitRow.dE_2000_kh;
@@ -908,12 +901,12 @@ namespace Selratia.Controls
                     this.eBorderLine = (limitRow.IsdE_2000_iNull()) ? this.eLimit : limitRow.dE_2000_i;
                     this.title = "ΔE2000(" + this.k[0] + ":" + this.k[1] + ":" + this.k[2] + "), " + illuminantObserver;
                     break;
-                case DELTA_TYPE.dE_Hunter:
+                case DELTA_TYPE.Hunter:
                     this.eLimit = limitRow.dE_Hunter;
                     this.eBorderLine = limitRow.dE_Hunter_i;
                     this.title = "ΔE(Hunter), " + illuminantObserver;
                     break;
-                case DELTA_TYPE.dFMC2:
+                case DELTA_TYPE.FMC2:
                     this.eLimit = limitRow.dFMC2;
                     this.eBorderLine = limitRow.dFMC2_i;
                     this.title = "FMC2, " + illuminantObserver;
@@ -937,7 +930,7 @@ namespace Selratia.Controls
                     this.ki[5] = limitRow.Isub_iNull() ? 1d : limitRow.ub_i;
                     this.title = "L*a*b*, " + illuminantObserver;
                     break;
-                case DELTA_TYPE.LCh:
+                case DELTA_TYPE.LCH:
                     this.eLimit = (limitRow.IsdE_CIELabNull()) ? 1d : limitRow.dE_CIELab;
                     this.eBorderLine = this.eLimit * borderLinePercent;
                     this.title = "L*C*H*, " + illuminantObserver;
@@ -963,7 +956,7 @@ namespace Selratia.Controls
             }
         }
 
-        [DefaultValue(DELTA_TYPE.UNDEFINED)]
+        [DefaultValue(DELTA_TYPE.UNKNOWN)]
         public DELTA_TYPE DeltaType
         {
             [System.Diagnostics.DebuggerStepThrough]
@@ -1229,7 +1222,7 @@ namespace Selratia.Controls
             // Order matters: samples and points are added before the axes, because axis scaling
             // reads plotSize and plotL1/plotL2, which the region methods fill.
             switch (this.chartMode) {
-                case CIELABCHART_MODE.COLOR_AND_TOLERANCE:
+                case CIELABCHART_MODE.COLOR_COORDINATES:
                     this.PlotSamples();
                     this.PlotMultiAngleStandard();
                     this.PlotMultiAnglePhysical();
@@ -1243,7 +1236,7 @@ namespace Selratia.Controls
                         this.chartAb.Legend = new Legend();
                     }
                     break;
-                case CIELABCHART_MODE.DIFFERENT_LIGHTS:
+                case CIELABCHART_MODE.COLOR_INCONSTANCY:
                     this.PlotSamples();
                     this.PlotColorInconstancyStandard();
                     this.PlotColorInconstancyPhysical();
@@ -1257,7 +1250,7 @@ namespace Selratia.Controls
 
             // Tolerance regions are drawn only when the limit is non-zero. dE_cieLab and dE_cieLCH
             // set eLimit to 0, so those delta types show points without regions.
-            if (this.chartMode == CIELABCHART_MODE.COLOR_AND_TOLERANCE && Math.Abs(this.eLimit) > 0.0000001) {
+            if (this.chartMode == CIELABCHART_MODE.COLOR_COORDINATES && Math.Abs(this.eLimit) > 0.0000001) {
                 this.PlotLFilledRegions();
                 this.PlotAbFilledRegions();
             }
@@ -1396,7 +1389,7 @@ namespace Selratia.Controls
 
         private void PlotColorInconstancy(IList<MultiLightSample> multiLightSamples, NPlot.Marker.MarkerType maker, int index, bool withLabel)
         {
-            if (this.chartMode != CIELABCHART_MODE.DIFFERENT_LIGHTS || this.multiColorLights == null || multiLightSamples == null) {
+            if (this.chartMode != CIELABCHART_MODE.COLOR_INCONSTANCY || this.multiColorLights == null || multiLightSamples == null) {
                 return;
             }
             if (index < 0 || index >= multiLightSamples.Count)  // Crashed stable build on using middle pane sample selector (apparently last Id>size)
@@ -1457,7 +1450,7 @@ namespace Selratia.Controls
 
         private void PlotColorInconstancy(MultiLightSample multiLightSample, NPlot.Marker.MarkerType marker, bool withLabel)
         {
-            if (this.chartMode != CIELABCHART_MODE.DIFFERENT_LIGHTS || this.multiColorLights == null) {
+            if (this.chartMode != CIELABCHART_MODE.COLOR_INCONSTANCY || this.multiColorLights == null) {
                 return;
             }
 
@@ -1595,7 +1588,7 @@ namespace Selratia.Controls
             // other modes use a localized name.
             var titleMode = title ?? "";
             switch (this.chartMode) {
-                case CIELABCHART_MODE.DIFFERENT_LIGHTS:
+                case CIELABCHART_MODE.COLOR_INCONSTANCY:
                     titleMode = Literals.Instance["ColorInconstancy"];
 
                     titleMode += this.coordCalcCondition != null ? " (" + this.coordCalcCondition.DisplayString + ")" : "";
@@ -1756,7 +1749,7 @@ namespace Selratia.Controls
             double[] d1Im = Array.Empty<double>(), d2Im = Array.Empty<double>();
             try {
                 var abLinePlot = new LinePlot();
-                if (this.deltaType == DELTA_TYPE.Lab || this.deltaType == DELTA_TYPE.LCh) {
+                if (this.deltaType == DELTA_TYPE.Lab || this.deltaType == DELTA_TYPE.LCH) {
                     // Lab and LCh limits are box-like. Their inner (ki) limits already hold the
                     // borderline sizes, so they are drawn at scale 1. The other types scale the
                     // weighted ellipse by eBorderLine.
@@ -1809,7 +1802,7 @@ namespace Selratia.Controls
 
                 // The outer ellipse uses the full k weights at the standard's own lightness. For
                 // Lab/LCh the k values are the limits themselves, so the scale is 1.
-                if (this.deltaType == DELTA_TYPE.Lab || this.deltaType == DELTA_TYPE.LCh) {
+                if (this.deltaType == DELTA_TYPE.Lab || this.deltaType == DELTA_TYPE.LCH) {
                     Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, this.standardCoords.L, 1d, ref d1Im, ref d2Im, ref this.plotSize[1]);
                 } else {
                     Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, this.standardCoords.L, this.eLimit, ref d1Im, ref d2Im, ref this.plotSize[1]);
@@ -1845,7 +1838,7 @@ namespace Selratia.Controls
                 // the upper value and index 1 the lower, judging by how the axis range uses them
                 // below.
                 Colordiff.GetL(this.deltaType, this.k, this.standardCoords, ref this.plotL1, this.standardCoords.a, this.standardCoords.b, this.eLimit);
-                if (this.deltaType == DELTA_TYPE.Lab || this.deltaType == DELTA_TYPE.LCh) {
+                if (this.deltaType == DELTA_TYPE.Lab || this.deltaType == DELTA_TYPE.LCH) {
                     Colordiff.GetL(this.deltaType, this.ki, this.standardCoords, ref this.plotL2, this.standardCoords.a, this.standardCoords.b, 1d);
                 } else {
                     Colordiff.GetL(this.deltaType, this.k, this.standardCoords, ref this.plotL2, this.standardCoords.a, this.standardCoords.b, this.eBorderLine);
@@ -1908,7 +1901,7 @@ namespace Selratia.Controls
             double minA = this.standardCoords.a, minB = this.standardCoords.b, maxA = this.standardCoords.a, maxB = this.standardCoords.b;
 
             // Start the calculation automatic additional scaling with plot-size
-            if (this.chartMode == CIELABCHART_MODE.COLOR_AND_TOLERANCE) {
+            if (this.chartMode == CIELABCHART_MODE.COLOR_COORDINATES) {
                 for (int i = 0; i < 3; i++) {
                     // A zero extent is taken as "not computed" and ignored, so an ellipse that
                     // really touches 0 does not widen the range.
@@ -1943,7 +1936,7 @@ namespace Selratia.Controls
                 }
             }
 
-            if (this.chartMode != CIELABCHART_MODE.COLOR_AND_TOLERANCE) {
+            if (this.chartMode != CIELABCHART_MODE.COLOR_COORDINATES) {
                 this.UpdateMinMax(this.predictedSamples, ref samplesMinA, ref samplesMaxA, ref samplesMinB, ref samplesMaxB);
             }
 
@@ -1958,7 +1951,7 @@ namespace Selratia.Controls
                     }
                 }
             }
-            if (this.chartMode != CIELABCHART_MODE.COLOR_AND_TOLERANCE) {
+            if (this.chartMode != CIELABCHART_MODE.COLOR_COORDINATES) {
                 this.UpdateMinMax(this.physicalSamples, ref samplesMinA, ref samplesMaxA, ref samplesMinB, ref samplesMaxB);
                 this.UpdateMinMax(this.standardSamples, ref samplesMinA, ref samplesMaxA, ref samplesMinB, ref samplesMaxB);
             }
@@ -1993,7 +1986,7 @@ namespace Selratia.Controls
 
             // In tolerance mode the range is the union of the tolerance ellipses and the samples.
             // In the other modes only the sample points count.
-            if (this.chartMode == CIELABCHART_MODE.COLOR_AND_TOLERANCE) {
+            if (this.chartMode == CIELABCHART_MODE.COLOR_COORDINATES) {
                 // Extend automatic scale to make sample value visible
                 if (samplesMinA < minA) {
                     minA = samplesMinA;
@@ -2108,7 +2101,7 @@ namespace Selratia.Controls
             // Per-illuminant scaling only applies once illuminants are known and there is at least
             // one sample.
             if (multiLightSamples != null && multiLightSamples.Count > 0 && this.multiColorLights != null && this.multiColorLights.Count > 0) {
-                if (this.chartMode == CIELABCHART_MODE.DIFFERENT_LIGHTS || this.chartMode == CIELABCHART_MODE.COLOR_AND_TOLERANCE) {
+                if (this.chartMode == CIELABCHART_MODE.COLOR_INCONSTANCY || this.chartMode == CIELABCHART_MODE.COLOR_COORDINATES) {
                     foreach (var loopSamp in multiLightSamples) {
                         foreach (var loopIllum in this.multiColorLights) {
                             UpdateMinMax(loopSamp.GetCoordinates(loopIllum, this.deltaType), ref samplesMinA, ref samplesMaxA, ref samplesMinB, ref samplesMaxB);
@@ -2136,7 +2129,7 @@ namespace Selratia.Controls
         private double UpdateMinMax(ICollection<MultiLightSample> multiLightSamples, double centerL, double deltaFromCenter)
         {
             if (multiLightSamples != null && multiLightSamples.Count > 0 && this.multiColorLights != null && this.multiColorLights.Count > 0) {
-                if (this.chartMode == CIELABCHART_MODE.DIFFERENT_LIGHTS) {
+                if (this.chartMode == CIELABCHART_MODE.COLOR_INCONSTANCY) {
                     foreach (var loopSamp in multiLightSamples) {
                         foreach (var loopIllum in this.multiColorLights) {
                             var coord = loopSamp.GetCoordinates(loopIllum, this.deltaType);
@@ -2398,7 +2391,7 @@ namespace Selratia.Controls
             if (lChartLimitMax < centerL + deltaFromCenter) {
                 lChartLimitMax = centerL + deltaFromCenter;
             }
-            if (this.chartMode == CIELABCHART_MODE.COLOR_AND_TOLERANCE) {
+            if (this.chartMode == CIELABCHART_MODE.COLOR_COORDINATES) {
                 // In tolerance mode the range is stretched to include both limit and borderline
                 // bounds, so the bands are never cut off.
                 if (this.plotL1 != null && lChartLimitMin > this.plotL1[1]) {

@@ -62,7 +62,7 @@ namespace Selratia.Controls
 
         public void SetResult(IResult result, IResultSequence resultSequence, ILimit limit, ISlot slot)
         {
-            DELTA_TYPE deltaType = DELTA_TYPE.DE_CMC;
+            DELTA_TYPE deltaType = DELTA_TYPE.CMC;
             ICoordCalcCondition coordCalcCondition = CoordCalcConditionImpl.DEFAULT_COORD_CALC_COND;
             if (limit != null)
             {
@@ -126,7 +126,7 @@ namespace Selratia.Controls
                 SampleDS.Sample_LimitsRow limitRow = limit.Sample_LimitsRow;
                 switch (deltaType)
                 {
-                    case DELTA_TYPE.DE_CMC:
+                    case DELTA_TYPE.CMC:
                         k[0] = limitRow.dCMC_l;
                         k[1] = limitRow.dCMC_c;
                         // A null total tolerance defaults to 1 for the delta types that check for
@@ -135,7 +135,7 @@ namespace Selratia.Controls
                         title = "CMC(" + k[0] + ":" + k[1] + ")= " + dE + ", " + type;
                         break;
 
-                    case DELTA_TYPE.DE_2000:
+                    case DELTA_TYPE.E2000:
                         k[0] = limitRow.dE_2000_kl;
                         k[1] = limitRow.dE_2000_kc;
                         k[2] = limitRow.dE_2000_kh;
@@ -143,7 +143,7 @@ namespace Selratia.Controls
                         title = "ΔE2000(" + k[0] + ":" + k[1] + ":" + k[2] + ")= " + dE + ", " + type;
                         break;
 
-                    case DELTA_TYPE.DE_94:
+                    case DELTA_TYPE.E94:
                         k[0] = limitRow.dE_94_kl;
                         k[1] = limitRow.dE_94_kc;
                         k[2] = limitRow.dE_94_kh;
@@ -151,7 +151,7 @@ namespace Selratia.Controls
                         title = "ΔE94(" + k[0] + ":" + k[1] + ":" + k[2] + ")= " + dE + ", " + type;
                         break;
 
-                    case DELTA_TYPE.DE_Hunter:
+                    case DELTA_TYPE.Hunter:
                         dE = limitRow.dE_Hunter;
                         title = "ΔE(Hunter)= " + dE + ", " + type;
                         break;
@@ -161,7 +161,7 @@ namespace Selratia.Controls
                         title = "ΔFMC2= " + dE + ", " + type;
                         break;
 
-                    case DELTA_TYPE.DE_CIELAB_SPLIT:
+                    case DELTA_TYPE.Lab:
                         // The split delta types use all six k slots as lower/upper tolerances per
                         // axis, each defaulting to 1 when null.
                         k[0] = limitRow.IslLNull() ? 1 : limitRow.lL;
@@ -174,7 +174,7 @@ namespace Selratia.Controls
                         title = "L*a*b*, " + type;
                         break;
 
-                    case DELTA_TYPE.DE_CIELCH_SPLIT:
+                    case DELTA_TYPE.LCH:
                         k[0] = limitRow.IslLNull() ? 1 : limitRow.lL;
                         k[1] = limitRow.IsuLNull() ? 1 : limitRow.uL;
                         k[2] = limitRow.IslCNull() ? 1 : limitRow.lC;

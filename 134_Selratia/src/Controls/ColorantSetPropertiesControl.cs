@@ -50,7 +50,7 @@ namespace Selratia.Controls
         /// Decides whether InitFromColorantSet builds a fresh row or loads the assigned one. It
         /// must be set before the control loads.
         /// </summary>
-        [DefaultValue(COLORANTSET_EDITOR_MODE.COLORANTSET_EDITOR_MODE_CREATE_NEW)]
+        [DefaultValue(COLORANTSET_EDITOR_MODE.NEW_COLORANTSET)]
         public COLORANTSET_EDITOR_MODE Mode { get => mode; set => mode = value; }
 
         public ColorantSetPropertiesControl()
@@ -286,7 +286,7 @@ namespace Selratia.Controls
             // A new row joins the table only here, so a cancelled create leaves the table
             // unchanged. In edit mode, EndEdit closes the BeginEdit opened at the end of
             // InitFromColorantSet.
-            if (this.Mode == COLORANTSET_EDITOR_MODE.COLORANTSET_EDITOR_MODE_CREATE_NEW)
+            if (this.Mode == COLORANTSET_EDITOR_MODE.NEW_COLORANTSET)
             {
                 this.ColorantSetBO.ColorantSet.AddColorantSetRow(this.colorantSetRow);
             }
@@ -305,7 +305,7 @@ namespace Selratia.Controls
         /// </summary>
         public void InitFromColorantSet()
         {
-            if (this.mode == COLORANTSET_EDITOR_MODE.COLORANTSET_EDITOR_MODE_CREATE_NEW)
+            if (this.mode == COLORANTSET_EDITOR_MODE.NEW_COLORANTSET)
             {
                 this.Text = LiteralsResx.CREATE_NEW_COLORANT_SET;
                 this.colorantSetBo = new ColorantSetBO();
@@ -345,7 +345,7 @@ namespace Selratia.Controls
                 this.inInit = true;
 				// Editing is allowed only in CHANGE mode. Any other non-create mode shows the set
 				// with the industry combo and titer box locked.
-				bool editableInEditMode = this.mode == COLORANTSET_EDITOR_MODE.COLORANTSET_EDITOR_MODE_CHANGE; 
+				bool editableInEditMode = this.mode == COLORANTSET_EDITOR_MODE.EDIT_COLORANTSET; 
                 // A missing industry or sub-industry on the row falls back to the business
                 // object's, so the lookups below have a value.
                 if (this.colorantSetRow.IsIndustry_OIDNull())

@@ -594,14 +594,14 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
         // drops the C and h rows further down.
         switch (deltaType)
         {
-            case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc:
+            case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC:
                 deformulationType = "CMC" + "(" + K1.ToString() + ":" + K2.ToString() + ")";
                 break;
             case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.Hunter:
                 deformulationType = "Hunter";
                 hunter = true;
                 break;
-            case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00:
+            case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000:
                 deformulationType = "E00" + "(" + K1.ToString() + ":" + K2.ToString() + ":" + K3.ToString() + ")";
                 break;
             case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E94:
@@ -610,7 +610,7 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
             case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.FMC2:
                 deformulationType = "FMC2";
                 break;
-            case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaE76:
+            case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CIELab:
                 deformulationType = "L*a*b*";
                 break;
             default:
@@ -628,11 +628,11 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
         {
             LString = "L Hunter / ΔL";
         }
-        else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc)
+        else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC)
         {
             LString = "L* / ΔL CMC";
         }
-        else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00)
+        else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000)
         {
             LString = "L* / " + Selratia.Localization.Abstractions.LiteralsResx.Delta_DeltaLprimeE00;
         }
@@ -688,12 +688,12 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
         dt.AddColorimetricDataRow(bString, "", "", "", "", "");
         if (!hunter)
         {
-            if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc)
+            if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC)
             {
                 dt.AddColorimetricDataRow("C* / ΔC CMC", "", "", "", "", "");
                 dt.AddColorimetricDataRow("h° / ΔH CMC", "", "", "", "", "");
             }
-            else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00)
+            else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000)
             {
                 dt.AddColorimetricDataRow("C* / " + Selratia.Localization.Abstractions.LiteralsResx.Delta_DeltaCprimeE00, "", "", "", "", "");
                 dt.AddColorimetricDataRow("h° / " + Selratia.Localization.Abstractions.LiteralsResx.Delta_DeltaHprimeE00, "", "", "", "", "");
@@ -771,12 +771,12 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
         Bs.Add(bString);
         if (!hunter)
         {
-            if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc)
+            if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC)
             {
                 CCs.Add("C* / ΔC CMC");
                 HCs.Add("h° / ΔH CMC");
             }
-            else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00)
+            else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000)
             {
                 CCs.Add("C* / " + Selratia.Localization.Abstractions.LiteralsResx.Delta_DeltaCprimeE00);
                 HCs.Add("h° / " + Selratia.Localization.Abstractions.LiteralsResx.Delta_DeltaHprimeE00);
@@ -1082,13 +1082,13 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
             // row. Any unlisted type falls back to plain dE.
             switch (deltaType)
             {
-                case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc:
+                case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC:
                     DE_physicalSample = ColDiff.CMC;
                     break;
                 case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.Hunter:
                     DE_physicalSample = ColDiff.dE_Hunter;
                     break;
-                case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00:
+                case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000:
                     DE_physicalSample = ColDiff.E00;
                     break;
                 case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E94:
@@ -1143,13 +1143,13 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
             // special LCH values are on. The a and b rows always show plain da and db.
             if (!hunter)
             {
-                if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc)
+                if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC)
                 {
                     dt[LRow].DeltaPhysicalSample = ColDiff.DeltaLCmc.ToString(digits);
                     dt[CCRow].DeltaPhysicalSample = ColDiff.DeltaCCmc.ToString(digits);
                     dt[HCRow].DeltaPhysicalSample = ColDiff.DeltaHCmc.ToString(digits);
                 }
-                else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00)
+                else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000)
                 {
                     dt[LRow].DeltaPhysicalSample = ColDiff.DeltaLprimeE00.ToString(digits);
                     dt[CCRow].DeltaPhysicalSample = ColDiff.DeltaCprimeE00.ToString(digits);
@@ -1221,13 +1221,13 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
 
             if (!hunter)
             {
-                if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc)
+                if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC)
                 {
                     Ls.Add(ColDiff.DeltaLCmc.ToString(digits));
                     CCs.Add(ColDiff.DeltaCCmc.ToString(digits));
                     HCs.Add(ColDiff.DeltaHCmc.ToString(digits));
                 }
-                else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00)
+                else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000)
                 {
                     Ls.Add(ColDiff.DeltaLprimeE00.ToString(digits));
                     CCs.Add(ColDiff.DeltaCprimeE00.ToString(digits));
@@ -1373,13 +1373,13 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
             double DE_predicted;
             switch (deltaType)
             {
-                case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc:
+                case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC:
                     DE_predicted = ColDiff.CMC;
                     break;
                 case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.Hunter:
                     DE_predicted = ColDiff.dE_Hunter;
                     break;
-                case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00:
+                case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000:
                     DE_predicted = ColDiff.E00;
                     break;
                 case Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E94:
@@ -1430,13 +1430,13 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
 
             if (!hunter)
             {
-                if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc)
+                if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC)
                 {
                     dt[LRow].DeltaPredicted = ColDiff.DeltaLCmc.ToString(digits);
                     dt[CCRow].DeltaPredicted = ColDiff.DeltaCCmc.ToString(digits);
                     dt[HCRow].DeltaPredicted = ColDiff.DeltaHCmc.ToString(digits);
                 }
-                else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00)
+                else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000)
                 {
                     dt[LRow].DeltaPredicted = ColDiff.DeltaLprimeE00.ToString(digits);
                     dt[CCRow].DeltaPredicted = ColDiff.DeltaCprimeE00.ToString(digits);
@@ -1511,13 +1511,13 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
 
             if (!hunter)
             {
-                if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.DeltaCmc)
+                if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.CMC)
                 {
                     Ls.Add(ColDiff.DeltaLCmc.ToString(digits));
                     CCs.Add(ColDiff.DeltaCCmc.ToString(digits));
                     HCs.Add(ColDiff.DeltaHCmc.ToString(digits));
                 }
-                else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E00)
+                else if (showSpecialLCHValues && deltaType == Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DELTA_TYPE.E2000)
                 {
                     Ls.Add(ColDiff.DeltaLprimeE00.ToString(digits));
                     CCs.Add(ColDiff.DeltaCprimeE00.ToString(digits));

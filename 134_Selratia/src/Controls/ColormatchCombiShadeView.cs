@@ -60,7 +60,7 @@ namespace Selratia.Controls
 			// The three DE2000 weighting factors are all 1. The Lab chart colours points against
 			// E_Limit 1.5 using a 0.9 border line.
 			cmCIELabChart.E200_k = new double[] { 1, 1, 1 };
-			cmCIELabChart.DeltaType = DELTA_TYPE.DE2000;
+			cmCIELabChart.DeltaType = DELTA_TYPE.E2000;
 			cmCIELabChart.E_BorderLine = 0.9;
 			cmCIELabChart.HighlightSelected = false;
 

@@ -1,6 +1,4 @@
 using Selratia.Biz.Interfaces;
-using Selratia.BusinessObject.DataSets;
-using Selratia.BusinessObject.DataSets.DataSetColorimetryManagerTableAdapters;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;
@@ -20,7 +18,7 @@ namespace Selratia.Controls {
 		ISample predicted;
 		ICoordCalcCondition coordCalcCondition;
 		BindingList<DeltaGridControlDataSource> dataSource;
-		DELTA_TYPE deltaType = DELTA_TYPE.CIE1976;
+		DELTA_TYPE deltaType = DELTA_TYPE.CIELab;
 		int precisionColorimetry = 2;
 
 		public DeltaGridControl () {
@@ -77,7 +75,7 @@ namespace Selratia.Controls {
 			if ( target != null && predicted != null )
 				simpleColorDiffPredicted = new SimpleColorDiff ( target, predicted, this.K1, this.K2, this.K3, this.K1, this.K2, this.K1, this.K2, this.K3 );
 
-			if ( this.deltaType == DELTA_TYPE.HUNTER ) {
+			if ( this.deltaType == DELTA_TYPE.Hunter ) {
 				DeltaGridControlDataSource deE_Hunter = new DeltaGridControlDataSource ( "Hunter (" + this.coordCalcCondition.Illuminant + "/" + this.coordCalcCondition.Observer + "°)" );
 				this.dataSource.Add ( deE_Hunter );
 
@@ -92,32 +90,32 @@ namespace Selratia.Controls {
 			} else {
 				string sDeltaE = "ΔE*";
 				switch ( this.deltaType ) {
-					case DELTA_TYPE.HUNTER:
+					case DELTA_TYPE.Hunter:
 						break;
-					case DELTA_TYPE.CIE1976:
+					case DELTA_TYPE.CIELab:
 						break;
 					case DELTA_TYPE.CMC:
 						sDeltaE = "CMC";
 						break;
-					case DELTA_TYPE.CIE1994:
+					case DELTA_TYPE.E94:
 						sDeltaE = "E94";
 						break;
-					case DELTA_TYPE.CIE2000:
+					case DELTA_TYPE.E2000:
 						sDeltaE = "E00";
 						break;
 					case DELTA_TYPE.FMC2:
 						sDeltaE = "FMC2";
 						break;
-					case DELTA_TYPE.CIELAB1976:
+					case DELTA_TYPE.Lab:
 						sDeltaE = "L*a*b*";
 						break;
-					case DELTA_TYPE.CIE1976LCH:
+					case DELTA_TYPE.LCH:
 						sDeltaE = "L*C*h°";
 						break;
 					default:
 						// Any value below CIE1976 that is not named above gets no formula label,
 						// only the illuminant/observer suffix.
-						if ( this.deltaType < DELTA_TYPE.CIE1976 )
+						if ( this.deltaType < DELTA_TYPE.CIELab )
 							sDeltaE = "";
 						break;
 				}
@@ -135,7 +133,7 @@ namespace Selratia.Controls {
 					deL = new DeltaGridControlDataSource ( "L* / ΔL CMC" );
 					deC = new DeltaGridControlDataSource ( "C* / ΔC CMC" );
 					deH = new DeltaGridControlDataSource ( "h° / ΔH CMC" );
-				} else if ( this.ShowSpecialLchValues && this.deltaType == DELTA_TYPE.CIE2000 ) {
+				} else if ( this.ShowSpecialLchValues && this.deltaType == DELTA_TYPE.E2000 ) {
 					deL = new DeltaGridControlDataSource ( "L* / " + Localization.Abstractions.LiteralsResx.Delta_DeltaLprimeE00 );
 					deC = new DeltaGridControlDataSource ( "C* / " + Localization.Abstractions.LiteralsResx.Delta_DeltaCprimeE00 );
 					deH = new DeltaGridControlDataSource ( "h° / " + Localization.Abstractions.LiteralsResx.Delta_DeltaHprimeE00 );
@@ -216,7 +214,7 @@ namespace Selratia.Controls {
 			MethodInfo of_dataSource = typeof ( DeltaGridControlDataSource ).GetProperty ( propName ).GetSetMethod ();
 			// In Hunter mode UpdateView builds only four rows, so indexes above 3 must not be
 			// touched here.
-			if ( this.deltaType == DELTA_TYPE.HUNTER ) {
+			if ( this.deltaType == DELTA_TYPE.Hunter ) {
 				of_dataSource.Invoke ( this.dataSource [0], new object [] { simpleColorDiff.ColorDifferenceRow.dE_Hunter } );
 				of_dataSource.Invoke ( this.dataSource [1], new object [] { simpleColorDiff.ColorDifferenceRow.dL_Hunter } );
 				of_dataSource.Invoke ( this.dataSource [2], new object [] { simpleColorDiff.ColorDifferenceRow.da_Hunter } );
@@ -232,11 +230,11 @@ namespace Selratia.Controls {
 				of_dataSource.Invoke ( this.dataSource [5], new object [] { simpleColorDiff.ColorDifferenceRow.dH } );
 
 				switch ( this.deltaType ) {
-					case DELTA_TYPE.HUNTER:
+					case DELTA_TYPE.Hunter:
 						break;
-					case DELTA_TYPE.CIE1976:
-					case DELTA_TYPE.CIELAB1976:
-					case DELTA_TYPE.CIE1976LCH:
+					case DELTA_TYPE.CIELab:
+					case DELTA_TYPE.Lab:
+					case DELTA_TYPE.LCH:
 						of_dataSource.Invoke ( this.dataSource [0], new object [] { simpleColorDiff.ColorDifferenceRow.dE } );
 						break;
 					case DELTA_TYPE.CMC:
@@ -250,7 +248,7 @@ namespace Selratia.Controls {
 							of_dataSource.Invoke ( this.dataSource [5], new object [] { simpleColorDiff.ColorDifferenceRow.DeltaHCmc } );
 						}
 						break;
-					case DELTA_TYPE.CIE2000:
+					case DELTA_TYPE.E2000:
 						of_dataSource.Invoke ( this.dataSource [0], new object [] { simpleColorDiff.ColorDifferenceRow.E00 } );
 						if ( this.ShowSpecialLchValues ) {
 							of_dataSource.Invoke ( this.dataSource [1], new object [] { simpleColorDiff.ColorDifferenceRow.DeltaLprimeE00 } );
@@ -258,7 +256,7 @@ namespace Selratia.Controls {
 							of_dataSource.Invoke ( this.dataSource [5], new object [] { simpleColorDiff.ColorDifferenceRow.DeltaHprimeE00 } );
 						}
 						break;
-					case DELTA_TYPE.CIE1994:
+					case DELTA_TYPE.E94:
 						of_dataSource.Invoke ( this.dataSource [0], new object [] { simpleColorDiff.ColorDifferenceRow.E94 } );
 						break;
 					case DELTA_TYPE.FMC2:
@@ -274,7 +272,7 @@ namespace Selratia.Controls {
 			if ( colorAndCoords == null || colorAndCoords.CoordinateRow == null )
 				return;
 			MethodInfo of_dataSource = typeof ( DeltaGridControlDataSource ).GetProperty ( propName ).GetSetMethod ();
-			if ( this.deltaType == DELTA_TYPE.HUNTER ) {
+			if ( this.deltaType == DELTA_TYPE.Hunter ) {
 				// Row 0 is the total-difference row, which has no coordinate of its own; NaN is
 				// stored so that CustomDrawCell paints it as an empty cell rather than a number.
 				of_dataSource.Invoke ( this.dataSource [0], new object [] { double.NaN } );
@@ -362,7 +360,7 @@ namespace Selratia.Controls {
 			}
 		}
 
-		[DefaultValue(DELTA_TYPE.CIE1976)]
+		[DefaultValue(DELTA_TYPE.CIELab)]
 		public DELTA_TYPE DeltaType {
 			get {
 				return this.deltaType;

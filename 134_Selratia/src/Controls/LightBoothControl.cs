@@ -16,7 +16,6 @@ using System.Windows.Forms;
 
 using Selratia.Biz.Interfaces;
 using Selratia.Computation.Colorimetry;
-using Selratia.Biz.Interfaces.Constants;
 using Selratia.Colorimetry;
 using Selratia.Domain.Computation;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
@@ -89,7 +88,7 @@ namespace Selratia.Controls
                 string format = "f" + precisionColorimetry.ToString();
                 // Only L, a and b switch to Hunter values; C and h below always come from the CIE
                 // row.
-                if (deltaType == DELTA_TYPE.DELTA_HUNTER)
+                if (deltaType == DELTA_TYPE.Hunter)
                 {
                     textEditL.Text = colorAndCoords.CoordinateRow.L_hunter.ToString(format);
                     textEdita.Text = colorAndCoords.CoordinateRow.a_hunter.ToString(format);
@@ -199,7 +198,7 @@ namespace Selratia.Controls
             }
         }
 
-        [DefaultValue(DELTA_TYPE.DELTA)]
+        [DefaultValue(DELTA_TYPE.CIELab)]
         public DELTA_TYPE DeltaType
         {
             [DebuggerStepThrough]

@@ -107,7 +107,7 @@ public class RecipeTypeSelectionControl : XtraUserControl
 			}
 			else if (checkEditRecipeTypeProduction.Checked)
 			{
-				RecipeType = Constants.RECIPE_TYPE.PRODUCTION;
+				RecipeType = Constants.RECIPE_TYPE.INPRODUCTION;
 			}
             else if (checkEditRecipeTypeProduced.Checked)
 			{
@@ -121,12 +121,12 @@ public class RecipeTypeSelectionControl : XtraUserControl
 			// checked.
 			checkEditRecipeTypeDevelopment.Checked = (value == Constants.RECIPE_TYPE.DEVELOPMENT);
 			checkEditRecipeTypeMaster.Checked = (value == Constants.RECIPE_TYPE.MASTER);
-			checkEditRecipeTypeProduction.Checked = (value == Constants.RECIPE_TYPE.PRODUCTION);
+			checkEditRecipeTypeProduction.Checked = (value == Constants.RECIPE_TYPE.INPRODUCTION);
 			checkEditRecipeTypeProduced.Checked = (value == Constants.RECIPE_TYPE.PRODUCED);
 
 			// UNDEFINED has no box of its own, so it shows as DEVELOPMENT and reads back as
 			// DEVELOPMENT.
-			if (value == Constants.RECIPE_TYPE.UNDEFINED)
+			if (value == Constants.RECIPE_TYPE.UNKNOWN)
 			{
 				checkEditRecipeTypeDevelopment.Checked = true;
 			}

@@ -111,17 +111,17 @@ public class Sample : Coordinates
 		{
 			// k must hold at least two entries here, three for E94 and DE2000, and six for the
 			// dL_A_B and dL_C_H cases.
-			case DELTA_TYPE.deltaCmcEtC:
+			case DELTA_TYPE.CMC:
                 {
                     dE = DeltaECmcCalculator.CalcCmc(coord1, coord2, k[0], k[1]).DeltaCMC;
                     break;
                 }
-            case DELTA_TYPE.deltaE94:
+            case DELTA_TYPE.E94:
                 {
                     dE = DeltaE94Calculator.CalcE94(coord1, coord2, k[0], k[1], k[2]).DeltaE94;
 					break;
                 }
-            case DELTA_TYPE.DE2000:
+            case DELTA_TYPE.E2000:
 				{
                     // DE2000 takes the global illuminant and observer, not a per-sample condition.
                     StdIlluminantObserver observer = ColorimetryGlobals.StdIllObs;
@@ -129,7 +129,7 @@ public class Sample : Coordinates
                     dE = DeltaE2000Calculator.Calculate(ColorCoordLabChExtensions.ToLabChDto(coord1, observerCompute), ColorCoordLabChExtensions.ToLabChDto(coord2, observerCompute), k[0], k[1], k[2]).DeltaE2000;
 					break;
                 }
-            case DELTA_TYPE.deltaFmcEt2:
+            case DELTA_TYPE.FMC2:
                 {
                     IColorCoordXYZxy whitePoint = ColorCoordinateCalculator.GetWhitePoint(
                             LightFactory.GetInstance(36, (int)ColorimetryGlobals.OBSERVER, ColorimetryGlobals.ILLUMINANT, bandpassCorrected));
@@ -138,7 +138,7 @@ public class Sample : Coordinates
                     dE = DeltaEFMC2Calculator.CalcFmc2(xyzxyStd, xyzxy);
                     break;
                 }
-            case DELTA_TYPE.dL_A_B:
+            case DELTA_TYPE.Lab:
                 {
                     // Each component gives 0, the borderline midpoint or eLimit+1, so the maximum
                     // falls straight into one of the bands below.
@@ -148,7 +148,7 @@ public class Sample : Coordinates
                     dE = Math.Max(dL, Math.Max(dA, dB));
                     break;
                 }
-            case DELTA_TYPE.dL_C_H:
+            case DELTA_TYPE.LCH:
                 {
                     double dL = GetDeltaL(colorDiff, k, eLimit, eBorderLine, borderlineFactor);
                     double dH = GetDeltaH(colorDiff, k, eLimit, eBorderLine, borderlineFactor);
@@ -164,7 +164,7 @@ public class Sample : Coordinates
 		}
 
 		// The value computed in the default case is thrown away for these two types.
-		if(deltaType is DELTA_TYPE.UNDEFINED or DELTA_TYPE.deltaE76_NotInUse)
+		if(deltaType is DELTA_TYPE.UNKNOWN or DELTA_TYPE.CIELab)
 		{
 			state = Constants.Passed.UNDEFINED;
 			color = COLOR_UNDEFINED;

@@ -2,7 +2,6 @@ using Selratia.Colorimetry;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Persistence;
 using Selratia.Domain.Constants;
 
 namespace Selratia.Controls

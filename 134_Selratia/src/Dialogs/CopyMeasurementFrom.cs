@@ -9,11 +9,8 @@ using Selratia.Domain.Abstractions.Factory;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
-using Colibri.Service.Abstractions.Interfaces.Factories;
-using Colibri.Service.Factory;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
-using Selratia.Specify.Infrastructure.Factories;
 using Selratia.Ui.Validators;
 
 namespace Selratia.Dialogs

@@ -1,5 +1,4 @@
 using Selratia.Controls.UI;
-using Selratia.Ui.Factory.Extensions;
 
 namespace Selratia.Dialogs;
 

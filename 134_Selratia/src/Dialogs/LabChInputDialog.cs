@@ -14,7 +14,7 @@ using C5;
 
 namespace Selratia.Dialogs;
 
-public partial class LabChInputDialog : BaseForm
+public partial class LabChInputDialog : RootForm2
 {
     private SampleBO sample;
     private int observer;

@@ -8,7 +8,6 @@ using Selratia.Controls.UI;
 using Selratia.Domain;
 using Selratia.Services.SampleUtils;
 using Selratia.Biz.Interfaces.Windows;
-using C5.Windows.Settings;
 
 namespace Selratia.XtraGrid
 {

@@ -291,7 +291,37 @@ namespace NPlot
             return Axis.PhysicalToWorld(point, PhysicalMin, PhysicalMax);
         }
 
-        internal double PhysicalLength
+        /// <summary>The physical point of a world value; with clip, a value outside the axis lands on its nearer end.</summary>
+        public PointF WorldToPhysical(double world, bool clip)
+        {
+            if (clip && Axis.HasRange)
+            {
+                double low = Math.Min(Axis.WorldMin, Axis.WorldMax);
+                double high = Math.Max(Axis.WorldMin, Axis.WorldMax);
+                world = Math.Max(low, Math.Min(high, world));
+            }
+
+            return Axis.WorldToPhysical(world, PhysicalMin, PhysicalMax);
+        }
+
+        /// <summary>The world value at a physical point; with clip, a point beyond the axis gives the nearer end's value.</summary>
+        public double PhysicalToWorld(PointF point, bool clip)
+        {
+            double world = Axis.PhysicalToWorld(point, PhysicalMin, PhysicalMax);
+            if (clip && Axis.HasRange)
+            {
+                double low = Math.Min(Axis.WorldMin, Axis.WorldMax);
+                double high = Math.Max(Axis.WorldMin, Axis.WorldMax);
+                world = Math.Max(low, Math.Min(high, world));
+            }
+
+            return world;
+        }
+
+        /// <summary>The world length of one pixel along the axis.</summary>
+        public double PixelWorldLength => PhysicalLength == 0 ? 0 : (Axis.WorldMax - Axis.WorldMin) / PhysicalLength;
+
+        public double PhysicalLength
         {
             get
             {

@@ -83,6 +83,21 @@ namespace NPlot
 
         internal Rectangle LastPlotArea { get; private set; }
 
+        /// <summary>The plot area as last drawn.</summary>
+        public Rectangle PlotAreaBoundingBoxCache => LastPlotArea;
+
+        /// <summary>The four axes as last drawn (an unset axis stands in for by its opposite).</summary>
+        public PhysicalAxis PhysicalXAxis1Cache { get; private set; }
+
+        public PhysicalAxis PhysicalXAxis2Cache { get; private set; }
+
+        public PhysicalAxis PhysicalYAxis1Cache { get; private set; }
+
+        public PhysicalAxis PhysicalYAxis2Cache { get; private set; }
+
+        /// <summary>The drawables added, in the order added.</summary>
+        public List<IDrawable> Drawables => entries.Select(e => e.Drawable).ToList();
+
         public void Add(IDrawable p, XAxisPosition xp, YAxisPosition yp)
         {
             Add(p, xp, yp, 0);
@@ -161,7 +176,7 @@ namespace NPlot
             Axis x2 = XAxis2 ?? XAxis1;
             Axis y2 = YAxis2 ?? YAxis1;
 
-            var plots = entries.Select(e => e.Drawable).OfType<IPlot>().Where(p => !string.IsNullOrEmpty(p.Label)).ToList();
+            var plots = entries.Select(e => e.Drawable).OfType<IPlot>().Where(p => !string.IsNullOrEmpty(p.Label) && (p as PointPlot)?.ShowInLegend != false).ToList();
             Size legendSize = Legend?.GetSize(g, plots) ?? Size.Empty;
             if (Legend != null && !Legend.NeverShiftAxes)
             {
@@ -208,6 +223,10 @@ namespace NPlot
             LastXAxis = physicalX1;
             LastYAxis = physicalY1;
             LastPlotArea = plotArea;
+            PhysicalXAxis1Cache = physicalX1;
+            PhysicalXAxis2Cache = physicalX2;
+            PhysicalYAxis1Cache = physicalY1;
+            PhysicalYAxis2Cache = physicalY2;
 
             bool legendDrawn = Legend == null;
             foreach (var entry in entries.OrderBy(e => e.ZOrder).ThenBy(e => e.Sequence))

@@ -1,7 +1,6 @@
 using C5;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
-using Selratia.Controls.Classic;
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;

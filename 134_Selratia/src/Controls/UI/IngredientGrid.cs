@@ -4,7 +4,6 @@ using Selratia.Biz.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Notification;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
-using C15.Resources;
 using C5.Windows.Utils;
 using DevExpress.Data;
 using DevExpress.XtraGrid;

@@ -1,6 +1,5 @@
 #region
 
-using C15.Resources;
 using Selratia.Biz.Recipe;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;

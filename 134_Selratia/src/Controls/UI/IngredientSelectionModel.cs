@@ -14,7 +14,6 @@ using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.Constants;
 using Selratia.Biz.LocalSettings;
 using System.Data;
-using Selratia.Specify.Infrastructure.Repositories;
 
 #endregion
 

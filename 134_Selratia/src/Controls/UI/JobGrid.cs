@@ -16,7 +16,6 @@ using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
-using C5.Windows.View;
 using System.ComponentModel;
 using DevExpress.LookAndFeel;
 using System.Windows.Forms;
@@ -25,7 +24,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Selratia.Permissions;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Auth.Enums;
 
 namespace Selratia.Controls.UI
 {

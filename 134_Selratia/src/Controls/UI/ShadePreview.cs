@@ -7,7 +7,7 @@ using System.ComponentModel;
 using Selratia.Domain.Interfaces.Computation;
 
 namespace Selratia.Controls.UI {
-	public partial class ShadePreview : C7.Windows.Node.DetachableUserControl, ISupportInitialize {
+	public partial class ShadePreview : DetachableUserControl, ISupportInitialize {
 		IOverWhiteSpectrum overWhiteSpectraBacking = null;
 		IOverBlackSpectrum overBlackSpectraBacking = null;
 		IOverWhiteSpectrum overWhiteSpectraStandard = null;

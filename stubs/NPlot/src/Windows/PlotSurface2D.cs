@@ -1,5 +1,6 @@
 // NPlot stand-in: the Windows Forms control that shows a plot surface.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
@@ -25,8 +26,26 @@ namespace NPlot.Windows
         /// <summary>Pointer interactions a chart can be given (dragging an axis, selecting a rectangle).</summary>
         public class Interactions
         {
+            /// <summary>
+            /// Reacts to the mouse over a chart; each method returns whether the chart must be
+            /// drawn again.
+            /// </summary>
             public class Interaction
             {
+                public virtual bool DoMouseDown(MouseEventArgs e, Control ctr)
+                {
+                    return false;
+                }
+
+                public virtual bool DoMouseMove(MouseEventArgs e, Control ctr, KeyEventArgs lastKeyEventArgs)
+                {
+                    return false;
+                }
+
+                public virtual bool DoMouseUp(MouseEventArgs e, Control ctr)
+                {
+                    return false;
+                }
             }
 
             public class HorizontalDrag : Interaction
@@ -40,6 +59,104 @@ namespace NPlot.Windows
             public class RubberBandSelection : Interaction
             {
             }
+        }
+
+        /// <summary>
+        /// Which axis a coordinate of the tool tip is read from: None shows none; XAxis1, XAxis2,
+        /// YAxis1, YAxis2 name the axis; Value and XAbsolute read the first (bottom or left) axis,
+        /// Axis the second (top or right) one, or the first when there is no second.
+        /// </summary>
+        public enum ShowCoordMode
+        {
+            None,
+            Value,
+            Axis,
+            XAbsolute,
+            XAxis1,
+            XAxis2,
+            YAxis1,
+            YAxis2
+        }
+
+        /// <summary>The interactions the chart passes the mouse to, in order.</summary>
+        protected List<Interactions.Interaction> interactions_ = new List<Interactions.Interaction>();
+
+        /// <summary>Backs DateTimeToolTip.</summary>
+        protected bool dateTimeToolTip_;
+
+        /// <summary>The tool tip values are multiplied by this before they are written.</summary>
+        protected double TooltipFctr = 1.0;
+
+        /// <summary>The number format of the tool tip values.</summary>
+        protected string TooltipFmt = "G4";
+
+        public void AddInteraction(Interactions.Interaction i)
+        {
+            interactions_.Add(i);
+        }
+
+        /// <summary>The last key pressed or released over the chart.</summary>
+        protected KeyEventArgs LastKeyEventArgs { get; private set; }
+
+        /// <summary>The tool tip that shows the coordinates under the mouse.</summary>
+        protected ToolTip Coordinates => coordinates;
+
+        /// <summary>The plot surface this control draws.</summary>
+        public NPlot.PlotSurface2D Ps => surface;
+
+        public PhysicalAxis PhysicalXAxis1Cache => surface.PhysicalXAxis1Cache;
+
+        public PhysicalAxis PhysicalXAxis2Cache => surface.PhysicalXAxis2Cache;
+
+        public PhysicalAxis PhysicalYAxis1Cache => surface.PhysicalYAxis1Cache;
+
+        public PhysicalAxis PhysicalYAxis2Cache => surface.PhysicalYAxis2Cache;
+
+        public ShowCoordMode XAxisCoordMode { get; set; } = ShowCoordMode.XAxis1;
+
+        public ShowCoordMode YAxisCoordMode { get; set; } = ShowCoordMode.YAxis1;
+
+        /// <summary>The axis XAxisCoordMode reads the x coordinate from: None, XAxis1 or XAxis2.</summary>
+        protected ShowCoordMode XAxisCMode
+        {
+            get
+            {
+                switch (XAxisCoordMode)
+                {
+                    case ShowCoordMode.None:
+                        return ShowCoordMode.None;
+                    case ShowCoordMode.XAxis2:
+                    case ShowCoordMode.Axis when XAxis2 != null:
+                        return ShowCoordMode.XAxis2;
+                    default:
+                        return ShowCoordMode.XAxis1;
+                }
+            }
+        }
+
+        /// <summary>The axis YAxisCoordMode reads the y coordinate from: None, YAxis1 or YAxis2.</summary>
+        protected ShowCoordMode YAxisCMode
+        {
+            get
+            {
+                switch (YAxisCoordMode)
+                {
+                    case ShowCoordMode.None:
+                        return ShowCoordMode.None;
+                    case ShowCoordMode.YAxis2:
+                    case ShowCoordMode.Axis when YAxis2 != null:
+                        return ShowCoordMode.YAxis2;
+                    default:
+                        return ShowCoordMode.YAxis1;
+                }
+            }
+        }
+
+        /// <summary>The number format of the tool tip values.</summary>
+        public string TooltipFormat
+        {
+            get => TooltipFmt;
+            set => TooltipFmt = value;
         }
 
         public string Title
@@ -143,10 +260,18 @@ namespace NPlot.Windows
         }
 
         /// <summary>Shows the world coordinates under the mouse in a tool tip.</summary>
-        public bool ShowCoordinates { get; set; } = true;
+        public bool ShowCoordinates
+        {
+            get => coordinates.Active;
+            set => coordinates.Active = value;
+        }
 
         /// <summary>The coordinates' tool tip reads the x value as DateTime ticks.</summary>
-        public bool DateTimeToolTip { get; set; }
+        public virtual bool DateTimeToolTip
+        {
+            get => dateTimeToolTip_;
+            set => dateTimeToolTip_ = value;
+        }
 
         /// <summary>The menu opened by a right click on the chart.</summary>
         public ContextMenuStrip RightMenu { get; set; }
@@ -178,29 +303,97 @@ namespace NPlot.Windows
             base.OnPaint(pe);
         }
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            DoMouseDown(e);
+            base.OnMouseDown(e);
+        }
+
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            if (ShowCoordinates && surface.LastXAxis != null && surface.LastPlotArea.Contains(e.Location))
-            {
-                double x = surface.LastXAxis.PhysicalToWorld(e.Location);
-                double y = surface.LastYAxis.PhysicalToWorld(e.Location);
-                string xText = DateTimeToolTip
-                    ? new DateTime((long)x).ToString(CultureInfo.CurrentCulture)
-                    : x.ToString("G4", CultureInfo.CurrentCulture);
-                coordinates.SetToolTip(this, "(" + xText + ", " + y.ToString("G4", CultureInfo.CurrentCulture) + ")");
-            }
-
+            DoMouseMove(e, this);
             base.OnMouseMove(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            DoMouseUp(e, this);
+            base.OnMouseUp(e);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            LastKeyEventArgs = e;
+            base.OnKeyDown(e);
+        }
+
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            LastKeyEventArgs = e;
+            base.OnKeyUp(e);
+        }
+
+        /// <summary>Passes the press to the interactions and draws again when one asks for it.</summary>
+        public virtual void DoMouseDown(MouseEventArgs e)
+        {
+            bool repaint = false;
+            foreach (Interactions.Interaction i in interactions_)
+            {
+                repaint |= i.DoMouseDown(e, this);
+            }
+
+            if (repaint)
+            {
+                Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Passes the move to the interactions, and with ShowCoordinates shows the world
+        /// coordinates under the mouse (the x value as a date with DateTimeToolTip).
+        /// </summary>
+        public virtual void DoMouseMove(MouseEventArgs e, Control ctr)
+        {
+            bool repaint = false;
+            foreach (Interactions.Interaction i in interactions_)
+            {
+                repaint |= i.DoMouseMove(e, ctr, LastKeyEventArgs);
+            }
+
+            if (repaint)
+            {
+                Refresh();
+            }
+
+            if (coordinates.Active && surface.LastXAxis != null && surface.LastPlotArea.Contains(e.Location))
+            {
+                double x = surface.LastXAxis.PhysicalToWorld(e.Location);
+                double y = surface.LastYAxis.PhysicalToWorld(e.Location);
+                string xText = DateTimeToolTip
+                    ? new DateTime((long)x).ToString(CultureInfo.CurrentCulture)
+                    : (TooltipFctr * x).ToString(TooltipFmt, CultureInfo.CurrentCulture);
+                coordinates.SetToolTip(this, "(" + xText + ", " + (TooltipFctr * y).ToString(TooltipFmt, CultureInfo.CurrentCulture) + ")");
+            }
+        }
+
+        /// <summary>Passes the release to the interactions; a right click opens RightMenu.</summary>
+        public virtual void DoMouseUp(MouseEventArgs e, Control ctr)
+        {
+            bool repaint = false;
+            foreach (Interactions.Interaction i in interactions_)
+            {
+                repaint |= i.DoMouseUp(e, ctr);
+            }
+
+            if (repaint)
+            {
+                Refresh();
+            }
+
             if (e.Button == MouseButtons.Right && RightMenu != null)
             {
                 RightMenu.Show(this, e.Location);
             }
-
-            base.OnMouseUp(e);
         }
     }
 }

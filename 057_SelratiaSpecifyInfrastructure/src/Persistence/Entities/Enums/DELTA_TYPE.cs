@@ -40,4 +40,5 @@ public enum DELTA_TYPE
     // used by 132_SelratiaServices
     CMETRIC, CsInCoordCalcCondition, LsInCoordCalcCondition,
     BreakdownLevelLimits, DotGainBreakdown, SpotColorToneValueIncreaseBreakdown, ToneSpreadBreakdown, DeltaSpotColorToneValueBreakdown, OPTIONAL_5, OPTIONAL_6, OPTIONAL_7, TOLERANCE, DIN6175_1_GRAY_LEVEL_DIFFERENCE, // used by 197_Selratia
+    dE_cieLCH, // used by 134_Selratia
 }

@@ -1,0 +1,142 @@
+using System.Linq;
+
+namespace Selratia.Biz.LocalSettings.Windows;
+
+/// <summary>
+///   The classic desktop's settings of the signed-in user (chart ranges, panel states, viewer
+///   options), held in a <see cref="UserSettingsDS"/>. One instance serves the whole process.
+/// </summary>
+public class UserSettings
+{
+  private static readonly object instanceLock = new object();
+  private static UserSettings instance;
+
+  private readonly UserSettingsDS userSettingsDS = new UserSettingsDS();
+
+  /// <summary>
+  ///   The process-wide settings object, created on first use.
+  /// </summary>
+  public static UserSettings Instance
+  {
+    get
+    {
+      lock (instanceLock)
+      {
+        return instance ??= new UserSettings();
+      }
+    }
+  }
+
+  /// <summary>
+  ///   The tab last selected in the left-hand view (colour match combi view).
+  /// </summary>
+  public int TabPageIndexLeft
+  {
+    get => UserRow.TabPageIndexLeft;
+    set => UserRow.TabPageIndexLeft = value;
+  }
+
+  /// <summary>
+  ///   Whether foldable panels open maximized.
+  /// </summary>
+  public bool FoldablePanelMaximized
+  {
+    get => UserRow.FoldablePanelMaximized;
+    set => UserRow.FoldablePanelMaximized = value;
+  }
+
+  /// <summary>
+  ///   The single row of the user's general settings; made with the schema's defaults on first use.
+  /// </summary>
+  private UserSettingsDS.UserRow UserRow
+  {
+    get
+    {
+      if (userSettingsDS.User.Count == 0)
+      {
+        userSettingsDS.User.AddUserRow(userSettingsDS.User.NewUserRow());
+      }
+      return userSettingsDS.User[0];
+    }
+  }
+
+  /// <summary>
+  ///   The spectrum chart settings kept under <paramref name="name"/> (one per chart); a chart seen
+  ///   for the first time gets the defaults. The returned object writes straight into the settings.
+  /// </summary>
+  public CMSpectrumChartConfig GetCMSpectrumChartConfig(string name)
+  {
+    var row = userSettingsDS.CMSpectrumChartConfig.FirstOrDefault(r => r.Name == name);
+    if (row == null)
+    {
+      row = userSettingsDS.CMSpectrumChartConfig.NewCMSpectrumChartConfigRow();
+      row.Name = name;
+      userSettingsDS.CMSpectrumChartConfig.AddCMSpectrumChartConfigRow(row);
+    }
+    return new CMSpectrumChartConfig(row);
+  }
+
+  /// <summary>
+  ///   The image viewer settings for images of the given source (camera, scanner, file...); a source
+  ///   seen for the first time gets the defaults. The returned object writes straight into the settings.
+  /// </summary>
+  public ImageViewerSetting GetImageViewerSetting(string source)
+  {
+    var row = userSettingsDS.ImageViewer.FirstOrDefault(r => r.Source == source);
+    if (row == null)
+    {
+      row = userSettingsDS.ImageViewer.NewImageViewerRow();
+      row.Source = source;
+      userSettingsDS.ImageViewer.AddImageViewerRow(row);
+    }
+    return new ImageViewerSetting(row);
+  }
+
+  /// <summary>
+  ///   Axis range and visible curves of one spectrum chart.
+  /// </summary>
+  public class CMSpectrumChartConfig
+  {
+    private readonly UserSettingsDS.CMSpectrumChartConfigRow row;
+
+    internal CMSpectrumChartConfig(UserSettingsDS.CMSpectrumChartConfigRow row)
+    {
+      this.row = row;
+    }
+
+    public double CMSpectrum_Xmin { get => row.CMSpectrum_Xmin; set => row.CMSpectrum_Xmin = value; }
+    public double CMSpectrum_Xmax { get => row.CMSpectrum_Xmax; set => row.CMSpectrum_Xmax = value; }
+    public double CMSpectrum_Ymin { get => row.CMSpectrum_Ymin; set => row.CMSpectrum_Ymin = value; }
+    public double CMSpectrum_Ymax { get => row.CMSpectrum_Ymax; set => row.CMSpectrum_Ymax = value; }
+    public bool CMSpectrum_ShowSubstrateWhite { get => row.CMSpectrum_ShowSubstrateWhite; set => row.CMSpectrum_ShowSubstrateWhite = value; }
+    public bool CMSpectrum_ShowSubstrateBlack { get => row.CMSpectrum_ShowSubstrateBlack; set => row.CMSpectrum_ShowSubstrateBlack = value; }
+    public bool CMSpectrum_ShowPredictedOverWhite { get => row.CMSpectrum_ShowPredictedOverWhite; set => row.CMSpectrum_ShowPredictedOverWhite = value; }
+    public bool CMSpectrum_ShowPredictedOverBlack { get => row.CMSpectrum_ShowPredictedOverBlack; set => row.CMSpectrum_ShowPredictedOverBlack = value; }
+    public bool CMSpectrum_ShowStandardOverWhite { get => row.CMSpectrum_ShowStandardOverWhite; set => row.CMSpectrum_ShowStandardOverWhite = value; }
+    public bool CMSpectrum_ShowStandardOverBlack { get => row.CMSpectrum_ShowStandardOverBlack; set => row.CMSpectrum_ShowStandardOverBlack = value; }
+    public bool CMSpectrum_ShowPhysicalOverWhite { get => row.CMSpectrum_ShowPhysicalOverWhite; set => row.CMSpectrum_ShowPhysicalOverWhite = value; }
+    public bool CMSpectrum_ShowPhysicalOverBlack { get => row.CMSpectrum_ShowPhysicalOverBlack; set => row.CMSpectrum_ShowPhysicalOverBlack = value; }
+    public bool CMSpectrum_ShowBackground { get => row.CMSpectrum_ShowBackground; set => row.CMSpectrum_ShowBackground = value; }
+    public bool CMSpectrum_ShowLegend { get => row.CMSpectrum_ShowLegend; set => row.CMSpectrum_ShowLegend = value; }
+    public bool CMSpectrum_HighlightSelected { get => row.CMSpectrum_HighlightSelected; set => row.CMSpectrum_HighlightSelected = value; }
+    public bool CMSpectrum_ShowAll { get => row.CMSpectrum_ShowAll; set => row.CMSpectrum_ShowAll = value; }
+    public bool CMSpectrum_IsExpanded { get => row.CMSpectrum_IsExpanded; set => row.CMSpectrum_IsExpanded = value; }
+    public bool CMSpectrum_AutoZoom { get => row.CMSpectrum_AutoZoom; set => row.CMSpectrum_AutoZoom = value; }
+    public int CMSpectrum_LegendPosition { get => row.CMSpectrum_LegendPosition; set => row.CMSpectrum_LegendPosition = value; }
+  }
+
+  /// <summary>
+  ///   How the image viewer shows images of one source.
+  /// </summary>
+  public class ImageViewerSetting
+  {
+    private readonly UserSettingsDS.ImageViewerRow row;
+
+    internal ImageViewerSetting(UserSettingsDS.ImageViewerRow row)
+    {
+      this.row = row;
+    }
+
+    public bool Colored { get => row.Colored; set => row.Colored = value; }
+  }
+}
