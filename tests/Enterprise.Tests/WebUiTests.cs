@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using ObriLin.Core;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Notification;
-using ObriLin.Core.Routing;
 using ObriLin.Core.Sync.JsonDiffPatch;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.Tuples;
@@ -95,13 +94,29 @@ namespace Enterprise.Tests
                 .Bind<ServiceLegacyBindings>()
                 .Bind<ServiceLegacyWindowsBindings>()
                 .Bind<RootServiceBindings>()
+                .Bind<Selratia.Services.Pdf.ServicePdfBindings>()
+                .Bind<Selratia.Services.ReportConverter.ServiceReportConverterBindings>()
+                .Bind<Selratia.Services.SpectroAbstraction.ServicesSpectroAbstractionBindings>()
                 .Bind<Selratia.Biz.BizBindings>()
+                .Bind<Selratia.ImportExportTools.Infrastructure.IocBindings.ImportExportBindings>()
                 .Bind<LocalLicensingBindings>()
                 .Bind<Selratia.Computation.ComputationBindings>()
+                .Bind<Selratia.Computation.Matching.ComputationMatchingBindings>()
+                .Bind<Selratia.Computation.Matching.ComputationMatchingLoggingBindings>()
                 .Bind<Selratia.Persistence.PersistenceBindings>()
                 .Bind<Selratia.Persistence.WinForms.Windows.PersistenceWinFormsBindings>()
                 .Bind<Selratia.Root.Persistence.SimpleInjector.DiBindings.RootPersistenceBindingsForRichClient>()
                 .Bind<Selratia.Library.Backend.LibraryBackendBindings>()
+                .Bind<C5.C5Bindings>()
+                .Bind<Selratia.C7Bindings>()
+                .Bind<C15.C15Bindings>()
+                .Bind<C15.Windows.C15WindowsBindings>()
+                .Bind<Selratia.C1Bindings>()
+                .Bind<Selratia.Services.Legacy.PowerBiBindings>()
+                .Bind<Selratia.Biz.LocalSettings.BizLocalSettingsBindings>()
+                .Bind<Selratia.Biz.Diagnostics.Windows.BizDiagnosticsWindowsBindings>()
+                .Bind<CIELab3D.ConvexHull.CieLab3DConvexHullBindings>()
+                .Bind<Selratia.Domain.WinForms.Windows.DomainWinFormsWindowsBindings>()
                 .Bind<LocalAppBindings>()
                 .Bind<PwiClientBindings>()
                 .Bind<ConfigurationBindings>()
@@ -117,7 +132,20 @@ namespace Enterprise.Tests
             container.Register<System.Net.Http.IHttpClientFactory, Selratia.Services.Http.StaticHttpClientFactory>(Lifestyle.Singleton);
             container.Register<Selratia.Domain.Interfaces.Persistence.IUserDbConnection, Selratia.Biz.AppState.Connection.UserDbConnectionRichClient>(Lifestyle.Singleton);
             container.Register<Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IColibriPlatformProvider, Selratia.Services.Legacy.Auth.RichClientColibriPlatformProvider>(Lifestyle.Singleton);
+            container.Register<Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider, RichClientDbConnectionProvider>(Lifestyle.Singleton);
+            // 159's C1WindowsBindings hand out the WinForms main form's controller (159 is not built);
+            // 149's own DummyMainController takes its place where no navigation call is made.
+            container.Register<Selratia.Domain.Interfaces.Ui.IMainControllerPoco, Selratia.Ui.Main.DummyMainController>();
             return container;
+        }
+
+        /// <summary>242's private RichClientDbConnectionProvider, line for line: the read-only connection's string.</summary>
+        private sealed class RichClientDbConnectionProvider : Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider
+        {
+            private readonly IObjectFactory objectFactory;
+            public RichClientDbConnectionProvider(IObjectFactory objectFactory) => this.objectFactory = objectFactory;
+            public Task<string> GetConnectionStringAsync(CancellationToken ct = default) =>
+                Task.FromResult(objectFactory.Create<Selratia.Domain.Interfaces.Persistence.IUserDbConnection>().ReadonlyColibriDbConnection.ConnectionString);
         }
 
         private static RamphastosCommandV2ExecuteModel Call(RamphastosViewModel target, string method, params object[] arguments) =>
@@ -125,30 +153,176 @@ namespace Enterprise.Tests
                 arguments.Select(a => a.GetType().FullName).ToArray(),
                 arguments.Select(a => JsonConvert.SerializeObject(a)).ToArray());
 
+        /// <summary>
+        /// The desktop's main application model as MainApplicationModelFactory builds it. 242's
+        /// LocalMeasurementApiV1 (the spectrometer bridge) is not built; 155's measurement API
+        /// without a device takes its place, as 180's calculation worker binds it.
+        /// </summary>
+        private static Selratia.Ui.Main.App.MainApplicationModel OpenMainApplication(Container container)
+        {
+            container.Register<Selratia.Domain.SpectroAbstraction.Interfaces.IMeasurementApiV1, DummyMeasurementApiV1>(Lifestyle.Singleton);
+            container.Register<Selratia.Ui.Interfaces.IMeasurementsViewModel, Selratia.Ui.Measurements.ViewModels.LocalMeasurementsViewModel>();
+            return container.GetInstance<Selratia.Ui.Main.MainApplicationModelFactory>().CreateApplicationModel();
+        }
+
         [Fact]
-        public void MainWindowOpensItsStartPage()
+        public void MainWindowOpensItsStartPageAndSendsASessionWithoutUserToLogin()
         {
             var container = Build();
-            var log = new System.Text.StringBuilder();
             using (AsyncScopedLifestyle.BeginScope(container))
             {
-                try {
-                // 242's LocalMeasurementApiV1 (the spectrometer bridge) is not built; 155's measurement
-                // API without a device takes its place, as 180's calculation worker binds it.
-                container.Register<Selratia.Domain.SpectroAbstraction.Interfaces.IMeasurementApiV1, DummyMeasurementApiV1>(Lifestyle.Singleton);
-                container.Register<Selratia.Ui.Interfaces.IMeasurementsViewModel, Selratia.Ui.Measurements.ViewModels.LocalMeasurementsViewModel>();
-                var app = container.GetInstance<Selratia.Ui.Main.MainApplicationModelFactory>().CreateApplicationModel();
-                var window = app.DefaultWindowModel;
-                log.AppendLine("window " + window?.GetType() + " root " + window?.RootViewModel?.GetType() + " title " );
-                try { var mv = container.GetInstance<Selratia.Framework.DependencyInjection.IObjectFactory>().Create<Selratia.Ui.Main.ViewModels.MainViewModel>(); log.AppendLine("mv " + mv.Initialize((Selratia.Ui.Main.MainWindowModel)window)); } catch (Exception e) { log.AppendLine(e.ToString()); }
-                var viewClient = new RecordingViewClient();
-                var controller = new RamphastosController<JsonDiffPatchSyncClient>(window, viewClient);
-                RoutingHandler.Route(window, ((RamphastosWindowModel)window).DefaultRoute);
-                log.AppendLine("url " + window.RoutingUrl + " routes " + string.Join(",", viewClient.Routes) + " root " + window.RootViewModel?.GetType());
-                log.AppendLine("current " + (window.RootViewModel as Selratia.Ui.Main.ViewModels.MainViewModel)?.CurrentViewModel?.GetType());
-                } catch (Exception e) { log.AppendLine(e.ToString()); }
+                // The application model builds the main window, which builds MainViewModel and calls Initialize(this).
+                var app = OpenMainApplication(container);
+                var window = Assert.IsType<Selratia.Ui.Main.MainWindowModel>(app.DefaultWindowModel);
+                var main = Assert.IsType<Selratia.Ui.Main.ViewModels.MainViewModel>(window.RootViewModel);
+                Assert.Equal("main/library", window.DefaultRoute);
+                Assert.False(main.LoggedIn);
+
+                // Nobody is signed in, so the window asked for authentication; the browser's host
+                // (RamphastosWebViewCore) answers by building the application model it is given.
+                var controller = new RamphastosController<JsonDiffPatchSyncClient>(window, new RecordingViewClient());
+                try
+                {
+                    RamphastosApplicationModel next = null;
+                    object reason = null;
+                    System.Security.Claims.ClaimsIdentity identity = null;
+                    app.AuthenticationRequested += (claims, why, create, parameters, recreate) =>
+                    {
+                        identity = claims;
+                        reason = why;
+                        next = create(controller.CancellationToken);
+                        next.Initialize();
+                        return Task.CompletedTask;
+                    };
+
+                    Assert.Equal("Logout", reason);
+                    Assert.Contains(identity.Claims, c => c.Type == "http://obrilin.com/claims/sessionid" && c.Value.Length > 0);
+                    Assert.IsType<Selratia.Ui.Login.App.LoginApplicationModel>(next);
+                    Assert.IsType<Selratia.Ui.Login.App.LoginWindowModel>(next.DefaultWindowModel);
+                    Assert.IsType<Selratia.Ui.Login.ViewModels.LoginViewModel>(next.DefaultWindowModel.RootViewModel);
+                }
+                finally
+                {
+                    ((IDisposable)controller).Dispose();
+                }
             }
-            System.IO.File.WriteAllText("/tmp/hT149b/dbg.txt", log.ToString());
+        }
+
+        [Fact]
+        public async Task ColourQualityEditorAddsAToleranceAndRefusesATemplateWithoutName()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var window = OpenMainApplication(container).DefaultWindowModel;
+                var main = (Selratia.Ui.Main.ViewModels.MainViewModel)window.RootViewModel;
+
+                // A new single/multi-colour job with one condition, made by the business layer's factories.
+                var jobs = container.GetInstance<Selratia.Domain.Interfaces.Factory.IColorQualityFactory>();
+                var job = jobs.CreateEmpty(Selratia.Domain.Constants.JobTypeEnum.SingleMultiColor);
+                var condition = container.GetInstance<Selratia.Domain.Interfaces.Factory.IJobConditionFactory>().CreateWildcard(
+                    Selratia.Domain.Constants.StdIlluminant.D65, Selratia.Domain.Constants.StdObserver.TenDegree, new List<Selratia.Domain.DbEntities.ColorQualityAggregate.JobLimit>());
+                job.AddNewCondition(condition);
+
+                // The editor's limit tab is the screen the main view model shows.
+                var tab = container.GetInstance<Selratia.Ui.ColorQualityEditor.ViewModels.Tabs.LimitsGroupTabForSingleMultiViewModel>();
+                tab.Initialize(job);
+                Assert.True(await main.ForceSetCurrentViewModelAsync(tab, CancellationToken.None));
+
+                var controller = new RamphastosController<JsonDiffPatchSyncClient>(window, new RecordingViewClient());
+                try
+                {
+                    // New limit opens the limit dialog; Add hands its limits to the job's condition and closes it.
+                    await controller.ExecuteCommandV2(Call(tab, nameof(tab.NewLimitCommand)), CancellationToken.None, TaskScheduler.Default);
+                    var modal = Assert.IsAssignableFrom<Selratia.Ui.Modal.ViewModels.AbstractModalWithSubViewModel>(Assert.Single(main.ModalStackViewModel.ModalViewModels));
+                    var dialog = Assert.IsType<Selratia.Ui.LimitCreation.ViewModels.LimitCreationViewModel>(modal.ModalDialogViewModel);
+                    Assert.Empty(condition.QcColorQualityLimits);
+                    await controller.ExecuteCommandV2(Call(dialog, nameof(dialog.AddCommand)), CancellationToken.None, TaskScheduler.Default);
+
+                    Assert.NotEmpty(condition.QcColorQualityLimits);
+                    Assert.Equal(dialog.LimitViewModels.Count, condition.GetAllAndGroupJobLimits().Count);
+                    Assert.Empty(main.ModalStackViewModel.ModalViewModels);
+
+                    // The editor's save refuses a template that has no name, and says so in a toast.
+                    var template = jobs.CreateEmptyTemplate(Selratia.Domain.Constants.JobTypeEnum.SingleMultiColor);
+                    var saved = await container.GetInstance<Selratia.Ui.Interfaces.IColorQualityUiService>().SaveColorQualityWithCheckAsync(tab, template,
+                        Selratia.Domain.Constants.FolderType.ColorQualityTemplate, () => Task.CompletedTask, _ => Task.CompletedTask, CancellationToken.None);
+                    Assert.False(saved);
+                    Assert.Contains(main.ToastrViewModel.ToastrList, t => t.Message == Selratia.Localization.Abstractions.LiteralsResx.NAME_MISSING);
+                }
+                finally
+                {
+                    ((IDisposable)controller).Dispose();
+                }
+            }
+        }
+
+        /// <summary>The settings table held in memory (SQL Server is not here): rows by Oid.</summary>
+        private sealed class InMemorySettingsRepository : Selratia.Domain.Interfaces.Persistence.Repositories.ISettingsRepository
+        {
+            public readonly ConcurrentDictionary<Guid, Settings> Rows = new ConcurrentDictionary<Guid, Settings>();
+
+            public Settings GetSingle(Guid id, CancellationToken cancellationToken) => Rows.TryGetValue(id, out var row) ? row : null;
+            public Task<Settings> GetSingleAsync(Guid id, CancellationToken cancellationToken) => Task.FromResult(GetSingle(id, cancellationToken));
+            public IList<Settings> GetAll(CancellationToken cancellationToken) => Rows.Values.ToList();
+            public Task<IList<Settings>> GetAllAsync(CancellationToken cancellationToken) => Task.FromResult(GetAll(cancellationToken));
+            public int Save(Settings entity, CancellationToken cancellationToken)
+            {
+                if (entity.TrackingState == Selratia.Domain.Abstractions.Tracking.TrackingState.Deleted)
+                    return Rows.TryRemove(entity.Oid, out _) ? 1 : 0;
+                Rows[entity.Oid] = entity;
+                return 1;
+            }
+            public Task<int> SaveAsync(Settings entity, CancellationToken cancellationToken) => Task.FromResult(Save(entity, cancellationToken));
+            public int Save(IList<Settings> entities, CancellationToken cancellationToken) => entities.Sum(e => Save(e, cancellationToken));
+            public Task<int> SaveAsync(IList<Settings> entities, CancellationToken cancellationToken) => Task.FromResult(Save(entities, cancellationToken));
+            // The production recipe settings are one fixed row found by Oid; filtered reads are not on its path.
+            public IList<Settings> GetByFilter(Selratia.Domain.EntitySearchParameters.SettingsFilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<IList<Settings>> GetByFilterAsync(Selratia.Domain.EntitySearchParameters.SettingsFilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public int Count(Selratia.Domain.EntitySearchParameters.SettingsFilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<int> CountAsync(Selratia.Domain.EntitySearchParameters.SettingsFilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public int Count(Selratia.Domain.EntitySearchParameters.FilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<int> CountAsync(Selratia.Domain.EntitySearchParameters.FilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+        }
+
+        [Fact]
+        public async Task ProductionRecipeSettingsPageLoadsAndSavesThePathSchema()
+        {
+            var container = Build();
+            var table = new InMemorySettingsRepository();
+            container.Register<Selratia.Domain.Interfaces.Persistence.Repositories.ISettingsRepository>(() => table, Lifestyle.Singleton);
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var window = OpenMainApplication(container).DefaultWindowModel;
+                var main = (Selratia.Ui.Main.ViewModels.MainViewModel)window.RootViewModel;
+
+                // Nothing stored yet: the page loads the service's empty settings.
+                var page = container.GetInstance<Selratia.Ui.Settings.DatabaseSettings.ViewModels.ProductionRecipeSettingsViewModel>();
+                await page.InitializeAsync();
+                Assert.Equal("", page.RecipeSavePathSchemaOverride);
+                Assert.True(await main.ForceSetCurrentViewModelAsync(page, CancellationToken.None));
+
+                var controller = new RamphastosController<JsonDiffPatchSyncClient>(window, new RecordingViewClient());
+                try
+                {
+                    // The field the browser binds takes a schema; Save stores it through the settings service.
+                    page.RecipeSavePathSchemaOverride = "<Date,yyyy>/<Date,MM>";
+                    await controller.ExecuteCommandV2(Call(page, nameof(page.SaveSettingsCommand)), CancellationToken.None, TaskScheduler.Default);
+
+                    var row = Assert.Single(table.Rows.Values);
+                    Assert.Equal(Selratia.Domain.Constants.SettingsType.ProductionRecipeSettings, row.SettingsType);
+                    Assert.Contains(main.ToastrViewModel.ToastrList, t => t.Title == Selratia.Localization.Abstractions.LiteralsResx.INFORMATION);
+
+                    // A page opened afterwards loads the saved schema.
+                    var again = container.GetInstance<Selratia.Ui.Settings.DatabaseSettings.ViewModels.ProductionRecipeSettingsViewModel>();
+                    await again.InitializeAsync();
+                    Assert.Equal("<Date,yyyy>/<Date,MM>", again.RecipeSavePathSchemaOverride);
+                }
+                finally
+                {
+                    ((IDisposable)controller).Dispose();
+                }
+            }
         }
 
         [Fact]

@@ -30,8 +30,6 @@ namespace Selratia.Domain.Constants
         OnlineLoginState,
         OfflineLoggedInState,
         None,
-        // used by 149_SelratiaUI
-        UserLoginChecked,
         // used by 203_Selratia
         OnlineNotLoggedIn,
     }

@@ -648,7 +648,7 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
 
     private bool IsLoggedIn()
     {
-        return loginStateController.IsInState(AppStates.UserLoginChecked);
+        return loginStateController.IsInState(AppStates.LoggedIn);
     }
 
     public ModalStackViewModel ModalStackViewModel
