@@ -578,6 +578,21 @@ namespace Selratia.Controls
             }
         }
 
+        [DefaultValue(false),
+        Category("CIELabChart")]
+        public bool ShowMultiColor
+        {
+            get
+            {
+                return cieLabChartNplot.ShowAllColors;
+            }
+            set
+            {
+                cieLabChartNplot.ShowAllColors = value;
+                Refresh();
+            }
+        }
+
         public bool SwapAxes
         {
             get

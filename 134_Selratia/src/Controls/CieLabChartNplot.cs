@@ -116,7 +116,7 @@ namespace Selratia.Controls
             Color[] colors = new Color[]{ Color.Red, Color.Yellow, Color.Green, Color.Cyan, Color.LightGreen, Color.Firebrick, 
                 Color.Navy, Color.Orchid, Color.DeepPink, Color.Orange, Color.Goldenrod, Color.FromArgb(240, 64, 64), Color.LightGray, Color.Gray };
             int k = 0;
-            foreach (var illum in LightFactory.GetAllIlluminants()) {
+            foreach (var illum in new LightFactory().GetAllIlluminants()) {
                 LightNameColors[illum] = colors[k % colors.Length];
                 k++;
             }
@@ -134,8 +134,8 @@ namespace Selratia.Controls
         private int width;
         private int height;
         private Font axisFont = new Font(FontFamily, 12, FontStyle.Regular, GraphicsUnit.Pixel);
-        private AXIS_TYPE absoluteLabels = AXIS_TYPE.XY;
-        private AXIS_TYPE deltaLabels = AXIS_TYPE.XY;
+        private AXIS_TYPE absoluteLabels = AXIS_TYPE.BOTH;
+        private AXIS_TYPE deltaLabels = AXIS_TYPE.BOTH;
         private const double DefaultRange = 1000000;
         private const int MaxLabeledSamples = 100;
 
@@ -191,8 +191,8 @@ namespace Selratia.Controls
         public void UpdateSettings(bool newSwapAxes, AXIS_TYPE newAbsoluteLabels, AXIS_TYPE newDeltaLabels, bool newShowAllColors, CIELABCHART_MODE newChartMode)
         {
             this.swapAxes = false;
-            this.absoluteLabels = AXIS_TYPE.XY;
-            this.deltaLabels = AXIS_TYPE.XY;
+            this.absoluteLabels = AXIS_TYPE.BOTH;
+            this.deltaLabels = AXIS_TYPE.BOTH;
             if (this.showAllColors != newShowAllColors) {
                 this.showAllColors = newShowAllColors;
                 // Illuminant list and calculation condition depend on showAllColors, so they are
@@ -573,7 +573,7 @@ namespace Selratia.Controls
             // With showAllColors, every active illuminant is appended after the limit illuminants.
             // Duplicates are skipped, so the limit's own lights keep their positions and colours.
             if (this.showAllColors && this.multiColorLights != null) {
-                foreach (var illum in LightFactory.GetActiveIlluminants()) {
+                foreach (var illum in new LightFactory().GetActiveIlluminants()) {
                     if (!this.multiColorLights.Contains(illum)) {
                         this.multiColorLights.Add(illum);
                     }
@@ -1753,9 +1753,9 @@ namespace Selratia.Controls
                     // Lab and LCh limits are box-like. Their inner (ki) limits already hold the
                     // borderline sizes, so they are drawn at scale 1. The other types scale the
                     // weighted ellipse by eBorderLine.
-                    Colordiff.Getab(this.deltaType, this.ki, this.ellipseResolution, this.standardCoords, this.lLevelOfStandard, 1d, ref d1Im, ref d2Im, ref this.plotSize[0]);
+                    Colordiff.Getab(this.deltaType, this.ki, this.ellipseResolution, this.standardCoords, this.lLevelOfStandard, 1d, out d1Im, out d2Im, out this.plotSize[0]);
                 } else {
-                    Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, this.lLevelOfStandard, this.eBorderLine, ref d1Im, ref d2Im, ref this.plotSize[0]);
+                    Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, this.lLevelOfStandard, this.eBorderLine, out d1Im, out d2Im, out this.plotSize[0]);
                 }
                 // The first ellipse's extents are copied into rows 1 and 2 as well. If the later
                 // ellipses are skipped, for example through the early return below, the axis
@@ -1787,7 +1787,7 @@ namespace Selratia.Controls
                 // plotSize[2] so the axes include it.
                 if (indexOfSelected >= 0 && !(indexOfSelected > physicalSamples.Count - 1) && this.showSampleEllipses) {
                     var sampleLightness = this.physicalSamples[this.indexOfSelected].L;
-                    Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, sampleLightness, this.eLimit, ref d1Im, ref d2Im, ref this.plotSize[2]);
+                    Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, sampleLightness, this.eLimit, out d1Im, out d2Im, out this.plotSize[2]);
 
                     // Repaint the sample error ellipse for the current sample with light gray
                     this.PlotAbEllipses(d1Im, d2Im, Color.DarkGray);
@@ -1803,9 +1803,9 @@ namespace Selratia.Controls
                 // The outer ellipse uses the full k weights at the standard's own lightness. For
                 // Lab/LCh the k values are the limits themselves, so the scale is 1.
                 if (this.deltaType == DELTA_TYPE.Lab || this.deltaType == DELTA_TYPE.LCH) {
-                    Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, this.standardCoords.L, 1d, ref d1Im, ref d2Im, ref this.plotSize[1]);
+                    Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, this.standardCoords.L, 1d, out d1Im, out d2Im, out this.plotSize[1]);
                 } else {
-                    Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, this.standardCoords.L, this.eLimit, ref d1Im, ref d2Im, ref this.plotSize[1]);
+                    Colordiff.Getab(this.deltaType, this.k, this.ellipseResolution, this.standardCoords, this.standardCoords.L, this.eLimit, out d1Im, out d2Im, out this.plotSize[1]);
                 }
                 this.PlotAbEllipses(d1Im, d2Im, abFilledRegionColor);
                 var abFilledRegionPart1 = new LinePlot();
@@ -1837,11 +1837,11 @@ namespace Selratia.Controls
                 // plotL1 holds the outer limit bounds and plotL2 the borderline bounds. Index 0 is
                 // the upper value and index 1 the lower, judging by how the axis range uses them
                 // below.
-                Colordiff.GetL(this.deltaType, this.k, this.standardCoords, ref this.plotL1, this.standardCoords.a, this.standardCoords.b, this.eLimit);
+                Colordiff.GetL(this.deltaType, this.k, this.standardCoords, out this.plotL1, this.standardCoords.a, this.standardCoords.b, this.eLimit);
                 if (this.deltaType == DELTA_TYPE.Lab || this.deltaType == DELTA_TYPE.LCH) {
-                    Colordiff.GetL(this.deltaType, this.ki, this.standardCoords, ref this.plotL2, this.standardCoords.a, this.standardCoords.b, 1d);
+                    Colordiff.GetL(this.deltaType, this.ki, this.standardCoords, out this.plotL2, this.standardCoords.a, this.standardCoords.b, 1d);
                 } else {
-                    Colordiff.GetL(this.deltaType, this.k, this.standardCoords, ref this.plotL2, this.standardCoords.a, this.standardCoords.b, this.eBorderLine);
+                    Colordiff.GetL(this.deltaType, this.k, this.standardCoords, out this.plotL2, this.standardCoords.a, this.standardCoords.b, this.eBorderLine);
                 }
 
                 // Both results must be non-empty and not NaN before any band is drawn. Otherwise
@@ -2032,13 +2032,13 @@ namespace Selratia.Controls
                 xAxis2 = (NPlot.LinearAxis)this.AbxAxis2;
                 // These labels are overwritten a few lines below. The secondary axes only carry
                 // the absolute scale and have their tick text hidden.
-                xAxis2.Label = this.absoluteLabels.Has(AXIS_TYPE.Y) ? "a*" : "";
+                xAxis2.Label = this.absoluteLabels.Has(AXIS_TYPE.LABELS) ? "a*" : "";
                 xAxis2.NumberOfSmallTicks = 4;
                 xAxis2.WorldMax = centerAb.X + maxRadius;
                 xAxis2.WorldMin = centerAb.X - maxRadius;
                 xAxis2.IncreaseRange(0.05d);
                 yAxis2 = (NPlot.LinearAxis)this.AbyAxis2;
-                yAxis2.Label = this.absoluteLabels.Has(AXIS_TYPE.Y) ? "b*" : " ";
+                yAxis2.Label = this.absoluteLabels.Has(AXIS_TYPE.LABELS) ? "b*" : " ";
                 yAxis2.NumberOfSmallTicks = 4;
                 yAxis2.WorldMax = centerAb.Y + maxRadius;
                 yAxis2.WorldMin = centerAb.Y - maxRadius;
@@ -2267,7 +2267,7 @@ namespace Selratia.Controls
                     this.indicatorsDrawables.Add(f);
 
                     // yellow +
-                    if (deltaLabels.Has(AXIS_TYPE.Y) && !this.ShowAbsolute) {
+                    if (deltaLabels.Has(AXIS_TYPE.LABELS) && !this.ShowAbsolute) {
                         var text = new NPlot.TextItem(new NPlot.PointD(axisXCenterValue, yellowAxisTopTop2), "+Δb*");
                         text.TextFont = this.axisFont;
                         this.chartAb.Add(text, NPlot.PlotSurface2D.XAxisPosition.Top, NPlot.PlotSurface2D.YAxisPosition.Right);
@@ -2289,7 +2289,7 @@ namespace Selratia.Controls
                     this.chartAb.Add(f, NPlot.PlotSurface2D.XAxisPosition.Top, NPlot.PlotSurface2D.YAxisPosition.Right);
                     this.indicatorsDrawables.Add(f);
 
-                    if (deltaLabels.Has(AXIS_TYPE.Y) && !this.ShowAbsolute) {
+                    if (deltaLabels.Has(AXIS_TYPE.LABELS) && !this.ShowAbsolute) {
                         var text = new NPlot.TextItem(new NPlot.PointD(axisXCenterValue, yellowAxisBottomTop + 3 * yDisplacement), "-Δb*");
                         text.TextFont = this.axisFont;
                         this.chartAb.Add(text, NPlot.PlotSurface2D.XAxisPosition.Top, NPlot.PlotSurface2D.YAxisPosition.Right);
@@ -2320,7 +2320,7 @@ namespace Selratia.Controls
                     this.chartAb.Add(f, NPlot.PlotSurface2D.XAxisPosition.Top, NPlot.PlotSurface2D.YAxisPosition.Right);
                     this.indicatorsDrawables.Add(f);
 
-                    if (deltaLabels.Has(AXIS_TYPE.Y) && !this.ShowAbsolute) {
+                    if (deltaLabels.Has(AXIS_TYPE.LABELS) && !this.ShowAbsolute) {
                         var text = new NPlot.TextItem(new NPlot.PointD((axisX.WorldMin + xDisplacement), axisYCenterValue), "-Δa*");
                         text.TextFont = this.axisFont;
                         this.chartAb.Add(text, NPlot.PlotSurface2D.XAxisPosition.Top, NPlot.PlotSurface2D.YAxisPosition.Right);
@@ -2342,7 +2342,7 @@ namespace Selratia.Controls
                     this.chartAb.Add(f, NPlot.PlotSurface2D.XAxisPosition.Top, NPlot.PlotSurface2D.YAxisPosition.Right);
                     this.indicatorsDrawables.Add(f);
 
-                    if (deltaLabels.Has(AXIS_TYPE.Y) && !this.ShowAbsolute) {
+                    if (deltaLabels.Has(AXIS_TYPE.LABELS) && !this.ShowAbsolute) {
                         var text = new NPlot.TextItem(new NPlot.PointD(xAxisRightBottom - 5 * xDisplacement, axisYCenterValue), "+Δa*");
                         text.TextFont = this.axisFont;
                         this.chartAb.Add(text, NPlot.PlotSurface2D.XAxisPosition.Top, NPlot.PlotSurface2D.YAxisPosition.Right);
@@ -2353,11 +2353,11 @@ namespace Selratia.Controls
 
             if (this.chartAb.XAxis1 != null) {
                 // The delta axes show tick text only when the delta labels include X.
-                this.chartAb.XAxis1.HideTickText = !deltaLabels.Has(AXIS_TYPE.X);
+                this.chartAb.XAxis1.HideTickText = !deltaLabels.Has(AXIS_TYPE.VALUES);
             }
 
             if (this.chartAb.YAxis1 != null) {
-                this.chartAb.YAxis1.HideTickText = !deltaLabels.Has(AXIS_TYPE.X);
+                this.chartAb.YAxis1.HideTickText = !deltaLabels.Has(AXIS_TYPE.VALUES);
             }
         }
 
@@ -2472,11 +2472,11 @@ namespace Selratia.Controls
                     lChartYAxis1.Label = "L*";
                     lChartYAxis1.WorldMin = 0;
                     lChartYAxis1.WorldMax = 100;
-                    lChartYAxis1.HideTickText = !this.absoluteLabels.Has(AXIS_TYPE.X);
+                    lChartYAxis1.HideTickText = !this.absoluteLabels.Has(AXIS_TYPE.VALUES);
                     lChartYAxis1.LargeTickStep = scale;
                 } else {
                     lChartYAxis1.Label = "ΔL*";
-                    lChartYAxis1.HideTickText = !this.deltaLabels.Has(AXIS_TYPE.X);
+                    lChartYAxis1.HideTickText = !this.deltaLabels.Has(AXIS_TYPE.VALUES);
                     lChartYAxis1.LargeTickStep = scale;
                 }
             }
@@ -2595,6 +2595,19 @@ namespace Selratia.Controls
             this.chartAb.Size = new Size(chartABSize + 13, chartABSize);
             this.chartL.Location = new Point(chartABStart + chartABSize + 13 + deltaSize, chartABTop);
             this.chartL.Size = new Size(chartLSize, chartABSize);
+        }
+
+        public bool ShowAllColors
+        {
+            get { return this.showAllColors; }
+            set
+            {
+                if (this.showAllColors != value) {
+                    this.showAllColors = value;
+                    // As in UpdateSettings: the illuminant list depends on showAllColors.
+                    GetCoordCalcCondition();
+                }
+            }
         }
 
         public bool ShowLegend

@@ -229,7 +229,7 @@ namespace Selratia.Controls
                 {
                     includeGloss = sampleSpectrumLegacy.SpectrumConditions.SpecularIncluded;
                     ColorCoordinateDS.ColorCoordinateRow colorCoordinateRow = sampleSpectrumLegacy.GetColorCoordinate(coordCalcCondition).ColorCoordinate[0];
-                    sample = new Sample(colorCoordinateRow.L, colorCoordinateRow.a, colorCoordinateRow.b, colorCoordinateRow.R, colorCoordinateRow.G, colorCoordinateRow.B, BandpassCorrectedState.BANDPASS_NOT_APPLIED);
+                    sample = new Sample(colorCoordinateRow.L, colorCoordinateRow.a, colorCoordinateRow.b, colorCoordinateRow.R, colorCoordinateRow.G, colorCoordinateRow.B, BandpassCorrectedState.NotCorrected);
                     sample.Name = sampleSpectrum.Name;
                     toolTipController.SetToolTip(panelStd, makeTooltipp(sample));
                     toolTipController.SetTitle(panelStd, Localization.Abstractions.Literals.Instance.GetLiteral("SAMPLE")+"(" + sample.Name + ")");
@@ -253,12 +253,12 @@ namespace Selratia.Controls
 
             // Each limit sample keeps the reference values on the two other axes so only the
             // shifted axis changes.
-            LPlusSample = new Sample(LPlus, std.a, std.b, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.BANDPASS_NOT_APPLIED);
-            LMinusSample = new Sample(LMinus, std.a, std.b, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.BANDPASS_NOT_APPLIED);
-            aPlusSample = new Sample(std.L, aPlus, std.b, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.BANDPASS_NOT_APPLIED);
-            aMinusSample = new Sample(std.L, aMinus, std.b, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.BANDPASS_NOT_APPLIED);
-            bPlusSample = new Sample(std.L, std.a, bPlus, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.BANDPASS_NOT_APPLIED);
-            bMinusSample = new Sample(std.L, std.a, bMinus, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.BANDPASS_NOT_APPLIED);
+            LPlusSample = new Sample(LPlus, std.a, std.b, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.NotCorrected);
+            LMinusSample = new Sample(LMinus, std.a, std.b, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.NotCorrected);
+            aPlusSample = new Sample(std.L, aPlus, std.b, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.NotCorrected);
+            aMinusSample = new Sample(std.L, aMinus, std.b, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.NotCorrected);
+            bPlusSample = new Sample(std.L, std.a, bPlus, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.NotCorrected);
+            bMinusSample = new Sample(std.L, std.a, bMinus, 0, includeGloss, coordCalcCondition, BandpassCorrectedState.NotCorrected);
             toolTipController.SetToolTip(panelLPlus, makeTooltipp(LPlusSample));
             toolTipController.SetTitle(panelLPlus, title + " ->L*+");
             toolTipController.SetToolTip(panelLMinus, makeTooltipp(LMinusSample));

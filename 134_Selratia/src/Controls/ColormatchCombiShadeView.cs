@@ -33,7 +33,7 @@ namespace Selratia.Controls
 		private XtraTabPage tabPageShade;
 		private XtraTabPage tabPageSpectra;
 		private XtraTabPage tabPageLab;
-		private CIELabChart cmCIELabChart;
+		private CIELabChartStatic cmCIELabChart;
 		private ColormatchShadePreview cmShadePreview;
 		private ColormatchSpectrumChart cmSpectrumChart;
 		private XtraTabPage tabPageLightBooth;
@@ -512,7 +512,7 @@ namespace Selratia.Controls
 			tabPageSpectraTable = new XtraTabPage();
 			spectraTableControl = new SpectraTableControl();
 			tabPageLab = new XtraTabPage();
-			cmCIELabChart = new CIELabChart();
+			cmCIELabChart = new CIELabChartStatic();
 			tabPageLightBooth = new XtraTabPage();
 			cmMultiLightBoxControl = new MultiLightBoothControl();
 			tabPageColorimetry = new XtraTabPage();

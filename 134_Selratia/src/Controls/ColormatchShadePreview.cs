@@ -17,7 +17,7 @@ namespace Selratia.Controls
     /// the predicted sample on the right and the physical sample across the middle, each in its
     /// colour over white above and over black below.
     /// </summary>
-    public class ColormatchShadePreview : DetachableUserControl, ISupportInitialize
+    public class ColormatchShadePreview : DetachableUserControl, ISupportInitialize, Selratia.Print.IRepaintable
     {
         private IDependentStandard target;
         private ISample physical;
@@ -189,6 +189,12 @@ namespace Selratia.Controls
             }
 
             return image;
+        }
+
+        /// <summary>Draws the preview into the given bounds (printing).</summary>
+        public void Repaint(Graphics graphics, Rectangle bounds)
+        {
+            Paint(graphics, bounds);
         }
 
         public void BeginInit()

@@ -57,7 +57,7 @@ namespace Selratia.Controls
             // IlluminantObserverChanged during construction.
             inInit = true;
 
-            string[] illuminants = LightFactory.GetActiveIlluminants();
+            string[] illuminants = new LightFactory().GetActiveIlluminants();
             lookUpEditLight.Properties.DataSource = illuminants;
             // Assumes GetActiveIlluminants returns at least one entry; an empty array throws here.
             lookUpEditLight.EditValue = illuminants[0];

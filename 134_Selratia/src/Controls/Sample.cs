@@ -16,6 +16,8 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using Selratia.Spectrometer.Abstractions.Constants;
 using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
+using Constants = Selratia.Domain.Constants;
+using LightFactory = Selratia.Computation.Colorimetry.LightFactory;
 
 namespace Selratia.Controls;
 

@@ -165,25 +165,25 @@ namespace Selratia.Controls {
         /// the axis.
         /// </summary>
         private bool IsDeltaAttribute() {
-            if (this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaL) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaA) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaB) ||
+            if (this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.da) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.db) ||
 
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaE) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaCMC) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDE2000) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDE94) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaFMC2) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaHunter) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dCMC) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE00) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE94) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dFMC2) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE_Hunter) ||
 
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDIN2) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDIN2Paintout) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DIN6175_2) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DIN6175_2_paintout) ||
 
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaC) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaH) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaX) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaY) ||
-                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaZ)) {
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dC) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dh) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dX) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dY) ||
+                this.attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dZ)) {
                 return true;
             }
             return false;
@@ -207,80 +207,80 @@ namespace Selratia.Controls {
             var table = (SampleDS.Sample_LimitsDataTable) limit.Sample_LimitsRow.Table;
             var borderline = table.BorderlinePercentColumn;
 
-            if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaL)) {
+            if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL)) {
                 var lower = table.lLColumn;
                 var upper = table.uLColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaA)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.da)) {
                 var lower = table.laColumn;
                 var upper = table.uaColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaB)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.db)) {
                 var lower = table.lbColumn;
                 var upper = table.ubColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaE)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE)) {
                 var upper = table.dE_CIELabColumn;
                 PaintTolerances(diagram, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaCMC)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dCMC)) {
                 var upper = table.dCMCColumn;
                 PaintTolerances(diagram, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDE2000)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE00)) {
                 var upper = table.dE_2000Column;
                 PaintTolerances(diagram, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDE94)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE94)) {
                 var upper = table.dE_94Column;
                 PaintTolerances(diagram, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaFMC2)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dFMC2)) {
                 var upper = table.dFMC2Column;
                 PaintTolerances(diagram, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaHunter)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE_Hunter)) {
                 var upper = table.dE_HunterColumn;
                 PaintTolerances(diagram, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDIN2)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DIN6175_2)) {
                 var upper = table.dDIN6175_2Column;
                 PaintTolerances(diagram, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDIN2Paintout)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DIN6175_2_paintout)) {
                 var upper = table.dDIN6175_2_paintoutColumn;
                 PaintTolerances(diagram, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaC)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dC)) {
                 var lower = table.lCColumn;
                 var upper = table.uCColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaH)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dh)) {
                 var upper = table.uhColumn;
                 // DeltaH has a single tolerance value that is drawn symmetrically around the
                 // centre.
                 PaintTolerances(diagram, upper, borderline, true, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaX)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dX)) {
                 var lower = table.lXColumn;
                 var upper = table.uXColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaY)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dY)) {
                 var lower = table.lYColumn;
                 var upper = table.uYColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaZ)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dZ)) {
                 var lower = table.lZColumn;
                 var upper = table.uZColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Gloss)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaGloss)) {
                 var lower = table.lGlossColumn;
                 var upper = table.uGlossColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);

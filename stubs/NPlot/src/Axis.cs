@@ -12,7 +12,6 @@ namespace NPlot
     /// </summary>
     public class Axis : ICloneable
     {
-        private const int TickLength = 4;
         private const int TextGap = 2;
         // Roughly one tick for every this many pixels of axis length.
         private const int PixelsPerTick = 60;
@@ -42,7 +41,39 @@ namespace NPlot
 
         internal Font TickTextFont { get; set; } = new Font(FontFamily.GenericSansSerif, 8f);
 
-        internal Font LabelFont { get; set; } = new Font(FontFamily.GenericSansSerif, 9f);
+        public Font LabelFont { get; set; } = new Font(FontFamily.GenericSansSerif, 9f);
+
+        /// <summary>Colour of the axis label.</summary>
+        public Color LabelColor { get; set; } = Color.Black;
+
+        /// <summary>Colour of the values written beside the ticks.</summary>
+        public Color TickTextColor { get; set; } = Color.Black;
+
+        /// <summary>Length in pixels of the large ticks (0 draws none).</summary>
+        public int LargeTickSize { get; set; } = 4;
+
+        /// <summary>Length in pixels of the small ticks between the large ones.</summary>
+        public int SmallTickSize { get; set; } = 2;
+
+        /// <summary>The length of the world range.</summary>
+        public double WorldLength => Math.Abs(WorldMax - WorldMin);
+
+        /// <summary>
+        /// Widens the world range by the given fraction of its length at each end
+        /// (0.05 adds 5 % below WorldMin and 5 % above WorldMax).
+        /// </summary>
+        public void IncreaseRange(double percent)
+        {
+            double range = WorldMax - WorldMin;
+            WorldMin -= range * percent;
+            WorldMax += range * percent;
+        }
+
+        /// <summary>A fixed distance between large ticks; NaN lets the axis choose a round step.</summary>
+        internal virtual double FixedLargeTickStep => double.NaN;
+
+        /// <summary>How many small ticks lie between two large ticks.</summary>
+        internal virtual int SmallTicksBetweenLarge => 0;
 
         /// <summary>
         /// Which side the ticks, values and label go, as a unit step: (0, 1) below, (0, -1) above,
@@ -63,17 +94,28 @@ namespace NPlot
             }
 
             using (var pen = new Pen(Color.Black))
-            using (var brush = new SolidBrush(Color.Black))
+            using (var brush = new SolidBrush(TickTextColor))
+            using (var labelBrush = new SolidBrush(LabelColor))
             {
                 g.DrawLine(pen, physicalMin, physicalMax);
 
                 Point side = TextSide;
                 bool horizontal = physicalMin.Y == physicalMax.Y;
                 float textExtent = 0;
-                foreach (double tick in LargeTickPositions(Distance(physicalMin, physicalMax)))
+                double physicalLength = Distance(physicalMin, physicalMax);
+                if (SmallTickSize > 0)
+                {
+                    foreach (double tick in SmallTickPositions(physicalLength))
+                    {
+                        PointF p = WorldToPhysical(tick, physicalMin, physicalMax);
+                        g.DrawLine(pen, p, new PointF(p.X + side.X * SmallTickSize, p.Y + side.Y * SmallTickSize));
+                    }
+                }
+
+                foreach (double tick in LargeTickPositions(physicalLength))
                 {
                     PointF p = WorldToPhysical(tick, physicalMin, physicalMax);
-                    var tickEnd = new PointF(p.X + side.X * TickLength, p.Y + side.Y * TickLength);
+                    var tickEnd = new PointF(p.X + side.X * LargeTickSize, p.Y + side.Y * LargeTickSize);
                     g.DrawLine(pen, p, tickEnd);
                     boundingBox = Rectangle.Union(boundingBox, Rectangle.Round(Normalize(p, tickEnd)));
                     if (HideTickText)
@@ -92,14 +134,14 @@ namespace NPlot
                 if (!string.IsNullOrEmpty(Label))
                 {
                     SizeF size = g.MeasureString(Label, LabelFont);
-                    float offset = TickLength + TextGap + textExtent + TextGap;
+                    float offset = LargeTickSize + TextGap + textExtent + TextGap;
                     var middle = new PointF((physicalMin.X + physicalMax.X) / 2f, (physicalMin.Y + physicalMax.Y) / 2f);
                     var anchor = new PointF(middle.X + side.X * offset, middle.Y + side.Y * offset);
                     RectangleF labelBox;
                     if (horizontal)
                     {
                         labelBox = PlaceBeside(anchor, size, side);
-                        g.DrawString(Label, LabelFont, brush, labelBox.Location);
+                        g.DrawString(Label, LabelFont, labelBrush, labelBox.Location);
                     }
                     else
                     {
@@ -109,7 +151,7 @@ namespace NPlot
                         var state = g.Save();
                         g.TranslateTransform(labelBox.Left, labelBox.Bottom);
                         g.RotateTransform(-90);
-                        g.DrawString(Label, LabelFont, brush, 0, 0);
+                        g.DrawString(Label, LabelFont, labelBrush, 0, 0);
                         g.Restore(state);
                     }
 
@@ -143,6 +185,10 @@ namespace NPlot
             a.Hidden = b.Hidden;
             a.TickTextFont = b.TickTextFont;
             a.LabelFont = b.LabelFont;
+            a.LabelColor = b.LabelColor;
+            a.TickTextColor = b.TickTextColor;
+            a.LargeTickSize = b.LargeTickSize;
+            a.SmallTickSize = b.SmallTickSize;
             a.TextSide = b.TextSide;
         }
 
@@ -198,8 +244,7 @@ namespace NPlot
 
             double min = Math.Min(WorldMin, WorldMax);
             double max = Math.Max(WorldMin, WorldMax);
-            int wanted = Math.Max(2, (int)(physicalLength / PixelsPerTick));
-            double step = RoundStep((max - min) / wanted);
+            double step = LargeTickStep(physicalLength);
             double first = Math.Ceiling(min / step - 1e-9) * step;
             for (int i = 0; ; i++)
             {
@@ -210,6 +255,52 @@ namespace NPlot
                 }
 
                 ticks.Add(tick);
+            }
+
+            return ticks;
+        }
+
+        /// <summary>The distance between large ticks: the fixed step if set, else a round step.</summary>
+        internal double LargeTickStep(double physicalLength)
+        {
+            double fixedStep = FixedLargeTickStep;
+            if (!double.IsNaN(fixedStep) && fixedStep > 0)
+            {
+                return fixedStep;
+            }
+
+            int wanted = Math.Max(2, (int)(physicalLength / PixelsPerTick));
+            return RoundStep(WorldLength / wanted);
+        }
+
+        /// <summary>
+        /// The world positions of the small ticks: SmallTicksBetweenLarge evenly spaced ticks in
+        /// each large step, including the steps before the first and after the last large tick.
+        /// </summary>
+        internal IList<double> SmallTickPositions(double physicalLength)
+        {
+            var ticks = new List<double>();
+            int between = SmallTicksBetweenLarge;
+            if (!HasRange || between <= 0)
+            {
+                return ticks;
+            }
+
+            double min = Math.Min(WorldMin, WorldMax);
+            double max = Math.Max(WorldMin, WorldMax);
+            double step = LargeTickStep(physicalLength);
+            double smallStep = step / (between + 1);
+            double first = (Math.Ceiling(min / step - 1e-9) - 1) * step;
+            for (double large = first; large <= max + step * 1e-9; large += step)
+            {
+                for (int i = 1; i <= between; i++)
+                {
+                    double tick = large + i * smallStep;
+                    if (tick >= min - smallStep * 1e-9 && tick <= max + smallStep * 1e-9)
+                    {
+                        ticks.Add(tick);
+                    }
+                }
             }
 
             return ticks;

@@ -10,7 +10,11 @@ namespace NPlot
         public enum GridType
         {
             None,
-            Coarse
+            Coarse,
+            /// <summary>Lines at the large ticks (as Coarse).</summary>
+            Major,
+            /// <summary>Lines at the large ticks and, with the minor pen, at the small ticks.</summary>
+            MajorAndMinor
         }
 
         public GridType HorizontalGridType { get; set; } = GridType.Coarse;
@@ -23,7 +27,25 @@ namespace NPlot
 
         public void Draw(Graphics g, PhysicalAxis xAxis, PhysicalAxis yAxis)
         {
-            if (VerticalGridType == GridType.Coarse)
+            if (VerticalGridType == GridType.MajorAndMinor)
+            {
+                foreach (double x in xAxis.Axis.SmallTickPositions(xAxis.PhysicalLength))
+                {
+                    float px = xAxis.WorldToPhysical(x).X;
+                    g.DrawLine(MinorGridPen, px, yAxis.PhysicalMin.Y, px, yAxis.PhysicalMax.Y);
+                }
+            }
+
+            if (HorizontalGridType == GridType.MajorAndMinor)
+            {
+                foreach (double y in yAxis.Axis.SmallTickPositions(yAxis.PhysicalLength))
+                {
+                    float py = yAxis.WorldToPhysical(y).Y;
+                    g.DrawLine(MinorGridPen, xAxis.PhysicalMin.X, py, xAxis.PhysicalMax.X, py);
+                }
+            }
+
+            if (VerticalGridType != GridType.None)
             {
                 foreach (double x in xAxis.Axis.LargeTickPositions(xAxis.PhysicalLength))
                 {
@@ -32,7 +54,7 @@ namespace NPlot
                 }
             }
 
-            if (HorizontalGridType == GridType.Coarse)
+            if (HorizontalGridType != GridType.None)
             {
                 foreach (double y in yAxis.Axis.LargeTickPositions(yAxis.PhysicalLength))
                 {

@@ -11,6 +11,10 @@ namespace NPlot
     /// </summary>
     public class LinePlot : IPlot
     {
+        public LinePlot()
+        {
+        }
+
         public LinePlot(object ordinateData, object abscissaData)
         {
             OrdinateData = ordinateData;
@@ -21,7 +25,14 @@ namespace NPlot
 
         public object AbscissaData { get; set; }
 
+        public object DataSource { get; set; }
+
+        public string DataMember { get; set; }
+
         public string Label { get; set; } = "";
+
+        /// <summary>A plot with this false has no legend entry even when it has a label.</summary>
+        public bool ShowInLegend { get; set; } = true;
 
         public Pen Pen { get; set; } = new Pen(Color.Black);
 
@@ -45,12 +56,12 @@ namespace NPlot
 
         public Axis SuggestXAxis()
         {
-            return Suggest(Values(AbscissaData));
+            return new SequenceAdapter(DataSource, DataMember, OrdinateData, AbscissaData).SuggestXAxis();
         }
 
         public Axis SuggestYAxis()
         {
-            return Suggest(Values(OrdinateData));
+            return new SequenceAdapter(DataSource, DataMember, OrdinateData, AbscissaData).SuggestYAxis();
         }
 
         /// <summary>A short stretch of the line's pen across the middle of the given box.</summary>
@@ -70,37 +81,12 @@ namespace NPlot
 
         private IEnumerable<(double X, double Y)> Points()
         {
-            IList<double> xs = Values(AbscissaData);
-            IList<double> ys = Values(OrdinateData);
-            int count = Math.Min(xs.Count, ys.Count);
-            for (int i = 0; i < count; i++)
+            var points = new SequenceAdapter(DataSource, DataMember, OrdinateData, AbscissaData);
+            for (int i = 0; i < points.Count; i++)
             {
-                yield return (xs[i], ys[i]);
+                PointD p = points[i];
+                yield return (p.X, p.Y);
             }
-        }
-
-        private static IList<double> Values(object data)
-        {
-            return data as IList<double> ?? new double[0];
-        }
-
-        /// <summary>An axis from the smallest to the largest value; NaN values are left out.</summary>
-        private static Axis Suggest(IList<double> values)
-        {
-            double min = double.NaN;
-            double max = double.NaN;
-            foreach (double value in values)
-            {
-                if (double.IsNaN(value))
-                {
-                    continue;
-                }
-
-                min = double.IsNaN(min) ? value : Math.Min(min, value);
-                max = double.IsNaN(max) ? value : Math.Max(max, value);
-            }
-
-            return new Axis(min, max);
         }
     }
 }

@@ -132,6 +132,47 @@ namespace NPlot
             }
         }
 
+        /// <summary>
+        /// Removes a drawable. With updateAxes the axes are built again from the plots that remain
+        /// (each axis then just covers their data).
+        /// </summary>
+        public void Remove(IDrawable p, bool updateAxes)
+        {
+            entries.RemoveAll(e => e.Drawable == p);
+            if (!updateAxes)
+            {
+                return;
+            }
+
+            XAxis1 = null;
+            XAxis2 = null;
+            YAxis1 = null;
+            YAxis2 = null;
+            foreach (Entry entry in entries)
+            {
+                if (entry.Drawable is IPlot plot)
+                {
+                    if (entry.XPosition == XAxisPosition.Bottom)
+                    {
+                        XAxis1 = Widen(XAxis1, plot.SuggestXAxis());
+                    }
+                    else
+                    {
+                        XAxis2 = Widen(XAxis2, plot.SuggestXAxis());
+                    }
+
+                    if (entry.YPosition == YAxisPosition.Left)
+                    {
+                        YAxis1 = Widen(YAxis1, plot.SuggestYAxis());
+                    }
+                    else
+                    {
+                        YAxis2 = Widen(YAxis2, plot.SuggestYAxis());
+                    }
+                }
+            }
+        }
+
         /// <summary>Removes all drawables, axes, legend and title, and sets the defaults again.</summary>
         public void Clear()
         {
@@ -176,7 +217,7 @@ namespace NPlot
             Axis x2 = XAxis2 ?? XAxis1;
             Axis y2 = YAxis2 ?? YAxis1;
 
-            var plots = entries.Select(e => e.Drawable).OfType<IPlot>().Where(p => !string.IsNullOrEmpty(p.Label) && (p as PointPlot)?.ShowInLegend != false).ToList();
+            var plots = entries.Select(e => e.Drawable).OfType<IPlot>().Where(p => !string.IsNullOrEmpty(p.Label) && (p as PointPlot)?.ShowInLegend != false && (p as LinePlot)?.ShowInLegend != false && (p as CandlePlot)?.ShowInLegend != false).ToList();
             Size legendSize = Legend?.GetSize(g, plots) ?? Size.Empty;
             if (Legend != null && !Legend.NeverShiftAxes)
             {

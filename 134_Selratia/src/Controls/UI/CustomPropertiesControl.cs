@@ -7,6 +7,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Services;
+using Selratia.Controls.Classic;
 using Selratia.Framework.Interfaces;
 using Selratia.Ui.Message.DevExpressTranslation;
 using DevExpress.LookAndFeel;

@@ -22,7 +22,7 @@ namespace Selratia.Controls.UI
         {
             InitializeComponent();
 
-            var illuminants = LightFactory.GetActiveIlluminants();
+            var illuminants = new LightFactory().GetActiveIlluminants();
             lookUpEditIlluminant.Properties.DataSource = illuminants;
             int illuminantCount = illuminants.Length;
             // One drop-down row per active illuminant, so the whole list shows without scrolling.

@@ -177,7 +177,7 @@ namespace Selratia.Controls.UI
                     int j = this.gridViewJob.GetDataSourceRowIndex(selectedRow);
                     if (j != int.MinValue)
                     {
-                        return SelratiaBusinessObjectFactory.GetJob(((IList<IFolder>)this.gridViewJob.DataSource)[j].OID);
+                        return ColibriBusinessObjectFactory.GetJob(((IList<IFolder>)this.gridViewJob.DataSource)[j].OID);
                     }
                 }
                 return null;
@@ -319,7 +319,7 @@ namespace Selratia.Controls.UI
             foreach (int num in selectedRows)
             {
                 int dataSourceRowIndex = this.gridViewJob.GetDataSourceRowIndex(num);
-                IJob job = SelratiaBusinessObjectFactory.GetJob(((List<IFolder>)this.gridViewJob.DataSource)[dataSourceRowIndex].OID);
+                IJob job = ColibriBusinessObjectFactory.GetJob(((List<IFolder>)this.gridViewJob.DataSource)[dataSourceRowIndex].OID);
                 if (job != null)
                 {
                     job.Delete();

@@ -464,7 +464,7 @@ public class MeasurementDetailsControl : DevExpress.XtraEditors.XtraUserControl,
                 ShowValue(TemperatureUnits.Convert(this.meas.UnitTemperature, TemperatureUnitsEnum.Celsius, this.userDefinedUnit), this.textEditUnitTemp, "f1", TemperatureUnits.GetLiteralResx(this.userDefinedUnit));
             }
         }
-        IList<ISelratiaImage> images = this.meas.Images;
+        IList<IColibriImage> images = this.meas.Images;
         if(images == null || images.Count == 0) {
             this.xtraTabControl.TabPages.Remove(this.xtraTabPageImages);
             this.xtraTabPageImages.Dispose();
@@ -473,7 +473,7 @@ public class MeasurementDetailsControl : DevExpress.XtraEditors.XtraUserControl,
             // next one would pass the panel width. For example, with 200-wide viewers in a
             // 500-wide panel, x runs 1, then 203, then wraps to x=1 one row lower.
             int sep = 1; int per = 1;
-            foreach(ISelratiaImage image in images) {
+            foreach(IColibriImage image in images) {
                 ImageViewerControl iv = new ImageViewerControl();
                 int sequence = sc.GeometryType.DefaultSequence;
                 // Assumes DefaultSequence is 1-based and no larger than the number of rows built
@@ -481,7 +481,7 @@ public class MeasurementDetailsControl : DevExpress.XtraEditors.XtraUserControl,
                 // sample, not a row of its own.
                 CoordinateGridRow row = gridRows[sequence - 1];
                 iv.SetLab(row.L, row.a, row.b);
-                iv.SelratiaImage = image;
+                iv.ColibriImage = image;
                 iv.Location = new Point(sep, per);
                 this.xtraScrollableImages.Controls.Add(iv);
                 sep += iv.Width + 2;
@@ -524,7 +524,7 @@ public class MeasurementDetailsControl : DevExpress.XtraEditors.XtraUserControl,
             string dname = oe.Current.Name;
             ColorCoordinateImpl cc = new ColorCoordinateImpl(s.YData,
                new SpectrumDescriptorImpl(s),
-                this.coordCalcCondition, Constants.DEFAULT_WHITEBASE(), ColorDepthLevel.DEFAULT, s.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.NOT_USED);
+                this.coordCalcCondition, Constants.DEFAULT_WHITEBASE(), ColorDepthLevel.DEFAULT, s.SpectrumConditions?.GetBandpassCorrected() ?? BandpassCorrectedState.NotCorrected);
             ISpectrumLegacy cbs = ocbe.GetSpectrum(s.Sequence);
             cc.CalculateContrast(s, cbs, this.coordCalcCondition);
             // The row name is the prefix, a space, and the spectrum name, for example "50% "

@@ -8,7 +8,7 @@ namespace Selratia.Controls.UI
 	/// A control that the user moves inside its parent by dragging it with the left mouse button,
 	/// and resizes by dragging its lower right corner. While Locked it stays where it is.
 	/// </summary>
-	public class ResizableControl : UserControl
+	public class ResizableControl : DevExpress.XtraEditors.XtraUserControl
 	{
 		/// <summary>Size in pixels of the corner area that resizes instead of moving.</summary>
 		private const int GripSize = 8;

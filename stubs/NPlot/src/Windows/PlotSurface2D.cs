@@ -276,6 +276,32 @@ namespace NPlot.Windows
         /// <summary>The menu opened by a right click on the chart.</summary>
         public ContextMenuStrip RightMenu { get; set; }
 
+        /// <summary>Called after an interaction changed the chart (dragged, selected).</summary>
+        public delegate void InteractionHandler(object sender);
+
+        public event InteractionHandler InteractionOccured;
+
+        public void RemoveInteraction(Interactions.Interaction i)
+        {
+            interactions_.Remove(i);
+        }
+
+        /// <summary>Adds a drawable on the bottom and left axes.</summary>
+        public void Add(IDrawable p)
+        {
+            surface.Add(p, NPlot.PlotSurface2D.XAxisPosition.Bottom, NPlot.PlotSurface2D.YAxisPosition.Left);
+        }
+
+        public void Add(IDrawable p, int zOrder)
+        {
+            surface.Add(p, NPlot.PlotSurface2D.XAxisPosition.Bottom, NPlot.PlotSurface2D.YAxisPosition.Left, zOrder);
+        }
+
+        public void Remove(IDrawable p, bool updateAxes)
+        {
+            surface.Remove(p, updateAxes);
+        }
+
         public void Add(IDrawable p, NPlot.PlotSurface2D.XAxisPosition xp, NPlot.PlotSurface2D.YAxisPosition yp)
         {
             surface.Add(p, xp, yp);
@@ -345,6 +371,7 @@ namespace NPlot.Windows
             if (repaint)
             {
                 Refresh();
+                InteractionOccured?.Invoke(this);
             }
         }
 
@@ -363,6 +390,7 @@ namespace NPlot.Windows
             if (repaint)
             {
                 Refresh();
+                InteractionOccured?.Invoke(this);
             }
 
             if (coordinates.Active && surface.LastXAxis != null && surface.LastPlotArea.Contains(e.Location))
@@ -388,6 +416,7 @@ namespace NPlot.Windows
             if (repaint)
             {
                 Refresh();
+                InteractionOccured?.Invoke(this);
             }
 
             if (e.Button == MouseButtons.Right && RightMenu != null)
