@@ -664,7 +664,7 @@ namespace KonicaMinoltaCm36xxBase
             if (SelectedMeasurementType().IsATransmittanceType())
             {
                 // GetMeasurementData does not work in case of transmittance measurement
-                var dataForms = new Dictionary<DataForm, SpecData>(new[]{new KeyValuePair<DataForm, SpecData>(new DataForm() {IrradiationDirection = IrradiationDirection.UNDEFINED, DataType = DataType.TRANSMITTANCE}, null)});
+                var dataForms = new[]{new KeyValuePair<DataForm, SpecData>(new DataForm() {IrradiationDirection = IrradiationDirection.UNDEFINED, DataType = DataType.TRANSMITTANCE}, null)}.ToDictionary(p => p.Key, p => p.Value);
                 if (KonicaMinoltaCmSdk.CmSdk.TryToReadLatestData(out errorMessage, dataForms, comport))
                 {
                     double[] spectrumTrans;

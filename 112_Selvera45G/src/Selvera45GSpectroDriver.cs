@@ -20,7 +20,7 @@ using GarleVia;
 
 namespace Selvera45G;
 
-public class Selvera45GSpectroDriver : GarleVia.GarleVia, ISpectroDriverV2
+public class Selvera45GSpectroDriver : GarleVia.GarleVia, ISpectroDriverV2, IHasSpectroDriverConfiguration
 {
     public static readonly InstrumentType MasterInstrumentType = InstrumentType.SELVERA_45G;
 

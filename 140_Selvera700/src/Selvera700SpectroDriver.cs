@@ -1,12 +1,9 @@
 #region Using Directives
 
 using Selratia.BusinessObject;
-using Colibri.Exceptions;
-using Selratia.Framework.DataAccess.SqlDbLayer.Datasource.Database;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.Enums;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Legacy.Abstractions;

@@ -102,7 +102,7 @@ namespace KonicaMinoltaCM36dG
 
         private void InitializeComPort()
         {
-            string[] comports = ComPortService.GetComPortsAsStrings(withAuto: true);
+            string[] comports = ComPortService.GetComPortsAsStrings(true);
             comboBoxEditComPort.Properties.Items.Clear();
             comboBoxEditComPort.Properties.Items.AddRange(comports.ToArray());
             // "Auto" is put first so it is the top entry; a null stored port selects it.

@@ -3,6 +3,7 @@ using System.Reflection;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using RenviRix;
+using Constants = Selratia.Spectrometer.Abstractions.Constants;
 using Drawing = System.Drawing;
 
 

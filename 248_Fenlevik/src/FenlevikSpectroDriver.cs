@@ -24,6 +24,8 @@ namespace Fenlevik
     /// </summary>
     public class FenlevikSpectroDriver : GarleVia.GarleVia, IDisposable, ISpectroDriver, IHasSpectroDriverConfiguration
     {
+        public static readonly InstrumentType MasterInstrumentType = InstrumentType.Fenlevik;
+
         protected override InstrumentType DriverMasterInstrumentType => MasterInstrumentType;
 
         public FenlevikSpectroDriver(IObjectFactory objectFactory) : base(objectFactory,  MasterInstrumentType) { }

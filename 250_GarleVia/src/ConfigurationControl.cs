@@ -1162,7 +1162,7 @@ namespace GarleVia
             // The user must confirm the cables are plugged in. Cancelling exits before the driver
             // is contacted.
             if (spectroMessageBoxHelper.OkCancelQuestionWithCaption(
-                    "Please plug the USB cable and the Ethernet cable.", "Auto-detect IP") != SpectroMessageBoxHelperDialogResult.OK)
+                    "Please plug the USB cable and the Ethernet cable.", "Auto-detect IP") != SpectroMessageBoxHelperDialogResult.Ok)
             {
                 return;
             }

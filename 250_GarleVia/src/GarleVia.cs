@@ -6,10 +6,10 @@ using System.Linq;
 using System.Resources;
 using System.Text;
 using Selratia.Framework.Architecture;
+using static Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Wrapper;
-using Selratia.Spectrometer.Abstractions.OnTheWayOut.UI;
 using GarleVia.Communication;
 using GarleVia.Service;
 using GarleVia.StringInterpreter;
@@ -32,7 +32,6 @@ using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Framework;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Permissions.Services;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Interfaces;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut;
@@ -157,6 +156,15 @@ namespace GarleVia
         protected internal virtual bool SupportsConnectionMethodSelection()
         {
             return false;
+        }
+
+        /// <summary>
+        /// The connection methods offered in the configuration when the driver supports connection
+        /// method selection; a driver without the selection has none to offer.
+        /// </summary>
+        public virtual string[] GetConnectionMethods()
+        {
+            return Array.Empty<string>();
         }
 
         public ConfigurationControlBase ConfigurationControl
@@ -801,7 +809,7 @@ namespace GarleVia
                     return Handshake.None;
                 }
 
-                return Handshake.RequestToSend;
+                return Handshake.Rts;
             }
         }
 
@@ -891,7 +899,7 @@ namespace GarleVia
                 if (SerialPort == null)
                 {
                     SerialPort = CreateSerialPort();
-                    SerialPort.Handshake = ConfigurationRow.HardwareHandshake ? Handshake.RequestToSend : Handshake.None;
+                    SerialPort.Handshake = ConfigurationRow.HardwareHandshake ? Handshake.Rts : Handshake.None;
                     SerialPort.ReadTimeout = selveRaCommunicationTimeouts.GetTransactionTimeout();
                     SerialPort.WriteTimeout = selveRaCommunicationTimeouts.GetTransactionTimeout();
                 }
@@ -919,7 +927,7 @@ namespace GarleVia
             CloseSerialPort();
 
             SerialPort = CreateSerialPort();
-            SerialPort.Handshake = ConfigurationRow.HardwareHandshake ? Handshake.RequestToSend : Handshake.None;
+            SerialPort.Handshake = ConfigurationRow.HardwareHandshake ? Handshake.Rts : Handshake.None;
             SerialPort.ReadTimeout = selveRaCommunicationTimeouts.GetTransactionTimeout();
             SerialPort.WriteTimeout = selveRaCommunicationTimeouts.GetTransactionTimeout();
 
@@ -1065,7 +1073,7 @@ namespace GarleVia
                             }
                         }
 
-                        FireMeasureStatus(MeasurementStatus.Finished);
+                        FireMeasureStatus(MeasurementStatus.EndMeasure);
                     }
                     catch
                     {
@@ -1219,7 +1227,7 @@ namespace GarleVia
                 return false;
             }
 
-            FireMeasureStatus(MeasurementStatus.Started);
+            FireMeasureStatus(MeasurementStatus.BeginMeasure);
 
             
             var ret = await MeasurementTransactAsync(ConfigurationRow.NumberOfFlashes, ct).ConfigureAwait(false);
@@ -1231,7 +1239,7 @@ namespace GarleVia
             {
                 Logger.LogError("measurement: no response");
                 spectroMessageBoxHelper.WarningWithCaption(TextRes.MESSAGE_NO_RESPONSE, SpectroLiteralsResx.WARNING);
-                FireMeasureStatus(MeasurementStatus.Finished);
+                FireMeasureStatus(MeasurementStatus.EndMeasure);
                 IsInitialized = false;
                 return false;
             }
@@ -1242,7 +1250,7 @@ namespace GarleVia
             {
                 Logger.LogError("Warn user that last calibration is longer ago than four hours");
                 spectroMessageBoxHelper.WarningWithCaption(TextRes.MESSAGE_WARNING_CALIBRATION_NECESSARY, SpectroLiteralsResx.WARNING);
-                FireMeasureStatus(MeasurementStatus.Finished);
+                FireMeasureStatus(MeasurementStatus.EndMeasure);
                 IsInitialized = false;
                 return false;
             }
@@ -1251,7 +1259,7 @@ namespace GarleVia
             {
                 Logger.LogDebug("ExtractSpectrum: Instrument reported error in measurement. Error Code={0}", ret);
                 spectroMessageBoxHelper.ErrorWithCaption(TextRes.MESSAGE_ERROR_DURING_MEASUREMENT + " (" + ret + ")", SpectroLiteralsResx.ERROR);
-                FireMeasureStatus(MeasurementStatus.Finished);
+                FireMeasureStatus(MeasurementStatus.EndMeasure);
                 IsInitialized = false;
                 return false;
             }
@@ -1302,7 +1310,7 @@ namespace GarleVia
                         SpectroLiteralsResx.ERROR
                     );
 
-                    FireMeasureStatus(MeasurementStatus.Finished);
+                    FireMeasureStatus(MeasurementStatus.EndMeasure);
                     IsInitialized = false;
                     return false;
                 }
@@ -1346,7 +1354,7 @@ namespace GarleVia
                 {
                     Logger.LogDebug("GetTemperatures: Failed to retrieve sample temperature and ambient temperature.");
                     spectroMessageBoxHelper.ErrorWithCaption(TextRes.MESSAGE_ERROR_DURING_MEASUREMENT + " (" + ret + ")", SpectroLiteralsResx.ERROR);
-                    FireMeasureStatus(MeasurementStatus.Finished);
+                    FireMeasureStatus(MeasurementStatus.EndMeasure);
                     IsInitialized = false;
                     return false;
                 }
@@ -1395,7 +1403,7 @@ namespace GarleVia
                 sampleSpectrumRow.UnitTemperature = TemperatureConverter.KelvinToCelsius((double)ambientTemperature);
             }
 
-            FireMeasureStatus(MeasurementStatus.Finished);
+            FireMeasureStatus(MeasurementStatus.EndMeasure);
 
             return true;
         }
@@ -3478,7 +3486,7 @@ namespace GarleVia
                 SerialPort = CreateSerialPort();
                 ConfigurationRow.HardwareHandshake = !ConfigurationRow.HardwareHandshake;
 
-                SerialPort.Handshake = ConfigurationRow.HardwareHandshake ? Handshake.RequestToSend : Handshake.None;
+                SerialPort.Handshake = ConfigurationRow.HardwareHandshake ? Handshake.Rts : Handshake.None;
                 SerialPort.ReadTimeout = selveRaCommunicationTimeouts.GetTransactionTimeout();
                 SerialPort.WriteTimeout = selveRaCommunicationTimeouts.GetTransactionTimeout();
                 SerialPort.Open();

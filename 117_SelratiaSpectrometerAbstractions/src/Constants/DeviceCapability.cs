@@ -39,5 +39,13 @@ public enum DeviceCapability
     /// <summary>
     /// Indicates that the mounted accessory is is using its sensor to measure the ambient temperature.
     /// </summary>
-    MeasureAmbientTemperature = 112
+    MeasureAmbientTemperature = 112,
+    // used by 250_GarleVia
+    CanUploadUserDefinedGroupFolder = 121, CanSetUpdateUserGroupFolderName = 122,
+    SupportsSampleData = 131, CanUploadSamples = 132, SupportsSingleSampleNaming = 133,
+    ProductionStandard = 141,
+    // used by 003_KonicaMinoltaCm36xxBase
+    Local = 151, ExternalTrigger = 152, Browsing = 153, Matching = 154, PrecisionPathMatching = 155,
+    // used by 112_Selvera45G
+    DeviceInformation = 161, LastSample = 162, SpectrumData = 163
 }

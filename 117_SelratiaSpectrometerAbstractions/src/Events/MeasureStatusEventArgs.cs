@@ -45,6 +45,11 @@ public class MeasureStatusEventArgs : EventArgs
         /// <summary>
         /// Defines if the measurement has stopped.
         /// </summary>
-        EndMeasure
+        EndMeasure,
+
+        /// <summary>
+        /// The measured data has arrived and the spectrum holds it.
+        /// </summary>
+        DataArrived // used by 003_KonicaMinoltaCm36xxBase
     }
 }

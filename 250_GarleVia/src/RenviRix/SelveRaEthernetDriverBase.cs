@@ -16,6 +16,7 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.Dto;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Interfaces;
 using GarleVia.Service;
+using GarleVia;
 using Microsoft.Extensions.Logging;
 using __TextRes = GarleVia.TextRes;
 
@@ -157,7 +158,7 @@ namespace RenviRix
             var connectCts = new CancellationTokenSource(TimeSpan.FromSeconds(3));
             var connectToken = connectCts.Token;
 
-            await client.ConnectAsync(iPEndPoint, connectToken).ConfigureAwait(false);
+            await client.ConnectAsync(iPEndPoint.Address, iPEndPoint.Port).WaitAsync(connectToken).ConfigureAwait(false);
         }
 
         protected override void CloseSerialPort()
@@ -1171,23 +1172,23 @@ namespace RenviRix
                         // flag maps to included-or-excluded.
                         switch (specular)
                         {
-                            case "I": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.SpecularIncluded; break; }
-                            case "E": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.SpecularExcluded; break; }
-                            case "I/E": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.SpecularIncludedExcluded; break; }
-                            default: { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.SpecularIncludedOrExcluded; break; }
+                            case "I": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.D8Sci; break; }
+                            case "E": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.D8Sce; break; }
+                            case "I/E": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.D8SciSce; break; }
+                            default: { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.D8; break; }
                         }
 
                         break;
                     }
-                case "45/0": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Geometry45by0WithIncidenceAngle20To60; break; }
-                case "0/0": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Geometry0by0; break; }
-                case "d/0": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Regular0; break; }
-                case "Ma3": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.MultiAngel3; break; }
-                case "Ma4": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.MultiAngel4; break; }
-                case "Ma5": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.MultiAngel5; break; }
-                case "Ma6": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.MultiAngel6; break; }
+                case "45/0": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.FortyFiveZero; break; }
+                case "0/0": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.ZeroZero; break; }
+                case "d/0": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.DZero; break; }
+                case "Ma3": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Ma3Circular; break; }
+                case "Ma4": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Ma4Circular; break; }
+                case "Ma5": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Ma5Planar; break; }
+                case "Ma6": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Ma6Planar; break; }
                 case "Transmission": { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Transmission; break; }
-                default: { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Undefined; break; }
+                default: { dto.MeasurementParameters!.SpecularGeometryTypeEnum = SpecularGeometryTypeEnum.Unknown; break; }
             }
         }
 

@@ -7,5 +7,6 @@ public enum SpecifyBandpassCorrectedState
 {
     Unknown,
     NotCorrected,
-    Corrected
+    Corrected,
+    BandpassCorrectedYesUncertainty // used by 250_GarleVia
 }
