@@ -75,5 +75,37 @@ namespace Enterprise.Tests
 
             driver.Dispose();
         }
+
+        /// <summary>
+        /// The configuration control, taken from the driver as the instrument settings take it and
+        /// shown, builds without raising its change handlers and loads the driver's configuration
+        /// row: 36 points, randomness 25 and the serial number.
+        /// </summary>
+        [Fact]
+        public void SimulatorConfigurationControlShowsTheDriversConfiguration()
+        {
+            var services = new ServiceCollection();
+            var collection = services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true)
+                .Add<DomainBindings>().Add<ColorimetryBindings>().Add<ComputationBindings>().Add<C5.C5Bindings>().Add<ServiceLegacyWindowsBindings>();
+            services.AddSingleton<IColibriLogger>(new DummyLogger());
+            services.AddSingleton(typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), _ => null!);
+            var driver = (SimulatorSpectroDriver)Activator.CreateInstance(typeof(SimulatorSpectroDriver), collection.ObjectFactory)!;
+            var config = ((Selratia.Biz.Datasets.SimulationConfigDS)driver.ConfigurationDS).Configuration[0];
+            config.NoOfDatapoints = 36;
+            config.Randomness = 25;
+            config.SerialNumber = "SIM-0042";
+
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var control = driver.ConfigurationControl;
+                form.Controls.Add(control);
+                form.Show();
+
+                Assert.Equal("36 (380 - 730 nm, 10nm)", control.Controls.Find("comboBoxNoDataPoints", true)[0].Text);
+                Assert.Equal("25", control.Controls.Find("spinEditRandomness", true)[0].Text);
+                Assert.Equal("SIM-0042", control.Controls.Find("textEditSerialNumber", true)[0].Text);
+            }
+            driver.Dispose();
+        }
     }
 }

@@ -384,6 +384,7 @@ public class ComboBoxEdit : ButtonEdit
 
     protected virtual void OnSelectedIndexChanged(EventArgs e)
     {
+        if (base.Properties.IsLoading) return;
         if (base.Properties is RepositoryItemComboBox p) p.RaiseSelectedIndexChanged(this, e);
         SelectedIndexChanged?.Invoke(this, e);
         SelectedValueChanged?.Invoke(this, e);

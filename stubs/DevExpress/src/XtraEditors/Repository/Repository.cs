@@ -86,9 +86,12 @@ public class RepositoryItem : Component, ISupportInitialize
 
     public bool ValidateOnEnterKey { get; set; }
 
-    public void BeginInit() => updateCount++;
+    /// <summary>True between BeginInit and the end of EndInit: editors raise no change events then.</summary>
+    public bool IsLoading { get; private set; }
 
-    public void EndInit() => EndUpdate();
+    public void BeginInit() { IsLoading = true; updateCount++; }
+
+    public void EndInit() { EndUpdate(); IsLoading = false; }
 
     public void BeginUpdate() => updateCount++;
 
