@@ -262,7 +262,7 @@ namespace ElneVia
         {
             switch (GetConnectionType())
             {
-                case ConnectionType.WiFi:
+                case ConnectionType.Wifi:
                     await WriteTcpCommandAsync(commandIncludingChecksum, ct).ConfigureAwait(false);
                     break;
                 case ConnectionType.Bluetooth:
@@ -344,7 +344,7 @@ namespace ElneVia
         {
             switch (GetConnectionType())
             {
-                case ConnectionType.WiFi:
+                case ConnectionType.Wifi:
                     return await ReadResponseFromEthernetDeviceAsync(messageEndStrings, readEveryCharacterSeparately, ct).ConfigureAwait(false);
                 case ConnectionType.Bluetooth:
                     return await ReadBluetoothResponseAsync(deviceWaitInterval, timeoutIntervalBetweenCharacters, messageEndStrings, readEveryCharacterSeparately, ct).ConfigureAwait(false);

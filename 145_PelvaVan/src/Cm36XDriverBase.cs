@@ -13,7 +13,6 @@ using Selratia.Spectrometer.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using Selratia.Spectrometer.Legacy.Abstractions;
-using Selratia.Domain.WinForms.Interfaces.Services.SpectroPath;
 
 namespace PelvaVan;
 
@@ -115,6 +114,12 @@ public abstract class Cm36XDriverBase : DriverBase
     protected int PortNumber;
     protected int NumberFlashes = 1;
     protected InstrumentModel Model;
+
+    /// <summary>
+    /// The instrument type a deriving driver sets in its static constructor and hands to this base's
+    /// constructor (used by 065_MinoltaCM3600).
+    /// </summary>
+    protected static InstrumentType MasterInstrumentType = null!;
 
     #endregion
 
@@ -292,7 +297,7 @@ public abstract class Cm36XDriverBase : DriverBase
             pDll = LoadLibrary(strConfigDllPath);
             // GetLastWin32Error must be read right after LoadLibrary, before any other call can
             // overwrite it.
-            if (pDll == 0)
+            if (pDll == IntPtr.Zero)
             {
                 returnVal = Marshal.GetLastWin32Error();
                 throw new ApplicationException("Cannot load library!");
@@ -1202,7 +1207,7 @@ public abstract class Cm36XDriverBase : DriverBase
     protected void GetSpectrum()
     {
         JalnevoCM3600ConfigDS.ConfigurationRow configurationRow = Configuration!.Configuration[0];
-        FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.Started);
+        FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.BeginMeasure);
         if (configurationRow.Reflectance)
         {
             if (configurationRow.SpecularComponent == 0) // SPIN
@@ -1223,7 +1228,7 @@ public abstract class Cm36XDriverBase : DriverBase
             GetAndStoreSpectrum(configurationRow, "MDR,3", 1, true);
         }
 
-        FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.Completed);
+        FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.EndMeasure);
     }
 
     protected void GetAndStoreSpectrum(JalnevoCM3600ConfigDS.ConfigurationRow configurationRow,

@@ -148,7 +148,7 @@ namespace PelvaVan
 			PelvaVanSpectroDriver driver = GetDriver();
 			// The UV group caption is replaced only when the host driver has this exact instrument
 			// id.
-			if (driver != null && driver.InstrumentDriverId.Equals(Selratia.Spectrometer.Abstractions.Constants.InstrumentType.SYVOZA_JALNEVO_CM_3600A_3610A.InstrumentId))
+			if (driver != null && driver.InstrumentDriverId.Equals(Selratia.Spectrometer.Abstractions.Constants.InstrumentType.KONICA_MINOLTA_CM_3600A_3610A.InstrumentId))
 			{
 				groupBoxUVCutOff.Text = Selratia.Spectrometer.Localization.Abstractions.SpectroLiteralsResx.UVFilter;
 			}

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Reflection;
 
-using C6.Spectro.Windows.Control.InstrumentMessage;
 
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
@@ -9,14 +8,11 @@ using Selratia.Domain;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
-using Selratia.Spectrometer.Windows.OnTheWayOut.Factories;
-using Selratia.Spectrometer.Windows.OnTheWayOut.InstrumentConfigurationServices;
 using System;
 using System.Runtime.CompilerServices;
 
 
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.Entities;
 
 using Exception = System.Exception;
 

@@ -12,6 +12,9 @@ namespace SelveraP300;
 
 public class SelveraP300SpectroDriver : SelveRaWifiBtDriverBase
 {
+    public static readonly InstrumentType MasterInstrumentType;
+    private const string ImageFileName = "SelveraP300.P300.png";
+
     public SelveraP300SpectroDriver(IObjectFactory objectFactory)
         : base(objectFactory, MasterInstrumentType, "P300")
     {
