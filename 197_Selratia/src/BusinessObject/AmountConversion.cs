@@ -9,18 +9,9 @@ namespace Selratia.BusinessObject
     public static class AmountConversion
     {
         /// <summary>
-        /// Outside the ink industry the amount type is Formulation; for inks it follows the colorant
-        /// set's default ink display type (its default when none is stored), as ColorantSet.GetAmountType does.
+        /// The row's own GetAmountType (116), which calls resolve to first; kept for the using static
+        /// import of this class.
         /// </summary>
-        public static AmountType GetAmountType(this ColorantSetDS.ColorantSetRow colorantSet)
-        {
-            if (!colorantSet.GetIndustryOrDefault().IsInkIndustry)
-            {
-                return AmountType.Formulation;
-            }
-
-            var inkDisplayType = InkDisplayTypeSafe.FromIntOrDefault(colorantSet.IsDefaultInkDisplayTypeNull() ? (int?)null : colorantSet.DefaultInkDisplayType);
-            return AmountType.GetAmountTypeFromInkDisplayType(inkDisplayType.EnumType);
-        }
+        public static AmountType GetAmountType(this ColorantSetDS.ColorantSetRow colorantSet) => colorantSet.GetAmountType();
     }
 }

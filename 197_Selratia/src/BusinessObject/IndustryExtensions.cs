@@ -8,11 +8,9 @@ namespace Selratia.Domain.Constants
     public static class Industry
     {
         /// <summary>
-        /// The colorant set's industry; an unknown Oid gives IndustryTypeSafe's Unknown, as ColorantSet.GetIndustryOrDefault does.
+        /// The row's own GetIndustryOrDefault (116), which calls resolve to first; kept for the using
+        /// static import of this class.
         /// </summary>
-        public static IndustryTypeSafe GetIndustryOrDefault(this ColorantSetDS.ColorantSetRow colorantSet)
-        {
-            return IndustryTypeSafe.FromGuid(colorantSet.IsIndustry_OIDNull() ? (System.Guid?)null : colorantSet.Industry_OID);
-        }
+        public static IndustryTypeSafe GetIndustryOrDefault(this ColorantSetDS.ColorantSetRow colorantSet) => colorantSet.GetIndustryOrDefault();
     }
 }
