@@ -400,7 +400,7 @@ public class ZaltaZoSpectroDriver : DriverBase, ISpectroDriver, IDisposable, IHa
         // In transmission mode the aperture is fixed at "25", the filter position at 0 and the
         // specular setting at "NA", whatever the configuration holds.
         this.SpectrumConditionsBo.SpectrumConditions.AddSpectrumConditionsRow(
-                SequentialGuids.SequentialGuidCreator.NewGuid(),
+                Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                 /*Mode*/this.configurationDs.Configuration[0].Reflectance ? "Reflectance" : "Transmission",
                 /*GeometryType*/this.configurationDs.Configuration[0].Reflectance ? GeometryType.GEOMETRY_D8.Code : GeometryType.GEOMETRY_TRANSMISSION.Code,
                 /*Specular*/this.configurationDs.Configuration[0].Reflectance ? (this.configurationDs.Configuration[0].SPIN ? "SPIN" : "SPEX") : "NA",

@@ -2,7 +2,6 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Services;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
-using ElveTro.Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

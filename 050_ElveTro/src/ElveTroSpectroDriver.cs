@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 
-using C6.Spectro.Emeas.Windows;
 
 using Selratia.Biz.Datasets;
 using Selratia.Framework;

@@ -11,6 +11,9 @@ namespace GalsaTia
         ScanInProgress = 2,
         ScanComplete = 3,
         PaperInProgress = 4,
-        PaperComplete = 5
+        PaperComplete = 5,
+        // used by 246_AlraLioEXact: scan states of the older scan API whose native codes are not in the tree
+        MSC_SCAN_PAUSED = 6,
+        MSC_SCAN_UNDEFINED = 7
     }
 }

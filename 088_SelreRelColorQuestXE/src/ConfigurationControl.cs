@@ -13,7 +13,6 @@ using Selratia.Framework;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.Utils;
-using C6.Spectro.Windows;
 
 namespace SelreRelColorQuestXE
 {

@@ -344,23 +344,23 @@ namespace SelreRelColorQuestXE
 			string apertureCode = configurationRow.Aperture == "LAV" ? "25" : "9.5";
 			SpectrumConditionsBo.Clear();
 			((SpectrumConditionsDS)SpectrumConditionsBo).SpectrumConditions.AddSpectrumConditionsRow(
-				SpectrumId: SequentialGuidCreator.NewGuid(),
-				Mode: configurationRow.Reflectance ? "Reflectance" : "Transmission",
-				Geometry: configurationRow.Reflectance ? configurationRow.Geometry : GeometryType.GEOMETRY_TRANSMISSION.Code,
-				Specular: configurationRow.Reflectance ? (configurationRow.SPIN ? "SPIN" : "SPEX") : "NA",
-				CutOff: 400,
-				WLIntervals: 10,
-				DataPointCount: 31,
-				WLUnits: "nm",
-				DataUnits: "absolute",
-				DataSubType: (string)SpectrumOriginType.Measured,
-				Supplier: SupplierName,
-				DeviceType: configurationRow.Instrument,
-				SerialNumber: configurationRow.InstrumentSerialNo,
-				Illuminant: "",
-				Aperture: configurationRow.Reflectance ? apertureCode : "25",
-				UV_D65_Factor: 0,
-				UV_StdA_Factor: 2);
+				SequentialGuidCreator.NewGuid(),
+				configurationRow.Reflectance ? "Reflectance" : "Transmission",
+				configurationRow.Reflectance ? configurationRow.Geometry : GeometryType.GEOMETRY_TRANSMISSION.Code,
+				configurationRow.Reflectance ? (configurationRow.SPIN ? "SPIN" : "SPEX") : "NA",
+				400,
+				10,
+				31,
+				"nm",
+				"absolute",
+				(string)SpectrumOriginType.Measured,
+				SupplierName,
+				configurationRow.Instrument,
+				configurationRow.InstrumentSerialNo,
+				"",
+				configurationRow.Reflectance ? apertureCode : "25",
+				0,
+				2);
 		}
 
 		private void InitInstrument()

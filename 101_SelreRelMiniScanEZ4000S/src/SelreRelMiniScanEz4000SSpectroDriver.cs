@@ -1,10 +1,7 @@
 using System.Data;
 using Selratia.Framework;
 using Selratia.Framework.Usb;
-using Selratia.Spectrometer.Abstractions.ColorData;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.Dto;
-using Selratia.Spectrometer.Abstractions.Enums;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using SelreRelMsezCfezBase;
 using TelbeTro;

@@ -92,6 +92,12 @@ namespace Selratia.Biz.Datasets {
             public bool HasOpticalContact() =>
                 this.GetIndustryOrDefault().IsOpticalContactEditable()
                 && (!this.IsOpticalContactNull() ? this.OpticalContact : this.GetSubIndustryOrDefault().HasOpticalContact);
+
+            // used by 134_Selratia
+            public bool IsInkIndustry() => this.GetIndustryOrDefault().IsInkIndustry;
+
+            // used by 134_Selratia
+            public bool IsOpticalContactEditable() => this.GetIndustryOrDefault().IsOpticalContactEditable();
         }
     }
 }

@@ -31,6 +31,21 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
                 return row;
             }
+
+            // used by 249_KonicaMinoltaCm26xxBase: a measurement's gloss and brilliance index, each
+            // when known; a null value stays null.
+            public Sample_Spectrum_ExtRow AddSample_Spectrum_ExtRow(Sample_SpectrumRow parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext, double? Gloss, double? BrillianceIndex) {
+                Sample_Spectrum_ExtRow row = ((Sample_Spectrum_ExtRow)(this.NewRow()));
+                row.Sample_SpectrumRow = parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext;
+                if (Gloss.HasValue) {
+                    row.Gloss = Gloss.Value;
+                }
+                if (BrillianceIndex.HasValue) {
+                    row.BrillianceIndex = BrillianceIndex.Value;
+                }
+                this.Rows.Add(row);
+                return row;
+            }
         }
     }
 }

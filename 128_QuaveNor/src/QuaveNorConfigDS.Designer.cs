@@ -25,6 +25,10 @@ namespace QuaveNor {
 
         private ConfigurationDataTable tableConfiguration;
 
+        private CalibrationDataDataTable tableCalibrationData;
+
+        private TargetUploadDataTable tableTargetUpload;
+
         public QuaveNorConfigDS() {
             this.BeginInit();
             this.InitClass();
@@ -49,6 +53,12 @@ namespace QuaveNor {
                 ds.ReadXmlSchema(new System.Xml.XmlTextReader(new System.IO.StringReader(strSchema)));
                 if ((ds.Tables["Configuration"] != null)) {
                     this.Tables.Add(new ConfigurationDataTable(ds.Tables["Configuration"]));
+                }
+                if ((ds.Tables["CalibrationData"] != null)) {
+                    this.Tables.Add(new CalibrationDataDataTable(ds.Tables["CalibrationData"]));
+                }
+                if ((ds.Tables["TargetUpload"] != null)) {
+                    this.Tables.Add(new TargetUploadDataTable(ds.Tables["TargetUpload"]));
                 }
                 this.DataSetName = ds.DataSetName;
                 this.Prefix = ds.Prefix;
@@ -75,6 +85,22 @@ namespace QuaveNor {
         public ConfigurationDataTable Configuration {
             get {
                 return this.tableConfiguration;
+            }
+        }
+
+        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.DesignerSerializationVisibilityAttribute(System.ComponentModel.DesignerSerializationVisibility.Content)]
+        public CalibrationDataDataTable CalibrationData {
+            get {
+                return this.tableCalibrationData;
+            }
+        }
+
+        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.DesignerSerializationVisibilityAttribute(System.ComponentModel.DesignerSerializationVisibility.Content)]
+        public TargetUploadDataTable TargetUpload {
+            get {
+                return this.tableTargetUpload;
             }
         }
 
@@ -115,6 +141,12 @@ namespace QuaveNor {
             if ((ds.Tables["Configuration"] != null)) {
                 this.Tables.Add(new ConfigurationDataTable(ds.Tables["Configuration"]));
             }
+            if ((ds.Tables["CalibrationData"] != null)) {
+                this.Tables.Add(new CalibrationDataDataTable(ds.Tables["CalibrationData"]));
+            }
+            if ((ds.Tables["TargetUpload"] != null)) {
+                this.Tables.Add(new TargetUploadDataTable(ds.Tables["TargetUpload"]));
+            }
             this.DataSetName = ds.DataSetName;
             this.Prefix = ds.Prefix;
             this.Namespace = ds.Namespace;
@@ -139,6 +171,18 @@ namespace QuaveNor {
                     this.tableConfiguration.InitVars();
                 }
             }
+            this.tableCalibrationData = ((CalibrationDataDataTable)(this.Tables["CalibrationData"]));
+            if ((initTable == true)) {
+                if ((this.tableCalibrationData != null)) {
+                    this.tableCalibrationData.InitVars();
+                }
+            }
+            this.tableTargetUpload = ((TargetUploadDataTable)(this.Tables["TargetUpload"]));
+            if ((initTable == true)) {
+                if ((this.tableTargetUpload != null)) {
+                    this.tableTargetUpload.InitVars();
+                }
+            }
         }
 
         private void InitClass() {
@@ -150,9 +194,21 @@ namespace QuaveNor {
             this.EnforceConstraints = true;
             this.tableConfiguration = new ConfigurationDataTable();
             this.Tables.Add(this.tableConfiguration);
+            this.tableCalibrationData = new CalibrationDataDataTable();
+            this.Tables.Add(this.tableCalibrationData);
+            this.tableTargetUpload = new TargetUploadDataTable();
+            this.Tables.Add(this.tableTargetUpload);
         }
 
         private bool ShouldSerializeConfiguration() {
+            return false;
+        }
+
+        private bool ShouldSerializeCalibrationData() {
+            return false;
+        }
+
+        private bool ShouldSerializeTargetUpload() {
             return false;
         }
 
@@ -163,6 +219,10 @@ namespace QuaveNor {
         }
 
         public delegate void ConfigurationRowChangeEventHandler(object sender, ConfigurationRowChangeEvent e);
+
+        public delegate void CalibrationDataRowChangeEventHandler(object sender, CalibrationDataRowChangeEvent e);
+
+        public delegate void TargetUploadRowChangeEventHandler(object sender, TargetUploadRowChangeEvent e);
 
         [System.Serializable()]
         [System.Diagnostics.DebuggerStepThrough()]
@@ -718,6 +778,569 @@ namespace QuaveNor {
             }
 
             public ConfigurationRow Row {
+                get {
+                    return this.eventRow;
+                }
+            }
+
+            public System.Data.DataRowAction Action {
+                get {
+                    return this.eventAction;
+                }
+            }
+        }
+
+        [System.Serializable()]
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class CalibrationDataDataTable : System.Data.TypedTableBase<CalibrationDataRow> {
+
+            private System.Data.DataColumn columnMeasurementType;
+
+            private System.Data.DataColumn columnSpecularType;
+
+            private System.Data.DataColumn columnMeasurementArea;
+
+            private System.Data.DataColumn columnLastCalibrationDate;
+
+            private System.Data.DataColumn columnMeasuredValues;
+
+            public CalibrationDataDataTable() {
+                this.TableName = "CalibrationData";
+                this.InitClass();
+            }
+
+            protected CalibrationDataDataTable(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : 
+                    base(info, context) {
+                this.InitVars();
+            }
+
+            internal CalibrationDataDataTable(System.Data.DataTable table) {
+                this.TableName = table.TableName;
+                if ((table.CaseSensitive != table.DataSet.CaseSensitive)) {
+                    this.CaseSensitive = table.CaseSensitive;
+                }
+                if ((table.Locale.ToString() != table.DataSet.Locale.ToString())) {
+                    this.Locale = table.Locale;
+                }
+                if ((table.Namespace != table.DataSet.Namespace)) {
+                    this.Namespace = table.Namespace;
+                }
+                this.Prefix = table.Prefix;
+                this.MinimumCapacity = table.MinimumCapacity;
+                this.DisplayExpression = table.DisplayExpression;
+            }
+
+            [System.ComponentModel.Browsable(false)]
+            public int Count {
+                get {
+                    return this.Rows.Count;
+                }
+            }
+
+            public System.Data.DataColumn MeasurementTypeColumn {
+                get {
+                    return this.columnMeasurementType;
+                }
+            }
+
+            public System.Data.DataColumn SpecularTypeColumn {
+                get {
+                    return this.columnSpecularType;
+                }
+            }
+
+            public System.Data.DataColumn MeasurementAreaColumn {
+                get {
+                    return this.columnMeasurementArea;
+                }
+            }
+
+            public System.Data.DataColumn LastCalibrationDateColumn {
+                get {
+                    return this.columnLastCalibrationDate;
+                }
+            }
+
+            public System.Data.DataColumn MeasuredValuesColumn {
+                get {
+                    return this.columnMeasuredValues;
+                }
+            }
+
+            public CalibrationDataRow this[int index] {
+                get {
+                    return ((CalibrationDataRow)(this.Rows[index]));
+                }
+            }
+
+            public event CalibrationDataRowChangeEventHandler CalibrationDataRowChanged;
+
+            public event CalibrationDataRowChangeEventHandler CalibrationDataRowChanging;
+
+            public event CalibrationDataRowChangeEventHandler CalibrationDataRowDeleted;
+
+            public event CalibrationDataRowChangeEventHandler CalibrationDataRowDeleting;
+
+            public void AddCalibrationDataRow(CalibrationDataRow row) {
+                this.Rows.Add(row);
+            }
+
+            public CalibrationDataRow AddCalibrationDataRow(string MeasurementType, string SpecularType, string MeasurementArea, System.DateTime LastCalibrationDate, string MeasuredValues) {
+                CalibrationDataRow rowCalibrationDataRow = ((CalibrationDataRow)(this.NewRow()));
+                rowCalibrationDataRow.ItemArray = new object[] {
+                        MeasurementType,
+                        SpecularType,
+                        MeasurementArea,
+                        LastCalibrationDate,
+                        MeasuredValues};
+                this.Rows.Add(rowCalibrationDataRow);
+                return rowCalibrationDataRow;
+            }
+
+            public CalibrationDataRow FindByMeasurementTypeMeasurementAreaSpecularType(string MeasurementType, string MeasurementArea, string SpecularType) {
+                return ((CalibrationDataRow)(this.Rows.Find(new object[] {
+                            MeasurementType,
+                            MeasurementArea,
+                            SpecularType})));
+            }
+            public override System.Data.DataTable Clone() {
+                CalibrationDataDataTable cln = ((CalibrationDataDataTable)(base.Clone()));
+                cln.InitVars();
+                return cln;
+            }
+
+            protected override System.Data.DataTable CreateInstance() {
+                return new CalibrationDataDataTable();
+            }
+
+            internal void InitVars() {
+                this.columnMeasurementType = this.Columns["MeasurementType"];
+                this.columnSpecularType = this.Columns["SpecularType"];
+                this.columnMeasurementArea = this.Columns["MeasurementArea"];
+                this.columnLastCalibrationDate = this.Columns["LastCalibrationDate"];
+                this.columnMeasuredValues = this.Columns["MeasuredValues"];
+            }
+
+            private void InitClass() {
+                this.columnMeasurementType = new System.Data.DataColumn("MeasurementType", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnMeasurementType);
+                this.columnSpecularType = new System.Data.DataColumn("SpecularType", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSpecularType);
+                this.columnMeasurementArea = new System.Data.DataColumn("MeasurementArea", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnMeasurementArea);
+                this.columnLastCalibrationDate = new System.Data.DataColumn("LastCalibrationDate", typeof(System.DateTime), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnLastCalibrationDate);
+                this.columnMeasuredValues = new System.Data.DataColumn("MeasuredValues", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnMeasuredValues);
+                this.Constraints.Add(new System.Data.UniqueConstraint("QuaveNorConfigDSKey1", new System.Data.DataColumn[] {
+                                this.columnMeasurementType,
+                                this.columnMeasurementArea,
+                                this.columnSpecularType}, true));
+                this.columnMeasurementType.AllowDBNull = false;
+                this.columnSpecularType.AllowDBNull = false;
+                this.columnMeasurementArea.AllowDBNull = false;
+            }
+
+            public CalibrationDataRow NewCalibrationDataRow() {
+                return ((CalibrationDataRow)(this.NewRow()));
+            }
+
+            protected override System.Data.DataRow NewRowFromBuilder(System.Data.DataRowBuilder builder) {
+                return new CalibrationDataRow(builder);
+            }
+
+            protected override System.Type GetRowType() {
+                return typeof(CalibrationDataRow);
+            }
+
+            protected override void OnRowChanged(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowChanged(e);
+                if ((this.CalibrationDataRowChanged != null)) {
+                    this.CalibrationDataRowChanged(this, new CalibrationDataRowChangeEvent(((CalibrationDataRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowChanging(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowChanging(e);
+                if ((this.CalibrationDataRowChanging != null)) {
+                    this.CalibrationDataRowChanging(this, new CalibrationDataRowChangeEvent(((CalibrationDataRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowDeleted(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowDeleted(e);
+                if ((this.CalibrationDataRowDeleted != null)) {
+                    this.CalibrationDataRowDeleted(this, new CalibrationDataRowChangeEvent(((CalibrationDataRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowDeleting(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowDeleting(e);
+                if ((this.CalibrationDataRowDeleting != null)) {
+                    this.CalibrationDataRowDeleting(this, new CalibrationDataRowChangeEvent(((CalibrationDataRow)(e.Row)), e.Action));
+                }
+            }
+
+            public void RemoveCalibrationDataRow(CalibrationDataRow row) {
+                this.Rows.Remove(row);
+            }
+        }
+
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class CalibrationDataRow : System.Data.DataRow {
+
+            private CalibrationDataDataTable tableCalibrationData;
+
+            internal CalibrationDataRow(System.Data.DataRowBuilder rb) : 
+                    base(rb) {
+                this.tableCalibrationData = ((CalibrationDataDataTable)(this.Table));
+            }
+
+            public string MeasurementType {
+                get {
+                    return ((string)(this[this.tableCalibrationData.MeasurementTypeColumn]));
+                }
+                set {
+                    this[this.tableCalibrationData.MeasurementTypeColumn] = value;
+                }
+            }
+
+            public string SpecularType {
+                get {
+                    return ((string)(this[this.tableCalibrationData.SpecularTypeColumn]));
+                }
+                set {
+                    this[this.tableCalibrationData.SpecularTypeColumn] = value;
+                }
+            }
+
+            public string MeasurementArea {
+                get {
+                    return ((string)(this[this.tableCalibrationData.MeasurementAreaColumn]));
+                }
+                set {
+                    this[this.tableCalibrationData.MeasurementAreaColumn] = value;
+                }
+            }
+
+            public System.DateTime LastCalibrationDate {
+                get {
+                    try {
+                        return ((System.DateTime)(this[this.tableCalibrationData.LastCalibrationDateColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCalibrationData.LastCalibrationDateColumn] = value;
+                }
+            }
+
+            public string MeasuredValues {
+                get {
+                    try {
+                        return ((string)(this[this.tableCalibrationData.MeasuredValuesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCalibrationData.MeasuredValuesColumn] = value;
+                }
+            }
+
+            public bool IsLastCalibrationDateNull() {
+                return this.IsNull(this.tableCalibrationData.LastCalibrationDateColumn);
+            }
+
+            public void SetLastCalibrationDateNull() {
+                this[this.tableCalibrationData.LastCalibrationDateColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsMeasuredValuesNull() {
+                return this.IsNull(this.tableCalibrationData.MeasuredValuesColumn);
+            }
+
+            public void SetMeasuredValuesNull() {
+                this[this.tableCalibrationData.MeasuredValuesColumn] = System.Convert.DBNull;
+            }
+        }
+
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class CalibrationDataRowChangeEvent : System.EventArgs {
+
+            private CalibrationDataRow eventRow;
+
+            private System.Data.DataRowAction eventAction;
+
+            public CalibrationDataRowChangeEvent(CalibrationDataRow row, System.Data.DataRowAction action) {
+                this.eventRow = row;
+                this.eventAction = action;
+            }
+
+            public CalibrationDataRow Row {
+                get {
+                    return this.eventRow;
+                }
+            }
+
+            public System.Data.DataRowAction Action {
+                get {
+                    return this.eventAction;
+                }
+            }
+        }
+
+        [System.Serializable()]
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class TargetUploadDataTable : System.Data.TypedTableBase<TargetUploadRow> {
+
+            private System.Data.DataColumn columnSample_OID;
+
+            private System.Data.DataColumn columnName;
+
+            private System.Data.DataColumn columnPosition;
+
+            public TargetUploadDataTable() {
+                this.TableName = "TargetUpload";
+                this.InitClass();
+            }
+
+            protected TargetUploadDataTable(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : 
+                    base(info, context) {
+                this.InitVars();
+            }
+
+            internal TargetUploadDataTable(System.Data.DataTable table) {
+                this.TableName = table.TableName;
+                if ((table.CaseSensitive != table.DataSet.CaseSensitive)) {
+                    this.CaseSensitive = table.CaseSensitive;
+                }
+                if ((table.Locale.ToString() != table.DataSet.Locale.ToString())) {
+                    this.Locale = table.Locale;
+                }
+                if ((table.Namespace != table.DataSet.Namespace)) {
+                    this.Namespace = table.Namespace;
+                }
+                this.Prefix = table.Prefix;
+                this.MinimumCapacity = table.MinimumCapacity;
+                this.DisplayExpression = table.DisplayExpression;
+            }
+
+            [System.ComponentModel.Browsable(false)]
+            public int Count {
+                get {
+                    return this.Rows.Count;
+                }
+            }
+
+            public System.Data.DataColumn Sample_OIDColumn {
+                get {
+                    return this.columnSample_OID;
+                }
+            }
+
+            public System.Data.DataColumn NameColumn {
+                get {
+                    return this.columnName;
+                }
+            }
+
+            public System.Data.DataColumn PositionColumn {
+                get {
+                    return this.columnPosition;
+                }
+            }
+
+            public TargetUploadRow this[int index] {
+                get {
+                    return ((TargetUploadRow)(this.Rows[index]));
+                }
+            }
+
+            public event TargetUploadRowChangeEventHandler TargetUploadRowChanged;
+
+            public event TargetUploadRowChangeEventHandler TargetUploadRowChanging;
+
+            public event TargetUploadRowChangeEventHandler TargetUploadRowDeleted;
+
+            public event TargetUploadRowChangeEventHandler TargetUploadRowDeleting;
+
+            public void AddTargetUploadRow(TargetUploadRow row) {
+                this.Rows.Add(row);
+            }
+
+            public TargetUploadRow AddTargetUploadRow(System.Guid Sample_OID, string Name, int Position) {
+                TargetUploadRow rowTargetUploadRow = ((TargetUploadRow)(this.NewRow()));
+                rowTargetUploadRow.ItemArray = new object[] {
+                        Sample_OID,
+                        Name,
+                        Position};
+                this.Rows.Add(rowTargetUploadRow);
+                return rowTargetUploadRow;
+            }
+            public override System.Data.DataTable Clone() {
+                TargetUploadDataTable cln = ((TargetUploadDataTable)(base.Clone()));
+                cln.InitVars();
+                return cln;
+            }
+
+            protected override System.Data.DataTable CreateInstance() {
+                return new TargetUploadDataTable();
+            }
+
+            internal void InitVars() {
+                this.columnSample_OID = this.Columns["Sample_OID"];
+                this.columnName = this.Columns["Name"];
+                this.columnPosition = this.Columns["Position"];
+            }
+
+            private void InitClass() {
+                this.columnSample_OID = new System.Data.DataColumn("Sample_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSample_OID);
+                this.columnName = new System.Data.DataColumn("Name", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnName);
+                this.columnPosition = new System.Data.DataColumn("Position", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnPosition);
+            }
+
+            public TargetUploadRow NewTargetUploadRow() {
+                return ((TargetUploadRow)(this.NewRow()));
+            }
+
+            protected override System.Data.DataRow NewRowFromBuilder(System.Data.DataRowBuilder builder) {
+                return new TargetUploadRow(builder);
+            }
+
+            protected override System.Type GetRowType() {
+                return typeof(TargetUploadRow);
+            }
+
+            protected override void OnRowChanged(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowChanged(e);
+                if ((this.TargetUploadRowChanged != null)) {
+                    this.TargetUploadRowChanged(this, new TargetUploadRowChangeEvent(((TargetUploadRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowChanging(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowChanging(e);
+                if ((this.TargetUploadRowChanging != null)) {
+                    this.TargetUploadRowChanging(this, new TargetUploadRowChangeEvent(((TargetUploadRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowDeleted(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowDeleted(e);
+                if ((this.TargetUploadRowDeleted != null)) {
+                    this.TargetUploadRowDeleted(this, new TargetUploadRowChangeEvent(((TargetUploadRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowDeleting(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowDeleting(e);
+                if ((this.TargetUploadRowDeleting != null)) {
+                    this.TargetUploadRowDeleting(this, new TargetUploadRowChangeEvent(((TargetUploadRow)(e.Row)), e.Action));
+                }
+            }
+
+            public void RemoveTargetUploadRow(TargetUploadRow row) {
+                this.Rows.Remove(row);
+            }
+        }
+
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class TargetUploadRow : System.Data.DataRow {
+
+            private TargetUploadDataTable tableTargetUpload;
+
+            internal TargetUploadRow(System.Data.DataRowBuilder rb) : 
+                    base(rb) {
+                this.tableTargetUpload = ((TargetUploadDataTable)(this.Table));
+            }
+
+            public System.Guid Sample_OID {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableTargetUpload.Sample_OIDColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTargetUpload.Sample_OIDColumn] = value;
+                }
+            }
+
+            public string Name {
+                get {
+                    try {
+                        return ((string)(this[this.tableTargetUpload.NameColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTargetUpload.NameColumn] = value;
+                }
+            }
+
+            public int Position {
+                get {
+                    try {
+                        return ((int)(this[this.tableTargetUpload.PositionColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTargetUpload.PositionColumn] = value;
+                }
+            }
+
+            public bool IsSample_OIDNull() {
+                return this.IsNull(this.tableTargetUpload.Sample_OIDColumn);
+            }
+
+            public void SetSample_OIDNull() {
+                this[this.tableTargetUpload.Sample_OIDColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsNameNull() {
+                return this.IsNull(this.tableTargetUpload.NameColumn);
+            }
+
+            public void SetNameNull() {
+                this[this.tableTargetUpload.NameColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsPositionNull() {
+                return this.IsNull(this.tableTargetUpload.PositionColumn);
+            }
+
+            public void SetPositionNull() {
+                this[this.tableTargetUpload.PositionColumn] = System.Convert.DBNull;
+            }
+        }
+
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class TargetUploadRowChangeEvent : System.EventArgs {
+
+            private TargetUploadRow eventRow;
+
+            private System.Data.DataRowAction eventAction;
+
+            public TargetUploadRowChangeEvent(TargetUploadRow row, System.Data.DataRowAction action) {
+                this.eventRow = row;
+                this.eventAction = action;
+            }
+
+            public TargetUploadRow Row {
                 get {
                     return this.eventRow;
                 }

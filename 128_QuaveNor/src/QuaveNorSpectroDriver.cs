@@ -28,8 +28,8 @@ using Selratia.Spectrometer.Legacy.Model;
 using Selratia.Spectrometer.Localization.Abstractions;
 using Selratia.Spectrometer.Private.Services;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
-using Selratia.Spectrometer.Windows.OnTheWayOut.Constants;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 
 namespace QuaveNor
 {

@@ -1,6 +1,3 @@
-using C6.Spectro.Emeas.Windows;
-using C6.Spectro.Emeas.Windows.Param;
-using C6.Spectro.Windows;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Framework.DependencyInjection;
@@ -13,12 +10,12 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
-using static Selratia.Spectrometer.Legacy.Constants.LegacySpectroMeterCommands;
 
 namespace CYLARIA;
 
 public class  SelveraSf600SpectroDriver(IObjectFactory objectFactory) : GarleVia.GarleVia(objectFactory, MasterInstrumentType), ISpectroDriver, IHasSpectroDriverConfiguration
 {
+    public static readonly InstrumentType MasterInstrumentType;
 
     public Image? InstrumentImage
     {

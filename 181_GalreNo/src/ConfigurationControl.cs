@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using Selratia.BusinessObject;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut;
+using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Services;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
@@ -158,7 +159,7 @@ namespace GalreNo
 			// An empty sample with both capabilities is what asks the driver to clear the
 			// standards held on the device. The call blocks the UI thread, so the wait cursor
 			// stays until it returns.
-			driver.UploadSamples(new SampleBO(), Constants.DeviceCapability.Reflection | Constants.DeviceCapability.Transmission, true, tokenSource.Token);
+			driver.UploadSamples(new SampleBO(), DeviceCapability.MeasureReflectance | DeviceCapability.MeasureTransmission, true, tokenSource.Token);
 
 			// Restore cursor
 			frm.Cursor = cursorOld;

@@ -34,6 +34,7 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 using Selratia.Spectrometer.Legacy.Model;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using static Selratia.Spectrometer.Abstractions.Constants.InstrumentType;
 using static Selratia.Spectrometer.Abstractions.Constants.GeometryType;
 using static Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants.DeviceCapability;
@@ -1188,7 +1189,7 @@ namespace GalreNo
             var i = 2;
             // Each curve is resampled to 400 to 1000 nm in 10 nm steps and scaled by 10000 for
             // upload. TDS indices start at 2 because 1 is the header.
-            foreach (var sl in spectrumMeasToUpload.OverWhiteSpectrum.SpectrumEnum)
+            foreach (var sl in spectrumMeasToUpload.OverWhiteSpectrum.Spectrum)
             {
                 var conv = SpectrumHelper.ConvertSpectrumFormat(Convert.ToInt32(sl?.SpectrumConditions.SpectrumConditionsRow.FirstValue), 10,
                     Convert.ToInt32(sl?.SpectrumConditions.SpectrumConditionsRow.ValuesCount), sl?.YData, SpectrumFormat.R4001031);

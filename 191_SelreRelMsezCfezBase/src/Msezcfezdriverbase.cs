@@ -12,8 +12,6 @@ using Selratia.Domain.Constants;
 using Selratia.Biz.Datasets;
 using Selratia.Framework;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Designers;
-using Selratia.Framework.Localization;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Framework.Synchronization;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -32,7 +30,6 @@ using Selratia.Spectrometer.Legacy.Model;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Computation.SpectrumCalc;
 using System.Linq;
-using Selratia.Framework.Converters;
 using Selratia.Framework.Extensions;
 
 using Selratia.Biz.Interfaces;
@@ -839,7 +836,7 @@ namespace SelreRelMsezCfezBase
                 // index 0.
                 for (var i = 0; i < numberOfMeasurements; i++)
                 {
-                    if (!Device.GetSampleData(i, ref measurement))
+                    if (!Device.GetSampleData(i, out measurement))
                     {
                         continue;
                     }

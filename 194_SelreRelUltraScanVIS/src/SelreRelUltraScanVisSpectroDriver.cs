@@ -12,7 +12,6 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Exceptions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
-using Selratia.Spectrometer.Legacy.Utils;
 using Selratia.Spectrometer.Private.Services;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;

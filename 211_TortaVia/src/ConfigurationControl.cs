@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using TrackBar = System.Windows.Forms.TrackBar;
-using TortaVia.Properties;
 using System.Diagnostics.CodeAnalysis;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Services;

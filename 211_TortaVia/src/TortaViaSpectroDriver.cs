@@ -14,6 +14,7 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
+using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Exceptions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Interfaces;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;

@@ -1,4 +1,3 @@
-using Selratia.Framework.ContainerManagement.Client;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Services;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using System;

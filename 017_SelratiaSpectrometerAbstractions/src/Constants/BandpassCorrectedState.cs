@@ -20,5 +20,7 @@ namespace Selratia.Spectrometer.Abstractions.Constants
         Will,
         // used by 152_Simulator: colour of a spectrum whose bandpass state was not worked out
         NotCalculated,
+        // used by 052_AlraLioCi7xxxBase: colour of a measured reflectance factor spectrum
+        ReflectanceFactor,
     }
 }

@@ -19,4 +19,7 @@ public enum SpecularCapability : short
     /// If included, instrument supports SCI and SCE
     /// </summary>
     SciSce, 
+
+    // used by 085_TelvaVan
+    SpecularExcluded, SpecularIncluded, SpecularMiddle
 }

@@ -50,6 +50,36 @@ public class MeasureStatusEventArgs : EventArgs
         /// <summary>
         /// The measured data has arrived and the spectrum holds it.
         /// </summary>
-        DataArrived // used by 003_KonicaMinoltaCm36xxBase
+        DataArrived, // used by 003_KonicaMinoltaCm36xxBase
+
+        EM_DATA_READY, // used by 126_AlraLioCi6xBase
+
+        /// <summary>
+        /// The measurement is finished and its spectra are stored.
+        /// </summary>
+        FinishedMeasurement, // used by 052_AlraLioCi7xxxBase
+
+        /// <summary>
+        /// A reply of a running measurement has been read into the spectrum; more replies follow.
+        /// </summary>
+        measurementInProgress, // used by 210_WeltaFen
+
+        BEGIN, END, // used by 128_QuaveNor
+        MeasurementFinished, TransferReceived, // used by 181_GalreNo
+        MEASURING_STARTED, MEASURING_FINISHED, // used by 224_MireMex
+        DataIsReady, // used by 211_TortaVia
+        MeasuringStarted, // used by 085_TelvaVan
+        Success, // used by 064_VeldeVan
+        MEASUREMENT_SUCCEED, // used by 171_VelleVik
+        Complete, // used by 121_Myiro1
+        Started, // used by 062_MelreNix
+        Completed, // used by 062_MelreNix
+        CompleteSuccessful, // used by 249_KonicaMinoltaCm26xxBase
+        BeginAddSpectrumToSampleHistory, EndAddSpectrumToSampleHistory, // used by 191_SelreRelMsezCfezBase
+        MEASURE_OK, // used by 119_AlraLioCi4200
+        Start, // used by 246_AlraLioEXact
+        MeasureBegin, MeasureEnd, // used by 055_AlraLioMA68
+        Ongoing, Stopped, // used by 133_ZalleNia
+        Measuring, MeasuringDone // used by 147_TordeTro
     }
 }

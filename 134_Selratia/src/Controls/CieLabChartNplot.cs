@@ -296,7 +296,7 @@ namespace Selratia.Controls
                 ISpectrumMeas specMeas = null;
                 // Starting at NOT_COMPATIBLE means only a strictly more compatible measurement is
                 // chosen.
-                var warningLevel = SPECTRUM_COMPATIBILITY_WARNING.NOT_COMPATIBLE;
+                var warningLevel = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_10;
 
                 // Matching is against the last physical sample's spectrum conditions, so the
                 // physical samples must be set before the standard for this to apply.
@@ -562,7 +562,7 @@ namespace Selratia.Controls
             } else {
                 ret = this.limit.CoordCalcCondition;
                 this.multiColorLights = new List<String>();
-                this.multiColorLights.Add(this.limit.CoordCalcCondition.IlluminantObserver.Illuminant);
+                this.multiColorLights.Add(this.limit.CoordCalcCondition.Illuminant);
             }
             this.AddMissingLights();
             return ret;
@@ -1617,7 +1617,7 @@ namespace Selratia.Controls
             // SetState decides the sample's pass/borderline/fail colour from the current standard,
             // delta type, limits and weights. It must run before the marker is built, because the
             // marker reads the sample's Color.
-            this.physicalSamples[i].SetState(this.standardCoords, this.deltaType, this.eLimit, this.eBorderLine, this.k);
+            this.physicalSamples[i].SetState(this.standardCoords, this.deltaType, this.eLimit, this.eBorderLine, this.k, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.NotCorrected);
 
             // In absolute view of a multi-angle geometry only the angle traces are meant to be
             // seen. SetState still runs first, so the sample's colour and pass state stay current.
@@ -1719,7 +1719,7 @@ namespace Selratia.Controls
         {
             foreach (var loopSample in this.predictedSamples) {
                 var pointSize = this.pointSize;
-                loopSample.SetState(this.standardCoords, this.deltaType, this.eLimit, this.eBorderLine, this.k);
+                loopSample.SetState(this.standardCoords, this.deltaType, this.eLimit, this.eBorderLine, this.k, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.NotCorrected);
 
                 // AB
                 var predictedMarkerAB = new AILabelPointPlot(new NPlot.Marker(NPlot.Marker.MarkerType.TriangleUp, pointSize, loopSample.Color), loopSample, false, abPointPlotGroup);

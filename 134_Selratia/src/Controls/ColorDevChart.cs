@@ -229,7 +229,7 @@ namespace Selratia.Controls
                 {
                     includeGloss = sampleSpectrumLegacy.SpectrumConditions.SpecularIncluded;
                     ColorCoordinateDS.ColorCoordinateRow colorCoordinateRow = sampleSpectrumLegacy.GetColorCoordinate(coordCalcCondition).ColorCoordinate[0];
-                    sample = new Sample(colorCoordinateRow.L, colorCoordinateRow.a, colorCoordinateRow.b, colorCoordinateRow.R, colorCoordinateRow.G, colorCoordinateRow.B, BandpassCorrectedState.NotCorrected);
+                    sample = new Sample(colorCoordinateRow.L, colorCoordinateRow.a, colorCoordinateRow.b, colorCoordinateRow.R, colorCoordinateRow.G, colorCoordinateRow.B, 0);
                     sample.Name = sampleSpectrum.Name;
                     toolTipController.SetToolTip(panelStd, makeTooltipp(sample));
                     toolTipController.SetTitle(panelStd, Localization.Abstractions.Literals.Instance.GetLiteral("SAMPLE")+"(" + sample.Name + ")");

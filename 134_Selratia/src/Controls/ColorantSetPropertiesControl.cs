@@ -91,15 +91,15 @@ namespace Selratia.Controls
             this.cboxDefaultFormulationType.Properties.Items.Clear();
             if (isPrintingIndustry)
             {
-                FormulationType printingFT = new FormulationType(FORMULATION_TYPE.FORMULATION_TYPE_PARTS);
+                FormulationType printingFT = new FormulationType(FORMULATION_TYPE.PigmentRatio);
                 this.cboxDefaultFormulationType.Properties.Items.Add(printingFT);
                 this.cboxDefaultFormulationType.EditValue = printingFT;
                 return;
             }
-            FormulationType solidFT = new FormulationType(FORMULATION_TYPE.FORMULATION_TYPE_WEIGHT);
+            FormulationType solidFT = new FormulationType(FORMULATION_TYPE.Weight);
             this.cboxDefaultFormulationType.Properties.Items.Add(solidFT);
-            this.cboxDefaultFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.FORMULATION_TYPE_PARTS));
-            this.cboxDefaultFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.FORMULATION_TYPE_CONCENTRATE));
+            this.cboxDefaultFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.PigmentRatio));
+            this.cboxDefaultFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.Concentrate));
             this.cboxDefaultFormulationType.EditValue = solidFT;
         }
 
@@ -263,7 +263,7 @@ namespace Selratia.Controls
             double topCoatThickness = 0d;
             double temp2 = 0d;
             topCoatThickness = double.TryParse(textEditTopcoatThickness.Text ?? "", out temp2) ? temp2 : 0d;
-            colorantSetRow.TopcoatThickness = ThicknessUnit.ThicknessToMillimeter(topCoatThickness, THICKNESS_UNIT.THICKNESS_UNIT_MICRON);
+            colorantSetRow.TopcoatThickness = ThicknessUnit.ThicknessToMillimeter(topCoatThickness, THICKNESS_UNIT.microns);
             this.colorantSetRow.IsOpaque = (bool)this.checkEditIsOpaque.EditValue;
             this.colorantSetRow.IsTransparent = (bool)this.checkEditIsTransparent.EditValue;
             // The business object keeps its own copy of the formulation type next to the row's
@@ -312,7 +312,7 @@ namespace Selratia.Controls
                 this.colorantSetRow = this.ColorantSetBO.ColorantSet.NewColorantSetRow();
                 this.colorantSetRow.CreationDate = DateTime.UtcNow;
                 // Sequential GUID as the primary key of the new set.
-                this.colorantSetRow.ColorantSet_OID = SequentialGuids.SequentialGuidCreator.NewGuid();
+                this.colorantSetRow.ColorantSet_OID = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
                 this.colorantSetRow.Status = false;
                 this.colorantSetRow.DefaultFormulationType = 0;
                 // The combo items are not filled yet at this point. InitFormulationTypeSelection
@@ -412,7 +412,7 @@ namespace Selratia.Controls
                 // parts before it is shown.
                 if (this.colorantSetRow.IsInkIndustry() && this.colorantSetRow.GetFormulationTypeOrDefault() != FormulationTypeSafe.Weight)
                 {
-                    this.colorantSetRow.DefaultFormulationType = (int)FORMULATION_TYPE.FORMULATION_TYPE_PARTS;
+                    this.colorantSetRow.DefaultFormulationType = (int)FORMULATION_TYPE.PigmentRatio;
                 }
                 this.cboxDefaultFormulationType.EditValue = new FormulationType(
                     this.colorantSetRow.GetFormulationTypeOrDefault().TypeEnum);
@@ -453,7 +453,7 @@ namespace Selratia.Controls
                 {
                     this.colorantSetRow.TopcoatThickness = subIndustry.DefaultTopcoatThickness;
                 }
-                this.textEditTopcoatThickness.EditValue = ThicknessUnit.ThicknessFromMillimeter(this.colorantSetRow.TopcoatThickness, THICKNESS_UNIT.THICKNESS_UNIT_MICRON);
+                this.textEditTopcoatThickness.EditValue = ThicknessUnit.ThicknessFromMillimeter(this.colorantSetRow.TopcoatThickness, THICKNESS_UNIT.microns);
                 // The topcoat is read-only when an existing set is loaded. A sub-industry change
                 // can enable it again when its default is above zero.
                 this.textEditTopcoatThickness.Enabled = false;
@@ -740,7 +740,7 @@ namespace Selratia.Controls
             this.textEditDefaultTiter.Enabled = !FloatingPointExtensions.Equal(this.colorantSetRow.DefaultTiter, 0.0);
             this.textEditDefaultTiter.EditValue = this.colorantSetRow.DefaultTiter;
             this.colorantSetRow.TopcoatThickness = newSubIndustryType.DefaultTopcoatThickness;
-            this.textEditTopcoatThickness.EditValue = ThicknessUnit.ThicknessFromMillimeter(this.colorantSetRow.TopcoatThickness, THICKNESS_UNIT.THICKNESS_UNIT_MICRON);
+            this.textEditTopcoatThickness.EditValue = ThicknessUnit.ThicknessFromMillimeter(this.colorantSetRow.TopcoatThickness, THICKNESS_UNIT.microns);
             // The topcoat is editable only when the sub-industry supplies a positive default.
             this.textEditTopcoatThickness.Enabled = this.colorantSetRow.TopcoatThickness > 0.0;
             this.checkEditOpticalContact.EditValue = this.colorantSetRow.HasOpticalContact();

@@ -249,7 +249,7 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
         // writes into the shared calculation parameters dataset, so the added rows stay after this
         // call.
         while (calculationParameter.Count < 4) {
-            calculationParameter.AddLightRow(parentCalculationParametersRow: this.calculationParameters.CalculationParameters[0], (string)Selratia.Domain.Constants.StdIlluminant.D50, calculationParameter[0].Observer);
+            calculationParameter.AddLightRow(this.calculationParameters.CalculationParameters[0], (string)Selratia.Domain.Constants.StdIlluminant.D50, calculationParameter[0].Observer);
         }
 
         var illuminant = calculationParameter[0].Illuminant;
@@ -316,7 +316,7 @@ public class ColorimetricDataControl : Selratia.Controls.UI.DetachableUserContro
         // 0 is the reference difference, and rows 1 to 3 feed the three index rows.
         var CIilluminants = new Selratia.Biz.Datasets.IlluminantDS();
         for (int i = 0; i < 4; i++) {
-            CIilluminants.Illuminant.AddIlluminantRow(calculationParameter[i].Illuminant, observer: observer, isEnabled: true);
+            CIilluminants.Illuminant.AddIlluminantRow(calculationParameter[i].Illuminant, observer, true);
         }
 
         // Computation

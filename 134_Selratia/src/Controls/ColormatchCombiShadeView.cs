@@ -625,7 +625,7 @@ namespace Selratia.Controls
 			// 
 			// multiDeltaGridControl
 			// 
-			multiDeltaGridControl.DeltaType = DELTA_TYPE.DG;
+			multiDeltaGridControl.DeltaType = DELTA_TYPE.E2000;
 			resources.ApplyResources(multiDeltaGridControl, "multiDeltaGridControl");
 			multiDeltaGridControl.Name = "multiDeltaGridControl";
 			multiDeltaGridControl.PrecisionColorimetry = 0;

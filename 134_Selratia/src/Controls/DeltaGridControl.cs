@@ -438,7 +438,7 @@ namespace Selratia.Controls {
 			// NaN marks a cell with no value, such as a coordinate column on the total-difference
 			// row, and is drawn blank instead of as "NaN".
 			if ( e.CellValue is double && double.IsNaN ( (double) e.CellValue ) ) {
-				e.CellValue = "";
+				e.DisplayText = "";
 				e.Handled = true;
 			}
 		}

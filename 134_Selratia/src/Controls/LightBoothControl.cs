@@ -156,7 +156,7 @@ namespace Selratia.Controls
             {
                 // Falls back to the global observer and illuminant when either editor has no value
                 // yet.
-                int observer = (radioGroupObserver.EditValue == null) ? ColorimetryGlobals.OBSERVER : (int)radioGroupObserver.EditValue;
+                int observer = (radioGroupObserver.EditValue == null) ? (int)ColorimetryGlobals.OBSERVER : (int)radioGroupObserver.EditValue;
                 string illuminant = (lookUpEditLight.EditValue == null) ? ColorimetryGlobals.ILLUMINANT : lookUpEditLight.EditValue.ToString();
                 // The preview's existing condition object is modified in place, not copied, so
                 // reading this getter also changes the preview's condition.

@@ -123,7 +123,7 @@ namespace Selratia.Controls {
             // and the flag stays set for the rest of the refresh.
             if (standardSpecCondRow != null && column != "Standard") {
                 var prob = BusinessLayerHelper.GetSpectrumConditionsWarningLevel(standardSpecCondRow, specCondRow, InstrumentTypeService);
-                if (prob >= SPECTRUM_COMPATIBILITY_WARNING.WARNING_MID) {
+                if (prob >= SPECTRUM_COMPATIBILITY_WARNING.LEVEL_2) {
                     warningLevelTooHigh = true;
                 }
 

@@ -18,6 +18,8 @@ using Selratia.Spectrometer.Abstractions.Constants;
 using BandpassCorrectedState = Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState;
 using Constants = Selratia.Domain.Constants;
 using LightFactory = Selratia.Computation.Colorimetry.LightFactory;
+using DeltaECmcCalculator = Selratia.Computation.Colorimetry.Implementations.DeltaECmcCalculator;
+using DeltaE94Calculator = Selratia.Computation.Colorimetry.Implementations.DeltaE94Calculator;
 
 namespace Selratia.Controls;
 

@@ -1,3 +1,5 @@
+using System.Configuration;
+using System.Data;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.OleDb;
@@ -18,7 +20,7 @@ public class DbProvider
         if (dbProviderFactory != null)
         {
             Namespace = ns;
-            DbProviderFactories.RegisterFactory(ns, dbProviderFactory);
+            RegisterFactory(ns, dbProviderFactory);
             Dictionary.Add(ns, this);
         }
     }
@@ -33,6 +35,24 @@ public class DbProvider
     public static readonly DbProvider Firebird           = new("FirebirdSql.Data.FirebirdClient", FirebirdClientFactory.Instance);
     public static readonly DbProvider OleDb              = new("System.Data.OleDb", OleDbFactory.Instance);
     public static readonly DbProvider Odbc               = new("System.Data.Odbc", OdbcFactory.Instance);
+
+    /// <summary>
+    /// net48 has no DbProviderFactories.RegisterFactory: GetFactory looks the name up in the rows of
+    /// the system.data section's provider table, which is read once and kept, so adding a row for the
+    /// factory's type registers it. A name already listed keeps its row.
+    /// </summary>
+    static void RegisterFactory(string invariantName, DbProviderFactory dbProviderFactory)
+    {
+        var table = ((DataSet)ConfigurationManager.GetSection("system.data")).Tables[0];
+        foreach (DataRow row in table.Rows)
+        {
+            if (string.Equals(row["InvariantName"] as string, invariantName, StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+        }
+        table.Rows.Add(invariantName, invariantName, invariantName, dbProviderFactory.GetType().AssemblyQualifiedName);
+    }
 
     public string            Namespace       { get; }
     public DbProviderFactory GetFactory()    => DbProviderFactories.GetFactory(Namespace);

@@ -8,6 +8,7 @@ using Selratia.Controls.UI;
 using Selratia.Domain;
 using Selratia.Services.SampleUtils;
 using Selratia.Biz.Interfaces.Windows;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.XtraGrid
 {

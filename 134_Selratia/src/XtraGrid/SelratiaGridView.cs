@@ -38,12 +38,12 @@ namespace Selratia.XtraGrid
 
         protected override GridColumnCollection CreateColumnCollection()
         {
-            return new SelratiaGridColumnCollection(this);
+            return new ColibriGridColumnCollection(this);
         }
 
         protected override BaseViewPrintInfo CreatePrintInfoInstance(PrintInfoArgs printInfoArgs)
         {
-            return new SelratiaGridViewPrintInfo(printInfoArgs);
+            return new ColibriGridViewPrintInfo(printInfoArgs);
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace Selratia.XtraGrid
                 }
                     
                 // The new-item row cannot be dragged.
-                if (e.Button == MouseButtons.Left && hitInfo.InRow && hitInfo.RowHandle != GridControl.NewItemRowHandle)
+                if (e.Button == MouseButtons.Left && hitInfo.InRow && hitInfo.RowHandle != DevExpress.XtraGrid.GridControl.NewItemRowHandle)
                 {
                     this.downHitInfo = hitInfo;
                 }

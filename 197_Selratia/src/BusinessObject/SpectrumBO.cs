@@ -697,6 +697,18 @@ namespace Selratia.BusinessObject
 
         public double GetCIE_b_Black(int i) => ColorRow(i).b;
 
+        /// <summary>
+        /// Index of the default spectrum (see GetIndexOfDefaultAngle); -1 without spectra.
+        /// </summary>
+        // used by 134_Selratia
+        public int GetDefaultSpectrumRowIndex() => LiveRows.Count == 0 ? -1 : GetIndexOfDefaultAngle();
+
+        // used by 134_Selratia: the default spectrum's values
+        public double[] GetOverWhiteSpectrumY() => GetOverWhiteSpectrumY(GetIndexOfDefaultAngle());
+
+        // used by 134_Selratia: the default spectrum's values
+        public double[] GetOverBlackSpectrumY() => GetOverBlackSpectrumY(GetIndexOfDefaultAngle());
+
         #endregion
     }
 }

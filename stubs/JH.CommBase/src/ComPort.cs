@@ -44,4 +44,13 @@ namespace JH.CommBase
             Close();
         }
     }
+
+    // used by 120_BrimeRa, 190_CE2180, 210_WeltaFen
+    /// <summary>The error the port raises when it cannot be opened or a transfer fails.</summary>
+    public class CommPortException : Exception
+    {
+        public CommPortException(string description) : base(description)
+        {
+        }
+    }
 }

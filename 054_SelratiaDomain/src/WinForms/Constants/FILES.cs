@@ -8,4 +8,10 @@ public static class FILES
 {
     // The old XML database preferences file (a DatabaseDS) is named nowhere in the code; this is the plainest name, after UIForms.xml and DataBrowserSettings.xml.
     public const string DATABASE_PREFERENCES_FILE = "DatabasePreferences.xml";
+
+    // used by 134_Selratia: a picture in the program folder that replaces the built-in background image.
+    public const string BACKGROUND_IMG_FILE = "background.png";
+
+    // used by 134_Selratia: the Quick Notes drawing kept in the program folder, drawn over the background image.
+    public const string QUICK_NOTES_IMG_FILE = "QuickNotes.png";
 }

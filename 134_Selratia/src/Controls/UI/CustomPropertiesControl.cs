@@ -849,7 +849,7 @@ namespace Selratia.Controls.UI
 
             // Only controls in this map are read by CollectData. Labels are left out on purpose.
             controlToProperty[editControl] = property;
-            if (editControl is BaseControl baseControl)
+            if (editControl is BaseEdit baseControl)
             {
                 var sb = new System.Text.StringBuilder();
                 if (!string.IsNullOrEmpty(minimum))

@@ -148,7 +148,7 @@ namespace Selratia.Controls.UI
             var key = (int)Math.Floor(l * 10) + ((int)Math.Floor(a * 10) * 1200) + ((int)Math.Floor(b * 10) * 1200 * 1200);
             if(colorCache.ContainsKey(key) == false)
             {
-                var colorCoord = ColorCoordinateEx.GetColorCoordinateDSFromLab(l, a, b, (int)Domain.Computation.ColorimetryGlobals.OBSERVER, Domain.Computation.ColorimetryGlobals.ILLUMINANT).ColorCoordinate[0];
+                var colorCoord = ColorCoordinateEx.GetColorCoordinateDSFromLab(l, a, b, (int)Domain.Computation.ColorimetryGlobals.OBSERVER, Domain.Computation.ColorimetryGlobals.ILLUMINANT, false, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.NotCorrected).ColorCoordinate[0];
                 var c = Color.FromArgb(colorCoord.R, colorCoord.G, colorCoord.B);
                 colorCache[key] = c;
             }

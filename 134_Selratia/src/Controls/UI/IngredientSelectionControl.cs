@@ -29,7 +29,8 @@ namespace Selratia.Controls.UI
         /// <summary>
         /// Clears all four tabs and then refills them, so repeated calls do not duplicate rows. Tab
         /// 1 holds neutral binders, tintable binders, tinters, additives and liquids. Tab 2 holds
-        /// white pigments and metallic pigments, tab 3 black pigments, and tab 4 leftovers. The
+        /// the white and black pigments and the effect pigments, tab 3 the coloured pigments, and tab 4
+        /// leftovers (the template's BlackWhiteEffects and Colorants states). The
         /// selection passed here is used only to decide which unapproved ingredients are listed.
         /// Ticks show once the model is also assigned through SelectedIngredients.
         /// </summary>
@@ -40,18 +41,18 @@ namespace Selratia.Controls.UI
             ingredientGrid3.ClearData();
             ingredientGrid4.ClearData();
 
-            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.BINDER, IngredientColor.NEUTRAL);
-            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.TINTABLE_BINDER, IngredientColor.NEUTRAL);
-            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.TINTER, IngredientColor.NEUTRAL);
-            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.ADDITIVE, IngredientColor.NEUTRAL);
-            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.LIQUID, IngredientColor.NEUTRAL);
+            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.Binder, IngredientColor.All);
+            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.Base, IngredientColor.All);
+            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.Tinter, IngredientColor.All);
+            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.Additive, IngredientColor.All);
+            ingredientGrid1.AddData(colorantSet, selectedIngredients, IngredientType.Solvent, IngredientColor.All);
 
-            ingredientGrid2.AddData(colorantSet, selectedIngredients, IngredientType.PIGMENTS, IngredientColor.WHITE);
-            ingredientGrid2.AddData(colorantSet, selectedIngredients, IngredientType.METALLIC_PIGMENT, IngredientColor.NEUTRAL);
+            ingredientGrid2.AddData(colorantSet, selectedIngredients, IngredientType.Colorant, IngredientColor.WhiteBlack);
+            ingredientGrid2.AddData(colorantSet, selectedIngredients, IngredientType.Effectpigment, IngredientColor.All);
 
-            ingredientGrid3.AddData(colorantSet, selectedIngredients, IngredientType.PIGMENTS, IngredientColor.BLACK);
+            ingredientGrid3.AddData(colorantSet, selectedIngredients, IngredientType.Colorant, IngredientColor.Colored);
 
-            ingredientGrid4.AddData(colorantSet, selectedIngredients, IngredientType.LEFTOVER, IngredientColor.NEUTRAL);
+            ingredientGrid4.AddData(colorantSet, selectedIngredients, IngredientType.Leftover, IngredientColor.All);
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

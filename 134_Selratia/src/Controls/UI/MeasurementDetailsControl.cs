@@ -201,7 +201,7 @@ public class MeasurementDetailsControl : DevExpress.XtraEditors.XtraUserControl,
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateL);
+                    ColorCoordinateImpl.ColorCoordinate.L);
         // Each column is filled from the CoordinateGridRow property whose name equals FieldName.
         // AttributeName must therefore return one of L, a, b, C, h, X, Y, Z, x, y or Contrast.
         this.AddColumn(attr, idx, true);
@@ -209,61 +209,61 @@ public class MeasurementDetailsControl : DevExpress.XtraEditors.XtraUserControl,
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateA);
+                    ColorCoordinateImpl.ColorCoordinate.a);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateB);
+                    ColorCoordinateImpl.ColorCoordinate.b);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateC);
+                    ColorCoordinateImpl.ColorCoordinate.C);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateH);
+                    ColorCoordinateImpl.ColorCoordinate.h);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateX);
+                    ColorCoordinateImpl.ColorCoordinate.X);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateY);
+                    ColorCoordinateImpl.ColorCoordinate.Y);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateZ);
+                    ColorCoordinateImpl.ColorCoordinate.Z);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinatex);
+                    ColorCoordinateImpl.ColorCoordinate.x);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinatey);
+                    ColorCoordinateImpl.ColorCoordinate.y);
         this.AddColumn(attr, idx, true);
         ++idx;
 
         attr =
                 ColorCoordinateImpl.AttributeName(
-                    ColorCoordinateImpl.ColorCoordinate.ColorCoordinateContrast);
+                    ColorCoordinateImpl.ColorCoordinate.Contrast);
         this.AddColumn(attr, idx, true);
         ++idx;
 
@@ -277,13 +277,13 @@ public class MeasurementDetailsControl : DevExpress.XtraEditors.XtraUserControl,
 
         var objectFactory = ServiceLocator.ObjectFactory;
         if(objectFactory != null && 
-            !objectFactory.Create<Domain.Interfaces.Ui.ISelratiaClassicUi>().UseClassicMode() &&
-            !objectFactory.Create<Domain.Interfaces.Ui.ISelratiaClassicUi>().UseClassicHybridMode()) {
+            !objectFactory.Create<Domain.Interfaces.Ui.IColibriClassicUi>().UseClassicMode() &&
+            !objectFactory.Create<Domain.Interfaces.Ui.IColibriClassicUi>().UseClassicHybridMode()) {
             var settingsRepository = objectFactory.Create<Domain.Interfaces.Persistence.Repositories.ISettingsRepository>();
             // Task.Run moves the async load onto a pool thread so that .Result does not deadlock
             // on the WinForms synchronization context. The constructor blocks until the settings
             // arrive, and a failure surfaces as an AggregateException.
-            var settings = Task.Run(async () => await settingsRepository.LoadUiSettingsForCurrentUserAsync()).Result;
+            var settings = Task.Run(async () => await settingsRepository.LoadUiSettingsForCurrentUserAsync(CancellationToken.None)).Result;
             userDefinedUnit = settings.TemperatureUnit;
         }
     }

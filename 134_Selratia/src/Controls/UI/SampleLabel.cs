@@ -231,7 +231,7 @@ namespace Selratia.Controls.UI
 
             // Rounded points get a rounded-rectangle badge and any other shape gets an ellipse.
             // Both are outlined 1 pixel outside the text area.
-            if (measurementPoint.Shape == MEASUREMENT_POINT_SHAPE.ROUNDED)
+            if (measurementPoint.Shape == MEASUREMENT_POINT_SHAPE.RECTANGLE)
             {
                 ExtendedGraphics.DrawRoundRectangle(e.Graphics, pen, x - 1, y - 1, size.Width + 2, size.Height + 2, CornerRadius);
                 ExtendedGraphics.FillRoundRectangle(e.Graphics, brush, x, y, size.Width, size.Height, CornerRadius);

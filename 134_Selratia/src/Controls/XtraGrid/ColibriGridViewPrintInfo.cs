@@ -18,11 +18,11 @@ namespace Selratia.Controls.XtraGrid
         static ColibriGridViewPrintInfo()
         {
             WhiteFieldNameList = new HashSet<string>();
-            WhiteFieldNameList.Add(nameof(ISample.DisplayColorOverWhiteBlack));
-            WhiteFieldNameList.Add(nameof(IXyzData.ColorPreview));
-            WhiteFieldNameList.Add(nameof(IRcsStandardData.TargetColor));
-            WhiteFieldNameList.Add(nameof(IXyzData.PredictedColor));
-            WhiteFieldNameList.Add(nameof(IXyzData.PhysicalSampleColor));
+            WhiteFieldNameList.Add(nameof(Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient.DisplayColorOverWhiteBlack));
+            WhiteFieldNameList.Add(nameof(Selratia.Biz.Interfaces.ISample.ColorPreview));
+            WhiteFieldNameList.Add(nameof(Selratia.Domain.Computation.IntermediateResult.TargetColor));
+            WhiteFieldNameList.Add(nameof(Selratia.Domain.Computation.IntermediateResult.PredictedColor));
+            WhiteFieldNameList.Add(nameof(Selratia.Domain.Computation.IntermediateResult.PhysicalSampleColor));
             WhiteFieldNameList.Add("Ref1");
             WhiteFieldNameList.Add("Ref2");
         }

@@ -259,6 +259,18 @@ namespace NPlot.Windows
             set => surface.PaddingBottom = value;
         }
 
+        /// <summary>The same space left on all four sides between the drawing and the control border.</summary>
+        // used by 134_Selratia
+        public new int Padding
+        {
+            get => surface.PaddingLeft;
+            set => surface.PaddingLeft = surface.PaddingTop = surface.PaddingRight = surface.PaddingBottom = value;
+        }
+
+        /// <summary>The plot surface this control draws.</summary>
+        // used by 134_Selratia
+        public NPlot.PlotSurface2D Inner => surface;
+
         /// <summary>Shows the world coordinates under the mouse in a tool tip.</summary>
         public bool ShowCoordinates
         {

@@ -41,4 +41,6 @@ public enum DELTA_TYPE
     CMETRIC, CsInCoordCalcCondition, LsInCoordCalcCondition,
     BreakdownLevelLimits, DotGainBreakdown, SpotColorToneValueIncreaseBreakdown, ToneSpreadBreakdown, DeltaSpotColorToneValueBreakdown, OPTIONAL_5, OPTIONAL_6, OPTIONAL_7, TOLERANCE, DIN6175_1_GRAY_LEVEL_DIFFERENCE, // used by 197_Selratia
     dE_cieLCH, // used by 134_Selratia
+    CIELAB, CMC_1_2_1, CMC_2_1, DE_2000, DE_94, DE_BFD, HUNTER, // used by 128_QuaveNor
+    CIE2000, CIE76, CIE94, CMC_1_1, // used by 181_GalreNo
 }

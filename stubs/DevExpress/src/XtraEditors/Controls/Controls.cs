@@ -430,8 +430,13 @@ public class RadioGroupItem
 }
 
 /// <summary>Items of a radio group.</summary>
-public class RadioGroupItemCollection : ListItemCollection<RadioGroupItem>
+public class RadioGroupItemCollection : ListItemCollection<RadioGroupItem>, System.Collections.Generic.IEnumerable<RadioGroupItem> // IEnumerable<T> used by 128_QuaveNor
 {
+    System.Collections.Generic.IEnumerator<RadioGroupItem> System.Collections.Generic.IEnumerable<RadioGroupItem>.GetEnumerator()
+    {
+        foreach (RadioGroupItem item in List) yield return item;
+    }
+
     public RadioGroupItem GetItemByValue(object value)
     {
         var i = GetItemIndexByValue(value);
