@@ -432,8 +432,8 @@ namespace KonicaMinoltaCm36xxBase
             try
             {
                 
-                IsThereData isTrigerData;
-                if (!CmSdk.IsThereTriggerData(out isTrigerData, comport) || isTrigerData == IsThereData.NoData)
+                IsThereData isTrigerData = default;
+                if (!CmSdk.IsThereTriggerData(ref isTrigerData, comport) || isTrigerData == IsThereData.NoData)
                 {
                     return;
                 }

@@ -19,8 +19,6 @@ using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using KonicaMinoltaCm26xxBase;
 using KonicaMinoltaCmSdk;
 using Microsoft.Extensions.Logging;
-using C6.Spectro.Emeas;
-using CMMISDK.NET;
 using static KonicaMinoltaCmSdk.CmSdk;
 
 namespace KonicaMinoltaCM26dG;

@@ -239,7 +239,7 @@ namespace AlraLioCi7xxxBase
         {
             if (measurement != null)
             {
-                measurements[measurementMode] = measurement.ScaleSpectrumValuesFromRange0_100toRange0_1();
+                measurements[measurementMode] = SpectrumHelper.ScaleSpectrumValuesFromRange0_100toRange0_1(measurement);
             }
         }
 
@@ -306,7 +306,7 @@ namespace AlraLioCi7xxxBase
                 // A length that differs from the device's default format is treated as R3601043
                 // data and converted to the default format. A matching length is returned as it
                 // is.
-                return DeviceDefaultSpectrumFormat().Step != references.Length ? references.ConvertSpectrumFormat(SpectrumFormat.R3601043, DeviceDefaultSpectrumFormat()) : references;
+                return DeviceDefaultSpectrumFormat().Step != references.Length ? SpectrumHelper.ConvertSpectrumFormat(references, SpectrumFormat.R3601043, DeviceDefaultSpectrumFormat()) : references;
             }
             catch (Exception ex)
             {

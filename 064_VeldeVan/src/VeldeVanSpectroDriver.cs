@@ -11,9 +11,8 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
-using Selratia.Framework.Architecture.SelratiaThreading;
+using static Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Helpers.Extensions;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -29,7 +28,6 @@ using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using Microsoft.ApplicationBlocks.UIProcess;
 using ZalterixCommon;
-using VeldeVan.View;
 using VeldeVanConfigDS = VeldeVan.VeldeVanConfigDS;
 
 namespace VeldeVan

@@ -22,16 +22,13 @@ using Selratia.Biz.Datasets;
 using System.Globalization;
 using System.Configuration;
 using System.Threading;
-using static Selratia.Spectrometer.Abstractions.Constants;
+using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
-using Selratia.Spectrometer.Legacy.Abstractions.MeasurementControlData;
-using Selratia.Spectrometer.LegacyAdapters.MeasurementControlData;
 using Selratia.Permissions;
 using GalsaTia;
-using Selratia.Biz.Datasets.Extensions;
 
 namespace AlraLioCi4200
 {
@@ -112,7 +109,7 @@ namespace AlraLioCi4200
             SpectrumFormat sf = SpectrumFormat.R4001031;
 
             // Only one row is ever created. The other members read SpectrumConditions[0].
-            base.SpectrumConditions.SpectrumConditions.AddSpectrumConditionsRow(SequentialGuids.SequentialGuidCreator.NewGuid(),
+            base.SpectrumConditions.SpectrumConditions.AddSpectrumConditionsRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                 specularComponent.SpectrumType,
                 specularComponent.Geometry.Code,
                 specularComponent.Specular,

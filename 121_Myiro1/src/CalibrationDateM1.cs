@@ -1,4 +1,3 @@
-using Selratia.Framework.UILayer;
 using System;
 
 namespace Myiro1

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using Selratia.Framework.UILayer.Controls;
 namespace Myiro1
 {
     public partial class ConfigurationControl

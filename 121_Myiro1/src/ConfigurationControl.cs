@@ -4,8 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using Selratia.Framework.UILayer;
-using Selratia.Localization.Abstractions.Extensions.MemberExpressions;
 #pragma warning disable 1591
 namespace Myiro1
 {

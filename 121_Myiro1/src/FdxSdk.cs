@@ -130,6 +130,66 @@ public class FdxSdk : IDisposable
         }
     }
 
+    /// <summary>
+    /// Connects to the instrument on the named port; with "Auto" (ComPort.Default()) each port the
+    /// kit lists is tried in turn. A port counts only when the instrument on it reports the Myiro1
+    /// product code; its serial number and firmware version are kept for the device descriptor.
+    /// </summary>
+    public unsafe bool Connect(string portName, out string errorMessage)
+    {
+        if (deviceDescriptor.IsConnected())
+        {
+            errorMessage = string.Empty;
+            return true;
+        }
+
+        var count = (uint)MaxPortCount;
+        var portSize = sizeof(FDX_PortInfo);
+        var outHandle = Marshal.AllocHGlobal(portSize * MaxPortCount);
+        try
+        {
+            if (FdxSdkError.IsAnError(FdxDllImportedMethods.FDX_GetDevicePortList(outHandle, &count, (uint)MaxPortCount)) || count < 1)
+            {
+                logger.LogDebug("Connect: no port found.");
+                errorMessage = SpectroLiteralsResx.CannotConnect;
+                return false;
+            }
+
+            var nSrcPtr = outHandle.ToInt64();
+            for (var i = 0; i < count; i++, nSrcPtr += portSize)
+            {
+                var port = (FDX_PortInfo)Marshal.PtrToStructure((IntPtr)nSrcPtr, typeof(FDX_PortInfo))!;
+                if (portName != ComPort.Default() && ConvertToString(port.name) != portName)
+                {
+                    continue;
+                }
+
+                if (!Connect(&port, out errorMessage))
+                {
+                    continue;
+                }
+
+                if (GetDeviceInfo(out var deviceInfo, out errorMessage)
+                    && Marshal.PtrToStringAnsi((IntPtr)deviceInfo.ProductCode, FDX_DeviceInfo.eProductCodeLength) == Myiro1ProductCode)
+                {
+                    deviceDescriptor.SerialNumber = deviceInfo.SerialNo.ToString();
+                    deviceDescriptor.FirmwareVersion = new Version(Convert.ToInt32(deviceInfo.FirmVersion.Major), Convert.ToInt32(deviceInfo.FirmVersion.Minor));
+                    errorMessage = string.Empty;
+                    return true;
+                }
+
+                Disconnect(out _);
+            }
+
+            errorMessage = SpectroLiteralsResx.CannotConnect;
+            return false;
+        }
+        finally
+        {
+            Marshal.FreeHGlobal(outHandle);
+        }
+    }
+
     private unsafe bool Connect(FDX_PortInfo* portInfo, out string errorMessage)
     {
         if (deviceDescriptor.IsDisconnected())
@@ -232,7 +292,7 @@ public class FdxSdk : IDisposable
         var nSrcPtr = outHandle.ToInt64();
         for (var i = 0; i < count; i++)
         {
-            var port = (FDX_PortInfo)Marshal.PtrToStructure(new IntPtr(nSrcPtr), typeof(FDX_PortInfo))!;
+            var port = (FDX_PortInfo)Marshal.PtrToStructure((IntPtr)nSrcPtr, typeof(FDX_PortInfo))!;
             portNames.Add(ConvertToString(port.name));
             nSrcPtr += portSize;
         }

@@ -1,4 +1,3 @@
-using C6.Spectro.Windows.Texts;
 
 namespace Myiro1;
 

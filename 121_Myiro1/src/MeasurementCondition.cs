@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.Services;
 
 namespace Myiro1;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using C6.Spectro.Windows.Texts;
-using Selratia.Spectrometer.Abstractions.Services;
 
 namespace Myiro1;
 

@@ -2350,6 +2350,42 @@ namespace Selratia.Biz.LocalSettings {
         [System.Diagnostics.DebuggerStepThrough()]
         public partial class EMeasDataTable : System.Data.TypedTableBase<EMeasRow> {
 
+            private System.Data.DataColumn columnBeepAfterMeasurement;
+
+            private System.Data.DataColumn columnAutoSkipErrors;
+
+            private System.Data.DataColumn columnInitialDelay;
+
+            private System.Data.DataColumn columnTimeInterval;
+
+            private System.Data.DataColumn columnNumberOfReadings;
+
+            private System.Data.DataColumn columnAutoTrigger;
+
+            private System.Data.DataColumn columnEMeasDetailsMode;
+
+            private System.Data.DataColumn columnSplitter1StandardA;
+
+            private System.Data.DataColumn columnSplitter2StandardA;
+
+            private System.Data.DataColumn columnSplitter1ExpertA;
+
+            private System.Data.DataColumn columnSplitter2ExpertA;
+
+            private System.Data.DataColumn columnSplitter1StandardB;
+
+            private System.Data.DataColumn columnSplitter2StandardB;
+
+            private System.Data.DataColumn columnSplitter1ExpertB;
+
+            private System.Data.DataColumn columnSplitter2ExpertB;
+
+            private System.Data.DataColumn columnUsbVendorId;
+
+            private System.Data.DataColumn columnUsbProductId;
+
+            private System.Data.DataColumn columnUsbCommands;
+
             public EMeasDataTable() {
                 this.TableName = "EMeas";
                 this.InitClass();
@@ -2383,6 +2419,114 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn BeepAfterMeasurementColumn {
+                get {
+                    return this.columnBeepAfterMeasurement;
+                }
+            }
+
+            public System.Data.DataColumn AutoSkipErrorsColumn {
+                get {
+                    return this.columnAutoSkipErrors;
+                }
+            }
+
+            public System.Data.DataColumn InitialDelayColumn {
+                get {
+                    return this.columnInitialDelay;
+                }
+            }
+
+            public System.Data.DataColumn TimeIntervalColumn {
+                get {
+                    return this.columnTimeInterval;
+                }
+            }
+
+            public System.Data.DataColumn NumberOfReadingsColumn {
+                get {
+                    return this.columnNumberOfReadings;
+                }
+            }
+
+            public System.Data.DataColumn AutoTriggerColumn {
+                get {
+                    return this.columnAutoTrigger;
+                }
+            }
+
+            public System.Data.DataColumn EMeasDetailsModeColumn {
+                get {
+                    return this.columnEMeasDetailsMode;
+                }
+            }
+
+            public System.Data.DataColumn Splitter1StandardAColumn {
+                get {
+                    return this.columnSplitter1StandardA;
+                }
+            }
+
+            public System.Data.DataColumn Splitter2StandardAColumn {
+                get {
+                    return this.columnSplitter2StandardA;
+                }
+            }
+
+            public System.Data.DataColumn Splitter1ExpertAColumn {
+                get {
+                    return this.columnSplitter1ExpertA;
+                }
+            }
+
+            public System.Data.DataColumn Splitter2ExpertAColumn {
+                get {
+                    return this.columnSplitter2ExpertA;
+                }
+            }
+
+            public System.Data.DataColumn Splitter1StandardBColumn {
+                get {
+                    return this.columnSplitter1StandardB;
+                }
+            }
+
+            public System.Data.DataColumn Splitter2StandardBColumn {
+                get {
+                    return this.columnSplitter2StandardB;
+                }
+            }
+
+            public System.Data.DataColumn Splitter1ExpertBColumn {
+                get {
+                    return this.columnSplitter1ExpertB;
+                }
+            }
+
+            public System.Data.DataColumn Splitter2ExpertBColumn {
+                get {
+                    return this.columnSplitter2ExpertB;
+                }
+            }
+
+            public System.Data.DataColumn UsbVendorIdColumn {
+                get {
+                    return this.columnUsbVendorId;
+                }
+            }
+
+            public System.Data.DataColumn UsbProductIdColumn {
+                get {
+                    return this.columnUsbProductId;
+                }
+            }
+
+            public System.Data.DataColumn UsbCommandsColumn {
+                get {
+                    return this.columnUsbCommands;
+                }
+            }
+
             public EMeasRow this[int index] {
                 get {
                     return ((EMeasRow)(this.Rows[index]));
@@ -2401,9 +2545,45 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public EMeasRow AddEMeasRow() {
+            public EMeasRow AddEMeasRow(
+                        bool BeepAfterMeasurement, 
+                        bool AutoSkipErrors, 
+                        int InitialDelay, 
+                        int TimeInterval, 
+                        int NumberOfReadings, 
+                        bool AutoTrigger, 
+                        int EMeasDetailsMode, 
+                        int Splitter1StandardA, 
+                        int Splitter2StandardA, 
+                        int Splitter1ExpertA, 
+                        int Splitter2ExpertA, 
+                        int Splitter1StandardB, 
+                        int Splitter2StandardB, 
+                        int Splitter1ExpertB, 
+                        int Splitter2ExpertB, 
+                        int UsbVendorId, 
+                        int UsbProductId, 
+                        string UsbCommands) {
                 EMeasRow rowEMeasRow = ((EMeasRow)(this.NewRow()));
-                rowEMeasRow.ItemArray = new object[0];
+                rowEMeasRow.ItemArray = new object[] {
+                        BeepAfterMeasurement,
+                        AutoSkipErrors,
+                        InitialDelay,
+                        TimeInterval,
+                        NumberOfReadings,
+                        AutoTrigger,
+                        EMeasDetailsMode,
+                        Splitter1StandardA,
+                        Splitter2StandardA,
+                        Splitter1ExpertA,
+                        Splitter2ExpertA,
+                        Splitter1StandardB,
+                        Splitter2StandardB,
+                        Splitter1ExpertB,
+                        Splitter2ExpertB,
+                        UsbVendorId,
+                        UsbProductId,
+                        UsbCommands};
                 this.Rows.Add(rowEMeasRow);
                 return rowEMeasRow;
             }
@@ -2418,9 +2598,80 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             internal void InitVars() {
+                this.columnBeepAfterMeasurement = this.Columns["BeepAfterMeasurement"];
+                this.columnAutoSkipErrors = this.Columns["AutoSkipErrors"];
+                this.columnInitialDelay = this.Columns["InitialDelay"];
+                this.columnTimeInterval = this.Columns["TimeInterval"];
+                this.columnNumberOfReadings = this.Columns["NumberOfReadings"];
+                this.columnAutoTrigger = this.Columns["AutoTrigger"];
+                this.columnEMeasDetailsMode = this.Columns["EMeasDetailsMode"];
+                this.columnSplitter1StandardA = this.Columns["Splitter1StandardA"];
+                this.columnSplitter2StandardA = this.Columns["Splitter2StandardA"];
+                this.columnSplitter1ExpertA = this.Columns["Splitter1ExpertA"];
+                this.columnSplitter2ExpertA = this.Columns["Splitter2ExpertA"];
+                this.columnSplitter1StandardB = this.Columns["Splitter1StandardB"];
+                this.columnSplitter2StandardB = this.Columns["Splitter2StandardB"];
+                this.columnSplitter1ExpertB = this.Columns["Splitter1ExpertB"];
+                this.columnSplitter2ExpertB = this.Columns["Splitter2ExpertB"];
+                this.columnUsbVendorId = this.Columns["UsbVendorId"];
+                this.columnUsbProductId = this.Columns["UsbProductId"];
+                this.columnUsbCommands = this.Columns["UsbCommands"];
             }
 
             private void InitClass() {
+                this.columnBeepAfterMeasurement = new System.Data.DataColumn("BeepAfterMeasurement", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnBeepAfterMeasurement);
+                this.columnAutoSkipErrors = new System.Data.DataColumn("AutoSkipErrors", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAutoSkipErrors);
+                this.columnInitialDelay = new System.Data.DataColumn("InitialDelay", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnInitialDelay);
+                this.columnTimeInterval = new System.Data.DataColumn("TimeInterval", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnTimeInterval);
+                this.columnNumberOfReadings = new System.Data.DataColumn("NumberOfReadings", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnNumberOfReadings);
+                this.columnAutoTrigger = new System.Data.DataColumn("AutoTrigger", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAutoTrigger);
+                this.columnEMeasDetailsMode = new System.Data.DataColumn("EMeasDetailsMode", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnEMeasDetailsMode);
+                this.columnSplitter1StandardA = new System.Data.DataColumn("Splitter1StandardA", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSplitter1StandardA);
+                this.columnSplitter2StandardA = new System.Data.DataColumn("Splitter2StandardA", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSplitter2StandardA);
+                this.columnSplitter1ExpertA = new System.Data.DataColumn("Splitter1ExpertA", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSplitter1ExpertA);
+                this.columnSplitter2ExpertA = new System.Data.DataColumn("Splitter2ExpertA", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSplitter2ExpertA);
+                this.columnSplitter1StandardB = new System.Data.DataColumn("Splitter1StandardB", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSplitter1StandardB);
+                this.columnSplitter2StandardB = new System.Data.DataColumn("Splitter2StandardB", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSplitter2StandardB);
+                this.columnSplitter1ExpertB = new System.Data.DataColumn("Splitter1ExpertB", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSplitter1ExpertB);
+                this.columnSplitter2ExpertB = new System.Data.DataColumn("Splitter2ExpertB", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSplitter2ExpertB);
+                this.columnUsbVendorId = new System.Data.DataColumn("UsbVendorId", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnUsbVendorId);
+                this.columnUsbProductId = new System.Data.DataColumn("UsbProductId", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnUsbProductId);
+                this.columnUsbCommands = new System.Data.DataColumn("UsbCommands", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnUsbCommands);
+                this.columnBeepAfterMeasurement.DefaultValue = true;
+                this.columnAutoSkipErrors.DefaultValue = false;
+                this.columnInitialDelay.DefaultValue = 0;
+                this.columnTimeInterval.DefaultValue = 0;
+                this.columnNumberOfReadings.DefaultValue = 0;
+                this.columnAutoTrigger.DefaultValue = false;
+                this.columnEMeasDetailsMode.DefaultValue = 1;
+                this.columnSplitter1StandardA.DefaultValue = 300;
+                this.columnSplitter2StandardA.DefaultValue = 200;
+                this.columnSplitter1ExpertA.DefaultValue = 300;
+                this.columnSplitter2ExpertA.DefaultValue = 200;
+                this.columnSplitter1StandardB.DefaultValue = 300;
+                this.columnSplitter2StandardB.DefaultValue = 200;
+                this.columnSplitter1ExpertB.DefaultValue = 300;
+                this.columnSplitter2ExpertB.DefaultValue = 200;
+                this.columnUsbVendorId.DefaultValue = 0;
+                this.columnUsbProductId.DefaultValue = 0;
             }
 
             public EMeasRow NewEMeasRow() {
@@ -2476,6 +2727,402 @@ namespace Selratia.Biz.LocalSettings {
             internal EMeasRow(System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableEMeas = ((EMeasDataTable)(this.Table));
+            }
+
+            public bool BeepAfterMeasurement {
+                get {
+                    try {
+                        return ((bool)(this[this.tableEMeas.BeepAfterMeasurementColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.BeepAfterMeasurementColumn] = value;
+                }
+            }
+
+            public bool AutoSkipErrors {
+                get {
+                    try {
+                        return ((bool)(this[this.tableEMeas.AutoSkipErrorsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.AutoSkipErrorsColumn] = value;
+                }
+            }
+
+            public int InitialDelay {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.InitialDelayColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.InitialDelayColumn] = value;
+                }
+            }
+
+            public int TimeInterval {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.TimeIntervalColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.TimeIntervalColumn] = value;
+                }
+            }
+
+            public int NumberOfReadings {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.NumberOfReadingsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.NumberOfReadingsColumn] = value;
+                }
+            }
+
+            public bool AutoTrigger {
+                get {
+                    try {
+                        return ((bool)(this[this.tableEMeas.AutoTriggerColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.AutoTriggerColumn] = value;
+                }
+            }
+
+            public int EMeasDetailsMode {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.EMeasDetailsModeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.EMeasDetailsModeColumn] = value;
+                }
+            }
+
+            public int Splitter1StandardA {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.Splitter1StandardAColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.Splitter1StandardAColumn] = value;
+                }
+            }
+
+            public int Splitter2StandardA {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.Splitter2StandardAColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.Splitter2StandardAColumn] = value;
+                }
+            }
+
+            public int Splitter1ExpertA {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.Splitter1ExpertAColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.Splitter1ExpertAColumn] = value;
+                }
+            }
+
+            public int Splitter2ExpertA {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.Splitter2ExpertAColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.Splitter2ExpertAColumn] = value;
+                }
+            }
+
+            public int Splitter1StandardB {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.Splitter1StandardBColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.Splitter1StandardBColumn] = value;
+                }
+            }
+
+            public int Splitter2StandardB {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.Splitter2StandardBColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.Splitter2StandardBColumn] = value;
+                }
+            }
+
+            public int Splitter1ExpertB {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.Splitter1ExpertBColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.Splitter1ExpertBColumn] = value;
+                }
+            }
+
+            public int Splitter2ExpertB {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.Splitter2ExpertBColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.Splitter2ExpertBColumn] = value;
+                }
+            }
+
+            public int UsbVendorId {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.UsbVendorIdColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.UsbVendorIdColumn] = value;
+                }
+            }
+
+            public int UsbProductId {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.UsbProductIdColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.UsbProductIdColumn] = value;
+                }
+            }
+
+            public string UsbCommands {
+                get {
+                    try {
+                        return ((string)(this[this.tableEMeas.UsbCommandsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.UsbCommandsColumn] = value;
+                }
+            }
+
+            public bool IsBeepAfterMeasurementNull() {
+                return this.IsNull(this.tableEMeas.BeepAfterMeasurementColumn);
+            }
+
+            public void SetBeepAfterMeasurementNull() {
+                this[this.tableEMeas.BeepAfterMeasurementColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAutoSkipErrorsNull() {
+                return this.IsNull(this.tableEMeas.AutoSkipErrorsColumn);
+            }
+
+            public void SetAutoSkipErrorsNull() {
+                this[this.tableEMeas.AutoSkipErrorsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsInitialDelayNull() {
+                return this.IsNull(this.tableEMeas.InitialDelayColumn);
+            }
+
+            public void SetInitialDelayNull() {
+                this[this.tableEMeas.InitialDelayColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsTimeIntervalNull() {
+                return this.IsNull(this.tableEMeas.TimeIntervalColumn);
+            }
+
+            public void SetTimeIntervalNull() {
+                this[this.tableEMeas.TimeIntervalColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsNumberOfReadingsNull() {
+                return this.IsNull(this.tableEMeas.NumberOfReadingsColumn);
+            }
+
+            public void SetNumberOfReadingsNull() {
+                this[this.tableEMeas.NumberOfReadingsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAutoTriggerNull() {
+                return this.IsNull(this.tableEMeas.AutoTriggerColumn);
+            }
+
+            public void SetAutoTriggerNull() {
+                this[this.tableEMeas.AutoTriggerColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsEMeasDetailsModeNull() {
+                return this.IsNull(this.tableEMeas.EMeasDetailsModeColumn);
+            }
+
+            public void SetEMeasDetailsModeNull() {
+                this[this.tableEMeas.EMeasDetailsModeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSplitter1StandardANull() {
+                return this.IsNull(this.tableEMeas.Splitter1StandardAColumn);
+            }
+
+            public void SetSplitter1StandardANull() {
+                this[this.tableEMeas.Splitter1StandardAColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSplitter2StandardANull() {
+                return this.IsNull(this.tableEMeas.Splitter2StandardAColumn);
+            }
+
+            public void SetSplitter2StandardANull() {
+                this[this.tableEMeas.Splitter2StandardAColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSplitter1ExpertANull() {
+                return this.IsNull(this.tableEMeas.Splitter1ExpertAColumn);
+            }
+
+            public void SetSplitter1ExpertANull() {
+                this[this.tableEMeas.Splitter1ExpertAColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSplitter2ExpertANull() {
+                return this.IsNull(this.tableEMeas.Splitter2ExpertAColumn);
+            }
+
+            public void SetSplitter2ExpertANull() {
+                this[this.tableEMeas.Splitter2ExpertAColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSplitter1StandardBNull() {
+                return this.IsNull(this.tableEMeas.Splitter1StandardBColumn);
+            }
+
+            public void SetSplitter1StandardBNull() {
+                this[this.tableEMeas.Splitter1StandardBColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSplitter2StandardBNull() {
+                return this.IsNull(this.tableEMeas.Splitter2StandardBColumn);
+            }
+
+            public void SetSplitter2StandardBNull() {
+                this[this.tableEMeas.Splitter2StandardBColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSplitter1ExpertBNull() {
+                return this.IsNull(this.tableEMeas.Splitter1ExpertBColumn);
+            }
+
+            public void SetSplitter1ExpertBNull() {
+                this[this.tableEMeas.Splitter1ExpertBColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSplitter2ExpertBNull() {
+                return this.IsNull(this.tableEMeas.Splitter2ExpertBColumn);
+            }
+
+            public void SetSplitter2ExpertBNull() {
+                this[this.tableEMeas.Splitter2ExpertBColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsUsbVendorIdNull() {
+                return this.IsNull(this.tableEMeas.UsbVendorIdColumn);
+            }
+
+            public void SetUsbVendorIdNull() {
+                this[this.tableEMeas.UsbVendorIdColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsUsbProductIdNull() {
+                return this.IsNull(this.tableEMeas.UsbProductIdColumn);
+            }
+
+            public void SetUsbProductIdNull() {
+                this[this.tableEMeas.UsbProductIdColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsUsbCommandsNull() {
+                return this.IsNull(this.tableEMeas.UsbCommandsColumn);
+            }
+
+            public void SetUsbCommandsNull() {
+                this[this.tableEMeas.UsbCommandsColumn] = System.Convert.DBNull;
             }
         }
 

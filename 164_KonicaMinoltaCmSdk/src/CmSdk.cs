@@ -117,11 +117,7 @@ namespace KonicaMinoltaCmSdk
 
         public bool SetTriggerMode(OnOff onOff, int comPort) => !NotConnected(comPort);
 
-        public bool IsThereTriggerData(out IsThereData isThereData, int comPort)
-        {
-            isThereData = IsThereData.NoData;
-            return !NotConnected(comPort);
-        }
+        public bool IsThereTriggerData(ref IsThereData isThereData, int comPort) => !NotConnected(comPort);
 
         public bool PerformMeasurement(out string errorMessage, int comPort) =>
             !NotConnected(comPort, out errorMessage);

@@ -15,20 +15,17 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
-using Selratia.Spectrometer.Abstractions.OnTheWayOut.EventArgs;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Localization.Abstractions;
-using C6.Spectro.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using Selratia.Spectrometer.Legacy.Model;
 
 using Zalterix.ZalterixDeviceService;
-using Zalterix.Exceptions;
 using ZalterixCommon;
 #endregion
 

@@ -4,7 +4,6 @@ namespace AlraLioCi7510
   using System.Collections.Generic;
   using System.Windows.Forms;
 
-  using C6.Spectro.Windows.DeviceAccess;
   using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
   using Selratia.Spectrometer.Legacy.Abstractions;
   using Selratia.Spectrometer.Windows.OnTheWayOut.UI;

@@ -11,22 +11,18 @@ namespace AlralioCE7000A
   using System.Threading;
   using System.Timers;
   using System.Windows.Forms;
-  using C6.Spectro.Windows.Guids;
   using Selratia.Spectrometer.Abstractions.Constants;
   using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
   using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
   using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
   using Selratia.Spectrometer.Legacy.Abstractions;
-  using Selratia.Spectrometer.Legacy.Abstractions.Base;
   using Selratia.Spectrometer.Legacy.Model;
   using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
   using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
-  using C6.Spectro.Windows.BusinessLayer;
   using Selratia.BusinessObject;
   using Selratia.Framework.DependencyInjection;
   using Selratia.Spectrometer.Abstractions.Interfaces;
   using Selratia.Spectrometer.Localization.Abstractions;
-  using C15.Csi;
 
   public class AlralioCE7000ASpectroDriver : DriverBase, ISpectroDriver, IDisposable, IHasSpectroDriverConfiguration, ISpectroDriverConnectSync, ISpectroDriverNeedsCalibrationSync
   {
@@ -816,7 +812,7 @@ namespace AlralioCE7000A
       var currentSetupStatus = this.GetStatusMessage(resCurrSetup);
       if (configRow.ReflTransMode == 1)
       {
-        if (currentSetupStatus.MeasurementMode != StatusMessage.MeasModeType.Reflectance)
+        if (currentSetupStatus.MeasurementMode != StatusMessage.MeasModeType.Reflection)
         {
           deviceCommands.Add(Ce7000ACommands.SetReflectionMode);
         }
@@ -959,7 +955,7 @@ namespace AlralioCE7000A
       // Stored conditions are replaced only when none exist or they differ enough to raise a
       // warning, so unchanged conditions keep their identifier.
       var change = (((Selratia.Biz.Datasets.SpectrumConditionsDS)SpectrumConditionsBo).SpectrumConditions.Count == 0) ||
-        (BusinessLayerHelper.GetSpectrumConditionsWarningLevel(sc.SpectrumConditions[0], ((Selratia.Biz.Datasets.SpectrumConditionsDS)SpectrumConditionsBo).SpectrumConditions[0], instrumentTypeService) != SpectrumConditionWarningLevel.None);
+        (BusinessLayerHelper.GetSpectrumConditionsWarningLevel(sc.SpectrumConditions[0], ((Selratia.Biz.Datasets.SpectrumConditionsDS)SpectrumConditionsBo).SpectrumConditions[0], instrumentTypeService) != Selratia.Domain.Constants.SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0);
       if (change)
       {
         SpectrumConditionsBo.Clear();
@@ -1056,7 +1052,7 @@ namespace AlralioCE7000A
         statusInfoString += string.Format(TextRes.CURRENT_LENS_POSITION, (int)sm.Lens) + "\r\n";
       }
       statusInfoString += "\r\n";
-      if (sm.ErrorLevel != StatusMessage.ErrorLevelStatus.Ok)
+      if (sm.ErrorLevel != StatusMessage.ErrorLevelStatus.NoError)
       {
         if (sm.ErrorLevel == StatusMessage.ErrorLevelStatus.Warning)
         {

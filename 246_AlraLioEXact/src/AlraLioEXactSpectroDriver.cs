@@ -13,8 +13,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Timers;
-using C6.Spectro.Classes.DataTransfer;
-using C6.Spectro.Classes.Enums;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
@@ -24,7 +22,6 @@ using Selratia.Framework.SequentialGuids;
 using Selratia.Permissions;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
-using Selratia.Spectrometer.Abstractions.OnTheWayOut.Data;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Interfaces;
@@ -397,7 +394,7 @@ namespace AlraLioEXact
                 {
                     // While a scan is active it cannot be aborted or its data cleared, so the
                     // running scan is treated as started.
-                    if (xdsSpectro.ScanGetStatus == ScanStatus.MSC_SCAN_ACTIVE)
+                    if (xdsSpectro.ScanGetStatus == ScanStatus.ScanInProgress)
                     {
                         // Canot abort scanning or clear data
                         return true;
@@ -442,7 +439,7 @@ namespace AlraLioEXact
 
             // Polls every 500 ms with no timeout, so the worker waits for as long as the scan is
             // not complete.
-            while (xdsSpectro.ScanGetStatus != ScanStatus.MSC_SCAN_COMPLETE)
+            while (xdsSpectro.ScanGetStatus != ScanStatus.ScanComplete)
             {
                 System.Threading.Thread.Sleep(500);
             }
@@ -490,14 +487,14 @@ namespace AlraLioEXact
 
             // Scan status is read again for each comparison; any of these states needs an abort
             // before a new configuration can be set, and the wait afterwards has no timeout.
-            if (xdsSpectro.ScanGetStatus == ScanStatus.MSC_SCAN_ACTIVE ||
-                xdsSpectro.ScanGetStatus == ScanStatus.MSC_SCAN_COMPLETE ||
+            if (xdsSpectro.ScanGetStatus == ScanStatus.ScanInProgress ||
+                xdsSpectro.ScanGetStatus == ScanStatus.ScanComplete ||
                 xdsSpectro.ScanGetStatus == ScanStatus.MSC_SCAN_PAUSED ||
                 xdsSpectro.ScanGetStatus == ScanStatus.MSC_SCAN_UNDEFINED)
             {
                 logger.LogInformation("Stop Scan");
                 xdsSpectro.ScanAbort();
-                while (xdsSpectro.ScanGetStatus != ScanStatus.MSC_SCAN_IDLE)
+                while (xdsSpectro.ScanGetStatus != ScanStatus.Idle)
                 {
                     System.Threading.Thread.Sleep(500);
                 }

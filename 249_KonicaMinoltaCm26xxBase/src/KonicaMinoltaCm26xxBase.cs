@@ -465,7 +465,7 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 				return false;
 			}
 
-			if (CmSdk.PerformMeasurement(ref errorMessages, ComPort()))
+			if (CmSdk.PerformMeasurement(out errorMessages, ComPort()))
 			{
 				if (!ReadMeasuredData(
 					    out errorMessages,

@@ -30,5 +30,6 @@ namespace Selratia.Domain.Constants
         BINDER_SOLUTION, COLOR_PASTE, BATCH_ADDITION, UNDEFINED, DEFAULT, VOLUME_TO_SURFACE, TONE_AND_MODIFICATION, // used by 197_Selratia
         // used by 149_SelratiaUI
         SOLIDS_ONLY, Manual,
+        SOLVENT, POWDER, ASSISTANCE, BASE, LIQUID_CONTAINER, // used by 097_SelratiaDispenser
     }
 }

@@ -20,4 +20,5 @@ public enum SPECTRUM_COMPATIBILITY_WARNING
     OTHER, USE_BIGGER_SPECTRUM_CONDITION, // used by 197_Selratia
     COMPATIBLE_FOR_ALL_PARAMETERS, // used by 128_QuaveNor
     None, // used by 181_GalreNo
+    MEASUREMENT_NOT_FOUND, // used by 133_ZalleNia
 }

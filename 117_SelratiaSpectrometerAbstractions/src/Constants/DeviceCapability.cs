@@ -92,5 +92,9 @@ public enum DeviceCapability
     // used by 133_ZalleNia
     UploadStandardsAndUserColor = 351, GroupsOnDevice = 352, PartialTargetsDownload = 353, MakeNamesUnique = 354, SamplesDownload = 355, History = 356, TargetsDownload = 357,
     // used by 147_TordeTro
-    Drift = 361, RenameGroup = 362, ClearGroup = 363, DownloadBatch = 364, UploadCalibration = 365, UploadVerificationSample = 366
+    Drift = 361, RenameGroup = 362, ClearGroup = 363, DownloadBatch = 364, UploadCalibration = 365, UploadVerificationSample = 366,
+    // used by 223_FennoVan
+    AdjustableObserver = 371, AdjustableWavelength = 372, AdjustableWavelengthInterval = 373, SetCertificameColorSet = 374, ReadBuildInSamples = 375,
+    // used by 240_NixSpectro2
+    CanStoreModels = 381
 }

@@ -80,6 +80,12 @@ public class MeasureStatusEventArgs : EventArgs
         Start, // used by 246_AlraLioEXact
         MeasureBegin, MeasureEnd, // used by 055_AlraLioMA68
         Ongoing, Stopped, // used by 133_ZalleNia
-        Measuring, MeasuringDone // used by 147_TordeTro
+        Measuring, MeasuringDone, // used by 147_TordeTro
+        FINISHED, // used by 114_SolvoNia
+
+        /// <summary>
+        /// The measurement failed; no data arrived.
+        /// </summary>
+        Failed // used by 240_NixSpectro2
     }
 }

@@ -46,6 +46,183 @@ public class UserSettings
   }
 
   /// <summary>
+  ///   Whether a beep sounds after each measurement.
+  /// </summary>
+  public bool BeepAfterMeasurement // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.BeepAfterMeasurement;
+    set => EMeasRow.BeepAfterMeasurement = value;
+  }
+
+  /// <summary>
+  ///   Whether failed readings of an auto-triggered series are skipped without asking.
+  /// </summary>
+  public bool AutoSkipErrors // used by 168_SelratiaSpectrometerLegacy
+  {
+    get => EMeasRow.AutoSkipErrors;
+    set => EMeasRow.AutoSkipErrors = value;
+  }
+
+  /// <summary>
+  ///   Milliseconds waited before the first reading of a measuring series.
+  /// </summary>
+  public int InitialDelay // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.InitialDelay;
+    set => EMeasRow.InitialDelay = value;
+  }
+
+  /// <summary>
+  ///   Milliseconds between the readings of a series (0: wait until each reading is accepted).
+  /// </summary>
+  public int TimeInterval // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.TimeInterval;
+    set => EMeasRow.TimeInterval = value;
+  }
+
+  /// <summary>
+  ///   Readings taken per measure command (0: one reading).
+  /// </summary>
+  public int NumberOfReadings // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.NumberOfReadings;
+    set => EMeasRow.NumberOfReadings = value;
+  }
+
+  /// <summary>
+  ///   Whether the measure dialog measures and closes by itself.
+  /// </summary>
+  public bool AutoTrigger // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.AutoTrigger;
+    set => EMeasRow.AutoTrigger = value;
+  }
+
+  /// <summary>
+  ///   The measure dialog's view (simple, standard, expert).
+  /// </summary>
+  public int EMeasDetailsMode // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.EMeasDetailsMode;
+    set => EMeasRow.EMeasDetailsMode = value;
+  }
+
+  /// <summary>
+  ///   Splitter 1 position of the measure control's standard view, layout A.
+  /// </summary>
+  public int Splitter1StandardA // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.Splitter1StandardA;
+    set => EMeasRow.Splitter1StandardA = value;
+  }
+
+  /// <summary>
+  ///   Splitter 2 position of the measure control's standard view, layout A.
+  /// </summary>
+  public int Splitter2StandardA // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.Splitter2StandardA;
+    set => EMeasRow.Splitter2StandardA = value;
+  }
+
+  /// <summary>
+  ///   Splitter 1 position of the measure control's standard view, layout B.
+  /// </summary>
+  public int Splitter1StandardB // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.Splitter1StandardB;
+    set => EMeasRow.Splitter1StandardB = value;
+  }
+
+  /// <summary>
+  ///   Splitter 2 position of the measure control's standard view, layout B.
+  /// </summary>
+  public int Splitter2StandardB // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.Splitter2StandardB;
+    set => EMeasRow.Splitter2StandardB = value;
+  }
+
+  /// <summary>
+  ///   Splitter 1 position of the measure control's expert view, layout A.
+  /// </summary>
+  public int Splitter1ExpertA // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.Splitter1ExpertA;
+    set => EMeasRow.Splitter1ExpertA = value;
+  }
+
+  /// <summary>
+  ///   Splitter 2 position of the measure control's expert view, layout A.
+  /// </summary>
+  public int Splitter2ExpertA // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.Splitter2ExpertA;
+    set => EMeasRow.Splitter2ExpertA = value;
+  }
+
+  /// <summary>
+  ///   Splitter 1 position of the measure control's expert view, layout B.
+  /// </summary>
+  public int Splitter1ExpertB // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.Splitter1ExpertB;
+    set => EMeasRow.Splitter1ExpertB = value;
+  }
+
+  /// <summary>
+  ///   Splitter 2 position of the measure control's expert view, layout B.
+  /// </summary>
+  public int Splitter2ExpertB // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.Splitter2ExpertB;
+    set => EMeasRow.Splitter2ExpertB = value;
+  }
+
+  /// <summary>
+  ///   Vendor id of the USB device that gets commands before a measurement.
+  /// </summary>
+  public int UsbVendorId // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.UsbVendorId;
+    set => EMeasRow.UsbVendorId = value;
+  }
+
+  /// <summary>
+  ///   Product id of that USB device.
+  /// </summary>
+  public int UsbProductId // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.UsbProductId;
+    set => EMeasRow.UsbProductId = value;
+  }
+
+  /// <summary>
+  ///   ';'-separated commands sent to that USB device before a measurement.
+  /// </summary>
+  public string UsbCommands // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.IsUsbCommandsNull() ? null : EMeasRow.UsbCommands;
+    set => EMeasRow.UsbCommands = value;
+  }
+
+  /// <summary>
+  ///   The single row of the measure dialog's settings; made with the schema's defaults on first use.
+  /// </summary>
+  private UserSettingsDS.EMeasRow EMeasRow // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  {
+    get
+    {
+      if (userSettingsDS.EMeas.Count == 0)
+      {
+        userSettingsDS.EMeas.AddEMeasRow(userSettingsDS.EMeas.NewEMeasRow());
+      }
+      return userSettingsDS.EMeas[0];
+    }
+  }
+
+  /// <summary>
   ///   The single row of the user's general settings; made with the schema's defaults on first use.
   /// </summary>
   private UserSettingsDS.UserRow UserRow

@@ -3,6 +3,7 @@ using System.Data;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms.Navigators;
+using Microsoft.ApplicationBlocks.UIProcess.WinForms.Views;
 using System.Diagnostics;
 using Selratia.BusinessObject;
 using Selratia.Spectrometer.Legacy.Abstractions;
@@ -28,6 +29,15 @@ public class SpectroController : ControllerBase
             State = spsp.Load(Guid.Empty);
             State.Accept(spsp);
         }
+    }
+
+    /// <summary>
+    /// For a view opened by itself rather than by a UIP task (the instrument configuration
+    /// dialog): the controller keeps the state in a navigator of its own for that one view.
+    /// </summary>
+    public SpectroController(IView view)
+        : this(new SingleViewNavigator(view))
+    {
     }
 
     /// <summary>
@@ -96,5 +106,25 @@ public class SpectroController : ControllerBase
     public void Save()
     {
         State.Save();
+    }
+
+    /// <summary>
+    /// Holds the state of a view that no task shows; the view is the only one, so there is no
+    /// other view to go to.
+    /// </summary>
+    private sealed class SingleViewNavigator : Navigator
+    {
+        private readonly IView view;
+
+        public SingleViewNavigator(IView view)
+        {
+            this.view = view;
+            Name = view.ViewName;
+        }
+
+        public override void Navigate(string nextNode)
+        {
+            throw new ArgumentException($"The view '{view.ViewName}' is shown by itself and has no view named '{nextNode}' to go to.", nameof(nextNode));
+        }
     }
 } 

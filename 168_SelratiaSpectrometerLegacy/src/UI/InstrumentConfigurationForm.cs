@@ -7,7 +7,7 @@ using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Controls.UI;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Framework.Architecture.SelratiaThreading;
+using static Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -19,6 +19,7 @@ using Selratia.Ui.Message.Windows;
 using DevExpress.XtraEditors.Controls;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Permissions;
+using Constants = Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Spectrometer.Legacy.UI
 {
@@ -344,7 +345,7 @@ namespace Selratia.Spectrometer.Legacy.UI
           var driver = SpectroTaskController.Driver as ISpectroDriverConnectSync;
           if (driver != null)
           {
-            var success = driver.CheckConnection(ref res);
+            var success = driver.CheckConnection(out res);
             if (!success) throw new ApplicationException(res);
           }
           else
@@ -353,7 +354,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             if (driverAsync != null)
             {
               // Resume on the UI thread so the message box and later UI calls stay on it.
-              var response = await driverAsync.CheckConnectionAsync(cancellationToken: cancellationToken).ConfigureAwait(true);
+              var response = await driverAsync.CheckConnectionAsync(ct: cancellationToken).ConfigureAwait(true);
               res = response.Message;
               if (!response.Success) throw new ApplicationException(res);
             }
@@ -379,7 +380,7 @@ namespace Selratia.Spectrometer.Legacy.UI
         try
         {
           // Try to figure out whether device is still connected and update GUI
-          await configControl.UpdateDeviceDataAsync(cancellationToken).ConfigureAwait(false);
+          await configControl.UpdateDeviceDataAsync(CancellationToken.None).ConfigureAwait(false);
           var parentForm = FindForm();
           CorrectDispatcher.Invoke(() =>
           {

@@ -550,6 +550,19 @@ namespace Selratia.BusinessObject
             SampleBO?.RemoveSample_BySample_OID(spectrumOid);
         }
 
+        /// <summary>
+        /// Takes every spectrum out (with the samples a driver keyed to them) and tells the state.
+        /// </summary>
+        public void RemoveAll() // used by 168_SelratiaSpectrometerLegacy
+        {
+            foreach (var row in LiveRows)
+            {
+                RemoveSpectrum(row.Spectrum_OID);
+            }
+
+            FireChangedEvent();
+        }
+
         public void SetVisibility(bool visible)
         {
             foreach (var row in LiveRows)

@@ -9,5 +9,8 @@ public enum MeasArea
     LMav,
     Mav,
     Sav,
-    Moving
+    Moving,
+
+    Main,
+    VALUE_MEAS_AREA_DEFAULT
 }

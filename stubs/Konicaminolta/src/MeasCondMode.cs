@@ -6,5 +6,16 @@ public enum MeasCondMode
     ColorOnly,
     ColorAndGloss,
     GlossOnly,
-    Opacity
+    Opacity,
+
+    // Other SDK versions' spellings of the same modes.
+    SPIN = ColorOnly,
+    SCI_SCE = ColorAndGloss,
+    GLOSS = GlossOnly,
+    OPACITY = Opacity,
+    Reflectance = ColorOnly,
+    MEAS_COND_REFLECTANCE = ColorOnly,
+    MEAS_COND_REFLECTANCE_GLOSS = ColorAndGloss,
+    MEAS_COND_GLOSS = GlossOnly,
+    MEAS_COND_OPACITY = Opacity
 }

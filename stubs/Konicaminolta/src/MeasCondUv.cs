@@ -20,5 +20,10 @@ public enum MeasCondUv
     UvCut400Low,
     UvCut420Low,
     Uv100Cut400Low,
-    Uv100Cut420Low
+    Uv100Cut420Low,
+
+    // The CM-26/25 SDK's UV setting: UV included or not, and its default.
+    EXISTENCE,
+    NO_EXISTENCE,
+    MEAS_COND_UV_NORMAL
 }

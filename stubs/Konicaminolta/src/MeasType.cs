@@ -5,5 +5,8 @@ public enum MeasType
 {
     MEASTYPE_UNKNOWN,
     MEASTYPE_REF,
-    MEASTYPE_TRA
+    MEASTYPE_TRA,
+
+    TYPE1,
+    VALUE_MEAS_TYPE_DEFAULT
 }

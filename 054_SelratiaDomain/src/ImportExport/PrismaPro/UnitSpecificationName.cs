@@ -39,5 +39,16 @@ public enum UnitSpecificationName
     [StringValue("OTHER")]
     OTHER,
     // used by 122_SelratiaServicesLegacy
-    Ounce
+    Ounce,
+    // used by 009_SelratiaUiImportExport (PrismaPro settings: the kind of colour card the recipes are written for)
+    [StringValue("Coverage")]
+    Coverage,
+    [StringValue("Delta")]
+    Delta,
+    [StringValue("Fan")]
+    Fan,
+    [StringValue("Deck")]
+    Deck,
+    [StringValue("Generic")]
+    Generic
 }

@@ -10,5 +10,10 @@ public enum UnitSpecificationType
     [StringValue("LT")]
     LT,
     [StringValue("KG")]
-    KG
+    KG,
+    // used by 009_SelratiaUiImportExport (PrismaPro settings: coverage, delta and generic cards go with Color, fan and deck with Recipe)
+    [StringValue("Color")]
+    Color,
+    [StringValue("Recipe")]
+    Recipe
 }

@@ -553,7 +553,7 @@ public class ListBoxDrawItemEventArgs : EventArgs
 public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
 
 /// <summary>Shared look settings for editors.</summary>
-public class StyleController : Component
+public class StyleController : Component, ISupportInitialize // ISupportInitialize used by 134_Selratia (RootForm2 designer code; 103's forms open through it)
 {
     public StyleController() { }
 
@@ -564,6 +564,12 @@ public class StyleController : Component
     public AppearanceObject Appearance { get; } = new AppearanceObject();
 
     public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+
+    // used by 134_Selratia: the designer brackets its settings with BeginInit/EndInit; the settings
+    // here take effect as they are set, so there is nothing to defer.
+    public void BeginInit() { }
+
+    public void EndInit() { }
 }
 
 /// <summary>The content a popup container editor opens.</summary>

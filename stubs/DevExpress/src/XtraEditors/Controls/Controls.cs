@@ -420,6 +420,17 @@ public class RadioGroupItem
         Description = description;
     }
 
+    public RadioGroupItem(object value, string description, bool enabled, object tag, string accessibleName) // used by 240_NixSpectro2
+    {
+        Value = value;
+        Description = description;
+        Enabled = enabled;
+        Tag = tag;
+        AccessibleName = accessibleName;
+    }
+
+    public string AccessibleName { get; set; } // used by 240_NixSpectro2
+
     public object Value { get; set; }
 
     public string Description { get; set; }
