@@ -170,7 +170,7 @@ namespace AlraLioMA68 {
 
             private System.Data.DataColumn columnLocalTrigger;
 
-            private System.Data.DataColumn columnReserved1;
+            private System.Data.DataColumn columnInstrumentVersion;
 
             private System.Data.DataColumn columnLastCalibration;
 
@@ -219,9 +219,9 @@ namespace AlraLioMA68 {
                 }
             }
 
-            public System.Data.DataColumn Reserved1Column {
+            public System.Data.DataColumn InstrumentVersionColumn {
                 get {
-                    return this.columnReserved1;
+                    return this.columnInstrumentVersion;
                 }
             }
 
@@ -267,11 +267,11 @@ namespace AlraLioMA68 {
                 this.Rows.Add(row);
             }
 
-            public ConfigurationRow AddConfigurationRow(bool LocalTrigger, string Reserved1, System.DateTime LastCalibration, string COMPort, bool MultiAngleMeasurement, int BaudRate) {
+            public ConfigurationRow AddConfigurationRow(bool LocalTrigger, string InstrumentVersion, System.DateTime LastCalibration, string COMPort, bool MultiAngleMeasurement, int BaudRate) {
                 ConfigurationRow rowConfigurationRow = ((ConfigurationRow)(this.NewRow()));
                 rowConfigurationRow.ItemArray = new object[] {
                         LocalTrigger,
-                        Reserved1,
+                        InstrumentVersion,
                         LastCalibration,
                         COMPort,
                         MultiAngleMeasurement,
@@ -291,7 +291,7 @@ namespace AlraLioMA68 {
 
             internal void InitVars() {
                 this.columnLocalTrigger = this.Columns["LocalTrigger"];
-                this.columnReserved1 = this.Columns["Reserved1"];
+                this.columnInstrumentVersion = this.Columns["InstrumentVersion"];
                 this.columnLastCalibration = this.Columns["LastCalibration"];
                 this.columnCOMPort = this.Columns["COMPort"];
                 this.columnMultiAngleMeasurement = this.Columns["MultiAngleMeasurement"];
@@ -301,8 +301,8 @@ namespace AlraLioMA68 {
             private void InitClass() {
                 this.columnLocalTrigger = new System.Data.DataColumn("LocalTrigger", typeof(bool), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnLocalTrigger);
-                this.columnReserved1 = new System.Data.DataColumn("Reserved1", typeof(string), null, System.Data.MappingType.Element);
-                this.Columns.Add(this.columnReserved1);
+                this.columnInstrumentVersion = new System.Data.DataColumn("InstrumentVersion", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnInstrumentVersion);
                 this.columnLastCalibration = new System.Data.DataColumn("LastCalibration", typeof(System.DateTime), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnLastCalibration);
                 this.columnCOMPort = new System.Data.DataColumn("COMPort", typeof(string), null, System.Data.MappingType.Element);
@@ -382,17 +382,17 @@ namespace AlraLioMA68 {
                 }
             }
 
-            public string Reserved1 {
+            public string InstrumentVersion {
                 get {
                     try {
-                        return ((string)(this[this.tableConfiguration.Reserved1Column]));
+                        return ((string)(this[this.tableConfiguration.InstrumentVersionColumn]));
                     }
                     catch (System.InvalidCastException e) {
                         throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
                     }
                 }
                 set {
-                    this[this.tableConfiguration.Reserved1Column] = value;
+                    this[this.tableConfiguration.InstrumentVersionColumn] = value;
                 }
             }
 
@@ -460,12 +460,12 @@ namespace AlraLioMA68 {
                 this[this.tableConfiguration.LocalTriggerColumn] = System.Convert.DBNull;
             }
 
-            public bool IsReserved1Null() {
-                return this.IsNull(this.tableConfiguration.Reserved1Column);
+            public bool IsInstrumentVersionNull() {
+                return this.IsNull(this.tableConfiguration.InstrumentVersionColumn);
             }
 
-            public void SetReserved1Null() {
-                this[this.tableConfiguration.Reserved1Column] = System.Convert.DBNull;
+            public void SetInstrumentVersionNull() {
+                this[this.tableConfiguration.InstrumentVersionColumn] = System.Convert.DBNull;
             }
 
             public bool IsLastCalibrationNull() {

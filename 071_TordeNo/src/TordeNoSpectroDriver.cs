@@ -510,7 +510,7 @@ namespace TordeNo {
             try{
                 // A handle from an earlier open is closed first so the port can be reopened; if
                 // the close fails the driver stays uninitialised.
-                if(theInstrument != 0) {
+                if(theInstrument != IntPtr.Zero) {
                     lastError = teleflashClosePort(theInstrument);
                     ErrorCodeHandler(lastError);
                     if(lastError != FError.ErrNo) {
@@ -806,7 +806,7 @@ namespace TordeNo {
                 teleflashShutterClose(theInstrument);
                 teleflashClosePort(theInstrument);
                 teleflashExit(theInstrument);
-                theInstrument = 0;
+                theInstrument = IntPtr.Zero;
                 isInitialized = false;    
             }
         }

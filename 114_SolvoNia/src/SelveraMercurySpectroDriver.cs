@@ -4,8 +4,6 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
-using Selratia.Spectrometer.Legacy.Abstractions.Events;
-using Selratia.Spectrometer.Private.Windows.OnTheWayOut;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Constants;

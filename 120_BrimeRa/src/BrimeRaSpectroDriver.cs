@@ -3,7 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
-using WeltaFen.DriverSP6x9xx;
+using WeltaFen;
 // ReSharper disable UnusedMember.Global
 using Selratia.Framework.Builder;
 using Selratia.Framework.DependencyInjection;
@@ -16,10 +16,7 @@ using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Localization.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
-using C6.Spectro.Windows.Drivers;
 using JH.CommBase;
-using Selratia.Spectrometer;
-using Selratia.Spectrometer.Simulator;
 // ReSharper disable PossibleNullReferenceException
 
 namespace BrimeRa
@@ -248,7 +245,7 @@ namespace BrimeRa
 				InstrumentDriverId,
 				"",
 				"",
-				aperture);
+				aperture, 0, 2);
 		}
 
 		protected virtual void CreateDefaultConfiguration()

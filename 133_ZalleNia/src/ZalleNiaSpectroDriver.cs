@@ -13,11 +13,9 @@ using System.IO.Ports;
 using System.Reflection;
 using System.Text;
 using System.Threading;
-using C6.Spectro.Data;
-using C6.Spectro.Emeas.Properties;
-using C6.Spectro.Windows;
 using Selratia.BusinessObject;
 using Selratia.Domain.Constants;
+using Selratia.Domain.DomainMethods.SampleAggregate;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.Interfaces;
@@ -31,11 +29,11 @@ using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Spectrometer.Private.SpectroSerialPort;
 using Selratia.Spectrometer.Private.SpectroSerialPort.Constants;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
-using C6.Spectro.Windows.Properties;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Framework;
 using Selratia.Framework.DependencyInjection;
@@ -201,7 +199,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
         transferMode = DataTransferMode.OneLiner;
         withinCheckConnection = false;
         isNoAnswerTimeOut = false;
-        dataReceiveMode = DataReceiveMode.none;
+        dataReceiveMode = DataReceiveMode.None;
 
         ResManager = TextRes.ResourceManager;
 
@@ -420,7 +418,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
         transferMode = DataTransferMode.OneLiner;
         // Leaving waitingForAnswear ends the wait loop of a blocked "T 15" Transact, which then
         // returns the "OK" placed in receiveBuffer.
-        dataReceiveMode = DataReceiveMode.none;
+        dataReceiveMode = DataReceiveMode.None;
         receiveBuffer = "OK";
         isLocalTriggerMode = false;
 
@@ -879,7 +877,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
 
         receiveBuffer = "";
         IsInitialized = true;
-        dataReceiveMode = DataReceiveMode.none;
+        dataReceiveMode = DataReceiveMode.None;
     }
 
     /// <summary>
@@ -904,7 +902,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
         while (transmitCounter <= 2)
         {
             transmitCounter += 1;
-            dataReceiveMode = DataReceiveMode.waitingForAnswear;
+            dataReceiveMode = DataReceiveMode.WaitForData;
             receiveBuffer = "";
             // A closed port returns "" at once, without touching lastErrorText.
             if (!rs232Port.IsOpen)
@@ -931,7 +929,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
 
             // Polls every 20 ms. Only the receive handler, StopLocalTrigger, or the timeout paths
             // below end this loop.
-            while ((dataReceiveMode == DataReceiveMode.waitingForAnswear))
+            while ((dataReceiveMode == DataReceiveMode.WaitForData))
             {
                 if (isNoAnswerTimeOut)
                 {
@@ -1048,7 +1046,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
                     if (resultList.Count < intNumberOfSamples)
                     {
                         // Keeps Transact waiting until the whole list has arrived.
-                        dataReceiveMode = DataReceiveMode.waitingForAnswear;
+                        dataReceiveMode = DataReceiveMode.WaitForData;
                         resultList.Add(str);
                     }
                     logger.LogDebug(spectrumReceiveCount.ToString() + " DataReceived during list read list: " + str);
@@ -1060,7 +1058,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
                         resultList.Add(str);
                         rs232Port.DiscardInBuffer();
                         logger.LogDebug(spectrumReceiveCount.ToString() + " DataReceived: We reached the end of the list");
-                        dataReceiveMode = DataReceiveMode.successfullCompleted;
+                        dataReceiveMode = DataReceiveMode.DataComplete;
                     }
                 }
             }
@@ -1135,7 +1133,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
                             logger.LogDebug(spectrumReceiveCount.ToString() + " DataReceived: TrialOrStandardMeasurementTime = " + trialOrStandardMeasurementTime);
                             logger.LogDebug(spectrumReceiveCount.ToString() + " We reached the end of the list");
                             receiveBuffer = receiveBuffer + trialOrStandardMeasurementTime;
-                            dataReceiveMode = DataReceiveMode.successfullCompleted;
+                            dataReceiveMode = DataReceiveMode.DataComplete;
                             // Any trailing output after the time line is dropped so it does not
                             // spill into the next record.
                             rs232Port.ReadExisting();
@@ -1173,7 +1171,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
                             if (!status.StartsWith("11"))
                             {
                                 transferMode = DataTransferMode.OneLiner;
-                                dataReceiveMode = DataReceiveMode.successfullCompleted;
+                                dataReceiveMode = DataReceiveMode.DataComplete;
                             }
 
                             break;
@@ -1230,7 +1228,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
                             logger.LogDebug(spectrumReceiveCount.ToString() + " DataReceived: Checksum = " + checksum);
                             // Transact returns "OK" for a complete measurement.
                             receiveBuffer = "OK";
-                            dataReceiveMode = DataReceiveMode.successfullCompleted;
+                            dataReceiveMode = DataReceiveMode.DataComplete;
                             break;
                     }
 
@@ -1248,7 +1246,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
                 {
                     // Lines arriving while nobody is waiting are thrown away, so late replies
                     // cannot be taken as the answer to the next command.
-                    if (dataReceiveMode != DataReceiveMode.waitingForAnswear)
+                    if (dataReceiveMode != DataReceiveMode.WaitForData)
                     {
                         rs232Port.DiscardInBuffer();
                     }
@@ -1256,14 +1254,14 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
                     {
                         receiveBuffer = receiveBuffer + SerialPortService.ReadLine(rs232Port);
                         logger.LogDebug("DataReceived: Received " + receiveBuffer);
-                        dataReceiveMode = DataReceiveMode.successfullCompleted;
+                        dataReceiveMode = DataReceiveMode.DataComplete;
                     }
                 }
                 catch (Exception ex)
                 {
                     // After a failed read, no answer counts as received. Transact keeps waiting
                     // until its timeout triggers a resend.
-                    dataReceiveMode = DataReceiveMode.none;
+                    dataReceiveMode = DataReceiveMode.None;
                     if (rs232Port.IsOpen) rs232Port.DiscardInBuffer();
                     logger.LogDebug("DataReceived: Exception: " + ex.Message);
                 }
@@ -2000,7 +1998,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
 
         //get the list
 
-        dataReceiveMode = DataReceiveMode.waitingForAnswear;
+        dataReceiveMode = DataReceiveMode.WaitForData;
         transferMode = DataTransferMode.List;
         // List mode collects intNumberOfSamples lines, one record number per line, into
         // resultList.
@@ -2012,7 +2010,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
             System.Threading.Thread.Sleep(10);
             spectrumReceiveCount = 0;
             transferMode = DataTransferMode.SpectrumTrialOrStandard;
-            dataReceiveMode = DataReceiveMode.waitingForAnswear;
+            dataReceiveMode = DataReceiveMode.WaitForData;
             // Each record arrives as 19 lines in SpectrumTrialOrStandard mode, so the line counter
             // must start at 0.
             Transact("GETREC " + trialNumber);

@@ -12,14 +12,12 @@ using Selratia.BusinessObject;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
-using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants.DeviceNames;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Legacy.Model;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
-using Selratia.Spectrometer.Windows.OnTheWayOut.EventArguments;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 
 /// <summary>
@@ -158,7 +156,7 @@ public class TordeTroSpectroDriver : DriverBase,ISpectroDriverV2,IHasSpectroDriv
   private int Status()
   {
     HLParser parser = new HLParser();
-    string response = hlCommand.Transact("D0005", timeout: 20);
+    string response = hlCommand.Transact("D0005", timeoutInSecs: 20);
 
     parser.ResponseString = response;
     _ = parser.NibbleItem;
@@ -211,7 +209,7 @@ public class TordeTroSpectroDriver : DriverBase,ISpectroDriverV2,IHasSpectroDriv
       // reading. Its calibration result is ignored here.
       SetZoomLevel();
 
-      parser.ResponseString = hlCommand.Transact("I0", timeout: 60);
+      parser.ResponseString = hlCommand.Transact("I0", timeoutInSecs: 60);
       // The first reply item is skipped; the second is the success flag. A failed black step ends
       // calibration silently, with no message.
       parser.SkipItem(1);
@@ -232,7 +230,7 @@ public class TordeTroSpectroDriver : DriverBase,ISpectroDriverV2,IHasSpectroDriv
         return;
       }
 
-      parser.ResponseString = hlCommand.Transact("I1", timeout: 60);
+      parser.ResponseString = hlCommand.Transact("I1", timeoutInSecs: 60);
       parser.SkipItem(1);
 
       success = parser.BooleanItem;
@@ -325,7 +323,7 @@ public class TordeTroSpectroDriver : DriverBase,ISpectroDriverV2,IHasSpectroDriv
       // For example, 1750 is sent as "06D6".
       parser.IntegerItem = portPlateSize;
       parser.IntegerItem = nburst;
-      hlCommand.Transact(parser.CommandString, timeout: 5);
+      hlCommand.Transact(parser.CommandString, timeoutInSecs: 5);
       Thread.Sleep(millisecondsTimeout: 500);
 
       // Select zoom.
@@ -335,7 +333,7 @@ public class TordeTroSpectroDriver : DriverBase,ISpectroDriverV2,IHasSpectroDriv
                                            "0" + hexZoom +
                                            hexPlateSize +
                                            hexPlateSize,
-        timeout: 60);
+        timeoutInSecs: 60);
       // The calibration status flag is the item after the first seventeen items of the F reply.
       parser.SkipItem(17);
       _ = parser.HasMore;
@@ -421,7 +419,7 @@ public class TordeTroSpectroDriver : DriverBase,ISpectroDriverV2,IHasSpectroDriv
       // false.
       for (int retry = 0; retry < 3; retry++)
       {
-        string response = hlCommand.Transact("H", timeout: 60);
+        string response = hlCommand.Transact("H", timeoutInSecs: 60);
         logger.LogInformation(
           "H response length = " + response.Length.ToString());
         parser.ResponseString = response;
@@ -482,7 +480,7 @@ public class TordeTroSpectroDriver : DriverBase,ISpectroDriverV2,IHasSpectroDriv
 
         // A failed measurement shows an error and sends Z before the next attempt.
         spectroMessageBoxHelper.ErrorWithCaption(TextRes.MEAS_ERROR, TextRes.MEASURE);
-        parser.ResponseString = hlCommand.Transact("Z", timeout: 2);
+        parser.ResponseString = hlCommand.Transact("Z", timeoutInSecs: 2);
       }
     }
     catch (Exception ex)

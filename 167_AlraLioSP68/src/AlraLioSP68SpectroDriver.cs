@@ -8,10 +8,8 @@ using System.Reflection;
 using System.Threading;
 
 using C15;
-using C6.Spectro;
 using Selratia.BusinessObject;
 using Selratia.Framework;
-using Selratia.Framework.Constants;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer.Abstractions.Constants;

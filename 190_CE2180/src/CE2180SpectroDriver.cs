@@ -316,7 +316,7 @@ namespace CE2180
             // SPIN, serial number and aperture.
             SpectrumConditionsBo.Clear();
             SpectrumConditionsBo.SpectrumConditions.AddSpectrumConditionsRow(
-                SequentialGuids.SequentialGuidCreator.NewGuid(),
+                Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                 "Reflectance",
                 GeometryType.GEOMETRY_D8.Code,
                 configurationDs.Configuration[0].SPIN ? "SPIN" : "SPEX",

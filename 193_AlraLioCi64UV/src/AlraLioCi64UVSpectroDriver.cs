@@ -1,4 +1,3 @@
-using C6.Spectro.Windows.Definitions;
 using Selratia.BusinessObject;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.SequentialGuids;
@@ -233,7 +232,7 @@ public class AlraLioCi64UVSpectroDriver : AlraLioCi6xBase.AlraLioCi6xBase, ISpec
       // Connection, averaging reset, menu navigation and mode selection run in this order under
       // one lock so no other call reaches the device between steps; any failure stops
       // initialisation with a message.
-      if (!TryConnect(cleanUp: true))
+      if (!TryConnect(true))
       {
         message = TextRes.CANNOT_CONNECT;
         return false;

@@ -3,14 +3,11 @@ using System.Globalization;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.Exceptions;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.OnTheWayOut.Elements;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Localization.Abstractions;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Exceptions;
-using Selratia.Spectrometer.Abstractions.Enums;
-using Selratia.Spectrometer.Emeas.Legacy;
 using System.Threading;
 
 namespace WeltaFen
@@ -163,6 +160,21 @@ namespace WeltaFen
         #endregion
 
         #region Port Communication
+        /// <summary>
+        /// Opens the line to the instrument and checks that it is attached and switched on (CTS).
+        /// The commands of a driver call this first while IsInitialized is false; a line already
+        /// open is closed first, and a new measurement cycle starts at reply 0.
+        /// </summary>
+        protected void InitInstrument()
+        {
+            Port?.Dispose();
+            Port = new JH.CommBase.ComPort();
+            ResponseCount = 0;
+
+            CheckConnected();
+            IsInitialized = true;
+        }
+
         protected string Transact(string cmd)
         {
             CheckConnected();

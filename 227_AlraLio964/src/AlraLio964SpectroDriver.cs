@@ -148,7 +148,7 @@ namespace AlraLio964
             // InitInstrument returns false with the message set, and the serial number is left
             // unchanged.
             result = Transact("SV");
-            message = ZalleNia.GetString("MESSAGE_CONNECTED") + "\r" + result;
+            message = GetLiteral("MESSAGE_CONNECTED") + "\r" + result;
             result = Transact("00SN");
             // The serial number is written into the in-memory configuration so the SerialNumber
             // getter can return it later without another transaction. It is kept on disk only if
@@ -342,8 +342,8 @@ namespace AlraLio964
                     return;
                     }
 
-                string caption = ZalleNia.GetString("CAPTION_CALIBRATE_WHITE");
-                string text = ZalleNia.GetString("MESSAGE_CALIBRATE_WHITE");
+                string caption = GetLiteral("CAPTION_CALIBRATE_WHITE");
+                string text = GetLiteral("MESSAGE_CALIBRATE_WHITE");
                 if (SpectroMessageBoxHelperDialogResult.Cancel == SpectroMessageBoxHelper.OkCancelQuestionWithCaption(text, caption))
                     {
                     return;
@@ -355,8 +355,8 @@ namespace AlraLio964
                     return;
                     }
 
-                string caption2 = ZalleNia.GetString("CAPTION_CALIBRATE_BLACK");
-                string text2 = ZalleNia.GetString("MESSAGE_CALIBRATE_BLACK");
+                string caption2 = GetLiteral("CAPTION_CALIBRATE_BLACK");
+                string text2 = GetLiteral("MESSAGE_CALIBRATE_BLACK");
                 if (SpectroMessageBoxHelperDialogResult.Cancel == SpectroMessageBoxHelper.OkCancelQuestionWithCaption(text2, caption2))
                     {
                     return;

@@ -17,7 +17,6 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.Exceptions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Legacy.Constants;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;

@@ -96,5 +96,11 @@ public enum DeviceCapability
     // used by 223_FennoVan
     AdjustableObserver = 371, AdjustableWavelength = 372, AdjustableWavelengthInterval = 373, SetCertificameColorSet = 374, ReadBuildInSamples = 375,
     // used by 240_NixSpectro2
-    CanStoreModels = 381
+    CanStoreModels = 381,
+    // used by 222_KonicaMinoltaCM25d
+    ClearAfterDownloadSample = 391, ClearAfterDownloadStandard = 392, ClearBeforeUploadStandard = 393, DeleteAllSamples = 394,
+    // used by 184_KonicaMinoltaCM25cG
+    Corrupted = 401, CreateGroup = 402, DeleteGroup = 403,
+    // used by 029_KonicaMinoltaCmM6
+    StandardDevPositions = 411, MaxNumberOfStandardDev = 412, IsOpenSphere = 413, SpectrumsPerSample = 414
 }

@@ -44,4 +44,5 @@ public enum DELTA_TYPE
     CIELAB, CMC_1_2_1, CMC_2_1, DE_2000, DE_94, DE_BFD, HUNTER, // used by 128_QuaveNor
     CIE2000, CIE76, CIE94, CMC_1_1, // used by 181_GalreNo
     CIE_de, CMM, // used by 133_ZalleNia
+    DE_SELREREL, // used by 223_FennoVan
 }
