@@ -47,45 +47,46 @@ public class MeasureStatusEventArgs : EventArgs
         /// </summary>
         EndMeasure,
 
-        /// <summary>
-        /// The measured data has arrived and the spectrum holds it.
-        /// </summary>
-        DataArrived, // used by 003_KonicaMinoltaCm36xxBase
-
-        EM_DATA_READY, // used by 126_AlraLioCi6xBase
-
-        /// <summary>
-        /// The measurement is finished and its spectra are stored.
-        /// </summary>
-        FinishedMeasurement, // used by 052_AlraLioCi7xxxBase
+        // The names below are the same statuses as the drivers and screens of other versions spell
+        // them. A measurement that has ended with its spectrum filled is EndMeasure under every name,
+        // so a screen that waits for Done or Finished sees the end a driver reports as, e.g.,
+        // DataArrived; a start is BeginMeasure under every name.
+        Done = EndMeasure, // used by 202_SelratiaSpectrometerLegacyUI
+        Finished = EndMeasure, // used by 242_SelratiaStartupMain
+        DataArrived = EndMeasure, // used by 003_KonicaMinoltaCm36xxBase, 213_AlteRio
+        EM_DATA_READY = EndMeasure, // used by 126_AlraLioCi6xBase
+        FinishedMeasurement = EndMeasure, // used by 052_AlraLioCi7xxxBase
+        END = EndMeasure, BEGIN = BeginMeasure, // used by 128_QuaveNor, 114_SolvoNia
+        MeasurementFinished = EndMeasure, // used by 181_GalreNo, 085_TelvaVan
+        MEASURING_STARTED = BeginMeasure, MEASURING_FINISHED = EndMeasure, // used by 224_MireMex
+        DataIsReady = EndMeasure, // used by 211_TortaVia
+        MeasuringStarted = BeginMeasure, // used by 085_TelvaVan
+        Success = EndMeasure, // used by 064_VeldeVan, 029_KonicaMinoltaCmM6
+        MEASUREMENT_SUCCEED = EndMeasure, // used by 171_VelleVik
+        Complete = EndMeasure, // used by 121_Myiro1, 246_AlraLioEXact
+        Started = BeginMeasure, Completed = EndMeasure, // used by 062_MelreNix, 228_AlralioCE7000A, 240_NixSpectro2
+        CompleteSuccessful = EndMeasure, // used by 249_KonicaMinoltaCm26xxBase
+        BeginAddSpectrumToSampleHistory = BeginMeasure, EndAddSpectrumToSampleHistory = EndMeasure, // used by 191_SelreRelMsezCfezBase
+        MEASURE_OK = EndMeasure, // used by 119_AlraLioCi4200
+        Start = BeginMeasure, // used by 246_AlraLioEXact
+        MeasureBegin = BeginMeasure, MeasureEnd = EndMeasure, // used by 055_AlraLioMA68
+        Ongoing = BeginMeasure, Stopped = EndMeasure, // used by 133_ZalleNia
+        Measuring = BeginMeasure, MeasuringDone = EndMeasure, // used by 147_TordeTro
+        FINISHED = EndMeasure, // used by 114_SolvoNia
 
         /// <summary>
         /// A reply of a running measurement has been read into the spectrum; more replies follow.
         /// </summary>
-        measurementInProgress, // used by 210_WeltaFen
+        measurementInProgress = 2, // used by 210_WeltaFen
 
-        BEGIN, END, // used by 128_QuaveNor
-        MeasurementFinished, TransferReceived, // used by 181_GalreNo
-        MEASURING_STARTED, MEASURING_FINISHED, // used by 224_MireMex
-        DataIsReady, // used by 211_TortaVia
-        MeasuringStarted, // used by 085_TelvaVan
-        Success, // used by 064_VeldeVan
-        MEASUREMENT_SUCCEED, // used by 171_VelleVik
-        Complete, // used by 121_Myiro1
-        Started, // used by 062_MelreNix
-        Completed, // used by 062_MelreNix
-        CompleteSuccessful, // used by 249_KonicaMinoltaCm26xxBase
-        BeginAddSpectrumToSampleHistory, EndAddSpectrumToSampleHistory, // used by 191_SelreRelMsezCfezBase
-        MEASURE_OK, // used by 119_AlraLioCi4200
-        Start, // used by 246_AlraLioEXact
-        MeasureBegin, MeasureEnd, // used by 055_AlraLioMA68
-        Ongoing, Stopped, // used by 133_ZalleNia
-        Measuring, MeasuringDone, // used by 147_TordeTro
-        FINISHED, // used by 114_SolvoNia
+        /// <summary>
+        /// The instrument's reply has been received; the spectrum is built from it next.
+        /// </summary>
+        TransferReceived = 3, // used by 181_GalreNo
 
         /// <summary>
         /// The measurement failed; no data arrived.
         /// </summary>
-        Failed // used by 240_NixSpectro2
+        Failed = 4, // used by 240_NixSpectro2
     }
 }
