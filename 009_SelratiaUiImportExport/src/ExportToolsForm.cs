@@ -13,6 +13,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessLayer;
+using Result = Selratia.Domain.DbEntities.JobAggregate.Result;
 using Selratia.BusinessObject;
 using Selratia.Controls.UI;
 using Selratia.Domain;

@@ -6,7 +6,6 @@ namespace Selratia.Ui.ImportExport
     using System.Drawing;
     using System.Windows.Forms;
     using Selratia.Biz.Interfaces;
-    using Selratia.Domain.DbEntities.ProductDesignAggregate;
     using Selratia.Domain.DbEntities.TintingAggregate;
     using DevExpress.XtraEditors;
 

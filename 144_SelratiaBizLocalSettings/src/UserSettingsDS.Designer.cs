@@ -2386,6 +2386,24 @@ namespace Selratia.Biz.LocalSettings {
 
             private System.Data.DataColumn columnUsbCommands;
 
+            private System.Data.DataColumn columnComPort;
+
+            private System.Data.DataColumn columnComBaudRate;
+
+            private System.Data.DataColumn columnComParity;
+
+            private System.Data.DataColumn columnComDataBits;
+
+            private System.Data.DataColumn columnComStopBits;
+
+            private System.Data.DataColumn columnComDtrEnable;
+
+            private System.Data.DataColumn columnComRtsEnable;
+
+            private System.Data.DataColumn columnComOpenWaitTime;
+
+            private System.Data.DataColumn columnComCommands;
+
             public EMeasDataTable() {
                 this.TableName = "EMeas";
                 this.InitClass();
@@ -2527,6 +2545,60 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn ComPortColumn {
+                get {
+                    return this.columnComPort;
+                }
+            }
+
+            public System.Data.DataColumn ComBaudRateColumn {
+                get {
+                    return this.columnComBaudRate;
+                }
+            }
+
+            public System.Data.DataColumn ComParityColumn {
+                get {
+                    return this.columnComParity;
+                }
+            }
+
+            public System.Data.DataColumn ComDataBitsColumn {
+                get {
+                    return this.columnComDataBits;
+                }
+            }
+
+            public System.Data.DataColumn ComStopBitsColumn {
+                get {
+                    return this.columnComStopBits;
+                }
+            }
+
+            public System.Data.DataColumn ComDtrEnableColumn {
+                get {
+                    return this.columnComDtrEnable;
+                }
+            }
+
+            public System.Data.DataColumn ComRtsEnableColumn {
+                get {
+                    return this.columnComRtsEnable;
+                }
+            }
+
+            public System.Data.DataColumn ComOpenWaitTimeColumn {
+                get {
+                    return this.columnComOpenWaitTime;
+                }
+            }
+
+            public System.Data.DataColumn ComCommandsColumn {
+                get {
+                    return this.columnComCommands;
+                }
+            }
+
             public EMeasRow this[int index] {
                 get {
                     return ((EMeasRow)(this.Rows[index]));
@@ -2563,7 +2635,16 @@ namespace Selratia.Biz.LocalSettings {
                         int Splitter2ExpertB, 
                         int UsbVendorId, 
                         int UsbProductId, 
-                        string UsbCommands) {
+                        string UsbCommands, 
+                        string ComPort, 
+                        int ComBaudRate, 
+                        int ComParity, 
+                        int ComDataBits, 
+                        int ComStopBits, 
+                        bool ComDtrEnable, 
+                        bool ComRtsEnable, 
+                        int ComOpenWaitTime, 
+                        string ComCommands) {
                 EMeasRow rowEMeasRow = ((EMeasRow)(this.NewRow()));
                 rowEMeasRow.ItemArray = new object[] {
                         BeepAfterMeasurement,
@@ -2583,7 +2664,16 @@ namespace Selratia.Biz.LocalSettings {
                         Splitter2ExpertB,
                         UsbVendorId,
                         UsbProductId,
-                        UsbCommands};
+                        UsbCommands,
+                        ComPort,
+                        ComBaudRate,
+                        ComParity,
+                        ComDataBits,
+                        ComStopBits,
+                        ComDtrEnable,
+                        ComRtsEnable,
+                        ComOpenWaitTime,
+                        ComCommands};
                 this.Rows.Add(rowEMeasRow);
                 return rowEMeasRow;
             }
@@ -2616,6 +2706,15 @@ namespace Selratia.Biz.LocalSettings {
                 this.columnUsbVendorId = this.Columns["UsbVendorId"];
                 this.columnUsbProductId = this.Columns["UsbProductId"];
                 this.columnUsbCommands = this.Columns["UsbCommands"];
+                this.columnComPort = this.Columns["ComPort"];
+                this.columnComBaudRate = this.Columns["ComBaudRate"];
+                this.columnComParity = this.Columns["ComParity"];
+                this.columnComDataBits = this.Columns["ComDataBits"];
+                this.columnComStopBits = this.Columns["ComStopBits"];
+                this.columnComDtrEnable = this.Columns["ComDtrEnable"];
+                this.columnComRtsEnable = this.Columns["ComRtsEnable"];
+                this.columnComOpenWaitTime = this.Columns["ComOpenWaitTime"];
+                this.columnComCommands = this.Columns["ComCommands"];
             }
 
             private void InitClass() {
@@ -2655,6 +2754,24 @@ namespace Selratia.Biz.LocalSettings {
                 this.Columns.Add(this.columnUsbProductId);
                 this.columnUsbCommands = new System.Data.DataColumn("UsbCommands", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnUsbCommands);
+                this.columnComPort = new System.Data.DataColumn("ComPort", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComPort);
+                this.columnComBaudRate = new System.Data.DataColumn("ComBaudRate", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComBaudRate);
+                this.columnComParity = new System.Data.DataColumn("ComParity", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComParity);
+                this.columnComDataBits = new System.Data.DataColumn("ComDataBits", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComDataBits);
+                this.columnComStopBits = new System.Data.DataColumn("ComStopBits", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComStopBits);
+                this.columnComDtrEnable = new System.Data.DataColumn("ComDtrEnable", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComDtrEnable);
+                this.columnComRtsEnable = new System.Data.DataColumn("ComRtsEnable", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComRtsEnable);
+                this.columnComOpenWaitTime = new System.Data.DataColumn("ComOpenWaitTime", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComOpenWaitTime);
+                this.columnComCommands = new System.Data.DataColumn("ComCommands", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnComCommands);
                 this.columnBeepAfterMeasurement.DefaultValue = true;
                 this.columnAutoSkipErrors.DefaultValue = false;
                 this.columnInitialDelay.DefaultValue = 0;
@@ -2672,6 +2789,13 @@ namespace Selratia.Biz.LocalSettings {
                 this.columnSplitter2ExpertB.DefaultValue = 200;
                 this.columnUsbVendorId.DefaultValue = 0;
                 this.columnUsbProductId.DefaultValue = 0;
+                this.columnComBaudRate.DefaultValue = 9600;
+                this.columnComParity.DefaultValue = 0;
+                this.columnComDataBits.DefaultValue = 8;
+                this.columnComStopBits.DefaultValue = 1;
+                this.columnComDtrEnable.DefaultValue = false;
+                this.columnComRtsEnable.DefaultValue = false;
+                this.columnComOpenWaitTime.DefaultValue = 0;
             }
 
             public EMeasRow NewEMeasRow() {
@@ -2981,6 +3105,132 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public string ComPort {
+                get {
+                    try {
+                        return ((string)(this[this.tableEMeas.ComPortColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComPortColumn] = value;
+                }
+            }
+
+            public int ComBaudRate {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.ComBaudRateColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComBaudRateColumn] = value;
+                }
+            }
+
+            public int ComParity {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.ComParityColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComParityColumn] = value;
+                }
+            }
+
+            public int ComDataBits {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.ComDataBitsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComDataBitsColumn] = value;
+                }
+            }
+
+            public int ComStopBits {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.ComStopBitsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComStopBitsColumn] = value;
+                }
+            }
+
+            public bool ComDtrEnable {
+                get {
+                    try {
+                        return ((bool)(this[this.tableEMeas.ComDtrEnableColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComDtrEnableColumn] = value;
+                }
+            }
+
+            public bool ComRtsEnable {
+                get {
+                    try {
+                        return ((bool)(this[this.tableEMeas.ComRtsEnableColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComRtsEnableColumn] = value;
+                }
+            }
+
+            public int ComOpenWaitTime {
+                get {
+                    try {
+                        return ((int)(this[this.tableEMeas.ComOpenWaitTimeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComOpenWaitTimeColumn] = value;
+                }
+            }
+
+            public string ComCommands {
+                get {
+                    try {
+                        return ((string)(this[this.tableEMeas.ComCommandsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableEMeas.ComCommandsColumn] = value;
+                }
+            }
+
             public bool IsBeepAfterMeasurementNull() {
                 return this.IsNull(this.tableEMeas.BeepAfterMeasurementColumn);
             }
@@ -3123,6 +3373,78 @@ namespace Selratia.Biz.LocalSettings {
 
             public void SetUsbCommandsNull() {
                 this[this.tableEMeas.UsbCommandsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComPortNull() {
+                return this.IsNull(this.tableEMeas.ComPortColumn);
+            }
+
+            public void SetComPortNull() {
+                this[this.tableEMeas.ComPortColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComBaudRateNull() {
+                return this.IsNull(this.tableEMeas.ComBaudRateColumn);
+            }
+
+            public void SetComBaudRateNull() {
+                this[this.tableEMeas.ComBaudRateColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComParityNull() {
+                return this.IsNull(this.tableEMeas.ComParityColumn);
+            }
+
+            public void SetComParityNull() {
+                this[this.tableEMeas.ComParityColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComDataBitsNull() {
+                return this.IsNull(this.tableEMeas.ComDataBitsColumn);
+            }
+
+            public void SetComDataBitsNull() {
+                this[this.tableEMeas.ComDataBitsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComStopBitsNull() {
+                return this.IsNull(this.tableEMeas.ComStopBitsColumn);
+            }
+
+            public void SetComStopBitsNull() {
+                this[this.tableEMeas.ComStopBitsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComDtrEnableNull() {
+                return this.IsNull(this.tableEMeas.ComDtrEnableColumn);
+            }
+
+            public void SetComDtrEnableNull() {
+                this[this.tableEMeas.ComDtrEnableColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComRtsEnableNull() {
+                return this.IsNull(this.tableEMeas.ComRtsEnableColumn);
+            }
+
+            public void SetComRtsEnableNull() {
+                this[this.tableEMeas.ComRtsEnableColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComOpenWaitTimeNull() {
+                return this.IsNull(this.tableEMeas.ComOpenWaitTimeColumn);
+            }
+
+            public void SetComOpenWaitTimeNull() {
+                this[this.tableEMeas.ComOpenWaitTimeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsComCommandsNull() {
+                return this.IsNull(this.tableEMeas.ComCommandsColumn);
+            }
+
+            public void SetComCommandsNull() {
+                this[this.tableEMeas.ComCommandsColumn] = System.Convert.DBNull;
             }
         }
 
@@ -5320,6 +5642,8 @@ namespace Selratia.Biz.LocalSettings {
 
             private System.Data.DataColumn columnFoldablePanelMaximized;
 
+            private System.Data.DataColumn columnIgnoreDensityMismatch;
+
             public UserDataTable() {
                 this.TableName = "User";
                 this.InitClass();
@@ -5365,6 +5689,12 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn IgnoreDensityMismatchColumn {
+                get {
+                    return this.columnIgnoreDensityMismatch;
+                }
+            }
+
             public UserRow this[int index] {
                 get {
                     return ((UserRow)(this.Rows[index]));
@@ -5383,11 +5713,12 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public UserRow AddUserRow(int TabPageIndexLeft, bool FoldablePanelMaximized) {
+            public UserRow AddUserRow(int TabPageIndexLeft, bool FoldablePanelMaximized, bool IgnoreDensityMismatch) {
                 UserRow rowUserRow = ((UserRow)(this.NewRow()));
                 rowUserRow.ItemArray = new object[] {
                         TabPageIndexLeft,
-                        FoldablePanelMaximized};
+                        FoldablePanelMaximized,
+                        IgnoreDensityMismatch};
                 this.Rows.Add(rowUserRow);
                 return rowUserRow;
             }
@@ -5404,6 +5735,7 @@ namespace Selratia.Biz.LocalSettings {
             internal void InitVars() {
                 this.columnTabPageIndexLeft = this.Columns["TabPageIndexLeft"];
                 this.columnFoldablePanelMaximized = this.Columns["FoldablePanelMaximized"];
+                this.columnIgnoreDensityMismatch = this.Columns["IgnoreDensityMismatch"];
             }
 
             private void InitClass() {
@@ -5411,8 +5743,11 @@ namespace Selratia.Biz.LocalSettings {
                 this.Columns.Add(this.columnTabPageIndexLeft);
                 this.columnFoldablePanelMaximized = new System.Data.DataColumn("FoldablePanelMaximized", typeof(bool), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnFoldablePanelMaximized);
+                this.columnIgnoreDensityMismatch = new System.Data.DataColumn("IgnoreDensityMismatch", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnIgnoreDensityMismatch);
                 this.columnTabPageIndexLeft.DefaultValue = 0;
                 this.columnFoldablePanelMaximized.DefaultValue = false;
+                this.columnIgnoreDensityMismatch.DefaultValue = false;
             }
 
             public UserRow NewUserRow() {
@@ -5498,6 +5833,20 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public bool IgnoreDensityMismatch {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.IgnoreDensityMismatchColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.IgnoreDensityMismatchColumn] = value;
+                }
+            }
+
             public bool IsTabPageIndexLeftNull() {
                 return this.IsNull(this.tableUser.TabPageIndexLeftColumn);
             }
@@ -5512,6 +5861,14 @@ namespace Selratia.Biz.LocalSettings {
 
             public void SetFoldablePanelMaximizedNull() {
                 this[this.tableUser.FoldablePanelMaximizedColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsIgnoreDensityMismatchNull() {
+                return this.IsNull(this.tableUser.IgnoreDensityMismatchColumn);
+            }
+
+            public void SetIgnoreDensityMismatchNull() {
+                this[this.tableUser.IgnoreDensityMismatchColumn] = System.Convert.DBNull;
             }
         }
 

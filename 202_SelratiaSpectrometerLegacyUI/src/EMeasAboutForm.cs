@@ -40,7 +40,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             // text.
             if (ServiceLocator.ObjectFactory == null ||
                 !ServiceLocator.ObjectFactory.Create<ILicenseManager>().TryGetLicense(
-                    out deviceLicense, LicenseType.FottoanalyzerOriginal, null)) return;
+                    out deviceLicense, LicenseType.Colibri, null)) return;
 
             var licSpectr = deviceLicense.GetDriversStringList(LicenseDriverType.Spectrometer);
 

@@ -530,7 +530,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             // Position and size are saved under the current Name before Name is changed to the new
             // mode, so each view mode keeps its own stored layout.
             UIFormsBO.DefaultInstance.FormKeeperSet.Save(this);
-            if (detailsMode == MeasureSpectrumControl.EmeasUiMode.Undefined)
+            if (detailsMode == MeasureSpectrumControl.EmeasUiMode.None)
             {
                 // An unset stored mode falls back to the standard view; any other unknown value
                 // falls to the simple view below.
@@ -556,7 +556,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             // Restore reads the layout saved under this new name, so the mode must be set before
             // restoring.
             this.Name = "EMeasForm-" + detailsMode.ToString();
-            UIFormsBO.DefaultInstance.FormKeeperSet.Restore(this);
+            UIFormsBO.DefaultInstance.FormKeeperSet.Restore(this, RESTORE_PHASE.LOAD);
             this.menuItemSimpleView.Checked = (detailsMode == MeasureSpectrumControl.EmeasUiMode.SimpleMode);
             this.menuItemStandardView.Checked = (detailsMode == MeasureSpectrumControl.EmeasUiMode.StandardMode);
             this.menuItemExpertView.Checked = (detailsMode == MeasureSpectrumControl.EmeasUiMode.ExpertMode);
@@ -664,7 +664,7 @@ namespace Selratia.Spectrometer.Legacy.UI
                                     .ClaimsPrincipal
                                     .TryGetCultureOrDefault()
                                     ?.TwoLetterISOLanguageName ?? "en";
-                return $@"{SelratiaPaths.Instance.DocPath}\EMeasHelp.{langName}.chm";
+                return $@"{ColibriPaths.Instance.DocPath}\EMeasHelp.{langName}.chm";
             }
         }
 
@@ -672,7 +672,7 @@ namespace Selratia.Spectrometer.Legacy.UI
         {
             get
             {
-                return $@"{SelratiaPaths.Instance.DocPath}\EMeasHelp.en.chm";
+                return $@"{ColibriPaths.Instance.DocPath}\EMeasHelp.en.chm";
             }
         }
 
@@ -721,7 +721,7 @@ namespace Selratia.Spectrometer.Legacy.UI
         /// </summary>
         private void barStaticItemMemory_ItemClick(object sender, ItemClickEventArgs e)
         {
-            SelratiaBusinessObjectFactory.ClearCache(false);
+            ColibriBusinessObjectFactory.ClearCache(false);
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             GC.Collect();
             Thread.Sleep(200);

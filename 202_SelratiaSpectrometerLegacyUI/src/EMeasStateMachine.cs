@@ -20,11 +20,11 @@ namespace Selratia.Spectrometer.Legacy.UI
         {
             // The white flag is tested first, so a type carrying both flags starts over white.
             // With neither flag the state keeps its previous value.
-            if ((msc.MeasureType & MEASURE_TYPE.OverWhiteOnly) == MEASURE_TYPE.OverWhiteOnly)
+            if ((msc.MeasureType & MEASURE_TYPE.WHITE) == MEASURE_TYPE.WHITE)
             {
                 state = EMeasState.ExpectOverWhite;
             }
-            else if ((msc.MeasureType & MEASURE_TYPE.OverBlackOnly) == MEASURE_TYPE.OverBlackOnly)
+            else if ((msc.MeasureType & MEASURE_TYPE.BLACK) == MEASURE_TYPE.BLACK)
             {
                 state = EMeasState.ExpectOverBlack;
             }
@@ -80,7 +80,7 @@ namespace Selratia.Spectrometer.Legacy.UI
                     msc.GoToNextSample();
                     // White is checked first, so a measure type with both flags starts each new
                     // sample over white again.
-                    state = (msc.MeasureType & MEASURE_TYPE.OverWhiteOnly) == MEASURE_TYPE.OverWhiteOnly ? EMeasState.ExpectOverWhite : EMeasState.ExpectOverBlack;
+                    state = (msc.MeasureType & MEASURE_TYPE.WHITE) == MEASURE_TYPE.WHITE ? EMeasState.ExpectOverWhite : EMeasState.ExpectOverBlack;
                     break;
             }
         }
@@ -90,7 +90,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             {
                 return SampleButtonFunction.NextSample;
             }
-            if (msc.MeasureType == MEASURE_TYPE.OverWhiteOnly || msc.MeasureType == MEASURE_TYPE.OverBlackOnly)
+            if (msc.MeasureType == MEASURE_TYPE.WHITE || msc.MeasureType == MEASURE_TYPE.BLACK)
             {
                 if (msc.NumberSamples >= msc.MaxNumberOfReadings)
                 {
@@ -100,7 +100,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             // Only a standard-reference reading over black gets a switch step, and only while no
             // over-black average exists and the state has not already moved to black, so the
             // switch is offered once per sample.
-            if (msc.MeasureType == MEASURE_TYPE.StandardReferenceOverBlack && msc.SpectrumOverBlackAverage.Spectrum.Count == 0 && state != EMeasState.ExpectOverBlack)
+            if (msc.MeasureType == MEASURE_TYPE.WHITE_BLACK && msc.SpectrumOverBlackAverage.Spectrum.Count == 0 && state != EMeasState.ExpectOverBlack)
             {
                 return SampleButtonFunction.SwitchToBlack;
             }
@@ -143,7 +143,7 @@ namespace Selratia.Spectrometer.Legacy.UI
 
                 // A standard-reference reading over black blocks OK while exactly one backing has
                 // an average; none or both are allowed.
-                if (msc.MeasureType == MEASURE_TYPE.StandardReferenceOverBlack)
+                if (msc.MeasureType == MEASURE_TYPE.WHITE_BLACK)
                 {
                     // we want one of them but not both
                     if ((overWhiteCount == 0 && overBlackCount > 0) ||
@@ -236,21 +236,21 @@ namespace Selratia.Spectrometer.Legacy.UI
                 if (msc.Driver is Selratia.Spectrometer.Legacy.Abstractions.ISpectroDriverV2 driverV2)
                 {
                     return driverV2.IsLocalTrigger() &&
-                        !driverV2.GetDeviceCapabilities().ContainsKey(Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants.DeviceCapability.localTrigger);
+                        !driverV2.GetDeviceCapabilities().ContainsKey(Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants.DeviceCapability.LocalTrigger);
                 }
                 return msc.Driver != null && msc.Driver.IsLocalTrigger();
             }
         }
         internal Boolean IsOverWhiteLabelVisible
         {
-            get { return ((msc.MeasureType & MEASURE_TYPE.OverWhiteOnly) == MEASURE_TYPE.OverWhiteOnly); }
+            get { return ((msc.MeasureType & MEASURE_TYPE.WHITE) == MEASURE_TYPE.WHITE); }
         }
         internal Boolean IsNextMeasurementOverWhite
         { get { return state == EMeasState.ExpectOverWhite; } }
 
         internal Boolean IsOverBlackLabelVisible
         {
-            get { return((msc.MeasureType & MEASURE_TYPE.OverBlackOnly) == MEASURE_TYPE.OverBlackOnly); }
+            get { return((msc.MeasureType & MEASURE_TYPE.BLACK) == MEASURE_TYPE.BLACK); }
         }
         internal Boolean IsNextMeasurementOverBlack
         { get { return state == EMeasState.ExpectOverBlack; } }

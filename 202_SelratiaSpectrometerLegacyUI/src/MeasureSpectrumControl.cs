@@ -35,7 +35,6 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.SpectroAbstraction.Interfaces;
 using Selratia.Localization.Abstractions;
-using Selratia.Specify.Domain.Constants;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
@@ -123,8 +122,8 @@ namespace Selratia.Spectrometer.Legacy.UI
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit repositoryItemCheckEdit1;
         private DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit repositoryItemRemoveButton;
         private DevExpress.XtraEditors.Repository.RepositoryItemColorEdit repositoryItemColorEdit1;
-        private ColibriGridControl gridControlMeasurements;
-        private ColibriGridView gridViewMeasurements;
+        private SelratiaGridControl gridControlMeasurements;
+        private SelratiaGridView gridViewMeasurements;
         private ColibriGridColumn gridColumnSpectrum_Id;
         private ColibriGridColumn gridColumnDisplayColor;
         private ColibriGridColumn gridColumnDelete;
@@ -976,9 +975,9 @@ namespace Selratia.Spectrometer.Legacy.UI
             return true;
         }
 
-        public bool RequestMeasureOverWhite => (_measureType & MEASURE_TYPE.OverWhite) == MEASURE_TYPE.OverWhite;
+        public bool RequestMeasureOverWhite => (_measureType & MEASURE_TYPE.WHITE) == MEASURE_TYPE.WHITE;
 
-        public bool RequestMeasureOverBlack => (_measureType & MEASURE_TYPE.OverBlack) == MEASURE_TYPE.OverBlack;
+        public bool RequestMeasureOverBlack => (_measureType & MEASURE_TYPE.BLACK) == MEASURE_TYPE.BLACK;
 
         private void buttonRemoveWorst_Click(object? sender, EventArgs? e)
         {
@@ -1891,8 +1890,8 @@ namespace Selratia.Spectrometer.Legacy.UI
             labelControlAveraged = new LabelControl();
             labelNumberAveraged = new LabelControl();
             buttonRemoveWorst = new SimpleButton();
-            gridControlMeasurements = new ColibriGridControl();
-            gridViewMeasurements = new ColibriGridView();
+            gridControlMeasurements = new SelratiaGridControl();
+            gridViewMeasurements = new SelratiaGridView();
             gridColumnNumber = new ColibriGridColumn();
             gridColumnDisplayColor = new ColibriGridColumn();
             gridColumn_dE = new ColibriGridColumn();
@@ -2051,7 +2050,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             shadePreviewControl.BlackBackground = Color.Black;
             resources.ApplyResources(shadePreviewControl, "shadePreviewControl");
             shadePreviewControl.LeftMargin = 8;
-            shadePreviewControl.MeasureType = MEASURE_TYPE.OverWhite;
+            shadePreviewControl.MeasureType = MEASURE_TYPE.WHITE;
             shadePreviewControl.Name = "shadePreviewControl";
             shadePreviewControl.ShowCross = false;
             shadePreviewControl.TopMargin = 8;

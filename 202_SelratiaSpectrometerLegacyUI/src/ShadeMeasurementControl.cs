@@ -2,7 +2,7 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -51,9 +51,9 @@ public class ShadeMeasurementControl : XtraUserControl
                 this.requiredValidatorName.Validate();
                 if (!this.requiredValidatorName.IsValid)
                     return Guid.Empty;
-                var mt = MEASURE_TYPE.WHITE_BACKGROUND;
+                var mt = MEASURE_TYPE.WHITE;
                 if (this.chkMeasureWhiteBlack.Checked)
-                    mt = MEASURE_TYPE.WHITEBLACK;
+                    mt = MEASURE_TYPE.WHITE_BLACK;
 
                 var measures = EMeasApi.MeasureSpectrum(mt);
                 // Empty or missing readings return Guid.Empty, the same value as a failed
@@ -66,11 +66,11 @@ public class ShadeMeasurementControl : XtraUserControl
                 if (sampleType != SAMPLE_TYPE.SUBSTRATE)
                 {
                     // Every non-substrate type starts as a deep clone of the default standard.
-                    sampleBO = SelratiaBusinessObjectFactory.GetDefaultStandard().Clone(true, true);
+                    sampleBO = ColibriBusinessObjectFactory.GetDefaultStandard().Clone(true, true, false, true);
                 }
                 else
                 {
-                    var substrateBO = SelratiaBusinessObjectFactory.CreateSubstrate();
+                    var substrateBO = ColibriBusinessObjectFactory.CreateSubstrate();
                     sampleBO = substrateBO;
                 }
 
@@ -84,7 +84,7 @@ public class ShadeMeasurementControl : XtraUserControl
                     sm.AddOverBlackMeasurement(measures[1]);
 
                 sampleBO.Name = this.textShadeName.Text.Trim();
-                sampleBO.AddToFolder(new FolderWithTypeImpl(FolderType.GetFolderType(folderRow.FolderType), retVal));
+                sampleBO.AddToFolder(new FolderWithTypeImpl(FolderType.GetFolderType(folderRow.FolderType), retVal, CustomPropertiesType.NONE));
                 sampleBO.Metallic = (bool)this.chkMetallic.EditValue;
                 sampleBO.SampleRow.SampleType = (int)sampleType;
                 // Runs the async call on the thread pool, so waiting on Result does not need the

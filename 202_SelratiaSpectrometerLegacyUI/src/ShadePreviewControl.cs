@@ -202,7 +202,7 @@ public class ShadePreviewControl : DevExpress.XtraEditors.XtraUserControl
         //Copy the picture of the sample.
         switch (this.MeasureType)
         {
-            case MEASURE_TYPE.WHITE_BACKGROUND:
+            case MEASURE_TYPE.WHITE:
                 if (this.SpectrumOverWhite == null
                 || this.SpectrumOverWhite.Spectrum.Count == 0)
                 {
@@ -223,7 +223,7 @@ public class ShadePreviewControl : DevExpress.XtraEditors.XtraUserControl
                 }
                 break;
 
-            case MEASURE_TYPE.BLACK_BACKGROUND:
+            case MEASURE_TYPE.BLACK:
                 if (this.SpectrumOverBlack == null
                 || this.SpectrumOverBlack.Spectrum.Count == 0)
                 {
@@ -242,7 +242,7 @@ public class ShadePreviewControl : DevExpress.XtraEditors.XtraUserControl
                 }
                 break;
 
-            case MEASURE_TYPE.WHITEBLACK:
+            case MEASURE_TYPE.WHITE_BLACK:
                 // The placeholder layout is used only when neither spectrum has any rows.
                 if ((this.SpectrumOverWhite == null
                 && this.SpectrumOverBlack == null)

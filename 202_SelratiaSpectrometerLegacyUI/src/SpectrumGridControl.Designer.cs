@@ -32,8 +32,8 @@ partial class SpectrumGridControl
 	{
 		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SpectrumGridControl));
 		DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject4 = new DevExpress.Utils.SerializableAppearanceObject();
-		this.gridControl = new ColibriGridControl();
-		this.gridView = new ColibriGridView();
+		this.gridControl = new SelratiaGridControl();
+		this.gridView = new SelratiaGridView();
 		this.colorPreviewColumn = new ColibriGridColumn();
 		this.repositoryItemRemoveButton1 = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
 		this.repositoryItemTextEdit1 = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
@@ -117,8 +117,8 @@ partial class SpectrumGridControl
 
 	#endregion
 
-	private ColibriGridControl gridControl;
-	private ColibriGridView gridView;
+	private SelratiaGridControl gridControl;
+	private SelratiaGridView gridView;
 	private ColibriGridColumn colorPreviewColumn;
 	private DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit repositoryItemRemoveButton1;
 	private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItemTextEdit1;

@@ -6,7 +6,6 @@ using Selratia.Domain.Computation;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Specify.Domain.Models.SampleAggregate;
-using Selratia.Domain.Computation.Colorimetry.Interfaces;
 using Selratia.Colorimetry;
 using Selratia.Computation.SpectrumCalc;
 using C15.Biz.Extensions;

@@ -46,6 +46,15 @@ public class UserSettings
   }
 
   /// <summary>
+  ///   Whether dispensing goes on without asking when the machine's densities differ from the colorant set's.
+  /// </summary>
+  public bool IgnoreDensityMismatch // used by 097_SelratiaDispenser
+  {
+    get => UserRow.IgnoreDensityMismatch;
+    set => UserRow.IgnoreDensityMismatch = value;
+  }
+
+  /// <summary>
   ///   Whether a beep sounds after each measurement.
   /// </summary>
   public bool BeepAfterMeasurement // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
@@ -208,6 +217,87 @@ public class UserSettings
   }
 
   /// <summary>
+  ///   Serial port (e.g. COM3) that gets commands before a measurement; none when empty.
+  /// </summary>
+  public string ComPort // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.IsComPortNull() ? null : EMeasRow.ComPort;
+    set => EMeasRow.ComPort = value;
+  }
+
+  /// <summary>
+  ///   Baud rate of that serial port.
+  /// </summary>
+  public int ComBaudRate // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.ComBaudRate;
+    set => EMeasRow.ComBaudRate = value;
+  }
+
+  /// <summary>
+  ///   Parity of that serial port, as the System.IO.Ports.Parity value (0 = None).
+  /// </summary>
+  public int ComParity // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.ComParity;
+    set => EMeasRow.ComParity = value;
+  }
+
+  /// <summary>
+  ///   Data bits of that serial port.
+  /// </summary>
+  public int ComDataBits // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.ComDataBits;
+    set => EMeasRow.ComDataBits = value;
+  }
+
+  /// <summary>
+  ///   Stop bits of that serial port, as the System.IO.Ports.StopBits value (1 = One).
+  /// </summary>
+  public int ComStopBits // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.ComStopBits;
+    set => EMeasRow.ComStopBits = value;
+  }
+
+  /// <summary>
+  ///   Whether DTR is set on that serial port.
+  /// </summary>
+  public bool ComDtrEnable // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.ComDtrEnable;
+    set => EMeasRow.ComDtrEnable = value;
+  }
+
+  /// <summary>
+  ///   Whether RTS is set on that serial port.
+  /// </summary>
+  public bool ComRtsEnable // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.ComRtsEnable;
+    set => EMeasRow.ComRtsEnable = value;
+  }
+
+  /// <summary>
+  ///   Milliseconds waited after opening that serial port before the commands are sent.
+  /// </summary>
+  public int ComOpenWaitTime // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.ComOpenWaitTime;
+    set => EMeasRow.ComOpenWaitTime = value;
+  }
+
+  /// <summary>
+  ///   ';'-separated commands sent to that serial port before a measurement.
+  /// </summary>
+  public string ComCommands // used by 202_SelratiaSpectrometerLegacyUI
+  {
+    get => EMeasRow.IsComCommandsNull() ? null : EMeasRow.ComCommands;
+    set => EMeasRow.ComCommands = value;
+  }
+
+  /// <summary>
   ///   The single row of the measure dialog's settings; made with the schema's defaults on first use.
   /// </summary>
   private UserSettingsDS.EMeasRow EMeasRow // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
@@ -267,6 +357,40 @@ public class UserSettings
       userSettingsDS.ImageViewer.AddImageViewerRow(row);
     }
     return new ImageViewerSetting(row);
+  }
+
+  private readonly System.Collections.Generic.Dictionary<string, PrintSettings> printSettings =
+    new System.Collections.Generic.Dictionary<string, PrintSettings>(); // used by 097_SelratiaDispenser
+
+  /// <summary>
+  ///   The print settings of one kind of print for the database of <paramref name="connectionString"/>;
+  ///   made with the defaults on first use and then kept, so changes made to it stay for the process.
+  /// </summary>
+  private PrintSettings GetPrintSettings(string connectionString, PrintSettingsType printSettingsType) // used by 097_SelratiaDispenser
+  {
+    var key = (int)printSettingsType + "|" + connectionString;
+    if (!printSettings.TryGetValue(key, out var settings))
+    {
+      settings = new PrintSettings(printSettingsType);
+      printSettings[key] = settings;
+    }
+    return settings;
+  }
+
+  /// <summary>
+  ///   The print settings of the dispenser's recipe print.
+  /// </summary>
+  public PrintSettings GetPrintSettingsDispenserRecipe(string connectionString) // used by 097_SelratiaDispenser
+  {
+    return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsDispenserRecipe);
+  }
+
+  /// <summary>
+  ///   The print settings of the dispenser's can label print.
+  /// </summary>
+  public PrintSettings GetPrintSettingsDispenserLabel(string connectionString) // used by 097_SelratiaDispenser
+  {
+    return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsDispenserLabel);
   }
 
   /// <summary>

@@ -723,5 +723,52 @@ namespace Selratia.BusinessObject
         public double[] GetOverBlackSpectrumY() => GetOverBlackSpectrumY(GetIndexOfDefaultAngle());
 
         #endregion
+
+        // used by 202_SelratiaSpectrometerLegacyUI
+        /// <summary>
+        /// Whether RemoveWorst has a measurement to remove: at least three measurements (the
+        /// NumberOfAngles spectra added together), one of them lying away from the mean of all
+        /// (its CIELAB differences per sequence, summed as RemoveWorst sums them, above zero).
+        /// </summary>
+        public bool HasAnOutlier()
+        {
+            var rows = LiveRows;
+            var angles = NumberOfAngles;
+            var measurements = rows.Count / angles;
+            if (measurements < 3)
+            {
+                return false;
+            }
+
+            foreach (var row in rows)
+            {
+                WithColorCoordinates(row);
+            }
+
+            var means = rows.Where(r => !r.IsLNull())
+                .GroupBy(r => r.IsSequenceNull() ? 0 : r.Sequence)
+                .ToDictionary(g => g.Key,
+                    g => ColorCoordinateCalculator.LabChFromLab(g.Average(r => r.L), g.Average(r => r.a), g.Average(r => r.b)));
+
+            for (var m = 0; m < measurements; m++)
+            {
+                var distance = 0.0;
+                for (var k = m * angles; k < (m + 1) * angles; k++)
+                {
+                    var row = rows[k];
+                    if (!row.IsLNull() && means.TryGetValue(row.IsSequenceNull() ? 0 : row.Sequence, out var mean))
+                    {
+                        distance += ColorDifferenceCalculator.DeltaLabCH(mean, ColorCoordinateCalculator.LabChFromLab(row.L, row.a, row.b)).DeltaE;
+                    }
+                }
+
+                if (distance > 0)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
     }
 }

@@ -114,5 +114,39 @@ namespace Selratia.UI.Charts
 			g.FillRectangle(brush, boundingBox);
 			return boundingBox;
 		}
+
+		// used by 202_SelratiaSpectrometerLegacyUI: the axis settings its designer sets. The band
+		// is drawn without ticks, tick text or label offset, so they are held for the designer only.
+		public bool AutoScaleText { get; set; }
+
+		public bool AutoScaleTicks { get; set; }
+
+		public Color AxisColor { get; set; } = Color.Black;
+
+		public bool FlipTicksLabel { get; set; }
+
+		public float LabelOffset { get; set; }
+
+		public bool LabelOffsetAbsolute { get; set; }
+
+		public bool LabelOffsetScaled { get; set; } = true;
+
+		public int MinPhysicalLargeTickStep { get; set; } = 30;
+
+		public string NumberFormat { get; set; }
+
+		public bool Reversed { get; set; }
+
+		public float TicksAngle { get; set; } = (float)(Math.PI / 2);
+
+		public bool TicksCrossAxis { get; set; }
+
+		public bool TicksIndependentOfPhysicalExtent { get; set; }
+
+		public float TicksLabelAngle { get; set; }
+
+		public Font TickTextFont { get; set; }
+
+		public bool TickTextNextToAxis { get; set; } = true;
 	}
 }

@@ -31,17 +31,17 @@ namespace Selratia.Spectrometer.Legacy.Biz
 
         public static void MeasureSpectrum(TaskArgumentContainer container)
         {
-            MEASURE_TYPE type = MEASURE_TYPE.STANDARD_SYSTEM;
+            MEASURE_TYPE type = MEASURE_TYPE.WHITE;
             if (container.ParentObjectKey2 != null)
             {
-                type = MEASURE_TYPE.TARGET;
+                type = MEASURE_TYPE.WHITE;
             }
 
             // A MASTER_REFERENCE passed in UserData overrides both the default and the TARGET
             // choice from a second key.
-            if( container.UserData is MEASURE_TYPE && (MEASURE_TYPE)container.UserData == MEASURE_TYPE.MASTER_REFERENCE)
+            if( container.UserData is MEASURE_TYPE && (MEASURE_TYPE)container.UserData == MEASURE_TYPE.WHITE)
             {
-                type = MEASURE_TYPE.MASTER_REFERENCE;
+                type = MEASURE_TYPE.WHITE;
             }
                        
 
