@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Selratia.Globalization;
 using Selratia.Controls.UI;
 using Selratia.Ui.CustomProperties;
 using Selratia.BusinessObject;
@@ -75,8 +74,8 @@ namespace Selratia.Ui.CustomProperties
                 // The enumeration grid follows the selected type even when it stays disabled, so
                 // it never shows values of a previously selected type.
                 customPropertyEnumerationControl.PropertyTypeId = e.CustomPropertiesType.ID;
-                if (e.CustomPropertiesType.DataType == PropertyDataType.Enum || 
-                    e.CustomPropertiesType.DataType == PropertyDataType.SingleEnum)
+                if (e.CustomPropertiesType.DataType == PropertyDataType.ENUM || 
+                    e.CustomPropertiesType.DataType == PropertyDataType.RADIO_ENUM)
                 {
                     customPropertyEnumerationControl.Enabled = true;
                     // The hint is hidden and the tooltip cleared so the "select an enumeration

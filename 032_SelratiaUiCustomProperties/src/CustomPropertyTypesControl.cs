@@ -122,7 +122,7 @@ namespace Selratia.Ui.CustomProperties
             string question = TextRes.DoYouReallyWantDeletePropertyType;
             // ENUM and CODETABLE definitions get a different question, because deleting them also
             // removes their enum entries.
-            if (propType.DataType == PropertyDataType.ENUM || propType.DataType == PropertyDataType.CODETABLE)
+            if (propType.DataType == PropertyDataType.ENUM || propType.DataType == PropertyDataType.LookupEnum)
             {
                 question = TextRes.DoYouReallyWantDeletePropertyTypeAndPropertyEnums;
             }

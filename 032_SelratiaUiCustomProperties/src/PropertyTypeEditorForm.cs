@@ -110,7 +110,7 @@ namespace Selratia.Ui.CustomProperties
                 textEditRegEx.Text = ".*";
                 textEditSortOrder.Text = "0";
                 checkedComboBoxEditTableName.Text = defaultTableName;
-                comboBoxEditDataType.EditValue = PropertyDataType.TEXT;
+                comboBoxEditDataType.EditValue = PropertyDataType.STRING;
                 checkEditPrivate.Checked = false;
                 checkEditMandatory.Checked = false;
             }

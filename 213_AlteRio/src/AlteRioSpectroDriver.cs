@@ -302,7 +302,7 @@ namespace AlteRio
             }
             this.SpectrumBo.AddSpectrum(spectrum);
             this.SpectrumBo.SetVisibilityAndFireChangedEvent();
-            this.FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.OK);
+            this.FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.DataArrived);
             this.isSpectrumAvailable = true;
         }
 

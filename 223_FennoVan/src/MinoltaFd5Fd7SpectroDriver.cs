@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using C6.Spectro.Windows.Forms.ColorMath;
 using Selratia.Biz.Datasets;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Framework.SequentialGuids;
@@ -361,7 +360,7 @@ public sealed class MinoltaFd5Fd7SpectroDriver : DriverBase, ISpectroDriverV2, I
                 keyStatus = GetButtonStatus();
                 if (keyStatus == null) return;
 
-                if (keyStatus[(int)KEYTYPE.KEY_M_B] == KEYSTATUS.KEY_STATE_ON || keyStatus[(int)KEYTYPE.KEY_M] == KEYSTATUS.KEY_STATE_ON)
+                if (keyStatus[(int)KEY_TYPES.KEY_MEAS_BUTTON] == KEYSTATUS.KEY_STATE_ON || keyStatus[(int)KEY_TYPES.KEY_DETECT_KEY] == KEYSTATUS.KEY_STATE_ON)
                 {
                     if (!PerformMeasurement()) return;
 
@@ -369,8 +368,8 @@ public sealed class MinoltaFd5Fd7SpectroDriver : DriverBase, ISpectroDriverV2, I
                     // one measurement. A null status, meaning the read failed, is polled again at
                     // once without a sleep.
                     while (keyStatus == null ||
-                           keyStatus[(int)KEYTYPE.KEY_M_B] == KEYSTATUS.KEY_STATE_ON ||
-                           keyStatus[(int)KEYTYPE.KEY_M] == KEYSTATUS.KEY_STATE_ON)
+                           keyStatus[(int)KEY_TYPES.KEY_MEAS_BUTTON] == KEYSTATUS.KEY_STATE_ON ||
+                           keyStatus[(int)KEY_TYPES.KEY_DETECT_KEY] == KEYSTATUS.KEY_STATE_ON)
                     {
                         if (keyStatus != null)
                             Thread.Sleep(PolltimerInterval);
@@ -623,7 +622,7 @@ public sealed class MinoltaFd5Fd7SpectroDriver : DriverBase, ISpectroDriverV2, I
         sb.Append(TextRes.FACTORY_CALIBRATION);
         sb.Append(": ");
         var factoryDate =
-            new DateTime(deviceInfo.FactoryDate.Year, deviceInfo.FactoryDate.Month, deviceInfo.FactoryDate.Day);
+            new DateTime((int)deviceInfo.FactoryDate.Year, (int)deviceInfo.FactoryDate.Month, (int)deviceInfo.FactoryDate.Day);
         var dateString = factoryDate.ToString("d", CultureInfo.CurrentCulture.DateTimeFormat);
         sb.Append(dateString);
         sb.Append("\n");
@@ -891,7 +890,7 @@ public sealed class MinoltaFd5Fd7SpectroDriver : DriverBase, ISpectroDriverV2, I
                 if (configurationRow.ScanningMode)
                     SpectrumBo.PatchNumber++;
             }
-            FireMeasureStatus(Selratia.Spectrometer.Abstractions.OnTheWayOut.Events.MeasureStatusEventArgs.MeasurementStatus.Finish);
+            FireMeasureStatus(Selratia.Spectrometer.Abstractions.OnTheWayOut.Events.MeasureStatusEventArgs.MeasurementStatus.EndMeasure);
         }
         catch (Fd75Exception fd75Ex)
         {
@@ -915,11 +914,11 @@ public sealed class MinoltaFd5Fd7SpectroDriver : DriverBase, ISpectroDriverV2, I
         return new Dictionary<DeviceCapability, object?>
         {
             { DeviceCapability.AdjustableObserver, null},
-            { DeviceCapability.AdjustableIlluminant, null},
+            { DeviceCapability.IlluminantChange, null},
             { DeviceCapability.AdjustableWavelength, null},
             { DeviceCapability.AdjustableWavelengthInterval, null},      
-            { DeviceCapability.DeviceDownload, true},    
-            { DeviceCapability.MeasurementsHistory, null},            
+            { DeviceCapability.SupportDownload, true},    
+            { DeviceCapability.DownloadHistory, null},            
             { DeviceCapability.SetCertificameColorSet, null},            
         };
     }
@@ -945,7 +944,7 @@ public sealed class MinoltaFd5Fd7SpectroDriver : DriverBase, ISpectroDriverV2, I
         SampleBO? sample = null;
         switch (sampleType)
         {
-            case DeviceCapability.MeasurementsHistory:
+            case DeviceCapability.DownloadHistory:
                 sample = DownloadHistory();
                 break;
             case DeviceCapability.SetCertificameColorSet:

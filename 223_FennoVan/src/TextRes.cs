@@ -1404,7 +1404,7 @@ namespace FennoVan.Model
             set
             {
                 // Only the two named values are ever written from here.
-                diCertificationColorData.EnabledColorData = (value ? DI_ENABLED_COLORDATA.ENABLE_COLORDATA : DI_ENABLED_COLORDATA.NO_COLORDATA);
+                diCertificationColorData.EnabledColorData = (value ? DI_ENABLED_COLORDATA.ENABLE_COLORDATA : DI_ENABLED_COLORDATA.DISABLE_COLORDATA);
             }
         }
 

@@ -283,7 +283,7 @@ namespace MireMex {
                 this.Rows.Add(row);
             }
 
-            public ConfigurationRow AddConfigurationRow(string Filter, string UploadLibrary, string ConnectionMethod, bool ScanningMode, int PatchCount, double PatchWidth, string IPAddress, string Reserved1) {
+            public ConfigurationRow AddConfigurationRow(int Filter, string UploadLibrary, string ConnectionMethod, bool ScanningMode, int PatchCount, double PatchWidth, string IPAddress, string Reserved1) {
                 ConfigurationRow rowConfigurationRow = ((ConfigurationRow)(this.NewRow()));
                 rowConfigurationRow.ItemArray = new object[] {
                         Filter,
@@ -319,7 +319,7 @@ namespace MireMex {
             }
 
             private void InitClass() {
-                this.columnFilter = new System.Data.DataColumn("Filter", typeof(string), null, System.Data.MappingType.Element);
+                this.columnFilter = new System.Data.DataColumn("Filter", typeof(int), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnFilter);
                 this.columnUploadLibrary = new System.Data.DataColumn("UploadLibrary", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnUploadLibrary);
@@ -392,10 +392,10 @@ namespace MireMex {
                 this.tableConfiguration = ((ConfigurationDataTable)(this.Table));
             }
 
-            public string Filter {
+            public int Filter {
                 get {
                     try {
-                        return ((string)(this[this.tableConfiguration.FilterColumn]));
+                        return ((int)(this[this.tableConfiguration.FilterColumn]));
                     }
                     catch (System.InvalidCastException e) {
                         throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);

@@ -24,7 +24,6 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.Events;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Interfaces;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
-using Selratia.Spectrometer.Legacy.Abstractions.Configuration;
 using Selratia.Spectrometer.Localization.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
@@ -359,7 +358,7 @@ namespace MireMex
             {
                 if (EXact2SdkWrapper.ScanIsSupported())
                 {
-                    if (EXact2SdkWrapper.ScanGetStatus() == (int)GalsaTia.ScanStatus.Ready)
+                    if (EXact2SdkWrapper.ScanGetStatus() == (int)GalsaTia.ScanStatus.ReadyToScan)
                         return true;
 
                     logger.LogInformation("Set Scan Config: PatchCount={0}, PatchWidth={1}", patchCount, patchWidth);
@@ -403,7 +402,7 @@ namespace MireMex
         /// </summary>
         private void WaitingForScan(object sender, DoWorkEventArgs e)
         {
-            while (EXact2SdkWrapper.ScanGetStatus() != (int)GalsaTia.ScanStatus.Complete)
+            while (EXact2SdkWrapper.ScanGetStatus() != (int)GalsaTia.ScanStatus.ScanComplete)
             {
                 Thread.Sleep(500);
             }
@@ -449,12 +448,12 @@ namespace MireMex
         {
             var scanStatus = (GalsaTia.ScanStatus)EXact2SdkWrapper.ScanGetStatus();
             if ((int)scanStatus == -1 ||
-                (scanStatus >= GalsaTia.ScanStatus.Ready &&
-                 scanStatus <= GalsaTia.ScanStatus.Complete))
+                (scanStatus >= GalsaTia.ScanStatus.ReadyToScan &&
+                 scanStatus <= GalsaTia.ScanStatus.ScanComplete))
             {
                 logger.LogInformation("Stop Scan");
                 EXact2SdkWrapper.ScanAbort();
-                while (EXact2SdkWrapper.ScanGetStatus() != (int)GalsaTia.ScanStatus.NotReady)
+                while (EXact2SdkWrapper.ScanGetStatus() != (int)GalsaTia.ScanStatus.Idle)
                 {
                     Thread.Sleep(500);
                 }

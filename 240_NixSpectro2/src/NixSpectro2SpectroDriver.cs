@@ -1070,7 +1070,7 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
         }
         SpectrumBo.SetVisibilityAndFireChangedEvent();
         SampleHistory.Instance.Add(SpectrumBo);
-        FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.Value);
+        FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.DataArrived);
     }
 
     private static FilterType ConvertScanModeInFilterType(ScanMode scanMode)
@@ -1092,7 +1092,7 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
         return new Dictionary<DeviceCapability, object>
         {
             { UiConstants.DeviceCapability.CanStoreModels, null! },
-            { UiConstants.DeviceCapability.CanStoreSamples, null! }
+            { UiConstants.DeviceCapability.ColibriInDeviceSampleStorage, null! }
         };
     }
 

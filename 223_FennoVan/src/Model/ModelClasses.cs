@@ -703,9 +703,9 @@ public class DiFormula
     /// Each formula carries the DELTA_TYPE used for its colour difference, alongside the device
     /// code and display text.
     /// </summary>
-    public static readonly DiFormula DiFormulaCieLabDe = new DiFormula(DI_FORMULA.FORMULA_CIELAB_DE, () => TextRes.DiFormulaCieLabDe, DELTA_TYPE.DE1976);
-    public static readonly DiFormula DiFormulaCieLabDeCmc = new DiFormula(DI_FORMULA.FORMULA_CIELAB_DE_CMC, () => TextRes.DiFormulaCieLabDeCmc, DELTA_TYPE.CMC2);
-    public static readonly DiFormula DiFormulaCieLabDe94 = new DiFormula(DI_FORMULA.FORMULA_CIELAB_DE_94, () => TextRes.DiFormulaCieLabDe94, DELTA_TYPE.DE1994);
+    public static readonly DiFormula DiFormulaCieLabDe = new DiFormula(DI_FORMULA.FORMULA_CIELAB_DE, () => TextRes.DiFormulaCieLabDe, DELTA_TYPE.CIE76);
+    public static readonly DiFormula DiFormulaCieLabDeCmc = new DiFormula(DI_FORMULA.FORMULA_CIELAB_DE_CMC, () => TextRes.DiFormulaCieLabDeCmc, DELTA_TYPE.CMC_2_1);
+    public static readonly DiFormula DiFormulaCieLabDe94 = new DiFormula(DI_FORMULA.FORMULA_CIELAB_DE_94, () => TextRes.DiFormulaCieLabDe94, DELTA_TYPE.CIE94);
     public static readonly DiFormula DiFormulaCieLabDe2000 = new DiFormula(DI_FORMULA.FORMULA_CIELAB_DE_2000, () => TextRes.DiFormulaCieLabDe2000, DELTA_TYPE.CIE2000);
     public static readonly DiFormula DiFormulaSelreRelDe = new DiFormula(DI_FORMULA.FORMULA_SELREREL_DE, () => TextRes.DiFormulaSelreRelDe, DELTA_TYPE.DE_SELREREL);
 

@@ -1020,7 +1020,7 @@ namespace Lorvenex.Conversion.Spectro2Guide
         /// ChangeGuid and timestamp. The 45/0 flag comes from the catalog number and must be set
         /// before AddSettings, which reads it.
         /// </summary>
-        public static Standard ToStandard(TSpectroGuideStandard standard, int catalogNumber, string serialNumber)
+        public static Standard ToStandard(this TSpectroGuideStandard standard, int catalogNumber, string serialNumber)
         {
             var result = StandardOperations.CreateDefaultIndividualStandard(standard.settings.header.Name,
                 DeviceFamily.DefaultFamilies);

@@ -45,4 +45,5 @@ public enum DELTA_TYPE
     CIE2000, CIE76, CIE94, CMC_1_1, // used by 181_GalreNo
     CIE_de, CMM, // used by 133_ZalleNia
     DE_SELREREL, // used by 223_FennoVan
+    REF, DE_CIELuv, SE, YL, // used by 074_MinoltaCM2600
 }
