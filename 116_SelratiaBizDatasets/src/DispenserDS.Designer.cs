@@ -29,10 +29,6 @@ namespace Selratia.Biz.Datasets {
 
         private DispenserColorantSetDataTable tableDispenserColorantSet;
 
-        private System.Data.DataRelation relationFK_Dispenser_DispenserIngredient;
-
-        private System.Data.DataRelation relationFK_Dispenser_DispenserColorantSet;
-
         public DispenserDS() {
             this.BeginInit();
             this.InitClass();
@@ -187,8 +183,6 @@ namespace Selratia.Biz.Datasets {
                     this.tableDispenserColorantSet.InitVars();
                 }
             }
-            this.relationFK_Dispenser_DispenserIngredient = this.Relations["FK_Dispenser_DispenserIngredient"];
-            this.relationFK_Dispenser_DispenserColorantSet = this.Relations["FK_Dispenser_DispenserColorantSet"];
         }
 
         private void InitClass() {
@@ -204,29 +198,6 @@ namespace Selratia.Biz.Datasets {
             this.Tables.Add(this.tableDispenserIngredient);
             this.tableDispenserColorantSet = new DispenserColorantSetDataTable();
             this.Tables.Add(this.tableDispenserColorantSet);
-            System.Data.ForeignKeyConstraint fkc;
-            fkc = new System.Data.ForeignKeyConstraint("FK_Dispenser_DispenserIngredient", new System.Data.DataColumn[] {
-                        this.tableDispenser.Dispenser_OIDColumn}, new System.Data.DataColumn[] {
-                        this.tableDispenserIngredient.Dispenser_OIDColumn});
-            this.tableDispenserIngredient.Constraints.Add(fkc);
-            fkc.AcceptRejectRule = System.Data.AcceptRejectRule.None;
-            fkc.DeleteRule = System.Data.Rule.Cascade;
-            fkc.UpdateRule = System.Data.Rule.Cascade;
-            fkc = new System.Data.ForeignKeyConstraint("FK_Dispenser_DispenserColorantSet", new System.Data.DataColumn[] {
-                        this.tableDispenser.Dispenser_OIDColumn}, new System.Data.DataColumn[] {
-                        this.tableDispenserColorantSet.Dispenser_OIDColumn});
-            this.tableDispenserColorantSet.Constraints.Add(fkc);
-            fkc.AcceptRejectRule = System.Data.AcceptRejectRule.None;
-            fkc.DeleteRule = System.Data.Rule.Cascade;
-            fkc.UpdateRule = System.Data.Rule.Cascade;
-            this.relationFK_Dispenser_DispenserIngredient = new System.Data.DataRelation("FK_Dispenser_DispenserIngredient", new System.Data.DataColumn[] {
-                        this.tableDispenser.Dispenser_OIDColumn}, new System.Data.DataColumn[] {
-                        this.tableDispenserIngredient.Dispenser_OIDColumn}, false);
-            this.Relations.Add(this.relationFK_Dispenser_DispenserIngredient);
-            this.relationFK_Dispenser_DispenserColorantSet = new System.Data.DataRelation("FK_Dispenser_DispenserColorantSet", new System.Data.DataColumn[] {
-                        this.tableDispenser.Dispenser_OIDColumn}, new System.Data.DataColumn[] {
-                        this.tableDispenserColorantSet.Dispenser_OIDColumn}, false);
-            this.Relations.Add(this.relationFK_Dispenser_DispenserColorantSet);
         }
 
         private bool ShouldSerializeDispenser() {
@@ -856,14 +827,6 @@ namespace Selratia.Biz.Datasets {
             public void SetMultiplierNull() {
                 this[this.tableDispenser.MultiplierColumn] = System.Convert.DBNull;
             }
-
-            public DispenserIngredientRow[] GetDispenserIngredientRows() {
-                return ((DispenserIngredientRow[])(this.GetChildRows(this.Table.ChildRelations["FK_Dispenser_DispenserIngredient"])));
-            }
-
-            public DispenserColorantSetRow[] GetDispenserColorantSetRows() {
-                return ((DispenserColorantSetRow[])(this.GetChildRows(this.Table.ChildRelations["FK_Dispenser_DispenserColorantSet"])));
-            }
         }
 
         [System.Diagnostics.DebuggerStepThrough()]
@@ -901,9 +864,19 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnIngredient_OID;
 
+            private System.Data.DataColumn columnColorantSet_OID;
+
+            private System.Data.DataColumn columnName;
+
             private System.Data.DataColumn columnCode;
 
+            private System.Data.DataColumn columnColorPreview;
+
+            private System.Data.DataColumn columnIngredientType;
+
             private System.Data.DataColumn columnIngredientDispenseType;
+
+            private System.Data.DataColumn columnDensity;
 
             public DispenserIngredientDataTable() {
                 this.TableName = "DispenserIngredient";
@@ -956,15 +929,45 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn ColorantSet_OIDColumn {
+                get {
+                    return this.columnColorantSet_OID;
+                }
+            }
+
+            public System.Data.DataColumn NameColumn {
+                get {
+                    return this.columnName;
+                }
+            }
+
             public System.Data.DataColumn CodeColumn {
                 get {
                     return this.columnCode;
                 }
             }
 
+            public System.Data.DataColumn ColorPreviewColumn {
+                get {
+                    return this.columnColorPreview;
+                }
+            }
+
+            public System.Data.DataColumn IngredientTypeColumn {
+                get {
+                    return this.columnIngredientType;
+                }
+            }
+
             public System.Data.DataColumn IngredientDispenseTypeColumn {
                 get {
                     return this.columnIngredientDispenseType;
+                }
+            }
+
+            public System.Data.DataColumn DensityColumn {
+                get {
+                    return this.columnDensity;
                 }
             }
 
@@ -986,14 +989,19 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public DispenserIngredientRow AddDispenserIngredientRow(System.Guid Dispenser_Ingredient_OID, DispenserRow parentDispenserRowByFK_Dispenser_DispenserIngredient, System.Guid Ingredient_OID, string Code, int IngredientDispenseType) {
+            public DispenserIngredientRow AddDispenserIngredientRow(System.Guid Dispenser_Ingredient_OID, System.Guid Dispenser_OID, System.Guid Ingredient_OID, System.Guid ColorantSet_OID, string Name, string Code, string ColorPreview, int IngredientType, int IngredientDispenseType, double Density) {
                 DispenserIngredientRow rowDispenserIngredientRow = ((DispenserIngredientRow)(this.NewRow()));
                 rowDispenserIngredientRow.ItemArray = new object[] {
                         Dispenser_Ingredient_OID,
-                        parentDispenserRowByFK_Dispenser_DispenserIngredient[0],
+                        Dispenser_OID,
                         Ingredient_OID,
+                        ColorantSet_OID,
+                        Name,
                         Code,
-                        IngredientDispenseType};
+                        ColorPreview,
+                        IngredientType,
+                        IngredientDispenseType,
+                        Density};
                 this.Rows.Add(rowDispenserIngredientRow);
                 return rowDispenserIngredientRow;
             }
@@ -1016,8 +1024,13 @@ namespace Selratia.Biz.Datasets {
                 this.columnDispenser_Ingredient_OID = this.Columns["Dispenser_Ingredient_OID"];
                 this.columnDispenser_OID = this.Columns["Dispenser_OID"];
                 this.columnIngredient_OID = this.Columns["Ingredient_OID"];
+                this.columnColorantSet_OID = this.Columns["ColorantSet_OID"];
+                this.columnName = this.Columns["Name"];
                 this.columnCode = this.Columns["Code"];
+                this.columnColorPreview = this.Columns["ColorPreview"];
+                this.columnIngredientType = this.Columns["IngredientType"];
                 this.columnIngredientDispenseType = this.Columns["IngredientDispenseType"];
+                this.columnDensity = this.Columns["Density"];
             }
 
             private void InitClass() {
@@ -1027,10 +1040,20 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnDispenser_OID);
                 this.columnIngredient_OID = new System.Data.DataColumn("Ingredient_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnIngredient_OID);
+                this.columnColorantSet_OID = new System.Data.DataColumn("ColorantSet_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnColorantSet_OID);
+                this.columnName = new System.Data.DataColumn("Name", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnName);
                 this.columnCode = new System.Data.DataColumn("Code", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnCode);
+                this.columnColorPreview = new System.Data.DataColumn("ColorPreview", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnColorPreview);
+                this.columnIngredientType = new System.Data.DataColumn("IngredientType", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnIngredientType);
                 this.columnIngredientDispenseType = new System.Data.DataColumn("IngredientDispenseType", typeof(int), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnIngredientDispenseType);
+                this.columnDensity = new System.Data.DataColumn("Density", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDensity);
                 this.Constraints.Add(new System.Data.UniqueConstraint("DispenserIngredientKey", new System.Data.DataColumn[] {
                                 this.columnDispenser_Ingredient_OID}, true));
                 this.columnDispenser_Ingredient_OID.AllowDBNull = false;
@@ -1129,6 +1152,34 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Guid ColorantSet_OID {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableDispenserIngredient.ColorantSet_OIDColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDispenserIngredient.ColorantSet_OIDColumn] = value;
+                }
+            }
+
+            public string Name {
+                get {
+                    try {
+                        return ((string)(this[this.tableDispenserIngredient.NameColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDispenserIngredient.NameColumn] = value;
+                }
+            }
+
             public string Code {
                 get {
                     try {
@@ -1140,6 +1191,34 @@ namespace Selratia.Biz.Datasets {
                 }
                 set {
                     this[this.tableDispenserIngredient.CodeColumn] = value;
+                }
+            }
+
+            public string ColorPreview {
+                get {
+                    try {
+                        return ((string)(this[this.tableDispenserIngredient.ColorPreviewColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDispenserIngredient.ColorPreviewColumn] = value;
+                }
+            }
+
+            public int IngredientType {
+                get {
+                    try {
+                        return ((int)(this[this.tableDispenserIngredient.IngredientTypeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDispenserIngredient.IngredientTypeColumn] = value;
                 }
             }
 
@@ -1157,12 +1236,17 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            public DispenserRow DispenserRow {
+            public double Density {
                 get {
-                    return ((DispenserRow)(this.GetParentRow(this.Table.ParentRelations["FK_Dispenser_DispenserIngredient"])));
+                    try {
+                        return ((double)(this[this.tableDispenserIngredient.DensityColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
                 }
                 set {
-                    this.SetParentRow(value, this.Table.ParentRelations["FK_Dispenser_DispenserIngredient"]);
+                    this[this.tableDispenserIngredient.DensityColumn] = value;
                 }
             }
 
@@ -1182,6 +1266,22 @@ namespace Selratia.Biz.Datasets {
                 this[this.tableDispenserIngredient.Ingredient_OIDColumn] = System.Convert.DBNull;
             }
 
+            public bool IsColorantSet_OIDNull() {
+                return this.IsNull(this.tableDispenserIngredient.ColorantSet_OIDColumn);
+            }
+
+            public void SetColorantSet_OIDNull() {
+                this[this.tableDispenserIngredient.ColorantSet_OIDColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsNameNull() {
+                return this.IsNull(this.tableDispenserIngredient.NameColumn);
+            }
+
+            public void SetNameNull() {
+                this[this.tableDispenserIngredient.NameColumn] = System.Convert.DBNull;
+            }
+
             public bool IsCodeNull() {
                 return this.IsNull(this.tableDispenserIngredient.CodeColumn);
             }
@@ -1190,12 +1290,36 @@ namespace Selratia.Biz.Datasets {
                 this[this.tableDispenserIngredient.CodeColumn] = System.Convert.DBNull;
             }
 
+            public bool IsColorPreviewNull() {
+                return this.IsNull(this.tableDispenserIngredient.ColorPreviewColumn);
+            }
+
+            public void SetColorPreviewNull() {
+                this[this.tableDispenserIngredient.ColorPreviewColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsIngredientTypeNull() {
+                return this.IsNull(this.tableDispenserIngredient.IngredientTypeColumn);
+            }
+
+            public void SetIngredientTypeNull() {
+                this[this.tableDispenserIngredient.IngredientTypeColumn] = System.Convert.DBNull;
+            }
+
             public bool IsIngredientDispenseTypeNull() {
                 return this.IsNull(this.tableDispenserIngredient.IngredientDispenseTypeColumn);
             }
 
             public void SetIngredientDispenseTypeNull() {
                 this[this.tableDispenserIngredient.IngredientDispenseTypeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDensityNull() {
+                return this.IsNull(this.tableDispenserIngredient.DensityColumn);
+            }
+
+            public void SetDensityNull() {
+                this[this.tableDispenserIngredient.DensityColumn] = System.Convert.DBNull;
             }
         }
 
@@ -1230,9 +1354,11 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnDispenser_ColorantSet_OID;
 
+            private System.Data.DataColumn columnColorantSet_OID;
+
             private System.Data.DataColumn columnDispenser_OID;
 
-            private System.Data.DataColumn columnColorantSet_OID;
+            private System.Data.DataColumn columnColorantSetName;
 
             public DispenserColorantSetDataTable() {
                 this.TableName = "DispenserColorantSet";
@@ -1273,15 +1399,21 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn ColorantSet_OIDColumn {
+                get {
+                    return this.columnColorantSet_OID;
+                }
+            }
+
             public System.Data.DataColumn Dispenser_OIDColumn {
                 get {
                     return this.columnDispenser_OID;
                 }
             }
 
-            public System.Data.DataColumn ColorantSet_OIDColumn {
+            public System.Data.DataColumn ColorantSetNameColumn {
                 get {
-                    return this.columnColorantSet_OID;
+                    return this.columnColorantSetName;
                 }
             }
 
@@ -1303,12 +1435,13 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public DispenserColorantSetRow AddDispenserColorantSetRow(System.Guid Dispenser_ColorantSet_OID, DispenserRow parentDispenserRowByFK_Dispenser_DispenserColorantSet, System.Guid ColorantSet_OID) {
+            public DispenserColorantSetRow AddDispenserColorantSetRow(System.Guid Dispenser_ColorantSet_OID, System.Guid ColorantSet_OID, System.Guid Dispenser_OID, string ColorantSetName) {
                 DispenserColorantSetRow rowDispenserColorantSetRow = ((DispenserColorantSetRow)(this.NewRow()));
                 rowDispenserColorantSetRow.ItemArray = new object[] {
                         Dispenser_ColorantSet_OID,
-                        parentDispenserRowByFK_Dispenser_DispenserColorantSet[0],
-                        ColorantSet_OID};
+                        ColorantSet_OID,
+                        Dispenser_OID,
+                        ColorantSetName};
                 this.Rows.Add(rowDispenserColorantSetRow);
                 return rowDispenserColorantSetRow;
             }
@@ -1329,17 +1462,20 @@ namespace Selratia.Biz.Datasets {
 
             internal void InitVars() {
                 this.columnDispenser_ColorantSet_OID = this.Columns["Dispenser_ColorantSet_OID"];
-                this.columnDispenser_OID = this.Columns["Dispenser_OID"];
                 this.columnColorantSet_OID = this.Columns["ColorantSet_OID"];
+                this.columnDispenser_OID = this.Columns["Dispenser_OID"];
+                this.columnColorantSetName = this.Columns["ColorantSetName"];
             }
 
             private void InitClass() {
                 this.columnDispenser_ColorantSet_OID = new System.Data.DataColumn("Dispenser_ColorantSet_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnDispenser_ColorantSet_OID);
-                this.columnDispenser_OID = new System.Data.DataColumn("Dispenser_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
-                this.Columns.Add(this.columnDispenser_OID);
                 this.columnColorantSet_OID = new System.Data.DataColumn("ColorantSet_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnColorantSet_OID);
+                this.columnDispenser_OID = new System.Data.DataColumn("Dispenser_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDispenser_OID);
+                this.columnColorantSetName = new System.Data.DataColumn("ColorantSetName", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnColorantSetName);
                 this.Constraints.Add(new System.Data.UniqueConstraint("DispenserColorantSetKey", new System.Data.DataColumn[] {
                                 this.columnDispenser_ColorantSet_OID}, true));
                 this.columnDispenser_ColorantSet_OID.AllowDBNull = false;
@@ -1410,20 +1546,6 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            public System.Guid Dispenser_OID {
-                get {
-                    try {
-                        return ((System.Guid)(this[this.tableDispenserColorantSet.Dispenser_OIDColumn]));
-                    }
-                    catch (System.InvalidCastException e) {
-                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
-                    }
-                }
-                set {
-                    this[this.tableDispenserColorantSet.Dispenser_OIDColumn] = value;
-                }
-            }
-
             public System.Guid ColorantSet_OID {
                 get {
                     try {
@@ -1438,13 +1560,40 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            public DispenserRow DispenserRow {
+            public System.Guid Dispenser_OID {
                 get {
-                    return ((DispenserRow)(this.GetParentRow(this.Table.ParentRelations["FK_Dispenser_DispenserColorantSet"])));
+                    try {
+                        return ((System.Guid)(this[this.tableDispenserColorantSet.Dispenser_OIDColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
                 }
                 set {
-                    this.SetParentRow(value, this.Table.ParentRelations["FK_Dispenser_DispenserColorantSet"]);
+                    this[this.tableDispenserColorantSet.Dispenser_OIDColumn] = value;
                 }
+            }
+
+            public string ColorantSetName {
+                get {
+                    try {
+                        return ((string)(this[this.tableDispenserColorantSet.ColorantSetNameColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableDispenserColorantSet.ColorantSetNameColumn] = value;
+                }
+            }
+
+            public bool IsColorantSet_OIDNull() {
+                return this.IsNull(this.tableDispenserColorantSet.ColorantSet_OIDColumn);
+            }
+
+            public void SetColorantSet_OIDNull() {
+                this[this.tableDispenserColorantSet.ColorantSet_OIDColumn] = System.Convert.DBNull;
             }
 
             public bool IsDispenser_OIDNull() {
@@ -1455,12 +1604,12 @@ namespace Selratia.Biz.Datasets {
                 this[this.tableDispenserColorantSet.Dispenser_OIDColumn] = System.Convert.DBNull;
             }
 
-            public bool IsColorantSet_OIDNull() {
-                return this.IsNull(this.tableDispenserColorantSet.ColorantSet_OIDColumn);
+            public bool IsColorantSetNameNull() {
+                return this.IsNull(this.tableDispenserColorantSet.ColorantSetNameColumn);
             }
 
-            public void SetColorantSet_OIDNull() {
-                this[this.tableDispenserColorantSet.ColorantSet_OIDColumn] = System.Convert.DBNull;
+            public void SetColorantSetNameNull() {
+                this[this.tableDispenserColorantSet.ColorantSetNameColumn] = System.Convert.DBNull;
             }
         }
 

@@ -57,6 +57,24 @@ namespace Selratia.Biz.Datasets {
                 get => (DISPENSING_MODE)this.ShowDispensePercentage;
                 set => this.ShowDispensePercentage = (int)value;
             }
+
+            // used by 097_SelratiaDispenser: DosageUnit as the unit list that includes SHOT (the first
+            // eight values are those of DOSAGE_UNIT).
+            public DOSAGE_UNIT_WITH_SHOTS DosageUnitEnumWithShots {
+                get => (DOSAGE_UNIT_WITH_SHOTS)this.DosageUnit;
+                set => this.DosageUnit = (int)value;
+            }
+
+            // used by 097_SelratiaDispenser: an unset count of additional labels reads as 0.
+            public int NumberOfAdditionalLabelsVal {
+                get => this.IsNumberOfAdditionalLabelsNull() ? 0 : this.NumberOfAdditionalLabels;
+                set => this.NumberOfAdditionalLabels = value;
+            }
+
+            // used by 097_SelratiaDispenser: the can's folder (DefaultFolder_OID, mirrored by its
+            // Folder_CanData link), Guid.Empty when it has none.
+            public System.Guid FolderOID_noNullProblems =>
+                this.IsDefaultFolder_OIDNull() ? System.Guid.Empty : this.DefaultFolder_OID;
         }
     }
 }

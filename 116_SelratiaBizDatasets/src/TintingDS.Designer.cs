@@ -2498,6 +2498,8 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnCost;
 
+            private System.Data.DataColumn columnNumberPrintedLabels;
+
             public ProductionDataDataTable() {
                 this.TableName = "ProductionData";
                 this.InitClass();
@@ -2711,6 +2713,12 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn NumberPrintedLabelsColumn {
+                get {
+                    return this.columnNumberPrintedLabels;
+                }
+            }
+
             public ProductionDataRow this[int index] {
                 get {
                     return ((ProductionDataRow)(this.Rows[index]));
@@ -2759,7 +2767,8 @@ namespace Selratia.Biz.Datasets {
                         string PartialDispensedInfo, 
                         string ColibriUser, 
                         int DosageUnit, 
-                        double Cost) {
+                        double Cost, 
+                        int NumberPrintedLabels) {
                 ProductionDataRow rowProductionDataRow = ((ProductionDataRow)(this.NewRow()));
                 rowProductionDataRow.ItemArray = new object[] {
                         ProductionData_OID,
@@ -2791,7 +2800,8 @@ namespace Selratia.Biz.Datasets {
                         PartialDispensedInfo,
                         ColibriUser,
                         DosageUnit,
-                        Cost};
+                        Cost,
+                        NumberPrintedLabels};
                 this.Rows.Add(rowProductionDataRow);
                 return rowProductionDataRow;
             }
@@ -2841,6 +2851,7 @@ namespace Selratia.Biz.Datasets {
                 this.columnColibriUser = this.Columns["ColibriUser"];
                 this.columnDosageUnit = this.Columns["DosageUnit"];
                 this.columnCost = this.Columns["Cost"];
+                this.columnNumberPrintedLabels = this.Columns["NumberPrintedLabels"];
             }
 
             private void InitClass() {
@@ -2904,6 +2915,8 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnDosageUnit);
                 this.columnCost = new System.Data.DataColumn("Cost", typeof(double), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnCost);
+                this.columnNumberPrintedLabels = new System.Data.DataColumn("NumberPrintedLabels", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnNumberPrintedLabels);
                 this.Constraints.Add(new System.Data.UniqueConstraint("ProductionDataKey", new System.Data.DataColumn[] {
                                 this.columnProductionData_OID}, true));
                 this.columnProductionData_OID.AllowDBNull = false;
@@ -3380,6 +3393,20 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public int NumberPrintedLabels {
+                get {
+                    try {
+                        return ((int)(this[this.tableProductionData.NumberPrintedLabelsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableProductionData.NumberPrintedLabelsColumn] = value;
+                }
+            }
+
             public bool IsFolder_OIDNull() {
                 return this.IsNull(this.tableProductionData.Folder_OIDColumn);
             }
@@ -3610,6 +3637,14 @@ namespace Selratia.Biz.Datasets {
 
             public void SetCostNull() {
                 this[this.tableProductionData.CostColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsNumberPrintedLabelsNull() {
+                return this.IsNull(this.tableProductionData.NumberPrintedLabelsColumn);
+            }
+
+            public void SetNumberPrintedLabelsNull() {
+                this[this.tableProductionData.NumberPrintedLabelsColumn] = System.Convert.DBNull;
             }
         }
 

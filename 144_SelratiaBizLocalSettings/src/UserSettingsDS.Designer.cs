@@ -4592,6 +4592,20 @@ namespace Selratia.Biz.LocalSettings {
         [System.Diagnostics.DebuggerStepThrough()]
         public partial class QCSettingsDataTable : System.Data.TypedTableBase<QCSettingsRow> {
 
+            private System.Data.DataColumn columnNumLastSamplesToShow;
+
+            private System.Data.DataColumn columnShowLastFilterActive;
+
+            private System.Data.DataColumn columnShowOkSamples;
+
+            private System.Data.DataColumn columnShowBorderSamples;
+
+            private System.Data.DataColumn columnShowFailedSamples;
+
+            private System.Data.DataColumn columnEnablePaging;
+
+            private System.Data.DataColumn columnItemsPerPage;
+
             public QCSettingsDataTable() {
                 this.TableName = "QCSettings";
                 this.InitClass();
@@ -4625,6 +4639,48 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn NumLastSamplesToShowColumn {
+                get {
+                    return this.columnNumLastSamplesToShow;
+                }
+            }
+
+            public System.Data.DataColumn ShowLastFilterActiveColumn {
+                get {
+                    return this.columnShowLastFilterActive;
+                }
+            }
+
+            public System.Data.DataColumn ShowOkSamplesColumn {
+                get {
+                    return this.columnShowOkSamples;
+                }
+            }
+
+            public System.Data.DataColumn ShowBorderSamplesColumn {
+                get {
+                    return this.columnShowBorderSamples;
+                }
+            }
+
+            public System.Data.DataColumn ShowFailedSamplesColumn {
+                get {
+                    return this.columnShowFailedSamples;
+                }
+            }
+
+            public System.Data.DataColumn EnablePagingColumn {
+                get {
+                    return this.columnEnablePaging;
+                }
+            }
+
+            public System.Data.DataColumn ItemsPerPageColumn {
+                get {
+                    return this.columnItemsPerPage;
+                }
+            }
+
             public QCSettingsRow this[int index] {
                 get {
                     return ((QCSettingsRow)(this.Rows[index]));
@@ -4643,9 +4699,16 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public QCSettingsRow AddQCSettingsRow() {
+            public QCSettingsRow AddQCSettingsRow(int NumLastSamplesToShow, bool ShowLastFilterActive, bool ShowOkSamples, bool ShowBorderSamples, bool ShowFailedSamples, bool EnablePaging, int ItemsPerPage) {
                 QCSettingsRow rowQCSettingsRow = ((QCSettingsRow)(this.NewRow()));
-                rowQCSettingsRow.ItemArray = new object[0];
+                rowQCSettingsRow.ItemArray = new object[] {
+                        NumLastSamplesToShow,
+                        ShowLastFilterActive,
+                        ShowOkSamples,
+                        ShowBorderSamples,
+                        ShowFailedSamples,
+                        EnablePaging,
+                        ItemsPerPage};
                 this.Rows.Add(rowQCSettingsRow);
                 return rowQCSettingsRow;
             }
@@ -4660,9 +4723,37 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             internal void InitVars() {
+                this.columnNumLastSamplesToShow = this.Columns["NumLastSamplesToShow"];
+                this.columnShowLastFilterActive = this.Columns["ShowLastFilterActive"];
+                this.columnShowOkSamples = this.Columns["ShowOkSamples"];
+                this.columnShowBorderSamples = this.Columns["ShowBorderSamples"];
+                this.columnShowFailedSamples = this.Columns["ShowFailedSamples"];
+                this.columnEnablePaging = this.Columns["EnablePaging"];
+                this.columnItemsPerPage = this.Columns["ItemsPerPage"];
             }
 
             private void InitClass() {
+                this.columnNumLastSamplesToShow = new System.Data.DataColumn("NumLastSamplesToShow", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnNumLastSamplesToShow);
+                this.columnShowLastFilterActive = new System.Data.DataColumn("ShowLastFilterActive", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowLastFilterActive);
+                this.columnShowOkSamples = new System.Data.DataColumn("ShowOkSamples", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowOkSamples);
+                this.columnShowBorderSamples = new System.Data.DataColumn("ShowBorderSamples", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowBorderSamples);
+                this.columnShowFailedSamples = new System.Data.DataColumn("ShowFailedSamples", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowFailedSamples);
+                this.columnEnablePaging = new System.Data.DataColumn("EnablePaging", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnEnablePaging);
+                this.columnItemsPerPage = new System.Data.DataColumn("ItemsPerPage", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnItemsPerPage);
+                this.columnNumLastSamplesToShow.DefaultValue = 100;
+                this.columnShowLastFilterActive.DefaultValue = false;
+                this.columnShowOkSamples.DefaultValue = true;
+                this.columnShowBorderSamples.DefaultValue = true;
+                this.columnShowFailedSamples.DefaultValue = true;
+                this.columnEnablePaging.DefaultValue = false;
+                this.columnItemsPerPage.DefaultValue = 100;
             }
 
             public QCSettingsRow NewQCSettingsRow() {
@@ -4718,6 +4809,160 @@ namespace Selratia.Biz.LocalSettings {
             internal QCSettingsRow(System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableQCSettings = ((QCSettingsDataTable)(this.Table));
+            }
+
+            public int NumLastSamplesToShow {
+                get {
+                    try {
+                        return ((int)(this[this.tableQCSettings.NumLastSamplesToShowColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.NumLastSamplesToShowColumn] = value;
+                }
+            }
+
+            public bool ShowLastFilterActive {
+                get {
+                    try {
+                        return ((bool)(this[this.tableQCSettings.ShowLastFilterActiveColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ShowLastFilterActiveColumn] = value;
+                }
+            }
+
+            public bool ShowOkSamples {
+                get {
+                    try {
+                        return ((bool)(this[this.tableQCSettings.ShowOkSamplesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ShowOkSamplesColumn] = value;
+                }
+            }
+
+            public bool ShowBorderSamples {
+                get {
+                    try {
+                        return ((bool)(this[this.tableQCSettings.ShowBorderSamplesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ShowBorderSamplesColumn] = value;
+                }
+            }
+
+            public bool ShowFailedSamples {
+                get {
+                    try {
+                        return ((bool)(this[this.tableQCSettings.ShowFailedSamplesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ShowFailedSamplesColumn] = value;
+                }
+            }
+
+            public bool EnablePaging {
+                get {
+                    try {
+                        return ((bool)(this[this.tableQCSettings.EnablePagingColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.EnablePagingColumn] = value;
+                }
+            }
+
+            public int ItemsPerPage {
+                get {
+                    try {
+                        return ((int)(this[this.tableQCSettings.ItemsPerPageColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ItemsPerPageColumn] = value;
+                }
+            }
+
+            public bool IsNumLastSamplesToShowNull() {
+                return this.IsNull(this.tableQCSettings.NumLastSamplesToShowColumn);
+            }
+
+            public void SetNumLastSamplesToShowNull() {
+                this[this.tableQCSettings.NumLastSamplesToShowColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowLastFilterActiveNull() {
+                return this.IsNull(this.tableQCSettings.ShowLastFilterActiveColumn);
+            }
+
+            public void SetShowLastFilterActiveNull() {
+                this[this.tableQCSettings.ShowLastFilterActiveColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowOkSamplesNull() {
+                return this.IsNull(this.tableQCSettings.ShowOkSamplesColumn);
+            }
+
+            public void SetShowOkSamplesNull() {
+                this[this.tableQCSettings.ShowOkSamplesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowBorderSamplesNull() {
+                return this.IsNull(this.tableQCSettings.ShowBorderSamplesColumn);
+            }
+
+            public void SetShowBorderSamplesNull() {
+                this[this.tableQCSettings.ShowBorderSamplesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowFailedSamplesNull() {
+                return this.IsNull(this.tableQCSettings.ShowFailedSamplesColumn);
+            }
+
+            public void SetShowFailedSamplesNull() {
+                this[this.tableQCSettings.ShowFailedSamplesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsEnablePagingNull() {
+                return this.IsNull(this.tableQCSettings.EnablePagingColumn);
+            }
+
+            public void SetEnablePagingNull() {
+                this[this.tableQCSettings.EnablePagingColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsItemsPerPageNull() {
+                return this.IsNull(this.tableQCSettings.ItemsPerPageColumn);
+            }
+
+            public void SetItemsPerPageNull() {
+                this[this.tableQCSettings.ItemsPerPageColumn] = System.Convert.DBNull;
             }
         }
 

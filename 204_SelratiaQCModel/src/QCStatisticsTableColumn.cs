@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using Selratia.Framework.Collections;
-using Selratia.Framework.UI;
 
 using Selratia.Print;
 

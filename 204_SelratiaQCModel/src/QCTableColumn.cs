@@ -6,15 +6,12 @@ using Selratia.Biz.Sample;
 
 using Selratia.Framework;
 using Selratia.Framework.Collections;
-using Selratia.Framework.Entity;
-using Selratia.Framework.UI;
 using Selratia.Biz.Interfaces;
 using Selratia.Domain;
 
 using Selratia.Print;
 using Selratia.Permissions;
 
-using Selratia.Biz.Computation;
 
 using Selratia.Localization.Abstractions;
 
@@ -22,8 +19,6 @@ using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Abstractions;
 
 using Selratia.Biz.Spectrum;
-using Selratia.Biz.Machine;
-using Selratia.Computation.Expressions;
 
 using System.Data.Common;
 using System.Linq;
@@ -277,7 +272,7 @@ namespace Selratia.QC.Model
                 {
                     return "Strength_ISO_787_26";
                 }
-                else if (this.name == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Strength_DIN_55986))
+                else if (this.name == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ColorStrengthDIN))
                 {
                     return "Strength_DIN_55986";
                 }

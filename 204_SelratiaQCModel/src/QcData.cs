@@ -110,10 +110,10 @@ namespace Selratia.QC.Model
             new QCTableColumn("ID", QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
             new QCTableColumn("Device", QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.L), QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.A), QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.B), QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.a), QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.b), QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.C), QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.H), QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.h), QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
             new QCTableColumn("OID", QC_ATTRIBUTE_TYPE.STANDARD_FIELD),
             new QCTableColumn("Name", QC_ATTRIBUTE_TYPE.STANDARD_FIELD),
             new QCTableColumn("ID", QC_ATTRIBUTE_TYPE.STANDARD_FIELD),
@@ -135,15 +135,15 @@ namespace Selratia.QC.Model
             new QCTableColumn("Memo", QC_ATTRIBUTE_TYPE.JOB_FIELD),
             new QCTableColumn("Memo", QC_ATTRIBUTE_TYPE.MASTER_STANDARD_FIELD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.L), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.A), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.B), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.a), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.b), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.C), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.H), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.h), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.L), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.A), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.B), QC_ATTRIBUTE_TYPE.COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.a), QC_ATTRIBUTE_TYPE.COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.b), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.C), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.H), QC_ATTRIBUTE_TYPE.COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.h), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.L), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.A), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.B), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -156,34 +156,34 @@ namespace Selratia.QC.Model
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.DL), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.DA), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.DB), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DL), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DA), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DB), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_76), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_CMC), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_2000), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_94), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dL), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.da), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.db), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dE), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dCMC), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dE00), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dE94), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_DIN99), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.CMC_L), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.CMC_C), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DL_CMC), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DC_CMC), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DH_CMC), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DeltaLCmc), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DeltaCCmc), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DeltaHCmc), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.SHADE_CMC), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.KL_2000), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.KC_2000), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.KH_2000), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.KL_94), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.KC_94), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DL_2000), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DC_2000), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DH_2000), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DeltaLprimeE00), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DeltaCprimeE00), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DeltaHprimeE00), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DL_94), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DC_94), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DH_94), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.KH_94), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.GLOSS), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.GLOSS_DIFF), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DeltaGloss), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.GRAININESS_DIFF), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.GRAININESS), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.SPARKLE_GRADE), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -209,19 +209,19 @@ namespace Selratia.QC.Model
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.X), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Z), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.XB), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.YB), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.x), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.y), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.X), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Z), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.XB), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.YB), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.RB), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.GB), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.BB), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.RB), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.GB), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.BB), QC_ATTRIBUTE_TYPE.COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.x), QC_ATTRIBUTE_TYPE.COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.y), QC_ATTRIBUTE_TYPE.COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.R), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.G), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.B), QC_ATTRIBUTE_TYPE.STANDARD_COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.R), QC_ATTRIBUTE_TYPE.COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.G), QC_ATTRIBUTE_TYPE.COORD),
+            new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.B), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.X), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.Y), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.Z), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -267,22 +267,22 @@ namespace Selratia.QC.Model
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.DC_2000), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.DH_2000), QC_ATTRIBUTE_TYPE.COORD),
             new QCTableColumn(ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.DE_CAM02), QC_ATTRIBUTE_TYPE.COORD),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DC), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dC), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DC_MIN), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DC_MAX), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DH), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dh), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DH_MIN), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DH_MAX), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_HUNTER), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dE_Hunter), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_HUNTER_MIN), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_HUNTER_MAX), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DL_HUNTER), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dL_Hunter), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DL_HUNTER_MIN), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DL_HUNTER_MAX), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DA_HUNTER), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.da_Hunter), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DA_HUNTER_MIN), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DA_HUNTER_MAX), QC_ATTRIBUTE_TYPE.LIMIT),
-            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DB_HUNTER), QC_ATTRIBUTE_TYPE.LIMIT),
+            new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.db_Hunter), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DB_HUNTER_MIN), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DB_HUNTER_MAX), QC_ATTRIBUTE_TYPE.LIMIT),
             new QCTableColumn(Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DC_HUNTER), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -1602,7 +1602,7 @@ namespace Selratia.QC.Model
                 }
 
                 ISpectrumMeas sampleSpectrumMeas = gridData.ResultSequenceLine?.ColorDifferences?.GetSampleMeas(gridDataResultSlot);
-                IMasterSample masterSample = gridData.ResultSequenceLine?.DependentStandard?.MasterStandard;
+                IMasterStandard masterSample = gridData.ResultSequenceLine?.DependentStandard?.MasterStandard;
                 IColorCoordinateLegacy masterSampleOverWhiteStandardColor = null;
                 ISpectrumMeas masterSpectrumMeas = null;
                 // The master measurement is matched first by the spectrum conditions found above,
@@ -1703,15 +1703,15 @@ namespace Selratia.QC.Model
                             WriteValueXml(outStream, column.ColumnName + "_passed",
                                           status?.Code.ToString(CultureInfo.InvariantCulture) ?? "");
 
-                            if(((Biz.Sample.LimitAttribute)la).GetAbsoluteLimit(ref name, ref value))
+                            if(((Biz.Sample.LimitAttribute)la).GetAbsoluteLimit(out name, out value))
                             {
                                 WriteValueXml(outStream, "Limit_" + name, value.ToString(CultureInfo.InvariantCulture));
                             }
-                            if(((Biz.Sample.LimitAttribute)la).GetLowerLimit(ref name, ref value))
+                            if(((Biz.Sample.LimitAttribute)la).GetLowerLimit(out name, out value))
                             {
                                 WriteValueXml(outStream, "Limit_" + name, value.ToString(CultureInfo.InvariantCulture));
                             }
-                            if(((Biz.Sample.LimitAttribute)la).GetUpperLimit(ref name, ref value))
+                            if(((Biz.Sample.LimitAttribute)la).GetUpperLimit(out name, out value))
                             {
                                 WriteValueXml(outStream, "Limit_" + name, value.ToString(CultureInfo.InvariantCulture));
                             }
@@ -1988,11 +1988,11 @@ namespace Selratia.QC.Model
                 {
                     return colorCoordinate.L.ToString("f1");
                 }
-                if (attr == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.A))
+                if (attr == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.a))
                 {
                     return colorCoordinate.a.ToString("f1");
                 }
-                if (attr == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.B))
+                if (attr == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.b))
                 {
                     return colorCoordinate.b.ToString("f1");
                 }
@@ -2000,7 +2000,7 @@ namespace Selratia.QC.Model
                 {
                     return colorCoordinate.C.ToString("f1");
                 }
-                if (attr == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.H))
+                if (attr == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.h))
                 {
                     return colorCoordinate.h.ToString("f1");
                 }
@@ -2217,12 +2217,12 @@ namespace Selratia.QC.Model
                 // The chromaticity and RGB coordinate columns get "_Yxy_" and "_RGB_" in their
                 // table column names. Every other column is named attribute type plus "_" plus
                 // column name.
-                if(qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.XB)
-                    ||qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.YB))
+                if(qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.x)
+                    ||qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.y))
                     jobDataTable.Columns.Add(qcTableColumn.AttributeType + "_Yxy_" + qcTableColumn.ColumnName);
-                else if (qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.RB)
-                         || qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.GB)
-                         || qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.BB))
+                else if (qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.R)
+                         || qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.G)
+                         || qcTableColumn.ColumnName == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.B))
                     jobDataTable.Columns.Add(qcTableColumn.AttributeType + "_RGB_" + qcTableColumn.ColumnName);
                 else 
                     jobDataTable.Columns.Add(qcTableColumn.AttributeType + "_" + qcTableColumn.ColumnName);
@@ -2555,7 +2555,7 @@ namespace Selratia.QC.Model
                             if (Job.JobLimits != null && Job.JobLimits.Count > 0)
                             {
                                 ILimit limit = Job.JobLimits[0];
-                                if (column.Name == Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_CMC))
+                                if (column.Name == Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dCMC))
                                 {
                                     // This writes LimitName onto the shared column object from the
                                     // display data, not onto a copy. The first value uses the
@@ -2565,7 +2565,7 @@ namespace Selratia.QC.Model
                                                         .Append(":")
                                                         .Append(limit.Sample_LimitsRow.dCMC_c).ToString();
                                 }
-                                else if (column.Name == Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_94))
+                                else if (column.Name == Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dE94))
                                 {
                                     column.LimitName = new StringBuilder(limit.Sample_LimitsRow.dE_94_kl.ToString(CultureInfo.CurrentCulture))
                                                         .Append(":")
@@ -2573,7 +2573,7 @@ namespace Selratia.QC.Model
                                                         .Append(":")
                                                         .Append(limit.Sample_LimitsRow.dE_94_kh).ToString();
                                 }
-                                else if (column.Name == Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.DE_2000))
+                                else if (column.Name == Biz.Sample.LimitAttribute.AttributeName(Biz.Sample.LimitAttribute.AttributeIndex.dE00))
                                 {
                                     column.LimitName = new StringBuilder(limit.Sample_LimitsRow.dE_2000_kl.ToString(CultureInfo.CurrentCulture))
                                                         .Append(":")

@@ -93,11 +93,11 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
             
             // The list is rebuilt on the first call, after a permission change, and after the
             // persistence manager switches to another connection string.
-            if (defaultColumns == null || ColibriPersistenceManager.Instance.ConnectionString != connectionString)
+            if (defaultColumns == null || SelratiaPersistenceManager.Instance.ConnectionString != connectionString)
             {
                 // cache for better speed
                 cachedHasValdalioPermission = principal.HasColibriPermission(Permission.ValdalioPermission);
-                connectionString = ColibriPersistenceManager.Instance.ConnectionString;
+                connectionString = SelratiaPersistenceManager.Instance.ConnectionString;
                 // Copies the static array so that the permission filter and the custom properties
                 // never change StaticDefaultColumns itself.
                 defaultColumns = new(StaticDefaultColumns.Length);
@@ -1115,20 +1115,20 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
     {
         KeyValuePairs? retVal = null;
         Literals literals = Literals.Instance;
-        if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_C_CMC))
+        if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dCMC))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, Blob_dCMC_l, literals, CMC_l_.ToString(System.Globalization.CultureInfo.CurrentCulture));
             AddParam(retVal, Blob_dCMC_c, literals, CMC_c_.ToString(System.Globalization.CultureInfo.CurrentCulture));
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_94))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE94))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, Blob_dE_94_kl, literals, E_94_kl_.ToString(System.Globalization.CultureInfo.CurrentCulture));
             AddParam(retVal, Blob_dE_94_kc, literals, E_94_kc_.ToString(System.Globalization.CultureInfo.CurrentCulture));
             AddParam(retVal, Blob_dE_94_kh, literals, E_94_kh_.ToString(System.Globalization.CultureInfo.CurrentCulture));
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_2000))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE00))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, Blob_dE_2000_kl, literals, E_2000_kl_.ToString(System.Globalization.CultureInfo.CurrentCulture));
@@ -1140,17 +1140,17 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobDefinedWavelength, literals, DefinedWavelength.ToString(System.Globalization.CultureInfo.CurrentCulture));
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_METAMERIE_CIE1986 ))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.IndexOfMetamerism1 ))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobMetamerismIlluminant1, literals, metamerismLight1.Illuminant);
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_METAMERIE_CIE2004))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.IndexOfMetamerism2))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobMetamerismIlluminant2, literals, metamerismLight2.Illuminant);
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_INCONSTANCY))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ColorInconstancyIndex))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobColorInconstancyIlluminant1, literals, colorInconstancyLight1.Illuminant);
@@ -1160,7 +1160,7 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobTargetColorDepth, literals, targetColorDepth.ToString());
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH) ||
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDelta) ||
                  columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_TIP) ||
                  columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_COLOR) ||
                  columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_TIP_COLOR))
@@ -1178,25 +1178,25 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobFilterStatus, literals, filterStatus);
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_MAX))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityLambdaMax))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobFilterRelativeMode, literals,
                      densityLambdaMaxRelativeMode.ToString(System.Globalization.CultureInfo.CurrentCulture));
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_DIN))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Density_DIN))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobFilterRelativeMode, literals,
                      densityDinRelativeMode.ToString(System.Globalization.CultureInfo.CurrentCulture));
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_ISO_E))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityIsoE))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobFilterRelativeMode, literals,
                      densityIsoERelativeMode.ToString(System.Globalization.CultureInfo.CurrentCulture));
         }
-        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_ISO_T))
+        else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityIsoT))
         {
             retVal = new KeyValuePairs();
             AddParam(retVal, BlobFilterRelativeMode, literals,
@@ -1295,13 +1295,13 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.UU10_D), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.VU10_D), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.D_LAB_D50), QC_ATTRIBUTE_TYPE.COORD),
-        new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 4, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_INCONSTANCY), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 4, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ColorInconstancyIndex), QC_ATTRIBUTE_TYPE.LIMIT),
         // differenceColor
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_L), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_A), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_B), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_C), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_E), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.da), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.db), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dC), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.WI), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DβTP), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DαTP), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -1319,16 +1319,16 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DW), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DT), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DAB), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DH), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dh), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DW10), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DT10), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DAB10), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_C_CMC), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dCMC), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DβTP10), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DαTP10), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DHTP10), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_2000), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_94), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE00), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE94), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D941), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D942), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DIN99), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -1338,8 +1338,8 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DEuv), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DEab45DIN6174), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DE1), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_METAMERIE_CIE1986), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_METAMERIE_CIE2004), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.IndexOfMetamerism1), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.IndexOfMetamerism2), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DE2), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DE3), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_VISUAL_TRAPPING_0_1), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -1418,11 +1418,11 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.BW_C), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.CW_C), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.HW_C), QC_ATTRIBUTE_TYPE.COORD),
-        new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WB), QC_ATTRIBUTE_TYPE.COORD),
+        new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WhitenessBerger), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WB10), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WBU10), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.YC_3), QC_ATTRIBUTE_TYPE.COORD),
-        new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.YB), QC_ATTRIBUTE_TYPE.COORD),
+        new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.y), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.DELTA_YI), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.YI10), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WI313C), QC_ATTRIBUTE_TYPE.COORD),
@@ -1430,18 +1430,18 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         // printingIndustry
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ΔTv), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.STATUS), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_MAX), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityLambdaMax), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.gJunger), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_ISO_T), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityIsoT), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.TrprozentH), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_DIN), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Density_DIN), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ApparentDotSizeJ), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_ISO_E), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityIsoE), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.gJungerHJ), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_COLOR), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_TIP_COLOR), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_TIP), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDelta), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_RICHTUNGSFREI), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_HV_RICHTUNGSFREI_JUNGER), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_V_RICHTUNGSFREI), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -1497,13 +1497,13 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.UU10_D), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.VU10_D), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.D_LAB_D50), QC_ATTRIBUTE_TYPE.COORD),
-        new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 4, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_INCONSTANCY), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_COORDINATE, 4, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ColorInconstancyIndex), QC_ATTRIBUTE_TYPE.LIMIT),
         // differenceColor
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_L), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_A), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_B), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_C), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D_E), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.da), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.db), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dC), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.WI), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DβTP), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DαTP), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -1515,10 +1515,10 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DW), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DT), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DAB), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DH), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_C_CMC), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_2000), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_94), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dh), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dCMC), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE00), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE94), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D941), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.D942), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DIN99), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -1528,8 +1528,8 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DEuv), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DEab45DIN6174), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DE1), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_METAMERIE_CIE1986), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_METAMERIE_CIE2004), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.IndexOfMetamerism1), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.IndexOfMetamerism2), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DE3), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_VISUAL_TRAPPING_0_1), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_COLOR_STRENGTH), QC_ATTRIBUTE_TYPE.LIMIT),
@@ -1602,26 +1602,26 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.BW_C), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.CW_C), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.HW_C), QC_ATTRIBUTE_TYPE.COORD),
-        new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WB), QC_ATTRIBUTE_TYPE.COORD),
+        new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WhitenessBerger), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WB10), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WBU10), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.YC_3), QC_ATTRIBUTE_TYPE.COORD),
-        new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.YB), QC_ATTRIBUTE_TYPE.COORD),
+        new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.y), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.DELTA_YI), QC_ATTRIBUTE_TYPE.COORD),
         new(QC_PARAMETER_GROUP.WHITENESS_YELLOWNESS, 4, "BrightnessIso2470", QC_ATTRIBUTE_TYPE.OTHER),
         // printingIndustry
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ΔTv), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.STATUS), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_ISO_T), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_DIN), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityIsoT), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Density_DIN), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDelta), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_TIP), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_COLOR), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_E_SMARTMATCH_TIP_COLOR), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_MAX), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityLambdaMax), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.TrprozentH), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ApparentDotSizeJ), QC_ATTRIBUTE_TYPE.LIMIT),
-        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.S_ISO_E), QC_ATTRIBUTE_TYPE.LIMIT),
+        new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DensityIsoE), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.gJungerHJ), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.gJunger), QC_ATTRIBUTE_TYPE.LIMIT),
         new(QC_PARAMETER_GROUP.PRINTING_INDUSTRY, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DELTA_RICHTUNGSFREI), QC_ATTRIBUTE_TYPE.LIMIT),

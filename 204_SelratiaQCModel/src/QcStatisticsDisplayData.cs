@@ -154,10 +154,10 @@ namespace Selratia.QC.Model
 
                 // The list is also rebuilt when the persistence connection string changes, that
                 // is, after switching database.
-                if (defaultColumns == null || ColibriPersistenceManager.Instance.ConnectionString != connectionString)
+                if (defaultColumns == null || Selratia.BusinessLayer.SelratiaPersistenceManager.Instance.ConnectionString != connectionString)
                 {
                     cachedHasValdalioPermission = user.HasColibriPermission(Selratia.Permissions.Permission.ValdalioPermission);
-                    connectionString = ColibriPersistenceManager.Instance.ConnectionString;
+                    connectionString = Selratia.BusinessLayer.SelratiaPersistenceManager.Instance.ConnectionString;
                     defaultColumns = new List<QCStatisticsTableColumn>(StaticDefaultColumns.Length);
                     defaultColumns.AddRange(StaticDefaultColumns);
 

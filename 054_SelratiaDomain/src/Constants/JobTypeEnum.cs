@@ -67,4 +67,6 @@ public enum JobTypeEnum
     J_2_WOOD_INDUSTRIAL, Single, Multi, SingleColor, SingleColorWithCorrection, CmykWithCorrection,
     PrintProductions, CmykOpv, Smartmatch, SmartmatchUndertone, CanMatch, ScannerColorQuality,
     Unknown,
+    // used by 217_SelratiaUiForms
+    Qc, ColormatchTemplate,
 }

@@ -328,6 +328,29 @@ public class UserSettings
   }
 
   /// <summary>
+  ///   The QC screens' filter and paging settings. The returned object writes straight into the settings.
+  /// </summary>
+  public QCSettings GetQCSettings() // used by 204_SelratiaQCModel
+  {
+    return new QCSettings(QCSettingsRow);
+  }
+
+  /// <summary>
+  ///   The single row of the QC screens' settings; made with the schema's defaults on first use.
+  /// </summary>
+  private UserSettingsDS.QCSettingsRow QCSettingsRow // used by 204_SelratiaQCModel
+  {
+    get
+    {
+      if (userSettingsDS.QCSettings.Count == 0)
+      {
+        userSettingsDS.QCSettings.AddQCSettingsRow(userSettingsDS.QCSettings.NewQCSettingsRow());
+      }
+      return userSettingsDS.QCSettings[0];
+    }
+  }
+
+  /// <summary>
   ///   The spectrum chart settings kept under <paramref name="name"/> (one per chart); a chart seen
   ///   for the first time gets the defaults. The returned object writes straight into the settings.
   /// </summary>

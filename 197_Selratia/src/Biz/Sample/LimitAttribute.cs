@@ -165,7 +165,227 @@ namespace Selratia.Biz.Sample
             DeltaDotGain,
             BrillianceIndex,
             DeltaBrillianceIndex,
-            SurfaceTemperature
+            SurfaceTemperature,
+            Strength_ISO_787_26, // used by 204_SelratiaQCModel
+            L, // used by 204_SelratiaQCModel
+            A, // used by 204_SelratiaQCModel
+            B, // used by 204_SelratiaQCModel
+            C, // used by 204_SelratiaQCModel
+            H, // used by 204_SelratiaQCModel
+            DE, // used by 204_SelratiaQCModel
+            DE_DIN99, // used by 204_SelratiaQCModel
+            CMC_L, // used by 204_SelratiaQCModel
+            CMC_C, // used by 204_SelratiaQCModel
+            SHADE_CMC, // used by 204_SelratiaQCModel
+            KL_2000, // used by 204_SelratiaQCModel
+            KC_2000, // used by 204_SelratiaQCModel
+            KH_2000, // used by 204_SelratiaQCModel
+            KL_94, // used by 204_SelratiaQCModel
+            KC_94, // used by 204_SelratiaQCModel
+            DL_94, // used by 204_SelratiaQCModel
+            DC_94, // used by 204_SelratiaQCModel
+            DH_94, // used by 204_SelratiaQCModel
+            KH_94, // used by 204_SelratiaQCModel
+            GLOSS, // used by 204_SelratiaQCModel
+            GRAININESS_DIFF, // used by 204_SelratiaQCModel
+            GRAININESS, // used by 204_SelratiaQCModel
+            SPARKLE_GRADE, // used by 204_SelratiaQCModel
+            SPARKLE_AREA, // used by 204_SelratiaQCModel
+            SPARKLE_INTENSITY, // used by 204_SelratiaQCModel
+            SPARKLE_DIFF, // used by 204_SelratiaQCModel
+            TRANSPARENCY, // used by 204_SelratiaQCModel
+            CONTRAST_RATIO, // used by 204_SelratiaQCModel
+            COLOR_STRENGTH, // used by 204_SelratiaQCModel
+            METAMERISM, // used by 204_SelratiaQCModel
+            WHITENESS, // used by 204_SelratiaQCModel
+            TINT, // used by 204_SelratiaQCModel
+            YELLOWNESS, // used by 204_SelratiaQCModel
+            DE_DIN99_O, // used by 204_SelratiaQCModel
+            DH_DIN99, // used by 204_SelratiaQCModel
+            DL_DIN99, // used by 204_SelratiaQCModel
+            DC_DIN99, // used by 204_SelratiaQCModel
+            DE_CAM02, // used by 204_SelratiaQCModel
+            DL_CAM02, // used by 204_SelratiaQCModel
+            DC_CAM02, // used by 204_SelratiaQCModel
+            DH_CAM02, // used by 204_SelratiaQCModel
+            DE_CAM16, // used by 204_SelratiaQCModel
+            X, // used by 204_SelratiaQCModel
+            Y, // used by 204_SelratiaQCModel
+            Z, // used by 204_SelratiaQCModel
+            XB, // used by 204_SelratiaQCModel
+            YB, // used by 204_SelratiaQCModel
+            RB, // used by 204_SelratiaQCModel
+            GB, // used by 204_SelratiaQCModel
+            BB, // used by 204_SelratiaQCModel
+            OPACITY, // used by 204_SelratiaQCModel
+            DC_MIN, // used by 204_SelratiaQCModel
+            DC_MAX, // used by 204_SelratiaQCModel
+            DH_MIN, // used by 204_SelratiaQCModel
+            DH_MAX, // used by 204_SelratiaQCModel
+            DE_HUNTER_MIN, // used by 204_SelratiaQCModel
+            DE_HUNTER_MAX, // used by 204_SelratiaQCModel
+            DL_HUNTER_MIN, // used by 204_SelratiaQCModel
+            DL_HUNTER_MAX, // used by 204_SelratiaQCModel
+            DA_HUNTER_MIN, // used by 204_SelratiaQCModel
+            DA_HUNTER_MAX, // used by 204_SelratiaQCModel
+            DB_HUNTER_MIN, // used by 204_SelratiaQCModel
+            DB_HUNTER_MAX, // used by 204_SelratiaQCModel
+            DC_HUNTER, // used by 204_SelratiaQCModel
+            DC_HUNTER_MIN, // used by 204_SelratiaQCModel
+            DC_HUNTER_MAX, // used by 204_SelratiaQCModel
+            DH_HUNTER, // used by 204_SelratiaQCModel
+            DH_HUNTER_MIN, // used by 204_SelratiaQCModel
+            DH_HUNTER_MAX, // used by 204_SelratiaQCModel
+            DS, // used by 204_SelratiaQCModel
+            DS_MIN, // used by 204_SelratiaQCModel
+            DS_MAX, // used by 204_SelratiaQCModel
+            DT, // used by 204_SelratiaQCModel
+            DT_MIN, // used by 204_SelratiaQCModel
+            DT_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE1, // used by 204_SelratiaQCModel
+            DE_ANGLE1_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE1_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE2, // used by 204_SelratiaQCModel
+            DE_ANGLE2_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE2_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE3, // used by 204_SelratiaQCModel
+            DE_ANGLE3_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE3_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE4, // used by 204_SelratiaQCModel
+            DE_ANGLE4_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE4_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE5, // used by 204_SelratiaQCModel
+            DE_ANGLE5_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE5_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE6, // used by 204_SelratiaQCModel
+            DE_ANGLE6_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE6_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE7, // used by 204_SelratiaQCModel
+            DE_ANGLE7_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE7_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE8, // used by 204_SelratiaQCModel
+            DE_ANGLE8_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE8_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE9, // used by 204_SelratiaQCModel
+            DE_ANGLE9_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE9_MAX, // used by 204_SelratiaQCModel
+            DE_ANGLE10, // used by 204_SelratiaQCModel
+            DE_ANGLE10_MIN, // used by 204_SelratiaQCModel
+            DE_ANGLE10_MAX, // used by 204_SelratiaQCModel
+            SHADE_SORT, // used by 204_SelratiaQCModel
+            DELTA_COLOR_STRENGTH, // used by 204_SelratiaQCModel
+            DEFINED_WAVELENGTH, // used by 204_SelratiaQCModel
+            DELTA_E_SMARTMATCH_TIP, // used by 204_SelratiaQCModel
+            DELTA_E_SMARTMATCH_COLOR, // used by 204_SelratiaQCModel
+            DELTA_E_SMARTMATCH_TIP_COLOR, // used by 204_SelratiaQCModel
+            STATUS, // used by 204_SelratiaQCModel
+            WI, // used by 204_SelratiaQCModel
+            DHTP, // used by 204_SelratiaQCModel
+            DET, // used by 204_SelratiaQCModel
+            DLu, // used by 204_SelratiaQCModel
+            DUu, // used by 204_SelratiaQCModel
+            DVu, // used by 204_SelratiaQCModel
+            DCu, // used by 204_SelratiaQCModel
+            DHu, // used by 204_SelratiaQCModel
+            DEab, // used by 204_SelratiaQCModel
+            DECMC_l2_1_c1, // used by 204_SelratiaQCModel
+            DECMC_l1_c2, // used by 204_SelratiaQCModel
+            DEep, // used by 204_SelratiaQCModel
+            DW, // used by 204_SelratiaQCModel
+            DAB, // used by 204_SelratiaQCModel
+            DW10, // used by 204_SelratiaQCModel
+            DT10, // used by 204_SelratiaQCModel
+            DAB10, // used by 204_SelratiaQCModel
+            DHTP10, // used by 204_SelratiaQCModel
+            D941, // used by 204_SelratiaQCModel
+            D942, // used by 204_SelratiaQCModel
+            DIN99, // used by 204_SelratiaQCModel
+            DECMC11, // used by 204_SelratiaQCModel
+            DECMC21, // used by 204_SelratiaQCModel
+            DEab5, // used by 204_SelratiaQCModel
+            DEuv, // used by 204_SelratiaQCModel
+            DEab45DIN6174, // used by 204_SelratiaQCModel
+            DE1, // used by 204_SelratiaQCModel
+            DE2, // used by 204_SelratiaQCModel
+            DE3, // used by 204_SelratiaQCModel
+            DELTA_VISUAL_TRAPPING_0_1, // used by 204_SelratiaQCModel
+            DELTA_COLOR_YELLOWNESS_GALL, // used by 204_SelratiaQCModel
+            DTOTAL, // used by 204_SelratiaQCModel
+            DTOTAL300, // used by 204_SelratiaQCModel
+            DTOTAL30, // used by 204_SelratiaQCModel
+            DRDTOT, // used by 204_SelratiaQCModel
+            DRDTOT300, // used by 204_SelratiaQCModel
+            DRDTOT30, // used by 204_SelratiaQCModel
+            DKSTOT, // used by 204_SelratiaQCModel
+            DKSTOT300, // used by 204_SelratiaQCModel
+            DKSTOT30, // used by 204_SelratiaQCModel
+            DTOTAL10, // used by 204_SelratiaQCModel
+            DTOTAL30010, // used by 204_SelratiaQCModel
+            DTOTAL3010, // used by 204_SelratiaQCModel
+            DRDTOT10, // used by 204_SelratiaQCModel
+            DRDTOT30010, // used by 204_SelratiaQCModel
+            DRDTOT3010, // used by 204_SelratiaQCModel
+            DKSTOT10, // used by 204_SelratiaQCModel
+            DKSTOT30010, // used by 204_SelratiaQCModel
+            DKSTOT3010, // used by 204_SelratiaQCModel
+            DTOTAL45, // used by 204_SelratiaQCModel
+            DTOTAL40045, // used by 204_SelratiaQCModel
+            DTOTAL3045, // used by 204_SelratiaQCModel
+            DRDTOT45, // used by 204_SelratiaQCModel
+            DRDTOT40045, // used by 204_SelratiaQCModel
+            DRDTOT3045, // used by 204_SelratiaQCModel
+            HIDING_POWER, // used by 204_SelratiaQCModel
+            HIDING_POWER_DRY, // used by 204_SelratiaQCModel
+            HIDING_POWER_WET, // used by 204_SelratiaQCModel
+            HIDING_POWER_10, // used by 204_SelratiaQCModel
+            HIDING_POWER_DRY_10, // used by 204_SelratiaQCModel
+            HIDING_POWER_WET_10, // used by 204_SelratiaQCModel
+            DTOTAL_L, // used by 204_SelratiaQCModel
+            DTOTAL_A, // used by 204_SelratiaQCModel
+            DTOTAL_B, // used by 204_SelratiaQCModel
+            DrdLOT, // used by 204_SelratiaQCModel
+            DrdAOT, // used by 204_SelratiaQCModel
+            DrdBOT, // used by 204_SelratiaQCModel
+            DKSLOT, // used by 204_SelratiaQCModel
+            DKSAOT, // used by 204_SelratiaQCModel
+            DKSBOT, // used by 204_SelratiaQCModel
+            DTOTAL10_L, // used by 204_SelratiaQCModel
+            DTOTAL10_A, // used by 204_SelratiaQCModel
+            DTOTAL10_B, // used by 204_SelratiaQCModel
+            DrdLOT10, // used by 204_SelratiaQCModel
+            DrdAOT10, // used by 204_SelratiaQCModel
+            DrdBOT10, // used by 204_SelratiaQCModel
+            DKSLOT10, // used by 204_SelratiaQCModel
+            DKSAOT10, // used by 204_SelratiaQCModel
+            DKSBOT10, // used by 204_SelratiaQCModel
+            DTOTAL45_L, // used by 204_SelratiaQCModel
+            DTOTAL45_A, // used by 204_SelratiaQCModel
+            DTOTAL45_B, // used by 204_SelratiaQCModel
+            DrdLOT45, // used by 204_SelratiaQCModel
+            DrdAOT45, // used by 204_SelratiaQCModel
+            DrdBOT45, // used by 204_SelratiaQCModel
+            HIDING_POWER_L, // used by 204_SelratiaQCModel
+            HIDING_POWER_A, // used by 204_SelratiaQCModel
+            HIDING_POWER_B, // used by 204_SelratiaQCModel
+            HIDING_POWER_L_10, // used by 204_SelratiaQCModel
+            HIDING_POWER_A_10, // used by 204_SelratiaQCModel
+            HIDING_POWER_B_10, // used by 204_SelratiaQCModel
+            gJunger, // used by 204_SelratiaQCModel
+            TrprozentH, // used by 204_SelratiaQCModel
+            ApparentDotSizeJ, // used by 204_SelratiaQCModel
+            gJungerHJ, // used by 204_SelratiaQCModel
+            DELTA_RICHTUNGSFREI, // used by 204_SelratiaQCModel
+            DELTA_HV_RICHTUNGSFREI_JUNGER, // used by 204_SelratiaQCModel
+            DELTA_V_RICHTUNGSFREI, // used by 204_SelratiaQCModel
+            DELTA_H_RICHTUNGSFREI, // used by 204_SelratiaQCModel
+            DELTA_DOT_SCATTERING_COEFFICIENT, // used by 204_SelratiaQCModel
+            DELTA_DOT_ABSORPTION_COEFFICIENT, // used by 204_SelratiaQCModel
+            TRC, // used by 204_SelratiaQCModel
+            DβTP, // used by 204_SelratiaQCModel
+            DαTP, // used by 204_SelratiaQCModel
+            DβTP10, // used by 204_SelratiaQCModel
+            DαTP10, // used by 204_SelratiaQCModel
+            ΔTv // used by 204_SelratiaQCModel
         }
 
         #endregion
@@ -372,9 +592,317 @@ namespace Selratia.Biz.Sample
             CdTable.DeltaDotGainColumn.ColumnName,
             CdTable.BrillianceIndexColumn.ColumnName,
             CdTable.DeltaBrillianceIndexColumn.ColumnName,
-            CdTable.SurfaceTemperatureColumn.ColumnName
+            CdTable.SurfaceTemperatureColumn.ColumnName,
 
             // AttributeIndex = 135
+            "Strength_ISO_787_26", // used by 204_SelratiaQCModel
+            "L", // used by 204_SelratiaQCModel
+            "A", // used by 204_SelratiaQCModel
+            "B", // used by 204_SelratiaQCModel
+            "C", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 140
+            "H", // used by 204_SelratiaQCModel
+            "DE", // used by 204_SelratiaQCModel
+            "DE_DIN99", // used by 204_SelratiaQCModel
+            "CMC_L", // used by 204_SelratiaQCModel
+            "CMC_C", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 145
+            "SHADE_CMC", // used by 204_SelratiaQCModel
+            "KL_2000", // used by 204_SelratiaQCModel
+            "KC_2000", // used by 204_SelratiaQCModel
+            "KH_2000", // used by 204_SelratiaQCModel
+            "KL_94", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 150
+            "KC_94", // used by 204_SelratiaQCModel
+            "DL_94", // used by 204_SelratiaQCModel
+            "DC_94", // used by 204_SelratiaQCModel
+            "DH_94", // used by 204_SelratiaQCModel
+            "KH_94", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 155
+            "GLOSS", // used by 204_SelratiaQCModel
+            "GRAININESS_DIFF", // used by 204_SelratiaQCModel
+            "GRAININESS", // used by 204_SelratiaQCModel
+            "SPARKLE_GRADE", // used by 204_SelratiaQCModel
+            "SPARKLE_AREA", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 160
+            "SPARKLE_INTENSITY", // used by 204_SelratiaQCModel
+            "SPARKLE_DIFF", // used by 204_SelratiaQCModel
+            "TRANSPARENCY", // used by 204_SelratiaQCModel
+            "CONTRAST_RATIO", // used by 204_SelratiaQCModel
+            "COLOR_STRENGTH", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 165
+            "METAMERISM", // used by 204_SelratiaQCModel
+            "WHITENESS", // used by 204_SelratiaQCModel
+            "TINT", // used by 204_SelratiaQCModel
+            "YELLOWNESS", // used by 204_SelratiaQCModel
+            "DE_DIN99_O", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 170
+            "DH_DIN99", // used by 204_SelratiaQCModel
+            "DL_DIN99", // used by 204_SelratiaQCModel
+            "DC_DIN99", // used by 204_SelratiaQCModel
+            "DE_CAM02", // used by 204_SelratiaQCModel
+            "DL_CAM02", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 175
+            "DC_CAM02", // used by 204_SelratiaQCModel
+            "DH_CAM02", // used by 204_SelratiaQCModel
+            "DE_CAM16", // used by 204_SelratiaQCModel
+            "X", // used by 204_SelratiaQCModel
+            "Y", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 180
+            "Z", // used by 204_SelratiaQCModel
+            "XB", // used by 204_SelratiaQCModel
+            "YB", // used by 204_SelratiaQCModel
+            "RB", // used by 204_SelratiaQCModel
+            "GB", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 185
+            "BB", // used by 204_SelratiaQCModel
+            "OPACITY", // used by 204_SelratiaQCModel
+            "DC_MIN", // used by 204_SelratiaQCModel
+            "DC_MAX", // used by 204_SelratiaQCModel
+            "DH_MIN", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 190
+            "DH_MAX", // used by 204_SelratiaQCModel
+            "DE_HUNTER_MIN", // used by 204_SelratiaQCModel
+            "DE_HUNTER_MAX", // used by 204_SelratiaQCModel
+            "DL_HUNTER_MIN", // used by 204_SelratiaQCModel
+            "DL_HUNTER_MAX", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 195
+            "DA_HUNTER_MIN", // used by 204_SelratiaQCModel
+            "DA_HUNTER_MAX", // used by 204_SelratiaQCModel
+            "DB_HUNTER_MIN", // used by 204_SelratiaQCModel
+            "DB_HUNTER_MAX", // used by 204_SelratiaQCModel
+            "DC_HUNTER", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 200
+            "DC_HUNTER_MIN", // used by 204_SelratiaQCModel
+            "DC_HUNTER_MAX", // used by 204_SelratiaQCModel
+            "DH_HUNTER", // used by 204_SelratiaQCModel
+            "DH_HUNTER_MIN", // used by 204_SelratiaQCModel
+            "DH_HUNTER_MAX", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 205
+            "DS", // used by 204_SelratiaQCModel
+            "DS_MIN", // used by 204_SelratiaQCModel
+            "DS_MAX", // used by 204_SelratiaQCModel
+            "DT", // used by 204_SelratiaQCModel
+            "DT_MIN", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 210
+            "DT_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE1", // used by 204_SelratiaQCModel
+            "DE_ANGLE1_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE1_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE2", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 215
+            "DE_ANGLE2_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE2_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE3", // used by 204_SelratiaQCModel
+            "DE_ANGLE3_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE3_MAX", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 220
+            "DE_ANGLE4", // used by 204_SelratiaQCModel
+            "DE_ANGLE4_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE4_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE5", // used by 204_SelratiaQCModel
+            "DE_ANGLE5_MIN", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 225
+            "DE_ANGLE5_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE6", // used by 204_SelratiaQCModel
+            "DE_ANGLE6_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE6_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE7", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 230
+            "DE_ANGLE7_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE7_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE8", // used by 204_SelratiaQCModel
+            "DE_ANGLE8_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE8_MAX", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 235
+            "DE_ANGLE9", // used by 204_SelratiaQCModel
+            "DE_ANGLE9_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE9_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE10", // used by 204_SelratiaQCModel
+            "DE_ANGLE10_MIN", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 240
+            "DE_ANGLE10_MAX", // used by 204_SelratiaQCModel
+            "SHADE_SORT", // used by 204_SelratiaQCModel
+            "DELTA_COLOR_STRENGTH", // used by 204_SelratiaQCModel
+            "DEFINED_WAVELENGTH", // used by 204_SelratiaQCModel
+            "DELTA_E_SMARTMATCH_TIP", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 245
+            "DELTA_E_SMARTMATCH_COLOR", // used by 204_SelratiaQCModel
+            "DELTA_E_SMARTMATCH_TIP_COLOR", // used by 204_SelratiaQCModel
+            "STATUS", // used by 204_SelratiaQCModel
+            "WI", // used by 204_SelratiaQCModel
+            "DHTP", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 250
+            "DET", // used by 204_SelratiaQCModel
+            "DLu", // used by 204_SelratiaQCModel
+            "DUu", // used by 204_SelratiaQCModel
+            "DVu", // used by 204_SelratiaQCModel
+            "DCu", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 255
+            "DHu", // used by 204_SelratiaQCModel
+            "DEab", // used by 204_SelratiaQCModel
+            "DECMC_l2_1_c1", // used by 204_SelratiaQCModel
+            "DECMC_l1_c2", // used by 204_SelratiaQCModel
+            "DEep", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 260
+            "DW", // used by 204_SelratiaQCModel
+            "DAB", // used by 204_SelratiaQCModel
+            "DW10", // used by 204_SelratiaQCModel
+            "DT10", // used by 204_SelratiaQCModel
+            "DAB10", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 265
+            "DHTP10", // used by 204_SelratiaQCModel
+            "D941", // used by 204_SelratiaQCModel
+            "D942", // used by 204_SelratiaQCModel
+            "DIN99", // used by 204_SelratiaQCModel
+            "DECMC11", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 270
+            "DECMC21", // used by 204_SelratiaQCModel
+            "DEab5", // used by 204_SelratiaQCModel
+            "DEuv", // used by 204_SelratiaQCModel
+            "DEab45DIN6174", // used by 204_SelratiaQCModel
+            "DE1", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 275
+            "DE2", // used by 204_SelratiaQCModel
+            "DE3", // used by 204_SelratiaQCModel
+            "DELTA_VISUAL_TRAPPING_0_1", // used by 204_SelratiaQCModel
+            "DELTA_COLOR_YELLOWNESS_GALL", // used by 204_SelratiaQCModel
+            "DTOTAL", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 280
+            "DTOTAL300", // used by 204_SelratiaQCModel
+            "DTOTAL30", // used by 204_SelratiaQCModel
+            "DRDTOT", // used by 204_SelratiaQCModel
+            "DRDTOT300", // used by 204_SelratiaQCModel
+            "DRDTOT30", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 285
+            "DKSTOT", // used by 204_SelratiaQCModel
+            "DKSTOT300", // used by 204_SelratiaQCModel
+            "DKSTOT30", // used by 204_SelratiaQCModel
+            "DTOTAL10", // used by 204_SelratiaQCModel
+            "DTOTAL30010", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 290
+            "DTOTAL3010", // used by 204_SelratiaQCModel
+            "DRDTOT10", // used by 204_SelratiaQCModel
+            "DRDTOT30010", // used by 204_SelratiaQCModel
+            "DRDTOT3010", // used by 204_SelratiaQCModel
+            "DKSTOT10", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 295
+            "DKSTOT30010", // used by 204_SelratiaQCModel
+            "DKSTOT3010", // used by 204_SelratiaQCModel
+            "DTOTAL45", // used by 204_SelratiaQCModel
+            "DTOTAL40045", // used by 204_SelratiaQCModel
+            "DTOTAL3045", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 300
+            "DRDTOT45", // used by 204_SelratiaQCModel
+            "DRDTOT40045", // used by 204_SelratiaQCModel
+            "DRDTOT3045", // used by 204_SelratiaQCModel
+            "HIDING_POWER", // used by 204_SelratiaQCModel
+            "HIDING_POWER_DRY", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 305
+            "HIDING_POWER_WET", // used by 204_SelratiaQCModel
+            "HIDING_POWER_10", // used by 204_SelratiaQCModel
+            "HIDING_POWER_DRY_10", // used by 204_SelratiaQCModel
+            "HIDING_POWER_WET_10", // used by 204_SelratiaQCModel
+            "DTOTAL_L", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 310
+            "DTOTAL_A", // used by 204_SelratiaQCModel
+            "DTOTAL_B", // used by 204_SelratiaQCModel
+            "DrdLOT", // used by 204_SelratiaQCModel
+            "DrdAOT", // used by 204_SelratiaQCModel
+            "DrdBOT", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 315
+            "DKSLOT", // used by 204_SelratiaQCModel
+            "DKSAOT", // used by 204_SelratiaQCModel
+            "DKSBOT", // used by 204_SelratiaQCModel
+            "DTOTAL10_L", // used by 204_SelratiaQCModel
+            "DTOTAL10_A", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 320
+            "DTOTAL10_B", // used by 204_SelratiaQCModel
+            "DrdLOT10", // used by 204_SelratiaQCModel
+            "DrdAOT10", // used by 204_SelratiaQCModel
+            "DrdBOT10", // used by 204_SelratiaQCModel
+            "DKSLOT10", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 325
+            "DKSAOT10", // used by 204_SelratiaQCModel
+            "DKSBOT10", // used by 204_SelratiaQCModel
+            "DTOTAL45_L", // used by 204_SelratiaQCModel
+            "DTOTAL45_A", // used by 204_SelratiaQCModel
+            "DTOTAL45_B", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 330
+            "DrdLOT45", // used by 204_SelratiaQCModel
+            "DrdAOT45", // used by 204_SelratiaQCModel
+            "DrdBOT45", // used by 204_SelratiaQCModel
+            "HIDING_POWER_L", // used by 204_SelratiaQCModel
+            "HIDING_POWER_A", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 335
+            "HIDING_POWER_B", // used by 204_SelratiaQCModel
+            "HIDING_POWER_L_10", // used by 204_SelratiaQCModel
+            "HIDING_POWER_A_10", // used by 204_SelratiaQCModel
+            "HIDING_POWER_B_10", // used by 204_SelratiaQCModel
+            "gJunger", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 340
+            "TrprozentH", // used by 204_SelratiaQCModel
+            "ApparentDotSizeJ", // used by 204_SelratiaQCModel
+            "gJungerHJ", // used by 204_SelratiaQCModel
+            "DELTA_RICHTUNGSFREI", // used by 204_SelratiaQCModel
+            "DELTA_HV_RICHTUNGSFREI_JUNGER", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 345
+            "DELTA_V_RICHTUNGSFREI", // used by 204_SelratiaQCModel
+            "DELTA_H_RICHTUNGSFREI", // used by 204_SelratiaQCModel
+            "DELTA_DOT_SCATTERING_COEFFICIENT", // used by 204_SelratiaQCModel
+            "DELTA_DOT_ABSORPTION_COEFFICIENT", // used by 204_SelratiaQCModel
+            "TRC", // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 350
+            "DβTP", // used by 204_SelratiaQCModel
+            "DαTP", // used by 204_SelratiaQCModel
+            "DβTP10", // used by 204_SelratiaQCModel
+            "DαTP10", // used by 204_SelratiaQCModel
+            "ΔTv" // used by 204_SelratiaQCModel
+
+            // AttributeIndex = 355
         };
 
         /// <summary>

@@ -68,7 +68,60 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
         "WhitenessBerger",
         "SolvotiaColorScaleASTM_D1544",
         "LRV",
-        "InverseOpacity"
+        "InverseOpacity",
+        "DL", // used by 204_SelratiaQCModel
+        "DA", // used by 204_SelratiaQCModel
+        "DB", // used by 204_SelratiaQCModel
+        "DC", // used by 204_SelratiaQCModel
+        "DH", // used by 204_SelratiaQCModel
+        "DE", // used by 204_SelratiaQCModel
+        "DE_94", // used by 204_SelratiaQCModel
+        "DL_HUNTER", // used by 204_SelratiaQCModel
+        "DA_HUNTER", // used by 204_SelratiaQCModel
+        "DE_CMC", // used by 204_SelratiaQCModel
+        "DB_HUNTER", // used by 204_SelratiaQCModel
+        "DE_HUNTER", // used by 204_SelratiaQCModel
+        "DE_2000", // used by 204_SelratiaQCModel
+        "DL_CMC", // used by 204_SelratiaQCModel
+        "DC_CMC", // used by 204_SelratiaQCModel
+        "DH_CMC", // used by 204_SelratiaQCModel
+        "DE_DIN99", // used by 204_SelratiaQCModel
+        "DL_2000", // used by 204_SelratiaQCModel
+        "DC_2000", // used by 204_SelratiaQCModel
+        "DH_2000", // used by 204_SelratiaQCModel
+        "DE_CAM02", // used by 204_SelratiaQCModel
+        "L_RD", // used by 204_SelratiaQCModel
+        "L_C", // used by 204_SelratiaQCModel
+        "A_C", // used by 204_SelratiaQCModel
+        "B_C", // used by 204_SelratiaQCModel
+        "C_C", // used by 204_SelratiaQCModel
+        "H_C", // used by 204_SelratiaQCModel
+        "L10_D", // used by 204_SelratiaQCModel
+        "A10_D", // used by 204_SelratiaQCModel
+        "B10_D", // used by 204_SelratiaQCModel
+        "C10_D", // used by 204_SelratiaQCModel
+        "H10_D", // used by 204_SelratiaQCModel
+        "LH_C", // used by 204_SelratiaQCModel
+        "AH_C", // used by 204_SelratiaQCModel
+        "BH_C", // used by 204_SelratiaQCModel
+        "LU10_D", // used by 204_SelratiaQCModel
+        "UU10_D", // used by 204_SelratiaQCModel
+        "VU10_D", // used by 204_SelratiaQCModel
+        "D_LAB_D50", // used by 204_SelratiaQCModel
+        "LW_C", // used by 204_SelratiaQCModel
+        "AW_C", // used by 204_SelratiaQCModel
+        "BW_C", // used by 204_SelratiaQCModel
+        "CW_C", // used by 204_SelratiaQCModel
+        "HW_C", // used by 204_SelratiaQCModel
+        "WB10", // used by 204_SelratiaQCModel
+        "WBU10", // used by 204_SelratiaQCModel
+        "YC_3", // used by 204_SelratiaQCModel
+        "DELTA_YI", // used by 204_SelratiaQCModel
+        "YI10", // used by 204_SelratiaQCModel
+        "WI313C", // used by 204_SelratiaQCModel
+        "D_LAB", // used by 204_SelratiaQCModel
+        "D_LAB_C", // used by 204_SelratiaQCModel
+        "dLab_dSb_Sa_substrate" // used by 204_SelratiaQCModel
     ];
     public enum ColorCoordinate
     {
@@ -111,6 +164,59 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
         SolvotiaColorScaleASTM_D1544 = 36,
         LRV                 = 37,
         InverseOpacity      = 38,
+        DL = 39, // used by 204_SelratiaQCModel
+        DA = 40, // used by 204_SelratiaQCModel
+        DB = 41, // used by 204_SelratiaQCModel
+        DC = 42, // used by 204_SelratiaQCModel
+        DH = 43, // used by 204_SelratiaQCModel
+        DE = 44, // used by 204_SelratiaQCModel
+        DE_94 = 45, // used by 204_SelratiaQCModel
+        DL_HUNTER = 46, // used by 204_SelratiaQCModel
+        DA_HUNTER = 47, // used by 204_SelratiaQCModel
+        DE_CMC = 48, // used by 204_SelratiaQCModel
+        DB_HUNTER = 49, // used by 204_SelratiaQCModel
+        DE_HUNTER = 50, // used by 204_SelratiaQCModel
+        DE_2000 = 51, // used by 204_SelratiaQCModel
+        DL_CMC = 52, // used by 204_SelratiaQCModel
+        DC_CMC = 53, // used by 204_SelratiaQCModel
+        DH_CMC = 54, // used by 204_SelratiaQCModel
+        DE_DIN99 = 55, // used by 204_SelratiaQCModel
+        DL_2000 = 56, // used by 204_SelratiaQCModel
+        DC_2000 = 57, // used by 204_SelratiaQCModel
+        DH_2000 = 58, // used by 204_SelratiaQCModel
+        DE_CAM02 = 59, // used by 204_SelratiaQCModel
+        L_RD = 60, // used by 204_SelratiaQCModel
+        L_C = 61, // used by 204_SelratiaQCModel
+        A_C = 62, // used by 204_SelratiaQCModel
+        B_C = 63, // used by 204_SelratiaQCModel
+        C_C = 64, // used by 204_SelratiaQCModel
+        H_C = 65, // used by 204_SelratiaQCModel
+        L10_D = 66, // used by 204_SelratiaQCModel
+        A10_D = 67, // used by 204_SelratiaQCModel
+        B10_D = 68, // used by 204_SelratiaQCModel
+        C10_D = 69, // used by 204_SelratiaQCModel
+        H10_D = 70, // used by 204_SelratiaQCModel
+        LH_C = 71, // used by 204_SelratiaQCModel
+        AH_C = 72, // used by 204_SelratiaQCModel
+        BH_C = 73, // used by 204_SelratiaQCModel
+        LU10_D = 74, // used by 204_SelratiaQCModel
+        UU10_D = 75, // used by 204_SelratiaQCModel
+        VU10_D = 76, // used by 204_SelratiaQCModel
+        D_LAB_D50 = 77, // used by 204_SelratiaQCModel
+        LW_C = 78, // used by 204_SelratiaQCModel
+        AW_C = 79, // used by 204_SelratiaQCModel
+        BW_C = 80, // used by 204_SelratiaQCModel
+        CW_C = 81, // used by 204_SelratiaQCModel
+        HW_C = 82, // used by 204_SelratiaQCModel
+        WB10 = 83, // used by 204_SelratiaQCModel
+        WBU10 = 84, // used by 204_SelratiaQCModel
+        YC_3 = 85, // used by 204_SelratiaQCModel
+        DELTA_YI = 86, // used by 204_SelratiaQCModel
+        YI10 = 87, // used by 204_SelratiaQCModel
+        WI313C = 88, // used by 204_SelratiaQCModel
+        D_LAB = 89, // used by 204_SelratiaQCModel
+        D_LAB_C = 90, // used by 204_SelratiaQCModel
+        dLab_dSb_Sa_substrate = 91, // used by 204_SelratiaQCModel
     }
 
 
