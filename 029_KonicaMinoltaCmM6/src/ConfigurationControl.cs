@@ -6,7 +6,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Selratia.Spectrometer.Windows.OnTheWayOut;
-using Selratia.Spectrometer.Abstractions;
+using Constants = Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Legacy.Abstractions;
 
 namespace KonicaMinoltaCmM6;

@@ -12,19 +12,17 @@ using Selratia.Computation.SpectrumCalc;
 using Selratia.Framework.DependencyInjection;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DataStructures;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Colorimetry;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut;
-using Selratia.Spectrometer.Abstractions.OnTheWayOut.UI;
+using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Legacy.Model;
 using Selratia.Spectrometer.Localization.Abstractions;
 using Selratia.Spectrometer.Private.SpectroSerialPort;
 using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
-using C6.Spectro.Windows;
 using System;
 using System.IO;
 using System.Collections.Generic;
@@ -141,16 +139,16 @@ namespace KonicaMinoltaCmM6
             {
                 supportedToleranceIds = new List<KonicaMinoltaCmSdk.CmSdk.CmToleranceId>()
                 {
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.L,
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.A,
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.B,
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.C,
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.H,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UL,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Ua,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Ub,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UC,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Uh,
                     KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DeltaE,
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIEab,
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CMC,
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Delta94,
-                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIEDE2000,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIELab_dE,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DCMC,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DE94,
+                    KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DE2000,
                     KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Din99,
                     KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Audi2000,
                     KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Din6175,
@@ -640,12 +638,12 @@ namespace KonicaMinoltaCmM6
             {
                 for (int index = 0; index < maxRetries; ++index)
                 {
-                    KonicaMinoltaCmSdk.Konicaminolta.MeasStatus status = default;
+                    Konicaminolta.MeasStatus status = default;
                     if (this.cmSdk.PollMeasurement(
                         ref errorMessage,
                         ref status,
                         this.ComPort) &&
-                        status == KonicaMinoltaCmSdk.Konicaminolta.MeasStatus.Exit_Normal)
+                        status == Konicaminolta.MeasStatus.Exit_Normal)
                     {
                         return this.cmSdk.ReadLatestData(dataFormSpecData, this.ComPort);
                     }
@@ -816,8 +814,8 @@ namespace KonicaMinoltaCmM6
             capabilities.Add(DeviceCapability.SpectrumsPerSample, null);
 
             // 1000 is given as the value for each download and upload capability.
-            capabilities.Add(DeviceCapability.DownloadSamples, 1000);
-            capabilities.Add(DeviceCapability.StandardsDevice, 1000);
+            capabilities.Add(DeviceCapability.DownloadSample, 1000);
+            capabilities.Add(DeviceCapability.UploadStandard, 1000);
             capabilities.Add(DeviceCapability.DownloadStandards, 1000);
             capabilities.Add(DeviceCapability.DownloadHistory, 1000);
 
@@ -844,7 +842,7 @@ namespace KonicaMinoltaCmM6
                 case DeviceCapability.DownloadStandards:
                     sampleBo = DownloadStandards(name);
                     break;
-                case DeviceCapability.DownloadSamples:
+                case DeviceCapability.DownloadSample:
                     sampleBo = DownloadSamples(name);
                     break;
                 case DeviceCapability.DownloadHistory:
@@ -1058,7 +1056,7 @@ namespace KonicaMinoltaCmM6
         {
             int result = 0;
 
-            if (DeviceCapability.StandardsDevice == deviceCapability)
+            if (DeviceCapability.UploadStandard == deviceCapability)
             {
                 try
                 {
@@ -1133,7 +1131,7 @@ namespace KonicaMinoltaCmM6
                                         }
                                         spectrumData31.Add(targetSpectrums);
                                     }
-                                    targetData.Data.Add(KonicaMinoltaCmSdk.Konicaminolta.IrradiationDirection.SCE, spectrumData31);
+                                    targetData.Data.Add(Konicaminolta.IrradiationDirection.SCE, spectrumData31);
 
                                     if (this.cmSdk.SetTargetData(targetData, currentGroup, this.ComPort))
                                     {
@@ -1237,17 +1235,17 @@ namespace KonicaMinoltaCmM6
                         var tolerance = toleranceList[toleranceNumber];
                         if (Selratia.BusinessObject.LimitImpl.IsUpperLimit(attribute))
                         {
-                            if (tolerance.Upper_enable != (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid)
+                            if (tolerance.Upper_enable != (byte)Konicaminolta.ToleranceEnable.Valid)
                             {
-                                tolerance.Upper_enable = (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid;
+                                tolerance.Upper_enable = (byte)Konicaminolta.ToleranceEnable.Valid;
                                 tolerance.Upper_value = value;
                             }
                         }
                         else if (Selratia.BusinessObject.LimitImpl.IsLowerLimit(attribute))
                         {
-                            if (tolerance.Lower_enable != (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid)
+                            if (tolerance.Lower_enable != (byte)Konicaminolta.ToleranceEnable.Valid)
                             {
-                                tolerance.Lower_enable = (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid;
+                                tolerance.Lower_enable = (byte)Konicaminolta.ToleranceEnable.Valid;
                                 // The device expects a lower bound as a negative offset, so a
                                 // positive lower limit of 2.0 is sent as -2.0.
                                 tolerance.Lower_value = -value;
@@ -1258,12 +1256,12 @@ namespace KonicaMinoltaCmM6
                             // This branch handles single-valued attributes such as the delta-E
                             // kinds. The value becomes the upper bound and the lower bound is
                             // disabled.
-                            if (tolerance.Upper_enable != (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid
-                            || tolerance.Lower_enable != (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid)
+                            if (tolerance.Upper_enable != (byte)Konicaminolta.ToleranceEnable.Valid
+                            || tolerance.Lower_enable != (byte)Konicaminolta.ToleranceEnable.Valid)
                             {
-                                tolerance.Upper_enable = (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid;
+                                tolerance.Upper_enable = (byte)Konicaminolta.ToleranceEnable.Valid;
                                 tolerance.Upper_value = value;
-                                tolerance.Lower_enable = (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Invalid;
+                                tolerance.Lower_enable = (byte)Konicaminolta.ToleranceEnable.Invalid;
                             }
                         }
                     }
@@ -1326,8 +1324,8 @@ namespace KonicaMinoltaCmM6
                 {
                     // A tolerance counts if either bound is enabled; disabled entries never create
                     // a limit.
-                    if (toleranceParam.Value.Upper_enable == (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid
-                        || toleranceParam.Value.Lower_enable == (byte)KonicaMinoltaCmSdk.Konicaminolta.ToleranceEnable.Valid)
+                    if (toleranceParam.Value.Upper_enable == (byte)Konicaminolta.ToleranceEnable.Valid
+                        || toleranceParam.Value.Lower_enable == (byte)Konicaminolta.ToleranceEnable.Valid)
                     {
                         if (limit == null)
                         {
@@ -1341,75 +1339,75 @@ namespace KonicaMinoltaCmM6
                         // without notice.
                         switch ((KonicaMinoltaCmSdk.CmSdk.CmToleranceId)toleranceParam.Key)
                         {
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIEDE2000:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DE2000:
                                 {
                                     limit.Sample_LimitsRow.dE_2000 = toleranceParam.Value.Upper_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Delta94:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DE94:
                                 {
                                     limit.Sample_LimitsRow.dE_94 = toleranceParam.Value.Upper_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CMC:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DCMC:
                                 {
                                     limit.Sample_LimitsRow.dCMC = toleranceParam.Value.Upper_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIEab:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIELab_dE:
                                 {
                                     limit.Sample_LimitsRow.dE_CIELab = toleranceParam.Value.Upper_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Z:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UZ:
                                 {
                                     limit.Sample_LimitsRow.uZ = toleranceParam.Value.Upper_value;
                                     limit.Sample_LimitsRow.lZ = -toleranceParam.Value.Lower_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Y:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UY:
                                 {
                                     limit.Sample_LimitsRow.uY = toleranceParam.Value.Upper_value;
                                     limit.Sample_LimitsRow.lY = -toleranceParam.Value.Lower_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.X:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UX:
                                 {
                                     limit.Sample_LimitsRow.uX = toleranceParam.Value.Upper_value;
                                     limit.Sample_LimitsRow.lX = -toleranceParam.Value.Lower_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.H:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Uh:
                                 {
                                     limit.Sample_LimitsRow.uh = toleranceParam.Value.Upper_value;
                                     limit.Sample_LimitsRow.lh = -toleranceParam.Value.Lower_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.C:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UC:
                                 {
                                     limit.Sample_LimitsRow.uC = toleranceParam.Value.Upper_value;
                                     limit.Sample_LimitsRow.lC = -toleranceParam.Value.Lower_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.B:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Ub:
                                 {
                                     limit.Sample_LimitsRow.ub = toleranceParam.Value.Upper_value;
                                     limit.Sample_LimitsRow.lb = -toleranceParam.Value.Lower_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.A:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Ua:
                                 {
                                     limit.Sample_LimitsRow.ua = toleranceParam.Value.Upper_value;
                                     limit.Sample_LimitsRow.la = -toleranceParam.Value.Lower_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.L:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UL:
                                 {
                                     limit.Sample_LimitsRow.uL = toleranceParam.Value.Upper_value;
                                     limit.Sample_LimitsRow.lL = -toleranceParam.Value.Lower_value;
                                 }
                                 break;
-                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Hunter:
+                            case KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DEhunter:
                                 {
                                     limit.Sample_LimitsRow.dE_Hunter = toleranceParam.Value.Upper_value;
                                 }
@@ -1426,38 +1424,38 @@ namespace KonicaMinoltaCmM6
             {
                 case "lL":
                 case "uL":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.L;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UL;
                 case "la":
                 case "ua":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.A;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Ua;
                 case "lb":
                 case "ub":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.B;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Ub;
                 case "lC":
                 case "uC":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.C;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UC;
                 case "lh":
                 case "uh":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.H;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Uh;
                 case "lX":
                 case "uX":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.X;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UX;
                 case "lY":
                 case "uY":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Y;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UY;
                 case "lZ":
                 case "uZ":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Z;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.UZ;
                 case "dE_CIELab":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIEab;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIELab_dE;
                 case "dCMC":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CMC;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DCMC;
                 case "dE_94":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Delta94;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DE94;
                 case "dE_2000":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.CIEDE2000;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DE2000;
                 case "dE_Hunter":
-                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.Hunter;
+                    return (int)KonicaMinoltaCmSdk.CmSdk.CmToleranceId.DEhunter;
                 default:
                     return 0;
             }

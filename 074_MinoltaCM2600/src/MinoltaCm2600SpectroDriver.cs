@@ -12,7 +12,7 @@ using System.IO;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
-using Selratia.Computation;
+using SpectrumCalc = Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
@@ -30,7 +30,7 @@ using Selratia.Framework;
 using System.IO.Ports;
 using System.Threading;
 using System.Timers;
-using Selratia.Spectrometer.Abstractions.Services;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 
 namespace MinoltaCM2600
 {
@@ -210,7 +210,7 @@ namespace MinoltaCM2600
 
             string titleText = TextRes.CAPTION_CALIBRATE_BLACK;
             string messageText = TextRes.MESSAGE_CALIBRATE_BLACK;
-            if(spectroMessageBoxHelper.OkCancelQuestionWithCaption(messageText, titleText) == SpectroMessageBoxHelperDialogResult.CANCEL)
+            if(spectroMessageBoxHelper.OkCancelQuestionWithCaption(messageText, titleText) == SpectroMessageBoxHelperDialogResult.Cancel)
             {
                isInMeasurement = saveIsInMeasurement;
                return;
@@ -229,7 +229,7 @@ namespace MinoltaCM2600
 
             titleText = TextRes.CAPTION_CALIBRATE_WHITE;
             messageText = TextRes.MESSAGE_CALIBRATE_WHITE;
-            if(spectroMessageBoxHelper.OkCancelQuestionWithCaption(messageText, titleText) == SpectroMessageBoxHelperDialogResult.CANCEL)
+            if(spectroMessageBoxHelper.OkCancelQuestionWithCaption(messageText, titleText) == SpectroMessageBoxHelperDialogResult.Cancel)
             {
                calibrationTimeOutMultiplier = 1;
                isInMeasurement = saveIsInMeasurement;
@@ -465,7 +465,7 @@ namespace MinoltaCM2600
             }
          }
 
-         FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.START);
+         FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.BeginMeasure);
 
          // Make a normal Spectrum.
          int iSpin = configRow.SPIN;
@@ -518,7 +518,7 @@ namespace MinoltaCM2600
             }
 
          }
-         FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.COMPLETED);
+         FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.EndMeasure);
          // Reset so that the next local-trigger cycle fills the fields from SCI again.
          spectrumReceiveCount = 0;
       }
@@ -682,7 +682,7 @@ namespace MinoltaCM2600
             configRow.InstrumentSerialNo,
             "",
             aperture,
-            iCutOff);
+            iCutOff, 0);
       }
 
       /// <summary>
@@ -1146,13 +1146,13 @@ namespace MinoltaCM2600
       {
          var capabilities = new Dictionary<DeviceCapability, object>
              {
-                 { DeviceCapability.CAN_CALIBRATE, null },
-                 { DeviceCapability.HAS_SPECTRUM, null },
+                 { DeviceCapability.CALIBRATE, null },
+                 { DeviceCapability.Spectrum, null },
                  { DeviceCapability.HAS_TEMPERATURE, null },
-                 { DeviceCapability.CAN_ACCESS_SAMPLES, 700 },
-                 { DeviceCapability.CAN_ACCESS_MEASURE_HISTORY, null },
-                 { DeviceCapability.CAN_WRITE_TARGETS, 700 },
-                 { DeviceCapability.HAS_SAMPLE_FOLDER, 700 }
+                 { DeviceCapability.DownloadSample, 700 },
+                 { DeviceCapability.DownloadHistory, null },
+                 { DeviceCapability.UploadStandard, 700 },
+                 { DeviceCapability.SampleFolderDownload, 700 }
              };
          return capabilities;
       }
@@ -1162,12 +1162,12 @@ namespace MinoltaCM2600
          FolderBO targetFolder = null;
          switch(sampleType)
          {
-            case DeviceCapability.CAN_ACCESS_SAMPLES:
+            case DeviceCapability.DownloadSample:
                targetFolder = ReadFolders();
                break;
-            case DeviceCapability.CAN_ACCESS_TARGET:
+            case DeviceCapability.DownloadStandard:
                break;
-            case DeviceCapability.CAN_ACCESS_MEASURE_HISTORY:
+            case DeviceCapability.DownloadHistory:
                break;
          }
 
@@ -1208,13 +1208,13 @@ namespace MinoltaCM2600
          SampleBO result = null;
          switch(sampleType)
          {
-            case DeviceCapability.CAN_ACCESS_TARGET:
+            case DeviceCapability.DownloadStandard:
                result = DownloadTargets();
                break;
-            case DeviceCapability.CAN_ACCESS_SAMPLES:
+            case DeviceCapability.DownloadSample:
                result = DownloadSamples(folderId);
                break;
-            case DeviceCapability.CAN_ACCESS_MEASURE_HISTORY:
+            case DeviceCapability.DownloadHistory:
                result = DownloadHistory();
                break;
          }
@@ -1427,7 +1427,7 @@ namespace MinoltaCM2600
                   scanSCEDataAvailable = false;
                }
             }
-            FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.START);
+            FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.BeginMeasure);
             // A single spectrum gets its own conditions row. A pair is stored only when both lines
             // answered OK. If one of the two is missing, the spectrum stays empty.
             if(1 == nSensingTimeIntervals)
@@ -1450,7 +1450,7 @@ namespace MinoltaCM2600
                   configRow.InstrumentSerialNo,
                   "",
                   upperAp,
-                  cutOff);
+                  cutOff, 0);
                spectrumBo.AddSpectrum(((scanSCIDataAvailable == true) ? extractionSCIData : extractionSCEData));
             }
             else
@@ -1473,7 +1473,7 @@ namespace MinoltaCM2600
                      configRow.InstrumentSerialNo,
                      "",
                      upperAp,
-                     cutOff);
+                     cutOff, 0);
                   spectrumBo.AddSpectrum(extractionSCIData, 1, false);
                   spectrumBo.AddSpectrum(extractionSCEData, 2, true);
                }
@@ -1488,7 +1488,7 @@ namespace MinoltaCM2600
             sampleRow.CreationDate = DateTime.UtcNow;
             sampleRow.ModificationDate = DateTime.UtcNow;
 
-            FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.COMPLETED);
+            FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.EndMeasure);
 
             iTargetStandardNumber++;
             numberOfResults = 3;
@@ -1720,7 +1720,7 @@ namespace MinoltaCM2600
                   configRow.InstrumentSerialNo,
                   "",
                   upperAp,
-                  cutOff);
+                  cutOff, 0);
                spectrumBo.AddSpectrum(((scanSCIDataAvailable == true) ? extractionSCIData : extractionSCEData));
             }
             else
@@ -1743,7 +1743,7 @@ namespace MinoltaCM2600
                      configRow.InstrumentSerialNo,
                      "",
                      upperAp,
-                     cutOff);
+                     cutOff, 0);
                   spectrumBo.AddSpectrum(extractionSCIData, 1, false);
                   spectrumBo.AddSpectrum(extractionSCEData, 2, true);
                }
@@ -1801,7 +1801,7 @@ namespace MinoltaCM2600
          }
 
          int returnValue = 0;
-         if(DeviceCapability.CAN_WRITE_TARGETS == sampleType)
+         if(DeviceCapability.UploadStandard == sampleType)
          {
             for(int i = 0; i < sampleBo.Sample.Rows.Count; i++)
             {
@@ -1942,7 +1942,7 @@ namespace MinoltaCM2600
 
             switch(deltaType)
             {
-               case DELTA_TYPE.DE_00:
+               case DELTA_TYPE.E2000:
                   strTDS = "1";
 
                   strNumFirst = MinoltaService.FormatNumberForUpload(aLimitsRow.IsuLNull() ? 0.0 : aLimitsRow.uL);
@@ -1953,8 +1953,8 @@ namespace MinoltaCM2600
                   strDenThird = MinoltaService.FormatNumberForUpload(aLimitsRow.IslbNull() ? 0.0 : aLimitsRow.lb);
                   break;
 
-               case DELTA_TYPE.DE_CMC2_1:
-               case DELTA_TYPE.DE_CMC1_1:
+               case DELTA_TYPE.CMC21:
+               case DELTA_TYPE.CMC11:
 
                   strTDS = "1";
 
@@ -1966,7 +1966,7 @@ namespace MinoltaCM2600
                   strDenThird = MinoltaService.FormatNumberForUpload(aLimitsRow.IslbNull() ? 0.0 : aLimitsRow.lb);
                   break;
 
-               case DELTA_TYPE.DE_CMC_DJ:
+               case DELTA_TYPE.CMC:
 
                   strTDS = "1";
 
@@ -1982,13 +1982,13 @@ namespace MinoltaCM2600
                   strTDS = "1";
                   break;
 
-               case DELTA_TYPE.DE_Hunter:
+               case DELTA_TYPE.Hunter:
                   strTDS = "1";
                   strConstant = MinoltaService.FormatNumberForUpload(
                      aLimitsRow.IsdE_HunterNull() ? 0.0 : aLimitsRow.dE_Hunter);
                   break;
 
-               case DELTA_TYPE.DE_CIELab:
+               case DELTA_TYPE.CIELab:
                   strTDS = "0";
                   strNumFirst = MinoltaService.FormatNumberForUpload(aLimitsRow.IsuLNull() ? 0.0 : aLimitsRow.uL);
                   strDenFirst = MinoltaService.FormatNumberForUpload(aLimitsRow.IslLNull() ? 0.0 : aLimitsRow.lL);
@@ -2245,7 +2245,7 @@ namespace MinoltaCM2600
          IEnumerator<ISpectrumMeas> spectrumMeasEnum = sampleImpl.SpectrumMeasCollection.AllSpectrumMeasEnum;
          ISpectrumConditions uploadSpectrumConditions = null;
          theUploadSpectrumMeas = null;
-         SPECTRUM_COMPATIBILITY_WARNING bestWarningLevel = SPECTRUM_COMPATIBILITY_WARNING.NOT_COMPATIBLE;
+         SPECTRUM_COMPATIBILITY_WARNING bestWarningLevel = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_10;
          while(spectrumMeasEnum.MoveNext())
          {
             ISpectrumMeas spectrumMeas = spectrumMeasEnum.Current;
@@ -2376,22 +2376,22 @@ namespace MinoltaCM2600
             string strEquation;
             switch(deltaType)
             {
-               case DELTA_TYPE.DE_CIELab:
+               case DELTA_TYPE.CIELab:
                   strEquation = "0";
                   break;
                case DELTA_TYPE.DE_CIELuv:
                   strEquation = "1";
                   break;
-               case DELTA_TYPE.DE_Hunter:
+               case DELTA_TYPE.Hunter:
                   strEquation = "6";
                   break;
                case DELTA_TYPE.SE:
                   strEquation = "4";
                   break;
-               case DELTA_TYPE.DE_CMC_DJ:
+               case DELTA_TYPE.CMC:
                   strEquation = "3";
                   break;
-               case DELTA_TYPE.DE_00:
+               case DELTA_TYPE.E2000:
                   strEquation = "0";
                   break;
                case DELTA_TYPE.DE_94:

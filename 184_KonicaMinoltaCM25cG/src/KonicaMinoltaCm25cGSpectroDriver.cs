@@ -35,7 +35,7 @@ using KonicaMinoltaCmSdk;
 
 namespace KonicaMinoltaCM25cG;
 
-public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDriverConfiguration,
+public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDriver, IHasSpectroDriverConfiguration,
     ISpectroDriverConnectSync, ISpectroDriverNeedsCalibrationSync
 {
     public static readonly InstrumentType MasterInstrumentType = InstrumentType.KonicaMinoltaCm25CG;
@@ -521,7 +521,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
         }
 
         SpectrumBo.FireChangedEvent();
-        FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.Ok);
+        FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.DataArrived);
         Selratia.Spectrometer.Legacy.Model.SampleHistory.Instance.Add(SpectrumBo);
     }
 
@@ -777,11 +777,11 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
             { DeviceCapability.CreateGroup, null },
             { DeviceCapability.DeleteGroup, null },
             { DeviceCapability.RenameGroup, null },
-            { DeviceCapability.Samples, 1000 },
-            { DeviceCapability.Standards, 1000 },
-            { DeviceCapability.RefStandards, 1000 },
+            { DeviceCapability.DownloadSample, 1000 },
+            { DeviceCapability.UploadStandard, 1000 },
+            { DeviceCapability.DownloadStandard, 1000 },
             { DeviceCapability.History, 1000 },
-            { DeviceCapability.LocalTicks, null }
+            { DeviceCapability.LocalTrigger, null }
         };
 
     /// <summary>
@@ -837,10 +837,10 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
             SampleBO? newSampelBo = null;
             switch (deviceCapability)
             {
-                case DeviceCapability.RefStandards:
+                case DeviceCapability.DownloadStandard:
                     newSampelBo = DownloadStandards(name, cancellationToken);
                     break;
-                case DeviceCapability.Samples:
+                case DeviceCapability.DownloadSample:
                     newSampelBo = DownloadSamples(name, cancellationToken);
                     break;
                 case DeviceCapability.History:
@@ -910,11 +910,11 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
             FolderBO? folderBo = null;
             switch (sampleType)
             {
-                case DeviceCapability.RefStandards:
+                case DeviceCapability.DownloadStandard:
                     lastDownloadedStandardsNumName.Clear();
                     folderBo = GetGroups(cancellationToken);
                     break;
-                case DeviceCapability.Samples:
+                case DeviceCapability.DownloadSample:
                 case DeviceCapability.History:
                 default:
                     break;
@@ -1415,7 +1415,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
             return 0;
         }
 
-        if (deviceCapability != DeviceCapability.Standards)
+        if (deviceCapability != DeviceCapability.UploadStandard)
         {
             return 0;
         }
@@ -1760,15 +1760,15 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
                     case CmSdk.CmToleranceId.DE94:
                         limit.Sample_LimitsRow.dE_94 = kvp.Value.Upper_value;
                         break;
-                    case CmSdk.CmToleranceId.DECMC:
+                    case CmSdk.CmToleranceId.DCMC:
                         limit.Sample_LimitsRow.dCMC = kvp.Value.Upper_value;
                         break;
-                    case CmSdk.CmToleranceId.DECIELab:
+                    case CmSdk.CmToleranceId.CIELab_dE:
                         limit.Sample_LimitsRow.dE_CIELab = kvp.Value.Upper_value;
                         break;
                     case CmSdk.CmToleranceId.Plaque:
                         break;
-                    case CmSdk.CmToleranceId.Gloss:
+                    case CmSdk.CmToleranceId.UGloss:
                         // Single values
                         // Set upper limit to value and lower limit to negative value.
                         // Same algorithm as Plaque tolerance ID
@@ -1797,15 +1797,15 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
                         break;
                     case CmSdk.CmToleranceId.LabToXYZMode0TaylorKuehniDE:
                         break;
-                    case CmSdk.CmToleranceId.Z:
+                    case CmSdk.CmToleranceId.UZ:
                         limit.Sample_LimitsRow.uZ = kvp.Value.Upper_value;
                         limit.Sample_LimitsRow.lZ = -kvp.Value.Lower_value;
                         break;
-                    case CmSdk.CmToleranceId.Y:
+                    case CmSdk.CmToleranceId.UY:
                         limit.Sample_LimitsRow.uY = kvp.Value.Upper_value;
                         limit.Sample_LimitsRow.lY = -kvp.Value.Lower_value;
                         break;
-                    case CmSdk.CmToleranceId.X:
+                    case CmSdk.CmToleranceId.UX:
                         limit.Sample_LimitsRow.uX = kvp.Value.Upper_value;
                         limit.Sample_LimitsRow.lX = -kvp.Value.Lower_value;
                         break;
@@ -1815,27 +1815,27 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
                         break;
                     case CmSdk.CmToleranceId.ColorName:
                         break;
-                    case CmSdk.CmToleranceId.hStar:
+                    case CmSdk.CmToleranceId.Uh:
                         limit.Sample_LimitsRow.uh = kvp.Value.Upper_value;
                         limit.Sample_LimitsRow.lh = -kvp.Value.Lower_value;
                         break;
-                    case CmSdk.CmToleranceId.CStar:
+                    case CmSdk.CmToleranceId.UC:
                         limit.Sample_LimitsRow.uC = kvp.Value.Upper_value;
                         limit.Sample_LimitsRow.lC = -kvp.Value.Lower_value;
                         break;
-                    case CmSdk.CmToleranceId.bStar:
+                    case CmSdk.CmToleranceId.Ub:
                         limit.Sample_LimitsRow.ub = kvp.Value.Upper_value;
                         limit.Sample_LimitsRow.lb = -kvp.Value.Lower_value;
                         break;
-                    case CmSdk.CmToleranceId.aStar:
+                    case CmSdk.CmToleranceId.Ua:
                         limit.Sample_LimitsRow.ua = kvp.Value.Upper_value;
                         limit.Sample_LimitsRow.la = -kvp.Value.Lower_value;
                         break;
-                    case CmSdk.CmToleranceId.LStar:
+                    case CmSdk.CmToleranceId.UL:
                         limit.Sample_LimitsRow.uL = kvp.Value.Upper_value;
                         limit.Sample_LimitsRow.lL = -kvp.Value.Lower_value;
                         break;
-                    case CmSdk.CmToleranceId.DEHunter:
+                    case CmSdk.CmToleranceId.DEhunter:
                         limit.Sample_LimitsRow.dE_Hunter = kvp.Value.Upper_value;
                         break;
                 }
@@ -1853,41 +1853,41 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, IHasSpectroDr
         {
             case "lL":
             case "uL":
-                return (int)CmSdk.CmToleranceId.LStar;
+                return (int)CmSdk.CmToleranceId.UL;
             case "la":
             case "ua":
-                return (int)CmSdk.CmToleranceId.aStar;
+                return (int)CmSdk.CmToleranceId.Ua;
             case "lb":
             case "ub":
-                return (int)CmSdk.CmToleranceId.bStar;
+                return (int)CmSdk.CmToleranceId.Ub;
             case "lC":
             case "uC":
-                return (int)CmSdk.CmToleranceId.CStar;
+                return (int)CmSdk.CmToleranceId.UC;
             case "lh":
             case "uh":
-                return (int)CmSdk.CmToleranceId.hStar;
+                return (int)CmSdk.CmToleranceId.Uh;
             case "lX":
             case "uX":
-                return (int)CmSdk.CmToleranceId.X;
+                return (int)CmSdk.CmToleranceId.UX;
             case "lY":
             case "uY":
-                return (int)CmSdk.CmToleranceId.Y;
+                return (int)CmSdk.CmToleranceId.UY;
             case "lZ":
             case "uZ":
-                return (int)CmSdk.CmToleranceId.Z;
+                return (int)CmSdk.CmToleranceId.UZ;
             case "lGloss":
             case "uGloss":
-                return (int)CmSdk.CmToleranceId.Gloss;
+                return (int)CmSdk.CmToleranceId.UGloss;
             case "dE_CIELab":
-                return (int)CmSdk.CmToleranceId.DECIELab;
+                return (int)CmSdk.CmToleranceId.CIELab_dE;
             case "dCMC":
-                return (int)CmSdk.CmToleranceId.DECMC;
+                return (int)CmSdk.CmToleranceId.DCMC;
             case "dE_94":
                 return (int)CmSdk.CmToleranceId.DE94;
             case "dE_2000":
                 return (int)CmSdk.CmToleranceId.DE2000;
             case "dE_Hunter":
-                return (int)CmSdk.CmToleranceId.DEHunter;
+                return (int)CmSdk.CmToleranceId.DEhunter;
             default:
                 return 0;
         }

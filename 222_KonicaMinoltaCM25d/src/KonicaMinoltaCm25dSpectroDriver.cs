@@ -101,17 +101,17 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       {
          supportedToleranceIds = new List<CmSdk.CmToleranceId>
          {
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_L,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_A,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_B,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_C,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_H,
+            CmSdk.CmToleranceId.UL,
+            CmSdk.CmToleranceId.Ua,
+            CmSdk.CmToleranceId.Ub,
+            CmSdk.CmToleranceId.UC,
+            CmSdk.CmToleranceId.Uh,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Lh,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_ah,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_bh,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_X,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Y,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Z,
+            CmSdk.CmToleranceId.UX,
+            CmSdk.CmToleranceId.UY,
+            CmSdk.CmToleranceId.UZ,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_x,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_y,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Ch,
@@ -121,18 +121,18 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_NO,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_BB,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_CIEWD,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_IAB,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_CMC,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_94,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_00,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_Hunter,
+            CmSdk.CmToleranceId.CIELab_dE,
+            CmSdk.CmToleranceId.DCMC,
+            CmSdk.CmToleranceId.DE94,
+            CmSdk.CmToleranceId.DE2000,
+            CmSdk.CmToleranceId.DEhunter,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_ISO2470,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_BI,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Seme,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_MI,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_SD,
             CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_BrightnessY,
-            CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Opacity
+            CmSdk.CmToleranceId.UOpacity
          };
       }
 
@@ -335,7 +335,8 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
 
       try
       {
-         if (!cmSdk.IsThereTriggerData(out var hasNewData, ComPort))
+         var hasNewData = IsThereData.NONE;
+         if (!cmSdk.IsThereTriggerData(ref hasNewData, ComPort))
          {
             return;
          }
@@ -537,7 +538,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       SpectrumBo.SampleBO.SetOverWhiteSpectrum(emptySpectrum, sampleRow);
       SpectrumBo.SetVisibilityAndFireChangedEvent();
 
-      FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.NEW_DATA_AVAILABLE);
+      FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.DataArrived);
 
       SampleHistory.Instance.Add(SpectrumBo);
       return true;
@@ -636,11 +637,12 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
    /// </summary>
    private void CalibrateInternal()
    {
+      var message = string.Empty;
       if (!CmSdk.CheckInstrumentCompatibility(
-             GetInstrumentInfo(), MasterInstrumentType, out var message))
+             GetInstrumentInfo(), MasterInstrumentType, ref message))
       {
          if (spectroMessageBoxHelper.OkCancelQuestionWithCaption(message, SpectroLiteralsResx.Calibration)
-          == SpectroMessageBoxHelperDialogResult.CANCEL)
+          == SpectroMessageBoxHelperDialogResult.Cancel)
          {
             spectroMessageBoxHelper.InformationWithCaption(SpectroLiteralsResx.CalibrationAborted,
                                                            SpectroLiteralsResx.Information);
@@ -650,7 +652,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
 
       if (spectroMessageBoxHelper.OkCancelQuestionWithCaption(TextRes.PerformZeroCalibration,
                                                               SpectroLiteralsResx.Calibration)
-       == SpectroMessageBoxHelperDialogResult.CANCEL)
+       == SpectroMessageBoxHelperDialogResult.Cancel)
       {
          spectroMessageBoxHelper.InformationWithCaption(SpectroLiteralsResx.CalibrationAborted,
                                                         SpectroLiteralsResx.Information);
@@ -670,7 +672,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       if (spectroMessageBoxHelper.OkCancelQuestionWithCaption(
                                    string.Format(TextRes.PerformWhiteCalibration, calibrationPlateId),
                                    SpectroLiteralsResx.Calibration)
-       == SpectroMessageBoxHelperDialogResult.CANCEL)
+       == SpectroMessageBoxHelperDialogResult.Cancel)
       {
          spectroMessageBoxHelper.InformationWithCaption(SpectroLiteralsResx.CalibrationAborted,
                                                         SpectroLiteralsResx.Information);
@@ -717,8 +719,9 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
                                  instrumentInfo.Version,
                                  CmSdk.CalibrationPlateId(MasterInstrumentType, ComPort));
 
+         var incompatibilityMessage = string.Empty;
          if (!CmSdk.CheckInstrumentCompatibility(
-                instrumentInfo, MasterInstrumentType, out var incompatibilityMessage))
+                instrumentInfo, MasterInstrumentType, ref incompatibilityMessage))
          {
             message = incompatibilityMessage + Environment.NewLine + message;
          }
@@ -1019,7 +1022,8 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
             return new FolderBO();
          }
 
-         var result = cmSdk.GetGroupName(out var groupName, numNameGroup, ComPort);
+         var groupName = string.Empty;
+         var result = cmSdk.GetGroupName(ref groupName, numNameGroup, ComPort);
          if (result)
          {
             AddGroupToFolderBo(folderBo, numNameGroup, groupName);
@@ -1169,7 +1173,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
             }
 
             // save previous filter settings
-            cmSdk.GetTargetFilter(out previousFilterIndex, out previousGroupList, ComPort);
+            cmSdk.GetTargetFilter(ref previousFilterIndex, ref previousGroupList, ComPort);
 
             var targetFilterNumberList = GetTargetFilterListForGroup(numCurrentSelectedFolder);
             if (cancellationToken.IsCancellationRequested)
@@ -1886,7 +1890,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       // Slot 1 never asks for gloss.
       var toleranceIdsForCondition = numObsIll == 0
                                         ? supportedToleranceIds
-                                        : supportedToleranceIds?.Where(i => i != CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_GLOSS).ToList();
+                                        : supportedToleranceIds?.Where(i => i != CmSdk.CmToleranceId.UGloss).ToList();
 
       if (!cmSdk.GetToleranceForTarget(num, numObsIll, df, tolerances,
                                        toleranceIdsForCondition, ComPort))
@@ -1916,58 +1920,58 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
 
          switch ((CmSdk.CmToleranceId)pair.Key)
          {
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_L:
+            case CmSdk.CmToleranceId.UL:
                limit.Sample_LimitsRow.uL = pair.Value.Upper_value;
                // The device stores lower bounds as negative values, so they are negated back to
                // the positive form used by the limit row.
                limit.Sample_LimitsRow.lL = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_A:
+            case CmSdk.CmToleranceId.Ua:
                limit.Sample_LimitsRow.ua = pair.Value.Upper_value;
                limit.Sample_LimitsRow.la = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_B:
+            case CmSdk.CmToleranceId.Ub:
                limit.Sample_LimitsRow.ub = pair.Value.Upper_value;
                limit.Sample_LimitsRow.lb = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_C:
+            case CmSdk.CmToleranceId.UC:
                limit.Sample_LimitsRow.uC = pair.Value.Upper_value;
                limit.Sample_LimitsRow.lC = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_H:
+            case CmSdk.CmToleranceId.Uh:
                limit.Sample_LimitsRow.uh = pair.Value.Upper_value;
                limit.Sample_LimitsRow.lh = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_X:
+            case CmSdk.CmToleranceId.UX:
                limit.Sample_LimitsRow.uX = pair.Value.Upper_value;
                limit.Sample_LimitsRow.lX = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Y:
+            case CmSdk.CmToleranceId.UY:
                limit.Sample_LimitsRow.uY = pair.Value.Upper_value;
                limit.Sample_LimitsRow.lY = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Z:
+            case CmSdk.CmToleranceId.UZ:
                limit.Sample_LimitsRow.uZ = pair.Value.Upper_value;
                limit.Sample_LimitsRow.lZ = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_GLOSS:
+            case CmSdk.CmToleranceId.UGloss:
                limit.Sample_LimitsRow.uGloss = pair.Value.Upper_value;
                limit.Sample_LimitsRow.lGloss = -pair.Value.Lower_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_IAB:
+            case CmSdk.CmToleranceId.CIELab_dE:
                // Colour-difference tolerances carry only an upper bound.
                limit.Sample_LimitsRow.dE_CIELab = pair.Value.Upper_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_CMC:
+            case CmSdk.CmToleranceId.DCMC:
                limit.Sample_LimitsRow.dCMC = pair.Value.Upper_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_94:
+            case CmSdk.CmToleranceId.DE94:
                limit.Sample_LimitsRow.dE_94 = pair.Value.Upper_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_00:
+            case CmSdk.CmToleranceId.DE2000:
                limit.Sample_LimitsRow.dE_2000 = pair.Value.Upper_value;
                break;
-            case CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_Hunter:
+            case CmSdk.CmToleranceId.DEhunter:
                limit.Sample_LimitsRow.dE_Hunter = pair.Value.Upper_value;
                break;
          }
@@ -1980,41 +1984,41 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       {
          case "lL":
          case "uL":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_L;
+            return (int)CmSdk.CmToleranceId.UL;
          case "la":
          case "ua":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_A;
+            return (int)CmSdk.CmToleranceId.Ua;
          case "lb":
          case "ub":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_B;
+            return (int)CmSdk.CmToleranceId.Ub;
          case "lC":
          case "uC":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_C;
+            return (int)CmSdk.CmToleranceId.UC;
          case "lh":
          case "uh":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_H;
+            return (int)CmSdk.CmToleranceId.Uh;
          case "lX":
          case "uX":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_X;
+            return (int)CmSdk.CmToleranceId.UX;
          case "lY":
          case "uY":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Y;
+            return (int)CmSdk.CmToleranceId.UY;
          case "lZ":
          case "uZ":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_Z;
+            return (int)CmSdk.CmToleranceId.UZ;
          case "lGloss":
          case "uGloss":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_GLOSS;
+            return (int)CmSdk.CmToleranceId.UGloss;
          case "dE_CIELab":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_IAB;
+            return (int)CmSdk.CmToleranceId.CIELab_dE;
          case "dCMC":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_CMC;
+            return (int)CmSdk.CmToleranceId.DCMC;
          case "dE_94":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_94;
+            return (int)CmSdk.CmToleranceId.DE94;
          case "dE_2000":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_00;
+            return (int)CmSdk.CmToleranceId.DE2000;
          case "dE_Hunter":
-            return (int)CmSdk.CmToleranceId.CMFU_LIMIT_TOL_ID_DE_Hunter;
+            return (int)CmSdk.CmToleranceId.DEhunter;
          default:
             return 0;
       }
@@ -2078,7 +2082,9 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
 
    private IIlluminantObserver? GetIlluminantObserver(int num)
    {
-      if (cmSdk.GetObserverAndIlluminant(num, out var observer, out var illuminant, ComPort))
+      Observer observer = default;
+      Illuminant illuminant = default;
+      if (cmSdk.GetObserverAndIlluminant(num, ref observer, ref illuminant, ComPort))
       {
          var numVieldPoints = 0;
          StdIlluminant? stdIlluminant = null;

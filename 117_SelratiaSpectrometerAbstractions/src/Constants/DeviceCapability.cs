@@ -111,5 +111,9 @@ public enum DeviceCapability
     // used by 029_KonicaMinoltaCmM6
     StandardDevPositions = 411, MaxNumberOfStandardDev = 412, IsOpenSphere = 413, SpectrumsPerSample = 414,
     // used by 074_MinoltaCM2600
-    HAS_TEMPERATURE = 421
+    HAS_TEMPERATURE = 421,
+    // used by 026_Selvera100 (SCI measurement), 140_Selvera700 (small aperture)
+    ScIMeasurement = 431, ApertureSmall = 432,
+    // used by 233_EvleRel
+    CanConnect = 441, SupportsFactoryReset = 442
 }
