@@ -158,8 +158,8 @@ namespace Selvera100
             return new Dictionary<DeviceCapability, object>
             {
                 { DeviceCapability.ScIMeasurement, null },
-                { DeviceCapability.TargetFolder, null },
-                { DeviceCapability.SampleFolder, null }
+                { DeviceCapability.TargetsFolderDownload, null },
+                { DeviceCapability.SampleFolderDownload, null }
             };
         }
 

@@ -5,8 +5,11 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using GarleVia.Service;
 using Lorvenex.Data;
+using Lorvenex.Data.Communication;
 using Lorvenex.Instruments;
+using Lorvenex.Instruments.Spectro2Guide;
 using Selratia.BusinessObject;
 using Selratia.Framework;
 using Selratia.Framework.DependencyInjection;
@@ -528,7 +531,7 @@ namespace EvleRel
             // The changed event and the end-measurement status fire only after the sample and
             // gloss are in place, and the spectrum is added to the history after that.
             SpectrumBo.SetVisibilityAndFireChangedEvent();
-            FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.EndMeasurement);
+            FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.EndMeasure);
             Selratia.Spectrometer.Legacy.Model.SampleHistory.Instance.Add(SpectrumBo);
 
             errorMessage = string.Empty;
@@ -623,8 +626,8 @@ namespace EvleRel
         {
             var capabilities = new Dictionary<DeviceCapability, object>();
             capabilities.Add(DeviceCapability.CanConnect, null);
-            capabilities.Add(DeviceCapability.CanMeasure, null);
-            capabilities.Add(DeviceCapability.CanCalibrate, null);
+            capabilities.Add(DeviceCapability.Measure, null);
+            capabilities.Add(DeviceCapability.CALIBRATE, null);
             capabilities.Add(DeviceCapability.SupportsFactoryReset, null);
             return capabilities;
         }
@@ -638,6 +641,23 @@ namespace EvleRel
         {
             newNameOnDevice = string.Empty;
             return false;
+        }
+
+        // The spectro2guide reports no sample capability (see GetDeviceCapabilities): no sample
+        // folder, nothing to download, nothing uploaded.
+        public FolderBO GetSamplesFolder(DeviceCapability sampleType, CancellationToken cancellationToken = default)
+        {
+            return null;
+        }
+
+        public SampleBO DownloadSamples(DeviceCapability sampleType, Guid folderId, bool clearAfterDownload, string name, CancellationToken cancellationToken = default)
+        {
+            return null;
+        }
+
+        public int UploadSamples(SampleBO sampleBo, DeviceCapability sampleType, bool clearBeforeDownload, CancellationToken cancellationToken = default)
+        {
+            return 0;
         }
         #endregion
 

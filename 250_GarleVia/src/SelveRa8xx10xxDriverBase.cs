@@ -96,6 +96,31 @@ namespace GarleVia
             return false;
         }
 
+        // used by 006_SelveraP200, 026_Selvera100, 140_Selvera700 (ISpectroDriverV2 sample transfer)
+        // The 8xx/10xx device commands for sample data are not in this tree: the Ethernet base
+        // only has the production standard and batch commands (XLS/XGS/XSS/XDS/XLB/XGB), which
+        // serve ISpectroDriverUploadDownload, not samples. The three members therefore answer as
+        // the base's commands do when no instrument answers: no folder, no sample, nothing
+        // uploaded.
+
+        public FolderBO GetSamplesFolder(DeviceCapability sampleType, CancellationToken cancellationToken = default)
+        {
+            Logger.LogDebug("GetSamplesFolder: no 8xx/10xx sample command, no folder read ({0}).", sampleType);
+            return null;
+        }
+
+        public SampleBO DownloadSamples(DeviceCapability sampleType, Guid folderId, bool clearAfterDownload, string name, CancellationToken cancellationToken = default)
+        {
+            Logger.LogDebug("DownloadSamples: no 8xx/10xx sample command, no sample read ({0}).", sampleType);
+            return null;
+        }
+
+        public int UploadSamples(SampleBO sampleBo, DeviceCapability sampleType, bool clearBeforeDownload, CancellationToken cancellationToken = default)
+        {
+            Logger.LogDebug("UploadSamples: no 8xx/10xx sample command, nothing sent ({0}).", sampleType);
+            return 0;
+        }
+
 #endregion
 
         protected InstrumentType GetInstrumentTypeFromSetupInformation(string setupInformation)

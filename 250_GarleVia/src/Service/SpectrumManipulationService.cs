@@ -7,6 +7,7 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Domain.Computation;
+using Selratia.Spectrometer.Localization.Abstractions;
 
 namespace GarleVia.Service;
 
@@ -20,6 +21,17 @@ public class SpectrumManipulationService
     {
         this.logger        = logger;
         mathematicsService = spectrumHelper;
+    }
+
+    // used by 233_EvleRel
+    /// <summary>
+    /// Without a spectrum helper: for callers that only check and scale spectra. The format
+    /// conversions (ConvertSpectrumToDeviceFormat, ConvertSpectrumToColibriWavelength by format)
+    /// need the helper of the other constructor.
+    /// </summary>
+    public SpectrumManipulationService(ISpectrometerLogger logger)
+    {
+        this.logger = logger;
     }
 
     /// <summary>
@@ -109,6 +121,45 @@ public class SpectrumManipulationService
         }
 
         return scaledSpectrum;
+    }
+
+    // used by 233_EvleRel
+    /// <summary>
+    /// The spectrum must lie on the nominal format's grid: first wavelength, step and number of
+    /// values. Its values are then divided by 100 like the other device spectra (Scale). A
+    /// missing spectrum or one on another grid is refused with the wrong-format message;
+    /// spectrumName only names the spectrum in the log.
+    /// </summary>
+    public bool CheckFormatAndScaleSpectrum(Lorvenex.Data.Spectrum spectrum,
+                                            SpectrumFormat nominalSpectrumFormat,
+                                            string spectrumName,
+                                            out double[] spectrumValues,
+                                            out string errorMessage)
+    {
+        spectrumValues = null;
+
+        if (spectrum == null)
+        {
+            logger.LogError("{0}: no spectrum", spectrumName);
+            errorMessage = SpectroLiteralsResx.WRONG_SPECTRUM_FORMAT;
+            return false;
+        }
+
+        if ((int)spectrum.StartValue != nominalSpectrumFormat.FirstValue ||
+            (int)spectrum.Resolution != nominalSpectrumFormat.Step ||
+            spectrum.Items.Count != nominalSpectrumFormat.ValuesCount)
+        {
+            logger.LogError("{0}: start {1}, resolution {2}, count {3} is not the format {4}/{5}/{6}",
+                            spectrumName, spectrum.StartValue, spectrum.Resolution, spectrum.Items.Count,
+                            nominalSpectrumFormat.FirstValue, nominalSpectrumFormat.Step,
+                            nominalSpectrumFormat.ValuesCount);
+            errorMessage = SpectroLiteralsResx.WRONG_SPECTRUM_FORMAT;
+            return false;
+        }
+
+        spectrumValues = Scale(spectrum.Items.Select(item => (double)item.Value).ToList());
+        errorMessage = string.Empty;
+        return true;
     }
 
     /// <summary>
