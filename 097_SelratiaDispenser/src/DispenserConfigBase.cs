@@ -4,7 +4,7 @@ using log4net;
 using Selratia.Localization.Abstractions;
 using Selratia.DataLayer;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.WinForms.Interfaces.Services;
 using Selratia.Domain.WinForms.Services;
 
@@ -17,8 +17,8 @@ namespace Selratia.Dispenser
     /// <summary>
     /// Both files live in the configuration folder, which the save methods create before writing.
     /// </summary>
-    public static readonly string ConfigFileName = ColibriPaths.Instance.ConfigurationPath + "\\dispenserSite.config";
-    public static readonly string DispenserLocalCacheFileName = ColibriPaths.Instance.ConfigurationPath + "\\dispenserLocalCache.config";
+    public static readonly string ConfigFileName = Path.Combine(ColibriPaths.Instance.ConfigurationPath, "dispenserSite.config");
+    public static readonly string DispenserLocalCacheFileName = Path.Combine(ColibriPaths.Instance.ConfigurationPath, "dispenserLocalCache.config");
 
     protected readonly Literals literals;
     protected DispenserSiteDS dispenserLocal;

@@ -120,7 +120,7 @@ namespace Selratia.Dispenser
                 && (dllfile.Name.ToUpper()).EndsWith("DLL")
             )
             {
-              IDispenserDriver disp = (IDispenserDriver)ClassLoaderHelper.CreateInstance(dllfile.FullName, "Colibri.Dispenser.Driver.Driver");
+              IDispenserDriver disp = (IDispenserDriver)ClassLoaderHelper.CreateInstance(dllfile.FullName, "Selratia.Dispenser.Driver.Driver");
               // Add throws on a duplicate display name, and any load failure aborts the whole scan
               // with a wrapped exception.
               driver.Add(disp.DisplayName, dllfile.Name);

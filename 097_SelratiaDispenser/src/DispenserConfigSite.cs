@@ -26,9 +26,11 @@ namespace Selratia.Dispenser
             SequentialGuidCreator.NewGuid(),    // Property_OID
             propertyType,                       // PropertyType
             Guid.Empty,                         // Element_OID
+            Selratia.Domain.Constants.CustomPropertyConstants.DEFAULT_SEQUENCE, // Record_Sequence
             defaultValue,                       // Value
             true,                               // IsNew
-            true                                // IsInherited
+            true,                               // IsInherited
+            Guid.Empty, Guid.Empty              // ColorQualityOid, JobMeasurementOid
             );
       }
       return retVal;

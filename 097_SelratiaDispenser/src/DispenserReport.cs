@@ -49,7 +49,7 @@ namespace Selratia.Dispenser
 
       // The driver is loaded from its stored file name only to ask for its formulation unit, and
       // is disposed right after.
-      using (IDispenserDriver dispenserDriver = (IDispenserDriver)ClassLoaderHelper.CreateInstance(Domain.WinForms.Services.ColibriPaths.Instance.SpectrometerAndDispenserDriverPath + @"\" + dispRow.DispenserDriver, "Colibri.Dispenser.Driver.Driver"))
+      using (IDispenserDriver dispenserDriver = (IDispenserDriver)ClassLoaderHelper.CreateInstance(System.IO.Path.Combine(Domain.WinForms.Services.ColibriPaths.Instance.SpectrometerAndDispenserDriverPath, dispRow.DispenserDriver), "Selratia.Dispenser.Driver.Driver"))
       {
         dispenserDriver.ConfigString = dispRow.DispenserSpecific;
         dispenserDriver.DriverSettings(dispRow);
@@ -65,7 +65,7 @@ namespace Selratia.Dispenser
       canData.Name = canDataRowL.Name;
       // The constructor argument is only a starting value; the can's own formulation type is what
       // gets reported.
-      FormulationType formulationType = new FormulationType(FORMULATION_TYPE.VOLUME);
+      FormulationType formulationType = new FormulationType(FORMULATION_TYPE.Volume);
       canData.FormulationType = formulationType.GetFormulationType((FORMULATION_TYPE)canDataRowL.FormulationType);
       canData.ActualAmount = productionDataRowL.CanAmount;
       canData.PrefilledAmount = productionDataRowL.PrefilledAmount;

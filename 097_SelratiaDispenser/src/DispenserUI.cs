@@ -318,7 +318,7 @@ namespace Selratia.Dispenser
             dispenseDriver.OnInitDone -= DispenseDriver_OnInitDone_ManualDispense;
             if (e.Success)
             {
-                IngredientMapping ingredientMapping = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.Colorantset_OID);
+                IngredientMapping ingredientMapping = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.ColorantSet_OID);
                 dispenseDriver.SetIngredients(ingredientMapping, null);
                 ShowManualDispenserForm();
             }
@@ -349,7 +349,7 @@ namespace Selratia.Dispenser
         private void ShowManualDispenserForm()
         {
             Log.Info("ShowManualDispenserForm()");
-            IngredientMapping     ingredientMapping = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.Colorantset_OID);
+            IngredientMapping     ingredientMapping = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.ColorantSet_OID);
             DispenserDS.DispenserRow dispenserRow    = GetDispenserRow(productionDataRow.Machine_OID);
             // With no recipe passed in, an empty sample is used so the driver and form still get a
             // valid object.
@@ -360,7 +360,7 @@ namespace Selratia.Dispenser
             dispenseDriver.DriverRecipe(dispenserRow, canDataRow, result, dispenserWorkingSample.SampleBo, ingredientMapping, productionDataRow);
             mdForm.DispenserName = dispenseDriver.DisplayName;
             mdForm.Canisters     = dispenseDriver.Canisters;
-            IngredientMapping im = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.Colorantset_OID);
+            IngredientMapping im = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.ColorantSet_OID);
             mdForm.IngredientMapping = im;
             // Precision comes from the can when it sets one; the default is five decimals.
             if (canDataRow != null && !canDataRow.IsNumberOfDecimalsNull())
@@ -439,7 +439,7 @@ namespace Selratia.Dispenser
                 dispenserWorkingSample.SampleBo.SolidRecipe.Clear();
 
                 IngredientMapping ingredientMapping = GetIngredientMapping(
-                    productionDataRow.Machine_OID, productionDataRow.Colorantset_OID);
+                    productionDataRow.Machine_OID, productionDataRow.ColorantSet_OID);
 
 
                 int rowindex = 0;
@@ -517,7 +517,7 @@ namespace Selratia.Dispenser
                 // notifying anyone.
                 if (dispenseDriver.DriverClear())
                 {
-                    IngredientMapping      ingredientMapping = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.Colorantset_OID);
+                    IngredientMapping      ingredientMapping = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.ColorantSet_OID);
                     DispenserDS.DispenserRow dispenserRow      = GetDispenserRow(productionDataRow.Machine_OID);
                     dispenseDriver.DriverRecipe(dispenserRow, canDataRow, result, dispenserWorkingSample.SampleBo, ingredientMapping, productionDataRow);
                     // The label is printed on its own thread, so it can run while dispensing.
@@ -548,7 +548,7 @@ namespace Selratia.Dispenser
         {
             // Returns true when no density mismatch is found; otherwise a stored user choice or a
             // dialog decides.
-            if (DensityMismatchForm.CheckDensity(GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.Colorantset_OID), dispenseDriver.Canisters))
+            if (DensityMismatchForm.CheckDensity(GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.ColorantSet_OID), dispenseDriver.Canisters))
                 return true;
             else
             {
@@ -572,7 +572,7 @@ namespace Selratia.Dispenser
         {
             var d = new DensityMismatchForm
             {
-                IngredientMapping = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.Colorantset_OID),
+                IngredientMapping = GetIngredientMapping(productionDataRow.Machine_OID, productionDataRow.ColorantSet_OID),
                 Canisters         = dispenseDriver.Canisters,
                 MainWindow        = SelratiaMainWindow,
                 DispenserName     = dispenseDriver.DisplayName
@@ -802,7 +802,7 @@ namespace Selratia.Dispenser
             Log.Warn("! UnitOfDispenserForFT no dispenseDriver -> returning default Unit");
             if (ft == FORMULATION_TYPE.LIQUID || ft == FORMULATION_TYPE.LIQUID_CONTAINER)
                 return DOSAGE_UNIT.VOLUMETRIC;
-            return DOSAGE_UNIT.GRAVIMETRIC;
+            return DOSAGE_UNIT.WEIGHT;
         }
 
         /// <summary>
@@ -845,7 +845,7 @@ namespace Selratia.Dispenser
                     {
                         // None lists every machine for the colorant set; the other filters need
                         // the machine to be in the local site settings.
-                        if (machineListFilter == MachineListFilter.None)
+                        if (machineListFilter == MachineListFilter.All)
                         {
                             oids.Add(dispenserColorantSetRow.Dispenser_OID);
                             continue;
@@ -1136,7 +1136,7 @@ namespace Selratia.Dispenser
             if (row == null)
                 return false;
             // The driver file name is taken as relative to the shared driver folder.
-            return File.Exists(SelratiaPaths.Instance.SpectrometerAndDispenserDriverPath + @"\" + row.DispenserDriver);
+            return File.Exists(Path.Combine(ColibriPaths.Instance.SpectrometerAndDispenserDriverPath, row.DispenserDriver));
         }
 
         private static string GetDriverFileName(Guid machineOid)
@@ -1200,7 +1200,7 @@ namespace Selratia.Dispenser
             }
             else
             {
-                string driverName = SelratiaPaths.Instance.SpectrometerAndDispenserDriverPath + @"\" + dispenserRow.DispenserDriver;
+                string driverName = Path.Combine(ColibriPaths.Instance.SpectrometerAndDispenserDriverPath, dispenserRow.DispenserDriver);
                 Log.Debug("ActivateMachine have to load class driverName: " + driverName);
                 if (File.Exists(driverName))
                 {
@@ -1363,7 +1363,7 @@ namespace Selratia.Dispenser
             var createConfigOperations   = ServiceLocator.ObjectFactory.Create<IFileService>();
             // The folder and file are opened to all users, so other Windows accounts on this PC
             // share the same site settings.
-            createConfigOperations.CreateDirectoryWithFullPermissionToEverybody(SelratiaPaths.Instance.ConfigurationPath);
+            createConfigOperations.CreateDirectoryWithFullPermissionToEverybody(ColibriPaths.Instance.ConfigurationPath);
             dispenserLocal.WriteXml(DispenserConfigBase.ConfigFileName);
             createConfigOperations.GiveFullPermissionToEverybody(DispenserConfigBase.ConfigFileName);
             // Setting this makes the next InitAndReturnInstance rebuild the instance and fires

@@ -281,7 +281,7 @@ namespace Selratia.Dispenser
 
 			// Multiplier is how many display units make one kg or l: 1000 gives g, 1000000 gives
 			// mg, 0.001 gives t. Any other value, 1 included, falls back to kg.
-			if(formulationType == FORMULATION_TYPE.WEIGHT) // <=1
+			if(formulationType == FORMULATION_TYPE.Weight) // <=1
 			{
 				// Exact double comparison, so the multiplier has to be stored as exactly these
 				// values; 999.9999 would show kg.
@@ -302,7 +302,7 @@ namespace Selratia.Dispenser
 					unit = "kg";
 				}
 			}
-			else if(formulationType == FORMULATION_TYPE.VOLUME) // => 2
+			else if(formulationType == FORMULATION_TYPE.Volume) // => 2
 			{
 				// 10 gives dl, 100 gives cl, 1000 gives ml, 1000000 gives μl; any other value
 				// gives l.
@@ -387,13 +387,13 @@ namespace Selratia.Dispenser
 			// Shot dispensers show the shot fraction and volume, e.g. fraction 48 and volume
 			// 0.0616 give "Shots 1/48 Once = 0.06 ml"; all other types take the name of their
 			// formulation type.
-			if((FORMULATION_TYPE)dispenserRow.FormulationType == FORMULATION_TYPE.SHOTS)
+			if((FORMULATION_TYPE)dispenserRow.FormulationType == FORMULATION_TYPE.Shots)
 			{
 				unit = string.Format("Shots 1/{0:F0} Once = {1:F2} ml", dispenserRow.ShotFraction, dispenserRow.ShotVolume);
 			}
 			else
 			{
-				unit = new FormulationType(FORMULATION_TYPE.WEIGHT).GetFormulationType((FORMULATION_TYPE)dispenserRow.FormulationType);
+				unit = new FormulationType(FORMULATION_TYPE.Weight).GetFormulationType((FORMULATION_TYPE)dispenserRow.FormulationType);
 			}
 
 			return unit;
@@ -405,7 +405,7 @@ namespace Selratia.Dispenser
 		/// <returns>Unit enum values as "ml" or "ea"</returns>
 		public virtual DOSAGE_UNIT VolumeUnitOfDispenser()
 		{
-			return DOSAGE_UNIT.ML;
+			return DOSAGE_UNIT.MILLI_LITER;
 		}
 
 		/// <summary>
@@ -414,7 +414,7 @@ namespace Selratia.Dispenser
 		/// <returns>Unit enum values as "g" or "ea"</returns>
 		public virtual DOSAGE_UNIT WeightUnitOfDispenser()
 		{
-			return DOSAGE_UNIT.G;
+			return DOSAGE_UNIT.GRAMM;
 		}
 
 		/// <summary>
@@ -426,7 +426,7 @@ namespace Selratia.Dispenser
 		{
 			// Shots are volume based, so they share the volume unit; every other type, unknown
 			// ones included, gets the weight unit.
-			if(ft == FORMULATION_TYPE.VOLUME || ft == FORMULATION_TYPE.SHOTS)
+			if(ft == FORMULATION_TYPE.Volume || ft == FORMULATION_TYPE.Shots)
 				return VolumeUnitOfDispenser();
 			else
 				return WeightUnitOfDispenser();

@@ -51,5 +51,14 @@ namespace Selratia.Biz.Datasets {
                 return OverWhiteSpectrumRows.FirstOrDefault(s => (s.IsSequenceNull() ? 1 : s.Sequence) == sequence);
             }
         }
+
+        public partial class SampleRow {
+            // used by 051_SelratiaDataImport: the sample's live measurement with the given MeasurementID,
+            // null when there is none.
+            public Sample_SpectrumRow GetSampleSpectrum(int measurementId) {
+                return GetSample_SpectrumRows().FirstOrDefault(r => r.RowState != DataRowState.Deleted
+                                                                    && !r.IsMeasurementIDNull() && r.MeasurementID == measurementId);
+            }
+        }
     }
 }

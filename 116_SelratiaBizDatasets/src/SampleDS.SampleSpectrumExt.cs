@@ -46,6 +46,34 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
                 return row;
             }
+
+            // used by 062_MelreNix: the appearance values a LORVENEX device gives, without gloss and
+            // brilliance index (those stay null).
+            public Sample_Spectrum_ExtRow AddSample_Spectrum_ExtRow(Sample_SpectrumRow parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext, double Graininess, double Coarseness, double DiffuseCoarseness, double Flop, double SparkleGrade15, double SparkleGrade45, double SparkleGrade75, double SparkleArea15, double SparkleArea45, double SparkleArea75, double SparkleInt15, double SparkleInt45, double SparkleInt75, double LORVENEX15, double LORVENEX45, double LORVENEX75, double Glint25, double Glint45, double Glint75) {
+                Sample_Spectrum_ExtRow row = ((Sample_Spectrum_ExtRow)(this.NewRow()));
+                row.Sample_SpectrumRow = parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext;
+                row.Graininess = Graininess;
+                row.Coarseness = Coarseness;
+                row.DiffuseCoarseness = DiffuseCoarseness;
+                row.Flop = Flop;
+                row.SparkleGrade15 = SparkleGrade15;
+                row.SparkleGrade45 = SparkleGrade45;
+                row.SparkleGrade75 = SparkleGrade75;
+                row.SparkleArea15 = SparkleArea15;
+                row.SparkleArea45 = SparkleArea45;
+                row.SparkleArea75 = SparkleArea75;
+                row.SparkleInt15 = SparkleInt15;
+                row.SparkleInt45 = SparkleInt45;
+                row.SparkleInt75 = SparkleInt75;
+                row.LORVENEX15 = LORVENEX15;
+                row.LORVENEX45 = LORVENEX45;
+                row.LORVENEX75 = LORVENEX75;
+                row.Glint25 = Glint25;
+                row.Glint45 = Glint45;
+                row.Glint75 = Glint75;
+                this.Rows.Add(row);
+                return row;
+            }
         }
     }
 }

@@ -58,6 +58,12 @@ namespace Selratia.Biz.Datasets {
                 set => this.ShowDispensePercentage = (int)value;
             }
 
+            // used by 153_SelratiaDispenserDriver (and 024, 247): DosageUnit as DOSAGE_UNIT.
+            public DOSAGE_UNIT DosageUnitEnum {
+                get => (DOSAGE_UNIT)this.DosageUnit;
+                set => this.DosageUnit = (int)value;
+            }
+
             // used by 097_SelratiaDispenser: DosageUnit as the unit list that includes SHOT (the first
             // eight values are those of DOSAGE_UNIT).
             public DOSAGE_UNIT_WITH_SHOTS DosageUnitEnumWithShots {

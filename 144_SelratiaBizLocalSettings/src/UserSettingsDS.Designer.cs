@@ -2054,6 +2054,28 @@ namespace Selratia.Biz.LocalSettings {
         [System.Diagnostics.DebuggerStepThrough()]
         public partial class CSESpectrumChartConfigDataTable : System.Data.TypedTableBase<CSESpectrumChartConfigRow> {
 
+            private System.Data.DataColumn columnName;
+
+            private System.Data.DataColumn columnCSESpectrum_Xmin;
+
+            private System.Data.DataColumn columnCSESpectrum_Xmax;
+
+            private System.Data.DataColumn columnCSESpectrum_Ymin;
+
+            private System.Data.DataColumn columnCSESpectrum_Ymax;
+
+            private System.Data.DataColumn columnCSESpectrum_ShowStandardOverWhite;
+
+            private System.Data.DataColumn columnCSESpectrum_ShowStandardOverBlack;
+
+            private System.Data.DataColumn columnCSESpectrum_ShowPredictedOverWhite;
+
+            private System.Data.DataColumn columnCSESpectrum_ShowPredictedOverBlack;
+
+            private System.Data.DataColumn columnCSESpectrum_ShowSelected;
+
+            private System.Data.DataColumn columnCSESpectrum_IsExpanded;
+
             public CSESpectrumChartConfigDataTable() {
                 this.TableName = "CSESpectrumChartConfig";
                 this.InitClass();
@@ -2087,6 +2109,72 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn NameColumn {
+                get {
+                    return this.columnName;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_XminColumn {
+                get {
+                    return this.columnCSESpectrum_Xmin;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_XmaxColumn {
+                get {
+                    return this.columnCSESpectrum_Xmax;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_YminColumn {
+                get {
+                    return this.columnCSESpectrum_Ymin;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_YmaxColumn {
+                get {
+                    return this.columnCSESpectrum_Ymax;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_ShowStandardOverWhiteColumn {
+                get {
+                    return this.columnCSESpectrum_ShowStandardOverWhite;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_ShowStandardOverBlackColumn {
+                get {
+                    return this.columnCSESpectrum_ShowStandardOverBlack;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_ShowPredictedOverWhiteColumn {
+                get {
+                    return this.columnCSESpectrum_ShowPredictedOverWhite;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_ShowPredictedOverBlackColumn {
+                get {
+                    return this.columnCSESpectrum_ShowPredictedOverBlack;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_ShowSelectedColumn {
+                get {
+                    return this.columnCSESpectrum_ShowSelected;
+                }
+            }
+
+            public System.Data.DataColumn CSESpectrum_IsExpandedColumn {
+                get {
+                    return this.columnCSESpectrum_IsExpanded;
+                }
+            }
+
             public CSESpectrumChartConfigRow this[int index] {
                 get {
                     return ((CSESpectrumChartConfigRow)(this.Rows[index]));
@@ -2105,9 +2193,20 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public CSESpectrumChartConfigRow AddCSESpectrumChartConfigRow() {
+            public CSESpectrumChartConfigRow AddCSESpectrumChartConfigRow(string Name, double CSESpectrum_Xmin, double CSESpectrum_Xmax, double CSESpectrum_Ymin, double CSESpectrum_Ymax, bool CSESpectrum_ShowStandardOverWhite, bool CSESpectrum_ShowStandardOverBlack, bool CSESpectrum_ShowPredictedOverWhite, bool CSESpectrum_ShowPredictedOverBlack, bool CSESpectrum_ShowSelected, bool CSESpectrum_IsExpanded) {
                 CSESpectrumChartConfigRow rowCSESpectrumChartConfigRow = ((CSESpectrumChartConfigRow)(this.NewRow()));
-                rowCSESpectrumChartConfigRow.ItemArray = new object[0];
+                rowCSESpectrumChartConfigRow.ItemArray = new object[] {
+                        Name,
+                        CSESpectrum_Xmin,
+                        CSESpectrum_Xmax,
+                        CSESpectrum_Ymin,
+                        CSESpectrum_Ymax,
+                        CSESpectrum_ShowStandardOverWhite,
+                        CSESpectrum_ShowStandardOverBlack,
+                        CSESpectrum_ShowPredictedOverWhite,
+                        CSESpectrum_ShowPredictedOverBlack,
+                        CSESpectrum_ShowSelected,
+                        CSESpectrum_IsExpanded};
                 this.Rows.Add(rowCSESpectrumChartConfigRow);
                 return rowCSESpectrumChartConfigRow;
             }
@@ -2122,9 +2221,52 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             internal void InitVars() {
+                this.columnName = this.Columns["Name"];
+                this.columnCSESpectrum_Xmin = this.Columns["CSESpectrum_Xmin"];
+                this.columnCSESpectrum_Xmax = this.Columns["CSESpectrum_Xmax"];
+                this.columnCSESpectrum_Ymin = this.Columns["CSESpectrum_Ymin"];
+                this.columnCSESpectrum_Ymax = this.Columns["CSESpectrum_Ymax"];
+                this.columnCSESpectrum_ShowStandardOverWhite = this.Columns["CSESpectrum_ShowStandardOverWhite"];
+                this.columnCSESpectrum_ShowStandardOverBlack = this.Columns["CSESpectrum_ShowStandardOverBlack"];
+                this.columnCSESpectrum_ShowPredictedOverWhite = this.Columns["CSESpectrum_ShowPredictedOverWhite"];
+                this.columnCSESpectrum_ShowPredictedOverBlack = this.Columns["CSESpectrum_ShowPredictedOverBlack"];
+                this.columnCSESpectrum_ShowSelected = this.Columns["CSESpectrum_ShowSelected"];
+                this.columnCSESpectrum_IsExpanded = this.Columns["CSESpectrum_IsExpanded"];
             }
 
             private void InitClass() {
+                this.columnName = new System.Data.DataColumn("Name", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnName);
+                this.columnCSESpectrum_Xmin = new System.Data.DataColumn("CSESpectrum_Xmin", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_Xmin);
+                this.columnCSESpectrum_Xmax = new System.Data.DataColumn("CSESpectrum_Xmax", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_Xmax);
+                this.columnCSESpectrum_Ymin = new System.Data.DataColumn("CSESpectrum_Ymin", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_Ymin);
+                this.columnCSESpectrum_Ymax = new System.Data.DataColumn("CSESpectrum_Ymax", typeof(double), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_Ymax);
+                this.columnCSESpectrum_ShowStandardOverWhite = new System.Data.DataColumn("CSESpectrum_ShowStandardOverWhite", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_ShowStandardOverWhite);
+                this.columnCSESpectrum_ShowStandardOverBlack = new System.Data.DataColumn("CSESpectrum_ShowStandardOverBlack", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_ShowStandardOverBlack);
+                this.columnCSESpectrum_ShowPredictedOverWhite = new System.Data.DataColumn("CSESpectrum_ShowPredictedOverWhite", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_ShowPredictedOverWhite);
+                this.columnCSESpectrum_ShowPredictedOverBlack = new System.Data.DataColumn("CSESpectrum_ShowPredictedOverBlack", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_ShowPredictedOverBlack);
+                this.columnCSESpectrum_ShowSelected = new System.Data.DataColumn("CSESpectrum_ShowSelected", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_ShowSelected);
+                this.columnCSESpectrum_IsExpanded = new System.Data.DataColumn("CSESpectrum_IsExpanded", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSESpectrum_IsExpanded);
+                this.columnCSESpectrum_Xmin.DefaultValue = 380D;
+                this.columnCSESpectrum_Xmax.DefaultValue = 730D;
+                this.columnCSESpectrum_Ymin.DefaultValue = 0D;
+                this.columnCSESpectrum_Ymax.DefaultValue = 100D;
+                this.columnCSESpectrum_ShowStandardOverWhite.DefaultValue = true;
+                this.columnCSESpectrum_ShowStandardOverBlack.DefaultValue = true;
+                this.columnCSESpectrum_ShowPredictedOverWhite.DefaultValue = true;
+                this.columnCSESpectrum_ShowPredictedOverBlack.DefaultValue = true;
+                this.columnCSESpectrum_ShowSelected.DefaultValue = false;
+                this.columnCSESpectrum_IsExpanded.DefaultValue = false;
             }
 
             public CSESpectrumChartConfigRow NewCSESpectrumChartConfigRow() {
@@ -2181,6 +2323,248 @@ namespace Selratia.Biz.LocalSettings {
                     base(rb) {
                 this.tableCSESpectrumChartConfig = ((CSESpectrumChartConfigDataTable)(this.Table));
             }
+
+            public string Name {
+                get {
+                    try {
+                        return ((string)(this[this.tableCSESpectrumChartConfig.NameColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.NameColumn] = value;
+                }
+            }
+
+            public double CSESpectrum_Xmin {
+                get {
+                    try {
+                        return ((double)(this[this.tableCSESpectrumChartConfig.CSESpectrum_XminColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_XminColumn] = value;
+                }
+            }
+
+            public double CSESpectrum_Xmax {
+                get {
+                    try {
+                        return ((double)(this[this.tableCSESpectrumChartConfig.CSESpectrum_XmaxColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_XmaxColumn] = value;
+                }
+            }
+
+            public double CSESpectrum_Ymin {
+                get {
+                    try {
+                        return ((double)(this[this.tableCSESpectrumChartConfig.CSESpectrum_YminColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_YminColumn] = value;
+                }
+            }
+
+            public double CSESpectrum_Ymax {
+                get {
+                    try {
+                        return ((double)(this[this.tableCSESpectrumChartConfig.CSESpectrum_YmaxColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_YmaxColumn] = value;
+                }
+            }
+
+            public bool CSESpectrum_ShowStandardOverWhite {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowStandardOverWhiteColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowStandardOverWhiteColumn] = value;
+                }
+            }
+
+            public bool CSESpectrum_ShowStandardOverBlack {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowStandardOverBlackColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowStandardOverBlackColumn] = value;
+                }
+            }
+
+            public bool CSESpectrum_ShowPredictedOverWhite {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowPredictedOverWhiteColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowPredictedOverWhiteColumn] = value;
+                }
+            }
+
+            public bool CSESpectrum_ShowPredictedOverBlack {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowPredictedOverBlackColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowPredictedOverBlackColumn] = value;
+                }
+            }
+
+            public bool CSESpectrum_ShowSelected {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowSelectedColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowSelectedColumn] = value;
+                }
+            }
+
+            public bool CSESpectrum_IsExpanded {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCSESpectrumChartConfig.CSESpectrum_IsExpandedColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCSESpectrumChartConfig.CSESpectrum_IsExpandedColumn] = value;
+                }
+            }
+
+            public bool IsNameNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.NameColumn);
+            }
+
+            public void SetNameNull() {
+                this[this.tableCSESpectrumChartConfig.NameColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_XminNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_XminColumn);
+            }
+
+            public void SetCSESpectrum_XminNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_XminColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_XmaxNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_XmaxColumn);
+            }
+
+            public void SetCSESpectrum_XmaxNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_XmaxColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_YminNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_YminColumn);
+            }
+
+            public void SetCSESpectrum_YminNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_YminColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_YmaxNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_YmaxColumn);
+            }
+
+            public void SetCSESpectrum_YmaxNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_YmaxColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_ShowStandardOverWhiteNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_ShowStandardOverWhiteColumn);
+            }
+
+            public void SetCSESpectrum_ShowStandardOverWhiteNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowStandardOverWhiteColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_ShowStandardOverBlackNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_ShowStandardOverBlackColumn);
+            }
+
+            public void SetCSESpectrum_ShowStandardOverBlackNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowStandardOverBlackColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_ShowPredictedOverWhiteNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_ShowPredictedOverWhiteColumn);
+            }
+
+            public void SetCSESpectrum_ShowPredictedOverWhiteNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowPredictedOverWhiteColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_ShowPredictedOverBlackNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_ShowPredictedOverBlackColumn);
+            }
+
+            public void SetCSESpectrum_ShowPredictedOverBlackNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowPredictedOverBlackColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_ShowSelectedNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_ShowSelectedColumn);
+            }
+
+            public void SetCSESpectrum_ShowSelectedNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_ShowSelectedColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCSESpectrum_IsExpandedNull() {
+                return this.IsNull(this.tableCSESpectrumChartConfig.CSESpectrum_IsExpandedColumn);
+            }
+
+            public void SetCSESpectrum_IsExpandedNull() {
+                this[this.tableCSESpectrumChartConfig.CSESpectrum_IsExpandedColumn] = System.Convert.DBNull;
+            }
         }
 
         [System.Diagnostics.DebuggerStepThrough()]
@@ -2211,6 +2595,10 @@ namespace Selratia.Biz.LocalSettings {
         [System.Serializable()]
         [System.Diagnostics.DebuggerStepThrough()]
         public partial class ColorantSetEditorDataTable : System.Data.TypedTableBase<ColorantSetEditorRow> {
+
+            private System.Data.DataColumn columnCSEChart1;
+
+            private System.Data.DataColumn columnCSEChart2;
 
             public ColorantSetEditorDataTable() {
                 this.TableName = "ColorantSetEditor";
@@ -2245,6 +2633,18 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn CSEChart1Column {
+                get {
+                    return this.columnCSEChart1;
+                }
+            }
+
+            public System.Data.DataColumn CSEChart2Column {
+                get {
+                    return this.columnCSEChart2;
+                }
+            }
+
             public ColorantSetEditorRow this[int index] {
                 get {
                     return ((ColorantSetEditorRow)(this.Rows[index]));
@@ -2263,9 +2663,11 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public ColorantSetEditorRow AddColorantSetEditorRow() {
+            public ColorantSetEditorRow AddColorantSetEditorRow(int CSEChart1, int CSEChart2) {
                 ColorantSetEditorRow rowColorantSetEditorRow = ((ColorantSetEditorRow)(this.NewRow()));
-                rowColorantSetEditorRow.ItemArray = new object[0];
+                rowColorantSetEditorRow.ItemArray = new object[] {
+                        CSEChart1,
+                        CSEChart2};
                 this.Rows.Add(rowColorantSetEditorRow);
                 return rowColorantSetEditorRow;
             }
@@ -2280,9 +2682,17 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             internal void InitVars() {
+                this.columnCSEChart1 = this.Columns["CSEChart1"];
+                this.columnCSEChart2 = this.Columns["CSEChart2"];
             }
 
             private void InitClass() {
+                this.columnCSEChart1 = new System.Data.DataColumn("CSEChart1", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSEChart1);
+                this.columnCSEChart2 = new System.Data.DataColumn("CSEChart2", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCSEChart2);
+                this.columnCSEChart1.DefaultValue = 0;
+                this.columnCSEChart2.DefaultValue = 0;
             }
 
             public ColorantSetEditorRow NewColorantSetEditorRow() {
@@ -2338,6 +2748,50 @@ namespace Selratia.Biz.LocalSettings {
             internal ColorantSetEditorRow(System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableColorantSetEditor = ((ColorantSetEditorDataTable)(this.Table));
+            }
+
+            public int CSEChart1 {
+                get {
+                    try {
+                        return ((int)(this[this.tableColorantSetEditor.CSEChart1Column]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableColorantSetEditor.CSEChart1Column] = value;
+                }
+            }
+
+            public int CSEChart2 {
+                get {
+                    try {
+                        return ((int)(this[this.tableColorantSetEditor.CSEChart2Column]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableColorantSetEditor.CSEChart2Column] = value;
+                }
+            }
+
+            public bool IsCSEChart1Null() {
+                return this.IsNull(this.tableColorantSetEditor.CSEChart1Column);
+            }
+
+            public void SetCSEChart1Null() {
+                this[this.tableColorantSetEditor.CSEChart1Column] = System.Convert.DBNull;
+            }
+
+            public bool IsCSEChart2Null() {
+                return this.IsNull(this.tableColorantSetEditor.CSEChart2Column);
+            }
+
+            public void SetCSEChart2Null() {
+                this[this.tableColorantSetEditor.CSEChart2Column] = System.Convert.DBNull;
             }
         }
 
@@ -5889,6 +6343,8 @@ namespace Selratia.Biz.LocalSettings {
 
             private System.Data.DataColumn columnIgnoreDensityMismatch;
 
+            private System.Data.DataColumn columnExportFile;
+
             public UserDataTable() {
                 this.TableName = "User";
                 this.InitClass();
@@ -5940,6 +6396,12 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn ExportFileColumn {
+                get {
+                    return this.columnExportFile;
+                }
+            }
+
             public UserRow this[int index] {
                 get {
                     return ((UserRow)(this.Rows[index]));
@@ -5958,12 +6420,13 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public UserRow AddUserRow(int TabPageIndexLeft, bool FoldablePanelMaximized, bool IgnoreDensityMismatch) {
+            public UserRow AddUserRow(int TabPageIndexLeft, bool FoldablePanelMaximized, bool IgnoreDensityMismatch, string ExportFile) {
                 UserRow rowUserRow = ((UserRow)(this.NewRow()));
                 rowUserRow.ItemArray = new object[] {
                         TabPageIndexLeft,
                         FoldablePanelMaximized,
-                        IgnoreDensityMismatch};
+                        IgnoreDensityMismatch,
+                        ExportFile};
                 this.Rows.Add(rowUserRow);
                 return rowUserRow;
             }
@@ -5981,6 +6444,7 @@ namespace Selratia.Biz.LocalSettings {
                 this.columnTabPageIndexLeft = this.Columns["TabPageIndexLeft"];
                 this.columnFoldablePanelMaximized = this.Columns["FoldablePanelMaximized"];
                 this.columnIgnoreDensityMismatch = this.Columns["IgnoreDensityMismatch"];
+                this.columnExportFile = this.Columns["ExportFile"];
             }
 
             private void InitClass() {
@@ -5990,9 +6454,12 @@ namespace Selratia.Biz.LocalSettings {
                 this.Columns.Add(this.columnFoldablePanelMaximized);
                 this.columnIgnoreDensityMismatch = new System.Data.DataColumn("IgnoreDensityMismatch", typeof(bool), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnIgnoreDensityMismatch);
+                this.columnExportFile = new System.Data.DataColumn("ExportFile", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportFile);
                 this.columnTabPageIndexLeft.DefaultValue = 0;
                 this.columnFoldablePanelMaximized.DefaultValue = false;
                 this.columnIgnoreDensityMismatch.DefaultValue = false;
+                this.columnExportFile.DefaultValue = "";
             }
 
             public UserRow NewUserRow() {
@@ -6092,6 +6559,20 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public string ExportFile {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportFileColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportFileColumn] = value;
+                }
+            }
+
             public bool IsTabPageIndexLeftNull() {
                 return this.IsNull(this.tableUser.TabPageIndexLeftColumn);
             }
@@ -6114,6 +6595,14 @@ namespace Selratia.Biz.LocalSettings {
 
             public void SetIgnoreDensityMismatchNull() {
                 this[this.tableUser.IgnoreDensityMismatchColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportFileNull() {
+                return this.IsNull(this.tableUser.ExportFileColumn);
+            }
+
+            public void SetExportFileNull() {
+                this[this.tableUser.ExportFileColumn] = System.Convert.DBNull;
             }
         }
 

@@ -198,7 +198,7 @@ namespace Selratia.Dispenser.Driver
 		{
 			switch (formulationType)
 			{
-				case Selratia.Domain.Constants.FORMULATION_TYPE.WEIGHT:
+				case Selratia.Domain.Constants.FORMULATION_TYPE.Weight:
 					return true;
 
 				default:
@@ -497,7 +497,7 @@ namespace Selratia.Dispenser.Driver
 		public override string DriverFormatUnit()
 		{
 			string formatAmount;
-			if (dispenserRow.FormulationType == (int)Selratia.Domain.Constants.FORMULATION_TYPE.SHOT)
+			if (dispenserRow.FormulationType == (int)Selratia.Domain.Constants.FORMULATION_TYPE.Shots)
 			{
 				// Format Shots Unit, e.g. "Shots 1/8 once = 0.33ml" for example ShotVolume = 2.61 and ShotsFraction = 8
 				formatAmount = string.Format("Shots 1/{0:F0} Once = {1:F2} ml", dispenserRow.ShotFraction, dispenserRow.ShotVolume);
@@ -506,7 +506,7 @@ namespace Selratia.Dispenser.Driver
 			{
 				// For anything other than shots, the unit text comes from the formulation type
 				// helper.
-				Selratia.Services.Colorants.FormulationType ft = new FormulationType(Selratia.Domain.Constants.FORMULATION_TYPE.WEIGHT);
+				Selratia.Services.Colorants.FormulationType ft = new FormulationType(Selratia.Domain.Constants.FORMULATION_TYPE.Weight);
 				formatAmount = ft.GetFormulationType((Selratia.Domain.Constants.FORMULATION_TYPE)dispenserRow.FormulationType);
 			}
 			return formatAmount;
@@ -583,7 +583,7 @@ namespace Selratia.Dispenser.Driver
 			s.WriteLine("@PRD \"" + productName + "\" \"" + productName + "\"");      // Product
 			s.WriteLine("@BAS \"" + baseCode + "\"");        // Base
 			// "@WGH 1" appears only for WEIGHT. Shot and other types write 0.
-			if (dispenserRow.FormulationType == (int)Selratia.Domain.Constants.FORMULATION_TYPE.WEIGHT)
+			if (dispenserRow.FormulationType == (int)Selratia.Domain.Constants.FORMULATION_TYPE.Weight)
 			{
 				s.WriteLine("@WGH 1");//gram weight
 			}
@@ -592,7 +592,7 @@ namespace Selratia.Dispenser.Driver
 				s.WriteLine("@WGH 0");//gram volume
 			}
 
-			if (dispenserRow.FormulationType == (int)Selratia.Domain.Constants.FORMULATION_TYPE.SHOT)
+			if (dispenserRow.FormulationType == (int)Selratia.Domain.Constants.FORMULATION_TYPE.Shots)
 			{
 				// A shot volume of 2.61 with fraction 8 gives "@UNT 2.61 8".
 				s.WriteLine("@UNT " + dispenserRow.ShotVolume.ToString("N2", CultureInfo.InvariantCulture) + " " + dispenserRow.ShotFraction.ToString());
@@ -648,7 +648,7 @@ namespace Selratia.Dispenser.Driver
 			// at most four decimals, so 12.5 is written as "12.5".
 			if (configurationRow.MultiplyByThousand)
 			{
-				double factor = unitHelper.UnitConversionFactor(canDataRow.DosageUnitEnum, Selratia.Domain.Constants.DOSAGE_UNIT.GRAM);
+				double factor = unitHelper.UnitConversionFactor(canDataRow.DosageUnitEnum, Selratia.Domain.Constants.DOSAGE_UNIT.GRAMM);
 
 				tareTxt = (tare * factor).ToString("0.####", CultureInfo.InvariantCulture);
 				prefilledAmountTxt = (prefilledAmount * factor).ToString("0.####", CultureInfo.InvariantCulture);

@@ -73,6 +73,7 @@ public class ColibriModule
     WpfFramework, // used by 149_SelratiaUI,
     ColibriEngine, // used by 149_SelratiaUI
     PluginUi, // used by 149_SelratiaUI
+    DomainUi, // used by 217_SelratiaUiForms
   }
 
   private ColibriModule(string name, ColibriModuleEnum enumValue, Func<string> displayNameDelegate, string moduleClass)

@@ -33,4 +33,5 @@ public enum SAMPLE_TYPE
     DigicolEffect, StylemasterEffect,
     ThicknessDefinition,
     FULLSHADE_SMPL, // used by 203_Selratia
+    FILTER, BackingMeasured, TRIAL, COLORANT, PredictedTarget, METAMERIC_SET, UNKNOWN, COMMERCIAL_STANDARD, Measurement, // used by 051_SelratiaDataImport
 }

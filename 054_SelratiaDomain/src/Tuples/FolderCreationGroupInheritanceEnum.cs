@@ -13,6 +13,7 @@ public enum FolderCreationGroupInheritanceEnum
     IntersectionOfOwnGroupsAndGroupsFromParent = 2,
     GroupAdminInheritance, // used by 025_SelratiaProduceProductionAssessm
     TakeDefaultGroupAsFallback, TakeAllGroups, NONE, // used by 197_Selratia
+    OVERWRITE_ALL, InheritHumanUserGroups, // used by 051_SelratiaDataImport
 }
 
 /*

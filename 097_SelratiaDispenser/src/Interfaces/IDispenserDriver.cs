@@ -1,6 +1,7 @@
 using Selratia.Biz.Datasets;
 using Selratia.Dispenser.UI;
 using Selratia.Domain;
+using Constants = Selratia.Domain.Constants;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -266,6 +266,35 @@ public partial class CanConfig : DispenserConfigBase
         buttonEditFilter.Text = "";
     }
 
+    private void simpleButtonClone_Click(object sender, EventArgs e)
+    {
+        // The focused can is the template of the new one.
+        var focusedCan = gridViewCans.GetFocusedDataRow() as TintingDS.CanDataRow;
+        if (focusedCan != null)
+        {
+            AddNewEntry(focusedCan);
+        }
+    }
+
+    private void EditCurrentCan()
+    {
+        var focusedCan = gridViewCans.GetFocusedDataRow() as TintingDS.CanDataRow;
+        if (focusedCan != null)
+        {
+            EditCan(focusedCan);
+        }
+    }
+
+    /// <summary>
+    /// Removing and cloning need a focused can.
+    /// </summary>
+    private void UpdateButtonStatus(int focusedRowHandle)
+    {
+        bool canFocused = gridViewCans.IsDataRow(focusedRowHandle);
+        buttonRemoveCan.Enabled = canFocused;
+        simpleButtonClone.Enabled = canFocused;
+    }
+
     private void gridViewCans_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs eventArgs)
     {
         int focusedRowHandle = eventArgs.FocusedRowHandle;

@@ -9,7 +9,6 @@ using Selratia.Domain.Constants;
 using C5;
 using System.Security.Claims;
 using Selratia.Ui.Message.Windows;
-using Selratia.Domain.WinForms.Windows.UI;
 
 namespace Selratia.Dispenser.UI
 {

@@ -51,15 +51,15 @@ public partial class DisplayConfigurationControl : DevExpress.XtraEditors.XtraUs
 
         // Each Show…Enum holds both modes as flags, so one column drives an initial-dispensing box
         // and a batch-correction box.
-        checkEditCorrTotalAbsolute.Checked = canDataRow.ShowTotalAmountEnum.Has(DISPENSING_MODE.CORRECTION);
+        checkEditCorrTotalAbsolute.Checked = canDataRow.ShowTotalAmountEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
         checkEditInitialTotalAbsolute.Checked = canDataRow.ShowTotalAmountEnum.Has(DISPENSING_MODE.INITIAL);
-        checkEditCorrDispenseAbsolute.Checked = canDataRow.ShowDispenseAmountEnum.Has(DISPENSING_MODE.CORRECTION);
+        checkEditCorrDispenseAbsolute.Checked = canDataRow.ShowDispenseAmountEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
         checkEditInitialDispenseAbsolute.Checked = canDataRow.ShowDispenseAmountEnum.Has(DISPENSING_MODE.INITIAL);
-        checkEditCorrPrefilledAbsolute.Checked = canDataRow.ShowPrefilledAmountEnum.Has(DISPENSING_MODE.CORRECTION);
+        checkEditCorrPrefilledAbsolute.Checked = canDataRow.ShowPrefilledAmountEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
         checkEditInitialPrefilledAbsolute.Checked = canDataRow.ShowPrefilledAmountEnum.Has(DISPENSING_MODE.INITIAL);
-        checkEditCorrTotalPercent.Checked = canDataRow.ShowTotalPercentageEnum.Has(DISPENSING_MODE.CORRECTION);
+        checkEditCorrTotalPercent.Checked = canDataRow.ShowTotalPercentageEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
         checkEditInitialTotalPercent.Checked = canDataRow.ShowTotalPercentageEnum.Has(DISPENSING_MODE.INITIAL);
-        checkEditCorrPrefilledPercent.Checked = canDataRow.ShowPrefilledPercentageEnum.Has(DISPENSING_MODE.CORRECTION);
+        checkEditCorrPrefilledPercent.Checked = canDataRow.ShowPrefilledPercentageEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
         checkEditInitialPrefilledPercent.Checked = canDataRow.ShowPrefilledPercentageEnum.Has(DISPENSING_MODE.INITIAL);
 
         // A null production or recipe cost flag counts as shown, so these boxes start checked when
@@ -97,19 +97,19 @@ public partial class DisplayConfigurationControl : DevExpress.XtraEditors.XtraUs
         // Set returns the updated flag value rather than changing it in place, so each result is
         // assigned back and the second call builds on the first. Bits for other modes stay
         // untouched.
-        canDataRow.ShowTotalAmountEnum = canDataRow.ShowTotalAmountEnum.Set(DISPENSING_MODE.CORRECTION, checkEditCorrTotalAbsolute.Checked);
+        canDataRow.ShowTotalAmountEnum = canDataRow.ShowTotalAmountEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, checkEditCorrTotalAbsolute.Checked);
         canDataRow.ShowTotalAmountEnum = canDataRow.ShowTotalAmountEnum.Set(DISPENSING_MODE.INITIAL, checkEditInitialTotalAbsolute.Checked);
 
-        canDataRow.ShowDispenseAmountEnum = canDataRow.ShowDispenseAmountEnum.Set(DISPENSING_MODE.CORRECTION, checkEditCorrDispenseAbsolute.Checked);
+        canDataRow.ShowDispenseAmountEnum = canDataRow.ShowDispenseAmountEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, checkEditCorrDispenseAbsolute.Checked);
         canDataRow.ShowDispenseAmountEnum = canDataRow.ShowDispenseAmountEnum.Set(DISPENSING_MODE.INITIAL, checkEditInitialDispenseAbsolute.Checked);
 
-        canDataRow.ShowPrefilledAmountEnum = canDataRow.ShowPrefilledAmountEnum.Set(DISPENSING_MODE.CORRECTION, checkEditCorrPrefilledAbsolute.Checked);
+        canDataRow.ShowPrefilledAmountEnum = canDataRow.ShowPrefilledAmountEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, checkEditCorrPrefilledAbsolute.Checked);
         canDataRow.ShowPrefilledAmountEnum = canDataRow.ShowPrefilledAmountEnum.Set(DISPENSING_MODE.INITIAL, checkEditInitialPrefilledAbsolute.Checked);
 
-        canDataRow.ShowTotalPercentageEnum = canDataRow.ShowTotalPercentageEnum.Set(DISPENSING_MODE.CORRECTION, checkEditCorrTotalPercent.Checked);
+        canDataRow.ShowTotalPercentageEnum = canDataRow.ShowTotalPercentageEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, checkEditCorrTotalPercent.Checked);
         canDataRow.ShowTotalPercentageEnum = canDataRow.ShowTotalPercentageEnum.Set(DISPENSING_MODE.INITIAL, checkEditInitialTotalPercent.Checked);
 
-        canDataRow.ShowPrefilledPercentageEnum = canDataRow.ShowPrefilledPercentageEnum.Set(DISPENSING_MODE.CORRECTION, checkEditCorrPrefilledPercent.Checked);
+        canDataRow.ShowPrefilledPercentageEnum = canDataRow.ShowPrefilledPercentageEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, checkEditCorrPrefilledPercent.Checked);
         canDataRow.ShowPrefilledPercentageEnum = canDataRow.ShowPrefilledPercentageEnum.Set(DISPENSING_MODE.INITIAL, checkEditInitialPrefilledPercent.Checked);
 
         canDataRow.ShowProductionCost = checkEditShowProductionCost.Checked;

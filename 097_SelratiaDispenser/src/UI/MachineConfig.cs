@@ -103,7 +103,7 @@ namespace Selratia.Dispenser.UI
 
             // The driver is a library file in the driver folder named by the row's DispenserDriver
             // value. If that file is absent, the list simply stays empty and no warning is shown.
-            driver = SelratiaPaths.Instance.SpectrometerAndDispenserDriverPath + "\\" + driver;
+            driver = Path.Combine(ColibriPaths.Instance.SpectrometerAndDispenserDriverPath, driver);
             if (File.Exists(driver))
             {
                 // The driver instance is created only to ask which formulation types it supports,
@@ -190,7 +190,7 @@ namespace Selratia.Dispenser.UI
                 MessageBoxHelper.Instance.Warning("SELECT_DRIVER");
                 return;
             }
-            string driverLibPath = SelratiaPaths.Instance.SpectrometerAndDispenserDriverPath + "\\" + driver;
+            string driverLibPath = Path.Combine(ColibriPaths.Instance.SpectrometerAndDispenserDriverPath, driver);
             if (File.Exists(driverLibPath))
             {
                 IDispenserDriver dispenserDriver = (IDispenserDriver)ClassLoaderHelper.CreateInstance(driverLibPath, "Selratia.Dispenser.Driver.Driver");

@@ -22,6 +22,7 @@ using Selratia.Localization.Abstractions;
 using Selratia.Ui.Message.Windows;
 using Selratia.Images;
 using Selratia.Domain.Constants;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.Dispenser.UI
 {
@@ -242,7 +243,7 @@ namespace Selratia.Dispenser.UI
         private double GetMaxAmount(ManualCanister manualCanister)
         {
             double result = Math.Max(0.0, manualCanister.CurrentLevel - manualCanister.MinimumLevel);
-            if (formulationType == Constants.FORMULATION_TYPE.GRAVIMETRIC)
+            if (formulationType == Constants.FORMULATION_TYPE.Weight)
             {
                 result = result * manualCanister.Density;
             }

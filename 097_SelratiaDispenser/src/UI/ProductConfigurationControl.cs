@@ -14,8 +14,6 @@ using Selratia.Biz.Interfaces;
 using Selratia.Biz.Tinting;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Framework.Enum;
-using Selratia.Framework.Localization;
-using Selratia.Framework.UI;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.Interfaces.Services;
@@ -201,17 +199,17 @@ namespace Selratia.Dispenser.UI
                 this.snapSpinEditDecimalsAbsolute.IntValue = canDataRow.NumberOfDecimals;
                 this.snapSpinEditDecimalsPercentage.IntValue = canDataRow.NumberOfDecimals;
                 this.checkEditCorrTotalAbsolute.Checked = canDataRow.ShowTotalAmountEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
-                this.checkEditInitialTotalAbsolute.Checked = canDataRow.ShowTotalAmountEnum.Has(DISPENSING_MODE.INITIAL_DISPENSING);
+                this.checkEditInitialTotalAbsolute.Checked = canDataRow.ShowTotalAmountEnum.Has(DISPENSING_MODE.INITIAL);
                 this.checkEditCorrDispenseAbsolute.Checked = canDataRow.ShowDispenseAmountEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
-                this.checkEditInitialDispenseAbsolute.Checked = canDataRow.ShowDispenseAmountEnum.Has(DISPENSING_MODE.INITIAL_DISPENSING);
+                this.checkEditInitialDispenseAbsolute.Checked = canDataRow.ShowDispenseAmountEnum.Has(DISPENSING_MODE.INITIAL);
                 this.checkEditCorrPrefilledAbsolute.Checked = canDataRow.ShowPrefilledAmountEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
-                this.checkEditInitialPrefilledAbsolute.Checked = canDataRow.ShowPrefilledAmountEnum.Has(DISPENSING_MODE.INITIAL_DISPENSING);
+                this.checkEditInitialPrefilledAbsolute.Checked = canDataRow.ShowPrefilledAmountEnum.Has(DISPENSING_MODE.INITIAL);
                 this.checkEditCorrTotalPercent.Checked = canDataRow.ShowTotalPercentageEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
-                this.checkEditInitialTotalPercent.Checked = canDataRow.ShowTotalPercentageEnum.Has(DISPENSING_MODE.INITIAL_DISPENSING);
+                this.checkEditInitialTotalPercent.Checked = canDataRow.ShowTotalPercentageEnum.Has(DISPENSING_MODE.INITIAL);
                 this.checkEditCorrDispensePercent.Checked = canDataRow.ShowDispensePercentageEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
-                this.checkEditInitialDispensePercent.Checked = canDataRow.ShowDispensePercentageEnum.Has(DISPENSING_MODE.INITIAL_DISPENSING);
+                this.checkEditInitialDispensePercent.Checked = canDataRow.ShowDispensePercentageEnum.Has(DISPENSING_MODE.INITIAL);
                 this.checkEditCorrPrefilledPercent.Checked = canDataRow.ShowPrefilledPercentageEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
-                this.checkEditInitialPrefilledPercent.Checked = canDataRow.ShowPrefilledPercentageEnum.Has(DISPENSING_MODE.INITIAL_DISPENSING);
+                this.checkEditInitialPrefilledPercent.Checked = canDataRow.ShowPrefilledPercentageEnum.Has(DISPENSING_MODE.INITIAL);
                 this.comboBoxEditDosageUnit.SelectedIndex = canDataRow.DosageUnit;
                 // A null cost flag counts as shown for production and recipe cost. For dispensed
                 // cost it counts as hidden, so an unset record starts with the first two boxes
@@ -262,17 +260,17 @@ namespace Selratia.Dispenser.UI
             // assigned back. Each call touches only one mode bit, and any other bits in the stored
             // value are kept.
             canDataRow.ShowTotalAmountEnum = canDataRow.ShowTotalAmountEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, checkEditCorrTotalAbsolute.Checked);
-            canDataRow.ShowTotalAmountEnum = canDataRow.ShowTotalAmountEnum.Set(DISPENSING_MODE.INITIAL_DISPENSING, checkEditInitialTotalAbsolute.Checked);
+            canDataRow.ShowTotalAmountEnum = canDataRow.ShowTotalAmountEnum.Set(DISPENSING_MODE.INITIAL, checkEditInitialTotalAbsolute.Checked);
             canDataRow.ShowDispenseAmountEnum = canDataRow.ShowDispenseAmountEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, checkEditCorrDispenseAbsolute.Checked);
-            canDataRow.ShowDispenseAmountEnum = canDataRow.ShowDispenseAmountEnum.Set(DISPENSING_MODE.INITIAL_DISPENSING, checkEditInitialDispenseAbsolute.Checked);
+            canDataRow.ShowDispenseAmountEnum = canDataRow.ShowDispenseAmountEnum.Set(DISPENSING_MODE.INITIAL, checkEditInitialDispenseAbsolute.Checked);
             canDataRow.ShowPrefilledAmountEnum = canDataRow.ShowPrefilledAmountEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, checkEditCorrPrefilledAbsolute.Checked);
-            canDataRow.ShowPrefilledAmountEnum = canDataRow.ShowPrefilledAmountEnum.Set(DISPENSING_MODE.INITIAL_DISPENSING, checkEditInitialPrefilledAbsolute.Checked);
+            canDataRow.ShowPrefilledAmountEnum = canDataRow.ShowPrefilledAmountEnum.Set(DISPENSING_MODE.INITIAL, checkEditInitialPrefilledAbsolute.Checked);
             canDataRow.ShowTotalPercentageEnum = canDataRow.ShowTotalPercentageEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, this.checkEditCorrTotalPercent.Checked);
-            canDataRow.ShowTotalPercentageEnum = canDataRow.ShowTotalPercentageEnum.Set(DISPENSING_MODE.INITIAL_DISPENSING, this.checkEditInitialTotalPercent.Checked);
+            canDataRow.ShowTotalPercentageEnum = canDataRow.ShowTotalPercentageEnum.Set(DISPENSING_MODE.INITIAL, this.checkEditInitialTotalPercent.Checked);
             canDataRow.ShowDispensePercentageEnum = canDataRow.ShowDispensePercentageEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, this.checkEditCorrDispensePercent.Checked);
-            canDataRow.ShowDispensePercentageEnum = canDataRow.ShowDispensePercentageEnum.Set(DISPENSING_MODE.INITIAL_DISPENSING, this.checkEditInitialDispensePercent.Checked);
+            canDataRow.ShowDispensePercentageEnum = canDataRow.ShowDispensePercentageEnum.Set(DISPENSING_MODE.INITIAL, this.checkEditInitialDispensePercent.Checked);
             canDataRow.ShowPrefilledPercentageEnum = canDataRow.ShowPrefilledPercentageEnum.Set(DISPENSING_MODE.BATCH_CORRECTION, this.checkEditCorrPrefilledPercent.Checked);
-            canDataRow.ShowPrefilledPercentageEnum = canDataRow.ShowPrefilledPercentageEnum.Set(DISPENSING_MODE.INITIAL_DISPENSING, this.checkEditInitialPrefilledPercent.Checked);
+            canDataRow.ShowPrefilledPercentageEnum = canDataRow.ShowPrefilledPercentageEnum.Set(DISPENSING_MODE.INITIAL, this.checkEditInitialPrefilledPercent.Checked);
             canDataRow.DosageUnit = this.comboBoxEditDosageUnit.SelectedIndex;
             // FormulationType is not edited directly. It is always derived from the stored dosage
             // unit, so the two values stay consistent whenever the panel is saved.
@@ -570,7 +568,7 @@ namespace Selratia.Dispenser.UI
         private void InitCanDataBinderList(Guid canDataOid)
         {
             this.canDataBinders = new List<CanData_Binder>();
-            CanData canDatas = this.canDataRepository.GetSingle(canDataOid, CancellationToken.None);
+            Selratia.Domain.DbEntities.TintingAggregate.CanData canDatas = this.canDataRepository.GetSingle(canDataOid, CancellationToken.None);
 
             if (canDatas == null)
                 return;

@@ -2,6 +2,7 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Controls.UI;
 using Selratia.Domain;
+using Constants = Selratia.Domain.Constants;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Message.DevExpressTranslation;
@@ -60,7 +61,7 @@ namespace Selratia.Dispenser.UI
             LocalDispenserInitialization();
             OrderSettingsInitialization();            
 
-            DevExpressTranslation.LiteralsService.UntranslateLookUpEdits(this, lookUpEditDispenser);
+            Ui.Message.DevExpressTranslation.LiteralsService.UntranslateLookUpEdits(this, lookUpEditDispenser);
             this.Icon = ImageLoader.Instance.GetTintingIcon();
 
             if (ElementForFocusOnNextOpen == FocusElementOnOpen.TabSaveSetting)
@@ -117,7 +118,7 @@ namespace Selratia.Dispenser.UI
         {
             // A null save mode is shown as DISABLED. The radio group holds the mode as an int,
             // which the change handler casts back to the enum.
-            radioGroupAutoSaveMode.EditValue = _configSite.DispenserSiteParameters.IsRecipeSaveModeNull() ? (int)Constants.TINTING_RECIPE_SAVE_MODE.DISABLED : (int)_configSite.DispenserSiteParameters.RecipeSaveMode;           
+            radioGroupAutoSaveMode.EditValue = _configSite.DispenserSiteParameters.IsRecipeSaveModeNull() ? (int)Constants.TINTING_RECIPE_SAVE_MODE.NO_SAVE : (int)_configSite.DispenserSiteParameters.RecipeSaveMode;           
             // Called directly so the template combo's enabled state matches the loaded mode.
             radioGroupAutoSaveMode_SelectedIndexChanged(null, null);
 
@@ -141,7 +142,7 @@ namespace Selratia.Dispenser.UI
         private void radioGroupAutoSaveMode_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The template can only be chosen when the save mode is PRINT.
-            comboBoxEditSaveTemplate.Enabled = (Constants.TINTING_RECIPE_SAVE_MODE)radioGroupAutoSaveMode.EditValue == Constants.TINTING_RECIPE_SAVE_MODE.PRINT;
+            comboBoxEditSaveTemplate.Enabled = (Constants.TINTING_RECIPE_SAVE_MODE)radioGroupAutoSaveMode.EditValue == Constants.TINTING_RECIPE_SAVE_MODE.AUTO;
         }
 
         private void buttonOk_Click(object sender, EventArgs e)

@@ -55,6 +55,15 @@ public class UserSettings
   }
 
   /// <summary>
+  ///   The file an export writes to when no file is named for it.
+  /// </summary>
+  public string ExportFile // used by 051_SelratiaDataImport
+  {
+    get => UserRow.ExportFile;
+    set => UserRow.ExportFile = value;
+  }
+
+  /// <summary>
   ///   Whether a beep sounds after each measurement.
   /// </summary>
   public bool BeepAfterMeasurement // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
@@ -313,6 +322,54 @@ public class UserSettings
   }
 
   /// <summary>
+  ///   The tab last open in the colorant set editor's upper chart: 0 = spectra, 1 = optical data.
+  /// </summary>
+  public int CSEChart1 // used by 130_Selratia
+  {
+    get => ColorantSetEditorRow.CSEChart1;
+    set => ColorantSetEditorRow.CSEChart1 = value;
+  }
+
+  /// <summary>
+  ///   The tab last open in the colorant set editor's lower chart: 0 = spectra, 1 = optical data.
+  /// </summary>
+  public int CSEChart2 // used by 130_Selratia
+  {
+    get => ColorantSetEditorRow.CSEChart2;
+    set => ColorantSetEditorRow.CSEChart2 = value;
+  }
+
+  /// <summary>
+  ///   The colorant set editor's spectrum chart settings kept under <paramref name="name"/> (one per
+  ///   chart); a chart seen for the first time gets the defaults. The returned object writes straight
+  ///   into the settings.
+  /// </summary>
+  public CSESpectrumChartConfig GetCSESpectrumChartConfig(string name) // used by 130_Selratia
+  {
+    var row = userSettingsDS.CSESpectrumChartConfig.FirstOrDefault(r => r.Name == name);
+    if (row == null)
+    {
+      row = userSettingsDS.CSESpectrumChartConfig.NewCSESpectrumChartConfigRow();
+      row.Name = name;
+      userSettingsDS.CSESpectrumChartConfig.AddCSESpectrumChartConfigRow(row);
+    }
+    return new CSESpectrumChartConfig(row);
+  }
+
+  // used by 130_Selratia
+  private UserSettingsDS.ColorantSetEditorRow ColorantSetEditorRow
+  {
+    get
+    {
+      if (userSettingsDS.ColorantSetEditor.Count == 0)
+      {
+        userSettingsDS.ColorantSetEditor.AddColorantSetEditorRow(userSettingsDS.ColorantSetEditor.NewColorantSetEditorRow());
+      }
+      return userSettingsDS.ColorantSetEditor[0];
+    }
+  }
+
+  /// <summary>
   ///   The single row of the user's general settings; made with the schema's defaults on first use.
   /// </summary>
   private UserSettingsDS.UserRow UserRow
@@ -419,6 +476,30 @@ public class UserSettings
   /// <summary>
   ///   Axis range and visible curves of one spectrum chart.
   /// </summary>
+  /// <summary>
+  ///   One colorant set editor spectrum chart's settings, over its settings row.
+  /// </summary>
+  public class CSESpectrumChartConfig // used by 130_Selratia
+  {
+    private readonly UserSettingsDS.CSESpectrumChartConfigRow row;
+
+    internal CSESpectrumChartConfig(UserSettingsDS.CSESpectrumChartConfigRow row)
+    {
+      this.row = row;
+    }
+
+    public double CSESpectrum_Xmin { get => row.CSESpectrum_Xmin; set => row.CSESpectrum_Xmin = value; }
+    public double CSESpectrum_Xmax { get => row.CSESpectrum_Xmax; set => row.CSESpectrum_Xmax = value; }
+    public double CSESpectrum_Ymin { get => row.CSESpectrum_Ymin; set => row.CSESpectrum_Ymin = value; }
+    public double CSESpectrum_Ymax { get => row.CSESpectrum_Ymax; set => row.CSESpectrum_Ymax = value; }
+    public bool CSESpectrum_ShowStandardOverWhite { get => row.CSESpectrum_ShowStandardOverWhite; set => row.CSESpectrum_ShowStandardOverWhite = value; }
+    public bool CSESpectrum_ShowStandardOverBlack { get => row.CSESpectrum_ShowStandardOverBlack; set => row.CSESpectrum_ShowStandardOverBlack = value; }
+    public bool CSESpectrum_ShowPredictedOverWhite { get => row.CSESpectrum_ShowPredictedOverWhite; set => row.CSESpectrum_ShowPredictedOverWhite = value; }
+    public bool CSESpectrum_ShowPredictedOverBlack { get => row.CSESpectrum_ShowPredictedOverBlack; set => row.CSESpectrum_ShowPredictedOverBlack = value; }
+    public bool CSESpectrum_ShowSelected { get => row.CSESpectrum_ShowSelected; set => row.CSESpectrum_ShowSelected = value; }
+    public bool CSESpectrum_IsExpanded { get => row.CSESpectrum_IsExpanded; set => row.CSESpectrum_IsExpanded = value; }
+  }
+
   public class CMSpectrumChartConfig
   {
     private readonly UserSettingsDS.CMSpectrumChartConfigRow row;

@@ -34,7 +34,9 @@ namespace Selratia.BusinessLayer
             Backing = 0x0010,
             Whitebase = 0x0020,
             Master = 0x0040,
-            Fulltone = 0x0080
+            Fulltone = 0x0080,
+            // every sample but the standard and the physical one of a result
+            NonStandardPhysical = Target | Predicted | Backing | Whitebase | Master | Fulltone, // used by 051_SelratiaDataImport
         }
 
         public static SampleBO GetSamplesByResult(ResultDS resultDs, SamplesToIgnore samplesToIgnore, ISet<string> tablesToIgnore)

@@ -1,4 +1,6 @@
+using System;
 using System.Windows.Forms;
+using ObriLin.Core;
 
 namespace ObriLin.CefGlue.WinForms.EmbeddedBrowser
 {
@@ -8,5 +10,39 @@ namespace ObriLin.CefGlue.WinForms.EmbeddedBrowser
     /// </summary>
     public class RamphastosCefForm : Form
     {
+        // used by 217_SelratiaUiForms
+        /// <summary>
+        /// Hosts the window model: its title becomes the caption and its Close request closes the
+        /// form (on the form's thread). Named "RamphastosCefForm" so callers can find the window among the open forms.
+        /// </summary>
+        public RamphastosCefForm(RamphastosWindowModel windowModel)
+        {
+            WindowModel = windowModel;
+            Name = nameof(RamphastosCefForm);
+            Text = windowModel.WindowTitle;
+            windowModel.WindowModelCloseCalled += OnWindowModelCloseCalled;
+        }
+
+        /// <summary>
+        /// The window model may ask from any thread (its commands run on the thread pool); the
+        /// form is closed on its own thread.
+        /// </summary>
+        private void OnWindowModelCloseCalled()
+        {
+            if (IsHandleCreated && InvokeRequired)
+            {
+                BeginInvoke(new Action(Close));
+            }
+            else
+            {
+                Close();
+            }
+        }
+
+        // used by 217_SelratiaUiForms
+        /// <summary>
+        /// The window model whose view this form shows.
+        /// </summary>
+        public RamphastosWindowModel WindowModel { get; }
     }
 }

@@ -81,7 +81,12 @@ namespace Selratia.Controls.UI
 		/// <summary>Called once by the navigator after it made the view, before it shows it.</summary>
 		public virtual void Initialize(TaskArgumentsHolder args, ViewSettings settings)
 		{
+			Args = args; // used by 130_Selratia
 		}
+
+		/// <summary>The task arguments the navigator handed over in Initialize (null before). // used by 130_Selratia</summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public TaskArgumentsHolder Args { get; private set; }
 
 		/// <summary>The navigator enables the view it shows and disables the one it leaves.</summary>
 		public virtual void Enable(bool enabled)

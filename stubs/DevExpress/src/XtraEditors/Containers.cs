@@ -452,6 +452,20 @@ public class ListBoxControl : ListBox
 
     private BorderStyles borderStyle;
 
+    // used by 153_SelratiaDispenserDriver: the list kept in ascending order of its items' texts
+    // (ListBox sorts ascending only; None leaves the order as added).
+    public System.Windows.Forms.SortOrder SortOrder
+    {
+        get => sortOrder;
+        set
+        {
+            sortOrder = value;
+            Sorted = value == System.Windows.Forms.SortOrder.Ascending;
+        }
+    }
+
+    private System.Windows.Forms.SortOrder sortOrder; // used by 153_SelratiaDispenserDriver
+
     public AppearanceObject Appearance { get; } = new AppearanceObject();
 
     public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();

@@ -28,4 +28,10 @@ public class ControllerBase
     {
         Navigator.Navigate(nextView);
     }
+
+    /// <summary>Ends the task: its navigator closes the task's windows.</summary>
+    public void CompleteTask() // used by 130_Selratia
+    {
+        Navigator?.CompleteTask();
+    }
 }

@@ -24,6 +24,11 @@ public abstract class Navigator
     public virtual TimeSpan CacheExpirationInterval => TimeSpan.MaxValue;
 
     public abstract void Navigate(string nextNode);
+
+    /// <summary>Ends the task; a navigator that shows windows closes them.</summary>
+    public virtual void CompleteTask() // used by 130_Selratia
+    {
+    }
 }
 
 /// <summary>
@@ -108,6 +113,16 @@ internal sealed class UserControlsNavigator : Navigator
         control.BringToFront();
         host.Show();
         host.Activate();
+    }
+
+    // used by 130_Selratia
+    public override void CompleteTask()
+    {
+        foreach (var view in views.Values)
+        {
+            if (view.ViewControl is Form form && !form.IsDisposed && form.Visible) form.Close();
+        }
+        if (host != null && !host.IsDisposed && host.Visible) host.Close();
     }
 
     private void OnWindowClosed(object sender, FormClosedEventArgs e)

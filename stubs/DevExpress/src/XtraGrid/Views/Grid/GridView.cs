@@ -195,6 +195,25 @@ public class GridView : ColumnView
         if (e.Allow && expand) MasterRowExpanded?.Invoke(this, new CustomMasterRowEventArgs(rowHandle));
     }
 
+    /// <summary>Works out the summaries again and redraws the grid. // used by 130_Selratia</summary>
+    public void UpdateSummary()
+    {
+        UpdateTotalSummary();
+        GridControl?.Invalidate();
+    }
+
+    /// <summary>Group rows are not shown, so this only redraws the grid. // used by 130_Selratia</summary>
+    public void UpdateGroupSummary() => GridControl?.Invalidate();
+
+    /// <summary>Redraws every row. // used by 130_Selratia</summary>
+    public void InvalidateRows() => GridControl?.Invalidate();
+
+    /// <summary>
+    /// Raised in DevExpress when an in-place editor refuses a value; the stand-in's cells validate
+    /// through ValidatingEditor and report there, so it is declared for handlers to attach. // used by 130_Selratia
+    /// </summary>
+    public event DevExpress.XtraEditors.Controls.InvalidValueExceptionEventHandler InvalidValueException;
+
     /// <summary>Works out every column's total summary again.</summary>
     public void UpdateTotalSummary()
     {
