@@ -4,7 +4,6 @@ using Selratia.Domain.WinForms.Interfaces.Ui;
 using Selratia.Domain.WinForms.Windows.Interfaces.Ui;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Services.DualDisplay;
 using Selratia.Emeas.Ui.Forms;
 using Selratia.Emeas.Ui.Forms.Interfaces;
 using Selratia.Ui.ColorQualityReportTemplateEditor.Service;
@@ -20,7 +19,6 @@ using Selratia.Ui.Forms.SingleReports;
 using Selratia.Ui.Forms.Threading;
 using Selratia.Ui.Forms.WindowsFolderSelection;
 using Selratia.Ui.Interfaces;
-using Selratia.Ui.Interfaces.DualDisplay;
 using Selratia.Ui.Login.ViewModels;
 using Selratia.Ui.SingleReports.Services;
 

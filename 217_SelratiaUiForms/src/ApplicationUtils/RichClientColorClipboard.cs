@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
-using Selratia.Ui.Dataset;
-using Selratia.Biz.Models.DataSets;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Services;
-using Selratia.Ui.Models;
-using Ramphastos.Common.Interfaces;
-using C7;
 using Selratia.Framework;
 using Selratia.Domain;
 using Selratia.Ui.ApplicationUtils;

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Selratia.Domain.Colors;
 using Selratia.Domain.Commands;
 using Selratia.Domain.WinForms.Interfaces.Services;
 using Selratia.Ui.Commands;

@@ -9,7 +9,6 @@ using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui.Commands;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.DependencyInjection;
-using Selratia.Framework.Helpers;
 using Selratia.Framework.Interfaces;
 
 namespace Selratia.Ui.Forms.Commands
@@ -57,7 +56,7 @@ namespace Selratia.Ui.Forms.Commands
             }
 
             WindowsServiceStatus result =
-                new WindowsServiceStatus(sc.ServiceName, sc.DisplayName, sc.StartType, sc.Status, username);
+                new WindowsServiceStatus(sc.ServiceName, sc.DisplayName, (ColibriServiceStartModeEnum)sc.StartType, (ColibriServiceControllerStatusEnum)sc.Status, username);
 
             return new CommandResult<WindowsServiceStatus>(true, "", result);
         }

@@ -123,7 +123,7 @@ namespace Selratia.Ui.Forms.Factories
 			}
 
 			// Resumes on the captured context because the form is then built on the UI thread.
-			ProductTemplate? productTemplate = await objectFactory.Create<IProductTemplateBizService>().LoadAsync(id).ConfigureAwait(true);
+			ProductTemplate? productTemplate = await objectFactory.Create<IProductTemplateBizService>().LoadAsync(id, default).ConfigureAwait(true);
 
 			return CreateProductTemplateEditorWindow(productTemplate, isProductionMode, hasEditPermission, remoteCalculationAllowed, localCalculationAllowed);
 		}
@@ -147,7 +147,7 @@ namespace Selratia.Ui.Forms.Factories
 			productTemplateEditorBaseViewModel.Init();
 			// Blocks until the editor's async initialization finishes, running it on the thread
 			// pool so the wait does not deadlock on the UI context.
-			Task.Run(() => productTemplateEditorBaseViewModel.InitAsync(productTemplate, remoteCalculationAllowed, localCalculationAllowed, showTestOilPanel: !isProductionMode, isProductionMode: isProductionMode, hasEditPermission: hasEditPermission)).Wait();
+			Task.Run(() => productTemplateEditorBaseViewModel.InitAsync(productTemplate, remoteCalculationAllowed, localCalculationAllowed, isInEditMode: !isProductionMode, isInProductionMode: isProductionMode, hasEditPermission: hasEditPermission)).Wait();
 			
 			classicMainWindowModel!.ApplicationModel.Culture = objectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal.TryGetCultureOrDefault();
 			SetCurrent(classicMainWindowModel, productTemplateEditorBaseViewModel);

@@ -11,7 +11,7 @@ using Selratia.Ui.Forms.FormConfig;
 using Selratia.Ui.SingleReports.App;
 using ObriLin.Core;
 using System;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
 using Selratia.Biz.Diagnostics.Windows;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.WinForms.Services;
 using Selratia.Domain.WinForms.Windows;
@@ -201,29 +201,29 @@ namespace Selratia.Ui.Forms.FormConfig
         /// Maps application log levels to browser severities; All and Debug both become Verbose,
         /// Fatal becomes Error, and any other level disables browser logging.
         /// </summary>
-        private static void UpdateLogLevel(ColibriLogLevel newLogLevel)
+        private static void UpdateLogLevel(SelratiaLogLevel newLogLevel)
         {
-            if (newLogLevel == ColibriLogLevel.All)
+            if (newLogLevel == SelratiaLogLevel.All)
             {
                 RamphastosCefGlueConfig.CefLogSeverity = LogSeverity.Verbose;
             }
-            else if (newLogLevel == ColibriLogLevel.Debug)
+            else if (newLogLevel == SelratiaLogLevel.Debug)
             {
                 RamphastosCefGlueConfig.CefLogSeverity = LogSeverity.Verbose;
             }
-            else if (newLogLevel == ColibriLogLevel.Info)
+            else if (newLogLevel == SelratiaLogLevel.Info)
             {
                 RamphastosCefGlueConfig.CefLogSeverity = LogSeverity.Info;
             }
-            else if (newLogLevel == ColibriLogLevel.Warn)
+            else if (newLogLevel == SelratiaLogLevel.Warn)
             {
                 RamphastosCefGlueConfig.CefLogSeverity = LogSeverity.Warning;
             }
-            else if (newLogLevel == ColibriLogLevel.Error)
+            else if (newLogLevel == SelratiaLogLevel.Error)
             {
                 RamphastosCefGlueConfig.CefLogSeverity = LogSeverity.Error;
             }
-            else if (newLogLevel == ColibriLogLevel.Fatal)
+            else if (newLogLevel == SelratiaLogLevel.Fatal)
             {
                 RamphastosCefGlueConfig.CefLogSeverity = LogSeverity.Error;
             }

@@ -31,6 +31,7 @@ using Selratia.Ui.Login.ViewModels;
 using Selratia.Ui.Modal.ViewModels;
 using ObriLin.Core.Commands;
 using ObriLin.Core.MessageBox;
+using MessageBoxButtons = ObriLin.Core.MessageBox.MessageBoxButtons;
 using ObriLin.Core.Notification;
 using ObriLin.Core.Routing;
 using ObriLin.Core.Serialization;
@@ -191,7 +192,7 @@ public class RichClientLoginViewModel : LoginViewModel
         {
             return null;
         }
-        RamphastosMessageBox.Show(result.Message, "", MessageBoxButtons.OK);
+        RamphastosMessageBox.Show(result.Message, "", MessageBoxButtons.Ok);
         Logger.WarnFormat("Could not Create Database, reason: '{0}.", result.Message);
         return null;
     }
@@ -369,7 +370,7 @@ public class RichClientLoginViewModel : LoginViewModel
                 await Task.Delay(TimeSpan.FromMilliseconds(200.0), ct);
             }
             string platform = correspondingColibriDbConnection.GetPlatform();
-            JwtOptionsDto jwtOptionsFromConfigFileOrDefault = colibriRichClientJwtService.GetJwtSettingsFromConfigFileOrDefault(platform);
+            JwtOptionsDto jwtOptionsFromConfigFileOrDefault = colibriRichClientJwtService.GetJwtSettingsFromConfigFileOrDefault(platform, false);
             // All settings are written concurrently and the version comparison waits for every
             // write; one failed write faults the whole step.
             await Task.WhenAll(localSettingsWriteService.OverrideJwtOptionsAsync(jwtOptionsFromConfigFileOrDefault, ct), localSettingsWriteService.OverrideDatabaseConnectionAsync(correspondingColibriDbConnection, ct), localSettingsWriteService.OverrideColorHubDatabaseConnectionAsync(correspondingColibriDbConnection, ct), localSettingsWriteService.OverrideBrandAndDesignDatabaseConnectionAsync(correspondingColibriDbConnection, ct), localSettingsWriteService.OverrideEvaluationDatabaseConnectionAsync(correspondingColibriDbConnection, ct), localSettingsWriteService.OverrideColorHubBackendUrlAsync(applicationRichClient.ExternalUrlColorHubBackend, ct), localSettingsWriteService.OverrideColorHubFrontendUrlAsync(applicationRichClient.ExternalUrlColorHubFrontend, ct), localSettingsWriteService.OverrideBrandAndDesignBackendUrlAsync(applicationRichClient.ExternalUrlBrandAndDesignBackend, ct), localSettingsWriteService.OverrideBrandAndDesignFrontendUrlAsync(applicationRichClient.ExternalUrlBrandAndDesignFrontend, ct), localSettingsWriteService.OverridePlatformServicesBackendUrlAsync(applicationRichClient.ExternalUrlPlatformServicesBackend, ct), localSettingsWriteService.OverridePlatformServicesFrontendUrlAsync(applicationRichClient.ExternalUrlPlatformServicesFrontend, ct), localSettingsWriteService.OverrideEvaluationBackendUrlAsync(applicationRichClient.ExternalUrlEvaluationBackend, ct), localSettingsWriteService.OverrideEvaluationFrontendUrlAsync(applicationRichClient.ExternalUrlEvaluationFrontend, ct));
@@ -435,7 +436,7 @@ public class RichClientLoginViewModel : LoginViewModel
             UserState.Principal = nullPrincipalFactory.CreateNullPrincipal();
             if (!base.IsCreateDatabaseAllowed)
             {
-                RamphastosMessageBox.Show(LiteralsResx.NotAllowed, "", MessageBoxButtons.OK);
+                RamphastosMessageBox.Show(LiteralsResx.NotAllowed, "", MessageBoxButtons.Ok);
                 return;
             }
             IReadonlyColibriDbConnection created = CreateDatabase();
@@ -471,7 +472,7 @@ public class RichClientLoginViewModel : LoginViewModel
         catch (Exception ex)
         {
             Logger.Error("Error in CreateDatabaseCommand.", ex);
-            RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.OK);
+            RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
         }
     }
 
@@ -562,7 +563,7 @@ public class RichClientLoginViewModel : LoginViewModel
         {
             Logger.Error("loginCommand is not executing on the main thread. This may lead to problems when starting classic UI elements.");
         }
-        Factory.Create<ILegacyLoginService>().InitializeAfterLogin(isRichClient: true);
+        Factory.Create<ILegacyLoginService>().InitializeAfterLogin(initializeUip: true);
         Logger.Debug("legacyPostLoginService.InitializeAfterLogin done.");
         if (!base.UserDbConnection.ReadonlyColibriDbConnection.IsWebAccessConnection)
         {
@@ -572,7 +573,7 @@ public class RichClientLoginViewModel : LoginViewModel
                 Logger.ErrorFormat("The used SQL server version is not compatible: '{0}'", connection);
                 WrongSqlServerVersionResponseState = null;
                 string warning = string.Format(LiteralsResx.IncompatibleSqlServerVersion0, connection);
-                RamphastosMessageBox.Show(warning, LiteralsResx.WARNING, MessageBoxButtons.OK, delegate(MessageBoxButton button)
+                RamphastosMessageBox.Show(warning, LiteralsResx.WARNING, MessageBoxButtons.Ok, delegate(MessageBoxButton button)
                 {
                     WrongSqlServerVersionResponseState = button;
                 });
@@ -594,7 +595,7 @@ public class RichClientLoginViewModel : LoginViewModel
             var (isCompatible, message) = await databaseContentCheck.IsCompatibleAsync(Factory.Create<IUserDbConnection>().ReadonlyColibriDbConnection, base.RamphastosCancellationToken).ConfigureAwait(continueOnCapturedContext: false);
             if (!isCompatible)
             {
-                RamphastosMessageBox.Show(message, LiteralsResx.WARNING, MessageBoxButtons.OK);
+                RamphastosMessageBox.Show(message, LiteralsResx.WARNING, MessageBoxButtons.Ok);
                 return false;
             }
         }
@@ -627,7 +628,7 @@ public class RichClientLoginViewModel : LoginViewModel
             // without remote-connect permission.
             if (readonlyColibriDbConnection.IsWebAccessConnection && !UserState.Principal.HasColibriPermission(Permission.RemoteConnectAllowed))
             {
-                RamphastosMessageBox.Show(LiteralsResx.RemoteConnectionNotAllowed, LiteralsResx.INFORMATION, MessageBoxButtons.OK);
+                RamphastosMessageBox.Show(LiteralsResx.RemoteConnectionNotAllowed, LiteralsResx.INFORMATION, MessageBoxButtons.Ok);
             }
             return result;
         }

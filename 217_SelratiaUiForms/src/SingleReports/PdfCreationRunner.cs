@@ -66,7 +66,7 @@ public class PdfCreationRunner
     private async Task StartAsync(CancellationToken ct = default)
     {
         // Joining the 32 random bytes as decimal numbers gives a string of digits only.
-        var secret = string.Join("", ColibriJwtService.RandomBytes(32));
+        var secret = string.Join("", SelratiaJwtService.RandomBytes(32));
         var portCounter = 0;
         var availablePorts = PortDetector.GetAvailablePorts(2000).ToArray();
 

@@ -186,7 +186,7 @@ namespace Selratia.Ui.Forms.SingleReports
             var watch = new StreamReader(htmlStream);
             string htmlBody = await watch.ReadToEndAsync(cancellationToken);
             // If cleanup leaves nothing, no request is sent to the PDF service.
-            htmlBody = IPdfColorQualitySingleReportService.CleanUpHtmlDom(htmlBody);
+            htmlBody = ColorQualitySingleReportHtml.CleanUpHtmlDom(htmlBody);
             if (string.IsNullOrEmpty(htmlBody))
             {
                 this.logger.Warn("Empty DOM.");
@@ -263,7 +263,8 @@ namespace Selratia.Ui.Forms.SingleReports
                 colorQualityReportTemplate,
                 connectionData.BaseUri,
                 connectionData.Secret,
-                ct: ct
+                null,
+                ct
             );
         }
 
@@ -309,7 +310,7 @@ namespace Selratia.Ui.Forms.SingleReports
 
         private static string Replace(
             string str,
-            IReadOnlySet<char> oldChars,
+            ISet<char> oldChars,
             char newChar
         )
         {

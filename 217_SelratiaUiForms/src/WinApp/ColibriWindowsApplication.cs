@@ -60,7 +60,7 @@ public class ColibriWindowsApplication
                         {
                             Task.Run(() => closable.TryCloseWithActionAsync(async () =>
                             {
-                                Task.Run(() => mainViewModel.ForceSetCurrentViewModelAsync(new ColibriEmptyViewModel(), CancellationToken.None, 200)).Wait();
+                                Task.Run(() => mainViewModel.ForceSetCurrentViewModelAsync(new SelratiaEmptyViewModel(), CancellationToken.None, 200)).Wait();
                                 form.Close();
                                 ApplicationRestart();
                             }, CancellationToken.None)).Wait();
