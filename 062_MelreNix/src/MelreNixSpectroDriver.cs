@@ -149,7 +149,7 @@ namespace MelreNix
             SpectrumConditionsBo.Clear();
             // Declares 31 values from 400 nm in 10 nm steps, the layout every incoming spectrum is
             // converted to.
-            SpectrumConditionsBo.SpectrumConditions.AddSpectrumConditionsRow(SequentialGuids.SequentialGuidCreator.NewGuid(), "Reflectance", Use45Only ? GeometryType.GEOMETRY_45_0.Code : GeometryType.GEOMETRY_MA6_Planar.Code, "SPEX", 400, 10, 31, "nm", "absolute", SpectrumOriginType.Measured, SupplierName, InstrumentDriverId, serialNumber, "", "23", 0, 2);
+            SpectrumConditionsBo.SpectrumConditions.AddSpectrumConditionsRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), "Reflectance", Use45Only ? GeometryType.GEOMETRY_45_0.Code : GeometryType.GEOMETRY_MA6_Planar.Code, "SPEX", 400, 10, 31, "nm", "absolute", SpectrumOriginType.Measured, SupplierName, InstrumentDriverId, serialNumber, "", "23", 0, 2);
         }
 
         /// <inheritdoc cref="_SpectroDriverBase.CheckConnection"/>

@@ -6,7 +6,6 @@ using Selratia.Permissions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
-using ColibriReflectome.Classes.UI;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 

@@ -1,6 +1,9 @@
 namespace Enterprise.Tests
 {
     using System;
+    using System.Collections.Generic;
+    using System.Text;
+    using MelreNix.MelveNex;
     using Myiro1;
     using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
     using TelvaVan;
@@ -49,6 +52,50 @@ namespace Enterprise.Tests
 
             row.SetCalibrationIntervalNull();
             Assert.True(Myiro1SpectroDriver.IsCalibrationRequired(row));
+        }
+
+        /// <summary>
+        /// A MelveNex SEND STANDARD reply is one run of tagged values (tag byte, then the value:
+        /// 3 short, 4 ushort, 2 byte, 8 double, 9 zero-ended string) that BycMacResponse decodes;
+        /// each section's place follows from the counts before it: after one id param (three slots)
+        /// come the measured check zone count and the more-data flag, then the settings.
+        /// </summary>
+        [Fact]
+        public void MelveNexStandardReplyIsDecodedFromTaggedBytes()
+        {
+            var bytes = new List<byte>();
+            void Tagged(byte tag, byte[] value) { bytes.Add(tag); bytes.AddRange(value); }
+            void Text(string value) { bytes.Add(9); bytes.AddRange(Encoding.ASCII.GetBytes(value)); bytes.Add(0); }
+
+            Tagged(3, BitConverter.GetBytes((short)7));        // test series number
+            Text("SN123");                                      // serial number
+            Text("CAT9");                                       // catalogue number
+            Text("MelveNex");                                   // device name
+            Tagged(8, BitConverter.GetBytes(45000.5));          // time stamp (OLE date)
+            Tagged(3, BitConverter.GetBytes((short)1));         // one id param: id, name, value
+            Tagged(3, BitConverter.GetBytes((short)12));
+            Text("Color");
+            Text("Red");
+            Tagged(4, BitConverter.GetBytes((ushort)3));        // measured check zones
+            Tagged(2, new byte[] { 1 });                        // more data
+            Tagged(3, BitConverter.GetBytes((short)1));         // one setting
+            Tagged(3, BitConverter.GetBytes((short)5));
+            Text("Beeper");
+            Tagged(2, new byte[] { 0 });
+
+            var reply = new SendStandardRsp();
+            bytes.CopyTo(reply.RawData);
+            reply.RawDataLength = bytes.Count;
+
+            Assert.Equal(7, reply.TestSeriesNumber);
+            Assert.Equal("SN123", reply.SerialNumber);
+            Assert.Equal("MelveNex", reply.DeviceName);
+            Assert.Equal("Red", reply.IdParams[12].Value);
+            Assert.Equal(3, reply.CheckzonesCountMeasured);
+            Assert.True(reply.MoreData);
+            Assert.Equal(1, reply.SettingsCount);
+            Assert.Equal("Beeper", reply.Settings[5].Name);
+            Assert.Equal((byte)0, reply.Settings[5].Value);
         }
     }
 }

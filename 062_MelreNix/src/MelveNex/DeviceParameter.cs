@@ -45,5 +45,17 @@ namespace MelreNix.MelveNex
         /// Not initialised, so it stays null until it is assigned.
         /// </summary>
         public IList<DeviceParameter> ValueList { get; set; }
+
+        /// <summary>
+        /// The device's calculation switches. Its ids are not in the tree; names only (never
+        /// exchanged here).
+        /// </summary>
+        public enum Device100Parameter
+        {
+            CalcParameter_Weighted,
+            CalcParameter_ColorCode,
+            CalcParameter_Symmetric,
+            CalcParameter_SFactorOnDevice
+        }
     }
 }

@@ -11,6 +11,24 @@ namespace MelreNix.MelveNex
         public string Name { get; set; }
         public ushort Value { get; set; }
 
+        // The parameter numbers of the pairs, as All() lists them.
+        public const ushort IllObs_A_2 = 920;
+        public const ushort IllObs_A_10 = 921;
+        public const ushort IllObs_C_2 = 922;
+        public const ushort IllObs_C_10 = 923;
+        public const ushort IllObs_D50_2 = 924;
+        public const ushort IllObs_D50_10 = 925;
+        public const ushort IllObs_D65_2 = 926;
+        public const ushort IllObs_D65_10 = 927;
+        public const ushort IllObs_F2_2 = 928;
+        public const ushort IllObs_F2_10 = 929;
+        public const ushort IllObs_F7_2 = 930;
+        public const ushort IllObs_F7_10 = 931;
+        public const ushort IllObs_F11_2 = 932;
+        public const ushort IllObs_F11_10 = 933;
+        public const ushort IllObs_F12_2 = 934;
+        public const ushort IllObs_F12_10 = 935;
+
         /// <summary>
         /// Returns Name, so lists and editors display the readable label.
         /// </summary>

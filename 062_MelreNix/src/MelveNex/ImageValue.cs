@@ -1,4 +1,3 @@
-using csCommon.Abstractions;
 
 namespace MelreNix.MelveNex
 {

@@ -1,5 +1,3 @@
-using csCommon.Abstractions;
-using csCommon.Abstractions.OnTheWayOut;
 using System;
 using System.Collections.Generic;
 

@@ -1,16 +1,6 @@
-using C15.DataAccess;
-using C6.Spectro.Emeas.Management.Settings;
 using Selratia.Biz.Datasets;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut;
-using csColor;
-using csCommon;
-using csCommon.Abstractions;
-using csCommon.Abstractions.OnTheWayOut;
-using csCommon.csSpectrophotometerMessages;
-using csCommon.Dictionary;
-using csDeviceManagement.DataAccess;
-using csLib.Office;
 using DevExpress.XtraEditors;
 using System;
 using System.Collections.Generic;
