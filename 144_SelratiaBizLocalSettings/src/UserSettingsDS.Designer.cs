@@ -754,6 +754,56 @@ namespace Selratia.Biz.LocalSettings {
         [System.Diagnostics.DebuggerStepThrough()]
         public partial class CIELabChart3DConfigDataTable : System.Data.TypedTableBase<CIELabChart3DConfigRow> {
 
+            private System.Data.DataColumn columnName;
+
+            private System.Data.DataColumn columnAUseSpheres;
+
+            private System.Data.DataColumn columnAUseLCH;
+
+            private System.Data.DataColumn columnAShowAb;
+
+            private System.Data.DataColumn columnAShowLa;
+
+            private System.Data.DataColumn columnAShowLb;
+
+            private System.Data.DataColumn columnAShowCylinder;
+
+            private System.Data.DataColumn columnAShowChPlane;
+
+            private System.Data.DataColumn columnAShowAxis;
+
+            private System.Data.DataColumn columnAShowMesh;
+
+            private System.Data.DataColumn columnAShowWireframe;
+
+            private System.Data.DataColumn columnDUseSpheres;
+
+            private System.Data.DataColumn columnDUseLCH;
+
+            private System.Data.DataColumn columnDShowAb;
+
+            private System.Data.DataColumn columnDShowLa;
+
+            private System.Data.DataColumn columnDShowLb;
+
+            private System.Data.DataColumn columnDShowCylinder;
+
+            private System.Data.DataColumn columnDShowChPlane;
+
+            private System.Data.DataColumn columnDShowAxis;
+
+            private System.Data.DataColumn columnDShowMesh;
+
+            private System.Data.DataColumn columnDShowWireframe;
+
+            private System.Data.DataColumn columnIsDeltaMode;
+
+            private System.Data.DataColumn columnSphereSize;
+
+            private System.Data.DataColumn columnStretchLAxis;
+
+            private System.Data.DataColumn columnCameraLight;
+
             public CIELabChart3DConfigDataTable() {
                 this.TableName = "CIELabChart3DConfig";
                 this.InitClass();
@@ -787,6 +837,156 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn NameColumn {
+                get {
+                    return this.columnName;
+                }
+            }
+
+            public System.Data.DataColumn AUseSpheresColumn {
+                get {
+                    return this.columnAUseSpheres;
+                }
+            }
+
+            public System.Data.DataColumn AUseLCHColumn {
+                get {
+                    return this.columnAUseLCH;
+                }
+            }
+
+            public System.Data.DataColumn AShowAbColumn {
+                get {
+                    return this.columnAShowAb;
+                }
+            }
+
+            public System.Data.DataColumn AShowLaColumn {
+                get {
+                    return this.columnAShowLa;
+                }
+            }
+
+            public System.Data.DataColumn AShowLbColumn {
+                get {
+                    return this.columnAShowLb;
+                }
+            }
+
+            public System.Data.DataColumn AShowCylinderColumn {
+                get {
+                    return this.columnAShowCylinder;
+                }
+            }
+
+            public System.Data.DataColumn AShowChPlaneColumn {
+                get {
+                    return this.columnAShowChPlane;
+                }
+            }
+
+            public System.Data.DataColumn AShowAxisColumn {
+                get {
+                    return this.columnAShowAxis;
+                }
+            }
+
+            public System.Data.DataColumn AShowMeshColumn {
+                get {
+                    return this.columnAShowMesh;
+                }
+            }
+
+            public System.Data.DataColumn AShowWireframeColumn {
+                get {
+                    return this.columnAShowWireframe;
+                }
+            }
+
+            public System.Data.DataColumn DUseSpheresColumn {
+                get {
+                    return this.columnDUseSpheres;
+                }
+            }
+
+            public System.Data.DataColumn DUseLCHColumn {
+                get {
+                    return this.columnDUseLCH;
+                }
+            }
+
+            public System.Data.DataColumn DShowAbColumn {
+                get {
+                    return this.columnDShowAb;
+                }
+            }
+
+            public System.Data.DataColumn DShowLaColumn {
+                get {
+                    return this.columnDShowLa;
+                }
+            }
+
+            public System.Data.DataColumn DShowLbColumn {
+                get {
+                    return this.columnDShowLb;
+                }
+            }
+
+            public System.Data.DataColumn DShowCylinderColumn {
+                get {
+                    return this.columnDShowCylinder;
+                }
+            }
+
+            public System.Data.DataColumn DShowChPlaneColumn {
+                get {
+                    return this.columnDShowChPlane;
+                }
+            }
+
+            public System.Data.DataColumn DShowAxisColumn {
+                get {
+                    return this.columnDShowAxis;
+                }
+            }
+
+            public System.Data.DataColumn DShowMeshColumn {
+                get {
+                    return this.columnDShowMesh;
+                }
+            }
+
+            public System.Data.DataColumn DShowWireframeColumn {
+                get {
+                    return this.columnDShowWireframe;
+                }
+            }
+
+            public System.Data.DataColumn IsDeltaModeColumn {
+                get {
+                    return this.columnIsDeltaMode;
+                }
+            }
+
+            public System.Data.DataColumn SphereSizeColumn {
+                get {
+                    return this.columnSphereSize;
+                }
+            }
+
+            public System.Data.DataColumn StretchLAxisColumn {
+                get {
+                    return this.columnStretchLAxis;
+                }
+            }
+
+            public System.Data.DataColumn CameraLightColumn {
+                get {
+                    return this.columnCameraLight;
+                }
+            }
+
             public CIELabChart3DConfigRow this[int index] {
                 get {
                     return ((CIELabChart3DConfigRow)(this.Rows[index]));
@@ -805,9 +1005,59 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public CIELabChart3DConfigRow AddCIELabChart3DConfigRow() {
+            public CIELabChart3DConfigRow AddCIELabChart3DConfigRow(
+                        string Name, 
+                        bool AUseSpheres, 
+                        bool AUseLCH, 
+                        bool AShowAb, 
+                        bool AShowLa, 
+                        bool AShowLb, 
+                        bool AShowCylinder, 
+                        bool AShowChPlane, 
+                        bool AShowAxis, 
+                        bool AShowMesh, 
+                        bool AShowWireframe, 
+                        bool DUseSpheres, 
+                        bool DUseLCH, 
+                        bool DShowAb, 
+                        bool DShowLa, 
+                        bool DShowLb, 
+                        bool DShowCylinder, 
+                        bool DShowChPlane, 
+                        bool DShowAxis, 
+                        bool DShowMesh, 
+                        bool DShowWireframe, 
+                        bool IsDeltaMode, 
+                        int SphereSize, 
+                        bool StretchLAxis, 
+                        bool CameraLight) {
                 CIELabChart3DConfigRow rowCIELabChart3DConfigRow = ((CIELabChart3DConfigRow)(this.NewRow()));
-                rowCIELabChart3DConfigRow.ItemArray = new object[0];
+                rowCIELabChart3DConfigRow.ItemArray = new object[] {
+                        Name,
+                        AUseSpheres,
+                        AUseLCH,
+                        AShowAb,
+                        AShowLa,
+                        AShowLb,
+                        AShowCylinder,
+                        AShowChPlane,
+                        AShowAxis,
+                        AShowMesh,
+                        AShowWireframe,
+                        DUseSpheres,
+                        DUseLCH,
+                        DShowAb,
+                        DShowLa,
+                        DShowLb,
+                        DShowCylinder,
+                        DShowChPlane,
+                        DShowAxis,
+                        DShowMesh,
+                        DShowWireframe,
+                        IsDeltaMode,
+                        SphereSize,
+                        StretchLAxis,
+                        CameraLight};
                 this.Rows.Add(rowCIELabChart3DConfigRow);
                 return rowCIELabChart3DConfigRow;
             }
@@ -822,9 +1072,108 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             internal void InitVars() {
+                this.columnName = this.Columns["Name"];
+                this.columnAUseSpheres = this.Columns["AUseSpheres"];
+                this.columnAUseLCH = this.Columns["AUseLCH"];
+                this.columnAShowAb = this.Columns["AShowAb"];
+                this.columnAShowLa = this.Columns["AShowLa"];
+                this.columnAShowLb = this.Columns["AShowLb"];
+                this.columnAShowCylinder = this.Columns["AShowCylinder"];
+                this.columnAShowChPlane = this.Columns["AShowChPlane"];
+                this.columnAShowAxis = this.Columns["AShowAxis"];
+                this.columnAShowMesh = this.Columns["AShowMesh"];
+                this.columnAShowWireframe = this.Columns["AShowWireframe"];
+                this.columnDUseSpheres = this.Columns["DUseSpheres"];
+                this.columnDUseLCH = this.Columns["DUseLCH"];
+                this.columnDShowAb = this.Columns["DShowAb"];
+                this.columnDShowLa = this.Columns["DShowLa"];
+                this.columnDShowLb = this.Columns["DShowLb"];
+                this.columnDShowCylinder = this.Columns["DShowCylinder"];
+                this.columnDShowChPlane = this.Columns["DShowChPlane"];
+                this.columnDShowAxis = this.Columns["DShowAxis"];
+                this.columnDShowMesh = this.Columns["DShowMesh"];
+                this.columnDShowWireframe = this.Columns["DShowWireframe"];
+                this.columnIsDeltaMode = this.Columns["IsDeltaMode"];
+                this.columnSphereSize = this.Columns["SphereSize"];
+                this.columnStretchLAxis = this.Columns["StretchLAxis"];
+                this.columnCameraLight = this.Columns["CameraLight"];
             }
 
             private void InitClass() {
+                this.columnName = new System.Data.DataColumn("Name", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnName);
+                this.columnAUseSpheres = new System.Data.DataColumn("AUseSpheres", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAUseSpheres);
+                this.columnAUseLCH = new System.Data.DataColumn("AUseLCH", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAUseLCH);
+                this.columnAShowAb = new System.Data.DataColumn("AShowAb", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAShowAb);
+                this.columnAShowLa = new System.Data.DataColumn("AShowLa", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAShowLa);
+                this.columnAShowLb = new System.Data.DataColumn("AShowLb", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAShowLb);
+                this.columnAShowCylinder = new System.Data.DataColumn("AShowCylinder", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAShowCylinder);
+                this.columnAShowChPlane = new System.Data.DataColumn("AShowChPlane", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAShowChPlane);
+                this.columnAShowAxis = new System.Data.DataColumn("AShowAxis", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAShowAxis);
+                this.columnAShowMesh = new System.Data.DataColumn("AShowMesh", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAShowMesh);
+                this.columnAShowWireframe = new System.Data.DataColumn("AShowWireframe", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAShowWireframe);
+                this.columnDUseSpheres = new System.Data.DataColumn("DUseSpheres", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDUseSpheres);
+                this.columnDUseLCH = new System.Data.DataColumn("DUseLCH", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDUseLCH);
+                this.columnDShowAb = new System.Data.DataColumn("DShowAb", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDShowAb);
+                this.columnDShowLa = new System.Data.DataColumn("DShowLa", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDShowLa);
+                this.columnDShowLb = new System.Data.DataColumn("DShowLb", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDShowLb);
+                this.columnDShowCylinder = new System.Data.DataColumn("DShowCylinder", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDShowCylinder);
+                this.columnDShowChPlane = new System.Data.DataColumn("DShowChPlane", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDShowChPlane);
+                this.columnDShowAxis = new System.Data.DataColumn("DShowAxis", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDShowAxis);
+                this.columnDShowMesh = new System.Data.DataColumn("DShowMesh", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDShowMesh);
+                this.columnDShowWireframe = new System.Data.DataColumn("DShowWireframe", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDShowWireframe);
+                this.columnIsDeltaMode = new System.Data.DataColumn("IsDeltaMode", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnIsDeltaMode);
+                this.columnSphereSize = new System.Data.DataColumn("SphereSize", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSphereSize);
+                this.columnStretchLAxis = new System.Data.DataColumn("StretchLAxis", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnStretchLAxis);
+                this.columnCameraLight = new System.Data.DataColumn("CameraLight", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCameraLight);
+                this.columnAUseSpheres.DefaultValue = false;
+                this.columnAUseLCH.DefaultValue = false;
+                this.columnAShowAb.DefaultValue = true;
+                this.columnAShowLa.DefaultValue = true;
+                this.columnAShowLb.DefaultValue = true;
+                this.columnAShowCylinder.DefaultValue = false;
+                this.columnAShowChPlane.DefaultValue = false;
+                this.columnAShowAxis.DefaultValue = true;
+                this.columnAShowMesh.DefaultValue = true;
+                this.columnAShowWireframe.DefaultValue = false;
+                this.columnDUseSpheres.DefaultValue = false;
+                this.columnDUseLCH.DefaultValue = false;
+                this.columnDShowAb.DefaultValue = true;
+                this.columnDShowLa.DefaultValue = true;
+                this.columnDShowLb.DefaultValue = true;
+                this.columnDShowCylinder.DefaultValue = false;
+                this.columnDShowChPlane.DefaultValue = false;
+                this.columnDShowAxis.DefaultValue = true;
+                this.columnDShowMesh.DefaultValue = true;
+                this.columnDShowWireframe.DefaultValue = false;
+                this.columnIsDeltaMode.DefaultValue = false;
+                this.columnSphereSize.DefaultValue = 3;
+                this.columnStretchLAxis.DefaultValue = false;
+                this.columnCameraLight.DefaultValue = false;
             }
 
             public CIELabChart3DConfigRow NewCIELabChart3DConfigRow() {
@@ -880,6 +1229,556 @@ namespace Selratia.Biz.LocalSettings {
             internal CIELabChart3DConfigRow(System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableCIELabChart3DConfig = ((CIELabChart3DConfigDataTable)(this.Table));
+            }
+
+            public string Name {
+                get {
+                    try {
+                        return ((string)(this[this.tableCIELabChart3DConfig.NameColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.NameColumn] = value;
+                }
+            }
+
+            public bool AUseSpheres {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AUseSpheresColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AUseSpheresColumn] = value;
+                }
+            }
+
+            public bool AUseLCH {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AUseLCHColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AUseLCHColumn] = value;
+                }
+            }
+
+            public bool AShowAb {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AShowAbColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AShowAbColumn] = value;
+                }
+            }
+
+            public bool AShowLa {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AShowLaColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AShowLaColumn] = value;
+                }
+            }
+
+            public bool AShowLb {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AShowLbColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AShowLbColumn] = value;
+                }
+            }
+
+            public bool AShowCylinder {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AShowCylinderColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AShowCylinderColumn] = value;
+                }
+            }
+
+            public bool AShowChPlane {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AShowChPlaneColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AShowChPlaneColumn] = value;
+                }
+            }
+
+            public bool AShowAxis {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AShowAxisColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AShowAxisColumn] = value;
+                }
+            }
+
+            public bool AShowMesh {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AShowMeshColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AShowMeshColumn] = value;
+                }
+            }
+
+            public bool AShowWireframe {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.AShowWireframeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.AShowWireframeColumn] = value;
+                }
+            }
+
+            public bool DUseSpheres {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DUseSpheresColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DUseSpheresColumn] = value;
+                }
+            }
+
+            public bool DUseLCH {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DUseLCHColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DUseLCHColumn] = value;
+                }
+            }
+
+            public bool DShowAb {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DShowAbColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DShowAbColumn] = value;
+                }
+            }
+
+            public bool DShowLa {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DShowLaColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DShowLaColumn] = value;
+                }
+            }
+
+            public bool DShowLb {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DShowLbColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DShowLbColumn] = value;
+                }
+            }
+
+            public bool DShowCylinder {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DShowCylinderColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DShowCylinderColumn] = value;
+                }
+            }
+
+            public bool DShowChPlane {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DShowChPlaneColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DShowChPlaneColumn] = value;
+                }
+            }
+
+            public bool DShowAxis {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DShowAxisColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DShowAxisColumn] = value;
+                }
+            }
+
+            public bool DShowMesh {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DShowMeshColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DShowMeshColumn] = value;
+                }
+            }
+
+            public bool DShowWireframe {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.DShowWireframeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.DShowWireframeColumn] = value;
+                }
+            }
+
+            public bool IsDeltaMode {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.IsDeltaModeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.IsDeltaModeColumn] = value;
+                }
+            }
+
+            public int SphereSize {
+                get {
+                    try {
+                        return ((int)(this[this.tableCIELabChart3DConfig.SphereSizeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.SphereSizeColumn] = value;
+                }
+            }
+
+            public bool StretchLAxis {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.StretchLAxisColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.StretchLAxisColumn] = value;
+                }
+            }
+
+            public bool CameraLight {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCIELabChart3DConfig.CameraLightColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCIELabChart3DConfig.CameraLightColumn] = value;
+                }
+            }
+
+            public bool IsNameNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.NameColumn);
+            }
+
+            public void SetNameNull() {
+                this[this.tableCIELabChart3DConfig.NameColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAUseSpheresNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AUseSpheresColumn);
+            }
+
+            public void SetAUseSpheresNull() {
+                this[this.tableCIELabChart3DConfig.AUseSpheresColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAUseLCHNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AUseLCHColumn);
+            }
+
+            public void SetAUseLCHNull() {
+                this[this.tableCIELabChart3DConfig.AUseLCHColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAShowAbNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AShowAbColumn);
+            }
+
+            public void SetAShowAbNull() {
+                this[this.tableCIELabChart3DConfig.AShowAbColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAShowLaNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AShowLaColumn);
+            }
+
+            public void SetAShowLaNull() {
+                this[this.tableCIELabChart3DConfig.AShowLaColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAShowLbNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AShowLbColumn);
+            }
+
+            public void SetAShowLbNull() {
+                this[this.tableCIELabChart3DConfig.AShowLbColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAShowCylinderNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AShowCylinderColumn);
+            }
+
+            public void SetAShowCylinderNull() {
+                this[this.tableCIELabChart3DConfig.AShowCylinderColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAShowChPlaneNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AShowChPlaneColumn);
+            }
+
+            public void SetAShowChPlaneNull() {
+                this[this.tableCIELabChart3DConfig.AShowChPlaneColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAShowAxisNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AShowAxisColumn);
+            }
+
+            public void SetAShowAxisNull() {
+                this[this.tableCIELabChart3DConfig.AShowAxisColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAShowMeshNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AShowMeshColumn);
+            }
+
+            public void SetAShowMeshNull() {
+                this[this.tableCIELabChart3DConfig.AShowMeshColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAShowWireframeNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.AShowWireframeColumn);
+            }
+
+            public void SetAShowWireframeNull() {
+                this[this.tableCIELabChart3DConfig.AShowWireframeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDUseSpheresNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DUseSpheresColumn);
+            }
+
+            public void SetDUseSpheresNull() {
+                this[this.tableCIELabChart3DConfig.DUseSpheresColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDUseLCHNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DUseLCHColumn);
+            }
+
+            public void SetDUseLCHNull() {
+                this[this.tableCIELabChart3DConfig.DUseLCHColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDShowAbNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DShowAbColumn);
+            }
+
+            public void SetDShowAbNull() {
+                this[this.tableCIELabChart3DConfig.DShowAbColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDShowLaNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DShowLaColumn);
+            }
+
+            public void SetDShowLaNull() {
+                this[this.tableCIELabChart3DConfig.DShowLaColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDShowLbNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DShowLbColumn);
+            }
+
+            public void SetDShowLbNull() {
+                this[this.tableCIELabChart3DConfig.DShowLbColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDShowCylinderNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DShowCylinderColumn);
+            }
+
+            public void SetDShowCylinderNull() {
+                this[this.tableCIELabChart3DConfig.DShowCylinderColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDShowChPlaneNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DShowChPlaneColumn);
+            }
+
+            public void SetDShowChPlaneNull() {
+                this[this.tableCIELabChart3DConfig.DShowChPlaneColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDShowAxisNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DShowAxisColumn);
+            }
+
+            public void SetDShowAxisNull() {
+                this[this.tableCIELabChart3DConfig.DShowAxisColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDShowMeshNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DShowMeshColumn);
+            }
+
+            public void SetDShowMeshNull() {
+                this[this.tableCIELabChart3DConfig.DShowMeshColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDShowWireframeNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.DShowWireframeColumn);
+            }
+
+            public void SetDShowWireframeNull() {
+                this[this.tableCIELabChart3DConfig.DShowWireframeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsIsDeltaModeNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.IsDeltaModeColumn);
+            }
+
+            public void SetIsDeltaModeNull() {
+                this[this.tableCIELabChart3DConfig.IsDeltaModeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSphereSizeNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.SphereSizeColumn);
+            }
+
+            public void SetSphereSizeNull() {
+                this[this.tableCIELabChart3DConfig.SphereSizeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsStretchLAxisNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.StretchLAxisColumn);
+            }
+
+            public void SetStretchLAxisNull() {
+                this[this.tableCIELabChart3DConfig.StretchLAxisColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCameraLightNull() {
+                return this.IsNull(this.tableCIELabChart3DConfig.CameraLightColumn);
+            }
+
+            public void SetCameraLightNull() {
+                this[this.tableCIELabChart3DConfig.CameraLightColumn] = System.Convert.DBNull;
             }
         }
 
@@ -5060,6 +5959,16 @@ namespace Selratia.Biz.LocalSettings {
 
             private System.Data.DataColumn columnItemsPerPage;
 
+            private System.Data.DataColumn columnShowOnlyTopStandard;
+
+            private System.Data.DataColumn columnShowOnlyLastSample;
+
+            private System.Data.DataColumn columnShowInactiveSamples;
+
+            private System.Data.DataColumn columnLowerTabIndex;
+
+            private System.Data.DataColumn columnExportButton;
+
             public QCSettingsDataTable() {
                 this.TableName = "QCSettings";
                 this.InitClass();
@@ -5135,6 +6044,36 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn ShowOnlyTopStandardColumn {
+                get {
+                    return this.columnShowOnlyTopStandard;
+                }
+            }
+
+            public System.Data.DataColumn ShowOnlyLastSampleColumn {
+                get {
+                    return this.columnShowOnlyLastSample;
+                }
+            }
+
+            public System.Data.DataColumn ShowInactiveSamplesColumn {
+                get {
+                    return this.columnShowInactiveSamples;
+                }
+            }
+
+            public System.Data.DataColumn LowerTabIndexColumn {
+                get {
+                    return this.columnLowerTabIndex;
+                }
+            }
+
+            public System.Data.DataColumn ExportButtonColumn {
+                get {
+                    return this.columnExportButton;
+                }
+            }
+
             public QCSettingsRow this[int index] {
                 get {
                     return ((QCSettingsRow)(this.Rows[index]));
@@ -5153,7 +6092,7 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public QCSettingsRow AddQCSettingsRow(int NumLastSamplesToShow, bool ShowLastFilterActive, bool ShowOkSamples, bool ShowBorderSamples, bool ShowFailedSamples, bool EnablePaging, int ItemsPerPage) {
+            public QCSettingsRow AddQCSettingsRow(int NumLastSamplesToShow, bool ShowLastFilterActive, bool ShowOkSamples, bool ShowBorderSamples, bool ShowFailedSamples, bool EnablePaging, int ItemsPerPage, bool ShowOnlyTopStandard, bool ShowOnlyLastSample, bool ShowInactiveSamples, int LowerTabIndex, System.Guid ExportButton) {
                 QCSettingsRow rowQCSettingsRow = ((QCSettingsRow)(this.NewRow()));
                 rowQCSettingsRow.ItemArray = new object[] {
                         NumLastSamplesToShow,
@@ -5162,7 +6101,12 @@ namespace Selratia.Biz.LocalSettings {
                         ShowBorderSamples,
                         ShowFailedSamples,
                         EnablePaging,
-                        ItemsPerPage};
+                        ItemsPerPage,
+                        ShowOnlyTopStandard,
+                        ShowOnlyLastSample,
+                        ShowInactiveSamples,
+                        LowerTabIndex,
+                        ExportButton};
                 this.Rows.Add(rowQCSettingsRow);
                 return rowQCSettingsRow;
             }
@@ -5184,6 +6128,11 @@ namespace Selratia.Biz.LocalSettings {
                 this.columnShowFailedSamples = this.Columns["ShowFailedSamples"];
                 this.columnEnablePaging = this.Columns["EnablePaging"];
                 this.columnItemsPerPage = this.Columns["ItemsPerPage"];
+                this.columnShowOnlyTopStandard = this.Columns["ShowOnlyTopStandard"];
+                this.columnShowOnlyLastSample = this.Columns["ShowOnlyLastSample"];
+                this.columnShowInactiveSamples = this.Columns["ShowInactiveSamples"];
+                this.columnLowerTabIndex = this.Columns["LowerTabIndex"];
+                this.columnExportButton = this.Columns["ExportButton"];
             }
 
             private void InitClass() {
@@ -5201,6 +6150,16 @@ namespace Selratia.Biz.LocalSettings {
                 this.Columns.Add(this.columnEnablePaging);
                 this.columnItemsPerPage = new System.Data.DataColumn("ItemsPerPage", typeof(int), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnItemsPerPage);
+                this.columnShowOnlyTopStandard = new System.Data.DataColumn("ShowOnlyTopStandard", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowOnlyTopStandard);
+                this.columnShowOnlyLastSample = new System.Data.DataColumn("ShowOnlyLastSample", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowOnlyLastSample);
+                this.columnShowInactiveSamples = new System.Data.DataColumn("ShowInactiveSamples", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowInactiveSamples);
+                this.columnLowerTabIndex = new System.Data.DataColumn("LowerTabIndex", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnLowerTabIndex);
+                this.columnExportButton = new System.Data.DataColumn("ExportButton", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportButton);
                 this.columnNumLastSamplesToShow.DefaultValue = 100;
                 this.columnShowLastFilterActive.DefaultValue = false;
                 this.columnShowOkSamples.DefaultValue = true;
@@ -5208,6 +6167,10 @@ namespace Selratia.Biz.LocalSettings {
                 this.columnShowFailedSamples.DefaultValue = true;
                 this.columnEnablePaging.DefaultValue = false;
                 this.columnItemsPerPage.DefaultValue = 100;
+                this.columnShowOnlyTopStandard.DefaultValue = false;
+                this.columnShowOnlyLastSample.DefaultValue = false;
+                this.columnShowInactiveSamples.DefaultValue = false;
+                this.columnLowerTabIndex.DefaultValue = 0;
             }
 
             public QCSettingsRow NewQCSettingsRow() {
@@ -5363,6 +6326,76 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public bool ShowOnlyTopStandard {
+                get {
+                    try {
+                        return ((bool)(this[this.tableQCSettings.ShowOnlyTopStandardColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ShowOnlyTopStandardColumn] = value;
+                }
+            }
+
+            public bool ShowOnlyLastSample {
+                get {
+                    try {
+                        return ((bool)(this[this.tableQCSettings.ShowOnlyLastSampleColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ShowOnlyLastSampleColumn] = value;
+                }
+            }
+
+            public bool ShowInactiveSamples {
+                get {
+                    try {
+                        return ((bool)(this[this.tableQCSettings.ShowInactiveSamplesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ShowInactiveSamplesColumn] = value;
+                }
+            }
+
+            public int LowerTabIndex {
+                get {
+                    try {
+                        return ((int)(this[this.tableQCSettings.LowerTabIndexColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.LowerTabIndexColumn] = value;
+                }
+            }
+
+            public System.Guid ExportButton {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableQCSettings.ExportButtonColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableQCSettings.ExportButtonColumn] = value;
+                }
+            }
+
             public bool IsNumLastSamplesToShowNull() {
                 return this.IsNull(this.tableQCSettings.NumLastSamplesToShowColumn);
             }
@@ -5417,6 +6450,46 @@ namespace Selratia.Biz.LocalSettings {
 
             public void SetItemsPerPageNull() {
                 this[this.tableQCSettings.ItemsPerPageColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowOnlyTopStandardNull() {
+                return this.IsNull(this.tableQCSettings.ShowOnlyTopStandardColumn);
+            }
+
+            public void SetShowOnlyTopStandardNull() {
+                this[this.tableQCSettings.ShowOnlyTopStandardColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowOnlyLastSampleNull() {
+                return this.IsNull(this.tableQCSettings.ShowOnlyLastSampleColumn);
+            }
+
+            public void SetShowOnlyLastSampleNull() {
+                this[this.tableQCSettings.ShowOnlyLastSampleColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowInactiveSamplesNull() {
+                return this.IsNull(this.tableQCSettings.ShowInactiveSamplesColumn);
+            }
+
+            public void SetShowInactiveSamplesNull() {
+                this[this.tableQCSettings.ShowInactiveSamplesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsLowerTabIndexNull() {
+                return this.IsNull(this.tableQCSettings.LowerTabIndexColumn);
+            }
+
+            public void SetLowerTabIndexNull() {
+                this[this.tableQCSettings.LowerTabIndexColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportButtonNull() {
+                return this.IsNull(this.tableQCSettings.ExportButtonColumn);
+            }
+
+            public void SetExportButtonNull() {
+                this[this.tableQCSettings.ExportButtonColumn] = System.Convert.DBNull;
             }
         }
 
@@ -6199,6 +7272,20 @@ namespace Selratia.Biz.LocalSettings {
         [System.Diagnostics.DebuggerStepThrough()]
         public partial class TrendChartSettingsDataTable : System.Data.TypedTableBase<TrendChartSettingsRow> {
 
+            private System.Data.DataColumn columnGroupByBreakdowns;
+
+            private System.Data.DataColumn columnShowTolerances;
+
+            private System.Data.DataColumn columnShowBorderline;
+
+            private System.Data.DataColumn columnMarkDots;
+
+            private System.Data.DataColumn columnFillTolerances;
+
+            private System.Data.DataColumn columnLineStyle;
+
+            private System.Data.DataColumn columnIsExpanded;
+
             public TrendChartSettingsDataTable() {
                 this.TableName = "TrendChartSettings";
                 this.InitClass();
@@ -6232,6 +7319,48 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn GroupByBreakdownsColumn {
+                get {
+                    return this.columnGroupByBreakdowns;
+                }
+            }
+
+            public System.Data.DataColumn ShowTolerancesColumn {
+                get {
+                    return this.columnShowTolerances;
+                }
+            }
+
+            public System.Data.DataColumn ShowBorderlineColumn {
+                get {
+                    return this.columnShowBorderline;
+                }
+            }
+
+            public System.Data.DataColumn MarkDotsColumn {
+                get {
+                    return this.columnMarkDots;
+                }
+            }
+
+            public System.Data.DataColumn FillTolerancesColumn {
+                get {
+                    return this.columnFillTolerances;
+                }
+            }
+
+            public System.Data.DataColumn LineStyleColumn {
+                get {
+                    return this.columnLineStyle;
+                }
+            }
+
+            public System.Data.DataColumn IsExpandedColumn {
+                get {
+                    return this.columnIsExpanded;
+                }
+            }
+
             public TrendChartSettingsRow this[int index] {
                 get {
                     return ((TrendChartSettingsRow)(this.Rows[index]));
@@ -6250,9 +7379,16 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public TrendChartSettingsRow AddTrendChartSettingsRow() {
+            public TrendChartSettingsRow AddTrendChartSettingsRow(bool GroupByBreakdowns, bool ShowTolerances, bool ShowBorderline, bool MarkDots, bool FillTolerances, int LineStyle, bool IsExpanded) {
                 TrendChartSettingsRow rowTrendChartSettingsRow = ((TrendChartSettingsRow)(this.NewRow()));
-                rowTrendChartSettingsRow.ItemArray = new object[0];
+                rowTrendChartSettingsRow.ItemArray = new object[] {
+                        GroupByBreakdowns,
+                        ShowTolerances,
+                        ShowBorderline,
+                        MarkDots,
+                        FillTolerances,
+                        LineStyle,
+                        IsExpanded};
                 this.Rows.Add(rowTrendChartSettingsRow);
                 return rowTrendChartSettingsRow;
             }
@@ -6267,9 +7403,37 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             internal void InitVars() {
+                this.columnGroupByBreakdowns = this.Columns["GroupByBreakdowns"];
+                this.columnShowTolerances = this.Columns["ShowTolerances"];
+                this.columnShowBorderline = this.Columns["ShowBorderline"];
+                this.columnMarkDots = this.Columns["MarkDots"];
+                this.columnFillTolerances = this.Columns["FillTolerances"];
+                this.columnLineStyle = this.Columns["LineStyle"];
+                this.columnIsExpanded = this.Columns["IsExpanded"];
             }
 
             private void InitClass() {
+                this.columnGroupByBreakdowns = new System.Data.DataColumn("GroupByBreakdowns", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnGroupByBreakdowns);
+                this.columnShowTolerances = new System.Data.DataColumn("ShowTolerances", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowTolerances);
+                this.columnShowBorderline = new System.Data.DataColumn("ShowBorderline", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowBorderline);
+                this.columnMarkDots = new System.Data.DataColumn("MarkDots", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnMarkDots);
+                this.columnFillTolerances = new System.Data.DataColumn("FillTolerances", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnFillTolerances);
+                this.columnLineStyle = new System.Data.DataColumn("LineStyle", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnLineStyle);
+                this.columnIsExpanded = new System.Data.DataColumn("IsExpanded", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnIsExpanded);
+                this.columnGroupByBreakdowns.DefaultValue = false;
+                this.columnShowTolerances.DefaultValue = true;
+                this.columnShowBorderline.DefaultValue = true;
+                this.columnMarkDots.DefaultValue = true;
+                this.columnFillTolerances.DefaultValue = false;
+                this.columnLineStyle.DefaultValue = 0;
+                this.columnIsExpanded.DefaultValue = false;
             }
 
             public TrendChartSettingsRow NewTrendChartSettingsRow() {
@@ -6325,6 +7489,160 @@ namespace Selratia.Biz.LocalSettings {
             internal TrendChartSettingsRow(System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableTrendChartSettings = ((TrendChartSettingsDataTable)(this.Table));
+            }
+
+            public bool GroupByBreakdowns {
+                get {
+                    try {
+                        return ((bool)(this[this.tableTrendChartSettings.GroupByBreakdownsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTrendChartSettings.GroupByBreakdownsColumn] = value;
+                }
+            }
+
+            public bool ShowTolerances {
+                get {
+                    try {
+                        return ((bool)(this[this.tableTrendChartSettings.ShowTolerancesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTrendChartSettings.ShowTolerancesColumn] = value;
+                }
+            }
+
+            public bool ShowBorderline {
+                get {
+                    try {
+                        return ((bool)(this[this.tableTrendChartSettings.ShowBorderlineColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTrendChartSettings.ShowBorderlineColumn] = value;
+                }
+            }
+
+            public bool MarkDots {
+                get {
+                    try {
+                        return ((bool)(this[this.tableTrendChartSettings.MarkDotsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTrendChartSettings.MarkDotsColumn] = value;
+                }
+            }
+
+            public bool FillTolerances {
+                get {
+                    try {
+                        return ((bool)(this[this.tableTrendChartSettings.FillTolerancesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTrendChartSettings.FillTolerancesColumn] = value;
+                }
+            }
+
+            public int LineStyle {
+                get {
+                    try {
+                        return ((int)(this[this.tableTrendChartSettings.LineStyleColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTrendChartSettings.LineStyleColumn] = value;
+                }
+            }
+
+            public bool IsExpanded {
+                get {
+                    try {
+                        return ((bool)(this[this.tableTrendChartSettings.IsExpandedColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableTrendChartSettings.IsExpandedColumn] = value;
+                }
+            }
+
+            public bool IsGroupByBreakdownsNull() {
+                return this.IsNull(this.tableTrendChartSettings.GroupByBreakdownsColumn);
+            }
+
+            public void SetGroupByBreakdownsNull() {
+                this[this.tableTrendChartSettings.GroupByBreakdownsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowTolerancesNull() {
+                return this.IsNull(this.tableTrendChartSettings.ShowTolerancesColumn);
+            }
+
+            public void SetShowTolerancesNull() {
+                this[this.tableTrendChartSettings.ShowTolerancesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowBorderlineNull() {
+                return this.IsNull(this.tableTrendChartSettings.ShowBorderlineColumn);
+            }
+
+            public void SetShowBorderlineNull() {
+                this[this.tableTrendChartSettings.ShowBorderlineColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsMarkDotsNull() {
+                return this.IsNull(this.tableTrendChartSettings.MarkDotsColumn);
+            }
+
+            public void SetMarkDotsNull() {
+                this[this.tableTrendChartSettings.MarkDotsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsFillTolerancesNull() {
+                return this.IsNull(this.tableTrendChartSettings.FillTolerancesColumn);
+            }
+
+            public void SetFillTolerancesNull() {
+                this[this.tableTrendChartSettings.FillTolerancesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsLineStyleNull() {
+                return this.IsNull(this.tableTrendChartSettings.LineStyleColumn);
+            }
+
+            public void SetLineStyleNull() {
+                this[this.tableTrendChartSettings.LineStyleColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsIsExpandedNull() {
+                return this.IsNull(this.tableTrendChartSettings.IsExpandedColumn);
+            }
+
+            public void SetIsExpandedNull() {
+                this[this.tableTrendChartSettings.IsExpandedColumn] = System.Convert.DBNull;
             }
         }
 

@@ -27,5 +27,29 @@ namespace Selratia.Factory
         {
             return (IBOEditor)CreateSelratiaInstance(QcAssemblyName, QcMainFormTypeName);
         }
+
+        /// <summary>Creates the QC report window (part 077); the caller shows it.</summary>
+        public static System.Windows.Forms.Form CreateInstanceQCReportMainForm() // used by 159_Selratia
+        {
+            return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.QCReport.QCReportMainForm");
+        }
+
+        /// <summary>Creates the external QC job window (part 077); the caller shows it.</summary>
+        public static System.Windows.Forms.Form CreateInstanceExternalQCJobForm() // used by 159_Selratia
+        {
+            return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.Dialog.ExternalQCJobForm");
+        }
+
+        /// <summary>Creates the 3D gamut viewer window (part 063); the caller shows it.</summary>
+        public static System.Windows.Forms.Form CreateInstanceGamutViewer() // used by 159_Selratia
+        {
+            return (System.Windows.Forms.Form)CreateSelratiaInstance("063_SelratiaUIGamutViewer3D", "Selratia.UI.GamutViewer3D.GamutViewerForm");
+        }
+
+        /// <summary>Creates the 3D object viewer window (part 078); the caller shows it.</summary>
+        public static System.Windows.Forms.Form CreateInstanceObjectViewer() // used by 159_Selratia
+        {
+            return (System.Windows.Forms.Form)CreateSelratiaInstance("078_SelratiaUIObjectViewer3D", "Selratia.UI.ObjectViewer3D.ObjectViewerForm");
+        }
     }
 }

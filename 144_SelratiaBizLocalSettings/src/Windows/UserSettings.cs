@@ -474,6 +474,128 @@ public class UserSettings
   }
 
   /// <summary>
+  ///   The print settings of the QC print. It names no database, so it is the one kept for the process
+  ///   (connection string left empty).
+  /// </summary>
+  public PrintSettings PrintSettingsQc => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsQc); // used by 077_SelratiaQC
+
+  /// <summary>
+  ///   The print settings of the QC report. It names no database, so it is the one kept for the process
+  ///   (connection string left empty).
+  /// </summary>
+  public PrintSettings PrintSettingsQcReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsQcReport); // used by 077_SelratiaQC
+
+  /// <summary>
+  ///   The print settings of the QC report's first option.
+  /// </summary>
+  public PrintSettings GetPrintSettingsQcReportOption1(string connectionString) // used by 077_SelratiaQC
+  {
+    return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsQcReportOption1);
+  }
+
+  /// <summary>
+  ///   The print settings of the QC report's second option.
+  /// </summary>
+  public PrintSettings GetPrintSettingsQcReportOption2(string connectionString) // used by 077_SelratiaQC
+  {
+    return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsQcReportOption2);
+  }
+
+  /// <summary>
+  ///   The QC screens' settings (same object as <see cref="GetQCSettings"/>).
+  /// </summary>
+  public QCSettings QCSettings => GetQCSettings(); // used by 077_SelratiaQC
+
+  /// <summary>
+  ///   The QC trend chart's options; made with the schema's defaults on first use. The returned object
+  ///   writes straight into the settings.
+  /// </summary>
+  public TrendChartConfig GetTrendChartConfig() // used by 077_SelratiaQC
+  {
+    if (userSettingsDS.TrendChartSettings.Count == 0)
+    {
+      userSettingsDS.TrendChartSettings.AddTrendChartSettingsRow(userSettingsDS.TrendChartSettings.NewTrendChartSettingsRow());
+    }
+    return new TrendChartConfig(userSettingsDS.TrendChartSettings[0]);
+  }
+
+  /// <summary>
+  ///   The 3D CIELab chart settings kept under <paramref name="name"/> (one per chart); a chart seen for
+  ///   the first time gets the defaults. The returned object writes straight into the settings.
+  /// </summary>
+  public CIELabChart3DConfig GetCIELabChart3DConfig(string name) // used by 077_SelratiaQC
+  {
+    var row = userSettingsDS.CIELabChart3DConfig.FirstOrDefault(r => r.Name == name);
+    if (row == null)
+    {
+      row = userSettingsDS.CIELabChart3DConfig.NewCIELabChart3DConfigRow();
+      row.Name = name;
+      userSettingsDS.CIELabChart3DConfig.AddCIELabChart3DConfigRow(row);
+    }
+    return new CIELabChart3DConfig(row);
+  }
+
+  /// <summary>
+  ///   The QC trend chart's options, over its settings row.
+  /// </summary>
+  public class TrendChartConfig // used by 077_SelratiaQC
+  {
+    private readonly UserSettingsDS.TrendChartSettingsRow row;
+
+    internal TrendChartConfig(UserSettingsDS.TrendChartSettingsRow row)
+    {
+      this.row = row;
+    }
+
+    public bool GroupByBreakdowns { get => row.GroupByBreakdowns; set => row.GroupByBreakdowns = value; }
+    public bool ShowTolerances { get => row.ShowTolerances; set => row.ShowTolerances = value; }
+    public bool ShowBorderline { get => row.ShowBorderline; set => row.ShowBorderline = value; }
+    public bool MarkDots { get => row.MarkDots; set => row.MarkDots = value; }
+    public bool FillTolerances { get => row.FillTolerances; set => row.FillTolerances = value; }
+    public int LineStyle { get => row.LineStyle; set => row.LineStyle = value; }
+    public bool IsExpanded { get => row.IsExpanded; set => row.IsExpanded = value; }
+  }
+
+  /// <summary>
+  ///   One 3D CIELab chart's settings, over its settings row: the A* members apply in absolute mode,
+  ///   the D* members in delta mode.
+  /// </summary>
+  public class CIELabChart3DConfig // used by 077_SelratiaQC
+  {
+    private readonly UserSettingsDS.CIELabChart3DConfigRow row;
+
+    internal CIELabChart3DConfig(UserSettingsDS.CIELabChart3DConfigRow row)
+    {
+      this.row = row;
+    }
+
+    public bool AUseSpheres { get => row.AUseSpheres; set => row.AUseSpheres = value; }
+    public bool AUseLCH { get => row.AUseLCH; set => row.AUseLCH = value; }
+    public bool AShowAb { get => row.AShowAb; set => row.AShowAb = value; }
+    public bool AShowLa { get => row.AShowLa; set => row.AShowLa = value; }
+    public bool AShowLb { get => row.AShowLb; set => row.AShowLb = value; }
+    public bool AShowCylinder { get => row.AShowCylinder; set => row.AShowCylinder = value; }
+    public bool AShowChPlane { get => row.AShowChPlane; set => row.AShowChPlane = value; }
+    public bool AShowAxis { get => row.AShowAxis; set => row.AShowAxis = value; }
+    public bool AShowMesh { get => row.AShowMesh; set => row.AShowMesh = value; }
+    public bool AShowWireframe { get => row.AShowWireframe; set => row.AShowWireframe = value; }
+    public bool DUseSpheres { get => row.DUseSpheres; set => row.DUseSpheres = value; }
+    public bool DUseLCH { get => row.DUseLCH; set => row.DUseLCH = value; }
+    public bool DShowAb { get => row.DShowAb; set => row.DShowAb = value; }
+    public bool DShowLa { get => row.DShowLa; set => row.DShowLa = value; }
+    public bool DShowLb { get => row.DShowLb; set => row.DShowLb = value; }
+    public bool DShowCylinder { get => row.DShowCylinder; set => row.DShowCylinder = value; }
+    public bool DShowChPlane { get => row.DShowChPlane; set => row.DShowChPlane = value; }
+    public bool DShowAxis { get => row.DShowAxis; set => row.DShowAxis = value; }
+    public bool DShowMesh { get => row.DShowMesh; set => row.DShowMesh = value; }
+    public bool DShowWireframe { get => row.DShowWireframe; set => row.DShowWireframe = value; }
+    public bool IsDeltaMode { get => row.IsDeltaMode; set => row.IsDeltaMode = value; }
+    public int SphereSize { get => row.SphereSize; set => row.SphereSize = value; }
+    public bool StretchLAxis { get => row.StretchLAxis; set => row.StretchLAxis = value; }
+    public bool CameraLight { get => row.CameraLight; set => row.CameraLight = value; }
+  }
+
+  /// <summary>
   ///   Axis range and visible curves of one spectrum chart.
   /// </summary>
   /// <summary>

@@ -1222,5 +1222,70 @@ namespace Selratia.BusinessObject
 				}
 			}
 		}
+		// used by 130_Selratia
+		public const string BACKING_NAME_COLUMN = "BackingName";
+		// used by 130_Selratia
+		public const string BACKING_STATUS_COLUMN = "BackingStatus";
+
+		/// <summary>
+		/// Shows each calibration sample's substrate in two extra columns of the Sample table:
+		/// BackingName (the substrate's name from <paramref name="backings"/>) and BackingStatus
+		/// (<see cref="BackingStatus"/>: Measured when the substrate has a spectrum compatible with
+		/// <paramref name="spectrumCondition"/> under the configured warning level, or any spectrum when
+		/// no condition is given). A sample without substrate gets null in both. Rows that had no
+		/// changes stay unchanged, so the columns do not mark the samples as edited.
+		/// </summary>
+		// used by 130_Selratia
+		public void AddBackingNames(SampleBO backings, SpectrumConditionsDS.SpectrumConditionsRow spectrumCondition)
+		{
+			if (!Sample.Columns.Contains(BACKING_NAME_COLUMN))
+				Sample.Columns.Add(BACKING_NAME_COLUMN, typeof(string));
+			if (!Sample.Columns.Contains(BACKING_STATUS_COLUMN))
+				Sample.Columns.Add(BACKING_STATUS_COLUMN, typeof(int));
+
+			var instrumentTypeService = spectrumCondition == null ? null : ServiceLocator.ObjectFactory.Create<IInstrumentTypeService>();
+			foreach (SampleDS.SampleRow row in Sample.Rows)
+			{
+				if (row.RowState == DataRowState.Deleted)
+					continue;
+				bool wasUnchanged = row.RowState == DataRowState.Unchanged;
+				object name = DBNull.Value;
+				object status = DBNull.Value;
+				if (!row.IsBacking_Sample_OIDNull())
+				{
+					SampleDS.SampleRow backing = backings?.Sample.FindBySample_OID(row.Backing_Sample_OID);
+					if (backing == null)
+					{
+						status = (int)BackingStatus.Missing;
+					}
+					else
+					{
+						name = backing.IsNameNull() ? (object)DBNull.Value : backing.Name;
+						bool measured = spectrumCondition == null
+							? backing.GetSample_SpectrumRows().Any(s => s.RowState != DataRowState.Deleted)
+							: BusinessLayerHelper.GetBestSpectrumConditionLevel(backing, spectrumCondition, instrumentTypeService) <= ColibriStatus.GetCompatibleWarningLevel();
+						status = (int)(measured ? BackingStatus.Measured : BackingStatus.NotMeasured);
+					}
+				}
+				row[BACKING_NAME_COLUMN] = name;
+				row[BACKING_STATUS_COLUMN] = status;
+				if (wasUnchanged)
+					row.AcceptChanges();
+			}
+		}
+	}
+
+	/// <summary>
+	/// A calibration sample's substrate, as CalibrationSampleBO.AddBackingNames rates it.
+	/// </summary>
+	// used by 130_Selratia
+	public enum BackingStatus
+	{
+		/// <summary>The substrate is not among the colorant set's substrates.</summary>
+		Missing = 0,
+		/// <summary>The substrate has no spectrum compatible with the conditions.</summary>
+		NotMeasured = 1,
+		/// <summary>The substrate has a compatible spectrum.</summary>
+		Measured = 2,
 	}
 }

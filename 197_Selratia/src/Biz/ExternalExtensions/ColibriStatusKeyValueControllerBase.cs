@@ -87,4 +87,14 @@ public abstract class ColibriStatusKeyValueControllerBase : BOImpl
     ColibriStatus.SetExternalConfiguration(statusTableEntryGuid, keyValuePair.GetXml());
     return true;
   }
+
+  // used by 046_SelratiaExternalQC, 218_ExternalRecipe
+  /// <summary>
+  /// The settings are one store entry, so their state is that of the key/value dataset: modified
+  /// while it holds changes (added keys or edited values), unchanged otherwise.
+  /// </summary>
+  public override System.Data.DataRowState RowState
+  {
+    get { return keyValuePair.HasChanges() ? System.Data.DataRowState.Modified : System.Data.DataRowState.Unchanged; }
+  }
 }
