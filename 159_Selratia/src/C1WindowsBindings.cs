@@ -1,5 +1,4 @@
 using Selratia.Biz.Interfaces;
-using Selratia.Client.Database;
 using Selratia.Client.UI.IngredientVisibility;
 using Selratia.DataBrowser.DataBrowserCommands;
 using Selratia.DataBrowser.SelectionForms;

@@ -1,23 +1,10 @@
-using Selratia.Client.Actions;
-using Selratia.Client.Backup;
-using Selratia.Client.Backup.Abstractions.Models;
-using Selratia.Client.Dashboard;
-using Selratia.Client.Localize;
-using Colibri.Color.ColorEngine.Abstractions;
 using Selratia.Controls.UI;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.ModelLayerMoveToNewAssembly;
-using Selratia.Domain.Abstractions.Services;
-using Selratia.Domain.Abstractions.Settings;
-using Selratia.Domain.ImageManipulationExtensions.UiExtender;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Domain.Interfaces.UI.Forms;
 using Selratia.Domain.Interfaces.Ui;
-using Colibri.Extensions;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
-using Colibri.License;
 using DevExpress.Utils.Extensions;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Customization;
@@ -29,7 +16,6 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using Microsoft.ApplicationBlocks.UIProcess;
 using System.Security.Claims;
-using TopDownHost.UseCases;
 
 namespace Selratia.Client
 {

@@ -56,7 +56,7 @@ using Selratia.Localization.Abstractions;
 using Selratia.Library.Backend.Abstractions;
 using Selratia.Data.ColorantSet;
 using ColorantSetEditorMode = Selratia.Domain.Constants.COLORANTSET_EDITOR_MODE;
-using ColibriInstanceFactory = Colibri.Factory.ColibriInstanceFactory;
+using SelratiaInstanceFactory = Selratia.Factory.SelratiaInstanceFactory;
 using Selratia.Database;
 using Selratia.Data.DataBrowser;
 using Selratia.Biz.Utils;
@@ -1479,7 +1479,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
 
     public void ToEditQCJob(IJob job)
     {
-        IBOEditor boEditor = ColibriInstanceFactory.CreateInstanceQCMainForm();
+        IBOEditor boEditor = SelratiaInstanceFactory.CreateInstanceQCMainForm();
         boEditor.BO = job;
         boEditor.MyShow();
     }

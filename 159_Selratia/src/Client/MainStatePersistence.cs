@@ -1,8 +1,7 @@
 using Selratia.Client.MenuCommands;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Client.UI;
-using Selratia.Domain.Abstractions.ColorMeasurement;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Interfaces.Locations;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.WinForms.Interfaces.Services;
 using Selratia.Domain.WinForms.Services;
@@ -10,7 +9,6 @@ using Microsoft.ApplicationBlocks.UIProcess;
 using System;
 using System.Collections.Specialized;
 using System.Windows.Forms;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Client
 {

@@ -1,5 +1,4 @@
 using Selratia.BusinessObject;
-using Selratia.BusinessObject.Windows;
 using System;
 using System.Windows.Forms;
 

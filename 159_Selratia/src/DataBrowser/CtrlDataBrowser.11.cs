@@ -318,7 +318,7 @@ namespace Selratia.DataBrowser
 
 			if (jobList.Count > 0)
 			{
-				var f = Factory.ColibriInstanceFactory.CreateInstanceQCMainForm();
+				var f = Factory.SelratiaInstanceFactory.CreateInstanceQCMainForm();
 				f.BO = jobList[0];
 
 				if (ServiceLocator.ObjectFactory.Create<IAppType>().IsColibri)
@@ -343,7 +343,7 @@ namespace Selratia.DataBrowser
 			// refreshed.
 			if (jobList[0].IsTemplate)
 			{
-				var f = Factory.ColibriInstanceFactory.CreateInstanceQCMainForm();
+				var f = Factory.SelratiaInstanceFactory.CreateInstanceQCMainForm();
 				f.BO = jobList[0].CreateJobFromTemplate();
 
 				if (ServiceLocator.ObjectFactory.Create<IAppType>().IsColibri)
@@ -359,7 +359,7 @@ namespace Selratia.DataBrowser
 			}
 			else
 			{
-				var f = Factory.ColibriInstanceFactory.CreateInstanceQCMainForm();
+				var f = Factory.SelratiaInstanceFactory.CreateInstanceQCMainForm();
 				f.BO = ColibriBusinessObjectFactory.CreateJobTemplate();
 				if (ServiceLocator.ObjectFactory.Create<IAppType>().IsColibri)
 				{

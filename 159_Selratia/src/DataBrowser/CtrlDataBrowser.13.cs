@@ -7,13 +7,8 @@ using System.Windows.Forms;
 
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
-using Selratia.Biz.LocalSettings.Windows.Settings;
-using Selratia.Biz.LocalSettings.Windows.Settings.FileSettings;
-using Selratia.Biz.LocalSettings.Windows.Standard;
 using Selratia.Domain;
 using Selratia.Domain.WinForms.Windows;
-using Selratia.Domain.WinForms.Windows.Dialogs;
-using Selratia.Domain.WinForms.Windows.Internal;
 using Selratia.Framework;
 using Selratia.Ui;
 using Selratia.Ui.Validators;
@@ -23,67 +18,23 @@ using C5;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 
-using Balances;
 
 using ObjectViewer3D.UI;
 
-using C8.ACBlack;
 
-using C21.Windows;
-using C21.Windows.ColorCantControl;
-using C21.Windows.PartReportControl;
 
-using C15.BaseClasses;
-using C15.Windows.ColorOverControl;
-using C15.Windows.EmptyControl;
-using C15.Windows.EmptyCur;
-using C15.Windows.PartReportControl;
 
-using C16.Windows.LabelPrintover;
-using C16.Windows.PartReportControl;
-using C16.Windows.PrefilledPartReport;
-using C16.Windows.TuningTree;
 
-using C6.Spectro.Base.Operations.UI.BatchMeasurement.Wrapper;
-using C6.Spectro.Windows;
 
-using C7.QualityReporting;
-using C7.Windows;
-using C7.Windows.Admix.PartReport;
-using C7.Windows.ColorCantValidation;
-using C7.Windows.ColorCanValidation;
-using C7.Windows.ColorOver;
-using C7.Windows.ColorOverCur;
-using C7.Windows.ColorOverTic.PartReport;
-using C7.Windows.ColorOverTic.RealFormula;
-using C7.Windows.ColorOverValidation;
-using C7.Windows.Completion;
-using C7.Windows.CorrectionForTwoTransClassControl;
-using C7.Windows.CorrectionStart;
-using C7.Windows.HidingPower;
-using C7.Windows.Offset.PartReport;
-using C7.Windows.OffsetTic.PartReport;
-using C7.Windows.RealFirstFormula;
 
-using C8.Windows.ACBlack;
-using C8.Windows.CorrectionForAbsFirstClass;
 
-using C12.Windows;
-using C12.Windows.CorrectionForMixItemRest;
-using C12.Windows.EmptyWithVus;
-using C12.Windows.SelectingColorSet;
-using C12.Windows.SelectingColorSetForFormula;
 
 using System.Windows;
 
-using CC.Windows.AddFormulaCanForm;
 
 using Selratia.Controls.UI;
-using Selratia.DataBrowser.Helper;
-using Selratia.DataBrowser.Utils;
 using Selratia.XtraGrid;
 
-using Dispenser.Windows;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Base;
@@ -112,8 +63,8 @@ namespace Selratia.DataBrowser
 			DevExpress.XtraEditors.SplitContainerControl splitContainerDataBrowser;
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CtrlDataBrowser));
 			splitContainerControlDetails = new DevExpress.XtraEditors.SplitContainerControl();
-			gridDb = new Selratia.XtraGrid.ColibriGridControl();
-			gridObjectsList = new ColibriGridView();
+			gridDb = new Selratia.XtraGrid.SelratiaGridControl();
+			gridObjectsList = new SelratiaGridView();
 			grdPassedFailed = new ColibriGridColumn();
 			grdShadePreview = new ColibriGridColumn();
 			grdBackingTechnology = new ColibriGridColumn();

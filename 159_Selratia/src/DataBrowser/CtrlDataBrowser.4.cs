@@ -38,7 +38,7 @@ using Selratia.Domain.Localization.ReportSettings;
 using Selratia.Domain.SpectroDto.Methods;
 using Selratia.Domain.Utils;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Architecture.SelratiaThreading;
+using static Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Framework.Interfaces;
 using Selratia.Library.LocalSettings;
 using Colibri.LocalSettings;

@@ -17,7 +17,7 @@ using Selratia.BusinessObject;
 using Selratia.Data;
 using Selratia.Data.DataBrowser;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Biz.AppState;

@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,16 +12,11 @@ using System.Windows.Forms;
 using C5;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.BusinessObject;
-using SelratiaCustomGrid;
 using Selratia.Domain.Localization;
 using Selratia.DataBrowser.DataBrowserCommands;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
-using Selratia.Domain.Abstractions.Settings.Spectrometer;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
-using Selratia.Domain.Enums;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Biz.Settings;
 using Selratia.Localization.Abstractions;
 using DevExpress.XtraGrid.Columns;
 using ObjectViewer3D.UI;
@@ -28,17 +24,9 @@ using System.IO;
 using Selratia.XtraGrid;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
-using Selratia.DataBrowser.Methods;
-using Selratia.DataBrowser.Methods.Nodes;
-using Selratia.DataBrowser.Properties;
-using Selratia.Domain.Constants.Extensions;
 using Selratia.Framework.Interfaces;
 using Selratia.Ui.Message.Windows;
 using Selratia.Spectrometer.Abstractions;
-using Selratia.Startup.Common.Enums;
-using Selratia.Spectrometer.Abstractions.DeviceInfo;
-using Selratia.Framework.Disposing;
-using Selratia.Spectrometer.Abstractions.Settings;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut;
 
 namespace Selratia.DataBrowser

@@ -469,10 +469,10 @@ namespace Selratia.DataBrowser
 		/// This field is public, unlike the other designer controls, so code outside this class can
 		/// reach the grid directly. Renaming or changing its type can break those callers.
 		/// </summary>
-		public ColibriGridControl gridDb;
+		public SelratiaGridControl gridDb;
 		private ImageList imageListTree;
 		private ImageList imageListGrid;
-		private ColibriGridView gridObjectsList;
+		private SelratiaGridView gridObjectsList;
 		private ColibriGridColumn grdPassedFailed;
 		private ColibriGridColumn grdShadePreview;
 		private ColibriGridColumn grdName;

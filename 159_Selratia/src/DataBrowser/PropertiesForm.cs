@@ -1,5 +1,6 @@
 extern alias ColibriController;
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Data;
 using System.Security.Claims;
 using System.Windows.Forms;
@@ -7,7 +8,6 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.LocalSettings;
 using Selratia.Controls.UI;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;

@@ -8,7 +8,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars.Docking2010.Views;
 using DevExpress.XtraBars.Docking2010.Views.Widget;
-using static Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
+using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
 
 namespace Selratia.DataBrowser
 {

@@ -1,11 +1,11 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Data;
 using System.ComponentModel;
 using System.Threading;
 using System.Diagnostics;
 
 using Selratia.Biz.Diagnostics.Windows;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Framework.Interfaces;
 
 namespace Selratia.Database

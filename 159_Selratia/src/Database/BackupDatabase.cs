@@ -1,10 +1,10 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO.Compression;
 using Selratia.BusinessObject;
 using Selratia.DataLayer;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Architecture;
 using Selratia.Localization.Abstractions;
@@ -14,15 +14,7 @@ using DevExpress.XtraEditors;
 
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
-using Selratia.BusinessObject.Linq.DataAccess.DatabaseSources;
-using Selratia.Client.Resources;
 using Selratia.Controls.UI;
-using Selratia.Database.Format;
-using Selratia.DataLayer.Linq.DatabaseSources;
-using Selratia.Domain.Interfaces.BusinessObject.Backup;
-using Selratia.Domain.Interfaces.BusinessObject.FolderSettings;
-using Selratia.Domain.Interfaces.Login;
-using Selratia.Domain.WinForms.Login;
 using Selratia.Framework.Interfaces;
 using Selratia.Specify.Infrastructure;
 using Selratia.Spectrometer.Legacy.Biz;

@@ -14,7 +14,7 @@ namespace Selratia.Database
   using Selratia.Domain.Interfaces.Persistence;
   using Selratia.Domain.Interfaces.Services;
   using Selratia.Framework;
-  using Selratia.Framework.Architecture.SelratiaThreading;
+  using static Selratia.Framework.Architecture.SelratiaThreading;
   using Selratia.Framework.Interfaces;
   using Selratia.Framework.SequentialGuids;
   using Selratia.Localization.Abstractions;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Framework.Architecture.SelratiaThreading;
+using static Selratia.Framework.Architecture.SelratiaThreading;
 using Selratia.Framework.Interfaces;
 using DevExpress.XtraEditors;
 using ICSharpCode.SharpZipLib.Zip;

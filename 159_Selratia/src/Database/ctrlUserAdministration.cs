@@ -11,7 +11,7 @@ using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Client;
 using Selratia.Client.UI;
 using Selratia.Database.Properties;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.DbEntities.UserAggregate;

@@ -8,7 +8,6 @@ using Selratia.BusinessObject;
 using Selratia.Colorimetry;
 using Selratia.Domain.Constants;
 using Selratia.Framework.Interfaces;
-using Colibri.Libraries;
 using DevExpress.XtraEditors;
 using DevExpress.Utils;
 using Selratia.Domain.Computation;

@@ -14,7 +14,7 @@ using Selratia.Controls.UI;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Computation;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Framework;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
@@ -341,7 +341,7 @@ namespace Selratia.EditSample
                 }
             }
 
-            var jobForm = ColibriInstanceFactory.CreateInstanceQCMainForm();
+            var jobForm = SelratiaInstanceFactory.CreateInstanceQCMainForm();
             jobForm.BO = job;
             jobForm.MyShow();
             FindForm().Cursor = Cursors.Default;

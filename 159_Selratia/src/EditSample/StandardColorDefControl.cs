@@ -18,7 +18,7 @@ using Selratia.DataBrowser.SelectionForms.BatchCalculator;
 using Selratia.Dialogs;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.SampleAggregate.SampleBlob.BlobSampleDS;
+using static Selratia.Domain.DbEntities.SampleAggregate.SampleBlob.BlobSampleDS;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Notification;
 using Selratia.EditSample.Interfaces;

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Biz.Temporary;
-using Selratia.Biz.TimeZoneService;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.DataLayer;
@@ -19,10 +18,7 @@ using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.WinForms.Services;
 using Selratia.Framework.Interfaces;
 using Selratia.Library.Backend.Abstractions.Interfaces;
-using Selratia.Specify.Infrastructure.Daos;
-using Selratia.Specify.Infrastructure.Daos.Schema;
 using Selratia.Ui;
-using Selratia.Ui.Formulation;
 using Selratia.XSLT;
 using DevExpress.XtraEditors;
 

@@ -14,7 +14,7 @@ using Selratia.BusinessObject;
 using Colibri.Windows.Forms;
 using Selratia.BusinessLayer;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.SpectroBlob;

@@ -21,9 +21,7 @@ using Selratia.Framework;
 using Selratia.Framework.EncryptionDecryption;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.ColorSpec;
 using Selratia.Localization.Abstractions;
-using Selratia.Localization.Abstractions.Loader;
 using DevExpress.XtraEditors;
 
 namespace Selratia.ImportExportUI

@@ -25,7 +25,6 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Extensions;
 using Selratia.Framework.Interfaces;
-using Selratia.Specify.Base.Helper;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Spectrometer.Abstractions.Constants;
 

@@ -5,25 +5,11 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Xml.XPath;
 using System.Xml.Xsl;
-using Selratia.BusinessLayer.Importer;
-using Selratia.Biz.Utils;
 using Selratia.Domain;
-using Dispenser.Domain;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Interfaces.Importer;
-using Selratia.Biz.Interfaces.Importer.Criteria;
-using Selratia.Biz.Interfaces.Scopings;
-using Selratia.Domain.Scopings;
 using Selratia.Biz.LocalSettings.Windows;
-using Selratia.Specify.Infrastructure.Profile;
-using Selratia.Specify.Tools;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.Windows;
-using Selratia.Specify.Infrastructure.Logging;
-using Selratia.Library.Backend.Abstractions.Bases;
 using Selratia.Library.Backend.Abstractions.Interfaces;
-using Selratia.Specify.ImportCriteriaFactory;
-using Selratia.Specify.ImportCriteriaFactory.Converter;
 using Selratia.XSLT;
 
 

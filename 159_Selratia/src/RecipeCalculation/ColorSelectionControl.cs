@@ -6,12 +6,10 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.BusinessObject;
 using Selratia.Computation.Colorimetry.Implementations;
 using Selratia.Controls;
-using Selratia.Library.Environment.Defaults;
 using Selratia.Library.Backend.Abstractions;
 using Selratia.Framework;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.LocalSettings;
-using Selratia.Biz.LocalSettings.Misc;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.RecipeCalculation.PopupDialogs;
 

@@ -1,32 +1,21 @@
 using Selratia.Auth.Infrastructure.Extensions;
-using Colibri.AuthData.Repositories;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Constants.OpticalConstants;
+using static Selratia.RecipeCalculation.RecipeWizardSteps.Helper;
 using Selratia.BusinessObject;
 using Selratia.Dispenser;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
-using Selratia.Domain.Helpers;
-using Selratia.Domain.Infrastructure;
-using Selratia.Domain.Infrastructure.PackageOptimization;
-using Selratia.Domain.Infrastructure.WetnessSelection.WetnessOptimizationOrderEnumerateOptions;
-using Selratia.Domain.Infrastructure.WetnessSelection.WetnessOptimizationOrderEnumerationHandlers;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
-using Colibri.Tolerancy;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Layout.ViewInfo;
-using Library.CaseCls;
-using Library.DispenseCls;
-using Library.InputOutput.Object;
-using Library.InputOutput.Object.PackageOptimization;
-using Library.Put.CaseCls;
-using Library.Shared.Constraints;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Microsoft.Win32;
 using System;
@@ -35,8 +24,6 @@ using System.IO;
 using System.Linq.Dynamic;
 using System.Windows.Forms;
 using C5.Windows.Utils;
-using static Selratia.Domain.Constants.OpticalConstants;
-using static Selratia.RecipeCalculation.RecipeWizardSteps.Helper;
 
 namespace Selratia.RecipeCalculation
 {

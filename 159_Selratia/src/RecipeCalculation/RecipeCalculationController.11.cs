@@ -9,18 +9,15 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.LocalSettings;
 using Selratia.Biz.Temporary;
 using Selratia.BusinessObject;
-using Selratia.BusinessObject.Workers;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.DataLayer;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.JobAggregate.BalancesBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Exceptions;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.Localization;
 using Selratia.Localization.Abstractions;
 using Selratia.RecipeCalculation.RecipeWizardSteps;
 using Selratia.Specify.Domain.Models.SampleAggregate;
@@ -29,7 +26,6 @@ using Selratia.Ui.Message.Windows;
 using DevExpress.XtraEditors;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
-using ObjectViewer3D.UI.View;
 using LiteralsResx = Selratia.Localization.Abstractions.LiteralsResx;
 
 namespace Selratia.RecipeCalculation

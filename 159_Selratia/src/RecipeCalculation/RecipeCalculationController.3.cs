@@ -23,7 +23,7 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Recipe;
 using Selratia.Client;
 using Selratia.Data.ColorantSet;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Database;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using BizColormatchTemplateBo = Selratia.Biz.Temporary.ColormatchTemplateBO;

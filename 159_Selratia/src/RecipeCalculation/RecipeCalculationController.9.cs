@@ -1,4 +1,5 @@
 using System;
+using static C21.IFilters2;
 using System.Windows.Forms;
 using Selratia.Framework.Collections;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
@@ -31,7 +32,6 @@ using Selratia.Ui.Message.Windows;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Message;
 using C5.Windows.Utils;
-using static C21.IFilters2;
 
 namespace Selratia.RecipeCalculation
 {

@@ -1,19 +1,17 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using C1.Windows.LocalSettings;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Biz.Temporary;
-using Colibri.Constants;
 using Selratia.Database;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Biz.Datasets;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.ColorantSetAggregate;
@@ -26,7 +24,6 @@ using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
-using Selratia.Specify.Local.Windows;
 using Selratia.Ui.Message.Windows;
 
 namespace Selratia.RecipeCalculation

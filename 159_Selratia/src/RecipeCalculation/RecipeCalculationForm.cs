@@ -8,7 +8,7 @@ using Selratia.Controls.InfiniteProgressbar;
 using Selratia.Controls.UI;
 using Selratia.Data;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.Exceptions;

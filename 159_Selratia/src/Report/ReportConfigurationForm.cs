@@ -10,7 +10,6 @@ using Selratia.Reporting.Reports;
 using DevExpress.XtraReports.UI;
 using Selratia.QC.Model;
 using Selratia.Domain.Constants;
-using Selratia.Reporting.Datasets;
 using System.Collections.Generic;
 
 namespace Selratia.Report

@@ -5,7 +5,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
-using C12.Windows;
 using CC.Windows;
 using Selratia.Print;
 using Selratia.Images;

@@ -7,7 +7,6 @@ using Selratia.Biz.Datasets;
 using Selratia.Domain.Constants;
 using DevExpress.XtraEditors.Controls;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Framework.Windows.Controls;
 using BordersRow = Selratia.Biz.Datasets.ReportDS.BordersRow;
 
 namespace Selratia.Report

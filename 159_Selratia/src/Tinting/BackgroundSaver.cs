@@ -1,14 +1,14 @@
 using System;
+using static Selratia.BusinessLayer.Samples;
+using static Selratia.BusinessLayer.Results;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Tinting;
-using static Selratia.BusinessLayer.Samples;
-using static Selratia.BusinessLayer.Results;
 using Selratia.Data.DataBrowser;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.DataLayer;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data;
 using Selratia.Localization.Abstractions;
 using Selratia.Biz.Datasets;
-using Selratia.Client.Database;
 using Selratia.Domain.Constants;
 using DevExpress.Data;
 using DevExpress.Utils;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Selratia.Controls;
 using Selratia.Controls.UI;
 using Selratia.Report;
-using Selratia.Biz.Windows;
 using Selratia.Dispenser;
 using Selratia.BusinessLayer;
 using Selratia.Biz.Datasets;

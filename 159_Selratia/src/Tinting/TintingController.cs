@@ -14,7 +14,6 @@ using Selratia.Biz.Datasets;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraBars;
 using Selratia.Localization.Abstractions;
-using Selratia.Ui.Message.Extensions;
 
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Startup.Common.Abstractions;
@@ -29,18 +28,12 @@ using Selratia.Biz.Recipe;
 using Selratia.Biz.Tinting;
 using Selratia.Biz.Temporary;
 using Selratia.BusinessLayer;
-using Selratia.BusinessLayer.SubstrateFactors;
 using Selratia.BusinessObject;
 using Selratia.Client;
-using Colibri.Constants;
-using Selratia.Controls.ParameterEditing;
 using Selratia.Controls.UI;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.Data.DataBrowser;
-using Selratia.Data.Jobs;
 using Selratia.DataLayer;
-using Selratia.DataLayer.Browser;
-using Selratia.DataLayer.ColorantSet;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Dispenser;
 using Selratia.Domain.Interfaces;
@@ -53,37 +46,18 @@ using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Tuples.PriceCalculation;
 using Selratia.Framework;
-using Selratia.Framework.Data;
 using Selratia.Framework.Collections;
 using Selratia.Framework.Exceptions;
 using Selratia.Framework.Extensions;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.Resources;
-using Selratia.Framework.Settings;
-using Selratia.Framework.Tuples;
 using Selratia.Localization;
-using Colibri.LocalSettings.Windows;
-using Selratia.Library.Abstractions.ConnectorInterfaces;
-using Selratia.Library.Abstractions.ConnectorInterfaces.Clients;
-using Selratia.Library.Abstractions.Domain.Color;
-using Selratia.Library.Abstractions.Domain.Interfaces;
-using Selratia.Library.Abstractions.Domain.Microspot;
 using Selratia.Permissions;
 using Selratia.Services;
 using Selratia.Services.Colorants;
-using Selratia.Services.Colors;
-using Selratia.Services.Formulation;
 using Selratia.Services.PriceCalculator;
 using Selratia.Services.UnitUtils;
 using Selratia.Specify.Infrastructure;
-using Selratia.Specify.Infrastructure.Color.Utility;
-using Selratia.Specify.Infrastructure.Converter;
-using Selratia.Specify.Infrastructure.Endpoint.ColibriApi.Bo;
-using Selratia.Specify.Infrastructure.Endpoint.Service.Bo;
-using Selratia.Specify.Infrastructure.Endpoint.Service.Entities;
-using Selratia.Specify.Model.Interfaces;
 using Selratia.Spectrometer.Abstractions;
-using Selratia.Spectrometer.Abstractions.Colorimetry;
 using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
 using ObjectViewer3D.UI;
@@ -797,7 +771,7 @@ namespace Selratia.Tinting
       var dispUi = DispenserUI.InitAndReturnInstance();
       if ( MainController == null )
         MainController = ColibriMainForm.GetMainController();
-      dispUi.ColibriMainWindow = (RootForm)MainController.ParentForm;
+      dispUi.SelratiaMainWindow = (RootForm)MainController.ParentForm;
       ICollection<Guid> machOids = DispenserUI.MachineList(colorantSetOid, MachineListFilter.OnlyCompatible);
       var machInfoDs = new DispenserDS();
       if (machOids != null && machOids.Count > 0)
@@ -1595,7 +1569,7 @@ namespace Selratia.Tinting
       }
 
       var dispenserUi = DispenserUI.InitAndReturnInstance();
-      dispenserUi.ColibriMainWindow = (RootForm)MainController.ParentForm;
+      dispenserUi.SelratiaMainWindow = (RootForm)MainController.ParentForm;
 
       var productionDataRow = ProductionData.DataRow;
       var canDataRow = TintingBo.CanDataSet.Instance(productionDataRow.CanData_OID).DataRow;
@@ -1659,7 +1633,7 @@ namespace Selratia.Tinting
       var dispenserUi = DispenserUI.InitAndReturnInstance();
       var dispWorkingSample = GetCloneOfCurrentSampleForDispenser(dispenserUi);
       Log?.Info("Dispense() DispenserUI.InitAndReturnInstance()");
-      dispenserUi.ColibriMainWindow = (RootForm)MainController.ParentForm;
+      dispenserUi.SelratiaMainWindow = (RootForm)MainController.ParentForm;
 
       dispenserUi.OnDispenseDone += OnDispenseDone;
       dispenserUi.OnDispenseProgress += OnDispenseProgress;
@@ -1890,7 +1864,7 @@ namespace Selratia.Tinting
         Log?.Info("PrintLabel DispenserUI");
         var dispenserUi = DispenserUI.InitAndReturnInstance();
         var dispSample = GetCloneOfCurrentSampleForDispenser(dispenserUi);
-        dispenserUi.ColibriMainWindow = (RootForm)MainController.ParentForm;
+        dispenserUi.SelratiaMainWindow = (RootForm)MainController.ParentForm;
 
         var productionDataRow = ProductionData.DataRow;
 
@@ -1920,7 +1894,7 @@ namespace Selratia.Tinting
 
       var dispenserUi = DispenserUI.InitAndReturnInstance();
       var dispSample = GetCloneOfCurrentSampleForDispenser(dispenserUi);
-      dispenserUi.ColibriMainWindow = (RootForm)MainController.ParentForm;
+      dispenserUi.SelratiaMainWindow = (RootForm)MainController.ParentForm;
 
       var productionDataRow = ProductionData.DataRow;
       var canDataRow = TintingBo.CanDataSet.Instance(productionDataRow.CanData_OID).DataRow;
@@ -1940,7 +1914,7 @@ namespace Selratia.Tinting
       }
 
       var dispenserUi = DispenserUI.InitAndReturnInstance();
-      dispenserUi.ColibriMainWindow = (RootForm)MainController.ParentForm;
+      dispenserUi.SelratiaMainWindow = (RootForm)MainController.ParentForm;
       dispenserUi.Maintenance(dispenserMachine.MachineOID);
     }
 

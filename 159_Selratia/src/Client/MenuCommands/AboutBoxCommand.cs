@@ -5,12 +5,9 @@ using System.ComponentModel;
 
 using Selratia.Biz;
 using Selratia.Client.UI;
-using Selratia.Domain.DbEntities.DispenserAggregate;
 using Selratia.Domain.DbEntities.TintingAggregate;
-using Selratia.Domain.SharedData.TintingModels;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
-using Selratia.Library.Interfaces.Biz;
 using Selratia.Ui.Message.Windows;
 using Selratia.Domain.Abstractions.Factory;
 

@@ -6,7 +6,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Balances.UI;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.DbEntities.GenericAggregate;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;

@@ -4,7 +4,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.DbEntities.GenericAggregate;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.WinForms.Interfaces.Ui;
 using Selratia.Framework;

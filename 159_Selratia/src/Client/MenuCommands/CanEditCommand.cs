@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Biz.Datasets.TintingDS;
 using System.ComponentModel;
 
 using Microsoft.ApplicationBlocks.UIProcess;
@@ -11,7 +12,6 @@ using Selratia.Biz.Datasets;
 using Selratia.Dispenser.UI;
 using Selratia.Biz.Interfaces;
 using Selratia.Framework;
-using Selratia.Biz.Datasets.TintingDS;
 using Selratia.BusinessLayer;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Auth.Infrastructure.Extensions;

@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Biz.Datasets.TintingDS;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -8,7 +9,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Datasets.TintingDS;
 using Selratia.Data.Tinting;
 using Selratia.DataBrowser;
 using Selratia.Dispenser;

@@ -65,7 +65,7 @@ namespace Selratia.Client.MenuCommands
                 DispenserUI dialog = DispenserUI.InitAndReturnInstance();
                 // The cast throws if ParentForm is not a RootForm, and the catch below then shows
                 // the fatal-error box.
-                dialog.ColibriMainWindow = (RootForm)mainController.ParentForm;
+                dialog.SelratiaMainWindow = (RootForm)mainController.ParentForm;
 
                 Guid machineOid = DispenserUI.DefaultMachineOid();
                 if (showInTaskbar)

@@ -1,4 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Biz.Interfaces;
 using Selratia.DataBrowser.Explorer.DataModel;
 using Selratia.DataBrowser.Explorer.DataView;
@@ -14,7 +15,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Client.MenuCommands

@@ -1,4 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.Domain.Constants;
 using Selratia.Framework;
@@ -10,7 +11,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Client.MenuCommands

@@ -1,11 +1,11 @@
 using Selratia.Auth.Infrastructure.Extensions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Framework;
 using Selratia.Permissions;
 using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using System.ComponentModel;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Client.MenuCommands

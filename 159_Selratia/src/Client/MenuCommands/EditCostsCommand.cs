@@ -1,4 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Client.UI;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
@@ -9,7 +10,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Client.MenuCommands

@@ -4,7 +4,7 @@ using Selratia.Permissions;
 using Selratia.Ui.CustomProperties;
 using Microsoft.ApplicationBlocks.UIProcess;
 using System.ComponentModel;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Client.MenuCommands

@@ -1,5 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.WinForms.Interfaces.Ui;
 using Selratia.Framework;

@@ -1,4 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.BusinessObject;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.Framework;
@@ -11,7 +12,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Client.MenuCommands

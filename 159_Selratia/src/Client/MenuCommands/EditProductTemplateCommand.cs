@@ -1,4 +1,6 @@
 using Selratia.Auth.Infrastructure.Extensions;
+using static Selratia.Domain.Constants.ProductTemplateEditorState;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.Framework;
 using Selratia.Permissions;
@@ -8,8 +10,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using static Selratia.Domain.Constants.ProductTemplateEditorState;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 
 namespace Selratia.Client.MenuCommands

@@ -1,13 +1,13 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
 using Selratia.DataBrowser.Explorer.DataModel;
 using Selratia.DataBrowser.Explorer.DataView;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Images;
@@ -90,7 +90,7 @@ namespace Selratia.Client.MenuCommands
 
                 var method = obj as IJob;
 
-                var editor = ColibriInstanceFactory.CreateInstanceQCMainForm();
+                var editor = SelratiaInstanceFactory.CreateInstanceQCMainForm();
 
                 // The chosen template is handed to the editor before it is shown so that the form
                 // opens on that object.

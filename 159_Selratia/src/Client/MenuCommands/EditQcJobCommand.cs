@@ -1,9 +1,9 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
@@ -59,7 +59,7 @@ namespace Selratia.Client.MenuCommands
                 // below then reports it as a fatal error even though the value is not used
                 // afterwards.
                 var args0 = (TaskArgumentContainer)args.TaskArguments;
-                var qcHandler = ColibriInstanceFactory.CreateInstanceQCJobExplorer();
+                var qcHandler = SelratiaInstanceFactory.CreateInstanceQCJobExplorer();
                 qcHandler.MyShow();
             }
             catch (Exception exception)

@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
@@ -6,7 +7,6 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.DataBrowser.SelectionForms;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Localization;
 using Selratia.EditSample;

@@ -1,10 +1,10 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Interfaces;
 using Selratia.DataBrowser.Explorer.DataModel;
 using Selratia.DataBrowser.Explorer.DataView;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Localization;
 using Selratia.EditSample;

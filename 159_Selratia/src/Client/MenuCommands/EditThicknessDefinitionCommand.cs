@@ -1,8 +1,8 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.WinForms.Interfaces.Ui;
 using Selratia.Framework;

@@ -1,5 +1,4 @@
 using Selratia.Auth.Infrastructure;
-using Selratia.Auth.Infrastructure.AuthorizationTrees;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;

@@ -1,9 +1,8 @@
 using Selratia.Auth.Infrastructure;
-using Selratia.Auth.Infrastructure.AuthorizationTrees;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Framework.Interfaces;
 using Selratia.Ui.Message.Windows;
 using Selratia.Permissions;
@@ -49,8 +48,8 @@ namespace Selratia.Client.MenuCommands
 
       try
       {
-        // The form is built by ColibriInstanceFactory instead of a constructor call.
-        var exJobQc = ColibriInstanceFactory.CreateInstanceExternalQCJobForm();
+        // The form is built by SelratiaInstanceFactory instead of a constructor call.
+        var exJobQc = SelratiaInstanceFactory.CreateInstanceExternalQCJobForm();
         exJobQc.Show();
       }
       catch (Exception ex)

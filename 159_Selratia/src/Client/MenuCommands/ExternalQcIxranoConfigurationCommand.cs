@@ -1,9 +1,7 @@
 using Selratia.Auth.Infrastructure;
-using Selratia.Auth.Infrastructure.AuthorizationTrees;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.ExternalQC.Ixrano;
 using Selratia.Framework.Interfaces;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;

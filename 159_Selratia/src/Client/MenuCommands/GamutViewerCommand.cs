@@ -41,7 +41,7 @@ namespace Selratia.Client.MenuCommands
             try
 			{
                 // The viewer form is built by the instance factory, not constructed here directly.
-                var form = Selratia.Factory.ColibriInstanceFactory.CreateInstanceGamutViewer();
+                var form = Selratia.Factory.SelratiaInstanceFactory.CreateInstanceGamutViewer();
                 form.Show();
 			}
 			catch (Exception e)

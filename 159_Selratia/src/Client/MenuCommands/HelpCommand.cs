@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Security.Claims;
 using System.Windows.Forms;
-using Selratia.Biz.Interfaces.Dependency;
 using Selratia.Domain.AppState;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.WinForms.Services;

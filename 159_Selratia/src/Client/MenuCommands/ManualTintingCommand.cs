@@ -57,7 +57,7 @@ namespace Selratia.Client.MenuCommands
             {
                 // Obtains the dispenser UI instance, initializing it as part of the call.
                 var dispenserUI = Dispenser.DispenserUI.InitAndReturnInstance();
-                dispenserUI.ColibriMainWindow = (Selratia.Controls.UI.RootForm)mainController.ParentForm;
+                dispenserUI.SelratiaMainWindow = (Selratia.Controls.UI.RootForm)mainController.ParentForm;
 
                 if (showInTaskBar) { dispenserUI.ShowInTaskbar = true; }
 

@@ -5,7 +5,7 @@ using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
 using Selratia.Ui.Message.Windows;
@@ -74,7 +74,7 @@ namespace Selratia.Client.MenuCommands
         // default itself.
         IJob targetInstance = (IJob)ColibriBusinessObjectFactory.GetDefaultJobTemplate().Clone(false);
         // Any exception in cloning or creating the editor is shown as a fatal error.
-        IBOEditor editor = ColibriInstanceFactory.CreateInstanceQCMainForm();
+        IBOEditor editor = SelratiaInstanceFactory.CreateInstanceQCMainForm();
         // The business object is assigned before MyShow, so the editor displays the cloned
         // template.
         editor.BO = targetInstance;

@@ -3,7 +3,6 @@ using Selratia.Framework;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
-using Selratia.Specify.Infrastructure.Interfaces.Biz.DataSets;
 using Selratia.DataLayer;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
@@ -15,7 +14,7 @@ using Selratia.Framework.Windows;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Spectrometer.Abstractions.Interfaces;
-using Colibri.Factory;
+using Selratia.Factory;
 
 namespace Selratia.Client.MenuCommands
 {
@@ -77,7 +76,7 @@ namespace Selratia.Client.MenuCommands
 			{
 				// The instance factory builds a new viewer on each call, so repeated clicks open
 				// more windows.
-				ColibriInstanceFactory.CreateInstanceObjectViewer().Show();
+				SelratiaInstanceFactory.CreateInstanceObjectViewer().Show();
 			}
 			catch
 			(Exception ex)

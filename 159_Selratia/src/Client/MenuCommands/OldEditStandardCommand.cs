@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.Biz.Datasets;
-using Selratia.Specify.Infrastructure.Interfaces.Biz.DataSets;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.DataLayer;
 using Selratia.BusinessObject;
@@ -13,7 +12,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Ui.Message.Windows;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Abstractions.Factory;
-using Colibri.Factory;
+using Selratia.Factory;
 
 namespace Selratia.Client.MenuCommands
 {

@@ -3,8 +3,6 @@ using Selratia.Framework;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
-using Selratia.Specify.Infrastructure.Interfaces.Biz.DataSets;
-using Selratia.Specify.Infrastructure.Interfaces.Biz.Result;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Client.UI;

@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.DataBrowser.SelectionForms;
@@ -6,9 +7,7 @@ using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Framework;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Biz.Interfaces.Factory;
 using Selratia.Permissions;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraEditors;

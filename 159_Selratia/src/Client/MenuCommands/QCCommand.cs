@@ -1,13 +1,13 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Permissions;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Framework;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.ExecutionContexts;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.Interfaces;
@@ -61,7 +61,7 @@ namespace Selratia.Client.MenuCommands
 
             try
             {
-                var form = ColibriInstanceFactory.CreateInstanceQCMainForm();
+                var form = SelratiaInstanceFactory.CreateInstanceQCMainForm();
 
                 if (showInTaskbar)
                     form.ShowInTaskbar = true;

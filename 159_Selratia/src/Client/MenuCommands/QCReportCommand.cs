@@ -1,12 +1,12 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Permissions;
-using Colibri.Factory;
+using Selratia.Factory;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
@@ -58,7 +58,7 @@ namespace Selratia.Client.MenuCommands
             try
             {
                 // This form has no showInTaskbar option, unlike the other QC commands.
-                var qcReportMainForm = ColibriInstanceFactory.CreateInstanceQCReportMainForm();
+                var qcReportMainForm = SelratiaInstanceFactory.CreateInstanceQCReportMainForm();
                 qcReportMainForm.Show();
             }
             catch (Exception ex)

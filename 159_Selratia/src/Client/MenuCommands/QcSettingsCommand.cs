@@ -1,14 +1,14 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Permissions;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.BusinessObject;
 using Selratia.Biz.Interfaces;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
@@ -62,7 +62,7 @@ namespace Selratia.Client.MenuCommands
                 // Unlike QCLightCommand, no job is created from the template; the template object
                 // itself is bound, so changes affect later default jobs.
                 var job = ColibriBusinessObjectFactory.GetDefaultJobTemplate();
-                var form = ColibriInstanceFactory.CreateInstanceQCMainForm();
+                var form = SelratiaInstanceFactory.CreateInstanceQCMainForm();
                 // The cast assumes the template implements IBO; a failure lands in the catch
                 // block.
                 form.BO = (IBO) job;

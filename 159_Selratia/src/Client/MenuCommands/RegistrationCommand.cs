@@ -1,13 +1,12 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Selratia.Framework;
 using Selratia.Licensing.Abstractions;
-using Selratia.Licensing.Ui.Registration;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Ui.Message.Windows;
 
 namespace Selratia.Client.MenuCommands

@@ -1,17 +1,17 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.LocalSettings;
 using Selratia.Biz.Interfaces;
 using Selratia.Framework;
 using Selratia.Permissions;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.BusinessObject;
 using Selratia.Localization.Abstractions;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Ui.Message.Windows;
 
@@ -93,7 +93,7 @@ namespace Selratia.Client.MenuCommands
                
                 // The form is created before the job lookup, so it is built even when the template
                 // is missing and the method returns.
-                var form = ColibriInstanceFactory.CreateInstanceQCMainForm();
+                var form = SelratiaInstanceFactory.CreateInstanceQCMainForm();
 
                 // The GUID parse and the lookup here are not wrapped in try, so their exceptions
                 // reach the caller.

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.BusinessLayer;
 using Selratia.Database;
@@ -7,7 +8,6 @@ using Selratia.Permissions;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.Interfaces;
 using Selratia.Ui.Message.Windows;

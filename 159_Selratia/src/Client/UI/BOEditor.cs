@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Selratia.Biz.Base;
-using Selratia.Biz.Base.Collections;
 using Selratia.Biz.Interfaces;
 using Selratia.Framework;
 

@@ -1,12 +1,11 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Selratia.Controls.UI;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Abstractions.ConnectionSettings;
-using Selratia.Framework.DotNetControls.Extensions;
 using Selratia.Images;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

@@ -1,12 +1,11 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Selratia.Controls.UI;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Images;
-using Colibri.IOC;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraEditors;

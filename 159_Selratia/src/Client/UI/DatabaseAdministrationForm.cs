@@ -1,10 +1,9 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Selratia.Client.Controller;
 using Selratia.Controls.UI;
 using Selratia.Database;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Framework.Interfaces;
 using Selratia.Images;

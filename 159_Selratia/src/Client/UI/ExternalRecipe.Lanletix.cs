@@ -1,4 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Biz.Interfaces;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -14,7 +15,6 @@ using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using System;
 using System.ComponentModel;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 
 namespace Selratia.Client.UI

@@ -7,7 +7,6 @@ using System.Security.Claims;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Selratia.Client.Abstractions;
 using Selratia.Controls.UI;
 using Selratia.Database;
 using Selratia.Domain;

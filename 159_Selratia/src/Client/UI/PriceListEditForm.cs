@@ -18,7 +18,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
-using Selratia.Localization.Windows.Utils;
 using Selratia.Permissions;
 using Selratia.Persistence.SqlServer.Legacy;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;

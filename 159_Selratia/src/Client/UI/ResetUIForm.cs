@@ -1,6 +1,6 @@
 using C5;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.BusinessObject;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using DevExpress.XtraEditors;
 using System;

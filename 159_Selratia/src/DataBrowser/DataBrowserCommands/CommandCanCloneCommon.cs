@@ -7,8 +7,6 @@ using C5;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.DataLayer;
-using Selratia.DataLayer.SharedBlob.Interfaces;
-using Selratia.Domain.DbEntities.ProductsAggregate;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.DbEntities.UserAggregate;
 using Selratia.Domain.Interfaces.Persistence.Repositories;

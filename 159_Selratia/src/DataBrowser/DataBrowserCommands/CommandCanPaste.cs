@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Selratia.Biz.Datasets;
 using Selratia.DataLayer;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Framework;

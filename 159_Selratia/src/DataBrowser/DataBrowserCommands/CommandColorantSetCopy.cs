@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraGrid.Views.Grid;

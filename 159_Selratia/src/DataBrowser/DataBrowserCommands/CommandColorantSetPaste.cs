@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.UseCases.PasteColorantSet;
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using Selratia.Localization.Abstractions;

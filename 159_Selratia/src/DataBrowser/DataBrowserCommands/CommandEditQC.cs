@@ -4,9 +4,9 @@ using System.Windows.Forms;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Permissions;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui.Message.Windows;
@@ -39,7 +39,7 @@ public class CommandEditQC : CommandQC
         {
             try
             {
-                var qc = ColibriInstanceFactory.CreateInstanceQCMainForm();
+                var qc = SelratiaInstanceFactory.CreateInstanceQCMainForm();
 
                 var job = GetJob(gv, i);
                 qc.BO = job;

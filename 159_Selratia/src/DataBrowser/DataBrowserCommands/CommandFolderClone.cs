@@ -10,7 +10,7 @@ using Selratia.BusinessObject;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.DataLayer.SharedBlob.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.DbEntities.UserAggregate;
 using Selratia.Domain.Interfaces.Persistence.Repositories;

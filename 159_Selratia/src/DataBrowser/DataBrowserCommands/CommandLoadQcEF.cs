@@ -3,7 +3,7 @@ using System.Text;
 using System.Threading;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.EntitySearchParameters;

@@ -26,7 +26,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 			try
 				{
 				IJob job = ColibriBusinessObjectFactory.CreateJobTemplate();
-				IBOEditor qcMainForm = Factory.ColibriInstanceFactory.CreateInstanceQCMainForm();
+				IBOEditor qcMainForm = Factory.SelratiaInstanceFactory.CreateInstanceQCMainForm();
 				qcMainForm.BO = job;
 				job.ParentFolder_OID = actualFolderNode.FolderRow.Folder_OID;
 				// The parent folder OID must be set first, because the access rights are copied

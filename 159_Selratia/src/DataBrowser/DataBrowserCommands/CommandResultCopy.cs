@@ -16,7 +16,7 @@ using Selratia.BusinessLayer;
 using Selratia.Localization.Abstractions;
 using Selratia.Framework.Interfaces;
 using Selratia.Library.Backend.Abstractions.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Auth.Infrastructure.Extensions;
 
 namespace Selratia.DataBrowser.DataBrowserCommands {

@@ -8,7 +8,6 @@ using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Framework;
 using Selratia.DataBrowser.SelectionForms;
-using Colibri.Datalayer;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Domain.Abstractions.Factory;

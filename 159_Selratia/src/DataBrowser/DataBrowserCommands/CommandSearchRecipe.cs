@@ -4,7 +4,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Client;
 using Selratia.Client.MenuCommands;
 using Selratia.DataBrowser;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Login;
 using Selratia.Framework.Interfaces;

@@ -1,8 +1,8 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Windows.Forms;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Localization.Abstractions;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Ui.Message.Windows;

@@ -8,7 +8,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Login;
 using Selratia.Framework.Architecture;

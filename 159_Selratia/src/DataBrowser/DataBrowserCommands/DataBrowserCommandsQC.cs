@@ -17,7 +17,7 @@ using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.ExternalQC.Dravavo.Adapter;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Framework.Security.Ui;
 using Selratia.ImportExport;
 using Selratia.Localization.Abstractions;
@@ -90,7 +90,7 @@ public class CommandCloneQC : CommandQC
                     return true;
                 try
                 {
-                    IBOEditor controllerForm = ColibriInstanceFactory.CreateInstanceQCMainForm();
+                    IBOEditor controllerForm = SelratiaInstanceFactory.CreateInstanceQCMainForm();
                     controllerForm.BO = clone;
                     if (ServiceLocator.ObjectFactory.Create<IAppType>().IsColibri)
                     {

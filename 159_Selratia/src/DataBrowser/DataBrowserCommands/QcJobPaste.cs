@@ -3,10 +3,8 @@ using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
 using Selratia.BusinessObject.Export;
 using Selratia.Domain.Constants;
-using TempFellesES;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Framework.Interfaces;
-using Colibri.Logging.Log4Net;
 using Selratia.Ui.Message.Windows;
 
 namespace Selratia.DataBrowser.DataBrowserCommands

@@ -5,7 +5,6 @@ namespace Selratia.DataBrowser.DataBrowserCommands
     using Selratia.BusinessObject.Export;
     using Selratia.Domain.Constants;
     using Selratia.Library.Backend.Abstractions.Interfaces;
-    using Framework.Architecture;
 
     /// <summary>
     /// Builds the clone string for the given samples through CommandSampleClone, with the database

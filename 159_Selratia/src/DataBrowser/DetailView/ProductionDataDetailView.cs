@@ -1,6 +1,6 @@
 using Selratia.Auth.Infrastructure.Extensions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.BusinessObject;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Permissions;

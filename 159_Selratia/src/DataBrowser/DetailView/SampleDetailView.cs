@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -9,7 +10,6 @@ using Selratia.Colorimetry;
 using Selratia.Controls;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Domain.WinForms.Constants;

@@ -1,10 +1,9 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Interfaces;
-using Selratia.Biz.Interfaces.Biz.AppState;
 using Selratia.BusinessObject;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Abstractions.Interfaces;
 using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;

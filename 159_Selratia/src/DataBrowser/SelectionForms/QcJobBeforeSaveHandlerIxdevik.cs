@@ -2,7 +2,6 @@ using System;
 using Selratia.Biz.Interfaces;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.Constants;
 using Selratia.Framework.Interfaces;
 
 namespace Selratia.DataBrowser.SelectionForms

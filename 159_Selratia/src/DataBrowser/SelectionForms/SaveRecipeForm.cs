@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.ComponentModel;
 using System.Drawing;
 using System.Data;
@@ -15,7 +16,6 @@ using Selratia.BusinessObject;
 using Selratia.Ui.Validators;
 using DevExpress.XtraEditors.Repository;
 using Selratia.DataBrowser.DataBrowserCommands;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Controls.UI;

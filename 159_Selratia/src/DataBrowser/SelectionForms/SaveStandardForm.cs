@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Controls.UI;
-using Selratia.Controls.UI.Grid;
 using Selratia.Domain.Constants;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;

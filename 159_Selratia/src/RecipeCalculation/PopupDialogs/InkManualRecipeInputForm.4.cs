@@ -18,7 +18,6 @@ using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Ui.Validators;
 using DevExpress.XtraEditors;
 using Microsoft.ApplicationBlocks.UIProcess;
-using Selratia.Domain.Repository;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {

@@ -5,7 +5,6 @@ using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Images;
 using Selratia.Controls.UI;
-using Selratia.Controls.UI.Windows;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;

@@ -4,7 +4,6 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Framework.DbLocalization;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.Logging;
 using Selratia.RecipeCalculation.RecipeWizardSteps;
@@ -16,7 +15,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using System.Linq;
 using Selratia.Controls.UI;
-using Selratia.Domain.CommonControls;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraGrid.Views.Grid;
 

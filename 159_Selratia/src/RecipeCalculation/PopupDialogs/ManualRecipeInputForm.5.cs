@@ -12,7 +12,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Framework.Inspection;
 using Selratia.Framework.Interfaces;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using DevExpress.XtraEditors;

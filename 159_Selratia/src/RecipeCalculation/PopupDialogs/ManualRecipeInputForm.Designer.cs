@@ -7,11 +7,9 @@ namespace Selratia.RecipeCalculation.PopupDialogs
     using System.Windows.Forms;
     using Selratia.Biz;
     using Selratia.Controls.UI;
-    using Colibri.Dataset.Colors;
     using Selratia.Domain;
     using Selratia.Domain.Constants;
     using Selratia.RecipeCalculation.RecipeWizardSteps;
-    using Colibri.Spectro;
     using Selratia.Ui.Validators;
     using DevExpress.Utils;
     using DevExpress.XtraEditors;

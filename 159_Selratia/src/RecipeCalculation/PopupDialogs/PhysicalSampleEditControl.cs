@@ -9,7 +9,6 @@ namespace Selratia.RecipeCalculation.PopupDialogs
     using Selratia.Client.UI;
     using Selratia.Domain.Constants;
     using Selratia.Domain.Abstractions.Factory;
-    using Selratia.Domain.Enumeration;
     using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
     using Selratia.Domain.Interfaces.C1;
     using Selratia.RecipeImport;

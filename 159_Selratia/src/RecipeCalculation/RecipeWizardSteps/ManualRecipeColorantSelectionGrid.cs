@@ -1,5 +1,5 @@
-using C5.Windows.Utils.DevExpressHelperWin;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
+using static C5.Windows.Utils.DevExpressHelperWin;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using DevExpress.Data;
 using DevExpress.XtraEditors.Controls;

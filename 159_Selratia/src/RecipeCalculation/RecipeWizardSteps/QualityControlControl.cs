@@ -2,7 +2,7 @@ using Selratia.BusinessObject;
 using Colibri.Common;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Framework;
 using Selratia.Framework.Resource;
 using Selratia.Framework.Ui;
@@ -59,7 +59,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 				// Other properties are set in InitWithDefaults.
 				TaskController.State.StateChanged += new Microsoft.ApplicationBlocks.UIProcess.State.StateChangedEventHandler(State_StateChanged);
 
-				qcControl = ColibriInstanceFactory.CreateInstanceQCControl();
+				qcControl = SelratiaInstanceFactory.CreateInstanceQCControl();
 				qcControl.Dock = DockStyle.Fill;
 				Controls.Add(qcControl);
 

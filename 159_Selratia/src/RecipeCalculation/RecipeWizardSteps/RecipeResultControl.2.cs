@@ -7,7 +7,7 @@ using Selratia.Biz.Temporary;
 using Selratia.BusinessObject;
 using Selratia.Controls;
 using Selratia.Controls.UI;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Commands;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;

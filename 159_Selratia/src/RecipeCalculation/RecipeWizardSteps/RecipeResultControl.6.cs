@@ -18,9 +18,9 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         #region Controls
         internal CombiShadeViewUserControl combiShadeView;
         private DevExpress.Utils.Menu.DXMenuItem savePhysicalAsStandardDxMenuItem;
-        internal Selratia.XtraGrid.ColibriGridControl gridControlResult;
+        internal Selratia.XtraGrid.SelratiaGridControl gridControlResult;
         private Selratia.XtraGrid.ColibriGridColumn colSequence;
-        private Selratia.XtraGrid.ColibriGridView gridViewResult;
+        private Selratia.XtraGrid.SelratiaGridView gridViewResult;
         private System.ComponentModel.IContainer components;
         internal Selratia.XtraGrid.ColibriGridColumn colInstrumentCorrection;
         internal Selratia.XtraGrid.ColibriGridColumn colInstrumentOffset;

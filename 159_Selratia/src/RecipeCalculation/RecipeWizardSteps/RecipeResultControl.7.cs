@@ -27,8 +27,8 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 			this.panelRecipe = new DevExpress.XtraEditors.PanelControl();
 			this.pictureBoxManuallyChanged = new System.Windows.Forms.PictureBox();
 			this.warningIcon = new System.Windows.Forms.PictureBox();
-			this.gridControlRecipe = new Selratia.XtraGrid.ColibriGridControl();
-			this.gridViewRecipe = new Selratia.XtraGrid.ColibriGridView();
+			this.gridControlRecipe = new Selratia.XtraGrid.SelratiaGridControl();
+			this.gridViewRecipe = new Selratia.XtraGrid.SelratiaGridView();
 			this.colSortOrder = new Selratia.XtraGrid.ColibriGridColumn();
 			this.colExpertRating = new Selratia.XtraGrid.ColibriGridColumn();
 			this.colColorPreview = new Selratia.XtraGrid.ColibriGridColumn();
@@ -67,8 +67,8 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 			this.labelFormulation = new DevExpress.XtraEditors.LabelControl();
 			this.combiShadeView = new Selratia.Controls.ColormatchCombiShadeView();
 			this.panelRecipeList = new DevExpress.XtraEditors.PanelControl();
-			this.gridControlRecipeSummary = new Selratia.XtraGrid.ColibriGridControl();
-			this.gridViewRecipeSummary = new Selratia.XtraGrid.ColibriGridView();
+			this.gridControlRecipeSummary = new Selratia.XtraGrid.SelratiaGridControl();
+			this.gridViewRecipeSummary = new Selratia.XtraGrid.SelratiaGridView();
 			this.colIndex = new Selratia.XtraGrid.ColibriGridColumn();
 			this.colWarning = new Selratia.XtraGrid.ColibriGridColumn();
 			this.repositoryItemCheckEditWarning = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
@@ -114,8 +114,8 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 			this.DeltaCExposed2 = new Selratia.XtraGrid.ColibriGridColumn();
 			this.DeltaHExposed2 = new Selratia.XtraGrid.ColibriGridColumn();
 			this.repositoryItemTextEdit1 = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
-			this.gridControlResult = new Selratia.XtraGrid.ColibriGridControl();
-			this.gridViewResult = new Selratia.XtraGrid.ColibriGridView();
+			this.gridControlResult = new Selratia.XtraGrid.SelratiaGridControl();
+			this.gridViewResult = new Selratia.XtraGrid.SelratiaGridView();
 			this.colSequence = new Selratia.XtraGrid.ColibriGridColumn();
 			this.colRecipeType = new Selratia.XtraGrid.ColibriGridColumn();
 			this.repositoryItemImageComboBoxRecipeType = new DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox();

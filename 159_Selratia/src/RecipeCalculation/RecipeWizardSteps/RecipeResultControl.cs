@@ -112,9 +112,9 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         private DXMenuItem savePhysicalAsStandardDxMenuItem;
         private bool preventFocusChange;
 
-        internal ColibriGridControl gridControlRecipeSummary;
-        internal ColibriGridControl gridControlRecipe;
-        internal ColibriGridView gridViewRecipeSummary;
+        internal SelratiaGridControl gridControlRecipeSummary;
+        internal SelratiaGridControl gridControlRecipe;
+        internal SelratiaGridView gridViewRecipeSummary;
         internal ColibriGridColumn col1stIlluminant;
         internal ColibriGridColumn col2ndIlluminant;
         internal ColibriGridColumn col3rdIlluminant;
@@ -127,18 +127,18 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         private PanelControl panelRecipe;
         private SimpleButton buttonSave;
         private SimpleButton buttonManual;
-        internal ColibriGridView gridViewRecipe;
+        internal SelratiaGridView gridViewRecipe;
         private ColibriGridColumn colExpertRating_Recipe;
         private RichTextBox richTextSEMessage;
         private PanelControl panelRightSide;
-        internal ColibriGridControl gridControlResult;
+        internal SelratiaGridControl gridControlResult;
         private ColibriGridColumn colDateTime;
         private ColibriGridColumn colPhysicalName;
         private ColibriGridColumn colSequence;
         private RepositoryItemHyperLinkEdit repositoryItemHyperLinkEdit2;
         private RepositoryItemHyperLinkEdit repositoryItemHyperLinkEdit3;
         private RepositoryItemHyperLinkEdit hyperLinkPhysicalSample;
-        private ColibriGridView gridViewResult;
+        private SelratiaGridView gridViewResult;
         private LinkLabel linkInfo;
         private ToolTipController toolTipController1;
         private SimpleButton buttonPhysicalSample;

@@ -13,7 +13,7 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
 using Selratia.Ui.Validators;
-using Selratia.Ui.Validators.CustomValidator;
+using static Selratia.Ui.Validators.CustomValidator;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 using Selratia.Spectrometer.Legacy.Biz;
 using Selratia.Biz.Datasets;

@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Auth.Infrastructure.Extensions.ClaimsPrincipalExtensions;
 using System.ComponentModel;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
@@ -6,7 +7,6 @@ using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Permissions;
 using DevExpress.XtraEditors;
-using static Selratia.Auth.Infrastructure.Extensions.ClaimsPrincipalExtensions;
 
 namespace Selratia.RecipeCalculation.VisibilityPopups
 {

@@ -1,9 +1,9 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Windows.Forms;
 using Selratia.Domain;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.LocalSettings.Windows;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Localization.Abstractions;
 

@@ -12,7 +12,6 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Permissions;
-using ComBox_Controls;
 using Microsoft.ApplicationBlocks.UIProcess;
 
 namespace Selratia.Search.ExtendedSearch

@@ -1,4 +1,5 @@
 using System;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Security.Claims;
@@ -39,7 +40,6 @@ using Selratia.Biz.Interfaces;
 
 using Selratia.Auth.Infrastructure.Extensions;
 
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 using Selratia.Spectrometer.Legacy.Biz;
 

@@ -6,7 +6,6 @@ using DevExpress.XtraEditors;
 using Selratia.Controls.UI;
 
 using Selratia.Images;
-using Colibri.Lang;
 
 using Selratia.DataLayer;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using C5.Windows.Utils;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Client.Funk;
 using Selratia.Domain.Constants;
 using Selratia.DataLayer.IngredientVisibility;
 using Selratia.Controls.UI;
@@ -16,7 +15,6 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
 using Selratia.Ui.Message.Windows;
-using Selratia.Domain.Lookups;
 using Selratia.Localization.Abstractions;
 
 namespace Selratia.Client.UI.IngredientVisibility

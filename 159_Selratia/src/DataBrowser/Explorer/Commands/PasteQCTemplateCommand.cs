@@ -2,7 +2,7 @@ using C5;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.DataBrowser.Explorer.DataModel;
 using Selratia.DataBrowser.Explorer.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Permissions;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Selratia.BusinessObject;
 using Selratia.DataBrowser.Explorer.DataView;
-using Selratia.DataBrowser.Explorer.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;

@@ -4,7 +4,6 @@ using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
 using Selratia.Domain.Constants;
 using Selratia.DataBrowser.Explorer.DataView;
-using Selratia.DataBrowser.Explorer.Interfaces;
 using Selratia.Images;
 
 namespace Selratia.DataBrowser.Explorer.DataModel;

@@ -9,7 +9,7 @@ using Selratia.Biz.Interfaces;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Localization;
-using Colibri.Factory;
+using Selratia.Factory;
 using Selratia.Localization.Abstractions;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui;
@@ -435,7 +435,7 @@ public class JobListControl : XtraUserControl
             {
                 try
                 {
-                    var f = ColibriInstanceFactory.CreateInstanceQCMainForm();
+                    var f = SelratiaInstanceFactory.CreateInstanceQCMainForm();
                     f.BO = clonedJob;
                     // When the app type is Colibri, the form is shown by setting Visible.
                     // Otherwise MyShow is used.
@@ -464,7 +464,7 @@ public class JobListControl : XtraUserControl
         {
             // The open item is enabled for edit, view or QC permission. The form gets the job
             // object itself, not a copy made here.
-            var f = ColibriInstanceFactory.CreateInstanceQCMainForm();
+            var f = SelratiaInstanceFactory.CreateInstanceQCMainForm();
             f.BO = job;
             f.MyShow();
         }
