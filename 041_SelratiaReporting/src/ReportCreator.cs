@@ -95,7 +95,7 @@ public static class ReportCreator
 
         // Dispenser label and recipe printing never stop with a warning: an empty or unknown
         // template OID falls back to the built-in dispenser defaults, and Active is not checked.
-        if (printSettings.PrintSettingsType == PrintSettingsType.DispenserLabel || printSettings.PrintSettingsType == PrintSettingsType.DispenserRecipe)
+        if (printSettings.PrintSettingsType == PrintSettingsType.PrintSettingsDispenserLabel || printSettings.PrintSettingsType == PrintSettingsType.PrintSettingsDispenserRecipe)
         {
             if (printSettings.ReportTemplateOid != Guid.Empty)
             {
@@ -103,7 +103,7 @@ public static class ReportCreator
             }
 
             //fall das nichts gefunden wird nutze die defaults
-            reportSettingsImpl ??= printSettings.PrintSettingsType == PrintSettingsType.DispenserLabel ? AdvancedRecipeReportDesigner.DefaultDispenserLabelSettings : AdvancedRecipeReportDesigner.DefaultDispenserRecipeSettings;
+            reportSettingsImpl ??= printSettings.PrintSettingsType == PrintSettingsType.PrintSettingsDispenserLabel ? AdvancedRecipeReportDesigner.DefaultDispenserLabelSettings : AdvancedRecipeReportDesigner.DefaultDispenserRecipeSettings;
 
         }
         else

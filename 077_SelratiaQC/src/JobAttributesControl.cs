@@ -5,13 +5,11 @@ using Selratia.Biz.Interfaces;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Controls.UI;
-using Selratia.Controls.UI.Charts;
 using Selratia.DataBrowser.Explorer.Interfaces;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Enumerations;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
@@ -102,7 +100,7 @@ public class JobAttributesControl : XtraUserControl, IQCDataAccessor, IValidator
     {
         InitializeComponent();
 
-        if (!DesignMode && ColibriPersistenceManager.IsInitialized)
+        if (!DesignMode && SelratiaPersistenceManager.IsInitialized)
         {
             // In the designer or before persistence is ready no job exists, so a property
             // container for an empty GUID fills the custom properties control with placeholder

@@ -19,7 +19,6 @@ using Selratia.Auth;
 using Selratia.QC.Model;
 using Selratia.Controls.UI;
 
-using Selratia.Domain.Enums;
 using Selratia.Domain.DbEntities.JobAggregate.QcJobBlob;
 using Selratia.Domain.Notification;
 

@@ -13,7 +13,6 @@ using Selratia.Biz.Interfaces;
 
 using Selratia.QC.Interfaces;
 using Selratia.QC.Model;
-using Selratia.QC.Events;
 
 
 using Selratia.Domain.Notification;

@@ -15,7 +15,6 @@ using Selratia.Biz.Interfaces;
 using Selratia.RecipeCalculation.VisibilityPopups;
 
 
-using Selratia.Controls.Undo;
 using Selratia.Controls.UI;
 using Selratia.QC.Interfaces;
 using Selratia.QC.Model;

@@ -108,8 +108,8 @@ namespace Selratia.QC
                 ServiceLocator.ObjectFactory.Create<Domain.Interfaces.Biz.AppState.IUserState>().Principal.HasColibriPermission(Permission.AdvancedJobReport))
             {
                 simpleDropDownButtonExport.AddMenuItem(MenuIdReport, Localization.Abstractions.Literals.Instance["REPORT"] + "…", simpleButtonReport_Click);
-                AddReportOptionItem(MenuIdReportOption1, UserSettings.Instance.GetPrintSettingsQcReportOption1(ColibriPersistenceManager.Instance.ConnectionString), simpleButtonReportOption1_Click);
-                AddReportOptionItem(MenuIdReportOption2, UserSettings.Instance.GetPrintSettingsQcReportOption2(ColibriPersistenceManager.Instance.ConnectionString), simpleButtonReportOption2_Click);
+                AddReportOptionItem(MenuIdReportOption1, UserSettings.Instance.GetPrintSettingsQcReportOption1(SelratiaPersistenceManager.Instance.ConnectionString), simpleButtonReportOption1_Click);
+                AddReportOptionItem(MenuIdReportOption2, UserSettings.Instance.GetPrintSettingsQcReportOption2(SelratiaPersistenceManager.Instance.ConnectionString), simpleButtonReportOption2_Click);
             }
             // Report from template needs both the template permission and one of the two job
             // report permissions.
@@ -130,17 +130,17 @@ namespace Selratia.QC
             jobPassedControl.Passed = Passed.UNDEFINED;
 
             jobAttributesControl1.Dock = DockStyle.Fill;
-            barManager.Add(barButtonAttributes, jobAttributesControl1);
+            barManager.Add(barButtonAttributes, jobAttributesControl1, false);
             designViewControl.Dock = DockStyle.Fill;
-            barManager.Add(barButtonDesign, designViewControl);
+            barManager.Add(barButtonDesign, designViewControl, false);
             standardSelectionControl.Dock = DockStyle.Fill;
-            barManager.Add(barButtonStandard, standardSelectionControl);
+            barManager.Add(barButtonStandard, standardSelectionControl, false);
             limitsControl.Dock = DockStyle.Fill;
-            barManager.Add(barButtonLimits, limitsControl);
+            barManager.Add(barButtonLimits, limitsControl, false);
             qcPropertiesControl.Dock = DockStyle.Fill;
-            barManager.Add(barButtonProperties, qcPropertiesControl);
+            barManager.Add(barButtonProperties, qcPropertiesControl, false);
             jobDisplayControl.Dock = DockStyle.Fill;
-            barManager.Add(barButtonJobDisplay, jobDisplayControl);
+            barManager.Add(barButtonJobDisplay, jobDisplayControl, false);
             qcTabControl.Dock = DockStyle.Fill;
             // The QC tab page is registered with an extra flag that no other page uses.
             barManager.Add(barButtonQC, qcTabControl, true);
@@ -154,7 +154,7 @@ namespace Selratia.QC
                 changeLogControl.Enabled = true;
                 barButtonItemChangeLog.Enabled = true;
                 barButtonItemChangeLog.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
-                barManager.Add(barButtonItemChangeLog, changeLogControl);
+                barManager.Add(barButtonItemChangeLog, changeLogControl, false);
             }
             else
             {
@@ -1111,14 +1111,14 @@ namespace Selratia.QC
         {
             Reporting.ReportCreator.CreateReport(qcData,
                 UserSettings.Instance
-                    .GetPrintSettingsQcReportOption1(ColibriPersistenceManager.Instance.ConnectionString));
+                    .GetPrintSettingsQcReportOption1(SelratiaPersistenceManager.Instance.ConnectionString));
         }
 
         private void simpleButtonReportOption2_Click(object sender, EventArgs e)
         {
             Reporting.ReportCreator.CreateReport(qcData,
                 UserSettings.Instance
-                    .GetPrintSettingsQcReportOption2(ColibriPersistenceManager.Instance.ConnectionString));
+                    .GetPrintSettingsQcReportOption2(SelratiaPersistenceManager.Instance.ConnectionString));
         }
 
         private void simpleButtonReportFromTemplate_Click(object sender, EventArgs e)

@@ -113,7 +113,7 @@ namespace Selratia.QC
             }
             if (icon == null)
             {
-                icon = ImageLoader.Instance.GetSelratiaPrintLogoImage();
+                icon = ImageLoader.Instance.GetColibriPrintLogoImage();
             }
 
             qcData.ShowInactiveSamples = printSettings.PrintInactiveSamples;
@@ -348,11 +348,11 @@ namespace Selratia.QC
             var tableColumns = qcDisplayData.GetAttributes(tabIndex);
             var columns = new List<IPrintGridColumn>();
 
-            var ptc = new StandardPrintGridColumn(new QCTableColumn(0, "ColorPreview", QC_ATTRIBUTE_TYPE.COLOR, 60), elementPrinter.IsBlackAndWhite);
+            var ptc = new StandardPrintGridColumn(new QCTableColumn(0, "ColorPreview", QC_ATTRIBUTE_TYPE.OTHER, 60), elementPrinter.IsBlackAndWhite);
             ptc.ResetMaxWidth(ptc.ColumnWidth);
             columns.Add(ptc);
 
-            var ptcNumber = new StandardPrintGridColumn(new QCTableColumn(0, "Nr", QC_ATTRIBUTE_TYPE.COLOR, 20), elementPrinter.IsBlackAndWhite);
+            var ptcNumber = new StandardPrintGridColumn(new QCTableColumn(0, "Nr", QC_ATTRIBUTE_TYPE.OTHER, 20), elementPrinter.IsBlackAndWhite);
             ptcNumber.ResetMaxWidth(ptcNumber.ColumnWidth);
             columns.Add(ptcNumber);
 

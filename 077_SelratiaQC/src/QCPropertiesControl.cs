@@ -17,7 +17,6 @@ namespace Selratia.QC {
     using Selratia.Domain.Notification;
     using Selratia.Controls.UI;
     using Selratia.Framework;
-    using Selratia.Framework.Guis;
     using Selratia.Localization.Abstractions;
     using Selratia.QC.Dialog;
     using Selratia.QC.Interfaces;
@@ -179,8 +178,8 @@ namespace Selratia.QC {
         private DevExpress.XtraEditors.LabelControl label1;
         private DevExpress.XtraEditors.ComboBoxEdit comboBoxEditPrecision;
         private DevExpress.XtraEditors.SimpleButton loadDefaultButton;
-        private Selratia.XtraGrid.ColibriGridControl attributeGrid;
-        private Selratia.XtraGrid.ColibriGridView gridView1;
+        private Selratia.XtraGrid.SelratiaGridControl attributeGrid;
+        private Selratia.XtraGrid.SelratiaGridView gridView1;
         private DevExpress.XtraGrid.Columns.GridColumn attributeColumn;
         private DevExpress.XtraGrid.Columns.GridColumn parameterColumn;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
@@ -777,7 +776,7 @@ namespace Selratia.QC {
             this.FireAcceptData(sender);
             if (this.radioButtonCustomProps.Checked)
             {
-                this.ParameterGroup = QC_PARAMETER_GROUP.CUSTOM_PROPS;
+                this.ParameterGroup = QC_PARAMETER_GROUP.CUSTOM_PROPERTIES;
             }
         }
 
@@ -886,8 +885,8 @@ namespace Selratia.QC {
             this.qcTableTabControl1 = new QCTableTabControl();
             this.qcTableTabControl4 = new QCTableTabControl();
             this.qcTableTabControl5 = new QCTableTabControl();
-            this.attributeGrid = new Selratia.XtraGrid.ColibriGridControl();
-            this.gridView1 = new Selratia.XtraGrid.ColibriGridView();
+            this.attributeGrid = new Selratia.XtraGrid.SelratiaGridControl();
+            this.gridView1 = new Selratia.XtraGrid.SelratiaGridView();
             this.attributeColumn = new DevExpress.XtraGrid.Columns.GridColumn();
             this.descriptionColumn = new DevExpress.XtraGrid.Columns.GridColumn();
             this.parameterColumn = new DevExpress.XtraGrid.Columns.GridColumn();

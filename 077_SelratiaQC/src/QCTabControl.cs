@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using C5.Windows.Utils;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.LocalSettings.Windows;
-using Selratia.Controls.ComponentModel;
 using Selratia.Controls.UI;
 using Selratia.Domain.Notification;
 using Selratia.Images;

@@ -7,7 +7,6 @@ using Selratia.DataBrowser.SelectionForms.BatchCalculator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Notification;
 using Selratia.EditSample;
-using Selratia.Framework.Ui.Controls.Event;
 using Selratia.Localization.Abstractions;
 using Selratia.QC.Model;
 using Selratia.Spectrometer.Legacy.Biz;
@@ -183,7 +182,7 @@ namespace Selratia.QC
                 IStandard newStandard;
                 if (wb == null)
                 {
-                    newStandard = (IStandard)SelratiaBusinessObjectFactory.CreateMasterStandard();
+                    newStandard = (IStandard)ColibriBusinessObjectFactory.CreateMasterStandard();
                 }
                 else
                 {
@@ -275,12 +274,12 @@ namespace Selratia.QC
             bool isNew = false;
             if (standard == null)
             {
-                standard = SelratiaBusinessObjectFactory.CreateMasterStandard();
+                standard = ColibriBusinessObjectFactory.CreateMasterStandard();
                 isNew = true;
             }
             var form = new StandardDefForm();
             form.ShowControls(true, false, false, false, false);
-            form.Edit(standard, TRI_STATE_BOOL.TriUnknown);
+            form.Edit(standard, TRI_STATE_BOOL.DONT_CARE);
             // Marked as needing saving even if the edit form was cancelled.
             qcData.NeedSaving = true;
             if (isNew)
@@ -324,10 +323,10 @@ namespace Selratia.QC
                 if ((qcData != null) && (qcData.Job != null))
                 {
                     return qcData.Job.MeasureBlackWhite
-                               ? MEASURE_TYPE.MEAS_MEAS_BLACKBASE_WHITEMASTER
-                               : MEASURE_TYPE.MEAS_MEAS_WHITEMASTER;
+                               ? MEASURE_TYPE.WHITE_BLACK
+                               : MEASURE_TYPE.WHITE;
                 }
-                return MEASURE_TYPE.MEAS_MEAS_WHITEMASTER;
+                return MEASURE_TYPE.WHITE;
             }
         }
 

@@ -128,9 +128,9 @@ namespace Selratia.QC
 
 		private RepositoryItemSnapSpinEdit repositoryItemSpinEditGloss;
 
-		private ColibriGridControlPaging gridControl1;
+		private SelratiaGridControlPaging gridControl1;
 
-		private ColibriGridViewPaging gridView1;
+		private SelratiaGridViewPaging gridView1;
 
 		private ColibriGridColumn nrColumn;
 
@@ -207,7 +207,7 @@ namespace Selratia.QC
 					(claimsPrincipal.HasColibriPermission(Permission.JobReport) ||
 					claimsPrincipal.HasColibriPermission(Permission.AdvancedJobReport)));
 
-				var connectionString = ColibriPersistenceManager.Instance.ConnectionString;
+				var connectionString = SelratiaPersistenceManager.Instance.ConnectionString;
 				reportButtonOption1 = AddPopupMenuReportOption(
 					UserSettings.Instance.GetPrintSettingsQcReportOption1(connectionString),
 					reportOption1_ItemClick,
@@ -576,7 +576,7 @@ namespace Selratia.QC
 						var standardDefForm = new StandardDefForm();
 						standardDefForm.ShowControls(true, isStandard, false,
 													 false, false);
-						standardDefForm.Edit(sample, TRI_STATE_BOOL.NO);
+						standardDefForm.Edit(sample, TRI_STATE_BOOL.FALSE);
 					}
 				}
 				else
@@ -584,7 +584,7 @@ namespace Selratia.QC
 					var standardDefForm = new StandardDefForm();
 					standardDefForm.ShowControls(true, isStandard, false,
 												 false, false);
-					standardDefForm.Edit(sample, TRI_STATE_BOOL.NO);
+					standardDefForm.Edit(sample, TRI_STATE_BOOL.FALSE);
 				}
 
 				qcControl.QCData.NeedSaving = true;
@@ -1061,8 +1061,8 @@ namespace Selratia.QC
 					printButton.Caption = string.Format(LiteralsResx.PrintSelected0, CustomizedLiterals.Standard);
 					string reportSelected = string.Format(LiteralsResx.ReportSelected0, CustomizedLiterals.Standard);
 					reportButton.Caption = reportSelected;
-					reportButtonOption1.Caption = reportSelected + " " + UserSettings.Instance.GetPrintSettingsQcReportOption1(ColibriPersistenceManager.Instance.ConnectionString).Name;
-					reportButtonOption2.Caption = reportSelected + " " + UserSettings.Instance.GetPrintSettingsQcReportOption2(ColibriPersistenceManager.Instance.ConnectionString).Name;
+					reportButtonOption1.Caption = reportSelected + " " + UserSettings.Instance.GetPrintSettingsQcReportOption1(SelratiaPersistenceManager.Instance.ConnectionString).Name;
+					reportButtonOption2.Caption = reportSelected + " " + UserSettings.Instance.GetPrintSettingsQcReportOption2(SelratiaPersistenceManager.Instance.ConnectionString).Name;
 				}
 				else
 				{
@@ -1085,8 +1085,8 @@ namespace Selratia.QC
 					printButton.Caption = Literals.Instance.GetLiteral("PRINT_SELECTED_SAMPLE");
 					string reportSelected = Literals.Instance.GetLiteral("REPORT_SELECTED_SAMPLE");
 					reportButton.Caption = reportSelected;
-					reportButtonOption1.Caption = reportSelected + " " + UserSettings.Instance.GetPrintSettingsQcReportOption1(ColibriPersistenceManager.Instance.ConnectionString).Name;
-					reportButtonOption2.Caption = reportSelected + " " + UserSettings.Instance.GetPrintSettingsQcReportOption2(ColibriPersistenceManager.Instance.ConnectionString).Name;
+					reportButtonOption1.Caption = reportSelected + " " + UserSettings.Instance.GetPrintSettingsQcReportOption1(SelratiaPersistenceManager.Instance.ConnectionString).Name;
+					reportButtonOption2.Caption = reportSelected + " " + UserSettings.Instance.GetPrintSettingsQcReportOption2(SelratiaPersistenceManager.Instance.ConnectionString).Name;
 				}
 			}
 
@@ -1175,12 +1175,12 @@ namespace Selratia.QC
 
 		public void reportOption1_ItemClick(object o, ItemClickEventArgs eventArgs)
 		{
-			qcControl.ReportHighlightedItem(UserSettings.Instance.GetPrintSettingsQcReportOption1(ColibriPersistenceManager.Instance.ConnectionString));
+			qcControl.ReportHighlightedItem(UserSettings.Instance.GetPrintSettingsQcReportOption1(SelratiaPersistenceManager.Instance.ConnectionString));
 		}
 
 		public void reportOption2_ItemClick(object o, ItemClickEventArgs eventArgs)
 		{
-			qcControl.ReportHighlightedItem(UserSettings.Instance.GetPrintSettingsQcReportOption2(ColibriPersistenceManager.Instance.ConnectionString));
+			qcControl.ReportHighlightedItem(UserSettings.Instance.GetPrintSettingsQcReportOption2(SelratiaPersistenceManager.Instance.ConnectionString));
 		}
 
 		public void remove_ItemClick(object o, ItemClickEventArgs eventArgs)
@@ -1393,7 +1393,7 @@ namespace Selratia.QC
 				sample.RemoveFromAllFolders();
 				sample.AddToFolder(folder);
 				((SampleImpl)sample).SampleType = folder.FolderType == FolderType.Catalog
-										? SAMPLE_TYPE.Catalog
+										? SAMPLE_TYPE.CatalogShade
 										: SAMPLE_TYPE.Standard;
 				if (sample.IsIdUnique)
 				{
@@ -1523,8 +1523,8 @@ namespace Selratia.QC
 		{
 			components = new System.ComponentModel.Container();
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(ResultGrid));
-			gridControl1 = new ColibriGridControlPaging();
-			gridView1 = new ColibriGridViewPaging();
+			gridControl1 = new SelratiaGridControlPaging();
+			gridView1 = new SelratiaGridViewPaging();
 			colorPreviewColumn = new ColibriGridColumn();
 			nrColumn = new ColibriGridColumn();
 			breakdownLevelColumn = new ColibriGridColumn();

@@ -115,6 +115,13 @@ namespace Selratia.Biz.Datasets {
             public double GetInkConcOrDefault() => this.IsInkConcNull() ? 100 : this.InkConc;
         }
 
+        /// <summary>
+        /// Whether every ingredient that is not deleted has the density 1 (a missing density counts
+        /// as 1, the value weight and volume share when no density is known). // used by 130_Selratia
+        /// </summary>
+        public static bool AreAllIngredientDensitiesOne(IngredientDataTable ingredients) =>
+            ingredients.Where(r => r.RowState != DataRowState.Deleted).All(r => r.IsDensityNull() || r.Density == 1d);
+
         public partial class OpticalDataRow : IReadOnlyCommonOpticalData {
             public IReadonlyCommonSpectrumConditionWithOid ReadonlyCommonSpectrumConditionWithOid => this.SpectrumConditionsRow;
         }

@@ -42,7 +42,7 @@ namespace Selratia.Reporting.Reports
             var jobImpl = ColibriBusinessObjectFactory.GetDefaultJobTemplate();
             this.qcData = new QcData(jobImpl.CreateJobFromTemplate());
 
-            ReportSettingsImpl = new ReportSettingsImpl(ReportTypeEnum.JOB_REPORT);
+            ReportSettingsImpl = new ReportSettingsImpl(ReportTypeEnum.AdvancedJobReport);
 
             PrepareReport();
         }
@@ -66,13 +66,13 @@ namespace Selratia.Reporting.Reports
             if (job != null)
             {
                 // A job without its own job report settings gets new settings keyed to its OID.
-                this.ReportSettingsImpl = job.HasReportSettings(ReportTypeEnum.JOB_REPORT)
-                    ? new ReportSettingsImpl(job.ReportSettingsDS, ReportTypeEnum.JOB_REPORT)
-                    : new ReportSettingsImpl(job.OID, ReportTypeEnum.JOB_REPORT);
+                this.ReportSettingsImpl = job.HasReportSettings(ReportTypeEnum.AdvancedJobReport)
+                    ? new ReportSettingsImpl(job.ReportSettingsDS, ReportTypeEnum.AdvancedJobReport)
+                    : new ReportSettingsImpl(job.OID, ReportTypeEnum.AdvancedJobReport);
             }
             else
             {
-                this.ReportSettingsImpl = new ReportSettingsImpl(ReportTypeEnum.JOB_REPORT);
+                this.ReportSettingsImpl = new ReportSettingsImpl(ReportTypeEnum.AdvancedJobReport);
             }
 
             // reportSettings geladen/erstellt
@@ -111,9 +111,9 @@ namespace Selratia.Reporting.Reports
                 MemoryStream report = null;
 
                 // based on jobReport for current job using standard template
-                if (jobReportDs.JobAttributes[0].Job_OID != ColibriBusinessObjectFactory.GetDefaultJobTemplate().OID && ColibriBusinessObjectFactory.GetDefaultJobTemplate().HasReportSettings(ReportTypeEnum.JOB_REPORT))
+                if (jobReportDs.JobAttributes[0].Job_OID != ColibriBusinessObjectFactory.GetDefaultJobTemplate().OID && ColibriBusinessObjectFactory.GetDefaultJobTemplate().HasReportSettings(ReportTypeEnum.AdvancedJobReport))
                 {
-                    var reportSettings = new ReportSettingsImpl(ColibriBusinessObjectFactory.GetDefaultJobTemplate().ReportSettingsDS, ReportTypeEnum.JOB_REPORT);
+                    var reportSettings = new ReportSettingsImpl(ColibriBusinessObjectFactory.GetDefaultJobTemplate().ReportSettingsDS, ReportTypeEnum.AdvancedJobReport);
 
                     if (reportSettings.ReportDesign != null)
                     {

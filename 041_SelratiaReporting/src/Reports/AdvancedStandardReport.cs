@@ -29,7 +29,7 @@ namespace Selratia.Reporting.Reports
             InitializeComponent();
 
             this.data = new BindingList<IStandardData>();
-            this.ReportSettingsImpl = new ReportSettingsImpl(Domain.Constants.ReportTypeEnum.STANDARD);
+            this.ReportSettingsImpl = new ReportSettingsImpl(Domain.Constants.ReportTypeEnum.AdvancedStandardReport);
 
             PrepareReport();
         }

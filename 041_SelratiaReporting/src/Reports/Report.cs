@@ -208,7 +208,7 @@ namespace Selratia.Reporting.Reports
 
 			var heightMax = left.Height;
 
-			var middle = CreateXrControl(REPORT_TEXT_POSITION.HEADER_MIDDLE);
+			var middle = CreateXrControl(REPORT_TEXT_POSITION.HEADER_CENTER);
 			// Centred on the content width; a control wider than the content gets a negative x.
 			middle.Location = new Point(ReportContentWidth / 2 - middle.Width / 2, 0);
 			if (middle.Height > heightMax)
@@ -278,7 +278,7 @@ namespace Selratia.Reporting.Reports
 			left.Location = new Point(0, footerSeparatorLineVerticalOffsetPx);
 			var heightMax = left.Height;
 
-			var middle = CreateXrControl(REPORT_TEXT_POSITION.FOOTER_MIDDLE);
+			var middle = CreateXrControl(REPORT_TEXT_POSITION.FOOTER_CENTER);
 			middle.Location = new Point(ReportContentWidth / 2 - middle.Width / 2, footerSeparatorLineVerticalOffsetPx);
 			if (middle.Height > heightMax)
 				heightMax = middle.Height;
@@ -363,7 +363,7 @@ namespace Selratia.Reporting.Reports
 			control.Font = font;
 
 			if (position == REPORT_TEXT_POSITION.FOOTER_LEFT ||
-				position == REPORT_TEXT_POSITION.FOOTER_MIDDLE ||
+				position == REPORT_TEXT_POSITION.FOOTER_CENTER ||
 				position == REPORT_TEXT_POSITION.FOOTER_RIGHT)
 			{
 				control.ForeColor = FooterForegroundColor;
@@ -375,8 +375,8 @@ namespace Selratia.Reporting.Reports
 				control.BackColor = HeaderBackgroundColor;
 			}
 
-			if (position == REPORT_TEXT_POSITION.HEADER_MIDDLE ||
-				position == REPORT_TEXT_POSITION.FOOTER_MIDDLE)
+			if (position == REPORT_TEXT_POSITION.HEADER_CENTER ||
+				position == REPORT_TEXT_POSITION.FOOTER_CENTER)
 			{
 				control.TextAlignment = DevExpress.XtraPrinting.TextAlignment.MiddleCenter;
 			}

@@ -19,5 +19,6 @@ namespace Selratia.Domain.Constants
         // used by 122_SelratiaServicesLegacy
         OUNCE, VOLUMETRIC,
         WEIGHT, // used by 197_Selratia
+        NONE, // used by 247_SelratiaDispenserDriver (a balance unit that maps to none)
     }
 }

@@ -43,4 +43,5 @@ public enum ScientificEngineModel
     SixFlux,
     MonoFlux, SixSigma, FourSigma, SixteenSigma, Monte, SYSTELLAR, Ckm, CkmAnisotrop, CkmPSPigment, CkmPSPigmentAnisotrop, // used by 197_Selratia
     CLR, C27, // used by 134_Selratia
+    NearestInterpolation, // used by 130_Selratia
 }

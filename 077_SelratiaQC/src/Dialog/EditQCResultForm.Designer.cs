@@ -1,8 +1,6 @@
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.LocalSettings;
-using Selratia.Biz.LocalSettings.Properties;
 using Selratia.BusinessObject;
-using Selratia.Controls.Utility;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
 

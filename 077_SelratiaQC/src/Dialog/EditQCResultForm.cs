@@ -6,10 +6,8 @@ namespace Selratia.QC.Dialog
 
 	using Selratia.Biz.Interfaces;
 	using Selratia.Biz.LocalSettings;
-	using Selratia.Biz.LocalSettings.Properties;
 	using Selratia.BusinessObject;
 	using Selratia.Controls.UI;
-	using Selratia.Controls.Utility;
 	using Selratia.Images;
 	using Selratia.Localization.Abstractions;
 

@@ -9,7 +9,7 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Permissions;
 using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Biz.Interfaces;
 using Selratia.QC.Interfaces;
 using Selratia.QC.Model;
@@ -298,7 +298,7 @@ namespace Selratia.QC.Dialog
             this.expertSystemParametersDS1 = new ExpertSystemParametersDS();
             this.buttonOptions = new DevExpress.XtraEditors.SimpleButton();
             this.buttonEdit = new DevExpress.XtraEditors.SimpleButton();
-            this.jobGrid1 = new JobGrid();
+            this.jobGrid1 = new Selratia.Controls.UI.JobGrid();
             this.buttonSend = new DevExpress.XtraEditors.SimpleButton();
             this.checkEditShowResult = new DevExpress.XtraEditors.CheckEdit();
             this.radioButtonBarcode = new DevExpress.XtraEditors.CheckEdit();
@@ -417,7 +417,7 @@ namespace Selratia.QC.Dialog
         private DevExpress.XtraEditors.SimpleButton buttonCancel;
         private ExpertSystemParametersDS expertSystemParametersDS1;
         private DevExpress.XtraEditors.SimpleButton buttonOptions;
-        private JobGrid jobGrid1;
+        private Selratia.Controls.UI.JobGrid jobGrid1;
         private DevExpress.XtraEditors.SimpleButton buttonEdit;
         private DevExpress.XtraEditors.SimpleButton buttonSend;
         private DevExpress.XtraEditors.CheckEdit checkEditShowResult;

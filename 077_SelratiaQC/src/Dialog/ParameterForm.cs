@@ -84,7 +84,7 @@ namespace Selratia.QC.Dialog
         {
             bool applyToSelected = false;
             Literals literals = Literals.Instance;
-            if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaECMC))
+            if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dCMC))
             {
                 ParameterForm parameterForm = new ParameterForm();
                 CalcEdit cmc_l = parameterForm.AddNumberControl(literals.GetLiteral("dCMC_l"), qcDisplayData.CMC_l_.ToString());
@@ -104,7 +104,7 @@ namespace Selratia.QC.Dialog
                 // point would mean reading disposed controls.
                 parameterForm.Dispose();
             }
-            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaE94))
+            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE94))
             {
                 ParameterForm parameterForm = new ParameterForm();
                 CalcEdit kL = parameterForm.AddNumberControl(literals.GetLiteral("dE_94_kl"), qcDisplayData.E_94_kl_.ToString());
@@ -122,7 +122,7 @@ namespace Selratia.QC.Dialog
                 }
                 parameterForm.Dispose();
             }
-            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaE2000))
+            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE00))
             {
                 ParameterForm parameterForm = new ParameterForm();
                 CalcEdit kL = parameterForm.AddNumberControl(literals.GetLiteral("dE_2000_kl"), qcDisplayData.E_2000_kl_.ToString());
@@ -153,7 +153,7 @@ namespace Selratia.QC.Dialog
                 }
                 parameterForm.Dispose();
             }
-            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Metamerism1))
+            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.IndexOfMetamerism1))
             {
                 ParameterForm parameterForm = new ParameterForm();
                 IlluminantControl illuminantControlM1 = new IlluminantControl();
@@ -171,7 +171,7 @@ namespace Selratia.QC.Dialog
                 }
                 parameterForm.Dispose();
             }
-            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Metamerism2))
+            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.IndexOfMetamerism2))
             {
                 ParameterForm parameterForm = new ParameterForm();
                 // Same editor as for the first metamerism illuminant, but bound to the second
@@ -188,7 +188,7 @@ namespace Selratia.QC.Dialog
                 }
                 parameterForm.Dispose();
             }
-            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ColorInconstancy))
+            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.ColorInconstancyIndex))
             {
                 ParameterForm parameterForm = new ParameterForm();
                 // Same illuminant editor, bound to the colour inconstancy light.

@@ -91,7 +91,7 @@ namespace Selratia.QC.Dialog
       this.customPropertiesControl1.HasCheckBoxes = true;
       // Property values can only be created once persistence is initialised; without that the
       // control is shown without properties.
-      if (Selratia.BusinessLayer.ColibriPersistenceManager.IsInitialized)
+      if (Selratia.BusinessLayer.SelratiaPersistenceManager.IsInitialized)
       {
         customProperties.CreatePropertyValuesIfNeeded();
         this.customPropertiesControl1.PropertiesBO = this.customProperties.PropertiesBo;

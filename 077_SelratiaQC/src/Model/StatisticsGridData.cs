@@ -4,12 +4,10 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Runtime.CompilerServices;
 
-using C6.Spectro.RichClient.Model.Printing;
 
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Print;
-using Selratia.Ui.Message.Model;
 
 namespace Selratia.QC.Model
 {

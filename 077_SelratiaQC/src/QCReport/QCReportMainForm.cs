@@ -193,7 +193,7 @@ namespace Selratia.QC.QCReport
                                 {
                                     for (int i = 1; i <= multiAngleCount; i++)
                                     {                                
-                                        IResultSequenceStandardLine aLine = new ResultSequenceStandardLine(master, job, enum3.Current, null, qcDisplayData);
+                                        ResultSequenceStandardLine aLine = new ResultSequenceStandardLine(master, job, enum3.Current, null, qcDisplayData);
                                         ResultGridData resultSequenceLine = new ResultGridData(job, enum2.Current, enum3.Current, precision, precisions, qcDisplayData, aLine);
                                         resultSequenceLine.MultiAngleSequence = i;
                                         
@@ -205,7 +205,7 @@ namespace Selratia.QC.QCReport
                                 }
                                 else
                                 {
-                                    IResultSequenceStandardLine aLine = new ResultSequenceStandardLine(master, job, enum3.Current, null, qcDisplayData);
+                                    ResultSequenceStandardLine aLine = new ResultSequenceStandardLine(master, job, enum3.Current, null, qcDisplayData);
                                     ResultGridData resultSequenceLine = new ResultGridData(job, enum2.Current, enum3.Current, precision, precisions, qcDisplayData, aLine);
                                     StandardGridData aligned = new StandardGridData(aLine, precision, precisions);
                                     resultSequenceLine.AssociatedStandardGridData = aligned;

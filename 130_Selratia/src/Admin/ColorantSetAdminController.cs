@@ -16,20 +16,13 @@ using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Framework.Interfaces;
-using Colibri.Legacy.Json.Model;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
-using Selratia.Spectrometer.Legacy.Biz.EMeasAPI;
 using Selratia.Spectrometer.Legacy.Biz;
-using Selratia.Domain.Interfaces.Data.Recipe;
 using Selratia.Specify.Domain;
 using Selratia.Localization.Abstractions;
-using Selratia.Specify.Domain.Models.RecipeAggregate;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.LegacyPackage;
 using Selratia.Data.ColorantSet;
-using Colibri.Legacy.Json.Serialization;
 using Selratia.Services;
-using IIndustryService = Selratia.Data.Interfaces.IIndustryService;
 
 
 namespace Selratia.Admin
@@ -337,19 +330,19 @@ namespace Selratia.Admin
 
         public void ToOpenColorantSet()
         {
-            this.EditorMode = COLORANTSET_EDITOR_MODE.EDIT;
+            this.EditorMode = COLORANTSET_EDITOR_MODE.EDIT_COLORANTSET;
             Navigate("OpenColorantSet");
         }
         public void ToNewColorantSet()
         {
-            EditorMode = COLORANTSET_EDITOR_MODE.NEW;
+            EditorMode = COLORANTSET_EDITOR_MODE.NEW_COLORANTSET;
             Navigate("NewColorantSet");
         }
         
         public void ToEditIngredient()
         {
-            EditMode = COLORANTSET_EDIT_MODE.EDIT;
-            ForceAsDefaultIngredient = ColorGroup.NOT_SPECIFIED;
+            EditMode = COLORANTSET_EDIT_MODE.EDIT_INGREDIENT;
+            ForceAsDefaultIngredient = ColorGroup.None;
             // Expert data must be loaded before navigation, since the editor binds to it on
             // display.
             setExpertData(ColorantSet.ColorantSet_OID);
@@ -368,7 +361,7 @@ namespace Selratia.Admin
         /// </summary>
         public bool ToNewIngredientCheck()
         {
-            if ((CurrentIngredientType != IngredientType.BINDER) && (ColorantSet.HasBinder == false))
+            if ((CurrentIngredientType != IngredientType.Binder) && (ColorantSet.HasBinder == false))
             {
                 MessageBox.Show(
                     literals.GetLiteral("NO_BINDER_DEFINED"),
@@ -389,11 +382,11 @@ namespace Selratia.Admin
         {
             using var context = new EditIngredientForm.AddIngredientContext();
 
-            EditMode = COLORANTSET_EDIT_MODE.NEW;
+            EditMode = COLORANTSET_EDIT_MODE.NEW_INGREDIENT;
 
             Selratia.Biz.Datasets.ColorantSetDS.IngredientRow newIngredient = this.SelectedIngredient.Row as Selratia.Biz.Datasets.ColorantSetDS.IngredientRow;            
 
-            newIngredient.Ingredient_OID = SequentialGuids.SequentialGuidCreator.NewGuid();
+            newIngredient.Ingredient_OID = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
             newIngredient.IngredientType = (int) CurrentIngredientType;
             newIngredient.ApprovedForDALTELIX = false;
 
@@ -406,7 +399,7 @@ namespace Selratia.Admin
             newIngredient.Density = 1;
             newIngredient.IsConcCorr = false;
 
-            if (CurrentIngredientType == IngredientType.BINDER)
+            if (CurrentIngredientType == IngredientType.Binder)
             {
                 // A binder is 100 % binder. The first binder added to a set becomes the
                 // recommended one.
@@ -709,8 +702,8 @@ namespace Selratia.Admin
             DataView ingredientView =
                 ingredientRow.IngredientType switch
                 {
-                    (int)IngredientType.BINDER => ColorantSetBO.GetIngredientDataView(ingredientRow.Table as Selratia.Biz.Datasets.ColorantSetDS.IngredientDataTable, IngredientType.BINDER),
-                        (int)IngredientType.COLORANT when ingredientRow.ColorGroup == (int)ColorGroup.DEFAULT_WHITE || ingredientRow.ColorGroup == (int)ColorGroup.DEFAULT_BLACK => ColorantSetBO.GetIngredientDataView(ingredientRow.Table as Selratia.Biz.Datasets.ColorantSetDS.IngredientDataTable, IngredientType.COLORANT,
+                    (int)IngredientType.Binder => ColorantSetBO.GetIngredientDataView(ingredientRow.Table as Selratia.Biz.Datasets.ColorantSetDS.IngredientDataTable, IngredientType.Binder),
+                        (int)IngredientType.Colorant when ingredientRow.ColorGroup == (int)ColorGroup.White || ingredientRow.ColorGroup == (int)ColorGroup.Black => ColorantSetBO.GetIngredientDataView(ingredientRow.Table as Selratia.Biz.Datasets.ColorantSetDS.IngredientDataTable, IngredientType.Colorant,
                             (ColorGroup)ingredientRow.ColorGroup),
                     _ => null
                 };
@@ -739,7 +732,7 @@ namespace Selratia.Admin
         private void setIndustriesSubIndustries()
         {
             // A new random oid is passed to the lookup.
-            Selratia.Biz.Datasets.IndustrySubIndustryDS industriesDS = new Selratia.BusinessLayer.IndustriesBO().GetIndustrSubIndustry(SequentialGuids.SequentialGuidCreator.NewGuid());
+            Selratia.Biz.Datasets.IndustrySubIndustryDS industriesDS = new Selratia.BusinessLayer.IndustriesBO().GetIndustrSubIndustry(Framework.SequentialGuids.SequentialGuidCreator.NewGuid());
             IndustrySubIndustry = industriesDS;
         }
 

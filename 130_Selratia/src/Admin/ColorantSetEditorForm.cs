@@ -27,20 +27,15 @@ using Selratia.UI.ColorantSet.Admin;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
 using Selratia.Data.ColorantSet;
-using Selratia.BusinessObject.Extensions;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Constant;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Framework.Extensions.Serialization;
 using Selratia.Images;
 using Selratia.Images.ColorantSetEditorForm;
-using Selratia.Images.Win;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
 using Selratia.Ui.Message.DevExpressTranslation;
 using Selratia.Ui.Message.Windows;
-using Selratia.Ui.Validators.ColorantSetName.Win;
 
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
@@ -411,7 +406,7 @@ namespace Selratia.Admin
             // 
             resources.ApplyResources(this.gridBinders, "gridBinders");
             this.gridBinders.ColorantSet = null;
-            this.gridBinders.IngredientColor = Selratia.Domain.Constants.IngredientColor.Binder;
+            this.gridBinders.IngredientColor = Selratia.Domain.Constants.IngredientColor.All;
             this.gridBinders.IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType.Binder;
             this.gridBinders.InternalController = null;
             this.gridBinders.InternalNavigator = null;
@@ -465,7 +460,7 @@ namespace Selratia.Admin
             // 
             resources.ApplyResources(this.gridColorants, "gridColorants");
             this.gridColorants.ColorantSet = null;
-            this.gridColorants.IngredientColor = Selratia.Domain.Constants.IngredientColor.ColorOnly;
+            this.gridColorants.IngredientColor = Selratia.Domain.Constants.IngredientColor.Colored;
             this.gridColorants.IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType.Colorant;
             this.gridColorants.InternalController = null;
             this.gridColorants.InternalNavigator = null;
@@ -482,7 +477,7 @@ namespace Selratia.Admin
             // 
             resources.ApplyResources(this.gridAdditives, "gridAdditives");
             this.gridAdditives.ColorantSet = null;
-            this.gridAdditives.IngredientColor = Selratia.Domain.Constants.IngredientColor.Binder;
+            this.gridAdditives.IngredientColor = Selratia.Domain.Constants.IngredientColor.All;
             this.gridAdditives.IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType.Additive;
             this.gridAdditives.InternalController = null;
             this.gridAdditives.InternalNavigator = null;
@@ -499,8 +494,8 @@ namespace Selratia.Admin
             // 
             resources.ApplyResources(this.gridEffects, "gridEffects");
             this.gridEffects.ColorantSet = null;
-            this.gridEffects.IngredientColor = Selratia.Domain.Constants.IngredientColor.Binder;
-            this.gridEffects.IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType.Effect;
+            this.gridEffects.IngredientColor = Selratia.Domain.Constants.IngredientColor.All;
+            this.gridEffects.IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType.Effectpigment;
             this.gridEffects.InternalController = null;
             this.gridEffects.InternalNavigator = null;
             this.gridEffects.InternalViewName = null;
@@ -516,8 +511,8 @@ namespace Selratia.Admin
             // 
             resources.ApplyResources(this.gridLeftOvers, "gridLeftOvers");
             this.gridLeftOvers.ColorantSet = null;
-            this.gridLeftOvers.IngredientColor = Selratia.Domain.Constants.IngredientColor.Binder;
-            this.gridLeftOvers.IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType.LeftOver;
+            this.gridLeftOvers.IngredientColor = Selratia.Domain.Constants.IngredientColor.All;
+            this.gridLeftOvers.IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType.Leftover;
             this.gridLeftOvers.InternalController = null;
             this.gridLeftOvers.InternalNavigator = null;
             this.gridLeftOvers.InternalViewName = null;
@@ -778,10 +773,10 @@ namespace Selratia.Admin
 
 			groupBoxColorantSetList.Visible = false;
 
-			if (editMode == COLORANTSET_EDITOR_MODE.New)
+			if (editMode == COLORANTSET_EDITOR_MODE.NEW_COLORANTSET)
 			{
 				ColorantSetPropertiesForm propForm = new ColorantSetPropertiesForm();
-				propForm.Mode = COLORANTSET_EDITOR_MODE.New;
+				propForm.Mode = COLORANTSET_EDITOR_MODE.NEW_COLORANTSET;
 				propForm.ShowLoadButton = true;
 				if (propForm.ShowDialog() == DialogResult.OK)
 				{
@@ -804,7 +799,7 @@ namespace Selratia.Admin
 				}
 				propForm.Dispose();
 			}
-			else if (editMode == COLORANTSET_EDITOR_MODE.Edit && TaskController.ColorantSet == null)
+			else if (editMode == COLORANTSET_EDITOR_MODE.EDIT_COLORANTSET && TaskController.ColorantSet == null)
 			{
 				TaskController.ToOpenColorantSet();
 			}
@@ -921,7 +916,7 @@ namespace Selratia.Admin
 			int rowHandle = grid.gridView.GetDataSourceRowIndex(GridControl.NewItemRowHandle);
 			CurrencyManager cm = (CurrencyManager)this.BindingContext[grid.gridView.DataSource, ""];
 			TaskController.SelectedIngredient = cm.Current as DataRowView;
-			TaskController.ForceAsDefaultIngredient = ColorGroup.Unspecified;
+			TaskController.ForceAsDefaultIngredient = ColorGroup.None;
 			TaskController.ToNewIngredient();
 
 			grid.gridView.RefreshData();
@@ -1225,7 +1220,7 @@ namespace Selratia.Admin
 					// pasted into the color-only tab, or a colored one pasted into the white/black
 					// tab. Together with a type mismatch, this sends the row through the type
 					// conversion below.
-					bool isCorrectColor = (targetIngrColor == IngredientColor.ColorOnly && (ingredientRow.IsBlack() || ingredientRow.IsWhite())) ||
+					bool isCorrectColor = (targetIngrColor == IngredientColor.Colored && (ingredientRow.IsBlack() || ingredientRow.IsWhite())) ||
 						(targetIngrColor == IngredientColor.WhiteBlack && !ingredientRow.IsBlack() && !ingredientRow.IsWhite());
 
 					if (ingrType != (int)targetIngrType || (targetIngrType == IngredientType.Colorant && isCorrectColor))
@@ -1238,7 +1233,7 @@ namespace Selratia.Admin
 						// The conversion dialog is shown only for colorant and effect targets. For
 						// other targets the type is changed without asking, and Cancel aborts the
 						// whole paste.
-						if (targetIngrType == IngredientType.Colorant || targetIngrType == IngredientType.Effect)
+						if (targetIngrType == IngredientType.Colorant || targetIngrType == IngredientType.Effectpigment)
 						{
 							if (editIngredientTypeForm.ShowDialog() == DialogResult.Cancel)
 							{
@@ -1257,7 +1252,7 @@ namespace Selratia.Admin
 							ingredientRow.ColorGroup = 0;
 							ingredientRow.Effect = 0;
 						}
-						else if (ingredientRow.IngredientType == (int)IngredientType.LeftOver)
+						else if (ingredientRow.IngredientType == (int)IngredientType.Leftover)
 						{
 							ingredientRow.ColorGroup = 0;
 							ingredientRow.Effect = 0;
@@ -1338,7 +1333,7 @@ namespace Selratia.Admin
 			if (TaskController.ColorantSet != null)
 			{
 				ColorantSetPropertiesForm propForm = new ColorantSetPropertiesForm();
-				propForm.Mode = COLORANTSET_EDITOR_MODE.Edit;
+				propForm.Mode = COLORANTSET_EDITOR_MODE.EDIT_COLORANTSET;
 				propForm.ColorantSetBO = TaskController.ColorantSet;
 				propForm.ColorantSetRow = TaskController.ColorantSet.ColorantSet[0];
 				propForm.ShowLoadButton = false;
@@ -1586,12 +1581,12 @@ namespace Selratia.Admin
 					btnCloneIngredient.Caption = literals.GetLiteral("CLONE_COLORANT");
 				}
 				break;
-			case IngredientType.Effect:
+			case IngredientType.Effectpigment:
 				btnNewIngredient.Caption = literals.GetLiteral("NEW_EFFECT") + "...";
 				btnDeleteIngredient.Caption = literals.GetLiteral("DELETE_EFFECT") + "...";
 				btnCloneIngredient.Caption = literals.GetLiteral("CLONE_EFFECT");
 				break;
-			case IngredientType.LeftOver:
+			case IngredientType.Leftover:
 				btnNewIngredient.Caption = literals.GetLiteral("NEW_LEFTOVER") + "...";
 				btnDeleteIngredient.Caption = literals.GetLiteral("DELETE_LEFTOVER") + "...";
 				btnCloneIngredient.Caption = literals.GetLiteral("CLONE_LEFTOVER");
@@ -1600,7 +1595,7 @@ namespace Selratia.Admin
 
 			// Leftover editing depends on the leftover write permission. All other tabs enable the
 			// actions, except New on white/black.
-			if (TaskController.CurrentIngredientType == IngredientType.LeftOver)
+			if (TaskController.CurrentIngredientType == IngredientType.Leftover)
 			{
 				var allowLeftoverWrite = ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.AllowLeftoverWrite);
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Selratia.Biz.Datasets;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.Domain;
+using Constants = Selratia.Domain.Constants;
 using Selratia.Data.ColorantSet;
 using Selratia.Localization.Abstractions;
 using Selratia.Controls.UI;
@@ -63,7 +64,7 @@ namespace Selratia.Admin
         }
 
 
-        [DefaultValue(Constants.COLORANTSET_EDITOR_MODE.EDIT)]
+        [DefaultValue(Constants.COLORANTSET_EDITOR_MODE.EDIT_COLORANTSET)]
         public Constants.COLORANTSET_EDITOR_MODE Mode
         {
             get => colorantSetPropertiesControl.Mode;
@@ -119,7 +120,7 @@ namespace Selratia.Admin
 
 
                 // Mode is set before InitFromColorantSet so the control initialises for cloning.
-                Mode = Constants.COLORANTSET_EDITOR_MODE.CLONE;
+                Mode = Constants.COLORANTSET_EDITOR_MODE.EDIT_NEW_COLORANTSET;
 
                 colorantSetPropertiesControl.InitFromColorantSet();
                 // Once a clone has been created, cancel and a second load are disabled, so the

@@ -5,16 +5,15 @@ using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.Abstractions;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Framework.Interfaces;
 using Selratia.Biz.LocalSettings.Windows;
-using Selratia.Biz.Tasks;
 using Selratia.BusinessLayer.I_BL_DALTELIX_API;
 using Selratia.Computation;
 using Selratia.Controls.UI;
-using Selratia.Controls.UI.Design;
 using Selratia.Permissions;
 using Selratia.Services;
 using Selratia.Spectrometer.Abstractions.Constants;
@@ -30,6 +29,7 @@ using DevExpress.XtraGrid.Repository;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTab;
+using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.Pipeline.Abstractions;
 using static Microsoft.ApplicationBlocks.UIProcess.State;
 using System;
@@ -38,66 +38,15 @@ using System.Drawing;
 using System.Runtime.Versioning;
 using System.Windows.Forms;
 using Selratia.Ui.Validators;
-using C8.Windows;
-using C7.Windows;
-using Colibri.Log;
-using static Selratia.Controls.UI.Design.GridControlDesign;
 using SystemColors = System.Drawing.SystemColors;
-using SystemColors2 = Selratia.Controls.UI.SpectrumChart.SystemColors;
 
 namespace Selratia.Admin;
 
 public partial class EditCalibrationSamplesForm : PopupForm
 {
-    private SpectrumConditionsDS.SpectrumConditionsRow currentSpectrumCondition;
-    private GeometryType currentGeometryType;
-    private CalibrationSampleBO calibrationSamples;
-    private SampleDS.SampleDataTable calibrationSamplesTable;
-    private ColorantSetDS.IngredientRow? ingredientRow;
-    private IOpticalData opticalData;
-    private bool opticalDataCalculated;
-    private bool calibrationSamplesHasChanges;
-    private GridColumn lastVisibleGridColumn;
-    private bool inCalculation;
-    private int[] sampleToSpectrum;
-
-    private StateChangedEventHandler stateChangeEventHandler;
-    private ColibriGridColumn colBinder;
-    private ColibriGridColumn colBlack;
-    private ColibriGridColumn colWhite;
-    private ColibriGridColumn colAdditionalIngredient1;
-    private ColibriGridColumn colAdditionalIngredient2;
-    private ColibriGridColumn colColorant;
-    private GroupControl groupBoxModel;
-    private RadioGroup radioGroupRefinement;
-    private SnapSpinEdit spinEditRefractiveIndex;
-    private SpectrumChartControl spectrumChartControl1;
-    private XtraTabControl xtraTabChart1;
-    private XtraTabPage xtraTabPageOpticalData1;
-    private XtraTabControl xtraTabChart2;
-    private XtraTabPage xtraTabPageOpticalData2;
-    private SpectrumChartControl spectrumChartControl2;
-    private CheckEdit checkEdit16Flux;
-    private CheckEdit checkEdit6Flux;
-    private CheckEdit checkEdit128Flux;
-    private CheckEdit checkEdit32Flux;
-
-    private ScientificEngineModel ScientificEngineModel { get; set; }
-
-    private OPTICAL_DATA_MODE OpticalDataMode { get; set; }
-
-    private bool Volumetric { get; set; }
-
-    private bool IsRefractiveIndexDefault { get; set; }
-    private double refractiveIndex;
-
-    private static readonly IColibriLogger? Log = LoggerFactory.GetCurrentClassLogger();
-
-    public SpectrumConditionsDS.SpectrumConditionsRow CurrentSpectrumCondition { get; set; }
-
     private void SetModel(bool noChange, bool volumetric)
     {
-        ScientificEngineModel x = ScientificEngineModel.Off;
+        ScientificEngineModel x = ScientificEngineModel.Na;
 
         var groupControlEnabled = true;
         // Without either the multiflux or the multiangle permission, the model stays Off and the
@@ -120,7 +69,7 @@ public partial class EditCalibrationSamplesForm : PopupForm
             if (recommendedForAdvancedOpticalMode)
             {
                 checkEdit6Flux.Enabled = true;
-                var hasSixFlux = opticalData.HasData(ScientificEngineModel.Off, volumetric);
+                var hasSixFlux = opticalData.HasData(ScientificEngineModel.Na, volumetric);
                 checkEdit16Flux.Enabled = hasSixFlux && HasPermission(Permission.MultifluxAllowed);
                 // The 32 and 128 flux models need a multi-angle geometry and the multi-angle
                 // permission in addition to six-flux data.
@@ -131,10 +80,10 @@ public partial class EditCalibrationSamplesForm : PopupForm
             {
                 var od = Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IOpticalData>();
                 od.Init(TaskController.ColorantSet!.DefaultBinder, currentSpectrumCondition);
-                checkEdit6Flux.Enabled = od.HasData(ScientificEngineModel.Off, volumetric);
-                checkEdit16Flux.Enabled = od.HasData(ScientificEngineModel._16Lum_16Lum, volumetric) && HasPermission(Permission.MultifluxAllowed);
-                checkEdit32Flux.Enabled = od.HasData(ScientificEngineModel._32Lum_32Lum_Multi, volumetric) && currentGeometryType.IsMultiAngle && HasPermission(Permission.MultiangleAllowed);
-                checkEdit128Flux.Enabled = od.HasData(ScientificEngineModel._128Lum_128Lum_Multi, volumetric) && currentGeometryType.IsMultiAngle && HasPermission(Permission.MultiangleAllowed);
+                checkEdit6Flux.Enabled = od.HasData(ScientificEngineModel.Na, volumetric);
+                checkEdit16Flux.Enabled = od.HasData(ScientificEngineModel.Multiflux, volumetric) && HasPermission(Permission.MultifluxAllowed);
+                checkEdit32Flux.Enabled = od.HasData(ScientificEngineModel.Mf32, volumetric) && currentGeometryType.IsMultiAngle && HasPermission(Permission.MultiangleAllowed);
+                checkEdit128Flux.Enabled = od.HasData(ScientificEngineModel.Mf128, volumetric) && currentGeometryType.IsMultiAngle && HasPermission(Permission.MultiangleAllowed);
             }
 
             // The multi-angle options are hidden, not just greyed out, when they cannot be used.
@@ -144,19 +93,19 @@ public partial class EditCalibrationSamplesForm : PopupForm
 
             // A candidate model whose checkbox is disabled falls back to Off (six-flux) rather
             // than to the next lower model.
-            if (x == ScientificEngineModel._128Lum_128Lum_Multi && !checkEdit128Flux.Enabled)
+            if (x == ScientificEngineModel.Mf128 && !checkEdit128Flux.Enabled)
             {
-                x = ScientificEngineModel.Off;
+                x = ScientificEngineModel.Na;
             }
 
-            if (x == ScientificEngineModel._32Lum_32Lum_Multi && !checkEdit32Flux.Enabled)
+            if (x == ScientificEngineModel.Mf32 && !checkEdit32Flux.Enabled)
             {
-                x = ScientificEngineModel.Off;
+                x = ScientificEngineModel.Na;
             }
 
-            if (x == ScientificEngineModel._16Lum_16Lum && !checkEdit16Flux.Enabled)
+            if (x == ScientificEngineModel.Multiflux && !checkEdit16Flux.Enabled)
             {
-                x = ScientificEngineModel.Off;
+                x = ScientificEngineModel.Na;
             }
         }
 
@@ -179,19 +128,19 @@ public partial class EditCalibrationSamplesForm : PopupForm
         // Kein Kalibrierfilm oder kein Backing:
         if (!opticalData.HasData(ScientificEngineModel, volumetric) || ((SampleDS)calibrationSamples).Sample.Count == 0)
         {
-            OpticalDataMode = OPTICAL_DATA_MODE.GeneralConversion;
+            OpticalDataMode = OPTICAL_DATA_MODE.CALCULATE;
         }
         // SixFlux vorhanden, bindersatz
-        else if (opticalData.HasData(ScientificEngineModel.Off, volumetric) && !opticalData.HasMultiFluxData(volumetric) && ingredientRow!.Effect == (int)Colorant.Effect.EfNo)
+        else if (opticalData.HasData(ScientificEngineModel.Na, volumetric) && !opticalData.HasMultiFluxData(volumetric) && ingredientRow!.Effect == (int)ColorEffect.No)
         {
-            OpticalDataMode = OPTICAL_DATA_MODE.GeneralConversion;
+            OpticalDataMode = OPTICAL_DATA_MODE.CALCULATE;
         }
         else
         {
-            OpticalDataMode = OPTICAL_DATA_MODE.PhysicalRefinement;
+            OpticalDataMode = OPTICAL_DATA_MODE.REFINE;
         }
 
-        radioGroupRefinement.Enabled = OpticalDataMode == OPTICAL_DATA_MODE.PhysicalRefinement;
+        radioGroupRefinement.Enabled = OpticalDataMode == OPTICAL_DATA_MODE.REFINE;
     }
 
     /// <summary>
@@ -202,7 +151,7 @@ public partial class EditCalibrationSamplesForm : PopupForm
     private void SetRefractiveIndex(bool volumetric)
     {
         // keine femod oder es gibt ein messung im sixflux 
-        if (ScientificEngineModel == ScientificEngineModel.Off)
+        if (ScientificEngineModel == ScientificEngineModel.Na)
         {
             if (opticalData.IsOpticalDataWithDefaultRefractiveIndex(ScientificEngineModel, volumetric))
             {
@@ -211,7 +160,7 @@ public partial class EditCalibrationSamplesForm : PopupForm
             }
 
             IsRefractiveIndexDefault = false;
-            refractiveIndex = SpectrumHelper.SpectrumStringToArray(opticalData.GetOpticalDataRow(ScientificEngineModel.Off, volumetric).Br)[0];
+            refractiveIndex = SpectrumHelper.SpectrumStringToArray(opticalData.GetOpticalDataRow(ScientificEngineModel.Na, volumetric).Br)[0];
             spinEditRefractiveIndex.Value = (decimal)refractiveIndex;
             return;
         }
@@ -220,14 +169,14 @@ public partial class EditCalibrationSamplesForm : PopupForm
         if (!opticalData.HasData(ScientificEngineModel, volumetric))
         {
             //  daher sollen die daten aus dem sixflux gelesen werden
-            if (opticalData.IsOpticalDataWithDefaultRefractiveIndex(ScientificEngineModel.Off, volumetric))
+            if (opticalData.IsOpticalDataWithDefaultRefractiveIndex(ScientificEngineModel.Na, volumetric))
             {
                 IsRefractiveIndexDefault = true;
                 return;
             }
 
             IsRefractiveIndexDefault = false;
-            refractiveIndex = SpectrumHelper.SpectrumStringToArray(opticalData.GetOpticalDataRow(ScientificEngineModel.Off, volumetric).Br)[0];
+            refractiveIndex = SpectrumHelper.SpectrumStringToArray(opticalData.GetOpticalDataRow(ScientificEngineModel.Na, volumetric).Br)[0];
             spinEditRefractiveIndex.Value = (decimal)refractiveIndex;
             return;
         }

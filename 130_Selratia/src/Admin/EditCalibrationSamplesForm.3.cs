@@ -8,11 +8,8 @@ using Selratia.BusinessLayer.I_BL_DALTELIX_API;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Datasets.ColorantSetDSTableAdapters;
-using Selratia.Biz.LocalSettings.Windows.Session;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Models.QualityCheckAggregate;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Framework.Validation;
 using Selratia.Permissions;
 using Selratia.Services;
 using Selratia.Services.Colorants;
@@ -21,9 +18,9 @@ using Selratia.Ui.Validators;
 using Selratia.Ui.Message.Windows;
 using Selratia.Computation.Matching.Calculation;
 using Selratia.Domain.Constants;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Localization.Abstractions.Extensions;
 using Selratia.Controls.UI;
 using V1 = Selratia.Computation.SpectrumCalc.SpectrumHelper;
 using Resx = Selratia.Localization.Abstractions.LiteralsResx;
@@ -96,14 +93,14 @@ namespace Selratia.Admin
             ColorantSetDS.OpticalDataRow opticalDataBRowSp = null;
             // Only a binder is plotted together with the white and black ingredients, read from
             // Ingredients[2] and [3]; their names are appended to the chart title.
-            if (TaskController.SelectedIngredientRow.IngredientType == (int)INGREDIENT_TYPE.BINDER)
+            if (TaskController.SelectedIngredientRow.IngredientType == (int)IngredientType.Binder)
             {
                 if (calibrationSamples.Ingredients[2] != null) // White
                 {
                     opticalDataW = ServiceLocator.ObjectFactory.Create<IOpticalData>();
                     opticalDataW.Init(calibrationSamples.Ingredients[2], TaskController.SelectedSpectrumCondition);
 
-                    opticalDataWRow = opticalDataW.GetOpticalDataRow(ScientificEngineModel.NULL, isVolumetric);
+                    opticalDataWRow = opticalDataW.GetOpticalDataRow(ScientificEngineModel.Na, isVolumetric);
                     opticalDataWRowSp = opticalDataW.GetOpticalDataRow(ScientificEngineModel, isVolumetric);
 
                     title += " / " + calibrationSamples.Ingredients[2].Name;
@@ -113,7 +110,7 @@ namespace Selratia.Admin
                     opticalDataB = ServiceLocator.ObjectFactory.Create<IOpticalData>();
                     opticalDataB.Init(calibrationSamples.Ingredients[3], TaskController.SelectedSpectrumCondition);
 
-                    opticalDataBRow = opticalDataB.GetOpticalDataRow(ScientificEngineModel.NULL, isVolumetric);
+                    opticalDataBRow = opticalDataB.GetOpticalDataRow(ScientificEngineModel.Na, isVolumetric);
                     opticalDataBRowSp = opticalDataB.GetOpticalDataRow(ScientificEngineModel, isVolumetric);
 
                     title += " / " + calibrationSamples.Ingredients[3].Name;
@@ -129,7 +126,7 @@ namespace Selratia.Admin
             oDChart1.ClearOmegaTauKS();
             oDChart2.ClearOmegaTauKS();
 
-            ColorantSetDS.OpticalDataRow? ingRow = opticalDataBinder.GetOpticalDataRow(ScientificEngineModel.NULL, isVolumetric);
+            ColorantSetDS.OpticalDataRow? ingRow = opticalDataBinder.GetOpticalDataRow(ScientificEngineModel.Na, isVolumetric);
             if (ingRow != null)
             {
                 double[] omegaD = V1.SpectrumStringToArray(ingRow.Omega);
@@ -283,7 +280,7 @@ namespace Selratia.Admin
             // 16-series, skipped when the model is NULL because the first pass already drew that
             // row.
             ingRow = opticalDataBinder.GetOpticalDataRow(ScientificEngineModel, isVolumetric);
-            if (ScientificEngineModel != ScientificEngineModel.NULL && ingRow != null)
+            if (ScientificEngineModel != ScientificEngineModel.Na && ingRow != null)
             {
                 double[] omegaD = V1.SpectrumStringToArray(ingRow.Omega);
 		        int tempFormat = FormatDecisionMaker.GetFormatForSe(omegaD.Length);
@@ -691,7 +688,7 @@ namespace Selratia.Admin
 
             // Sequential GUIDs give each new sample a unique id in insertion order.
             sample.Sample_OID = SequentialGuidCreator.NewGuid();
-            sample.SampleType = (int)SAMPLE_TYPE.CALIBRATION_RECIPE; // Set type to CalibrationRecipe
+            sample.SampleType = (int)SAMPLE_TYPE.Calibration; // Set type to CalibrationRecipe
 
             sample.CreationDate = DateTime.UtcNow;
             // Contact is stored as 1 or 0 from the colorant set's optical contact flag.

@@ -11,13 +11,9 @@ namespace Selratia.Admin
   using Selratia.Biz.Datasets;
   using Selratia.BusinessLayer.I_BL_DALTELIX_API;
   using Selratia.BusinessObject;
+  using Selratia.Biz.Interfaces;
   using Selratia.Computation.Matching.Calculation;
-  using Selratia.Computation.Matching.Calculation.ScientificEngines;
   using Selratia.Computation.SpectrumCalc;
-  using Selratia.Computation.SpectrumCalc.Integration;
-  using Selratia.Computation.SpectrumCalc.Utility;
-  using Colibri.ConstPar;
-  using Colibri.ConstTab.Shortcuts;
   using Selratia.Controls.InfiniteProgressbar;
   using Selratia.Controls.UI;
   using Selratia.DataBrowser.DataBrowserCommands;
@@ -26,17 +22,14 @@ namespace Selratia.Admin
   using Selratia.Dialogs;
   using Selratia.Domain.Computation;
   using Selratia.Domain.Constants;
+  using SampleAggregate = Selratia.Specify.Domain.Models.SampleAggregate;
   using Selratia.Framework;
   using Selratia.Framework.Extensions;
   using Selratia.Framework.Interfaces;
-  using Colibri.Globals;
-  using Colibri.GridView;
   using Selratia.Localization.Abstractions;
-  using Selratia.Localization.Abstractions.Catalogs;
   using Selratia.RecipeCalculation.PopupDialogs;
   using Selratia.Spectrometer.Abstractions.Interfaces;
   using Selratia.Spectrometer.Legacy.Biz;
-  using Colibri.SpectroWinStatus;
   using Selratia.Ui.Message.Windows;
   using Selratia.Ui.Validators;
 
@@ -530,7 +523,7 @@ namespace Selratia.Admin
             if (this.TaskController.SelectedBacking == null)
             {
                 MessageBoxHelper.Instance.Warning("SELECT_A_SUBSTRATE");
-                this.TaskController.ToEditBacking(isCalibrationSample: true);
+                this.TaskController.ToEditBacking();
                 if (this.TaskController.SelectedBacking == null)
                 {
                     return;
@@ -837,7 +830,7 @@ namespace Selratia.Admin
 
                 // Colour-difference mode without existing data only refreshes the display and does
                 // not calculate.
-                if ((opticalDataMode == OPTICAL_DATA_MODE.CalculateColorDifference)
+                if ((opticalDataMode == OPTICAL_DATA_MODE.CheckCalibrationSamples)
                     && (!this.opticalData.HasData(this.ScientificEngineModel, volumetric)))
                 {
                     this.UpdateColorDiff(true, volumetric);
@@ -856,7 +849,7 @@ namespace Selratia.Admin
                 }
 
                 //force display selection form when user is preparing an opaque ingredient
-                if (showMessages && this.ingredientRow.IngredientType == 1 && opticalDataMode != OPTICAL_DATA_MODE.CalculateColorDifference)
+                if (showMessages && this.ingredientRow.IngredientType == 1 && opticalDataMode != OPTICAL_DATA_MODE.CheckCalibrationSamples)
                 {
                     CalculateOpticalDataForm calcOmegaTauForm = new CalculateOpticalDataForm();
 
@@ -955,7 +948,7 @@ namespace Selratia.Admin
 
             // Colour-difference runs stop here and do not mark the optical data as calculated or
             // change the model.
-            if (userInput.OpticalDataMode == OPTICAL_DATA_MODE.CalculateColorDifference)
+            if (userInput.OpticalDataMode == OPTICAL_DATA_MODE.CheckCalibrationSamples)
             {
                 return;
             }

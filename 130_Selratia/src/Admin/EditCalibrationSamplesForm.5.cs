@@ -1,5 +1,3 @@
-using C6.Windows;
-using C1.Windows;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -10,15 +8,13 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Selratia.BusinessObject;
-using Colibri.Calculations;
 using Selratia.Computation;
 using Selratia.Computation.Colorimetry;
 using Selratia.Domain;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
-using Selratia.Domain.ValueObject;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Selratia.Framework;
-using Selratia.Framework.Constants;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Message.MessageBoxEx;
@@ -30,7 +26,6 @@ using System.Windows.Forms;
 using Selratia.Biz.Datasets;
 using Selratia.Ui.Validators;
 using Selratia.ScientificEngine.Abstractions;
-using Selratia.Ui.Windows;
 using Selratia.XtraGrid;
 
 namespace Selratia.Admin
@@ -214,19 +209,19 @@ namespace Selratia.Admin
             var model = 0;
             if (checkEdit6Flux.Checked)
             {
-                model = (int)ScientificEngineModel.MODEL_ONE_FLUX_FOUR_PARAM;
+                model = (int)ScientificEngineModel.Na;
             }
             else if (checkEdit16Flux.Checked)
             {
-                model = (int)ScientificEngineModel.MODEL_TWO_FLUXES_EIGHT_PARAM;
+                model = (int)ScientificEngineModel.Multiflux;
             }
             else if (checkEdit32Flux.Checked)
             {
-                model = (int)ScientificEngineModel.MODEL_FOUR_FLUXES_SIXTEEN_PARAM;
+                model = (int)ScientificEngineModel.Mf32;
             }
             else if (checkEdit128Flux.Checked)
             {
-                model = (int)ScientificEngineModel.MODEL_SIXTEEN_FLUXES_SIXTYFOUR_PARAM;
+                model = (int)ScientificEngineModel.Mf128;
             }
 
             return (ScientificEngineModel)model;
@@ -237,16 +232,16 @@ namespace Selratia.Admin
             // Models without a matching check edit leave the current selection unchanged.
             switch ((int)newScientificEngineModel)
             {
-                case (int)ScientificEngineModel.MODEL_ONE_FLUX_FOUR_PARAM:
+                case (int)ScientificEngineModel.Na:
                     checkEdit6Flux.Checked = true;
                     break;
-                case (int)ScientificEngineModel.MODEL_TWO_FLUXES_EIGHT_PARAM:
+                case (int)ScientificEngineModel.Multiflux:
                     checkEdit16Flux.Checked = true;
                     break;
-                case (int)ScientificEngineModel.MODEL_FOUR_FLUXES_SIXTEEN_PARAM:
+                case (int)ScientificEngineModel.Mf32:
                     checkEdit32Flux.Checked = true;
                     break;
-                case (int)ScientificEngineModel.MODEL_SIXTEEN_FLUXES_SIXTYFOUR_PARAM:
+                case (int)ScientificEngineModel.Mf128:
                     checkEdit128Flux.Checked = true;
                     break;
             }
@@ -276,9 +271,9 @@ namespace Selratia.Admin
             // Switching a recommended basic colorant that already has multi-flux data down to the
             // one-flux model asks the user about the multi-flux data. Answering No deletes the
             // two-, four- and sixteen-flux optical data.
-            if (ingredientRow.IngredientType == (int)IngredientTypeEnum.BASIC &&
+            if (ingredientRow.IngredientType == (int)IngredientType.Binder &&
                 ingredientRow.Recommended && opticalData.HasMultiFluxData(volumetric) &&
-                (int)ScientificEngineModel == (int)ScientificEngineModel.MODEL_ONE_FLUX_FOUR_PARAM)
+                (int)ScientificEngineModel == (int)ScientificEngineModel.Na)
             {
                 var box = MessageBoxExManager.CreateMessageBox();
                 box.Text = LiteralsResx.WANT_TO_DELETE_16FLUX_DATA;
@@ -289,15 +284,15 @@ namespace Selratia.Admin
                 var befehl = box.Show();
                 if (befehl.Button == MessageBoxExResult.ButtonEnum.No)
                 {
-                    DeleteOpticalData(ScientificEngineModel.MODEL_TWO_FLUXES_EIGHT_PARAM);
-                    DeleteOpticalData(ScientificEngineModel.MODEL_FOUR_FLUXES_SIXTEEN_PARAM);
-                    DeleteOpticalData(ScientificEngineModel.MODEL_SIXTEEN_FLUXES_SIXTYFOUR_PARAM);
+                    DeleteOpticalData(ScientificEngineModel.Multiflux);
+                    DeleteOpticalData(ScientificEngineModel.Mf32);
+                    DeleteOpticalData(ScientificEngineModel.Mf128);
                 }
             }
 
             // The optical data are recalculated for the new model before the refractive index,
             // calculation mode and charts are refreshed from it.
-            CalculateOpticalData(OPTICAL_DATA_MODE.ALL, false, volumetric);
+            CalculateOpticalData(OPTICAL_DATA_MODE.CALCULATE, false, volumetric);
             SetRefractiveIndex(false);
             SetCalculationMode(volumetric);
             opticalDataChartControl1.Chart.ScientificEngineModel = ScientificEngineModel;

@@ -1,7 +1,7 @@
 namespace Selratia.Admin
 {
     using Selratia.Biz.Datasets;
-    using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+    using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
     using Selratia.Domain.Constants;
     using Selratia.Framework.Collections;
     using Selratia.Localization.Abstractions;
@@ -322,7 +322,7 @@ namespace Selratia.Admin
                 {
                     // Matches the given model both on its own and combined with the KubelkaMunk
                     // flag, so both stored variants of that model's optical data are cleared.
-                    if (data.Model == (int)theScientificEngineModel || data.Model == ((int)theScientificEngineModel | (int)ScientificEngineModel.KubelkaMunk))
+                    if (data.Model == (int)theScientificEngineModel || data.Model == ((int)theScientificEngineModel | (int)ScientificEngineModel.UniversalKubelkaMunk))
                     {
                         data.Delete();
                         opticalDataCalculated = true;

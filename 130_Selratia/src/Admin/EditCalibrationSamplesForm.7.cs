@@ -4,16 +4,12 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Exceptions;
 using Selratia.Biz.LocalSettings.Windows;
-using Selratia.DataLayer.Constants;
-using Selratia.DataLayer.Models;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Framework.Exceptions;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
-using Colibri.Plugins.Abstractions.Windows.Forms;
 using Selratia.Spectrometer.Abstractions.Interfaces;
 using Selratia.Ui.Message.Windows;
 

@@ -7,19 +7,15 @@ using System.IO;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.BusinessLayer.I_BL_DALTELIX_API;
 using Selratia.BusinessObject;
-using Colibri.Common;
 using Selratia.Computation;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Controls.InfiniteProgressbar;
 using Selratia.Controls.UI;
-using Selratia.Controls.UI.Utils;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.ScientificEngine;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Biz.Colorants;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
@@ -31,7 +27,6 @@ using Selratia.Services.Colorants;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Ui.Message.Windows;
 using Selratia.Ui.Validators;
-using Colibri.Bricc;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Specify.Domain.Models.SampleAggregate;
@@ -50,11 +45,7 @@ using DevExpress.XtraTab;
 using DevExpress.XtraEditors;
 using Microsoft.ApplicationBlocks.UIProcess;
 using static Microsoft.ApplicationBlocks.UIProcess.State;
-using C19.Windows.Properties;
-using Selratia.Domain.Interfaces.Computation.Colorants;
-using Selratia.Domain.Interfaces.Computation.Matching;
 using Selratia.ScientificEngine.Abstractions;
-using Selratia.Services.Colorants.Specification;
 using DevExpress.Data;
 using DevExpress.XtraEditors.ConditionalFormattingDialogLayoutCore;
 
@@ -96,7 +87,7 @@ namespace Selratia.Admin
 
         private bool inCalculation;
 
-        private ScientificEngineModel scientificEngineModel = ScientificEngineModel.Default;
+        private ScientificEngineModel scientificEngineModel = ScientificEngineModel.Na;
 
         private GlassPane glassPane;
 
@@ -154,8 +145,8 @@ namespace Selratia.Admin
         private BarButtonItem btnEditDelete;
         private PanelControl panelHeader;
         private BarButtonItem btnCalculate;
-        private ColibriGridView gridViewRecipes;
-        private ColibriGridControl gridControlRecipes;
+        private SelratiaGridView gridViewRecipes;
+        private SelratiaGridControl gridControlRecipes;
         private BarButtonItem btnAddIngredient;
         private DataColumn dataColumnRef1;
         private DataColumn dataColumnRef2;
@@ -425,7 +416,7 @@ namespace Selratia.Admin
 
                 // The default is wet micrometres. It is used whenever the colorant set has no
                 // stored default thickness unit.
-                this.thicknessUnit = THICKNESS_UNIT.WET_MICROMETER;
+                this.thicknessUnit = THICKNESS_UNIT.microns;
                 if (!TaskController.ColorantSet.ColorantSet[0].IsDefaultThicknessUnitNull())
                 {
                     this.thicknessUnit = (THICKNESS_UNIT)TaskController.ColorantSet.ColorantSet[0].DefaultThicknessUnit;
@@ -483,7 +474,7 @@ namespace Selratia.Admin
                     // When the refractive index is not the default, only the first value of the
                     // stored Br spectrum is used as a single index. The spin editor is then set to
                     // that value.
-                    if (opticalData.IsOpticalDataWithDefaultRefractiveIndex(this.ScientificEngineModel))
+                    if (opticalData.IsOpticalDataWithDefaultRefractiveIndex(this.ScientificEngineModel, Volumetric))
                     {
                         IsRefractiveIndexDefault = true;
                     }
@@ -492,7 +483,7 @@ namespace Selratia.Admin
                         IsRefractiveIndexDefault = false;
                         // This assumes the optical data row exists for the current model and that
                         // its Br string parses to at least one value.
-                        double[] lRef = SpectrumHelper.SpectrumStringToArray(opticalData.GetOpticalDataRow(ScientificEngineModel).Br);
+                        double[] lRef = SpectrumHelper.SpectrumStringToArray(opticalData.GetOpticalDataRow(ScientificEngineModel, Volumetric).Br);
                         refractiveIndex = lRef[0];
                         spinEditRefractiveIndex.Value = (decimal)refractiveIndex;
                     }
@@ -642,7 +633,7 @@ namespace Selratia.Admin
                 // The initial calculation runs while inInit is still true. The calculation mode is
                 // then set again, which reapplies the mode after the calculation may have changed
                 // the controls.
-                CalculateOpticalData(OPTICAL_DATA_MODE.REFINED_NEW, false, Volumetric);
+                CalculateOpticalData(OPTICAL_DATA_MODE.REFINE, false, Volumetric);
                 SetCalculationMode(Volumetric);
 
             }

@@ -53,8 +53,8 @@ public partial class EditCalibrationSamplesForm
         this.textSubstrateForMeasurement = new DevExpress.XtraEditors.LabelControl();
         this.groupBoxCalculationMode = new DevExpress.XtraEditors.GroupControl();
         this.radioGroupRefinement = new DevExpress.XtraEditors.RadioGroup();
-        this.gridControlRecipes = new Selratia.XtraGrid.ColibriGridControl();
-        this.gridViewRecipes = new Selratia.XtraGrid.ColibriGridView();
+        this.gridControlRecipes = new Selratia.XtraGrid.SelratiaGridControl();
+        this.gridViewRecipes = new Selratia.XtraGrid.SelratiaGridView();
         this.colRef1 = new Selratia.XtraGrid.ColibriGridColumn();
         this.colRef2 = new Selratia.XtraGrid.ColibriGridColumn();
         this.colSelected = new Selratia.XtraGrid.ColibriGridColumn();

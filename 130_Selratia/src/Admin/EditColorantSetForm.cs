@@ -18,7 +18,6 @@ using Selratia.Framework.Exceptions;
 using Selratia.Framework.Interfaces;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
-using Colibri.Plugins.Abstractions.Windows.Forms;
 using Selratia.Ui.Validators;
 using DevExpress.XtraEditors.Controls;
 
@@ -100,7 +99,7 @@ public class EditColorantSetForm : PopupForm
         // ColorantSet table and not to the whole dataset.
         var colorantSetDO = new ColorantSetDO();
         this.colorantSetListDS = new ColorantSetListDS();
-        _ = colorantSetDO.GetColorantSetList(this.colorantSetListDS);
+        colorantSetDO.GetColorantSetList(this.colorantSetListDS);
         this.gridColorantSets.DataSource = this.colorantSetListDS.ColorantSet;
     }
 
@@ -108,7 +107,7 @@ public class EditColorantSetForm : PopupForm
     {
         // The editor must close first so that a value still being typed is written into the row
         // before validation runs.
-        _ = this.gridViewColorantSets.CloseEditor();
+        this.gridViewColorantSets.CloseEditor();
         if (!this.gridViewColorantSets.UpdateCurrentRow())
         {
             // None keeps the dialog open when the current row fails validation, so the user can
@@ -119,7 +118,7 @@ public class EditColorantSetForm : PopupForm
         {
             var colorantSetDO = new ColorantSetDO();
             // The whole list is saved, not only the current row.
-            _ = colorantSetDO.SaveColorantSetList(this.colorantSetListDS);
+            colorantSetDO.SaveColorantSetList(this.colorantSetListDS);
 
             this.DialogResult = DialogResult.OK;
         }

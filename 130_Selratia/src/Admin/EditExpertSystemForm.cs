@@ -289,7 +289,7 @@ public class EditExpertSystemForm : PopupForm
   {
     this.Cursor = Cursors.WaitCursor;
     
-    TaskController.EditMode = COLORANTSET_EDIT_MODE.ADD_EXPERT_GROUP;
+    TaskController.EditMode = COLORANTSET_EDIT_MODE.NEW_GROUP;
     
     // The row is created detached. It is added to the table only if the edit step gave it a
     // non-empty OID, which is how a cancelled edit is detected; a cancelled row is simply dropped.
@@ -318,7 +318,7 @@ public class EditExpertSystemForm : PopupForm
 
     if (indexGroup >= 0)
     {
-      TaskController.EditMode = COLORANTSET_EDIT_MODE.CHANGE_EXPERT_GROUP;
+      TaskController.EditMode = COLORANTSET_EDIT_MODE.EDIT_GROUP;
       TaskController.SelectedExpertItem = TaskController.ExpertAssignedGroup[indexGroup];
       TaskController.ToEditExpertSystemItem();
 
@@ -434,7 +434,7 @@ public class EditExpertSystemForm : PopupForm
     {
       this.Cursor = Cursors.WaitCursor;
 
-      TaskController.EditMode = COLORANTSET_EDIT_MODE.ADD_EXPERT_OPTION;
+      TaskController.EditMode = COLORANTSET_EDIT_MODE.NEW_OPTION;
 
       TaskController.SelectedExpertItem = TaskController.ExpertSystem.ExpertOption.NewExpertOptionRow();
       TaskController.ToEditExpertSystemItem();
@@ -465,7 +465,7 @@ public class EditExpertSystemForm : PopupForm
 
     this.Cursor = Cursors.WaitCursor;
 
-    TaskController.EditMode = COLORANTSET_EDIT_MODE.CHANGE_EXPERT_OPTION;
+    TaskController.EditMode = COLORANTSET_EDIT_MODE.EDIT_OPTION;
     TaskController.SelectedExpertItem = TaskController.ExpertAssignedOption[indexOption];
     TaskController.ToEditExpertSystemItem();
 
@@ -519,7 +519,7 @@ public class EditExpertSystemForm : PopupForm
     {
       this.Cursor = Cursors.WaitCursor;
 
-      TaskController.EditMode = COLORANTSET_EDIT_MODE.ADD_EXPERT_KEY;
+      TaskController.EditMode = COLORANTSET_EDIT_MODE.NEW_KEY;
 
       TaskController.SelectedExpertItem = TaskController.ExpertSystem.ExpertKey.NewExpertKeyRow();
       TaskController.ToEditExpertSystemItem();
@@ -551,7 +551,7 @@ public class EditExpertSystemForm : PopupForm
     this.Cursor = Cursors.WaitCursor;
 
     // The key edit uses the CHANGE_EXPERT_SOP mode.
-    TaskController.EditMode = COLORANTSET_EDIT_MODE.CHANGE_EXPERT_SOP;
+    TaskController.EditMode = COLORANTSET_EDIT_MODE.EDIT_KEY;
     TaskController.SelectedExpertItem = TaskController.ExpertAssignedKey[indexKey];
     TaskController.ToEditExpertSystemItem();
 
@@ -645,15 +645,15 @@ public class EditExpertSystemForm : PopupForm
 
     switch ((EXPERT_LIMITKIND) expertKeyRow["LimitKind"])
     {
-      case EXPERT_LIMITKIND.MINIMUM:
+      case EXPERT_LIMITKIND.TOLERANCE:
         sop += " >= ";
         break;
 
-      case EXPERT_LIMITKIND.MAXIMUM:
+      case EXPERT_LIMITKIND.GENERALIZED:
         sop += " >= TiO2 ";
         break;
 
-      case EXPERT_LIMITKIND.FIXED:
+      case EXPERT_LIMITKIND.PROHIBITIVE:
         sop += " <= ";
         break;
 

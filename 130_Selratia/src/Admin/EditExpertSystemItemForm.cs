@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Selratia.Biz.Datasets;
 using Selratia.Domain;
+using Constants = Selratia.Domain.Constants;
 using Selratia.Framework;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Images;
@@ -49,7 +50,7 @@ namespace Selratia.Admin
 		/// </summary>
 		private void EditExpertSystemItemForm_Load(object sender, EventArgs e)
 		{
-			if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_GROUP_EDIT)
+			if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EDIT_GROUP)
 			{
 				ExpertSystemAdminDS.ExpertGroupRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertGroupRow;
 
@@ -62,7 +63,7 @@ namespace Selratia.Admin
 				this.regexpItem.ControlToValidate = null;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_GROUP_NEW)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.NEW_GROUP)
 			{
 				ExpertSystemAdminDS.ExpertGroupRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertGroupRow;
 				// The ID stays empty while the dialog is open; a real sequential ID is only
@@ -75,7 +76,7 @@ namespace Selratia.Admin
 				this.regexpItem.ControlToValidate = null;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_OPTION_EDIT)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EDIT_OPTION)
 			{
 				ExpertSystemAdminDS.ExpertOptionRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertOptionRow;	
 
@@ -87,7 +88,7 @@ namespace Selratia.Admin
 				
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_OPTION_NEW)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.NEW_OPTION)
 			{
 				ExpertSystemAdminDS.ExpertOptionRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertOptionRow;
 				item.ExpertOption_OID = Guid.Empty;
@@ -98,7 +99,7 @@ namespace Selratia.Admin
 				this.regexpItem.ControlToValidate = null;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_KEY_EDIT)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EDIT_KEY)
 			{
 				ExpertSystemAdminDS.ExpertKeyRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertKeyRow;
 		
@@ -118,7 +119,7 @@ namespace Selratia.Admin
 				this.memoEdit.Text = item.Memo;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_KEY_NEW)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.NEW_KEY)
 			{
 				ExpertSystemAdminDS.ExpertKeyRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertKeyRow;
 				item.ExpertKey_OID = Guid.Empty;								
@@ -135,8 +136,8 @@ namespace Selratia.Admin
 			// Groups and options use only the name field, so the key-only controls are hidden and
 			// the default value is no longer required; otherwise the hidden empty field would fail
 			// validation.
-			if ((TaskController.EditMode != Constants.COLORANTSET_EDIT_MODE.EXPERT_KEY_NEW) &&
-				(TaskController.EditMode != Constants.COLORANTSET_EDIT_MODE.EXPERT_KEY_EDIT))
+			if ((TaskController.EditMode != Constants.COLORANTSET_EDIT_MODE.NEW_KEY) &&
+				(TaskController.EditMode != Constants.COLORANTSET_EDIT_MODE.EDIT_KEY))
 			{
 				this.labelLimitKind.Visible = false;
 				this.labelDefaultValue.Visible = false;
@@ -177,14 +178,14 @@ namespace Selratia.Admin
 				return;
 			}
 
-			if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_GROUP_EDIT)
+			if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EDIT_GROUP)
 			{
 				ExpertSystemAdminDS.ExpertGroupRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertGroupRow;
 
 				item.Name = textEditItem.Text;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_GROUP_NEW)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.NEW_GROUP)
 			{
 				ExpertSystemAdminDS.ExpertGroupRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertGroupRow;
 
@@ -194,14 +195,14 @@ namespace Selratia.Admin
 				item.Name = textEditItem.Text;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_OPTION_EDIT)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EDIT_OPTION)
 			{
 				ExpertSystemAdminDS.ExpertOptionRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertOptionRow;
 
 				item.Name = textEditItem.Text;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_OPTION_NEW)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.NEW_OPTION)
 			{
 				ExpertSystemAdminDS.ExpertOptionRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertOptionRow;
 
@@ -209,7 +210,7 @@ namespace Selratia.Admin
 				item.Name = textEditItem.Text;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_KEY_EDIT)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EDIT_KEY)
 			{
 				ExpertSystemAdminDS.ExpertKeyRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertKeyRow;
 
@@ -237,7 +238,7 @@ namespace Selratia.Admin
 				item.Memo = memoEdit.Text;
 			}
 
-			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.EXPERT_KEY_NEW)
+			else if (TaskController.EditMode == Constants.COLORANTSET_EDIT_MODE.NEW_KEY)
 			{
 				ExpertSystemAdminDS.ExpertKeyRow item = TaskController.SelectedExpertItem as ExpertSystemAdminDS.ExpertKeyRow;
 

@@ -9,12 +9,8 @@ using System.Windows.Forms;
 using Selratia.BusinessObject;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework;
-using Selratia.Framework.Cultures;
-using Selratia.Framework.Security;
-using Selratia.Framework.TaskControllers.Validators;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Services;
 using DevExpress.XtraEditors;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
@@ -243,8 +239,8 @@ namespace Selratia.Admin
                 if (taskArguments.DataObject is ColorantSetDS.IngredientRow ingredientRow)
                 {
                     IngredientRow = ingredientRow;
-                    CurrentIngredientColor = IngredientColor.Unknown;
-                    EditMode = COLORANTSET_EDIT_MODE.EDIT;
+                    CurrentIngredientColor = IngredientColor.All;
+                    EditMode = COLORANTSET_EDIT_MODE.EDIT_INGREDIENT;
                 }
                 else if (taskArguments.DataObject is List<object> lstInput2)
                 {
@@ -252,8 +248,8 @@ namespace Selratia.Admin
                     {
                         this.IngredientRow = ingredientRow1;
                         this.ColorantSet = colorantSetBo;
-                        this.CurrentIngredientColor = IngredientColor.Unknown;
-                        this.EditMode = COLORANTSET_EDIT_MODE.EDIT;
+                        this.CurrentIngredientColor = IngredientColor.All;
+                        this.EditMode = COLORANTSET_EDIT_MODE.EDIT_INGREDIENT;
                     }
                 }
             }
@@ -367,7 +363,7 @@ namespace Selratia.Admin
 
                     this.labelConcCorr.Text = LiteralsResx.BINDER_IS_OPAQUE + " :";
                 }
-                else if (this._ingredientRow.IngredientType == (int)IngredientType.Colorant && this.CurrentIngredientColor == IngredientColor.White)
+                else if (this._ingredientRow.IngredientType == (int)IngredientType.Colorant && this.CurrentIngredientColor == IngredientColor.WhiteBlack)
                 {
 
                 }
@@ -376,7 +372,7 @@ namespace Selratia.Admin
                     this.checkEditRecommended.Visible = false;
                 }
 
-                if (this._ingredientRow.IngredientType == (int)IngredientType.Effect)
+                if (this._ingredientRow.IngredientType == (int)IngredientType.Effectpigment)
                 {
                     // A missing Special value is shown as metallic (1). True selects pearlescent
                     // (2).
@@ -568,15 +564,15 @@ namespace Selratia.Admin
                 switch (this._ingredientRow.IngredientType)
                 {
                     case (int)IngredientType.Binder:
-                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_BINDER : LiteralsResx.EDIT_BINDER;
+                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_BINDER : LiteralsResx.EDIT_BINDER;
                         break;
                     case (int)IngredientType.Colorant:
                         this.SetColorGroupBox();
 
-                        if (this.CurrentIngredientColor == IngredientColor.White)
+                        if (this.CurrentIngredientColor == IngredientColor.WhiteBlack)
                         {
-                            this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_WHITE_BLACK : LiteralsResx.EDIT_WHITE_BLACK;
-                            if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE)
+                            this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_WHITE_BLACK : LiteralsResx.EDIT_WHITE_BLACK;
+                            if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT)
                             {
                                 this.comboBoxEditColorGroup.EditValue = (int)ColorGroup.White;
                                 this._ingredientRow.ColorGroup = (int)ColorGroup.White;
@@ -584,8 +580,8 @@ namespace Selratia.Admin
                         }
                         else
                         {
-                            this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_COLORANT : LiteralsResx.EDIT_COLORANT;
-                            if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE)
+                            this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_COLORANT : LiteralsResx.EDIT_COLORANT;
+                            if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT)
                             {
                                 this.comboBoxEditColorGroup.EditValue = (int)ColorGroup.Yellow;
                                 this._ingredientRow.ColorGroup = (int)ColorGroup.Yellow;
@@ -595,15 +591,15 @@ namespace Selratia.Admin
                         break;
 
                     case (int)IngredientType.Additive:
-                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_ADDITIVE : LiteralsResx.EDIT_ADDITIVE;
+                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_ADDITIVE : LiteralsResx.EDIT_ADDITIVE;
                         break;
 
-                    case (int)IngredientType.Effect:
-                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_EFFECT : LiteralsResx.EDIT_EFFECT;
+                    case (int)IngredientType.Effectpigment:
+                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_EFFECT : LiteralsResx.EDIT_EFFECT;
 
                         break;
                     case (int)IngredientType.Leftover:
-                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_LEFTOVER : LiteralsResx.EDIT_LEFTOVER;
+                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_LEFTOVER : LiteralsResx.EDIT_LEFTOVER;
                         
                         //Special handling for new leftovers: if coming from recipe module with Lanletix
                         if (StartedFromRecipeModule && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ExternalRecipeLanletixAllowed))
@@ -674,7 +670,7 @@ namespace Selratia.Admin
 
                 // A forced default ingredient is always recommended and approved, and the user
                 // cannot change either. White and black also lock the colour group.
-                if (this.ForceAsDefaultIngredient != ColorGroup.Unknown)
+                if (this.ForceAsDefaultIngredient != ColorGroup.None)
                 {
                     this.checkEditRecommended.Checked = true;
                     this.checkEditRecommended.Enabled = false;
@@ -684,25 +680,25 @@ namespace Selratia.Admin
 
                     if (this.ForceAsDefaultIngredient == ColorGroup.White)
                     {
-                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_DEFAULT_WHITE : LiteralsResx.EDIT_DEFAULT_WHITE;
+                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_DEFAULT_WHITE : LiteralsResx.EDIT_DEFAULT_WHITE;
                         this.comboBoxEditColorGroup.EditValue = (int)ColorGroup.White;
                         this._ingredientRow.ColorGroup = (int)ColorGroup.White;
                         this.comboBoxEditColorGroup.Enabled = false;
                     }
                     else if (this.ForceAsDefaultIngredient == ColorGroup.Black)
                     {
-                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_DEFAULT_BLACK : LiteralsResx.EDIT_DEFAULT_BLACK;
+                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_DEFAULT_BLACK : LiteralsResx.EDIT_DEFAULT_BLACK;
                         this.comboBoxEditColorGroup.EditValue = (int)ColorGroup.Black;
                         this._ingredientRow.ColorGroup = (int)ColorGroup.Black;
                         this.comboBoxEditColorGroup.Enabled = false;
                     }
                     else
                     {
-                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.CREATE) ? LiteralsResx.NEW_DEFAULT_BINDER : LiteralsResx.EDIT_DEFAULT_BINDER;
+                        this.Text = (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT) ? LiteralsResx.NEW_DEFAULT_BINDER : LiteralsResx.EDIT_DEFAULT_BINDER;
                     }
                 }
 
-                if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE)
+                if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT)
                 {
                     this.buttonOK.Text = LiteralsResx.ADD;
 
@@ -752,7 +748,7 @@ namespace Selratia.Admin
                     case ColorGroup.Blue:
                         currColor = Color.Blue;
                         break;
-                    case ColorGroup.Violet:
+                    case ColorGroup.Purple:
                         currColor = Color.Purple;
                         break;
                     case ColorGroup.Brown:
@@ -782,13 +778,13 @@ namespace Selratia.Admin
                 ColorGroup colorGroup = (ColorGroup)i;
 
                 // A white/black ingredient may only be placed in the white or black group.
-                if ( this.CurrentIngredientColor == IngredientColor.White && colorGroup != ColorGroup.Black && colorGroup != ColorGroup.White)
+                if ( this.CurrentIngredientColor == IngredientColor.WhiteBlack && colorGroup != ColorGroup.Black && colorGroup != ColorGroup.White)
                 {
                   continue;
                 }
 
                 // A coloured ingredient may not be placed in the white or black group.
-                if ( this.CurrentIngredientColor == IngredientColor.Black && ( colorGroup == ColorGroup.Black || colorGroup == ColorGroup.White ) )
+                if ( this.CurrentIngredientColor == IngredientColor.Colored && ( colorGroup == ColorGroup.Black || colorGroup == ColorGroup.White ) )
                 {
                   continue;
                 }
@@ -1497,7 +1493,7 @@ namespace Selratia.Admin
                 if ( this._ingredientRow.GetViscosityRows().Length == 0 )
                 {
                     Selratia.Ui.Message.Windows.MessageBoxHelper.Instance.Warning( LiteralsResx.PLEASE_ENTER_VISCOSITY );
-                    if ( this.EditMode == COLORANTSET_EDIT_MODE.CREATE )
+                    if ( this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT )
                     {
                         // A new ingredient must be added before the viscosity dialog can work on
                         // it. If the user declines the confirmation, the dialog stays open without
@@ -1522,7 +1518,7 @@ namespace Selratia.Admin
                 this.Cursor = Cursors.Default;
             }
 
-            if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE)
+            if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT)
             {
                 if (this._ingredientRow.IngredientType == (int)IngredientType.Binder)
                 {
@@ -1534,7 +1530,7 @@ namespace Selratia.Admin
                 this._ingredientRow.Special = false;
             }
 
-            if (this._ingredientRow.IngredientType == (int)IngredientType.Effect)
+            if (this._ingredientRow.IngredientType == (int)IngredientType.Effectpigment)
             {
                 // Radio value 1 stores Effect 1 with Special false. Any other value stores Effect
                 // 2 with Special true.
@@ -1562,7 +1558,7 @@ namespace Selratia.Admin
 
             // The link between colorant set and ingredient is created only for new ingredients.
             // AddNewIngredient creates it early and switches to EDIT so it is not repeated here.
-            if (this.ColorantSet != null && this.EditMode == COLORANTSET_EDIT_MODE.CREATE)
+            if (this.ColorantSet != null && this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT)
             {
                 // create zuordnung
                 this.ColorantSet.ColorantSet_Ingredient.AddColorantSet_IngredientRow( SequentialGuidCreator.NewGuid(), this.ColorantSet.ColorantSet[0], this._ingredientRow, this._ingredientRow.Recommended );
@@ -1591,7 +1587,7 @@ namespace Selratia.Admin
             }
             catch { }
 
-            if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE && this.ColorantSet != null
+            if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT && this.ColorantSet != null
                 && this.ColorantSet.ColorantSet[0].SubIndustry_OID == SUB_INDUSTRY_GUID.PERFUME
                 && this._ingredientRow.IngredientType == (int)IngredientType.Binder)
             {
@@ -1652,7 +1648,7 @@ namespace Selratia.Admin
                 // Besides new ingredients, an edit started under the AddIngredientButtonClick
                 // execution label also gets default optical data. In both cases this happens only
                 // when the row has none yet.
-                if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE || EditIngredientForm.AddIngredientContext.IsLabeled)
+                if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT || EditIngredientForm.AddIngredientContext.IsLabeled)
                 {
                     if (this._ingredientRow.GetOpticalDataRows().Length == 0)
                     {
@@ -1697,7 +1693,7 @@ namespace Selratia.Admin
 
                             // In edit mode the ingredient row is already in the table, so it is
                             // only added when it is being created here.
-                            if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE)
+                            if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT)
                             {
                                 this.ColorantSet.Ingredient.AddIngredientRow(this._ingredientRow);
                             }
@@ -1748,7 +1744,7 @@ namespace Selratia.Admin
                 return;
             }
 
-            if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE && !this.AddNewIngredient())
+            if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT && !this.AddNewIngredient())
             {
                 this.Cursor = Cursors.Default;
                 return;
@@ -1771,7 +1767,7 @@ namespace Selratia.Admin
                 return;
             }
 
-            if (this.EditMode == COLORANTSET_EDIT_MODE.CREATE && !this.AddNewIngredient())
+            if (this.EditMode == COLORANTSET_EDIT_MODE.NEW_INGREDIENT && !this.AddNewIngredient())
             {
                 this.Cursor = Cursors.Default;
                 return;
@@ -1836,7 +1832,7 @@ namespace Selratia.Admin
             this._ingredientRow.Effect = 0;
             this._ingredientRow.Special = false;
 
-            if (this._ingredientRow.IngredientType == (int)IngredientType.Effect)
+            if (this._ingredientRow.IngredientType == (int)IngredientType.Effectpigment)
             {
                 if ((int)this.radioGroupEffect.EditValue == 1)
                 {
@@ -1862,7 +1858,7 @@ namespace Selratia.Admin
 
             // After the ingredient and its colorant set link have been added, the mode switches to
             // EDIT. A later OK then does not add the link or the ingredient row a second time.
-            this.EditMode = COLORANTSET_EDIT_MODE.EDIT;
+            this.EditMode = COLORANTSET_EDIT_MODE.EDIT_INGREDIENT;
             this.buttonOK.Text = LiteralsResx.OK;
 
             return true;

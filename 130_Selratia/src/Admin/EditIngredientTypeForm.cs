@@ -65,7 +65,7 @@ public class EditIngredientTypeForm : PopupForm
         {
             this.TargetIngredientType =
                 (IngredientType)this.IngredientRow.IngredientType;
-            this.TargetIngredientColor = IngredientColor.No;
+            this.TargetIngredientColor = IngredientColor.All;
         }
 
         this.SetIngredientTypeBox();
@@ -79,16 +79,16 @@ public class EditIngredientTypeForm : PopupForm
             // transparent to Yellow, anything else to NotAssigned.
             switch (this.TargetIngredientColor)
             {
-                case IngredientColor.White:
+                case IngredientColor.WhiteBlack:
                     this.comboBoxColorGroup.EditValue = (int)ColorGroup.White;
                     break;
-                case IngredientColor.Transparent:
+                case IngredientColor.Colored:
                     this.comboBoxColorGroup.EditValue =
                         (int)ColorGroup.Yellow;
                     break;
                 default:
                     this.comboBoxColorGroup.EditValue =
-                        (int)ColorGroup.NotAssigned;
+                        (int)ColorGroup.None;
                     break;
             }
         }
@@ -97,11 +97,11 @@ public class EditIngredientTypeForm : PopupForm
             // A null colour group in the row shows as NotAssigned.
             this.comboBoxColorGroup.EditValue =
                 this.IngredientRow.IsColorGroupNull()
-                    ? (int)ColorGroup.NotAssigned
+                    ? (int)ColorGroup.None
                     : this.IngredientRow.ColorGroup;
         }
 
-        if (this.TargetIngredientType == IngredientType.Enhancer)
+        if (this.TargetIngredientType == IngredientType.Effectpigment)
         {
             // Paste mode always starts an enhancer as Darkens, even when the row already has an
             // effect.
@@ -207,10 +207,10 @@ public class EditIngredientTypeForm : PopupForm
                 new ImageComboBoxItem(
                     ColorGroupTypeSafe.FromEnum(
                         ColorGroup
-                            .NotAssigned).DisplayString,
+                            .None).DisplayString,
                     (int)
                     ColorGroup
-                        .NotAssigned, 0));
+                        .None, 0));
         }
         else
         {
@@ -221,13 +221,13 @@ public class EditIngredientTypeForm : PopupForm
                 // A white ingredient gets only White and Black; any other colour gets every group
                 // except White and Black.
                 if ((this.TargetIngredientColor
-                     != IngredientColor.White
+                     != IngredientColor.WhiteBlack
                      || index == (int)ColorGroup.White
                      || index == (int)ColorGroup.Black) && (this
                                                                 .TargetIngredientColor
                                                             ==
                                                             IngredientColor
-                                                                .White
+                                                                .WhiteBlack
                                                             || index
                                                             != (int)
                                                             ColorGroup
@@ -253,7 +253,7 @@ public class EditIngredientTypeForm : PopupForm
 
             // Resets the selection, so Load must set the real colour group after calling this.
             this.comboBoxColorGroup.EditValue =
-                (int)ColorGroup.NotAssigned;
+                (int)ColorGroup.None;
         }
     }
 
@@ -307,7 +307,7 @@ public class EditIngredientTypeForm : PopupForm
         // Compares the type just written above, so a newly chosen type decides whether the effect
         // is kept.
         if (this.IngredientRow.IngredientType
-            == (int)IngredientType.Enhancer)
+            == (int)IngredientType.Effectpigment)
         {
             if ((int)this.radioGroupEffect.EditValue
                 == (int)ColorEffect.Darkens)
@@ -342,7 +342,7 @@ public class EditIngredientTypeForm : PopupForm
         var typeSafe = this.comboBoxEditIngredientType.EditValue as
             IngredientTypeSafe;
         if (typeSafe != null
-            && typeSafe.EnumType == IngredientType.Enhancer)
+            && typeSafe.EnumType == IngredientType.Effectpigment)
         {
             this.groupBoxEffect.Visible = true;
             // A row with a null effect starts at No, otherwise at Darkens, whatever value the row

@@ -3,10 +3,8 @@ using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Domain.Constants;
 using Selratia.Localization.Abstractions;
-using Selratia.Ui.Dialogs;
 using Selratia.Ui.Message.Windows;
 using Selratia.Ui.Validators;
-using Selratia.Ui.Windows;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
@@ -30,7 +28,7 @@ namespace Selratia.Admin
         private static readonly Literals literals = Literals.Instance;
         private ColorantSetBO colorantSetBO;
         private IngredientType ingredientType = IngredientType.Binder;
-        private IngredientColor ingredientColor = IngredientColor.UnspecifiedV4;
+        private IngredientColor ingredientColor = IngredientColor.All;
 
         public IngredientsGrid()
         {
@@ -97,7 +95,7 @@ namespace Selratia.Admin
         private void grid_Load(object sender, EventArgs e)
         {
             // The Recommended column only applies to binders and to the Polaris colour group.
-            if (IngredientType != IngredientType.Binder && IngredientColor != IngredientColor.Polaris)
+            if (IngredientType != IngredientType.Binder && IngredientColor != IngredientColor.WhiteBlack)
             {
                 colRecommended.Visible = false;
             }
@@ -139,18 +137,18 @@ namespace Selratia.Admin
             // Colorant bases for any colour but Polaris exclude the MetamicBlack and TintWhite
             // groups. Polaris shows only those two groups, so the two filters split colorant bases
             // into disjoint sets.
-            if ( ingredientType == IngredientType.ColorantBase && IngredientColor != IngredientColor.Polaris)
+            if ( ingredientType == IngredientType.Colorant && IngredientColor != IngredientColor.WhiteBlack)
             {
                 // The enum values go into the filter as integers because the ColorGroup and
                 // IngredientType columns hold the numeric values.
-                src.InternalRowFilter = "IngredientType=" + ((int)ingredientType) + " AND ColorGroup<>" + ((int)IngredientColor.MetamicBlack) + " AND ColorGroup<>" + ((int)IngredientColor.TintWhite);
+                src.InternalRowFilter = "IngredientType=" + ((int)ingredientType) + " AND ColorGroup<>" + ((int)ColorGroup.Black) + " AND ColorGroup<>" + ((int)ColorGroup.White);
             }
-            else if(ingredientType == IngredientType.ColorantBase && IngredientColor == IngredientColor.Polaris)
+            else if(ingredientType == IngredientType.Colorant && IngredientColor == IngredientColor.WhiteBlack)
             {
-                src.InternalRowFilter = "IngredientType=" + ((int)IngredientType.ColorantBase) + 
-                    " AND (ColorGroup=" + ((int)IngredientColor.MetamicBlack) + 
+                src.InternalRowFilter = "IngredientType=" + ((int)IngredientType.Colorant) + 
+                    " AND (ColorGroup=" + ((int)ColorGroup.Black) + 
                         " OR ColorGroup=" 
-                        + ((int)IngredientColor.TintWhite) + ")";
+                        + ((int)ColorGroup.White) + ")";
             }
             else
             {
@@ -379,8 +377,8 @@ namespace Selratia.Admin
             ComponentResourceManager resources = new ComponentResourceManager(typeof(IngredientsGrid));
             DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject = new DevExpress.Utils.SerializableAppearanceObject();
             DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject2 = new DevExpress.Utils.SerializableAppearanceObject();
-            grid = new Selratia.XtraGrid.ColibriGridControl();
-            gridView = new Selratia.XtraGrid.ColibriGridView();
+            grid = new Selratia.XtraGrid.SelratiaGridControl();
+            gridView = new Selratia.XtraGrid.SelratiaGridView();
             colOverWhiteBlackColor = new Selratia.XtraGrid.ColibriGridColumn();
             colName = new Selratia.XtraGrid.ColibriGridColumn();
             colTradeName = new Selratia.XtraGrid.ColibriGridColumn();
@@ -600,8 +598,8 @@ namespace Selratia.Admin
 
         #endregion
         private System.ComponentModel.IContainer components;
-        public Selratia.XtraGrid.ColibriGridControl grid;
-        public Selratia.XtraGrid.ColibriGridView gridView;
+        public Selratia.XtraGrid.SelratiaGridControl grid;
+        public Selratia.XtraGrid.SelratiaGridView gridView;
         protected Selratia.XtraGrid.ColibriGridColumn colName;
         protected Selratia.XtraGrid.ColibriGridColumn colEdit;
         protected Selratia.XtraGrid.ColibriGridColumn colEditSamples;

@@ -40,6 +40,34 @@ namespace Selratia.Ui.Message.MessageBoxEx
 			buttons.Add(button);
 		}
 
+		/// <summary>
+		/// Makes the already added button with the given standard result the default one; a result no
+		/// added button has leaves the default unchanged. // used by 130_Selratia
+		/// </summary>
+		public void SetCustomDefaultButton(MessageBoxExButtons button)
+		{
+			MessageBoxExResult.ButtonEnum wanted;
+			switch (button)
+			{
+				case MessageBoxExButtons.Ok: wanted = MessageBoxExResult.ButtonEnum.Ok; break;
+				case MessageBoxExButtons.Cancel: wanted = MessageBoxExResult.ButtonEnum.Cancel; break;
+				case MessageBoxExButtons.Yes: wanted = MessageBoxExResult.ButtonEnum.Yes; break;
+				case MessageBoxExButtons.No: wanted = MessageBoxExResult.ButtonEnum.No; break;
+				case MessageBoxExButtons.Abort: wanted = MessageBoxExResult.ButtonEnum.Abort; break;
+				case MessageBoxExButtons.Retry: wanted = MessageBoxExResult.ButtonEnum.Retry; break;
+				case MessageBoxExButtons.Ignore: wanted = MessageBoxExResult.ButtonEnum.Ignore; break;
+				default: return;
+			}
+			foreach (var added in buttons)
+			{
+				if (added.Value != null && added.Value.Button == wanted)
+				{
+					CustomDefaultButton = added;
+					return;
+				}
+			}
+		}
+
 		/// <summary>Adds the standard buttons of the given set, captioned from the literals.</summary>
 		public void AddButtons(MessageBoxButtons messageBoxButtons)
 		{

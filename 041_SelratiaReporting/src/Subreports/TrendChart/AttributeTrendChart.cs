@@ -5,7 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using Selratia.Domain.Constants;
-using Selratia.Biz.Manager;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.Sample;
 using C5.Windows.Utils;

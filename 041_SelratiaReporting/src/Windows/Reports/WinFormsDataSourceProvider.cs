@@ -40,6 +40,10 @@ namespace Selratia.Reporting.Windows.Reports
             }
 
             #endregion
+
+            string DevExpress.Data.IDisplayNameProvider.GetFieldDisplayName(string[] fieldAccessors) => Selratia.Reporting.Reports.ReportDataSourceDisplayNames.GetFieldDisplayName(fieldAccessors);
+
+            string DevExpress.Data.IDisplayNameProvider.GetDataSourceDisplayName() => Selratia.Reporting.Reports.ReportDataSourceDisplayNames.GetDataSourceDisplayName();
         }
 
         #endregion

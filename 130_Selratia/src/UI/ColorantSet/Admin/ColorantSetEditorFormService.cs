@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DomainMethods.ColorantSetAggregate;
 using Selratia.Domain.Interfaces.Biz.AppState;
