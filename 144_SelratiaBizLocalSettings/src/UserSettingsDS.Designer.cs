@@ -7663,6 +7663,8 @@ namespace Selratia.Biz.LocalSettings {
 
             private System.Data.DataColumn columnExportFile;
 
+            private System.Data.DataColumn columnLanguageCode;
+
             public UserDataTable() {
                 this.TableName = "User";
                 this.InitClass();
@@ -7720,6 +7722,12 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn LanguageCodeColumn {
+                get {
+                    return this.columnLanguageCode;
+                }
+            }
+
             public UserRow this[int index] {
                 get {
                     return ((UserRow)(this.Rows[index]));
@@ -7738,13 +7746,14 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public UserRow AddUserRow(int TabPageIndexLeft, bool FoldablePanelMaximized, bool IgnoreDensityMismatch, string ExportFile) {
+            public UserRow AddUserRow(int TabPageIndexLeft, bool FoldablePanelMaximized, bool IgnoreDensityMismatch, string ExportFile, string LanguageCode) {
                 UserRow rowUserRow = ((UserRow)(this.NewRow()));
                 rowUserRow.ItemArray = new object[] {
                         TabPageIndexLeft,
                         FoldablePanelMaximized,
                         IgnoreDensityMismatch,
-                        ExportFile};
+                        ExportFile,
+                        LanguageCode};
                 this.Rows.Add(rowUserRow);
                 return rowUserRow;
             }
@@ -7763,6 +7772,7 @@ namespace Selratia.Biz.LocalSettings {
                 this.columnFoldablePanelMaximized = this.Columns["FoldablePanelMaximized"];
                 this.columnIgnoreDensityMismatch = this.Columns["IgnoreDensityMismatch"];
                 this.columnExportFile = this.Columns["ExportFile"];
+                this.columnLanguageCode = this.Columns["LanguageCode"];
             }
 
             private void InitClass() {
@@ -7774,10 +7784,13 @@ namespace Selratia.Biz.LocalSettings {
                 this.Columns.Add(this.columnIgnoreDensityMismatch);
                 this.columnExportFile = new System.Data.DataColumn("ExportFile", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnExportFile);
+                this.columnLanguageCode = new System.Data.DataColumn("LanguageCode", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnLanguageCode);
                 this.columnTabPageIndexLeft.DefaultValue = 0;
                 this.columnFoldablePanelMaximized.DefaultValue = false;
                 this.columnIgnoreDensityMismatch.DefaultValue = false;
                 this.columnExportFile.DefaultValue = "";
+                this.columnLanguageCode.DefaultValue = "";
             }
 
             public UserRow NewUserRow() {
@@ -7891,6 +7904,20 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public string LanguageCode {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.LanguageCodeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.LanguageCodeColumn] = value;
+                }
+            }
+
             public bool IsTabPageIndexLeftNull() {
                 return this.IsNull(this.tableUser.TabPageIndexLeftColumn);
             }
@@ -7921,6 +7948,14 @@ namespace Selratia.Biz.LocalSettings {
 
             public void SetExportFileNull() {
                 this[this.tableUser.ExportFileColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsLanguageCodeNull() {
+                return this.IsNull(this.tableUser.LanguageCodeColumn);
+            }
+
+            public void SetLanguageCodeNull() {
+                this[this.tableUser.LanguageCodeColumn] = System.Convert.DBNull;
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using Selratia.Domain.Tuples;
 
 namespace Selratia.Biz.LocalSettings.Windows;
 
@@ -61,6 +62,15 @@ public class UserSettings
   {
     get => UserRow.ExportFile;
     set => UserRow.ExportFile = value;
+  }
+
+  /// <summary>
+  ///   The user's interface language, from the language code kept in the settings; English when none
+  ///   is kept or the code is unknown.
+  /// </summary>
+  public ColibriLanguage GetColibriLanguage() // used by 046_SelratiaExternalQC
+  {
+    return ColibriLanguage.FromCodeOrDefault(UserRow.IsLanguageCodeNull() ? null : UserRow.LanguageCode);
   }
 
   /// <summary>

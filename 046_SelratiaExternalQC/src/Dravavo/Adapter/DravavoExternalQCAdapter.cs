@@ -52,63 +52,63 @@ public class DravavoExternalQCAdapter
     /// </summary>
     protected static readonly QCTableColumn[] QC_COLUMNS = new QCTableColumn[]
     {
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_MIN), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_MAX), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_OFFSET), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_COUNT), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_STEP), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_INTERVAL), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.INTEGRATION_NUMBER), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.INTEGRATION_TIME), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.INTEGRATION_TYPE), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.INTEGRATION_TIME_EFF), QC_ATTRIBUTE_TYPE.DOUBLE),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_MIN), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_MAX), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_OFFSET), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_COUNT), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_STEP), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.WAVELENGTH_INTERVAL), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.INTEGRATION_NUMBER), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.INTEGRATION_TIME), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.INTEGRATION_TYPE), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.INTEGRATION_TIME_EFF), QC_ATTRIBUTE_TYPE.COORD),
 
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 1, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y_MIN), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 1, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y_MAX), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 1, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y_OFFSET), QC_ATTRIBUTE_TYPE.DOUBLE),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 1, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y_MIN), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 1, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y_MAX), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 1, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y_OFFSET), QC_ATTRIBUTE_TYPE.COORD),
 
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.X), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECTRAL_CURVE_DATA, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Z), QC_ATTRIBUTE_TYPE.DOUBLE),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.X), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Y), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.INFO, 3, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.Z), QC_ATTRIBUTE_TYPE.COORD),
 
         // Limitwerte
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LAB_UL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LAB_UA), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LAB_UB), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LAB_LL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LAB_LA), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_DE_ABW), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.da), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.db), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.da), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE), QC_ATTRIBUTE_TYPE.LIMIT),
 
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LCH_LUL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LCH_LLL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LCH_LUC), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LCH_LLC), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 3, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LCH_LUH), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 3, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LCH_LLH), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 3, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_SAT_UL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LUL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LLL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LUC), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LLC), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LUH), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LLH), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dC), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dC), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 3, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dh), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 3, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dh), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 3, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_SAT_UL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LUL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LLL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LUC), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 1, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LLC), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LUH), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_XYZ_LLH), QC_ATTRIBUTE_TYPE.LIMIT),
 
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_OBL_UL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_OBL_LL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_GLA_UL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_GLA_LL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_DME_UL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_DME_LL), QC_ATTRIBUTE_TYPE.LIMIT),
-        new QCTableColumn(QC_PARAMETER_GROUP.SPECIMEN_LIMIT, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_DWL_UL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_OBL_UL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_OBL_LL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.GLOSS), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.GLOSS), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_DME_UL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_DME_LL), QC_ATTRIBUTE_TYPE.LIMIT),
+        new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 2, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_S_DWL_UL), QC_ATTRIBUTE_TYPE.LIMIT),
 
         // Zusätzliche Spalten
-        new QCTableColumn(QC_PARAMETER_GROUP.ADDITIONAL_VALUES, 4, "CONTRAST", QC_ATTRIBUTE_TYPE.CONTRAST),
-        new QCTableColumn(QC_PARAMETER_GROUP.ADDITIONAL_VALUES, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.TRANSPARENCY_OPACITY), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.ADDITIONAL_VALUES, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.REFLECTANCE), QC_ATTRIBUTE_TYPE.DOUBLE),
-        new QCTableColumn(QC_PARAMETER_GROUP.ADDITIONAL_VALUES, 4, "DELTA_CONTRAST", QC_ATTRIBUTE_TYPE.CONTRAST),
-        new QCTableColumn(QC_PARAMETER_GROUP.ADDITIONAL_VALUES, 4, "DELTA_TRANSPARENCY", QC_ATTRIBUTE_TYPE.CONTRAST),
-        new QCTableColumn(QC_PARAMETER_GROUP.ADDITIONAL_VALUES, 4, "DELTA_TRANSPARENCY_DIN53147", QC_ATTRIBUTE_TYPE.CONTRAST),
-        new QCTableColumn(QC_PARAMETER_GROUP.ADDITIONAL_VALUES, 4, "DELTA_OPACITY", QC_ATTRIBUTE_TYPE.CONTRAST),
+        new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, "CONTRAST", QC_ATTRIBUTE_TYPE.OTHER),
+        new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.TRANSPARENCY_OPACITY), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.REFLECTANCE), QC_ATTRIBUTE_TYPE.COORD),
+        new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, "DELTA_CONTRAST", QC_ATTRIBUTE_TYPE.OTHER),
+        new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, "DELTA_TRANSPARENCY", QC_ATTRIBUTE_TYPE.OTHER),
+        new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, "DELTA_TRANSPARENCY_DIN53147", QC_ATTRIBUTE_TYPE.OTHER),
+        new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, "DELTA_OPACITY", QC_ATTRIBUTE_TYPE.OTHER),
     };
 
     /// <summary>
@@ -321,7 +321,7 @@ public class DravavoExternalQCAdapter
                     // Nicht anwendbare Messgrößen aus der Job-Datenquelle entfernen
                     foreach (QCTableColumn column in QC_COLUMNS)     // Für alle Spalten (es werden nur Spalten die gelistet sind aus datenquelle entfernt)
                     {
-                        if (column.ParameterGroup == QC_PARAMETER_GROUP.SPECIMEN_LIMIT) // Wenn Grenzwertparameter...
+                        if (column.ParameterGroup == QC_PARAMETER_GROUP.COLOR_DIFFERENCE) // Wenn Grenzwertparameter...
                         {
                             foreach (BlobQCJobDS.TabAttributesRow row in currentJob.BlobQCJobDS.TabAttributes) // ... entferne die Spalte aus allen Tabs
                             {
@@ -384,12 +384,12 @@ public class DravavoExternalQCAdapter
                     if (!string.IsNullOrEmpty(pruefAuftrag.StandardGuid))
                     {
                         // Toleranzen setzen
-                        if (attrName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_DE_ABW))
+                        if (attrName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE))
                         {
                             hasDeltaECIELab = true;
                             deltaECIELabUpperTolerance = messgroesse.UpperTolerance;
                         }
-                        else if (attrName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LAB_UL))
+                        else if (attrName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL))
                         {
                             hasLabOrXYZ = true;
                             // Upper and lower values are stored exactly as received. The sign is
@@ -398,13 +398,13 @@ public class DravavoExternalQCAdapter
                             cieLabXYZUpperTolL = messgroesse.UpperTolerance;
                             cieLabXYZLowerTolL = messgroesse.LowerTolerance;
                         }
-                        else if (attrName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LAB_UA))
+                        else if (attrName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.da))
                         {
                             hasLabOrXYZ = true;
                             cieLabXYZUpperTola = messgroesse.UpperTolerance;
                             cieLabXYZLowerTola = messgroesse.LowerTolerance;
                         }
-                        else if (attrName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.CIE_LAB_UB))
+                        else if (attrName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.db))
                         {
                             hasLabOrXYZ = true;
                             cieLabXYZUpperTolb = messgroesse.UpperTolerance;

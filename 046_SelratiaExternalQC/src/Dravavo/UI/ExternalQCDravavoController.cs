@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Selratia.Biz.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Framework.Collections;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
@@ -110,7 +110,7 @@ namespace Selratia.ExternalQC.Dravavo.UI
                 messageBox.Icon = MessageBoxExIcon.Question;
                 var item = CustomerLiteralsResx.EXTERNAL_QC_DRAVAVO_SAME_QC;
                 messageBox.Text = item;
-                MessageBoxExButton okButton = new MessageBoxExButton(CustomerLiteralsResx.EXTERNAL_QC_DRAVAVO_CREATE, new MessageBoxExResult(MessageBoxExResult.ButtonEnum.OK));
+                MessageBoxExButton okButton = new MessageBoxExButton(CustomerLiteralsResx.EXTERNAL_QC_DRAVAVO_CREATE, new MessageBoxExResult(MessageBoxExResult.ButtonEnum.Ok));
                 messageBox.AddButton(okButton);
                 MessageBoxExButton useOldButton = new MessageBoxExButton(CustomerLiteralsResx.EXTERNAL_QC_DRAVAVO_USE_OLD, new MessageBoxExResult(MessageBoxExResult.ButtonEnum.Yes));
                 messageBox.AddButton(useOldButton);

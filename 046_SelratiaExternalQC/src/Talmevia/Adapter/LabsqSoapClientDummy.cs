@@ -1,5 +1,7 @@
 namespace Selratia.ExternalQC.Talmevia.Adapter
 {
+    using Selratia.ExternalQC.Talmevia.Adapter.Oban;
+
     /// <summary>
     /// Returns fixed data without any network call; the request arguments are ignored except the
     /// order key.

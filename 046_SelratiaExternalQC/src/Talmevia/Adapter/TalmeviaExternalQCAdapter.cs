@@ -13,7 +13,7 @@ namespace Selratia.ExternalQC.Talmevia.Adapter
 	using Selratia.Colorimetry;
 	using Selratia.Localization.Abstractions;
 	using Selratia.QC.Model;
-	using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+	using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 	using Selratia.Domain.Interfaces.Biz.AppState;
 	using Selratia.Biz.Spectrum;
 	using Selratia.Biz.Datasets;
@@ -506,7 +506,7 @@ namespace Selratia.ExternalQC.Talmevia.Adapter
 					{
 						// A sample without a measurement compatible with the job's slot sends
 						// nothing.
-						ISpectrumMeas measurement = data.ResultSequenceLine.PhysicalSample.SpectrumMeasCollection.GetCompatibleSpectrumMeas(job.Slot,null); 
+						ISpectrumMeas measurement = data.ResultSequenceLine.PhysicalSample.SpectrumMeasCollection.GetCompatibleSpectrumMeas(job.Slot,(ISpectrumConditions)null); 
 						if (measurement != null)
 						{
 							ResultType result = new ResultType();
@@ -650,15 +650,15 @@ namespace Selratia.ExternalQC.Talmevia.Adapter
 		/// delta E limit, and the contrast values.
 		/// </summary>
 		protected static readonly IPrintGridColumn[] DEFAULT_COLUMNS = {
-			new QCTableColumn(QC_PARAMETER_GROUP.Colorimetry, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.L), QC_ATTRIBUTE_TYPE.Colorimetry),
-			new QCTableColumn(QC_PARAMETER_GROUP.Colorimetry, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.a), QC_ATTRIBUTE_TYPE.Colorimetry),
-			new QCTableColumn(QC_PARAMETER_GROUP.Colorimetry, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.b), QC_ATTRIBUTE_TYPE.Colorimetry),
-			new QCTableColumn(QC_PARAMETER_GROUP.TwoByEqualDifferences, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.luminanceLowerLimit), QC_ATTRIBUTE_TYPE.Limit),
-			new QCTableColumn(QC_PARAMETER_GROUP.TwoByEqualDifferences, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.aLowerLimit), QC_ATTRIBUTE_TYPE.Limit),
-			new QCTableColumn(QC_PARAMETER_GROUP.TwoByEqualDifferences, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.bLowerLimit), QC_ATTRIBUTE_TYPE.Limit),
-			new QCTableColumn(QC_PARAMETER_GROUP.TwoByEqualDifferences, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.deltaELimit), QC_ATTRIBUTE_TYPE.Limit),
-			new QCTableColumn(QC_PARAMETER_GROUP.Additional, 4, "CONTRAST", QC_ATTRIBUTE_TYPE.Additional),
-			new QCTableColumn(QC_PARAMETER_GROUP.Additional, 4, "DELTA_CONTRAST", QC_ATTRIBUTE_TYPE.Additional)
+			new QCTableColumn(QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.L), QC_ATTRIBUTE_TYPE.COORD),
+			new QCTableColumn(QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.a), QC_ATTRIBUTE_TYPE.COORD),
+			new QCTableColumn(QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.b), QC_ATTRIBUTE_TYPE.COORD),
+			new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dL), QC_ATTRIBUTE_TYPE.LIMIT),
+			new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.da), QC_ATTRIBUTE_TYPE.LIMIT),
+			new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.db), QC_ATTRIBUTE_TYPE.LIMIT),
+			new QCTableColumn(QC_PARAMETER_GROUP.COLOR_DIFFERENCE, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.dE), QC_ATTRIBUTE_TYPE.LIMIT),
+			new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, "CONTRAST", QC_ATTRIBUTE_TYPE.OTHER),
+			new QCTableColumn(QC_PARAMETER_GROUP.TRANSPARENCY, 4, "DELTA_CONTRAST", QC_ATTRIBUTE_TYPE.OTHER)
 		};
 
 		#endregion

@@ -385,7 +385,19 @@ namespace Selratia.Biz.Sample
             DαTP, // used by 204_SelratiaQCModel
             DβTP10, // used by 204_SelratiaQCModel
             DαTP10, // used by 204_SelratiaQCModel
-            ΔTv // used by 204_SelratiaQCModel
+            ΔTv, // used by 204_SelratiaQCModel
+            CIE_S_SAT_UL, // used by 046_SelratiaExternalQC
+            CIE_XYZ_LUL, // used by 046_SelratiaExternalQC
+            CIE_XYZ_LLL, // used by 046_SelratiaExternalQC
+            CIE_XYZ_LUC, // used by 046_SelratiaExternalQC
+            CIE_XYZ_LLC, // used by 046_SelratiaExternalQC
+            CIE_XYZ_LUH, // used by 046_SelratiaExternalQC
+            CIE_XYZ_LLH, // used by 046_SelratiaExternalQC
+            CIE_S_OBL_UL, // used by 046_SelratiaExternalQC
+            CIE_S_OBL_LL, // used by 046_SelratiaExternalQC
+            CIE_S_DME_UL, // used by 046_SelratiaExternalQC
+            CIE_S_DME_LL, // used by 046_SelratiaExternalQC
+            CIE_S_DWL_UL // used by 046_SelratiaExternalQC
         }
 
         #endregion
@@ -900,9 +912,23 @@ namespace Selratia.Biz.Sample
             "DαTP", // used by 204_SelratiaQCModel
             "DβTP10", // used by 204_SelratiaQCModel
             "DαTP10", // used by 204_SelratiaQCModel
-            "ΔTv" // used by 204_SelratiaQCModel
+            "ΔTv", // used by 204_SelratiaQCModel
 
             // AttributeIndex = 355
+            "CIE_S_SAT_UL", // used by 046_SelratiaExternalQC
+            "CIE_XYZ_LUL", // used by 046_SelratiaExternalQC
+            "CIE_XYZ_LLL", // used by 046_SelratiaExternalQC
+            "CIE_XYZ_LUC", // used by 046_SelratiaExternalQC
+            "CIE_XYZ_LLC", // used by 046_SelratiaExternalQC
+            "CIE_XYZ_LUH", // used by 046_SelratiaExternalQC
+            "CIE_XYZ_LLH", // used by 046_SelratiaExternalQC
+            "CIE_S_OBL_UL", // used by 046_SelratiaExternalQC
+            "CIE_S_OBL_LL", // used by 046_SelratiaExternalQC
+            "CIE_S_DME_UL", // used by 046_SelratiaExternalQC
+            "CIE_S_DME_LL", // used by 046_SelratiaExternalQC
+            "CIE_S_DWL_UL" // used by 046_SelratiaExternalQC
+
+            // AttributeIndex = 367
         };
 
         /// <summary>

@@ -121,7 +121,22 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
         "WI313C", // used by 204_SelratiaQCModel
         "D_LAB", // used by 204_SelratiaQCModel
         "D_LAB_C", // used by 204_SelratiaQCModel
-        "dLab_dSb_Sa_substrate" // used by 204_SelratiaQCModel
+        "dLab_dSb_Sa_substrate", // used by 204_SelratiaQCModel
+        "WAVELENGTH_MIN", // used by 046_SelratiaExternalQC
+        "WAVELENGTH_MAX", // used by 046_SelratiaExternalQC
+        "WAVELENGTH_OFFSET", // used by 046_SelratiaExternalQC
+        "WAVELENGTH_COUNT", // used by 046_SelratiaExternalQC
+        "WAVELENGTH_STEP", // used by 046_SelratiaExternalQC
+        "WAVELENGTH_INTERVAL", // used by 046_SelratiaExternalQC
+        "INTEGRATION_NUMBER", // used by 046_SelratiaExternalQC
+        "INTEGRATION_TIME", // used by 046_SelratiaExternalQC
+        "INTEGRATION_TYPE", // used by 046_SelratiaExternalQC
+        "INTEGRATION_TIME_EFF", // used by 046_SelratiaExternalQC
+        "Y_MIN", // used by 046_SelratiaExternalQC
+        "Y_MAX", // used by 046_SelratiaExternalQC
+        "Y_OFFSET", // used by 046_SelratiaExternalQC
+        "TRANSPARENCY_OPACITY", // used by 046_SelratiaExternalQC
+        "REFLECTANCE" // used by 046_SelratiaExternalQC
     ];
     public enum ColorCoordinate
     {
@@ -217,6 +232,21 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
         D_LAB = 89, // used by 204_SelratiaQCModel
         D_LAB_C = 90, // used by 204_SelratiaQCModel
         dLab_dSb_Sa_substrate = 91, // used by 204_SelratiaQCModel
+        WAVELENGTH_MIN = 92, // used by 046_SelratiaExternalQC
+        WAVELENGTH_MAX = 93, // used by 046_SelratiaExternalQC
+        WAVELENGTH_OFFSET = 94, // used by 046_SelratiaExternalQC
+        WAVELENGTH_COUNT = 95, // used by 046_SelratiaExternalQC
+        WAVELENGTH_STEP = 96, // used by 046_SelratiaExternalQC
+        WAVELENGTH_INTERVAL = 97, // used by 046_SelratiaExternalQC
+        INTEGRATION_NUMBER = 98, // used by 046_SelratiaExternalQC
+        INTEGRATION_TIME = 99, // used by 046_SelratiaExternalQC
+        INTEGRATION_TYPE = 100, // used by 046_SelratiaExternalQC
+        INTEGRATION_TIME_EFF = 101, // used by 046_SelratiaExternalQC
+        Y_MIN = 102, // used by 046_SelratiaExternalQC
+        Y_MAX = 103, // used by 046_SelratiaExternalQC
+        Y_OFFSET = 104, // used by 046_SelratiaExternalQC
+        TRANSPARENCY_OPACITY = 105, // used by 046_SelratiaExternalQC
+        REFLECTANCE = 106, // used by 046_SelratiaExternalQC
     }
 
 

@@ -224,7 +224,7 @@ namespace Selratia.ExternalQC.Talmevia.Adapter.Oban
                     sample.GetCustomProperty(SAMPLE_PROBE_ID).TypedValue = sampleId;
                     sample.GetCustomProperty(SAMPLE_DURCHFUEHR_ID).TypedValue = durchfuehrungsId;
 
-                    ISample addedSample = job.AddPhysicalSample(true, sample, (SampleImpl)standard);
+                    ISample addedSample = job.AddPhysicalSample(true, sample, (SampleImpl)standard, false, false);
                     // The ID is set again on the added sample in case adding it produced a new
                     // object with another ID.
                     addedSample.ID = sample.ID;
@@ -277,7 +277,7 @@ namespace Selratia.ExternalQC.Talmevia.Adapter.Oban
                     if (data is Selratia.QC.Model.StandardGridData)
                         continue;
 
-                    var spectrumMeas = data.ResultSequenceLine.PhysicalSample.SpectrumMeasCollection.GetCompatibleSpectrumMeas(job.Slot);
+                    var spectrumMeas = data.ResultSequenceLine.PhysicalSample.SpectrumMeasCollection.GetCompatibleSpectrumMeas(job.Slot, (ISpectrumConditions)null);
                     // Rows without a measurement compatible with the job's slot are skipped and
                     // never sent.
                     if (spectrumMeas == null)

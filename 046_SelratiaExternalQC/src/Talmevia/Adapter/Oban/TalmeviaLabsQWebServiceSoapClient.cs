@@ -10,7 +10,7 @@ namespace Selratia.ExternalQC.Talmevia.Adapter.Oban;
 [GeneratedCode("System.ServiceModel", "4.0.0.0")]
 public class TalmeviaLabsQWebServiceSoapClient : ClientBase<TalmeviaLabsQWebServiceSoap>, TalmeviaLabsQWebServiceSoap
 {
-    public TalmeviaLabsQWebServiceSoapClient(Binding binding, EndpointAddress remoteAddress)
+    public TalmeviaLabsQWebServiceSoapClient(System.ServiceModel.Channels.Binding binding, EndpointAddress remoteAddress)
         : base(binding, remoteAddress)
     {
     }

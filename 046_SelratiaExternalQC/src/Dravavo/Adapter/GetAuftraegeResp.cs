@@ -1,0 +1,21 @@
+using System.CodeDom.Compiler;
+using System.Runtime.Serialization;
+
+namespace Selratia.ExternalQC.Dravavo.Adapter;
+
+[GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+[DataContract(Name = "GetAuftraegeResp", Namespace = "http://dravavo.corp/it-fa-lp/colibri/colibridispatcher")]
+public class GetAuftraegeResp
+{
+    [DataMember(Order = 0)]
+    public int ErrorCode { get; set; }
+
+    [DataMember(Order = 1)]
+    public string ErrorMsg { get; set; }
+
+    [DataMember(Order = 2)]
+    public Pruefauftrag[] Pruefauftraege { get; set; }
+
+    [DataMember(Order = 3)]
+    public PruefauftragStandard[] Standards { get; set; }
+}

@@ -1,0 +1,18 @@
+#pragma warning disable 1591
+
+namespace Selratia.Localization.Abstractions {
+    /// <summary>
+    ///   Literals 046_SelratiaExternalQC's adapters use; their values are in LiteralsResx.resx.
+    /// </summary>
+    public partial class LiteralsResx {
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The standard was not found..
+        /// </summary>
+        public static string STANDARD_NOT_FOUND { // used by 046_SelratiaExternalQC
+            get {
+                return ResourceManager.GetString("STANDARD_NOT_FOUND", resourceCulture);
+            }
+        }
+    }
+}
