@@ -10,20 +10,16 @@ using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Data;
 using Selratia.Domain.Tuples;
-using Colibri.Both.Biz;
+using DataBrowser = Selratia.Data.DataBrowser;
 using Selratia.Domain;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Framework.Interfaces;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Localization.Abstractions;
-using Calibration = Selratia.BusinessObject.Calibration;
-using Standard = Selratia.BusinessObject.Standard;
 using ColorantSetBO = Selratia.BusinessObject.ColorantSetBO;
-using IDynamicSpectrometerManager = C6.IDynamicSpectrometerManager;
-using Selratia.BusinessLayer.Abstractions;
+using Constants = Selratia.Domain.Constants;
 using System.Data.Common;
 using Selratia.Biz.Interfaces;
-using Period = Selratia.Domain.Period;
 
 namespace Selratia.DataImport
 {
@@ -305,8 +301,8 @@ namespace Selratia.DataImport
             // Lab values, preview and quality numbers are calculated before limits and status are
             // filled in and before the save.
             SampleBO.CalculateLabAndColorPreview(calculateQualityNumbers: true);
-            SampleBO stdSampmeDefault = new SampleImpl(ColibriBusinessObjectFactory.GetDefaultStandard().OID).SampleBO;
-            SampleDS.Sample_LimitsRow[] defaultLimits = stdSampmeDefault.Sample[0].GetSample_LimitsRows();
+            SampleImpl stdSampmeDefault = new SampleImpl(ColibriBusinessObjectFactory.GetDefaultStandard().OID);
+            SampleDS.Sample_LimitsRow[] defaultLimits = stdSampmeDefault.SampleBO.Sample[0].GetSample_LimitsRows();
 
             // This is true only when SampleBO has no limit rows at all. In that case every type 3
             // sample gets a copy of each default limit. If any limits already exist, none are

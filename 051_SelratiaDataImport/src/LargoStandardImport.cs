@@ -4,9 +4,7 @@ using System.Text;
 using System.ComponentModel;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
-using Colibri.Defaults;
 using Selratia.Framework;
-using Selratia.Framework.Resources;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Services.ImportExport.Largo;
 using Selratia.Localization.Abstractions;
@@ -14,7 +12,6 @@ using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Localization;
-using Selratia.Domain.Utils;
 using Selratia.Computation.SpectrumCalc;
 namespace Selratia.DataImport
 {

@@ -15,16 +15,12 @@ using Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3;
 using Selratia.ImportExportTools.Abstractions.Interfaces;
 using Selratia.ImportExportTools.Abstractions.Interfaces.Cxf;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Interfaces.Controls;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Services.ImportExport;
 using Selratia.Domain.Localization;
-using Selratia.Domain.Services;
-using Selratia.ImportExportTools.Cxf;
 using Selratia.Localization.Abstractions;
-using Selratia.Domain.Repository;
 using Selratia.Ui.Message.Windows;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
@@ -152,7 +148,7 @@ namespace Selratia.DataImport.CxF3Converter
 
             // The converter returns mixed sample kinds, and only Standard instances are kept for
             // saving.
-            var standards = this.cxf3ToA15Converter.ReadSamples(cxf, spectrumCondition: spectrumConditions).IgnoringCast<Standard>().Where(s => s is Standard).ToList();
+            var standards = this.cxf3ToA15Converter.ReadSamples(cxf, spectrumConditionOverride: spectrumConditions).IgnoringCast<Standard>().Where(s => s is Standard).ToList();
             if (0 < standards.Count)
             {
                 ProgressInfo(string.Format(LiteralsResx.Reading0, CustomizedLiterals.Standards) + ": " + standards.Count);
@@ -267,7 +263,7 @@ namespace Selratia.DataImport.CxF3Converter
                 spectrumCondition = spectrumConditionFactory.CreateWildcardSpectrumCondition(SpectrumFormat.Wildcard);
 
             var cxf = ReadCxF(cxfFileContents);
-            return this.cxf3ToA15Converter.ReadSamples(cxf, spectrumCondition: spectrumCondition);
+            return this.cxf3ToA15Converter.ReadSamples(cxf, spectrumConditionOverride: spectrumCondition);
         }
 
         public IList<Standard> ReadStandard(string cxfFileContents, Selratia.Domain.DbEntities.SampleAggregate.SpectrumCondition spectrumCondition)

@@ -112,10 +112,10 @@ namespace Selratia.DataImport.CxF3Converter
                     case SAMPLE_TYPE.SUBSTRATE:
                         chemicalSample.ObjectType =CxF3ObjectType.Substrate.ToString();
                         break;
-                    case SAMPLE_TYPE.TARGET:
+                    case SAMPLE_TYPE.Target:
                         chemicalSample.ObjectType = CxF3ObjectType.Target.ToString();
                         break;
-                    case SAMPLE_TYPE.STANDARD:
+                    case SAMPLE_TYPE.Standard:
                         chemicalSample.ObjectType = CxF3ObjectType.Standard.ToString();
                         break;
                     case SAMPLE_TYPE.TRIAL:

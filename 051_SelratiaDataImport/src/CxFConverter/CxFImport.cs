@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
 using Selratia.Data;
+using DataBrowser = Selratia.Data.DataBrowser;
 using Selratia.Domain;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Domain.Constants;
@@ -80,7 +81,7 @@ namespace Selratia.DataImport.CxFConverter
             // For any other sample type folderOid stays Guid.Empty, so every Folder_Sample row
             // points at an empty folder id.
             Guid folderOid = Guid.Empty;
-            if (SampleType == SAMPLE_TYPE.STANDARD)
+            if (SampleType == SAMPLE_TYPE.Standard)
             {
                 folderOid = CreateStandardsFolder(RootFolderName);
             }
@@ -100,7 +101,7 @@ namespace Selratia.DataImport.CxFConverter
         public static IStandard[] ImportFromCxF(string cxfString)
         {
             // Shortcut that imports as standards with fixed geometry and instrument strings.
-            return ImportFromCxF(cxfString, SAMPLE_TYPE.STANDARD, 
+            return ImportFromCxF(cxfString, SAMPLE_TYPE.Standard, 
                 "d/8",
                 "Spectro");
         }
@@ -162,7 +163,7 @@ namespace Selratia.DataImport.CxFConverter
             // from them.
             cxfReader.ConvertSpectrum = false;
             SampleBO temp = new SampleBO(cxfReader.ReadSamples(
-                cxfString,SAMPLE_TYPE.STANDARD));
+                cxfString,SAMPLE_TYPE.Standard));
             temp.CalculateLabAndColorPreview(true);
             return temp;
         }

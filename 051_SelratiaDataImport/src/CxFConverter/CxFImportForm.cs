@@ -125,7 +125,7 @@ namespace Selratia.DataImport.CxFConverter
                 CurrentSpectroDriverHelperClass.GetCurrentDriver()?.SpectrumConditions.SpectrumConditions);
             // The two check boxes share a radio group, so Standard is used whenever Substrate is
             // not checked.
-            SAMPLE_TYPE sampleType = SAMPLE_TYPE.STANDARD;
+            SAMPLE_TYPE sampleType = SAMPLE_TYPE.Standard;
             if (this.checkEditImportAsSubstrate.Checked)
             {
                 sampleType = SAMPLE_TYPE.SUBSTRATE;

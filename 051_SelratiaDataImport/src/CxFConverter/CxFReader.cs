@@ -34,7 +34,7 @@ public class CxFReader
 	/// </summary>
 	public bool ConvertSpectrum { get; set; }
 
-	public SampleDS? ReadSamples(string cxfString, SAMPLE_TYPE sampleType = SAMPLE_TYPE.NONE)
+	public SampleDS? ReadSamples(string cxfString, SAMPLE_TYPE sampleType = SAMPLE_TYPE.Unspecified)
 	{
 		var stringReader = new StringReader(cxfString);
 
@@ -71,7 +71,7 @@ public class CxFReader
 	/// Returns null, with no exception, when a spectrum's value count or first wavelength name does
 	/// not match its conditions. Every other failure throws ApplicationException.
 	/// </summary>
-	public SampleDS? ReadSamples(TextReader sr, ref int noSamples, SAMPLE_TYPE sampleType = SAMPLE_TYPE.NONE)
+	public SampleDS? ReadSamples(TextReader sr, ref int noSamples, SAMPLE_TYPE sampleType = SAMPLE_TYPE.Unspecified)
 	{
 		var sampleDs = new SampleDS();
 

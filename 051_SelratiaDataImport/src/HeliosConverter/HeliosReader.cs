@@ -63,7 +63,7 @@ namespace Selratia.DataImport.HeliosConverter
 
                 // An unreadable date falls back to the current UTC time rather than rejecting the
                 // line.
-                if (!DateTimeRoutines.TryParseDate(values[3].Trim('\"'), DateTimeRoutines.DateTimeFormat.ddMMyyyy, ref tempDateTime))
+                if (!DateTimeRoutines.TryParseDate(values[3].Trim('\"'), DateTimeRoutines.DateTimeFormat.ddMMyyyy, out tempDateTime))
                     tempDateTime = DateTime.UtcNow;
 
                 double[] test = new double[36];

@@ -5,12 +5,10 @@ using System.Threading;
 using System.Collections.Generic;
 
 using Selratia.BusinessObject;
-using Colibri.DataMapper;
 using Selratia.Biz.Datasets;
 using Selratia.XSLT;
 using Selratia.DataLayer;
 using Selratia.Domain;
-using Selratia.Framework.CollectionTools.Compatibility;
 using Selratia.Images;
 using Selratia.Framework.Interfaces;
 using Selratia.Domain.Abstractions.Factory;

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Threading;
 
 using Selratia.BusinessObject;
-using Colibri.DataMapper;
 using Selratia.Biz.Datasets;
 using Selratia.XSLT;
 using Selratia.DataLayer;

@@ -3,7 +3,6 @@ using System.Resources;
 using System.Drawing.Imaging;
 
 using Selratia.BusinessObject;
-using Colibri.DataMapper;
 using Selratia.Biz.Datasets;
 using Selratia.XSLT;
 using Selratia.DataLayer;
@@ -11,7 +10,6 @@ using Selratia.DataImport.Xslt;
 using Selratia.Domain.WinForms.Services;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Framework.CollectionTools.Compatibility;
 using Selratia.Images;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;

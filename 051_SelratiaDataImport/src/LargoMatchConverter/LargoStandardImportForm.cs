@@ -11,7 +11,6 @@ using Selratia.Spectrometer.Legacy.Biz;
 using Selratia.Controls.UI;
 using Selratia.Services;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Framework.CollectionTools.Compatibility;
 using Selratia.Images;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;

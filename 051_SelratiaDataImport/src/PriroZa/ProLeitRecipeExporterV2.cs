@@ -59,7 +59,7 @@ namespace Selratia.DataImport.PriroZa
             Guid folderToSelect = folder.FolderRow.Folder_OID;
             // Selects the chosen folder together with its child folders, so results from
             // subfolders are exported too.
-            FolderBO folderBo = FolderBO.SelectFolderWithChildFolder(folders, folderToSelect);
+            FolderDS folderBo = FolderBO.SelectFolderWithChildFolder(folders, folderToSelect);
 
             ResultDS results = Selratia.BusinessLayer.Results.GetResultsOfFolders(folderBo);
 

@@ -741,7 +741,7 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
                     formulationObj.CalculateBatch(recipeWeight, formulationParameters, isVolumetric);
                     formulationParameter.FormulationType = (int)FORMULATION_TYPE.Volume;
                     formulationObj.CalculateBatch(recipeVolume, formulationParameters, isVolumetric);
-                    formulationParameter.FormulationType = (int)FORMULATION_TYPE.MasterBatch;
+                    formulationParameter.FormulationType = (int)FORMULATION_TYPE.Masterbatch;
                     formulationObj.CalculateBatch(recipeMb, formulationParameters, isVolumetric);
                     Formulation.FromSolidsToVolumetricContent(recipeVolume);
                 }
@@ -1186,9 +1186,9 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
             }
         }
 
-        if (formulationType != (int)FORMULATION_TYPE.MasterBatch)
+        if (formulationType != (int)FORMULATION_TYPE.Masterbatch)
         {
-            ft.FormulationType = (int)FORMULATION_TYPE.MasterBatch;
+            ft.FormulationType = (int)FORMULATION_TYPE.Masterbatch;
             ft.MasterBatch_Production = physicalFormula;
             var phMb = new SampleBO(physicalRecipe);
             fm.CalculateBatch(phMb, fP, isVolumetric);

@@ -441,7 +441,7 @@ public class SelveRaImporter : ImportBase
                     }
                     else
                     {
-                        var defaultBackingSamples = ColibriPersistenceManager.Instance.GetSampleDS(DefaultBackingGuid);
+                        var defaultBackingSamples = SelratiaPersistenceManager.Instance.GetSampleDS(DefaultBackingGuid);
                         typeToNonIncludedSubstrate[dictKey] = defaultBackingSamples.Sample[0];
                     }
                 }

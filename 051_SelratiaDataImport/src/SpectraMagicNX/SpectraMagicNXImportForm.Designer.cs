@@ -36,7 +36,7 @@ namespace Selratia.DataImport.SpectraMagicNX
             this.buttonCancelImport = new DevExpress.XtraEditors.SimpleButton();
             this.buttonImport = new DevExpress.XtraEditors.SimpleButton();
             this.groupBoxProgress = new DevExpress.XtraEditors.GroupControl();
-            this.protocolControl = new Selratia.DataImport.SpectraMagicNX.ProtocolControl();
+            this.protocolControl = new Selratia.DataImport.ProtocolControl();
             this.groupBox1 = new DevExpress.XtraEditors.GroupControl();
             this.checkEditImportCustomProperties = new DevExpress.XtraEditors.CheckEdit();
             this.checkEditCreateFolderForEachFile = new DevExpress.XtraEditors.CheckEdit();

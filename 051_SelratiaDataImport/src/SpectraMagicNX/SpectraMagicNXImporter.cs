@@ -19,6 +19,7 @@ using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Persistence.Repositories.Queries.Property;
+using Property = Selratia.Domain.DbEntities.CustomProperties.Property;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Framework.StringUtils;
 using Selratia.ImportExportTools.Infrastructure.Spectramagic;

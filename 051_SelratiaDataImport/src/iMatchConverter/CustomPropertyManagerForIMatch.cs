@@ -4,7 +4,6 @@ using System.Linq;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessObject;
 using Selratia.BusinessLayer;
-using Selratia.BusinessObject.BOConstants;
 using Selratia.DataLayer;
 using Selratia.Domain.Abstractions;
 using Selratia.Domain.Constants;
@@ -147,7 +146,7 @@ namespace Selratia.DataImport.iMatchConverter
             DataLayerBase.CreateDataHelper().ExecuteNonQueries(queries);
             // Reconnecting after the type changes is needed before the new properties can be
             // looked up.
-            ColibriPersistenceManager.Reconnect();
+            SelratiaPersistenceManager.Reconnect();
         }
 
         public void AddCustomPropertyToSampleWithStandardPrefix(ISample sampleImpl, string[] customProperties)

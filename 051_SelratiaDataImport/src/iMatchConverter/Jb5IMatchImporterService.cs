@@ -2,7 +2,7 @@ using System;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
 using Selratia.Computation.SpectrumCalc;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.SequentialGuids;
 

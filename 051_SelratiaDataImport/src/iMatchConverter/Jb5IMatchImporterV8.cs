@@ -5,7 +5,6 @@ using Selratia.Data.Sample;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Computation;
-using Selratia.Domain.Interfaces.Repositories.Samples;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
@@ -51,7 +50,7 @@ public class Jb5IMatchImporterV8(
         // Progress<T> runs UpdateProgress through the captured synchronization context when there
         // is one, so messages from the factory may arrive after the call that raised them.
         IProgress<Domain.ProgressInformation> progress = new Progress<Domain.ProgressInformation>(UpdateProgress);
-        var jb5Descriptor = jb5JobFactory.CreateFromByteArray(data, job.Name, string.Empty, defaultJb5SpectrumCondition, progress);
+        var jb5Descriptor = jb5JobFactory.CreateFromByteArray(data, job.Name, string.Empty, defaultJb5SpectrumCondition, progress, CancellationToken.None);
 
         // Custom property types must exist before any standard or trial is given values for them.
         CreateCustomPropertyTypeIfNeeded(jb5Descriptor);

@@ -37,7 +37,7 @@ namespace Selratia.DataImport.iMatchConverter
             this.labelTargetSpectrumCondtion = new DevExpress.XtraEditors.LabelControl();
             this.buttonEditSpectrumCondition = new DevExpress.XtraEditors.ButtonEdit();
             this.groupBoxProgress = new DevExpress.XtraEditors.GroupControl();
-            this.protocolControl = new Selratia.DataImport.MeasurementsImportJob.Windows.Protocol.ProtocolControl();
+            this.protocolControl = new Selratia.DataImport.ProtocolControl();
             this.createJobWithoutSampleCheckBox = new System.Windows.Forms.CheckBox();
             ((System.ComponentModel.ISupportInitialize)(this.txtEditDestinationFolder.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.buttonEditSourceFile.Properties)).BeginInit();
@@ -148,7 +148,7 @@ namespace Selratia.DataImport.iMatchConverter
         private DevExpress.XtraEditors.LabelControl labelTargetSpectrumCondtion;
         private DevExpress.XtraEditors.ButtonEdit buttonEditSpectrumCondition;
         private DevExpress.XtraEditors.GroupControl groupBoxProgress;
-        private DataImport.MeasurementsImportJob.Windows.Protocol.ProtocolControl protocolControl;
+        private DataImport.ProtocolControl protocolControl;
         private System.Windows.Forms.CheckBox createJobWithoutSampleCheckBox;
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Selratia.DataImport.MeasurementsImportJob.Windows.Protocol;
+using Selratia.DataImport;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Images;
 using Selratia.Spectrometer.Legacy.Biz;

@@ -31,5 +31,6 @@ namespace Selratia.Domain.Constants
         // used by 149_SelratiaUI
         SOLIDS_ONLY, Manual,
         SOLVENT, POWDER, ASSISTANCE, BASE, LIQUID_CONTAINER, // used by 097_SelratiaDispenser
+        NORMAL, TINTOLINE, // used by 214_SelratiaDispenserDriver (PrismaPro: TINTOLINE is its amount unit id 1)
     }
 }
