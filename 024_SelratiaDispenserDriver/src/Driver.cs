@@ -300,8 +300,8 @@ namespace Selratia.Dispenser.Driver
 			IUnitHelper unitHelper = Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IUnitHelper>();
 			// Factor from the can's dosage unit to millilitres, applied to every ingredient amount
 			// below.
-			double unitConversionFactor = unitHelper.UnitConversionFactor(_canDataRow.DosageUnitEnum, DOSAGE_UNIT.ML);
-			bool mlPerKgDosage = _canDataRow.DosageUnitEnum == DOSAGE_UNIT.ML;
+			double unitConversionFactor = unitHelper.UnitConversionFactor(_canDataRow.DosageUnitEnum, DOSAGE_UNIT.MILLI_LITER);
+			bool mlPerKgDosage = _canDataRow.DosageUnitEnum == DOSAGE_UNIT.MILLI_LITER;
 
 			universalBatchingSystemRecipe.AssortmentId = resultRow.ColorantsetName;
 			universalBatchingSystemRecipe.AssortmentInfo = resultRow.ColorantSet.ToString();
@@ -350,7 +350,7 @@ namespace Selratia.Dispenser.Driver
 							universalBatchingSystemRecipe.UseLeftovers = true;
 						}
 
-						if (dispenserIngredientRow.IngredientDispenseType == (int)INGREDIENT_DISPENSE_TYPE.DRIVER)
+						if (dispenserIngredientRow.IngredientDispenseType == (int)INGREDIENT_DISPENSE_TYPE.AUTOMATICALLY_DISPENSE)
 						{
 							// An empty dispenser code falls back to the ingredient name, so the
 							// file always carries an ID.
@@ -361,7 +361,7 @@ namespace Selratia.Dispenser.Driver
 							component.PartQuantity = solidRecipieRow.FormulationConcentration;
 							universalBatchingSystemRecipe.Components.Add(component);
 						}
-						else if (dispenserIngredientRow.IngredientDispenseType == (int)INGREDIENT_DISPENSE_TYPE.MANUAL) // manual dispensing
+						else if (dispenserIngredientRow.IngredientDispenseType == (int)INGREDIENT_DISPENSE_TYPE.MANUALLY_DISPENSE) // manual dispensing
 						{
 							if (infoDispense.Length != 0)
 								infoDispense.Append("\n");

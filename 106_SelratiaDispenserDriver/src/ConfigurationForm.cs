@@ -1,5 +1,4 @@
 using System;
-using Selratia.Biz.Datasets.FiscalPrinters;
 using Selratia.Domain;
 using DevExpress.XtraEditors;
 

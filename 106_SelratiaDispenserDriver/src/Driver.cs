@@ -120,9 +120,9 @@ namespace Selratia.Dispenser.Driver
         {
             switch(formulationType)
             {
-                case FORMULATION_TYPE.WEIGHT:
-                case FORMULATION_TYPE.VOLUME:
-                case FORMULATION_TYPE.SHOTS_NEW:
+                case FORMULATION_TYPE.Weight:
+                case FORMULATION_TYPE.Volume:
+                case FORMULATION_TYPE.Shots:
                     return true;
                 default:
                     return false;

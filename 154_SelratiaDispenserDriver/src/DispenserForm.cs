@@ -36,7 +36,7 @@ namespace Selratia.Dispenser.Driver
         {
             InitializeComponent();
 
-            Icon = ImageLoader.Instance.GetSelratiaMainWindowIcon();
+            Icon = ImageLoader.Instance.GetColibriMainWindowIcon();
             IconOptions.ShowIcon = false;
         }
 

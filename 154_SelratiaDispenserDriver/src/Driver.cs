@@ -626,14 +626,10 @@ namespace Selratia.Dispenser.Driver
     {
       switch (formulationType)
       {
-        case FORMULATION_TYPE.None:
-        case FORMULATION_TYPE.Enriching:
-        case FORMULATION_TYPE.IncrementalEnriching:
-        case FORMULATION_TYPE.CorrectionTrialFormula:
-          return false;
-        case FORMULATION_TYPE.Volumetric:
+        // None, Enriching, IncrementalEnriching, CorrectionTrialFormula (another version's types) fall to default: false.
+        case FORMULATION_TYPE.Volume:
         case FORMULATION_TYPE.Weight:
-        case FORMULATION_TYPE.Shot:
+        case FORMULATION_TYPE.Shots:
           return true;
         default:
           return false;

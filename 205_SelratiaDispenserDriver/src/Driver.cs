@@ -96,14 +96,10 @@ namespace Selratia.Dispenser.Driver
 			{
 			switch (formulationType)
 				{
-				case FORMULATION_TYPE.solidRecipeKilograms:
-				case FORMULATION_TYPE.particlesRecipeNumber:
-				case FORMULATION_TYPE.particlesRecipeVolume:
-				case FORMULATION_TYPE.recipePercent:
-					return false;
-				case FORMULATION_TYPE.solidRecipeGrams:
-				case FORMULATION_TYPE.liquidRecipeMillilitre:
-				case FORMULATION_TYPE.fractionRecipe:
+				// solidRecipeKilograms, particlesRecipeNumber, particlesRecipeVolume, recipePercent (another version's types) fall to default: false.
+				case FORMULATION_TYPE.Weight:
+				case FORMULATION_TYPE.Volume:
+				case FORMULATION_TYPE.Shots:
 					return true;
 				default:
 					return false;

@@ -152,14 +152,10 @@ namespace Selratia.Dispenser.Driver
         {
             switch (formulationType)
             {
-                case FORMULATION_TYPE.CUSTOM:
-                case FORMULATION_TYPE.FLUO:
-                case FORMULATION_TYPE.GLITTER:
-                case FORMULATION_TYPE.MOTHER_PEARL:
-                    return false;
+                // CUSTOM, FLUO, GLITTER, MOTHER_PEARL (another version's types) are refused like every type not listed.
                 case FORMULATION_TYPE.NORMAL:
                 case FORMULATION_TYPE.TINTOLINE:
-                case FORMULATION_TYPE.BOTTLETINT_SHOT:
+                case FORMULATION_TYPE.Shots:
                            return true;
             }
             return false;
@@ -299,7 +295,7 @@ namespace Selratia.Dispenser.Driver
 		private void MinimizeColibri()
 		{
 			AllowSetForegroundWindow(-1);
-			Form window = DispenserUI.InitAndReturnInstance().ColibriMainWindow;
+			Form window = DispenserUI.InitAndReturnInstance().SelratiaMainWindow;
 			oldWindowState = window.WindowState;
 			window.WindowState = FormWindowState.Minimized;
 			// Short pause so the minimize takes effect before the vendor call opens its window.
@@ -308,7 +304,7 @@ namespace Selratia.Dispenser.Driver
 
 		private void RestoreColibri()
 		{
-			DispenserUI.InitAndReturnInstance().ColibriMainWindow.WindowState = oldWindowState;
+			DispenserUI.InitAndReturnInstance().SelratiaMainWindow.WindowState = oldWindowState;
 		}
 
 		public bool DriverClear()
@@ -402,7 +398,7 @@ namespace Selratia.Dispenser.Driver
 					{
 						DispenserDS.DispenserIngredientRow ingredientRow = _mapping[sr.Ingredient_OID];
 
-						if (ingredientRow.IngredientDispenseType == (int)DispenserDS.IngredientDispenseType.Dispense)
+						if (ingredientRow.IngredientDispenseType == (int)INGREDIENT_DISPENSE_TYPE.AUTOMATICALLY_DISPENSE)
 						{
 								// Falls back to the ingredient name when no dispenser code is
 								// mapped, so the code and amount lists stay the same length.
@@ -419,7 +415,7 @@ namespace Selratia.Dispenser.Driver
 							// Shot recipes are turned into volume. For example, 3 shots with
 							// ShotFraction 2 and ShotVolume 30 gives 3/2*30/1000 = 0.045. A zero
 							// fraction gives 0 instead of dividing by zero.
-							if (dispenserRow.FormulationType == (int)FORMULATION_TYPE.BOTTLETINT_SHOT)
+							if (dispenserRow.FormulationType == (int)FORMULATION_TYPE.Shots)
 							{
 								if (dispenserRow.ShotFraction != 0)
 								    amount = ((double)amount / dispenserRow.ShotFraction) * dispenserRow.ShotVolume / 1000.0;
@@ -429,7 +425,7 @@ namespace Selratia.Dispenser.Driver
 							Log.Info("amount: " + amount);
 							listOfAmountArrayList.Add(amount);
 						}
-						else if (ingredientRow.IngredientDispenseType == (int)DispenserDS.IngredientDispenseType.Manuel)
+						else if (ingredientRow.IngredientDispenseType == (int)INGREDIENT_DISPENSE_TYPE.MANUALLY_DISPENSE)
 						{
 							if (codeToBeAddManually.Length > 0)
 								codeToBeAddManually += "\n";
@@ -580,7 +576,7 @@ namespace Selratia.Dispenser.Driver
                         new FormulationType(FORMULATION_TYPE.TINTOLINE).GetFormulationType(
                             (FORMULATION_TYPE)dispenserRow.FormulationType);
                     break;
-                case (int)FORMULATION_TYPE.BOTTLETINT_SHOT:
+                case (int)FORMULATION_TYPE.Shots:
                     unit = String.Format("Shots 1/{0:F0} Once = {1:F2} ml", dispenserRow.ShotFraction, dispenserRow.ShotVolume);
                     break;
             }

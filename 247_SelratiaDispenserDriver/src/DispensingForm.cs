@@ -1,7 +1,6 @@
 using C5.Windows.Utils;
 using Selratia.Biz.Datasets;
 using Selratia.Controls.UI;
-using Selratia.Dispenser.Driver.Properties;
 using Selratia.Services.UnitUtils;
 using Selratia.Ui.Message.Windows;
 using Selratia.Domain.Constants;
@@ -44,7 +43,7 @@ namespace Selratia.Dispenser.Driver
             uh = new UnitHelper();
             // Recipe amounts are converted from grams into the dosage unit once here. Readings
             // from the balance are converted separately for each reading.
-            double conversionFactor = (double)uh.UnitConversionFactor(DOSAGE_UNIT.GR, dosageUnit);
+            double conversionFactor = (double)uh.UnitConversionFactor(DOSAGE_UNIT.GRAMM, dosageUnit);
             foreach (SampleDS.SolidRecipeRow ing in sample.SolidRecipe)
             {
                 DispenseIngredientData newDispenseData = new DispenseIngredientData(ing.Ingredient_OID);

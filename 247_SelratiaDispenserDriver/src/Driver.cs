@@ -52,7 +52,7 @@ namespace Selratia.Dispenser.Driver
 
             // Both sides must be weight-based, because the weighing screen works in weights only;
             // a volume recipe on either side would be dispensed with the wrong meaning.
-            error = can.FormulationType != (byte)FORMULATION_TYPE.WEIGHT_FORMULATION || !(dispenserRow.FormulationType == (byte)FORMULATION_TYPE.WEIGHT_FORMULATION);
+            error = can.FormulationType != (byte)FORMULATION_TYPE.Weight || !(dispenserRow.FormulationType == (byte)FORMULATION_TYPE.Weight);
 
             return !error;
         }
@@ -74,7 +74,7 @@ namespace Selratia.Dispenser.Driver
             // Checked again because DriverDispense can be reached without a successful
             // DriverRecipe; without this the form would open for a recipe that is not
             // weight-based.
-            if (canDataRow.FormulationType != (byte)FORMULATION_TYPE.WEIGHT_FORMULATION || dispenserRow.FormulationType != (byte)FORMULATION_TYPE.WEIGHT_FORMULATION)
+            if (canDataRow.FormulationType != (byte)FORMULATION_TYPE.Weight || dispenserRow.FormulationType != (byte)FORMULATION_TYPE.Weight)
             {
                 error = true;
                 return 0;
@@ -250,7 +250,7 @@ namespace Selratia.Dispenser.Driver
 
         public bool IsDriverFormulationAllowed(FORMULATION_TYPE formulationType)
         {
-            return formulationType == FORMULATION_TYPE.WEIGHT_FORMULATION;
+            return formulationType == FORMULATION_TYPE.Weight;
         }
 
         public bool DriverClear() 
@@ -260,7 +260,7 @@ namespace Selratia.Dispenser.Driver
 
         public bool DriverSettings(DispenserDS.DispenserRow row)
         {
-            return row.FormulationType == (byte)FORMULATION_TYPE.WEIGHT_FORMULATION;
+            return row.FormulationType == (byte)FORMULATION_TYPE.Weight;
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace Selratia.Dispenser.Driver
 
         public override string DriverFormatUnit()
         {
-            return new FormulationType(FORMULATION_TYPE.WEIGHT_FORMULATION).GetFormulationType(FORMULATION_TYPE.WEIGHT_FORMULATION);
+            return new FormulationType(FORMULATION_TYPE.Weight).GetFormulationType(FORMULATION_TYPE.Weight);
         }
 
         #region explicit interface implementation

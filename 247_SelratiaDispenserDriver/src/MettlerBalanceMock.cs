@@ -24,14 +24,14 @@ namespace Selratia.Dispenser.Driver
             // A new Random per call; calls close together may return the same value.
             Random rnd = new Random();
 
-            return new Tuple<bool, double, DOSAGE_UNIT>(true, rnd.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAM);
+            return new Tuple<bool, double, DOSAGE_UNIT>(true, rnd.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAMM);
         }
 
         public Tuple<bool, double, DOSAGE_UNIT> ReadBalanceStableWeight()
         {
             Random rnd = new Random();
 
-            return new Tuple<bool, double, DOSAGE_UNIT>(true, rnd.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAM);
+            return new Tuple<bool, double, DOSAGE_UNIT>(true, rnd.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAMM);
         }
 
         public Tuple<bool, string> Status()

@@ -123,23 +123,23 @@ namespace Selratia.Dispenser.Driver
                             {
                                 Log.Error("No known unit");
 
-                                return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KILOGRAM);
+                                return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KG);
                             }
                         }
 
                         Log.Error("Parse Error");
 
-                        return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KILOGRAM);
+                        return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KG);
                     }
                     
-                    return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KILOGRAM);
+                    return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KG);
                 }
                 catch (Exception e)
                 {
                     Log.Error(e);
                     ClosePortAfterError();
 
-                    return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KILOGRAM);
+                    return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KG);
                 }
             }
         }
@@ -186,23 +186,23 @@ namespace Selratia.Dispenser.Driver
                             {
                                 Log.Error("No known unit");
 
-                                return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KILOGRAM);
+                                return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KG);
                             }
                         }
 
                         Log.Error("Parse Error");
 
-                        return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KILOGRAM);
+                        return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KG);
                     }
 
-                    return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KILOGRAM);
+                    return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KG);
                 }
                 catch (Exception e)
                 {
                     Log.Error(e);
                     ClosePortAfterError();
 
-                    return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KILOGRAM);
+                    return new Tuple<bool, double, DOSAGE_UNIT>(false, -1, DOSAGE_UNIT.KG);
                 }
             }
         }
@@ -269,13 +269,13 @@ namespace Selratia.Dispenser.Driver
             switch (mettlerUnit)
             {
                 case "g":
-                    return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.GRAM);
+                    return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.GRAMM);
                 case "t":
                     return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.TON);
                 case "lb":
-                    return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.LB);
+                    return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.POUND);
                 case "kg":
-                    return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.KILOGRAM);
+                    return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.KG);
                 default:
                     return new Tuple<bool, DOSAGE_UNIT>(false, DOSAGE_UNIT.NONE);
             }

@@ -179,5 +179,112 @@ namespace Enterprise.Tests
             Assert.Equal("@END", lines.Last());
             Directory.Delete(folder, true);
         }
+
+        /// <summary>
+        /// The UDCP driver plug-in (154), loaded by file and class name as 097 loads it, dispenses a
+        /// recipe held in memory through the UDCP exchange files: it writes the command file (codes
+        /// with their amounts) and its signal, and waits for the dispenser program, played here by the
+        /// test, which reads the file back; the operator then closes the driver's window.
+        /// </summary>
+        [Fact]
+        public void UdcpDriverWritesTheRecipeIntoItsCommandFile()
+        {
+            var driverFile = Path.Combine(RepositoryRoot(), "154_SelratiaDispenserDriver", "bin", "Debug", "net48", "Dispenser.Driver.UDCP.dll");
+            var driver = (Selratia.Dispenser.Interfaces.IDispenserDriver)Selratia.Ui.Factory.ClassLoaderHelper.CreateInstance(driverFile, DispenserUI.DispenserDriverNamespace + ".Driver");
+            Assert.Equal("UDCP", driver.DisplayName);
+
+            var folder = Path.Combine(Path.GetTempPath(), "udcp-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var configurationSet = (DataSet)driver.GetType().GetMethod("GetConfiguration").Invoke(driver, null);
+            var row = configurationSet.Tables["Configuration"].Rows[0];
+            row["DriverFormulaDirectoryPath"] = folder;
+            row["StartDriverExecutable"] = false;
+            row["MultiplyByThousand"] = false;
+            using (var writer = new StringWriter())
+            {
+                configurationSet.WriteXml(writer);
+                driver.ConfigString = writer.ToString();
+            }
+
+            var dispensers = new DispenserDS();
+            var machine = dispensers.Dispenser.AddDispenserRow(Guid.NewGuid(), "UDCP", driverFile, "UDCP", 29.57, 384, 0.001, 0, 0,
+                driver.ConfigString, (int)Selratia.Domain.Constants.FORMULATION_TYPE.Volume, "Site", DateTime.UtcNow, 1);
+            var red = Guid.NewGuid();
+            var white = Guid.NewGuid();
+            dispensers.DispenserIngredient.AddDispenserIngredientRow(Guid.NewGuid(), machine.Dispenser_OID, red, Guid.Empty, "Red", "R1", "", 0, 0, 1.2);
+            dispensers.DispenserIngredient.AddDispenserIngredientRow(Guid.NewGuid(), machine.Dispenser_OID, white, Guid.Empty, "White", "W7", "", 0, 0, 1.5);
+            var mapping = IngredientMapping.GetIngredientMapping(machine.Dispenser_OID, Guid.Empty, dispensers);
+
+            var sample = new SampleDS();
+            var sampleRow = sample.Sample.NewSampleRow();
+            sampleRow.Sample_OID = Guid.NewGuid();
+            sampleRow.Name = "Ocean";
+            sample.Sample.AddSampleRow(sampleRow);
+            foreach (var (oid, name, amount, sequence) in new[] { (red, "Red", 0.0125, 1), (white, "White", 0.5, 2) })
+            {
+                var recipe = sample.SolidRecipe.NewSolidRecipeRow();
+                recipe.SolidRecipe_OID = Guid.NewGuid();
+                recipe.Sample_OID = sampleRow.Sample_OID;
+                recipe.Sequence = sequence;
+                recipe.Ingredient_OID = oid;
+                recipe.Ingredient_Type = 0;
+                recipe.IngredientName = name;
+                recipe.FormulationConcentration = amount;
+                sample.SolidRecipe.AddSolidRecipeRow(recipe);
+            }
+
+            var tinting = new TintingDS();
+            var can = tinting.CanData.NewCanDataRow();
+            can.CanData_OID = Guid.NewGuid();
+            can.Name = "1 l";
+            tinting.CanData.AddCanDataRow(can);
+            var production = tinting.ProductionData.NewProductionDataRow();
+            production.ProductionData_OID = Guid.NewGuid();
+            production.NumberOfCans = 2;
+            production.NumberProducedCans = 0;
+            tinting.ProductionData.AddProductionDataRow(production);
+
+            // The program's bindings, with the desktop's settings store (as 242's ColibriMainBindings binds
+            // it) in which the driver's window keeps its place when it closes.
+            var services = new ServiceCollection();
+            services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true)
+                .Add<DomainBindings>()
+                .Add<Selratia.Reporting.C13Bindings>();
+            services.AddSingleton<IColibriLogger>(new DummyLogger());
+            services.AddSingleton<IColibriLoggerSingleton>(new SingletonLogger());
+            services.AddTransient<ISettingsFileAccessor, Selratia.Services.Legacy.Windows.Filesystem.SettingsFileAccessor>();
+
+            Assert.True(driver.DriverSettings(machine));
+            Assert.True(driver.DriverRecipe(machine, can, null, sample, mapping, production));
+            driver.StartDispense();
+
+            // The driver's workers hand over to each other through the window's message loop.
+            var commandSignal = Path.Combine(folder, "cmd.sig");
+            var until = DateTime.UtcNow.AddSeconds(30);
+            while (!File.Exists(commandSignal) && DateTime.UtcNow < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+
+            Assert.True(File.Exists(commandSignal));
+            var lines = File.ReadAllLines(Path.Combine(folder, "cmd.dat"));
+            Assert.Equal("@RUN", lines[0]);
+            Assert.Contains("@CLR \"Ocean\"", lines);
+            Assert.Contains("@WGH 0", lines);
+            Assert.Contains("@UNT 1000 1", lines);
+            Assert.Contains("@LQT 2", lines);
+            Assert.Contains("@CNT \"R1\" 0.012500 \"W7\" 0.500000", lines);
+            Assert.Equal("@END", lines.Last());
+
+            // The operator closes the driver's window: the job is cancelled and the driver stops
+            // waiting for the dispenser program.
+            var formType = driver.GetType().Assembly.GetType("Selratia.Dispenser.Driver.DispenserForm");
+            var form = (Form)formType.GetProperty("Instance").GetValue(null);
+            form.Close();
+            Application.DoEvents();
+            Assert.False(form.Visible);
+            Directory.Delete(folder, true);
+        }
     }
 }
