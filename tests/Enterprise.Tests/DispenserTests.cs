@@ -26,7 +26,7 @@ namespace Enterprise.Tests
         /// The program's bindings DispenserUI resolves through the service locator (its report
         /// maker); the desktop's own report bindings (041) are not built yet, so 061's serve.
         /// </summary>
-        private static void UseProgramBindings()
+        internal static void UseProgramBindings()
         {
             var services = new ServiceCollection();
             services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true)
@@ -285,6 +285,73 @@ namespace Enterprise.Tests
             Application.DoEvents();
             Assert.False(form.Visible);
             Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// The machine configuration offers the dispenser drivers installed in the program folder
+        /// (ColibriPaths.SpectrometerAndDispenserDriverPath), each by its display name. The program
+        /// folder is the desktop's build output, where the build puts every driver plug-in; the
+        /// configuration runs in a domain based on that folder, as in the program.
+        /// </summary>
+        [Fact]
+        public void MachineConfigurationListsEveryBuiltDriverByItsDisplayName()
+        {
+            var desktopFolder = Path.Combine(RepositoryRoot(), "242_SelratiaStartupMain", "bin", "Debug", "net48");
+            var testFolder = AppDomain.CurrentDomain.BaseDirectory;
+            var setup = new AppDomainSetup
+            {
+                ApplicationBase = desktopFolder,
+                ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile,
+            };
+            var domain = AppDomain.CreateDomain("desktop", null, setup);
+            System.Collections.Generic.Dictionary<string, string> drivers;
+            try
+            {
+                var program = (DesktopDomainMachineConfiguration)domain.CreateInstanceFromAndUnwrap(
+                    Path.Combine(testFolder, "Enterprise.Tests.dll"), typeof(DesktopDomainMachineConfiguration).FullName);
+                drivers = program.ListDrivers(testFolder);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+
+            // Every driver file in the folder is offered ...
+            var installed = Directory.GetFiles(desktopFolder, DispenserConfigMachine.DISPENSER_DRIVER_BASE_FILE_NAME + ".*.dll").Select(Path.GetFileName).OrderBy(f => f);
+            Assert.Equal(installed, drivers.Values.OrderBy(f => f));
+            // ... under its display name.
+            Assert.Equal("Dispenser.Driver.Dromont.dll", drivers["Dromont"]);
+            Assert.Equal("Dispenser.Driver.Manual.dll", drivers["Manual"]);
+            Assert.Equal("Dispenser.Driver.UDCP.dll", drivers["UDCP"]);
+            Assert.Equal("Dispenser.Driver.Demo.dll", drivers["Demo"]);
+            Assert.Equal("Dispenser.Driver.PrismaPro.dll", drivers["PrismaPro"]);
+            Assert.Equal("Dispenser.Driver.ManualMettler.dll", drivers["Manual Mettler"]);
+        }
+    }
+
+    /// <summary>
+    /// The desktop's side of <see cref="DispenserTests.MachineConfigurationListsEveryBuiltDriverByItsDisplayName"/>,
+    /// created in the domain based on the program folder. Until the desktop (242) is built that folder holds
+    /// only the driver plug-ins, so the program's other assemblies are taken from the test's folder.
+    /// </summary>
+    public sealed class DesktopDomainMachineConfiguration : MarshalByRefObject
+    {
+        public System.Collections.Generic.Dictionary<string, string> ListDrivers(string assemblyFolder)
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                var file = Path.Combine(assemblyFolder, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
+            return ListDriversOfMachineConfiguration();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static System.Collections.Generic.Dictionary<string, string> ListDriversOfMachineConfiguration()
+        {
+            DispenserTests.UseProgramBindings();
+            // The list MachineConfig offers in its driver column: display name -> file name.
+            return new System.Collections.Generic.Dictionary<string, string>(new DispenserConfigMachine().Driver);
         }
     }
 }

@@ -66,7 +66,12 @@ public class ObriLinTests
     [Fact]
     public async Task ControllerRunsClientCommandOnViewModelAndSendsTheChange()
     {
+        // ObriLin's own settings, as in a program that sets none (a desktop test before this one may
+        // have left the program's container factory, which knows no test view model).
+        var previousFactory = RamphastosConfig.Factory;
+        RamphastosConfig.SetDefaults();
         var windowModel = new CounterWindowModel();
+        RamphastosConfig.Factory = previousFactory;
         var viewModel = (CounterViewModel)windowModel.RootViewModel;
         var command = viewModel.AddCommand;
         var viewClient = new RecordingViewClient();
