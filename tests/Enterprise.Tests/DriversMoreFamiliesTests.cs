@@ -27,7 +27,7 @@ namespace Enterprise.Tests
     /// Rules the remaining spectrometer driver families of issue "Spectrometer drivers II" compute
     /// without a device: SelreRel (191 base, 101), ZaltaZo (048), CYLARIA (169 over 250), the
     /// Zalterix pair VeldeVan/VelleVik (064/171), TordeTro (147), TordeNo (071), SolvoNia (114)
-    /// and TortaVia (211).
+    /// TortaVia (211) and ZalleNia (133).
     /// </summary>
     [Collection("ServiceLocator")]
     public class DriversMoreFamiliesTests
@@ -240,6 +240,40 @@ namespace Enterprise.Tests
         /// Creates a driver as the desktop's driver loader does (with the object factory), with
         /// what 242's main bindings register for drivers; message boxes are taken silently.
         /// </summary>
+        /// <summary>
+        /// The ZalleNia (Color-Eye) driver reads its four reflectance blocks (two leading fields,
+        /// then 36 percent values from 380 nm) into the spectrum of the configured specular mode and
+        /// aperture, as reflectance; without a finished calibration ("11" in the status) it refuses.
+        /// Only a device's replies lead there, so the reading is reached by reflection.
+        /// </summary>
+        [Fact]
+        public void ZalleNiaReadsTheConfiguredBlockAndRefusesWithoutCalibration()
+        {
+            var driver = Create<ZalleNia.ZalleNiaSpectroDriver>();
+            var row = ((ZalleNia.ColorEyeConfigurationDS)driver.ConfigurationDS).Configuration[0];
+            row.SpecularMode = "SCE";
+            row.Aperture = "SAV";
+            row.SpectrumFormat = (int)SpectrumFormat.R3801036.Enum;
+            driver.Spectrum = new SpectrumBO();
+            string Block(double offset) => "0,1," + string.Join(",", Enumerable.Range(0, 36).Select(i => (offset + i).ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            void Set(string field, object value) =>
+                typeof(ZalleNia.ZalleNiaSpectroDriver).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(driver, value);
+            var extract = typeof(ZalleNia.ZalleNiaSpectroDriver).GetMethod("ExtractSpectrum", BindingFlags.Instance | BindingFlags.NonPublic)!;
+            Set("resultMeasurementSciSav", Block(10));
+            Set("resultMeasurementSceSav", Block(40));
+            Set("resultMeasurementSciRav", Block(20));
+            Set("resultMeasurementSceRav", Block(30));
+
+            Set("status", "10");
+            Assert.False((bool)extract.Invoke(driver, null)!);
+            Assert.Empty(driver.Spectrum.Spectrum);
+
+            Set("status", "11");
+            Assert.True((bool)extract.Invoke(driver, null)!);
+            var y = SpectrumEncryptDecrypt.SpectrumStringToArray(driver.Spectrum.Spectrum[0].YData);
+            Assert.Equal(Enumerable.Range(0, 36).Select(i => (40 + i) / 100.0), y, new Close());
+        }
+
         private static T Create<T>()
         {
             var services = new ServiceCollection();
