@@ -43,6 +43,7 @@ namespace Selratia.QC.Model
         PRINTING_INDUSTRY,
         TRANSPARENCY,
         INFO,
-        CUSTOM_PROPERTIES
+        CUSTOM_PROPERTIES,
+        Sample // used by 041_SelratiaReporting
     }
 }

@@ -236,7 +236,7 @@ namespace Selratia.Reporting.Reports
                         // row, so the layout shows it as an image rather than a live chart.
                         trendChartReport.ExportToImage(memoryStream, System.Drawing.Imaging.ImageFormat.Png);
 
-                        standard.Trend = memoryStream.ToArray();
+                        standard.TrendChart = memoryStream.ToArray();
                     }
                 }
             }

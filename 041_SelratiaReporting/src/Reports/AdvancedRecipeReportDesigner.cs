@@ -77,7 +77,7 @@ namespace Selratia.Reporting.Reports
         {
             get
             {
-                ReportSettingsImpl settings = new ReportSettingsImpl(Domain.Constants.ReportTypeEnum.DISPENSER_LABEL);
+                ReportSettingsImpl settings = new ReportSettingsImpl(Domain.Constants.ReportTypeEnum.AdvancedRecipeReport);
                 using (var memoryStream = new MemoryStream())
                 {
                     DefaultDispenserLabelDesign.CopyTo(memoryStream);
@@ -92,7 +92,7 @@ namespace Selratia.Reporting.Reports
         {
             get
             {
-                ReportSettingsImpl settings = new ReportSettingsImpl(Domain.Constants.ReportTypeEnum.DISPENSER_LABEL);
+                ReportSettingsImpl settings = new ReportSettingsImpl(Domain.Constants.ReportTypeEnum.AdvancedRecipeReport);
                 using (var memoryStream = new MemoryStream())
                 {
                     DefaultDispenserRecipeDesign.CopyTo(memoryStream);

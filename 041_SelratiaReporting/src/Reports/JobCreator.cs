@@ -238,7 +238,7 @@ namespace Selratia.Reporting.Reports
                             jobReportInfo.AddSampleJob(standard.OID, job);
                         }
 
-                        var resultSequences = job.GetResult(standard).GetResultSequence(true);
+                        var resultSequences = job.GetResult(standard).GetResultSequence(true, null);
                         foreach (IResultSequence resultSequence in resultSequences)
                         {
                             ISample sample = resultSequence.PhysicalSample;
@@ -257,7 +257,7 @@ namespace Selratia.Reporting.Reports
                             {
                                 // Maps the OID of the sample in the returned sequence to its
                                 // source job, so the report can tell where each sample came from.
-                                Guid newSampleOid = multiEntityJob.AddPhysicalSample(true, sample, standard, false, true).PhysicalSample.OID;
+                                Guid newSampleOid = multiEntityJob.AddPhysicalSample(true, sample, standard, false, true).OID;
                                 jobReportInfo.AddSampleJob(newSampleOid, job);
                             }
                         }

@@ -95,7 +95,7 @@ namespace Selratia.Reporting.Reports
             colormatchSpectrumChart.UpdateView();
             this.spectrumImage = colormatchSpectrumChart;
 
-            CIELabChart cieLabChart = new CIELabChart(true);
+            CIELabChartStatic cieLabChart = new CIELabChartStatic(CieLabChartNplot.AllAngles);
             cieLabChart.RecipeSequence = recipeImpl.LastRecipeSequence;
             this.cieLabImage = cieLabChart;
 
@@ -132,7 +132,8 @@ namespace Selratia.Reporting.Reports
                 colorimetricDataControl.ColorimetricDataTitles,
                 colorimetricDataControl.ColorimetricDataCaptions,
                 colorimetricDataControl.ColorimetricSelveRas,
-                colorimetricDataControl.ColorimetricDataValues);
+                colorimetricDataControl.ColorimetricDataValues,
+                null);
 
             SpectraTableControl spectraTableControl = new SpectraTableControl(false);
             spectraTableControl.RecipeSequence = recipeImpl.LastRecipeSequence;

@@ -127,15 +127,15 @@ namespace Selratia.Reporting.Reports
 		public virtual void CreateReport()
 		{
 			Margins = new DXMargins(
-				ReportImpl.MarginLeft,
-				ReportImpl.MarginRight,
-				ReportImpl.MarginTop,
-				ReportImpl.MarginBottom
+				(float)ReportImpl.MarginLeft,
+				(float)ReportImpl.MarginRight,
+				(float)ReportImpl.MarginTop,
+				(float)ReportImpl.MarginBottom
 			);
 
 			var paperFormat = C5.Utils.PaperFormat.GetPaperFormat(
-				ReportImpl.Width,
-				ReportImpl.Height
+				(int)ReportImpl.Width,
+				(int)ReportImpl.Height
 	 		);
 
 			PaperKind = paperFormat.Kind;

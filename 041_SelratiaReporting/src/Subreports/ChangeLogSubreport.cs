@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Selratia.Biz.Interfaces;
 using DevExpress.XtraReports.UI;
+using DevExpress.XtraPrinting;
 
 namespace Selratia.Reporting.Subreports;
 

@@ -8,6 +8,7 @@ using Selratia.Colorimetry;
 using System.Data;
 using System.Globalization;
 using XR = DevExpress.XtraReports.UI;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 
 namespace Selratia.Reporting.Subreports
 {
@@ -22,36 +23,36 @@ namespace Selratia.Reporting.Subreports
         /// alongside the group; only the CONTRAST entry is typed DOUBLE, all others are STRING.
         /// </summary>
         public static readonly Selratia.QC.Model.QCTableColumn[] COLOR_COORDINATES_ATTRIBUTES = {
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.DISPLAY, 0, "Name", Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.L), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.a), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.b), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.C), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.h), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.lStar_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.aStar_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.bStar_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.C_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.h_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 1, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.X), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 1, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.Y), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 1, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.Z), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.X_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.Y_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.Z_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.CONTRAST, 4, "CONTRAST", Selratia.QC.Model.QC_ATTRIBUTE_TYPE.DOUBLE)
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.INFO, 0, "Name", Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.L), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.a), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.b), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.C), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.h), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.lStar_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.aStar_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.bStar_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.C_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.h_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 1, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.X), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 1, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.Y), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 1, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.Z), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.X_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.Y_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 3, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.Z_e), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.TRANSPARENCY, 4, "CONTRAST", Selratia.QC.Model.QC_ATTRIBUTE_TYPE.OTHER)
         };
 
         /// <summary>
         /// Preselected subset: the name column followed by L, a, b, C and h.
         /// </summary>
         public static readonly Selratia.QC.Model.QCTableColumn[] COLOR_COORDINATES_DEFAULT_ATTRIBUTES = {
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.DISPLAY, 0, "Name", Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.L), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.a), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.b), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.C), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING),
-            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.h), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.STRING)
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.INFO, 0, "Name", Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.L), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.a), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.b), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.C), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD),
+            new Selratia.QC.Model.QCTableColumn(Selratia.QC.Model.QC_PARAMETER_GROUP.COLOR_COORDINATE, 0, Biz.Spectrum.ColorCoordinateImpl.AttributeName(Biz.Spectrum.ColorCoordinateImpl.ColorCoordinate.h), Selratia.QC.Model.QC_ATTRIBUTE_TYPE.COORD)
         };
 
         private readonly ISpectrumMeas spectrumMeas;
@@ -261,7 +262,7 @@ namespace Selratia.Reporting.Subreports
             if (measurement == null)
                 return newList;
 
-            IEnumerator<ISpectrumLegacy> measEnum = measurement.SpectrumEnum;
+            IEnumerator<ISpectrumLegacy> measEnum = measurement.OverWhiteSpectrum.SpectrumEnum;
             ISpectrumCollection spectralCollection = measurement.OverBlackSpectrum;
 
             while (measEnum.MoveNext())

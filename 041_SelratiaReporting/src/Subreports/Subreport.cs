@@ -16,6 +16,11 @@ namespace Selratia.Reporting.Subreports
   /// </summary>
   public abstract class Subreport : XRSubreport
   {
+    /// <summary>
+    /// Space in pixels the subreports leave around their images, tables and label columns.
+    /// </summary>
+    public const int ImageSpacing = 10;
+
     public IBuildingBlock buildingBlock;
     private ReportImpl reportImpl;
     private string minorTitle;

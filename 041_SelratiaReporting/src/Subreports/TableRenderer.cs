@@ -258,7 +258,7 @@ namespace Selratia.Reporting.Subreports
                         {
                             headerCell.Borders = GetMergedLeftRightBorderSides(
                                 REPORT_TABLE_CELLTYPE.HEADER_LEFT,
-                                REPORT_TABLE_CELLTYPE.HEADER_RIGHT);
+                                REPORT_TABLE_CELLTYPE.HEADER_RIGTH);
                         }
                         else if (i == firstIndex)
                         {
@@ -268,12 +268,12 @@ namespace Selratia.Reporting.Subreports
                         else if (i == lastIndex)
                         {
                             headerCell.Borders = GetBorderSides(
-                                REPORT_TABLE_CELLTYPE.HEADER_RIGHT);
+                                REPORT_TABLE_CELLTYPE.HEADER_RIGTH);
                         }
                         else
                         {
                             headerCell.Borders = GetBorderSides(
-                                REPORT_TABLE_CELLTYPE.HEADER);
+                                REPORT_TABLE_CELLTYPE.HEADER_DEFAULT);
                         }
                     }
                     else
@@ -325,28 +325,28 @@ namespace Selratia.Reporting.Subreports
                                     // A lone cell in a lone row takes each of its four sides from
                                     // a separate cell type.
                                     TableRows[i][j].Borders = GetMergedBorderSides(
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_LEFT,
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_RIGHT,
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_LEFT,
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE_LEFT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_TOP,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_TOP,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_TOP,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_BOTTOM);
                                 }
                                 else if (j == firstIndex)
                                 {
                                     TableRows[i][j].Borders = GetMergedTopBottomBorderSides(
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_LEFT,
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE_LEFT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_TOP,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_BOTTOM);
                                 }
                                 else if (j == lastIndex)
                                 {
                                     TableRows[i][j].Borders = GetMergedTopBottomBorderSides(
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_RIGHT,
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE_RIGHT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_TOP,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_BOTTOM);
                                 }
                                 else
                                 {
                                     TableRows[i][j].Borders = GetMergedTopBottomBorderSides(
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE,
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_TOP_DEFAULT,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_BOTTOM_DEFAULT);
                                 }
                             }
                             else if (i == 0) // Top row
@@ -354,23 +354,23 @@ namespace Selratia.Reporting.Subreports
                                 if (j == firstIndex && j == lastIndex)
                                 {
                                     TableRows[i][j].Borders = GetMergedLeftRightBorderSides(
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_LEFT,
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_RIGHT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_TOP,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_TOP);
                                 }
                                 else if (j == firstIndex)
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_LEFT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_TOP);
                                 }
                                 else if (j == lastIndex)
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE_RIGHT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_TOP);
                                 }
                                 else
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.TOP_ROW_SINGLE);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_TOP_DEFAULT);
                                 }
                             }
                             else if (TableRows.Count - i == 1) // bottom row
@@ -378,23 +378,23 @@ namespace Selratia.Reporting.Subreports
                                 if (j == firstIndex && j == lastIndex)
                                 {
                                     TableRows[i][j].Borders = GetMergedLeftRightBorderSides(
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE_LEFT,
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE_RIGHT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_BOTTOM,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_BOTTOM);
                                 }
                                 else if (j == firstIndex)
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE_LEFT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_BOTTOM);
                                 }
                                 else if (j == lastIndex)
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE_RIGHT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_BOTTOM);
                                 }
                                 else
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.BOTTOM_ROW_SINGLE);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_BOTTOM_DEFAULT);
                                 }
                             }
                             else // middle rows
@@ -402,23 +402,23 @@ namespace Selratia.Reporting.Subreports
                                 if (j == firstIndex && j == lastIndex)
                                 {
                                     TableRows[i][j].Borders = GetMergedLeftRightBorderSides(
-                                        REPORT_TABLE_CELLTYPE.MIDDLE_ROW_SINGLE_LEFT,
-                                        REPORT_TABLE_CELLTYPE.MIDDLE_ROW_SINGLE_RIGHT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_DEFAULT,
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_DEFAULT);
                                 }
                                 else if (j == firstIndex)
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.MIDDLE_ROW_SINGLE_LEFT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_LEFT_DEFAULT);
                                 }
                                 else if (j == lastIndex)
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.MIDDLE_ROW_SINGLE_RIGHT);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_RIGHT_DEFAULT);
                                 }
                                 else
                                 {
                                     TableRows[i][j].Borders = GetBorderSides(
-                                        REPORT_TABLE_CELLTYPE.MIDDLE_ROW_SINGLE);
+                                        REPORT_TABLE_CELLTYPE.NORMAL_DEFAULT);
                                 }
                             }
                         }

@@ -95,6 +95,21 @@ namespace Selratia.Controls
             Refresh();
         }
 
+        // used by 041_SelratiaReporting
+        /// <summary>
+        /// Shows a whole recipe sequence: its target as the standard, its physical and predicted samples.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Selratia.BusinessObject.RecipeSequenceImpl RecipeSequence
+        {
+            set
+            {
+                Standard = value.TargetSample;
+                Physical = value.PhysicalSample;
+                Predicted = value.PredictedSample;
+            }
+        }
+
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public ISample Physical
         {

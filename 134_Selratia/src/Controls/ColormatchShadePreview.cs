@@ -123,6 +123,21 @@ namespace Selratia.Controls
         /// <summary>The illuminant and observer the colours are shown under; the global default when none is set.</summary>
         [DefaultValue(null)]
         [EditorBrowsable(EditorBrowsableState.Never)]
+        // used by 041_SelratiaReporting
+        /// <summary>
+        /// Shows a whole recipe sequence: its target, its physical and its predicted sample.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Selratia.BusinessObject.RecipeSequenceImpl RecipeSequence
+        {
+            set
+            {
+                Target = value.TargetSample;
+                Physical = value.PhysicalSample;
+                Predicted = value.PredictedSample;
+            }
+        }
+
         public ICoordCalcCondition CoordCalcCondition
         {
             get => coordCalcCondition;

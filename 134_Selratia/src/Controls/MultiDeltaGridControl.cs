@@ -191,6 +191,48 @@ namespace Selratia.Controls
             tableLayoutPanel.ResumeLayout();
         }
 
+        // used by 041_SelratiaReporting
+        /// <summary>
+        /// Shows a whole recipe sequence: its target, physical and predicted sample, with the delta
+        /// type and weights of its calculation parameters and one grid per light of them.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Selratia.BusinessObject.RecipeSequenceImpl RecipeSequence
+        {
+            set
+            {
+                var calculationParameters = value.CalculationParametersBO;
+                var parameters = calculationParameters.CalculationParameters[0];
+                DeltaType = (DELTA_TYPE)parameters.DeltaType;
+                K1 = parameters.K1;
+                K2 = parameters.K2;
+                K3 = parameters.K3;
+                Target = value.TargetSample;
+                Physical = value.PhysicalSample;
+                Predicted = value.PredictedSample;
+
+                var coordCalcConditions = new List<ICoordCalcCondition>();
+                foreach (var light in calculationParameters.Light)
+                {
+                    coordCalcConditions.Add(new Selratia.Colorimetry.CoordCalcConditionImpl(observer: light.Observer, illuminant: light.Illuminant));
+                }
+                SetCoordCalcConditions(coordCalcConditions);
+            }
+        }
+
+        // used by 041_SelratiaReporting
+        /// <summary>The print table of each delta grid, in the order of the conditions.</summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public IList<Selratia.BusinessObject.PrintTable> PrintTables
+        {
+            get
+            {
+                var printTables = new List<Selratia.BusinessObject.PrintTable>();
+                deltaGrids.ForEach(g => printTables.Add(g.PrintTable));
+                return printTables;
+            }
+        }
+
         public void Clear()
         {
             deltaGrids.ForEach(g => g.Clear());

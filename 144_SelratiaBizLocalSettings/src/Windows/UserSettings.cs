@@ -490,6 +490,18 @@ public class UserSettings
   public PrintSettings PrintSettingsQc => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsQc); // used by 077_SelratiaQC
 
   /// <summary>
+  ///   The print settings of the standard report. It names no database, so it is the one kept for the process
+  ///   (connection string left empty).
+  /// </summary>
+  public PrintSettings PrintSettingsStandardReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsStandardReport); // used by 041_SelratiaReporting
+
+  /// <summary>
+  ///   The print settings of the recipe report. It names no database, so it is the one kept for the process
+  ///   (connection string left empty).
+  /// </summary>
+  public PrintSettings PrintSettingsRecipeReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsRecipeReport); // used by 041_SelratiaReporting
+
+  /// <summary>
   ///   The print settings of the QC report. It names no database, so it is the one kept for the process
   ///   (connection string left empty).
   /// </summary>

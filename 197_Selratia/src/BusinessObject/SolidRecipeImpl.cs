@@ -279,5 +279,23 @@ namespace Selratia.BusinessObject
         }
 
         #endregion
+
+        // used by 041_SelratiaReporting
+        /// <summary>
+        /// Sum of the ingredients' concentrations, shown as each ingredient's ConcentrationDisplay is
+        /// (the recipe's concentration digits, "N2" without calculation parameters; "-" for zero).
+        /// </summary>
+        public string SumConcentrationDisplay =>
+            FormatSum(Ingredients.Sum(i => i.Concentration), CalculationParameters == null ? "N2" : "N" + CalculationParameters.NoDigitsConcentration);
+
+        // used by 041_SelratiaReporting
+        /// <summary>
+        /// Sum of the ingredients' amounts, shown as each ingredient's AmountDisplay is (the recipe's
+        /// formulation digits, "N2" without calculation parameters; "-" for zero).
+        /// </summary>
+        public string SumAmountDisplay =>
+            FormatSum(Ingredients.Sum(i => i.Amount), CalculationParameters == null ? "N2" : "N" + CalculationParameters.NoDigitsFormulation);
+
+        private static string FormatSum(double sum, string format) => Math.Abs(sum) < 1e-7 ? "-" : sum.ToString(format);
     }
 }

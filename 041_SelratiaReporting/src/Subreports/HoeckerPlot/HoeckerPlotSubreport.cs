@@ -23,21 +23,21 @@ namespace Selratia.Reporting.Subreports.HoeckerPlot
         /// </summary>
         public static readonly QCTableColumn[] HOECKER_PLOT_ATTRIBUTES = [
 
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.AeD), QC_ATTRIBUTE_TYPE.INT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.AeD), QC_ATTRIBUTE_TYPE.LIMIT),
 
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.PassingZeroCrossings), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Peaks), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.PowerWatt), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.RpmMax), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.RpmMean), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.RpmMin), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Torque), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.VminRms), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.VmaxPeak), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Crest), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Rin), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Rpolar), QC_ATTRIBUTE_TYPE.INT),
-                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.RmsMax), QC_ATTRIBUTE_TYPE.INT)
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.PassingZeroCrossings), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Peaks), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.PowerWatt), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.RpmMax), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.RpmMean), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.RpmMin), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Torque), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.VminRms), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.VmaxPeak), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Crest), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Rin), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.Rpolar), QC_ATTRIBUTE_TYPE.LIMIT),
+                new QCTableColumn(QC_PARAMETER_GROUP.Sample, 0, LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.RmsMax), QC_ATTRIBUTE_TYPE.LIMIT)
             ];
 
         #endregion

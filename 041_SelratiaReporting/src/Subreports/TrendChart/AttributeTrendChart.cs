@@ -14,6 +14,7 @@ using Selratia.QC.Model;
 using Selratia.Domain.Localization;
 using Selratia.Controls;
 using Selratia.Biz.Datasets;
+using LineStyle = Selratia.Domain.Constants.LineStyle;
 
 namespace Selratia.Reporting.Subreports.TrendChart
 {

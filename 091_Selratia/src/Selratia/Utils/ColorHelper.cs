@@ -49,5 +49,33 @@ namespace Selratia.Utils
 
             return InverseColor( r,g,b );
         }
+
+        // used by 041_SelratiaReporting
+        /// <summary>
+        /// The swatch of a colour preview, which holds one ARGB value per angle separated by commas:
+        /// the colours as equal stripes side by side. An empty preview gives no image.
+        /// </summary>
+        public static Image GetColorPreviewImage(this string colorPreview)
+        {
+            if (string.IsNullOrEmpty(colorPreview))
+            {
+                return null;
+            }
+
+            string[] values = colorPreview.Split(',');
+            const int stripeWidth = 10;
+            var bitmap = new Bitmap(values.Length * stripeWidth, stripeWidth);
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                for (int i = 0; i < values.Length; i++)
+                {
+                    using (var brush = new SolidBrush(Color.FromArgb(int.Parse(values[i], System.Globalization.CultureInfo.InvariantCulture))))
+                    {
+                        graphics.FillRectangle(brush, i * stripeWidth, 0, stripeWidth, stripeWidth);
+                    }
+                }
+            }
+            return bitmap;
+        }
     }
 }

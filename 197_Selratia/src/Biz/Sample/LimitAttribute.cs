@@ -397,7 +397,37 @@ namespace Selratia.Biz.Sample
             CIE_S_OBL_LL, // used by 046_SelratiaExternalQC
             CIE_S_DME_UL, // used by 046_SelratiaExternalQC
             CIE_S_DME_LL, // used by 046_SelratiaExternalQC
-            CIE_S_DWL_UL // used by 046_SelratiaExternalQC
+            CIE_S_DWL_UL, // used by 046_SelratiaExternalQC
+            AeD, // used by 041_SelratiaReporting
+            PassingZeroCrossings, // used by 041_SelratiaReporting
+            Peaks, // used by 041_SelratiaReporting
+            PowerWatt, // used by 041_SelratiaReporting
+            RpmMax, // used by 041_SelratiaReporting
+            RpmMean, // used by 041_SelratiaReporting
+            RpmMin, // used by 041_SelratiaReporting
+            Torque, // used by 041_SelratiaReporting
+            VminRms, // used by 041_SelratiaReporting
+            VmaxPeak, // used by 041_SelratiaReporting
+            Crest, // used by 041_SelratiaReporting
+            Rin, // used by 041_SelratiaReporting
+            Rpolar, // used by 041_SelratiaReporting
+            RmsMax, // used by 041_SelratiaReporting
+            deltaLL4s, // used by 041_SelratiaReporting
+            deltaL1s, // used by 041_SelratiaReporting
+            deltaL2s, // used by 041_SelratiaReporting
+            deltaL3s, // used by 041_SelratiaReporting
+            deltaU1s, // used by 041_SelratiaReporting
+            deltaU2s, // used by 041_SelratiaReporting
+            deltaU3s, // used by 041_SelratiaReporting
+            deltaU4s, // used by 041_SelratiaReporting
+            deltaU5s, // used by 041_SelratiaReporting
+            deltaTBs, // used by 041_SelratiaReporting
+            deltaTBr, // used by 041_SelratiaReporting
+            modelResidual, // used by 041_SelratiaReporting
+            standardErrorOfTheModel, // used by 041_SelratiaReporting
+            ON1, // used by 041_SelratiaReporting
+            ON2, // used by 041_SelratiaReporting
+            ON3 // used by 041_SelratiaReporting
         }
 
         #endregion
@@ -926,9 +956,41 @@ namespace Selratia.Biz.Sample
             "CIE_S_OBL_LL", // used by 046_SelratiaExternalQC
             "CIE_S_DME_UL", // used by 046_SelratiaExternalQC
             "CIE_S_DME_LL", // used by 046_SelratiaExternalQC
-            "CIE_S_DWL_UL" // used by 046_SelratiaExternalQC
+            "CIE_S_DWL_UL", // used by 046_SelratiaExternalQC
 
             // AttributeIndex = 367
+            "AeD", // used by 041_SelratiaReporting
+            "PassingZeroCrossings", // used by 041_SelratiaReporting
+            "Peaks", // used by 041_SelratiaReporting
+            "PowerWatt", // used by 041_SelratiaReporting
+            "RpmMax", // used by 041_SelratiaReporting
+            "RpmMean", // used by 041_SelratiaReporting
+            "RpmMin", // used by 041_SelratiaReporting
+            "Torque", // used by 041_SelratiaReporting
+            "VminRms", // used by 041_SelratiaReporting
+            "VmaxPeak", // used by 041_SelratiaReporting
+            "Crest", // used by 041_SelratiaReporting
+            "Rin", // used by 041_SelratiaReporting
+            "Rpolar", // used by 041_SelratiaReporting
+            "RmsMax", // used by 041_SelratiaReporting
+            "deltaLL4s", // used by 041_SelratiaReporting
+            "deltaL1s", // used by 041_SelratiaReporting
+            "deltaL2s", // used by 041_SelratiaReporting
+            "deltaL3s", // used by 041_SelratiaReporting
+            "deltaU1s", // used by 041_SelratiaReporting
+            "deltaU2s", // used by 041_SelratiaReporting
+            "deltaU3s", // used by 041_SelratiaReporting
+            "deltaU4s", // used by 041_SelratiaReporting
+            "deltaU5s", // used by 041_SelratiaReporting
+            "deltaTBs", // used by 041_SelratiaReporting
+            "deltaTBr", // used by 041_SelratiaReporting
+            "modelResidual", // used by 041_SelratiaReporting
+            "standardErrorOfTheModel", // used by 041_SelratiaReporting
+            "ON1", // used by 041_SelratiaReporting
+            "ON2", // used by 041_SelratiaReporting
+            "ON3" // used by 041_SelratiaReporting
+
+            // AttributeIndex = 397
         };
 
         /// <summary>

@@ -136,7 +136,15 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
         "Y_MAX", // used by 046_SelratiaExternalQC
         "Y_OFFSET", // used by 046_SelratiaExternalQC
         "TRANSPARENCY_OPACITY", // used by 046_SelratiaExternalQC
-        "REFLECTANCE" // used by 046_SelratiaExternalQC
+        "REFLECTANCE", // used by 046_SelratiaExternalQC
+        "lStar_e", // used by 041_SelratiaReporting
+        "aStar_e", // used by 041_SelratiaReporting
+        "bStar_e", // used by 041_SelratiaReporting
+        "C_e", // used by 041_SelratiaReporting
+        "h_e", // used by 041_SelratiaReporting
+        "X_e", // used by 041_SelratiaReporting
+        "Y_e", // used by 041_SelratiaReporting
+        "Z_e" // used by 041_SelratiaReporting
     ];
     public enum ColorCoordinate
     {
@@ -247,6 +255,14 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
         Y_OFFSET = 104, // used by 046_SelratiaExternalQC
         TRANSPARENCY_OPACITY = 105, // used by 046_SelratiaExternalQC
         REFLECTANCE = 106, // used by 046_SelratiaExternalQC
+        lStar_e = 107, // used by 041_SelratiaReporting
+        aStar_e = 108, // used by 041_SelratiaReporting
+        bStar_e = 109, // used by 041_SelratiaReporting
+        C_e = 110, // used by 041_SelratiaReporting
+        h_e = 111, // used by 041_SelratiaReporting
+        X_e = 112, // used by 041_SelratiaReporting
+        Y_e = 113, // used by 041_SelratiaReporting
+        Z_e = 114, // used by 041_SelratiaReporting
     }
 
 

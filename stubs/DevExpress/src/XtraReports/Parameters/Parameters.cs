@@ -24,7 +24,7 @@ public class Parameter : Component
 }
 
 /// <summary>The parameters of a report.</summary>
-public class ParameterCollection : CollectionBase
+public class ParameterCollection : CollectionBase, System.Collections.Generic.IEnumerable<Parameter> // IEnumerable<Parameter> used by 041_SelratiaReporting
 {
     public Parameter this[int index] => (Parameter)List[index];
 
@@ -36,4 +36,8 @@ public class ParameterCollection : CollectionBase
     {
         foreach (var p in parameters) List.Add(p);
     }
+
+    // used by 041_SelratiaReporting
+    /// <summary>The parameters in the order they were added.</summary>
+    public new System.Collections.Generic.IEnumerator<Parameter> GetEnumerator() => InnerList.Cast<Parameter>().GetEnumerator();
 }

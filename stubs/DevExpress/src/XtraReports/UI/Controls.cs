@@ -42,6 +42,9 @@ public class XRControl : Component
 
     public Rectangle Bounds { get => bounds; set => bounds = value; }
 
+    /// <summary>Bounds take effect as they are set, so no layout is ever pending.</summary>
+    public void PerformLayout() { } // used by 041_SelratiaReporting
+
     public RectangleF BoundsF { get => bounds; set => bounds = Rectangle.Round(value); }
 
     public int Left { get => bounds.X; set => bounds.X = value; }

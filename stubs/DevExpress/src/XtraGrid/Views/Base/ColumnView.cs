@@ -229,6 +229,9 @@ public class ColumnView : BaseView
         return list?.IndexOf(row) ?? rowHandle;
     }
 
+    /// <summary>The older name of GetDataSourceRowIndex.</summary>
+    public int ViewRowHandleToDataSourceIndex(int rowHandle) => GetDataSourceRowIndex(rowHandle); // used by 229_SelratiaDispenserDriver
+
     public int GetRowHandle(int dataSourceIndex)
     {
         for (int i = 0; i < DataRowCount; i++) if (GetDataSourceRowIndex(i) == dataSourceIndex) return i;

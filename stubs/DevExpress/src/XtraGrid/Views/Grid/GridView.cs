@@ -268,6 +268,27 @@ public class GridView : ColumnView
         if (RowHeight > 0) grid.RowTemplate.Height = RowHeight;
         if (ColumnPanelRowHeight > 0) grid.ColumnHeadersHeight = ColumnPanelRowHeight;
         grid.AutoSizeRowsMode = OptionsView.RowAutoHeight ? DataGridViewAutoSizeRowsMode.AllCells : DataGridViewAutoSizeRowsMode.None;
+        ApplyAutoFillColumn(); // used by 229_SelratiaDispenserDriver
+    }
+
+    private GridColumn autoFillColumn;
+
+    /// <summary>
+    /// The column that takes up the width the other columns leave free while ColumnAutoWidth is
+    /// off. // used by 229_SelratiaDispenserDriver
+    /// </summary>
+    public GridColumn AutoFillColumn
+    {
+        get => autoFillColumn;
+        set { autoFillColumn = value; ApplyAutoFillColumn(); }
+    }
+
+    private void ApplyAutoFillColumn()
+    {
+        var grid = GridControl;
+        if (grid == null || grid.MainView != this || OptionsView.ColumnAutoWidth) return;
+        foreach (DataGridViewColumn dgc in grid.Columns)
+            dgc.AutoSizeMode = autoFillColumn != null && dgc.Tag == autoFillColumn ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.NotSet;
     }
 
     private void ApplyAppearance()
