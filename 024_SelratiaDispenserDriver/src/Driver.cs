@@ -23,6 +23,8 @@ using Selratia.Domain.Interfaces.Services;
 using log4net;
 using log4net.Util;
 using Selratia.Biz.Datasets;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
+using Selratia.Spectrometer.Abstractions.Constants;
 
 
 
@@ -153,13 +155,9 @@ namespace Selratia.Dispenser.Driver
 			// ones, is refused.
 			switch (formulationType)
 			{
-				case FORMULATION_TYPE.ML:
-				case FORMULATION_TYPE.MG:
-				case FORMULATION_TYPE.GRAMPERKG:
-				case FORMULATION_TYPE.GRAMPERLITER:
-					return false;
+				// ML, MG, GRAMPERKG and GRAMPERLITER (another version's names) were refused here, as the default does.
 				case FORMULATION_TYPE.FACTOR:
-				case FORMULATION_TYPE.ML100G:
+				case FORMULATION_TYPE.LIQUID:
 				case FORMULATION_TYPE.PARTS:
 					return true;
 				default:
@@ -318,7 +316,7 @@ namespace Selratia.Dispenser.Driver
 			universalBatchingSystemRecipe.WeightPerArea = sampleImpl.Thickness;
 
 			// Density enters the conversion only for ML100G; all other types use 1.
-			bool dosePerVolume = unitHelper.GetFormulationTypeFromDosageUnit(_canDataRow.DosageUnitEnum) == FORMULATION_TYPE.ML100G;
+			bool dosePerVolume = unitHelper.GetFormulationTypeFromDosageUnit(_canDataRow.DosageUnitEnum) == FORMULATION_TYPE.LIQUID;
 			double totalFormulation = 0.0d;
 			foreach (SampleDS.SolidRecipeRow solidRecipieRow in _sample.SolidRecipe)
 			{
@@ -345,7 +343,7 @@ namespace Selratia.Dispenser.Driver
 						// ones included, and becomes the recipe Quantity.
 						totalFormulation += solidRecipieRow.FormulationConcentration;
 
-						if (dispenserIngredientRow.IngredientType == (int)INGREDIENT_TYPE.LEFTOVER_COLORANT)
+						if (dispenserIngredientRow.IngredientType == (int)IngredientType.Leftover)
 						{
 							universalBatchingSystemRecipe.UseLeftovers = true;
 						}
@@ -560,9 +558,9 @@ namespace Selratia.Dispenser.Driver
 		private string MeasuringCondition(SampleDS sampleDs)
 		{
 			string condition = "No";
-			if (sampleDs.SpectrumConditions[0].CutOff == (int)CUT_OFF.COOKBOOK_FORMULA)
+			if (sampleDs.SpectrumConditions[0].CutOff == (int)SPECTRUM_FILTER_TYPE.D65)
 				condition = "D65";
-			else if (sampleDs.SpectrumConditions[0].CutOff == (int)CUT_OFF.INSTRUMENTAL_CHARACTERIZATION)
+			else if (sampleDs.SpectrumConditions[0].CutOff == (int)SPECTRUM_FILTER_TYPE.POL)
 				condition = "Pol";
 			return condition;
 		}
@@ -574,7 +572,7 @@ namespace Selratia.Dispenser.Driver
 		{
 			ISpectrumHelper spectrumHelper = Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<ISpectrumHelper>();
 			double[] measValues = spectrumHelper.SpectrumStringToArray(measValue.Spectrum[0].YData);
-			double[] reflectanceValues = spectrumHelper.ConvertSpectrumFormat(measValues, (int)SPECTRUM_SETUP_ID_ENUM.Spectro_10as);
+			double[] reflectanceValues = spectrumHelper.ConvertSpectrumFormat(measValues, SpectrumFormat.R3801036);
 			return reflectanceValues;
 		}
 

@@ -1,4 +1,3 @@
-using Selratia.Controls.Utility.Text;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraEditors;
 using System;

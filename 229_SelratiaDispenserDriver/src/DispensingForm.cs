@@ -364,7 +364,7 @@ namespace Selratia.Dispenser.Driver
             // also zero, which never warns.
             if ((Math.Abs(actualAmount.Value - targetAmount) / targetAmount) > (configuration.Percent / 100d))
             {
-                MessageBoxEx.MessageBoxExResult result;
+                MessageBoxExResult result;
                 // The Correct button is offered only for an overweight result. An underweight
                 // result can only be accepted or rejected.
                 if (actualAmount.Value - targetAmount > 0.0)
@@ -378,11 +378,11 @@ namespace Selratia.Dispenser.Driver
 
                 // Yes accepts the out-of-range weight as it is. The first tuple value is true and
                 // the second is false, so no correction is scheduled.
-                if (result.Button == MessageBoxEx.MessageBoxExResult.YES.Button)
+                if (result.Button == MessageBoxExResult.YES.Button)
                 {
                     return new Tuple<bool, bool>(true, false);
                 }
-                else if (result == MessageBoxEx.MessageBoxExResult.USERDEF1)
+                else if (result == MessageBoxExResult.USERDEF1)
                 {
                     // A correction is scheduled for the focused ingredient. Both tuple values are
                     // true, which stops Done from closing the dialog and lets Next advance.
@@ -531,7 +531,7 @@ namespace Selratia.Dispenser.Driver
         private bool SetBalanceTare()
         {
             var response = mettlerBalance.Tare();
-            if (response.Item1 != MettlerBalanceResponse.TareResponse.OK)
+            if (response.Item1 != MettlerBalanceResponse.TareResponse.Success)
             {
                 if (response.Item1 == MettlerBalanceResponse.TareResponse.UpperLimitExceeded)
                 {
@@ -552,7 +552,7 @@ namespace Selratia.Dispenser.Driver
             // In cumulative mode, the balance is preset with the current tare plus the next
             // ingredient's target, both in grams. For example, a tare of 50 g and a next target of
             // 12 g give a preset of 62 g.
-            if (configuration.TareMode == TareMode.Cumulative)
+            if (configuration.TareMode == TareMode.TargetWeight)
             {
                 // This is read before isFirstIngredient is cleared below, so the first tare after
                 // Start presets for row 0.
@@ -564,7 +564,7 @@ namespace Selratia.Dispenser.Driver
                     if (response.Item2.HasValue)
                     {
                         var (balanceTare, tareUnit) = (MettlerService.GetRoundedTareValueInGram(response.Item2.Value, response.Item3), response.Item3);
-                        var (result, maximumExceeded) = mettlerBalance.SetTareValue(balanceTare + MettlerService.GetRoundedTareValueInGram(ingredients[nextIngredientIndex].TargetAmount, dosageUnit), DOSAGE_UNIT.GRAM);
+                        var (result, maximumExceeded) = mettlerBalance.SetTareValue(balanceTare + MettlerService.GetRoundedTareValueInGram(ingredients[nextIngredientIndex].TargetAmount, dosageUnit), DOSAGE_UNIT.GRAMM);
                         if (!result)
                         {
                             if (maximumExceeded)

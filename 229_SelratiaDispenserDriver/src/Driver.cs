@@ -9,6 +9,7 @@ using Selratia.Dispenser.Interfaces;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Ui.Message.Windows;
 using Selratia.Domain.Constants;
+using Constants = Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.BusinessObject;
@@ -53,7 +54,7 @@ namespace Selratia.Dispenser.Driver
             this.canDataRow = can;
             this.dispenserRow = row;
 
-            error = (can.FormulationType != FORMULATION_TYPE.Solid || dispenserRow.FormulationType != FORMULATION_TYPE.Solid);
+            error = (can.FormulationType != (int)FORMULATION_TYPE.Solid || dispenserRow.FormulationType != (int)FORMULATION_TYPE.Solid);
 
             return !error;
         }
@@ -69,7 +70,7 @@ namespace Selratia.Dispenser.Driver
             // Checked again because DriverDispense can be reached without a successful
             // DriverRecipe; returning 0 here is the only failure return, every path through the
             // dialog returns 1.
-            if (canDataRow.FormulationType != FORMULATION_TYPE.Solid || dispenserRow.FormulationType != FORMULATION_TYPE.Solid)
+            if (canDataRow.FormulationType != (int)FORMULATION_TYPE.Solid || dispenserRow.FormulationType != (int)FORMULATION_TYPE.Solid)
             {
                 error = true;
                 return 0;
@@ -252,7 +253,7 @@ namespace Selratia.Dispenser.Driver
 
         public bool DriverSettings(DispenserDS.DispenserRow row)
         {
-            return row.FormulationType == FORMULATION_TYPE.Solid;
+            return row.FormulationType == (int)FORMULATION_TYPE.Solid;
         }
 
         public bool DriverClose()

@@ -23,13 +23,13 @@ namespace Selratia.Dispenser.Driver
             Random r = new Random();
             // NextDouble is in [0,1), so the weight falls in [-1, 1999), which also covers small
             // negative readings.
-            return new(true, r.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAM, 2);
+            return new(true, r.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAMM, 2);
         }
 
         public Tuple<bool, double?, DOSAGE_UNIT, int> ReadBalanceStableWeight()
         {
             Random r = new Random();
-            return new(true, r.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAM, 2);
+            return new(true, r.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAMM, 2);
         }
 
         public Tuple<bool, string> Status()
@@ -54,7 +54,7 @@ namespace Selratia.Dispenser.Driver
         public Tuple<MettlerBalanceResponse.TareResponse, double?, DOSAGE_UNIT, int> Tare()
         {
             Random r = new Random();
-            return new(MettlerBalanceResponse.TareResponse.Success, r.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAM, 2);
+            return new(MettlerBalanceResponse.TareResponse.Success, r.NextDouble() * 2000 - 1, DOSAGE_UNIT.GRAMM, 2);
         }
     }
 }

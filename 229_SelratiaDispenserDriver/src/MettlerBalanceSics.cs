@@ -97,7 +97,7 @@ namespace Selratia.Dispenser.Driver
 
             try
             {
-                var unit = MettlerService.ConvertColibriDosageUnitToMettlerUnit(dosageUnit);
+                var unit = MettlerService.ConvertSelratiaDosageUnitToMettlerUnit(dosageUnit);
                 if (unit.Item1)
                 {
                     var command = "TA " +
@@ -150,7 +150,7 @@ namespace Selratia.Dispenser.Driver
                         
                         if (double.TryParse(weightString, NumberStyles.Any, CultureInfo.InvariantCulture, out double result))
                         {
-                            var unit = MettlerService.ConvertMettlerUnitToColibriDosageUnit(unitString);
+                            var unit = MettlerService.ConvertMettlerUnitToSelratiaDosageUnit(unitString);
                             if (unit.Item1)
                             {
                                 // The last tuple item is the number of decimals the balance sent,
@@ -206,7 +206,7 @@ namespace Selratia.Dispenser.Driver
                         
                         if(double.TryParse(weightString, NumberStyles.Any, CultureInfo.InvariantCulture, out double result))
                         {
-                            var unit = MettlerService.ConvertMettlerUnitToColibriDosageUnit(unitString);
+                            var unit = MettlerService.ConvertMettlerUnitToSelratiaDosageUnit(unitString);
                             if (unit.Item1)
                             {
                                 return new(true, result, unit.Item2, GetDecimalPlaces(weightString));
@@ -354,7 +354,7 @@ namespace Selratia.Dispenser.Driver
                         string unitString = splitArray[3].Trim();
                         if (double.TryParse(weightString, NumberStyles.Any, CultureInfo.InvariantCulture, out double result))
                         {
-                            var unit = MettlerService.ConvertMettlerUnitToColibriDosageUnit(unitString);
+                            var unit = MettlerService.ConvertMettlerUnitToSelratiaDosageUnit(unitString);
                             if (unit.Item1)
                             {
                                 return new(MettlerBalanceResponse.TareResponse.Success, result, unit.Item2, GetDecimalPlaces(weightString));

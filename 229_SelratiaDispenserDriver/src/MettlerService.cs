@@ -32,17 +32,17 @@ internal static class MettlerService
         switch (mettlerUnit)
         {
             case "g":
-                return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.GRAM);
+                return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.GRAMM);
             case "t":
                 return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.TON);
             case "lb":
                 return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.POUND);
             case "kg":
-                return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.KILOGRAM);
+                return new Tuple<bool, DOSAGE_UNIT>(true, DOSAGE_UNIT.KG);
             default:
                 // On failure, MILLIGRAM is only a placeholder. Callers must check Item1 before
                 // using Item2.
-                return new Tuple<bool, DOSAGE_UNIT>(false, DOSAGE_UNIT.MILLIGRAM);
+                return new Tuple<bool, DOSAGE_UNIT>(false, DOSAGE_UNIT.MG);
         }
     }
 
@@ -57,13 +57,13 @@ internal static class MettlerService
     {
         switch (dosageUnit)
         {
-            case DOSAGE_UNIT.GRAM:
+            case DOSAGE_UNIT.GRAMM:
                 return new Tuple<bool, string>(true, "g");
             case DOSAGE_UNIT.TON:
                 return new Tuple<bool, string>(true, "t");
             case DOSAGE_UNIT.POUND:
                 return new Tuple<bool, string>(true, "lb");
-            case DOSAGE_UNIT.KILOGRAM:
+            case DOSAGE_UNIT.KG:
                 return new Tuple<bool, string>(true, "kg");
             default:
                 // On failure an empty string is returned alongside false.
@@ -80,7 +80,7 @@ internal static class MettlerService
     /// <returns>It will be returned the weight amount defined rounded in gram.</returns>
     internal static double GetRoundedTareValueInGram(double amount, DOSAGE_UNIT dosageUnit)
     {
-        var convertFactor = unitHelper.UnitConversionFactor(dosageUnit, DOSAGE_UNIT.GRAM);
+        var convertFactor = unitHelper.UnitConversionFactor(dosageUnit, DOSAGE_UNIT.GRAMM);
         // Always three decimal places in gram. Example: 1.23456 kg gives 1234.56 g.
         return Math.Round(amount * convertFactor, 3);
     }
@@ -282,7 +282,7 @@ internal static class MettlerService
         List<DispenseIngredientData> newIngredients = new(sample.SolidRecipe.Count);
         // FormulationConcentration is taken as kilograms and converted to the dispense unit.
         // Example: 0.025 kg with a gram unit gives a target of 25.
-        var conversion = new Selratia.Services.UnitUtils.UnitHelper().UnitConversionFactor(DOSAGE_UNIT.KILOGRAM, dosageUnit);
+        var conversion = new Selratia.Services.UnitUtils.UnitHelper().UnitConversionFactor(DOSAGE_UNIT.KG, dosageUnit);
         foreach (var solidRecipeRow in sample.SolidRecipe)
         {
             var ingredient = new DispenseIngredientData(solidRecipeRow.Ingredient_OID);

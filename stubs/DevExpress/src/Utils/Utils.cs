@@ -36,6 +36,8 @@ public class FormatInfo
         if (FormatType != FormatType.None && !string.IsNullOrEmpty(FormatString) && value is IFormattable f)
         {
             var fmt = FormatString.Contains("{") ? null : FormatString;
+            // An integral spin value (decimal) under an integer format such as "d0". // used by 229_SelratiaDispenserDriver
+            if (fmt != null && (fmt[0] == 'd' || fmt[0] == 'D') && value is decimal m && decimal.Truncate(m) == m) f = (long)m;
             return fmt != null ? f.ToString(fmt, Format ?? CultureInfo.CurrentCulture) : string.Format(Format ?? CultureInfo.CurrentCulture, FormatString, value);
         }
         if (FormatType != FormatType.None && !string.IsNullOrEmpty(FormatString) && FormatString.Contains("{"))
