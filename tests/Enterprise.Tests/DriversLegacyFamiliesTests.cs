@@ -5,7 +5,6 @@ namespace Enterprise.Tests
     using GarleVia;
     using GarleVia.Service;
     using PelvaVan;
-    using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
     using Xunit;
 
     /// <summary>
@@ -87,18 +86,6 @@ namespace Enterprise.Tests
             row.Reflectance = true;
             row.Aperture = "XLAV";
             Assert.True(Cm36XDriverBase.IsCalibrationRequired(row));
-        }
-
-        private sealed class SilentSpectrometerLogger : ISpectrometerLogger
-        {
-            public void SetDriverId(string id) { }
-            public void LogInformation(string message, params object[] args) { }
-            public void LogDebug(string message, params object[] args) { }
-            public void LogDebug(Exception exception, string message) { }
-            public void LogWarning(string message, params object[] args) { }
-            public void LogError(string message, params object[] args) { }
-            public void LogError(Exception exception, string message) { }
-            public bool IsDebugLogLevelEnabled() => false;
         }
     }
 }

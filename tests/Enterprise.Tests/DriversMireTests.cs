@@ -67,17 +67,5 @@ namespace Enterprise.Tests
         {
             public bool HasColibriPermission(Selratia.Permissions.Permission permission) => false;
         }
-
-        private sealed class SilentSpectrometerLogger : ISpectrometerLogger
-        {
-            public void SetDriverId(string id) { }
-            public void LogInformation(string message, params object[] args) { }
-            public void LogDebug(string message, params object[] args) { }
-            public void LogDebug(Exception exception, string message) { }
-            public void LogWarning(string message, params object[] args) { }
-            public void LogError(string message, params object[] args) { }
-            public void LogError(Exception exception, string message) { }
-            public bool IsDebugLogLevelEnabled() => false;
-        }
     }
 }

@@ -307,17 +307,5 @@ namespace Enterprise.Tests
             public SpectroMessageBoxHelperDialogResult OkCancelQuestionWithCaption(string questionText, string caption) => SpectroMessageBoxHelperDialogResult.Cancel;
             public SpectroMessageBoxHelperDialogResult YesNoQuestionWithCaption(string questionText, string caption) => SpectroMessageBoxHelperDialogResult.No;
         }
-
-        private sealed class SilentSpectrometerLogger : ISpectrometerLogger
-        {
-            public void SetDriverId(string id) { }
-            public void LogInformation(string message, params object[] args) { }
-            public void LogDebug(string message, params object[] args) { }
-            public void LogDebug(Exception exception, string message) { }
-            public void LogWarning(string message, params object[] args) { }
-            public void LogError(string message, params object[] args) { }
-            public void LogError(Exception exception, string message) { }
-            public bool IsDebugLogLevelEnabled() => false;
-        }
     }
 }

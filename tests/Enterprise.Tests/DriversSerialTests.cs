@@ -124,18 +124,6 @@ namespace Enterprise.Tests
             driver.Dispose();
         }
 
-        private sealed class SilentSpectrometerLogger : ISpectrometerLogger
-        {
-            public void SetDriverId(string id) { }
-            public void LogInformation(string message, params object[] args) { }
-            public void LogDebug(string message, params object[] args) { }
-            public void LogDebug(Exception exception, string message) { }
-            public void LogWarning(string message, params object[] args) { }
-            public void LogError(string message, params object[] args) { }
-            public void LogError(Exception exception, string message) { }
-            public bool IsDebugLogLevelEnabled() => false;
-        }
-
         private sealed class ToleranceComparer : IEqualityComparer<double>
         {
             public bool Equals(double x, double y) => Math.Abs(x - y) < 1e-9;
