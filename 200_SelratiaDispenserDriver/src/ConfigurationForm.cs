@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using Selratia.Biz.Datasets.Devices;
 using Selratia.Controls.UI;
 using DevExpress.XtraEditors.Controls;
 using log4net;

@@ -420,6 +420,13 @@ public class RadioGroupItem
         Description = description;
     }
 
+    public RadioGroupItem(object value, string description, bool enabled) // used by 234_SelratiaDispenserDriver
+    {
+        Value = value;
+        Description = description;
+        Enabled = enabled;
+    }
+
     public RadioGroupItem(object value, string description, bool enabled, object tag, string accessibleName) // used by 240_NixSpectro2
     {
         Value = value;
