@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Selratia.Biz.LocalSettings.Windows;
 using DevExpress.XtraEditors.Controls;
 using Selratia.Controls.UI;
-using Dispenser;
 using DevExpress.XtraEditors;
 using Selratia.Dispenser.Driver;
 using Selratia.Localization.Abstractions;

@@ -1,5 +1,5 @@
 using Selratia.Dispenser.UI;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using DRADETEC;
 
 namespace Selratia.Dispenser.Driver

@@ -6,6 +6,7 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Resources;
 using System.Text;
 using System.Threading;
@@ -14,7 +15,7 @@ using Selratia.Biz.Datasets;
 using Selratia.Dispenser.Interfaces;
 using Selratia.Dispenser.UI;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.WinForms.Interfaces.Services;
 using Selratia.Domain.WinForms.Services;
 using Selratia.Ui.Message.Windows;
@@ -172,14 +173,11 @@ namespace Selratia.Dispenser.Driver
 			// unlisted ones, is refused.
 			switch (formulationType)
 			{
-				case FORMULATION_TYPE.Grit:
-				case FORMULATION_TYPE.Metallic:
-				case FORMULATION_TYPE.Mother:
-				case FORMULATION_TYPE.Pigment:
-				case FORMULATION_TYPE.Sparkle:
+				// Grit, Metallic, Mother and Sparkle (types of another version) are refused as the default is.
+				case FORMULATION_TYPE.PIGMENT:
 					return false;
 				case FORMULATION_TYPE.Solid:
-				case FORMULATION_TYPE.Solvent:
+				case FORMULATION_TYPE.SOLVENT:
 					return true;
 				default:
 					return false;
@@ -272,6 +270,53 @@ namespace Selratia.Dispenser.Driver
 		#endregion
 
 		#region IDispenserDriver Members
+
+		/// <summary>
+		/// Opens the DRADETEC machine through its component, listens to its events and prepares its
+		/// window. When the component cannot be created (not installed, no machine) init is reported
+		/// as failed.
+		/// </summary>
+		public bool StartDriverInit()
+		{
+			try
+			{
+				dradetecDispenser = new Dispenser2();
+			}
+			catch (COMException ex)
+			{
+				Log.Error(ex.Message, ex);
+				FireOnInitDone(new OnInitDoneEventArgs(false, ex.ErrorCode, ex.Message));
+				return false;
+			}
+			dradetecDispenser.OnLogEntry += DradetecDispenser_OnLogEntry;
+			dradetecDispenser.OnDialogShow += DradetecDispenser_OnDialogShow;
+			dradetecDispenser.OnDialogClose += DradetecDispenser_OnDialogClose;
+			dradetecDispenser.OnDispenseProgress += Dispenser_OnDispenseProgress;
+			dradetecDispenser.OnPrepareDispenseDone += DradetecDispenser_OnPrepareDispenseDone;
+			dradetecDispenser.OnFinishDispenseDone += DradetecDispenser_OnFinishDispenseDone;
+			dradetecDispenser.OnCanisterWarningLevel += Dispenser_OnCanisterWarningLevel;
+			dradetecDispenser.OnCanisterEmpty += Dispenser_OnCanisterEmpty;
+			ShutDownNotifier.ShuttingDown += ShutDownNotifier_ShuttingDown;
+			dispenserForm = new DispenserForm { Driver = this, DradetecDispenser = dradetecDispenser };
+			dispenserForm.FormClosing += DispenserForm_FormClosingHandler;
+			dispenserForm.UpdateAll();
+			FireOnInitDone(new OnInitDoneEventArgs(true));
+			return true;
+		}
+
+		/// <summary>
+		/// Without a DRADETEC machine the dispense is refused. The component calls that hand a job to
+		/// the machine are not in this tree (README), so a connected machine is not driven either.
+		/// </summary>
+		public void StartDispense()
+		{
+			if (dradetecDispenser == null)
+			{
+				FireOnDispenseDone(new OnDispenseDoneEventArgs(false));
+				return;
+			}
+			throw new NotSupportedException("The DRADETEC dispense job calls are not available.");
+		}
 
 		public bool DriverClose()
 		{

@@ -33,5 +33,6 @@ namespace Selratia.Domain.Constants
         SOLVENT, POWDER, ASSISTANCE, BASE, LIQUID_CONTAINER, // used by 097_SelratiaDispenser
         NORMAL, TINTOLINE, // used by 214_SelratiaDispenserDriver (PrismaPro: TINTOLINE is its amount unit id 1)
         FACTOR, PARTS, // used by 024_SelratiaDispenserDriver (Universal Batching System: recipes as factors / parts)
+        PRECISION, // used by 158_SelratiaDispenserDriver (the DRADETEC window's default formulation type)
     }
 }
