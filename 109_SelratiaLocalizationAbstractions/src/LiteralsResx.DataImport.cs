@@ -68,5 +68,41 @@ namespace Selratia.Localization.Abstractions {
                 return ResourceManager.GetString("SMNX_DELTAS_IN_COLIBRI_UNKNOWN", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to nm.
+        /// </summary>
+        public static string nm { // used by 051_SelratiaDataImport
+            get {
+                return ResourceManager.GetString("nm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to absolute.
+        /// </summary>
+        public static string absolute { // used by 051_SelratiaDataImport
+            get {
+                return ResourceManager.GetString("ABSOLUTE_UNIT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to sml.
+        /// </summary>
+        public static string sml { // used by 051_SelratiaDataImport
+            get {
+                return ResourceManager.GetString("sml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Constructed by SpectraMagic NX.
+        /// </summary>
+        public static string Constructed_by_Spectramagic_NX { // used by 051_SelratiaDataImport
+            get {
+                return ResourceManager.GetString("Constructed_by_Spectramagic_NX", resourceCulture);
+            }
+        }
     }
 }

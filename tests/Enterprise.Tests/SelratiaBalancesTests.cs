@@ -24,7 +24,7 @@ public class SelratiaBalancesTests
     /// locator, which the desktop's container fills (242 registers the program type and the
     /// settings file accessor).
     /// </summary>
-    private static void UseDesktopBindings()
+    internal static void UseDesktopBindings()
     {
         var services = new ServiceCollection();
         services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true)

@@ -49,7 +49,7 @@ namespace Selratia.DataImport.CxF3Converter
             // d_8 or d_800.
             if (spectrumConditions.GeometryType == GeometryType.GEOMETRY_D8 || spectrumConditions.GeometryType == GeometryType.GEOMETRY_D8_SCI_SCE)
             {
-                colorSpecification.MeasurementSpec.GeometryChoice.Item = spectrumConditions.SpecularIncluded ? ESphereType.d_8 : ESphereType.d_800;
+                colorSpecification.MeasurementSpec.GeometryChoice.Item = spectrumConditions.SpecularIncluded ? ESphereType.Specular_Included : ESphereType.Specular_Excluded;
                 colorSpecification.MeasurementSpec.Device.DevicePolarizationSpecified = false;
             }
             else if (spectrumConditions.GeometryType == GeometryType.GEOMETRY_45_0)
@@ -67,7 +67,7 @@ namespace Selratia.DataImport.CxF3Converter
                 // Transmission sets the measurement type as well as the geometry. Neither the
                 // measurement type nor a multi-angle item adds anything to the dedup key.
                 colorSpecification.MeasurementSpec.GeometryChoice.Item = ESphereType.Item0;
-                colorSpecification.MeasurementSpec.MeasurementType = ESpectrumType.Item2;
+                colorSpecification.MeasurementSpec.MeasurementType = ESpectrumType.Spectrum_Transmittance;
             }
             else if (spectrumConditions.GeometryType.IsReallyMultiAngle)
             {

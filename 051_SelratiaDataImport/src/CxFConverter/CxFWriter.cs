@@ -149,7 +149,7 @@ namespace Selratia.DataImport.CxFConverter
 						// Any warning level up to DifferentPart counts as the same conditions. The
 						// entry is then not emitted again and the sample points to the existing
 						// ID.
-						if (BusinessLayerHelper.GetSpectrumConditionsWarningLevel(actualSc, sc, InstrumentTypeService, false) <= WarningLevel.DifferentPart)
+						if (BusinessLayerHelper.GetSpectrumConditionsWarningLevel(actualSc, sc, InstrumentTypeService, false) <= Selratia.Domain.Constants.SPECTRUM_COMPATIBILITY_WARNING.LEVEL_1)
 						{
 							actualSc = null;
 							break;

@@ -9,7 +9,6 @@ using Selratia.Biz.Interfaces;
 using Selratia.Domain.Computation;
 using Selratia.Domain.Constants;
 using Selratia.Data.Sample;
-using Selratia.Data.Result;
 using Selratia.Data.ColorantSet;
 using Selratia.BusinessLayer;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -201,7 +200,7 @@ namespace Selratia.DataImport.IfrxConverter
                                              sampleBoTarget.Sample[0].Sample_OID, 
                                              sampleBoPredicted.Sample[0].Sample_OID, 
                                              System.Guid.Empty, //ResultRow.Industry_OID,
-                                             (int)RESULT_RECORD_TYPE.RecordApproved, //ResultRow.ResultRecordType
+                                             (int)SampleLifeCycleStatusEnum.Approved, //ResultRow.ResultRecordType
                     newResultRow.TemplateData,
                     newResultRow.CombinatoricsParameters, 
                     newResultRow.FormulationParameters, 

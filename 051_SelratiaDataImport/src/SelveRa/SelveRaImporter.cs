@@ -555,16 +555,16 @@ public class SelveRaImporter : ImportBase
     private static SampleDS.SampleRow GetBestFitBackingRow(SampleDS backingSamplesDs, SpectrumConditionsDS.SpectrumConditionsRow targetSpecCondRow)
     {
         SampleDS.SampleRow bestMatchingBacking = null;
-        var curBestWarningLevel = SPECTRUM_COMPATIBILITY_WARNING.IMPOSSIBLE;
+        var curBestWarningLevel = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_3;
         foreach (var backingRow in backingSamplesDs.Sample)
         {
             var backingSpecCond = BusinessObject.SpectrumConditionsBO.ToSpectrumConditionsRow(backingRow.GetSample_SpectrumRows()[0].GetSpectrumRows()[0].SpectrumConditionsRow);
             var curWarningLevel = BusinessLayerHelper.GetSpectrumConditionsWarningLevel(targetSpecCondRow, backingSpecCond, InstrumentTypeService);
             // Only backings with at most a minor difference qualify. An equal match ends the
             // search; otherwise the smallest warning level wins.
-            if (curWarningLevel <= SPECTRUM_COMPATIBILITY_WARNING.MINOR_DIFFERENCE)
+            if (curWarningLevel <= SPECTRUM_COMPATIBILITY_WARNING.LEVEL_1)
             {
-                if (curWarningLevel == SPECTRUM_COMPATIBILITY_WARNING.EQUAL)
+                if (curWarningLevel == SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0)
                 {
                     bestMatchingBacking = backingRow;
                     break;
@@ -936,7 +936,19 @@ public class SelveRaImporter : ImportBase
                             sas.SetUnitTemperatureNull();
                             sas.SetHumidityNull();
                             sas.SetSpectrum_OIDNull();
-                            SampleBO.Spectrum.AddSpectrumRow(SequentialGuidCreator.NewGuid(), specCondRow, 1, "", "", "", sampleValuesString, "", "", 1.0, sas, null);
+                            var spectrumRow = SampleBO.Spectrum.NewSpectrumRow();
+                            spectrumRow.Spectrum_OID = SequentialGuidCreator.NewGuid();
+                            spectrumRow.SpectrumConditionsRow = specCondRow;
+                            spectrumRow.Sequence = 1;
+                            spectrumRow.IlluminationAngle = "";
+                            spectrumRow.DetectionAngle = "";
+                            spectrumRow.XData = "";
+                            spectrumRow.YData = sampleValuesString;
+                            spectrumRow.Label = "";
+                            spectrumRow.Info = "";
+                            spectrumRow.InstrumentCorrection = 1.0;
+                            spectrumRow.Sample_SpectrumRow = sas;
+                            SampleBO.Spectrum.AddSpectrumRow(spectrumRow);
                         }
                         else
                         {
@@ -950,7 +962,19 @@ public class SelveRaImporter : ImportBase
                             {
                                 throw new Exception("Cannot add black spectrum. White spectrum missing for MeasurementID: 0, Sequence: 1!");
                             }                        
-                            SampleBO.Spectrum.AddSpectrumRow(SequentialGuidCreator.NewGuid(), specCondRow, 1, "", "", "", sampleValuesString, "", "", 1.0, null, whiteSpectrum);
+                            var spectrumRow = SampleBO.Spectrum.NewSpectrumRow();
+                            spectrumRow.Spectrum_OID = SequentialGuidCreator.NewGuid();
+                            spectrumRow.SpectrumConditionsRow = specCondRow;
+                            spectrumRow.Sequence = 1;
+                            spectrumRow.IlluminationAngle = "";
+                            spectrumRow.DetectionAngle = "";
+                            spectrumRow.XData = "";
+                            spectrumRow.YData = sampleValuesString;
+                            spectrumRow.Label = "";
+                            spectrumRow.Info = "";
+                            spectrumRow.InstrumentCorrection = 1.0;
+                            spectrumRow.SpectrumRowParent = whiteSpectrum;
+                            SampleBO.Spectrum.AddSpectrumRow(spectrumRow);
                         }
                     
                     }
@@ -987,7 +1011,19 @@ public class SelveRaImporter : ImportBase
                 {
                     throw new Exception("Cannot add black spectrum. White spectrum missing for MeasurementID: 0, Sequence: 1!");
                 }                        
-                SampleBO.Spectrum.AddSpectrumRow(SequentialGuidCreator.NewGuid(), specCondRow, 1, "", "", "", sampleValuesString, "", "", 1.0, null, whiteSpectrum);
+                var spectrumRow = SampleBO.Spectrum.NewSpectrumRow();
+                spectrumRow.Spectrum_OID = SequentialGuidCreator.NewGuid();
+                spectrumRow.SpectrumConditionsRow = specCondRow;
+                spectrumRow.Sequence = 1;
+                spectrumRow.IlluminationAngle = "";
+                spectrumRow.DetectionAngle = "";
+                spectrumRow.XData = "";
+                spectrumRow.YData = sampleValuesString;
+                spectrumRow.Label = "";
+                spectrumRow.Info = "";
+                spectrumRow.InstrumentCorrection = 1.0;
+                spectrumRow.SpectrumRowParent = whiteSpectrum;
+                SampleBO.Spectrum.AddSpectrumRow(spectrumRow);
             }
         }
         ProgressInfo("100%", false);

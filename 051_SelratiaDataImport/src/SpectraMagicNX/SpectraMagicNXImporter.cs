@@ -11,25 +11,21 @@ using Selratia.BusinessObject;
 using Selratia.Computation;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Biz.Utils;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.CustomProperties;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Domain.Interfaces.Factory;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.Interfaces.Persistence.Repositories.Queries.Property;
 using Property = Selratia.Domain.DbEntities.CustomProperties.Property;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Framework.StringUtils;
 using Selratia.ImportExportTools.Infrastructure.Spectramagic;
 using Selratia.ImportExportTools.Infrastructure.Spectramagic.Biz;
 using Selratia.Localization.Abstractions;
-using Colibri.Persistance.Framework;
 using Selratia.Services.ImportExport.Spectramagic;
 using Selratia.Services.ImportExport.Spectramagic.ConversionModels;
 using Selratia.Spectrometer.Abstractions.Constants;
-using Selratia.Spectrometer.Abstractions.Drivers;
 using Selratia.Spectrometer.Legacy.Biz;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using static Selratia.Biz.Datasets.SampleDS;
@@ -307,7 +303,7 @@ namespace Selratia.DataImport.SpectraMagicNX
                foreach (var colibriSample in smnxTargetNumberWithColibriSamples.Value)
                {
                   var colibriSampleOid = colibriSample.OID;
-                  var jobSampleOid = currentJob.AddPhysicalSample(true, colibriSample, colibriStandardSdRow).PhysicalSample.OID;
+                  var jobSampleOid = currentJob.AddPhysicalSample(true, colibriSample, colibriStandardSdRow, false, false, -1).PhysicalSample.OID;
                   colibriStandardOidToColibriSampleOid.Add(colibriSampleOid, jobSampleOid);
                }
                // The count is taken before incrementing, so the job is saved after the 20th, 40th,
@@ -335,7 +331,7 @@ namespace Selratia.DataImport.SpectraMagicNX
          // Standard and sample properties are only stored here after the jobs are saved, so a
          // cancel or failure before this point leaves the jobs without these properties.
          var entityRepository = ServiceLocator.ObjectFactory.Create<IPropertyRepository>();
-         entityRepository.Save(standardCustomProperties);
+         entityRepository.Save(standardCustomProperties, CancellationToken.None);
          foreach (var colibriSampleCustomProperty in colibriSampleCustomProperties)
          {
             // Sample properties were created against the converted sample OIDs; here they are
@@ -343,7 +339,7 @@ namespace Selratia.DataImport.SpectraMagicNX
             // sample was skipped above has no entry, and the indexer throws.
             colibriSampleCustomProperty.RecordOid = colibriStandardOidToColibriSampleOid[colibriSampleCustomProperty.RecordOid];
          }
-         entityRepository.Save(colibriSampleCustomProperties);
+         entityRepository.Save(colibriSampleCustomProperties, CancellationToken.None);
       }
 
       private static void SaveJobAndSetNull(JobImpl job, List<string> jobPath)
@@ -397,16 +393,16 @@ namespace Selratia.DataImport.SpectraMagicNX
                   sample = AddSingleSample(sampleList[i], sampleBo, areStandards);
                }
                else if (outputCount == 2 &&
-                        targetBaseData.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.SCI_SCE)
+                        targetBaseData.InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.SCI_SCE)
                {
                   // Specular setting 3 is forced before grouping; TryAddSciSceSample then
                   // overrides it with the SPIN value when no SCE partner follows.
-                  targetBaseData.InstrumentAttributeList[InstrumentAttribute.Instrument_Specular].Settings = 3;
+                  targetBaseData.InstrumentAttributeList[InstrumentAttribute.SpecularComponent].Settings = 3;
                   // The following record is remembered so that its tolerances can also be added to
                   // the standard, since TryAddSciSceSample consumes it by advancing i.
                   if (sampleList.Count > i + 1)
                   {
-                     if (sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.SCI_SCE_STD)
+                     if (sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.SCI_SCE_STD)
                      {
                         targetBaseDataWhiteFixedTwoPhaseMeasurement = sampleList[i + 1];
                      }
@@ -416,16 +412,16 @@ namespace Selratia.DataImport.SpectraMagicNX
                   // group.
                   sample = TryAddSciSceSample(sampleBo, sampleList, areStandards, ref i);
                }
-               else if (outputCount == 2 && targetBaseData.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.WHITE_BLACK)
+               else if (outputCount == 2 && targetBaseData.InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.WHITE_BLACK)
                {
                   sample = TryAddBlackWhiteSample(sampleBo, sampleList, areStandards, ref i);
                }
-               else if (outputCount > 2 && targetBaseData.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.MULTIANGLE)
+               else if (outputCount > 2 && targetBaseData.InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.MULTIANGLE)
                {
-                  targetBaseData.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingGeometry].Settings = (int)Geometry.ThreeToNine.GeometryColibriIntegerValue;
+                  targetBaseData.InstrumentAttributeList[InstrumentAttribute.Targetreading].Settings = (int)SmnxConverter.TargetreadingEnum.MULTIANGLE;
                   sample = TryAddMultiAngleSample(sampleBo, sampleList, areStandards, ref i);
                }
-               else if (outputCount > 2 && targetBaseData.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.UV_3PHASE)
+               else if (outputCount > 2 && targetBaseData.InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.UV_3PHASE)
                {
                   sample = TryAddUv100Uv0UvAdj(sampleBo, sampleList, areStandards, ref i);
                }
@@ -450,18 +446,18 @@ namespace Selratia.DataImport.SpectraMagicNX
                      else
                      {
                         sampleList[i].OutputCount = 1;
-                        var specularIndex = (int)Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPEX.SpecularTypeColibriIntegerValue;
+                        var specularIndex = (int)Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPEX.Enum;
                         var specularString = Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPEX.SpecularTypeCode;
                         // Throws when no default conditions row was found; the catch below then
                         // reports the record and it is still imported as a single sample.
                         if (Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPIN.SpecularTypeCode == DefaultSpectrumConditionsRow.Specular)
                         {
-                           specularIndex = (int)Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPIN.SpecularTypeColibriIntegerValue;
+                           specularIndex = (int)Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPIN.Enum;
                            specularString = Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPIN.SpecularTypeCode;
                         }
-                        sampleList[i].InstrumentAttributeList[InstrumentAttribute.Instrument_Specular] = new SmnxInstrumentAttribute
+                        sampleList[i].InstrumentAttributeList[InstrumentAttribute.SpecularComponent] = new SmnxInstrumentAttribute
                         {
-                           Id = InstrumentAttribute.Instrument_Specular,
+                           Id = InstrumentAttribute.SpecularComponent,
                            Settings = specularIndex,
                            SettingsString = specularString,
                         };
@@ -494,7 +490,7 @@ namespace Selratia.DataImport.SpectraMagicNX
                   }
                   if (areStandards)
                   {
-                     sample.SampleType = SAMPLE_TYPE.STD;
+                     sample.SampleType = SAMPLE_TYPE.Standard;
                      AddLimitsToSample(sample, targetBaseData);
                      if (targetBaseDataWhiteFixedTwoPhaseMeasurement != null)
                      {
@@ -528,7 +524,7 @@ namespace Selratia.DataImport.SpectraMagicNX
                      {
                         targetBaseData.TargetNumber = 1;
                      }
-                     sample.SampleType = SAMPLE_TYPE.MES;
+                     sample.SampleType = SAMPLE_TYPE.Measurement;
                      if (!smnxTargetNumberToColibriSample.ContainsKey(targetBaseData.TargetNumber))
                      {
                         smnxTargetNumberToColibriSample.Add(targetBaseData.TargetNumber, new List<SampleImpl> { sample });
@@ -558,7 +554,7 @@ namespace Selratia.DataImport.SpectraMagicNX
             if (importCustomProperties)
             {
                var entityRepository = ServiceLocator.ObjectFactory.Create<IPropertyRepository>();
-               entityRepository.Save(customProperties);
+               entityRepository.Save(customProperties, CancellationToken.None);
             }
          }
          return new Tuple<IDictionary<int, IList<SampleImpl>>, List<Property>>(smnxTargetNumberToColibriSample, customProperties);
@@ -567,16 +563,16 @@ namespace Selratia.DataImport.SpectraMagicNX
       private SampleImpl TryAddUv100Uv0UvAdj(SampleBO sampleBo, IList<SmnxBaseData> sampleList, bool isStandard, ref int i)
       {
          if (sampleList.Count > i + 2
-             && sampleList[i].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.UV_3PHASE
-             && sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.UV_3PHASE_0UV
-             && sampleList[i + 2].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.UV_3PHASE_UV_ADJ)
+             && sampleList[i].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.UV_3PHASE
+             && sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.UV_3PHASE_0UV
+             && sampleList[i + 2].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.UV_3PHASE_UV_ADJ)
          {
             IList<SmnxBaseData> allMeasurementsForThisSample = new List<SmnxBaseData>(3);
             var operatingModesForGroup = new[] { (int)SmnxConverter.OperatingModeEnum.UV_3PHASE, (int)SmnxConverter.OperatingModeEnum.UV_3PHASE_0UV, (int)SmnxConverter.OperatingModeEnum.UV_3PHASE_UV_ADJ };
             for (int j = 0; j < 3; j++)
             {
                allMeasurementsForThisSample.Add(sampleList[i + j]);
-               if (sampleList[i + j].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings != operatingModesForGroup[j])
+               if (sampleList[i + j].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings != operatingModesForGroup[j])
                {
                   ProgressInfo(LiteralsResx.SMNX_ERROR_WITH_GROUPTRAITS);
                   return null;
@@ -591,16 +587,16 @@ namespace Selratia.DataImport.SpectraMagicNX
       private SampleImpl TryAddMultiAngleSample(SampleBO sampleBo, IList<SmnxBaseData> sampleList, bool isStandard, ref int i)
       {
          if (sampleList.Count > i + 2
-             && sampleList[i].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.MULTIANGLE
-             && sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.MULTIANGLE_3
-             && sampleList[i + 2].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.MULTIANGLE_9)
+             && sampleList[i].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.MULTIANGLE
+             && sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.MULTIANGLE_3
+             && sampleList[i + 2].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.MULTIANGLE_9)
          {
             IList<SmnxBaseData> allMeasurementsForThisSample = new List<SmnxBaseData>(3);
             var operatingModesForGroup = new[] { (int)SmnxConverter.OperatingModeEnum.MULTIANGLE, (int)SmnxConverter.OperatingModeEnum.MULTIANGLE_3, (int)SmnxConverter.OperatingModeEnum.MULTIANGLE_9 };
             for (int j = 0; j < 3; j++)
             {
                allMeasurementsForThisSample.Add(sampleList[i + j]);
-               if (sampleList[i + j].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings != operatingModesForGroup[j])
+               if (sampleList[i + j].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings != operatingModesForGroup[j])
                {
                   ProgressInfo(LiteralsResx.SMNX_ERROR_WITH_GROUPTRAITS);
                   return null;
@@ -615,11 +611,11 @@ namespace Selratia.DataImport.SpectraMagicNX
       private SampleImpl TryAddBlackWhiteSample(SampleBO sampleBo, IList<SmnxBaseData> sampleList, bool isStandard, ref int i)
       {
          var targetBaseDataWhite = sampleList[i];
-         if (sampleList.Count > i + 1 && sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.BLACK)
+         if (sampleList.Count > i + 1 && sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.BLACK)
          {
             var targetBaseDataBlack = sampleList[++i];
-            if (targetBaseDataWhite.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings != (int)SmnxConverter.OperatingModeEnum.WHITE_BLACK
-                || targetBaseDataBlack.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings != (int)SmnxConverter.OperatingModeEnum.BLACK)
+            if (targetBaseDataWhite.InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings != (int)SmnxConverter.OperatingModeEnum.WHITE_BLACK
+                || targetBaseDataBlack.InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings != (int)SmnxConverter.OperatingModeEnum.BLACK)
             {
                ProgressInfo(LiteralsResx.SMNX_ERROR_WITH_GROUPTRAITS);
                return null;
@@ -632,18 +628,18 @@ namespace Selratia.DataImport.SpectraMagicNX
       private SampleImpl TryAddSciSceSample(SampleBO sampleBo, IList<SmnxBaseData> sampleList, bool isStandard, ref int i)
       {
          var targetBaseDataSci = sampleList[i];
-         if (sampleList.Count > i + 1 && sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings == (int)SmnxConverter.OperatingModeEnum.SCI_SCE_STD)
+         if (sampleList.Count > i + 1 && sampleList[i + 1].InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings == (int)SmnxConverter.OperatingModeEnum.SCI_SCE_STD)
          {
             var targetBaseDataSce = sampleList[++i];
-            if (targetBaseDataSci.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings != (int)SmnxConverter.OperatingModeEnum.SCI_SCE
-                || targetBaseDataSce.InstrumentAttributeList[InstrumentAttribute.Instrument_OperatingMode].Settings != (int)SmnxConverter.OperatingModeEnum.SCI_SCE_STD)
+            if (targetBaseDataSci.InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings != (int)SmnxConverter.OperatingModeEnum.SCI_SCE
+                || targetBaseDataSce.InstrumentAttributeList[InstrumentAttribute.GroupTraits].Settings != (int)SmnxConverter.OperatingModeEnum.SCI_SCE_STD)
             {
                ProgressInfo(LiteralsResx.SMNX_ERROR_WITH_GROUPTRAITS);
                return null;
             }
             return AddSciSceSample(targetBaseDataSci, targetBaseDataSce, sampleBo, isStandard);
          }
-         sampleList[i].InstrumentAttributeList[InstrumentAttribute.Instrument_Specular].Settings = (int)Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPIN.SpecularTypeColibriIntegerValue;
+         sampleList[i].InstrumentAttributeList[InstrumentAttribute.SpecularComponent].Settings = (int)Selratia.Spectrometer.Abstractions.Constants.SpecularType.SPIN.Enum;
          return AddSingleSample(sampleList[i], sampleBo, isStandard);
       }
 
@@ -714,75 +710,75 @@ namespace Selratia.DataImport.SpectraMagicNX
 
          switch (smnxToleranceItem.DeltaItem)
          {
-            case SmnxToleranceItem.DeltaItemEnum.DE_LAB:
+            case SmnxToleranceItem.DeltaItemEnum.dE:
                limit.Sample_LimitsRow.dE_CIELab = smnxToleranceItem.UpperValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DL:
+            case SmnxToleranceItem.DeltaItemEnum.dL:
                limit.Sample_LimitsRow.uL = smnxToleranceItem.UpperValue;
                // Lower tolerances are negated, so a file lower value of 1.5 becomes a lower limit
                // of -1.5.
                limit.Sample_LimitsRow.lL = -1.0 * smnxToleranceItem.LowerValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DA:
+            case SmnxToleranceItem.DeltaItemEnum.da:
                limit.Sample_LimitsRow.ua = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.la = -1.0 * smnxToleranceItem.LowerValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DB:
+            case SmnxToleranceItem.DeltaItemEnum.db:
                limit.Sample_LimitsRow.ub = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.lb = -1.0 * smnxToleranceItem.LowerValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DC:
+            case SmnxToleranceItem.DeltaItemEnum.dC:
                limit.Sample_LimitsRow.uC = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.lC = -1.0 * smnxToleranceItem.LowerValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DH:
+            case SmnxToleranceItem.DeltaItemEnum.dH:
                limit.Sample_LimitsRow.uh = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.lh = -1.0 * smnxToleranceItem.LowerValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DX:
+            case SmnxToleranceItem.DeltaItemEnum.dX:
                limit.Sample_LimitsRow.uX = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.lX = -1.0 * smnxToleranceItem.LowerValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DY:
+            case SmnxToleranceItem.DeltaItemEnum.dY:
                limit.Sample_LimitsRow.uY = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.lY = -1.0 * smnxToleranceItem.LowerValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DZ:
+            case SmnxToleranceItem.DeltaItemEnum.dZ:
                limit.Sample_LimitsRow.uZ = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.lZ = -1.0 * smnxToleranceItem.LowerValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DE_2000:
+            case SmnxToleranceItem.DeltaItemEnum.dE00:
                limit.Sample_LimitsRow.dE_2000 = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.dE_2000_kc = (double)toleranceParameterBank.De00C;
                limit.Sample_LimitsRow.dE_2000_kh = (double)toleranceParameterBank.De00H;
                limit.Sample_LimitsRow.dE_2000_kl = (double)toleranceParameterBank.De00L;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DE_94:
+            case SmnxToleranceItem.DeltaItemEnum.dE94:
                limit.Sample_LimitsRow.dE_94 = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.dE_94_kc = (double)toleranceParameterBank.De94C;
                limit.Sample_LimitsRow.dE_94_kh = (double)toleranceParameterBank.De94H;
                limit.Sample_LimitsRow.dE_94_kl = (double)toleranceParameterBank.De94L;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DE_CMC:
+            case SmnxToleranceItem.DeltaItemEnum.dCMC:
                limit.Sample_LimitsRow.dCMC = smnxToleranceItem.UpperValue;
                limit.Sample_LimitsRow.dCMC_c = (double)toleranceParameterBank.CmcC;
                limit.Sample_LimitsRow.dCMC_l = (double)toleranceParameterBank.CmcL;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DE_HUNTER:
+            case SmnxToleranceItem.DeltaItemEnum.dEHunter:
                limit.Sample_LimitsRow.dE_Hunter = smnxToleranceItem.UpperValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DFMC2:
+            case SmnxToleranceItem.DeltaItemEnum.dFMC2:
                limit.Sample_LimitsRow.dFMC2 = smnxToleranceItem.UpperValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DDIN6175_2:
+            case SmnxToleranceItem.DeltaItemEnum.dEDIN6175_2_c:
                limit.Sample_LimitsRow.dDIN6175_2 = smnxToleranceItem.UpperValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.DAbbeNormal:
+            case SmnxToleranceItem.DeltaItemEnum.dEDIN6175_2_paintout:
                // This item is written into the same field as the DIN 6175-2 tolerance, so
                // whichever of the two comes last wins.
                limit.Sample_LimitsRow.dDIN6175_2 = smnxToleranceItem.UpperValue;
                break;
-            case SmnxToleranceItem.DeltaItemEnum.UNKNOWN:
+            case SmnxToleranceItem.DeltaItemEnum.UNKNOWN_IN_COLIBRI:
                ProgressInfo(LiteralsResx.SMNX_DELTAS_IN_COLIBRI_UNKNOWN);
                break;
          }
@@ -886,9 +882,9 @@ namespace Selratia.DataImport.SpectraMagicNX
          var cutOff = conditionsModelForSmnxBaseData.CutOff ?? DefaultSpectrumConditionsRow.CutOff;
          var newUnlinkedSpectrumConditionsRow = sampleBo.SpectrumConditions.AddSpectrumConditionsRow(SequentialGuidCreator.NewGuid(), conditionsModelForSmnxBaseData.Mode, conditionsModelForSmnxBaseData.Geometry,
             conditionsModelForSmnxBaseData.Specular,
-            targetSpectrumFormat.FirstValue, targetSpectrumFormat.Step, targetSpectrumFormat.ValuesCount, Literals.nm, Literals.absolute, conditionsModelForSmnxBaseData.Origin,
+            targetSpectrumFormat.FirstValue, targetSpectrumFormat.Step, targetSpectrumFormat.ValuesCount, LiteralsResx.nm, LiteralsResx.absolute, conditionsModelForSmnxBaseData.Origin,
             conditionsModelForSmnxBaseData.InstrumentSupplier, conditionsModelForSmnxBaseData.InstrumentType, conditionsModelForSmnxBaseData.InstrumentSerialNumber, conditionsModelForSmnxBaseData.OriginInfo,
-            conditionsModelForSmnxBaseData.Aperture, cutOff);
+            conditionsModelForSmnxBaseData.Aperture, cutOff, 0);
          // Bandpass correction is guessed from the instrument type, using UNKNOWN when none is
          // recorded.
          var bandpassCorrectedState = (newUnlinkedSpectrumConditionsRow.GetInstrumentType() ?? InstrumentType.UNKNOWN).GuessBandpassCorrectedState();
@@ -1017,7 +1013,7 @@ namespace Selratia.DataImport.SpectraMagicNX
             if (L.HasValue && a.HasValue && b.HasValue && startWavelength.HasValue && endWavelength.HasValue && waveLengthIncrement.HasValue)
             {
                // The row is created as a standard; callers set the real sample type afterwards.
-               var sampleRow = sampleBo.Sample.AddSampleRow(sampleOid, (int)SAMPLE_TYPE.STD, Guid.Empty, Guid.Empty, sampleName, comment, 0, 0, 0, 0, 0, 1, 0, L.Value, a.Value, b.Value, 0, 0, creationTime, creationTime,
+               var sampleRow = sampleBo.Sample.AddSampleRow(sampleOid, (int)SAMPLE_TYPE.Standard, Guid.Empty, Guid.Empty, sampleName, comment, 0, 0, 0, 0, 0, 1, 0, L.Value, a.Value, b.Value, 0, 0, creationTime, creationTime,
                   0, 0.0m, false, 100, false, 100, null, 0, creationTime, 0, 0, 0, "", 0, 0, false, "");
                sampleRow.SetBacking_Sample_OIDNull();
                sampleRow.SetWhitebase_SampleOIDNull();
@@ -1069,8 +1065,19 @@ namespace Selratia.DataImport.SpectraMagicNX
             // File values are in percent; they are stored as fractions, so 85.0 becomes 0.85.
             data[i] = spectralData[i] / 100.0;
          }
-         sampleBo.Spectrum.AddSpectrumRow(SequentialGuidCreator.NewGuid(), spectrumConditionsRow, sequence, Literals.sml, Literals.Constructed_by_Spectramagic_NX, SpectrumHelper.SpectrumArrayToString(SpectrumHelper.GetXData(data)),
-            SpectrumHelper.SpectrumArrayToString(data), "", "", 1, sampleSpectrumRow);
+         var spectrumRow = sampleBo.Spectrum.NewSpectrumRow();
+         spectrumRow.Spectrum_OID = SequentialGuidCreator.NewGuid();
+         spectrumRow.SpectrumConditionsRow = spectrumConditionsRow;
+         spectrumRow.Sequence = sequence;
+         spectrumRow.IlluminationAngle = LiteralsResx.sml;
+         spectrumRow.DetectionAngle = LiteralsResx.Constructed_by_Spectramagic_NX;
+         spectrumRow.XData = SpectrumHelper.SpectrumArrayToString(SpectrumHelper.GetXData(data));
+         spectrumRow.YData = SpectrumHelper.SpectrumArrayToString(data);
+         spectrumRow.Label = "";
+         spectrumRow.Info = "";
+         spectrumRow.InstrumentCorrection = 1;
+         spectrumRow.Sample_SpectrumRow = sampleSpectrumRow;
+         sampleBo.Spectrum.AddSpectrumRow(spectrumRow);
 
          // NaN and float maximum mark a missing gloss value; only real values get an extension
          // row.
@@ -1100,8 +1107,19 @@ namespace Selratia.DataImport.SpectraMagicNX
          {
             throw new Exception("Cannot add black spectrum. White spectrum missing for Sample_Spectrum: " + sampleSpectrumRow.Sample_Spectrum_OID + ", Sequence: " + sequence + "!");
          }
-         sampleBo.Spectrum.AddSpectrumRow(SequentialGuidCreator.NewGuid(), spectrumConditionsRow, sequence, Literals.sml, Literals.Constructed_by_Spectramagic_NX, SpectrumHelper.SpectrumArrayToString(SpectrumHelper.GetXData(data)),
-            SpectrumHelper.SpectrumArrayToString(data), "", "", 1, null, whiteSpectrum);
+         var spectrumRow = sampleBo.Spectrum.NewSpectrumRow();
+         spectrumRow.Spectrum_OID = SequentialGuidCreator.NewGuid();
+         spectrumRow.SpectrumConditionsRow = spectrumConditionsRow;
+         spectrumRow.Sequence = sequence;
+         spectrumRow.IlluminationAngle = LiteralsResx.sml;
+         spectrumRow.DetectionAngle = LiteralsResx.Constructed_by_Spectramagic_NX;
+         spectrumRow.XData = SpectrumHelper.SpectrumArrayToString(SpectrumHelper.GetXData(data));
+         spectrumRow.YData = SpectrumHelper.SpectrumArrayToString(data);
+         spectrumRow.Label = "";
+         spectrumRow.Info = "";
+         spectrumRow.InstrumentCorrection = 1;
+         spectrumRow.SpectrumRowParent = whiteSpectrum;
+         sampleBo.Spectrum.AddSpectrumRow(spectrumRow);
       }
 
       private void ProgressInfo(string message, bool isAppend = true, bool isTerminated = false)

@@ -41,11 +41,19 @@ namespace Selratia.DataImport.iMatchConverter
         {
             // The X values come from SpectrumHelper.GetXData for the same array, so both strings
             // cover the same points.
-            aSampleBo.Spectrum.AddSpectrumRow(SequentialGuidCreator.NewGuid(), spectrumConditionsRow,
-                1, "", "",
-                SpectrumHelper.SpectrumArrayToString(SpectrumHelper.GetXData(spectrum)), 
-                SpectrumHelper.SpectrumArrayToString(spectrum), "",
-                "", 1, sampleSpectrumRow, null);
+            var spectrumRow = aSampleBo.Spectrum.NewSpectrumRow();
+            spectrumRow.Spectrum_OID = SequentialGuidCreator.NewGuid();
+            spectrumRow.SpectrumConditionsRow = spectrumConditionsRow;
+            spectrumRow.Sequence = 1;
+            spectrumRow.IlluminationAngle = "";
+            spectrumRow.DetectionAngle = "";
+            spectrumRow.XData = SpectrumHelper.SpectrumArrayToString(SpectrumHelper.GetXData(spectrum));
+            spectrumRow.YData = SpectrumHelper.SpectrumArrayToString(spectrum);
+            spectrumRow.Label = "";
+            spectrumRow.Info = "";
+            spectrumRow.InstrumentCorrection = 1;
+            spectrumRow.Sample_SpectrumRow = sampleSpectrumRow;
+            aSampleBo.Spectrum.AddSpectrumRow(spectrumRow);
 
         }
 

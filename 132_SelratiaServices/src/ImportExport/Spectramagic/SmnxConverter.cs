@@ -668,5 +668,33 @@ namespace Selratia.Services.ImportExport.Spectramagic
         private readonly IColibriLoggerSingleton logger;
         private readonly ISpectrumHelper spectrumHelper;
         #endregion
+
+        /// <summary>
+        /// GroupTraits settings of the records that form one measurement group (SCI/SCE pair, white/black
+        /// pair, multi-angle and UV three-phase triples), the first record of a group first. SCI/SCE
+        /// (101, 102) and UV three-phase (301, 302, 303) are the codes GetConditionsModel reads; white/black
+        /// and multi-angle follow the same numbering by group.
+        /// </summary>
+        public enum OperatingModeEnum // used by 051_SelratiaDataImport
+        {
+            SCI_SCE = 101,
+            SCI_SCE_STD = 102,
+            WHITE_BLACK = 201,
+            BLACK = 202,
+            UV_3PHASE = 301,
+            UV_3PHASE_0UV = 302,
+            UV_3PHASE_UV_ADJ = 303,
+            MULTIANGLE = 401,
+            MULTIANGLE_3 = 402,
+            MULTIANGLE_9 = 403,
+        }
+
+        /// <summary>
+        /// Targetreading settings as GetConditionsModel maps them to a geometry.
+        /// </summary>
+        public enum TargetreadingEnum // used by 051_SelratiaDataImport
+        {
+            MULTIANGLE = 4,
+        }
     }
 }

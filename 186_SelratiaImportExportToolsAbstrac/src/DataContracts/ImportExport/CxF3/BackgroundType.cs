@@ -24,5 +24,6 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         Tint,
         // used by 132_SelratiaServices
         White,
+        Unspecified, // used by 051_SelratiaDataImport
     }
 }

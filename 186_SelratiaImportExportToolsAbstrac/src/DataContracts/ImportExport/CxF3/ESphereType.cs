@@ -14,5 +14,6 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         Diffuse,
         // used by 132_SelratiaServices
         Undefined,
+        Item0, // used by 051_SelratiaDataImport
     }
 }

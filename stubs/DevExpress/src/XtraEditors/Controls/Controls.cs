@@ -400,13 +400,13 @@ public class CheckedListBoxItem
 /// <summary>Items of a checked list.</summary>
 public class CheckedListBoxItemCollection : ListItemCollection<CheckedListBoxItem>
 {
-    public int Add(object value) => Add(value as CheckedListBoxItem ?? new CheckedListBoxItem(value));
+    public int Add(object value) => base.Add(value as CheckedListBoxItem ?? new CheckedListBoxItem(value));
 
-    public int Add(object value, bool isChecked) => Add(new CheckedListBoxItem(value, isChecked));
+    public int Add(object value, bool isChecked) => base.Add(new CheckedListBoxItem(value, isChecked));
 
-    public int Add(object value, string description) => Add(new CheckedListBoxItem(value, description));
+    public int Add(object value, string description) => base.Add(new CheckedListBoxItem(value, description));
 
-    public int Add(object value, string description, CheckState state, bool enabled) => Add(new CheckedListBoxItem(value, description, state) { Enabled = enabled });
+    public int Add(object value, string description, CheckState state, bool enabled) => base.Add(new CheckedListBoxItem(value, description, state) { Enabled = enabled });
 }
 
 /// <summary>An item of a radio group: a value and the text shown beside its button.</summary>

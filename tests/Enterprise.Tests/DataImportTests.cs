@@ -1,0 +1,131 @@
+using Microsoft.Extensions.DependencyInjection;
+using Selratia.Biz.AppState;
+using Selratia.Biz.Datasets;
+using Selratia.BusinessLayer;
+using Selratia.BusinessObject.Export;
+using Selratia.BusinessObject;
+using Selratia.Colorimetry;
+using Selratia.Computation.Matching;
+using Selratia.Computation;
+using Selratia.Compute.Infrastructure;
+using Selratia.DataImport.FileConversionUI;
+using Selratia.DataImport.HeliosConverter;
+using Selratia.Domain.Computation;
+using Selratia.Domain.Constants;
+using Selratia.Domain.Interfaces.Biz.AppState;
+using Selratia.Domain.Interfaces.Services;
+using Selratia.Domain;
+using Selratia.Framework.DependencyInjection;
+using Selratia.Framework.Interfaces;
+using Selratia.Framework.Logging;
+using Selratia.Framework.MicrosoftDependencyInjection.BindingExtensions;
+using Selratia.Framework.SequentialGuids;
+using Selratia.QC.Model;
+using Selratia.Services.Configuration;
+using Selratia.Services.Legacy.Auth;
+using Selratia.Spectrometer.Abstractions.Constants;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Claims;
+using System.Windows.Forms;
+using System;
+using Xunit;
+
+namespace Enterprise.Tests;
+
+/// <summary>051's file conversion screen, run under Xvfb.</summary>
+[Collection("ServiceLocator")]
+public class DataImportTests
+{
+    private sealed class SingletonLogger : DummyLogger, IColibriLoggerSingleton { }
+
+    /// <summary>The container as QcModelTests builds it (program bindings and the signed-in user's state).</summary>
+    private static void UseDesktopBindings()
+        {
+            var services = new ServiceCollection();
+            services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true)
+                .Add<DomainBindings>()
+                .Add<ColorimetryBindings>()
+                .Add<ComputationBindings>()
+                .Add<ComputationMatchingBindings>()
+                .Add<Selratia.Biz.BizBindings>()
+                .Add<C15.C15Bindings>();
+            services.AddSingleton<IColibriLogger>(new DummyLogger());
+            services.AddSingleton<IColibriLoggerSingleton>(new SingletonLogger());
+            services.AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
+            services.AddSingleton(typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), _ => null!);
+            // 197's colour difference takes the colorimetric calculator from the container.
+            services.AddTransient<ColorimetricCalculator>();
+            services.AddSingleton<Selratia.Startup.Common.Abstractions.IAppType>(Selratia.Startup.Common.AppType.Colibri);
+            services.AddTransient<Selratia.Domain.Interfaces.Services.ISettingsFileAccessor, Selratia.Services.Legacy.Windows.Filesystem.SettingsFileAccessor>();
+            // The signed-in user's state. 242 binds UserStateLocale, whose extra services (settings
+            // server, tokens, platform) this job never reaches; its base UserStateBase is bound here with
+            // the desktop's principal provider and local configuration. QC's column catalogue reads the
+            // user's permissions from it.
+            services.AddSingleton<IColibriClaimsPrincipalProvider>(_ => new ColibriRichClientClaimsPrincipalProvider(null!));
+            services.AddSingleton<IUserState>(sp => new UserStateBase(sp.GetRequiredService<IColibriLoggerSingleton>(), null!, null!,
+                sp.GetService<IObjectFactory>()!, new LocalConfigurationManager(), null!,
+                sp.GetRequiredService<IColibriClaimsPrincipalProvider>(), null!, null!));
+        }
+
+    /// <summary>
+    /// A one-sample QTX file is converted to a HELIOS .smp file by the file conversion form as
+    /// 159's FileConversionCommand opens it (QTX to HELIOS, task id T1, first sample id 1); the
+    /// .smp read back with HeliosReader holds the sample's name and reflectance.
+    /// </summary>
+    [Fact]
+    public void Converting_a_QTX_file_to_HELIOS_writes_the_sample_that_HeliosReader_reads_back()
+    {
+        UseDesktopBindings();
+        // A signed-in user (the readers stamp each measurement with the user id).
+        ((ColibriRichClientClaimsPrincipalProvider)Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IColibriClaimsPrincipalProvider>())
+            .ClaimsPrincipal = new ClaimsPrincipal(new ClaimsIdentity("Test"));
+        var dir = Path.Combine(Path.GetTempPath(), "dataimport-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        try
+        {
+            var reflectance = Enumerable.Range(0, 31).Select(i => 0.20 + 0.01 * i).ToArray();
+            var qtx = Path.Combine(dir, "one.qtx");
+            File.WriteAllText(qtx,
+                "[STANDARD_DATA 1]\r\nSTD_NAME=Red tile\r\nSTD_DATETIME=1104591605\r\nSTD_REFLPOINTS=31\r\nSTD_REFLINTERVAL=10\r\nSTD_REFLLOW=400\r\nSTD_R="
+                + string.Join(",", reflectance.Select(r => (r * 100).ToString("0.00", CultureInfo.InvariantCulture))) + "\r\n");
+
+            int converted = 0;
+            Exception failure = null;
+            var form = new FileConversionForm();
+            form.Shown += (s, e) => form.BeginInvoke(new Action(() =>
+            {
+              try {
+                ((DevExpress.XtraEditors.TextEdit)form.Controls.Find("textBoxTaskId", true).Single()).Text = "T1";
+                typeof(FileConversionForm).GetField("sampleid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, 1);
+                converted = (int)typeof(FileConversionForm).GetMethod("Convert", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { 1, 5, qtx });
+              } catch (Exception ex) { failure = ex; }
+                form.Close();
+            }));
+            form.ShowDialog();
+            form.Dispose();
+
+            Assert.Null(failure);
+            Assert.Equal(1, converted);
+            var conditions = new SpectrumConditionsDS();
+            conditions.SpectrumConditions.AddSpectrumConditionsRow(SequentialGuidCreator.NewGuid(), "Reflectance", "N/A", "Wildcard", 400, 10, 31, "nm", "", "", "", "", "", "", "", 0, 0);
+            SampleDS read;
+            using (var smp = new StreamReader(Path.Combine(dir, "one.smp")))
+            {
+                read = HeliosReader.ReadSamples(smp, conditions);
+            }
+            Assert.Single(read.Sample);
+            Assert.Equal("Red tile", read.Sample[0].Name.Trim());
+            var y = Selratia.Computation.SpectrumCalc.SpectrumHelper.SpectrumStringToArray(read.Spectrum[0].YData);
+            Assert.Equal(31, y.Length);
+            for (var i = 0; i < 31; i++) Assert.Equal(reflectance[i], y[i], 3);
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+}
