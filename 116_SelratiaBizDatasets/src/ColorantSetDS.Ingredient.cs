@@ -71,6 +71,11 @@ namespace Selratia.Biz.Datasets {
             /// </summary>
             public IReadOnlyCollection<IReadOnlyCommonOpticalData> OpticalData =>
                 this.GetOpticalDataRows().Where(r => r.RowState != DataRowState.Deleted).ToList<IReadOnlyCommonOpticalData>();
+
+            /// <summary>
+            /// Never null; a missing lot number is empty, as SolidRecipe.GetLotNo gives it. // used by 218_ExternalRecipe
+            /// </summary>
+            public string GetLotNo() => this.IsLotNoNull() ? string.Empty : this.LotNo;
         }
 
         /// <summary>

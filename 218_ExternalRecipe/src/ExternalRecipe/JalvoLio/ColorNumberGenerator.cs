@@ -3,7 +3,7 @@ using System.Globalization;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.DataLayer;

@@ -6,7 +6,7 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Sample;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;

@@ -153,64 +153,19 @@ namespace ExternalRecipe.Talmevia.Adapter
             var amountUnit = quant?.ToString(CultureInfo.InvariantCulture) ?? "0.0";
             var recipeId = recipeToMerge.GetRecipeId();
 
-            var recipeRow = ds.Recipe.AddRecipeRow(
-                recipeId,
-                recipeToMerge.RecipeName, // RecipeName
-                templateId, // TemplateName
-                templateId, // TemplateID
-                recipeToMerge.StandardProductCode, // CMStandardNumber - Talmevia: is Master
-                recipeToMerge.StandardName, // CMStandardName - Talmevia: is Master
-                string.Empty, // CMStandardState
-                string.IsNullOrEmpty(folderPath) ? "ExternalRecipes" : folderPath, // FolderName
-                recipeToMerge.RecipeBatch, //BatchNo
-                string.Empty, // QCInspectionLot
-                0, // Matching
-                string.Empty, // Result
-                double.NaN, // L
-                double.NaN, // a
-                double.NaN, // b
-                double.NaN, // C
-                double.NaN, // H
-                double.NaN, // E
-                string.Empty, // Photo
-                double.NaN, // DEa
-                double.NaN, // DEb
-                double.NaN, // DEC
-                double.NaN, // DEH
-                double.NaN, // SrcX
-                double.NaN, // SrcY
-                double.NaN, // ShotX
-                double.NaN, // ShotY
-                double.NaN, // XLength
-                double.NaN, // YLength
-                string.Empty, // CreateDate
-                DateTime.UtcNow, // createTime
-                DateTime.UtcNow, // ModifyTime
-                string.Empty, //  LastModifyDate
-                double.NaN, // MinAmount
-                double.NaN, // MaxAmount
-                double.NaN, // CorrectBase
-                double.NaN, // CorrectBase2
-                double.NaN, // CorrectBase3
-                double.NaN, // CorrectDeviation
-                amountUnit, // TargetAmount
-                string.Empty, // Amount
-                double.NaN, // CorrectL
-                double.NaN, // Correcta
-                double.NaN, // Correctb
-                double.NaN, // CorrectC
-                double.NaN, // CorrectH
-                double.NaN, // CorrectE
-                double.NaN
-                , ""// ,RecipeState
-                , null //   double? L1
-                , null //   double? a1
-                , null //   double? b1
-                , null //   double? X1
-                , null //   double? Y1
-                , null //   double? Z1 
-                , null
-            );
+            // This version's Recipe table has other columns than the other version's positional
+            // AddRecipeRow: the same-meaning columns are set, the rest stay empty.
+            var recipeRow = ds.Recipe.NewRecipeRow();
+            recipeRow.RecipeID = recipeId;
+            recipeRow.RecipeName = recipeToMerge.RecipeName;
+            recipeRow.TemplateName = templateId;
+            recipeRow.TemplateID = templateId;
+            recipeRow.StandardID = recipeToMerge.StandardProductCode; // Talmevia: is Master
+            recipeRow.StandardName = recipeToMerge.StandardName; // Talmevia: is Master
+            recipeRow.Path = string.IsNullOrEmpty(folderPath) ? "ExternalRecipes" : folderPath; // FolderName
+            recipeRow.ModificationDate = DateTime.UtcNow;
+            recipeRow.Amount = amountUnit; // TargetAmount
+            ds.Recipe.AddRecipeRow(recipeRow);
 
             recipeRow.CreationDate = recipeToMerge.RecipeCreationDate;
 
@@ -635,7 +590,7 @@ namespace ExternalRecipe.Talmevia.Adapter
             }
 
             step.MatchingSequence = sequenceNr;
-            step.IsPredicted = sample.SampleType == SAMPLE_TYPE.PREDICTED;
+            step.IsPredicted = sample.SampleType == SAMPLE_TYPE.Predicted;
             step.SampleOid = sample.OID;
 
             // SolidRecipe is used here with no null check, unlike in

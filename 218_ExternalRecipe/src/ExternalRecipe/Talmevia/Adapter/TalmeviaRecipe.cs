@@ -6,7 +6,7 @@ using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Services.Enumerations;
-using Factory = Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory;
+using Factory = Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace ExternalRecipe.Talmevia.Adapter
 {
@@ -14,7 +14,7 @@ namespace ExternalRecipe.Talmevia.Adapter
     {
         #region Fields
 
-        private static readonly IColibriLogger Log = Factory.CreateLogger(typeof(TalmeviaRecipe));
+        private static readonly IColibriLogger Log = Factory.ObjectFactory.CreateLogger(typeof(TalmeviaRecipe));
 
         #endregion
         public static bool ApplyNiceDecimalRounding = true;
@@ -116,6 +116,12 @@ namespace ExternalRecipe.Talmevia.Adapter
         public Guid? StandardOid { get; set; }
 
         public DateTime? LastSyncedModificationDate { get; set; }
+
+        /// <summary>
+        /// When the recipe was first built here; kept with the recipe's JSON, so a stored recipe
+        /// keeps its date. Written to the export recipe row's CreationDate.
+        /// </summary>
+        public DateTime RecipeCreationDate { get; set; } = DateTime.UtcNow;
 
         private List<TalmeviaRecipeStep> recipeSteps;
 

@@ -4,7 +4,7 @@ using Selratia.Biz.Recipe;
 using Selratia.ExternalRecipe.Talmevia.Adapter;
 using ExternalRecipe.Talmevia.Adapter;
 using Selratia.Framework.Interfaces;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Ui.Message.Windows;
 using System;
 using System.Collections.Generic;

@@ -9,14 +9,7 @@ namespace ExternalRecipe.Talmevia.UI {
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
     using Selratia.Controls.UI;
-    using Selratia.Controls.UI.Layouts;
-    using SnapButtonEdit = Selratia.Controls.UI.SnapButtonEdit;
-    using SnapComboBoxEdit = Selratia.Controls.UI.SnapComboBoxEdit;
-    using SnapGridControl = Selratia.Controls.UI.SnapGridControl;
-    using SnapLookUpEdit = Selratia.Controls.UI.SnapLookUpEdit;
-    using SnapPopupContainerEdit = Selratia.Controls.UI.SnapPopupContainerEdit;
     using SnapSpinEdit = Selratia.Controls.UI.SnapSpinEdit;
-    using RepositoryItemSnapLookUpEdit = Selratia.Controls.UI.RepositoryItemSnapLookUpEdit;
     using RepositoryItemSnapSpinEdit = Selratia.Controls.UI.RepositoryItemSnapSpinEdit;
     using System.Drawing;
     using System.Windows.Forms;

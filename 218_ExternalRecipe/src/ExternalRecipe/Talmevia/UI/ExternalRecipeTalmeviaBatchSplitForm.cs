@@ -8,17 +8,11 @@ namespace ExternalRecipe.Talmevia.UI {
 
     using ExternalRecipe.Talmevia.Adapter;
     using Selratia.Controls.UI;
-    using Selratia.Controls.UI.Layouts;
-    using SnapButtonEdit = Selratia.Controls.UI.SnapButtonEdit;
-    using SnapComboBoxEdit = Selratia.Controls.UI.SnapComboBoxEdit;
-    using SnapGridControl = Selratia.Controls.UI.SnapGridControl;
-    using SnapLookUpEdit = Selratia.Controls.UI.SnapLookUpEdit;
-    using SnapPopupContainerEdit = Selratia.Controls.UI.SnapPopupContainerEdit;
 
     using SnapSpinEdit = Selratia.Controls.UI.SnapSpinEdit;
     using System.Windows.Forms;
     using Selratia.Framework.Interfaces;
-    using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+    using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
     using System.Collections.Generic;
     using Selratia.Ui.Message.Windows;
     using LitResx = Selratia.Localization.Abstractions.LiteralsResx;

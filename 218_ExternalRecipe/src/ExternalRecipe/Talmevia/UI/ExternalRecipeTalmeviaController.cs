@@ -4,7 +4,7 @@ using Selratia.BusinessObject;
 using Selratia.Framework.Interfaces;
 using Selratia.Reporting;
 using Selratia.Biz.Datasets;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Ui.Message.Windows;
 using ExternalRecipe.Talmevia.Biz;
 using Selratia.ExternalRecipe.Talmevia.Adapter;

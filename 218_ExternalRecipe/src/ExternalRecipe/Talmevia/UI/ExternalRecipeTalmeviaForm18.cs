@@ -104,7 +104,7 @@ namespace ExternalRecipe.Talmevia.UI
         private void UpdateStatusPictureSecondTab(TalmeviaRecipe recipe)
         {
             // NONE and null both clear the picture and the tooltip.
-            if (recipe == null || recipe.RecipeState == RECIPE_TYPE.NONE)
+            if (recipe == null || recipe.RecipeState == RECIPE_TYPE.UNKNOWN)
             {
                 (pictureBoxStatus).Image = null;
                 globalToolTip.SetToolTip(pictureBoxStatus, "");
@@ -122,9 +122,9 @@ namespace ExternalRecipe.Talmevia.UI
                         (pictureBoxStatus).Image = loader.GetRecipeTypeMaster();
                         globalToolTip.SetToolTip(pictureBoxStatus, RECIPE_TYPE.MASTER.ToString());
                         break;
-                    case RECIPE_TYPE.IN_PRODUCTION:
+                    case RECIPE_TYPE.INPRODUCTION:
                         (pictureBoxStatus).Image = loader.GetRecipeTypeInProduction();
-                        globalToolTip.SetToolTip(pictureBoxStatus, RECIPE_TYPE.IN_PRODUCTION.ToString());
+                        globalToolTip.SetToolTip(pictureBoxStatus, RECIPE_TYPE.INPRODUCTION.ToString());
                         break;
                     // A PRODUCED recipe also locks edit, produce and complete from here.
                     // UpdateButtonEnabling additionally locks batch split.

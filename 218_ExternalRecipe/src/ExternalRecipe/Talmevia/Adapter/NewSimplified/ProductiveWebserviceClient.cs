@@ -1,5 +1,5 @@
 using System.ServiceModel;
-using Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using ExternalRecipe.Talmevia.Biz;
 using Selratia.ExternalRecipe.Talmevia.Adapter.NewSimplified.TalmeviaClient.GetOrder;
 using Selratia.ExternalRecipe.Talmevia.Adapter.NewSimplified.TalmeviaClient.GetQuantity;
@@ -37,7 +37,7 @@ public class ProductiveWebserviceClient : IWebserviceClient
             }
         }
 
-        return client.Y_PP_CL_GET_SEQUENCE_QTY(request);
+        return ((Y_PP_CL_GET_SEQUENCE_QTYPortType)client).Y_PP_CL_GET_SEQUENCE_QTY(request);
 
     }
 
@@ -87,7 +87,7 @@ public class ProductiveWebserviceClient : IWebserviceClient
             }
         }
 
-        return client.Y_PP_CL_CREATE_PRODSEQUENCE(request);
+        return ((Y_PP_CL_CREATE_PRODSEQUENCEPortType)client).Y_PP_CL_CREATE_PRODSEQUENCE(request);
 
     }
 }

@@ -368,7 +368,7 @@ namespace ExternalRecipe.Talmevia.Adapter.NewSimplified
                     {
                         [0] =
                         {
-                          SampleType = (int)SampleType.recipe
+                          SampleType = (int)SAMPLE_TYPE.Real
                         }
                     }
                 };
@@ -451,7 +451,7 @@ namespace ExternalRecipe.Talmevia.Adapter.NewSimplified
             var cp = new CalculationParametersBO(resultRow.CalculationParameters);
 
             // recalculate recipe...
-            formulation.CalculateSolids(sampleBO, formulationParameters,
+            formulation.CalculateSolids(sampleBO, new FormulationParametersBO(formulationParameters),
                 cp.CalculationParameters[0].Volumetric);
             formulationParameters.FormulationParameter[0].Weight =
                 sampleBO.SumOfFormulationConcentration;

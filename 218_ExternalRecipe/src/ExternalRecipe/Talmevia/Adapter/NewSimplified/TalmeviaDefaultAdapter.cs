@@ -4,7 +4,7 @@ using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
-using Factory = Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory;
+using Factory = Selratia.Domain.Abstractions.Factory.ServiceLocator;
 namespace ExternalRecipe.Talmevia.Adapter.NewSimplified
 {
     /// <summary>
@@ -14,7 +14,7 @@ namespace ExternalRecipe.Talmevia.Adapter.NewSimplified
     public class TalmeviaDefaultAdapter : ITalmeviaPhysicalSolidRcpAdapter, IPhysicalSampleEditorSolidRecipeAdapter
     {
         #region Fields
-        private static readonly IColibriLogger Log = Factory.CreateLogger(typeof(TalmeviaDefaultAdapter));
+        private static readonly IColibriLogger Log = Factory.ObjectFactory.CreateLogger(typeof(TalmeviaDefaultAdapter));
         #endregion
 
         public TalmeviaDefaultAdapter()

@@ -287,7 +287,7 @@ namespace ExternalRecipe.Talmevia.Adapter.NewSimplified
             // CalculateSolids runs first. Its total is written as the batch weight, and only then
             // does CalculateBatch run, so changing this order would size the batch from a stale
             // weight.
-            bl.CalculateSolids(newPhysicalSample, formulationParameters, talmeviaResultCalculationParametersBO.CalculationParameters[0].Volumetric);
+            bl.CalculateSolids(newPhysicalSample, new FormulationParametersBO(formulationParameters), talmeviaResultCalculationParametersBO.CalculationParameters[0].Volumetric);
             formulationParameters.FormulationParameter[0].Weight = newPhysicalSample.SumOfFormulationConcentration;
             bl.CalculateBatch(newPhysicalSample, formulationParameters, talmeviaResultCalculationParametersBO.CalculationParameters[0].Volumetric);
 
