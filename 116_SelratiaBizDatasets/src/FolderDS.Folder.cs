@@ -19,6 +19,13 @@ namespace Selratia.Biz.Datasets {
             /// </summary>
             public bool IsRootFolder() =>
                 this.Folder_OID == global::Selratia.Domain.Constants.FolderType.GetFolderType(this.FolderType).RootFolderOid;
+
+            // used by 159_Selratia
+            /// <summary>
+            /// The folder type this row's FolderType column names.
+            /// </summary>
+            public global::Selratia.Domain.Constants.FolderType GetFolderType() =>
+                global::Selratia.Domain.Constants.FolderType.GetFolderType(this.FolderType);
         }
     }
 }

@@ -83,6 +83,28 @@ namespace Selratia.Biz.Datasets {
                     row["DeltaE"] = System.Math.Sqrt(deltaL * deltaL + deltaA * deltaA + deltaB * deltaB);
                 }
             }
+
+            // used by 159_Selratia
+            /// <summary>
+            /// Adds (once) the column DeltaContrast and fills it for every sample with its contrast
+            /// minus the reference colour's contrast. A sample without contrast, or a reference
+            /// without one, gets null.
+            /// </summary>
+            public void AddDeltaContrastColumn(SampleSearchDS.ReferenceColorRow referenceColor) {
+                if (!this.Columns.Contains("DeltaContrast")) {
+                    this.Columns.Add("DeltaContrast", typeof(double));
+                }
+                foreach (var row in this) {
+                    if (row.RowState == DataRowState.Deleted) {
+                        continue;
+                    }
+                    if (row.IsContrastNull() || referenceColor.IsContrastNull()) {
+                        row["DeltaContrast"] = System.DBNull.Value;
+                        continue;
+                    }
+                    row["DeltaContrast"] = row.Contrast - referenceColor.Contrast;
+                }
+            }
         }
     }
 }

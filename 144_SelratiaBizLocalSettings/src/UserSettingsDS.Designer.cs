@@ -5333,6 +5333,22 @@ namespace Selratia.Biz.LocalSettings {
         [System.Diagnostics.DebuggerStepThrough()]
         public partial class MenuShortcutDataTable : System.Data.TypedTableBase<MenuShortcutRow> {
 
+            private System.Data.DataColumn columnNumber;
+
+            private System.Data.DataColumn columnConnectionString;
+
+            private System.Data.DataColumn columnActive;
+
+            private System.Data.DataColumn columnLabel;
+
+            private System.Data.DataColumn columnKey;
+
+            private System.Data.DataColumn columnType;
+
+            private System.Data.DataColumn columnParameter;
+
+            private System.Data.DataColumn columnParameterLabel;
+
             public MenuShortcutDataTable() {
                 this.TableName = "MenuShortcut";
                 this.InitClass();
@@ -5366,6 +5382,54 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn NumberColumn {
+                get {
+                    return this.columnNumber;
+                }
+            }
+
+            public System.Data.DataColumn ConnectionStringColumn {
+                get {
+                    return this.columnConnectionString;
+                }
+            }
+
+            public System.Data.DataColumn ActiveColumn {
+                get {
+                    return this.columnActive;
+                }
+            }
+
+            public System.Data.DataColumn LabelColumn {
+                get {
+                    return this.columnLabel;
+                }
+            }
+
+            public System.Data.DataColumn KeyColumn {
+                get {
+                    return this.columnKey;
+                }
+            }
+
+            public System.Data.DataColumn TypeColumn {
+                get {
+                    return this.columnType;
+                }
+            }
+
+            public System.Data.DataColumn ParameterColumn {
+                get {
+                    return this.columnParameter;
+                }
+            }
+
+            public System.Data.DataColumn ParameterLabelColumn {
+                get {
+                    return this.columnParameterLabel;
+                }
+            }
+
             public MenuShortcutRow this[int index] {
                 get {
                     return ((MenuShortcutRow)(this.Rows[index]));
@@ -5384,9 +5448,17 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public MenuShortcutRow AddMenuShortcutRow() {
+            public MenuShortcutRow AddMenuShortcutRow(int Number, string ConnectionString, bool Active, string Label, int Key, int Type, string Parameter, string ParameterLabel) {
                 MenuShortcutRow rowMenuShortcutRow = ((MenuShortcutRow)(this.NewRow()));
-                rowMenuShortcutRow.ItemArray = new object[0];
+                rowMenuShortcutRow.ItemArray = new object[] {
+                        Number,
+                        ConnectionString,
+                        Active,
+                        Label,
+                        Key,
+                        Type,
+                        Parameter,
+                        ParameterLabel};
                 this.Rows.Add(rowMenuShortcutRow);
                 return rowMenuShortcutRow;
             }
@@ -5401,9 +5473,41 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             internal void InitVars() {
+                this.columnNumber = this.Columns["Number"];
+                this.columnConnectionString = this.Columns["ConnectionString"];
+                this.columnActive = this.Columns["Active"];
+                this.columnLabel = this.Columns["Label"];
+                this.columnKey = this.Columns["Key"];
+                this.columnType = this.Columns["Type"];
+                this.columnParameter = this.Columns["Parameter"];
+                this.columnParameterLabel = this.Columns["ParameterLabel"];
             }
 
             private void InitClass() {
+                this.columnNumber = new System.Data.DataColumn("Number", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnNumber);
+                this.columnConnectionString = new System.Data.DataColumn("ConnectionString", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnConnectionString);
+                this.columnActive = new System.Data.DataColumn("Active", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnActive);
+                this.columnLabel = new System.Data.DataColumn("Label", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnLabel);
+                this.columnKey = new System.Data.DataColumn("Key", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnKey);
+                this.columnType = new System.Data.DataColumn("Type", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnType);
+                this.columnParameter = new System.Data.DataColumn("Parameter", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnParameter);
+                this.columnParameterLabel = new System.Data.DataColumn("ParameterLabel", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnParameterLabel);
+                this.columnNumber.DefaultValue = 0;
+                this.columnConnectionString.DefaultValue = "";
+                this.columnActive.DefaultValue = false;
+                this.columnLabel.DefaultValue = "";
+                this.columnKey.DefaultValue = 0;
+                this.columnType.DefaultValue = 0;
+                this.columnParameter.DefaultValue = "";
+                this.columnParameterLabel.DefaultValue = "";
             }
 
             public MenuShortcutRow NewMenuShortcutRow() {
@@ -5459,6 +5563,182 @@ namespace Selratia.Biz.LocalSettings {
             internal MenuShortcutRow(System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableMenuShortcut = ((MenuShortcutDataTable)(this.Table));
+            }
+
+            public int Number {
+                get {
+                    try {
+                        return ((int)(this[this.tableMenuShortcut.NumberColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMenuShortcut.NumberColumn] = value;
+                }
+            }
+
+            public string ConnectionString {
+                get {
+                    try {
+                        return ((string)(this[this.tableMenuShortcut.ConnectionStringColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMenuShortcut.ConnectionStringColumn] = value;
+                }
+            }
+
+            public bool Active {
+                get {
+                    try {
+                        return ((bool)(this[this.tableMenuShortcut.ActiveColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMenuShortcut.ActiveColumn] = value;
+                }
+            }
+
+            public string Label {
+                get {
+                    try {
+                        return ((string)(this[this.tableMenuShortcut.LabelColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMenuShortcut.LabelColumn] = value;
+                }
+            }
+
+            public int Key {
+                get {
+                    try {
+                        return ((int)(this[this.tableMenuShortcut.KeyColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMenuShortcut.KeyColumn] = value;
+                }
+            }
+
+            public int Type {
+                get {
+                    try {
+                        return ((int)(this[this.tableMenuShortcut.TypeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMenuShortcut.TypeColumn] = value;
+                }
+            }
+
+            public string Parameter {
+                get {
+                    try {
+                        return ((string)(this[this.tableMenuShortcut.ParameterColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMenuShortcut.ParameterColumn] = value;
+                }
+            }
+
+            public string ParameterLabel {
+                get {
+                    try {
+                        return ((string)(this[this.tableMenuShortcut.ParameterLabelColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMenuShortcut.ParameterLabelColumn] = value;
+                }
+            }
+
+            public bool IsNumberNull() {
+                return this.IsNull(this.tableMenuShortcut.NumberColumn);
+            }
+
+            public void SetNumberNull() {
+                this[this.tableMenuShortcut.NumberColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsConnectionStringNull() {
+                return this.IsNull(this.tableMenuShortcut.ConnectionStringColumn);
+            }
+
+            public void SetConnectionStringNull() {
+                this[this.tableMenuShortcut.ConnectionStringColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsActiveNull() {
+                return this.IsNull(this.tableMenuShortcut.ActiveColumn);
+            }
+
+            public void SetActiveNull() {
+                this[this.tableMenuShortcut.ActiveColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsLabelNull() {
+                return this.IsNull(this.tableMenuShortcut.LabelColumn);
+            }
+
+            public void SetLabelNull() {
+                this[this.tableMenuShortcut.LabelColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsKeyNull() {
+                return this.IsNull(this.tableMenuShortcut.KeyColumn);
+            }
+
+            public void SetKeyNull() {
+                this[this.tableMenuShortcut.KeyColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsTypeNull() {
+                return this.IsNull(this.tableMenuShortcut.TypeColumn);
+            }
+
+            public void SetTypeNull() {
+                this[this.tableMenuShortcut.TypeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsParameterNull() {
+                return this.IsNull(this.tableMenuShortcut.ParameterColumn);
+            }
+
+            public void SetParameterNull() {
+                this[this.tableMenuShortcut.ParameterColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsParameterLabelNull() {
+                return this.IsNull(this.tableMenuShortcut.ParameterLabelColumn);
+            }
+
+            public void SetParameterLabelNull() {
+                this[this.tableMenuShortcut.ParameterLabelColumn] = System.Convert.DBNull;
             }
         }
 
@@ -7665,6 +7945,174 @@ namespace Selratia.Biz.LocalSettings {
 
             private System.Data.DataColumn columnLanguageCode;
 
+            private System.Data.DataColumn columnExportConnectionString;
+
+            private System.Data.DataColumn columnExportProvider;
+
+            private System.Data.DataColumn columnExportQCJobFile;
+
+            private System.Data.DataColumn columnExportQCJobStyleSheet;
+
+            private System.Data.DataColumn columnExportRecipeFooterXslt;
+
+            private System.Data.DataColumn columnExportRecipeHeaderXslt;
+
+            private System.Data.DataColumn columnExportSampleFile;
+
+            private System.Data.DataColumn columnExportSampleStyleSheet;
+
+            private System.Data.DataColumn columnExportStyleSheet;
+
+            private System.Data.DataColumn columnExportWebServiceClientId;
+
+            private System.Data.DataColumn columnExportWebServiceUrl;
+
+            private System.Data.DataColumn columnImpExpQCJobDatabase;
+
+            private System.Data.DataColumn columnImpExpQCJobDbPassword;
+
+            private System.Data.DataColumn columnImpExpQCJobDbUserID;
+
+            private System.Data.DataColumn columnImpExpQCJobServer;
+
+            private System.Data.DataColumn columnImportFile;
+
+            private System.Data.DataColumn columnImportQcJobElementSeparator;
+
+            private System.Data.DataColumn columnImportQcJobFile;
+
+            private System.Data.DataColumn columnImportQcJobLineSeparator;
+
+            private System.Data.DataColumn columnImportQcJobMainElements;
+
+            private System.Data.DataColumn columnImportQcJobStyleSheet;
+
+            private System.Data.DataColumn columnImportRecipeElementSeparator;
+
+            private System.Data.DataColumn columnImportRecipeLineSeparator;
+
+            private System.Data.DataColumn columnImportRecipeMainElements;
+
+            private System.Data.DataColumn columnImportSampleElementSeparator;
+
+            private System.Data.DataColumn columnImportSampleFile;
+
+            private System.Data.DataColumn columnImportSampleLineSeparator;
+
+            private System.Data.DataColumn columnImportSampleMainElements;
+
+            private System.Data.DataColumn columnImportSampleStyleSheet;
+
+            private System.Data.DataColumn columnImportStyleSheet;
+
+            private System.Data.DataColumn columnSearchAndCorrectTypes;
+
+            private System.Data.DataColumn columnAutoCorrect;
+
+            private System.Data.DataColumn columnAutoFixIngredients;
+
+            private System.Data.DataColumn columnExportIgnoreDoublets;
+
+            private System.Data.DataColumn columnExportIncludeProductionDetails;
+
+            private System.Data.DataColumn columnExportRecipeBigData;
+
+            private System.Data.DataColumn columnExportWebServiceEnabled;
+
+            private System.Data.DataColumn columnImpExpQCJobDirectDbAccess;
+
+            private System.Data.DataColumn columnImportDebugMode;
+
+            private System.Data.DataColumn columnImportNonColorantsAsFixed;
+
+            private System.Data.DataColumn columnImportQcJobUseFirstLine;
+
+            private System.Data.DataColumn columnImportRecipeCorrect;
+
+            private System.Data.DataColumn columnImportRecipeDeleteFileAfterImport;
+
+            private System.Data.DataColumn columnImportRecipeUseFirstLine;
+
+            private System.Data.DataColumn columnImportRecipeUseOpticalDataForPrediction;
+
+            private System.Data.DataColumn columnImportSampleUseFirstLine;
+
+            private System.Data.DataColumn columnExportWebServiceTimeout;
+
+            private System.Data.DataColumn columnImportQcJobIgnoreLines;
+
+            private System.Data.DataColumn columnImportQcJobNumberOfLines;
+
+            private System.Data.DataColumn columnImportRecipeIgnoreLines;
+
+            private System.Data.DataColumn columnImportRecipeNumberOfLines;
+
+            private System.Data.DataColumn columnImportSampleIgnoreLines;
+
+            private System.Data.DataColumn columnImportSampleNumberOfLines;
+
+            private System.Data.DataColumn columnMaxRecords;
+
+            private System.Data.DataColumn columnExportSampleType;
+
+            private System.Data.DataColumn columnExportType;
+
+            private System.Data.DataColumn columnImportQcJobFormat;
+
+            private System.Data.DataColumn columnImportRecipeFormat;
+
+            private System.Data.DataColumn columnImportSampleFormat;
+
+            private System.Data.DataColumn columnImportQcJobOptions;
+
+            private System.Data.DataColumn columnImportRecipeOptions;
+
+            private System.Data.DataColumn columnImportSampleOptions;
+
+            private System.Data.DataColumn columnImportQcJobLimitMode;
+
+            private System.Data.DataColumn columnImportQcJobStandardMode;
+
+            private System.Data.DataColumn columnImportRecipeAmountMode;
+
+            private System.Data.DataColumn columnImportRecipeStandardMode;
+
+            private System.Data.DataColumn columnOptimizationType;
+
+            private System.Data.DataColumn columnAutoRecalculate;
+
+            private System.Data.DataColumn columnAutoScaling;
+
+            private System.Data.DataColumn columnManualRecipeInputType;
+
+            private System.Data.DataColumn columnOffsetType;
+
+            private System.Data.DataColumn columnTabPageIndexRight;
+
+            private System.Data.DataColumn columnActionButton1;
+
+            private System.Data.DataColumn columnActionButton2;
+
+            private System.Data.DataColumn columnConfirmClose;
+
+            private System.Data.DataColumn columnSkin;
+
+            private System.Data.DataColumn columnShowTestPeriodInDays;
+
+            private System.Data.DataColumn columnDistributedRecipeCalculationEnabled;
+
+            private System.Data.DataColumn columnConfirmLicenseExpiration;
+
+            private System.Data.DataColumn columnConfirmLicenseExpirationDate;
+
+            private System.Data.DataColumn columnDefaultGroup;
+
+            private System.Data.DataColumn columnIngredientVisibilityGroup;
+
+            private System.Data.DataColumn columnCostUnit;
+
+            private System.Data.DataColumn columnApplyToAllColorantSets;
+
             public UserDataTable() {
                 this.TableName = "User";
                 this.InitClass();
@@ -7728,6 +8176,510 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn ExportConnectionStringColumn {
+                get {
+                    return this.columnExportConnectionString;
+                }
+            }
+
+            public System.Data.DataColumn ExportProviderColumn {
+                get {
+                    return this.columnExportProvider;
+                }
+            }
+
+            public System.Data.DataColumn ExportQCJobFileColumn {
+                get {
+                    return this.columnExportQCJobFile;
+                }
+            }
+
+            public System.Data.DataColumn ExportQCJobStyleSheetColumn {
+                get {
+                    return this.columnExportQCJobStyleSheet;
+                }
+            }
+
+            public System.Data.DataColumn ExportRecipeFooterXsltColumn {
+                get {
+                    return this.columnExportRecipeFooterXslt;
+                }
+            }
+
+            public System.Data.DataColumn ExportRecipeHeaderXsltColumn {
+                get {
+                    return this.columnExportRecipeHeaderXslt;
+                }
+            }
+
+            public System.Data.DataColumn ExportSampleFileColumn {
+                get {
+                    return this.columnExportSampleFile;
+                }
+            }
+
+            public System.Data.DataColumn ExportSampleStyleSheetColumn {
+                get {
+                    return this.columnExportSampleStyleSheet;
+                }
+            }
+
+            public System.Data.DataColumn ExportStyleSheetColumn {
+                get {
+                    return this.columnExportStyleSheet;
+                }
+            }
+
+            public System.Data.DataColumn ExportWebServiceClientIdColumn {
+                get {
+                    return this.columnExportWebServiceClientId;
+                }
+            }
+
+            public System.Data.DataColumn ExportWebServiceUrlColumn {
+                get {
+                    return this.columnExportWebServiceUrl;
+                }
+            }
+
+            public System.Data.DataColumn ImpExpQCJobDatabaseColumn {
+                get {
+                    return this.columnImpExpQCJobDatabase;
+                }
+            }
+
+            public System.Data.DataColumn ImpExpQCJobDbPasswordColumn {
+                get {
+                    return this.columnImpExpQCJobDbPassword;
+                }
+            }
+
+            public System.Data.DataColumn ImpExpQCJobDbUserIDColumn {
+                get {
+                    return this.columnImpExpQCJobDbUserID;
+                }
+            }
+
+            public System.Data.DataColumn ImpExpQCJobServerColumn {
+                get {
+                    return this.columnImpExpQCJobServer;
+                }
+            }
+
+            public System.Data.DataColumn ImportFileColumn {
+                get {
+                    return this.columnImportFile;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobElementSeparatorColumn {
+                get {
+                    return this.columnImportQcJobElementSeparator;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobFileColumn {
+                get {
+                    return this.columnImportQcJobFile;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobLineSeparatorColumn {
+                get {
+                    return this.columnImportQcJobLineSeparator;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobMainElementsColumn {
+                get {
+                    return this.columnImportQcJobMainElements;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobStyleSheetColumn {
+                get {
+                    return this.columnImportQcJobStyleSheet;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeElementSeparatorColumn {
+                get {
+                    return this.columnImportRecipeElementSeparator;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeLineSeparatorColumn {
+                get {
+                    return this.columnImportRecipeLineSeparator;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeMainElementsColumn {
+                get {
+                    return this.columnImportRecipeMainElements;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleElementSeparatorColumn {
+                get {
+                    return this.columnImportSampleElementSeparator;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleFileColumn {
+                get {
+                    return this.columnImportSampleFile;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleLineSeparatorColumn {
+                get {
+                    return this.columnImportSampleLineSeparator;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleMainElementsColumn {
+                get {
+                    return this.columnImportSampleMainElements;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleStyleSheetColumn {
+                get {
+                    return this.columnImportSampleStyleSheet;
+                }
+            }
+
+            public System.Data.DataColumn ImportStyleSheetColumn {
+                get {
+                    return this.columnImportStyleSheet;
+                }
+            }
+
+            public System.Data.DataColumn SearchAndCorrectTypesColumn {
+                get {
+                    return this.columnSearchAndCorrectTypes;
+                }
+            }
+
+            public System.Data.DataColumn AutoCorrectColumn {
+                get {
+                    return this.columnAutoCorrect;
+                }
+            }
+
+            public System.Data.DataColumn AutoFixIngredientsColumn {
+                get {
+                    return this.columnAutoFixIngredients;
+                }
+            }
+
+            public System.Data.DataColumn ExportIgnoreDoubletsColumn {
+                get {
+                    return this.columnExportIgnoreDoublets;
+                }
+            }
+
+            public System.Data.DataColumn ExportIncludeProductionDetailsColumn {
+                get {
+                    return this.columnExportIncludeProductionDetails;
+                }
+            }
+
+            public System.Data.DataColumn ExportRecipeBigDataColumn {
+                get {
+                    return this.columnExportRecipeBigData;
+                }
+            }
+
+            public System.Data.DataColumn ExportWebServiceEnabledColumn {
+                get {
+                    return this.columnExportWebServiceEnabled;
+                }
+            }
+
+            public System.Data.DataColumn ImpExpQCJobDirectDbAccessColumn {
+                get {
+                    return this.columnImpExpQCJobDirectDbAccess;
+                }
+            }
+
+            public System.Data.DataColumn ImportDebugModeColumn {
+                get {
+                    return this.columnImportDebugMode;
+                }
+            }
+
+            public System.Data.DataColumn ImportNonColorantsAsFixedColumn {
+                get {
+                    return this.columnImportNonColorantsAsFixed;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobUseFirstLineColumn {
+                get {
+                    return this.columnImportQcJobUseFirstLine;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeCorrectColumn {
+                get {
+                    return this.columnImportRecipeCorrect;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeDeleteFileAfterImportColumn {
+                get {
+                    return this.columnImportRecipeDeleteFileAfterImport;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeUseFirstLineColumn {
+                get {
+                    return this.columnImportRecipeUseFirstLine;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeUseOpticalDataForPredictionColumn {
+                get {
+                    return this.columnImportRecipeUseOpticalDataForPrediction;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleUseFirstLineColumn {
+                get {
+                    return this.columnImportSampleUseFirstLine;
+                }
+            }
+
+            public System.Data.DataColumn ExportWebServiceTimeoutColumn {
+                get {
+                    return this.columnExportWebServiceTimeout;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobIgnoreLinesColumn {
+                get {
+                    return this.columnImportQcJobIgnoreLines;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobNumberOfLinesColumn {
+                get {
+                    return this.columnImportQcJobNumberOfLines;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeIgnoreLinesColumn {
+                get {
+                    return this.columnImportRecipeIgnoreLines;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeNumberOfLinesColumn {
+                get {
+                    return this.columnImportRecipeNumberOfLines;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleIgnoreLinesColumn {
+                get {
+                    return this.columnImportSampleIgnoreLines;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleNumberOfLinesColumn {
+                get {
+                    return this.columnImportSampleNumberOfLines;
+                }
+            }
+
+            public System.Data.DataColumn MaxRecordsColumn {
+                get {
+                    return this.columnMaxRecords;
+                }
+            }
+
+            public System.Data.DataColumn ExportSampleTypeColumn {
+                get {
+                    return this.columnExportSampleType;
+                }
+            }
+
+            public System.Data.DataColumn ExportTypeColumn {
+                get {
+                    return this.columnExportType;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobFormatColumn {
+                get {
+                    return this.columnImportQcJobFormat;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeFormatColumn {
+                get {
+                    return this.columnImportRecipeFormat;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleFormatColumn {
+                get {
+                    return this.columnImportSampleFormat;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobOptionsColumn {
+                get {
+                    return this.columnImportQcJobOptions;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeOptionsColumn {
+                get {
+                    return this.columnImportRecipeOptions;
+                }
+            }
+
+            public System.Data.DataColumn ImportSampleOptionsColumn {
+                get {
+                    return this.columnImportSampleOptions;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobLimitModeColumn {
+                get {
+                    return this.columnImportQcJobLimitMode;
+                }
+            }
+
+            public System.Data.DataColumn ImportQcJobStandardModeColumn {
+                get {
+                    return this.columnImportQcJobStandardMode;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeAmountModeColumn {
+                get {
+                    return this.columnImportRecipeAmountMode;
+                }
+            }
+
+            public System.Data.DataColumn ImportRecipeStandardModeColumn {
+                get {
+                    return this.columnImportRecipeStandardMode;
+                }
+            }
+
+            public System.Data.DataColumn OptimizationTypeColumn {
+                get {
+                    return this.columnOptimizationType;
+                }
+            }
+
+            public System.Data.DataColumn AutoRecalculateColumn {
+                get {
+                    return this.columnAutoRecalculate;
+                }
+            }
+
+            public System.Data.DataColumn AutoScalingColumn {
+                get {
+                    return this.columnAutoScaling;
+                }
+            }
+
+            public System.Data.DataColumn ManualRecipeInputTypeColumn {
+                get {
+                    return this.columnManualRecipeInputType;
+                }
+            }
+
+            public System.Data.DataColumn OffsetTypeColumn {
+                get {
+                    return this.columnOffsetType;
+                }
+            }
+
+            public System.Data.DataColumn TabPageIndexRightColumn {
+                get {
+                    return this.columnTabPageIndexRight;
+                }
+            }
+
+            public System.Data.DataColumn ActionButton1Column {
+                get {
+                    return this.columnActionButton1;
+                }
+            }
+
+            public System.Data.DataColumn ActionButton2Column {
+                get {
+                    return this.columnActionButton2;
+                }
+            }
+
+            public System.Data.DataColumn ConfirmCloseColumn {
+                get {
+                    return this.columnConfirmClose;
+                }
+            }
+
+            public System.Data.DataColumn SkinColumn {
+                get {
+                    return this.columnSkin;
+                }
+            }
+
+            public System.Data.DataColumn ShowTestPeriodInDaysColumn {
+                get {
+                    return this.columnShowTestPeriodInDays;
+                }
+            }
+
+            public System.Data.DataColumn DistributedRecipeCalculationEnabledColumn {
+                get {
+                    return this.columnDistributedRecipeCalculationEnabled;
+                }
+            }
+
+            public System.Data.DataColumn ConfirmLicenseExpirationColumn {
+                get {
+                    return this.columnConfirmLicenseExpiration;
+                }
+            }
+
+            public System.Data.DataColumn ConfirmLicenseExpirationDateColumn {
+                get {
+                    return this.columnConfirmLicenseExpirationDate;
+                }
+            }
+
+            public System.Data.DataColumn DefaultGroupColumn {
+                get {
+                    return this.columnDefaultGroup;
+                }
+            }
+
+            public System.Data.DataColumn IngredientVisibilityGroupColumn {
+                get {
+                    return this.columnIngredientVisibilityGroup;
+                }
+            }
+
+            public System.Data.DataColumn CostUnitColumn {
+                get {
+                    return this.columnCostUnit;
+                }
+            }
+
+            public System.Data.DataColumn ApplyToAllColorantSetsColumn {
+                get {
+                    return this.columnApplyToAllColorantSets;
+                }
+            }
+
             public UserRow this[int index] {
                 get {
                     return ((UserRow)(this.Rows[index]));
@@ -7746,14 +8698,187 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public UserRow AddUserRow(int TabPageIndexLeft, bool FoldablePanelMaximized, bool IgnoreDensityMismatch, string ExportFile, string LanguageCode) {
+            public UserRow AddUserRow(
+                        int TabPageIndexLeft, 
+                        bool FoldablePanelMaximized, 
+                        bool IgnoreDensityMismatch, 
+                        string ExportFile, 
+                        string LanguageCode, 
+                        string ExportConnectionString, 
+                        string ExportProvider, 
+                        string ExportQCJobFile, 
+                        string ExportQCJobStyleSheet, 
+                        string ExportRecipeFooterXslt, 
+                        string ExportRecipeHeaderXslt, 
+                        string ExportSampleFile, 
+                        string ExportSampleStyleSheet, 
+                        string ExportStyleSheet, 
+                        string ExportWebServiceClientId, 
+                        string ExportWebServiceUrl, 
+                        string ImpExpQCJobDatabase, 
+                        string ImpExpQCJobDbPassword, 
+                        string ImpExpQCJobDbUserID, 
+                        string ImpExpQCJobServer, 
+                        string ImportFile, 
+                        string ImportQcJobElementSeparator, 
+                        string ImportQcJobFile, 
+                        string ImportQcJobLineSeparator, 
+                        string ImportQcJobMainElements, 
+                        string ImportQcJobStyleSheet, 
+                        string ImportRecipeElementSeparator, 
+                        string ImportRecipeLineSeparator, 
+                        string ImportRecipeMainElements, 
+                        string ImportSampleElementSeparator, 
+                        string ImportSampleFile, 
+                        string ImportSampleLineSeparator, 
+                        string ImportSampleMainElements, 
+                        string ImportSampleStyleSheet, 
+                        string ImportStyleSheet, 
+                        string SearchAndCorrectTypes, 
+                        bool AutoCorrect, 
+                        bool AutoFixIngredients, 
+                        bool ExportIgnoreDoublets, 
+                        bool ExportIncludeProductionDetails, 
+                        bool ExportRecipeBigData, 
+                        bool ExportWebServiceEnabled, 
+                        bool ImpExpQCJobDirectDbAccess, 
+                        bool ImportDebugMode, 
+                        bool ImportNonColorantsAsFixed, 
+                        bool ImportQcJobUseFirstLine, 
+                        bool ImportRecipeCorrect, 
+                        bool ImportRecipeDeleteFileAfterImport, 
+                        bool ImportRecipeUseFirstLine, 
+                        bool ImportRecipeUseOpticalDataForPrediction, 
+                        bool ImportSampleUseFirstLine, 
+                        int ExportWebServiceTimeout, 
+                        int ImportQcJobIgnoreLines, 
+                        int ImportQcJobNumberOfLines, 
+                        int ImportRecipeIgnoreLines, 
+                        int ImportRecipeNumberOfLines, 
+                        int ImportSampleIgnoreLines, 
+                        int ImportSampleNumberOfLines, 
+                        int MaxRecords, 
+                        int ExportSampleType, 
+                        int ExportType, 
+                        int ImportQcJobFormat, 
+                        int ImportRecipeFormat, 
+                        int ImportSampleFormat, 
+                        int ImportQcJobOptions, 
+                        int ImportRecipeOptions, 
+                        int ImportSampleOptions, 
+                        int ImportQcJobLimitMode, 
+                        int ImportQcJobStandardMode, 
+                        int ImportRecipeAmountMode, 
+                        int ImportRecipeStandardMode, 
+                        int OptimizationType, 
+                        bool AutoRecalculate, 
+                        bool AutoScaling, 
+                        int ManualRecipeInputType, 
+                        bool OffsetType, 
+                        int TabPageIndexRight, 
+                        System.Guid ActionButton1, 
+                        System.Guid ActionButton2, 
+                        bool ConfirmClose, 
+                        string Skin, 
+                        bool ShowTestPeriodInDays, 
+                        bool DistributedRecipeCalculationEnabled, 
+                        bool ConfirmLicenseExpiration, 
+                        System.DateTime ConfirmLicenseExpirationDate, 
+                        System.Guid DefaultGroup, 
+                        System.Guid IngredientVisibilityGroup, 
+                        int CostUnit, 
+                        bool ApplyToAllColorantSets) {
                 UserRow rowUserRow = ((UserRow)(this.NewRow()));
                 rowUserRow.ItemArray = new object[] {
                         TabPageIndexLeft,
                         FoldablePanelMaximized,
                         IgnoreDensityMismatch,
                         ExportFile,
-                        LanguageCode};
+                        LanguageCode,
+                        ExportConnectionString,
+                        ExportProvider,
+                        ExportQCJobFile,
+                        ExportQCJobStyleSheet,
+                        ExportRecipeFooterXslt,
+                        ExportRecipeHeaderXslt,
+                        ExportSampleFile,
+                        ExportSampleStyleSheet,
+                        ExportStyleSheet,
+                        ExportWebServiceClientId,
+                        ExportWebServiceUrl,
+                        ImpExpQCJobDatabase,
+                        ImpExpQCJobDbPassword,
+                        ImpExpQCJobDbUserID,
+                        ImpExpQCJobServer,
+                        ImportFile,
+                        ImportQcJobElementSeparator,
+                        ImportQcJobFile,
+                        ImportQcJobLineSeparator,
+                        ImportQcJobMainElements,
+                        ImportQcJobStyleSheet,
+                        ImportRecipeElementSeparator,
+                        ImportRecipeLineSeparator,
+                        ImportRecipeMainElements,
+                        ImportSampleElementSeparator,
+                        ImportSampleFile,
+                        ImportSampleLineSeparator,
+                        ImportSampleMainElements,
+                        ImportSampleStyleSheet,
+                        ImportStyleSheet,
+                        SearchAndCorrectTypes,
+                        AutoCorrect,
+                        AutoFixIngredients,
+                        ExportIgnoreDoublets,
+                        ExportIncludeProductionDetails,
+                        ExportRecipeBigData,
+                        ExportWebServiceEnabled,
+                        ImpExpQCJobDirectDbAccess,
+                        ImportDebugMode,
+                        ImportNonColorantsAsFixed,
+                        ImportQcJobUseFirstLine,
+                        ImportRecipeCorrect,
+                        ImportRecipeDeleteFileAfterImport,
+                        ImportRecipeUseFirstLine,
+                        ImportRecipeUseOpticalDataForPrediction,
+                        ImportSampleUseFirstLine,
+                        ExportWebServiceTimeout,
+                        ImportQcJobIgnoreLines,
+                        ImportQcJobNumberOfLines,
+                        ImportRecipeIgnoreLines,
+                        ImportRecipeNumberOfLines,
+                        ImportSampleIgnoreLines,
+                        ImportSampleNumberOfLines,
+                        MaxRecords,
+                        ExportSampleType,
+                        ExportType,
+                        ImportQcJobFormat,
+                        ImportRecipeFormat,
+                        ImportSampleFormat,
+                        ImportQcJobOptions,
+                        ImportRecipeOptions,
+                        ImportSampleOptions,
+                        ImportQcJobLimitMode,
+                        ImportQcJobStandardMode,
+                        ImportRecipeAmountMode,
+                        ImportRecipeStandardMode,
+                        OptimizationType,
+                        AutoRecalculate,
+                        AutoScaling,
+                        ManualRecipeInputType,
+                        OffsetType,
+                        TabPageIndexRight,
+                        ActionButton1,
+                        ActionButton2,
+                        ConfirmClose,
+                        Skin,
+                        ShowTestPeriodInDays,
+                        DistributedRecipeCalculationEnabled,
+                        ConfirmLicenseExpiration,
+                        ConfirmLicenseExpirationDate,
+                        DefaultGroup,
+                        IngredientVisibilityGroup,
+                        CostUnit,
+                        ApplyToAllColorantSets};
                 this.Rows.Add(rowUserRow);
                 return rowUserRow;
             }
@@ -7773,6 +8898,90 @@ namespace Selratia.Biz.LocalSettings {
                 this.columnIgnoreDensityMismatch = this.Columns["IgnoreDensityMismatch"];
                 this.columnExportFile = this.Columns["ExportFile"];
                 this.columnLanguageCode = this.Columns["LanguageCode"];
+                this.columnExportConnectionString = this.Columns["ExportConnectionString"];
+                this.columnExportProvider = this.Columns["ExportProvider"];
+                this.columnExportQCJobFile = this.Columns["ExportQCJobFile"];
+                this.columnExportQCJobStyleSheet = this.Columns["ExportQCJobStyleSheet"];
+                this.columnExportRecipeFooterXslt = this.Columns["ExportRecipeFooterXslt"];
+                this.columnExportRecipeHeaderXslt = this.Columns["ExportRecipeHeaderXslt"];
+                this.columnExportSampleFile = this.Columns["ExportSampleFile"];
+                this.columnExportSampleStyleSheet = this.Columns["ExportSampleStyleSheet"];
+                this.columnExportStyleSheet = this.Columns["ExportStyleSheet"];
+                this.columnExportWebServiceClientId = this.Columns["ExportWebServiceClientId"];
+                this.columnExportWebServiceUrl = this.Columns["ExportWebServiceUrl"];
+                this.columnImpExpQCJobDatabase = this.Columns["ImpExpQCJobDatabase"];
+                this.columnImpExpQCJobDbPassword = this.Columns["ImpExpQCJobDbPassword"];
+                this.columnImpExpQCJobDbUserID = this.Columns["ImpExpQCJobDbUserID"];
+                this.columnImpExpQCJobServer = this.Columns["ImpExpQCJobServer"];
+                this.columnImportFile = this.Columns["ImportFile"];
+                this.columnImportQcJobElementSeparator = this.Columns["ImportQcJobElementSeparator"];
+                this.columnImportQcJobFile = this.Columns["ImportQcJobFile"];
+                this.columnImportQcJobLineSeparator = this.Columns["ImportQcJobLineSeparator"];
+                this.columnImportQcJobMainElements = this.Columns["ImportQcJobMainElements"];
+                this.columnImportQcJobStyleSheet = this.Columns["ImportQcJobStyleSheet"];
+                this.columnImportRecipeElementSeparator = this.Columns["ImportRecipeElementSeparator"];
+                this.columnImportRecipeLineSeparator = this.Columns["ImportRecipeLineSeparator"];
+                this.columnImportRecipeMainElements = this.Columns["ImportRecipeMainElements"];
+                this.columnImportSampleElementSeparator = this.Columns["ImportSampleElementSeparator"];
+                this.columnImportSampleFile = this.Columns["ImportSampleFile"];
+                this.columnImportSampleLineSeparator = this.Columns["ImportSampleLineSeparator"];
+                this.columnImportSampleMainElements = this.Columns["ImportSampleMainElements"];
+                this.columnImportSampleStyleSheet = this.Columns["ImportSampleStyleSheet"];
+                this.columnImportStyleSheet = this.Columns["ImportStyleSheet"];
+                this.columnSearchAndCorrectTypes = this.Columns["SearchAndCorrectTypes"];
+                this.columnAutoCorrect = this.Columns["AutoCorrect"];
+                this.columnAutoFixIngredients = this.Columns["AutoFixIngredients"];
+                this.columnExportIgnoreDoublets = this.Columns["ExportIgnoreDoublets"];
+                this.columnExportIncludeProductionDetails = this.Columns["ExportIncludeProductionDetails"];
+                this.columnExportRecipeBigData = this.Columns["ExportRecipeBigData"];
+                this.columnExportWebServiceEnabled = this.Columns["ExportWebServiceEnabled"];
+                this.columnImpExpQCJobDirectDbAccess = this.Columns["ImpExpQCJobDirectDbAccess"];
+                this.columnImportDebugMode = this.Columns["ImportDebugMode"];
+                this.columnImportNonColorantsAsFixed = this.Columns["ImportNonColorantsAsFixed"];
+                this.columnImportQcJobUseFirstLine = this.Columns["ImportQcJobUseFirstLine"];
+                this.columnImportRecipeCorrect = this.Columns["ImportRecipeCorrect"];
+                this.columnImportRecipeDeleteFileAfterImport = this.Columns["ImportRecipeDeleteFileAfterImport"];
+                this.columnImportRecipeUseFirstLine = this.Columns["ImportRecipeUseFirstLine"];
+                this.columnImportRecipeUseOpticalDataForPrediction = this.Columns["ImportRecipeUseOpticalDataForPrediction"];
+                this.columnImportSampleUseFirstLine = this.Columns["ImportSampleUseFirstLine"];
+                this.columnExportWebServiceTimeout = this.Columns["ExportWebServiceTimeout"];
+                this.columnImportQcJobIgnoreLines = this.Columns["ImportQcJobIgnoreLines"];
+                this.columnImportQcJobNumberOfLines = this.Columns["ImportQcJobNumberOfLines"];
+                this.columnImportRecipeIgnoreLines = this.Columns["ImportRecipeIgnoreLines"];
+                this.columnImportRecipeNumberOfLines = this.Columns["ImportRecipeNumberOfLines"];
+                this.columnImportSampleIgnoreLines = this.Columns["ImportSampleIgnoreLines"];
+                this.columnImportSampleNumberOfLines = this.Columns["ImportSampleNumberOfLines"];
+                this.columnMaxRecords = this.Columns["MaxRecords"];
+                this.columnExportSampleType = this.Columns["ExportSampleType"];
+                this.columnExportType = this.Columns["ExportType"];
+                this.columnImportQcJobFormat = this.Columns["ImportQcJobFormat"];
+                this.columnImportRecipeFormat = this.Columns["ImportRecipeFormat"];
+                this.columnImportSampleFormat = this.Columns["ImportSampleFormat"];
+                this.columnImportQcJobOptions = this.Columns["ImportQcJobOptions"];
+                this.columnImportRecipeOptions = this.Columns["ImportRecipeOptions"];
+                this.columnImportSampleOptions = this.Columns["ImportSampleOptions"];
+                this.columnImportQcJobLimitMode = this.Columns["ImportQcJobLimitMode"];
+                this.columnImportQcJobStandardMode = this.Columns["ImportQcJobStandardMode"];
+                this.columnImportRecipeAmountMode = this.Columns["ImportRecipeAmountMode"];
+                this.columnImportRecipeStandardMode = this.Columns["ImportRecipeStandardMode"];
+                this.columnOptimizationType = this.Columns["OptimizationType"];
+                this.columnAutoRecalculate = this.Columns["AutoRecalculate"];
+                this.columnAutoScaling = this.Columns["AutoScaling"];
+                this.columnManualRecipeInputType = this.Columns["ManualRecipeInputType"];
+                this.columnOffsetType = this.Columns["OffsetType"];
+                this.columnTabPageIndexRight = this.Columns["TabPageIndexRight"];
+                this.columnActionButton1 = this.Columns["ActionButton1"];
+                this.columnActionButton2 = this.Columns["ActionButton2"];
+                this.columnConfirmClose = this.Columns["ConfirmClose"];
+                this.columnSkin = this.Columns["Skin"];
+                this.columnShowTestPeriodInDays = this.Columns["ShowTestPeriodInDays"];
+                this.columnDistributedRecipeCalculationEnabled = this.Columns["DistributedRecipeCalculationEnabled"];
+                this.columnConfirmLicenseExpiration = this.Columns["ConfirmLicenseExpiration"];
+                this.columnConfirmLicenseExpirationDate = this.Columns["ConfirmLicenseExpirationDate"];
+                this.columnDefaultGroup = this.Columns["DefaultGroup"];
+                this.columnIngredientVisibilityGroup = this.Columns["IngredientVisibilityGroup"];
+                this.columnCostUnit = this.Columns["CostUnit"];
+                this.columnApplyToAllColorantSets = this.Columns["ApplyToAllColorantSets"];
             }
 
             private void InitClass() {
@@ -7786,11 +8995,258 @@ namespace Selratia.Biz.LocalSettings {
                 this.Columns.Add(this.columnExportFile);
                 this.columnLanguageCode = new System.Data.DataColumn("LanguageCode", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnLanguageCode);
+                this.columnExportConnectionString = new System.Data.DataColumn("ExportConnectionString", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportConnectionString);
+                this.columnExportProvider = new System.Data.DataColumn("ExportProvider", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportProvider);
+                this.columnExportQCJobFile = new System.Data.DataColumn("ExportQCJobFile", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportQCJobFile);
+                this.columnExportQCJobStyleSheet = new System.Data.DataColumn("ExportQCJobStyleSheet", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportQCJobStyleSheet);
+                this.columnExportRecipeFooterXslt = new System.Data.DataColumn("ExportRecipeFooterXslt", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportRecipeFooterXslt);
+                this.columnExportRecipeHeaderXslt = new System.Data.DataColumn("ExportRecipeHeaderXslt", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportRecipeHeaderXslt);
+                this.columnExportSampleFile = new System.Data.DataColumn("ExportSampleFile", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportSampleFile);
+                this.columnExportSampleStyleSheet = new System.Data.DataColumn("ExportSampleStyleSheet", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportSampleStyleSheet);
+                this.columnExportStyleSheet = new System.Data.DataColumn("ExportStyleSheet", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportStyleSheet);
+                this.columnExportWebServiceClientId = new System.Data.DataColumn("ExportWebServiceClientId", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportWebServiceClientId);
+                this.columnExportWebServiceUrl = new System.Data.DataColumn("ExportWebServiceUrl", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportWebServiceUrl);
+                this.columnImpExpQCJobDatabase = new System.Data.DataColumn("ImpExpQCJobDatabase", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImpExpQCJobDatabase);
+                this.columnImpExpQCJobDbPassword = new System.Data.DataColumn("ImpExpQCJobDbPassword", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImpExpQCJobDbPassword);
+                this.columnImpExpQCJobDbUserID = new System.Data.DataColumn("ImpExpQCJobDbUserID", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImpExpQCJobDbUserID);
+                this.columnImpExpQCJobServer = new System.Data.DataColumn("ImpExpQCJobServer", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImpExpQCJobServer);
+                this.columnImportFile = new System.Data.DataColumn("ImportFile", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportFile);
+                this.columnImportQcJobElementSeparator = new System.Data.DataColumn("ImportQcJobElementSeparator", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobElementSeparator);
+                this.columnImportQcJobFile = new System.Data.DataColumn("ImportQcJobFile", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobFile);
+                this.columnImportQcJobLineSeparator = new System.Data.DataColumn("ImportQcJobLineSeparator", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobLineSeparator);
+                this.columnImportQcJobMainElements = new System.Data.DataColumn("ImportQcJobMainElements", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobMainElements);
+                this.columnImportQcJobStyleSheet = new System.Data.DataColumn("ImportQcJobStyleSheet", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobStyleSheet);
+                this.columnImportRecipeElementSeparator = new System.Data.DataColumn("ImportRecipeElementSeparator", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeElementSeparator);
+                this.columnImportRecipeLineSeparator = new System.Data.DataColumn("ImportRecipeLineSeparator", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeLineSeparator);
+                this.columnImportRecipeMainElements = new System.Data.DataColumn("ImportRecipeMainElements", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeMainElements);
+                this.columnImportSampleElementSeparator = new System.Data.DataColumn("ImportSampleElementSeparator", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleElementSeparator);
+                this.columnImportSampleFile = new System.Data.DataColumn("ImportSampleFile", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleFile);
+                this.columnImportSampleLineSeparator = new System.Data.DataColumn("ImportSampleLineSeparator", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleLineSeparator);
+                this.columnImportSampleMainElements = new System.Data.DataColumn("ImportSampleMainElements", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleMainElements);
+                this.columnImportSampleStyleSheet = new System.Data.DataColumn("ImportSampleStyleSheet", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleStyleSheet);
+                this.columnImportStyleSheet = new System.Data.DataColumn("ImportStyleSheet", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportStyleSheet);
+                this.columnSearchAndCorrectTypes = new System.Data.DataColumn("SearchAndCorrectTypes", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSearchAndCorrectTypes);
+                this.columnAutoCorrect = new System.Data.DataColumn("AutoCorrect", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAutoCorrect);
+                this.columnAutoFixIngredients = new System.Data.DataColumn("AutoFixIngredients", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAutoFixIngredients);
+                this.columnExportIgnoreDoublets = new System.Data.DataColumn("ExportIgnoreDoublets", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportIgnoreDoublets);
+                this.columnExportIncludeProductionDetails = new System.Data.DataColumn("ExportIncludeProductionDetails", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportIncludeProductionDetails);
+                this.columnExportRecipeBigData = new System.Data.DataColumn("ExportRecipeBigData", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportRecipeBigData);
+                this.columnExportWebServiceEnabled = new System.Data.DataColumn("ExportWebServiceEnabled", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportWebServiceEnabled);
+                this.columnImpExpQCJobDirectDbAccess = new System.Data.DataColumn("ImpExpQCJobDirectDbAccess", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImpExpQCJobDirectDbAccess);
+                this.columnImportDebugMode = new System.Data.DataColumn("ImportDebugMode", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportDebugMode);
+                this.columnImportNonColorantsAsFixed = new System.Data.DataColumn("ImportNonColorantsAsFixed", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportNonColorantsAsFixed);
+                this.columnImportQcJobUseFirstLine = new System.Data.DataColumn("ImportQcJobUseFirstLine", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobUseFirstLine);
+                this.columnImportRecipeCorrect = new System.Data.DataColumn("ImportRecipeCorrect", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeCorrect);
+                this.columnImportRecipeDeleteFileAfterImport = new System.Data.DataColumn("ImportRecipeDeleteFileAfterImport", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeDeleteFileAfterImport);
+                this.columnImportRecipeUseFirstLine = new System.Data.DataColumn("ImportRecipeUseFirstLine", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeUseFirstLine);
+                this.columnImportRecipeUseOpticalDataForPrediction = new System.Data.DataColumn("ImportRecipeUseOpticalDataForPrediction", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeUseOpticalDataForPrediction);
+                this.columnImportSampleUseFirstLine = new System.Data.DataColumn("ImportSampleUseFirstLine", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleUseFirstLine);
+                this.columnExportWebServiceTimeout = new System.Data.DataColumn("ExportWebServiceTimeout", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportWebServiceTimeout);
+                this.columnImportQcJobIgnoreLines = new System.Data.DataColumn("ImportQcJobIgnoreLines", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobIgnoreLines);
+                this.columnImportQcJobNumberOfLines = new System.Data.DataColumn("ImportQcJobNumberOfLines", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobNumberOfLines);
+                this.columnImportRecipeIgnoreLines = new System.Data.DataColumn("ImportRecipeIgnoreLines", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeIgnoreLines);
+                this.columnImportRecipeNumberOfLines = new System.Data.DataColumn("ImportRecipeNumberOfLines", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeNumberOfLines);
+                this.columnImportSampleIgnoreLines = new System.Data.DataColumn("ImportSampleIgnoreLines", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleIgnoreLines);
+                this.columnImportSampleNumberOfLines = new System.Data.DataColumn("ImportSampleNumberOfLines", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleNumberOfLines);
+                this.columnMaxRecords = new System.Data.DataColumn("MaxRecords", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnMaxRecords);
+                this.columnExportSampleType = new System.Data.DataColumn("ExportSampleType", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportSampleType);
+                this.columnExportType = new System.Data.DataColumn("ExportType", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnExportType);
+                this.columnImportQcJobFormat = new System.Data.DataColumn("ImportQcJobFormat", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobFormat);
+                this.columnImportRecipeFormat = new System.Data.DataColumn("ImportRecipeFormat", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeFormat);
+                this.columnImportSampleFormat = new System.Data.DataColumn("ImportSampleFormat", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleFormat);
+                this.columnImportQcJobOptions = new System.Data.DataColumn("ImportQcJobOptions", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobOptions);
+                this.columnImportRecipeOptions = new System.Data.DataColumn("ImportRecipeOptions", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeOptions);
+                this.columnImportSampleOptions = new System.Data.DataColumn("ImportSampleOptions", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportSampleOptions);
+                this.columnImportQcJobLimitMode = new System.Data.DataColumn("ImportQcJobLimitMode", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobLimitMode);
+                this.columnImportQcJobStandardMode = new System.Data.DataColumn("ImportQcJobStandardMode", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportQcJobStandardMode);
+                this.columnImportRecipeAmountMode = new System.Data.DataColumn("ImportRecipeAmountMode", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeAmountMode);
+                this.columnImportRecipeStandardMode = new System.Data.DataColumn("ImportRecipeStandardMode", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnImportRecipeStandardMode);
+                this.columnOptimizationType = new System.Data.DataColumn("OptimizationType", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnOptimizationType);
+                this.columnAutoRecalculate = new System.Data.DataColumn("AutoRecalculate", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAutoRecalculate);
+                this.columnAutoScaling = new System.Data.DataColumn("AutoScaling", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnAutoScaling);
+                this.columnManualRecipeInputType = new System.Data.DataColumn("ManualRecipeInputType", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnManualRecipeInputType);
+                this.columnOffsetType = new System.Data.DataColumn("OffsetType", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnOffsetType);
+                this.columnTabPageIndexRight = new System.Data.DataColumn("TabPageIndexRight", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnTabPageIndexRight);
+                this.columnActionButton1 = new System.Data.DataColumn("ActionButton1", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnActionButton1);
+                this.columnActionButton2 = new System.Data.DataColumn("ActionButton2", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnActionButton2);
+                this.columnConfirmClose = new System.Data.DataColumn("ConfirmClose", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnConfirmClose);
+                this.columnSkin = new System.Data.DataColumn("Skin", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSkin);
+                this.columnShowTestPeriodInDays = new System.Data.DataColumn("ShowTestPeriodInDays", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowTestPeriodInDays);
+                this.columnDistributedRecipeCalculationEnabled = new System.Data.DataColumn("DistributedRecipeCalculationEnabled", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDistributedRecipeCalculationEnabled);
+                this.columnConfirmLicenseExpiration = new System.Data.DataColumn("ConfirmLicenseExpiration", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnConfirmLicenseExpiration);
+                this.columnConfirmLicenseExpirationDate = new System.Data.DataColumn("ConfirmLicenseExpirationDate", typeof(System.DateTime), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnConfirmLicenseExpirationDate);
+                this.columnDefaultGroup = new System.Data.DataColumn("DefaultGroup", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnDefaultGroup);
+                this.columnIngredientVisibilityGroup = new System.Data.DataColumn("IngredientVisibilityGroup", typeof(System.Guid), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnIngredientVisibilityGroup);
+                this.columnCostUnit = new System.Data.DataColumn("CostUnit", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCostUnit);
+                this.columnApplyToAllColorantSets = new System.Data.DataColumn("ApplyToAllColorantSets", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnApplyToAllColorantSets);
                 this.columnTabPageIndexLeft.DefaultValue = 0;
                 this.columnFoldablePanelMaximized.DefaultValue = false;
                 this.columnIgnoreDensityMismatch.DefaultValue = false;
                 this.columnExportFile.DefaultValue = "";
                 this.columnLanguageCode.DefaultValue = "";
+                this.columnExportConnectionString.DefaultValue = "";
+                this.columnExportProvider.DefaultValue = "";
+                this.columnExportQCJobFile.DefaultValue = "";
+                this.columnExportQCJobStyleSheet.DefaultValue = "";
+                this.columnExportRecipeFooterXslt.DefaultValue = "";
+                this.columnExportRecipeHeaderXslt.DefaultValue = "";
+                this.columnExportSampleFile.DefaultValue = "";
+                this.columnExportSampleStyleSheet.DefaultValue = "";
+                this.columnExportStyleSheet.DefaultValue = "";
+                this.columnExportWebServiceClientId.DefaultValue = "";
+                this.columnExportWebServiceUrl.DefaultValue = "";
+                this.columnImpExpQCJobDatabase.DefaultValue = "";
+                this.columnImpExpQCJobDbPassword.DefaultValue = "";
+                this.columnImpExpQCJobDbUserID.DefaultValue = "";
+                this.columnImpExpQCJobServer.DefaultValue = "";
+                this.columnImportFile.DefaultValue = "";
+                this.columnImportQcJobElementSeparator.DefaultValue = "";
+                this.columnImportQcJobFile.DefaultValue = "";
+                this.columnImportQcJobLineSeparator.DefaultValue = "";
+                this.columnImportQcJobMainElements.DefaultValue = "";
+                this.columnImportQcJobStyleSheet.DefaultValue = "";
+                this.columnImportRecipeElementSeparator.DefaultValue = "";
+                this.columnImportRecipeLineSeparator.DefaultValue = "";
+                this.columnImportRecipeMainElements.DefaultValue = "";
+                this.columnImportSampleElementSeparator.DefaultValue = "";
+                this.columnImportSampleFile.DefaultValue = "";
+                this.columnImportSampleLineSeparator.DefaultValue = "";
+                this.columnImportSampleMainElements.DefaultValue = "";
+                this.columnImportSampleStyleSheet.DefaultValue = "";
+                this.columnImportStyleSheet.DefaultValue = "";
+                this.columnSearchAndCorrectTypes.DefaultValue = "";
+                this.columnAutoCorrect.DefaultValue = false;
+                this.columnAutoFixIngredients.DefaultValue = false;
+                this.columnExportIgnoreDoublets.DefaultValue = false;
+                this.columnExportIncludeProductionDetails.DefaultValue = false;
+                this.columnExportRecipeBigData.DefaultValue = false;
+                this.columnExportWebServiceEnabled.DefaultValue = false;
+                this.columnImpExpQCJobDirectDbAccess.DefaultValue = false;
+                this.columnImportDebugMode.DefaultValue = false;
+                this.columnImportNonColorantsAsFixed.DefaultValue = false;
+                this.columnImportQcJobUseFirstLine.DefaultValue = false;
+                this.columnImportRecipeCorrect.DefaultValue = false;
+                this.columnImportRecipeDeleteFileAfterImport.DefaultValue = false;
+                this.columnImportRecipeUseFirstLine.DefaultValue = false;
+                this.columnImportRecipeUseOpticalDataForPrediction.DefaultValue = false;
+                this.columnImportSampleUseFirstLine.DefaultValue = false;
+                this.columnExportWebServiceTimeout.DefaultValue = 0;
+                this.columnImportQcJobIgnoreLines.DefaultValue = 0;
+                this.columnImportQcJobNumberOfLines.DefaultValue = 1;
+                this.columnImportRecipeIgnoreLines.DefaultValue = 0;
+                this.columnImportRecipeNumberOfLines.DefaultValue = 1;
+                this.columnImportSampleIgnoreLines.DefaultValue = 0;
+                this.columnImportSampleNumberOfLines.DefaultValue = 1;
+                this.columnMaxRecords.DefaultValue = 500;
+                this.columnExportSampleType.DefaultValue = 0;
+                this.columnExportType.DefaultValue = 0;
+                this.columnImportQcJobFormat.DefaultValue = 0;
+                this.columnImportRecipeFormat.DefaultValue = 0;
+                this.columnImportSampleFormat.DefaultValue = 0;
+                this.columnImportQcJobOptions.DefaultValue = 0;
+                this.columnImportRecipeOptions.DefaultValue = 0;
+                this.columnImportSampleOptions.DefaultValue = 0;
+                this.columnImportQcJobLimitMode.DefaultValue = 0;
+                this.columnImportQcJobStandardMode.DefaultValue = 0;
+                this.columnImportRecipeAmountMode.DefaultValue = 0;
+                this.columnImportRecipeStandardMode.DefaultValue = 0;
+                this.columnOptimizationType.DefaultValue = 0;
+                this.columnAutoRecalculate.DefaultValue = false;
+                this.columnAutoScaling.DefaultValue = false;
+                this.columnManualRecipeInputType.DefaultValue = 0;
+                this.columnOffsetType.DefaultValue = false;
+                this.columnTabPageIndexRight.DefaultValue = 0;
+                this.columnConfirmClose.DefaultValue = true;
+                this.columnSkin.DefaultValue = "";
+                this.columnShowTestPeriodInDays.DefaultValue = false;
+                this.columnDistributedRecipeCalculationEnabled.DefaultValue = false;
+                this.columnConfirmLicenseExpiration.DefaultValue = true;
+                this.columnCostUnit.DefaultValue = 0;
+                this.columnApplyToAllColorantSets.DefaultValue = false;
             }
 
             public UserRow NewUserRow() {
@@ -7918,6 +9374,1182 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public string ExportConnectionString {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportConnectionStringColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportConnectionStringColumn] = value;
+                }
+            }
+
+            public string ExportProvider {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportProviderColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportProviderColumn] = value;
+                }
+            }
+
+            public string ExportQCJobFile {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportQCJobFileColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportQCJobFileColumn] = value;
+                }
+            }
+
+            public string ExportQCJobStyleSheet {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportQCJobStyleSheetColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportQCJobStyleSheetColumn] = value;
+                }
+            }
+
+            public string ExportRecipeFooterXslt {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportRecipeFooterXsltColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportRecipeFooterXsltColumn] = value;
+                }
+            }
+
+            public string ExportRecipeHeaderXslt {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportRecipeHeaderXsltColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportRecipeHeaderXsltColumn] = value;
+                }
+            }
+
+            public string ExportSampleFile {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportSampleFileColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportSampleFileColumn] = value;
+                }
+            }
+
+            public string ExportSampleStyleSheet {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportSampleStyleSheetColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportSampleStyleSheetColumn] = value;
+                }
+            }
+
+            public string ExportStyleSheet {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportStyleSheetColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportStyleSheetColumn] = value;
+                }
+            }
+
+            public string ExportWebServiceClientId {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportWebServiceClientIdColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportWebServiceClientIdColumn] = value;
+                }
+            }
+
+            public string ExportWebServiceUrl {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ExportWebServiceUrlColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportWebServiceUrlColumn] = value;
+                }
+            }
+
+            public string ImpExpQCJobDatabase {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImpExpQCJobDatabaseColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImpExpQCJobDatabaseColumn] = value;
+                }
+            }
+
+            public string ImpExpQCJobDbPassword {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImpExpQCJobDbPasswordColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImpExpQCJobDbPasswordColumn] = value;
+                }
+            }
+
+            public string ImpExpQCJobDbUserID {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImpExpQCJobDbUserIDColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImpExpQCJobDbUserIDColumn] = value;
+                }
+            }
+
+            public string ImpExpQCJobServer {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImpExpQCJobServerColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImpExpQCJobServerColumn] = value;
+                }
+            }
+
+            public string ImportFile {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportFileColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportFileColumn] = value;
+                }
+            }
+
+            public string ImportQcJobElementSeparator {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportQcJobElementSeparatorColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobElementSeparatorColumn] = value;
+                }
+            }
+
+            public string ImportQcJobFile {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportQcJobFileColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobFileColumn] = value;
+                }
+            }
+
+            public string ImportQcJobLineSeparator {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportQcJobLineSeparatorColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobLineSeparatorColumn] = value;
+                }
+            }
+
+            public string ImportQcJobMainElements {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportQcJobMainElementsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobMainElementsColumn] = value;
+                }
+            }
+
+            public string ImportQcJobStyleSheet {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportQcJobStyleSheetColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobStyleSheetColumn] = value;
+                }
+            }
+
+            public string ImportRecipeElementSeparator {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportRecipeElementSeparatorColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeElementSeparatorColumn] = value;
+                }
+            }
+
+            public string ImportRecipeLineSeparator {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportRecipeLineSeparatorColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeLineSeparatorColumn] = value;
+                }
+            }
+
+            public string ImportRecipeMainElements {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportRecipeMainElementsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeMainElementsColumn] = value;
+                }
+            }
+
+            public string ImportSampleElementSeparator {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportSampleElementSeparatorColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleElementSeparatorColumn] = value;
+                }
+            }
+
+            public string ImportSampleFile {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportSampleFileColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleFileColumn] = value;
+                }
+            }
+
+            public string ImportSampleLineSeparator {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportSampleLineSeparatorColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleLineSeparatorColumn] = value;
+                }
+            }
+
+            public string ImportSampleMainElements {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportSampleMainElementsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleMainElementsColumn] = value;
+                }
+            }
+
+            public string ImportSampleStyleSheet {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportSampleStyleSheetColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleStyleSheetColumn] = value;
+                }
+            }
+
+            public string ImportStyleSheet {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.ImportStyleSheetColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportStyleSheetColumn] = value;
+                }
+            }
+
+            public string SearchAndCorrectTypes {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.SearchAndCorrectTypesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.SearchAndCorrectTypesColumn] = value;
+                }
+            }
+
+            public bool AutoCorrect {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.AutoCorrectColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.AutoCorrectColumn] = value;
+                }
+            }
+
+            public bool AutoFixIngredients {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.AutoFixIngredientsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.AutoFixIngredientsColumn] = value;
+                }
+            }
+
+            public bool ExportIgnoreDoublets {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ExportIgnoreDoubletsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportIgnoreDoubletsColumn] = value;
+                }
+            }
+
+            public bool ExportIncludeProductionDetails {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ExportIncludeProductionDetailsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportIncludeProductionDetailsColumn] = value;
+                }
+            }
+
+            public bool ExportRecipeBigData {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ExportRecipeBigDataColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportRecipeBigDataColumn] = value;
+                }
+            }
+
+            public bool ExportWebServiceEnabled {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ExportWebServiceEnabledColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportWebServiceEnabledColumn] = value;
+                }
+            }
+
+            public bool ImpExpQCJobDirectDbAccess {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImpExpQCJobDirectDbAccessColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImpExpQCJobDirectDbAccessColumn] = value;
+                }
+            }
+
+            public bool ImportDebugMode {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImportDebugModeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportDebugModeColumn] = value;
+                }
+            }
+
+            public bool ImportNonColorantsAsFixed {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImportNonColorantsAsFixedColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportNonColorantsAsFixedColumn] = value;
+                }
+            }
+
+            public bool ImportQcJobUseFirstLine {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImportQcJobUseFirstLineColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobUseFirstLineColumn] = value;
+                }
+            }
+
+            public bool ImportRecipeCorrect {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImportRecipeCorrectColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeCorrectColumn] = value;
+                }
+            }
+
+            public bool ImportRecipeDeleteFileAfterImport {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImportRecipeDeleteFileAfterImportColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeDeleteFileAfterImportColumn] = value;
+                }
+            }
+
+            public bool ImportRecipeUseFirstLine {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImportRecipeUseFirstLineColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeUseFirstLineColumn] = value;
+                }
+            }
+
+            public bool ImportRecipeUseOpticalDataForPrediction {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImportRecipeUseOpticalDataForPredictionColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeUseOpticalDataForPredictionColumn] = value;
+                }
+            }
+
+            public bool ImportSampleUseFirstLine {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ImportSampleUseFirstLineColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleUseFirstLineColumn] = value;
+                }
+            }
+
+            public int ExportWebServiceTimeout {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ExportWebServiceTimeoutColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportWebServiceTimeoutColumn] = value;
+                }
+            }
+
+            public int ImportQcJobIgnoreLines {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportQcJobIgnoreLinesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobIgnoreLinesColumn] = value;
+                }
+            }
+
+            public int ImportQcJobNumberOfLines {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportQcJobNumberOfLinesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobNumberOfLinesColumn] = value;
+                }
+            }
+
+            public int ImportRecipeIgnoreLines {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportRecipeIgnoreLinesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeIgnoreLinesColumn] = value;
+                }
+            }
+
+            public int ImportRecipeNumberOfLines {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportRecipeNumberOfLinesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeNumberOfLinesColumn] = value;
+                }
+            }
+
+            public int ImportSampleIgnoreLines {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportSampleIgnoreLinesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleIgnoreLinesColumn] = value;
+                }
+            }
+
+            public int ImportSampleNumberOfLines {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportSampleNumberOfLinesColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleNumberOfLinesColumn] = value;
+                }
+            }
+
+            public int MaxRecords {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.MaxRecordsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.MaxRecordsColumn] = value;
+                }
+            }
+
+            public int ExportSampleType {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ExportSampleTypeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportSampleTypeColumn] = value;
+                }
+            }
+
+            public int ExportType {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ExportTypeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ExportTypeColumn] = value;
+                }
+            }
+
+            public int ImportQcJobFormat {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportQcJobFormatColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobFormatColumn] = value;
+                }
+            }
+
+            public int ImportRecipeFormat {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportRecipeFormatColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeFormatColumn] = value;
+                }
+            }
+
+            public int ImportSampleFormat {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportSampleFormatColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleFormatColumn] = value;
+                }
+            }
+
+            public int ImportQcJobOptions {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportQcJobOptionsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobOptionsColumn] = value;
+                }
+            }
+
+            public int ImportRecipeOptions {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportRecipeOptionsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeOptionsColumn] = value;
+                }
+            }
+
+            public int ImportSampleOptions {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportSampleOptionsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportSampleOptionsColumn] = value;
+                }
+            }
+
+            public int ImportQcJobLimitMode {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportQcJobLimitModeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobLimitModeColumn] = value;
+                }
+            }
+
+            public int ImportQcJobStandardMode {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportQcJobStandardModeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportQcJobStandardModeColumn] = value;
+                }
+            }
+
+            public int ImportRecipeAmountMode {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportRecipeAmountModeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeAmountModeColumn] = value;
+                }
+            }
+
+            public int ImportRecipeStandardMode {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ImportRecipeStandardModeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ImportRecipeStandardModeColumn] = value;
+                }
+            }
+
+            public int OptimizationType {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.OptimizationTypeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.OptimizationTypeColumn] = value;
+                }
+            }
+
+            public bool AutoRecalculate {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.AutoRecalculateColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.AutoRecalculateColumn] = value;
+                }
+            }
+
+            public bool AutoScaling {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.AutoScalingColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.AutoScalingColumn] = value;
+                }
+            }
+
+            public int ManualRecipeInputType {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.ManualRecipeInputTypeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ManualRecipeInputTypeColumn] = value;
+                }
+            }
+
+            public bool OffsetType {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.OffsetTypeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.OffsetTypeColumn] = value;
+                }
+            }
+
+            public int TabPageIndexRight {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.TabPageIndexRightColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.TabPageIndexRightColumn] = value;
+                }
+            }
+
+            public System.Guid ActionButton1 {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableUser.ActionButton1Column]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ActionButton1Column] = value;
+                }
+            }
+
+            public System.Guid ActionButton2 {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableUser.ActionButton2Column]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ActionButton2Column] = value;
+                }
+            }
+
+            public bool ConfirmClose {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ConfirmCloseColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ConfirmCloseColumn] = value;
+                }
+            }
+
+            public string Skin {
+                get {
+                    try {
+                        return ((string)(this[this.tableUser.SkinColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.SkinColumn] = value;
+                }
+            }
+
+            public bool ShowTestPeriodInDays {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ShowTestPeriodInDaysColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ShowTestPeriodInDaysColumn] = value;
+                }
+            }
+
+            public bool DistributedRecipeCalculationEnabled {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.DistributedRecipeCalculationEnabledColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.DistributedRecipeCalculationEnabledColumn] = value;
+                }
+            }
+
+            public bool ConfirmLicenseExpiration {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ConfirmLicenseExpirationColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ConfirmLicenseExpirationColumn] = value;
+                }
+            }
+
+            public System.DateTime ConfirmLicenseExpirationDate {
+                get {
+                    try {
+                        return ((System.DateTime)(this[this.tableUser.ConfirmLicenseExpirationDateColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ConfirmLicenseExpirationDateColumn] = value;
+                }
+            }
+
+            public System.Guid DefaultGroup {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableUser.DefaultGroupColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.DefaultGroupColumn] = value;
+                }
+            }
+
+            public System.Guid IngredientVisibilityGroup {
+                get {
+                    try {
+                        return ((System.Guid)(this[this.tableUser.IngredientVisibilityGroupColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.IngredientVisibilityGroupColumn] = value;
+                }
+            }
+
+            public int CostUnit {
+                get {
+                    try {
+                        return ((int)(this[this.tableUser.CostUnitColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.CostUnitColumn] = value;
+                }
+            }
+
+            public bool ApplyToAllColorantSets {
+                get {
+                    try {
+                        return ((bool)(this[this.tableUser.ApplyToAllColorantSetsColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableUser.ApplyToAllColorantSetsColumn] = value;
+                }
+            }
+
             public bool IsTabPageIndexLeftNull() {
                 return this.IsNull(this.tableUser.TabPageIndexLeftColumn);
             }
@@ -7956,6 +10588,678 @@ namespace Selratia.Biz.LocalSettings {
 
             public void SetLanguageCodeNull() {
                 this[this.tableUser.LanguageCodeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportConnectionStringNull() {
+                return this.IsNull(this.tableUser.ExportConnectionStringColumn);
+            }
+
+            public void SetExportConnectionStringNull() {
+                this[this.tableUser.ExportConnectionStringColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportProviderNull() {
+                return this.IsNull(this.tableUser.ExportProviderColumn);
+            }
+
+            public void SetExportProviderNull() {
+                this[this.tableUser.ExportProviderColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportQCJobFileNull() {
+                return this.IsNull(this.tableUser.ExportQCJobFileColumn);
+            }
+
+            public void SetExportQCJobFileNull() {
+                this[this.tableUser.ExportQCJobFileColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportQCJobStyleSheetNull() {
+                return this.IsNull(this.tableUser.ExportQCJobStyleSheetColumn);
+            }
+
+            public void SetExportQCJobStyleSheetNull() {
+                this[this.tableUser.ExportQCJobStyleSheetColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportRecipeFooterXsltNull() {
+                return this.IsNull(this.tableUser.ExportRecipeFooterXsltColumn);
+            }
+
+            public void SetExportRecipeFooterXsltNull() {
+                this[this.tableUser.ExportRecipeFooterXsltColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportRecipeHeaderXsltNull() {
+                return this.IsNull(this.tableUser.ExportRecipeHeaderXsltColumn);
+            }
+
+            public void SetExportRecipeHeaderXsltNull() {
+                this[this.tableUser.ExportRecipeHeaderXsltColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportSampleFileNull() {
+                return this.IsNull(this.tableUser.ExportSampleFileColumn);
+            }
+
+            public void SetExportSampleFileNull() {
+                this[this.tableUser.ExportSampleFileColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportSampleStyleSheetNull() {
+                return this.IsNull(this.tableUser.ExportSampleStyleSheetColumn);
+            }
+
+            public void SetExportSampleStyleSheetNull() {
+                this[this.tableUser.ExportSampleStyleSheetColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportStyleSheetNull() {
+                return this.IsNull(this.tableUser.ExportStyleSheetColumn);
+            }
+
+            public void SetExportStyleSheetNull() {
+                this[this.tableUser.ExportStyleSheetColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportWebServiceClientIdNull() {
+                return this.IsNull(this.tableUser.ExportWebServiceClientIdColumn);
+            }
+
+            public void SetExportWebServiceClientIdNull() {
+                this[this.tableUser.ExportWebServiceClientIdColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportWebServiceUrlNull() {
+                return this.IsNull(this.tableUser.ExportWebServiceUrlColumn);
+            }
+
+            public void SetExportWebServiceUrlNull() {
+                this[this.tableUser.ExportWebServiceUrlColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImpExpQCJobDatabaseNull() {
+                return this.IsNull(this.tableUser.ImpExpQCJobDatabaseColumn);
+            }
+
+            public void SetImpExpQCJobDatabaseNull() {
+                this[this.tableUser.ImpExpQCJobDatabaseColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImpExpQCJobDbPasswordNull() {
+                return this.IsNull(this.tableUser.ImpExpQCJobDbPasswordColumn);
+            }
+
+            public void SetImpExpQCJobDbPasswordNull() {
+                this[this.tableUser.ImpExpQCJobDbPasswordColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImpExpQCJobDbUserIDNull() {
+                return this.IsNull(this.tableUser.ImpExpQCJobDbUserIDColumn);
+            }
+
+            public void SetImpExpQCJobDbUserIDNull() {
+                this[this.tableUser.ImpExpQCJobDbUserIDColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImpExpQCJobServerNull() {
+                return this.IsNull(this.tableUser.ImpExpQCJobServerColumn);
+            }
+
+            public void SetImpExpQCJobServerNull() {
+                this[this.tableUser.ImpExpQCJobServerColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportFileNull() {
+                return this.IsNull(this.tableUser.ImportFileColumn);
+            }
+
+            public void SetImportFileNull() {
+                this[this.tableUser.ImportFileColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobElementSeparatorNull() {
+                return this.IsNull(this.tableUser.ImportQcJobElementSeparatorColumn);
+            }
+
+            public void SetImportQcJobElementSeparatorNull() {
+                this[this.tableUser.ImportQcJobElementSeparatorColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobFileNull() {
+                return this.IsNull(this.tableUser.ImportQcJobFileColumn);
+            }
+
+            public void SetImportQcJobFileNull() {
+                this[this.tableUser.ImportQcJobFileColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobLineSeparatorNull() {
+                return this.IsNull(this.tableUser.ImportQcJobLineSeparatorColumn);
+            }
+
+            public void SetImportQcJobLineSeparatorNull() {
+                this[this.tableUser.ImportQcJobLineSeparatorColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobMainElementsNull() {
+                return this.IsNull(this.tableUser.ImportQcJobMainElementsColumn);
+            }
+
+            public void SetImportQcJobMainElementsNull() {
+                this[this.tableUser.ImportQcJobMainElementsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobStyleSheetNull() {
+                return this.IsNull(this.tableUser.ImportQcJobStyleSheetColumn);
+            }
+
+            public void SetImportQcJobStyleSheetNull() {
+                this[this.tableUser.ImportQcJobStyleSheetColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeElementSeparatorNull() {
+                return this.IsNull(this.tableUser.ImportRecipeElementSeparatorColumn);
+            }
+
+            public void SetImportRecipeElementSeparatorNull() {
+                this[this.tableUser.ImportRecipeElementSeparatorColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeLineSeparatorNull() {
+                return this.IsNull(this.tableUser.ImportRecipeLineSeparatorColumn);
+            }
+
+            public void SetImportRecipeLineSeparatorNull() {
+                this[this.tableUser.ImportRecipeLineSeparatorColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeMainElementsNull() {
+                return this.IsNull(this.tableUser.ImportRecipeMainElementsColumn);
+            }
+
+            public void SetImportRecipeMainElementsNull() {
+                this[this.tableUser.ImportRecipeMainElementsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleElementSeparatorNull() {
+                return this.IsNull(this.tableUser.ImportSampleElementSeparatorColumn);
+            }
+
+            public void SetImportSampleElementSeparatorNull() {
+                this[this.tableUser.ImportSampleElementSeparatorColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleFileNull() {
+                return this.IsNull(this.tableUser.ImportSampleFileColumn);
+            }
+
+            public void SetImportSampleFileNull() {
+                this[this.tableUser.ImportSampleFileColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleLineSeparatorNull() {
+                return this.IsNull(this.tableUser.ImportSampleLineSeparatorColumn);
+            }
+
+            public void SetImportSampleLineSeparatorNull() {
+                this[this.tableUser.ImportSampleLineSeparatorColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleMainElementsNull() {
+                return this.IsNull(this.tableUser.ImportSampleMainElementsColumn);
+            }
+
+            public void SetImportSampleMainElementsNull() {
+                this[this.tableUser.ImportSampleMainElementsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleStyleSheetNull() {
+                return this.IsNull(this.tableUser.ImportSampleStyleSheetColumn);
+            }
+
+            public void SetImportSampleStyleSheetNull() {
+                this[this.tableUser.ImportSampleStyleSheetColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportStyleSheetNull() {
+                return this.IsNull(this.tableUser.ImportStyleSheetColumn);
+            }
+
+            public void SetImportStyleSheetNull() {
+                this[this.tableUser.ImportStyleSheetColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSearchAndCorrectTypesNull() {
+                return this.IsNull(this.tableUser.SearchAndCorrectTypesColumn);
+            }
+
+            public void SetSearchAndCorrectTypesNull() {
+                this[this.tableUser.SearchAndCorrectTypesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAutoCorrectNull() {
+                return this.IsNull(this.tableUser.AutoCorrectColumn);
+            }
+
+            public void SetAutoCorrectNull() {
+                this[this.tableUser.AutoCorrectColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAutoFixIngredientsNull() {
+                return this.IsNull(this.tableUser.AutoFixIngredientsColumn);
+            }
+
+            public void SetAutoFixIngredientsNull() {
+                this[this.tableUser.AutoFixIngredientsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportIgnoreDoubletsNull() {
+                return this.IsNull(this.tableUser.ExportIgnoreDoubletsColumn);
+            }
+
+            public void SetExportIgnoreDoubletsNull() {
+                this[this.tableUser.ExportIgnoreDoubletsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportIncludeProductionDetailsNull() {
+                return this.IsNull(this.tableUser.ExportIncludeProductionDetailsColumn);
+            }
+
+            public void SetExportIncludeProductionDetailsNull() {
+                this[this.tableUser.ExportIncludeProductionDetailsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportRecipeBigDataNull() {
+                return this.IsNull(this.tableUser.ExportRecipeBigDataColumn);
+            }
+
+            public void SetExportRecipeBigDataNull() {
+                this[this.tableUser.ExportRecipeBigDataColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportWebServiceEnabledNull() {
+                return this.IsNull(this.tableUser.ExportWebServiceEnabledColumn);
+            }
+
+            public void SetExportWebServiceEnabledNull() {
+                this[this.tableUser.ExportWebServiceEnabledColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImpExpQCJobDirectDbAccessNull() {
+                return this.IsNull(this.tableUser.ImpExpQCJobDirectDbAccessColumn);
+            }
+
+            public void SetImpExpQCJobDirectDbAccessNull() {
+                this[this.tableUser.ImpExpQCJobDirectDbAccessColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportDebugModeNull() {
+                return this.IsNull(this.tableUser.ImportDebugModeColumn);
+            }
+
+            public void SetImportDebugModeNull() {
+                this[this.tableUser.ImportDebugModeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportNonColorantsAsFixedNull() {
+                return this.IsNull(this.tableUser.ImportNonColorantsAsFixedColumn);
+            }
+
+            public void SetImportNonColorantsAsFixedNull() {
+                this[this.tableUser.ImportNonColorantsAsFixedColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobUseFirstLineNull() {
+                return this.IsNull(this.tableUser.ImportQcJobUseFirstLineColumn);
+            }
+
+            public void SetImportQcJobUseFirstLineNull() {
+                this[this.tableUser.ImportQcJobUseFirstLineColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeCorrectNull() {
+                return this.IsNull(this.tableUser.ImportRecipeCorrectColumn);
+            }
+
+            public void SetImportRecipeCorrectNull() {
+                this[this.tableUser.ImportRecipeCorrectColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeDeleteFileAfterImportNull() {
+                return this.IsNull(this.tableUser.ImportRecipeDeleteFileAfterImportColumn);
+            }
+
+            public void SetImportRecipeDeleteFileAfterImportNull() {
+                this[this.tableUser.ImportRecipeDeleteFileAfterImportColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeUseFirstLineNull() {
+                return this.IsNull(this.tableUser.ImportRecipeUseFirstLineColumn);
+            }
+
+            public void SetImportRecipeUseFirstLineNull() {
+                this[this.tableUser.ImportRecipeUseFirstLineColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeUseOpticalDataForPredictionNull() {
+                return this.IsNull(this.tableUser.ImportRecipeUseOpticalDataForPredictionColumn);
+            }
+
+            public void SetImportRecipeUseOpticalDataForPredictionNull() {
+                this[this.tableUser.ImportRecipeUseOpticalDataForPredictionColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleUseFirstLineNull() {
+                return this.IsNull(this.tableUser.ImportSampleUseFirstLineColumn);
+            }
+
+            public void SetImportSampleUseFirstLineNull() {
+                this[this.tableUser.ImportSampleUseFirstLineColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportWebServiceTimeoutNull() {
+                return this.IsNull(this.tableUser.ExportWebServiceTimeoutColumn);
+            }
+
+            public void SetExportWebServiceTimeoutNull() {
+                this[this.tableUser.ExportWebServiceTimeoutColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobIgnoreLinesNull() {
+                return this.IsNull(this.tableUser.ImportQcJobIgnoreLinesColumn);
+            }
+
+            public void SetImportQcJobIgnoreLinesNull() {
+                this[this.tableUser.ImportQcJobIgnoreLinesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobNumberOfLinesNull() {
+                return this.IsNull(this.tableUser.ImportQcJobNumberOfLinesColumn);
+            }
+
+            public void SetImportQcJobNumberOfLinesNull() {
+                this[this.tableUser.ImportQcJobNumberOfLinesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeIgnoreLinesNull() {
+                return this.IsNull(this.tableUser.ImportRecipeIgnoreLinesColumn);
+            }
+
+            public void SetImportRecipeIgnoreLinesNull() {
+                this[this.tableUser.ImportRecipeIgnoreLinesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeNumberOfLinesNull() {
+                return this.IsNull(this.tableUser.ImportRecipeNumberOfLinesColumn);
+            }
+
+            public void SetImportRecipeNumberOfLinesNull() {
+                this[this.tableUser.ImportRecipeNumberOfLinesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleIgnoreLinesNull() {
+                return this.IsNull(this.tableUser.ImportSampleIgnoreLinesColumn);
+            }
+
+            public void SetImportSampleIgnoreLinesNull() {
+                this[this.tableUser.ImportSampleIgnoreLinesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleNumberOfLinesNull() {
+                return this.IsNull(this.tableUser.ImportSampleNumberOfLinesColumn);
+            }
+
+            public void SetImportSampleNumberOfLinesNull() {
+                this[this.tableUser.ImportSampleNumberOfLinesColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsMaxRecordsNull() {
+                return this.IsNull(this.tableUser.MaxRecordsColumn);
+            }
+
+            public void SetMaxRecordsNull() {
+                this[this.tableUser.MaxRecordsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportSampleTypeNull() {
+                return this.IsNull(this.tableUser.ExportSampleTypeColumn);
+            }
+
+            public void SetExportSampleTypeNull() {
+                this[this.tableUser.ExportSampleTypeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsExportTypeNull() {
+                return this.IsNull(this.tableUser.ExportTypeColumn);
+            }
+
+            public void SetExportTypeNull() {
+                this[this.tableUser.ExportTypeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobFormatNull() {
+                return this.IsNull(this.tableUser.ImportQcJobFormatColumn);
+            }
+
+            public void SetImportQcJobFormatNull() {
+                this[this.tableUser.ImportQcJobFormatColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeFormatNull() {
+                return this.IsNull(this.tableUser.ImportRecipeFormatColumn);
+            }
+
+            public void SetImportRecipeFormatNull() {
+                this[this.tableUser.ImportRecipeFormatColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleFormatNull() {
+                return this.IsNull(this.tableUser.ImportSampleFormatColumn);
+            }
+
+            public void SetImportSampleFormatNull() {
+                this[this.tableUser.ImportSampleFormatColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobOptionsNull() {
+                return this.IsNull(this.tableUser.ImportQcJobOptionsColumn);
+            }
+
+            public void SetImportQcJobOptionsNull() {
+                this[this.tableUser.ImportQcJobOptionsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeOptionsNull() {
+                return this.IsNull(this.tableUser.ImportRecipeOptionsColumn);
+            }
+
+            public void SetImportRecipeOptionsNull() {
+                this[this.tableUser.ImportRecipeOptionsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportSampleOptionsNull() {
+                return this.IsNull(this.tableUser.ImportSampleOptionsColumn);
+            }
+
+            public void SetImportSampleOptionsNull() {
+                this[this.tableUser.ImportSampleOptionsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobLimitModeNull() {
+                return this.IsNull(this.tableUser.ImportQcJobLimitModeColumn);
+            }
+
+            public void SetImportQcJobLimitModeNull() {
+                this[this.tableUser.ImportQcJobLimitModeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportQcJobStandardModeNull() {
+                return this.IsNull(this.tableUser.ImportQcJobStandardModeColumn);
+            }
+
+            public void SetImportQcJobStandardModeNull() {
+                this[this.tableUser.ImportQcJobStandardModeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeAmountModeNull() {
+                return this.IsNull(this.tableUser.ImportRecipeAmountModeColumn);
+            }
+
+            public void SetImportRecipeAmountModeNull() {
+                this[this.tableUser.ImportRecipeAmountModeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsImportRecipeStandardModeNull() {
+                return this.IsNull(this.tableUser.ImportRecipeStandardModeColumn);
+            }
+
+            public void SetImportRecipeStandardModeNull() {
+                this[this.tableUser.ImportRecipeStandardModeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsOptimizationTypeNull() {
+                return this.IsNull(this.tableUser.OptimizationTypeColumn);
+            }
+
+            public void SetOptimizationTypeNull() {
+                this[this.tableUser.OptimizationTypeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAutoRecalculateNull() {
+                return this.IsNull(this.tableUser.AutoRecalculateColumn);
+            }
+
+            public void SetAutoRecalculateNull() {
+                this[this.tableUser.AutoRecalculateColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsAutoScalingNull() {
+                return this.IsNull(this.tableUser.AutoScalingColumn);
+            }
+
+            public void SetAutoScalingNull() {
+                this[this.tableUser.AutoScalingColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsManualRecipeInputTypeNull() {
+                return this.IsNull(this.tableUser.ManualRecipeInputTypeColumn);
+            }
+
+            public void SetManualRecipeInputTypeNull() {
+                this[this.tableUser.ManualRecipeInputTypeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsOffsetTypeNull() {
+                return this.IsNull(this.tableUser.OffsetTypeColumn);
+            }
+
+            public void SetOffsetTypeNull() {
+                this[this.tableUser.OffsetTypeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsTabPageIndexRightNull() {
+                return this.IsNull(this.tableUser.TabPageIndexRightColumn);
+            }
+
+            public void SetTabPageIndexRightNull() {
+                this[this.tableUser.TabPageIndexRightColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsActionButton1Null() {
+                return this.IsNull(this.tableUser.ActionButton1Column);
+            }
+
+            public void SetActionButton1Null() {
+                this[this.tableUser.ActionButton1Column] = System.Convert.DBNull;
+            }
+
+            public bool IsActionButton2Null() {
+                return this.IsNull(this.tableUser.ActionButton2Column);
+            }
+
+            public void SetActionButton2Null() {
+                this[this.tableUser.ActionButton2Column] = System.Convert.DBNull;
+            }
+
+            public bool IsConfirmCloseNull() {
+                return this.IsNull(this.tableUser.ConfirmCloseColumn);
+            }
+
+            public void SetConfirmCloseNull() {
+                this[this.tableUser.ConfirmCloseColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSkinNull() {
+                return this.IsNull(this.tableUser.SkinColumn);
+            }
+
+            public void SetSkinNull() {
+                this[this.tableUser.SkinColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowTestPeriodInDaysNull() {
+                return this.IsNull(this.tableUser.ShowTestPeriodInDaysColumn);
+            }
+
+            public void SetShowTestPeriodInDaysNull() {
+                this[this.tableUser.ShowTestPeriodInDaysColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDistributedRecipeCalculationEnabledNull() {
+                return this.IsNull(this.tableUser.DistributedRecipeCalculationEnabledColumn);
+            }
+
+            public void SetDistributedRecipeCalculationEnabledNull() {
+                this[this.tableUser.DistributedRecipeCalculationEnabledColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsConfirmLicenseExpirationNull() {
+                return this.IsNull(this.tableUser.ConfirmLicenseExpirationColumn);
+            }
+
+            public void SetConfirmLicenseExpirationNull() {
+                this[this.tableUser.ConfirmLicenseExpirationColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsConfirmLicenseExpirationDateNull() {
+                return this.IsNull(this.tableUser.ConfirmLicenseExpirationDateColumn);
+            }
+
+            public void SetConfirmLicenseExpirationDateNull() {
+                this[this.tableUser.ConfirmLicenseExpirationDateColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsDefaultGroupNull() {
+                return this.IsNull(this.tableUser.DefaultGroupColumn);
+            }
+
+            public void SetDefaultGroupNull() {
+                this[this.tableUser.DefaultGroupColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsIngredientVisibilityGroupNull() {
+                return this.IsNull(this.tableUser.IngredientVisibilityGroupColumn);
+            }
+
+            public void SetIngredientVisibilityGroupNull() {
+                this[this.tableUser.IngredientVisibilityGroupColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCostUnitNull() {
+                return this.IsNull(this.tableUser.CostUnitColumn);
+            }
+
+            public void SetCostUnitNull() {
+                this[this.tableUser.CostUnitColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsApplyToAllColorantSetsNull() {
+                return this.IsNull(this.tableUser.ApplyToAllColorantSetsColumn);
+            }
+
+            public void SetApplyToAllColorantSetsNull() {
+                this[this.tableUser.ApplyToAllColorantSetsColumn] = System.Convert.DBNull;
             }
         }
 

@@ -71,6 +71,6 @@ public class C1WindowsBindings : ColibriDiBindings
             ClassicFolderDeletion>(LifeStyle.Scoped);
         container.Register<IRecipeDsExportToClipboard, RecipeDsExportToClipboard>(LifeStyle.Scoped);
         container.Register<IRecipeDsPaste, RecipeDsPaste>();
-        container.Register<ColibriUserGroupService>(LifeStyle.Scoped);
+        container.Register<SelratiaUserGroupService>(LifeStyle.Scoped);
     }
 }

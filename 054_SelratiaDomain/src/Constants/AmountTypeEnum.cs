@@ -23,5 +23,6 @@ namespace Selratia.Domain.Constants
         Percent, Sample, Scan,
         // The solids concentration that 025 and 197 read is the concentration.
         Solid = Concentration, // used by 025_SelratiaProduceProductionAssessm
+        SampleAmount, // used by 159_Selratia
     }
 }

@@ -57,5 +57,6 @@ namespace Selratia.Domain.Constants
         MIXED_COLOR_PASTE, ABSOLUTE_COLOR, ScientificEngineRecipe, // used by 197_Selratia
         // used by 149_SelratiaUI
         Absolute,
+        BATCH_CORR_AUTO, BATCH_CORR_AUTO_WITHOUT_BINDER, BATCH_CORR_RELATIVE, BATCH_CORR_RELATIVE_WITHOUT_BINDER, BINDER, BOTH_BINDERS_AND_LEFT_OVERS, ConcentrationBase, FIXED_BATCH_OTHER_ADDITIVES, NoBatchCorrectionNew, WithFixedBaseColorAndWithKeepingRatios, // used by 159_Selratia
     }
 }

@@ -17,5 +17,6 @@ namespace Selratia.Domain.Constants
         // used by 132_SelratiaServices
         BY_PREDICTION,
         THEORY_VS_PHYSICAL, // used by 197_Selratia
+        AMOUNT, // used by 159_Selratia
     }
 }

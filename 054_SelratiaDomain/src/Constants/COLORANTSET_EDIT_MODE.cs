@@ -12,6 +12,7 @@ namespace Selratia.Domain.Constants
         NEW_KEY = 20,
         EDIT_KEY = 21,
         NEW_OPTION = 30,
-        EDIT_OPTION = 31
+        EDIT_OPTION = 31,
+        PIGMENT, // used by 159_Selratia
     }
 }

@@ -16,4 +16,5 @@ public enum INK_DISPLAY_TYPE
     SOLID, Volume, Weight,
     // used by 149_SelratiaUI
     LAB,
+    INPUT_PASTE, PR_VOLUME, PasteRest, // used by 159_Selratia
 }

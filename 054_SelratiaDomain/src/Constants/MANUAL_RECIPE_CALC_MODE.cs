@@ -26,4 +26,5 @@ public enum MANUAL_RECIPE_CALC_MODE
     CORRECTION = 3,
     // used by 044_SelratiaComputationMatching
     COMPLETE,
+    CORRECT_RECIPE_WITH_ORIGINAL_COMPONENTS, Calculate, SIMPLE_CLICK, TARGET_CHANGED, // used by 159_Selratia
 }

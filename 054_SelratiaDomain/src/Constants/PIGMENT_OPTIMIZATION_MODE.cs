@@ -10,4 +10,5 @@ public enum PIGMENT_OPTIMIZATION_MODE
     OPTIMIZATION_WITHIN_LIMITS,
     // used by the factories of 198_SelratiaBiz
     TRY_TOLERATE,
+    ABSOLUTE, NONE, RELATIVE, // used by 159_Selratia
 }

@@ -24,4 +24,5 @@ public enum RECIPE_TYPE
     // used by 132_SelratiaServices
     INK_RECIPE, PUMP_AUTO_SHADE_MATCH, RECIPEIMPORT,
     PREDICTED_RECIPE, SpectrumExpress, // used by 197_Selratia
+    InProductionAndProduced, PRODUCTION, Mix, // used by 159_Selratia
 }

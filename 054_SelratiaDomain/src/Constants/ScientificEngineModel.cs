@@ -44,4 +44,5 @@ public enum ScientificEngineModel
     MonoFlux, SixSigma, FourSigma, SixteenSigma, Monte, SYSTELLAR, Ckm, CkmAnisotrop, CkmPSPigment, CkmPSPigmentAnisotrop, // used by 197_Selratia
     CLR, C27, // used by 134_Selratia
     NearestInterpolation, // used by 130_Selratia
+    OracleKM, ReuleauxModelN, Flux6, Flux16, // used by 159_Selratia
 }

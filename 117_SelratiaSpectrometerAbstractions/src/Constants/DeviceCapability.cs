@@ -115,5 +115,13 @@ public enum DeviceCapability
     // used by 026_Selvera100 (SCI measurement), 140_Selvera700 (small aperture)
     ScIMeasurement = 431, ApertureSmall = 432,
     // used by 233_EvleRel
-    CanConnect = 441, SupportsFactoryReset = 442
+    CanConnect = 441, SupportsFactoryReset = 442,
+    // used by 159_Selratia (data browser spectrometer nodes)
+    DownloadOfPreviouslyMeasuredSamples = DownloadHistory, DownloadOfOalibsStandards = DownloadStandard,
+    DownloadOfOalibsSamples = DownloadSample, DownloadTarget = DownloadStandard, RenameSpectrometerGroup = RenameGroupFolder,
+    // used by 159_Selratia (CommandUploadSample: standards uploaded to an image-capture device)
+    ImageCapture = 451,
+    // used by 159_Selratia: the data browser shows the spectrometer root when the device can deliver catalog, backing or
+    // standard spectra - the downloads its nodes offer (samples, previously measured samples, standards)
+    CatalogSpectrum = DownloadSample, BackingSpectrum = DownloadHistory, StandardSpectrum = DownloadStandard
 }

@@ -456,7 +456,7 @@ public class UserSettings
   ///   The print settings of one kind of print for the database of <paramref name="connectionString"/>;
   ///   made with the defaults on first use and then kept, so changes made to it stay for the process.
   /// </summary>
-  private PrintSettings GetPrintSettings(string connectionString, PrintSettingsType printSettingsType) // used by 097_SelratiaDispenser
+  public PrintSettings GetPrintSettings(string connectionString, PrintSettingsType printSettingsType) // used by 097_SelratiaDispenser; public: used by 159_Selratia
   {
     var key = (int)printSettingsType + "|" + connectionString;
     if (!printSettings.TryGetValue(key, out var settings))
@@ -687,5 +687,846 @@ public class UserSettings
     }
 
     public bool Colored { get => row.Colored; set => row.Colored = value; }
+  }
+
+  /// <summary>
+  ///   The connection string of the database a recipe export writes to (export type DB_TABLE).
+  /// </summary>
+  public string ExportConnectionString // used by 159_Selratia
+  {
+    get => UserRow.ExportConnectionString;
+    set => UserRow.ExportConnectionString = value;
+  }
+
+  /// <summary>
+  ///   The ADO.NET provider (namespace) of the export database.
+  /// </summary>
+  public string ExportProvider // used by 159_Selratia
+  {
+    get => UserRow.ExportProvider;
+    set => UserRow.ExportProvider = value;
+  }
+
+  /// <summary>
+  ///   The file a QC job export writes.
+  /// </summary>
+  public string ExportQCJobFile // used by 159_Selratia
+  {
+    get => UserRow.ExportQCJobFile;
+    set => UserRow.ExportQCJobFile = value;
+  }
+
+  /// <summary>
+  ///   The style sheet a QC job export applies.
+  /// </summary>
+  public string ExportQCJobStyleSheet // used by 159_Selratia
+  {
+    get => UserRow.ExportQCJobStyleSheet;
+    set => UserRow.ExportQCJobStyleSheet = value;
+  }
+
+  /// <summary>
+  ///   The style sheet that writes the footer of a recipe export.
+  /// </summary>
+  public string ExportRecipeFooterXslt // used by 159_Selratia
+  {
+    get => UserRow.ExportRecipeFooterXslt;
+    set => UserRow.ExportRecipeFooterXslt = value;
+  }
+
+  /// <summary>
+  ///   The style sheet that writes the header of a recipe export.
+  /// </summary>
+  public string ExportRecipeHeaderXslt // used by 159_Selratia
+  {
+    get => UserRow.ExportRecipeHeaderXslt;
+    set => UserRow.ExportRecipeHeaderXslt = value;
+  }
+
+  /// <summary>
+  ///   The file a standard export writes.
+  /// </summary>
+  public string ExportSampleFile // used by 159_Selratia
+  {
+    get => UserRow.ExportSampleFile;
+    set => UserRow.ExportSampleFile = value;
+  }
+
+  /// <summary>
+  ///   The style sheet a standard export applies.
+  /// </summary>
+  public string ExportSampleStyleSheet // used by 159_Selratia
+  {
+    get => UserRow.ExportSampleStyleSheet;
+    set => UserRow.ExportSampleStyleSheet = value;
+  }
+
+  /// <summary>
+  ///   The style sheet a recipe export applies.
+  /// </summary>
+  public string ExportStyleSheet // used by 159_Selratia
+  {
+    get => UserRow.ExportStyleSheet;
+    set => UserRow.ExportStyleSheet = value;
+  }
+
+  /// <summary>
+  ///   The client id a recipe export sends to the web service.
+  /// </summary>
+  public string ExportWebServiceClientId // used by 159_Selratia
+  {
+    get => UserRow.ExportWebServiceClientId;
+    set => UserRow.ExportWebServiceClientId = value;
+  }
+
+  /// <summary>
+  ///   The address of the web service a recipe export posts to.
+  /// </summary>
+  public string ExportWebServiceUrl // used by 159_Selratia
+  {
+    get => UserRow.ExportWebServiceUrl;
+    set => UserRow.ExportWebServiceUrl = value;
+  }
+
+  /// <summary>
+  ///   The database of a direct QC job import/export.
+  /// </summary>
+  public string ImpExpQCJobDatabase // used by 159_Selratia
+  {
+    get => UserRow.ImpExpQCJobDatabase;
+    set => UserRow.ImpExpQCJobDatabase = value;
+  }
+
+  /// <summary>
+  ///   The password of a direct QC job import/export.
+  /// </summary>
+  public string ImpExpQCJobDbPassword // used by 159_Selratia
+  {
+    get => UserRow.ImpExpQCJobDbPassword;
+    set => UserRow.ImpExpQCJobDbPassword = value;
+  }
+
+  /// <summary>
+  ///   The user of a direct QC job import/export.
+  /// </summary>
+  public string ImpExpQCJobDbUserID // used by 159_Selratia
+  {
+    get => UserRow.ImpExpQCJobDbUserID;
+    set => UserRow.ImpExpQCJobDbUserID = value;
+  }
+
+  /// <summary>
+  ///   The server of a direct QC job import/export.
+  /// </summary>
+  public string ImpExpQCJobServer // used by 159_Selratia
+  {
+    get => UserRow.ImpExpQCJobServer;
+    set => UserRow.ImpExpQCJobServer = value;
+  }
+
+  /// <summary>
+  ///   The file a recipe import reads.
+  /// </summary>
+  public string ImportFile // used by 159_Selratia
+  {
+    get => UserRow.ImportFile;
+    set => UserRow.ImportFile = value;
+  }
+
+  /// <summary>
+  ///   Element separator of a text QC job import.
+  /// </summary>
+  public string ImportQcJobElementSeparator // used by 159_Selratia
+  {
+    get => UserRow.ImportQcJobElementSeparator;
+    set => UserRow.ImportQcJobElementSeparator = value;
+  }
+
+  /// <summary>
+  ///   The file a QC job import reads.
+  /// </summary>
+  public string ImportQcJobFile // used by 159_Selratia
+  {
+    get => UserRow.ImportQcJobFile;
+    set => UserRow.ImportQcJobFile = value;
+  }
+
+  /// <summary>
+  ///   Line separator of a text QC job import.
+  /// </summary>
+  public string ImportQcJobLineSeparator // used by 159_Selratia
+  {
+    get => UserRow.ImportQcJobLineSeparator;
+    set => UserRow.ImportQcJobLineSeparator = value;
+  }
+
+  /// <summary>
+  ///   Main elements of a text QC job import.
+  /// </summary>
+  public string ImportQcJobMainElements // used by 159_Selratia
+  {
+    get => UserRow.ImportQcJobMainElements;
+    set => UserRow.ImportQcJobMainElements = value;
+  }
+
+  /// <summary>
+  ///   The style sheet a QC job import applies.
+  /// </summary>
+  public string ImportQcJobStyleSheet // used by 159_Selratia
+  {
+    get => UserRow.ImportQcJobStyleSheet;
+    set => UserRow.ImportQcJobStyleSheet = value;
+  }
+
+  /// <summary>
+  ///   Element separator of a text recipe import.
+  /// </summary>
+  public string ImportRecipeElementSeparator // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeElementSeparator;
+    set => UserRow.ImportRecipeElementSeparator = value;
+  }
+
+  /// <summary>
+  ///   Line separator of a text recipe import.
+  /// </summary>
+  public string ImportRecipeLineSeparator // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeLineSeparator;
+    set => UserRow.ImportRecipeLineSeparator = value;
+  }
+
+  /// <summary>
+  ///   Main elements of a text recipe import.
+  /// </summary>
+  public string ImportRecipeMainElements // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeMainElements;
+    set => UserRow.ImportRecipeMainElements = value;
+  }
+
+  /// <summary>
+  ///   Element separator of a text standard import.
+  /// </summary>
+  public string ImportSampleElementSeparator // used by 159_Selratia
+  {
+    get => UserRow.ImportSampleElementSeparator;
+    set => UserRow.ImportSampleElementSeparator = value;
+  }
+
+  /// <summary>
+  ///   The file a standard import reads.
+  /// </summary>
+  public string ImportSampleFile // used by 159_Selratia
+  {
+    get => UserRow.ImportSampleFile;
+    set => UserRow.ImportSampleFile = value;
+  }
+
+  /// <summary>
+  ///   Line separator of a text standard import.
+  /// </summary>
+  public string ImportSampleLineSeparator // used by 159_Selratia
+  {
+    get => UserRow.ImportSampleLineSeparator;
+    set => UserRow.ImportSampleLineSeparator = value;
+  }
+
+  /// <summary>
+  ///   Main elements of a text standard import.
+  /// </summary>
+  public string ImportSampleMainElements // used by 159_Selratia
+  {
+    get => UserRow.ImportSampleMainElements;
+    set => UserRow.ImportSampleMainElements = value;
+  }
+
+  /// <summary>
+  ///   The style sheet a standard import applies.
+  /// </summary>
+  public string ImportSampleStyleSheet // used by 159_Selratia
+  {
+    get => UserRow.ImportSampleStyleSheet;
+    set => UserRow.ImportSampleStyleSheet = value;
+  }
+
+  /// <summary>
+  ///   The style sheet a recipe import applies.
+  /// </summary>
+  public string ImportStyleSheet // used by 159_Selratia
+  {
+    get => UserRow.ImportStyleSheet;
+    set => UserRow.ImportStyleSheet = value;
+  }
+
+  /// <summary>
+  ///   The search-and-correct types offered, as the search configuration stores them.
+  /// </summary>
+  public string SearchAndCorrectTypes // used by 159_Selratia
+  {
+    get => UserRow.SearchAndCorrectTypes;
+    set => UserRow.SearchAndCorrectTypes = value;
+  }
+
+  /// <summary>
+  ///   Whether the recipe search corrects the found recipes automatically.
+  /// </summary>
+  public bool AutoCorrect // used by 159_Selratia
+  {
+    get => UserRow.AutoCorrect;
+    set => UserRow.AutoCorrect = value;
+  }
+
+  /// <summary>
+  ///   Whether the recipe search keeps the ingredients fixed when correcting.
+  /// </summary>
+  public bool AutoFixIngredients // used by 159_Selratia
+  {
+    get => UserRow.AutoFixIngredients;
+    set => UserRow.AutoFixIngredients = value;
+  }
+
+  /// <summary>
+  ///   Whether a recipe export skips recipes exported before.
+  /// </summary>
+  public bool ExportIgnoreDoublets // used by 159_Selratia
+  {
+    get => UserRow.ExportIgnoreDoublets;
+    set => UserRow.ExportIgnoreDoublets = value;
+  }
+
+  /// <summary>
+  ///   Whether a recipe export includes the production details.
+  /// </summary>
+  public bool ExportIncludeProductionDetails // used by 159_Selratia
+  {
+    get => UserRow.ExportIncludeProductionDetails;
+    set => UserRow.ExportIncludeProductionDetails = value;
+  }
+
+  /// <summary>
+  ///   Whether recipes are exported in the big data layout.
+  /// </summary>
+  public bool ExportRecipeBigData // used by 159_Selratia
+  {
+    get => UserRow.ExportRecipeBigData;
+    set => UserRow.ExportRecipeBigData = value;
+  }
+
+  /// <summary>
+  ///   Whether recipes are also exported to the web service.
+  /// </summary>
+  public bool ExportWebServiceEnabled // used by 159_Selratia
+  {
+    get => UserRow.ExportWebServiceEnabled;
+    set => UserRow.ExportWebServiceEnabled = value;
+  }
+
+  /// <summary>
+  ///   Whether QC jobs are imported/exported directly into a database.
+  /// </summary>
+  public bool ImpExpQCJobDirectDbAccess // used by 159_Selratia
+  {
+    get => UserRow.ImpExpQCJobDirectDbAccess;
+    set => UserRow.ImpExpQCJobDirectDbAccess = value;
+  }
+
+  /// <summary>
+  ///   Whether imports write their debug output.
+  /// </summary>
+  public bool ImportDebugMode // used by 159_Selratia
+  {
+    get => UserRow.ImportDebugMode;
+    set => UserRow.ImportDebugMode = value;
+  }
+
+  /// <summary>
+  ///   Whether a recipe import fixes the amounts of the non-colorants.
+  /// </summary>
+  public bool ImportNonColorantsAsFixed // used by 159_Selratia
+  {
+    get => UserRow.ImportNonColorantsAsFixed;
+    set => UserRow.ImportNonColorantsAsFixed = value;
+  }
+
+  /// <summary>
+  ///   Whether the first line of a text QC job import holds the column names.
+  /// </summary>
+  public bool ImportQcJobUseFirstLine // used by 159_Selratia
+  {
+    get => UserRow.ImportQcJobUseFirstLine;
+    set => UserRow.ImportQcJobUseFirstLine = value;
+  }
+
+  /// <summary>
+  ///   Whether imported recipes are corrected.
+  /// </summary>
+  public bool ImportRecipeCorrect // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeCorrect;
+    set => UserRow.ImportRecipeCorrect = value;
+  }
+
+  /// <summary>
+  ///   Whether the recipe file is deleted after its import.
+  /// </summary>
+  public bool ImportRecipeDeleteFileAfterImport // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeDeleteFileAfterImport;
+    set => UserRow.ImportRecipeDeleteFileAfterImport = value;
+  }
+
+  /// <summary>
+  ///   Whether the first line of a text recipe import holds the column names.
+  /// </summary>
+  public bool ImportRecipeUseFirstLine // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeUseFirstLine;
+    set => UserRow.ImportRecipeUseFirstLine = value;
+  }
+
+  /// <summary>
+  ///   Whether imported recipes are predicted from the optical data.
+  /// </summary>
+  public bool ImportRecipeUseOpticalDataForPrediction // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeUseOpticalDataForPrediction;
+    set => UserRow.ImportRecipeUseOpticalDataForPrediction = value;
+  }
+
+  /// <summary>
+  ///   Whether the first line of a text standard import holds the column names.
+  /// </summary>
+  public bool ImportSampleUseFirstLine // used by 159_Selratia
+  {
+    get => UserRow.ImportSampleUseFirstLine;
+    set => UserRow.ImportSampleUseFirstLine = value;
+  }
+
+  /// <summary>
+  ///   Timeout of the web service export in seconds (0 = the client default).
+  /// </summary>
+  public int ExportWebServiceTimeout // used by 159_Selratia
+  {
+    get => UserRow.ExportWebServiceTimeout;
+    set => UserRow.ExportWebServiceTimeout = value;
+  }
+
+  /// <summary>
+  ///   Lines a text QC job import skips at the start.
+  /// </summary>
+  public int ImportQcJobIgnoreLines // used by 159_Selratia
+  {
+    get => UserRow.ImportQcJobIgnoreLines;
+    set => UserRow.ImportQcJobIgnoreLines = value;
+  }
+
+  /// <summary>
+  ///   Lines per QC job in a fixed-lines import.
+  /// </summary>
+  public int ImportQcJobNumberOfLines // used by 159_Selratia
+  {
+    get => UserRow.ImportQcJobNumberOfLines;
+    set => UserRow.ImportQcJobNumberOfLines = value;
+  }
+
+  /// <summary>
+  ///   Lines a text recipe import skips at the start.
+  /// </summary>
+  public int ImportRecipeIgnoreLines // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeIgnoreLines;
+    set => UserRow.ImportRecipeIgnoreLines = value;
+  }
+
+  /// <summary>
+  ///   Lines per recipe in a fixed-lines import.
+  /// </summary>
+  public int ImportRecipeNumberOfLines // used by 159_Selratia
+  {
+    get => UserRow.ImportRecipeNumberOfLines;
+    set => UserRow.ImportRecipeNumberOfLines = value;
+  }
+
+  /// <summary>
+  ///   Lines a text standard import skips at the start.
+  /// </summary>
+  public int ImportSampleIgnoreLines // used by 159_Selratia
+  {
+    get => UserRow.ImportSampleIgnoreLines;
+    set => UserRow.ImportSampleIgnoreLines = value;
+  }
+
+  /// <summary>
+  ///   Lines per standard in a fixed-lines import.
+  /// </summary>
+  public int ImportSampleNumberOfLines // used by 159_Selratia
+  {
+    get => UserRow.ImportSampleNumberOfLines;
+    set => UserRow.ImportSampleNumberOfLines = value;
+  }
+
+  /// <summary>
+  ///   The most results a recipe search loads.
+  /// </summary>
+  public int MaxRecords // used by 159_Selratia
+  {
+    get => UserRow.MaxRecords;
+    set => UserRow.MaxRecords = value;
+  }
+
+  /// <summary>
+  ///   Which standards a standard export writes. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.EXPORT_SAMPLE_TYPE ExportSampleType // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.EXPORT_SAMPLE_TYPE)UserRow.ExportSampleType;
+    set => UserRow.ExportSampleType = (int)value;
+  }
+
+  /// <summary>
+  ///   Where a recipe export writes (file or database table). (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.EXPORT_TYPE ExportType // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.EXPORT_TYPE)UserRow.ExportType;
+    set => UserRow.ExportType = (int)value;
+  }
+
+  /// <summary>
+  ///   File format of a QC job import. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.IMPORT_FORMATS ImportQcJobFormat // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.IMPORT_FORMATS)UserRow.ImportQcJobFormat;
+    set => UserRow.ImportQcJobFormat = (int)value;
+  }
+
+  /// <summary>
+  ///   File format of a recipe import. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.IMPORT_FORMATS ImportRecipeFormat // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.IMPORT_FORMATS)UserRow.ImportRecipeFormat;
+    set => UserRow.ImportRecipeFormat = (int)value;
+  }
+
+  /// <summary>
+  ///   File format of a standard import. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.IMPORT_FORMATS ImportSampleFormat // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.IMPORT_FORMATS)UserRow.ImportSampleFormat;
+    set => UserRow.ImportSampleFormat = (int)value;
+  }
+
+  /// <summary>
+  ///   What a QC job import does with existing items. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportQcJobOptions // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.IMPORT_OPTIONS)UserRow.ImportQcJobOptions;
+    set => UserRow.ImportQcJobOptions = (int)value;
+  }
+
+  /// <summary>
+  ///   What a recipe import does with existing items. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportRecipeOptions // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.IMPORT_OPTIONS)UserRow.ImportRecipeOptions;
+    set => UserRow.ImportRecipeOptions = (int)value;
+  }
+
+  /// <summary>
+  ///   What a standard import does with existing items. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportSampleOptions // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.IMPORT_OPTIONS)UserRow.ImportSampleOptions;
+    set => UserRow.ImportSampleOptions = (int)value;
+  }
+
+  /// <summary>
+  ///   Where a QC job import takes the limits from. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.ImportQcJobLimitMode ImportQcJobLimitMode // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.ImportQcJobLimitMode)UserRow.ImportQcJobLimitMode;
+    set => UserRow.ImportQcJobLimitMode = (int)value;
+  }
+
+  /// <summary>
+  ///   Where a QC job import takes the standard from. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.ImportQcJobStandardMode ImportQcJobStandardMode // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.ImportQcJobStandardMode)UserRow.ImportQcJobStandardMode;
+    set => UserRow.ImportQcJobStandardMode = (int)value;
+  }
+
+  /// <summary>
+  ///   How a recipe import reads the amounts. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.IMPORT_AMOUNT_MODE ImportRecipeAmountMode // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.IMPORT_AMOUNT_MODE)UserRow.ImportRecipeAmountMode;
+    set => UserRow.ImportRecipeAmountMode = (int)value;
+  }
+
+  /// <summary>
+  ///   Where a recipe import takes the standard from. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.IMPORT_STANDARD_MODE ImportRecipeStandardMode // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.IMPORT_STANDARD_MODE)UserRow.ImportRecipeStandardMode;
+    set => UserRow.ImportRecipeStandardMode = (int)value;
+  }
+
+  /// <summary>
+  ///   The optimization the recipe search corrects with. (kept as its number)
+  /// </summary>
+  public Selratia.Domain.Constants.OPTIMIZATION_TYPE OptimizationType // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.OPTIMIZATION_TYPE)UserRow.OptimizationType;
+    set => UserRow.OptimizationType = (int)value;
+  }
+
+  /// <summary>
+  ///   The print settings of the recipe print. It names no database, so it is the one kept for the process
+  ///   (connection string left empty).
+  /// </summary>
+  public PrintSettings PrintSettingsRecipe => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsRecipe); // used by 159_Selratia
+
+  /// <summary>
+  ///   The print settings of the standard report's first option for the database of <paramref name="connectionString"/>.
+  /// </summary>
+  public PrintSettings GetPrintSettingsStandardReportOption1(string connectionString) // used by 159_Selratia
+  {
+    return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsStandardReportOption1);
+  }
+
+  /// <summary>
+  ///   The print settings of the standard report's second option for the database of <paramref name="connectionString"/>.
+  /// </summary>
+  public PrintSettings GetPrintSettingsStandardReportOption2(string connectionString) // used by 159_Selratia
+  {
+    return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsStandardReportOption2);
+  }
+
+  /// <summary>
+  ///   The manual recipe dialogs recalculate after every change.
+  /// </summary>
+  public bool AutoRecalculate // used by 159_Selratia
+  {
+    get => UserRow.AutoRecalculate;
+    set => UserRow.AutoRecalculate = value;
+  }
+
+  /// <summary>
+  ///   The manual recipe dialogs scale the recipe automatically.
+  /// </summary>
+  public bool AutoScaling // used by 159_Selratia
+  {
+    get => UserRow.AutoScaling;
+    set => UserRow.AutoScaling = value;
+  }
+
+  /// <summary>
+  ///   The recipe input type last chosen in the manual recipe dialogs.
+  /// </summary>
+  public int ManualRecipeInputType // used by 159_Selratia
+  {
+    get => UserRow.ManualRecipeInputType;
+    set => UserRow.ManualRecipeInputType = value;
+  }
+
+  /// <summary>
+  ///   The standard's colour offsets are shown as LCh (true) or Lab (false).
+  /// </summary>
+  public bool OffsetType // used by 159_Selratia
+  {
+    get => UserRow.OffsetType;
+    set => UserRow.OffsetType = value;
+  }
+
+  /// <summary>
+  ///   The tab last selected on the right side of the recipe result.
+  /// </summary>
+  public int TabPageIndexRight // used by 159_Selratia
+  {
+    get => UserRow.TabPageIndexRight;
+    set => UserRow.TabPageIndexRight = value;
+  }
+
+  /// <summary>
+  ///   The menu item the recipe result's first action button runs (Guid.Empty: none chosen yet).
+  /// </summary>
+  public Guid ActionButton1 // used by 159_Selratia
+  {
+    get => UserRow.IsActionButton1Null() ? Guid.Empty : UserRow.ActionButton1;
+    set => UserRow.ActionButton1 = value;
+  }
+
+  /// <summary>
+  ///   The menu item the recipe result's second action button runs (Guid.Empty: none chosen yet).
+  /// </summary>
+  public Guid ActionButton2 // used by 159_Selratia
+  {
+    get => UserRow.IsActionButton2Null() ? Guid.Empty : UserRow.ActionButton2;
+    set => UserRow.ActionButton2 = value;
+  }
+
+  /// <summary>
+  ///   The print settings of the recipe report's first option for the database of <paramref name="connectionString"/>.
+  /// </summary>
+  public PrintSettings GetPrintSettingsRecipeReportOption1(string connectionString) // used by 159_Selratia
+  {
+    return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsRecipeReportOption1);
+  }
+
+  /// <summary>
+  ///   The print settings of the recipe report's second option for the database of <paramref name="connectionString"/>.
+  /// </summary>
+  public PrintSettings GetPrintSettingsRecipeReportOption2(string connectionString) // used by 159_Selratia
+  {
+    return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsRecipeReportOption2);
+  }
+
+  /// <summary>
+  ///   Whether closing the main window asks first.
+  /// </summary>
+  public bool ConfirmClose // used by 159_Selratia
+  {
+    get => UserRow.ConfirmClose;
+    set => UserRow.ConfirmClose = value;
+  }
+
+  /// <summary>
+  ///   The name of the skin the user chose.
+  /// </summary>
+  public string Skin // used by 159_Selratia
+  {
+    get => UserRow.Skin;
+    set => UserRow.Skin = value;
+  }
+
+  /// <summary>
+  ///   Whether the status bar shows the test period's remaining days.
+  /// </summary>
+  public bool ShowTestPeriodInDays // used by 159_Selratia
+  {
+    get => UserRow.ShowTestPeriodInDays;
+    set => UserRow.ShowTestPeriodInDays = value;
+  }
+
+  /// <summary>
+  ///   Whether recipes are calculated by the distributed calculation.
+  /// </summary>
+  public bool DistributedRecipeCalculationEnabled // used by 159_Selratia
+  {
+    get => UserRow.DistributedRecipeCalculationEnabled;
+    set => UserRow.DistributedRecipeCalculationEnabled = value;
+  }
+
+  /// <summary>
+  ///   Whether the licence expiry warning is still shown (false once the user chose not to see it again).
+  /// </summary>
+  public bool ConfirmLicenseExpiration // used by 159_Selratia
+  {
+    get => UserRow.ConfirmLicenseExpiration;
+    set => UserRow.ConfirmLicenseExpiration = value;
+  }
+
+  /// <summary>
+  ///   The licence expiry date the user last dismissed the warning for; null when never dismissed.
+  /// </summary>
+  public System.DateTime? ConfirmLicenseExpirationDate // used by 159_Selratia
+  {
+    get => UserRow.IsConfirmLicenseExpirationDateNull() ? null : UserRow.ConfirmLicenseExpirationDate;
+    set
+    {
+      if (value.HasValue)
+      {
+        UserRow.ConfirmLicenseExpirationDate = value.Value;
+      }
+      else
+      {
+        UserRow.SetConfirmLicenseExpirationDateNull();
+      }
+    }
+  }
+
+  /// <summary>
+  ///   The user's default (folder access) group as last chosen; Guid.Empty when none is kept.
+  /// </summary>
+  public System.Guid DefaultGroup // used by 159_Selratia
+  {
+    get => UserRow.IsDefaultGroupNull() ? System.Guid.Empty : UserRow.DefaultGroup;
+    set => UserRow.DefaultGroup = value;
+  }
+
+  /// <summary>
+  ///   The group whose ingredient visibility applies, as last chosen; Guid.Empty when none is kept.
+  /// </summary>
+  public System.Guid IngredientVisibilityGroup // used by 159_Selratia
+  {
+    get => UserRow.IsIngredientVisibilityGroupNull() ? System.Guid.Empty : UserRow.IngredientVisibilityGroup;
+    set => UserRow.IngredientVisibilityGroup = value;
+  }
+
+  /// <summary>
+  ///   The quick menu shortcuts kept for the database of <paramref name="connectionString"/>, ordered by number.
+  /// </summary>
+  public System.Collections.Generic.IList<Selratia.Domain.WinForms.Interfaces.IMenuShortcut> GetMenuShortcuts(string connectionString) // used by 159_Selratia
+  {
+    return userSettingsDS.MenuShortcut
+      .Where(r => r.ConnectionString == (connectionString ?? string.Empty))
+      .OrderBy(r => r.Number)
+      .Select(r => (Selratia.Domain.WinForms.Interfaces.IMenuShortcut)new MenuShortcut(r.Number, r.ConnectionString, r.Active, r.Label, r.Key, r.Type, r.Parameter, r.ParameterLabel))
+      .ToList();
+  }
+
+  /// <summary>
+  ///   Replaces the quick menu shortcuts kept for the database of <paramref name="connectionString"/>.
+  /// </summary>
+  public void SetMenuShortcuts(string connectionString, System.Collections.Generic.IEnumerable<MenuShortcut> menuShortcuts) // used by 159_Selratia
+  {
+    connectionString ??= string.Empty;
+    foreach (var row in userSettingsDS.MenuShortcut.Where(r => r.ConnectionString == connectionString).ToList())
+    {
+      userSettingsDS.MenuShortcut.RemoveMenuShortcutRow(row);
+    }
+    foreach (var shortcut in menuShortcuts)
+    {
+      var row = userSettingsDS.MenuShortcut.NewMenuShortcutRow();
+      row.Number = shortcut.Number;
+      row.ConnectionString = connectionString;
+      row.Active = shortcut.Active;
+      row.Label = shortcut.Label ?? string.Empty;
+      row.Key = shortcut.Key;
+      row.Type = shortcut.Type;
+      row.Parameter = shortcut.Parameter ?? string.Empty;
+      row.ParameterLabel = shortcut.ParameterLabel ?? string.Empty;
+      userSettingsDS.MenuShortcut.AddMenuShortcutRow(row);
+    }
+  }
+
+  /// <summary>
+  ///   The unit prices are entered in (per kilogram or per litre).
+  /// </summary>
+  public Selratia.Domain.Constants.COST_UNIT CostUnit // used by 159_Selratia
+  {
+    get => (Selratia.Domain.Constants.COST_UNIT)UserRow.CostUnit;
+    set => UserRow.CostUnit = (int)value;
+  }
+
+  /// <summary>
+  ///   Whether a price entered in the price list applies to the ingredient in all colorant sets.
+  /// </summary>
+  public bool ApplyToAllColorantSets // used by 159_Selratia
+  {
+    get => UserRow.ApplyToAllColorantSets;
+    set => UserRow.ApplyToAllColorantSets = value;
   }
 }

@@ -5,7 +5,6 @@ using C5.Windows.Utils;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Recipe;
-using Selratia.Controls.ColorPreview;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Images;

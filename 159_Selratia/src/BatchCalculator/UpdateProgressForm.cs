@@ -348,18 +348,18 @@ namespace Selratia.BatchCalculator
 				Selratia.BusinessLayer.BatchRecipeUpdater.UpdateResult updateResult = recipeUpdatedEventArgs.UpdateResult;
 				switch (updateResult.UpdateType)
 				{
-					case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.Unchanged:
+					case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.UNCHANGED:
 						this.noRecipesUnchanged++;
 						this.labelRecipesUnchanged.Text = this.noRecipesUnchanged.ToString();					
 						break;
 						
-					case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.Updated:
+					case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.UPDATED:
 
 						this.noRecipesUpdated++;
 						this.labelRecipesUpdated.Text = this.noRecipesUpdated.ToString();
 						break;
 						
-					case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.Obsolete:
+					case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.OBSOLETE:
 						this.noRecipesObsolete++;
 						this.labelRecipesObsolete.Text = this.noRecipesObsolete.ToString();
 						break;
@@ -393,7 +393,7 @@ namespace Selratia.BatchCalculator
 					oldRecipe == null ? 0 : ((Selratia.Biz.Datasets.SampleDS)oldRecipe).Sample[0].IsPriceNull() ? 0 : ((Selratia.Biz.Datasets.SampleDS)oldRecipe).Sample[0].Price,
 					double.NaN, double.NaN, double.NaN);
 				// Clear color difference and cost information of unchanged recipes
-				if (updateResult.UpdateType == Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.Unchanged)
+				if (updateResult.UpdateType == Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.UNCHANGED)
 				{
 					// The row just added is always the last one in the table, because rows are
 					// only appended here.
@@ -842,15 +842,15 @@ namespace Selratia.BatchCalculator
 					// and the cell then shows an empty string.
 					switch ((Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE)Enum.ToObject(typeof(Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE), arg))
 					{
-						case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.Unchanged:
+						case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.UNCHANGED:
 							updateTypeString = lit.GetLiteral("UNCHANGED");
 							break;
 
-						case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.Obsolete:
+						case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.OBSOLETE:
 							updateTypeString = lit.GetLiteral("OBSOLETE");
 							break;
 
-						case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.Updated:
+						case Selratia.BusinessLayer.BatchRecipeUpdater.UPDATE_TYPE.UPDATED:
 							updateTypeString = lit.GetLiteral("UPDATED");
 							break;
 					}

@@ -21,7 +21,7 @@ namespace Selratia.BatchCalculator
         public WaitingForm()
         {
             InitializeComponent();
-            this.Icon = ImageLoader.Instance.GetSelratiaMainWindowIcon();
+            this.Icon = ImageLoader.Instance.GetColibriMainWindowIcon();
             this.IconOptions.ShowIcon = false;
         }
 

@@ -31,6 +31,7 @@ using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.RepositoryExtensions;
+using Selratia.Domain.RepositoryExtensions.Settings;
 using Selratia.Domain.Tuples;
 using Selratia.Framework.Interfaces;
 using Selratia.ImportExportUI;
@@ -38,6 +39,7 @@ using Selratia.Permissions;
 using DevExpress.XtraEditors;
 using Microsoft.Data.SqlClient;
 using Status = Selratia.Database.ColibriDatabase.LOGIN_RESULT;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.Client
 {
@@ -570,7 +572,7 @@ namespace Selratia.Client
                 Dictionary<string, string> folderMapping = new Dictionary<string, string>();
                 folderMappingStream.Position = 0;
                 strmR.DiscardBufferedData();
-                FolderCreationOption option = new FolderCreationOption(FolderCreationGroupInheritanceEnum.NoGroupInheritance);
+                FolderCreationOption option = new FolderCreationOption(FolderCreationGroupInheritanceEnum.UseOnlyDefaultFolderAccessGroup);
 
                 string line = strmR.ReadLine();
                 // The first line is a header and is discarded, so the mapping starts with the
@@ -732,10 +734,12 @@ namespace Selratia.Client
                 }
 
                 // SaveAsync is not awaited, so logging usage does not hold up the login.
-                new ColibriUsageBo().ColibriUsageSet.AddColibriUsageEntry(userName, loginEvent).SaveAsync();
+                var usage = new ColibriUsageBo();
+                usage.ColibriUsageSet.AddColibriUsageEntry(userName, loginEvent);
+                usage.SaveAsync();
                 // Filled by GetPermissionsAndRoles but not used later here.
                 IDictionary<Guid, string> roleIds = new Dictionary<Guid, string>();
-                var permissions = GetPermissionsAndRoles(ColibriPersistenceManager.Instance.ConnectionString, userName,
+                var permissions = GetPermissionsAndRoles(SelratiaPersistenceManager.Instance.ConnectionString, userName,
                     groupIds, roleIds);
 
                 var settingsRepository = ServiceLocator.ObjectFactory.Create<ISettingsRepository>();
@@ -743,16 +747,17 @@ namespace Selratia.Client
                 // context, which avoids blocking the WinForms UI thread. A failure arrives as an
                 // AggregateException and gives the generic error.
                 var groupSettings = Task.Run(
-                    () => settingsRepository.LoadGroupSettingsAsync(userName)).Result;
+                    () => settingsRepository.LoadGroupSettingsAsync(userName, CancellationToken.None)).Result;
                 var currentFolderAccessGroupOid = groupSettings?.FolderAccessGroupOid;
                 var inkMatchDefaultGroupOid = groupSettings?.InkMatchDefaultGroupOid;
                 var evaluationDefaultGroupOid = groupSettings?.EvaluationDefaultGroupOid;
                 var principal = new ClaimsPrincipal(DiContainer
                     .CreateScoped<IClaimsIdentityFactory>().CreateClaimsIdentity(userName, "", groupIds, permissions,
-                        grantAll: false, profileInfoTuples: new List<Tuple<IDictionary<Guid, string>, string>>(),
-                        currentFolderAccessGroupOid: currentFolderAccessGroupOid,
-                        inkMatchDefaultGroupOid: inkMatchDefaultGroupOid,
-                        evaluationDefaultGroupOid: evaluationDefaultGroupOid));
+                        selratiaUserOid: null, createFromAd: false, customUserGroups: new List<Tuple<IDictionary<Guid, string>, string>>(),
+                        timezoneId: string.Empty, isoLanguageCode: string.Empty,
+                        folderAccessDefaultGroup: currentFolderAccessGroupOid,
+                        inkMatchDefaultGroup: inkMatchDefaultGroupOid,
+                        evaluationDefaultGroup: evaluationDefaultGroupOid));
 
                 // Later permission checks read the principal from IUserState, so it must be set
                 // before returning OK.
@@ -774,13 +779,13 @@ namespace Selratia.Client
         {
             // Init must come before DoLogin, because DoLogin reads
             // ColibriPersistenceManager.Instance.ConnectionString.
-            ColibriPersistenceManager.Init(connectionString, true);
+            SelratiaPersistenceManager.Init(connectionString, true);
             return DoLogin(userName, password, true) == Status.LOGIN_AS_OK;
         }
 
         public static bool DoLoginForCmdLineCommands(string connectionString, string userName, string password, bool silentLogin)
         {
-            ColibriPersistenceManager.Init(connectionString, true);
+            SelratiaPersistenceManager.Init(connectionString, true);
             return DoLogin(userName, password, true, silentLogin) == Status.LOGIN_AS_OK;
         }
 

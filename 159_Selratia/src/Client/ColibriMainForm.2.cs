@@ -1,41 +1,21 @@
 #nullable enable
 
-using C1.Windows.Recipe;
-using C6.Spectro.Services.Windows;
-using C7.Windows;
 using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Biz.LocalSettings;
+using Selratia.Biz.LocalSettings.Windows;
 using Selratia.BusinessObject;
-using Selratia.BusinessObject.Doc;
-using Selratia.Client.Helpers;
-using Selratia.Client.Initialization;
-using Selratia.Client.Utility;
 using Selratia.Controls.UI;
-using Selratia.Controls.UI.FBD.Default;
 using Selratia.DataLayer;
-using Colibri.Devices;
-using Selratia.Dialogs.Frameworks;
-using Colibri.Devices.Utils;
-using Colibri.Document;
-using Colibri.Document.Interface;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Exceptions.External;
-using Selratia.Domain.WinForms.Enums;
 using Selratia.Domain.WinForms.Interfaces;
-using Selratia.Domain.WinForms.UiObjects.UiObjectProvider.Abstractions;
-using Colibri.ExternalJob.Domain.Models;
-using Colibri.ExternalJob.Messaging.Abstractions;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Images;
-using Selratia.Library.Backend.Abstractions.Update;
-using Selratia.Library.Backend.Extensions.Wpf;
 using Selratia.Licensing.Abstractions;
 using Selratia.Permissions;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui;
 using Selratia.Ui.Message.Windows;
-using Colibri.Update;
-using Colibri.Update.WinForms;
 using DevExpress.XtraBars;
 using DevExpress.XtraReports.UI;
 using ObjectViewer3D.UI;
@@ -47,9 +27,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using XmlCore = C5.PlatformIndependentDocument.Classes;
-using R = C15.Resource;
-using Selratia.Ui.Windows.Core.Messaging.Abstractions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Extensions;
@@ -239,7 +216,7 @@ namespace Selratia.Client
 
                 // The saved form layout is restored only once a user is known, so layouts follow
                 // the logged-in user.
-                UIFormsBO.DefaultInstance.FormKeeperSet.Restore(this, RESTORE_PHASE.OPEN);
+                UIFormsBO.DefaultInstance.FormKeeperSet.Restore(this, RESTORE_PHASE.LOAD);
             }
             else
             {
@@ -738,12 +715,12 @@ namespace Selratia.Client
                     var rights = false;
 
                     //Set Icons and check for matching rights
-                    if (shortcut.Type == (int)ShortcutType.Recipe)
+                    if (shortcut.Type == (int)SHORTCUT_TYPE.COLORMATCH)
                     {
                         rights = ServiceLocator.ObjectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal.HasColibriPermission(Permission.RecipeCalculationFromTemplateAllowed);
                         button.Glyph = ImageLoader.Instance.GetNewRecipeMenuImage();
                     }
-                    else if (shortcut.Type == (int)ShortcutType.QC)
+                    else if (shortcut.Type == (int)SHORTCUT_TYPE.QUALITY_CONTROL)
                     {
                         rights = ServiceLocator.ObjectFactory.Create<IColibriClaimsPrincipalProvider>().ClaimsPrincipal.HasColibriPermission(Permission.JobCreateFromTemplate);
                         button.Glyph = ImageLoader.Instance.GetQcOpenMenuImage();
@@ -815,7 +792,7 @@ namespace Selratia.Client
             {
                 return;
             }
-            base.DbDisconnect(true);
+            DbDisconnect(true);
         }
 
         private void NewColormatchTemplateMenuItem_ItemClick(object sender, ItemClickEventArgs e)

@@ -109,7 +109,7 @@ namespace Selratia.Client
 		{
 				// Without an initialised persistence layer there is no session state to save, so
 				// the form goes straight to the login screen.
-				if (!ColibriPersistenceManager.IsInitialized)
+				if (!SelratiaPersistenceManager.IsInitialized)
 				{
 					TheMainController.ToLogin();
 					return true;
@@ -563,15 +563,15 @@ namespace Selratia.Client
 				else {
 					var color = defaultForeColor;
 					barStaticItemMemory.Caption = LiteralsResx.MEMORY + @" " + mem.ToString("f2") + LiteralsResx.MEGABYTE + @" = " + memUsePercent.ToString("f0") + "%";
-					// The colour depends on the order of the MemoryCondition values: HighUse and
-					// above turn orange and trigger a cache clear, System_Critical and above turn
+					// The colour depends on the order of the MemoryCondition values: Bad and
+					// above turn orange and trigger a cache clear, Catastrophic and above turn
 					// red.
-					if (memory>=MemoryInfo.MemoryCondition.HighUse) {
+					if (memory>=MemoryInfo.MemoryCondition.Bad) {
 						color = Color.Orange;
 						
 						CleanCachesAndMemory();
 
-						if (memory>=MemoryInfo.MemoryCondition.System_Critical) {
+						if (memory>=MemoryInfo.MemoryCondition.Catastrophic) {
 							color = Color.Red;
 						}
 					}

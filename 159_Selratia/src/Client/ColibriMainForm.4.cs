@@ -33,6 +33,7 @@ using Selratia.Services;
 using Selratia.Specify.Infrastructure;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Ui.Validators;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.Client
 {
@@ -202,7 +203,7 @@ namespace Selratia.Client
     /// </summary>
     private void menuItemDispenserLocal_SaveSetting_ItemClick(object sender, ItemClickEventArgs e)
     {
-      SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.SaveSetting;
+      SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.TabSaveSetting;
       TheMainController.ToDispenserSiteConfig();
     }
 
@@ -210,7 +211,7 @@ namespace Selratia.Client
     {
       // Same ordering rule as above. Set the hint first, then open the site configuration screen,
       // so the local dispenser name gets focus.
-      SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.LocalDispenserName;
+      SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.TabLocalDispenser;
       TheMainController.ToDispenserSiteConfig();
     }
 

@@ -174,7 +174,7 @@ namespace Selratia.Client
     private BarSubItem barSubItemQC;
     private BarSubItem barSubItemSubstrate;
     private BarButtonItem menuItemDB;
-    private BarButtonItem menuItemIGPRecipeImport;
+    private BarButtonItem menuItemOBRANORecipeImport;
     private BarButtonItem menuItemPlasticolorImport;
     private BarButtonItem menuItemCibaTextileImport;
     private BarButtonItem menuItemIfrxRecipeImport;
@@ -258,7 +258,7 @@ namespace Selratia.Client
 
       // The first restore phase runs right after InitializeComponent so that the designer-created
       // controls exist before their saved state is applied.
-      UIFormsBO.DefaultInstance.FormKeeperSet.Restore(this,Selratia.BusinessObject.RESTORE_PHASE.RESTORE_PHASE1);
+      UIFormsBO.DefaultInstance.FormKeeperSet.Restore(this,Selratia.BusinessObject.RESTORE_PHASE.LOAD);
 
       // Editors wait 800 ms after the last change before firing EditValueChanged, which batches
       // rapid typing into one notification.

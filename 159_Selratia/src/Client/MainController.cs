@@ -8,19 +8,10 @@ using System.Security.Principal;
 using System.Windows.Forms;
 using Selratia.DataBrowser.Explorer.DataView;
 using Selratia.Domain.AppState;
-using Colibri.SearchDb.Entities;
 using Selratia.Auth.Infrastructure;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Permissions;
-using Colibri.Items.Resx;
-using Colibri.DataTransferSolutions.ManualImport;
-using Colibri.DataTransferSolutions.MelvatiaImport;
-using Colibri.DataTransferSolutions.QTX;
-using Colibri.DataTransferSolutions.QTX.DataStreamImport;
-using Colibri.DataTransferSolutions.CXF3.DataStreamImport;
-using Colibri.DataTransferSolutions.CXF3.Import;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
-using Selratia.Startup.Common.Colors.Commands;
 using Selratia.Biz.Datasets;
 using Selratia.DataLayer;
 using Selratia.Domain.Interfaces.Biz;
@@ -51,7 +42,6 @@ using Selratia.ColorHub.Abstractions;
 using Selratia.EditSample;
 using Selratia.Ui.Message.Windows;
 using Selratia.Licensing.Abstractions;
-using Selratia.Licensing.Common.Models;
 using Selratia.Localization.Abstractions;
 using Selratia.Library.Backend.Abstractions;
 using Selratia.Data.ColorantSet;
@@ -59,7 +49,6 @@ using ColorantSetEditorMode = Selratia.Domain.Constants.COLORANTSET_EDITOR_MODE;
 using SelratiaInstanceFactory = Selratia.Factory.SelratiaInstanceFactory;
 using Selratia.Database;
 using Selratia.Data.DataBrowser;
-using Selratia.Biz.Utils;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
@@ -67,24 +56,16 @@ using Selratia.Domain.ColibriApp;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Domain.JobAggregate.Interfaces;
-using Selratia.Domain.ReportingService;
 using Selratia.Domain.WinForms.Services;
-using Selratia.Domain.WinForms.Services.PathProvider;
-using Colibri.Location.Abstractions;
 using Selratia.RecipeCalculation;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using Objects3D;
 using static Microsoft.ApplicationBlocks.UIProcess.State;
 using Selratia.Ui.Validators;
-using Selratia.Client.Windows;
 using Selratia.Dispenser.UI;
 using Selratia.DataBrowser.Explorer.DataModel;
 using Selratia.DataBrowser.Explorer;
-using Selratia.BusinessObject.Colors;
 using Selratia.Search;
-using Colibri.Sample.Abstractions;
 
 namespace Selratia.Client;
 
@@ -243,13 +224,13 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
 
     #endregion
 
-    public WindowsFormView ParentForm
+    public Selratia.Controls.UI.RootForm ParentForm
     {
         get
         {
             // Returns null instead of throwing while the controller has no State yet.
             if (State != null)
-                return State["ParentFormKey"] as WindowsFormView;
+                return State["ParentFormKey"] as Selratia.Controls.UI.RootForm;
             else
                 return null;
         }
@@ -517,7 +498,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     {
         Log?.Info("ToStartupConnect");
         UpdatePrincipal();
-        this.ConnectStartupCmd.Execute(this);
+        this.ConnectStartupCmd.Execute(this, null);
         UpdateTestPeriod();
     }
 
@@ -525,7 +506,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     {
         Log?.Info("ToLogin");
         UpdatePrincipal();
-        this.ConnectCmd.Execute(this);
+        this.ConnectCmd.Execute(this, null);
         UpdateTestPeriod();
     }
 
@@ -547,7 +528,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         Log?.Info("ToNewColorantSet");
         UpdatePrincipal();
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
-        ((TaskArgumentContainer)argumentsHolder.TaskArguments).ColorantSetEditorMode = ColorantSetEditorMode.Add;
+        ((TaskArgumentContainer)argumentsHolder.TaskArguments).ColorantSetEditorMode = ColorantSetEditorMode.NEW_COLORANTSET;
         this.NewColorantSetCmd.Execute(argumentsHolder);
     }
 
@@ -556,7 +537,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         Log?.Info("ToEditColorantSet");
         UpdatePrincipal();
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
-        ((TaskArgumentContainer)argumentsHolder.TaskArguments).ColorantSetEditorMode = ColorantSetEditorMode.Edit;
+        ((TaskArgumentContainer)argumentsHolder.TaskArguments).ColorantSetEditorMode = ColorantSetEditorMode.EDIT_COLORANTSET;
         this.EditColorantSetCmd.Execute(argumentsHolder);
     }
 
@@ -576,7 +557,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         Log?.Info("ToEditColorantSet");
         UpdatePrincipal();
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
-        ((TaskArgumentContainer)argumentsHolder.TaskArguments).ColorantSetEditorMode = ColorantSetEditorMode.Edit;
+        ((TaskArgumentContainer)argumentsHolder.TaskArguments).ColorantSetEditorMode = ColorantSetEditorMode.EDIT_COLORANTSET;
         ((TaskArgumentContainer)argumentsHolder.TaskArguments).DataObject = colorantSetBo;
         this.EditColorantSetCmd.Execute(argumentsHolder);
     }
@@ -765,7 +746,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         Log?.Info("ToNewRecipeCalculation");
         UpdatePrincipal();
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
-        ((TaskArgumentContainer)argumentsHolder.TaskArguments).RecipeWizardMode = RECIPE_WIZARD_MODE.RECIPE_NEW;
+        ((TaskArgumentContainer)argumentsHolder.TaskArguments).RecipeWizardMode = RECIPE_WIZARD_MODE.NEW_RECIPE;
         this.NewRecipeFromTemplateCmd.Execute(argumentsHolder);
     }
 
@@ -799,7 +780,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         Log?.Info("ToNewRecipeCalculationFromDefault");
         UpdatePrincipal();
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
-        ((TaskArgumentContainer)argumentsHolder.TaskArguments).RecipeWizardMode = RECIPE_WIZARD_MODE.RECIPE_NEW;
+        ((TaskArgumentContainer)argumentsHolder.TaskArguments).RecipeWizardMode = RECIPE_WIZARD_MODE.NEW_RECIPE;
         this.NewRecipeFromDefaultCmd.Execute(argumentsHolder);
     }
 
@@ -876,7 +857,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     {
         try
         {
-            var resultDs = ColibriPersistenceManager.Instance.GetResultDS(resultOid);
+            var resultDs = SelratiaPersistenceManager.Instance.GetResultDS(resultOid);
             if (resultDs != null)
             {
                 this.ToCorrectRecipe(resultDs, adapter);
@@ -915,7 +896,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         // The permission checks look at the last Result row, but the log messages print the OID of
         // the first row; with several rows these can be different results.
         if (resultToCorrect != null && resultToCorrect.Result.Count > 0 && !resultToCorrect.Result[resultToCorrect.Result.Count - 1].IsRecipeTypeNull()
-            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.RT_MASTER
+            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.MASTER
             && !ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeOpenMasterAllowed))
         {
             // Without Master permission, user cannot open Master recipes
@@ -926,7 +907,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         }
 
         else if (resultToCorrect != null && resultToCorrect.Result.Count > 0 && !resultToCorrect.Result[resultToCorrect.Result.Count - 1].IsRecipeTypeNull()
-            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.RT_DEVELOPMENT
+            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.DEVELOPMENT
             && !ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeOpenDevelopmentAllowed))
         {
             // Without Development permission, user cannot open Development recipes
@@ -936,7 +917,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         }
 
         else if (resultToCorrect != null && resultToCorrect.Result.Count > 0 && !resultToCorrect.Result[resultToCorrect.Result.Count - 1].IsRecipeTypeNull()
-            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.RT_INPRODUCTION
+            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.INPRODUCTION
             && !ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeOpenInProductionAllowed))
         {
             // Without InProduction permission, user cannot open InProduction recipes
@@ -946,7 +927,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         }
 
         else if (resultToCorrect != null && resultToCorrect.Result.Count > 0 && !resultToCorrect.Result[resultToCorrect.Result.Count - 1].IsRecipeTypeNull()
-            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.RT_PRODUCED
+            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.PRODUCED
             && !ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeOpenProducedAllowed))
         {
             // Without Produced permission, user cannot open Produced recipes
@@ -956,7 +937,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         }
 
         else if (resultToCorrect != null && resultToCorrect.Result.Count > 0 && !resultToCorrect.Result[resultToCorrect.Result.Count - 1].IsRecipeTypeNull()
-            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].ResultType == (int)RESULT_TYPE.RT_INK_RECIPE)
+            && resultToCorrect.Result[resultToCorrect.Result.Count - 1].ResultType == (int)RESULT_TYPE.INKMATCH)
         {
             throw new Exception(LiteralsResx.CANT_OPEN_INK_RECIPE);
         }
@@ -972,7 +953,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         }
 
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
-        ((TaskArgumentContainer)argumentsHolder.TaskArguments).RecipeWizardMode = RECIPE_WIZARD_MODE.RECIPE_EDIT;
+        ((TaskArgumentContainer)argumentsHolder.TaskArguments).RecipeWizardMode = RECIPE_WIZARD_MODE.CORRECT_RECIPE;
         ((TaskArgumentContainer)argumentsHolder.TaskArguments).DataObject = resultToCorrect;
         ((TaskArgumentContainer)argumentsHolder.TaskArguments).UserData = adapter;
         this.CorrectRecipeCmd.Execute(argumentsHolder);
@@ -983,7 +964,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         Log?.Info("ToCorrectRecipe");
         UpdatePrincipal();
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
-        ((TaskArgumentContainer)argumentsHolder.TaskArguments).RecipeWizardMode = RECIPE_WIZARD_MODE.RECIPE_EDIT;
+        ((TaskArgumentContainer)argumentsHolder.TaskArguments).RecipeWizardMode = RECIPE_WIZARD_MODE.CORRECT_RECIPE;
         ((TaskArgumentContainer)argumentsHolder.TaskArguments).DataObject = null;
         IPhysicalSampleEditorSolidRecipeAdapter adapter = new DefaultPhysicalSampleEditorSolidRecipeAdapter();
         ((TaskArgumentContainer)argumentsHolder.TaskArguments).UserData = adapter;
@@ -1245,7 +1226,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         UpdatePrincipal();
         // The focus hint must be set before the site config opens so that the dialog reads it on
         // opening.
-        Selratia.Dispenser.UI.SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.OperationModeDispenser;
+        Selratia.Dispenser.UI.SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.TabLocalDispenser;
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
         this.DispenserSiteConfigCmd.Execute(argumentsHolder, showInTaskbar);
     }
@@ -1254,7 +1235,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     {
         Log?.Info("ToDispenserSaveSettings");
         UpdatePrincipal();
-        Selratia.Dispenser.UI.SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.SwitchDispenserTask;
+        Selratia.Dispenser.UI.SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.TabSaveSetting;
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
         this.DispenserSiteConfigCmd.Execute(argumentsHolder, showInTaskbar);
     }
@@ -1266,14 +1247,14 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         TaskArgumentsHolder argumentsHolder = this.BuildDefaultTaskArguments();
         this.DispenserSiteConfigCmd.Execute(argumentsHolder);
         // Set after opening so the next opening focuses the operation-mode element by default.
-        Selratia.Dispenser.UI.SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.OperationModeDispenser;
+        Selratia.Dispenser.UI.SiteConfig.ElementForFocusOnNextOpen = SiteConfig.FocusElementOnOpen.TabLocalDispenser;
     }
 
     public void ToDispenserLabelConfig()
     {
         Log?.Info("ToDispenserLabelConfig");
         UpdatePrincipal();
-        this.DispenserLabelConfigCommand.Execute();
+        DispenserLabelConfigCommand.Execute();
     }
 
     public void ToRecipeSearchConfiguration(bool showInTaskbar = false)
@@ -2053,7 +2034,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     {
         Log?.Info("ToInstrumentDataTransferTools");
         UpdatePrincipal();
-        InstrumentDataTransferToolsCommand.Execute();
+        InstrumentDataTransferToolsCommand.Execute(this, null);
     }
 
     public void ToMelvatiaExport()
@@ -2139,7 +2120,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
     {
         Log?.Info("ToEditIngredientVisibility");
         UpdatePrincipal();
-        EditVisibilityCommand.Execute();
+        EditVisibilityCommand.Execute(this, null);
     }
 
     public void ToOpenStandardReportTemplate(Guid oid)

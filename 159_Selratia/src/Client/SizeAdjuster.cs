@@ -27,12 +27,12 @@ namespace Selratia.Client
 
     static void Shown(object sender, EventArgs e)
     {
-      FormKeeperSet.Restore(sender as Form, RESTORE_PHASE.RESTORE_ONSHOWN);
+      FormKeeperSet.Restore(sender as Form, RESTORE_PHASE.SHOWN);
     }
 
     static void Load(object sender, EventArgs e)
     {
-      FormKeeperSet.Restore(sender as Form, RESTORE_PHASE.RESTORE_ONLOAD);
+      FormKeeperSet.Restore(sender as Form, RESTORE_PHASE.LOAD);
     }
 
     /// <summary>

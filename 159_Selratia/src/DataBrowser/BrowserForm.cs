@@ -15,6 +15,7 @@ using Selratia.Domain.Abstractions.Factory;
 using Selratia.Images;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser
 {
@@ -84,7 +85,7 @@ namespace Selratia.DataBrowser
                 args.SetMdiParentOnFormIfAvailable(this);
 
                 // Adjust title to current database.
-                string currentDbName = ColibriPersistenceManager.Instance.ConnectionString;
+                string currentDbName = SelratiaPersistenceManager.Instance.ConnectionString;
                 // A connection string starting with "http" is shown in the title as it stands.
                 if (currentDbName.StartsWith("http"))
                 {
@@ -109,12 +110,12 @@ namespace Selratia.DataBrowser
             Close();
         }
 
-        private void ctrlDataBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlDataBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
             Cursor = Cursors.WaitCursor;
             // The folder type of the selected tree node decides which editor opens. Each editor is
             // gated by permissions, and without one of them the selection does nothing.
-            ColibriNode node = (ColibriNode)ctrlDataBrowser.TreeDb.SelectedNode;
+            SelratiaNode node = (SelratiaNode)ctrlDataBrowser.TreeDb.SelectedNode;
 
             var user = ServiceLocator.ObjectFactory.Create<IUserState>().Principal;
 
@@ -122,10 +123,10 @@ namespace Selratia.DataBrowser
             {
                 // Colorant sets need write permission. The object passed in the event is
                 // preferred, and the grid selection is the fallback.
-                case Selratia.BusinessLayer.Enums.Functions.ShowColorCollection:
+                case FolderType.ColorantSetId:
                     if (user.HasColibriPermission(Permission.ColorantsetW))
                     {
-                        var colorantSet = (e.SelectedColibriObject as ColorantSetBO) ??
+                        var colorantSet = (e.SelectedSelratiaObject as ColorantSetBO) ??
                                           (ctrlDataBrowser.SelectedItem as ColorantSetBO);
                         if (colorantSet != null)
                         {
@@ -133,21 +134,21 @@ namespace Selratia.DataBrowser
                         }
                     }
                     break;
-                case Selratia.BusinessLayer.Enums.Functions.ShowSubstrate:
+                case FolderType.BackingId:
                     // Either write or read permission is enough to open the properties view.
                     if (user.HasColibriPermission(Permission.SubstrateW) || user.HasColibriPermission(Permission.SubstrateR))
                     {
                         ctrlDataBrowser.CmdPropertiesItemClick(null, null);
                     }
                     break;
-                case Selratia.BusinessLayer.Enums.Functions.BrowseCalibrationbacking:
+                case FolderType.CalibrationBackingId:
                     if (user.HasColibriPermission(Permission.CalibrationSubstrateW) ||
                         user.HasColibriPermission(Permission.CalibrationSubstrateR))
                     {
                         ctrlDataBrowser.CmdPropertiesItemClick(null, null);
                     }
                     break;
-                case Selratia.BusinessLayer.Enums.Functions.Catalog:
+                case FolderType.CatalogId:
                     if (user.HasColibriPermission(Permission.CatalogW) || user.HasColibriPermission(Permission.CatalogR))
                     {
                         ctrlDataBrowser.CmdPropertiesItemClick(null, null);
@@ -155,14 +156,13 @@ namespace Selratia.DataBrowser
                     break;
                 // Editing a standard from the database and showing a standard use the same command
                 // and the same permissions.
-                case Selratia.BusinessLayer.Enums.Functions.EditStdFromDb:
-                case Selratia.BusinessLayer.Enums.Functions.ShowStandard:
+                case FolderType.StandardId:
                     if (user.HasColibriPermission(Permission.StandardRw) || user.HasColibriPermission(Permission.StandardR))
                     {
                         ctrlDataBrowser.CmdPropertiesItemClick(null, null);
                     }
                     break;
-                case Selratia.BusinessLayer.Enums.Functions.ShowRecipe:
+                case FolderType.ResultId:
                     var resultSet = ctrlDataBrowser.SelectedItem as ResultDS;
 
 
@@ -176,7 +176,7 @@ namespace Selratia.DataBrowser
                         }
                     }
                     break;
-                case Selratia.BusinessLayer.Enums.Functions.ShowTemplate:
+                case FolderType.TemplateId:
                     if (user.HasColibriPermission(Permission.CmTemplateW))
                     {
                         ResultDS templateSet = ctrlDataBrowser.SelectedItem as ResultDS;
@@ -188,7 +188,7 @@ namespace Selratia.DataBrowser
                         }
                     }
                     break;
-                case Selratia.BusinessLayer.Enums.Functions.ShowCanData:
+                case FolderType.CanId:
                     if (user.HasColibriPermission(Permission.CanW))
                     {
                         // Only the first selected can row is edited. The grid is refreshed
@@ -201,7 +201,7 @@ namespace Selratia.DataBrowser
                     }
                     break;
 
-                case Selratia.BusinessLayer.Enums.Functions.ShowQcMethod:
+                case FolderType.QcTemplateFolderId:
                     // QC methods open with read permission alone.
                     if (user.HasColibriPermission(Permission.QcTemplateR))
                     {
@@ -209,7 +209,7 @@ namespace Selratia.DataBrowser
                     }
                     break;
 
-                case Selratia.BusinessLayer.Enums.Functions.ShowQcJob:
+                case FolderType.QcJobFolderId:
                     // Any one of the three job permissions opens the QC job.
                     if (user.HasColibriPermission(Permission.JobEdit) ||
                         user.HasColibriPermission(Permission.JobQc) ||
@@ -219,7 +219,7 @@ namespace Selratia.DataBrowser
                     }
                     break;
 
-                case Selratia.BusinessLayer.Enums.Functions.ShowStandardLab:
+                case FolderType.SpectroMeterId:
                     if (user.HasColibriPermission(Permission.StandardRw) ||
                         user.HasColibriPermission(Permission.StandardR))
                     {
@@ -227,7 +227,7 @@ namespace Selratia.DataBrowser
                     }
                     break;
 
-                case Selratia.BusinessLayer.Enums.Functions.ShowStandardTemplate:
+                case FolderType.StandardTemplateId:
 
                     if (user.HasColibriPermission(Permission.StandardTemplateW) ||
                         user.HasColibriPermission(Permission.StandardTemplateR))
@@ -236,7 +236,7 @@ namespace Selratia.DataBrowser
                     }
                     break;
 
-                case Selratia.BusinessLayer.Enums.Functions.ShowAdvancedStandardReportTemplate:
+                case FolderType.ReportTemplateId:
 
                     // Advanced standard report templates need edit permission. There is no
                     // read-only path.
@@ -246,7 +246,7 @@ namespace Selratia.DataBrowser
                     }
                     break;
 
-                case Selratia.BusinessLayer.Enums.Functions.ShowProductTemplate:
+                case FolderType.ProductTemplateId:
 
                     if (user.HasColibriPermission(Permission.ProductTemplateViewUse) || user.HasColibriPermission(Permission.ProductTemplateEdit))
                     {

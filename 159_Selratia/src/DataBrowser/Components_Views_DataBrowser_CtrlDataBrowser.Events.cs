@@ -120,18 +120,18 @@ namespace Selratia.DataBrowser
             {
                 switch ((ReportTypeEnum)e.CellValue)
                 {
-                    case ReportTypeEnum.QualityControl:
-                    case ReportTypeEnum.QualityControlLegacy:
+                    case ReportTypeEnum.AdvancedJobReport:
+                    case ReportTypeEnum.JobReport:
                         // The icons are scaled to 16x16 so they line up with the other status
                         // images.
                         img = new Bitmap(imageLoader.GetQualityControlIcon().ToBitmap(), 16, 16);
                         break;
-                    case ReportTypeEnum.Standard:
-                    case ReportTypeEnum.StandardLegacy:
+                    case ReportTypeEnum.AdvancedStandardReport:
+                    case ReportTypeEnum.StandardReport:
                         img = new Bitmap(imageLoader.GetStandardIcon().ToBitmap(), 16, 16);
                         break;
-                    case ReportTypeEnum.Recipe:
-                    case ReportTypeEnum.RecipeLegacy:
+                    case ReportTypeEnum.AdvancedRecipeReport:
+                    case ReportTypeEnum.RecipeReport:
                         img = new Bitmap(imageLoader.GetRecipeIcon().ToBitmap(), 16, 16);
                         break;
                 }
@@ -158,7 +158,7 @@ namespace Selratia.DataBrowser
                     case RECIPE_TYPE.DEVELOPMENT:
                         img = new Bitmap(imageLoader.GetRecipeTypeDevelopment(), 16, 16);
                         break;
-                    case RECIPE_TYPE.IN_PRODUCTION:
+                    case RECIPE_TYPE.INPRODUCTION:
                         img = new Bitmap(imageLoader.GetRecipeTypeInProduction(), 16, 16);
                         break;
                     case RECIPE_TYPE.MASTER:
@@ -270,7 +270,7 @@ namespace Selratia.DataBrowser
             // hidden and no selection is stored.
             if (onInit == 0 && selectedNode != null)
             {
-                var folderNode = (ColibriNode) selectedNode;
+                var folderNode = (SelratiaNode) selectedNode;
                 var folderOID = folderNode.OID;
 
                 var handle = gridObjectsList.FocusedRowHandle;
@@ -287,35 +287,34 @@ namespace Selratia.DataBrowser
                         //Save this folder last selected item
                         switch (folderType)
                         {
-                            case FolderType.ResultFolder:
-                            case FolderType.TrashFolderResult:
+                            case FolderType.ResultId:
+                            case FolderType.TemplateId:
                                 SetLastSelectedItem(row, folderOID, handle, "Result_OID");
                                 break;
-                            case FolderType.CanDataFolder:
+                            case FolderType.CanId:
                                 SetLastSelectedItem(row, folderOID, handle, "CanData_OID");
                                 break;
-                            case FolderType.ColorantSetFolder:
+                            case FolderType.ColorantSetId:
                                 SetLastSelectedItem(row, folderOID, handle, "ColorantSet_OID");
                                 break;
-                            case FolderType.SampleFolder:
-                            case FolderType.SampleWithonlyReference1:
-                            case FolderType.SampleWithonlyReference2:
-                            case FolderType.TrashFolder:
+                            case FolderType.StandardId:
+                            case FolderType.CatalogId:
+                            case FolderType.BackingId:
+                            case FolderType.CalibrationBackingId:
                                 SetLastSelectedItem(row, folderOID, handle, "Sample_OID");
                                 break;
-                            case FolderType.StandardFolder:
+                            case FolderType.BrandId:
                                 SetLastSelectedItem(row, folderOID, handle, "Brand_OID");
                                 break;
-                            case FolderType.Spectro48Results:
+                            case FolderType.ProductionDataId:
                                 SetLastSelectedItem(row, folderOID, handle, "ProductionData_OID");
                                 break;
-                            case FolderType.Spectro48History:
-                            case FolderType.Spectro48PreProd:
+                            case FolderType.SpectroMeterId:
                                 // These folder types pass no column name, so nothing is remembered
                                 // for them, but the detail logic below still runs.
                                 SetLastSelectedItem(row, folderOID, handle, null);
                                 break;
-                            case FolderType.RecipeFolder:
+                            case FolderType.StandardTemplateId:
                                 SetLastSelectedItem(row, folderOID, handle, "Sample_OID");
                                 break;
                         }
@@ -364,7 +363,7 @@ namespace Selratia.DataBrowser
             var selectedNode = treeDb.SelectedNode;
             if (onInit == 0 && selectedNode != null)
             {
-                var folderNode = (ColibriNode) selectedNode;
+                var folderNode = (SelratiaNode) selectedNode;
 
                 var handle = gridObjectsList.FocusedRowHandle;
                 if (handle != GridControl.InvalidRowHandle)
@@ -386,7 +385,7 @@ namespace Selratia.DataBrowser
         /// Returns early when the same DataRow is already shown, so moving back to the same row
         /// does not rebuild the view. Folder types without a detail view hide the panel.
         /// </summary>
-        private void ShowDetails(ColibriNode colibriNode, DataRow dataRow)
+        private void ShowDetails(SelratiaNode colibriNode, DataRow dataRow)
         {
             //Already showed?
             if (detailViewControl != null && detailViewControl.DataRow == dataRow) return;
@@ -395,20 +394,20 @@ namespace Selratia.DataBrowser
             DetailViewControl detailControl = null;
             switch (folderType)
             {
-                case FolderType.ResultFolder:
-                case FolderType.TrashFolderResult:
+                case FolderType.ResultId:
+                case FolderType.TemplateId:
                     detailControl = new ResultDetailView();
                     break;
-                case FolderType.ColorantSetFolder:
+                case FolderType.ColorantSetId:
                     detailControl = new ColorantSetDetailView();
                     break;
-                case FolderType.SampleFolder:
-                case FolderType.SampleWithonlyReference1:
-                case FolderType.SampleWithonlyReference2:
-                case FolderType.TrashFolder:
+                case FolderType.StandardId:
+                case FolderType.CatalogId:
+                case FolderType.BackingId:
+                case FolderType.CalibrationBackingId:
                     detailControl = new SampleDetailView();
                     break;
-                case FolderType.Spectro48Results:
+                case FolderType.ProductionDataId:
                     detailControl = new ProductionDataDetailView();
                     break;
             }

@@ -16,6 +16,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
 using ProgressEventHandler = Selratia.DataBrowser.DataBrowserCommands.ProgressEventHandler;
+using Constants = Selratia.Domain.Constants;
 
 #endregion
 
@@ -53,7 +54,7 @@ public partial class CtrlDataBrowser : XtraUserControl, IDataBrowser, ISupportIn
         // empty space or with no listener does nothing.
         if ((SelectedTreeItem is not null) && (OnSelectTreeItem is not null))
         {
-            OnSelectTreeItem(this, new ColibriObjectEventArgs(SelectedTreeItem));
+            OnSelectTreeItem(this, new SelratiaObjectEventArgs(SelectedTreeItem));
         }
     }
 
@@ -75,7 +76,7 @@ public partial class CtrlDataBrowser : XtraUserControl, IDataBrowser, ISupportIn
         {
             // This is raised before DoubleClickItem, so selection listeners run before any editing
             // dialog opens.
-            OnSelectGridItem(this, new ColibriObjectEventArgs(item));
+            OnSelectGridItem(this, new SelratiaObjectEventArgs(item));
         }
 
         // Start an editing dialog box if desired (configured in ctrl's design/property)
@@ -188,7 +189,7 @@ public partial class CtrlDataBrowser : XtraUserControl, IDataBrowser, ISupportIn
     /// node object a no-op, and the lock serialises concurrent adds that use treeLock. A newly
     /// constructed node is a different object and is always added.
     /// </summary>
-    private void AddToTree(ColibriNode node)
+    private void AddToTree(SelratiaNode node)
     {
         lock (treeLock)
         {
@@ -728,7 +729,7 @@ public partial class CtrlDataBrowser : XtraUserControl, IDataBrowser, ISupportIn
 
     /// <summary>
     /// Only the direct children of startNode are searched, not deeper levels. Every child is cast
-    /// to ColibriNode, so a plain TreeNode child throws. The loop stops at the first child whose
+    /// to SelratiaNode, so a plain TreeNode child throws. The loop stops at the first child whose
     /// OID matches.
     /// </summary>
     private bool SelectTreeNode(TreeNode startNode, Guid oid)
@@ -736,14 +737,14 @@ public partial class CtrlDataBrowser : XtraUserControl, IDataBrowser, ISupportIn
         var found = false;
         for (var node = 0; (node < startNode.Nodes.Count) && !found; node++)
         {
-            if (((ColibriNode)startNode.Nodes[node]).OID == oid)
+            if (((SelratiaNode)startNode.Nodes[node]).OID == oid)
             {
                 found = true;
                 // The method returns true when a match is found even if it was already selected.
                 // In that case nothing is reassigned and no selection event is raised, so
                 // listeners hear only real selection changes.
                 if ((treeDb.SelectedNode is null) ||
-                    ((ColibriNode)treeDb.SelectedNode).OID != oid)
+                    ((SelratiaNode)treeDb.SelectedNode).OID != oid)
                 {
                     treeDb.SelectedNode = startNode.Nodes[node];
                     // EnsureVisible scrolls the node into view and expands its ancestors, so a
@@ -753,7 +754,7 @@ public partial class CtrlDataBrowser : XtraUserControl, IDataBrowser, ISupportIn
                     {
                         // SelectedTreeItem is read after the assignment above, so listeners get
                         // the newly selected item.
-                        OnTreeItemSelectionChanged(this, new ColibriObjectEventArgs(SelectedTreeItem));
+                        OnTreeItemSelectionChanged(this, new SelratiaObjectEventArgs(SelectedTreeItem));
                     }
                 }
             }
@@ -797,7 +798,7 @@ public partial class CtrlDataBrowser : XtraUserControl, IDataBrowser, ISupportIn
             {
                 for (var item = 0; item < startNode.Nodes.Count; item++)
                 {
-                    if (((ColibriNode)startNode.Nodes[item]).OID == parentOiDs[node])
+                    if (((SelratiaNode)startNode.Nodes[item]).OID == parentOiDs[node])
                     {
                         startNode.Nodes[item].Expand();
                         if (SelectTreeNode(startNode.Nodes[item], folderRow))

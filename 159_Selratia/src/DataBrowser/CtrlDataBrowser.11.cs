@@ -43,7 +43,7 @@ namespace Selratia.DataBrowser
 		// backing sample types
 		public static bool IsBacking(int sampleType)
 		{
-			return sampleType == (int) SampleType.Backing || sampleType == (int) SampleType.CalibrationBacking;
+			return sampleType == (int) SampleType.Backing.EnumType || sampleType == (int) SampleType.CalibrationBacking.EnumType;
 		}
 
 		private void CmdGotoItemItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -111,21 +111,21 @@ namespace Selratia.DataBrowser
 				if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ReportTemplateEdit))
 				{
 					Biz.Datasets.ReportSettingsDS.ReportSettingsRow reportSettingsRow1 = reportSettingsRow;
-					if (reportSettingsRow1.ReportType == (int) ReportType.JobReport)
+					if (reportSettingsRow1.ReportType == (int) ReportTypeEnum.JobReport)
 					{
 						if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.JobReport))
 						{
 							new JobReportConfigurationForm(new JobReportSettingsImpl(actualReportTemplateObjectsList, reportSettingsRow1)).Show();
 						}
 					}
-					else if (reportSettingsRow1.ReportType == (int) ReportType.AdvancedJobReport)
+					else if (reportSettingsRow1.ReportType == (int) ReportTypeEnum.AdvancedJobReport)
 					{
 						if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.AdvancedJobReport))
 						{
 							new AdvancedJobReport(new ReportSettingsImpl(actualReportTemplateObjectsList, reportSettingsRow1)).ShowCustomDesigner(new Selratia.DataBrowser.SelectionForms.SaveReportTemplateForm());
 						}
 					}
-					else if (reportSettingsRow1.ReportType == (int) ReportType.StandardReport)
+					else if (reportSettingsRow1.ReportType == (int) ReportTypeEnum.StandardReport)
 					{
 						if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.StandardReport))
 						{
@@ -133,14 +133,14 @@ namespace Selratia.DataBrowser
 							c.Show();
 						}
 					}
-					else if (reportSettingsRow1.ReportType == (int) ReportType.AdvancedStandardReport)
+					else if (reportSettingsRow1.ReportType == (int) ReportTypeEnum.AdvancedStandardReport)
 					{
 						if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.AdvancedStandardReport))
 						{
 							new AdvancedStandardReport(new Selratia.BusinessObject.ReportSettingsImpl(actualReportTemplateObjectsList, reportSettingsRow1)).ShowCustomDesigner(new Selratia.DataBrowser.SelectionForms.SaveReportTemplateForm());
 						}
 					}
-					else if (reportSettingsRow1.ReportType == (int) ReportType.RecipeReport)
+					else if (reportSettingsRow1.ReportType == (int) ReportTypeEnum.RecipeReport)
 					{
 						if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeReport))
 						{
@@ -148,7 +148,7 @@ namespace Selratia.DataBrowser
 							c.Show();
 						}
 					}
-					else if (reportSettingsRow1.ReportType == (int) ReportType.AdvancedRecipeReport)
+					else if (reportSettingsRow1.ReportType == (int) ReportTypeEnum.AdvancedRecipeReport)
 					{
 						if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.AdvancedRecipeReport))
 						{
@@ -575,7 +575,7 @@ namespace Selratia.DataBrowser
 					whereIsFocus = value;
 					if (OnFocusChanged != null)
 					{
-						OnFocusChanged(this, new ColibriObjectEventArgs((ColibriObject) null));
+						OnFocusChanged(this, new SelratiaObjectEventArgs((object) null));
 					}
 
 					UpdateStatusBar();
@@ -624,11 +624,11 @@ namespace Selratia.DataBrowser
 		/// <summary>
 		/// Mirrors the node's current expanded state into OpenFoldersKeeper, keyed by folder type
 		/// and OID, so the tree can be rebuilt with the same folders open. Nodes that are not
-		/// ColibriNode are ignored.
+		/// SelratiaNode are ignored.
 		/// </summary>
 		private static void UpdateOpenFolders(TreeViewEventArgs treeViewEventArgs)
 		{
-			if (treeViewEventArgs.Node is ColibriNode colibriNode)
+			if (treeViewEventArgs.Node is SelratiaNode colibriNode)
 			{
 				FolderType folderType = colibriNode.FolderType;
 				Guid oid = colibriNode.MyOID;

@@ -10,32 +10,24 @@ using System.Resources;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using C1.DataBrowser.DataBrowserNodes;
-using C1.DataBrowser.DataBrowserSampleNodes;
-using C1.Spectro;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Biz.Interfaces;
-using Selratia.BusinessObject.InputParameter;
 using Selratia.Domain.Constants;
 using Selratia.DataLayer;
 using Selratia.Localization.Abstractions;
 using Selratia.Services;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Ui;
-using Selratia.Ui.Extensions;
 using Selratia.Ui.Interfaces;
 using Selratia.Ui.Message.Windows;
 using Selratia.Utils;
 using Selratia.Biz.Datasets;
 using Selratia.DataBrowser.DataBrowserCommands;
-using Colibri.DBScripts;
 using Selratia.EditSample;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.Windows;
 using Selratia.QC;
-using Selratia.Services.QcLab;
-using Selratia.Ui.FluentApi;
 using Selratia.XtraGrid;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
@@ -50,14 +42,8 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTreeList.Nodes;
 using Microsoft.ApplicationBlocks.UIProcess;
-using C1.Definitions.Windows;
-using C1.Domain;
-using C1.Domain.ViewInfo;
-using C1.Windows;
-using ColorantSetDefinition = C1.Definitions.Windows.ColorantSetDefinition;
 using TextEdit = DevExpress.XtraEditors.TextEdit;
 
-using Logger = Selratia.Framework.Logging.Logger;
 
 namespace Selratia.DataBrowser
 {
@@ -86,7 +72,7 @@ namespace Selratia.DataBrowser
                         IsNew = true
                     };
 
-                    standardForm.Edit(sampleBO, TRI_STATE_BOOL.SAMPLE, ParentForm?.MdiParent);
+                    standardForm.Edit(sampleBO, TRI_STATE_BOOL.TRUE, ParentForm?.MdiParent);
                 }
             }
             catch (Exception ex)
@@ -242,46 +228,46 @@ namespace Selratia.DataBrowser
         {
             switch (folderType)
             {
-                case FolderType.ColorantSet:
+                case FolderType.ColorantSetId:
                     browseColorantSet = true;
                     break;
-                case FolderType.Backings:
+                case FolderType.BackingId:
                     browseBacking = true;
                     break;
-                case FolderType.CalibrationBacking:
+                case FolderType.CalibrationBackingId:
                     browseCalibrationBacking = true;
                     break;
-                case FolderType.Catalog:
+                case FolderType.CatalogId:
                     browseCatalog = true;
                     break;
-                case FolderType.Recipe:
+                case FolderType.ResultId:
                     browseRecipe = true;
                     break;
-                case FolderType.Templates:
+                case FolderType.TemplateId:
                     browseTemplate = true;
                     break;
-                case FolderType.Standards:
+                case FolderType.StandardId:
                     browseStandard = true;
                     break;
-                case FolderType.Cans:
+                case FolderType.CanId:
                     browseCan = true;
                     break;
-                case FolderType.ProductionData:
+                case FolderType.ProductionDataId:
                     browseProductionData = true;
                     break;
-                case FolderType.QcTemplate:
+                case FolderType.QcTemplateId:
                     browseQcMethod = true;
                     break;
-                case FolderType.QcJob:
+                case FolderType.QcJobId:
                     browseQcJob = true;
                     break;
-                case FolderType.Brands:
+                case FolderType.BrandId:
                     browseBrand = true;
                     break;
-                case FolderType.StandardTemplates:
+                case FolderType.StandardTemplateId:
                     browseStandardTemplate = true;
                     break;
-                case FolderType.ReportTemplates:
+                case FolderType.ReportTemplateId:
                     // One ReportTemplates entry turns on all five report-template kinds.
                     browseJobReportTemplate = true;
                     browseAdvancedJobReportTemplate = true;
@@ -289,7 +275,7 @@ namespace Selratia.DataBrowser
                     browseAdvancedStandardReportTemplate = true;
                     browseRecipeReportTemplate = true;
                     break;
-                case FolderType.ProductTemplates:
+                case FolderType.ProductTemplateId:
                     browseProductTemplate = true;
                     break;
             }
@@ -612,19 +598,19 @@ namespace Selratia.DataBrowser
                 {
                     switch ((SAMPLE_TYPE) sampleRow.SampleType)
                     {
-                        case SAMPLE_TYPE.STANDARD:
+                        case SAMPLE_TYPE.Standard:
                             return cmdDeleteSampleStandard;
 
-                        case SAMPLE_TYPE.STANDARD_TEMPLATE:
+                        case SAMPLE_TYPE.StandardTemplate:
                             return cmdDeleteSampleStandardTemplate;
 
-                        case SAMPLE_TYPE.BACKING:
+                        case SAMPLE_TYPE.Backing:
                             return cmdDeleteSampleBacking;
 
-                        case SAMPLE_TYPE.CALIBRATION_BACKING:
+                        case SAMPLE_TYPE.Calibration_Backing:
                             return cmdDeleteSampleCalibrationBacking;
 
-                        case SAMPLE_TYPE.CATALOG:
+                        case SAMPLE_TYPE.CatalogShade:
                             return cmdDeleteSampleCatalog;
                     }
                 }
@@ -646,7 +632,7 @@ namespace Selratia.DataBrowser
                     {
                         return cmdDeleteRecipe;
                     }
-                    if (resultRow.ResultType == (int) RESULT_TYPE.TEMPLATE)
+                    if (resultRow.ResultType == (int) RESULT_TYPE.COLORMATCH_TEMPLATE)
                     {
                         return cmdDeleteTemplate;
                     }
@@ -691,7 +677,7 @@ namespace Selratia.DataBrowser
         {
             if (treeDb.SelectedNode != null)
             {
-                var selectedNode = treeDb.SelectedNode as ColibriNode;
+                var selectedNode = treeDb.SelectedNode as SelratiaNode;
 
                 if (selectedNode != null)
                 {

@@ -21,6 +21,9 @@ namespace Selratia.DataBrowser
 
         private delegate int AddTreeNodeCallback(TreeNode node);
 
+        /// <summary>
+        /// Tells which of the two panes, the folder tree or the object grid, last held the focus.
+        /// </summary>
         public enum WhereIsFocusEnum
         {
             FocusUnknown,
@@ -71,9 +74,13 @@ namespace Selratia.DataBrowser
 
             else if (e.Argument is CommandResultDispense)
             {
-                // The returned recipe id is kept only in a local, so dispensing sets neither
-                // string.
-                Guid recipeOid = ((CommandResultDispense)e.Argument).Execute();
+                // Dispensing sets neither string. The command takes the focused recipe's OID and
+                // hands the recipe to tinting itself.
+                if (gridDb.DefaultView is GridView gridView &&
+                    gridView.GetDataRow(gridView.FocusedRowHandle) is Selratia.Biz.Datasets.ResultDS.ResultRow resultRow)
+                {
+                    ((CommandResultDispense)e.Argument).Execute(resultRow.Result_OID);
+                }
             }
 
             else if (e.Argument is CommandColorantSetExport)

@@ -124,8 +124,8 @@ public partial class CtrlDataBrowser :
             if (this.gridDb.DataSource is DataView view
                 && view.Table is DataTable table) {
                 // unregister events
-                table.RowChanging -= this.RowChangeDetector;
-                table.ColumnChanging -= this.ColumnChangeDetector;
+                table.RowChanging -= RowChangeDetector;
+                table.ColumnChanging -= ColumnChangeDetector;
             }
         }
 
@@ -183,8 +183,8 @@ public partial class CtrlDataBrowser :
     private void TreeDbDragDrop(object? sender, DragEventArgs dragEventArgs) {
         SelratiaNode? cn = (SelratiaNode)this.treeDb.GetNodeAt(this.treeDb.PointToClient(new Point(dragEventArgs.X, dragEventArgs.Y)));
 
-        if (dragEventArgs.Data.GetDataPresent(typeof(NodeSelratiaFolder))) {
-            SelratiaNode cnMove = (NodeSelratiaFolder)dragEventArgs.Data.GetData(typeof(NodeSelratiaFolder));
+        if (dragEventArgs.Data.GetDataPresent(typeof(NodeColibriFolder))) {
+            SelratiaNode cnMove = (NodeColibriFolder)dragEventArgs.Data.GetData(typeof(NodeColibriFolder));
             // A folder is movable only onto another node of the same folder type, not onto itself,
             // not when it is a root, and not into one of its own descendants, which would make a
             // cycle. This check must stay identical to the one in TreeDbDragOver.
@@ -227,10 +227,10 @@ public partial class CtrlDataBrowser :
         // type cancels the drop.
         Guid destinationOid;
 
-        if (cn is NodeSelratiaFolder cnFolder) {
+        if (cn is NodeColibriFolder cnFolder) {
             destinationOid = cnFolder.OID;
         }
-        else if (cn is NodeRootSelratiaFolder) {
+        else if (cn is NodeRootColibriFolder) {
             destinationOid = System.Guid.Empty;
         }
         else {
@@ -266,8 +266,8 @@ public partial class CtrlDataBrowser :
             return;
         }
         SelratiaNode? cn = (SelratiaNode)this.treeDb.GetNodeAt(this.treeDb.PointToClient(new Point(dragEventArgs.X, dragEventArgs.Y)));
-        if (dragEventArgs.Data.GetDataPresent(typeof(NodeSelratiaFolder))) {
-            SelratiaNode cnMove = (NodeSelratiaFolder)dragEventArgs.Data.GetData(typeof(NodeSelratiaFolder));
+        if (dragEventArgs.Data.GetDataPresent(typeof(NodeColibriFolder))) {
+            SelratiaNode cnMove = (NodeColibriFolder)dragEventArgs.Data.GetData(typeof(NodeColibriFolder));
             // Same rule as in TreeDbDragDrop; hovering over a valid target expands and selects it
             // so the user can reach nested folders.
             if (cn != null && cn.FolderType == cnMove.FolderType && cn.OID != cnMove.OID && !cnMove.IsRoot && !this.folderBo.IsParentOf(cnMove.OID, cn.OID)) {
@@ -283,7 +283,7 @@ public partial class CtrlDataBrowser :
             // Any other payload is accepted while dragging; the drop handler decides afterwards
             // whether it really applies.
             dragEventArgs.Effect = DragDropEffects.Move;
-            if (cn is NodeSelratiaFolder || cn is NodeRootSelratiaFolder) {
+            if (cn is NodeColibriFolder || cn is NodeRootColibriFolder) {
                 this.treeDb.SelectedNode = cn;
             }
         }
@@ -291,7 +291,7 @@ public partial class CtrlDataBrowser :
 
     //we allow drag and drop only for folders!
     private void TreeDbItemDrag(object? sender, ItemDragEventArgs itemDragEventArgs) {
-        NodeSelratiaFolder? itemToDrag = itemDragEventArgs.Item as NodeSelratiaFolder;
+        NodeColibriFolder? itemToDrag = itemDragEventArgs.Item as NodeColibriFolder;
         if (itemToDrag != null) {
 
             // Dragging needs both the general folder-create permission and read-write permission

@@ -52,6 +52,53 @@ namespace Selratia.DataBrowser
             get { return GetSelectedItem(true); }
         }
 
+        /// <summary>
+        /// Gets the data object of the selected tree node: the folder row of a folder node, the
+        /// folder dataset of a root node, null when no node is selected. Setting it selects a node
+        /// given as a node, a folder row or a folder OID; the folder's parents are expanded on the
+        /// way. Null clears the selection.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public object SelectedTreeItem
+        {
+            get { return (this.treeDb.SelectedNode as SelratiaNode)?.DataObject; }
+            set
+            {
+                if (value is Guid folderOid)
+                {
+                    // An OID not in the loaded folders selects nothing.
+                    value = this.folderBo?.Folder.FindByFolder_OID(folderOid);
+                    if (value is null)
+                    {
+                        return;
+                    }
+                }
+
+                if (value is null)
+                {
+                    this.treeDb.SelectedNode = null;
+                }
+                else if (value is TreeNode node)
+                {
+                    this.treeDb.SelectedNode = node;
+                }
+                else if (value is FolderDS.FolderRow folderRow && this.folderBo is not null)
+                {
+                    // The walk starts at the root node of the row's folder type.
+                    foreach (TreeNode treeNode in this.treeDb.Nodes)
+                    {
+                        if (treeNode is SelratiaNode rootNode && rootNode.IsRoot &&
+                            rootNode.FolderType is not null && rootNode.FolderType == folderRow.FolderType)
+                        {
+                            ExpandTreeNodes(this.folderBo.CollectParentOIDs(folderRow), rootNode, folderRow);
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+
         private object GetSelectedItem(bool reload)
         {
             GridView gv = (GridView)this.gridDb.DefaultView;
@@ -525,7 +572,7 @@ namespace Selratia.DataBrowser
             this.reportTemplateWorker = StartBackgroundWorker(this.reportTemplateWorker, this.ReportTemplateWorkerDoWork, null, obj);
         }
 
-        protected void RunProductTemplateWorker(ColibriNode node)
+        protected void RunProductTemplateWorker(SelratiaNode node)
         {
             // Each call replaces the token source without cancelling the earlier one. The lambda
             // reads the field when it runs, so it may pick up a later call's token.
@@ -564,49 +611,49 @@ namespace Selratia.DataBrowser
             TreeNode rootNode = null;
             switch (folderType)
             {
-                case FolderType.ColorantSet:
+                case FolderType.ColorantSetId:
                     rootNode = this.rootColorantSets;
                     break;
-                case FolderType.Tinting:
+                case FolderType.BackingId:
                     rootNode = this.rootBackings;
                     break;
-                case FolderType.CalibrationTinting:
+                case FolderType.CalibrationBackingId:
                     rootNode = this.rootCalibrationBackings;
                     break;
-                case FolderType.Evaluation:
+                case FolderType.CatalogId:
                     rootNode = this.rootCatalogs;
                     break;
-                case FolderType.Result:
+                case FolderType.ResultId:
                     rootNode = this.rootRecipes;
                     break;
-                case FolderType.Solution:
+                case FolderType.TemplateId:
                     rootNode = this.rootTemplates;
                     break;
-                case FolderType.Sample:
+                case FolderType.StandardId:
                     rootNode = this.rootStandards;
                     break;
-                case FolderType.Can:
+                case FolderType.CanId:
                     rootNode = this.rootCans;
                     break;
-                case FolderType.ProductionData:
+                case FolderType.ProductionDataId:
                     rootNode = this.rootProductionData;
                     break;
-                case FolderType.QcMethod:
+                case FolderType.QcTemplateFolderId:
                     rootNode = this.rootQcMethod;
                     break;
-                case FolderType.QcBatch:
+                case FolderType.QcJobFolderId:
                     rootNode = this.rootQcJob;
                     break;
-                case FolderType.StandardTemplate:
+                case FolderType.StandardTemplateId:
                     rootNode = this.rootStandardTemplate;
                     break;
-                case FolderType.ReportTemplate:
+                case FolderType.ReportTemplateId:
                     rootNode = this.rootReportTemplate;
                     break;
-                case FolderType.ProductTemplate:
+                case FolderType.ProductTemplateId:
                     rootNode = this.rootProductTemplate;
                     break;
-                case FolderType.SpectroMeter:
+                case FolderType.SpectroMeterId:
                     rootNode = this.rootSpectrometer;
                     break;
             }
@@ -673,7 +720,7 @@ namespace Selratia.DataBrowser
         /// Gets the node that represents the current tree node.
         /// </summary>
         /// <value>The current tree node.</value>
-        public ColibriNode CurrentTreeNode
+        public SelratiaNode CurrentTreeNode
         {
             get { return this.currentTreeNode; }
         }

@@ -12,17 +12,14 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.Recipe;
 using Selratia.Biz.Sample;
-using Selratia.Biz.Sample.Lab;
 using Selratia.Biz.Temporary;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
-using Selratia.BusinessObject.Extensions;
 using Selratia.Colorimetry;
 using Selratia.Data.ColorantSet;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Cache;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
@@ -30,27 +27,15 @@ using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Extensions;
-using Selratia.Domain.Folder;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Particlassification;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.Localization.ReportSettings;
-using Selratia.Domain.SpectroDto.Methods;
-using Selratia.Domain.Utils;
 using Selratia.Framework.Architecture;
 using static Selratia.Framework.Architecture.SelratiaThreading;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Framework.Interfaces;
-using Selratia.Library.LocalSettings;
-using Colibri.LocalSettings;
-using Colibri.Objects;
-using Selratia.Specify.DbEntities.Localization;
 using Selratia.Ui.Message.Windows;
-using Selratia.Ui.UserLevel;
 using Selratia.Ui.Validators;
 
-using C1.Abstractions.Folder;
-using C1.Domain.AppDomain;
-using C1.Ui.Localization;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -259,7 +244,7 @@ namespace Selratia.DataBrowser
                 WaitOnMainThreadReady();
                 TryInvoke(OnDatabaseWorkBegin);
 
-                var node = (ColibriNode)e.Argument!;
+                var node = (SelratiaNode)e.Argument!;
                 if (!node.IsRoot)
                 {
                     var results = new ResultBO();
@@ -287,6 +272,203 @@ namespace Selratia.DataBrowser
             }
         }
 
+        /// <summary>
+        /// Loads the samples of the selected standard folder. A root node loads nothing but still
+        /// signals work begin and end.
+        /// </summary>
+        private void StandardWorkerDoWork(object? sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                Log?.Debug("StandardWorker DoWork started");
+                SetCurrentThreadName("StandardWorker");
+                WaitOnMainThreadReady();
+                TryInvoke(OnDatabaseWorkBegin);
+
+                var node = (SelratiaNode)e.Argument!;
+                if (!node.IsRoot)
+                {
+                    SampleBO standards = Samples.GetSamplesByFolder(node.OID, SampleLifeCycleStatus.DefaultExcludeSampleLifeCycleStatusList());
+                    if (!OperationCancelled(sender, e))
+                    {
+                        actualStandardObjectsList = standards;
+                        TryInvoke(OnStandardObjectsChanged);
+                    }
+                }
+
+                Log?.Debug("StandardWorker Done");
+            }
+            catch (Exception ex)
+            {
+                MessageBoxHelper.Instance.FatalError(ex);
+            }
+            finally
+            {
+                TryInvoke(OnDatabaseWorkEnd);
+            }
+        }
+
+        /// <summary>
+        /// Loads the samples of the selected catalog folder, as the standard worker does.
+        /// </summary>
+        private void CatalogWorkerDoWork(object? sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                Log?.Debug("CatalogWorker DoWork started");
+                SetCurrentThreadName("CatalogWorker");
+                WaitOnMainThreadReady();
+                TryInvoke(OnDatabaseWorkBegin);
+
+                var node = (SelratiaNode)e.Argument!;
+                if (!node.IsRoot)
+                {
+                    SampleBO catalogSamples = Samples.GetSamplesByFolder(node.OID, SampleLifeCycleStatus.DefaultExcludeSampleLifeCycleStatusList());
+                    if (!OperationCancelled(sender, e))
+                    {
+                        actualCatalogObjectsList = catalogSamples;
+                        TryInvoke(OnCatalogObjectsChanged);
+                    }
+                }
+
+                Log?.Debug("CatalogWorker Done");
+            }
+            catch (Exception ex)
+            {
+                MessageBoxHelper.Instance.FatalError(ex);
+            }
+            finally
+            {
+                TryInvoke(OnDatabaseWorkEnd);
+            }
+        }
+
+        /// <summary>
+        /// Loads the samples of the selected backing folder, as the standard worker does.
+        /// </summary>
+        private void BackingWorkerDoWork(object? sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                Log?.Debug("BackingWorker DoWork started");
+                SetCurrentThreadName("BackingWorker");
+                WaitOnMainThreadReady();
+                TryInvoke(OnDatabaseWorkBegin);
+
+                var node = (SelratiaNode)e.Argument!;
+                if (!node.IsRoot)
+                {
+                    SampleBO backings = Samples.GetSamplesByFolder(node.OID, SampleLifeCycleStatus.DefaultExcludeSampleLifeCycleStatusList());
+                    if (!OperationCancelled(sender, e))
+                    {
+                        actualBackingObjectsList = backings;
+                        TryInvoke(OnBackingObjectsChanged);
+                    }
+                }
+
+                Log?.Debug("BackingWorker Done");
+            }
+            catch (Exception ex)
+            {
+                MessageBoxHelper.Instance.FatalError(ex);
+            }
+            finally
+            {
+                TryInvoke(OnDatabaseWorkEnd);
+            }
+        }
+
+        /// <summary>
+        /// Loads the results (recipes) of the selected recipe folder, as the template worker loads
+        /// templates.
+        /// </summary>
+        private void RecipeWorkerDoWork(object? sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                Log?.Debug("RecipeWorker DoWork started");
+                SetCurrentThreadName("RecipeWorker");
+                WaitOnMainThreadReady();
+                TryInvoke(OnDatabaseWorkBegin);
+
+                var node = (SelratiaNode)e.Argument!;
+                if (!node.IsRoot)
+                {
+                    var results = new ResultBO();
+                    results.Set(Results.GetResultByFolder(node.OID));
+                    if (!OperationCancelled(sender, e))
+                    {
+                        actualResultObjectsList = results;
+                        TryInvoke(OnRecipeObjectsChanged);
+                    }
+                }
+
+                Log?.Debug("RecipeWorker Done");
+            }
+            catch (Exception ex)
+            {
+                MessageBoxHelper.Instance.FatalError(ex);
+            }
+            finally
+            {
+                TryInvoke(OnDatabaseWorkEnd);
+            }
+        }
+
+        /// <summary>
+        /// Downloads the samples of the selected spectrometer node from the device: a fixed or
+        /// group folder through the node's capability, a target folder through the target download.
+        /// The root and the target-group folders hold no samples of their own. A new token source
+        /// is taken for each run; starting any worker cancels it (StartBackgroundWorker).
+        /// </summary>
+        private void SpectroWorkerDoWork(object? sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                Log?.Debug("SpectroWorker DoWork started");
+                SetCurrentThreadName("SpectroWorker");
+                WaitOnMainThreadReady();
+                TryInvoke(OnDatabaseWorkBegin);
+
+                var cancellationTokenSource = new CancellationTokenSource();
+                spectroWorkerCancellationTokenSource = cancellationTokenSource;
+                var cancellationToken = cancellationTokenSource.Token;
+
+                var node = (SpectrometerNode)e.Argument!;
+                SampleDS? sampleDs = null;
+                switch (node.NodeType)
+                {
+                    case SpectrometerNode.NODE_TYPE.FIXED_FOLDER:
+                    case SpectrometerNode.NODE_TYPE.FOLDER:
+                        sampleDs = node.GetSampleDS(node.OID, node.Text, cancellationToken);
+                        break;
+                    case SpectrometerNode.NODE_TYPE.SAMPLES_BY_TARGET_FOLDER:
+                        sampleDs = node.GetSamplesDsByTarget(node.OID, node.Text, cancellationToken);
+                        break;
+                }
+
+                if (sampleDs is not null && !cancellationToken.IsCancellationRequested && !OperationCancelled(sender, e))
+                {
+                    actualSpectroObjectsList = new SampleBO(sampleDs);
+                    TryInvoke(OnSpectroObjectsChanged);
+                }
+
+                Log?.Debug("SpectroWorker Done");
+            }
+            catch (OperationCanceledException)
+            {
+                // A newer selection started another worker; its list replaces this one.
+            }
+            catch (Exception ex)
+            {
+                MessageBoxHelper.Instance.FatalError(ex);
+            }
+            finally
+            {
+                TryInvoke(OnDatabaseWorkEnd);
+            }
+        }
+
         private void ColorantSetWorkerDoWork(object? sender, DoWorkEventArgs e)
         {
             try
@@ -299,9 +481,9 @@ namespace Selratia.DataBrowser
 
                 // Unlike the other workers, a non-node argument here is silently ignored instead
                 // of throwing on the cast.
-                if (e.Argument is ColibriNode)
+                if (e.Argument is SelratiaNode)
                 {
-                    ColibriNode node = (ColibriNode)e.Argument;
+                    SelratiaNode node = (SelratiaNode)e.Argument;
                     if (!node.IsRoot)
                     {
                         var colorantsetList = ColorantSets.GetColorantSetListByFolder(node.OID);
@@ -335,7 +517,7 @@ namespace Selratia.DataBrowser
 
                 TryInvoke(OnDatabaseWorkBegin);
 
-                ColibriNode node = (ColibriNode)e.Argument!;
+                SelratiaNode node = (SelratiaNode)e.Argument!;
                 if (!node.IsRoot)
                 {
                     TintingDS toBeReturnedCanDs = new TintingDS();
@@ -376,7 +558,7 @@ namespace Selratia.DataBrowser
 
                 TryInvoke(OnDatabaseWorkBegin);
 
-                ColibriNode node = (ColibriNode)e.Argument!;
+                SelratiaNode node = (SelratiaNode)e.Argument!;
                 if (!node.IsRoot)
                 {
                     TintingDS toBeReturnedProductionDataDs = new TintingDS();
@@ -413,7 +595,7 @@ namespace Selratia.DataBrowser
                 WaitOnMainThreadReady();
                 TryInvoke(OnDatabaseWorkBegin);
 
-                ColibriNode node = (ColibriNode)e.Argument!;
+                SelratiaNode node = (SelratiaNode)e.Argument!;
                 if (!node.IsRoot)
                 {
                     // The children of a QC template folder are fetched into a fresh BindingList.
@@ -499,7 +681,7 @@ namespace Selratia.DataBrowser
                 WaitOnMainThreadReady();
 
                 TryInvoke(OnDatabaseWorkBegin);
-                ColibriNode node = (ColibriNode)e.Argument!;
+                SelratiaNode node = (SelratiaNode)e.Argument!;
                 if (!node.IsRoot)
                 {
                     IList<IFolder> children = new FolderCollectionImpl(FolderType.QcJob, node.OID)
@@ -542,7 +724,7 @@ namespace Selratia.DataBrowser
                 WaitOnMainThreadReady();
                 TryInvoke(OnDatabaseWorkBegin);
 
-                ColibriNode node = (ColibriNode)e.Argument!;
+                SelratiaNode node = (SelratiaNode)e.Argument!;
                 if (!node.IsRoot)
                 {
                     BrandBO brandList = new BrandBO();
@@ -579,7 +761,7 @@ namespace Selratia.DataBrowser
                 WaitOnMainThreadReady();
                 TryInvoke(OnDatabaseWorkBegin);
 
-                ColibriNode node = (ColibriNode)e.Argument!;
+                SelratiaNode node = (SelratiaNode)e.Argument!;
                 if (!node.IsRoot)
                 {
                     // Samples in the default-excluded life-cycle statuses are left out of the
@@ -609,7 +791,7 @@ namespace Selratia.DataBrowser
         /// itself. ConfigureAwait(false) means the rest runs on a pool thread, so the UI
         /// notification has to go through TryInvoke.
         /// </summary>
-        private async Task ProductTemplateWorkerDoWorkAsync(ColibriNode node, CancellationToken cancellationToken)
+        private async Task ProductTemplateWorkerDoWorkAsync(SelratiaNode node, CancellationToken cancellationToken)
         {
             IProductTemplateRepository productTemplateRepository = ObjectFactory.Create<IProductTemplateRepository>();
             var filterSet = new ProductTemplateFilterSet { ForNavigation = true };
@@ -637,7 +819,7 @@ namespace Selratia.DataBrowser
                 WaitOnMainThreadReady();
                 TryInvoke(OnDatabaseWorkBegin);
 
-                ColibriNode node = (ColibriNode)e.Argument!;
+                SelratiaNode node = (SelratiaNode)e.Argument!;
                 if (!node.IsRoot)
                 {
                     var reportSettingsDO = new ReportSettingsDO();
@@ -683,12 +865,12 @@ namespace Selratia.DataBrowser
                         // && binds tighter than ||, so each line pairs a browse flag with its
                         // report type. A row matching none of them is skipped along with its
                         // folder links.
-                        if (browseColorMatchReportTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.QcJobReport
+                        if (browseColorMatchReportTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.AdvancedJobReport
                             || browseFormulationReportTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.JobReport
-                            || browseProductionReportTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.Production
-                            || browseLabReportTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.Lab
-                            || browseRecipeTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.Recipe
-                            || browseAdvancedRecipeTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.AdvancedRecipe)
+                            || browseProductionReportTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.StandardReport
+                            || browseLabReportTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.AdvancedStandardReport
+                            || browseRecipeTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.RecipeReport
+                            || browseAdvancedRecipeTemplate && temporaryReportSetting.ReportSettings[i].ReportType == (int)ReportTypeEnum.AdvancedRecipeReport)
                         {
                             validToBeReturnedReportSetting.ReportSettings.ImportRow(temporaryReportSetting.ReportSettings[i]);
                             // Only the folder links of kept report settings are copied, so the

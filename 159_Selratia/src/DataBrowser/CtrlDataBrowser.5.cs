@@ -7,9 +7,6 @@ using System.Linq;
 using System.Threading;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz;
-using Selratia.Biz.Datalayer;
-using Selratia.Biz.DataSet;
-using Selratia.Biz.Exceptions;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.BusinessLayer;
@@ -21,33 +18,13 @@ using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Colibri.Extensions;
 using Selratia.Framework;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Architecture.ChecksumCalculation;
-using Selratia.Framework.Architecture.Database;
-using Selratia.Framework.Architecture.Database.ColibriConnectionProvider;
-using Selratia.Framework.Architecture.Database.ColibriConnectionProvider.DatabaseWaiter.Interface;
-using Selratia.Framework.Architecture.Handlers;
-using Selratia.Framework.Architecture.ObjectModel;
-using Selratia.Framework.Architecture.ObjectModel.DOM;
-using Selratia.Framework.Architecture.ObjectModel.Exceptions;
-using Selratia.Framework.Tracing.Log;
-using Selratia.Framework.Utilities;
-using Selratia.Framework.Utilities.Activities;
 using Selratia.Framework.Windows;
-using Selratia.Framework.Windows.Utilities;
-using Colibri.OpenFolders;
 using Selratia.Permissions;
 using Selratia.Startup.Common.Abstractions;
-using Selratia.Startup.Common.Abstractions.Setting;
 using Selratia.Ui.Message.Windows;
 using Selratia.Ui.Validators;
-using C21.Windows.ArchitectureWindows;
-using C21.Windows.ArchitectureWindows.CommonBase;
-using C21.Windows.ArchitectureWindows.CommonBase.CommonWindows;
-using C21.Windows.ArchitectureWindows.CommonBase.CommonWindows.PreProcessor;
-using C21.Windows.ArchitectureWindows.CommonBase.CommonWindows.ToolWindow;
 using C5;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Repository;
@@ -58,8 +35,6 @@ using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Layout;
 using Microsoft.ApplicationBlocks.UIProcess;
-using LocalFolder = Colibri.OpenFolders.LocalFolder;
-using TreeNodeType = Selratia.Biz.Interfaces.TreeNodeType;
 
 namespace Selratia.DataBrowser;
 
@@ -176,46 +151,46 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 		{
 			switch (folderType)
 			{
-				case FolderType.ColorantSet:
+				case FolderType.ColorantSetId:
 					rootColorantSets.Init(folderBo);
 					break;
-				case FolderType.Backing:
+				case FolderType.BackingId:
 					rootBackings.Init(folderBo);
 					break;
-				case FolderType.CalibrationBacking:
+				case FolderType.CalibrationBackingId:
 					rootCalibrationBackings.Init(folderBo);
 					break;
-				case FolderType.Catalog:
+				case FolderType.CatalogId:
 					rootCatalogs.Init(folderBo);
 					break;
-				case FolderType.Result:
+				case FolderType.ResultId:
 					rootRecipes.Init(folderBo);
 					break;
-				case FolderType.Template:
+				case FolderType.TemplateId:
 					rootTemplates.Init(folderBo);
 					break;
-				case FolderType.Standard:
+				case FolderType.StandardId:
 					rootStandards.Init(folderBo);
 					break;
-				case FolderType.Can:
+				case FolderType.CanId:
 					rootCans.Init(folderBo);
 					break;
-				case FolderType.ProductionData:
+				case FolderType.ProductionDataId:
 					rootProductionData.Init(folderBo);
 					break;
-				case FolderType.QcMethod:
+				case FolderType.QcTemplateFolderId:
 					rootQcMethod.Init(folderBo);
 					break;
-				case FolderType.QcJob:
+				case FolderType.QcJobFolderId:
 					rootQcJob.Init(folderBo);
 					break;
-				case FolderType.StandardTemplate:
+				case FolderType.StandardTemplateId:
 					rootStandardTemplate.Init(folderBo);
 					break;
-				case FolderType.ReportTemplate:
+				case FolderType.ReportTemplateId:
 					rootReportTemplate.Init(folderBo);
 					break;
-				case FolderType.ProductTemplate:
+				case FolderType.ProductTemplateId:
 					rootProductTemplate.Init(folderBo);
 					break;
 			}
@@ -244,7 +219,7 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 			SetCurrentThreadName("CalibrationBackingWorker");
 			WaitOnMainThreadReady();
 			TryInvoke(new EventHandler(OnDatabaseWorkBegin));
-			ColibriNode node = (ColibriNode)e.Argument;
+			SelratiaNode node = (SelratiaNode)e.Argument;
 			// The root node has no folder of its own, so nothing is loaded for it and the list
 			// keeps its content.
 			if (!node.IsRoot)
@@ -448,7 +423,7 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 		string title = "";
 		switch (folderType)
 		{
-			case FolderType.Result:
+			case FolderType.ResultId:
 				// Each branch deletes the stored grid for its type before adding a new one, so
 				// there is at most one grid per folder type.
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Result);
@@ -463,15 +438,15 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 				// one less than the column count.
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnRecipeType, num));
 				break;
-			case FolderType.Template:
+			case FolderType.TemplateId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Template);
 				dataBrowserGrid = new DataBrowserGrid("Colormatch Template", FolderType.Template);
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, num++));
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num));
 				break;
-			case FolderType.QcJobFolder:
-			case FolderType.QcJob:
+			case FolderType.QcJobFolderId:
+			case FolderType.QcJobId:
 				{
 					// Job and job folder share a layout but are stored under their own folder type
 					// and title.
@@ -488,8 +463,8 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatusInfo, num));
 					break;
 				}
-			case FolderType.QcTemplate:
-			case FolderType.QcTemplateFolder:
+			case FolderType.QcTemplateId:
+			case FolderType.QcTemplateFolderId:
 				{
 					tableType = ((folderType == FolderType.QcTemplateFolder) ? FolderType.QcTemplateFolder : FolderType.QcTemplate);
 					title = ((folderType == FolderType.QcTemplateFolder) ? "Qc Method" : "Job Template");
@@ -503,26 +478,26 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatusInfo, num));
 					break;
 				}
-			case FolderType.Standard:
-			case FolderType.Catalog:
-			case FolderType.StandardTemplate:
-			case FolderType.SpectroMeter:
+			case FolderType.StandardId:
+			case FolderType.CatalogId:
+			case FolderType.StandardTemplateId:
+			case FolderType.SpectroMeterId:
 				{
 					switch (folderType)
 					{
-						case FolderType.SpectroMeter:
+						case FolderType.SpectroMeterId:
 							tableType = FolderType.SpectroMeter;
 							title = "SpectroMeter";
 							break;
-						case FolderType.Catalog:
+						case FolderType.CatalogId:
 							tableType = FolderType.Catalog;
 							title = "Catalogs";
 							break;
-						case FolderType.Standard:
+						case FolderType.StandardId:
 							tableType = FolderType.Standard;
 							title = "Standards";
 							break;
-						case FolderType.StandardTemplate:
+						case FolderType.StandardTemplateId:
 							tableType = FolderType.StandardTemplate;
 							title = "Standard Templates";
 							break;
@@ -535,14 +510,14 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatus, num));
 					break;
 				}
-			case FolderType.ReportTemplate:
+			case FolderType.ReportTemplateId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ReportTemplate);
 				dataBrowserGrid = new DataBrowserGrid("Report Templates", FolderType.ReportTemplate);
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnReportType, num));
 				break;
-			case FolderType.Backing:
-			case FolderType.CalibrationBacking:
+			case FolderType.BackingId:
+			case FolderType.CalibrationBackingId:
 				{
 					tableType = ((folderType == FolderType.Backing) ? FolderType.Backing : FolderType.CalibrationBacking);
 					title = ((folderType == FolderType.Backing) ? "Substrate" : "Calibration Substrate");
@@ -555,14 +530,14 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatus, num));
 					break;
 				}
-			case FolderType.Brand:
+			case FolderType.BrandId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Brand);
 				dataBrowserGrid = new DataBrowserGrid("Brands", FolderType.Brand);
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, num++));
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num));
 				break;
-			case FolderType.Can:
+			case FolderType.CanId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Can);
 				dataBrowserGrid = new DataBrowserGrid("Cans", FolderType.Can);
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
@@ -571,7 +546,7 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantSetName, num++));
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPrefilledName, num));
 				break;
-			case FolderType.ProductionData:
+			case FolderType.ProductionDataId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ProductionData);
 				dataBrowserGrid = new DataBrowserGrid("Produced", FolderType.ProductionData);
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
@@ -584,13 +559,13 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdRealTotalAmount, num++));
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdMachineName, num));
 				break;
-			case FolderType.ColorantSet:
+			case FolderType.ColorantSetId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ColorantSet);
 				dataBrowserGrid = new DataBrowserGrid("Colorant Set", FolderType.ColorantSet);
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnMemo, num));
 				break;
-			case FolderType.ProductTemplate:
+			case FolderType.ProductTemplateId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ProductTemplate);
 				dataBrowserGrid = new DataBrowserGrid("Product Templates", FolderType.ProductTemplate);
 				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
@@ -636,44 +611,44 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 		bool flag = false;
 		switch (currentTreeNode.FolderType)
 		{
-			case FolderType.Result:
+			case FolderType.ResultId:
 				flag = ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeW);
 				list.AddRange(new GridColumn[] { gridColumnMemo, grdModificationDate, grdResultSequence, gridColumnA, gridColumnB, gridColumnC, gridColumnH, gridColumnL, grdColibriUser, gridColumnDE, gridColumnDL, gridColumnDa, gridColumnDb, gridColumnDC, gridColumnDH, grdResultCode, gridColumnAbsoluteCost, gridColumnNormalizedCost, gridColumnRelativeCost, grdName, grdColorantsetName2, gridColumnRecipeType, gridColumnMi1, gridColumnMi2, gridColumnTargetContrast, gridColumnRecipeContrast, gridColumnDeltaContrast });
 				break;
-			case FolderType.Template:
+			case FolderType.TemplateId:
 				list.AddRange(new GridColumn[] { gridColumnMemo, grdName, grdModificationDate, grdColibriUser, grdResultCode, gridColumnRecipeType });
 				break;
-			case FolderType.QcJob:
-			case FolderType.QcJobFolder:
+			case FolderType.QcJobId:
+			case FolderType.QcJobFolderId:
 				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatusInfo, grdName, grdModificationDate, grdCreationDate, grdPassedFailed, grdUserName, gridColumnID });
 				break;
-			case FolderType.QcTemplate:
-			case FolderType.QcTemplateFolder:
+			case FolderType.QcTemplateId:
+			case FolderType.QcTemplateFolderId:
 				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatusInfo, grdName, grdModificationDate, grdCreationDate, grdUserName, gridColumnID });
 				break;
-			case FolderType.Standard:
-			case FolderType.Catalog:
-			case FolderType.StandardTemplate:
-			case FolderType.SpectroMeter:
+			case FolderType.StandardId:
+			case FolderType.CatalogId:
+			case FolderType.StandardTemplateId:
+			case FolderType.SpectroMeterId:
 				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatus, grdName, grdModificationDate, grdCreationDate, gridColumnA, gridColumnB, gridColumnC, gridColumnH, gridColumnL, gridColumnID, gridColumnSampleCode, gridColumnContrast });
 				break;
-			case FolderType.ReportTemplate:
+			case FolderType.ReportTemplateId:
 				list.AddRange(new GridColumn[] { grdName, gridColumnReportType });
 				break;
-			case FolderType.Backing:
-			case FolderType.CalibrationBacking:
+			case FolderType.BackingId:
+			case FolderType.CalibrationBackingId:
 				list.AddRange(new GridColumn[] { grdName, gridColumnStatus, grdModificationDate, grdCreationDate, grdBackingTechnology });
 				break;
-			case FolderType.Brand:
+			case FolderType.BrandId:
 				list.AddRange(new GridColumn[] { grdName, grdModificationDate, grdCreationDate, gridColumnID });
 				break;
-			case FolderType.Can:
+			case FolderType.CanId:
 				list.AddRange(new GridColumn[] { grdName, grdPrefilledAmount, grdTotalAmount, grdColorantSetName, grdPrefilledName });
 				break;
-			case FolderType.ProductionData:
+			case FolderType.ProductionDataId:
 				list.AddRange(new GridColumn[] { grdRecipeName, grdColorantsetName2, grdProducedDate, grdColibriUser, grdNumberOfCansString, grdCanName, grdRealTotalAmount, grdMachineName });
 				break;
-			case FolderType.ColorantSet:
+			case FolderType.ColorantSetId:
 				list.AddRange(new GridColumn[] { grdName, gridColumnMemo });
 				break;
 		}

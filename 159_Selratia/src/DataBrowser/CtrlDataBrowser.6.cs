@@ -33,7 +33,9 @@ using System.Linq;
 using System.Security.Claims;
 using System.Windows.Forms;
 using Selratia.Biz.Datasets;
+using Selratia.Biz.Interfaces;
 using static System.Windows.Forms.CheckedListBox;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser
 {
@@ -156,21 +158,21 @@ namespace Selratia.DataBrowser
                     {
                         switch (currentTreeNode.FolderType)
                         {
-                            case Constants.FolderType.ResultFolder:
-                            case Constants.FolderType.ResultFile:
+                            case Constants.FolderType.ResultId:
+                            case Constants.FolderType.TemplateId:
                                 customPropertiesEntityName = "Result";
                                 customPropertiesType = CustomPropertiesType.RESULT;
                                 break;
-                            case Constants.FolderType.ProductionDataFolder:
+                            case Constants.FolderType.ProductionDataId:
                                 customPropertiesEntityName = "ProductionData";
                                 customPropertiesType = CustomPropertiesType.PRODUCTIONDATA;
                                 break;
-                            case Constants.FolderType.QcJobFolder:
-                            case Constants.FolderType.QcTemplateFolder:
+                            case Constants.FolderType.QcJobFolderId:
+                            case Constants.FolderType.QcTemplateFolderId:
                                 customPropertiesEntityName = "Folder";
                                 customPropertiesType = CustomPropertiesType.JOB;
                                 break;
-                            case Constants.FolderType.CANDATA_FOLDER:
+                            case Constants.FolderType.CanId:
                                 customPropertiesEntityName = "CanData";
                                 customPropertiesType = CustomPropertiesType.CANDATA;
                                 break;
@@ -880,7 +882,7 @@ namespace Selratia.DataBrowser
                 // The stored splitter layout is restored only once the control sits on a form.
                 if (splitContainerControlDetails.FindForm() != null)
                 {
-                    UIFormsBO.DefaultInstance.SplitterKeeperSet.GetOrAdd(splitContainerControlDetails).Restore(splitContainerControlDetails, RESTORE_PHASE.POST_CHANGE);
+                    UIFormsBO.DefaultInstance.SplitterKeeperSet.GetOrAdd(splitContainerControlDetails).Restore(splitContainerControlDetails, RESTORE_PHASE.SHOWN);
                 }
             }
             else

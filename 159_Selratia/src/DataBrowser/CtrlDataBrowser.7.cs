@@ -205,7 +205,7 @@ namespace Selratia.DataBrowser
 
         public void SelectCanItem(Guid canOid)
         {
-            SelectItem(canOid, TintingDS.CanDataConstants.CanData_OID);
+            SelectItem(canOid, "CanData_OID");
         }
 
         private void SelectLastSelectedItem()
@@ -226,47 +226,47 @@ namespace Selratia.DataBrowser
                         {
                             // These folder types have no remembered-item lookup, so their current
                             // grid selection stays as it is.
-                            case FolderType.Letter:
+                            case FolderType.ReportTemplateId:
                                 break;
-                            case FolderType.TemplateProduction:
+                            case FolderType.ProductTemplateId:
                                 break;
-                            case FolderType.CatalogRoot:
+                            case FolderType.SpectroMeterId:
                                 break;
-                            case FolderType.StandardTemplate:
+                            case FolderType.StandardTemplateId:
                                 break;
-                            case FolderType.FormulationRoot:
-                                SelectItem(lastSelectedItem, ResultDS.ResultConstants.Result_OID);
+                            case FolderType.ResultId:
+                                SelectItem(lastSelectedItem, "Result_OID");
                                 break;
-                            case FolderType.Template:
-                                SelectItem(lastSelectedItem, ResultDS.ResultConstants.Result_OID);
+                            case FolderType.TemplateId:
+                                SelectItem(lastSelectedItem, "Result_OID");
                                 break;
-                            case FolderType.CanFolder:
+                            case FolderType.CanId:
                                 SelectCanItem(lastSelectedItem);
                                 break;
-                            case FolderType.ColorantSet:
-                                SelectItem(lastSelectedItem, ColorantSetListDS.ColorantSetConstants.ColorantSet_OID);
+                            case FolderType.ColorantSetId:
+                                SelectItem(lastSelectedItem, "ColorantSet_OID");
                                 break;
-                            case FolderType.Backing:
-                            case FolderType.CalibrationBacking:
-                            case FolderType.Catalog:
-                            case FolderType.Backup:
-                                SelectItem(lastSelectedItem, SampleBO.SampleConstants.Sample_OID);
+                            case FolderType.BackingId:
+                            case FolderType.CalibrationBackingId:
+                            case FolderType.CatalogId:
+                            case FolderType.CalibrationId:
+                                SelectItem(lastSelectedItem, "Sample_OID");
                                 break;
-                            case FolderType.Brand:
-                                SelectItem(lastSelectedItem, BrandBO.BrandConstants.Brand_OID);
+                            case FolderType.BrandId:
+                                SelectItem(lastSelectedItem, "Brand_OID");
                                 break;
-                            case FolderType.FormulationProduction:
-                                SelectItem(lastSelectedItem, TintingDS.ProductionDataConstants.ProductionData_OID);
+                            case FolderType.ProductionDataId:
+                                SelectItem(lastSelectedItem, "ProductionData_OID");
                                 break;
-                            case FolderType.FormulationQc:
-                            case FolderType.TemplateQc:
+                            case FolderType.QcJobFolderId:
+                            case FolderType.QcTemplateFolderId:
                                 // With a null column name, SelectItem matches nothing in a
                                 // DataView and can only match through the IFolder list, which is
                                 // the job list here.
                                 SelectItem(lastSelectedItem, null);
                                 break;
-                            case FolderType.Standard:
-                                SelectItem(lastSelectedItem, SampleBO.SampleConstants.Sample_OID);
+                            case FolderType.StandardId:
+                                SelectItem(lastSelectedItem, "Sample_OID");
                                 break;
                         }
                     }
@@ -628,64 +628,64 @@ namespace Selratia.DataBrowser
                 {
                     switch (currentTreeNode.FolderType)
                     {
-                        case FolderType.ColorantSet:
+                        case FolderType.ColorantSetId:
                             RunColorantSetWorker(currentTreeNode);
                             break;
-                        case FolderType.Backing:
+                        case FolderType.BackingId:
                             RunBackingWorker(currentTreeNode);
                             break;
-                        case FolderType.CalibrationBacking:
+                        case FolderType.CalibrationBackingId:
                             RunCalibrationBackingWorker(currentTreeNode);
                             break;
-                        case FolderType.Catalog:
+                        case FolderType.CatalogId:
                             RunCatalogWorker(currentTreeNode);
                             break;
-                        case FolderType.Standard:
+                        case FolderType.StandardId:
                             RunStandardWorker(currentTreeNode);
                             break;
-                        case FolderType.FormulationRoot:
+                        case FolderType.ResultId:
                             RunRecipeWorker(currentTreeNode);
                             break;
-                        case FolderType.Template:
+                        case FolderType.TemplateId:
                             RunTemplateWorker(currentTreeNode);
                             break;
-                        case FolderType.CanFolder:
+                        case FolderType.CanId:
                             RunCanWorker(currentTreeNode);
                             break;
-                        case FolderType.FormulationProduction:
+                        case FolderType.ProductionDataId:
                             RunProductionDataWorker(currentTreeNode);
                             break;
-                        case FolderType.TemplateQc:
+                        case FolderType.QcTemplateFolderId:
                             RunQcMethodWorker(currentTreeNode);
                             break;
-                        case FolderType.FormulationQc:
+                        case FolderType.QcJobFolderId:
                             RunQcJobWorker(currentTreeNode);
                             break;
-                        case FolderType.Brand:
+                        case FolderType.BrandId:
                             RunBrandWorker(currentTreeNode);
                             break;
-                        case FolderType.StandardTemplate:
+                        case FolderType.StandardTemplateId:
                             RunStandardTemplateWorker(currentTreeNode);
                             break;
-                        case FolderType.ReportTemplate:
+                        case FolderType.ReportTemplateId:
                             RunReportTemplateWorker(currentTreeNode);
                             break;
-                        case FolderType.TemplateProduction:
+                        case FolderType.ProductTemplateId:
                             RunProductTemplateWorker(currentTreeNode);
                             break;
                     }
                 }
-                else if (currentTreeNode as NodeRootSelratiaFolder != null)
+                else if (currentTreeNode as NodeRootColibriFolder != null)
                 {
                     switch (currentTreeNode.FolderType)
                     {
-                        case FolderType.ColorantSet:
+                        case FolderType.ColorantSetId:
                             TryInvoke(new EventHandler(OnColorantSetObjectsChanged));
                             break;
-                        case FolderType.TemplateQc:
+                        case FolderType.QcTemplateFolderId:
                             TryInvoke(new EventHandler(OnQcMethodObjectsChanged));
                             break;
-                        case FolderType.Backing:
+                        case FolderType.BackingId:
                             // A stored search result for this type is wrapped and shown, and the
                             // label is marked as a search result. With no result the list is null,
                             // which leaves the grid unchanged.
@@ -693,26 +693,26 @@ namespace Selratia.DataBrowser
                             treeNode.Text = LiteralsResx.SUBSTRATES + (actualBackingObjectsList == null ? "" : " (" + LiteralsResx.SEARCH_RESULT + ")");
                             TryInvoke(new EventHandler(OnBackingObjectsChanged));
                             break;
-                        case FolderType.CalibrationBacking:
+                        case FolderType.CalibrationBackingId:
                             actualCalibrationBackingObjectsList = sampleSearchResult.TryGetValue(FolderType.CalibrationBacking, out var calibrarionResult) ? new SampleBO(calibrarionResult) : null;
                             treeNode.Text = LiteralsResx.CALIBRATION_SUBSTRATES + (actualCalibrationBackingObjectsList == null ? "" : " (" + LiteralsResx.SEARCH_RESULT + ")");
                             TryInvoke(new EventHandler(OnCalibrationBackingObjectsChanged));
                             break;
-                        case FolderType.Catalog:
+                        case FolderType.CatalogId:
                             actualCatalogObjectsList = sampleSearchResult.TryGetValue(FolderType.Catalog, out var catalogResult) ? new SampleBO(catalogResult) : null;
                             treeNode.Text = LiteralsResx.CATALOGS + (actualCatalogObjectsList == null ? "" : " (" + LiteralsResx.SEARCH_RESULT + ")");
                             TryInvoke(new EventHandler(OnCatalogObjectsChanged));
                             break;
-                        case FolderType.Standard:
+                        case FolderType.StandardId:
                             actualStandardObjectsList = sampleSearchResult.TryGetValue(FolderType.Standard, out var standardResult) ? new SampleBO(standardResult) : null;
                             treeNode.Text = CustomizedLiterals.Standards + (actualStandardObjectsList == null ? "" : " (" + LiteralsResx.SEARCH_RESULT + ")");
                             TryInvoke(new EventHandler(OnStandardObjectsChanged));
                             break;
-                        case FolderType.Brand:
+                        case FolderType.BrandId:
                             TryInvoke(new EventHandler(OnBrandObjectsChanged));
                             break;
 
-                        case FolderType.FormulationQc:
+                        case FolderType.QcJobFolderId:
                             // A null job search keeps actualJobs null, so the handler does not
                             // bind and the label is left without the search marker.
                             IList<IFolder> jobList = null;
@@ -728,7 +728,7 @@ namespace Selratia.DataBrowser
                             treeNode.Text = LiteralsResx.QC_JOBS + (actualJobs == null ? "" : " (" + LiteralsResx.SEARCH_RESULT + ")");
                             TryInvoke(new EventHandler(OnQcJobObjectsChanged));
                             break;
-                        case FolderType.FormulationRoot:
+                        case FolderType.ResultId:
                             
                             // An empty recipe result is labelled like no search, but it is still
                             // assigned and bound.
@@ -736,22 +736,22 @@ namespace Selratia.DataBrowser
                             actualResultObjectsList = recipeSearchResult;
                             TryInvoke(new EventHandler(OnRecipeObjectsChanged));
                             break;
-                        case FolderType.Template:
+                        case FolderType.TemplateId:
                             TryInvoke(new EventHandler(OnTemplateObjectsChanged));
                             break;
-                        case FolderType.CanFolder:
+                        case FolderType.CanId:
                             TryInvoke(new EventHandler(OnCanObjectsChanged));
                             break;
-                        case FolderType.FormulationProduction:
+                        case FolderType.ProductionDataId:
                             TryInvoke(new EventHandler(OnProductionDataObjectsChanged));
                             break;
-                        case FolderType.StandardTemplate:
+                        case FolderType.StandardTemplateId:
                             TryInvoke(new EventHandler(OnStandardTemplateObjectsChanged));
                             break;
-                        case FolderType.ReportTemplate:
+                        case FolderType.ReportTemplateId:
                             TryInvoke(new EventHandler(OnReportTemplateObjectsChanged));
                             break;
-                        case FolderType.TemplateProduction:
+                        case FolderType.ProductTemplateId:
                             TryInvoke(new EventHandler(OnProductTemplateObjectsChanged));
                             break;
                         

@@ -100,7 +100,7 @@ namespace Selratia.DataBrowser
       {
         if (OnSelectGridItemChanged != null)
         {
-          OnSelectGridItemChanged(this, new ColibriObjectEventArgs(o));
+          OnSelectGridItemChanged(this, new SelratiaObjectEventArgs(o));
         }
       }
       UpdateStatusBar();

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Selratia.Controls.UI;
 using Selratia.Domain;
 using DevExpress.XtraBars;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser
 {
@@ -48,7 +49,7 @@ namespace Selratia.DataBrowser
 
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							this.clipBoardString        = this.CmdCopyColorantSet.Execute(this.currentTreeNode);
+							this.clipBoardString        = this.cmdCopyColorantSet.ExecuteString(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 					}
@@ -59,7 +60,7 @@ namespace Selratia.DataBrowser
 						DataBrowserCommands.CommandColorantSetDelete commandColorantSetDelete = (DataBrowserCommands.CommandColorantSetDelete) e.Argument;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							commandColorantSetDelete.Execute(this.currentTreeNode, this.CommandWorker);
+							commandColorantSetDelete.Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.actualColorantSetObjectsList, this.CommandWorker);
 						});
 					}
 						break;
@@ -112,7 +113,7 @@ namespace Selratia.DataBrowser
 						bool sampleDeleted = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							sampleDeleted = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleDelete) e.Argument).Execute(this.currentTreeNode);
+							sampleDeleted = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleDelete) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						// Both branches refresh the node, so the delete result has no effect on
 						// what happens next.
@@ -138,7 +139,7 @@ namespace Selratia.DataBrowser
 
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleCopy) e.Argument).Execute(this.currentTreeNode);
+							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleCopy) e.Argument).ExecuteString(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView);
 						});
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 					}
@@ -155,7 +156,7 @@ namespace Selratia.DataBrowser
 
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleClone) e.Argument).Execute(this.currentTreeNode);
+							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleClone) e.Argument).ExecuteString(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView);
 						});
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 					}
@@ -170,7 +171,7 @@ namespace Selratia.DataBrowser
 						bool samplePasted = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							samplePasted = ((Selratia.DataBrowser.DataBrowserCommands.CommandSamplePaste) e.Argument).Execute(this.clipBoardString, "paste", this.currentTreeNode);
+							samplePasted = ((Selratia.DataBrowser.DataBrowserCommands.CommandSamplePaste) e.Argument).Execute(this.clipBoardString, this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						// The return skips the refresh, but RunWorkerCompleted still fires, so
 						// work-end is still raised.
@@ -270,12 +271,12 @@ namespace Selratia.DataBrowser
 						{
 							// No full refresh is done for production-data or colour-match-template
 							// folders after a paste.
-							if (this.currentTreeNode.FolderType == DBFolderType.ProductionData)
+							if (this.currentTreeNode.FolderType == Constants.FolderType.ProductionData)
 							{
 								return;
 							}
 
-							if ((this.currentTreeNode.FolderType == DBFolderType.COLOR_MATCH_TEMPLATE_GROUP) || (this.currentTreeNode.FolderType == DBFolderType.COLOR_MATCH_TEMPLATE))
+							if ((this.currentTreeNode.FolderType == Constants.FolderType.Template) || (this.currentTreeNode.FolderType == Constants.FolderType.Template))
 							{
 								return;
 							}
@@ -321,7 +322,7 @@ namespace Selratia.DataBrowser
 
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeCopy) e.Argument).Execute(this.currentTreeNode);
+							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandResultCopy) e.Argument).ExecuteString(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 					}
@@ -335,7 +336,7 @@ namespace Selratia.DataBrowser
 
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeClone) e.Argument).Execute(this.currentTreeNode);
+							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandResultClone) e.Argument).ExecuteString(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 					}
@@ -347,7 +348,7 @@ namespace Selratia.DataBrowser
 						bool resultDeleted = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							resultDeleted = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeDelete) e.Argument).Execute(this.currentTreeNode);
+							resultDeleted = ((Selratia.DataBrowser.DataBrowserCommands.CommandResultDelete) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!resultDeleted)
 						{
@@ -364,7 +365,7 @@ namespace Selratia.DataBrowser
 						bool resultPasted = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							resultPasted = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipePaste) e.Argument).Execute("paste", this.currentTreeNode);
+							resultPasted = ((Selratia.DataBrowser.DataBrowserCommands.CommandResultPaste) e.Argument).Execute(this.clipBoardString, this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!resultPasted)
 						{
@@ -377,15 +378,15 @@ namespace Selratia.DataBrowser
 
 					case "CmdDispenseRecipe":
 					{
-						this.resultRow              = null;
+						// The command loads the focused recipe by its OID and hands it to tinting.
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							this.resultRow        = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeDispense) e.Argument).Execute(this.currentTreeNode);
+							var gridView = this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView;
+							if (gridView?.GetDataRow(gridView.FocusedRowHandle) is Selratia.Biz.Datasets.ResultDS.ResultRow resultRow)
+							{
+								((Selratia.DataBrowser.DataBrowserCommands.CommandResultDispense) e.Argument).Execute(resultRow.Result_OID);
+							}
 						});
-
-						// resultRow is read after Invoke returns, so Execute has already run. A
-						// null return would throw here, and the catch would report it as fatal.
-						TryInvoke(new Action<Guid>(this.OnDispenseRecipe), this.resultRow.Result_OID);
 					}
 						break;
 
@@ -394,9 +395,9 @@ namespace Selratia.DataBrowser
 						bool recipeCopySaved = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							// The inner Execute(currentTreeNode) runs first, and its result is
-							// passed to the outer Execute together with the top-level main window.
-							recipeCopySaved = ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeSaveCopy) e.Argument).Execute((Selratia.Client.ColibriMainWindow)Selratia.Client.ColibriMainForm.GetTopLevelParent(this.ParentForm), ((Selratia.DataBrowser.DataBrowserCommands.CommandRecipeSaveCopy) e.Argument).Execute(this.currentTreeNode));
+							// The copies were chosen in the command's dialog (UserInterface) before the
+							// worker started.
+							recipeCopySaved = ((Selratia.DataBrowser.DataBrowserCommands.CommandSaveRecipeCopy) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!recipeCopySaved)
 						{
@@ -417,7 +418,7 @@ namespace Selratia.DataBrowser
 					{
 						// Runs on the worker thread. OnExportFileCreated is raised afterwards to
 						// pick up exportFileString.
-						this.exportFileString = ((Selratia.DataBrowser.DataBrowserCommands.CommandFolderExport)e.Argument).Execute(this.currentTreeNode);
+						this.exportFileString = ((Selratia.DataBrowser.DataBrowserCommands.CommandFolderExport)e.Argument).Execute(this.currentTreeNode, this.CommandWorker);
 						TryInvoke(new EventHandler(this.OnExportFileCreated));
 					}
 						break;
@@ -426,7 +427,7 @@ namespace Selratia.DataBrowser
 					{
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							((Selratia.DataBrowser.DataBrowserCommands.CommandColorantSetExport)e.Argument).SaveToFile(this.currentTreeNode);
+							this.exportFileString = ((Selratia.DataBrowser.DataBrowserCommands.CommandColorantSetExport)e.Argument).ExecuteString(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						TryInvoke(new EventHandler(this.OnExportFileCreated));
 					}
@@ -463,7 +464,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleExport) e.Argument).Execute(this.currentTreeNode);
+							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleExport) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -478,7 +479,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						                               {
-							                               executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleReport) e.Argument).Execute();
+							                               executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleReport) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						                               });
 						if (!executed)
 						{
@@ -493,7 +494,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleReportFromTemplate) e.Argument).Execute();
+							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleReportFromTemplate) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -509,7 +510,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleStandardExport) e.Argument).Execute(this.currentTreeNode);
+							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleExport) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -524,7 +525,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleStandardExportDravavo) e.Argument).Execute(this.currentTreeNode);
+							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandExternalSampleDravavoExport) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -539,7 +540,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleStandardReport) e.Argument).Execute(this.OpenDravavo);
+							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleReport) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -554,7 +555,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleStandardReportFromTemplate) e.Argument).Execute(this.OpenDravavo);
+							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandSampleReportFromTemplate) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -569,7 +570,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplateDelete) e.Argument).Execute();
+							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplateDelete) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -586,7 +587,7 @@ namespace Selratia.DataBrowser
 
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplateCopy) e.Argument).Execute();
+							this.clipBoardString        = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplateCopy) e.Argument).ExecuteString(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 					}
@@ -597,7 +598,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplatePaste) e.Argument).Execute(this.currentTreeNode);
+							executed = ((Selratia.DataBrowser.DataBrowserCommands.CommandReportTemplatePaste) e.Argument).Execute(this.clipBoardString, this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -612,7 +613,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((DataBrowserCommands.CommandCanDelete) e.Argument).Execute(this.currentTreeNode);
+							executed = ((DataBrowserCommands.CommandCanDelete) e.Argument).Execute(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -630,7 +631,7 @@ namespace Selratia.DataBrowser
 
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							this.clipBoardString        = ((DataBrowserCommands.CommandCanClone) e.Argument).Execute(this.currentTreeNode);
+							this.clipBoardString        = ((DataBrowserCommands.CommandCanClone) e.Argument).ExecuteString(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						TryInvoke(new EventHandler(this.OnClipBoardStringChanged));
 					}
@@ -641,7 +642,7 @@ namespace Selratia.DataBrowser
 						bool executed = false;
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							executed = ((DataBrowserCommands.CommandCanPaste) e.Argument).Execute("paste", this.currentTreeNode);
+							executed = ((DataBrowserCommands.CommandCanPaste) e.Argument).Execute(this.clipBoardString, this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView, this.currentTreeNode, this.CommandWorker);
 						});
 						if (!executed)
 						{
@@ -656,7 +657,7 @@ namespace Selratia.DataBrowser
 					{
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							((DataBrowserCommands.CommandProductTemplateCopy) e.Argument).CopyToClipboard(this.currentTreeNode);
+							((DataBrowserCommands.CommandProductTemplateCopy) e.Argument).CopyToClipboard(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView);
 						});
 					}
 						break;
@@ -665,7 +666,7 @@ namespace Selratia.DataBrowser
 					{
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							((DataBrowserCommands.CommandProductTemplateCut) e.Argument).CutToClipboard(this.currentTreeNode);
+							((DataBrowserCommands.CommandProductTemplateCut) e.Argument).CutToClipboard(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView);
 						});
 					}
 						break;
@@ -674,7 +675,7 @@ namespace Selratia.DataBrowser
 					{
 						Selratia.Framework.Architecture.SelratiaThreading.CorrectDispatcher.Invoke(() =>
 						{
-							((DataBrowserCommands.CommandProductTemplateExportToClipboard) e.Argument).ExportToClipboard(this.currentTreeNode);
+							((DataBrowserCommands.CommandProductTemplateExportToClipboard) e.Argument).ExportToClipboard(this.gridDb.DefaultView as DevExpress.XtraGrid.Views.Grid.GridView);
 						});
 					}
 						break;
@@ -683,7 +684,7 @@ namespace Selratia.DataBrowser
 					{
 						// Paste from clipboard runs on the worker thread. The node is refreshed
 						// only when the paste reports success.
-						if(((DataBrowserCommands.CommandProductTemplatePaste) e.Argument).PasteFromClipboard(this.currentTreeNode))
+						if(((DataBrowserCommands.CommandProductTemplatePaste) e.Argument).PasteFromClipboard(this.currentTreeNode, System.Threading.CancellationToken.None))
 						{
 							TryInvoke(new EventHandler(this.OnTreeNodeRefresh));
 						}
@@ -846,10 +847,10 @@ namespace Selratia.DataBrowser
 				this.ActivateGlassPane(true);
 			}
 
-			this.CancelBackgroundWorker(this.CommandWorker);
+			CancelBackgroundWorker(this.CommandWorker);
 			// When WaitForBackgroundWorker returns true, a busy message is shown and the command
 			// is dropped. The glass pane set above is not cleared here.
-			if(this.WaitForBackgroundWorker(this.CommandWorker))
+			if(WaitForBackgroundWorker(this.CommandWorker))
 			{
 				Selratia.Ui.Message.Windows.MessageBoxHelper.Instance.InformationWithCaption(
 					Selratia.Localization.Abstractions.LiteralsResx.COLIBRI_BUSY_MESSAGE,
@@ -870,7 +871,7 @@ namespace Selratia.DataBrowser
 			// is no current node, the check is skipped.
 			if (this.currentTreeNode?.GetIsRootFolder() == true && !Auth.Infrastructure.Extensions.ClaimsPrincipalExtensions.HasColibriPermission(Selratia.Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<Selratia.Domain.Interfaces.Biz.AppState.IUserState>().Principal, Permissions.Permission.RootFolderAccess))
 			{
-				this.Log?.Info("No root access allowed.");
+				Log?.Info("No root access allowed.");
 				Selratia.Ui.Message.Windows.MessageBoxHelper.Instance.Information(Selratia.Localization.Abstractions.LiteralsResx.NotAllowed);
 				return;
 			}
@@ -964,7 +965,7 @@ namespace Selratia.DataBrowser
 
 		private void CmdNewQcTemplateItemClick(object sender, ItemClickEventArgs e)
 		{
-			this.cmdNewQCTemplate.Execute(this.treeDb, this.currentTreeNode);
+			this.cmdNewQCTemplate.Execute(this.treeDb, this.currentTreeNode, this.CommandWorker);
 			// Starts the QC method worker for the node that the template was just created under.
 			this.RunQcMethodWorker(this.currentTreeNode);
 		}

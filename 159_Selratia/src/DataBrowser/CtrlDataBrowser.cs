@@ -28,15 +28,116 @@ namespace Selratia.DataBrowser
 	/// </summary>
 	public partial class CtrlDataBrowser : XtraUserControl, IDataBrowser, ISupportInitialize
 	{
-		#region Nested type: WhereIsFocusEnum
+		#region events
 
 		/// <summary>
-		/// Tells which of the two panes, the folder tree or the object grid, last held the focus.
+		/// Raised when a grid item is chosen (double click); the event data holds the item.
 		/// </summary>
-		public enum WhereIsFocusEnum
+		public event ColibriGridObjectEventHandler OnSelectGridItem;
+
+		/// <summary>
+		/// Raised when the focused grid item changes; the event data holds the new item.
+		/// </summary>
+		public event ColibriGridObjectEventHandler OnSelectGridItemChanged;
+
+		/// <summary>
+		/// Raised when a tree item is chosen (double click); the event data holds the selected tree item.
+		/// </summary>
+		public event ColibriTreeObjectEventHandler OnSelectTreeItem;
+
+		/// <summary>
+		/// Raised when the selected tree item changes; the event data holds the new tree item.
+		/// </summary>
+		public event ColibriTreeObjectEventHandler OnTreeItemSelectionChanged;
+
+		/// <summary>
+		/// Raised when the focus moves between the tree and the grid (see WhereIsFocus).
+		/// </summary>
+		public event FocusChangedEventHandler OnFocusChanged;
+
+		/// <summary>
+		/// Raised after OnSelectGridItem when a grid item is double clicked.
+		/// </summary>
+		public event EventHandler DoubleClickItem;
+
+		#endregion
+
+		#region worker thread helpers
+
+		/// <summary>
+		/// Set once the control's window handle exists, i.e. once calls can be marshalled to the
+		/// main thread.
+		/// </summary>
+		private readonly ManualResetEvent mainThreadReady = new ManualResetEvent(false);
+
+		protected override void OnHandleCreated(EventArgs e)
 		{
-			Tree,
-			Grid
+			base.OnHandleCreated(e);
+			mainThreadReady.Set();
+		}
+
+		/// <summary>
+		/// Blocks a worker thread until the control has a window handle, so that TryInvoke has a
+		/// main thread to marshal to.
+		/// </summary>
+		private void WaitOnMainThreadReady()
+		{
+			if (!IsHandleCreated)
+			{
+				mainThreadReady.WaitOne();
+			}
+		}
+
+		/// <summary>
+		/// Tells a DoWork handler whether its worker was asked to cancel; if so the run is marked
+		/// cancelled.
+		/// </summary>
+		private static bool OperationCancelled(object sender, DoWorkEventArgs e)
+		{
+			if (sender is BackgroundWorker worker && worker.CancellationPending)
+			{
+				e.Cancel = true;
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Runs an event handler on the main thread with this control as sender and empty event
+		/// data. See TryInvoke(Delegate, object[]).
+		/// </summary>
+		private void TryInvoke(EventHandler handler)
+		{
+			TryInvoke(handler, this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Runs the method on the main thread (directly when already there) and waits for it. A
+		/// control without a window handle, or one that is being disposed, has nothing to update,
+		/// so the call is dropped.
+		/// </summary>
+		private void TryInvoke(Delegate method, params object[] args)
+		{
+			if (IsDisposed || Disposing || !IsHandleCreated)
+			{
+				return;
+			}
+
+			try
+			{
+				if (InvokeRequired)
+				{
+					Invoke(method, args);
+				}
+				else
+				{
+					method.DynamicInvoke(args);
+				}
+			}
+			catch (ObjectDisposedException)
+			{
+				// The control went away while the call was on its way.
+			}
 		}
 
 		#endregion
@@ -95,7 +196,7 @@ namespace Selratia.DataBrowser
 		/// <summary>
 		/// Starts at Tree, so the tree is the focused pane until something reassigns this field.
 		/// </summary>
-		private WhereIsFocusEnum whereIsFocus = WhereIsFocusEnum.Tree;
+		private WhereIsFocusEnum whereIsFocus = WhereIsFocusEnum.FocusTree;
 
 		private bool inInit;
 		private List<ColibriGridColumn> customPropertiesColumns;
@@ -144,7 +245,7 @@ namespace Selratia.DataBrowser
         /// </summary>
         private Guid? folderToSelect;
 
-		private ColibriNode currentTreeNode;
+		private SelratiaNode currentTreeNode;
 
 		#region member variables
 

@@ -200,7 +200,7 @@ namespace Selratia.DataBrowser
             // Without an initialized persistence manager there is no connection string to key on,
             // so the whole document is replaced by an empty skeleton, dropping the entries for
             // every connection.
-            if (ColibriPersistenceManager.IsInitialized)
+            if (SelratiaPersistenceManager.IsInitialized)
             {
                 XElement childElement = GetChildElement(rootElement);
 

@@ -9,7 +9,7 @@ using DevExpress.XtraBars;
 
 namespace Selratia.DataBrowser
 {
-    public class NodeColibriFolder : ColibriNode
+    public class NodeColibriFolder : SelratiaNode
     {
         /// <summary>
         /// Placeholder text for a version-control keyword; nothing here reads it.
@@ -21,7 +21,7 @@ namespace Selratia.DataBrowser
         /// listed under this folder's id in parentToChildren.
         /// </summary>
         public NodeColibriFolder(BarManager mainBarManager, PopupMenu mainPopUp, FolderDS.FolderRow folderRow, 
-            IDictionary<Guid, IList<FolderDS.FolderRow>> parentToChildren, ColibriNode parentTreeNode)
+            IDictionary<Guid, IList<FolderDS.FolderRow>> parentToChildren, SelratiaNode parentTreeNode)
             : base(false, mainBarManager, mainPopUp, folderRow)
         {
             // Commands and icons are inherited from the parent node.
@@ -48,7 +48,7 @@ namespace Selratia.DataBrowser
         /// Creates a new, unsaved subfolder under parentTreeNode with a fresh sequential id and
         /// adds its row to the parent's dataset.
         /// </summary>
-        public NodeColibriFolder(BarManager mainBarManager, PopupMenu mainPopUp, ColibriNode parentTreeNode)
+        public NodeColibriFolder(BarManager mainBarManager, PopupMenu mainPopUp, SelratiaNode parentTreeNode)
             : base(false, mainBarManager, mainPopUp, null)
         {
             commands = parentTreeNode.CommandsToInherit;

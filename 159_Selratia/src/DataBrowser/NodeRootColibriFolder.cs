@@ -6,7 +6,7 @@ using DevExpress.XtraBars;
 
 namespace Selratia.DataBrowser
 {
-    public class NodeRootColibriFolder : ColibriNode
+    public class NodeRootColibriFolder : SelratiaNode
     {
         public NodeRootColibriFolder(FolderType folderType, string name, BarManager mainBarManager, PopupMenu mainPopUp, System.Guid nodeOid)
             : base(true, mainBarManager, mainPopUp, null)

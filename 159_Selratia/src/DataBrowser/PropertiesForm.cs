@@ -1,4 +1,3 @@
-extern alias ColibriController;
 using System;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using System.Data;

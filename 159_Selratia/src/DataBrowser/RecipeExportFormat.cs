@@ -1,5 +1,3 @@
-extern alias Controller;
-
 using System.ComponentModel;
 using System.Windows.Forms;
 using Selratia.Controls.UI;

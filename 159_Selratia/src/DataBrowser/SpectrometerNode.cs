@@ -12,7 +12,7 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
 
 namespace Selratia.DataBrowser
 {
-    class SpectrometerNode : ColibriNode
+    class SpectrometerNode : SelratiaNode
     {
         private readonly ISpectroDriverV2 driver;
         private NODE_TYPE nodeType;

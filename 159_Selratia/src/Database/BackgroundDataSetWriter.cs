@@ -7,6 +7,7 @@ using System.Diagnostics;
 
 using Selratia.Biz.Diagnostics.Windows;
 using Selratia.Framework.Interfaces;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.Database
 {

@@ -55,17 +55,17 @@ namespace Selratia.Database
           GC.WaitForPendingFinalizers();
 
           // Each iteration fetches its own job by OID; nothing carries over from the previous job.
-          var job = SelratiaBusinessObjectFactory.GetJob(oid, true);
+          var job = ColibriBusinessObjectFactory.GetJob(oid, true);
 
           progress?.Report(new ProgressInformation(
             $"Processing '{job.Name}'",
-            Constants.ProgressInfoType.Ok,
+            ProgressInfoType.Ok,
             0,
             index,
             totalCount));
 
           /* Drop any per-job in-memory cache so we read stored data fresh. */
-          SelratiaBusinessObjectFactory.RemoveFromCache(oid);
+          ColibriBusinessObjectFactory.RemoveFromCache(oid);
 
           Log.DebugFormat("Recalculating passed-failed info on job '{0}' ({1}).", job.Name, job.OID);
           var before = job.PassedInfo;
@@ -92,7 +92,7 @@ namespace Selratia.Database
         catch (Exception e)
         {
           // Index and totals are -1 to mark an error entry rather than a step in the sequence.
-          progress?.Report(new ProgressInformation(e.Message, Constants.ProgressInfoType.Error, -1, -1, -1));
+          progress?.Report(new ProgressInformation(e.Message, ProgressInfoType.Error, -1, -1, -1));
           Log.ErrorFormat(
             "Could not calculated passed failed info for job ({0}). Reason: '{1}'.",
             oid,
@@ -112,7 +112,7 @@ namespace Selratia.Database
     /// </summary>
     public static HashSet<Guid> GetAllJobOids()
     {
-      var searchItemList = SelratiaBusinessObjectFactory.CreateJobSearchItemList();
+      var searchItemList = ColibriBusinessObjectFactory.CreateJobSearchItemList();
       searchItemList.Search();
 
       var result = new HashSet<Guid>();

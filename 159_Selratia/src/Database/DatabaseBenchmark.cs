@@ -48,14 +48,14 @@ namespace Selratia.Database
 				// A connection string starting with "http" is read as a URL. Any other string must
 				// be a valid SqlConnection string and the server must accept a connection so that
 				// DataSource can be read.
-				if (ColibriPersistenceManager.Instance.ConnectionString.ToLower().StartsWith("http"))
+				if (SelratiaPersistenceManager.Instance.ConnectionString.ToLower().StartsWith("http"))
 				{
-					Uri connectionString = new Uri(ColibriPersistenceManager.Instance.ConnectionString);
+					Uri connectionString = new Uri(SelratiaPersistenceManager.Instance.ConnectionString);
 					dataBaseHost = connectionString.Host;
 				}
 				else
 				{
-					SqlConnection myConnection = new SqlConnection(ColibriPersistenceManager.Instance.ConnectionString);
+					SqlConnection myConnection = new SqlConnection(SelratiaPersistenceManager.Instance.ConnectionString);
 					myConnection.Open();
 					dataBaseHost = myConnection.DataSource.Trim().ToLower();
 					myConnection.Close();

@@ -8,15 +8,12 @@ using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Tuples;
 using Selratia.Framework;
 using Selratia.Framework.Architecture;
-using Selratia.Framework.Architecture.FluentValidation;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Framework.Time;
 using Selratia.Localization.Abstractions;
 using Selratia.Persistence.Ef6Persistence.Context;
 using Selratia.Persistence.SqlServer.BackupRestore;
-using Selratia.Persistence.SqlServer.ColibriSchema;
-using Selratia.Persistence.SqlServer.SchemaInformation;
 using Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate;
 using Selratia.Services.Compressors;
 using Selratia.Ui.Message.Windows;
@@ -28,7 +25,6 @@ using System.Diagnostics;
 using Selratia.Biz.Interfaces;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Validation;
-using Selratia.Services.Mapping.v2.Retention.Restore;
 
 namespace Selratia.Database;
 
@@ -112,7 +108,7 @@ public class RestoreLegacy : IRestoreLegacy
         ISet<Guid> usersWithColibri3Groups = new HashSet<Guid>();
         foreach (ColibriUserDS.ColibriUserGroup_UserRow userGroup in userDataSet.ColibriUserGroup_User)
         {
-            if (userGroup.ColibriUserGroup_OID == Constants.USER_GROUP.Standard)
+            if (userGroup.ColibriUserGroup_OID == USER_GROUP.Standard)
             {
                 usersWithColibri3Groups.Add(userGroup.ColibriUser_OID);
             }
@@ -122,7 +118,7 @@ public class RestoreLegacy : IRestoreLegacy
         {
             if (!usersWithColibri3Groups.Contains(user.ColibriUser_OID))
             {
-                userDataSet.ColibriUserGroup_User.AddColibriUserGroup_UserRow(SequentialGuidCreator.NewGuid(), Constants.USER_GROUP.Standard, user);
+                userDataSet.ColibriUserGroup_User.AddColibriUserGroup_UserRow(SequentialGuidCreator.NewGuid(), USER_GROUP.Standard, user);
             }
         }
         dal.SaveColibriUser(userDataSet);

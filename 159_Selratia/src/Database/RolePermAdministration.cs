@@ -8,6 +8,7 @@ using Selratia.Framework.SequentialGuids;
 using Selratia.DataLayer;
 using Selratia.Licensing.Abstractions;
 using Selratia.Permissions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Database
 {

@@ -8,6 +8,7 @@ using Selratia.Domain.Constants;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Spectrometer.Abstractions;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Database;
 
@@ -27,7 +28,7 @@ public class SciSceConverter
     public static int ConvertSciSceSpectra(HashSet<Guid> samplesWithD8)
     {
         var count = 0;
-        using var sampleDo = new SampleDO(SAMPLE_TYPE.MEAS_SAMPLE);
+        using var sampleDo = new SampleDO(SAMPLE_TYPE.Real);
 
         for (var i = 0; i < 16; i++)
         {
@@ -73,14 +74,14 @@ public class SciSceConverter
             var sampleBo = new BusinessObject.SampleBO();
             using (var sampleDo = new SampleDO())
             {
-                sampleDo.GetSamplesByListOfSampleOIDs(sampleBo, sampleOids);
+                sampleDo.GetSamplesByListOfSampleOIDs(sampleBo, sampleOids, null);
 
                 // The snapshot is needed because rows are added to the same table inside the loop.
                 var spectrumConditionTables = sampleBo.SpectrumConditions.ToArray();
                 for (var j = 0; j < spectrumConditionTables.Length; j++)
                 {
                     var spectrumCondition = spectrumConditionTables[j];
-                    if (spectrumCondition.Geometry != Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
+                    if (spectrumCondition.Geometry != Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
 
                     var newSci = ConvertSpectrumCondition(spectrumCondition, "SPIN");
                     sampleBo.SpectrumConditions.AddSpectrumConditionsRow(newSci);
@@ -163,13 +164,13 @@ public class SciSceConverter
             var sampleBo = new BusinessObject.SampleBO();
             using (var sampleDo = new SampleDO())
             {
-                sampleDo.GetSamplesByListOfSampleOIDs(sampleBo, samplesWithD8);
+                sampleDo.GetSamplesByListOfSampleOIDs(sampleBo, samplesWithD8, null);
 
                 var spectrumConditionTables = sampleBo.SpectrumConditions.ToArray();
                 for (var j = 0; j < spectrumConditionTables.Length; j++)
                 {
                     var spectrumCondition = spectrumConditionTables[j];
-                    if (spectrumCondition.Geometry != Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
+                    if (spectrumCondition.Geometry != Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
 
                     var sci = new BusinessObject.SpectrumConditionsImpl(ConvertSpectrumCondition(spectrumCondition, "SPIN"));
                     var sce = new BusinessObject.SpectrumConditionsImpl(ConvertSpectrumCondition(spectrumCondition, "SPEX"));
@@ -185,7 +186,7 @@ public class SciSceConverter
                         // Iterates a copy because spectra are deleted inside the loop.
                         foreach (var otherSpectrum in sample.SpectrumMeasCollection.AllSpectrumMeas.ToList())
                         {
-                            if (otherSpectrum.Geometry == Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
+                            if (otherSpectrum.Geometry == Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
 
                             if (sci.IsCompatibleWarningLevel(otherSpectrum.SpectrumConditions)
                                 || sce.IsCompatibleWarningLevel(otherSpectrum.SpectrumConditions))
@@ -203,7 +204,7 @@ public class SciSceConverter
                 for (var j = 0; j < spectrumConditionTables.Length; j++)
                 {
                     var spectrumCondition = spectrumConditionTables[j];
-                    if (spectrumCondition.Geometry != Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
+                    if (spectrumCondition.Geometry != Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
 
                     var newSci = ConvertSpectrumCondition(spectrumCondition, "SPIN");
                     sampleBo.SpectrumConditions.AddSpectrumConditionsRow(newSci);
@@ -246,7 +247,7 @@ public class SciSceConverter
         var newSpectrumCondition = ((SampleDS.SpectrumConditionsDataTable) spectrumCondition.Table).NewSpectrumConditionsRow();
         newSpectrumCondition.ItemArray = spectrumCondition.ItemArray.ToArray();
         newSpectrumCondition.SpectrumConditions_OID = SequentialGuidCreator.NewGuid();
-        newSpectrumCondition.Geometry = Constants.GeometryType.GEOMETRY_D8;
+        newSpectrumCondition.Geometry = Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8;
         newSpectrumCondition.Specular = specularType;
 
         return newSpectrumCondition;
@@ -263,7 +264,7 @@ public class SciSceConverter
             // count as existing D8.
             if (otherSpectrum.SpectrumConditions.SpectrumConditionsRow.RowState == System.Data.DataRowState.Added) continue;
 
-            if (otherSpectrum.Geometry == Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
+            if (otherSpectrum.Geometry == Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8_SCI_SCE) continue;
 
             if (sci.IsCompatibleWarningLevel(otherSpectrum.SpectrumConditions)
                 || sce.IsCompatibleWarningLevel(otherSpectrum.SpectrumConditions))

@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
+using Selratia.Domain.Abstractions.Factory;
+using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Legacy;
 
 namespace Selratia.Database
@@ -14,7 +16,7 @@ namespace Selratia.Database
   {
     #region Fields
     private BackgroundWorker myWorker;
-    private SelratiaDatabaseListDS databaseList;
+    private ColibriDatabaseListDS databaseList;
     private string server;
     private string userId;
     private string password;
@@ -97,7 +99,7 @@ namespace Selratia.Database
 
       // This is the only work done off the UI thread. The result is picked up in
       // RunWorkerCompleted.
-      this.databaseList = SelratiaDatabase.GetSelratiaDatabaseList(this.server, this.userId, this.password, this.encrypt, this.trustServerCertificate);
+      this.databaseList = ServiceLocator.ObjectFactory.Create<IDatabaseConnectionService>().GetColibriDatabaseList(this.server, this.userId, this.password, this.encrypt, this.trustServerCertificate);
     }
     #endregion
     #region myWorker_RunWorkerCompleted
@@ -105,7 +107,7 @@ namespace Selratia.Database
     {
       // RunWorkerCompleted is raised on the thread that started the worker, so the UI properties
       // are set directly here.
-      System.Data.DataView groups = new System.Data.DataView(this.databaseList.SelratiaDatabase);
+      System.Data.DataView groups = new System.Data.DataView(this.databaseList.ColibriDatabase);
       this.Properties.Columns.Clear();
       this.Properties.DataSource = groups;
       this.Properties.ValueMember = "Name";
@@ -114,9 +116,9 @@ namespace Selratia.Database
       this.Properties.PopulateColumns();
       // The first name is preselected only when the list has rows; an empty list leaves EditValue
       // unchanged.
-      if(this.databaseList.SelratiaDatabase.Count > 0)
+      if(this.databaseList.ColibriDatabase.Count > 0)
       {
-        this.EditValue = this.databaseList.SelratiaDatabase[0].Name;
+        this.EditValue = this.databaseList.ColibriDatabase[0].Name;
       }
       if (this.InvokeRequired)
       {
@@ -139,7 +141,7 @@ namespace Selratia.Database
       // removed.
       string key = this.EditValue.ToString();
 
-      foreach (SelratiaDatabaseListDS.SelratiaDatabaseRow row in this.databaseList.SelratiaDatabase)
+      foreach (ColibriDatabaseListDS.ColibriDatabaseRow row in this.databaseList.ColibriDatabase)
       {
         if (key == row.Name)
         {
@@ -149,7 +151,7 @@ namespace Selratia.Database
       }
       // AcceptChanges removes the deleted row from the table rather than keeping it as marked
       // deleted.
-      this.databaseList.SelratiaDatabase.AcceptChanges();
+      this.databaseList.ColibriDatabase.AcceptChanges();
     }
     #endregion
     #region LookUpEdit events
@@ -160,7 +162,7 @@ namespace Selratia.Database
       {
         // A name typed by the user is trimmed and added as a new row. Exceptions are swallowed, so
         // a rejected name leaves the list and value unchanged.
-        this.databaseList.SelratiaDatabase.AddSelratiaDatabaseRow(e.DisplayValue.ToString().Trim(), "", DateTime.UtcNow, "");
+        this.databaseList.ColibriDatabase.AddColibriDatabaseRow(e.DisplayValue.ToString().Trim(), "", DateTime.UtcNow, "");
         this.EditValue = e.DisplayValue;
       }
       catch

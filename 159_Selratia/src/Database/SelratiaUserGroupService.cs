@@ -15,7 +15,7 @@ namespace Selratia.Database
   /// </summary>
   public class SelratiaUserGroupService
   {
-    public SelratiaUserGroupService(ISelratiaUserGroupLabelRepository selratiaUserGroupLabelRepository, IColibriLogger logger)
+    public SelratiaUserGroupService(IColibriUserGroupLabelRepository selratiaUserGroupLabelRepository, IColibriLogger logger)
     {
       _selratiaUserGroupLabelRepository = selratiaUserGroupLabelRepository;
       _logger = logger;
@@ -27,11 +27,11 @@ namespace Selratia.Database
     /// </summary>
     public async Task SaveLabelAsync(
       Guid selratiaUserGroupOid,
-      SelratiaUserGroupLabelType selectedLabel,
+      ColibriUserGroupLabelType selectedLabel,
       CancellationToken ct = default)
     {
-      var filterSet = new SelratiaUserGroupLabelFilterSet();
-      filterSet.AddSelratiaUserGroupOid(selratiaUserGroupOid);
+      var filterSet = new ColibriUserGroupLabelFilterSet();
+      filterSet.AddColibriUserGroupOid(selratiaUserGroupOid);
       
       var existingLabelGroups = await _selratiaUserGroupLabelRepository
         .GetByFilterAsync(filterSet, ct).ConfigureAwait(false);
@@ -72,9 +72,9 @@ namespace Selratia.Database
       }
     
       // This is also reached when no row exists yet, and it creates the first label for the group.
-      var labelGroup = new SelratiaUserGroupLabel()
+      var labelGroup = new ColibriUserGroupLabel()
       {
-        SelratiaUserGroupOid = selratiaUserGroupOid,
+        ColibriUserGroupOid = selratiaUserGroupOid,
         Label = selectedLabel
       };
       
@@ -83,11 +83,11 @@ namespace Selratia.Database
       _logger.DebugFormat("Label rows saved: {0}", numberOfNewLabelsRowsSaved);
     }
 
-    public async Task<SelratiaUserGroupLabelType> GetLabelAsync(Guid selratiaUserGroupOid,
+    public async Task<ColibriUserGroupLabelType> GetLabelAsync(Guid selratiaUserGroupOid,
       CancellationToken ct = default)
     {
-      var filterSet = new SelratiaUserGroupLabelFilterSet();
-      filterSet.AddSelratiaUserGroupOid(selratiaUserGroupOid);
+      var filterSet = new ColibriUserGroupLabelFilterSet();
+      filterSet.AddColibriUserGroupOid(selratiaUserGroupOid);
       
       var labelGroups = await _selratiaUserGroupLabelRepository
         .GetByFilterAsync(filterSet, ct).ConfigureAwait(false);
@@ -96,7 +96,7 @@ namespace Selratia.Database
       return labelGroups?.FirstOrDefault()?.Label ?? default;
     }
     
-    private readonly ISelratiaUserGroupLabelRepository _selratiaUserGroupLabelRepository;
+    private readonly IColibriUserGroupLabelRepository _selratiaUserGroupLabelRepository;
     private readonly IColibriLogger _logger;
   }
 }

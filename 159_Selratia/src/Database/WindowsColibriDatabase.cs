@@ -20,7 +20,7 @@ public class WindowsColibriDatabase
 	/// </summary>
 	public static void Synchronize()
 	{
-		BusinessLayer.DatabaseVersion dbVersion = BusinessLayer.ColibriPersistenceManager.Instance.GetDatabaseVersion();
+		BusinessLayer.DatabaseVersion dbVersion = BusinessLayer.SelratiaPersistenceManager.Instance.GetDatabaseVersion();
 		Synchronize(dbVersion.Publisher, dbVersion.Publication);
 	}
 
@@ -46,8 +46,8 @@ public class WindowsColibriDatabase
 			"-DistributorLogin ColibriClient -DistributorPassword PASSWORD_PLACEHOLDER -PublisherLogin ColibriClient -PublisherPassword PASSWORD_PLACEHOLDER " +
 			" -SubscriberLogin ColibriClient -SubscriberPassword PASSWORD_PLACEHOLDER " +
 			"-Publication " + QuoteArgument(publication) + "  -Publisher " + QuoteArgument(publisher) +
-			"  -Subscriber " + QuoteArgument(BusinessLayer.ColibriPersistenceManager.Instance.DataSource) +
-			"  -Distributor " + QuoteArgument(publisher) + "  -PublisherDB " + QuoteArgument(publication) + "  -SubscriberDB " + QuoteArgument(BusinessLayer.ColibriPersistenceManager.Instance.InitialCatalog) +
+			"  -Subscriber " + QuoteArgument(BusinessLayer.SelratiaPersistenceManager.Instance.DataSource) +
+			"  -Distributor " + QuoteArgument(publisher) + "  -PublisherDB " + QuoteArgument(publication) + "  -SubscriberDB " + QuoteArgument(BusinessLayer.SelratiaPersistenceManager.Instance.InitialCatalog) +
 			" -PublisherSecurityMode 0  -OutputVerboseLevel 1  -SubscriberSecurityMode 0  -SubscriptionType 1 " +
 			"-DistributorSecurityMode 0  -Validate 3  -ParallelUploadDownload 1";
 		SynchronizeForm s = new SynchronizeForm();

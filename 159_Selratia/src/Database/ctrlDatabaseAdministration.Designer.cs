@@ -47,7 +47,7 @@ namespace Selratia.Database
       this.btnDelete = new DevExpress.XtraEditors.SimpleButton();
       this.label5 = new DevExpress.XtraEditors.LabelControl();
       this.btnConnect = new DevExpress.XtraEditors.SimpleButton();
-      this.lookUpColibriDatabaseList = new ColibriDatabaseList();
+      this.lookUpColibriDatabaseList = new SelratiaDatabaseList();
       this.ctrlSaConnector = new ctrlSaConnector();
       this.tableLayoutPanelRestore = new System.Windows.Forms.TableLayoutPanel();
       this.tabRestore = new DevExpress.XtraTab.XtraTabPage();
@@ -439,7 +439,7 @@ namespace Selratia.Database
     private DevExpress.XtraEditors.SimpleButton btnDelete;
     private DevExpress.XtraEditors.LabelControl label5;
     private DevExpress.XtraEditors.SimpleButton btnConnect;
-    protected ColibriDatabaseList lookUpColibriDatabaseList;
+    protected SelratiaDatabaseList lookUpColibriDatabaseList;
     private ctrlSaConnector ctrlSaConnector;
     private DevExpress.XtraTab.XtraTabPage tabRestore;
     private ctrlDatabaseRestore ctrlDatabaseRestore1;

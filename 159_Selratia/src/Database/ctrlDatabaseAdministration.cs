@@ -36,6 +36,7 @@ namespace Selratia.Database
   using System.Threading;
   using System.Threading.Tasks;
   using System.Windows.Forms;
+  using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
   public partial class ctrlDatabaseAdministration : XtraUserControl
   {
@@ -1177,7 +1178,7 @@ namespace Selratia.Database
       var deletedBlobs = this.orphanCollector.DeleteUnusedSharedBlobs();
 
       log.Info($"{nameof(this.buttonDeleteOrphanObjects_Click)} -> deleted: samp:{deletedSamples} prop:{deletedProperties} blobs:{deletedBlobs}");
-      MessageBoxHelper.Instance.Information("DELETED_N_SAMPLES_AND_N_PROPERTIES_AND_N_SHAREDBLOBS", deletedSamples.ToString(CultureInfo.CurrentCulture), deletedProperties.ToString(CultureInfo.CurrentCulture), deletedBlobs.ToString(CultureInfo.CurrentCulture));
+      MessageBoxHelper.Instance.Information("DELETED_N_SAMPLES_AND_N_PROPERTIES_AND_N_SHAREDBLOBS", new object[] { deletedSamples.ToString(CultureInfo.CurrentCulture), deletedProperties.ToString(CultureInfo.CurrentCulture), deletedBlobs.ToString(CultureInfo.CurrentCulture) });
 
       this.SetDefaultCursor();
     }

@@ -17,7 +17,6 @@ using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Persistence.SqlServer.Legacy;
 using Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate;
-using Selratia.Persistence.WinForms.Windows.HelpCenter;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraEditors;
 

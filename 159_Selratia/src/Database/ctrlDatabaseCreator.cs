@@ -3,7 +3,6 @@ using Selratia.Domain.Constants;
 using Selratia.Domain.FileEntities.Settings;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Framework.Context;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Message.DevExpressTranslation;
@@ -497,13 +496,13 @@ namespace Selratia.Database
                     
                         this.log?.Info("Windows user " + windowsUser + " dropped DB " + this.textEditDatabaseName.Text);
                     
-                        _ = MessageBoxHelper.Instance.Information("DB was dropped");
+                        MessageBoxHelper.Instance.Information("DB was dropped");
                     }
                 }
             }
             catch (Exception ex)
             {
-                _ = MessageBoxHelper.Instance.Error("Drop of database failed." + Environment.NewLine + ex.Message);
+                MessageBoxHelper.Instance.Error("Drop of database failed." + Environment.NewLine + ex.Message);
                 this.log?.Error(ex);
             }
         }

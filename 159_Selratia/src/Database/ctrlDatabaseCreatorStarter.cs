@@ -250,7 +250,7 @@ namespace Selratia.Database
 
                 // Persistence state is reset only on an exception. The returns above after a
                 // reported failure leave it as it was.
-                ColibriPersistenceManager.Clear();
+                SelratiaPersistenceManager.Clear();
 
                 return;
             }
@@ -320,7 +320,7 @@ namespace Selratia.Database
             myWorker.ReportProgress(40);
             // Persistence has to be initialised with the new connection string before the restore
             // and the replication steps, which use it.
-            ColibriPersistenceManager.Init(dbConnection.ConnectionString);
+            SelratiaPersistenceManager.Init(dbConnection.ConnectionString);
 
 
             if (cbakFile != null)

@@ -152,7 +152,7 @@ namespace Selratia.Database
 
             try
             {
-                var service = ServiceLocator.ObjectFactory?.Create<ColibriUserGroupService>();
+                var service = ServiceLocator.ObjectFactory?.Create<SelratiaUserGroupService>();
                 if (service != null)
                 {
                     // Task.Run keeps the async call off the UI synchronization context, so
@@ -644,7 +644,7 @@ namespace Selratia.Database
 
             try
             {
-                var service = ServiceLocator.ObjectFactory?.Create<ColibriUserGroupService>();
+                var service = ServiceLocator.ObjectFactory?.Create<SelratiaUserGroupService>();
                 if (service != null)
                 {
                     int selectedIndex = this.comboBoxGroupLabel.SelectedIndex;

@@ -17,6 +17,8 @@ using Selratia.Localization.Abstractions;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraEditors;
 using Microsoft.ApplicationBlocks.UIProcess;
+using Constants = Selratia.Domain.Constants;
+using SequentialGuids = Selratia.Framework.SequentialGuids;
 
 namespace Selratia.Database
 {

@@ -10,7 +10,6 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Client;
 using Selratia.Client.UI;
-using Selratia.Database.Properties;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.Settings;
@@ -27,6 +26,7 @@ using Selratia.Ui.Message.Windows;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTab;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.Database
 {

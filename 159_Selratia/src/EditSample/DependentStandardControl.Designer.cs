@@ -188,7 +188,7 @@ namespace Selratia.EditSample
             frm.SaveWillCloseForm = true;
             frm.LockTabs();
 
-            if (frm.Edit(ds, TRI_STATE_BOOL.True))
+            if (frm.Edit(ds, TRI_STATE_BOOL.TRUE))
             {
                 // Remove the standard from the folders otherwise it could disapper
                 ds.RemoveFromAllFolders();
@@ -213,7 +213,7 @@ namespace Selratia.EditSample
             FindForm().Cursor = Cursors.WaitCursor;
 
             ISample s = dependentStandardGrid.SelectedSample;
-            ((ISampleEditor)new StandardDefForm()).Edit(s, TRI_STATE_BOOL.False);
+            ((ISampleEditor)new StandardDefForm()).Edit(s, TRI_STATE_BOOL.FALSE);
             UpdateData();
 
             FindForm().Cursor = Cursors.Default;
@@ -289,7 +289,7 @@ namespace Selratia.EditSample
                     sample.AddToFolder(frm.FolderID);
                     sample.Name = frm.StandardName;
                     sample.ID = frm.StandardID;
-                    sample.SampleType = SAMPLE_TYPE.STANDARD;
+                    sample.SampleType = SAMPLE_TYPE.Standard;
                     ((IDependentStandard)sample).MasterStandard = null;   // Set null to keep the new object
                     sample.Save();
                     OpenFoldersKeeper.Instance.SetLastSelectedItem(frm.FolderID, sample.OID);
@@ -329,7 +329,7 @@ namespace Selratia.EditSample
                     foreach (var sample in toRemove)
                     {
                         sample.Reload();   // Reload because loading the sample changes may may boards
-                        sample.RemoveFromFolder();
+                        sample.RemoveFromAllFolders();
                         ((IMasterStandard)Standard).AddDependentStandard(sample as IDependentStandard);
                         sample.Save();
                     }

@@ -173,7 +173,7 @@ namespace Selratia.EditSample
             this.panelLimits.Appearance.Options.UseBackColor = true;
             this.panelLimits.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
             this.panelLimits.HorizontalGap = 0;
-            this.panelLimits.LayoutStyle = Selratia.Controls.LayoutManager.LayoutStyle.Vertical;
+            this.panelLimits.LayoutStyle = Selratia.Controls.LayoutManager.LayoutStyle.VerticalLayout;
             this.panelLimits.Name = "panelLimits";
             this.panelLimits.SizeChanged += new System.EventHandler(this.panelLimits_SizeChanged);
             // 

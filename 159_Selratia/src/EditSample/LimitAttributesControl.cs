@@ -46,7 +46,7 @@ public partial class LimitAttributesControl : XtraUserControl
             correctionModeLookUpEdit.ItemIndex = 0;
             correctionModeLookUpEdit.EditValue = backingValues[0];
 
-            var illuminantStrings = LightFactory.GetActiveIlluminants();
+            var illuminantStrings = new LightFactory().GetActiveIlluminants();
             illuminantLookUpEdit.Properties.DataSource = illuminantStrings;
             // Drop-down height matches the illuminant count, so the full list shows without
             // scrolling.

@@ -102,7 +102,7 @@ namespace Selratia.EditSample
         }
 
         [Category("ManualRecipeInputControl")]
-        [DefaultValue(THICKNESS_UNIT.NONE)]
+        [DefaultValue(THICKNESS_UNIT.millimeter)]
         public THICKNESS_UNIT ThicknessUnit
         {
             get { return thicknessUnit; }
@@ -180,7 +180,7 @@ namespace Selratia.EditSample
         /// </summary>
         public void Initialize(ColorantSetBO cs, SampleBO ps, FormulationParametersBO fp, CalculationParametersBO cp)
         {
-            ConnectionString = Selratia.BusinessLayer.ColibriPersistenceManager.Instance.ConnectionString;
+            ConnectionString = Selratia.BusinessLayer.SelratiaPersistenceManager.Instance.ConnectionString;
 
             ColorantSet = cs;
             PhysicalSample = ps;
@@ -888,15 +888,15 @@ namespace Selratia.EditSample
             {
                 switch (currentInkDisplayType)
                 {
-                    case ((int)INK_DISPLAY_TYPE.HeavyInkAmount):
+                    case ((int)INK_DISPLAY_TYPE.HeavyInk):
                         dataColumnName = "HeavyInkAmount";
                         break;
 
-                    case ((int)INK_DISPLAY_TYPE.PasteAmount):
+                    case ((int)INK_DISPLAY_TYPE.PasteInk):
                         dataColumnName = "PasteInkAmount";
                         break;
 
-                    case ((int)INK_DISPLAY_TYPE.PrintReadyAmount):
+                    case ((int)INK_DISPLAY_TYPE.PrintReadyInk):
                         dataColumnName = "PRInkAmount";
                         break;
                 }
@@ -954,13 +954,13 @@ namespace Selratia.EditSample
             {
                 switch (currentInkDisplayType)
                 {
-                    case ((int)INK_DISPLAY_TYPE.HeavyInkAmount):
+                    case ((int)INK_DISPLAY_TYPE.HeavyInk):
                         colHeavyInkAmount.Visible = true;
                         break;
-                    case ((int)INK_DISPLAY_TYPE.PasteAmount):
+                    case ((int)INK_DISPLAY_TYPE.PasteInk):
                         colPasteInkAmount.Visible = true;
                         break;
-                    case ((int)INK_DISPLAY_TYPE.PrintReadyAmount):
+                    case ((int)INK_DISPLAY_TYPE.PrintReadyInk):
                         colPRInkAmount.Visible = true;
                         break;
                 }
@@ -1195,7 +1195,7 @@ namespace Selratia.EditSample
                 if (row != null)
                 {
                     if ((row.IngredientType == (Int32)IngredientType.Colorant) ||
-                        (row.IngredientType == (Int32)IngredientType.WhitePigment) ||
+                        (row.IngredientType == (Int32)IngredientType.White) ||
                         (row.IngredientType == (Int32)IngredientType.Leftover))
                     {
 
@@ -1253,13 +1253,13 @@ namespace Selratia.EditSample
             {
                 switch (formulationParameterRow.InkDisplayType)
                 {
-                    case (int)INK_DISPLAY_TYPE.HeavyInkAmount:
+                    case (int)INK_DISPLAY_TYPE.HeavyInk:
                         column = CombinatoricsParameters.Ingredient.HeavyInkAmountColumn;
                         break;
-                    case (int)INK_DISPLAY_TYPE.PasteAmount:
+                    case (int)INK_DISPLAY_TYPE.PasteInk:
                         column = CombinatoricsParameters.Ingredient.PasteInkAmountColumn;
                         break;
-                    case (int)INK_DISPLAY_TYPE.PrintReadyAmount:
+                    case (int)INK_DISPLAY_TYPE.PrintReadyInk:
                         column = CombinatoricsParameters.Ingredient.PRInkAmountColumn;
                         break;
                 }
@@ -1275,7 +1275,7 @@ namespace Selratia.EditSample
                 }
                 // Only whites in the BaseWhite colour group count toward the combined
                 // binder-and-white base.
-                if (ingredientRow.IngredientType == (int)IngredientType.WhitePigment
+                if (ingredientRow.IngredientType == (int)IngredientType.White
                     && ingredientRow.ColorGroup == (int)WhiteGroupValues.BaseWhite)
                 {
                     whiteFormulation += (double)ingredientRow[column];

@@ -14,6 +14,7 @@ using Selratia.Controls.UI;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.Interfaces.Computation;
+using ISpectrumConditions = Selratia.Biz.Interfaces.ISpectrumConditions;
 using Selratia.Factory;
 using Selratia.Framework;
 using Selratia.Localization.Abstractions;
@@ -267,7 +268,7 @@ namespace Selratia.EditSample
                 return;
             }
 
-            IList<SpectrumBO> measuredSpectra = EMeasApi.MeasureSpectrum(MEASURE_TYPE.OverWhite);
+            IList<SpectrumBO> measuredSpectra = EMeasApi.MeasureSpectrum(MEASURE_TYPE.WHITE);
             // Only the first measured spectrum is kept. A null or empty result changes nothing.
             if (measuredSpectra != null && measuredSpectra.Count > 0)
             {
@@ -360,7 +361,7 @@ namespace Selratia.EditSample
                 standardDefForm.Save();
             }
 
-            String sid = mySample.OID;
+            Guid sid = mySample.OID;
 
             // Holding Shift while clicking passes a modifier flag on to the colour match.
             bool shiftMod = (ModifierKeys & Keys.Shift) == Keys.Shift;
@@ -373,13 +374,13 @@ namespace Selratia.EditSample
             ISample backingStandard = meas.Sample.Substrate;
             // The substrate is measured over black when this measurement has an over-black
             // spectrum, and over white otherwise.
-            Measure(backingStandard, meas.HasOverBlackSpectrum ? MEASURE_TYPE.OverBlack : MEASURE_TYPE.OverWhite);
+            Measure(backingStandard, meas.HasOverBlackSpectrum ? MEASURE_TYPE.BLACK : MEASURE_TYPE.WHITE);
         }
 
         private void simpleButtonWhiteBase_Click(object sender, EventArgs e)
         {
             ISample backingStandard = meas.Sample.WhiteBase;
-            Measure(backingStandard, MEASURE_TYPE.OverWhite);
+            Measure(backingStandard, MEASURE_TYPE.WHITE);
         }
 
         /// <summary>
@@ -483,7 +484,7 @@ namespace Selratia.EditSample
                 // a new sequential GUID, so the copy does not share an identity with the source
                 // conditions.
                 SpectrumDS.SpectrumConditionsRow conditions = bo.SpectrumConditions.AddSpectrumConditionsRow(
-                    SequentialGuids.SequentialGuidCreator.NewGuid(),
+                    Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                     tgtSpectrumMeas.SpectrumConditions.SpectrumConditionsRow.Mode,
                     tgtSpectrumMeas.SpectrumConditions.SpectrumConditionsRow.Geometry,
                     tgtSpectrumMeas.SpectrumConditions.SpectrumConditionsRow.Specular,

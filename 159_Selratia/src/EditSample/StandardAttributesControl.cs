@@ -55,7 +55,7 @@ namespace Selratia.EditSample
         private LabelControl label4;
         private LabelControl label3;
         private LookUpEdit technologyComboBox;
-        private NexMemoEdit memoEdit1;
+        private MemoEdit memoEdit1;
         private TextEdit uidTextBox;
         private TextEdit creationDateTextBox;
         private TextEdit modificationDateTextBox;
@@ -267,7 +267,7 @@ namespace Selratia.EditSample
             this.offsetInputControl.PropagaData();
             this.buttonEditTemplate.Text = ((SampleImpl)this.Standard).ReportSettingsBO.GetTemplateName(
                 this.Standard.OID,
-                new List<ReportTypeEnum> { ReportTypeEnum.StandardReport, ReportTypeEnum.StandardAdvancedReport },
+                new List<ReportTypeEnum> { ReportTypeEnum.StandardReport, ReportTypeEnum.AdvancedStandardReport },
                 "Sample");
             // Visibility is applied after the fields are filled. The substrate factor enabling is
             // refreshed again because setting the technology above may change it.
@@ -622,7 +622,7 @@ namespace Selratia.EditSample
                         // rather than taken from the selected row.
                         this.buttonEditTemplate.Text = ((SampleImpl)this.Standard).ReportSettingsBO.GetTemplateName(
                             this.Standard.OID,
-                            new List<ReportTypeEnum> { ReportTypeEnum.StandardReport, ReportTypeEnum.StandardAdvancedReport },
+                            new List<ReportTypeEnum> { ReportTypeEnum.StandardReport, ReportTypeEnum.AdvancedStandardReport },
                             "Sample");
                     }
                 }
@@ -677,7 +677,7 @@ namespace Selratia.EditSample
             this.metallicCheckBox = new CheckEdit();
             this.nameTextBox = new TextEdit();
             this.label4 = new LabelControl();
-            this.memoEdit1 = new NexMemoEdit();
+            this.memoEdit1 = new MemoEdit();
             this.panelControlOffsets = new PanelControl();
             this.labelControl1 = new LabelControl();
             this.offsetInputControl = new OffsetInputControl();

@@ -15,6 +15,7 @@ using Selratia.Controls;
 using Selratia.Controls.UI;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.DataBrowser.SelectionForms.BatchCalculator;
+using StandardSelectionForm = Selratia.DataBrowser.SelectionForms.BatchCalculator.StandardSelectionForm;
 using Selratia.Dialogs;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
@@ -674,7 +675,7 @@ namespace Selratia.EditSample
             }
 
             string reply = default;
-            Standard.AddBreakdownMeasurements(list, breakDown, true, ref reply);
+            Standard.AddBreakdownMeasurements(list, breakDown, true, out reply);
             this.UpdateData();
 
             this.FindForm().Cursor = Cursors.Default;
@@ -732,11 +733,11 @@ namespace Selratia.EditSample
                 // Picks the stored measurement whose condition fits the driver best. The warning
                 // level ranks from compatible upward, so a lower value is a better fit. With no
                 // driver every measurement counts as compatible and the first one is taken.
-                SPECTRUM_COMPATIBILITY_WARNING curBestWarning = SPECTRUM_COMPATIBILITY_WARNING.INCOMPATIBLE_NAME;
+                SPECTRUM_COMPATIBILITY_WARNING curBestWarning = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_10;
                 while (en.MoveNext())
                 {
                     var measSM = en.Current;
-                    SPECTRUM_COMPATIBILITY_WARNING warning = SPECTRUM_COMPATIBILITY_WARNING.COMPATIBLE;
+                    SPECTRUM_COMPATIBILITY_WARNING warning = SPECTRUM_COMPATIBILITY_WARNING.LEVEL_0;
 
                     if (supportedSpectrumConditions != null)
                     {
@@ -963,7 +964,7 @@ namespace Selratia.EditSample
             if (this.Standard.WhiteBase != null)
             {
                 var dialog = new StandardDefForm(); // new standardForm
-                if (dialog.Edit(this.Standard.WhiteBase, TRI_STATE_BOOL.InDialog))
+                if (dialog.Edit(this.Standard.WhiteBase, TRI_STATE_BOOL.DONT_CARE))
                 {
                     UpdateData();
                 }
@@ -975,7 +976,7 @@ namespace Selratia.EditSample
             if (this.Standard.Substrate != null)
             {
                 var dialog = new StandardDefForm(); // new standardForm
-                if (dialog.Edit(this.Standard.Substrate, TRI_STATE_BOOL.InDialog))
+                if (dialog.Edit(this.Standard.Substrate, TRI_STATE_BOOL.DONT_CARE))
                 {
                     UpdateData();
                 }

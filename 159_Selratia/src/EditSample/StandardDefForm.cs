@@ -14,68 +14,43 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraReports.UI;
 using Selratia.Specify.Domain;
 using Selratia.Biz.Interfaces;
-using Selratia.Biz.Interfaces.Helper;
 using Selratia.Biz.LocalSettings;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.BusinessLayer;
-using Colibri.Colornizer.EditSampleLib;
-using Colibri.Diagnostics;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
 using Selratia.Domain.ExecutionContexts;
-using Selratia.Domain.Services.Spectrometer;
-using Selratia.Domain.Interfaces.Biz.Spectrometer;
 using Selratia.Domain.Interfaces.Biz.Reporting;
 using Selratia.Domain.Interfaces;
-using Selratia.Domain.Permissions;
 using Selratia.Domain.Localization;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.EditSample.Model;
-using Selratia.EditSample.Instance;
 using Selratia.EditSample.Interfaces;
-using Colibri.Input.Windows;
-using Selratia.Spectrometer.Abstractions.Analyze;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Exceptions;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Legacy.Biz;
-using Colibri.Materials.Data;
-using Colibri.Materials.Windows;
-using Colibri.Object;
-using Colibri.Object.Windows;
 using Selratia.DataBrowser;
-using Selratia.DataBrowser.Details;
 using Selratia.DataBrowser.Explorer.DataView;
 using Selratia.DataBrowser.SelectionForms;
-using Colibri.Colornizer.EditSampleLib.Windows;
-using Selratia.RecipeCalculation.Isolated;
-using Colibri.Calculation.Algorithm;
-using Colibri.ChangeLog.DataModel;
-using Colibri.ChangeLog.Domain;
 using Selratia.Client.UI;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Controls.UI;
-using Colibri.ChangeLog;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
-using Selratia.Reporting.Excel;
 using Selratia.Reporting.Reports;
 using Selratia.Ui.Message.Windows;
 using Selratia.RecipeCalculation.VisibilityPopups;
-using Colibri.AutoRecipeAdjust.Offline;
 using Selratia.Client;
-using Dispenser;
 using System.Linq;
 using Selratia.Permissions;
 using Selratia.Persistence.SqlServer;
 using Selratia.Persistence.SqlServer.Legacy;
-using Selratia.Persistence.Legacy.Dao;
-using Colibri.Object.Legacy;
 
 namespace Selratia.EditSample;
 
@@ -138,7 +113,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
             {
                 // The user report options appear only when they are marked active in the user
                 // settings for this database.
-                PrintSettings usrSettingsPrintOption1 = UserSettings.Instance.GetPrintSettingsStandardReportOption1(ColibriPersistenceManager.Instance.ConnectionString);
+                PrintSettings usrSettingsPrintOption1 = UserSettings.Instance.GetPrintSettingsStandardReportOption1(SelratiaPersistenceManager.Instance.ConnectionString);
                 if (usrSettingsPrintOption1.Active)
                 {
                     simpleDropDownButtonExport.AddMenuItem(MenuIdReportUser1, usrSettingsPrintOption1.Name,
@@ -147,7 +122,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
             }
             if (principal.HasColibriPermission(Permission.StandardReport))
             {
-                PrintSettings usrSettingsPrintOption2 = UserSettings.Instance.GetPrintSettingsStandardReportOption2(ColibriPersistenceManager.Instance.ConnectionString);
+                PrintSettings usrSettingsPrintOption2 = UserSettings.Instance.GetPrintSettingsStandardReportOption2(SelratiaPersistenceManager.Instance.ConnectionString);
                 if (usrSettingsPrintOption2.Active)
                 {
                     simpleDropDownButtonExport.AddMenuItem(MenuIdReportUser2, usrSettingsPrintOption2.Name,
@@ -406,6 +381,38 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
         UpdateVisibility();
     }
 
+    /// <summary>
+    /// Brings the form in line with the read-only state: every page gets it, the save buttons show
+    /// only while the standard can be edited (save-and-close only when SaveAndClose asks for it), the
+    /// change menu (historize / change) only for a read-only standard the user may write, and the
+    /// navigation buttons and the pages' own controls follow the visibility settings.
+    /// </summary>
+    private void UpdateVisibility()
+    {
+        foreach (IReadOnly page in new IReadOnly[]
+                 {
+                     standardColorDefControl, standardAttributesControl, limitsControl, formulationInputControl,
+                     dependentStandardControl, historyControl, matrialDefControl, changeLogControl
+                 })
+        {
+            page.ReadOnly = readOnly;
+        }
+
+        saveButton.Visible = !readOnly;
+        saveAndCloseButton.Visible = !readOnly && saveAndClose;
+        simpleDropDownButtonChange.Visible = readOnly && writePermission && showChangeButton;
+
+        UpdateNavigationButtonVisibility();
+        foreach (INavigationBarControl page in new INavigationBarControl[]
+                 {
+                     standardColorDefControl, standardAttributesControl, limitsControl, formulationInputControl,
+                     dependentStandardControl, historyControl, matrialDefControl, changeLogControl
+                 })
+        {
+            page.UpdateVisibility();
+        }
+    }
+
     private void UpdateNavigationButtonVisibility()
     {
         // Default standards keep the button visibility they already have, and nothing is changed
@@ -581,7 +588,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
                     }
 
                     break;
-                case SAMPLE_TYPE.STANDARD:
+                case SAMPLE_TYPE.Standard:
                     if (!principal.HasColibriPermission(Permission.StandardRw) &&
                         !principal.HasColibriPermission(Permission.StandardR))
                     {
@@ -600,7 +607,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
                     }
 
                     break;
-                case SAMPLE_TYPE.STANDARD_TEMPLATE:
+                case SAMPLE_TYPE.StandardTemplate:
                     if (!principal.HasColibriPermission(Permission.StandardTemplateW) &&
                         !principal.HasColibriPermission(Permission.StandardTemplateR))
                     {
@@ -904,9 +911,9 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
         return true;
     }
 
-    private TRI_STATE_BOOL forceSelectTargetFolder = TRI_STATE_BOOL.UNSPECIFIED;
+    private TRI_STATE_BOOL forceSelectTargetFolder = TRI_STATE_BOOL.DONT_CARE;
 
-    [DefaultValue(TRI_STATE_BOOL.UNSPECIFIED)]
+    [DefaultValue(TRI_STATE_BOOL.DONT_CARE)]
     [Category("StandardDefForm")]
     public TRI_STATE_BOOL ForceSelectTargetFolder
     {
@@ -962,7 +969,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
     public bool Edit(Guid sampleOid)
     {
         var standard = ColibriBusinessObjectFactory.GetDependentStandard(sampleOid);
-        return this.Edit(standard, TRI_STATE_BOOL.UNSPECIFIED);
+        return this.Edit(standard, TRI_STATE_BOOL.DONT_CARE);
     }
 
     /// <summary>
@@ -993,13 +1000,13 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
     public void Edit(Guid sampleOid, Form parentForm)
     {
         IDependentStandard standard = ColibriBusinessObjectFactory.GetDependentStandard(sampleOid);
-        this.Edit(standard, TRI_STATE_BOOL.UNSPECIFIED, parentForm);
+        this.Edit(standard, TRI_STATE_BOOL.DONT_CARE, parentForm);
     }
 
     public void Edit(SampleBO sampleBo, SampleDS.SampleRow sampleRow, Form parentForm)
     {
         IDependentStandard standard = new SampleImpl(sampleBo, sampleRow);
-        this.Edit(standard, TRI_STATE_BOOL.UNSPECIFIED, parentForm);
+        this.Edit(standard, TRI_STATE_BOOL.DONT_CARE, parentForm);
     }
 
     #region button save as
@@ -1222,7 +1229,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
         ReportSettingsImpl reportSetting = std.ReportSettingsImpl;
 
         XtraReport reportToShow;
-        if (reportSetting.ReportType == ReportTypeEnum.ADVANCED_STANDARD)
+        if (reportSetting.ReportType == ReportTypeEnum.AdvancedStandardReport)
         {
             reportToShow = new AdvancedStandardReport(new BindingList<IStandardData> { std }, reportSetting);
         }
@@ -1253,13 +1260,13 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
     private void simpleButtonReportUser1_Click(object sender, EventArgs e)
     {
         SampleImpl std = (SampleImpl)Standard;
-        PrintSettings printSettings = UserSettings.Instance.GetPrintSettingsStandardReportOption1(ColibriPersistenceManager.Instance.ConnectionString);
+        PrintSettings printSettings = UserSettings.Instance.GetPrintSettingsStandardReportOption1(SelratiaPersistenceManager.Instance.ConnectionString);
         // If the template stored in the user option cannot be found, the standard's own report
         // settings are used.
         ReportSettingsImpl reportSetting = ReportSettingsImpl.GetReportSettings(printSettings.ReportTemplateOid) ?? std.ReportSettingsImpl;
 
         XtraReport reportToShow;
-        if (reportSetting.ReportType == ReportTypeEnum.ADVANCED_STANDARD)
+        if (reportSetting.ReportType == ReportTypeEnum.AdvancedStandardReport)
         {
             reportToShow = new AdvancedStandardReport(new BindingList<IStandardData> { std }, reportSetting);
         }
@@ -1287,11 +1294,11 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
     private void simpleButtonReportUser2_Click(object sender, EventArgs e)
     {
         SampleImpl std = (SampleImpl)Standard;
-        PrintSettings printSettings = UserSettings.Instance.GetPrintSettingsStandardReportOption2(ColibriPersistenceManager.Instance.ConnectionString);
+        PrintSettings printSettings = UserSettings.Instance.GetPrintSettingsStandardReportOption2(SelratiaPersistenceManager.Instance.ConnectionString);
         ReportSettingsImpl reportSetting = ReportSettingsImpl.GetReportSettings(printSettings.ReportTemplateOid) ?? std.ReportSettingsImpl;
 
         XtraReport reportToShow;
-        if (reportSetting.ReportType == ReportTypeEnum.ADVANCED_STANDARD)
+        if (reportSetting.ReportType == ReportTypeEnum.AdvancedStandardReport)
         {
             reportToShow = new AdvancedStandardReport(new BindingList<IStandardData> { std }, reportSetting);
         }
@@ -1337,7 +1344,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
             XtraReport reportToShow;
             // JOB-type templates produce the classic standard report. Every other type produces
             // the advanced standard report.
-            if (row.ReportType == (int)ReportTypeEnum.JOB)
+            if (row.ReportType == (int)ReportTypeEnum.JobReport)
             {
                 StandardReportSettingsImpl settings = new StandardReportSettingsImpl(form.ReportSettingsRows[0]);
                 StandardReport report = new StandardReport(this.Standard, settings);

@@ -38,7 +38,7 @@ namespace Selratia.EditSample
             // Required for compat. Designer support
             //
             InitializeComponent();
-            comboBoxIlluminants.Properties.Items.AddRange(LightFactory.GetActiveIlluminants());
+            comboBoxIlluminants.Properties.Items.AddRange(new LightFactory().GetActiveIlluminants());
 	        this.slot = slot;
         }
         public void UpdateData()

@@ -10,6 +10,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Selratia.Controls.UI;
 using Selratia.Data.ColorantSet;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.ImportExportUI
 {
@@ -67,7 +68,7 @@ namespace Selratia.ImportExportUI
         /// Gets or sets the mode.
         /// </summary>
         /// <value>The mode.</value>
-        [DefaultValue(Constants.COLORANTSET_EDITOR_MODE.COLORANTSET_EDITOR_MODE_NORMAL)]
+        [DefaultValue(Constants.COLORANTSET_EDITOR_MODE.DEFAULT)]
         public Constants.COLORANTSET_EDITOR_MODE Mode
         {
             [DebuggerStepThrough]
@@ -169,7 +170,7 @@ namespace Selratia.ImportExportUI
                 colorantSetPropertiesControl.ColorantSetRow = colorantSetPropertiesControl.ColorantSetBO.ColorantSet[0];
                 // BO, row and Mode are all set before InitFromColorantSet, which builds the UI
                 // from them.
-                colorantSetPropertiesControl.Mode = Constants.COLORANTSET_EDITOR_MODE.COLORANTSET_EDITOR_MODE_COPY;
+                colorantSetPropertiesControl.Mode = Constants.COLORANTSET_EDITOR_MODE.EDIT_NEW_COLORANTSET;
                 colorantSetPropertiesControl.InitFromColorantSet();
 
                 // Disabling Load stops a second copy being made. Since the control box is hidden,

@@ -255,16 +255,16 @@ namespace Selratia.ImportExportUI
             // Standard mode
             switch (settings.ImportRecipeStandardMode)
             {
-                case IMPORT_STANDARD_MODE.SOURCE_OR_CREATE:
+                case IMPORT_STANDARD_MODE.TAKE_STANDARD_FROM_SOURCE_OR_CREATE_STANDARD_BY_PREDICTION:
                     checkEditStandardFromSourceOrCreate.Checked = true;
                     break;
-                case IMPORT_STANDARD_MODE.SOURCE_TARGET:
+                case IMPORT_STANDARD_MODE.TAKE_STANDARD_FROM_SOURCE:
                     checkEditStandardTargetFromSource.Checked = true;
                     break;
-                case IMPORT_STANDARD_MODE.PREDICITON:
+                case IMPORT_STANDARD_MODE.CREATE_STANDARD_BY_PREDICTION:
                     checkEditCreateStandardByPrediction.Checked = true;
                     break;
-                case IMPORT_STANDARD_MODE.NONE:
+                case IMPORT_STANDARD_MODE.NO_STANDARD:
                     checkEditNoStandard.Checked = true;
                     break;
                 case IMPORT_STANDARD_MODE.IMPORT_OR_SOURCE_OR_CREATE:
@@ -273,7 +273,7 @@ namespace Selratia.ImportExportUI
             }
             switch (settings.ImportRecipeAmountMode)
             {
-                case IMPORT_AMOUNT_MODE.CONSIDER_FORMULATION_PARAMETERS:
+                case IMPORT_AMOUNT_MODE.CONSIDER_FORMULARION_PARAMETERS:
                     checkEditConsiderFormulationParameters.Checked = true;
                     break;
                 case IMPORT_AMOUNT_MODE.IGNORE_FORMULATION_PARAMETERS:
@@ -291,7 +291,7 @@ namespace Selratia.ImportExportUI
             qcJobImportOptionsControl.ImportFormat = settings.ImportQcJobFormat;
             // QC job import options are always SAVE_QC_JOB on load, whatever was saved under
             // ImportQcJobOptions.
-            qcJobImportOptionsControl.ImportOptions = IMPORT_OPTIONS.SAVE_QC_JOB;
+            qcJobImportOptionsControl.ImportOptions = IMPORT_OPTIONS.IMPORT_NEW_UPDATE_EXISTING;
             qcJobImportOptionsControl.LineSeparator = settings.ImportQcJobLineSeparator ?? "";
             qcJobImportOptionsControl.ElementSeparator = settings.ImportQcJobElementSeparator ?? "";
             qcJobImportOptionsControl.MainElements = settings.ImportQcJobMainElements ?? "";
@@ -303,10 +303,10 @@ namespace Selratia.ImportExportUI
             // Standard mode
             switch (settings.ImportQcJobStandardMode)
             {
-                case ImportQcJobStandardMode.FROM_DB:
+                case ImportQcJobStandardMode.TakeStdFromDb:
                     checkEditQcJobStdFromDb.Checked = true;
                     break;
-                case ImportQcJobStandardMode.FROM_SOURCE:
+                case ImportQcJobStandardMode.TakeStdFromSource:
                     checkEditQcJobStdFromSource.Checked = true;
                     break;
             }
@@ -394,18 +394,18 @@ namespace Selratia.ImportExportUI
             settings.ImportQcJobNumberOfLines = qcJobImportOptionsControl.NumberOfLines;
             settings.ImportQcJobUseFirstLine = qcJobImportOptionsControl.UseFirstLine;
             // Standard mode
-            ImportQcJobStandardMode qcStandardMode = ImportQcJobStandardMode.FROM_DB;
+            ImportQcJobStandardMode qcStandardMode = ImportQcJobStandardMode.TakeStdFromDb;
             if (checkEditQcJobStdFromSource.Checked)
             {
-                qcStandardMode = ImportQcJobStandardMode.FROM_SOURCE;
+                qcStandardMode = ImportQcJobStandardMode.TakeStdFromSource;
             }
 
             settings.ImportQcJobStandardMode = qcStandardMode;
             // Limits Mode
-            ImportQcJobLimitMode qcLimitMode = ImportQcJobLimitMode.FROM_FILE;
+            ImportQcJobLimitMode qcLimitMode = ImportQcJobLimitMode.ApplyLimitFromFile;
             if (checkEditQcJobLimitFromTemplate.Checked)
             {
-                qcLimitMode = ImportQcJobLimitMode.FROM_TEMPLATE;
+                qcLimitMode = ImportQcJobLimitMode.ApplyLimitFromTemplate;
             }
 
             settings.ImportQcJobLimitMode = qcLimitMode;
@@ -423,22 +423,22 @@ namespace Selratia.ImportExportUI
             settings.ImportRecipeUseFirstLine = recipeImportOptionsControl.UseFirstLine;
             settings.ImportRecipeDeleteFileAfterImport = recipeImportOptionsControl.DeleteFileAfterImport;
             // Standard mode
-            IMPORT_STANDARD_MODE recipeStandardMode = IMPORT_STANDARD_MODE.SOURCE_TARGET;
+            IMPORT_STANDARD_MODE recipeStandardMode = IMPORT_STANDARD_MODE.TAKE_STANDARD_FROM_SOURCE;
             if (checkEditStandardFromSourceOrCreate.Checked)
             {
-                recipeStandardMode = IMPORT_STANDARD_MODE.SOURCE_OR_CREATE;
+                recipeStandardMode = IMPORT_STANDARD_MODE.TAKE_STANDARD_FROM_SOURCE_OR_CREATE_STANDARD_BY_PREDICTION;
             }
             else if (checkEditStandardTargetFromSource.Checked)
             {
-                recipeStandardMode = IMPORT_STANDARD_MODE.SOURCE_TARGET;
+                recipeStandardMode = IMPORT_STANDARD_MODE.TAKE_STANDARD_FROM_SOURCE;
             }
             else if (checkEditCreateStandardByPrediction.Checked)
             {
-                recipeStandardMode = IMPORT_STANDARD_MODE.PREDICITON;
+                recipeStandardMode = IMPORT_STANDARD_MODE.CREATE_STANDARD_BY_PREDICTION;
             }
             else if (checkEditNoStandard.Checked)
             {
-                recipeStandardMode = IMPORT_STANDARD_MODE.NONE;
+                recipeStandardMode = IMPORT_STANDARD_MODE.NO_STANDARD;
             }
             else if (checkEditStandardOptional.Checked)
             {
@@ -446,10 +446,10 @@ namespace Selratia.ImportExportUI
             }
             settings.ImportRecipeStandardMode = recipeStandardMode;
             // Amount Mode
-            IMPORT_AMOUNT_MODE amountMode = IMPORT_AMOUNT_MODE.CONSIDER_FORMULATION_PARAMETERS;
+            IMPORT_AMOUNT_MODE amountMode = IMPORT_AMOUNT_MODE.CONSIDER_FORMULARION_PARAMETERS;
             if (checkEditConsiderFormulationParameters.Checked)
             {
-                amountMode = IMPORT_AMOUNT_MODE.CONSIDER_FORMULATION_PARAMETERS;
+                amountMode = IMPORT_AMOUNT_MODE.CONSIDER_FORMULARION_PARAMETERS;
             }
             else if (checkEditIgnoreFormulationParameters.Checked)
             {
@@ -542,7 +542,7 @@ namespace Selratia.ImportExportUI
             // for both standard and recipe import files.
             switch (UserSettings.Instance.ImportSampleFormat)
             {
-                case IMPORT_FORMATS.EXCEL:
+                case IMPORT_FORMATS.SPREADSHEET:
                     dlgFile.DefaultExt = "*.xls";
                     // Filter indices 2–5 must line up with the entries of the localized
                     // IMPORT_STANDARD_FILEMASK.
@@ -556,8 +556,8 @@ namespace Selratia.ImportExportUI
                     dlgFile.DefaultExt = "*.csv";
                     dlgFile.FilterIndex = 3;
                     break;
-                case IMPORT_FORMATS.FIXED_LENGTH:
-                case IMPORT_FORMATS.TEXT:
+                case IMPORT_FORMATS.FIX_NUMBER_OF_LINES:
+                case IMPORT_FORMATS.TAGGED:
                     dlgFile.DefaultExt = "*.txt";
                     dlgFile.FilterIndex = 4;
                     break;
@@ -906,7 +906,7 @@ namespace Selratia.ImportExportUI
             dlgFile.Filter = Lit.GetLiteral("IMPORT_STANDARD_FILEMASK");
             switch (UserSettings.Instance.ImportQcJobFormat)
             {
-                case IMPORT_FORMATS.EXCEL:
+                case IMPORT_FORMATS.SPREADSHEET:
                     dlgFile.DefaultExt = "*.xls";
                     dlgFile.FilterIndex = 5;
                     break;
@@ -918,8 +918,8 @@ namespace Selratia.ImportExportUI
                     dlgFile.DefaultExt = "*.csv";
                     dlgFile.FilterIndex = 3;
                     break;
-                case IMPORT_FORMATS.FIXED_LENGTH:
-                case IMPORT_FORMATS.TEXT:
+                case IMPORT_FORMATS.FIX_NUMBER_OF_LINES:
+                case IMPORT_FORMATS.TAGGED:
                     dlgFile.DefaultExt = "*.txt";
                     dlgFile.FilterIndex = 4;
                     break;
@@ -1339,7 +1339,7 @@ namespace Selratia.ImportExportUI
             this.standardImportOptionsControl.ElementSeparator = "";
             this.standardImportOptionsControl.IgnoreLines = 0;
             this.standardImportOptionsControl.ImportFormat = Selratia.Domain.Constants.IMPORT_FORMATS.XML;
-            this.standardImportOptionsControl.ImportOptions = Selratia.Domain.Constants.IMPORT_OPTIONS.SAVE;
+            this.standardImportOptionsControl.ImportOptions = Selratia.Domain.Constants.IMPORT_OPTIONS.IMPORT_NEW_UPDATE_EXISTING;
             this.standardImportOptionsControl.LineSeparator = ",";
             this.standardImportOptionsControl.MainElements = "";
             this.standardImportOptionsControl.Name = "standardImportOptionsControl";
@@ -1674,7 +1674,7 @@ namespace Selratia.ImportExportUI
             this.recipeImportOptionsControl.ElementSeparator = "";
             this.recipeImportOptionsControl.IgnoreLines = 0;
             this.recipeImportOptionsControl.ImportFormat = Selratia.Domain.Constants.IMPORT_FORMATS.XML;
-            this.recipeImportOptionsControl.ImportOptions = Selratia.Domain.Constants.IMPORT_OPTIONS.SAVE;
+            this.recipeImportOptionsControl.ImportOptions = Selratia.Domain.Constants.IMPORT_OPTIONS.IMPORT_NEW_UPDATE_EXISTING;
             this.recipeImportOptionsControl.LineSeparator = ",";
             this.recipeImportOptionsControl.MainElements = "";
             this.recipeImportOptionsControl.Name = "recipeImportOptionsControl";
@@ -1793,7 +1793,7 @@ namespace Selratia.ImportExportUI
             this.qcJobImportOptionsControl.ElementSeparator = "";
             this.qcJobImportOptionsControl.IgnoreLines = 0;
             this.qcJobImportOptionsControl.ImportFormat = Selratia.Domain.Constants.IMPORT_FORMATS.XML;
-            this.qcJobImportOptionsControl.ImportOptions = Selratia.Domain.Constants.IMPORT_OPTIONS.SAVE;
+            this.qcJobImportOptionsControl.ImportOptions = Selratia.Domain.Constants.IMPORT_OPTIONS.IMPORT_NEW_UPDATE_EXISTING;
             this.qcJobImportOptionsControl.LineSeparator = ",";
             this.qcJobImportOptionsControl.MainElements = "";
             this.qcJobImportOptionsControl.Name = "qcJobImportOptionsControl";

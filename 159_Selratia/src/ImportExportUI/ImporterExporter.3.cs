@@ -9,15 +9,12 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Xml;
 
-using C6.Spectro.Interfaces;
 using Selratia.BusinessObject;
-using Colibri.Windows.Forms;
 using Selratia.BusinessLayer;
 using Selratia.Domain.Abstractions;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Domain.DbEntities.SampleAggregate.SpectroBlob;
 using Selratia.Domain.Computation;
 using Selratia.Computation;
 using Selratia.Biz.Datasets;
@@ -26,12 +23,8 @@ using Selratia.Data.DataBrowser;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Data;
-using Selratia.Data.DataWarehouse;
-using C6.Combinatorics;
 using Selratia.Domain.Interfaces.Biz;
 using Selratia.Framework.SequentialGuids;
-using Selratia.Startup.ColorLogic.ColorationLogic.Formulation.Combinatorics;
-using Selratia.Data.DataLayer.Datasets;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Ui.Message.Windows;
 using Selratia.XSLT;
@@ -408,14 +401,14 @@ namespace Selratia.ImportExportUI
 
 				switch (exportSampleType)
 				{
-					case ExportSampleTypeEnum.ExportMasterStandards:
+					case ExportSampleTypeEnum.Master:
 					{
 						AddSampleRowToExportSampleDs(expSample, sampleRow, sampleTree, referenceColor);
 						numMasterStdsExported++;
 						break;
 					}
 					         
-					case ExportSampleTypeEnum.ExportDependentStandards:
+					case ExportSampleTypeEnum.Dependant:
 					{
 						// Only the dependents of each selected sample are exported here. The
 						// selected sample itself is left out, so numMasterStdsExported stays 0.
@@ -423,7 +416,7 @@ namespace Selratia.ImportExportUI
 						break;
 					}
 					         
-					case ExportSampleTypeEnum.ExportMasterAndDependentStandards:
+					case ExportSampleTypeEnum.MasterAndDependant:
 						AddSampleRowToExportSampleDs(expSample, sampleRow, sampleTree, referenceColor);
 						numMasterStdsExported++;
 						numDependentStdsExported += AddDependentStandardsToExportSampleDs(expSample, sampleRow.Sample_OID, sampleTree, referenceColor);
@@ -456,13 +449,13 @@ namespace Selratia.ImportExportUI
 
 				switch (exportSampleType)
 				{
-					case ExportSampleTypeEnum.ExportMasterStandards:
+					case ExportSampleTypeEnum.Master:
 						if (!silent) overrideInfoMessageBox(new[] { "MASTER_STANDARDS_EXPORT_SUCCESSFUL", "INFORMATION", numMasterStdsExported.ToString(System.Globalization.CultureInfo.CurrentCulture) });
 						break;
-					case ExportSampleTypeEnum.ExportDependentStandards:
+					case ExportSampleTypeEnum.Dependant:
 						if (!silent) overrideInfoMessageBox(new[] { "DEPENDENT_STANDARDS_EXPORT_SUCCESSFUL", "INFORMATION", numDependentStdsExported.ToString(System.Globalization.CultureInfo.CurrentCulture) });
 						break;
-					case ExportSampleTypeEnum.ExportMasterAndDependentStandards:
+					case ExportSampleTypeEnum.MasterAndDependant:
 						if (!silent) overrideInfoMessageBox(new[] { "MASTER_AND_DEPENDENT_STANDARDS_EXPORT_SUCCESSFUL", "INFORMATION", numMasterStdsExported.ToString(System.Globalization.CultureInfo.CurrentCulture), numDependentStdsExported.ToString(System.Globalization.CultureInfo.InvariantCulture) });
 						break;
 				}
@@ -507,13 +500,13 @@ namespace Selratia.ImportExportUI
                 Log?.Info("DEPENDENT_STANDARDS_EXPORT_SUCCESSFUL" + numDependentStdsExported);
 				switch (exportSampleType)
 				{
-					case ExportSampleTypeEnum.ExportMasterStandards:
+					case ExportSampleTypeEnum.Master:
 						if (!silent) overrideInfoMessageBox(new[] { "MASTER_STANDARDS_EXPORT_SUCCESSFUL", "INFORMATION", numMasterStdsExported.ToString(System.Globalization.CultureInfo.CurrentCulture) });
 						break;
-					case ExportSampleTypeEnum.ExportDependentStandards:
+					case ExportSampleTypeEnum.Dependant:
 						if (!silent) overrideInfoMessageBox(new[] { "DEPENDENT_STANDARDS_EXPORT_SUCCESSFUL", "INFORMATION", numDependentStdsExported.ToString(System.Globalization.CultureInfo.CurrentCulture) });
 						break;
-					case ExportSampleTypeEnum.ExportMasterAndDependentStandards:
+					case ExportSampleTypeEnum.MasterAndDependant:
 						if (!silent) overrideInfoMessageBox(new[] { "MASTER_AND_DEPENDENT_STANDARDS_EXPORT_SUCCESSFUL", "INFORMATION", numMasterStdsExported.ToString(System.Globalization.CultureInfo.CurrentCulture), numDependentStdsExported.ToString(System.Globalization.CultureInfo.InvariantCulture) });
 						break;
 				}

@@ -151,7 +151,7 @@ public partial class ImporterExporter {
             var checkSampleBo = new SampleBO();
             // Under IGNORE no lookup is made, so every row counts as new and is inserted, even if
             // its code already exists.
-            if (importOption != IMPORT_OPTIONS.IGNORE)
+            if (importOption != IMPORT_OPTIONS.FORCE_IMPORT)
             {
                 // Archived and historized versions are not counted as existing. Only active
                 // standards with the same code decide between update and insert.
@@ -164,7 +164,7 @@ public partial class ImporterExporter {
 
             if (checkSampleBo.Sample.Count > 0)
             {
-                if (importOption == IMPORT_OPTIONS.CREATE_NEW_SAMPLES_ONLY)
+                if (importOption == IMPORT_OPTIONS.IMPORT_ONLY)
                 {
                     skippedId.Add($"StandardID: {sampleRow.SampleID} / " +
                         $"Skip Info: " +

@@ -47,7 +47,7 @@ namespace Selratia.ImportExportUI
                 var type = propertiesDs.PropertyType.FindByPropertyType_ID(row.Name);
                 if (type != null)
                 {
-                    propertiesDs.Property.AddPropertyRow(SequentialGuids.SequentialGuidCreator.NewGuid(), type, recipeOid, row.Value, true, true);
+                    propertiesDs.Property.AddPropertyRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), type, recipeOid, row.Value, true, true);
                 }
             }
 
@@ -77,7 +77,7 @@ namespace Selratia.ImportExportUI
                     var type = propertiesDs.PropertyType.FindByPropertyType_ID(row.PropertyTypeId);
                     if (type != null)
                     {
-                        propertiesDs.Property.AddPropertyRow(SequentialGuids.SequentialGuidCreator.NewGuid(), type, sampleOid, row.PropertyValue, true, true);
+                        propertiesDs.Property.AddPropertyRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), type, sampleOid, row.PropertyValue, true, true);
                     }
                 }
             }
@@ -128,7 +128,7 @@ namespace Selratia.ImportExportUI
             }
 
             var result = targetSampleDs.SpectrumConditions.AddSpectrumConditionsRow(
-                SequentialGuids.SequentialGuidCreator.NewGuid(),
+                Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                 sourceSampleRow.Geometry.ToLower().StartsWith("trans") ? "Transmission" : "Reflectance",
                 sourceSampleRow.Geometry,
                 sourceSampleRow.SpecularComponent,
@@ -329,7 +329,7 @@ namespace Selratia.ImportExportUI
                 // up their parent standard in dependentStandards by StandardId.
                 foreach (var importedSampleRow in datasetImportedQcJobs.Sample)
                 {
-                    if (importedSampleRow.JobId == importedJobId && importedSampleRow.SampleType == (int)SAMPLE_TYPE.STANDARD)
+                    if (importedSampleRow.JobId == importedJobId && importedSampleRow.SampleType == (int)SAMPLE_TYPE.Standard)
                     {
                         var importedStandardId = importedSampleRow.SampleId;
 
@@ -372,7 +372,7 @@ namespace Selratia.ImportExportUI
                                 // if more samples use the first one with the right type
                                 foreach (var matchSampleRow in sampleBo.Sample)
                                 {
-                                    if (matchSampleRow.SampleType == (int)SAMPLE_TYPE.STANDARD)
+                                    if (matchSampleRow.SampleType == (int)SAMPLE_TYPE.Standard)
                                     {
                                         standardSampleRow = matchSampleRow;
                                         break;
@@ -387,7 +387,7 @@ namespace Selratia.ImportExportUI
                         }
                         else
                         {
-                            standardSampleRow = AddSampleRowToSampleBoFromExportSampleRow(sampleBo, importedSampleRow, SAMPLE_TYPE.STANDARD, now, oldNewSampleIdDictionary);
+                            standardSampleRow = AddSampleRowToSampleBoFromExportSampleRow(sampleBo, importedSampleRow, SAMPLE_TYPE.Standard, now, oldNewSampleIdDictionary);
 
                             // substrate measurements
                             foreach (var colorRow in datasetImportedQcJobs.ColorCoordinate)
@@ -548,7 +548,7 @@ namespace Selratia.ImportExportUI
                 fulltoneSampleOid = fulltoneSampleOId;
             }
 
-            var sampleRow2 = sampleBo.Sample.AddSampleRow(SequentialGuids.SequentialGuidCreator.NewGuid(),
+            var sampleRow2 = sampleBo.Sample.AddSampleRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                 (int)sampleType,
                 sampleRow.IsBacking_Sample_OIDNull() ? Guid.Empty : sampleRow.Backing_Sample_OID,
                 sampleRow.IsWhitebase_SampleOIDNull() ? Guid.Empty : sampleRow.Whitebase_SampleOID,

@@ -2,6 +2,7 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
+using Selratia.Biz.Temporary;
 using Selratia.Colorimetry;
 using Selratia.Computation.SpectrumCalc;
 using Selratia.DataLayer;
@@ -691,12 +692,12 @@ namespace Selratia.ImportExportUI
                     var light03 = lightFactory.GetInstance(standard.Length, observer, light1, targetDS.Spectrum[0].SpectrumConditionsRow.GetBandpassCorrectedState());
                     var ccStandardLight11 = colorCoordinateCalculator.ColorCoordFromSpectrum(standard, light03, false, targetDS.Spectrum[0].SpectrumConditionsRow.GetBandpassCorrectedState());
 
-                    var light04 = lightFactory.GetInstance(spectrumArray.Length, observer, light1, BandpassCorrectedState.BandpassCorrected);
-                    var ccTargetLight11 = colorCoordinateCalculator.ColorCoordFromSpectrum(spectrumArray, light04, false, BandpassCorrectedState.BandpassCorrected);
-                    var light05 = lightFactory.GetInstance(standard.Length, observer, light2, BandpassCorrectedState.BandpassCorrected);
-                    var ccStandardLightA = colorCoordinateCalculator.ColorCoordFromSpectrum(standard, light05, false, BandpassCorrectedState.BandpassCorrected);
-                    var light06 = lightFactory.GetInstance(spectrumArray.Length, observer, light2, BandpassCorrectedState.BandpassCorrected);
-                    var ccTargetLightA = colorCoordinateCalculator.ColorCoordFromSpectrum(spectrumArray, light06, false, BandpassCorrectedState.BandpassCorrected);
+                    var light04 = lightFactory.GetInstance(spectrumArray.Length, observer, light1, BandpassCorrectedState.Corrected);
+                    var ccTargetLight11 = colorCoordinateCalculator.ColorCoordFromSpectrum(spectrumArray, light04, false, BandpassCorrectedState.Corrected);
+                    var light05 = lightFactory.GetInstance(standard.Length, observer, light2, BandpassCorrectedState.Corrected);
+                    var ccStandardLightA = colorCoordinateCalculator.ColorCoordFromSpectrum(standard, light05, false, BandpassCorrectedState.Corrected);
+                    var light06 = lightFactory.GetInstance(spectrumArray.Length, observer, light2, BandpassCorrectedState.Corrected);
+                    var ccTargetLightA = colorCoordinateCalculator.ColorCoordFromSpectrum(spectrumArray, light06, false, BandpassCorrectedState.Corrected);
 
                     // mi1 compares the main light with light1 and mi2 compares it with light2,
                     // each between the target spectrum and the chosen sample spectrum.

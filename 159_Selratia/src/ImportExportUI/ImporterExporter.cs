@@ -37,6 +37,9 @@ namespace Selratia.ImportExportUI;
 /// </summary>
 public partial class ImporterExporter
 {
+	private static readonly IColibriLogger Log = ObjectFactory?.Create<IColibriLogger>();
+	private static readonly Selratia.Localization.Abstractions.Literals Lit = Selratia.Localization.Abstractions.Literals.Instance;
+
 	private ColorantSetBO colorantSetBo;
 	private RecipeCalculator recipeCalculator;
 
@@ -208,10 +211,8 @@ public partial class ImporterExporter
 		var startInfo = new ProcessStartInfo(pathToExe);
 		// Arguments are passed one by one so paths with spaces stay whole; the joined string above
 		// is only for the log and is not quoted.
-		startInfo.ArgumentList.Add(tempXmlPathName ?? string.Empty);
-		startInfo.ArgumentList.Add(xsltFilePathName ?? string.Empty);
-		startInfo.ArgumentList.Add("-o");
-		startInfo.ArgumentList.Add(outputFilePathName ?? string.Empty);
+		startInfo.Arguments = "\"" + (tempXmlPathName ?? string.Empty) + "\" \"" + (xsltFilePathName ?? string.Empty) +
+		                      "\" -o \"" + (outputFilePathName ?? string.Empty) + "\"";
 		Process xtProcess = Process.Start(startInfo);
 		Log?.Info("after Process.Start()");
 		return xtProcess;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Selratia.Domain.Constants;
 using Selratia.BusinessObject;
-using Selratia.BusinessObject.Recipes;
 using Selratia.Biz.Interfaces;
 using Selratia.Controls.UI;
 using Selratia.DataBrowser.SelectionForms;
@@ -11,8 +10,6 @@ using Selratia.DataImport;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Message;
-using C6.Spectro.Domain;
-using Selratia.Biz.Interfaces.UI.Presenters;
 
 namespace Selratia.ImportExportUI;
 
@@ -47,7 +44,7 @@ public partial class LargoRecipeImportForm : RootForm2
         importWorker.ImportProgress += onImportProgress;
         // The custom property lists are read only when persistence is ready. Otherwise the
         // dictionaries stay empty and the selectors keep their designer state.
-        if (ColibriPersistenceManager.IsInitialized) InitialiseCustomPropertyDropDownButton();
+        if (SelratiaPersistenceManager.IsInitialized) InitialiseCustomPropertyDropDownButton();
     }
 
     private void InitialiseCustomPropertyDropDownButton()

@@ -123,21 +123,21 @@ public class SelveRaImportForm : RootForm2
 
         switch (eventArgs.Type)
         {
-            case AskUserForDetailsEventArgs.TYPE.COLORANTSET:
+            case AskUserForDetailsEventArgs.TYPE.COLORANT_SET:
                 ColorantSetPropertiesForm newForm = new ColorantSetPropertiesForm();
                 newForm.ColorantSetBO = eventArgs.ColorantSetBO;
                 // Assumes the colorant set dataset carries at least one row.
                 newForm.ColorantSetRow = eventArgs.ColorantSetBO.ColorantSet[0];
-                newForm.Mode = COLORANTSET_EDITOR_MODE.SORTINFO;
+                newForm.Mode = COLORANTSET_EDITOR_MODE.EDIT_NEW_COLORANTSET;
                 newForm.ShowLoadButton = false;
                 newForm.ShowDialog(this);
                 newForm.Close();
                 newForm.Dispose();
                 break;
 
-            case AskUserForDetailsEventArgs.TYPE.BACKING:
+            case AskUserForDetailsEventArgs.TYPE.SUBSTRATE:
                 BackingSelectionForm frm = new BackingSelectionForm();
-                frm.SampleType = SAMPLE_TYPE.BACKING;
+                frm.SampleType = SAMPLE_TYPE.Backing;
                 frm.Text = frm.Text + " (" + eventArgs.Title + ")";
                 frm.ShowDialog(this);
                 // The selected backing is passed back through the event args. The cast assumes

@@ -17,17 +17,17 @@ namespace Selratia.RecipeCalculation
         {
             switch (messageType)
             {
-                case ToastModel.ToastrMessageTypeEnum.Info:
+                case ToastModel.ToastrMessageTypeEnum.ToastInfo:
                     MessageBoxHelper.Instance.Information(message);
                     break;
-                case ToastModel.ToastrMessageTypeEnum.Success:
+                case ToastModel.ToastrMessageTypeEnum.ToastSuccess:
                     // Success has no message box of its own and is shown as information.
                     MessageBoxHelper.Instance.Information(message);
                     break;
-                case ToastModel.ToastrMessageTypeEnum.Warning:
+                case ToastModel.ToastrMessageTypeEnum.ToastWarning:
                     MessageBoxHelper.Instance.Warning(message);
                     break;
-                case ToastModel.ToastrMessageTypeEnum.Error:
+                case ToastModel.ToastrMessageTypeEnum.ToastError:
                     MessageBoxHelper.Instance.Error(message);
                     break;
                 default:

@@ -2,16 +2,13 @@
 
 using System;
 using Selratia.Domain.Constants;
-using Selratia.Domain.DbEntities.RecipeAggregate;
 using Selratia.Images;
-using Selratia.Biz.DataSets.SampleAggregate;
 using Selratia.Biz.Temporary;
 using Selratia.Domain.DbEntities.SampleAggregate;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.RecipeCalculation.FormulationControls;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
-using Resources = Colibri.Presentation.RecipeColibri.Properties.Resources;
 using System.Collections.Generic;
 using Selratia.Domain.DbEntities;
 
@@ -102,7 +99,7 @@ namespace Selratia.RecipeCalculation
           // Each control gets its own group's units plus the Qty_Sum units; the Default tab is
           // itself of type Qty_Sum, so it gets the same values twice.
           unitTupleControl.InitUnits(this.model.GetInitializedUnitValues(unitTupleControl.UnitIngredientType),
-            this.model.GetInitializedUnitValues(UnitIngredientType.Qty_Sum));
+            this.model.GetInitializedUnitValues(UnitIngredientType.Default));
           break;
         }
       }
@@ -181,7 +178,7 @@ namespace Selratia.RecipeCalculation
       this.unitTupleControlDefault.CheckEditUseDefaultVisible = false;
       resources.ApplyResources(this.unitTupleControlDefault, "unitTupleControlDefault");
       this.unitTupleControlDefault.Name = "unitTupleControlDefault";
-      this.unitTupleControlDefault.UnitIngredientType = UnitIngredientType.Qty_Sum;
+      this.unitTupleControlDefault.UnitIngredientType = UnitIngredientType.Default;
       //
       // unitsBinder
       //
@@ -220,7 +217,7 @@ namespace Selratia.RecipeCalculation
       this.unitTupleControlColorants.CheckEditUseDefaultVisible = true;
       resources.ApplyResources(this.unitTupleControlColorants, "unitTupleControlColorants");
       this.unitTupleControlColorants.Name = "unitTupleControlColorants";
-      this.unitTupleControlColorants.UnitIngredientType = UnitIngredientType.Colorant;
+      this.unitTupleControlColorants.UnitIngredientType = UnitIngredientType.AllOthers;
       //
       // unitsSum
       //

@@ -12,7 +12,6 @@ using Selratia.Localization.Abstractions;
 using static Selratia.Biz.Datasets.SampleDS;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using static Selratia.Biz.Datasets.ColorantSetDS;
-using Selratia.Domain.Constants.ValidationRules;
 
 namespace Selratia.RecipeCalculation;
 
@@ -67,7 +66,7 @@ public static class PhysicalSampleEditorService
 
     }
 
-    public static void RoundFormulationValues(SampleBO sampleBo, CalculationParametersRow calculationParametersRow)
+    public static void RoundFormulationValues(SampleBO sampleBo, CalculationParametersDS.CalculationParametersRow calculationParametersRow)
     {
         //Sacamos los decimales leído de settings
         var noDigitsFormulation = calculationParametersRow.NoDigitsFormulation;
@@ -113,15 +112,15 @@ public static class PhysicalSampleEditorService
     {
         switch ((FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType)
         {
-            case FORMULATION_TYPE.RATIO:
+            case FORMULATION_TYPE.PigmentRatio:
                 return "[" + LiteralsResx.RATIO + "]";
             case FORMULATION_TYPE.MASTER:
                 return LiteralsResx.MASTERBATCH_ABBREV + "[" + LiteralsResx.WEIGHT + "]";
             case FORMULATION_TYPE.PASTE:
                 return LiteralsResx.PASTE + "[" + LiteralsResx.WEIGHT + "]";
-            case FORMULATION_TYPE.VOLUME:
+            case FORMULATION_TYPE.Volume:
                 return "[" + LiteralsResx.VOLUME + "]";
-            case FORMULATION_TYPE.SHOTS:
+            case FORMULATION_TYPE.Shots:
                 return "[" + LiteralsResx.SHOTS + "]";
             // Any other formulation type, weight included, is captioned as weight.
             default:
@@ -129,7 +128,7 @@ public static class PhysicalSampleEditorService
         }
     }
 
-    public static Tuple<string, string, string> GetFormatter(CalculationParametersRow calculationParametersRow)
+    public static Tuple<string, string, string> GetFormatter(CalculationParametersDS.CalculationParametersRow calculationParametersRow)
     {
         // Substring throws if NoDigitsFormulation is negative or above 9; with 3 it gives
         // "######0.000".

@@ -1,7 +1,5 @@
 using Selratia.Auth.Infrastructure.Extensions;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
-using static Selratia.Domain.Constants.OpticalConstants;
-using static Selratia.RecipeCalculation.RecipeWizardSteps.Helper;
 using Selratia.BusinessObject;
 using Selratia.Dispenser;
 using Selratia.Domain.Constants;
@@ -21,9 +19,9 @@ using Microsoft.Win32;
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Linq.Dynamic;
 using System.Windows.Forms;
 using C5.Windows.Utils;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.RecipeCalculation
 {
@@ -43,13 +41,13 @@ namespace Selratia.RecipeCalculation
       double pigmentLoadLow = default(double), pigmentLoadHigh = default(double), loadPigmentsFix = default(double), loadPigmentsLower = default(double), loadPigmentsUpper = default(double), binderFix = default(double);
       switch (pigmentLoadSettings)
       {
-        case PIGMENT_OPTIMIZATION_MODE.FIXED_LOAD:
+        case PIGMENT_OPTIMIZATION_MODE.FIXED:
           loadPigmentsFix = DevExpressHelperWin.ParseDouble(FormulationControl.textEditPigmentLoad);
           // Binder and pigments are treated as shares of 100. For example, a fixed pigment load of
           // 30 gives a fixed binder share of 70.
           binderFix = 100 - loadPigmentsFix;
           break;
-        case PIGMENT_OPTIMIZATION_MODE.RANGE:
+        case PIGMENT_OPTIMIZATION_MODE.OPTIMIZATION_WITHIN_LIMITS:
           loadPigmentsLower = DevExpressHelperWin.ParseDouble(FormulationControl.textEditPigmentLoadLowerLimit);
           loadPigmentsUpper = DevExpressHelperWin.ParseDouble(FormulationControl.textEditPigmentLoadUpperLimit);
           // The bounds swap when converted to binder shares. The upper pigment limit sets the

@@ -92,7 +92,7 @@ namespace Selratia.RecipeCalculation
                 // Both flags are passed by ref and set from the chosen scale-to mode. For types
                 // that skip this call they stay false.
                 WeightMode.GetPhrAndBinderAndWhiteCombinedFromWeightModeEnum(weightModeEnum,
-                    ref pigmentConcentrateRemover, ref calculateParametersRemoved);
+                    out pigmentConcentrateRemover, out calculateParametersRemoved);
 
                 // The show-percentage radio group stores its value as text, so it is parsed with
                 // bool.Parse. Any text other than "True" or "False" throws.
@@ -109,7 +109,7 @@ namespace Selratia.RecipeCalculation
                 weightModeEnum =
                     (WeightMode.WeightModeEnum) FormulationControl.volumeFormulationControl.radioGroupScaleTo.EditValue;
                 WeightMode.GetPhrAndBinderAndWhiteCombinedFromWeightModeEnum(weightModeEnum,
-                    ref pigmentConcentrateRemover, ref calculateParametersRemoved);
+                    out pigmentConcentrateRemover, out calculateParametersRemoved);
                 showPercentage =
                     bool.Parse(
                         FormulationControl.volumeFormulationControl.radioGroupShowPercentage.EditValue.ToString());
@@ -170,7 +170,7 @@ namespace Selratia.RecipeCalculation
                 weightModeEnum =
                     (WeightMode.WeightModeEnum) FormulationControl.shotFormulationControl.radioGroupScaleTo.EditValue;
                 WeightMode.GetPhrAndBinderAndWhiteCombinedFromWeightModeEnum(weightModeEnum,
-                    ref pigmentConcentrateRemover, ref calculateParametersRemoved);
+                    out pigmentConcentrateRemover, out calculateParametersRemoved);
 
                 // The shot values are parsed with double.Parse under the current culture, so the
                 // text has to use the UI's decimal separator or a FormatException is thrown.
@@ -207,7 +207,7 @@ namespace Selratia.RecipeCalculation
             }
             else if (FormulationControl.checkEditBADeltaE.Checked)
             {
-                batchAdditionType = BATCH_ADDITION_TYPE.DELTA_E;
+                batchAdditionType = BATCH_ADDITION_TYPE.LIMIT_DELTA_E;
             }
 
 
@@ -220,7 +220,7 @@ namespace Selratia.RecipeCalculation
 
             // Poise is only a fallback. It is replaced when the selected combo item is a
             // ViscosityUnitObject.
-            var viscosityUnit = VISCOSITY_UNIT.POise;
+            var viscosityUnit = VISCOSITY_UNIT.POISE;
 
             var inkDisplayTypeItem = (INK_DISPLAY_TYPE)FormulationControl.radioGroupInkDisplay.EditValue;
             var inkDisplayTypeSafe = 
@@ -626,7 +626,7 @@ namespace Selratia.RecipeCalculation
                 var auxBinderName = "AuxBinder-" + DateTime.Now.ToShortDateString() + "/" +
                                     DateTime.Now.ToShortTimeString();
                 //keep the backing out for measurement!
-                var measureType = overWhiteAndBlack ? MEASURE_TYPE.COMBINED : MEASURE_TYPE.OVERWHITE;
+                var measureType = overWhiteAndBlack ? MEASURE_TYPE.WHITE_BLACK : MEASURE_TYPE.WHITE;
                 Log?.Debug("before measure");
                 var calibrationSpectrums = EMeasApi.MeasureSpectrum(measureType);
                 Log?.Debug("after measure");

@@ -6,61 +6,24 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Schema;
 using C5;
-using C7.Windows;
 using Selratia.BusinessLayer;
 using Selratia.BusinessLayer.I_BL_DALTELIX_API;
-using Selratia.BusinessLayer.Remoting.Services;
-using Selratia.BusinessLayer.Services;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
-using Selratia.Library.BindingHelpers;
-using Selratia.Library.Common;
-using Selratia.Library.SpectralColor;
-using Selratia.Library.PropertyValidator;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Colors.ColorData;
-using Selratia.Domain.Colors.Spectral;
-using Selratia.Domain.Image;
-using Selratia.Domain.Colors;
 using Selratia.Domain.Localization;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.DataBrowser.Explorer.DataView;
 using Selratia.DataLayer;
-using Selratia.Domain.Comparers;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.IO;
 using Selratia.ImportExportUI;
-using Selratia.Framework.Windows.Message;
 using Selratia.Framework;
-using Selratia.Library.LocalSettings;
-using Selratia.Library.LocalSettings.Domain;
-using Selratia.Library.PropertyValidator.Rules;
-using Selratia.Library.Spectrometry;
 using Selratia.Localization.Abstractions;
-using Selratia.Framework.Export.Excel;
-using Selratia.Framework.Export;
-using Selratia.Framework.Export.AgfaColor;
-using Selratia.Framework.Export.AgfaColorFormats;
-using Selratia.Framework.Scaling;
-using Selratia.Framework.Scaling.Windows;
 using Selratia.Framework.Windows;
-using Selratia.Framework.Windows.Events;
 using Selratia.Persistence.SqlServer.Legacy;
 using Selratia.Spectrometer.Abstractions;
-using Colibri.Specification;
-using Colibri.Specification.Spectrometer;
-using Selratia.Biz.Datasets.RecipeDiffDS;
-using Selratia.Library.Backend.Abstractions.Blending.Interfaces;
-using Selratia.Library.Backend.Domain.Blending;
-using Colibri.MeasurementMask;
-using Colibri.MeasurementMask.MeasurementFieldControl;
-using Selratia.Framework.SpecificationPattern;
-using Selratia.Services.Abstractions;
-using Selratia.Services.Abstractions.Backend;
-using Selratia.Services.Abstractions.Localization;
-using Colibri.Specification.Colorant.RemoteApi;
 using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
@@ -69,8 +32,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraReports.UI;
 using Selratia.RecipeCalculation.RecipeWizardSteps;
 using Selratia.Biz.Interfaces;
-using Selratia.Specify.Infrastructure.Services;
-using IBackendJobAggregateRepository = Selratia.Specify.Domain.Services.IJobAggregateRepository;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.RecipeCalculation
 {
@@ -548,7 +510,7 @@ namespace Selratia.RecipeCalculation
             {
                 // A fresh sequential OID makes the copy a new record, so saving it does not
                 // overwrite the default template.
-                resultDataSet.Result[0].Result_OID = SequentialGuids.SequentialGuidCreator.NewGuid();
+                resultDataSet.Result[0].Result_OID = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
                 // Den Namen nicht resetten
                 resultDataSet.Result[0].SetFolder_OIDNull();
 

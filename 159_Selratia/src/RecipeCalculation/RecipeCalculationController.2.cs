@@ -261,7 +261,7 @@ namespace Selratia.RecipeCalculation
                     DataObject = null,
                     ParentState = State,
                     ParentObjectKey = "{AA313CE6-ADCF-46fd-B27E-25BD978B6FC1}",
-                    UserData = MEASURE_TYPE.CONTRAST,
+                    UserData = MEASURE_TYPE.WHITE_BLACK,
                     Message = Literals.GetLiteral("MEASURE_OVER_BLACK")
                 };
 
@@ -422,7 +422,7 @@ namespace Selratia.RecipeCalculation
                 {
                     overWhiteConditions = new SpectrumConditionsDS();
                     SpectrumConditionsDS.SpectrumConditionsRow row = overWhiteConditions.SpectrumConditions.AddSpectrumConditionsRow
-                        (SequentialGuids.SequentialGuidCreator.NewGuid(),
+                        (Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                         "Reflectance",
                         GeometryType.GEOMETRY_D8.Code,
                         "SPIN",
@@ -452,7 +452,7 @@ namespace Selratia.RecipeCalculation
             }
             try
             {
-                ManualRecipeMode = MANUAL_RECIPE_INPUT_MODE.CALCULATION;
+                ManualRecipeMode = MANUAL_RECIPE_INPUT_MODE.MANUAL_CALCULATION;
 
                 // Inks use their own manual input dialog. Every other industry shares
                 // ManualRecipeInputForm.
@@ -499,7 +499,7 @@ namespace Selratia.RecipeCalculation
                 // clears it even when the dialog throws.
                 StandardSelectionControl.InManual = true;
                 PrepareForCorrection();
-                ManualRecipeMode = MANUAL_RECIPE_INPUT_MODE.CORRECTION;
+                ManualRecipeMode = MANUAL_RECIPE_INPUT_MODE.MANUAL_CORRECTION;
                 if (ColorantSet.Industry_OID != INDUSTRY_GUID.INKS)
                 {
                     using (ManualRecipeInputForm dialog = new ManualRecipeInputForm(this))
@@ -697,7 +697,7 @@ namespace Selratia.RecipeCalculation
         /// </summary>
         private void ProcessNewPhysicalSample()
         {
-            WorkingPhysicalSample.Sample[0].SampleType = (long)SAMPLE_TYPE.PHYSICAL_SAMPLE;
+            WorkingPhysicalSample.Sample[0].SampleType = (int)SAMPLE_TYPE.PHYSICAL_SAMPLE;
             ResultDS.ResultRow resultRow;
             // The predicted sample takes the working recipe without render correction and keeps
             // the fix flags of the old prediction.
@@ -705,7 +705,7 @@ namespace Selratia.RecipeCalculation
             CopySampleToCorrected(WorkingPhysicalSample, tempPredicted);
             tempPredicted.ClearRenderCorrection();
             tempPredicted.CopyFixFlagsFrom(PredictedRecipe);
-            tempPredicted.Sample[0].SampleType = (long)SAMPLE_TYPE.PREDICTED;
+            tempPredicted.Sample[0].SampleType = (int)SAMPLE_TYPE.Predicted;
             bool newResultRowCreated = false;
             // A locked result row is never overwritten: a new row is added and selected instead.
             if (SelectedResultRow.IsLocked)
@@ -749,7 +749,7 @@ namespace Selratia.RecipeCalculation
             // New GUIDs keep PhysicalSample and PredictedRecipe distinct from the working sample
             // and from the samples just placed in GarbageSamples.
             PhysicalSample.CreateNewGuids();
-            PhysicalSample.Sample[0].SampleType = (long)SAMPLE_TYPE.PHYSICAL_SAMPLE;
+            PhysicalSample.Sample[0].SampleType = (int)SAMPLE_TYPE.PHYSICAL_SAMPLE;
             Log?.Debug("RecipeCalculationController ProcessNewPhysicalSample: tempPredicted:");
             ExternalRecipe.RecipeLoggingHelper.PrintRecipe(tempPredicted);
             PredictedRecipe.Set(tempPredicted);

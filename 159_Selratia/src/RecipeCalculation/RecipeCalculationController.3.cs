@@ -18,13 +18,12 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.Interfaces;
 using Selratia.RecipeCalculation.RecipeWizardSteps;
 using Selratia.Ui.Message.Windows;
-using CombinatoricsParametersBO = Selratia.BusinessObject.CombinatoricsParametersBO;
+using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Recipe;
 using Selratia.Client;
 using Selratia.Data.ColorantSet;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
-using Selratia.Domain.Database;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using BizColormatchTemplateBo = Selratia.Biz.Temporary.ColormatchTemplateBO;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
@@ -37,10 +36,10 @@ using ColorantSetDS = Selratia.Biz.Datasets.ColorantSetDS;
 using CalculationParametersBO = Selratia.Biz.Temporary.CalculationParametersBO;
 using ExpertSystemParametersBO = Selratia.Biz.Temporary.ExpertSystemParametersBO;
 using FormulationParametersBO = Selratia.Biz.Temporary.FormulationParametersBO;
-using LightPathPropertiesBO = Selratia.BusinessObject.LightPathPropertiesBO;
 using PropertiesBO = Selratia.BusinessObject.PropertiesBO;
 using RecipeSummaryBO = Selratia.BusinessObject.RecipeSummaryBO;
 using TargetBO = Selratia.BusinessObject.TargetBO;
+using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.RecipeCalculation
 {
@@ -67,9 +66,9 @@ namespace Selratia.RecipeCalculation
                     .Count(recipeSummaryRow => recipeSummaryRow.Saved);
                 builder.Number = lastNumber + 1;
 
-                using var template = new Template(ColormatchTemplate.TemplateData[0].Template_OID);
+                var template = new BatchRecipeCalculator.Template(ColormatchTemplate.TemplateData[0].Template_OID);
                 template.LoadTemplate(ColorantSet);
-                var savedRecipe = new CalculationResult(
+                var savedRecipe = new BatchRecipeCalculator.CalculationResult(
                     PredictedRecipe,
                     Standard,
                     RecipeSummary,
@@ -180,7 +179,7 @@ namespace Selratia.RecipeCalculation
         public void ToVisibilityStepPopup()
         {
             Form vsc = new VisibilityStepPopup(this, SelectedView);
-            if (vsc.ShowDialog(SelratiaMainForm.Instance) == DialogResult.OK)
+            if (vsc.ShowDialog(ColibriMainForm.Instance) == DialogResult.OK)
             {
                 RecipeCalculationForm.InitVisibilityOfSteps();
                 InitVisibilityWithTemplate();
@@ -401,7 +400,7 @@ namespace Selratia.RecipeCalculation
                 {
                     var defaultGroupOid = userState.GetFolderAccessDefaultGroupOid(ServiceLocator.ObjectFactory.Create<IColibriLogger>());
                     var equalIngredientVisibilityGroupOid =
-                        userState.GetIngredientVisibilityGroupOid();
+                        userState.GetIngredientVisibilityGroupOid(CancellationToken.None);
                     this.ColorantSet = ColorantSets.GetColorantSetBo(templateResultRow.ColorantSet, templateResultRow.Industry_OID, templateResultRow.SubIndustry_OID, Guid.Empty, defaultGroupOid, equalIngredientVisibilityGroupOid);
                 }
 

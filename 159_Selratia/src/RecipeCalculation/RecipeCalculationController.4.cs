@@ -35,6 +35,7 @@ using Selratia.Ui.Message;
 using Selratia.Ui.Toastr;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
+using Selratia.Ui.Message.MessageBoxEx;
 
 namespace Selratia.RecipeCalculation;
 
@@ -220,7 +221,7 @@ public partial class RecipeCalculationController : ControllerBase
 
     internal void SavePhysicalSampleAfterChange()
     {
-        ColibriPersistenceManager.Instance.Save(PhysicalSample);
+        SelratiaPersistenceManager.Instance.Save(PhysicalSample);
 
         // The cache receives a merged copy, so later edits to PhysicalSample do not reach the
         // cached entry.
@@ -277,7 +278,7 @@ public partial class RecipeCalculationController : ControllerBase
                 var correction = this.Target.InstrumentCorrection;
                 var offset = this.Target.InstrumentOffset;
 
-                this.EnableInstrumentCorrection(resultRow, SAMPLE_TYPE.TARGET_SAMPLE, correction, offset);
+                this.EnableInstrumentCorrection(resultRow, SAMPLE_TYPE.Target, correction, offset);
             }
         }
         else
@@ -298,7 +299,7 @@ public partial class RecipeCalculationController : ControllerBase
 
     private void InitFormulationParameters(ResultDS.ResultRow resultRow)
     {
-        ColibriPersistenceManager.Instance.InPlaceBlobberLoadBlobs(resultRow);
+        SelratiaPersistenceManager.Instance.InPlaceBlobberLoadBlobs(resultRow);
 
         FormulationParametersBO formulationParametersBo = new(resultRow.FormulationParameters);
 
@@ -493,7 +494,7 @@ public partial class RecipeCalculationController : ControllerBase
         }
 
         // Blobs are loaded before the combinatorics parameters blob is read below.
-        ColibriPersistenceManager.Instance.InPlaceBlobberLoadBlobs(resultRow);
+        SelratiaPersistenceManager.Instance.InPlaceBlobberLoadBlobs(resultRow);
 
         // A colorant set is loaded only when industry, sub-industry and colorant set are all
         // present and non-empty. Otherwise ColorantSet and the combinatorics parameters keep their
@@ -533,7 +534,7 @@ public partial class RecipeCalculationController : ControllerBase
 
         // Blobs are loaded again before the parameter blobs are read, because LoadTarget runs in
         // between.
-        ColibriPersistenceManager.Instance.InPlaceBlobberLoadBlobs(resultRow);
+        SelratiaPersistenceManager.Instance.InPlaceBlobberLoadBlobs(resultRow);
 
         this.CalculationParameters.Set(resultRow.CalculationParameters);
         this.ColormatchTemplate.Set(resultRow.TemplateData);

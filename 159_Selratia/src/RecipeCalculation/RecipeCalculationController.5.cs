@@ -14,46 +14,28 @@ using Selratia.Biz.Datasets;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.Extensions;
-using Selratia.Framework.Localization;
-using Selratia.Framework.Windows.Forms;
-using Selratia.Framework.Log;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Framework.Collections;
 using Selratia.Biz.Interfaces.Windows;
-using Selratia.Biz.Interfaces.Windows.EventArguments;
 using Selratia.DataLayer;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.BizObjects;
-using Selratia.Domain.BizObjects.Color;
-using Selratia.Domain.BizObjects.Dispenser;
 using Selratia.Domain.Computation;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
-using Selratia.Domain.DbEntities.JobAggregate.TargetSpectrumConditionsBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Domain.DbEntities.SampleAggregate.Ingredient;
 using Selratia.Domain.Localization;
 using Selratia.Localization.Abstractions;
-using Selratia.Library.Constants;
-using Selratia.Library.NonPersistents;
 using Selratia.Permissions;
-using Selratia.Spectrometer.Abstractions.DataProvider;
 using Selratia.Biz.LocalSettings;
 using Selratia.Spectrometer.Abstractions;
-using C16.Windows.Forms;
-using C5.Utilities;
-using SelratiaSettings = Selratia.Biz.LocalSettings.SelratiaSettings;
-using Literals = Selratia.Biz.LocalSettings.Literals;
-using SourceGrid;
 using VisualDisplay = Selratia.Biz.Datasets.VisualDisplayDS.VisualDisplayRow;
-using Selratia.Ui.Localization;
-using Dispenser;
 using log4net;
-using Selratia.ExternalRecipe.JalvoLio;
+using ExternalRecipe.JalvoLio;
 using Microsoft.ApplicationBlocks.UIProcess;
+using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
 
 namespace Selratia.RecipeCalculation
 {
@@ -66,8 +48,8 @@ namespace Selratia.RecipeCalculation
         public void SaveColormatchTemplate()
         {
             ResultDS.ResultRow result = Result.Result[0];
-            result.ResultType = (int) ResultType.ColormatchTemplate;
-            result.RecipeType = (int) RecipeType.Mix;
+            result.ResultType = (int) RESULT_TYPE.COLORMATCH_TEMPLATE;
+            result.RecipeType = (int) RECIPE_TYPE.Mix;
             CollectDataForTemplate();
             result.ModificationDate = DateTime.UtcNow;
 
@@ -129,7 +111,7 @@ namespace Selratia.RecipeCalculation
                 // The target is stored as a template sample and saved before the templates that
                 // reference it.
                 result.Target_Sample_OID = Target.Sample[0].Sample_OID;
-                Target.Sample[0].SampleType = (int)SampleType.TemplateSample;          
+                Target.Sample[0].SampleType = (int)SAMPLE_TYPE.StandardTemplate;          
                 SelratiaPersistenceManager.Instance.Save(Target);
                 var template = new BusinessLayer.Template();
                 template.SaveTemplates(Result);
@@ -143,8 +125,8 @@ namespace Selratia.RecipeCalculation
         /// </summary>
         private static void SetSampleTypeStandard(SampleDS.SampleRow sampleRow)
         {
-            if (sampleRow.SampleType != (int)SampleType.UserDefined)
-                sampleRow.SampleType = (int)SampleType.StandardFromRecipeCalc;
+            if (sampleRow.SampleType != (int)SAMPLE_TYPE.UserDefined)
+                sampleRow.SampleType = (int)SAMPLE_TYPE.Standard;
         }
 
         public ResultBO SaveFirstShotRecipeAs(Guid folderOid, string name)
@@ -177,7 +159,7 @@ namespace Selratia.RecipeCalculation
                 "", "", 0, 0, "", 0, Guid.Empty, 0, ColorantSet.ColorantSet[0].Name,
                 ColorantSetSelectionControl.textEditIdentification.Text, 0, 0, 0, 0, 0, "", 0,
                 true,
-                (int) RecipeType.Mix);
+                (int) RECIPE_TYPE.Mix);
 
             ColorantSetSelectionControl.CreateResultCodeAndWriteToEditIdField();
             ResultDS.ResultRow result = Result.Result[0];
@@ -230,7 +212,7 @@ namespace Selratia.RecipeCalculation
             Log?.Debug("Saving Target");
             Target.CreateNewGuids();
             result.Target_Sample_OID = Target.Sample[0].Sample_OID;
-            Target.Sample[0].SampleType = (int)SampleType.TemplateSample;
+            Target.Sample[0].SampleType = (int)SAMPLE_TYPE.StandardTemplate;
 
             if (Log?.IsDebugEnabled == true)
             {
@@ -275,7 +257,7 @@ namespace Selratia.RecipeCalculation
         }
 
         public bool IsTemplate => RecipeWizardMode == RECIPE_WIZARD_MODE.EDIT_TEMPLATE ||
-                                  RecipeWizardMode == RECIPE_WIZARD_MODE.CREATE_TEMPLATE;
+                                  RecipeWizardMode == RECIPE_WIZARD_MODE.NEW_TEMPLATE;
 
         private void LoadCustomProperties(Guid resultOid)
         {
@@ -424,7 +406,7 @@ namespace Selratia.RecipeCalculation
 
             resultRow.Target_Sample_OID = Target.Sample[0].Sample_OID;
             TargetOID = resultRow.Target_Sample_OID;
-            Target.Sample[0].SampleType = (int)SampleType.TemplateSample;
+            Target.Sample[0].SampleType = (int)SAMPLE_TYPE.StandardTemplate;
             Log?.DebugFormat("SaveResultRow target {0}", resultRow.Target_Sample_OID);
             samples.Add(Target);
 
@@ -465,7 +447,7 @@ namespace Selratia.RecipeCalculation
             }
             // The samples are saved before Result because the result row refers to them by
             // Standard, Target, Predicted and Physical OID.
-            GetSelratiaPersistenceManager().Save(samples);
+            GetColibriPersistenceManager().Save(samples);
 
             if (PhysicalSample.Sample.Count > 0 &&
                 (PhysicalSample.Sample[0].RowState != DataRowState.Deleted))
@@ -497,7 +479,7 @@ namespace Selratia.RecipeCalculation
             {
                 Log?.DebugFormat("?! SaveResultRow Results.SaveResults(Result) nulls?! {0}", resultRow.Result_OID);
             }
-            GetSelratiaPersistenceManager().Save(Result);
+            GetColibriPersistenceManager().Save(Result);
 
             Log?.DebugFormat("SaveResultRow SaveCustomProperties {0}", resultRow.Result_OID);
             SaveCustomProperties(resultRow);
@@ -521,7 +503,7 @@ namespace Selratia.RecipeCalculation
             GarbageSamples.Delete();
             Log?.Debug("SaveResultRow Samples.SaveSamples(GarbageSamples)");
             var start = DateTime.UtcNow.Ticks;
-            GetSelratiaPersistenceManager().Save(GarbageSamples);
+            GetColibriPersistenceManager().Save(GarbageSamples);
             long end = DateTime.UtcNow.Ticks;
             // The tick difference is turned into a TimeSpan at 10,000 ticks per millisecond, so
             // 250,000 ticks log as 25 ms.
@@ -639,7 +621,7 @@ namespace Selratia.RecipeCalculation
                 }
                 catch (Exception ex)
                 {
-                    this.Log?.Error(ex.Message, ex);
+                    Log?.Error(ex.Message, ex);
                 }
                 return recipeInfo;
             }

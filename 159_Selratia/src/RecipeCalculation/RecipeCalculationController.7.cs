@@ -4,7 +4,6 @@ using Selratia.BusinessLayer.I_BL_DALTELIX_API;
 using Selratia.BusinessObject;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.FormulationModels;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
@@ -15,7 +14,6 @@ using Selratia.Framework.Collections;
 using Selratia.Framework.Exceptions;
 using Selratia.Framework.Extensions;
 using Selratia.Framework.Interfaces;
-using Selratia.Framework.Utils;
 using Selratia.Localization.Abstractions;
 using Selratia.RecipeCalculation.RecipeWizardSteps;
 using Selratia.Ui;
@@ -29,6 +27,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Globalization;
 using System.Linq;
+using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
 
 namespace Selratia.RecipeCalculation;
 
@@ -75,7 +74,7 @@ public partial class RecipeCalculationController : ControllerBase
                     caption = "[" + Literals.GetLiteral("WEIGHT") + "]";
                     break;
 
-                case FORMULATION_TYPE.Ratio:
+                case FORMULATION_TYPE.PigmentRatio:
                     caption = "[" + Literals.GetLiteral("RATIO") + "]";
                     break;
 
@@ -88,7 +87,7 @@ public partial class RecipeCalculationController : ControllerBase
                     caption = "[" + Literals.GetLiteral("WEIGHT") + "]";
                     break;
 
-                case FORMULATION_TYPE.Shot:
+                case FORMULATION_TYPE.Shots:
                     caption = "[" + Literals.GetLiteral("SHOTS") + "]";
                     break;
             }
@@ -121,7 +120,7 @@ public partial class RecipeCalculationController : ControllerBase
                 FormulationControl.concentrateFormulationControl.textEditConcentrateProductionWeight.EditValue = amount.ToString(format);
                 break;
 
-            case FORMULATION_TYPE.Shot:
+            case FORMULATION_TYPE.Shots:
                 // Shot amounts use the current culture's default format rather than the digit
                 // setting.
                 FormulationControl.shotFormulationControl.textEditAmount.EditValue = amount.ToString(CultureInfo.CurrentCulture);
@@ -147,7 +146,7 @@ public partial class RecipeCalculationController : ControllerBase
     {
         switch ((FORMULATION_TYPE)FormulationParameters.FormulationParameter[0].FormulationType)
         {
-            case FORMULATION_TYPE.Ratio:
+            case FORMULATION_TYPE.PigmentRatio:
                 return Literals.GetLiteral("RATIO");
 
             case FORMULATION_TYPE.Volume:
@@ -162,7 +161,7 @@ public partial class RecipeCalculationController : ControllerBase
             case FORMULATION_TYPE.Additive:
                 return Literals.GetLiteral("PASTE");
 
-            case FORMULATION_TYPE.Shot:
+            case FORMULATION_TYPE.Shots:
                 return WeightMode.GetFromEnumOrDefault((WeightMode.WeightModeEnum) FormulationControl.shotFormulationControl.radioGroupScaleTo.EditValue!).VolumeDisplayName;
             default:
                 return Literals.GetLiteral("FORMULATION");
@@ -440,7 +439,7 @@ public partial class RecipeCalculationController : ControllerBase
         // combinatorics settings are turned from fixed amounts into fixed formulation
         // concentrations.
         if (!(volumetric &&
-              FormulationParameters.FormulationParameter[0].GetFormulationTypeOrDefault() == FORMULATION_TYPE.Shot &&
+              FormulationParameters.FormulationParameter[0].GetFormulationTypeOrDefault() == FORMULATION_TYPE.Shots &&
               correctionMode == BatchCorrectionMode.BOTH_BINDERS_AND_LEFT_OVERS) &&
             correctionMode.IsAbsoluteOrScientificEngineBatchCorrection())
         {
@@ -510,17 +509,17 @@ public partial class RecipeCalculationController : ControllerBase
 
     internal void PredictThickness(bool inputIsSolids)
     {
-        CalculateManualRecipe(inputIsSolids, MANUAL_RECIPE_CALC_MODE.CalculateThickness);
+        CalculateManualRecipe(inputIsSolids, MANUAL_RECIPE_CALC_MODE.THICKNESS);
     }
 
     internal void PredictSpectrum(bool inputIsSolids)
     {
-        CalculateManualRecipe(inputIsSolids, MANUAL_RECIPE_CALC_MODE.PredictSpectrum);
+        CalculateManualRecipe(inputIsSolids, MANUAL_RECIPE_CALC_MODE.SPECTRUM);
     }
 
     internal void CalculateManualCorrectionRecipe(bool inputIsSolids)
     {
-        CalculateManualRecipe(inputIsSolids, MANUAL_RECIPE_CALC_MODE.Correct);
+        CalculateManualRecipe(inputIsSolids, MANUAL_RECIPE_CALC_MODE.CORRECTION);
     }
 
     #endregion

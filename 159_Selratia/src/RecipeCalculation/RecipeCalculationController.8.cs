@@ -23,19 +23,13 @@ using Selratia.Services.Legacy.ApplicationUtils;
 using Selratia.Ui.Message.Windows;
 
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
+using Constants = Selratia.Domain.Constants;
+using Selratia.Domain.Constants;
 
 namespace Selratia.RecipeCalculation
 {
 	public partial class RecipeCalculationController : ControllerBase
 	{
-		protected ResultDS.ResultRow ResultRow
-		{
-			get
-			{
-				return SelectedResultRow;
-			}
-		}
-
 		private void CalculateManualRecipe(bool inputIsSolids, Constants.MANUAL_RECIPE_CALC_MODE mode)
 		{
 			// Copies the current formulation parameters. The batch scaling further down changes
@@ -72,10 +66,10 @@ namespace Selratia.RecipeCalculation
 					{
 						switch (forms.FormulationParameter[0].InkDisplayType)
 						{
-							case (int)Constants.INK_DISPLAY_TYPE.HEAVY:
+							case (int)Constants.INK_DISPLAY_TYPE.HeavyInk:
 								Form_Percent = row.HeavyInkAmount;
 								break;
-							case (int)Constants.INK_DISPLAY_TYPE.PASTE:
+							case (int)Constants.INK_DISPLAY_TYPE.PasteInk:
 								Form_Percent = row.PasteInkAmount;
 								break;
 							case (int)Constants.INK_DISPLAY_TYPE.PR_VOLUME:
@@ -148,7 +142,7 @@ namespace Selratia.RecipeCalculation
 			// correction wizard mode, while correcting with the original components always counts.
 			var isCorrectionByFormulation =
 				   mode == Constants.MANUAL_RECIPE_CALC_MODE.CORRECT_RECIPE_WITH_ORIGINAL_COMPONENTS
-				|| mode == Constants.MANUAL_RECIPE_CALC_MODE.SIMPLE_CLICK && RecipeWizardMode == Constants.RECIPE_WIZARD_MODE.CORRECTION;
+				|| mode == Constants.MANUAL_RECIPE_CALC_MODE.SIMPLE_CLICK && RecipeWizardMode == Constants.RECIPE_WIZARD_MODE.CORRECT_RECIPE;
 
 			colormatch.CopyValuesToTarget(TargetCorrected, Standard, CalculationParameters);
 			colormatch.ApplyOffsetToTarget(TargetCorrected, CalculationParameters);
@@ -266,10 +260,10 @@ namespace Selratia.RecipeCalculation
 						{
 							switch (forms.FormulationParameter[0].InkDisplayType)
 							{
-								case (int)Constants.INK_DISPLAY_TYPE.HEAVY:
+								case (int)Constants.INK_DISPLAY_TYPE.HeavyInk:
 									Form_Percent = fixedFormPercentRowCorrected.HeavyInkAmount;
 									break;
-								case (int)Constants.INK_DISPLAY_TYPE.PASTE:
+								case (int)Constants.INK_DISPLAY_TYPE.PasteInk:
 									Form_Percent = fixedFormPercentRowCorrected.PasteInkAmount;
 									break;
 								case (int)Constants.INK_DISPLAY_TYPE.PR_VOLUME:

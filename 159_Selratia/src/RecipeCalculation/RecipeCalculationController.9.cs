@@ -1,5 +1,4 @@
 using System;
-using static C21.IFilters2;
 using System.Windows.Forms;
 using Selratia.Framework.Collections;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
@@ -63,12 +62,12 @@ namespace Selratia.RecipeCalculation
             // match no case, so no "unit" literal is added for them.
             switch ((FORMULATION_TYPE)FormulationParameters.FormulationParameter[0].FormulationType)
             {
-                case FORMULATION_TYPE.FT_WEIGHT:
+                case FORMULATION_TYPE.Weight:
                 case FORMULATION_TYPE.FT_CIEATB_CONCENTRATE:
                 case FORMULATION_TYPE.FT_CIEATB_MASTERBATCH:
                     literals.Put("unit", Literals.GetLiteral("WEIGHT"));
                     break;
-                case FORMULATION_TYPE.FT_VOLUME:
+                case FORMULATION_TYPE.Volume:
                     literals.Put("unit", Literals.GetLiteral("VOLUME"));
                     break;
                 case FORMULATION_TYPE.FT_PERCENT:
@@ -306,19 +305,19 @@ namespace Selratia.RecipeCalculation
                     case FORMULATION_TYPE.FT_CIEATB_MASTERBATCH:
                         value = Literals.GetLiteral("MASTERBATCH");
                         break;
-                    case FORMULATION_TYPE.FT_RATIO:
+                    case FORMULATION_TYPE.PigmentRatio:
                         value = Literals.GetLiteral("RATIO");
                         break;
                     case FORMULATION_TYPE.FT_PERCENT:
                         value = Literals.GetLiteral("SHOTS");
                         break;
-                    case FORMULATION_TYPE.FT_SOLID_RECIPE: // Solids
+                    case FORMULATION_TYPE.Solid: // Solids
                         value = Literals.GetLiteral("SOLIDS");
                         break;
-                    case FORMULATION_TYPE.FT_VOLUME:
+                    case FORMULATION_TYPE.Volume:
                         value = Literals.GetLiteral("VOLUME");
                         break;
-                    case FORMULATION_TYPE.FT_WEIGHT:
+                    case FORMULATION_TYPE.Weight:
                         value = Literals.GetLiteral("WEIGHT");
                         break;
                 }

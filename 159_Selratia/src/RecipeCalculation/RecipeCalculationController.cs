@@ -14,7 +14,6 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms.Navigators;
 using Selratia.BusinessLayer;
 using Selratia.BusinessLayer.I_BL_DALTELIX_API;
 using Selratia.Domain;
-using Selratia.Domain.Abstractions.Contract;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities;
@@ -34,6 +33,7 @@ using Selratia.Framework;
 using Selratia.Ui;
 using Selratia.Ui.Commands;
 using Selratia.Ui.Message;
+using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 /// <summary>
 /// Controller for RecipeCalculation wizard.
@@ -57,8 +57,8 @@ public partial class RecipeCalculationController : ControllerBase
 
         // A context-dependent persistence manager, when one is present, replaces the default store
         // for this controller; GetColibriPersistenceManager falls back to
-        // ColibriPersistenceManager.Instance only when no override was found.
-        Selratia.BusinessLayer.I_BL_DALTELIX_API.IColibriPersistenceManager contextOverride =
+        // SelratiaPersistenceManager.Instance only when no override was found.
+        Selratia.BusinessLayer.I_BL_DALTELIX_API.ISelratiaPersistenceManager contextOverride =
             Selratia.Data.Core.ColorQualityForRecipeEditPersistenceManagerProvider.ContextDependentManager.Value;
         if ( contextOverride != null )
         {
@@ -505,12 +505,12 @@ public partial class RecipeCalculationController : ControllerBase
     private Hashtable forwardNavigation;
     #endregion Fields
 
-    public IColibriPersistenceManager ColibriPersistenceManagerOverride { get; private set; }
+    public ISelratiaPersistenceManager ColibriPersistenceManagerOverride { get; private set; }
     /// <summary>
-    /// Callers should use this rather than ColibriPersistenceManager.Instance directly so that a
+    /// Callers should use this rather than SelratiaPersistenceManager.Instance directly so that a
     /// context-specific store set in the constructor is honoured.
     /// </summary>
-    public IColibriPersistenceManager GetColibriPersistenceManager() => ColibriPersistenceManagerOverride ?? ColibriPersistenceManager.Instance;
+    public ISelratiaPersistenceManager GetColibriPersistenceManager() => ColibriPersistenceManagerOverride ?? SelratiaPersistenceManager.Instance;
 
     private IList<IColorantSetPreview> colorantSetPreviews;
     private RecipeSummaryBO tempRecipeSummary;

@@ -357,7 +357,7 @@ namespace Selratia.RecipeCalculation
 
         private static SampleBO GetSampleFromDb(Guid sampleOid)
         {
-            return ColibriPersistenceManager.Instance.GetSampleDS(sampleOid);
+            return SelratiaPersistenceManager.Instance.GetSampleDS(sampleOid);
         }
     }
 }

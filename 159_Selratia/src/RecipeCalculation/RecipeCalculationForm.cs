@@ -140,7 +140,7 @@ namespace Selratia.RecipeCalculation
       try
       {
         UIPManager.StartUserControlsTask("ColibriRecipeCalculationTask",
-                                        SequentialGuids.SequentialGuidCreator.NewGuid(),
+                                        Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
                                         taskArgs);
       }
       catch (Exception e)
@@ -218,7 +218,7 @@ namespace Selratia.RecipeCalculation
           simpleButtonRecipe.Visible = true;
           this.Icon = bc.GetRecipeIcon();
           break;
-        case RECIPE_WIZARD_MODE.CORRECTION:
+        case RECIPE_WIZARD_MODE.CORRECT_RECIPE:
           simpleButtonSaveTemplate.Visible = false;
           simpleButtonSaveTemplateAs.Visible = false;
           simpleButtonVisibility.Visible = principal.HasColibriPermission(Permission.RecipeEditVisibility);
@@ -336,7 +336,7 @@ namespace Selratia.RecipeCalculation
             TaskController.LoadGivenTemplate(templateOid);
           }
           break;
-        case RECIPE_WIZARD_MODE.CORRECTION:
+        case RECIPE_WIZARD_MODE.CORRECT_RECIPE:
           if (resultToCorrect == null)
           {
             TaskController.ToRecipeSelection();
@@ -412,7 +412,7 @@ namespace Selratia.RecipeCalculation
           case RECIPE_WIZARD_MODE.NEW_RECIPE:
             TaskController.ToStandardSelection();
             break;
-          case RECIPE_WIZARD_MODE.CORRECTION:
+          case RECIPE_WIZARD_MODE.CORRECT_RECIPE:
             TaskController.ToRecipe();
             break;
           default:
@@ -440,7 +440,7 @@ namespace Selratia.RecipeCalculation
       // In correction mode the expert system step stays visible but its controls are read-only
       // unless cheat visibility is on.
       if (barButtonExpertSystem.Visibility == BarItemVisibility.Always &&
-          TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECTION &&
+          TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE &&
           !Selratia.Biz.Recipe.Visibility.IsCheatVisibility())
       {
         TaskController.ExpertSystemControl.EnableControls(false);
@@ -944,7 +944,7 @@ namespace Selratia.RecipeCalculation
 
     private void RecipeCalculationForm_Closing(object sender, CancelEventArgs e)
     {
-      if (TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECTION)
+      if (TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE)
       {
         // Offers to save the correction only if a predicted recipe exists and the row is still
         // attached, not deleted and not locked.

@@ -84,7 +84,7 @@ namespace Selratia.Report
             // The job must not be null, because it is dereferenced without a check. If the job has
             // stored JOB report settings, the dialog edits settings built from its data set.
             // Otherwise it starts new settings tied to the job's OID.
-            if (job.HasReportSettings(ReportTypeEnum.JOB))
+            if (job.HasReportSettings(ReportTypeEnum.JobReport))
             {
                 this.jobReportSettingsImpl = new JobReportSettingsImpl(job.ReportSettingsDS);
             }
@@ -279,7 +279,7 @@ namespace Selratia.Report
             resources.ApplyResources(this.reportStyleConfigurationControl, "reportStyleConfigurationControl");
             this.reportStyleConfigurationControl.MinimumScrollSize = new System.Drawing.Size(0, 0);
             this.reportStyleConfigurationControl.Name = "reportStyleConfigurationControl";
-            this.reportStyleConfigurationControl.ReportType = Selratia.Domain.Constants.ReportTypeEnum.JOB;
+            this.reportStyleConfigurationControl.ReportType = Selratia.Domain.Constants.ReportTypeEnum.JobReport;
             // 
             // reportStyleConfigurationControl.ScrollableArea
             // 

@@ -80,23 +80,23 @@ namespace Selratia.Report
             // qcPrinterSettingsControlUser1
             // 
             resources.ApplyResources(this.qcPrinterSettingsControlUser1, "qcPrinterSettingsControlUser1");
-            this.qcPrinterSettingsControlUser1.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.QC;
+            this.qcPrinterSettingsControlUser1.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsQc;
             this.qcPrinterSettingsControlUser1.Name = "qcPrinterSettingsControlUser1";
-            this.qcPrinterSettingsControlUser1.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.QCUser1;
+            this.qcPrinterSettingsControlUser1.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsQcReportOption1;
             // 
             // qcPrinterSettingsControlUser2
             // 
             resources.ApplyResources(this.qcPrinterSettingsControlUser2, "qcPrinterSettingsControlUser2");
-            this.qcPrinterSettingsControlUser2.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.QC;
+            this.qcPrinterSettingsControlUser2.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsQc;
             this.qcPrinterSettingsControlUser2.Name = "qcPrinterSettingsControlUser2";
-            this.qcPrinterSettingsControlUser2.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.QCUser2;
+            this.qcPrinterSettingsControlUser2.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsQcReportOption2;
             // 
             // qcPrinterSettingsControl
             // 
             resources.ApplyResources(this.qcPrinterSettingsControl, "qcPrinterSettingsControl");
-            this.qcPrinterSettingsControl.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.QC;
+            this.qcPrinterSettingsControl.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsQc;
             this.qcPrinterSettingsControl.Name = "qcPrinterSettingsControl";
-            this.qcPrinterSettingsControl.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.QC;
+            this.qcPrinterSettingsControl.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsQc;
             // 
             // QcReportPrintOptionsControl
             // 

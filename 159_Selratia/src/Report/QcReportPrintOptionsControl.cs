@@ -18,7 +18,7 @@ namespace Selratia.Report
 
             // Without persistence the per-user slots stay hidden and disabled, and the scroll
             // minimum drops so no empty space is reserved for them.
-            if (!ColibriPersistenceManager.IsInitialized)
+            if (!SelratiaPersistenceManager.IsInitialized)
             {
                 MinimumScrollSize = new Size(0, 0);
                 groupControlQcUser1.Visible = false;

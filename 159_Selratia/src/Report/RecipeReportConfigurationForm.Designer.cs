@@ -98,7 +98,7 @@ namespace Selratia.Report
             resources.ApplyResources(this.reportStyleConfigurationControl, "reportStyleConfigurationControl");
             this.reportStyleConfigurationControl.MinimumScrollSize = new System.Drawing.Size(0, 0);
             this.reportStyleConfigurationControl.Name = "reportStyleConfigurationControl";
-            this.reportStyleConfigurationControl.ReportType = Selratia.Domain.Constants.ReportTypeEnum.Recipe;
+            this.reportStyleConfigurationControl.ReportType = Selratia.Domain.Constants.ReportTypeEnum.RecipeReport;
             // 
             // reportStyleConfigurationControl.ScrollableArea
             // 

@@ -69,9 +69,9 @@ namespace Selratia.Report
             // recipePrinterSettingsControlUser1
             // 
             resources.ApplyResources(this.recipePrinterSettingsControlUser1, "recipePrinterSettingsControlUser1");
-            this.recipePrinterSettingsControlUser1.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.Recipe;
+            this.recipePrinterSettingsControlUser1.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsRecipe;
             this.recipePrinterSettingsControlUser1.Name = "recipePrinterSettingsControlUser1";
-            this.recipePrinterSettingsControlUser1.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.RecipeUser1;
+            this.recipePrinterSettingsControlUser1.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsRecipeReportOption1;
             // 
             // groupControlRecipeUser2
             // 
@@ -82,9 +82,9 @@ namespace Selratia.Report
             // recipePrinterSettingsControlUser2
             // 
             resources.ApplyResources(this.recipePrinterSettingsControlUser2, "recipePrinterSettingsControlUser2");
-            this.recipePrinterSettingsControlUser2.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.Recipe;
+            this.recipePrinterSettingsControlUser2.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsRecipe;
             this.recipePrinterSettingsControlUser2.Name = "recipePrinterSettingsControlUser2";
-            this.recipePrinterSettingsControlUser2.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.RecipeUser2;
+            this.recipePrinterSettingsControlUser2.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsRecipeReportOption2;
             // 
             // groupControlRecipe
             // 
@@ -95,9 +95,9 @@ namespace Selratia.Report
             // recipePrinterSettingsControl
             // 
             resources.ApplyResources(this.recipePrinterSettingsControl, "recipePrinterSettingsControl");
-            this.recipePrinterSettingsControl.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.Recipe;
+            this.recipePrinterSettingsControl.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsRecipe;
             this.recipePrinterSettingsControl.Name = "recipePrinterSettingsControl";
-            this.recipePrinterSettingsControl.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.Recipe;
+            this.recipePrinterSettingsControl.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsRecipe;
             // 
             // RecipeReportPrintOptionsControl
             // 

@@ -15,7 +15,7 @@ namespace Selratia.Report
 
             // User printer slots exist only once persistence is ready; until then they are hidden
             // and disabled.
-            if (!ColibriPersistenceManager.IsInitialized)
+            if (!SelratiaPersistenceManager.IsInitialized)
             {
                 groupControlRecipeUser1.Visible = false;
                 groupControlRecipeUser1.Enabled = false;

@@ -92,7 +92,7 @@ namespace Selratia.Report
             // 
             resources.ApplyResources(this.reportStyleConfigurationControl, "reportStyleConfigurationControl");
             this.reportStyleConfigurationControl.Name = "reportStyleConfigurationControl";
-            this.reportStyleConfigurationControl.ReportType = global::Selratia.Domain.Constants.ReportTypeEnum.SAMPLE_REPORT;
+            this.reportStyleConfigurationControl.ReportType = global::Selratia.Domain.Constants.ReportTypeEnum.JobReport;
             // 
             // simpleButtonPreview
             // 

@@ -202,7 +202,7 @@ namespace Selratia.Report
                 // Builds a throwaway multi-entity job: one standard and two physical samples. The
                 // samples differ from the standard only slightly, in the first value (0.42 against
                 // 0.4) and the third (0.63 against 0.6), so the report has differences to show.
-                case ReportTypeEnum.SAMPLE_REPORT:
+                case ReportTypeEnum.JobReport:
                     //preview Sample Report
                     ISample iStandard = Selratia.BusinessObject.ColibriBusinessObjectFactory.GetDefaultStandard().Clone(false);
                     SpectrumBO spectrumBO = Selratia.BusinessObject.ColibriBusinessObjectFactory.CreateSpectrum(Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8.Code, "Instrument1", 0.4, 0.5, 0.6);
@@ -238,7 +238,7 @@ namespace Selratia.Report
                     iJobTemplate2.Delete(true);
                     iJobSelected.Delete(true);
                     break;
-                case ReportTypeEnum.PHOTOMETRIC_REPORT:
+                case ReportTypeEnum.StandardReport:
                     //preview Standard Report
                     ISample iStandard2 = Selratia.BusinessObject.ColibriBusinessObjectFactory.GetDefaultStandard().Clone(false);
                     SpectrumBO spectrumBO3 = Selratia.BusinessObject.ColibriBusinessObjectFactory.CreateSpectrum(Spectrometer.Abstractions.Constants.GeometryType.GEOMETRY_D8.Code, "Instrument1", 0.4, 0.5, 0.6);
@@ -249,10 +249,10 @@ namespace Selratia.Report
                     DevExpress.XtraReports.UI.XtraReportPreviewExtensions.ShowPreviewDialog(standardReport);
                     break;
                 // This report type has no preview, so the button does nothing for it.
-                case ReportTypeEnum.COMPLETE_RECIPE_REPORT:
+                case ReportTypeEnum.AdvancedRecipeReport:
                     break;
 
-                case ReportTypeEnum.CONTINUOUS_RECIPE_REPORT:
+                case ReportTypeEnum.RecipeReport:
                     RecipeImpl recipeImpl = RecipeImpl.CreateNewDummy();
 
                     RecipeReport dhsJobReport = new RecipeReport(recipeImpl, this.ReportImpl);

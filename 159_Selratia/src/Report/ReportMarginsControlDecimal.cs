@@ -119,7 +119,7 @@ namespace Selratia.Report
             0,
             0,
             0});
-            this.spinEditTop.IntValue = ((long)(10));
+            this.spinEditTop.IntValue = ((int)(10));
             this.spinEditTop.Location = new System.Drawing.Point(49, 3);
             this.spinEditTop.Name = "spinEditTop";
             this.spinEditTop.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
@@ -146,7 +146,7 @@ namespace Selratia.Report
             0,
             0,
             0});
-            this.spinEditLeft.IntValue = ((long)(20));
+            this.spinEditLeft.IntValue = ((int)(20));
             this.spinEditLeft.Location = new System.Drawing.Point(3, 41);
             this.spinEditLeft.Name = "spinEditLeft";
             this.spinEditLeft.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
@@ -173,7 +173,7 @@ namespace Selratia.Report
             0,
             0,
             0});
-            this.spinEditRight.IntValue = ((long)(20));
+            this.spinEditRight.IntValue = ((int)(20));
             this.spinEditRight.Location = new System.Drawing.Point(97, 41);
             this.spinEditRight.Name = "spinEditRight";
             this.spinEditRight.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
@@ -200,7 +200,7 @@ namespace Selratia.Report
             0,
             0,
             0});
-            this.spinEditBottom.IntValue = ((long)(10));
+            this.spinEditBottom.IntValue = ((int)(10));
             this.spinEditBottom.Location = new System.Drawing.Point(49, 79);
             this.spinEditBottom.Name = "spinEditBottom";
             this.spinEditBottom.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {

@@ -67,7 +67,7 @@ namespace Selratia.Report
             {
                 return;
             }
-            PrintSettings printSettings = UserSettings.Instance.GetPrintSettings(ColibriPersistenceManager.Instance.ConnectionString, this.PrintSettingsType);
+            PrintSettings printSettings = UserSettings.Instance.GetPrintSettings(SelratiaPersistenceManager.Instance.ConnectionString, this.PrintSettingsType);
 
             checkEditShowChoosePrinter.Checked = printSettings.ShowPrinterDialog;
             checkEditShowPrintPreview.Checked = printSettings.ShowPrintPreview;
@@ -87,7 +87,7 @@ namespace Selratia.Report
             }
             // Without an initialized persistence manager the template stays unresolved,
             // reportSettings remains null, and saving would store Guid.Empty.
-            if (ColibriPersistenceManager.IsInitialized)
+            if (SelratiaPersistenceManager.IsInitialized)
             {
                 reportSettings = ReportSettingsImpl.GetReportSettings(printSettings.ReportTemplateOid);
                 if (reportSettings != null)
@@ -135,7 +135,7 @@ namespace Selratia.Report
             {
                 // Changes are applied directly to the object returned by UserSettings; this method
                 // does not save it, so persisting is left to the caller.
-                PrintSettings printSettings = UserSettings.Instance.GetPrintSettings(ColibriPersistenceManager.Instance.ConnectionString, this.PrintSettingsType);
+                PrintSettings printSettings = UserSettings.Instance.GetPrintSettings(SelratiaPersistenceManager.Instance.ConnectionString, this.PrintSettingsType);
 
                 printSettings.PrinterName = buttonEditPrinter.Text;
                 printSettings.ShowPrinterDialog = checkEditShowChoosePrinter.Checked;
@@ -232,17 +232,17 @@ namespace Selratia.Report
 
         private bool IsStandardPrintSettings
         {
-            get { return DefaultPrintSettingsType == PrintSettingsType.Standard; }
+            get { return DefaultPrintSettingsType == PrintSettingsType.PrintSettingsStandardReport; }
         }
 
         private bool IsRecipePrintSettings
         {
-            get { return DefaultPrintSettingsType == PrintSettingsType.Recipe; }
+            get { return DefaultPrintSettingsType == PrintSettingsType.PrintSettingsRecipe; }
         }
 
         private bool IsQcPrintSettings
         {
-            get { return DefaultPrintSettingsType == PrintSettingsType.QualityControlJob; }
+            get { return DefaultPrintSettingsType == PrintSettingsType.PrintSettingsQc; }
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using Selratia.Print;
 using Selratia.Images;
 using Selratia.Domain;
 using Selratia.Domain.Constants;
+using Selratia.Biz.LocalSettings;
 using Selratia.Biz.LocalSettings.Windows;
 
 using Selratia.Report;
@@ -223,13 +224,13 @@ namespace Selratia.Report
             dialog.StartPosition = FormStartPosition.Manual;
             dialog.Shown += printPreviewDialog_Shown;
             dialog.FormClosed += printPreviewDialog_Closed;
-            UIFormsBO.DefaultInstance.FormKeeperSet.Restore(dialog, RESTORE_PHASE.PRESHOW);
+            UIFormsBO.DefaultInstance.FormKeeperSet.Restore(dialog, RESTORE_PHASE.LOAD);
         }
 
         private static void printPreviewDialog_Shown(object sender, EventArgs e)
         {
             ((Form)sender).Shown -= printPreviewDialog_Shown;
-            UIFormsBO.DefaultInstance.FormKeeperSet.Restore((sender as Form)!, RESTORE_PHASE.POSTSHOW);
+            UIFormsBO.DefaultInstance.FormKeeperSet.Restore((sender as Form)!, RESTORE_PHASE.SHOWN);
         }
 
         private static void printPreviewDialog_Closed(object? sender, EventArgs e)
@@ -305,8 +306,8 @@ namespace Selratia.Report
             // The page number is taken before the header is drawn, so the header shows the page
             // currently being laid out.
             int pageNum = elementPrinter.IncrementPageCount();
-            RepaintablePageHeader repaintablePageHeader = new RepaintablePageHeader(globalParameters.Get<string>("RECIPENAME")!, icon, pageNum);
-            repaintablePageHeader.StandardColor = globalParameters.Get<string>("STANDARDCOLOR")!;
+            RepaintablePageHeader repaintablePageHeader = new RepaintablePageHeader((string)globalParameters.Get("RECIPENAME")!, icon, pageNum);
+            repaintablePageHeader.StandardColor = (string)globalParameters.Get("STANDARDCOLOR")!;
             // The header occupies the top 70 units of the margin area. It is drawn shorter by
             // INTER_BLOCK_GAP so that a gap separates it from the body.
             Rectangle pageHeaderRectangle = new Rectangle(

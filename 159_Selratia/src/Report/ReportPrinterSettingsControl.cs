@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
 using Selratia.Framework;
-using Selratia.Framework.Controls;
 using Selratia.Biz.LocalSettings;
 using Selratia.Biz.LocalSettings.Windows;
 using CC.Windows;

@@ -3,7 +3,6 @@ using Selratia.Framework.Collections;
 using Selratia.Print;
 using Selratia.Reporting.Subreports;
 using Selratia.Services.Enumerations;
-using Selratia.Ui.Controls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -34,7 +34,7 @@ namespace Selratia.Report
 			// Without a database connection only the standard print settings stay usable.
 			// Resetting the minimum scroll size drops the designer value of 324 by 491, which was
 			// sized for all three groups.
-			if (!ColibriPersistenceManager.IsInitialized)
+			if (!SelratiaPersistenceManager.IsInitialized)
 			{
 				MinimumScrollSize = new Size(0, 0);
 				groupControlStandardUser1.Visible = false;
@@ -108,9 +108,9 @@ namespace Selratia.Report
             // standardPrinterSettingsControlUser1
             // 
             resources.ApplyResources(this.standardPrinterSettingsControlUser1, "standardPrinterSettingsControlUser1");
-            this.standardPrinterSettingsControlUser1.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.StandardReport;
+            this.standardPrinterSettingsControlUser1.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsStandardReport;
             this.standardPrinterSettingsControlUser1.Name = "standardPrinterSettingsControlUser1";
-            this.standardPrinterSettingsControlUser1.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.StandardReportUser1;
+            this.standardPrinterSettingsControlUser1.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsStandardReportOption1;
             // 
             // groupControlStandardUser2
             // 
@@ -121,9 +121,9 @@ namespace Selratia.Report
             // standardPrinterSettingsControlUser2
             // 
             resources.ApplyResources(this.standardPrinterSettingsControlUser2, "standardPrinterSettingsControlUser2");
-            this.standardPrinterSettingsControlUser2.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.StandardReport;
+            this.standardPrinterSettingsControlUser2.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsStandardReport;
             this.standardPrinterSettingsControlUser2.Name = "standardPrinterSettingsControlUser2";
-            this.standardPrinterSettingsControlUser2.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.StandardReportUser2;
+            this.standardPrinterSettingsControlUser2.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsStandardReportOption2;
             // 
             // groupControlStandard
             // 
@@ -134,9 +134,9 @@ namespace Selratia.Report
             // standardPrinterSettingsControl
             // 
             resources.ApplyResources(this.standardPrinterSettingsControl, "standardPrinterSettingsControl");
-            this.standardPrinterSettingsControl.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.StandardReport;
+            this.standardPrinterSettingsControl.DefaultPrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsStandardReport;
             this.standardPrinterSettingsControl.Name = "standardPrinterSettingsControl";
-            this.standardPrinterSettingsControl.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.StandardReport;
+            this.standardPrinterSettingsControl.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsStandardReport;
             // 
             // StandardReportPrintOptionsControl
             // 

@@ -31,7 +31,7 @@ namespace Selratia.StandardCloud
 		private IContainer components;
 		private DevExpress.XtraEditors.SplitContainerControl splitContainerControl1;
 		private StandardSampleGrid standardSampleGrid1;
-		private CIELabChart cieLabChart1;
+		private CIELabChartStatic cieLabChart1;
 		private DevExpress.XtraEditors.SimpleButton btnAdd;
 		private DevExpress.XtraEditors.LabelControl label1;
 		private DevExpress.XtraEditors.GroupControl groupBoxAverage;
@@ -191,11 +191,11 @@ namespace Selratia.StandardCloud
 					standardSampleGrid1.DeltaColumn.Caption = lit.GetLiteral("Delta dE");
 					standardSampleGrid1.DeltaColumn.FieldName = "DeltaE";
 					break;
-				case DELTA_TYPE.eCMC:
+				case DELTA_TYPE.CMC:
 					standardSampleGrid1.DeltaColumn.Caption = lit.GetLiteral("Delta CMC");
 					standardSampleGrid1.DeltaColumn.FieldName = "CMC";
 					break;
-				case DELTA_TYPE.eHunter:
+				case DELTA_TYPE.Hunter:
 					standardSampleGrid1.DeltaColumn.Caption = lit.GetLiteral("Delta dE_Hunter");
 					standardSampleGrid1.DeltaColumn.FieldName = "Hunter";
 
@@ -210,15 +210,15 @@ namespace Selratia.StandardCloud
 					standardSampleGrid1.BColumn.Caption = lit.GetLiteral("Coord b_hunter");
 					standardSampleGrid1.BColumn.FieldName = "B_Hunter";
 					break;
-				case DELTA_TYPE.eE2000:
+				case DELTA_TYPE.E2000:
 					standardSampleGrid1.DeltaColumn.Caption = lit.GetLiteral("Delta E00");
 					standardSampleGrid1.DeltaColumn.FieldName = "E2000";
 					break;
-				case DELTA_TYPE.eE94:
+				case DELTA_TYPE.E94:
 					standardSampleGrid1.DeltaColumn.Caption = lit.GetLiteral("Delta E94");
 					standardSampleGrid1.DeltaColumn.FieldName = "E94";
 					break;
-				case DELTA_TYPE.eFMC2:
+				case DELTA_TYPE.FMC2:
 					standardSampleGrid1.DeltaColumn.Caption = lit.GetLiteral("FMC2");
 					standardSampleGrid1.DeltaColumn.FieldName = "FMC2";
 					break;
@@ -394,7 +394,7 @@ namespace Selratia.StandardCloud
 			this.xtraTabControlCIELabChart = new DevExpress.XtraTab.XtraTabControl();
 			this.xtraTabCIELab = new DevExpress.XtraTab.XtraTabPage();
 			this.standardCloudLimints1 = new StandardCloudLimints();
-			this.cieLabChart1 = new CIELabChart();
+			this.cieLabChart1 = new CIELabChartStatic();
 			this.xtraTabSpectra = new DevExpress.XtraTab.XtraTabPage();
 			this.standardCloudSpectrumChart = new QCSpectrumChart();
 			this.simpleButtonSaveInStdFolder = new DevExpress.XtraEditors.SimpleButton();

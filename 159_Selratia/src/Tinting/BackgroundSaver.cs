@@ -89,10 +89,10 @@ namespace Selratia.Tinting
                 resultRow.RecipeType = 4;
                 ((SampleDS)tintingController.SampleBo).Sample[0].SampleType = 9;
             }
-            else if (tintingController.PdLifecycleState == TintingController.PdLifecycleStates.NewTint ||
+            else if (tintingController.PdLifecycleState == TintingController.PdLifecycleStates.New ||
                      resultRow.IsFolder_OIDNull() ||
                      resultRow.Folder_OID != NewRecipeFolderOid ||
-                     tintingController.ProductionData.DataRow.RecipeName != newRecipeName)
+                     tintingController.ProductionData.DataRow.ResultName != newRecipeName)
             {
                 ((SampleDS)tintingController.SampleBo).CreateNewGuids();
                 ((SampleDS)tintingController.SampleBo).Sample[0].SampleType = 9;
@@ -136,7 +136,7 @@ namespace Selratia.Tinting
 
             ReportProgress(30);
 
-            tintingController.ProductionData.DataRow.RecipeName = newRecipeName;
+            tintingController.ProductionData.DataRow.ResultName = newRecipeName;
             tintingController.ProductionData.DataRow.Result_OID = resultRow.Result_OID;
             tintingController.ProductionData.DataRow.ResultSequence = resultRow.Sequence;
             tintingController.ProductionData.DataRow.ProducedDate = DateTime.UtcNow;

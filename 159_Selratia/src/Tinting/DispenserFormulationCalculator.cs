@@ -119,11 +119,11 @@ namespace Selratia.Tinting
                     // any type other than heavy shade or paste falls back to the PR amount.
                     switch (inkType)
                     {
-                        case INK_DISPLAY_TYPE.HEAVY_SHADE_INK:
+                        case INK_DISPLAY_TYPE.HeavyInk:
                             solidRecipeRow.FormulationConcentration = solidRecipeRow.HeavyInkAmount;
                             solidRecipeRow.FormulationConcentration_1 = solidRecipeRow.HeavyInkAmount;
                             break;
-                        case INK_DISPLAY_TYPE.PASTE_INK:
+                        case INK_DISPLAY_TYPE.PasteInk:
                             solidRecipeRow.FormulationConcentration = solidRecipeRow.PasteInkAmount;
                             solidRecipeRow.FormulationConcentration_1 = solidRecipeRow.PasteInkAmount;
                             break;
@@ -343,7 +343,7 @@ namespace Selratia.Tinting
                     // dispenser configure plaque seems to get ignored here
                     // so somewhere we apply a default even given the config here
                     // This fixes it.
-                    if (ingredientDispenseType == INGREDIENT_DISPENSE_TYPE.DONT_AUTO_DISPENSE)
+                    if (ingredientDispenseType == INGREDIENT_DISPENSE_TYPE.MANUALLY_DISPENSE)
                     {
                         ingredientState = TintingController.IngredientState.NoDispense;
                     }
@@ -377,7 +377,7 @@ namespace Selratia.Tinting
                 {
                     // Negative and NoDispense rows, and zero amounts that stay Valid, follow the
                     // machine's per-ingredient setting except where noted.
-                    dispenseRecipe["DispenseYesNo"] = ingredientDispenseType == INGREDIENT_DISPENSE_TYPE.AUTOMATIC_DISPENSE;
+                    dispenseRecipe["DispenseYesNo"] = ingredientDispenseType == INGREDIENT_DISPENSE_TYPE.AUTOMATICALLY_DISPENSE;
                 }
 
                 // Allow user to select any ingredient even technical ingredients. Function needed for adding new recipe colorants

@@ -126,7 +126,7 @@ namespace Selratia.Tinting
         /// Ingredients not configured on the machine default to not being dispensed automatically.
         /// </summary>
         public INGREDIENT_DISPENSE_TYPE IngredientDispenseType(Guid ingredientOID) {
-            INGREDIENT_DISPENSE_TYPE retVal = INGREDIENT_DISPENSE_TYPE.DONT_AUTO_DISPENSE;
+            INGREDIENT_DISPENSE_TYPE retVal = INGREDIENT_DISPENSE_TYPE.MANUALLY_DISPENSE;
             INGREDIENT_DISPENSE_TYPE ingredientDefaultType; // actual setting from dispenser
 
             if (ingredientDispenseType.TryGetValue(ingredientOID, out ingredientDefaultType)) {

@@ -85,7 +85,7 @@ namespace Selratia.Tinting
 		{
 			get
 			{
-				if (reportSettings == null && ColibriPersistenceManager.IsInitialized)
+				if (reportSettings == null && SelratiaPersistenceManager.IsInitialized)
 				{
 					// Loaded lazily because the persistence layer may not be up yet, for example
 					// in the designer. Until it is, this returns null.
@@ -148,7 +148,7 @@ namespace Selratia.Tinting
 			{
 				// This is cached on the first read, so a later change to PrintSettingsType has no
 				// effect on this instance.
-				return printSettings ?? (printSettings = UserSettings.Instance.GetPrintSettings(ColibriPersistenceManager.Instance.ConnectionString, this.PrintSettingsType));
+				return printSettings ?? (printSettings = UserSettings.Instance.GetPrintSettings(SelratiaPersistenceManager.Instance.ConnectionString, this.PrintSettingsType));
 			}
 		}
 		#region Annotated by Autoinsert

@@ -179,14 +179,14 @@ namespace Selratia.Tinting
 			resources.ApplyResources(this.dispenserPrintOptionsControl2, "dispenserPrintOptionsControl2");
 			this.dispenserPrintOptionsControl2.Name = "dispenserPrintOptionsControl2";
 			this.dispenserPrintOptionsControl2.PrintOptionsName = "Print Options Label";
-			this.dispenserPrintOptionsControl2.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.DispenserLabel;
+			this.dispenserPrintOptionsControl2.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsDispenserLabel;
 			// 
 			// dispenserPrintOptionsControl1
 			// 
 			resources.ApplyResources(this.dispenserPrintOptionsControl1, "dispenserPrintOptionsControl1");
 			this.dispenserPrintOptionsControl1.Name = "dispenserPrintOptionsControl1";
 			this.dispenserPrintOptionsControl1.PrintOptionsName = "Print Options Recipe";
-			this.dispenserPrintOptionsControl1.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.DispenserRecipe;
+			this.dispenserPrintOptionsControl1.PrintSettingsType = Selratia.Biz.LocalSettings.PrintSettingsType.PrintSettingsDispenserRecipe;
 			// 
 			// label3
 			// 

@@ -57,6 +57,7 @@ using Selratia.Services.Colorants;
 using Selratia.Services.PriceCalculator;
 using Selratia.Services.UnitUtils;
 using Selratia.Specify.Infrastructure;
+using IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
@@ -144,7 +145,7 @@ namespace Selratia.Tinting
     private DispenserMachine dispenserMachine;
     private PropertiesBO customPdProperties;
     private PropertiesBO customRecipeProperties;
-    private INK_DISPLAY_TYPE inkType = INK_DISPLAY_TYPE.Undefined;
+    private INK_DISPLAY_TYPE inkType = INK_DISPLAY_TYPE.NONE;
     private CanData canData;
 
     private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
@@ -667,7 +668,7 @@ namespace Selratia.Tinting
       var colorantSetName = LoadColorantSet();
       // Assumes production data exists; an empty name is stored when the colorant set cannot be
       // found.
-      productionData.DataRow.ColorantsetName = colorantSetName;
+      productionData.DataRow.ColorantSetName = colorantSetName;
 
       LoadCustomProperties(productionData.DataRow.ProductionData_OID);
       CalculateMinAndMaxAmount();                          
@@ -1125,7 +1126,7 @@ namespace Selratia.Tinting
       // as it stands.
       if (canDosageUnit == DOSAGE_UNIT.LB_TO_OZ) //irregular, conversion factor is masked, BatchAmount to PourAmount is scaled
       {
-        unitConversionFactor = UnitHelper.UnitConversionFactor(DOSAGE_UNIT.KILOGRAM, canDosageUnit);
+        unitConversionFactor = UnitHelper.UnitConversionFactor(DOSAGE_UNIT.KG, canDosageUnit);
       }
       var unitCorrectedPrefilledAmount = sampleBatchAmount * unitConversionFactor;
 
@@ -1150,7 +1151,7 @@ namespace Selratia.Tinting
 
       foreach (var solidRecipeRow in sampleBo.SolidRecipe)
       {
-        if (INGREDIENT_DISPENSE_TYPE.UnDispensable == dispenserMachine.IngredientDispenseType(solidRecipeRow.Ingredient_OID))
+        if (INGREDIENT_DISPENSE_TYPE.CANNOT_DISPENSE == dispenserMachine.IngredientDispenseType(solidRecipeRow.Ingredient_OID))
         {
           tmpBO.SolidRecipe.ImportRow(solidRecipeRow);
         }
@@ -1362,7 +1363,7 @@ namespace Selratia.Tinting
            || ProductionData.DataRow.Folder_OID == Guid.Empty)
           || (askForFolder) || pdLifecycleState == PdLifecycleStates.New)
       {
-        if (recipeSaveMode == TINTING_RECIPE_SAVE_MODE.Auto && !askForFolder)
+        if (recipeSaveMode == TINTING_RECIPE_SAVE_MODE.AUTO && !askForFolder)
         {
           AutoSave();
         }
@@ -1387,7 +1388,7 @@ namespace Selratia.Tinting
       RecipePathBuilder.ReplaceUser(resultPath);
       RecipePathBuilder.ReplaceGroup(resultPath);
       RecipePathBuilder.ReplaceDate(resultPath);
-      resultPath.Replace("<Recipe>", RecipePathBuilder.EscapeChars(ProductionData.DataRow.RecipeName));
+      resultPath.Replace("<Recipe>", RecipePathBuilder.EscapeChars(ProductionData.DataRow.ResultName));
       resultPath.Replace("<Colorantset>", RecipePathBuilder.EscapeChars(ColorantSetBo.ColorantSet[0].Name));
 
       var rootFolder = CreateResultFolderTree();
@@ -1402,14 +1403,14 @@ namespace Selratia.Tinting
 
       var lastSlashIndex = resultPath.ToString().LastIndexOf('/');
       var path = repPath;
-      var name = ProductionData.DataRow.RecipeName;
+      var name = ProductionData.DataRow.ResultName;
       if (lastSlashIndex != -1)
       {
         var pathString = resultPath.ToString().Substring(0, lastSlashIndex);
         path = rootFolder.CreateFolderPath(pathString).FolderRow.Folder_OID;
         // A path ending in '/' keeps the production recipe name; otherwise the text after the last
         // '/' is the name.
-        name = ((lastSlashIndex == (resultPath.Length - 1)) ? ProductionData.DataRow.RecipeName : resultPath.ToString().Substring(lastSlashIndex + 1));
+        name = ((lastSlashIndex == (resultPath.Length - 1)) ? ProductionData.DataRow.ResultName : resultPath.ToString().Substring(lastSlashIndex + 1));
       }
 
       SaveEverything(name, path);
@@ -1417,7 +1418,7 @@ namespace Selratia.Tinting
 
     private void ManualSave()
     {
-      var newSelectionForm = new SaveProductionForm() {CustomProperties = customPdProperties, RecipeName = ProductionData.DataRow.RecipeName};
+      var newSelectionForm = new SaveProductionForm() {CustomProperties = customPdProperties, RecipeName = ProductionData.DataRow.ResultName};
       newSelectionForm.SaveButtonClicked += SaveProductionForm_SaveButtonClicked;
       newSelectionForm.ValidateSelection += SaveProductionForm_ValidateSelection;
       newSelectionForm.ShowDialog(TintingMainForm);
@@ -1479,7 +1480,7 @@ namespace Selratia.Tinting
 
     private void SaveEverything()
     {
-      SaveEverything(ProductionData.DataRow.RecipeName,
+      SaveEverything(ProductionData.DataRow.ResultName,
                      Result.Result[0].Folder_OID);
     }
 
@@ -2036,9 +2037,9 @@ namespace Selratia.Tinting
           return;
         }
 
-        if ((productionData.DataRow != null) && !productionData.DataRow.IsRecipeNameNull())
+        if ((productionData.DataRow != null) && !productionData.DataRow.IsResultNameNull())
         {
-          productionData.DataRow.RecipeName = productionData.DataRow.RecipeName.Replace("\n", string.Empty).Replace("\r", string.Empty);
+          productionData.DataRow.ResultName = productionData.DataRow.ResultName.Replace("\n", string.Empty).Replace("\r", string.Empty);
         }
 
         // Loading the result can recreate production data; this runs before the can is applied and
@@ -2529,7 +2530,7 @@ namespace Selratia.Tinting
       }
       foreach (var prefilledRow in prefilledSampleBo.SolidRecipe)
       {
-        if ((dispenserMachine.IngredientDispenseType(prefilledRow.Ingredient_OID) == INGREDIENT_DISPENSE_TYPE.UnDispensable) &&
+        if ((dispenserMachine.IngredientDispenseType(prefilledRow.Ingredient_OID) == INGREDIENT_DISPENSE_TYPE.CANNOT_DISPENSE) &&
             (prefilledRow.Concentration > tmpFixedAmount))
         {
           fixedOid = prefilledRow.Ingredient_OID;
@@ -2650,7 +2651,7 @@ namespace Selratia.Tinting
 
     public DOSAGE_UNIT GetDispenserUnit(DispenserUI dispenserUi, FORMULATION_TYPE ft)
     {
-      return dispenserMachine == null ? DOSAGE_UNIT.GRAM : dispenserUi.UnitOfDispenserForFT(ft);
+      return dispenserMachine == null ? DOSAGE_UNIT.GRAMM : dispenserUi.UnitOfDispenserForFT(ft);
     }
 
     public IList<IngredientCodeAmountTuple> GetCurrentRecipeForPriceCalculation(TintingTypeEnum tintingType)
@@ -3041,7 +3042,7 @@ namespace Selratia.Tinting
       var dosageUnit = GetCanUnit();
       if (canDosage is DOSAGE_UNIT_WITH_SHOTS.SHOTS)
       {
-        var dosageAdjustmentFactor = UnitHelper.UnitConversionFactor(DOSAGE_UNIT.LITERS, dosageUnit);
+        var dosageAdjustmentFactor = UnitHelper.UnitConversionFactor(DOSAGE_UNIT.LITER, dosageUnit);
         return LitersPerShot * originalValue  * dosageAdjustmentFactor;
       }
       return originalValue;
@@ -3055,7 +3056,7 @@ namespace Selratia.Tinting
       // by it.
       if (canDosage is DOSAGE_UNIT_WITH_SHOTS.SHOTS && LitersPerShot*LitersPerShot > 0.0000000001)
       {
-        var dosageAdjustmentFactor = UnitHelper.UnitConversionFactor(dosageUnit, DOSAGE_UNIT.LITERS);
+        var dosageAdjustmentFactor = UnitHelper.UnitConversionFactor(dosageUnit, DOSAGE_UNIT.LITER);
         return (decimal)(originalValue * dosageAdjustmentFactor / LitersPerShot);
       }
 

@@ -378,7 +378,7 @@ namespace Selratia.Tinting
             productionDataRow.CanAmount = this.tintingController.ShotToCanDosageUnit(this.spinEditCanAmount.Value);
             productionDataRow.NumberOfCans = (int)this.spinEditNumberCans.Value;
             productionDataRow.NumberProducedCans = (int)this.spinEditProducedCans.Value;
-            productionDataRow.Machine = this.machineLookup.SelectedMachineName;
+            productionDataRow.MachineName = this.machineLookup.SelectedMachineName;
             productionDataRow.Machine_OID = this.machineLookup.SelectedMachineOID;
 
             // Without a machine on the row, the first known dispenser machine is taken. Only if
@@ -653,7 +653,7 @@ namespace Selratia.Tinting
                     this.updateInProgress = false;
                     this.UpdateColorantSetDisplay();
                     this.UpdateTitle();
-                    this.labelRecipeName.Text = productionDataRow.IsRecipeNameNull() ? "???" : productionDataRow.RecipeName;
+                    this.labelRecipeName.Text = productionDataRow.IsResultNameNull() ? "???" : productionDataRow.ResultName;
                     // A machine stored on the production data wins. Otherwise the first known
                     // machine is preselected, so dispensing has a target.
                     if (!productionDataRow.IsMachine_OIDNull() && productionDataRow.Machine_OID != Guid.Empty)
@@ -892,7 +892,7 @@ namespace Selratia.Tinting
                     this.snapSpinEditTaraVal.Text = scaledTara.ToString("n" + this.nrDecimals4Formatting);
                     this.labelControlTaraUnit.Text = unit;
                     // A can formulated by parts shows its total in kilograms.
-                    if (canDataRow.FormulationType == (int)FORMULATION_TYPE.FORMULATION_BY_PARTS && canDataRow.DosageUnitEnumWithShots == DOSAGE_UNIT_WITH_SHOTS.PART)
+                    if (canDataRow.FormulationType == (int)FORMULATION_TYPE.PigmentRatio && canDataRow.DosageUnitEnumWithShots == DOSAGE_UNIT_WITH_SHOTS.PART)
                     {
                         this.labelTotalUnit.Text = this.literals.GetEnumLiteral(DOSAGE_UNIT_WITH_SHOTS.KILOGRAM);
                     }
@@ -916,7 +916,7 @@ namespace Selratia.Tinting
                     }
 
                     string displayedFormulationType =
-                        new FormulationType(FORMULATION_TYPE.FORMULATION_BY_WEIGHT).GetFormulationType(currentCanDataFormulationType);
+                        new FormulationType(FORMULATION_TYPE.Weight).GetFormulationType(currentCanDataFormulationType);
                     this.labelControlDosageTypeValue.Text = displayedFormulationType;
 
                     // The column visibility flags of the can are read for the current mode, either
@@ -1524,15 +1524,15 @@ namespace Selratia.Tinting
                             TintingController.PdLifecycleStates.New;
                     this.simpleButtonSaveAs.Enabled = true;
                     this.buttonStartDispense.Enabled = this.tintingController.PdLifecycleState is not
-                        TintingController.PdLifecycleStates.NotInDb;
+                        TintingController.PdLifecycleStates.New;
                     this.simpleButtonPrint.Enabled = this.tintingController.PdLifecycleState is not TintingController
-                        .PdLifecycleStates.NotInDb;
+                        .PdLifecycleStates.New;
                     this.buttonPrintLabel.Enabled = this.tintingController.PdLifecycleState is not TintingController
-                        .PdLifecycleStates.NotInDb;
+                        .PdLifecycleStates.New;
                     this.buttonPrintRecipe.Enabled = this.tintingController.PdLifecycleState is not TintingController
-                        .PdLifecycleStates.NotInDb;
+                        .PdLifecycleStates.New;
                     this.simpleButtonCorrect.Enabled = this.tintingController.PdLifecycleState is not
-                        TintingController.PdLifecycleStates.NotInDb;
+                        TintingController.PdLifecycleStates.New;
                     break;
 
                 case TINTING_RECIPE_SAVE_MODE.CHANGED_NEW:
@@ -1778,14 +1778,14 @@ namespace Selratia.Tinting
                 // The formulation parameters are rewritten for this can. A volume dosage unit sets
                 // the volume and a weight unit sets the weight, both from the total edit, and the
                 // combined-binder and PHR modes are switched off for this cost.
-                if (UnitHelper.GetFormulationTypeFromDosageUnit(this.tintingController.CanData.DataRow.DosageUnitEnum) == FORMULATION_TYPE.FORMULATION_BY_VOLUME)
+                if (UnitHelper.GetFormulationTypeFromDosageUnit(this.tintingController.CanData.DataRow.DosageUnitEnum) == FORMULATION_TYPE.Volume)
                 {
-                    formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.FORMULATION_BY_VOLUME;
+                    formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.Volume;
                     formulationParametersBo.FormulationParameter[0].Volume = (double)this.spinEditTotalAmount.Value;
                 }
                 else
                 {
-                    formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.FORMULATION_BY_WEIGHT;
+                    formulationParametersBo.FormulationParameter[0].FormulationType = (int)FORMULATION_TYPE.Weight;
                     formulationParametersBo.FormulationParameter[0].Weight = (double)this.spinEditTotalAmount.Value;
                 }
                 formulationParametersBo.FormulationParameter[0].IsBinderAndWhiteCombined = false;

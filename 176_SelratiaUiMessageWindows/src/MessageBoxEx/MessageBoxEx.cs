@@ -41,6 +41,23 @@ namespace Selratia.Ui.Message.MessageBoxEx
 		}
 
 		/// <summary>
+		/// Adds one standard button, captioned from the literals. // used by 159_Selratia
+		/// </summary>
+		public void AddButton(MessageBoxExButtons button)
+		{
+			switch (button)
+			{
+				case MessageBoxExButtons.Ok: AddStandard("OK", MessageBoxExResult.OK); break;
+				case MessageBoxExButtons.Cancel: AddStandard("CANCEL", MessageBoxExResult.CANCEL); break;
+				case MessageBoxExButtons.Yes: AddStandard("YES", MessageBoxExResult.YES); break;
+				case MessageBoxExButtons.No: AddStandard("NO", MessageBoxExResult.NO); break;
+				case MessageBoxExButtons.Abort: AddStandard("ABORT", MessageBoxExResult.ABORT); break;
+				case MessageBoxExButtons.Retry: AddStandard("RETRY", MessageBoxExResult.RETRY); break;
+				case MessageBoxExButtons.Ignore: AddStandard("IGNORE", MessageBoxExResult.IGNORE); break;
+			}
+		}
+
+		/// <summary>
 		/// Makes the already added button with the given standard result the default one; a result no
 		/// added button has leaves the default unchanged. // used by 130_Selratia
 		/// </summary>

@@ -52,7 +52,8 @@ namespace Selratia.Utils
 
         // used by 041_SelratiaReporting
         /// <summary>
-        /// The swatch of a colour preview, which holds one ARGB value per angle separated by commas:
+        /// The swatch of a colour preview, which holds one ARGB value per angle separated by commas,
+        /// each reading (over white, over black) ended by ';' (SpectrumMeasImpl.ColorPreview):
         /// the colours as equal stripes side by side. An empty preview gives no image.
         /// </summary>
         public static Image GetColorPreviewImage(this string colorPreview)
@@ -62,7 +63,7 @@ namespace Selratia.Utils
                 return null;
             }
 
-            string[] values = colorPreview.Split(',');
+            string[] values = colorPreview.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries);
             const int stripeWidth = 10;
             var bitmap = new Bitmap(values.Length * stripeWidth, stripeWidth);
             using (Graphics graphics = Graphics.FromImage(bitmap))

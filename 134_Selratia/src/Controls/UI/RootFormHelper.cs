@@ -105,7 +105,7 @@ namespace Selratia.Controls.UI
 			{
 				// The main window's type is found by name at run time. The method is cached after
 				// the first successful lookup; if lookup fails, it is retried on every later call.
-				var dialogType = Type.GetType("Selratia.Client.UI.SelratiaMainForm,C1");
+				var dialogType = Type.GetType("Selratia.Client.ColibriMainForm,C1");
 				if (dialogType != null)
 				{
 					setFocusMethod = dialogType.GetMethod("SetFocus");

@@ -76,7 +76,7 @@ namespace Selratia.Ui.Validators
 		/// <summary>Checks the control now and shows or clears the error icon.</summary>
 		public void Validate()
 		{
-			if (controlToValidate == null)
+			if (controlToValidate == null || !validationEnabled || validationSuspended) // switches: used by 159_Selratia
 			{
 				isValid = true;
 				return;
@@ -120,6 +120,51 @@ namespace Selratia.Ui.Validators
 		private void ControlToValidate_Validating(object sender, CancelEventArgs e)
 		{
 			Validate();
+		}
+
+		// used by 159_Selratia (LoginForm): switching a validator off and on, and a container
+		// switching all of its validators off for a while without touching their own switches.
+		private bool validationEnabled = true;
+		private bool validationSuspended;
+
+		/// <summary>Stops checking: the control counts as valid and its error icon is cleared.</summary>
+		public void DisableValidation() // used by 159_Selratia
+		{
+			validationEnabled = false;
+			ClearError();
+		}
+
+		/// <summary>Checks again from now on; with <paramref name="validate"/> the control is checked at once.</summary>
+		public void EnableValidation(bool validate = true) // used by 159_Selratia
+		{
+			validationEnabled = true;
+			if (validate)
+			{
+				Validate();
+			}
+		}
+
+		/// <summary>Set by a container validator's DisableValidation/EnableValidation.</summary>
+		internal bool ValidationSuspended // used by 159_Selratia
+		{
+			get => validationSuspended;
+			set
+			{
+				validationSuspended = value;
+				if (value)
+				{
+					ClearError();
+				}
+			}
+		}
+
+		private void ClearError() // used by 159_Selratia
+		{
+			isValid = true;
+			if (controlToValidate != null)
+			{
+				errorProvider.SetError(controlToValidate, string.Empty);
+			}
 		}
 
 		protected override void Dispose(bool disposing)

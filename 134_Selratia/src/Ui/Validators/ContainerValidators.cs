@@ -106,6 +106,28 @@ namespace Selratia.Ui.Validators
 			}
 			isValid = valid;
 		}
+
+		/// <summary>Switches off every validator of the container (their own switches stay as they are).</summary>
+		public void DisableValidation() // used by 159_Selratia
+		{
+			foreach (BaseValidator validator in GetValidators())
+			{
+				validator.ValidationSuspended = true;
+			}
+		}
+
+		/// <summary>Switches the container's validators on again; with <paramref name="validate"/> they check at once.</summary>
+		public void EnableValidation(bool validate = true) // used by 159_Selratia
+		{
+			foreach (BaseValidator validator in GetValidators())
+			{
+				validator.ValidationSuspended = false;
+				if (validate)
+				{
+					validator.Validate();
+				}
+			}
+		}
 	}
 
 	/// <summary>Validates the validators of the controls inside ContainerToValidate.</summary>

@@ -16,6 +16,14 @@ namespace Selratia.Client.MenuCommands
 {
 	public class BatchCalculationMonitorCommand : AbstractCommand
 	{
+		/// <summary>
+		/// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+		/// no state change events.
+		/// </summary>
+		public BatchCalculationMonitorCommand() : this(null, null)
+		{
+		}
+
 		public BatchCalculationMonitorCommand(State state, string key) : base(state, key)
 		{
 		}
@@ -52,7 +60,7 @@ namespace Selratia.Client.MenuCommands
 				var frm = factory.CreateCefGlueForm();
 
 				// The size is applied before Show, so the form first appears at its stored size.
-				UI.SizeAdjuster.SetSizeAccordingToFormKeeper(frm);
+				SizeAdjuster.SetSizeAccordingToFormKeeper(frm);
 
 				// The form is shown modeless, so Execute returns at once and the caller does not
 				// own its lifetime.

@@ -23,6 +23,14 @@ namespace Selratia.Client.MenuCommands
 	{
 		private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
 
+		/// <summary>
+		/// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+		/// no state change events.
+		/// </summary>
+		public CanDefaultsCommand() : this(null, null)
+		{
+		}
+
 		public CanDefaultsCommand(State state, string key)
 			: base(state, key)
 		{
@@ -33,7 +41,7 @@ namespace Selratia.Client.MenuCommands
 		/// </summary>
 		public static bool Offline()
 		{
-			return !ColibriPersistenceManager.IsInitialized;
+			return !SelratiaPersistenceManager.IsInitialized;
 		}
 
 		public override void Init()

@@ -27,6 +27,14 @@ namespace Selratia.Client.MenuCommands
 	{
 		private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
 
+		/// <summary>
+		/// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+		/// no state change events.
+		/// </summary>
+		public CanEditCommand() : this(null, null)
+		{
+		}
+
 		public CanEditCommand(State state, string key)
 			: base(state, key)
 		{
@@ -34,7 +42,7 @@ namespace Selratia.Client.MenuCommands
 
 		public static bool Offline()
 		{
-			return !ColibriPersistenceManager.IsInitialized;
+			return !SelratiaPersistenceManager.IsInitialized;
 		}
 
 		public override void Init()

@@ -30,6 +30,14 @@ namespace Selratia.Client.MenuCommands
 	{
 		private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
 
+		/// <summary>
+		/// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+		/// no state change events.
+		/// </summary>
+		public CanNewCommand() : this(null, null)
+		{
+		}
+
 		public CanNewCommand(State state, string key)
 			: base(state, key)
 		{
@@ -119,7 +127,7 @@ namespace Selratia.Client.MenuCommands
 				// sequential ids pointing at the new can. This keeps the copies from colliding
 				// with the originals.
 				_canDataBinders = ServiceLocator.ObjectFactory.Create<ICanDataRepository>()
-					.GetSingle(((CanDataRow)((TaskArgumentContainer)args.TaskArguments).DataObject).CanData_OID).CanDataBinder.ToList();
+					.GetSingle(((CanDataRow)((TaskArgumentContainer)args.TaskArguments).DataObject).CanData_OID, CancellationToken.None).CanDataBinder.ToList();
 
 				foreach (CanData_Binder binder in _canDataBinders)
 				{

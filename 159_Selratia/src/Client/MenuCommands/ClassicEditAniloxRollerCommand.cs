@@ -6,6 +6,9 @@ using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Localization.Abstractions;
+using Selratia.Framework;
+using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Permissions;
 
 namespace Selratia.Client.MenuCommands;
 
@@ -14,6 +17,14 @@ namespace Selratia.Client.MenuCommands;
 /// </summary>
 public class ClassicEditAniloxRollerCommand : AbstractCommand
 {
+    /// <summary>
+    /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+    /// no state change events.
+    /// </summary>
+    public ClassicEditAniloxRollerCommand() : this(null, null)
+    {
+    }
+
     public ClassicEditAniloxRollerCommand(State state, string key) : base(state, key)
     {
     }

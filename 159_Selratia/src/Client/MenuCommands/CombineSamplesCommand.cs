@@ -5,6 +5,10 @@ using Selratia.StandardCloud;
 using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
+using Selratia.Framework;
+using Selratia.Framework.Interfaces;
+using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Permissions;
 
 namespace Selratia.Client.MenuCommands;
 

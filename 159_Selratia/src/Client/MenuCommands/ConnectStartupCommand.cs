@@ -23,6 +23,8 @@ using Selratia.Services.Legacy.ApplicationUtils;
 using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
+using Selratia.Framework;
+using Selratia.Framework.Interfaces;
 
 namespace Selratia.Client.MenuCommands;
 
@@ -94,9 +96,9 @@ public class ConnectStartupCommand : AbstractCommand
 
         // Already signed in: only the persistence layer is initialised, using the read-only
         // connection of the current user.
-        if (loginStateController.IsInState(AppStates.Colibri))
+        if (loginStateController.IsInState(AppStates.LoggedIn))
         {
-          ColibriPersistenceManager.Init(uc.ReadonlyColibriDbConnection.ConnectionString);
+          SelratiaPersistenceManager.Init(uc.ReadonlyColibriDbConnection.ConnectionString);
           Selratia.DataLayer.ConnectionString.Instance.EndInit();
           return;
         }
@@ -118,7 +120,7 @@ public class ConnectStartupCommand : AbstractCommand
             // the database.
             uc.TrySetColibriDbConnection(firstConnection);
 
-            ColibriPersistenceManager.Init(firstConnection.ConnectionString);
+            SelratiaPersistenceManager.Init(firstConnection.ConnectionString);
             Selratia.DataLayer.ConnectionString.Instance.EndInit();
 
             ISet<string> windowsUserGroupNames = new HashSet<string>();
@@ -132,7 +134,7 @@ public class ConnectStartupCommand : AbstractCommand
                 windowsUserGroupNames = ServiceLocator.ObjectFactory.Create<IAdsService>().GetAdUserGroupNames(windowsUserName, rootDse);
             }
 
-            IDictionary<Guid, string> userGroups = ServiceLocator.ObjectFactory.Create<IWindowsAuthenticationService>().GetColibriUserGroupIDs(windowsUserGroupNames, identity, CancellationToken.None);
+            IDictionary<Guid, string> userGroups = ServiceLocator.ObjectFactory.Create<IWindowsAuthenticationService>().GetSelratiaUserGroupIDs(windowsUserGroupNames, identity, CancellationToken.None);
             // With no matching Colibri groups no principal is set, and the user stays signed out.
             if (userGroups.Count > 0)
             {
@@ -153,7 +155,7 @@ public class ConnectStartupCommand : AbstractCommand
                 Guid? inkMatchDefaultGroupOid = groupSettings?.InkMatchDefaultGroupOid;
                 Guid? evaluationDefaultGroupOid = groupSettings?.EvaluationDefaultGroupOid;
                 ClaimsPrincipal principal =
-                    new(DiContainer.CreateScoped<IClaimsIdentityFactory>().CreateClaimsIdentity(userName, string.Empty, userGroups, permissions, null, isAdministrator: false, new List<Tuple<IDictionary<Guid, string>, string>>(), string.Empty, string.Empty, folderAccessGroupOid, CancellationToken.None, inkMatchDefaultGroupOid, evaluationDefaultGroupOid));
+                    new(DiContainer.CreateScoped<IClaimsIdentityFactory>().CreateClaimsIdentity(userName, string.Empty, userGroups, permissions, null, createFromAd: false, new List<Tuple<IDictionary<Guid, string>, string>>(), string.Empty, string.Empty, folderAccessGroupOid, CancellationToken.None, inkMatchDefaultGroupOid, evaluationDefaultGroupOid));
                 ServiceLocator.ObjectFactory.Create<IUserState>().SetPrincipal(principal);
                 // The principal has to be set before the commands are initialised so their
                 // permission checks see it, and state is saved last.

@@ -3,6 +3,7 @@ using Selratia.Client.UI;
 using DevExpress.XtraEditors;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
+using Selratia.Framework;
 
 namespace Selratia.Client.MenuCommands;
 
@@ -11,6 +12,14 @@ namespace Selratia.Client.MenuCommands;
 /// </summary>
 public class ConnectionSettingsCommand : AbstractCommand
 {
+    /// <summary>
+    /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+    /// no state change events.
+    /// </summary>
+    public ConnectionSettingsCommand() : this(null, null)
+    {
+    }
+
     public ConnectionSettingsCommand(State state, string key) : base(state, key)
     {
     }

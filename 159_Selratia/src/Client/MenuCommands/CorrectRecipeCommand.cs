@@ -5,6 +5,11 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
 using Microsoft.ApplicationBlocks.UIProcess.WinForms;
+using Selratia.Domain.Constants;
+using Selratia.Framework;
+using Selratia.Framework.Interfaces;
+using Selratia.Auth.Infrastructure.Extensions;
+using Selratia.Permissions;
 
 namespace Selratia.Client.MenuCommands;
 
@@ -48,7 +53,7 @@ public class CorrectRecipeCommand : AbstractCommand
         // applies.
         if (resultDS is not null && resultDS.Result.Count > 0 && !resultDS.Result[resultDS.Result.Count - 1].IsRecipeTypeNull())
         {
-          if (resultDS.Result[resultDS.Result.Count - 1].RecipeType == (int)RecipeType.MasterRecipe &&
+          if (resultDS.Result[resultDS.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.MASTER &&
               !ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeOpenMasterAllowed))
           {
             // The log names the first row's id while the type comes from the last row. A missing
@@ -59,7 +64,7 @@ public class CorrectRecipeCommand : AbstractCommand
             return;
           }
 
-          if (resultDS.Result[resultDS.Result.Count - 1].RecipeType == (int)RecipeType.DevelopmentRecipe &&
+          if (resultDS.Result[resultDS.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.DEVELOPMENT &&
               !ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeOpenDevelopmentAllowed))
           {
             Log?.Info("opening DEVELOPMENT recipe without the Permission.RecipeOpenDevelopmentAllowed " +
@@ -69,7 +74,7 @@ public class CorrectRecipeCommand : AbstractCommand
             return;
           }
 
-          if (resultDS.Result[resultDS.Result.Count - 1].RecipeType == (int)RecipeType.InProductionRecipe &&
+          if (resultDS.Result[resultDS.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.INPRODUCTION &&
               !ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeOpenInProductionAllowed))
           {
             Log?.Info("opening INPRODUCTION recipe without the Permission.RecipeOpenInProductionAllowed " +
@@ -79,7 +84,7 @@ public class CorrectRecipeCommand : AbstractCommand
             return;
           }
 
-          if (resultDS.Result[resultDS.Result.Count - 1].RecipeType == (int)RecipeType.ProducedRecipe &&
+          if (resultDS.Result[resultDS.Result.Count - 1].RecipeType == (int)RECIPE_TYPE.PRODUCED &&
               !ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeOpenProducedAllowed))
           {
             Log?.Info("opening PRODUCED recipe without the Permission.RecipeOpenProducedAllowed " +

@@ -11,6 +11,7 @@ using Selratia.Framework;
 using Selratia.Permissions;
 using Selratia.Ui.Message.Windows;
 using IColibriLogger = Selratia.Framework.Interfaces.IColibriLogger;
+using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 
 namespace Selratia.Client.MenuCommands
 {

@@ -8,11 +8,20 @@ using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
 using Selratia.Tinting;
+using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 
 namespace Selratia.Client.MenuCommands
 {
     public class DispenserLabelConfigCommand : AbstractCommand
     {
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public DispenserLabelConfigCommand() : this(null, null)
+        {
+        }
+
         public DispenserLabelConfigCommand(State state, string key) : base(state, key)
         {
         }

@@ -15,6 +15,7 @@ using Selratia.Ui.Message.Windows;
 using Microsoft.ApplicationBlocks.UIProcess;
 
 using IColibriLogger = Selratia.Framework.Interfaces.IColibriLogger;
+using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 
 namespace Selratia.Client.MenuCommands
 {
@@ -58,7 +59,7 @@ namespace Selratia.Client.MenuCommands
         /// </summary>
         public void Execute(MainController mainController, TaskArgumentsHolder args, bool showInTaskbar = false)
         {
-            if (ColibriPersistenceManager.IsInitialized && !HasTintingPermission()) return;
+            if (SelratiaPersistenceManager.IsInitialized && !HasTintingPermission()) return;
 
             try
             {

@@ -12,6 +12,7 @@ using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
 using Selratia.Ui.Message.Windows;
+using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 
 namespace Selratia.Client.MenuCommands
 {

@@ -46,7 +46,7 @@ namespace Selratia.Client.MenuCommands
 			{
 				// The editor is opened for the catalog sample type. It is modeless, so this method
 				// returns while the editor stays open.
-				EditCatalogForm catalogForm = new EditCatalogForm(SAMPLE_TYPE.CATALOG);
+				EditCatalogForm catalogForm = new EditCatalogForm(SAMPLE_TYPE.CatalogShade);
 				if (showInTaskbar)
 				{
 					catalogForm.ShowInTaskbar = true;

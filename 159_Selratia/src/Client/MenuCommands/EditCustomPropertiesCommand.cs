@@ -6,6 +6,7 @@ using Microsoft.ApplicationBlocks.UIProcess;
 using System.ComponentModel;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.Interfaces.Biz.AppState;
+using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 
 namespace Selratia.Client.MenuCommands
 {
@@ -14,6 +15,14 @@ namespace Selratia.Client.MenuCommands
     /// </summary>
     public class EditCustomPropertiesCommand : AbstractCommand
     {
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public EditCustomPropertiesCommand() : this(null, null)
+        {
+        }
+
         public EditCustomPropertiesCommand(State state, string key) : base(state, key)
         {
 

@@ -20,6 +20,14 @@ namespace Selratia.Client.MenuCommands
     /// </summary>
     public class EditIngredientCombiExcludeListCommand : AbstractCommand
     {
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public EditIngredientCombiExcludeListCommand() : this(null, null)
+        {
+        }
+
         public EditIngredientCombiExcludeListCommand(State state, string key) : base(state, key)
         {
         }

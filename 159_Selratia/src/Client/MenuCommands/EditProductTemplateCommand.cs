@@ -20,6 +20,14 @@ namespace Selratia.Client.MenuCommands
     /// </summary>
     public class EditProductTemplateCommand : AbstractCommand
     {
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public EditProductTemplateCommand() : this(null, null)
+        {
+        }
+
         public EditProductTemplateCommand(State state, string key) : base(state, key)
         {
 

@@ -78,7 +78,7 @@ namespace Selratia.Client.MenuCommands
                     var sample_OID = selectionForm.Standard.Sample[index: 0].Sample_OID;
 
                     // handle the fact that there is an IStandard which is not connected to a standard or product row in the DB
-                    var sampleDS = ColibriPersistenceManager.Instance.GetSampleDS(sample_OID);
+                    var sampleDS = SelratiaPersistenceManager.Instance.GetSampleDS(sample_OID);
 
                     // The editor is opened only when the persistence layer returns at least one
                     // sample row for the OID; a null data set or zero rows reports the standard as

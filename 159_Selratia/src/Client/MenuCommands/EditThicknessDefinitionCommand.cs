@@ -19,6 +19,14 @@ namespace Selratia.Client.MenuCommands
     /// </summary>
     public class EditThicknessDefinitionCommand : AbstractCommand
     {
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public EditThicknessDefinitionCommand() : this(null, null)
+        {
+        }
+
         public EditThicknessDefinitionCommand(State state, string key) : base(state, key)
         {
         }

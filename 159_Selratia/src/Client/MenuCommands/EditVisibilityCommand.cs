@@ -23,6 +23,14 @@ namespace Selratia.Client.MenuCommands
   {
     private static readonly IColibriLogger Log = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
 
+    /// <summary>
+    /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+    /// no state change events.
+    /// </summary>
+    public EditVisibilityCommand() : this(null, null)
+    {
+    }
+
     public EditVisibilityCommand(State state, string key)
       : base(state, key)
     {

@@ -18,6 +18,14 @@ namespace Selratia.Client.MenuCommands
   /// </summary>
   public class ExportToolsCommand : Selratia.Framework.AbstractCommand
   {
+    /// <summary>
+    /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+    /// no state change events.
+    /// </summary>
+    public ExportToolsCommand() : this(null, null)
+    {
+    }
+
     public ExportToolsCommand(State state, string key)
       : base(state, key)
     {

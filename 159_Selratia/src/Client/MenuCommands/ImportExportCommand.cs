@@ -22,6 +22,14 @@ namespace Selratia.Client.MenuCommands
     {        
         #region constructor
 
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public ImportExportCommand() : this(null, null)
+        {
+        }
+
         public ImportExportCommand(State state, string key)
             : base(state, key)          
         { }        

@@ -17,6 +17,14 @@ namespace Selratia.Client.MenuCommands
 	public class InstrumentDataTransferToolsCommand : AbstractCommand
 	{
         /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public InstrumentDataTransferToolsCommand() : this(null, null)
+        {
+        }
+
+        /// <summary>
         /// The state and key are passed unchanged to the base command.
         /// </summary>
         public InstrumentDataTransferToolsCommand(State state, string key) : base(state, key)          

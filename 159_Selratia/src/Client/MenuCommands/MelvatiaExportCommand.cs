@@ -16,6 +16,14 @@ namespace Selratia.Client.MenuCommands
     /// </summary>
     public class MelvatiaExportCommand : AbstractCommand
     {
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public MelvatiaExportCommand() : this(null, null)
+        {
+        }
+
         public MelvatiaExportCommand(State state, string key)
             : base(state, key)
         {

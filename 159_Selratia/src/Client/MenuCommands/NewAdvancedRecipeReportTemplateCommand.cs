@@ -87,7 +87,7 @@ namespace Selratia.Client.MenuCommands
         ResultImpl result = new ResultImpl(DEFAULT_ITEMS.DEFAULT_COLORMATCH_TEMPLATE_OID);
         // The new template starts from the default colour-match template's settings when it has
         // any for this report type; otherwise the report's own defaults are used.
-        if (result.HasReportSettings(ReportTypeEnum.AdvancedRecipe))
+        if (result.HasReportSettings(ReportTypeEnum.AdvancedRecipeReport))
         {
           // The settings are cloned so that editing in the designer does not change the default
           // template's settings object.

@@ -82,7 +82,7 @@ namespace Selratia.Client.MenuCommands
       {
         // The ColorFormulation report type is checked here, not an AdvancedStandard type, and only
         // then are the default standard's settings used as the starting point.
-        if (((SampleImpl)ColibriBusinessObjectFactory.GetDefaultStandard()).HasReportSettings(ReportTypeEnum.ColorFormulation))
+        if (((SampleImpl)ColibriBusinessObjectFactory.GetDefaultStandard()).HasReportSettings(ReportTypeEnum.AdvancedStandardReport))
         {
           // The default standard is fetched a second time and its settings are cloned, so the
           // designer never edits the default's own settings object.

@@ -80,7 +80,7 @@ namespace Selratia.Client.MenuCommands
         // error.
         StandardDefForm standardDefForm = new StandardDefForm();
         // The user must pick a target folder, because a new substrate has no folder yet.
-        standardDefForm.ForceSelectTargetFolder = TRI_STATE_BOOL.True;
+        standardDefForm.ForceSelectTargetFolder = TRI_STATE_BOOL.TRUE;
         ISubstrate calibrationSubstrate = ColibriBusinessObjectFactory.CreateCalibrationSubstrate();
         // The substrate is wrapped before the form is shown, so the form opens with the data
         // already in place.

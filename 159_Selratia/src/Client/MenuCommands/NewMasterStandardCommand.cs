@@ -79,10 +79,10 @@ namespace Selratia.Client.MenuCommands
       {
         StandardDefForm standardDefForm = new StandardDefForm();
         // The user must choose a target folder for the new standard.
-        standardDefForm.ForceSelectTargetFolder = TRI_STATE_BOOL.True;
+        standardDefForm.ForceSelectTargetFolder = TRI_STATE_BOOL.TRUE;
         // The default standard is cloned so it is never edited in place; the three flags are
         // passed to Clone as they stand.
-        IStandard standard = (IStandard)ColibriBusinessObjectFactory.GetDefaultStandard().Clone(false, true, false);
+        IStandard standard = (IStandard)((SampleImpl)ColibriBusinessObjectFactory.GetDefaultStandard()).Clone(false, true, false);
         // The copy always starts in Development status, whatever status the default standard has.
         standard.Status = SampleLifeCycleStatus.Development;
         standardDefForm.StandardData = new StandardData(standard);

@@ -22,6 +22,14 @@ namespace Selratia.Client.MenuCommands
   public class NewProductTemplateCommand : Selratia.Framework.AbstractCommand
   {
     /// <summary>
+    /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+    /// no state change events.
+    /// </summary>
+    public NewProductTemplateCommand() : this(null, null)
+    {
+    }
+
+    /// <summary>
     /// Constructor.
     /// </summary>
     /// <param name="state">State.</param>
@@ -107,7 +115,7 @@ namespace Selratia.Client.MenuCommands
     {
       // Size and icon are set before Show, so the window opens already sized rather than resizing
       // after it appears.
-      form.SetSizeAccordingToFormKeeper();
+      SizeAdjuster.SetSizeAccordingToFormKeeper(form);
       form.Icon = ImageLoader.Instance.GetProductTemplateIcon();
       form.Show();
     }

@@ -94,7 +94,7 @@ namespace Selratia.Client.MenuCommands
 					// Development standard. The catalogue shade itself is not changed.
 					var sample = ( ( ISample ) new SampleImpl( selectionForm.SampleBO ) ).Clone( false , true , true , false , true );
 					( ( SampleImpl ) sample ).Status = SampleLifeCycleStatus.Development;
-					sample.SampleType = Domain.Constants.SAMPLE_TYPE.STANDARD;
+					sample.SampleType = Domain.Constants.SAMPLE_TYPE.Standard;
 					standardUi.StandardData = new StandardData( ( IStandard ) sample );
 
 					if (showInTaskbar)

@@ -63,7 +63,7 @@ namespace Selratia.Client.MenuCommands
 				// changed. The copy becomes a Development-status TEMPLATE_STANDARD.
 				var standard = ( ( ISample ) ColibriBusinessObjectFactory.GetDefaultStandard() ).Clone( false , true , false , false, false );
 				standard.Status = SampleLifeCycleStatus.Development;
-				standard.SampleType = Domain.Constants.SAMPLE_TYPE.TEMPLATE_STANDARD;
+				standard.SampleType = Domain.Constants.SAMPLE_TYPE.StandardTemplate;
 				standardUi.StandardData = new StandardData( ( IStandard ) standard );
 
 				if (showInTaskbar) standardUi.ShowInTaskbar = true; 

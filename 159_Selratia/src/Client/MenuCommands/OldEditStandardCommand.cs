@@ -71,7 +71,7 @@ namespace Selratia.Client.MenuCommands
 			{
 				// The catalogue editor opens limited to samples of type STANDARD. It is shown
 				// modeless, so each call opens another window.
-				Form selectionForm = new EditCatalogForm( Domain.Constants.SAMPLE_TYPE.STANDARD );
+				Form selectionForm = new EditCatalogForm( Domain.Constants.SAMPLE_TYPE.Standard );
 				if ( showInTaskbar ) selectionForm.ShowInTaskbar = true;
 				selectionForm.Show();
 

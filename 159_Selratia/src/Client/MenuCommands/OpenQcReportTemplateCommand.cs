@@ -31,6 +31,12 @@ namespace Selratia.Client.MenuCommands
 		///</summary>
 		///<param name="state"></param>
 		///<param name="key"></param>
+		/// <summary>
+		/// For a direct call (MainController news one per use): no state, no key, so it raises no state
+		/// change events.
+		/// </summary>
+		public OpenQcReportTemplateCommand() : this( null , null )
+		{ }
 		public OpenQcReportTemplateCommand( Microsoft.ApplicationBlocks.UIProcess.State state , string key )
 			: base( state , key )
 		{

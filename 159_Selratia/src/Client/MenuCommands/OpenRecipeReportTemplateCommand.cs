@@ -28,6 +28,12 @@ namespace Selratia.Client.MenuCommands
 		/// <summary>
 		/// The state and key pass straight to AbstractCommand.
 		/// </summary>
+		/// <summary>
+		/// For a direct call (MainController news one per use): no state, no key, so it raises no state
+		/// change events.
+		/// </summary>
+		public OpenRecipeReportTemplateCommand() : this( null , null )
+		{ }
 		public OpenRecipeReportTemplateCommand( Microsoft.ApplicationBlocks.UIProcess.State state , string key )
 			: base( state , key )
 		{ }

@@ -27,6 +27,12 @@ namespace Selratia.Client.MenuCommands
 		/// </summary>
 		static readonly Framework.Interfaces.IColibriLogger Log = Domain.Abstractions.Factory.ServiceLocator.ObjectFactory?.Create<Framework.Interfaces.IColibriLogger>();
 		#region Constructor
+		/// <summary>
+		/// For a direct call (MainController news one per use): no state, no key, so it raises no state
+		/// change events.
+		/// </summary>
+		public OpenStandardReportTemplateCommand() : this( null , null )
+		{ }
 		public OpenStandardReportTemplateCommand( Microsoft.ApplicationBlocks.UIProcess.State state , string key )
 			: base( state , key )
 		{ }

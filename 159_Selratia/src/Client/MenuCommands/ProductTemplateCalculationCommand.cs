@@ -23,6 +23,14 @@ namespace Selratia.Client.MenuCommands
     {
         #region Contructors
 
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public ProductTemplateCalculationCommand() : this(null, null)
+        {
+        }
+
         public ProductTemplateCalculationCommand(State state, string key) : base(state, key){}
         #endregion
 

@@ -24,6 +24,14 @@ namespace Selratia.Client.MenuCommands
     {
         #region Constructors
 
+        /// <summary>
+        /// A command of MainController's own list (not kept in UIP State): no state, no key, so it raises
+        /// no state change events.
+        /// </summary>
+        public SetPriceUserGroupCommand() : this(null, null)
+        {
+        }
+
         public SetPriceUserGroupCommand(State state, string key) : base(state, key) { }
         #endregion
 

@@ -14,6 +14,7 @@ using Microsoft.ApplicationBlocks.UIProcess.WinForms;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Ui.Message.Windows;
+using SequentialGuids = Selratia.Framework.SequentialGuids;
 
 namespace Selratia.Client.MenuCommands
 {

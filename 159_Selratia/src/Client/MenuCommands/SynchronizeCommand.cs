@@ -68,9 +68,9 @@ namespace Selratia.Client.MenuCommands
                 bool ret = false;
                 // Before the persistence manager is initialised the command reports invisible
                 // instead of querying the database.
-                if (ColibriPersistenceManager.IsInitialized)
+                if (SelratiaPersistenceManager.IsInitialized)
                 {
-                    DatabaseVersion v = ColibriPersistenceManager.Instance.GetDatabaseVersion();
+                    DatabaseVersion v = SelratiaPersistenceManager.Instance.GetDatabaseVersion();
                     // Both fields must be non-empty; either one missing hides the command.
                     ret = !string.IsNullOrEmpty(v.Publisher) && !string.IsNullOrEmpty(v.Publication);
                 }

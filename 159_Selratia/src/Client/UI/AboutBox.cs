@@ -35,6 +35,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraRichEdit;
 
 using DevExpress.XtraTab;
+using Constants = Selratia.Domain.WinForms.Constants;
 
 namespace Selratia.Client.UI
 {
@@ -62,7 +63,7 @@ namespace Selratia.Client.UI
         private          LabelControl                  labelProcessor;
         private          LabelControl                  labelOS;
         private          LabelControl                  labelRAM;
-        private readonly IContainer                    components;
+        private readonly System.ComponentModel.IContainer components;
         private          LabelControl                  labelOSLanguage;
         private          XtraTabPage                   tabLogFile;
         private          MemoEdit                      textLogFile;
@@ -160,14 +161,14 @@ namespace Selratia.Client.UI
 
             // The database labels are shown only once persistence is initialized, because the
             // connection and version are read from it.
-            bool showDatabaseLabels = ColibriPersistenceManager.IsInitialized;
+            bool showDatabaseLabels = SelratiaPersistenceManager.IsInitialized;
             this.label20.Visible               = showDatabaseLabels;
             this.label22.Visible               = showDatabaseLabels;
 
             if (showDatabaseLabels)
             {
                 this.labelDatabase.Text = ConnectionString.Instance.GetDisplayConnectionString();
-                DatabaseVersion databaseVersion = ColibriPersistenceManager.Instance.GetDatabaseVersion();
+                DatabaseVersion databaseVersion = SelratiaPersistenceManager.Instance.GetDatabaseVersion();
 
                 if (databaseVersion is not null)
                 {
@@ -188,7 +189,7 @@ namespace Selratia.Client.UI
 
             if(File.Exists(creditsPath))
             {
-                this.richTextBoxCredits.LoadDocument(creditsPath, DocumentFormat.Rtf);
+                this.richTextBoxCredits.LoadDocument(creditsPath, DevExpress.XtraRichEdit.DocumentFormat.Rtf);
             }
             else
             {
@@ -372,7 +373,7 @@ namespace Selratia.Client.UI
                 var eulaStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Colibri.Client.UI.EULA.docx");
                 if(eulaStream != null)
                 {
-                    this.richTextBoxLicense.LoadDocument(eulaStream, DocumentFormat.Docm);
+                    this.richTextBoxLicense.LoadDocument(eulaStream, DevExpress.XtraRichEdit.DocumentFormat.Docm);
                 }
                 else
                 {
@@ -421,7 +422,7 @@ namespace Selratia.Client.UI
 
             try
             {
-                IDataObject copyData = this.diagnosticsData.GetClipboardData(true);
+                string copyData = this.diagnosticsData.GetClipboardData(true);
                 Clipboard.SetDataObject(copyData, true);
                 Thread.Sleep(200);
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.Biz.Base;
 using Selratia.Biz.LocalSettings;
 using Selratia.Client.UI;
 using Selratia.Controls.UI;
@@ -16,7 +15,6 @@ using Selratia.Permissions;
 using Selratia.Ui.Message.Windows;
 using Selratia.Ui.Validators;
 using DevExpress.XtraEditors;
-using Lifetime = Selratia.Domain.Lifetime;
 using Microsoft.ApplicationBlocks.UIProcess;
 using ServiceLocator = Selratia.Domain.Abstractions.Factory.ServiceLocator;
 

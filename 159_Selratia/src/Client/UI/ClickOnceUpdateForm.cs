@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Selratia.Biz;
 using Selratia.Biz.LocalSettings;
+using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Controls.UI;
 using Selratia.Domain.ColibriApp;
 using Selratia.Framework.Interfaces;

@@ -1,7 +1,6 @@
 using Selratia.Controls.UI;
 using Selratia.Database;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
-using Selratia.Domain.Biz;
 using Selratia.Domain.FileEntities.Settings;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;

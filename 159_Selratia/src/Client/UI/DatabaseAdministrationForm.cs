@@ -92,7 +92,7 @@ public class DatabaseAdministrationForm : RootForm2
         ColibriMainForm? mainForm = (ColibriMainForm?)ParentForm;
         if (mainForm != null)
         {
-            mainForm.DbDisconnect(messageUser: false);
+            mainForm.DbDisconnect(showErrors: false);
         }
     }
 

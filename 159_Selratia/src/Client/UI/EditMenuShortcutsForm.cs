@@ -79,7 +79,7 @@ namespace Selratia.Client.UI
             this.editMenuShortcutControls.Clear();
 
             ComponentResourceManager resources = new ComponentResourceManager(typeof(EditMenuShortcutsForm));
-            IList<IMenuShortcut> menuShortcuts = UserSettings.Instance.GetMenuShortcuts(ColibriPersistenceManager.Instance.ConnectionString);
+            IList<IMenuShortcut> menuShortcuts = UserSettings.Instance.GetMenuShortcuts(SelratiaPersistenceManager.Instance.ConnectionString);
             for (int i = 0; i < MAX_SHORTCUTS; i++)
             {
                 EditMenuShortcutControl child = new EditMenuShortcutControl();
@@ -99,7 +99,7 @@ namespace Selratia.Client.UI
                 }
                 else
                 {
-                    MenuShortcut menuShortcut = new MenuShortcut(i + 1, ColibriPersistenceManager.Instance.ConnectionString);
+                    MenuShortcut menuShortcut = new MenuShortcut(i + 1, SelratiaPersistenceManager.Instance.ConnectionString);
                     child.MenuShortcut = menuShortcut;
                 }
                 // Rows are stacked with a 4-pixel gap. For example, a height of 30 and a top of 10

@@ -77,8 +77,8 @@ namespace Selratia.Client.UI
 
             comboBoxDefaultIlluminant.Text = ColorimetryGlobals.ILLUMINANT;
 
-            checkEditObserver10.Checked = ColorimetryGlobals.OBSERVER == OBSERVER.O_10;
-            checkEditObserver2.Checked = ColorimetryGlobals.OBSERVER == OBSERVER.O_2;
+            checkEditObserver10.Checked = ColorimetryGlobals.OBSERVER == OBSERVER._10;
+            checkEditObserver2.Checked = ColorimetryGlobals.OBSERVER == OBSERVER._2;
 
             // Both groups need the ChangeDefaultLightAllowed permission. Without an object factory
             // they are disabled.
@@ -149,8 +149,8 @@ namespace Selratia.Client.UI
 
             // The 2° observer is used when its radio is checked, otherwise 10°. Both radios share
             // RadioGroupIndex 12, so exactly one is checked.
-            ColorimetryGlobals.OBSERVER = checkEditObserver2.Checked ? OBSERVER.O_2 : OBSERVER.O_10;
-            ColibriStatus.DefaultObserver = checkEditObserver2.Checked ? OBSERVER.O_2 : OBSERVER.O_10;
+            ColorimetryGlobals.OBSERVER = checkEditObserver2.Checked ? OBSERVER._2 : OBSERVER._10;
+            ColibriStatus.DefaultObserver = checkEditObserver2.Checked ? OBSERVER._2 : OBSERVER._10;
 
             ColorimetryGlobals.SetUserDefinedLight1(ul1);
             ColibriStatus.UserDefinedLight1 = ul1;
@@ -173,7 +173,7 @@ namespace Selratia.Client.UI
         /// into the globals.
         /// </summary>
         protected bool NeedRecalculation => ColorimetryGlobals.ILLUMINANT != comboBoxDefaultIlluminant.Text |
-                                            ColorimetryGlobals.OBSERVER != (checkEditObserver2.Checked ? OBSERVER.O_2 : OBSERVER.O_10) |
+                                            ColorimetryGlobals.OBSERVER != (checkEditObserver2.Checked ? OBSERVER._2 : OBSERVER._10) |
                                             (ColorimetryGlobals.ILLUMINANT == "UD1" && !ul1.SequenceEqual(LightFactory.GetUd1())) |
                                             (ColorimetryGlobals.ILLUMINANT == "UD2" && !ul2.SequenceEqual(LightFactory.GetUd2()));
 

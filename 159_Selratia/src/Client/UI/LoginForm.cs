@@ -25,6 +25,7 @@ using Selratia.Ui.Forms.Login;
 using Selratia.Ui.Login.ViewModels;
 using Selratia.Ui.Message;
 using Selratia.Ui.Message.Windows;
+using Selratia.Ui.Message.DevExpressTranslation;
 using Selratia.Ui.Validators;
 using DevExpress.XtraEditors;
 
@@ -210,6 +211,38 @@ namespace Selratia.Client.UI
             {
                 // If we have uncaught exceptions here, something has gone very wrong.
                 log.Error("Uncaught exception in top-level event handler.");
+            }
+        }
+
+        /// <summary>
+        /// Validates the fields, then logs in. While the login runs the controls are disabled and
+        /// the dialog cannot be closed; a successful login closes it with OK, a failed one leaves
+        /// it open for another try.
+        /// </summary>
+        private async Task Ok()
+        {
+            if (!IsValid())
+            {
+                return;
+            }
+
+            bool success;
+            DisableInteraction();
+            FormClosing += DenyClosing;
+            try
+            {
+                success = await DoLogin();
+            }
+            finally
+            {
+                FormClosing -= DenyClosing;
+                EnableInteraction();
+            }
+
+            if (success)
+            {
+                DialogResult = DialogResult.OK;
+                Close();
             }
         }
 

@@ -204,7 +204,7 @@ namespace Selratia.Client.UI
 				// Umrechnung Gewicht/Volumen für die Anzeige
 				int unit = (int)UserSettings.Instance.CostUnit;
 				radioGroupWeightVolume.EditValue = unit;
-				if (unit == (int)COST_UNIT.LITRE)
+				if (unit == (int)COST_UNIT.PER_LITRE)
 				{
 					ConvertKilogramToLitre();
 				}
@@ -224,7 +224,7 @@ namespace Selratia.Client.UI
 			if (colorantSetBo != null)
 			{
 				// Umrechnung Gewicht/Volumen, falls in Litern editiert wurde
-				if (UserSettings.Instance.CostUnit == COST_UNIT.LITRE)
+				if (UserSettings.Instance.CostUnit == COST_UNIT.PER_LITRE)
 				{
 					ConvertLitreToKilogram();
 				}
@@ -539,15 +539,15 @@ namespace Selratia.Client.UI
 			// The chosen unit is saved in the user settings, so the next load converts to it
 			// again.
 			int unit = (int)radioGroupWeightVolume.EditValue;
-			if (unit == (int)COST_UNIT.KILOGRAM)
+			if (unit == (int)COST_UNIT.PER_KILOGRAM)
 			{
 				ConvertLitreToKilogram();
-				UserSettings.Instance.CostUnit = COST_UNIT.KILOGRAM;
+				UserSettings.Instance.CostUnit = COST_UNIT.PER_KILOGRAM;
 			}
 			else
 			{
 				ConvertKilogramToLitre();
-				UserSettings.Instance.CostUnit = COST_UNIT.LITRE;
+				UserSettings.Instance.CostUnit = COST_UNIT.PER_LITRE;
 			}
 		}
 
@@ -593,8 +593,8 @@ namespace Selratia.Client.UI
 				radioGroupWeightVolume.Properties.Items.Clear();
 				radioGroupWeightVolume.Properties.Items.AddRange(new[]
 				{
-					new DevExpress.XtraEditors.Controls.RadioGroupItem((int)COST_UNIT.KILOGRAM, lit.GetLiteral("COST_PER_KILOGRAM")),
-					new DevExpress.XtraEditors.Controls.RadioGroupItem((int)COST_UNIT.LITRE, lit.GetLiteral("COST_PER_LITRE"))
+					new DevExpress.XtraEditors.Controls.RadioGroupItem((int)COST_UNIT.PER_KILOGRAM, lit.GetLiteral("COST_PER_KILOGRAM")),
+					new DevExpress.XtraEditors.Controls.RadioGroupItem((int)COST_UNIT.PER_LITRE, lit.GetLiteral("COST_PER_LITRE"))
 				});
 				repositoryItemButtonEditUseDefault.Buttons[0].Caption = lit.GetLiteral("USE_DEFAULT");
 

@@ -19,7 +19,7 @@ namespace Selratia.Client.UI
 
         public static void RegisterAllSkinAssemblies()
         {
-            RegisterAllSkinAssemblies(SelratiaPaths.Instance.ApplicationPath);
+            RegisterAllSkinAssemblies(ColibriPaths.Instance.ApplicationPath);
         }
 
         /// <summary>

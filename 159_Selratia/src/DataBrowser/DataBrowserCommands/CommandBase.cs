@@ -82,13 +82,13 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		/// </summary>
 		protected DatabaseInfoDS DbInfo => new DatabaseInfoCreator().CreateDatabaseInfoDs();
 
-        public virtual bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker) => false;
+        public virtual bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker) => false;
 
         /// <summary>
         /// Paste commands, matched by Name, are enabled only when the clipboard text matches their
         /// key; all other commands are always enabled.
         /// </summary>
-        public void EnableByClipboardData(ColibriNode targetNode, string clipboardXml)
+        public void EnableByClipboardData(SelratiaNode targetNode, string clipboardXml)
         {
             switch (Name)
             {
@@ -207,7 +207,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// Walks from the target up to the root, returning true if the source folder is the target
         /// or one of its ancestors; the root never matches.
         /// </summary>
-        private static bool IsFolderToPasteParentFolder(FolderDS.FolderRow sourceFolderRow, ColibriNode targetNode)
+        private static bool IsFolderToPasteParentFolder(FolderDS.FolderRow sourceFolderRow, SelratiaNode targetNode)
         {
             if (targetNode.IsRoot)
             {
@@ -220,7 +220,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                 {
                     return true;
                 }
-                targetNode = (ColibriNode)targetNode.Parent;
+                targetNode = (SelratiaNode)targetNode.Parent;
                 if (targetNode.IsRoot)
                 {
                     return false;

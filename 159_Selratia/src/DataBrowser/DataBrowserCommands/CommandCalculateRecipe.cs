@@ -19,7 +19,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         public CommandCalculateRecipe(string name)
             : base(name) { }
 
-        public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             // Without the calculation permission nothing is opened and the command reports false.
             if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeCalculationFromTemplateAllowed))

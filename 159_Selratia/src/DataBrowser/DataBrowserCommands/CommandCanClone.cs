@@ -30,7 +30,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// Duplicate selected rows are collapsed through the set so each can is loaded once; every
         /// selected row must be a CanDataRow or the cast throws.
         /// </summary>
-        public string ExecuteString(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+        public string ExecuteString(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
         {
             var viewSelectedRows = gridView.GetSelectedRows();
             ISet<Guid> canDataOids = new HashSet<Guid>();

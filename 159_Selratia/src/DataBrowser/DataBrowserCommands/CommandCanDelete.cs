@@ -23,7 +23,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// <summary>
         /// Non-can rows in the selection are skipped; the user is asked once for all selected cans.
         /// </summary>
-        public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             var canOids = new List<Guid>();
             var selectedRows = gv.GetSelectedRows();

@@ -14,7 +14,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// <summary>
         /// Creating a can ignores the grid, the node and the worker.
         /// </summary>
-        public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             var canNewCommand = new CanNewCommand(null, null);
             canNewCommand.Execute(null);

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Selratia.Biz.Datasets;
+using Selratia.BusinessObject;
 using Selratia.DataLayer;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 using Selratia.Domain.DbEntities.TintingAggregate;
@@ -29,7 +30,7 @@ public class CommandCanPaste : CommandBase
     {
     }
 
-    public bool Execute(string dataXml, GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public bool Execute(string dataXml, GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         return Paste(
             dataXml,
@@ -37,7 +38,7 @@ public class CommandCanPaste : CommandBase
             (s, renameSuggestion) =>
             {
                 var butSave = MessageBoxHelper.Instance.CancelAllCancelRenameAllRenameQuestion(s, renameSuggestion);
-                return new OverrideSaveAnswerRenameTuple(butSave.Button, butSave.SaveAnswer, butSave.Renamed);
+                return new OverrideSaveAnswerRenameTuple(butSave.Button.ToButtonAnswer(), butSave.SaveAnswer, butSave.Renamed);
             },
             ex =>
             {

@@ -17,13 +17,13 @@ public class CommandColorantSetCopy : CommandBase
         stringKeyForDataCheckClipBoard = "{6103B530-6D34-45B8-BAAC-587F53CE30CB}";
     }
 
-    public string ExecuteString(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+    public string ExecuteString(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
     {
         var selectedRows = gridView.GetSelectedRows();
         var cssr = (ColorantSetListDS.ColorantSetRow) gridView.GetDataRow(selectedRows[0]);
         // Only the first selected row is copied. Errors go to the fatal-error box rather than to
         // the caller.
-        var result = ObjectFactory.Create<Selratia.Domain.UseCases.CopyColorantSet.ColorantSetCopy>().ExecuteString(stringKeyForDataCheckClipBoard, cssr, exception =>
+        var result = ObjectFactory.Create<ColorantSetCopy>().ExecuteString(stringKeyForDataCheckClipBoard, cssr, exception =>
         {
             MessageBoxHelper.Instance.FatalError(exception);
         });

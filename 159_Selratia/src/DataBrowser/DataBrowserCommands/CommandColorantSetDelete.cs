@@ -62,7 +62,7 @@ public class CommandColorantSetDelete : CommandBase
             return false;
         }
 
-        return DeleteColorantSets(ColibriPersistenceManager.Instance.GetColorantSetListDS(), oids, deleteErrorHandler);
+        return DeleteColorantSets(SelratiaPersistenceManager.Instance.GetColorantSetListDS(), oids, deleteErrorHandler);
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ public class CommandColorantSetExport : CommandBase
     /// <summary>
     /// The export text is the same string the copy produces. Any failure gives an empty string.
     /// </summary>
-    public string ExecuteString(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+    public string ExecuteString(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
     {
         try
         {

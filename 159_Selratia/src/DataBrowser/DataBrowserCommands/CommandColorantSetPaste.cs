@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Selratia.Biz.Datasets;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
-using Selratia.Domain.UseCases.PasteColorantSet;
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Ui.Forms.Dialogs;
@@ -19,7 +18,7 @@ public class CommandColorantSetPaste : CommandBase
         stringKeyForDataCheckClipBoard = "{6103B530-6D34-45B8-BAAC-587F53CE30CB}";
     }
 
-    public ColorantSetListDS.ColorantSetRow Execute(string clipboardXml, ColibriNode targetNode, BackgroundWorker worker)
+    public ColorantSetListDS.ColorantSetRow Execute(string clipboardXml, SelratiaNode targetNode, BackgroundWorker worker)
     {
         return ObjectFactory.Create<ColorantSetPaste>().PasteColorantSet(
             clipboardXml,
@@ -39,7 +38,7 @@ public class CommandColorantSetPaste : CommandBase
     /// <summary>
     /// Does the same as Execute but needs no instance. Both must be kept alike.
     /// </summary>
-    public static ColorantSetListDS.ColorantSetRow PasteColorantSet(string clipboardXml, ColibriNode targetNode, BackgroundWorker worker)
+    public static ColorantSetListDS.ColorantSetRow PasteColorantSet(string clipboardXml, SelratiaNode targetNode, BackgroundWorker worker)
     {
         return ObjectFactory.Create<ColorantSetPaste>().PasteColorantSet(
             clipboardXml,

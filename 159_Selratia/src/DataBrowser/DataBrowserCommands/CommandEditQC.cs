@@ -21,7 +21,7 @@ public class CommandEditQC : CommandQC
     {
     }
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         // Any one of edit, view or QC rights is enough to open jobs.
         if (!ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.JobEdit) &&

@@ -9,15 +9,13 @@ using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
-using Selratia.DataLayer.SharedBlob.Interfaces;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.DbEntities.TintingAggregate;
 using Selratia.Domain.DbEntities.UserAggregate;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Framework;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Library.Backend.Abstractions.Interfaces;
-using Selratia.Library.Backend.Abstractions.Mappers;
 using Selratia.Ui.Message.Windows;
 
 namespace Selratia.DataBrowser.DataBrowserCommands
@@ -46,7 +44,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// Loads the selected folder with its child folders and clones it, reporting any failure
         /// through the fatal-error message box.
         /// </summary>
-        public string Execute(ColibriNode actualNode, BackgroundWorker worker)
+        public string Execute(SelratiaNode actualNode, BackgroundWorker worker)
         {
             var fds = (FolderDS)actualNode.FolderRow.Table.DataSet;
             var folder = new FolderBO(fds).SelectFolderWithChildFolder(actualNode.FolderRow.Folder_OID);
@@ -246,7 +244,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
             Target_DB_Results.EnforceConstraints = true;
             // Every sample gets a new identifier here, which is why old identifiers were saved
             // beforehand and the row order must not change in between.
-            Target_DB_Results.CreateNewGuids(false);
+            Target_DB_Results.CreateNewGuids();
             var properties = new PropertiesDS();
             var sharedBlobMerge = new FastDataSetMerger(properties);
             for (int i = 0; i < Target_DB_Results.Sample.Count; i++)

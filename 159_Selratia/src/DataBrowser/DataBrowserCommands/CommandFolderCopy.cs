@@ -12,18 +12,15 @@ using Selratia.Data;
 using Selratia.Data.DataBrowser;
 using Selratia.DataImport.CxF3Converter;
 using Selratia.DataImport.CxFConverter;
-using Selratia.DataBrowser.Helpers;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.EntitySearchParameters;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.Interfaces.Wrappers;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using Selratia.Permissions;
-using Colibri.Service;
 using Selratia.Ui.Message.Windows;
 using System.IO.Compression;
 using Expression = System.Linq.Expressions.Expression;
@@ -87,7 +84,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 				}
 			}
 		}
-        public string Execute(ColibriNode actualNode, BackgroundWorker worker)
+        public string Execute(SelratiaNode actualNode, BackgroundWorker worker)
         {
             return Execute(actualNode, ex =>
             {
@@ -98,7 +95,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// Returns the clipboard string for the folder tree, or an empty string when the key
         /// matches no case or an exception was passed to overrideFatalError.
         /// </summary>
-        public string Execute(ColibriNode actualNode, OverrideFatalError overrideFatalError)
+        public string Execute(SelratiaNode actualNode, OverrideFatalError overrideFatalError)
         {
             try
             {
@@ -202,7 +199,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                 DataSetHelper.FastMerge(rds, Results.GetResultByFolder(folderRow.Folder_OID));
             }
 
-            if (copyExportFormat == COPY_EXPORT_FORMAT.COLIBRI_XML)
+            if (copyExportFormat == COPY_EXPORT_FORMAT.Default)
             {
                 // iterator must be reverse, because the order of the results is:
                 // result - last rst result (r3) - rst transform (r2) - rst output(r1) 
@@ -305,7 +302,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                             && sampleBo.Sample.FindBySample_OID(currResultSamples.Sample[j].Sample_OID) == null)
                         {
 
-                            SampleDS newSampleDs = currResultSamples.SelectSamples_BySample_OID(currResultSamples.Sample[j].Sample_OID);
+                            SampleDS newSampleDs = currResultSamples.SelectSamples_BySample_OID(new[] { currResultSamples.Sample[j].Sample_OID });
                             merge.Merge(newSampleDs);
                         }
                     }
@@ -313,7 +310,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     {
                         // a physical result
 	                    SampleDS newSampleDs =
-		                    currResultSamples.SelectSamples_BySample_OID(((ResultDS.ResultRow) row).Physical_Sample_OID);
+		                    currResultSamples.SelectSamples_BySample_OID(new[] { ((ResultDS.ResultRow) row).Physical_Sample_OID });
                         // The merged physical sample takes the result's name.
                         newSampleDs.Sample[0].Name = ((ResultDS.ResultRow)row).Name;
                         merge.Merge(newSampleDs);
@@ -322,7 +319,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     {
                         // a predicted result
 	                    SampleDS newSampleDs =
-		                    currResultSamples.SelectSamples_BySample_OID(((ResultDS.ResultRow) row).Predicted_Sample_OID);
+		                    currResultSamples.SelectSamples_BySample_OID(new[] { ((ResultDS.ResultRow) row).Predicted_Sample_OID });
                         newSampleDs.Sample[0].Name = ((ResultDS.ResultRow)row).Name;
                         merge.Merge(newSampleDs);
                     }

@@ -5,12 +5,7 @@ using System.IO;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
 using Selratia.Data;
-using Selratia.DataBrowser.Helpers;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.DataImport.Colorants;
-using Selratia.DataImport.CxFConverter;
-using Selratia.DataImport.GretagxRite;
-using Selratia.DataImport.Import;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization;
@@ -44,7 +39,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		{
 		}
 
-		public string Execute(ColibriNode actualNode, BackgroundWorker worker)
+		public string Execute(SelratiaNode actualNode, BackgroundWorker worker)
 		{
 			try
 			{

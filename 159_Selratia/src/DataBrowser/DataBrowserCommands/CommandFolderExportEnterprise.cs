@@ -15,8 +15,7 @@ using Selratia.Domain.Interfaces.Biz;
 using Selratia.Framework.Interfaces;
 using Selratia.ImportExportUI;
 using Selratia.Localization.Abstractions;
-using Colibri.Spectro.Infrastructure;
-using Selratia.Specify.Framework;
+using Selratia.Domain.Constants;
 using Selratia.Ui.Message.Windows;
 
 namespace Selratia.DataBrowser.DataBrowserCommands
@@ -54,7 +53,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// <summary>
         /// Execute this tool on specified node
         /// </summary>
-        public string Execute(ColibriNode actualNode, BackgroundWorker worker)
+        public string Execute(SelratiaNode actualNode, BackgroundWorker worker)
         {
             try
             {
@@ -70,16 +69,16 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                 // covers the child folders too.
                 FolderDS folderDSWithChilds = FolderBO.SelectFolderWithChildFolder(actualFolderDS, folderRow.Folder_OID);
 
-                switch (actualNode.FolderType)
+                switch ((int)actualNode.FolderType)
                 {
-                    case FolderType.Sample:
-                    case FolderType.StandardSample:
+                    case FolderType.CatalogId:
+                    case FolderType.StandardId:
                         Log?.Info("GetSampleDataSet");
                         SampleDS sampleDS = GetSampleDataSet(folderDSWithChilds);
                         Log?.Info("SampleToXML");
                         importerExporter.SampleToXml(sampleDS, actualFolderDS, worker);
                         break;
-                    case FolderType.Result:
+                    case FolderType.ResultId:
                         // With the big-data setting on, recipes are written folder by folder
                         // straight to the configured export file instead of building one in-memory
                         // ResultDS. The user sees the outcome before the method returns.

@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
+using Selratia.BusinessObject;
 using Selratia.Data.DataBrowser;
 using Selratia.DataBrowser;
 using Selratia.Domain.Abstractions;
@@ -37,7 +38,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
         #endregion //construction and destruction
         #region public methods
-        public void Execute(TreeView tree, ColibriNode actualFolderNode)
+        public void Execute(TreeView tree, SelratiaNode actualFolderNode)
         {
             var state = ServiceLocator.ObjectFactory.Create<Domain.Interfaces.Biz.AppState.IUserState>();
             var userPrincipal = state.Principal;
@@ -75,8 +76,8 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     // Directly under the root, all parent groups are copied. Deeper down, only the
                     // selected parent groups are copied.
                     FolderCreationOption creationOption = isRootFolder
-                        ? new FolderCreationOption(FolderCreationGroupInheritanceEnum.CopyAllParentGroups)
-                        : new FolderCreationOption(FolderCreationGroupInheritanceEnum.CopySelectedParentsGroups);
+                        ? new FolderCreationOption(FolderCreationGroupInheritanceEnum.TakeAllGroups)
+                        : new FolderCreationOption(FolderCreationGroupInheritanceEnum.IntersectionOfOwnGroupsAndGroupsFromParent);
 
                     FolderBO.AddFolderAccessFromParentFolder((FolderDS)ncf.FolderDataSet, ncf.FolderRow.Folder_OID, creationOption);
                     Folders.CheckAndCorrectUserGroups((FolderDS)ncf.FolderDataSet);
@@ -110,7 +111,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
             {
                 return; //we’re not doing anything
             }
-            if (labelEditEventArgs.Node is ColibriNode n)
+            if (labelEditEventArgs.Node is SelratiaNode n)
             {
                 var fr = ((FolderDS.FolderRow)n.DataObject);
                 // An empty label cancels the edit and keeps the name already saved.

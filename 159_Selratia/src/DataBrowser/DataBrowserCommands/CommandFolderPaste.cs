@@ -44,7 +44,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
         public FolderDS.FolderRow Execute(
             string dataXml,
-            ColibriNode actualNode,
+            SelratiaNode actualNode,
             BackgroundWorker worker)
         {
             // Pasting into a root folder requires the root-folder-access permission. Without it
@@ -70,14 +70,14 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                 (s, renameSuggestion) =>
                 {
                     var answer = MessageBoxHelper.Instance.CancelAllCancelRenameAllRenameQuestion(s, renameSuggestion);
-                    return new OverrideSaveAnswerRenameTuple(answer.Button, answer.SaveAnswer, answer.Renamed);
+                    return new OverrideSaveAnswerRenameTuple(answer.Button.ToButtonAnswer(), answer.SaveAnswer, answer.Renamed);
                 },
                 s => MessageBoxHelper.Instance.Error(s),
                 ex => MessageBoxHelper.Instance.FatalError(ex),
                 s =>
                 {
                     var answer = MessageBoxHelper.Instance.YesAllYesNoQuestion(s);
-                    return new OverrideSaveAnswerTuple(answer.Button, answer.SaveAnswer);
+                    return new OverrideSaveAnswerTuple(answer.Button.ToButtonAnswer(), answer.SaveAnswer);
                 },
                 (s, p) => new OverrideTuple(WindowsButtonAnswer.Convert(MessageBoxHelper.Instance.YesNoQuestion(s, p))));
         }
@@ -90,7 +90,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
         public static FolderDS.FolderRow PasteFolder(
             string dataXml,
-            ColibriNode actualNode,
+            SelratiaNode actualNode,
             BackgroundWorker worker,
             string stringKeyForDataCheckClipBoard,
             Control mainThreadControl)
@@ -123,13 +123,13 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                   (s, renameSuggestion) =>
                   {
                       var answer = MessageBoxHelper.Instance.CancelAllCancelRenameAllRenameQuestion(s, renameSuggestion);
-                      return new OverrideSaveAnswerRenameTuple(answer.Button, answer.SaveAnswer, answer.Renamed);
+                      return new OverrideSaveAnswerRenameTuple(answer.Button.ToButtonAnswer(), answer.SaveAnswer, answer.Renamed);
                   },
                   onFatalError,
                   s =>
                   {
                       var answer = MessageBoxHelper.Instance.YesAllYesNoQuestion(s);
-                      return new OverrideSaveAnswerTuple(answer.Button, answer.SaveAnswer);
+                      return new OverrideSaveAnswerTuple(answer.Button.ToButtonAnswer(), answer.SaveAnswer);
                   },
                   (s, p) => new OverrideTuple(WindowsButtonAnswer.Convert(MessageBoxHelper.Instance.YesNoQuestion(s, p))),
                   g =>
@@ -209,7 +209,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                                             compressedRef.Append(qcFolderParts[i]).Append(":");
                                         }
 
-                                        exportQCJobBusinessLogic.SetCompressedXml(compressedRef.ToString().TrimEnd(':').Replace(':', '|'));
+                                        exportQCJobBusinessLogic.SetCompressedXml(compressedRef.ToString().TrimEnd(':').Replace(':', '|'), null);
 
                                         // The second part is decompressed on its own as well, only
                                         // to read the parent folder OID of the source structure.
@@ -621,7 +621,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                                 {
                                     // folder_oid <> parent_oid whole structure
                                     Guid sampleOid = rowFolderSample.Sample_OID;
-                                    if (sampleBO.Sample.FindBySample_OID(sampleOid).SampleType == (int)SampleType.Hidden)
+                                    if (sampleBO.Sample.FindBySample_OID(sampleOid).SampleType == (int)SAMPLE_TYPE.Backing)
                                     {
                                         // special samples like histories... remapping needed
                                         if (backingImportFolder == null)
@@ -770,7 +770,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
                             // Empty recipe types are set before saving, so no result is stored
                             // without one.
-                            addedResult.SetAllEmptyRecipeTypesTo(RECIPE_TYPE.ReplayedRecipesTargetRecipeIds);
+                            addedResult.SetAllEmptyRecipeTypesTo(RECIPE_TYPE.Recipe_Formulation);
                             Results.SaveResults(addedResult, ref tran);
 
                             if ((parts.Length > 4))

@@ -16,7 +16,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// Does nothing and always returns an empty string; only the edit permission passed at
         /// construction is kept.
         /// </summary>
-        public string Execute(ColibriNode actualNode, BackgroundWorker worker)
+        public string Execute(SelratiaNode actualNode, BackgroundWorker worker)
             {
             return "";
             }

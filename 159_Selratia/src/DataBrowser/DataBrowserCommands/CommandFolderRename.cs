@@ -21,7 +21,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         }
     
 
-        public void Execute(TreeView tree, ColibriNode selectedFolderNode)
+        public void Execute(TreeView tree, SelratiaNode selectedFolderNode)
             {
             try
                 {
@@ -54,7 +54,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
             // The edit is rejected unless every check below passes and the folder is saved.
             bool cancelEdit = true;
-            if (e.Node is ColibriNode node)
+            if (e.Node is SelratiaNode node)
                 {
                 
                 // A null label means the user left the text unchanged, and an empty one is not a

@@ -6,7 +6,6 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Patterns;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using Selratia.Ui.Message.Windows;
@@ -26,7 +25,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// <summary>
         /// Always reports success; errors are shown inside the other overload.
         /// </summary>
-        public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)			
+        public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)			
             {
             Execute(actualNode, worker);
             return true;
@@ -35,15 +34,15 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// <summary>
         /// Picks the importer from the folder type; it always returns null, even on success.
         /// </summary>
-        public FolderDS.FolderRow Execute(ColibriNode actualNode, BackgroundWorker worker)
+        public FolderDS.FolderRow Execute(SelratiaNode actualNode, BackgroundWorker worker)
             {
             try{
 				FolderDS.FolderRow folder = actualNode.FolderRow;
 				ImporterExporter importer = new ImporterExporter();
 				switch (folder.FolderType)
 					{
-					case  (int) FolderType.ReformulationFolder:
-					case (int) FolderType.RecipeFolder:
+					case FolderType.TemplateId:
+					case FolderType.ResultId:
 						{
 							// Filled with the paths of the imported files, which may be deleted
 							// after the dialog closes.
@@ -75,21 +74,15 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 							break;
 						}
 
-					case (int) FolderType.RestrictionFolder:
-					case (int) FolderType.ToleranceFolder:
-					case (int) FolderType.Icc3ValuesFolder:
-					case (int) FolderType.StandardFolder:
-					case (int) FolderType.SampleFolder:
+					// The older program's restriction, tolerance, ICC3-value and flightboard folders have no folder type here.
+					case FolderType.StandardId:
+					case FolderType.CatalogId:
 						{
 						new ImportExportReportForm(importer.XmLtoSampleWithAsking(folder, worker)).ShowDialog();
 						break;
 						}
 
-                    // Flightboard folders have nothing to import.
-                    case (int)FolderType.FlightboardFolder:
-                        break;
-
-                    case (int)FolderType.QcJobFolder:
+                    case FolderType.QcJobFolderId:
                         {
 					    new ImportExportReportForm(importer.XmlToQcJob(folder, worker)).ShowDialog();
 

@@ -17,7 +17,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands;
 
 public class CommandLoadQcEf : CommandQC
 {
-    public override bool Execute(GridView gv, ColibriNode actualNode, System.ComponentModel.BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, System.ComponentModel.BackgroundWorker worker)
     {
         // The same rights check as CommandEditQC: any one of the three job permissions is enough.
         if (!ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.JobEdit) &&

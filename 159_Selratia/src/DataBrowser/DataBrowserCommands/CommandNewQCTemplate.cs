@@ -21,7 +21,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		/// <summary>
 		/// Opens an editor for a new QC job template placed in the selected folder.
 		/// </summary>
-		public void Execute(TreeView tree, ColibriNode actualFolderNode, BackgroundWorker worker)
+		public void Execute(TreeView tree, SelratiaNode actualFolderNode, BackgroundWorker worker)
 			{
 			try
 				{

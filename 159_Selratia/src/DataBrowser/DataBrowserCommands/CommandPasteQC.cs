@@ -45,7 +45,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		/// Returns false only when the folder is missing or is not a QC job folder; text with the
 		/// wrong shape is skipped and still returns true.
 		/// </summary>
-		public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+		public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
 			{
 			try
 				{
@@ -72,7 +72,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 							// characters inside it stay intact.
 							string data = clipboardString.Substring(clipboardString.IndexOf('|') + 1);
 							ExportQCJob export = new ExportQCJob();
-							export.SetCompressedXml(data);
+							export.SetCompressedXml(data, null);
 							export.Store(folder, false);
 							}
 						}

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using Selratia.Auth.Infrastructure.Extensions;
-using Selratia.DataBrowser.Command;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Biz.AppState;
@@ -18,7 +17,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
     {
         public CommandProductTemplateDelete(string name) : base(name) { }
 
-        public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             // Without ProductTemplateEdit permission nothing happens and false is returned, with
             // no question asked.

@@ -1,8 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Selratia.Auth.Infrastructure.Win.Bootstrap;
-using Selratia.DataBrowser.Command;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.Constants;
@@ -17,7 +15,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
     {
         public CommandProductTemplatePaste(string name) : base(name) { }
 
-        public bool PasteFromClipboard(ColibriNode actualNode, CancellationToken cancellationToken)
+        public bool PasteFromClipboard(SelratiaNode actualNode, CancellationToken cancellationToken)
         {
             try
             {
@@ -25,7 +23,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
                 (bool success, string warningMessage) = Task.Run(() =>
                     clipboardHelper.PasteFromClipboardAsync(actualNode.OID, ShowYesNoQuestionForExistingElements,
-                        FolderType.ProductTemplate, typeof(ProductTemplate), parentChildObjectType: null, progress: null, cancellationToken), cancellationToken).Result;
+                        FolderType.ProductTemplate, typeof(ProductTemplate), contentType: null, progress: null, cancellationToken), cancellationToken).Result;
 
                 if (!string.IsNullOrEmpty(warningMessage))
                 {
@@ -48,7 +46,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         {
             var result = Message.YesAllYesNoQuestionInvoked(Manager.Form, $"{LiteralsResx.ProductTemplates} '{elementName}' {LiteralsResx.ALREADY_EXIST_IN_DATABASE}" + Environment.NewLine + LiteralsResx.YOU_WANT_TO_UPDATE_IT);
             savedAnswer = result.SaveAnswer;
-            updateElement = result.Button == Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult.ButtonEnum.YesToAll ? ReplaceCloneAnswer.Replace : ReplaceCloneAnswer.Clone;
+            updateElement = result.Button == Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult.ButtonEnum.Yes ? ReplaceCloneAnswer.Replace : ReplaceCloneAnswer.Clone;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
     {
         public CommandProductTemplateRename(string name) : base(name) { }
 
-        public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             try
             {

@@ -15,7 +15,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 			{
 			}
 
-		public string ExecuteString(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+		public string ExecuteString(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
 			{
 			int[] selRows = gv.GetSelectedRows();
 

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Selratia.BusinessObject;
-using Selratia.DataBrowser.Command;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Ui.Message.Windows;
 using DevExpress.XtraGrid.Views.Grid;
@@ -17,7 +16,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         {
         }
 
-        public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             try
             {

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Selratia.DataBrowser.Command;
+using Selratia.BusinessObject;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Library.Backend.Abstractions.Interfaces;
 using Selratia.Ui.Message.Windows;
@@ -15,20 +15,20 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         {
         }
 
-        public bool Execute(string dataXml, GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public bool Execute(string dataXml, GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             return ServiceLocator.ObjectFactory.Create<ReportTemplatePaste>()
                 .Paste(dataXml, actualNode.FolderRow.Folder_OID,
                     (s) =>
                     {
                         var result = ServiceLocator.ObjectFactory.Create<Selratia.Ui.Message.IMessageBoxService>().YesAllYesNoQuestion(s);
-                        return new OverrideSaveAnswerTuple(result.Button, result.SaveAnswer);
+                        return new OverrideSaveAnswerTuple(result.Button.ToButtonAnswer(), result.SaveAnswer);
 
                     },
                     (s, r) =>
                     {
                         var result = ServiceLocator.ObjectFactory.Create<Selratia.Ui.Message.IMessageBoxService>().CancelAllCancelRenameQuestion(s, r);
-                        return new OverrideSaveAnswerRenameTuple(result.Button, result.SaveAnswer, r);
+                        return new OverrideSaveAnswerRenameTuple(result.Button.ToButtonAnswer(), result.SaveAnswer, r);
                     },
                     (ex) =>
                     {

@@ -27,7 +27,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
 
     public override void UserInterface(CtrlDataBrowser theCtrlDataBrowser) {
     }
-    public string ExecuteString(GridView gridView, ColibriNode actualNode, BackgroundWorker worker) {
+    public string ExecuteString(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker) {
       OverrideFatalError onError = new OverrideFatalError((Exception exception) => MessageBoxHelper.Instance.FatalError(exception));
       try {
         int[] selection = gridView.GetSelectedRows();

@@ -46,7 +46,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
       }
     }
 
-    public string ExecuteString(GridView gridView, ColibriNode actualNode, BackgroundWorker worker) {
+    public string ExecuteString(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker) {
       return ExecuteString(gridView, worker, new OverrideFatalError((Exception exception) => MessageBoxHelper.Instance.FatalError(exception)));
     }
 
@@ -77,7 +77,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
         ResultDS? copyDs;
         // Only a native copy reloads the results from the data layer; every other format uses the
         // grid's dataset.
-        if (stringKeyForDataCheckClipBoard == "{886DC4E8-9544-4B77-82C3-345D4FF42988}" && copyExportFormat == COPY_EXPORT_FORMAT.NATIVE) {
+        if (stringKeyForDataCheckClipBoard == "{886DC4E8-9544-4B77-82C3-345D4FF42988}" && copyExportFormat == COPY_EXPORT_FORMAT.Default) {
           count = selectedResultIds.Count;
           // Spreads the 1–6 band over the distinct results, then moves the window to 6–10 for blob
           // loading.
@@ -147,14 +147,14 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
     /// <summary>
     /// Reports a missing permission as an information message box.
     /// </summary>
-    internal static string GetResultCopyString(ExportResult exportResult, string stringKeyForDataCheckClipBoard = "{886DC4E8-9544-4B77-82C3-345D4FF42988}", COPY_EXPORT_FORMAT copyExportFormat = COPY_EXPORT_FORMAT.NATIVE, string dbInfoXmlStringified = "<db>None</db>", CommandBase? cmd = null, BackgroundWorker? worker = null, int count = 1, double offset = 0d, double target = 1d, double progress = 0d, double step = 1d) {
+    internal static string GetResultCopyString(ExportResult exportResult, string stringKeyForDataCheckClipBoard = "{886DC4E8-9544-4B77-82C3-345D4FF42988}", COPY_EXPORT_FORMAT copyExportFormat = COPY_EXPORT_FORMAT.Default, string dbInfoXmlStringified = "<db>None</db>", CommandBase? cmd = null, BackgroundWorker? worker = null, int count = 1, double offset = 0d, double target = 1d, double progress = 0d, double step = 1d) {
       return GetResultCopyString(exportResult, new OverrideErrorOrWarning((string message) => MessageBoxHelper.Instance.Information(message)), stringKeyForDataCheckClipBoard, copyExportFormat, dbInfoXmlStringified, cmd, worker, count, offset, target, progress, step);
     }
     /// <summary>
     /// cmd and worker are optional; when cmd is null no progress is reported and cancellation is
     /// never checked. Exceptions are logged and rethrown.
     /// </summary>
-    internal static string GetResultCopyString(ExportResult exportResult, OverrideErrorOrWarning noPermission, string stringKeyForDataCheckClipBoard = "{886DC4E8-9544-4B77-82C3-345D4FF42988}", COPY_EXPORT_FORMAT copyExportFormat = COPY_EXPORT_FORMAT.NATIVE, string dbInfoXmlStringified = "<db>None</db>", CommandBase? cmd = null, BackgroundWorker? worker = null, int count = 1, double offset = 0d, double target = 1d, double progress = 0d, double step = 1d) {
+    internal static string GetResultCopyString(ExportResult exportResult, OverrideErrorOrWarning noPermission, string stringKeyForDataCheckClipBoard = "{886DC4E8-9544-4B77-82C3-345D4FF42988}", COPY_EXPORT_FORMAT copyExportFormat = COPY_EXPORT_FORMAT.Default, string dbInfoXmlStringified = "<db>None</db>", CommandBase? cmd = null, BackgroundWorker? worker = null, int count = 1, double offset = 0d, double target = 1d, double progress = 0d, double step = 1d) {
       Log.Info("GetResultCopyString");
       try {
 
@@ -194,7 +194,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
         if (stringKeyForDataCheckClipBoard == "{886DC4E8-9544-4B77-82C3-345D4FF42988}") {
 
           switch (copyExportFormat) {
-            case COPY_EXPORT_FORMAT.NATIVE: {
+            case COPY_EXPORT_FORMAT.Default: {
                 PropertiesDS customPropDs = new PropertiesDS();
                 using (var customPropDo = new CustomPropertiesDO()) {
                   customPropDo.GetProperty(customPropDs, copyDs.Result, copyDs.Result.Result_OIDColumn);
@@ -203,7 +203,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
                 ResetProgressInfo(cmd);
                 return stringKeyForDataCheckClipBoard + "|" + StreamCompressor.Compress(copyDs) + "|" + StreamCompressor.Compress(customPropDs) + "|" + dbInfoXmlStringified; //ORIGINAL native export recipe
               }
-            case COPY_EXPORT_FORMAT.MIRORIA: {
+            case COPY_EXPORT_FORMAT.ColorViz: {
                 var data = ColorVizCopyRule(copyDs);
                 ResetProgressInfo(cmd);
                 return data.GetXml(); //ColorViz export recipe
@@ -230,7 +230,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
                 return data;
               }
 
-            case COPY_EXPORT_FORMAT.CONFORMITY: {
+            case COPY_EXPORT_FORMAT.QC1: {
                 var data = QC_1_CopyRule(copyDs);
                 ResetProgressInfo(cmd);
                 // Quality control output uses its own prefix key instead of the clipboard key.
@@ -267,7 +267,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
     static void ResetProgressInfo(CommandBase? cmd) {
       if (cmd != null) {
         // Zero values reset the progress display to empty.
-        cmd.FireProgressChanged(new ProgressEventArgs(0,0, string.Empty, string.Empty, 0,0));
+        cmd.FireProgressChanged(new ProgressEventArgs(0,0, string.Empty, string.Empty, 0,0, null, null));
       }
     }
 
@@ -311,7 +311,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
           for (int j = 0; j < depSampleDs.Sample.Count; j++) {
             // The same spectrometer sample can hang off several results, so it is merged only
             // once.
-            if (depSampleDs.Sample[j].SampleType == (int)SampleTypeEnum.Spectrometer &&
+            if (depSampleDs.Sample[j].SampleType == (int)SAMPLE_TYPE.Backing &&
                 data.Sample.FindBySample_OID(depSampleDs.Sample[j].Sample_OID) == null) // check if sample is not already in the SampleDs
             {
               Selratia.Biz.Datasets.SampleDS tempSampleDs = depSampleDs.SelectSamples_BySample_OID(new Guid[] { depSampleDs.Sample[j].Sample_OID });
@@ -356,7 +356,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands {
           depSampleDs.ReadXml( new System.Xml.XmlTextReader( new System.IO.StringReader( (string)row["DependingSamples"] ) ) { DtdProcessing = System.Xml.DtdProcessing.Prohibit } );
 
           for (int j = 0; j < depSampleDs.Sample.Count; j++) {
-            if (depSampleDs.Sample[j].SampleType == (int)SampleTypeEnum.Spectrometer &&
+            if (depSampleDs.Sample[j].SampleType == (int)SAMPLE_TYPE.Backing &&
                 data.Sample.FindBySample_OID(depSampleDs.Sample[j].Sample_OID) == null) // check if sample is not already in the SampleDs
             {
               data.Merge( depSampleDs.SelectSamples_BySample_OID( new Guid[] { depSampleDs.Sample[j].Sample_OID } ) );

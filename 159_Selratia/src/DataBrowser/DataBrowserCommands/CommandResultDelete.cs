@@ -68,7 +68,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// Copies the selected grid rows into a separate dataset so that the blob clearing and row
         /// deletion below never touch the rows bound to the grid.
         /// </summary>
-        public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             // Get selected rows
             int[] selRows = gv.GetSelectedRows();
@@ -163,7 +163,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     // of the delete.
                     for (int i = resultForDelete.Result.Count - 1; i >= 0; i--)
                     {
-                        if (resultForDelete.Result[i].ResultType == (int)RESULT_TYPE.TEMPLATE &&
+                        if (resultForDelete.Result[i].ResultType == (int)RESULT_TYPE.COLORMATCH_TEMPLATE &&
                             IsUsedAsASubTemplate(resultForDelete.Result[i].Result_OID))
                         {
                             Message.Information("CANNOT_REMOVE_USED_SUBTEMPLATE", resultForDelete.Result[i].Name);
@@ -237,7 +237,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
             ResultDS resultWithTemplate = new();
             using (ResultDO resultDO = new())
             {
-                resultDO.GetResultByType(resultWithTemplate, RESULT_TYPE.TEMPLATE);
+                resultDO.GetResultByType(resultWithTemplate, RESULT_TYPE.COLORMATCH_TEMPLATE);
             }
 
             foreach (var r in resultWithTemplate.Result)

@@ -28,7 +28,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// <param name="actualNode"></param>
         /// <param name="worker"></param>
         /// <returns></returns>
-        public bool Execute(string dataXml, GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+        public bool Execute(string dataXml, GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
         {
             // paste data
             return ResultImpl.Paste(dataXml, actualNode.FolderRow.Folder_OID);

@@ -26,7 +26,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
         #region methods
 
-        public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
         {
             try
             {
@@ -43,7 +43,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     PrintSettingsType pst = (PrintSettingsType) Tag;
 
                     PrintSettings rs = UserSettings.Instance.GetPrintSettings(
-                        ColibriPersistenceManager.Instance.ConnectionString, pst);
+                        SelratiaPersistenceManager.Instance.ConnectionString, pst);
 
                     // This branch falls through and returns false even when the report is created.
                     ReportCreator.CreateReport(recipeImpl, rs);

@@ -24,7 +24,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
         #region methods
 
-        public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+        public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
         {
             try
             {

@@ -18,7 +18,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
     {
     }
 
-    public override bool Execute(DevExpress.XtraGrid.Views.Grid.GridView gv, DataBrowser.ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(DevExpress.XtraGrid.Views.Grid.GridView gv, DataBrowser.SelratiaNode actualNode, BackgroundWorker worker)
     {
       try
       {

@@ -22,7 +22,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
     {
     }
 
-    public override bool Execute(DevExpress.XtraGrid.Views.Grid.GridView gridView, DataBrowser.ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(DevExpress.XtraGrid.Views.Grid.GridView gridView, DataBrowser.SelratiaNode actualNode, BackgroundWorker worker)
     {
       try
       {

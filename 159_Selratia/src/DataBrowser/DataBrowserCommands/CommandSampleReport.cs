@@ -5,13 +5,10 @@ using System.Windows.Forms;
 using Selratia.Biz;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
-using Selratia.BusinessObject.UsersPermissions;
-using Selratia.DataBrowser.Images;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.LocalSettings;
 using Selratia.Biz.LocalSettings.Windows;
-using Colibri.Datalayer;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Framework;
@@ -49,7 +46,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		/// Returns true once the report has been shown or sent to the printer; any exception is
 		/// shown as a fatal error and false is returned.
 		/// </summary>
-		public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+		public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
 		{
 			try
 			{
@@ -125,7 +122,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		{
 		}
 
-		public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+		public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
 		{
 			try
 			{
@@ -205,7 +202,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		{
 		}
 
-		public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+		public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
 		{
 			try
 			{
@@ -217,7 +214,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 					sampleBo.Merge(Samples.GetSample(sampleRow.Sample_OID));
 				}
 
-				ReportCreator.CreateReport(new SampleImpl(sampleBo), UserSettings.Instance.GetPrintSettingsStandardReportOption1(ColibriPersistenceManager.Instance.ConnectionString));
+				ReportCreator.CreateReport(new SampleImpl(sampleBo), UserSettings.Instance.GetPrintSettingsStandardReportOption1(SelratiaPersistenceManager.Instance.ConnectionString));
 				return true;
 			}
 			catch (Exception ex)
@@ -239,7 +236,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		{
 		}
 
-		public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+		public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
 		{
 			try
 			{
@@ -251,7 +248,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 					sampleBo.Merge(Samples.GetSample(sampleRow.Sample_OID));
 				}
 
-				ReportCreator.CreateReport(new SampleImpl(sampleBo), UserSettings.Instance.GetPrintSettingsStandardReportOption2(ColibriPersistenceManager.Instance.ConnectionString));
+				ReportCreator.CreateReport(new SampleImpl(sampleBo), UserSettings.Instance.GetPrintSettingsStandardReportOption2(SelratiaPersistenceManager.Instance.ConnectionString));
 				return true;
 			}
 			catch (Exception ex)

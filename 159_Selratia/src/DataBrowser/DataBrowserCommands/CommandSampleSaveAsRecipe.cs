@@ -11,6 +11,7 @@ using Selratia.DataBrowser.SelectionForms;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Domain.Abstractions.Factory;
+using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Localization.Abstractions;
@@ -188,7 +189,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 				// read.
 				sampleRow = sampleBO.Sample[0];
 				precedentResultRow.Predicted_Sample_OID = sampleRow.Sample_OID; 
-				sampleRow.SampleType = (int) SampleType.PredictedSample;
+				sampleRow.SampleType = (int) SAMPLE_TYPE.Predicted;
 				Samples.SaveSamples(new SampleBO[] { sampleBO });
 
 				// PhysicalCreated ***
@@ -196,7 +197,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 				sampleBO.CreateNewGuids();
 				sampleRow = sampleBO.Sample[0];
 				precedentResultRow.Target_Sample_OID = sampleRow.Sample_OID; 
-				sampleRow.SampleType = (int)SampleType.TargetSample;
+				sampleRow.SampleType = (int)SAMPLE_TYPE.Target;
 				Samples.SaveSamples(new SampleBO[] { sampleBO });
 
 				// The result is saved last, after both samples it refers to have been saved.

@@ -5,16 +5,12 @@ using System.Data;
 using System.Security.Claims;
 using System.Windows.Forms;
 using Selratia.BusinessObject;
-using Selratia.BusinessObject.UsersPermissions;
-using Selratia.DataBrowser.Images;
 using Selratia.Biz;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Biz.Temporary;
 using Selratia.Client;
-using Selratia.Client.AppStates;
 using Selratia.DataBrowser.SelectionForms;
-using Colibri.Datalayer;
 using Selratia.DataLayer;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Domain;
@@ -49,7 +45,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 		/// </summary>
 		class OriginalAndDestinationParametersHolder
 		{
-			private RECIPE_TYPE recipeType = RECIPE_TYPE.Physical;
+			private RECIPE_TYPE recipeType = RECIPE_TYPE.DEVELOPMENT;
 			private double pigmentFactor = 1;
 
 			private ResultImpl origRecipe;
@@ -143,7 +139,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 				saveRecipeForm.RecipeCopyAdjustmentsVisible = true;
 				saveRecipeForm.PigmentFactor = 1.0;
 
-				// Falls back to Physical when there is no last result sequence or its recipe type
+				// Falls back to Development when there is no last result sequence or its recipe type
 				// is null.
 				if (recipe.LastResultSequence != null && recipe.LastResultSequence.ResultRow != null && !recipe.LastResultSequence.ResultRow.IsRecipeTypeNull())
 				{
@@ -151,7 +147,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 				}
 				else
 				{
-					saveRecipeForm.RecipeType = RECIPE_TYPE.Physical;
+					saveRecipeForm.RecipeType = RECIPE_TYPE.DEVELOPMENT;
 				}
 				
 				if (recipe.LastResultSequence != null && recipe.LastResultSequence.FormulationParameters != null)
@@ -220,7 +216,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 			}
 		}
 
-		public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+		public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
 		{
 			try
 			{

@@ -4,12 +4,9 @@ using System.ComponentModel;
 using System.Security.Claims;
 using System.Windows.Forms;
 using Selratia.BusinessObject;
-using Selratia.BusinessObject.UsersPermissions;
-using Selratia.DataBrowser.Images;
 using Selratia.Biz;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
-using Colibri.Datalayer;
 using Selratia.DataLayer;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
@@ -42,7 +39,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 			jobSearchForm.Dispose();
 		}
 
-		public bool Execute(ColibriNode actualNode, BackgroundWorker worker)
+		public bool Execute(SelratiaNode actualNode, BackgroundWorker worker)
 		{
 			// A cancelled search returns false and shows nothing.
 			if (dlgResult != DialogResult.OK)
@@ -102,7 +99,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 			}
 			ctrlDataBrowser.SetJobSearchResult(jobs);
 
-			ColibriNode rootNode = ColibriNode.GetRootNode(actualNode);
+			SelratiaNode rootNode = SelratiaNode.GetRootNode(actualNode);
 			// Setting the node to null first makes assigning the root node count as a change, even
 			// when the root is already selected.
 			ctrlDataBrowser.TreeDb.SelectedNode = null;

@@ -4,9 +4,8 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Client;
 using Selratia.Client.MenuCommands;
 using Selratia.DataBrowser;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Login;
 using Selratia.Framework.Interfaces;
 using Selratia.Permissions;
 using Selratia.Search.ExtendedSearch;
@@ -36,7 +35,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         
         #endregion
 
-        public void Execute(MainController parentController, ColibriNode actualNode)
+        public void Execute(MainController parentController, SelratiaNode actualNode)
         {
             Guid searchFolderOid = actualNode.OID;
 

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using Selratia.BusinessObject;
-using Selratia.Client.Resources;
 using Selratia.Biz.Datasets;
 using Selratia.DataLayer;
 using Selratia.DataBrowser;
@@ -45,7 +44,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         /// <summary>
         /// Do the search for the actual search
         /// </summary>
-        public bool Execute(ColibriNode actualNode)
+        public bool Execute(SelratiaNode actualNode)
         {
             // Also reached when UserInterface never ran, because dlgResult then still holds
             // DialogResult.None.
@@ -106,7 +105,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
             this.ctrlDataBrowser.SetSampleSearchResult(searchFolderType, sampleBo);
 
-            ColibriNode rootNode = ColibriNode.GetRootNode(actualNode);
+            SelratiaNode rootNode = SelratiaNode.GetRootNode(actualNode);
             // Clearing the selection first makes selecting the root count as a change, even if the
             // root was already selected.
             this.ctrlDataBrowser.TreeDb.SelectedNode = null;

@@ -1,5 +1,5 @@
 using System;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using System.Windows.Forms;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Interfaces;

@@ -8,9 +8,8 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Login;
 using Selratia.Framework.Architecture;
 using Selratia.Permissions;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut;
@@ -56,7 +55,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
             this.tokenSource = null;
         }
 
-        public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker? worker)
+        public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker? worker)
         {
             // Any earlier upload is cancelled before a new one can start.
             this.CancelAndDisposeTokenSource();

@@ -6,11 +6,7 @@ using Selratia.Biz.LocalSettings;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.BusinessObject;
 using Selratia.BusinessObject.Export;
-using Selratia.BusinessObject.Specify;
-using Colibri.Constants;
 using Selratia.Data;
-using Colibri.SpecifyLink.Dravavo.Adapter;
-using Selratia.DataBrowser.Login;
 using Selratia.DataBrowser.SelectionForms;
 using Selratia.DataLayer;
 using Selratia.Domain.Abstractions.Factory;
@@ -18,22 +14,16 @@ using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.ExternalQC.Dravavo.Adapter;
 using Selratia.Factory;
-using Selratia.Framework.Security.Ui;
 using Selratia.ImportExport;
 using Selratia.Localization.Abstractions;
 using Selratia.Permissions;
 using Selratia.QC.Model;
-using Selratia.QC.Model.Report;
-using Colibri.Recipe.Windows.UI;
 using Selratia.Report;
 using Selratia.Reporting;
 using Selratia.Reporting.Reports;
 using Selratia.Startup.Common.Abstractions;
-using Colibri.SpecifyLink.Abstractions;
-using Selratia.Specify.Domain.Abstractions.Factory;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Ui.Message.Windows;
-using Colibri.Widget.Service;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -41,11 +31,8 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraReports.UI;
 using FolderAccessForm = Selratia.DataBrowser.FolderAccessForm;
 using ReportFilterForm = Selratia.Report.ReportFilterForm;
-using Colibri.Recipe.Windows.UI.Forms;
-using Colibri.Recipe.Windows.UI.Visit;
-using Colibri.SpecifyLink.Windows.UI.TemperaturePage;
 using Selratia.Domain.AppState;
-using ColibriNode = Selratia.DataBrowser.ColibriNode;
+using SelratiaNode = Selratia.DataBrowser.SelratiaNode;
 using Selratia.Domain.Constants;
 
 namespace Selratia.DataBrowser.DataBrowserCommands;
@@ -59,7 +46,7 @@ public class CommandCloneQC : CommandQC
 
     #endregion
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.CloneQcJob) == false)
             return false;
@@ -124,7 +111,7 @@ public class CommandDeleteQC : CommandQC
 
     #endregion
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.JobDelete) == false)
             return false;
@@ -161,7 +148,7 @@ public class CommandRenameQC : CommandQC
 
     #endregion
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         bool folderRenamed = false;
         int[] selectedRows = gv.GetSelectedRows();
@@ -199,7 +186,7 @@ public class CommandCopyQC : CommandQC
 
     #endregion
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         int[] selectedRows = gv.GetSelectedRows();
         ExportQCJob exportLimitClass = new();
@@ -256,9 +243,9 @@ public class CommandReportQC : CommandQC
             ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.AdvancedJobReport);
         if (printSettings is not null)
         {
-            // Standards print settings put their own name on the menu item and hide it while they
+            // The report option print settings put their own name on the menu item and hide it while they
             // are inactive.
-            if (printSettings.PrintSettingsType == PrintSettingsType.Standards || printSettings.PrintSettingsType == PrintSettingsType.SpecifyStandards)
+            if (printSettings.PrintSettingsType == PrintSettingsType.PrintSettingsQcReportOption1 || printSettings.PrintSettingsType == PrintSettingsType.PrintSettingsQcReportOption2)
             {
                 Caption = printSettings.Name;
                 if (printSettings.Active == false)
@@ -273,7 +260,7 @@ public class CommandReportQC : CommandQC
 
     private readonly PrintSettings printSettings;
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         int[] selectedRows = gv.GetSelectedRows();
         IJob job;
@@ -328,7 +315,7 @@ public class CommandReportQCFromTemplate : CommandQC
 
     #endregion
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         int[] selectedRows = gv.GetSelectedRows();
         IJob job;
@@ -438,7 +425,7 @@ public class CommandFolderReport : CommandQC
 
     #endregion
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         try
         {
@@ -494,7 +481,7 @@ public class CommandFolderReportFromTemplate : CommandQC
 
     #endregion
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         try
         {
@@ -576,7 +563,7 @@ public class CommandExportQCEnterprise : CommandQC
 
     #region Public Methods
 
-    public override bool Execute(GridView gv, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gv, SelratiaNode actualNode, BackgroundWorker worker)
     {
         if (ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.EnterpriseExport) is false)
         {
@@ -608,7 +595,7 @@ public class CommandExternalSampleDravavoExport : CommandBase
         ctrlDataBrowser = theCtrlDataBrowser;
     }
 
-    public override bool Execute(GridView gridView, ColibriNode actualNode, BackgroundWorker worker)
+    public override bool Execute(GridView gridView, SelratiaNode actualNode, BackgroundWorker worker)
     {
         try
         {
@@ -647,7 +634,7 @@ public class CommandFolderAccess : CommandBase
         userGroupDealer = new UserGroupDO();
     }
 
-    public string Execute(ColibriNode actualNode)
+    public string Execute(SelratiaNode actualNode)
     {
         try
         {

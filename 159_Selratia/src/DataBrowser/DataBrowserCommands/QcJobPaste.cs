@@ -58,7 +58,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     {
                         string data = jobData.Substring(jobData.IndexOf('|') + 1);
                         ExportQCJob export = new ExportQCJob();
-                        export.SetCompressedXml(data);
+                        export.SetCompressedXml(data, null);
                         export.Store(folder, true); // Always clone
                     }
                 }

@@ -28,7 +28,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
             var xml = CommandBase.CreateDatabaseInfoDs().GetXml();
             return ResultCopy.GetResultCopyString(exportResult, noPermission, "{886DC4E8-9544-4B77-82C3-345D4FF42988}",
-                COPY_EXPORT_FORMAT.COLIBRI_VERSION_1, xml, null, null, 1, 0d, 1d, 0d, 1d);
+                COPY_EXPORT_FORMAT.Default, xml, null, null, 1, 0d, 1d, 0d, 1d);
         }
     }
 }

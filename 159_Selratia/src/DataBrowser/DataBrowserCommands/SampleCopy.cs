@@ -2,6 +2,7 @@ using System.Text;
 
 using Selratia.BusinessObject;
 using Selratia.BusinessObject.Export;
+using Selratia.Biz.Datasets;
 using Selratia.DataImport.CxFConverter;
 using Selratia.DataImport.CxF3Converter;
 using Selratia.Services.Compressors;
@@ -10,6 +11,7 @@ using Selratia.DataBrowser;
 using Selratia.Framework.EncryptionDecryption;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Abstractions.Factory;
+using Selratia.Ui.Message.Windows;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Permissions;
 using Selratia.Localization.Abstractions;
@@ -62,7 +64,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         {
           // Always five fields: key|samples|results|properties|dbInfo. The results field stays
           // empty when there are no results, so the field positions never shift.
-          case COPY_EXPORT_FORMAT.COLIBRI_CLIPBOARD:
+          case COPY_EXPORT_FORMAT.Default:
             StringBuilder builderColibri = new StringBuilder();
             builderColibri.Append(stringKeyForDataCheckClipBoard);
             builderColibri.Append('|');
@@ -77,13 +79,13 @@ namespace Selratia.DataBrowser.DataBrowserCommands
             builderColibri.Append('|');
             builderColibri.Append(dbInfoXmlStringified);
             return builderColibri.ToString();
-          case COPY_EXPORT_FORMAT.COLOR_IQC_CLIPBOARD:
+          case COPY_EXPORT_FORMAT.ColorViz:
 
             CVizSampleBO cVizSampleBO = new(sampleBO);
             return cVizSampleBO.GetXml();
           // The CxF3 clipboard is checked against CxfExportAllowed and the CxF4.1 one against
           // Cxf3ExportAllowed; the code keeps this pairing as written.
-          case COPY_EXPORT_FORMAT.COLIBRI_CXF3_CLIPBOARD:
+          case COPY_EXPORT_FORMAT.CXF:
 
             if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.CxfExportAllowed))
             {
@@ -91,7 +93,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
               return "";
             }
             return CxFImport.ExportToCxf(sampleBO);
-          case COPY_EXPORT_FORMAT.COLIBRI_CXF4_1_CLIPBOARD:
+          case COPY_EXPORT_FORMAT.CXF3:
 
             if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.Cxf3ExportAllowed))
             {
@@ -99,7 +101,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
               return "";
             }
             return CxF3Export.Export(sampleBO, true);
-          case COPY_EXPORT_FORMAT.COC60_CLIPBOARD:
+          case COPY_EXPORT_FORMAT.QC1:
             // Spectra are decrypted in place on the SampleBO passed in, so the caller's data holds
             // plain spectra after this copy.
             foreach (SampleDS.SpectrumRow spectrumRow in sampleBO.Spectrum)

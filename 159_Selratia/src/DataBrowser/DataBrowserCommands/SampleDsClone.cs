@@ -4,6 +4,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
     using System.Collections.Generic;
     using Selratia.BusinessObject.Export;
     using Selratia.Domain.Constants;
+    using Selratia.Framework.Architecture;
     using Selratia.Library.Backend.Abstractions.Interfaces;
 
     /// <summary>

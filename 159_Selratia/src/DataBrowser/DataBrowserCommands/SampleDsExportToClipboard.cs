@@ -27,7 +27,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
             var ds = CommandBase.CreateDatabaseInfoDs();
             string xml = ds.GetXml();
             // SampleDsPaste passes this same literal key, so keep the two equal.
-            return SampleCopy.GetCopyString(exportSamples, "{9191E212-59E2-4091-8AF3-AE27412B93F9}", COPY_EXPORT_FORMAT.COLIBRI_VERSION_1, xml,
+            return SampleCopy.GetCopyString(exportSamples, "{9191E212-59E2-4091-8AF3-AE27412B93F9}", COPY_EXPORT_FORMAT.Default, xml,
                 overrideErrorOrWarning);
         }
     }

@@ -12,8 +12,6 @@ using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Persistence;
-using Selratia.Domain.Interfaces.UI;
-using Selratia.Domain.Types;
 using Selratia.Services.Compressors;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Ui.Message;
@@ -33,14 +31,14 @@ namespace Selratia.DataBrowser.DataBrowserCommands
     /// <summary>
     /// The dataXml argument is passed through unchanged as the clipboard text.
     /// </summary>
-    public bool Execute(string dataXml, DevExpress.XtraGrid.Views.Grid.GridView gv, DataBrowser.ColibriNode actualNode, BackgroundWorker worker)
+    public bool Execute(string dataXml, DevExpress.XtraGrid.Views.Grid.GridView gv, DataBrowser.SelratiaNode actualNode, BackgroundWorker worker)
     {
       return SamplePasteHelper.Paste(
         dataXml,
         stringKeyForDataCheckClipBoard,
         actualNode.OID,
         false,
-        m => new OverrideTuple(MessageBoxHelper.Instance.YesAllYesNoQuestionInvoked(Manager.Form, m).Button),
+        m => new OverrideTuple(MessageBoxHelper.Instance.YesAllYesNoQuestionInvoked(Manager.Form, m).Button.ToButtonAnswer()),
         ex =>
         {
           MessageBoxHelper.Instance.FatalError(ex);
@@ -48,12 +46,12 @@ namespace Selratia.DataBrowser.DataBrowserCommands
         s =>
         {
           Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult msgBoxResult = MessageBoxHelper.Instance.YesAllYesNoQuestion(s);
-          return new OverrideSaveAnswerTuple(msgBoxResult.Button, msgBoxResult.SaveAnswer);
+          return new OverrideSaveAnswerTuple(msgBoxResult.Button.ToButtonAnswer(), msgBoxResult.SaveAnswer);
         },
         (s, n) =>
         {
           Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult msgBoxResult = MessageBoxHelper.Instance.CancelAllCancelRenameAllRenameQuestion(s, n);
-          return new OverrideSaveAnswerRenameTuple(msgBoxResult.Button, msgBoxResult.SaveAnswer, msgBoxResult.Renamed);
+          return new OverrideSaveAnswerRenameTuple(msgBoxResult.Button.ToButtonAnswer(), msgBoxResult.SaveAnswer, msgBoxResult.Renamed);
         },
         ex =>
         {
@@ -70,7 +68,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
        stringKeyForDataCheckClipBoard,
        folderOid,
        silentMode,
-       m => new OverrideTuple(MessageBoxHelper.Instance.YesAllYesNoQuestionInvoked(manager.Form, m).Button),
+       m => new OverrideTuple(MessageBoxHelper.Instance.YesAllYesNoQuestionInvoked(manager.Form, m).Button.ToButtonAnswer()),
        ex =>
        {
          MessageBoxHelper.Instance.FatalError(ex);
@@ -78,12 +76,12 @@ namespace Selratia.DataBrowser.DataBrowserCommands
        s =>
        {
          Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult msgBoxResult = MessageBoxHelper.Instance.YesAllYesNoQuestion(s);
-         return new OverrideSaveAnswerTuple(msgBoxResult.Button, msgBoxResult.SaveAnswer);
+         return new OverrideSaveAnswerTuple(msgBoxResult.Button.ToButtonAnswer(), msgBoxResult.SaveAnswer);
        },
        (s, n) =>
        {
          Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult msgBoxResult = MessageBoxHelper.Instance.CancelAllCancelRenameAllRenameQuestion(s, n);
-         return new OverrideSaveAnswerRenameTuple(msgBoxResult.Button, msgBoxResult.SaveAnswer, msgBoxResult.Renamed);
+         return new OverrideSaveAnswerRenameTuple(msgBoxResult.Button.ToButtonAnswer(), msgBoxResult.SaveAnswer, msgBoxResult.Renamed);
        },
        ex =>
        {
@@ -308,7 +306,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
       Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult question1 = MessageBoxHelper.Instance.YesAllYesNoQuestionInvoked(manager.Form, question);
 
-      return question1.Button == Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult.ButtonEnum.YES;
+      return question1.Button == Selratia.Ui.Message.MessageBoxEx.MessageBoxExResult.ButtonEnum.Yes;
     }
   }
 

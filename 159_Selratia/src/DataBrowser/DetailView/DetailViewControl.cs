@@ -1,5 +1,4 @@
 using Selratia.Biz.Interfaces;
-using Selratia.Biz.Services;
 using Selratia.Controls.UI;
 using System;
 using System.ComponentModel;
@@ -21,7 +20,7 @@ public class DetailViewControl : DetachableUserControl
 	public System.Data.DataRow DataRow { get; set; }
 
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public ColibriNode ColibriNode { get; set; }
+	public SelratiaNode ColibriNode { get; set; }
 
 	public virtual bool Init()
 	{

@@ -275,15 +275,15 @@ namespace Selratia.DataBrowser.DetailView
 					// noise from summing, such as 99.99999999997, becomes 100 before it is
 					// formatted with "n2". A density of 1 is passed because the total has no
 					// single ingredient density.
-					this.solidRecipeView.FormulationConcentrationInUnit = Formulation.ConvertToUserUnits(Math.Round(sum, 6, MidpointRounding.AwayFromZero), (FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType, 1, formulationParametersBo.GetInitializedUnitValues(), "n2");
-					this.solidRecipeView.DeltaFormulationConcentrationInUnit = Formulation.ConvertToUserUnits(Math.Round(sumDelta, 6, MidpointRounding.AwayFromZero), (FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType, 1, formulationParametersBo.GetInitializedUnitValues(), "n2");
+					this.solidRecipeView.FormulationConcentrationInUnit = Formulation.ConvertToUserUnits(Math.Round(sum, 6, MidpointRounding.AwayFromZero), (FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType, 1, formulationParametersBo.GetInitializedUnitValues(UnitIngredientType.Sum), "n2");
+					this.solidRecipeView.DeltaFormulationConcentrationInUnit = Formulation.ConvertToUserUnits(Math.Round(sumDelta, 6, MidpointRounding.AwayFromZero), (FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType, 1, formulationParametersBo.GetInitializedUnitValues(UnitIngredientType.Sum), "n2");
 
 					double correctedSum;
 					double correctedSumDelta;
 					CalculateAdditionalUnitValues(formulationParametersBo, autoCorrectedRecipe, out correctedSum, out correctedSumDelta);
 
-					this.solidRecipeView.AutoCorrectedFormulationConcentrationInUnit = Formulation.ConvertToUserUnits(Math.Round(correctedSum, 6, MidpointRounding.AwayFromZero), (FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType, 1, formulationParametersBo.GetInitializedUnitValues(), "n2");
-					this.solidRecipeView.AutoCorrectedDeltaFormulationConcentrationInUnit = Formulation.ConvertToUserUnits(Math.Round(correctedSumDelta, 6, MidpointRounding.AwayFromZero), (FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType, 1, formulationParametersBo.GetInitializedUnitValues(), "n2");
+					this.solidRecipeView.AutoCorrectedFormulationConcentrationInUnit = Formulation.ConvertToUserUnits(Math.Round(correctedSum, 6, MidpointRounding.AwayFromZero), (FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType, 1, formulationParametersBo.GetInitializedUnitValues(UnitIngredientType.Sum), "n2");
+					this.solidRecipeView.AutoCorrectedDeltaFormulationConcentrationInUnit = Formulation.ConvertToUserUnits(Math.Round(correctedSumDelta, 6, MidpointRounding.AwayFromZero), (FORMULATION_TYPE)formulationParametersBo.FormulationParameter[0].FormulationType, 1, formulationParametersBo.GetInitializedUnitValues(UnitIngredientType.Sum), "n2");
 				}
 
 				SetVisibilityOfColumns(isBatchCorrection, showFormulationInUnits, formulationParametersBo.FormulationParameter[0]);
@@ -389,17 +389,17 @@ namespace Selratia.DataBrowser.DetailView
 
 				if (formulationParameterRow != null && !formulationParameterRow.IsInkDisplayTypeNull())
 				{
-					if (formulationParameterRow.InkDisplayType == (int)InkDisplayType.HeavyInk)
+					if (formulationParameterRow.InkDisplayType == (int)INK_DISPLAY_TYPE.HeavyInk)
 					{
 						this.solidRecipeView.gridColumnHeavyInkAmount.Visible = true;
 						this.solidRecipeView.gridColumnConcentration.Visible = false;
 					}
-					else if (formulationParameterRow.InkDisplayType == (int)InkDisplayType.PasteInk)
+					else if (formulationParameterRow.InkDisplayType == (int)INK_DISPLAY_TYPE.PasteInk)
 					{
 						this.solidRecipeView.gridColumnPasteInkAmount.Visible = true;
 						this.solidRecipeView.gridColumnConcentration.Visible = false;
 					}
-					else if (formulationParameterRow.InkDisplayType == (int)InkDisplayType.PrintReadyInk)
+					else if (formulationParameterRow.InkDisplayType == (int)INK_DISPLAY_TYPE.PrintReadyInk)
 					{
 						this.solidRecipeView.gridColumnPRInkAmount.Visible = true;
 						this.solidRecipeView.gridColumnConcentration.Visible = false;
@@ -448,7 +448,7 @@ namespace Selratia.DataBrowser.DetailView
 
 		private void SetCaptionsOfColumns(FormulationParametersDS.FormulationParameterRow formulationParameterRow)
 		{
-			var currentFormulationType = new FormulationType().GetFormulationType((FORMULATION_TYPE)formulationParameterRow.FormulationType);
+			var currentFormulationType = new FormulationType((FORMULATION_TYPE)formulationParameterRow.FormulationType).ToString();
 			this.solidRecipeView.gridColumnFormulationConcentration.Caption = currentFormulationType;
 			// The delta column's caption reuses the formulation type name with a "Δ" in front, for
 			// example "Δ" + type name.

@@ -1,5 +1,6 @@
 using System;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;

@@ -59,9 +59,9 @@ namespace Selratia.DataBrowser.SelectionForms
         /// Selecting a folder row records it, and selecting the dataset node means the root. Any
         /// other node leaves the previous selection and path as they were.
         /// </summary>
-        private void CtrlDataBrowser1_OnTreeItemSelectionChanged(object sender, ColibriObjectEventArgs e)
+        private void CtrlDataBrowser1_OnTreeItemSelectionChanged(object sender, SelratiaObjectEventArgs e)
         {
-            object tag = e.SelectedColibriObject;
+            object tag = e.SelectedSelratiaObject;
             if (tag is FolderDS.FolderRow)
             {
                 folderRow = (FolderDS.FolderRow) tag;
@@ -257,7 +257,7 @@ namespace Selratia.DataBrowser.SelectionForms
             CtrlDataBrowser.BrowseOnly(myFolderTypes);
         }
 
-        public ColibriNode ColibriNode
+        public SelratiaNode ColibriNode
         {
             get
             {

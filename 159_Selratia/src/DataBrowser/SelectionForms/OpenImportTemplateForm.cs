@@ -60,7 +60,7 @@ namespace Selratia.DataBrowser.SelectionForms
             DialogResult = DialogResult.OK;
         }
 
-		private void ctrlDataBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+		private void ctrlDataBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
 		{
             // Updated on every grid pick without closing, so it can hold a value even after
             // Cancel.

@@ -93,7 +93,7 @@ namespace Selratia.DataBrowser.SelectionForms
         /// <summary>
         /// A grid pick confirms at once, like OK but without the empty-selection check.
         /// </summary>
-        private void ctrlDataBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlDataBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
             sample = new SampleBO((ctrlDataBrowser.SelectedItem as Selratia.Biz.Datasets.SampleDS));
             // Setting DialogResult already ends a modal dialog. Close also ends the form when it

@@ -5,21 +5,17 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using BalancesProject;
 using Selratia.Biz.Datasets;
 using Selratia.Client;
 using Selratia.Controls.UI;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Database;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 using Selratia.Domain.Interfaces.Biz;
-using Selratia.Domain.WinForms.Common;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 
 using Selratia.Domain.WinForms.Windows.Interfaces.Ui;
-using Selratia.Domain.WinForms.Windows.InternalModels.DesignerFactories;
 using Selratia.Images;
 
 using Selratia.Ui.Message.Windows;
@@ -109,9 +105,9 @@ namespace Selratia.DataBrowser.SelectionForms
 		/// <summary>
 		/// A grid pick that carries an object behaves like pressing OK.
 		/// </summary>
-		private void ctrlDataBrowser1_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+		private void ctrlDataBrowser1_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
 		{
-			if (e.SelectedColibriObject != null)
+			if (e.SelectedSelratiaObject != null)
 			{
 				this.okButton_Click(this, new System.EventArgs());
 			}
@@ -155,7 +151,7 @@ namespace Selratia.DataBrowser.SelectionForms
 
                     var form = mainFormFactory.CreateProductTemplateEditorWindow(selectedInfo, local, canEdit, remoteAllowed, localAllowed);
 
-                    form.SetSizeAccordingToFormKeeper();
+                    SizeAdjuster.SetSizeAccordingToFormKeeper(form);
                     form.Icon = ImageLoader.Instance.GetProductTemplateIcon();
 
                     // The editor is shown modeless and stays open after this dialog closes.

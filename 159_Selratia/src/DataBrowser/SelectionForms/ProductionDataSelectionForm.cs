@@ -61,9 +61,9 @@ namespace Selratia.DataBrowser.SelectionForms
         /// <summary>
         /// Picking a grid item runs the whole OK path at once, validation included.
         /// </summary>
-        private void ctrlDataBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlDataBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
-	        if (e.SelectedColibriObject != null)
+	        if (e.SelectedSelratiaObject != null)
 	        {
 		        okButton_Click(this, new EventArgs());
 	        }

@@ -7,7 +7,6 @@ using Selratia.Biz.Interfaces;
 using Selratia.Controls.UI;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Interfaces.Biz;
-using Selratia.Domain.WinForms.Common;
 using Selratia.Framework;
 using Selratia.Framework.Interfaces;
 using Selratia.Domain.WinForms.Windows.Interfaces.Ui;
@@ -98,9 +97,9 @@ namespace Selratia.DataBrowser.SelectionForms
 			Close();
 		}
 
-		private void ctrlDataBrowser1_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+		private void ctrlDataBrowser1_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
 		{
-			if (e.SelectedColibriObject != null)
+			if (e.SelectedSelratiaObject != null)
 			{
 				okButton_Click(this, new EventArgs());
 			}

@@ -5,11 +5,9 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using BalancesProject;
 using Selratia.Biz.Datasets;
 using Selratia.Controls.UI;
 using Selratia.Domain.Constants;
-using Selratia.Domain.WinForms.Common;
 using Selratia.Framework;
 using Selratia.Localization.Abstractions;
 using Selratia.Framework.Interfaces;
@@ -297,7 +295,7 @@ namespace Selratia.DataBrowser.SelectionForms
         /// A grid pick closes the dialog through the same path as OK, passing on the grid's event
         /// args.
         /// </summary>
-        private void ctrlStandardBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlStandardBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
             this.ButtonOK_Click(sender, e);
         }

@@ -121,7 +121,7 @@ namespace Selratia.DataBrowser.SelectionForms
             this.ctrlDataBrowser.Name = "ctrlDataBrowser";
             this.ctrlDataBrowser.PreferPredictedInPreview = false;
             this.ctrlDataBrowser.SelectedTreeItem = null;
-            this.ctrlDataBrowser.OnSelectGridItem += new SelratiaGridObjectEventHandler(this.dataBrowser_SelectedItemChanged);
+            this.ctrlDataBrowser.OnSelectGridItem += new ColibriGridObjectEventHandler(this.dataBrowser_SelectedItemChanged);
             // 
             // simpleButtonSave
             // 

@@ -1,5 +1,5 @@
 using System;
-using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
+using Selratia.Domain.Abstractions.Factory;
 using System.ComponentModel;
 using System.Drawing;
 using System.Data;
@@ -295,13 +295,13 @@ namespace Selratia.DataBrowser.SelectionForms
             }
             get
             {
-                // Returns DEFAULT whenever the optional fields are hidden, whatever the selector
+                // Returns UNKNOWN (no type) whenever the optional fields are hidden, whatever the selector
                 // holds.
                 if (RecipeCopyAdjustmentsVisible)
                 {
                     return this.recipeTypeSelectionControl.RecipeType;
                 }
-                return RECIPE_TYPE.DEFAULT;
+                return RECIPE_TYPE.UNKNOWN;
             }
         }
 

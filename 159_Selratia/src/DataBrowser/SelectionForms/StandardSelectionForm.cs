@@ -3,12 +3,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Datasets.Browsing;
 using Selratia.BusinessObject;
 using Selratia.Controls.UI;
-using Selratia.Controls.UI.Grid;
 using Selratia.Domain.Constants;
-using Selratia.Framework.Object;
 using Selratia.Images;
 using Selratia.Localization;
 using Selratia.Localization.Abstractions;
@@ -210,7 +207,7 @@ namespace Selratia.DataBrowser.SelectionForms
 		/// Selecting a grid item takes the same path as OK and closes the form with the chosen
 		/// item.
 		/// </summary>
-		private void ctrlStandardBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+		private void ctrlStandardBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
 		{
 			this.ButtonOK_Click(sender, e);
 		}

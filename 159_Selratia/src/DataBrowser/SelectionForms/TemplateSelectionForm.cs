@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Selratia.Domain.ExecutionContexts;
 using Selratia.Domain.Constants;
-using Selratia.DataBrowser.Backend;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using Selratia.Controls.UI;
@@ -36,7 +35,7 @@ namespace Selratia.DataBrowser.SelectionForms
                 //
                 this.InitializeComponent();
 
-                IImageLoader imageLoader = ImageLoader.Instance;
+                ImageLoader imageLoader = ImageLoader.Instance;
                 Icon = imageLoader.GetTemplateIcon();
             }
         }
@@ -64,9 +63,9 @@ namespace Selratia.DataBrowser.SelectionForms
             Close();
         }
 
-        private void ctrlDataBrowser1_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlDataBrowser1_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
-            if (e.SelectedColibriObject != null)
+            if (e.SelectedSelratiaObject != null)
             {
                 // A grid item activation is treated exactly like pressing OK, so it goes through
                 // the same validation path.

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 
 using System.Windows.Forms;
-using Colibri.BackingMeasurement;
+using Selratia.BackingMeasurement;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessLayer;
 using Selratia.BusinessObject;
@@ -42,7 +42,7 @@ namespace Selratia.DataBrowser.SelectionForms
 		{
 			// Set before InitializeComponent, so the value already holds when the designer code
 			// runs; Load later copies it onto the measurement control.
-			SampleType = Selratia.Domain.Constants.SAMPLE_TYPE.BACKING;
+			SampleType = Selratia.Domain.Constants.SAMPLE_TYPE.Backing;
 			InitializeComponent();
 			ImageLoader imageLoader = ImageLoader.Instance;
 			this.Icon = imageLoader.GetBackingIcon();
@@ -93,7 +93,7 @@ namespace Selratia.DataBrowser.SelectionForms
 			get { return sampleBo; }
 		}
 
-		[DefaultValue(Domain.Constants.SAMPLE_TYPE.BACKING)]
+		[DefaultValue(Domain.Constants.SAMPLE_TYPE.Backing)]
 		public Domain.Constants.SAMPLE_TYPE SampleType { get; set; }
 
 		#endregion
@@ -219,9 +219,9 @@ namespace Selratia.DataBrowser.SelectionForms
 
 		}
 
-		private void ctrlDataBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+		private void ctrlDataBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
 		{
-			if (e.SelectedColibriObject != null)
+			if (e.SelectedSelratiaObject != null)
 			{
 				// Selecting a grid item acts like pressing OK.
 				buttonOK_Click(this, new EventArgs());

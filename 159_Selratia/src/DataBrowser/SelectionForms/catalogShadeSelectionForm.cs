@@ -50,9 +50,9 @@ namespace Selratia.DataBrowser.SelectionForms
 			this.Close();
 		}
 
-		private void ctrlDataBrowser1_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+		private void ctrlDataBrowser1_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
 		{
-			if (e.SelectedColibriObject != null)
+			if (e.SelectedSelratiaObject != null)
 			{
 				okButton_Click(this, new EventArgs());
 			}

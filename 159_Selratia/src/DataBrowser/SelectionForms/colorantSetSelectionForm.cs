@@ -48,9 +48,9 @@ namespace Selratia.DataBrowser.SelectionForms
             this.Close();
         }
 
-        private void ctrlDataBrowser1_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlDataBrowser1_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
-            if (e.SelectedColibriObject != null)
+            if (e.SelectedSelratiaObject != null)
             {
                 // Selecting a grid item acts like pressing OK; the null EventArgs is not read.
                 okButton_Click(this, null);

@@ -57,7 +57,7 @@ namespace Selratia.DataBrowser.SelectionForms
             // The browse flag and handler are set between BeginInit and EndInit so the browser
             // applies them together.
             ctrlCatalogBrowser.BeginInit();
-            if (sampleType == Domain.Constants.SAMPLE_TYPE.CATALOG)
+            if (sampleType == Domain.Constants.SAMPLE_TYPE.CatalogShade)
             {
                 this.Text = LiteralsResx.EDIT_CATALOGS;
                 this.Icon = imageLoader.GetAdministrationIcon();
@@ -76,24 +76,24 @@ namespace Selratia.DataBrowser.SelectionForms
 
         #region Form handlers
 
-        private void ctrlDataBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlDataBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            // Assumes the selected tree node is a ColibriNode.
-            ColibriNode node = (ColibriNode)ctrlCatalogBrowser.TreeDb.SelectedNode;
+            // Assumes the selected tree node is a SelratiaNode.
+            SelratiaNode node = (SelratiaNode)ctrlCatalogBrowser.TreeDb.SelectedNode;
             // Permissions are checked against the principal of the current user state.
             ClaimsPrincipal user = Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IUserState>().Principal;
-            switch (node.FolderType)
+            switch ((int)node.FolderType)
             {
-                case Domain.Constants.FolderType.Catalog:
+                case Domain.Constants.FolderType.CatalogId:
                     // Properties open only with catalog read or write permission; other folder
                     // types do nothing.
                     if (user.HasColibriPermission(Permission.CatalogW) ||
                         user.HasColibriPermission(Permission.CatalogR))
                         ctrlCatalogBrowser.CmdPropertiesItemClick(null, null);
                     break;
-                case Domain.Constants.FolderType.Standard:
-                case Domain.Constants.FolderType.StandardTemplate:
+                case Domain.Constants.FolderType.StandardId:
+                case Domain.Constants.FolderType.StandardTemplateId:
                     // Standards and standard templates share the same read or read-write
                     // permission check.
                     if (user.HasColibriPermission(Permission.StandardRw) ||

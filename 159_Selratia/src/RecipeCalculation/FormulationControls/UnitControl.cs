@@ -61,13 +61,13 @@ namespace Selratia.RecipeCalculation.FormulationControls
             if (editUnits.ShowDialog() == DialogResult.OK)
             {
                 
-                FormulationParametersDS.UnitsRow newDefaultValues = tempFormulationParametersBO.GetInitializedUnitValues(UnitIngredientType.COMMON);
+                FormulationParametersDS.UnitsRow newDefaultValues = tempFormulationParametersBO.GetInitializedUnitValues(UnitIngredientType.Default);
 
                 // Rows that use defaults take the settings of the edited common row, so they
                 // follow it.
                 foreach (FormulationParametersDS.UnitsRow unitRow in tempFormulationParametersBO.Units)
                 {
-                    if (unitRow.IngredientType != (int)UnitIngredientType.COMMON)
+                    if (unitRow.IngredientType != (int)UnitIngredientType.Default)
                     {
                         if (unitRow.UseDefault)
                         {
@@ -99,13 +99,13 @@ namespace Selratia.RecipeCalculation.FormulationControls
             // The same fixed sample amount goes through every ingredient type, so the labels
             // differ only by unit settings. "N2" shows two decimals.
             labelUnitPreviewBinder.Text = Formulation.ConvertToUserUnits(
-                50.243345, formulationType, 1, model.GetInitializedUnitValues(UnitIngredientType.BINDER), "N2");
+                50.243345, formulationType, 1, model.GetInitializedUnitValues(UnitIngredientType.Binder), "N2");
             labelUnitPreviewWhite.Text = Formulation.ConvertToUserUnits(
-                50.243345, formulationType, 1, model.GetInitializedUnitValues(UnitIngredientType.WHITE), "N2");
+                50.243345, formulationType, 1, model.GetInitializedUnitValues(UnitIngredientType.White), "N2");
             labelUnitPreviewColorant.Text = Formulation.ConvertToUserUnits(
-                50.243345, formulationType, 1, model.GetInitializedUnitValues(UnitIngredientType.COLORANT), "N2");
+                50.243345, formulationType, 1, model.GetInitializedUnitValues(UnitIngredientType.AllOthers), "N2");
             labelUnitPreviewTotal.Text = Formulation.ConvertToUserUnits(
-                50.243345, formulationType, 1, model.GetInitializedUnitValues(UnitIngredientType.TOTAL), "N2");
+                50.243345, formulationType, 1, model.GetInitializedUnitValues(UnitIngredientType.Sum), "N2");
 
         }
 

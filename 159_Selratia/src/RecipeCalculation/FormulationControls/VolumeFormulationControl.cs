@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Selratia.Domain.Constants;
-using Selratia.Ui.Base;
 
 namespace Selratia.RecipeCalculation.FormulationControls
 {
@@ -61,7 +60,7 @@ namespace Selratia.RecipeCalculation.FormulationControls
             radioGroupShowPercentage.Properties.Items.AddRange(
                 new DevExpress.XtraEditors.Controls.RadioGroupItem[]
                     {
-                        new DevExpress.XtraEditors.Controls.RadioGroupItem(false, literals.GetLiteral(nameof(LiteralKeys.Literals.ABSOLUTE))),
+                        new DevExpress.XtraEditors.Controls.RadioGroupItem(false, literals.GetLiteral("ABSOLUTE")),
                         new DevExpress.XtraEditors.Controls.RadioGroupItem(true, "%")
                     });
         }

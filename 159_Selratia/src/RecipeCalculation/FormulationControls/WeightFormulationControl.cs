@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Selratia.Domain.Constants;
-using Selratia.Ui.Base;
 
 namespace Selratia.RecipeCalculation.FormulationControls
 {
@@ -52,7 +51,7 @@ namespace Selratia.RecipeCalculation.FormulationControls
             radioGroupShowPercentage.Properties.Items.AddRange(
                 new DevExpress.XtraEditors.Controls.RadioGroupItem[]
                     {
-                        new DevExpress.XtraEditors.Controls.RadioGroupItem(false, literals.GetLiteral(nameof (LiteralKeys.Literals.ABSOLUTE))),
+                        new DevExpress.XtraEditors.Controls.RadioGroupItem(false, literals.GetLiteral("ABSOLUTE")),
                         new DevExpress.XtraEditors.Controls.RadioGroupItem(true, "%")
                     });
         }

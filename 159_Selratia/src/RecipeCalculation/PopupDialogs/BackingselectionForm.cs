@@ -8,7 +8,7 @@ using Selratia.Images;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.BusinessLayer;
-using Colibri.BackingMeasurement;
+using Selratia.BackingMeasurement;
 using Selratia.DataBrowser;
 using Selratia.Localization.Abstractions;
 using Selratia.Domain.Constants;
@@ -37,7 +37,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 		{
             // Set before InitializeComponent so the field matches the DefaultValue attribute on
             // SampleType.
-            sampleType = SAMPLE_TYPE.PREDICTED;
+            sampleType = SAMPLE_TYPE.Predicted;
             InitializeComponent();
 
             // The resources frequently used in the control are predefined in a holder object. 
@@ -93,9 +93,9 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             }
 		}
 
-        private void ctrlDataBrowser_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlDataBrowser_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
-            if (e.SelectedColibriObject != null)
+            if (e.SelectedSelratiaObject != null)
             {
                 // Double-clicking a grid item acts as pressing OK, so the same empty-selection and
                 // task-controller rules apply.
@@ -140,7 +140,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             get { return sampleBo; }
         }
 
-        [DefaultValue(SAMPLE_TYPE.PREDICTED)]
+        [DefaultValue(SAMPLE_TYPE.Predicted)]
         public SAMPLE_TYPE SampleType
         {
             get { return sampleType; }

@@ -43,7 +43,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 
 		private BusinessObject.SampleBO sampleAtBeginingCopy;
 
-		private BusinessObject.CombinatoricsParametersBO combiParams;
+		private Biz.Temporary.CombinatoricsParametersBO combiParams;
         private GridHitInfo lastMouseDownHitInfo;
 
 		private GridControl gridControlRecipe;
@@ -103,7 +103,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // combiParams is created before InitializeComponent and is filled from the
             // controller's parameters when there is one. The parameterless constructor leaves
             // TaskController null, and Load would then fail.
-            combiParams = new BusinessObject.CombinatoricsParametersBO();
+            combiParams = new Biz.Temporary.CombinatoricsParametersBO();
             this.Controller = controller;
             this.TaskController = controller?.TaskController;
 

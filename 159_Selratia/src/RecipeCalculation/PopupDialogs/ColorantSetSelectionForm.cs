@@ -12,7 +12,7 @@ using Selratia.Domain.Abstractions.Factory;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {
-	public class ColorantSetSelectionForm : Selratia.Ui.Message.Windows.BaseForm
+	public class ColorantSetSelectionForm : BaseForm
 	{
 		private DevExpress.XtraEditors.SimpleButton okButton;
 		private DevExpress.XtraEditors.SimpleButton cancelButton;
@@ -36,9 +36,9 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 			Close();
 		}
 
-		private void ctrlDataBrowser1_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+		private void ctrlDataBrowser1_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
 		{
-			if (e.SelectedColibriObject != null)
+			if (e.SelectedSelratiaObject != null)
 			{
 				// Double-click takes the same path as OK, but only when a grid item is selected;
 				// okButton_Click never reads the null EventArgs passed here.

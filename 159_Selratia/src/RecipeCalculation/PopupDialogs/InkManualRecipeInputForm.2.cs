@@ -169,7 +169,7 @@ public partial class InkManualRecipeInputForm : RootForm2
 			{
 				return;
 			}
-			if (taskController.ManualRecipeMode == MANUAL_RECIPE_INPUT_MODE.PHYSICAL_SAMPLE_MODE)
+			if (taskController.ManualRecipeMode == MANUAL_RECIPE_INPUT_MODE.PHYSICAL_SAMPLE_INK)
 			{
 				// In physical sample mode, the first solid recipe row of the physical sample is
 				// the binder, and it must stay in the recipe.

@@ -87,10 +87,10 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // display type leaves all three hidden.
             switch (inkDisplayType.EnumType)
             {
-                case INK_DISPLAY_TYPE.HEAVY_INK:
+                case INK_DISPLAY_TYPE.HeavyInk:
                     colHeavyInkAmount.Visible = true;
                     break;
-                case INK_DISPLAY_TYPE.PRINT_READY_INK:
+                case INK_DISPLAY_TYPE.PrintReadyInk:
                     colPRInkAmount.Visible = true;
                     break;
                 case INK_DISPLAY_TYPE.INPUT_PASTE:

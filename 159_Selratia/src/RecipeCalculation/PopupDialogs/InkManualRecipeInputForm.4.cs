@@ -25,7 +25,6 @@ namespace Selratia.RecipeCalculation.PopupDialogs
     {
         #region Fields
 
-        private static readonly IColibriLogger Log = ClassLogger.CreateLogger<InkManualRecipeInputForm>();
 
         #endregion
 

@@ -64,7 +64,6 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         private bool disableChangedEvent;
         private bool predictedValueHasChanged;
 
-        private static readonly IColibriLogger Log;
 
         #endregion
 
@@ -263,7 +262,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             CollectInstrumentCorrectionAndName();
             try
             {
-                if (taskController.ManualRecipeMode == MANUAL_RECIPE_INPUT_MODE.Correction)
+                if (taskController.ManualRecipeMode == MANUAL_RECIPE_INPUT_MODE.MANUAL_CORRECTION)
                 {
                     taskController.InternalCorrectRecipe(true);
                     InitDeltaColumns();

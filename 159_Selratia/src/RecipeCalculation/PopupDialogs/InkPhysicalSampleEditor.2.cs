@@ -26,7 +26,6 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 {
     public partial class InkPhysicalSampleEditor : RootForm2
     {
-        private static readonly IColibriLogger Log = LoggerFactory.Instance.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private void SetAmountToSumOfFormulationConcentration()
         {
@@ -54,7 +53,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                 // For shots the amount is stored as a volume: shot weight is ShotVolume / 1000 /
                 // ShotFraction. Example: ShotVolume 500 and ShotFraction 2 give 0.25, so an amount
                 // of 8 becomes Volume 2.
-                if (formulationType == FORMULATION_TYPE.SHOTS)
+                if (formulationType == FORMULATION_TYPE.Shots)
                 {
                     double shotWeight = (double)(formulationRow.ShotVolume / 1000 / (double)formulationRow.ShotFraction);
                     formulationRow.Volume = (double)(newTotalAmount * shotWeight);

@@ -55,12 +55,12 @@ using DevExpress.XtraReports.UI;
 using JetBrains.Annotations;
 using BindingSource = System.Windows.Forms.BindingSource;
 using GridColumnSortOrder = DevExpress.Data.ColumnSortOrder;
+using Visibility = Selratia.Biz.Recipe.Visibility;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {
     public partial class InkPhysicalSampleEditor : RootForm2
     {
-        private static readonly IColibriLogger Log;
 
         private void UpdateVisibilityOfElements()
         {

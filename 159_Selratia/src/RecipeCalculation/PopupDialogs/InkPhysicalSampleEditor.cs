@@ -5,6 +5,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.BusinessObject;
 using Selratia.Domain.Constants;
 using DevExpress.XtraGrid.Columns;
+using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {
@@ -582,11 +583,5 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         }
 
         #endregion Private Methods
-
-        #region Static stuff
-
-        private static readonly Selratia.Framework.Interfaces.IColibriLogger Log;
-
-        #endregion Static stuff
     }
 }

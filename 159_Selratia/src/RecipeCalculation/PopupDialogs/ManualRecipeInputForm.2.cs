@@ -22,7 +22,6 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 {
 	public partial class ManualRecipeInputForm : RootForm2
 	{
-		private static readonly IColibriLogger Log = LogManager.GetCurrentClassLogger();
 
 		private void gridViewRecipe_MouseUp(object sender, MouseEventArgs e)
 		{

@@ -53,7 +53,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 
                     break;
 
-                case Constants.MANUAL_RECIPE_INPUT_MODE.CORRECTION_MODE:
+                case Constants.MANUAL_RECIPE_INPUT_MODE.MANUAL_CORRECTION:
                     panelThickness.Enabled = false;
 
                     colFix.Visible = true;
@@ -132,7 +132,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                     // Delta columns become editable only when correcting a sample whose
                     // formulation type matches the current one, and only the delta matching the
                     // mode.
-                    if(taskController.ManualRecipeMode == Constants.MANUAL_RECIPE_INPUT_MODE.CORRECTION_MODE && 
+                    if(taskController.ManualRecipeMode == Constants.MANUAL_RECIPE_INPUT_MODE.MANUAL_CORRECTION && 
                         (int)formulationType == taskController.PhysicalSample.Sample[0].FormulationType)
                     {
                         MakeColumnReadWrite(colDeltaConc);
@@ -155,7 +155,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                         MakeColumnReadWrite(colFixFormulationConcentration);
                         colFixFormulationConcentration.ToolTip = "";
                     }
-                    if(taskController.ManualRecipeMode == Constants.MANUAL_RECIPE_INPUT_MODE.CORRECTION_MODE && 
+                    if(taskController.ManualRecipeMode == Constants.MANUAL_RECIPE_INPUT_MODE.MANUAL_CORRECTION && 
                        (int)formulationType == taskController.PhysicalSample.Sample[0].FormulationType)
                     {
                         MakeColumnReadOnly(colDeltaConc);
@@ -275,7 +275,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 
             // Correction mode keeps no summary or recipe list snapshot, so anything that restores
             // them must handle null.
-            if(taskController.ManualRecipeMode == Constants.MANUAL_RECIPE_INPUT_MODE.CORRECTION_MODE)
+            if(taskController.ManualRecipeMode == Constants.MANUAL_RECIPE_INPUT_MODE.MANUAL_CORRECTION)
             {
                 recipeSummaryAtBeginning = null;
                 recipeListAtBeginning = null;
@@ -370,7 +370,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 					}
 				}
 			}
-            else if(taskController.ManualRecipeMode == Constants.MANUAL_RECIPE_INPUT_MODE.CORRECTION_MODE)
+            else if(taskController.ManualRecipeMode == Constants.MANUAL_RECIPE_INPUT_MODE.MANUAL_CORRECTION)
             {
                 // This only runs while the user has not edited the parameters, so reopening the
                 // dialog keeps their manual fixes.
@@ -518,18 +518,18 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             {
                 switch (ingredientGroupRow.IngredientGroupID)
                 {
-                    case (int)Constants.INGREDIENT_GROUP_TYPE.BINDER:
-                    case (int)Constants.INGREDIENT_GROUP_TYPE.ADDITION:
+                    case (int)Constants.IngredientGroupType.IngredientGroupTypeEnum.Binder:
+                    case (int)Constants.IngredientGroupType.IngredientGroupTypeEnum.Additive:
                         doBAT = true;
                         break;
-                    case (int)Constants.INGREDIENT_GROUP_TYPE.BLACKWHITE:
-                    case (int)Constants.INGREDIENT_GROUP_TYPE.DIFFUSOR:
+                    case (int)Constants.IngredientGroupType.IngredientGroupTypeEnum.BlackAndWhite:
+                    case (int)Constants.IngredientGroupType.IngredientGroupTypeEnum.Effect:
                         doBW = true;
                         break;
-                    case (int)Constants.INGREDIENT_GROUP_TYPE.COLORANT:
+                    case (int)Constants.IngredientGroupType.IngredientGroupTypeEnum.Colorant:
                         doCOL = true;
                         break;
-                    case (int)Constants.INGREDIENT_GROUP_TYPE.LEFTOVER:
+                    case (int)Constants.IngredientGroupType.IngredientGroupTypeEnum.Leftover:
                         doLOP = true;
                         break;
                 }
@@ -737,13 +737,13 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // default set the ink amount captions.
             switch (formulationType)
             {
-                case Constants.FORMULATION_TYPE.RATIO:
+                case Constants.FORMULATION_TYPE.PigmentRatio:
                     colFormulationConcentration.Caption = "[" + literals.GetLiteral("RATIO") + "]";
                     colConcentration.Caption = "[" + "%" + "]";
                     colDeltaConc.Caption = "[Δ" + "%" + "]";
                     colDeltaFormulation.Caption = "[Δ" + literals.GetLiteral("RATIO") + "]";
                     break;
-                case Constants.FORMULATION_TYPE.MASTER_BATCH:
+                case Constants.FORMULATION_TYPE.Masterbatch:
                     colFormulationConcentration.Caption = literals.GetLiteral("MASTERBATCH_ABBREV") + "[" + literals.GetLiteral("WEIGHT") + "]";
                     colConcentration.Caption = "[" + "%" + "]";
                     colDeltaConc.Caption = "[Δ" + "%" + "]";
@@ -764,7 +764,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                     colHeavyInkAmount.Caption = literals.GetLiteral("HEAVY_INK_SHORTCUT") + "[" + literals.GetLiteral("VOLUME") + "]";
                     colPRInkAmount.Caption = literals.GetLiteral("PRINT_READY_INK_SHORTCUT") + "[" + literals.GetLiteral("VOLUME") + "]";
                     break;
-                case Constants.FORMULATION_TYPE.SHOTS:
+                case Constants.FORMULATION_TYPE.Shots:
                     colFormulationConcentration.Caption = "[" + literals.GetLiteral("SHOTS") + "]";
                     colDeltaFormulation.Caption = "[Δ" + literals.GetLiteral("SHOTS") + "]";
                     colConcentration.Caption = "[" + "%" + "]";

@@ -31,9 +31,6 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 {
     public partial class ManualRecipeInputForm : RootForm2
     {
-        #region Log
-        private static readonly IColibriLogger Log = SelratiaLogger.CreateForCurrentClass();
-        #endregion
 
         private void InitRadioGroupRecipeInput()
         {
@@ -154,7 +151,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                     }
                     else
                     {
-                        physVolContent = physicalSampleRow.GetAmount(AmountTypeEnum.PERCENT);
+                        physVolContent = physicalSampleRow.GetAmount(AmountTypeEnum.Percent);
                     }
                 }
 

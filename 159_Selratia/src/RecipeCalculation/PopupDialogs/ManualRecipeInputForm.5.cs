@@ -19,12 +19,12 @@ using Selratia.Localization.Abstractions;
 
 using Selratia.Ui.Validators;
 using IngredientRow = Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob.CombinatoricsParametersDS.IngredientRow;
+using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {
   public partial class ManualRecipeInputForm : RootForm2
   {
-    private static readonly IColibriLogger Log;
 
     /// <summary>
     /// Copies the value of <see cref="spinEditAmount"/> into the controllers FormulationParameters
@@ -40,7 +40,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         switch (formulationType)
         {
           case FORMULATION_TYPE.MASTERBATCH6L:
-          case FORMULATION_TYPE.MASTERBATCH:
+          case FORMULATION_TYPE.Masterbatch:
             taskController.FormulationParameters.FormulationParameter[0].MasterBatch_Production = (double) spinEditAmount.Value;
             break;
           default:

@@ -10,7 +10,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         /// Resolved once for the type; stays null if no object factory exists, so log calls need
         /// null checks.
         /// </summary>
-        private static readonly IColibriLogger Log = Factory.ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
+        private static readonly IColibriLogger Log = Domain.Abstractions.Factory.ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
 
         private enum Buttons
         {

@@ -685,7 +685,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             this.controlBindersAdditives.DataSource = null;
             resources.ApplyResources(this.controlBindersAdditives, "controlBindersAdditives");
             this.controlBindersAdditives.Name = "controlBindersAdditives";
-            this.controlBindersAdditives.RecipeWizardMode = Selratia.Domain.Constants.RECIPE_WIZARD_MODE.UNKNOWN;
+            this.controlBindersAdditives.RecipeWizardMode = Selratia.Domain.Constants.RECIPE_WIZARD_MODE.NONE;
             this.controlBindersAdditives.ShowAdditives = true;
             this.controlBindersAdditives.ShowBinders = true;
             this.controlBindersAdditives.ShowBlackWhite = false;
@@ -704,7 +704,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             this.controlColorants.DataSource = null;
             resources.ApplyResources(this.controlColorants, "controlColorants");
             this.controlColorants.Name = "controlColorants";
-            this.controlColorants.RecipeWizardMode = Selratia.Domain.Constants.RECIPE_WIZARD_MODE.UNKNOWN;
+            this.controlColorants.RecipeWizardMode = Selratia.Domain.Constants.RECIPE_WIZARD_MODE.NONE;
             this.controlColorants.ShowAdditives = false;
             this.controlColorants.ShowBinders = false;
             this.controlColorants.ShowBlackWhite = false;
@@ -723,7 +723,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             this.controlBWEffects.DataSource = null;
             resources.ApplyResources(this.controlBWEffects, "controlBWEffects");
             this.controlBWEffects.Name = "controlBWEffects";
-            this.controlBWEffects.RecipeWizardMode = Selratia.Domain.Constants.RECIPE_WIZARD_MODE.UNKNOWN;
+            this.controlBWEffects.RecipeWizardMode = Selratia.Domain.Constants.RECIPE_WIZARD_MODE.NONE;
             this.controlBWEffects.ShowAdditives = false;
             this.controlBWEffects.ShowBinders = false;
             this.controlBWEffects.ShowBlackWhite = true;
@@ -742,7 +742,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             this.controlLeftovers.DataSource = null;
             resources.ApplyResources(this.controlLeftovers, "controlLeftovers");
             this.controlLeftovers.Name = "controlLeftovers";
-            this.controlLeftovers.RecipeWizardMode = Selratia.Domain.Constants.RECIPE_WIZARD_MODE.UNKNOWN;
+            this.controlLeftovers.RecipeWizardMode = Selratia.Domain.Constants.RECIPE_WIZARD_MODE.NONE;
             this.controlLeftovers.ShowAdditives = false;
             this.controlLeftovers.ShowBinders = false;
             this.controlLeftovers.ShowBlackWhite = false;

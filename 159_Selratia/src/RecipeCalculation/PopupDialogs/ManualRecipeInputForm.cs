@@ -4,21 +4,16 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
 using System.Diagnostics;
-using ColibriClientAbstractions.Startup;
 using DevExpress.Skins;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using System.Drawing;
-using C21.Windows.Utils;
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.BusinessLayer;
 using Selratia.Biz.Diagnostics.Windows;
 using Selratia.Biz.LocalSettings;
-using Selratia.Biz.Localization;
-using Selratia.Biz.Startup.Windows;
 using Selratia.Biz.Temporary;
-using Selratia.BusinessLayer.DeterminePlateParameters;
 using Selratia.Controls.UI;
 using Selratia.Domain.Constants;
 using Selratia.Domain.Exceptions;
@@ -28,10 +23,9 @@ using Selratia.Images;
 using Selratia.Domain;
 using Selratia.Localization.Abstractions;
 using DevExpress.XtraEditors;
-using ColorMatchPaletteDev.Base;
-using Selratia.RecipeCalculation.Library;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Ui.Validators;
+using Selratia.Biz.LocalSettings.Windows;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {
@@ -80,7 +74,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         private Selratia.Controls.UI.ShadePreview shadePreview1;
         private double totalAmountAtBeginning;
 
-        private Selratia.BusinessObject.CombinatoricsParametersBO cpAtBeginning;
+        private Selratia.Biz.Temporary.CombinatoricsParametersBO cpAtBeginning;
         private Selratia.BusinessObject.RecipeSummaryBO recipeSummaryAtBeginning;
         private Selratia.BusinessObject.SampleBO recipeListAtBeginning;
         /// <summary>
@@ -214,7 +208,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             this.CollectInstrumentCorrectionAndName();
             try
             {
-                if (taskController.ManualRecipeMode == MANUAL_RECIPE_INPUT_MODE.CORRECT)
+                if (taskController.ManualRecipeMode == MANUAL_RECIPE_INPUT_MODE.MANUAL_CORRECTION)
                 {
                     // In correction mode the recipe is predicted before the correction is
                     // calculated.
@@ -398,7 +392,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         /// </summary>
         private void repositoryItemSpinEditF_EditValueChanged(object sender, EventArgs e)
         {
-            double value = this.GetRepositoryItemSpinEditWithLimitChecks(this.repositoryItemSpinEditF,
+            double value = GetRepositoryItemSpinEditWithLimitChecks(this.repositoryItemSpinEditF,
                 ((Selratia.Controls.UI.SnapSpinEdit) sender).DoubleValue);
             
             var row = this.SelectedIngredientRow;
@@ -446,7 +440,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         /// </summary>
         private void repositoryItemSpinEditDeltaF_EditValueChanged(object sender, EventArgs e)
         {
-            double value = this.GetRepositoryItemSpinEditWithLimitChecks(this.repositoryItemSpinEditDeltaF,
+            double value = GetRepositoryItemSpinEditWithLimitChecks(this.repositoryItemSpinEditDeltaF,
                 ((Selratia.Controls.UI.SnapSpinEdit) sender).DoubleValue);
 
             var row = this.SelectedIngredientRow;
@@ -498,7 +492,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         /// </summary>
         private void repositoryItemSpinEditC_EditValueChanged(object sender, EventArgs e)
         {
-            double value = this.GetRepositoryItemSpinEditWithLimitChecks(this.repositoryItemSpinEditC,
+            double value = GetRepositoryItemSpinEditWithLimitChecks(this.repositoryItemSpinEditC,
                 ((Selratia.Controls.UI.SnapSpinEdit) sender).DoubleValue);
 
             var row = this.SelectedIngredientRow;
@@ -519,7 +513,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         /// </summary>
         private void repositoryItemSpinEditDeltaC_EditValueChanged(object sender, EventArgs e)
         {
-            double value = this.GetRepositoryItemSpinEditWithLimitChecks(this.repositoryItemSpinEditDeltaC,
+            double value = GetRepositoryItemSpinEditWithLimitChecks(this.repositoryItemSpinEditDeltaC,
                 ((Selratia.Controls.UI.SnapSpinEdit) sender).DoubleValue);
 
             var row = this.SelectedIngredientRow;
@@ -749,6 +743,5 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         private Selratia.Ui.Validators.CustomValidator customValidatorAreEnteredValuesFeasible;
         private Selratia.Controls.UI.RepositoryItemSnapSpinEdit repositoryItemSpinEditDeltaC;
         private Selratia.Controls.UI.RepositoryItemSnapSpinEdit repositoryItemSpinEditDeltaF;
-        private static readonly IColibriLogger Log = LogProvider.Instance.Default;
     }
 }

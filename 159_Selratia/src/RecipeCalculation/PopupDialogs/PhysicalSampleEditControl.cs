@@ -37,6 +37,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
     using Selratia.Specify.Domain.Models.SampleAggregate;
     using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
     using Selratia.Domain.Interfaces.Computation;
+    using IOverBlackSpectrum = Selratia.Domain.Interfaces.Computation.IOverBlackSpectrum;
 
     /// <summary>
     /// Summary description for PhysicalSampleEditControl.
@@ -1143,7 +1144,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // spectrum and two replace both. Any other count, or null, leaves the sample
             // unchanged.
             IList<SpectrumBO> spectrumList =
-                Spectrometer.MeasureSpectrum(numberOfBlack == 0 ? MEASURE_TYPE.MEAS_TYPE_Refl : MEASURE_TYPE.MEAS_TYPE_Over_WB);
+                Spectrometer.MeasureSpectrum(numberOfBlack == 0 ? MEASURE_TYPE.WHITE : MEASURE_TYPE.WHITE_BLACK);
 
             if (spectrumList != null)
             {

@@ -58,9 +58,9 @@ public class ProductTemplateSelectionForm : BaseForm
     /// <summary>
     /// Selecting a grid item confirms through the same path as OK. Null selections are ignored.
     /// </summary>
-    private void ctrlDataBrowser1_OnSelectGridItem(object? sender, ColibriObjectEventArgs e)
+    private void ctrlDataBrowser1_OnSelectGridItem(object? sender, SelratiaObjectEventArgs e)
     {
-        if (e.SelectedColibriObject != null)
+        if (e.SelectedSelratiaObject != null)
         {
             okButton_Click(this, new EventArgs());
         }

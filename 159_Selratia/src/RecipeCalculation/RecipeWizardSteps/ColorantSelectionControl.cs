@@ -36,7 +36,6 @@ using Selratia.Biz.Temporary;
 using DevExpress.XtraTab;
 using Selratia.Ui.Message.Windows;
 using System.Collections.Generic;
-using Selratia.Biz.I_DO_Service_Interfaces;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {
@@ -441,7 +440,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         {
             switch (TaskController.RecipeWizardMode)
             {
-                case RECIPE_WIZARD_MODE.RECIPE_DEFAULT:
+                case RECIPE_WIZARD_MODE.DEFAULT:
                     radioGroupAdvancedCombinatorics.Visible = false;
                     break;
                 case RECIPE_WIZARD_MODE.PERFORM_RECIPE_CHECK:
@@ -461,7 +460,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         public void InitVisibilityWithTemplate()
         {
             UpdateVisibility();
-            panelLimitsUnit.SetVisibility(GUI_ELEMENT_STATE.ACTIVATED);
+            Visibility.SetVisibility(panelLimitsUnit, GUI_ELEMENT_STATE.ACTIVATED);
         }
 
         private void UpdateVisibility()
@@ -480,7 +479,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 measureLeftoverButtonState = GUI_ELEMENT_STATE.ACTIVATED;
                 configureLeftoverButtonState = GUI_ELEMENT_STATE.ACTIVATED;
             }
-            if (TaskController.RecipeWizardMode != RECIPE_WIZARD_MODE.RECIPE_DEFAULT)
+            if (TaskController.RecipeWizardMode != RECIPE_WIZARD_MODE.DEFAULT)
             {
                 measureLeftoverButtonState = GUI_ELEMENT_STATE.ACTIVATED;
             }
@@ -510,11 +509,11 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 measureLeftoverButtonState = GUI_ELEMENT_STATE.ACTIVATED;
                 configureLeftoverButtonState = GUI_ELEMENT_STATE.ACTIVATED;
             }
-            buttonMeasureLeftover.SetVisibility(backupMeasState);
-            buttonSelectLeftover.SetVisibility(measureLeftoverButtonState);
-            groupControlLeftoverTemplate.SetVisibility(configureLeftoverButtonState);
-            buttonMeasAuxBinder.SetVisibility(minMaxFixedButtonState);
-            buttonSelectAuxBinder.SetVisibility(minMaxFixedButtonState);
+            Visibility.SetVisibility(buttonMeasureLeftover, backupMeasState);
+            Visibility.SetVisibility(buttonSelectLeftover, measureLeftoverButtonState);
+            Visibility.SetVisibility(groupControlLeftoverTemplate, configureLeftoverButtonState);
+            Visibility.SetVisibility(buttonMeasAuxBinder, minMaxFixedButtonState);
+            Visibility.SetVisibility(buttonSelectAuxBinder, minMaxFixedButtonState);
 
             var bindersPageState = controlState.IsBindersAdditivesStateNull()
                 ? GUI_ELEMENT_STATE.ACTIVATED
@@ -529,13 +528,13 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 ? GUI_ELEMENT_STATE.ACTIVATED
                 : (GUI_ELEMENT_STATE)controlState.LeftoverState;
 
-            tabPageBindersAdditives.SetVisibility(bindersPageState);
-            tabPageBlackWhiteEffects.SetVisibility(blackWhitePageState);
-            tabPageColorants.SetVisibility(colorantsPageState);
-            tabPageLeftover.SetVisibility(leftoverPageState);
+            Visibility.SetVisibility(tabPageBindersAdditives, bindersPageState);
+            Visibility.SetVisibility(tabPageBlackWhiteEffects, blackWhitePageState);
+            Visibility.SetVisibility(tabPageColorants, colorantsPageState);
+            Visibility.SetVisibility(tabPageLeftover, leftoverPageState);
 
-            panelControlExcludeList.SetVisibility(GUI_ELEMENT_STATE.ENABLED);
-            panelControlMinMaxFixMode.SetVisibility(GUI_ELEMENT_STATE.ENABLED);
+            Visibility.SetVisibility(panelControlExcludeList, GUI_ELEMENT_STATE.ENABLED);
+            Visibility.SetVisibility(panelControlMinMaxFixMode, GUI_ELEMENT_STATE.ENABLED);
         }
 
         public void InitWithPermissions()
@@ -557,7 +556,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 case RECIPE_WIZARD_MODE.RECIPE_TMATCH:
                     isStepVisible = true;
                     break;
-                case RECIPE_WIZARD_MODE.RECIPE_DEFAULT:
+                case RECIPE_WIZARD_MODE.DEFAULT:
                 case RECIPE_WIZARD_MODE.PERFORM_RECIPE_CHECK:
                     isStepVisible = !((ColormatchTemplateDS) TaskController.ColormatchTemplate).ColorantsControlState[0]
                                                 .IsIsColorantControlEnabledNull() &&
@@ -1268,7 +1267,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             controlLeftovers.IngredientDataTable = null;
             resources.ApplyResources(controlLeftovers, "controlLeftovers");
             controlLeftovers.Name = "controlLeftovers";
-            controlLeftovers.RecipeWizardMode = RECIPE_WIZARD_MODE.RECIPE_DEFAULT;
+            controlLeftovers.RecipeWizardMode = RECIPE_WIZARD_MODE.DEFAULT;
             controlLeftovers.ShowAdditives = false;
             controlLeftovers.ShowBinders = false;
             controlLeftovers.ShowBlackWhite = false;
@@ -1288,7 +1287,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             controlBindersAdditives.IngredientDataTable = null;
             resources.ApplyResources(controlBindersAdditives, "controlBindersAdditives");
             controlBindersAdditives.Name = "controlBindersAdditives";
-            controlBindersAdditives.RecipeWizardMode = RECIPE_WIZARD_MODE.RECIPE_DEFAULT;
+            controlBindersAdditives.RecipeWizardMode = RECIPE_WIZARD_MODE.DEFAULT;
             controlBindersAdditives.ShowAdditives = true;
             controlBindersAdditives.ShowBinders = true;
             controlBindersAdditives.ShowBlackWhite = false;
@@ -1308,7 +1307,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             controlBWEffects.IngredientDataTable = null;
             resources.ApplyResources(controlBWEffects, "controlBWEffects");
             controlBWEffects.Name = "controlBWEffects";
-            controlBWEffects.RecipeWizardMode = RECIPE_WIZARD_MODE.RECIPE_DEFAULT;
+            controlBWEffects.RecipeWizardMode = RECIPE_WIZARD_MODE.DEFAULT;
             controlBWEffects.ShowAdditives = false;
             controlBWEffects.ShowBinders = false;
             controlBWEffects.ShowBlackWhite = true;
@@ -1328,7 +1327,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             controlColorants.IngredientDataTable = null;
             resources.ApplyResources(controlColorants, "controlColorants");
             controlColorants.Name = "controlColorants";
-            controlColorants.RecipeWizardMode = RECIPE_WIZARD_MODE.RECIPE_DEFAULT;
+            controlColorants.RecipeWizardMode = RECIPE_WIZARD_MODE.DEFAULT;
             controlColorants.ShowAdditives = false;
             controlColorants.ShowBinders = false;
             controlColorants.ShowBlackWhite = false;

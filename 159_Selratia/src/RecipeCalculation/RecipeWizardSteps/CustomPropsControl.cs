@@ -11,6 +11,7 @@ using Selratia.Domain;
 using Selratia.Biz.Datasets;
 using Selratia.Ui;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {

@@ -16,7 +16,6 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
-using Selratia.Domain.DS.Service;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Localization.Abstractions;
@@ -25,7 +24,6 @@ using Selratia.Ui.Message.Windows;
 using Selratia.Ui.Validators;
 using DevExpress.XtraEditors.Controls;
 using Microsoft.ApplicationBlocks.UIProcess;
-using C5.Windows.Logging;
 using Selratia.Framework.Interfaces;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Permissions;
@@ -80,7 +78,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             }
             if (user.HasColibriPermission(Permission.RecipeCorrectionOld))
             {
-                radioGroupBatchCalculationMode.Properties.Items.Add(new RadioGroupItem(((int)BatchCorrectionMode.NO_BATCH_CORRECTION), LiteralsResx.NO_BATCH_CORRECTION));
+                radioGroupBatchCalculationMode.Properties.Items.Add(new RadioGroupItem(((int)BatchCorrectionMode.NoBatchCorrection), LiteralsResx.NO_BATCH_CORRECTION));
             }
             if (user.HasColibriPermission(Permission.BatchCorrection))
             {
@@ -90,8 +88,8 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             if (user.HasColibriPermission(Permission.BatchCorrectionAbsolute))
             {
                 radioGroupBatchCalculationMode.Properties.Items.AddRange(new[]{
-                    new RadioGroupItem(((int)BatchCorrectionMode.BATCH_CORR_ABSOLUTE), LiteralsResx.ABSOLUTE_BATCH_CORRECTION),
-                    new RadioGroupItem(((int)BatchCorrectionMode.BATCH_CORR_ABSOLUTE_WITHOUT_BINDER), LiteralsResx.ABSOLUTE_BATCH_CORRECTION_WITHOUT_BINDER)
+                    new RadioGroupItem(((int)BatchCorrectionMode.BatchAbsoluteWithBinder), LiteralsResx.ABSOLUTE_BATCH_CORRECTION),
+                    new RadioGroupItem(((int)BatchCorrectionMode.BatchAbsoluteWithoutBinder), LiteralsResx.ABSOLUTE_BATCH_CORRECTION_WITHOUT_BINDER)
                 });
             }
             if (user.HasColibriPermission(Permission.BatchCorrectionRelative))
@@ -431,28 +429,28 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
                 switch ((FORMULATION_TYPE)(formParamRow.FormulationType))
                 {
-                    case FORMULATION_TYPE.FORMULATION_TYPE_VOLUME:
-                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.FORMULATION_TYPE_VOLUME;
+                    case FORMULATION_TYPE.Volume:
+                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.Volume;
                         break;
-                    case FORMULATION_TYPE.FORMULATION_TYPE_WEIGHT:
-                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.FORMULATION_TYPE_WEIGHT;
+                    case FORMULATION_TYPE.Weight:
+                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.Weight;
                         break;
-                    case FORMULATION_TYPE.FORMULATION_TYPE_MASTERBATCH:
-                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.FORMULATION_TYPE_MASTERBATCH;
+                    case FORMULATION_TYPE.Masterbatch:
+                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.Masterbatch;
                         break;
-                    case FORMULATION_TYPE.FORMULATION_TYPE_CONCENTRATE:
-                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.FORMULATION_TYPE_CONCENTRATE;
+                    case FORMULATION_TYPE.Concentrate:
+                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.Concentrate;
                         break;
                     // NO_CALCULATE has no radio item of its own and is shown as a weight
                     // formulation.
                     case FORMULATION_TYPE.NO_CALCULATE:
-                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.FORMULATION_TYPE_WEIGHT;
+                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.Weight;
                         break;
                     case FORMULATION_TYPE.FORMULATION_TYPE_QUANTITY:
                         radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.FORMULATION_TYPE_QUANTITY;
                         break;
-                    case FORMULATION_TYPE.FORMULATION_TYPE_SHOT:
-                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.FORMULATION_TYPE_SHOT;
+                    case FORMULATION_TYPE.Shots:
+                        radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.Shots;
                         break;
                 }
 
@@ -562,7 +560,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 if (defaultViscosity < 1E-7 || Double.IsNaN(defaultViscosity))
                 {
                     var defaultViscosityUnit = formParamRow.GetViscosityUnitOrDefault();
-                    defaultViscosity = viscosityService.ConvertViscosityUnit(60.0, VISCOSITY_UNIT.DIN_return_time, defaultViscosityUnit);
+                    defaultViscosity = viscosityService.ConvertViscosityUnit(60.0, VISCOSITY_UNIT.DIN_Cup_4, defaultViscosityUnit, null);
                 }
 
                 var viscosity = formParamRow.GetViscosityOrDefault();
@@ -599,7 +597,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     // A null viscosity shows the converted 60 DIN-return-time value. This repeats
                     // the fallback above for the unit stored in the row.
                     textEditViscosity.EditValue = formParamRow.IsViscosityNull()
-                        ? viscosityService.ConvertViscosityUnit(60.0, VISCOSITY_UNIT.DIN_return_time, viscosityUnit)
+                        ? viscosityService.ConvertViscosityUnit(60.0, VISCOSITY_UNIT.DIN_Cup_4, viscosityUnit, null)
                         : formParamRow.Viscosity;
                 }
 
@@ -701,7 +699,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             // Wizard modes that are not listed keep the step hidden, apart from cheat mode.
             switch (TaskController.RecipeWizardMode)
             {
-                case RECIPE_WIZARD_MODE.RECIPE_WIZARD_MODE_NORMAL:
+                case RECIPE_WIZARD_MODE.NORMAL:
                 case RECIPE_WIZARD_MODE.RECIPE_WIZARD_MODE_RESULT_SAVING:
                     visible = true;
                     break;
@@ -802,7 +800,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 case FORMULATION_TYPE.FORMULATION_TYPE_QUANTITY:
                     // A quantity formulation cannot be batch-corrected, so the mode is forced to
                     // NO_BATCH_CORRECTION and no formulation control is active.
-                    radioGroupBatchCalculationMode.EditValue = (int)BatchCorrectionMode.NO_BATCH_CORRECTION;
+                    radioGroupBatchCalculationMode.EditValue = (int)BatchCorrectionMode.NoBatchCorrection;
                     concentrateFormulationControl.Visible = false;
                     masterbatchControl.Visible = false;
                     volumeFormulationControl.Visible = false;
@@ -814,7 +812,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     activeFormulationControl = null;
 
                     break;
-                case FORMULATION_TYPE.FORMULATION_TYPE_VOLUME:
+                case FORMULATION_TYPE.Volume:
                     concentrateFormulationControl.Visible = false;
                     masterbatchControl.Visible = false;
                     weightFormulationControl.Visible = false;
@@ -824,7 +822,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     activeFormulationControl = volumeFormulationControl;
 
                     break;
-                case FORMULATION_TYPE.FORMULATION_TYPE_WEIGHT:
+                case FORMULATION_TYPE.Weight:
                     concentrateFormulationControl.Visible = false;
                     masterbatchControl.Visible = false;
                     volumeFormulationControl.Visible = false;
@@ -834,7 +832,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     activeFormulationControl = weightFormulationControl;
 
                     break;
-                case FORMULATION_TYPE.FORMULATION_TYPE_MASTERBATCH:
+                case FORMULATION_TYPE.Masterbatch:
                     concentrateFormulationControl.Visible = false;
                     volumeFormulationControl.Visible = false;
                     weightFormulationControl.Visible = false;
@@ -843,7 +841,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     activeFormulationControl = masterbatchControl;
 
                     break;
-                    case FORMULATION_TYPE.FORMULATION_TYPE_SHOT:
+                    case FORMULATION_TYPE.Shots:
                         concentrateFormulationControl.Visible = false;
                         masterbatchControl.Visible = false;
                         volumeFormulationControl.Visible = false;
@@ -851,7 +849,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                         shotFormulationControl.Visible = true;
                     activeFormulationControl = shotFormulationControl;
                     break;
-                case FORMULATION_TYPE.FORMULATION_TYPE_CONCENTRATE:
+                case FORMULATION_TYPE.Concentrate:
                     masterbatchControl.Visible = false;
                     volumeFormulationControl.Visible = false;
                     weightFormulationControl.Visible = false;
@@ -892,7 +890,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             if (TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RECIPE_WIZARD_MODE_NO_SPECTRO && TaskController.PhysicalSample.Sample.Count > 0 && !TaskController.PhysicalSample.Sample[0].IsFormulationTypeNull() &&
                 TaskController.PhysicalSample.Sample[0].FormulationType != (int) selectedValue && ((BatchCorrectionMode) radioGroupBatchCalculationMode.EditValue).IsABatchCorrection())
             {
-                radioGroupBatchCalculationMode.EditValue = (int)BatchCorrectionMode.NO_BATCH_CORRECTION;
+                radioGroupBatchCalculationMode.EditValue = (int)BatchCorrectionMode.NoBatchCorrection;
             }
         }
 
@@ -967,7 +965,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 // Batch correction needs an amount-based type, so quantity is switched to weight.
                 if (formulationType == FORMULATION_TYPE.FORMULATION_TYPE_QUANTITY)
                 {
-                    radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.FORMULATION_TYPE_WEIGHT;
+                    radioGroupFormulationType.EditValue = (int)FORMULATION_TYPE.Weight;
                 }
 
                 // The sample's own formulation type wins in no-spectro mode, but only when the
@@ -1023,7 +1021,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
                 // DIN return time is used as the target when the new edit value is not a unit
                 // object.
-                var toUnit = VISCOSITY_UNIT.DIN_return_time;
+                var toUnit = VISCOSITY_UNIT.DIN_Cup_4;
                 object editValue = comboBoxViscosityUnit.EditValue;
                 if (editValue != null && editValue is ViscosityUnitObject)
                 {
@@ -1034,7 +1032,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 // The current number is converted from the previous unit to the new one. For
                 // example, if the unit changes and the field holds 60, the converted value
                 // replaces it.
-                double textValue = viscosityService.ConvertViscosityUnit(textEditValue, oldUnit, toUnit);
+                double textValue = viscosityService.ConvertViscosityUnit(textEditValue, oldUnit, toUnit, null);
                 textEditViscosity.EditValue = textValue;
             }
             catch (InvalidCastException)
@@ -1055,7 +1053,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             try
             {
                 // DIN return time is assumed when no unit was selected before.
-                oldUnit = VISCOSITY_UNIT.DIN_return_time;
+                oldUnit = VISCOSITY_UNIT.DIN_Cup_4;
                 var editValue = comboBoxViscosityUnit.EditValue;
                 if (editValue is ViscosityUnitObject unitObject)
                 {
@@ -1088,7 +1086,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             // limits row, then the last calculation parameter row if it differs, then the UI
             // string, which wins whenever it differs. DE94 is used when there is no limits row.
             SampleDS.Sample_LimitsRow limitsRow = TaskController.TargetCorrected?.Sample_Limits?.OrderBy(i => i.GetSequenceOrDefault()).FirstOrDefault();
-            DELTA_TYPE deltaType = limitsRow?.GetLimitsOrderAsEnums().FirstOrDefault() ?? DELTA_TYPE.DELTA_DE94;
+            DELTA_TYPE deltaType = limitsRow?.GetLimitsOrderAsEnums().FirstOrDefault() ?? DELTA_TYPE.E94;
             Logger.Debug($"{nameof(DeltaAttributeType)} first row read from TargetCorrectedBo: {deltaType}");
             checkEditBADeltaE.Text = DeltaAttributeType.FromEnum(deltaType).DisplayName;
             

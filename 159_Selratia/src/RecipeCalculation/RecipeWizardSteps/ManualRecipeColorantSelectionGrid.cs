@@ -16,6 +16,7 @@ using System.Drawing;
 using System.Resources;
 using System.Text;
 using System.Windows.Forms;
+using C5.Windows.Utils;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {

@@ -3,6 +3,7 @@ using System.ComponentModel.Design;
 
 using Selratia.Ui.Validators;
 using Selratia.Domain;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {

@@ -1,15 +1,8 @@
 using Selratia.BusinessObject;
-using Colibri.Common;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 using Selratia.Factory;
 using Selratia.Framework;
-using Selratia.Framework.Resource;
-using Selratia.Framework.Ui;
-using Selratia.Framework.Ui.WinForms;
-using Selratia.Framework.Ui.WinForms.FormUtilities;
-using Selratia.Framework.UiElements;
-using Selratia.Framework.UiElements.WinForms;
 using Selratia.QC.Model;
 using Selratia.Biz.Datasets;
 using System;

@@ -5,9 +5,7 @@ using Selratia.Domain.Abstractions.Factory;
 using Selratia.Domain.Constants;
 using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Framework.Interfaces;
-using Selratia.RecipeCalculation.RecipeWizardSteps.Interfaces;
 using Selratia.Ui.Commands;
-using Selratia.Ui.Controls;
 using Selratia.Ui.Main.ViewModels;
 using Selratia.Ui.Message.Windows;
 
@@ -70,7 +68,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         #endregion
         private async Task OpenQuickColorQualityCorrectionJobAsync(Result result, MainViewModel mvm)
         {
-            var commandResult = await quickColorQualityCorrectionJobCommand.ExecuteAsync(new OpenPreviewElementsCommandParameters(new []{result}, mvm, FolderType.Result));
+            var commandResult = await quickColorQualityCorrectionJobCommand.ExecuteAsync(new OpenPreviewElementsCommandParameters(new []{result}, mvm, FolderType.Result), CancellationToken.None);
             if (!commandResult.Success)
             {
                 MessageBoxHelper.Instance

@@ -138,7 +138,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
             if ((claimsPrincipal.HasColibriPermission(Permission.StandardRw)) || isCheatVisibility)
             {
-                if (this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RecipeCorrection)
+                if (this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE)
                 {
                     this.AddMenuItemToDropDownButton1And2(
                         new Guid("9A11ED37-6276-4619-8DE5-029F0D078DF1"),
@@ -179,7 +179,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
             if ((claimsPrincipal.HasColibriPermission(Permission.EnterpriseExport)) || isCheatVisibility)
             {
-                if ((this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RecipeCorrection)
+                if ((this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE)
                     || (this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RecipeStandardEntry))
                 {
                     this.AddMenuItemToDropDownButton1And2(new Guid("44DCBA2B-B68D-4D56-99A8-886F01C665DE"),
@@ -191,7 +191,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
             if ((claimsPrincipal.HasColibriPermission(Permission.TintingAllowed)) || isCheatVisibility)
             {
-                if ((this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RecipeCorrection)
+                if ((this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE)
                     || (this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RecipeStandardEntry))
                 {
                     this.AddMenuItemToDropDownButton1And2(new Guid("3253944A-14AD-4d70-BA30-8689775E35AD"),
@@ -475,7 +475,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     this.OnPhysicalSampleChanged(sender, e);
                     this.OnPredictedRecipeChanged(sender, e);
                 }
-                else if (this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RecipeCorrection)
+                else if (this.TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE)
                 {
                     this.UpdateIt();
                 }
@@ -560,13 +560,13 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             {
                 DELTA_TYPE.DELTAE_CIEDE2000
                     or DELTA_TYPE.DELTAE_CIE2000_125_1
-                    or DELTA_TYPE.DELTAE_CIELAB_1976
+                    or DELTA_TYPE.CIELab
                     => LiteralsResx.DeltaE,
                 DELTA_TYPE.CMC => LiteralsResx.CMC,
-                DELTA_TYPE.DELTAE_CIE94 => LiteralsResx.Delta_E94,
-                DELTA_TYPE.DELTAE_CIE2000 => LiteralsResx.Delta_E00,
-                DELTA_TYPE.DELTAE_FMC2 => LiteralsResx.FMC2,
-                DELTA_TYPE.DELTAE_HUNTLAB => LiteralsResx.Delta_dE_Hunter,
+                DELTA_TYPE.E94 => LiteralsResx.Delta_E94,
+                DELTA_TYPE.E2000 => LiteralsResx.Delta_E00,
+                DELTA_TYPE.FMC2 => LiteralsResx.FMC2,
+                DELTA_TYPE.Hunter => LiteralsResx.Delta_dE_Hunter,
                 _ => throw new ArgumentOutOfRangeException(nameof(deltaType), deltaType,
                     "Not supported DeltaE type for exposed prediction.")
             };

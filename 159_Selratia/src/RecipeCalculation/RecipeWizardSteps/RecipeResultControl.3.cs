@@ -20,25 +20,14 @@ using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Framework;
-using Selratia.Framework.Biz;
 using Selratia.Framework.Collections;
 using Selratia.Framework.Interfaces;
-using Colibri.Libs.Enums;
 using Selratia.Localization;
 using Selratia.Localization.Abstractions;
-using Selratia.Localization.Windows;
 using Selratia.Properties;
-using Selratia.RecipeCalculation.Biz;
-using Selratia.RecipeCalculation.Biz.RecipeWizardSteps;
-using Colibri.Reports.Biz;
-using Colibri.SampleCalculation.Windows;
-using Selratia.Specify.Domain.Entities.Formulation;
 using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
-using Selratia.Startup.Common.Abstractions.Interfaces;
 using Selratia.Ui.Message.Windows;
-using Selratia.UI.DBControls;
 using Selratia.Ui.Validators;
-using Selratia.UI.Windows.DbControls;
 using Selratia.Utils;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -47,16 +36,8 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports;
 using Selratia.Framework.Notification;
-using static Selratia.Colorimetry.References.ColorimetryConstants;
-using Selratia.Startup.Common.Abstractions.Startup;
 using Selratia.Auth.Infrastructure.Extensions;
-using Colibri.OnTheFlyExport.Interfaces;
-using Selratia.Library.Backend.Abstractions.OpenApi.Messages.V2;
-using Selratia.Domain.Abstractions.API.OpenApi.v2.Messages;
-using Selratia.ColorHub.Abstractions.Api.OpenApi.v2.Messages;
 using System.Threading;
-using Selratia.Domain.Starter.Interfaces;
-using static Selratia.Domain.Interfaces.Constants.ThemePresetName;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps;
 
@@ -502,7 +483,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
                 case (int) DELTA_TYPE.HUNTER:
                     deltaElabel = "Hunter";
                     break;
-                case (int) DELTA_TYPE.E00:
+                case (int) DELTA_TYPE.E2000:
                     deltaElabel = "E00";
                     break;
                 case (int) DELTA_TYPE.E94:
@@ -511,7 +492,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
                 case (int) DELTA_TYPE.FMC2:
                     deltaElabel = "FMC2";
                     break;
-                case (int) DELTA_TYPE.LAB:
+                case (int) DELTA_TYPE.Lab:
                     deltaElabel = "LAB";
                     break;
                 case (int) DELTA_TYPE.LCH:
@@ -661,7 +642,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
     private void buttonReportUser1_Click(object sender, System.EventArgs e)
     {
         this.SetWaitCursor();
-        TaskController.Report(PrintSettingsType.User1);
+        TaskController.Report(PrintSettingsType.PrintSettingsRecipeReportOption1);
         this.SetDefaultCursor();
     }
 
@@ -673,7 +654,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
             frm.Cursor = Cursors.WaitCursor;
         }
 
-        TaskController.Report(PrintSettingsType.User2);
+        TaskController.Report(PrintSettingsType.PrintSettingsRecipeReportOption2);
         if (frm != null)
         {
             frm.Cursor = Cursors.Default;

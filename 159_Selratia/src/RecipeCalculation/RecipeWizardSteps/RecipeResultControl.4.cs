@@ -25,8 +25,8 @@ using ClaimsPrincipalExtensions = Selratia.Auth.Infrastructure.Extensions.Claims
 using Selratia.Domain.Localization;
 using Selratia.Ui.Message.MessageBoxEx;
 using Selratia.Ui.Message.Windows;
-using Selratia.Ui.Localization.Literals;
 using Selratia.Domain.WinForms.Interfaces.Ui;
+using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {
@@ -309,7 +309,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
         private void quickColorQualityCorrection_Click(object sender, EventArgs e)
         {
-            var result = resultRepository.GetSingle(TaskController.GetRecipeOid() ?? Guid.Empty);
+            var result = resultRepository.GetSingle(TaskController.GetRecipeOid() ?? Guid.Empty, CancellationToken.None);
             if (result is null)
             {
                 MessageBoxHelper.Instance.Warning(LiteralsResx.RECIPE_DOES_NOT_EXISTS);
@@ -380,7 +380,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             SetDefaultCursor();
         }
 
-        private I_BL_DALTELIX_API.IColibriPersistenceManager GetColibriPersistenceManager()
+        private Selratia.BusinessLayer.I_BL_DALTELIX_API.ISelratiaPersistenceManager GetColibriPersistenceManager()
         {
             return TaskController.GetColibriPersistenceManager();
         }

@@ -81,10 +81,10 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
                 repositoryItemImageComboBoxRecipeType.Properties.Items.Clear();
                 repositoryItemImageComboBoxRecipeType.Properties.Items.Add(imageComboBoxItemRecipeTypeDevelopment);
                 repositoryItemImageComboBoxRecipeType.Properties.Items.Add(imageComboBoxItemRecipeTypeProduced);
-                if(TaskController.RecipeWizardMode==Domain.Constants.RECIPE_WIZARD_MODE.Correction||TaskController.SelectedResultRow.RecipeType==(int)Domain.Constants.RECIPE_TYPE.Master) {
+                if(TaskController.RecipeWizardMode==Domain.Constants.RECIPE_WIZARD_MODE.CORRECT_RECIPE||TaskController.SelectedResultRow.RecipeType==(int)Domain.Constants.RECIPE_TYPE.MASTER) {
                     repositoryItemImageComboBoxRecipeType.Properties.Items.Add(imageComboBoxItemRecipeTypeMaster);
                 }
-                if(TaskController.RecipeWizardMode==Domain.Constants.RECIPE_WIZARD_MODE.Correction||TaskController.SelectedResultRow.RecipeType==(int)Domain.Constants.RECIPE_TYPE.InProduction||TaskController.SelectedResultRow.RecipeType==(int)Domain.Constants.RECIPE_TYPE.InProductionAndProduced) {
+                if(TaskController.RecipeWizardMode==Domain.Constants.RECIPE_WIZARD_MODE.CORRECT_RECIPE||TaskController.SelectedResultRow.RecipeType==(int)Domain.Constants.RECIPE_TYPE.INPRODUCTION||TaskController.SelectedResultRow.RecipeType==(int)Domain.Constants.RECIPE_TYPE.InProductionAndProduced) {
                     repositoryItemImageComboBoxRecipeType.Properties.Items.Add(imageComboBoxItemRecipeTypeInProduction);
                 }
             }
@@ -146,13 +146,13 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
                 if(e.CellValue!=DBNull.Value) {
                     Color recipeTypeImageColor=System.Drawing.Color.Transparent;
                     switch((Domain.Constants.EXPERTSYSTEM_RATING)e.CellValue) {
-                        case Domain.Constants.EXPERTSYSTEM_RATING.Green:
+                        case Domain.Constants.EXPERTSYSTEM_RATING.GREEN:
                             recipeTypeImageColor=System.Drawing.Color.LightGreen;
                             break;
-                        case Domain.Constants.EXPERTSYSTEM_RATING.Yellow:
+                        case Domain.Constants.EXPERTSYSTEM_RATING.YELLOW:
                             recipeTypeImageColor=System.Drawing.Color.Yellow;
                             break;
-                        case Domain.Constants.EXPERTSYSTEM_RATING.Orange:
+                        case Domain.Constants.EXPERTSYSTEM_RATING.ORANGE:
                             // Cost cells are computed once per predicted sample and kept in
                             // predictedSampleCostCache, keyed by Predicted_Sample_OID, so repaints
                             // of the same row do not reload blobs or recalculate. The cache is
@@ -160,7 +160,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
                             // predicted sample keeps its first cost.
                             recipeTypeImageColor=System.Drawing.Color.Orange;
                             break;
-                        case Domain.Constants.EXPERTSYSTEM_RATING.Red:
+                        case Domain.Constants.EXPERTSYSTEM_RATING.RED:
                             recipeTypeImageColor=System.Drawing.Color.Red;
                             break;
                     }
@@ -183,16 +183,16 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
                 // unknown ratings fall back to light gray. The 8 x 8 square is centred by
                 // subtracting 4, half its size.
                 switch((Domain.Constants.EXPERTSYSTEM_RATING)eventArgs.CellValue) {
-                    case Domain.Constants.EXPERTSYSTEM_RATING.Green:
+                    case Domain.Constants.EXPERTSYSTEM_RATING.GREEN:
                         recipeTypeImageColor=System.Drawing.Color.LightGreen;
                         break;
-                    case Domain.Constants.EXPERTSYSTEM_RATING.Yellow:
+                    case Domain.Constants.EXPERTSYSTEM_RATING.YELLOW:
                         recipeTypeImageColor=System.Drawing.Color.Yellow;
                         break;
-                    case Domain.Constants.EXPERTSYSTEM_RATING.Orange:
+                    case Domain.Constants.EXPERTSYSTEM_RATING.ORANGE:
                         recipeTypeImageColor=System.Drawing.Color.Orange;
                         break;
-                    case Domain.Constants.EXPERTSYSTEM_RATING.Red:
+                    case Domain.Constants.EXPERTSYSTEM_RATING.RED:
                         recipeTypeImageColor=System.Drawing.Color.Red;
                         break;
                 }
@@ -357,7 +357,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
             }
             // The save button is refreshed only in Correction mode for an unlocked row, so a
             // locked row leaves its earlier state.
-            if(TaskController.RecipeWizardMode==Domain.Constants.RECIPE_WIZARD_MODE.Correction&&TaskController.SelectedResultRow!=null&&(!TaskController.SelectedResultRow.IsLocked)) {
+            if(TaskController.RecipeWizardMode==Domain.Constants.RECIPE_WIZARD_MODE.CORRECT_RECIPE&&TaskController.SelectedResultRow!=null&&(!TaskController.SelectedResultRow.IsLocked)) {
                 UpdateSaveButton();
             }
         }
@@ -379,7 +379,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
                     buttonCorrection.Visible=false;
                     buttonPhysicalSample.Visible=false;
                     break;
-                case Domain.Constants.RECIPE_WIZARD_MODE.Correction:
+                case Domain.Constants.RECIPE_WIZARD_MODE.CORRECT_RECIPE:
                     gridControlResult.Visible=true;
                     gridControlRecipeSummary.Visible=false;
                     buttonSave.Visible=false;
@@ -426,7 +426,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
                 case Selratia.Domain.Constants.RECIPE_WIZARD_MODE.Simple:
                 case Selratia.Domain.Constants.RECIPE_WIZARD_MODE.Standard:
                 case Selratia.Domain.Constants.RECIPE_WIZARD_MODE.AdjustExisting:
-                case Selratia.Domain.Constants.RECIPE_WIZARD_MODE.Correction:
+                case Selratia.Domain.Constants.RECIPE_WIZARD_MODE.CORRECT_RECIPE:
                     result=true;
                     break;
             }
@@ -453,7 +453,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
         }
         #endregion
         private void physicalSampleValidator_Validating(object sender, Ui.Validators.CustomValidator.ValidatingCancelEventArgs e) {
-            if(TaskController.RecipeWizardMode==Domain.Constants.RECIPE_WIZARD_MODE.Correction) {
+            if(TaskController.RecipeWizardMode==Domain.Constants.RECIPE_WIZARD_MODE.CORRECT_RECIPE) {
                 // In Correction mode a physical sample with at least one measurement is required.
                 e.Valid=(TaskController.PhysicalSample!=null&&TaskController.PhysicalSample.Sample.Count>0);
             } else {

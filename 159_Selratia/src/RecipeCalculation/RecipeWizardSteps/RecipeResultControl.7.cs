@@ -1,6 +1,6 @@
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {
-	public partial class RecipeResultControl : Selratia.Framework.Windows.UI.BaseControl, Selratia.Framework.Windows.UI.IRecipeWizardStep, System.ComponentModel.ISupportInitialize
+	public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, System.ComponentModel.ISupportInitialize
 	{
 		/// <summary>
 		/// Suspends layout, then continues setup in InitializeComponentPart2 through Part4.

@@ -11,22 +11,14 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid.Views.WinExplorer;
-using Selratia.Biz.AccessRestrictions;
 using Selratia.Biz.Interfaces.Windows;
-using Selratia.Biz.PersistenceLayer.Interfaces;
 using Selratia.Domain;
 using Selratia.Domain.WinForms.Windows;
 using Selratia.Framework.Collections;
 using Selratia.Localization.Abstractions;
 using Selratia.Specify;
 using Selratia.Specify.Domain;
-using Selratia.Specify.Domain.RecipeCalculationRequestItem;
-using Selratia.Specify.Domain.ReproUseCase;
-using Selratia.Specify.EndToEndReproModule.Windows;
 using Selratia.Ui;
-using Selratia.Ui.BaseControls;
-using Selratia.Ui.Extensions;
-using Selratia.Ui.Windows;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {

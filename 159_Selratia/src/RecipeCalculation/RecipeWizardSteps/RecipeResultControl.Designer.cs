@@ -2,22 +2,6 @@
 namespace Selratia.RecipeCalculation.RecipeWizardSteps;
 
 partial class RecipeResultControl {
-  /// <summary>
-  /// Erforderliche Designervariable.
-  /// </summary>
-  private System.ComponentModel.IContainer? components = null;
-
-  /// <summary>
-  /// Verwendete Ressourcen bereinigen.
-  /// </summary>
-  /// <param name="disposing">True, wenn verwaltete Ressourcen gelöscht werden sollen; andernfalls False.</param>
-  protected override void Dispose(bool disposing) {
-    if (disposing && (components != null)) {
-      components.Dispose();
-    }
-    base.Dispose(disposing);
-  }
-
   private void InitializeComponentPart3() {
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RecipeResultControl));
       resources.ApplyResources(this.repositoryItemCheckEditSaved, "repositoryItemCheckEditSaved");

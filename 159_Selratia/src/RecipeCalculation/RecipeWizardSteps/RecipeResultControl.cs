@@ -11,51 +11,29 @@ using Selratia.Biz.Interfaces;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.BusinessObject;
 using Selratia.ColorHub;
-using Colibri.Complex.Biz.Events;
-using Colibri.Constants;
 using Selratia.Controls;
 using Selratia.Controls.UI;
 using Selratia.DataLayer.SharedBlob;
 using Selratia.Domain;
 using Selratia.Domain.Abstractions.Factory;
-using Selratia.Domain.Biz.AppState;
-using Selratia.Domain.Biz.AppState.Args;
-using Selratia.Domain.Biz.Methods;
-using Selratia.Domain.CalculationViewModel;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Constants.Aliases;
 using Selratia.Domain.DbEntities;
-using Selratia.Domain.DbEntities.Aggregates.CalculationAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
-using Selratia.Domain.GenericCollections;
 using Selratia.Domain.Interfaces.Biz.AppState;
-using Selratia.Domain.Interfaces.Biz.Calculation.Correction;
 using Selratia.Domain.Interfaces.Persistence;
 using Selratia.Domain.Interfaces.Persistence.Repositories;
-using Selratia.Domain.Interfaces.Specify.Observer;
 using Selratia.Domain.Localization;
-using Selratia.Domain.Math.Exceptions;
-using Selratia.Domain.Math.Tint.Remath.ColorFormula;
-using Selratia.Domain.PrecipitatedColour;
-using Selratia.Domain.WinForms.Interfaces.AppState;
 using Selratia.Domain.WinForms.Interfaces.Ui;
-using Selratia.Domain.WinForms.Ui.Actions;
 using Selratia.Ui.Validators;
 using Selratia.Images;
 using Selratia.Localization.Abstractions;
-using Colibri.Math.Aori;
 using Selratia.Permissions;
 using Selratia.Properties;
-using Selratia.Specify.Core.DataObjects;
-using Selratia.Specify.Domain.Deviation;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.Ui;
 using Selratia.Ui.Commands;
-using Selratia.Ui.Commands.UiCommands;
-using Selratia.Ui.Commands.UiCommands.Plugins;
 using Selratia.Ui.Message;
 using Selratia.XtraGrid;
-using ColorMinerX.Services.RecipeResultActionButton;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.Utils.Menu;
@@ -67,9 +45,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTab;
-using Dispenser;
-using ObjectViewer3D.UI.ColorSampleView.Interfaces;
-using ObjectViewer3D.UI.ColorSampleView.StateMachine;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {
@@ -102,14 +77,12 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         private ContainerValidator containerValidator;
 
         private SampleImpl target;
-        internal ColormatchCombiShadeView combiShadeView;
         private readonly InplaceBlobber inplaceBlobber;
         private ImageCollection images;
         private ImageComboBoxItem imageComboBoxItemRecipeTypeDevelopment;
         private ImageComboBoxItem imageComboBoxItemRecipeTypeProduced;
         private ImageComboBoxItem imageComboBoxItemRecipeTypeMaster;
         private ImageComboBoxItem imageComboBoxItemRecipeTypeInProduction;
-        private DXMenuItem savePhysicalAsStandardDxMenuItem;
         private bool preventFocusChange;
 
         internal SelratiaGridControl gridControlRecipeSummary;
@@ -131,14 +104,11 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         private ColibriGridColumn colExpertRating_Recipe;
         private RichTextBox richTextSEMessage;
         private PanelControl panelRightSide;
-        internal SelratiaGridControl gridControlResult;
         private ColibriGridColumn colDateTime;
         private ColibriGridColumn colPhysicalName;
-        private ColibriGridColumn colSequence;
         private RepositoryItemHyperLinkEdit repositoryItemHyperLinkEdit2;
         private RepositoryItemHyperLinkEdit repositoryItemHyperLinkEdit3;
         private RepositoryItemHyperLinkEdit hyperLinkPhysicalSample;
-        private SelratiaGridView gridViewResult;
         private LinkLabel linkInfo;
         private ToolTipController toolTipController1;
         private SimpleButton buttonPhysicalSample;
@@ -192,11 +162,8 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         private RepositoryItemCheckEdit repositoryItemCheckEditSaved;
         private ColibriGridColumn colFlop;
         internal ColibriGridColumn colColorPreview;
-        private IContainer components;
         private ColibriGridColumn colHunter;
         internal SimpleButton buttonCorrectNewRecipe;
-        internal ColibriGridColumn colInstrumentCorrection;
-        internal ColibriGridColumn colInstrumentOffset;
         private RepositoryItemSnapSpinEdit repositoryItemSpinEditInstrCorr;
         private RepositoryItemSnapSpinEdit repositoryItemSpinEditInstrOffset;
         private ColibriGridColumn colDeltaL;
@@ -214,17 +181,13 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         private PictureBox pictureBoxManuallyChanged;
         private ColibriGridColumn colUseForCorrection;
         private RepositoryItemCheckEdit repositoryItemCheckEditUseForCorrection;
-        private System.Windows.Forms.Timer warningFlashTimer;
         private ColibriGridColumn colColorant0;
         private ColibriGridColumn colColorant5;
         private ColibriGridColumn colConc0;
         private ColibriGridColumn colConc5;
         private ColibriGridColumn colColorPreviews;
         private ColibriGridColumn colComposition;
-        private SimpleDropDownButton dropDownButton1;
         internal ColibriGridColumn col4thIlluminant;
-        private SimpleDropDownButton dropDownButton2;
-        private SynchronizedTabPage synchronizedTabPage;
         private SplitContainerControl splitterUpperRight;
         private ColibriGridColumn colWarning;
         private RepositoryItemCheckEdit repositoryItemCheckEditWarning;
@@ -240,13 +203,9 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         internal ColibriGridColumn colNormalizedAbsolutePrice;
         internal ColibriGridColumn colCostAbsoluteNormalized;
         internal ColibriGridColumn colIngredientNormalizedAbsoluteCost;
-        internal ColibriGridColumn colPhysicalSampleAmountInUnits;
-        internal ColibriGridColumn colPredictedSampleAmountInUnits;
-        internal ColibriGridColumn colPredictedAdditionInUnits;
         internal ColibriGridColumn colPhysicalSampleConcVolumetric;
         internal ColibriGridColumn colPredictedConcVolumetric;
         private ColibriGridColumn colUser;
-        private RepositoryItemImageComboBox repositoryItemImageComboBoxRecipeType;
         private ColibriGridColumn colOpacity;
         private ColibriGridColumn DeltaEExposed1;
         private ColibriGridColumn DeltaEExposed2;
@@ -327,7 +286,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 gridControlResult.DataSource = TaskController.Result.Result;
                 gridControlRecipe.DataSource = TaskController.FormulationData.Formulation;
 
-                if (TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RECIPE_WIZARD_MODE_CORRECTION)
+                if (TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE)
                 {
                     groupBoxCorrection.Dock = DockStyle.Fill;
                     groupBoxCorrection.Visible = true;
@@ -358,7 +317,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
                 // In correction mode, every history row is checked once at load, so earlier
                 // samples whose ingredients no longer exist stop feeding the correction.
-                if (TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.RECIPE_WIZARD_MODE_CORRECTION)
+                if (TaskController.RecipeWizardMode == RECIPE_WIZARD_MODE.CORRECT_RECIPE)
                 {
                     foreach (ResultDS.ResultRow row in TaskController.Result.Result)
                     {
@@ -457,22 +416,22 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 // The second argument is the image index into the collection built above. Indexes
                 // 0 to 3 must match the order of AddImage: development, produced, master, in
                 // production.
-                imageComboBoxItemRecipeTypeDevelopment = new ImageComboBoxItem((int) RecipeType.DEVELOPMENT, 0) { Description = string.Empty };
+                imageComboBoxItemRecipeTypeDevelopment = new ImageComboBoxItem((int) RECIPE_TYPE.DEVELOPMENT, 0) { Description = string.Empty };
             }
 
             if (imageComboBoxItemRecipeTypeProduced == null)
             {
-                imageComboBoxItemRecipeTypeProduced = new ImageComboBoxItem((int) RecipeType.PRODUCED, 1) { Description = string.Empty };
+                imageComboBoxItemRecipeTypeProduced = new ImageComboBoxItem((int) RECIPE_TYPE.PRODUCED, 1) { Description = string.Empty };
             }
 
             if (imageComboBoxItemRecipeTypeMaster == null)
             {
-                imageComboBoxItemRecipeTypeMaster = new ImageComboBoxItem((int) RecipeType.MASTER, 2) { Description = string.Empty };
+                imageComboBoxItemRecipeTypeMaster = new ImageComboBoxItem((int) RECIPE_TYPE.MASTER, 2) { Description = string.Empty };
             }
 
             if (imageComboBoxItemRecipeTypeInProduction == null)
             {
-                imageComboBoxItemRecipeTypeInProduction = new ImageComboBoxItem((int) RecipeType.INPRODUCTION, 3) { Description = string.Empty };
+                imageComboBoxItemRecipeTypeInProduction = new ImageComboBoxItem((int) RECIPE_TYPE.INPRODUCTION, 3) { Description = string.Empty };
             }
 
 

@@ -193,7 +193,7 @@ public class SimpleColorantSelectionControl : XtraUserControl
                     // Black/white rows are skipped here because they exclude each other within a
                     // colour group; selecting them all at once would break that rule, so they can
                     // only be toggled one at a time.
-                    if (row.IngredientGroupID != (int)IngredientGroupType.IngredientGroupTypeEnum.BlackWhite)
+                    if (row.IngredientGroupID != (int)IngredientGroupType.IngredientGroupTypeEnum.BlackAndWhite)
                     {
                         SetSelected(row, newValue);
                     }
@@ -230,7 +230,7 @@ public class SimpleColorantSelectionControl : XtraUserControl
 
     private void DeselectOtherBlackWhites(ColumnView view, CombinatoricsParametersDS.IngredientRow row, bool newValue)
     {
-        if (row.IngredientGroupID == (int)IngredientGroupType.IngredientGroupTypeEnum.BlackWhite)
+        if (row.IngredientGroupID == (int)IngredientGroupType.IngredientGroupTypeEnum.BlackAndWhite)
         {
             int colorGroup = row.ColorGroup;
             for (int i = 0; i < view.DataRowCount; i++)

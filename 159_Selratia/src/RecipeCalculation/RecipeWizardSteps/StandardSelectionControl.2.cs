@@ -300,20 +300,20 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
             // A null template column hides the control rather than falling back to a visible
             // default.
-            var state = (GUI_ELEMENT_STATE)(row.IsContrastButtonStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.ContrastButtonState);
+            var state = (GUI_ELEMENT_STATE)(row.IsContrastButtonStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.ContrastButtonState);
             Visibility.SetVisibility(buttonMeasureContrast, state);
-            state = (GUI_ELEMENT_STATE)(row.IsBackingSelectionButtonStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.BackingSelectionButtonState);
+            state = (GUI_ELEMENT_STATE)(row.IsBackingSelectionButtonStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.BackingSelectionButtonState);
             Visibility.SetVisibility(buttonSelectBacking, state);
-            state = (GUI_ELEMENT_STATE)(row.IsCatalogButtonStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.CatalogButtonState);
+            state = (GUI_ELEMENT_STATE)(row.IsCatalogButtonStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.CatalogButtonState);
             Visibility.SetVisibility(buttonCatalog, state);
-            state = (GUI_ELEMENT_STATE)(row.IsMeasureButtonStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.MeasureButtonState);
+            state = (GUI_ELEMENT_STATE)(row.IsMeasureButtonStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.MeasureButtonState);
             Visibility.SetVisibility(buttonMeasureStandard, state);
-            state = (GUI_ELEMENT_STATE)(row.IsManualButtonStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.ManualButtonState);
+            state = (GUI_ELEMENT_STATE)(row.IsManualButtonStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.ManualButtonState);
             Visibility.SetVisibility(buttonManualSpectrumInput, state);
-            state = (GUI_ELEMENT_STATE)(row.IsLabButtonStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.LabButtonState);
+            state = (GUI_ELEMENT_STATE)(row.IsLabButtonStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.LabButtonState);
             Visibility.SetVisibility(buttonLab, state);
 
-            state = (GUI_ELEMENT_STATE)(row.IsContrastEditStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.ContrastEditState);
+            state = (GUI_ELEMENT_STATE)(row.IsContrastEditStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.ContrastEditState);
             // The contrast edit state also drives the lower and upper limit panels, so the three
             // are always shown or hidden together.
             Visibility.SetVisibility(panelContrast, state);
@@ -327,8 +327,8 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
             // This thickness state is overwritten on the next line before it is applied to any
             // control.
-            state = (GUI_ELEMENT_STATE)(row.IsThicknessEditStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.ThicknessEditState);
-            state = (GUI_ELEMENT_STATE)(row.IsLabLChOffsetStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.LabLChOffsetState);
+            state = (GUI_ELEMENT_STATE)(row.IsThicknessEditStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.ThicknessEditState);
+            state = (GUI_ELEMENT_STATE)(row.IsLabLChOffsetStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.LabLChOffsetState);
             Visibility.SetVisibility(groupBoxLabOffset, state);
 
             SetRenderCorrrectionVisibility();
@@ -344,7 +344,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             // the template state is applied only in that case.
             if (ServiceLocator.ObjectFactory != null && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ColorHubSelectShadeAllowed))
             {
-                state = (GUI_ELEMENT_STATE)(row.IsShadeSelectionButtonStateNull() ? GUI_ELEMENT_STATE.INVISIBLE : row.ShadeSelectionButtonState);
+                state = (GUI_ELEMENT_STATE)(row.IsShadeSelectionButtonStateNull() ? (int)GUI_ELEMENT_STATE.INVISIBLE : row.ShadeSelectionButtonState);
                 Visibility.SetVisibility(shadesButton, state);
             }
         }

@@ -8,9 +8,6 @@ using Selratia.Domain.DbEntities.JobAggregate;
 using Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Services;
-using Selratia.Specify.BackendConnectors.Calculation;
-using Selratia.Specify.BackendConnectors.Data;
-using Selratia.Specify.Domain.Models.Colorant;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using Microsoft.ApplicationBlocks.UIProcess;
@@ -18,7 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Selratia.Biz.Datasets;
 using Selratia.Specify.Domain.Models.SampleAggregate;
-using Selratia.Specify.Domain.Models.TileAggregate;
 using CC = Selratia.Biz.Datasets.ColorantSetDS;
 
 

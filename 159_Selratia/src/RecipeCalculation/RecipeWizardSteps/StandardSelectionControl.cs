@@ -3,7 +3,6 @@ using System;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
-using Selratia.Biz.Constants;
 using Selratia.Startup.Common.Abstractions;
 using Selratia.BusinessObject;
 using Selratia.Biz.Datasets;
@@ -16,15 +15,12 @@ using Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob;
 using Selratia.Domain.Interfaces.Computation;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 using Selratia.Localization.Abstractions;
-using Colibri.Recipe.ExceptionHandling;
-using Colibri.Recipe.Sarissa;
 using Selratia.Spectrometer.Abstractions;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Legacy.Biz;
 using Selratia.Colorimetry;
 using Selratia.Ui.Validators;
-using Colibri.Misc;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {
@@ -540,7 +536,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 			// The standard is rebuilt from nothing as a single STANDARD row, so any earlier
 			// spectra, including over-black, are discarded.
 			std.Clear();
-			std.AddEmptySampleRow(SAMPLE_TYPE.STANDARD);
+			std.AddEmptySampleRow(SAMPLE_TYPE.Standard);
 			var sampleRow = std.Sample[0];
 
 			var r = TaskController.StandardWhiteSpectrum.Spectrum[0];

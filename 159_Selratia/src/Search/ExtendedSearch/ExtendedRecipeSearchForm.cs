@@ -685,7 +685,7 @@ namespace Selratia.Search.ExtendedSearch
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.Resources.ComponentResourceManager resources = new System.Resources.ComponentResourceManager(typeof(ExtendedRecipeSearchForm));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExtendedRecipeSearchForm));
             DevExpress.XtraEditors.SimpleButton buttonForward = new DevExpress.XtraEditors.SimpleButton();
             DevExpress.XtraEditors.SimpleButton buttonBackwards = new DevExpress.XtraEditors.SimpleButton();
             DevExpress.XtraEditors.SimpleButton buttonLoadSearch = new DevExpress.XtraEditors.SimpleButton();

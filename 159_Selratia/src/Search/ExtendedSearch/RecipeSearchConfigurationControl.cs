@@ -6,6 +6,7 @@ using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Localization.Abstractions;
+using Constants = Selratia.Domain.Constants;
 
 namespace Selratia.Search.ExtendedSearch
 {
@@ -27,16 +28,16 @@ namespace Selratia.Search.ExtendedSearch
                     this.groupControlAutoCorrection.Visible = false;
                     this.checkEditAutoCorrect.Checked = false;
                     this.checkEditAutoFix.Checked = false;
-                    this.radioGroupOptimization.EditValue = (int)Constants.OPTIMIZATION_TYPE.USE_SETTINGS_FROM_RECIPE;
+                    this.radioGroupOptimization.EditValue = (int)Constants.OPTIMIZATION_TYPE.FROM_TEMPLATE;
                 }
                 Literals literals = Literals.Instance;
                 // Replaces the designer's fixed captions with localized ones, keyed by the
                 // OPTIMIZATION_TYPE values.
                 this.radioGroupOptimization.Properties.Items.Clear();
                 this.radioGroupOptimization.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
-                                new DevExpress.XtraEditors.Controls.RadioGroupItem(Constants.OPTIMIZATION_TYPE.USE_SETTINGS_FROM_RECIPE, literals.GetLiteral("USE_SETTINGS_FROM_RECIPE")),
-                                new DevExpress.XtraEditors.Controls.RadioGroupItem(Constants.OPTIMIZATION_TYPE.DELTA_E_AND_CONTRAST, literals.GetLiteral("DELTA_E_AND_CONTRAST")),
-                                new DevExpress.XtraEditors.Controls.RadioGroupItem(Constants.OPTIMIZATION_TYPE.DELTA_E_ONLY, literals.GetLiteral("DELTA_E_ONLY"))});
+                                new DevExpress.XtraEditors.Controls.RadioGroupItem(Constants.OPTIMIZATION_TYPE.FROM_TEMPLATE, literals.GetLiteral("USE_SETTINGS_FROM_RECIPE")),
+                                new DevExpress.XtraEditors.Controls.RadioGroupItem(Constants.OPTIMIZATION_TYPE.DELTAE_AND_CONTRAST, literals.GetLiteral("DELTA_E_AND_CONTRAST")),
+                                new DevExpress.XtraEditors.Controls.RadioGroupItem(Constants.OPTIMIZATION_TYPE.DELTAE_ONLY, literals.GetLiteral("DELTA_E_ONLY"))});
 
 
             }

@@ -97,7 +97,7 @@ namespace Selratia.Search.ExtendedSearch
 
                 if (aProp.DataRow.Enabled)
                 {
-                    CustomProperties custProps = new CustomProperties (custPropsSet);
+                    Selratia.Biz.Sample.CustomProperties custProps = new Selratia.Biz.Sample.CustomProperties (custPropsSet);
 
                     // Use Enabled to get those properties the user wants to search for.
 

@@ -120,11 +120,11 @@ namespace Selratia.Search.ExtendedSearch
 			ctrlDataBrowser.SelectRecipeFolderInTree (folderOID);
 		}
 
-		private void OnSelectGridItem (object sender, Selratia.DataBrowser.ColibriObjectEventArgs e )
+		private void OnSelectGridItem (object sender, Selratia.DataBrowser.SelratiaObjectEventArgs e )
 		{
 			// A direct cast: the grid item is expected to be a ResultDS, and any other type throws
 			// here.
-			ResultDS selectedItem = (ResultDS)e.SelectedColibriObject;
+			ResultDS selectedItem = (ResultDS)e.SelectedSelratiaObject;
 			ResultBO resultBO = new ResultBO ();
 			resultBO.Set (selectedItem);
 			// The result page is opened with a colour preview prepared.
@@ -132,9 +132,9 @@ namespace Selratia.Search.ExtendedSearch
 			this.SearchController.ToResultPage (resultBO);
 		}
 
-		private void OnSelectGridItemChanged (object sender, ColibriObjectEventArgs e )
+		private void OnSelectGridItemChanged (object sender, SelratiaObjectEventArgs e )
 		{
-			ResultDS selectedItem = e.SelectedColibriObject as ResultDS;
+			ResultDS selectedItem = e.SelectedSelratiaObject as ResultDS;
 			if (selectedItem != null) 
 			{
 				// Labels follow the grid only while it has focus, so tree and grid events do not
@@ -153,11 +153,11 @@ namespace Selratia.Search.ExtendedSearch
 			}
 		}
 
-		private void OnSelectTreeItem (object sender, ColibriObjectEventArgs e)
+		private void OnSelectTreeItem (object sender, SelratiaObjectEventArgs e)
 		{
 			if ( ctrlDataBrowser.WhereIsFocus == CtrlDataBrowser.WhereIsFocusEnum.FocusTree)
 			{
-				FolderDS.FolderRow folderRow = e.SelectedColibriObject as FolderDS.FolderRow;
+				FolderDS.FolderRow folderRow = e.SelectedSelratiaObject as FolderDS.FolderRow;
 				this.SelectedTreeItemChanged (folderRow);
 			}
 		}
@@ -193,16 +193,16 @@ namespace Selratia.Search.ExtendedSearch
 		/// After a focus switch the event's object is replaced with the newly focused side's
 		/// selection, so the labels show that item.
 		/// </summary>
-		private void OnDataBrowserFocusChanged( object sender, ColibriObjectEventArgs e)
+		private void OnDataBrowserFocusChanged( object sender, SelratiaObjectEventArgs e)
 		{
 			if( ctrlDataBrowser.WhereIsFocus == CtrlDataBrowser.WhereIsFocusEnum.FocusTree)
 			{
-				e.SelectedColibriObject = ctrlDataBrowser.SelectedTreeItem;
+				e.SelectedSelratiaObject = ctrlDataBrowser.SelectedTreeItem;
 				OnSelectTreeItem (sender, e);
 			}
 			else if (ctrlDataBrowser.WhereIsFocus == CtrlDataBrowser.WhereIsFocusEnum.FocusGrid)
 			{
-				e.SelectedColibriObject = ctrlDataBrowser.SelectedItem;
+				e.SelectedSelratiaObject = ctrlDataBrowser.SelectedItem;
 				OnSelectGridItemChanged (sender, e);
 			}
 		}

@@ -280,7 +280,7 @@ namespace Selratia.Search.ExtendedSearch
 
 			// In Lab mode the preview spectrum is rebuilt from the Lab values just loaded. In the
 			// other modes the sample's spectrum is shown.
-			if (SearchController.CalculationMode == ReferenceColor.CalculationModeEnum.lab)
+			if (SearchController.CalculationMode == ReferenceColor.CalculationModeEnum.Lab)
 			{
 				combiShadeView.CalcSpectrumFromLab();
 			}
@@ -297,7 +297,7 @@ namespace Selratia.Search.ExtendedSearch
 		    if (WantToSwitchFromLABToSpectra())
 		    {
 		        SearchController.CalculationMode =
-		            ReferenceColor.CalculationModeEnum.spectral;
+		            ReferenceColor.CalculationModeEnum.Spectrum;
 
 		        SearchController.ToSpectrumMeasureForm();
 		    }
@@ -308,7 +308,7 @@ namespace Selratia.Search.ExtendedSearch
 		    if (WantToSwitchFromLABToSpectra())
 		    {
 		        SearchController.CalculationMode =
-		            ReferenceColor.CalculationModeEnum.spectral;
+		            ReferenceColor.CalculationModeEnum.Spectrum;
 
 		        SearchController.ToManualSpectrumInputForm();
 		    }
@@ -319,7 +319,7 @@ namespace Selratia.Search.ExtendedSearch
 	        if (WantToSwitchFromLABToSpectra())
 	        {
 	            SearchController.CalculationMode =
-	                ReferenceColor.CalculationModeEnum.spectral;
+	                ReferenceColor.CalculationModeEnum.Spectrum;
 
 	            SearchController.ToCatalogShadeSelection();
 	        }
@@ -333,15 +333,15 @@ namespace Selratia.Search.ExtendedSearch
 
 		private void labch_EditValueChanging(object sender, ChangingEventArgs e)
 		{
-			if (searchController.CalculationMode == ReferenceColor.CalculationModeEnum.spectral
+			if (searchController.CalculationMode == ReferenceColor.CalculationModeEnum.Spectrum
 				&& !inInit)
 			{
-				searchController.CalculationMode = ReferenceColor.CalculationModeEnum.lab;
+				searchController.CalculationMode = ReferenceColor.CalculationModeEnum.Lab;
 			}
-			if (searchController.CalculationMode == ReferenceColor.CalculationModeEnum.measure
+			if (searchController.CalculationMode == ReferenceColor.CalculationModeEnum.Spectrum
 				&& !inInit)
 			{
-				searchController.CalculationMode = ReferenceColor.CalculationModeEnum.lab;
+				searchController.CalculationMode = ReferenceColor.CalculationModeEnum.Lab;
 			}
 		}
 

@@ -374,8 +374,8 @@ namespace Selratia.Search.ExtendedSearch {
         	this.checkedDatePickerBefore = new Selratia.Controls.UI.CheckedDatePicker();
         	this.checkedDatePickerAfter = new Selratia.Controls.UI.CheckedDatePicker();
         	this.groupBoxProduct = new DevExpress.XtraEditors.GroupControl();
-        	this.lookupIngredient = new Selratia.Search.ExtendedSearch.IngredientLookup();
-        	this.lookupColorantSet = new Selratia.Search.ExtendedSearch.ColorantSetLookup();
+        	this.lookupIngredient = new Selratia.IngredientLookup();
+        	this.lookupColorantSet = new Selratia.ColorantSetLookup();
         	this.checkEditColorantSet = new DevExpress.XtraEditors.CheckEdit();
         	this.checkEditIngredient = new DevExpress.XtraEditors.CheckEdit();
         	this.groupBoxID = new DevExpress.XtraEditors.GroupControl();

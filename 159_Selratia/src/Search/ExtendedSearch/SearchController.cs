@@ -150,8 +150,10 @@ namespace Selratia.Search.ExtendedSearch
 
 					// Every result custom property type gets a column by its ID, so
 					// FillCustomProperties can write values by property type ID.
-					foreach (Selratia.Biz.Interfaces.ICustomPropertyType customPropertyType in ColibriBusinessObjectFactory.GetCustomPropertyTypeEnumForTable(CustomPropertiesType.RESULT))
+					IEnumerator<Selratia.Biz.Interfaces.ICustomPropertyType> customPropertyTypes = ColibriBusinessObjectFactory.GetCustomPropertyTypeEnumForTable(CustomPropertiesType.RESULT);
+					while (customPropertyTypes.MoveNext())
 					{
+						Selratia.Biz.Interfaces.ICustomPropertyType customPropertyType = customPropertyTypes.Current;
 						if (!extendedSearchBO.SearchResultSet.DataTable.Columns.Contains(customPropertyType.ID))
 						{
 							extendedSearchBO.SearchResultSet.DataTable.Columns.Add(customPropertyType.ID);
@@ -337,7 +339,7 @@ namespace Selratia.Search.ExtendedSearch
 			bool altPressed = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
 			foreach (var searchResult in selectedSearchResults)
 			{
-				if (!altPressed && searchResult.DataRow.AutoCorrectionState == (int)AUTO_CORRECT_STATUS.RECIPE_CORRECTED)
+				if (!altPressed && searchResult.DataRow.AutoCorrectionState == (int)AUTO_CORRECTION_STATE.SUCCESSFULL)
 				{
 					autoCorrectedRecipes.Add(searchResult);
 				}
@@ -368,7 +370,7 @@ namespace Selratia.Search.ExtendedSearch
 				selectCorrectionTypeForm.EnableOriginal = true;
 				if (dialogOptionCounter == 1)
 				{
-					searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.ONLY_ORIGINAL;
+					searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.ORIGINAL;
 				}
 			}
 			else
@@ -380,7 +382,7 @@ namespace Selratia.Search.ExtendedSearch
 			selectCorrectionTypeForm.EnableCopy = true;
 			if (dialogOptionCounter == 1)
 			{
-				searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.COPY_WITHOUT_PHYSICAL;
+				searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.COPY;
 			}
 
 			// Only the first selected result is saved or opened, even when several rows are
@@ -395,7 +397,7 @@ namespace Selratia.Search.ExtendedSearch
 
 				if (dialogOptionCounter == 1)
 				{
-					searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.COPY_WITH_PHYSICAL_AS_STANDART;
+					searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.PHYSICAL_SAMPLE;
 				}
 			}
 			else
@@ -409,7 +411,7 @@ namespace Selratia.Search.ExtendedSearch
 				selectCorrectionTypeForm.EnableSearchedColor = true;
 				if (dialogOptionCounter == 1)
 				{
-					searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.COPY_WITH_SEARCHED_COLOR;
+					searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.REFERENCE_COLOR;
 				}
 			}
 			else
@@ -423,7 +425,7 @@ namespace Selratia.Search.ExtendedSearch
 				selectCorrectionTypeForm.EnableAutoCorrected = true;
 				if (dialogOptionCounter == 1)
 				{
-					searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.COPY_WITH_LAST_CORRECTION;
+					searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.AUTO_CORRECTED;
 				}
 			}
 			else
@@ -454,8 +456,8 @@ namespace Selratia.Search.ExtendedSearch
 			Guid newUUID = Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
 
 			Literals literalService = Literals.Instance;
-			var prefix = searchAndCorrectType == SEARCH_AND_CORRECT_TYPE.COPY_WITH_LAST_CORRECTION ? literalService["AUTOCORRECTED_PREFIX"] : literalService["COPY_OF_PREFIX"];
-			var suffix = searchAndCorrectType == SEARCH_AND_CORRECT_TYPE.COPY_WITH_LAST_CORRECTION ? literalService["AUTOCORRECTED_SUFFIX"] : literalService["COPY_OF_SUFFIX"];
+			var prefix = searchAndCorrectType == SEARCH_AND_CORRECT_TYPE.AUTO_CORRECTED ? literalService["AUTOCORRECTED_PREFIX"] : literalService["COPY_OF_PREFIX"];
+			var suffix = searchAndCorrectType == SEARCH_AND_CORRECT_TYPE.AUTO_CORRECTED ? literalService["AUTOCORRECTED_SUFFIX"] : literalService["COPY_OF_SUFFIX"];
 
 			// Custom properties are cloned onto newUUID before any dialog, so the copy saved below
 			// gets the same id as its properties; the clone is stored only once a correction
@@ -464,7 +466,7 @@ namespace Selratia.Search.ExtendedSearch
 				.GetCustomPropertyContainerForResult(searchResult0.DataRow.Result_OID)
 				.CloneProperties(newUUID);
 
-			if (searchAndCorrectType != SEARCH_AND_CORRECT_TYPE.ONLY_ORIGINAL)
+			if (searchAndCorrectType != SEARCH_AND_CORRECT_TYPE.ORIGINAL)
 			{
 				// Save Properties or ask
 				var saveRecipeForm = new SaveRecipeForm();
@@ -528,22 +530,22 @@ namespace Selratia.Search.ExtendedSearch
 			ResultDS correctionRecipe = null;
 			switch (searchAndCorrectType)
 			{
-				case SEARCH_AND_CORRECT_TYPE.ONLY_ORIGINAL:
+				case SEARCH_AND_CORRECT_TYPE.ORIGINAL:
 					selectedResultOID = searchResult0.DataRow.Result_OID;
 					break;
-				case SEARCH_AND_CORRECT_TYPE.COPY_WITH_SEARCHED_COLOR:
+				case SEARCH_AND_CORRECT_TYPE.REFERENCE_COLOR:
 					correctionRecipe = searchResult0.SaveOriginalAsNewResult(true, resultFolderOID, resultName, RESULT_TYPE.CORRECTION, newUUID);
 					selectedResultOID = correctionRecipe.Result[0].Result_OID;
 					break;
-				case SEARCH_AND_CORRECT_TYPE.COPY_WITH_LAST_CORRECTION:
+				case SEARCH_AND_CORRECT_TYPE.AUTO_CORRECTED:
 					correctionRecipe = searchResult0.SaveCorrectedAsNewResult(resultFolderOID, resultName, RESULT_TYPE.CORRECTION, newUUID);
 					selectedResultOID = correctionRecipe.Result[0].Result_OID;
 					break;
-				case SEARCH_AND_CORRECT_TYPE.COPY_WITHOUT_PHYSICAL:
+				case SEARCH_AND_CORRECT_TYPE.COPY:
 					correctionRecipe = searchResult0.SaveOriginalAsNewResult(false, resultFolderOID, resultName, RESULT_TYPE.CORRECTION, newUUID);
 					selectedResultOID = correctionRecipe.Result[0].Result_OID;
 					break;
-				case SEARCH_AND_CORRECT_TYPE.COPY_WITH_PHYSICAL_AS_STANDART:
+				case SEARCH_AND_CORRECT_TYPE.PHYSICAL_SAMPLE:
 					correctionRecipe = searchResult0.SaveOriginalAsNewResultWithPhysicalAsStandard(resultFolderOID, resultName, RESULT_TYPE.CORRECTION, newUUID);
 					// This save may return null; selectedResultOID then stays empty and nothing is
 					// opened.

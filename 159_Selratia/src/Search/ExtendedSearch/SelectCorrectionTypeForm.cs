@@ -113,14 +113,14 @@ namespace Selratia.Search.ExtendedSearch
             get
             {
                 if (checkEditOriginal.Checked)
-                    return SEARCH_AND_CORRECT_TYPE.SEAITTYPE_ORIGINAL;
+                    return SEARCH_AND_CORRECT_TYPE.ORIGINAL;
                 if (checkEditSearchedColor.Checked)
-                    return SEARCH_AND_CORRECT_TYPE.SEAITTYPE_SEARCH_CORRECT_CRITERIA;
+                    return SEARCH_AND_CORRECT_TYPE.REFERENCE_COLOR;
                 if (checkEditPhysicalSample.Checked)
-                    return SEARCH_AND_CORRECT_TYPE.SEAITTYPE_PHYSICALSAMPLE;
+                    return SEARCH_AND_CORRECT_TYPE.PHYSICAL_SAMPLE;
                 if (checkEditCopy.Checked)
-                    return SEARCH_AND_CORRECT_TYPE.SEAITTYPE_COPY;
-                return SEARCH_AND_CORRECT_TYPE.SEAITTYPE_AUTO_CORRECT;
+                    return SEARCH_AND_CORRECT_TYPE.COPY;
+                return SEARCH_AND_CORRECT_TYPE.AUTO_CORRECTED;
             }
             set
             {
@@ -128,19 +128,19 @@ namespace Selratia.Search.ExtendedSearch
                 // boxes.
                 switch (value)
                 {
-                    case SEARCH_AND_CORRECT_TYPE.SEAITTYPE_ORIGINAL:
+                    case SEARCH_AND_CORRECT_TYPE.ORIGINAL:
                         checkEditOriginal.Checked = true;
                         break;
-                    case SEARCH_AND_CORRECT_TYPE.SEAITTYPE_SEARCH_CORRECT_CRITERIA:
+                    case SEARCH_AND_CORRECT_TYPE.REFERENCE_COLOR:
                         checkEditSearchedColor.Checked = true;
                         break;
-                    case SEARCH_AND_CORRECT_TYPE.SEAITTYPE_AUTO_CORRECT:
+                    case SEARCH_AND_CORRECT_TYPE.AUTO_CORRECTED:
                         checkEditAutoCorrected.Checked = true;
                         break;
-                    case SEARCH_AND_CORRECT_TYPE.SEAITTYPE_PHYSICALSAMPLE:
+                    case SEARCH_AND_CORRECT_TYPE.PHYSICAL_SAMPLE:
                         checkEditPhysicalSample.Checked = true;
                         break;
-                    case SEARCH_AND_CORRECT_TYPE.SEAITTYPE_COPY:
+                    case SEARCH_AND_CORRECT_TYPE.COPY:
                         checkEditCopy.Checked = true;
                         break;
                 }

@@ -332,7 +332,7 @@ namespace Selratia.Search.StandardSearch
         private DevExpress.XtraEditors.CheckEdit checkEditSampleID;
         private DevExpress.XtraEditors.TextEdit textEditSampleID;
         private DevExpress.XtraEditors.GroupControl groupControlCustomProperties;
-        private Controls.UI.CustomPropertiesControl customPropsStandard;
+        private Selratia.Controls.UI.CustomPropertiesControl customPropsStandard;
         private DevExpress.XtraEditors.GroupControl colibriGroupControlStatus;
         private DevExpress.XtraEditors.CheckEdit checkEditUndefined;
         private DevExpress.XtraEditors.PanelControl panelControlUndefined;

@@ -177,7 +177,7 @@ namespace Selratia.Search.StandardSearch
             // Custom properties are shown only when a sample type has been set on the form before
             // it loads. Otherwise the group is hidden, and CollectData then leaves the stored
             // custom properties untouched.
-            if (sampleType != SAMPLE_TYPE.NONE)
+            if (sampleType != SAMPLE_TYPE.Unspecified)
             {
                 var props = new PropertiesDS();
                 props.RetrieveCriteria.AddRetrieveCriteriaRow(1, CustomPropertiesType.GetCustomPropertiesType(sampleType).Name, Guid.Empty);

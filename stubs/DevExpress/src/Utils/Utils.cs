@@ -102,6 +102,8 @@ public class KeyShortcut
 
     public KeyShortcut(Keys key) { Key = key; }
 
+    public KeyShortcut() : this(Keys.None) { } // used by 159_Selratia
+
     public Keys Key { get; }
 
     public bool IsExist => Key != Keys.None;

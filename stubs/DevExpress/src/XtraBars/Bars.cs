@@ -347,7 +347,7 @@ public class BarAndDockingController : Component
 /// <summary>Appearances of bars.</summary>
 public class BarAppearances
 {
-    public AppearanceObject ItemsFont { get; } = new AppearanceObject();
+    public System.Drawing.Font ItemsFont { get; set; } // a Font as in DevExpress; set by 159_Selratia's main form designer
     public AppearanceObject Bar { get; } = new AppearanceObject();
     public AppearanceObject MainMenu { get; } = new AppearanceObject();
     public AppearanceObject StatusBar { get; } = new AppearanceObject();

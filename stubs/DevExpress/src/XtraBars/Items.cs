@@ -488,6 +488,12 @@ public class LinkPersistInfo
     public bool BeginGroup { get; }
 
     public BarItemPaintStyle PaintStyle { get; }
+
+    // used by 159_Selratia (ColibriMainForm's status bar): the designer form without glyph and paint style.
+    public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, string caption, bool beginGroup, bool mostRecentlyUsed, bool visible, int width)
+        : this(item, beginGroup)
+    {
+    }
 }
 
 /// <summary>The stored links of a bar or menu; adding them adds links.</summary>
@@ -524,6 +530,15 @@ public class ItemClickEventArgs : EventArgs
     public BarItem Item { get; }
 
     public BarItemLink Link { get; }
+
+    // used by 159_Selratia
+    public ItemClickEventArgs(BarItem item, BarItemLink link, System.Windows.Forms.MouseButtons button) : this(item, link)
+    {
+        Button = button;
+    }
+
+    // used by 159_Selratia
+    public System.Windows.Forms.MouseButtons Button { get; }
 }
 
 public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);

@@ -334,6 +334,19 @@ public class SplitGroupPanel : Panel, ISupportInitialize
     public bool ShowCaption { get; set; }
 
     public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+    private BorderStyles borderStyle = BorderStyles.Default;
+
+    /// <summary>As PanelControl's: NoBorder draws none, Style3D a sunken one, the rest a single line. // used by 159_Selratia</summary>
+    public new BorderStyles BorderStyle
+    {
+        get => borderStyle;
+        set
+        {
+            borderStyle = value;
+            base.BorderStyle = value switch { BorderStyles.NoBorder => System.Windows.Forms.BorderStyle.None, BorderStyles.Style3D => System.Windows.Forms.BorderStyle.Fixed3D, _ => System.Windows.Forms.BorderStyle.FixedSingle };
+        }
+    }
 }
 
 /// <summary>

@@ -376,9 +376,10 @@ public class ComboBoxEdit : ButtonEdit
         }
     }
 
+    /// <summary>The editor's value, as DevExpress documents it, also when the list no longer holds it.</summary>
     public object SelectedItem
     {
-        get => Combo.SelectedIndex >= 0 ? Combo.SelectedItem : null;
+        get => EditValue;
         set => EditValue = value;
     }
 

@@ -56,6 +56,18 @@ public class LayoutControlItem : BaseLayoutItem
     private Control control;
 
     public Control Control { get => control; set { control = value; Owner?.Arrange(); } }
+
+    // used by 159_Selratia
+    public LayoutControlItem() { }
+
+    /// <summary>A new item for the control, added to the layout control's root group.</summary>
+    // used by 159_Selratia
+    public LayoutControlItem(LayoutControl layoutControl, Control control)
+    {
+        Control = control;
+        if (layoutControl.Root == null) layoutControl.Root = new LayoutControlGroup();
+        layoutControl.Root.Add(this);
+    }
 }
 
 /// <summary>Empty room in a layout.</summary>

@@ -46,4 +46,6 @@ public enum DELTA_TYPE
     CIE_de, CMM, // used by 133_ZalleNia
     DE_SELREREL, // used by 223_FennoVan
     REF, DE_CIELuv, SE, YL, // used by 074_MinoltaCM2600
+    DELTAE_CIE2000_125_1, // used by 159_Selratia
+    DELTAE_CIEDE2000, // used by 159_Selratia
 }

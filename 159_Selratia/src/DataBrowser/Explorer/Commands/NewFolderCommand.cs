@@ -23,7 +23,7 @@ public class NewFolderCommand : IExplorerTreeCommand
 
                 folderNode.Expand();
                 // When the new node isn't found after the reload, no edit is started.
-                treeView.SelectedNode = folderNode.GetNode(folder.OID);
+                treeView.SelectedNode = (TreeNode)folderNode.GetNode(folder.OID);
                 if(treeView.SelectedNode == null)
                     return;
                 treeView.SelectedNode.BeginEdit();

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Selratia.Biz.Datasets;
-using Selratia.Biz.Services;
 using Selratia.BusinessObject.Export;
 using Selratia.DataBrowser.Explorer.DataModel;
 using Selratia.DataBrowser.Explorer.Interfaces;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Selratia.Domain.ExecutionContexts;
-using Selratia.DataBrowser.Backend;
 using Selratia.Biz.Datasets;
 using Selratia.Biz.Interfaces;
 using DevExpress.XtraEditors;
@@ -74,7 +73,7 @@ namespace Selratia.DataBrowser.SelectionForms.BatchCalculator
 
             this.allowSamplePickerMultiSelect = allowSamplePickerMultiSelection;
 
-            IImageLoader imageLoader = ImageLoader.Instance;
+            ImageLoader imageLoader = ImageLoader.Instance;
             Icon = imageLoader.GetStandardIcon();
 
             ResultOIDs = new List<Guid>();
@@ -87,9 +86,9 @@ namespace Selratia.DataBrowser.SelectionForms.BatchCalculator
             Close();
         }
 
-        private void ctrlDataBrowser1_OnSelectGridItem(object sender, ColibriObjectEventArgs e)
+        private void ctrlDataBrowser1_OnSelectGridItem(object sender, SelratiaObjectEventArgs e)
         {
-            if (e.SelectedColibriObject != null)
+            if (e.SelectedSelratiaObject != null)
             {
                 okButton_Click(this, new EventArgs());
             }
@@ -274,7 +273,7 @@ namespace Selratia.DataBrowser.SelectionForms.BatchCalculator
                 // correction type can be read from it.
                 InplaceBlobber.Instance.LoadBlob(resultRow, BlobType.ResultCalculationParameters);
                 RENDER_CORRECTION_TYPE renderCorrectionType = ((CalculationParametersDS)new CalculationParametersBO(resultRow.CalculationParameters)).GetRenderCorrectionType();
-                if (renderCorrectionType != RENDER_CORRECTION_TYPE.NoCorrection)
+                if (renderCorrectionType != RENDER_CORRECTION_TYPE.NONE)
                 {
                     //ensure we have the same Instrument factors as the Result
                     if (sampleBO.Sample[0].SampleType != 6) 
@@ -340,7 +339,7 @@ namespace Selratia.DataBrowser.SelectionForms.BatchCalculator
                                         literals.GetLiteral("PLEASE_SELECT_ANOTHER_RECIPE");
                 messageBoxEx.Caption = literals.GetLiteral("QUESTION");
                 messageBoxEx.Icon = MessageBoxExIcon.Question;
-                messageBoxEx.AddButton(MessageBoxExButtons.OK);
+                messageBoxEx.AddButton(MessageBoxExButtons.Ok);
                 messageBoxEx.Show();
 
                 sampleId = Guid.Empty;

@@ -333,6 +333,8 @@ public class ImageComboBoxItem
 
     public ImageComboBoxItem(string description, int imageIndex) : this(description, null, imageIndex) { }
 
+    public ImageComboBoxItem(object value, int imageIndex) : this(string.Empty, value, imageIndex) { } // used by 159_Selratia
+
     public ImageComboBoxItem(string description, object value, int imageIndex)
     {
         Description = description;

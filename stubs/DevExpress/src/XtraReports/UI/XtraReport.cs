@@ -333,6 +333,12 @@ public class XtraReport : Band, ISupportInitialize
         if (!string.IsNullOrEmpty(text) && !(c is Band)) yield return text;
         foreach (XRControl child in c.Controls)
             foreach (var line in ControlLines(child, context)) yield return line;
+        // A subreport prints its own report in its place (used by 041_SelratiaReporting).
+        if (c is XRSubreport sub && sub.ReportSource != null)
+        {
+            sub.ReportSource.CreateDocument();
+            foreach (var line in BandLines(sub.ReportSource.Bands.Cast<Band>(), Rows(sub.ReportSource.DataSource), new List<object>())) yield return line;
+        }
     }
 
     /// <summary>A field reference "[A.B]" on the current row; each "^." goes to the enclosing row.</summary>

@@ -431,6 +431,14 @@ public class ColumnView : BaseView
 
     public void MakeRowVisible(int rowHandle) { if (IsValidRowHandle(rowHandle)) GridControl.FirstDisplayedScrollingRowIndex = rowHandle; }
 
+    // used by 159_Selratia: the stand-in redraws on its own, so invalidate changes nothing
+    public void MakeRowVisible(int rowHandle, bool invalidate) => MakeRowVisible(rowHandle);
+
+    /// <summary>The sorted columns, in sort order.</summary>
+    // used by 159_Selratia
+    public GridColumnReadOnlyCollection SortedColumns =>
+        new GridColumnReadOnlyCollection(Columns.Cast<GridColumn>().Where(c => c.SortOrder != DevExpress.Data.ColumnSortOrder.None).OrderBy(c => c.SortIndex).ToList());
+
     public int TopRowIndex
     {
         get => GridControl?.FirstDisplayedScrollingRowIndex ?? 0;
