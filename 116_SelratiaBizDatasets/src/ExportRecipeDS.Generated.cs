@@ -3405,7 +3405,6 @@ namespace Selratia.Biz.Datasets {
                 this.columnFixFormulationConcentration = new System.Data.DataColumn("FixFormulationConcentration", typeof(bool), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnFixFormulationConcentration);
                 this.columnRecipeID.AllowDBNull = false;
-                this.columnIngredientID.AllowDBNull = false;
             }
 
             public IngredientRow NewIngredientRow() {
@@ -3474,7 +3473,12 @@ namespace Selratia.Biz.Datasets {
 
             public string IngredientID {
                 get {
-                    return ((string)(this[this.tableIngredient.IngredientIDColumn]));
+                    try {
+                        return ((string)(this[this.tableIngredient.IngredientIDColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
                 }
                 set {
                     this[this.tableIngredient.IngredientIDColumn] = value;
@@ -3754,6 +3758,14 @@ namespace Selratia.Biz.Datasets {
                 set {
                     this.SetParentRow(value, this.Table.ParentRelations["FK_Recipe_Ingredient"]);
                 }
+            }
+
+            public bool IsIngredientIDNull() {
+                return this.IsNull(this.tableIngredient.IngredientIDColumn);
+            }
+
+            public void SetIngredientIDNull() {
+                this[this.tableIngredient.IngredientIDColumn] = System.Convert.DBNull;
             }
 
             public bool IsIngredientNameNull() {

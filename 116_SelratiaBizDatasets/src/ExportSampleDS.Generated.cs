@@ -6188,6 +6188,10 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnPropertyValue;
 
+            private System.Data.DataColumn columnName;
+
+            private System.Data.DataColumn columnValue;
+
             public CustomPropertiesDataTable() {
                 this.TableName = "CustomProperties";
                 this.InitClass();
@@ -6239,6 +6243,18 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn NameColumn {
+                get {
+                    return this.columnName;
+                }
+            }
+
+            public System.Data.DataColumn ValueColumn {
+                get {
+                    return this.columnValue;
+                }
+            }
+
             public CustomPropertiesRow this[int index] {
                 get {
                     return ((CustomPropertiesRow)(this.Rows[index]));
@@ -6257,12 +6273,14 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(row);
             }
 
-            public CustomPropertiesRow AddCustomPropertiesRow(string SampleID, string PropertyTypeId, string PropertyValue) {
+            public CustomPropertiesRow AddCustomPropertiesRow(string SampleID, string PropertyTypeId, string PropertyValue, string Name, string Value) {
                 CustomPropertiesRow rowCustomPropertiesRow = ((CustomPropertiesRow)(this.NewRow()));
                 rowCustomPropertiesRow.ItemArray = new object[] {
                         SampleID,
                         PropertyTypeId,
-                        PropertyValue};
+                        PropertyValue,
+                        Name,
+                        Value};
                 this.Rows.Add(rowCustomPropertiesRow);
                 return rowCustomPropertiesRow;
             }
@@ -6280,6 +6298,8 @@ namespace Selratia.Biz.Datasets {
                 this.columnSampleID = this.Columns["SampleID"];
                 this.columnPropertyTypeId = this.Columns["PropertyTypeId"];
                 this.columnPropertyValue = this.Columns["PropertyValue"];
+                this.columnName = this.Columns["Name"];
+                this.columnValue = this.Columns["Value"];
             }
 
             private void InitClass() {
@@ -6289,6 +6309,10 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnPropertyTypeId);
                 this.columnPropertyValue = new System.Data.DataColumn("PropertyValue", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnPropertyValue);
+                this.columnName = new System.Data.DataColumn("Name", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnName);
+                this.columnValue = new System.Data.DataColumn("Value", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnValue);
             }
 
             public CustomPropertiesRow NewCustomPropertiesRow() {
@@ -6388,6 +6412,34 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public string Name {
+                get {
+                    try {
+                        return ((string)(this[this.tableCustomProperties.NameColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCustomProperties.NameColumn] = value;
+                }
+            }
+
+            public string Value {
+                get {
+                    try {
+                        return ((string)(this[this.tableCustomProperties.ValueColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCustomProperties.ValueColumn] = value;
+                }
+            }
+
             public bool IsSampleIDNull() {
                 return this.IsNull(this.tableCustomProperties.SampleIDColumn);
             }
@@ -6410,6 +6462,22 @@ namespace Selratia.Biz.Datasets {
 
             public void SetPropertyValueNull() {
                 this[this.tableCustomProperties.PropertyValueColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsNameNull() {
+                return this.IsNull(this.tableCustomProperties.NameColumn);
+            }
+
+            public void SetNameNull() {
+                this[this.tableCustomProperties.NameColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsValueNull() {
+                return this.IsNull(this.tableCustomProperties.ValueColumn);
+            }
+
+            public void SetValueNull() {
+                this[this.tableCustomProperties.ValueColumn] = System.Convert.DBNull;
             }
         }
 

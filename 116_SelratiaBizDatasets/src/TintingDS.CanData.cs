@@ -81,6 +81,10 @@ namespace Selratia.Biz.Datasets {
             // Folder_CanData link), Guid.Empty when it has none.
             public System.Guid FolderOID_noNullProblems =>
                 this.IsDefaultFolder_OIDNull() ? System.Guid.Empty : this.DefaultFolder_OID;
+
+            // used by 159_Selratia: the name of the can's folder (DefaultFolderName), "" when it has none.
+            public string FolderName_noNullProblems =>
+                this.IsDefaultFolderNameNull() ? "" : this.DefaultFolderName;
         }
     }
 }

@@ -421,6 +421,8 @@ namespace Selratia.Biz.Datasets {
 
             private System.Data.DataColumn columnUseLocalDisplayDefaults;
 
+            private System.Data.DataColumn columnBulkProduction;
+
             public CanDataDataTable() {
                 this.TableName = "CanData";
                 this.InitClass();
@@ -676,6 +678,12 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public System.Data.DataColumn BulkProductionColumn {
+                get {
+                    return this.columnBulkProduction;
+                }
+            }
+
             public CanDataRow this[int index] {
                 get {
                     return ((CanDataRow)(this.Rows[index]));
@@ -731,7 +739,8 @@ namespace Selratia.Biz.Datasets {
                         bool ShowDispensedCost, 
                         System.Guid Binder_OID, 
                         bool UseLocalLabelDefaults, 
-                        bool UseLocalDisplayDefaults) {
+                        bool UseLocalDisplayDefaults, 
+                        bool BulkProduction) {
                 CanDataRow rowCanDataRow = ((CanDataRow)(this.NewRow()));
                 rowCanDataRow.ItemArray = new object[] {
                         CanData_OID,
@@ -770,7 +779,8 @@ namespace Selratia.Biz.Datasets {
                         ShowDispensedCost,
                         Binder_OID,
                         UseLocalLabelDefaults,
-                        UseLocalDisplayDefaults};
+                        UseLocalDisplayDefaults,
+                        BulkProduction};
                 this.Rows.Add(rowCanDataRow);
                 return rowCanDataRow;
             }
@@ -827,6 +837,7 @@ namespace Selratia.Biz.Datasets {
                 this.columnBinder_OID = this.Columns["Binder_OID"];
                 this.columnUseLocalLabelDefaults = this.Columns["UseLocalLabelDefaults"];
                 this.columnUseLocalDisplayDefaults = this.Columns["UseLocalDisplayDefaults"];
+                this.columnBulkProduction = this.Columns["BulkProduction"];
             }
 
             private void InitClass() {
@@ -904,12 +915,15 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnUseLocalLabelDefaults);
                 this.columnUseLocalDisplayDefaults = new System.Data.DataColumn("UseLocalDisplayDefaults", typeof(bool), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnUseLocalDisplayDefaults);
+                this.columnBulkProduction = new System.Data.DataColumn("BulkProduction", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnBulkProduction);
                 this.Constraints.Add(new System.Data.UniqueConstraint("CanDataKey", new System.Data.DataColumn[] {
                                 this.columnCanData_OID}, true));
                 this.columnCanData_OID.AllowDBNull = false;
                 this.columnCanData_OID.Unique = true;
                 this.columnUseLocalLabelDefaults.DefaultValue = false;
                 this.columnUseLocalDisplayDefaults.DefaultValue = false;
+                this.columnBulkProduction.DefaultValue = false;
             }
 
             public CanDataRow NewCanDataRow() {
@@ -1480,6 +1494,20 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
+            public bool BulkProduction {
+                get {
+                    try {
+                        return ((bool)(this[this.tableCanData.BulkProductionColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableCanData.BulkProductionColumn] = value;
+                }
+            }
+
             public bool IsFormulationTypeNull() {
                 return this.IsNull(this.tableCanData.FormulationTypeColumn);
             }
@@ -1766,6 +1794,14 @@ namespace Selratia.Biz.Datasets {
 
             public void SetUseLocalDisplayDefaultsNull() {
                 this[this.tableCanData.UseLocalDisplayDefaultsColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsBulkProductionNull() {
+                return this.IsNull(this.tableCanData.BulkProductionColumn);
+            }
+
+            public void SetBulkProductionNull() {
+                this[this.tableCanData.BulkProductionColumn] = System.Convert.DBNull;
             }
 
             public Folder_CanDataRow[] GetFolder_CanDataRows() {

@@ -45,6 +45,8 @@ namespace Selratia.Biz.LocalSettings {
 
         private MenuShortcutDataTable tableMenuShortcut;
 
+        private MessageStateDataTable tableMessageState;
+
         private PrintBuildingBlocksDataTable tablePrintBuildingBlocks;
 
         private PrintSettingsDataTable tablePrintSettings;
@@ -121,6 +123,9 @@ namespace Selratia.Biz.LocalSettings {
                 }
                 if ((ds.Tables["MenuShortcut"] != null)) {
                     this.Tables.Add(new MenuShortcutDataTable(ds.Tables["MenuShortcut"]));
+                }
+                if ((ds.Tables["MessageState"] != null)) {
+                    this.Tables.Add(new MessageStateDataTable(ds.Tables["MessageState"]));
                 }
                 if ((ds.Tables["PrintBuildingBlocks"] != null)) {
                     this.Tables.Add(new PrintBuildingBlocksDataTable(ds.Tables["PrintBuildingBlocks"]));
@@ -260,6 +265,14 @@ namespace Selratia.Biz.LocalSettings {
         public MenuShortcutDataTable MenuShortcut {
             get {
                 return this.tableMenuShortcut;
+            }
+        }
+
+        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.DesignerSerializationVisibilityAttribute(System.ComponentModel.DesignerSerializationVisibility.Content)]
+        public MessageStateDataTable MessageState {
+            get {
+                return this.tableMessageState;
             }
         }
 
@@ -418,6 +431,9 @@ namespace Selratia.Biz.LocalSettings {
             if ((ds.Tables["MenuShortcut"] != null)) {
                 this.Tables.Add(new MenuShortcutDataTable(ds.Tables["MenuShortcut"]));
             }
+            if ((ds.Tables["MessageState"] != null)) {
+                this.Tables.Add(new MessageStateDataTable(ds.Tables["MessageState"]));
+            }
             if ((ds.Tables["PrintBuildingBlocks"] != null)) {
                 this.Tables.Add(new PrintBuildingBlocksDataTable(ds.Tables["PrintBuildingBlocks"]));
             }
@@ -535,6 +551,12 @@ namespace Selratia.Biz.LocalSettings {
                     this.tableMenuShortcut.InitVars();
                 }
             }
+            this.tableMessageState = ((MessageStateDataTable)(this.Tables["MessageState"]));
+            if ((initTable == true)) {
+                if ((this.tableMessageState != null)) {
+                    this.tableMessageState.InitVars();
+                }
+            }
             this.tablePrintBuildingBlocks = ((PrintBuildingBlocksDataTable)(this.Tables["PrintBuildingBlocks"]));
             if ((initTable == true)) {
                 if ((this.tablePrintBuildingBlocks != null)) {
@@ -632,6 +654,8 @@ namespace Selratia.Biz.LocalSettings {
             this.Tables.Add(this.tableImageViewer);
             this.tableMenuShortcut = new MenuShortcutDataTable();
             this.Tables.Add(this.tableMenuShortcut);
+            this.tableMessageState = new MessageStateDataTable();
+            this.Tables.Add(this.tableMessageState);
             this.tablePrintBuildingBlocks = new PrintBuildingBlocksDataTable();
             this.Tables.Add(this.tablePrintBuildingBlocks);
             this.tablePrintSettings = new PrintSettingsDataTable();
@@ -700,6 +724,10 @@ namespace Selratia.Biz.LocalSettings {
             return false;
         }
 
+        private bool ShouldSerializeMessageState() {
+            return false;
+        }
+
         private bool ShouldSerializePrintBuildingBlocks() {
             return false;
         }
@@ -749,6 +777,8 @@ namespace Selratia.Biz.LocalSettings {
                 this.InitVars();
             }
         }
+
+        public delegate void MessageStateRowChangeEventHandler(object sender, MessageStateRowChangeEvent e);
 
         [System.Serializable()]
         [System.Diagnostics.DebuggerStepThrough()]
@@ -5755,6 +5785,234 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             public MenuShortcutRow Row {
+                get {
+                    return this.eventRow;
+                }
+            }
+
+            public System.Data.DataRowAction Action {
+                get {
+                    return this.eventAction;
+                }
+            }
+        }
+
+        [System.Serializable()]
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class MessageStateDataTable : System.Data.TypedTableBase<MessageStateRow> {
+
+            private System.Data.DataColumn columnMessageHash;
+
+            private System.Data.DataColumn columnActive;
+
+            public MessageStateDataTable() {
+                this.TableName = "MessageState";
+                this.InitClass();
+            }
+
+            protected MessageStateDataTable(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : 
+                    base(info, context) {
+                this.InitVars();
+            }
+
+            internal MessageStateDataTable(System.Data.DataTable table) {
+                this.TableName = table.TableName;
+                if ((table.CaseSensitive != table.DataSet.CaseSensitive)) {
+                    this.CaseSensitive = table.CaseSensitive;
+                }
+                if ((table.Locale.ToString() != table.DataSet.Locale.ToString())) {
+                    this.Locale = table.Locale;
+                }
+                if ((table.Namespace != table.DataSet.Namespace)) {
+                    this.Namespace = table.Namespace;
+                }
+                this.Prefix = table.Prefix;
+                this.MinimumCapacity = table.MinimumCapacity;
+                this.DisplayExpression = table.DisplayExpression;
+            }
+
+            [System.ComponentModel.Browsable(false)]
+            public int Count {
+                get {
+                    return this.Rows.Count;
+                }
+            }
+
+            public System.Data.DataColumn MessageHashColumn {
+                get {
+                    return this.columnMessageHash;
+                }
+            }
+
+            public System.Data.DataColumn ActiveColumn {
+                get {
+                    return this.columnActive;
+                }
+            }
+
+            public MessageStateRow this[int index] {
+                get {
+                    return ((MessageStateRow)(this.Rows[index]));
+                }
+            }
+
+            public event MessageStateRowChangeEventHandler MessageStateRowChanged;
+
+            public event MessageStateRowChangeEventHandler MessageStateRowChanging;
+
+            public event MessageStateRowChangeEventHandler MessageStateRowDeleted;
+
+            public event MessageStateRowChangeEventHandler MessageStateRowDeleting;
+
+            public void AddMessageStateRow(MessageStateRow row) {
+                this.Rows.Add(row);
+            }
+
+            public MessageStateRow AddMessageStateRow(string MessageHash, bool Active) {
+                MessageStateRow rowMessageStateRow = ((MessageStateRow)(this.NewRow()));
+                rowMessageStateRow.ItemArray = new object[] {
+                        MessageHash,
+                        Active};
+                this.Rows.Add(rowMessageStateRow);
+                return rowMessageStateRow;
+            }
+            public override System.Data.DataTable Clone() {
+                MessageStateDataTable cln = ((MessageStateDataTable)(base.Clone()));
+                cln.InitVars();
+                return cln;
+            }
+
+            protected override System.Data.DataTable CreateInstance() {
+                return new MessageStateDataTable();
+            }
+
+            internal void InitVars() {
+                this.columnMessageHash = this.Columns["MessageHash"];
+                this.columnActive = this.Columns["Active"];
+            }
+
+            private void InitClass() {
+                this.columnMessageHash = new System.Data.DataColumn("MessageHash", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnMessageHash);
+                this.columnActive = new System.Data.DataColumn("Active", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnActive);
+                this.columnMessageHash.DefaultValue = "";
+                this.columnActive.DefaultValue = true;
+            }
+
+            public MessageStateRow NewMessageStateRow() {
+                return ((MessageStateRow)(this.NewRow()));
+            }
+
+            protected override System.Data.DataRow NewRowFromBuilder(System.Data.DataRowBuilder builder) {
+                return new MessageStateRow(builder);
+            }
+
+            protected override System.Type GetRowType() {
+                return typeof(MessageStateRow);
+            }
+
+            protected override void OnRowChanged(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowChanged(e);
+                if ((this.MessageStateRowChanged != null)) {
+                    this.MessageStateRowChanged(this, new MessageStateRowChangeEvent(((MessageStateRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowChanging(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowChanging(e);
+                if ((this.MessageStateRowChanging != null)) {
+                    this.MessageStateRowChanging(this, new MessageStateRowChangeEvent(((MessageStateRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowDeleted(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowDeleted(e);
+                if ((this.MessageStateRowDeleted != null)) {
+                    this.MessageStateRowDeleted(this, new MessageStateRowChangeEvent(((MessageStateRow)(e.Row)), e.Action));
+                }
+            }
+
+            protected override void OnRowDeleting(System.Data.DataRowChangeEventArgs e) {
+                base.OnRowDeleting(e);
+                if ((this.MessageStateRowDeleting != null)) {
+                    this.MessageStateRowDeleting(this, new MessageStateRowChangeEvent(((MessageStateRow)(e.Row)), e.Action));
+                }
+            }
+
+            public void RemoveMessageStateRow(MessageStateRow row) {
+                this.Rows.Remove(row);
+            }
+        }
+
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class MessageStateRow : System.Data.DataRow {
+
+            private MessageStateDataTable tableMessageState;
+
+            internal MessageStateRow(System.Data.DataRowBuilder rb) : 
+                    base(rb) {
+                this.tableMessageState = ((MessageStateDataTable)(this.Table));
+            }
+
+            public string MessageHash {
+                get {
+                    try {
+                        return ((string)(this[this.tableMessageState.MessageHashColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMessageState.MessageHashColumn] = value;
+                }
+            }
+
+            public bool Active {
+                get {
+                    try {
+                        return ((bool)(this[this.tableMessageState.ActiveColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableMessageState.ActiveColumn] = value;
+                }
+            }
+
+            public bool IsMessageHashNull() {
+                return this.IsNull(this.tableMessageState.MessageHashColumn);
+            }
+
+            public void SetMessageHashNull() {
+                this[this.tableMessageState.MessageHashColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsActiveNull() {
+                return this.IsNull(this.tableMessageState.ActiveColumn);
+            }
+
+            public void SetActiveNull() {
+                this[this.tableMessageState.ActiveColumn] = System.Convert.DBNull;
+            }
+        }
+
+        [System.Diagnostics.DebuggerStepThrough()]
+        public partial class MessageStateRowChangeEvent : System.EventArgs {
+
+            private MessageStateRow eventRow;
+
+            private System.Data.DataRowAction eventAction;
+
+            public MessageStateRowChangeEvent(MessageStateRow row, System.Data.DataRowAction action) {
+                this.eventRow = row;
+                this.eventAction = action;
+            }
+
+            public MessageStateRow Row {
                 get {
                     return this.eventRow;
                 }

@@ -678,7 +678,7 @@ namespace Selratia.Spectrometer.Legacy.UI
                 // Only measurements marked visible are listed. The average grid is bound to
                 // AverageSpectrum.
                 if (gridControlMeasurements.MainView is not ColumnView view) return;
-                view.ActiveFilter.Add(view.Columns["gridColumnVisible"], new ColumnFilterInfo("[IsVisible]=true", string.Empty));
+                view.ActiveFilter.Add(view.Columns["IsVisible"], new ColumnFilterInfo("[IsVisible]=true", string.Empty));
                 var dvm2 = new DataViewManager(Spectrum);
                 var dataView2 = dvm2.CreateDataView(AverageSpectrum.Spectrum);
                 gridControlColorCoordinates.DataSource = dataView2;

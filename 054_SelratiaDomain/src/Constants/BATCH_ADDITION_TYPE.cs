@@ -18,5 +18,6 @@ namespace Selratia.Domain.Constants
         BY_PREDICTION,
         THEORY_VS_PHYSICAL, // used by 197_Selratia
         AMOUNT, // used by 159_Selratia
+        METERED, // used by 159_Selratia
     }
 }

@@ -20,5 +20,6 @@ namespace Selratia.Domain.Constants
         OUNCE, VOLUMETRIC,
         WEIGHT, // used by 197_Selratia
         NONE, // used by 247_SelratiaDispenserDriver (a balance unit that maps to none)
+        LB_TO_OZ, // used by 159_Selratia (a pound can whose amounts are shown in ounces; the tinting screen scales its prefilled amount)
     }
 }

@@ -22,5 +22,6 @@ namespace Selratia.Domain.Constants
         SHOT = 8,
         // used by 132_SelratiaServices
         GRAIN_PER_POUND, GRAM_PER_100_GRAMS, GRAM_PER_KG, OUNCE_PER_100_OUNCES, POUNDS_PER_1000_POUNDS, Unit,
+        PART, // used by 159_Selratia (a can formulated by parts; the tinting screen shows its total in kilograms)
     }
 }

@@ -35,5 +35,6 @@ namespace Selratia.Domain.Constants
         FACTOR, PARTS, // used by 024_SelratiaDispenserDriver (Universal Batching System: recipes as factors / parts)
         PRECISION, // used by 158_SelratiaDispenserDriver (the DRADETEC window's default formulation type)
         Additive, BASE_INK_TYPE, COATING_FORMULATION_TYPE, FORMULATION_TYPE_QUANTITY, FT_CIEATB_CONCENTRATE, FT_CIEATB_MASTERBATCH, FT_PERCENT, HEAVY_FORMULATION_TYPE, LATEX_HEAVY_FORMULATION_TYPE, MASTER, MASTERBATCH6L, NO_CALCULATE, ORTHO, PASTE, PLAIN, WEIGHT_VOLUME, XRAY_FORMULATION_TYPE, // used by 159_Selratia
+        SINGLE, FT_REFLECTANCE, // used by 130_Selratia (calibration samples of another version's sets: binder derived / binder fixed at 100)
     }
 }

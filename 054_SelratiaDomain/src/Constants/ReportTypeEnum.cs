@@ -15,4 +15,5 @@ public enum ReportTypeEnum
     ColorantList, Qc,
     // used by 203_Selratia: the report templates whose images travel with a copied template
     FiguresOut, ProtocolOut, SingleSpectra,
+    Constant, Log, DataLogger, // used by 159_Selratia (ReportStyleConfigurationControl)
 }

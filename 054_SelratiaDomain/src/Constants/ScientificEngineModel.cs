@@ -45,4 +45,5 @@ public enum ScientificEngineModel
     CLR, C27, // used by 134_Selratia
     NearestInterpolation, // used by 130_Selratia
     OracleKM, ReuleauxModelN, Flux6, Flux16, // used by 159_Selratia
+    Augmented, // used by 159_Selratia (the result grid hides the flop index for it)
 }

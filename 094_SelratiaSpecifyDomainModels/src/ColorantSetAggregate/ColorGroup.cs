@@ -36,4 +36,5 @@ public enum ColorGroup
    GoldSilver, PearlescentPigments, // used by 197_Selratia
    // used by 149_SelratiaUI
    GENERIC,
+   Binder, // used by 130_Selratia (the colorant set editor forces a new ingredient as the default binder)
 }

@@ -35,4 +35,5 @@ public enum IngredientType
    SPECIAL, Catalyst, Tinter, ColorantAddition, DryPigmentPowder, PigmentPasteOnBase, BasePasteModified, // used by 197_Selratia
    // used by 149_SelratiaUI
    TypeOpaque, TypeDiluent, Illuminant, Vehicle,
+   FixPaste, FixConc, RenderCorrection, // used by 159_Selratia
 }

@@ -340,7 +340,7 @@ public partial class EditCalibrationSamplesForm : PopupForm
                     // Cancel changes to row in ColorantSetDS/Colorant!
                     if (TaskController.ColorantSet.ColorantSet[0].IsDefaultFormulationTypeNull())
                     {
-                        TaskController.ColorantSet.ColorantSet[0].DefaultFormulationType = (int)FORMULATION_TYPE.Normal;
+                        TaskController.ColorantSet.ColorantSet[0].DefaultFormulationType = (int)FORMULATION_TYPE.Solid;
                     }
                     TaskController.ColorantSet.FormulationType = (FORMULATION_TYPE)TaskController.ColorantSet.ColorantSet[0].DefaultFormulationType;
                 }

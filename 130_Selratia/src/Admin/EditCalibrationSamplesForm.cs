@@ -530,7 +530,7 @@ namespace Selratia.Admin
                 // matches an available item.
                 if (TaskController.ColorantSet.IsInks)
                 {
-                    cboxFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.INK));
+                    cboxFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.PigmentRatio));
                     cboxFormulationType.Enabled = false;
 
                     selectionBoxInkInputType.Properties.Items.Clear();
@@ -540,16 +540,16 @@ namespace Selratia.Admin
                     selectionBoxInkInputType.Visible = true;
                     labelInkInputType.Visible = selectionBoxInkInputType.Visible;
                     colViscosity.Caption = colViscosity.Caption + " " + colorantSetRow.GetDefaultViscosityUnit()?.ToString();
-                    if (TaskController.ColorantSet.FormulationType == FORMULATION_TYPE.PAINT || TaskController.ColorantSet.FormulationType == FORMULATION_TYPE.CURING_AGENT_CONTAINING_PAINT) 
+                    if (TaskController.ColorantSet.FormulationType == FORMULATION_TYPE.Weight || TaskController.ColorantSet.FormulationType == FORMULATION_TYPE.Concentrate) 
                     {
-                        TaskController.ColorantSet.FormulationType = FORMULATION_TYPE.INK;
+                        TaskController.ColorantSet.FormulationType = FORMULATION_TYPE.PigmentRatio;
                     }
                 }
                 else
                 {                  
-                    cboxFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.PAINT));
-                    cboxFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.INK));
-                    cboxFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.CURING_AGENT_CONTAINING_PAINT));
+                    cboxFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.Weight));
+                    cboxFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.PigmentRatio));
+                    cboxFormulationType.Properties.Items.Add(new FormulationType(FORMULATION_TYPE.Concentrate));
                     labelInkInputType.Visible = false;
                     selectionBoxInkInputType.Visible = false;
                 }
@@ -563,7 +563,7 @@ namespace Selratia.Admin
                 }
 
                 // Binder amounts can be edited for every formulation type except plain PAINT.
-                if (TaskController.ColorantSet.FormulationType != FORMULATION_TYPE.PAINT)
+                if (TaskController.ColorantSet.FormulationType != FORMULATION_TYPE.Weight)
                 {
                     colBinder.OptionsColumn.ReadOnly = false;
                     colBinder.OptionsColumn.AllowEdit = true;

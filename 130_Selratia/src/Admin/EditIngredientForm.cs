@@ -111,7 +111,7 @@ namespace Selratia.Admin
         /// <summary>
         /// A list of leftover tones that match the currently selected colorant set
         /// </summary>
-        private List<ExternalRecipe.Lanletix.Biz.LeftoverDefinition> selectableLeftovers = null;
+        private List<global::ExternalRecipe.Lanletix.Biz.LeftoverDefinition> selectableLeftovers = null;
      
         /// <summary>
         /// The required designer variable.
@@ -604,8 +604,8 @@ namespace Selratia.Admin
                         //Special handling for new leftovers: if coming from recipe module with Lanletix
                         if (StartedFromRecipeModule && ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ExternalRecipeLanletixAllowed))
                         {
-                            var lanletixConfig = ExternalRecipe.Lanletix.Biz.ExternalRecipeLanletixConfiguration.CreateInstance();
-                            List<ExternalRecipe.Lanletix.Biz.LeftoverDefinition> allLeftovers = new List<ExternalRecipe.Lanletix.Biz.LeftoverDefinition>();
+                            var lanletixConfig = global::ExternalRecipe.Lanletix.Biz.ExternalRecipeLanletixConfiguration.CreateInstance();
+                            List<global::ExternalRecipe.Lanletix.Biz.LeftoverDefinition> allLeftovers = new List<global::ExternalRecipe.Lanletix.Biz.LeftoverDefinition>();
                             // Only a colorant set that matches one of the two configured leftover
                             // sets gets a selection list. For any other set the normal name field
                             // stays in use.
@@ -620,7 +620,7 @@ namespace Selratia.Admin
 
                             if (allLeftovers.Count > 0)
                             {
-                                selectableLeftovers = new List<ExternalRecipe.Lanletix.Biz.LeftoverDefinition>();
+                                selectableLeftovers = new List<global::ExternalRecipe.Lanletix.Biz.LeftoverDefinition>();
                                 foreach(var leftoverDefinition in allLeftovers)
                                 {
                                     // Leftover definitions whose product code is already used by
@@ -1635,7 +1635,7 @@ namespace Selratia.Admin
                     this.ColorantSet.OpticalData.AddOpticalDataRow(
                         SequentialGuidCreator.NewGuid(),
                       optDataSpectrumConditionsRow, this._ingredientRow, SpectrumHelper.SpectrumArrayToString( x ),
-                      SpectrumHelper.SpectrumArrayToString( x ), SpectrumHelper.SpectrumArrayToString( y ), (int)SpectrumType.DataSpectrum, SpectrumHelper.SpectrumArrayToString( x ),
+                      SpectrumHelper.SpectrumArrayToString( x ), SpectrumHelper.SpectrumArrayToString( y ), (int)ScientificEngineModel.Na, SpectrumHelper.SpectrumArrayToString( x ),
                       SpectrumHelper.SpectrumArrayToString( x ), SpectrumHelper.SpectrumArrayToString( x ), SpectrumHelper.SpectrumArrayToString( x ), SpectrumHelper.SpectrumArrayToString( x ) );
                 }
                 catch ( Exception ex )
@@ -1702,7 +1702,7 @@ namespace Selratia.Admin
                                 optDataSpectrumConditionsRow,
                                 this._ingredientRow, SpectrumHelper.SpectrumArrayToString(x),
                                 SpectrumHelper.SpectrumArrayToString(x), SpectrumHelper.SpectrumArrayToString(y),
-                                (int) SpectrumType.DataSpectrum, SpectrumHelper.SpectrumArrayToString(x),
+                                (int) ScientificEngineModel.Na, SpectrumHelper.SpectrumArrayToString(x),
                                 SpectrumHelper.SpectrumArrayToString(x), SpectrumHelper.SpectrumArrayToString(x),
                                 SpectrumHelper.SpectrumArrayToString(x), SpectrumHelper.SpectrumArrayToString(x));
                         }

@@ -807,6 +807,14 @@ namespace Selratia.Controls
             base.Dispose(disposing);
         }
 
-        
+        /// <summary>
+        /// The static chart has no settings panel; hosts of the interactive chart switch it off. // used by 159_Selratia
+        /// </summary>
+        public bool ShowSettings { get; set; }
+
+        /// <summary>
+        /// Kept for hosts of the interactive chart; the static chart takes the angles from the sample slot's geometry. // used by 159_Selratia
+        /// </summary>
+        public bool ShowMultiAngle { get; set; }
     }
 }

@@ -28,6 +28,12 @@ namespace Selratia.Factory
             return (IBOEditor)CreateSelratiaInstance(QcAssemblyName, QcMainFormTypeName);
         }
 
+        /// <summary>Creates the QC job explorer window (part 077); the caller shows it.</summary>
+        public static System.Windows.Forms.Form CreateInstanceQCJobExplorer() // used by 159_Selratia
+        {
+            return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.Dialog.QCJobExplorer");
+        }
+
         /// <summary>Creates the QC report window (part 077); the caller shows it.</summary>
         public static System.Windows.Forms.Form CreateInstanceQCReportMainForm() // used by 159_Selratia
         {
@@ -50,6 +56,15 @@ namespace Selratia.Factory
         public static System.Windows.Forms.Form CreateInstanceObjectViewer() // used by 159_Selratia
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance("078_SelratiaUIObjectViewer3D", "Selratia.UI.ObjectViewer3D.ObjectViewerForm");
+        }
+
+        /// <summary>
+        /// Creates the QC result view (part 077, Selratia.QC.QCControl) that the recipe wizard's
+        /// quality control step hosts; the caller sets its QCData by name. // used by 159_Selratia
+        /// </summary>
+        public static System.Windows.Forms.UserControl CreateInstanceQCControl() // used by 159_Selratia
+        {
+            return (System.Windows.Forms.UserControl)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.QCControl");
         }
     }
 }

@@ -1529,4 +1529,64 @@ public class UserSettings
     get => UserRow.ApplyToAllColorantSets;
     set => UserRow.ApplyToAllColorantSets = value;
   }
+
+
+  /// <summary>
+  ///   The file the settings are kept in: UserSettings.xml in the user's configuration folder.
+  /// </summary>
+  private static string SettingsFile => // used by 159_Selratia
+    System.IO.Path.Combine(Selratia.Domain.WinForms.Services.ColibriPaths.Instance.UserConfigurationPath, "UserSettings.xml");
+
+  /// <summary>
+  ///   Made once for the process: takes the settings last saved, when a file of them is there.
+  /// </summary>
+  private UserSettings() // used by 159_Selratia
+  {
+    if (System.IO.File.Exists(SettingsFile))
+    {
+      userSettingsDS.ReadXml(SettingsFile, System.Data.XmlReadMode.IgnoreSchema);
+    }
+  }
+
+  /// <summary>
+  ///   Writes all settings to the user's settings file (read back when the process next starts).
+  /// </summary>
+  public void Save() // used by 159_Selratia
+  {
+    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(SettingsFile));
+    userSettingsDS.WriteXml(SettingsFile, System.Data.XmlWriteMode.IgnoreSchema);
+  }
+
+  /// <summary>
+  ///   Whether the message kept under <paramref name="messageHash"/> is still shown; true until the user
+  ///   chose not to see it again.
+  /// </summary>
+  public bool IsMessageActive(string messageHash) // used by 158_SelratiaDispenserDriver
+  {
+    var row = userSettingsDS.MessageState.FirstOrDefault(r => r.MessageHash == messageHash);
+    return row == null || row.Active;
+  }
+
+  /// <summary>
+  ///   Keeps whether the message under <paramref name="messageHash"/> is shown.
+  /// </summary>
+  public void SetMessageState(string messageHash, bool active) // used by 158_SelratiaDispenserDriver
+  {
+    var row = userSettingsDS.MessageState.FirstOrDefault(r => r.MessageHash == messageHash);
+    if (row == null)
+    {
+      row = userSettingsDS.MessageState.NewMessageStateRow();
+      row.MessageHash = messageHash;
+      userSettingsDS.MessageState.AddMessageStateRow(row);
+    }
+    row.Active = active;
+  }
+
+  /// <summary>
+  ///   Forgets every "do not show again" choice, so all messages are shown again.
+  /// </summary>
+  public void ClearAllMessageStates() // used by 159_Selratia
+  {
+    userSettingsDS.MessageState.Clear();
+  }
 }

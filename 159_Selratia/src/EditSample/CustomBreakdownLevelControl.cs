@@ -119,10 +119,10 @@ namespace Selratia.EditSample
 
         private string GetTitle() => DeltaType switch
         {
-            DELTA_TYPE.IDT           => LiteralsResx.TVI,
-            DELTA_TYPE.SPOT_COLOR_TV => LiteralsResx.DeltaDescription_SpotColorToneValueIncrease,
-            DELTA_TYPE.DELTA_SPOT_TV => LiteralsResx.DeltaDescription_DeltaSpotColorToneValue,
-            DELTA_TYPE.TS            => LiteralsResx.DeltaDescription_ToneSpread,
+            DELTA_TYPE.DotGain           => LiteralsResx.TVI,
+            DELTA_TYPE.SpotColorToneValueIncrease => LiteralsResx.DeltaDescription_SpotColorToneValueIncrease,
+            DELTA_TYPE.DeltaSpotColorToneValue => LiteralsResx.DeltaDescription_DeltaSpotColorToneValue,
+            DELTA_TYPE.ToneSpread            => LiteralsResx.DeltaDescription_ToneSpread,
             _                        => "?"
         };
 
@@ -181,7 +181,7 @@ namespace Selratia.EditSample
             // Only the first identifier for the delta type decides whether this is a tone-value
             // limit.
             LimitIdentifier limitIdentifier = LimitIdentifier.FromDeltaTypeOrDefault(this.DeltaType)?.FirstOrDefault();
-            var isToneValue = limitIdentifier?.LimitType == LimitType.ToneValue;
+            var isToneValue = limitIdentifier?.LimitType == LimitType.OnlyPositive;
 
             // Tone-value limits have no lower side, so both lower columns are hidden and only the
             // upper ones are shown.

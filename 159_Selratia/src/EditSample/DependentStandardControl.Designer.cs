@@ -129,7 +129,7 @@ namespace Selratia.EditSample
                 editDependentStandardButton.Text = string.Format(LiteralsResx.Open0, CustomizedLiterals.Standard);
             }
 
-            if (ds.SampleType == SAMPLE_TYPE.PAPER)
+            if (ds.SampleType == SAMPLE_TYPE.Backing)
                 addExistingStandardButton.Visible = false;
         }
 
@@ -225,7 +225,7 @@ namespace Selratia.EditSample
         {
             set
             {
-                if (_standardData != null && (((ISample)Standard).SampleType == SAMPLE_TYPE.PAPER ||
+                if (_standardData != null && (((ISample)Standard).SampleType == SAMPLE_TYPE.Backing ||
                     ((IDependentStandard)Standard).MasterStandard != null)) // can not add an existing standard to anything
                 {
                     addExistingStandardButton.Visible = false;

@@ -404,26 +404,26 @@ public partial class LimitAttributesControl : XtraUserControl
                 {
                     var limitBlob = limit.GetLimitBlob();
 
-                    if (attributeGroup.DeltaType == DELTA_TYPE.DELTA_DOT_GAIN)
+                    if (attributeGroup.DeltaType == DELTA_TYPE.DotGain)
                     {
                         // fill in dotGain breakdown limits from form
                         limitBlob.DotGainBreakdownLimits.ClearIKnowWhatIAmDoing();
                         limitBlob.DotGainBreakdownLimits.AddRange(limitSubPanel.DotGainBreakdownLevelLimits);
                     }
-                    else if (attributeGroup.DeltaType == DELTA_TYPE.D_RELATIVE_SPOT_COLOR_TONE_VALUE_INCREASE)
+                    else if (attributeGroup.DeltaType == DELTA_TYPE.SpotColorToneValueIncrease)
                     {
                         // fill in SC stdev breakdown limits from form
                         limitBlob.SpotColorToneValueIncreaseBreakdownLimits.ClearIKnowWhatIAmDoing();
                         limitBlob.SpotColorToneValueIncreaseBreakdownLimits.AddRange(
                             limitSubPanel.SpotColorToneValueIncreaseBreakdownLimits);
                     }
-                    else if (attributeGroup.DeltaType == DELTA_TYPE.TONE_SPREAD)
+                    else if (attributeGroup.DeltaType == DELTA_TYPE.ToneSpread)
                     {
                         // fill in Spread breakdown limits from form
                         limitBlob.ToneSpreadBreakdownLimits.ClearIKnowWhatIAmDoing();
                         limitBlob.ToneSpreadBreakdownLimits.AddRange(limitSubPanel.SpreadBreakdownLimits);
                     }
-                    else if (attributeGroup.DeltaType == DELTA_TYPE.DELTA_SPOT_COLOR_TONE_VALUE)
+                    else if (attributeGroup.DeltaType == DELTA_TYPE.DeltaSpotColorToneValue)
                     {
                         // fill in Delta Spot Color stdev breakdown limits from form
                         limitBlob.DeltaSpotColorToneValueBreakdownLimits.ClearIKnowWhatIAmDoing();

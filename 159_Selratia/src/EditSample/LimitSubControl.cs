@@ -127,12 +127,12 @@ namespace Selratia.EditSample
 		{
 			switch (limitType)
 			{
-				case DELTA_TYPE.OPTICAL_DENSITY:
-				case DELTA_TYPE.DOT_GAIN:
-				case DELTA_TYPE.TONE_VALUE_INCREASE:
+				case DELTA_TYPE.DensityIsoE:
+				case DELTA_TYPE.DotGain:
+				// TONE_VALUE_INCREASE of another version: the tone value increase is DotGain here (054 DeltaAttributeType.ToneValueIncrease), the label above
 				case DELTA_TYPE.SPOT_COLOR_DENSITY:
-				case DELTA_TYPE.DELTA_SPOT_COLOR_TONE_VALUE:
-				case DELTA_TYPE.MEASURED_TONE_SPREAD:
+				case DELTA_TYPE.DeltaSpotColorToneValue:
+				case DELTA_TYPE.MidToneSpread:
 					return new int[] { 0, 1 };
 
 				case DELTA_TYPE.DELTA_L_STAR:
@@ -460,13 +460,13 @@ namespace Selratia.EditSample
 		{
 			switch (deltaType)
 			{
-				case DELTA_TYPE.SPOT_COLOR_DOT_GAIN:
+				case DELTA_TYPE.DotGain:
 					return ServiceLocator.ObjectFactory.Create<IDotGainBreakdownLevelLimitFactory>();
-				case DELTA_TYPE.SPOT_COLOR_TONE_VALUE_INCREASE:
+				case DELTA_TYPE.SpotColorToneValueIncrease:
 					return ServiceLocator.ObjectFactory.Create<ISpotColorToneValueIncreaseBreakdownLevelLimitFactory>();
-				case DELTA_TYPE.TONE_SPREAD:
+				case DELTA_TYPE.ToneSpread:
 					return ServiceLocator.ObjectFactory.Create<IToneSpreadBreakdownLevelLimitFactory>();
-				case DELTA_TYPE.DELTA_SPOT_COLOR_TONE_VALUE:
+				case DELTA_TYPE.DeltaSpotColorToneValue:
 					return ServiceLocator.ObjectFactory.Create<IDeltaSpotColorToneValueBreakdownLevelLimitFactory>();
 				default:
 					// Only the four breakdown delta types have a factory; any other type throws.
@@ -558,7 +558,7 @@ namespace Selratia.EditSample
 				foreach (var control in this.Controls[0].Controls)
 				{
 					CustomBreakdownLevelControl customBreakdownLevelControl = control as CustomBreakdownLevelControl;
-					if (customBreakdownLevelControl != null && customBreakdownLevelControl.DeltaType == DELTA_TYPE.SPOT_COLOR_DOT_GAIN)
+					if (customBreakdownLevelControl != null && customBreakdownLevelControl.DeltaType == DELTA_TYPE.DotGain)
 					{
                         // IgnoringCast keeps only the elements of the requested type, so an empty
                         // result is reported as null.
@@ -582,7 +582,7 @@ namespace Selratia.EditSample
 				foreach (var control in this.Controls[0].Controls)
 				{
 					CustomBreakdownLevelControl customBreakdownLevelControl = control as CustomBreakdownLevelControl;
-					if (customBreakdownLevelControl != null && customBreakdownLevelControl.DeltaType == DELTA_TYPE.SPOT_COLOR_TONE_VALUE_INCREASE)
+					if (customBreakdownLevelControl != null && customBreakdownLevelControl.DeltaType == DELTA_TYPE.SpotColorToneValueIncrease)
 					{
 						var result = customBreakdownLevelControl.CustomBreakdownLimits.IgnoringCast<SpotColorToneValueIncreaseBreakdownLimit>();
 						if (result.Count > 0)
@@ -604,7 +604,7 @@ namespace Selratia.EditSample
 				foreach (Control control in this.Controls[0].Controls)
 				{
 					CustomBreakdownLevelControl customBreakdownLevelControl = control as CustomBreakdownLevelControl;
-					if (customBreakdownLevelControl != null && customBreakdownLevelControl.DeltaType == DELTA_TYPE.TONE_SPREAD)
+					if (customBreakdownLevelControl != null && customBreakdownLevelControl.DeltaType == DELTA_TYPE.ToneSpread)
 					{
 						var result = customBreakdownLevelControl.CustomBreakdownLimits.IgnoringCast<ToneSpreadBreakdownLimit>();
 						if (result.Count > 0)
@@ -626,7 +626,7 @@ namespace Selratia.EditSample
 				foreach (Control control in this.Controls[0].Controls)
 				{
 					CustomBreakdownLevelControl customBreakdownLevelControl = control as CustomBreakdownLevelControl;
-					if (customBreakdownLevelControl != null && customBreakdownLevelControl.DeltaType == DELTA_TYPE.DELTA_SPOT_COLOR_TONE_VALUE)
+					if (customBreakdownLevelControl != null && customBreakdownLevelControl.DeltaType == DELTA_TYPE.DeltaSpotColorToneValue)
 					{
                         List<DeltaSpotColorToneValueBreakdownLimit> result = customBreakdownLevelControl.CustomBreakdownLimits.IgnoringCast<DeltaSpotColorToneValueBreakdownLimit>();
 						if (result.Count > 0)

@@ -1043,7 +1043,7 @@ namespace Selratia.EditSample
             // The shots caption leaves the delta and ink columns with their previous captions.
             switch (formulationType)
             {
-                case FORMULATION_TYPE.Diffusion:
+                case FORMULATION_TYPE.PigmentRatio:
                     colFormulationConcentration.Caption = "[" + Literals.GetLiteral("RATIO") + "]";
                     colConcentration.Caption = "[%]";
                     colDeltaConc.Caption = "[Δ%]";
@@ -1057,7 +1057,7 @@ namespace Selratia.EditSample
                     colDeltaFormulation.Caption = "[Δ" + Literals.GetLiteral("WEIGHT") + "]";
                     break;
 
-                case FORMULATION_TYPE.Paste:
+                case FORMULATION_TYPE.PASTE:
                     colFormulationConcentration.Caption = Literals.GetLiteral("PASTE") + "[" + Literals.GetLiteral("WEIGHT") + "]";
                     colConcentration.Caption = "[%]";
                     colDeltaConc.Caption = "[Δ%]";
@@ -1276,7 +1276,7 @@ namespace Selratia.EditSample
                 // Only whites in the BaseWhite colour group count toward the combined
                 // binder-and-white base.
                 if (ingredientRow.IngredientType == (int)IngredientType.White
-                    && ingredientRow.ColorGroup == (int)WhiteGroupValues.BaseWhite)
+                    && ingredientRow.ColorGroup == (int)ColorGroup.White)
                 {
                     whiteFormulation += (double)ingredientRow[column];
                 }
@@ -1285,7 +1285,7 @@ namespace Selratia.EditSample
             switch ((FORMULATION_TYPE)formulationParameterRow.FormulationType)
             {
                 case FORMULATION_TYPE.Masterbatch:
-                case FORMULATION_TYPE.Paste:
+                case FORMULATION_TYPE.PASTE:
                     sumFormulation = totalFormulation;
                     break;
                 case FORMULATION_TYPE.Shots:
@@ -1306,7 +1306,7 @@ namespace Selratia.EditSample
                     else
                         sumFormulation = totalFormulation;
                     break;
-                case FORMULATION_TYPE.Percentage:
+                case FORMULATION_TYPE.FT_PERCENT:
                     break;
             }
             return sumFormulation;

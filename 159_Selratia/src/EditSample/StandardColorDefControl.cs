@@ -583,10 +583,10 @@ namespace Selratia.EditSample
                 }
             }
 
-            MEASURE_TYPE requestMeasureType = MEASURE_TYPE.REFLECTION_ONLY;
+            MEASURE_TYPE requestMeasureType = MEASURE_TYPE.WHITE;
             if (this.checkEditMeasureType.Checked)
             {
-                requestMeasureType = MEASURE_TYPE.REFLECTION_TRANSMISSION;
+                requestMeasureType = MEASURE_TYPE.WHITE_BLACK;
             }
 
             EMeasForm emf = new EMeasForm();

@@ -446,7 +446,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
                 buttonFormulation.Visibility = BarItemVisibility.Never;
                 buttonDependentStandards.Visibility = BarItemVisibility.Never;
             }
-            else if (this.Standard.SampleType == SAMPLE_TYPE.DEVIDER)
+            else if (this.Standard.SampleType == SAMPLE_TYPE.CatalogShade)
             {
                 buttonDependentStandards.Visibility = BarItemVisibility.Never;
             }
@@ -531,7 +531,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
             // such as TINT, leave readOnly and writePermission unchanged.
             switch (value.Standard.SampleType)
             {
-                case SAMPLE_TYPE.SUBSTRATE:
+                case SAMPLE_TYPE.Backing:
                     if (!principal.HasColibriPermission(Permission.SubstrateW) &&
                         !principal.HasColibriPermission(Permission.SubstrateR))
                     {
@@ -550,7 +550,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
                     }
 
                     break;
-                case SAMPLE_TYPE.CALIBRATION_SUBSTRATE:
+                case SAMPLE_TYPE.Calibration_Backing:
                     if (!principal.HasColibriPermission(Permission.CalibrationSubstrateW) &&
                         !principal.HasColibriPermission(Permission.CalibrationSubstrateR))
                     {
@@ -569,7 +569,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
                     }
 
                     break;
-                case SAMPLE_TYPE.DEVIDER:
+                case SAMPLE_TYPE.CatalogShade:
                     if (!principal.HasColibriPermission(Permission.CatalogW) &&
                         !principal.HasColibriPermission(Permission.CatalogR))
                     {
@@ -1142,7 +1142,7 @@ public partial class StandardDefForm : RootForm2, IStandardDataAccessor, ISample
                 recipeResult.Name = form.RecipeName;
 
                 recipeResult.LastResultSequence.ResultRow.RecipeType =
-                    (int)RecipeTypeResult.RECIPE_TYPE_ISOLATED_VISIBILITY;
+                    (int)RECIPE_TYPE.SYSTEM_GENERATED;
 
                 recipeResult.Save();
             }

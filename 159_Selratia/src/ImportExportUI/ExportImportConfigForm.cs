@@ -267,7 +267,7 @@ namespace Selratia.ImportExportUI
                 case IMPORT_STANDARD_MODE.NO_STANDARD:
                     checkEditNoStandard.Checked = true;
                     break;
-                case IMPORT_STANDARD_MODE.IMPORT_OR_SOURCE_OR_CREATE:
+                case IMPORT_STANDARD_MODE.STANDARD_OPTIONAL:
                     checkEditStandardOptional.Checked = true;
                     break;
             }
@@ -276,7 +276,7 @@ namespace Selratia.ImportExportUI
                 case IMPORT_AMOUNT_MODE.CONSIDER_FORMULARION_PARAMETERS:
                     checkEditConsiderFormulationParameters.Checked = true;
                     break;
-                case IMPORT_AMOUNT_MODE.IGNORE_FORMULATION_PARAMETERS:
+                case IMPORT_AMOUNT_MODE.IGNORE_FORMULARION_PARAMETERS:
                     checkEditIgnoreFormulationParameters.Checked = true;
                     break;
             }
@@ -442,7 +442,7 @@ namespace Selratia.ImportExportUI
             }
             else if (checkEditStandardOptional.Checked)
             {
-                recipeStandardMode = IMPORT_STANDARD_MODE.IMPORT_OR_SOURCE_OR_CREATE;
+                recipeStandardMode = IMPORT_STANDARD_MODE.STANDARD_OPTIONAL;
             }
             settings.ImportRecipeStandardMode = recipeStandardMode;
             // Amount Mode
@@ -453,7 +453,7 @@ namespace Selratia.ImportExportUI
             }
             else if (checkEditIgnoreFormulationParameters.Checked)
             {
-                amountMode = IMPORT_AMOUNT_MODE.IGNORE_FORMULATION_PARAMETERS;
+                amountMode = IMPORT_AMOUNT_MODE.IGNORE_FORMULARION_PARAMETERS;
             }
             settings.ImportRecipeAmountMode = amountMode;
             settings.ImportRecipeUseOpticalDataForPrediction = this.checkEditUseOpticalData.Checked;

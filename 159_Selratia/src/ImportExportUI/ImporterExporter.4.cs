@@ -482,7 +482,7 @@ namespace Selratia.ImportExportUI
             // configured path is empty or missing, and store the choice.
             if (string.IsNullOrEmpty(xslt) || !File.Exists(xslt))
             {
-                if (us.ImportSampleFormat != IMPORT_FORMATS.CBOS)
+                if (us.ImportSampleFormat != IMPORT_FORMATS.XML)
                 {
                     var frm = ExportImportConfigForm.GetStyleSheet(xslt);
                     if (frm == null)
@@ -515,7 +515,7 @@ namespace Selratia.ImportExportUI
             var xslt = us.ImportSampleStyleSheet;
             if (string.IsNullOrEmpty(xslt) || !File.Exists(xslt))
             {
-                if (us.ImportSampleFormat != IMPORT_FORMATS.CBOS)
+                if (us.ImportSampleFormat != IMPORT_FORMATS.XML)
                 {
                     var frm = ExportImportConfigForm.GetStyleSheet(xslt);
                     if (frm == null)

@@ -64,7 +64,7 @@ public partial class ImporterExporter {
         // a transform first.
         if (string.IsNullOrEmpty(stylesheet) || !File.Exists(stylesheet))
         {
-            if (us.ImportSampleFormat != IMPORT_FORMATS.XML_STANDARD)
+            if (us.ImportSampleFormat != IMPORT_FORMATS.XML)
                 return "NO_IMPORT_STYLESHEET_DEFINED";
 
             isStylesheetEmpty = true;
@@ -146,7 +146,7 @@ public partial class ImporterExporter {
                 ? sampleRow.SampleType
                 : fr != null
                     ? fr.FolderType
-                    : (int)SAMPLE_TYPE.WORKING;
+                    : (int)SAMPLE_TYPE.Standard;
 
             var checkSampleBo = new SampleBO();
             // Under IGNORE no lookup is made, so every row counts as new and is inserted, even if
@@ -235,7 +235,7 @@ public partial class ImporterExporter {
                         if (BusinessLayerHelper.GetSpectrumConditionsWarningLevel(
                                 spectrumRow.SpectrumConditionsRow,
                                 conditionRow,
-                                this.instrumentTypeService!) <= SpectrumConditionsCheckStatus.WARNING)
+                                this.instrumentTypeService!) <= SPECTRUM_COMPATIBILITY_WARNING.LEVEL_1)
                         {
                             spectrumRow.Delete();
                         }
@@ -330,16 +330,16 @@ public partial class ImporterExporter {
             }
 
             sampleSampleRow.Technology = geometryType.IsTransmission
-                ? (int)TECHNOLOGY_TYPES.TRANS
-                : (int)TECHNOLOGY_TYPES.VANILLA;
+                ? (int)SAMPLE_TECHNOLOGY.Transparent
+                : (int)SAMPLE_TECHNOLOGY.Diffuse_scatterer;
 
             sampleSampleRow.ColorimetrySampleType = geometryType.IsTransmission
-                ? (int) ColibriColorimetry.SampleTypes.ActualTransmission
-                : (int) ColibriColorimetry.SampleTypes.Actual;
+                ? (int) COLORIMETRY_SAMPLE_TYPE.TRANSMISSION
+                : (int) COLORIMETRY_SAMPLE_TYPE.FULLSHADE;
 
             // Production standards always go into the backing import folder, whatever their Path
             // says.
-            if (sampleType == (int)SAMPLE_TYPE.PROD)
+            if (sampleType == (int)SAMPLE_TYPE.Backing)
             {
                 sampleBo.Folder_Sample.AddFolder_SampleRow(SequentialGuidCreator.NewGuid(), guid, sampleSampleRow);
             }
@@ -409,7 +409,7 @@ public partial class ImporterExporter {
                         {
                             spectraSampleRow = sampleBo.Sample_Spectrum.AddSample_SpectrumRow(SequentialGuidCreator.NewGuid(),
                                 sampleSampleRow,
-                                Guid.Empty, (int)SpectrumTypes.SampleAssociated, "", 0, sampleSampleRow.CreationDate,
+                                Guid.Empty, (int)SPECTRUM_SEQUENCE.SAMPLE, "", 0, sampleSampleRow.CreationDate,
                                 user, 0, 0, 0
                             );
                             spectraSampleRow.SetSpectrum_OIDNull();
@@ -557,7 +557,7 @@ public partial class ImporterExporter {
                     {
                         var spectraSampleRow = sampleBo.Sample_Spectrum.AddSample_SpectrumRow(SequentialGuidCreator.NewGuid(),
                             sampleSampleRow,
-                            Guid.Empty, (int) SpectrumTypes.SampleAssociated, "", 0, sampleSampleRow.CreationDate,
+                            Guid.Empty, (int) SPECTRUM_SEQUENCE.SAMPLE, "", 0, sampleSampleRow.CreationDate,
                             user, 0, 0, 0);
                         spectraSampleRow.SetSpectrum_OIDNull();
 

@@ -152,7 +152,7 @@ namespace Selratia.ImportExportUI
                 // Without a stylesheet file, only the XML_TO_QC_JOB format may go on; any other
                 // format first asks for a stylesheet and gives up with a message if none is
                 // chosen.
-                if (settings.ImportSampleFormat != IMPORT_FORMATS.XML_TO_QC_JOB)
+                if (settings.ImportSampleFormat != IMPORT_FORMATS.XML)
                 {
                     var styleSheet = ExportImportConfigForm.GetStyleSheet(styleSheetFilename);
                     if (styleSheet != null)
@@ -214,7 +214,7 @@ namespace Selratia.ImportExportUI
             // directly as ExportQCJobDS XML, not that a stylesheet exists.
             if (string.IsNullOrEmpty(importQcJobStyleSheet) || !File.Exists(importQcJobStyleSheet))
             {
-                if (settings.ImportSampleFormat != IMPORT_FORMATS.XML_TO_QC_JOB)
+                if (settings.ImportSampleFormat != IMPORT_FORMATS.XML)
                 {
                     return LiteralsResx.NO_IMPORT_STYLESHEET_DEFINED;
                 }
@@ -339,7 +339,7 @@ namespace Selratia.ImportExportUI
                         // Match mode reuses an existing stored sample, found by sample code first
                         // and by name second; other modes create a new standard from the file
                         // together with its readings.
-                        if (standardMode == ImportQcJobStandardMode.Match)
+                        if (standardMode == ImportQcJobStandardMode.TakeStdFromDb)
                         {
                             if (!importedSampleRow.IsSampleCodeNull() && !string.IsNullOrEmpty(importedSampleRow.SampleCode))
                             {
@@ -412,7 +412,7 @@ namespace Selratia.ImportExportUI
                 var currentIndex = 1;
                 foreach (var importedSampleRow in datasetImportedQcJobs.Sample)
                 {
-                    if (importedSampleRow.JobId == importedJobId && importedSampleRow.SampleType == (int)SAMPLE_TYPE.STANDARDSAMPLE)
+                    if (importedSampleRow.JobId == importedJobId && importedSampleRow.SampleType == (int)SAMPLE_TYPE.Standard)
                     {
                         int matchIndex;
                         if (importedSampleRow.IsIndexNull())
@@ -432,7 +432,7 @@ namespace Selratia.ImportExportUI
 
                         var physicalSampleBo = new SampleBO();
 
-                        var physicalSampleRow = AddSampleRowToSampleBoFromExportSampleRow(physicalSampleBo, importedSampleRow, SAMPLE_TYPE.STANDARDSAMPLE, now, oldNewSampleIdDictionary);
+                        var physicalSampleRow = AddSampleRowToSampleBoFromExportSampleRow(physicalSampleBo, importedSampleRow, SAMPLE_TYPE.Standard, now, oldNewSampleIdDictionary);
 
                         // measurements
                         foreach (var colorRow in datasetImportedQcJobs.ColorCoordinate)

@@ -51,7 +51,7 @@ public partial class LargoRecipeImportForm : RootForm2
     {
         // Only result custom properties of data type LCDS_TABLE are offered. If none exist, the
         // three selectors stay disabled and every lookup later yields null.
-        List<ICustomPropertyType> resultCustomProperties = new CustomPropertyContainerImpl(CustomPropertiesType.RESULT).CustomPropertyTypes.Where(c => c.DataType == PropertyDataType.LCDS_TABLE).ToList();
+        List<ICustomPropertyType> resultCustomProperties = new CustomPropertyContainerImpl(CustomPropertiesType.RESULT).CustomPropertyTypes.Where(c => c.DataType == PropertyDataType.LookupEnum).ToList();
         if (0 < resultCustomProperties.Count)
         {
             // The same index i keys all three dictionaries and matches the item position in each

@@ -62,7 +62,7 @@ namespace Selratia.RecipeCalculation
             var calculateParametersRemoved = false;
 
 
-            WeightMode.WeightModeEnum weightModeEnum = WeightMode.WeightModeEnum.NoMode; 
+            WeightMode.WeightModeEnum weightModeEnum = WeightMode.WeightModeEnum.Undefined; 
 
             var roundOff = 0d;
             var fraction = 0d;

@@ -51,10 +51,10 @@ namespace Selratia.RecipeCalculation
                 EditIngredientHelper eih = new EditIngredientHelper();
                 eih.IngredientRow = (ColorantSetDS.IngredientRow)ingredientRow;
                 eih.ColorantSet = ColorantSet;
-                eih.CurrentIngredientColor = Constants.IngredientColor.DISPLAYCOLOR;
+                eih.CurrentIngredientColor = Constants.IngredientColor.Colored;
                 eih.StartedFromRecipeModule = true;
                 eih.EditMode = COLORANTSET_EDIT_MODE.PIGMENT;
-                eih.ForceAsDefaultIngredient = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Solid;
+                eih.ForceAsDefaultIngredient = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Pigment;
 
                 if (eih.ShowDialog(RecipeCalculationForm) == DialogResult.OK)
                 {
@@ -74,7 +74,7 @@ namespace Selratia.RecipeCalculation
 
 
                             if (ingredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.Colorant ||
-                                ingredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.LeftoverColorant)
+                                ingredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.InkmatchLeftover)
                             {
                                 pigmentRow.InCalculation = false;
                                 pigmentRow.Mandatory = false;
@@ -190,10 +190,10 @@ namespace Selratia.RecipeCalculation
             EditIngredientHelper eih = new EditIngredientHelper();
             eih.IngredientRow = originalIngredientRow;
             eih.ColorantSet = ColorantSet;
-            eih.CurrentIngredientColor = Constants.IngredientColor.DISPLAYCOLOR;
+            eih.CurrentIngredientColor = Constants.IngredientColor.Colored;
             eih.StartedFromRecipeModule = true;
             eih.EditMode = COLORANTSET_EDIT_MODE.PIGMENT;
-            eih.ForceAsDefaultIngredient = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Solid;
+            eih.ForceAsDefaultIngredient = Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Pigment;
 
             if (eih.ShowDialog(RecipeCalculationForm) == DialogResult.OK)
             {

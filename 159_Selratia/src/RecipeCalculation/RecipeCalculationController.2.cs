@@ -618,7 +618,7 @@ namespace Selratia.RecipeCalculation
                             }
                             var formulationBl = new Formulation(ColorantSet);
                             if (physicalSampleFormulationParameters.FormulationParameter[0].FormulationType ==
-                                (double)JOB_CALCULATION_TYPE.COEXTRUSION)
+                                (double)FORMULATION_TYPE.Shots)
                             {
 
                                 // For coextrusion, concentrations are scaled by shot volume / 1000
@@ -714,7 +714,7 @@ namespace Selratia.RecipeCalculation
                 // After more than two rows in a metered batch correction, the limit on batch
                 // addition is switched off.
                 if (Result.Result.Count > 2 && FormulationParameters.FormulationParameter[0].IsABatchCorrection() &&
-                         FormulationParameters.FormulationParameter[0].BatchAdditionType == (double)BATCH_ADDITION.METERED)
+                         FormulationParameters.FormulationParameter[0].BatchAdditionType == (double)BATCH_ADDITION_TYPE.METERED)
                 {
                     FormulationControl.checkEditNoLimitBatchAddition.Checked = true;
                 }

@@ -56,7 +56,7 @@ namespace Selratia.RecipeCalculation
             result.SetPhysical_Sample_OIDNull();
             result.SetPredicted_Sample_OIDNull();
             result.Sequence = 1;
-            result.SelratiaUser = ServiceLocator.ObjectFactory.Create<IUserState>().GetUserId();
+            result.ColibriUser = ServiceLocator.ObjectFactory.Create<IUserState>().GetUserId();
             var recipeComment = ColorantSetSelectionControl.memoEditRecipeComment.EditValue;
             result.Memo = recipeComment != null ? recipeComment.ToString() : "";
             result.ResultCode = ColorantSetSelectionControl.textEditIdentification.Text;
@@ -342,7 +342,7 @@ namespace Selratia.RecipeCalculation
             resultRow.SubIndustry_OID = ColorantSet.SubIndustry_OID;
             resultRow.ColorantSet = ColorantSet.ColorantSet_OID;
             resultRow.ModificationDate = DateTime.UtcNow;
-            resultRow.SelratiaUser = ServiceLocator.ObjectFactory.Create<IUserState>().GetUserId();
+            resultRow.ColibriUser = ServiceLocator.ObjectFactory.Create<IUserState>().GetUserId();
             SampleDS.SampleRow targetColorimetricValues = TargetCorrected.Sample[0];
             resultRow.L = targetColorimetricValues.L;
             resultRow.a = targetColorimetricValues.a;

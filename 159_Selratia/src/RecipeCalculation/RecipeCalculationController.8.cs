@@ -592,7 +592,7 @@ namespace Selratia.RecipeCalculation
 			#endregion
 
 			//recalculate RECIPE_RANKING for virtual ingredients!!!!
-			colormatch.CalculateRecipeRanking(tempRecipeSummary, c.CalculationParams, c.TargetBo);
+			colormatch.CalculateRecipeRanking(tempRecipeSummary, c.CalculationParams, c.TargetBo, 0.0m);
 			colormatch.CutRecipeList(tempRecipeList, tempRecipeSummary, CalculationParameters.CalculationParameters[0].NumberOfRecipes);
 			// The exception is stored and not thrown, so callers must check RecipeCalcException.
 			if (tempRecipeList.Sample.Count == 0)

@@ -159,7 +159,7 @@ namespace Selratia.RecipeCalculation
             DevExpress.XtraReports.UI.XtraReport report;
             // Plain recipe templates are filled from the live result controls. Every other
             // template type is built from the stored result datasets through RecipeImpl.
-            if (reportSettingsImpl.ReportType == ReportTypeEnum.ReportRecipe)
+            if (reportSettingsImpl.ReportType == ReportTypeEnum.RecipeReport)
             {
                 IRepaintable spectrumRepaintable = RecipeResultControl.GetSpectrumRepaintable();
                 IRepaintable cieLabRepaintable = RecipeResultControl.GetCIELabRepaintable();
@@ -533,7 +533,7 @@ namespace Selratia.RecipeCalculation
             Target.Clear();
             Target.Sample.AddSampleRow(
                 Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
-                (int)Selratia.Specify.Domain.Models.SampleAggregate.SAMPLE_TYPE.RECIPE_CALCULATION,
+                (int)Selratia.Domain.Constants.SAMPLE_TYPE.Target,
                 Guid.Empty,
                 Guid.Empty, // Backing
                 "", // name

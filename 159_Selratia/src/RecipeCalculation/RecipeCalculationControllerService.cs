@@ -91,16 +91,16 @@ namespace Selratia.RecipeCalculation
 
             // The batch mode is switched only when the target changed and all constraints are not
             // on; otherwise the copied mode is kept.
-            if (mode == MANUAL_RECIPE_CALC_MODE.TARGET_CHANGED && (fP.FormulationParameter[0].BatchCalculationMode != BatchCalculationMode.ConstraintAllOn))
+            if (mode == MANUAL_RECIPE_CALC_MODE.TARGET_CHANGED && (fP.FormulationParameter[0].BatchCalculationMode != (int)BatchCorrectionMode.NoBatchCorrection))
             {
                 if (inputIsSolids)
                 {
-                    forCorrection.FormulationParameter[0].BatchCalculationMode = BatchCalculationMode.PigmentAndBinderAllowed; // This is the current working mode but can be changed, if needed
+                    forCorrection.FormulationParameter[0].BatchCalculationMode = (int)BatchCorrectionMode.PigmentAndBinderAllowed; // This is the current working mode but can be changed, if needed
                     Log.Debug(@"Switched the BatchCalculationMode for the manual correction to 'PigmentAndBinderAllowed' because the input is given in solids.");
                 }
                 else
                 {
-                    forCorrection.FormulationParameter[0].BatchCalculationMode = BatchCalculationMode.AbsoluteWithBinder; // This is the current working mode but can be changed, if needed
+                    forCorrection.FormulationParameter[0].BatchCalculationMode = (int)BatchCorrectionMode.BatchAbsoluteWithBinder; // This is the current working mode but can be changed, if needed
                     Log.Debug(@"Switched the BatchCalculationMode for the manual correction to 'BatchAbsoluteWithBinder'. because the input is given in absolute values.");
                 }
             }

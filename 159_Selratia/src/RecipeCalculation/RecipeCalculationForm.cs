@@ -961,7 +961,7 @@ namespace Selratia.RecipeCalculation
           if (answer == DialogResult.Yes)
           {
             // A deleted folder aborts the save but still lets the form close.
-            if (DataBrowser.Folders.GetFolder(resultRow.Folder_OID).Folder.Count == 0)
+            if (Data.DataBrowser.Folders.GetFolder(resultRow.Folder_OID).Folder.Count == 0)
             {
               messageHelper.Warning("Your recipe can't be saved because the folder that contained it has been deleted.");
               return;

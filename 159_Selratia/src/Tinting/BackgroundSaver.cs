@@ -191,7 +191,7 @@ namespace Selratia.Tinting
 
             // Production data is saved last so its Result_OID and Folder_OID point at rows already
             // written.
-            tintingController.ProductionData.ParentSet.SaveWoDelete(); // SAVE!
+            ((ProductionDataSet)tintingController.ProductionData.ParentSet).SaveWoDelete(); // SAVE!
             ReportProgress(80);
 
             tintingController.PdLifecycleState = TintingController.PdLifecycleStates.Changed;

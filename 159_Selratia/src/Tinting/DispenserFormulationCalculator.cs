@@ -81,7 +81,7 @@ namespace Selratia.Tinting
             Formulation.CalculateFormulationAmounts(sampleBo, amountToDispense, true,
                 canFormulationType, dispenserMachine, colorantSetBo, result);
 
-            inkType = INK_DISPLAY_TYPE.PRIMARY_COLOURANT_INK;
+            inkType = INK_DISPLAY_TYPE.NONE;
 
             if (colorantSetBo.Industry_OID == INDUSTRY_GUID.INKS)
             {
@@ -176,7 +176,7 @@ namespace Selratia.Tinting
                 else
                 {
                     // Grouping here with prefilled colour and normal colour has no effect as this 
-                    // function is used only for FORMULATION_TYPE.GBOX
+                    // function is used only for FORMULATION_TYPE.Volume
                     // If the same ingredients are used for both the normal colour and the
                     // prefilled colour _sampleBO.PrefilledRecipe calculation fails.  This loop
                     // modifies _sampleBO.SolidRecipe such that the values in _sampleBO.PrefilledRecipe
@@ -286,7 +286,7 @@ namespace Selratia.Tinting
                 double minimumConcentration = dispenserMachine.Minimum;
                 switch (canFormulationType)
                 {
-                    case FORMULATION_TYPE.SCALE:
+                    case FORMULATION_TYPE.Weight:
 
                         double density = GetDensity(colorantSetBo, dispenseRecipe.Ingredient_OID);
 
@@ -295,18 +295,18 @@ namespace Selratia.Tinting
                         roundOffShots = dispenserMachine.Roundoff * dispenserMachine.ShotSize * density; // watch out!
                         minimumConcentration = dispenserMachine.Minimum * density;
                         break;
-                    case FORMULATION_TYPE.GBOX:
+                    case FORMULATION_TYPE.Volume:
                         roundOffShots = dispenserMachine.Roundoff * dispenserMachine.ShotSize; // watch out!
                         minimumConcentration = dispenserMachine.Minimum;
                         break;
-                    case FORMULATION_TYPE.MANUAL_DISPENSE:
+                    case FORMULATION_TYPE.Shots:
                         roundOffShots = dispenserMachine.Roundoff;
                         minimumConcentration = dispenserMachine.MinimumShots;
                         break;
                 }
 
                 // Round added because of error opening can when dispenser.machine.roundOff = 0;
-                if (dispenserMachine.FormulationType == FORMULATION_TYPE.MANUAL_DISPENSE && roundOffShots > 0.000000001)
+                if (dispenserMachine.FormulationType == FORMULATION_TYPE.Shots && roundOffShots > 0.000000001)
                 {
                     dispenseRecipe.FormulationConcentration =
                         Math.Round(

@@ -356,7 +356,7 @@ namespace Selratia.Tinting
         }
         else
         {
-          preferredSampleType = SAMPLE_TYPE.Default;
+          preferredSampleType = SAMPLE_TYPE.Unspecified;
         }
 
         // Only the first result row is used, so an empty result set throws here.
@@ -456,7 +456,7 @@ namespace Selratia.Tinting
 
       // An empty result set is never rejected here and goes on to SetResult.
       var bReject = (ds.Result.Count > 0)
-              && (ds.Result[0].RecipeType == (int)RecipeType.Development)
+              && (ds.Result[0].RecipeType == (int)RECIPE_TYPE.DEVELOPMENT)
               && (!ClaimsPrincipalExtensions.HasColibriPermission(ServiceLocator.ObjectFactory.Create<IUserState>().Principal, Permission.TintingDevelopmentAllowed));
 
       if (bReject)
@@ -773,7 +773,7 @@ namespace Selratia.Tinting
       if ( MainController == null )
         MainController = ColibriMainForm.GetMainController();
       dispUi.SelratiaMainWindow = (RootForm)MainController.ParentForm;
-      ICollection<Guid> machOids = DispenserUI.MachineList(colorantSetOid, MachineListFilter.OnlyCompatible);
+      ICollection<Guid> machOids = DispenserUI.MachineList(colorantSetOid, MachineListFilter.All);
       var machInfoDs = new DispenserDS();
       if (machOids != null && machOids.Count > 0)
       {
@@ -799,13 +799,13 @@ namespace Selratia.Tinting
     private void LoadSample()
     {
       var oid = Guid.Empty;
-      if (preferredSampleType == SAMPLE_TYPE.Default)
+      if (preferredSampleType == SAMPLE_TYPE.Unspecified)
       {
         preferredSampleType = SAMPLE_TYPE.Predicted;
       }
 
       var resultRow = Result.Result[0];
-      if (preferredSampleType == SAMPLE_TYPE.Physical)
+      if (preferredSampleType == SAMPLE_TYPE.Real)
       {
         if (!resultRow.IsPhysical_Sample_OIDNull())
         {
@@ -828,7 +828,7 @@ namespace Selratia.Tinting
         }
       }
 
-      preferredSampleType = SAMPLE_TYPE.Default;
+      preferredSampleType = SAMPLE_TYPE.Unspecified;
 
       var ds = new SampleDS();
       using (var sampleDo = new SampleDO())
@@ -1305,14 +1305,14 @@ namespace Selratia.Tinting
       // Assumes a can is selected; the shot case also requires a dispenser machine.
       switch (CanData.DataRow.FormulationType)
       {
-        case (int)FORMULATION_TYPE.VOLUMETRIC_CONTENT:
-          formulationParametersDsRow.FormulationType = (int)FORMULATION_TYPE.VOLUMETRIC_CONTENT;
+        case (int)FORMULATION_TYPE.Volume:
+          formulationParametersDsRow.FormulationType = (int)FORMULATION_TYPE.Volume;
           break;
-        case (int)FORMULATION_TYPE.WEIGHT_CONTENT:
-          formulationParametersDsRow.FormulationType = (int)FORMULATION_TYPE.WEIGHT_CONTENT;
+        case (int)FORMULATION_TYPE.Weight:
+          formulationParametersDsRow.FormulationType = (int)FORMULATION_TYPE.Weight;
           break;
-        case (int)FORMULATION_TYPE.DISPENSINGSYSTEM_SHOT_COLORANT:
-          formulationParametersDsRow.FormulationType = (int)FORMULATION_TYPE.DISPENSINGSYSTEM_SHOT_COLORANT;
+        case (int)FORMULATION_TYPE.Shots:
+          formulationParametersDsRow.FormulationType = (int)FORMULATION_TYPE.Shots;
           formulationParametersDsRow.ShotVolume = dispenserMachine.Volume;
           formulationParametersDsRow.ShotFraction = dispenserMachine.Fraction;
           formulationParametersDsRow.ShotRounding = 0.0;
@@ -1322,7 +1322,7 @@ namespace Selratia.Tinting
       // SampleDS.Sample[0].BatchAmount = TotalAmount
       formulationParametersDsRow.IsBinderAndWhiteCombined = false;
       formulationParametersDsRow.IsPHR = false;
-      double sampleBatchAmount = ((SampleDS.SampleRow)SampleBo.Sample[0]).GetTotalAmount(AmountTypeEnum.Batch);
+      double sampleBatchAmount = ((SampleDS.SampleRow)SampleBo.Sample[0]).GetTotalAmount(AmountTypeEnum.Formulation);
       double batchPourAmount = prefilledAmount;
       // Total = recipe batch amount plus prefilled amount; for example 3.5 recipe and 0.5
       // prefilled gives 4.
@@ -1352,7 +1352,7 @@ namespace Selratia.Tinting
       }
 
       var recipeSaveMode = DispenserUI.RecipeSaveMode;
-      if (recipeSaveMode == TINTING_RECIPE_SAVE_MODE.NoSave)
+      if (recipeSaveMode == TINTING_RECIPE_SAVE_MODE.NO_SAVE)
       {
         return;
       }
@@ -1651,7 +1651,7 @@ namespace Selratia.Tinting
       }
       else
       {
-        if (DispenserUI.RecipeSaveMode != TINTING_RECIPE_SAVE_MODE.NoSave)
+        if (DispenserUI.RecipeSaveMode != TINTING_RECIPE_SAVE_MODE.NO_SAVE)
         {
           dispenserUi.UpdateSavedRecipeWithProducedQuantities(Result, SampleBo);
         }
@@ -1694,7 +1694,7 @@ namespace Selratia.Tinting
 
     private void SaveAfterDispense()
     {
-      ProductionData.ParentSet.SaveWoDelete();
+      ((ProductionDataSet)ProductionData.ParentSet).SaveWoDelete();
     }
 
     /// <summary>
@@ -1754,21 +1754,21 @@ namespace Selratia.Tinting
             // same unit, gives 2 / 1.2 ≈ 1.67; a shot machine then also divides by its shot size.
             var factorPart = conversionFactor;
 
-            if (GetCanFormulationType() == FORMULATION_TYPE.VOLUMETRIC_CONTENT)
+            if (GetCanFormulationType() == FORMULATION_TYPE.Volume)
             {
-              if (GetDispenserFormulationType() == FORMULATION_TYPE.WEIGHT_CONTENT
-                  || GetDispenserFormulationType() == FORMULATION_TYPE.DISPENSINGSYSTEM_SHOT_COLORANT)
+              if (GetDispenserFormulationType() == FORMULATION_TYPE.Weight
+                  || GetDispenserFormulationType() == FORMULATION_TYPE.Shots)
               {
                 factorPart /= GetDensity(solid.Ingredient_OID);
               }
             }
-            else if (GetCanFormulationType() == FORMULATION_TYPE.WEIGHT_CONTENT 
-                     && GetDispenserFormulationType() == FORMULATION_TYPE.VOLUMETRIC_CONTENT)
+            else if (GetCanFormulationType() == FORMULATION_TYPE.Weight 
+                     && GetDispenserFormulationType() == FORMULATION_TYPE.Volume)
             {
               factorPart *= GetDensity(solid.Ingredient_OID);
             }
 
-            if (GetDispenserFormulationType() == FORMULATION_TYPE.DISPENSINGSYSTEM_SHOT_COLORANT)
+            if (GetDispenserFormulationType() == FORMULATION_TYPE.Shots)
             {
               factorPart /= refShotSize;
             }
@@ -2181,7 +2181,7 @@ namespace Selratia.Tinting
 
     public double DispenserMachineMultiplier => dispenserMachine?.Multiplier ?? 1;
 
-    public FORMULATION_TYPE DispenserMachineFormulationType => dispenserMachine?.FormulationType ?? FORMULATION_TYPE.VOLUMETRIC_CONTENT;
+    public FORMULATION_TYPE DispenserMachineFormulationType => dispenserMachine?.FormulationType ?? FORMULATION_TYPE.Volume;
 
     public PropertiesBO CustomPdProperties
     {
@@ -2580,7 +2580,7 @@ namespace Selratia.Tinting
 
         var formulationParametersBo = new FormulationParametersBO(Result.Result[0].FormulationParameters);
 
-        if (formulationParametersBo.FormulationParameter[0].FormulationType != (int)FORMULATION_TYPE.DISPENSINGSYSTEM_SHOT_COLORANT)
+        if (formulationParametersBo.FormulationParameter[0].FormulationType != (int)FORMULATION_TYPE.Shots)
         {
           return originalSumOfFormulationConcentration;
         }
@@ -2634,14 +2634,14 @@ namespace Selratia.Tinting
     {
       if (CanData?.DataRow == null)
       {
-        return FORMULATION_TYPE.WEIGHT_CONTENT;
+        return FORMULATION_TYPE.Weight;
       }
       return (FORMULATION_TYPE)CanData.DataRow.FormulationType;
     }
 
     public FORMULATION_TYPE GetDispenserFormulationType()
     {
-      return dispenserMachine?.FormulationType ?? FORMULATION_TYPE.WEIGHT_CONTENT;
+      return dispenserMachine?.FormulationType ?? FORMULATION_TYPE.Weight;
     }
 
     public DOSAGE_UNIT GetCanUnit()
@@ -2677,7 +2677,7 @@ namespace Selratia.Tinting
 
       var ret = new List<IngredientCodeAmountTuple>();
 
-      foreach (var row in tintingType == TintingTypeEnum.ColibriMixAdjustment ? PrefilledSampleBo.SolidRecipe : sampleBo.SolidRecipe)
+      foreach (var row in tintingType == TintingTypeEnum.Prefilled ? PrefilledSampleBo.SolidRecipe : sampleBo.SolidRecipe)
       {
         if (row == null || row.RowState == DataRowState.Deleted)
           continue;
@@ -2685,11 +2685,11 @@ namespace Selratia.Tinting
         decimal amount;
         // Relies on the enum order: every type from mix adjustment up to before dispense adjust
         // uses the first concentration; other types throw.
-        if (tintingType >= TintingTypeEnum.ColibriMixAdjustment && tintingType < TintingTypeEnum.ColibriDispenseAdjust)
+        if (tintingType >= TintingTypeEnum.Prefilled && tintingType < TintingTypeEnum.Total)
         {
           amount = row.IsFormulationConcentrationNull() ? 0 : (decimal)row.FormulationConcentration;
         }
-        else if (tintingType == TintingTypeEnum.ColibriDispenseAdjust)
+        else if (tintingType == TintingTypeEnum.Total)
         {
           amount = row.IsFormulationConcentration_1Null() ? 0 : (decimal)row.FormulationConcentration_1;
         }
@@ -2896,6 +2896,13 @@ namespace Selratia.Tinting
 
     public bool InBatchCorrectionMode => UserSelectedBatchCorrectionMode && CurrentRecipeCorrected;
 
+    /// <summary>
+    /// The part of the can this tinting produces: in batch correction mode only the dispensed
+    /// addition to a can already filled by an earlier recipe; otherwise the whole can, prefilled
+    /// plus dispensed.
+    /// </summary>
+    public TintingTypeEnum TintingSide => InBatchCorrectionMode ? TintingTypeEnum.Dispense : TintingTypeEnum.Total;
+
     public bool UserSelectedBatchCorrectionMode
     {
       get => userSelectedBatchCorrectionMode;
@@ -2971,7 +2978,7 @@ namespace Selratia.Tinting
       }
       else if ((CanData?.DataRow != null) && (CanData.DataRow.FormulationType != (int)DispenserMachine.FormulationType))
       {
-        var formulationTypes = new FormulationType(FORMULATION_TYPE.VOLUMETRIC_CONTENT);
+        var formulationTypes = new FormulationType(FORMULATION_TYPE.Volume);
         ret = false;
         var machineFt = formulationTypes.GetFormulationType(DispenserMachine.FormulationType);
         var canFt = formulationTypes.GetFormulationType((FORMULATION_TYPE)CanData.DataRow.FormulationType);
@@ -3040,7 +3047,7 @@ namespace Selratia.Tinting
     {
       var canDosage = CanData?.DataRow?.DosageUnitEnumWithShots;
       var dosageUnit = GetCanUnit();
-      if (canDosage is DOSAGE_UNIT_WITH_SHOTS.SHOTS)
+      if (canDosage is DOSAGE_UNIT_WITH_SHOTS.SHOT)
       {
         var dosageAdjustmentFactor = UnitHelper.UnitConversionFactor(DOSAGE_UNIT.LITER, dosageUnit);
         return LitersPerShot * originalValue  * dosageAdjustmentFactor;
@@ -3054,7 +3061,7 @@ namespace Selratia.Tinting
       var dosageUnit = GetCanUnit();
       // Converting to shots is skipped when the shot size is effectively zero, to avoid dividing
       // by it.
-      if (canDosage is DOSAGE_UNIT_WITH_SHOTS.SHOTS && LitersPerShot*LitersPerShot > 0.0000000001)
+      if (canDosage is DOSAGE_UNIT_WITH_SHOTS.SHOT && LitersPerShot*LitersPerShot > 0.0000000001)
       {
         var dosageAdjustmentFactor = UnitHelper.UnitConversionFactor(dosageUnit, DOSAGE_UNIT.LITER);
         return (decimal)(originalValue * dosageAdjustmentFactor / LitersPerShot);

@@ -510,9 +510,9 @@ namespace Selratia.Tinting
                         var calculationParameters = await this.GetCalculationParametersAsync(resultRow, progress);
 
                         var firstRecipe =
-                            this.tintingController.GetCurrentRecipeForPriceCalculation(TintingTypeEnum.FirstRecipe);
+                            this.tintingController.GetCurrentRecipeForPriceCalculation(TintingTypeEnum.Prefilled);
                         var secondRecipe =
-                            this.tintingController.GetCurrentRecipeForPriceCalculation(TintingTypeEnum.SecondRecipe);
+                            this.tintingController.GetCurrentRecipeForPriceCalculation(TintingTypeEnum.Dispense);
 
                         this.tintingController.CalculationResult = this.calculationService.Calculate(
                             calculationParameters,
@@ -842,8 +842,8 @@ namespace Selratia.Tinting
             // prices are calculated only for first recipe and produced recipe
             this.priceUserGroupCalculation.Visible =
                 loc.Principal.HasColibriPermission(Permission.PriceCalculationCalculate) &&
-                (this.tintingController.TintingSide == TintingTypeEnum.FirstRecipe ||
-                 this.tintingController.TintingSide == TintingTypeEnum.ProducedRecipe);
+                (this.tintingController.TintingSide == TintingTypeEnum.Prefilled ||
+                 this.tintingController.TintingSide == TintingTypeEnum.Total);
 
             Task.Run(async () => await this.UpdatePriceCalculationAsync().ConfigureAwait(false));
         }
@@ -894,7 +894,7 @@ namespace Selratia.Tinting
                     // A can formulated by parts shows its total in kilograms.
                     if (canDataRow.FormulationType == (int)FORMULATION_TYPE.PigmentRatio && canDataRow.DosageUnitEnumWithShots == DOSAGE_UNIT_WITH_SHOTS.PART)
                     {
-                        this.labelTotalUnit.Text = this.literals.GetEnumLiteral(DOSAGE_UNIT_WITH_SHOTS.KILOGRAM);
+                        this.labelTotalUnit.Text = this.literals.GetEnumLiteral(DOSAGE_UNIT_WITH_SHOTS.KG);
                     }
                     else
                     {
@@ -1513,12 +1513,12 @@ namespace Selratia.Tinting
         {
             Log?.Info("OnPDLifeCycleChanged");
 
-            // The save mode decides the buttons. FLEXIBLE allows save only for changed or new data
-            // and blocks dispense and printing until the data is stored. CHANGED_NEW allows saving
-            // only changed data. ALWAYS_NEW never saves from here and never corrects.
+            // The save mode decides the buttons. MANUAL allows save only for changed or new data
+            // and blocks dispense and printing until the data is stored. AUTO allows saving
+            // only changed data. NO_SAVE never saves from here and never corrects.
             switch (DispenserUI.RecipeSaveMode)
             {
-                case TINTING_RECIPE_SAVE_MODE.FLEXIBLE:
+                case TINTING_RECIPE_SAVE_MODE.MANUAL:
                     this.simpleButtonSave.Enabled =
                         this.tintingController.PdLifecycleState is TintingController.PdLifecycleStates.Changed or
                             TintingController.PdLifecycleStates.New;
@@ -1535,7 +1535,7 @@ namespace Selratia.Tinting
                         TintingController.PdLifecycleStates.New;
                     break;
 
-                case TINTING_RECIPE_SAVE_MODE.CHANGED_NEW:
+                case TINTING_RECIPE_SAVE_MODE.AUTO:
                     this.simpleButtonSave.Enabled =
                         this.tintingController.PdLifecycleState == TintingController.PdLifecycleStates.Changed;
                     this.simpleButtonSaveAs.Enabled =
@@ -1547,7 +1547,7 @@ namespace Selratia.Tinting
                     this.simpleButtonCorrect.Enabled = true;
                     break;
 
-                case TINTING_RECIPE_SAVE_MODE.ALWAYS_NEW:
+                case TINTING_RECIPE_SAVE_MODE.NO_SAVE:
                     this.simpleButtonSave.Enabled = false;
                     this.simpleButtonSaveAs.Enabled = false;
                     this.buttonStartDispense.Enabled = true;

@@ -151,4 +151,53 @@ public static class ColibriDatabase
         connection.Open();
         return (int)command.ExecuteScalar() == 1;
     }
+
+    /// <summary>
+    /// Empties the database before a restore: ends its sessions and makes the catalog anew, empty,
+    /// with the program's schema and no data (the restore's WriteDatabase then lays down the schema of
+    /// the backup).
+    /// </summary>
+    public static void ClearDatabase(IReadonlyColibriDbConnection dbConnection) // used by 159_Selratia
+    {
+        Helper.KillSqlProcesses(dbConnection);
+        var exception = Helper.CreateNewDatabase(dbConnection, false, false, false, null);
+        if (exception != null)
+        {
+            throw exception;
+        }
+    }
+
+    /// <summary>
+    /// Lays down the schema a restore writes its tables into, for the backup's schema version
+    /// (<paramref name="dboSchemaVersionInfo"/>; null: the program's schema). The catalog is made anew
+    /// without initial data: the backup brings the users and groups.
+    /// </summary>
+    public static void WriteDatabase(bool legacyBackup, DboSchemaVersionInfo dboSchemaVersionInfo, IReadonlyColibriDbConnection dbConnection, bool restoreInProgress = false) // used by 159_Selratia
+    {
+        var exception = Helper.CreateNewDatabase(dbConnection, false, dboSchemaVersionInfo);
+        if (exception != null)
+        {
+            throw exception;
+        }
+    }
+
+    /// <summary>
+    /// Replaces an existing database by a new one: ends its sessions and makes the catalog anew, with
+    /// the initial data when an empty database is wanted (else a restore fills it). Returns the error
+    /// text, or null when it succeeded.
+    /// </summary>
+    public static string OverWriteDatabase(IReadonlyColibriDbConnection dbConnection, DboSchemaVersionInfo dboSchemaVersionInfo, bool createEmptyDatabase) // used by 159_Selratia
+    {
+        Helper.KillSqlProcesses(dbConnection);
+        return Helper.CreateNewDatabase(dbConnection, createEmptyDatabase, dboSchemaVersionInfo)?.Message;
+    }
+
+    /// <summary>
+    /// Runs the database optimisation (indexes, statistics of all concerns) and waits for it.
+    /// </summary>
+    public static void OptimizeDatabase(IReadonlyColibriDbConnection dbConnection) // used by 159_Selratia
+    {
+        var runner = ServiceLocator.ObjectFactory.Create<IBacPacOptimizationRunner>();
+        Task.Run(() => runner.OptimizeAsync(dbConnection, null)).GetAwaiter().GetResult();
+    }
 }

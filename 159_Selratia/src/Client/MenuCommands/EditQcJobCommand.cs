@@ -59,7 +59,7 @@ namespace Selratia.Client.MenuCommands
                 // below then reports it as a fatal error even though the value is not used
                 // afterwards.
                 var args0 = (TaskArgumentContainer)args.TaskArguments;
-                var qcHandler = SelratiaInstanceFactory.CreateInstanceQCJobExplorer();
+                var qcHandler = (Selratia.DataBrowser.Explorer.Interfaces.IItemSelector)SelratiaInstanceFactory.CreateInstanceQCJobExplorer();
                 qcHandler.MyShow();
             }
             catch (Exception exception)

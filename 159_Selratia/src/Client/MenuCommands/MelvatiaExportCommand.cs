@@ -44,7 +44,7 @@ namespace Selratia.Client.MenuCommands
 
             // The form comes from the object factory rather than a constructor, so its
             // dependencies are supplied there.
-            var form = ServiceLocator.ObjectFactory.Create<MelvatiaExportForm>();
+            var form = ServiceLocator.ObjectFactory.Create<ExportToolsForm>();
             // This command has no try/catch, so a failure while creating or showing the form is
             // not routed to the fatal-error box.
             form.Show();

@@ -35,11 +35,14 @@ namespace Selratia.Client.UI
         private readonly double[] ul1;
         private readonly double[] ul2;
 
+        // LightFactory keeps its lights and lists in static state; its members are instance members.
+        private readonly LightFactory lightFactory = new LightFactory();
+
         public LightEditorForm()
         {
-            light = Light.GetInstance(31, 10, "D65");
-            ul1 = LightFactory.GetUd1();
-            ul2 = LightFactory.GetUd2();
+            light = Light.GetInstance(31, 10, "D65", Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.Unknown);
+            ul1 = (double[])lightFactory.GetUd1().Clone();
+            ul2 = (double[])lightFactory.GetUd2().Clone();
 
             InitializeComponent();
 
@@ -56,8 +59,8 @@ namespace Selratia.Client.UI
             illuminantsDataTable.Columns.Add("Illuminant", typeof(string));
             illuminantsDataTable.Columns.Add("Active", typeof(bool));
 
-            var allIlluminants = LightFactory.GetAllIlluminants();
-            var activeIlluminants = LightFactory.GetActiveIlluminants();
+            var allIlluminants = lightFactory.GetAllIlluminants();
+            var activeIlluminants = lightFactory.GetActiveIlluminants();
             var i = 0;
 
             foreach (var item in allIlluminants)
@@ -174,8 +177,8 @@ namespace Selratia.Client.UI
         /// </summary>
         protected bool NeedRecalculation => ColorimetryGlobals.ILLUMINANT != comboBoxDefaultIlluminant.Text |
                                             ColorimetryGlobals.OBSERVER != (checkEditObserver2.Checked ? OBSERVER._2 : OBSERVER._10) |
-                                            (ColorimetryGlobals.ILLUMINANT == "UD1" && !ul1.SequenceEqual(LightFactory.GetUd1())) |
-                                            (ColorimetryGlobals.ILLUMINANT == "UD2" && !ul2.SequenceEqual(LightFactory.GetUd2()));
+                                            (ColorimetryGlobals.ILLUMINANT == "UD1" && !ul1.SequenceEqual(lightFactory.GetUd1())) |
+                                            (ColorimetryGlobals.ILLUMINANT == "UD2" && !ul2.SequenceEqual(lightFactory.GetUd2()));
 
         private void simpleButtonOk_Click(object sender, EventArgs e)
         {
@@ -305,7 +308,7 @@ namespace Selratia.Client.UI
                 }
                 else
                 {
-                    lightEmissionEditForm.Values = Light.GetInstance(31, 10, illuminant).Light5Nm;
+                    lightEmissionEditForm.Values = Light.GetInstance(31, 10, illuminant, Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState.Unknown).Light5Nm;
                 }
 
                 // Double-click only views a spectrum. The custom lights are edited through their

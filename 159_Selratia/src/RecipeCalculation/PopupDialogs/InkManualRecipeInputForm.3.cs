@@ -23,6 +23,7 @@ using DevExpress.XtraEditors.Repository;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 using DevExpress.XtraEditors.Controls;
 using ThicknessUnit=Selratia.Specify.Domain.Models.SampleAggregate.ThicknessUnit;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {
@@ -245,7 +246,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                     {
                         ingredient.InCalculation = true;
                     }
-                    if (parentRow.IngredientType == (int)INGREDIENT_TYPE.FIX_PASTE)
+                    if (parentRow.IngredientType == (int)IngredientType.FixPaste)
                     {
                         ingredient.fixConc = 100;
                         ingredient.FormulationConcentration = formulationAmount;
@@ -269,7 +270,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                         // throws.
                         if (ingredient.RowState != DataRowState.Deleted)
                         {
-                            if (i == 0 || ingredient.IngredientType == (int)INGREDIENT_TYPE.FIX_PASTE)
+                            if (i == 0 || ingredient.IngredientType == (int)IngredientType.FixPaste)
                             {
                                 // Null flags are set to false first because the typed accessors
                                 // throw on DBNull.
@@ -395,19 +396,18 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             {
                 switch (ingredientGroup.IngredientGroupID)
                 {
-                    case (int)INGREDIENT_GROUP.BINDER:
+                    case (int)IngredientGroupType.IngredientGroupTypeEnum.Binder:
                     // Binders and other ingredients share one tab, and so do white and black.
-                    case (int)INGREDIENT_GROUP.OTHERS:
+                    case (int)IngredientGroupType.IngredientGroupTypeEnum.Additive:
                         showBindersPage = true;
                         break;
-                    case (int)INGREDIENT_GROUP.WHITE:
-                    case (int)INGREDIENT_GROUP.BLACK:
+                    case (int)IngredientGroupType.IngredientGroupTypeEnum.BlackAndWhite:
                         showWhiteBlackPage = true;
                         break;
-                    case (int)INGREDIENT_GROUP.COLORANT:
+                    case (int)IngredientGroupType.IngredientGroupTypeEnum.Colorant:
                         showColorantsPage = true;
                         break;
-                    case (int)INGREDIENT_GROUP.LEFTOVER:
+                    case (int)IngredientGroupType.IngredientGroupTypeEnum.Leftover:
                         showLeftoversPage = true;
                         break;
                 }

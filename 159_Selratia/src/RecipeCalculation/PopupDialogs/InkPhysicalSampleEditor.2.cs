@@ -484,7 +484,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             workingSample.Clear();
             workingSample.AddEmptySampleRow(SAMPLE_TYPE.SOLIDSPECTRUM);
             int workingSampleTechnology = this.TaskController.WorkingPhysicalSampleBacking.Sample[0].IsTechnologyNull() ? 
-                (int)Technologies.COLORANT : this.TaskController.WorkingPhysicalSampleBacking.Sample[0].Technology;
+                (int)SAMPLE_TECHNOLOGY.Diffuse_scatterer : this.TaskController.WorkingPhysicalSampleBacking.Sample[0].Technology;
             workingSampleRow.Technology = workingSampleTechnology;
             workingSampleRow.Thickness = workingsSampleThickness;
             workingSampleRow.L = this.TaskController.WorkingPhysicalSampleWhiteSpectrum.Spectrum[0].L;

@@ -33,6 +33,7 @@ using Selratia.Specify.Infrastructure;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 using CombinatoricsParametersDS = Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob.CombinatoricsParametersDS;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.RecipeCalculation.PopupDialogs;
 
@@ -346,7 +347,7 @@ public partial class InkPhysicalSampleEditor : RootForm2
 
             // Render-correction rows get no remove button drawn, and the editor refuses edits on
             // them in ShowingEditor.
-            if (row != null && row.IngredientType == (int)COLORANT_INGREDIENT_CLASS.RENDER_CORRECTION)
+            if (row != null && row.IngredientType == (int)IngredientType.RenderCorrection)
                 e.Handled = true;
         }
     }
@@ -359,7 +360,7 @@ public partial class InkPhysicalSampleEditor : RootForm2
 
             _ = row?.IngredientType;
 
-            if (row != null && row.IngredientType == (int)COLORANT_INGREDIENT_CLASS.RENDER_CORRECTION)
+            if (row != null && row.IngredientType == (int)IngredientType.RenderCorrection)
                 e.Cancel = true;
         }
     }
@@ -438,7 +439,7 @@ public partial class InkPhysicalSampleEditor : RootForm2
             var temp = grid.GetDataRow(currentHit.RowHandle) as CombinatoricsParametersDS.IngredientRow;
             
             // Binder and render-correction rows can never be removed.
-            if (temp == null || temp.IngredientType == (int)COLORANT_INGREDIENT_CLASS.BINDER || temp.IngredientType == (int)COLORANT_INGREDIENT_CLASS.RENDER_CORRECTION)
+            if (temp == null || temp.IngredientType == (int)IngredientType.Binder || temp.IngredientType == (int)IngredientType.RenderCorrection)
                 return;
 
             if (this.TaskController.ManualRecipeMode == MANUAL_RECIPE_INPUT_MODE.RECIPE_WITH_BINDER_WITHDRAWAL_DEFINITION)

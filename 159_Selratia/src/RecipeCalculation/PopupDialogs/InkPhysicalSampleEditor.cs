@@ -6,6 +6,7 @@ using Selratia.BusinessObject;
 using Selratia.Domain.Constants;
 using DevExpress.XtraGrid.Columns;
 using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {
@@ -515,7 +516,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                                 if (batchCorrectionMode.IsNotABatchCorrection())
                                     SetRepositoryItemSpinEditF(decimal.Zero, 9999999999m, true);
                                 else 
-                                if (batchCorrectionMode == BatchCorrectionMode.FIXED_BATCH_OTHER_ADDITIVES && row.IngredientType == (int)INGREDIENT_TYPE.FIX_CONC)
+                                if (batchCorrectionMode == BatchCorrectionMode.FIXED_BATCH_OTHER_ADDITIVES && row.IngredientType == (int)IngredientType.FixConc)
                                     SetRepositoryItemSpinEditF(((decimal)physicalFormulation), ((decimal)physicalFormulation), false);
                                 else
                                     SetRepositoryItemSpinEditF(((decimal)physicalFormulation), 9999999999m, true);
@@ -529,7 +530,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                                 if (batchCorrectionMode.IsNotABatchCorrection())
                                     SetRepositoryItemSpinEditF(-((decimal)physicalFormulation), 9999999999m, true);
                                 else
-                                if (batchCorrectionMode == BatchCorrectionMode.FIXED_BATCH_OTHER_ADDITIVES && row.IngredientType == (int)INGREDIENT_TYPE.FIX_CONC)
+                                if (batchCorrectionMode == BatchCorrectionMode.FIXED_BATCH_OTHER_ADDITIVES && row.IngredientType == (int)IngredientType.FixConc)
                                     SetRepositoryItemSpinEditF(0, 0, false);
                                 else
                                     SetRepositoryItemSpinEditF(0, 9999999999m, true);

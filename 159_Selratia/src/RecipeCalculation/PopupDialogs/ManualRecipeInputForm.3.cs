@@ -12,6 +12,7 @@ using Selratia.Localization.Abstractions;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using Constants = Selratia.Domain.Constants;
+using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.RecipeCalculation.PopupDialogs
 {
@@ -90,17 +91,17 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             if(Constants.INDUSTRY_GUID.INKS == currentIndustry)
             {
                 groupBoxInputType.Visible = false;
-                radioGroupRecipeInputType.EditValue = Constants.FORMULATION_AMOUNT_INPUT_MODE.BATCH_AMOUNTS_AS_GIVEN;
+                radioGroupRecipeInputType.EditValue = (int)Constants.RECIPE_INPUT_TYPE.FORMULATION_AMOUNT;
 
                 switch (currentInkDisplayType)
                 {
-                    case Constants.INK_CALCULATION_MODE.HEAVY_INK:
+                    case (int)Constants.INK_DISPLAY_TYPE.HeavyInk:
                         colHeavyInkAmount.Visible = true;
                         break;
-                    case Constants.INK_CALCULATION_MODE.PASTE:
+                    case (int)Constants.INK_DISPLAY_TYPE.PasteInk:
                         colPasteInkAmount.Visible = true;
                         break;
-                    case Constants.INK_CALCULATION_MODE.PRINT_READY:
+                    case (int)Constants.INK_DISPLAY_TYPE.PrintReadyInk:
                         colPRInkAmount.Visible = true;
                         break;
                 }
@@ -173,7 +174,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // The formulation panel is disabled while amounts are taken as given. This is read
             // after the inks branch may have forced that mode.
             panelFormulation.Enabled = !((int)radioGroupRecipeInputType.EditValue ==
-                                        Constants.FORMULATION_AMOUNT_INPUT_MODE.BATCH_AMOUNTS_AS_GIVEN);
+                                        (int)Constants.RECIPE_INPUT_TYPE.FORMULATION_AMOUNT);
 
             if(colDisplayColor.Visible)
             {
@@ -359,7 +360,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 							row.InCalculation = true;
 						}
 
-						if (rowOriginal.IngredientType == (int)Constants.INGREDIENT_TYPE.BASE)
+						if (rowOriginal.IngredientType == (int)IngredientType.Base)
 						{
 							row.fixConc = 100.0;
 							row.FormulationConcentration = amount;
@@ -391,7 +392,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                             // The first row is treated like a base ingredient even if its type is
                             // not BASE. Its fixed-amount flag follows its in-calculation flag, and
                             // its percentage fix is cleared.
-                            if(i == 0 || row.IngredientType == (int)Constants.INGREDIENT_TYPE.BASE)
+                            if(i == 0 || row.IngredientType == (int)IngredientType.Base)
                             {
                                 // Null flags are set to false before being read, because reading a
                                 // null typed column throws.

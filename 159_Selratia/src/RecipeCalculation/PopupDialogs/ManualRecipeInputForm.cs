@@ -216,7 +216,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                     ValidateConstraints();
                     // A physical recipe batch mode or solids input uses the manual correction
                     // calculation. Any other mode uses the internal correction.
-                    if (this.taskController.FormulationParameters.FormulationParameter[0].BatchCalculationMode == (int)BatchCalculationMode.PhysicalRecipe || isSolids)
+                    if (this.taskController.FormulationParameters.FormulationParameter[0].BatchCalculationMode == (int)BatchCorrectionMode.RecipeCorrection || isSolids)
                     {
                         this.taskController.CalculateManualCorrectionRecipe(isSolids);
                     }

@@ -59,6 +59,12 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 		/// </summary>
 		public SpectrumDS SpectrumDS { get; private set; }
 
+		/// <summary>
+		/// False: spectra typed for a sample that already has spectra keep that sample's conditions
+		/// (unless SpectrumConditions is given).
+		/// </summary>
+		public bool AllowSpecCondChange { get; set; } = true; // used by 130_Selratia
+
 		private void ManualSpectrumInputForm_Load(object sender, EventArgs e)
 		{
 			gridSpectrum.Columns[ColumnOverWhite].Visible = NeedOverWhite;
@@ -119,6 +125,10 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 			if (SpectrumConditions != null)
 			{
 				return ColibriBusinessObjectFactory.CreateSpectrum(values, SpectrumConditions);
+			}
+			if (!AllowSpecCondChange && SampleBO != null && SampleBO.OverWhiteSpectrum.Spectrum.Count > 0) // used by 130_Selratia
+			{
+				return ColibriBusinessObjectFactory.CreateSpectrum(values, new SpectrumConditionsImpl(BusinessLayerHelper.GetSpectrumConditions(SampleBO)));
 			}
 			// Manual spectra without conditions: reflectance, D8 geometry, no instrument.
 			return ColibriBusinessObjectFactory.CreateSpectrum(values, "D8", "NA");

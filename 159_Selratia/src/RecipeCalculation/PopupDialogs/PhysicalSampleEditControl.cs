@@ -399,7 +399,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // The factor stays 1 for non-volume formulations, so the batch amount is in the same
             // unit as the grid amounts.
             double shotUnitFactor = 1;
-            if (cbFormulation.FormulationType == (int)FormulationParametersDS.AmountTypeEnum.Volume)
+            if (cbFormulation.FormulationType == (int)Domain.Constants.FORMULATION_TYPE.Volume)
             {
                 shotUnitFactor = cbFormulation.ShotVolume / 1000.0 / cbFormulation.ShotFraction;
             }

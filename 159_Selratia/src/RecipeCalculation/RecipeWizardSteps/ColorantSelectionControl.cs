@@ -1120,7 +1120,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
             bool hasAbsoluteAndPigmentLoadConstraint = true;
             if (((FormulationParametersDS) TaskController.FormulationParameters).FormulationParameter[0]
-                .GetMinMaxFixModeEnum() == MinMaxFixMode.MinMaxFixModeEnum.ABSOLUTE)
+                .GetMinMaxFixModeEnum() == MinMaxFixMode.MinMaxFixModeEnum.Absolute)
             {
                 var pigmentOptimizationMode =
                     (PIGMENT_OPTIMIZATION_MODE) TaskController.FormulationControl.radioGroupPigmentLoadSettings

@@ -42,6 +42,32 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
 		private bool controlsDisabled;
 
+		private DevExpress.Utils.AppearanceObject appearance;
+
+		/// <summary>
+		/// The step's appearance as the DevExpress user control kept it (the designer sets its back
+		/// colour); a used back colour is put on the control.
+		/// </summary>
+		public DevExpress.Utils.AppearanceObject Appearance
+		{
+			get
+			{
+				if (this.appearance == null)
+				{
+					this.appearance = new DevExpress.Utils.AppearanceObject();
+					this.appearance.Changed += (s, e) =>
+					{
+						if (this.appearance.Options.UseBackColor && !this.appearance.BackColor.IsEmpty)
+						{
+							this.BackColor = this.appearance.BackColor;
+						}
+					};
+				}
+
+				return this.appearance;
+			}
+		}
+
 		private static readonly IColibriLogger log = ServiceLocator.ObjectFactory?.Create<IColibriLogger>();
 
 

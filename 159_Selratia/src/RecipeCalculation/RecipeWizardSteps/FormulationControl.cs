@@ -103,10 +103,10 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             radioGroupRecipeRanking.Properties.Items.Clear();
             radioGroupRecipeRanking.Properties.Items.AddRange(new[]
                                                                   {
-                                                                      new RadioGroupItem(((int)RecipeRankingMode.ManualSetting), literals.GetLiteral("SORT_WEIGHT_MOD_MANUAL")),
-                                                                      new RadioGroupItem(((int)RecipeRankingMode.QualityBased), literals.GetLiteral("SORT_WEIGHT_MOD_QUALITY_BASED")),
-                                                                      new RadioGroupItem(((int)RecipeRankingMode.Balanced), literals.GetLiteral("SORT_WEIGHT_MOD_BALANCED")),
-                                                                      new RadioGroupItem(((int)RecipeRankingMode.CostBased), literals.GetLiteral("SORT_WEIGHT_MOD_COST_BASED"))
+                                                                      new RadioGroupItem(((int)SORT_WEIGHT_MODE.USE_NUMBERS), literals.GetLiteral("SORT_WEIGHT_MOD_MANUAL")),
+                                                                      new RadioGroupItem(((int)SORT_WEIGHT_MODE.QUALITY_BASED), literals.GetLiteral("SORT_WEIGHT_MOD_QUALITY_BASED")),
+                                                                      new RadioGroupItem(((int)SORT_WEIGHT_MODE.BALANCED), literals.GetLiteral("SORT_WEIGHT_MOD_BALANCED")),
+                                                                      new RadioGroupItem(((int)SORT_WEIGHT_MODE.COST_BASED), literals.GetLiteral("SORT_WEIGHT_MOD_COST_BASED"))
                                                                   });
 
             radioGroupPigmentLoadSettings.Properties.Items.Clear();
@@ -415,7 +415,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     ColorantSetBO cs = TaskController.ColorantSet;
                     if (cs is { HasViscosity: false })
                     {
-                        return (int)InkDisplayType.NOT_DEFINED;
+                        return (int)INK_DISPLAY_TYPE.PrintReadyInk;
                     }
 
                     if (!formParamRow.IsInkDisplayTypeNull())
@@ -424,7 +424,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     }
 
                     // POSITIVE is used when the row has no ink display type stored.
-                    return (int)InkDisplayType.POSITIVE;
+                    return (int)INK_DISPLAY_TYPE.HeavyInk;
                 }
 
                 switch ((FORMULATION_TYPE)(formParamRow.FormulationType))
@@ -619,7 +619,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             // The handler is called directly, so the enabled state of the pigment load editors
             // matches the default mode even when no change event fires.
             radioGroupPigmentLoadSettings_SelectedIndexChanged(this, new EventArgs());
-            radioGroupRecipeRanking.EditValue = (int)RecipeRankingMode.Balanced;
+            radioGroupRecipeRanking.EditValue = (int)SORT_WEIGHT_MODE.BALANCED;
             snapSpinEditCanSize.EditValue = 100d;
             OnFormulationParametersChanged(this, new EventArgs());
         }
@@ -1129,9 +1129,9 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 {
                     // The ink display value is unboxed as int, so a null EditValue would throw
                     // before the reset.
-                    if (((int)radioGroupInkDisplay.EditValue) != ((int)InkDisplayType.NOT_DEFINED))
+                    if (((int)radioGroupInkDisplay.EditValue) != ((int)INK_DISPLAY_TYPE.PrintReadyInk))
                     {
-                        radioGroupInkDisplay.EditValue = (int)InkDisplayType.NOT_DEFINED;
+                        radioGroupInkDisplay.EditValue = (int)INK_DISPLAY_TYPE.PrintReadyInk;
                     }
 
                     // Without viscosity, paste and heavy ink are added disabled, and only
@@ -1181,7 +1181,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
         private void radioGroupRecipeRanking_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Manual weights are shown and editable only in the manual ranking mode.
-            if (((int)radioGroupRecipeRanking.EditValue) == (int)RecipeRankingMode.ManualSetting)
+            if (((int)radioGroupRecipeRanking.EditValue) == (int)SORT_WEIGHT_MODE.USE_NUMBERS)
             {
                 panelManualRanking.Enabled = true;
                 panelManualRanking.Visible = true;

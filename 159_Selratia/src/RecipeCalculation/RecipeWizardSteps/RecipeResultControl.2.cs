@@ -517,25 +517,25 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
             this.DeltaEExposed1.Caption = $"{deltaTypeLiteral} {firstExposedColorantSetName}";
             this.DeltaEExposed2.Caption = $"{deltaTypeLiteral} {secondExposedColorantSetName}";
-            this.DeltaEExposed1.FieldName = nameof(ResultDS.ResultRow.DeltaEExposed1);
-            this.DeltaEExposed2.FieldName = nameof(ResultDS.ResultRow.DeltaEExposed2);
+            this.DeltaEExposed1.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaEExposed1);
+            this.DeltaEExposed2.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaEExposed2);
 
             this.GreyScaleExposed1.Caption = $"{LiteralsResx.GreyScaleAbbreviation} {firstExposedColorantSetName}";
             this.GreyScaleExposed2.Caption = $"{LiteralsResx.GreyScaleAbbreviation} {secondExposedColorantSetName}";
-            this.GreyScaleExposed1.FieldName = nameof(ResultDS.ResultRow.GreyScaleExposed1);
-            this.GreyScaleExposed2.FieldName = nameof(ResultDS.ResultRow.GreyScaleExposed2);
+            this.GreyScaleExposed1.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.GreyScaleExposed1);
+            this.GreyScaleExposed2.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.GreyScaleExposed2);
 
-            this.DeltaLExposed1.FieldName = nameof(ResultDS.ResultRow.DeltaLExposed1);
-            this.DeltaAExposed1.FieldName = nameof(ResultDS.ResultRow.DeltaAExposed1);
-            this.DeltaBExposed1.FieldName = nameof(ResultDS.ResultRow.DeltaBExposed1);
-            this.DeltaCExposed1.FieldName = nameof(ResultDS.ResultRow.DeltaCExposed1);
-            this.DeltaHExposed1.FieldName = nameof(ResultDS.ResultRow.DeltaHExposed1);
+            this.DeltaLExposed1.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaLExposed1);
+            this.DeltaAExposed1.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaAExposed1);
+            this.DeltaBExposed1.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaBExposed1);
+            this.DeltaCExposed1.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaCExposed1);
+            this.DeltaHExposed1.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaHExposed1);
 
-            this.DeltaLExposed2.FieldName = nameof(ResultDS.ResultRow.DeltaLExposed2);
-            this.DeltaAExposed2.FieldName = nameof(ResultDS.ResultRow.DeltaAExposed2);
-            this.DeltaBExposed2.FieldName = nameof(ResultDS.ResultRow.DeltaBExposed2);
-            this.DeltaCExposed2.FieldName = nameof(ResultDS.ResultRow.DeltaCExposed2);
-            this.DeltaHExposed2.FieldName = nameof(ResultDS.ResultRow.DeltaHExposed2);
+            this.DeltaLExposed2.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaLExposed2);
+            this.DeltaAExposed2.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaAExposed2);
+            this.DeltaBExposed2.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaBExposed2);
+            this.DeltaCExposed2.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaCExposed2);
+            this.DeltaHExposed2.FieldName = nameof(RecipeSummaryDS.RecipeSummaryRow.DeltaHExposed2);
 
             // The grey-scale exposed columns get captions and field names but are always hidden
             // here.

@@ -119,7 +119,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
         // preview are recalculated and before the result rows and cost read the recipe.
         CalculateVolumetricContent();
 
-         TaskController.PredictedRecipe.CalculateLabAndColorPreview(applyBackingToNegativeColorants: true);
+         TaskController.PredictedRecipe.CalculateLabAndColorPreview(force: true);
 
         TaskController.UpdateResultRowColorimetry(TaskController.SelectedResultRow);
         TaskController.UpdateColorimetricData();
@@ -412,7 +412,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
 
             CalculateVolumetricContent();
 
-             TaskController.PhysicalSample.CalculateLabAndColorPreview(applyBackingToNegativeColorants: true);
+             TaskController.PhysicalSample.CalculateLabAndColorPreview(force: true);
 
             TaskController.UpdateResultRowColorimetry(TaskController.SelectedResultRow);
             TaskController.UpdateColorimetricData();
@@ -526,7 +526,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
             colContrast.Visible = TaskController.Backing.Spectrum.Count > 1;
             colOpacity.Visible = TaskController.Backing.Spectrum.Count > 1;
             // The flop index is hidden for the Augmented engine even when ShowFlopIndex is set.
-            colFlop.Visible = cpRow.ShowFlopIndex && cpRow.ScientificEngineModel != (int)ScientificEngineType.Augmented;
+            colFlop.Visible = cpRow.ShowFlopIndex && cpRow.ScientificEngineModel != ScientificEngineModel.Augmented;
 
             HashSet<string> colorant0Set = new HashSet<string>();
             foreach(RecipeSummaryDS.RecipeSummaryRow row in TaskController.RecipeSummary.RecipeSummary)

@@ -27,6 +27,7 @@ using Selratia.Ui.Message.MessageBoxEx;
 using Selratia.Ui.Message.Windows;
 using Selratia.Domain.WinForms.Interfaces.Ui;
 using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
+using IngredientType = Selratia.Specify.Domain.Models.ColorantSetAggregate.IngredientType;
 
 namespace Selratia.RecipeCalculation.RecipeWizardSteps
 {
@@ -248,7 +249,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 var manualButton = new MessageBoxExButton(literals.GetLiteral("MANUAL"), new MessageBoxExResult(MessageBoxExResult.ButtonEnum.Abort));
                 msg.AddButton(manualButton);
                 msg.Icon = MessageBoxExIcon.Question;
-                var result = msg.Show(FindForm());
+                var result = msg.Show();
                 if (result.Button == MessageBoxExResult.ButtonEnum.No)
                 {
                     return false;
@@ -337,19 +338,10 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 }
                 Thread.Sleep(200);
             }
-            // Fire-and-forget on the thread pool; a failure inside the callback is not observed
-            // here and no result reaches this control.
-            _ = System.Threading.Tasks.Task.Run(async () => await mvm.CallLegacyCommitcallbackResponse("createCorrectionFromRecipe",
-                new
-                {
-                    oid = result.Recipe_OID.ToString(),
-                    text = literals.GetLiteral("QUICK_COLOR_QUALITY_CORRECTION"),
-                    stackSetId = result.Folder.FolderStackSet_OID.ToString(),
-                    correctionAction = mvm.CorrectionActionType.QuickColorQualityCorrection,
-                    testTileShouldUnlock = false,
-                    onlyPredictedSampleAvailable = false,
-                    saveCopySample = false
-                }));
+            // Fire-and-forget: the quick correction job is created from the recipe's result by the
+            // main view model's command; a failed command is shown as a warning, no result reaches
+            // this control.
+            _ = OpenQuickColorQualityCorrectionJobAsync(result, mvm);
         }
 
         private void buttonSaveCorrection_Click(object sender, EventArgs e)
@@ -516,7 +508,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             {
                 // Only colour ingredients are copied; FindByIngredient_OID is expected to find
                 // every such ingredient in the current parameters.
-                if (resultRow.IngredientType == (int)IngredientType.Color)
+                if (resultRow.IngredientType == (int)IngredientType.Colorant)
                 {
                     TaskController.CombinatoricsParameters.Ingredient.FindByIngredient_OID(resultRow.Ingredient_OID).Mandatory = resultRow.Mandatory;
                     TaskController.CombinatoricsParameters.Ingredient.FindByIngredient_OID(resultRow.Ingredient_OID).fix = resultRow.fix;

@@ -614,7 +614,7 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
         panelUpper.ResumeLayout(false);
         panelRight.EndInit();
         panelRight.ResumeLayout(false);
-        physicalSampleValidator.EndInit();
+        ((System.ComponentModel.ISupportInitialize)physicalSampleValidator).EndInit();
         ResumeLayout(false);
     }
 }

@@ -533,7 +533,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     // colorant set; a null technology counts as not clear-coating. This reads
                     // Backing.Sample[0] without checking that a backing sample exists.
                     var isClearColorantSet = !TaskController.Backing.Sample[0].IsTechnologyNull()
-                                             && TaskController.Backing.Sample[0].Technology == (short)COLORANT_FORMULATION_TECHNOLOGY.CLEARCOATING;
+                                             && TaskController.Backing.Sample[0].Technology == (short)SAMPLE_TECHNOLOGY.Transparent;
                     var numberOfTransmission = 0;
                     var numberOfReflection = 0;
                     // Rows marked deleted are skipped; any mode other than "Transmission" counts

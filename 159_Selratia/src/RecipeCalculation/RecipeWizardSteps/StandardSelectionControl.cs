@@ -86,7 +86,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 					var thk = (double)textEditThickness.EditValue;
 
 					ThicknessDefinition thicknessDefinition = TaskController.FormulationParameters.FormulationParameter[0].GetThicknessDefinition();
-					thicknessDefinition.ModeEnum = ThicknessDefinitionModeEnum.TargetThicknessRelative;
+					thicknessDefinition.ModeEnum = ThicknessDefinitionModeEnum.Relative;
 					thicknessDefinition.UnitEnum = TaskController.ColorantSet.ColorantSet[0].DefaultThicknessUnitClass.UnitEnum;
 					thicknessDefinition.RelativeThicknessInPercent = snapSpinEditThicknessDefinitionFromRelativeInputValue.DoubleValue;
 					snapSpinEditThicknessDefinitionFromAbsoluteInputValue.DoubleValue = thk;
@@ -211,7 +211,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 				else if (!textEditStandard.Enabled || textEditStandard.Text.Length <= 0)
 				{
 					// text colums not yet initialized, do so
-					string origin = newStandard.SpectrumConditions[0].GetOrigin();
+					string origin = newStandard.SpectrumConditions[0].GetSpectrumOriginType();
 					
 					if (origin == SpectrumOriginType.Measured)
 					{
@@ -482,7 +482,7 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
 
 				// The substrate factor and absorbency definition apply only to LEAF substrates; a
 				// missing factor defaults to 0.1.
-				if (cur == SAMPLE_TECHNOLOGY.LEAF)
+				if (cur == SAMPLE_TECHNOLOGY.UncoatedPaper)
 				{
 					panelSubstrateFactor.Visible = true;
 					lookUpEditAbsorbencyDefinitionSelection.Visible = true;

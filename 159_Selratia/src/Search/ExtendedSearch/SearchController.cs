@@ -333,7 +333,7 @@ namespace Selratia.Search.ExtendedSearch
 			var autoCorrectedRecipes = new List<SearchResult>();
 			bool differentResults = false;
 			Guid lastResult = Guid.Empty;
-			int lastResultType = (int)RESULT_TYPE.STANDARD;
+			int lastResultType = (int)RESULT_TYPE.COLORMATCH_TEMPLATE;
 			// Holding Alt while starting the correction keeps auto-corrected rows out of the list,
 			// so the "last correction" option stays disabled.
 			bool altPressed = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
@@ -349,11 +349,11 @@ namespace Selratia.Search.ExtendedSearch
 				// CORRECTION, sets the flag only at the closing check.
 				if (lastResult != searchResult.DataRow.Result_OID)
 				{
-					differentResults |= (lastResultType != (int)RESULT_TYPE.STANDARD);
+					differentResults |= (lastResultType != (int)RESULT_TYPE.COLORMATCH_TEMPLATE);
 				}
 				lastResultType = searchResult.DataRow.RecipeType;
 			}
-			differentResults |= (lastResultType != (int)RESULT_TYPE.STANDARD);
+			differentResults |= (lastResultType != (int)RESULT_TYPE.COLORMATCH_TEMPLATE);
 
 			SelectCorrectionTypeForm selectCorrectionTypeForm = new SelectCorrectionTypeForm();
 			SEARCH_AND_CORRECT_TYPE searchAndCorrectType = SEARCH_AND_CORRECT_TYPE.NONE;
@@ -534,19 +534,19 @@ namespace Selratia.Search.ExtendedSearch
 					selectedResultOID = searchResult0.DataRow.Result_OID;
 					break;
 				case SEARCH_AND_CORRECT_TYPE.REFERENCE_COLOR:
-					correctionRecipe = searchResult0.SaveOriginalAsNewResult(true, resultFolderOID, resultName, RESULT_TYPE.CORRECTION, newUUID);
+					correctionRecipe = searchResult0.SaveOriginalAsNewResult(true, resultFolderOID, resultName, RESULT_TYPE.COLORMATCH, newUUID);
 					selectedResultOID = correctionRecipe.Result[0].Result_OID;
 					break;
 				case SEARCH_AND_CORRECT_TYPE.AUTO_CORRECTED:
-					correctionRecipe = searchResult0.SaveCorrectedAsNewResult(resultFolderOID, resultName, RESULT_TYPE.CORRECTION, newUUID);
+					correctionRecipe = searchResult0.SaveCorrectedAsNewResult(resultFolderOID, resultName, RESULT_TYPE.COLORMATCH, newUUID);
 					selectedResultOID = correctionRecipe.Result[0].Result_OID;
 					break;
 				case SEARCH_AND_CORRECT_TYPE.COPY:
-					correctionRecipe = searchResult0.SaveOriginalAsNewResult(false, resultFolderOID, resultName, RESULT_TYPE.CORRECTION, newUUID);
+					correctionRecipe = searchResult0.SaveOriginalAsNewResult(false, resultFolderOID, resultName, RESULT_TYPE.COLORMATCH, newUUID);
 					selectedResultOID = correctionRecipe.Result[0].Result_OID;
 					break;
 				case SEARCH_AND_CORRECT_TYPE.PHYSICAL_SAMPLE:
-					correctionRecipe = searchResult0.SaveOriginalAsNewResultWithPhysicalAsStandard(resultFolderOID, resultName, RESULT_TYPE.CORRECTION, newUUID);
+					correctionRecipe = searchResult0.SaveOriginalAsNewResultWithPhysicalAsStandard(resultFolderOID, resultName, RESULT_TYPE.COLORMATCH, newUUID);
 					// This save may return null; selectedResultOID then stays empty and nothing is
 					// opened.
 					if (correctionRecipe != null)
@@ -731,7 +731,7 @@ namespace Selratia.Search.ExtendedSearch
 						this.SampleBO.ClearSpectrumTables();
 						var overWhiteSpectrumBo = this.State[SampleSpectrumBOStateKey] as SpectrumBO;
 						this.SampleBO.SetOverWhiteSpectrum((SpectrumDS)overWhiteSpectrumBo, 0);
-						this.SampleBO.DataSet.AcceptChanges();
+						this.SampleBO.AcceptChanges();
 					}
 					break;
 			}

@@ -625,4 +625,114 @@ public class CombinatoricsParametersBO : CombinatoricsParametersDS
 		row.PasteInkAmount = solvent == null || solvent.IsPasteInkAmountNull() ? 0 : solvent.PasteInkAmount;
 		recipe.SolidRecipe.AddSolidRecipeRow(row);
 	}
+
+	// used by 159_Selratia
+	/// <summary>
+	/// Takes over the constraints the other parameters hold for the ingredients both have: the
+	/// concentration limits, the mandatory and fix flags and the fixed concentration; the
+	/// in-calculation flag only when setInCalculation is set. Ingredients the other parameters
+	/// do not name keep theirs.
+	/// </summary>
+	public void SetIngredientContraints(CombinatoricsParametersDS other, bool setInCalculation)
+	{
+		foreach (var ingredientRow in LiveIngredients)
+		{
+			var otherRow = other.Ingredient.FindByIngredient_OID(ingredientRow.Ingredient_OID);
+			if (otherRow == null || otherRow.RowState == DataRowState.Deleted)
+			{
+				continue;
+			}
+
+			foreach (var column in new[]
+			         {
+				         nameof(IngredientRow.LowConcLimit), nameof(IngredientRow.UpperConcLimit), nameof(IngredientRow.Mandatory),
+				         nameof(IngredientRow.fix), nameof(IngredientRow.fixConc), nameof(IngredientRow.FixFormulationConcentration)
+			         })
+			{
+				ingredientRow[column] = otherRow[column];
+			}
+
+			if (setInCalculation)
+			{
+				ingredientRow[nameof(IngredientRow.InCalculation)] = otherRow[nameof(IngredientRow.InCalculation)];
+			}
+		}
+	}
+
+	// used by 159_Selratia
+	/// <summary>
+	/// Takes over the pigment load limits (the sum limits row) of the other parameters; without
+	/// sum limits there nothing changes.
+	/// </summary>
+	public void SetPigmentLoadLimits(CombinatoricsParametersDS other)
+	{
+		if (other.SumLimits.Count == 0)
+		{
+			return;
+		}
+
+		var target = SumLimit;
+		foreach (DataColumn column in SumLimits.Columns)
+		{
+			if (other.SumLimits.Columns.Contains(column.ColumnName))
+			{
+				target[column.ColumnName] = other.SumLimits[0][column.ColumnName];
+			}
+		}
+	}
+
+	// used by 159_Selratia
+	/// <summary>
+	/// True when the pigment load optimisation (the sum limits: modes and bounds) differs from
+	/// the other parameters', i.e. a recalculation is needed.
+	/// </summary>
+	public bool PigmentLoadOptimizationDiffer(CombinatoricsParametersDS other)
+	{
+		if (SumLimits.Count == 0 || other.SumLimits.Count == 0)
+		{
+			return SumLimits.Count != other.SumLimits.Count;
+		}
+
+		var mine = SumLimits[0];
+		var theirs = other.SumLimits[0];
+		foreach (DataColumn column in SumLimits.Columns)
+		{
+			if (!other.SumLimits.Columns.Contains(column.ColumnName))
+			{
+				continue;
+			}
+
+			if (!Equals(mine[column.ColumnName], theirs[column.ColumnName]))
+			{
+				return true;
+			}
+		}
+
+		return false;
+	}
+
+	// used by 159_Selratia
+	/// <summary>
+	/// Copies the fix flags (fixed and fixed formulation concentration) of the recipe of the first
+	/// sample onto the ingredients here; when the recipe names an ingredient twice its last row
+	/// wins. Ingredients the recipe does not name keep their flags.
+	/// </summary>
+	public void CopyFixFlagsFrom(SampleDS recipe)
+	{
+		var sampleRow = recipe?.Sample.FirstOrDefault(r => r.RowState != DataRowState.Deleted);
+		if (sampleRow == null)
+		{
+			return;
+		}
+
+		foreach (var recipeRow in OrderedSolidRecipes(sampleRow))
+		{
+			var ingredientRow = Ingredient.FindByIngredient_OID(recipeRow.Ingredient_OID);
+			if (ingredientRow != null && ingredientRow.RowState != DataRowState.Deleted)
+			{
+				ingredientRow.fix = !recipeRow.IsIsFixedNull() && recipeRow.IsFixed;
+				ingredientRow.FixFormulationConcentration = !recipeRow.IsFixFormulationConcentrationNull() && recipeRow.FixFormulationConcentration;
+			}
+		}
+	}
 }

@@ -61,6 +61,22 @@ public class LabelControl : Label
     public LabelControlImageOptions ImageOptions { get; } = new LabelControlImageOptions();
 
     public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+
+    private BorderStyles borderStyle;
+
+    /// <summary>
+    /// The label's border as DevExpress names it; Default and NoBorder draw none, as a label has
+    /// by default. // used by 159_Selratia
+    /// </summary>
+    public new BorderStyles BorderStyle
+    {
+        get => borderStyle;
+        set
+        {
+            borderStyle = value;
+            base.BorderStyle = value switch { BorderStyles.Default or BorderStyles.NoBorder => System.Windows.Forms.BorderStyle.None, BorderStyles.Style3D => System.Windows.Forms.BorderStyle.Fixed3D, _ => System.Windows.Forms.BorderStyle.FixedSingle };
+        }
+    }
 }
 
 /// <summary>The image of a label.</summary>

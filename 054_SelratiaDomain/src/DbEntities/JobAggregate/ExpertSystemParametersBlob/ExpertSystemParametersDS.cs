@@ -128,6 +128,14 @@ public partial class ExpertSystemParametersDS : IReadOnlyExpertSystemParameters
     }
 
     /// <summary>
+    /// The id of the default application, Guid.Empty without one.
+    /// </summary>
+    public Guid GetDefaultApplicationOid() // used by 159_Selratia
+    {
+        return GetDefaultApplication()?.ApplicationOid ?? Guid.Empty;
+    }
+
+    /// <summary>
     /// The parameters of the default application; without one, those of no application.
     /// </summary>
     public IReadOnlyCollection<IReadOnlyExpertSystemParameter> GetDefaultParameters()

@@ -48,4 +48,5 @@ public enum DELTA_TYPE
     REF, DE_CIELuv, SE, YL, // used by 074_MinoltaCM2600
     DELTAE_CIE2000_125_1, // used by 159_Selratia
     DELTAE_CIEDE2000, // used by 159_Selratia
+    SPOT_COLOR_DENSITY, DELTA_L_STAR, DELTA_L_CHANNEL, DELTA_E, COLOR_RATIO, FOGGING, HUE, // used by 159_Selratia (LimitSubControl layouts of another version; no counterpart here)
 }

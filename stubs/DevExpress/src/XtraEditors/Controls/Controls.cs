@@ -526,8 +526,14 @@ public class LookUpColumnInfo
 }
 
 /// <summary>The columns of a lookup's drop-down list.</summary>
-public class LookUpColumnInfoCollection : ListItemCollection<LookUpColumnInfo>
+public class LookUpColumnInfoCollection : ListItemCollection<LookUpColumnInfo>, IEnumerable<LookUpColumnInfo> // IEnumerable<T> used by 159_Selratia (LINQ over Columns)
 {
+    // used by 159_Selratia: the columns in order, for LINQ (BreakdownLevelForm Columns.FirstOrDefault)
+    IEnumerator<LookUpColumnInfo> IEnumerable<LookUpColumnInfo>.GetEnumerator()
+    {
+        foreach (LookUpColumnInfo c in List) yield return c;
+    }
+
     public LookUpColumnInfo this[string fieldName]
     {
         get

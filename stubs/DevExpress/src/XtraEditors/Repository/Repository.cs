@@ -80,9 +80,11 @@ public class RepositoryItem : Component, ISupportInitialize
 
     public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
 
-    public int EditValueChangedFiringDelay { get; set; }
+    /// <summary>The default delay (ms) of buffered EditValueChanged for all editors, as in DevExpress (static, 500).</summary>
+    public static int EditValueChangedFiringDelay { get; set; } = 500; // static: used by 159_Selratia (ColibriMainForm)
 
-    public int EditValueChangedDelay { get => EditValueChangedFiringDelay; set => EditValueChangedFiringDelay = value; }
+    /// <summary>This editor's delay (ms); 0 means the static EditValueChangedFiringDelay applies.</summary>
+    public int EditValueChangedDelay { get; set; }
 
     public bool ValidateOnEnterKey { get; set; }
 

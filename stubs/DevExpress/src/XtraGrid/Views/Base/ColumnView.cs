@@ -84,6 +84,10 @@ public class ColumnView : BaseView
     public event Data.SelectionChangedEventHandler SelectionChanged;
     public event EventHandler ColumnFilterChanged;
     public event EventHandler DataSourceChanged;
+    /// <summary>After the rows were sorted anew because a column's sort order changed. // used by 159_Selratia</summary>
+    public event EventHandler EndSorting;
+    /// <summary>Before the focus leaves a row; Allow = false keeps it there. // used by 159_Selratia</summary>
+    public event RowAllowEventHandler BeforeLeaveRow;
 
     /// <summary>The columns shown, in their visible order.</summary>
     public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList());
@@ -527,6 +531,7 @@ public class ColumnView : BaseView
         var infos = Columns.Where(c => c.SortOrder != ColumnSortOrder.None).OrderBy(c => c.SortIndex < 0 ? int.MaxValue : c.SortIndex)
             .Select(c => new GridColumnSortInfo(c, c.SortOrder)).ToArray();
         SortInfo.ClearAndAddRange(infos);
+        EndSorting?.Invoke(this, EventArgs.Empty); // used by 159_Selratia
     }
 
     /// <summary>Sorts the data source by the sort infos, when it can sort.</summary>
@@ -637,6 +642,12 @@ public class ColumnView : BaseView
 
     internal void OnRowValidating(DataGridViewCellCancelEventArgs e)
     {
+        if (BeforeLeaveRow != null && e.RowIndex >= 0) // used by 159_Selratia
+        {
+            var leave = new RowAllowEventArgs(e.RowIndex, true);
+            BeforeLeaveRow(this, leave);
+            if (!leave.Allow) { e.Cancel = true; return; }
+        }
         if (ValidateRow == null || e.RowIndex < 0 || e.RowIndex >= GridControl.Rows.Count || !GridControl.IsCurrentRowDirty) return;
         var row = GetRow(e.RowIndex);
         var args = new ValidateRowEventArgs(e.RowIndex, row);

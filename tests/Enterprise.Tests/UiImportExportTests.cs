@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Selratia.Domain.DbEntities.TintingAggregate;
+using Selratia.Ui.ImportExport;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// 009's export tools, run under Xvfb. The export window itself (ExportToolsForm) reads the
+    /// cans, recipes and folders from the SQL Server repositories as it opens, so its PrismaPro
+    /// configuration panel is opened here as the window fills it: with the cans it read (held in
+    /// memory), ordered by their amount.
+    /// </summary>
+    [Collection("ServiceLocator")]
+    public class UiImportExportTests
+    {
+        /// <summary>
+        /// The first row offers the smallest can as the default; each "add can" click adds a row
+        /// with a can not chosen yet, and once every can has its row another click adds nothing.
+        /// The export reads the chosen cans from CanDictionary: each can once, the first row's the
+        /// default.
+        /// </summary>
+        [Fact]
+        public void AddingCanRowsInThePrismaProPanelChoosesEachCanOnce()
+        {
+            var cans = new List<CanData>
+            {
+                new CanData { Name = "0.5 l", TotalAmount = 0.5 },
+                new CanData { Name = "1 l", TotalAmount = 1 },
+                new CanData { Name = "2.5 l", TotalAmount = 2.5 },
+            };
+
+            using var host = new Form();
+            var panel = new PrismaProConfigurationControl();
+            host.Controls.Add(panel);
+            host.Show();
+            panel.CanList = cans;
+
+            var addCan = (SimpleButton)panel.Controls.Find("simpleButtonAddCan", true).Single();
+            for (var i = 0; i < 3; i++) addCan.PerformClick();
+            Application.DoEvents();
+
+            var chosen = panel.CanDictionary;
+            Assert.Equal(new[] { "0.5 l", "1 l", "2.5 l" }, chosen.Keys.Select(c => c.Name).OrderBy(n => n).ToArray());
+            Assert.True(chosen[cans[0]]);
+            Assert.Equal(1, chosen.Values.Count(v => v));
+            host.Close();
+        }
+    }
+}
