@@ -25,6 +25,29 @@ namespace Selratia.Biz.Datasets {
                     IsIlluminantNull() ? null : StdIlluminant.FromString(Illuminant),
                     IsObserverNull() ? null : StdObserver.TryGetFromInt(Observer));
             }
+
+            // used by 159_Selratia (ImporterExporter sample export)
+            /// <summary>
+            /// Copies the colour differences the data browser added to the sample table against a
+            /// reference colour (SampleDataTable.AddDeltaColumns / AddDeltaContrastColumn: DeltaE, DeltaL,
+            /// Deltaa, Deltab, DeltaContrast) and a DeltaC/DeltaH column when present; a column the sample
+            /// table lacks, or a null value, leaves the export column null.
+            /// </summary>
+            public void SetDeltaColumns(SampleDS.SampleRow sampleRow) {
+                foreach (var name in new[] { "DeltaE", "DeltaL", "Deltaa", "Deltab", "DeltaC", "DeltaH", "DeltaContrast" }) {
+                    this[name] = sampleRow.Table.Columns.Contains(name) && !sampleRow.IsNull(name)
+                        ? System.Convert.ToDouble(sampleRow[name], System.Globalization.CultureInfo.InvariantCulture)
+                        : (object)System.DBNull.Value;
+                }
+            }
+
+            // used by 159_Selratia (ImporterExporter sample import)
+            /// <summary>
+            /// DoCalculateArtificialSpectrum; a missing value means false.
+            /// </summary>
+            public bool GetDoCalculateArtificialSpectrum() {
+                return !IsDoCalculateArtificialSpectrumNull() && DoCalculateArtificialSpectrum;
+            }
         }
     }
 }

@@ -115,6 +115,14 @@ namespace Selratia.Biz.Datasets {
             public void AddSolvent() =>
                 this.AddSupportLine(INGREDIENT_GUID.SOLVENT_OID, IngredientType.Solvent, LiteralsResx.SOLVENT, 0, 0, VISCOSITY_UNIT.Ford_Cup_4);
 
+            // used by 159_Selratia (ImporterExporter recipe export: the colorant set's solvent name)
+            /// <summary>
+            /// As AddSolvent(), the line named <paramref name="solventName"/> (the generic solvent
+            /// literal when it is empty).
+            /// </summary>
+            public void AddSolvent(string solventName) =>
+                this.AddSupportLine(INGREDIENT_GUID.SOLVENT_OID, IngredientType.Solvent, string.IsNullOrEmpty(solventName) ? LiteralsResx.SOLVENT : solventName, 0, 0, VISCOSITY_UNIT.Ford_Cup_4);
+
             /// <summary>
             /// Adds a technical binder line after every existing line; like the solvent line but
             /// with the given viscosities and unit.

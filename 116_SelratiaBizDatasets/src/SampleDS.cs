@@ -17,6 +17,12 @@ namespace Selratia.Biz.Datasets {
                     return overBlackRows.Length > 0 ? overBlackRows[0] : null;
                 }
             }
+
+            // used by 159_Selratia (ImporterExporter sample export decrypts it like YData)
+            /// <summary>
+            /// The X data, or "" when the column is null (a spectrum stored without explicit wavelengths).
+            /// </summary>
+            public string GetXDataOrDefault() => this.IsXDataNull() ? "" : this.XData;
         }
     }
 }

@@ -33,4 +33,7 @@ public enum IMPORT_OPTIONS
     /// </para>
     /// </summary>
     FORCE_IMPORT,
+
+    // used by 159_Selratia (CmdLineController combines the command-line recipe import's folder flags into one value)
+    IgpSelected = 0x100, SubFoldersSelected = 0x200, FolderStructureSelected = 0x400,
 }

@@ -331,7 +331,7 @@ namespace Selratia.ImportExportUI
 			// the core overload returns early or catches an error. The ref arguments let each
 			// EnsureStreamExists call also see and change the other path, so the file is opened
 			// first and the stylesheet second.
-			SampleToXml(sampleDs, folderDs, worker, sampleSearchDs, messageArgs => mBox.InformationMessageOss(messageArgs), (ex, messageKey) => mBox.ErrorMessageOss(ex, messageKey), Selratia.Domain.Constants.ExportSampleTypeMap.Reverse(exportSampleType), exportFileStream = EnsureStreamExists(exportFile, ref exportStyleSheet), exportStyleSheetStream = EnsureStreamExists(exportStyleSheet, ref exportFile), errorDump, silent);
+			SampleToXml(sampleDs, folderDs, worker, sampleSearchDs, messageArgs => mBox.Information(messageArgs), (ex, messageKey) => mBox.Information(messageKey, ex.Message), Selratia.Domain.Constants.ExportSampleTypeMap.Reverse(exportSampleType), exportFileStream = EnsureStreamExists(exportFile, ref exportStyleSheet), exportStyleSheetStream = EnsureStreamExists(exportStyleSheet, ref exportFile), errorDump, silent);
 			if (exportFileStream != null)
 			{
 				exportFileStream.Close();

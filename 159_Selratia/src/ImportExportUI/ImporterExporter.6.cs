@@ -47,7 +47,10 @@ namespace Selratia.ImportExportUI
                 var type = propertiesDs.PropertyType.FindByPropertyType_ID(row.Name);
                 if (type != null)
                 {
-                    propertiesDs.Property.AddPropertyRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), type, recipeOid, row.Value, true, true);
+                    var propertyRow = propertiesDs.Property.AddPropertyRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), type, recipeOid, CustomPropertyConstants.DEFAULT_SEQUENCE, row.Value, true, true, Guid.Empty, Guid.Empty);
+                    // No colour quality / job measurement link (as CustomPropertyContainerImpl copies an unlinked property).
+                    propertyRow.SetColorQualityOidNull();
+                    propertyRow.SetJobMeasurementOidNull();
                 }
             }
 
@@ -77,7 +80,10 @@ namespace Selratia.ImportExportUI
                     var type = propertiesDs.PropertyType.FindByPropertyType_ID(row.PropertyTypeId);
                     if (type != null)
                     {
-                        propertiesDs.Property.AddPropertyRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), type, sampleOid, row.PropertyValue, true, true);
+                        var propertyRow = propertiesDs.Property.AddPropertyRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(), type, sampleOid, CustomPropertyConstants.DEFAULT_SEQUENCE, row.PropertyValue, true, true, Guid.Empty, Guid.Empty);
+                    // No colour quality / job measurement link (as CustomPropertyContainerImpl copies an unlinked property).
+                    propertyRow.SetColorQualityOidNull();
+                    propertyRow.SetJobMeasurementOidNull();
                     }
                 }
             }
@@ -412,7 +418,7 @@ namespace Selratia.ImportExportUI
                 var currentIndex = 1;
                 foreach (var importedSampleRow in datasetImportedQcJobs.Sample)
                 {
-                    if (importedSampleRow.JobId == importedJobId && importedSampleRow.SampleType == (int)SAMPLE_TYPE.Standard)
+                    if (importedSampleRow.JobId == importedJobId && importedSampleRow.SampleType == (int)SAMPLE_TYPE.Real)
                     {
                         int matchIndex;
                         if (importedSampleRow.IsIndexNull())
@@ -432,7 +438,7 @@ namespace Selratia.ImportExportUI
 
                         var physicalSampleBo = new SampleBO();
 
-                        var physicalSampleRow = AddSampleRowToSampleBoFromExportSampleRow(physicalSampleBo, importedSampleRow, SAMPLE_TYPE.Standard, now, oldNewSampleIdDictionary);
+                        var physicalSampleRow = AddSampleRowToSampleBoFromExportSampleRow(physicalSampleBo, importedSampleRow, SAMPLE_TYPE.Real, now, oldNewSampleIdDictionary);
 
                         // measurements
                         foreach (var colorRow in datasetImportedQcJobs.ColorCoordinate)
@@ -538,6 +544,85 @@ namespace Selratia.ImportExportUI
             return result;
         }
 
+        /// <summary>
+        /// Adds one measurement of an imported QC job to the sample: the reverse of what ExportQCJobEnterprise
+        /// writes into a ColorCoordinate row. The conditions come from the row's Geometry, SpecularComponent and
+        /// InstrumentType and the wavelength grid from the number of values; Spectrum (at Angle) and Spectrum2..6
+        /// (at Angle2..6, multi-angle) become over-white spectra, SpectrumOverBlack the over-black spectrum of
+        /// the first one. A row without a spectrum adds nothing (its colour values alone cannot be stored).
+        /// </summary>
+        private void AddSpectrumToSampleBoFromExportColorCoordinateRow(SampleBO sampleBo, SampleDS.SampleRow sampleRow, ExportQCJobDS.ColorCoordinateRow colorRow, DateTime now, string userName)
+        {
+            if (colorRow.IsSpectrumNull() || colorRow.Spectrum.Trim().Length == 0)
+            {
+                return;
+            }
+
+            var geometry = colorRow.IsGeometryNull() ? string.Empty : colorRow.Geometry;
+            var geometryType = Selratia.Spectrometer.Abstractions.Constants.GeometryType.GetGeometryType(geometry);
+            var firstValues = Selratia.Computation.SpectrumCalc.SpectrumHelper.SpectrumStringToArray(colorRow.Spectrum);
+            var format = Selratia.Computation.SpectrumCalc.SpectrumHelper.GetSpectrumFormat(firstValues);
+
+            var conditionRow = sampleBo.SpectrumConditions.AddSpectrumConditionsRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
+                string.Empty,
+                geometry,
+                colorRow.IsSpecularComponentNull() ? string.Empty : colorRow.SpecularComponent,
+                format == null ? 0 : format.FirstValue,
+                format == null ? 0 : format.Step,
+                format == null ? firstValues.Length : format.ValuesCount,
+                string.Empty, string.Empty, string.Empty, string.Empty,
+                colorRow.IsInstrumentTypeNull() ? string.Empty : colorRow.InstrumentType,
+                string.Empty, string.Empty, string.Empty, 0, 0);
+
+            var sampleSpectrumRow = sampleBo.Sample_Spectrum.AddSample_SpectrumRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
+                sampleRow,
+                Guid.Empty,
+                (int)SPECTRUM_SEQUENCE.SAMPLE,
+                string.Empty,
+                colorRow.IsCountNull() ? 0 : colorRow.Count,
+                now,
+                userName,
+                0, 0, 0);
+            sampleSpectrumRow.SetSurfaceTemperatureNull();
+            sampleSpectrumRow.SetUnitTemperatureNull();
+            sampleSpectrumRow.SetHumidityNull();
+            sampleSpectrumRow.SetSpectrum_OIDNull();
+
+            // The angle of each spectrum gives its sequence within the geometry; without a known geometry or
+            // angle the spectra are numbered in their order.
+            int SequenceOf(string angleColumn, int position)
+            {
+                if (geometryType != null && !colorRow.IsNull(angleColumn))
+                {
+                    return geometryType.GetSequenceFromAspecularAngle((int)colorRow[angleColumn]);
+                }
+                return position;
+            }
+
+            var overWhiteRow = sampleBo.Spectrum.AddSpectrumRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
+                conditionRow, SequenceOf("Angle", 1), string.Empty, string.Empty, string.Empty,
+                colorRow.Spectrum, string.Empty, string.Empty, 1d, sampleSpectrumRow, null);
+
+            if (!colorRow.IsSpectrumOverBlackNull() && colorRow.SpectrumOverBlack.Trim().Length > 0)
+            {
+                sampleBo.Spectrum.AddSpectrumRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
+                    conditionRow, overWhiteRow.Sequence, string.Empty, string.Empty, string.Empty,
+                    colorRow.SpectrumOverBlack, string.Empty, string.Empty, 1d, sampleSpectrumRow, overWhiteRow);
+            }
+
+            for (var angle = 2; angle <= 6; angle++)
+            {
+                var spectrumColumn = "Spectrum" + angle;
+                if (colorRow.IsNull(spectrumColumn) || ((string)colorRow[spectrumColumn]).Trim().Length == 0)
+                {
+                    continue;
+                }
+                sampleBo.Spectrum.AddSpectrumRow(Selratia.Framework.SequentialGuids.SequentialGuidCreator.NewGuid(),
+                    conditionRow, SequenceOf("Angle" + angle, angle), string.Empty, string.Empty, string.Empty,
+                    (string)colorRow[spectrumColumn], string.Empty, string.Empty, 1d, sampleSpectrumRow, null);
+            }
+        }
+
         private SampleDS.SampleRow AddSampleRowToSampleBoFromExportSampleRow(SampleBO sampleBo, ExportQCJobDS.SampleRow sampleRow, SAMPLE_TYPE sampleType, DateTime now, IDictionary<string, Guid> sampleIdAndOidDictionary)
         {
             var fulltoneSampleOid = Guid.Empty;
@@ -599,7 +684,11 @@ namespace Selratia.ImportExportUI
                 sampleRow.IsSharedBlob_OIDNull() ? Guid.Empty : sampleRow.SharedBlob_OID,
                 sampleRow.IsSharedBlobDataNull() ? string.Empty : sampleRow.SharedBlobData,
                 0.0,
-                null);
+                null,
+                Guid.Empty,
+                0.0,
+                0.0);
+            sampleRow2.SetFormulationParametersOidNull();
             // The OID columns filled from the file are cleared again, since they would point at
             // rows of the source database. The fulltone OID is the only one kept, and only when
             // the file gave one.

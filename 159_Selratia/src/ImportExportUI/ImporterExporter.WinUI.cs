@@ -949,9 +949,9 @@ namespace Selratia.ImportExportUI
                     foreach (var srRow in physicalSampleDS.SolidRecipe)
                     {
                         var ingredientRow = myColorantSetBO.Ingredient.FindByIngredient_OID(srRow.Ingredient_OID);
-                        // A missing formulation type counts as PigmentReproduction, so the f1
+                        // A missing formulation type counts as Weight (f1 = weight, f2 = volume column), so the f1
                         // column is filled and f2 is left empty.
-                        var sampleType = (FORMULATION_TYPE)(physicalRow.IsFormulationTypeNull() ? (int)FORMULATION_TYPE.PigmentReproduction : physicalRow.FormulationType);
+                        var sampleType = (FORMULATION_TYPE)(physicalRow.IsFormulationTypeNull() ? (int)FORMULATION_TYPE.Weight : physicalRow.FormulationType);
                         Log?.Debug("Ingredient_OID " + srRow.Ingredient_OID);
                         if (ingredientRow == null)
                         {
@@ -1000,8 +1000,8 @@ namespace Selratia.ImportExportUI
                             productCode,
                             srRow.IngredientName.Trim(),
                             srRow.IsConcentrationNull() ? "0" : srRow.Concentration.ToString("0.######", CultureInfo.InvariantCulture),
-                            sampleType == FORMULATION_TYPE.ToTarget ? "" : predictedxs/*Conc for f1*/,
-                            sampleType == FORMULATION_TYPE.PigmentReproduction ? "" : predictedxs/*Conc for f2*/
+                            sampleType == FORMULATION_TYPE.Volume ? "" : predictedxs/*Conc for f1*/,
+                            sampleType == FORMULATION_TYPE.Weight ? "" : predictedxs/*Conc for f2*/
                         );
                     }
                 }

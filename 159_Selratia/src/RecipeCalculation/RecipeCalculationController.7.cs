@@ -25,6 +25,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using CombinatoricsParametersBO = Selratia.Biz.Temporary.CombinatoricsParametersBO;
@@ -45,6 +46,163 @@ public partial class RecipeCalculationController : ControllerBase
         FormulationColors.Clear();
         FormulationValues.Clear();
         FormulationSums.Clear();
+    }
+
+    /// <summary>
+    /// Rebuilds the recipe grid's data (FormulationData: one row per ingredient of the predicted
+    /// recipe, then the ingredients only the physical sample has) from the first sample of the
+    /// predicted recipe and of the physical sample, and from it the formulation print table
+    /// (FormulationTitles/Captions/Colors/Values/Sums) over the recipe grid's visible columns.
+    /// Cells the samples do not give stay empty.
+    /// </summary>
+    public void UpdateFormulationData()
+    {
+        ClearFormulationData();
+
+        var predictedSample = PredictedRecipe?.Sample.FirstOrDefault(r => r.RowState != DataRowState.Deleted);
+        var physicalSample = PhysicalSample?.Sample.FirstOrDefault(r => r.RowState != DataRowState.Deleted);
+        var displayAmountsAsSolids = FormulationParameters.FormulationParameter.Count > 0 &&
+                                     FormulationParameters.FormulationParameter[0].FormulationType == (int)FORMULATION_TYPE.Solid;
+
+        var rowsByIngredient = new Dictionary<Guid, FormulationDataDS.FormulationRow>();
+
+        FormulationDataDS.FormulationRow RowOf(SampleDS.SolidRecipeRow recipeRow)
+        {
+            if (rowsByIngredient.TryGetValue(recipeRow.Ingredient_OID, out var existing))
+            {
+                return existing;
+            }
+
+            var row = FormulationData.Formulation.NewFormulationRow();
+            row.Sequence = FormulationData.Formulation.Count + 1;
+            row.Name = recipeRow.IngredientName;
+            row.DisplayAmountsAsSolids = displayAmountsAsSolids;
+            if (!recipeRow.IsExpertRatingNull()) row.ExpertRating = recipeRow.ExpertRating;
+            if (!recipeRow.IsColorPreviewNull()) row.ColorPreview = recipeRow.ColorPreview;
+            if (!recipeRow.IsIsFixedNull()) row.IsFixed = recipeRow.IsFixed;
+            if (!recipeRow.IsProductCodeNull()) row.ProductCode = recipeRow.ProductCode;
+            if (!recipeRow.IsIngredientBindConcNull()) row.IngredientBinderConc = recipeRow.IngredientBindConc;
+            if (!recipeRow.IsIngredientConcNull()) row.IngredientConc = recipeRow.IngredientConc;
+            if (!recipeRow.IsIngredientPriceNull()) row.IngredientCost = recipeRow.IngredientPrice;
+            FormulationData.Formulation.AddFormulationRow(row);
+            rowsByIngredient[recipeRow.Ingredient_OID] = row;
+            return row;
+        }
+
+        static IEnumerable<SampleDS.SolidRecipeRow> RecipeRows(SampleDS.SampleRow sampleRow) =>
+            sampleRow == null
+                ? Enumerable.Empty<SampleDS.SolidRecipeRow>()
+                : sampleRow.GetSolidRecipeRows().Where(r => r.RowState != DataRowState.Deleted).OrderBy(r => r.Sequence);
+
+        foreach (var recipeRow in RecipeRows(predictedSample))
+        {
+            var row = RowOf(recipeRow);
+            if (!recipeRow.IsConcentrationNull()) row.PredictedConc = recipeRow.Concentration;
+            if (recipeRow.VolumetricContent.HasValue) row.PredictedConcVolumetric = recipeRow.VolumetricContent.Value;
+            if (!recipeRow.IsFormulationConcentrationNull()) row.PredictedAmount = recipeRow.FormulationConcentration;
+            if (!recipeRow.IsFormulationConcentration_1Null()) row.PredictedAddition = recipeRow.FormulationConcentration_1;
+            if (!recipeRow.IsPasteInkAmountNull()) row.PredictedPasteInkAmount = recipeRow.PasteInkAmount;
+            if (!recipeRow.IsHeavyInkAmountNull()) row.PredictedHeavyInkAmount = recipeRow.HeavyInkAmount;
+            if (!recipeRow.IsPRInkAmountNull()) row.PredictedPRInkAmount = recipeRow.PRInkAmount;
+            if (!recipeRow.IsPasteInkAdditionNull()) row.PredictedPasteInkAddition = recipeRow.PasteInkAddition;
+            if (!recipeRow.IsHeavyInkAdditionNull()) row.PredictedHeavyInkAddition = recipeRow.HeavyInkAddition;
+            if (!recipeRow.IsPRInkAdditionNull()) row.PredictedPRInkAddition = recipeRow.PRInkAddition;
+        }
+
+        foreach (var recipeRow in RecipeRows(physicalSample))
+        {
+            var row = RowOf(recipeRow);
+            if (!recipeRow.IsConcentrationNull()) row.PhysicalSampleConc = recipeRow.Concentration;
+            if (recipeRow.VolumetricContent.HasValue) row.PhysicalSampleConcVolumetric = recipeRow.VolumetricContent.Value;
+            if (!recipeRow.IsFormulationConcentrationNull()) row.PhysicalSampleAmount = recipeRow.FormulationConcentration;
+            if (!recipeRow.IsPasteInkAmountNull()) row.PhysicalSamplePasteInkAmount = recipeRow.PasteInkAmount;
+            if (!recipeRow.IsHeavyInkAmountNull()) row.PhysicalSampleHeavyInkAmount = recipeRow.HeavyInkAmount;
+            if (!recipeRow.IsPRInkAmountNull()) row.PhysicalSamplePRInkAmount = recipeRow.PRInkAmount;
+        }
+
+        FormulationData.AcceptChanges();
+        UpdateFormulationPrintTable(physicalSample, predictedSample);
+    }
+
+    /// <summary>
+    /// The formulation print table follows the recipe grid: one column per visible grid column
+    /// bound to FormulationData (caption as the grid shows it; the physical sample amount column
+    /// names the physical sample's unit), titled and coloured by the sample it shows, the numbers
+    /// in the formulation's number of digits ("-" for zero), and a sum under each number column.
+    /// </summary>
+    private void UpdateFormulationPrintTable(SampleDS.SampleRow physicalSample, SampleDS.SampleRow predictedSample)
+    {
+        var view = RecipeResultControl?.gridViewRecipe;
+        if (view == null)
+        {
+            return;
+        }
+
+        string format = "########0." + "#########".Substring(0, CalculationParameters.CalculationParameters[0].NoDigitsFormulation);
+        var table = FormulationData.Formulation;
+        var columns = view.VisibleColumns
+            .Where(c => table.Columns.Contains(c.FieldName) && c.FieldName != table.ColorPreviewColumn.ColumnName)
+            .OrderBy(c => c.VisibleIndex)
+            .ToList();
+
+        foreach (var column in columns)
+        {
+            bool isPhysical = column.FieldName.StartsWith("PhysicalSample", StringComparison.Ordinal);
+            bool isPredicted = column.FieldName.StartsWith("Predicted", StringComparison.Ordinal) || column.FieldName == table.SolventAmountColumn.ColumnName;
+            FormulationCaptions.Add(column.FieldName == table.PhysicalSampleAmountColumn.ColumnName ? GetPhysSampleCaption(column.Caption) : column.Caption);
+            FormulationTitles.Add(isPhysical ? Literals.GetLiteral("PHYSYCAL SAMPLE") : isPredicted ? Literals.GetLiteral("PREDICTED") : string.Empty);
+            FormulationColors.Add(isPhysical ? PreviewColor(physicalSample) : isPredicted ? PreviewColor(predictedSample) : Color.White);
+        }
+
+        var sums = new double?[columns.Count];
+        foreach (var row in table.Where(r => r.RowState != DataRowState.Deleted))
+        {
+            var values = new List<string>(columns.Count);
+            for (int i = 0; i < columns.Count; i++)
+            {
+                object value = row[columns[i].FieldName];
+                switch (value)
+                {
+                    case double number:
+                        values.Add(FormatDouble(number, format));
+                        sums[i] = (sums[i] ?? 0) + number;
+                        break;
+                    case decimal money:
+                        values.Add(FormatDouble((double)money, format));
+                        sums[i] = (sums[i] ?? 0) + (double)money;
+                        break;
+                    case DBNull:
+                        values.Add(string.Empty);
+                        break;
+                    default:
+                        values.Add(Convert.ToString(value, CultureInfo.CurrentCulture));
+                        break;
+                }
+            }
+
+            FormulationValues.Add(values);
+        }
+
+        foreach (var sum in sums)
+        {
+            FormulationSums.Add(sum.HasValue ? FormatDouble(sum.Value, format) : string.Empty);
+        }
+    }
+
+    /// <summary>
+    /// The first colour of the sample's colour preview; white without a sample or preview.
+    /// </summary>
+    private static Color PreviewColor(SampleDS.SampleRow sampleRow)
+    {
+        if (sampleRow == null || sampleRow.IsColorPreviewNull())
+        {
+            return Color.White;
+        }
+
+        var helper = new global::C5.Utils.DevExpressHelper();
+        var previewColumns = helper.GetColorPreviewColumns(sampleRow.ColorPreview);
+        var colors = previewColumns == null || previewColumns.Length == 0 ? null : helper.GetColorsOfPreviewColumn(previewColumns[0]);
+        return colors == null || colors.Length == 0 ? Color.White : colors[0];
     }
 
     /// <summary>

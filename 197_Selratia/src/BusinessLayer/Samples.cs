@@ -37,6 +37,8 @@ namespace Selratia.BusinessLayer
             Fulltone = 0x0080,
             // every sample but the standard and the physical one of a result
             NonStandardPhysical = Target | Predicted | Backing | Whitebase | Master | Fulltone, // used by 051_SelratiaDataImport
+            // the recipe export reads a result's standard, target, predicted and physical samples only
+            ForRecipeExport = Backing | Whitebase | Master | Fulltone, // used by 159_Selratia
         }
 
         public static SampleBO GetSamplesByResult(ResultDS resultDs, SamplesToIgnore samplesToIgnore, ISet<string> tablesToIgnore)

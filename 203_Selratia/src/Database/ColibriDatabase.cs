@@ -200,4 +200,183 @@ public static class ColibriDatabase
         var runner = ServiceLocator.ObjectFactory.Create<IBacPacOptimizationRunner>();
         Task.Run(() => runner.OptimizeAsync(dbConnection, null)).GetAwaiter().GetResult();
     }
+
+    /// <summary>
+    /// Writes a backup of the connected database as a .cbak file (used by 159_Selratia; the
+    /// command line backup). See the overload.
+    /// </summary>
+    public static bool Backup(string fileName) // used by 159_Selratia
+        => Backup(fileName, null, null, null);
+
+    /// <summary>
+    /// Writes a backup of the connected database as a .cbak file, the layout the restore
+    /// (159 RestoreLegacy.DoWork3, 188 CreateDatabase) reads: a zip whose first entry "Version"
+    /// holds the ASCII lines of BackupInfo (file version 3, backup date, schema version, connection
+    /// string without its password, user, Windows user, machine, program version, procedures
+    /// version, and the DBO version for a non-legacy schema), then "ConstraintsViolations" when
+    /// <paramref name="constraintsViolations"/> has text, then one entry "&lt;table&gt;$&lt;n&gt;"
+    /// per existing table of the helper's BackupTableOrder, each a DataSet XML with its schema.
+    /// Progress and cancellation go through <paramref name="worker"/> when given; a cancelled
+    /// backup sets <paramref name="e"/>.Cancel, deletes the partial file and returns true.
+    /// Returns false when the backup failed (logged).
+    /// </summary>
+    public static bool Backup(string fileName, string constraintsViolations, System.ComponentModel.BackgroundWorker worker, System.ComponentModel.DoWorkEventArgs e) // used by 159_Selratia
+    {
+        try
+        {
+            var connectionString = ServiceLocator.ObjectFactory.Create<IUserDbConnection>().ReadonlyColibriDbConnection.ConnectionString;
+            var databaseVersion = new Selratia.BusinessLayer.DatabaseVersion();
+            var versionInfo = databaseVersion.VersionInfo;
+            var tables = Helper.BackupTableOrder(databaseVersion.SchemaVersion);
+
+            bool cancelled = false;
+            using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+            using (var zipOut = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(fileStream))
+            {
+                WriteTextEntry(zipOut, "Version", GetBackupInfoText(connectionString, databaseVersion, versionInfo));
+                if (!string.IsNullOrEmpty(constraintsViolations))
+                {
+                    WriteTextEntry(zipOut, "ConstraintsViolations", constraintsViolations);
+                }
+
+                using (var connection = new Microsoft.Data.SqlClient.SqlConnection(connectionString))
+                {
+                    connection.Open();
+                    for (int i = 0; i < tables.Length; i++)
+                    {
+                        if (worker != null && worker.CancellationPending)
+                        {
+                            cancelled = true;
+                            break;
+                        }
+
+                        var tableName = tables[i];
+                        if (!TableExists(tableName, connectionString))
+                        {
+                            Log.Debug("Backup: table " + tableName + " does not exist, skipped.");
+                            continue;
+                        }
+
+                        if (worker != null && worker.WorkerReportsProgress)
+                        {
+                            worker.ReportProgress(i * 100 / tables.Length, tableName);
+                        }
+
+                        var dataSet = new System.Data.DataSet();
+                        using (var command = new Microsoft.Data.SqlClient.SqlCommand(
+                                   "DECLARE @sql nvarchar(max) = N'SELECT * FROM dbo.' + QUOTENAME(@tableName); EXEC sp_executesql @sql;", connection))
+                        {
+                            command.Parameters.AddWithValue("@tableName", tableName);
+                            command.CommandTimeout = 0;
+                            using var adapter = new Microsoft.Data.SqlClient.SqlDataAdapter(command);
+                            adapter.Fill(dataSet, tableName);
+                        }
+
+                        zipOut.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(tableName + "$" + i));
+                        using (var xmlWriter = System.Xml.XmlWriter.Create(zipOut, new System.Xml.XmlWriterSettings { CloseOutput = false }))
+                        {
+                            dataSet.WriteXml(xmlWriter, System.Data.XmlWriteMode.WriteSchema);
+                        }
+                        zipOut.CloseEntry();
+                        Log.Debug("Backup: " + tableName + " (" + dataSet.Tables[0].Rows.Count + " rows)");
+                    }
+                }
+
+                zipOut.Finish();
+            }
+
+            if (cancelled)
+            {
+                System.IO.File.Delete(fileName);
+                if (e != null)
+                {
+                    e.Cancel = true;
+                }
+                return true;
+            }
+
+            if (worker != null && worker.WorkerReportsProgress)
+            {
+                worker.ReportProgress(100);
+            }
+            return true;
+        }
+        catch (Exception exception)
+        {
+            Log.Error("Backup to '" + fileName + "' failed.", exception);
+            return false;
+        }
+    }
+
+    // used by 159_Selratia: the lines BackupInfo reads, in its order.
+    private static string GetBackupInfoText(string connectionString, Selratia.BusinessLayer.DatabaseVersion databaseVersion, DboSchemaVersionInfo versionInfo)
+    {
+        var builder = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(connectionString);
+        builder.Remove("Password");
+        var principal = ServiceLocator.ObjectFactory.Create<Selratia.Domain.Interfaces.Biz.AppState.IUserState>()?.Principal;
+        var versionHelper = ServiceLocator.ObjectFactory.Create<Selratia.Domain.Interfaces.Services.IVersionHelper>();
+        var lines = new List<string>
+        {
+            "3",
+            DateTime.UtcNow.ToString(System.Globalization.CultureInfo.InvariantCulture),
+            databaseVersion.SchemaVersion.ToString(System.Globalization.CultureInfo.InvariantCulture),
+            builder.ConnectionString,
+            principal?.Identity?.Name ?? string.Empty,
+            Environment.UserName,
+            Environment.MachineName,
+            versionHelper?.SemVer?.ToString() ?? string.Empty,
+            databaseVersion.ProceduresVersion.ToString(System.Globalization.CultureInfo.InvariantCulture),
+        };
+        // The DBO version line is read in preference to the two legacy numbers, so it is written
+        // only for a database past the legacy schema.
+        if (versionInfo != null && !versionInfo.IsLegacy && versionInfo.ColibriDboVersion != null)
+        {
+            lines.Add(versionInfo.ColibriDboVersion.VersionNumber.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+        return string.Join("\n", lines);
+    }
+
+    // used by 159_Selratia
+    private static void WriteTextEntry(ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipOut, string name, string text)
+    {
+        zipOut.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(name));
+        var bytes = System.Text.Encoding.ASCII.GetBytes(text);
+        zipOut.Write(bytes, 0, bytes.Length);
+        zipOut.CloseEntry();
+    }
+
+    /// <summary>
+    /// The "Fix spectrum conditions" maintenance of the database administration (used by 159_Selratia),
+    /// handed to the database's stored procedure by the naming of its sibling fix
+    /// (usp_Colibri_FixUserGroup_Folder), as ExecuteStoredProcedure runs it.
+    /// </summary>
+    public static void FixSpectrumConditions() // used by 159_Selratia
+    {
+        ExecuteStoredProcedure("usp_Colibri_FixSpectrumConditions");
+    }
+
+    /// <summary>
+    /// Prepares the connected database to become a merge replication subscriber (used by 159_Selratia
+    /// before CreateSubscription). What the legacy client did here is not known in this version
+    /// (no script or helper of that meaning exists), so it refuses rather than guess.
+    /// </summary>
+    public static void PrepareReplication() // used by 159_Selratia
+    {
+        throw new NotSupportedException("Preparing a database for merge replication is not available in this version.");
+    }
+
+    /// <summary>
+    /// Adds the pull subscription of the connected database to the merge publication
+    /// <paramref name="publication"/> of <paramref name="publisher"/> (used by 159_Selratia): the
+    /// subscription the replication agent (WindowsColibriDatabase.Synchronize: pull subscription,
+    /// publisher database named as the publication) then synchronizes.
+    /// </summary>
+    public static void CreateSubscription(string publisher, string publication) // used by 159_Selratia
+    {
+        DataLayerBase.CreateDataHelper().ExecuteNonQuery(
+            Query.Create("sp_addmergepullsubscription")
+                .AddParameter("@publication", publication)
+                .AddParameter("@publisher", publisher)
+                .AddParameter("@publisher_db", publication));
+    }
 }

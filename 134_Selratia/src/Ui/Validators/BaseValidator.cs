@@ -13,7 +13,7 @@ namespace Selratia.Ui.Validators
 	/// validators, which find the validators of the controls they hold.
 	/// </summary>
 	[ToolboxItemFilter("System.Windows.Forms")]
-	public abstract class BaseValidator : Component
+	public abstract class BaseValidator : Component, ISupportInitialize
 	{
 		private static readonly List<BaseValidator> validators = new List<BaseValidator>();
 
@@ -175,6 +175,15 @@ namespace Selratia.Ui.Validators
 				errorProvider.Dispose();
 			}
 			base.Dispose(disposing);
+		}
+
+		// The designer brackets a validator's settings with BeginInit/EndInit; nothing waits for them. // used by 159_Selratia
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
 		}
 	}
 }

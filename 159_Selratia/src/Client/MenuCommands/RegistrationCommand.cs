@@ -50,7 +50,7 @@ namespace Selratia.Client.MenuCommands
                 
                 RegistrationForm keyForm = new RegistrationForm();
                 // The dialog is always opened for paper licences from this command.
-                keyForm.LicenseType = LicenseType.Paper;
+                keyForm.LicenseType = LicenseType.All;
                 keyForm.ColibriVersion = versionProvider;
                 keyForm.DeploymentType = deploymentProvider;
                 keyForm.ColibriType = colibriTypeProvider;

@@ -440,7 +440,7 @@ namespace Selratia.Client.UI
             IObjectFactory container  = ServiceLocator.ObjectFactory;
             ILicenseUiManager      licenseUi = container.Create<ILicenseUiManager>();
 
-            if (licenseUi.InstallNewLicenseFile(LicenseType.Device))
+            if (licenseUi.InstallNewLicenseFile(LicenseType.All))
             {
                 // On success the message loop of this thread is ended, so the application stops
                 // and picks up the new license on its next start.
@@ -451,7 +451,7 @@ namespace Selratia.Client.UI
                 }
 
                 // Reached when reading the new license failed, and also after ExitThread returns.
-                licenseUi.ShowLicenseCheckFailureReason(newLicense.LicenseStatus, LicenseType.Device, false);
+                licenseUi.ShowLicenseCheckFailureReason(newLicense.LicenseStatus, LicenseType.All, false);
             }
             else
             {
