@@ -42,7 +42,7 @@ public class DataImportTests
     private sealed class SingletonLogger : DummyLogger, IColibriLoggerSingleton { }
 
     /// <summary>The container as QcModelTests builds it (program bindings and the signed-in user's state).</summary>
-    private static void UseDesktopBindings()
+    internal static void UseDesktopBindings()
         {
             var services = new ServiceCollection();
             services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true)

@@ -346,6 +346,40 @@ namespace Selratia.ImportExportUI
 			}
 		}
 
+		/// <summary>
+		/// The style sheet path the export file call of <see cref="EnsureStreamExists"/> handed on:
+		/// the next call for that path opens it for reading. Null while no export file call is pending.
+		/// </summary>
+		private string pendingExportStyleSheet;
+
+		/// <summary>
+		/// Opens one of the two streams of an export: called first with the export file (ref the style
+		/// sheet) and then with the style sheet (ref the export file). The first call opens the export
+		/// file for writing (created or truncated) and hands the style sheet path on; the second call
+		/// recognises that path and opens it for reading. An empty path gives null ("no export file" /
+		/// "no style sheet"). When both paths name the same file the style sheet is dropped, since the
+		/// file has just been truncated for writing.
+		/// </summary>
+		private Stream EnsureStreamExists(string path, ref string otherPath)
+		{
+			if (pendingExportStyleSheet != null && pendingExportStyleSheet == (path ?? string.Empty))
+			{
+				pendingExportStyleSheet = null;
+				return string.IsNullOrEmpty(path) ? null : new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
+			}
+
+			if (!string.IsNullOrEmpty(path) && !string.IsNullOrEmpty(otherPath)
+			    && string.Equals(Path.GetFullPath(path), Path.GetFullPath(otherPath), StringComparison.OrdinalIgnoreCase))
+			{
+				otherPath = string.Empty;
+			}
+			// The style sheet path is handed on only once the export file is open, so a failed open
+			// leaves no pending role behind for the next export.
+			var exportFileStream = string.IsNullOrEmpty(path) ? null : new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.Read);
+			pendingExportStyleSheet = otherPath ?? string.Empty;
+			return exportFileStream;
+		}
+
 		public void SampleToXml(SampleDS sampleDs, FolderDS folderDs, BackgroundWorker worker, SampleSearchDS sampleSearchDs, Selratia.Library.Backend.Abstractions.Interfaces.OverrideInfoMessageBox overrideInfoMessageBox, Selratia.Library.Backend.Abstractions.Interfaces.OverrideErrorWithMessage overrideErrorWithMessage, Selratia.Library.Backend.Abstractions.Enums.ExportSampleTypeEnum exportSampleType, Stream exportFileStream, Stream exportStyleSheetStream, Stream debugStream = null, bool silent = false)
 		{
 			if (sampleDs.Sample.Count == 0)

@@ -327,9 +327,13 @@ public class StandaloneBarDockControl : BarDockControl
 }
 
 /// <summary>The look of bars and dock panels.</summary>
-public class BarAndDockingController : Component
+public class BarAndDockingController : Component, ISupportInitialize // ISupportInitialize used by 159_Selratia (main window designer code)
 {
     public BarAndDockingController() { }
+
+    public void BeginInit() { }
+
+    public void EndInit() { }
 
     public BarAndDockingController(IContainer container) { container?.Add(this); }
 
