@@ -462,5 +462,12 @@ namespace Selratia.Biz.GamutViewer3D {
             }
             return inCaseNotFound;
         }
+
+        /// <summary>
+        /// Returns the first match's index, or -1 (no selection in a combo box) for an empty list or no match.
+        /// </summary>
+        public static int GetPositionOfDropdownstringInList(IList<string> list, string dropdownString) { // used by 063_SelratiaUIGamutViewer3D
+            return GetPositionOfDropdownstringInList(list, dropdownString, -1);
+        }
     }
 }

@@ -1,11 +1,8 @@
 using C5.Windows.Utils;
-using CC.Windows.Controllers;
 using Selratia.Controls.UI;
 using Selratia.Framework.Interfaces;
 using Selratia.Framework.SequentialGuids;
 using Selratia.Localization.Abstractions;
-using Selratia.UI.Windows.Utils;
-using GamutViewer3D.Biz.Domain;
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;

@@ -26,7 +26,8 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using static Selratia.Domain.Constants;
+using Selratia.Domain.Constants;
+using Constants = Selratia.Domain.Constants;
 using Color = System.Drawing.Color;
 
 namespace Selratia.UI.GamutViewer3D
@@ -278,7 +279,7 @@ namespace Selratia.UI.GamutViewer3D
       tabWithControl.Control.comboBoxInstrumentType.DataSource = gamut.InstumentTypes;
       gamut.InstumentTypes.CollectionChanged += tabWithControl.Control.RefreshInsturmentTypes;
 
-      tabWithControl.Control.comboBoxIlluminant.DataSource = LightFactory.GetActiveIlluminants();
+      tabWithControl.Control.comboBoxIlluminant.DataSource = new LightFactory().GetActiveIlluminants();
       List<string> observers = new List<string>();
       observers.Add(2 + "°");
       observers.Add(10 + "°");

@@ -319,7 +319,7 @@ namespace Selratia.UI.GamutViewer3D
             // 
             // detailViewControl
             // 
-            this.detailViewControl.SelratiaNode = null;
+            this.detailViewControl.ColibriNode = null;
             this.detailViewControl.DataRow = null;
             resources.ApplyResources(this.detailViewControl, "detailViewControl");
             this.detailViewControl.IsInitialized = false;

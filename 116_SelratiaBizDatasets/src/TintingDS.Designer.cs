@@ -3878,6 +3878,11 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(rowTintSearchCriteriaRow);
                 return rowTintSearchCriteriaRow;
             }
+
+            public TintSearchCriteriaRow FindByPrimaryKey(short PrimaryKey) {
+                return ((TintSearchCriteriaRow)(this.Rows.Find(new object[] {
+                            PrimaryKey})));
+            }
             public override System.Data.DataTable Clone() {
                 TintSearchCriteriaDataTable cln = ((TintSearchCriteriaDataTable)(base.Clone()));
                 cln.InitVars();
@@ -3928,6 +3933,10 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnMaxRecords);
                 this.columnFolder_OID = new System.Data.DataColumn("Folder_OID", typeof(System.Guid), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnFolder_OID);
+                this.Constraints.Add(new System.Data.UniqueConstraint("TintSearchCriteriaKey", new System.Data.DataColumn[] {
+                                this.columnPrimaryKey}, true));
+                this.columnPrimaryKey.AllowDBNull = false;
+                this.columnPrimaryKey.Unique = true;
             }
 
             public TintSearchCriteriaRow NewTintSearchCriteriaRow() {
@@ -3987,12 +3996,7 @@ namespace Selratia.Biz.Datasets {
 
             public short PrimaryKey {
                 get {
-                    try {
-                        return ((short)(this[this.tableTintSearchCriteria.PrimaryKeyColumn]));
-                    }
-                    catch (System.InvalidCastException e) {
-                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
-                    }
+                    return ((short)(this[this.tableTintSearchCriteria.PrimaryKeyColumn]));
                 }
                 set {
                     this[this.tableTintSearchCriteria.PrimaryKeyColumn] = value;
@@ -4151,14 +4155,6 @@ namespace Selratia.Biz.Datasets {
                 set {
                     this[this.tableTintSearchCriteria.Folder_OIDColumn] = value;
                 }
-            }
-
-            public bool IsPrimaryKeyNull() {
-                return this.IsNull(this.tableTintSearchCriteria.PrimaryKeyColumn);
-            }
-
-            public void SetPrimaryKeyNull() {
-                this[this.tableTintSearchCriteria.PrimaryKeyColumn] = System.Convert.DBNull;
             }
 
             public bool IsStateListNull() {
@@ -4354,6 +4350,11 @@ namespace Selratia.Biz.Datasets {
                 this.Rows.Add(rowTintCustomPropertiesRow);
                 return rowTintCustomPropertiesRow;
             }
+
+            public TintCustomPropertiesRow FindByPropertyType_ID(string PropertyType_ID) {
+                return ((TintCustomPropertiesRow)(this.Rows.Find(new object[] {
+                            PropertyType_ID})));
+            }
             public override System.Data.DataTable Clone() {
                 TintCustomPropertiesDataTable cln = ((TintCustomPropertiesDataTable)(base.Clone()));
                 cln.InitVars();
@@ -4374,6 +4375,10 @@ namespace Selratia.Biz.Datasets {
                 this.Columns.Add(this.columnPropertyType_ID);
                 this.columnValue = new System.Data.DataColumn("Value", typeof(string), null, System.Data.MappingType.Element);
                 this.Columns.Add(this.columnValue);
+                this.Constraints.Add(new System.Data.UniqueConstraint("TintCustomPropertiesKey", new System.Data.DataColumn[] {
+                                this.columnPropertyType_ID}, true));
+                this.columnPropertyType_ID.AllowDBNull = false;
+                this.columnPropertyType_ID.Unique = true;
             }
 
             public TintCustomPropertiesRow NewTintCustomPropertiesRow() {
@@ -4433,12 +4438,7 @@ namespace Selratia.Biz.Datasets {
 
             public string PropertyType_ID {
                 get {
-                    try {
-                        return ((string)(this[this.tableTintCustomProperties.PropertyType_IDColumn]));
-                    }
-                    catch (System.InvalidCastException e) {
-                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
-                    }
+                    return ((string)(this[this.tableTintCustomProperties.PropertyType_IDColumn]));
                 }
                 set {
                     this[this.tableTintCustomProperties.PropertyType_IDColumn] = value;
@@ -4457,14 +4457,6 @@ namespace Selratia.Biz.Datasets {
                 set {
                     this[this.tableTintCustomProperties.ValueColumn] = value;
                 }
-            }
-
-            public bool IsPropertyType_IDNull() {
-                return this.IsNull(this.tableTintCustomProperties.PropertyType_IDColumn);
-            }
-
-            public void SetPropertyType_IDNull() {
-                this[this.tableTintCustomProperties.PropertyType_IDColumn] = System.Convert.DBNull;
             }
 
             public bool IsValueNull() {

@@ -5018,6 +5018,34 @@ namespace Selratia.Biz.LocalSettings {
         [System.Diagnostics.DebuggerStepThrough()]
         public partial class GamutViewer3DConfigDataTable : System.Data.TypedTableBase<GamutViewer3DConfigRow> {
 
+            private System.Data.DataColumn columnName;
+
+            private System.Data.DataColumn columnUseSpheres;
+
+            private System.Data.DataColumn columnUseLCH;
+
+            private System.Data.DataColumn columnShowAb;
+
+            private System.Data.DataColumn columnShowLa;
+
+            private System.Data.DataColumn columnShowLb;
+
+            private System.Data.DataColumn columnShowCylinder;
+
+            private System.Data.DataColumn columnShowChPlane;
+
+            private System.Data.DataColumn columnShowAxis;
+
+            private System.Data.DataColumn columnShowMesh;
+
+            private System.Data.DataColumn columnShowWireframe;
+
+            private System.Data.DataColumn columnSphereSize;
+
+            private System.Data.DataColumn columnStretchLAxis;
+
+            private System.Data.DataColumn columnCameraLight;
+
             public GamutViewer3DConfigDataTable() {
                 this.TableName = "GamutViewer3DConfig";
                 this.InitClass();
@@ -5051,6 +5079,90 @@ namespace Selratia.Biz.LocalSettings {
                 }
             }
 
+            public System.Data.DataColumn NameColumn {
+                get {
+                    return this.columnName;
+                }
+            }
+
+            public System.Data.DataColumn UseSpheresColumn {
+                get {
+                    return this.columnUseSpheres;
+                }
+            }
+
+            public System.Data.DataColumn UseLCHColumn {
+                get {
+                    return this.columnUseLCH;
+                }
+            }
+
+            public System.Data.DataColumn ShowAbColumn {
+                get {
+                    return this.columnShowAb;
+                }
+            }
+
+            public System.Data.DataColumn ShowLaColumn {
+                get {
+                    return this.columnShowLa;
+                }
+            }
+
+            public System.Data.DataColumn ShowLbColumn {
+                get {
+                    return this.columnShowLb;
+                }
+            }
+
+            public System.Data.DataColumn ShowCylinderColumn {
+                get {
+                    return this.columnShowCylinder;
+                }
+            }
+
+            public System.Data.DataColumn ShowChPlaneColumn {
+                get {
+                    return this.columnShowChPlane;
+                }
+            }
+
+            public System.Data.DataColumn ShowAxisColumn {
+                get {
+                    return this.columnShowAxis;
+                }
+            }
+
+            public System.Data.DataColumn ShowMeshColumn {
+                get {
+                    return this.columnShowMesh;
+                }
+            }
+
+            public System.Data.DataColumn ShowWireframeColumn {
+                get {
+                    return this.columnShowWireframe;
+                }
+            }
+
+            public System.Data.DataColumn SphereSizeColumn {
+                get {
+                    return this.columnSphereSize;
+                }
+            }
+
+            public System.Data.DataColumn StretchLAxisColumn {
+                get {
+                    return this.columnStretchLAxis;
+                }
+            }
+
+            public System.Data.DataColumn CameraLightColumn {
+                get {
+                    return this.columnCameraLight;
+                }
+            }
+
             public GamutViewer3DConfigRow this[int index] {
                 get {
                     return ((GamutViewer3DConfigRow)(this.Rows[index]));
@@ -5069,9 +5181,23 @@ namespace Selratia.Biz.LocalSettings {
                 this.Rows.Add(row);
             }
 
-            public GamutViewer3DConfigRow AddGamutViewer3DConfigRow() {
+            public GamutViewer3DConfigRow AddGamutViewer3DConfigRow(string Name, bool UseSpheres, bool UseLCH, bool ShowAb, bool ShowLa, bool ShowLb, bool ShowCylinder, bool ShowChPlane, bool ShowAxis, bool ShowMesh, bool ShowWireframe, int SphereSize, bool StretchLAxis, bool CameraLight) {
                 GamutViewer3DConfigRow rowGamutViewer3DConfigRow = ((GamutViewer3DConfigRow)(this.NewRow()));
-                rowGamutViewer3DConfigRow.ItemArray = new object[0];
+                rowGamutViewer3DConfigRow.ItemArray = new object[] {
+                        Name,
+                        UseSpheres,
+                        UseLCH,
+                        ShowAb,
+                        ShowLa,
+                        ShowLb,
+                        ShowCylinder,
+                        ShowChPlane,
+                        ShowAxis,
+                        ShowMesh,
+                        ShowWireframe,
+                        SphereSize,
+                        StretchLAxis,
+                        CameraLight};
                 this.Rows.Add(rowGamutViewer3DConfigRow);
                 return rowGamutViewer3DConfigRow;
             }
@@ -5086,9 +5212,64 @@ namespace Selratia.Biz.LocalSettings {
             }
 
             internal void InitVars() {
+                this.columnName = this.Columns["Name"];
+                this.columnUseSpheres = this.Columns["UseSpheres"];
+                this.columnUseLCH = this.Columns["UseLCH"];
+                this.columnShowAb = this.Columns["ShowAb"];
+                this.columnShowLa = this.Columns["ShowLa"];
+                this.columnShowLb = this.Columns["ShowLb"];
+                this.columnShowCylinder = this.Columns["ShowCylinder"];
+                this.columnShowChPlane = this.Columns["ShowChPlane"];
+                this.columnShowAxis = this.Columns["ShowAxis"];
+                this.columnShowMesh = this.Columns["ShowMesh"];
+                this.columnShowWireframe = this.Columns["ShowWireframe"];
+                this.columnSphereSize = this.Columns["SphereSize"];
+                this.columnStretchLAxis = this.Columns["StretchLAxis"];
+                this.columnCameraLight = this.Columns["CameraLight"];
             }
 
             private void InitClass() {
+                this.columnName = new System.Data.DataColumn("Name", typeof(string), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnName);
+                this.columnUseSpheres = new System.Data.DataColumn("UseSpheres", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnUseSpheres);
+                this.columnUseLCH = new System.Data.DataColumn("UseLCH", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnUseLCH);
+                this.columnShowAb = new System.Data.DataColumn("ShowAb", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowAb);
+                this.columnShowLa = new System.Data.DataColumn("ShowLa", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowLa);
+                this.columnShowLb = new System.Data.DataColumn("ShowLb", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowLb);
+                this.columnShowCylinder = new System.Data.DataColumn("ShowCylinder", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowCylinder);
+                this.columnShowChPlane = new System.Data.DataColumn("ShowChPlane", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowChPlane);
+                this.columnShowAxis = new System.Data.DataColumn("ShowAxis", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowAxis);
+                this.columnShowMesh = new System.Data.DataColumn("ShowMesh", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowMesh);
+                this.columnShowWireframe = new System.Data.DataColumn("ShowWireframe", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnShowWireframe);
+                this.columnSphereSize = new System.Data.DataColumn("SphereSize", typeof(int), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnSphereSize);
+                this.columnStretchLAxis = new System.Data.DataColumn("StretchLAxis", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnStretchLAxis);
+                this.columnCameraLight = new System.Data.DataColumn("CameraLight", typeof(bool), null, System.Data.MappingType.Element);
+                this.Columns.Add(this.columnCameraLight);
+                this.columnUseSpheres.DefaultValue = false;
+                this.columnUseLCH.DefaultValue = false;
+                this.columnShowAb.DefaultValue = true;
+                this.columnShowLa.DefaultValue = true;
+                this.columnShowLb.DefaultValue = true;
+                this.columnShowCylinder.DefaultValue = false;
+                this.columnShowChPlane.DefaultValue = false;
+                this.columnShowAxis.DefaultValue = true;
+                this.columnShowMesh.DefaultValue = true;
+                this.columnShowWireframe.DefaultValue = false;
+                this.columnSphereSize.DefaultValue = 3;
+                this.columnStretchLAxis.DefaultValue = false;
+                this.columnCameraLight.DefaultValue = false;
             }
 
             public GamutViewer3DConfigRow NewGamutViewer3DConfigRow() {
@@ -5144,6 +5325,314 @@ namespace Selratia.Biz.LocalSettings {
             internal GamutViewer3DConfigRow(System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableGamutViewer3DConfig = ((GamutViewer3DConfigDataTable)(this.Table));
+            }
+
+            public string Name {
+                get {
+                    try {
+                        return ((string)(this[this.tableGamutViewer3DConfig.NameColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.NameColumn] = value;
+                }
+            }
+
+            public bool UseSpheres {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.UseSpheresColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.UseSpheresColumn] = value;
+                }
+            }
+
+            public bool UseLCH {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.UseLCHColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.UseLCHColumn] = value;
+                }
+            }
+
+            public bool ShowAb {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.ShowAbColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.ShowAbColumn] = value;
+                }
+            }
+
+            public bool ShowLa {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.ShowLaColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.ShowLaColumn] = value;
+                }
+            }
+
+            public bool ShowLb {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.ShowLbColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.ShowLbColumn] = value;
+                }
+            }
+
+            public bool ShowCylinder {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.ShowCylinderColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.ShowCylinderColumn] = value;
+                }
+            }
+
+            public bool ShowChPlane {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.ShowChPlaneColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.ShowChPlaneColumn] = value;
+                }
+            }
+
+            public bool ShowAxis {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.ShowAxisColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.ShowAxisColumn] = value;
+                }
+            }
+
+            public bool ShowMesh {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.ShowMeshColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.ShowMeshColumn] = value;
+                }
+            }
+
+            public bool ShowWireframe {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.ShowWireframeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.ShowWireframeColumn] = value;
+                }
+            }
+
+            public int SphereSize {
+                get {
+                    try {
+                        return ((int)(this[this.tableGamutViewer3DConfig.SphereSizeColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.SphereSizeColumn] = value;
+                }
+            }
+
+            public bool StretchLAxis {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.StretchLAxisColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.StretchLAxisColumn] = value;
+                }
+            }
+
+            public bool CameraLight {
+                get {
+                    try {
+                        return ((bool)(this[this.tableGamutViewer3DConfig.CameraLightColumn]));
+                    }
+                    catch (System.InvalidCastException e) {
+                        throw new System.Data.StrongTypingException("StrongTyping_CananotAccessDBNull", e);
+                    }
+                }
+                set {
+                    this[this.tableGamutViewer3DConfig.CameraLightColumn] = value;
+                }
+            }
+
+            public bool IsNameNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.NameColumn);
+            }
+
+            public void SetNameNull() {
+                this[this.tableGamutViewer3DConfig.NameColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsUseSpheresNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.UseSpheresColumn);
+            }
+
+            public void SetUseSpheresNull() {
+                this[this.tableGamutViewer3DConfig.UseSpheresColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsUseLCHNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.UseLCHColumn);
+            }
+
+            public void SetUseLCHNull() {
+                this[this.tableGamutViewer3DConfig.UseLCHColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowAbNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.ShowAbColumn);
+            }
+
+            public void SetShowAbNull() {
+                this[this.tableGamutViewer3DConfig.ShowAbColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowLaNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.ShowLaColumn);
+            }
+
+            public void SetShowLaNull() {
+                this[this.tableGamutViewer3DConfig.ShowLaColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowLbNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.ShowLbColumn);
+            }
+
+            public void SetShowLbNull() {
+                this[this.tableGamutViewer3DConfig.ShowLbColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowCylinderNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.ShowCylinderColumn);
+            }
+
+            public void SetShowCylinderNull() {
+                this[this.tableGamutViewer3DConfig.ShowCylinderColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowChPlaneNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.ShowChPlaneColumn);
+            }
+
+            public void SetShowChPlaneNull() {
+                this[this.tableGamutViewer3DConfig.ShowChPlaneColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowAxisNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.ShowAxisColumn);
+            }
+
+            public void SetShowAxisNull() {
+                this[this.tableGamutViewer3DConfig.ShowAxisColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowMeshNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.ShowMeshColumn);
+            }
+
+            public void SetShowMeshNull() {
+                this[this.tableGamutViewer3DConfig.ShowMeshColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsShowWireframeNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.ShowWireframeColumn);
+            }
+
+            public void SetShowWireframeNull() {
+                this[this.tableGamutViewer3DConfig.ShowWireframeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsSphereSizeNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.SphereSizeColumn);
+            }
+
+            public void SetSphereSizeNull() {
+                this[this.tableGamutViewer3DConfig.SphereSizeColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsStretchLAxisNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.StretchLAxisColumn);
+            }
+
+            public void SetStretchLAxisNull() {
+                this[this.tableGamutViewer3DConfig.StretchLAxisColumn] = System.Convert.DBNull;
+            }
+
+            public bool IsCameraLightNull() {
+                return this.IsNull(this.tableGamutViewer3DConfig.CameraLightColumn);
+            }
+
+            public void SetCameraLightNull() {
+                this[this.tableGamutViewer3DConfig.CameraLightColumn] = System.Convert.DBNull;
             }
         }
 

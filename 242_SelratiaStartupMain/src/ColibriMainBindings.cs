@@ -221,7 +221,7 @@ namespace Selratia.Startup.Main
 
             container.Register<ILicenseUiManager, LicenseUiManager>(LifeStyle.Singleton);
 
-            container.Register<IJwtOptionsProvider, ColibriJwtOptionsProvider>(LifeStyle.Singleton);
+            container.Register<IJwtOptionsProvider, SelratiaJwtOptionsProvider>(LifeStyle.Singleton);
             container.Register<ILdapWindowService, LdapWindowsService>(LifeStyle.Singleton);
 
             // The plugin binder runs after the core registrations and before overrides are
@@ -229,14 +229,14 @@ namespace Selratia.Startup.Main
             // registered earlier in this method. Anything registered after overrides are enabled
             // further down takes precedence over what the plugin binds.
             Selratia.Root.Plugins.PluginBinderFactory
-                .CreatePluginBinder("Colibri.DORRORO", "Colibri.DORRORO.Colibri.Root.B01ColibriProjectPluginBinder")
+                .CreatePluginBinder("Colibri.DORRORO", "Selratia.DORRORO.Colibri.Root.B01ColibriProjectPluginBinder")
                 .ExtendBinding(container);
 
             // The provider resolves IUserDbConnection on every call rather than holding it.
             // Because IUserDbConnection is a singleton, each call reads the current readonly
             // connection. A change of the user's database after startup is therefore reflected.
             container.Register<IDbConnectionProvider, RichClientDbConnectionProvider>(LifeStyle.Singleton);
-            container.Register<IColibriRichClientJwtService, ColibriJwtService>(LifeStyle.Singleton);
+            container.Register<IColibriRichClientJwtService, SelratiaJwtService>(LifeStyle.Singleton);
 
             // Every registration below this switch may replace one already made, including ones
             // made by the plugin binder above. Registrations above it get no such allowance, so an
@@ -267,11 +267,11 @@ namespace Selratia.Startup.Main
             // state, each registration is a separate singleton binding. Code that expects a token
             // set through one view to be visible through another depends on how the container
             // shares singletons per concrete type.
-            container.Register<IColibriJwtService, ColibriJwtService>(LifeStyle.Singleton);
-            // The concrete registration lets ColibriJwtServiceKeeper or other code depend on
+            container.Register<IColibriJwtService, SelratiaJwtService>(LifeStyle.Singleton);
+            // The concrete registration lets SelratiaJwtServiceKeeper or other code depend on
             // ColibriJwtService directly rather than through an interface.
-            container.Register<ColibriJwtService>(LifeStyle.Singleton);
-            container.Register<ColibriJwtServiceKeeper>(LifeStyle.Singleton);
+            container.Register<SelratiaJwtService>(LifeStyle.Singleton);
+            container.Register<SelratiaJwtServiceKeeper>(LifeStyle.Singleton);
             container.Register<ILoginState, LoginState>(LifeStyle.Transient);
             container.Register<ICultureInfoProvider, RichClientCultureInfoProvider>(LifeStyle.Singleton);
             // When a spectrometer driver closes, the current live view is closed as the additional
@@ -290,7 +290,7 @@ namespace Selratia.Startup.Main
             container.Register<ILogger<Selratia.Emeas.Ui.Forms.LiveViewForm>, DotNetCoreLogger<Selratia.Emeas.Ui.Forms.LiveViewForm>>(LifeStyle.Singleton);
             container.Register<ISpectroMessageBoxHelper, Selratia.Spectrometer.Windows.OnTheWayOut.SpectroMessageBoxHelper>(LifeStyle.Singleton);
             container.Register<ILogger<StaThreadService>, DotNetCoreLogger<StaThreadService>>(LifeStyle.Singleton);
-            container.Register<ILogger<Selratia.Framework.Windows.WindowsServices.WindowsColibriClipboardService>, DotNetCoreLogger<Selratia.Framework.Windows.WindowsServices.WindowsColibriClipboardService>>(LifeStyle.Singleton);
+            container.Register<ILogger<Selratia.Framework.Windows.WindowsServices.WindowsSelratiaClipboardService>, DotNetCoreLogger<Selratia.Framework.Windows.WindowsServices.WindowsSelratiaClipboardService>>(LifeStyle.Singleton);
             container.Register<ILogger<ConnectionSettingsService>, DotNetCoreLogger<ConnectionSettingsService>>(LifeStyle.Transient);
             // The file-content encryptor is registered by concrete type, transient, so each
             // consumer gets its own instance.

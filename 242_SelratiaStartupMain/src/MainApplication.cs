@@ -6,7 +6,6 @@ using System.Security.Claims;
 using Selratia.Auth.Abstractions;
 using Selratia.Auth.Infrastructure.Extensions;
 using Selratia.Biz;
-using Selratia.Biz.Diagnostics.Forms;
 using Selratia.Biz.Diagnostics.Windows;
 using Selratia.Biz.LocalSettings.Windows;
 using Selratia.BusinessObject;
@@ -18,7 +17,6 @@ using Selratia.Domain.DbEntities.Settings;
 using Selratia.Domain.Extensions;
 using Selratia.Domain.Interfaces.Biz.AppState;
 using Selratia.Domain.Interfaces.Biz.Controller;
-using Selratia.Domain.Interfaces.Localization;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Domain.Interfaces.Ui;
 using Selratia.Domain.Tuples;
@@ -471,7 +469,7 @@ public class MainApplication
 
         log.Info("Start of 'ColibriMainTask'");
 
-        LegacyLoginService.StartColibriClassic();
+        LegacyLoginService.StartSelratiaClassic();
 
         LoginForm loginForm = new LoginForm(loginViewModel);
         loginForm.Initialize(null, null);
@@ -488,7 +486,7 @@ public class MainApplication
         ILoginStateController loginStateController = factory.Create<ILoginStateController>();
 
         // Let the user exit the Login-Screen by clicking the 'X' if he's logged out and doesn't have the permission.
-        if (loginStateController.IsInState(AppStates.LOGGEDOUT) && !factory.Create<IUserState>()
+        if (loginStateController.IsInState(AppStates.LoggedOut) && !factory.Create<IUserState>()
                 .Principal
                 .HasColibriPermission(Permission.ExitApplicationAllowed))
         {
@@ -642,7 +640,7 @@ public class MainApplication
                 }
 
                 LogOutAndCloseApplication(loginStateController, cancelEventArgs);
-            });
+            }, true, ColibriModule.General);
 
         rootViewModel.ModalStackViewModel.PushCustomModalViewModel(confirmCloseDialogSettings);
         // The close is cancelled because the dialog answers later and asynchronously. The callback

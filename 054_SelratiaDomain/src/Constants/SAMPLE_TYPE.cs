@@ -36,4 +36,5 @@ public enum SAMPLE_TYPE
     FILTER, BackingMeasured, TRIAL, COLORANT, PredictedTarget, METAMERIC_SET, UNKNOWN, COMMERCIAL_STANDARD, Measurement, // used by 051_SelratiaDataImport
     COLORED, PHYSICAL_SAMPLE, PREDICTED_BY_FORMULATION, PhysicalSample, REAL_SAMPLE_MEASURE_COLOR, SOLIDSPECTRUM, Simulation, UserDefined, // used by 159_Selratia
     TINT, CALBAR, B02_STANDARD_WITH_WHITEBASE, B03_ONLY_STANDARD, // used by 159_Selratia (StandardDefForm, StandardColorDefControl)
+    SampleMeasCollectionSingle, // used by 077_SelratiaQC (ResultGrid: a sample edited only through its measurement collection)
 }

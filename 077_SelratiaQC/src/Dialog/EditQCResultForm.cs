@@ -91,7 +91,7 @@ namespace Selratia.QC.Dialog
 			if (job.MultiStandardSamples)
 			{
 				
-				foreach(IResultSequence s in resultSequence.Result.GetResultSequenceEnum())
+				foreach(IResultSequence s in resultSequence.Result.GetResultSequence(true, null))
 				{
 					if (s?.Sequence == resultSequence.Sequence)
 					{

@@ -204,7 +204,7 @@ namespace Selratia.QC.Dialog
                 }
                 parameterForm.Dispose();
             }
-            else if (columnName  == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.TargetColorDepth))
+            else if (columnName  == ColorCoordinateImpl.AttributeName(ColorCoordinateImpl.ColorCoordinate.ColorDepthCorrectionFactor))
             {
                 ParameterForm parameterForm = new ParameterForm();
                     
@@ -223,10 +223,10 @@ namespace Selratia.QC.Dialog
                 }
                 parameterForm.Dispose();
             }
-            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDeltaD) || 
-                     columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDeltaT) || 
-                     columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDeltaE) ||
-                     columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDeltaC))
+            else if (columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDelta) || 
+                     columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDelta) || 
+                     columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDelta) ||
+                     columnName == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.SmartmatchDelta))
             {
                 ParameterForm parameterForm = new ParameterForm();
                     

@@ -7,7 +7,7 @@ namespace Selratia.Biz.LocalSettings.Windows;
 ///   The classic desktop's settings of the signed-in user (chart ranges, panel states, viewer
 ///   options), held in a <see cref="UserSettingsDS"/>. One instance serves the whole process.
 /// </summary>
-public class UserSettings
+public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings // IClassicUserSettings: used by 242_SelratiaStartupMain
 {
   private static readonly object instanceLock = new object();
   private static UserSettings instance;
@@ -1588,5 +1588,78 @@ public class UserSettings
   public void ClearAllMessageStates() // used by 159_Selratia
   {
     userSettingsDS.MessageState.Clear();
+  }
+
+  /// <summary>
+  ///   The 3D gamut viewer's settings kept under <paramref name="name"/>; a viewer seen for the first
+  ///   time gets the defaults. The returned object writes straight into the settings.
+  /// </summary>
+  public GamutViewer3DConfig GetGamutView3DConfig(string name) // used by 063_SelratiaUIGamutViewer3D
+  {
+    var row = userSettingsDS.GamutViewer3DConfig.FirstOrDefault(r => r.Name == name);
+    if (row == null)
+    {
+      row = userSettingsDS.GamutViewer3DConfig.NewGamutViewer3DConfigRow();
+      row.Name = name;
+      userSettingsDS.GamutViewer3DConfig.AddGamutViewer3DConfigRow(row);
+    }
+    return new GamutViewer3DConfig(row);
+  }
+
+  /// <summary>
+  ///   One 3D gamut viewer's settings, over its settings row.
+  /// </summary>
+  public class GamutViewer3DConfig // used by 063_SelratiaUIGamutViewer3D
+  {
+    private readonly UserSettingsDS.GamutViewer3DConfigRow row;
+
+    internal GamutViewer3DConfig(UserSettingsDS.GamutViewer3DConfigRow row)
+    {
+      this.row = row;
+    }
+
+    public bool UseSpheres { get => row.UseSpheres; set => row.UseSpheres = value; }
+    public bool UseLCH { get => row.UseLCH; set => row.UseLCH = value; }
+    public bool ShowAb { get => row.ShowAb; set => row.ShowAb = value; }
+    public bool ShowLa { get => row.ShowLa; set => row.ShowLa = value; }
+    public bool ShowLb { get => row.ShowLb; set => row.ShowLb = value; }
+    public bool ShowCylinder { get => row.ShowCylinder; set => row.ShowCylinder = value; }
+    public bool ShowChPlane { get => row.ShowChPlane; set => row.ShowChPlane = value; }
+    public bool ShowAxis { get => row.ShowAxis; set => row.ShowAxis = value; }
+    public bool ShowMesh { get => row.ShowMesh; set => row.ShowMesh = value; }
+    public bool ShowWireframe { get => row.ShowWireframe; set => row.ShowWireframe = value; }
+    public int SphereSize { get => row.SphereSize; set => row.SphereSize = value; }
+    public bool StretchLAxis { get => row.StretchLAxis; set => row.StretchLAxis = value; }
+    public bool CameraLight { get => row.CameraLight; set => row.CameraLight = value; }
+  }
+
+  /// <summary>
+  ///   The user's default group; <see cref="System.Guid.Empty"/> when none is kept.
+  /// </summary>
+  public System.Guid GetDefaultGroup() // used by 242_SelratiaStartupMain
+  {
+    return DefaultGroup;
+  }
+
+  /// <summary>
+  ///   Keeps <paramref name="colibriLanguage"/> as the user's interface language and writes the settings.
+  /// </summary>
+  public void SetLanguageCodeAndSave(ColibriLanguage colibriLanguage) // used by 242_SelratiaStartupMain
+  {
+    UserRow.LanguageCode = colibriLanguage.LanguageCode;
+    Save();
+  }
+
+  /// <summary>
+  ///   Takes the settings last saved again (after a login), dropping what was changed and not saved;
+  ///   with no saved settings the defaults stay.
+  /// </summary>
+  public void LoadFromDatabase() // used by 242_SelratiaStartupMain
+  {
+    if (System.IO.File.Exists(SettingsFile))
+    {
+      userSettingsDS.Clear();
+      userSettingsDS.ReadXml(SettingsFile, System.Data.XmlReadMode.IgnoreSchema);
+    }
   }
 }

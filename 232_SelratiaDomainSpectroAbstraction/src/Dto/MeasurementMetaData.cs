@@ -23,4 +23,20 @@ public class MeasurementMetaData
     public int? PatchCount { get; set; }
     public double? PatchHeight { get; set; }
     public int? RowCount { get; set; }
+
+    /// <summary>
+    /// A device that scans one row of patches: no patch height or row count.
+    /// </summary>
+    public MeasurementMetaData(bool isScanModeActive, double? patchWidth, int? patchCount) // used by 242_SelratiaStartupMain
+        : this(isScanModeActive, patchWidth, patchCount, null, null)
+    {
+    }
+
+    /// <summary>
+    /// A device that can scan but tells nothing of its patches.
+    /// </summary>
+    public MeasurementMetaData(bool isScanModeActive) // used by 242_SelratiaStartupMain
+        : this(isScanModeActive, null, null, null, null)
+    {
+    }
 }

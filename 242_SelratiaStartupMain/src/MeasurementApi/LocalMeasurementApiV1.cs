@@ -25,6 +25,7 @@ using C15.Biz.Extensions;
 using DbSpectroMgnt = Selratia.Biz.Datasets.SpectrumDS;
 using D8Spectrum = Selratia.Biz.Datasets.SpectrumDS.SpectrumRow;
 using Selratia.Domain.Interfaces.Factory;
+using Constants = Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Startup.Main.MeasurementApi
 {
@@ -521,7 +522,7 @@ namespace Selratia.Startup.Main.MeasurementApi
                     Constants.InstrumentType.FromIdOrDefault(spectrumConditionsRow.GetInstrumentTypeId());
                 var intrumSerialNumber = spectrumConditionsRow.GetInstrumentSerialNumber();
                 var cutOff = spectrumConditionsRow.GetCutOff();
-                var bandpassCorrectedState = spectrumConditionsRow.GetBandpassCorrectedState();
+                var bandpassCorrectedState = ((Constants.BandpassCorrectedState?)spectrumConditionsRow.GetBandpassCorrectedState()).ConvertToSpectro();
 
                 // A measurement containing this instrument type throws out of the status handler.
                 // Messages already built for earlier rows are then never delivered, and the driver

@@ -427,7 +427,12 @@ namespace Selratia.Biz.Sample
             standardErrorOfTheModel, // used by 041_SelratiaReporting
             ON1, // used by 041_SelratiaReporting
             ON2, // used by 041_SelratiaReporting
-            ON3 // used by 041_SelratiaReporting
+            ON3, // used by 041_SelratiaReporting
+            FilterStatus, // used by 077_SelratiaQC
+            DensityLambdaMaxRelativeMode, // used by 077_SelratiaQC
+            DensityDinRelativeMode, // used by 077_SelratiaQC
+            DensityIsoERelativeMode, // used by 077_SelratiaQC
+            DensityIsoTRelativeMode // used by 077_SelratiaQC
         }
 
         #endregion
@@ -988,9 +993,14 @@ namespace Selratia.Biz.Sample
             "standardErrorOfTheModel", // used by 041_SelratiaReporting
             "ON1", // used by 041_SelratiaReporting
             "ON2", // used by 041_SelratiaReporting
-            "ON3" // used by 041_SelratiaReporting
+            "ON3", // used by 041_SelratiaReporting
 
             // AttributeIndex = 397
+            "FilterStatus", // used by 077_SelratiaQC
+            "DensityLambdaMaxRelativeMode", // used by 077_SelratiaQC
+            "DensityDinRelativeMode", // used by 077_SelratiaQC
+            "DensityIsoERelativeMode", // used by 077_SelratiaQC
+            "DensityIsoTRelativeMode" // used by 077_SelratiaQC
         };
 
         /// <summary>

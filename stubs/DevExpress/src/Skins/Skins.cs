@@ -120,7 +120,8 @@ public class SkinElement
 
     public SkinColor Color { get; }
 
-    public SkinImage Image { get; } = new SkinImage();
+    /// <summary>Null for an element without an image (no skin images here), as the callers test it.</summary>
+    public SkinImage Image { get; }
 
     public SkinImage Glyph { get; } = new SkinImage();
 }
@@ -153,6 +154,9 @@ public class SkinImage
     {
         var images = new Utils.ImageCollection();
         if (Image != null) images.AddImage(Image);
+        // used by 063_SelratiaUIGamutViewer3D: no skin image here, so the frames callers index (the
+        // plus/minus pair, a button glyph) are blank placeholders.
+        if (Image == null) { images.AddImage(new Bitmap(16, 16)); images.AddImage(new Bitmap(16, 16)); }
         return images;
     }
 }

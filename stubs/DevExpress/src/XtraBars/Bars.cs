@@ -395,8 +395,12 @@ public class BarManagerCategory
 }
 
 /// <summary>A popup menu of item links, shown as a ContextMenuStrip.</summary>
-public class PopupMenu : Component
+public class PopupMenu : Component, ISupportInitialize
 {
+    public void BeginInit() { }
+
+    public void EndInit() { }
+
     private ContextMenuStrip strip;
 
     public PopupMenu()

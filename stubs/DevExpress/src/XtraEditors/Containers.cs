@@ -462,8 +462,12 @@ public class SplitterControl : Splitter
 }
 
 /// <summary>A list box whose appearance sets its font and colours.</summary>
-public class ListBoxControl : ListBox
+public class ListBoxControl : ListBox, ISupportInitialize
 {
+    public void BeginInit() => SuspendLayout();
+
+    public void EndInit() => ResumeLayout();
+
     public ListBoxControl()
     {
         Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
@@ -514,8 +518,12 @@ public class ListBoxControl : ListBox
 /// <summary>
 /// A list of check boxes. ItemChecking may refuse a change; ItemCheck then tells the new state.
 /// </summary>
-public class CheckedListBoxControl : CheckedListBox
+public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
 {
+    public void BeginInit() => SuspendLayout();
+
+    public void EndInit() => ResumeLayout();
+
     public CheckedListBoxControl()
     {
         CheckOnClick = true;

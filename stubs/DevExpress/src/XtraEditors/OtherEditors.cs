@@ -143,6 +143,7 @@ public class RadioGroup : BaseEdit
 
     public RadioGroup()
     {
+        SetStyle(ControlStyles.SupportsTransparentBackColor, true); // RootFormHelper.PatchRadioGroups makes radio groups transparent
         ApplyProperties();
     }
 

@@ -61,13 +61,20 @@ public class GridControl : XtraEditors.Container.EditorContainer, INavigatableCo
 
     public GridLevelNode LevelTree { get; } = new GridLevelNode();
 
+    /// <summary>Set while the default main view is made, so that its constructor, which asks the grid for
+    /// its main view, does not make another one. // used by 063_SelratiaUIGamutViewer3D</summary>
+    private bool creatingDefaultView; // used by 063_SelratiaUIGamutViewer3D
+
     public BaseView MainView
     {
         get
         {
+            if (creatingDefaultView) return null; // used by 063_SelratiaUIGamutViewer3D: the default view's constructor asks whether it is the main view
             if (mainView == null && !DesignMode)
             {
+                creatingDefaultView = true; // used by 063_SelratiaUIGamutViewer3D
                 mainView = CreateDefaultView();
+                creatingDefaultView = false; // used by 063_SelratiaUIGamutViewer3D
                 mainView.GridControl = this;
             }
             return mainView;

@@ -88,6 +88,8 @@ public class ColumnView : BaseView
     public event EventHandler EndSorting;
     /// <summary>Before the focus leaves a row; Allow = false keeps it there. // used by 159_Selratia</summary>
     public event RowAllowEventHandler BeforeLeaveRow;
+    /// <summary>When a column's sort order changed, before the rows are sorted anew. // used by 077_SelratiaQC</summary>
+    public event EventHandler StartSorting;
 
     /// <summary>The columns shown, in their visible order.</summary>
     public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList());
@@ -531,6 +533,7 @@ public class ColumnView : BaseView
         var infos = Columns.Where(c => c.SortOrder != ColumnSortOrder.None).OrderBy(c => c.SortIndex < 0 ? int.MaxValue : c.SortIndex)
             .Select(c => new GridColumnSortInfo(c, c.SortOrder)).ToArray();
         SortInfo.ClearAndAddRange(infos);
+        StartSorting?.Invoke(this, EventArgs.Empty); // used by 077_SelratiaQC
         EndSorting?.Invoke(this, EventArgs.Empty); // used by 159_Selratia
     }
 

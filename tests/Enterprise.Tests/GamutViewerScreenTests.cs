@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
+using Selratia.Factory;
+using Xunit;
+
+namespace Enterprise.Tests;
+
+/// <summary>063's 3D gamut viewer window, run under Xvfb.</summary>
+[Collection("ServiceLocator")]
+public class GamutViewerScreenTests
+{
+    /// <summary>
+    /// The viewer is opened as 159's GamutViewerCommand opens it: built by name through
+    /// SelratiaInstanceFactory.CreateInstanceGamutViewer and shown. It starts with one collection tab,
+    /// "Set1", whose delete button is off. The user presses "new collection" on that tab: a second
+    /// tab "Set2" is added and selected, and the first tab may now be deleted.
+    /// </summary>
+    [Fact]
+    public void NewCollectionButtonAddsTheSecondSetTabAndSelectsIt()
+    {
+        SelratiaBalancesTests.UseDesktopBindings();
+        Exception failure = null;
+        string[] before = null, after = null;
+        string selected = null;
+        bool firstDeletableBefore = true, firstDeletableAfter = false;
+
+        var form = SelratiaInstanceFactory.CreateInstanceGamutViewer();
+        var tabs = (XtraTabControl)form.Controls.Find("xtraTabControl1", true).Single();
+        string[] TabTexts() => tabs.TabPages.Cast<XtraTabPage>().Select(p => p.Text).ToArray();
+        SimpleButton Button(XtraTabPage page, string name) => (SimpleButton)page.Controls.Find(name, true).Single();
+
+        var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            if (!form.Visible) return;
+            timer.Stop();
+            try
+            {
+                var first = tabs.TabPages.Cast<XtraTabPage>().First();
+                before = TabTexts();
+                firstDeletableBefore = Button(first, "buttonDelete").Enabled;
+                Button(first, "buttonNewCollection").PerformClick();
+                after = TabTexts();
+                selected = tabs.SelectedTabPage?.Text;
+                firstDeletableAfter = Button(first, "buttonDelete").Enabled;
+            }
+            catch (Exception ex) { failure = ex; }
+            form.Close();
+        };
+        timer.Start();
+        form.FormClosed += (s, e) => Application.ExitThread();
+        form.Show();
+        Application.Run();
+        timer.Dispose();
+        form.Dispose();
+
+        Assert.Null(failure);
+        Assert.Equal(new[] { "Set1" }, before);
+        Assert.False(firstDeletableBefore);
+        Assert.Equal(new[] { "Set1", "Set2" }, after);
+        Assert.Equal("Set2", selected);
+        Assert.True(firstDeletableAfter);
+    }
+}
