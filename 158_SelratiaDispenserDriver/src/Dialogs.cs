@@ -132,7 +132,7 @@ namespace Selratia.Dispenser.Driver
                 var msgBox = MessageBoxExManager.GetOrCreateMessageBox();
                 msgBox.Caption = actionString;
                 msgBox.Text = errorText;
-                msgBox.AddButton(MessageBoxExButtons.OK);
+                msgBox.AddButton(MessageBoxExButtons.Ok);
                 msgBox.Icon = (resultCode == 0) ? MessageBoxExIcon.Information : MessageBoxExIcon.Warning;
                 msgBox.SaveResponseText = Selratia.Localization.Abstractions.Literals.Instance.GetLiteral("DONT_TELL_ME_AGAIN");
                 msgBox.AllowSaveResponse = true;

@@ -132,7 +132,7 @@ namespace Selratia.Dispenser.Driver
 		/// </summary>
 		private void LoadDriverState()
 		{
-			var fileName = SelratiaPaths.Instance.ConfigurationPath + "\\DRADETEC.config";
+			var fileName = Path.Combine(ColibriPaths.Instance.ConfigurationPath, "DRADETEC.config");
 			driverStateDS = new DriverStateDS();
 			if (File.Exists(fileName))
 			{
@@ -145,9 +145,9 @@ namespace Selratia.Dispenser.Driver
 		{
 			// Creates the folder before writing and opens permissions on the file afterwards, so
 			// other users can update it.
-			var fileName = SelratiaPaths.Instance.ConfigurationPath + "\\" + (DriverName + ".config");
+			var fileName = Path.Combine(ColibriPaths.Instance.ConfigurationPath, DriverName + ".config");
 			var fileService = ObjectFactory.Create<IFileService>();
-			fileService.CreateDirectoryWithFullPermissionToEverybody(SelratiaPaths.Instance.ConfigurationPath);
+			fileService.CreateDirectoryWithFullPermissionToEverybody(ColibriPaths.Instance.ConfigurationPath);
 			driverStateDS.WriteXml(fileName);
 			fileService.GiveFullPermissionToEverybody(fileName);
 		}

@@ -51,7 +51,9 @@ public class DataImportTests
                 .Add<ComputationBindings>()
                 .Add<ComputationMatchingBindings>()
                 .Add<Selratia.Biz.BizBindings>()
-                .Add<C15.C15Bindings>();
+                .Add<C15.C15Bindings>()
+                // The desktop's font helper: the data browser's report commands read the print settings.
+                .Add<Selratia.Biz.LocalSettings.Windows.BizLocalSettingsWindowsBindings>();
             services.AddSingleton<IColibriLogger>(new DummyLogger());
             services.AddSingleton<IColibriLoggerSingleton>(new SingletonLogger());
             services.AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));

@@ -219,13 +219,14 @@ namespace Enterprise.Tests
             Assert.Equal("Dispenser.Driver.Demo.dll", drivers["Demo"]);
             Assert.Equal("Dispenser.Driver.PrismaPro.dll", drivers["PrismaPro"]);
             Assert.Equal("Dispenser.Driver.ManualMettler.dll", drivers["Manual Mettler"]);
+            Assert.Equal("Dispenser.Driver.DRADETEC.dll", drivers["DRADETEC"]);
         }
     }
 
     /// <summary>
     /// The desktop's side of <see cref="DispenserTests.MachineConfigurationListsEveryBuiltDriverByItsDisplayName"/>,
-    /// created in the domain based on the program folder. Until the desktop (242) is built that folder holds
-    /// only the driver plug-ins, so the program's other assemblies are taken from the test's folder.
+    /// created in the domain based on the program folder. An assembly that folder does not hold is taken from
+    /// the test's folder.
     /// </summary>
     public sealed class DesktopDomainMachineConfiguration : MarshalByRefObject
     {

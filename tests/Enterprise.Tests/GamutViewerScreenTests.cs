@@ -51,9 +51,18 @@ public class GamutViewerScreenTests
             form.Close();
         };
         timer.Start();
-        form.FormClosed += (s, e) => Application.ExitThread();
+        var closed = false;
+        form.FormClosed += (s, e) => closed = true;
         form.Show();
-        Application.Run();
+        // The form's messages are pumped here until it closes, not by Application.Run: under Mono the end
+        // of Application.Run raises Application.ApplicationExit, and the program's exit handlers (the
+        // embedded browser's shutdown with its 10 s process kill) would then end the whole test run.
+        var until = DateTime.Now.AddSeconds(30);
+        while (!closed && DateTime.Now < until)
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(10);
+        }
         timer.Dispose();
         form.Dispose();
 

@@ -109,8 +109,8 @@ namespace Enterprise.Tests
         /// Two flat grey spectra are neutral (a* = b* = 0) under every light, so ΔE*ab is the
         /// difference of their L* = 116·R^(1/3) − 16. Against a standard of 50 % reflectance a
         /// sample of 50.5 % lies ΔE*ab = 0.31 away and passes the limit of 1.0; one of 55 % lies
-        /// 2.92 away and fails it. The metamerism and colour inconstancy lights are set as the
-        /// QC parameter dialog sets them (A and D50, lights the colorimetry has spectra for).
+        /// 2.92 away and fails it. The metamerism and colour inconstancy lights are a QC job's
+        /// defaults, A and the fluorescent lamp F11 (weighted from its 5 nm spectrum).
         /// </summary>
         [Fact]
         public void SampleCloseToTheStandardPassesTheDeltaELimitAndAFarOneFails()
@@ -143,16 +143,7 @@ namespace Enterprise.Tests
             foreach (var (reflectance, passed) in new[] { (0.505, Passed.PASSED), (0.55, Passed.FAILED) })
             {
                 var sample = NewSample("Batch " + reflectance, SAMPLE_TYPE.SAMPLE, reflectance);
-                var display = new QcDisplayData(null);
-                var observer = (int)ColorimetryGlobals.OBSERVER;
-                display.MetamerismLight1 = new CoordCalcConditionImpl(new CoordCalcConditionImpl(observer, StdIlluminant.A.ToString()));
-                display.MetamerismLight2 = new CoordCalcConditionImpl(new CoordCalcConditionImpl(observer, StdIlluminant.D50.ToString()));
-                display.ColorInconstancyLight1 = new CoordCalcConditionImpl(new CoordCalcConditionImpl(observer, StdIlluminant.A.ToString()));
-                display.ColorInconstancyLight2 = new CoordCalcConditionImpl(new CoordCalcConditionImpl(observer, StdIlluminant.D50.ToString()));
-                var colorDifference = new ColorDifferenceImpl(limit, limit.CoordCalcCondition, standard, sample, null, null, null, null)
-                {
-                    QCDisplayData = display,
-                };
+                var colorDifference = new ColorDifferenceImpl(limit, limit.CoordCalcCondition, standard, sample, null, null, null, null);
 
                 Assert.Same(passed, limit.GetPassed(colorDifference, slot));
                 var row = colorDifference.GetColorDifferenceRow(slot);

@@ -26,6 +26,9 @@ namespace Selratia.Ui.Message.MessageBoxEx
 
 		public bool AllowSaveResponse { get; set; }
 
+		/// <summary>Plays the system's exclamation sound when the box is shown. // used by 158_SelratiaDispenserDriver</summary>
+		public bool PlayAlertSound { get; set; }
+
 		/// <summary>Whether the check box was ticked when the box closed.</summary>
 		public bool SaveResponse { get; private set; }
 
@@ -128,6 +131,7 @@ namespace Selratia.Ui.Message.MessageBoxEx
 		{
 			using(var form = new MessageBoxExForm(Caption, Text, Icon, buttons, CustomDefaultButton, AllowSaveResponse ? SaveResponseText : null, renameTextEdit))
 			{
+				if (PlayAlertSound) MessageBoxExForm.MessageBeep(0x30); // used by 158_SelratiaDispenserDriver
 				form.ShowDialog();
 				SaveResponse = form.SaveResponse;
 				Renamed = renameTextEdit?.Text;

@@ -28,6 +28,12 @@ internal static class WeightingTableBuilder
             StandardIlluminantSpectra.Step, values).RefineStep(5);
 
     /// <summary>
+    /// Spectral power at 5 nm from 380 to 780 nm (81 values), as StandardIlluminantSpectra holds D55, F2, F7 and F11.
+    /// </summary>
+    internal static DiscreteSpectrum From5NmFrom380(double[] values)
+        => new DiscreteSpectrum(StandardIlluminantSpectra.Start5Nm, StandardIlluminantSpectra.EndWavelength, 5, values);
+
+    /// <summary>
     /// Spectral power at 5 nm from 370 to 780 nm (83 values), as LightTables holds it.
     /// </summary>
     internal static DiscreteSpectrum From5NmFrom370(double[] values)

@@ -8,6 +8,8 @@ public delegate void DialogCloseEventHandler(int dialogId);
 public delegate void DispenseProgressEventHandler(int ingredientIndex, string ingredientComponentId, double amountDispensed, TAmountUnit amountDispensedUnit, string canisterId, bool completed);
 public delegate void DispenseDoneEventHandler(int resultCode, string errorText, string errorSource);
 public delegate void CanisterEventHandler(string canisterId);
+public delegate void PurgeProgressEventHandler(string canisterId, bool completed);
+public delegate void ActionDoneEventHandler(int resultCode, string errorText);
 
 /// <summary>
 /// Stand-in for the DRADETEC component's creatable dispenser class. The component is not installed
@@ -31,6 +33,11 @@ public class Dispenser2
     public event DispenseDoneEventHandler OnFinishDispenseDone;
     public event CanisterEventHandler OnCanisterWarningLevel;
     public event CanisterEventHandler OnCanisterEmpty;
+    public event PurgeProgressEventHandler OnPurgeProgress;
+    public event ActionDoneEventHandler OnPurgeDone;
+    public event ActionDoneEventHandler OnSmartPurgeDone;
+    public event ActionDoneEventHandler OnCleanNozzlesDone;
+    public event ActionDoneEventHandler OnResetDone;
 
     public string Id => throw NotInstalled();
     public string DispenserType => throw NotInstalled();
@@ -46,6 +53,11 @@ public class Dispenser2
     public void SetRecirculation(bool on) => throw NotInstalled();
     public void Abort() => throw NotInstalled();
     public void StartShutdown() => throw NotInstalled();
+    public void StartPurge(string canisterId) => throw NotInstalled();
+    public void StartSmartPurge() => throw NotInstalled();
+    public void StartCleanNozzles() => throw NotInstalled();
+    public void StartReset() => throw NotInstalled();
+    public void SetCanisterLevel(string canisterId, double level) => throw NotInstalled();
 
     private static COMException NotInstalled()
     {

@@ -57,7 +57,7 @@ public class DXMouseEventArgs : MouseEventArgs
 }
 
 /// <summary>A list of images, kept in an ImageList so Windows Forms controls can show them.</summary>
-public class ImageCollection : Component
+public class ImageCollection : Component, ISupportInitialize // ISupportInitialize: used by 158_SelratiaDispenserDriver
 {
     public ImageCollection() { }
 
@@ -81,6 +81,11 @@ public class ImageCollection : Component
     public void AddImage(Image image, string key) => Images.Add(key, image);
 
     public static implicit operator ImageList(ImageCollection c) => c?.ImageList;
+
+    /// <summary>The designer brackets its settings with these; the images need no deferred work. // used by 158_SelratiaDispenserDriver</summary>
+    public void BeginInit() { }
+
+    public void EndInit() { }
 }
 
 /// <summary>The stored images of an ImageCollection.</summary>

@@ -34,14 +34,17 @@ public abstract class Navigator
 /// <summary>
 /// The navigator of a task started with UIPManager.StartUserControlsTask. Each view is made on
 /// first use and kept; the shown one is enabled and the others disabled and hidden. User-control
-/// views share one host window; form views show as forms of their own. All views of the task
-/// share one controller and so one state.
+/// views share one host window; form views show as forms of their own. A user-control view that a
+/// form view of the task already holds (a designer-made control whose Name is the view's name) is
+/// that view: it is joined to the task when its form is made, before the form shows, and shown in
+/// place in its form. All views of the task share one controller and so one state.
 /// </summary>
 internal sealed class UserControlsNavigator : Navigator
 {
     private readonly TaskConfiguration task;
     private readonly TaskArgumentsHolder arguments;
     private readonly Dictionary<string, IView> views = new Dictionary<string, IView>(StringComparer.Ordinal);
+    private readonly Dictionary<IView, IView> hostOf = new Dictionary<IView, IView>();
     private ControllerBase controller;
     private IView current;
     private Form host;
@@ -66,18 +69,17 @@ internal sealed class UserControlsNavigator : Navigator
         if (!task.Views.TryGetValue(nextNode, out var settings))
             throw new ArgumentException($"Task '{task.Name}' has no view named '{nextNode}'.", nameof(nextNode));
 
-        if (!views.TryGetValue(nextNode, out var view))
+        if (!views.TryGetValue(nextNode, out var view) || view.ViewControl.IsDisposed)
         {
             view = (IView)Activator.CreateInstance(settings.ViewType);
-            view.Controller = Controller;
-            view.ViewName = nextNode;
-            if (view is WindowsFormControlView cv) cv.InternalNavigator = this;
-            else if (view is WindowsFormView fv) fv.InternalNavigator = this;
-            view.Initialize(arguments, settings);
-            views[nextNode] = view;
+            Join(view, nextNode, settings);
+            if (view.ViewControl is Form form) JoinHostedViews(view, form);
         }
 
-        if (current != null && !ReferenceEquals(current, view))
+        // A view held by a form stays shown while a popup opens over it, and its form stays shown
+        // while it is shown; its sibling views are hidden when it is shown (see Show).
+        if (current != null && !ReferenceEquals(current, view) && !hostOf.ContainsKey(current) &&
+            !(hostOf.TryGetValue(view, out var hostView) && ReferenceEquals(hostView, current)))
         {
             current.Enable(false);
             current.ViewControl.Hide();
@@ -88,9 +90,50 @@ internal sealed class UserControlsNavigator : Navigator
         view.Enable(true);
     }
 
+    private void Join(IView view, string name, ViewSettings settings)
+    {
+        view.Controller = Controller;
+        view.ViewName = name;
+        if (view is WindowsFormControlView cv) cv.InternalNavigator = this;
+        else if (view is WindowsFormView fv) fv.InternalNavigator = this;
+        view.Initialize(arguments, settings);
+        views[name] = view;
+    }
+
+    /// <summary>Joins the task's user-control views that the new form view holds.</summary>
+    private void JoinHostedViews(IView formView, Form form)
+    {
+        foreach (var settings in task.Views.Values)
+        {
+            foreach (var control in form.Controls.Find(settings.Name, true))
+            {
+                if (control is IView hosted && !(control is Form) && settings.ViewType.IsInstanceOfType(control))
+                {
+                    Join(hosted, settings.Name, settings);
+                    hostOf[hosted] = formView;
+                    break;
+                }
+            }
+        }
+    }
+
     private void Show(IView view)
     {
         var control = view.ViewControl;
+        if (hostOf.TryGetValue(view, out var hostView))
+        {
+            foreach (var other in hostOf)
+            {
+                if (ReferenceEquals(other.Value, hostView) && !ReferenceEquals(other.Key, view) && !other.Key.ViewControl.IsDisposed)
+                {
+                    other.Key.Enable(false);
+                    other.Key.ViewControl.Hide();
+                }
+            }
+            control.Show();
+            control.BringToFront();
+            return;
+        }
         if (control is Form form)
         {
             form.FormClosed -= OnWindowClosed;
