@@ -14,7 +14,7 @@ namespace Selratia.Admin
     /// <summary>
     /// Summary description for ColorantSetPropertiesForm.
     /// </summary>
-    public class ColorantSetPropertiesForm : RootForm2
+    public class ColorantSetPropertiesForm : BaseForm
     {
         /// <summary>
         /// Required designer variable.

@@ -14,6 +14,7 @@ namespace Microsoft.ApplicationBlocks.UIProcess;
 /// &lt;uipConfiguration&gt;
 ///   &lt;task name="T" controller="Ns.Controller, Asm" startView="A" statePersistence="Ns.Persistence, Asm"&gt;
 ///     &lt;view name="A" type="Ns.ViewA, Asm"/&gt;
+///     &lt;view name="B" type="Ns.DialogB, Asm" openModal="true"/&gt;
 ///   &lt;/task&gt;
 /// &lt;/uipConfiguration&gt;
 /// </code>
@@ -49,7 +50,10 @@ public sealed class UIPConfiguration
                 StatePersistenceType = t.HasAttribute("statePersistence") ? TypeOf(t, "statePersistence") : null,
             };
             foreach (XmlElement v in t.SelectNodes("view"))
+            {
                 task.AddView(v.GetAttribute("name"), TypeOf(v, "type"));
+                task.Views[v.GetAttribute("name")].OpenModal = string.Equals(v.GetAttribute("openModal"), "true", StringComparison.OrdinalIgnoreCase);
+            }
             configuration.AddTask(task);
         }
         return configuration;

@@ -45,6 +45,9 @@ public class ViewSettings
     public string Name { get; }
 
     public Type ViewType { get; }
+
+    /// <summary>The view is shown as a modal window: the navigation to it returns once it has closed.</summary>
+    public bool OpenModal { get; set; }
 }
 
 /// <summary>When a navigator's cached state expires.</summary>

@@ -64,7 +64,7 @@ namespace Selratia.Ui.Validators
 	/// true when all of them pass. The container is the hosting form unless a subclass names
 	/// another.
 	/// </summary>
-	public abstract class BaseContainerValidator : Component
+	public abstract class BaseContainerValidator : Component, ISupportInitialize
 	{
 		private bool isValid = true;
 		private Form hostingForm;
@@ -127,6 +127,15 @@ namespace Selratia.Ui.Validators
 					validator.Validate();
 				}
 			}
+		}
+
+		// The designer brackets a form validator's settings with BeginInit/EndInit, as a validator's; nothing waits for them.
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
 		}
 	}
 

@@ -37,7 +37,8 @@ public abstract class Navigator
 /// views share one host window; form views show as forms of their own. A user-control view that a
 /// form view of the task already holds (a designer-made control whose Name is the view's name) is
 /// that view: it is joined to the task when its form is made, before the form shows, and shown in
-/// place in its form. All views of the task share one controller and so one state.
+/// place in its form. A view configured with openModal="true" is shown as a modal window. All views
+/// of the task share one controller and so one state.
 /// </summary>
 internal sealed class UserControlsNavigator : Navigator
 {
@@ -74,6 +75,20 @@ internal sealed class UserControlsNavigator : Navigator
             view = (IView)Activator.CreateInstance(settings.ViewType);
             Join(view, nextNode, settings);
             if (view.ViewControl is Form form) JoinHostedViews(view, form);
+        }
+
+        // A modal view: the navigation returns once it has closed, and the view it opened over is
+        // current again.
+        if (settings.OpenModal && view.ViewControl is Form dialog)
+        {
+            var opener = current;
+            current = view;
+            CurrentState.CurrentView = nextNode;
+            view.Enable(true);
+            dialog.ShowDialog(opener?.ViewControl.FindForm());
+            current = opener;
+            CurrentState.CurrentView = opener?.ViewName;
+            return;
         }
 
         // A view held by a form stays shown while a popup opens over it, and its form stays shown
