@@ -163,6 +163,18 @@ namespace Selratia.Controls.UI
 			}
 		}
 
+		// used by 159_Selratia: Load is raised once per form, as Windows Forms raises it. Mono raises it again on every new
+		// handle of the form, and the main window's Load (commands, startup connect, scheduler) then ran over and over.
+		private bool loadRaised;
+
+		protected override void OnLoad(EventArgs e)
+		{
+			if (loadRaised)
+			{	return;	}
+			loadRaised = true;
+			base.OnLoad(e);
+		}
+
 		private void RootForm_Shown(object sender, EventArgs e)
 		{
 			if (DesignMode)
