@@ -1542,10 +1542,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// </summary>
   private UserSettings() // used by 159_Selratia
   {
-    if (System.IO.File.Exists(SettingsFile))
-    {
-      userSettingsDS.ReadXml(SettingsFile, System.Data.XmlReadMode.IgnoreSchema);
-    }
+    LoadFromDatabase();
   }
 
   /// <summary>

@@ -154,8 +154,8 @@ public class SkinImage
     {
         var images = new Utils.ImageCollection();
         if (Image != null) images.AddImage(Image);
-        // used by 063_SelratiaUIGamutViewer3D: no skin image here, so the frames callers index (the
-        // plus/minus pair, a button glyph) are blank placeholders.
+        // used by 063_SelratiaUIGamutViewer3D: no skin image here, so the frames callers index (a
+        // form button's glyph, as 134's FoldablePanel takes its maximize/minimize pair) are blank placeholders.
         if (Image == null) { images.AddImage(new Bitmap(16, 16)); images.AddImage(new Bitmap(16, 16)); }
         return images;
     }
