@@ -107,6 +107,24 @@ public class ClassicMainWindowTests : IClassFixture<ClassicMainWindowTests.Deskt
         Assert.Equal(new[] { "OpenColorantSetForm" }, result.Dialogs);
         Assert.True(result.ClosedAgain);
     }
+
+    /// <summary>
+    /// The web UI's mode (242's shipped configuration: no UseClassicMode): before login 122's LegacyLoginService
+    /// starts the SelratiaStartupMainTask ("StartClassicHidden"). The main window is made, hidden: no window shows,
+    /// its Load (commands, startup connect) waits (after login InitializeAfterLogin calls ToStartupConnect itself),
+    /// the container's main controller is the hidden window's, and outside the classic mode its memory timer stops.
+    /// </summary>
+    [Fact]
+    public void StartupMainTaskMakesTheMainWindowHiddenBeforeLogin()
+    {
+        var result = InDesktopDomain(nameof(DesktopDomainClassicJobs.HiddenStart));
+        Assert.True(result.Failure == null, result.Failure);
+        Assert.True(result.Boxes.Length == 0, string.Join(Environment.NewLine, result.Boxes));
+        Assert.Empty(result.Opened);
+        Assert.True(result.MainWindowHidden);
+        Assert.False(result.MainWindowLoaded);
+        Assert.True(result.ControllerOfMainWindow);
+    }
 }
 
 /// <summary>What a job in the program's domain saw.</summary>
@@ -119,6 +137,9 @@ public sealed class DesktopJobResult
     public string[] Boxes = new string[0];
     public string[] Dialogs = new string[0];
     public bool ClosedAgain;
+    public bool MainWindowHidden;
+    public bool MainWindowLoaded;
+    public bool ControllerOfMainWindow;
 }
 
 /// <summary>
@@ -131,6 +152,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
 {
     public const string MainWindow = nameof(MainWindow);
     public const string EditColorantSet = nameof(EditColorantSet);
+    public const string HiddenStart = nameof(HiddenStart);
 
     private static readonly System.Collections.Concurrent.BlockingCollection<Action> work = new System.Collections.Concurrent.BlockingCollection<Action>();
     private static Thread uiThread;
@@ -269,6 +291,39 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
                     Pump(500);
                     result.ClosedAgain = editor.IsDisposed || !editor.Visible;
                     editor.Dispose();
+                    break;
+                }
+                case HiddenStart:
+                {
+                    var shown = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                    var previous = ColibriMainForm.Instance;
+                    // The domain runs in the classic mode; for this job its appSettings are the shipped ones (no
+                    // UseClassicMode). Mono keeps them in its client configuration, which cannot be reloaded.
+                    var system = typeof(System.Configuration.ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                    var appSettings = ((System.Configuration.Configuration)system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(system)).AppSettings.Settings;
+                    var classicMode = appSettings["UseClassicMode"];
+                    appSettings.Remove(classicMode.Key);
+                    try
+                    {
+                        // Before login, as MainApplication.RealMain leaves it: the null principal.
+                        factory.Create<IUserState>().Principal = factory.Create<Selratia.Domain.Interfaces.Services.INullPrincipalFactory>().CreateNullPrincipal();
+                        factory.Create<Selratia.Domain.Interfaces.Services.ILegacyLoginService>().InitializeBeforeLogin();
+                        Pump(500);
+                        var main = ColibriMainForm.Instance;
+                        result.Opened = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !shown.Contains(f)).Select(f => f.GetType().Name).ToArray();
+                        result.MainWindowHidden = main != null && !ReferenceEquals(main, previous) && !main.IsDisposed && !main.Visible;
+                        var controller = (MainController)typeof(ColibriMainForm).GetProperty("TheMainController", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                        // Load makes the window its controller's parent form.
+                        result.MainWindowLoaded = controller.ParentForm != null;
+                        var memoryTimer = (System.Windows.Forms.Timer)typeof(ColibriMainForm).GetField("timerMemoryUpdate", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                        result.ControllerOfMainWindow = ReferenceEquals(factory.Create<Selratia.Domain.Interfaces.Ui.IMainControllerPoco>(), controller) && !memoryTimer.Enabled;
+                        // The other jobs share the classic main window: the hidden one goes again.
+                        main.Dispose();
+                    }
+                    finally
+                    {
+                        appSettings.Add(classicMode);
+                    }
                     break;
                 }
             }

@@ -48,6 +48,7 @@ public sealed class UIPConfiguration
             var task = new TaskConfiguration(t.GetAttribute("name"), TypeOf(t, "controller"), t.GetAttribute("startView"))
             {
                 StatePersistenceType = t.HasAttribute("statePersistence") ? TypeOf(t, "statePersistence") : null,
+                StartHidden = string.Equals(t.GetAttribute("startHidden"), "true", StringComparison.OrdinalIgnoreCase),
             };
             foreach (XmlElement v in t.SelectNodes("view"))
             {
@@ -79,6 +80,9 @@ public sealed class TaskConfiguration
     public string StartView { get; }
 
     public Type StatePersistenceType { get; set; }
+
+    /// <summary>The task's start view is made (and joined to the task) but not shown: startHidden="true".</summary>
+    public bool StartHidden { get; set; }
 
     public Dictionary<string, ViewSettings> Views { get; } = new Dictionary<string, ViewSettings>(StringComparer.Ordinal);
 

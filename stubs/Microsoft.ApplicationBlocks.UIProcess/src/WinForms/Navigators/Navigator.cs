@@ -38,7 +38,8 @@ public abstract class Navigator
 /// form view of the task already holds (a designer-made control whose Name is the view's name) is
 /// that view: it is joined to the task when its form is made, before the form shows, and shown in
 /// place in its form. A view configured with openModal="true" is shown as a modal window. All views
-/// of the task share one controller and so one state.
+/// of the task share one controller and so one state. A task configured startHidden="true" makes its
+/// start view without showing it.
 /// </summary>
 internal sealed class UserControlsNavigator : Navigator
 {
@@ -49,12 +50,14 @@ internal sealed class UserControlsNavigator : Navigator
     private ControllerBase controller;
     private IView current;
     private Form host;
+    private bool startHidden;
 
     public UserControlsNavigator(TaskConfiguration task, State state, TaskArgumentsHolder arguments)
     {
         this.task = task;
         this.arguments = arguments;
         Name = task.Name;
+        startHidden = task.StartHidden;
         SetState(state);
     }
 
@@ -101,7 +104,8 @@ internal sealed class UserControlsNavigator : Navigator
         }
         current = view;
         CurrentState.CurrentView = nextNode;
-        Show(view);
+        if (!startHidden) Show(view);
+        startHidden = false;
         view.Enable(true);
     }
 
