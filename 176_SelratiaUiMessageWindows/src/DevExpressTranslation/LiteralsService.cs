@@ -29,7 +29,7 @@ namespace Selratia.Ui.Message.DevExpressTranslation
 					string fieldName;
 					try
 					{
-						fieldName = resources.GetString(key, CultureInfo.InvariantCulture);
+						fieldName = resources.GetObject(key, CultureInfo.InvariantCulture) as string;
 					}
 					catch (System.Resources.MissingManifestResourceException)
 					{
