@@ -9,6 +9,8 @@ using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
+using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
+using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 
 namespace AlraLioCi7xxxBase
 {
@@ -17,7 +19,7 @@ namespace AlraLioCi7xxxBase
     /// AlraLioCi7xxxBase; this class holds the settings file (one Configuration row and the custom
     /// green tile references, one per measurement mode and aperture) and the licence check.
     /// </summary>
-    public abstract class AlraLioCi7xxxDllDriver : AlraLioCi7xxxBase, ISpectroDriverV2, ISpectroDriver, IDisposable, ISpectroDriverConnectSync, ISpectroDriverNeedsCalibrationSync
+    public abstract class AlraLioCi7xxxDllDriver : AlraLioCi7xxxBase, ISpectroDriverV2, ISpectroDriver, IDisposable, IHasSpectroDriverConfiguration, ISpectroDriverConnectSync, ISpectroDriverNeedsCalibrationSync
     {
         private readonly string model;
         private readonly Permission permission;
@@ -128,6 +130,18 @@ namespace AlraLioCi7xxxBase
         }
 
         protected override void ConfigurationDsAcceptChanges() => configurationDs.AcceptChanges();
+
+        /// <summary>
+        /// A new panel is built on every access, and all of them edit the live configuration dataset.
+        /// </summary>
+        public ConfigurationControlBase ConfigurationControl =>
+            new Ci7xxxConfigurationControl(configurationDs, DriverMasterInstrumentType, IsUsageAllowed(),
+                permissionValidator.HasColibriPermission(Permission.EditCriticalInstrumentSettings));
+
+        /// <summary>
+        /// No picture of these models ships with the part, so the settings form shows none.
+        /// </summary>
+        public System.Drawing.Image? InstrumentImage => null;
 
         public void Dispose() => DisposeBase();
 

@@ -11,6 +11,8 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Localization.Abstractions;
+using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
+using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 
 namespace AlraLioCi6xBase
 {
@@ -19,7 +21,7 @@ namespace AlraLioCi6xBase
     /// Ci64+Ten). Its settings are the specular component, the connection method and the device
     /// project standards are uploaded to.
     /// </summary>
-    public abstract class AlraLioCi6xDllDriver : AlraLioCi6xBase, ISpectroDriverV2, ISpectroDriver, IDisposable, ISpectroDriverConnectSync, ISpectroDriverNeedsCalibrationSync
+    public abstract class AlraLioCi6xDllDriver : AlraLioCi6xBase, ISpectroDriverV2, ISpectroDriver, IDisposable, IHasSpectroDriverConfiguration, ISpectroDriverConnectSync, ISpectroDriverNeedsCalibrationSync
     {
         private readonly string model;
 
@@ -102,6 +104,16 @@ namespace AlraLioCi6xBase
                 InitSpectrumConditions();
             }
         }
+
+        /// <summary>
+        /// A new panel on every read, all editing the same configuration dataset.
+        /// </summary>
+        public ConfigurationControlBase ConfigurationControl => new Ci6xConfigurationControl(configurationDs, this);
+
+        /// <summary>
+        /// No picture of these models ships with the part, so the settings form shows none.
+        /// </summary>
+        public System.Drawing.Image InstrumentImage => null;
 
         /// <summary>
         /// Each step the device asks for is confirmed by the user; "DeviceDisplay" as the last

@@ -109,6 +109,19 @@ public class ClassicMainWindowTests : IClassFixture<ClassicMainWindowTests.Deskt
     }
 
     /// <summary>
+    /// Search recipe: the main window's command builds the extended search form (its result view's
+    /// transparent multi-line labels included); its search controller then reads the result columns'
+    /// custom property types, which the database (SQL Server) holds: only that stops it here.
+    /// </summary>
+    [Fact]
+    public void SearchRecipeCommandBuildsItsFormAndStopsOnlyAtTheDatabase()
+    {
+        var result = InDesktopDomain(nameof(DesktopDomainClassicJobs.SearchRecipe));
+        Assert.True(result.Failure == null, result.Failure);
+        Assert.Equal(new[] { "FatalErrorForm: PersistenceManager not initialized!" }, result.Dialogs);
+    }
+
+    /// <summary>
     /// The web UI's mode (242's shipped configuration: no UseClassicMode): before login 122's LegacyLoginService
     /// starts the SelratiaStartupMainTask ("StartClassicHidden"). The main window is made, hidden: no window shows,
     /// its Load (commands, startup connect) waits (after login InitializeAfterLogin calls ToStartupConnect itself),
@@ -153,6 +166,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
     public const string MainWindow = nameof(MainWindow);
     public const string EditColorantSet = nameof(EditColorantSet);
     public const string HiddenStart = nameof(HiddenStart);
+    public const string SearchRecipe = nameof(SearchRecipe);
 
     private static readonly System.Collections.Concurrent.BlockingCollection<Action> work = new System.Collections.Concurrent.BlockingCollection<Action>();
     private static Thread uiThread;
@@ -254,7 +268,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
         ThreadExceptionEventHandler report = (s, e) => failures.Add(e.Exception.ToString());
         Application.ThreadException += report;
 
-        // Message boxes and other modal dialogs are answered (closed) and kept: a box by its text, a dialog by its type.
+        // Message boxes and other modal dialogs are answered (closed) and kept: a box by its text, a dialog by its type (the fatal error window with its exception's message).
         var boxes = new List<string>();
         var dialogs = new List<string>();
         var timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -264,7 +278,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
             {
                 var text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 if (form.GetType().Name.Contains("MessageBox")) boxes.Add(text?.GetValue(form) as string ?? form.Text);
-                else dialogs.Add(form.GetType().Name);
+                else dialogs.Add(form is Selratia.Ui.Message.Windows.FatalErrorForm fatal ? "FatalErrorForm: " + fatal.Exception?.Message : form.GetType().Name);
                 form.DialogResult = DialogResult.Cancel;
                 form.Close();
             }
@@ -293,6 +307,13 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
                     editor.Dispose();
                     break;
                 }
+                case SearchRecipe:
+                    // The program's UI thread is its main thread, on which a fatal error shows its window (with the
+                    // exception) rather than the background threads' plain box.
+                    Thread.CurrentThread.IsBackground = false;
+                    Click(OpenMainWindow(Permission.SearchRecipeAllowed), "menuItemSearchRecipe");
+                    Thread.CurrentThread.IsBackground = true;
+                    break;
                 case HiddenStart:
                 {
                     var shown = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();

@@ -27,7 +27,8 @@ namespace Enterprise.Tests
     /// Rules the remaining spectrometer driver families of issue "Spectrometer drivers II" compute
     /// without a device: SelreRel (191 base, 101), ZaltaZo (048), CYLARIA (169 over 250), the
     /// Zalterix pair VeldeVan/VelleVik (064/171), TordeTro (147), TordeNo (071), SolvoNia (114)
-    /// TortaVia (211) and ZalleNia (133).
+    /// TortaVia (211) and ZalleNia (133); and the settings panels of the drivers written for the
+    /// desktop's list (126, 052, 249).
     /// </summary>
     [Collection("ServiceLocator")]
     public class DriversMoreFamiliesTests
@@ -272,6 +273,38 @@ namespace Enterprise.Tests
             Assert.True((bool)extract.Invoke(driver, null)!);
             var y = SpectrumEncryptDecrypt.SpectrumStringToArray(driver.Spectrum.Spectrum[0].YData);
             Assert.Equal(Enumerable.Range(0, 36).Select(i => (40 + i) / 100.0), y, new Close());
+        }
+
+        /// <summary>
+        /// 168's instrument settings show the chosen driver's panel (and throw "wrong driver type" for a
+        /// driver without one). The AlraLio Ci6x and Ci7xxx and the Konica Minolta CM-23d and CM-26d drivers,
+        /// created as the driver loader creates them, each give a panel over their own configuration set.
+        /// Nobody is signed in, so the AlraLio panels are disabled; a switch in the CM-26d's lands in its row.
+        /// </summary>
+        [Fact]
+        public void DriversWrittenForTheDesktopListShowAPanelOverTheirOwnConfiguration()
+        {
+            var drivers = new ISpectroDriver[]
+            {
+                Create<AlraLioCi62.AlraLioCi62SpectroDriver>(), Create<AlraLioCi7610.AlraLioCi7610SpectroDriver>(),
+                Create<KonicaMinoltaCM23d.KonicaMinoltaCm23dSpectroDriver>(), Create<KonicaMinoltaCM26d.KonicaMinoltaCm26dSpectroDriver>(),
+            };
+            foreach (var driver in drivers)
+            {
+                using (var panel = ((Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions.IHasSpectroDriverConfiguration)driver).ConfigurationControl)
+                {
+                    Assert.Same(driver.ConfigurationDS, panel.ConfigurationDS);
+                    Assert.Equal(!driver.GetType().Name.StartsWith("AlraLio"), panel.Enabled);
+                    if (driver is KonicaMinoltaCM26d.KonicaMinoltaCm26dSpectroDriver)
+                    {
+                        var row = driver.ConfigurationDS.Tables["Configuration"].Rows[0];
+                        var showInactiveGroups = (DevExpress.XtraEditors.CheckEdit)panel.Controls.Find("checkEditShowInactiveGroups", true).Single();
+                        showInactiveGroups.Checked = !(bool)row["ShowInactiveGroups"];
+                        Assert.Equal(showInactiveGroups.Checked, (bool)row["ShowInactiveGroups"]);
+                    }
+                }
+                ((IDisposable)driver).Dispose();
+            }
         }
 
         private static T Create<T>()

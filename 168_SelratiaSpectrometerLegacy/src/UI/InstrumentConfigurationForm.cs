@@ -130,7 +130,7 @@ namespace Selratia.Spectrometer.Legacy.UI
       // closes at once.
       if (instrumentList.Count == 0)
       {
-        MessageBoxHelper.Instance.WarningWithCaption(LiteralsResx.WARNING, LiteralsResx.MESSAGE_NO_INSTRUMENT_DRIVER_FOUND);
+        MessageBoxHelper.Instance.WarningWithCaption(LiteralsResx.MESSAGE_NO_INSTRUMENT_DRIVER_FOUND, LiteralsResx.WARNING);
         Close();
         return;
       }

@@ -18,6 +18,9 @@ using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 using Selratia.Spectrometer.Legacy.Abstractions;
 using Selratia.Spectrometer.Legacy.Model;
 using Selratia.Spectrometer.Localization.Abstractions;
+using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
+using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
+using KonicaMinoltaCm26xxBase;
 using Konicaminolta;
 using KonicaMinoltaCmSdk;
 using TextRes = KonicaMinoltaCm26xxBase.TextRes;
@@ -32,7 +35,8 @@ namespace KonicaMinoltaCM23d;
 /// and the download of the measured history.
 /// </summary>
 public sealed class KonicaMinoltaCm23dSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDriver, IDisposable,
-                                                      ISpectroDriverConnectSync, ISpectroDriverNeedsCalibrationSync
+                                                      ISpectroDriverConnectSync, ISpectroDriverNeedsCalibrationSync,
+                                                      IHasSpectroDriverConfiguration
 {
     public static readonly InstrumentType MasterInstrumentType = InstrumentType.KonicaMinoltaCm23d;
 
@@ -170,6 +174,16 @@ public sealed class KonicaMinoltaCm23dSpectroDriver : DriverBase, ISpectroDriver
             InitSpectrumConditions();
         }
     }
+
+    /// <summary>
+    /// Each access builds a new control on the shared dataset.
+    /// </summary>
+    public ConfigurationControlBase ConfigurationControl => new Cm26xxConfigurationControl(configurationDs, MasterInstrumentType);
+
+    /// <summary>
+    /// No picture of this model ships with the part, so the settings form shows none.
+    /// </summary>
+    public System.Drawing.Image? InstrumentImage => null;
 
     private void InitSpectrumConditions()
     {

@@ -8,6 +8,9 @@ using Selratia.Framework.DependencyInjection;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Selratia.Spectrometer.Abstractions.OnTheWayOut.Constants;
 using Selratia.Spectrometer.Legacy.Abstractions;
+using Selratia.Spectrometer.Windows.OnTheWayOut.Abstractions;
+using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
+using KonicaMinoltaCm26xxBase;
 using KonicaMinoltaCmSdk;
 using Microsoft.Extensions.Logging;
 
@@ -19,7 +22,7 @@ namespace KonicaMinoltaCM26d;
 /// row: COM port, spectrum format, calibration interval and last date, transfer options, specular
 /// component, UV cut-off) and the instrument setup it asks for.
 /// </summary>
-public sealed class KonicaMinoltaCm26dSpectroDriver : KonicaMinoltaCm26xxBase.KonicaMinoltaCm26xxBase, ISpectroDriverV2
+public sealed class KonicaMinoltaCm26dSpectroDriver : KonicaMinoltaCm26xxBase.KonicaMinoltaCm26xxBase, ISpectroDriverV2, IHasSpectroDriverConfiguration
 {
     public static readonly InstrumentType MasterInstrumentType = InstrumentType.KonicaMinoltaCm26d;
     protected override InstrumentType DriverMasterInstrumentType => MasterInstrumentType;
@@ -160,6 +163,16 @@ public sealed class KonicaMinoltaCm26dSpectroDriver : KonicaMinoltaCm26xxBase.Ko
         return ok;
     }
 
+    /// <summary>
+    /// Each access builds a new control on the shared dataset.
+    /// </summary>
+    public ConfigurationControlBase ConfigurationControl => new Cm26xxConfigurationControl(configurationDs, InstrumentType);
+
+    /// <summary>
+    /// No picture of this model ships with the part, so the settings form shows none.
+    /// </summary>
+    public System.Drawing.Image? InstrumentImage => null;
+
     public void Dispose()
     {
         DisposeBase();
@@ -298,7 +311,7 @@ public sealed class KonicaMinoltaCm26dSpectroDriver : KonicaMinoltaCm26xxBase.Ko
     }
 
     /// <summary>
-    /// This driver shows no settings panel, so there is no calibration indicator to refresh.
+    /// The settings panel shows no calibration indicator, so there is nothing to refresh.
     /// </summary>
     protected override void UpdateGuiCalibrationRequired()
     {

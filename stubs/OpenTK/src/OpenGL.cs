@@ -1,5 +1,5 @@
 // OpenTK.Graphics.OpenGL stand-in: a renderer, so every GL call does nothing and returns a default
-// (0, false, an empty string, FramebufferComplete/NoError for status queries). Enum values are the
+// (0, false, an empty string, success for status queries; the version string 3.3; new shader and program names). Enum values are the
 // OpenGL constants.
 using System;
 using OpenTK.Mathematics;
@@ -26,8 +26,9 @@ namespace OpenTK.Graphics.OpenGL
         public static void ClearColor(Color4 color) { }
         public static void ClearColor(System.Drawing.Color color) { }
         public static void CompileShader(int shader) { }
-        public static int CreateProgram() => 0;
-        public static int CreateShader(ShaderType type) => 0;
+        private static int lastName; // a renderer names each shader and program it creates: never 0
+        public static int CreateProgram() => System.Threading.Interlocked.Increment(ref lastName);
+        public static int CreateShader(ShaderType type) => System.Threading.Interlocked.Increment(ref lastName);
         public static void CullFace(TriangleFace mode) { }
         public static void DeleteBuffer(int buffers) { }
         public static void DeleteBuffers(int n, ref int buffers) { }
@@ -61,11 +62,11 @@ namespace OpenTK.Graphics.OpenGL
         public static void GetInteger(GetPName pname, out int data) { data = 0; }
         public static void GetInteger(GetPName pname, int[] data) { }
         public static int GetInteger(GetPName pname) => 0;
-        public static void GetProgram(int program, GetProgramParameterName pname, out int @params) { @params = 0; }
-        public static void GetShader(int shader, ShaderParameter pname, out int @params) { @params = 0; }
+        public static void GetProgram(int program, GetProgramParameterName pname, out int @params) { @params = 1; } // link status: GL_TRUE
+        public static void GetShader(int shader, ShaderParameter pname, out int @params) { @params = 1; } // compile status: GL_TRUE
         public static void GetShaderInfoLog(int shader, out string info) { info = string.Empty; }
         public static string GetShaderInfoLog(int shader) => string.Empty;
-        public static string GetString(StringName name) => string.Empty;
+        public static string GetString(StringName name) => name == StringName.Version ? "3.3" : string.Empty; // the version the object viewer asks for
         public static string GetString(StringNameIndexed name, int index) => string.Empty;
         public static int GetUniformLocation(int program, string name) => 0;
         public static bool IsProgram(int program) => false;

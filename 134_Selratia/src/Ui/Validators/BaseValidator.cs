@@ -62,12 +62,12 @@ namespace Selratia.Ui.Validators
 			}
 		}
 
-		/// <summary>The icon shown beside the control while the check fails.</summary>
+		/// <summary>The icon shown beside the control while the check fails; null (as LoginForm's designer sets it) keeps the standard error icon.</summary>
 		[Category("Appearance")]
 		public Icon Icon
 		{
 			get => errorProvider.Icon;
-			set => errorProvider.Icon = value;
+			set => errorProvider.Icon = value ?? errorProvider.Icon;
 		}
 
 		[Browsable(false)]

@@ -83,10 +83,11 @@ public class AppearanceObject
 
     internal void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
 
-    /// <summary>Puts the used values on a Windows Forms control.</summary>
-    internal void ApplyTo(System.Windows.Forms.Control control)
+    /// <summary>Puts the used values on a Windows Forms control; with <paramref name="opaqueBackOnly"/> (an editor's inner
+    /// text box or list, which takes no transparent background) a see-through back colour is left to the editor itself.</summary>
+    internal void ApplyTo(System.Windows.Forms.Control control, bool opaqueBackOnly = false)
     {
-        if (Options.UseBackColor && !backColor.IsEmpty) control.BackColor = backColor;
+        if (Options.UseBackColor && !backColor.IsEmpty && (backColor.A == 255 || !opaqueBackOnly)) control.BackColor = backColor;
         if (Options.UseForeColor && !foreColor.IsEmpty) control.ForeColor = foreColor;
         if (Options.UseFont && font != null) control.Font = font;
     }

@@ -51,6 +51,7 @@ public class BaseEdit : Control, ISupportInitialize
             Inner.MouseEnter += (s, e) => OnMouseEnter(e);
             Inner.MouseLeave += (s, e) => OnMouseLeave(e);
         }
+        SetStyle(ControlStyles.SupportsTransparentBackColor, true); // the editors take a transparent background (MultilineLabelControl, radio groups)
         Size = DefaultSize;
         LookAndFeel.StyleChanged += (s, e) => Invalidate();
     }
@@ -212,7 +213,7 @@ public class BaseEdit : Control, ISupportInitialize
     {
         if (Inner == null) return;
         Inner.Enabled = properties.Enabled;
-        properties.Appearance.ApplyTo(Inner);
+        properties.Appearance.ApplyTo(Inner, opaqueBackOnly: true);
         if (Inner is TextBoxBase tb)
             tb.BorderStyle = properties.BorderStyle == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.Fixed3D;
     }

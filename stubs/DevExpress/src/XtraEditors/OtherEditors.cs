@@ -143,7 +143,6 @@ public class RadioGroup : BaseEdit
 
     public RadioGroup()
     {
-        SetStyle(ControlStyles.SupportsTransparentBackColor, true); // RootFormHelper.PatchRadioGroups makes radio groups transparent
         ApplyProperties();
     }
 
