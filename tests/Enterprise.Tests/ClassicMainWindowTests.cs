@@ -311,8 +311,14 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
                     // The program's UI thread is its main thread, on which a fatal error shows its window (with the
                     // exception) rather than the background threads' plain box.
                     Thread.CurrentThread.IsBackground = false;
-                    Click(OpenMainWindow(Permission.SearchRecipeAllowed), "menuItemSearchRecipe");
-                    Thread.CurrentThread.IsBackground = true;
+                    try
+                    {
+                        Click(OpenMainWindow(Permission.SearchRecipeAllowed), "menuItemSearchRecipe");
+                    }
+                    finally
+                    {
+                        Thread.CurrentThread.IsBackground = true;
+                    }
                     break;
                 case HiddenStart:
                 {
