@@ -26,8 +26,6 @@ namespace Enterprise.Tests;
 /// output folder with its Selratia.Startup.Main.exe.config (in the classic mode), so the UIP stand-in
 /// reads the program's own tasks. The container is the one 242's SimpleInjectorContainerFactory builds.
 /// The licence check is not passed: these jobs start after it, from the container, as BUILD.md asks.
-/// The recipe calculation (NewRecipeFromDefaultCommand) is not here: its form's constructor needs the
-/// active illuminants, which the status table in the database (SQL Server) holds.
 /// </summary>
 [Collection("ServiceLocator")]
 public class ClassicMainWindowTests : IClassFixture<ClassicMainWindowTests.DesktopDomain>
@@ -109,16 +107,28 @@ public class ClassicMainWindowTests : IClassFixture<ClassicMainWindowTests.Deskt
     }
 
     /// <summary>
-    /// Search recipe: the main window's command builds the extended search form (its result view's
-    /// transparent multi-line labels included); its search controller then reads the result columns'
-    /// custom property types, which the database (SQL Server) holds: only that stops it here.
+    /// Search recipe: the main window's command builds the extended search form, whose ingredient lookup loads its
+    /// list once the designer has initialized it; that list is read from the database (SQL Server): only that stops
+    /// it here.
     /// </summary>
     [Fact]
-    public void SearchRecipeCommandBuildsItsFormAndStopsOnlyAtTheDatabase()
+    public void SearchRecipeCommandStopsOnlyAtTheDatabase()
     {
         var result = InDesktopDomain(nameof(DesktopDomainClassicJobs.SearchRecipe));
         Assert.True(result.Failure == null, result.Failure);
-        Assert.Equal(new[] { "FatalErrorForm: PersistenceManager not initialized!" }, result.Dialogs);
+        Assert.Equal(new[] { "FatalErrorForm: ClassicRepositoryDirectAccess.GetConnectionString" }, result.Dialogs);
+    }
+
+    /// <summary>
+    /// New recipe from default: with the active illuminants the login's status load sets when the database
+    /// stores none (all of them), the command opens the recipe calculation form; what its steps read from
+    /// the database (SQL Server) then fails in their own windows.
+    /// </summary>
+    [Fact]
+    public void NewRecipeFromDefaultCommandOpensTheRecipeCalculation()
+    {
+        var result = InDesktopDomain(nameof(DesktopDomainClassicJobs.NewRecipe));
+        Assert.True(result.Opened.Contains("RecipeCalculationForm"), string.Join(", ", result.Opened) + Environment.NewLine + result.Failure);
     }
 
     /// <summary>
@@ -167,6 +177,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
     public const string EditColorantSet = nameof(EditColorantSet);
     public const string HiddenStart = nameof(HiddenStart);
     public const string SearchRecipe = nameof(SearchRecipe);
+    public const string NewRecipe = nameof(NewRecipe);
 
     private static readonly System.Collections.Concurrent.BlockingCollection<Action> work = new System.Collections.Concurrent.BlockingCollection<Action>();
     private static Thread uiThread;
@@ -268,7 +279,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
         ThreadExceptionEventHandler report = (s, e) => failures.Add(e.Exception.ToString());
         Application.ThreadException += report;
 
-        // Message boxes and other modal dialogs are answered (closed) and kept: a box by its text, a dialog by its type (the fatal error window with its exception's message).
+        // Message boxes and other modal dialogs are answered (closed) and kept: a box by its text, a dialog by its type (the fatal error window with the method that threw).
         var boxes = new List<string>();
         var dialogs = new List<string>();
         var timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -278,7 +289,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
             {
                 var text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 if (form.GetType().Name.Contains("MessageBox")) boxes.Add(text?.GetValue(form) as string ?? form.Text);
-                else dialogs.Add(form is Selratia.Ui.Message.Windows.FatalErrorForm fatal ? "FatalErrorForm: " + fatal.Exception?.Message : form.GetType().Name);
+                else dialogs.Add(form is Selratia.Ui.Message.Windows.FatalErrorForm fatal ? "FatalErrorForm: " + System.Text.RegularExpressions.Regex.Match(fatal.Exception?.StackTrace ?? "", @"at [\w.`+]*?(\w+\.\w+) \(").Groups[1].Value : form.GetType().Name);
                 form.DialogResult = DialogResult.Cancel;
                 form.Close();
             }
@@ -320,6 +331,15 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
                         Thread.CurrentThread.IsBackground = true;
                     }
                     break;
+                case NewRecipe:
+                {
+                    Selratia.Domain.Computation.ColorimetryGlobals.ActiveIlluminants = Selratia.Domain.Computation.ColorimetryGlobals.AllIlluminants;
+                    Click(OpenMainWindow(Permission.RecipeCalculationFromDefaultAllowed), "menuItemNewRecipeFromDefault");
+                    var form = WaitFor<Selratia.RecipeCalculation.RecipeCalculationForm>();
+                    result.Opened = Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name).ToArray();
+                    form.Dispose();
+                    break;
+                }
                 case HiddenStart:
                 {
                     var shown = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();

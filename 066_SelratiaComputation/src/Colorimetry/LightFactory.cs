@@ -19,7 +19,7 @@ public class LightFactory : ILightFactory
     private static readonly ConcurrentDictionary<(int Format, int Observer, string Illuminant, BandpassCorrectedState Bandpass), Light> Cache = new();
 
     private static string[] activeIlluminants = Array.Empty<string>();
-    private static string[] allIlluminants = Array.Empty<string>();
+    private static string[] allIlluminants = StdIlluminant.AllStdIlluminants.Select(i => (string)i).ToArray();
 
     public static double[] LiNa => LightTables.LiNa;
     public static double[] LiUl30 => LightTables.LiUl30;

@@ -254,6 +254,11 @@ public class BaseEdit : Control, ISupportInitialize
     protected override void OnHandleCreated(EventArgs e)
     {
         base.OnHandleCreated(e);
+        LoadOnce();
+    }
+
+    internal void LoadOnce()
+    {
         if (!loaded)
         {
             loaded = true;
@@ -261,7 +266,7 @@ public class BaseEdit : Control, ISupportInitialize
         }
     }
 
-    /// <summary>Runs once, when the editor first gets its window.</summary>
+    /// <summary>Runs once: when the designer's EndInit of the properties has run, or else when the editor first gets its window.</summary>
     protected virtual void OnLoaded() { }
 
     public void SelectAll() => (Inner as TextBoxBase)?.SelectAll();

@@ -93,7 +93,12 @@ public class RepositoryItem : Component, ISupportInitialize
 
     public void BeginInit() { IsLoading = true; updateCount++; }
 
-    public void EndInit() { EndUpdate(); IsLoading = false; }
+    public void EndInit()
+    {
+        EndUpdate();
+        IsLoading = false;
+        if (updateCount == 0) OwnerEdit?.LoadOnce();
+    }
 
     public void BeginUpdate() => updateCount++;
 

@@ -29,6 +29,7 @@ public class ColumnView : BaseView
 {
     private readonly Dictionary<(object row, GridColumn column), object> unboundValues = new Dictionary<(object, GridColumn), object>();
     private readonly Dictionary<GridColumn, DataGridViewColumn> shown = new Dictionary<GridColumn, DataGridViewColumn>();
+    private bool syncing;
     private int lastFocusedRow = GridControl.InvalidRowHandle;
     private GridColumn lastFocusedColumn;
     private string activeFilterString = string.Empty;
@@ -112,11 +113,12 @@ public class ColumnView : BaseView
 
     private bool IsMainView => GridControl != null && GridControl.MainView == this;
 
-    /// <summary>Makes the grid's DataGridView columns match the visible columns.</summary>
+    /// <summary>Makes the grid's DataGridView columns match the visible columns; a column change made while it runs (a width handler's) starts no second sync.</summary>
     internal void SyncColumns()
     {
         var grid = GridControl;
-        if (grid == null || !IsMainView || IsUpdating) return;
+        if (grid == null || !IsMainView || IsUpdating || syncing) return;
+        syncing = true;
         grid.SuspendLayout();
         try
         {
@@ -146,6 +148,7 @@ public class ColumnView : BaseView
         }
         finally
         {
+            syncing = false;
             grid.ResumeLayout();
         }
     }
