@@ -337,6 +337,8 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
                     Click(OpenMainWindow(Permission.RecipeCalculationFromDefaultAllowed), "menuItemNewRecipeFromDefault");
                     var form = WaitFor<Selratia.RecipeCalculation.RecipeCalculationForm>();
                     result.Opened = Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name).ToArray();
+                    // Its steps finish loading (and failing without the database) before it goes again.
+                    Pump(2000);
                     form.Dispose();
                     break;
                 }

@@ -148,12 +148,10 @@ namespace Selratia.Controls.UI
 
 			IAppType appType = ServiceLocator.ObjectFactory.Create<IAppType>();
 			// Only non-modal windows get a taskbar button, so modal dialogs stay grouped with
-			// their owner. The button makes a new window; Load runs while the first one is being
-			// made, which Mono then left behind (its messages reached the form once disposed), so
-			// the change waits until that window is made.
+			// their owner.
 			if (appType != null && appType.IsColibri && !this.Modal)
 			{
-				BeginInvoke(new Action(() => this.ShowInTaskbar = true));
+				this.ShowInTaskbar = true;
 			}
 		}
 
