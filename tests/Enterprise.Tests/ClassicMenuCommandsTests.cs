@@ -23,6 +23,19 @@ namespace Enterprise.Tests;
 public class ClassicMenuCommandsTests
 {
     /// <summary>
+    /// The desktop (242's MainApplication) handles exceptions from window procedures itself. Without a
+    /// handler, Mono prints such an exception and calls Application.Exit, which closes every open form
+    /// of whatever test runs then. Such exceptions come here: a screen shown without a parent, whose
+    /// RootForm2 Load turns ShowInTaskbar on, gets its handle recreated, and Mono leaves the first
+    /// window behind. Once the screen is disposed, a mouse move into that window reaches the disposed
+    /// form (ObjectDisposedException). Like the desktop, the handler reports the exception and goes on.
+    /// </summary>
+    static ClassicMenuCommandsTests()
+    {
+        Application.ThreadException += (s, e) => Console.WriteLine(e.Exception);
+    }
+
+    /// <summary>
     /// The file conversion command opens 051's conversion screen as a click does, and only for a user
     /// who holds the file conversion permission.
     /// </summary>

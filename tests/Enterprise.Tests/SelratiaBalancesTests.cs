@@ -79,4 +79,26 @@ public class SelratiaBalancesTests
             else File.Delete(file);
         }
     }
+
+    /// <summary>
+    /// A reader that was shut down and replaced is finalized later, on the finalizer thread, and its
+    /// finalizer shuts it down again: that must leave the reader that replaced it in place.
+    /// </summary>
+    [Fact]
+    public void A_replaced_reader_shut_down_again_leaves_the_current_reader()
+    {
+        UseDesktopBindings();
+        var replaced = BalanceReaderBase.Instance;
+        replaced.Shutdown();
+        var current = BalanceReaderBase.Instance;
+        try
+        {
+            replaced.Shutdown();
+            Assert.Same(current, BalanceReaderBase.Instance);
+        }
+        finally
+        {
+            current.Shutdown();
+        }
+    }
 }

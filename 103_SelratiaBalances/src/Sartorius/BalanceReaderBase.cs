@@ -336,8 +336,9 @@ public class BalanceReaderBase : IDisposable
 
         isInitialized = false;
         // Clearing the singleton makes the next Instance access build a fresh reader and reload
-        // the configuration.
-        theInstance = null;
+        // the configuration. Only this reader's own: a reader shut down before is finalized later,
+        // on the finalizer thread, and must not clear the reader that replaced it.
+        Interlocked.CompareExchange(ref theInstance, null, this);
         inInit = false;
     }
 
