@@ -173,7 +173,7 @@ namespace Selratia.Biz.GamutViewer3D {
         public bool PointsAreVisible {
             set {
                 pointsAreVisible = value;
-                if (showColorTravel)
+                if (showColorTravel && CurrentSlot.IsMultiAngle)
                     engine.SetObservablePointCloudVisibility(vertexCollectionMultiAnglePoints, value);
                 else engine.SetObservablePointCloudVisibility(vertexCollectionPoints, value);
             }
@@ -238,7 +238,7 @@ namespace Selratia.Biz.GamutViewer3D {
                 // In colour travel mode each sample owns n consecutive vertices, one per angle.
                 // With 3 angles, sample index 2 selects vertices 6, 7 and 8, so the multi-angle
                 // points must be stored sample by sample in angle order.
-                if (showColorTravel) {
+                if (showColorTravel && CurrentSlot.IsMultiAngle) {
                     var n = CurrentSlot.Angles.Count;
                     for (int i = 0; i < n; i++) {
                         engine.AddMultiSelection(vertexCollectionMultiAnglePoints, n * index + i);
