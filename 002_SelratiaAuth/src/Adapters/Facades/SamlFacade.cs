@@ -309,7 +309,7 @@ namespace Selratia.Auth.Adapters.Facades
             if (forceAuthn != null)
             {
                 sb.Append(" ForceAuthn=\"")
-                    .Append(forceAuthn.Value)
+                    .Append(forceAuthn.Value ? "true" : "false")
                     .Append("\" ");
             }
         }
