@@ -531,21 +531,29 @@ namespace KonicaMinoltaCm36xxBase
         public string AcquireNewLiveViewImage(out string errorMessage)
         {
             var comport = ComPort();
-            if (!Connect(out errorMessage, comport))
-            {
-                return null;
-            }
             const int timeout = 100;
 
             // This waits at most 100 ms for the lock, so a running measurement makes the frame
             // return null instead of blocking the live view refresh.
             if (!Monitor.TryEnter(measurementLock, TimeSpan.FromMilliseconds(timeout)))
             {
+                errorMessage = string.Empty;
                 return null;
             }
             var imageInfo = new ImageInfo();
-            var getImageResult = CmSdk.GetFinderImage(out errorMessage, imageInfo, comport);
-            Monitor.Exit(measurementLock);
+            bool getImageResult;
+            try
+            {
+                if (!Connect(out errorMessage, comport))
+                {
+                    return null;
+                }
+                getImageResult = CmSdk.GetFinderImage(out errorMessage, imageInfo, comport);
+            }
+            finally
+            {
+                Monitor.Exit(measurementLock);
+            }
 
             if (!getImageResult)
             {
