@@ -57,9 +57,14 @@ namespace MinoltaCM3200d
                 radioButtonSPEX.Checked = true;
             }
 
-            // Assigns the stored type string as the selected item; the index set above stays the
+            // Selects the list entry whose name matches the stored type; the index set above stays the
             // fallback when it matches no list entry.
-            comboBoxInstrumentType.SelectedItem = row.InstrumentType;
+            var storedType = comboBoxInstrumentType.Properties.Items.OfType<Cm50XInstrumentType>()
+                .FirstOrDefault(t => !row.IsInstrumentTypeNull() && t.Name == row.InstrumentType);
+            if (storedType != null)
+            {
+                comboBoxInstrumentType.SelectedItem = storedType;
+            }
             textBoxSerialNumber.Text = row.InstrumentSerialNo;
 
             // Runs before the SelectedIndexChanged handler is attached, so loading the saved

@@ -224,12 +224,10 @@ namespace ElveTro
         /// </summary>
         private void SetCalibrationInterval()
         {
-            // EditValue is dereferenced before the empty check, so a null value throws here rather
-            // than being skipped.
-            if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue.ToString()))
+            // Empty or non-numeric text, as the user types it, is ignored and leaves the row
+            // unchanged.
+            if (int.TryParse(comboBoxCalibrationInterval.EditValue?.ToString(), out int calibrationInterval))
             {
-                // Throws FormatException for text that is not a whole number.
-                int calibrationInterval = int.Parse(comboBoxCalibrationInterval.EditValue.ToString());
                 if (calibrationInterval != this.configuration.Configuration[0].CalibrationInterval)
                 {
                     // The sign is dropped only after the comparison, so typing -8 when 8 is stored
