@@ -277,7 +277,7 @@ namespace MinoltaCM3200d
                 if (result.StartsWith("OK"))
                 {
                     ExtractSpectrum(result);
-                    return true;
+                    return result.Split(',')[0] == "OK00";
                 }
             }
             catch (Exception e)
@@ -300,7 +300,12 @@ namespace MinoltaCM3200d
                 
                 using (var stm = Assembly.GetExecutingAssembly().GetManifestResourceStream($"{nameof(MinoltaCM3200d)}.CM3200d.jpg"))
                 {
-                    return stm != null ? Image.FromStream(stm) : null;
+                    if (stm == null) return null;
+                    // The image keeps reading from its stream, so it gets its own in-memory copy.
+                    var memory = new MemoryStream();
+                    stm.CopyTo(memory);
+                    memory.Position = 0;
+                    return Image.FromStream(memory);
                 }
             }
         }
@@ -375,6 +380,7 @@ namespace MinoltaCM3200d
 
             var cfg = configurationDs.Configuration[0];
 
+            port?.Dispose();
             port = new SerialPort(cfg.ComPort, 9600, Parity.None, 8, StopBits.One)
             {
                 Handshake = Handshake.RequestToSend,
@@ -640,6 +646,7 @@ namespace MinoltaCM3200d
             while (sendCounter <= 2)
             {
                 sendCounter++;
+                timerTo.Enabled = true;
                 bDataReceived = false;
                 collectString = "";
                 logger.LogDebug(command);
