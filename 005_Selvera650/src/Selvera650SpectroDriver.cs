@@ -36,8 +36,16 @@ public class Selvera650SpectroDriver(IObjectFactory objectFactory) :
 
             using Stream? stream = assembly.GetManifestResourceStream(resourceName);
             // A missing embedded resource yields null rather than throwing, so callers must handle
-            // a driver without a picture. The stream is disposed when the getter returns.
-            return stream is not null ? Image.FromStream(stream) : null;
+            // a driver without a picture. The resource stream is disposed when the getter returns;
+            // the image reads from its own in-memory copy, which stays open for the image's lifetime.
+            if (stream is null)
+            {
+                return null;
+            }
+            var memory = new MemoryStream();
+            stream.CopyTo(memory);
+            memory.Position = 0;
+            return Image.FromStream(memory);
         }
     }
     public override string DriverDisplayName => DisplayName;
