@@ -65,7 +65,12 @@ namespace SelveraP200
                 {
                     // A missing resource yields null rather than an exception, so callers must
                     // treat a null picture as possible.
-                    return Stream != null ? Image.FromStream(Stream) : null;
+                    if (Stream == null) return null;
+                    // The image keeps reading from its stream, so it gets its own in-memory copy.
+                    var Buffer = new MemoryStream();
+                    Stream.CopyTo(Buffer);
+                    Buffer.Position = 0;
+                    return Image.FromStream(Buffer);
                 }
             }
         }
