@@ -91,7 +91,7 @@ public static class MelvatiaWhiteTileSpectrumConverter
                 {
                     // Try invariant culture first, then fall back to the current culture, so both
                     // "1.5" and a local "1,5" can be accepted.
-                    f = float.Parse(values[i + offset], CultureInfo.InvariantCulture);
+                    f = float.Parse(values[i + offset], NumberStyles.Float, CultureInfo.InvariantCulture);
                 }
                 catch
                 {
