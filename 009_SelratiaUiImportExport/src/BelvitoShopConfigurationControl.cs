@@ -143,10 +143,10 @@ namespace Selratia.Ui.ImportExport
             // so the two moves must stay symmetric.
             UpdateLocationOfSubProductGroupControls(0, overwriteProductsControl.GetEffectiveHeight() * -1);
 
-            // Defaults: a fraction of 96 and a unit of 29.5735296, written with the invariant
-            // culture so the decimal point is '.' whatever the user's locale.
+            // Defaults: a fraction of 96 and a unit of 29.5735296; the unit is written with the
+            // current culture so GetUnit reads it back with the same decimal separator.
             textEditFraction.Text = 96d.ToString(CultureInfo.InvariantCulture);
-            textEditUnit.Text = 29.5735296.ToString(CultureInfo.InvariantCulture);
+            textEditUnit.Text = 29.5735296.ToString(CultureInfo.CurrentCulture);
             canSelectionControl.DefaultCanVisible = false;
             // Exactly one can must be chosen; this overrides the designer values (-1, default can
             // visible) set in InitializeComponent, so it must run after it.
@@ -215,8 +215,8 @@ namespace Selratia.Ui.ImportExport
         public decimal GetUnit()
         {
             // On unparsable text TryParse leaves value at 0, so callers get 0 instead of an
-            // exception. Parsing uses the current culture, while the defaults were written with
-            // the invariant one.
+            // exception. Parsing uses the current culture, the same one the unit default is
+            // written with.
             decimal.TryParse(textEditUnit.Text, out decimal value);
 
             return value;
