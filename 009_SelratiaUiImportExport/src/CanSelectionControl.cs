@@ -135,9 +135,9 @@ namespace Selratia.Ui.ImportExport
                 }
                 else if (canCounter > fixedAmountOfCans)
                 {
-                    // RemoveCan returns without change when canCounter <= FixedAmountOfCans, so
-                    // this loop ends once the count matches.
-                    while (canCounter > fixedAmountOfCans)
+                    // RemoveCan returns without change when canCounter <= FixedAmountOfCans or only
+                    // the first row is left, so this loop ends once the count matches or one row remains.
+                    while (canCounter > fixedAmountOfCans && canCounter > 1)
                         RemoveCan();
                 }
                 simpleButtonAddCan.Visible = false;
@@ -154,7 +154,7 @@ namespace Selratia.Ui.ImportExport
             {
                 // The old list size is captured before replacement. It sets how many remove calls
                 // are made when the list is cleared.
-                var i = this.canList.Count;
+                var i = this.canList?.Count ?? 0;
 
                 if (value != null)
                     this.canList = new List<CanData>(value);
@@ -163,6 +163,7 @@ namespace Selratia.Ui.ImportExport
 
                 if (this.canList != null && this.canList.Count > 0)
                 {
+                    this.comboBoxEditCans.Properties.Items.Clear();
                     this.comboBoxEditCans.Properties.Items.AddRange(this.ConvertToCanDataViews(this.canList));
                     // Selecting the first entry fills the first row before any extra rows are
                     // created, so later rows are offered only the remaining sizes.
@@ -365,8 +366,8 @@ namespace Selratia.Ui.ImportExport
                 notAvailableCans.Add(((CanDataView)newComboBoxEdit.SelectedItem).CanData);
              }
 
-            // Reads the public CanList, so it relies on that list being non-null.
-            return this.CanList.Where(can => !notAvailableCans.Contains(can)).ToList();
+            // Reads the public CanList; a null list offers no sizes.
+            return (this.CanList ?? new List<CanData>()).Where(can => !notAvailableCans.Contains(can)).ToList();
         }
 
         private void ComboBoxEditCansSelectedIndexChanged(object sender, EventArgs e)
