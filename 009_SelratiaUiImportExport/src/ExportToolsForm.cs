@@ -388,9 +388,9 @@ public partial class ExportToolsForm : RootForm2
     /// </summary>
     private async Task LoadAndCheckRecipesAsync(IStandardSelectionForm recipeSelectionForm)
     {
-        // Yields once before the scan starts. ConfigureAwait(false) lets the code after this await
-        // continue without the captured synchronization context.
-        await Task.Delay(1, cancellationTokenSource.Token).ConfigureAwait(false);
+        // Yields once before the scan starts. The code after this await continues on the captured
+        // synchronization context.
+        await Task.Delay(1, cancellationTokenSource.Token).ConfigureAwait(true);
 
         Task? task = null;
 
@@ -475,7 +475,7 @@ public partial class ExportToolsForm : RootForm2
                             null, 0, current, totalScans));
 
                         await SetGridDataSourceAsync(folderRowResultDsDictionary, null, cancellationTokenAddRecipes)
-                            .ConfigureAwait(false);
+                            .ConfigureAwait(true);
 
                         current += belvatiaCurrent;
                         progressAddRecipes?.Report(new ProgressInformation(TextRes.ScanningForProductsAndSubproducts2,
@@ -531,7 +531,7 @@ public partial class ExportToolsForm : RootForm2
                 progressAddRecipes?.Report(new ProgressInformation(TextRes.ScanningForProductsAndSubproducts1,
                     null, 0, belvatiaCurrent, totalScans));
 
-                await SetGridDataSourceAsync(resultDs, null, cancellationTokenAddRecipes).ConfigureAwait(false);
+                await SetGridDataSourceAsync(resultDs, null, cancellationTokenAddRecipes).ConfigureAwait(true);
 
                 // Single recipes are found again later through resultRowCache. Folder recipes are
                 // found through folderRecipesDictionary instead, so only this path fills the
@@ -662,7 +662,7 @@ public partial class ExportToolsForm : RootForm2
             if (colorantSet == null)
             {
                 colorantSet = await colorantSetRepository
-                    .GetSingleForCanAsync(resultRow.ColorantSet, cancellationTokenSource.Token).ConfigureAwait(false);
+                    .GetSingleForCanAsync(resultRow.ColorantSet, cancellationTokenSource.Token).ConfigureAwait(true);
                 colorantSets.Add(colorantSet);
             }
 
@@ -676,7 +676,7 @@ public partial class ExportToolsForm : RootForm2
             if (folder == null && !resultRow.IsFolder_OIDNull())
             {
                 folder = await folderRepository.GetSingleAsync(resultRow.Folder_OID,
-                    cancellationTokenSource.Token).ConfigureAwait(false);
+                    cancellationTokenSource.Token).ConfigureAwait(true);
                 if (folder != null)
                 {
                     productLevel1Cache.Add(folder.Oid, folder);
@@ -697,7 +697,7 @@ public partial class ExportToolsForm : RootForm2
             if (parentFolder == null)
             {
                 parentFolder = await folderRepository.GetSingleAsync(parentFolderOid,
-                    cancellationTokenSource.Token).ConfigureAwait(false);
+                    cancellationTokenSource.Token).ConfigureAwait(true);
                 productLevel2Cache.Add(parentFolder.Oid, parentFolder);
             }
 
@@ -713,7 +713,7 @@ public partial class ExportToolsForm : RootForm2
                 if (!systemFolderOidSystemName.ContainsKey(parentFolder.ParentFolderOid.Value))
                 {
                     var value = await folderRepository.GetSingleAsync(parentFolder.ParentFolderOid.Value,
-                        cancellationTokenSource.Token).ConfigureAwait(false);
+                        cancellationTokenSource.Token).ConfigureAwait(true);
 
                     if (value != null)
                     {
@@ -831,6 +831,7 @@ public partial class ExportToolsForm : RootForm2
 
         colorantSets.Clear();
         invalidRecipes.Clear();
+        exportedRecipeGuids.Clear();
 
         prismaProConfigurationControl.ProductList = [];
         prismaProConfigurationControl.CollectionList = [];
@@ -933,7 +934,7 @@ public partial class ExportToolsForm : RootForm2
                     ForNavigation = true
                 };
                 var parentFolder =
-                    (await folderRepository.GetByFilterAsync(filterSet, cancellationToken).ConfigureAwait(false))
+                    (await folderRepository.GetByFilterAsync(filterSet, cancellationToken).ConfigureAwait(true))
                     .FirstOrDefault()?.Name ?? "";
 
                 var row = dataTable.NewRow();
@@ -1612,11 +1613,11 @@ public partial class ExportToolsForm : RootForm2
                 {
                     if (!appendToExistingColorantFile)
                     {
-                        // Without a recipe export, FileName is empty here and is replaced by the
-                        // dialog below. With one, the recipe file's name is reused with the
-                        // .mdbfdt extension.
+                        // When no recipe file was chosen in the save dialog, FileName is empty here
+                        // and is replaced by the dialog below. Otherwise the recipe file's name is
+                        // reused with the .mdbfdt extension.
                         var file = saveFileDialog.FileName;
-                        if (!selveraConfigurationControl.CheckEditToRecipeDb())
+                        if (!selveraConfigurationControl.CheckEditToRecipeDb() || string.IsNullOrEmpty(file))
                         {
                             saveFileDialog.Filter = TextRes.Mdbfdt;
                             if (saveFileDialog.ShowDialog() == DialogResult.OK)
@@ -2175,7 +2176,7 @@ public partial class ExportToolsForm : RootForm2
         // The writer leaves its file under the .dbf name. It is renamed to the chosen .pro name,
         // and upper-case .PRO is matched as well.
         File.Move(path.Replace(".pro", ".dbf").Replace(".PRO", ".dbf"),
-            Path.ChangeExtension(path, ".pro"));
+            Path.ChangeExtension(path, ".pro"), true);
 
         return TextRes.RecipesSuccessfullyExported;
     }
@@ -2398,7 +2399,7 @@ public partial class ExportToolsForm : RootForm2
         var dataTable = (DataTable)gridControlRecipes.DataSource;
         if (focusedRowHandle >= 0 && dataTable is { Rows: not null } && dataTable.Rows.Count > focusedRowHandle)
         {
-            var row = dataTable.Rows[focusedRowHandle];
+            var row = gridViewRecipes.GetDataRow(focusedRowHandle);
             if (row[1].ToString().Equals(TextRes.Folder) && Guid.TryParse(row[0].ToString(), out var folderOid))
             {
                 FolderDS.FolderRow? folderDsRow = null;
@@ -2418,6 +2419,8 @@ public partial class ExportToolsForm : RootForm2
             }
 
             gridViewRecipes.DeleteRow(focusedRowHandle);
+            var remainingRecipeOids = GetRecipesFromDatasource().Result.Select(r => r.Result_OID).ToHashSet();
+            exportedRecipeGuids.RemoveAll(oid => !remainingRecipeOids.Contains(oid));
             try
             {
                 await SetProductsAndSubProductsAsync(progressAddRecipes, cancellationTokenAddRecipes);
@@ -2509,8 +2512,8 @@ public partial class ExportToolsForm : RootForm2
 
     /// <summary>
     /// Shortens only the last path segment, and only when it is longer than length + 4. The base
-    /// name then keeps its first 8 characters and only the text after the first dot is kept as the
-    /// extension. For example, "C:\out\recipes_export.pro" becomes "C:\out\recipes_.pro", while
+    /// name then keeps at most its first 8 characters and the extension after the last dot is
+    /// kept. For example, "C:\out\recipes_export.pro" becomes "C:\out\recipes_.pro", while
     /// "C:\out\short.pro" is returned as is.
     /// </summary>
     private string TrimFilenameInPath(string path, int length)
@@ -2524,8 +2527,8 @@ public partial class ExportToolsForm : RootForm2
             {
                 if (i == directories.Length - 1)
                 {
-                    var fileName = directories[i].Split('.');
-                    povratak += fileName[0].Remove(8) + "." + fileName[1] + "\\";
+                    var fileName = Path.GetFileNameWithoutExtension(directories[i]);
+                    povratak += fileName[..Math.Min(8, fileName.Length)] + Path.GetExtension(directories[i]) + "\\";
                 }
                 else
                 {
@@ -2679,7 +2682,7 @@ public partial class ExportToolsForm : RootForm2
             }
 
             var canDataFromFolderStructure = (await canDataRepository
-                    .GetByFilterAsync(canDataFilter, cancellationTokenAddRecipes).ConfigureAwait(false)).OrderBy(c => c.TotalAmount)
+                    .GetByFilterAsync(canDataFilter, cancellationTokenAddRecipes).ConfigureAwait(true)).OrderBy(c => c.TotalAmount)
                 .ToList();
 
             // The caller reaches this only with the status permission, so canList stays empty
