@@ -97,9 +97,9 @@ namespace Selratia.Ui.ImportExport {
 					this.AddOverwriteProductRow();
 				}
 			} else if (this.controlCounter > this.fixedAmountOfRows) {
-				// RemoveOverwriteProductRow refuses to remove at or below FixedAmountOfRows. This
-				// loop stops because controlCounter reaches that value.
-				while (this.controlCounter > this.fixedAmountOfRows) {
+				// RemoveOverwriteProductRow refuses to remove at or below FixedAmountOfRows,
+				// MinAmountOfRows or the designer row. This loop stops at the first of these.
+				while (this.controlCounter > this.fixedAmountOfRows && this.controlCounter > 1 && this.controlCounter > this.MinAmountOfRows) {
 					this.RemoveOverwriteProductRow();
 				}
 			}
@@ -369,7 +369,7 @@ namespace Selratia.Ui.ImportExport {
 				ComboBoxEdit combobox = (ComboBoxEdit)this.selratiaGroupControlOverwriteProduct.Controls.Find("cbeP" + i, false)[0];
 				notAvailableProducts.Add(combobox.SelectedItem.ToString());
 			}
-			return this.ProductList.Where(product => !notAvailableProducts.Contains(product)).ToList();
+			return (this.ProductList ?? new List<String>()).Where(product => !notAvailableProducts.Contains(product)).ToList();
 		}
 
 		private void ComboBoxEditProductsSelectedIndexChanged(object sender, EventArgs e) {
