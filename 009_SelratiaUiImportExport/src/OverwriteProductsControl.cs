@@ -126,9 +126,11 @@ namespace Selratia.Ui.ImportExport
             }
             else if (this.controlCounter > this.fixedAmountOfRows)
             {
-                // This loop only ends if RemoveOverwriteProductRow actually removes a row, which
-                // it does only while the count is above 1, MinAmountOfRows and FixedAmountOfRows.
-                while (this.controlCounter > this.fixedAmountOfRows)
+                // RemoveOverwriteProductRow removes a row only while the count is above 1,
+                // MinAmountOfRows and FixedAmountOfRows, so the loop stops at those bounds too.
+                while (this.controlCounter > this.fixedAmountOfRows &&
+                       this.controlCounter > 1 &&
+                       this.controlCounter > this.MinAmountOfRows)
                 {
                     this.RemoveOverwriteProductRow();
                 }
@@ -408,7 +410,7 @@ namespace Selratia.Ui.ImportExport
 
             // The result keeps the order of ProductList; an empty result stops
             // AddOverwriteProductRow from adding a row.
-            return this.ProductList.Where(product => !notAvailableProducts.Contains(product)).ToList();
+            return (this.ProductList ?? new List<string>()).Where(product => !notAvailableProducts.Contains(product)).ToList();
         }
 
         private void ComboBoxEditProductsSelectedIndexChanged(object sender, EventArgs e)
