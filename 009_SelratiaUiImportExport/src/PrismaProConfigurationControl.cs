@@ -124,8 +124,8 @@ public partial class PrismaProConfigurationControl : XtraUserControl
 
         comboBoxEditUnitName.SelectedIndex = 0;
         comboBoxEditUnitType.SelectedIndex = 0;
-        // The invariant culture always writes "0.001" with a dot, whatever the user's locale.
-        textEditRatio.Text = 0.001d.ToString(CultureInfo.InvariantCulture);
+        // The current culture writes the default in the same format that GetRatio parses.
+        textEditRatio.Text = 0.001d.ToString(CultureInfo.CurrentCulture);
     }
 
     /// <summary>
@@ -231,8 +231,8 @@ public partial class PrismaProConfigurationControl : XtraUserControl
     }
 
     /// <summary>
-    /// The parse uses the current culture, while the default text is written with the invariant
-    /// culture. Text that fails to parse gives 0.
+    /// The parse uses the current culture, the same culture the default text is written with.
+    /// Text that fails to parse gives 0.
     /// </summary>
     public decimal GetRatio()
     {
