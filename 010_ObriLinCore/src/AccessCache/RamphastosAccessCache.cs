@@ -53,7 +53,7 @@ namespace ObriLin.Core.AccessCache
                     {
                         // Activator does not fill optional parameters, so nonPublic must be passed
                         // to match DelegateGetter's two-parameter constructor.
-                        getter = Activator.CreateInstance(typeof(DelegateGetter<,>).MakeGenericType(type, propertyInfo.PropertyType), propertyInfo, nonPublic) as IGetter;
+                        getter = Activator.CreateInstance(typeof(DelegateGetter<,>).MakeGenericType(type, propertyInfo.PropertyType), propertyInfo, nonPublic && propertyInfo.GetGetMethod() == null) as IGetter;
                     }
                     else
                     {
@@ -119,40 +119,45 @@ namespace ObriLin.Core.AccessCache
         public static void SetValue(object obj, string propertyName, object value)
         {
             Type type = obj.GetType();
-            if (!SetterDictionary.TryGetValue(type, out var props))
+            ISetter setter;
+            lock (lockObj)
             {
-                props = new Dictionary<string, ISetter>();
-                SetterDictionary.Add(type, props);
-            }
-
-            if (!props.TryGetValue(propertyName, out ISetter setter))
-            {
-                // Setters are resolved with the public Type.GetProperty, not PropertyInfoCache.
-                PropertyInfo propertyInfo = type.GetProperty(propertyName);
-
-                if (propertyInfo != null)
+                if (!SetterDictionary.TryGetValue(type, out var props))
                 {
-                    // Only the PropertyInfo is passed, matching DelegateSetter's single
-                    // constructor parameter.
-                    setter = Activator.CreateInstance(typeof(DelegateSetter<,>).MakeGenericType(type, propertyInfo.PropertyType), propertyInfo) as ISetter;
+                    props = new Dictionary<string, ISetter>();
+                    SetterDictionary.Add(type, props);
                 }
-                else
+
+                if (!props.TryGetValue(propertyName, out setter))
                 {
-                    if (obj is DynamicObject)
+                    // Setters are resolved with the public Type.GetProperty, not PropertyInfoCache.
+                    PropertyInfo propertyInfo = type.GetProperty(propertyName);
+
+                    if (propertyInfo != null)
                     {
-                        setter = new DynamicObjectSetter(propertyName);
+                        // Only the PropertyInfo is passed, matching DelegateSetter's single
+                        // constructor parameter.
+                        setter = Activator.CreateInstance(typeof(DelegateSetter<,>).MakeGenericType(type, propertyInfo.PropertyType), propertyInfo) as ISetter;
                     }
                     else
                     {
-                        throw new NotImplementedException("Only normal properties and DynamicObject instances are currently supported");
+                        if (obj is DynamicObject)
+                        {
+                            setter = new DynamicObjectSetter(propertyName);
+                        }
+                        else
+                        {
+                            throw new NotImplementedException("Only normal properties and DynamicObject instances are currently supported");
+                        }
                     }
-                }
 
-                // The setter is cached even when DelegateSetter built no delegate, so ignored
-                // properties stay no-ops.
-                props.Add(propertyName, setter);
+                    // The setter is cached even when DelegateSetter built no delegate, so ignored
+                    // properties stay no-ops.
+                    props.Add(propertyName, setter);
+                }
             }
 
+            // The setter runs outside the lock, so handlers raised by it cannot deadlock readers.
             setter.SetProperty(obj, value);
         }
 
@@ -160,29 +165,32 @@ namespace ObriLin.Core.AccessCache
         {
             Type type = obj.GetType();
 
-            if (!PropertyTypeDictionary.TryGetValue(type, out var props))
+            lock (lockObj)
             {
-                props = new Dictionary<string, Type>();
-                PropertyTypeDictionary.Add(type, props);
-            }
-
-            if (!props.TryGetValue(propertyName, out Type resultType))
-            {
-                var propertyInfo = type.GetProperty(propertyName);
-
-                if (propertyInfo != null)
+                if (!PropertyTypeDictionary.TryGetValue(type, out var props))
                 {
-                    resultType = propertyInfo.PropertyType;
+                    props = new Dictionary<string, Type>();
+                    PropertyTypeDictionary.Add(type, props);
                 }
-                else
+
+                if (!props.TryGetValue(propertyName, out Type resultType))
                 {
-                    // Unknown names, such as dynamic members, report object. That answer is cached
-                    // for the type.
-                    resultType = typeof(object);
+                    var propertyInfo = type.GetProperty(propertyName);
+
+                    if (propertyInfo != null)
+                    {
+                        resultType = propertyInfo.PropertyType;
+                    }
+                    else
+                    {
+                        // Unknown names, such as dynamic members, report object. That answer is cached
+                        // for the type.
+                        resultType = typeof(object);
+                    }
+                    props.Add(propertyName, resultType);
                 }
-                props.Add(propertyName, resultType);
+                return resultType;
             }
-            return resultType;
         }
     }
 }
