@@ -188,7 +188,7 @@ namespace ObriLin.Core
                 throw new Exception("Registering files is only allowed in the initialization function!");
             }
 
-            AdditionalFiles.Add(new JsFile(assembly, file));
+            AdditionalFiles.Add(new JsFile(assembly, assembly, file, onLoadJs));
         }
         #endregion
         #region belvano module functions
