@@ -95,9 +95,8 @@ public static class RamphastosCommandV2Executor
                 executionLambda = async () =>
                 {
                     await (Task)resolvedMethodInfo.Invoke(viewModel, realParameters) ;
-                    // This returns a Task, not null. The awaited result therefore becomes a
-                    // completed Task object.
-                    return Task.FromResult<object>(null);
+                    // A plain Task has no result, so the command result is null.
+                    return null;
                 };
             }
             else
