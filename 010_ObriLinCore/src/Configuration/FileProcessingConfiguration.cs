@@ -64,24 +64,30 @@ namespace ObriLin.Core.Configuration
 		}
 
 		/// <summary>
-		/// Reads happen without the lock and can run at the same time as an add.
+		/// Reads take the same lock as an add.
 		/// </summary>
 		public FileProcessingUnit? GetExtensionProcessor(string fileExtension)
 		{
-			if (processingUnits == null)
+			lock (lockObj)
+			{
+				if (processingUnits == null)
+					return null;
+				if (processingUnits.TryGetValue(fileExtension, out FileProcessingUnit? fileProcessingUnit))
+					return fileProcessingUnit;
 				return null;
-			if (processingUnits.TryGetValue(fileExtension, out FileProcessingUnit? fileProcessingUnit))
-				return fileProcessingUnit;
-			return null;
+			}
 		}
 
 		public FileProcessingUnit? GetExplicitProcessor(string filePath)
 		{
-			if (explicitProcessingUnits == null)
+			lock (lockObj)
+			{
+				if (explicitProcessingUnits == null)
+					return null;
+				if (explicitProcessingUnits.TryGetValue(filePath, out FileProcessingUnit? fileProcessingUnit))
+					return fileProcessingUnit;
 				return null;
-			if (explicitProcessingUnits.TryGetValue(filePath, out FileProcessingUnit? fileProcessingUnit))
-				return fileProcessingUnit;
-			return null;
+			}
 		}
 
 		public void Clear()
