@@ -20,13 +20,13 @@ namespace ObriLin.Core.Conversion
 			return convertedValue;
 		}
 		/// <summary>
-		/// The order matters: IConvertible first, then Guid, then the delegate. Any other type
-		/// without a delegate throws NotImplementedException.
+		/// The order matters: IConvertible (except enums) first, then Guid, then the delegate, then
+		/// enums by name or number. Any other type without a delegate throws NotImplementedException.
 		/// </summary>
 		public static object ConvertFromString(string value, Type propertyType, Func<string, Type, object> deserializerDelegate = null)
 		{
 			object retobj;
-			if (typeof(IConvertible).IsAssignableFrom(propertyType))
+			if (typeof(IConvertible).IsAssignableFrom(propertyType) && !propertyType.IsEnum)
 			{
 				retobj = Convert.ChangeType(value, propertyType);
 			}
@@ -37,6 +37,10 @@ namespace ObriLin.Core.Conversion
 			else if (deserializerDelegate != null)
 			{
 				retobj = deserializerDelegate(value, propertyType);
+			}
+			else if (propertyType.IsEnum)
+			{
+				retobj = Enum.Parse(propertyType, value);
 			}
 			else
 			{
