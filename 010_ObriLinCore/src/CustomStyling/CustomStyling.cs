@@ -166,10 +166,16 @@ namespace ObriLin.Core.CustomStyling
                     {
                         var memoryStream = ReadPackageEntry(fileName);
                         // The returned function writes to whatever cache is current when it runs.
-                        // If the package is stopped in between, packageCache is null and this
-                        // throws.
-                        packageCache[fileName] = memoryStream;
-                        return ReadFromCache(fileName);
+                        // If the package is stopped in between, the read stream is returned uncached.
+                        lock (FileStreamLock)
+                        {
+                            if (packageCache == null)
+                            {
+                                return memoryStream;
+                            }
+                            packageCache[fileName] = memoryStream;
+                            return ReadFromCache(fileName);
+                        }
                     };
                 }
             }
@@ -183,9 +189,9 @@ namespace ObriLin.Core.CustomStyling
 
         public static void ValidatePackage(string pakFilePath, out bool isValid, out string message)
         {
-            // OpenOrCreate creates an empty file when the path does not exist, so a missing path
-            // ends up reported as invalid rather than not found.
-            using (FileStream fileStream = new FileStream(Path.Combine(pakFilePath), FileMode.OpenOrCreate))
+            // Open throws when the path does not exist, so a missing path is reported as not
+            // found rather than invalid.
+            using (FileStream fileStream = new FileStream(Path.Combine(pakFilePath), FileMode.Open, FileAccess.Read))
             {
                 ValidatePackage(fileStream, out isValid, out message);
             }
@@ -264,9 +270,15 @@ namespace ObriLin.Core.CustomStyling
         private static MemoryStream ReadFromCache(string filename)
         {
             MemoryStream memoryStream = new MemoryStream();
-            packageCache[filename].Seek(0, SeekOrigin.Begin);
-            packageCache[filename].Position = 0;
-            packageCache[filename].CopyTo(memoryStream);
+            lock (FileStreamLock)
+            {
+                // A package stopped after the reader function was handed out gives an empty stream.
+                if (packageCache == null)
+                    return memoryStream;
+                packageCache[filename].Seek(0, SeekOrigin.Begin);
+                packageCache[filename].Position = 0;
+                packageCache[filename].CopyTo(memoryStream);
+            }
             memoryStream.Seek(0, SeekOrigin.Begin);
             memoryStream.Position = 0;
             return memoryStream;
