@@ -99,10 +99,10 @@ namespace ObriLin.Core.CustomStyling
         {
             foreach (var item in directoryFilesAsNameSpaces)
             {
-                // The first list item whose dotted path is a suffix of the namespace wins. The
+                // The first list item whose dotted path ends with the namespace wins. The
                 // list follows directory order, so ties between similar files are decided by that
                 // order.
-                if (resource.GetFullNamespace().EndsWith(item.Item2))
+                if (item.Item2.EndsWith(resource.GetFullNamespace()))
                 {
                     fileName = item.Item1;
                     return true;
