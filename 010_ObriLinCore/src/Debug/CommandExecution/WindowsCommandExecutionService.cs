@@ -25,11 +25,12 @@ namespace ObriLin.Core.Debug.CommandExecution
             Process process = new Process();
             process.StartInfo = processStartInfo;
             process.Start();
-            // Standard output is read to the end before standard error. A process that fills the
-            // error pipe while output is still open can block both sides.
+            // Standard error is read in the background while standard output is read to the end,
+            // so neither pipe can fill and block the other.
+            var stdErrTask = process.StandardError.ReadToEndAsync();
             stdOut = process.StandardOutput.ReadToEnd();
             stdOut = stdOut.Replace('ÿ', ' ');
-            stdErr = process.StandardError.ReadToEnd();
+            stdErr = stdErrTask.Result;
             // Success means only that nothing was written to standard error; the exit code is
             // never checked.
             bool isSuccess = string.IsNullOrEmpty(stdErr);
