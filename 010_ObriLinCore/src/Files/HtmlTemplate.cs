@@ -38,10 +38,9 @@ namespace ObriLin.Core.Files
         }
 
         /// <summary>
-        /// Not an override; it hides the base method, so a call through a FileBase reference uses
-        /// the base version and writes no type tag.
+        /// Overrides the base method, so a call through a FileBase reference also writes the type tag.
         /// </summary>
-        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.AddValue("RamphastosType", RamphastosType);
             base.GetObjectData(info, context);
