@@ -159,8 +159,7 @@ namespace ObriLin.Core.Health
                             string assemblyName = "";
                             // Picks the last matching managed frame from assemblies selected in
                             // DeadlockTestAssemblies, where "*" selects all. Core library frames
-                            // never count. assemblyName is left holding the name of the last frame
-                            // tested, not necessarily the chosen one.
+                            // never count. assemblyName is then set from the chosen frame.
                             ClrStackFrame frame = thread.EnumerateStackTrace(false).LastOrDefault(clrStackFrame => 
                                 {
                                     if (clrStackFrame.Kind == ClrStackFrameKind.ManagedMethod)
@@ -183,6 +182,8 @@ namespace ObriLin.Core.Health
 
                             if (frame != null)
                             {
+                                assemblyName = frame.Method.Type.Module.AssemblyName.Split('\\').Last();
+
                                 // Blacklist
                                 if (RamphastosConfig.DeadlockTestAssembliesBlackList.Contains(assemblyName))
                                 {
