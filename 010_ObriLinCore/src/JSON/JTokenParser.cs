@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Numerics;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -170,9 +171,9 @@ namespace ObriLin.Core.JSON
                         if (token.Type == JTokenType.Integer)
                         {
                             // A numeric token requested as string is normalised through invariant
-                            // culture. An integer beyond int range gives null, e.g. 3000000000
-                            // yields null instead of its digits.
-                            obj = int.TryParse(token.Value<string>(), NumberStyles.Integer,
+                            // culture. Integers of any size keep their digits, e.g. 3000000000
+                            // yields "3000000000".
+                            obj = BigInteger.TryParse(token.Value<string>(), NumberStyles.Integer,
                                 CultureInfo.InvariantCulture, out var result)
                                 ? result.ToString(CultureInfo.InvariantCulture)
                                 : null;
