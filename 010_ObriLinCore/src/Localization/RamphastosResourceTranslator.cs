@@ -202,8 +202,14 @@ public static class RamphastosResourceTranslator
                     string replacement = ((Match)angularExpression).Groups[0].ToString();
                     // Each pass replaces the placeholder at or after position index, putting the
                     // original expressions back in their original order.
-                    translatedString = AngularExpressionRegex.Replace(translatedString, replacement, 1,
-                        index++);
+                    Match placeholder = AngularExpressionRegex.Match(translatedString, index);
+                    if (!placeholder.Success)
+                    {
+                        break;
+                    }
+                    translatedString = translatedString.Substring(0, placeholder.Index) + replacement +
+                        translatedString.Substring(placeholder.Index + placeholder.Length);
+                    index = placeholder.Index + replacement.Length;
                 }
                 
             }
