@@ -24,8 +24,8 @@ class SatelliteAssemblyReader
         try
         {
             // GetManifestResourceStream returns null without throwing when the satellite exists
-            // but lacks the file, and that null is returned.
-            return assembly.GetSatelliteAssembly(translatedLocale).GetManifestResourceStream(file);
+            // but lacks the file, and then the accessor's stream is used.
+            return assembly.GetSatelliteAssembly(translatedLocale).GetManifestResourceStream(file) ?? streamAccessor.Invoke();
         }
         catch (Exception e)
         {
