@@ -199,12 +199,12 @@ class TranslatedResourceGetter
         Func<Stream> streamAccessor, out Stream resultStream)
     {
         // Needs both the compiled RESX and the list file; the list has one resource name per line,
-        // split on the platform newline.
+        // split on any common line ending.
         if (embeddedResourceNames.Contains(translationResxName + ".resources")
             && embeddedResourceNames.Contains(translationFileListName))
         {
             string[] listTranslatedFiles = RamphastosResourceGetter.GetResourceString(assembly, translationFileListName, null).Split(
-                new[] { Environment.NewLine },
+                new[] { "\r\n", "\n", "\r" },
                 StringSplitOptions.None);
             ResourceManager rm = new ResourceManager(translationResxName, assembly);
             CacheAssemblyTranslationInfo(assembly, rm, listTranslatedFiles);
