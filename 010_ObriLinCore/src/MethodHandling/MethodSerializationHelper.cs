@@ -71,10 +71,10 @@ public class MethodSerializationHelper
     {
         var assembly = Assembly.Load(DeclaringAssemblyName);
         var type = assembly.GetType(DeclaringTypeName);
-        // The lookup is by name alone and includes non-public and static members, so an overloaded
-        // method name makes GetMethod throw.
-        var method = type.GetMethod(Name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        // The lookup is by name and the given arguments and includes non-public and static members,
+        // so the default binder chooses among overloads of the same name.
+        var result = type.InvokeMember(Name, BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, DelegateTarget, parameters);
 
-        return (T?)method.Invoke(DelegateTarget, parameters);
+        return (T?)result;
     }
 }
