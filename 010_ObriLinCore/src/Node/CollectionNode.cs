@@ -27,7 +27,7 @@ public class CollectionNode : RamphastosObject
 
     /// <summary>
     /// Child nodes are keyed by index strings. After deleting 2 items ending at index 4, nodes "5"
-    /// and up are re-keyed starting from "4".
+    /// and up are re-keyed starting from "3".
     /// </summary>
     internal void CorrectPathAfterDelete(int lastDeletedIndex, int numDeleted = 1)
     {
@@ -47,7 +47,7 @@ public class CollectionNode : RamphastosObject
                 NodeObject.RemoveChildNode(this, name);
             }
             
-            int s = lastDeletedIndex;
+            int s = lastDeletedIndex - numDeleted + 1;
             foreach (var node in shiftNodes)
             {
                 string name = s.ToString();
