@@ -291,11 +291,10 @@ public static class NodeObject
             string rootNodeName = nodeObject.Root.RamphastosPath;
             if (nodeKey.Length >= rootNodeName.Length)
             {
-                if (nodeKey.Substring(0, rootNodeName.Length) == rootNodeName)
+                if (nodeKey.StartsWith(rootNodeName + "/", System.StringComparison.Ordinal))
                 {
-                    // The prefix check is textual only. A key like "rootX/a" also matches "root",
-                    // and a key equal to the root name that contains no slash reaches this point
-                    // only if it differs from the path, so the +1 skip would run past the end.
+                    // Only a key that begins with the root name followed by a slash has that
+                    // prefix stripped.
                     nodeKey = nodeKey.Substring(rootNodeName.Length + 1);
                 }
             }
@@ -334,11 +333,15 @@ public static class NodeObject
 
             if (nodeObject.ChildNodes.TryGetValue(firstPartOfPath, out INodeObject child))
             {
-                // Deeper segments always throw when not found; throwException is not passed on.
-                return child.GetChildNode<T>(remainingPath);
+                // Deeper segments follow the same throwException setting.
+                return child.GetChildNode<T>(remainingPath, throwException);
             }
             else
             {
+                if (!throwException)
+                {
+                    return null;
+                }
                 // The message shows the rest of the path, not the segment that was missing.
                 throw new NodeNotFoundException("Node could not be found when looking for: '" + remainingPath + "'.");
             }
