@@ -172,7 +172,7 @@ public class RamphastosObject : AdvancedNotifyingObject, NodeObject.INodeObject
     {
         // Removing by key also drops the existing CollectionNode. The GetChildNode call below then
         // finds nothing and builds a fresh one.
-        if (oldCollection != null)
+        if (oldCollection != null && (newCollection != null || parent.GetChildNode(propertyName, false) is CollectionNode))
         {
             parent.RemoveChildNode(propertyName);
         }
@@ -271,13 +271,15 @@ public class RamphastosObject : AdvancedNotifyingObject, NodeObject.INodeObject
                 }
             }
 
-            // Unlike Add, nested collections among the new elements are not linked here.
+            // As in Add, nested collections among the new elements are linked here.
             for(int i = 0; i < args.CollectionArguments.NewElements.Count; i++)
             {
                 if (args.CollectionArguments.NewElements[i] is INodeObject newElement)
                 {
                     collectionNode.SetChildNode(args.CollectionArguments.Indexes[i].ToString(), newElement);
                 }
+
+                UpdateCollectionNode(collectionNode, args.CollectionArguments.OldElements[i] as INotifyCollectionChanged, args.CollectionArguments.NewElements[i] as INotifyCollectionChanged, args.CollectionArguments.Indexes[i].ToString());
             }
         }
         else if (args.CollectionArguments.Action == ObriLin.Core.Notification.AdvancedCollectionChangedAction.Reset)
