@@ -624,7 +624,7 @@ namespace ObriLin.Core
                 scheduler = EnsureTaskSchedulerExists(scheduler);
                 using (new RamphastosExecutionContext(ExecutionContextInfo))
                 {
-                    return await await RamphastosCommandV2Executor.Execute(this, commandModel, this.ExecutionContextInfo, cancellationToken, taskScheduler).ConfigureAwait(false);
+                    return await await RamphastosCommandV2Executor.Execute(this, commandModel, this.ExecutionContextInfo, cancellationToken, scheduler).ConfigureAwait(false);
                 }
             }
             catch (Exception exception)
@@ -753,6 +753,7 @@ namespace ObriLin.Core
                 // ConcurrentStack.ToArray returns the items in pop order, so the most recently
                 // raised event comes first in the array.
                 var eventCaches = propertyChangedCache.ToArray();
+                Array.Reverse(eventCaches);
                 ExecuteCachedEvents(eventCaches);
             }
             catch(Exception exception)
