@@ -238,8 +238,8 @@ namespace ObriLin.Core
         {
             lock (configureLock)
             {
-                // Only the Clear and Configure step runs under the lock. Flattening and view
-                // collection below run outside it.
+                // The whole configuration, including flattening and view collection, runs under
+                // the lock.
                 if (processList && doConfigureWasCalled) return;
 
                 // Clearing first matters for the import path, which calls this repeatedly. Without
@@ -247,11 +247,10 @@ namespace ObriLin.Core
                 ClearContent();
                 doConfigureWasCalled = true;
                 Configure();
-            }
 
             if (processList)
             {
-                ProcessContentList(content, new HashSet<string>());
+                ProcessContentList(content, new HashSet<string> { Identifier });
             }
 
             // View-declared tags are appended after the module's own content, so module files
@@ -267,6 +266,7 @@ namespace ObriLin.Core
             if (!processList)
             {
                 doConfigureWasCalled = false;
+            }
             }
         }
 
