@@ -17,10 +17,10 @@ namespace ObriLin.Core
         public const string RamphastosSignalRPath = "signalr";
 
         /// <summary>
-        /// The lazy group matches nothing, so only the literal "?_=" is removed and the value after
-        /// it stays in the name.
+        /// Matches the literal "?_=" and the value after it up to the next '&amp;', so both are
+        /// removed from the name.
         /// </summary>
-        private static readonly Regex CachingParameterRegex = new Regex(@"\?_=(.*?)");
+        private static readonly Regex CachingParameterRegex = new Regex(@"\?_=([^&]*)");
         private static readonly Regex LocaleGetParameterRegex = new Regex(@"locale=([^&]*)");
         private static readonly IRamphastosLogger Logger = RamphastosLogging.GetLogger(typeof(RamphastosRequestHandler));
 
