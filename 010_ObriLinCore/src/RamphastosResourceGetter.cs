@@ -90,7 +90,7 @@ namespace ObriLin.Core
 
                 // File substitution
                 if (RamphastosConfig.EnableFileSubstitution && File.Exists(file) && embeddedResourceNames.Contains(file))
-                    resourceRetriever = () => new FileStream(file, FileMode.Open);
+                    resourceRetriever = () => new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
                 // Live edit
                 if (resourceRetriever == null && LiveEditTool.LiveEditEnabled)
