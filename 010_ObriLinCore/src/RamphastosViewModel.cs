@@ -1269,7 +1269,7 @@ namespace ObriLin.Core
 
             // ReSharper disable once MethodSupportsCancellation
             return Task.Factory.StartNew(func, cancellationToken,
-                TaskCreationOptions.None, TaskScheduler.Current);
+                TaskCreationOptions.None, TaskScheduler.Current).Unwrap();
         }
 
 
