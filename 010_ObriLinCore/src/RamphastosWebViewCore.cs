@@ -373,10 +373,6 @@ namespace ObriLin.Core
             // before any update queued after it.
             while (executionQueue.TryDequeue(out var javaScript))
                 WebViewExecuteJavaScript(javaScript);
-
-            // A script enqueued by another thread after TryDequeue returns false is removed here
-            // without being run.
-            executionQueue.Clear();
         }
         #endregion
 
