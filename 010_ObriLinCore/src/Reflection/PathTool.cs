@@ -18,12 +18,12 @@ namespace ObriLin.Core.Reflection
       // not pass it.
       if (callerFilePath != null)
       {
-        // Removes the last two backslash-separated segments. "C:\src\Core\Reflection\PathTool.cs"
-        // becomes "C:\src\Core". Forward slashes are not treated as separators. With fewer than
-        // two backslashes, LastIndexOf returns -1 and the range throws.
-        var index = callerFilePath.LastIndexOf('\\');
+        // Removes the last two separator-delimited segments. "C:\src\Core\Reflection\PathTool.cs"
+        // becomes "C:\src\Core". Forward slashes are also treated as separators. With fewer than
+        // two separators, LastIndexOfAny returns -1 and the range throws.
+        var index = callerFilePath.LastIndexOfAny(new[] { '\\', '/' });
         callerFilePath = callerFilePath[..index];
-        index = callerFilePath.LastIndexOf('\\');
+        index = callerFilePath.LastIndexOfAny(new[] { '\\', '/' });
         callerFilePath = callerFilePath[..index];
         return callerFilePath;
       }
