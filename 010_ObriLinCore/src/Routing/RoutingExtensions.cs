@@ -190,8 +190,8 @@ public static class RoutingExtensions
             return;
         }
 
-        // Should only be the case if the changed property is relevant for routing or this node is the base node
-        if (!nodeForViewModel.RoutingSequence.Contains(propertyName))
+        // Should only be the case if the changed property is one of the placeholders of this node
+        if (!PropertySetterRegex.Matches(nodeForViewModel.RoutingSequence).Cast<Match>().Any(m => m.Groups[1].Value == propertyName))
         {
             return;
         }
