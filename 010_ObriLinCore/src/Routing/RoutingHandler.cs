@@ -414,7 +414,7 @@ public static class RoutingHandler
             if (alternativeBaseRoute != baseRoute)
             {
                 // Check for type change to evade odd behaviour.
-                if (routingAttribute.RouteSequence.Split('/').Length != base0Route.Length)
+                if (routingAttribute.RouteSequence.Split('/').Length != GetRouteInformation(windowModel.GetType(), baseRoute).RoutingSequence.Split('/').Length)
                 {
                     if (RamphastosConfig.FatalErrorStrategy == FatalErrorStrategy.LogError)
                     {
@@ -581,12 +581,12 @@ public static class RoutingHandler
         else if (oldBase0Route.Length >= 1)
         {
             // The stable part ends inside this level's segments, so some parameter changed. The
-            // remainder is routed from the root view model and the window's routing node.
+            // remainder is routed from this level's view model and routing node.
             viewModel.ApplyPropertyChangesAndUpdateRoutingNode(route, routeInformation.RoutingSequence, out var remainingRoute, routingNode);
 
             if (!String.IsNullOrEmpty(remainingRoute))
             {
-                DoChildRouting(windowModel, windowModel.RootViewModel, remainingRoute, windowModel.RoutingNode);
+                DoChildRouting(windowModel, viewModel, remainingRoute, routingNode);
             }
         }
     }
