@@ -89,6 +89,11 @@ public class RamphastosSyncOnlyJsonConverter : JsonConverter
 
     private object GetOrAddReducedObject(object obj)
     {
+        if (obj == null)
+        {
+            return null;
+        }
+
         // Keys use the object's own equality, so two distinct objects that compare equal share one
         // reduced dictionary.
         if (fullToReducedObjects.TryGetValue(obj, out var reducedObj))
