@@ -92,14 +92,6 @@ public class RamphastosSyncReducedJsonConverter : JsonConverter
     /// <param name="prop">Property reflection info</param>
     private void SerializeProperty(JsonWriter writer, object value, JsonSerializer serializer, PropertyInfo prop)
     {
-        // If the property is a child RamphastosViewModel, we use Ramphastos to serialize it.
-        if (prop.PropertyType.IsSubclassOf(typeof(RamphastosViewModel)))
-        {
-            writer.WritePropertyName(prop.Name);
-            serializer.Serialize(writer, RamphastosAccessCache.GetValue(value, prop.Name));
-            return;
-        }
-        
         // Without a reduced attribute for this type, all properties are serialized. Otherwise only the whitelisted ones.
         var reducedAttribute = syncReducedAttributes
             .FirstOrDefault(attr => attr.ObjectType == value.GetType());
@@ -107,13 +99,19 @@ public class RamphastosSyncReducedJsonConverter : JsonConverter
         if (reducedAttribute == null || reducedAttribute.ReducedObjectTypeNames.Any(objName => objName.Equals(prop.Name)))
         {
             // Otherwise, we know this node must be serialized.
-            if (prop.PropertyType == typeof(string))
+            // If the property is a child RamphastosViewModel, we use Ramphastos to serialize it.
+            if (prop.PropertyType.IsSubclassOf(typeof(RamphastosViewModel)))
+            {
+                writer.WritePropertyName(prop.Name);
+                serializer.Serialize(writer, RamphastosAccessCache.GetValue(value, prop.Name));
+            }
+            else if (prop.PropertyType == typeof(string))
             {
                 // This node is a string
                 writer.WritePropertyName(prop.Name);
                 writer.WriteValue(RamphastosAccessCache.GetValue(value, prop.Name));
             }
-            else if (prop.PropertyType.IsPrimitive)
+            else if (IsSimpleValueType(prop.PropertyType))
             {
                 // This node is a base type
                 writer.WritePropertyName(prop.Name);
@@ -149,6 +147,13 @@ public class RamphastosSyncReducedJsonConverter : JsonConverter
             }
         }
         writer.WriteEndArray();
+    }
+
+    private static bool IsSimpleValueType(Type type)
+    {
+        var t = Nullable.GetUnderlyingType(type) ?? type;
+        return t.IsPrimitive || t.IsEnum || t == typeof(decimal) || t == typeof(DateTime)
+               || t == typeof(DateTimeOffset) || t == typeof(Guid) || t == typeof(TimeSpan);
     }
 
     public override object? ReadJson(JsonReader reader, Type objectType, object? existingValue, JsonSerializer serializer)
