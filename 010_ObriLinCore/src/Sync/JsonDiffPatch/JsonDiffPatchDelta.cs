@@ -240,11 +240,17 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
 
         private void ProcessNormalProperties<T>(List<JProperty> propertiesWithoutUnderscore, List<int> indices, T collection, Type elementType, Type keyType)
         {
-            propertiesWithoutUnderscore.Sort((JProperty p1, JProperty p2) => int.Parse(p1.Name).CompareTo(int.Parse(p2.Name)));
+            if (collection is IList)
+            {
+                propertiesWithoutUnderscore.Sort((JProperty p1, JProperty p2) => int.Parse(p1.Name).CompareTo(int.Parse(p2.Name)));
+            }
             foreach (var property in propertiesWithoutUnderscore)
             {
-                int index = int.Parse(property.Name);
-                indices.Add(index);
+                int index;
+                if (int.TryParse(property.Name, out index))
+                {
+                    indices.Add(index);
+                }
                 this.ProcessSingleListDelta(property, collection, elementType, keyType);
             }
         }
@@ -370,7 +376,7 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
             object newValue;
             if (property.Value.Type == JTokenType.Array)
             {
-                newValue = this.parser.Parse((property.Value as JArray)[0], elementType);
+                newValue = this.parser.Parse((property.Value as JArray)[1], elementType);
                 dictionary[key] = newValue;
             }
             else
@@ -641,9 +647,9 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
                 case JTokenType.Array: //Simple change
                     {
                         JArray arr = property.Value as JArray;
-                        if (arr.Count == 2)
+                        if (arr.Count == 1 || arr.Count == 2)
                         {
-                            var newValue = this.parser.Parse(arr[1], propertyType);
+                            var newValue = this.parser.Parse(arr[arr.Count - 1], propertyType);
                             ObriLin.Core.AccessCache.RamphastosAccessCache.SetValue(currentObject, property.Name, newValue);
                         }
                         break;
