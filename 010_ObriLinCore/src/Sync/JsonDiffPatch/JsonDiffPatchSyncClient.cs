@@ -58,7 +58,7 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
             catch (Exception e)
             {
                 this.logger.Error("Error while trying to update view-model", e);
-                if (RamphastosConfig.FatalErrorStrategy == ObriLin.Core.Configuration.FatalErrorStrategy.ShowFatalErrorScreen)
+                if (RamphastosConfig.FatalErrorStrategy == ObriLin.Core.Configuration.FatalErrorStrategy.ShowFatalErrorScreen && !(newViewModel is FatalErrorRootViewModel))
                 {
                     var fatalErrorViewModel = new FatalErrorRootViewModel(e, "Applying a change coming from the client.", null);
                     this.UpdateViewModel(fatalErrorViewModel);
