@@ -92,7 +92,8 @@ public class RamphastosDispatcher : IRamphastosDispatcher
             // FromCurrentSynchronizationContext throws when the current thread has no
             // synchronization context; the fallback then binds to the current scheduler and
             // thread.
-            return new RamphastosDispatcher(TaskScheduler.FromCurrentSynchronizationContext());
+            return new RamphastosDispatcher(TaskScheduler.FromCurrentSynchronizationContext(),
+                Thread.CurrentThread.ManagedThreadId);
         }
         catch (Exception)
         {
