@@ -17,7 +17,7 @@ namespace CIELab3D.ConvexHull
 		/// </summary>
 		public static int SizeInFloats()
 		{
-			return 72;
+			return 60;
 		}
 	}
 };
