@@ -39,6 +39,7 @@ namespace Selratia.DataLayer
 
 
         private Guid cacheGuid;
+        private readonly object cacheLock = new object();
         MDictionary<long, ColorantSetDS> cache = new MDictionary<long, ColorantSetDS>(null);
         
         public void ClearCache()
@@ -47,10 +48,9 @@ namespace Selratia.DataLayer
         }
         protected void Clear()
         {
-            lock (this.cache)
+            lock (this.cacheLock)
             {
-                // Swaps in a new dictionary rather than emptying it, so later locks use the new
-                // object.
+                // Swaps in a new dictionary rather than emptying it.
                 this.cache = new MDictionary<long, ColorantSetDS>(null);
                 this.cacheGuid = Framework.SequentialGuids.SequentialGuidCreator.NewGuid();
             }
@@ -79,7 +79,7 @@ namespace Selratia.DataLayer
 
             var key = ColorantSetCache.MakeKey(colorantSetOid, userGroupOid);
             ColorantSetDS value;
-            lock (this.cache)
+            lock (this.cacheLock)
             {
                 value = this.cache.Get(key);
             }
@@ -88,7 +88,7 @@ namespace Selratia.DataLayer
         public void PutColorantSetDs(Guid colorantSetOid, Guid userGroupOid, ColorantSetDS colorantSetDs)
         {
             var key = ColorantSetCache.MakeKey(colorantSetOid, userGroupOid);
-            lock (this.cache)
+            lock (this.cacheLock)
             {
                 // Stores a copy so later edits by the caller do not change the cached set.
                 this.cache[key] = (ColorantSetDS)colorantSetDs.Copy();
