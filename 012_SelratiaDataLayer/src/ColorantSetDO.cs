@@ -193,9 +193,15 @@ namespace Selratia.DataLayer
             {
                 // Both saves share one transaction, so the colorant set and the list are committed
                 // together or rolled back together.
-                SaveColorantSet(colorantSetDs, ref transaction);
-                SaveColorantSetList(colorantSetListDs, ref transaction);
+                // Copies are saved so the caller's datasets keep their pending changes until the
+                // commit succeeds.
+                ColorantSetDS colorantSetCopy = (ColorantSetDS)colorantSetDs.Copy();
+                ColorantSetListDS colorantSetListCopy = (ColorantSetListDS)colorantSetListDs.Copy();
+                SaveColorantSet(colorantSetCopy, ref transaction);
+                SaveColorantSetList(colorantSetListCopy, ref transaction);
                 transaction?.Commit();
+                colorantSetDs.AcceptChanges();
+                colorantSetListDs.AcceptChanges();
             }
             catch (Exception ex)
             {
