@@ -48,8 +48,11 @@ namespace Selratia.DataLayer
 				{
 					// A thread's first read copies the current shared value; later reads return
 					// that copy even if another thread sets a new value.
-					if (valuePerThread.ContainsKey(current) == false)
+					if (hasSnapshot == false || valuePerThread.ContainsKey(current) == false)
+					{
 						valuePerThread[current] = currentValue;
+						hasSnapshot = true;
+					}
 
 					return valuePerThread[current];
 				}
@@ -136,6 +139,9 @@ namespace Selratia.DataLayer
 		}
 
 		private static ConnectionString instance;
+
+		[ThreadStatic]
+		private static bool hasSnapshot;
 
 		private readonly IDictionary<int, string> valuePerThread = new Dictionary<int, string>();
 		private string currentValue;
