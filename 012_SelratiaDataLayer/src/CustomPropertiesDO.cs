@@ -137,7 +137,8 @@ namespace Selratia.DataLayer
 
 				// File-backed values are saved through the file service first and the column then
 				// holds the returned file name.
-				if (prop.PropertyTypeRow != null && prop.PropertyTypeRow.DataType == (int)DbDataType.FileWithText && prop.Value != null)
+				if ((prop.RowState == System.Data.DataRowState.Added || prop.RowState == System.Data.DataRowState.Modified)
+					&& prop.PropertyTypeRow != null && prop.PropertyTypeRow.DataType == (int)DbDataType.FileWithText && prop.Value != null)
 				{					
 					var fileCustomProperyService = ObjectFactory.Create<IFileCustomPropertyService>();
 					// A null container falls back to Guid.Empty.
