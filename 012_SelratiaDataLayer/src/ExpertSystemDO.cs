@@ -27,8 +27,8 @@ namespace Selratia.DataLayer
 
         public void GetExpertSystemAdminForExport(ExpertSystemAdminDS expertSystemAdminDs, Guid colorantSetOid)
         {
-            // Any load failure is logged at Fatal level and swallowed, so the caller gets a
-            // dataset that may be partly filled, with no exception.
+            // Any load failure is logged at Fatal level and rethrown, so the caller does not
+            // go on with a partly filled dataset unaware of the failure.
             try
             {                
                 DataHelper.FillDataset(FillDataSetParameters.Create(expertSystemAdminDs)
@@ -54,12 +54,13 @@ namespace Selratia.DataLayer
             catch (Exception ex)
             {
                 Log.Fatal(ex.Message, ex);
+                throw;
             }
         }
 
         public void GetExpertSystemAdmin(ExpertSystemAdminDS expertSystemAdminDs, Guid colorantSetOid)
         {
-            // Same swallowing behaviour as the export load: errors are logged, not rethrown.
+            // Same behaviour as the export load: errors are logged, then rethrown.
             try
             {
                 DataHelper.FillDataset(FillDataSetParameters.Create(expertSystemAdminDs)
@@ -85,12 +86,13 @@ namespace Selratia.DataLayer
             catch (Exception ex)
             {
                 Log.Fatal(ex.Message, ex);
+                throw;
             }
         }
 
         /// <summary>
         /// Loads every colorant set's groups, options, keys and links, with no filter. Unlike the
-        /// filtered overloads, this one has no try/catch, so fill errors reach the caller.
+        /// filtered overloads, this one has no try/catch, so fill errors reach the caller unlogged.
         /// </summary>
         public void GetExpertSystemAdmin(ExpertSystemAdminDS expertSystemAdminDs)
         {
