@@ -1118,9 +1118,9 @@ public class ExtendedSearchDO : DataLayerBase
         }
         else
         {
-            // Any non-null value, including false, is sent as 1. Only a null column leaves
-            // dependent standards unfiltered.
-            query.AddParameter("@ExcludeDependentStandards", 1);
+            // A non-null value is sent as is. Only a null column or false leaves dependent
+            // standards unfiltered.
+            query.AddParameter("@ExcludeDependentStandards", properties.ExcludeDependentStandards);
         }
 
         // Exactly one of @UserName and @UserGroupList is non-null, depending on whether a group
