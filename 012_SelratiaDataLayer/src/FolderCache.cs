@@ -61,11 +61,12 @@ namespace Selratia.DataLayer
                 // Swapping in a fresh map under the lock keeps GetFolderDs from reading a
                 // half-cleared cache.
                 cache = new MDictionary<FolderType.FolderTypeEnum, FolderDS>(null);
+
+                // Reset under cacheLock, so a concurrent PutFolderDs or GetCacheGuid sees the
+                // markers change together with the cache.
+                modificationGuid = new Dictionary<FolderType.FolderTypeEnum, Guid>();
             }
 
-            // Reset outside cacheLock, so a concurrent PutFolderDs or GetCacheGuid may hit either
-            // the old or the new dictionary.
-            modificationGuid = new Dictionary<FolderType.FolderTypeEnum, Guid>();
             cacheUserGroupList = userGroupList;
         }
 
@@ -102,17 +103,19 @@ namespace Selratia.DataLayer
                 // Stores a copy so later edits to the caller's dataset cannot alter the cached
                 // tree.
                 cache[folderType.Enum] = (FolderDS) foldersDs.Copy();
+                modificationGuid[folderType.Enum] = guid;
             }
-
-            modificationGuid[folderType.Enum] = guid;
         }
 
         public Guid GetCacheGuid(FolderType folderType)
         {
-             if (modificationGuid.TryGetValue(folderType.Enum, out Guid g))
-             {
-                 return g;
-             }
+            lock (cacheLock)
+            {
+                if (modificationGuid.TryGetValue(folderType.Enum, out Guid g))
+                {
+                    return g;
+                }
+            }
 
             // With no stored marker a fresh GUID is returned, which never matches a database
             // marker, so the caller reloads.
