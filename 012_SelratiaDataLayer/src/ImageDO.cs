@@ -71,7 +71,17 @@ public class ImageDO : DataLayerBase
                     ImageDS imageDs2 = new ImageDS();
                     imageDs2.Image.ImportRow(imageRow);
                     SaveImages(imageDs2, ref tran);
-                    // Marks the original row as saved, so the final pass does not write it again.
+                }
+            }
+
+            // The final pass works on a copy, so the caller's rows keep their changes until the
+            // commit succeeds.
+            ImageDS remainingDs = (ImageDS)imageDs.Copy();
+            foreach (var imageRow in remainingDs.Image)
+            {
+                if (imageRow.RowState == System.Data.DataRowState.Added || imageRow.RowState == System.Data.DataRowState.Modified)
+                {
+                    // Marks the copied row as saved, so the final pass does not write it again.
                     // Modifying a row's state does not change the table's row collection, so the
                     // loop stays valid.
                     imageRow.AcceptChanges();
@@ -80,11 +90,12 @@ public class ImageDO : DataLayerBase
 
             // Writes the remaining changes, which are relation rows and deleted images, after all
             // image rows have been written.
-            SaveImages(imageDs, ref tran);
+            SaveImages(remainingDs, ref tran);
             if (tran != null)
             {
                 tran.Commit();
             }
+            imageDs.AcceptChanges();
         }
         catch (Exception e)
         {
