@@ -111,12 +111,15 @@ public static class SharedBlobManager
             if (!row.IsNull(blobType.BlobKey))
             {
                 var blobGuid = (Guid) row[blobType.BlobKey];
-                // A key missing from the map means the blob could not be found, so both key and
-                // data are cleared.
+                // A key missing from the map while the data column is empty means the blob could not
+                // be found, so both key and data are cleared; rows already holding data were not requested.
                 if (blobsFromDb.ContainsKey(blobGuid) == false)
                 {
-                    row[blobType.BlobKey] = DBNull.Value;
-                    row[blobType.BlobData] = DBNull.Value;
+                    if (row.IsNull(blobType.BlobData))
+                    {
+                        row[blobType.BlobKey] = DBNull.Value;
+                        row[blobType.BlobData] = DBNull.Value;
+                    }
                 }
                 else
                 {
