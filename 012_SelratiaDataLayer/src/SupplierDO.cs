@@ -67,7 +67,10 @@ namespace Selratia.DataLayer
                 // or rolled back.
                 SaveSupplier(supplierDs, ref tran);
                 if (tran != null)
+                {
                     tran.Commit();
+                    supplierDs.AcceptChanges();
+                }
             }
             catch (Exception e)
             {
@@ -97,9 +100,10 @@ namespace Selratia.DataLayer
             
             DataHelper.UpdateDataset(ref tran, supplierDs, new IUpdateDatasetParameter[]{updateParam1});
 
-            // AcceptChanges runs before the caller commits, so if the outer transaction rolls back
-            // later, the DataSet no longer holds the changes.
-            supplierDs.AcceptChanges();
+            // When a transaction is held, the caller accepts the changes after it commits, so a
+            // rollback leaves the DataSet still holding the changes.
+            if (tran == null)
+                supplierDs.AcceptChanges();
         }
 
     }
