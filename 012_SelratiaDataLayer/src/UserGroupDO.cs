@@ -66,16 +66,16 @@ namespace Selratia.DataLayer
                     // list the first one filled instead of querying again.
                     if (allUsersDs == null)
                     {
-                        allUsersDs = new ColibriUserDS();
+                        usersDs = new ColibriUserDS();
                     // Tries the combined procedure first, which fills both tables in one round
                     // trip. If it throws for any reason, the two single-table procedures fill the
                     // same tables instead.
                     try
                     {
                         // Only table names are taken from the caller's dataset. Rows always land
-                        // in the shared cached dataset.
+                        // in the dataset that becomes the shared cache.
                         DataHelper.FillDataset(
-                            FillDataSetParameters.Create(allUsersDs)
+                            FillDataSetParameters.Create(usersDs)
                                 .AddFillDataSetQuery(
                                     new[]
                                     {
@@ -87,7 +87,7 @@ namespace Selratia.DataLayer
                     catch
                     {
                         DataHelper.FillDataset(
-                            FillDataSetParameters.Create(allUsersDs)
+                            FillDataSetParameters.Create(usersDs)
                             .AddFillDataSetQuery(
                                 new[]
                                 {
@@ -101,6 +101,7 @@ namespace Selratia.DataLayer
                                 },
                                 Query.Create("usp_Select_ColibriUserGroup_User")));
                     }
+                        allUsersDs = usersDs;
                 }
                     // Set inside the lock, after the fill, so the merge below sees this thread's
                     // filled list.
@@ -357,17 +358,18 @@ namespace Selratia.DataLayer
                 {
                     if (allUserGroupsDs == null)
                     {
-                        allUserGroupsDs = new UserGroupDS();
+                        userGroupsDs = new UserGroupDS();
                         // The null-conditional skips the fill when DataHelper is null. An empty
                         // cached dataset then stays in place until ClearCache runs.
                         DataHelper?.FillDataset(
-                            FillDataSetParameters.Create(allUserGroupsDs)
+                            FillDataSetParameters.Create(userGroupsDs)
                             .AddFillDataSetQuery(
                                 new[]
                             {
                                 userGroupDs.ColibriUserGroup.TableName,
                             },
                                 Query.Create("usp_Select_ColibriUserGroup")));
+                        allUserGroupsDs = userGroupsDs;
                     }
                     userGroupsDs = allUserGroupsDs;
                 }
