@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -142,13 +143,13 @@ public class ColibriLibraryBackendProvider : ISelratiaLibraryBackendProvider
         var queryBuilder = new StringBuilder("api/v1/Standard/Search?");
         if (!string.IsNullOrEmpty(name))
         {
-            // Text values are appended without URL encoding, so characters such as & or # in name,
-            // id or customProperties change the query.
-            queryBuilder.Append($"name={name}&");
+            // Text values are URL encoded, so characters such as & or # in name, id or
+            // customProperties stay part of the value.
+            queryBuilder.Append($"name={Uri.EscapeDataString(name)}&");
         }
         if (!string.IsNullOrEmpty(id))
         {
-            queryBuilder.Append($"id={id}&");
+            queryBuilder.Append($"id={Uri.EscapeDataString(id)}&");
         }
         if (status.HasValue)
         {
@@ -165,25 +166,24 @@ public class ColibriLibraryBackendProvider : ISelratiaLibraryBackendProvider
         }
         if (cieL.HasValue)
         {
-            // Numbers are formatted with the current culture, so a comma-decimal culture sends 1,5
-            // rather than 1.5.
-            queryBuilder.Append($"cieL={cieL.Value}&");
+            // Numbers are formatted with the invariant culture, so 1.5 is always sent with a dot.
+            queryBuilder.Append($"cieL={cieL.Value.ToString(CultureInfo.InvariantCulture)}&");
         }
         if (cieA.HasValue)
         {
-            queryBuilder.Append($"cieA={cieA.Value}&");
+            queryBuilder.Append($"cieA={cieA.Value.ToString(CultureInfo.InvariantCulture)}&");
         }
         if (cieB.HasValue)
         {
-            queryBuilder.Append($"cieB={cieB.Value}&");
+            queryBuilder.Append($"cieB={cieB.Value.ToString(CultureInfo.InvariantCulture)}&");
         }
         if (deltaE.HasValue)
         {
-            queryBuilder.Append($"deltaE={deltaE.Value}&");
+            queryBuilder.Append($"deltaE={deltaE.Value.ToString(CultureInfo.InvariantCulture)}&");
         }
         if (deltaE00.HasValue)
         {
-            queryBuilder.Append($"deltaE00={deltaE00.Value}&");
+            queryBuilder.Append($"deltaE00={deltaE00.Value.ToString(CultureInfo.InvariantCulture)}&");
         }
         if (creationDateStart.HasValue)
         {
@@ -205,7 +205,7 @@ public class ColibriLibraryBackendProvider : ISelratiaLibraryBackendProvider
         }
         if (!string.IsNullOrEmpty(customPropertyString))
         {
-            queryBuilder.Append($"customProperties={customPropertyString}&");
+            queryBuilder.Append($"customProperties={Uri.EscapeDataString(customPropertyString)}&");
         }
         // This comes last and has no trailing '&', which absorbs the '&' left by the previous
         // filter.
