@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Threading.Tasks;
 using Selratia.BrandAndDesign.Backend.Infrastructure.DbContext.Interfaces;
@@ -21,6 +22,11 @@ public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignD
     /// The last context handed out; it is disposed together with this provider.
     /// </summary>
     private BrandAndDesignDbContext? dbContext;
+
+    /// <summary>
+    /// SQLite connections opened by this provider; they are disposed together with this provider.
+    /// </summary>
+    private readonly List<DbConnection> sqLiteConnections = new List<DbConnection>();
 
     public BrandAndDesignDbContextProvider(IConnectionStringProvider connectionStringProvider, IColibriPlatformProvider platformProvider)
     {
@@ -72,7 +78,7 @@ public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignD
         if (DatabaseType() == DatabaseTypeEnum.SqLite)
         {
             var sqLiteDbContext = new BrandAndDesignDbContext(new DbContextOptionsBuilder<BrandAndDesignDbContext>()
-                .UseSqlite(OpenSqLiteDb(connectionString))
+                .UseSqlite(OpenSqLiteDb(connectionString), contextOwnsConnection: true)
                 .Options);
             SqLiteSchema.EnsureCreated(sqLiteDbContext);
             return sqLiteDbContext;
@@ -99,8 +105,11 @@ public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignD
             Task.Run(() => this.connectionStringProvider.GetBrandAndDesignConnectionStringAsync(platformId))
                 .Result;
 
+        DbConnection connection = OpenSqLiteDb(connectionString);
+        this.sqLiteConnections.Add(connection);
+
         DbContextOptions<BrandAndDesignDbContext> options = new DbContextOptionsBuilder<BrandAndDesignDbContext>()
-            .UseSqlite(OpenSqLiteDb(connectionString))
+            .UseSqlite(connection)
             .Options;
 
         this.dbContext = new BrandAndDesignDbContext(options);
@@ -120,11 +129,17 @@ public class BrandAndDesignDbContextProvider: IDbContextProvider<BrandAndDesignD
     public void Dispose()
     {
         this.dbContext?.Dispose();
+        foreach (DbConnection connection in this.sqLiteConnections)
+            connection.Dispose();
+        this.sqLiteConnections.Clear();
     }
 
     public async ValueTask DisposeAsync()
     {
         if(this.dbContext is not null)
             await this.dbContext.DisposeAsync();
+        foreach (DbConnection connection in this.sqLiteConnections)
+            await connection.DisposeAsync();
+        this.sqLiteConnections.Clear();
     }
 }
