@@ -92,9 +92,9 @@ public class BrandEfRepository : Repository<Brand>, IBrandRepository
                               : $"SELECT [{Constants.ModifiedAtColumnNameOnBrandModificationDateTable}] FROM [{Constants.BdSchema}].[{Constants.BrandModificationDateTableName}] WHERE ";
 
         q.Enqueue(selectQuery);
-        // The doubled braces in the interpolated string leave a literal "{0}" placeholder wrapped
-        // in quotes, so the brand Oid is later passed as a parameter inside a quoted literal.
-        q.Enqueue($"[{Constants.BrandOidColumnNameOnBrandModificationDateTable}] = '{{{0}}}' ");
+        // The doubled braces in the interpolated string leave a literal "{0}" placeholder, unquoted,
+        // so the brand Oid is later bound directly as a parameter value.
+        q.Enqueue($"[{Constants.BrandOidColumnNameOnBrandModificationDateTable}] = {{{0}}} ");
         var str = string.Concat(q);
         // Creating the FormattableString with the Oid as an argument lets ExecuteSqlInterpolated
         // send it as a parameter instead of splicing it into the text.
