@@ -138,9 +138,10 @@ namespace Selratia.BrandAndDesign.Backend.Migrations
                     name: "FolderId",
                     table: "AbstractBrands",
                     schema: "bd",
-                    maxLength: 100,
+                    type: "nvarchar(4000)",
                     nullable: false,
-                    oldClrType: typeof(string));
+                    oldClrType: typeof(string),
+                    oldMaxLength: 100);
 
                 // Restoring uniqueness fails if duplicate Code or Name values were stored while
                 // this migration was applied. Those rows must be cleaned up before rolling back.
