@@ -143,6 +143,9 @@ GO
                 // Same order as in Up: the dependent UniversalSearch goes first.
                 migrationBuilder.Sql(DbService.DropViewQuery(DatabaseTypeEnum.MsSql, "UniversalSearch"));
                 migrationBuilder.Sql(DbService.DropViewQuery(DatabaseTypeEnum.MsSql, "SubBrandAndParent"));
+                migrationBuilder.DropTable(
+                    name: "BrandModificationDate",
+                    schema: "bd");
                 // Added as nullable so existing rows can take the column without a default value.
                 migrationBuilder.AddColumn<DateTime>(
                     name: "ModifiedAt",
