@@ -164,10 +164,10 @@ namespace ElneVia.BluetoothLE
             }
             catch (Exception e)
             {
-                // Objects already opened here are not released on an exception. A later StartAsync
-                // call cleans them up first.
+                // Objects already opened here are released on an exception, so a later StartAsync
+                // call begins from an empty state.
                 Debugger.PrintWithTimeStamp("StartAsync: " + e.Message);
-                return false;
+                return Cleanup(false);
             }
         }
 
@@ -451,13 +451,23 @@ namespace ElneVia.BluetoothLE
                     return new Tuple<bool, byte[]>(false, null);
                 }
 
-                // The wait happens only when fewer bytes are queued than asked for. It ends at the
-                // first chunk that arrives or at readTimeout milliseconds, whichever comes first.
+                // The wait happens only when fewer bytes are queued than asked for. It ends when
+                // enough bytes are queued or at readTimeout milliseconds, whichever comes first.
                 if (_readBuffer.Count() < expectedResponseLength)
                 {
                     _numberBytesForSynchronousRead = expectedResponseLength;
 
-                    await ResponseDataAvailableEvent.WaitAsync(new TimeSpan(0, 0, 0, 0, readTimeout)).ConfigureAwait(false);
+                    var deadline = DateTime.Now.AddMilliseconds(readTimeout);
+                    while (_readBuffer.Count() < expectedResponseLength)
+                    {
+                        var remaining = deadline - DateTime.Now;
+                        if (remaining <= TimeSpan.Zero)
+                        {
+                            break;
+                        }
+
+                        await ResponseDataAvailableEvent.WaitAsync(remaining).ConfigureAwait(false);
+                    }
                 }
 
                 var collected = new List<byte>();
