@@ -39,15 +39,15 @@ internal class AsyncAutoResetEvent
             waiters.AddLast(tcs);
         }
         // Cancelling completes the delay as cancelled, and WhenAny returns it without throwing, so
-        // cancellation yields false.
+        // cancellation yields false unless a Set has already taken this waiter.
         if (await Task.WhenAny(tcs.Task, Task.Delay(timeout, cancellationToken)).ConfigureAwait(continueOnCapturedContext: false) == tcs.Task)
         {
             return true;
         }
         lock (waiters)
         {
-            waiters.Remove(tcs);
-            return false;
+            // If Set already removed this waiter, it is being released and owns the signal.
+            return !waiters.Remove(tcs);
         }
     }
 
