@@ -146,6 +146,12 @@ namespace ElneVia
 
         public void Dispose()
         {
+            this.NeedAutoReconnectSupport = false;
+            this._communicator.DeviceConnectionStatusChanged -= RaiseDeviceConnectionStatusChanged;
+            if (this._discovery.IsEnumerating)
+            {
+                this._discovery.StopEnumeration();
+            }
             Close();
         }
 
