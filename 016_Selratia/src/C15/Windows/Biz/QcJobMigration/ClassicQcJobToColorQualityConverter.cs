@@ -745,6 +745,9 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
                         // we have to find them in the full tone
                         foreach (var condition in colorQuality.Conditions) {
                             foreach (var limit in origStandard.Limits) {
+                                if (!condition.FitsEvaluationFilter(limit.GetEvaluationCondition(colorQuality.DefaultCondition.GetSpecularGeometryType()))) {
+                                    continue;
+                                }
                                 var toleranceList = GetAndSelectAppropriateTolerances(classicStrategy, limit, template, level, jobMeasurement.Oid);
                                 foreach (var jobLimit in toleranceList) {
                                     condition.AddJobLimit(jobLimit);
