@@ -110,6 +110,10 @@ namespace Selratia.UI.Charts
 			// an axis at y=200 with height 8 covers rows 193..200. The +1 on the width includes
 			// both end pixels.
 			Rectangle boundingBox = new Rectangle(minorMin, majorMin - height + 1, minorMax - minorMin + 1, height);
+			if (trueColorLinearBrush == null)
+			{
+				trueColorLinearBrush = new TrueColorLinearBrush(WorldMin, WorldMax);
+			}
 			Brush brush = trueColorLinearBrush.Get(boundingBox);
 			g.FillRectangle(brush, boundingBox);
 			return boundingBox;
