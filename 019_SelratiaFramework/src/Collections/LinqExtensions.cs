@@ -34,7 +34,18 @@ namespace Selratia.Framework.Collections
         /// <param name="items">The enumerable to search.</param>
         /// <param name="item">The item to find.</param>
         /// <returns>The index of the first matching item, or -1 if the item was not found.</returns>
-        public static int IndexOf<T>(this IEnumerable<T> items, T item) { return items.FindIndex(i => EqualityComparer<T>.Default.Equals(item, i)); }
+        public static int IndexOf<T>(this IEnumerable<T> items, T item)
+        {
+            if (items == null) throw new ArgumentNullException(nameof(items));
+
+            var retVal = 0;
+            foreach (var i in items)
+            {
+                if (EqualityComparer<T>.Default.Equals(item, i)) return retVal;
+                retVal++;
+            }
+            return -1;
+        }
 
         /// <summary>
         /// Splits an enumerable into the specified number of parts. Items are distributed round-robin.
