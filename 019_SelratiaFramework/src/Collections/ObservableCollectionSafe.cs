@@ -103,7 +103,7 @@ namespace Selratia.Framework.Collections
             }
             for (var index = 0; index < Count; index++)
             {
-                if (!this[index].Equals(other[index]))
+                if (!object.Equals(this[index], other[index]))
                 {
                     sync.ReleaseWriterLock();
                     return false;
