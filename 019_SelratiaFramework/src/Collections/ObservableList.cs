@@ -140,17 +140,25 @@ namespace Selratia.Framework.Collections
         }
 
         /// <summary>
-        /// Enumerates the backing list without the lock. A concurrent change makes List&lt;T&gt;'s
-        /// enumerator throw.
+        /// Enumerates a copy of the backing list taken under the reader lock, so a concurrent
+        /// change does not affect the enumeration.
         /// </summary>
         public IEnumerator<T> GetEnumerator()
         {
-            return backingList.GetEnumerator();
+            sync.AcquireReaderLock(-1);
+            try
+            {
+                return new List<T>(backingList).GetEnumerator();
+            }
+            finally
+            {
+                sync.ReleaseReaderLock();
+            }
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return backingList.GetEnumerator();
+            return GetEnumerator();
         }
 
         public int IndexOf(T item)
@@ -196,23 +204,33 @@ namespace Selratia.Framework.Collections
             get
             {
                 sync.AcquireReaderLock(-1);
-                var result = backingList[index];
-                sync.ReleaseReaderLock();
-                return result;
+                try
+                {
+                    return backingList[index];
+                }
+                finally
+                {
+                    sync.ReleaseReaderLock();
+                }
             }
             // Runs on the calling thread and raises no CollectionChanged.
             set
             {
                 sync.AcquireWriterLock(-1);
-                // An index past the end is ignored rather than throwing, unlike the getter. A
-                // negative index reaches List<T> and throws.
-                if (backingList.Count == 0 || backingList.Count <= index)
+                try
+                {
+                    // An index past the end is ignored rather than throwing, unlike the getter. A
+                    // negative index reaches List<T> and throws.
+                    if (backingList.Count == 0 || backingList.Count <= index)
+                    {
+                        return;
+                    }
+                    backingList[index] = value;
+                }
+                finally
                 {
                     sync.ReleaseWriterLock();
-                    return;
                 }
-                backingList[index] = value;
-                sync.ReleaseWriterLock();
             }
         }
 
@@ -233,7 +251,7 @@ namespace Selratia.Framework.Collections
             }
             for (var index = 0; index < Count; index++)
             {
-                if (!backingList[index].Equals(other[index]))
+                if (!EqualityComparer<T>.Default.Equals(backingList[index], other[index]))
                 {
                     sync.ReleaseWriterLock();
                     return false;
@@ -272,9 +290,15 @@ namespace Selratia.Framework.Collections
         private void DoAdd(T item)
         {
             sync.AcquireWriterLock(-1);
-            backingList.Add(item);
-            TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item));
-            sync.ReleaseWriterLock();
+            try
+            {
+                backingList.Add(item);
+                TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item));
+            }
+            finally
+            {
+                sync.ReleaseWriterLock();
+            }
         }
 
         /// <summary>
@@ -284,65 +308,93 @@ namespace Selratia.Framework.Collections
         private void DoAddRange(IEnumerable<T> collectionToAdd)
         {
             sync.AcquireWriterLock(-1);
-            backingList.AddRange(collectionToAdd);
-            if (collectionToAdd is IList list)
+            try
             {
-                TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list));
+                backingList.AddRange(collectionToAdd);
+                if (collectionToAdd is IList list)
+                {
+                    TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list));
+                }
+                else
+                {
+                    TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, collectionToAdd));
+                }
             }
-            else
+            finally
             {
-                TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, collectionToAdd));
+                sync.ReleaseWriterLock();
             }
-            sync.ReleaseWriterLock();
         }
 
         private void DoClear()
         {
             sync.AcquireWriterLock(-1);
-            backingList.Clear();
-            TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-            sync.ReleaseWriterLock();
+            try
+            {
+                backingList.Clear();
+                TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
+            finally
+            {
+                sync.ReleaseWriterLock();
+            }
         }
 
         private bool DoRemove(T item)
         {
             sync.AcquireWriterLock(-1);
-            // A missing item returns false without raising an event.
-            if (backingList.IndexOf(item) == -1)
+            try
+            {
+                // A missing item returns false without raising an event.
+                if (backingList.IndexOf(item) == -1)
+                {
+                    return false;
+                }
+                var result = backingList.Remove(item);
+                if (result)
+                {
+                    TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+                }
+                return result;
+            }
+            finally
             {
                 sync.ReleaseWriterLock();
-                return false;
             }
-            var result = backingList.Remove(item);
-            if (result)
-            {
-                TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-            }
-            sync.ReleaseWriterLock();
-            return result;
         }
 
         private void DoInsert(int index, T item)
         {
             sync.AcquireWriterLock(-1);
-            // An index outside 0..Count makes List<T>.Insert throw while the lock is held.
-            backingList.Insert(index, item);
-            TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, index));
-            sync.ReleaseWriterLock();
+            try
+            {
+                // An index outside 0..Count makes List<T>.Insert throw; the lock is still released.
+                backingList.Insert(index, item);
+                TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, index));
+            }
+            finally
+            {
+                sync.ReleaseWriterLock();
+            }
         }
 
         private void DoRemoveAt(int index)
         {
             sync.AcquireWriterLock(-1);
-            // An index past the end is ignored. A negative index reaches List<T> and throws.
-            if (backingList.Count == 0 || backingList.Count <= index)
+            try
+            {
+                // An index past the end is ignored. A negative index reaches List<T> and throws.
+                if (backingList.Count == 0 || backingList.Count <= index)
+                {
+                    return;
+                }
+                backingList.RemoveAt(index);
+                TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
+            finally
             {
                 sync.ReleaseWriterLock();
-                return;
             }
-            backingList.RemoveAt(index);
-            TryCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-            sync.ReleaseWriterLock();
         }
     }
 }
