@@ -85,10 +85,9 @@ namespace Selratia.Framework.Collections
         public int Count => collection.Count;
 
         /// <summary>
-        /// Reports the wrapped collection's flag, not this wrapper's. It can be false while every
-        /// mutator here throws.
+        /// Always true, since every mutator here throws.
         /// </summary>
-        public bool IsReadOnly => collection.IsReadOnly;
+        public bool IsReadOnly => true;
 
         public bool Remove(T item)
         {
