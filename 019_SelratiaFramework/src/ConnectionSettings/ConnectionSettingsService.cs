@@ -120,10 +120,10 @@ public class ConnectionSettingsService : IConnectionSettingsService
         {
             proxy.Credentials =  new NetworkCredential(connectionSettings.UserName, connectionSettings.Password);
         }
-        else if (WebRequest.DefaultWebProxy is WebProxy wp)
+        else
         {
-            // will wrap system default proxy details (including credentials)
-            wp.UseDefaultCredentials = true;
+            // use the system default credentials for the created proxy
+            proxy.Credentials = CredentialCache.DefaultCredentials;
         }
 
         return proxy;
