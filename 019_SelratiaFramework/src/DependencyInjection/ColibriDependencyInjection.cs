@@ -48,7 +48,7 @@ namespace Selratia.Framework.DependencyInjection
         {
             foreach (var type in assembly.GetTypes())
             {
-                if (!typeof(ColibriDiBindings).IsAssignableFrom(type))
+                if (!typeof(ColibriDiBindings).IsAssignableFrom(type) || type.IsAbstract)
                     continue;
 
                 try
@@ -101,7 +101,7 @@ namespace Selratia.Framework.DependencyInjection
 
             foreach (var type in types)
             {
-                if (!typeof(ColibriDiBindings).IsAssignableFrom(type))
+                if (!typeof(ColibriDiBindings).IsAssignableFrom(type) || type.IsAbstract)
                     continue;
 
                 try
