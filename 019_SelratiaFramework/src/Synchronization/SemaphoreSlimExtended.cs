@@ -32,7 +32,14 @@ namespace Selratia.Framework.Synchronization
         {
             if (CurrentCount < MaxCount)
             {
-                Release();
+                try
+                {
+                    Release();
+                }
+                catch (SemaphoreFullException)
+                {
+                    // Another caller filled the last slot first; the surplus call is ignored.
+                }
             }
         }
     }
