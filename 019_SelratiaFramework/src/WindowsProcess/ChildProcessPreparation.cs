@@ -210,7 +210,11 @@ namespace Selratia.Framework.WindowsProcess
                 this.WithArguments($"--port {port}");
             }
 
-            StartInternal();
+            var restartedChildProcess = StartInternal();
+            if (port.HasValue)
+            {
+                restartedChildProcess.Port = port.Value;
+            }
         }
     }
 }
