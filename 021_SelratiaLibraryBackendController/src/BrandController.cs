@@ -49,15 +49,15 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers
         [ProducesResponseType(200)]
         public async Task<List<BrandSearchResultDto>> SearchAsync(
             [Required] System.Guid oid,
-            [Required] string? name,
-            [Required] string? id,
-            [Required] LifeCycleStatusEnum? status,
-            [Required] LifeCycleStatusEnum? subBrandStatus,
+            string? name,
+            string? id,
+            LifeCycleStatusEnum? status,
+            LifeCycleStatusEnum? subBrandStatus,
             [Required] string standardName,
-            [Required] System.DateTime? creationDateStart,
-            [Required] System.DateTime? creationDateEnd,
-            [Required] System.DateTime? modificationDateStart,
-            [Required] System.DateTime? modificationDateEnd,
+            System.DateTime? creationDateStart,
+            System.DateTime? creationDateEnd,
+            System.DateTime? modificationDateStart,
+            System.DateTime? modificationDateEnd,
             [Required] string customProperties,
             [Required] int pageSize = 100,
             [Required] int pageNumber = 1)
