@@ -16,7 +16,7 @@ public partial class ClassicReportTemplateController
     /// <summary>
     /// Serialization of the report template.
     /// </summary>
-    [HttpPost]
+    [HttpPost("Serialize")]
     [ProducesResponseType(200)]
     public Task<SerializeReportTemplateResultDto> SerializeAsync(SerializeReportTemplateRequestDto requestDto)
     {
@@ -26,7 +26,7 @@ public partial class ClassicReportTemplateController
     /// <summary>
     /// Patch the report template with arbitrary fields.
     /// </summary>
-    [HttpPost]
+    [HttpPost("Patch")]
     [ProducesResponseType(200)]
     public Task<ClassicReportTemplateDetailDto> PatchAsync(PatchTemplateRequestDto requestDto)
     {
@@ -36,7 +36,7 @@ public partial class ClassicReportTemplateController
     /// <summary>
     /// Modification of ClassicReportTemplate settings.
     /// </summary>
-    [HttpPost]
+    [HttpPost("Modify")]
     [ProducesResponseType(200)]
     public Task<long> ModifyAsync(ModifyClassicReportTemplateSettingsRequestDto requestDto)
     {
@@ -47,7 +47,7 @@ public partial class ClassicReportTemplateController
     /// <summary>
     /// Modification of ClassicReportTemplate activation status.
     /// </summary>
-    [HttpPost]
+    [HttpPost("ModifyIsActive")]
     [ProducesResponseType(200)]
     public Task<long> ModifyIsActiveAsync(ModifyClassicReportTemplateIsActiveRequestDto requestDto)
     {
@@ -57,7 +57,7 @@ public partial class ClassicReportTemplateController
     /// <summary>
     /// Modification of ClassicReportTemplate additional settings.
     /// </summary>
-    [HttpPost]
+    [HttpPost("ModifyAdditionalSettings")]
     [ProducesResponseType(200)]
     public Task<long> ModifyAdditionalSettingsAsync(ModifyClassicReportTemplateAdditionalSettingsRequestDto requestDto)
     {
