@@ -40,30 +40,29 @@ namespace Selratia.Library.Backend.Controllers.Infrastructure.RestControllers
         #region Public methods
 
         /// <summary>
-        /// All filters are optional despite the attributes: nullable values and absent strings
-        /// reach the facade as null.
+        /// All filters are optional: nullable values and absent strings reach the facade as null.
         /// </summary>
         [HttpGet("Search")]
         [ProducesResponseType(200)]
         public async Task<List<ColorQualityJobSearchResultDto>> SearchAsync(
-            [Required] string? name,
-            [Required] string? id,
-            [Required] Guid? brandOid,
-            [Required] Guid? subBrandOid,
-            [Required] string? sku,
-            [Required] string? targetName,
-            [Required] string? targetId,
-            [Required] Guid? userGroupOid,
-            [Required] double? cieL,
-            [Required] double? cieA,
-            [Required] double? cieB,
-            [Required] double? deltaE,
-            [Required] double? deltaE00,
-            [Required] System.DateTime? creationDateStart,
-            [Required] System.DateTime? creationDateEnd,
-            [Required] System.DateTime? modificationDateStart,
-            [Required] System.DateTime? modificationDateEnd,
-            [Required] string customProperties,
+            string? name,
+            string? id,
+            Guid? brandOid,
+            Guid? subBrandOid,
+            string? sku,
+            string? targetName,
+            string? targetId,
+            Guid? userGroupOid,
+            double? cieL,
+            double? cieA,
+            double? cieB,
+            double? deltaE,
+            double? deltaE00,
+            System.DateTime? creationDateStart,
+            System.DateTime? creationDateEnd,
+            System.DateTime? modificationDateStart,
+            System.DateTime? modificationDateEnd,
+            string? customProperties,
             [Required] int pageSize = 100,
             [Required] int pageNumber = 1)
          {
