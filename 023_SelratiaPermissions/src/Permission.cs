@@ -62,10 +62,15 @@ namespace Selratia.Permissions
 		{
 			var result = new List<Permission>();
 			// An unparsable or empty vector yields an empty list rather than an error. HexNumber
-			// parsing can read a leading digit of 8 or above as negative.
+			// parsing reads a leading digit of 8 or above as negative, so such a value is reparsed
+			// with a leading zero.
 			if (!BigInteger.TryParse(permissionVector, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var pv))
 			{
 				return result;
+			}
+			if (pv.Sign < 0)
+			{
+				pv = BigInteger.Parse("0" + permissionVector.Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
 			}
 			foreach (var perm in GetAllPermissions())
 			{
