@@ -817,7 +817,7 @@ namespace Selratia.Permissions
         {
             if (allGroupedPermissions == null)
             {
-                allGroupedPermissions = new HashSet<string>();
+                HashSet<string> grouped = new HashSet<string>();
                 // The keys are copied to a list before the loop. The body looks each group up by
                 // name, so it only reads the dictionary.
                 foreach (var groupKey in AllPermissionGroups.Keys.ToList())
@@ -826,12 +826,13 @@ namespace Selratia.Permissions
                     {
                         // HashSet.Add already ignores a value that is present, so this check only
                         // saves a second hash lookup.
-                        if (!allGroupedPermissions.Contains(permission))
+                        if (!grouped.Contains(permission))
                         {
-                            allGroupedPermissions.Add(permission);
+                            grouped.Add(permission);
                         }
                     }
                 }
+                allGroupedPermissions = grouped;
             }
             // The cached set itself is returned. Changes made by a caller persist, and they also
             // affect GetAllNotGroupedPermissions if that has not been computed yet.
@@ -846,14 +847,15 @@ namespace Selratia.Permissions
         {
             if (allPermissions == null)
             {
-                allPermissions = new HashSet<string>();
+                HashSet<string> all = new HashSet<string>();
                 foreach (Permission permission in Permission.GetAllPermissions())
                 {
-                    if (!allPermissions.Contains(permission.Id))
+                    if (!all.Contains(permission.Id))
                     {
-                        allPermissions.Add(permission.Id);
+                        all.Add(permission.Id);
                     }
                 }
+                allPermissions = all;
             }
             return allPermissions;
         }
@@ -868,11 +870,12 @@ namespace Selratia.Permissions
         {
             if (allNotGroupedPermissions == null)
             {
-                allNotGroupedPermissions = new HashSet<string>();
+                HashSet<string> notGrouped = new HashSet<string>();
                 // The result is filled into a new set, so the cached all-permissions set is not
                 // modified by the ExceptWith below.
-                allNotGroupedPermissions.UnionWith(GetAllPermissions());
-                allNotGroupedPermissions.ExceptWith(GetAllGroupedPermissions());
+                notGrouped.UnionWith(GetAllPermissions());
+                notGrouped.ExceptWith(GetAllGroupedPermissions());
+                allNotGroupedPermissions = notGrouped;
             }
             return allNotGroupedPermissions;
         }
