@@ -427,7 +427,15 @@ namespace Selratia.Dispenser.Driver
 				infoDispense.Insert(0, literals.GetLiteral("ONE_INGREDIENT_IS_MISSING") + ":" + missingIngredients);
 
 			// The result is the number of dispenses, never below 1 when the file is written.
-			result = CreateFormulaFile(multipleDispense, universalBatchingSystemRecipe);
+			try
+			{
+				result = CreateFormulaFile(multipleDispense, universalBatchingSystemRecipe);
+			}
+			catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+			{
+				log.Error("Universal Batching System driver: DriverDispense() -> CreateFormulaFile failed", ex);
+				result = 0;
+			}
 
 			bool success = result > 0;
 			if (!success)
