@@ -98,11 +98,11 @@ namespace Selratia.Dispenser.Driver
         private void simpleButtonDispense_Click(object sender, System.EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            lastUsedCode = this.listBoxControlCode.SelectedValue.ToString();
-            lastUsedAmount = this.textBoxAmount.EditValue.ToString();
+            lastUsedCode = this.listBoxControlCode.SelectedValue?.ToString();
+            lastUsedAmount = this.textBoxAmount.EditValue?.ToString();
             // The dialog closes with OK only for a nonzero amount and a non-empty code; otherwise
             // it stays open.
-            if (Amount != 0.0d && Code.Length > 0)
+            if (Amount != 0.0d && !string.IsNullOrEmpty(lastUsedCode))
             {
                 DialogResult = DialogResult.OK;
                 Close();
