@@ -116,12 +116,13 @@ public class FilterMapper : IFilterMapper
     /// </summary>
     public ColorQualityFilterType MapFilterTypeColorQuality(FilterTypeEnum filterTypeEnum)
     {
-        // UserIllumination has no arm here and throws ArgumentOutOfRangeException, even though the
-        // reverse Map turns ColorQualityFilterType.UserIllumination into
+        // UserIllumination maps back to ColorQualityFilterType.UserIllumination, matching the
+        // reverse Map that turns ColorQualityFilterType.UserIllumination into
         // FilterTypeEnum.UserIllumination.
         return filterTypeEnum switch
         {
             FilterTypeEnum.Undefined => ColorQualityFilterType.Undefined,
+            FilterTypeEnum.UserIllumination => ColorQualityFilterType.UserIllumination,
             FilterTypeEnum.M0 => ColorQualityFilterType.M0,
             FilterTypeEnum.M1 => ColorQualityFilterType.M1,
             FilterTypeEnum.M2 => ColorQualityFilterType.M2,
