@@ -936,7 +936,7 @@ public class ClassicalRecipeAssessmentJobService
             targetSample.Offset_a,
             targetSample.Offset_b,
             targetSample.Offset_C,
-            targetSample.Offset_L,
+            targetSample.Offset_h,
             targetSample.ExpirationDate,
             targetSample.Whitebase,
             targetSample.SeWarning,
