@@ -359,7 +359,7 @@ public class ColorQualityAssessmentJobInternalService : IColorQualityAssessmentJ
         // chosen values are written into the job's template data, where the path builder reads
         // them.
         string destinationFolderPath = string.IsNullOrEmpty(settings.ColorQualitySaveDestinationPathOverride) ? "ProductionAssessment" : settings.ColorQualitySaveDestinationPathOverride;
-        string pathSchema = string.IsNullOrEmpty(settings.ColorQualitySavePathSchemaOverride) ? "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>" : settings.ColorQualitySavePathSchemaOverride;
+        string pathSchema = string.IsNullOrEmpty(settings.ColorQualitySavePathSchemaOverride) ? "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>" : settings.ColorQualitySavePathSchemaOverride;
 
         colorQualityJob.Settings.TemplateData.DestinationFolderPath = destinationFolderPath;
         colorQualityJob.Settings.TemplateData.SavePathSchema = pathSchema;
