@@ -167,7 +167,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
     {
         // Formula and spot assessments, and jobs whose target has no measurements, get neutral
         // options before the correction check, so they never throw for being non-correction jobs.
-        if (identifier.AssessmentType is AssessmentType.ColorFormulaAccessorName or AssessmentType.Spot ||
+        if (identifier.AssessmentType is AssessmentType.ColorFormula or AssessmentType.Spot ||
             job.Target.Measurements.Count == 0)
         {
             return CreateEmptyAssessmentCorrectionOptions();
