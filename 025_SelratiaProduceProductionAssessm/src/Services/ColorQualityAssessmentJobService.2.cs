@@ -373,7 +373,7 @@ public partial class ColorQualityAssessmentJobService : AssessmentJobService, IC
         AbstractJobMeasurementData substrateMeasurementData = colorQuality.Substrate.Measurement.GetDataAs<AbstractJobMeasurementData>()
             ?? throw new NullReferenceException($"Substrate measurement data is null for measurement '{colorQuality.Substrate.Measurement.Name}'.");
         double substrateGloss = (substrateMeasurementData as JobMeasurementDataSciSce)?.Gloss ?? double.NaN;
-        IAssessmentFactsCondition substrateFactsCondition = this.CreateAssessmentFactsCondition(measurementData);
+        IAssessmentFactsCondition substrateFactsCondition = this.CreateAssessmentFactsCondition(substrateMeasurementData);
         IAssessmentSpectralDataBase substrateSpectralDataModel;
         if (!colorQuality.Substrate.Measurement.HasOverBlackMeasurement)
         {
