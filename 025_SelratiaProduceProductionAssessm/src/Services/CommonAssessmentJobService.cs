@@ -192,12 +192,16 @@ public class CommonAssessmentJobService
 
 
     /// <summary>
-    /// The target sample is dereferenced without a null check, so a null argument throws despite
-    /// the nullable signature; only its first measurement is used, and custom properties start
-    /// empty.
+    /// A null target sample yields a null target; only its first measurement is used, and custom
+    /// properties start empty.
     /// </summary>
     public AssessmentTarget? CreateAssessmentTarget(Standard? targetSample)
     {
+        if (targetSample is null)
+        {
+            return null;
+        }
+
         return new AssessmentTarget(
             new AssessmentTargetProperties(targetSample.Thickness, targetSample.Contrast, targetSample.MyId,
                 Array.Empty<IAssessmentCustomProperty>()),
