@@ -21,8 +21,7 @@ public class BrandItemDto
     public string Sku { get; set; }
     public string Description { get; set; }
     /// <summary>
-    /// Private, so a serializer reading public members will not emit these properties even though
-    /// the constructor sets them.
+    /// Custom properties of the item, as set by the constructor.
     /// </summary>
-    private List<CustomPropertyDto> CustomProperties { get; set; }
+    public List<CustomPropertyDto> CustomProperties { get; set; }
 }
