@@ -68,7 +68,7 @@ public partial class ConfigurationControl : ConfigurationControlBase
             new DevExpress.XtraEditors.Controls.RadioGroupItem(2, TextRes.DoublePath), //double path
         });
 
-        radioGroupIlluminationDirection.EditValue = ConfigurationRow.IsValuesCountNull() ? 2 : ConfigurationRow.IlluminationDirection;
+        radioGroupIlluminationDirection.EditValue = ConfigurationRow.IsIlluminationDirectionNull() ? 2 : ConfigurationRow.IlluminationDirection;
         radioGroupIlluminationDirection.Properties.EndUpdate();
 
         //find all COM ports on computer
