@@ -535,8 +535,9 @@ namespace KonicaMinoltaCmM6
                 var specData = transmittanceDataForm.Value;
                 double[] spectrum = GetSpectrum(specData);
 
-                // In the 45/0 case the over-white spectrum is left with no rows.
+                // In the 45/0 case the over-white spectrum holds the same single row.
                 SpectrumBo.AddSpectrum(spectrum, 1, false);
+                overWhiteSpectrum.AddSpectrum(spectrum, 1, false);
             }
             else
             {
