@@ -84,6 +84,7 @@ namespace Selratia.CustomProperties.Infrastructure.Filters
                 return;
             }
 
+            var changeToken = tokenStore.GetChangeToken(platform);
             var executedContext = await next();
 
             if (executedContext.Exception == null && executedContext.Result is ObjectResult { Value: not null } objectResult && IsSuccess(objectResult))
@@ -93,9 +94,9 @@ namespace Selratia.CustomProperties.Infrastructure.Filters
                     AbsoluteExpirationRelativeToNow = cacheSettings.AbsoluteExpiration,
                     SlidingExpiration = cacheSettings.SlidingExpiration
                 };
-                // The token ties the entry to the platform's current source, so Invalidate expires
-                // it before its time limits.
-                cacheEntryOptions.AddExpirationToken(tokenStore.GetChangeToken(platform));
+                // The token, taken before the action ran, ties the entry to the platform's source at
+                // read time, so Invalidate expires it before its time limits.
+                cacheEntryOptions.AddExpirationToken(changeToken);
                 memoryCache.Set(key, objectResult.Value, cacheEntryOptions);
             }
         }
