@@ -25,7 +25,8 @@ public static class TranslationQueries
         GetByPropertyTypeIds = EF.CompileAsyncQuery(
             (CustomPropertiesDbContext context, IEnumerable<string> propertyTypeIds) =>
                 context.Translations
-                    .AsNoTracking());
+                    .AsNoTracking()
+                    .Where(t => propertyTypeIds.Contains(t.TranslationKey)));
 
     /// <summary>
     /// Loads translations for all specified property types.
