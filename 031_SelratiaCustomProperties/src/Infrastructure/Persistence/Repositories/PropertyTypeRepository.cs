@@ -137,11 +137,11 @@ public class PropertyTypeRepository : IPropertyTypeFacade
             }
             else
             {
-                // The tracked row is marked unchanged and its key copied onto the new instance, so
+                // The tracked row is detached and its key copied onto the new instance, so
                 // Update writes the incoming values over that existing row instead of inserting a
                 // duplicate.
                 var entry = context.PropertyTypeUserGroups.Entry(foundUserGroup);
-                entry.State = EntityState.Unchanged;
+                entry.State = EntityState.Detached;
                 propertyTypeUserGroup.Oid = entry.Entity.Oid;
 
                 context.PropertyTypeUserGroups.Update(propertyTypeUserGroup);
@@ -169,7 +169,7 @@ public class PropertyTypeRepository : IPropertyTypeFacade
                 else
                 {
                     var entry = context.PropertyEnumerations.Entry(foundEnumeration);
-                    entry.State = EntityState.Unchanged;
+                    entry.State = EntityState.Detached;
                     propertyEnumeration.PropertyEnumerationOid = entry.Entity.PropertyEnumerationOid;
 
                     context.PropertyEnumerations.Update(propertyEnumeration);
@@ -189,7 +189,7 @@ public class PropertyTypeRepository : IPropertyTypeFacade
             }
             else
             {
-                context.Translations.Entry(foundTranslation).State = EntityState.Unchanged;
+                context.Translations.Entry(foundTranslation).State = EntityState.Detached;
                 translation.TranslationOid = foundTranslation.TranslationOid;
 
                 context.Translations.Update(translation);
