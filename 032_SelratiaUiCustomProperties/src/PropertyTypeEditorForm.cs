@@ -18,6 +18,7 @@ namespace Selratia.Ui.CustomProperties
         private ICustomPropertyType customPropertiesType;
         private bool editExistingProperty;
         private string defaultTableName;
+        private PropertiesBO propertiesBusinessObject;
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public ICustomPropertyType PropertiesType
@@ -28,8 +29,8 @@ namespace Selratia.Ui.CustomProperties
             }
             set
             {
-                customPropertiesType = value;
-                editExistingProperty = customPropertiesType != null;
+                customPropertiesType = value ?? new PropertyType(propertiesBusinessObject.PropertyTypeSet);
+                editExistingProperty = value != null;
                 // Setting the property switches the form into edit mode for a non-null value and
                 // refills every field from it; null puts the form back to add mode with blank
                 // defaults.
@@ -67,6 +68,7 @@ namespace Selratia.Ui.CustomProperties
             InitTableNames();
 
             this.editExistingProperty = false;
+            this.propertiesBusinessObject = propertiesBo;
             // The form starts in add mode with a fresh definition, so OK always has an object to
             // fill even when PropertiesType is never set.
             customPropertiesType = new PropertyType(propertiesBo.PropertyTypeSet);
