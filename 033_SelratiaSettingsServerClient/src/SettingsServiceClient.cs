@@ -16,10 +16,10 @@ namespace Selratia.SettingsServer.Client
     public class SettingsServiceClient
     {
         /// <summary>
-        /// Static and shared by every instance, yet each constructor replaces it, so creating a
-        /// client drops overrides registered earlier.
+        /// Static and shared by every instance; created once, so overrides registered earlier are
+        /// kept when a client is created.
         /// </summary>
-        private static ConcurrentDictionary<string, ConcurrentDictionary<string, Func<string>>> overrides;
+        private static ConcurrentDictionary<string, ConcurrentDictionary<string, Func<string>>> overrides = new();
 
         [Obsolete("Please use CustomSettings")]
         private const string ObsoleteSettingOverridePrefix = "PLATFORM_SETTING_";
@@ -31,6 +31,7 @@ namespace Selratia.SettingsServer.Client
         private readonly ICacheStateService cacheStateService;
         private readonly CustomSettingsConfigReader customSettingsConfigReader = new();
         private  Guid? lastCacheState;
+        private readonly ConcurrentDictionary<string, Guid?> lastCacheStates = new();
         /// <summary>
         /// Guards the cache, so only one load per instance runs at a time across all platforms.
         /// </summary>
@@ -74,8 +75,8 @@ namespace Selratia.SettingsServer.Client
             // server load.
             lastCacheState = null;
             cache = new CustomMemoryCache<List<CustomSetting>>(Constants.DefaultCacheExpiration, this.log);
-            // Overrides registered before this runs are lost.
-            overrides = new();
+            // Overrides registered before this runs are kept.
+            overrides ??= new();
         }
 
         private IConfidentialClientApplication? TryCreateConfidentialClientApp(ClientConfig config)
@@ -418,10 +419,12 @@ namespace Selratia.SettingsServer.Client
 
             if (!cancellationTokenSource.Token.IsCancellationRequested)
             {
-                // Any change, including back to null, forces a reload; lastCacheState is shared
-                // across platforms, so a change seen for one platform resets it for all.
-                if (lastCacheState != currentCacheState)
+                // Any change, including back to null, forces a reload; the last state is kept per
+                // platform.
+                lastCacheStates.TryGetValue(platformId, out var previousCacheState);
+                if (previousCacheState != currentCacheState)
                 {
+                    lastCacheStates[platformId] = currentCacheState;
                     lastCacheState = currentCacheState;
                     return true;
                 }
@@ -486,9 +489,8 @@ namespace Selratia.SettingsServer.Client
             var apiUrl = GetSettingsServerUrl();
             var uri = $"{apiUrl}{Constants.PingEndpoint}Authorized";
 
-            // Non-success statuses still trigger a retry and then an exception, so the false
-            // branch below is only reached if that changes.
-            var response = await SendAsync(() => CreateRequestMessage(new Uri(uri), HttpMethod.Get), false);
+            // Non-success statuses are returned as is, so the false branch below reports them.
+            var response = await SendAsync(() => CreateRequestMessage(new Uri(uri), HttpMethod.Get), true);
             var content = await response.Content.ReadAsStringAsync();
 
             if (!response.IsSuccessStatusCode)
@@ -552,7 +554,7 @@ namespace Selratia.SettingsServer.Client
             var httpRequestMessageInstance = await httpRequestMessage.Invoke();
             var response = await httpClient.SendAsync(httpRequestMessageInstance);
 
-            // ignoreStatusCode returns the first response as is; every caller here passes false.
+            // ignoreStatusCode returns the first response as is; only the ping check passes true.
             if (response.IsSuccessStatusCode || ignoreStatusCode)
             {
                 log?.LogDebug("Http return code: '{Code}' | Uri: {Uri}", response.StatusCode, response.RequestMessage?.RequestUri);
