@@ -16,7 +16,7 @@ namespace Selratia.SettingsServer.Infrastructure.DiBindings
 			serviceCollection.AddTransient<CustomSettingsFacade>();
 			serviceCollection.AddTransient<PlatformSettingsFacade>();
 			serviceCollection.AddTransient<ISettingsContextProvider, SettingsContextProvider>();
-			serviceCollection.AddSingleton<SettingsHub>();
+			serviceCollection.AddTransient<SettingsHub>();
 
 			return serviceCollection;
 		}

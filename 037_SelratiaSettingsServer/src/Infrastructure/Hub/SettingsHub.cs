@@ -9,10 +9,12 @@ namespace Selratia.SettingsServer.Infrastructure.Hub
 	public class SettingsHub : Microsoft.AspNetCore.SignalR.Hub
 	{
 		private readonly ILogger<SettingsHub> logger;
+		private readonly IHubContext<SettingsHub> hubContext;
 
-		public SettingsHub(ILogger<SettingsHub> logger) 
+		public SettingsHub(ILogger<SettingsHub> logger, IHubContext<SettingsHub> hubContext) 
 		{ 
 			this.logger = logger;
+			this.hubContext = hubContext;
 		}
 
 		public async Task<bool> ClearCacheAsync(string platformId)
@@ -23,10 +25,9 @@ namespace Selratia.SettingsServer.Infrastructure.Hub
 				return false;
 			}
 
-			if (Clients != null)
-			{
-				await Clients.Group(platformId).SendAsync(@"ClearCacheAsync", platformId);
-			}
+			// The hub context reaches the group also from an instance that the facade resolved,
+			// which no client call has set up.
+			await hubContext.Clients.Group(platformId).SendAsync(@"ClearCacheAsync", platformId);
 
 			return true;
 		}
