@@ -24,13 +24,14 @@ namespace Selratia.SettingsServer.Infrastructure.Local.Repositories
 		{
 			Dictionary<string, string?> settings;
 
+			settings = new Dictionary<string, string?>(configurationReader.ProcessConfiguration(platformId) ?? new Dictionary<string, string?>());
+
 			if (overrides.TryGetValue(platformId, out var overrideSettings))
 			{
-				settings = overrideSettings.ToDictionary(i => i.Key, i => i.Value);
-			}
-			else
-			{
-				settings = configurationReader.ProcessConfiguration(platformId);
+				foreach (var i in overrideSettings)
+				{
+					settings[i.Key] = i.Value;
+				}
 			}
 
 			if (settings == null || settings.Count == 0)
