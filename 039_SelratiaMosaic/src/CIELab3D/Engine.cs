@@ -1774,6 +1774,10 @@ namespace Selratia.Mosaic.CIELab3D
             {
                 AddObservablePointCloud(cloud, delayAddObservablePointCloud[cloud]);
             }
+            foreach (var line in delayAddObservableLine.Keys)
+            {
+                AddObservableLine(line, delayAddObservableLine[line]);
+            }
 
             foreach (var hull in delaySetObservableHullVisibility.Keys)
             {
