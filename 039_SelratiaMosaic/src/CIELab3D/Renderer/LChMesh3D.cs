@@ -115,7 +115,7 @@ namespace Selratia.Mosaic.CIELab3D.Renderer
             lchHoriz = lchHorizontal * 2 - 1;
             lchVerticalLines = lchVertical * 4 * 2; // Two vertices per vertical line around the hue circle.
             lchVerticalLines += lchVertical * 2 * 2; // Two vertices per line through the centre of the bottom plane.
-            lchInn = lchInner;
+            lchInn = lchInner - 1;
             // This is the vertex index where the horizontal circles begin.
             lchInnerCircles = lchVerticalLines + (lchInner - 1) * CircleNumPoints;
 
