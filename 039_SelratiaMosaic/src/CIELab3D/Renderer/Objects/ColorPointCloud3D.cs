@@ -87,7 +87,7 @@ namespace Selratia.Mosaic.CIELab3D.Renderer.Objects
 
         /// <summary>
         /// Maps the current selections onto a new vertex array by matching positions exactly. Each
-        /// selection is checked against this cloud's old vertices, whatever cloud it belongs to. A
+        /// selection that belongs to this cloud is checked against this cloud's old vertices. A
         /// position that occurs several times in the new array yields several indices, and a
         /// selection whose index is out of range for the old array is dropped.
         /// </summary>
@@ -96,7 +96,7 @@ namespace Selratia.Mosaic.CIELab3D.Renderer.Objects
             List<int> newSelectionIndices = new List<int>();
             foreach (SelectedPoint point in contextCieLab3D.Selections)
             {
-                if(point.Index < Vertices.Length){
+                if(point.Cloud == this && point.Index < Vertices.Length){
                     for(int i = 0; i < vertices.Length; i++)
                     {
                         if(vertices[i].position.Equals(Vertices[point.Index].position)){
