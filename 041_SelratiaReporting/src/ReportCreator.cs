@@ -261,7 +261,11 @@ public static class ReportCreator
                 jobReport.CreateReport();
             }
 
-            if (xtraReport != null)
+            if (xtraReport != null && printSettings == null)
+            {
+                xtraReport.ShowPreviewDialog();
+            }
+            else if (xtraReport != null)
             {
                 ShowReport(xtraReport, printSettings);
             }
