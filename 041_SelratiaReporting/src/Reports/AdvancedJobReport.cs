@@ -207,6 +207,10 @@ namespace Selratia.Reporting.Reports
                 trendChartSettings.Attributes.AddAttributesRow(attribute, true);
             }
 
+            // Without a job there are no dependent standards to chart.
+            if (this.qcData.Job == null)
+                return;
+
             // TrendChart für alle Standards herstellen
             foreach (var standardObj in this.qcData.Job.DependentStandardList)
             {
