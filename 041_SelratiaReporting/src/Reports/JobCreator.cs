@@ -186,7 +186,10 @@ namespace Selratia.Reporting.Reports
             foreach (var folderRow in folderDs.Folder)
             {
                 IJob job = ColibriBusinessObjectFactory.GetJobIfExists(folderRow.Folder_OID);
-                jobs.Add(job);
+                if (job != null)
+                {
+                    jobs.Add(job);
+                }
             }
             return GetMultiEntityJob(jobs);
         }
@@ -236,6 +239,7 @@ namespace Selratia.Reporting.Reports
                         {
                             multiEntityJob.AddDependentStandard(standard, false);
                             jobReportInfo.AddSampleJob(standard.OID, job);
+                            alreadyAddedStandards.Add(standard.OID);
                         }
 
                         var resultSequences = job.GetResult(standard).GetResultSequence(true, null);
@@ -332,6 +336,7 @@ namespace Selratia.Reporting.Reports
                 if (!alreadyAddedStandards.Contains(standard.OID))
                 {
                     selectedSampleJob.AddDependentStandard(standard, false);
+                    alreadyAddedStandards.Add(standard.OID);
                 }
                 ISample sample = resultForSample.ResultSequenceLine.PhysicalSample;
                 if(sample != null)
