@@ -150,9 +150,9 @@ namespace Selratia.Reporting.Reports
             {
                 this.qcData = new QcData(this.qcData);
             }
-            // With ||, this is false only when a report is both single-sample and selected-sample;
-            // in every other case the flag is applied.
-            if (!this.qcData.Job.JobReportInfo.IsSingleSampleJobReport ||
+            // Skipped when a report is single-sample or selected-sample; in every other case the
+            // flag is applied.
+            if (!this.qcData.Job.JobReportInfo.IsSingleSampleJobReport &&
                 !this.qcData.Job.JobReportInfo.IsSelectedSampleJobReport)
             {
                 this.qcData.ShowInactiveSamples = this.showInactiveSamples;
