@@ -285,7 +285,7 @@ namespace Selratia.Reporting.Reports
             else if (block.BuildingBlockId == BuildingBlock.DELTA_DATA.BuildingBlockId)
             {
                 // A delta block can hold several tables; an empty list produces no subreports.
-                foreach (PrintTable printTable in this.deltaPrintTables)
+                foreach (PrintTable printTable in this.deltaPrintTables ?? new List<PrintTable>())
                 {
                     PrintTableSubreport printTableSubreport = new PrintTableSubreport(block, printTable);
                     subreportList.Add(printTableSubreport);
