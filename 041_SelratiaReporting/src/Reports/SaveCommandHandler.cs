@@ -46,9 +46,8 @@ namespace Selratia.Reporting.Reports
 		{
 			MemoryStream memoryStream = new MemoryStream();
 			panel.Report.SaveLayoutToXml(memoryStream);
-			// GetBuffer returns the whole internal buffer, which can be longer than the written
-			// layout.
-			reportSettingsImpl.ReportSettingsRow.ReportDesign = memoryStream.GetBuffer();
+			// ToArray returns only the bytes of the written layout.
+			reportSettingsImpl.ReportSettingsRow.ReportDesign = memoryStream.ToArray();
 
 			// Settings already in a job or folder are saved in place; otherwise the user picks a
 			// folder and a name.
@@ -90,7 +89,7 @@ namespace Selratia.Reporting.Reports
 			// Save As writes a clone, so the open settings only switch to the copy after it has
 			// saved.
 			ReportSettingsImpl reportSettingsClone = reportSettingsImpl.Clone();
-			reportSettingsClone.ReportSettingsRow.ReportDesign = memoryStream.GetBuffer();
+			reportSettingsClone.ReportSettingsRow.ReportDesign = memoryStream.ToArray();
 
 			saveReportTemplateForm.ReportTemplateName = reportSettingsClone.Name;
 
