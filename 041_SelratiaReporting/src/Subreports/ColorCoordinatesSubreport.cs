@@ -200,7 +200,7 @@ namespace Selratia.Reporting.Subreports
                         for (int columnIndex = 0; columnIndex < attributeRows.Length; columnIndex++)
                         {
                             // If the key is unknown, printGridCol is null. The resulting exception
-                            // is caught below, and the catch block then throws on the same lookup.
+                            // is caught below, and the catch block then leaves the cell empty.
                             Selratia.Print.IPrintGridColumn printGridCol = Selratia.QC.Model.QCTableColumn.GetByKey(attributeRows[columnIndex].Key);
 
                             try
@@ -214,7 +214,7 @@ namespace Selratia.Reporting.Subreports
                             }
                             catch
                             {
-                                tableRow2[columnIndex] = new TableCellRenderer(row[printGridCol.ColumnName].ToString(), DefaultFont, CellType.STRING);
+                                tableRow2[columnIndex] = new TableCellRenderer(printGridCol != null ? row[printGridCol.ColumnName].ToString() : "", DefaultFont, CellType.STRING);
                             }
                         }
 
