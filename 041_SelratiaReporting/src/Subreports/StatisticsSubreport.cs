@@ -81,6 +81,8 @@ namespace Selratia.Reporting.Subreports
 
           foreach (var tableRowRow in rows)
           {
+            if (!statisticsTable.StatisticsDataTable.Columns.Contains(tableRowRow.Key)) continue;
+
             var columnDefinition = QCStatisticsTableColumn.GetByKey(tableRowRow.Key);
 
             // Uses the known column's title, or falls back to the localized literal for the key.
@@ -97,8 +99,8 @@ namespace Selratia.Reporting.Subreports
 
             for (var cnt = 0; cnt < rows.Length; cnt++)
             {
-              // Attributes whose key is not a column in the data are skipped for cells, yet they
-              // still appear in the column lists built above.
+              // Attributes whose key is not a column in the data are skipped for cells, as they
+              // are in the column lists built above.
               if (!statisticsTableRow.Table.Columns.Contains(rows[cnt].Key)) continue;
 
               // The raw value is passed on for the renderer to draw as a swatch.
