@@ -63,7 +63,7 @@ public sealed class KonicaMinoltaCm26dGSpectroDriver : KonicaMinoltaCm26xxBase.K
             // Assigning the same instance skips Clear, which would otherwise empty the dataset
             // before merging it into itself. Merging keeps this instance, so ConfigurationControl
             // and other holders still see current data.
-            if (!ReferenceEquals(configurationDs, value))
+            if (!ReferenceEquals(configurationDs, value) && value?.Tables[configurationDs.Configuration.TableName]?.Rows.Count > 0)
             {
                 configurationDs.Clear();
                 if (value != null)
@@ -148,9 +148,11 @@ public sealed class KonicaMinoltaCm26dGSpectroDriver : KonicaMinoltaCm26xxBase.K
     }
 
     /// <summary>
-    /// Each access builds a new control on the shared dataset.
+    /// Each access builds a new control on the shared dataset; the latest one is kept for GUI updates.
     /// </summary>
-    public ConfigurationControlBase ConfigurationControl => new ConfigurationControl(configurationDs, SpectroMessageBoxHelper);
+    public ConfigurationControlBase ConfigurationControl => lastConfigurationControl = new ConfigurationControl(configurationDs, SpectroMessageBoxHelper);
+
+    private ConfigurationControl? lastConfigurationControl;
 
     public Image? InstrumentImage
     {
@@ -318,7 +320,7 @@ public sealed class KonicaMinoltaCm26dGSpectroDriver : KonicaMinoltaCm26xxBase.K
 
     protected override void UpdateGuiCalibrationRequired()
     {
-        (ConfigurationControl as ConfigurationControl)?.UpdateGuiCalibrationRequired();
+        lastConfigurationControl?.UpdateGuiCalibrationRequired();
     }
 
     public override bool NeedsCalibration => IsCalibrationRequired(ConfigurationRow);
