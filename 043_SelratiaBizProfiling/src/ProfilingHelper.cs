@@ -88,8 +88,8 @@ public class ProfilingHelper
             return;
         }
 
-        // Two pairs give gain and offset per wavelength with no shift search. Equal values of y1
-        // and yi1 divide by zero.
+        // Two pairs give gain and offset per wavelength with no shift search. Equal values of yi1
+        // and yi2 divide by zero.
         if (masterMeasList.Count == 2 && instrumentMeasList.Count == 2)
         {
             for (int i = 0; i < noOfWavelengths; i++)
@@ -100,10 +100,10 @@ public class ProfilingHelper
                 double y1 = masterMeasList[0].OverWhiteSpectrum.GetSpectrum(1).YData[i];
                 double yi1 = instrumentMeasList[0].OverWhiteSpectrum.GetSpectrum(1).YData[i];
                 
-                // beta here is the ratio of the master-minus-instrument differences of the two
-                // measurements.
-                beta[i] = (y2 - yi2) / (y1 - yi1);
-                alpha[i] = y2 - beta[i] * y1;
+                // beta here is the ratio of the master difference to the instrument difference of
+                // the two measurements.
+                beta[i] = (y2 - y1) / (yi2 - yi1);
+                alpha[i] = y2 - beta[i] * yi2;
             }
 
             return;
