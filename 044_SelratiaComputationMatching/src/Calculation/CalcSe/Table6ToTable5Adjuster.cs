@@ -266,8 +266,9 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
             .Where(j => j != null).Select(i => ConvertIfRequired(i)).ToList();
         // All() is used here, unlike the First() rule in the other list overloads. The flag is
         // true only if every non-null sample was converted. An empty list, or one with only null
-        // entries, yields true because All() holds on an empty sequence.
-        var conversionPerformed = physicalSampleDtos.All(i => i.IsBandpassCorrectionPerformed);
+        // entries, yields false.
+        var conversionPerformed = physicalSampleDtos.Count != 0 &&
+                                  physicalSampleDtos.All(i => i.IsBandpassCorrectionPerformed);
         return (physicalSampleDtos.Select(i => i.PhysicalSampleDto).ToList(), conversionPerformed);
     }
 
