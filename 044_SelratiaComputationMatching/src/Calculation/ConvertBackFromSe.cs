@@ -260,7 +260,7 @@ public class ConvertBackFromSe : IConvertBackFromSe
         var physicalSampleDtos = new List<ColibriPhysicalSampleDto>();
         var serial = KeyValuePairs.FromSerialString(sampleRow.SeWarning);
         // Any earlier binder warning is removed first, so a rerun with no binder issue leaves no
-        // stale entry. The removal is only saved when a case below matches.
+        // stale entry. The removal is saved in every case below.
         serial.Delete(BinderSetToZero);
 
         // NOTE: These steps have to imitate going from TargetProbeDTO to predicted recipe via recipe call
@@ -277,6 +277,7 @@ public class ConvertBackFromSe : IConvertBackFromSe
                 targetSampleDto.TargetSampleDto.formulation = targetSampleDto.TargetSampleDto.formulation with { dosage = Math.Min(result.dosage, 100) };
                 break;
             default: // No appropriate error code
+                sampleRow.SeWarning = serial.ToSerialString();
                 return false;
         }
 
