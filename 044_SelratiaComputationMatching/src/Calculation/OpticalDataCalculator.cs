@@ -839,9 +839,9 @@ namespace Selratia.Computation.Matching.Calculation
 
             foreach (var sampleRow in calibSamples)
             {
-                // Samples without a substrate are skipped. Sample DTOs therefore only reference
-                // substrates that can be found in backingList.
-                if (sampleRow?.SubstrateOid != null)
+                // Samples without a substrate, or whose substrate is not in backingList, are
+                // skipped. Sample DTOs therefore only reference substrates that can be found in backingList.
+                if (sampleRow?.SubstrateOid != null && backingList.Any(s => s.Oid == sampleRow.SubstrateOid.Value))
                 {
                     // Thickness is required for every sample that has a substrate, whether it is
                     // selected or not.
