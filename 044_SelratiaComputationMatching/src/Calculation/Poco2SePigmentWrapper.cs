@@ -620,7 +620,7 @@ public class Poco2SePigmentWrapper : IPoco2SePigmentWrapper
 
         // Keeping bad ingredients skips the limit check, so the code is returned even at extreme
         // values.
-        if (eP.GetDefaultApplication().KeepBadIngredientsOrDefault)
+        if (eP.GetDefaultApplication()?.KeepBadIngredientsOrDefault == true)
         {
             return expertCode.ToString();
         }
