@@ -659,9 +659,9 @@ public class RecipeCalculator : IRecipeCalculator
             combiExcludeList
         );
 
-        // Every result receives the largest ingredient count over all predicted recipes. Max
-        // throws if there are no predicted recipes.
-        var maxPigments = result.PredictedRecipes.Max(s => s.Ingredients.Count);
+        // Every result receives the largest ingredient count over all predicted recipes. It is
+        // zero if there are no predicted recipes.
+        var maxPigments = result.PredictedRecipes.Select(s => s.Ingredients.Count).DefaultIfEmpty(0).Max();
         var intermediateResults = result.PredictedRecipes
             .Select((r, i) =>
             {
@@ -1084,7 +1084,7 @@ public class RecipeCalculator : IRecipeCalculator
                     parallelTemplate.ExpertSystemParameters, parallelTemplate.CombinatoricsParameters,
                     parallelTemplate.FormulationParameters, scientificEngineModel, 
                     isVolumetric,
-                    RECIPE_WIZARD_MODE.NORMAL, bestFitSpectrumCondition);
+                    RECIPE_WIZARD_MODE.NORMAL, bestMultifluxSpectrumCondition);
                 // Any pigment lacking data for the requested model counts as missing multi-flux
                 // data.
                 if (pigments.Any(pigment => pigment.PigmentDto.config.model != scientificEngineModel.ToPredictionModelDto()))
