@@ -123,7 +123,7 @@ namespace Selratia.Computation.Matching.Factories
 
         private double[] CleanUpRefractiveIndex(IReadOnlyCommonOpticalData input, ScientificEngineFormat scientificEngineFormat)
         {
-            return input != null && input.BrArray?.Length != 0 ? CleanUp(input.BrArray, scientificEngineFormat, 1) : null;
+            return input != null && input.BrArray?.Length > 0 ? CleanUp(input.BrArray, scientificEngineFormat, 1) : null;
         }
     }
 }
