@@ -75,8 +75,9 @@ public class CollectionsController : ControllerBase
                 return BadRequest();
             }
             
-            // The duplicate check runs before SetPlatformId, so it runs under whatever platform
-            // the provider already holds, not the one in the route.
+            // The duplicate check runs after SetPlatformId, so it runs under the platform in
+            // the route.
+            platformProvider.SetPlatformId(platform);
             var alreadyExists = await collectionService.CollectionNameExists(dto.Name);
             if(alreadyExists){
                 // This is thrown rather than returned, so the 400 or other status comes from
