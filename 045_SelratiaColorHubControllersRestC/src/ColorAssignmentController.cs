@@ -247,6 +247,8 @@ namespace Selratia.ColorHub.Controllers.RestControllers
                 return this.BadRequest("invalid shade id");
             }
 
+            this.platformProvider.SetPlatformId(this.RouteData.Values["platform"]?.ToString());
+
             var result = await this.colorAssignmentService.GetAssignedRecipesByShadeId(shadeIdUid);
 
             return new ActionResult<IList<ColorShadeAssignmentDto>>(result);
