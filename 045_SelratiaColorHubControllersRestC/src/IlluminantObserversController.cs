@@ -40,6 +40,6 @@ public class IlluminantObserversController
         var illuminantObserverEnums = illuminantObservers
             .Select(i => IlluminantObserverEnumMapper.ToDtoEnum(i.IlluminantObserverEnum))
             .ToList();
-        return illuminantObserverEnums;
+        return new ActionResult<IList<IlluminantObserverDtoEnum>>(illuminantObserverEnums);
     }
 }
