@@ -160,6 +160,7 @@ public class ShadesController : ControllerBase
     [ApiExplorerSettings(GroupName = "bff")]
     public async Task<PaginationResultDto<ShadeRgbDto>> GetAllShadesPaginated(string platform, AllShadePaginationFilteringDto pageFiltering)
     {
+        this.platformProvider.SetPlatformId(platform);
         var platformId = this.platformProvider.GetPlatformId();
         this.logger.LogDebug("GetAllShadesPaginated() {}", platformId);
 
@@ -385,6 +386,7 @@ public class ShadesController : ControllerBase
     {
         try
         {
+            this.platformProvider.SetPlatformId(platform);
             var aggregatedAddedShades = new List<PosShadeDto>();
             var aggregatedForwardedShades = new List<PosShadeDto>();
             var aggregatedErrors = new List<string>();
