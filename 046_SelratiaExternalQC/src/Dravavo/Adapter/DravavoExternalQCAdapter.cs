@@ -112,7 +112,8 @@ public class DravavoExternalQCAdapter
     };
 
     /// <summary>
-    /// One client is created per adapter and reused for every request. The address is read from the
+    /// One client is created per adapter and reused for every request until it faults, when it is
+    /// replaced by a new one. The address is read from the
     /// configuration once, so a changed URL takes effect only with a new adapter.
     /// </summary>
     public DravavoExternalQCAdapter(IColibriLogger logger)
@@ -157,6 +158,7 @@ public class DravavoExternalQCAdapter
         catch (Exception ex)
         {
             log.Error(ex.Message);
+            ResetClientIfFaulted();
             if (ex is EndpointNotFoundException)
             {
                 externalQCDravavoImpl.ErrorMessage = LiteralsResx.WRONG_WEBSERVICE_URL;
@@ -604,6 +606,7 @@ public class DravavoExternalQCAdapter
         catch (Exception ex)
         {
             log.Error(ex.Message);
+            ResetClientIfFaulted();
             if (ex is EndpointNotFoundException)
             {
                 externalQCDravavoImpl.ErrorMessage = LiteralsResx.WRONG_WEBSERVICE_URL;
@@ -656,6 +659,7 @@ public class DravavoExternalQCAdapter
         catch (Exception ex)
         {
             log.Error(ex.Message);
+            ResetClientIfFaulted();
             if (ex is EndpointNotFoundException)
             {
                 externalQCDravavoImpl.ErrorMessage = LiteralsResx.WRONG_WEBSERVICE_URL;
@@ -708,6 +712,7 @@ public class DravavoExternalQCAdapter
         catch (Exception ex)
         {
             log.Error(ex.Message);
+            ResetClientIfFaulted();
             if (ex is EndpointNotFoundException)
             {
                 externalQCDravavoImpl.ErrorMessage = LiteralsResx.WRONG_WEBSERVICE_URL;
@@ -805,6 +810,7 @@ public class DravavoExternalQCAdapter
         catch (Exception ex)
         {
             log.Error(ex.Message);
+            ResetClientIfFaulted();
             if (ex is EndpointNotFoundException)
             {
                 MessageBoxHelper.Instance.Error(LiteralsResx.WRONG_WEBSERVICE_URL);
@@ -835,6 +841,15 @@ public class DravavoExternalQCAdapter
 
         // On success the service text is still shown to the user, as the confirmation message.
         MessageBoxHelper.Instance.Information(resp.ErrorMsg);
+    }
+
+    private void ResetClientIfFaulted()
+    {
+        if (wsClient.State == CommunicationState.Faulted)
+        {
+            wsClient.Abort();
+            wsClient = new ColibriDispatcherClient(binding, endpointAddress);
+        }
     }
 
     /// <summary>
