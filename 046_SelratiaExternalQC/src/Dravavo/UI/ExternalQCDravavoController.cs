@@ -216,6 +216,7 @@ namespace Selratia.ExternalQC.Dravavo.UI
 
             if (job == null)
             {
+                externalQcModel.Loading = false;
                 return;
             }
 
