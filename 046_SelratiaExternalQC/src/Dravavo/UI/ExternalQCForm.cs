@@ -254,11 +254,19 @@ namespace Selratia.ExternalQC.Dravavo.UI
                     // GetJob returns null for a handle with no data-source row, such as a group
                     // row.
                     IJob workrecord = GetJob(e.RowHandle);
+                    if (workrecord == null)
+                    {
+                        return;
+                    }
                     e.DisplayText = workrecord.GetCustomProperty(e.Column.Name).AsString;
                 }
                 else if (e.Column == gridColumnColorPreview)
                 {
                     IJob askWorkrecordblockDto = GetJob(e.RowHandle);
+                    if (askWorkrecordblockDto == null)
+                    {
+                        return;
+                    }
                     e.CellValue = askWorkrecordblockDto.ColorPreview;
 
                     DevExpressHelperWin.DrawColorPreview(e);
