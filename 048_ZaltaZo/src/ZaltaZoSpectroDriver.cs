@@ -319,7 +319,10 @@ public class ZaltaZoSpectroDriver : DriverBase, ISpectroDriver, IDisposable, IHa
         {
             using (var stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ZaltaZo.UltraScanPRO.jpg"))
             {
-                return stream != null ? Image.FromStream(stream) : null;
+                if (stream == null)
+                    return null;
+                using (var image = Image.FromStream(stream))
+                    return new Bitmap(image);
             }
         }
     }
