@@ -251,13 +251,14 @@ namespace ElveTro
 
         private void simpleButtonUploadCalibrationData_Click(object sender, EventArgs e)
         {
-            ElveTroSpectroDriver driver = new ElveTroSpectroDriver(this.objectFactory);
-            // The driver is disposed only when the connection check succeeds; on failure the
-            // upload is skipped.
-            if (driver.CheckConnection(out _, false))
+            using (ElveTroSpectroDriver driver = new ElveTroSpectroDriver(this.objectFactory))
             {
-                driver.UploadCalibrationData();
-                driver.Dispose();
+                // The driver is disposed on every path; when the connection check fails the
+                // upload is skipped.
+                if (driver.CheckConnection(out _, false))
+                {
+                    driver.UploadCalibrationData();
+                }
             }
         }
 
@@ -398,7 +399,7 @@ namespace ElveTro
             this.comboBoxCalibrationInterval.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.comboBoxCalibrationInterval.Properties.EditFormat.FormatString = "##0";
             this.comboBoxCalibrationInterval.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.comboBoxCalibrationInterval.SelectedIndexChanged += new System.EventHandler(this.comboBoxCalibrationInterval_EditValueChanged);
+            this.comboBoxCalibrationInterval.EditValueChanged += new System.EventHandler(this.comboBoxCalibrationInterval_EditValueChanged);
             // 
             // labelCalibrationRequired
             // 
