@@ -145,11 +145,16 @@ public class ElveTroSpectroDriver : DriverBase, ISpectroDriver, IHasSpectroDrive
             return "ER_COM_PORT_ARGUMNENT_OUT_OF_RANGE";
         }
 
-        // The wait ends only once PortDataReceived or PortErrorReceived sets dataReceived; if the
-        // device never answers and no error event fires, this loop never returns, because the
-        // port's ReadTimeout only applies inside the handler's ReadLine.
+        // The wait ends once PortDataReceived or PortErrorReceived sets dataReceived, or when the
+        // command's timeout passes without an answer, because the port's ReadTimeout only applies
+        // inside the handler's ReadLine.
+        var waitStart = DateTime.UtcNow;
         while (dataReceived == false)
         {
+            if ((DateTime.UtcNow - waitStart).TotalMilliseconds > cm3500DDeviceCommand.Timeout)
+            {
+                return "ER_DISCONNECTED";
+            }
             // DoEvents keeps the UI responsive while the serial event runs on its own thread, and
             // it also lets other UI handlers run again during the wait.
             Application.DoEvents();
@@ -722,11 +727,11 @@ public class ElveTroSpectroDriver : DriverBase, ISpectroDriver, IHasSpectroDrive
         else
         {
             // On failure the values read from the device at the start are written back, restoring
-            // its earlier calibration data; blocks that failed to read are sent unchanged.
-            UploadCalibrationData(PetriDish);
-            UploadCalibrationData(TransmissionSav);
-            UploadCalibrationData(ReflectanceSav);
-            UploadCalibrationData(ReflectanceLav);
+            // its earlier calibration data; blocks that were not read and rewritten are skipped.
+            if (PetriDish.StartsWith("10,")) UploadCalibrationData(PetriDish);
+            if (TransmissionSav.StartsWith("00,")) UploadCalibrationData(TransmissionSav);
+            if (ReflectanceSav.StartsWith("11,")) UploadCalibrationData(ReflectanceSav);
+            if (ReflectanceLav.StartsWith("01,")) UploadCalibrationData(ReflectanceLav);
         }
 
         //Report upload failure
@@ -772,12 +777,15 @@ public class ElveTroSpectroDriver : DriverBase, ISpectroDriver, IHasSpectroDrive
 
         // Calibration returns 16 strings, but the set calibration command send 17 strings.
         string[] readCalibration = uploadResult.Split(',');
+        if (readCalibration.Length < 17 || calibration_numbers.Length < 17)
+        {
+            return false;
+        }
         for (int i = 0; i < 16; i++)
         {
-            // These parses use the current culture, not invariant culture, so the decimal
-            // separator must match the machine's locale; a difference above 1e-7 counts as a
-            // mismatch.
-            if (Math.Abs(double.Parse(readCalibration[i + 1]) - double.Parse(calibration_numbers[i + 1])) > 0.0000001)
+            // These parses use invariant culture, so a dot is always the decimal separator; a
+            // difference above 1e-7 counts as a mismatch.
+            if (Math.Abs(double.Parse(readCalibration[i + 1], CultureInfo.InvariantCulture) - double.Parse(calibration_numbers[i + 1], CultureInfo.InvariantCulture)) > 0.0000001)
             {
                 OK = false;
                 break;
