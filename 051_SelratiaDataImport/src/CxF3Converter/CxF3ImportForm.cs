@@ -63,8 +63,9 @@ namespace Selratia.DataImport.CxF3Converter
                 return;
             }
 
-            // The source file name is not set here; it reaches the worker only when a file is
-            // picked in the dialog, so typing a path into the edit box alone does not set it.
+            // The source file name is taken from the edit box, so a typed path is used as well as
+            // one picked in the dialog.
+            importWorker.SourceFileName = buttonEditSelectSourceFile.Text;
             importWorker.RootFolderName = textEditFolder.Text;
             // The import button stays disabled until a progress event reports Terminated, which
             // keeps a second import from starting over a running one.
