@@ -333,14 +333,14 @@ namespace Selratia.DataImport.CxF3Converter
 			{
 				var measurement = new Measurement();
 				measurement.TintLevel = breakdown.BreakdownLevel;
-				// Measurements refer to samples by ID, which may be empty, whereas the object Id
-				// falls back to the name.
-				measurement.ObjectRef = breakdown.ID;
+				// Measurements refer to samples by the same Id as the objects, falling back to the
+				// name when the ID is empty.
+				measurement.ObjectRef = string.IsNullOrEmpty(breakdown.ID) ? breakdown.Name : breakdown.ID;
 				mList.Add(measurement);
 			}
 			var parentMeas = new Measurement();
             parentMeas.TintLevel = 100;
-            parentMeas.ObjectRef = parent.ID;
+            parentMeas.ObjectRef = string.IsNullOrEmpty(parent.ID) ? parent.Name : parent.ID;
             mList.Add(parentMeas);
 
 			measSet.Measurement = mList.ToArray();
