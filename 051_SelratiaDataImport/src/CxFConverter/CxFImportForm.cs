@@ -76,8 +76,10 @@ namespace Selratia.DataImport.CxFConverter
             // Opens the instrument settings task first, then reads the driver's current
             // conditions, so any change made there is shown.
             UIPManager.StartUserControlsTask("ColibriInstrumentSettingsTask", SequentialGuidCreator.NewGuid());
+            var driver = CurrentSpectroDriverHelperClass.GetCurrentDriver();
+            if (driver == null) { return; }
             SpectrumConditionsDS.SpectrumConditionsRow row = 
-                CurrentSpectroDriverHelperClass.GetCurrentDriver().SpectrumConditions.SpectrumConditions[0];
+                driver.SpectrumConditions.SpectrumConditions[0];
             // The label text uses the instrument type, or Origin when there is none, followed by
             // step, value count, specular and aperture. For example "X (10 nm, 31 values, ...)".
             row.OriginInfo = row.IsInstrumentTypeNull() 
