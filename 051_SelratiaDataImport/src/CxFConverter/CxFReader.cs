@@ -99,8 +99,8 @@ public class CxFReader
 		var scIncLambda1 = 0;
 		var scBegLambdaFirst = 0;
 		var scNoSpecFirst = 0;
-		// These hold the values of the last conditions parsed. A sample whose conditions lack an
-		// attribute inherits the previous sample's value.
+		// These hold the values of the last conditions parsed. A sample whose conditions lack a
+		// wavelength or point-count attribute inherits the previous sample's value.
 		var scBegLambda1 = 0;
 		var scEndLambda1 = 0;
 		var scNoSpec1 = 0;
@@ -128,6 +128,7 @@ public class CxFReader
 					}
 				}
 
+				scPolarizer1 = 0;
 				foreach (var attr in cxf.Conditions[conditionsIndex].Attribute)
 				{
 					switch (attr.Name)
@@ -146,8 +147,8 @@ public class CxFReader
 						case "Physical.Filter":
 							if (attr.Value.ToLower() == "polarizer")
 							{
-								// This is never reset to 0, so after one polarizer conditions all
-								// later samples read as polarized.
+								// This is reset to 0 for each sample, so only samples whose
+								// conditions use a polarizer read as polarized.
 								scPolarizer1 = -2;
 							}
 							break;
