@@ -92,9 +92,10 @@ namespace Selratia.DataImport.CxFConverter
 				var colibriSpectrum = oswe.Current;
 				var actualSc = colibriSpectrum.SpectrumConditions;
 
-				// Conditions IDs are 1-based positions in scs. A compatible existing entry reuses
-				// its index, otherwise the next index is taken and a new entry is added.
-				var scIndex = 1;
+				// Conditions IDs are 1-based positions in the writer's conditions, which earlier
+				// write calls may already hold. A compatible entry of this call reuses its index,
+				// otherwise the next index is taken and a new entry is added.
+				var scIndex = _conditions.Count - scs.Count + 1;
 				foreach (var sc in scs)
 				{
 					if (sc.IsCompatibleWarningLevel(actualSc))
@@ -143,7 +144,7 @@ namespace Selratia.DataImport.CxFConverter
 				{
 					var actualSc = colibriSpectrum.SpectrumConditions;
 
-					var scIndex = 1;
+					var scIndex = _conditions.Count - scs.Count + 1;
 					foreach (var sc in scs)
 					{
 						// Any warning level up to DifferentPart counts as the same conditions. The
@@ -321,9 +322,9 @@ namespace Selratia.DataImport.CxFConverter
 				geometry = geometryColibri;
 
 			var description = "";
-			// This throws when InstrumentSupplier is null, unlike the null checks in
+			// A null InstrumentSupplier is skipped, like the null checks in
 			// AddSpectrumConditions.
-			if (spectrum.SpectrumConditions.SpectrumConditionsRow.InstrumentSupplier.Length > 0)
+			if (!string.IsNullOrEmpty(spectrum.SpectrumConditions.SpectrumConditionsRow.InstrumentSupplier))
 			{
 				description = spectrum.SpectrumConditions.SpectrumConditionsRow.InstrumentSupplier;
 				description = description + " " + spectrum.SpectrumConditions.SpectrumConditionsRow.InstrumentType;
