@@ -260,7 +260,7 @@ namespace Selratia.DataImport.FileConversionUI
                 if(!String.IsNullOrWhiteSpace(s))
                     System.Windows.Forms.MessageBox.Show(s, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                rowcount = sample.Sample.Count;
+                rowcount = sample?.Sample.Count ?? 0;
             } else if (source == 2)
             {
                 CxFReader reader = new CxFReader();
@@ -276,7 +276,7 @@ namespace Selratia.DataImport.FileConversionUI
                 SpectrumConditionsDS.SpectrumConditionsRow sc = conditions.SpectrumConditions.AddSpectrumConditionsRow(SequentialGuidCreator.NewGuid(), "Reflectance", "N/A", "Wildcard", 400, 10, 31, "nm", "", "", "", "", "", "", "", 0, 0);
                 sc.BandpassCorrectedState = (int)Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedStateExtensions.GuessBandpassCorrectedState(sc.GetInstrumentType() ?? Selratia.Spectrometer.Abstractions.Constants.InstrumentType.UNKNOWN);
                 sample = ColpacReader.ReadSamples(SourceFile, conditions);
-				rowcount = sample.Sample.Count;
+				rowcount = sample?.Sample.Count ?? 0;
             }
             else if (source == 5)
             {
@@ -296,7 +296,7 @@ namespace Selratia.DataImport.FileConversionUI
                 SpectrumConditionsDS.SpectrumConditionsRow sc = conditions.SpectrumConditions.AddSpectrumConditionsRow(SequentialGuidCreator.NewGuid(), "Reflectance", "N/A", "Wildcard", 400, 10, 31, "nm", "", "", "", "", "", "", "", 0, 0);
                 sc.BandpassCorrectedState = (int)Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedStateExtensions.GuessBandpassCorrectedState(sc.GetInstrumentType() ?? Selratia.Spectrometer.Abstractions.Constants.InstrumentType.UNKNOWN);
                 sample = HeliosReader.ReadSamples(SourceFile, conditions);
-				rowcount = sample.Sample.Count;
+				rowcount = sample?.Sample.Count ?? 0;
             }
             // The source is closed before writing so the reader's handle is released. A reader
             // that throws leaves it open and the exception goes up to the click handler.
