@@ -82,6 +82,16 @@ namespace Selratia.DataImport.IfrxConverter
 
             GetColorantSet(newResultRow.ColorantSet);
 
+            // Every ingredient name is checked before any recipe is saved, so an unknown name
+            // stops the import without leaving earlier recipes behind.
+            for (int nRecipeIndex = 0; nRecipeIndex < reader.RecipeCount; nRecipeIndex++)
+            {
+                reader.RecipeIndex = nRecipeIndex;
+                for (int nIngredientIndex = 0; nIngredientIndex < reader.IngredientCount; nIngredientIndex++)
+                    if (!(ingredients[reader.GetIngredientName(nIngredientIndex)] is ColorantSetDS.IngredientRow))
+                        throw new KeyNotFoundException("Unknown ingredient: " + reader.GetIngredientName(nIngredientIndex));
+            }
+
             for (int nRecipeIndex = 0; nRecipeIndex < reader.RecipeCount; nRecipeIndex++)
             {
                 reader.RecipeIndex = nRecipeIndex;
@@ -129,8 +139,8 @@ namespace Selratia.DataImport.IfrxConverter
                 sampleBoPredicted.Spectrum[0].YData = reader.PredictedSample_SpectrumOverWhite;
                 sampleBoPredicted.Spectrum[0].XData = reader.PredictedSample_SpectrumOverBlack;
 
-                // Ingredients are matched by product code against the colorant set. An unknown
-                // name leaves ingredientRow null, and the call below throws.
+                // Ingredients are matched by product code against the colorant set. Unknown
+                // names were rejected before the first recipe was saved.
                 for (int nIngredientIndex = 0; nIngredientIndex < reader.IngredientCount; nIngredientIndex++)
                 {
                     ColorantSetDS.IngredientRow ingredientRow = null;
