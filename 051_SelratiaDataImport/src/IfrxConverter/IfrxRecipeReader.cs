@@ -268,8 +268,8 @@ namespace Selratia.DataImport.IfrxConverter
 
         public DateTime Substrate_CreationDate
         {
-            // The time part is taken from the predicted sample header, not the substrate header.
-            get { return DateTime.Parse(recipeList[RecipeIndex].SelectSingleNode(SubstrateTags + "Header/Date").InnerText + " " + recipeList[RecipeIndex].SelectSingleNode(PredictedSampleTags + "Header/Time").InnerText); }
+            // The date and time parts are both taken from the substrate header.
+            get { return DateTime.Parse(recipeList[RecipeIndex].SelectSingleNode(SubstrateTags + "Header/Date").InnerText + " " + recipeList[RecipeIndex].SelectSingleNode(SubstrateTags + "Header/Time").InnerText); }
         }
 
         public string Substrate_Geometry => recipeList[RecipeIndex].SelectSingleNode(SubstrateTags + "Geometry").InnerText;
