@@ -109,6 +109,9 @@ namespace Selratia.DataImport.ImportExport
 			// every machine locale.
 			CultureInfo oldCultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
 			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+			IngredientCostDS ingredientCostDs;
+			try
+			{
 
 
 			TypedDataSetXSLTransformer<IngredientCostDS> t = new TypedDataSetXSLTransformer<IngredientCostDS>();
@@ -117,10 +120,13 @@ namespace Selratia.DataImport.ImportExport
 
 			t.Load(resourceStream);
 
-			IngredientCostDS ingredientCostDs = (IngredientCostDS) t.TransformFile(importFileName);
-			// The culture is restored only on success; if loading or transforming throws, the
-			// thread keeps the invariant culture.
+			ingredientCostDs = (IngredientCostDS) t.TransformFile(importFileName);
+			}
+			finally
+			{
+			// The culture is restored whether or not loading or transforming succeeds.
 			Thread.CurrentThread.CurrentCulture = oldCultureInfo;
+			}
 
 
             // With a user group, prices go into per-group price rows; without one, the
