@@ -71,14 +71,19 @@ namespace Selratia.DataImport.LargoMatchConverter
             // Set Icon
             this.Icon = imgLoader.GetColorantSetIcon();
 
+            importWorker = new LargoStandardImport();
+            onImportProgress = new ImportBase.ImportProgressEventHandler(OnImportProgress);
+            // Progress events go to OnImportProgress, which appends to or replaces the last line
+            // of the protocol and re-enables the import button on termination.
+            importWorker.ImportProgress += onImportProgress;
+
             // With no current driver or no spectrum conditions there is nothing to convert to, so
             // the form warns and returns early.
             SpectrumConditionsDS spCondition = CurrentSpectroDriverHelperClass.GetCurrentDriver()?.SpectrumConditions;
             if (spCondition == null)
             {
                 MessageBoxHelper.Instance.Warning(LiteralsResx.NoSpectrometerSelected);
-                // This return leaves importWorker and onImportProgress unset, so the import, file
-                // and cancel handlers will find a null worker if the form is still shown.
+                // The worker and progress handler are already set up before this return.
                 return;
             }
 
@@ -98,12 +103,6 @@ namespace Selratia.DataImport.LargoMatchConverter
 
             this.buttonSpectrumConditions.Text = row.OriginInfo;
             this.checkEditConvertSpectrumFormat.Checked = true;
-
-            importWorker = new LargoStandardImport();
-            onImportProgress = new ImportBase.ImportProgressEventHandler(OnImportProgress);
-            // Progress events go to OnImportProgress, which appends to or replaces the last line
-            // of the protocol and re-enables the import button on termination.
-            importWorker.ImportProgress += onImportProgress;
 		}
 
         /// <summary>
@@ -333,9 +332,13 @@ namespace Selratia.DataImport.LargoMatchConverter
             // label is refreshed from the driver.
             UIPManager.StartUserControlsTask("ColibriInstrumentSettingsTask", SequentialGuidCreator.NewGuid());
 
-            // Unlike the constructor, this does not check for a missing driver; a null row fails
-            // on the next line.
+            // As in the constructor, a missing driver gives a warning and the label is left as is.
             SpectrumConditionsDS.SpectrumConditionsRow row = CurrentSpectroDriverHelperClass.GetCurrentDriver()?.SpectrumConditions.SpectrumConditions[0]; 
+            if (row == null)
+            {
+                MessageBoxHelper.Instance.Warning(LiteralsResx.NoSpectrometerSelected);
+                return;
+            }
 
             row.OriginInfo = row.IsInstrumentTypeNull() ? "" : row.InstrumentType;
 
