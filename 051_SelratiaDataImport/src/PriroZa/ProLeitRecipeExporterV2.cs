@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Security;
 using System.Text;
 using System.Threading.Tasks;
 using Selratia.BusinessLayer;
@@ -84,6 +85,7 @@ namespace Selratia.DataImport.PriroZa
                 object o = exportStream;
                 // Each range is a half-open [from, to) slice of the result rows; an empty result
                 // set writes just header and closing tag.
+                if (resultDs.Result.Count > 0)
                 Parallel.ForEach(Partitioner.Create(0, resultDs.Result.Count), (range, loopState) =>
                 {
                     IEnumerable<ProLeitRecipe> recipes = ReadChunk(resultDs, range.Item1, range.Item2);
@@ -243,21 +245,21 @@ namespace Selratia.DataImport.PriroZa
             foreach (ProLeitRecipe proLeitRecipe in recipes)
             {
                 Sb.AppendLine("  <Row>");
-                // Values go in unescaped, so names containing '<' or '&' produce XML the reader
-                // may reject.
-                Sb.AppendFormat("    <FormulaID>{0}</FormulaID>\r\n", proLeitRecipe.FormulaId);
-                Sb.AppendFormat("    <Product>{0}</Product>\r\n", proLeitRecipe.Product);
-                Sb.AppendFormat("    <Collection>{0}</Collection>\r\n", proLeitRecipe.Collection);
-                Sb.AppendFormat("    <Colour_Name>{0}</Colour_Name>\r\n", proLeitRecipe.ColourName);
-                Sb.AppendFormat("    <Base>{0}</Base>\r\n", proLeitRecipe.Ingredients[0].Name);
+                // Formula, product, collection, colour and ingredient names are escaped, so '<' or
+                // '&' in them keep the XML well-formed.
+                Sb.AppendFormat("    <FormulaID>{0}</FormulaID>\r\n", SecurityElement.Escape(proLeitRecipe.FormulaId));
+                Sb.AppendFormat("    <Product>{0}</Product>\r\n", SecurityElement.Escape(proLeitRecipe.Product));
+                Sb.AppendFormat("    <Collection>{0}</Collection>\r\n", SecurityElement.Escape(proLeitRecipe.Collection));
+                Sb.AppendFormat("    <Colour_Name>{0}</Colour_Name>\r\n", SecurityElement.Escape(proLeitRecipe.ColourName));
+                Sb.AppendFormat("    <Base>{0}</Base>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[0].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[0].Amount));
-                Sb.AppendFormat("    <Colour1>{0}</Colour1>\r\n", proLeitRecipe.Ingredients[1].Name);
+                Sb.AppendFormat("    <Colour1>{0}</Colour1>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[1].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[1].Amount));
-                Sb.AppendFormat("    <Colour2>{0}</Colour2>\r\n", proLeitRecipe.Ingredients[2].Name);
+                Sb.AppendFormat("    <Colour2>{0}</Colour2>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[2].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[2].Amount));
-                Sb.AppendFormat("    <Colour3>{0}</Colour3>\r\n", proLeitRecipe.Ingredients[3].Name);
+                Sb.AppendFormat("    <Colour3>{0}</Colour3>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[3].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[3].Amount));
-                Sb.AppendFormat("    <Colour4>{0}</Colour4>\r\n", proLeitRecipe.Ingredients[4].Name);
+                Sb.AppendFormat("    <Colour4>{0}</Colour4>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[4].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[4].Amount));
                 Sb.AppendLine("  </Row>");
             }
