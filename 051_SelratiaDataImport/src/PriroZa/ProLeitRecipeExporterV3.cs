@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Threading.Tasks;
 using Selratia.BusinessLayer;
@@ -305,19 +306,19 @@ namespace Selratia.DataImport.PriroZa
             foreach (ProLeitRecipe proLeitRecipe in recipes.GetConsumingEnumerable())
             {
                 Sb.AppendLine("  <Row>");
-                Sb.AppendFormat("    <FormulaID>{0}</FormulaID>\r\n", proLeitRecipe.FormulaId);
-                Sb.AppendFormat("    <Product>{0}</Product>\r\n", proLeitRecipe.Product);
-                Sb.AppendFormat("    <Collection>{0}</Collection>\r\n", proLeitRecipe.Collection);
-                Sb.AppendFormat("    <Colour_Name>{0}</Colour_Name>\r\n", proLeitRecipe.ColourName);
-                Sb.AppendFormat("    <Base>{0}</Base>\r\n", proLeitRecipe.Ingredients[0].Name);
+                Sb.AppendFormat("    <FormulaID>{0}</FormulaID>\r\n", SecurityElement.Escape(proLeitRecipe.FormulaId));
+                Sb.AppendFormat("    <Product>{0}</Product>\r\n", SecurityElement.Escape(proLeitRecipe.Product));
+                Sb.AppendFormat("    <Collection>{0}</Collection>\r\n", SecurityElement.Escape(proLeitRecipe.Collection));
+                Sb.AppendFormat("    <Colour_Name>{0}</Colour_Name>\r\n", SecurityElement.Escape(proLeitRecipe.ColourName));
+                Sb.AppendFormat("    <Base>{0}</Base>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[0].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[0].Amount));
-                Sb.AppendFormat("    <Colour1>{0}</Colour1>\r\n", proLeitRecipe.Ingredients[1].Name);
+                Sb.AppendFormat("    <Colour1>{0}</Colour1>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[1].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[1].Amount));
-                Sb.AppendFormat("    <Colour2>{0}</Colour2>\r\n", proLeitRecipe.Ingredients[2].Name);
+                Sb.AppendFormat("    <Colour2>{0}</Colour2>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[2].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[2].Amount));
-                Sb.AppendFormat("    <Colour3>{0}</Colour3>\r\n", proLeitRecipe.Ingredients[3].Name);
+                Sb.AppendFormat("    <Colour3>{0}</Colour3>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[3].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[3].Amount));
-                Sb.AppendFormat("    <Colour4>{0}</Colour4>\r\n", proLeitRecipe.Ingredients[4].Name);
+                Sb.AppendFormat("    <Colour4>{0}</Colour4>\r\n", SecurityElement.Escape(proLeitRecipe.Ingredients[4].Name));
                 Sb.AppendFormat("    <Amount>{0}</Amount>\r\n", FormatAmount(proLeitRecipe.Ingredients[4].Amount));
                 Sb.AppendLine("  </Row>");
             }
