@@ -108,18 +108,29 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
         {
             var po = new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = maxDegreeOfParallelism };
 
-            System.Threading.Tasks.Parallel.ForEach(resultCollection.GetConsumingPartitioner(), po, resultRowFolderTuple =>
+            try
             {
-                // Each row is copied into its own ResultDS so that parallel calls never share a
-                // dataset.
-                var resultDs = new ResultDS();
-                resultDs.Result.ImportRow(resultRowFolderTuple.Item1);
+                System.Threading.Tasks.Parallel.ForEach(resultCollection.GetConsumingPartitioner(), po, resultRowFolderTuple =>
+                {
+                    // Each row is copied into its own ResultDS so that parallel calls never share a
+                    // dataset.
+                    var resultDs = new ResultDS();
+                    resultDs.Result.ImportRow(resultRowFolderTuple.Item1);
 
-                // The per-recipe calls run concurrently on this one instance and share
-                // blobInstances, a plain Dictionary. With the default file export, every call
-                // appends to the same exportFile.
-                RecipeToXml(resultDs, resultRowFolderTuple.Item2, false);
-            });
+                    // The per-recipe calls run concurrently on this one instance and share
+                    // blobInstances, which Materialize guards with a lock. With the default file
+                    // export, every call appends to the same exportFile.
+                    RecipeToXml(resultDs, resultRowFolderTuple.Item2, false);
+                });
+            }
+            finally
+            {
+                // Consume whatever is left so the loader never stays blocked on the bounded
+                // collection after the export stage has stopped.
+                foreach (var _ in resultCollection.GetConsumingEnumerable())
+                {
+                }
+            }
         });
 
         // WaitAll rethrows any stage failure as an AggregateException once all three tasks have
@@ -219,18 +230,21 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
     /// </summary>
     private object Materialize(string blobData, Type targetType)
     {
-        if (!blobInstances.ContainsKey(blobData))
+        lock (blobInstances)
         {
-            var ctor = targetType.GetConstructor([typeof(string)]);
-
-            if (ctor != null)
+            if (!blobInstances.ContainsKey(blobData))
             {
-                var o = ctor.Invoke([blobData]);
-                blobInstances[blobData] = o;
-            }
-        }
+                var ctor = targetType.GetConstructor([typeof(string)]);
 
-        return blobInstances[blobData];
+                if (ctor != null)
+                {
+                    var o = ctor.Invoke([blobData]);
+                    blobInstances[blobData] = o;
+                }
+            }
+
+            return blobInstances[blobData];
+        }
     }
 
     /// <summary>
@@ -580,9 +594,8 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
                 var targetSpectrum = targetSample == null ? "" : targetSample.OverWhiteSpectrum.GetDefaultSpectrumRow().YData;
                 targetSpectrum = SpectrumEncryptDecrypt.DecryptSpectrumString(targetSpectrum);
                 var targetSampleRow = targetSample == null ? null : targetSample.Sample[0];
-                // Assumes a target sample with sample and spectrum rows. Without one this throws
-                // and the recipe counts as failed.
-                var thickness = targetSample!.Sample[0].IsThicknessNull() ? 0 : targetSample.Sample[0].Thickness;
+                // Without a usable target sample the thickness is 0.
+                var thickness = targetSample == null || targetSample.Sample[0].IsThicknessNull() ? 0 : targetSample.Sample[0].Thickness;
 
                 Log.Debug("Get Colorant Set");
                 ColorantSetBO colorantSet;
@@ -698,10 +711,22 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
                     resultRow.CreationDate,
                     resultRow.ModificationDate,
 
-                    targetSpectrum, targetSampleRow!.L, targetSampleRow.a, targetSampleRow.b, targetSampleRow.C, targetSampleRow.h, targetSampleRow.IsContrastNull() ? 0 : targetSampleRow.Contrast,
+                    targetSpectrum,
+                    targetSampleRow == null ? 0d : targetSampleRow.L,
+                    targetSampleRow == null ? 0d : targetSampleRow.a,
+                    targetSampleRow == null ? 0d : targetSampleRow.b,
+                    targetSampleRow == null ? 0d : targetSampleRow.C,
+                    targetSampleRow == null ? 0d : targetSampleRow.h,
+                    targetSampleRow == null || targetSampleRow.IsContrastNull() ? 0 : targetSampleRow.Contrast,
                     concentrationAbsoluteSum.ToString(System.Globalization.CultureInfo.InvariantCulture),
 
-                    myStandardSpectrum, standardSample.L, standardSample.a, standardSample.b, standardSample.C, standardSample.h, standardSample.IsContrastNull() ? 0 : standardSample.Contrast,
+                    myStandardSpectrum,
+                    standardSample == null ? 0d : standardSample.L,
+                    standardSample == null ? 0d : standardSample.a,
+                    standardSample == null ? 0d : standardSample.b,
+                    standardSample == null ? 0d : standardSample.C,
+                    standardSample == null ? 0d : standardSample.h,
+                    standardSample == null || standardSample.IsContrastNull() ? 0 : standardSample.Contrast,
 
                     thickness, mbBatchConc,
                     null, null, null, null, null, null, null);
@@ -736,13 +761,15 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
                     }
 
                     // FormulationType on the shared parameter row is changed for each batch and
-                    // left as MasterBatch afterwards.
+                    // restored afterwards.
+                    var storedFormulationType = formulationParameter.FormulationType;
                     formulationParameter.FormulationType = (int)FORMULATION_TYPE.Weight;
                     formulationObj.CalculateBatch(recipeWeight, formulationParameters, isVolumetric);
                     formulationParameter.FormulationType = (int)FORMULATION_TYPE.Volume;
                     formulationObj.CalculateBatch(recipeVolume, formulationParameters, isVolumetric);
                     formulationParameter.FormulationType = (int)FORMULATION_TYPE.Masterbatch;
                     formulationObj.CalculateBatch(recipeMb, formulationParameters, isVolumetric);
+                    formulationParameter.FormulationType = storedFormulationType;
                     Formulation.FromSolidsToVolumetricContent(recipeVolume);
                 }
                 else
@@ -1076,7 +1103,7 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
 
                     // Append mode adds to any existing file rather than replacing it. This is also
                     // what lets the parallel folder export write every recipe into one file.
-                    var stream = new FileStream(exportFile, FileMode.Append, FileAccess.Write, FileShare.Write, 4096, FileOptions.Asynchronous);
+                    var stream = new FileStream(userSettings.ExportFile, FileMode.Append, FileAccess.Write, FileShare.Write, 4096, FileOptions.Asynchronous);
                     xslTransformer.Transform(exportRecipeDs, stream);
                     stream.Close();
 
@@ -1281,7 +1308,7 @@ public class ProLeitRecipeExporterV4 : IProLeitRecipeExporter
             else
             {
                 // everything else -> add to builder
-                cmdTextBuilder.Append(line);
+                cmdTextBuilder.Append(line).Append('\n');
             }
         }
 
