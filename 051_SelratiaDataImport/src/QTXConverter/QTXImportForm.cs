@@ -124,9 +124,11 @@ namespace Selratia.DataImport.QTXConverter
     {
       this.protocolControl.Clear();
 
-      // Either source box may hold the path; both file and folder selection write into
+      // The source box matching the selected file or folder mode holds the path; it is written into
       // importWorker.SourceFileName, and IsSourceAFolder decides how the worker reads it.
-      if (this.buttonEditSourceFile.Text.Length == 0 && this.buttonEditSourceFolder.Text.Length == 0)
+      string sourcePath = this.radioGroupFileOrFolder.SelectedIndex == 1 ? this.buttonEditSourceFolder.Text : this.buttonEditSourceFile.Text;
+      this.importWorker.IsSourceAFolder = this.radioGroupFileOrFolder.SelectedIndex == 1;
+      if (sourcePath.Length == 0)
       {
         this.protocolControl.Append(LiteralsResx.SOURCE_FILE_NOT_SPECIFIED);
         return;
@@ -155,6 +157,7 @@ namespace Selratia.DataImport.QTXConverter
         return;
       }
 
+      this.importWorker.SourceFileName = sourcePath;
       this.importWorker.RootFolderName = this.textEditTargetFolder.Text;
 
       // Import is re-enabled only by a progress event with Terminated set, so an import that never
