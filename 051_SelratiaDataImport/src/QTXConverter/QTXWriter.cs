@@ -70,15 +70,16 @@ namespace Selratia.DataImport.QTXConverter
                     sw.WriteLine("STD_VIEWING=");
 
                     sw.Write("STD_R=");
+                    int offset = (int)((400 - sample.SpectrumConditions[0].FirstValue) / 20);
                     for (int j = 0; j < 16; j++)
                     {
-                        r[j] = r[j] * 100;
+                        r[j + offset] = r[j + offset] * 100;
 
                         if (j > 0)
                         {
                             sw.Write(",");
                         }
-                        sw.Write(r[j].ToString("0.0000", CultureInfo.InvariantCulture));
+                        sw.Write(r[j + offset].ToString("0.0000", CultureInfo.InvariantCulture));
                     }
                     sw.Write("\r\n");
                 }
