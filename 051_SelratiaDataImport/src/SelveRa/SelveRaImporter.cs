@@ -860,15 +860,15 @@ public class SelveRaImporter : ImportBase
             var name                  = GetString(sampleRow, "Name");
             var sampleCreationDate     = GetString(sampleRow, "CreationDateValue");
             var colorantName           = GetString(sampleRow, "ColorantName");
-            var description            = sampleTable.Columns.Contains("Description") ? (string)sampleRow["Description"] : "";
+            var description            = sampleTable.Columns.Contains("Description") ? GetString(sampleRow, "Description") : "";
             var creationDate           = DateTime.UtcNow;
             var isASubstrate           = GetBool(sampleRow, "IsASubstrate");
-            if (sampleTable.Columns.Contains("CreationDate") && !DateTimeRoutines.TryParseDateTime((string)sampleRow["CreationDate"], ref creationDate))
+            if (sampleTable.Columns.Contains("CreationDate") && !DateTimeRoutines.TryParseDateTime(GetString(sampleRow, "CreationDate"), ref creationDate))
             {
                 creationDate = DateTime.UtcNow;
             }
             var modificationDate = DateTime.UtcNow;
-            if (sampleTable.Columns.Contains("ModificationDate") && !DateTimeRoutines.TryParseDateTime((string)sampleRow["ModificationDate"], ref modificationDate))
+            if (sampleTable.Columns.Contains("ModificationDate") && !DateTimeRoutines.TryParseDateTime(GetString(sampleRow, "ModificationDate"), ref modificationDate))
             {
                 modificationDate = DateTime.UtcNow;
             }
