@@ -45,7 +45,7 @@ namespace Selratia.DataImport.SpectraMagicNX {
             UpdateSpectrumConditions();
             importer.User1IlluminantInColibri = "UD1";
             importer.User2IlluminantInColibri = "UD2";
-            importer.User3IlluminantInColibri = "UD2";
+            importer.User3IlluminantInColibri = "UD3";
             UpdateIlluminantText();
         }
 
