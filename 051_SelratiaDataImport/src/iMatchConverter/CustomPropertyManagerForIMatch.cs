@@ -167,8 +167,8 @@ namespace Selratia.DataImport.iMatchConverter
 
         /// <summary>
         /// Value i goes with CustomPropertiesTitles[i], so CustomPropertiesTitles must have at
-        /// least as many entries as customProperties. The second-chance lookup below also indexes
-        /// DefaultCustomPropertiesTitles, which has three entries.
+        /// least as many entries as customProperties. The second-chance lookup below uses the
+        /// same title again.
         /// </summary>
         private void AddCustomPropertyToSample(ICustomPropertyContainer sampleImpl, IReadOnlyList<string> customProperties, string customPropertiesPrefix)
         {
@@ -191,7 +191,7 @@ namespace Selratia.DataImport.iMatchConverter
                     }
 
                     // second chance
-                    customPropertyValue = sampleImpl.GetCustomProperty(customPropertiesPrefix + DefaultCustomPropertiesTitles[i]);
+                    customPropertyValue = sampleImpl.GetCustomProperty(customPropertiesPrefix + CustomPropertiesTitles[i]);
                     if (customPropertyValue != null)
                     {
                         customPropertyValue.TypedValue = customProperties[i];
