@@ -585,7 +585,7 @@ public class ClassicalRecipeAccessor : IClassicalRecipeAccessor
         // Empty overrides fall back to the "ProductionAssessment" root and a year/month/day/time
         // schema, so each recipe is placed in a date-based subfolder.
         string resultPath = string.IsNullOrEmpty(assessmentSettings.RecipeSaveDestinationPathOverride) ? "ProductionAssessment" : assessmentSettings.RecipeSaveDestinationPathOverride;
-        string pathSchema = string.IsNullOrEmpty(assessmentSettings.RecipeSavePathSchemaOverride) ? "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>" : assessmentSettings.RecipeSavePathSchemaOverride;
+        string pathSchema = string.IsNullOrEmpty(assessmentSettings.RecipeSavePathSchemaOverride) ? "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>" : assessmentSettings.RecipeSavePathSchemaOverride;
         return folderRepository.ConcatenatePaths(resultPath, pathSchema);
     }
 

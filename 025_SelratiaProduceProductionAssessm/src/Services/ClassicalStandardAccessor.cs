@@ -125,7 +125,7 @@ public class ClassicalStandardAccessor : IClassicalStandardAccessor
         // The default schema builds a folder per year, month and day followed by a time part, e.g.
         // 2024/05/17/09:30:00; the last segment becomes the standard name unless the request names
         // one.
-        var schema = !string.IsNullOrEmpty(settings.StandardSavePathSchemaOverride) ? settings.StandardSavePathSchemaOverride : "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>";
+        var schema = !string.IsNullOrEmpty(settings.StandardSavePathSchemaOverride) ? settings.StandardSavePathSchemaOverride : "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>";
         var folderNameAndSchema = await standardPathBuilder.GetPathAndNameAsync(standardTemplate, folderName, schema, ct).ConfigureAwait(false);
         if (string.IsNullOrEmpty(folderNameAndSchema))
         {

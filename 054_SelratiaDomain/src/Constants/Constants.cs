@@ -1440,7 +1440,7 @@ namespace Selratia.Domain.Constants
     /// <summary>
     /// Default save path schema of recipes
     /// </summary>
-    public const string DefaultRecipeSavePathSchema = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>";
+    public const string DefaultRecipeSavePathSchema = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>";
 
     /// <summary>
     /// Default save path of production assessment color qualities
@@ -1450,7 +1450,7 @@ namespace Selratia.Domain.Constants
     /// <summary>
     /// Default save path schema of color qualities
     /// </summary>
-    public const string DefaultColorQualitySavePathSchema = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>";
+    public const string DefaultColorQualitySavePathSchema = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>";
 
     /// <summary>
     /// Default save path of production assessment standards
@@ -1460,7 +1460,7 @@ namespace Selratia.Domain.Constants
     /// <summary>
     /// Default save path schema of standards
     /// </summary>
-    public const string DefaultStandardSavePathSchema = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>";
+    public const string DefaultStandardSavePathSchema = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>";
 
     /// <summary>
     /// Default value for using the search mode

@@ -177,7 +177,7 @@ public class ProductionRecipeContainerService : IProductionRecipeContainerServic
             var destinationPath = settings.RecipeSaveDestinationPathOverride ?? "ProductionRecipe";
             // The pattern uses a 12-hour hour format (hh), so a morning and an evening save at the
             // same clock time give the same name.
-            var destinationFileNamePattern = settings.RecipeSavePathSchemaOverride ?? "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>";
+            var destinationFileNamePattern = settings.RecipeSavePathSchemaOverride ?? "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>";
             destination = folderRepository.ConcatenatePaths(destinationPath, destinationFileNamePattern);
         }
                     

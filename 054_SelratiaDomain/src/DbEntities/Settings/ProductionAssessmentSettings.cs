@@ -78,13 +78,13 @@ public class ProductionAssessmentSettings
             ProductionAssessmentUrl = string.Empty,
             ProductionAssessmentApiKey = string.Empty,
             RecipeSaveDestinationPathOverride = "ProductionAssessment",
-            RecipeSavePathSchemaOverride = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>",
+            RecipeSavePathSchemaOverride = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>",
             ColorQualitySaveDestinationPathOverride = "ProductionAssessment",
-            ColorQualitySavePathSchemaOverride = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>",
+            ColorQualitySavePathSchemaOverride = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>",
             ColorQualityTemplateOid = Guid.Empty,
             MinimumNumberOfAverages = 3,
             StandardSaveDestinationPathOverride = "ProductionAssessment",
-            StandardSavePathSchemaOverride = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>",
+            StandardSavePathSchemaOverride = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>",
             UseSearchMode = false,
             CollectionOidForStandardPush = Guid.Empty
         };

@@ -70,7 +70,7 @@ public class ProductionRecipeSettingsViewModel : ColibriViewModel
     public static ProductionRecipeSettings DefaultProductionRecipeSettings => new()
     {
         RecipeSaveDestinationPathOverride = "ProductionRecipe",
-        RecipeSavePathSchemaOverride = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,hh:mm:ss>"
+        RecipeSavePathSchemaOverride = "<Date,yyyy>/<Date,MM>/<Date,dd>/<Date,HH:mm:ss>"
     };
 
     [RamphastosWatchOnClient]
