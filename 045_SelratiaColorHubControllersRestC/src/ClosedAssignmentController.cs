@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using Asp.Versioning;
+using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
 using Selratia.ColorHub.Controllers.RestControllers.Proxy;
 using Selratia.ColorHub.Services.Interfaces;
 using Microsoft.AspNetCore.Authorization;
@@ -21,15 +22,18 @@ namespace Selratia.ColorHub.Controllers.RestControllers;
 public class ClosedAssignmentController : ControllerBase
 {
     private readonly IClosedAssignmentService closedAssignmentService;
+    private readonly IColibriPlatformProvider platformProvider;
 
     /// <summary>
     /// Creates a new instance of <see cref="ClosedAssignmentController"/>.
     /// </summary>
     public ClosedAssignmentController(
-        IClosedAssignmentService closedAssignmentService
+        IClosedAssignmentService closedAssignmentService,
+        IColibriPlatformProvider platformProvider
         )
     {
         this.closedAssignmentService = closedAssignmentService;
+        this.platformProvider = platformProvider;
     }
 
     [HttpPost("{platform}/closedAssignment/delete")]
@@ -47,6 +51,7 @@ public class ClosedAssignmentController : ControllerBase
         Guid.TryParse(dto.RecipeId, out var recipeId);
         Guid.TryParse(dto.ProductId, out var productId);
 
+        this.platformProvider.SetPlatformId(platform);
         // The argument order here is color, product, recipe, shade, which differs from the order
         // of the DTO constructor.
         await this.closedAssignmentService.DeleteEntryAndPropagate(colorId, productId, recipeId, shadeId);
