@@ -182,8 +182,10 @@ namespace Selratia.ExternalQC.Talmevia.UI
         {
             if (e.Column == gridColumnSamples)
             {
-                // GetJob can return null, and this block uses the job without checking for that.
+                // GetJob returns null for a handle with no data row; such a cell keeps its default
+                // text.
                 var job = GetJob(e.RowHandle);
+                if (job == null) return;
                 var samples = job.PhysicalSamples;
                 string sampleNames = "";
                 foreach (var sample in samples)
@@ -200,11 +202,13 @@ namespace Selratia.ExternalQC.Talmevia.UI
             if ((string)e.Column.Tag == "CustomProperty")
             {
                 var job = GetJob(e.RowHandle);
+                if (job == null) return;
                 e.DisplayText = job.GetCustomProperty(e.Column.Name).AsString;
             }
             if (e.Column == gridColumnColorPreview)
             {
                 var job = GetJob(e.RowHandle);
+                if (job == null) return;
                 e.CellValue = job.ColorPreview;
                 DevExpressHelperWin.DrawColorPreview(e);
             }
