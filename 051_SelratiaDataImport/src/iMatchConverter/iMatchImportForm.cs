@@ -137,8 +137,11 @@ namespace Selratia.DataImport.iMatchConverter
         {
             UIPManager.StartUserControlsTask("ColibriInstrumentSettingsTask", SequentialGuidCreator.NewGuid());
             // Uses the first conditions row of the current driver as it stands after the settings
-            // task; that table must hold at least one row.
-            var spectrumConditionsRow = CurrentSpectroDriverHelperClass.GetCurrentDriver().SpectrumConditions.SpectrumConditions[0];
+            // task; that table must hold at least one row. Without a current driver the label is
+            // left as is.
+            var driver = CurrentSpectroDriverHelperClass.GetCurrentDriver();
+            if (driver == null) { return; }
+            var spectrumConditionsRow = driver.SpectrumConditions.SpectrumConditions[0];
             // The label prefers the instrument type and uses Origin when the type is null or
             // empty.
             spectrumConditionsRow.OriginInfo =  spectrumConditionsRow.IsInstrumentTypeNull() ? "" : spectrumConditionsRow.InstrumentType;
