@@ -149,7 +149,7 @@ namespace Selratia.Biz.ObjectViewer3D.Objects.Geometry
 
         public static int SizeInFloats()
         {
-            return 72;
+            return 60;
         }
     }
 
