@@ -47,7 +47,7 @@ namespace Selvera100
                 using (var stream = assembly.GetManifestResourceStream("Selvera100.dc100.png"))
                 {
                     // Returns null instead of throwing when the resource is missing.
-                    return stream == null ? null : Image.FromStream(stream);
+                    return stream == null ? null : new Bitmap(Image.FromStream(stream));
                 }
             }
         }

@@ -790,7 +790,7 @@ namespace KonicaMinoltaCmM6
                 {
                     return resFilestream == null 
                         ? null 
-                        : System.Drawing.Image.FromStream(resFilestream);
+                        : new System.Drawing.Bitmap(System.Drawing.Image.FromStream(resFilestream));
                 }
             }
         }

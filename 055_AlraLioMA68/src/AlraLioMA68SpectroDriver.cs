@@ -380,7 +380,7 @@ namespace AlraLioMA68
 			{
 				using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AlraLioMA68.AlraLioMA68.jpg"))
 				{
-					return stream != null ? Image.FromStream(stream) : null;
+					return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
 				}
 			}
 		}

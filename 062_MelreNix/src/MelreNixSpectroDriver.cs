@@ -374,7 +374,7 @@ namespace MelreNix
             {
                 using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("MelreNix.MelveNex.jpg"))
                 {
-                    return stream == null ? null : Image.FromStream(stream);
+                    return stream == null ? null : new Bitmap(Image.FromStream(stream));
                 }
             }
         }

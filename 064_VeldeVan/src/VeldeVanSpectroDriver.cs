@@ -361,7 +361,7 @@ namespace VeldeVan
             {
                 using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("VeldeVan.VeldeVan.jpg"))
                 {
-                    return stream != null ? Image.FromStream(stream) : null;
+                    return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
                 }
             }
         }

@@ -27,7 +27,7 @@ namespace MinoltaCM3600
 
                 // A missing resource yields no image instead of an exception. Each get reads the
                 // resource again and returns a new Image the caller must dispose.
-                return imageStream == null ? null : Image.FromStream(imageStream);
+                return imageStream == null ? null : new Bitmap(Image.FromStream(imageStream));
             }
         }
 

@@ -178,7 +178,7 @@ namespace TordeNo {
         public Image InstrumentImage {
             get {
                 using (Stream imageStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("TordeNo.Teleflash.bmp")) {
-                    return imageStream == null ? null : Image.FromStream(imageStream);
+                    return imageStream == null ? null : new Bitmap(Image.FromStream(imageStream));
                 }
             }
         }

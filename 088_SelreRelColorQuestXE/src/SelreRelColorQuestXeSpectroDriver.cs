@@ -274,7 +274,7 @@ namespace SelreRelColorQuestXE
 				using Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("SelreRelColorQuestXE.ColorQuestXE.jpg");
 				if (stream != null)
 				{
-					return Image.FromStream(stream);
+					return new Bitmap(Image.FromStream(stream));
 				}
 				return null;
 			}

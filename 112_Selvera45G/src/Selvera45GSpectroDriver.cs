@@ -36,9 +36,9 @@ public class Selvera45GSpectroDriver : GarleVia.GarleVia, ISpectroDriverV2, IHas
         {
             using Stream stream =
                 Assembly.GetExecutingAssembly().GetManifestResourceStream("Selvera45G.dc45g.jpg");
-            // The stream is disposed when the getter returns, while the image built from it is
-            // handed to the caller.
-            return stream != null ? Image.FromStream(stream) : null;
+            // The stream is disposed when the getter returns, so the caller gets a copy of the
+            // image that does not need it.
+            return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
         }
     }
     public override string DriverDisplayName => DisplayName;

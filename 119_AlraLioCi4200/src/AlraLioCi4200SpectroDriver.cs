@@ -496,7 +496,7 @@ namespace AlraLioCi4200
                 // missing, the result is null.
                 using (var resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AlraLioCi4200.Ci4200.png"))
                 {
-                    return resourceStream != null ? Image.FromStream(resourceStream) : null;
+                    return resourceStream != null ? new Bitmap(Image.FromStream(resourceStream)) : null;
                 }
             }
         }

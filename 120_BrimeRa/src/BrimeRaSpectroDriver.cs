@@ -200,7 +200,7 @@ namespace BrimeRa
 			{
 				using (Stream imageStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("BrimeRa.SP64.gif"))
 				{
-					return imageStream is null ? null : Image.FromStream(imageStream);
+					return imageStream is null ? null : new Bitmap(Image.FromStream(imageStream));
 				}
 			}
 		}

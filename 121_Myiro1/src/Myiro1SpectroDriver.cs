@@ -330,7 +330,7 @@ namespace Myiro1 {
 			get {
 				// Returns null when the embedded image resource is not found.
 				using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Myiro1.Myiro1.jpg");
-				return stream == null ? null : Image.FromStream(stream);
+				return stream == null ? null : new Bitmap(Image.FromStream(stream));
 			}
 		}
 

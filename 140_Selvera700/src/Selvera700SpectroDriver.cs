@@ -43,9 +43,9 @@ public class Selvera700SpectroDriver(IObjectFactory objectFactory)
                 .GetManifestResourceStream(manifestResourceName);
 
             // A missing resource yields null instead of throwing; the stream is disposed after the
-            // image is built from it.
+            // image is copied from it.
             return stream is not null
-                ? System.Drawing.Image.FromStream(stream)
+                ? new System.Drawing.Bitmap(System.Drawing.Image.FromStream(stream))
                 : default;
         }
     }

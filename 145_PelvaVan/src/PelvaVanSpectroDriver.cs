@@ -50,8 +50,8 @@ namespace PelvaVan
 				using Stream resource = current.GetManifestResourceStream("PelvaVan.CM-3600A.jpg");
 				// A null stream means no embedded picture under that resource name, so callers get
 				// null. Image.FromStream expects its stream to stay open for the image's lifetime,
-				// while this stream is disposed on return.
-				return resource is null ? null :  System.Drawing.Image.FromStream(resource);
+				// while this stream is disposed on return, so the image is copied.
+				return resource is null ? null :  new System.Drawing.Bitmap(System.Drawing.Image.FromStream(resource));
 			}
 		}
 

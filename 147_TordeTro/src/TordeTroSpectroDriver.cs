@@ -504,7 +504,7 @@ public class TordeTroSpectroDriver : DriverBase,ISpectroDriverV2,IHasSpectroDriv
         .GetExecutingAssembly()
         .GetManifestResourceStream("TordeTro.LabScanXE.jpg");
       return manifestResourceStream != null
-        ? Image.FromStream(manifestResourceStream)
+        ? new Bitmap(Image.FromStream(manifestResourceStream))
         : null;
     }
   }

@@ -212,7 +212,7 @@ namespace KonicaMinoltaCM36dG
                 using Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("KonicaMinoltaCM36dG.CM36dG.jpg");
                 // Returns null when the embedded image resource cannot be found. A new Image is
                 // created on every call, and disposing it is up to the caller.
-                return stream != null ? Image.FromStream(stream) : null;
+                return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
             }
         }
 

@@ -40,7 +40,7 @@ public class SelveraP300SpectroDriver : SelveRaWifiBtDriverBase
         {
             using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(ImageFileName);
             // Returns null instead of throwing when the embedded image resource is not found.
-            return stream != null ? Image.FromStream(stream) : null;
+            return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
         }
     }
 

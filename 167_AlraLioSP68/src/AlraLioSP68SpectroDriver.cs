@@ -300,9 +300,8 @@ namespace AlraLioSP68
                 using (Stream str = asm.GetManifestResourceStream("AlraLioSP68.SP68.jpg"))
                 {
                     // A missing embedded resource gives null instead of an exception. The stream
-                    // is disposed here, so the returned Image is built from a stream that is
-                    // already closed.
-                    return str != null ? Image.FromStream(str) : null;
+                    // is disposed here, so the returned Image is a copy that does not need it.
+                    return str != null ? new Bitmap(Image.FromStream(str)) : null;
                 }
             }
         }

@@ -24,7 +24,7 @@ public class  SelveraSf600SpectroDriver(IObjectFactory objectFactory) : GarleVia
         get
         {
             using Stream? stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("CYLARIA.sf600.png");
-            return stream != null ? Image.FromStream(stream) : null;
+            return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
         }
     }
 

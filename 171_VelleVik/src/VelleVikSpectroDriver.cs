@@ -375,9 +375,9 @@ namespace VelleVik
             {
 
                 // Returns null when the embedded resource is missing. The stream is disposed after
-                // Image.FromStream reads it.
+                // the image read from it is copied.
                 using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("VelleVik.VelleVik.jpg");
-                return stream != null ? Image.FromStream(stream) : null;
+                return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
 
             }
         }

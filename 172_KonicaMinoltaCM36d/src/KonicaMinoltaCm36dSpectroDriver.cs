@@ -195,7 +195,7 @@ namespace KonicaMinoltaCM36d
                 {
                     // Returns null when the embedded image cannot be found, so callers must handle
                     // a missing image.
-                    return resourceStream == null ? null : Image.FromStream(resourceStream);
+                    return resourceStream == null ? null : new Bitmap(Image.FromStream(resourceStream));
                 }
             }
         }

@@ -509,7 +509,7 @@ namespace GalreNo
             {
                 var assem = Assembly.GetExecutingAssembly();
                 using var st = assem.GetManifestResourceStream("GalreNo.CM700d.jpg");
-                return st != null ? Image.FromStream(st) : null;
+                return st != null ? new Bitmap(Image.FromStream(st)) : null;
             }
         }
 

@@ -760,7 +760,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
         {
             using Stream? stream = Assembly.GetExecutingAssembly()
                 .GetManifestResourceStream("KonicaMinoltaCM25cG.CM25cG.jpg");
-            return stream is not null ? Image.FromStream(stream) : null;
+            return stream is not null ? new Bitmap(Image.FromStream(stream)) : null;
         }
     }
 

@@ -220,7 +220,7 @@ namespace CE2180
                 using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
                 // A missing resource gives null instead of throwing. Each get decodes a new Image,
                 // which the caller owns.
-                return stream != null ? Image.FromStream(stream) : null;
+                return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
             }
         }
 

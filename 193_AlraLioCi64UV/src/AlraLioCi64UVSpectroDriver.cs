@@ -195,7 +195,7 @@ public class AlraLioCi64UVSpectroDriver : AlraLioCi6xBase.AlraLioCi6xBase, ISpec
       using var stream = Assembly.GetExecutingAssembly()
         .GetManifestResourceStream("AlraLioCi64UV.Ci64UV.PNG");
       // Returns null when the embedded picture resource is absent.
-      return stream is null ? null : Image.FromStream(stream);
+      return stream is null ? null : new Bitmap(Image.FromStream(stream));
     }
   }
 

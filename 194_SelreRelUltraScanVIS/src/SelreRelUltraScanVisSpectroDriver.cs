@@ -374,7 +374,7 @@ public class SelreRelUltraScanVisSpectroDriver: DriverBase, ISpectroDriver, IHas
         get
         {
             using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("SelreRelUltraScanVIS.UltraScanVIS.jpg");
-            return stream != null ? System.Drawing.Image.FromStream(stream) : null;
+            return stream != null ? new System.Drawing.Bitmap(System.Drawing.Image.FromStream(stream)) : null;
         }
     }
 

@@ -165,7 +165,7 @@ namespace AlraLioCi7510
             get
             {
                 using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AlraLioCi7510.Ci7510.png");
-                return stream is null ? null : Image.FromStream(stream);
+                return stream is null ? null : new Bitmap(Image.FromStream(stream));
             }
         }
 

@@ -79,7 +79,7 @@ namespace AlteRio
             {
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AlteRio.AlteRio.jpg"))
                 {
-                    return (stream != null) ? Image.FromStream(stream) : null;
+                    return (stream != null) ? new Bitmap(Image.FromStream(stream)) : null;
                 }
             }
         }

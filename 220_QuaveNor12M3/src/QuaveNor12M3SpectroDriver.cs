@@ -446,7 +446,7 @@ namespace QuaveNor12M3
             {
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("QuaveNor12M3.cm512m3.gif"))
                 {
-                    return stream != null ? Image.FromStream(stream) : null;
+                    return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
                 }
             }
         }

@@ -771,7 +771,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       get
       {
          using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream($"{GetType().Namespace}.CM25d.jpg");
-         return stream == null ? null : Image.FromStream(stream);
+         return stream == null ? null : new Bitmap(Image.FromStream(stream));
       }
    }
 

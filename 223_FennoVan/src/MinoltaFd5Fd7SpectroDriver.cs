@@ -509,7 +509,7 @@ public sealed class MinoltaFd5Fd7SpectroDriver : DriverBase, ISpectroDriverV2, I
         get
         {
             using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream($"{typeof(MinoltaFd5Fd7SpectroDriver).Namespace}.FD5_7.jpg");
-            return stream == null ? null : Image.FromStream(stream);
+            return stream == null ? null : new Bitmap(Image.FromStream(stream));
         }
     }
     public void Dispose()

@@ -571,7 +571,7 @@ namespace MireMex
                 // image or the namespace breaks this lookup, and the property then returns null.
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("MireMex.eXact2.png"))
                 {
-                    return stream != null ? Image.FromStream(stream) : null;
+                    return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
                 }
             }
         }

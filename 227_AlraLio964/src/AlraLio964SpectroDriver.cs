@@ -74,7 +74,7 @@ namespace AlraLio964
                 {
                 using (Stream imageStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(@"AlraLio964.XR964.jpg"))
                     {
-                    return imageStream == null ? null : Image.FromStream(imageStream);
+                    return imageStream == null ? null : new Bitmap(Image.FromStream(imageStream));
                     }
                 }
             }

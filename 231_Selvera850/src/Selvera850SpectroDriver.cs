@@ -27,9 +27,9 @@ public class Selvera850SpectroDriver : SelveRaEthernetDriverBase
             Assembly a = Assembly.GetExecutingAssembly();
             using Stream? s = a.GetManifestResourceStream("Selvera850.dc850.jpg");
 
-            // The stream is disposed when the getter returns, but GDI+ may read from it again
-            // later, so the image can fail to draw or save.
-            return s is not null ? Drawing.Image.FromStream(s) : null;
+            // The stream is disposed when the getter returns, so the image is copied into a
+            // Bitmap that does not need it.
+            return s is not null ? new Drawing.Bitmap(Drawing.Image.FromStream(s)) : null;
         }
     }
 

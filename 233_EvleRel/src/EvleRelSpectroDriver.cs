@@ -317,7 +317,7 @@ namespace EvleRel
                 using var stream = System.Reflection.Assembly.GetExecutingAssembly()
                     .GetManifestResourceStream("EvleRel.EvleRel.jpg");
 
-                return stream != null ? Image.FromStream(stream) : null;
+                return stream != null ? new Bitmap(Image.FromStream(stream)) : null;
             }
         }
         #endregion

@@ -323,7 +323,7 @@ public partial class AlraLio530SpectroDriver : DriverBase, ISpectroDriver, IDisp
         {
             Assembly thisDll = Assembly.GetExecutingAssembly();
             using Stream fileStream = thisDll.GetManifestResourceStream("AlraLio530.XR530.jpg");
-            return fileStream != null ? Image.FromStream(fileStream) : null;
+            return fileStream != null ? new Bitmap(Image.FromStream(fileStream)) : null;
         }
     }
         

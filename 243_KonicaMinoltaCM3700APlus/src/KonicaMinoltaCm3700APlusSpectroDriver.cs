@@ -264,7 +264,7 @@ namespace KonicaMinoltaCM3700APlus
         var myAssembly = Assembly.GetExecutingAssembly();
         // Returns null when the embedded resource is absent.
         using (var myStream = myAssembly.GetManifestResourceStream("KonicaMinoltaCM3700APlus.CM3700APlus.jpg"))
-          return myStream != null ? Image.FromStream(myStream) : null;
+          return myStream != null ? new Bitmap(Image.FromStream(myStream)) : null;
       }
     }
 

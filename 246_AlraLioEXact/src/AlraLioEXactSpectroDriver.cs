@@ -654,7 +654,7 @@ namespace AlraLioEXact
                 // renaming the image changes it.
                 const string resourceName = "AlraLioEXact.eXact.JPG";
                 using Stream stream = assembly.GetManifestResourceStream(resourceName);
-                return stream != null ? System.Drawing.Image.FromStream(stream) : null;
+                return stream != null ? new System.Drawing.Bitmap(System.Drawing.Image.FromStream(stream)) : null;
             }
         }
         

@@ -42,7 +42,7 @@ namespace Fenlevik
                 using (Stream pic200 = Assembly.GetExecutingAssembly().GetManifestResourceStream("Fenlevik.dc200.png"))
                 {
                     if (pic200 != null)
-                        ret = Image.FromStream(pic200);
+                        ret = new Bitmap(Image.FromStream(pic200));
                 }
 
                 return ret;

@@ -244,7 +244,7 @@ namespace Selratia.Images
 			else
 			{
 				Stream stream = GetImageStream("Colibri.Images.background");
-				background = new Bitmap(stream);
+				background = new Bitmap(Image.FromStream(stream));
 				stream.Close();
 			}
 
