@@ -534,7 +534,7 @@ namespace MinoltaCM2600
             {
                if(imageStream != null)
                {
-                  Image img = Image.FromStream(imageStream);
+                  Image img = new Bitmap(Image.FromStream(imageStream));
                   return img;
                }
             }
@@ -694,6 +694,7 @@ namespace MinoltaCM2600
          MinoltaCM2600ConfigDS.ConfigurationRow configRow = configurationDs.Configuration[0];
          isLocalTrigger = configRow.LocalTrigger;
 
+         rs232Port?.Dispose();
          // Fixed 9600 baud, 8 data bits, no parity, one stop bit. The read timeout equals the base
          // transaction timeout of 1500 ms.
          rs232Port = new SerialPort(configRow.ComPort, 9600, Parity.None, 8, StopBits.One);

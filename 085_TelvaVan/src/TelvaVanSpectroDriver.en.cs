@@ -388,6 +388,7 @@ namespace TelvaVan
             IsInitialized = false;
             var configurationRow = configurationDs.Configuration[0];
 
+            serialPort?.Dispose();
             serialPort = new SerialPort(configurationRow.COMPort, 38400, Parity.None, 8, StopBits.One)
             {
                 Handshake = Handshake.RequestToSend,
@@ -1195,7 +1196,7 @@ namespace TelvaVan
                 Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("TelvaVan.TelvaVan.png");
                 using (stream)
                 {
-                    return stream == null ? null : Image.FromStream(stream);
+                    return stream == null ? null : new Bitmap(Image.FromStream(stream));
                 }
             }
         }

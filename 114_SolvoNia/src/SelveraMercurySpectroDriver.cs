@@ -222,6 +222,7 @@ namespace SolvoNia
 			{
                 base.IsInitialized = false;
 
+				rs232Port?.Dispose();
 				// Fixed link settings of 19200 baud, 8N1, no handshake, and lines ending in CR LF.
 				rs232Port = new SerialPort(configurationDs.Configuration[0].COMPort, 19200, Parity.None, 8, StopBits.One);
 				rs232Port.Handshake = Handshake.None;
@@ -768,7 +769,7 @@ namespace SolvoNia
 				using (Stream imageFile = Assembly.GetExecutingAssembly().
 											GetManifestResourceStream("SolvoNia.selveraMercurysmall.png"))
 				{
-                    return imageFile != null ? Image.FromStream(imageFile) : null;
+                    return imageFile != null ? new Bitmap(Image.FromStream(imageFile)) : null;
 				}
 			}
 		}

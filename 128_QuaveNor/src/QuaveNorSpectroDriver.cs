@@ -700,7 +700,7 @@ namespace QuaveNor
             {
                 using (var cm5 = Assembly.GetExecutingAssembly().GetManifestResourceStream("QuaveNor.CM5.jpg"))
                 {
-                    return cm5 == null ? null : Image.FromStream(cm5);
+                    return cm5 == null ? null : new Bitmap(Image.FromStream(cm5));
                 }
             }
         }
@@ -896,7 +896,7 @@ namespace QuaveNor
             IsInitialized = false;
             const int baudRate = 115200;
             const int dataBits = 8;
-            // A new SerialPort is created on every call, without disposing an earlier instance.
+            port?.Dispose();
             port = new SerialPort(ConfigurationRow.ComPort, baudRate, Parity.None, dataBits, StopBits.One);
             port.NewLine = "\r\n";
             port.ReadBufferSize = 1000;
@@ -1124,6 +1124,7 @@ namespace QuaveNor
                 while (2 >= transmitLoopCount)
                 {
                     transmitLoopCount++; //start with 1
+                    pTimerTimeOut.Enabled = true;
                     // ReSharper disable once RemoveRedundantAssignment
                     bDataReceived = false;
                     collectString = "";

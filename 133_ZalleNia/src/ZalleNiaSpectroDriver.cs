@@ -596,7 +596,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
             {
                 // The image is only built when the embedded resource exists. A missing resource
                 // yields null instead of an exception.
-                return thumbnailStream != null ? Image.FromStream(thumbnailStream) : null;
+                return thumbnailStream != null ? new Bitmap(Image.FromStream(thumbnailStream)) : null;
             }
         }
     }
@@ -902,6 +902,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
         while (transmitCounter <= 2)
         {
             transmitCounter += 1;
+            timerTimeOut.Start();
             dataReceiveMode = DataReceiveMode.WaitForData;
             receiveBuffer = "";
             // A closed port returns "" at once, without touching lastErrorText.

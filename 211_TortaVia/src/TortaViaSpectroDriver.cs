@@ -404,7 +404,7 @@ namespace TortaVia
             get
             {
                 using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("TortaVia.CM3700d_170_170.jpg");
-                return stream == null ? null : Image.FromStream(stream);
+                return stream == null ? null : new Bitmap(Image.FromStream(stream));
             }
         }
 
@@ -611,6 +611,7 @@ namespace TortaVia
         {
             IsInitialized = false;
             var configRow = configurationDs.Configuration[0];
+            serialPort?.Dispose();
             serialPort = new SerialPort(configRow.ComPort, 9600, Parity.None, 8, StopBits.One);
             serialPort.Handshake = Handshake.RequestToSend;
             serialPort.NewLine = "\r\n";

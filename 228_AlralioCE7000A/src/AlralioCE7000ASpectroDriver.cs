@@ -120,6 +120,7 @@ namespace AlralioCE7000A
       else
       {
         var configRow = this.configurationDs.Configuration[0];
+        this.serialPort?.Dispose();
         // The port settings are fixed at 9600 baud, 8 data bits, no parity, one stop bit, with
         // RTS/CTS handshake. Only the port name comes from the configuration.
         this.serialPort = new SerialPort(configRow.ComPort, 9600, Parity.None, 8, StopBits.One)
@@ -1097,9 +1098,9 @@ namespace AlralioCE7000A
         {
           if (imageStream != null)
           {
-            // The stream is disposed when this block ends, so the image is built from a stream
-            // that is closed afterwards.
-            return Image.FromStream(imageStream);
+            // The stream is disposed when this block ends, so the image is copied into a
+            // Bitmap that does not need it.
+            return new Bitmap(Image.FromStream(imageStream));
           }
           else
           {
