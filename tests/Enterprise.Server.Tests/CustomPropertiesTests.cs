@@ -46,6 +46,38 @@ public class CustomPropertiesTests
         Assert.Empty(await repository.GetByEntityTypesAsync([PropertyEntityTypeEntityEnum.Brand]));
     }
 
+    [Fact]
+    public async Task UpdateOverwritesTheStoredTranslationOfTheSameLanguage()
+    {
+        var provider = new InMemoryCustomProperties(Guid.NewGuid().ToString());
+        var repository = new PropertyTypeRepository(provider, new TranslationRepository(provider));
+        PropertyTypeEntity Gloss(string german) => new(
+            "GLOSS", PropertyDataTypeEntityEnum.Real, [PropertyEntityTypeEntityEnum.Standard],
+            3, "Gloss", false, true, "0", "100", "", "", "", null, "",
+            [], [new PropertyTypeTranslationEntity(new LanguageCode("de"), new TranslationText(german))], []);
+        await repository.AddPropertyTypeAsync(Gloss("Glanz"));
+
+        var updated = await repository.UpdatePropertyTypeAsync(Gloss("Glanzgrad"));
+
+        Assert.Equal("Glanzgrad", (string)Assert.Single(updated.Translations).TranslationText);
+    }
+
+    [Fact]
+    public async Task TranslationsAreReadOnlyForTheGivenPropertyTypes()
+    {
+        var provider = new InMemoryCustomProperties(Guid.NewGuid().ToString());
+        var repository = new PropertyTypeRepository(provider, new TranslationRepository(provider));
+        foreach (var (id, german) in new[] { ("GLOSS", "Glanz"), ("HAZE", "Schleier") })
+            await repository.AddPropertyTypeAsync(new PropertyTypeEntity(
+                id, PropertyDataTypeEntityEnum.Real, [PropertyEntityTypeEntityEnum.Standard],
+                3, id, false, false, "", "", "", "", "", null, "",
+                [], [new PropertyTypeTranslationEntity(new LanguageCode("de"), new TranslationText(german))], []));
+
+        var translations = await new TranslationRepository(provider).GetByPropertyTypeIdsAsync(["HAZE"]);
+
+        Assert.Equal("Schleier", Assert.Single(translations).TranslationText);
+    }
+
     /// <summary>The custom properties database in memory, as SQL Server is not at hand.</summary>
     private sealed class InMemoryCustomProperties(string database) : IDbContextProvider
     {

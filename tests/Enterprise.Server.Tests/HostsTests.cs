@@ -292,4 +292,23 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
             process.Dispose();
         }
     }
+
+    [Fact]
+    public async Task SettingsServerListsConfiguredSettingsBesideAnUpdatedOne()
+    {
+        // Platform "listed" holds Configured in configuration; after Updated is written, the list
+        // of the platform holds both, as the single-setting lookup would.
+        using var server = HostProcess.Start("251_SelratiaStartupSettingsServerLocal", "Colibri.Startup.SettingsServer.Local",
+            "--automatic-port-selection", "--ApiKeys:0:Owner=local", "--ApiKeys:0:Key=" + ApiKey, "--listed:Configured=1");
+        var put = new HttpRequestMessage(HttpMethod.Put, server.Url + "/api/CustomSettings")
+        {
+            Content = new StringContent("{\"PlatformId\":\"listed\",\"Identifier\":\"Updated\",\"Value\":\"2\"}", Encoding.UTF8, "application/json")
+        };
+        put.Headers.Add("x-api-key", ApiKey);
+        (await Http.SendAsync(put)).EnsureSuccessStatusCode();
+
+        var list = await (await GetAsync(server.Url + "/api/CustomSettings/listed", ApiKey)).Content.ReadAsStringAsync();
+        Assert.Contains("\"identifier\":\"Configured\"", list);
+        Assert.Contains("\"identifier\":\"Updated\"", list);
+    }
 }

@@ -162,5 +162,12 @@ namespace Enterprise.Tests
             public Task<byte[]> GetByteArrayAsync(string uri) => throw new InvalidOperationException("Licence server refused.");
             public Task<byte[]> GetByteArrayAsync(Uri uri) => throw new InvalidOperationException("Licence server refused.");
         }
+
+        [Fact]
+        public void VectorWithHighLeadingDigitGrantsOnlyThatBit()
+        {
+            // Hex "8" is bit 3 alone, not a negative value that grants bit 3 and all above it.
+            Assert.Equal(new[] { Permission.AllowLeftoverWrite }, Permission.GetPermissionsFromVector("8"));
+        }
     }
 }

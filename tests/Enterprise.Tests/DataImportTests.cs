@@ -130,4 +130,39 @@ public class DataImportTests
             Directory.Delete(dir, true);
         }
     }
+
+    /// <summary>
+    /// A step-20 spectrum from 360 nm (20 values) is written as QTX from 400 nm: the 16 values
+    /// written are those at 400..700 nm, not the first 16 of the spectrum.
+    /// </summary>
+    [Fact]
+    public void QTXWriter_writes_a_step_20_spectrum_from_360_nm_from_its_400_nm_value()
+    {
+        var reflectance = Enumerable.Range(0, 20).Select(i => 0.10 + 0.01 * i).ToArray();
+        var ds = new SampleDS { EnforceConstraints = false };
+        var sample = ds.Sample.NewSampleRow();
+        sample.Sample_OID = Guid.NewGuid();
+        sample.Name = "Step 20";
+        ds.Sample.AddSampleRow(sample);
+        var conditions = ds.SpectrumConditions.NewSpectrumConditionsRow();
+        conditions.SpectrumConditions_OID = Guid.NewGuid();
+        conditions.FirstValue = 360;
+        conditions.Step = 20;
+        conditions.ValuesCount = 20;
+        ds.SpectrumConditions.AddSpectrumConditionsRow(conditions);
+        var spectrum = ds.Spectrum.NewSpectrumRow();
+        spectrum.Spectrum_OID = Guid.NewGuid();
+        spectrum.SpectrumConditions_OID = conditions.SpectrumConditions_OID;
+        spectrum.YData = Selratia.Framework.EncryptionDecryption.SpectrumEncryptDecrypt.SpectrumArrayToString(reflectance);
+        ds.Spectrum.AddSpectrumRow(spectrum);
+
+        var stream = new MemoryStream();
+        var writer = new StreamWriter(stream);
+        new Selratia.DataImport.QTXConverter.QTXWriter().WriteSamples(writer, ds, 1);
+        writer.Flush();
+        var line = System.Text.Encoding.UTF8.GetString(stream.ToArray()).Split('\n').Single(l => l.StartsWith("STD_R=")).Trim();
+
+        var expected = reflectance.Skip(2).Take(16).Select(r => (r * 100).ToString("0.0000", CultureInfo.InvariantCulture));
+        Assert.Equal("STD_R=" + string.Join(",", expected), line);
+    }
 }

@@ -264,5 +264,27 @@ namespace Enterprise.Tests
             Assert.Equal(3, blob.GetDotGainBreakdownLimit(50).Upper);
             Assert.Throws<InvalidOperationException>(() => blob.HasFilledLimitBlob(CQDELTA_TYPEEnum.MidToneSpread));
         }
+
+        // A white tile typed with the user's decimal comma is stored with its own value, not read
+        // as a thousands-grouped number ten times too large.
+        [Fact]
+        public void WhiteTileSpectrumWithDecimalCommaKeepsItsValues()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                bool sciValid = false, sceValid = false;
+                string sci = "old", sce = "old";
+                MelvatiaWhiteTileSpectrumConverter.ValidateSpectrum2("I x 0,5 0,6", "I", true, ref sciValid, ref sceValid,
+                    (m, t) => { }, 2, ref sci, ref sce, true, true);
+                Assert.True(sciValid);
+                Assert.Equal("0.500 0.600", sci);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

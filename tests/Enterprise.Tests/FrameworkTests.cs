@@ -70,5 +70,20 @@ namespace Enterprise.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void CollectionWithANullItemEqualsItsCopy()
+        {
+            var list = new Selratia.Framework.Collections.ObservableCollectionSafe<string>(new[] { "a", null });
+            var copy = new Selratia.Framework.Collections.ObservableCollectionSafe<string>(new[] { "a", null });
+
+            Assert.True(list.Equals(copy));
+        }
+
+        [Fact]
+        public void IndexOfFindsANullItem()
+        {
+            Assert.Equal(1, Selratia.Framework.Collections.LinqExtensions.IndexOf(new[] { "a", null, "b" }, null));
+        }
     }
 }

@@ -133,4 +133,34 @@ public class ObriLinTests
         using var provider = services.BuildServiceProvider();
         Assert.IsType<RamphastosWebViewClient>(provider.GetService<IBelvanoViewClientRemote>());
     }
+
+    public class DeltaTarget
+    {
+        public string Command { get; set; }
+        public Dictionary<string, string> Labels { get; } = new() { { "a", "old" } };
+    }
+
+    [Fact]
+    public void ClientDeltaWithOneElementArraySetsTheProperty()
+    {
+        var target = new DeltaTarget();
+        new JsonDiffPatchDelta("{\"Command\":[\"Open\"]}").Apply(target);
+
+        Assert.Equal("Open", target.Command);
+    }
+
+    [Fact]
+    public void ClientDeltaChangesAStringKeyedDictionaryEntryToTheNewValue()
+    {
+        var target = new DeltaTarget();
+        new JsonDiffPatchDelta("{\"Labels\":{\"a\":[\"old\",\"new\"]}}").Apply(target);
+
+        Assert.Equal("new", target.Labels["a"]);
+    }
+
+    [Fact]
+    public void IntegerBeyondIntRangeIsReadAsStringWithItsDigits()
+    {
+        Assert.Equal("3000000000", new JTokenParser().Parse(JToken.Parse("3000000000"), typeof(string)));
+    }
 }

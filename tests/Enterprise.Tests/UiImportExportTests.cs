@@ -49,5 +49,24 @@ namespace Enterprise.Tests
             Assert.Equal(1, chosen.Values.Count(v => v));
             host.Close();
         }
+
+        /// <summary>
+        /// When the listed recipes change, the window hands the panel a new can list; the first row
+        /// then offers and chooses a can of the new list, none of the old one.
+        /// </summary>
+        [Fact]
+        public void NewCanListInThePrismaProPanelReplacesTheOldCans()
+        {
+            using var host = new Form();
+            var panel = new PrismaProConfigurationControl();
+            host.Controls.Add(panel);
+            host.Show();
+            panel.CanList = new List<CanData> { new CanData { Name = "0.5 l", TotalAmount = 0.5 }, new CanData { Name = "1 l", TotalAmount = 1 } };
+            panel.CanList = new List<CanData> { new CanData { Name = "5 l", TotalAmount = 5 } };
+            Application.DoEvents();
+
+            Assert.Equal(new[] { "5 l" }, panel.CanDictionary.Keys.Select(c => c.Name).ToArray());
+            host.Close();
+        }
     }
 }
