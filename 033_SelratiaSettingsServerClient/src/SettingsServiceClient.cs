@@ -30,7 +30,6 @@ namespace Selratia.SettingsServer.Client
         private readonly CustomMemoryCache<List<CustomSetting>> cache;
         private readonly ICacheStateService cacheStateService;
         private readonly CustomSettingsConfigReader customSettingsConfigReader = new();
-        private  Guid? lastCacheState;
         private readonly ConcurrentDictionary<string, Guid?> lastCacheStates = new();
         /// <summary>
         /// Guards the cache, so only one load per instance runs at a time across all platforms.
@@ -71,12 +70,7 @@ namespace Selratia.SettingsServer.Client
             this.clientConfig = clientConfig;
             this.cacheStateService = cacheStateService;
             this.httpClientProvider = httpClientProvider;
-            // Starting at null means the first non-null state from the state service forces a
-            // server load.
-            lastCacheState = null;
             cache = new CustomMemoryCache<List<CustomSetting>>(Constants.DefaultCacheExpiration, this.log);
-            // Overrides registered before this runs are kept.
-            overrides ??= new();
         }
 
         private IConfidentialClientApplication? TryCreateConfidentialClientApp(ClientConfig config)
@@ -354,7 +348,7 @@ namespace Selratia.SettingsServer.Client
         private async Task<List<CustomSetting>> LoadSettings(string platformId, bool forceLoad,
                                                              CancellationToken ct = default)
         {
-            // Done before taking the cache lock, so the state check and lastCacheState update are
+            // Done before taking the cache lock, so the state check and lastCacheStates update are
             // not serialized.
             if (await IsCacheRefreshRequired(platformId).ConfigureAwait(false))
             {
@@ -425,7 +419,6 @@ namespace Selratia.SettingsServer.Client
                 if (previousCacheState != currentCacheState)
                 {
                     lastCacheStates[platformId] = currentCacheState;
-                    lastCacheState = currentCacheState;
                     return true;
                 }
             }
