@@ -300,12 +300,7 @@ namespace MinoltaCM3200d
                 
                 using (var stm = Assembly.GetExecutingAssembly().GetManifestResourceStream($"{nameof(MinoltaCM3200d)}.CM3200d.jpg"))
                 {
-                    if (stm == null) return null;
-                    // The image keeps reading from its stream, so it gets its own in-memory copy.
-                    var memory = new MemoryStream();
-                    stm.CopyTo(memory);
-                    memory.Position = 0;
-                    return Image.FromStream(memory);
+                    return stm != null ? new Bitmap(Image.FromStream(stm)) : null;
                 }
             }
         }
