@@ -142,7 +142,7 @@ namespace Selratia.DataImport.iMatchConverter
             try
             {
                 byte[] data;
-                using (FileStream fileStream = File.Open(file.FullName, FileMode.Open))
+                using (FileStream fileStream = File.Open(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     BinaryReader reader = new BinaryReader(fileStream);
                     // The cast limits this to files smaller than 2 GB.
