@@ -572,6 +572,7 @@ namespace AlraLioCi7xxxBase
 
             if (!temperature.HasValue && !humidity.HasValue)
             {
+                this.SpectrumBo.Spectrum.EndLoadData();
                 return;
             }
 
