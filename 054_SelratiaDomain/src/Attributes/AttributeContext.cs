@@ -159,10 +159,11 @@ public abstract class AttributeContext : DynamicObject, IAttributeContext, Abstr
   /// </summary>
   public bool TryAddAttribute(IAttributeCore attribute)
   {
-    // Duplicates are detected by name only, even though the summary above speaks of type.
+    // Duplicates are detected by name, and by type for attributes that are not generic.
     lock (this.attributeDictionaryAccessLock)
     {
-      if (this.attributesByName.ContainsKey(attribute.Name))
+      if (this.attributesByName.ContainsKey(attribute.Name)
+          || (attribute is not IGenericAttribute && this.attributesByType.ContainsKey(attribute.GetType())))
       {
         return false;
       }
