@@ -18,10 +18,9 @@ public abstract class AttributeCore<T> : NotifyingObject, IAttributeCoreTyped<T>
 
     private AttributeContext context;
     /// <summary>
-    /// This field is static, so all instances with the same T share one rounder, including
-    /// instances in other contexts.
+    /// Each instance holds its own rounder, created through CreateRounder.
     /// </summary>
-    private static IRound<T> rounder;
+    private IRound<T> rounder;
 
     /// <summary>
     /// Starts dirty so that the first read calculates the value.
@@ -180,8 +179,8 @@ public abstract class AttributeCore<T> : NotifyingObject, IAttributeCoreTyped<T>
             {
                 try
                 {
-                    // The rounder is shared per T, so an attribute type without its own recorded
-                    // precision makes GetNumberOfDecimals throw. The catch below then marks the
+                    // Only an attribute whose own rounder was created is rounded. If its precision
+                    // was not recorded, GetNumberOfDecimals throws. The catch below then marks the
                     // value unavailable.
                     if (rounder is not null)
                     {
