@@ -11,10 +11,11 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     {
         protected override void InitDependencies()
         {
-            // This registers a watch on the measurement-level attribute, not on
+            // This registers a watch on the measurement-level attribute and on
             // AttrJobSequenceEvalPassed.
             AttributeCollectionContext.RegisterWatch<
                 PassedDecision.JobMeasurementEvalAttributes.AttrAllActiveLimitsPassed>(this);
+            AttributeCollectionContext.RegisterWatch<AttrJobSequenceEvalPassed>(this);
         }
 
         /// <summary>
