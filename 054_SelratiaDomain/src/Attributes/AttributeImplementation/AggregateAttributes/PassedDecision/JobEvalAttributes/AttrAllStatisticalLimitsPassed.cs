@@ -42,6 +42,10 @@ public class AttrAllStatisticalLimitsPassed : AggregateAttributeWithJobSettings<
         if (limitAttributeValue is > -1)
         {
             var threshold = ColorQualitySettings.LimitTemplate.GetByIndex(limitAttributeValue);
+            if (threshold == null)
+            {
+                return AttrResultCompoundNullableBoolean.Empty();
+            }
             // Indices up to PassedIndex count as passed.
             return new AttrResultCompoundNullableBoolean(limitAttributeValue <= ColorQualitySettings.PassedIndex, limitAttributeValue, threshold.Name, threshold.Color);
         }
