@@ -21,6 +21,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
         /// </summary>
         private const int UndefinedIndex = -1;
         private bool watchRegistered;
+        private readonly HashSet<AttrAllActiveLimitsPassed> watchedAttrs = new HashSet<AttrAllActiveLimitsPassed>();
 
         protected override void InitDependencies()
         {
@@ -70,8 +71,8 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
                 }
             }
 
-            // Watches the measurements found on the first calculation only; measurements added
-            // later are not watched here.
+            // Watches every measurement found that is not watched yet, including ones added
+            // after the first calculation.
             RegisterWatchIfRequired(attrs);
             if (result == null)
             { // If all measurements were empty (so there were no limits that would give evaluation), or when called on a level that has no sub-level items (for example measurements on a single sample), return empty result.
@@ -88,15 +89,14 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
 
         private void RegisterWatchIfRequired(IList<AttrAllActiveLimitsPassed> attrs)
         {
-            if (watchRegistered == true)
-            {
-                return;
-            }
             watchRegistered = true;
 
             foreach (AttrAllActiveLimitsPassed attr in attrs)
             {
-                WatchDependencyChanges(attr);
+                if (watchedAttrs.Add(attr))
+                {
+                    WatchDependencyChanges(attr);
+                }
             }
         }
     }
