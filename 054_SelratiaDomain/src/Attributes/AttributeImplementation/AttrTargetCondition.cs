@@ -27,6 +27,6 @@ public class AttrTargetCondition : AttributeCore<IEvaluationCondition>, IJobMeas
         var attrContext = attrTargetContext.Value; 
         // GetTypedContextWithCheck enforces IHasTargetContext on the context. A null TargetContext
         // yields null rather than an exception.
-        return this.GetTypedContextWithCheck<IHasTargetContext>(attrContext).TargetContext?.EvaluationCondition;
+        return this.GetTypedContextWithCheck<IHasTargetContext>(Context).TargetContext?.EvaluationCondition;
     }
 }
