@@ -18,6 +18,6 @@ public class AttrColorInconstancyIlluminant : AttributeCore<string>,IJobMeasEval
     {
         // Reads the illuminant name through the nested result objects of the colour-inconstancy
         // result.
-        return attrColorInconstancyResult.Value.ColorInconstancyIlluminant.Illuminant;
+        return attrColorInconstancyResult.Value.ColorInconstancyIlluminant?.Illuminant;
     }
 }
