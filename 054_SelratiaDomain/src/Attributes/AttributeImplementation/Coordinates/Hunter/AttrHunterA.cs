@@ -16,6 +16,6 @@ public class AttrHunterA : AttributeCore<double>,IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        return attrSelreRelCh.Value.a;
+        return attrSelreRelCh.Value?.a ?? double.NaN;
     }
 }
