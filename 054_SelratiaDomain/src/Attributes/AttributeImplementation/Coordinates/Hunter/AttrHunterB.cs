@@ -16,6 +16,6 @@ public class AttrHunterB : AttributeCore<double>,IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        return attrSelreRelCh.Value.b;
+        return attrSelreRelCh.Value?.b ?? double.NaN;
     }
 }
