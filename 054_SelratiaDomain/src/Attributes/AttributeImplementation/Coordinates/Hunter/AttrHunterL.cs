@@ -16,6 +16,6 @@ public class AttrHunterL : AttributeCore<double>,IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        return attrSelreRelCh.Value.L;
+        return attrSelreRelCh.Value?.L ?? double.NaN;
     }
 }
