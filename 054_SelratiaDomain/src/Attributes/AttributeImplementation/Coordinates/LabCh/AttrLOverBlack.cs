@@ -17,6 +17,6 @@ public class AttrLOverBlack : AttributeCore<double>,IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        return attrLabChOverBlack.Value.L;
+        return attrLabChOverBlack.Value?.L ?? double.NaN;
     }
 }
