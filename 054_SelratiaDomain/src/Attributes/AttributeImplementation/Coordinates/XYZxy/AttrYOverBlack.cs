@@ -20,7 +20,7 @@ public class AttrYOverBlack : AttributeCore<double>, IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        // Throws when the over-black coordinates are null, since no NaN fallback is applied here.
-        return attrXyzOverBlack.Value.Y;
+        // Yields NaN when the over-black coordinates are null.
+        return attrXyzOverBlack.Value?.Y ?? double.NaN;
     }
 }
