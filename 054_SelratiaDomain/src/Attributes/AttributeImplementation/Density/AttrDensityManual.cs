@@ -12,8 +12,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Density
     public class AttrDensityManual : AttributeCore<double?>, IJobMeasEvalAttr
     {
         /// <summary>
-        /// Only the status E value is watched; a change to the manual entry itself does not trigger
-        /// recalculation here.
+        /// The status E value and the target metadata holding the manual entry are watched.
         /// </summary>
         private AttrDensityStatusEValue attrDensityStatusEValue;
 
@@ -21,6 +20,11 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Density
         {
             attrDensityStatusEValue = Context.GetOrCreateAttribute<AttrDensityStatusEValue>();
             WatchDependencyChanges(attrDensityStatusEValue);
+            var attrTargetMetaData = (Context as IHasTargetContext)?.TargetContext?.GetOrCreateAttribute<AttrJobMeasMetaDataCmykPrint>();
+            if (attrTargetMetaData != null)
+            {
+                WatchDependencyChanges(attrTargetMetaData);
+            }
         }
 
         protected override double? CalculateValue()
