@@ -24,6 +24,7 @@ public class AttrSpotColorToneValue(
     private AttrSubstrateSpectrum attrSubstrateSpectrum = null!;
     private AttrIlluminantObserver attrIlluminantObserver = null!;
     private AttrJobMeasMetaDataCmykPrint attrJobMeasMetaDataCmykPrint = null!;
+    private AttrSpectrum? watchedFulltoneSpectrum;
 
     protected override void InitDependencies() {
         attrSpectrum = Context.GetOrCreateAttribute<AttrSpectrum>();
@@ -46,7 +47,12 @@ public class AttrSpotColorToneValue(
         ColibriSpectrumDto? redSpectrumDto = attrSpectrum?.Value;
         // The fulltone spectrum comes from a separate attribute context, so this value depends on
         // that context's spectrum as well as the local one.
-        ColibriSpectrumDto? fulltoneSpectrumDto = attrFulltoneContext?.Value?.GetOrCreateAttribute<AttrSpectrum>().Value;
+        AttrSpectrum? attrFulltoneSpectrum = attrFulltoneContext?.Value?.GetOrCreateAttribute<AttrSpectrum>();
+        if( attrFulltoneSpectrum != null && !ReferenceEquals( attrFulltoneSpectrum, watchedFulltoneSpectrum ) ) {
+            WatchDependencyChanges( attrFulltoneSpectrum );
+            watchedFulltoneSpectrum = attrFulltoneSpectrum;
+        }
+        ColibriSpectrumDto? fulltoneSpectrumDto = attrFulltoneSpectrum?.Value;
         ColibriSpectrumDto? substrateSpectrumDto = attrSubstrateSpectrum?.Value;
 
         //validity checks
