@@ -25,10 +25,10 @@ public class AttrDeltaTvi : LimitAttribute<AttrResultCompoundDouble>, IJobMeasEv
     protected override AttrResultCompoundDouble CalculateValue()
     {
         var deltaTvi = double.NaN;
-        // The result stays NaN when there is no target attribute.
-        if (attrTargetTvi != null)
+        // The result stays NaN when there is no target attribute or no sample TVI result.
+        if (attrTargetTvi != null && sampleAttrTviValue?.Value != null)
         {
-            // Assumes the sample TVI result has a value and does not check it for null.
+            // The sample TVI result has been checked for null above.
             var sampleValue = sampleAttrTviValue!.Value!.Value;
             var targetValue = attrTargetTvi.Value;
             deltaTvi = sampleValue - targetValue;
