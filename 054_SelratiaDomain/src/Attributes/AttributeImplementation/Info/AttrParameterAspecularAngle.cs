@@ -45,7 +45,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.Info
 
             var geometry = attrFactsCondition.Value.GeometryType();
             // Without an angle sequence there is no angle to select, so 0 is returned.
-            if (attrEvaluationCondition.Value.AngleSequence.HasValue == false) return 0;
+            if (attrEvaluationCondition.Value == null || attrEvaluationCondition.Value.AngleSequence.HasValue == false) return 0;
             int angleSequence = (int)attrEvaluationCondition.Value.AngleSequence;
             return geometry.GetAspecularAngleAsInt(angleSequence);
         }
