@@ -29,9 +29,9 @@ public class AttrSmartmatchCorrection
 	}
 	protected override AttrResultCompoundDouble CalculateValue()
 	{
-		// Unlike the strength attributes, there is no null check here, so the smart-match result
-		// must already have a value.
-		double value = attrSmartmatchBase.Value.SmartmatchCorrection;
+		// Like the strength attributes, a missing smart-match result
+		// yields NaN.
+		double value = attrSmartmatchBase.Value?.SmartmatchCorrection ?? double.NaN;
 
 		return CalcDoubleResultCompound(value);
 	}
