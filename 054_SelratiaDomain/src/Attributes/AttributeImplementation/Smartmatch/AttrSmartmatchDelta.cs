@@ -29,8 +29,8 @@ public class AttrSmartmatchDelta
 	}
 	protected override AttrResultCompoundDouble CalculateValue()
 	{
-		// The smart-match result is read without a null check, so its value must be present.
-		double value = attrSmartmatchBase.Value.SmartmatchDelta;
+		// A missing smart-match result yields NaN as the delta.
+		double value = attrSmartmatchBase.Value?.SmartmatchDelta ?? double.NaN;
 
 		return CalcDoubleResultCompound(value);
 	}
