@@ -86,9 +86,9 @@ internal class AttrSmartmatchUndertoneResult : AttrWithParameters<SmartMatchUnde
                 continue;
             }
 
-            if ((attrJobMeasMetaDataPrintThis?.FulltoneId ?? -1) == -1)
+            if ((attrJobMeasMetaDataPrintThis?.FulltoneId ?? -1) != fullToneMetaDataId)
             {
-                log.Debug("No fulltone ID");
+                log.Debug("No or different fulltone ID");
                 continue;
             }
 
