@@ -159,6 +159,6 @@ namespace Selratia.Domain.Attributes.LimitAttributeImplementation
             return true;
         }
         
-        public int? Index => Value.Index;
+        public int? Index => Value?.Index;
     }
 }
