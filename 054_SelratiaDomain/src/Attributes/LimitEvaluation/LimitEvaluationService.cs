@@ -51,11 +51,12 @@ namespace Selratia.Domain.Attributes.LimitEvaluation
             if (ReferenceEquals(attributeType, AttributeType.DeltaE2000DeltaE))
             {
                 // The DeltaE2000 weighting factors come from that attribute's parameters in this
-                // context, so results follow the job configuration.
+                // context, so results follow the job configuration. Without parameters the
+                // CIEDE2000 reference weighting factors of 1 are used.
                 var e2000Attr = context.GetOrCreateAttribute<AttrDeltaE2000Result>();
                 var e2000Param = e2000Attr.GetParameter<ParametersDeltaE2000>(e2000Attr);
                 // Unlike the DeltaE call above, target is passed first and actual second.
-                var deltaE2000Result = deltaE2000Calculator.Calculate(targetCieCoordinates, actualCieCoordinates, e2000Param.DeltaE2000Kl, e2000Param.DeltaE2000Kc, e2000Param.DeltaE2000Kh);
+                var deltaE2000Result = deltaE2000Calculator.Calculate(targetCieCoordinates, actualCieCoordinates, e2000Param?.DeltaE2000Kl ?? 1, e2000Param?.DeltaE2000Kc ?? 1, e2000Param?.DeltaE2000Kh ?? 1);
                 limit.Evaluate(deltaE2000Result.DeltaE2000, out var deltaE);
                 return deltaE;
             }
