@@ -64,10 +64,9 @@ public class JobLayoutSettingsMigrator : BlobJTokenMigrator
                     if (gridItem is not JObject jobj) continue;
                     
                     // Setting Column, Row, Size X and Size Y.
-                    if (jobj["Co"] != null) jobj["Co"] = (int)jobj["Co"] * 4;
+                    if (jobj["Co"] != null) jobj["Co"] = (int?)jobj["Co"] * 4;
                     // Each value is multiplied by 4, so a widget at column 3 with a width of 2
-                    // ends up at column 12 with a width of 8. An explicit null stays null for
-                    // these three, but the hard int cast on "Co" throws on a null value.
+                    // ends up at column 12 with a width of 8. An explicit null stays null.
                     if (jobj["Ro"] != null) jobj["Ro"] = (int?)jobj["Ro"] * 4;
                     if (jobj["SiX"] != null) jobj["SiX"] = (int?)jobj["SiX"] * 4;
                     if (jobj["SiY"] != null) jobj["SiY"] = (int?)jobj["SiY"] * 4;
