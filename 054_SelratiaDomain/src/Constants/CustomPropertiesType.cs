@@ -461,12 +461,12 @@ namespace Selratia.Domain.Constants
     }
 
     /// <summary>
-    /// This is a substring test, not a split. "Sample" also matches text that holds
-    /// "ColorQualitySample", and NONE's empty name matches any non-empty csv.
+    /// The csv is parsed with StringToList and names must match exactly. NONE is never found,
+    /// because its empty name is dropped when parsing.
     /// </summary>
     public bool IsIn(string csv)
     {
-      return (!String.IsNullOrEmpty(csv) && csv.Contains(name));
+      return (!String.IsNullOrEmpty(csv) && StringToList(csv).Contains(this));
     }
 
     public static IList<CustomPropertiesType> StringToList(string csv)
