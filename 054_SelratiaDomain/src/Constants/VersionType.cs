@@ -66,7 +66,8 @@ namespace Selratia.Domain.Constants
         /// </summary>
         public static VersionType GetVersionTypeFromString(string versionTypeText)
         {
-            if (System.Enum.TryParse(versionTypeText, true, out VersionTypeEnum enumValue))
+            if (System.Enum.TryParse(versionTypeText, true, out VersionTypeEnum enumValue) &&
+                System.Enum.IsDefined(typeof(VersionTypeEnum), enumValue))
             {
                 return GetVersionTypeFromEnum(enumValue);
             }
@@ -115,8 +116,7 @@ namespace Selratia.Domain.Constants
                     return Release;
                 case VersionTypeEnum.BugFix:
                     return BugFix;
-                // Reached only for a value outside the named members, for example a numeric string
-                // that parsed to an undefined value.
+                // Reached only for a value outside the named members.
                 default:
                     throw new ArgumentOutOfRangeException(nameof(versionTypeEnum), versionTypeEnum, string.Empty);
             }
