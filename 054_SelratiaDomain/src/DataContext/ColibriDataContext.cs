@@ -50,9 +50,9 @@ public abstract class ColibriDataContext<TSelection, TDataSource> : IColibriData
         get => selectedItem;
         set
         {
-            // Assigning null throws a NullReferenceException here; repeating the current value
+            // Assigning null clears the selection; repeating the current value
             // raises no event.
-            if(value!.Equals(selectedItem))
+            if(System.Collections.Generic.EqualityComparer<TSelection?>.Default.Equals(value, selectedItem))
                 return;
             
             selectedItem = value;
