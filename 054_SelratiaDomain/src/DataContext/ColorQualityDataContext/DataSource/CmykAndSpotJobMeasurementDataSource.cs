@@ -88,7 +88,19 @@ public class CmykAndSpotJobMeasurementDataSource : NotifyingObject, IDataSource,
     public void Initialize(ColorQuality cq)
     {
         Check.ArgumentNullCheck(cq, nameof(cq), nameof(Initialize));
+        if (this.colorQuality != null)
+        {
+            this.colorQuality.SequenceChanged -= OnSequenceChanged;
+        }
+
         colorQuality = cq;
+        this.toneValueChartDataByCondition = null;
+        this.spotColorToneValueChartDataByCondition = null;
+        this.stripComparisonElementsByCondition = null;
+        this.measurementsTargetTuplesByCondition = null;
+        this.colorCoordinateDataTupleByCondition = null;
+        this.cieLabChartLimitsTupleByCondition = null;
+        this.limitValueTemplates = null;
         this.colorQuality.SequenceChanged += OnSequenceChanged;
 
         var jobVisibilitySettings = colorQuality.Settings?.TemplateData?.JobVisibilitySettings;
@@ -120,8 +132,8 @@ public class CmykAndSpotJobMeasurementDataSource : NotifyingObject, IDataSource,
     {
         get
         {
-            // Built once on first access and never rebuilt, so later changes to the limit template
-            // do not appear here. An absent template gives an empty list, not null.
+            // Built on first access and rebuilt only after a new Initialize, so later changes to the
+            // limit template do not appear here. An absent template gives an empty list, not null.
             if (this.limitValueTemplates == null)
             {
                 this.limitValueTemplates = new List<LimitValueTemplate>();
