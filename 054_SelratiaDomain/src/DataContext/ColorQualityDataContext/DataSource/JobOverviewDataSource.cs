@@ -108,9 +108,17 @@ public class JobOverviewDataSource : NotifyingObject, IDataSource,
         Check.ArgumentNullCheck(cq, nameof(cq), nameof(Initialize));
 
         this.isReportView = reportView;
+        if (this.colorQuality != null)
+        {
+            this.colorQuality.SequenceChanged -= OnSequenceChanged;
+        }
+
         this.colorQuality = cq;
-        // Each call subscribes again, and Dispose removes only one subscription, so calling
-        // Initialize twice on the same ColorQuality raises OnSequenceChanged twice.
+        trendChartDataByCondition = null;
+        stripComparisonElementsByCondition = null;
+        measurementsTargetTuplesByCondition = null;
+        limitValueTemplates = null;
+        // The previous job's subscription is removed above, so only one subscription remains.
         ColorQuality.SequenceChanged += OnSequenceChanged;
 
         // The handler re-reads the selection flags whenever JobVisibilitySettings is replaced. A
@@ -180,8 +188,8 @@ public class JobOverviewDataSource : NotifyingObject, IDataSource,
     {
         get
         {
-            // Built once on first read and not rebuilt after a sequence change or a new
-            // Initialize.
+            // Built on first read and not rebuilt after a sequence change; a new Initialize
+            // clears it.
             if (limitValueTemplates == null)
             {
                 limitValueTemplates = new List<LimitValueTemplate>();
