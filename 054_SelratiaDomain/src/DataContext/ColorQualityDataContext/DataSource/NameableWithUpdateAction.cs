@@ -25,9 +25,9 @@ public class NameableWithUpdateAction : INameable, IHasReadableName
         get => nameable.Name;
         set
         {
-            // Equals is called on the current name, so a null current Name throws here; renaming
+            // The current and new names are compared with a null-safe string.Equals; renaming
             // to the same value neither assigns nor calls the callback.
-            if (nameable.Name.Equals(value))
+            if (string.Equals(nameable.Name, value))
             {
                 return;
             }
