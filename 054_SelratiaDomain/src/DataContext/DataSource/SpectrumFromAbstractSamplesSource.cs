@@ -133,13 +133,13 @@ public class SpectrumFromAbstractSamplesSource : NotifyingObject,
             {
                 var matching = m.SpectraOverWhite.Where(s => s.SpectrumCondition.FitsFilter(filter)).ToArray();
                 // GetSpecular may return fewer labels than spectra (one for a D8Sce or D8Sci
-                // geometry), so the indexing below assumes matching counts.
+                // geometry); spectra without a label are treated as Undefined.
                 var specular = GetSpecular(matching);
 
                 for (int i = 0; i < matching.Length; i++)
                 {
                     var         spec = matching[i];
-                    var         spcu = specular[i];
+                    var         spcu = i < specular.Length ? specular[i] : SpectralCurveSpecularEnum.Undefined;
                     var spectrumName = s.Name;
 
                     if (spcu == SpectralCurveSpecularEnum.Included)
