@@ -36,7 +36,7 @@ public class RecipeResultMeasurementPreviewDataSource : IRecipeResultMeasurement
     {
         if (result != null)
         {
-            result.PropertyChanged += PropertyChanged;
+            result.PropertyChanged += Result_PropertyChanged;
 
             if (result.PredictedSample != null)
             {
@@ -49,13 +49,18 @@ public class RecipeResultMeasurementPreviewDataSource : IRecipeResultMeasurement
     {
         if (result != null)
         {
-            result.PropertyChanged -= PropertyChanged;
+            result.PropertyChanged -= Result_PropertyChanged;
 
             if (result.PredictedSample != null)
             {
                 result.PredictedSample.PropertyChanged -= PredictedSample_PropertyChanged;
             }
         }
+    }
+
+    private void Result_PropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+        PropertyChanged?.Invoke(sender, e);
     }
 
     private void PredictedSample_PropertyChanged(object sender, PropertyChangedEventArgs e)
