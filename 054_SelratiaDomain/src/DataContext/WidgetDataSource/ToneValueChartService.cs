@@ -71,9 +71,12 @@ namespace Selratia.Domain.DataContext.WidgetDataSource
                     }
 
                     // The point may be null when the TVI result or settings are missing; it is
-                    // still added to the list.
+                    // then left out of the list.
                     var tviChartDataPoint = this.GetTviChartDataPoint(evaluation, processColorIndex);
-                    pointsPerColor[processColorIndex].Add(tviChartDataPoint);
+                    if (tviChartDataPoint != null)
+                    {
+                        pointsPerColor[processColorIndex].Add(tviChartDataPoint);
+                    }
                 }
             }
 
@@ -107,9 +110,8 @@ namespace Selratia.Domain.DataContext.WidgetDataSource
                         logger.Debug(errorString);
                     }
 
-                    // The paper patch is added under the ink of the curve's first point. That
-                    // throws if the first point is null, and the exception is not caught here.
-                    tviChartDataPointList.Add(this.GetTviChartDataPoint(substratePatch, tviChartDataPointList[0].ProcessColorIndexEnum));
+                    // The paper patch is added under the ink of the curve.
+                    tviChartDataPointList.Add(this.GetTviChartDataPoint(substratePatch, processColorIndexEnum));
                 }
 
                 dataCurveList.Add(new ToneValueChartDataCurve(processColorIndex, tviChartDataPointList, errorString));
