@@ -80,7 +80,7 @@ namespace Selratia.Domain.DataContext
         public static readonly WidgetType CieLab2DChartBlack =
             Create<ICieLab2DBlackChartWidget, Guid, IHasColorCoordinateData2DLimitTemplateConditionNameAndOidListAndDefaultConditionOidForAProcessColorIndex>(
                 () => LiteralsResx.CieLab2dBlack, new Guid("FC0D375F-4C4F-40FC-A918-039DC3248075"))
-                .RegisterSettings<ICieLab3DChartSettingsModel>();
+                .RegisterSettings<ICieLab2DChartSettingsModel>();
 
         public static readonly WidgetType CieLab3DChart =
             Create<ICieLab3DChartWidget, Guid, IHasColorCoordinateData3DLimitTemplateConditionNameAndOidListAndDefaultConditionOid>(() => LiteralsResx.CieLab3d,
