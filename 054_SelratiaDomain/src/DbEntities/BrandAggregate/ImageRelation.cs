@@ -66,10 +66,10 @@ public class ImageRelation : ModelBase, ICloneableDetailEntity
     }
 
     /// <summary>
-    /// Throws if Image was never set, despite the null-forgiving operator.
+    /// Drops the Image reference for export; ImageOid is kept.
     /// </summary>
     public void UncoupleItemsForExport()
     {
-        Image!.UncoupleItemsForExport();
+        Image = null;
     }
 }
