@@ -1474,9 +1474,9 @@ public partial class ColorQuality : ModelBase, ITimeStamp, IDeletable, IEntityWi
             }
             else
             {
-                // On replace, Sequence takes the zero-based list index, whereas appended sequences
-                // get LastSequenceNumber + 1.
-                newJobSequence.Sequence = replacementSequenceIndex.Value;
+                // On replace, Sequence takes the number of the replaced sequence, whereas appended
+                // sequences get LastSequenceNumber + 1.
+                newJobSequence.Sequence = JobSequences[replacementSequenceIndex.Value].Sequence;
                 JobSequences.RemoveAt(replacementSequenceIndex.Value);
                 JobSequences.Insert(replacementSequenceIndex.Value, newJobSequence);
             }
@@ -2241,7 +2241,7 @@ public partial class ColorQuality : ModelBase, ITimeStamp, IDeletable, IEntityWi
     /// <summary>
     /// After a save, drops deleted items from each collection and clears its deleted list. Children
     /// are cleared before their parents within each branch; previous targets are forgotten as well.
-    /// Substrate.Measurement must not be null when a substrate is set.
+    /// A substrate without a measurement is skipped.
     /// </summary>
     public void ClearAllDeletedItemsAfterSuccessfulSave()
     {
@@ -2326,7 +2326,7 @@ public partial class ColorQuality : ModelBase, ITimeStamp, IDeletable, IEntityWi
             }
         }
 
-        if (Substrate != null)
+        if (Substrate?.Measurement != null)
         {
             foreach (JobMeasurementEvaluation delete in Substrate.Measurement.JobMeasurementEvaluations
                                                                  .GetDeletedEntities())
