@@ -96,6 +96,11 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 		/// </summary>
 		public void UpdateSettingsBlob()
 		{
+			if (this.settings == null)
+			{
+				return;
+			}
+
 			var blob = WidgetSettingsSerializationService.Serialize(this.settings);
 
 			if (this.SettingsBlob != null && this.SettingsBlob.Equals(blob))
