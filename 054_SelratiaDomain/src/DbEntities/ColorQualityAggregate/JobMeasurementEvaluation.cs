@@ -725,7 +725,7 @@ public class JobMeasurementEvaluation : ModelBase,
 
         // filter irrelevant limits
         return ColorQualityService
-            .GetTargetAndJobLimits(this.ColorQuality.Settings.TemplateData.GetLimitPreference(), condition, this.TargetJobMeasurementEvaluation.JobMeasurement).Where(i =>
+            .GetTargetAndJobLimits(this.ColorQuality.Settings.TemplateData.GetLimitPreference(), condition, this.TargetJobMeasurementEvaluation?.JobMeasurement ?? this.JobMeasurement).Where(i =>
                 i.Active && AttributeType.GetAttributeType(i.AttributeTypeOid).AttributeLevel == LimitLevelTypeEnum.JobMeasurementEvaluation).ToList();
     }
 
