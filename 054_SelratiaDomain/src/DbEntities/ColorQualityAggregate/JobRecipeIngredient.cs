@@ -219,9 +219,9 @@ public class JobRecipeIngredient
     public double GravimetricContent
     {
         get => gravimetricContent.GetSqlCompatibleNonNullValue();
-        // Uses plain SetValue, so changing the amount is not recorded as a persisted change the
+        // Uses SetValuePersistent, so changing the amount is recorded as a persisted change the
         // way the other columns are.
-        set => this.SetValue(ref gravimetricContent, value);
+        set => SetValuePersistent(ref gravimetricContent, value);
     }
 
     [TransientAttribute(PropertyAlias = "CoFa")]
