@@ -208,9 +208,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
             if (cond == null) throw new InvalidOperationException("Limits can only be retrieved if they exist");
 
             // Only limits whose attribute type is at sequence evaluation level are returned here;
-            // unlike GetLimit, inactive limits are not filtered out.
+            // as in GetLimit, inactive limits are filtered out.
             return cond.GetAllAndGroupJobLimits()
-                .Where(x => x.AttributeType.AttributeLevel == LimitLevelTypeEnum.SequenceEvaluation).ToList<AbstractJobLimit>();
+                .Where(x => x.AttributeType.AttributeLevel == LimitLevelTypeEnum.SequenceEvaluation && x.Active).ToList<AbstractJobLimit>();
         }
 
         [ModelProperty(PropertyAlias = "CrDa")]
