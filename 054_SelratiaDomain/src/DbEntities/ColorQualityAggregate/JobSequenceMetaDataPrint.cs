@@ -114,9 +114,9 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
         {
             get => this.iso126472Periodic;
 
-            // Unlike the other properties, this setter does not use SetValuePersistent, so a
-            // change here does not go through the persistent setter.
-            set => this.SetValue(ref this.iso126472Periodic, value);
+            // Like the other properties, this setter uses SetValuePersistent, so a
+            // change here goes through the persistent setter.
+            set => this.SetValuePersistent(ref this.iso126472Periodic, value);
         }
     }
 }
