@@ -94,8 +94,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
         {
             get => this.substrateSampleTechnology;
 
-            // This setter is not persistent, unlike SubstrateFactor.
-            set => this.SetValue(ref this.substrateSampleTechnology, value);
+            set => this.SetValuePersistent(ref this.substrateSampleTechnology, value);
         }
 
         private System.Nullable<double> substrateFactor;
