@@ -65,10 +65,10 @@ public class DotGainChartSettings : ToneValueChartSettingsBase, IDotGainChartSet
 	}
 
 	/// <summary>
-	/// Unlike the other setters, this one does not go through SetValue.
+	/// Like the other setters, this one goes through SetValue.
 	/// </summary>
 	[ModelPropertyAttribute(PropertyAlias = "")]
-	public bool FillArea { get => fillArea; set => fillArea = value; }
+	public bool FillArea { get => fillArea; set => SetValue(ref fillArea, value); }
 
 	[ModelPropertyAttribute(PropertyAlias = "SePrCo")]
 	public Guid SelectedProcessColorOid
