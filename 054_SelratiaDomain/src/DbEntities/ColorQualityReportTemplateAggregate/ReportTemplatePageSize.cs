@@ -125,7 +125,7 @@ public class ReportTemplatePageSize
     public static readonly ReportTemplatePageSize B5 = new ReportTemplatePageSize(ReportTemplatePageSizeEnumeration.B5, "B5", 176, 250,
         ReportTemplateUnitEnumeration.Millimeter);
 
-    public static readonly ReportTemplatePageSize Flsa = new ReportTemplatePageSize(ReportTemplatePageSizeEnumeration.Flsa, "Flsa", 612, 936,
+    public static readonly ReportTemplatePageSize Flsa = new ReportTemplatePageSize(ReportTemplatePageSizeEnumeration.Flsa, "Flsa", 216, 330,
         ReportTemplateUnitEnumeration.Millimeter);
 
     public static readonly ReportTemplatePageSize HalfLetter = new ReportTemplatePageSize(ReportTemplatePageSizeEnumeration.HalfLetter,
