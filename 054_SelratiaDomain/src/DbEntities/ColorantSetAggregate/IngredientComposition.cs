@@ -26,7 +26,7 @@ namespace Selratia.Domain.DbEntities.ColorantSetAggregate
 
         private Ingredient ingredient;
 
-        [ModelProperty(PropertyAlias = "In")]
+        [ReverseNavigationProperty(PropertyAlias = "In")]
         public virtual Ingredient Ingredient { get => ingredient; set => SetValue(ref ingredient, value); }
 
         private Ingredient ingredient1;
