@@ -46,8 +46,8 @@ public class Property : ModelBase, ICloneableDetailEntity, IDeletable, IReadOnly
     }
 
     [Transient(PropertyAlias = "DiVa")]
-    public string? DisplayValue => (this.PropertyType?.DataTypeEnhanced?.IsNormalEnumKind ?? this.PropertyType?.DataTypeEnhanced?.IsLookupEnumKind) == true
-        ? this.PropertyType.PropertyEnumeration?.SingleOrDefault(p => p.PropertyValue == this.PropertyValue)?.DisplayLabel
+    public string? DisplayValue => (this.PropertyType?.DataTypeEnhanced?.IsNormalEnumKind == true || this.PropertyType?.DataTypeEnhanced?.IsLookupEnumKind == true)
+        ? this.PropertyType?.PropertyEnumeration?.SingleOrDefault(p => p.PropertyValue == this.PropertyValue)?.DisplayLabel
         : this.PropertyValue;
 
     [ModelProperty(PropertyAlias = "PrTy")]
