@@ -42,8 +42,8 @@ public class CalculationParameters : ModelBase, IReadOnlyCalculationParameters, 
     private double limit;
     private double borderLineLimit;
     private double k1 = 1.0;
-    private double k2;
-    private double k3;
+    private double k2 = 1.0;
+    private double k3 = 1.0;
     private bool showMetamerism1;
     private bool showMetamerism2;
     private bool showMetamerism3;
@@ -206,7 +206,7 @@ public class CalculationParameters : ModelBase, IReadOnlyCalculationParameters, 
     }
 
     /// <summary>
-    /// Only k1 has an initializer, so on a new instance K1 is 1.0 while K2 and K3 start at 0.0.
+    /// k1, k2 and k3 have initializers, so on a new instance K1, K2 and K3 are all 1.0.
     /// </summary>
     [DefaultValue(1.0)]
     [ModelProperty(PropertyAlias = "K1")]
