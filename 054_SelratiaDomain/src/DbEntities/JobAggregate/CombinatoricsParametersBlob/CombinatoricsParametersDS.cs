@@ -54,7 +54,7 @@ public partial class CombinatoricsParametersDS : DataSet, IReadonlyCombinatorics
     private SchemaSerializationMode _schemaSerializationMode = SchemaSerializationMode.IncludeSchema;
 
     [Obsolete("Obsolete")]
-    public CombinatoricsParametersDS(IStreamCompressor streamCompressor, SerializationInfo info, StreamingContext context) : base(info, context)
+    public CombinatoricsParametersDS(IStreamCompressor streamCompressor, SerializationInfo info, StreamingContext context) : this(info, context)
     {
         this.streamCompressor = streamCompressor;
     }
@@ -477,7 +477,7 @@ public partial class CombinatoricsParametersDS : DataSet, IReadonlyCombinatorics
             Math.Abs(summableFixConcFactor - 1.0) > 1e-07 ||
             summableAdditiveFormulationOffset > 1e-07)
             foreach (var ingredientRow in Ingredient)
-                if (ingredientRow.IngredientType == (int)IngredientType.Binder)
+                if (ingredientRow.InCalculation && ingredientRow.IngredientType == (int)IngredientType.Binder)
                 {
                     if (ingredientRow.IsFixFormulationConcentrationNull() || !ingredientRow.FixFormulationConcentration)
                         ingredientRow.FormulationConcentration = ingredientRow.FormulationConcentration * summableFormulationFactor + summableAdditiveFormulationOffset;
@@ -629,7 +629,7 @@ public partial class CombinatoricsParametersDS : DataSet, IReadonlyCombinatorics
     // Interface implementation
     public IReadOnlyCollection<IReadonlyCombiParamIngredient> GetIngredients()
     {
-        return new List<IReadonlyCombiParamIngredient>(Ingredient);
+        return new List<IReadonlyCombiParamIngredient>(Ingredient.Where(i => i.RowState != DataRowState.Deleted));
     }
 
     public IReadOnlyCollection<IReadOnlyAttachedIngredient> AttachedIngredients
