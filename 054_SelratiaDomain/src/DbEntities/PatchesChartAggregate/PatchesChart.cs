@@ -235,7 +235,7 @@ public class PatchesChart : ModelBase, IRoot, ITimeStamp, IClipboardPasteable, I
         }
 
         this.ColorPreview = sb.ToString();
-        return this.ColorPreview;
+        return this.colorPreview;
     }
 
     /// <summary>
