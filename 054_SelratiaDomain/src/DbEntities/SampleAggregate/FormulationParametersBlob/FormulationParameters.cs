@@ -416,15 +416,15 @@ namespace Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob
 
         public Units GetInitializedUnitValues(UnitIngredientType unitIngredientType)
         {
-            // A unit row is matched by its UnitType. When none exists, a default row is created
+            // A unit row is matched by its IngredientType. When none exists, a default row is created
             // and added to the collection, so calling this changes Units.
-            var unitValues = Units.FirstOrDefault(u => u.UnitType == (int)unitIngredientType);
+            var unitValues = Units.FirstOrDefault(u => u.IngredientType == (int)unitIngredientType);
             var emptyString = string.Empty;
             if (unitValues == null)
             {
                 unitValues = new Units
                 {
-                    IngredientType = (int)IngredientType.Binder,
+                    IngredientType = (int)unitIngredientType,
                     UseDefault = true,
                     UnitType = 2,
                     UnitFactor = 1.0,
