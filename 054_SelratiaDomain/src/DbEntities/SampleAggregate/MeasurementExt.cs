@@ -168,12 +168,11 @@ namespace Selratia.Domain.DbEntities.SampleAggregate
         }
 
         /// <summary>
-        /// Detaching is delegated to the linked Measurement, so Measurement must be set before this
-        /// is called.
+        /// Detaching clears the link back to the Measurement; the Oid is kept.
         /// </summary>
         public void UncoupleItemsForExport() 
         {
-            Measurement.UncoupleItemsForExport();
+            Measurement = null;
         }
 
     }
