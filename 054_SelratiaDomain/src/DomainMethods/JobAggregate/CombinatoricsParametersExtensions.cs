@@ -113,8 +113,8 @@ namespace Selratia.Domain.DomainMethods.JobAggregate
 			if (workingPhysicalSample != null)
 			{
 				IngredientGroup ingredientGroupRow = combinatoricsParametersForManualRecipe.IngredientGroups.LastOrDefault();
-				// Max throws on an empty sequence; InitWithRecipe may have added nothing.
-				int maxSequence = combinatoricsParametersForManualRecipe.Ingredients.Max(i => i.Sequence);
+				// An empty sequence counts as 0; InitWithRecipe may have added nothing.
+				int maxSequence = combinatoricsParametersForManualRecipe.Ingredients.Select(i => i.Sequence).DefaultIfEmpty(0).Max();
 
 				foreach (SolidRecipe solidRecipeRow in workingPhysicalSample.SolidRecipes)
 				{
