@@ -36,7 +36,7 @@ namespace Selratia.Domain.DomainMethods.SampleAggregate
             }
 
             var measurements = sampleRow.Measurements;
-            if (measurements != null)
+            if (measurements != null && measurements.Any())
             {
                 // Every measurement is visited, so with several measurements the last one that has
                 // a default spectrum decides the stored values.
