@@ -615,14 +615,14 @@ public static class SampleExtensions
     /// <summary>
     /// Reorders rows by sequence only when the current order is not already strictly ascending;
     /// deleted rows are ignored for sorting and stay in the collection. When two live rows share a
-    /// sequence, only the first is kept in the sorted list, so a later duplicate is removed and not
-    /// re-added.
+    /// sequence, a later duplicate is re-added directly after the first row with that sequence.
     /// </summary>
     public static void RearrangeSolidRecipeRowsBySequence(this Sample sample)
     {
         var solidRecipeRows = new SortedList<int, SolidRecipe>();
         var needsRearrange = false;
         var previousSequence = -1;
+        var duplicateRows = new List<SolidRecipe>();
         foreach (var solidRecipe in sample.SolidRecipes)
         {
             if (solidRecipe.TrackingState != Selratia.Domain.Abstractions.Tracking.TrackingState.Deleted)
@@ -640,6 +640,10 @@ public static class SampleExtensions
 
                     previousSequence = solidRecipe.GetSequence();
                 }
+                else
+                {
+                    duplicateRows.Add(solidRecipe);
+                }
             }
         }
 
@@ -649,6 +653,7 @@ public static class SampleExtensions
             foreach (var sr in solidRecipeRows)
             {
                 toInsert.Add(sr.Value);
+                toInsert.AddRange(duplicateRows.Where(d => d.GetSequence() == sr.Key));
             }
 
             // Walks backwards so RemoveAt does not shift the indexes still to visit. Deleted rows
