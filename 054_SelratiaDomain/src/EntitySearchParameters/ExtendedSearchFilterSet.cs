@@ -326,6 +326,8 @@ public class ExtendedSearchFilterSet : HasUserGroupFolderPkFilterSet, ILabFilter
         StandardId = null;
         SkuOid = null;
         GroupOid = null;
+        BrandStatus = null;
+        ColorQualityJobStatus = null;
     }
 
     /// <summary>
