@@ -34,13 +34,13 @@ public static class SpectrumFormatExtension
     }
 
     /// <summary>
-    /// Only R3801036, R4001031 and Wildcard map back. R4002016 throws here even though the other
-    /// direction supports it.
+    /// Only R3801036, R4001031, R4002016 and Wildcard map back. Any other value throws here.
     /// </summary>
     public static SpectrumFormat ToSpectrumFormat(this ColorQualitySpectrumFormat spectrumFormat)
     {
         if (spectrumFormat == ColorQualitySpectrumFormat.R3801036) return SpectrumFormat.R3801036;
         if (spectrumFormat == ColorQualitySpectrumFormat.R4001031) return SpectrumFormat.R4001031;
+        if (spectrumFormat == ColorQualitySpectrumFormat.R4002016) return SpectrumFormat.R4002016;
         if (spectrumFormat == ColorQualitySpectrumFormat.Wildcard) return SpectrumFormat.Wildcard;
         // The null check runs after the equality checks, so those comparisons must tolerate a null
         // operand.
