@@ -157,6 +157,7 @@ namespace Selratia.Domain.FileEntities.Settings
             set
             {
                 SetValue(ref sqlUserId, value);
+                cachedConnectionString = null;
             }
         }
 
@@ -179,6 +180,7 @@ namespace Selratia.Domain.FileEntities.Settings
             set
             {
                 SetValue(ref sqlDecryptedPassword, value);
+                cachedConnectionString = null;
             }
         }
 
@@ -228,28 +230,28 @@ namespace Selratia.Domain.FileEntities.Settings
         public bool Encrypt
         {
             get { return encrypt; }
-            set { SetValue(ref encrypt, value); }
+            set { SetValue(ref encrypt, value); cachedConnectionString = null; }
         }
 
         [ModelProperty(PropertyAlias = "TrustServerCertificate")]
         public bool TrustServerCertificate
         {
             get { return trustServerCertificate; }
-            set { SetValue(ref trustServerCertificate, value); }
+            set { SetValue(ref trustServerCertificate, value); cachedConnectionString = null; }
         }
 
         [ModelProperty(PropertyAlias = "MinPoolSize")]
         public int? MinPoolSize
         {
             get { return minPoolSize; }
-            set { SetValue(ref minPoolSize, value); }
+            set { SetValue(ref minPoolSize, value); cachedConnectionString = null; }
         }
 
         [ModelProperty(PropertyAlias = "MaxPoolSize")]
         public int? MaxPoolSize
         {
             get { return maxPoolSize; }
-            set { SetValue(ref maxPoolSize, value); }
+            set { SetValue(ref maxPoolSize, value); cachedConnectionString = null; }
         }
 
         public bool IsColibriDefaultSqlServerInstance
@@ -356,12 +358,17 @@ namespace Selratia.Domain.FileEntities.Settings
 
         public override int GetHashCode()
         {
+            if (Mode == DbAccessMode.WebApiDataAccess)
+            {
+                return BaseUri?.GetHashCode() ?? 0;
+            }
+            var sqlAuthentication = GetConnectionType() == DatabaseConnectionTypeSafe.SqlServerAuthentication;
             string ownString = string.Concat(
                 Mode?.ToString() ?? "", 
                 GetConnectionType()?.ToString() ?? "", 
-                SqlUserId ?? "", 
-                SqlDecryptedPassword ?? "", 
-                SqlEncryptedPassword ?? "", 
+                sqlAuthentication ? SqlUserId ?? "" : "", 
+                sqlAuthentication ? SqlDecryptedPassword ?? "" : "", 
+                sqlAuthentication ? SqlEncryptedPassword ?? "" : "", 
                 Catalog ?? "", 
                 Server ?? "", 
                 UseWindowsIdentityForColibriLogin
