@@ -359,10 +359,11 @@ public static class InkFormulationRecipeExtensions
 
     public static DateTime IngredientCreationDate(this InkFormulationRecipe recipe, int ingredientIndex)
     {
-        // The date comes from BasicMaterials and the time from Components, so both arrays must
-        // exist and be long enough for this index.
-        var dateString = recipe.ActRecipe.RezeptType.BasicMaterials[ingredientIndex].Header.Date;
-        var time = recipe.ActRecipe.RezeptType.Components[ingredientIndex].Header.Time;
+        // Date and time come from the same header: BasicMaterials when it has this entry,
+        // otherwise Components at the same index.
+        var basicHeader = recipe.ActRecipe.RezeptType.BasicMaterials?.ElementAtOrDefault(ingredientIndex)?.Header;
+        var dateString = basicHeader != null ? basicHeader.Date : recipe.ActRecipe.RezeptType.Components.ElementAt(ingredientIndex).Header.Date;
+        var time = basicHeader != null ? basicHeader.Time : recipe.ActRecipe.RezeptType.Components.ElementAt(ingredientIndex).Header.Time;
 
         return ParseDateTime(dateString, time);
     }
