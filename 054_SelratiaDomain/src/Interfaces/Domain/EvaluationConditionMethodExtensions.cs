@@ -34,16 +34,17 @@ public static class EvaluationConditionMethodExtensions
 	{
 		StdIlluminantEnum? evaluationConditionStdIlluminantEnum = evaluationCondition.StdIlluminantEnum;
 		StdObserverEnum? evaluationConditionStdObserverEnum = evaluationCondition.StdObserverEnum;
-		// A wildcard illuminant or observer cannot name a concrete combination, so null is
+		// An unset or wildcard illuminant or observer cannot name a concrete combination, so null is
 		// returned.
-		if (evaluationConditionStdIlluminantEnum == StdIlluminantEnum.Wildcard ||
+		if (evaluationConditionStdIlluminantEnum == null || evaluationConditionStdObserverEnum == null ||
+		    evaluationConditionStdIlluminantEnum == StdIlluminantEnum.Wildcard ||
 		    evaluationConditionStdObserverEnum == StdObserverEnum.Wildcard)
 		{
 			return null;
 		}
 
-		// The ! suppresses the nullable warning only; a null enum that is not a wildcard makes
-		// .Value throw InvalidOperationException.
+		// The ! suppresses the nullable warning only; both enums are known to be set at this
+		// point.
 		StdIlluminant stdIlluminant = StdIlluminant.TryGetFromEnum(evaluationConditionStdIlluminantEnum!.Value);
 		StdObserver stdObserver = StdObserver.FromEnum(evaluationConditionStdObserverEnum!.Value);
 		if (stdIlluminant == null || stdObserver == null)
