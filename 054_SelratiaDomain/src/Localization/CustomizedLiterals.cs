@@ -42,7 +42,7 @@ namespace Selratia.Domain.Localization
 
         private static string GetValueOrDefault(string tag, string defaultValue, IUserState principal)
         {
-            return GetValueOrDefault(tag, CultureInfo.CurrentCulture, defaultValue, principal);
+            return GetValueOrDefault(tag, CultureInfo.CurrentUICulture, defaultValue, principal);
         }
 
         private static string GetValueOrDefault(string tag, CultureInfo language, string defaultValue, IUserState userState)
