@@ -85,10 +85,8 @@ namespace Selratia.Domain.RepositoryExtensions
             BrandFilterSet brandFilterSet = new BrandFilterSet(brandOids);
             brandFilterSet.ExcludeCustomProperties = excludeCustomProperties;
             brandFilterSet.ForNavigation = forNavigation;
-            // This overwrites the value set from excludeCustomProperties, so forNavigation alone
-            // decides it. For example, excludeCustomProperties=true with forNavigation=false ends
-            // as false.
-            brandFilterSet.ExcludeCustomProperties = forNavigation;
+            // The value from excludeCustomProperties is kept as given, independent of forNavigation.
+            brandFilterSet.ExcludeCustomProperties = excludeCustomProperties;
 
             IList<Brand> brands = await brandRepository.GetByFilterAsync(brandFilterSet, cancellationToken).ConfigureAwait(false);
             return brands;
