@@ -56,10 +56,10 @@ public static class FolderRepositoryDeleteExtension
 			return true;
 		}
 
-		// The first entry decides the folder type for the whole batch, and every other folder must
+		// The first non-null entry decides the folder type for the whole batch, and every other folder must
 		// match it.
-		FolderType folderType = folders.First()!.FolderTypeClass;
-		if (folders.Count(i => i.FolderType != folderType.Enum) != 0)
+		FolderType folderType = folders.First(i => i != null)!.FolderTypeClass;
+		if (folders.Count(i => i != null && i.FolderType != folderType.Enum) != 0)
 		{
 			throw new InvalidOperationException("Mixed FolderType!");
 		}
@@ -67,7 +67,7 @@ public static class FolderRepositoryDeleteExtension
 		// The wrappers expand the given folders into all their subfolders and content, so nested
 		// items are included.
 		IList<FolderWrapper> folderWrappers = await folderWrapperRepository
-			.GetByFoldersAsync(folderType.ContentType, folders.Select(i => i.Oid), cancellationToken)
+			.GetByFoldersAsync(folderType.ContentType, folders.Where(i => i != null).Select(i => i!.Oid), cancellationToken)
 			.ConfigureAwait(false);
 
 		// Sets remove duplicates when the same folder or item is reached through more than one
