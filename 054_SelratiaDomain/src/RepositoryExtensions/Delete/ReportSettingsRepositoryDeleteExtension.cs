@@ -6,6 +6,7 @@ using Selratia.Domain.Interfaces.Persistence.Repositories;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Interfaces;
 using Selratia.Localization.Abstractions;
+using System.Linq;
 using static Selratia.Domain.Abstractions.Factory.ServiceLocator;
 
 namespace Selratia.Domain.RepositoryExtensions.Delete;
@@ -39,14 +40,15 @@ public static class ReportSettingsRepositoryDeleteExtension
 
 			progress?.Report(new ProgressInformation(LiteralsResx.Deleting, ProgressInfoType.Ok, 0, 2, 4));
 
+			var allowedReportSettings = reportSettings.Where(r => r.IsDeleteAllowed(cancellationToken, progress)).ToList();
+
 			var res = await reportSettingsRepository.SaveAsync(reportSettings, cancellationToken).ConfigureAwait(false);
 
 			logger.DebugFormat("Delete of {0} ReportSettings affected {1} row(s).", reportSettings.Count, res);
 
 			progress?.Report(new ProgressInformation(LiteralsResx.Deleting, ProgressInfoType.Ok, 0, 3, 4));
-			// The custom properties of every passed item are removed, including those not allowed
-			// to be deleted. The list is copied because the method takes a List.
-			if (!await reportSettingsRepository.DeleteCustomPropertiesAsync(customPropertyValueRepository, new List<ReportSettings>(reportSettings), cancellationToken, progress).ConfigureAwait(false))
+			// Only the custom properties of items allowed to be deleted are removed.
+			if (!await reportSettingsRepository.DeleteCustomPropertiesAsync(customPropertyValueRepository, allowedReportSettings, cancellationToken, progress).ConfigureAwait(false))
 			{
 				logger.Warn("Could not delete all custom properties.");
 			}
