@@ -1181,7 +1181,7 @@ public static class FolderRepositoryExtension
         var folderArray = SplitPath(folderPath);
         Folder? lastAvailableFolder = null;
 
-        // Each name is searched across the whole library, not under the folder found before it;
+        // The first name is searched across the whole library, each later name only under the folder found before it;
         // the loop stops at the first name that is not found and returns the last match.
         foreach (var folderName in folderArray)
         {
@@ -1195,7 +1195,8 @@ public static class FolderRepositoryExtension
             }
 
             var folder = (await folderRepository.GetByFilterAsync(folderSearchParameters, cancellationToken)
-                                                .ConfigureAwait(false)).FirstOrDefault();
+                                                .ConfigureAwait(false))
+                .FirstOrDefault(f => lastAvailableFolder is null || f.ParentFolderOid == lastAvailableFolder.Oid);
 
             if (folder is null)
             {
