@@ -49,8 +49,9 @@ namespace Selratia.Domain.RepositoryExtensions
                 return new List<Result>();
             }
             var filterSet = new ResultFilterSet(primaryKeys);
-            // The navigation flag is used to skip custom properties here. It is not passed on as
-            // ForNavigation, unlike in the other lookups.
+            // The navigation flag is passed on as ForNavigation, as in the other lookups, and
+            // custom properties are not loaded for navigation.
+            filterSet.ForNavigation = forNavigation;
             filterSet.ExcludeCustomProperties = forNavigation;
             return await resultRepository.GetByFilterAsync(filterSet, cancellationToken).ConfigureAwait(false);
         }
