@@ -33,9 +33,6 @@ namespace Selratia.Domain.RepositoryExtensions
                 cs.ExcludeCustomProperties = excludeCustomProperties;
                 cs.ExcludePrivateCustomProperties = excludePrivateCustomProperties;
                 cs.ForNavigation = forNavigation;
-                // This overwrites the value set from excludeCustomProperties, so the final setting
-                // follows forNavigation.
-                cs.ExcludeCustomProperties = forNavigation;
 
                 // Restricts the result to the included lifecycle statuses, derived from the
                 // default exclude list.
