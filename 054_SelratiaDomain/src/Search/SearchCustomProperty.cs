@@ -78,13 +78,13 @@ public class SearchCustomProperty : INotifyPropertyChanged
     public static implicit operator SearchCustomProperty(
         ColorQualityJobMeasurementDomainCustomProperty? model)
     {
-        return new SearchCustomProperty(model?.CustomPropertyReadWriteModel);
+        return new SearchCustomProperty(model?.CustomPropertyReadWriteModel, false);
     }
 
     public static implicit operator SearchCustomProperty(
         ColorQualityDomainCustomProperty? model)
     {
-        return new SearchCustomProperty(model?.CustomPropertyReadWriteModel);
+        return new SearchCustomProperty(model?.CustomPropertyReadWriteModel, false);
     }
 
     /// <summary>
