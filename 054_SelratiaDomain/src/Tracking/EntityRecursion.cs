@@ -179,7 +179,7 @@ public class EntityRecursion<TEntity> where TEntity : ITrackable
         if (item is Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2.SequentialGroup sg)
         {
             // foreign key of products uses Nullable so we need to handle foreign key differently
-            if (sg.ProductTemplateOid == null || sg.ProductTemplateOid.Value != sg.ProductTemplate.Oid)
+            if (sg.ProductTemplateOid == null || sg.ProductTemplateOid.Value != sg.ProductTemplate?.Oid)
             {
                 message.Append("Referential Integrity Violation: ").Append(path).Append(Environment.NewLine);
             }
