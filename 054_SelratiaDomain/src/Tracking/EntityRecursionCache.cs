@@ -32,7 +32,8 @@ public class EntityRecursionCache
                     {
                         // Collections are followed only when their first generic argument is
                         // trackable; non-generic collections are skipped.
-                        if (typeof(ICollection).IsAssignableFrom(property.PropertyType))
+                        if (typeof(ICollection).IsAssignableFrom(property.PropertyType) ||
+                            (typeof(IEnumerable).IsAssignableFrom(property.PropertyType) && !typeof(ITrackable).IsAssignableFrom(property.PropertyType)))
                         {
                             var firstType = property.PropertyType.GetGenericArguments().FirstOrDefault();
                             if (firstType != null && typeof(ITrackable).IsAssignableFrom(firstType)) 
