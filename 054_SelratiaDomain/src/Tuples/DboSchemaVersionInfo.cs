@@ -94,7 +94,7 @@ public class DboSchemaVersionInfo : IDboSchemaVersionInfo, IEquatable<DboSchemaV
         var list = new List<DboSchemaVersionInfo>();
         for (int i = SchemaVersion + 1; i <= LegacySchemaVersion; i++)
         {
-            list.Add(new DboSchemaVersionInfo(i, LegacyProceduresVersion, DatabaseVersionConstants.CurrentAppVersion));
+            list.Add(new DboSchemaVersionInfo(i, LegacyProceduresVersion, DatabaseVersionConstants.BacpacThresholdVersionNumber));
         }
 
         for (int i = ColibriDboVersion.VersionNumber + 1; i <= DatabaseVersionConstants.CurrentAppVersion.VersionNumber; i++)
@@ -117,16 +117,16 @@ public class DboSchemaVersionInfo : IDboSchemaVersionInfo, IEquatable<DboSchemaV
     public override int GetHashCode() => HashCode.Combine(SchemaVersion, ProceduresVersion, ColibriDboVersion);
 
     /// <summary>
-    /// Null on the left gives false even when the right is null too.
+    /// Null on the left gives true only when the right is null too.
     /// </summary>
     public static bool operator ==(DboSchemaVersionInfo left, DboSchemaVersionInfo right)
     {
-        return left?.Equals(right) ?? false;
+        return left?.Equals(right) ?? right is null;
     }
 
     public static bool operator !=(DboSchemaVersionInfo left, DboSchemaVersionInfo right)
     {
-        return !(left?.Equals(right) ?? false);
+        return !(left?.Equals(right) ?? right is null);
     }
 
 
