@@ -15,11 +15,18 @@ public class FolderPathCacheKey
 	public FolderType.FolderTypeEnum FolderTypeEnum { get; }
 
 	/// <summary>
-	/// Only the folder id feeds the hash. Equals is not overridden, so two keys match only if they
-	/// are the same instance.
+	/// Only the folder id feeds the hash. Two keys are equal when both the folder id and the
+	/// folder type match.
 	/// </summary>
 	public override int GetHashCode()
 	{
 		return FolderOid.GetHashCode();
+	}
+
+	public override bool Equals(object? obj)
+	{
+		return obj is FolderPathCacheKey other
+			&& FolderOid == other.FolderOid
+			&& FolderTypeEnum == other.FolderTypeEnum;
 	}
 }
