@@ -242,6 +242,7 @@ namespace AlraLioMA68
 			logger.LogDebug(nameof(InitLocalTrigger));
 			// "um" is sent once to read the current timestamp before polling starts, so a stale
 			// measurement is not imported.
+			lastErrorNumber = rs232ErrorNoError;
 			Command = "um";
 			umCounter = 0;
 			SendCommand();
@@ -277,6 +278,7 @@ namespace AlraLioMA68
 
 			spectroMessageBoxHelper.InformationWithCaption(TextRes.MESSAGE_CALIBRATION_BEGIN, TextRes.MESSAGE_CALIBRATION_SCREEN);
 
+			lastErrorNumber = rs232ErrorNoError;
 			Command = "yz";
 			SendCommand();
 
@@ -468,6 +470,8 @@ namespace AlraLioMA68
 			////////////////////////////////////// Save the new configuration
 			SaveConfiguration();
 
+			lastErrorNumber = rs232ErrorNoError;
+			lastErrorText = "";
 			InitInstrument();
 			if (lastErrorNumber != rs232ErrorNoError)
 			{
@@ -668,7 +672,7 @@ namespace AlraLioMA68
 
 		private void RS232Port_DataReceived(object sender, SerialDataReceivedEventArgs e)
 		{
-			Thread.CurrentThread.Name = "RS232Port_DataReceiver";
+			if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "RS232Port_DataReceiver";
 			try
 			{
 				while (rs232Port.BytesToRead > 0)
@@ -926,7 +930,7 @@ namespace AlraLioMA68
 		#region Timeout processing
 		private void TransmissionTimeoutTimer_Elapsed(object sender, ElapsedEventArgs e)
 		{
-			Thread.CurrentThread.Name = "TransmissionTimeoutTimer_Elapsed";
+			if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "TransmissionTimeoutTimer_Elapsed";
 			try
 			{
 				logger.LogDebug("Transmission timeout");
@@ -985,7 +989,7 @@ namespace AlraLioMA68
 		{
 			try
 			{
-				Thread.CurrentThread.Name = "PollTimer_EventHandler";
+				if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "PollTimer_EventHandler";
 
 				// Waits only if another thread holds the lock; nothing here takes it for the
 				// duration of the poll, so it does not stop two polls overlapping.
