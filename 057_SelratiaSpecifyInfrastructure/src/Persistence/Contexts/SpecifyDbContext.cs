@@ -508,13 +508,14 @@ public class SpecifyDbContext : DbContext
             entity.Property(e => e.RegEx).HasMaxLength(1000);
             entity.Property(e => e.TableName).HasMaxLength(100);
 
-            // This makes Property.PropertyTypeId a foreign key to PropertyType with a one-to-one
-            // shape, so EF expects at most one Property per type; the unique IX_Property index
-            // still allows several rows per type that differ in record, colour quality or
-            // sequence.
-            entity.HasOne(e => e.Property)
+            // This makes Property.PropertyTypeId a foreign key to PropertyType with a one-to-many
+            // shape, matching the unique IX_Property index, which allows several rows per type
+            // that differ in record, colour quality or sequence. The single-valued
+            // PropertyType.Property navigation cannot hold several rows, so it is not mapped.
+            entity.Ignore(e => e.Property);
+            entity.HasMany<Property>()
                 .WithOne(e => e.PropertyType)
-                .HasForeignKey<Property>(e => e.PropertyTypeId);
+                .HasForeignKey(e => e.PropertyTypeId);
         });
 
         modelBuilder.Entity<Result>(entity =>

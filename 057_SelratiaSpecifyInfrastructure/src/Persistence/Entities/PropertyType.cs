@@ -46,8 +46,8 @@ namespace Selratia.Specify.Infrastructure.Persistence.Entities
         #region Associations
 
         /// <summary>
-        /// Declared as a single navigation and not as a collection, so each type is mapped to at
-        /// most one Property.
+        /// Declared as a single navigation and not as a collection, so it cannot hold the several
+        /// Property rows of a type and is not mapped.
         /// </summary>
         public virtual Property? Property { get; set; }
         #endregion
