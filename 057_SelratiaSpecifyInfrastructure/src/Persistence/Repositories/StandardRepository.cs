@@ -106,11 +106,11 @@ public class StandardRepository(
 
         // Pass 2: Fetch breakdowns of already loaded fulltones
         var alreadyIn = sampleList.Select(i => i.SampleOid).ToHashSet();
-        // Both the breakdown and its full-tone parent must already be in the result, so every row
-        // found here is dropped by the filter below and adds nothing to the list.
+        // Breakdowns whose full-tone parent is already in the result are fetched, and those not
+        // yet listed are added to the list.
         var breakdowns = await dbContext.Samples.AsNoTracking()
             .Where(s => s.Discriminator == "Breakdown"
-                && alreadyIn.Contains(s.SampleOid)
+                && !alreadyIn.Contains(s.SampleOid)
                 && alreadyIn.Contains(s.FulltoneSampleOid ?? Guid.Empty))
             .ToListAsync().ConfigureAwait(false);
         sampleList.AddRange(breakdowns.Where(b => !alreadyIn.Contains(b.SampleOid)));
