@@ -19,7 +19,7 @@ namespace Selratia.Controls
 {
     /// <summary>
     /// Computes tolerance contours around a standard color. The fit parameters live in static
-    /// fields, so concurrent calls can overwrite each other's delta type and k values.
+    /// fields, so each fit holds a shared lock while it sets and uses them.
     /// </summary>
     public static class Colordiff
     {
@@ -34,8 +34,9 @@ namespace Selratia.Controls
         static double E_94_kl;
         static bool fitab;
         static DELTA_TYPE deltatype;
+        static readonly object fitLock = new object();
         /// <summary>
-        /// Shared k factors read by FitX. They are set by GetabInternal and GetL before fitting and
+        /// Shared k factors read by FitX. They are set by GetAOrBAtLimit, GetabInternal and GetL before fitting and
         /// hold whatever the previous call left.
         /// </summary>
         static readonly double[] k = new double[6];
@@ -237,8 +238,11 @@ namespace Selratia.Controls
 
             var iter = new double[1];
             double fret = 0, epsilon = 0;
+            lock (fitLock)
+            {
             deltatype = delta_type;
             fitab = true;
+            Array.Copy(delta_k, k, Math.Min(delta_k.Length, k.Length));
 
             // x[0] = E/Radius
             // x[1] = angle
@@ -267,6 +271,7 @@ namespace Selratia.Controls
             if (isA)
                 return x[6];
             return x[7];
+            }
         }
 
         public static double GetAPlus(DELTA_TYPE delta_type, double[] delta_k, Coordinates standard, double deltaE)
@@ -358,9 +363,9 @@ namespace Selratia.Controls
         }
         private static void PutInCache(string key, IList<double[]> value)
         {
-            // The check is for equality, not >=, so concurrent adds can push a block past 100
-            // entries without triggering a rotation.
-            if (abCache[freshestBlockIndex].Count == MAX_SIZE_PER_BLOCK)
+            // The check uses >=, so a block pushed past 100 entries by promotions or concurrent
+            // adds still triggers a rotation.
+            if (abCache[freshestBlockIndex].Count >= MAX_SIZE_PER_BLOCK)
             {
                 // Adding NR_CACHE_BLOCKS before subtracting 1 keeps the index non-negative; for
                 // example, index 0 becomes 2.
@@ -419,6 +424,8 @@ namespace Selratia.Controls
             var iter = new double[1];
             double fret = 0, epsilon = 0;
 
+            lock (fitLock)
+            {
             deltatype = delta_type;
             fitab = true;
 
@@ -512,6 +519,7 @@ namespace Selratia.Controls
                 if (plotB[i] > plotSize[3]) plotSize[3] = plotB[i];
                 if (plotB[i] < plotSize[2]) plotSize[2] = plotB[i];
             }
+            }
         }
 
         public static void GetLab3D(
@@ -528,6 +536,8 @@ namespace Selratia.Controls
 
             // kParams must hold at least 8 values: CMC l and c, CIE94 kl, kc and kh, then CIE2000
             // kl, kc and kh.
+            lock (fitLock)
+            {
             CMC_l = kParams[0];
             CMC_c = kParams[1];
 
@@ -594,7 +604,7 @@ namespace Selratia.Controls
                 }
                 rich += step_size;
             }
-
+            }
         }
 
         public static void GetL(DELTA_TYPE delta_type, double[] delta_k,
@@ -617,6 +627,8 @@ namespace Selratia.Controls
 
             plotL = new double[2];
 
+            lock (fitLock)
+            {
             deltatype = delta_type;
             // Turns off the a/b ray in FitX; the sample a and b stay at the given values while L
             // is fitted.
@@ -690,6 +702,7 @@ namespace Selratia.Controls
                 x[5] = standard.L + Math.Pow(-1, i) * E;
                 Mat.Taylor(FitX, x, margin, null, null, iter, ref fret, itmax: 20, m: 1, n: 8, ref epsilon);
                 plotL[i] = x[5];
+            }
             }
         }
     }
