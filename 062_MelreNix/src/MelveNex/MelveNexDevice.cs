@@ -339,10 +339,13 @@ namespace MelreNix.MelveNex
                 MeasureWorker = new MeasureWorker(this, logger);
             }
 
-            // The task is created only once. The shared cts is never replaced, so after
-            // StopOnlineMode cancels it, the task cannot run again on this instance.
-            if (MeasureTask == null)
+            // The task is created again, with a fresh cts, once a stopped task has finished.
+            if (MeasureTask == null || MeasureTask.IsCompleted)
             {
+                if (cts.IsCancellationRequested)
+                {
+                    cts = new CancellationTokenSource();
+                }
                 MeasureTask = new Task(() => MeasureWorker.MeasureThreadRun(initParams.ImageMode, cts.Token), cts.Token);
             }
 
@@ -361,9 +364,8 @@ namespace MelreNix.MelveNex
                 return false;
             }
 
-            // Checking for Running does not catch the other non-Created states, so Start may still
-            // throw if the task has already finished or been cancelled.
-            if (MeasureTask.Status != TaskStatus.Running)
+            // Start is called only while the task is still in the Created state.
+            if (MeasureTask.Status == TaskStatus.Created)
             {
                 MeasureTask.Start();
             }
@@ -961,7 +963,7 @@ namespace MelreNix.MelveNex
         /// <summary>
         /// Cancellation token source
         /// </summary>
-        private readonly CancellationTokenSource cts = new CancellationTokenSource();
+        private CancellationTokenSource cts = new CancellationTokenSource();
         #endregion
     }
 }
