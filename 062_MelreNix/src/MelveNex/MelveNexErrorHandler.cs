@@ -97,7 +97,7 @@ namespace MelreNix.MelveNex
         {
             //check error sections for zero and return if both sections are zero
 
-            short unitErrorCode = (short)((errorCode & 0xFFFF0000) / 18);
+            short unitErrorCode = (short)((errorCode & 0xFFFF0000) >> 16);
             // For example, 0x00030204 gives a library part of 0x0204.
             short dllErrorCode = (short)(errorCode & 0xFFFF);
 
@@ -109,10 +109,10 @@ namespace MelreNix.MelveNex
 
             // Each non-zero part contributes its own message line.
             if(dllErrorCode !=0)
-                dllErrorMessage = $"{OemCommandDllError.GetErrorMessageByCode(errorCode)} (cmd:0x{cmdCode.ToString("x4")} DLL Error:0x{errorCode.ToString("x8")})"; 
+                dllErrorMessage = $"{OemCommandDllError.GetErrorMessageByCode(dllErrorCode)} (cmd:0x{cmdCode.ToString("x4")} DLL Error:0x{errorCode.ToString("x8")})"; 
 
             if(unitErrorCode != 0)
-                unitErrorMessage = $"{OemCommandUnitError.GetErrorMessageByCode(errorCode)} (cmd:0x{cmdCode.ToString("x4")} Unit Error:0x{errorCode.ToString("x8")})";
+                unitErrorMessage = $"{OemCommandUnitError.GetErrorMessageByCode(unitErrorCode)} (cmd:0x{cmdCode.ToString("x4")} Unit Error:0x{errorCode.ToString("x8")})";
 
             string errorMsg;
             // When both parts are set, the library message comes first and the unit message
