@@ -185,7 +185,7 @@ public class ReturnData : IEnumerator<string>, IEnumerable
     {
         object val;
         // The type is chosen from the next tag without moving past it. An unknown tag returns an
-        // empty string and does not advance, so MoveNext would return the same empty value again.
+        // empty string and moves to the end, since the length of its value is not known.
         switch (this._return[this.pos])
         {
             case 1:
@@ -217,6 +217,7 @@ public class ReturnData : IEnumerator<string>, IEnumerable
                 break;
             default:
                 val = null;
+                this.pos = this._return.Length;
                 break;
         }
 
