@@ -479,13 +479,11 @@ public class SendValueStandardRsp : BycMacResponse
     }
 
     /// <summary>
-    /// The lookup result is discarded. The date is always read from slot 4, the first value cell,
-    /// whatever the id.
+    /// The date is read from the value cell in the column of the transfer scale with this id.
     /// </summary>
     public DateTime GetDateTime(short id)
     {
-        GetDouble(id);
-        return SendStandardRsp.FromOaDate((double)Data[4]);
+        return SendStandardRsp.FromOaDate(GetDouble(id));
     }
 
     public double GetDouble(short id)
