@@ -87,7 +87,7 @@ namespace MelreNix {
             // Blocks the Load handler until the device labels are filled and the port text is
             // refreshed from the first Configuration row. UpdateDeviceDataAsync returns a
             // completed task, so this waits only for the synchronous body.
-            Task.Run(UpdateDeviceDataAsync).Wait();
+            UpdateDeviceDataAsync().Wait();
             bool calibrationIntervalEditAllowed = permissionValidator.HasColibriPermission(Permission.EditCriticalInstrumentSettings);
             textEditCalibrationInterval.Enabled = calibrationIntervalEditAllowed;
         }
