@@ -1094,6 +1094,7 @@ namespace Selratia.UI.GamutViewer3D
     public void Delete(TabWithControl tabWithControl)
     {
       collection[tabWithControl].Dispose();
+      collection.Remove(tabWithControl);
     }
 
     public void ToSetShowColorTravel(TabWithControl tabWithControl, bool showColorTravel)
