@@ -190,7 +190,8 @@ namespace Selratia.Computation.Colorimetry
             var sample2h = sample2.ColorCoordinate.h;
             while (sample2h > 180) sample2h -= 360;
 
-            return Math.Abs(sample1h - sample2h);
+            var diff = Math.Abs(sample1h - sample2h);
+            return diff > 180 ? 360 - diff : diff;
         }
 
         private static Light GetLight(int length) => (Light)LightFactory.GetInstance(length, (int)ColorimetryGlobals.OBSERVER, ColorimetryGlobals.ILLUMINANT, BandpassCorrectedState.Unknown);
@@ -220,7 +221,12 @@ namespace Selratia.Computation.Colorimetry
                 tmpSample.ColorCoordinate = ColorCoordinateCalculator.ColorCoordFromSpectrum(tmpSample.SpectrumOverWhite, GetLight(tmpSample.SpectrumOverWhite.Length), gloss, BandpassCorrectedState.Unknown).LabCh;
 
             if (assignMode == AssignmentModes.OnlyH)
+            {
+                Error = 0;
+                Warning = 0;
+                foreach (var sample in Samples) sample.Error = 0;
                 return HOnlyAssignColors();
+            }
 
             if (assignMode == AssignmentModes.Normalize)
             {
@@ -281,6 +287,7 @@ namespace Selratia.Computation.Colorimetry
                 for (var i = 0; i < Samples.Length; i++)
                     if (finalPath[i] == -1)
                     {
+                        Samples[i].StandardIndex = -1;
                         // A count of one means only the -1 option existed, so no standard was
                         // within MaxDe. Otherwise the near standards were all taken by other
                         // samples.
@@ -304,7 +311,7 @@ namespace Selratia.Computation.Colorimetry
             }
             else
             {
-                foreach (var sample in Samples) sample.Error = FarFromAllStandards;
+                foreach (var sample in Samples) { sample.Error = FarFromAllStandards; sample.StandardIndex = -1; }
                 Error = FarFromAllStandards;
             }
 
