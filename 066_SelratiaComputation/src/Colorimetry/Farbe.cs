@@ -457,8 +457,8 @@ private const double Pito180 = 57.29577951;
             // After this step cxna holds the partial derivatives of a* with respect to X and of b*
             // with respect to Z, and bxna holds those of L*, a* and b* with respect to Y. cxna[0]
             // is zeroed because X does not enter L*.
-            cxna[1] = -dfaktor[1] * cxna[0];
-            cxna[2] = dfaktor[2] * cxna[2];
+            cxna[1] = dfaktor[1] * cxna[0];
+            cxna[2] = -dfaktor[2] * cxna[2];
             bxna[0] = dfaktor[0] * dx;
             bxna[1] = -dfaktor[1] * dx;
             bxna[2] = dfaktor[2] * dx;
