@@ -78,8 +78,25 @@ public class ColorCoordinate : IColorCoordinate
         var c = (ColorCoordinate)ColorCoordinateCalculator.ColorCoordFromSpectrum(spectrum, light, gloss,
             bandpassCorrected);
 
-        // Only XYZxy, StandardRgb and WhitePoint are taken from the computed coordinate, while
-        // every value cached earlier in this instance is kept as it was.
+        // Only XYZxy, StandardRgb and WhitePoint are taken from the computed coordinate, and
+        // every value cached earlier in this instance is cleared so it is derived again.
+        this.cieLabCh = null;
+        this.selreRelCh = null;
+        this.rgb = null;
+        this.srgbInt = null;
+        this.undertoneAssessment = null;
+        this.whitenessBerger = null;
+        this.whitenessCie = null;
+        this.tintingCie = null;
+        this.yellownessAstmD1925Rev70 = null;
+        this.yellownessAstmE313Rev73 = null;
+        this.yellownessAstmE313Rev96 = null;
+        this.tintIndexAstmE313Rev05 = null;
+        this.jetnessMyDin55979Rev1989 = null;
+        this.jetnessMc = null;
+        this.jetnessDm = null;
+        this.deltaELimitDin6175Part1 = null;
+        this.lightReflectanceValue = null;
         this.XYZxy = c.XYZxy;
         this.WhitePoint = ColorCoordinateCalculator.GetWhitePoint(light);
         this.StandardRgb = c.StandardRgb;
