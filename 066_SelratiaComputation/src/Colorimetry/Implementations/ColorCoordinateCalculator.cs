@@ -1387,7 +1387,7 @@ public class ColorCoordinateCalculator : IColorCoordinateCalculator
         }
         if (ReferenceEquals(stdObserver, StdObserver.TwoDegree))
         {
-            return colorCoordXYZxy.Y + 3.400 * colorCoordXYZxy.Z - 3.895 * colorCoordXYZxy.X;
+            return colorCoordXYZxy.Y + 3.440 * colorCoordXYZxy.Z - 3.895 * colorCoordXYZxy.X;
         }
         return double.NaN;
     }
