@@ -77,8 +77,8 @@ public class DeltaAudi2000Calculator : IDeltaAudi2000Calculator
             //Berechnung von Ch mit von Lxy ausgehend
             double deltaCs = samples[i].C - standards[i].C;
             // If the ΔL and ΔC terms exceed ΔE because of rounding, the value under the root is
-            // negative and the result is NaN.
-            double deltaHs = Math.Sqrt(deltaE * deltaE - deltaLys * deltaLys - deltaCs * deltaCs);
+            // taken as zero.
+            double deltaHs = Math.Sqrt(Math.Max(0, deltaE * deltaE - deltaLys * deltaLys - deltaCs * deltaCs));
 
             double deltaCsLocal = Math.Abs(samples[j].C - samples[j + 1].C);
             double fCcar = fy * 1.478 * (deltaCsLocal / deltaNorm) + 0.014 * chromaForStop + 0.27;
