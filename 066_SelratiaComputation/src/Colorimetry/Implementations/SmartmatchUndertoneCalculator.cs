@@ -136,6 +136,8 @@ public class SmartmatchUndertoneCalculator : ISmartmatchUndertoneCalculator
             
         do
         {
+            lowerLevel = lowerKeyvaluepair.Current.Key;
+            upperLevel = upperKeyvaluepair.Current.Key;
             // Matches when the target is at or below the lower level, which catches targets under
             // the first step, or when it lies in the interval above lower up to upper.
             if ((targetLevel <= lowerKeyvaluepair.Current.Key) &&
