@@ -732,7 +732,7 @@ public class Light : ILight
             sum2 = 0.0;
             // Samples above the last band are folded into the final band in the same way as the
             // head samples.
-            tmp = kz + kn;
+            tmp = kz;
             while (tmp < 83)
             {
                 sum2 += y[j][tmp] * kn;
