@@ -430,7 +430,7 @@ namespace Selratia.Computation.Formulation
                         {
                             var differenceFactor = psr.GetAmount(amountTypeEnum) / correctedRow.GetAmount(amountTypeEnum);
                             if (correctedRow.GetAmount(amountTypeEnum) < psr.GetAmount(amountTypeEnum) &&
-                                psr.GetAmount(amountTypeEnum) > 0)
+                                psr.GetAmount(amountTypeEnum) > 0 && correctedRow.GetAmount(amountTypeEnum) > 0)
                             {
                                 if (differenceFactor > highestDifferenceFactor)
                                 {
