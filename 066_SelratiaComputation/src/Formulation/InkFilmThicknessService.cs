@@ -73,6 +73,7 @@ namespace Selratia.Computation.Formulation
             // run still leaves a negative binder.
             var kvp = KeyValuePairs.FromSerialString(sample.SeWarning);
             kvp.Delete("InkFilmThicknessWarning");
+            sample.SeWarning = kvp.ToSerialString();
 
             foreach (var ingredient in sample
                 .GetOrderedSolidRecipes()
