@@ -266,7 +266,7 @@ namespace Selratia.Computation.Formulation
 				solidRecipes: sample.GetOrderedSolidRecipes(),
 				viscosityUnit: formulationParameters.GetViscosityUnitOrDefault(),
 				targetViscosity: formulationParameters.GetViscosityOrDefault(),
-				expectedTotal: formulationParameters.GetAmount(),
+				expectedTotal: 100.0,
 				progress: progress
 			);
 
