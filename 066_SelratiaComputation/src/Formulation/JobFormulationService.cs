@@ -282,7 +282,8 @@ public class JobFormulationService : IJobFormulationService
                 {
                     if (ingredientOid != physicalRecipeIngredient.IngredientOid ||
                         predictedRecipeIngredient.GravimetricContent >= physicalRecipeIngredient.GravimetricContent ||
-                        !(physicalRecipeIngredient.GravimetricContent > 0))
+                        !(physicalRecipeIngredient.GravimetricContent > 0) ||
+                        !(predictedRecipeIngredient.GravimetricContent > 0))
                     {
                         continue;
                     }
