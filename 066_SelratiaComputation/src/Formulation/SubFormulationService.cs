@@ -730,9 +730,9 @@ public class SubFormulationService : ISubFormulationService
             if (isBinderMode)
             {
                 IngredientType type = x.GetIngredientType();
-                // Here a Leftover counts only at array index 1, the second row. A white row counts
+                // Here a Leftover counts only at array index 0, the first row. A white row counts
                 // by colour group whatever its ingredient type.
-                if (type == IngredientType.Binder || (type == IngredientType.Leftover && i == 1) ||
+                if (type == IngredientType.Binder || (type == IngredientType.Leftover && i == 0) ||
                     (weightMode == WeightMode.WeightOfBinderAndWhite && x.GetIngredientColorGroup() == ColorGroup.White))
                 {
                     processTotal += amo;
