@@ -94,6 +94,9 @@ namespace Selratia.Computation.Numerics.LinearAlgebra
 
 			determinant = determinant * matrix[n - 1][n - 1];
 
+			if (Math.Abs(matrix[n - 1][n - 1]) <= double.Epsilon)
+				return false;
+
 			return true;
 		}
 
