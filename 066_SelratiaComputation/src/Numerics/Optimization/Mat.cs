@@ -382,7 +382,11 @@ namespace Selratia.Computation.Numerics.Optimization
 
                 // Solves for the step dm. mat receives R for the covariance step, and bmod is
                 // overwritten with the negated residual.
-                Mat.Ortho(a, bmod, dm, mat, m + modNzero, nzero);
+                if (Mat.Ortho(a, bmod, dm, mat, m + modNzero, nzero) != 0)
+                {
+                    func(x, f);
+                    return 3;
+                }
 
                 var found = true;
 
@@ -405,6 +409,7 @@ namespace Selratia.Computation.Numerics.Optimization
                 if (found)
                 {
                     Ortho_ret = 0;
+                    break;
                 }
                 else
                 {
