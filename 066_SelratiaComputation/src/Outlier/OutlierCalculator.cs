@@ -350,8 +350,8 @@ public class OutlierCalculator:IOutlierCalculator
         // entry per wavelength.
         var colorCoord = ColorCoordinateCalculator.ColorCoordFromSpectrum(spectrum, light, gloss, bandpassCorrected);
 
-        var delLabDelXyz = CalculateDelLabDelXYZ(new []{colorCoord.L, colorCoord.a, colorCoord.b}, light.Norm, 
-                                                                      new []{colorCoord.X, colorCoord.Y, colorCoord.Z});
+        var delLabDelXyz = CalculateDelLabDelXYZ(new []{colorCoord.L, colorCoord.a, colorCoord.b}, 
+                                                                      new []{colorCoord.X, colorCoord.Y, colorCoord.Z}, light.Norm);
         var dLdY = delLabDelXyz[0];
         var dadX = delLabDelXyz[1];
         var dadY = delLabDelXyz[2];
@@ -396,7 +396,7 @@ public class OutlierCalculator:IOutlierCalculator
         var YN = xyzN[1];
         var ZN = xyzN[2];
 
-        if( L > 0.008856 )
+        if( Y / YN > 0.008856 )
         {
             // Derivative of the cube-root branch: d/dY of 116·(Y/YN)^(1/3) equals
             // 116/(3Y)·(Y/YN)^(1/3). A zero X, Y or Z in these branches gives infinity or NaN.
@@ -407,27 +407,27 @@ public class OutlierCalculator:IOutlierCalculator
             delLabDelXyz[0] = 903.29 / YN;
         }
 
-        if (a > 0.008856)
+        if (X / XN > 0.008856)
         {
             delLabDelXyz[1] = (500.0 / (3.0 * X)) * Math.Pow(X / XN, 1 / 3.0);
-            delLabDelXyz[2] = -(500.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0);
+            delLabDelXyz[2] = Y / YN > 0.008856 ? -(500.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0) : -3893.5 / YN;
         }
         else
         {
             // 3893.5 = 500 × 7.787 and 1557.4 = 200 × 7.787. These are the linear-segment slopes
             // for a and b.
             delLabDelXyz[1] = 3893.5 / XN;
-            delLabDelXyz[2] = -3893.5 / YN;
+            delLabDelXyz[2] = Y / YN > 0.008856 ? -(500.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0) : -3893.5 / YN;
         }
 
-        if (b > 0.008856)
+        if (Z / ZN > 0.008856)
         {
-            delLabDelXyz[3] = (200.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0);
+            delLabDelXyz[3] = Y / YN > 0.008856 ? (200.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0) : 1557.4 / YN;
             delLabDelXyz[4] = -(200.0 / (3.0 * Z)) * Math.Pow(Z / ZN, 1 / 3.0);
         }
         else
         {
-            delLabDelXyz[3] = 1557.4 / YN;
+            delLabDelXyz[3] = Y / YN > 0.008856 ? (200.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0) : 1557.4 / YN;
             delLabDelXyz[4] = -1557.4 / ZN;
         }
             
