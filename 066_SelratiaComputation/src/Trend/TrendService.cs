@@ -267,7 +267,7 @@ public class TrendService : ITrendService
                 firstLimitBorderItem.LimitThreshold, dataPoint);
         }
 
-        if (dataPoint > lastLimitBorderItem.LimitThreshold)
+        if (dataPoint >= lastLimitBorderItem.LimitThreshold)
         {
             return MapLogisticUpper(limitBorderRange.CommonMax, lastLimitBorderItem.CommonThreshold,
                 lastLimitBorderItem.LimitThreshold, dataPoint);
