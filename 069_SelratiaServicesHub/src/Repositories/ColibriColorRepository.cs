@@ -187,7 +187,7 @@ namespace Selratia.Services.Hub.Repositories
             else
             {
                 // Return samples with default specular geometry type
-                validSamples.UnionWith(samples.Where(s => s.Measurements?.FirstOrDefault() is not null).Select(s => s.Oid));
+                validSamples.UnionWith(samples.Where(s => s.Measurements?.FirstOrDefault(m => geometryType is null || geometryType == GeometryType.Wildcard || m.GetSpectrumCondition().GetSpecularGeometryType().GetGeometryType() == geometryType) is not null).Select(s => s.Oid));
             }
             
             return new ColibriColorImportDto
