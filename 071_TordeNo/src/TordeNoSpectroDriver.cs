@@ -251,6 +251,12 @@ namespace TordeNo {
             if (NeedsCalibration) {
                 spectroMessageBoxHelper.ErrorWithCaption(TextRes.ERROR_DEVICE_NOT_CALIBRATED_MEASUREMENT, TextRes.DEVICE_MEASUREMENT);
             }
+            if (gradient == null || offset == null) {
+                if (!NeedsCalibration) {
+                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ERROR_DEVICE_NOT_CALIBRATED_MEASUREMENT, TextRes.DEVICE_MEASUREMENT);
+                }
+                return false;
+            }
             int[] data = new int[16];
             double[] values = new double[16];
             lastError = teleflashGetDataAsInt16(theInstrument, data);
@@ -665,10 +671,10 @@ namespace TordeNo {
             }
             // Reference tile values are stored on the fixed 400–700 nm grid and are moved onto the
             // instrument's own channel wavelengths so they line up with the raw readings.
-            double[] blackTile = Interpolate(referenceBlackTileData,
+            double[] blackTile = Interpolate((double[])referenceBlackTileData.Clone(),
                                              waveLengthDataAbsolute,
                                              waveLengthData);
-            double[] whiteTile = Interpolate(referenceWhiteTileData,
+            double[] whiteTile = Interpolate((double[])referenceWhiteTileData.Clone(),
                                              waveLengthDataAbsolute,
                                              waveLengthData);
 
