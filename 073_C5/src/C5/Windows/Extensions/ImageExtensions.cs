@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Runtime.InteropServices;
 namespace C5.Windows.Extensions;
 public static class ImageExtensions
 {
@@ -32,7 +33,14 @@ public static class ImageExtensions
         graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
         graphics.DrawImage( img, x, y, width, height );
         graphics.Flush();
-        // The icon wraps a handle made from the bitmap.
-        return Icon.FromHandle(square.GetHicon());
+        // The icon is an owned copy of a handle made from the bitmap; the handle itself is
+        // destroyed on Windows (Mono has no user32 DestroyIcon).
+        var hIcon = square.GetHicon();
+        var icon = (Icon)Icon.FromHandle(hIcon).Clone();
+        if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT) DestroyIcon(hIcon);
+        return icon;
     }
+
+    [DllImport("user32.dll", SetLastError = true)]
+    private static extern bool DestroyIcon( System.IntPtr hIcon );
 }
