@@ -182,6 +182,7 @@ namespace C5.Windows.Utils
             }
             BackgroundWorker languageWorker = new AbortableBackgroundWorker();
             languageWorker.DoWork += languageWorker_DoWork;
+            languageWorker.RunWorkerCompleted += languageWorker_RunWorkerCompleted;
             languageWorker.RunWorkerAsync(barSubItemLanguagePacks);
         }
 
@@ -213,8 +214,16 @@ namespace C5.Windows.Utils
                     }
                 }
 
-                // Runs on the worker thread, so the menu is rebuilt off the UI thread.
-                if (e.Argument is BarSubItem barSubItemLanguages)
+                e.Result = e.Argument;
+            }
+        }
+
+        static void languageWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (OptionalLanguagesLock)
+            {
+                // Runs on the thread that started the worker, so the menu is rebuilt on the UI thread.
+                if (e.Error == null && e.Result is BarSubItem barSubItemLanguages)
                 {
                     barSubItemLanguages.Visibility = BarItemVisibility.Always;
 
