@@ -45,14 +45,14 @@ namespace C5.Windows.Utils
         }
         
         /// <summary>
-        /// control.Bounds is in parent coordinates, while CreateGraphics draws in client
-        /// coordinates, so the drawing is offset by the control's location.
+        /// control.ClientRectangle is in client coordinates, matching CreateGraphics, so the
+        /// drawing covers the control's client area.
         /// </summary>
         public static void DrawColorPreview(Control control, string colorPreview)
         {
             Graphics graphics = control.CreateGraphics();
 
-            Rectangle bounds = control.Bounds;
+            Rectangle bounds = control.ClientRectangle;
             IDevExpressHelper devExpressHelper = ServiceLocator.ObjectFactory.Create<IDevExpressHelper>();
             devExpressHelper.DrawColorPreview(graphics, bounds, control.BackColor, colorPreview, true);
         }
