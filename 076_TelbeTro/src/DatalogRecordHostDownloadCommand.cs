@@ -12,9 +12,9 @@ namespace TelbeTro
         public override M3ApParameterType ParamType => M3ApParameterType.DatalogRecord;
 
         /// <summary>
-        /// Uses the same command type as the upload request.
+        /// Uses the download command type.
         /// </summary>
-        public M3ApDatalogRecordCommandType CommandType => M3ApDatalogRecordCommandType.Upload;
+        public M3ApDatalogRecordCommandType CommandType => M3ApDatalogRecordCommandType.Download;
 
         public M3ApDatalogRecord DatalogRecord { get; }
 
