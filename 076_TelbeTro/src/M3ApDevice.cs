@@ -762,11 +762,16 @@ namespace TelbeTro
                             continue;
                         }
                         // TryDequeue can return a different frame than the one peeked if another
-                        // thread took it in between. In that case the loop simply goes round
-                        // again.
+                        // thread took it in between. In that case that frame is put back and the
+                        // loop goes round again.
+                        var peekedResponse = response;
                         if (this.responses.TryDequeue(out response))
                         {
-                            return new UsbHidResponse(true, response, SpectroLiteralsResx.Success);
+                            if (ReferenceEquals(response, peekedResponse))
+                            {
+                                return new UsbHidResponse(true, response, SpectroLiteralsResx.Success);
+                            }
+                            this.responses.Enqueue(response);
                         }
                     }
                     return new UsbHidResponse(false, new byte[0], cancellationToken.IsCancellationRequested ? SpectroLiteralsResx.Timeout : SpectroLiteralsResx.Failed);
