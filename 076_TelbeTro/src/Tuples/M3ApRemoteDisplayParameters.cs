@@ -130,8 +130,7 @@ public class M3ApMsezRemoteDisplayParameters(
 }
 
 /// <summary>
-/// Color variant; it has no override of ToString, so only the header with the string count is
-/// produced and the text entries are not appended.
+/// Color variant: header followed by each text entry in collection order.
 /// </summary>
 public class M3ApCfezRemoteDisplayParameters(
 	bool clearLcd,
@@ -165,4 +164,17 @@ public class M3ApCfezRemoteDisplayParameters(
 		textParameters.Count)
 {
 	public IReadOnlyCollection<M3ApCfezTextParameter> TextParameters { get; } = textParameters;
+
+	public override string ToString()
+	{
+		// Capacity is one header plus one slot per text entry.
+		var queue = new Queue<string>(1 + TextParameters.Count);
+		queue.Enqueue(base.ToString());
+		foreach (var textParameter in TextParameters)
+		{
+			queue.Enqueue(textParameter.ToString());
+		}
+
+		return string.Concat(queue);
+	}
 }
