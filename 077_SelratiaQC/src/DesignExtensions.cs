@@ -78,7 +78,7 @@ namespace Selratia.QC
             brush = new SolidBrush(Color.FromArgb(70, penColor));
             g.FillEllipse(brush, measurementPointCenterX, measurementPointCenterY, measurementPointWidth, measurementPointHeight);
 
-            Font font = new Font(FontFamily.GenericSansSerif, (float)measurementPointHeight);
+            Font font = new Font(FontFamily.GenericSansSerif, Math.Max((float)measurementPointHeight, 4f));
 
             string nameText = measurementPoint.Name;
             SizeF textSize = g.MeasureString(nameText, font);
