@@ -127,6 +127,10 @@ namespace Selratia.QC
                     if (this.pictureEdit.Image != null)
                         this.pictureEdit.Size = this.pictureEdit.Image.Size;
                 }
+                else
+                {
+                    this.pictureEdit.Image = null;
+                }
                 // The navigator shows the artwork list, but the drawn image is chosen by
                 // artworkIndex.
                 this.dataNavigator.DataSource = artworks;
