@@ -106,16 +106,16 @@ namespace Selratia.QC.Dialog
         }
 
         /// <summary>
-        /// Runs on every keystroke. The check reads Text, so it may still hold the value from
-        /// before this change. A search starts only once the attribute reports the criteria as
-        /// complete.
+        /// Runs on every keystroke. The check reads the new value, and the search is posted so it
+        /// runs once Text holds that value. A search starts only once the attribute reports the
+        /// criteria as complete.
         /// </summary>
         private void textEditSearchCriteria_EditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
         {
-            string searchCriteria = textEditSearchCriteria.Text;
+            string searchCriteria = Convert.ToString(e.NewValue);
             if (externalQCJob.IsSearchAttributeComplete(searchCriteria))
             {
-                this.Search(true);
+                this.BeginInvoke(new MethodInvoker(() => this.Search(true)));
             }
         }
 
