@@ -402,8 +402,7 @@ namespace Selratia.QC.Dialog
         IDetailControl detail = node.GetDetailControl();
         if (detail == null)
           return;
-        if (detail.SelectedItem is IJob)
-          this.selectedJob = (IJob)detail.SelectedItem;
+        this.selectedJob = detail.SelectedItem as IJob;
       }
 
       // In dialog mode the caller reads SelectedItem after the dialog closes, so nothing is opened
