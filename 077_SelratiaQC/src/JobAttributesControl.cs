@@ -439,7 +439,7 @@ public class JobAttributesControl : XtraUserControl, IQCDataAccessor, IValidator
         QCData.Job.AllowSwapStandard = allowSwapStandardCheckEdit.Checked;
         QCData.Job.OmitPostMeasureWindow = omitPostMeasureWindowCheckEdit.Checked;
         QCData.Job.MultiStandardSamples = multiStandardSamplesCheckEdit.Checked;
-        QCData.Job.SavePathTemplate = comboBoxEditRecipeSavePath.EditValue.ToString();
+        QCData.Job.SavePathTemplate = comboBoxEditRecipeSavePath.EditValue?.ToString();
 
         // Returns only whether the slot changed; Navigate uses it to decide whether to fire the
         // slot update.
