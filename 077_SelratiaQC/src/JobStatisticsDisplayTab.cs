@@ -77,13 +77,12 @@ namespace Selratia.QC {
 			
 			// make display data table
 			precisionTable = new System.Data.DataTable();
-			// Column names come from DefaultColumns[j] while field names come from
-			// ActualColumns[j], so ActualColumns must not be longer than DefaultColumns and the
-			// names must match at each index for the grid to bind.
+			// Column names and field names both come from ActualColumns[j], so the names match
+			// at each index for the grid to bind.
 			for(int j = 0; j < qcStatisticsTable.ActualColumns.Length; j++) {
 				// make corresponding column in the table
 				System.Data.DataColumn column		   = precisionTable.Columns.Add();
-				column.ColumnName		= QcStatisticsDisplayData.DefaultColumns[j].Name;
+				column.ColumnName		= qcStatisticsTable.ActualColumns[j].Name;
 				column.DataType			= System.Type.GetType("System.Int32");
 
 				// Saved precisions are keyed "tabIndex,columnName", for example "2,Mean" for
