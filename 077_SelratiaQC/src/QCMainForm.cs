@@ -214,9 +214,6 @@ namespace Selratia.QC
         {
             if (!DesignMode)
             {
-                // base.OnLoad also runs again at the end of this method, so the base load runs
-                // twice outside design mode.
-                base.OnLoad(e);
                 var ms = ModifierKeys;
 
                 // Holding Alt while opening lets a user with template write permission ignore the
@@ -717,7 +714,7 @@ namespace Selratia.QC
             var selectedNode = folderExplorerForm.SelectedItem;
             folderExplorerForm.Dispose();
             // A job picked from the job folder is also passed through CreateJobFromTemplate. A
-            // null result is still assigned to BO.
+            // null result counts as no selection.
             if (selectedNode is IJob)
             {
                 var job = (selectedNode as IJob).CreateJobFromTemplate();
@@ -730,6 +727,11 @@ namespace Selratia.QC
                             job.Status = LifeCycleStatus.IN_PROGRESS;
                         }
                     }
+                }
+
+                if (job == null)
+                {
+                    return false;
                 }
 
                 BO = job;
