@@ -162,7 +162,7 @@ namespace Selratia.QC
                 printDocument.PrinterSettings.PrinterName = printSettings.PrinterName;
             }
             printDocument.DefaultPageSettings.Landscape = printSettings.Landscape;
-            printDocument.DefaultPageSettings.PrinterSettings.Copies = printSettings.Copies;
+            printDocument.DefaultPageSettings.PrinterSettings.Copies = 1;
             Margins m = printDocument.DefaultPageSettings.Margins;
             // Margins are stored in millimetres and PrintDocument works in hundredths of an inch.
             // Example: 25.4 mm gives 100 and 10 mm gives 39, since the cast truncates.
@@ -234,7 +234,7 @@ namespace Selratia.QC
             {
                 elementPrinter.ResetPrintedElements();
                 elementPrinter.IncrementCopiesCount();
-                if (printPageEventArgs.PageSettings.PrinterSettings.Copies > elementPrinter.CopiesCount)
+                if (UserSettings.Instance.PrintSettingsQc.Copies > elementPrinter.CopiesCount)
                 {
                     printPageEventArgs.HasMorePages = true;
                 }
@@ -467,9 +467,9 @@ namespace Selratia.QC
                 return true; // was successfully
             }
 
-            // Only the statistics tab row index forms this key, so two tables sharing an index
-            // would be treated as one already printed.
-            string key = table.StatisticsTabAttributesRow.Index.ToString(System.Globalization.CultureInfo.CurrentCulture);
+            // The statistics tab row index and the limit name form this key, so each limit's
+            // table is printed once per pass.
+            string key = table.StatisticsTabAttributesRow.Index.ToString(System.Globalization.CultureInfo.CurrentCulture) + statisticsTable.Limit.DisplayName;
             if (elementPrinter.IsPrinted(key))
             {
                 return true; // was successfully
