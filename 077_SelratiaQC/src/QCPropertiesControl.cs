@@ -167,6 +167,7 @@ namespace Selratia.QC {
         private QC_PARAMETER_GROUP parameterGroup;
         private AttributeGridColumn gridColumnForTrend;
         private bool sortOrderChanged;
+        private bool initializingTable;
         private string blob;
 
         private System.ComponentModel.IContainer components;
@@ -523,15 +524,17 @@ namespace Selratia.QC {
             this.qcTableTabControl4.AcceptData(QcDisplayData);
             this.qcTableTabControl5.AcceptData(QcDisplayData);
 
-            // Only the rows in the current filter are walked. Trend marks on rows hidden by a
-            // group filter are therefore dropped from TrendAttributes.
+            // Trend marks are collected from all rows, including rows hidden by a group filter.
+            // Only the sort order below walks the rows in the current filter.
             BindingList<TableData> dataTables = (BindingList<TableData>)this.attributeGrid.DataSource;
             this.QcDisplayData.TrendAttributes.Clear();
-            StringBuilder sb = new StringBuilder();
-            foreach (var data in dataTables) {
+            foreach (var data in this.allTableDataList) {
                 if (data.Trend) {
                     this.QcDisplayData.TrendAttributes.Add(data.ColumnName);
                 }
+            }
+            StringBuilder sb = new StringBuilder();
+            foreach (var data in dataTables) {
                 sb.Append(data.ColumnName).Append("|");
             }
             
@@ -667,7 +670,13 @@ namespace Selratia.QC {
             this.actualTableDataList.Clear();
             
             // Checking Show All runs its handler, which refilters the rows that are added below.
-            this.radioButtonShowAll.Checked = true;
+            this.initializingTable = true;
+            try {
+                this.radioButtonShowAll.Checked = true;
+            }
+            finally {
+                this.initializingTable = false;
+            }
 
             // An attribute Name seen more than once across tabs gets only the first row, so each
             // Name appears once.
@@ -696,6 +705,7 @@ namespace Selratia.QC {
             }
 
             this.attributeGrid.DataSource = this.actualTableDataList;
+            this.FilterTable();
         }
 
 
@@ -787,6 +797,9 @@ namespace Selratia.QC {
         private void FireAcceptData(object sender) {
             CheckEdit radioButton = sender as CheckEdit;
             if (radioButton != null && radioButton.Checked) { // click one trigger unselectstate - ignore this event
+                return;
+            }
+            if (this.initializingTable) {
                 return;
             }
             this.QCData.FireAcceptData();
