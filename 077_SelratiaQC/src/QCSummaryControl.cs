@@ -198,6 +198,12 @@ namespace Selratia.QC
 
         public void UpdateData()
         {
+            if (QCData == null)
+            {
+                groupControlTrend.Visible = false;
+                groupControlLastSample.Visible = false;
+                return;
+            }
 
             var trendChartConfig = UserSettings.Instance.GetTrendChartConfig();
 
