@@ -174,6 +174,7 @@ namespace Selratia.QC {
           foreach(QCTabPage page in removeTabs) {
             page.Clear();
             this.tabControl1.TabPages.Remove(page);
+            page.Dispose();
           }
           this.removingTabPages = false;
 
@@ -536,6 +537,9 @@ namespace Selratia.QC {
       /// </summary>
       public void Update() {
         if(dirty) {
+          foreach(Control old in this.Controls.Cast<Control>().ToArray()) {
+            old.Dispose();
+          }
           this.Controls.Clear();
           QcStatisticsControl control = new QcStatisticsControl(qcData);
 
