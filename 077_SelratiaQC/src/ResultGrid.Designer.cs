@@ -967,14 +967,14 @@ namespace Selratia.QC
 			if (selectedRow is StandardGridData)
 			{
 				IUserState userState = ServiceLocator.ObjectFactory.Create<IUserState>();
-				if (userState.Principal.HasColibriPermission(Permission.StandardRw) && Job.MeasureStandard && Job.AllowEditSamples)
+				if (userState.Principal.HasColibriPermission(Permission.StandardRw) && Job != null && Job.MeasureStandard && Job.AllowEditSamples)
 				{
 					sample = selectedRow.ResultSequenceLine.DependentStandard;
 				}
 			}
 			else
 			{
-				if (Job.AllowEditSamples)
+				if (Job != null && Job.AllowEditSamples)
 				{
 					sample = selectedRow.ResultSequenceLine.PhysicalSample;
 				}
