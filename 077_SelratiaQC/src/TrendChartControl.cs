@@ -191,10 +191,11 @@ namespace Selratia.QC
 			}
 
 			// Handlers are detached before the charts are cleared so the removed charts keep no
-			// reference to this control. They are added to panelControlScrollableArea, though, not
-			// to this.Controls.
-			foreach (Control control in this.Controls)
+			// reference to this control. The removed charts are disposed after clearing.
+			List<Control> oldCharts = new List<Control>();
+			foreach (Control control in this.panelControlScrollableArea.Controls)
 			{
+				oldCharts.Add(control);
 				TrendChartAttribute trendChartAttribute = control as TrendChartAttribute;
 				if (trendChartAttribute != null)
 				{
@@ -203,6 +204,10 @@ namespace Selratia.QC
 			}
 
 			this.panelControlScrollableArea.Controls.Clear();
+			foreach (Control control in oldCharts)
+			{
+				control.Dispose();
+			}
 
 			/*
 			 * Put all standards and their respective breakdowns (if option is selected) in a list.
