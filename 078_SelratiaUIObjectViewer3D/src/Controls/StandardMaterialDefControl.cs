@@ -271,6 +271,7 @@ namespace Selratia.UI.ObjectViewer3D.Controls
                 }
 
                 material = mat;
+                sphere.Material = material;
                 SetMaterial(mat);
 
                 // The controls now mirror the loaded material, so the lazy full push in
@@ -828,12 +829,13 @@ namespace Selratia.UI.ObjectViewer3D.Controls
             if (userState.Principal.HasColibriPermission(Permission.ObjectViewer3D))
             {
             int index = CBMeasurements.SelectedIndex;
+            var compatible = measurements?.GetCompatibleSpectrumMeas(Selratia.BusinessObject.SlotImpl.CreateSlotForGeometry("d/8"));
 
             // Out-of-range indexes, including -1 for no selection, and a missing collection are
             // ignored.
-            if (measurements != null && index >= 0 && measurements.AllSpectrumMeas.Count > index)
+            if (compatible != null && index >= 0 && compatible.Count > index)
             {
-                var meas = measurements.AllSpectrumMeas[index];
+                var meas = compatible[index];
                 OB.ISpectrumLegacy overWhite = meas.DefaultOverWhiteSpectrum;
                 OB.ISpectrumLegacy overBlack = meas.DefaultOverBlackSpectrum;
                 SetSpectrum(overWhite, overBlack);
