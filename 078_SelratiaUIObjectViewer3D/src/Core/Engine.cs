@@ -367,7 +367,7 @@ namespace Selratia.UI.ObjectViewer3D.Core
 
                     // The offscreen size must be updated before SuperSamplingScreen.Resize so that
                     // the screen reallocates at the new size.
-                    if (UseSupersampling && SuperSamplingScreen != null) {
+                    if (SuperSamplingScreen != null) {
                         SuperSamplingResize();                        
                         SuperSamplingScreen.Resize();
                     }
