@@ -110,6 +110,7 @@ namespace ObjectViewer3D.UI.Controls
                     {
                         int result;
                         GL.GetInteger(GetPName.MaxSamples, out result);
+                        return result;
                     }
                 }
             }
