@@ -198,15 +198,15 @@ public class TDServiceConnection
       {
         Debug.WriteLine("### Data reveived: " + iLength.ToString() + " bytes");
 
-        // On .NET 8 Encoding.Default is UTF-8, matching the framer and decoder. Each read replaces
-        // m_buffer and is framed on its own.
-        m_buffer = Encoding.Default.GetString(m_data, 0, iLength);
-        m_buffer = m_buffer.Trim();
+        // On .NET 8 Encoding.Default is UTF-8, matching the framer and decoder. Each read is
+        // appended to m_buffer, so a frame split across reads is completed by a later read.
+        m_buffer += Encoding.Default.GetString(m_data, 0, iLength);
+        m_buffer = m_buffer.TrimStart();
 
         ZalterixFramer tkf = new ZalterixFramer();
         string otoken = "";
 
-        // Pulls every complete frame out of this read and stops at the first empty token.
+        // Pulls every complete frame out of the buffer and stops at the first empty token.
         do
         {
           otoken = tkf.nextToken(ref m_buffer);
@@ -239,8 +239,22 @@ public class TDServiceConnection
         }
       }
     }
-    catch ( Exception  )
-    {}
+    catch ( Exception ex )
+    {
+      Debug.WriteLine("### Receive error: " + ex.Message);
+      // The read itself succeeded, so keep receiving after a frame or handler failure.
+      TcpClient client = m_tCPClient;
+      if ( iLength > 0 && client != null && client.Connected )
+      {
+        try
+        {
+          lock ( client.GetStream() )
+            client.GetStream().BeginRead(m_data, 0, BufferSize, new AsyncCallback(DoStreamReceive), this);
+        }
+        catch ( Exception )
+        {}
+      }
+    }
   }
 
   private void updateConnectionState ( ZalterixMessage msg )
@@ -271,7 +285,11 @@ public class TDServiceConnection
     {
       m_tmrTimeout.Enabled = false; // stop timer
       m_tmrTimeout = null;
+      TcpClient client = m_tCPClient;
       m_tCPClient = null;
+      m_netStream = null;
+      m_buffer = "";
+      client.Close();
     }
 
     return true;
@@ -312,8 +330,6 @@ public class TDServiceConnection
 
   private void RaiseMessage ( ZalterixMessage msg )
   {
-    // ReceivedAnswer polls this field to end a wait.
-    m_lastMessage = msg;
 
     // The awaited reply's data is stored before the event. Every message raises the event either
     // way.
@@ -321,11 +337,14 @@ public class TDServiceConnection
       && m_waitForName.ToUpper() == msg.MessageName.ToUpper() )
     {
       m_waitForData = msg.Data;
+      // ReceivedAnswer polls this field to end a wait.
+      Volatile.Write(ref m_lastMessage, msg);
       RaiseMessageEvent(new ZalterixMessageEventArgs(msg));
     }
 
     else
     {
+      Volatile.Write(ref m_lastMessage, msg);
       RaiseMessageEvent(new ZalterixMessageEventArgs(msg));
     }
   }
