@@ -24,11 +24,12 @@ public class ZalterixFramer : IFramer
     byte[] bytes = System.Text.Encoding.UTF8.GetBytes(input);
     MemoryStream ms = new MemoryStream(bytes);
     byte[] rval = nextTokenDelimiter(ms);
-    // ms.Position counts UTF-8 bytes while Substring counts chars, and the two agree only when the
-    // text before that point is ASCII.
-    if ( input.Length >= ms.Position )
+    // ms.Position counts UTF-8 bytes, converted here to the chars Substring counts. Only leading
+    // whitespace is trimmed, so a partial frame keeps its line ends until the next read completes it.
+    int charPosition = System.Text.Encoding.UTF8.GetCharCount(bytes, 0, (int)ms.Position);
+    if ( input.Length >= charPosition )
     {
-      input = input.Substring((int)ms.Position).Trim();
+      input = input.Substring(charPosition).TrimStart();
     }
     else
       return input;
@@ -71,14 +72,15 @@ public class ZalterixFramer : IFramer
     Match m = re.Match(inString);
     if ( m.Success )
     {
-      int len = (int)m.Length;
+      int len = System.Text.Encoding.UTF8.GetByteCount(m.Value);
       byte[] token = new byte[len];
 
-      // m.Index is a char offset used here as a byte offset.
-      System.Array.Copy(buff,(int)m.Index,token,0,len);
+      // m.Index is a char offset, converted here to a byte offset.
+      int start = System.Text.Encoding.UTF8.GetByteCount(inString.Substring(0, m.Index));
+      System.Array.Copy(buff,start,token,0,len);
 
       // Found a match.  Seek past the end.
-      input.Position = m.Index + m.Length;
+      input.Position = start + len;
       return token;
     }
     //  if we do not find one, then seek back to start
