@@ -95,8 +95,8 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
         }
 
         /// <summary>
-        /// Replaces the caller's query entirely with a fresh query over all templates, discarding
-        /// any filters already applied to the passed-in query.
+        /// Narrows the caller's query to templates in allowed folders, keeping any filters already
+        /// applied to the passed-in query.
         /// </summary>
         public static void SearchByGroupAccess(
             DbSearchContext dbSearchContext,
@@ -116,7 +116,7 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
 
             // The cast means a template with a null FolderOid is never meant to match an allowed
             // folder.
-            productTemplates = dbSearchContext.ProductTemplate
+            productTemplates = productTemplates
                 .Where(pt => allowedFoldersOids.Contains((Guid)pt.FolderOid!));
         }
     }
