@@ -40,6 +40,10 @@ public class ColorantSetSearchRepository(
         {
             ColorantSetQueries.IncludeIngredientsWithSpectrumConditions(ref query);
         }
+        else
+        {
+            ColorantSetQueries.IncludeIngredients(ref query);
+        }
 
         return Task.FromResult(query.ToList().Select(cs => Map(cs, includeSpectra)));
     }
