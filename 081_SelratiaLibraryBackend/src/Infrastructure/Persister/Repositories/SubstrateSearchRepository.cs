@@ -152,6 +152,9 @@ public class SubstrateSearchRepository : ISubstrateSearchRepository
         // fulltone passed the access check. A null fulltone oid becomes Guid.Empty, which is never
         // in the loaded set, so such rows do not match.
         var halftones = await dbSearchContext.Sample.AsNoTracking()
+            .Include(s => s.SampleSpectrum)
+                .ThenInclude(s => s.Spectrum)
+                .ThenInclude(s => s.SpectrumConditions)
             .Where(s => sampleOids.Contains(s.SampleOid) && alreadyIn.Contains(s.FulltoneSampleOid ?? Guid.Empty))
             .ToListAsync();
         // Rows already loaded by the access query are skipped to avoid duplicates.
