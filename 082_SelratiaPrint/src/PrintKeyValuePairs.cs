@@ -135,7 +135,7 @@ public class PrintKeyValuePairs : IRepaintable {
 
 	/// <summary>
 	/// Splits at separator and wraps lines longer than maxLineLength at the last whitespace, or
-	/// hard at the current character if there is none; the break character is dropped. Empty or
+	/// hard at the current character if there is none; a whitespace break character is dropped. Empty or
 	/// null text yields [""].
 	/// </summary>
 	public static IList<string> SplitLine(string text, char separator, int maxLineLength) {
@@ -157,12 +157,14 @@ public class PrintKeyValuePairs : IRepaintable {
 				// Triggers once a line exceeds maxLineLength, so lines can be one character longer
 				// than the limit.
 				if (charIndex-lineBeginIndex>maxLineLength) {
+					int nextBegin = lastBlank+1;
 					if (lastBlank == -1) {
 						lastBlank = charIndex;
+						nextBegin = charIndex;
 					}
 					var newText = text.Substring(lineBeginIndex, lastBlank-lineBeginIndex);
 					ret.Add(newText);
-					lineBeginIndex = lastBlank+1;
+					lineBeginIndex = nextBegin;
 					lastBlank = -1;
 				}
 				charIndex++;
