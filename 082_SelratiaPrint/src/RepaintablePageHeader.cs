@@ -59,7 +59,7 @@ public class RepaintablePageHeader : IRepaintable {
 			}
 
 			if (titleWidth>maxTitleWidth) {
-				while (titleWidth>maxTitleWidth) {
+				while (titleWidth>maxTitleWidth && title.Length>0) {
 					// Removes one character per pass and measures with the ellipsis added; the
 					// field is changed, so later repaints start from the shortened title.
 					title = title.Substring(0, title.Length-1);
