@@ -18,7 +18,7 @@ namespace ObriLin.CefGlue.Core.EmbeddedBrowser
             CefRequest request,
             ref bool allowOSExecution)
         {
-            allowOSExecution = true;
+            allowOSExecution = BelvanoCefRequestHandler.IsMailToUrl(request);
         }
 
         protected override CefReturnValue OnBeforeResourceLoad(
