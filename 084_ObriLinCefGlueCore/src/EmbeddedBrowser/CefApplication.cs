@@ -307,8 +307,9 @@ public abstract class CefApplication : IDisposable
 		// {"--type=renderer"} becomes {"-", "--type=renderer"}.
 		if (CefRuntime.Platform != CefRuntimePlatform.Windows)
 		{
-			mainArgs = new String[args.Length + 1];
-			Array.Copy(args, 0, mainArgs, 1, args.Length);
+			var sourceArgs = args ?? new string[0];
+			mainArgs = new String[sourceArgs.Length + 1];
+			Array.Copy(sourceArgs, 0, mainArgs, 1, sourceArgs.Length);
 			mainArgs[0] = "-";
 		}
 
