@@ -27,8 +27,13 @@ namespace ObriLin.CefGlue.Core.Platform
             DPI_AWARENESS_CONTEXT_UNAWARE_GDISCALED    = -5,
         }
 
-        [DllImport("user32.dll", SetLastError = true)]
-        public static extern bool SetProcessDpiAwarenessContext(DPI_AWARENESS_CONTEXT dpiFlag);
+        [DllImport("user32.dll", EntryPoint = "SetProcessDpiAwarenessContext", SetLastError = true)]
+        private static extern bool SetProcessDpiAwarenessContextNative(System.IntPtr dpiFlag);
+
+        public static bool SetProcessDpiAwarenessContext(DPI_AWARENESS_CONTEXT dpiFlag)
+        {
+            return SetProcessDpiAwarenessContextNative(new System.IntPtr((int)dpiFlag));
+        }
 
         /// <summary>
         /// Makes the current application DPI aware by making a call to user32.dll.
