@@ -194,7 +194,15 @@ namespace TelvaVan
             if (File.Exists(configFullFileName))
             {
                 configurationDs = new AlraLioI5ConfigurationDS();
-                configurationDs.ReadXml(configFullFileName);
+                try
+                {
+                    configurationDs.ReadXml(configFullFileName);
+                }
+                catch (Exception exc)
+                {
+                    logger.LogError(exc, exc.Message);
+                    CreateDefaultConfiguration();
+                }
             }
             else
             {
@@ -423,6 +431,7 @@ namespace TelvaVan
                 if (!ErrorCheck(Transact(CommandStatus, true)))
                 {
                     lastErrorText = TextRes.MESSAGE_FAILED_TO_INITIALIZE;
+                    Dispose();
                     return;
                 }
                 // The commands are static objects shared by all driver instances, so a Parameter
@@ -436,6 +445,7 @@ namespace TelvaVan
             {
                 logger.LogError(exc, exc.Message);
                 lastErrorText = TextRes.MESSAGE_FAILED_TO_INITIALIZE;
+                Dispose();
                 return;
             }
 
@@ -489,8 +499,23 @@ namespace TelvaVan
             logger.LogDebug("Send command: '" + deviceCommand + "'", []);
             // Stale bytes from an earlier reply or notification would otherwise be read as the
             // start of this answer.
-            serialPort.DiscardInBuffer();
-            serialPort.WriteLine(deviceCommand.StringToSend());
+            try
+            {
+                serialPort.DiscardInBuffer();
+                serialPort.WriteLine(deviceCommand.StringToSend());
+            }
+            catch (Exception exc)
+            {
+                logger.LogError(exc, exc.Message);
+                lastErrorText = TextRes.MESSAGE_TRANSFER_ERRORS_UNSOLVABLE;
+                timerTimeOut.Enabled = false;
+                if (!duringCheckConnection & !fastAndNoError)
+                {
+                    spectroMessageBoxHelper.ErrorWithCaption(lastErrorText, SpectroLiteralsResx.ERROR);
+                }
+                withinTransact = false;
+                return "";
+            }
 
             while (!dataReceived)
             {
@@ -966,7 +991,10 @@ namespace TelvaVan
                     break;
             }
             //get actual pos
-            int actAdjPos = int.Parse(Transact(CommandUvseek).Trim());
+            if (!int.TryParse(Transact(CommandUvseek).Trim(), out int actAdjPos))
+            {
+                return null;
+            }
 
             // The filter is moved, stored and reconfigured only when the position differs. An
             // unchanged filter costs only the single uvseek query.
@@ -974,13 +1002,14 @@ namespace TelvaVan
             {
                 //go to pos
                 CommandUvseek.Parameter = "-abs=" + expectedAdjPosition;
-                // On failure the method returns before the Parameter is cleared, so the "-abs="
-                // value stays attached to the shared command.
-                if (!ErrorCheck(Transact(CommandUvseek)))
+                // The Parameter is cleared before the answer is checked, so the "-abs=" value
+                // never stays attached to the shared command.
+                string seekAnswer = Transact(CommandUvseek);
+                CommandUvseek.Parameter = null;
+                if (!ErrorCheck(seekAnswer))
                 {
                     return null;
                 }
-                CommandUvseek.Parameter = null;
 
                 // Only named filter positions are stored in device memory. "exclude" has no memory
                 // slot.
@@ -988,20 +1017,22 @@ namespace TelvaVan
                 {
                     //store pos
                     CommandUvstore.Parameter = "-mem=" + configurationRow.Filter;
-                    if (!ErrorCheck(Transact(CommandUvstore)))
+                    string storeAnswer = Transact(CommandUvstore);
+                    CommandUvstore.Parameter = null;
+                    if (!ErrorCheck(storeAnswer))
                     {
                         return null;
                     }
-                    CommandUvstore.Parameter = null;
                 }
 
                 Transact(CommandStatus);
                 CommandConfig.Parameter = "-uv=" + configurationRow.Filter;
-                if (!ErrorCheck(Transact(CommandConfig)))
+                string filterAnswer = Transact(CommandConfig);
+                CommandConfig.Parameter = null;
+                if (!ErrorCheck(filterAnswer))
                 {
                     return null;
                 }
-                CommandConfig.Parameter = null;
             }
 
             // Calibration always uses "dual", covering both specular modes. When measuring with
@@ -1028,11 +1059,12 @@ namespace TelvaVan
             }
 
             CommandConfig.Parameter = "-mode=" + commMode + " -zoom=auto -led=auto -flash=" + configurationRow.NumberOfFlashes;
-            if (!ErrorCheck(Transact(CommandConfig)))
+            string modeAnswer = Transact(CommandConfig);
+            CommandConfig.Parameter = null;
+            if (!ErrorCheck(modeAnswer))
             {
                 return null;
             }
-            CommandConfig.Parameter = null;
 
             //Check Aperture
             var sm = ReadDeviceStatus(true);
