@@ -31,12 +31,13 @@ public class NetMqQueueOfficer : IQueueOfficer
         Func<IMessage, CancellationToken, Task> messageHandle,
         CancellationToken ct)
     {
-        // Returns at once; ct only stops the drain task from starting, not the loop once it runs.
+        // Returns at once; ct stops the drain task from starting and also ends the loop once it runs.
         Task.Run(
             () =>
             {
-                // The loop stops only after the 30-minute timeout; messageHandle is never called.
-                var tokenSource = new CancellationTokenSource(TimeSpan.FromMinutes(30.0));
+                // The loop stops after the 30-minute timeout or when ct is cancelled; messageHandle is never called.
+                using var tokenSource = CancellationTokenSource.CreateLinkedTokenSource(ct);
+                tokenSource.CancelAfter(TimeSpan.FromMinutes(30.0));
                 var source = tokenSource.Token;
                 while (!source.IsCancellationRequested)
                 {
