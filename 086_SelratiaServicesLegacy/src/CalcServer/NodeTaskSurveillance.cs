@@ -159,6 +159,8 @@ namespace Selratia.Services.Legacy.CalcServer
                         {
                             nodeBookKeeping.Remove(nodeId);
                         }
+
+                        EstimatedNumNodes = nodeBookKeeping.Count;
                     }
                 }
 
@@ -195,6 +197,8 @@ namespace Selratia.Services.Legacy.CalcServer
                         {
                             taskBookKeeping.Remove(taskId);
                         }
+
+                        EstimatedNumNodeTasks = taskBookKeeping.Count;
                     }
                 }
 
