@@ -146,6 +146,12 @@ namespace Selratia.Services.Legacy.CalcServer
                 log.Error(errorMessage, ex);
             }
 
+            // Without content there is no task id to attach an error event to.
+            if (answerMessage.Content is null)
+            {
+                return;
+            }
+
             var evt = new RecipeCalcCompleted
             {
                 EventInfo = new RecipeCalcCompletedInfo { ErrorMessage        = errorMessage },
