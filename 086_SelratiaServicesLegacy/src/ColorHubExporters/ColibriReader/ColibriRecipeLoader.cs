@@ -119,9 +119,12 @@ public class ColibriRecipeLoader {
   }
 
   private async Task WriteToRejectedRecipeStreamAsync(Stream? rejectedRecipesStream, string rejectionReason, string recipeName, string system, string product, string collection, CancellationToken cancellationToken) {
-    // Fields are separated by semicolons and no line terminator is appended, so consecutive
-    // rejections run together in the stream.
-    string csvLine = $"{recipeName};{system};{product};{collection};{rejectionReason}";
+    if (rejectedRecipesStream == null) {
+      return;
+    }
+
+    // Fields are separated by semicolons and each rejection ends with a line terminator.
+    string csvLine = $"{recipeName};{system};{product};{collection};{rejectionReason}\r\n";
     // ASCII encoding turns any non-ASCII character in names or reasons into '?'.
     byte[] encodedText = Encoding.ASCII.GetBytes(csvLine);
     await rejectedRecipesStream.WriteAsync(encodedText, 0, encodedText.Length, cancellationToken).ConfigureAwait(false);
@@ -281,10 +284,9 @@ public class ColibriRecipeLoader {
     foreach (SolidRecipe solidRecipe in result.PredictedSample.SolidRecipes) {
       // foreach ingredients in this recipe
       ColorantSet_Ingredient? csIngredient = colorantSet.ColorantSetIngredient.FirstOrDefault(ci => ci.IngredientOid == solidRecipe.IngredientOid);
-      // An ingredient that is not in the colorant set stops the approval check without rejecting
-      // the recipe.
+      // An ingredient that is not in the colorant set is skipped without rejecting the recipe.
       if (csIngredient == null) {
-        break;
+        continue;
       }
 
       if (!(csIngredient.Ingredient.Approved == false)) {
