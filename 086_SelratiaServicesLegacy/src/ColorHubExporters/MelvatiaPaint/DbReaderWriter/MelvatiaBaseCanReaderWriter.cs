@@ -39,11 +39,11 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
                     SysBrandId = values[1].ToString(),
                     IngredientId = values[2].ToString(),
                     CanSizeLabel = values[3].ToString(),
-                    ShortFill = Convert.ToDouble(values[4].ToString(), CultureInfo.InvariantCulture),
-                    FullFill = Convert.ToDouble(values[5].ToString(), CultureInfo.InvariantCulture),
-                    OverFill = Convert.ToDouble(values[6].ToString(), CultureInfo.InvariantCulture),
-                    CorrectFill = Convert.ToDouble(values[7].ToString(), CultureInfo.InvariantCulture),
-                    TotalColorantMin = Convert.ToDouble(values[8].ToString(), CultureInfo.InvariantCulture),
+                    ShortFill = Convert.ToDouble(values[4], CultureInfo.InvariantCulture),
+                    FullFill = Convert.ToDouble(values[5], CultureInfo.InvariantCulture),
+                    OverFill = Convert.ToDouble(values[6], CultureInfo.InvariantCulture),
+                    CorrectFill = Convert.ToDouble(values[7], CultureInfo.InvariantCulture),
+                    TotalColorantMin = Convert.ToDouble(values[8], CultureInfo.InvariantCulture),
                     Barcode = values[9].ToString()
                 };
                 // When two rows share the same key, the first one read is kept.
