@@ -5,15 +5,15 @@ using Selratia.Services.Legacy.ColorHubExporters.ColibriReader.Entities;
 namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWriter;
 
 /// <summary>
-/// Keeps product names in the FbMfgProductNames cache. It loads from the Product table but inserts
-/// into FBMfgProductName, so the first column of Product is what decides whether a name counts as
+/// Keeps product names in the FbMfgProductNames cache. It loads from and inserts into
+/// FBMfgProductName, so the MfgProductName column is what decides whether a name counts as
 /// present.
 /// </summary>
 public static class MelvatiaFbMfgProductNameReaderWriter
 {
     public static async Task LoadAllAsync(DbConnection connection, System.Collections.Concurrent.ConcurrentDictionary<string, string> fbMfgProductNames, CancellationToken cT)
     {
-        var rows = await MelvatiaHelper.ExecuteCommandReaderAsync(connection, "SELECT * FROM Product;", cT).ConfigureAwait(false);
+        var rows = await MelvatiaHelper.ExecuteCommandReaderAsync(connection, "SELECT MfgProductName FROM FBMfgProductName;", cT).ConfigureAwait(false);
 
         foreach (var row in rows)
         {
