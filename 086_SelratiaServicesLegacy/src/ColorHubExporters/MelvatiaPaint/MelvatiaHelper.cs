@@ -65,9 +65,8 @@ public static class MelvatiaHelper
             command.CommandText = commandText;
 
             // Each failed attempt waits 100 ms, so the default of 100 repetitions keeps the lock
-            // for about 10 seconds of waiting plus execution time. When every attempt fails the
-            // method returns normally without throwing, and the caller cannot tell the write did
-            // not happen.
+            // for about 10 seconds of waiting plus execution time. When every attempt fails, or
+            // cancellation ends the retries after a failure, the last database error is rethrown.
             for (var i = 0; i < maxRepetitions; i++)
                 try
                 {
@@ -81,11 +80,13 @@ public static class MelvatiaHelper
                     var errorMessage = ex.Message;
                     var stacktrace = ex.StackTrace;
                     Console.WriteLine($"Error message: '{errorMessage}', \nCommandText: '{commandText}', \nStacktrace: '{stacktrace}'");
+                    if (i == maxRepetitions - 1)
+                        throw;
                     // The wait uses the token, so cancellation during the pause may end the call
                     // with a cancellation exception instead of reaching the check below.
                     await SleepService.WaitAsync(TimeSpan.FromMilliseconds(100), cT).ConfigureAwait(false);
                     if (cT.IsCancellationRequested)
-                        break;
+                        throw;
                 }
         }
         finally
@@ -117,7 +118,7 @@ public static class MelvatiaHelper
 
         // Rows from every attempt land in this one list. If an attempt fails after some rows were
         // read, the retry adds the rows again, so duplicates are possible. An empty list is
-        // returned when every attempt fails or the query yields no rows.
+        // returned when the query yields no rows; when every attempt fails the last error is rethrown.
         ICollection<object[]> data = new List<object[]>();
 
         var waitSuccess = false;
@@ -156,9 +157,11 @@ public static class MelvatiaHelper
                 {
                     // This blocks the thread for 100 ms while the semaphore is held, and
                     // cancellation is only seen after the sleep ends.
+                    if (i == maxRepetitions - 1)
+                        throw;
                     Thread.Sleep(100);
                     if (cT.IsCancellationRequested)
-                        break;
+                        throw;
                 }
         }
         finally
