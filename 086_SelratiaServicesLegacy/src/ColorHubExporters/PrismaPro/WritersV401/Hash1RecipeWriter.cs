@@ -156,9 +156,8 @@ public static class Hash1RecipeWriter
         stringBuilder.Append($"{prismaProFormula.CollectionName},");
         stringBuilder.Append($"{prismaProFormula.ProductCode},");
         stringBuilder.Append($"{prismaProFormula.ColorName},");
-        // This uses the current culture, so a comma decimal separator would split this field in
-        // two.
-        stringBuilder.Append($"{prismaProFormula.BasedOnCanSize},");
+        // This uses the invariant culture, so the decimal separator is always a point.
+        stringBuilder.Append(FormattableString.Invariant($"{prismaProFormula.BasedOnCanSize},"));
         stringBuilder.Append($"{prismaProFormula.BasedOnUnit},");
         stringBuilder.Append($"{prismaProFormula.BaseCode},");
 
@@ -167,7 +166,7 @@ public static class Hash1RecipeWriter
             stringBuilder.Append($"{coliantcode.ColorantCode},");
             // Prints up to three decimals and always at least one integer digit, so 0.0004 prints
             // as "0" and 12.5 prints as "12.5".
-            stringBuilder.Append($"{coliantcode.Quantity:#######0.###},");
+            stringBuilder.Append(FormattableString.Invariant($"{coliantcode.Quantity:#######0.###},"));
         }
 
         stringBuilder.Append($"{prismaProFormula.FormulaDate:yyyy-MM-dd},");
