@@ -23,13 +23,13 @@ public static class Hash7SettingsWriter
 
         var unitSpecificationNameString = unitSpecificationName.GetStringValue();
         var unitSpecificationTypeString = unitSpecificationType.GetStringValue();
-        // The ratio is formatted with the current culture, not the culture adjusted below, so it
-        // may get a comma separator. For example, 0.5 prints as "0.5" or "0,5".
-        var unitSpecificationRatioString = ratio.ToString("##0.########");
+        // The ratio is formatted with the invariant culture, so it always gets a dot
+        // separator. For example, 0.5 prints as "0.5".
+        var unitSpecificationRatioString = ratio.ToString("##0.########", CultureInfo.InvariantCulture);
 
         var currencyUnitSpecificationNameString = unitSpecificationName.GetStringValue();
         var currencyUnitSpecificationTypeString = unitSpecificationType.GetStringValue();
-        var currencyUnitSpecificationRatioString = ratio.ToString("##0.########");
+        var currencyUnitSpecificationRatioString = ratio.ToString("##0.########", CultureInfo.InvariantCulture);
 
         //Redefine culture decimal separator as, any other culture will result in a corrupt SDF file
         var hackedCulture = (CultureInfo)Thread.CurrentThread.CurrentCulture.Clone();
