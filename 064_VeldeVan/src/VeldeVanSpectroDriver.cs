@@ -901,8 +901,8 @@ namespace VeldeVan
 
             try
             {
-				// The service connection and event subscription are created only once. Later calls
-				// only reconnect the device.
+				// The service connection and event subscription are created only once it can be
+				// opened. Later calls only reconnect the device.
 				if (zalterixSdkHelper.ZalterixConnection == null)
 				{
 					zalterixSdkHelper.ZalterixConnection = new Zalterix.ZalterixDeviceService.TDServiceConnection();
@@ -910,6 +910,8 @@ namespace VeldeVan
 					// The device service is expected to listen locally on TCP port 20102.
 					if (!zalterixSdkHelper.OpenTcpIpConnection("localhost", 20102))
 					{
+						zalterixSdkHelper.ZalterixConnection.MessageEvent -= ZalterixConnectionMessageEvent;
+						zalterixSdkHelper.ZalterixConnection = null;
 						return ErrorCheck(ErrorNumber.TcpipConnection);
 					}
 
@@ -934,6 +936,7 @@ namespace VeldeVan
             {
 				// Any failure tears the connection down, so the next call starts a fresh
 				// connection.
+				waitingForCalibration = false;
 				Dispose();
 
 				if (!suppressMessageBoxes)
@@ -1079,13 +1082,13 @@ namespace VeldeVan
 
 			try
 			{
-				// The values are parsed with the current culture, unlike the reflectance parser.
+				// The values are parsed with the invariant culture, like the reflectance parser.
 				string[] stringArray = zalterixSdkHelper.GetValues("Lab").Split('\t');
 
 				double[] curve = new double[stringArray.Length];
 				for (int i = 0; i < curve.Length; i++)
 				{
-					curve[i] = double.Parse(stringArray[i]);
+					curve[i] = double.Parse(stringArray[i], CultureInfo.InvariantCulture);
 				}
 				SpectrumBo.AddSpectrum(curve, 1, true);
 			}
