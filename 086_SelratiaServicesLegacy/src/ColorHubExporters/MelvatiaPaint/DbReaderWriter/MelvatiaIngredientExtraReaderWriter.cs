@@ -49,13 +49,13 @@ public static class MelvatiaIngredientExtraReaderWriter
                 Name = o[1].ToString(),
                 Abbreviation = o[2].ToString(),
                 Type = o[3].ToString(),
-                Cost = Convert.ToDouble(o[4].ToString(), CultureInfo.InvariantCulture),
+                Cost = Convert.ToDouble(o[4], CultureInfo.InvariantCulture),
                 Red = Convert.ToInt32(o[5].ToString()),
                 Green = Convert.ToInt32(o[6].ToString()),
                 Blue = Convert.ToInt32(o[7].ToString()),
-                Weight = Convert.ToDouble(o[8].ToString(), CultureInfo.InvariantCulture),
-                BaseWeight = Convert.ToDouble(o[9].ToString(), CultureInfo.InvariantCulture),
-                Priority = Convert.ToDouble(o[10].ToString(), CultureInfo.InvariantCulture),
+                Weight = Convert.ToDouble(o[8], CultureInfo.InvariantCulture),
+                BaseWeight = Convert.ToDouble(o[9], CultureInfo.InvariantCulture),
+                Priority = Convert.ToDouble(o[10], CultureInfo.InvariantCulture),
             };
 
             // Rows are keyed only by the trimmed ingredient ID, so the same ID under different
