@@ -141,7 +141,7 @@ namespace Selratia.DataImport.SpectraMagicNX
             currentCompleteFilename = currentFile.FullName;
 
             SmnxFile smnxFile;
-            using (var bis = File.Open(currentCompleteFilename, FileMode.Open))
+            using (var bis = File.Open(currentCompleteFilename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                try
                {
