@@ -300,7 +300,7 @@ namespace Selratia.Domain.ImportExport.Ifrx
         }
 
         /// <summary>
-        /// Counts BasicMaterials. The memo, time and part accessors index Components with the same
+        /// Counts BasicMaterials. The memo and part accessors index Components with the same
         /// ingredientIndex, so both arrays must have the same length and order.
         /// </summary>
         public static int IngredientCount(this InkFormulation ifrx, int index)
@@ -320,12 +320,12 @@ namespace Selratia.Domain.ImportExport.Ifrx
         }
 
         /// <summary>
-        /// The date comes from BasicMaterials and the time from Components at the same index.
+        /// Date and time both come from the BasicMaterials header at this index.
         /// </summary>
         public static DateTime IngredientCreationDate(this InkFormulation ifrx, int recipeIndex, int ingredientIndex)
         {
             var dateString = ifrx.Recipe[recipeIndex].ActRecipe.RezeptType.BasicMaterials[ingredientIndex].Header.Date;
-            var time = ifrx.Recipe[recipeIndex].ActRecipe.RezeptType.Components[ingredientIndex].Header.Time;
+            var time = ifrx.Recipe[recipeIndex].ActRecipe.RezeptType.BasicMaterials[ingredientIndex].Header.Time;
             return ParseDateTime(dateString, time);
         }
 

@@ -14,9 +14,10 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
     {
         protected override void InitDependencies()
         {
-            // The watched type is the measurement-level AttrAllActiveLimitsPassed, not the
-            // sequence attribute that is read.
+            // This registers a watch on the measurement-level AttrAllActiveLimitsPassed and on
+            // the sequence attribute that is read.
             AttributeCollectionContext.RegisterWatch<AttrAllActiveLimitsPassed>(this);
+            AttributeCollectionContext.RegisterWatch<AttrJobSequenceEvalPassed>(this);
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
         protected override void InitDependencies()
         {
             AttributeCollectionContext.RegisterWatch<PassedDecision.JobMeasurementEvalAttributes.AttrAllActiveLimitsPassed>(this);
+            AttributeCollectionContext.RegisterWatch<AttrJobSequenceEvalPassed>(this);
         }
 
         protected override double CalculateValue()

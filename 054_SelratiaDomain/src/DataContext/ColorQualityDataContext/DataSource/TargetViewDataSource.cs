@@ -104,10 +104,11 @@ public class TargetViewDataSource :
         }
 
         targetMeasurement = tm;
+        if (ColorQuality != null) ColorQuality.SequenceChanged -= OnSequenceChanged;
         ColorQuality = cq;
 
-        // The subscription is removed again in Dispose. Calling Initialize twice without a Dispose
-        // in between subscribes the handler twice.
+        // The subscription is removed again in Dispose, and the previous job's subscription is
+        // removed above, so only one subscription remains.
         ColorQuality.SequenceChanged += OnSequenceChanged;
 
         // The visibility-settings watcher is registered only when those settings exist. Any

@@ -96,8 +96,13 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
                 return new AttrResultCompoundDouble(value);
             }
 
-            // Assumes the settings and the template exist for any index the limit returns.
+            // Assumes the settings exist for any index the limit returns; an empty template gives
+            // the index without name and colour.
             JobLimitValueTemplate limitTemplate = ColorQualitySettings.LimitTemplate.GetByIndex((int)index);
+            if (limitTemplate == null)
+            {
+                return new AttrResultCompoundDouble(value, index, null, null);
+            }
 
             return new AttrResultCompoundDouble(
                    value,

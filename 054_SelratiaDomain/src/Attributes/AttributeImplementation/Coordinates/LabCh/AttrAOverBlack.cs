@@ -16,6 +16,6 @@ public class AttrAOverBlack : AttributeCore<double>,IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        return attrLabChOverBlack.Value.a;
+        return attrLabChOverBlack.Value?.a ?? double.NaN;
     }
 }

@@ -17,6 +17,6 @@ public class AttrBOverBlack : AttributeCore<double>,IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        return attrLabChOverBlack.Value.b;
+        return attrLabChOverBlack.Value?.b ?? double.NaN;
     }
 }

@@ -17,6 +17,6 @@ public class AttrCOverBlack : AttributeCore<double>,IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        return attrLabChOverBlack.Value.C;
+        return attrLabChOverBlack.Value?.C ?? double.NaN;
     }
 }

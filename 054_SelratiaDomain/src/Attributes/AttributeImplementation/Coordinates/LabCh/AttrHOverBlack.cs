@@ -16,6 +16,6 @@ public class AttrHOverBlack : AttributeCore<double>,IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        return attrLabChOverBlack.Value.h;
+        return attrLabChOverBlack.Value?.h ?? double.NaN;
     }
 }

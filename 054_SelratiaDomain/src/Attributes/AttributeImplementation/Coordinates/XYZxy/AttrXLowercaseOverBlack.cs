@@ -3,7 +3,7 @@ using Selratia.Domain.Attributes.Levels;
 namespace Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
 
 /// <summary>
-/// Chromaticity x over black. There is no null fallback, unlike AttrXLowercase.
+/// Chromaticity x over black; NaN when the over-black coordinates are null.
 /// </summary>
 public class AttrXLowercaseOverBlack : AttributeCore<double>, IJobMeasEvalAttr {
     private AttrXYZxyOverBlack attrXyzOverBlack = null!;
@@ -14,6 +14,6 @@ public class AttrXLowercaseOverBlack : AttributeCore<double>, IJobMeasEvalAttr {
     }
 
     protected override double CalculateValue() {
-        return attrXyzOverBlack.Value.x;
+        return attrXyzOverBlack.Value?.x ?? double.NaN;
     }
 }

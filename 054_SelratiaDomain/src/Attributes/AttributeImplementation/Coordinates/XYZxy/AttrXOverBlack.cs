@@ -3,7 +3,7 @@ using Selratia.Domain.Attributes.Levels;
 namespace Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
 
 /// <summary>
-/// Tristimulus X over black. There is no null fallback, unlike AttrX.
+/// Tristimulus X over black; NaN when the over-black coordinates are null.
 /// </summary>
 public class AttrXOverBlack : AttributeCore<double>, IJobMeasEvalAttr {
     private AttrXYZxyOverBlack attrXyzOverBlack = null!;
@@ -14,6 +14,6 @@ public class AttrXOverBlack : AttributeCore<double>, IJobMeasEvalAttr {
     }
 
     protected override double CalculateValue() {
-        return attrXyzOverBlack.Value.X;
+        return attrXyzOverBlack.Value?.X ?? double.NaN;
     }
 }

@@ -18,7 +18,7 @@ public class AttrYLowercaseOverBlack : AttributeCore<double>, IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        // Unlike the limit attributes, this throws when the over-black coordinates are null.
-        return attrXyzOverBlack.Value.y;
+        // Yields NaN when the over-black coordinates are null.
+        return attrXyzOverBlack.Value?.y ?? double.NaN;
     }
 }

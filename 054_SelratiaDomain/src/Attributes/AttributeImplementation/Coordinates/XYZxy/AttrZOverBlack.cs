@@ -18,7 +18,7 @@ public class AttrZOverBlack : AttributeCore<double>, IJobMeasEvalAttr
 
     protected override double CalculateValue()
     {
-        // Throws when the over-black coordinates are null.
-        return attrXyzOverBlack.Value.Z;
+        // Yields NaN when the over-black coordinates are null.
+        return attrXyzOverBlack.Value?.Z ?? double.NaN;
     }
 }

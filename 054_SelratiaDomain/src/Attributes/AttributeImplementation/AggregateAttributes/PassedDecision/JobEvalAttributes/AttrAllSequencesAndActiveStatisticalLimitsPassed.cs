@@ -47,6 +47,10 @@ public class AttrAllSequencesAndActiveStatisticalLimitsPassed : AttrAllSequences
         if (worstStatisticalLimitIndex > baseGlobalLimitIndex || (baseGlobalLimitIndex is null && worstStatisticalLimitIndex >= 0))
         {
             var statisticalLimitTemplate = ColorQualitySettings.LimitTemplate.GetByIndex(worstStatisticalLimitIndex);
+            if (statisticalLimitTemplate == null)
+            {
+                return AttrResultCompoundNullableBoolean.Empty();
+            }
             // Indices up to PassedIndex count as passed, and anything higher counts as failed.
             return new AttrResultCompoundNullableBoolean(worstStatisticalLimitIndex <= ColorQualitySettings.PassedIndex, worstStatisticalLimitIndex, statisticalLimitTemplate.Name, statisticalLimitTemplate.Color);
         }

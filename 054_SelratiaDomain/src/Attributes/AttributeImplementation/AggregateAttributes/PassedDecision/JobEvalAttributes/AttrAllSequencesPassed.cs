@@ -16,6 +16,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
 public class AttrAllSequencesPassed : AggregateAttributeWithJobSettings<AttrResultCompoundNullableBoolean>, IJobEvalAttr, IDisposable
 {
     private bool watchRegistered;
+    private readonly HashSet<IAttributeCore> watchedAttrs = new HashSet<IAttributeCore>();
 
     protected override void InitDependencies()
     {
@@ -69,8 +70,8 @@ public class AttrAllSequencesPassed : AggregateAttributeWithJobSettings<AttrResu
                 result = sequenceEval.Value;
             }
 
-            // Only the first sequence evaluation with a non-null value gets watched, because the
-            // watchRegistered flag blocks every later one.
+            // Every sequence evaluation with a non-null value that is not watched yet gets
+            // watched, including ones added after the first calculation.
             RegisterWatchIfRequired(sequenceEval);
         }
 
@@ -84,7 +85,7 @@ public class AttrAllSequencesPassed : AggregateAttributeWithJobSettings<AttrResu
 
     private void RegisterWatchIfRequired(IAttributeCore attribute)
     {
-        if (watchRegistered)
+        if (!watchedAttrs.Add(attribute))
         {
             return;
         }
