@@ -72,10 +72,9 @@ using System.Linq;
 
                 double deltaC0 = samples[i].C - standards[i].C;
 
-                // Rounding can make the radicand slightly negative, giving NaN for that angle and
-                // for the mean and max.
+                // Rounding can make the radicand slightly negative; it is then taken as zero.
                 double weightedDeltaH =
-                    Math.Sqrt(deltaE00 * deltaE00 - deltaL * deltaL - deltaC0 * deltaC0);
+                    Math.Sqrt(Math.Max(0, deltaE00 * deltaE00 - deltaL * deltaL - deltaC0 * deltaC0));
 
                 double weightedDeltaC = Math.Abs(samples[angleI].C - samples[angleI + 1].C);
 

@@ -42,8 +42,8 @@ public class DeltaEEffCalculator : IDeltaEEffCalculator
                                  weightedDeltab);
 
             double weightedDeltaH =
-                Math.Sqrt(deltaEab * deltaEab - weightedDeltaL * weightedDeltaL -
-                          weightedDeltaC * weightedDeltaC);
+                Math.Sqrt(Math.Max(0, deltaEab * deltaEab - weightedDeltaL * weightedDeltaL -
+                          weightedDeltaC * weightedDeltaC));
 
             double deltaEeffPaintOnPaint = 0.0;
             deltaEeffPaintOnPaint += Math.Pow(weightedDeltaL / (gL * factorC), 2.0);

@@ -86,7 +86,7 @@ public class WhitenessCalculator : IWhitenessCalculator
 
         if (illuminantObserver.IsObserverTwoDegree)
         {
-            return colorCoordXYZxy.Y + 3.400 * colorCoordXYZxy.Z - 3.895 * colorCoordXYZxy.X;
+            return colorCoordXYZxy.Y + 3.440 * colorCoordXYZxy.Z - 3.895 * colorCoordXYZxy.X;
         }
 
         // D65 with neither a 2° nor a 10° observer has no coefficients, so it yields NaN.
