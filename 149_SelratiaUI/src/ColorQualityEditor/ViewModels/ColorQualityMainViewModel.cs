@@ -1011,9 +1011,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                       return false;
                                                   }
 
-                                                  // The original sequence number is passed so the new
+                                                  // The original sequence's list index is passed so the new
                                                   // sequence replaces it; null adds it instead.
-                                                  TakeMeasurementAssignment(replacementJobSequence: currentJobSequence?.Sequence);
+                                                  TakeMeasurementAssignment(replacementJobSequence: currentJobSequence != null ? ColorQuality.JobSequences.IndexOf(currentJobSequence) : (int?)null);
                                                   await StopAssignmentModalAsync().ConfigureAwait(false);
 
                                                   return true;
