@@ -173,7 +173,7 @@ namespace Selratia.Report
                 printDocument.PrinterSettings.PrinterName = printSettings.PrinterName;
 
             printDocument.DefaultPageSettings.Landscape = printSettings.Landscape;
-            printDocument.DefaultPageSettings.PrinterSettings.Copies = printSettings.Copies;
+            printDocument.DefaultPageSettings.PrinterSettings.Copies = 1;
 
             Margins margins = printDocument.DefaultPageSettings.Margins;
             // Stored margins are in millimetres, while PrintDocument margins are in hundredths of
@@ -290,7 +290,7 @@ namespace Selratia.Report
             {
                 elementPrinter.ResetPrintedElements();
                 elementPrinter.IncrementCopiesCount();
-                if (printPageEventArgs.PageSettings.PrinterSettings.Copies > elementPrinter.CopiesCount)
+                if (UserSettings.Instance.PrintSettingsRecipe.Copies > elementPrinter.CopiesCount)
                     printPageEventArgs.HasMorePages = true;
             }
         }
