@@ -104,7 +104,10 @@ public class MelvatiaRecipeExporter : IMelvatiaRecipeExporter
 				{
 					var errorMessage = $"'{slimRecipe.System}/{slimRecipe.Product}/{slimRecipe.Collection}/{slimRecipe.Name}': Check if corresponding can has been selected\r\n";
 					byte[] errorBytes = System.Text.Encoding.UTF8.GetBytes(errorMessage);
-					await rejectedRecipesStream.WriteAsync(errorBytes, 0, errorBytes.Length, cT);
+					if (rejectedRecipesStream != null)
+					{
+						await rejectedRecipesStream.WriteAsync(errorBytes, 0, errorBytes.Length, cT);
+					}
 					rejectedCounter++;
 					recipeCounter++;
 					continue;
