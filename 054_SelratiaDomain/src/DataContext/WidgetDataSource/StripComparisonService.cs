@@ -271,7 +271,7 @@ namespace Selratia.Domain.DataContext.WidgetDataSource
             var limitTemplateValue = jobLimitTemplate.GetByIndex(limitTemplateIndex.GetValueOrDefault());
 
             stripComparisonDelta.Label = identifier.DisplayName;
-            stripComparisonDelta.Color = limitTemplateValue.Color;
+            stripComparisonDelta.Color = limitTemplateValue?.Color;
             stripComparisonDelta.Value = value;
 
             return stripComparisonDelta;

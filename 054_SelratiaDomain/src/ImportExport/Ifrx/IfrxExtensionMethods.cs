@@ -176,13 +176,12 @@ namespace Selratia.Domain.ImportExport.Ifrx
         }
 
         /// <summary>
-        /// The date comes from the calculated measurement, but the time of day comes from the
-        /// reference measurement header.
+        /// Date and time both come from the calculated measurement header.
         /// </summary>
         public static DateTime PredictedSampleCreationDate(this InkFormulation ifrx, int index)
         {
             var dateString = ifrx.Recipe[index].ActRecipe.RezeptType.Calculated.First.MeasurementValue.Header.Date;
-            var time = ifrx.Recipe[index].Reference.First.MeasurementValue.Header.Time;
+            var time = ifrx.Recipe[index].ActRecipe.RezeptType.Calculated.First.MeasurementValue.Header.Time;
             return ParseDateTime(dateString, time);
         }
 

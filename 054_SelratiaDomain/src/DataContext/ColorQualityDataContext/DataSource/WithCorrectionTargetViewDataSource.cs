@@ -231,10 +231,11 @@ namespace Selratia.Domain.DataContext.ColorQualityDataContext.DataSource
                 throw new NullReferenceException();
             }
 
+            if (ColorQuality != null) ColorQuality.RecipePredictionChanged -= OnColorQualityOnRecipePredictionChanged;
             base.Initialize(tm, cq);
             selectedSequence = cq.LastEnabledSequence;
-            // Removed again in Dispose; without that, the job would keep this data source alive
-            // and keep calling it.
+            // Removed again in Dispose, and above for a previous job; without that, the job would
+            // keep this data source alive and keep calling it.
             ColorQuality.RecipePredictionChanged += OnColorQualityOnRecipePredictionChanged;
         }
 

@@ -15,7 +15,7 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
 public class AttrAllJobEvalPassed : AggregateAttributeWithJobSettings<AttrResultCompoundNullableBoolean>, IJobAttr, IDisposable
 {
     
-    private bool watchRegistered;
+    private readonly HashSet<IAttributeCore> watchedAttrs = new HashSet<IAttributeCore>();
 
     protected override void InitDependencies()
     {
@@ -50,6 +50,10 @@ public class AttrAllJobEvalPassed : AggregateAttributeWithJobSettings<AttrResult
         if (attrJobEvalPassedValues.Count == 0)
         {
             var threshold = ColorQualitySettings.LimitTemplate.GetByIndex(0);
+            if (threshold == null)
+            {
+                return AttrResultCompoundNullableBoolean.Empty();
+            }
             return new AttrResultCompoundNullableBoolean(null, null, threshold.Name, threshold.Color);
         }
 
@@ -68,8 +72,7 @@ public class AttrAllJobEvalPassed : AggregateAttributeWithJobSettings<AttrResult
                 result = jobEval.Value;
             }
 
-            // Only the first job evaluation with a non-null value gets watched, because the flag
-            // blocks every later one.
+            // Every job evaluation with a non-null value that is not watched yet gets watched.
             RegisterWatchIfRequired(jobEval);
         }
 
@@ -82,12 +85,11 @@ public class AttrAllJobEvalPassed : AggregateAttributeWithJobSettings<AttrResult
 
     private void RegisterWatchIfRequired(IAttributeCore attribute)
     {
-        if (watchRegistered)
+        if (!watchedAttrs.Add(attribute))
         {
             return;
         }
 
-        watchRegistered = true;
         WatchDependencyChanges(attribute);
     }
 

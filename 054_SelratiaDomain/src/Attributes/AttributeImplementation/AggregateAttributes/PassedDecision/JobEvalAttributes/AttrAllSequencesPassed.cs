@@ -15,7 +15,6 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
 /// </summary>
 public class AttrAllSequencesPassed : AggregateAttributeWithJobSettings<AttrResultCompoundNullableBoolean>, IJobEvalAttr, IDisposable
 {
-    private bool watchRegistered;
     private readonly HashSet<IAttributeCore> watchedAttrs = new HashSet<IAttributeCore>();
 
     protected override void InitDependencies()
@@ -90,7 +89,6 @@ public class AttrAllSequencesPassed : AggregateAttributeWithJobSettings<AttrResu
             return;
         }
 
-        watchRegistered = true;
         WatchDependencyChanges(attribute);
     }
 

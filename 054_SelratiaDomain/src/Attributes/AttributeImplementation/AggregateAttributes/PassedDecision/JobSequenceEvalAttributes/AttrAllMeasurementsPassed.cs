@@ -20,7 +20,6 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
         /// Below every valid index, so any measurement with an index replaces it.
         /// </summary>
         private const int UndefinedIndex = -1;
-        private bool watchRegistered;
         private readonly HashSet<AttrAllActiveLimitsPassed> watchedAttrs = new HashSet<AttrAllActiveLimitsPassed>();
 
         protected override void InitDependencies()
@@ -89,8 +88,6 @@ namespace Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes
 
         private void RegisterWatchIfRequired(IList<AttrAllActiveLimitsPassed> attrs)
         {
-            watchRegistered = true;
-
             foreach (AttrAllActiveLimitsPassed attr in attrs)
             {
                 if (watchedAttrs.Add(attr))
