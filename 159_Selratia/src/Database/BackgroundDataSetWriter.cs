@@ -47,7 +47,7 @@ namespace Selratia.Database
             DataSet? ds = null;
             try
             {
-                Thread.CurrentThread.Name = "BackgroundDataSetWriter";
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "BackgroundDataSetWriter";
 
                 var oldTableName = String.Empty;
 

@@ -83,7 +83,7 @@ namespace Selratia.Database
     #region myWorket_DoWork
     private void myWorker_DoWork(object sender, DoWorkEventArgs e)
     {
-      Thread.CurrentThread.Name = "GetSelratiaDatabaseList";
+      if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "GetSelratiaDatabaseList";
 
       // This runs on the worker thread, so Enabled must be changed through Invoke on the UI
       // thread.

@@ -157,9 +157,7 @@ namespace Selratia.Database
                 Cursor = Cursors.Arrow;
             }
 
-            // Naming the thread this way works only once per pool thread. Setting Name a second
-            // time throws, and the catch below then turns that into a failed backup.
-            Thread.CurrentThread.Name = "BackupWorker";   // For easier debugging, so the thread get it's friendly name
+            if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "BackupWorker";   // For easier debugging, so the thread get it's friendly name
             try
             {
                 var backupFileType = BackupFileType.GetFromFileName(backupFileName);

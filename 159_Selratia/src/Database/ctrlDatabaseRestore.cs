@@ -313,7 +313,7 @@ public partial class ctrlDatabaseRestore : XtraUserControl
         Log?.InfoFormat("restore worker 3 - start for backup file '{0}'.", backupFileName ?? "?");
         
         const string WORKER_NAME = "RestoreWorkerIII";
-        Thread.CurrentThread.Name = WORKER_NAME;
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = WORKER_NAME;
         workerThread = Thread.CurrentThread;
         var connection = ServiceLocator.ObjectFactory.Create<IUserDbConnection>();
         connection.SetRestoreInProgress(true);

@@ -424,7 +424,7 @@ public partial class RecipeCalculationController : ControllerBase
     private void asyncCorrector_DoWork(object sender, DoWorkEventArgs e)
     {
         // Named so this worker thread can be told apart in logs and the debugger.
-        System.Threading.Thread.CurrentThread.Name = "AsyncCorrector";
+        if (System.Threading.Thread.CurrentThread.Name == null) System.Threading.Thread.CurrentThread.Name = "AsyncCorrector";
 
         // The callback is passed through as the result so the completed handler can invoke it on
         // the thread that started the worker.

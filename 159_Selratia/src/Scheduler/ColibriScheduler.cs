@@ -181,7 +181,7 @@ namespace Selratia.Scheduler
 			{
                 ServiceLocator.ObjectFactory?.Create<IColibriLogger>()?.Info("Colibri scheduler started!");
                 
-				Thread.CurrentThread.Name = "ColibriScheduler";
+				if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "ColibriScheduler";
 				Thread.CurrentThread.Priority = ThreadPriority.BelowNormal;
 
 				System.ComponentModel.BackgroundWorker backgroundWorker = sender as System.ComponentModel.BackgroundWorker;
@@ -445,7 +445,7 @@ namespace Selratia.Scheduler
 				log?.Debug($"Executing task ({this.taskNumber}) - {this.scheduledTask.GetType().FullName}");
 				try
 				{
-					Thread.CurrentThread.Name = $"ColibriSchedulerTask-{this.scheduledTask.GetType().FullName}";
+					if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"ColibriSchedulerTask-{this.scheduledTask.GetType().FullName}";
 					Thread.CurrentThread.Priority = ThreadPriority.BelowNormal;
 
 					if (this.scheduledTask.Execute())

@@ -195,7 +195,7 @@ namespace Selratia.BusinessLayer
                 {
                     workerThread = Thread.CurrentThread;
                     workerThread.Priority = ThreadPriority.BelowNormal;
-                    workerThread.Name = "Background Recipe Updater #" + threadNumber + "-" + DateTime.Now;
+                    if (workerThread.Name == null) workerThread.Name = "Background Recipe Updater #" + threadNumber + "-" + DateTime.Now;
 
                     Thread.Sleep(1);
                     while (!CancellationPending && batchRecipeUpdater.backgroundUpdaters != null)
@@ -1112,7 +1112,7 @@ namespace Selratia.BusinessLayer
 
         protected void AsynchronCalculation_DoWork(object sender, DoWorkEventArgs evtArgs)
         {
-            Thread.CurrentThread.Name = "BatchRecipeUpdater " + DateTime.Now;
+            if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "BatchRecipeUpdater " + DateTime.Now;
             Thread.CurrentThread.Priority = ThreadPriority.BelowNormal;
             try
             {

@@ -51,7 +51,7 @@ public class DataBaseGarbageCollector
 
     private void BGWorker_DoWork(object sender, DoWorkEventArgs e)
     {
-        Thread.CurrentThread.Name = "DataBaseGarbageCollector";
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "DataBaseGarbageCollector";
         Log.Debug("DataBaseGarbageCollector start working");
         // The lowest thread priority keeps the cleanup from competing with foreground work.
         Thread.CurrentThread.Priority = ThreadPriority.Lowest;

@@ -34,7 +34,7 @@ namespace Selratia.Utils
         {
             try
             {
-	            Thread.CurrentThread.Name = "SimpleBackgroundWorker";
+	            if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "SimpleBackgroundWorker";
 	            Thread.CurrentThread.Priority = ThreadPriority.BelowNormal;
 
                 CorrectDispatcher.Invoke(() =>

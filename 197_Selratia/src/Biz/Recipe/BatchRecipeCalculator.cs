@@ -1122,7 +1122,7 @@ namespace Selratia.Biz.Recipe
 
         protected void AsynchronCalculation_DoWork(object sender, DoWorkEventArgs evtArgs)
         {
-            Thread.CurrentThread.Name = "BatchRecipeCalculator " + DateTime.Now;
+            if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "BatchRecipeCalculator " + DateTime.Now;
             Thread.CurrentThread.Priority = ThreadPriority.BelowNormal;
 
             try
@@ -1969,7 +1969,7 @@ namespace Selratia.Biz.Recipe
                     workerThread = Thread.CurrentThread;
 
                     workerThread.Priority = ThreadPriority.BelowNormal;
-                    workerThread.Name = "Background Recipe Calculator #" + threadNumber + "-" + DateTime.Now;
+                    if (workerThread.Name == null) workerThread.Name = "Background Recipe Calculator #" + threadNumber + "-" + DateTime.Now;
                     Thread.Sleep(0);
 
                     while ((!CancellationPending) && (batchRecipeCalculator.backgroundCalculators != null))

@@ -232,7 +232,7 @@ namespace Selratia.Biz.Sample
     
         protected void AsyncSearch_DoWork(object sender, DoWorkEventArgs e)
         {
-            System.Threading.Thread.CurrentThread.Name = "Background Extended Search";
+            if (System.Threading.Thread.CurrentThread.Name == null) System.Threading.Thread.CurrentThread.Name = "Background Extended Search";
             BackgroundWorker backgroundWorker = sender as BackgroundWorker;
             Search(backgroundWorker);
             if(backgroundWorker != null && backgroundWorker.CancellationPending)
@@ -562,7 +562,7 @@ namespace Selratia.Biz.Sample
             // Runs below normal priority so that parallel correction on every core leaves the UI
             // responsive.
             System.Threading.Thread.CurrentThread.Priority  = System.Threading.ThreadPriority.BelowNormal;
-            System.Threading.Thread.CurrentThread.Name      = "Background Auto Corrector";
+            if (System.Threading.Thread.CurrentThread.Name == null) System.Threading.Thread.CurrentThread.Name      = "Background Auto Corrector";
     
             BackgroundWorker backgroundWorker = sender as BackgroundWorker;
     
