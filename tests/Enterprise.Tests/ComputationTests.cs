@@ -89,5 +89,13 @@ namespace Enterprise.Tests
                 Assert.Equal(2.0, dE, 6);
             }
         }
+
+        [Fact]
+        public void BergerWhitenessForD65TwoDegreeUsesZCoefficient3440()
+        {
+            // W = Y + 3.440 Z - 3.895 X = 20 + 103.2 - 38.95 = 84.25 (3.400 would give 83.05).
+            var c = new ColorCoordXYZxy(10.0, 20.0, 30.0, 0.0, 0.0);
+            Assert.Equal(84.25, ColorCoordinateCalculator.WhitenessBerger(StdIlluminant.D65, StdObserver.TwoDegree, c), 9);
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using Selratia.Compute.Abstractions.Enums;
+using Selratia.Domain.Abstractions.Tracking;
 using Selratia.Domain.Constants;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
 using Selratia.ImportExportTools.Abstractions.Dtos;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Xunit;
@@ -26,6 +28,15 @@ namespace Enterprise.Tests
             Assert.Same(StdIlluminantObserver.D65TenDegree, StdIlluminantObserver.From(ImportExportIlluminantObserver.D65Ten));
             Assert.Same(StdIlluminantObserver.LedB1TwoDegree, StdIlluminantObserver.From(ImportExportIlluminantObserver.LedB1Two));
             Assert.Throws<NotSupportedException>(() => StdIlluminantObserver.From(ImportExportIlluminantObserver.Undefined));
+        }
+
+        [Fact]
+        public void ChangingTheAmountOfAStoredRecipeIngredientMarksItModified()
+        {
+            var ingredient = new JobRecipeIngredient { TrackingState = TrackingState.Unchanged };
+            ingredient.SetAmount(12.5, AmountTypeEnum.Concentration);
+            Assert.Equal(TrackingState.Modified, ingredient.TrackingState);
+            Assert.Equal(12.5, ingredient.GravimetricContent);
         }
     }
 }
@@ -68,6 +79,10 @@ namespace Enterprise.Tests
     using DomainMeasurement = Selratia.Domain.DbEntities.SampleAggregate.Measurement;
     using DomainOverwhiteSpectrum = Selratia.Domain.DbEntities.SampleAggregate.OverwhiteSpectrum;
     using DomainOverblackSpectrum = Selratia.Domain.DbEntities.SampleAggregate.OverblackSpectrum;
+    using DomainSolidRecipe = Selratia.Domain.DbEntities.SampleAggregate.SolidRecipe;
+    using DomainFormulationParameters = Selratia.Domain.DbEntities.SampleAggregate.FormulationParametersBlob.FormulationParameters;
+    using System.Linq;
+    using Selratia.Domain.Constants;
 
     public class DomainAggregateTests
     {
@@ -95,6 +110,31 @@ namespace Enterprise.Tests
             Assert.Equal(0.5, sample.RenderCorrection);
             Assert.Equal(1.25, sample.InstrumentCorrection);
         }
+
+        [Fact]
+        public void InitializedUnitValuesAreCreatedOncePerIngredientTypeAndKeepVolume()
+        {
+            var parameters = new DomainFormulationParameters();
+            var binder = parameters.GetInitializedUnitValues(UnitIngredientType.Binder);
+            Assert.Same(binder, parameters.GetInitializedUnitValues(UnitIngredientType.Binder));
+            parameters.GetInitializedUnitValues(UnitIngredientType.White);
+            Assert.Equal(2, parameters.Units.Count);
+            Assert.Equal((int)FORMULATION_TYPE.Volume, binder.UnitType);
+        }
+
+        [Fact]
+        public void RearrangeBySequenceKeepsBothRowsThatShareASequence()
+        {
+            var sample = new DomainSample();
+            var third = new DomainSolidRecipe { Sequence = 3 };
+            var firstA = new DomainSolidRecipe { Sequence = 1 };
+            var firstB = new DomainSolidRecipe { Sequence = 1 };
+            sample.AddSolidRecipe(third);
+            sample.AddSolidRecipe(firstA);
+            sample.AddSolidRecipe(firstB);
+            sample.RearrangeSolidRecipeRowsBySequence();
+            Assert.Equal(new[] { firstA, firstB, third }, sample.SolidRecipes.ToArray());
+        }
     }
 }
 
@@ -109,9 +149,12 @@ namespace Enterprise.Tests
     using Selratia.Domain.Abstractions.Interfaces;
     using Selratia.Domain.Attributes;
     using Selratia.Domain.Attributes.AttributeContextImplementation;
+    using Selratia.Domain.Attributes.AttributeImplementation;
+    using Selratia.Domain.Attributes.Clusters;
     using Selratia.Domain.Attributes.AttributeImplementation._Spectrum;
     using Selratia.Domain.Attributes.AttributeImplementation.AggregateAttributes.PassedDecision.JobMeasurementEvalAttributes;
     using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.LabCh;
+    using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
     using Selratia.Domain.Attributes.AttributeImplementation.Differences.E2000;
     using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
     using Selratia.Domain.Computation;
@@ -245,6 +288,37 @@ namespace Enterprise.Tests
 
             Assert.Equal(verdict, sample.GetOrCreateAttribute<AttrDeltaE2000DeltaE>().Value.Result);
             Assert.Equal(passed, sample.GetOrCreateAttribute<AttrAllActiveLimitsPassed>().Value.Value);
+        }
+
+        [Fact]
+        public void TheTargetConditionOfASampleIsTheConditionOfItsTarget()
+        {
+            var sample = Sample(50, 60, 5);
+            Assert.Same(sample.TargetContext.EvaluationCondition, sample.GetOrCreateAttribute<AttrTargetCondition>().Value);
+        }
+
+        [Fact]
+        public void RoundingOneAttributeLeavesAnotherOfTheSameValueTypeAvailable()
+        {
+            var sample = Sample(50, 60, 5);
+            var deltaE = sample.GetOrCreateAttribute<AttrDeltaE2000DeltaE>();
+            deltaE.Decimals = 1;
+            var deltaL = sample.GetOrCreateAttribute<AttrDeltaE2000DeltaLPrime>();
+
+            Assert.IsType<AttrResultCompoundDouble>(deltaE.ValueAsObject);
+            Assert.IsType<AttrResultCompoundDouble>(deltaL.ValueAsObject);
+            Assert.True(deltaL.ValueAvailable);
+        }
+
+        [Fact]
+        public void OverBlackCoordinatesWithoutAnOverBlackSpectrumAreNaN()
+        {
+            // The context has no over-black spectrum, so the over-black LabCh and XYZxy values are null.
+            var sample = Sample(50, 60, 5);
+            Assert.True(double.IsNaN(sample.GetOrCreateAttribute<AttrLOverBlack>().Value));
+            Assert.True(double.IsNaN(sample.GetOrCreateAttribute<AttrAOverBlack>().Value));
+            Assert.True(double.IsNaN(sample.GetOrCreateAttribute<AttrYOverBlack>().Value));
+            Assert.True(double.IsNaN(sample.GetOrCreateAttribute<AttrXOverBlack>().Value));
         }
     }
 

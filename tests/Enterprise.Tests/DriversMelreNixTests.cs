@@ -97,5 +97,19 @@ namespace Enterprise.Tests
             Assert.Equal("Beeper", reply.Settings[5].Name);
             Assert.Equal((byte)0, reply.Settings[5].Value);
         }
+
+        // The measure worker counts the reply's values on every poll: a byte that is no tag,
+        // such as zero padding, ends the values instead of being read again for ever.
+        [Fact]
+        public void MelveNexReturnDataEndsAtAnUnknownTag()
+        {
+            var data = new ReturnData(new byte[] { 3, 7, 0, 0 });
+            var values = new List<string>();
+            while (values.Count < 10 && data.MoveNext())
+            {
+                values.Add(data.Current);
+            }
+            Assert.Equal(new[] { "7", "" }, values);
+        }
     }
 }

@@ -126,6 +126,24 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// The device service's framer cuts one message at a time from the received text, also
+        /// when a message holds non-ASCII text (UTF-8 bytes and chars differ in count).
+        /// </summary>
+        [Fact]
+        public void ZalterixFramerCutsANonAsciiFrameAndKeepsTheNextOne()
+        {
+            var framer = new Zalterix.ZalterixDeviceService.ZalterixFramer();
+            var first = "BEGIN_MESSAGE\r\nTYPE: GetProperty\r\nNAME: Owner\r\nBEGIN_DATA\r\nMüller\r\nEND_DATA\r\nEND_MESSAGE";
+            var second = "BEGIN_MESSAGE\r\nTYPE: GetValues\r\nNAME: Reflectance\r\nBEGIN_DATA\r\n0.40\r\nEND_DATA\r\nEND_MESSAGE";
+            var buffer = "Ä " + first + "\r\n" + second;
+
+            Assert.Equal(first, framer.nextToken(ref buffer));
+            Assert.Equal(second, buffer);
+            Assert.Equal(second, framer.nextToken(ref buffer));
+            Assert.Equal("", buffer);
+        }
+
+        /// <summary>
         /// The TordeTro measure reply ("H") is read as the driver reads it: one skipped character,
         /// a success flag, the aperture in thousandths of an inch as four hex digits, then each
         /// value as the eight-hex-digit bits of an IEEE single; a string field carries a

@@ -48,6 +48,28 @@ namespace Enterprise.Tests
             Assert.Empty(await facade.GetByFolderAsync(Guid.NewGuid(), default));
         }
 
+        [Fact]
+        public async Task ProductTemplateDetailsAreNotGivenForATemplateOutsideTheUsersFolders()
+        {
+            var database = Guid.NewGuid().ToString();
+            var group = Guid.NewGuid();
+            var visibleFolder = Guid.NewGuid();
+            var hiddenTemplate = Guid.NewGuid();
+            using (var db = InMemoryLibrary.Create(database))
+            {
+                db.Folder.Add(new Folder { FolderOid = visibleFolder, Name = "Visible", Discriminator = nameof(Folder), CreationDate = new DateTime(2024, 1, 2) });
+                db.UserGroupFolder.Add(new UserGroupFolder { ColibriUserGroupFolderOid = Guid.NewGuid(), ColibriUserGroupOid = group, FolderOid = visibleFolder });
+                db.ProductTemplate.Add(new ProductTemplate { Oid = Guid.NewGuid(), Name = "Visible template", FolderOid = visibleFolder });
+                db.ProductTemplate.Add(new ProductTemplate { Oid = hiddenTemplate, Name = "Hidden template", FolderOid = Guid.NewGuid() });
+                db.SaveChanges();
+            }
+            var principal = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.GroupSid, group.ToString()) }));
+            var repository = new ProductTemplateRepository(new InMemoryLibrary(database), new GivenPrincipal(principal));
+
+            Assert.Null(await repository.GetDetailsAsync(hiddenTemplate, default));
+            Assert.Single(await repository.GetAllAsync(default));
+        }
+
         private sealed class GivenPrincipal : IColibriPrincipalProvider
         {
             private IPrincipal principal;

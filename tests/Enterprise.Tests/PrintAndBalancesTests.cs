@@ -79,4 +79,13 @@ public class PrintAndBalancesTests
         Assert.Contains(RepaintableTitle.COLOR.ToArgb(), samples);
         Assert.Contains(samples, argb => Color.FromArgb(argb).GetBrightness() < 0.3f);
     }
+
+    [Fact]
+    public void A_long_value_without_blanks_is_wrapped_without_losing_characters()
+    {
+        var value = string.Concat(Enumerable.Range(0, 200).Select(i => (char)('a' + i % 26)));
+        var lines = PrintKeyValuePairs.SplitLine(value, '\n', 90);
+        Assert.True(lines.Count > 1);
+        Assert.Equal(value, string.Concat(lines));
+    }
 }

@@ -112,5 +112,28 @@ namespace Enterprise.Tests
                 NetMqQueueHelper.CleanUp(false);
             }
         }
+
+        // The PrismaPro settings block is comma separated: a decimal comma in the ratio would split its field.
+        [Fact]
+        public async Task PrismaProSettingsKeepADecimalPointInTheRatioUnderACommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using var stream = new System.IO.MemoryStream();
+                using (var writer = new System.IO.StreamWriter(stream, System.Text.Encoding.ASCII, 1024, true))
+                    await Selratia.Services.Legacy.ColorHubExporters.PrismaPro.WritersV401.Hash7SettingsWriter.WriteAsync(writer,
+                        Selratia.Domain.Interfaces.Services.ColorHubExporters.UnitSpecificationName.ML,
+                        Selratia.Domain.Interfaces.Services.ColorHubExporters.UnitSpecificationType.LT, 0.5);
+                var written = System.Text.Encoding.ASCII.GetString(stream.ToArray());
+                Assert.Contains("Ratio:,0.5" + Environment.NewLine, written);
+                Assert.DoesNotContain("0,5", written);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
