@@ -330,23 +330,17 @@ public class TDServiceConnection
 
   private void RaiseMessage ( ZalterixMessage msg )
   {
-
     // The awaited reply's data is stored before the event. Every message raises the event either
     // way.
     if ( m_waitForType.ToUpper() == msg.MessageType.ToUpper()
       && m_waitForName.ToUpper() == msg.MessageName.ToUpper() )
     {
       m_waitForData = msg.Data;
-      // ReceivedAnswer polls this field to end a wait.
-      Volatile.Write(ref m_lastMessage, msg);
-      RaiseMessageEvent(new ZalterixMessageEventArgs(msg));
     }
 
-    else
-    {
-      Volatile.Write(ref m_lastMessage, msg);
-      RaiseMessageEvent(new ZalterixMessageEventArgs(msg));
-    }
+    // ReceivedAnswer polls this field to end a wait.
+    Volatile.Write(ref m_lastMessage, msg);
+    RaiseMessageEvent(new ZalterixMessageEventArgs(msg));
   }
 
   private void RaiseMessageEvent ( ZalterixMessageEventArgs ea )

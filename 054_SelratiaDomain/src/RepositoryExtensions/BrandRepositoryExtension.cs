@@ -85,8 +85,6 @@ namespace Selratia.Domain.RepositoryExtensions
             BrandFilterSet brandFilterSet = new BrandFilterSet(brandOids);
             brandFilterSet.ExcludeCustomProperties = excludeCustomProperties;
             brandFilterSet.ForNavigation = forNavigation;
-            // The value from excludeCustomProperties is kept as given, independent of forNavigation.
-            brandFilterSet.ExcludeCustomProperties = excludeCustomProperties;
 
             IList<Brand> brands = await brandRepository.GetByFilterAsync(brandFilterSet, cancellationToken).ConfigureAwait(false);
             return brands;

@@ -85,9 +85,6 @@ namespace Selratia.Domain.RepositoryExtensions
             CanDataFilterSet canDataFilterSet = new CanDataFilterSet(canDataOids);
             canDataFilterSet.ExcludeCustomProperties = excludeCustomProperties;
             canDataFilterSet.ForNavigation = forNavigation;
-            // This keeps the value assigned two lines earlier, so the excludeCustomProperties
-            // argument decides the result.
-            canDataFilterSet.ExcludeCustomProperties = excludeCustomProperties;
 
             IList<CanData> canDataResultSet = await canDataRepository.GetByFilterAsync(canDataFilterSet,cancellationToken).ConfigureAwait(false);
             return canDataResultSet;

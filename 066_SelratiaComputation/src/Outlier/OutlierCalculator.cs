@@ -386,9 +386,6 @@ public class OutlierCalculator:IOutlierCalculator
     private double[] CalculateDelLabDelXYZ( double[] lab, double[] xyz, double[] xyzN)
     {
         var delLabDelXyz = new double[5];
-        var L = lab[0];
-        var a = lab[1];
-        var b = lab[2];
         var X = xyz[0]; 
         var Y = xyz[1];
         var Z = xyz[2];
@@ -401,33 +398,33 @@ public class OutlierCalculator:IOutlierCalculator
             // Derivative of the cube-root branch: d/dY of 116·(Y/YN)^(1/3) equals
             // 116/(3Y)·(Y/YN)^(1/3). A zero X, Y or Z in these branches gives infinity or NaN.
             delLabDelXyz[0] = (116.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0);
+            delLabDelXyz[2] = -(500.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0);
+            delLabDelXyz[3] = (200.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0);
         }
         else
         {
             delLabDelXyz[0] = 903.29 / YN;
+            delLabDelXyz[2] = -3893.5 / YN;
+            delLabDelXyz[3] = 1557.4 / YN;
         }
 
         if (X / XN > 0.008856)
         {
             delLabDelXyz[1] = (500.0 / (3.0 * X)) * Math.Pow(X / XN, 1 / 3.0);
-            delLabDelXyz[2] = Y / YN > 0.008856 ? -(500.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0) : -3893.5 / YN;
         }
         else
         {
             // 3893.5 = 500 × 7.787 and 1557.4 = 200 × 7.787. These are the linear-segment slopes
             // for a and b.
             delLabDelXyz[1] = 3893.5 / XN;
-            delLabDelXyz[2] = Y / YN > 0.008856 ? -(500.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0) : -3893.5 / YN;
         }
 
         if (Z / ZN > 0.008856)
         {
-            delLabDelXyz[3] = Y / YN > 0.008856 ? (200.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0) : 1557.4 / YN;
             delLabDelXyz[4] = -(200.0 / (3.0 * Z)) * Math.Pow(Z / ZN, 1 / 3.0);
         }
         else
         {
-            delLabDelXyz[3] = Y / YN > 0.008856 ? (200.0 / (3.0 * Y)) * Math.Pow(Y / YN, 1 / 3.0) : 1557.4 / YN;
             delLabDelXyz[4] = -1557.4 / ZN;
         }
             

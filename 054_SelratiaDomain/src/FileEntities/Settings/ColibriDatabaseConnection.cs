@@ -362,13 +362,14 @@ namespace Selratia.Domain.FileEntities.Settings
             {
                 return BaseUri?.GetHashCode() ?? 0;
             }
-            var sqlAuthentication = GetConnectionType() == DatabaseConnectionTypeSafe.SqlServerAuthentication;
+            // Equals compares the credentials only for SQL Server authentication.
+            var credentials = GetConnectionType() == DatabaseConnectionTypeSafe.SqlServerAuthentication
+                ? string.Concat(SqlUserId, SqlDecryptedPassword, SqlEncryptedPassword)
+                : "";
             string ownString = string.Concat(
                 Mode?.ToString() ?? "", 
                 GetConnectionType()?.ToString() ?? "", 
-                sqlAuthentication ? SqlUserId ?? "" : "", 
-                sqlAuthentication ? SqlDecryptedPassword ?? "" : "", 
-                sqlAuthentication ? SqlEncryptedPassword ?? "" : "", 
+                credentials, 
                 Catalog ?? "", 
                 Server ?? "", 
                 UseWindowsIdentityForColibriLogin

@@ -361,11 +361,10 @@ public static class InkFormulationRecipeExtensions
     {
         // Date and time come from the same header: BasicMaterials when it has this entry,
         // otherwise Components at the same index.
-        var basicHeader = recipe.ActRecipe.RezeptType.BasicMaterials?.ElementAtOrDefault(ingredientIndex)?.Header;
-        var dateString = basicHeader != null ? basicHeader.Date : recipe.ActRecipe.RezeptType.Components.ElementAt(ingredientIndex).Header.Date;
-        var time = basicHeader != null ? basicHeader.Time : recipe.ActRecipe.RezeptType.Components.ElementAt(ingredientIndex).Header.Time;
+        var header = recipe.ActRecipe.RezeptType.BasicMaterials?.ElementAtOrDefault(ingredientIndex)?.Header
+                     ?? recipe.ActRecipe.RezeptType.Components.ElementAt(ingredientIndex).Header;
 
-        return ParseDateTime(dateString, time);
+        return ParseDateTime(header.Date, header.Time);
     }
 
     public static double IngredientHeavyInkConcentrationBasicMaterial(this InkFormulationRecipe recipe, int ingredientIndex)
