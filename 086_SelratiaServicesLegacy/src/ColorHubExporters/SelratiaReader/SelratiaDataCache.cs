@@ -49,8 +49,8 @@ namespace Selratia.Services.Legacy.ColorHubExporters.SelratiaReader
         {
             get
             {
-                return SystemProductMap.Distinct()
-                    .Select(x => x.Value.Collection);
+                return SystemProductMap
+                    .Select(x => x.Value.Collection).Distinct();
             }
         }
 

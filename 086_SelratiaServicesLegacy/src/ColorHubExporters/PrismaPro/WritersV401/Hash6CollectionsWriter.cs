@@ -16,7 +16,7 @@ public static class Hash6CollectionsWriter
         sb.AppendLine("COLLECTION_NAME");
 
 
-        // Names are written unquoted and in cache order, and duplicates are not removed.
+        // Names are written unquoted and in cache order; the cache lists each collection once.
         foreach (var collectionName in selratiaDataCache.Collections)
         {
             sb.AppendLine(collectionName);
