@@ -703,7 +703,7 @@ namespace Selratia.Services.Legacy.HealthCheck
                 {
                     Application = "Colibri.Startup.Main.Online",
                     Metric = metric,
-                    MetricStatus = MetricStatus.Ok,
+                    MetricStatus = compatible ? MetricStatus.Ok : MetricStatus.Error,
                     RequestUrl = parameters.RequestUrl,
                     Value = compatible
                 };
