@@ -520,6 +520,12 @@ namespace Selratia.Services.Legacy.HealthCheck
                 return;
             }
 
+            if (status.MetricStatus == (MetricStatus.Error | MetricStatus.AutoHealingSuggested))
+            {
+                colibriLogger.ErrorFormat("Error on HealthCheck: {0}", StatusToString(status));
+                return;
+            }
+
             switch (status.MetricStatus)
             {
                 case MetricStatus.Warning:
