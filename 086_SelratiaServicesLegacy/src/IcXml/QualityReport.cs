@@ -290,6 +290,7 @@ public class QualityReportContextMeasurementInformation
 
     public QualityReportContextMeasurementInformation() => this.measurementDeviceField = new System.Collections.Generic.List<QualityReportContextMeasurementInformationMeasurementDevice>();
     
+    [System.Xml.Serialization.XmlElementAttribute("MeasurementDevice")]
     public List<QualityReportContextMeasurementInformationMeasurementDevice> MeasurementDevice
     {
         get => this.measurementDeviceField;
@@ -553,6 +554,8 @@ public class QualityReportConditionsTolerance
 {
     private object itemField;
     private string idField;
+    [System.Xml.Serialization.XmlElementAttribute("DeltaE", typeof(QualityReportConditionsToleranceDeltaE))]
+    [System.Xml.Serialization.XmlElementAttribute("Dotgain", typeof(QualityReportConditionsToleranceDotgain))]
     public object Item
     {
         get => this.itemField;
