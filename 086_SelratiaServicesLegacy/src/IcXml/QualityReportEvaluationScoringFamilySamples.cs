@@ -16,6 +16,7 @@ public class QualityReportEvaluationScoringFamilySamples
         sampleField = new System.Collections.Generic.List<QualityReportEvaluationScoringFamilySamplesSample>();
     }
 
+    [System.Xml.Serialization.XmlElementAttribute("Sample")]
     public System.Collections.Generic.List<QualityReportEvaluationScoringFamilySamplesSample> Sample
     {
         get => sampleField;
