@@ -42,7 +42,7 @@ public class ColibriQueueHelper : IQueueHelper
         try
         {
             // This check runs outside the lock, so two callers racing on a new name can both reach
-            // Add; the second Add throws and the method then returns false.
+            // the lock; TryAdd keeps the first queue and both callers return true.
             if (MessageQueues.ContainsKey(queueName))
             {
                 return true;
@@ -50,7 +50,7 @@ public class ColibriQueueHelper : IQueueHelper
 
             lock (LockObject)
             {
-                MessageQueues.Add(queueName, new ColibriQueue());
+                MessageQueues.TryAdd(queueName, new ColibriQueue());
             }
 
             return true;
