@@ -29,9 +29,10 @@ namespace Selratia.Services.Legacy.ServiceBus
         {
             IMessage message = null;
             var success = false;
+            ServiceBusReceiver serviceBusReceiver = null;
             try
             {
-                var serviceBusReceiver = OriginalQueueClient.CreateReceiver(Path);
+                serviceBusReceiver = OriginalQueueClient.CreateReceiver(Path);
 
                 // This yields null when waitTime passes with no message, which leaves success
                 // false.
@@ -48,8 +49,8 @@ namespace Selratia.Services.Legacy.ServiceBus
                         brokeredMessage.ApplicationProperties.ToDictionary(i => i.Key, j => j.Value),
                         brokeredMessage.Body.ToString(),
                         brokeredMessage.MessageId,
-                        () => Task.Run(() => serviceBusReceiver.CompleteMessageAsync(brokeredMessage, ct)).Wait(),
-                        ()  => Task.Run(() => serviceBusReceiver.AbandonMessageAsync(brokeredMessage, null, ct).Wait()));
+                        () => Task.Run(async () => { await serviceBusReceiver.CompleteMessageAsync(brokeredMessage, ct); await serviceBusReceiver.DisposeAsync(); }).Wait(),
+                        ()  => Task.Run(async () => { await serviceBusReceiver.AbandonMessageAsync(brokeredMessage, null, ct); await serviceBusReceiver.DisposeAsync(); }).Wait());
 
                     // message.Content is read here, so a body that cannot produce Content lands in
                     // the catch block and is reported as a failed receive.
@@ -57,10 +58,18 @@ namespace Selratia.Services.Legacy.ServiceBus
                         message.Content.Name, message.Content.ColibriTaskOid, Path);
                     success = true;
                 }
+                else
+                {
+                    await serviceBusReceiver.DisposeAsync().ConfigureAwait(false);
+                }
             }
             catch (Exception ex)
             {
                 log.ErrorFormat("Could not receive message from ServiceBus '{0}': " + ex, Path);
+                if (serviceBusReceiver is not null)
+                {
+                    await serviceBusReceiver.DisposeAsync().ConfigureAwait(false);
+                }
                 message = null;
                 success = false;
             }
@@ -68,7 +77,7 @@ namespace Selratia.Services.Legacy.ServiceBus
         }
 
         /// <summary>
-        /// A true result only means the send was started and logged. See the note on the send call.
+        /// A true result means the send completed and was logged. See the note on the send call.
         /// </summary>
         public bool TrySend(IMessage message, CancellationToken ct)
         {
@@ -76,9 +85,16 @@ namespace Selratia.Services.Legacy.ServiceBus
             {
                 var brokeredMessage = CreateBrokeredMessage(message);
                 var queueClient = OriginalQueueClient.CreateSender(Path);
-                // The returned task is not awaited, so failures during the actual send do not
-                // reach the catch block below.
-                queueClient.SendMessageAsync(brokeredMessage, ct);
+                // The send is waited for, so failures during the actual send reach the catch
+                // block below.
+                try
+                {
+                    Task.Run(() => queueClient.SendMessageAsync(brokeredMessage, ct)).Wait();
+                }
+                finally
+                {
+                    Task.Run(() => queueClient.DisposeAsync().AsTask()).Wait();
+                }
 
                 log.DebugFormat("Sent BrokeredMessage '{0}' of ColibriTask ({1}) into ServiceBus '{2}'.",
                     message.Content.Name, message.Content.ColibriTaskOid, Path);
