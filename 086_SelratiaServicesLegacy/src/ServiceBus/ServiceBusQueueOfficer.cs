@@ -78,7 +78,7 @@ namespace Selratia.Services.Legacy.ServiceBus
                         }
                         // A new receiver is created for every message, so each one is locked and
                         // settled through its own receiver.
-                        var receiver = mcsbq.OriginalQueueClient.CreateReceiver(queueClient.Path);
+                        await using var receiver = mcsbq.OriginalQueueClient.CreateReceiver(queueClient.Path);
                         var brokeredMessage = await receiver.ReceiveMessageAsync(receiveWaitTime, ct);
                         if (brokeredMessage != null)
                         {
@@ -140,6 +140,8 @@ namespace Selratia.Services.Legacy.ServiceBus
                     var receiver = mcsbq.OriginalQueueClient.CreateReceiver(queueClient.Path);
 
 
+                    try
+                    {
                     // Blocks the calling thread for up to the receive wait per message.
                     var brokeredMessage = Task.Run(() => receiver.ReceiveMessageAsync(receiveWaitTime, ct)).Result;
                     if (brokeredMessage == null)
@@ -166,9 +168,16 @@ namespace Selratia.Services.Legacy.ServiceBus
                                 return;
                             });
 
-                    // The returned task is not awaited, so completion below can run before the
-                    // handler finishes.
-                    messageHandle(queueMsg, ct);
+                    // The returned task is awaited; a handler failure is logged and the message is
+                    // still completed below.
+                    try
+                    {
+                        Task.Run(() => messageHandle(queueMsg, ct)).Wait();
+                    }
+                    catch (Exception handlerEx)
+                    {
+                        this.log.Warn("Error in message handler: ", handlerEx);
+                    }
 
                     // If the handler already settled the message, this second completion throws
                     // and ends in the warning below, not as a failure.
@@ -177,6 +186,11 @@ namespace Selratia.Services.Legacy.ServiceBus
                     this.log.DebugFormat("brokeredMessage with seq no. '{0}' and Properties '{1}' deleted",
                         brokeredMessage.SequenceNumber,
                         brokeredMessage.ApplicationProperties.ToArray());
+                    }
+                    finally
+                    {
+                        Task.Run(() => receiver.DisposeAsync().AsTask()).Wait();
+                    }
                 }
                 catch (Exception ex)
                 {
