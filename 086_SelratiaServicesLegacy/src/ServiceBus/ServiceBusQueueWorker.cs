@@ -73,6 +73,7 @@ namespace Selratia.Services.Legacy.ServiceBus
 
                         IEnumerable<IMessage> answerMessages = PrepareMessage(answers, name, id, issuer, Environment.CurrentManagedThreadId, colibriTaskOid, nodeTaskId, machineName, nodeId, nodeCreationDate);
 
+                        bool abandoned = false;
                         foreach (var answerMessage in answerMessages)
                         {
                             
@@ -81,10 +82,11 @@ namespace Selratia.Services.Legacy.ServiceBus
                             if (!sendMessageSucceded) // SendRequestMessage failed
                             {
                                 _log.Error("Could not send answerMessage! We send the requestMessage back to the ServiceBus.");
-                                // Abandoning does not stop the loop: remaining answer batches are
-                                // still sent and Complete is still called below, so a failed batch
-                                // can mean a request that was both abandoned and completed.
+                                // Abandoning stops the loop: remaining answer batches are not
+                                // sent and Complete is not called below.
                                 requestMessage.Abandon();
+                                abandoned = true;
+                                break;
                             }
                             else
                             {
@@ -92,9 +94,12 @@ namespace Selratia.Services.Legacy.ServiceBus
                             }
                         }
 
+                        if (abandoned)
+                            continue;
+
                         var requestMessagePropertiesString = requestMessage.Content.GetMessagePropertiesString();
 
-                        // Completing only after every batch has been attempted means a calculation
+                        // Completing only after every batch has been sent means a calculation
                         // or conversion exception skips this line, leaving the request on the
                         // queue.
                         requestMessage.Complete(); // Remove request from Queue
