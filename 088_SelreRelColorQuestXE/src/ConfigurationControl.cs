@@ -102,6 +102,8 @@ namespace SelreRelColorQuestXE
 		{
 			ColorQuestXEConfigDS.ConfigurationRow configurationRow = configuration.Configuration[0];
 			configurationRow.Reflectance = (bool) radioGroupMode.EditValue;
+			configurationRow.Geometry = configurationRow.Reflectance ? 
+				GeometryType.GEOMETRY_D8.Code : GeometryType.GEOMETRY_TRANSMISSION.Code;
 			// Specular and aperture only apply to reflectance. Both groups are disabled in
 			// transmittance, but their stored values are kept.
 			groupBoxSpecular.Enabled = configurationRow.Reflectance;
