@@ -111,9 +111,9 @@ namespace C5.Windows.Utils
 			}
 			else
 			{
-				// Hundredths of an inch to centimetres, not millimetres: 100 hundredths gives 1 *
-				// 2.54 = 2.54. FactorInchToMillimeter is not used here.
-				return hundrethInch / 100 * 2.54M;
+				// Hundredths of an inch to millimetres: 100 hundredths gives 1 *
+				// 25.4 = 25.4.
+				return hundrethInch / 100 * FactorInchToMillimeter;
 			}
 		}
 
@@ -132,9 +132,9 @@ namespace C5.Windows.Utils
 				}
 				else
 				{
-					// Inverse of the conversion above: 2.54 gives 2.54 * 100 / 2.54 = 100
+					// Inverse of the conversion above: 25.4 gives 25.4 * 100 / 25.4 = 100
 					// hundredths of an inch.
-					return measuringUnit * 100 / 2.54M;
+					return measuringUnit * 100 / FactorInchToMillimeter;
 				}
 			}
 			catch (Exception)
