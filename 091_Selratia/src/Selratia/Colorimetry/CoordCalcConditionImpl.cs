@@ -133,12 +133,16 @@ namespace Selratia.Colorimetry
 		}
 
 		/// <summary>
-		/// Casts directly, so a null or foreign object raises an exception instead of returning
-		/// false. Gloss amounts count as equal within 1e-9.
+		/// Returns false for a null or foreign object. Gloss amounts count as equal within
+		/// 1e-9.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			var other = (CoordCalcConditionImpl) obj;
+			var other = obj as CoordCalcConditionImpl;
+			if (other == null)
+			{
+				return false;
+			}
 			return Observer == other.Observer && Illuminant == other.Illuminant &&
 			       subtractGlossStd == other.subtractGlossStd && Math.Abs(glossSubtractionStd - other.glossSubtractionStd) < 0.000000001 &&
 			       subtractGlossSample == other.subtractGlossSample && Math.Abs(glossSubtractionSample - other.glossSubtractionSample) < 0.000000001;
