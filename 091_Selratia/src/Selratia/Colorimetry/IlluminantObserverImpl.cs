@@ -77,7 +77,11 @@ namespace Selratia.Colorimetry
 		{
 			// Accepts any IIlluminantObserver, so it can equal a CoordCalcConditionImpl; that
 			// class compares in the other direction only against its own type.
-			var other = (IIlluminantObserver) obj;
+			var other = obj as IIlluminantObserver;
+			if (other == null)
+			{
+				return false;
+			}
 			return Observer == other.Observer && Illuminant == other.Illuminant;
 		}
 
