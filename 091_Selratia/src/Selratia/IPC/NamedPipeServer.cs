@@ -94,6 +94,11 @@ namespace Selratia.IPC
             {
                 pipeThread.Interrupt();
             }
+            IDisposable disposable = connection as IDisposable;
+            if (disposable != null)
+            {
+                disposable.Dispose();
+            }
         }
 
         #endregion
@@ -108,11 +113,18 @@ namespace Selratia.IPC
                 {
                     connection.Connect();
                     
-                    string message = connection.Read();
-                    if (MessageEvent != null)
+                    try
                     {
-                        MessageEventArgs args = new MessageEventArgs(message);
-                        MessageEvent(this, args );
+                        string message = connection.Read();
+                        if (MessageEvent != null)
+                        {
+                            MessageEventArgs args = new MessageEventArgs(message);
+                            MessageEvent(this, args );
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Error(ex.Message, ex);
                     }
 
                     connection.Disconnect();
