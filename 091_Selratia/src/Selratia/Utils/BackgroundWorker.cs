@@ -19,12 +19,14 @@ namespace Selratia.Utils
         public abstract void DoIt();
 
         /// <summary>
-        /// Each call adds the handlers again, so calling it twice on one instance makes the next
-        /// run raise them twice.
+        /// Each call registers the handlers once, so calling it again on one instance runs them once
+        /// per run.
         /// </summary>
         public void AsyncDoIt(RunWorkerCompletedEventHandler eventHandler)
         {
             runWorkerCompletedEventHandler = eventHandler;
+            this.DoWork -= new DoWorkEventHandler(SimpleBackgroundWorker_DoWork);
+            this.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(SimpleBackgroundWorker_RunWorkerCompleted);
             this.DoWork += new DoWorkEventHandler(SimpleBackgroundWorker_DoWork);
             this.RunWorkerCompleted += new RunWorkerCompletedEventHandler(SimpleBackgroundWorker_RunWorkerCompleted);
             this.RunWorkerAsync();
