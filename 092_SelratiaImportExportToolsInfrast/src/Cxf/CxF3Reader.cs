@@ -201,7 +201,7 @@ public class CxF3Reader(
       }
       else
       {
-        firstSpectraSet.Add(spectrum1);
+        firstSpectraSet = new List<GenericCxFSpectrum> { spectrum1 };
         colorSensorHash.Add(
           spectrum1.ColorSpecification,
           firstSpectraSet
