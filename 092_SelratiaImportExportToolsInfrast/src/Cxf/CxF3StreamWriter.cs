@@ -46,7 +46,7 @@ namespace Selratia.ImportExportTools.Infrastructure.Cxf
             CxfNamespaceType[] namespaces;
             // Only the first custom resource is inspected. A null object, missing resources or an
             // empty array falls back to the namespace set without spot ink.
-            if (cxf3?.CustomResources?.Any?[0]?.LocalName == "SpotInkCharacterisation")
+            if (cxf3?.CustomResources?.Any?.Length > 0 && cxf3.CustomResources.Any[0]?.LocalName == "SpotInkCharacterisation")
             {
                 namespaces = CxfNamespaceType.GetCxf3WithSpotInk();
             }
