@@ -26,8 +26,10 @@ public class InkMakerExporter : IInkMakerExporter
 	        // Last throws on an empty Sequences list, and the catch below logs and rethrows it.
 	        var result = recipe.Sequences.Last();
 	        // The physical sample takes precedence; the predicted one is used only when no
-	        // physical sample exists.
-	        var sample = result.Physical ?? result.Predicted;
+	        // physical sample exists. In correction mode the predicted sample takes precedence.
+	        var sample = recipe.ForCorrection
+		        ? result.Predicted ?? result.Physical
+		        : result.Physical ?? result.Predicted;
 
 	        // Returning here leaves the stream untouched, so nothing is written and Position is
 	        // not reset.
@@ -42,8 +44,8 @@ public class InkMakerExporter : IInkMakerExporter
 		        // − 10 = 2.5; ingredients missing from the physical sample count as 0.
 		        if (recipe.ForCorrection)
 		        {
-			        // Because sample is the physical one whenever it exists, this subtracts an
-			        // amount from itself and yields 0 in that case.
+			        // When no predicted sample exists, sample is the physical one, so this
+			        // subtracts an amount from itself and yields 0 in that case.
 			        amount -= result.Physical?.OrderedIngredients?.FirstOrDefault(i =>
 				        i?.IngredientOid == solidRecipe.IngredientOid)?.Amount ?? 0;
 		        }
