@@ -19,9 +19,9 @@ public class ArchiveWriter : IArchiveWriter
 
     public void Write(char ch)
     {
-        // A char is stored as a 2-byte short. Chars at or above 0x8000 make Convert.ToInt16 throw
-        // OverflowException.
-        this.writer.Write(Convert.ToInt16(ch));
+        // A char is stored as a 2-byte short. Chars at or above 0x8000 keep their 16 bits and
+        // appear as negative shorts.
+        this.writer.Write(unchecked((short)ch));
     }
 
     public void Write(uint n)
