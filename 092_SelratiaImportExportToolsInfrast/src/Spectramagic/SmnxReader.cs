@@ -93,8 +93,8 @@ namespace Selratia.ImportExportTools.Infrastructure.Spectramagic
             archive.Read(out int currentTabValue);
             smnxFile.Frame.CurrentTabValue = currentTabValue;
 
-            archive.Read(out short gridListHeightSize);
-            smnxFile.Frame.GridListHeightSize = gridListHeightSize;
+            archive.Read(out short gridListWidthSize);
+            smnxFile.Frame.GridListWidthSize = gridListWidthSize;
 
             archive.Read(out short gridListWidthData);
             smnxFile.Frame.GridListWidthData = gridListWidthData;
@@ -244,7 +244,7 @@ namespace Selratia.ImportExportTools.Infrastructure.Spectramagic
             smnxFile.Settings.TotalJudgmentTextColor = totalJudgmentTextColor;
 
             archive.Read(out int totalJudgmentFailBackgroundColor);
-            smnxFile.Settings.TotalJudgmentBackgroundColor = totalJudgmentFailBackgroundColor;
+            smnxFile.Settings.TotalJudgmentFailBackgroundColor = totalJudgmentFailBackgroundColor;
 
             archive.Read(out int totalJudgmentFailTextColor);
             smnxFile.Settings.TotalJudgmentFailTextColor = totalJudgmentFailTextColor;
@@ -330,7 +330,7 @@ namespace Selratia.ImportExportTools.Infrastructure.Spectramagic
             smnxFile.Settings.StatisticsMinFlagInList = statisticsMinFlagInList;
 
             archive.Read(out short statisticsMeanFlagInList);
-            smnxFile.Settings.StatisticsMinFlagInList = statisticsMeanFlagInList;
+            smnxFile.Settings.StatisticsMeanFlag = statisticsMeanFlagInList;
 
             archive.Read(out short statisticsStdDevFlag);
             smnxFile.Settings.StatisticsStdDevFlag = statisticsStdDevFlag;
