@@ -153,7 +153,7 @@ public class UniversalBatchingSystemExporter : IUniversalBatchingSystemExporter
             await streamWriter.WriteLineAsync($"Quantity=\t{quantityStr}");
             await streamWriter.WriteLineAsync($"AddInkQuantityFactor=\t{(forCorrection ? pigmentFactor.ToString(CultureInfo.InvariantCulture) : string.Empty)}");
                 
-            await streamWriter.WriteLineAsync($"IFT=\t{resultSequence.RelativeThickness.ToString("0.00000")}");
+            await streamWriter.WriteLineAsync($"IFT=\t{resultSequence.RelativeThickness.ToString("0.00000", CultureInfo.InvariantCulture)}");
             await streamWriter.WriteLineAsync($"WeightPerArea=\t1.00000"); 
             await streamWriter.WriteLineAsync();
 
