@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Reflection;
@@ -13,6 +14,9 @@ namespace Selratia.Biz.Diagnostics.Windows
 {
   public static class DebugHelper
   {
+    // Objects whose fields are being written on the current dump path; used to stop at back-references.
+    [ThreadStatic]
+    private static List<object> dumpPath;
     /// <summary>
     /// Writes the whole data set as XML, then one line per row with its first column value and row
     /// state.
@@ -141,7 +145,20 @@ namespace Selratia.Biz.Diagnostics.Windows
       // fields dumped.
       if (obj.GetType().BaseType == typeof (ValueType))
         return;
-      DumpType(sb, obj, level, type, maxLevel);
+      if (dumpPath == null)
+        dumpPath = new List<object>();
+      foreach (object pathObj in dumpPath)
+        if (ReferenceEquals(pathObj, obj))
+          return;
+      dumpPath.Add(obj);
+      try
+      {
+        DumpType(sb, obj, level, type, maxLevel);
+      }
+      finally
+      {
+        dumpPath.RemoveAt(dumpPath.Count - 1);
+      }
     }
 
     private static void DumpType(StringBuilder sb, object obj, int level, Type t, int maxlevel)
