@@ -115,7 +115,7 @@ namespace Selratia.Dispenser
             // Matches names like "Dispenser.Driver.X.dll", case-insensitively; the bare base name
             // with no suffix is rejected.
             if (
-                (dllfile.Name.Length > DISPENSER_DRIVER_BASE_FILE_NAME_LENGTH)
+                (dllfile.Name.Length > DISPENSER_DRIVER_BASE_FILE_NAME_LENGTH + ".dll".Length)
                 && dllfile.Name.ToUpper().StartsWith(DISPENSER_DRIVER_BASE_FILE_NAME.ToUpper() + ".")
                 && (dllfile.Name.ToUpper()).EndsWith("DLL")
             )
