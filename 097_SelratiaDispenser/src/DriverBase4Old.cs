@@ -98,9 +98,8 @@ namespace Selratia.Dispenser
 			// Kept so that Canisters can later build the live mixer view from the mapping of the
 			// last recipe.
 			this.ingredientMapping = mapping;
-			// The result of the abstract overload is ignored; this overload always reports true.
-			this.DriverRecipe(dispRow, canDataRow, result, sample, mapping.GetOldDictionaryMapping(), pdRow);
-			return true;
+			// The result of the abstract overload is reported to the caller.
+			return this.DriverRecipe(dispRow, canDataRow, result, sample, mapping.GetOldDictionaryMapping(), pdRow);
 		}
 
 		/// <summary>
