@@ -197,6 +197,10 @@ namespace Selratia.Dispenser
 			{
 				return 1.0;
 			}
+			if (dispenserIngredientRow.IsDensityNull())
+			{
+				return 1.0;
+			}
 			return dispenserIngredientRow.Density;
 		}
 
