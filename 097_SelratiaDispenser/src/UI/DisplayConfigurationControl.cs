@@ -47,7 +47,7 @@ public partial class DisplayConfigurationControl : DevExpress.XtraEditors.XtraUs
         checkEditAutoPrintLabels.Checked = canDataRow.LabelAutoPrint;
 
         snapSpinEditDecimalsAbsolute.IntValue = canDataRow.NumberOfDecimals;
-        snapSpinEditDecimalsPercentage.IntValue = canDataRow.NumberOfDecimals;
+        snapSpinEditDecimalsPercentage.IntValue = canDataRow.NumberOfDecimalsPercent;
 
         // Each Show…Enum holds both modes as flags, so one column drives an initial-dispensing box
         // and a batch-correction box.
