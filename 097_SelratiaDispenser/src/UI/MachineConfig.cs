@@ -258,17 +258,19 @@ namespace Selratia.Dispenser.UI
                     // rows after it.
                     for (int i = configMachine.DispenserColorantSet.Count - 1; i >= 0; i--)
                     {
-                        if (configMachine.DispenserColorantSet[i].Dispenser_OID == dispenserOID)
+                        if (configMachine.DispenserColorantSet[i].RowState != DataRowState.Deleted &&
+                            configMachine.DispenserColorantSet[i].Dispenser_OID == dispenserOID)
                         {
                             // Remove link from Dispenser
-                            configMachine.DispenserColorantSet.RemoveDispenserColorantSetRow(configMachine.DispenserColorantSet[i]);
+                            configMachine.DispenserColorantSet[i].Delete();
                         }
                     }
                     for (int i = configMachine.DispenserIngredient.Count - 1; i >= 0; i--)
                     {
-                        if (configMachine.DispenserIngredient[i].Dispenser_OID == dispenserOID)
+                        if (configMachine.DispenserIngredient[i].RowState != DataRowState.Deleted &&
+                            configMachine.DispenserIngredient[i].Dispenser_OID == dispenserOID)
                         {
-                            configMachine.DispenserIngredient.RemoveDispenserIngredientRow(configMachine.DispenserIngredient[i]);
+                            configMachine.DispenserIngredient[i].Delete();
                         }
                     }
                 }
@@ -369,6 +371,7 @@ namespace Selratia.Dispenser.UI
         {
             if (e.Column == grid2DispenserOID)
             {
+                gridViewColorantSet.PostEditor();
                 IngredientFilter();
             }
         }
@@ -523,7 +526,7 @@ namespace Selratia.Dispenser.UI
 
             configMachine.DispenserIngredient.AddDispenserIngredientRow(dispenserIngredient_OID, dispenserOID,
                 row.Ingredient_OID, Guid.Empty, row.Name, code, row.IsDisplayColorOverWhiteBlackNull() ? string.Empty : row.DisplayColorOverWhiteBlack,
-                row.IngredientType, dispType, row.IsDensityNull() ? 0 : row.Density);
+                row.IsIngredientTypeNull() ? 1 : row.IngredientType, dispType, row.IsDensityNull() ? 0 : row.Density);
         }
 
         private static bool IsIngredientInColorantSet(Guid ingredientOID, ColorantSetDS thisColSet)
