@@ -161,7 +161,21 @@ namespace Selratia.Dispenser.UI
                     cntBinder++;
                     continue;
                 }
+                if (cntBinder < binderCounter)
+                {
+                    var cbeB = (ComboBoxEdit)Controls.Find("cbeB" + cntBinder, false)[0];
+                    var speB = (SpinEdit)Controls.Find("speB" + cntBinder, false)[0];
+                    var speN = (SpinEdit)Controls.Find("speN" + cntBinder, false)[0];
+                    var speC = (SpinEdit)Controls.Find("speC" + cntBinder, false)[0];
+                    speB.Value = (decimal)canDataBinder.PrefilledAmount;
+                    speN.Value = (decimal)canDataBinder.NominalAmount;
+                    speC.Value = (decimal)canDataBinder.Capacity;
+                    cbeB.SelectedItem = canDataBinder.Binder.Name;
+                    cntBinder++;
+                    continue;
+                }
                 AddBinder(canDataBinder.Binder.Name, (double)canDataBinder.PrefilledAmount, (double)canDataBinder.NominalAmount, (double)canDataBinder.Capacity);
+                cntBinder++;
             }
         }
 
@@ -355,7 +369,7 @@ namespace Selratia.Dispenser.UI
             }
             else if(binderCounter > fixedAmountOfBinders)
             {
-                while(binderCounter > fixedAmountOfBinders)
+                while(binderCounter > Math.Max(fixedAmountOfBinders, 1))
                 {
                     RemoveBinder();
                 }
