@@ -145,6 +145,8 @@ namespace Selratia.Dispenser.UI
             set {
                 // A new CanDataImpl is built for every row that is assigned, and custom properties
                 // are rebound to it. A null row keeps the previous CanDataImpl.
+                if (value != this.canDataRow)
+                    this.canDataBinders = null;
                 this.canDataRow = value;
                 this.canConfigurationControl.CanDataRow = value;
 
@@ -195,9 +197,9 @@ namespace Selratia.Dispenser.UI
             {
                 this.textEditProductName.Text = this.canDataRow.Name;
                 this.checkEditUseLocalDisplayDefaults.Checked = canDataRow.UseLocalDisplayDefaults;
-                // Both spin edits are loaded from NumberOfDecimals.
+                // Each spin edit is loaded from its own decimals setting.
                 this.snapSpinEditDecimalsAbsolute.IntValue = canDataRow.NumberOfDecimals;
-                this.snapSpinEditDecimalsPercentage.IntValue = canDataRow.NumberOfDecimals;
+                this.snapSpinEditDecimalsPercentage.IntValue = canDataRow.NumberOfDecimalsPercent;
                 this.checkEditCorrTotalAbsolute.Checked = canDataRow.ShowTotalAmountEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
                 this.checkEditInitialTotalAbsolute.Checked = canDataRow.ShowTotalAmountEnum.Has(DISPENSING_MODE.INITIAL);
                 this.checkEditCorrDispenseAbsolute.Checked = canDataRow.ShowDispenseAmountEnum.Has(DISPENSING_MODE.BATCH_CORRECTION);
@@ -225,7 +227,7 @@ namespace Selratia.Dispenser.UI
                 {
                     this.multipleBinderSelectionForm.ColorantSetOid = this.canDataRow.ColorantSet_OID;
 
-                    // Binders are loaded from the repository only once per panel. Later calls
+                    // Binders are loaded from the repository only once per product row. Later calls
                     // reuse the list, so edits made in the dialog survive repeated propagate and
                     // collect calls.
                     if (this.canDataBinders == null)
