@@ -104,10 +104,13 @@ namespace Selratia.Dispenser.UI
 
         private void LocalDispenserCollectData()
         {
-            // A dispenser must be selected here, because the unboxing cast fails on a null
-            // EditValue.
-            _configSite.DispenserSiteConfig.Dispenser_OID = (Guid)lookUpEditDispenser.EditValue;
-            _configSite.DispenserSiteConfig.DispenserName = lookUpEditDispenser.Text;
+            // With no dispenser selected the stored dispenser is kept, because the unboxing cast
+            // fails on a null EditValue.
+            if (lookUpEditDispenser.EditValue is Guid)
+            {
+                _configSite.DispenserSiteConfig.Dispenser_OID = (Guid)lookUpEditDispenser.EditValue;
+                _configSite.DispenserSiteConfig.DispenserName = lookUpEditDispenser.Text;
+            }
             // The chosen dispenser is always recorded as connected to this PC, with a blank site
             // name.
             _configSite.DispenserSiteConfig.IsConnectedToThisPC = true;
