@@ -64,13 +64,16 @@ public class CodeDomToXmlReportConverter : ICodeDomToXmlReportConverter
                                                               processOutput.AppendLine(args.Data ?? "");
                                                           }).Start();
                 // Polls every 200 ms until the output shows an exception or the completion marker.
-                // Exiting without printing either keeps the loop going until cancellation.
+                // Exiting without printing either ends the loop with an error one poll later, so
+                // output still on its way from the exited process is read first.
+                var wasConverterRunning = true;
                 while(ct.IsCancellationRequested == false)
                 {
                     // Cancellation during the delay throws before the marker check, so the temp
                     // file stays on disk.
                     await Task.Delay(this.waitTime, ct);
-                    this.logger.DebugFormat("Is report converter running: {0}", childProcess.IsRunning);
+                    var isConverterRunning = childProcess.IsRunning;
+                    this.logger.DebugFormat("Is report converter running: {0}", isConverterRunning);
                     var earlyOutputCompletedReport = processOutput.ToString();
                     if(this.logger.IsDebugEnabled)
                     {
@@ -88,6 +91,11 @@ public class CodeDomToXmlReportConverter : ICodeDomToXmlReportConverter
                         this.logger.DebugFormat("Report finished marker read. Stopping sub-process.");
                         break;
                     }
+                    if(!isConverterRunning && !wasConverterRunning)
+                    {
+                        throw new Exception("Report converter exited without completing the conversion.");
+                    }
+                    wasConverterRunning = isConverterRunning;
                 }
             }
             
