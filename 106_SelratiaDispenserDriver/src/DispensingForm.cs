@@ -265,9 +265,9 @@ namespace Selratia.Dispenser.Driver
 
             if(resizeWindow)
             { 
-                // The window grows only if the text is wider than the whole form; the border width
+                // The window grows only if the text is wider than the text box; the border width
                 // is kept by adding the form-to-control width difference.
-                if (tabWidth > base.Size.Width)
+                if (tabWidth > controlWidth)
                 {
                     base.SetBounds(Bounds.X, Bounds.Y, tabWidth + (base.Size.Width - richTextBoxRecipe.Size.Width), base.Size.Height);
                 }
