@@ -392,6 +392,8 @@ namespace Selratia.Icc
            if (cmsLabProfile == null)
                return null;
            nuint hTransform = LittleCmsWrapper.cmsCreateTransform(cmsLabProfile.ProfileHandle, input, ((CmsHProfile)outsRgbProfile).ProfileHandle, output, rendering, flags);
+           if (hTransform == unchecked((nuint)0))
+               throw (new ApplicationException("Error in Lcms.TransformLab2SRgb: Creation of Transformation failed."));
 
            var labColor = new LittleCmsWrapper.cmsCIELab
            {
@@ -553,7 +555,7 @@ namespace Selratia.Icc
        }
 
        /// <summary>
-       /// Copies a fixed 1024 bytes from the native message and builds an exception text from them.
+       /// Copies a fixed 1024 bytes from the native message and builds an error text from them.
        /// </summary>
        private static void CmsLogErrorHandlerFunction(nuint contextId, uint errorCode, byte* text)
            {
@@ -575,8 +577,8 @@ namespace Selratia.Icc
                }
                msg = msg + "\nError-Code: " + ((int)errorCode).ToString();
                msg = msg + "\nError in thread number: " + contextId.ToString();
-               // The error is surfaced by throwing from inside the native callback.
-               throw new ApplicationException(msg);
+               // The error is surfaced through the trace output, since the native callback must return normally.
+               System.Diagnostics.Trace.WriteLine(msg);
            }
 
            public  void CmsSetColorSpace(ICmsHProfile hProfile, CmsColorSpaceSignature sig)
@@ -635,10 +637,10 @@ namespace Selratia.Icc
 
        public  CmsStage CmsStageAllocCLutFloat(uint nGridPoints, uint inputChan, uint outputChan)
        {
-           // Points the table argument at a zero value instead of at real grid data.
+           // Passes a null table argument, so the grid is allocated without copying any data.
            nuint table = System.UIntPtr.Zero;
            var cmsStage = LittleCmsWrapper.cmsStageAllocCLutFloat(unchecked((nuint)0), nGridPoints, inputChan,
-              outputChan, (void*)&table);
+              outputChan, (void*)table);
            if (cmsStage != unchecked((nuint)0))
                return new CmsStage(cmsStage);
            throw (new ApplicationException(
@@ -714,14 +716,14 @@ namespace Selratia.Icc
                throw (new ApplicationException("Error in Lcms.CmsWriteTag: hProfile was null."));
            if (str == null)
                throw (new ApplicationException("Error in Lcms.CmsWriteTag: str was null."));
-           var chars1 = str.ToCharArray();
+           var chars1 = (str + "\0").ToCharArray();
            var hp = hProfile.ProfileHandle;
            var language = "en".ToCharArray();
            var country = "us".ToCharArray();
            // Allocates a multi-localized unicode with room for one entry, filled below under the
            // en/us locale.
            var mlu = LittleCmsWrapper.cmsMLUalloc(unchecked((nuint)0), 1);
-           // An empty string throws here, because pinning chars1[0] needs at least one element.
+           // chars1 always holds at least the terminating zero, so pinning chars1[0] is valid.
            fixed (char* wstr = &chars1[0])
            {
                LittleCmsWrapper.cmsMLUsetWide(mlu, language, country, wstr);
