@@ -409,10 +409,14 @@ public static partial class LittleCmsWrapper
         cmsSigNamedColorClass = 1852662636,
     }
 
+    [StructLayout(LayoutKind.Explicit)]
     public struct cmsProfileID
     {
+        [FieldOffset(0)]
         public unsafe fixed byte ID8[16];
+        [FieldOffset(0)]
         public unsafe fixed ushort ID16[8];
+        [FieldOffset(0)]
         public unsafe fixed uint ID32[4];
     }
 
