@@ -66,7 +66,7 @@ public class IccProfileDefinition
     
     public static readonly IccProfileDefinition PsoUncoatedNpScreenIso12647Eci = new(
         IccBuiltInProfile.PsoUncoatedNpScreenIso12647Eci,
-        "CMYK.PSO_Uncoated_NPscreen_ISO12647_eci.icc",
+        "Cmyk.PSO_Uncoated_NPscreen_ISO12647_eci.icc",
         "The ECI offset profile PSO_Uncoated_NPscreen_ISO12647_eci.icc is based on the characterization data set “FOGRA44L.txt” applicable to the following reference printing condition according to the international standards ISO 12647-2:2004 and ISO 12647-2:2004/Amd 1:2007");
     
     public static readonly IccProfileDefinition ScPaperEci = new(
