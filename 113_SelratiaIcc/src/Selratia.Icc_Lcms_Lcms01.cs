@@ -318,7 +318,7 @@ public class LcmsExperimental
 
             // A 20-point grid per axis with 3 inputs and 3 outputs has 8000 nodes. The sampler
             // runs once for each node.
-            var cmsStagePtr = new CmsStage(LittleCmsWrapper.cmsStageAllocCLutFloat(UIntPtr.Zero, 20, 3, 3, parameterPtr));
+            var cmsStagePtr = new CmsStage(LittleCmsWrapper.cmsStageAllocCLutFloat(UIntPtr.Zero, 20, 3, 3, null));
  
             if (!CmsStageSampleCLutFloat(cmsStagePtr, cmsSamplerFloatField, parameterPtr, 0))
             {
@@ -697,6 +697,8 @@ public class LcmsExperimental
         var minEnergy = double.MaxValue;
         var nParameters = parameters.NDimensions;
         var tempVec = new Vector(nParameters);
+        for (var j = 0; j < nParameters; j++)
+            tempVec[j] = parameters[j];
 
         for (var i = 0; i < maxIter; i++)
         {
@@ -711,8 +713,8 @@ public class LcmsExperimental
                     // rather than scaled by the largest one.
                     forces[j] = Math.Sign(forces[j]) * maxStepSize[j];
                 }
-                // tempVec starts at zero, not at parameters, so the first step is taken from the
-                // origin. After a rejected step it is reset to the accepted parameters.
+                // tempVec starts at parameters, so the first step is taken from the starting
+                // guess. After a rejected step it is reset to the accepted parameters.
                 tempVec[j] -= forces[j];
                 if (tempVec[j] < minParam[j]) tempVec[j] = minParam[j];
                 if (tempVec[j] > maxParam[j]) tempVec[j] = maxParam[j];
