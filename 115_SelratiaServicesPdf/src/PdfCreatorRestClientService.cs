@@ -64,7 +64,7 @@ public class PdfCreatorRestClientService : IPdfCreatorRestClientService
 		   new KeyValuePair<string, string>("grant_type", "password"),
 		   new KeyValuePair<string, string>("secret", secret)
 		});
-		var tokenRequestUri = new Uri(new Uri(baseUri), "token");
+		var tokenRequestUri = new Uri(new Uri(baseUri.TrimEnd('/') + "/"), "token");
 		var tokenRequest = new HttpRequestMessage(HttpMethod.Post, tokenRequestUri);
 		tokenRequest.Headers.Accept.Clear();
 		tokenRequest.Headers.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
