@@ -72,7 +72,11 @@ namespace Selratia.Biz.Datasets
         DataRow row = dataTable.Rows[i];
         object pkValue = row[(pkColumn as DataColumn)];
         if (pkSet.Contains(pkValue))
+        {
           row.Delete();
+          if (row.RowState == DataRowState.Detached)
+            --i;
+        }
         else
           pkSet.Add(pkValue);
       }
