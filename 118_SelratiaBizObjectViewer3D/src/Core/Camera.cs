@@ -137,7 +137,7 @@ namespace Selratia.Biz.ObjectViewer3D.Core
         /// </summary>
         public Vector3 CalculateNormalizedDeviceCoordinates(Vector4 coord)
         {
-            Vector4.Transform(coord, QuaternionConverter.QuaternionFromMatrix(VpMat), out Vector4 coordPost);
+            Vector4 coordPost = coord * VpMat;
             return new Vector3(coordPost.X / coordPost.W, coordPost.Y / coordPost.W, coordPost.Z / coordPost.W);
         }
 
@@ -147,7 +147,7 @@ namespace Selratia.Biz.ObjectViewer3D.Core
         /// </summary>
         public Vector3 CalculateWindowSpace(Vector4 coord, ViewPort viewPort, DepthRange depthRange)
         {
-            Vector4.Transform(coord, QuaternionConverter.QuaternionFromMatrix(VpMat), out Vector4 coordPost);
+            Vector4 coordPost = coord * VpMat;
             Vector3 windowSpace = new Vector3(coordPost.X / coordPost.W, coordPost.Y / coordPost.W, coordPost.Z / coordPost.W);
 
             return new Vector3
