@@ -69,7 +69,7 @@ namespace Selratia.Biz.ObjectViewer3D.Material.BRDF
                 double R = ((rsCoat * rsCoat) + (rpCoat * rpCoat)) / 2d;
                 // Transmittance is scaled by the index and cosine ratio so that R + T conserves
                 // energy for each polarisation average.
-                double T = (((1.5 * ndIn) * ((tpProjectionOntoP * tpProjectionOntoP) + (tsProjectionOntoP * tsProjectionOntoP))) / (cosOutToIn * 2));
+                double T = (((1.5 * cosOutToIn) * ((tpProjectionOntoP * tpProjectionOntoP) + (tsProjectionOntoP * tsProjectionOntoP))) / (ndIn * 2));
                 fresnelCoatAverage = R;
                 fresnelUnderlyingMaterial = T;
             }
