@@ -37,10 +37,9 @@ namespace Selratia.Biz.ObjectViewer3D.Material.BRDF
             : base(steps, name, shaderName)
         {
             Spectrum = spectrum;
-            // Uses the raw argument's length, not the resampled one. An input of another length
-            // makes SpectrumSteps disagree with Spectrum.
-            SpectrumSteps = spectrum.Length;
-            var cc = new ColorCoordinateEx(spectrum, SpectrumDescriptorImpl.DEFAULT_NO_GLOSS, Light.GetInstance(SpectrumSteps, 10, "D65", BandpassCorrectedState.Emission)
+            // Uses the resampled length, so SpectrumSteps always agrees with Spectrum.
+            SpectrumSteps = Spectrum.Length;
+            var cc = new ColorCoordinateEx(Spectrum, SpectrumDescriptorImpl.DEFAULT_NO_GLOSS, Light.GetInstance(SpectrumSteps, 10, "D65", BandpassCorrectedState.Emission)
                                             , CoordCalcConditionImpl.D65_10_COORD_CALC_COND, BandpassCorrectedState.Absorption);
             // Colour components are cast to bytes. The Color4 byte constructor scales them to 0–1,
             // and values outside 0–255 wrap.
