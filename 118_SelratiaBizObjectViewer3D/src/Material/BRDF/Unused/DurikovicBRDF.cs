@@ -79,8 +79,8 @@ internal class DurikovicBrdf : SpectralBRDFBase
         // 0.04 and ft = 0.96.
         var fr = (rParallel * rParallel + rPerpendicular * rPerpendicular) / 2.0;
         var ft =
-            (1.5 * NdotL) * (tParallel * tParallel + tPerpendicular * tPerpendicular)
-            / (1.0 * cosThetaT * 2.0);
+            (1.5 * cosThetaT) * (tParallel * tParallel + tPerpendicular * tPerpendicular)
+            / (1.0 * NdotL * 2.0);
 
         // Geometry condition
         var geomCoeff = 2 * NdotH;
