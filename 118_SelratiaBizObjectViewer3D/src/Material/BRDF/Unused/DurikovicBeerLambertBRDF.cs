@@ -95,7 +95,7 @@ internal class DurikovicBeerLambertBrdf : SpectralAndDepthBrdfBase
             fr = (rParallel * rParallel + rPerpendicular * rPerpendicular) / 2.0;
             // Transmittance carries the ratio of refractive indices and cosines so that fr + ft
             // stays at about 1. At normal incidence fr = 0.04 and ft = 0.96.
-            ft = (1.5 * NdotL) * (tParallel * tParallel + tPerpendicular * tPerpendicular) / (1.0 * cosThetaT * 2.0);
+            ft = (1.5 * cosThetaT) * (tParallel * tParallel + tPerpendicular * tPerpendicular) / (1.0 * NdotL * 2.0);
         }
         else
         {
