@@ -82,8 +82,7 @@ public class SpectralAndDepthBrdfBase : SpectralBRDFBase
                             CoordCalcConditionImpl.D65_10_COORD_CALC_COND,
                             Spectrometer.Abstractions.Constants.BandpassCorrectedState.Reflectance
                         );
-                        // The computed colour is not written out; each texel stores only its slice
-                        // depth in all four channels.
+                        // The computed colour is written out as the texel value.
                         var color = new Color4(
                             (byte)((ColorCoordinate)spc).R,
                             (byte)((ColorCoordinate)spc).G,
@@ -93,12 +92,7 @@ public class SpectralAndDepthBrdfBase : SpectralBRDFBase
 
                         // Flat index equals sliceNr*S^3 + i*S^2 + j*S + k, matching TexImage4D's
                         // width-fastest layout with width = thetaIn.
-                        data[sliceNrIndex + sliceIIndex + sliceJIndex + k] = new Color4(
-                            depth,
-                            depth,
-                            depth,
-                            depth
-                        );
+                        data[sliceNrIndex + sliceIIndex + sliceJIndex + k] = color;
                     }
                 }
             }
