@@ -76,11 +76,11 @@ public class BumpMap : MaterialProperty
         GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureWrapS, (int)TextureWrapMode.MirroredRepeat);
         GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureWrapT, (int)TextureWrapMode.MirroredRepeat);
 
-        // The data is declared as packed 3-byte RGB, which matches only 24bpp bitmaps; other pixel
-        // formats are read with the wrong stride. GDI+ stores the bytes as BGR, so red and blue
-        // arrive swapped.
+        // The data is declared as packed 3-byte BGR, which matches only 24bpp bitmaps; other pixel
+        // formats are read with the wrong stride. GDI+ stores the bytes as BGR, which the declared
+        // format follows.
         GL.TexImage2D(TextureTarget.Texture2D, 0, PixelInternalFormat.Rgb32f, bumpMap.Width, bumpMap.Height, 0,
-            PixelFormat.Rgb, PixelType.UnsignedByte,bmp_data.Scan0);
+            PixelFormat.Bgr, PixelType.UnsignedByte,bmp_data.Scan0);
 
         GL.BindTexture(TextureTarget.Texture2D, 0);
 
