@@ -138,17 +138,17 @@ public class EnvironmentMap : MaterialProperty
         // Each face uses its own bitmap size. Cube faces must be square and equal in size, or the
         // texture is incomplete.
         GL.TexImage2D(TextureTarget.TextureCubeMapPositiveX, 0, PixelInternalFormat.Rgb, bmp_data[0].Width, bmp_data[0].Height, 0,
-            PixelFormat.Rgb, PixelType.UnsignedByte, bmp_data[0].Scan0);
+            PixelFormat.Bgr, PixelType.UnsignedByte, bmp_data[0].Scan0);
         GL.TexImage2D(TextureTarget.TextureCubeMapPositiveY, 0, PixelInternalFormat.Rgb, bmp_data[1].Width, bmp_data[1].Height, 0,
-            PixelFormat.Rgb, PixelType.UnsignedByte, bmp_data[1].Scan0);
+            PixelFormat.Bgr, PixelType.UnsignedByte, bmp_data[1].Scan0);
         GL.TexImage2D(TextureTarget.TextureCubeMapPositiveZ, 0, PixelInternalFormat.Rgb, bmp_data[2].Width, bmp_data[2].Height, 0,
-            PixelFormat.Rgb, PixelType.UnsignedByte, bmp_data[2].Scan0);
+            PixelFormat.Bgr, PixelType.UnsignedByte, bmp_data[2].Scan0);
         GL.TexImage2D(TextureTarget.TextureCubeMapNegativeX, 0, PixelInternalFormat.Rgb, bmp_data[3].Width, bmp_data[3].Height, 0,
-            PixelFormat.Rgb, PixelType.UnsignedByte, bmp_data[3].Scan0);
+            PixelFormat.Bgr, PixelType.UnsignedByte, bmp_data[3].Scan0);
         GL.TexImage2D(TextureTarget.TextureCubeMapNegativeY, 0, PixelInternalFormat.Rgb, bmp_data[4].Width, bmp_data[4].Height, 0,
-            PixelFormat.Rgb, PixelType.UnsignedByte, bmp_data[4].Scan0);
+            PixelFormat.Bgr, PixelType.UnsignedByte, bmp_data[4].Scan0);
         GL.TexImage2D(TextureTarget.TextureCubeMapNegativeZ, 0, PixelInternalFormat.Rgb, bmp_data[5].Width, bmp_data[5].Height, 0,
-            PixelFormat.Rgb, PixelType.UnsignedByte, bmp_data[5].Scan0);
+            PixelFormat.Bgr, PixelType.UnsignedByte, bmp_data[5].Scan0);
 
         if (engine.OpenGLVersion.Major >= 3)
         {
