@@ -97,6 +97,12 @@ public class Transparency : MaterialProperty
         // color buffer will remain bound at this point
 
         // Generate our frame buffer
+        // Release the buffers of any earlier build; GL ignores names that are zero.
+        GL.DeleteFramebuffer(fbo1);
+        GL.DeleteFramebuffer(fbo2);
+        GL.DeleteTexture(depthTex1);
+        GL.DeleteTexture(depthTex2);
+        GL.DeleteTexture(colorTex1);
         GL.GenFramebuffers(1, out fbo1);
 
         // Generate our depth texture...
