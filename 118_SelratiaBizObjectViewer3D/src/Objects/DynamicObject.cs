@@ -192,7 +192,9 @@ public class DynamicObject : Object3D
             // pre-3 contexts.
             return;
         }
+        GL.EnableVertexAttribArray(Shader.GetAttributeLocation("a_position"));
         GL.VertexAttribPointer(Shader.GetAttributeLocation("a_position"), 3, VertexAttribPointerType.Float, false, sizeof(float) * 6, 0);
+        GL.EnableVertexAttribArray(Shader.GetAttributeLocation("a_normal"));
         GL.VertexAttribPointer(Shader.GetAttributeLocation("a_normal"), 3, VertexAttribPointerType.Float, false, sizeof(float) * 6, sizeof(float) * 3);
     }
 
