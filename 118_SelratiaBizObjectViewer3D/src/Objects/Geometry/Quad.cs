@@ -27,9 +27,9 @@ namespace Selratia.Biz.ObjectViewer3D.Objects.Geometry
         {
             Quad[] newQuads = new Quad[4];
             double deltaX = (Right - Left) / 2;
-            // The vertical midpoint uses half the width, so the split is only correct for square
-            // quads.
-            double deltaY = Bottom + deltaX;
+            // The vertical midpoint uses half the height, so the split is correct for any
+            // rectangle.
+            double deltaY = Bottom + (Top - Bottom) / 2;
             double deltaXPlus = Left + deltaX;
             // Children are ordered bottom-left, bottom-right, top-right, top-left.
             newQuads[0] = new Quad(Left, deltaXPlus, Bottom, deltaY);
