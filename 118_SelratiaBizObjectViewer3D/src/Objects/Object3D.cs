@@ -36,8 +36,27 @@ public abstract class Object3D
         get => material;
         set
         {
+            if (material != null)
+            {
+                material.Properties.CollectionChanged -= MaterialPropertiesChanged;
+                foreach (MaterialProperty materialProperty in material.Properties)
+                {
+                    materialProperty.PropertyChanged -= MaterialPropertyChanged;
+                    fragmetShaderToAdd.RemoveAll(n => n == materialProperty.ShaderName);
+                    fragmetShaderToRemove.RemoveAll(n => n == materialProperty.ShaderName);
+                    if (materialProperty.Active)
+                    {
+                        fragmetShaderToRemove.Add(materialProperty.ShaderName);
+                        recompileShader = true;
+                    }
+                }
+            }
+
             material = value;
-            InitMaterial();
+            if (material != null)
+            {
+                InitMaterial();
+            }
         }
     }
 
@@ -45,14 +64,14 @@ public abstract class Object3D
 
 
     /// <summary>
-    /// InitMaterial runs twice here, once through the Material setter and once directly, so
-    /// handlers are attached and names queued twice.
+    /// The field is set directly, so InitMaterial runs once here and handlers are attached and
+    /// names queued once.
     /// </summary>
     protected Object3D(MaterialBase material)
     {
         Engine3D = null!;
         EngineContext = null!;
-        Material = material;
+        this.material = material;
         InitMaterial();
     }
 
@@ -76,6 +95,7 @@ public abstract class Object3D
 
             if (materialProperty.Active)
             {
+                fragmetShaderToRemove.RemoveAll(n => n == materialProperty.ShaderName);
                 fragmetShaderToAdd.Add(materialProperty.ShaderName);
             }
             else
@@ -145,10 +165,12 @@ public abstract class Object3D
             {
                 if (mp.Active)
                 {
+                    fragmetShaderToRemove.RemoveAll(n => n == mp.ShaderName);
                     fragmetShaderToAdd.Add(mp.ShaderName);
                 }
                 else
                 {
+                    fragmetShaderToAdd.RemoveAll(n => n == mp.ShaderName);
                     fragmetShaderToRemove.Add(mp.ShaderName);
                 }
 
@@ -305,7 +327,7 @@ public abstract class Object3D
         if (RecoveryState >= RenderRecoveryState.Fatal)
         {
             RecoveryState = RenderRecoveryState.Fatal;
-            Engine3D.ReportFatalObject(this);
+            Engine3D?.ReportFatalObject(this);
         }
         else
         {
@@ -488,8 +510,7 @@ public abstract class Object3D
     }
 
     /// <summary>
-    /// FinishRender and EndRenderCommands run only when a material is set; without one, bindings
-    /// stay active after the pass.
+    /// FinishRender and EndRenderCommands run on every pass, with or without a material.
     /// </summary>
     protected virtual void PostRender()
     {
@@ -502,9 +523,9 @@ public abstract class Object3D
                     materialProperty.AfterRenderCommands(Shader);
                 }
             }
-
-            FinishRender();
-            Shader.EndRenderCommands();
         }
+
+        FinishRender();
+        Shader.EndRenderCommands();
     }
 }
