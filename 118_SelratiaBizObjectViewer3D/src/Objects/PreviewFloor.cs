@@ -137,6 +137,7 @@ public class PreviewFloor : Object3D
         }
         else
         {
+            GL.EnableVertexAttribArray(Shader.GetAttributeLocation("a_position"));
             GL.VertexAttribPointer(Shader.GetAttributeLocation("a_position"), 3, VertexAttribPointerType.Float, false, 12, 0);
         }
 
