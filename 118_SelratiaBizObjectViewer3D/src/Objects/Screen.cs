@@ -26,6 +26,7 @@ public class Screen
         vertices = Quad.ToTriangles(boxes);
         numPoints = vertices.Length / 3;
 
+        GL.DeleteBuffer(vbo);
         GL.GenBuffers(1, out vbo);
         GL.BindBuffer(BufferTarget.ArrayBuffer, vbo);
         GL.BufferData(BufferTarget.ArrayBuffer, 4 * vertices.Length, vertices, BufferUsageHint.StaticDraw);
@@ -50,7 +51,7 @@ public class Screen
         rendering = true;
 
         // Resize only clears bufferLoaded, so the quad is rebuilt on the next Render; the previous
-        // vbo is not deleted first.
+        // vbo is deleted first.
         if(!bufferLoaded)
             CreateBuffer();
 
