@@ -14,12 +14,13 @@ namespace Selratia.Biz.ObjectViewer3D.Tools.ObjectLoader
 
         public Object3D LoadFromFile(string path)
         {
-            BinaryReader fileReader = new BinaryReader(new FileStream(path, FileMode.Open, FileAccess.Read));
-
-            // read the first four characters
             char[] mail = new char[4];
-            for (int i = 0; i < 4; i++)
-                mail[i] = fileReader.ReadChar();
+            using (BinaryReader fileReader = new BinaryReader(new FileStream(path, FileMode.Open, FileAccess.Read)))
+            {
+                // read the first four characters
+                for (int i = 0; i < 4; i++)
+                    mail[i] = fileReader.ReadChar();
+            }
 
             // A gzip-style leading signature selects the version 1 path.
             if (mail[0] == 0x1F && mail[1] == -117 && mail[2] == 0x08)
@@ -56,13 +57,15 @@ namespace Selratia.Biz.ObjectViewer3D.Tools.ObjectLoader
             properties.CadMode = CadMode.CadNone;
             DynamicObject result = new DynamicObject();
             
+            try
+            {
             foreach(ZipEntry entry in fF)
             {
                 if (!entry.IsFile)
                     continue;
                 
                 String entryName = entry.Name;
-                Stream inputStream = fF.GetInputStream(entry);
+                using (Stream inputStream = fF.GetInputStream(entry))
                 switch (entryName)
                 {
                     case "001":
@@ -140,6 +143,11 @@ namespace Selratia.Biz.ObjectViewer3D.Tools.ObjectLoader
                         break;
                     }
                 }
+            }
+            }
+            finally
+            {
+                fF.Close();
             }
             // Centering runs after every entry has been read, so it covers all the children that
             // were added.
