@@ -14,7 +14,7 @@ namespace Selratia.Biz.ObjectViewer3D.Tools
             var retVal = new int[2];
             try
             {
-                var combinedVersion = GL.GetString(StringName.Version).Split('.');
+                var combinedVersion = GL.GetString(StringName.Version).Split('.', ' ');
                 retVal[0] = int.Parse(combinedVersion[0]);
                 if (combinedVersion.Length > 1)
                     retVal[1] = int.Parse(combinedVersion[1]);
