@@ -15,9 +15,9 @@ namespace Selratia.Biz.ObjectViewer3D.Tools
             q.X = MathF.Sqrt(MathF.Max(0, 1 + m[0, 0] - m[1, 1] - m[2, 2])) / 2;
             q.Y = MathF.Sqrt(MathF.Max(0, 1 - m[0, 0] + m[1, 1] - m[2, 2])) / 2;
             q.Z = MathF.Sqrt(MathF.Max(0, 1 - m[0, 0] - m[1, 1] + m[2, 2])) / 2;
-            q.X *= MathF.Sign(q.X * (m[2, 1] - m[1, 2]));
-            q.Y *= MathF.Sign(q.Y * (m[0, 2] - m[2, 0]));
-            q.Z *= MathF.Sign(q.Z * (m[1, 0] - m[0, 1]));
+            q.X *= (m[1, 2] - m[2, 1]) < 0 ? -1 : 1;
+            q.Y *= (m[2, 0] - m[0, 2]) < 0 ? -1 : 1;
+            q.Z *= (m[0, 1] - m[1, 0]) < 0 ? -1 : 1;
             return q;
         }
 
