@@ -303,6 +303,7 @@ public class FdxSdk : IDisposable
 
     public bool Measure(out string errorMessage)
     {
+        deviceDescriptor.ToMeasuring();
         var returnResultCode = FdxDllImportedMethods.FDX_StartMeasurement();
         if (FdxSdkError.IsAnError(returnResultCode))
         {
@@ -472,6 +473,7 @@ public class FdxSdk : IDisposable
             return false;
         }
 
+        instrumentNeedsCalibration = false;
         errorMessage = string.Empty;
         return true;
     }
