@@ -105,11 +105,14 @@ namespace Myiro1 {
 			get => configurationDs;
 			set {
 				// If the same instance were passed in, Clear would empty the source before Merge,
-				// and every setting would be lost. A null value leaves an empty configuration.
+				// and every setting would be lost. A null value leaves the default configuration.
 				if (!ReferenceEquals(configurationDs, value)) {
 					configurationDs.Clear();
 					if (value != null) {
 						configurationDs.Merge(value);
+					}
+					if (configurationDs.Configuration.Count < 1) {
+						CreateDefaultConfiguration();
 					}
 				}
 				// The spectrum conditions are rebuilt even when the instance is unchanged, so the
