@@ -54,9 +54,22 @@ public class MelvatiaRecipeExporter : IMelvatiaRecipeExporter
 				Task selratiaRecipeLoaderTask = selratiaRecipeLoader
 					.LoadRecipesAsync(selratiaDataCache, recipeFolderOids, folderRepository, resultRepository, hasBelvatiaPermission, rejectedRecipesStream, progress,
 						cancellationToken, folderIgnorePrefix);
+				using CancellationTokenSource writerCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
 				Task<Tuple<int, int>> melvatiaWriterTask = ProcessRecipesAsync(selratiaDataCache, melvatiaDataCache, connectionRecipe, connectionPalette, writeMode,
-					rejectedRecipesStream, hasBelvatiaPermission, cancellationToken);
-				if ((await Task.WhenAny(selratiaRecipeLoaderTask, melvatiaWriterTask).ConfigureAwait(false)).IsFaulted)
+					rejectedRecipesStream, hasBelvatiaPermission, writerCts.Token);
+				Task firstCompletedTask = await Task.WhenAny(selratiaRecipeLoaderTask, melvatiaWriterTask).ConfigureAwait(false);
+				if (firstCompletedTask == selratiaRecipeLoaderTask && selratiaRecipeLoaderTask.IsFaulted)
+				{
+					writerCts.Cancel();
+					try
+					{
+						await melvatiaWriterTask.ConfigureAwait(false);
+					}
+					catch (OperationCanceledException)
+					{
+					}
+				}
+				if (firstCompletedTask.IsFaulted)
 					return Tuple.Create(-1, 0);
 				Tuple<int, int> counters = await melvatiaWriterTask.ConfigureAwait(false);
 				await selratiaRecipeLoaderTask.ConfigureAwait(false);
