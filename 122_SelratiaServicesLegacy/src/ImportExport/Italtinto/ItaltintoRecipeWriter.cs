@@ -362,6 +362,8 @@ public class ItaltintoRecipeWriter : IItaltintoExporter
         // is taken as an estimate.
         var total = completeRecipeAmount > -1 ? completeRecipeAmount : recipes.Count;
 
+        try
+        {
         while (!recipes.IsCompleted)
         {
             // A take that times out only checks for cancellation; the loop ends once the producer
@@ -463,10 +465,13 @@ public class ItaltintoRecipeWriter : IItaltintoExporter
             progress?.Report(new ProgressInformation("Transform Recipe: " + recipe.Name, null, 0, current, total));
             cancellationToken.ThrowIfCancellationRequested();
         }
-
-        // Marks the end of the output so the writer's IsCompleted loop can end. It is skipped when
-        // an exception leaves early, and the writer then waits until cancellation.
+        }
+        finally
+        {
+        // Marks the end of the output so the writer's IsCompleted loop can end, also when an
+        // exception leaves early.
         italtintoRecipes.CompleteAdding();
+        }
     }
     private static string GetStringifiedAmountInShots(SolidRecipe ingredient, double factor)
     {
