@@ -11,13 +11,13 @@ public class SelveRaHelper {
     public static void ExecuteNonQueryCommand(OleDbConnection connection, string commandText, int maxRepetitions = 100) {
         OleDbCommand command = new OleDbCommand { Connection = connection, CommandText = commandText };
         bool success = false;
-        // Errors are swallowed and the attempt repeats. If every attempt fails, the method returns
-        // without error. With maxRepetitions at zero or below, the command never runs.
+        // Errors are swallowed and the attempt repeats. If every attempt fails, the last error is
+        // rethrown. With maxRepetitions at zero or below, the command never runs.
         for (int repetition = 0; !success && repetition < maxRepetitions; repetition++) {
             try {
                 command.ExecuteNonQuery();
                 success = true;
-            } catch (Exception) {
+            } catch (Exception) when (repetition < maxRepetitions - 1) {
                 success = false;
                 // The 100 ms pause gives a busy database time between attempts. With the default
                 // of 100 attempts, that is about 10 seconds of waiting before giving up.
@@ -36,7 +36,7 @@ public class SelveRaHelper {
             try {
                 await command.ExecuteNonQueryAsync(cancellationToken);
                 break;
-            } catch (Exception) {
+            } catch (Exception) when (repetition < maxRepetitions - 1) {
                 Thread.Sleep(100);
                 // Cancellation inside the awaited call is caught above like any other error, so
                 // this check is what turns it into an OperationCanceledException after the pause.
@@ -55,7 +55,8 @@ public class SelveRaHelper {
         bool success = false;
         for (int repetition = 0; !success && repetition < maxRepetitions; repetition++) {
             try {
-                OleDbDataReader oleDataReader = command.ExecuteReader();
+                data.Clear();
+                using OleDbDataReader oleDataReader = command.ExecuteReader();
                 while (oleDataReader != null && oleDataReader.Read()) {
                     object[] x = new object[oleDataReader.FieldCount];
                     oleDataReader.GetValues(x);
@@ -89,7 +90,8 @@ public class SelveRaHelper {
                 using DbDataReader oleDataReader = await command.ExecuteReaderAsync(cancellationToken).ConfigureAwait(false);
                 if (oleDataReader == null)
                     continue;
-                // Rows from every attempt that reached this loop go into the same list.
+                // Only rows from the attempt that completes are kept in the list.
+                data.Clear();
                 while (await oleDataReader.ReadAsync(cancellationToken).ConfigureAwait(false)) {
                     object[] x = new object[oleDataReader.FieldCount];
                     oleDataReader.GetValues(x);
