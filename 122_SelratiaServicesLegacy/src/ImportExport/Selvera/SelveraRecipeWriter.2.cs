@@ -85,13 +85,14 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
 					// recipes with the same set reuse it.
 					colorantSet =
 						colorantSetRepository.GetSingleForCan(recipe.ColorantSetOid.Value, cancellationToken);
-					colorantSets.Add(colorantSet);
+					if (colorantSet != null)
+						colorantSets.Add(colorantSet);
 				}
 			}
 
 			if (colorantSet == null)
 			{
-				return;
+				continue;
 			}
 
 			if (enableProductCodeUpdate)
@@ -218,7 +219,7 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
 
 			if (colorantSet == null)
 			{
-				return;
+				continue;
 			}
 
 			if (enableProductCodeUpdate)
@@ -354,7 +355,7 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
 				selveraMastertable.Ingredient5Amt = solidRecipes[6].FormulationConcentration * factor ?? 0;
 			}
 
-			selveraMastertable.CanSize = GetDefaultCanFromRecipe(cans, can, hasBelvatiaPermission);
+			selveraMastertable.CanSize = GetDefaultCanFromRecipe(cans, can, hasBelvatiaPermission && can != null);
 
 			double[] sourceSpectrum = recipe.SpectralData;
 			SpectrumFormat inputFormat =
