@@ -57,14 +57,15 @@ namespace Selratia.Services.Legacy.ImportExport.Selvera
                         // A set not yet loaded is fetched once and cached in the list, so later
                         // recipes for it skip the repository.
                         colorantSet = colorantSetRepository.GetSingleForCan(recipe.ColorantSetOid.Value, cancellationToken);
-                        colorantSets.Add(colorantSet);
+                        if (colorantSet != null)
+                            colorantSets.Add(colorantSet);
                     }
                 }
                 if (colorantSet == null)
                 {
-                    // Returns without calling CompleteAdding, so consumers of selveraBrands are
-                    // not told that no more brands will come.
-                    return;
+                    // A recipe without a usable colorant set is skipped; the remaining recipes
+                    // are still processed.
+                    continue;
                 }
 
                 // Both dictionaries must already hold an entry for every recipe; a missing one
