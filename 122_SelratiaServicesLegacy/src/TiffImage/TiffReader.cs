@@ -14,7 +14,7 @@ namespace Selratia.Services.Legacy.TiffImage
         public static Tiff Load(string tiffFileName)
         {   
             // Mode "r" opens the file read-only.
-            using (Tiff image = Tiff.Open(tiffFileName, "r"))
+            Tiff image = Tiff.Open(tiffFileName, "r");
             {                
                 Console.WriteLine("TAG_LIST");
                 Console.WriteLine("-------");
@@ -29,7 +29,9 @@ namespace Selratia.Services.Legacy.TiffImage
                 // Adobe image resource blocks
                 Console.WriteLine("ADOBE RESOURCE BLOCK");
                 Console.WriteLine("--------------------");
-                foreach (IAdobeImageResourceBlock irb in AdobeImageResourceSection.Read(image.GetField(TiffTag.PHOTOSHOP)))
+                FieldValue[] photoshopField = image.GetField(TiffTag.PHOTOSHOP);
+                if (photoshopField != null)
+                foreach (IAdobeImageResourceBlock irb in AdobeImageResourceSection.Read(photoshopField))
                 {
                     // Each block id is printed twice: as its number and as its enum name.
                     Console.WriteLine("ID = {0}, Name = {1}", (int)irb.Id, irb.Id);
