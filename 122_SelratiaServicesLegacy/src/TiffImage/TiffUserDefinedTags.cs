@@ -97,12 +97,12 @@ namespace Selratia.Services.Legacy.TiffImage
                     // becomes "41-42".
                     string name = System.BitConverter.ToString(rawData, byteCounter, namelen);
 
-                    // Incremnet counter as padded even to 2 byets
-                    if(count % 2 == 0)
+                    // Incremnet counter as padded even to 2 byets; an empty name takes two zero bytes
+                    if(namelen == 0)
                     {
                         namelen += 2;
                     }
-                    else
+                    else if(namelen % 2 != 0)
                     {
                         ++namelen;
                     }
@@ -195,7 +195,7 @@ namespace Selratia.Services.Legacy.TiffImage
         {            
             public UnicodeAlphaChannels1045(byte[] rawData) : base(rawData)
             {
-                Id = AdobeResourceBlockIds.AlphaChannelNames;
+                Id = AdobeResourceBlockIds.UnicodeAlphaNames;
                 AlphaChannels = new List<string>();
                 ExtractRawData();
             }
