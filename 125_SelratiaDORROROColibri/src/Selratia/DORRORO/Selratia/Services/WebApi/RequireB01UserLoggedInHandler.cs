@@ -40,12 +40,8 @@ namespace Selratia.DORRORO.Selratia.Services.WebApi
 
             logger.InfoFormat("Attempt to access DORRORO from '{0}'", context.Request.Path);
             var requestPath = (string)context.Request.Path;
-            var app = updServices.Create<IApplication>();
-            // Startup runs for every request, including the hello-world path that TryLoginAsync
-            // exempts from login. CancellationToken.None means an aborted request does not stop
-            // it.
-            await app.StartUpAsync(CancellationToken.None);
-
+            // Startup runs inside TryLoginAsync, which turns a startup failure into a 503.
+            // CancellationToken.None means an aborted request does not stop it.
             var (isLoginSuccessful, redirectReason) = await TryLoginAsync(requestPath, CancellationToken.None)
                 .ConfigureAwait(false);
             if (isLoginSuccessful)
