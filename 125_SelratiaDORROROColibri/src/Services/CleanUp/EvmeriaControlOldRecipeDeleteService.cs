@@ -168,7 +168,7 @@ namespace Selratia.DORRORO.Colibri.Services.CleanUp
             try
             {
                 var status = await statusRepository.GetSingleAsync(EvmeriaControlConstants.RecipeDeletionLastTimeTriggeredOid, ct).ConfigureAwait(false) ??
-                             new Status();
+                             new Status { Oid = EvmeriaControlConstants.RecipeDeletionLastTimeTriggeredOid };
 
                 status.StatusValue = dateTime.ToString(CultureInfo.InvariantCulture);
                 
