@@ -1079,7 +1079,7 @@ namespace Selratia.DORRORO.Colibri.Services.RequestHandlers
             // Second pass: recipes that were not the best of their ingredient set are appended in
             // penalty order, after one representative from every set.
             HashSet<Guid> returnRecipeOrderedOids = [..loadedReturnRecipesOrdered.Select(i => i.Recipe.RecipeOid)];
-            foreach (RecipeWithPenaltyAndInfo recipeWithPenaltyAndInfo in goodRecipes)
+            foreach (RecipeWithPenaltyAndInfo recipeWithPenaltyAndInfo in goodRecipes.OrderBy(i => i.WeightedPenalty))
             {
                 if (!returnRecipeOrderedOids.Contains(recipeWithPenaltyAndInfo.Recipe.RecipeOid))
                 {
