@@ -109,7 +109,11 @@ namespace AlraLioCi6xBase
         /// </summary>
         private void UpdateSpectrumConditions()
         {
-            string xdsCode = XdsSpectro.GetOption(MeasurementArea.CorrespondingXdsOptionName(instrumentType));
+            string xdsCode;
+            lock (XdsSpectroLock)
+            {
+                xdsCode = XdsSpectro.GetOption(MeasurementArea.CorrespondingXdsOptionName(instrumentType));
+            }
             var measurementArea = MeasurementArea.FromXdsCode(xdsCode);
             if (measurementArea == null)
             {
@@ -561,7 +565,10 @@ namespace AlraLioCi6xBase
                 int index = 1;
                 foreach (var spectrumTuple in keyValuePair.Value.Item2)
                 {
-                    spectrumBo.AddSpectrum(spectrumTuple.Spectrum, index, spectrumConditionsRow);
+                    if (spectrumTuple != null)
+                    {
+                        spectrumBo.AddSpectrum(spectrumTuple.Spectrum, index, spectrumConditionsRow);
+                    }
                     index++;
                 }
                 sampleBoReturn.SetOverWhiteSpectrum(spectrumBo, sampleRow);
@@ -587,7 +594,7 @@ namespace AlraLioCi6xBase
                 string samplesCountCmd = deviceCapability == DeviceCapability.DOWNLOADSTDREF ? "PROJECT GET NUMSTANDARDS" : "PROJECT GET SAMPLE COUNT";
                 string sampleNameCmd = deviceCapability == DeviceCapability.DOWNLOADSTDREF ? "PROJECT GET STANDARDNAME " : "PROJECT GET SAMPLE NAME ";
 
-                XdsSpectro.Execute("PROJECT SELECT " + projectName);
+                XdsSpectro.Execute("PROJECT SELECT " + projectName?.Replace(" ", Space));
 
                 // An unparsable count leaves num at 0, which yields an empty map rather than an
                 // error.
@@ -762,7 +769,7 @@ namespace AlraLioCi6xBase
                     returnDict.Add(index, spectralData);
                 }
                 this.logger.LogDebug(sbDebug.ToString());
-                return returnDict.Values.ToList();
+                return returnDict.OrderBy(kv => kv.Key).Select(kv => kv.Value).ToList();
             }
         }
 
