@@ -56,7 +56,7 @@ namespace Selratia.Startup.PdfCreator.Controllers
 
                 // Create personnel claims identity
                 ClaimsIdentity personnelClaimsIdentity = new();
-                personnelClaimsIdentity.AddClaim(new Claim(PdfCreatorServerRoles.Role, secret));
+                personnelClaimsIdentity.AddClaim(new Claim(PdfCreatorServerRoles.Role, bool.TrueString));
 
                 string subjectIdentifier = "local";
                 
