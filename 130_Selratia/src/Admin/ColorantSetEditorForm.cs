@@ -1041,17 +1041,17 @@ namespace Selratia.Admin
 
 		private static void DeleteIngredient(ColorantSetDS.IngredientRow ingredientRow, ColorantSetBO colorantSet, CalibrationSampleBO calibrationSampleBo)
 		{
+			if (ingredientRow == null)
+			{
+				return;
+			}
+
 			// The default binder can never be deleted. A default white or black is protected only
 			// while the set holds more than one white or black.
 			if (ingredientRow.IsDefaultBinder() ||
 				(ingredientRow.IsDefaultWhite() && colorantSet.WhiteCount > 1) || (ingredientRow.IsDefaultBlack() && colorantSet.BlackCount > 1))
 			{
 				MessageBoxHelper.Instance.InformationWithCaption("TO_DELETE_BINDER_SET_OTHER_AS_DEFAULT", "CANNOT_DELETE_DEFAULT_BINDER");
-				return;
-			}
-
-			if (ingredientRow == null)
-			{
 				return;
 			}
 
@@ -1260,11 +1260,13 @@ namespace Selratia.Admin
 					}
 					// A pasted ingredient never keeps its recommendation or DALTELIX approval. Its
 					// visibility is set to the current default user group.
-					ingredientRow.Recommended = false;
-					ingredientRow.ApprovedForDALTELIX = false;
-
 					var status = ServiceLocator.ObjectFactory.Create<IColibriStatusPoco>();
-					ingredientRow.Visibility = (int)status.DefaultIngredientUserGroupVisibility.TypeEnum;
+					foreach (var pastedRow in clonedIngredients.Ingredient)
+					{
+						pastedRow.Recommended = false;
+						pastedRow.ApprovedForDALTELIX = false;
+						pastedRow.Visibility = (int)status.DefaultIngredientUserGroupVisibility.TypeEnum;
+					}
 
 					((ColorantSetDS)TaskController.ColorantSet).Viscosity.Merge(clonedIngredients.Viscosity);
 					((ColorantSetDS)TaskController.ColorantSet).OpticalData.Merge(clonedIngredients.OpticalData);
@@ -1629,11 +1631,14 @@ namespace Selratia.Admin
 
 		private void lookupSpectrumConditions_EditValueChanged(object sender, EventArgs e)
 		{
-			// The lookup is bound to SpectrumConditions_OID, so EditValue is a Guid here. The
+			// The lookup is bound to SpectrumConditions_OID, so EditValue is a Guid or null here. The
 			// controller is updated only when the value really changed, so setting the lookup from
 			// the controller does not loop back.
-			Guid newOid = (Guid)lookupSpectrumConditions.EditValue;
-			if (newOid != TaskController.SelectedSpectrumCondition.SpectrumConditions_OID)
+			if (!(lookupSpectrumConditions.EditValue is Guid newOid))
+			{
+				return;
+			}
+			if (TaskController.SelectedSpectrumCondition == null || newOid != TaskController.SelectedSpectrumCondition.SpectrumConditions_OID)
 			{
 				TaskController.SelectedSpectrumCondition = TaskController.SpectrumConditions.SpectrumConditions.FindBySpectrumConditions_OID(newOid);
 			}
@@ -1645,6 +1650,10 @@ namespace Selratia.Admin
 			// The current set is saved first, so the copy made for the dialog and the clone start
 			// from the stored state.
 			btnSave_ItemClick(sender, e); //To save before save as
+			if (TaskController.ColorantSet?.HasChanges() == true)
+			{
+				return;
+			}
 			SaveColorantSetForm saveAsForm = new SaveColorantSetForm();
 			saveAsForm.AllowNameChange = true;
 			saveAsForm.ShowCalibrationSamplesQuestion = true;
