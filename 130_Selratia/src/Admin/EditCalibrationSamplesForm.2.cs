@@ -423,7 +423,7 @@ public partial class EditCalibrationSamplesForm : PopupForm
                 //user has selected another colorant set
                 if (InvokeRequired)
                 {
-                    BeginInvoke(new EventHandler(OnIngredientsChanged), [sender, e]);
+                    BeginInvoke(new MethodInvoker(() => OnColorantSetChanged(Volumetric)));
                 }
                 else
                 {
