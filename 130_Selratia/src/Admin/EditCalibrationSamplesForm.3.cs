@@ -194,15 +194,14 @@ namespace Selratia.Admin
                 oDChart2.StdevOmega6(opticalData.StDevOmega6Gravimetric[0], 0);
                 oDChart2.StdevTau6(opticalData.StDevTau6Gravimetric[0], 0);
 
-                // White and black rows are parsed without the format conversion used for the
-                // binder, yet are indexed over the binder's xData length, so they must already
-                // hold at least that many points.
+                // White and black rows are converted to the binder's format, so they line up with
+                // the binder's xData.
                 if (opticalDataWRow != null) // White
                 {
                     STemp = new double[xData.Length];
                     KTemp = new double[xData.Length];
-                    omegaD = V1.SpectrumStringToArray(opticalDataWRow.Omega);
-                    tauD = V1.SpectrumStringToArray(opticalDataWRow.Tau);
+                    omegaD = V1.ConvertSpectrumFormat(V1.SpectrumStringToArray(opticalDataWRow.Omega), tempFormat);
+                    tauD = V1.ConvertSpectrumFormat(V1.SpectrumStringToArray(opticalDataWRow.Tau), tempFormat);
                     for (int i = 0; i < xData.Length; i++)
                     {
                         KTemp[i] = (1.0 - omegaD[i]) * tauD[i];
@@ -242,8 +241,8 @@ namespace Selratia.Admin
                 {
                     STemp = new double[xData.Length];
                     KTemp = new double[xData.Length];
-                    omegaD = V1.SpectrumStringToArray(opticalDataBRow.Omega);
-                    tauD = V1.SpectrumStringToArray(opticalDataBRow.Tau);
+                    omegaD = V1.ConvertSpectrumFormat(V1.SpectrumStringToArray(opticalDataBRow.Omega), tempFormat);
+                    tauD = V1.ConvertSpectrumFormat(V1.SpectrumStringToArray(opticalDataBRow.Tau), tempFormat);
                     for (int i = 0; i < xData.Length; i++)
                     {
                         KTemp[i] = (1.0 - omegaD[i]) * tauD[i];
@@ -331,8 +330,8 @@ namespace Selratia.Admin
                 {
                     STemp = new double[xData.Length];
                     KTemp = new double[xData.Length];
-                    omegaD = V1.SpectrumStringToArray(opticalDataWRowSp.Omega);
-                    tauD = V1.SpectrumStringToArray(opticalDataWRowSp.Tau);
+                    omegaD = V1.ConvertSpectrumFormat(V1.SpectrumStringToArray(opticalDataWRowSp.Omega), tempFormat);
+                    tauD = V1.ConvertSpectrumFormat(V1.SpectrumStringToArray(opticalDataWRowSp.Tau), tempFormat);
                     for (int i = 0; i < xData.Length; i++)
                     {
                         KTemp[i] = (1.0 - omegaD[i]) * tauD[i];
@@ -368,8 +367,8 @@ namespace Selratia.Admin
                 {
                     STemp = new double[xData.Length];
                     KTemp = new double[xData.Length];
-                    omegaD = V1.SpectrumStringToArray(opticalDataBRowSp.Omega);
-                    tauD = V1.SpectrumStringToArray(opticalDataBRowSp.Tau);
+                    omegaD = V1.ConvertSpectrumFormat(V1.SpectrumStringToArray(opticalDataBRowSp.Omega), tempFormat);
+                    tauD = V1.ConvertSpectrumFormat(V1.SpectrumStringToArray(opticalDataBRowSp.Tau), tempFormat);
                     for (int i = 0; i < xData.Length; i++)
                     {
                         KTemp[i] = (1.0 - omegaD[i]) * tauD[i];
