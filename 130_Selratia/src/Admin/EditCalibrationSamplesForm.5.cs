@@ -269,7 +269,7 @@ namespace Selratia.Admin
             ScientificEngineModel = GetModelFromRadioGroup();
 
             // Switching a recommended basic colorant that already has multi-flux data down to the
-            // one-flux model asks the user about the multi-flux data. Answering No deletes the
+            // one-flux model asks the user about the multi-flux data. Answering Yes deletes the
             // two-, four- and sixteen-flux optical data.
             if (ingredientRow.IngredientType == (int)IngredientType.Binder &&
                 ingredientRow.Recommended && opticalData.HasMultiFluxData(volumetric) &&
@@ -282,7 +282,7 @@ namespace Selratia.Admin
                 box.AddButtons(MessageBoxButtons.YesNo);
                 box.SetCustomDefaultButton(MessageBoxExButtons.No);
                 var befehl = box.Show();
-                if (befehl.Button == MessageBoxExResult.ButtonEnum.No)
+                if (befehl.Button == MessageBoxExResult.ButtonEnum.Yes)
                 {
                     DeleteOpticalData(ScientificEngineModel.Multiflux);
                     DeleteOpticalData(ScientificEngineModel.Mf32);
