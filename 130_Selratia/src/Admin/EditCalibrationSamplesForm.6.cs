@@ -235,7 +235,7 @@ namespace Selratia.Admin
             if (currentView.FocusedColumn.ColumnType == typeof(double))
             {
                 // Check whether the current cell value is null or empty
-                if (e.Value == DBNull.Value || (string)e.Value == "")
+                if (e.Value == DBNull.Value || e.Value as string == "")
                 {
                     DataRow row = currentView.GetDataRow(currentView.FocusedRowHandle);
 
