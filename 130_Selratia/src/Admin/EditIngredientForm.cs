@@ -715,7 +715,7 @@ namespace Selratia.Admin
 
             // All bound edits run inside one edit session on the row view. Closing without OK
             // cancels it and restores the previous values.
-            this._ingredientRowView.BeginEdit();
+            this._ingredientRowView?.BeginEdit();
             this.BringToFront();
         }
 
@@ -806,7 +806,7 @@ namespace Selratia.Admin
             {
                 // Any close other than OK, including the window close box, discards the pending
                 // edits on the row view.
-                _ingredientRowView.CancelEdit();
+                _ingredientRowView?.CancelEdit();
             }
         }
 
@@ -1514,6 +1514,8 @@ namespace Selratia.Admin
                         this.ToEditViscosity();
                         this.DialogResult = DialogResult.None;
                     }
+                    this.Cursor = Cursors.Default;
+                    return;
                 }
                 this.Cursor = Cursors.Default;
             }
@@ -1718,7 +1720,7 @@ namespace Selratia.Admin
 
             // Ending the edit commits the bound control values to the row before the caller sees
             // DialogResult OK.
-            this._ingredientRowView.EndEdit();
+            this._ingredientRowView?.EndEdit();
             this.DialogResult = DialogResult.OK;
         }
 
@@ -1803,7 +1805,7 @@ namespace Selratia.Admin
             // because the ingredient has become a different kind.
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                this._ingredientRowView.EndEdit();
+                this._ingredientRowView?.EndEdit();
                 this.DialogResult = DialogResult.OK;
                 this.Close();
             }
@@ -1854,7 +1856,7 @@ namespace Selratia.Admin
 
             this.ColorantSet.ColorantSet_Ingredient.AddColorantSet_IngredientRow( SequentialGuidCreator.NewGuid(), this.ColorantSet.ColorantSet[0], this._ingredientRow, this._ingredientRow.Recommended );
 
-            this._ingredientRowView.EndEdit();
+            this._ingredientRowView?.EndEdit();
 
             // After the ingredient and its colorant set link have been added, the mode switches to
             // EDIT. A later OK then does not add the link or the ingredient row a second time.
