@@ -196,15 +196,15 @@ namespace Selratia.Admin
         }
 
         /// <summary>
-        /// The only visibility handler that never calls UpdateView. Toggling this box changes the
-        /// predicted curves on the chart, but the chart is not redrawn and the config is not
-        /// written until some other control triggers UpdateView.
+        /// Like the other visibility handlers, this calls UpdateView. Toggling this box changes the
+        /// predicted curves on the chart, redraws the chart and writes the config.
         /// </summary>
         private void checkBoxShowPredicted_CheckedChanged(object sender, EventArgs e)
         {
             showPredicted = checkBoxShowPredicted.Checked;
             chart.ShowOverWhiteSpectraPredicted = showOverWhite && showPredicted;
             chart.ShowOverBlackSpectraPredicted = showOverBlack && showPredicted;
+            UpdateView();
         }
 
         private void checkBoxShowSelected_CheckedChanged(object sender, EventArgs e)
