@@ -28,7 +28,7 @@ namespace Selratia.UI.ColorantSet.Admin
         /// <summary>
         /// Recalculates the non-volumetric optical data and, when allowed, the volumetric data,
         /// then saves the set. Calculation and save problems come back as warnings instead of
-        /// exceptions. Exceptions other than AggregateException still propagate.
+        /// exceptions. Cancellation still propagates.
         /// </summary>
         public async System.Threading.Tasks.Task<IList<ColibriWarning>> CalculateAllOpticalDataAsync(Guid colorantSetOid, Guid spectrumConditionOid, CancellationToken cancellationToken)
         {
@@ -90,10 +90,10 @@ namespace Selratia.UI.ColorantSet.Admin
                     });
                 }
             }
-            catch (AggregateException ex)
+            catch (Exception ex) when (!(ex is OperationCanceledException))
             {
                 // Unwraps a single inner exception so the log and the warning show the real cause.
-                var exception = ex.GetSingleInnerExceptionIfPossible();
+                var exception = ex is AggregateException aggregate ? aggregate.GetSingleInnerExceptionIfPossible() : ex;
                 log.Error(exception);
                 {
                     warnings.Add(new ColibriWarning
