@@ -62,7 +62,7 @@ public class EventPushService: Domain.AnalyticEvents.IEventPushService
                 // failed push.
                 if (!responseMessage.IsSuccessStatusCode)
                 {
-                    logger.Error($"PushEvent Server responded with status code {responseMessage.StatusCode} and message {responseMessage.RequestMessage}" +
+                    logger.Error($"PushEvent Server responded with status code {responseMessage.StatusCode} and message {responseMessage.ReasonPhrase}" +
                         $"Endpoint: {endpoint}\n" +
                         $"Function key set: {!string.IsNullOrEmpty(xFunctionsKey)}\n" +
                         $"event: {json}");
