@@ -14,7 +14,7 @@ public class ClipboardEntry<T> : ModelBase
 
     [ModelProperty(PropertyAlias = "DaTy")] public string? DataType { get; set; }
 
-    [ModelProperty(PropertyAlias = "CoTy")]
+    [ModelProperty(PropertyAlias = "CoDaTy")]
     public string? ContentDataType { get; set; }
 
     [ModelProperty(PropertyAlias = "OrDa")]
