@@ -89,10 +89,9 @@ namespace Selratia.Services.ApplicationUtils
             clipboardEntry.OriginDatabase = "OriginDatabase=" + userDbConnection.ReadonlyColibriDbConnection.DisplayName;
             clipboardEntry.Date = DateTime.UtcNow;
 
-            // Here only T equal to ModelBase or directly derived from it gets Oids; the list
-            // version walks the whole base chain instead, so deeper subclasses get no Oids from a
-            // single element.
-            if (typeof(T) == typeof(ModelBase) || typeof(T).BaseType == typeof(ModelBase))
+            // Any T equal to ModelBase or derived from it at any depth gets Oids, as in the list
+            // version, which walks the whole base chain as well.
+            if (IsTTypeofModelBase(typeof(T)))
             {
                 IList<Guid> referenceOids = new List<Guid>();
                 ModelBase modelBaseElement = element as ModelBase;
