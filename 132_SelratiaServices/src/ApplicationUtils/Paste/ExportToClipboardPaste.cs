@@ -131,8 +131,8 @@ namespace Selratia.Services.ApplicationUtils.Paste
 
                         showReplaceCloneQuestionForExistingElements.Invoke(clipboardPasteable.Name, out _, out var answer);
 
-                        // An answer other than Replace or Clone does nothing here, so the element
-                        // is still added and saved with its existing Oid.
+                        // An answer other than Replace or Clone skips this element, so it is
+                        // neither added nor saved.
                         switch (answer)
                         {
                             case ReplaceCloneAnswer.Replace:
@@ -161,6 +161,10 @@ namespace Selratia.Services.ApplicationUtils.Paste
                                 // remember existing CustomProperties and replace the GUID here
                                 clipboardPasteable.CreateNewGuids(false);
                                 break;
+
+                            default:
+                                log.DebugFormat("Element '{0}' already exists and paste was cancelled.", clipboardPasteable.Name);
+                                continue;
                         }
                     }
 
