@@ -38,9 +38,10 @@ public class ColibriStatusCache : CacheBaseAsync<Guid, Status>, IColibriStatusCa
 
     public Task ClearCacheAsync(CancellationToken ct = default)
     {
-        // Clear leaves CacheStatus set, so GetAllAsync will return the now-empty contents rather
-        // than reload.
+        // Clear leaves CacheStatus set, so it is reset here to make GetAllAsync reload on the
+        // next call.
         Clear();
+        CacheStatus = string.Empty;
         return Task.CompletedTask;
     }
 
