@@ -48,10 +48,14 @@ public class ColorantSetPreviewCache : CacheBaseAsync<Guid, IColorantSetPreview>
         var waitSuccess = false;
         try
         {
-            // The result of the wait is not checked. After a 30-second timeout the body still
-            // runs, only the release is skipped.
+            // After a 30-second timeout the current cached values are returned without a refresh.
             waitSuccess = await this.semaphore.WaitAsync(TimeSpan.FromSeconds(30), ct).ConfigureAwait(false);
+            if (!waitSuccess)
+            {
+                return this.GetAllValues();
+            }
 
+            var previousStatus = this.CacheStatus;
             var needToRefresh = await this.IsCacheRefreshRequiredAsync(ct).ConfigureAwait(false);
             if (!needToRefresh)
             {
@@ -60,8 +64,17 @@ public class ColorantSetPreviewCache : CacheBaseAsync<Guid, IColorantSetPreview>
 
             // The cache is cleared before loading, so lookups running during the reload can miss
             // entries.
-            this.Clear();
-            IList<IColorantSetPreview> loaded = await this.LoadAllAsync(ct).ConfigureAwait(false);
+            IList<IColorantSetPreview> loaded;
+            try
+            {
+                this.Clear();
+                loaded = await this.LoadAllAsync(ct).ConfigureAwait(false);
+            }
+            catch
+            {
+                this.CacheStatus = previousStatus;
+                throw;
+            }
 
             // Despite its name, this only stores the loaded previews into the cache.
             this.UpdatePropertyEnumerationUserGroups(loaded);
