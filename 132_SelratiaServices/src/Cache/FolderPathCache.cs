@@ -79,9 +79,12 @@ public class FolderPathCache : CacheBaseAsync<FolderPathCacheKey, string?>, IFol
                 key.FolderTypeEnum,
                 dbStatus,
                 (k, v) => dbStatus);
+            // Any cached path of this folder type may be stale now. Cached entries cannot be
+            // replaced one by one, so the whole cache is emptied and the fresh path is stored.
+            this.Clear();
         }
 
-        return returnValue;
+        return !returnValue;
     }
 
     protected override Task<bool> IsCacheRefreshRequiredAsync(CancellationToken ct)
