@@ -59,9 +59,12 @@ public class OldPropertyTypeCache : CacheBaseAsync<string, PropertyType>, IOldPr
 
         try
         {
-            // After a 30-second timeout the method goes on without the lock, and waitSuccess stays
-            // false so Release is not called.
+            // After a 30-second timeout the current cached values are returned without a refresh.
             waitSuccess = await semaphore.WaitAsync(TimeSpan.FromSeconds(30), ct).ConfigureAwait(false);
+            if (!waitSuccess)
+            {
+                return GetAllValues();
+            }
 
             var refresh = await IsRefreshRequiredAsync(ct).ConfigureAwait(false);
 
@@ -74,7 +77,16 @@ public class OldPropertyTypeCache : CacheBaseAsync<string, PropertyType>, IOldPr
             // stale.
             Clear();
 
-            var loaded = await LoadAllPropertyTypesAsync(ct).ConfigureAwait(false);
+            IList<PropertyType> loaded;
+            try
+            {
+                loaded = await LoadAllPropertyTypesAsync(ct).ConfigureAwait(false);
+            }
+            catch
+            {
+                CacheStatus = null;
+                throw;
+            }
 
             UpdatePropertyTypes(loaded);
             // The result is built from the raw list, which may hold a duplicate ID that
