@@ -272,8 +272,15 @@ public class SpectrumConditionCache : CacheBaseAsync<Guid, SpectrumCondition>, I
             await statusRepository.GetSingleAsync(StatusKey.SpectrumConditionCacheStatusGuid, cancellationToken)
                 .ConfigureAwait(false);
         // A missing status row counts as an empty value and is compared with the stored status;
-        // unlike the folder cache, the stored status is not updated here.
-        return (status?.StatusValue ?? "") != CacheStatus;
+        // the stored status is updated when it differs.
+        var statusValue = status?.StatusValue ?? "";
+        if (statusValue == CacheStatus)
+        {
+            return false;
+        }
+
+        CacheStatus = statusValue;
+        return true;
     }
 
     protected override async Task<SpectrumCondition> GetFreshValueAsync(Guid key,
