@@ -167,7 +167,7 @@ namespace Selratia.Services.ColibriTask
                     // comes from the first spectrum over white of the first measurement of the
                     // last result's physical sample. If any link in that chain is missing, the
                     // whole recipe is skipped.
-                    SpectrumCondition spectrumCondition = results.LastOrDefault()?.PhysicalSample.Measurements.FirstOrDefault()?.SpectraOverWhite.FirstOrDefault()?.SpectrumCondition;
+                    SpectrumCondition spectrumCondition = results.LastOrDefault()?.PhysicalSample?.Measurements.FirstOrDefault()?.SpectraOverWhite.FirstOrDefault()?.SpectrumCondition;
                     if (spectrumCondition == null)
                     {
                         logger.Error("No spectrum condition for target found.");
