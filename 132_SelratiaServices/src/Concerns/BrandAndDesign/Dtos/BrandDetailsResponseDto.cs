@@ -52,10 +52,9 @@ public class BrandDetailsResponseDto : BrandResponseDto, IBrandDetailsResponseDt
     public IReadOnlyCollection<IImageResponseDto> Images { get; }
 
     /// <summary>
-    /// This converter names the interface array type, unlike its neighbours, which use concrete
-    /// types.
+    /// This converter names the concrete array type, like its neighbours.
     /// </summary>
-    [JsonConverter(typeof(ConcreteConverter<IBrandPermissionDto[]>))]
+    [JsonConverter(typeof(ConcreteConverter<BrandPermissionDto[]>))]
     public IReadOnlyCollection<IBrandPermissionDto> BrandPermissions { get; }
 
     public bool IsEditAllowed { get; }
