@@ -98,9 +98,12 @@ public class HubCollectionService : IHubCollectionService
         var url = $"{ExternalUrlPosBackend}/api/{selratiaPlatformProvider.GetPlatformId()}/collections/name-exists";
         var payload = new HubCollectionCheckNameDto(name);
         var response = await concernHttpClient.PostAsync(new Uri(url), serializationService.Serialize(payload, serializerSettings), ct) ;
-        // The status code is never checked here: an error body is handed to the deserializer as if
-        // it were a boolean, so a failed call surfaces as a deserialisation error rather than the
-        // standard push failure message.
+        // Any non-success status is logged and surfaces as the standard push failure message.
+        if (!response.IsSuccessStatusCode)
+        {
+            logger.ErrorFormat("There was an error when trying to check the collection name on the hub. Error code: {0}", response.StatusCode);
+            throw new Exception(LiteralsResx.StandardPushFailedMessage);
+        }
         var value = await response.Content.ReadAsStringAsync(ct);
         return serializationService.Deserialize<bool>(value, serializerSettings);
     }
