@@ -31,9 +31,6 @@ public class PrintTypeService
     {
         try
         {
-            // One shared BlobSample instance is assigned to every standard that lacks one, so all
-            // of them reference the same object.
-            var spotBlob = new BlobSample {PrintType = ClassicPrintTypeEnum.SpotColor};
             // Oids are loaded first with a lightweight query and then handled in chunks, so each
             // full load stays bounded.
             var standardOidsInChunks = await GetStandardOidsInChunks(cancellationToken).ConfigureAwait(false);
@@ -58,7 +55,7 @@ public class PrintTypeService
                     // has its print type changed.
                     if (standard.BlobSample is null)
                     {
-                        standard.BlobSample = spotBlob;
+                        standard.BlobSample = new BlobSample {PrintType = ClassicPrintTypeEnum.SpotColor};
                         count++;
                     }
                     else if (standard.BlobSample.PrintType == ClassicPrintTypeEnum.Undefined)
