@@ -976,15 +976,15 @@ namespace Selratia.Services.Database
         private static bool GetPossibleCopyNameByIndex(INameableWithParentFolderOid currentEntity,
             IList<INameableWithParentFolderOid> entitiesInFolder)
         {
-            // Tries n = 1, 2, ... and takes the first candidate that clashes with no item's name,
-            // as long as no item has the entity's Oid. For example, "Red" with "Red - Copy (1)"
+            // Tries n = 1, 2, ... and takes the first candidate that clashes with no item's name.
+            // For example, "Red" with "Red - Copy (1)"
             // already present becomes "Red - Copy (2)".
             for (var i = 1; i < int.MaxValue; i++)
             {
                 var possibleNewName = $"{currentEntity.Name} - Copy ({i})";
 
                 if (entitiesInFolder.All(e =>
-                        e.Name != possibleNewName && e.Oid != currentEntity.Oid))
+                        e.Name != possibleNewName))
                 {
                     currentEntity.Name = possibleNewName;
                     return true;
