@@ -64,8 +64,20 @@ namespace Selratia.Services.ImportExport.BelvitoShop
             // Producer and consumer run together: TransformRecipes fills cpsRecipes and
             // WriteRecipesToStream drains it; the writer only stops once CompleteAdding has been
             // called and the queue is empty.
-            tasks.Add(Task.Run(() => TransformRecipes(cpsRecipes, recipes, enableProductCodeUpdate, cans,
-                progress, cancellationToken, completeRecipeAmount), cancellationToken));
+            tasks.Add(Task.Run(() =>
+            {
+                try
+                {
+                    TransformRecipes(cpsRecipes, recipes, enableProductCodeUpdate, cans,
+                        progress, cancellationToken, completeRecipeAmount);
+                }
+                finally
+                {
+                    // Runs after the last recipe and also when the transformation throws, so the
+                    // writer's IsCompleted loop can finish.
+                    cpsRecipes.CompleteAdding();
+                }
+            }, cancellationToken));
             tasks.Add(Task.Run(() => WriteRecipesToStream(cpsRecipes, stream, progress, cancellationToken, completeRecipeAmount),
                 cancellationToken));
 
@@ -198,9 +210,6 @@ namespace Selratia.Services.ImportExport.BelvitoShop
                         amount));
                 cancellationToken.ThrowIfCancellationRequested();
             }
-            // Must run after the last recipe so the writer's IsCompleted loop can finish; an
-            // exception before this point leaves the queue open.
-            cpsRecipes.CompleteAdding();
         }
 
         private void WriteRecipesToStream(BlockingCollection<CpsRecipe> cpsRecipes, Stream stream,
