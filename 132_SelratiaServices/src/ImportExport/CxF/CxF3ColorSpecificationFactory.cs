@@ -288,7 +288,7 @@ internal class CxF3ColorSpecificationFactory
             return str.ToString().GetHashCode();
         }
         str.Append(colSpec.TristimulusSpec.Observer.Value);
-        str.Append(colSpec.TristimulusSpec.Item);
+        str.Append(colSpec.TristimulusSpec.Item is Illuminant itemIlluminant ? (object)itemIlluminant.Value : colSpec.TristimulusSpec.Item);
         str.Append(colSpec.TristimulusSpec.Method);
         return str.ToString().GetHashCode();
     }
