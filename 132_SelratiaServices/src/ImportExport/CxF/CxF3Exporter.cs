@@ -97,13 +97,19 @@ public class CxF3Exporter : ICxF3Exporter
     {
         var cxfColorSpecFactory = new CxF3ColorSpecificationFactory();
         IList<Object> cxfObjects = new List<Object>();
-        // Stays null unless some sample is a tint. WriteCxf then leaves CustomResources unset.
+        // Stays null unless a tint and a fulltone sample are exported. WriteCxf then leaves CustomResources unset.
         CustomResources customResources = null;
         var spotInkCharacterizationRequired = false;
         var guidConversion = new Dictionary<Guid, string>();
 
         foreach (var sample in samples)
         {
+            // A sample whose Oid is already mapped, such as a substrate written earlier, is written once.
+            if (guidConversion.ContainsKey(sample.Oid))
+            {
+                continue;
+            }
+
             var cxfObject = this.InitCxfObject(sample);
             cxfObjects.Add(cxfObject);
 
@@ -121,8 +127,7 @@ public class CxF3Exporter : ICxF3Exporter
                     cxF3ExportSettings.ExcludeOverBlackSpectra, slot, preferredInstrumentType, sample.CieL, sample.CieA, sample.CieB).ToArray();
             }
 
-            // Dictionary.Add throws on a repeated Oid. Samples must have distinct Oids, and a
-            // later sample must not reuse the Oid of a substrate already added below.
+            // Oids already in the map were skipped above, so Add does not meet a repeated Oid.
             guidConversion.Add(sample.Oid, cxfObject.Id);
 
             // Only a breakdown (tint) sample with a non-empty fulltone print id switches on the
@@ -156,11 +161,15 @@ public class CxF3Exporter : ICxF3Exporter
 
         if (spotInkCharacterizationRequired)
         {
-            customResources = new CustomResources();
             // Only the first characterisation is embedded. When samples belong to several
             // fulltones, the tint series of the others are built but not written.
-            var wxmlNode = WriteSpotInkCharacterisationXml(CreateSpotInkCharacterization(samples, guidConversion).First());
-            customResources.Any = new[] { wxmlNode };
+            var spotInkCharacterisation = CreateSpotInkCharacterization(samples, guidConversion).FirstOrDefault();
+            if (spotInkCharacterisation != null)
+            {
+                customResources = new CustomResources();
+                var wxmlNode = WriteSpotInkCharacterisationXml(spotInkCharacterisation);
+                customResources.Any = new[] { wxmlNode };
+            }
         }
 
         return this.WriteCxf(tagsCollection, cxfObjects, cxfColorSpecFactory.ColorSpecificationCollection, customResources);
@@ -215,7 +224,7 @@ public class CxF3Exporter : ICxF3Exporter
 
             // Single throws when no sample, or more than one sample, carries this print id. Each
             // fulltone id must therefore map to exactly one sample in the exported set.
-            var fulltoneSample = samples.Single(i => (i as IExportSample)?.PrintInfo?.PrintId == fulltoneId);
+            var fulltoneSample = samples.Single(i => ((i as IExportSample)?.PrintInfo?.PrintId ?? i.Oid.ToString()) == fulltoneId);
             var fulltoneMeasurement = new Measurement
             {
                 TintLevel = 100d,
@@ -274,6 +283,7 @@ public class CxF3Exporter : ICxF3Exporter
     {
         var cxfColorSpecFactory = new CxF3ColorSpecificationFactory();
         IList<Object> cxfObjects = new List<Object>();
+        var exportedSubstrateOids = new HashSet<Guid>();
         foreach (var recipe in recipes)
         {
             // Last throws when a recipe has no sequences. Only the newest sequence is exported.
@@ -342,7 +352,7 @@ public class CxF3Exporter : ICxF3Exporter
                 if (!cxF3ExportSettings.ExcludeSubstrateOfRecipes)
                 {
                     var substrate = lastSequence.Target?.Substrate;
-                    if (substrate != null)
+                    if (substrate != null && exportedSubstrateOids.Add(substrate.Oid))
                     {
                         var sampleObject = this.InitCxfObject(substrate);
                         cxfObjects.Add(sampleObject);
@@ -572,11 +582,11 @@ public class CxF3Exporter : ICxF3Exporter
         try
         {
             // VerifyNCName throws XmlException when the text is not a valid XML NCName, for
-            // example if it starts with a digit or contains a space. The object id then falls back
-            // to the result Oid.
+            // example if it starts with a digit or contains a space, and ArgumentNullException when
+            // the text is null or empty. The object id then falls back to the result Oid.
             recipeObject.Id = XmlConvert.VerifyNCName(string.IsNullOrEmpty(result.Id) ? result.Name : result.Id);
         }
-        catch (XmlException)
+        catch (Exception e) when (e is XmlException or ArgumentNullException)
         {
             recipeObject.Id = recipe.ResultOid.ToString();
         }
