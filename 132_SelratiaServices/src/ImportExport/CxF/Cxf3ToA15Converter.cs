@@ -500,7 +500,7 @@ public class Cxf3ToA15Converter : ICxf3ToA15Converter
 				}
 				else if (attType == AttributeTypeCore.DeltaE94DeltaE)
 				{
-					newLimit.dCMC = tolerance.UpperOuter;
+					newLimit.dE_94 = tolerance.UpperOuter;
 					newLimit.dE_94_kl = (tolerance.Parameters as ImportExportToleranceParametersDeltaE94)?.Kl;
 					newLimit.dE_94_kc = 1;
 					newLimit.dE_94_kh = 1;
