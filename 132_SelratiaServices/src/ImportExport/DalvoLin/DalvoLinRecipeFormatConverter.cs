@@ -49,13 +49,25 @@ public class DalvoLinRecipeFormatConverter : IDalvoLinConverter
 
                 List<Cell> cells = row.Descendants<Cell>().ToList();
 
-                // Five cells are assumed per row; blank cells missing from the XML shift the
-                // columns or make the index throw.
-                recipeNameCellValue = ExcelService.GetCellValue(workbookPart!, cells[0]);
-                string? rlcNumberCellConstant = ExcelService.GetCellValue(workbookPart!, cells[1]);
-                string? crsNumberCellConstant = ExcelService.GetCellValue(workbookPart!, cells[2]);
-                string? solidRecipeNameCellValue = ExcelService.GetCellValue(workbookPart!, cells[3]);
-                string? amoutCellValue = ExcelService.GetCellValue(workbookPart!, cells[4]);
+                // Five columns are read per row; cells are placed by their column reference, and
+                // blank cells missing from the XML read as empty.
+                var rowCells = new Cell?[5];
+                for (int i = 0; i < cells.Count; i++)
+                {
+                    int column = cells[i].CellReference == null ? i : ExcelService.ExcelColumnNameToNumber(ExcelService.ExtractColumnNameFromCellReference(cells[i])) - 1;
+                    if (column >= 0 && column < rowCells.Length)
+                    {
+                        rowCells[column] = cells[i];
+                    }
+                }
+
+                string? ReadCell(int column) => rowCells[column] == null ? null : ExcelService.GetCellValue(workbookPart!, rowCells[column]!);
+
+                recipeNameCellValue = ReadCell(0);
+                string? rlcNumberCellConstant = ReadCell(1);
+                string? crsNumberCellConstant = ReadCell(2);
+                string? solidRecipeNameCellValue = ReadCell(3);
+                string? amoutCellValue = ReadCell(4);
 
                 // if all cells in this row are empty -> break and don't process the row
                 if (recipeNameCellValue == null && rlcNumberCellConstant == null &&
@@ -66,9 +78,8 @@ public class DalvoLinRecipeFormatConverter : IDalvoLinConverter
                 }
 
                 // Rows with the same name are grouped into one recipe, so a recipe's component
-                // rows need not be adjacent; a null name groups with no row, since calling Equals
-                // on a null Name throws.
-                DalvoLinRecipe? recipe = dalvoLinRecipes.Count == 0 ? null : dalvoLinRecipes.SingleOrDefault(hir => hir.Name.Equals(recipeNameCellValue));
+                // rows need not be adjacent; a recipe with a null name groups with no later row.
+                DalvoLinRecipe? recipe = dalvoLinRecipes.Count == 0 ? null : dalvoLinRecipes.SingleOrDefault(hir => hir.Name != null && hir.Name.Equals(recipeNameCellValue));
 
                 if (recipe == null)
                 {
