@@ -78,7 +78,7 @@ public class ColorBookExporter : IColorBookExporter
 
             // Each value has at most two decimals and no leading zeros beyond one, e.g. 12.345
             // gives 12.35 and 0.5 gives 0.5; the current culture decides the decimal separator.
-            streamWriter.WriteLine("DALTELIX " + sample.Name + "\t{0:##0.##}\t{1:##0.##}\t{2:##0.##}\t{3:##0.##}", c, m, y, k);
+            streamWriter.WriteLine("DALTELIX {4}\t{0:##0.##}\t{1:##0.##}\t{2:##0.##}\t{3:##0.##}", c, m, y, k, sample.Name);
             i++;
             progress?.Report(new ProgressInformation($"Ink Book exporter: sample: {sample.Name}", Selratia.Domain.Constants.ProgressInfoType.Ok, currentProgress: i, progressMaximum: max));
             //{0:##0.##} a placeholder string where variables are inserted later on.
