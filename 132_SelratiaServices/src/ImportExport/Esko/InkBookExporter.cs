@@ -67,7 +67,8 @@ public class InkBookExporter : IInkBookExporter
             // Entry columns are fixed values 45 and 0, then C, M, Y, K with up to two decimals, R,
             // G, B rounded to whole numbers, and L, a, b with up to two decimals; e.g. R 127.6
             // prints as 128.
-            streamWriter.WriteLine("DALTELIX " + sample.Name + "\t45\t0\t" + "{0:##0.##}" + "\t" + "{1:##0.##}" + "\t" + "{2:##0.##}" + "\t" + "{3:##0.##}" + "\t" + "{4:##0}" + "\t" + "{5:##0}" + "\t" + "{6:##0}" + "\t" + "{7:##0.##}" + "\t" + "{8:##0.##}" + "\t" + "{9:##0.##}", c, m, y, k, colorCoord.R, colorCoord.G, colorCoord.B, l, A, B);
+            streamWriter.Write("DALTELIX " + sample.Name);
+            streamWriter.WriteLine("\t45\t0\t" + "{0:##0.##}" + "\t" + "{1:##0.##}" + "\t" + "{2:##0.##}" + "\t" + "{3:##0.##}" + "\t" + "{4:##0}" + "\t" + "{5:##0}" + "\t" + "{6:##0}" + "\t" + "{7:##0.##}" + "\t" + "{8:##0.##}" + "\t" + "{9:##0.##}", c, m, y, k, colorCoord.R, colorCoord.G, colorCoord.B, l, A, B);
             //{0:##0.##} a placeholder string where variables are inserted later on.
             //\t - tab
             //## - 2 digits
