@@ -152,8 +152,7 @@ public class HeroRecipeWriter : IHeroExporter
             var processedRecipeAmount = 0;
             // One conversion factor, taken from the first can's dosage unit, is applied to every
             // quantity in every recipe. cans must therefore hold at least one entry, or ElementAt
-            // throws. That exception is only logged, and the formula queue is then never
-            // completed.
+            // throws. That exception is only logged.
             var unitConversionFactor = unitHelper.UnitConversionFactor((DOSAGE_UNIT)cans.ElementAt(0).DosageUnit, isWeight ? DOSAGE_UNIT.GRAMM : DOSAGE_UNIT.MILLI_LITER);
 
             while (!recipes.IsCompleted)
@@ -287,13 +286,16 @@ public class HeroRecipeWriter : IHeroExporter
                 cancellationToken.ThrowIfCancellationRequested();
             }
 
-            // Reached only on success. If an exception is caught below, the queue is never marked
-            // complete, and WriteFormulasToExcelFile keeps polling until it is cancelled.
-            heroFormulas.CompleteAdding();
         }
         catch (Exception e)
         {
             log.Error(e);
+        }
+        finally
+        {
+            // Runs on success and on failure, so WriteFormulasToExcelFile always sees the queue
+            // marked complete and its loop ends.
+            heroFormulas.CompleteAdding();
         }
     }
 
@@ -354,12 +356,14 @@ public class HeroRecipeWriter : IHeroExporter
                     cancellationToken.ThrowIfCancellationRequested();
                 }
             }
-
-            heroBases.CompleteAdding();
         }
         catch (Exception e)
         {
             log.Error(e);
+        }
+        finally
+        {
+            heroBases.CompleteAdding();
         }
     }
 
@@ -385,10 +389,10 @@ public class HeroRecipeWriter : IHeroExporter
                     if (solidRecipe.IngredientType != IngredientType.Base && !baseCodeList.Contains(solidRecipe.IngredientOid))
                     {
                         var heroColorant = new HeroColorant();
-                        // If the current set has no matching ingredient, displayColor stays empty.
+                        // If no set has a matching ingredient, displayColor stays empty.
                         // int.Parse then throws, and the whole colorant transform stops.
                         var displayColor = "";
-                        foreach (var ingredient in colorantSet.ColorantSetIngredient)
+                        foreach (var ingredient in colorantSets.SelectMany(cs => cs.ColorantSetIngredient))
                         {
                             if (ingredient.Ingredient.Oid == solidRecipe.IngredientOid)
                             {
@@ -419,12 +423,14 @@ public class HeroRecipeWriter : IHeroExporter
                     cancellationToken.ThrowIfCancellationRequested();
                 }
             }
-
-            heroColorants.CompleteAdding();
         }
         catch (Exception e)
         {
             log.Error(e);
+        }
+        finally
+        {
+            heroColorants.CompleteAdding();
         }
     }
 
@@ -459,12 +465,14 @@ public class HeroRecipeWriter : IHeroExporter
                 progress?.Report(new Domain.ProgressInformation("Transform Can: " + can.Name, null, 0, processedCanCount, canCount));
                 cancellationToken.ThrowIfCancellationRequested();
             }
-
-            heroCans.CompleteAdding();
         }
         catch (Exception e)
         {
             log.Error(e);
+        }
+        finally
+        {
+            heroCans.CompleteAdding();
         }
     }
 
@@ -557,6 +565,9 @@ public class HeroRecipeWriter : IHeroExporter
         catch (Exception e)
         {
             log.Error(e);
+            // Completing the queue lets the transform task leave its TryAdd loop.
+            heroFormulas.CompleteAdding();
+            if (e is not OperationCanceledException) throw;
         }
     }
 
@@ -602,6 +613,8 @@ public class HeroRecipeWriter : IHeroExporter
         catch (Exception e)
         {
             log.Error(e);
+            heroColorants.CompleteAdding();
+            if (e is not OperationCanceledException) throw;
         }
     }
 
@@ -641,6 +654,8 @@ public class HeroRecipeWriter : IHeroExporter
         catch (Exception e)
         {
             log.Error(e);
+            heroBases.CompleteAdding();
+            if (e is not OperationCanceledException) throw;
         }
     }
 
@@ -680,6 +695,8 @@ public class HeroRecipeWriter : IHeroExporter
         catch (Exception e)
         {
             log.Error(e);
+            heroCans.CompleteAdding();
+            if (e is not OperationCanceledException) throw;
         }
     }
 
