@@ -714,6 +714,8 @@ public class IfrxRecipeImporter : IIfrxRecipeImporter
         {
             var fwName = ifrxRecipe.Header?.Name ?? "<?>";
             binderOid = AddBlankBinder(predicted, ingredients, template, importedRecipe);
+            var blankBinderOid = binderOid;
+            predicted.SolidRecipes.First(sr => sr.IngredientOid == blankBinderOid).HeavyInkAmount = 100 * blackConcCorrectionFactor; // COL-11023
             log.InfoFormat("Missing binder for recipe '{0}'. Added zero binder.", fwName);
         }
 
