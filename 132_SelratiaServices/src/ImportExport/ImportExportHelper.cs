@@ -56,7 +56,7 @@ public class ImportExportHelper : IImportExportHelper
 	public Dictionary<Guid, Tuple<int, string>> GetOverwrittenProductIds(Dictionary<Guid, Tuple<string, string>> recipeProductSubProductDictionary, Dictionary<string, int> productIdOverride)
 	{
 		var productDictionary = new Dictionary<string, int>();
-		var productPoints     = new HashSet<int>();
+		var productPoints     = new HashSet<int>(recipeProductSubProductDictionary.Values.Where(v => productIdOverride.ContainsKey(v.Item1)).Select(v => productIdOverride[v.Item1]));
 		var productPoint      = 100;
 
 		foreach (var productInfo in recipeProductSubProductDictionary.Values)
