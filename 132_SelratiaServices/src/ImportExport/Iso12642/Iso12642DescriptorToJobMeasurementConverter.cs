@@ -146,11 +146,11 @@ public class Iso12642DescriptorToJobMeasurementConverter : IIso12642DescriptorTo
                 AddToDescriptors(jobMeasurementMetaDataCmykPrint, fullToneToneValuesDescriptors, jobMeasurement);
             }
 
-            // The column wraps only once xCoord passes numberOfColumns, so each row holds
-            // numberOfColumns + 1 patches (for example 0 to 10 when numberOfColumns is 10).
+            // The column wraps once xCoord reaches numberOfColumns, so each row holds
+            // numberOfColumns patches (for example 0 to 9 when numberOfColumns is 10).
             jobMeasurementMetaDataCmykPrint.XCoord = xCoord++;
             jobMeasurementMetaDataCmykPrint.YCoord = yCoord;
-            if (xCoord > numberOfColumns)
+            if (xCoord >= numberOfColumns)
             {
                 yCoord++;
                 xCoord = 0;
