@@ -185,11 +185,10 @@ public class Iso12642Importer : IIso12642Importer
         }
         while (string.IsNullOrWhiteSpace(line));
 
-        // A comment line gives back null, not the next line, so callers that call Contains on the
-        // result fail on it.
+        // A comment line is skipped and the next line is given back instead.
         if (line.StartsWith("#"))
         {
-            return null;
+            return ReadLine(streamReader);
         }
 
         var idx = line.IndexOf("#", StringComparison.Ordinal);
