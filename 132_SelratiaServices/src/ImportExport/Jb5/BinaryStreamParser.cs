@@ -398,9 +398,9 @@ public static class BinaryStreamParser
             {
                 // The set is recomputed each step because the accepted next char depends on the
                 // prefix built so far.
-                charSet = EnhancedCharset(charSet, expectedStrings, sb.ToString());
+                var stepCharSet = EnhancedCharset(charSet, expectedStrings, sb.ToString());
 
-                var attempt = TryParseUtf16Char(data, cursor, charSet);
+                var attempt = TryParseUtf16Char(data, cursor, stepCharSet);
                 if (attempt != null)
                 {
                     sb.Append(attempt);
@@ -498,9 +498,9 @@ public static class BinaryStreamParser
                 // Read before the char is parsed, so the advance uses the lead byte's length.
                 var firstByteOfChar = data[cursor];
 
-                charSet = EnhancedCharset(charSet, expectedStrings, sb.ToString());
+                var stepCharSet = EnhancedCharset(charSet, expectedStrings, sb.ToString());
 
-                var attempt = TryParseUtf8Char(data, cursor, charSet);
+                var attempt = TryParseUtf8Char(data, cursor, stepCharSet);
                 if (attempt != null)
                 {
                     sb.Append(attempt);
