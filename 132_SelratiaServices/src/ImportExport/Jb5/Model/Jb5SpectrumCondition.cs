@@ -63,17 +63,17 @@ namespace Selratia.Services.ImportExport.Jb5.Model
 
         public override int GetHashCode()
         {
-            // Overflow wraps instead of throwing. The hash uses the whole SpecularGeometry and
-            // Origin objects, so two conditions that Equals treats as equal can still hash
-            // differently.
+            // Overflow wraps instead of throwing. The hash uses the specular and geometry types
+            // and the origin's Enum value, as Equals does.
             unchecked
             {
                 var hashCode = Mode != null ? Mode.GetHashCode() : 0;
-                hashCode = (hashCode * 397) ^ (SpecularGeometry != null ? SpecularGeometry.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (SpecularGeometry != null ? SpecularGeometry.GetSpecularType().GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (SpecularGeometry != null ? SpecularGeometry.GetGeometryType().GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ FirstValue;
                 hashCode = (hashCode * 397) ^ Step;
                 hashCode = (hashCode * 397) ^ ValuesCount;
-                hashCode = (hashCode * 397) ^ (Origin != null ? Origin.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (Origin != null ? Origin.Enum.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (OriginInfo != null ? OriginInfo.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (Instrument != null ? Instrument.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (InstrumentSerialNumber != null ? InstrumentSerialNumber.GetHashCode() : 0);
