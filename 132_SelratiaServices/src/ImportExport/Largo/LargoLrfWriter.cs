@@ -164,7 +164,7 @@ public class LargoLrfWriter : LargoWriter, ILargoRecipeExporter {
 
     /// <summary>
     /// Producer side: maps each result to a record and always marks the output complete at the end.
-    /// If it throws before that, the writer's loop only ends through cancellation.
+    /// This also happens when it throws, so the writer's loop then ends once the queue is drained.
     /// </summary>
     public async Task TransformRecipesAsync(
         BlockingCollection<LargoLrfRecipe> largoRecipes,
@@ -178,6 +178,7 @@ public class LargoLrfWriter : LargoWriter, ILargoRecipeExporter {
         // This is only the count of recipes queued so far, so it is not a true total while recipes
         // are still being added.
         var maximum = recipes.Count;
+        try {
         while (!recipes.IsCompleted) {
             Result recipe;
             // The 100 ms timeout lets the loop react to cancellation and notice when the input is
@@ -279,8 +280,9 @@ public class LargoLrfWriter : LargoWriter, ILargoRecipeExporter {
 
             cancellationToken.ThrowIfCancellationRequested();
         }
-
-        largoRecipes.CompleteAdding();
+        } finally {
+            largoRecipes.CompleteAdding();
+        }
     }
 
     /// <summary>
