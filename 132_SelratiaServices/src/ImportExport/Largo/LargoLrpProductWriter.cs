@@ -59,7 +59,17 @@ namespace Selratia.Services.ImportExport.Largo
             var largoLrpProducts = new BlockingCollection<LargoLrpProduct>();
             // Transforming and writing run concurrently, connected by largoLrpProducts. The writer
             // stops once the transformer calls CompleteAdding and the queue has been drained.
-            taskList.Add(Task.Run(() => TransformProductsAsync(largoLrpProducts, recipes, allCans, largoExportParameter, completeNumberOfProducts, progress, cancellationToken), cancellationToken));
+            taskList.Add(Task.Run(async () =>
+            {
+                try
+                {
+                    await TransformProductsAsync(largoLrpProducts, recipes, allCans, largoExportParameter, completeNumberOfProducts, progress, cancellationToken).ConfigureAwait(false);
+                }
+                finally
+                {
+                    largoLrpProducts.CompleteAdding();
+                }
+            }, cancellationToken));
             taskList.Add(Task.Run(() => WriteProductsToStream(largoLrpProducts, stream, completeNumberOfProducts, progress, cancellationToken), cancellationToken));
             await exportExceptionHandler.AwaitAllTaskOrHandleExceptionAsync(taskList);
         }
@@ -151,13 +161,13 @@ namespace Selratia.Services.ImportExport.Largo
             // get ingredient oids
             foreach (var binderOid in binderOids)
             {
-                // Binder ingredients from all colorant sets share one dictionary. Add throws if
-                // two sets contain the same binder ingredient OID.
+                // Binder ingredients from all colorant sets share one dictionary. An ingredient
+                // OID found in several sets is stored once.
                 var colorantset = await this.colorantSetRepository.GetSingleRecipeAsync(binderOid, cancellationToken).ConfigureAwait(false);
                 foreach (var csi in colorantset.ColorantSetIngredient.Where(csi => csi.Ingredient.IngredientType == IngredientType.Binder))
                 {
                     var ingredient = csi.Ingredient;
-                    oidIngredientDictionary.Add(ingredient.Oid, ingredient.ProductCode);
+                    oidIngredientDictionary[ingredient.Oid] = ingredient.ProductCode;
                 }
             }
 
@@ -226,10 +236,9 @@ namespace Selratia.Services.ImportExport.Largo
                     var ncsn = 0;
                     foreach (var can in allCans)
                     {
-                        // This check runs before the current can is counted. It therefore lets up
-                        // to six matching cans through before throwing, while the record layout
-                        // reserves room for 5.
-                        if (ncsn > 5)
+                        // This check runs before the current can is counted and throws once a
+                        // sixth matching can is found, since the record layout reserves room for 5.
+                        if (ncsn >= 5 && can.CanDataBinder.Any(b => usedBinderOids.Contains(b.BinderOid ?? Guid.Empty)))
                         {
                             throw new Exception("Maximum 5 cans supported!");
                         }
@@ -337,8 +346,7 @@ namespace Selratia.Services.ImportExport.Largo
             }
 
             // Completing the queue is what ends the writer's loop. If an exception or cancellation
-            // occurs before this line, the queue is never completed, and the writer stops only
-            // through its own cancellation check.
+            // occurs before this line, the export task that runs this method completes the queue.
             largoLrpProducts.CompleteAdding();
         }
 
