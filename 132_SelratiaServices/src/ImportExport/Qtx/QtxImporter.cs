@@ -258,6 +258,9 @@ public class QtxImporter : IQtxImporter
             overblackSpectrum = overblackSpectrumCalculator!
                     .CalculateFromOpacity(qtxColorMeasurementDto.SpectralData.SpectralValues!, (double)qtxColorMeasurementDto.ContrastRatio)
                     .ToArray();
+            overblackSpectrum = spectrumHelper.ConvertSpectrumFormat(overblackSpectrum,
+                    sourceFormat: spectrumFormat,
+                    targetFormat: newSf);
         }
 
         // The conversion needs the file's own format, taken from start, 10 nm step and length, as
