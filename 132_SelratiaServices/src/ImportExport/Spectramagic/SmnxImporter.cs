@@ -489,7 +489,7 @@ public class SmnxImporter
 
             // The number of sequences is the largest sample count of any target; targets with
             // fewer samples are skipped in the later sequences.
-            var maxSequences = sampleTargetIdSampleDictionary.Values.Max(v => v.Count);
+            var maxSequences = sampleTargetIdSampleDictionary.Values.Select(v => v.Count).DefaultIfEmpty(0).Max();
             // Sequence n gathers the n-th sample of every target, so with targets holding 3 and 1
             // samples, sequence 0 has two measurements and sequences 1 and 2 have one each.
             for (var sequenceOrderInSmnxFile = 0; sequenceOrderInSmnxFile < maxSequences; sequenceOrderInSmnxFile++)
@@ -1039,10 +1039,9 @@ public class SmnxImporter
         var colorCoordinateSpecularGeometryType = SpecularGeometryType.FromSpecularAndGeometryOrDefault(colorCoordinateGeometryType, colorCoordinateSpecularType);
         var instrumentType = instrumentTypeService.GetClosestInstrumentType(conditionsModel.InstrumentType ?? "");
         var spectralFilterType = FilterTypeCombined.TryGetFromFilterAndCutoff(FilterType.GetFilterTypeByCode(cutOff), FilterCutoffType.FromCutoffOrNull(cutOff));
-        // The first segment sums FirstValue, Step and ValuesCount rather than joining them, so
-        // 400+10+31 and 380+20+41 both give "441"; the remaining fields then decide whether two
-        // formats share a cached condition.
-        var keySpectrumCondition = $"{spectrumFormat.FirstValue + spectrumFormat.Step + spectrumFormat.ValuesCount}" +
+        // The first segment joins FirstValue, Step and ValuesCount with separators; the remaining
+        // fields then decide whether two formats share a cached condition.
+        var keySpectrumCondition = $"{spectrumFormat.FirstValue}_{spectrumFormat.Step}_{spectrumFormat.ValuesCount}_" +
                                    $"{colorCoordinateSpecularGeometryType.Code}" +
                                    $"{conditionsModel.Origin}" +
                                    $"{instrumentType}" +
