@@ -1103,6 +1103,11 @@ namespace Selratia.Services.Job
         {
             // A set, so a limit type used by many conditions and targets is returned once.
             var allAttributes = new HashSet<LimitIdentifier>();
+            if (colorQuality.Target?.Measurements == null)
+            {
+                return allAttributes;
+            }
+
             foreach (var jobCondition in colorQuality.Conditions)
             {
                 foreach (var measurement in colorQuality.Target.Measurements)
