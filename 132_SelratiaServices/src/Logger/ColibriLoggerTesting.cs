@@ -145,17 +145,17 @@ public class ColibriLoggerTesting : ColibriLogger
 	}
 
 	/// <summary>
-	/// These two overloads record to the info queue, not the error queue.
+	/// These two overloads record to the error queue.
 	/// </summary>
 	public override void ErrorFormat(string format, object arg0)
 	{
 		base.ErrorFormat(format, arg0);
-		ColibriLoggerTesting.ColibriTestingLoggerListener?.AddInfo(format);
+		ColibriLoggerTesting.ColibriTestingLoggerListener?.AddError(format);
 	}
 
 	public override void ErrorFormat(string format, object arg0, object arg1)
 	{
 		base.ErrorFormat(format, arg0, arg1);
-		ColibriLoggerTesting.ColibriTestingLoggerListener?.AddInfo(format);
+		ColibriLoggerTesting.ColibriTestingLoggerListener?.AddError(format);
 	}
 }
