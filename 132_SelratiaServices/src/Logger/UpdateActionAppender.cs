@@ -42,9 +42,9 @@ namespace Selratia.Services.Logger
                 builder.Append(loggingEvent.Level);
             }
 
-            // The rendered message is inserted without HTML encoding.
+            // The rendered message is HTML encoded before it is inserted.
             builder.Append(" - <b>")
-                .Append(loggingEvent.RenderedMessage)
+                .Append(System.Net.WebUtility.HtmlEncode(loggingEvent.RenderedMessage))
                 .Append("</b><br />");
 
             updateAction.Invoke(builder.ToString());
