@@ -12,7 +12,7 @@ public static class BinaryWriterExtensions
         int size,
         char filler = '\u0000')
     {
-        byte[] bytes = Encoding.ASCII.GetBytes(text);
+        byte[] bytes = Encoding.ASCII.GetBytes(text ?? String.Empty);
         text = System.Text.Encoding.Default.GetString(bytes);
         var charBuffer = new char[size];
 
