@@ -148,7 +148,7 @@ public class PathBuilderService : IPathBuilderService
         // Parentheses, '>' and ';' are only recorded while no nested '<' is open, so a nested tag
         // such as "<Date,...>" inside the branches keeps its own separators. The nesting count
         // starts at zero from startIndex + 1, so the tag's own '<' is not counted.
-        for (int i = startIndex + 1; i < stringToCheckAgainst.Length; i++)
+        for (int i = startIndex + 1; i < stringToCheckAgainst.Length && formatEndIndex == -1; i++)
         {
             char curChar = stringToCheckAgainst[i];
             if (bracketCount == 0)
@@ -162,9 +162,8 @@ public class PathBuilderService : IPathBuilderService
                         bracketClose = i;
                         break;
                     case '>':
-                        // Scanning continues past this point, so the last top-level '>' in the
-                        // whole string is used as the end. Any later parenthesis or semicolon
-                        // outside nesting is also picked up.
+                        // Scanning stops after this point, so the first top-level '>' is used as
+                        // the end.
                         formatEndIndex = i;
                         break;
                     case ';':
