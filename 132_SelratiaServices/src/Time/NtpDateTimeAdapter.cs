@@ -93,9 +93,9 @@ public class NtpDateTimeAdapter : IDateTimeAdapter
 
                     var networkDateTime = new DateTime(1900, 1, 1).AddMilliseconds((long)milliseconds);
 
-                    // Interlocked.Add adds to the stored value, so each constructed instance adds
-                    // one more measurement to the shared static offset.
-                    Interlocked.Add(ref diff, (int)(networkDateTime - DateTime.UtcNow).TotalMilliseconds);
+                    // Interlocked.Exchange replaces the stored value, so each constructed instance
+                    // overwrites the shared static offset with its latest measurement.
+                    Interlocked.Exchange(ref diff, (int)(networkDateTime - DateTime.UtcNow).TotalMilliseconds);
                 }
                 catch (Exception)
                 {
@@ -111,5 +111,5 @@ public class NtpDateTimeAdapter : IDateTimeAdapter
     public DateTime Now => DateTime.Now.AddMilliseconds(diff);
 
     /// <inheritdoc />
-    public DateTime Today => DateTime.Today.AddMilliseconds(diff);
+    public DateTime Today => DateTime.Now.AddMilliseconds(diff).Date;
 }
