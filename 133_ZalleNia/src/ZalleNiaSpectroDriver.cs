@@ -465,6 +465,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
         // must be active while it runs.
         Transact("T 15");
         transferMode = DataTransferMode.OneLiner;
+        calibrationTimeOutMultiplier = 1;
 
         // StopLocalTrigger may have cleared the flag while Transact was blocked. In that case no
         // spectrum is extracted.
@@ -515,6 +516,10 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
                 transferMode = DataTransferMode.OneLiner;
                 Transact("S");
                 System.Threading.Thread.Sleep(200);
+                resultMeasurementSciSav = "";
+                resultMeasurementSceSav = "";
+                resultMeasurementSciRav = "";
+                resultMeasurementSceRav = "";
                 transferMode = DataTransferMode.SpectrumMeasurement;
                 spectrumReceiveCount = 0;
                 Transact("M 15");
@@ -810,6 +815,7 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
             rs232Port.Close();
             System.Threading.Thread.Sleep(100);
         }
+        rs232Port.PortName = configurationDs.Configuration[0].COMPort;
 
         try
         {
@@ -1439,6 +1445,10 @@ public class ZalleNiaSpectroDriver : DriverBase, ISpectroDriverV2, ISpectroDrive
         if (dvTargets.Count == 0)
         {
             retVal = GetFreeSlot();
+            if (retVal == -1)
+            {
+                return retVal;
+            }
             var row = configurationDs.TargetUpload.NewRow();
             row["Sample_OID"] = sampleOid;
             row["Name"] = sampleName;
