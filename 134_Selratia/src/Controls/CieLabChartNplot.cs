@@ -300,7 +300,7 @@ namespace Selratia.Controls
 
                 // Matching is against the last physical sample's spectrum conditions, so the
                 // physical samples must be set before the standard for this to apply.
-                var conditions = this.physicalSamples?.LastOrDefault()?.Spectrum.SpectrumConditions;
+                var conditions = this.physicalSamples?.LastOrDefault()?.Spectrum?.SpectrumConditions;
                 if (conditions != null) {
                     // The enumerator is walked again from the start, so it must support Reset.
                     isme.Reset();
@@ -583,9 +583,9 @@ namespace Selratia.Controls
 
         public bool Autoupdate
         {
-            // Returns the suppression flag as stored.
+            // Returns whether updates are enabled, the inverse of the suppression flag.
             [System.Diagnostics.DebuggerStepThrough]
-            get { return this.suppressUpdate; }
+            get { return !this.suppressUpdate; }
 
             set
             {
@@ -1088,6 +1088,8 @@ namespace Selratia.Controls
             var chartLSize = this.chartL.Size;
             var chartABLocation = this.chartAb.Location;
             var chartLLocation = this.chartL.Location;
+            var oldWidth = this.width;
+            var oldHeight = this.height;
             // Drawing into arbitrary bounds needs the surfaces laid out for those bounds. Their
             // own size and location are saved first and put back at the end, so the on-screen
             // layout is not disturbed by an export.
@@ -1122,6 +1124,8 @@ namespace Selratia.Controls
             this.chartL.Size = chartLSize;
             this.chartAb.Location = chartABLocation;
             this.chartAb.Size = chartABSize;
+            this.width = oldWidth;
+            this.height = oldHeight;
 
             g.SetClip(oldBounds);
         }
@@ -1405,7 +1409,7 @@ namespace Selratia.Controls
 
         private void PlotMetamerism(MultiLightSample multiLightSample, NPlot.Marker.MarkerType marker, bool withLabel)
         {
-            if (this.chartMode != CIELABCHART_MODE.METAMERISM || this.multiColorLights == null) {
+            if (this.chartMode != CIELABCHART_MODE.METAMERISM || this.multiColorLights == null || this.standardSamples.Count == 0) {
                 return;
             }
 
@@ -1695,8 +1699,8 @@ namespace Selratia.Controls
             for (int i = 0; i < this.physicalSamples.Count; i++) {
                 // When a selection set of sample OIDs is given, only samples whose spectrum
                 // belongs to one of them are drawn. An empty or null set shows everything.
-                // Spectrum must be non-null here.
-                if (this.SelectedSampleOids != null && this.SelectedSampleOids.Count > 0 && !this.SelectedSampleOids.Contains(this.physicalSamples[i].Spectrum.SampleOid)) {
+                // A sample without a spectrum is then not drawn.
+                if (this.SelectedSampleOids != null && this.SelectedSampleOids.Count > 0 && (this.physicalSamples[i].Spectrum == null || !this.SelectedSampleOids.Contains(this.physicalSamples[i].Spectrum.SampleOid))) {
                     continue;
                 }
                 if (!showSelected || i != this.indexOfSelected) {
@@ -2107,7 +2111,7 @@ namespace Selratia.Controls
                             UpdateMinMax(loopSamp.GetCoordinates(loopIllum, this.deltaType), ref samplesMinA, ref samplesMaxA, ref samplesMinB, ref samplesMaxB);
                         }
                     }
-                } else if (this.chartMode == CIELABCHART_MODE.METAMERISM) {
+                } else if (this.chartMode == CIELABCHART_MODE.METAMERISM && this.standardSamples.Count > 0) {
                     var centerAb = this.GetCenterAb();
                     foreach (var loopSamp in multiLightSamples) {
                         foreach (var loopIllum in this.multiColorLights) {
@@ -2140,7 +2144,7 @@ namespace Selratia.Controls
                             }
                         }
                     }
-                } else if (this.chartMode == CIELABCHART_MODE.METAMERISM) {
+                } else if (this.chartMode == CIELABCHART_MODE.METAMERISM && this.standardSamples.Count > 0) {
                     foreach (var loopSamp in multiLightSamples) {
                         foreach (var loopIllum in this.multiColorLights) {
                             var coord = loopSamp.GetCoordinates(loopIllum, this.deltaType);
