@@ -298,6 +298,7 @@ namespace Selratia.Controls
             var image = new Bitmap(width, height);
             // The control is resized temporarily to the requested image size; the Resize handler
             // below relays out the panels for the current size.
+            var originalSize = Size;
             Size = new Size(width, height);
             var tempcolor = BackColor;
             // The background is forced to white for the capture and the previous colour is
@@ -305,6 +306,7 @@ namespace Selratia.Controls
             BackColor = Color.White;
             DrawToBitmap(image, new Rectangle(0, 0, width, height));
             BackColor = tempcolor;
+            Size = originalSize;
             ColorDevChart_Resize(this, new EventArgs());
 
             ShowDetacher = showDetacher;
@@ -359,9 +361,9 @@ namespace Selratia.Controls
             g.DrawLine(pen, startX, startY, endX, endY);
             g.DrawString(literals.GetLiteral("Coord b"), labelFont, labelBrush, new Point((int)(endX - 9 - 5), (int)(endY + 9 + 5)));
 
-            // The centre colour is not passed through CheckRGB, so std or sample channel values
-            // outside 0-255 make Color.FromArgb throw.
-            Color stdColor = showStandard ? Color.FromArgb(std.R, std.G, std.B) : Color.FromArgb(sample.R, sample.G, sample.B);
+            // The centre colour is passed through CheckRGB as well, so std or sample channel values
+            // outside 0-255 are clamped.
+            Color stdColor = showStandard ? Color.FromArgb(CheckRGB(std.R), CheckRGB(std.G), CheckRGB(std.B)) : Color.FromArgb(CheckRGB(sample.R), CheckRGB(sample.G), CheckRGB(sample.B));
             // Limit colours are clamped to 0-255 because limit points can fall outside the
             // displayable RGB range and Color.FromArgb throws on out-of-range channels.
             Color LPlusCol = Color.FromArgb(CheckRGB(LPlusSample.R), CheckRGB(LPlusSample.G), CheckRGB(LPlusSample.B));
@@ -419,7 +421,7 @@ namespace Selratia.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            Repaint(e.Graphics, Bounds);
+            Repaint(e.Graphics, ClientRectangle);
         }
 
         private void OnChanged()
@@ -433,7 +435,7 @@ namespace Selratia.Controls
 
         private void ColorDevChart_Resize(object sender, EventArgs e)
         {
-            SetSize(Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height);
+            SetSize(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width, ClientRectangle.Height);
             LayoutPanels();
         }
 
