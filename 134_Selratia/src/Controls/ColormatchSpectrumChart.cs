@@ -359,7 +359,7 @@ namespace Selratia.Controls
             LinearAxis y1 = (LinearAxis)plotSurface2D1.YAxis1;
             // Auto-zoom changes only the displayed axis. yMin and yMax keep the manual limits, so
             // those are what gets saved.
-            if (AutoZoomOrdinal)
+            if (AutoZoomOrdinal && lpList.Count > 0)
             {
                 y1.WorldMax = maxEs;
                 y1.WorldMin = minEs;
@@ -596,10 +596,13 @@ namespace Selratia.Controls
             switch (e.KeyCode)
             {
                 case Keys.ShiftKey:
+                    plotSurface2D1.RemoveInteraction(horizontalDrag);
+                    plotSurface2D1.RemoveInteraction(verticalDrag);
                     plotSurface2D1.AddInteraction(horizontalDrag);
                     plotSurface2D1.AddInteraction(verticalDrag);
                     break;
                 case Keys.ControlKey:
+                    plotSurface2D1.RemoveInteraction(rubberBandSelection);
                     plotSurface2D1.AddInteraction(rubberBandSelection);
                     break;
                 default:
