@@ -23,6 +23,7 @@ namespace Selratia.Controls {
 
 		public DeltaGridControl () {
 			InitializeComponent ();
+			this.K1 = this.K2 = this.K3 = 1;
 			// Blocks UpdateView while the delta captions are set during construction.
 			this.inInit = true;
 			this.colDeltaPredicted.Caption = "Δ";
