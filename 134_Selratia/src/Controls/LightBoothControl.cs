@@ -270,9 +270,10 @@ namespace Selratia.Controls
             if (!this.inInit)
             {
                 // Captured before the preview is given the new condition so subscribers receive
-                // the old and new values. Because the getter edits the preview's condition in
-                // place, both may be the same object.
-                var oldVal = this.colormatchShadePreview.CoordCalcCondition;
+                // the old and new values. The getter edits the preview's condition in place, so
+                // the old observer and illuminant are held in a separate object.
+                var currentVal = this.colormatchShadePreview.CoordCalcCondition;
+                ICoordCalcCondition oldVal = (currentVal == null) ? null : new CoordCalcConditionImpl(currentVal.Observer, currentVal.Illuminant);
                 this.colormatchShadePreview.CoordCalcCondition = CoordCalcCondition;
                 UpdateView();
                 if (IlluminantObserverChanged != null)
