@@ -41,12 +41,13 @@ namespace Selratia.Controls {
       /// called, and empty fields show as 0.
       /// </summary>
       public void PropagaData() {
-         // Gloss is loaded only when it is set and non-zero. Otherwise the editor keeps the value
-         // it already shows.
+         // Gloss is loaded only when it is set and non-zero. Otherwise the editor shows 0.
          if (! this.sampleRow.IsOffset_GlossNull() && this.sampleRow.Offset_Gloss != 0) {
             this.spinEdit_GlossOffset.EditValue = this.sampleRow.IsOffset_GlossNull()
                ? 0
                : this.sampleRow.Offset_Gloss;
+         } else {
+            this.spinEdit_GlossOffset.EditValue = 0;
          }
          // The record is taken as LCh only when C or h holds a non-zero value. A stored L on its
          // own, with C and h empty or zero, loads into the Lab editors.
