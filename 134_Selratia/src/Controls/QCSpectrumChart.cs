@@ -585,7 +585,8 @@ namespace Selratia.Controls
             this.qcSpectrumChartStatic.ShowLegend = this.checkBoxShowLegend.Checked;
             // The position is reapplied along with visibility, so turning the legend on uses the
             // current combo choice.
-            this.qcSpectrumChartStatic.LegendPosition = int.Parse((string)comboBoxEditLegendPosition.EditValue);
+            if (comboBoxEditLegendPosition.EditValue != null)
+                this.qcSpectrumChartStatic.LegendPosition = int.Parse((string)comboBoxEditLegendPosition.EditValue);
             this.UpdateView();
         }
 
