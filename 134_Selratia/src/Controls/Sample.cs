@@ -221,16 +221,16 @@ public class Sample : Coordinates
     }
 
     /// <summary>
-    /// C reads DeltaB with the b tolerances, and H reads DeltaB with the a tolerances.
+    /// For LCH, k[2],k[3] hold the C tolerances and k[4],k[5] the h tolerances.
     /// </summary>
     private static double GetDeltaC(IDeltaELabCHResult colorDiff, double[] k, double eLimit, double eBorderLine, double borderlineFactor)
     {
-        return GetDelta(colorDiff.DeltaB, -k[4], k[5], eLimit, eBorderLine, borderlineFactor);
+        return GetDelta(colorDiff.DeltaC, -k[2], k[3], eLimit, eBorderLine, borderlineFactor);
     }
 
     private static double GetDeltaH(IDeltaELabCHResult colorDiff, double[] k, double eLimit, double eBorderLine, double borderlineFactor)
     {
-        return GetDelta(colorDiff.DeltaB, -k[2], k[3], eLimit, eBorderLine, borderlineFactor);
+        return GetDelta(colorDiff.DeltaH, -k[4], k[5], eLimit, eBorderLine, borderlineFactor);
     }
 
     /// <summary>
