@@ -78,7 +78,7 @@ namespace Selratia.Controls
             {
                 // Linear scan where the first match wins. Equals is type-strict, so a stored int 1
                 // does not match a long 1.
-                if (keyValue.Value.Equals(value))
+                if (Equals(keyValue.Value, value))
                 {
                     return keyValue.Key;
                 }
