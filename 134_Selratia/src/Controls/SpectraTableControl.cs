@@ -387,8 +387,11 @@ namespace Selratia.Controls
             // is refilled return at once instead of re-entering; it is lowered again at the end.
             inInit = true;
 
+            gridControlSpectraTable.DataSource = null;
+            gridViewSpectraTable.Columns.Clear();
             dataTable.Clear();
             dataTable.Rows.Clear();
+            dataTable.Columns.Clear();
             ISample sampleTmp = this.target;
             // A target without its own measurement falls back to its master standard, so both the
             // label columns and the target row come from the master.
