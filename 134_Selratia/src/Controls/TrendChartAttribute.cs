@@ -156,7 +156,9 @@ namespace Selratia.Controls {
                 // tolerance edge to WholeRange.MaxValue or MinValue. lines[0] always exists here
                 // because of the default line added above, and its value is the centre that all
                 // tolerances are measured from.
-                CreateTolerances(diagram, this.limit, this.attribute, (double) this.lines[0].AxisValue, this.trendChartSettings.ShowTolerances, this.trendChartSettings.FillTolerances, this.trendChartSettings.ShowBorderline, this.Multicolor);
+                if (this.limit is not null) {
+                    CreateTolerances(diagram, this.limit, this.attribute, (double) this.lines[0].AxisValue, this.trendChartSettings.ShowTolerances, this.trendChartSettings.FillTolerances, this.trendChartSettings.ShowBorderline, this.Multicolor);
+                }
             }
         }
 
@@ -300,7 +302,7 @@ namespace Selratia.Controls {
                 var upper = table.uBrillianceIndexColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
             }
-            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaDensityIsoE)) {
+            else if (attribute == LimitAttribute.AttributeName(LimitAttribute.AttributeIndex.DeltaBrillianceIndex)) {
                 var lower = table.lDeltaBrillianceIndexColumn;
                 var upper = table.uDeltaBrillianceIndexColumn;
                 PaintTolerances(diagram, lower, upper, borderline, limit, axisValue, showTolerances, fillTolerances, showBorderline, addToXAxis);
