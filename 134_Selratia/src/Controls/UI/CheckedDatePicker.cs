@@ -24,6 +24,7 @@ namespace Selratia.Controls.UI
 	    public CheckedDatePicker()
 		{
 			InitializeComponent();
+			dateTimePicker.Enabled = checkEdit.Checked;
 			// Sets the process-wide DevExpress localizer each time an instance is created.
 			Localizer.Active = new Translator();
 		}
