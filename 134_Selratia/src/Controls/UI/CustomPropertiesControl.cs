@@ -635,9 +635,9 @@ namespace Selratia.Controls.UI
                     // shows the raw stored value.
                     ctrl.EditValue = fallback.Value;
 
-                    // With exactly one entry, that entry is selected outright, so the display text
-                    // is filled in at once.
-                    if (seeded.Count == 1)
+                    // With exactly one entry that holds the stored value, that entry is selected
+                    // outright, so the display text is filled in at once.
+                    if (seeded.Count == 1 && seeded[0].Value == fallback.Value)
                     {
                         ctrl.ItemIndex = 0;
                     }
