@@ -11,6 +11,7 @@ namespace Selratia.Controls.UI
 		private DetachableUserControl detachedControl;
 		private Control previousParent;
 		private DockStyle previousDockStyle;
+		private int previousChildIndex;
 		private System.Drawing.Size previousSize;
 		private System.Drawing.Point previousLocation;
 		private System.Drawing.Point replacementLocation;
@@ -79,6 +80,7 @@ namespace Selratia.Controls.UI
 				// then.
 				previousLocation = new Point(detachedControl.Left - scrollableParentControl.DisplayRectangle.Left, detachedControl.Top - scrollableParentControl.DisplayRectangle.Top);
 			}
+			previousChildIndex = previousParent.Controls.GetChildIndex(detachedControl);
 			previousParent.Controls.Remove(detachedControl);
 			detachedControl.Dock = DockStyle.Fill;
 			Controls.Add(detachedControl);
@@ -87,6 +89,7 @@ namespace Selratia.Controls.UI
 				// The placeholder takes the old dock, size and location, so the parent's layout
 				// keeps the gap.
 				previousParent.Controls.Add(replacementControl);
+				previousParent.Controls.SetChildIndex(replacementControl, previousChildIndex);
 				replacementControl.Dock = previousDockStyle;
 				replacementControl.Size = previousSize;
 				replacementControl.Location = replacementLocation;
@@ -120,6 +123,7 @@ namespace Selratia.Controls.UI
 						detachedControl.Location = new Point(previousLocation.X + scrollableParentControl.DisplayRectangle.Left, previousLocation.Y + scrollableParentControl.DisplayRectangle.Top);
 					}
 					previousParent.Controls.Add(detachedControl);
+					previousParent.Controls.SetChildIndex(detachedControl, previousChildIndex);
 					detachedControl.ShowDetacher = true;
 					// Unsubscribed so that a later disposal of the parent does not close this form
 					// again.
