@@ -299,8 +299,19 @@ public class GenericNMGrid : DevExpress.XtraEditors.XtraUserControl
             }
             else if (e.ListChangedType == ListChangedType.ItemDeleted)
             {
-                // Cross table row positions are taken to match nDataView positions.
-                dataSet.Tables["CrossTable"].Rows[e.NewIndex].Delete();
+                // The deleted row is the cross table row whose "id" no longer appears in nDataView.
+                var nKeys = new HashSet<string>();
+                foreach (DataRowView nDataRowView in nDataView)
+                    nKeys.Add(nDataRowView[nKeyMember].ToString());
+
+                foreach (DataRow crossDataRow in dataSet.Tables["CrossTable"].Rows)
+                {
+                    if (!nKeys.Contains(crossDataRow["id"].ToString()))
+                    {
+                        crossDataRow.Delete();
+                        break;
+                    }
+                }
             }
             else if (e.ListChangedType == ListChangedType.Reset)
             {
@@ -313,6 +324,7 @@ public class GenericNMGrid : DevExpress.XtraEditors.XtraUserControl
             {
                 var mDataRowView = mDataView[e.NewIndex];
                 AddMDataRow(dataSet.Tables["CrossTable"], mDataRowView);
+                dataSet.Tables["CrossTable"].Columns[mDataRowView[mKeyMember].ToString()].SetOrdinal(e.NewIndex + 2);
             }
             else if (e.ListChangedType == ListChangedType.ItemChanged)
             {
@@ -331,8 +343,9 @@ public class GenericNMGrid : DevExpress.XtraEditors.XtraUserControl
             }
             else if (e.ListChangedType == ListChangedType.ItemDeleted)
             {
-                dataSet.Tables["CrossTable"].Columns.RemoveAt(e.NewIndex);
-                gridView.Columns.RemoveAt(e.NewIndex);
+                var crossDataColumn = dataSet.Tables["CrossTable"].Columns[e.NewIndex + 2];
+                dataSet.Tables["CrossTable"].Columns.Remove(crossDataColumn);
+                gridView.Columns.Remove(gridView.Columns.ColumnByName(crossDataColumn.ColumnName));
             }
             else if (e.ListChangedType == ListChangedType.Reset)
             {
@@ -344,9 +357,15 @@ public class GenericNMGrid : DevExpress.XtraEditors.XtraUserControl
             if (e.ListChangedType == ListChangedType.ItemAdded)
             {
                 var nmDataRowView = nmDataView[e.NewIndex];
-                // Only the lookup index is updated. A pair that is already indexed keeps its first
-                // row.
-                AddNMDataRowToIndex(nmDataRowView);
+                // The lookup index and the matching cell are updated. A pair that is already indexed
+                // keeps its first row.
+                if (AddNMDataRowToIndex(nmDataRowView))
+                {
+                    var crossDataRow = FindCrossTableRow(nmDataRowView[nmNKeyMember].ToString());
+                    var mKey = nmDataRowView[nmMKeyMember].ToString();
+                    if (crossDataRow != null && crossDataRow.Table.Columns.Contains(mKey))
+                        crossDataRow[mKey] = string.IsNullOrEmpty(nmValueMember) ? true : nmDataRowView[nmValueMember];
+                }
             }
             else if (e.ListChangedType == ListChangedType.Reset)
             {
@@ -665,7 +684,10 @@ public class GenericNMGrid : DevExpress.XtraEditors.XtraUserControl
         {
             // The deferred rebuild runs before the grid's EndUpdate, so the grid repaints once.
             if (needsUpdate)
+            {
+                needsUpdate = false;
                 BuildUpEverything();
+            }
 
             gridControl.EndUpdate();
         }
