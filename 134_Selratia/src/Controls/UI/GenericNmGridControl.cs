@@ -8,7 +8,7 @@ public class GenericNmGridControl : GridControl
 {
     protected override BaseView CreateDefaultView()
     {
-        return CreateView("GenericNmGridControl");
+        return CreateView(new GenericNmGridViewInfoRegistrator().ViewName);
     }
 
     /// <summary>
