@@ -48,11 +48,13 @@ namespace Selratia.Controls.UI
 			set
 			{
 				colibriImage = value;
+				avgBrightness = -1;
 				pictureEdit.Image = ((ColibriImageImpl)colibriImage).Image;
 				labelControl.Text = colibriImage.Source +(colibriImage.Remarks == null ? "" : " / " + colibriImage.Remarks );
-				// Restores the tint setting saved for this image source. CheckedChanged, and so a
-				// redraw, follows only if the value differs.
+				// Restores the tint setting saved for this image source. CheckedChanged follows only
+				// if the value differs, so the redraw is requested here as well.
 				checkEditColored.Checked = UserSettings.Instance.GetImageViewerSetting(colibriImage.Source).Colored;
+				UpdateData();
 			}
 		}
 
@@ -194,7 +196,10 @@ namespace Selratia.Controls.UI
 		private void checkEditColored_CheckedChanged(object sender, EventArgs e)
 		{
 			// Saved under the image source, so each source remembers its own tint choice.
-			UserSettings.Instance.GetImageViewerSetting(colibriImage.Source).Colored = checkEditColored.Checked;
+			if (colibriImage != null)
+			{
+				UserSettings.Instance.GetImageViewerSetting(colibriImage.Source).Colored = checkEditColored.Checked;
+			}
 			UpdateData();
 		}
 
