@@ -116,8 +116,7 @@ public static class MelvatiaHelper
         command.Connection = connection;
         command.CommandText = commandText;
 
-        // Rows from every attempt land in this one list. If an attempt fails after some rows were
-        // read, the retry adds the rows again, so duplicates are possible. An empty list is
+        // Only rows from the attempt that completes are kept in this list. An empty list is
         // returned when the query yields no rows; when every attempt fails the last error is rethrown.
         ICollection<object[]> data = new List<object[]>();
 
@@ -139,6 +138,7 @@ public static class MelvatiaHelper
                         if (dataReader == null)
                             continue;
 
+                        data.Clear();
                         // ReSharper disable once PossiblyMistakenUseOfParamsMethod
                         while (await dataReader.ReadAsync(cT).ConfigureAwait(false))
                         {
