@@ -60,14 +60,28 @@ namespace Selratia.Services.Legacy.ColorHubExporters.PrismaPro
                     // the writer streams recipes out of it.
                     var colibriRecipeLoaderTask = colibriRecipeLoader.LoadRecipesAsync(colibriDataCache, recipeFolderOids, folderRepository, resultRepository, true, rejectedRecipesStream, progress, cT, folderIgnorePrefix);
 
+                    using var writerCts = CancellationTokenSource.CreateLinkedTokenSource(cT);
                     var prismaProWriterTask = SdfWriterV401.WriteSdfFile(
                         colibriDataCache, prismaProStream, rejectedRecipesStream, unitSpecificationName,
-                        unitSpecificationType, ratio, progress, cT);
+                        unitSpecificationType, ratio, progress, writerCts.Token);
 
                     // Only the first task to finish is checked for a fault; a fault in the later
                     // task surfaces through the awaits below as an exception rather than as (-1,
                     // 0).
                     var finishedTask = await Task.WhenAny(colibriRecipeLoaderTask, prismaProWriterTask).ConfigureAwait(false);
+                    // A failed loader never completes the buffer, so the writer is stopped and
+                    // awaited before the cache is disposed.
+                    if (finishedTask == colibriRecipeLoaderTask && colibriRecipeLoaderTask.IsFaulted)
+                    {
+                        writerCts.Cancel();
+                        try
+                        {
+                            await prismaProWriterTask.ConfigureAwait(false);
+                        }
+                        catch (OperationCanceledException)
+                        {
+                        }
+                    }
                     if (finishedTask.IsFaulted)
                         return Tuple.Create(-1, 0);
 
