@@ -14,6 +14,8 @@ public class QualityReportEvaluationScoringFamily
     /// <summary>
     /// Item is typed object, so code that reads it must check its runtime type before casting.
     /// </summary>
+    [System.Xml.Serialization.XmlElement("Defects", typeof(QualityReportEvaluationScoringFamilyDefects))]
+    [System.Xml.Serialization.XmlElement("Samples", typeof(QualityReportEvaluationScoringFamilySamples))]
     public object Item
     {
         get => itemField;
