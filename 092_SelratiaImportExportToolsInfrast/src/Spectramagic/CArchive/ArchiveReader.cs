@@ -85,10 +85,9 @@ public class ArchiveReader : IArchiveReader
     {
         short s;
         this.Read(out s);
-        // Two bytes are read as a signed short. Convert.ToChar throws OverflowException for
-        // negative values, so chars at or above 0x8000 as written by the writer cannot be read
-        // back.
-        ch = Convert.ToChar(s);
+        // Two bytes are read as a signed short and kept bit for bit, so chars at or above 0x8000,
+        // written by the writer as negative shorts, are read back.
+        ch = unchecked((char)s);
     }
 
     public int Read(out float d)
