@@ -43,6 +43,7 @@ namespace SolvoNia
 		private SerialPort rs232Port;
 		private bool duringCheckConnection = false;
 		private string lastErrorText;
+		private bool spectrumExtracted = false;
 
 		public const int SpectrodriverNoError = 0;
 		public const int SpectrodriverError = -1;
@@ -354,7 +355,13 @@ namespace SolvoNia
 						return "";
 					}
 					this.isNoAnswerTimeOut = false;
-					rs232Port.WriteLine(command); 
+					SerialPort port = rs232Port;
+					if (port == null || !port.IsOpen)
+					{
+						timer1.Enabled = false;
+						return "";
+					}
+					port.WriteLine(command); 
 					logger.LogDebug("Write Command (Retry): " + command);
 
 				}
@@ -482,6 +489,7 @@ namespace SolvoNia
 			}
 
 			ret = this.Transact(SelveraMercurySpectroDriver.CommandMeasure);
+			this.spectrumExtracted = false;
 			if ("" != ret)
 			{
 				this.ExtractSpectrum(ret);
@@ -489,6 +497,10 @@ namespace SolvoNia
 
 			// A final status request clears the instrument's measure flag before the next command.
 			this.Transact(SelveraMercurySpectroDriver.CommandStatus); // clear measure flag (returns R,...,x)
+			if (!this.spectrumExtracted)
+			{
+				return false;
+			}
 		
 			return true;
 		}
@@ -568,6 +580,7 @@ namespace SolvoNia
 			{
 				this.FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.BEGIN);
 				SpectrumBo.AddSpectrum(spectrum3x31);
+				this.spectrumExtracted = true;
 				this.FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.FINISHED);
 			}
 		}
