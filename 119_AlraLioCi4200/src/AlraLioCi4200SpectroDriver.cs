@@ -659,7 +659,7 @@ namespace AlraLioCi4200
 
                     logger.LogDebug(message.ToString());
 
-                    return spectralByType.Values.ToList();
+                    return spectralByType.OrderBy(pair => pair.Key).Select(pair => pair.Value).ToList();
                 }
             }
         }
