@@ -2033,6 +2033,7 @@ namespace QuaveNor
                 finally
                 {
                     port.Close();
+                    IsInitialized = false;
                 }
             }
         }
