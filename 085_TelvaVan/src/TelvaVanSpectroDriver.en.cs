@@ -538,6 +538,13 @@ namespace TelvaVan
                         return "";
                     }
 
+                    // A serial error event may have released the port meanwhile.
+                    if (serialPort == null)
+                    {
+                        timerTimeOut.Enabled = false;
+                        withinTransact = false;
+                        return "";
+                    }
                     // Keeps discarding until the line stays quiet for 50 ms, so a late answer to
                     // the timed-out send is not mixed into the answer to the resend.
                     serialPort.DiscardInBuffer();

@@ -244,6 +244,13 @@ namespace AlralioCE7000A
             this.withinTransact = false;
             return ("");
           }
+          // A serial error event may have released the port meanwhile.
+          if (this.serialPort == null)
+          {
+            this.timerTimeOut.Enabled = false;
+            this.withinTransact = false;
+            return ("");
+          }
           // Bytes that are still arriving are drained until the line stays quiet, so the resent
           // command's reply starts in an empty buffer.
           this.serialPort.DiscardInBuffer();
