@@ -46,9 +46,10 @@ namespace Selratia.Services.Cache
 
             try
             {
-                // The wait can time out after thirty seconds; the code then continues without
-                // holding the semaphore, and finally skips Release.
+                // After a thirty-second timeout the current cached values are returned without a
+                // refresh.
                 waitSuccess = await semaphore.WaitAsync(TimeSpan.FromSeconds(30), ct).ConfigureAwait(false);
+                if (!waitSuccess) return GetAllValues();
 
                 // Checking the marker also stores it, so only the first caller after a change
                 // reloads.

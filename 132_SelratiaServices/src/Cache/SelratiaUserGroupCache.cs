@@ -76,7 +76,17 @@ public class SelratiaUserGroupCache : CacheBaseAsync<Guid, ColibriUserGroup>, IC
             // entries.
             this.Clear();
 
-            var loaded = await this.LoadAllValuesAsync(ct).ConfigureAwait(false);
+            Dictionary<Guid, ColibriUserGroup> loaded;
+            try
+            {
+                loaded = await this.LoadAllValuesAsync(ct).ConfigureAwait(false);
+            }
+            catch
+            {
+                // A failed load forgets the marker, so the next call loads again.
+                this.CacheStatus = null;
+                throw;
+            }
             if (ct.IsCancellationRequested)
             {
                 this.Log.Debug($"{nameof(this.LoadAllValuesAsync)} was cancelled");
