@@ -64,6 +64,7 @@ public class LargoLrcCatalogWriter : ILargoCatalogExporter {
 		// than the final total while producers still add.
 		var processCount = completeRecipeAmount > -1 ? completeRecipeAmount : recipes.Count;
 		IList<String> catalogNames = new List<String>();
+		try {
 		while (!recipes.IsCompleted) {
 			Result recipe;
 			// Polls with a 100 ms timeout so cancellation is checked even when no recipe arrives.
@@ -94,8 +95,11 @@ public class LargoLrcCatalogWriter : ILargoCatalogExporter {
 			cancellationToken.ThrowIfCancellationRequested();
 		}
 
-		// Completing the queue is what lets the writer's loop end; an exception above skips it.
-		largoLrcCatalogs.CompleteAdding();
+		} finally {
+			// Completing the queue is what lets the writer's loop end, also when an exception
+			// leaves the loop early.
+			largoLrcCatalogs.CompleteAdding();
+		}
 	}
 
 	public void WriteCatalogsToStream(
