@@ -304,7 +304,7 @@ namespace Selratia.Biz.Recipe
             // Scans from after the opening '<'. Only characters at nesting depth 0 set the
             // markers, so '(' ')' ';' '>' inside a nested <...> tag are skipped. The first depth-0
             // '>' closes the block.
-            for (int i = (startIndex + 1); i < formatedName.Length; i++)
+            for (int i = (startIndex + 1); i < formatedName.Length && countOfRepacesCharacters == -1; i++)
             {
                 char actualChar = formatedName[i];
 
