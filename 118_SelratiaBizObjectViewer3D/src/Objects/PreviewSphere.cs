@@ -143,7 +143,9 @@ public class PreviewSphere : Object3D
         }
         else
         {
+            GL.EnableVertexAttribArray(Shader.GetAttributeLocation("a_position"));
             GL.VertexAttribPointer(Shader.GetAttributeLocation("a_position"), 3, VertexAttribPointerType.Float, false, 24, 0);
+            GL.EnableVertexAttribArray(Shader.GetAttributeLocation("a_normal"));
             GL.VertexAttribPointer(Shader.GetAttributeLocation("a_normal"), 3, VertexAttribPointerType.Float, false, 24, 12);
         }
 

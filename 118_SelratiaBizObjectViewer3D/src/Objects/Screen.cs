@@ -65,6 +65,7 @@ public class Screen
         // Draw the thing
         // Apply the VBO
         GL.BindBuffer(BufferTarget.ArrayBuffer, vbo);
+        GL.EnableVertexAttribArray(shader.GetAttributeLocation("a_position"));
         GL.VertexAttribPointer(shader.GetAttributeLocation("a_position"), 3, VertexAttribPointerType.Float, false, 12, 0);
 
         GL.ActiveTexture(TextureUnit.Texture0);

@@ -214,6 +214,7 @@ namespace Selratia.Biz.ObjectViewer3D.Objects
             {
                 // Without a vertex array object the attribute layout is not stored, so it has to
                 // be set again on every draw.
+                GL.EnableVertexAttribArray(Shader.GetAttributeLocation("a_position"));
                 GL.VertexAttribPointer(Shader.GetAttributeLocation("a_position"), 3, VertexAttribPointerType.Float, false, 3 * sizeof(float), 0);
             }
             GL.ActiveTexture(TextureUnit.Texture0);
