@@ -77,5 +77,18 @@ namespace Enterprise.Tests
             Assert.Equal(4d, clone[0].GlossSubtractionSample);
             Assert.Same(limits, ds.Sample_Limits.FindBySample_Limits_OID(limits.Sample_Limits_OID));
         }
+
+        [Fact]
+        public void EliminateDuplicatesRemovesEveryAddedRepeatOfAKey()
+        {
+            var roles = new RoleDS { EnforceConstraints = false };
+            roles.Role.AddRoleRow(Viewer, "viewer", null);
+            roles.Role.AddRoleRow(Viewer, "viewer copy", null);
+            roles.Role.AddRoleRow(Viewer, "viewer second copy", null);
+
+            DataSetHelper.EliminateDuplicates(roles);
+
+            Assert.Equal(new[] { "viewer" }, roles.Role.Select(r => r.Name));
+        }
     }
 }

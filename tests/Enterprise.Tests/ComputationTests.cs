@@ -3,6 +3,7 @@ using Selratia.Computation.Colorimetry.Implementations;
 using Selratia.Domain.Constants;
 using Selratia.Spectrometer.Abstractions.Constants;
 using Xunit;
+using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 
 namespace Enterprise.Tests
 {
@@ -96,6 +97,18 @@ namespace Enterprise.Tests
             // W = Y + 3.440 Z - 3.895 X = 20 + 103.2 - 38.95 = 84.25 (3.400 would give 83.05).
             var c = new ColorCoordXYZxy(10.0, 20.0, 30.0, 0.0, 0.0);
             Assert.Equal(84.25, ColorCoordinateCalculator.WhitenessBerger(StdIlluminant.D65, StdObserver.TwoDegree, c), 9);
+        }
+
+        [Fact]
+        public void AnLchSampleIsRatedByItsChromaAgainstTheChromaTolerance()
+        {
+            // Standard C 20 at h 90, sample C 23: dC 3 is inside the chroma tolerance 5 and outside the hue tolerance 1.
+            var sample = new Selratia.Controls.Sample(50, 0, 23, 0, 0, 0, 0);
+
+            sample.SetState(new Selratia.Controls.Coordinates(50, 0, 20, BandpassCorrectedState.NotCorrected), DELTA_TYPE.LCH, 1.0, 0.8,
+                new double[] { 1, 1, 5, 5, 1, 1 }, BandpassCorrectedState.NotCorrected);
+
+            Assert.Same(Passed.PASSED, sample.State);
         }
     }
 }

@@ -2,6 +2,9 @@ using System.IO;
 using Selratia.Biz.ObjectViewer3D.Data;
 using Selratia.Biz.ObjectViewer3D.Material;
 using Xunit;
+using System;
+using System.Reflection;
+using Selratia.Biz.ObjectViewer3D.Material.BRDF;
 
 namespace Enterprise.Tests
 {
@@ -24,6 +27,19 @@ namespace Enterprise.Tests
             loaded.SetParameters(read.Transparency.Rows[0].ItemArray);
 
             Assert.Equal(new object[] { true, 0.25, 1.5, true, 0.5 }, loaded.GetParameters());
+        }
+
+        [Fact]
+        public void TheClearCoatOfDurikovicBrdf2ReflectsAndTransmitsAllLight()
+        {
+            // Without metal and at full paint intensity the value is the coat's R + T, which is 1.
+            var spectrum = new double[31];
+            for (int i = 0; i < spectrum.Length; i++)
+                spectrum[i] = 0.5;
+            var brdf = new DurikovicBRDF2(spectrum) { ClearCoat = true, RatioMetal = 0 };
+            var calculate = typeof(DurikovicBRDF2).GetMethod("CalculateSpectralBRDF", BindingFlags.Instance | BindingFlags.NonPublic)!;
+
+            Assert.Equal(1.0, (double)calculate.Invoke(brdf, new object[] { Math.PI / 3, 0.2, 0.0, 1.0 })!, 3);
         }
     }
 }

@@ -88,4 +88,11 @@ public class PrintAndBalancesTests
         Assert.True(lines.Count > 1);
         Assert.Equal(value, string.Concat(lines));
     }
+
+    [Fact]
+    public void Millimetres_are_25_4_to_the_inch()
+    {
+        Assert.Equal(25.4m, MeasuringUnit.MILLIMETER.HundrethInchToMeasuringUnit(100m));
+        Assert.Equal(100m, MeasuringUnit.MILLIMETER.MeasuringUnitToHundrethInch(25.4m));
+    }
 }

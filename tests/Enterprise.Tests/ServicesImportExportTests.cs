@@ -11,6 +11,10 @@ using Selratia.Services.ImportExport;
 using Selratia.Services.ImportExport.Largo;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 using Xunit;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using Spreadsheet = DocumentFormat.OpenXml.Spreadsheet;
+using Selratia.Services.ImportExport.DalvoLin;
 
 namespace Enterprise.Tests
 {
@@ -87,6 +91,55 @@ namespace Enterprise.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void DalvoLinReaderKeepsTheColumnsWhenABlankCellIsLeftOutOfTheRow()
+        {
+            // Excel leaves the blank CRS cell C2 out of the row; the later cells keep their columns.
+            var stream = new MemoryStream();
+            using (var document = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
+            {
+                var workbookPart = document.AddWorkbookPart();
+                workbookPart.Workbook = new Spreadsheet.Workbook();
+                var worksheetPart = workbookPart.AddNewPart<WorksheetPart>();
+                var sheetData = new Spreadsheet.SheetData();
+                worksheetPart.Worksheet = new Spreadsheet.Worksheet(sheetData);
+                workbookPart.Workbook.AppendChild(new Spreadsheet.Sheets(new Spreadsheet.Sheet { Id = workbookPart.GetIdOfPart(worksheetPart), SheetId = 1, Name = "Sheet1" }));
+                foreach (var cells in new[]
+                {
+                    new[] { ("A1", "Recipe"), ("B1", "RLC"), ("C1", "CRS"), ("D1", "Colorant"), ("E1", "Amount") },
+                    new[] { ("A2", "R1"), ("B2", "RLC-7"), ("D2", "Red"), ("E2", "3") },
+                })
+                {
+                    var row = new Spreadsheet.Row();
+                    foreach (var (reference, text) in cells)
+                        row.Append(new Spreadsheet.Cell { CellReference = reference, DataType = Spreadsheet.CellValues.String, CellValue = new Spreadsheet.CellValue(text) });
+                    sheetData.Append(row);
+                }
+            }
+            stream.Position = 0;
+
+            var recipe = Assert.Single(new DalvoLinRecipeFormatConverter(null!).ReadRecipesFromExcelFile(stream));
+
+            var line = Assert.Single(recipe.SolidRecipes);
+            Assert.Equal("RLC-7", line.RlcNumber);
+            Assert.Null(line.CrsNumber);
+            Assert.Equal("Red", line.Name);
+            Assert.Equal(3d, line.Amount);
+        }
+
+        [Fact]
+        public void AProductIdOverriddenLaterDoesNotRepeatAGeneratedOne()
+        {
+            var first = Guid.NewGuid();
+            var second = Guid.NewGuid();
+            var recipes = new Dictionary<Guid, Tuple<string, string>> { [first] = Tuple.Create("P1", "S1"), [second] = Tuple.Create("P2", "S1") };
+
+            var ids = new ImportExportHelper(null, null, null).GetOverwrittenProductIds(recipes, new Dictionary<string, int> { ["P2"] = 100 });
+
+            Assert.Equal(100, ids[second].Item1);
+            Assert.Equal(200, ids[first].Item1);
         }
     }
 }

@@ -19,6 +19,14 @@ using Selratia.Services.Legacy.CalcServer;
 using Selratia.Services.Serialization;
 using Selratia.Services.Time;
 using Xunit;
+using System.IO;
+using System.Xml.Serialization;
+using BitMiracle.LibTiff.Classic;
+using Selratia.Framework.Abstractions.HealthChecks;
+using Selratia.Domain.Tuples;
+using Selratia.Services.Legacy.HealthCheck;
+using Selratia.Services.Legacy.IcXml;
+using Selratia.Services.Legacy.TiffImage.AdobeImageResource;
 
 namespace Enterprise.Tests
 {
@@ -134,6 +142,70 @@ namespace Enterprise.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void AQualityReportWithADeltaEToleranceRoundTripsThroughXml()
+        {
+            var report = new QualityReport();
+            report.Conditions.Tolerances.Add(new QualityReportConditionsTolerance
+            {
+                Id = "t1",
+                Item = new QualityReportConditionsToleranceDeltaE { Type = "dE76", Tolerance = 2m, ToleranceSpecified = true },
+            });
+            var serializer = new XmlSerializer(typeof(QualityReport));
+            var writer = new StringWriter();
+
+            serializer.Serialize(writer, report);
+            var back = (QualityReport)serializer.Deserialize(new StringReader(writer.ToString()));
+
+            Assert.Contains("<DeltaE>", writer.ToString());
+            Assert.Equal(2m, Assert.IsType<QualityReportConditionsToleranceDeltaE>(back.Conditions.Tolerances.Single().Item).Tolerance);
+        }
+
+        [Fact]
+        public void PhotoshopResourceBlocksAfterANamedBlockAreRead()
+        {
+            // An alpha channel names block with the one-letter Pascal name "A", then a Unicode alpha names block.
+            byte[] section =
+            {
+                (byte)'8', (byte)'B', (byte)'I', (byte)'M', 0x03, 0xEE, 0x01, (byte)'A', 0, 0, 0, 4, 3, (byte)'R', (byte)'e', (byte)'d',
+                (byte)'8', (byte)'B', (byte)'I', (byte)'M', 0x04, 0x15, 0x00, 0x00, 0, 0, 0, 12, 0, 0, 0, 4, 0, (byte)'R', 0, (byte)'e', 0, (byte)'d', 0, 0,
+            };
+            var written = new MemoryStream();
+            using (Tiff tiff = Tiff.ClientOpen("mem", "w", written, new TiffStream()))
+            {
+                tiff.SetField(TiffTag.IMAGEWIDTH, 1);
+                tiff.SetField(TiffTag.IMAGELENGTH, 1);
+                tiff.SetField(TiffTag.BITSPERSAMPLE, 8);
+                tiff.SetField(TiffTag.SAMPLESPERPIXEL, 1);
+                tiff.SetField(TiffTag.PHOTOMETRIC, Photometric.MINISBLACK);
+                tiff.SetField(TiffTag.ROWSPERSTRIP, 1);
+                tiff.SetField(TiffTag.PHOTOSHOP, section.Length, section);
+                tiff.WriteScanline(new byte[1], 0);
+                tiff.WriteDirectory();
+                tiff.Flush();
+                written = new MemoryStream(written.ToArray());
+            }
+
+            using (Tiff tiff = Tiff.ClientOpen("mem", "r", written, new TiffStream()))
+            {
+                var blocks = AdobeImageResourceSection.Read(tiff.GetField(TiffTag.PHOTOSHOP));
+
+                Assert.Equal(new[] { "Red" }, blocks.OfType<AlphaChannels1006>().Single().AlphaChannels);
+                Assert.Equal(new[] { "Red" }, blocks.OfType<UnicodeAlphaChannels1045>().Single().AlphaChannels);
+            }
+        }
+
+        [Fact]
+        public async Task AnObservedOutOfMemoryIsReportedAsAnErrorToHealNotThrown()
+        {
+            ObriLin.Core.Health.HealthStatusReport.ReportException(new OutOfMemoryException());
+            var service = new HealthServiceColibriMain(null!, null!, new SingletonLogger(), null!, null!, null!);
+
+            var status = await service.CheckAsync("MemoryLeakException", new HealthCheckParameters { RequestUrl = "test" });
+
+            Assert.Equal(MetricStatus.Error | MetricStatus.AutoHealingSuggested, status!.MetricStatus);
         }
     }
 }

@@ -3,6 +3,9 @@ using System.IO;
 using Microsoft.Extensions.Configuration;
 using Selratia.Services.Logger;
 using Xunit;
+using System.Text;
+using Selratia.Computation.Colorimetry.Implementations;
+using Selratia.Services.StringUtils;
 
 namespace Enterprise.Tests
 {
@@ -32,6 +35,20 @@ namespace Enterprise.Tests
             }
             Assert.Contains("INFO", content);
             Assert.Contains(line, content);
+        }
+
+        [Fact]
+        public void ReplaceIfLessResolvesTwoTagsInOneName()
+        {
+            var service = new PathBuilderService(null, null, null, null);
+            var labCh = new ColorCoordLabCh(42, 0, 0, 0, 0);
+            var name = new StringBuilder("<If-Less(L;50;dark;light)>_x_<If-Less(L;10;deep;pale)>");
+
+            // As the standard and job path builders call it: the first tag left, until none is.
+            while (name.ToString().IndexOf("<If-Less(", StringComparison.Ordinal) != -1)
+                name = service.ReplaceIfLess(name, name.ToString().IndexOf("<If-Less(", StringComparison.Ordinal), labCh);
+
+            Assert.Equal("dark_x_pale", name.ToString());
         }
     }
 }
