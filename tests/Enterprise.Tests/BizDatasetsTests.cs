@@ -38,9 +38,10 @@ namespace Enterprise.Tests
             source.Role.AddRoleRow(Admin, "other admin", null);
             source.Role.AddRoleRow(Viewer, "viewer", null);
             source.Role.AddRoleRow(Viewer, "viewer copy", null);
+            source.Role.AddRoleRow(Viewer, "viewer second copy", null);
 
             DataSetHelper.FastMerge(destination, source);
-            Assert.Equal(new[] { "admin", "viewer", "viewer copy" }, destination.Role.Select(r => r.Name));
+            Assert.Equal(new[] { "admin", "viewer", "viewer copy", "viewer second copy" }, destination.Role.Select(r => r.Name));
 
             DataSetHelper.EliminateDuplicates(destination);
             Assert.Equal(new[] { "admin", "viewer" }, destination.Role.Select(r => r.Name));
@@ -76,19 +77,6 @@ namespace Enterprise.Tests
             var clone = (StandardClusterDS.Sample_LimitsDataTable)ds.Sample_Limits.Copy();
             Assert.Equal(4d, clone[0].GlossSubtractionSample);
             Assert.Same(limits, ds.Sample_Limits.FindBySample_Limits_OID(limits.Sample_Limits_OID));
-        }
-
-        [Fact]
-        public void EliminateDuplicatesRemovesEveryAddedRepeatOfAKey()
-        {
-            var roles = new RoleDS { EnforceConstraints = false };
-            roles.Role.AddRoleRow(Viewer, "viewer", null);
-            roles.Role.AddRoleRow(Viewer, "viewer copy", null);
-            roles.Role.AddRoleRow(Viewer, "viewer second copy", null);
-
-            DataSetHelper.EliminateDuplicates(roles);
-
-            Assert.Equal(new[] { "viewer" }, roles.Role.Select(r => r.Name));
         }
     }
 }
