@@ -727,15 +727,10 @@ namespace Selratia.QC
                             job.Status = LifeCycleStatus.IN_PROGRESS;
                         }
                     }
-                }
 
-                if (job == null)
-                {
-                    return false;
+                    BO = job;
+                    return true;
                 }
-
-                BO = job;
-                return true;
             }
             return false;
         }

@@ -302,11 +302,6 @@ namespace Selratia.QC
                     groupControlLastSample.Height = this.Height;
                 }
             }
-            else
-            {
-                groupControlTrend.Visible = false;
-                groupControlLastSample.Visible = false;
-            }
         }
 
         private void UpdateResultData(IList<ResultGridData> data)

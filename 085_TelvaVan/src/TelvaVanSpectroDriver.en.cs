@@ -434,12 +434,7 @@ namespace TelvaVan
                     Dispose();
                     return;
                 }
-                // The commands are static objects shared by all driver instances, so a Parameter
-                // must be reset to null after use. Otherwise it would be sent again with the next
-                // plain command of the same kind.
-                CommandButton.Parameter = "all -notify=on";
-                Transact(CommandButton);
-                CommandButton.Parameter = null;
+                Transact(CommandButton, "all -notify=on");
             }
             catch (Exception exc)
             {
@@ -472,6 +467,19 @@ namespace TelvaVan
         }
 
         /// <summary>
+        /// Sends the command with a parameter. The commands are static objects shared by all driver
+        /// instances, so the Parameter is reset to null as soon as the answer is in, before it is
+        /// checked. Otherwise it would be sent again with the next plain command of the same kind.
+        /// </summary>
+        string Transact(DeviceCommand deviceCommand, string parameter)
+        {
+            deviceCommand.Parameter = parameter;
+            string answer = Transact(deviceCommand);
+            deviceCommand.Parameter = null;
+            return answer;
+        }
+
+        /// <summary>
         /// Sends one command and waits for the prompt '&gt;'. It pumps the message loop in 20 ms
         /// steps so the UI keeps responding. It returns the text before the first '&gt;', or ""
         /// when all retries time out. With fastAndNoError it gives up after the first timeout and
@@ -496,6 +504,20 @@ namespace TelvaVan
             collectString.Length = 0;
             dataReceived = false;
 
+            string GiveUp()
+            {
+                lastErrorText = TextRes.MESSAGE_TRANSFER_ERRORS_UNSOLVABLE;
+                timerTimeOut.Enabled = false;
+                // No box is shown during CheckConnection or for fast probes, so a missing
+                // instrument is reported only through the return value and lastErrorText.
+                if (!duringCheckConnection & !fastAndNoError)
+                {
+                    spectroMessageBoxHelper.ErrorWithCaption(lastErrorText, SpectroLiteralsResx.ERROR);
+                }
+                withinTransact = false;
+                return "";
+            }
+
             logger.LogDebug("Send command: '" + deviceCommand + "'", []);
             // Stale bytes from an earlier reply or notification would otherwise be read as the
             // start of this answer.
@@ -507,14 +529,7 @@ namespace TelvaVan
             catch (Exception exc)
             {
                 logger.LogError(exc, exc.Message);
-                lastErrorText = TextRes.MESSAGE_TRANSFER_ERRORS_UNSOLVABLE;
-                timerTimeOut.Enabled = false;
-                if (!duringCheckConnection & !fastAndNoError)
-                {
-                    spectroMessageBoxHelper.ErrorWithCaption(lastErrorText, SpectroLiteralsResx.ERROR);
-                }
-                withinTransact = false;
-                return "";
+                return GiveUp();
             }
 
             while (!dataReceived)
@@ -526,16 +541,7 @@ namespace TelvaVan
                     // once at first and 4 more times as resends.
                     if (currentRetry > numberOfRetries || fastAndNoError)
                     {
-                        lastErrorText = TextRes.MESSAGE_TRANSFER_ERRORS_UNSOLVABLE;
-                        timerTimeOut.Enabled = false;
-                        // No box is shown during CheckConnection or for fast probes, so a missing
-                        // instrument is reported only through the return value and lastErrorText.
-                        if (!duringCheckConnection & !fastAndNoError)
-                        {
-                            spectroMessageBoxHelper.ErrorWithCaption(lastErrorText, SpectroLiteralsResx.ERROR);
-                        }
-                        withinTransact = false;
-                        return "";
+                        return GiveUp();
                     }
 
                     // A serial error event may have released the port meanwhile.
@@ -1008,12 +1014,7 @@ namespace TelvaVan
             if (expectedAdjPosition != actAdjPos)
             {
                 //go to pos
-                CommandUvseek.Parameter = "-abs=" + expectedAdjPosition;
-                // The Parameter is cleared before the answer is checked, so the "-abs=" value
-                // never stays attached to the shared command.
-                string seekAnswer = Transact(CommandUvseek);
-                CommandUvseek.Parameter = null;
-                if (!ErrorCheck(seekAnswer))
+                if (!ErrorCheck(Transact(CommandUvseek, "-abs=" + expectedAdjPosition)))
                 {
                     return null;
                 }
@@ -1023,20 +1024,14 @@ namespace TelvaVan
                 if (configurationRow.Filter != "exclude")
                 {
                     //store pos
-                    CommandUvstore.Parameter = "-mem=" + configurationRow.Filter;
-                    string storeAnswer = Transact(CommandUvstore);
-                    CommandUvstore.Parameter = null;
-                    if (!ErrorCheck(storeAnswer))
+                    if (!ErrorCheck(Transact(CommandUvstore, "-mem=" + configurationRow.Filter)))
                     {
                         return null;
                     }
                 }
 
                 Transact(CommandStatus);
-                CommandConfig.Parameter = "-uv=" + configurationRow.Filter;
-                string filterAnswer = Transact(CommandConfig);
-                CommandConfig.Parameter = null;
-                if (!ErrorCheck(filterAnswer))
+                if (!ErrorCheck(Transact(CommandConfig, "-uv=" + configurationRow.Filter)))
                 {
                     return null;
                 }
@@ -1065,10 +1060,7 @@ namespace TelvaVan
                 commMode = "total";
             }
 
-            CommandConfig.Parameter = "-mode=" + commMode + " -zoom=auto -led=auto -flash=" + configurationRow.NumberOfFlashes;
-            string modeAnswer = Transact(CommandConfig);
-            CommandConfig.Parameter = null;
-            if (!ErrorCheck(modeAnswer))
+            if (!ErrorCheck(Transact(CommandConfig, "-mode=" + commMode + " -zoom=auto -led=auto -flash=" + configurationRow.NumberOfFlashes)))
             {
                 return null;
             }
@@ -1190,9 +1182,7 @@ namespace TelvaVan
                     var now = DateTime.Now;
                     // The clock is sent as month/day/year with 24-hour time, for example
                     // "date=3/7/2025 time=09:05:00". The date fields are not zero-padded.
-                    CommandSetclock.Parameter = "date=" + now.Month + "/" + now.Day + "/" + now.Year + " time=" + now.Hour.ToString("00") + ":" + now.Minute.ToString("00") + ":" + now.Second.ToString("00");
-                    Transact(CommandSetclock);
-                    CommandSetclock.Parameter = null;
+                    Transact(CommandSetclock, "date=" + now.Month + "/" + now.Day + "/" + now.Year + " time=" + now.Hour.ToString("00") + ":" + now.Minute.ToString("00") + ":" + now.Second.ToString("00"));
                 }
 
                 string serial = Transact(CommandR);

@@ -193,11 +193,7 @@ namespace Selratia.Dispenser
 		public double GetDensity(Guid ingredientID)
 		{
 			DispenserDS.DispenserIngredientRow dispenserIngredientRow;
-			if (!this.ingredientMapping.TryGetValue(ingredientID, out dispenserIngredientRow))
-			{
-				return 1.0;
-			}
-			if (dispenserIngredientRow.IsDensityNull())
+			if (!this.ingredientMapping.TryGetValue(ingredientID, out dispenserIngredientRow) || dispenserIngredientRow.IsDensityNull())
 			{
 				return 1.0;
 			}

@@ -638,9 +638,8 @@ namespace Selratia.Icc
        public  CmsStage CmsStageAllocCLutFloat(uint nGridPoints, uint inputChan, uint outputChan)
        {
            // Passes a null table argument, so the grid is allocated without copying any data.
-           nuint table = System.UIntPtr.Zero;
            var cmsStage = LittleCmsWrapper.cmsStageAllocCLutFloat(unchecked((nuint)0), nGridPoints, inputChan,
-              outputChan, (void*)table);
+              outputChan, null);
            if (cmsStage != unchecked((nuint)0))
                return new CmsStage(cmsStage);
            throw (new ApplicationException(

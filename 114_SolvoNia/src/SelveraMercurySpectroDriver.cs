@@ -43,7 +43,6 @@ namespace SolvoNia
 		private SerialPort rs232Port;
 		private bool duringCheckConnection = false;
 		private string lastErrorText;
-		private bool spectrumExtracted = false;
 
 		public const int SpectrodriverNoError = 0;
 		public const int SpectrodriverError = -1;
@@ -489,23 +488,19 @@ namespace SolvoNia
 			}
 
 			ret = this.Transact(SelveraMercurySpectroDriver.CommandMeasure);
-			this.spectrumExtracted = false;
+			var spectrumExtracted = false;
 			if ("" != ret)
 			{
-				this.ExtractSpectrum(ret);
+				spectrumExtracted = this.ExtractSpectrum(ret);
 			}
 
 			// A final status request clears the instrument's measure flag before the next command.
 			this.Transact(SelveraMercurySpectroDriver.CommandStatus); // clear measure flag (returns R,...,x)
-			if (!this.spectrumExtracted)
-			{
-				return false;
-			}
 		
-			return true;
+			return spectrumExtracted;
 		}
  
-		private void ExtractSpectrum(string answerWithSpectrum)
+		private bool ExtractSpectrum(string answerWithSpectrum)
 		{ 
 			// Position 12 of the measure answer must be 'x' for a good measurement; a shorter
 			// answer throws outside the try block.
@@ -513,7 +508,7 @@ namespace SolvoNia
 			{
 				logger.LogError("ExtractSpectrum: Instrument reported error in measurement.");
                 spectroMessageBoxHelper.ErrorWithCaption(GetLiteral("MESSAGE_ERROR_DURING_MEASUREMENT"), GetLiteral("TITLE_ERROR_MESSAGEBOX_TRANSFER"));
-				return;
+				return false;
 			}
 
 			double[] spectrum3x31 = null;
@@ -580,9 +575,10 @@ namespace SolvoNia
 			{
 				this.FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.BEGIN);
 				SpectrumBo.AddSpectrum(spectrum3x31);
-				this.spectrumExtracted = true;
 				this.FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.FINISHED);
 			}
+
+			return spectrum3x31 != null;
 		}
 
 		private void CalibrationTimeoutTimer_Elapsed(object sender, ElapsedEventArgs e)

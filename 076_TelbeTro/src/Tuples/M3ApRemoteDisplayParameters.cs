@@ -165,16 +165,5 @@ public class M3ApCfezRemoteDisplayParameters(
 {
 	public IReadOnlyCollection<M3ApCfezTextParameter> TextParameters { get; } = textParameters;
 
-	public override string ToString()
-	{
-		// Capacity is one header plus one slot per text entry.
-		var queue = new Queue<string>(1 + TextParameters.Count);
-		queue.Enqueue(base.ToString());
-		foreach (var textParameter in TextParameters)
-		{
-			queue.Enqueue(textParameter.ToString());
-		}
-
-		return string.Concat(queue);
-	}
+	public override string ToString() => base.ToString() + string.Concat(TextParameters.Select(textParameter => textParameter.ToString()));
 }

@@ -520,18 +520,13 @@ namespace Selratia.Services.Legacy.HealthCheck
                 return;
             }
 
-            if (status.MetricStatus == (MetricStatus.Error | MetricStatus.AutoHealingSuggested))
-            {
-                colibriLogger.ErrorFormat("Error on HealthCheck: {0}", StatusToString(status));
-                return;
-            }
-
             switch (status.MetricStatus)
             {
                 case MetricStatus.Warning:
                     colibriLogger.WarnFormat("Warning on HealthCheck: {0}", StatusToString(status));
                     return;
                 case MetricStatus.Error:
+                case MetricStatus.Error | MetricStatus.AutoHealingSuggested:
                     colibriLogger.ErrorFormat("Error on HealthCheck: {0}", StatusToString(status));
                     return;
                 case MetricStatus.AutoHealingSuggested:

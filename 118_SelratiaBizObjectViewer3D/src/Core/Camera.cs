@@ -1,6 +1,5 @@
 using OpenTK.Mathematics;
 using Selratia.Biz.ObjectViewer3D.Objects;
-using Selratia.Biz.ObjectViewer3D.Tools;
 
 namespace Selratia.Biz.ObjectViewer3D.Core
 {
@@ -147,8 +146,7 @@ namespace Selratia.Biz.ObjectViewer3D.Core
         /// </summary>
         public Vector3 CalculateWindowSpace(Vector4 coord, ViewPort viewPort, DepthRange depthRange)
         {
-            Vector4 coordPost = coord * VpMat;
-            Vector3 windowSpace = new Vector3(coordPost.X / coordPost.W, coordPost.Y / coordPost.W, coordPost.Z / coordPost.W);
+            Vector3 windowSpace = CalculateNormalizedDeviceCoordinates(coord);
 
             return new Vector3
             {

@@ -111,5 +111,5 @@ public class NtpDateTimeAdapter : IDateTimeAdapter
     public DateTime Now => DateTime.Now.AddMilliseconds(diff);
 
     /// <inheritdoc />
-    public DateTime Today => DateTime.Now.AddMilliseconds(diff).Date;
+    public DateTime Today => Now.Date;
 }

@@ -113,7 +113,7 @@ public class StandardRepository(
                 && !alreadyIn.Contains(s.SampleOid)
                 && alreadyIn.Contains(s.FulltoneSampleOid ?? Guid.Empty))
             .ToListAsync().ConfigureAwait(false);
-        sampleList.AddRange(breakdowns.Where(b => !alreadyIn.Contains(b.SampleOid)));
+        sampleList.AddRange(breakdowns);
 
         // Resolve fulltone names for breakdowns
         await this.ResolveFulltoneNamesAsync(sampleList, dbContext.Samples.AsNoTracking()).ConfigureAwait(false);

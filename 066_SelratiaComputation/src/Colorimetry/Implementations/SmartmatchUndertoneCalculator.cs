@@ -145,8 +145,6 @@ public class SmartmatchUndertoneCalculator : ISmartmatchUndertoneCalculator
                 (targetLevel > lowerKeyvaluepair.Current.Key) &&
                 (targetLevel <= upperKeyvaluepair.Current.Key))
             {
-                lowerLevel = lowerKeyvaluepair.Current.Key;
-                upperLevel = upperKeyvaluepair.Current.Key;
                 break;
             }
 

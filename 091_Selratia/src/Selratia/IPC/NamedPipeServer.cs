@@ -94,11 +94,7 @@ namespace Selratia.IPC
             {
                 pipeThread.Interrupt();
             }
-            IDisposable disposable = connection as IDisposable;
-            if (disposable != null)
-            {
-                disposable.Dispose();
-            }
+            connection?.Dispose();
         }
 
         #endregion

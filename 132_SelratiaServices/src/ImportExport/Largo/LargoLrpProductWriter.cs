@@ -236,12 +236,6 @@ namespace Selratia.Services.ImportExport.Largo
                     var ncsn = 0;
                     foreach (var can in allCans)
                     {
-                        // This check runs before the current can is counted and throws once a
-                        // sixth matching can is found, since the record layout reserves room for 5.
-                        if (ncsn >= 5 && can.CanDataBinder.Any(b => usedBinderOids.Contains(b.BinderOid ?? Guid.Empty)))
-                        {
-                            throw new Exception("Maximum 5 cans supported!");
-                        }
                         // A can counts for this product only if at least one of its binders is
                         // among the product's used binder OIDs. Cans with none are skipped and do
                         // not take one of the 5 slots.
@@ -249,6 +243,12 @@ namespace Selratia.Services.ImportExport.Largo
                         if (usedBinderForCan.Length == 0)
                         {
                             continue;
+                        }
+
+                        // The record layout reserves room for 5 cans, so a sixth matching can throws.
+                        if (ncsn >= 5)
+                        {
+                            throw new Exception("Maximum 5 cans supported!");
                         }
 
                         // Each can gets exactly 10 flags, one per base slot, in the same order as
@@ -344,10 +344,6 @@ namespace Selratia.Services.ImportExport.Largo
 
                 cancellationToken.ThrowIfCancellationRequested();
             }
-
-            // Completing the queue is what ends the writer's loop. If an exception or cancellation
-            // occurs before this line, the export task that runs this method completes the queue.
-            largoLrpProducts.CompleteAdding();
         }
 
         /// <summary>

@@ -45,7 +45,6 @@ public class SpectralAndDepthBrdfBase : SpectralBRDFBase
         var data = new Color4[Steps * Steps * Steps * Steps];
         for (var sliceNr = 0; sliceNr < Steps; sliceNr++)
         {
-            var depth = (float)GetDepth(sliceNr);
             var sliceNrIndex = sliceNr * Steps * Steps * Steps;
             for (var i = 0; i < Steps; i++)
             {
