@@ -78,6 +78,7 @@ namespace Selratia.Controls.UI
         {
             ingredientGrid1.FinishPendingEditor();
             ingredientGrid2.FinishPendingEditor();
+            ingredientGrid3.FinishPendingEditor();
             ingredientGrid4.FinishPendingEditor();
         }
 
