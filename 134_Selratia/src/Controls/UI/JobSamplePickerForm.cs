@@ -143,10 +143,8 @@ public class JobSamplePickerForm : RootForm2
 		if ((sampleList != null) && (sampleList.Count > 0))
 		{
 			sampleDS = new();
-			// Only the first entry's dataset is copied. AcceptChanges marks the merged rows
-			// unchanged before the filter deletes from this copy.
+			// Only the first entry's dataset is copied.
 			sampleDS.Merge(sampleList[0].SampleDS);
-			sampleDS.AcceptChanges();
 
 			for (int i = 0; i < rows.Length; i++)
 			{
@@ -155,14 +153,19 @@ public class JobSamplePickerForm : RootForm2
 				int listIndex = gridViewSamples.GetDataSourceRowIndex(rows[i]);
 				var simpleSample = sampleList[listIndex];
 
+				// An unnamed sample takes the job's name in the copy only.
 				if (simpleSample.Sample.Name.Length == 0)
 				{
-					simpleSample.Sample.Name = job.Name;
+					var sampleRow = sampleDS.Sample.FindBySample_OID(simpleSample.Sample.OID);
+					if (sampleRow != null)
+						sampleRow.Name = job.Name;
 				}
 
 				selectedSampleGuids.Add(simpleSample.Sample.OID);
 			}
 
+			// AcceptChanges marks the merged rows unchanged before the filter deletes from this copy.
+			sampleDS.AcceptChanges();
 			JobSamplePickerService.FilterSampleDsByGuids(sampleDS, selectedSampleGuids);
 		}
 
