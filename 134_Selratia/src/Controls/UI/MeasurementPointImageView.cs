@@ -111,9 +111,8 @@ namespace Selratia.Controls.UI
             if (this.artwork == null || this.artwork.ColibriImage == null)
             {
                 this.pictureEdit.Image = null;
-                // Keys is a live view of the dictionary, which RemoveSampleLabel changes while
-                // this loop runs over it, so enumeration fails as soon as a label exists.
-                this.RemoveSampleLabels(this.mpsToSampleLabels.Keys);
+                // The keys are copied first because RemoveSampleLabel changes the dictionary.
+                this.RemoveSampleLabels(new List<IMeasurementPoint>(this.mpsToSampleLabels.Keys));
                 // FindForm returns null while the control is not on a form, so this throws if the
                 // artwork is set before the view is placed.
                 this.FindForm().Icon = Selratia.Images.ImageLoader.Instance.GetEMeasConnectedIcon();
@@ -126,12 +125,15 @@ namespace Selratia.Controls.UI
             this.FindForm().Icon = C5.Windows.Extensions.ImageExtensions.ToIcon(((ColibricImage)this.artwork.ColibriImage).Image, 32, false);
 
             // Only points with no label yet are added; labels for points that have left the
-            // artwork stay in place.
+            // artwork are removed.
             ISet<IMeasurementPoint> mpsFromArtWork = new HashSet<IMeasurementPoint>();
             mpsFromArtWork.UnionWith(this.artwork.AllMeasurementPoints);
 
             ISet<IMeasurementPoint> mpsFromLabels = new HashSet<IMeasurementPoint>();
             mpsFromLabels.UnionWith(this.mpsToSampleLabels.Keys);
+            ISet<IMeasurementPoint> mpsNotInArtWork = new HashSet<IMeasurementPoint>(mpsFromLabels);
+            mpsNotInArtWork.ExceptWith(mpsFromArtWork);
+            this.RemoveSampleLabels(mpsNotInArtWork);
             mpsFromArtWork.ExceptWith(mpsFromLabels);
 
             this.AddSampleLabels(mpsFromArtWork);
