@@ -29,6 +29,7 @@ namespace Selratia.Controls.UI
         private bool selected;
         private bool showMeasurementStatus;
         private IPassed passed;
+        private Control resizeParent;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -45,6 +46,12 @@ namespace Selratia.Controls.UI
 
         private void SampleLabel_ParentChanged(object sender, EventArgs e)
         {
+            if (this.resizeParent != null)
+            {
+                this.resizeParent.Resize -= new EventHandler(Parent_Resize);
+                this.resizeParent = null;
+            }
+
             // Init needs both a parent and a point. Whichever of the two is set last triggers it.
             if (this.Parent != null && this.measurementPoint != null)
             {
@@ -152,11 +159,15 @@ namespace Selratia.Controls.UI
             // Unsubscribing first keeps repeated Init calls from stacking duplicate handlers.
             this.Resize -= new EventHandler(SampleLabel_Resize);
             this.LocationChanged -= new EventHandler(SampleLabel_LocationChanged);
-            this.Parent.Resize -= new EventHandler(Parent_Resize);
+            if (this.resizeParent != null)
+            {
+                this.resizeParent.Resize -= new EventHandler(Parent_Resize);
+            }
 
             this.Resize += new EventHandler(SampleLabel_Resize);
             this.LocationChanged += new EventHandler(SampleLabel_LocationChanged);
             this.Parent.Resize += new EventHandler(Parent_Resize);
+            this.resizeParent = this.Parent;
         }
 
         private void SetSizeAndLocationFromMeasurementPoint()
@@ -167,11 +178,11 @@ namespace Selratia.Controls.UI
 
             this.Width = (int)Math.Round(this.Parent.Width * this.measurementPoint.Width / 100);
             this.Height = (int)Math.Round(this.Parent.Height * this.measurementPoint.Height / 100);
-            // The left/top edge is placed at X_Coord/Y_Coord. LocationChanged stores the centre
-            // instead. Example: parent 400 wide, Width 10 and X_Coord 50 put Left at 200. The
-            // write-back then stores (200 + 20) / 400 = 55.
-            this.Left = (int)Math.Round(this.Parent.Width * this.measurementPoint.X_Coord / 100);
-            this.Top = (int)Math.Round(this.Parent.Height * this.measurementPoint.Y_Coord / 100);
+            // X_Coord/Y_Coord hold the centre, as LocationChanged stores it. Example: parent 400
+            // wide, Width 10 and X_Coord 50 put Left at 180. The write-back then stores
+            // (180 + 20) / 400 = 50.
+            this.Left = (int)Math.Round(this.Parent.Width * this.measurementPoint.X_Coord / 100) - this.Width / 2;
+            this.Top = (int)Math.Round(this.Parent.Height * this.measurementPoint.Y_Coord / 100) - this.Height / 2;
 
             this.lockCoordinates = false;
         }
