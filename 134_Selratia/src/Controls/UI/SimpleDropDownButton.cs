@@ -180,10 +180,8 @@ namespace Selratia.Controls.UI
                 switch (guiElementState)
                 {
                     case GUI_ELEMENT_STATE.VISIBLE_AND_ENABLED:
-                        item.Enabled = true;
-                        break;
                     case GUI_ELEMENT_STATE.VISIBLE:
-                        item.Enabled = false;
+                        SetVisibility(item, menuId, guiElementState);
                         break;
                     case GUI_ELEMENT_STATE.INVISIBLE:
                         RemoveMenuItem(menuId);
