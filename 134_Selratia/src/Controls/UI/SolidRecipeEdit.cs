@@ -82,6 +82,8 @@ namespace Selratia.Controls.UI
 
 		private readonly MDictionary<string, int> numberOfDecimals;
 
+		private readonly HashSet<IRecipeIngredient> scaledIngredients = new HashSet<IRecipeIngredient>();
+
 		public SolidRecipeEdit()
 		{
 			InitializeComponent();
@@ -186,11 +188,14 @@ namespace Selratia.Controls.UI
                     percent = value100P/100.0;
                 }
                     
-				// Scaling changes the ingredient objects themselves, so assigning the same sample
-				// twice scales its weights twice.
+				// Scaling changes the ingredient objects themselves, so each ingredient is scaled
+				// only once even when the same sample is assigned again.
 				foreach (var ingr in recipe)
 				{
-					ingr.Weight = ingr.Weight*percent;
+					if (scaledIngredients.Add(ingr))
+					{
+						ingr.Weight = ingr.Weight*percent;
+					}
 				}
 
 				gridControl1.DataSource = recipe;
