@@ -47,7 +47,7 @@ namespace Selratia.Controls.UI
         private bool showSelectedOnly;
         private ISet<int> selectedForDisplay;
         private ISet<int> selectedForCalculation;
-        private bool showLegend;
+        private bool showLegend = true;
         private bool isReflectance = true;
 
         private IOverWhiteSpectrum overWhiteSpectraMeasured;
@@ -1029,10 +1029,12 @@ namespace Selratia.Controls.UI
 
             // Adding tau/omega clears the spectrum and K/S flags, so a kind added earlier no
             // longer selects its axis branch.
-            hasSpectra = false;
-            hasKS = false;
-
-            hasOmegaTau |= AddCurve(omega6, stdevOmega6, pen, "Omega (6-flux)", true);
+            if (AddCurve(omega6, stdevOmega6, pen, "Omega (6-flux)", true))
+            {
+                hasSpectra = false;
+                hasKS = false;
+                hasOmegaTau = true;
+            }
         }
 
         private void AddTau6()
@@ -1041,10 +1043,12 @@ namespace Selratia.Controls.UI
 
             pen.DashStyle = flux6DashStyle;
 
-            hasSpectra = false;
-            hasKS = false;
-
-            hasOmegaTau |= AddCurve(tau6, stdevTau6, pen, "Tau (6-flux)", false);
+            if (AddCurve(tau6, stdevTau6, pen, "Tau (6-flux)", false))
+            {
+                hasSpectra = false;
+                hasKS = false;
+                hasOmegaTau = true;
+            }
         }
 
         private void AddOmega16()
@@ -1053,11 +1057,12 @@ namespace Selratia.Controls.UI
 
             pen.DashStyle = flux16DashStyle;
 
-            hasSpectra = false;
-            hasKS = false;
-
-
-            hasOmegaTau |= AddCurve(omega16, stdevOmega16, pen, "Omega (16-flux)", true);
+            if (AddCurve(omega16, stdevOmega16, pen, "Omega (16-flux)", true))
+            {
+                hasSpectra = false;
+                hasKS = false;
+                hasOmegaTau = true;
+            }
         }
 
         private void AddTau16()
@@ -1066,10 +1071,12 @@ namespace Selratia.Controls.UI
 
             pen.DashStyle = flux16DashStyle;
 
-            hasSpectra = false;
-            hasKS = false;
-
-            hasOmegaTau |= AddCurve(tau16, stdevTau16, pen, "Tau (16-flux)", false);
+            if (AddCurve(tau16, stdevTau16, pen, "Tau (16-flux)", false))
+            {
+                hasSpectra = false;
+                hasKS = false;
+                hasOmegaTau = true;
+            }
         }
 
         private void AddK6()
@@ -1080,10 +1087,12 @@ namespace Selratia.Controls.UI
 
             // Adding K/S clears the tau/omega flag, so when both are enabled, K/S decides the
             // axes.
-            hasSpectra = false;
-            hasOmegaTau = false;
-
-            hasKS |= AddCurve(k6, stdevK6, pen, "K (6-flux)", false);
+            if (AddCurve(k6, stdevK6, pen, "K (6-flux)", false))
+            {
+                hasSpectra = false;
+                hasOmegaTau = false;
+                hasKS = true;
+            }
         }
 
         private void AddS6()
@@ -1092,10 +1101,12 @@ namespace Selratia.Controls.UI
 
             pen.DashStyle = flux6DashStyle;
 
-            hasSpectra = false;
-            hasOmegaTau = false;
-
-            hasKS |= AddCurve(s6, stdevS6, pen, "S (6-flux)", true);
+            if (AddCurve(s6, stdevS6, pen, "S (6-flux)", true))
+            {
+                hasSpectra = false;
+                hasOmegaTau = false;
+                hasKS = true;
+            }
         }
 
         private void AddK16()
@@ -1104,10 +1115,12 @@ namespace Selratia.Controls.UI
 
             pen.DashStyle = flux16DashStyle;
 
-            hasSpectra = false;
-            hasOmegaTau = false;
-
-            hasKS |= AddCurve(k16, stdevK16, pen, "K (16-flux)", false);
+            if (AddCurve(k16, stdevK16, pen, "K (16-flux)", false))
+            {
+                hasSpectra = false;
+                hasOmegaTau = false;
+                hasKS = true;
+            }
         }
 
         private void AddS16()
@@ -1116,10 +1129,12 @@ namespace Selratia.Controls.UI
 
             pen.DashStyle = flux16DashStyle;
 
-            hasSpectra = false;
-            hasOmegaTau = false;
-
-            hasKS |= AddCurve(s16, stdevS16, pen, "S (16-flux)", true);
+            if (AddCurve(s16, stdevS16, pen, "S (16-flux)", true))
+            {
+                hasSpectra = false;
+                hasOmegaTau = false;
+                hasKS = true;
+            }
         }
 
         private void AddParam()
@@ -1129,10 +1144,12 @@ namespace Selratia.Controls.UI
             pen.DashStyle = flux16DashStyle;
 
             // Param counts as K/S data, so it selects the K/S axis branch.
-            hasSpectra = false;
-            hasOmegaTau = false;
-
-            hasKS |= AddCurve(param, pen, "Param", true);
+            if (AddCurve(param, pen, "Param", true))
+            {
+                hasSpectra = false;
+                hasOmegaTau = false;
+                hasKS = true;
+            }
         }
 
         private void AddPlot(double[] x, double[] y, Pen pen, string label, bool onRightAxis)
