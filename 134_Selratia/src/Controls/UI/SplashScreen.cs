@@ -120,10 +120,13 @@ namespace Selratia.Controls.UI
 				if (parentForm == null)
 					parentForm = parent;
 				
-				// Opacity -1.0 takes opacity to zero in one step; the tick is then called directly
-				// so the close starts at once.
+				// Opacity -1.0 takes opacity to zero in one step; the tick is then run on the splash
+				// thread so the close starts at once.
 				frmSplash.opacityIncrement = -1.0;
-				frmSplash.timer_Tick(null, null);
+				if (frmSplash.InvokeRequired)
+					frmSplash.BeginInvoke(new EventHandler(frmSplash.timer_Tick), null, EventArgs.Empty);
+				else
+					frmSplash.timer_Tick(null, null);
 			}
 		}
 		
@@ -183,20 +186,28 @@ namespace Selratia.Controls.UI
 			{
 				if (parentForm.InvokeRequired)
 				{
-					UsefulDelegates.VoidVoidCallback cb = new UsefulDelegates.VoidVoidCallback(this.BringToFront);
+					UsefulDelegates.VoidVoidCallback cb = new UsefulDelegates.VoidVoidCallback(parentForm.BringToFront);
 					parentForm.BeginInvoke(cb);
-					cb = new UsefulDelegates.VoidVoidCallback(this.Activate);
+					cb = new UsefulDelegates.VoidVoidCallback(parentForm.Activate);
 					parentForm.BeginInvoke(cb);
+					parentForm.BeginInvoke(new Action<Form>(ToggleTopMost), parentForm);
 				}
-
-				// Switching TopMost on and off pushes the parent in front of other windows without
-				// leaving it topmost.
-				parentForm.BringToFront();
-				parentForm.Activate();
-				parentForm.TopMost = true;
-				parentForm.TopMost = false;
+				else
+				{
+					// Switching TopMost on and off pushes the parent in front of other windows without
+					// leaving it topmost.
+					parentForm.BringToFront();
+					parentForm.Activate();
+					ToggleTopMost(parentForm);
+				}
 				parentForm = null;
 			}
+		}
+
+		private static void ToggleTopMost(Form form)
+		{
+			form.TopMost = true;
+			form.TopMost = false;
 		}
 
 		//The following public property is used for assigning a parent - currently it has no way of getting
