@@ -61,6 +61,7 @@ namespace Selratia.Controls.XtraGrid
                     if (!autoWidthCalculatorArgs.IsAutoWidth)
                     {
                         obj.VisibleWidth = obj.Width;
+                        remainingWidth -= obj.VisibleWidth;
                     }
                     else
                     {
