@@ -126,6 +126,11 @@ namespace Selratia.Dialogs
             // otherwise run with half-filled fields and overwrite connectionString before it is
             // parsed.
             this.inInit = true;
+            this.textEditServer.EditValue = "";
+            this.textEditDatabase.EditValue = "";
+            this.textEditUserId.EditValue = "";
+            this.textEditPassword.EditValue = "";
+            this.textEditMisc.EditValue = "";
             if (this.provider != null)
             {
                 this.checkEditSQLServer.Checked = this.provider == DbProvider.MicrosoftSqlServer;
@@ -144,12 +149,6 @@ namespace Selratia.Dialogs
                     {
                         conStr.ConnectionString = this.connectionString;
 
-                        this.textEditServer.EditValue = "";
-                        this.textEditDatabase.EditValue = "";
-                        this.textEditUserId.EditValue = "";
-                        this.textEditPassword.EditValue = "";
-                        this.textEditMisc.EditValue = "";
-
                         var dict = new System.Collections.Generic.Dictionary<string, BaseEdit>();
                         dict.Add("data source", this.textEditServer);
                         dict.Add("initial catalog", this.textEditDatabase);
@@ -159,7 +158,7 @@ namespace Selratia.Dialogs
                         var sb = new StringBuilder();
                         foreach (var key in conStr.Keys)
                         { 
-                            var keyStr = key.ToString().ToLower();
+                            var keyStr = key.ToString().ToLowerInvariant();
                             BaseEdit edit;
                             if (dict.TryGetValue(keyStr, out edit))
                             {
@@ -203,8 +202,8 @@ namespace Selratia.Dialogs
             {
                 return;
             }
-            // If no provider radio button is checked, builder stays null and the line after this
-            // chain throws. The Load handler only checks a button when a provider was set.
+            // If no provider radio button is checked, builder stays null and the input counts as
+            // not valid. The Load handler only checks a button when a provider was set.
             DbConnectionStringBuilder builder = null;
             if (this.checkEditSQLServer.Checked)
             {
@@ -215,7 +214,7 @@ namespace Selratia.Dialogs
                 this.textEditUserId.Enabled = true;
                 this.textEditPassword.Enabled = true;
                 // EditValue.ToString() expects every text field to hold a non-null value. The Load
-                // handler sets them to "" only on the parse path.
+                // handler sets them to "" first.
                 builder2.DataSource = this.textEditServer.EditValue.ToString();
                 builder2.InitialCatalog = this.textEditDatabase.EditValue.ToString();
                 builder2.UserID = this.textEditUserId.EditValue.ToString();
@@ -273,6 +272,11 @@ namespace Selratia.Dialogs
                 this.provider = DbProvider.Firebird;
             }
 
+            if (builder == null)
+            {
+                this.isValid = false;
+                return;
+            }
             this.connectionString = builder.ConnectionString;
             var misc = this.textEditMisc.EditValue.ToString();
 
