@@ -36,7 +36,7 @@ public partial class DatabaseMiscHelpForm : RootForm2
         foreach (var key in connectionStringBuilder.Keys)
         {
             var originalKey  = key.ToString();
-            var lowerCaseKey = originalKey.ToLower();
+            var lowerCaseKey = originalKey.ToLowerInvariant();
             // The builder's key lookup ignores case, so the lowercased key reaches the same entry
             // while the row still shows the key as enumerated.
             var value        = connectionStringBuilder[lowerCaseKey].ToString();
