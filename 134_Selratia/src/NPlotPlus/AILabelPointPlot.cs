@@ -12,7 +12,7 @@ public class AILabelPointPlot : LabelPointPlot, ISelectable
     private readonly PointPlotGroup pointPlotGroup;
 
     /// <summary>
-    /// Leaves the group null, and Draw reads the group.
+    /// Leaves the group null, so Draw does not arrange the label.
     /// </summary>
     public AILabelPointPlot()
     {
@@ -123,7 +123,7 @@ public class AILabelPointPlot : LabelPointPlot, ISelectable
     public override void Draw(System.Drawing.Graphics g, PhysicalAxis xAxis, PhysicalAxis yAxis)
     {
         // New feature: group label arrangement support
-        if (pointPlotGroup.AutoArrangeLabels && LabelTextPosition != LabelPositions.None)
+        if (pointPlotGroup != null && pointPlotGroup.AutoArrangeLabels && LabelTextPosition != LabelPositions.None)
         {
             // The neighbourhood scan costs O(n) per point, so O(n²) per redraw. Larger groups use
             // the cheaper group-centre direction.
