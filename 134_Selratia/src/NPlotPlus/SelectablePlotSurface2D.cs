@@ -164,7 +164,6 @@ namespace Selratia.NPlotPlus
 
 			foreach (Interactions.Interaction i in interactions_)
 			{
-				i.DoMouseMove(e, ctr, LastKeyEventArgs);
 				allInteractionRepaintFlag |= i.DoMouseMove(e, ctr, LastKeyEventArgs);
 			}
 			if (allInteractionRepaintFlag)
