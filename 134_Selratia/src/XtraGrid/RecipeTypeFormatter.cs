@@ -14,9 +14,9 @@ namespace Selratia.XtraGrid
         }
         public string Format(string formatString, object arg, IFormatProvider formatProvider)
         {
-            // The format string and provider are ignored; Enum.ToObject throws for a null argument
-            // or one of a non-integral type.
-            RecipeType rt = RecipeType.FromEnumOrDefault((RECIPE_TYPE?)Enum.ToObject(typeof(RECIPE_TYPE), arg));
+            // The format string and provider are ignored; a null argument yields the default,
+            // and Enum.ToObject throws for one of a non-integral type.
+            RecipeType rt = RecipeType.FromEnumOrDefault(arg == null ? (RECIPE_TYPE?)null : (RECIPE_TYPE?)Enum.ToObject(typeof(RECIPE_TYPE), arg));
             return rt.DisplayName;
         }
 
