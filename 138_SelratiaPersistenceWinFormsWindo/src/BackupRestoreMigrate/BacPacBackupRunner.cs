@@ -67,9 +67,9 @@ namespace Selratia.Persistence.WinForms.Windows.BackupRestoreMigrate
                     97,
                     progress,
                     ct);
-                // WhenAny does not rethrow a failed backup, so errors inside the backup task are
-                // not seen at this point and 98 percent is still reported.
-                await Task.WhenAny(bacpacTask, progressTask);
+                // The backup task itself is awaited, so its errors surface and it has finished
+                // before 98 percent is reported.
+                await bacpacTask;
 
                 ct.ThrowIfCancellationRequested();
                 progress?.Report(new ProgressInformation(LiteralsResx.COMPLETED, ProgressInfoType.Ok, 98));
