@@ -119,7 +119,7 @@ public class BacPacRestoreRunner : IBacPacRestoreRunner
         // launched for a missing backup.
         var fileSize = GetFileSize(bacpacFilePath);
         var startInfo = CreateProcessStartInfo(userDbConnection, bacpacFilePath);
-        var process = CreateProcess(startInfo);
+        using var process = CreateProcess(startInfo);
 
         void OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
@@ -145,7 +145,15 @@ public class BacPacRestoreRunner : IBacPacRestoreRunner
 
         StartProcess(process);
 
-        await WaitTillTheEndAsync(process, fileSize, errorKeeper, progress, ct).ConfigureAwait(false);
+        try
+        {
+            await WaitTillTheEndAsync(process, fileSize, errorKeeper, progress, ct).ConfigureAwait(false);
+        }
+        catch
+        {
+            KillProcess(process);
+            throw;
+        }
         logger.Info("BacPacRestoreRunner process finished.");
 
         // Handlers are detached only on the normal path; if an exception is thrown earlier they
@@ -212,9 +220,8 @@ public class BacPacRestoreRunner : IBacPacRestoreRunner
                                                                       ct);
         await CheckForErrorsAsync(processTask, errorKeeper, ct).ConfigureAwait(false);
         // CheckForErrorsAsync returns early as soon as stderr produced a line; throwing here skips
-        // waiting for the restore tool to exit, so a tool that keeps running after an error is not
-        // awaited.
-        if (!errorKeeper.IsEmpty) throw new OperationCanceledException();
+        // waiting for the restore tool to exit, and the caller kills a tool that keeps running.
+        if (!errorKeeper.IsEmpty) throw new Exception(string.Concat(errorKeeper.Select(i => i + Environment.NewLine)));
         // Awaiting the process task rethrows cancellation from WaitForExitAsync if the token
         // fired.
         await processTask.ConfigureAwait(false);
@@ -254,6 +261,20 @@ public class BacPacRestoreRunner : IBacPacRestoreRunner
         catch (OperationCanceledException)
         {
             // ignored
+        }
+    }
+
+    private void KillProcess(Process process)
+    {
+        try
+        {
+            if (process.HasExited) return;
+            process.Kill();
+            process.WaitForExit();
+        }
+        catch (Exception exception)
+        {
+            logger.Error(exception);
         }
     }
 
