@@ -184,10 +184,10 @@ BEGIN
 	ALTER TABLE dbo.IngredientCombiListIngredientCombiCollection ADD Oid uniqueidentifier NOT NULL DEFAULT newid() 
 END;");
 
-                // These constraints are added without an existence check, unlike the Oid columns
+                // These constraints are added only when they do not exist yet, like the Oid columns
                 // above.
-                ctx.Database.ExecuteSqlCommand("ALTER TABLE dbo.PropertyType ADD CONSTRAINT DF_PropertyType_OID DEFAULT (newid()) FOR PropertyType_OID");
-                ctx.Database.ExecuteSqlCommand("ALTER TABLE dbo.PropertyEnumeration ADD CONSTRAINT DF_PropertyEnumeration_OID DEFAULT (newid()) FOR PropertyEnumeration_OID");
+                ctx.Database.ExecuteSqlCommand("IF NOT EXISTS(SELECT * FROM sys.default_constraints WHERE name = N'DF_PropertyType_OID') ALTER TABLE dbo.PropertyType ADD CONSTRAINT DF_PropertyType_OID DEFAULT (newid()) FOR PropertyType_OID");
+                ctx.Database.ExecuteSqlCommand("IF NOT EXISTS(SELECT * FROM sys.default_constraints WHERE name = N'DF_PropertyEnumeration_OID') ALTER TABLE dbo.PropertyEnumeration ADD CONSTRAINT DF_PropertyEnumeration_OID DEFAULT (newid()) FOR PropertyEnumeration_OID");
             }
         }
 
@@ -301,15 +301,16 @@ END;");
             {
                 // CREATE LOGIN does not accept parameters, so the statement is built as text.
                 // QUOTENAME brackets the login name and wraps the password in single quotes,
-                // doubling any quote inside it. The whole block runs only when the login is
-                // missing, so an existing login never gets a database user or db_owner membership
-                // here.
+                // doubling any quote inside it. The login is created only when it is missing, and
+                // the database user with db_owner membership only when that user is missing.
                 using (var addIngredientColumnCommand = new SqlCommand(@"
 if not exists (select * from master.dbo.syslogins where loginname = @userId)
 BEGIN
 DECLARE @createLogin nvarchar(max) = N'CREATE LOGIN ' + QUOTENAME(@userId) + N' WITH PASSWORD = N' + QUOTENAME(@userPwd, '''') + N', CHECK_POLICY = OFF;';
 EXEC (@createLogin);
-
+END
+if not exists (select * from sys.database_principals where name = @userId)
+BEGIN
 EXEC sp_adduser @userId, @userId, 'db_owner'
 END
 ", sqlConnection))
