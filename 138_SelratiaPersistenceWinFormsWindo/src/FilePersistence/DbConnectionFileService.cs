@@ -73,13 +73,16 @@ public class DbConnectionFileService : IDbConnectionFileRepository
         catch (Exception ex)
         {
             log.Error(ex);
-            // Any failure with the new file triggers migration. The migrated list is saved at
-            // once, so later loads read the JSON file.
+            // Any failure with the new file triggers migration. If the new file does not exist yet,
+            // the migrated list is saved at once, so later loads read the JSON file.
             try
             {
                 log.Info("try to read Connection from old file");
                 dbConnections = LoadConnectionsFromOldFile();
-                SaveConnections(dbConnections, cancellationToken);
+                if (!File.Exists(fileName))
+                {
+                    SaveConnections(dbConnections, cancellationToken);
+                }
             }
             catch (Exception internalEx)
             {
