@@ -971,9 +971,9 @@ public abstract class Cm36XDriverBase : DriverBase
             var ready = false;
             var retryCount = 2;
             var returnVal = 0;
-            // Unlike the loop in Calibrate, this loop does not stop on a negative return code. It
-            // leaves only on an idle flash, a not-calibrated flag, or running out of retries.
-            while (!ready)
+            // Unlike the loop in Calibrate, this loop keeps polling on a warning. It leaves on an
+            // error code, an idle flash, a not-calibrated flag, or running out of retries.
+            while (!ready && returnVal >= (int)ReturnCode.CmdWrn)
             {
                 returnVal = Cm3600SendToCommand!(cmd, bReturnMessage, BufSize);
                 // In Measure, byte 7 of the STR reply is checked for ASCII '0' (48), which is
@@ -1249,7 +1249,7 @@ public abstract class Cm36XDriverBase : DriverBase
 
         logger.LogDebug("CM3600 MDR = {0}", resp);
 
-        if (returnVal > (int)ReturnCode.CmdWrn)
+        if (returnVal >= (int)ReturnCode.CmdWrn)
         {
             for (int i = 0; i < BufSize; i++)
                 response[i] = (char)bReturnMessage[i];
