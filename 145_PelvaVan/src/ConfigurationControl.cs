@@ -229,11 +229,10 @@ namespace PelvaVan
 
 		private void SetCalibrationInterval()
 		{
-			if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue.ToString()))
+			if (int.TryParse(comboBoxCalibrationInterval.EditValue?.ToString(), out int parsedVal))
 			{
-				// Math.Abs turns a typed "-8" into 8. int.Parse throws on text that is not a whole
-				// number.
-				int newVal = Math.Abs(int.Parse(comboBoxCalibrationInterval.EditValue.ToString()));
+				// Math.Abs turns a typed "-8" into 8. Text that is not a whole number is ignored.
+				int newVal = Math.Abs(parsedVal);
 				// Both the EditValueChanged and SelectedIndexChanged events call this method. This
 				// check stops the same value from being written twice.
 				if (newVal != configuration.Configuration[0].CalibrationInterval)
