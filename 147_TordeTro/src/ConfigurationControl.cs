@@ -77,9 +77,9 @@ namespace TordeTro
             checkEditUVNominal.Checked = row.UVFilter == 1;
             checkEditUVCalibrated.Checked = row.UVFilter == 2;
 
-            // Only the local radio is set. The remote radio relies on sharing RadioGroupIndex 6 to
-            // clear itself.
+            // Both trigger radios are set from the stored mode; they share RadioGroupIndex 6.
             radioTriggerLocal.Checked = row.LocalTrigger;
+            radioTriggerRemote.Checked = !row.LocalTrigger;
         }
 
         private void comboBoxEditComPort_SelectedIndexChanged(object sender, EventArgs e)
@@ -89,30 +89,36 @@ namespace TordeTro
 
         private void textEdit1d8_EditValueChanged(object sender, EventArgs e)
         {
-            // Throws FormatException when the text is empty or not an integer, so clearing the
-            // field fails here rather than storing zero. The same holds for the other four burst
+            // An empty or non-integer text stores zero. The same holds for the other four burst
             // counts.
-            configuration.Configuration[0].NumberOfBursts1d8 = int.Parse(textEdit1d8.Text);
+            configuration.Configuration[0].NumberOfBursts1d8 = ParseBursts(textEdit1d8.Text);
+        }
+
+        private static int ParseBursts(string text)
+        {
+            int value;
+            int.TryParse(text, out value);
+            return value;
         }
 
         private void textEdit1d4_EditValueChanged(object sender, EventArgs e)
         {
-            configuration.Configuration[0].NumberOfBursts1d4 = int.Parse(textEdit1d4.Text);
+            configuration.Configuration[0].NumberOfBursts1d4 = ParseBursts(textEdit1d4.Text);
         }
 
         private void textEdit1d2_EditValueChanged(object sender, EventArgs e)
         {
-            configuration.Configuration[0].NumberOfBursts1d2 = int.Parse(textEdit1d2.Text);
+            configuration.Configuration[0].NumberOfBursts1d2 = ParseBursts(textEdit1d2.Text);
         }
 
         private void textEdit1d1_EditValueChanged(object sender, EventArgs e)
         {
-            configuration.Configuration[0].NumberOfBursts1d1 = int.Parse(textEdit1d1.Text);
+            configuration.Configuration[0].NumberOfBursts1d1 = ParseBursts(textEdit1d1.Text);
         }
 
         private void textEdit13d4_EditValueChanged(object sender, EventArgs e)
         {
-            configuration.Configuration[0].NumberOfBursts13d4 = int.Parse(textEdit13d4.Text);
+            configuration.Configuration[0].NumberOfBursts13d4 = ParseBursts(textEdit13d4.Text);
         }
 
         private void checkEditUV_CheckedChanged(object sender, EventArgs e)
