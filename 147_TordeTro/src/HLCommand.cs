@@ -48,12 +48,25 @@ public class HLCommand
             // The frame length is the three hex digits after SOH plus 9 fixed characters; a body
             // of 0x00A gives 19.
             int len = (int.Parse(buffer.Substring(1, 3), NumberStyles.HexNumber)) + 9;
-            // When too much has arrived, keep only the text from the last SOH so the next frame
-            // can resync; an SOH at position 0 leaves the buffer unchanged.
+            // When too much has arrived, a frame at position 0 is checked and a following frame
+            // kept; otherwise keep only the text from the last SOH and check it again.
             if (buffer.Length > len)
             {
-                int iPos = buffer.LastIndexOf(SOH);
-                if (iPos > 0) buffer = buffer.Substring(iPos, buffer.Length - iPos);
+                if (buffer.StartsWith(SOH, StringComparison.Ordinal))
+                {
+                    string rest = buffer.Substring(len);
+                    CheckData(buffer.Substring(0, len));
+                    if (buffer.Length == 0 && rest.StartsWith(SOH, StringComparison.Ordinal)) buffer = rest;
+                }
+                else
+                {
+                    int iPos = buffer.LastIndexOf(SOH);
+                    if (iPos > 0)
+                    {
+                        buffer = buffer.Substring(iPos, buffer.Length - iPos);
+                        COMEvent(e, sender);
+                    }
+                }
             }
             else if (buffer.Length == len)
             {
@@ -173,6 +186,7 @@ public class HLCommand
 
         // Stale input is cleared before sending so an earlier reply is not taken as this one.
         port.DiscardInBuffer();
+        transactReturn = "";
         parameter = "";
         buffer = "";
         dataComplete = false;
