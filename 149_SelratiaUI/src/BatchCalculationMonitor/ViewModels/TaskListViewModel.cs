@@ -293,6 +293,10 @@ public class TaskListViewModel : RamphastosViewModel, IDisposable
             {
                 await this.UpdateSelectedTaskAsync().ConfigureAwait(false);
             }
+            catch(OperationCanceledException exception)
+            {
+                log.Debug(exception);
+            }
             catch(Exception exception)
             {
                 this.log.Error("Error during update: " + exception);
@@ -378,6 +382,7 @@ public class TaskListViewModel : RamphastosViewModel, IDisposable
                 return;
             }
             await this.UpdateTaskInformationAsync(ct).ConfigureAwait(false);
+            this.lastRefresh = DateTime.MinValue;
         }
         catch (Exception exception)
         {
