@@ -577,14 +577,16 @@ public class BetaTestClientViewModel : ColibriViewModel
 			var element = await dataBrowserBizService.LoadElementAsync(libraryDataElement, RamphastosCancellationToken).ConfigureAwait(false);
 			// The cast yields null for any element that is not a Recipe, and that case is reported
 			// by the throw below.
-			recipe = element as Domain.DbEntities.JobAggregate.Recipe;
+			var loadedRecipe = element as Domain.DbEntities.JobAggregate.Recipe;
 
-			if (recipe is null)
+			if (loadedRecipe is null)
 			{
 				// Routed to the catch block, which shows the error; the semaphore is still
 				// released in finally.
 				throw new InvalidOperationException($"Could not load recipe '{libraryDataElement?.Oid}'.");
 			}
+
+			recipe = loadedRecipe;
 
 			OnPropertyChanged(nameof(ResultName));
 			OnPropertyChanged(nameof(CanDownload));
