@@ -21,10 +21,10 @@ public class CalcServerNodeControlBaseViewModel : RamphastosViewModel, IDisposab
 
     /// <summary>
     /// Each source belongs to this view model; once cancelled and disposed, the matching start
-    /// command cannot be reused.
+    /// command replaces it with a new source.
     /// </summary>
-    private readonly CancellationTokenSource cancellationTokenSourceServer = new();
-    private readonly CancellationTokenSource cancellationTokenSourceNode = new();
+    private CancellationTokenSource cancellationTokenSourceServer = new();
+    private CancellationTokenSource cancellationTokenSourceNode = new();
     private CancellationToken cancellationTokenServer;
     private CancellationToken cancellationTokenNode;
     private string currentServerStatus;
@@ -102,6 +102,10 @@ public class CalcServerNodeControlBaseViewModel : RamphastosViewModel, IDisposab
         log.Debug("Starting local CalculationServer.");
         // The token is read from the source before the task starts, and the same token is passed
         // to StartUp.
+        if (cancellationTokenSourceServer.IsCancellationRequested)
+        {
+            cancellationTokenSourceServer = new CancellationTokenSource();
+        }
         cancellationTokenServer = cancellationTokenSourceServer.Token;
         Task.Run(StartServerAsync, cancellationTokenServer);
     }
@@ -109,18 +113,24 @@ public class CalcServerNodeControlBaseViewModel : RamphastosViewModel, IDisposab
     private async Task StartServerAsync()
     {
         CurrentServerStatus = "Starting up CalculationServer...";
-        // The running status is set as soon as StartUp returns its task, not when the server is
-        // actually ready.
-        var task = calculationServer.StartUp(cancellationTokenServer);
-        CurrentServerStatus = "CalculationServer is running.";
         try
         {
-            // WhenAny finishes when the task ends in any state, so faults and cancellation are not
-            // rethrown here.
-            await Task.WhenAny(task).ConfigureAwait(false);
+            // The running status is set as soon as StartUp returns its task, not when the server is
+            // actually ready.
+            var tasks = calculationServer.StartUp(cancellationTokenServer);
+            CurrentServerStatus = "CalculationServer is running.";
+            // The first task to end ends the wait; its cancellation ends it quietly, its fault is
+            // logged and shown.
+            await (await Task.WhenAny(tasks).ConfigureAwait(false)).ConfigureAwait(false);
         }
         catch (OperationCanceledException)
         {
+        }
+        catch (Exception ex)
+        {
+            log.Error(ex);
+            CurrentServerStatus = "CalculationServer failed.";
+            return;
         }
 
         CurrentServerStatus = "CalculationServer stopped.";
@@ -129,6 +139,10 @@ public class CalcServerNodeControlBaseViewModel : RamphastosViewModel, IDisposab
     private void StartNode()
     {
         log.Debug("Starting local CalculationNode.");
+        if (cancellationTokenSourceNode.IsCancellationRequested)
+        {
+            cancellationTokenSourceNode = new CancellationTokenSource();
+        }
         cancellationTokenNode = cancellationTokenSourceNode.Token;
         Task.Run(StartNodeAsync, cancellationTokenNode);
     }
@@ -136,14 +150,20 @@ public class CalcServerNodeControlBaseViewModel : RamphastosViewModel, IDisposab
     private async Task StartNodeAsync()
     {
         CurrentNodeStatus = "Starting up CalculationNode...";
-        var task = calculationNode.StartUp(cancellationTokenNode);
-        CurrentNodeStatus = "CalculationNode is running.";
         try
         {
-            await Task.WhenAny(task).ConfigureAwait(false);
+            var tasks = calculationNode.StartUp(cancellationTokenNode);
+            CurrentNodeStatus = "CalculationNode is running.";
+            await (await Task.WhenAny(tasks).ConfigureAwait(false)).ConfigureAwait(false);
         }
         catch (OperationCanceledException)
         {
+        }
+        catch (Exception ex)
+        {
+            log.Error(ex);
+            CurrentNodeStatus = "CalculationNode failed.";
+            return;
         }
 
         CurrentNodeStatus = "CalculationNode stopped.";
