@@ -415,7 +415,7 @@ public class ColibriViewModel : RamphastosViewModel, IMeasurementSubscriber, INo
 
         if (Root is IMeasurementProvider measurementProvider)
         {
-            await measurementProvider.MeasureAsync(ct).ConfigureAwait(false);
+            return await measurementProvider.MeasureAsync(ct).ConfigureAwait(false);
         }
         // An empty string is returned even when Root cannot measure; only the self-root case
         // returns the ERROR text.
