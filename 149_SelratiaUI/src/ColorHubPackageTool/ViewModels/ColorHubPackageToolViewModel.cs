@@ -47,12 +47,11 @@ public class ColorHubPackageToolViewModel : ColibriViewModel, IRouting, IRouting
     {
         get
         {
-            // Built once and cached, so later changes to the URL, platform or token do not show up
-            // in the JSON.
+            // Built once and cached until TriggerSettingsChange drops the cache, so it is rebuilt
+            // with the current URL, platform and token.
             if (injectionDto == null)
             {
-                // PlatformId and RichClientAccessToken become empty strings when missing;
-                // BackendUrl has no such fallback.
+                // PlatformId, RichClientAccessToken and BackendUrl become empty strings when missing.
                 injectionDto = new ExternalSettingsInjectionDto("1",
                     BackendUrl,
                     PlatformId,
@@ -77,7 +76,7 @@ public class ColorHubPackageToolViewModel : ColibriViewModel, IRouting, IRouting
     }
 
     public string BackendUrl => objectFactory.Create<IUserState>().GetSettingsDto()
-            .ExternalUrlColorHubBackend.TrimEnd( '/' ); 
+            ?.ExternalUrlColorHubBackend?.TrimEnd( '/' ) ?? ""; 
 
     public string RichClientAccessToken => objectFactory.Create<IUserState>().ConcernJwt ?? "";
     
@@ -95,10 +94,11 @@ public class ColorHubPackageToolViewModel : ColibriViewModel, IRouting, IRouting
     }
 
     /// <summary>
-    /// Raises the change only; the cached DTO is not rebuilt here.
+    /// Drops the cached DTO so it is rebuilt on the next read, then raises the change.
     /// </summary>
     public void TriggerSettingsChange()
     {
+        injectionDto = null;
         OnPropertyChanged(nameof(InjectionDtoJson));
     }
 }
