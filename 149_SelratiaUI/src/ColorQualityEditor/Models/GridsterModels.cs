@@ -180,9 +180,9 @@ public class TabProvider : AdvancedNotifyingObject
 		{
 			tab.TabName = tabName;
 		}
-		// The constructor sets a default icon, so this only fires when an ITabViewModel returned a
-		// null icon; an explicit null here can leave the icon null.
-		if (tab.TabIcon == null)
+		// An explicit icon replaces the constructor default or the view model's icon; an
+		// ITabViewModel that returned a null icon can still leave the icon null.
+		if (tabIcon != null)
 		{
 			tab.TabIcon = tabIcon;
 		}
