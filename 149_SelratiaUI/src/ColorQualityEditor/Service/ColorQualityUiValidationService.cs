@@ -278,10 +278,10 @@ public class ColorQualityUiValidationService : IColorQualityUiValidationService
         {
             if (colorQuality.Settings?.TemplateData?.OverBlackMeasurementMandatory is true)
             {
-                // This assumes Target.Measurements is non-null; the base check only warned about
-                // it and did not stop. The loop breaks after the first missing over-black reading,
+                // A missing target gives an empty loop; the base check has already warned about
+                // it. The loop breaks after the first missing over-black reading,
                 // so the warning appears once.
-                foreach (var measurement in colorQuality.Target.Measurements)
+                foreach (var measurement in colorQuality.Target?.Measurements ?? Enumerable.Empty<JobMeasurement>())
                 {
                     if (measurement.HasOverBlackMeasurement is false)
                     {
@@ -313,7 +313,7 @@ public class ColorQualityUiValidationService : IColorQualityUiValidationService
         warnings = new List<ColibriWarning>();
 
         // Recipe step is only applicable to Colorimetric and Colormatch jobs
-        if (colorQuality.JobType.IsCorrection)
+        if (colorQuality.JobType.IsCorrection && colorQuality.Target is not null)
         {
             // For correction jobs, each target measurement must carry a recipe. The first one
             // missing ends the check and sets the out flag to true. In every other case the flag
