@@ -278,7 +278,7 @@ public class JobTargetUiService : IJobTargetUiService
         Type type, string name, Guid oid)
     {
         // Only measurements that fit the condition's facts are counted, while the geometry set
-        // below is built from all of them. A single geometry therefore auto-applies every fitting
+        // below is built from all of them. A single geometry therefore auto-applies the first fitting
         // measurement without asking.
         var filteredJms = jms
             .Where(j => j.GetDataAs<AbstractJobMeasurementData>().FitsFactsFilter(condition))
@@ -306,7 +306,7 @@ public class JobTargetUiService : IJobTargetUiService
                 // filtered jms contains more than one jm but all jms have the same geometry -> use the first one by default
                 if (geometries.Count == 1)
                 {
-                    processJobMeasurements(filteredJms);
+                    processJobMeasurements(filteredJms.Take(1).ToList());
                     return null;
                 }
 
