@@ -576,9 +576,9 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 			switch (args.ActionName)
 			{
 				case "edit-measurement":
-					// The async edit is waited on so the grid action returns only after
-					// reassignment ends; exceptions surface wrapped in an AggregateException.
-					Task.Run(() => EditMeasurementSequenceAsync(args)).Wait();
+					// The async edit runs without blocking the grid action; errors are shown and
+					// logged by the edit itself.
+					_ = EditMeasurementSequenceAsync(args);
 					break;
 				case "enable-disable-sequence":
 					EnableDisableSequence(args);
@@ -657,10 +657,17 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
 
 		private async Task EditMeasurementSequenceAsync(CustomActionEventHandlerArgs args)
 		{
-			var jobSequence = colorQuality.JobSequences.FirstOrDefault(js => js.Oid == args.Oid);
-			if (jobSequence != null)
+			try
 			{
-				await MainViewModel.ReassignMeasurementsAsync(jobSequence).ConfigureAwait(false);
+				var jobSequence = colorQuality.JobSequences.FirstOrDefault(js => js.Oid == args.Oid);
+				if (jobSequence != null)
+				{
+					await MainViewModel.ReassignMeasurementsAsync(jobSequence).ConfigureAwait(false);
+				}
+			}
+			catch (Exception err)
+			{
+				ShowErrorAndLogDetails(logger, err, Selratia.Domain.Constants.ColibriModule.ColibriModuleEnum.ColorQualityEditor, nameof(EditMeasurementSequenceAsync));
 			}
 		}
 	}
