@@ -2,7 +2,6 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Settings;
 
 using Selratia.CustomProperties.Abstractions.PublishedLanguage;
 using Selratia.Domain.Constants;
-using Selratia.Domain.Exceptions;
 using Selratia.Domain.Interfaces.Services;
 using Selratia.Framework.Architecture;
 using Selratia.Framework.Interfaces;
@@ -112,6 +111,9 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
             TimeFormatHhMmSs,
             TimeFormatHhMm,
         };
+
+        this.OnPropertyChanged(nameof(this.DateFormattingTemplates));
+        this.OnPropertyChanged(nameof(this.TimeFormattingTemplates));
     }
 
     /// <summary>
@@ -238,6 +240,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
     {
         this.logger = logger;
         this.propertyTypeCache = propertyTypeCache;
+        this.InitiateDateAndTimeFormattingTemplates();
     }
 
     /// <summary>
@@ -297,7 +300,7 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
 
             this.SchemaStringPreview = schemaString;
 
-            // The date and time template lists are assigned only here, after the property types
+            // The date and time template lists are assigned again here, after the property types
             // have loaded. Each call replaces the previous lists with new instances.
             this.InitiateDateAndTimeFormattingTemplates();
         }
@@ -305,12 +308,6 @@ public class ColorQualitySchemaEditorModalViewModel : ColibriViewModel, IModalDi
         {
             // A cancelled load is expected, for example when the dialog is closed, so it is only
             // logged and not shown to the user.
-            this.logger.Debug(exception);
-        }
-        catch (UserFriendlyException exception)
-        {
-            // UserFriendlyException is logged at debug level only, with no error dialog shown from
-            // here.
             this.logger.Debug(exception);
         }
         catch (Exception exception)
