@@ -466,7 +466,7 @@ public class ColorQualityVisibilitySettingsViewModel : ColibriViewModel, IModalS
                 false,
                 colorQuality.JobType,
                 colorQualityCustomPropertyTypeContainerContainer,
-                colorQuality.Settings?.TemplateData?.JobVisibilitySettings.ShowAllUiParts ?? false,
+                colorQuality.Settings?.TemplateData?.JobVisibilitySettings?.ShowAllUiParts ?? false,
                 true,
                 colorQuality.Settings?.JobAttributeSettings,
                 new EvaluationConditionFilterSettings(),
