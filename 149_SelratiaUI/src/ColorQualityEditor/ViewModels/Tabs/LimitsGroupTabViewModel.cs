@@ -138,17 +138,17 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs
         private void InitializeLimitDetailsViewModel()
         {
             var limitDetailsModels = CreateLimitDetailsModels();
-            // Unlike the field read above, this dereferences TemplateData without a null guard, so
-            // TemplateData must be present here.
+            // Like the field read above, this reads TemplateData with a null guard, so
+            // TemplateData may be absent here.
             limitsDetailsViewModel.Initialize(limitDetailsModels, ColorQuality.Settings.LimitTemplate, ColorQuality.Settings.JobAttributeSettings,
-                ColorQuality.IsTemplate, ColorQuality.Settings.TemplateData.JobVisibilitySettings, Delete);
+                ColorQuality.IsTemplate, ColorQuality.Settings.TemplateData?.JobVisibilitySettings, Delete);
         }
 
         private void UpdateLimitDetailsViewModel()
         {
             var limitDetailsModels = CreateLimitDetailsModels();
             limitsDetailsViewModel.Update(limitDetailsModels, ColorQuality.Settings.LimitTemplate, ColorQuality.Settings.JobAttributeSettings,
-                ColorQuality.IsTemplate, ColorQuality.Settings.TemplateData.JobVisibilitySettings, Delete);
+                ColorQuality.IsTemplate, ColorQuality.Settings.TemplateData?.JobVisibilitySettings, Delete);
         }
 
         private void Delete(LimitDetailsModel limitDetailsModel)
@@ -223,7 +223,7 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Tabs
                 groupTypeModels,
                 targetModelsPerGroupTypeAndCondition,
                 ColorQuality.IsTemplate,
-                ColorQuality.Settings.LimitTemplate, ColorQuality.Settings.JobAttributeSettings, ColorQuality.Settings.TemplateData.JobVisibilitySettings, AddNewLimitAction);
+                ColorQuality.Settings.LimitTemplate, ColorQuality.Settings.JobAttributeSettings, ColorQuality.Settings.TemplateData?.JobVisibilitySettings, AddNewLimitAction);
 
             // The dialog calls AddNewLimitAction with the chosen limit models; nothing is added
             // until it does.
