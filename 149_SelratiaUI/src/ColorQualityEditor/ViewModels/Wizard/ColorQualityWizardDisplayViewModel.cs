@@ -42,6 +42,7 @@ public class ColorQualityWizardDisplayViewModel : ColibriViewModel, IColorQualit
     private ColorQuality realColorQuality;
     private ColorQuality colorQuality;
     private ColorQuality tabsInitializedForColorQuality;
+    private ColorQuality tabsWorkingColorQuality;
     private TabMenuViewModel tabMenuViewModel;
     private string settingsTitle;
     private readonly object enterExitValidLocker = new object();
@@ -326,6 +327,10 @@ public class ColorQualityWizardDisplayViewModel : ColibriViewModel, IColorQualit
                     // exit.
                     colorQuality = fakeColorQualityService.CreateSupplementedClone(realColorQuality, 0, 0.01, true);
                 }
+                else
+                {
+                    colorQuality = tabsWorkingColorQuality;
+                }
             }
             else
             {
@@ -337,6 +342,7 @@ public class ColorQualityWizardDisplayViewModel : ColibriViewModel, IColorQualit
             {
                 InitTabs();
                 tabsInitializedForColorQuality = aColorQuality;
+                tabsWorkingColorQuality = colorQuality;
             }
 
             if (colorQuality.JobSequences != null && colorQuality.JobSequences.Any())
