@@ -480,6 +480,13 @@ public class ColorQualityWizardMainViewModel: ColibriViewModel, IDisposable, ICl
 
         try
         {
+            if (!CheckCurrentStepValidWithErrorMessage())
+            {
+                return;
+            }
+
+            await ExitCurrentStepAsync().ConfigureAwait(false);
+
             SaveColorQualityJobAsTemplateCommand.SaveColorQualityJobAsTemplateCommandParameters saveColorQualityJobAsTemplateCommandParameters = new SaveColorQualityJobAsTemplateCommand.SaveColorQualityJobAsTemplateCommandParameters(colorQuality, FolderType, Root as IMainViewModel, null, colorQuality.Name);
 
             var command = await saveColorQualityJobAsTemplateCommand.ExecuteAsync(saveColorQualityJobAsTemplateCommandParameters, CancellationToken);
@@ -763,7 +770,7 @@ public class ColorQualityWizardMainViewModel: ColibriViewModel, IDisposable, ICl
 
     private void UpdateSettings()
     {
-        GetOrCreateTargetViewModel().UpdateSettings(colorQuality.Settings);
+        GetOrCreateTargetViewModel()?.UpdateSettings(colorQuality.Settings);
         GetOrCreateLimitsViewModel().UpdateSettings(colorQuality.Settings);
     }
 
