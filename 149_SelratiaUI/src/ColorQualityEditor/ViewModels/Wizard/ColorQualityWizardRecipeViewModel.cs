@@ -497,9 +497,15 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels.Wizard
                 }
 
                 Guid colorantSetOid = result.ColorantSetOid ?? Guid.Empty;
-                // Unlike the template path, a missing colorant set is not checked here and goes
-                // straight into CreatePartialFormulation.
+                // As in the template path, a missing colorant set shows an error and stops here.
                 ColorantSet colorantSet = await colorantSetWithoutCalibrationSamplesCache.GetColorantSetByOidAsync(colorantSetOid, RamphastosCancellationToken).ConfigureAwait(false);
+
+                if (colorantSet == null)
+                {
+                    logger.WarnFormat("No ColorantSet available for '{0}' ({1}). ColorantSet OID = ({2}).", result.Name, result.Oid, colorantSetOid);
+                    ShowError(LiteralsResx.MissingColorantSet);
+                    return;
+                }
 
                 IPartialFormulation partialFormulation = formulationService.CreatePartialFormulation(colorantSet, result.CalculationParameters.CoatingTypeEnum);
                 formulationService.CalculateBatch(partialFormulation, result);
