@@ -239,14 +239,14 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
                 string dataEncoding = "base64";
                 string data;
                 // SVG is text, so it is embedded as UTF-8 markup with the image/svg+xml type
-                // instead of base64.
+                // instead of base64, '%' and '#' percent-encoded (a '#' would start the URI's fragment).
                 if (type.ToLower() == "svg")
                 {
                     type = "svg+xml";
                     dataEncoding = "utf8";
                     using (StreamReader sr = new StreamReader(memStreamTemp, Encoding.UTF8))
                     {
-                        data = sr.ReadToEnd();
+                        data = sr.ReadToEnd().Replace("%", "%25").Replace("#", "%23");
                     }
                 }
                 else
