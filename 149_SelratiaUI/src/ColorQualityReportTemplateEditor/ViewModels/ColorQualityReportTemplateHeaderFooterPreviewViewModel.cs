@@ -123,6 +123,8 @@ public class ColorQualityReportTemplateHeaderFooterPreviewViewModel : ColibriVie
         else if (e.PropertyName is not ("TrackingState" or "ModificationDate" or "Folder" or "Blob"))
         {
             OnPropertyChanged(e.PropertyName);
+            if (ReferenceEquals(sender, ColorQualityReportTemplate) && e.PropertyName == "BackgroundColor") OnPropertyChanged(nameof(PageBackgroundColor));
+            if (e.PropertyName is "MarginTop" or "MarginBottom") OnPropertyChanged(nameof(MarginPageTopBottom));
         }
     }
 
