@@ -41,6 +41,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
         private float margin;
         private string currentJobLayoutTabType;
         private string currentSequencePrintType;
+        private readonly object gridsterLock = new object();
 
         public event PageTypeChangedEventHandler PageTypeChanged;
 
@@ -181,6 +182,8 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
             {
                 await wizardLayoutViewModel.OnLoadingChanged(true);
 
+                lock (gridsterLock)
+                {
                 // A value that is not a GUID changes nothing, but the loading flag is still
                 // cleared below.
                 if (Guid.TryParse(value, out var oldJobLayoutTabTypeOidGuid))
@@ -216,6 +219,7 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
                         OldPageType = oldJobLayoutTabTypeOid,
                         NewPageType = JobLayoutTabType.TryGetFromGuid(oldJobLayoutTabTypeOidGuid)
                     });
+                }
                 }
 
                 // Reached on both branches, so the loading state is cleared even when the value
@@ -363,53 +367,65 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
         [RamphastosCommand]
         public void AddNewLabel()
         {
-            // The new Id is the current item count; after a removal it can repeat an Id that is
-            // still in use.
-            var id = GridsterViewModel.GridsterItems.Count.ToString();
+            lock (gridsterLock)
+            {
+                // The new Id is the current item count; after a removal it can repeat an Id that is
+                // still in use.
+                var id = GridsterViewModel.GridsterItems.Count.ToString();
 
-            var newGridsterItem = CreateLabelGridsterItem(id);
+                var newGridsterItem = CreateLabelGridsterItem(id);
 
-            // The stored item copies only size and position; label text and data field choice are
-            // not stored here.
-            CurrentColorQualityReportTemplateLayoutPage.ReportTemplateGridsterItems.Add(
-                CreateReportTemplateGridsterItem(newGridsterItem));
-            GridsterViewModel.GridsterItems.Add(newGridsterItem);
+                // The stored item copies only size and position; label text and data field choice are
+                // not stored here.
+                CurrentColorQualityReportTemplateLayoutPage.ReportTemplateGridsterItems.Add(
+                    CreateReportTemplateGridsterItem(newGridsterItem));
+                GridsterViewModel.GridsterItems.Add(newGridsterItem);
+            }
         }
 
         [RamphastosCommand]
         public void AddNewDataField()
         {
-            var id = GridsterViewModel.GridsterItems.Count.ToString();
+            lock (gridsterLock)
+            {
+                var id = GridsterViewModel.GridsterItems.Count.ToString();
 
-            var newGridsterItem = CreateDataFieldGridsterItem(id);
+                var newGridsterItem = CreateDataFieldGridsterItem(id);
 
-            CurrentColorQualityReportTemplateLayoutPage.ReportTemplateGridsterItems.Add(
-                CreateReportTemplateGridsterItem(newGridsterItem));
-            GridsterViewModel.GridsterItems.Add(newGridsterItem);
+                CurrentColorQualityReportTemplateLayoutPage.ReportTemplateGridsterItems.Add(
+                    CreateReportTemplateGridsterItem(newGridsterItem));
+                GridsterViewModel.GridsterItems.Add(newGridsterItem);
+            }
         }
 
         [RamphastosCommand]
         public void AddNewWidget()
         {
-            var id = GridsterViewModel.GridsterItems.Count.ToString();
-            // Takes the first authorised widget type, so this throws if the page type authorises
-            // none.
-            var allowedWidgetTypes = JobLayoutTabType.TryGetFromGuid(CurrentJobLayoutTabTypeOid).AuthorizedWidgetsForReportTemplates();
+            lock (gridsterLock)
+            {
+                var id = GridsterViewModel.GridsterItems.Count.ToString();
+                // Takes the first authorised widget type, so this throws if the page type authorises
+                // none.
+                var allowedWidgetTypes = JobLayoutTabType.TryGetFromGuid(CurrentJobLayoutTabTypeOid).AuthorizedWidgetsForReportTemplates();
 
-            var viewModel = CreateColorQualityWizardWidgetChooserViewModel(allowedWidgetTypes, allowedWidgetTypes.ElementAt(0).Oid);
-            var newGridsterItem = CreateWidgetGridsterItem(viewModel, id, IsFullWidthNecessary(viewModel.SelectedWidgetTypeOid));
+                var viewModel = CreateColorQualityWizardWidgetChooserViewModel(allowedWidgetTypes, allowedWidgetTypes.ElementAt(0).Oid);
+                var newGridsterItem = CreateWidgetGridsterItem(viewModel, id, IsFullWidthNecessary(viewModel.SelectedWidgetTypeOid));
 
-            CurrentColorQualityReportTemplateLayoutPage.ReportTemplateGridsterItems.Add(
-                CreateReportTemplateGridsterItem(newGridsterItem, allowedWidgetTypes.ElementAt(0).Oid));
-            GridsterViewModel.GridsterItems.Add(newGridsterItem);
+                CurrentColorQualityReportTemplateLayoutPage.ReportTemplateGridsterItems.Add(
+                    CreateReportTemplateGridsterItem(newGridsterItem, allowedWidgetTypes.ElementAt(0).Oid));
+                GridsterViewModel.GridsterItems.Add(newGridsterItem);
+            }
         }
 
         [RamphastosCommand]
         public void ClearPage()
         {
-            // Only the grid items are cleared; the items stored on the layout page are left as
-            // they are.
-            GridsterViewModel.GridsterItems.Clear();
+            lock (gridsterLock)
+            {
+                // Only the grid items are cleared; the items stored on the layout page are left as
+                // they are.
+                GridsterViewModel.GridsterItems.Clear();
+            }
         }
 
         private static ReportTemplateGridsterItem CreateReportTemplateGridsterItem(GridsterItem gridsterItem)
@@ -768,14 +784,17 @@ namespace Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels
 
         private void OnRemoveGridsterItem(object sender, RemoveElementEventArgs e)
         {
-            foreach (var gridsterItem in GridsterViewModel.GridsterItems)
+            lock (gridsterLock)
             {
-                // Removing inside the loop is followed straight away by a return, so the
-                // enumeration is never advanced after the collection changes.
-                if (gridsterItem.Hash == e.GridsterItem.Hash)
+                foreach (var gridsterItem in GridsterViewModel.GridsterItems)
                 {
-                    GridsterViewModel.GridsterItems.Remove(gridsterItem);
-                    return;
+                    // Removing inside the loop is followed straight away by a return, so the
+                    // enumeration is never advanced after the collection changes.
+                    if (gridsterItem.Hash == e.GridsterItem.Hash)
+                    {
+                        GridsterViewModel.GridsterItems.Remove(gridsterItem);
+                        return;
+                    }
                 }
             }
         }
