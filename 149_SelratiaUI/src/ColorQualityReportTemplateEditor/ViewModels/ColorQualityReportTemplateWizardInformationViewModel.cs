@@ -761,12 +761,12 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
         if (IsBold)
         {
             if ((CurrentFontStyle).HasFlag(ColorQualityReportFontStyle.Bold))
-                CurrentFontStyle = (currentFontStyle & ~ColorQualityReportFontStyle.Bold);
+                CurrentFontStyle = (CurrentFontStyle & ~ColorQualityReportFontStyle.Bold);
         }
         else
         {
             if (!(CurrentFontStyle).HasFlag(ColorQualityReportFontStyle.Bold))
-                CurrentFontStyle = (currentFontStyle | ColorQualityReportFontStyle.Bold);
+                CurrentFontStyle = (CurrentFontStyle | ColorQualityReportFontStyle.Bold);
         }
         OnPropertyChanged(nameof(IsBold));
     }, nameof(BoldCommand));
@@ -780,12 +780,12 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
         if (IsItalic)
         {
             if ((CurrentFontStyle).HasFlag(ColorQualityReportFontStyle.Italic))
-                CurrentFontStyle = (currentFontStyle & ~ColorQualityReportFontStyle.Italic);
+                CurrentFontStyle = (CurrentFontStyle & ~ColorQualityReportFontStyle.Italic);
         }
         else
         {
             if (!(CurrentFontStyle).HasFlag(ColorQualityReportFontStyle.Italic))
-                CurrentFontStyle = (currentFontStyle | ColorQualityReportFontStyle.Italic);
+                CurrentFontStyle = (CurrentFontStyle | ColorQualityReportFontStyle.Italic);
         }
         OnPropertyChanged(nameof(IsItalic));
     }, nameof(ItalicCommand));
@@ -799,12 +799,12 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
         if (IsUnderlined)
         {
             if ((CurrentFontStyle).HasFlag(ColorQualityReportFontStyle.Underline))
-                CurrentFontStyle = (currentFontStyle & ~ColorQualityReportFontStyle.Underline);
+                CurrentFontStyle = (CurrentFontStyle & ~ColorQualityReportFontStyle.Underline);
         }
         else
         {
             if (!(CurrentFontStyle).HasFlag(ColorQualityReportFontStyle.Underline))
-                CurrentFontStyle = (currentFontStyle | ColorQualityReportFontStyle.Underline);
+                CurrentFontStyle = (CurrentFontStyle | ColorQualityReportFontStyle.Underline);
         }
         OnPropertyChanged(nameof(IsUnderlined));
     }, nameof(UnderlineCommand));
@@ -818,12 +818,12 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
         if (IsStrikeout)
         {
             if ((CurrentFontStyle).HasFlag(ColorQualityReportFontStyle.Strikeout))
-                CurrentFontStyle = (currentFontStyle & ~ColorQualityReportFontStyle.Strikeout);
+                CurrentFontStyle = (CurrentFontStyle & ~ColorQualityReportFontStyle.Strikeout);
         }
         else
         {
             if (!(CurrentFontStyle).HasFlag(ColorQualityReportFontStyle.Strikeout))
-                CurrentFontStyle = (currentFontStyle | ColorQualityReportFontStyle.Strikeout);
+                CurrentFontStyle = (CurrentFontStyle | ColorQualityReportFontStyle.Strikeout);
         }
         OnPropertyChanged(nameof(IsStrikeout));
     }, nameof(StrikeoutCommand));
