@@ -553,14 +553,19 @@ public class ColorQualityReportTemplateWizardMainViewModel : ColibriViewModel,
                              // AddLayoutPage. Otherwise the heavy work starts before the loading
                              // screen appears.
                              Loading = true;
-                             // Make sure the loading screen is displayed
-                             await SleepService.WaitForLoadingAnimationAsync(CancellationToken.None).ConfigureAwait(false);
-                             // layoutViewModel is used without a null check. This relies on the
-                             // to-do list only being visible on the layout step, and navigating
-                             // there creates the layout view model first.
-                             layoutViewModel.AddLayoutPage(e.ListEntry.Oid);
-                             ToDoListViewModel.SetListEntryToDone(e.ListEntry.Oid);
-                             Loading = false;
+                             try {
+                                 // Make sure the loading screen is displayed
+                                 await SleepService.WaitForLoadingAnimationAsync(CancellationToken.None).ConfigureAwait(false);
+                                 // layoutViewModel is used without a null check. This relies on the
+                                 // to-do list only being visible on the layout step, and navigating
+                                 // there creates the layout view model first.
+                                 layoutViewModel.AddLayoutPage(e.ListEntry.Oid);
+                                 ToDoListViewModel.SetListEntryToDone(e.ListEntry.Oid);
+                             } catch (Exception ex) {
+                                 ShowErrorAndLogDetails(log, ex, ColibriModule.ColibriModuleEnum.ColorQuality, nameof(OnToDoListEntryClicked));
+                             } finally {
+                                 Loading = false;
+                             }
                          } else {
                              layoutViewModel.MoveToFirstLayoutPageWithPageType(e.ListEntry.Oid);
                          }
