@@ -48,7 +48,6 @@ public class DeleteCommand(
     private readonly IColibriLoggerSingleton logger = logger;
     private readonly IBrandAndDesignService brandAndDesignService = brandAndDesignService;
     private readonly IObjectFactory objectFactory = objectFactory;
-    private IBaseRepository? repository = null;
     private CancellationToken currentCancellationToken = CancellationToken.None;
 
     /// <summary>
@@ -89,10 +88,9 @@ public class DeleteCommand(
             }
 
             ICommandResultBase commandResult = await this.OnExecuteAsync(parameters, folderType, entitiesOfType, ct);
-            // This compares against a freshly created success result. Unless CommandResult defines
-            // value equality, this is a reference comparison, and every pass result would replace
-            // the earlier one.
-            if (commandResult != CommandResult.CreateSuccessCommandResult())
+            // Only a failed pass result replaces the overall result, so a later success does not
+            // hide an earlier failure.
+            if (!commandResult.Success)
             {
                 result = commandResult;
             }
@@ -177,11 +175,11 @@ public class DeleteCommand(
         // The group is never empty here, because MapFolderType grouping only yields types that are
         // present in the list.
         Type type = entities.First().GetType();
-        this.repository = this.repositoryInterfaceCollator.GetBaseRepository(type);
+        var repository = this.repositoryInterfaceCollator.GetBaseRepository(type);
 
         // A non-blank string is the confirmation text to show. Null or whitespace means the delete
         // can go ahead without asking.
-        string? str = await BaseRepositoryDeleteExtension.DeleteRequiresUserApprovalAsync(this.repository, entities, folderType, ct).ConfigureAwait(false);
+        string? str = await BaseRepositoryDeleteExtension.DeleteRequiresUserApprovalAsync(repository, entities, folderType, ct).ConfigureAwait(false);
         if (!string.IsNullOrWhiteSpace(str))
         {
             // The dialog is not awaited, so success is returned before the user answers. Declining
@@ -219,7 +217,7 @@ public class DeleteCommand(
             progress.ProgressChanged += ProgressReport;
             try
             {
-                var logEntry = await this.repository.DeleteAsync(entities, folderType, this.currentCancellationToken, progress).ConfigureAwait(false)
+                var logEntry = await repository.DeleteAsync(entities, folderType, this.currentCancellationToken, progress).ConfigureAwait(false)
                     ? string.Format(LiteralsResx.DeleteEntitiesSuccessful, entities.Count)
                     : string.Format(LiteralsResx.DeleteEntitiesFailed, entities.Count);
 
