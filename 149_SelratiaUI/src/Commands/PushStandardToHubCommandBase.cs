@@ -59,9 +59,9 @@ public abstract class PushStandardToHubCommandBase :
         }
 
         // A non-empty folder Oid allows pushing the whole folder; otherwise the first item must be
-        // a sample or search result.
+        // a sample, a standard or a search result.
         var isFolderStandard = contextMenuParameters.FolderOid != Guid.Empty;
-        var isItemPushable = firstItem is IPreviewSample || firstItem is IPreviewSearchResult;
+        var isItemPushable = firstItem is IPreviewSample || firstItem is IPreviewSearchResult || firstItem is IPreviewStandard;
 
         return isFolderStandard || isItemPushable;
     }
