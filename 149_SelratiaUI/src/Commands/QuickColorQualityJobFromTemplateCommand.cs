@@ -101,8 +101,8 @@ public class QuickColorQualityJobFromTemplateCommand : BaseCommandAsyncWithBaseR
         CancellationToken cancellationToken
         )
     {
-        // This is only a precheck that at least one usable element exists; the full selection is
-        // still passed to the loader below.
+        // This is only a precheck that at least one usable element exists; only the allowed
+        // elements are passed to the loader below.
         if (parameters.Elements.FirstOrDefault(IsAllowedElement) is null)
         {
             Logger.Debug("No valid elements selected.");
@@ -122,7 +122,8 @@ public class QuickColorQualityJobFromTemplateCommand : BaseCommandAsyncWithBaseR
         var allowedElements = new List<ModelBase>();
         // The loader may return fewer items than were selected; a shortfall is logged, and only an
         // empty load aborts the command.
-        var loaded = await dataBrowserBizService.LoadElementsAsync(parameters.Elements, cancellationToken).ConfigureAwait(false);
+        var selectedElements = parameters.Elements.Where(IsAllowedElement).ToList();
+        var loaded = await dataBrowserBizService.LoadElementsAsync(selectedElements, cancellationToken).ConfigureAwait(false);
         allowedElements.AddRange(loaded);
 
         Logger.DebugFormat(
@@ -132,7 +133,7 @@ public class QuickColorQualityJobFromTemplateCommand : BaseCommandAsyncWithBaseR
             whiteLabelService.JobName()
         );
 
-        if (parameters.Elements.Count != allowedElements.Count)
+        if (selectedElements.Count != allowedElements.Count)
         {
             Logger.WarnFormat("Could not load all desired elements for the quick {0} job!", whiteLabelService.JobName());
         }
