@@ -378,6 +378,7 @@ public class FolderNavigationContextMenuUiService
                                     // This catch is the only place exceptions from the background
                                     // delete surface, because the surrounding task is never
                                     // awaited.
+                                    dataViewModel.ShowNotLoading();
                                     dataViewModel.ShowErrorAndLogDetails(logger, e, ColibriModule.ColibriModuleEnum.UI, nameof(ExecuteContextMenuCommandsAsync));
                                 }
                             }, linkedToken.Token);
