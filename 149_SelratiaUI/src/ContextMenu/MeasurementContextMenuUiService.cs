@@ -135,13 +135,13 @@ public class MeasurementContextMenuUiService
 
             if (itemId.Equals(QuickStandardCommandId))
             {
-                // The menu item is built with FolderType.Standard, but this call passes
-                // FolderType.ColorQuality.
+                // The menu item is built with FolderType.Standard, and this call passes
+                // the same FolderType.Standard.
                 return await quickStandardCommand.ExecuteAsync(
                     new OpenPreviewElementsCommandParameters(
                         items,
                         mainViewModel,
-                        FolderType.ColorQuality),
+                        FolderType.Standard),
                     cancellationToken).ConfigureAwait(false);
             }
 
