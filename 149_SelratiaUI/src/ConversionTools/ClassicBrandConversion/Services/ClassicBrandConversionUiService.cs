@@ -28,6 +28,7 @@ public class ClassicBrandConversionUiService
     private readonly IFolderRepository folderRepository;
     private readonly IObjectFactory objectFactory;
     private readonly Domain.Interfaces.Factory.IFolderFactory folderFactory;
+    private readonly AsyncLocal<Guid> rootTargetFolderOid = new AsyncLocal<Guid>();
 
     public ClassicBrandConversionUiService(IColibriLoggerSingleton logger,
         IClassicBrandToBrandAndDesignConverter classicBrandToBrandAndDesignConverter, IBrandRepository brandRepository,
@@ -105,6 +106,7 @@ public class ClassicBrandConversionUiService
         }
         
         progress?.Report(new ProgressInformation(Localization.Abstractions.LiteralsResx.Started));
+        rootTargetFolderOid.Value = brandTargetFolderOid;
         await ConvertBrandsInFolderAndChildFoldersRecursively(brandSourceFolderOid, brandTargetFolderOid, dryRun,
             brandConversionSettings, logViewModel, progress, ct).ConfigureAwait(false);
         progress?.Report(new ProgressInformation(Localization.Abstractions.LiteralsResx.COMPLETED));
@@ -134,7 +136,7 @@ public class ClassicBrandConversionUiService
         {
             // Skips the target folder when it lies inside the source, so converted output is not
             // read back in as source.
-            if (subSourceFolder.Oid == targetFolderOid)
+            if (subSourceFolder.Oid == targetFolderOid || subSourceFolder.Oid == rootTargetFolderOid.Value)
             {
                 continue;
             }
