@@ -22,7 +22,7 @@ namespace Selratia.Ui.CustomProperties.Models
         /// A missing sort order becomes 0.
         /// </summary>
         public PropertyEnumerationUiModel(IReadOnlyPropertyEnumerationWithOid readOnlyPropertyEnumerationWithOid)
-        : this(readOnlyPropertyEnumerationWithOid.GetPropertyValue(), readOnlyPropertyEnumerationWithOid.GetSortOrder() ?? 0, readOnlyPropertyEnumerationWithOid.GetLabel(), readOnlyPropertyEnumerationWithOid.GetAllowedParentValuesRegEx())
+        : this(readOnlyPropertyEnumerationWithOid.Oid, readOnlyPropertyEnumerationWithOid.GetPropertyValue() ?? "", readOnlyPropertyEnumerationWithOid.GetSortOrder() ?? 0, readOnlyPropertyEnumerationWithOid.GetLabel() ?? "", readOnlyPropertyEnumerationWithOid.GetAllowedParentValuesRegEx() ?? "")
         {
         }
         public PropertyEnumerationUiModel(CustomPropertyEnumerationReadOnlyModel customPropertyEnumerationReadOnlyModel)
