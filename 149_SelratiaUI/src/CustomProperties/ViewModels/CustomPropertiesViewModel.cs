@@ -137,6 +137,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels
                 // so every node picks up the new mode.
                 editMode = value;
                 SetViewModelCollection();
+                UpdateParentChildRelationConstraints(RamphastosCancellationToken);
             }
         }
 
@@ -303,6 +304,8 @@ namespace Selratia.Ui.CustomProperties.ViewModels
                 // Checkbox visibility is given only to roots. AddChildren does not set it on
                 // children.
                 viewModel.ShowCheckboxes = showCheckboxes;
+                viewModel.RightAligned = rightAligned;
+                viewModel.AlwaysShowCheckbox = showAllFilter;
                 viewModels.Add(viewModel);
                 AddChildren(root.ChildProperties, viewModel);
             }
