@@ -101,8 +101,8 @@ namespace Selratia.Ui.CustomProperties.ViewModels
                 // through Property.IsChecked.
                 SetValue(ref showCheckboxes, value);
                 PropertyViewModel.ShowCheckboxes = value;
-                // CheckPermissions reads property.Type without a null check, so this setter needs
-                // Property assigned first.
+                // CheckPermissions does nothing until Property is assigned; assigning it reruns
+                // the check.
                 CheckPermissions();
             }
         }
@@ -207,6 +207,11 @@ namespace Selratia.Ui.CustomProperties.ViewModels
         /// </summary>
         private void CheckPermissions()
         {
+            if (property == null)
+            {
+                return;
+            }
+
             var noReadAccessToAnyEntity = true;
             var noUpdateAccessToAnyEntity = true;
             var principal = objectFactory.Create<IUserState>().Principal;
