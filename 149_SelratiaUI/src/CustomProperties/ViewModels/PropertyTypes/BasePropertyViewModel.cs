@@ -35,12 +35,12 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
         public BasePropertyViewModel()
         {
             // Dependency Injection constructor
+            log = ServiceLocator.ObjectFactory.CreateLogger(typeof(BasePropertyViewModel));
         }
 
         protected BasePropertyViewModel(SearchCustomProperty property)
         {
-            // Only the typed constructor creates the logger; a model built with the injection
-            // constructor has none, and IsValid logs through it when a value fails.
+            // Both constructors create the logger; IsValid logs through it when a value fails.
             Property = property ?? throw new ArgumentNullException(nameof(property));
             log = ServiceLocator.ObjectFactory.CreateLogger(typeof(BasePropertyViewModel));
         }
