@@ -16,7 +16,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
 
         private string ToInternalDateTimeString(DateTime value)
         {
-            return value.ToString("dd.MM.yyyy");
+            return value.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
         }
 
         private DateTime? ParseInternalDateTime(string propertyValue)
