@@ -78,7 +78,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
                     var cleanedTime = PropertyValue.Value;
                     // Round-tripping through "HH:mm" drops seconds and milliseconds, so 14:35:59.5
                     // becomes 14:35 before it joins the new date.
-                    cleanedTime = DateTime.ParseExact(cleanedTime.ToString(TimeFormat), TimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                    cleanedTime = DateTime.ParseExact(cleanedTime.ToString(TimeFormat, CultureInfo.InvariantCulture), TimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
                     timeOfDay = cleanedTime.TimeOfDay;
                     var date = value.Value;
                     // Only the date part comes from the picker; the time stays as it was, or
@@ -129,7 +129,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
                         if (PropertyValue == null)
                         {
                             //We use Today as the Date if there is no previous value
-                            var cleanedTime = date.ToString(TimeFormat);
+                            var cleanedTime = date.ToString(TimeFormat, CultureInfo.InvariantCulture);
                             // With no previous value, ParseExact with only a time gives today's
                             // date plus the entered time.
                             PropertyValue =
@@ -141,7 +141,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
                         }
                         else
                         {
-                            var cleanedTime = date.ToString(TimeFormat);
+                            var cleanedTime = date.ToString(TimeFormat, CultureInfo.InvariantCulture);
                             var timeOfDay =
                                 DateTime.ParseExact(
                                     cleanedTime,
