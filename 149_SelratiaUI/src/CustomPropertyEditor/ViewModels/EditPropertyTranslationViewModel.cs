@@ -344,7 +344,7 @@ public class EditPropertyTranslationViewModel : ColibriViewModel, IModalDialogVi
         //Reset if selected language was deleted
         if (rowToRemove?.Oid == PropertyTypeTranslationsGridViewModel.FirstSelectedElementOid)
         {
-            ShowEnumerationsByLanguageCode(null);
+            EnumerationTranslationsForGrid.Clear();
         }
         
         // When no row matched the oid, this adds null to the delete list.
