@@ -187,6 +187,8 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                     SelectedUserGroups.Add(userGroup.Name);
                 }
             }
+
+            OnPropertyChanged(nameof(SelectedUserGroups));
         }
     }
 }
