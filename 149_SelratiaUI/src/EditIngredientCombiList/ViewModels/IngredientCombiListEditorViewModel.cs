@@ -162,9 +162,9 @@ public class IngredientCombiListEditorViewModel
     }
 
     /// <summary>
-    /// Setting a non-empty value starts a reload of the grid on a background task and returns
-    /// without waiting for it. An empty value only stores the value. Because DummyColorantSetOid is
-    /// also Guid.Empty, choosing the "-" entry does not start a load through this setter.
+    /// Setting a value starts a reload of the grid on a background task and returns without
+    /// waiting for it. Choosing the "-" entry (Guid.Empty) also starts a load, which shows the lists
+    /// of every colorant set.
     /// </summary>
     public Guid CurrentColorantSetOid
     {
@@ -172,11 +172,6 @@ public class IngredientCombiListEditorViewModel
         set
         {
             SetValue(ref currentColorantSetOid, value);
-
-            if (currentColorantSetOid == Guid.Empty)
-            {
-                return;
-            }
 
             // The setter cannot be async, so the load runs detached. Any errors are handled inside
             // LoadIngredientCombiListCollectionAsync.
@@ -369,7 +364,11 @@ public class IngredientCombiListEditorViewModel
                     RamphastosMessageBox.Show(result.Message, LiteralsResx.WARNING, MessageBoxButtons.Ok);
                 }
 
-            }, RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current);
+            }, RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current).Unwrap().ContinueWith(t =>
+            {
+                RamphastosMessageBox.Show(LiteralsResx.ERROR, string.Empty, MessageBoxButtons.Ok);
+                logger.Error("Error while executing ExecuteContextMenuCommand command", t.Exception!.GetBaseException());
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         catch (Exception e)
         {
@@ -412,13 +411,6 @@ public class IngredientCombiListEditorViewModel
 
         try
         {
-            if (CurrentColorantSetOid == Guid.Empty)
-            {
-                logger.Warn("No ColorantSet selected.");
-                Loading = false;
-                return;
-            }
-
             CurrentIngredientCombiListOid = Guid.Empty;
             IngredientCombiListGridViewModel.UpdateViewWithSelections(null, new List<IngredientCombiListPreview>());
 
@@ -759,14 +751,21 @@ public class IngredientCombiListEditorViewModel
 
         var ingredientCombiList = ingredientCombiListService.FromImportExportModel(combiListModel, colorantSetDTM);
 
-        // With overwrite, the imported oid becomes current and the delete command runs before
-        // saving. Without it, an existing list with the same oid stops the import with only a log
+        // With overwrite, the imported oid becomes current and the list with that oid is deleted
+        // before saving. Without it, an existing list with the same oid stops the import with only a log
         // entry and no toast.
         if (overwrite)
         {
             CurrentIngredientCombiListOid = ingredientCombiList.Oid;
 
-            await Task.Run(DeleteCommand.Execute);
+            var deleted = await ingredientCombiListRepository.DeleteAsync(ingredientCombiList.Oid, RamphastosCancellationToken)
+                .ConfigureAwait(false);
+
+            if (deleted)
+            {
+                await LoadIngredientCombiListCollectionAsync()
+                    .ConfigureAwait(false);
+            }
         }
         else
         {
