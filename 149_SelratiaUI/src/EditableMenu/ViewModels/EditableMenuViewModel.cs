@@ -150,7 +150,7 @@ namespace Selratia.Ui.EditableMenu.ViewModels
                         if (rowToDelete == null) { return; }
                         // The index is read before removal because the successor is chosen by the
                         // old position.
-                        var index = rowToDelete.Index;
+                        var index = editableMenuEntries.IndexOf(rowToDelete);
                         EditableMenuEntries.Remove(rowToDelete);
                         // Renumbering must precede FindNewCurrentEntry, which looks entries up by
                         // position.
