@@ -84,8 +84,8 @@ public class EvaluationViewModel : ColibriViewModel, IRouting, IExternalSettings
     public string SessionId => colibriSessionIdProvider.SessionId;
     
     /// <summary>
-    /// Built once and cached, so later changes to the backend URL, token or session id are not
-    /// reflected in this JSON even when TriggerSettingsChange raises the notification.
+    /// Built once and cached; TriggerSettingsChange clears the cache so that the next read reflects
+    /// the current backend URL, token and session id.
     /// </summary>
     public string InjectionDtoJson => 
         (injectionDto ??= new ExternalSettingsInjectionDto("1", BackendUrl, PlatformId, ColibriMain, RichClientAccessToken, SessionId)).ToString();
@@ -98,6 +98,7 @@ public class EvaluationViewModel : ColibriViewModel, IRouting, IExternalSettings
     /// </summary>
     public void TriggerSettingsChange()
     {
+        injectionDto = null!;
         OnPropertyChanged(nameof(InjectionDtoJson));
     }
 
