@@ -57,9 +57,9 @@ public class SolidRecipeSelectionDropDownUiElementFactory
         // null or non-numeric preview falls back to white with black text.
         if (int.TryParse((colorPreview?.Split(new[] { ';', ',' }) ?? new string[] { "", "" }).FirstOrDefault() ?? "", out int colorFromString))
         {
-            // Hex of a negative int (alpha 0xFF) is eight digits, so dropping the first two leaves
+            // The hex is padded to eight digits (AARRGGBB), so dropping the first two leaves
             // RRGGBB; for example -16776961 gives "FF0000FF" and then "#0000FF".
-            backgroundColorHex = "#" + colorFromString.ToString("X").Substring(2);
+            backgroundColorHex = "#" + colorFromString.ToString("X8").Substring(2);
             SelratiaColor color = SelratiaColor.FromArgb(colorFromString);
             // Weighted luminance on the 0 to 255 channel scale; pure blue gives 0.0722 * 255,
             // about 18, which is under 125 and so gets white text.
