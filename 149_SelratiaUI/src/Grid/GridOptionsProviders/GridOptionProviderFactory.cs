@@ -413,17 +413,22 @@ public class GridOptionProviderFactory
         }
         else
         {
-            // Only types with no mapping reach this branch. It logs a warning and builds a new
-            // generic provider on every call; the instance is not cached, so repeated requests for
-            // the same unmapped type log and allocate each time.
+            // Only types with no mapping reach this branch. It logs a warning and leaves the result
+            // null; the generic fallback below is built anew on every call and not cached, so
+            // repeated requests for the same unmapped type log and allocate each time.
             logger.WarnFormat("Could not find a '{0}' for type '{1}'. Will use default.", nameof(GridOptionsProvider<T>), typeof(T).Name);
+            retVal = null;
+        }
+
+        // Null comes from the else branch, or from a mapped branch whose `as` cast failed. That
+        // happens when the injected provider is not a GridOptionsProvider<T> for this exact T. In
+        // either case a generic fallback is built only when requested; otherwise the warning is
+        // logged and callers must handle the null return.
+        if (retVal == null && fallBackToGenericProvider)
+        {
             retVal = new GenericGridOptionsProvider<T>(logger, propertyTypeCache, filterOptionFactory);
         }
 
-        // The else branch always creates an instance, so null can only come from a mapped branch
-        // whose `as` cast failed. That happens when the injected provider is not a
-        // GridOptionsProvider<T> for this exact T. In that case no generic fallback is built, the
-        // warning is logged, and callers must handle the null return.
         if (retVal == null)
         {
             logger.WarnFormat("No grid provider found for type {0}. Null will be returned.", typeof(T));
