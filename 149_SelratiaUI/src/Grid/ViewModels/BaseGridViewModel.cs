@@ -98,7 +98,7 @@ namespace Selratia.Ui.Grid.ViewModels
             Func<string, GridColumnDefinitionModel> gridColumnDefinitionModelDelegate, GridColumnDefinitions gridUserSettings)
         {
             // first update all settings based on SORT
-            foreach (SortColumn sortSetting in eventArgs.SortColumns)
+            foreach (SortColumn sortSetting in eventArgs.SortColumns ?? Enumerable.Empty<SortColumn>())
             {
                 if (sortSetting?.name is null)
                 {
@@ -117,7 +117,7 @@ namespace Selratia.Ui.Grid.ViewModels
                 // Any column not present in the new sort list has its sort cleared, so a stale
                 // sort setting cannot survive. If SortColumns is null, every column's sort is
                 // cleared.
-                if (!(eventArgs.SortColumns?.FirstOrDefault(i => i.name == gridColumnDefinitionModel.Key) is null))
+                if (!(eventArgs.SortColumns?.FirstOrDefault(i => i?.name == gridColumnDefinitionModel.Key) is null))
                 {
                     continue;
                 }
