@@ -146,7 +146,7 @@ namespace Selratia.Ui.Gridster.Models
             get => viewModel;
             set
             {
-                (viewModel as IDisposable)?.Dispose();
+                if (!ReferenceEquals(viewModel, value)) (viewModel as IDisposable)?.Dispose();
                 this.SetValue(ref viewModel, value, "ViewModel");
             }
         }
