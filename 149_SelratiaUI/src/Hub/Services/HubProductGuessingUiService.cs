@@ -72,7 +72,7 @@ public class HubProductGuessingUiService : IHubProductGuessingService
             // "A" and one without the property give the set {"A", ""}, so the count is 2 and the
             // name shortcut is skipped.
             HashSet<string> uniqueProductNamesFromResults = new(previewResults
-                .Select(i => i.GetPropertiesAsReadOnly().TryGetValue(recipeProductPropertyTypeIdFromHubSettings, out CustomPropertyReadOnlyModel? property) ? property.DisplayValue : string.Empty));
+                .Select(i => i != null && i.GetPropertiesAsReadOnly().TryGetValue(recipeProductPropertyTypeIdFromHubSettings, out CustomPropertyReadOnlyModel? property) ? property.DisplayValue : string.Empty));
 
             // The name shortcut applies only when every result names the same product.
             if (uniqueProductNamesFromResults.Count == 1)
