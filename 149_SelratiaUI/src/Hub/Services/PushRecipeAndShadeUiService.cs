@@ -115,19 +115,20 @@ namespace Selratia.Ui.Hub.Services
             }
 
             // This works like the collection picker. Choosing an element without an oid leaves the
-            // value empty, so the loop keeps waiting until ct is cancelled.
+            // value empty, so the loop keeps waiting until ct is cancelled or the picker is cancelled.
             async Task<Guid> ProductTemplateOidDelegate()
             {
                 Guid productTemplateOid = Guid.Empty;
+                bool productTemplateModalClosed = false;
                 await libraryUiService.SelectProductTemplateFromModalLibraryAsync(parameters.MainViewModel.CurrentViewModel,
                         (_, e) =>
                         {
                             productTemplateOid = e.Elements.FirstOrDefault()?.Oid ?? Guid.Empty;
                             return Task.CompletedTask;
                         },
-                        () => { }, ct)
+                        () => { productTemplateModalClosed = true; }, ct)
                 .ConfigureAwait(false);
-                while (!ct.IsCancellationRequested)
+                while (!ct.IsCancellationRequested && !productTemplateModalClosed)
                 {
                     await Task.Delay(TimeSpan.FromMilliseconds(200), ct);
                     if (productTemplateOid != Guid.Empty)
@@ -142,7 +143,7 @@ namespace Selratia.Ui.Hub.Services
 
         /// <summary>
         /// The push runs only if the guess yields exactly one template. Zero or several candidates
-        /// fall back to the user's choice, which may come back empty.
+        /// fall back to the user's choice; an empty choice pushes nothing.
         /// </summary>
         public async Task ExecuteAsync(
             SelectCollectionDelegate selectCollectionDelegate,
@@ -167,6 +168,10 @@ namespace Selratia.Ui.Hub.Services
             {
                 logger.Debug("We could not guess the product template and therefore show the product template selection.");
                 var productTemplateOid = await productTemplateOidDelegate();
+                if (productTemplateOid == Guid.Empty)
+                {
+                    return;
+                }
                 await OpenEventHandlerProductTemplate2(selectCollectionDelegate, toastProvider, productTemplateOid, recipeOids, takePhysicalAsStandard, progress, ct);
             }
         }
