@@ -260,10 +260,26 @@ public class PushRecipeToColorHubUiService
                 var finalOids = result.RecipeOids
                     .Where(oid => !duplicateOids.Contains(oid) || selectedDuplicateOids.Contains(oid))
                     .ToList();
-                // The modal callback starts the commit without awaiting it, so its result and any
-                // exception are not observed here; the outcome reaches the user only through
-                // toasts.
-                _ = Task.Run(() => this.CommitPushAsync(parameters, mode, finalOids, cancellationToken));
+                // The modal callback starts the commit without awaiting it, so its result is not
+                // observed here; exceptions are logged inside the task, and the outcome reaches
+                // the user only through toasts.
+                _ = Task.Run(async () =>
+                {
+                    try
+                    {
+                        await this.CommitPushAsync(parameters, mode, finalOids, cancellationToken)
+                            .ConfigureAwait(false);
+                    }
+                    catch (Exception exception)
+                    {
+                        this.logger.Error("Could not push recipes to the hub.", exception);
+                        parameters.ToastProvider?.CreateToastr(
+                            LiteralsResx.PushFailed,
+                            LiteralsResx.ERROR,
+                            ToastrTypeEnum.Ui,
+                            ToastrMessageTypeEnum.ToastError);
+                    }
+                });
             });
 
         parameters.ModalStackProvider.ModalStackViewModel.PushHeadlessModalDialog(
