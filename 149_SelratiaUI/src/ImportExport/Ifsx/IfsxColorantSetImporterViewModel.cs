@@ -1201,10 +1201,10 @@ namespace Selratia.Ui.ImportExport.Ifsx
                         {
                             Oid = csi.Oid,
                             Name = csi.Ingredient.Name,
-                            Recommended = csi.Recommended ?? false,
                             Binder = csi.Ingredient.IsBinder(),
                             White = csi.Ingredient.IsWhite(),
-                            Black = csi.Ingredient.IsBlack()
+                            Black = csi.Ingredient.IsBlack(),
+                            Recommended = csi.Recommended ?? false
                         };
                         
                         // Subscribes after adding and after the initializer has already set
@@ -1312,6 +1312,8 @@ namespace Selratia.Ui.ImportExport.Ifsx
             try
             {
                 ClearLog();
+                selectedIfsxColorantSetIndex = null;
+                OnPropertyChanged(nameof(SelectedIfsxColorantSetIndex));
                 if (0 < sourceFiles.Count)
                 {
                     sourceFiles.Clear();
