@@ -56,6 +56,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
     private bool dryRunActive;
     private bool overwriteExistingColorQualityJobs;
     private ColorQuality privateColorQualityTemplate;
+    private CancellationToken importCancellationToken;
     /// <summary>
     /// One lock is shared by UpdateProtocol and UpdateProgress, so log appends and progress updates
     /// never touch LogViewModel at the same time.
@@ -342,8 +343,8 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
     [RamphastosCommand]
     public void CancelCommand()
     {
-        // ImportJb5Async reads the token afresh for every file, so which token a file receives
-        // depends on whether it is started before or after this call.
+        // ImportAsync takes the token once per run, so every remaining file of that run sees
+        // this cancellation.
         colibriCancellationTokenSource.RecreateToken();
     }
 
@@ -444,6 +445,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
     {
         // Each run starts with an empty log, so messages from earlier runs are removed.
         LogViewModel.ClearLog();
+        importCancellationToken = colibriCancellationTokenSource.CancellationTokenSource.Token;
         int numberOfFiles = sourceFiles.Count;
 
         // An import needs either buffered files or a source folder, plus a target folder.
@@ -487,6 +489,10 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
                     // HasErrors only accumulates, so a single failing file leaves the whole run
                     // marked as failed.
                     LogViewModel.HasErrors |= await ImportJb5Async(jb5SourceFileAndStream.Item2, jb5SourceFileAndStream.Item1, colibriTargetFolderPath).ConfigureAwait(false);
+                }
+                catch (OperationCanceledException) when (importCancellationToken.IsCancellationRequested)
+                {
+                    throw;
                 }
                 catch (Exception e)
                 {
@@ -534,6 +540,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
 
     private async Task<bool> ImportJb5Async(Stream jb5Stream, string jobName, string targetFolderPath)
     {
+        importCancellationToken.ThrowIfCancellationRequested();
         return await jb5Importer.ImportIntoDbAsColorQualityAsync(
             jb5Stream,
             jobName,
@@ -541,7 +548,7 @@ public class Jb5ImporterViewModel : ColibriViewModel, IDisposable
             DryRunActive,
             OverwriteExistingColorQualityJobs,
             ColorQualityTemplate,
-            colibriCancellationTokenSource.CancellationTokenSource.Token,
+            importCancellationToken,
             progress).ConfigureAwait(true);
     }
 
