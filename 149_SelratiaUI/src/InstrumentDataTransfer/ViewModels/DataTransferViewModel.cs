@@ -113,7 +113,7 @@ public class DataTransferViewModel : ColibriViewModel, IUploadDownloadDataProvid
                     if (uploadDownloadDataService != null)
                     {
                         // Only Standard and ColorQualityFactoryBatch folders take data; for any
-                        // other folder type nothing is saved and the success toast is still shown.
+                        // other folder type the entry is skipped with no toast.
                         if (selectedFolder.FolderType == FolderType.FolderTypeEnum.StandardId)
                         {
                             var standard =
@@ -155,6 +155,11 @@ public class DataTransferViewModel : ColibriViewModel, IUploadDownloadDataProvid
                             {
                                 downloadStandardError = true;
                             }
+                        }
+                        else
+                        {
+                            logger.Debug("Unsupported folder type.");
+                            continue;
                         }
                     }
 
