@@ -715,6 +715,7 @@ IDisposable
         if(RootFolders.Count == 0)
         {
             await RefreshRootFolderAsync().ConfigureAwait(false);
+            cancellationToken = cancellationTokenSource.Token;
         }
 
         string selectedFolderPath;
@@ -789,7 +790,7 @@ IDisposable
             {
                 // Runs the context menu action in the background so the command returns at once.
                 // StartNew with an async lambda yields a nested task that is not awaited, so
-                // failures inside it do not reach the catch below.
+                // failures inside it are shown by the continuation, not the catch below.
                 var task = Task.Factory.StartNew(
                     async () => await folderNavigationContextMenuUiService.ExecuteContextMenuCommandsAsync(
                         itemId,
@@ -797,6 +798,8 @@ IDisposable
                         this,
                         Root as IModalStackProviderAndMainViewModel, this, cancellationTokenSource.Token)
                         .ConfigureAwait(true), cancellationTokenSource.Token);
+                task.Unwrap().ContinueWith(t => ShowErrorAndLogDetails(logger, t.Exception!.GetBaseException(),
+                    ColibriModule.ColibriModuleEnum.Library, nameof(ExecuteContextMenuCommandItem)), TaskContinuationOptions.OnlyOnFaulted);
             }
         }
         catch(OperationCanceledException)
