@@ -301,9 +301,26 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
         if (previouslyViewModelWithSelectedFolder?.SelectedFolder != null && newViewModelWithSelectedFolder != null)
             await newViewModelWithSelectedFolder.SetFolderAsync(previouslyViewModelWithSelectedFolder?.SelectedFolder, true).ConfigureAwait(false);            
         
+        // Trees that were not rebuilt were unhooked above as well; hook every current tree again.
+        RegisterEvents();
+
         // Recomputed explicitly because unhooking happened before the new trees finished loading
         // and their loading changes could be missed.
         SetLoading();
+    }
+
+    private void RegisterEvents()
+    {
+        foreach (var viewModel in new[] { colorSpecFolderNavigationViewModel, colorMatchFolderNavigationViewModel,
+                     colorQualityFolderNavigationViewModel, colorTintFolderNavigationViewModel, generalFolderNavigationViewModel })
+        {
+            if (viewModel == null)
+                continue;
+            UnRegisterLoadingPropertyChangedEvent(viewModel);
+            RegisterLoadingPropertyChangedEvent(viewModel);
+            UnRegisterSelectedFolderChangedEvent(viewModel);
+            viewModel.SelectFolderChanged += OnSelectedFolderChangedAsync;
+        }
     }
 
     /// <summary>
@@ -445,12 +462,14 @@ public class LibraryFolderNavigationViewModel : RamphastosViewModel, IDisposable
     }
         
     /// <summary>
-    /// async void: the caller cannot await this or catch its exceptions; a null folder or a missing
-    /// tree fails inside here.
+    /// async void: the caller cannot await this or catch its exceptions; a null folder fails inside
+    /// here, and a missing tree is skipped.
     /// </summary>
     public async void SetFolderAsync(LibraryFolder libraryFolder)
     {
         var viewModel = GetViewModel(libraryFolder.FolderTypeClass);
+        if (viewModel == null)
+            return;
         await viewModel.SetFolderAsync(libraryFolder, true);
     }
 }
