@@ -165,6 +165,7 @@ public class PreviewViewModel : ColibriViewModel, IDisposable
             if (model is PatchesChart)
             {
                 logger.Debug("Currently we have no more Preview for PatchesChart.");
+                SubViewModel = new EmptyViewModel();
                 return;
             }
 
@@ -204,6 +205,7 @@ public class PreviewViewModel : ColibriViewModel, IDisposable
             if (libraryDataElement is JobMeasurement || model is JobMeasurement)
             {
                 logger.Debug("Currently we have no Preview for JobMeasurement.");
+                SubViewModel = new EmptyViewModel();
                 return;
             }
 
