@@ -26,7 +26,11 @@ namespace Selratia.Ui.Library.ViewModels.Previews
         public IList<ProductionData> ProductionDatas
         {
             get => productionDatas;
-            set => SetValue(ref productionDatas, value, nameof(ProductionDatas));
+            set
+            {
+                SetValue(ref productionDatas, value, nameof(ProductionDatas));
+                OnPropertyChanged(nameof(CustomPropertiesCount));
+            }
         }
 
         /// <summary>
