@@ -344,10 +344,11 @@ public class StandardPreviewViewModel
 
                 }
                 ColorPreview = colorVal;
-                OnPropertyChanged(nameof(ToneValues));
             }
             else
                 ColorPreview = measurement?.ColorPreview ?? ""; 
+
+            OnPropertyChanged(nameof(ToneValues));
         }
     }
 
