@@ -129,9 +129,8 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
         set
         {
             SetValue(ref searchCriteria, value);
-            // This dereferences SearchFilter, so SearchCriteria must not be set before Init has
-            // supplied a filter.
-            if (SearchFilter.SearchByGuid)
+            // GUID matching is skipped while Init has not supplied a filter.
+            if (SearchFilter?.SearchByGuid == true)
             {
                 var guid = searchService.ParseGuidAtEndOfString(searchCriteria);
                 if (guid != null)
@@ -232,15 +231,14 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
     }
 
     /// <summary>
-    /// The getters return false while no configuration is loaded, but the setters dereference it,
-    /// so they must not run before Init.
+    /// The getters return false and the setters do nothing while no configuration is loaded.
     /// </summary>
     public bool SearchStandards
     {
         get => searchConfiguration?.SearchStandards ?? false;
         set
         {
-            searchConfiguration.SearchStandards = value;
+            searchConfiguration?.SearchStandards = value;
             // Toggling a single category can change which overall search type applies, so only
             // that binding is refreshed.
             OnPropertyChanged(nameof(SearchTypeEnum));
@@ -252,7 +250,7 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
         get => searchConfiguration?.SearchCatalogs ?? false;
         set
         {
-            searchConfiguration.SearchCatalogs = value;
+            searchConfiguration?.SearchCatalogs = value;
             OnPropertyChanged(nameof(SearchTypeEnum));
         }
     }
@@ -262,7 +260,7 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
         get => searchConfiguration?.SearchSubstrates ?? false;
         set
         {
-            searchConfiguration.SearchSubstrates = value;
+            searchConfiguration?.SearchSubstrates = value;
             OnPropertyChanged(nameof(SearchTypeEnum));
         }
     }
@@ -272,10 +270,10 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
         get => searchConfiguration?.SearchBrands ?? false;
         set
         {
-            searchConfiguration.SearchBrands = value;
+            searchConfiguration?.SearchBrands = value;
             // Brands and sub-brands are always toggled together; the UI has no separate sub-brand
             // switch.
-            searchConfiguration.SearchSubBrands = value;
+            searchConfiguration?.SearchSubBrands = value;
             OnPropertyChanged(nameof(SearchTypeEnum));
         }
     }
@@ -285,7 +283,7 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
         get => searchConfiguration?.SearchBrandItems ?? false;
         set
         {
-            searchConfiguration.SearchBrandItems = value;
+            searchConfiguration?.SearchBrandItems = value;
             OnPropertyChanged(nameof(SearchTypeEnum));
         }
     }
@@ -295,7 +293,7 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
         get => searchConfiguration?.SearchRecipes ?? false;
         set
         {
-            searchConfiguration.SearchRecipes = value;
+            searchConfiguration?.SearchRecipes = value;
             OnPropertyChanged(nameof(SearchTypeEnum));
         }
     }
@@ -305,7 +303,7 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
         get => searchConfiguration?.SearchColorQuality ?? false;
         set
         {
-            searchConfiguration.SearchColorQuality = value;
+            searchConfiguration?.SearchColorQuality = value;
             OnPropertyChanged(nameof(SearchTypeEnum));
         }
     }
@@ -315,7 +313,7 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
         get => searchConfiguration?.SearchQcJobs ?? false;
         set
         {
-            searchConfiguration.SearchQcJobs = value;
+            searchConfiguration?.SearchQcJobs = value;
             OnPropertyChanged(nameof(SearchTypeEnum));
         }
     }
@@ -465,8 +463,7 @@ public class QuickSearchViewModel : ColibriViewModel, IMeasurementReceiver
     #region ViewCommands
 
     /// <summary>
-    /// This must run before criteria or category flags are set, because those setters dereference
-    /// the filter and configuration.
+    /// This loads the filter and configuration that the criteria and category setters use.
     /// </summary>
     public void Init()
     {
