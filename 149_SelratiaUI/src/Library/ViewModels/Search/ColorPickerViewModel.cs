@@ -246,9 +246,9 @@ namespace Selratia.Ui.Library.ViewModels.Search
                 }
 
                 GetLabDelegate(out var l, out var a, out var b);
-                // The host must return non-null L, a and b here, because Value throws on null. C
+                // Null L, a or b from the host count as 0. C
                 // and h are always derived from Lab, so they stay consistent with it.
-                var colorCoordLabCh = colorCoordinateCalculator.LabChFromLab(l!.Value, a!.Value, b!.Value);
+                var colorCoordLabCh = colorCoordinateCalculator.LabChFromLab(l.GetValueOrDefault(), a.GetValueOrDefault(), b.GetValueOrDefault());
                 cieC = colorCoordLabCh.C;
                 return cieC;
             }
@@ -272,7 +272,7 @@ namespace Selratia.Ui.Library.ViewModels.Search
                 }
 
                 GetLabDelegate(out var l, out var a, out var b);
-                var colorCoordLabCh = colorCoordinateCalculator.LabChFromLab(l!.Value, a!.Value, b!.Value);
+                var colorCoordLabCh = colorCoordinateCalculator.LabChFromLab(l.GetValueOrDefault(), a.GetValueOrDefault(), b.GetValueOrDefault());
                 cieH = colorCoordLabCh.h;
                 return cieH;
             }
