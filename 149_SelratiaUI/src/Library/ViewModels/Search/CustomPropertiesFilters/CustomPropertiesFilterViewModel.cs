@@ -48,8 +48,8 @@ public abstract class CustomPropertiesFilterViewModel : LibrarySearchConfigFromF
         {
             if (SetValue(ref showAllFilter, value))
             {
-                // InitCustomPropertyViews swaps in a new inner view model without copying this
-                // flag, so the new one does not get the current value.
+                // InitCustomPropertyViews copies this flag into each new inner view model, so the
+                // new one also gets the current value.
                 CustomPropertiesViewModel.ShowAllFilter = value;
             }
         }
@@ -75,6 +75,7 @@ public abstract class CustomPropertiesFilterViewModel : LibrarySearchConfigFromF
         customPropertiesVm.EditMode = true;
         customPropertiesVm.ShowCheckboxes = true;
         customPropertiesVm.RightAligned = true;
+        customPropertiesVm.ShowAllFilter = ShowAllFilter;
 
         // With no entry for this type, the view keeps no container and shows no properties.
         if (searchCustomProperties.TryGetValue(typeSearchKey,
