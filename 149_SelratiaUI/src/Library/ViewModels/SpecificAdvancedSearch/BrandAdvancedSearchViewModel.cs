@@ -241,11 +241,18 @@ public class BrandAdvancedSearchViewModel : ColibriViewModel, IDisposable
 
             // The list is cleared before the await, so it stays empty while the fetch runs. If the
             // delegate throws, it stays empty and no change notification is raised.
-            allFolderValues.Clear();
+            lock (allFolderValues)
+            {
+                allFolderValues.Clear();
+            }
             // Nothing here sets the synchronisation context for the rest of the method. The change
             // notification that follows may be raised off the caller's thread.
             var freshValues = await allFolderValuesDelegate(searchFilter).ConfigureAwait(false);
-            allFolderValues.AddRange(freshValues);
+            lock (allFolderValues)
+            {
+                allFolderValues.Clear();
+                allFolderValues.AddRange(freshValues);
+            }
             OnPropertyChanged(nameof(AllFolderValues));
         }
         catch (Exception e)
@@ -264,9 +271,16 @@ public class BrandAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 return;
             }
 
-            allPartnerValues.Clear();
+            lock (allPartnerValues)
+            {
+                allPartnerValues.Clear();
+            }
             var freshValues = await allPartnerValuesDelegate(searchFilter).ConfigureAwait(false);
-            allPartnerValues.AddRange(freshValues);
+            lock (allPartnerValues)
+            {
+                allPartnerValues.Clear();
+                allPartnerValues.AddRange(freshValues);
+            }
             OnPropertyChanged(nameof(AllPartnerValues));
         }
         catch (Exception e)
@@ -285,9 +299,16 @@ public class BrandAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 return;
             }
 
-            allBrandItemValues.Clear();
+            lock (allBrandItemValues)
+            {
+                allBrandItemValues.Clear();
+            }
             var freshValues = await allBrandItemValuesDelegate(searchFilter).ConfigureAwait(false);
-            allBrandItemValues.AddRange(freshValues);
+            lock (allBrandItemValues)
+            {
+                allBrandItemValues.Clear();
+                allBrandItemValues.AddRange(freshValues);
+            }
             OnPropertyChanged(nameof(AllBrandItemValues));
         }
         catch (Exception e)
@@ -306,9 +327,16 @@ public class BrandAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 return;
             }
 
-            allSubBrandValues.Clear();
+            lock (allSubBrandValues)
+            {
+                allSubBrandValues.Clear();
+            }
             var freshValues = await allSubBrandValuesDelegate(searchFilter).ConfigureAwait(false);
-            allSubBrandValues.AddRange(freshValues);
+            lock (allSubBrandValues)
+            {
+                allSubBrandValues.Clear();
+                allSubBrandValues.AddRange(freshValues);
+            }
             OnPropertyChanged(nameof(AllSubBrandValues));
         }
         catch (Exception e)

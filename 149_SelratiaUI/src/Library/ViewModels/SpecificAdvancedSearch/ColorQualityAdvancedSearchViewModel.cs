@@ -57,7 +57,7 @@ public class ColorQualityAdvancedSearchViewModel : ColibriViewModel, IDisposable
     public ColorQualityAdvancedSearchViewModel(IColibriLogger logger, CustomPropertiesViewModel p, ISearchBizService searchBizService)
     {
         this.logger = logger;
-        // Turned off while the constructor sets up the nested view model.
+        // Stays off, as in the other advanced searches: the watched properties are flagged.
         WatchPropertyChanges = false;
         SpecificCustomPropertiesViewModel = p;
         this.searchBizService = searchBizService;
@@ -185,12 +185,19 @@ public class ColorQualityAdvancedSearchViewModel : ColibriViewModel, IDisposable
 
             // The list is cleared before the await, so while the delegate runs, and also if it
             // throws, the list stays empty until the next refresh.
-            allPartnerValues.Clear();
+            lock (allPartnerValues)
+            {
+                allPartnerValues.Clear();
+            }
 
             // ConfigureAwait(false) means the refill and the change notification may run off the
             // calling context.
             var searchResult = await allPartnerValuesDelegate(searchFilter).ConfigureAwait(false);
-            allPartnerValues.AddRange(searchResult);
+            lock (allPartnerValues)
+            {
+                allPartnerValues.Clear();
+                allPartnerValues.AddRange(searchResult);
+            }
 
             OnPropertyChanged(nameof(AllPartnerValues));
         }
@@ -209,10 +216,17 @@ public class ColorQualityAdvancedSearchViewModel : ColibriViewModel, IDisposable
             if (allSubstrateValuesDelegate == null)
                 return;
 
-            allSubstrateValues.Clear();
+            lock (allSubstrateValues)
+            {
+                allSubstrateValues.Clear();
+            }
 
             var searchResult = await allSubstrateValuesDelegate(searchFilter).ConfigureAwait(false);
-            allSubstrateValues.AddRange(searchResult);
+            lock (allSubstrateValues)
+            {
+                allSubstrateValues.Clear();
+                allSubstrateValues.AddRange(searchResult);
+            }
 
             OnPropertyChanged(nameof(AllSubstrateValues));
         }
@@ -231,10 +245,17 @@ public class ColorQualityAdvancedSearchViewModel : ColibriViewModel, IDisposable
             if (allBrandValuesDelegate == null)
                 return;
 
-            allBrandValues.Clear();
+            lock (allBrandValues)
+            {
+                allBrandValues.Clear();
+            }
 
             var searchResult = await allBrandValuesDelegate(searchFilter).ConfigureAwait(false);
-            allBrandValues.AddRange(searchResult);
+            lock (allBrandValues)
+            {
+                allBrandValues.Clear();
+                allBrandValues.AddRange(searchResult);
+            }
 
             OnPropertyChanged(nameof(AllBrandValues));
         }
