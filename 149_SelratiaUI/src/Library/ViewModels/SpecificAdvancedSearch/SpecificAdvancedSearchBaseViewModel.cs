@@ -386,7 +386,7 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch
                 tuple.ColorQualityCustomPropertiesContainer,
                 tuple.JobMeasurementCustomPropertiesContainer,
                 tuple.SubstrateCustomPropertiesContainer,
-                tuple.SubstrateCustomPropertiesContainer,
+                tuple.BrandCustomPropertiesContainer,
                 tuple.SkuCustomPropertiesContainer, RamphastosCancellationToken);
 
             return true;
@@ -406,8 +406,8 @@ namespace Selratia.Ui.Library.ViewModels.SpecificAdvancedSearch
                 tuple.JobCustomPropertiesContainer,
                 tuple.ColorQualityCustomPropertiesContainer,
                 tuple.JobMeasurementCustomPropertiesContainer,
-                tuple.ColorQualityCustomPropertiesContainer,
-                tuple.ColorQualityCustomPropertiesContainer,
+                tuple.SubstrateCustomPropertiesContainer,
+                tuple.BrandCustomPropertiesContainer,
                 tuple.SkuCustomPropertiesContainer, RamphastosCancellationToken);
 
             return true;
