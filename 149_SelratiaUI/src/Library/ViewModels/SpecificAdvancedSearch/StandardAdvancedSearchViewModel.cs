@@ -276,14 +276,21 @@ public class StandardAdvancedSearchViewModel : ColibriViewModel, IDisposable
 
             // The list is cleared before the lookup, so a failed or slow lookup leaves it empty
             // rather than stale. No change notification is raised on failure, so the view keeps
-            // showing the old entries until a later success. Two overlapping refreshes can both
-            // append to the cleared list.
-            allFolderValues.Clear();
+            // showing the old entries until a later success. Overlapping refreshes each replace
+            // the whole list under a lock, so the last one to finish wins.
+            lock (allFolderValues)
+            {
+                allFolderValues.Clear();
+            }
 
             // ConfigureAwait(false) lets the rest of this method, including the change
             // notification, continue on a thread-pool thread.
             var data = await folderValuesSearchDelegate(searchFilter).ConfigureAwait(false);
-            allFolderValues.AddRange(data);
+            lock (allFolderValues)
+            {
+                allFolderValues.Clear();
+                allFolderValues.AddRange(data);
+            }
 
             OnPropertyChanged(nameof(AllFolderValues));
         }
@@ -303,10 +310,17 @@ public class StandardAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 return;
             }
 
-            allPartnerValues.Clear();
+            lock (allPartnerValues)
+            {
+                allPartnerValues.Clear();
+            }
 
             var data = await partnerValuesSearchDelegate(searchFilter).ConfigureAwait(false);
-            allPartnerValues.AddRange(data);
+            lock (allPartnerValues)
+            {
+                allPartnerValues.Clear();
+                allPartnerValues.AddRange(data);
+            }
 
             OnPropertyChanged(nameof(AllPartnerValues));
         }
@@ -326,10 +340,17 @@ public class StandardAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 return;
             }
 
-            allSubstrateValues.Clear();
+            lock (allSubstrateValues)
+            {
+                allSubstrateValues.Clear();
+            }
 
             var data = await substrateValuesSearchDelegate(searchFilter).ConfigureAwait(false);
-            allSubstrateValues.AddRange(data);
+            lock (allSubstrateValues)
+            {
+                allSubstrateValues.Clear();
+                allSubstrateValues.AddRange(data);
+            }
 
             OnPropertyChanged(nameof(AllSubstrateValues));
         }
@@ -349,10 +370,17 @@ public class StandardAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 return;
             }
 
-            allBrandValues.Clear();
+            lock (allBrandValues)
+            {
+                allBrandValues.Clear();
+            }
 
             var data = await brandValuesSearchDelegate(searchFilter).ConfigureAwait(false);
-            allBrandValues.AddRange(data);
+            lock (allBrandValues)
+            {
+                allBrandValues.Clear();
+                allBrandValues.AddRange(data);
+            }
 
             OnPropertyChanged(nameof(AllBrandValues));
         }
@@ -372,10 +400,17 @@ public class StandardAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 return;
             }
 
-            allBrandItemValues.Clear();
+            lock (allBrandItemValues)
+            {
+                allBrandItemValues.Clear();
+            }
 
             var data = await skuValuesSearchDelegate(searchFilter).ConfigureAwait(false);
-            allBrandItemValues.AddRange(data);
+            lock (allBrandItemValues)
+            {
+                allBrandItemValues.Clear();
+                allBrandItemValues.AddRange(data);
+            }
 
             OnPropertyChanged(nameof(AllBrandItemValues));
         }
@@ -395,10 +430,17 @@ public class StandardAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 return;
             }
 
-            allSubBrandValues.Clear();
+            lock (allSubBrandValues)
+            {
+                allSubBrandValues.Clear();
+            }
 
             var data = await subBrandValuesSearchDelegate(searchFilter).ConfigureAwait(false);
-            allSubBrandValues.AddRange(data);
+            lock (allSubBrandValues)
+            {
+                allSubBrandValues.Clear();
+                allSubBrandValues.AddRange(data);
+            }
 
             OnPropertyChanged(nameof(AllSubBrandValues));
         }
