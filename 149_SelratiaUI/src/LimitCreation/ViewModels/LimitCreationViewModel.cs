@@ -123,6 +123,7 @@ public class LimitCreationViewModel : ColibriViewModel, IClosableModalDialogView
             }
 
             SetValue(ref selectedConditionsOid, value);
+            currentGroupOid = Guid.Empty;
 
             UpdateTargetModels();
         }
@@ -200,8 +201,8 @@ public class LimitCreationViewModel : ColibriViewModel, IClosableModalDialogView
 
     private void UpdateTargetModels()
     {
-        // Targets are rebuilt only when the group type changes; a condition change alone with the
-        // same group keeps the current list.
+        // Targets are rebuilt when the group type or the condition changes; otherwise the current
+        // list is kept.
         if (currentGroupOid == SelectedGroupTypeOid)
         {
             return;
