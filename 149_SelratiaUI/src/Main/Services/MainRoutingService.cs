@@ -474,7 +474,7 @@ namespace Selratia.Ui.Main.Services
       }
       var openProductTemplateCommand = objectFactory.Create<OpenColorQualityReportTemplateCommand>();
       var openResult = Task.Run(() => openProductTemplateCommand.ExecuteAsync(new Selratia.Ui.Commands.OpenEntityCommandParameters(colorQualityReportTemplateOid,
-        mainViewModel, FolderType.ProductTemplate), cancellationToken),
+        mainViewModel, FolderType.ColorQualityReportTemplate), cancellationToken),
         cancellationToken).Result;
       if (openResult.Success)
       {
