@@ -123,9 +123,9 @@ namespace Selratia.Ui.Main.Services
                 // A breakdown with no fulltone sample looks up Guid.Empty. If that loads nothing,
                 // library becomes null and the null-safe logging at the end is reached.
                 var oid = breakdown.FulltoneSampleOid ?? Guid.Empty;
-                // This continuation is not kept on the UI context, unlike the other awaits here,
-                // so the command that opens the standard may run off the UI thread.
-                var fulltoneStandard = await dataBrowserBizService.LoadElementAsync(typeof(Standard), oid, cancellationToken).ConfigureAwait(false);
+                // This continuation is kept on the UI context, like the other awaits here,
+                // so the command that opens the standard runs on the UI thread.
+                var fulltoneStandard = await dataBrowserBizService.LoadElementAsync(typeof(Standard), oid, cancellationToken).ConfigureAwait(true);
                 library = fulltoneStandard as IPreviewElement;
             }
 
