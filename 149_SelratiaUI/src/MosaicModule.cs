@@ -150,6 +150,8 @@ public class MosaicModule : RamphastosModule
         AddAdditionalResource(CustomerColorSpecSmall);
         AddAdditionalResource(CustomerColorMatch);
         AddAdditionalResource(CustomerColorMatchSmall);
+        AddAdditionalResource(CustomerEvaluation);
+        AddAdditionalResource(CustomerEvaluationSmall);
         AddAdditionalResource(CustomerAnalytics);
         AddAdditionalResource(CustomerAnalyticsSmall);
         AddAdditionalResource(CustomerHub);
