@@ -285,10 +285,11 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             InitializeCostGrid();
             UpdateIngredients().Wait();
 
-            // If a load still holds the slot when the import ends, the slot is released here so
-            // Loading turns false.
+            // If a load still holds the slot when the import ends, the import waits for that load
+            // to give it back, so Loading turns false.
             if (this.semaphoreSlim.CurrentCount < 1)
             {
+                this.semaphoreSlim.Wait();
                 this.semaphoreSlim.Release();
             }
 
@@ -333,10 +334,6 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                     .ConfigureAwait(false));
 
             await LoadPriceListsAsync().ConfigureAwait(false);
-
-            // Unsubscribing first keeps the handler attached once when InitAsync runs again.
-            AllIngredientsGridViewModel.SelectionChanged -= CostGridChanged;
-            AllIngredientsGridViewModel.SelectionChanged += CostGridChanged;
         }
 
         public async Task SaveUiValuesAsync(CancellationToken cancellationToken)
@@ -398,8 +395,8 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         }
 
         /// <summary>
-        /// The command runs detached. Exceptions inside the async body do not reach this catch and
-        /// only failures to start it are shown. An unsuccessful result is shown as a warning.
+        /// The command runs detached. Exceptions inside the async body are shown by the continuation,
+        /// failures to start it by this catch. An unsuccessful result is shown as a warning.
         /// </summary>
         private void ExecuteContextMenuCommandItem(string itemId)
         {
@@ -414,7 +411,11 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                             RamphastosMessageBox.Show(result.Message, LiteralsResx.WARNING, MessageBoxButtons.Ok);
                         }
                     },
-                    RamphastosCancellationToken);
+                    RamphastosCancellationToken).Unwrap().ContinueWith(t =>
+                    {
+                        RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
+                        this.logger.Error("Error while executing ExecuteContextMenuCommand command", t.Exception!.GetBaseException());
+                    }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
             {
@@ -609,7 +610,13 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
         {
             var columnDefinitons = CreateCostsColumns();
             var options = CreateCostsGridOptions(columnDefinitons);
+            if (this.AllIngredientsGridViewModel != null)
+            {
+                this.AllIngredientsGridViewModel.SelectionChanged -= CostGridChanged;
+            }
+
             this.AllIngredientsGridViewModel = new GenericGridViewModel<IngredientPriceExt>(options);
+            this.AllIngredientsGridViewModel.SelectionChanged += CostGridChanged;
         }
 
         private GridOptions<IngredientPriceExt> CreateCostsGridOptions(ImprovedObservableCollection<ColumnDefiniton> columnDefinitons)
