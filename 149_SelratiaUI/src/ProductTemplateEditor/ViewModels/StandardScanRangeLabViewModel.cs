@@ -48,8 +48,9 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
             set
             {
                 productTemplate = value;
-                // Without template data no ranges are bound and no handlers are added, so any
-                // handlers from an earlier template remain attached.
+                // Handlers from an earlier template are dropped first; without template data no
+                // ranges are bound and no handlers are added.
+                propertyChangedHandlerManager.RemoveAllHandlers();
                 if (ProductTemplate.ProductTemplateData == null)
                 {
                     return;
@@ -58,10 +59,6 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
                 CieLabScanCieLRange = ProductTemplate.ProductTemplateData.LabScanRangeL;
                 CieLabScanCieARange = ProductTemplate.ProductTemplateData.LabScanRangeA;
                 CieLabScanCieBRange = ProductTemplate.ProductTemplateData.LabScanRangeB;
-
-                // Clearing first stops handlers from the old ranges from piling up when a new
-                // template is assigned.
-                propertyChangedHandlerManager.RemoveAllHandlers();
 
                 propertyChangedHandlerManager.AddPropertyChangedHandler(CieLabScanCieLRange,
                     nameof(CieLabScanCieLRange.Steps),
