@@ -49,8 +49,9 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
             {
                 productTemplate = value;
 
-                // Without template data no ranges are bound and no handlers are added, so any
-                // handlers from an earlier template remain attached.
+                // Handlers from an earlier template are dropped first; without template data no
+                // ranges are bound and no handlers are added.
+                propertyChangedHandlerManager.RemoveAllHandlers();
                 if (ProductTemplate.ProductTemplateData == null)
                 {
                     return;
@@ -59,10 +60,6 @@ namespace Selratia.Ui.ProductTemplateEditor.ViewModels
                 CieLchScanCieLRange = ProductTemplate.ProductTemplateData.LchScanRangeL;
                 CieLchScanCieCRange = ProductTemplate.ProductTemplateData.LchScanRangeC;
                 CieLchScanCieHRange = ProductTemplate.ProductTemplateData.LchScanRangeH;
-
-                // Clearing first stops handlers from the old ranges from piling up when a new
-                // template is assigned.
-                propertyChangedHandlerManager.RemoveAllHandlers();
 
                 propertyChangedHandlerManager.AddPropertyChangedHandler(CieLchScanCieLRange,
                     nameof(CieLchScanCieLRange.Steps),
