@@ -86,8 +86,8 @@ namespace Selratia.Ui.ProductionAssessment.ViewModels
         public string SessionId => colibriSessionIdProvider.SessionId;
 
         /// <summary>
-        /// Built once on first read and cached. Later changes to the URL, token or session are not
-        /// picked up, and TriggerSettingsChange only re-announces this cached value.
+        /// Built on first read and cached. TriggerSettingsChange drops the cached value so the next
+        /// read picks up the current URL, token and session.
         /// </summary>
         public string InjectionDtoJson => 
             injectionDto?.ToString() ?? 
@@ -120,6 +120,7 @@ namespace Selratia.Ui.ProductionAssessment.ViewModels
 
         public void TriggerSettingsChange()
         {
+            injectionDto = null;
             OnPropertyChanged(nameof(InjectionDtoJson));
         }
 
