@@ -619,6 +619,7 @@ public class ProductionAssessmentViewModel : ColibriViewModel, IDisposable
         }
 
         SetMeasurementModel(overWhiteAndBlackModel);
+        NewMeasurementArrived = true;
         await wt.ConfigureAwait(false);
         await ProcessJobAsync().ConfigureAwait(false);
     }
@@ -1146,10 +1147,9 @@ public class ProductionAssessmentViewModel : ColibriViewModel, IDisposable
     {
         if (NewMeasurementArrived)
         {
-            // A new measurement is used only when an over-white spectrum exists and both the
-            // filter condition and the measured facts condition are set. Otherwise the caller
-            // stops before prediction and saving.
-            if (MeasuredSpectrumOverWhite == null || MeasuredSpectrumOverWhite.Count == 0 || FilterFactsCondition == null || factsConditions == null)
+            // A new measurement is used only when an over-white spectrum exists and the measured
+            // facts condition is set. Otherwise the caller stops before prediction and saving.
+            if (MeasuredSpectrumOverWhite == null || MeasuredSpectrumOverWhite.Count == 0 || factsConditions == null)
             {
                 logger.Debug("No spectral data available - stop.");
                 // no measurement.
@@ -1550,17 +1550,12 @@ public class ProductionAssessmentViewModel : ColibriViewModel, IDisposable
     private Task ResetAsync()
     {
         SearchQuery = "";
-        predictedIngredients = [];
-        physicalIngredients = [];
         request = null;
         MeasuredSpectrumOverWhite = null;
         factsConditions = null;
         OpeningLink = "";
         searchResults = [];
-        OnPropertyChanged(nameof(HasAssessment));
-        OnPropertyChanged(nameof(HasCorrection));
-        OnPropertyChanged(nameof(HasAssessment));
-        OnPropertyChanged(nameof(HasCorrection));
+        Update(null);
         OnPropertyChanged(nameof(HasSpectrum));
         OnPropertyChanged(nameof(Loading));
         if (productionAssessmentSettings?.UseSearchMode ?? false)
