@@ -165,10 +165,17 @@ public class ProgressBarViewModel : ColibriViewModel
                 }
 
                 // Each NextStep call validates again and may stop advancing. Later iterations then
-                // mark the same step Invalid instead of moving on.
+                // mark the same step Invalid instead of moving on. Only the step reached last runs
+                // its NavigationAction.
+                var startStep = CurrentProgressBarStep;
                 for (var i = 0; i < stepDistance; i++)
                 {
-                    NextStep(true);
+                    NextStep(false);
+                }
+
+                if (CurrentProgressBarStep != startStep)
+                {
+                    CurrentProgressBarStep.NavigationAction?.Invoke();
                 }
             }
 
