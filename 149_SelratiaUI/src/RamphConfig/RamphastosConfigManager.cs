@@ -48,7 +48,7 @@ namespace Selratia.Ui.RamphConfig
             ConfigurationManager.SetSettingIfDefined("RamphastosConfig_DiffPatchDeltaThreshold", (int s) => { ObriLin.Core.RamphastosConfig.DiffPatchDeltaThreshold = s; });
             ConfigurationManager.SetSettingIfDefined("RamphastosConfig_TranslationMode", (TranslationMode s) => { ObriLin.Core.RamphastosConfig.TranslationMode = s; });
             ConfigurationManager.SetSettingIfDefined("RamphastosConfig_LiveEditFlags", (LiveEditFlags s) => { ObriLin.Core.RamphastosConfig.LiveEditFlags = s; });
-            ConfigurationManager.SetSettingIfDefined("RamphastosConfig_AngularDigestTtl", (int s) => { ObriLin.Core.RamphastosConfig.DiffPatchDeltaThreshold = s; });
+            ConfigurationManager.SetSettingIfDefined("RamphastosConfig_AngularDigestTtl", (int s) => { ObriLin.Core.RamphastosConfig.AngularDigestTtl = s; });
             ConfigurationManager.SetSettingIfDefined("RamphastosConfig_TryUpdateMainExecutionContextPrincipal", (bool s) => { ObriLin.Core.RamphastosConfig.TryUpdateMainExecutionContextPrincipal = s; });
             ConfigurationManager.SetSettingIfDefined("RamphastosConfig_SessionClaimType", (string s) => { ObriLin.Core.RamphastosConfig.SessionClaimType = s; });
             ConfigurationManager.SetSettingIfDefined("RamphastosConfig_MissingModuleRegistrationStrategy", (MissingModuleRegistrationStrategy s) => { ObriLin.Core.RamphastosConfig.MissingModuleRegistrationStrategy = s; });
