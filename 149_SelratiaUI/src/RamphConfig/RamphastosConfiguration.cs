@@ -153,7 +153,7 @@ namespace Selratia.Ui.RamphConfig
                 MosaicModule.CustomerLogoPng,
                 MosaicModule.CustomerLogoJpg,
                 MosaicModule.CustomerLogoOverBlack,
-                MosaicModule.CustomerLogoOverBlack,
+                MosaicModule.CustomerLogoOverWhite,
                 MosaicModule.CustomerLoginBackground,
                 MosaicModule.CustomerLoginBackgroundS,
                 MosaicModule.CustomerLoginBackgroundM,
