@@ -42,7 +42,6 @@ public class ConnectionSettingsViewModel : ColibriViewModel, IModalDialogViewMod
         // The loaded settings instance is kept and mutated by both test and save, so testing also
         // changes the object that a later Save persists.
         connectionSettings = this.connectionSettingsRepository.LoadSettings();
-        ProxySettingsEnum = connectionSettings.ProxySettingsEnum;
         // The boolean system-credentials flag is mapped to the two-value credentials enum. The
         // reverse mapping is in SetConnectionSettings.
         ProxyCredentialsEnum = connectionSettings.UseSystemCredentials ? ProxyCredentialsEnum.SystemCredentials : ProxyCredentialsEnum.ManualCredentials;
@@ -50,6 +49,7 @@ public class ConnectionSettingsViewModel : ColibriViewModel, IModalDialogViewMod
         Port = connectionSettings.Port;
         Username = connectionSettings.UserName;
         Password = connectionSettings.Password;
+        ProxySettingsEnum = connectionSettings.ProxySettingsEnum;
     }
 
     public ProxySettingsEnum ProxySettingsEnum
@@ -60,7 +60,7 @@ public class ConnectionSettingsViewModel : ColibriViewModel, IModalDialogViewMod
         {
             SetValue(ref proxySettingsEnum, value);
             // Every change of proxy mode, including the initial assignment in the constructor,
-            // runs a blocking connection test.
+            // starts a background connection test.
             CheckConnection();
         }
     }
@@ -154,9 +154,9 @@ public class ConnectionSettingsViewModel : ColibriViewModel, IModalDialogViewMod
 
     private void CheckConnection()
     {
-        // Runs the async test on the thread pool and blocks until it finishes, so the property
-        // setter that calls this does not return until the test completes.
-        Task.Run(CheckConnectionAsync).Wait();
+        // Runs the async test on the thread pool without waiting, so the property setter that
+        // calls this returns at once; errors are logged and reported by the command.
+        _ = Task.Run(CheckConnectionCommand);
     }
 
     private async Task CheckConnectionAsync()
