@@ -429,10 +429,9 @@ public class ColorQualityReportWidgetFactory : IColorQualityReportWidgetFactory
 
 		var scChartElements = (vm.WidgetViewModel as TargetStripComparisonChartViewModel)?.ComparisonElements;
 
-		// Returns null rather than an empty list when the widget is not a strip comparison chart
-		// view model.
+		// Returns an empty list when the widget is not a strip comparison chart view model.
 		if (scChartElements == null)
-			return null;
+			return widgets;
 
 		var settings = gridsterItem.Settings as TargetStripComparisonChartSettingsModel;
 
