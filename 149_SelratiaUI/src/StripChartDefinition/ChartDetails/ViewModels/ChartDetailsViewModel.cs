@@ -218,8 +218,9 @@ public class ChartDetailsViewModel : ColibriViewModel
                 newRowIndex = rowIndex;
             }
 
-            // Reselecting the current cell raises no event.
-            if (newColumnIndex == SelectedColumnIndex && newRowIndex == selectedRowIndex)
+            // Reselecting the same patch in the current cell raises no event.
+            if (newColumnIndex == SelectedColumnIndex && newRowIndex == selectedRowIndex &&
+                ReferenceEquals(ItemModels[newRowIndex, newColumnIndex], selectedCharItemModel))
             {
                 return;
             }
