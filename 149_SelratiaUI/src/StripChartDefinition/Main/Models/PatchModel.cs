@@ -177,11 +177,11 @@ public class PatchModel : NotifyingObject, IPatchModel, IChartItemModel
                 jobMeasurementMetaDataCmykPrint.Classification = PrintMeasurementClassification.Undefined;
             }
 
-            // These notifications fire before the field changes, so listeners that react to them
-            // still read the previous PatchType.
-            UpdatePatchTypeDependantPredicates();
-
             SetValue(ref patchType, value);
+
+            // These notifications fire after the field changes, so listeners that react to them
+            // read the new PatchType.
+            UpdatePatchTypeDependantPredicates();
         }
     }
 
@@ -200,6 +200,7 @@ public class PatchModel : NotifyingObject, IPatchModel, IChartItemModel
         OnPropertyChanged(nameof(HasBlackComposition));
         OnPropertyChanged(nameof(HasNominalTvi));
         OnPropertyChanged(nameof(HasManualDensity));
+        OnPropertyChanged(nameof(HasManualDensityLambdaMax));
         OnPropertyChanged(nameof(HasNominalSctv));
     }
 
