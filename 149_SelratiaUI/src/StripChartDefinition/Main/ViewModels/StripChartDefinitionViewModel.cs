@@ -851,6 +851,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
             cgatsFileName = fileLoadResults[0].Filename;
             cgatsStream = new MemoryStream();
             fileLoadResults[0].Filestream.CopyTo(cgatsStream);
+            cgatsStream.Position = 0;
 
             // Asks before replacing a chart that already has columns; without a grid the file is
             // loaded directly.
@@ -930,10 +931,10 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
             }
             // The import runs off the calling thread; Loading is raised inside it so the screen
             // shows progress.
-            _ = Task.Run(() => ImportCgats(iso12642Descriptor, numberOfColumns, numberOfRows), CancellationToken);
+            _ = Task.Run(() => ImportCgats(iso12642Descriptor, condition, numberOfColumns, numberOfRows), CancellationToken);
         }
 
-        private void ImportCgats(Domain.Interfaces.Services.ImportExport.IIso12642Descriptor iso12642Descriptor, int numberOfColumns, int numberOfRows)
+        private void ImportCgats(Domain.Interfaces.Services.ImportExport.IIso12642Descriptor iso12642Descriptor, JobCondition condition, int numberOfColumns, int numberOfRows)
         {
             try
             {
@@ -945,7 +946,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
                 ChartDetailsViewModel.Reset();
                 layoutModel.NumberOfColumns = numberOfColumns;
                 layoutModel.NumberOfRows = numberOfRows;
-                var jobMeasurements = iso12642DescriptorToJobMeasurementConverter.Convert(iso12642Descriptor, layoutModel.NumberOfColumns, defaultCondition);
+                var jobMeasurements = iso12642DescriptorToJobMeasurementConverter.Convert(iso12642Descriptor, layoutModel.NumberOfColumns, condition);
                 if (jobMeasurements == null || jobMeasurements.Count == 0)
                 {
                     DisplayToastrErrorMessage(LiteralsResx.NO_DATA);
@@ -954,7 +955,7 @@ namespace Selratia.Ui.StripChartDefinition.Main.ViewModels
 
                 foreach (var jobMeasurement in jobMeasurements)
                 {
-                    jobTarget.AddMeasurement(jobMeasurement, jobTarget.ColorQuality.DefaultCondition);
+                    jobTarget.AddMeasurement(jobMeasurement, condition);
                 }
 
                 SetJobSequenceMetaData(numberOfRows, layoutModel.PatchWidthInMm, layoutModel.PatchHeightInMm,
