@@ -117,6 +117,7 @@ namespace Selratia.Ui.TabMenu.Models
             }
 
             TabSubMenuModel tabSubMenuToRemove = subMenuModels[anIndex];
+            TabSubMenuModel selectedSubMenuBeforeRemoval = GetSelectedSubMenuModel();
 
             // Clears the displayed content before removal when the removed sub-menu is the one on
             // screen.
@@ -148,12 +149,10 @@ namespace Selratia.Ui.TabMenu.Models
             else
             {
                 // Renumbering can shift the selected sub-menu's Index, so its new Index is reread
-                // via the position-stored TabSubMenuModelIndex.
-                var newTabSubMenuModel = GetSelectedSubMenuModel();
-
-                if(newTabSubMenuModel != null)
+                // from the sub-menu found before renumbering.
+                if(selectedSubMenuBeforeRemoval != null)
                 {
-                    newSelectedSubMenuIndex = newTabSubMenuModel.Index;
+                    newSelectedSubMenuIndex = selectedSubMenuBeforeRemoval.Index;
                 }
                 else
                 {
