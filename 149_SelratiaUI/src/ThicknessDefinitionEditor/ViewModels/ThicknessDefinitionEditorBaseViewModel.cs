@@ -69,6 +69,7 @@ public class ThicknessDefinitionEditorBaseViewModel : ColibriViewModel, IDisposa
     private bool loadingColorantSets;
     private bool loadingAniloxRollers;
     private bool loadingThicknessDefinitions;
+    private readonly SemaphoreSlim thicknessDefinitionsLoadLock = new(1, 1);
     private bool loadingSingleThicknessDefinition;
     private bool savingSingleThicknessDefinition;
     private string settingsTitle = string.Empty;
@@ -491,6 +492,7 @@ public class ThicknessDefinitionEditorBaseViewModel : ColibriViewModel, IDisposa
 
     private async Task LoadThicknessDefinitionsAsync()
     {
+        await thicknessDefinitionsLoadLock.WaitAsync().ConfigureAwait(false);
         try
         {
             LoadingThicknessDefinitions = true;
@@ -528,6 +530,7 @@ public class ThicknessDefinitionEditorBaseViewModel : ColibriViewModel, IDisposa
             LoadingThicknessDefinitions = false;
             Thread.Sleep(500);
             OnPropertyChanged(nameof(LoadingThicknessDefinitions));
+            thicknessDefinitionsLoadLock.Release();
         }
     }
 
