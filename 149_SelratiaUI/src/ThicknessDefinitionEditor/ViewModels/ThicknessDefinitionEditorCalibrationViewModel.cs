@@ -358,10 +358,10 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
         set
         {
             SetValue(ref calibrationSampleOid, value);
-            // SingleOrDefault throws if two entries share an Oid. The same sample listed under two
-            // ingredients' calibrations would make that happen.
-            SelectedItem = calibrationSamples.SingleOrDefault(c => c.Oid == value);
-            SelectedSample = allCalibrationSamples.SingleOrDefault(c => c.Oid == value);
+            // Two entries can share an Oid when the same sample is listed under two ingredients'
+            // calibrations, so the first match is taken.
+            SelectedItem = calibrationSamples.FirstOrDefault(c => c.Oid == value);
+            SelectedSample = allCalibrationSamples.FirstOrDefault(c => c.Oid == value);
 
             var settings = objectFactory.Create<IUserState>().ThicknessDefinitionEditorSettings;
             if(settings is not null)
@@ -726,7 +726,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
 
 		// The property is raised again so the view picks the selection back up after
 		// CalibrationSamples was replaced with a new list.
-		if (CalibrationSampleOid != Guid.Empty)
+		if (CalibrationSampleOid != Guid.Empty && calibrationSamples.Any(i => i.Oid == CalibrationSampleOid))
         {
 	        OnPropertyChanged(nameof(CalibrationSampleOid));
 	        return;
@@ -941,7 +941,7 @@ public class ThicknessDefinitionEditorCalibrationViewModel : ColibriViewModel, I
         // built the same way, but only SelectedSample holds the amount the user sees.
         double calibrationIngredientPercentage = GetExpectedPercentageFromSample();
         (var relativeThickness, string resultText, var warnings) = thicknessDefinitionService.CalculateRelativeThickness(MeasuredSpectrum, calibrationIngredientPercentage, ingredientOid,
-            colorantSetWithoutCalibrationSamples!, selectedSubstrate, selectedSpectrumCondition, colorantSetWithoutCalibrationSamples!.GetInkDisplayTypeOrDefault(), ViscosityUnit, Viscosity, null, RamphastosCancellationToken);
+            colorantSetWithoutCalibrationSamples!, selectedSubstrate, selectedSpectrumCondition, InkDisplayTypeSafe.FromEnumOrDefault(InkDisplayType), ViscosityUnit, Viscosity, null, RamphastosCancellationToken);
 
         foreach (ColibriWarning warning in warnings)
         {
