@@ -84,7 +84,7 @@ public class WebMatchingViewModel(
     
     /// <summary>
     /// Built once and cached, so later changes to the token, URL or session id are not reflected
-    /// here; TriggerSettingsChange only re-raises the notification for the same cached JSON.
+    /// here until TriggerSettingsChange clears the cache and re-raises the notification.
     /// </summary>
     public string InjectionDtoJson => (injectionDto ??= new ExternalSettingsInjectionDto(
         "1",
@@ -96,8 +96,11 @@ public class WebMatchingViewModel(
     )).ToString();
     
     
-    public void TriggerSettingsChange() => 
+    public void TriggerSettingsChange()
+    {
+        injectionDto = null;
         OnPropertyChanged(nameof(InjectionDtoJson));
+    }
     
     #region TargetOrSubstrateAveragingViewModel
     public TargetOrSubstrateAveragingViewModel? TargetOrSubstrateAveragingViewModel => targetOrSubstrateAveragingViewModel;
