@@ -111,13 +111,13 @@ namespace Selratia.Ui.Widgets.AttributeSelection
             IList<SortColumn> eventColumns)
         {
             // Keys must be built exactly as GetColumnDefinition names the columns, including the
-            // target context prefix, or grid names will not match. Two columns yielding the same
-            // name make ToDictionary throw. Only Columns are keyed, so custom property columns
-            // never receive sort state.
+            // target context prefix for target-only items, or grid names will not match. Two
+            // columns yielding the same name make ToDictionary throw. Only Columns are keyed, so
+            // custom property columns never receive sort state.
             var dictionaryColumnItem = settings.Columns.ToDictionary(
                 c => GetColumnName(
                     CreateVisibleAttributeDefinition(
-                        c.IsTargetSelected && !settings.ShowTarget
+                        !c.IsSelected && c.IsTargetSelected && !settings.ShowTarget
                             ? attributeTargetContext
                             : null,
                         c.GetAttributeType()), 
