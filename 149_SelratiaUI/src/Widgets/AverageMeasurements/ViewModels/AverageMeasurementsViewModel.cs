@@ -233,7 +233,7 @@ namespace Selratia.Ui.Widgets.AverageMeasurements.ViewModels
                 if (!overWhiteAndBlackModel.HasOverBlackMeasurement)
                     continue;
 
-                var overBlackMeasurementModel = InputMeasurementModel.CreateOverWhiteMeasurementModel(measurementNumber++);
+                var overBlackMeasurementModel = InputMeasurementModel.CreateOverBlackMeasurementModel(measurementNumber++);
                 
                 overBlackMeasurementModel.AffectMeasure(overWhiteAndBlackModel.OverBlackModel.Oid, overWhiteAndBlackModel.OverBlackModel, string.Empty);
                 measurementModelToJobMeasurement[overWhiteAndBlackModel.OverBlackModel.Oid] = jobMeasurement.Oid;
