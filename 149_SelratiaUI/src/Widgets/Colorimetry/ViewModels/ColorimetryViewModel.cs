@@ -184,45 +184,45 @@ namespace Selratia.Ui.Widgets.Colorimetry.ViewModels
                     Parameter = LiteralsResx.Coord_L + " / " + LiteralsResx.Limit_dL,
                     Target = attrLabChTarget?.Value.L,
                     Sample = attrLabChSample?.Value.L,
-                    SampleDelta = attrDeltaELabChSample?.Value.DeltaL,
+                    SampleDelta = attrDeltaELabChSample?.Value?.DeltaL,
                     Predicted = attrLabChPredicted?.Value.L,
-                    PredictedDelta = attrDeltaELabChPredicted?.Value.DeltaL,
+                    PredictedDelta = attrDeltaELabChPredicted?.Value?.DeltaL,
                 },
                 new ColorimetryRowModel
                 {
                     Parameter = LiteralsResx.Coord_a + " / " + LiteralsResx.Limit_da,
                     Target = attrLabChTarget?.Value.a,
                     Sample = attrLabChSample?.Value.a,
-                    SampleDelta = attrDeltaELabChSample?.Value.DeltaA,
+                    SampleDelta = attrDeltaELabChSample?.Value?.DeltaA,
                     Predicted = attrLabChPredicted?.Value.a,
-                    PredictedDelta = attrDeltaELabChPredicted?.Value.DeltaA
+                    PredictedDelta = attrDeltaELabChPredicted?.Value?.DeltaA
                 },
                 new ColorimetryRowModel
                 {
                     Parameter = LiteralsResx.Coord_b + " / " + LiteralsResx.Limit_db,
                     Target = attrLabChTarget?.Value.b,
                     Sample = attrLabChSample?.Value.b,
-                    SampleDelta = attrDeltaELabChSample?.Value.DeltaB,
+                    SampleDelta = attrDeltaELabChSample?.Value?.DeltaB,
                     Predicted = attrLabChPredicted?.Value.b,
-                    PredictedDelta = attrDeltaELabChPredicted?.Value.DeltaB
+                    PredictedDelta = attrDeltaELabChPredicted?.Value?.DeltaB
                 },
                 new ColorimetryRowModel
                 {
                     Parameter = LiteralsResx.Coord_C + " / " + LiteralsResx.Limit_dC,
                     Target  = attrLabChTarget?.Value.C,
                     Sample = attrLabChSample?.Value.C,
-                    SampleDelta = attrDeltaELabChSample?.Value.DeltaC,
+                    SampleDelta = attrDeltaELabChSample?.Value?.DeltaC,
                     Predicted = attrLabChPredicted?.Value.C,
-                    PredictedDelta = attrDeltaELabChPredicted?.Value.DeltaC
+                    PredictedDelta = attrDeltaELabChPredicted?.Value?.DeltaC
                 },
                 new ColorimetryRowModel
                 {
                     Parameter = LiteralsResx.Coord_h + " / " + LiteralsResx.Limit_dH,
                     Target  = attrLabChTarget?.Value.h,
                     Sample = attrLabChSample?.Value.h,
-                    SampleDelta = attrDeltaELabChSample?.Value.DeltaH,
+                    SampleDelta = attrDeltaELabChSample?.Value?.DeltaH,
                     Predicted = attrLabChPredicted?.Value.h,
-                    PredictedDelta = attrDeltaELabChPredicted?.Value.DeltaH
+                    PredictedDelta = attrDeltaELabChPredicted?.Value?.DeltaH
                 },
                 new ColorimetryRowModel
                 {
@@ -262,7 +262,7 @@ namespace Selratia.Ui.Widgets.Colorimetry.ViewModels
                 {
                     // The target column stays empty here; only sample and prediction carry an
                     // inconstancy value.
-                    Parameter = LiteralsResx.ColorInconstancyIndexAbbreviation + "(" + illuminantObserver.DisplayName + ")",
+                    Parameter = LiteralsResx.ColorInconstancyIndexAbbreviation + "(" + illuminantObserver?.DisplayName + ")",
                     Sample = attrColorInconstancySample?.Value.ColorInconstancy,
                     Predicted = attrColorInconstancyPredicted?.Value.ColorInconstancy,
                 },
