@@ -97,7 +97,6 @@ public class EditPhysicalRecipeIngredientsViewModel : AbstractJobMeasurementReci
         Check.ArgumentNullCheck(newTargetRecipe, nameof(newTargetRecipe), nameof(InitializeAsync));
         Check.ArgumentNullCheck(newColorantSetForRecipe, nameof(newColorantSetForRecipe), nameof(InitializeAsync));
         Check.ArgumentNullCheck(newJobMeasurementRecipePhysical, nameof(newJobMeasurementRecipePhysical), nameof(InitializeAsync));
-        Check.ArgumentNullCheck(newLastJobMeasurementRecipePhysical, nameof(newLastJobMeasurementRecipePhysical), nameof(InitializeAsync));
 
         // The screen works on a copy. Thickness changes from ThicknessDefinitionChangedAsync
         // replace FormulationParameters on this copy, not on the caller's recipe.
