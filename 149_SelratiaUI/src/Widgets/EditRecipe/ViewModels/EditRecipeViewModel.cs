@@ -512,9 +512,8 @@ public class EditRecipeViewModel : ColibriViewModel
         get => viscosityUnitEnum;
         set
         {
-            SetValue(ref viscosityUnitEnum, value, nameof(ViscosityUnitEnum));
-            // The field is already updated when the command runs. A null unit is sent as the
-            // default unit.
+            // The setter stores nothing itself. The command stores the unit when it differs and
+            // then raises the change notice. A null unit is sent as the default unit.
             Task.Run(() => UpdateViscosityUnitCommand.Execute(value ?? ViscosityUnitObject.Default().Unit)); // no await needed; "fire and forget" intended
         }
     }
@@ -622,6 +621,7 @@ public class EditRecipeViewModel : ColibriViewModel
             }
 
             viscosityUnitEnum = newViscosityUnitEnum;
+            OnPropertyChanged(nameof(ViscosityUnitEnum));
 
             await UpdateSolventAsync().ConfigureAwait(false);
         }
@@ -979,8 +979,8 @@ public class EditRecipeViewModel : ColibriViewModel
 
         Warning = "";
 
-        // This must come after recipeTarget, recipePhysical and recipeLastPhysical are assigned,
-        // because the lookup reads those fields according to State.
+        // This must come after recipeTarget and recipePhysical are assigned, because the lookup
+        // reads those fields according to State.
         var recipeToEdit = TryGetActualEditedRecipe();
 
         if(recipeToEdit == null)
@@ -1037,15 +1037,15 @@ public class EditRecipeViewModel : ColibriViewModel
         // physical recipe was passed in. This overrides any stored visibility for them.
         var editMode = recipeLastPhysical != null;
 
-        // The target grid's stored visibility is applied to all four ingredient grids. First
-        // throws if a stored key names a column that a grid lacks, such as one removed in the
-        // constructor.
+        // The target grid's stored visibility is applied to all four ingredient grids. A stored
+        // key naming a column that a grid lacks, such as one removed in the constructor, is
+        // skipped for that grid.
         foreach(var visibilitySetting in settings.EditRecipeSettingsModel.RecipeIngredientTargetColumnVisibility)
         {
-            RecipeIngredientPhysicalGridViewModel.Options.columnDefs!.First(i => i.name == visibilitySetting.Key).visible = visibilitySetting.Value;
-            RecipeIngredientTargetGridViewModel.Options.columnDefs!.First(i => i.name == visibilitySetting.Key).visible = visibilitySetting.Value;
-            RecipeIngredientNoBatchGridViewModel.Options.columnDefs!.First(i => i.name == visibilitySetting.Key).visible = visibilitySetting.Value;
-            RecipeIngredientWithBatchGridViewModel.Options.columnDefs!.First(i => i.name == visibilitySetting.Key).visible = visibilitySetting.Value;
+            foreach(var columnDef in RecipeIngredientPhysicalGridViewModel.Options.columnDefs!.Where(i => i.name == visibilitySetting.Key)) columnDef.visible = visibilitySetting.Value;
+            foreach(var columnDef in RecipeIngredientTargetGridViewModel.Options.columnDefs!.Where(i => i.name == visibilitySetting.Key)) columnDef.visible = visibilitySetting.Value;
+            foreach(var columnDef in RecipeIngredientNoBatchGridViewModel.Options.columnDefs!.Where(i => i.name == visibilitySetting.Key)) columnDef.visible = visibilitySetting.Value;
+            foreach(var columnDef in RecipeIngredientWithBatchGridViewModel.Options.columnDefs!.Where(i => i.name == visibilitySetting.Key)) columnDef.visible = visibilitySetting.Value;
         }
 
         RecipeIngredientPhysicalGridViewModel.Options.columnDefs!.First(i => i.name == "LastPhysicalAmountInUserUnits").visible = editMode;
@@ -1620,7 +1620,8 @@ public class EditRecipeViewModel : ColibriViewModel
 
     /// <summary>
     /// Rebuilds the current mode around a new recipe. Physical treats it as the new physical recipe
-    /// and keeps the old physical one as the last physical. Prediction treats it as the new
+    /// and keeps the old physical one as the last physical; a rebuild around the edited physical
+    /// recipe itself keeps the last physical. Prediction treats it as the new
     /// predicted recipe. Target ignores it and reloads the stored target.
     /// </summary>
     private async Task ReInitAsync(JobMeasurementRecipe newRecipe)
@@ -1630,7 +1631,7 @@ public class EditRecipeViewModel : ColibriViewModel
             case EditRecipeViewModelState.Undefined:
                 throw new InvalidOperationException("Invalid state to retrieve recipe.");
             case EditRecipeViewModelState.Physical:
-                await InitializeEditPhysicalAsync(allIngredients, recipeTarget, colorantSetForRecipe, newRecipe, recipePhysical, settings).ConfigureAwait(false);
+                await InitializeEditPhysicalAsync(allIngredients, recipeTarget, colorantSetForRecipe, newRecipe, ReferenceEquals(newRecipe, recipePhysical) ? recipeLastPhysical : recipePhysical, settings).ConfigureAwait(false);
                 break;
             case EditRecipeViewModelState.Target:
                 await InitializeEditTargetAsync(allIngredients, recipeTarget, colorantSetForRecipe, settings).ConfigureAwait(false);
@@ -1775,9 +1776,9 @@ public class EditRecipeViewModel : ColibriViewModel
     }
 
     /// <summary>
-    /// The recipe that amount and parameter changes are written to differs from the grid being
-    /// shown. Physical edits write to recipeLastPhysical, and both prediction states write to
-    /// recipePhysical. Undefined yields null, and callers treat that as "nothing to edit".
+    /// The recipe that amount and parameter changes are written to can differ from the grid being
+    /// shown. Physical edits and both prediction states write to recipePhysical. Undefined yields
+    /// null, and callers treat that as "nothing to edit".
     /// </summary>
     private JobMeasurementRecipe? TryGetActualEditedRecipe()
     {
@@ -1787,10 +1788,9 @@ public class EditRecipeViewModel : ColibriViewModel
                 return null;
             case EditRecipeViewModelState.Target:
                 return recipeTarget;
+            // In Physical state the last physical recipe is only shown for comparison and is never
+            // edited.
             case EditRecipeViewModelState.Physical:
-                // In Physical state recipeLastPhysical may be null when no last physical recipe
-                // was passed in. Callers then see no edited recipe.
-                return recipeLastPhysical;
             case EditRecipeViewModelState.PredictionNoBatchAddition:
             case EditRecipeViewModelState.PredictionWithBatchAddition:
                 return recipePhysical;
