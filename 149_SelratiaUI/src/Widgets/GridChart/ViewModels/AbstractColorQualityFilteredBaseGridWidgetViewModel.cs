@@ -152,15 +152,22 @@ public abstract class AbstractColorQualityFilteredBaseGridWidgetViewModel : Abst
     try
     {
       // The work runs in the background and is not awaited, so failures inside it never reach the
-      // catch below; they only surface through the result check.
+      // catch below; they are handled inside the task and through the result check.
       Task.Factory.StartNew(async delegate
       {
-        ICommandResultBase commandResultBase = await allSamplesGridContextMenuUiService.ExecuteContextMenuCommandsAsync(itemId, this.Root as IModalStackProviderAndMainViewModel, GetSelectedJobMeasurements(), GetAllJobMeasurements(), base.DataSource, RamphastosCancellationToken).ConfigureAwait(continueOnCapturedContext: false);
-        // A failed result is logged and shown as a danger toast.
-        if (!commandResultBase.Success)
+        try
         {
-          Logger.Error(commandResultBase.Message);
-          CreateToastr(commandResultBase.Message, LiteralsResx.ColorQuality, ToastModel.ToastrTypeEnum.Danger, ToastModel.ToastrMessageTypeEnum.Debug);
+          ICommandResultBase commandResultBase = await allSamplesGridContextMenuUiService.ExecuteContextMenuCommandsAsync(itemId, this.Root as IModalStackProviderAndMainViewModel, GetSelectedJobMeasurements(), GetAllJobMeasurements(), base.DataSource, RamphastosCancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+          // A failed result is logged and shown as a danger toast.
+          if (!commandResultBase.Success)
+          {
+            Logger.Error(commandResultBase.Message);
+            CreateToastr(commandResultBase.Message, LiteralsResx.ColorQuality, ToastModel.ToastrTypeEnum.Danger, ToastModel.ToastrMessageTypeEnum.Debug);
+          }
+        }
+        catch (Exception innerEx)
+        {
+          ShowErrorAndLogDetails(Logger, innerEx, ColibriModule.ColibriModuleEnum.ColorQuality, "ExecuteContextMenuCommandItem");
         }
       }, RamphastosCancellationToken);
     }
