@@ -220,11 +220,13 @@ public abstract partial class AbstractGridChartViewModel<TAttributeContext, TDat
             Context.SelectionChanged -= SelectionChanged;
         }
 
-        // This assumes the grid exists, which is only the case after UpdateFromGridSettings has
-        // run.
-        AttributeGridViewModel.EntitiesSelectionUpdateEvent -= AttributeGridViewModelOnEntitiesSelectionUpdateEvent;
-        AttributeGridViewModel.ColumnWidthChanged -= OnColumnWidthChangedEvent;
-        AttributeGridViewModel.ColumnPositionChanged -= OnColumnPositionChangedHandler;
+        // The grid exists only after UpdateFromGridSettings has run.
+        if (AttributeGridViewModel != null)
+        {
+            AttributeGridViewModel.EntitiesSelectionUpdateEvent -= AttributeGridViewModelOnEntitiesSelectionUpdateEvent;
+            AttributeGridViewModel.ColumnWidthChanged -= OnColumnWidthChangedEvent;
+            AttributeGridViewModel.ColumnPositionChanged -= OnColumnPositionChangedHandler;
+        }
         AttributeSelectionViewModel.Dispose();
         DisposePropertyChangedHandlerManager();
     }
