@@ -203,7 +203,7 @@ public class AllSamplesGridWidgetViewModel(IColibriLoggerSingleton log, Attribut
                     Logger.Error(commandResult.Message);
                     this.CreateToastr(commandResult.Message, LiteralsResx.ColorQuality, ToastrTypeEnum.Error, ToastrMessageTypeEnum.Message);
                 }
-            }, RamphastosCancellationToken);
+            }, RamphastosCancellationToken).Unwrap().ContinueWith(t => this.ShowErrorAndLogDetails(Logger, t.Exception!.GetBaseException(), ColibriModuleEnum.UI, nameof(ExecuteContextMenuCommandItem)), TaskContinuationOptions.OnlyOnFaulted);
         } catch (Exception ex) {
             this.ShowErrorAndLogDetails(Logger, ex, ColibriModuleEnum.UI, nameof(ExecuteContextMenuCommandItem));
         }
