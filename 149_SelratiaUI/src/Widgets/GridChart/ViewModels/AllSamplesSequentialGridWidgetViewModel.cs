@@ -196,9 +196,11 @@ public class AllSamplesSequentialGridWidgetViewModel
         try
         {
             // Runs the action off the calling thread; because the task is not awaited, exceptions
-            // thrown inside it never reach the catch below.
+            // thrown inside it are caught inside the task, not by the catch below.
             Task.Factory.StartNew(async () =>
                 {
+                    try
+                    {
                     // Captured before the action runs so the change handler watches the
                     // measurements that were selected when the action started.
                     var selectedJobMeasurements = GetSelectedJobMeasurements();
@@ -265,6 +267,11 @@ public class AllSamplesSequentialGridWidgetViewModel
                             LiteralsResx.ColorQuality,
                             ToastrTypeEnum.Error,
                             ToastrMessageTypeEnum.Code);
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        ShowErrorAndLogDetails(Logger, ex, ColibriModuleEnum.Ui, nameof (ExecuteContextMenuCommandItem));
                     }
                 },
                 RamphastosCancellationToken);
