@@ -316,6 +316,7 @@ namespace Selratia.Ui.Widgets.JobConditions.ViewModels
 
             // The rows are disposed before the condition is deleted. After the deletion, the full
             // rebuild restores the default and adds a new condition if none remain.
+            CurrentColorQuality.DefaultConditionOid = filterJobCondition.DefaultConditionOid;
             ResetJobConditionsViewModels();
             CurrentColorQuality.DeleteCondition(jobCondition);
             UpdateConditionsFromColorQuality();
