@@ -644,10 +644,9 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
                         target.AssignedMeasurements = [];
                     }
 
-                    // Clears the link of only the first sample pointing at this target, while the
-                    // target's list is emptied entirely.
-                    var sample = this.sampleMeasurements.FirstOrDefault(s => s.LinkedOid == targetOid);
-                    if (sample != null)
+                    // Clears the link of every sample pointing at this target, as the target's
+                    // list is emptied entirely.
+                    foreach (var sample in this.sampleMeasurements.Where(s => s.LinkedOid == targetOid))
                     {
                         sample.LinkedOid = null;
                     }
@@ -669,9 +668,14 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
                         var sample = this.sampleMeasurements.FirstOrDefault(t => t.Oid == sampleOid);
                         if (sample != null)
                         {
-                            // The sample is removed without removing it from any target's assigned
-                            // list or rechecking assignments.
+                            // The sample is removed from the sample list and from every target's
+                            // assigned list.
                             SampleMeasurements.Remove(sample);
+                            foreach (var current in this.TargetMeasurements)
+                            {
+                                current.AssignedMeasurements.RemoveAll(am => am.Oid == sample.Oid);
+                            }
+                            OnPropertyChanged(nameof(this.AllMeasurementsAssigned));
                         }
 
                         OnPropertyChanged(nameof(this.SampleMeasurements));
@@ -805,14 +809,14 @@ namespace Selratia.Ui.Widgets.MeasurementAssignment.ViewModels
                 throw new InvalidOperationException("Sample not found!");
             }
 
-            // A sample may sit in only one target; any target already holding it is emptied
-            // completely, which also drops other measurements listed there.
+            // A sample may sit in only one target; it is taken out of any target already
+            // holding it, while other measurements listed there stay.
             foreach (var current in this.TargetMeasurements)
             {
                 var assignedMeasurement = current.AssignedMeasurements.FirstOrDefault(am => am.Oid == sample.Oid);
                 if (assignedMeasurement != null)
                 {
-                    current.AssignedMeasurements = new List<MeasurementModel>();
+                    current.AssignedMeasurements = current.AssignedMeasurements.Where(am => am.Oid != sample.Oid).ToList();
                 }
             }
 
