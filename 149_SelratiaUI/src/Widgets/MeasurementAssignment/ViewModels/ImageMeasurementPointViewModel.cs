@@ -105,8 +105,8 @@ public class ImageMeasurementPointViewModel:ColibriViewModel
 
     public void SetImageHasSelectedMeasurementPoint()
     {
-        // False when there is no image or the selected id is -1 and no image lists -1.
-        ImageHasSelectedMeasurementPoint = SelectedImage != null && SelectedImage.Ids.Contains(SelectedMeasurementPointId);
+        // False when there is no image or none of the image's points has the selected id.
+        ImageHasSelectedMeasurementPoint = SelectedImage != null && AllMeasurementPointsForImage?.Any(p => p.Id == SelectedMeasurementPointId) == true;
         OnPropertyChanged(nameof(ImageHasSelectedMeasurementPoint));
     }
 
