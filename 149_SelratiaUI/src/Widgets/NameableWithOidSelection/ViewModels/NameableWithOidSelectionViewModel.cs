@@ -102,6 +102,8 @@ public class NameableWithOidSelectionViewModel : WidgetViewModel {
             // Null when the Oid is Guid.Empty or not in Items, which makes SelectionPostFix end in
             // " - " with no name.
             selectedItemName = Items?.FirstOrDefault(x => x.Oid == selectedItemOid)?.Name;
+            this.OnPropertyChanged(nameof(SelectedItemName));
+            this.OnPropertyChanged(nameof(SelectionPostFix));
 
             // Raised after the field and the cached name are updated, so handlers read the new
             // state.
