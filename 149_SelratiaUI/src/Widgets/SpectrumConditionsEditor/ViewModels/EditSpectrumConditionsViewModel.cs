@@ -87,6 +87,7 @@ public class EditSpectrumConditionsViewModel : ColibriViewModel
             // When the cutoff code matches no filter type, the cutoff id falls back to 0.
             filterCutoffTypeId = colorQualityFilterType?.Cutoff ?? 0;
             OnPropertyChanged(nameof(FilterCutoffTypeId));
+            OnPropertyChanged(nameof(FilterCutoffTypeEnabled));
         }
     }
 
@@ -125,6 +126,7 @@ public class EditSpectrumConditionsViewModel : ColibriViewModel
             filterTypeId = colorQualityFilterType?.FilterId;
             OnPropertyChanged(nameof(Cutoff));
             OnPropertyChanged(nameof(FilterTypeId));
+            OnPropertyChanged(nameof(FilterCutoffTypeEnabled));
         }
     }
     public IReadOnlyCollection<FilterCutoffType> FilterCutoffTypes => FilterCutoffType.GetAll();
