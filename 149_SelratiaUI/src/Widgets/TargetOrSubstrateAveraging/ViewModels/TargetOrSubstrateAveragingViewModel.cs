@@ -167,6 +167,7 @@ public class TargetOrSubstrateAveragingViewModel : ColibriViewModel, IModalAvera
     public void Reset()
     {
         ClearMeasurementsAveragingViewModel();
+        AveragedMeasurement = null;
     }
 
     public bool IsAveragedMeasurementValid()
