@@ -229,20 +229,22 @@ namespace Selratia.Ui.Widgets.ThicknessDefinitionSelection.ViewModels
             ThicknessDefinitions = new(thicknessDefinitions);
 
             thicknessDefinitionOid = newThicknessDefinitionOid;
+            showAbsThickness = false;
             if (colorantSetPreview?.DefaultThicknessUnitClass is not null && colorantSetPreview?.DefaultThickness is not null)
             {
                 // Absolute entry is offered only when the colorant set has both a default unit and
                 // a default thickness.
                 showAbsThickness = true;
                 ThicknessUserUnit = colorantSetPreview?.DefaultThicknessUnitClass?.DisplayNameShort ?? "";
-                // Runs through the InkFilmThickness setter, so listeners get a custom definition
-                // here even when a stored one is selected.
-                InkFilmThickness = conversion.ThicknessFromMillimeter(
+                // The field is written directly, so the stored selection is kept and no custom
+                // definition is raised here.
+                inkFilmThickness = conversion.ThicknessFromMillimeter(
                     colorantSetPreview?.DefaultThickness * newRelativeThickness ?? 0, ThicknessUnit);
+                OnPropertyChanged(nameof(InkFilmThickness));
             }
 
             // Fields are set directly and then announced, so loading does not fire
-            // ThicknessDefinitionChanged again.
+            // ThicknessDefinitionChanged.
             thicknessPercent = newRelativeThickness * 100;
             OnPropertyChanged(nameof(ThicknessPercent));
             OnPropertyChanged(nameof(ShowAbsThickness));
