@@ -59,12 +59,12 @@ public class ToneSpreadChartViewModel(IColibriLogger logger, IObjectFactory obje
                 // Breakdown levels are truncated to whole percent, so 49.6 and 49.2 both share key
                 // 49 and are merged into one limit point.
                 var key = (int)point.BreakdownLevelPercent;
-                // Both arrays start at zero, so the lower limit only moves below 0 and the upper
+                // The limit array starts at zero, so the lower limit only moves below 0 and the upper
                 // only above 0; the band always includes zero spread.
                 minmax.TryAdd(key, new double[2]);
-                averages.TryAdd(key, new double[3]);
-                // A colour with no point at this key leaves its slot at 0, which pulls the mean
-                // down.
+                averages.TryAdd(key, [double.NaN, double.NaN, double.NaN]);
+                // A colour with no point at this key leaves its slot unset, so it is left out of
+                // the mean.
                 averages[key][i] = point.Tvi;
 
                 if (point.DeltaSpreadLowerLimit < minmax[key][0])
@@ -87,9 +87,9 @@ public class ToneSpreadChartViewModel(IColibriLogger logger, IObjectFactory obje
             foreach (var t in minmax.OrderBy(t => t.Key))
             {
                 var key = t.Key;
-                // Mean of the three colours' TVI, e.g. 18, 20 and 22 give 20; with limits -4 and
+                // Mean of the present colours' TVI, e.g. 18, 20 and 22 give 20; with limits -4 and
                 // +4 at key 50 the band is 16 to 24, stored as [50, 66, 16] and [50, 74, 24].
-                var mean = averages[key].Average();
+                var mean = averages[key].Where(v => !double.IsNaN(v)).DefaultIfEmpty(double.NaN).Average();
                 var min = mean + t.Value[0];
                 var max = mean + t.Value[1];
                 // Each entry is [breakdown level, level plus value, value], the same layout as the
@@ -100,7 +100,7 @@ public class ToneSpreadChartViewModel(IColibriLogger logger, IObjectFactory obje
             // ensure limits start at 0 and end at 100
             if (!maxValues.Any(d => d[0].Equals(0)))
             {
-                // Anchor points at 0 and 100 carry zero values so the band closes at both ends of
+                // Anchor points at 0 and 100 carry a zero value so the band closes at both ends of
                 // the axis.
                 maxValues.Insert(0, [0, 0, 0]);
             }
@@ -110,11 +110,11 @@ public class ToneSpreadChartViewModel(IColibriLogger logger, IObjectFactory obje
             }
             if (!maxValues.Any(d => d[0].Equals(100)))
             {
-                maxValues.Add([100, 0, 0]);
+                maxValues.Add([100, 100, 0]);
             }
             if (!minValues.Any(d => d[0].Equals(100)))
             {
-                minValues.Add([100, 0, 0]);
+                minValues.Add([100, 100, 0]);
             }
         }
 
