@@ -143,7 +143,7 @@ public class ToneValueChartViewModel(IColibriLogger logger, IObjectFactory objec
                 // ensure limits start at 0 and end at 100
                 if (!minValues.Any(d => d[0].Equals(0)))
                 {
-                    // Anchor points at 0 and 100 with zero values close the band at the ends of
+                    // Anchor points at 0 and 100 with zero TVI close the band at the ends of
                     // the axis; added only when such a level is absent.
                     minValues.Insert(0, [0, 0, 0]);
                 }
@@ -153,11 +153,11 @@ public class ToneValueChartViewModel(IColibriLogger logger, IObjectFactory objec
                 }
                 if (!minValues.Any(d => d[0].Equals(100)))
                 {
-                    minValues.Add([100, 0, 0]);
+                    minValues.Add([100, 100, 0]);
                 }
                 if (!maxValues.Any(d => d[0].Equals(100)))
                 {
-                    maxValues.Add([100, 0, 0]);
+                    maxValues.Add([100, 100, 0]);
                 }
             }
 
