@@ -51,13 +51,20 @@ namespace DalnoLor
                 // "\x01" + "005" gives 5 + 9 = 14 characters expected.
                 var iLengthRequired = int.Parse(buffer.Substring(1, 3), System.Globalization.NumberStyles.HexNumber) + 9;
                 // Longer than one packet means stray or merged data; the buffer is cut back to its
-                // last SOH so reassembly restarts at the newest packet.
+                // last SOH and checked again, so reassembly restarts at the newest packet. When the
+                // only SOH is at the start, the first packet is checked and the surplus dropped.
                 if (buffer.Length > iLengthRequired)
                 {
                     var index = buffer.LastIndexOf(Soh, StringComparison.Ordinal);
                     if (index > 0)
                     {
                         buffer = buffer.Substring(index, buffer.Length - index);
+                        ComEvent(e, sender);
+                    }
+                    else if (index == 0)
+                    {
+                        buffer = buffer.Substring(0, iLengthRequired);
+                        CheckData(buffer);
                     }
                 }
                 else if (buffer.Length == iLengthRequired)
