@@ -532,7 +532,7 @@ namespace Selratia.Dispenser.Driver
     /// </summary>
     private DispenseJob GetDispenseJob(RunWorkerCompletedEventArgs e)
     {
-      if (e.Cancelled)
+      if (e.Cancelled || e.Error != null)
       {
         this.FireOnDispenseDone(new OnDispenseDoneEventArgs(false, 0));
         return (DispenseJob) null;
@@ -562,8 +562,8 @@ namespace Selratia.Dispenser.Driver
         this.configuration.Dispose();
         this.configuration = (DispenserUDCPDriverDS) null;
       }
-      // Only an exact empty string selects the defaults; a null configString goes to ReadXml.
-      if (string.Empty == this.configString)
+      // A null or empty configString selects the defaults; anything else goes to ReadXml.
+      if (string.IsNullOrEmpty(this.configString))
       {
         this.CreateDefaultConfiguration();
       }
