@@ -34,8 +34,8 @@ public class ColibriDotNetLogger :
     public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception exception, Func<TState, Exception, string> formatter)
     {
         // The message is fully formatted here and then passed as the format string, so any braces
-        // in it reach the wrapped logger's formatting.
-        String message = formatter(state, exception);
+        // in it are escaped before they reach the wrapped logger's formatting.
+        String message = formatter(state, exception).Replace("{", "{{").Replace("}", "}}");
         switch (logLevel)
         {
             // Trace has no level of its own in the wrapped logger and goes out as debug.
