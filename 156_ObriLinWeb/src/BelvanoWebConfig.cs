@@ -97,9 +97,8 @@ namespace ObriLin.Web
             if (RamphastosConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebSessionTimeoutInSeconds)
                 && int.TryParse(RamphastosConfig.ExternalConfiguration[ExternalConfigurationBelvanoWebSessionTimeoutInSeconds], out int sessionTimeoutInSeconds))
             {
-                // The session-timeout key is applied to SessionThreadCheckTimeoutSeconds, not
-                // ServerSessionTimeoutSeconds.
-                SessionThreadCheckTimeoutSeconds = sessionTimeoutInSeconds;
+                // The session-timeout key is applied to ServerSessionTimeoutSeconds.
+                ServerSessionTimeoutSeconds = sessionTimeoutInSeconds;
             }
 
             if (RamphastosConfig.ExternalConfiguration.ContainsKey(ExternalConfigurationBelvanoWebPendingReconnectTimeoutInSeconds)
