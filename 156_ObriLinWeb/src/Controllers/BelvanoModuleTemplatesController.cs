@@ -47,6 +47,7 @@ namespace ObriLin.Web.Controllers
             catch (Exception e)
             {
                 Logger.Error("Exception while attempting to handle request for module templates.", e);
+                responseMessage = new HttpResponseMessage(HttpStatusCode.InternalServerError) { Content = new StringContent(string.Empty) };
             }
 
             return new HttpResponseMessageResult(responseMessage);
