@@ -49,7 +49,7 @@ namespace ObriLin.Web.Controllers
                 catch (Exception ex)
                 {
                     Logger.Error("Controller threw an exception while handling request for file", ex);
-                    return StatusCode((int) HttpStatusCode.InternalServerError, ex);
+                    return StatusCode((int) HttpStatusCode.InternalServerError);
                 }
             }
             finally
