@@ -58,7 +58,7 @@ namespace ObriLin.Web.Controllers
                             string fileName = contentDisposition.FileNameStar.ToString();
                             if (string.IsNullOrEmpty(fileName))
                             {
-                                fileName = contentDisposition.FileName.ToString();
+                                fileName = Microsoft.Net.Http.Headers.HeaderUtilities.RemoveQuotes(contentDisposition.FileName).ToString();
                             }
 
                             if (string.IsNullOrEmpty(fileName))
