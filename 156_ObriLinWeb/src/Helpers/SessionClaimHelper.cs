@@ -47,7 +47,7 @@ namespace ObriLin.Web.Helpers
                 else
                 {
                     var context = RamphastosExecutionContext.GetExecutionContextData();
-                    if (context != null)
+                    if (context?.SessionId != null)
                     {
                         return GetSessionClaim(context.SessionId);
                     }
