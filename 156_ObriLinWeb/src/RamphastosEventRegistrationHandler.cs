@@ -201,9 +201,9 @@ namespace ObriLin.Web
                         }
 
                         // Only the branch with a session claim in the identity assigns this lock
-                        // object; on the other branch it is still null here, so this dereference
-                        // throws. Each later cancellation check reads the same token.
-                        if (newSessionLockObject.CancellationToken.IsCancellationRequested)
+                        // object; on the other branch it is still null here, so no cancellation
+                        // applies. Each later cancellation check reads the same token.
+                        if (newSessionLockObject?.CancellationToken.IsCancellationRequested == true)
                         {
                             return;
                         }
@@ -237,8 +237,8 @@ namespace ObriLin.Web
                                     RamphastosApplicationModel appModel = null;
                                     try
                                     {
-                                        appModel = appModelCreatorFunction(newSessionLockObject.CancellationToken);
-                                        if (newSessionLockObject.CancellationToken.IsCancellationRequested)
+                                        appModel = appModelCreatorFunction(newSessionLockObject?.CancellationToken ?? default);
+                                        if (newSessionLockObject?.CancellationToken.IsCancellationRequested == true)
                                         {
                                             return;
                                         }
@@ -265,7 +265,7 @@ namespace ObriLin.Web
                                             Logger.Error("Error setting application url", ex2);
                                         }
 
-                                        if (newSessionLockObject.CancellationToken.IsCancellationRequested)
+                                        if (newSessionLockObject?.CancellationToken.IsCancellationRequested == true)
                                         {
                                             return;
                                         }
@@ -293,7 +293,7 @@ namespace ObriLin.Web
                                             windowModel.HandleViewModelChange(null, windowModel.RootViewModel);
                                         }
 
-                                        if (newSessionLockObject.CancellationToken.IsCancellationRequested)
+                                        if (newSessionLockObject?.CancellationToken.IsCancellationRequested == true)
                                         {
                                             return;
                                         }
@@ -314,7 +314,7 @@ namespace ObriLin.Web
                             }
                         }
 
-                        if (newSessionLockObject.CancellationToken.IsCancellationRequested)
+                        if (newSessionLockObject?.CancellationToken.IsCancellationRequested == true)
                         {
                             return;
                         }
