@@ -47,6 +47,7 @@ namespace ObriLin.Web
         private readonly RamphastosEventRegistrationHandler ramphastosEventRegistrationHandler;
         private readonly IHubContext<RamphastosHub> hubContext;
         private static bool liveEditInitialized;
+        private static RamphastosHub liveEditSubscriber;
         private static readonly Guid ServerIdentifierOid;
 
         static RamphastosHub()
@@ -86,6 +87,7 @@ namespace ObriLin.Web
         private void InitLiveEditMode()
         {
             liveEditInitialized = true;
+            liveEditSubscriber = this;
             LiveEditTool.ResourceChanged += NotifyAllClientsAboutResourceChange;
             ResourceHotReloadingTool.ResourceChanged += NotifyAllClientsAboutResourceChange;
         }
@@ -93,10 +95,11 @@ namespace ObriLin.Web
         protected override void Dispose(bool disposing)
         {
             if (disposing
-                && liveEditInitialized
+                && liveEditSubscriber == this
                 && LiveEditTool.LiveEditEnabled)
             {
                 liveEditInitialized = false;
+                liveEditSubscriber = null;
                 LiveEditTool.ResourceChanged -= NotifyAllClientsAboutResourceChange;
                 ResourceHotReloadingTool.ResourceChanged -= NotifyAllClientsAboutResourceChange;
             }
@@ -310,7 +313,7 @@ namespace ObriLin.Web
 
             OperationEncapsulation operatorEncapsulation = stabilityOperator.GetEncapsulation(OperationEnum.UpdateHasFocus, windowId);
 
-            await Task.Factory.StartNew(async () =>
+            await Task.Run(async () =>
             {
                 using (operatorEncapsulation)
                 {
