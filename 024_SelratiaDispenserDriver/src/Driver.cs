@@ -627,8 +627,8 @@ namespace Selratia.Dispenser.Driver
 				_configuration = null;
 			}
 
-			// Only an exact empty string leads to the default here.
-			if (_configString == string.Empty)
+			// A null or empty string leads to the default here.
+			if (string.IsNullOrEmpty(_configString))
 			{
 				CreateDefaultConfiguration();
 				return;

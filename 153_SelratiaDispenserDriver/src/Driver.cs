@@ -114,8 +114,8 @@ namespace Selratia.Dispenser.Driver
 				return configString;
 			}
 
-			// Only an exactly empty string gives the default configuration. Anything else is
-			// parsed as XML.
+			// A null or empty string gives the default configuration. Anything else is parsed as
+			// XML.
 			set
 			{
 				// Maybe new configString is given, then update driver's configString
@@ -529,7 +529,7 @@ namespace Selratia.Dispenser.Driver
 
 			// An empty string gives defaults. So does stored XML that fails to parse, because
 			// CreateDefaultConfiguration replaces the partly read dataset.
-			if (configString == string.Empty)
+			if (string.IsNullOrEmpty(configString))
 			{
 				CreateDefaultConfiguration();
 			}

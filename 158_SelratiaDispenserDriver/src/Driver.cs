@@ -699,7 +699,7 @@ namespace Selratia.Dispenser.Driver
 
 			// An empty string, or XML that fails to load or validate, falls back to the default
 			// configuration, so configuration is never left null here.
-			if (configString != string.Empty)
+			if (!string.IsNullOrEmpty(configString))
 			{
 				var sr = new StringReader(configString);
 				configuration = new DispenserDRADETECDriverDS();

@@ -610,9 +610,8 @@ namespace Selratia.Dispenser.Driver
 				this._configuration.Dispose();
 				_configuration = null;
 			}
-			// Only an empty string gives the defaults. A null string goes on to the reader, and
-			// the exception that follows is caught and also gives the defaults.
-			if (_configString == string.Empty)
+			// A null or empty string gives the defaults.
+			if (string.IsNullOrEmpty(_configString))
 			{
 				CreateDefaultConfiguration();
 				return;
