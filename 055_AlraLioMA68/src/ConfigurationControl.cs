@@ -32,6 +32,7 @@ namespace AlraLioMA68
             // The remote button has no handler. Choosing it unchecks this button, whose handler
             // then stores false.
             radioTriggerLocal.Checked = row.LocalTrigger;
+            radioTriggerRemote.Checked = !row.LocalTrigger;
             radioButtonMultiAngle.Checked = row.MultiAngleMeasurement;
             radioButtonSingleAngle.Checked = !radioButtonMultiAngle.Checked;
             // A stored rate other than 9600 or 19200 leaves both speed buttons unchecked.
