@@ -216,21 +216,21 @@ namespace Selratia.Controls.UI
                                 var dateTime = ((DateEdit)control).EditValue;
                                 if (dateTime != null)
                                 {
-                                    valueString = ((DateTime) dateTime).ToString("dd.MM.yyyy HH:mm");
+                                    valueString = ((DateTime) dateTime).ToString("dd.MM.yyyy HH:mm", CultureInfo.InvariantCulture);
                                 }
                                 break;
                             case PropertyTypeType.dtDate:
                                 var date = ((DateEdit)control).EditValue;
                                 if (date != null)
                                 {
-                                    valueString = ((DateTime) date).ToString("dd.MM.yyyy");
+                                    valueString = ((DateTime) date).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
                                 }
                                 break;
                             case PropertyTypeType.dtTime:
                                 var time = ((TimeEdit)control).EditValue;
                                 if (time != null)
                                 {
-                                    valueString = ((DateTime) time).ToString("HH:mm");
+                                    valueString = ((DateTime) time).ToString("HH:mm", CultureInfo.InvariantCulture);
                                 }
                                 break;
                             case PropertyTypeType.dtFile:

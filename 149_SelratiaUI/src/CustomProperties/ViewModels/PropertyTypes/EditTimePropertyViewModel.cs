@@ -30,7 +30,7 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
                 {
                     // The value is stored as 24-hour "HH:mm", so seconds and the date part are
                     // dropped. For example, "2:05 PM" becomes "14:05".
-                    Property.PropertyValue = result.ToString("HH:mm");
+                    Property.PropertyValue = result.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 SetValue(ref oldValue, Property.PropertyValue, nameof(PropertyValue));
