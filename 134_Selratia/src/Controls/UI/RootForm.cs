@@ -207,6 +207,9 @@ namespace Selratia.Controls.UI
 				return;
 			}
 
+			if (formKeeperSet == null)
+			{	return;}
+
 			Type type = formKeeperSet.GetType();
 			switch (mode)
 			{
