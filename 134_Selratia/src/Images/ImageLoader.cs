@@ -42,8 +42,8 @@ namespace Selratia.Images
 			thisAssembly = Assembly.GetExecutingAssembly();
 			resourceNames = new HashSet<string>(thisAssembly.GetManifestResourceNames());
 			imageCache = new Dictionary<string, WeakReference<Image>>();
-			// Null when no object factory is configured; GetColibriBackgroundImage dereferences it
-			// without a check.
+			// Null when no object factory is configured; GetColibriBackgroundImage then skips the
+			// version watermark.
 			versionHelper = ServiceLocator.ObjectFactory?.Create<IVersionHelper>();
 		}
 
@@ -249,8 +249,8 @@ namespace Selratia.Images
 			}
 
 			// non-release versions we draw version name over the backgroud image.
-			VersionType versionType = versionHelper.VersionType;
-			if (!ReferenceEquals(versionType, VersionType.Release))
+			VersionType versionType = versionHelper?.VersionType;
+			if (versionType != null && !ReferenceEquals(versionType, VersionType.Release))
 			{
 				// A fixed 500 x 80 canvas, so text longer than this width is clipped.
 				Bitmap overlay = new Bitmap(500, 80, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
