@@ -69,8 +69,7 @@ public class BrandAndDesignViewModel(IObjectFactory objectFactory)
     {
         get
         {
-            // Built once and cached, so later changes to the URLs, platform id or token are not
-            // picked up by it.
+            // Built once and cached until TriggerSettingsChange drops the cache.
             injectionDto ??= new ExternalSettingsInjectionDto(
                 "1",
                 BackendUrl,
@@ -94,10 +93,11 @@ public class BrandAndDesignViewModel(IObjectFactory objectFactory)
     }
 
     /// <summary>
-    /// Notifies the view that the settings should be injected again.
+    /// Drops the cached DTO and notifies the view that the settings should be injected again.
     /// </summary>
     public void TriggerSettingsChange()
     {
+        injectionDto = null;
         OnPropertyChanged(nameof(InjectionDtoJson));
     }
 }

@@ -65,8 +65,7 @@ public class EditBrandAndDesignBrandItemViewModel : ColibriViewModel, IWindowNam
     {
         get
         {
-            // Built once and cached, so later changes to the settings, platform id or token do not
-            // reach the JSON while this instance lives.
+            // Built once and cached until TriggerSettingsChange drops the cache.
             injectionDto ??= new ExternalSettingsInjectionDto("1", BackendUrl, PlatformId, ColibriMain, RichClientAccessToken, "");
             return injectionDto.ToString();
         }
@@ -98,11 +97,11 @@ public class EditBrandAndDesignBrandItemViewModel : ColibriViewModel, IWindowNam
     }
 
     /// <summary>
-    /// Raises a change for InjectionDtoJson, which rereads the cached object rather than building a
-    /// new one.
+    /// Drops the cached DTO so it is rebuilt on the next read, then raises the change.
     /// </summary>
     public void TriggerSettingsChange()
     {
+        injectionDto = null;
         OnPropertyChanged(nameof(InjectionDtoJson));
     }
 }

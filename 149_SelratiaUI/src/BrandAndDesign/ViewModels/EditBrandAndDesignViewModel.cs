@@ -55,15 +55,14 @@ public class EditBrandAndDesignViewModel : ColibriViewModel, IWindowName, IRouti
     public Guid Oid { get => oid; set => SetValue(ref oid, value); }
     public string SelectedElements { get => selectedElements; set => SetValue(ref selectedElements, value); }
     public string BackendUrl => objectFactory.Create<IUserState>()
-        .GetSettingsDto().ExternalUrlBrandAndDesignBackend.TrimEnd('/');
+        .GetSettingsDto()?.ExternalUrlBrandAndDesignBackend?.TrimEnd('/') ?? "";
 
     ExternalSettingsInjectionDto? injectionDto = null;
     public string InjectionDtoJson
     {
         get
         {
-            // Built once and cached; later changes to any input are not picked up by this
-            // instance.
+            // Built once and cached until TriggerSettingsChange drops the cache.
             injectionDto ??= new ExternalSettingsInjectionDto("1", BackendUrl, PlatformId, ColibriMain, RichClientAccessToken, "");
             return injectionDto.ToString();
         }
@@ -91,6 +90,7 @@ public class EditBrandAndDesignViewModel : ColibriViewModel, IWindowName, IRouti
 
     public void TriggerSettingsChange()
     {
+        injectionDto = null;
         OnPropertyChanged(nameof(InjectionDtoJson));
     }
 }
