@@ -915,7 +915,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
                 extensie = "svg+xml";
                 encoding = "utf8";
                 using var reader = new System.IO.StreamReader(memoryStream, System.Text.Encoding.UTF8);
-                content = await reader.ReadToEndAsync();
+                content = (await reader.ReadToEndAsync()).Replace("%", "%25").Replace("#", "%23");
             }
             else
             {
@@ -925,7 +925,7 @@ public class ColorQualityReportTemplateWizardInformationViewModel : ColibriViewM
             memoryStream.Close();
             // The result is a data URI. For example, a file with extension "png" gives
             // "data:image/png;base64,<bytes>", and an SVG gives
-            // "data:image/svg+xml;utf8,<markup>".
+            // "data:image/svg+xml;utf8,<markup>", its '%' and '#' percent-encoded.
             Watermark = $"data:image/{extensie};{encoding},{content}";
         }
         catch (Exception ex)
