@@ -557,7 +557,7 @@ namespace Selratia.Ui.AbsorbencyDefinitionEditor.ViewModels
             {
                 // The context menu action is started without being awaited, so the catch below
                 // only sees exceptions thrown while starting the task. Failures inside the async
-                // body are not caught here.
+                // body are handled by the continuation.
                 Task.Factory.StartNew(async () =>
                 {
                     var result = await this.absorbencyDefinitionContextMenuUiService.ExecuteContextMenuCommandsAsync(itemId, this, RamphastosCancellationToken).ConfigureAwait(false);
@@ -569,7 +569,7 @@ namespace Selratia.Ui.AbsorbencyDefinitionEditor.ViewModels
                     // An unsuccessful result is shown to the user as a warning with its message; a
                     // successful one shows nothing.
                     this.RamphastosMessageBox.Show(result.Message, LiteralsResx.WARNING, MessageBoxButtons.Ok, null);
-                }, this.RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current);
+                }, this.RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current).Unwrap().ContinueWith(t => ShowErrorAndLogDetails(this.logger, t.Exception!.GetBaseException(), ColibriModuleEnum.AbsorbencyDefinitionEditor, nameof(this.ExecuteContextMenuCommandItem)), TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception e)
             {

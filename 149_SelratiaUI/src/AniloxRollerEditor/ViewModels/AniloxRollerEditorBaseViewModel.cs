@@ -454,8 +454,8 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 	
 	/// <summary>
 	/// The command is started without being awaited, so the catch here only sees errors from
-	/// starting it. Errors inside the command are not caught here, and a failed result is shown as
-	/// a warning.
+	/// starting it. Errors inside the command are handled by the continuation, and a failed result
+	/// is shown as a warning.
 	/// </summary>
 	private void ExecuteContextMenuCommandItem(string itemId)
 	{
@@ -474,7 +474,7 @@ public class AniloxRollerEditorBaseViewModel : ColibriViewModel, IHasContextMenu
 					LiteralsResx.WARNING,
 					MessageBoxButtons.Ok,
 					null);
-			}, this.RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current);
+			}, this.RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current).Unwrap().ContinueWith(t => this.ShowErrorAndLogDetails(this.logger, t.Exception!.GetBaseException(), ColibriModuleEnum.ColorMatch, nameof(this.ExecuteContextMenuCommandItem)), TaskContinuationOptions.OnlyOnFaulted);
 		}
 		catch (Exception ex)
 		{

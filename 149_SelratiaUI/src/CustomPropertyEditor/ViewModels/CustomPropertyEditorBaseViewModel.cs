@@ -1645,7 +1645,8 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             try
             {
                 // Runs the menu action apart from the UI call and uses the view model's token.
-                // Exceptions inside the task are not caught by the surrounding try.
+                // Exceptions inside the task are handled by the continuation, not the surrounding
+                // try.
                 Task.Factory.StartNew(async () =>
                 {
                     var cmdResult = await this.customPropertyContextMenuUiService.ExecuteContextMenuCommandsAsync(itemId, this, this.RamphastosMessageBox, this.CancellationTokenSource.Token).ConfigureAwait(false);
@@ -1658,7 +1659,11 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                     // A failed action shows its message as a warning. A successful one shows
                     // nothing.
                     this.RamphastosMessageBox.Show(cmdResult.Message, LiteralsResx.WARNING, MessageBoxButtons.Ok, null);
-                }, this.CancellationTokenSource.Token, TaskCreationOptions.None, TaskScheduler.Current);
+                }, this.CancellationTokenSource.Token, TaskCreationOptions.None, TaskScheduler.Current).Unwrap().ContinueWith(t =>
+                {
+                    this.RamphastosMessageBox.Show(LiteralsResx.ERROR, String.Empty, MessageBoxButtons.Ok, null);
+                    this.logger.Error("Error while executing ExecuteContextMenuCommand command", t.Exception!.GetBaseException());
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception e)
             {

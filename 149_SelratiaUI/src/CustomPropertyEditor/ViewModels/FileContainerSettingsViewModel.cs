@@ -453,8 +453,8 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
             try
             {
                 // Fire and forget: the catch below sees only failures to start the task. Errors
-                // from the service call inside the task are not caught here, and a failed result
-                // is shown as a warning box.
+                // from the service call inside the task are handled by the continuation, and a
+                // failed result is shown as a warning box.
                 Task.Factory.StartNew(async () =>
                 {
                     var commandResult = await fileContainerSettingsContextMenuUiService.ExecuteContextMenuCommandsAsync(
@@ -468,7 +468,11 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                 }, 
                 this.RamphastosCancellationToken, 
                 TaskCreationOptions.None,
-                TaskScheduler.Current);
+                TaskScheduler.Current).Unwrap().ContinueWith(t =>
+                {
+                    this.RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
+                    logger.Error("Error while executing ExecuteContextMenuCommand command", t.Exception!.GetBaseException());
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception e)
             {

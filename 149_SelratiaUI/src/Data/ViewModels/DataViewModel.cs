@@ -1292,7 +1292,8 @@ public class DataViewModel : ColibriViewModel, IDataViewModel, IHasContextMenu, 
             CancelContextMenu();
 
             // The command runs without awaiting so the UI command returns immediately; exceptions
-            // inside the task are not caught by the surrounding try, only failures in starting it.
+            // inside the task are handled by the continuation, the surrounding try only catches
+            // failures in starting it.
             Task.Factory.StartNew(async () =>
             {
                 var res = await contextMenuUiService.ExecuteContextMenuCommandsAsync(
@@ -1309,7 +1310,7 @@ public class DataViewModel : ColibriViewModel, IDataViewModel, IHasContextMenu, 
                 }
 
                 CreateToastr(res.Message, ColibriModule.ColorTools.DisplayName, ToastrTypeEnum.Error, ToastrMessageTypeEnum.None);
-            }, contextMenuCommandSelratiaCancellationTokenSource.CancellationTokenSource.Token, TaskCreationOptions.None, TaskScheduler.Current);
+            }, contextMenuCommandSelratiaCancellationTokenSource.CancellationTokenSource.Token, TaskCreationOptions.None, TaskScheduler.Current).Unwrap().ContinueWith(t => ShowErrorAndLogDetails(log, t.Exception!.GetBaseException(), ColibriModuleEnum.UiLibrary, nameof(ExecuteContextMenuCommandItem)), TaskContinuationOptions.OnlyOnFaulted);
         }
         catch (OperationCanceledException e)
         {

@@ -597,7 +597,7 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
             }
 
             // Runs the command in the background; exceptions inside the lambda are not caught by
-            // the surrounding try and are only surfaced through the result check.
+            // the surrounding try but by the continuation below.
             Task.Factory.StartNew(async () =>
             {
                 var result =
@@ -608,7 +608,12 @@ public abstract class MeasurementsViewModel : ColibriViewModel, IDisposable, IMe
                     Logger.Error(result.Message);
                     CreateToastr(result.Message, ToastrMessageTypeEnum.ToastError, new ExceptionWithStacktrace());
                 }
-            }, CancellationToken);
+            }, CancellationToken).Unwrap().ContinueWith(t =>
+            {
+                var ex = t.Exception!.GetBaseException();
+                Logger.Error(ex.Message, ex);
+                CreateToastr(ex.Message, ToastrMessageTypeEnum.ToastError, ex);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         catch (Exception ex)
         {

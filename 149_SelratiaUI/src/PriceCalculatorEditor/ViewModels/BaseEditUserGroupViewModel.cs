@@ -621,7 +621,8 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             {
                 TaskFactory taskFactory = new TaskFactory();
                 // The command runs in the background, and a failed result is shown as a warning.
-                // The catch here only covers errors while starting the task, not errors inside it.
+                // The catch here only covers errors while starting the task; errors inside it are
+                // handled by the continuation.
                 _ = taskFactory.StartNew(async () =>
                 {
                     ICommandResultBase result = await genericUserGroupContextMenuUiService.ExecuteContextMenuCommandsAsync(itemId, this, RamphastosMessageBox, RamphastosCancellationToken)
@@ -631,7 +632,11 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                         RamphastosMessageBox.Show(result.Message, LiteralsResx.WARNING, MessageBoxButtons.Ok);
                     }
 
-                }, RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current);
+                }, RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current).Unwrap().ContinueWith(t =>
+                {
+                    RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
+                    logger.Error("Error while executing ExecuteContextMenuCommand command", t.Exception!.GetBaseException());
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception e)
             {

@@ -334,8 +334,8 @@ public class CanPricesEditorViewModel : ColibriViewModel, IDisposable, IPriceCal
         try
         {
             // Runs without being awaited, so this catch only sees failures to start the task.
-            // Errors inside the async body, including a failed result message, are not caught
-            // here.
+            // Errors inside the async body are handled by the continuation, and a failed result
+            // message is shown as a warning.
             Task.Factory.StartNew(async () =>
             {
                 ICommandResultBase commandResult = await this.canSizeEditorContextMenuUiService
@@ -346,7 +346,11 @@ public class CanPricesEditorViewModel : ColibriViewModel, IDisposable, IPriceCal
                 {
                     this.RamphastosMessageBox.Show(commandResult.Message, LiteralsResx.WARNING, MessageBoxButtons.Ok);
                 }
-            }, this.RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current);
+            }, this.RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current).Unwrap().ContinueWith(t =>
+            {
+                this.RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
+                this.logger.Error("Error while executing ExecuteContextMenuCommand command", t.Exception!.GetBaseException());
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         catch (Exception ex)
         {

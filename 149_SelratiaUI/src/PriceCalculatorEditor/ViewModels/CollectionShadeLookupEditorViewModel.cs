@@ -456,8 +456,8 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             try
             {
                 // The context-menu command runs as a separate task, so this try block only catches
-                // errors from starting it. Errors inside the command are not reported through this
-                // catch. An unsuccessful result is shown as a warning.
+                // errors from starting it. Errors inside the command are reported by the
+                // continuation. An unsuccessful result is shown as a warning.
                 _ = Task.Factory.StartNew(async () =>
                 {
                     var commandResult = await collectionShadeLookupEditorContextMenuUiService.ExecuteContextMenuCommandsAsync(itemId,
@@ -474,7 +474,11 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                 },
                     RamphastosCancellationToken,
                     TaskCreationOptions.None,
-                    TaskScheduler.Current);
+                    TaskScheduler.Current).Unwrap().ContinueWith(t =>
+                {
+                    RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
+                    logger.Error("Error while executing ExecuteContextMenuCommand command", t.Exception!.GetBaseException());
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception e)
             {

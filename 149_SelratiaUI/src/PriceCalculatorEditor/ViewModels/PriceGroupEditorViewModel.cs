@@ -384,8 +384,8 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
             try
             {
                 // The context-menu command runs fire-and-forget. Exceptions thrown inside the
-                // async lambda surface on the returned task, not in this catch. The catch only
-                // sees failures that happen while the task is being started.
+                // async lambda surface on the returned task and are handled by its continuation.
+                // The catch only sees failures that happen while the task is being started.
                 Task.Factory.StartNew(async () =>
                 {
                     ICommandResultBase result = await priceGroupEditorContextMenuUiService.ExecuteContextMenuCommandsAsync(itemId, this, RamphastosMessageBox, RamphastosCancellationToken).ConfigureAwait(false);
@@ -395,7 +395,11 @@ namespace Selratia.Ui.PriceCalculatorEditor.ViewModels
                             MessageBoxButtons.Ok);
                     }
                 },
-                RamphastosCancellationToken);
+                RamphastosCancellationToken).Unwrap().ContinueWith(t =>
+                {
+                    RamphastosMessageBox.Show(LiteralsResx.ERROR, "", MessageBoxButtons.Ok);
+                    logger.Error("Error while executing ExecuteContextMenuCommand command", t.Exception!.GetBaseException());
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception exc)
             {

@@ -902,7 +902,9 @@ public class ThicknessDefinitionEditorBaseViewModel : ColibriViewModel, IDisposa
                 }
 
                 RamphastosMessageBox.Show(result.Message, LiteralsResx.WARNING, MessageBoxButtons.Ok);
-            }, RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current);
+            }, RamphastosCancellationToken, TaskCreationOptions.None, TaskScheduler.Current).Unwrap().ContinueWith(t =>
+                ShowErrorAndLogDetails(logger, t.Exception!.GetBaseException(), ColibriModuleEnum.UiAvalonia, nameof(ExecuteContextMenuCommandItem)),
+                TaskContinuationOptions.OnlyOnFaulted);
         }
         catch (Exception exception)
         {
