@@ -97,6 +97,22 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// A machine without a saved configuration hands the UDCP driver plug-in (154) a null
+        /// configuration string: the driver keeps its default configuration.
+        /// </summary>
+        [Fact]
+        public void UdcpDriverTakesTheDefaultConfigurationWhenNoneIsSaved()
+        {
+            var driverFile = Path.Combine(RepositoryRoot(), "154_SelratiaDispenserDriver", "bin", "Debug", "net48", "Dispenser.Driver.UDCP.dll");
+            var driver = (Selratia.Dispenser.Interfaces.IDispenserDriver)Selratia.Ui.Factory.ClassLoaderHelper.CreateInstance(driverFile, DispenserUI.DispenserDriverNamespace + ".Driver");
+
+            driver.ConfigString = null;
+
+            var configurationSet = (DataSet)driver.GetType().GetMethod("GetConfiguration").Invoke(driver, null);
+            Assert.Equal("C:\\FormulaFiles\\UDCPDispenser", configurationSet.Tables["Configuration"].Rows[0]["DriverFormulaDirectoryPath"]);
+        }
+
+        /// <summary>
         /// The Dromont driver plug-in (153), loaded by file and class name as 097 loads it, dispenses a
         /// recipe held in memory by writing the formula exchange file the dispenser program reads:
         /// each colorant's code with its amount.

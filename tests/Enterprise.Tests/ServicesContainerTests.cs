@@ -125,5 +125,24 @@ namespace Enterprise.Tests
             public System.Threading.Tasks.Task<string> GetConnectionStringAsync(System.Threading.CancellationToken ct = default) =>
                 System.Threading.Tasks.Task.FromResult("Server=127.0.0.1;Database=Colibri");
         }
+
+        private sealed class FormattingLogger : Selratia.Framework.Logging.DummyLogger, Selratia.Domain.Interfaces.Services.IColibriLoggerSingleton
+        {
+            public readonly System.Collections.Generic.List<string> Lines = new System.Collections.Generic.List<string>();
+
+            // Formats as the program's log4net-backed logger does.
+            public override void InfoFormat(string format, params object[] args) => Lines.Add(string.Format(format, args));
+        }
+
+        [Fact]
+        public void LocalAppLoggerWritesAMessageHoldingJsonAsItIs()
+        {
+            var target = new FormattingLogger();
+            Microsoft.Extensions.Logging.ILogger<Selratia.ImportExportTools.Infrastructure.Cxf.CxF3Reader> logger = new ColibriDotNetLogger(target);
+
+            Microsoft.Extensions.Logging.LoggerExtensions.LogInformation(logger, "Read {Json}", "{\"name\":\"Red\"}");
+
+            Assert.Equal("Read {\"name\":\"Red\"}", Assert.Single(target.Lines));
+        }
     }
 }

@@ -72,5 +72,69 @@ namespace Enterprise.Tests
 
             Assert.Single(ds.Tables["Role_Permission"].Rows.Cast<DataRow>(), r => r.RowState != DataRowState.Deleted);
         }
+
+        /// <summary>One measurement point on its own artwork sample, as a sample label reads it.</summary>
+        private sealed class PointOnArtwork : Selratia.Biz.Interfaces.IMeasurementPoint, Selratia.Biz.Interfaces.IArtworkSample
+        {
+            public double X_Coord { get; set; }
+            public double Y_Coord { get; set; }
+            public double Width { get; set; }
+            public double Height { get; set; }
+            public Selratia.Domain.Constants.MEASUREMENT_POINT_SHAPE Shape { get; set; }
+            public Selratia.Domain.Constants.MEASUREMENT_POINT_TYPE Type { get; set; }
+            public Selratia.Biz.Interfaces.IArtworkSample ArtworkSample => this;
+            public int Number => 1;
+            public string Name => "Patch";
+            public System.Guid MeasurementPointOID { get; set; }
+            public System.Guid ArtworkSampleOID { get; set; }
+            public System.Guid ArtworkOID { get; set; }
+            public System.Guid SampleOID { get; set; }
+            public string Label { get; set; }
+            public string FullName { get; set; }
+            public int SortOrder { get; set; }
+            public int ModificationVersion => 0;
+            public DataSet DataSet => null;
+            public DataRow DataRow => null;
+            public Selratia.Biz.Interfaces.ISample Sample { get; set; }
+            public string ColorPreview => null;
+            public System.Collections.Generic.IList<Selratia.Biz.Interfaces.IMeasurementPoint> MeasurementPoints => new System.Collections.Generic.List<Selratia.Biz.Interfaces.IMeasurementPoint> { this };
+            public Selratia.Biz.Interfaces.IMeasurementPoint CreateMeasurementPoint() => throw new System.NotSupportedException();
+            public void DeleteMeasurementPoint(Selratia.Biz.Interfaces.IMeasurementPoint measurementPoint) => throw new System.NotSupportedException();
+            public void Delete() { }
+            public System.Guid OID => MeasurementPointOID;
+            public bool Save() => true;
+            public void Reload() { }
+            public bool IsNew { get; set; }
+            public int CompareTo(Selratia.Biz.Interfaces.IBO other) => 0;
+        }
+
+        [Fact]
+        public void ASampleLabelDraggedOnTheArtworkStaysWhereItWasWhenTheArtworkResizes()
+        {
+            var point = new PointOnArtwork { X_Coord = 50, Y_Coord = 50, Width = 10, Height = 10 };
+            using var artwork = new System.Windows.Forms.Panel { Size = new System.Drawing.Size(400, 400) };
+            using var label = new SampleLabel { MeasurementPoint = point };
+            artwork.Controls.Add(label);
+
+            label.Left += 4; // the user drags the label 4 pixels to the right
+            int left = label.Left;
+            artwork.Height = 500;
+
+            Assert.Equal(left, label.Left);
+            Assert.Equal(51, point.X_Coord, 6);
+        }
+
+        [Fact]
+        public void ClearingTheArtworkOfAMeasurementPointViewRemovesItsLabels()
+        {
+            using var form = new System.Windows.Forms.Form();
+            using var view = new MeasurementPointImageView();
+            form.Controls.Add(view);
+            view.AddSampleLabel(new PointOnArtwork { X_Coord = 50, Y_Coord = 50, Width = 10, Height = 10 });
+
+            view.Artwork = null;
+
+            Assert.Empty(view.AllSampleLabels);
+        }
     }
 }

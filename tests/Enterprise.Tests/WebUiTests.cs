@@ -373,5 +373,154 @@ namespace Enterprise.Tests
                 }
             }
         }
+
+        [Fact]
+        public async Task ReportTemplateBoldToggleKeepsTheTemplatesOtherFontStyles()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var template = container.GetInstance<Selratia.Domain.Interfaces.Factory.IColorQualityReportTemplateFactory>().CreateEmpty();
+                template.FontStyle = Selratia.Domain.Reporting.ColorQualityReportFontStyle.Italic | Selratia.Domain.Reporting.ColorQualityReportFontStyle.Underline;
+                var information = container.GetInstance<Selratia.Ui.ColorQualityReportTemplateEditor.ViewModels.ColorQualityReportTemplateWizardInformationViewModel>();
+                information.Initialize(template);
+
+                await information.BoldCommand.Execute();
+
+                Assert.Equal(Selratia.Domain.Reporting.ColorQualityReportFontStyle.Bold
+                             | Selratia.Domain.Reporting.ColorQualityReportFontStyle.Italic
+                             | Selratia.Domain.Reporting.ColorQualityReportFontStyle.Underline, template.FontStyle);
+            }
+        }
+
+        [Fact]
+        public void CustomDatesAndTimesAreStoredInTheInvariantFormUnderAnyCulture()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var previous = System.Globalization.CultureInfo.CurrentCulture;
+                try
+                {
+                    // A Buddhist calendar: the date is stored with its Gregorian year.
+                    System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                    var date = new Selratia.Domain.Search.SearchCustomProperty();
+                    new Selratia.Ui.CustomProperties.ViewModels.PropertyTypes.EditDatePropertyViewModel(date).Date = new DateTime(2024, 3, 15);
+                    Assert.Equal("15.03.2024", date.PropertyValue);
+
+                    // A '.' time separator: a new date keeps the stored time, and a typed time is stored as the domain reads it.
+                    var dotted = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.GetCultureInfo("en-US").Clone();
+                    dotted.DateTimeFormat.TimeSeparator = ".";
+                    System.Globalization.CultureInfo.CurrentCulture = dotted;
+                    var dateTime = new Selratia.Domain.Search.SearchCustomProperty("Due", null, "05.03.2024 14:07", false);
+                    new Selratia.Ui.CustomProperties.ViewModels.PropertyTypes.EditDateTimePropertyViewModel(dateTime).Date = new DateTime(2024, 6, 1);
+                    Assert.Equal("01.06.2024 14:07", dateTime.PropertyValue);
+                    var time = new Selratia.Domain.Search.SearchCustomProperty("Shift", null, null, false);
+                    new Selratia.Ui.CustomProperties.ViewModels.PropertyTypes.EditTimePropertyViewModel(time).PropertyValue = "14:05";
+                    Assert.Equal("14:05", time.PropertyValue);
+                }
+                finally
+                {
+                    System.Globalization.CultureInfo.CurrentCulture = previous;
+                }
+            }
+        }
+
+        [Fact]
+        public void ColorantDropDownEntryOfAZeroPreviewColourIsBlackWithWhiteText()
+        {
+            var entry = new Selratia.Ui.Factory.SolidRecipeSelectionDropDownUiElementFactory()
+                .Create(new Selratia.Domain.DbEntities.ColorantSetAggregate.Ingredient { Name = "Clear", DisplayColorOverWhiteBlack = "0" });
+
+            Assert.Equal("#000000", entry.BackColor);
+            Assert.Equal("#FFFFFF", entry.ForeColor);
+        }
+
+        [Fact]
+        public void QuickSearchWithoutSearchSettingsTakesTextAndCategoryToggles()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var quickSearch = container.GetInstance<Selratia.Ui.Library.ViewModels.QuickSearchViewModel>();
+                quickSearch.Init();
+
+                quickSearch.SearchCriteria = "blue";
+                quickSearch.SearchStandards = true;
+                Assert.Equal("blue", quickSearch.SearchCriteria);
+                Assert.False(quickSearch.SearchStandards);
+            }
+        }
+
+        [Fact]
+        public void TargetAndRecipeStepChecksOfACorrectionJobWithoutTargetAnswerInsteadOfThrowing()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var validation = container.GetInstance<Selratia.Domain.Interfaces.Services.IColorQualityUiValidationService>();
+                var jobs = container.GetInstance<Selratia.Domain.Interfaces.Factory.IColorQualityFactory>();
+
+                var job = jobs.CreateEmpty(Selratia.Domain.Constants.JobTypeEnum.SingleMultiColorWithCorrection);
+                job.Settings.TemplateData.OverBlackMeasurementMandatory = true;
+                Assert.False(validation.IsSingleAndMultiTargetSelectionWithAveragingStepValid(job, out var warnings));
+                Assert.Contains(warnings, w => w.Description == Selratia.Localization.Abstractions.LiteralsResx.MissingSubstrate);
+
+                var template = jobs.CreateEmptyTemplate(Selratia.Domain.Constants.JobTypeEnum.SingleMultiColorWithCorrection);
+                Assert.True(validation.IsRecipeStepValid(template, out var recipeWarnings, out var colormatchTemplateNotValid));
+                Assert.Empty(recipeWarnings);
+                Assert.False(colormatchTemplateNotValid);
+            }
+        }
+
+        [Fact]
+        public void WizardJumpForwardOverDoneStepsRunsOnlyTheTargetStepsNavigation()
+        {
+            var ran = new List<string>();
+            Selratia.Ui.ProgressBar.Models.ProgressBarStep Step(string id, bool active, Selratia.Ui.ProgressBar.Models.ProgressBarStepStatus status) => new Selratia.Ui.ProgressBar.Models.ProgressBarStep
+            {
+                StepId = id, Title = id, IsActiveStep = active, Status = status,
+                NavigationAction = () => ran.Add(id),
+            };
+            var bar = new Selratia.Ui.ProgressBar.ViewModels.ProgressBarViewModel(new Selratia.Framework.Logging.DummyLogger());
+            bar.Steps = new ImprovedObservableCollection<Selratia.Ui.ProgressBar.Models.ProgressBarStep>(new[]
+            {
+                Step("A", true, Selratia.Ui.ProgressBar.Models.ProgressBarStepStatus.Done),
+                Step("B", false, Selratia.Ui.ProgressBar.Models.ProgressBarStepStatus.Done),
+                Step("C", false, Selratia.Ui.ProgressBar.Models.ProgressBarStepStatus.Todo),
+            });
+
+            bar.NavigationCommand(2);
+
+            Assert.Equal("C", bar.CurrentProgressBarStep.StepId);
+            Assert.Equal(new[] { "C" }, ran);
+        }
+
+        private sealed class OneReading : Selratia.Domain.Interfaces.Domain.ISingleMeasurementModel
+        {
+            public Guid Oid { get; } = Guid.NewGuid();
+            public Selratia.Domain.Interfaces.Domain.IFactsCondition FactsCondition => null;
+            public double[] GetDefaultSpectrum() => new double[31];
+            public List<double[]> GetAllSpectra() => new List<double[]> { new double[31] };
+            public double? Gloss => null;
+            public double? SurfaceTemperature => null;
+            public double? AmbientTemperature => null;
+        }
+
+        [Fact]
+        public void ReusedAveragingDialogDoesNotOfferThePreviousSessionsAverage()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var dialog = container.GetInstance<Selratia.Ui.Widgets.TargetOrSubstrateAveraging.ViewModels.TargetOrSubstrateAveragingViewModel>();
+                dialog.AveragedMeasurement = new Selratia.Domain.Tuples.Measurements.OverWhiteAndBlackModel(new OneReading(), null);
+                Assert.True(dialog.IsAveragedMeasurementValid());
+
+                dialog.Reset();
+
+                Assert.False(dialog.IsAveragedMeasurementValid());
+            }
+        }
     }
 }
