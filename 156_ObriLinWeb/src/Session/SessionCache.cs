@@ -32,6 +32,7 @@ namespace ObriLin.Web.Session
 
         readonly Dictionary<string, DateTime> sessionsToBeEventuallyRemovedFromCache = new Dictionary<string, DateTime>();
         readonly object sessionsToBeEventuallyRemovedFromCacheLock = new object();
+        readonly object inMemoryLoadLock = new object();
 
         #region Static
 
@@ -85,6 +86,11 @@ namespace ObriLin.Web.Session
                     // schedule its eviction.
                     using (var access = Instance.GetCachedSessionAccess(e.SessionId))
                     {
+                        if (access == null)
+                        {
+                            return;
+                        }
+
                         var newModel = access.SessionContainer.GetDefaultWindowController(null).GetViewModel(e.SyncParams);
 
                         var serializedViewModel = newModel.SerializeForClient();
@@ -264,13 +270,10 @@ namespace ObriLin.Web.Session
 
         void AddAccess(string sessionId, CachedSessionAccess access)
         {
-            // Check and insert are separate steps, so two threads can both see the key as missing
-            // for the same session.
-            if (!accessMemory.ContainsKey(sessionId))
+            // Check and insert happen in one step, so only one thread adds the list for a session.
+            if (accessMemory.TryAdd(sessionId, new List<CachedSessionAccess>(1)))
             {
                 Logger.IfDebug(() => Logger.Debug($"Adding session to in-memory caching layer sessionId='{sessionId}'"));
-
-                accessMemory[sessionId] = new List<CachedSessionAccess>(1);
 
                 // The eviction timer is created lazily on the first session rather than in the
                 // constructor.
@@ -283,7 +286,10 @@ namespace ObriLin.Web.Session
 
             if (accessMemory.TryGetValue(sessionId, out List<CachedSessionAccess> container))
             {
-                accessMemory[sessionId].Add(access);
+                lock (container)
+                {
+                    container.Add(access);
+                }
             }
         }
 
@@ -306,17 +312,20 @@ namespace ObriLin.Web.Session
                 return sessionProvider.LoadSession(sessionId);
             }
 
-            // The in-memory layer is consulted first; the backing store is read only on a miss.
-            if (!inMemorySessionProvider.SessionExists(sessionId))
+            lock (inMemoryLoadLock)
             {
-                var sessionContainer = sessionProvider.LoadSession(sessionId);
-                CheckContainerConsistency(sessionId, sessionContainer);
-                inMemorySessionProvider.CacheSession(sessionId, sessionContainer);
-                return sessionContainer;
-            }
-            else
-            {
-                return inMemorySessionProvider.LoadSession(sessionId);
+                // The in-memory layer is consulted first; the backing store is read only on a miss.
+                if (!inMemorySessionProvider.SessionExists(sessionId))
+                {
+                    var sessionContainer = sessionProvider.LoadSession(sessionId);
+                    CheckContainerConsistency(sessionId, sessionContainer);
+                    inMemorySessionProvider.CacheSession(sessionId, sessionContainer);
+                    return sessionContainer;
+                }
+                else
+                {
+                    return inMemorySessionProvider.LoadSession(sessionId);
+                }
             }
         }
 
