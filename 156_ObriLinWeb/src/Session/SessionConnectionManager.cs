@@ -392,9 +392,14 @@ internal class SessionConnectionManager : RamphastosSessionLockObject
                 logger.Debug($"No more connections to session with sessionId='{sessionId}'.");
             }
 
-            // Added without sessionsToBeDeletedEventuallyLock. Repeated calls can also add the
-            // same id more than once.
-            sessionsToBeDeletedEventually.Add(sessionId);
+            // Added under sessionsToBeDeletedEventuallyLock, at most once per id.
+            using (sessionsToBeDeletedEventuallyLock.Lock())
+            {
+                if (!sessionsToBeDeletedEventually.Contains(sessionId))
+                {
+                    sessionsToBeDeletedEventually.Add(sessionId);
+                }
+            }
         }
     }
 
@@ -449,7 +454,7 @@ internal class SessionConnectionManager : RamphastosSessionLockObject
     internal List<string> GetConnectionsToNotify(IRemoteController controller, ConnectionInfo? connectionInfo = null)
     {
         var sessionId = controller.SessionId;
-        return GetConnectionsToNotify(sessionId, controller.WindowId);
+        return GetConnectionsToNotify(sessionId, controller.WindowId, connectionInfo);
     }
 
     /// <summary>
