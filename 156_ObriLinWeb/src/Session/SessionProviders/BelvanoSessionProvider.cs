@@ -36,12 +36,19 @@ namespace ObriLin.Web.Session.SessionProviders
 				var container = LoadSession(sessionId);
 				if (container != null)
 				{
-					// Commands are cancelled and disposal started before the session's stop logic
-					// runs.
-					this.EnsureSessionDisposed(container, cancelCommandExecution);
-
-					if (executeApplicationStopLogic)
+					// Commands are cancelled before the session's stop logic runs; disposal
+					// follows the stop logic.
+					if (!executeApplicationStopLogic)
 					{
+						this.EnsureSessionDisposed(container, cancelCommandExecution);
+					}
+					else
+					{
+						if (cancelCommandExecution)
+						{
+							container.CancelCommandExecution();
+						}
+
 						// Stop logic runs in the background, so it may still run after the stored
 						// session is deleted.
 						Task.Factory.StartNew(() =>
@@ -54,6 +61,8 @@ namespace ObriLin.Web.Session.SessionProviders
 							{
 								Logger.Error("Exception while trying to execute OnSessionStop()", e);
 							}
+
+							this.EnsureSessionDisposed(container, false);
 						});
 					}
 				}
