@@ -34,12 +34,14 @@ namespace ObriLin.Web.Session.SessionProviders
 				
 				try
 				{
-					// A failed serialization is logged only; the partial output is still copied.
+					// A failed serialization is logged and rethrown; no partial output is copied.
 					jsonSerializer.Serialize(jsonWriter, container);
 				}
 				catch (Exception e)
 				{
 					Logger.Error("Error while deserializing application model", e);
+					container.ApplicationModel.DoingSessionSerialization = false;
+					throw;
 				}
 
 				container.ApplicationModel.DoingSessionSerialization = false;
