@@ -52,6 +52,13 @@ namespace ObriLin.Web.Session.SessionProviders
             info.AddValue("SyncParams", SyncParams);
         }
 
+        protected SessionSyncParameters(SerializationInfo info, StreamingContext context)
+        {
+            SessionId = info.GetString("SessionId");
+            NodeId = info.GetString("NodeId");
+            SyncParams = info.GetString("SyncParams");
+        }
+
         /// <summary>
         /// The writer is closed inside the inner using block so that its buffered text reaches the
         /// MemoryStream before ToArray runs. ToArray still works after the stream is closed.
