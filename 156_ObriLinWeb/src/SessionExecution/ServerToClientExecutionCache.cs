@@ -393,11 +393,12 @@ namespace ObriLin.Web.SessionExecution
 
                 if (deltaSinceLastCheck == 0) //OK, work off entire queue
                 {
-                    // Above the limit, queued items are dropped and one full view refresh is sent
+                    // Above the limit, property deltas are dropped and one full view refresh is sent
                     // per controller instead.
                     if (serverToClientExecutionCache.queue.Count > RamphastosWebConfig.ServerToClientCacheSingleExecuteLimit)
                     {
                         var dirtyControllers = new HashSet<IRemoteControllerInternal>();
+                        var otherItems = new List<ICacheItem>();
                         while (!serverToClientExecutionCache.queue.IsEmpty)
                         {
                             if (serverToClientExecutionCache.queue.TryDequeue(out var item))
@@ -413,9 +414,15 @@ namespace ObriLin.Web.SessionExecution
                                 if (item is UpdateViewModelPropertiesCacheItem updateViewModelPropertiesCacheItem)
                                 {
                                     // Only property-delta items mark a controller for refresh.
-                                    // Other item kinds on this path are dequeued without being
-                                    // sent.
+                                    // Commands the refresh does not carry are kept and sent
+                                    // after it.
                                     dirtyControllers.Add(updateViewModelPropertiesCacheItem.Controller);
+                                }
+                                else if (item is ExecuteJavaScriptCommandCacheItem ||
+                                         item is UpdateRoutingUrlCacheItem ||
+                                         item is RequestHtmlDomSnapshotCacheItem)
+                                {
+                                    otherItems.Add(item);
                                 }
                             }
                         }
@@ -429,9 +436,33 @@ namespace ObriLin.Web.SessionExecution
                                     (IRemoteController)dirtyController, null));
                         }
                         
-                        // Removes anything enqueued while the refreshes were being awaited, since
-                        // the full refresh covers it.
-                        serverToClientExecutionCache.queue.Clear();
+                        foreach (var otherItem in otherItems)
+                        {
+                            if (otherItem is ExecuteJavaScriptCommandCacheItem jsItem)
+                            {
+                                await serverToClientExecutionCache.webViewClient.SendExecuteJavaScriptCommand(
+                                    jsItem.RamphastosPath, jsItem.FunctionName, jsItem.Parameters,
+                                    jsItem.Controller, jsItem.ConnectionInfo);
+                            }
+                            else if (otherItem is UpdateRoutingUrlCacheItem routingItem)
+                            {
+                                await serverToClientExecutionCache.webViewClient.SendUpdateRoutingUrl(
+                                    routingItem.RoutingUrl, routingItem.Controller);
+                            }
+                            else if (otherItem is RequestHtmlDomSnapshotCacheItem snapshotItem)
+                            {
+                                await serverToClientExecutionCache.webViewClient.SendRequestHtmlDomSnapshot(
+                                    snapshotItem.ResultId, snapshotItem.Controller);
+                            }
+                        }
+
+                        // Anything enqueued while the refreshes were being awaited stays queued
+                        // and the cache remains in the bag for a later tick.
+                        if (!serverToClientExecutionCache.queue.IsEmpty)
+                        {
+                            serverToClientExecutionCache.lastCheckNumItems = 0;
+                            return false;
+                        }
                     }
                     else
                     {
