@@ -35,7 +35,7 @@ namespace ObriLin.Web.Throttling
                     int maxConcurrency = RamphastosWebConfig.OperationSettings.GetMaxParallel(operationState, operationEnum);
                     // The limit is read once, when the semaphore is created, so later settings
                     // changes do not affect semaphores that already exist.
-                    operationSemaphores[(int)operationState, (int)operationEnum] = new SemaphoreSlim(maxConcurrency, maxConcurrency);
+                    operationSemaphores[(int)operationState, (int)operationEnum] = new SemaphoreSlim(maxConcurrency, Math.Max(maxConcurrency, 1));
                 }
 
                 return operationSemaphores[(int)operationState, (int)operationEnum];
