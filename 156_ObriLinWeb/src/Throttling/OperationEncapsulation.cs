@@ -25,6 +25,8 @@ namespace ObriLin.Web.Throttling
 
         private bool receivedSemaphoreLock;
 
+        private bool increasedWaitCount;
+
         private SemaphoreSlim semaphoreSlim;
 
         /// <summary>
@@ -87,7 +89,7 @@ namespace ObriLin.Web.Throttling
         public async Task<bool> ThrottleIfRequiredAsync()
         {
             // In state A no semaphore is taken and receivedSemaphoreLock stays false, so Dispose
-            // releases nothing but still decrements the wait count, which was never incremented
+            // releases nothing and leaves the wait count, which was never incremented
             // here.
             if (op.CurrentState == OperationState.A)
             {
@@ -101,6 +103,7 @@ namespace ObriLin.Web.Throttling
                 // The count is raised before the limit check, so this request counts itself. With
                 // a limit of 10, the tenth concurrent request ends the session.
                 sessionLockObject.IncreaseWaitCount();
+                increasedWaitCount = true;
 
                 if (sessionLockObject.WaitCount >= RamphastosWebConfig.OperationSettings.GetMaxWait(op.CurrentState, operationEnum))
                 {
@@ -198,9 +201,12 @@ namespace ObriLin.Web.Throttling
                 semaphoreSlim.Release();
             }
 
-            // The decrement always runs, so the count can drift below zero for encapsulations that
-            // never incremented it, such as those in state A.
-            sessionLockObject.DecreaseWaitCount();
+            // The decrement only runs for encapsulations that incremented the count, so those in
+            // state A leave it untouched.
+            if (increasedWaitCount)
+            {
+                sessionLockObject.DecreaseWaitCount();
+            }
             // The handler is unsubscribed so the lock object does not keep this instance alive or
             // cancel on its behalf after it has finished.
             sessionLockObject.OperationIntended -= HandleOperationIntended;
