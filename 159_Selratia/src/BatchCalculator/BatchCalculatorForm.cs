@@ -489,7 +489,7 @@ public class BatchCalculatorForm : Selratia.Controls.UI.RootForm2
 
     private void gridView_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
     {
-        if (e.Column == colColorPreview && e.CellValue != null)
+        if (e.Column == colColorPreview && e.CellValue != null && e.CellValue.ToString().Length > 0)
         {
             // Draw a colour swatch only when the cell text starts with a digit or a sign. Any
             // other text, such as a name, is drawn as plain text.
