@@ -74,6 +74,7 @@ namespace Selratia.BatchCalculator
                   catch
                   {
                   }
+                  simpleButtonPauseResume.Enabled = false;
                }
             }
          }
@@ -146,6 +147,7 @@ namespace Selratia.BatchCalculator
             // different one rewires handlers and restarts all counters through Init.
             if (batchCalculatorController != value)
             {
+               RemoveHandlers();
                batchCalculatorController = value;
                Init();
             }
@@ -171,9 +173,6 @@ namespace Selratia.BatchCalculator
 
       void Init()
       {
-         // Handlers from an earlier controller are removed first so that a reassigned form never
-         // gets events from two calculators.
-         RemoveHandlers();
          onRecipeCalculatedHandler = new BatchRecipeCalculator.RecipeCalculatedEventHandler(OnRecipeCalculatedWrongThread);
          onRecipeCalculationFinishedHandler = new EventHandler(OnRecipeCalculationFinishedWrongThread);
          batchCalculatorController.BatchRecipeCalculator.RecipeCalculated += onRecipeCalculatedHandler;
