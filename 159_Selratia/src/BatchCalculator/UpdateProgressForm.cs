@@ -89,8 +89,8 @@ namespace Selratia.BatchCalculator
 				else
 				{
 					// The worker is asked to cancel, and there is a short wait before the mutex is
-					// released or the form goes on closing. The state stays Run or Pause until the
-					// finished event sets it to Stop.
+					// released or the form goes on closing. A paused state becomes Run once the mutex
+					// is released below, and the finished event later sets it to Stop.
 					if (this.batchUpdaterController.BatchRecipeUpdater.AsynchBackgroundWorker != null)
 					{
 						this.batchUpdaterController.BatchRecipeUpdater.AsynchBackgroundWorker.CancelAsync();
@@ -102,6 +102,8 @@ namespace Selratia.BatchCalculator
 					if (this.runningState == RunningState.Pause)
 					{
 						this.batchUpdaterController.BatchRecipeUpdater.SuspendMutex.ReleaseMutex();
+						this.runningState = RunningState.Run;
+						this.simpleButtonPauseResume.Enabled = false;
 					}
 				}
 			}
@@ -113,7 +115,7 @@ namespace Selratia.BatchCalculator
 		{
 			if (this.ReallyClose())
 			{
-				// After a confirmed cancel during a run, the state is still Run or Pause, so the
+				// After a confirmed cancel during a run, the state is still Run, so the
 				// form stays open. The finished event later changes the button to Close, and a
 				// second click then closes the form.
 				if (this.runningState == RunningState.Stop)
