@@ -82,7 +82,7 @@ namespace Selratia.BatchCalculator
                 // display refreshing about once a second, and near the end the thread sleeps only
                 // for what is left. For example, 2.5 s left is 25,000,000 ticks, which is 2500 ms,
                 // so it sleeps 985.
-                System.Threading.Thread.Sleep(Math.Min(985, (int)((this.waitUntil.Ticks - DateTime.Now.Ticks) / 10 / 1000)));
+                System.Threading.Thread.Sleep(Math.Max(0, Math.Min(985, (int)((this.waitUntil.Ticks - DateTime.Now.Ticks) / 10 / 1000))));
             }
 
             if (this.bgWorker.CancellationPending)
