@@ -345,7 +345,11 @@ namespace Selratia.Client
     private void ColibriMainForm_Layout(object? sender, LayoutEventArgs e)
     {
       if (BackgroundImageLayout != ImageLayout.None && BackgroundImage != null)
-        BackgroundImage = (Image)BackgroundImage.Clone();
+      {
+        var previousImage = BackgroundImage;
+        BackgroundImage = (Image)previousImage.Clone();
+        previousImage.Dispose();
+      }
     }
 
     private void barButtonItemExportTools_ItemClick(object sender, ItemClickEventArgs e)
