@@ -147,6 +147,7 @@ public class MainController : ControllerBase, IMainController, IMainControllerPo
         cmds.Add(CanDefaultsCommand, new List<BarItem>());
         cmds.Add(SetPriceUserGroupCommand, new List<BarItem>());
         cmds.Add(ExportToolsCommand, new List<BarItem>());
+        cmds.Add(InstrumentDataTransferToolsCommand, new List<BarItem>());
         cmds.Add(MelvatiaExportCommand, new List<BarItem>());
         cmds.Add(NewProductTemplateCommand, new List<BarItem>());
         cmds.Add(EditProductTemplateCommand, new List<BarItem>());
