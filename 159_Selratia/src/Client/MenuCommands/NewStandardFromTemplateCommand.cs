@@ -59,13 +59,13 @@ namespace Selratia.Client.MenuCommands
 		{}
 
 		/// <summary>
-		/// Execute checks NewMasterstandardAllowed, which is a different permission from the one
+		/// Execute checks NewMasterstandardFromTemplateAllowed, which is the same permission as the one
 		/// Init tests.
 		/// </summary>
 		public void Execute( Microsoft.ApplicationBlocks.UIProcess.TaskArgumentsHolder args, bool showInTaskbar = false )
 		{
 			var userprincipal = Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IUserState>().Principal;
-			if ( !userprincipal.HasColibriPermission( Permissions.Permission.NewMasterstandardAllowed ) )
+			if ( !userprincipal.HasColibriPermission( Permissions.Permission.NewMasterstandardFromTemplateAllowed ) )
 			{
 				// Exit
 				return;
