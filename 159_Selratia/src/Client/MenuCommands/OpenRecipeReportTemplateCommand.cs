@@ -61,12 +61,12 @@ namespace Selratia.Client.MenuCommands
 			)
 		{}
 		/// <summary>
-		/// Execute gates on BrandEdit rather than on ReportTemplateEdit.
+		/// Execute gates on ReportTemplateEdit.
 		/// </summary>
 		public void Execute( Microsoft.ApplicationBlocks.UIProcess.TaskArgumentsHolder args)
 		{
 			var userprincipal = Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<IUserState>().Principal;
-			if (!userprincipal.HasColibriPermission( Permissions.Permission.BrandEdit))
+			if (!userprincipal.HasColibriPermission( Permissions.Permission.ReportTemplateEdit))
 			{
 				// Exit
 				return;
