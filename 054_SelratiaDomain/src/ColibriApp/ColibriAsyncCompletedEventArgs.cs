@@ -1,8 +1,10 @@
 namespace Selratia.Domain.ColibriApp;
 
 /// <summary>
-/// Placeholder event args with no data.
+/// Event args of a finished update: the error, if any, and whether it was cancelled.
 /// </summary>
 public class ColibriAsyncCompletedEventArgs
 {
+    public Exception? Error { get; init; }
+    public bool Cancelled { get; init; }
 }

@@ -96,6 +96,18 @@ namespace Selratia.Client.UI
 
         private void UpdateCompleted(object sender, ColibriAsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                if (e.Error != null)
+                {
+                    log?.Error(e.Error.Message, e.Error);
+                }
+                // -1 lets FormClosing allow the window to close after a failure.
+                progressPercent = -1;
+                simpleButtonClose.Enabled = true;
+                labelInfotext.Text = Literals.Instance.GetLiteral("UPDATE_FAILED");
+                return;
+            }
             log?.Debug("Update complete!");
             progressPercent = 100;
             progressBarControl.Position = progressPercent;
