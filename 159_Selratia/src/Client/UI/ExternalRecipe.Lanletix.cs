@@ -128,11 +128,16 @@ namespace Selratia.Client.UI
     }
 
     /// <summary>
-    /// No permission check is made on this path. Each call opens a further non-modal configuration
+    /// Permission is checked again here because visibility set in Init does not stop a direct call.
+    /// Each call opens a further non-modal configuration
     /// form.
     /// </summary>
     public void Execute()
     {
+      if (!ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ExternalRecipeConfigurationLanletixAllowed))
+      {
+        return;
+      }
       LanletixRecipeConfigurationForm form = new LanletixRecipeConfigurationForm();
       form.Show();
     }
