@@ -250,9 +250,8 @@ namespace Selratia.Client.UI.IngredientVisibility
 
 		private void colorantSetLookup_EditValueChanged(object sender, EventArgs e)
 		{
-			// Unboxes straight to Guid, so a cleared lookup (null EditValue) throws here, and that
-			// is not caught.
-			lastUsedColorantSetOid = (Guid)colorantSetLookup.EditValue;
+			// A cleared lookup (null EditValue) is stored as Guid.Empty.
+			lastUsedColorantSetOid = (Guid?)colorantSetLookup.EditValue ?? Guid.Empty;
 			UpdateEverything();
 		}
 
