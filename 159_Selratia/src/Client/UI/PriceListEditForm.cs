@@ -353,7 +353,7 @@ namespace Selratia.Client.UI
 		{
 			// The static field keeps the choice for later instances of this form in the same
 			// process.
-			lastUsedColorantsetOid = (Guid)colorantSetLookup.EditValue;
+			lastUsedColorantsetOid = colorantSetLookup.EditValue as Guid? ?? Guid.Empty;
 			// Edits for the previous set are saved, after the user confirms, before the new set is
 			// loaded.
 			SaveEverything(false);
