@@ -53,6 +53,7 @@ public class PrintOptionsForm : Selratia.Controls.UI.RootForm2
             return;
         }
 
+        DialogResult = DialogResult.OK;
         Close();
         // Close alone does not dispose a form shown with ShowDialog, so it is disposed here.
         Dispose();
@@ -227,7 +228,7 @@ public class PrintOptionsForm : Selratia.Controls.UI.RootForm2
         // simpleButtonOK
         // 
         resources.ApplyResources(simpleButtonOK, "simpleButtonOK");
-        simpleButtonOK.DialogResult = DialogResult.OK;
+        simpleButtonOK.DialogResult = DialogResult.None;
         simpleButtonOK.Name = "simpleButtonOK";
         simpleButtonOK.Click += simpleButtonClose_Click;
         // 
