@@ -180,7 +180,7 @@ namespace Selratia.DataBrowser
                     if (user.HasColibriPermission(Permission.CmTemplateW))
                     {
                         ResultDS templateSet = ctrlDataBrowser.SelectedItem as ResultDS;
-                        if (templateSet != null)
+                        if (templateSet != null && templateSet.Result.Count > 0)
                         {
                             // Only the first row's OID is opened, so with several rows selected
                             // the rest are ignored.
