@@ -62,16 +62,19 @@ namespace Selratia.DataBrowser
       }
       set
       {
-        // Removes item 2 on every set, whatever the value. Setting it twice removes two items, and
-        // the remembered index may then point past the list.
-        radioFormat.Properties.Items.RemoveAt(2);
+        // Removes item 2 when quality control is disabled and the item is still present.
+        if (!value && radioFormat.Properties.Items.Count > 2)
+          radioFormat.Properties.Items.RemoveAt(2);
         _enableQualityControl = value;
       }
     }
 
     private void btnOK_Click(object sender, System.EventArgs e)
     {
-      // Remembered only when OK is pressed.
+      // Remembered only when OK is pressed. Without a choice the dialog stays open, since
+      // C_E_Format needs one.
+      if (!(radioFormat.EditValue is int))
+        return;
       lastExportFormat = (int)radioFormat.EditValue;
       Close();
     }
