@@ -569,14 +569,13 @@ namespace Selratia.DataBrowser
             CommandBase command = DeleteCommand;
             var itemClickEventArgs = new ItemClickEventArgs(command, null, MouseButtons.None);
 
-            // A QC delete command is run through SimpleExecute. If it is also visible, it then
-            // goes through OnCommandItemClick as well.
+            // A QC delete command is run through SimpleExecute only. Other visible delete
+            // commands go through OnCommandItemClick.
             if (command is CommandDeleteQC)
             {
                 SimpleExecute(null, itemClickEventArgs);
             }
-
-            if (command != null && command.Visible)
+            else if (command != null && command.Visible)
             {
                 OnCommandItemClick(null, itemClickEventArgs);
             }
