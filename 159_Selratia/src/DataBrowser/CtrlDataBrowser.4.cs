@@ -223,7 +223,7 @@ namespace Selratia.DataBrowser
                         row.SetField(gridColumnDeltaContrast.FieldName, deltaContrast);
                     });
                 }
-                catch (Exception exc)
+                catch (Exception exc) when (!(exc is OperationCanceledException && cancellationToken.IsCancellationRequested))
                 {
                     Log?.Error("Error during Delta value calculation in data browser.", exc);
                 }
