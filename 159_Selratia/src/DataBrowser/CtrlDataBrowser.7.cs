@@ -182,6 +182,7 @@ namespace Selratia.DataBrowser
                     {
                     }
                 };
+                var ownCancel = cancelCurrentComputationOfDeltaValues;
                 try
                 {
                     // The token is passed both to the work and to Task.Run, so a cancel before the
@@ -197,8 +198,9 @@ namespace Selratia.DataBrowser
                 finally
                 {
                     // Resets the delegate so a later cancel call does nothing instead of touching
-                    // the disposed source.
-                    cancelCurrentComputationOfDeltaValues = DoNothing;
+                    // the disposed source. A newer run's delegate is left in place.
+                    if (ReferenceEquals(cancelCurrentComputationOfDeltaValues, ownCancel))
+                        cancelCurrentComputationOfDeltaValues = DoNothing;
                 }
             }
         }
