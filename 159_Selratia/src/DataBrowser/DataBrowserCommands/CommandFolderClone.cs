@@ -98,7 +98,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
         /// <summary>
         /// Folders are handled in table order and a child's Parent_Folder_OID is looked up in
-        /// folderOidMapping, so each parent row must come before its children or the lookup throws.
+        /// folderOidMapping, so each parent row must come before its children; a parent outside the copy is kept.
         /// </summary>
         TintingDS GetCansDataSet(FolderDS fds, ref PropertiesDS propertiesDs)
         {
@@ -121,9 +121,10 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     var newFolderOid = precisionFolderRow.Folder_OID;
                     precisionFolderRow.Folder_OID = SequentialGuidCreator.NewGuid();
                     folderOidMapping.Add(newFolderOid, precisionFolderRow.Folder_OID);
-                    if (!precisionFolderRow.IsRootFolder())
+                    if (!precisionFolderRow.IsRootFolder() &&
+                        folderOidMapping.TryGetValue(precisionFolderRow.Parent_Folder_OID, out var newParentFolderOid))
                     {
-                        precisionFolderRow.Parent_Folder_OID = folderOidMapping[precisionFolderRow.Parent_Folder_OID];
+                        precisionFolderRow.Parent_Folder_OID = newParentFolderOid;
                     }
                     foreach (FolderDS.UserGroup_FolderRow ug in groupFolderRows)
                     {
