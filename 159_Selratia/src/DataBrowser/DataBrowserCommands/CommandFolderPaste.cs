@@ -271,7 +271,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                                     else
                                     {
                                         var newPath = ColibriBusinessObjectFactory.CreatePath(FolderType.QcJobFolder, pathList2);
-                                        exportQCJobBusinessLogic.Store(newPath, false, overrideUpdate);
+                                        successfullyPasted &= exportQCJobBusinessLogic.Store(newPath, false, overrideUpdate) > 0;
                                     }
                                 }
                                 exportQCJobBusinessLogic.Clear();
