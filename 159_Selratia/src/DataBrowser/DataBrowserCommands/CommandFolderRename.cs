@@ -72,16 +72,26 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                         }
                     else
                         {
-                        row.Name = e.Label;
-                        // The timestamp is in UTC, not local time.
-                        row.ModificationDate = DateTime.UtcNow;
+                        string oldName = row.Name;
+                        try
+                            {
+                            row.Name = e.Label;
+                            // The timestamp is in UTC, not local time.
+                            row.ModificationDate = DateTime.UtcNow;
             #pragma warning disable CS0612 // Type or member is obsolete
-                        Log?.Info("CommandFolderRename -> SaveFolders " + row.Name);
-                        // Saves the whole FolderDS the row belongs to, not just this row.
-                        Selratia.Data.DataBrowser.Folders.SaveFolders((FolderDS)row.Table.DataSet);
+                            Log?.Info("CommandFolderRename -> SaveFolders " + row.Name);
+                            // Saves the whole FolderDS the row belongs to, not just this row.
+                            Selratia.Data.DataBrowser.Folders.SaveFolders((FolderDS)row.Table.DataSet);
 
             #pragma warning restore CS0612 // Type or member is obsolete
-                        cancelEdit = false;
+                            cancelEdit = false;
+                            }
+                        catch (Exception ex)
+                            {
+                            row.Name = oldName;
+                            MessageBoxHelper.Instance.FatalError(ex);
+                            Log?.Error(Name, ex);
+                            }
                         }
                     }
                 }
