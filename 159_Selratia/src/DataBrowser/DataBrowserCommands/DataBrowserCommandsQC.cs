@@ -447,14 +447,14 @@ public class CommandFolderReport : CommandQC
 
             IJob job = JobCreator.GetMultiEntityJob(foldersFromDataBase);
             QcData folderReport = new(job);
-            // A standard JobReport is shown whenever the job has no JobReport settings of its own.
-            if (!folderReport.Job.HasReportSettings(ReportTypeEnum.JobReport))
+            // A standard JobReport is shown unless the job has only AdvancedJobReport settings.
+            if (folderReport.Job.HasReportSettings(ReportTypeEnum.JobReport) || !folderReport.Job.HasReportSettings(ReportTypeEnum.AdvancedJobReport))
             {
                 JobReport report = new(folderReport);
                 report.CreateReport();
                 report.ShowPreviewDialog();
             }
-            else if (!folderReport.Job.HasReportSettings(ReportTypeEnum.JobReport) && folderReport.Job.HasReportSettings(ReportTypeEnum.AdvancedJobReport))
+            else
             {
                 AdvancedJobReport report = new(folderReport);
                 report.ShowPreviewDialog();
