@@ -585,11 +585,15 @@ namespace Selratia.DataBrowser.DetailView
 
 			// Added with no type, so DataColumn defaults them to string, matching the string-typed
 			// "Units" and "DeltaUnits" columns they mirror.
-			sample.SolidRecipe.Columns.Add("AutoCorrectedUnits");
-			sample.SolidRecipe.Columns.Add("AutoCorrectedDeltaUnits");
+			if (!sample.SolidRecipe.Columns.Contains("AutoCorrectedUnits"))
+				sample.SolidRecipe.Columns.Add("AutoCorrectedUnits");
+			if (!sample.SolidRecipe.Columns.Contains("AutoCorrectedDeltaUnits"))
+				sample.SolidRecipe.Columns.Add("AutoCorrectedDeltaUnits");
 		}
 		private void AddColumn(SampleBO sample, DataColumn dataColumn)
 		{
+			if (sample.SolidRecipe.Columns.Contains(AutoCorrectedPrefix + dataColumn.ColumnName))
+				return;
 			DataColumn newDataColumn = new DataColumn();
 			newDataColumn.ColumnName = AutoCorrectedPrefix + dataColumn.ColumnName;
 			newDataColumn.DataType = dataColumn.DataType;
