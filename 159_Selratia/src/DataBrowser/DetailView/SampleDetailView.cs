@@ -171,6 +171,8 @@ namespace Selratia.DataBrowser.DetailView
                     while (spectrumMeasEnum.MoveNext())
                     {
                         ISpectrumMeas meas = spectrumMeasEnum.Current;
+                        if (meas == null)
+                            continue;
                         var labelConditionsName = new LabelControl();
 
                         var layoutControlItemConditionsName = new LayoutControlItem(layoutControlSampleDetail, labelConditionsName);
