@@ -118,6 +118,11 @@ namespace Selratia.DataBrowser
             // without error.
             if (customPropsControl.CollectData())
             {
+                if (folderDs.Folder.Count == 0)
+                {
+                    Close();
+                    return;
+                }
                 Cursor = Cursors.WaitCursor;
                 Selratia.Biz.Datasets.FolderDS.FolderRow folderRow =
                     folderDs.Folder[0];
