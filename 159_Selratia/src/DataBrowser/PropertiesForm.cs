@@ -230,7 +230,7 @@ namespace Selratia.DataBrowser
         {
             // The substrate factor is only offered for technology 3. The value is still saved for
             // types 1 and 8 even when the panel is hidden.
-            panelSubstrateFactor.Visible = (int)lookUpTechnology.EditValue == 3;
+            panelSubstrateFactor.Visible = Equals(lookUpTechnology.EditValue, 3);
         }
 
         /// <summary>
