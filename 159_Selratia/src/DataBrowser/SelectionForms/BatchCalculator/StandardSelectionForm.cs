@@ -160,16 +160,17 @@ namespace Selratia.DataBrowser.SelectionForms.BatchCalculator
 
                     if (oid != Guid.Empty && !sampleAlreadyOnList)
                     {
+                        SampleBO loadedSampleBo = this.autoApplyRenderCorrection ? new SampleBO() : sampleBo;
                         using (SampleDO sampleDO = new SampleDO())
                         {
-                            sampleDO.GetSample(sampleBo, oid);
+                            sampleDO.GetSample(loadedSampleBo, oid);
                         }
 
                         if (this.autoApplyRenderCorrection)
                         {
-                            // May replace sampleBo with a new corrected copy holding all samples
-                            // collected so far, so later rows append to that copy.
-                            sampleBo = ApplyRenderCorrection(sampleBo, resultRow);
+                            // Only the sample just loaded is corrected with this result's factors,
+                            // then appended to the samples collected so far.
+                            sampleBo.Merge(ApplyRenderCorrection(loadedSampleBo, resultRow)!);
                         }
 
                         // The last row is the sample just loaded; an unnamed sample takes the
