@@ -209,7 +209,7 @@ namespace Selratia.DataBrowser.SelectionForms
 			// okButton
 			// 
 			resources.ApplyResources(this.okButton, "okButton");
-			this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.okButton.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.okButton.Name = "okButton";
 			this.okButton.Click += new System.EventHandler(this.okButton_Click);
 			// 
