@@ -44,6 +44,7 @@ namespace Selratia.Database
 
       foreach (var oid in jobOids)
       {
+        ct.ThrowIfCancellationRequested();
         index++;
 
         // Failures are caught per job, so one bad job is reported and logged while the remaining
