@@ -200,6 +200,7 @@ namespace Selratia.Database
 		{
 			RoleDS exportRoleDs = new RoleDS();
 			exportRoleDs.Merge(roleDs);
+			exportRoleDs.AcceptChanges();
 
 			// remove users and permissions which are not of interests
 			exportRoleDs.ColibriUserGroup_Role.Clear();
