@@ -94,6 +94,7 @@ namespace Selratia.Database
 			// it as the value.
 			serverList.SqlServer.AddSqlServerRow(((object) e.DisplayValue).ToString().Trim());
 			EditValue = ((object) e.DisplayValue).ToString().Trim();
+			e.Handled = true;
 		}
 	}
 }
