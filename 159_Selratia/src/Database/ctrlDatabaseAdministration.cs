@@ -191,7 +191,7 @@ namespace Selratia.Database
           // The controls stay disabled until RunWorkerCompleted, so a second drop cannot start
           // meanwhile.
           this.btnDelete.Enabled = false;
-          this.deleteWorker.RunWorkerAsync();
+          this.deleteWorker.RunWorkerAsync(this.lookUpColibriDatabaseList.EditValue.ToString());
         }
       }
       else
@@ -207,9 +207,9 @@ namespace Selratia.Database
     /// <param name="e">The e.</param>
     private void deleteWorker_DoWork(object sender, DoWorkEventArgs e)
     {
-      // Runs on the background worker thread. The name is read once here and used both for killing
-      // processes and for the drop.
-      var databaseName = this.lookUpColibriDatabaseList.EditValue.ToString();
+      // Runs on the background worker thread. The name is passed in as the argument and used both
+      // for killing processes and for the drop.
+      var databaseName = (string)e.Argument;
       // DROP DATABASE fails while other sessions are connected to that database, so their
       // processes are ended first.
       this.colibriDatabaseHelper.KillSqlProcesses(this.conn, databaseName);
@@ -226,8 +226,6 @@ namespace Selratia.Database
 
       dropCommand.Connection = this.conn;
       dropCommand.ExecuteNonQuery();
-      // The dropped database is removed from the list so it cannot be selected again.
-      this.lookUpColibriDatabaseList.DeleteCurrentItem();
       this.conn.Close();
     }
 
@@ -259,6 +257,9 @@ namespace Selratia.Database
       {
         this.OnConnectedDatabaseIsDeleted?.Invoke();
       }
+
+      // The dropped database is removed from the list so it cannot be selected again.
+      this.lookUpColibriDatabaseList.DeleteCurrentItem();
 
       MessageBoxHelper.Instance.Information("DELETE_DATABASE_SUCCESSFUL");
     }
@@ -452,7 +453,7 @@ namespace Selratia.Database
         "select od.*, sc.InstrumentType from OpticalData od join SpectrumConditions sc on od.SpectrumConditions_OID = sc.SpectrumConditions_OID",
         CommandType.Text);
 
-      var opticalDataRows = new Dictionary<int, DataRow>();
+      var opticalDataRows = new Dictionary<(object, object, object), DataRow>();
 
       foreach (DataRow dataRow in dsOd.Tables[0].Rows)
       {
@@ -485,7 +486,7 @@ namespace Selratia.Database
         }
 
         // remove duplicated entries
-        var rowHash = dataRow["Ingredient_OID"].GetHashCode() + dataRow["Model"].GetHashCode() + dataRow["InstrumentType"].GetHashCode();
+        var rowHash = (dataRow["Ingredient_OID"], dataRow["Model"], dataRow["InstrumentType"]);
         if (opticalDataRows.ContainsKey(rowHash))
         {
           // duplicate optical data. remove it.
@@ -1228,9 +1229,8 @@ namespace Selratia.Database
       {
         foreach (DataColumn dataCol in table.Columns)
         {
-          // The cell text is passed as a format string, so braces in a value would be read as
-          // format items.
-          messageBuilder.AppendFormat(dataRow.IsNull(dataCol) ? "<Null>" : dataRow[dataCol].ToString());
+          // The cell text is appended as it is.
+          messageBuilder.Append(dataRow.IsNull(dataCol) ? "<Null>" : dataRow[dataCol].ToString());
           messageBuilder.AppendFormat(" ");
         }
 
