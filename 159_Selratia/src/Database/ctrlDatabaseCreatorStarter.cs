@@ -62,6 +62,16 @@ namespace Selratia.Database
             myWorker.WorkerSupportsCancellation = true;
             myWorker.DoWork += myWorker_DoWork;
             myWorker.ProgressChanged += MyWorkerProgressChanged;
+            myWorker.RunWorkerCompleted += MyWorkerRunWorkerCompleted;
+        }
+
+        private void MyWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                errorMessage = e.Error.Message;
+                OnDatabaseCreationFailed(sender, e);
+            }
         }
 
         public void Init(bool validationOk, bool insertDemoData, bool overWriteIfExist, string cbakFileToUse,
@@ -265,10 +275,9 @@ namespace Selratia.Database
             BeginInvoke(new EventHandler(OnMyWorkerStarts));
             myWorker.ReportProgress(10);
 
-            // This tests cbakFile against null only, while other checks use IsNullOrEmpty. An
-            // empty string therefore does not count as an empty database here, and it also starts
-            // the restore block below.
-            bool createEmptyDatabase = (!insertDemoData && (cbakFile == null));
+            // A null or empty cbakFile counts as an empty database here, and only a named file
+            // starts the restore block below.
+            bool createEmptyDatabase = (!insertDemoData && string.IsNullOrEmpty(cbakFile));
 
             // A successful connection check is taken to mean that the database already exists. It
             // is then replaced only when overwriting is allowed, and a non-null message is the
@@ -323,7 +332,7 @@ namespace Selratia.Database
             SelratiaPersistenceManager.Init(dbConnection.ConnectionString);
 
 
-            if (cbakFile != null)
+            if (!string.IsNullOrEmpty(cbakFile))
             {
                 ctrlDatabaseRestore rc = new ctrlDatabaseRestore();
                 rc.Init(true, oldDbVersionInfo, dbConnection);
@@ -335,7 +344,7 @@ namespace Selratia.Database
                 rc.RestoreWorker2.ProgressChanged += MyWorkerProgressChanged;
                 rc.RestoreWorker3.ProgressChanged += MyWorkerProgressChanged;
                 // Any exception from here on is not caught on this path. The BackgroundWorker then
-                // completes with an error, no end handler runs and the button stays disabled.
+                // completes with an error, which the completion handler reports as a failure.
                 rc.PerformRestore(false);
             }
 
