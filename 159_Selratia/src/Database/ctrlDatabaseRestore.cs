@@ -177,18 +177,30 @@ public partial class ctrlDatabaseRestore : XtraUserControl
 
                 ServiceLocator.ObjectFactory.Create<IUserDbConnection>().SetRestoreInProgress(true);
                 await r.DoBacPacRestoreAsync(ClearDatabase, backupFileName, dbConnection, progress, cancellationTokenSource.Token);
+                if (myOptionalRestoreWorker != null)
+                {
+                    MessageBoxHelper.Instance.Information(LiteralsResx.RESTORE_SUCCESSFUL + Environment.NewLine
+                                                          + LiteralsResx.PleaseRestart, ParentForm);
+                    OnEndSuccess?.Invoke(null, null);
+                }
             }
             catch (OperationCanceledException)
             {
                 CancelRestoreWorkers();
+                if (myOptionalRestoreWorker != null)
+                    OnEndFailed?.Invoke(null, null);
             }
             catch (UserFriendlyException e)
             {
                 MessageBoxHelper.Instance.Warning(e.Reason);
+                if (myOptionalRestoreWorker != null)
+                    OnEndFailed?.Invoke(null, null);
             }
             catch (Exception ex)
             {
                 MessageBoxHelper.Instance.FatalError(ex);
+                if (myOptionalRestoreWorker != null)
+                    OnEndFailed?.Invoke(null, null);
             }
             finally
             {
@@ -276,36 +288,50 @@ public partial class ctrlDatabaseRestore : XtraUserControl
     public void Join()
     {
         // Waits up to about 200 ms (10 tries of 20 ms) for a worker to record its thread; if none
-        // did, Join returns without blocking.
+        // did, Join returns without blocking. Otherwise it waits until the work clears the thread.
         for (int i = 0; i < 10 && workerThread == null; i++)
             Thread.Sleep(20);
-        if (workerThread != null)
-            workerThread.Join();
+        while (workerThread != null && workerThread != Thread.CurrentThread)
+            Thread.Sleep(20);
     }
 
     private void restoreWorker_DoWork(object sender, DoWorkEventArgs e)
     {
-        // Recorded so Join can wait for this worker thread to finish.
+        // Recorded so Join can wait until this work finishes.
         workerThread = Thread.CurrentThread;
-        var restore = new RestoreLegacy();
-        restore.DoWork(ClearDatabase, backupDs, forMigration, RestoreWorker, dbConnection);
-        if (RestoreWorker.CancellationPending)
-            e.Cancel = true;
+        try
+        {
+            var restore = new RestoreLegacy();
+            restore.DoWork(ClearDatabase, backupDs, forMigration, RestoreWorker, dbConnection);
+            if (RestoreWorker.CancellationPending)
+                e.Cancel = true;
+        }
+        finally
+        {
+            workerThread = null;
+        }
     }
 
     private void RestoreWorker2DoWork(object sender, DoWorkEventArgs e)
     {
         workerThread = Thread.CurrentThread;
-        var restore = new RestoreLegacy();
-        restore.DoWork2(ClearDatabase, forMigration, backupDataStream, zipFile, RestoreWorker2,
-            dbConnection);
-        // The worker hands the stream and archive to DoWork2; the fields are cleared so
-        // CleanUpAfterRestore does not close them a second time.
-        backupDataStream = null;
-        zipFile = null;
+        try
+        {
+            var restore = new RestoreLegacy();
+            restore.DoWork2(ClearDatabase, forMigration, backupDataStream, zipFile, RestoreWorker2,
+                dbConnection);
+            // The worker hands the stream and archive to DoWork2; the fields are cleared so
+            // CleanUpAfterRestore does not close them a second time.
+            backupDataStream = null;
+            zipFile = null;
 
-        if (RestoreWorker2.CancellationPending)
-            e.Cancel = true;
+            if (RestoreWorker2.CancellationPending)
+                e.Cancel = true;
+        }
+        finally
+        {
+            workerThread = null;
+        }
     }
 
     private void RestoreWorker3DoWork(object sender, DoWorkEventArgs e)
@@ -315,6 +341,8 @@ public partial class ctrlDatabaseRestore : XtraUserControl
         const string WORKER_NAME = "RestoreWorkerIII";
         if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = WORKER_NAME;
         workerThread = Thread.CurrentThread;
+        try
+        {
         var connection = ServiceLocator.ObjectFactory.Create<IUserDbConnection>();
         connection.SetRestoreInProgress(true);
         connection.TrySetColibriDbConnection(dbConnection);
@@ -342,6 +370,11 @@ public partial class ctrlDatabaseRestore : XtraUserControl
         backupDataStream = null;
         if (RestoreWorker3.CancellationPending)
             e.Cancel = true;
+        }
+        finally
+        {
+            workerThread = null;
+        }
     }
 
     #endregion
