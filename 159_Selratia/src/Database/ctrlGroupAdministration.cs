@@ -471,6 +471,10 @@ namespace Selratia.Database
 
         private void btnSetADSPattern_Click(object sender, System.EventArgs e)
         {
+            if (this.configDs == null)
+            {
+                return;
+            }
             // Only row 0 is ever used: the first save creates it and later saves overwrite it.
             if (this.configDs.LDAPConfig.Count == 0)
             {
@@ -498,6 +502,22 @@ namespace Selratia.Database
 
         private void adsGroupWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (sender != this.adsGroupWorker)
+            {
+                return;
+            }
+            if (e.Error == null)
+            {
+                var result = (Tuple<ConfigDO, LDAPConfigDS>)e.Result;
+                this.configObject = result.Item1;
+                this.configDs = result.Item2;
+            }
+            else if (this.configDs == null)
+            {
+                this.HideDsLoadBar();
+                return;
+            }
+
             // Set while lists are rebound so the pattern list's SelectedValueChanged does not
             // overwrite the link fields.
             this.initAdsGroup = true;
@@ -534,12 +554,13 @@ namespace Selratia.Database
 
         private void adsGroupWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            this.configObject = new ConfigDO();
-            this.configDs = new LDAPConfigDS();
-            this.configObject.GetLDAPConfig(this.configDs);
+            var configObject = new ConfigDO();
+            var configDs = new LDAPConfigDS();
+            configObject.GetLDAPConfig(configDs);
             // Runs on the worker thread; the directory lookup uses the current Windows account
             // name.
-            Selratia.Security.ADSHelper.GetAllADUserGroupIDs(WindowsIdentity.GetCurrent().Name, this.configDs);
+            Selratia.Security.ADSHelper.GetAllADUserGroupIDs(WindowsIdentity.GetCurrent().Name, configDs);
+            e.Result = Tuple.Create(configObject, configDs);
         }
 
         private void btnADSRemoveGroup_Click(object sender, System.EventArgs e)
