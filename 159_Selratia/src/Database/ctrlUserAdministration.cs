@@ -171,7 +171,7 @@ namespace Selratia.Database
             {
                 var userState = ServiceLocator.ObjectFactory.Create<IUserState>();
                 var folderAccessGroup = userState.GetFolderAccessDefaultGroupOid(ServiceLocator.ObjectFactory.Create<IColibriLogger>());
-                defaultUserGroupLookup.EditValue = folderAccessGroup;
+                defaultUserGroupLookup.SetValueSilently(folderAccessGroup);
                 evaluationGroupLookup.SetValueSilently(userState.GetEvaluationDefaultGroupOid(ct));
                 inkMatchGroupLookup.SetValueSilently(userState.GetInkMatchDefaultGroupOid(ct));
             }
@@ -180,7 +180,7 @@ namespace Selratia.Database
                 var settingsRepository = ServiceLocator.ObjectFactory.Create<ISettingsRepository>();
                 var groupSettings = Task.Run(() => settingsRepository.LoadGroupSettingsAsync(colUserRow.Name, ct)).Result;
                 var folderAccessGroup = groupSettings.FolderAccessGroupOid;
-                defaultUserGroupLookup.EditValue = folderAccessGroup;
+                defaultUserGroupLookup.SetValueSilently(folderAccessGroup);
                 evaluationGroupLookup.SetValueSilently(groupSettings.EvaluationDefaultGroupOid);
                 inkMatchGroupLookup.SetValueSilently(groupSettings.InkMatchDefaultGroupOid);
             }
@@ -453,14 +453,14 @@ namespace Selratia.Database
 
                 if (userToModify == curr.GetUserOid())
                 {
-                    mainController.UpdatePrincipal();
-                    UserSettings.Instance.DefaultGroup = curr.GetFolderAccessDefaultGroupOid(ServiceLocator.ObjectFactory.Create<IColibriLogger>());
-                    UserSettings.Instance.Save();
                     curr.SetFolderAccessDefaultGroupOid(newDefaultGroup, CancellationToken.None);
                     curr.SetCostDefaultGroupOid(newDefaultGroup, CancellationToken.None);
                     curr.SetTintingCostDefaultGroupOid(newDefaultGroup, CancellationToken.None);
                     curr.SetTintStrengthGroupOid(newDefaultGroup, CancellationToken.None);
                     curr.SetIngredientVisibilityGroupOid(newDefaultGroup, CancellationToken.None);
+                    mainController.UpdatePrincipal();
+                    UserSettings.Instance.DefaultGroup = curr.GetFolderAccessDefaultGroupOid(ServiceLocator.ObjectFactory.Create<IColibriLogger>());
+                    UserSettings.Instance.Save();
                 }
                 else
                 {
