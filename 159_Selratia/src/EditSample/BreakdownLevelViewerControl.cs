@@ -54,20 +54,22 @@ namespace Selratia.EditSample
             {
                 if (!IsDisposed)
                 {
-                    var graphics = CreateGraphics();
-                    var whitePen = new SolidBrush(Color.White);
-                    graphics.FillRectangle(whitePen, 0, 0, Bounds.Width, Bounds.Height);
-                    var y = 0d;
-                    // Never divides by zero, because the list always holds at least 100. Example:
-                    // height 120 with 3 levels gives rows 40 px tall.
-                    var height = (double)Height / breakdownLevels.Count;
-                    foreach (var d in breakdownLevels)
+                    using (var graphics = CreateGraphics())
                     {
-                        // y accumulates as a double and is rounded per row so rounding errors do
-                        // not build up down the rows.
-                        var rect = new Rectangle(0, (int)Math.Round(y), Width, (int)Math.Round(height));
-                        DrawLevel(graphics, rect, d);
-                        y += height;
+                        var whitePen = new SolidBrush(Color.White);
+                        graphics.FillRectangle(whitePen, 0, 0, Bounds.Width, Bounds.Height);
+                        var y = 0d;
+                        // Never divides by zero, because the list always holds at least 100. Example:
+                        // height 120 with 3 levels gives rows 40 px tall.
+                        var height = (double)Height / breakdownLevels.Count;
+                        foreach (var d in breakdownLevels)
+                        {
+                            // y accumulates as a double and is rounded per row so rounding errors do
+                            // not build up down the rows.
+                            var rect = new Rectangle(0, (int)Math.Round(y), Width, (int)Math.Round(height));
+                            DrawLevel(graphics, rect, d);
+                            y += height;
+                        }
                     }
                 }
             }
