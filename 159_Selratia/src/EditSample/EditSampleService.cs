@@ -57,7 +57,8 @@ namespace Selratia.EditSample
 
         /// <summary>
         /// Entries that do not parse are silently dropped, so "1;x;3" gives [1, 3]. Parsing uses
-        /// the current culture, unlike DoubleListToString, which writes invariant text.
+        /// the invariant culture, matching DoubleListToString, which writes invariant text; a typed
+        /// comma is taken as the decimal mark.
         /// </summary>
         public List<double> StringToDoubleList(string doubleString)
         {
@@ -66,7 +67,7 @@ namespace Selratia.EditSample
             foreach (string s in splitted)
             {
                 double tempDouble;
-                if (Double.TryParse(s, out tempDouble))
+                if (Double.TryParse(s.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out tempDouble))
                 {
                     result.Add(tempDouble);
                 }
