@@ -172,7 +172,12 @@ public partial class LimitAttributesControl : XtraUserControl
             var strName = attributeGroup.DisplayName;
             comboBoxLimits.Properties.Items.Add(strName);
         }
-        if (comboBoxLimits.Properties.Items.Count > 0) comboBoxLimits.SelectedIndex = 0;
+        if (comboBoxLimits.Properties.Items.Count > 0)
+        {
+            comboBoxLimits.SelectedIndex = 0;
+            comboBoxLimits.Visible = true;
+            addLimitButton.Visible = true;
+        }
         else
         {
             comboBoxLimits.Visible = false;
