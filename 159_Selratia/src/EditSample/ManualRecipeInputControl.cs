@@ -519,7 +519,7 @@ namespace Selratia.EditSample
             // also change appearance of repositoryItemSpinEditF
             if (enabled)
             {
-                repositoryItemSpinEditF.Enabled = false;
+                repositoryItemSpinEditF.Enabled = true;
                 repositoryItemSpinEditF.AllowFocused = true;
                 repositoryItemSpinEditF.ReadOnly = false;
                 repositoryItemSpinEditF.Buttons[0].Visible = true;
