@@ -212,6 +212,7 @@ namespace Selratia.EditSample
             if (this.Standard.Fulltone == null)
             {
                 this.nameTextBox.Text = this.Standard.Name;
+                this.nameTextBox.Properties.ReadOnly = false;
                 // The breakdown level applies only to standards that have a fulltone. It stays
                 // hidden otherwise.
                 this.breakdownTextBox.Visible = false;
