@@ -279,6 +279,10 @@ namespace Selratia.EditSample
 
                 uc.Meas = en.Current;
                 uc.CoordCalcCondition = illuminantControl.IlluminantModel.CoordCalcCondition;
+                if (this.readOnly)
+                {
+                    uc.ReadOnly = true;
+                }
                 FoldablePanel fp = new FoldablePanel();
                 fp.UserControl = uc;
                 fp.Caption = uc.Caption;
