@@ -85,16 +85,27 @@ namespace Selratia.ImportExportUI
 
         private void buttonConvert_Click(object sender, EventArgs e)
         {
-            Convert(textBoxInputFile.Text, textBoxOutputFile.Text);
+            try
+            {
+                var result = Convert(textBoxInputFile.Text, textBoxOutputFile.Text);
+                if (!string.IsNullOrEmpty(result))
+                {
+                    MessageBox.Show(result, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is IOException)
+            {
+                MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         public string Convert(string inputFile, string outputFile)
         {
             try
             {
-                // FileMode.Open does not create the file, so the output path must already exist.
+                // Neither FileMode.Open nor FileMode.Truncate creates the file, so the output path must already exist.
                 using (var inputStream = new FileStream(inputFile, FileMode.Open))
-                using (var outpuStream = new FileStream(outputFile, FileMode.Open))
+                using (var outpuStream = new FileStream(outputFile, FileMode.Truncate))
                 {
                     return Convert(inputStream, outpuStream);
                 }
