@@ -115,9 +115,9 @@ namespace Selratia.ImportExportUI
 		private void buttonCancelImport_Click(object sender, System.EventArgs e)
 		{
 			importWorker.CancelAsync();
-			// Import is re-enabled right after requesting cancellation, without waiting for a
-			// terminated progress message.
-			buttonImport.Enabled = true;
+			// Import stays disabled after requesting cancellation until the terminated progress
+			// message arrives.
+			buttonImport.Enabled = false;
 			buttonCancelImport.Enabled = false;
 		}
 
@@ -150,6 +150,8 @@ namespace Selratia.ImportExportUI
 		{
 			if (disposing)
 			{
+				importWorker.ImportProgress -= onImportProgress;
+				importWorker.CancelAsync();
 				if (components != null)
 				{
 					components.Dispose();
