@@ -154,15 +154,16 @@ namespace Selratia.ImportExportUI {
 							// WaitForExit makes the transform result complete before it is copied
 							// back. A null process skips the wait.
 							process?.WaitForExit();
-							// The result overwrites the export stream from its start without
-							// truncating it. If the result is shorter, bytes left over from the
-							// 1:1 export remain at the end.
+							// The result overwrites the export stream from its start, and the
+							// stream is then cut to the end of the result.
 							exportStream.Position = 0L;
 							using var resultWriter = new StreamWriter(exportStream, Encoding.UTF8, 4096, true);
 							using var sr2 = File.OpenText(exportResultPath);
 							string cLine2;
 							while( (cLine2 = sr2.ReadLine()) != null )
 								resultWriter.WriteLine(cLine2);
+							resultWriter.Flush();
+							exportStream.SetLength(exportStream.Position);
 						}
 					}
 					return true;
@@ -243,9 +244,8 @@ namespace Selratia.ImportExportUI {
 					newParameterRow.Weight = totalPhys;
 					var formulatedWeight = new SampleBO(physicalRecipe);
 					fm.CalculateBatch(formulatedWeight, newFormulationParameters1, isVolumetric);
-					// Both weight calls in this loop use totalPhys, while the blocks above use
-					// totalOrig for the second call.
-					newParameterRow.Weight = totalPhys;
+					// As in the blocks above, the second weight call uses totalOrig.
+					newParameterRow.Weight = totalOrig;
 					fm.CalculateBatch(recipeWeight, newFormulationParameters1, isVolumetric);
 					fm.CalculateBatchAddition(formulatedWeight, recipeWeight, newFormulationParameters1);
 				}
