@@ -122,8 +122,8 @@ namespace Selratia.ImportExportUI
                                 ? masterSampleBO.Sample[0].ID
                                 : (masterSampleBO.Sample[0].IsNameNull() ? "" : masterSampleBO.Sample[0].Name))
                             : masterSampleBO.Sample[0].SampleCode)
-                        : masterSampleBO.Sample[0].SampleCode;
-                    expSampleRow.MasterStandardName = masterSampleBO.Sample[0].IsNameNull() ? "" : masterSampleBO.Sample[0].Name;
+                        : "";
+                    expSampleRow.MasterStandardName = masterSampleBO.Sample.Count == 0 || masterSampleBO.Sample[0].IsNameNull() ? "" : masterSampleBO.Sample[0].Name;
                 }
 
                 var sampleTable = (ExportSampleDS.SampleDataTable)expSampleRow.Table;
