@@ -380,6 +380,8 @@ public partial class ImporterExporter {
 
             // Up to six angle and spectrum column pairs are read: Angle/Spectrum, then
             // Angle2/Spectrum2 through Angle6/Spectrum6.
+            var firstSpectrumIndex = sampleBo.Sample_Spectrum.Count;
+            SampleDS.Sample_SpectrumRow? mavSpectraSampleRow = null;
             foreach (var suffix in new[] { "", "2", "3", "4", "5", "6" })
             {
                 if (!sampleRow.IsNull("Angle" + suffix) && !sampleRow.IsNull("Spectrum" + suffix))
@@ -400,10 +402,10 @@ public partial class ImporterExporter {
                     {
                         SampleDS.Sample_SpectrumRow spectraSampleRow;
                         // For a multi-angle geometry all angles share the first Sample_Spectrum
-                        // row. Otherwise each spectrum gets its own row.
-                        if (sampleBo.Sample_Spectrum.Count > 0 && geometryType.IsMultiAngle) //is MAV
+                        // row of this standard. Otherwise each spectrum gets its own row.
+                        if (mavSpectraSampleRow != null && geometryType.IsMultiAngle) //is MAV
                         {
-                            spectraSampleRow = sampleBo.Sample_Spectrum[0];
+                            spectraSampleRow = mavSpectraSampleRow;
                         }
                         else
                         {
@@ -413,6 +415,7 @@ public partial class ImporterExporter {
                                 user, 0, 0, 0
                             );
                             spectraSampleRow.SetSpectrum_OIDNull();
+                            mavSpectraSampleRow = spectraSampleRow;
                         }
 
                         sampleBo.Spectrum.AddSpectrumRow(SequentialGuidCreator.NewGuid(),
@@ -614,9 +617,9 @@ public partial class ImporterExporter {
                     if (!spectrumRow.IsSparkleInt75Null()) ssr.SparkleInt75 = spectrumRow.SparkleInt75;
 
 
-                    // Appearance rows are matched to Sample_Spectrum rows by position in the
-                    // batch, not by ID. The counter restarts for each spectrum row of the file.
-                    ssr.Sample_Spectrum_OID = sampleBo.Sample_Spectrum[ii].Sample_Spectrum_OID;
+                    // Appearance rows are matched to this standard's new Sample_Spectrum rows by
+                    // position in the batch, not by ID. The counter restarts for each spectrum row of the file.
+                    ssr.Sample_Spectrum_OID = sampleBo.Sample_Spectrum[firstSpectrumIndex + ii].Sample_Spectrum_OID;
 
                     sampleBo.Sample_Spectrum_Ext.AddSample_Spectrum_ExtRow(ssr);
                     ii++;
