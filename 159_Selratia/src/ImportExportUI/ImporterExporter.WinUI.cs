@@ -448,9 +448,9 @@ namespace Selratia.ImportExportUI
                 Log?.Debug("targetOID " + targetOid);
 
                 //the SampleRow could actually be the corrected target 
-                var targetSampleDSclone = targetDS.OverWhiteSpectrum.GetDefaultSpectrumRow().YData;
+                var targetSampleDSclone = targetDS == null ? "" : targetDS.OverWhiteSpectrum.GetDefaultSpectrumRow().YData;
                 targetSampleDSclone = SpectrumEncryptDecrypt.DecryptSpectrumString(targetSampleDSclone);
-                var targetRow = targetDS.Sample[0];
+                var targetRow = targetDS?.Sample[0];
 
                 inplaceBlobber.LoadBlob(resultRow, BlobType.ResultCalculationParameters);
                 // The blob is loaded here because the render correction below needs it; it is
@@ -458,17 +458,21 @@ namespace Selratia.ImportExportUI
                 var calculationParametersDS = (Selratia.Biz.Temporary.CalculationParametersBO)Materialize(resultRow.CalculationParameters, typeof(Selratia.Biz.Temporary.CalculationParametersBO));
 
                 //set whether the target Sample or the optional rendered target sample should be used for further calculations
-                targetDS.CopySampleToCorrected(targetDS, calculationParametersDS.GetRenderCorrectionType());
-
-                //re-calculate because we actually do not export spectra and thus have to calculate color and Lab
-                targetDS.CalculateLabAndColorPreview(true);
-
                 var coordCalcCond = CoordCalcConditionImpl.DEFAULT_COORD_CALC_COND;
-                var correctedCCe = ColorCoordinateEx.GetColorCoordinates(SpectrumHelper.SpectrumStringToArray(targetSampleDSclone), new SpectrumDescriptorImpl(targetDS.OverWhiteSpectrum.GetDefaultSpectrumRow()), coordCalcCond,
-                    targetDS.Spectrum[0].SpectrumConditionsRow.GetBandpassCorrectedState());
+                ColorCoordinateEx correctedCCe = null;
+                if (targetDS != null)
+                {
+                    targetDS.CopySampleToCorrected(targetDS, calculationParametersDS.GetRenderCorrectionType());
+
+                    //re-calculate because we actually do not export spectra and thus have to calculate color and Lab
+                    targetDS.CalculateLabAndColorPreview(true);
+
+                    correctedCCe = ColorCoordinateEx.GetColorCoordinates(SpectrumHelper.SpectrumStringToArray(targetSampleDSclone), new SpectrumDescriptorImpl(targetDS.OverWhiteSpectrum.GetDefaultSpectrumRow()), coordCalcCond,
+                        targetDS.Spectrum[0].SpectrumConditionsRow.GetBandpassCorrectedState());
+                }
 
                 //for volumetric formulation we need the correct LightnessShift, so we need to determine the thickness of the target Sample
-                var thickness = targetDS.Sample[0].IsThicknessNull() ? 0 : targetDS.Sample[0].Thickness;
+                var thickness = targetDS == null || targetDS.Sample[0].IsThicknessNull() ? 0 : targetDS.Sample[0].Thickness;
 
                 //colorantSetDS
                 Log?.Debug("Get Colorant Set");
@@ -752,9 +756,21 @@ namespace Selratia.ImportExportUI
                     formulationCost, standardFormulationCost, reproductionCost, reproductionStandardCost,
                     groupName,
                     resultRow.CreationDate, resultRow.ModificationDate,
-                    targetSampleDSclone, targetRow.L, targetRow.a, targetRow.b, targetRow.C, targetRow.h,
-                    correctedCCe.X, correctedCCe.Y, correctedCCe.Z, correctedCCe.x, correctedCCe.y, correctedCCe.R, correctedCCe.G, correctedCCe.B,
-                    targetRow.IsContrastNull() ? 0 : targetRow.Contrast,
+                    targetSampleDSclone,
+                    targetRow == null ? 0 : targetRow.L,
+                    targetRow == null ? 0 : targetRow.a,
+                    targetRow == null ? 0 : targetRow.b,
+                    targetRow == null ? 0 : targetRow.C,
+                    targetRow == null ? 0 : targetRow.h,
+                    correctedCCe == null ? 0 : correctedCCe.X,
+                    correctedCCe == null ? 0 : correctedCCe.Y,
+                    correctedCCe == null ? 0 : correctedCCe.Z,
+                    correctedCCe == null ? 0 : correctedCCe.x,
+                    correctedCCe == null ? 0 : correctedCCe.y,
+                    correctedCCe == null ? 0 : correctedCCe.R,
+                    correctedCCe == null ? 0 : correctedCCe.G,
+                    correctedCCe == null ? 0 : correctedCCe.B,
+                    targetRow == null ? 0 : targetRow.IsContrastNull() ? 0 : targetRow.Contrast,
                     totalConcentration.ToString(CultureInfo.InvariantCulture),
                     sampleDSclone,
                     standardRow.L, standardRow.a, standardRow.b, standardRow.C, standardRow.h,
