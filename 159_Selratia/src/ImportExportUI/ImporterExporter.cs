@@ -232,9 +232,9 @@ public partial class ImporterExporter
 		var mbox = MessageBoxHelper.Instance;
 		var userSettings = UserSettings.Instance;
 
-		// The output file is opened, and with Create truncated, before settings are checked or
-		// data is built, so a failed export can still leave an empty file.
-		using var outputFileStream = new FileStream(
+		// For a file export, the output file is opened, and with Create truncated, before settings
+		// are checked or data is built, so a failed export can still leave an empty file.
+		using var outputFileStream = userSettings.ExportType != EXPORT_TYPE.FILE ? null : new FileStream(
 			userSettings.ExportFile,
 			fileMode,
 			FileAccess.Write,
