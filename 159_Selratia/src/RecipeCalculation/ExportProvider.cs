@@ -107,8 +107,8 @@ public class ExportProvider
         colorimetricDataTable.Export(clipBoard);
 
         //Comparativa en condiciones
-        SpectrumBO sourceSpectrum = ((SampleBO)controller.Target).OverWhiteSpectrum;
-        SpectrumBO predictedSpectrum = controller.PredictedRecipe.OverWhiteSpectrum;
+        SpectrumBO sourceSpectrum = ((SampleBO)controller.Target)?.OverWhiteSpectrum;
+        SpectrumBO predictedSpectrum = controller.PredictedRecipe?.OverWhiteSpectrum;
 
         // Coordinates are compared only when both over-white spectra exist and hold at least one
         // entry, since Spectrum[0] is read below.
