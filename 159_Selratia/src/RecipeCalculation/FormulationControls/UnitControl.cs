@@ -18,6 +18,11 @@ namespace Selratia.RecipeCalculation.FormulationControls
         }
         private void simpleButtonReset_Click(object sender, EventArgs e)
         {
+            if (model == null)
+            {
+                return;
+            }
+
             // Committing first turns added rows into unchanged ones, so Delete only marks them and
             // they stay in the collection during the loop.
             model.AcceptChanges();
