@@ -357,10 +357,10 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             Controller.StartKnightRider();
             var myColormatch = ObjectFactory.Create<Selratia.BusinessLayer.I_BL_DALTELIX_API.IColormatch>();
 
-			// The mode is forced to 4 for the correction run, whatever the radio group shows.
+			// The mode for the correction run is taken from the radio group.
 			// Closing and reopening the form puts the radio group's value back through the Load
 			// handler.
-			TaskController.FormulationParameters.FormulationParameter[0].BatchCalculationMode = 4;
+			TaskController.FormulationParameters.FormulationParameter[0].BatchCalculationMode = (int)this.radioGroupBatchCalculationMode.EditValue;
 			// The ingredient edits are written into both the recipe list and the target before
 			// solids are calculated. Both writes must happen first, because CalculateSolids and
 			// the correction read those objects.
