@@ -113,7 +113,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             if (e.Column.Name == "gridColumnFixedConc")
             {
                 CombinatoricsParametersDS.IngredientRow ingredientRow = gridView.GetDataRow(e.RowHandle) as CombinatoricsParametersDS.IngredientRow;
-                if (!ingredientRow.fix)
+                if (ingredientRow.IsfixNull() || !ingredientRow.fix)
                 {
                     e.Handled = true;
                 }
@@ -157,7 +157,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             GridHitInfo gridHitInfo = gridView.CalcHitInfo(new System.Drawing.Point(e.X, e.Y));
             // Column-panel clicks toggle a whole pot column, and row-cell clicks toggle one row.
             // DataRowCount > 0 is checked first, because the header branch reads row 0.
-            if (gridView.DataRowCount > 0 && gridHitInfo.InColumnPanel)
+            if (gridView.DataRowCount > 0 && gridHitInfo.InColumnPanel && gridHitInfo.Column != null)
             {
                 if (gridView.DataRowCount > 0 && gridHitInfo.Column.Name == "gridColumnPot1")
                 {
@@ -279,11 +279,11 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             if (gridView.DataRowCount > 0 && gridHitInfo.InRowCell)
             {
                 CombinatoricsParametersDS.AttachedIngredientRow attachedIngredientRow = gridView.GetDataRow(gridHitInfo.RowHandle) as CombinatoricsParametersDS.AttachedIngredientRow;               
-                // The attached row is removed from the table at once, and the detail view is
+                // The attached row is marked deleted at once, and the detail view is
                 // refreshed so that it disappears.
                 if (gridHitInfo.Column.Name == "gridColumnRemoveDependent")
                 {                                
-                    TaskController.CombinatoricsParameters.AttachedIngredient.RemoveAttachedIngredientRow(attachedIngredientRow);
+                    attachedIngredientRow.Delete();
                     gridView.GridControl.RefreshDataSource();
                 }                
             }
