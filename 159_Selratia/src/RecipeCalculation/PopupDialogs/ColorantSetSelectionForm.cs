@@ -50,6 +50,10 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         {
             try
             {
+				if (ctrlDataBrowser.SelectedItem == null)
+				{
+					return;
+				}
 				TaskController.ColorantSet = (Selratia.BusinessObject.ColorantSetBO)ctrlDataBrowser.SelectedItem;
 				TaskController.CombinatoricsParameters.SetColorantSet(TaskController.ColorantSet);
 
