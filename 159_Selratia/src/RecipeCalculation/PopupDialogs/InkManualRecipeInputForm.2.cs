@@ -240,6 +240,7 @@ public partial class InkManualRecipeInputForm : RootForm2
 			// painted, and it takes that column's display format.
 			spinEditFormulationConcentrationSummary.Location = e.Info.Bounds.Location;
 			spinEditFormulationConcentrationSummary.Size = e.Info.Bounds.Size;
+			spinEditFormulationConcentrationSummary.Visible = true;
 			decimal num = Convert.ToDecimal(((FooterCellInfoArgs)e.Info).Value);
 			// When the footer total differs from the spin edit by more than 1E-07 and the total is
 			// not fixed, the recipe has changed, so a new prediction is started.
@@ -262,8 +263,8 @@ public partial class InkManualRecipeInputForm : RootForm2
 		checkEditFixFormulationConcentrationSummary.Visible = colFixFormulationConcentration.Visible;
 		checkEditFixFormulationConcentrationSummary.Enabled = !colFixFormulationConcentration.OptionsColumn.ReadOnly;
 		// This runs after the branches above, so each footer paint ends with the summary spin edit
-		// hidden.
-		spinEditFormulationConcentrationSummary.Visible = false;
+		// shown only while an amount or concentration column is shown.
+		spinEditFormulationConcentrationSummary.Visible = colFormulationConcentration.Visible || colHeavyInkAmount.Visible || colPRInkAmount.Visible || colPasteInkAmount.Visible;
 		spinEditFormulationConcentrationSummary.BackColor = colFixFormulationConcentration.AppearanceCell.BackColor;
 	}
 
