@@ -470,8 +470,8 @@ namespace Selratia.RecipeCalculation.PopupDialogs
         }
 
         /// <summary>
-        /// Reads the thickness before Clear and keeps the old row object, then refills that row
-        /// from the white spectrum's L, a, b, C and h. The technology comes from the backing and
+        /// Reads the thickness before Clear, then fills the newly added row with it and with the
+        /// white spectrum's L, a, b, C and h. The technology comes from the backing and
         /// falls back to colorant when none is set.
         /// </summary>
         private void OnPhysicalSampleWhiteSpectrumChanged(object sender, EventArgs e)
@@ -483,6 +483,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             var workingsSampleThickness = workingSampleRow.Thickness;
             workingSample.Clear();
             workingSample.AddEmptySampleRow(SAMPLE_TYPE.SOLIDSPECTRUM);
+            workingSampleRow = workingSample.Sample[0];
             int workingSampleTechnology = this.TaskController.WorkingPhysicalSampleBacking.Sample[0].IsTechnologyNull() ? 
                 (int)SAMPLE_TECHNOLOGY.Diffuse_scatterer : this.TaskController.WorkingPhysicalSampleBacking.Sample[0].Technology;
             workingSampleRow.Technology = workingSampleTechnology;
