@@ -258,7 +258,7 @@ public partial class InkPhysicalSampleEditor : RootForm2
         TaskController.CopySampleToCorrected(TaskController.PhysicalSample, TaskController.PredictedRecipe);
         TaskController.PredictedRecipe.CreateNewGuids();
         TaskController.PredictedRecipe.ClearRenderCorrection();
-        TaskController.PredictedRecipe.CopyFixFlagsFrom(TaskController.PredictedRecipe);
+        TaskController.PredictedRecipe.CopyFixFlagsFrom(TaskController.PhysicalSample);
         TaskController.PredictedRecipe.Sample[0].SampleType = (int)SAMPLE_TYPE.PREDICTED_BY_FORMULATION;
         TaskController.PredictedRecipe.ClearManuallyChangedFlag();
         targetRow.Predicted_Sample_OID = TaskController.PredictedRecipe.Sample[0].Sample_OID;
