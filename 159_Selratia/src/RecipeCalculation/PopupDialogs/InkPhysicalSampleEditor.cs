@@ -553,7 +553,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             if (minValue == maxValue) { enabled = false; }
             if (enabled)
             {
-                this.repositoryItemSpinEditF.Enabled = false;
+                this.repositoryItemSpinEditF.Enabled = true;
                 this.repositoryItemSpinEditF.AllowFocused = true;
                 this.repositoryItemSpinEditF.ReadOnly = false;
                 this.repositoryItemSpinEditF.Buttons[0].Visible = true;
