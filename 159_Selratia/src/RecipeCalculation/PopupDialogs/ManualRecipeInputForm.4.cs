@@ -570,7 +570,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             {
                 // The Physical columns are added by InitDeltaColumns, so this expects that method
                 // to have run first, or the column lookup throws.
-                var physicalRowFormulationConc = row["PhysicalFormulation"] == null
+                var physicalRowFormulationConc = row.IsNull("PhysicalFormulation")
                     ? 0
                     : row.Field<double>("PhysicalFormulation");
                 var predictedRowFormulationCon = row.IsFormulationConcentrationNull()
@@ -578,7 +578,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                     : row.FormulationConcentration;
                 totalDelta += Math.Abs(physicalRowFormulationConc - predictedRowFormulationCon);
 
-                double physicalRowVolContent = row["PhysicalConc"] == null ? 0 : row.Field<double>("PhysicalConc");
+                double physicalRowVolContent = row.IsNull("PhysicalConc") ? 0 : row.Field<double>("PhysicalConc");
                 double predictedVolContent = row.IsfixConcNull() ? 0 : row.fixConc;
                 physicalTotalDelta += Math.Abs(physicalRowVolContent - predictedVolContent);
             }
