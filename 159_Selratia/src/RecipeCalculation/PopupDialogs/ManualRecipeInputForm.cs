@@ -304,8 +304,15 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             try
             {
                 // The manual combinatorics parameters are copied to the clipboard as text before
-                // the prediction runs.
-                Clipboard.SetDataObject(taskController.CombinatoricsParametersForManualRecipe.ToString(), copy: true);
+                // the prediction runs. A clipboard held by another program is only logged.
+                try
+                {
+                    Clipboard.SetDataObject(taskController.CombinatoricsParametersForManualRecipe.ToString(), copy: true);
+                }
+                catch (System.Runtime.InteropServices.ExternalException clipboardException)
+                {
+                    Log?.Warn(clipboardException.Message, clipboardException);
+                }
                 
                 this.taskController.PredictThickness(isSolids);
             }
