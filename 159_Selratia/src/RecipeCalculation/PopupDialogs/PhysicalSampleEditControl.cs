@@ -420,7 +420,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
                 instrumentCorrection = this.spinEditInstrumentCorrection.DoubleValue;
             }
 
-            if (this.spinEditInstrumentOffset.Enabled)
+            if (this.spinEditInstrumentOffset.Visible)
             {
                 renderCorrection = this.spinEditInstrumentOffset.DoubleValue;
             }
