@@ -464,9 +464,9 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, ISupp
     private void UpdateRecipeSummaryAndResultGrid()
     {
         Log?.Debug("Enter RecipeResultControl.UpdateRecipeSummaryAndResultGrid");
-        // Updates run only when a parameter row and at least three light rows exist. Otherwise the
+        // Updates run only when a parameter row and at least one light row exist. Otherwise the
         // captions and column visibility are left unchanged.
-        if(TaskController.CalculationParameters.CalculationParameters.Count > 0 && TaskController.CalculationParameters.Light.Count > 2)
+        if(TaskController.CalculationParameters.CalculationParameters.Count > 0 && TaskController.CalculationParameters.Light.Count > 0)
         {
             string illu1 = TaskController.CalculationParameters.Light[0].Illuminant;
             CalculationParametersDS.CalculationParametersRow cpRow = TaskController.CalculationParameters.CalculationParameters[0];
