@@ -179,9 +179,11 @@ public partial class RecipeResultControl : BaseControl, IRecipeWizardStep, Syste
         private void gridViewRecipeSummary_CustomDrawCell(object sender, DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventArgs eventArgs) {
             if(eventArgs.Column==colExpertRating_Recipe) {
                 Color recipeTypeImageColor=System.Drawing.Color.LightGray;
-                // Unlike the recipe grid, this grid has no DBNull check before the cast, and
-                // unknown ratings fall back to light gray. The 8 x 8 square is centred by
-                // subtracting 4, half its size.
+                // An empty cell keeps the default drawing, and unknown ratings fall back to
+                // light gray. The 8 x 8 square is centred by subtracting 4, half its size.
+                if(eventArgs.CellValue==null||eventArgs.CellValue==DBNull.Value) {
+                    return;
+                }
                 switch((Domain.Constants.EXPERTSYSTEM_RATING)eventArgs.CellValue) {
                     case Domain.Constants.EXPERTSYSTEM_RATING.GREEN:
                         recipeTypeImageColor=System.Drawing.Color.LightGreen;
