@@ -530,9 +530,10 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                     && TaskController.ColorantSet != null && TaskController.ColorantSet.Ingredient.Count > 0)
                 {
                     // Clear-coating is decided from the backing's technology, not from the
-                    // colorant set; a null technology counts as not clear-coating. This reads
-                    // Backing.Sample[0] without checking that a backing sample exists.
-                    var isClearColorantSet = !TaskController.Backing.Sample[0].IsTechnologyNull()
+                    // colorant set; a null technology counts as not clear-coating. A missing
+                    // backing sample also counts as not clear-coating.
+                    var isClearColorantSet = TaskController.Backing != null && TaskController.Backing.Sample.Count > 0
+                                             && !TaskController.Backing.Sample[0].IsTechnologyNull()
                                              && TaskController.Backing.Sample[0].Technology == (short)SAMPLE_TECHNOLOGY.Transparent;
                     var numberOfTransmission = 0;
                     var numberOfReflection = 0;
