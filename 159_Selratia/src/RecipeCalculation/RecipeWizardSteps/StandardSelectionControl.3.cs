@@ -451,9 +451,18 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
                 substrateAbsorbencyParametersRow.Factor = absorbencyDefinition?.Factor ?? 0d;
             }
 
-            // This write fires the factor spin edit's change handler, which resets the lookup to
-            // Guid.Empty after the row has already been stored.
-            spinEditSubstrateFactor.DoubleValue = absorbencyDefinition?.Factor ?? 0.0;
+            // This write fires the factor spin edit's change handler; the flag keeps it from
+            // resetting the lookup to Guid.Empty.
+            bool wasUpdate = isUpdate;
+            isUpdate = true;
+            try
+            {
+                spinEditSubstrateFactor.DoubleValue = absorbencyDefinition?.Factor ?? 0.0;
+            }
+            finally
+            {
+                isUpdate = wasUpdate;
+            }
 
         }
 
@@ -462,6 +471,10 @@ namespace Selratia.RecipeCalculation.RecipeWizardSteps
             // Editing the factor by hand drops the preset selection, since the value no longer
             // matches any preset; the lookup's change handler then returns early on the empty
             // Guid.
+            if (isUpdate)
+            {
+                return;
+            }
             this.lookUpEditAbsorbencyDefinitionSelection.EditValue = Guid.Empty;
         }
 
