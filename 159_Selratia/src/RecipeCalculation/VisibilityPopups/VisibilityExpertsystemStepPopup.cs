@@ -57,11 +57,11 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
     /// </summary>
     protected internal override void AcceptChanges()
     {
-      if (!IsLoaded)
+      if (!IsLoaded || ColormatchTemplate.ExpertSystemControlState.Count == 0)
       {
         return;
       }
-      // Assumes Load found a row; with an empty ExpertSystemControlState this index throws.
+      // Only reached when Load found a row in ExpertSystemControlState.
       ColormatchTemplate.ExpertSystemControlState[0].IsExpertSystemControlEnabled = (bool)checkEditIsStepVisible.EditValue;
     }
     #endregion
