@@ -82,12 +82,11 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
     /// </summary>
     protected internal override void AcceptChanges()
     {
-      if (!IsLoaded)
+      // Templates without a formulation row (older versions) have nothing to store.
+      if (!IsLoaded || ColormatchTemplate.FormulationControlState.Count == 0)
       {
         return;
       }
-      // Assumes the formulation row exists; an empty FormulationControlState makes this index
-      // throw.
       ColormatchTemplateDS.FormulationControlStateRow row = ColormatchTemplate.FormulationControlState[0];
       row.IsFormulationControlEnabled = (bool)this.checkEditIsStepVisible.EditValue;
       // Each selector's EditValue is unboxed to int, so it must hold an int or a GUI_ELEMENT_STATE
