@@ -100,7 +100,7 @@ namespace Selratia.Report
 		{
 			Double size;
 			// An unparsable size leaves the previous temporary value unchanged.
-			if (Double.TryParse(this.comboBoxEditSize.SelectedText, 
+			if (Double.TryParse(this.comboBoxEditSize.Text, 
 				System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out size))
 			{
 				this.fontRowTemp.Size = size;
@@ -112,7 +112,7 @@ namespace Selratia.Report
 		/// </summary>
 		private void comboBoxEditStyle_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			this.fontRowTemp.Style = this.comboBoxEditStyle.SelectedText;
+			this.fontRowTemp.Style = this.comboBoxEditStyle.Text;
 		}
 
 		/// <summary>
