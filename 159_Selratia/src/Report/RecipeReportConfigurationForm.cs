@@ -22,11 +22,11 @@ namespace Selratia.Report
 
         /// <summary>
         /// Runs this() first, so the default instance is built and then replaced by the caller's
-        /// settings, which may be null.
+        /// settings, unless those are null.
         /// </summary>
         public RecipeReportConfigurationForm(RecipeReportSettingsImpl recipeReportSettingsImpl) : this()
         {
-            this.recipeReportSettingsImpl = recipeReportSettingsImpl;
+            this.recipeReportSettingsImpl = recipeReportSettingsImpl ?? this.recipeReportSettingsImpl;
         }
 
         [Browsable(false)]
