@@ -256,7 +256,7 @@ namespace Selratia.Report
 
             int currentHandle = view.FocusedRowHandle;
             // The last data row cannot move down any further.
-            if (currentHandle >= view.DataRowCount - 1)
+            if (currentHandle < 0 || currentHandle >= view.DataRowCount - 1)
             {
                 return;
             }
@@ -314,7 +314,7 @@ namespace Selratia.Report
             view.GridControl.Focus();
 
             int currentHandle = view.FocusedRowHandle;
-            if (currentHandle >= view.DataRowCount - 1)
+            if (currentHandle < 0 || currentHandle >= view.DataRowCount - 1)
             {
                 return;
             }
@@ -343,11 +343,11 @@ namespace Selratia.Report
             {
                 // A new attribute starts with precision 2, width 0 and auto width on, and it is
                 // appended at the end of the current index order.
-                tableSettingsDS.Attribute.AddAttributeRow(((IPrintGridColumn)(checkedListBoxControlAttributeSelection).SelectedValue).ColumnKey, SelectedTableRow, 2, 0.0m, gridViewTableAttributes.RowCount, true);
+                tableSettingsDS.Attribute.AddAttributeRow(((IPrintGridColumn)((CheckedListBoxItem)checkedListBoxControlAttributeSelection.Items[e.Index]).Value).ColumnKey, SelectedTableRow, 2, 0.0m, gridViewTableAttributes.RowCount, true);
             }
             else
             {
-                TableSettingsDS.AttributeRow row = tableSettingsDS.Attribute.FindByKeyTable_OID(((IPrintGridColumn)(checkedListBoxControlAttributeSelection).SelectedValue).ColumnKey, SelectedTableRow.Table_OID);
+                TableSettingsDS.AttributeRow row = tableSettingsDS.Attribute.FindByKeyTable_OID(((IPrintGridColumn)((CheckedListBoxItem)checkedListBoxControlAttributeSelection.Items[e.Index]).Value).ColumnKey, SelectedTableRow.Table_OID);
                 tableSettingsDS.Attribute.RemoveAttributeRow(row);
 
                 // After a removal the remaining visible rows are renumbered from 0 upward, so the
@@ -594,6 +594,11 @@ namespace Selratia.Report
         private void gridViewTable_FocusedRowChanged(object sender, FocusedRowChangedEventArgs e)
         {
             TableSettingsDS.TableRow row = (TableSettingsDS.TableRow)gridViewTable.GetDataRow(gridViewTable.FocusedRowHandle);
+            if (row == null)
+            {
+                checkedListBoxControlAttributeSelection.Items.Clear();
+                return;
+            }
 
             ColumnView view = gridViewTableAttributes;
             // Only the focused table's attributes are shown. Setting this filter each time the
