@@ -347,6 +347,7 @@ namespace Selratia.Scheduler
 							// We use startTimes instead of intervallSecs and delaySecs
 							this.intervallSecs = -1;
 							this.delaySecs = 0;
+							this.lastExecute = 0;
 
 							// Sort the timmes for being able to find out the next time
 							this.startTimes.Sort();
@@ -533,7 +534,9 @@ namespace Selratia.Scheduler
 						// tomorrow. Example: start 06:00 (21600), now 22:00 (79200) -> −57600 +
 						// 86400 = 28800 s.
 						int nextSeconds = (int)this.startTimes[nextStartTimeIndex] - curSeconds;
-						if (nextSeconds < 0)
+						long sinceLastExecute = curTime.Ticks - this.lastExecute;
+						if ((nextSeconds < 0)
+							|| ((nextSeconds == 0) && (sinceLastExecute >= 0) && (sinceLastExecute < TimeSpan.TicksPerSecond)))
 						{
 							nextSeconds += 24 * 60 * 60;
 						}
