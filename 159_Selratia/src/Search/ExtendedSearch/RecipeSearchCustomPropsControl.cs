@@ -36,9 +36,9 @@ namespace Selratia.Search.ExtendedSearch
             set 
             { 
                 showResultProperties = value;
-                // Only the inner properties control is enabled here; CollectData checks the group
-                // controls' Enabled state, not this flag.
-                customPropsResult.Enabled = value;
+                // The group control (and with it the inner properties control) follows this flag;
+                // CollectData checks the group controls' Enabled state.
+                groupControlResult.Enabled = value;
             }            
         }
 
@@ -51,7 +51,7 @@ namespace Selratia.Search.ExtendedSearch
             set 
             { 
                 showProdDataProperties = value;
-                customPropsProdData.Enabled = value;
+                groupControlProdData.Enabled = value;
             }
         }
         #endregion
