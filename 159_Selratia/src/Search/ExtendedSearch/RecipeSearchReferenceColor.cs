@@ -28,6 +28,7 @@ namespace Selratia.Search.ExtendedSearch
 		#region Hilfsvariable f—r die Berechnung
 		private bool inLabCalculation;
 		private bool inInit;
+		private bool referenceColorAllowed = true;
 		#endregion
 
 		#region Member
@@ -69,6 +70,7 @@ namespace Selratia.Search.ExtendedSearch
                     // Without the permission the colour is left out of the search and its
                     // definition is locked.
                     this.checkEditUseColor.Checked = false;
+                    this.referenceColorAllowed = false;
                     this.groupControlColorDefinition.Enabled = false;
                     this.groupBoxPreview.Visible = false;
                 }
@@ -270,7 +272,7 @@ namespace Selratia.Search.ExtendedSearch
 
 			ExtendedSearchDS.ReferenceColorRow row = searchController.ReferenceColorSet.ReferenceColor.DataRow;
 
-			checkEditUseColor.Checked = row.IncludeInSearch;
+			checkEditUseColor.Checked = row.IncludeInSearch && referenceColorAllowed;
 			spinEditL.EditValue = row.L;
 			numericUpDownA.EditValue = row.a;
 			numericUpDownB.EditValue = row.b;
