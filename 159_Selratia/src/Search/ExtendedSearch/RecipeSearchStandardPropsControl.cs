@@ -198,7 +198,6 @@ namespace Selratia.Search.ExtendedSearch {
         }
 
         internal override bool IsValid() {
-            StandardProperties standardList = SearchController.ExtendedSearchBO.StandardPropertiesSet.StandardProperties;
             bool result = true;
 
             // At least one recipe type must be included. The error icon is shown next to the
@@ -206,10 +205,6 @@ namespace Selratia.Search.ExtendedSearch {
             if(CountNumberOfIncludes() == 0) {
                 SetErrorProvider(checkEditMasterRecipe, literals["MUST_INCLUDE_RECIPE_TYPE"], ErrorIconAlignment.MiddleLeft);
                 result = false;
-            }
-
-            if(checkEditRecipeID.Checked) {
-                standardList.DataRow.ResultCode = textEditRecipeID.EditValue.ToString();
             }
 
             if(checkedDatePickerAfter.Selected && checkedDatePickerBefore.Selected) {
@@ -238,7 +233,7 @@ namespace Selratia.Search.ExtendedSearch {
             standardList.IncludeInProductionRecipes = checkEditInProductionRecipes.Checked;
 
             if(checkEditName.Checked) {
-                string name = textEditName.EditValue.ToString();
+                string name = Convert.ToString(textEditName.EditValue);
                 if(r.IsNameNull() || r.Name != name) {
                     r.Name = name;
                 }
@@ -248,8 +243,8 @@ namespace Selratia.Search.ExtendedSearch {
             }
 
             if(checkEditRecipeID.Checked) {
-                string resultCode = textEditRecipeID.EditValue.ToString();
-                if(r.ResultCode != resultCode) {
+                string resultCode = Convert.ToString(textEditRecipeID.EditValue);
+                if(r.IsResultCodeNull() || r.ResultCode != resultCode) {
                     r.ResultCode = resultCode;
                 }
             }
@@ -308,7 +303,7 @@ namespace Selratia.Search.ExtendedSearch {
 
         private void lookupColorantSet_EditValueChanged(object sender, EventArgs e) {
             // Restricts the ingredient lookup to ingredients of the chosen colorant set.
-            lookupIngredient.Colorantset = new Guid(lookupColorantSet.EditValue.ToString());
+            lookupIngredient.Colorantset = lookupColorantSet.EditValue != null ? new Guid(lookupColorantSet.EditValue.ToString()) : Guid.Empty;
         }
 
         private void lookupColorantSet_EnabledChanged(object sender, EventArgs e) {
