@@ -610,7 +610,7 @@ namespace Selratia.StandardCloud
 			// 
 			// StandardCloudForm
 			// 
-			this.AcceptButton = this.simpleButtonCancel;
+			this.AcceptButton = this.simpleButtonAddToQcJob;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
 			resources.ApplyResources(this, "$this");
 			this.Controls.Add(this.textEditAverageSampleName);
