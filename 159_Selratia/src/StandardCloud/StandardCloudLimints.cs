@@ -47,11 +47,13 @@ namespace Selratia.StandardCloud
             // no effect. Weighting factors and the FMC2 value are not touched here.
             if (checkBoxAutoLimits.Checked)
             {
-                model.Limit.Sample_LimitsRow.dE_CIELab = max_dE;
-                model.Limit.Sample_LimitsRow.dCMC = max_CMC;
-                model.Limit.Sample_LimitsRow.dE_Hunter = max_HUNTER;
-                model.Limit.Sample_LimitsRow.dE_2000 = max_E2000;
-                model.Limit.Sample_LimitsRow.dE_94 = max_E94;
+                // Each tolerance is the maximum plus 0.01, so the two-decimal display never
+                // rounds it below the largest difference.
+                model.Limit.Sample_LimitsRow.dE_CIELab = max_dE + 0.01;
+                model.Limit.Sample_LimitsRow.dCMC = max_CMC + 0.01;
+                model.Limit.Sample_LimitsRow.dE_Hunter = max_HUNTER + 0.01;
+                model.Limit.Sample_LimitsRow.dE_2000 = max_E2000 + 0.01;
+                model.Limit.Sample_LimitsRow.dE_94 = max_E94 + 0.01;
                 // Only the display is refreshed; the record was written directly above, and no
                 // change event is raised here.
                 UpdateUI();
@@ -60,10 +62,10 @@ namespace Selratia.StandardCloud
         
         private void UpdateUI()
 		{
-            double min = 0.99d;
+            double min = defaultValue;
             illuminantControl1.IlluminantModel.CoordCalcCondition = model.Limit.CoordCalcCondition;
             
-            // BorderlinePercent may hold NaN after unparsable input; Math.Min and Math.Max pass
+            // BorderlinePercent may hold NaN; Math.Min and Math.Max pass
             // NaN through, so the box then shows the NaN symbol rather than a clamped number.
             double borderline = model.Limit.BorderlinePercent;
             borderline = Math.Min(100.00d, borderline);
@@ -92,10 +94,9 @@ namespace Selratia.StandardCloud
                     min = model.Limit.Sample_LimitsRow.IsdE_CIELabNull() ? min : (double)model.Limit.Sample_LimitsRow.dE_CIELab;                 
                     break;
             }
-            // The shown tolerance is the stored value plus 0.01, or 1.0 when the field is null
-            // (0.99 + 0.01). A stored 2.50 shows as 2.51; the result is then clamped to 0..100 and
+            // The shown tolerance is the stored value, or 1.0 when the field is null. A stored
+            // 2.50 shows as 2.5; the result is then clamped to 0..100 and
             // printed with at most two decimals.
-            min = min + 0.01;
             min = Math.Min(100.00d, min);
             min = Math.Max(0.0d, min);
             textBoxColorDeltaE.Text = min.ToString("##0.##");
@@ -129,9 +130,12 @@ namespace Selratia.StandardCloud
             model.Limit.Sample_LimitsRow.SetdE_HunterNull();
             model.Limit.Sample_LimitsRow.SetdE_2000Null();
             model.Limit.Sample_LimitsRow.SetdE_94Null();
-            // Unlike the other fields, the borderline is written even when it is NaN.
-            model.Limit.BorderlinePercent = GetDouble(textBoxBorderline.Text, 0.0d, 100.0d);
-            double d;
+            // Like the other fields, the borderline is written only when it parses.
+            double d = GetDouble(textBoxBorderline.Text, 0.0d, 100.0d);
+            if (!double.IsNaN(d))
+            {
+                model.Limit.BorderlinePercent = d;
+            }
             // set the color diff formula.
             switch (lookUpEditColorDiff.ItemIndex)
             {
