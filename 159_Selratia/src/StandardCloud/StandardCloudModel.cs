@@ -224,9 +224,9 @@ public class StandardCloudModel : DataModel
             // Spectra are decoded up front, before any SampleImpl is created from the rows.
             sampleBO.DecodeAllSpectra();
             // Events are switched off during the bulk load and switched back on just before the
-            // last row is added, so only that final Add raises ListChanged and the whole set is
-            // recalculated once instead of once per row. With a single row, events are on again
-            // before its Add.
+            // last row is added, so only that final row raises ListChanged (a reset when it is
+            // already present) and the whole set is recalculated once instead of once per row.
+            // With a single row, events are on again before its Add.
             samples.RaiseListChangedEvents = false;
             for (var i = 0; i < sampleBO.Sample.Count; i++)
             {
@@ -236,7 +236,10 @@ public class StandardCloudModel : DataModel
                     samples.RaiseListChangedEvents = true;
                 }
                 var sample = new SampleImpl(sampleBO, sampleRow);
-                Add(sample, true);
+                if (!Add(sample, true) && i >= sampleBO.Sample.Count - 1)
+                {
+                    samples.ResetBindings();
+                }
             }
         }
     }
@@ -514,7 +517,7 @@ public class StandardCloudSample
             colorDifference.Standard = (IStandard)reference;
         }
 
-        passed = parentModel.Limit!.GetPassed(colorDifference, parentModel.Slot!);
+        passed = parentModel.Limit?.GetPassed(colorDifference, parentModel.Slot!) ?? Passed.UNDEFINED;
     }
 
     /// <summary>
