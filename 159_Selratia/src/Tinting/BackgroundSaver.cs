@@ -240,7 +240,7 @@ namespace Selratia.Tinting
                 // Recipe properties match on both OID and sequence; a mismatch in either makes
                 // them new inserts.
                 if (row.Record_OID != tintingController.ProductionData.DataRow.Result_OID ||
-                    row.Record_Sequence != tintingController.ProductionData.DataRow.ResultSequence)
+                    row.Record_Sequence != CustomPropertyConstants.DEFAULT_SEQUENCE)
                 {
                     row.Property_OID = SequentialGuidCreator.NewGuid();
                     row.AcceptChanges();
