@@ -77,6 +77,12 @@ namespace Selratia.Tinting
                 this.UpdateCanDataContainerList();
                 // A new table clears the selection, as the old index no longer applies.
                 this.ItemIndex = -1;
+                if (this.rememberedOID != Guid.Empty)
+                {
+                    Guid temp = this.rememberedOID;
+                    this.rememberedOID = Guid.Empty;
+                    this.CanDataOID = temp;
+                }
             }
         }
 
@@ -159,6 +165,7 @@ namespace Selratia.Tinting
                     {
                         // set the editvalue, be sure to set a DataRowView in order to have something selected
                         this.EditValue = dv[foundIndex];
+                        this.rememberedOID = Guid.Empty;
                     }
                     // An OID not found in the current view is kept so a later filter change can
                     // select it.
