@@ -396,10 +396,10 @@ namespace Selratia.Tinting
             {
                 if (Math.Abs(colorPrefilled - 0) > ToleranceLimit)
                 {
-                    // This divides each row's full amount by the sum of prefilled amounts, so
-                    // shares can exceed 100. Example: full 5.0 over prefilled sum 2.0 gives 250.
+                    // This divides each row's prefilled amount by the sum of prefilled amounts.
+                    // Example: prefilled 2.0 over prefilled sum 4.0 gives 50.
                     solidRecipeRow["PrefilledPercentage"] = (100.0) *
-                                                            solidRecipeRow.FormulationConcentration_1 / colorPrefilled;
+                                                            (double)solidRecipeRow["PrefilledAmount"] / colorPrefilled;
                 }
                 else
                 {
