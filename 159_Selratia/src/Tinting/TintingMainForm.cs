@@ -83,6 +83,8 @@ namespace Selratia.Tinting
 
         private readonly SemaphoreSlim calculationSemaphore;
 
+        private readonly object calculationErrorLock = new object();
+
         private Guid lastCanDataOid;
         private Guid lastResultOid;
         private PriceCalculationParameters cachedParameters;
@@ -735,15 +737,18 @@ namespace Selratia.Tinting
             var progress = new Progress<Domain.ProgressInformation>(
                 progressInformation =>
                 {
-                    if (progressInformation.InfoType == ProgressInfoType.Error)
+                    lock (this.calculationErrorLock)
                     {
-                        this.tintingController.CalculationErrorMessage.Add(LiteralsResx.ERROR + " " +
-                                                                           progressInformation.LogEntry);
-                    }
-                    else if (progressInformation.InfoType == ProgressInfoType.Warning)
-                    {
-                        this.tintingController.CalculationErrorMessage.Add(LiteralsResx.WARNING + " " +
-                                                                           progressInformation.LogEntry);
+                        if (progressInformation.InfoType == ProgressInfoType.Error)
+                        {
+                            this.tintingController.CalculationErrorMessage.Add(LiteralsResx.ERROR + " " +
+                                                                               progressInformation.LogEntry);
+                        }
+                        else if (progressInformation.InfoType == ProgressInfoType.Warning)
+                        {
+                            this.tintingController.CalculationErrorMessage.Add(LiteralsResx.WARNING + " " +
+                                                                               progressInformation.LogEntry);
+                        }
                     }
                 });
             return progress;
@@ -978,9 +983,12 @@ namespace Selratia.Tinting
                     }
                 }
 
-                // UpdateSolidRecipe requires at least one result row here.
-                InplaceBlobber.Instance.LoadBlob(this.tintingController.Result.Result[0],
-                    BlobType.ResultCalculationParameters);
+                // The calculation parameters are loaded only when a result row exists.
+                if (this.tintingController.Result.Result.Count > 0)
+                {
+                    InplaceBlobber.Instance.LoadBlob(this.tintingController.Result.Result[0],
+                        BlobType.ResultCalculationParameters);
+                }
                 var nrDecimals = this.nrDecimals4Formatting;
                 var nrDecimalsPercent = this.nrDecimalsPercent4Formatting;
                 // A negative decimal count would make an invalid format string, so it is raised to
@@ -1711,9 +1719,12 @@ namespace Selratia.Tinting
             }
 
             string errorTexts = null;
-            if (this.tintingController.CalculationErrorMessage is { Count: >= 1 })
+            lock (this.calculationErrorLock)
             {
-                errorTexts = string.Join(Environment.NewLine, this.tintingController.CalculationErrorMessage);
+                if (this.tintingController.CalculationErrorMessage is { Count: >= 1 })
+                {
+                    errorTexts = string.Join(Environment.NewLine, this.tintingController.CalculationErrorMessage);
+                }
             }
 
             // The error provider is touched only when the joined text changes. This avoids
@@ -2342,6 +2353,12 @@ namespace Selratia.Tinting
                 this.tintingController.PdLifeCycleChanged -= this.OnPdLifeCycleChanged;
                 this.tintingController.SolidRecipeChanged -= this.OnSolidRecipeChanged;
                 this.tintingController.CanErrorTextChanged -= this.OnCanErrorTextChanged;
+                this.tintingController.ProducedSampleChanged -= this.OnProducedSampleChanged;
+                this.tintingController.RemainingRecipeChanged -= this.OnRemainingRecipeChanged;
+                this.tintingController.PrefilledSampleChanged -= this.OnPrefilledSampleChanged;
+                this.tintingController.NotProducedRecipeSelected -= this.OnNotProducedRecipeSelected;
+                this.tintingController.ProducedRecipeSelected -= this.OnProducedRecipeSelected;
+                this.tintingController.CostChanged -= this.OnCostChanged;
             }
 
             try
@@ -2354,12 +2371,12 @@ namespace Selratia.Tinting
         }
 
         /// <summary>
-        /// The finalizer calls the hiding Dispose, so the balance reader is disposed here as well.
+        /// Only logs; Component's finalizer runs the non-disposing cleanup. Controls and the balance
+        /// reader are left to an explicit Dispose.
         /// </summary>
         ~TintingMainForm()
         {
             Log?.Info("~TintingMainForm");
-            this.Dispose();
         }
 
         private void splitContainerControl1_Panel1_SizeChanged(object sender, EventArgs e)
