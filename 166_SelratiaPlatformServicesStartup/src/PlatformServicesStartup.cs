@@ -247,7 +247,7 @@ namespace Selratia.PlatformServices.Startup
             });
 
             // A process-wide static that affects all IdentityModel logging in the process.
-            IdentityModelEventSource.ShowPII = true;
+            IdentityModelEventSource.ShowPII = false;
         }
 
 
