@@ -63,9 +63,9 @@ public class CurrentSpectroDriverHelperClass
 
         // The registered close action runs before Dispose so it can still use the open driver.
         ServiceLocator.ObjectFactory.Create<ISpectroDriverHelperClassAdditionalActionOnDriverClose>().Invoke(currentDriver);
-        // The field keeps the disposed instance afterwards; GetCurrentDriver will return it until
-        // SetCurrentDriver replaces it.
+        // The field is cleared afterwards, so GetCurrentDriver loads a new driver on its next call.
         currentDriver.Dispose();
+        currentDriver = null;
     }
 
     #region Private Members
@@ -85,7 +85,6 @@ public class CurrentSpectroDriverHelperClass
             if (driver != null)
             {
                 var sc = driver.SpectrumConditions;
-                driver.Dispose();
                 return driver;
             }
         }
