@@ -284,8 +284,8 @@ namespace Selratia.Spectrometer.Legacy.UI
       ArgumentNullException.ThrowIfNull(spectroDriverDisplayName);
       SpectroTaskController.CurrentInstrumentDto = new InstrumentTypeDto(spectroDriverDisplayName);
       // The previous driver is disposed before the new one is requested, so it is no longer usable
-      // after a selection change.
-      SpectroTaskController.Driver?.Dispose();
+      // after a selection change. The backed-up driver is kept for a later cancel.
+      if (SpectroTaskController.Driver != oldDriver) SpectroTaskController.Driver?.Dispose();
 
       var newDriver = spectroDriverLoader.GetOrCreateDriverUsingDisplayName(spectroDriverDisplayName); 
       if (newDriver != null)
@@ -446,8 +446,14 @@ namespace Selratia.Spectrometer.Legacy.UI
       }
       catch (Exception ex)
       {
-        // Calibration errors are written to the console only, with no message box. The wait cursor
-        // is not reset on this path.
+        // Calibration errors are shown in a message box and written to the console. The wait cursor
+        // is reset on this path.
+        CorrectDispatcher.Invoke(() =>
+        {
+          var parentForm = FindForm();
+          if (parentForm != null) parentForm.Cursor = Cursors.Default;
+          MessageBoxHelper.Instance.ErrorWithCaption(ex.Message, buttonCalibrate.Text);
+        });
         Console.WriteLine(ex.ToString());        
       }
     }
