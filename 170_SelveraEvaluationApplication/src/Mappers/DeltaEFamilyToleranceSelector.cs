@@ -35,17 +35,16 @@ public static class DeltaEFamilyToleranceSelector
     public static ToleranceIlluminantLimitConfiguration SelectKeyConfiguration(
         IReadOnlyList<ToleranceIlluminantLimit> tolerances, IlluminantObserverEnum illuminantObserver)
     {
-        // Only configurations marked as key for the job result pass this filter. They are gathered
+        // Only ΔE-family configurations pass this filter. They are gathered
         // from every tolerance entry for this illuminant/observer, not just the first match.
         var configurations = tolerances
             .Where(il => il.IlluminantObserver == illuminantObserver)
             .SelectMany(il => il.LimitConfigurations)
-            .Where(c => c.KeyAttributeForJobResult)
+            .Where(c => Array.IndexOf(PriorityOrder, c.LimitAttributeType) >= 0)
             .ToList();
 
-        // No matches throws and a single match is returned as is. With several, the one whose
-        // attribute type comes earliest in PriorityOrder wins; OrderBy is stable, so equal ranks
-        // keep their input order.
+        // No matches throws and a single match is returned as is. With several, the key-flagged one
+        // wins; among several key-flagged, the earliest in PriorityOrder (OrderBy is stable).
         return configurations.Count switch
         {
             0 => throw new InvalidOperationException(
