@@ -53,6 +53,11 @@ public class MicrosoftDependencyInjectionObjectFactory : ObjectFactoryCore
 
     public override Type? GetBinding(Type serviceType)
     {
+        if (serviceCollection is null)
+        {
+            return ServiceProvider.GetService(serviceType)?.GetType();
+        }
+
         // Null when the service is registered through a factory rather than an implementation
         // type.
         return serviceCollection.Where(x => x.ServiceType == serviceType).Select(x => x.ImplementationType).FirstOrDefault();
