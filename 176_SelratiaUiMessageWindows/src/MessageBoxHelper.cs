@@ -76,12 +76,12 @@ namespace Selratia.Ui.Message.Windows
 		private readonly Literals literals;
 
 		/// <summary>
-		/// Logs first so the exception is recorded even if showing a window fails. Needs
-		/// loggerHelper, which is null when no object factory was set at construction.
+		/// Logs first so the exception is recorded even if showing a window fails. Logging is
+		/// skipped when loggerHelper is null, which happens when no object factory was set at construction.
 		/// </summary>
 		public void FatalError(Exception ex)
 		{
-			loggerHelper.LogException(log, "Fatal", ex);
+			loggerHelper?.LogException(log, "Fatal", ex);
 			// A ThreadAbortException is logged but never shown to the user.
 			if(ex is not ThreadAbortException)
 			{
