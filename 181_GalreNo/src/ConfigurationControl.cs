@@ -191,7 +191,7 @@ namespace GalreNo
 		private void SetCalibrationInterval()
 		{
 			// Blank text leaves the interval unchanged; non-numeric text makes int.Parse throw.
-			if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue.ToString()))
+			if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue?.ToString()))
 			{
 				int calibrationInterval = int.Parse(comboBoxCalibrationInterval.EditValue.ToString());
 
