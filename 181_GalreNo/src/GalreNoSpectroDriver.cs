@@ -1039,7 +1039,7 @@ namespace GalreNo
             for (var i = 1; i <= MaxNumberOfTargetsOnDevice; i++)
             {
                 if (!InitInstrumentIfRequired())
-                    continue;
+                    return 0;
 
                 var answer = Transact(string.Format("TPR,{0}", i.ToString("00000")));
                 if (answer.StartsWith("ER10"))
@@ -1119,7 +1119,7 @@ namespace GalreNo
                 var spectrumMeas = enumerator.Current;
                 var spectrumCondition = spectrumMeas?.SpectrumConditions;
                 var warningLevel = BusinessLayerHelper.GetSpectrumConditionsWarningLevel(spectrumMeas?.SpectrumConditions.SpectrumConditionsRow, SpectrumBo.SpectrumConditions[0], instrumentTypeService);
-                if (warningLevel <= bestWarningLevel)
+                if (spectrumMeasToUpload == null || warningLevel <= bestWarningLevel)
                 {
                     spectrumMeasToUpload = spectrumMeas;
                     spectrumConditions = spectrumCondition;
@@ -1313,9 +1313,13 @@ namespace GalreNo
                         ulOn = "0,";
                         llOn = "0,"; ;
                         uaOn = limitRow.IsuCNull() ? "0," : "1,";
+                        uaValue = MinoltaService.FormatNumberForUpload(limitRow.IsuCNull() ? 0.1 : limitRow.uC) + ",";
                         laOn = limitRow.IslCNull() ? "0," : "1,";
+                        laValue = MinoltaService.FormatNumberForUpload(limitRow.IslCNull() ? 0.1 : limitRow.lC) + ",";
                         ubOn = limitRow.IsuhNull() ? "0," : "1,";
+                        ubValue = MinoltaService.FormatNumberForUpload(limitRow.IsuhNull() ? 0.1 : limitRow.uh) + ",";
                         lbOn = limitRow.IslhNull() ? "0," : "1,";
+                        lbValue = MinoltaService.FormatNumberForUpload(limitRow.IslhNull() ? 0.1 : limitRow.lh) + ",";
                         deltaLabOn = limitRow.IsdCMCNull() ? "0," : "1,";
                         deltaLabValue = MinoltaService.FormatNumberForUpload(limitRow.IsdCMCNull() ? 0.1 : limitRow.dCMC) + ",";
                         break;
@@ -1425,7 +1429,7 @@ namespace GalreNo
                     crd1Cmd.Append("0,");
                     crd1Cmd.Append(limitRow.IsdCMC_lNull() ? "100" : MinoltaService.FormatNumberForUpload(limitRow.dCMC_l));
                     crd1Cmd.Append(",");
-                    crd1Cmd.Append(limitRow.IsdCMCNull() ? "100" : MinoltaService.FormatNumberForUpload(limitRow.dCMC_c));
+                    crd1Cmd.Append(limitRow.IsdCMC_cNull() ? "100" : MinoltaService.FormatNumberForUpload(limitRow.dCMC_c));
                     crd1Cmd.Append(",");
                     crd1Cmd.Append(limitRow.IsdE_94_klNull() ? "100" : MinoltaService.FormatNumberForUpload(limitRow.dE_94_kl));
                     crd1Cmd.Append(",");
