@@ -34,7 +34,7 @@ public class HealthController : BaseEvaluationController
     [HttpGet("{platform}")]
     [ProducesResponseType(200)]
     [ProducesResponseType(500)]
-    public async Task<ActionResult<MonitoringStatus[]>> HealthAsync([FromRoute] String platform, [FromQuery] String metrics)
+    public async Task<ActionResult<MonitoringStatus[]>> HealthAsync([FromRoute] String platform, [FromQuery] String? metrics)
     {
         // Sets the platform id first, so the health checks that run afterwards see the platform
         // from the route.
@@ -52,7 +52,7 @@ public class HealthController : BaseEvaluationController
     [HttpGet]
     [ProducesResponseType(200)]
     [ProducesResponseType(500)]
-    public async Task<ActionResult<MonitoringStatus[]>> HealthAsync([FromQuery] String metrics)
+    public async Task<ActionResult<MonitoringStatus[]>> HealthAsync([FromQuery] String? metrics)
     {
         // Same as the platform route but without setting a platform id.
         var monitoringStatus = await _healthService.GetHealthAsync(
