@@ -82,6 +82,7 @@ namespace Selratia.Spectrometer.Private.Windows.UI
             if ((MinValue != 0 || MaxValue != 0) && (Value < MinValue || Value > MaxValue))
             {
                 OnInvalidValue(new WarningException(SpectroLiteralsResx.InvalidInput));
+                e.Cancel = true;
                 return;
             }
             base.OnValidating(e);
