@@ -122,6 +122,7 @@ namespace KonicaMinoltaCM25cG
       checkEditDownloadLimits.Checked = ConfigurationRow.DownloadLimitsEnabled;
       checkEditUploadLimits.Checked = ConfigurationRow.UploadLimitsEnabled;
       checkEditShowInactiveGroups.Checked = ConfigurationRow.ShowInactiveGroups;
+      glossMeasurementCheckBox.Checked = ConfigurationRow.GlossMeasurementEnabled;
 
       // The handlers are attached only after the check boxes take their values from the row.
       // Loading therefore neither writes back to the row nor shows the performance warning.
