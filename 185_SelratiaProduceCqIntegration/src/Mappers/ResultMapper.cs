@@ -44,12 +44,13 @@ public static class ResultMapper
         // So fall back to the redundant info in the target sample substrate
         Guid? substrateOid = scientificEngineSubstrateOid != Guid.Empty
             ? scientificEngineSubstrateOid
-            : result.TargetSample.Substrate.Oid;
+            : result.TargetSample?.Substrate?.Oid;
 
         // The substrate oid computed above is handed to the calculation parameters, where it takes
-        // precedence over the stored ScientificEngineSubstrateOid. Because substrateOid is never
-        // null at that point, the stored value is only used when this method is bypassed and
-        // ToCQCalculationParameters is called without a substrate oid.
+        // precedence over the stored ScientificEngineSubstrateOid. Because substrateOid is only
+        // null at that point when there is no target sample substrate, the stored value is otherwise
+        // only used when this method is bypassed and ToCQCalculationParameters is called without a
+        // substrate oid.
         var cqResult = new CQResult
         {
             Oid = result.Oid,
