@@ -81,9 +81,11 @@ public static class SampleMapper
                 };
 
                 // The keys are two-letter language codes. Two cultures with the same language,
-                // such as two regional variants, would produce a duplicate key, and ToDictionary
-                // throws on duplicates.
-                var translatedLabels = pe.TranslatedLabels.ToDictionary(k => k.Key.TwoLetterISOLanguageName, v => v.Value);
+                // such as two regional variants, share a key, and the first label for that
+                // language is kept.
+                var translatedLabels = pe.TranslatedLabels
+                    .GroupBy(k => k.Key.TwoLetterISOLanguageName)
+                    .ToDictionary(g => g.Key, g => g.First().Value);
                 propertyEnumeration.SetTranslatedLabels(translatedLabels);
 
                 return propertyEnumeration;
@@ -1672,7 +1674,8 @@ public static class SampleMapper
             ExternalOriginalData = cq.ExternalOriginalData,
             ThicknessDefinitionRelativeThickness = cq.ThicknessDefinitionRelativeThickness,
             WeightModeEnum = cq.WeightModeEnum.ToWeightModeEnum(),
-            KeepPigmentLoadDuringCorrection = cq.KeepPigmentLoadDuringCorrection
+            KeepPigmentLoadDuringCorrection = cq.KeepPigmentLoadDuringCorrection,
+            ManuallyChanged = cq.ManuallyChanged
         };
 
         // Units are appended to the entity's existing Units collection.
