@@ -63,12 +63,12 @@ namespace Selratia.Persistence.Common
                     selected.Depth = -1;
 
                     var folders = await folderRepository.GetByFilterAsync(selected, cancellationToken).ConfigureAwait(false);
-                    // A key with no folders ends the whole call, returning only the wrappers built
-                    // for earlier keys; later keys are not processed.
+                    // A key with no folders is skipped and gets no wrapper; later keys are still
+                    // processed.
                     if (folders == null || folders.Count < 1)
                     {
                         log.Warn("GetByFilterAsync: No folders found!");
-                        return folderWrappers;
+                        continue;
                     }
 
                     var content = await GetContent(contentType, folders, cancellationToken).ConfigureAwait(false);
