@@ -34,6 +34,7 @@ public class UniqueGroupIdSaveHandler<TEntity>(ICounterIdRepository counterIdRep
             catch (Exception e)
             {
                 logger.Error("Could not set new ID for folder.", e);
+                throw;
             }
         }
     }
