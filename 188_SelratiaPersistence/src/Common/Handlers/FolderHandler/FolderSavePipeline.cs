@@ -52,9 +52,10 @@ namespace Selratia.Persistence.Common.Handlers.FolderHandler
                     }
                     catch (Exception ex)
                     {
-                        // If fetching an ID fails, the error is logged and the folder keeps a null
-                        // Id. The remaining folders are still processed.
+                        // If fetching an ID fails, the error is logged and rethrown so the save
+                        // does not continue with a folder that has a null Id.
                         logger.Error("Could not set new ID for folder.", ex);
+                        throw;
                     }
                 }
             }
