@@ -36,17 +36,11 @@ public class SaveJobMeasurementDataBlobHandler<TEntity> : GenericHandler<TEntity
   {
     foreach (TEntity jobMeasurementData in jobMeasurementDatas)
     {
-      try
-      {
-        // The serializer writes straight into the compressor's stream, so no uncompressed copy is
-        // built first. If this throws, the blob keeps its previous value.
-        jobMeasurementData.JobMeasurementDataBlob = streamCompressor.Compress(stream =>
-          serializationService.Serialize<AbstractJobMeasurementData>(jobMeasurementData.Data, stream, SerializationContext.BlobDeblobEntity)
-        );
-      }
-      catch (Exception)
-      {
-      }
+      // The serializer writes straight into the compressor's stream, so no uncompressed copy is
+      // built first.
+      jobMeasurementData.JobMeasurementDataBlob = streamCompressor.Compress(stream =>
+        serializationService.Serialize<AbstractJobMeasurementData>(jobMeasurementData.Data, stream, SerializationContext.BlobDeblobEntity)
+      );
     }
   }
 
