@@ -23,22 +23,16 @@ public class SaveImageDataBlobHandler<TEntity> : GenericHandler<TEntity>
   }
 
   /// <summary>
-  /// Errors are silently dropped per entity, so its later images are not packed and keep old blobs.
+  /// Errors are passed on to the caller.
   /// </summary>
   protected override void DoWork(IList<TEntity> entities)
   {
     foreach (var entity in entities)
-      try
-      {
-        foreach (var image in entity.Images)
-          if (image.ImageData is not null)
-            image.ImageDataBlob = streamCompressor.Compress(stream =>
-            {
-              serializationService.Serialize(image.ImageData, stream, SerializationContext.BlobDeblob);
-            });
-      }
-      catch
-      {
-      }
+      foreach (var image in entity.Images)
+        if (image.ImageData is not null)
+          image.ImageDataBlob = streamCompressor.Compress(stream =>
+          {
+            serializationService.Serialize(image.ImageData, stream, SerializationContext.BlobDeblob);
+          });
   }
 }
