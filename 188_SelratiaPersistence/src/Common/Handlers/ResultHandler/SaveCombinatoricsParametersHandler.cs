@@ -45,11 +45,10 @@ public class SaveCombinatoricsParametersHandler<TEntity> : GenericHandler<TEntit
                 // does not depend on the thread culture.
                 var newHashKey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
-                // String != compares content, so equal hashes alone never keep a blob whose data
-                // differs; any mismatch or missing blob leads to a new one.
+                // Only the data decides: the string hash differs between processes, so a stored key
+                // that does not match alone must not replace an unchanged blob.
                 if (result.SharedBlobCombinatoricsParameters == null ||
                     result.SharedBlobCombinatoricsParameters.Data == null ||
-                    result.SharedBlobCombinatoricsParameters.Hashkey != newHashKey ||
                     result.SharedBlobCombinatoricsParameters.Data != newData)
                 {
                     // A new SharedBlob is created rather than the old one being edited, so the
