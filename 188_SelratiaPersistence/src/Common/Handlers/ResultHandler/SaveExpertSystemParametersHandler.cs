@@ -34,13 +34,12 @@ public class SaveExpertSystemParametersHandler<TEntity> : GenericHandler<TEntity
             {
                 var newData = CreateBlobV1(result.ExpertSystemParameters);
 
-                // Hash of the compressed string, formatted invariantly; together with the full
-                // data comparison below it decides whether the blob is replaced.
+                // Hash of the compressed string, formatted invariantly. It differs between
+                // processes, so only the data comparison below decides whether the blob is replaced.
                 var newHashKey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
                 if (result.SharedBlobExpertSystemParameters == null ||
                     result.SharedBlobExpertSystemParameters.Data == null || 
-                    result.SharedBlobExpertSystemParameters.Hashkey != newHashKey ||
                     result.SharedBlobExpertSystemParameters.Data != newData)
                 {
                     // A fresh blob takes the place of the old reference, and the result's oid is
