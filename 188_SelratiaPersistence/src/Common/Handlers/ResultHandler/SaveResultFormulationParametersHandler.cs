@@ -26,13 +26,12 @@ public class SaveResultFormulationParametersHandler<TEntity> : GenericHandler<TE
             {
                 var newData = saveFormulationParametersHandler.CreateBlobV1(result.FormulationParameters);
 
-                // Invariant-culture hash of the compressed text; a blob is replaced when it is
-                // missing, has no data, or its key or data differ.
+                // Invariant-culture hash of the compressed text; it differs between processes, so
+                // a blob is replaced only when it is missing, has no data, or its data differ.
                 var newHashKey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
                 if (result.SharedBlobFormulationParameters == null ||
                     result.SharedBlobFormulationParameters.Data == null ||
-                    result.SharedBlobFormulationParameters.Hashkey != newHashKey ||
                     result.SharedBlobFormulationParameters.Data != newData)
                 {
                     // The old blob is swapped for a new instance and the oid reassigned from it,
