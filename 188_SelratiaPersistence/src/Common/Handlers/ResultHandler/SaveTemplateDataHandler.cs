@@ -43,12 +43,11 @@ namespace Selratia.Persistence.Common.Handlers.ResultHandler
                     // culture, so the same text always gives the same digit string whatever the
                     // thread culture.
                     var hash = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
-                    // The blob is replaced when there is none, it has no data, or its hash or text
-                    // differs. When the text is identical, the existing SharedBlob and
-                    // TemplateDataOid are left as they are.
+                    // The blob is replaced when there is none, it has no data, or its text differs;
+                    // the hash differs between processes and is not compared. When the text is
+                    // identical, the existing SharedBlob and TemplateDataOid are left as they are.
                     if (result.SharedBlobTemplateData is null ||
                         result.SharedBlobTemplateData.Data is null ||
-                        result.SharedBlobTemplateData.Hashkey != hash ||
                         result.SharedBlobTemplateData.Data != blob)
                     {
                         // A new SharedBlob is created instead of editing the old one, so the
