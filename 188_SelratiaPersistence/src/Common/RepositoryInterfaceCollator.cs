@@ -359,10 +359,9 @@ public class RepositoryInterfaceCollator : IRepositoryInterfaceCollator
             return ConvertToModelBase(await reportSettingsRepository.GetByFilterAsync(GetReportSettingsFilterSet(folderOids), cancellationToken).ConfigureAwait(false));
         }
 
-        // This branch is selected by ReportSettingsRelation but queries the colour-quality report
-        // template repository with its filter. The returned elements are whatever that repository
-        // yields; they are not ReportSettingsRelation instances produced here.
-        if (type == typeof(ReportSettingsRelation))
+        // This branch is selected by ColorQualityReportTemplate and queries the colour-quality
+        // report template repository with its filter.
+        if (type == typeof(ColorQualityReportTemplate))
         {
             return ConvertToModelBase(await colorQualityReportTemplateRepository.GetByFilterAsync(GetColorQualityReportTemplateFilterSet(folderOids), cancellationToken).ConfigureAwait(false));
         }
@@ -632,7 +631,7 @@ public class RepositoryInterfaceCollator : IRepositoryInterfaceCollator
     }
 
     /// <summary>
-    /// Used for the ReportSettingsRelation branch of GetByFolderOidsAsync. No other branch builds
+    /// Used for the ColorQualityReportTemplate branch of GetByFolderOidsAsync. No other branch builds
     /// it.
     /// </summary>
     private static ColorQualityReportTemplateFilterSet GetColorQualityReportTemplateFilterSet(IList<Guid> folderOids)
