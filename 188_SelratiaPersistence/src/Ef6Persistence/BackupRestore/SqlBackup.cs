@@ -22,6 +22,32 @@ namespace Selratia.Persistence.Ef6Persistence.BackupRestore
             this.log = log;
         }
 
+        private static int GetConfigValue(SqlConnection con, string name)
+        {
+            using (var cmd = new SqlCommand("SELECT CAST(value_in_use AS int) FROM sys.configurations WHERE name = @name", con))
+            {
+                cmd.Parameters.AddWithValue("@name", name);
+                return (int)cmd.ExecuteScalar();
+            }
+        }
+
+        private static void RestoreCmdShellConfig(string connectionString, int advanced, int cmdShell)
+        {
+            using (var con = new SqlConnection(connectionString))
+            using (var cmd = new SqlCommand(@"EXEC sp_configure 'show advanced options', 1
+RECONFIGURE
+EXEC sp_configure 'xp_cmdshell', @cmdShell
+RECONFIGURE
+EXEC sp_configure 'show advanced options', @advanced
+RECONFIGURE", con))
+            {
+                con.Open();
+                cmd.Parameters.AddWithValue("@cmdShell", cmdShell);
+                cmd.Parameters.AddWithValue("@advanced", advanced);
+                cmd.ExecuteNonQuery();
+            }
+        }
+
         /// <summary>
         /// Clones dbName into dbCopyName on the server: it reuses or remakes a copy-only full
         /// backup, copies the .bak file, restores the copy with new file names, then deletes the
@@ -37,8 +63,12 @@ namespace Selratia.Persistence.Ef6Persistence.BackupRestore
                     {
                         con.Open();
 
+                        var prevAdvanced = GetConfigValue(con, "show advanced options");
+                        var prevCmdShell = GetConfigValue(con, "xp_cmdshell");
                         // xp_cmdshell is switched on for the file copy and delete, then switched
-                        // off again at the end of the batch.
+                        // off at the end of the batch; the earlier settings are restored afterwards.
+                        try
+                        {
                         using (var sqlCmd = new SqlCommand(
                             $@"USE MASTER;
 
@@ -59,13 +89,13 @@ DECLARE @backupPath varchar(1000), @backupPathCpy varchar(1000);
 
 SELECT TOP 1 @backupPath = physical_device_name FROM msdb.dbo.backupset a 
     JOIN msdb.dbo.backupmediafamily c ON a.media_set_id = c.media_set_id 
-    WHERE database_name = @origDbName ORDER BY backup_start_date desc
+    WHERE database_name = @origDbName AND a.type = 'D' AND a.is_copy_only = 1 ORDER BY backup_start_date desc
 
 -- check if we need to do a backup
 DECLARE @lastBackupDate datetime
   
 USE MASTER
-SELECT TOP 1 @lastBackupDate = backup_finish_date FROM msdb.dbo.backupset WHERE type = 'D' AND database_name = @origDbName ORDER BY backup_finish_date desc
+SELECT TOP 1 @lastBackupDate = backup_finish_date FROM msdb.dbo.backupset WHERE type = 'D' AND is_copy_only = 1 AND database_name = @origDbName ORDER BY backup_finish_date desc
 
 DECLARE @backupExist as int
 EXEC master.dbo.xp_fileexist @backupPath, @backupExist OUTPUT
@@ -85,6 +115,10 @@ BEGIN
 
     TO DISK = @backupFileName -- some writeable folder and fileName e.g. 'C:\temp\SampleTest.bak' or only the FN 'SampleTest.bak'
    WITH INIT, COPY_ONLY -- INIT: COL-4932 INIT = existing backup overwritten; COPY_ONLY = A copy-only backup is created independently of your regularly scheduled, conventional backups.
+
+    SELECT TOP 1 @backupPath = physical_device_name FROM msdb.dbo.backupset a 
+        JOIN msdb.dbo.backupmediafamily c ON a.media_set_id = c.media_set_id 
+        WHERE database_name = @origDbName AND a.type = 'D' AND a.is_copy_only = 1 ORDER BY backup_start_date desc
 END
 
 --copy backup file
@@ -102,7 +136,7 @@ SELECT TOP 1 @ldfStandardPath = REVERSE(SUBSTRING(REVERSE(physical_name), CHARIN
 DECLARE @mdfPath varchar(MAX) = @mdfStandardPath + @tempDbName + '.mdf'
 DECLARE @ldfPath varchar(MAX) = @ldfStandardPath + @tempDbName + '_log.ldf'
 
-RESTORE DATABASE @tempDbName FROM DISK = @backupCpyFileName WITH
+RESTORE DATABASE @tempDbName FROM DISK = @backupPathCpy WITH
 MOVE @origDbName TO @mdfPath,
 MOVE @origlogFile TO @ldfPath,
 REPLACE, RECOVERY
@@ -127,6 +161,11 @@ RECONFIGURE
                             sqlCmd.CommandTimeout = 1200;
                             sqlCmd.ExecuteNonQuery();
                         };
+                        }
+                        finally
+                        {
+                            RestoreCmdShellConfig(connectionString, prevAdvanced, prevCmdShell);
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -288,7 +327,7 @@ RECONFIGURE
         }
 
         /// <summary>
-        /// True only when the newest full backup is within maxKeepCbakDays and its file still
+        /// True only when the newest copy-only full backup is within maxKeepCbakDays and its file still
         /// exists; returns false on any error.
         /// </summary>
         public bool CheckSharedBackupFileExists(SqlConnection con, string dbName, int maxKeepCbakDays)
@@ -304,7 +343,7 @@ DECLARE @lastBackupDate datetime
 
 -- check if we need to do a backup  
 USE MASTER
-SELECT TOP 1 @lastBackupDate = backup_finish_date FROM msdb.dbo.backupset WHERE type = 'D' AND database_name = @dbName ORDER BY backup_finish_date desc
+SELECT TOP 1 @lastBackupDate = backup_finish_date FROM msdb.dbo.backupset WHERE type = 'D' AND is_copy_only = 1 AND database_name = @dbName ORDER BY backup_finish_date desc
 
 IF DATEADD(dd,{maxKeepCbakDays},@lastBackupDate) < GETDATE()
 BEGIN
@@ -318,7 +357,7 @@ BEGIN
 
     SELECT TOP 1 @backupPath = physical_device_name FROM msdb.dbo.backupset a 
         JOIN msdb.dbo.backupmediafamily c ON a.media_set_id = c.media_set_id 
-        WHERE database_name = @dbName ORDER BY backup_start_date desc
+        WHERE database_name = @dbName AND a.type = 'D' AND a.is_copy_only = 1 ORDER BY backup_start_date desc
 
     -- check if file exists
     EXEC master.dbo.xp_fileexist @backupPath, @backupExist OUTPUT
@@ -341,7 +380,7 @@ SELECT @backupExist
         }
 
         /// <summary>
-        /// Deletes the file of the most recent backup of sharedDbName if it exists; errors are
+        /// Deletes the file of the most recent copy-only full backup of sharedDbName if it exists; errors are
         /// logged, not thrown.
         /// </summary>
         public void DeleteBakFile(string connectionString, string sharedDbName)
@@ -362,7 +401,7 @@ declare @backupPath varchar(1000)
 
 SELECT TOP 1 @backupPath = physical_device_name FROM msdb.dbo.backupset a 
     JOIN msdb.dbo.backupmediafamily c ON a.media_set_id = c.media_set_id 
-    WHERE database_name = @origDbName ORDER BY backup_start_date desc
+    WHERE database_name = @origDbName AND a.type = 'D' AND a.is_copy_only = 1 ORDER BY backup_start_date desc
 
 -- check if backup exists 
 DECLARE @backupExist as int
@@ -371,6 +410,8 @@ EXEC master.dbo.xp_fileexist @backupPath, @backupExist OUTPUT
 IF @backupExist = 1
 BEGIN
     ---set rights for xp_cmdshell---
+    DECLARE @prevAdvanced int = (SELECT CAST(value_in_use AS int) FROM sys.configurations WHERE name = 'show advanced options')
+    DECLARE @prevCmdShell int = (SELECT CAST(value_in_use AS int) FROM sys.configurations WHERE name = 'xp_cmdshell')
     EXEC sp_configure 'show advanced options', 1
     RECONFIGURE
     EXEC sp_configure 'xp_cmdshell', 1
@@ -380,10 +421,10 @@ BEGIN
 	DECLARE @cmdDeleteOldBackup varchar(1000) = 'del ""' + @backupPath + '""'
     EXEC master.dbo.xp_cmdshell @cmdDeleteOldBackup
 
-    --- set rights for xp_cmdshell---
-    EXEC sp_configure 'xp_cmdshell', 0  
+    --- restore the earlier xp_cmdshell settings---
+    EXEC sp_configure 'xp_cmdshell', @prevCmdShell
     RECONFIGURE  
-    EXEC sp_configure 'show advanced options', 0  
+    EXEC sp_configure 'show advanced options', @prevAdvanced
     RECONFIGURE
 END
 
