@@ -45,12 +45,11 @@ namespace Selratia.Persistence.Ef6Persistence.Context
                 throw new ArgumentNullException("item");
             }
 
-            // An added entity returns before its properties are walked, so children of an added
-            // item are not visited here.
+            // An added entity's properties are walked as well, so each child of an added item
+            // gets the state from its own TrackingState.
             if (item.TrackingState == TrackingState.Added)
             {
                 context.Entry(item).State = EntityState.Added;
-                return;
             }
             else if (item.TrackingState == TrackingState.Deleted)
             {
@@ -66,7 +65,7 @@ namespace Selratia.Persistence.Ef6Persistence.Context
                 // them; an empty or null list marks the whole entity Modified.
                 if (item.ModifiedProperties != null && item.ModifiedProperties.Count > 0)
                 {
-                    context.Entry(item).State = EntityState.Modified;
+                    context.Entry(item).State = EntityState.Unchanged;
                     foreach (var modifiedProperty in item.ModifiedProperties)
                     {
                         context.Entry(item).Property(modifiedProperty).IsModified = true;
