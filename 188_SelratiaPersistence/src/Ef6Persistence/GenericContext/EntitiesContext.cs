@@ -97,7 +97,7 @@ public abstract class EntitiesContext : DbContext
 
     public void ApplyChanges(ITrackable item)
     {
-        Add(item);
+        Set(item.GetType()).Attach(item);
         SetState();
     }
 
