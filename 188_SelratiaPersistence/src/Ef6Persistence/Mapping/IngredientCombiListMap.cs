@@ -32,7 +32,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
                 .WithMany()
                 .Map(m =>
                 {
-                    m.ToTable("IngredientCombiListColorGroupCombiCollection");
+                    m.ToTable("IngredientCombiListColorGroupCombiCollection", dbSchema);
                     // The left key holds the list's Oid and the right key holds the collection
                     // item's Oid. Both join tables reuse these column names, so only the table
                     // name tells them apart.
@@ -44,7 +44,7 @@ namespace Selratia.Persistence.Ef6Persistence.Mapping
                 .WithMany()
                 .Map(m =>
                 {
-                    m.ToTable("IngredientCombiListIngredientCombiCollection");
+                    m.ToTable("IngredientCombiListIngredientCombiCollection", dbSchema);
                     m.MapLeftKey("IngredientCombiListOid");
                     m.MapRightKey("ColibriCollectionOid");
                 });
