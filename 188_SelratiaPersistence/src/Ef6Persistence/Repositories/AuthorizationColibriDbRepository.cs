@@ -186,9 +186,9 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 }
 
                 list.Add(userOidClaim);
-                // The new identity is built without an authentication type, and the other
+                // The new identity keeps the original authentication type, and the other
                 // identities of the principal are flattened into this one.
-                return new ClaimsPrincipal(new ClaimsIdentity(list));
+                return new ClaimsPrincipal(new ClaimsIdentity(list, claimsPrincipal.Identity?.AuthenticationType));
 	        }
 	        catch (Exception exc)
 	        {
