@@ -170,11 +170,17 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             }
 
             // Business ids must be assigned before the base save so the new rows are written with
-            // them. Ids are taken one job at a time and are not written between calls, so two new
-            // jobs in one batch would both read the same maximum.
+            // them. The database maximum is read once per batch and each further new job takes
+            // the next number.
+            int? nextBusinessId = null;
             foreach (var colorQuality in colorQualities)
             {
-                await SetBusinessIdIfNullOrEmptyAsync(colorQuality).ConfigureAwait(false);
+                if (string.IsNullOrEmpty(colorQuality.BusinessId))
+                {
+                    var businessId = nextBusinessId ?? await GetNewBusinessIdAsync().ConfigureAwait(false);
+                    nextBusinessId = businessId + 1;
+                    SetBusinessId(colorQuality, businessId);
+                }
             }
 
             res += await base.SaveAsync(colorQualities, cancellationToken).ConfigureAwait(false);
@@ -817,19 +823,16 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             Parallel.ForEach(colorQualities, parallelOptions, cq => { cq.FixJobSequenceClassifications(); });
         }
 
-        private async Task SetBusinessIdIfNullOrEmptyAsync(ColorQuality colorQuality)
+        private void SetBusinessId(ColorQuality colorQuality, int businessId)
         {
-            if (string.IsNullOrEmpty(colorQuality.BusinessId))
+            // The new id also replaces a "JobID" key in the name, so a name built from a
+            // template shows the same number as the business id.
+            colorQuality.BusinessId = businessId.ToString();
+            var name = new StringBuilder(colorQuality.Name);
+            if (pathBuilderService.ContainsKey(name, "JobID"))
             {
-                // The new id also replaces a "JobID" key in the name, so a name built from a
-                // template shows the same number as the business id.
-                colorQuality.BusinessId = (await GetNewBusinessIdAsync().ConfigureAwait(false)).ToString();
-                var name = new StringBuilder(colorQuality.Name);
-                if (pathBuilderService.ContainsKey(name, "JobID"))
-                {
-                    pathBuilderService.ReplaceJobId(name, colorQuality.BusinessId);
-                    colorQuality.Name = name.ToString();
-                }
+                pathBuilderService.ReplaceJobId(name, colorQuality.BusinessId);
+                colorQuality.Name = name.ToString();
             }
         }
 
