@@ -21,6 +21,8 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
         private readonly IColibriLoggerSingleton logger;
 
+        private static readonly SemaphoreSlim counterLock = new SemaphoreSlim(1, 1);
+
         #endregion Fields
 
         #region Constructors
@@ -35,26 +37,33 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
         public async Task<int> GetAndUpdateSampleIdAsync(CancellationToken ct = default)
         {
-            var counterId = await GetAsync(ct).ConfigureAwait(false);
-
-            // If no counter row exists, the method returns -1 instead of throwing, so callers must
-            // treat -1 as "no id".
-            if (counterId == null)
+            await counterLock.WaitAsync(ct).ConfigureAwait(false);
+            try
             {
-                logger.Error("Could not load CounterID!");
-                return -1;
+                var counterId = await GetAsync(ct).ConfigureAwait(false);
+
+                // If no counter row exists, the method returns -1 instead of throwing, so callers must
+                // treat -1 as "no id".
+                if (counterId == null)
+                {
+                    logger.Error("Could not load CounterID!");
+                    return -1;
+                }
+
+                // A null counter counts as 0, so the first id handed out is 1.
+                var newId = counterId.SampleId.GetValueOrDefault() + 1;
+                counterId.SampleId = newId;
+
+                // The read-increment-save runs under a shared lock, so concurrent callers in this
+                // process do not read the same value.
+                await TrySaveAsync(ct, counterId).ConfigureAwait(false);
+                // If the save fails, TrySaveAsync rethrows, so no unsaved id is returned.
+                return newId;
             }
-
-            // A null counter counts as 0, so the first id handed out is 1.
-            var newId = counterId.SampleId.GetValueOrDefault() + 1;
-            counterId.SampleId = newId;
-
-            // The read-increment-save runs without a lock or concurrency check. Two concurrent
-            // callers can read the same value and both receive the same id.
-            await TrySaveAsync(ct, counterId).ConfigureAwait(false);
-            // The new id is returned even when the save fails, because TrySaveAsync only logs. The
-            // stored counter then stays behind, and the same id can be issued again.
-            return newId;
+            finally
+            {
+                counterLock.Release();
+            }
         }
 
         private async Task TrySaveAsync(CancellationToken ct, CounterID counterId)
@@ -65,45 +74,62 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
             }
             catch (Exception ex)
             {
-                // The exception is logged and swallowed, so callers never learn the save failed.
+                // The exception is logged and rethrown, so callers learn the save failed.
                 logger.Error("Could not save CounterID", ex);
+                throw;
             }
         }
 
         public async Task<int> GetAndUpdateColibriUserGroupIdAsync(CancellationToken ct = default)
         {
-            var counterId = await GetAsync(ct).ConfigureAwait(false);
-
-            if (counterId == null)
+            await counterLock.WaitAsync(ct).ConfigureAwait(false);
+            try
             {
-                logger.Error("Could not load CounterID!");
-                return -1;
+                var counterId = await GetAsync(ct).ConfigureAwait(false);
+
+                if (counterId == null)
+                {
+                    logger.Error("Could not load CounterID!");
+                    return -1;
+                }
+
+                // As with SampleId, null starts at 0, so the first user group id is 1.
+                var newId = counterId.ColibriUserGroupId.GetValueOrDefault() + 1;
+                counterId.ColibriUserGroupId = newId;
+
+                await TrySaveAsync(ct, counterId).ConfigureAwait(false);
+                return newId;
             }
-
-            // As with SampleId, null starts at 0, so the first user group id is 1.
-            var newId = counterId.ColibriUserGroupId.GetValueOrDefault() + 1;
-            counterId.ColibriUserGroupId = newId;
-
-            await TrySaveAsync(ct, counterId).ConfigureAwait(false);
-            return newId;
+            finally
+            {
+                counterLock.Release();
+            }
         }
 
         public async Task<int> GetAndUpdateFolderIdAsync(CancellationToken ct = default)
         {
-            var counterId = await GetAsync(ct).ConfigureAwait(false);
-
-            if (counterId == null)
+            await counterLock.WaitAsync(ct).ConfigureAwait(false);
+            try
             {
-                logger.Error("Could not load CounterID!");
-                return -1;
+                var counterId = await GetAsync(ct).ConfigureAwait(false);
+
+                if (counterId == null)
+                {
+                    logger.Error("Could not load CounterID!");
+                    return -1;
+                }
+
+                // As with SampleId, null starts at 0, so the first folder id is 1.
+                var newId = counterId.FolderId.GetValueOrDefault() + 1;
+                counterId.FolderId = newId;
+
+                await TrySaveAsync(ct, counterId).ConfigureAwait(false);
+                return newId;
             }
-
-            // As with SampleId, null starts at 0, so the first folder id is 1.
-            var newId = counterId.FolderId.GetValueOrDefault() + 1;
-            counterId.FolderId = newId;
-
-            await TrySaveAsync(ct, counterId).ConfigureAwait(false);
-            return newId;
+            finally
+            {
+                counterLock.Release();
+            }
         }
 
         private async Task<CounterID> GetAsync(CancellationToken ct = default)
