@@ -82,8 +82,8 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
     }
 
     /// <summary>
-    /// The job is loaded with all its includes. Results are loaded only when the job exists, while
-    /// the loaders after that run on the value whatever it is.
+    /// The job is loaded with all its includes. When no job exists, null is returned without
+    /// running the loaders.
     /// </summary>
     public override async Task<JobBase> GetSingleAsync(Guid id, CancellationToken cancellationToken)
     {
@@ -91,10 +91,12 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
 
         var job = await Repository.GetSingleAsync(cancellationToken, ctx, id, GetIncludesFull()).ConfigureAwait(false);
 
-        if (job != null)
+        if (job == null)
         {
-            await LoadResultsAsync(ctx, job, cancellationToken).ConfigureAwait(false);
+            return null;
         }
+
+        await LoadResultsAsync(ctx, job, cancellationToken).ConfigureAwait(false);
 
         job = await jobBaseReportSettingsRelationService.LoadReportSettingsRelationAsync(job, cancellationToken).ConfigureAwait(false);
 
@@ -110,7 +112,7 @@ public class JobEf6Repository : Ef6RepositoryBase<JobBase>, IJobRepository
     /// </summary>
     public override async Task<IList<JobBase>> GetAllAsync(CancellationToken cancellationToken)
     {
-        using IEf6DbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
+        using IColibriDbContext ctx = new ColibriDbContext(userDbConnection.ReadonlyColibriDbConnection);
 
         var jobs = await Repository.GetAllAsync(cancellationToken, ctx, GetIncludesFull()).ConfigureAwait(false);
 
