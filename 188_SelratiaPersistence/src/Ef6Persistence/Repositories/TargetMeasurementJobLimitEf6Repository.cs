@@ -54,6 +54,8 @@ public class TargetMeasurementJobLimitEf6Repository : Ef6RepositoryBase<TargetMe
     /// </summary>
     private IList<Expression<Func<TargetMeasurementJobLimit, bool>>> GetPredicateExpression(TargetMeasurementJobLimitFilterSet filterSet)
     {
+        RemoveEmptyGuids(filterSet);
+
         IList<Expression<Func<TargetMeasurementJobLimit, bool>>> predicateExpressions = GetPrimaryKeyExpressions(filterSet);
 
         // Each oid in the collection adds an OR branch. For example, oids {a, b} become
