@@ -32,9 +32,9 @@ namespace Selratia.Persistence.Ef6Persistence.Validation
 
                                                         -- Create the table to accept the results
                                                         CREATE TABLE #validationTable (
-                                                           TableName VARCHAR(50),
-                                                           ConstraintName VARCHAR(50),
-                                                           WhereOccured VARCHAR(100)
+                                                           TableName NVARCHAR(MAX),
+                                                           ConstraintName NVARCHAR(MAX),
+                                                           WhereOccured NVARCHAR(MAX)
                                                            )
 
                                                         -- Execute the command, putting the results in the table
