@@ -48,7 +48,7 @@ public class InfrastructureEf6Repository : IEf6Repository, IInfrastructureReposi
     {
         // The catalog of the given connection selects the database row, so the level always
         // matches the database that connection points at.
-        FormattableString sqlQuery = $"SELECT compatibility_level FROM sys.databases WHERE name = '{dbConnection.Catalog}'";
+        FormattableString sqlQuery = $"SELECT compatibility_level FROM sys.databases WHERE name = {dbConnection.Catalog}";
 
         return _sqlScriptRunner.ExecuteScriptWithResultAsValueAsync<byte>(dbConnection, true, sqlQuery, timeOutFactor: null, ct: ct);
     }

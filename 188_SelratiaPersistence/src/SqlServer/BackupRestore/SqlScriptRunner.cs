@@ -67,13 +67,13 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
                 using (var connection = new SqlConnection(privileged ? dbConnection.ConnectionStringPrivileged : dbConnection.ConnectionString))
                 {
                     await connection.OpenAsync(ct).ConfigureAwait(false);
-                    // The FormattableString is flattened with ToString, so its arguments are
-                    // formatted into the SQL text and not sent as parameters.
+                    // The arguments of the FormattableString are sent as parameters and not
+                    // formatted into the SQL text.
                     var result = await CreateSqlCommand(
                         connection: connection,
                         trans: null,
                         timeOutFactor: timeOutFactor,
-                        cmd: command.ToString()).ExecuteScalarAsync(ct);
+                        cmd: command).ExecuteScalarAsync(ct);
                     logger.DebugFormat("Result '{0}' of script '{1}'", result, command);
                     return result as int?;
                 }
@@ -130,7 +130,7 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
                         connection: connection,
                         trans: null,
                         timeOutFactor: timeOutFactor,
-                        cmd: command.ToString()).ExecuteScalarAsync(ct).ConfigureAwait(false);
+                        cmd: command).ExecuteScalarAsync(ct).ConfigureAwait(false);
                     logger.DebugFormat("Result '{0}' of script '{1}'", result, command);
                     return result;
                 }
@@ -218,5 +218,20 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
                 CommandTimeout = timeOutFactor.GetValueOrDefault(SqlTimeoutProvider.DefaultTimeout) *
                                  sqlTimeoutProvider.SqlTimeout
             };
+
+        private SqlCommand CreateSqlCommand(SqlConnection connection, SqlTransaction trans, int? timeOutFactor, FormattableString cmd)
+        {
+            var names = new object[cmd.ArgumentCount];
+            var parameters = new SqlParameter[cmd.ArgumentCount];
+            for (var i = 0; i < cmd.ArgumentCount; i++)
+            {
+                names[i] = "@p" + i;
+                parameters[i] = new SqlParameter("@p" + i, cmd.GetArgument(i) ?? DBNull.Value);
+            }
+
+            var sqlCommand = CreateSqlCommand(connection, trans, timeOutFactor, string.Format(cmd.Format, names));
+            sqlCommand.Parameters.AddRange(parameters);
+            return sqlCommand;
+        }
     }
 }
