@@ -25,8 +25,8 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
 
 
         /// <summary>
-        /// Adds the column when missing, then overwrites it in every row, so any existing Guid
-        /// values are replaced.
+        /// Adds the column when missing, then fills it in rows where it is empty, so existing Guid
+        /// values are kept.
         /// </summary>
         private static void HandleColumn(DataTable table, string columnName, Type type)
         {
@@ -37,9 +37,9 @@ namespace Selratia.Persistence.SqlServer.BackupRestore
 
             foreach (DataRow tableRow in table.Rows)
             {
-                if (type == typeof(Guid))
+                if (type == typeof(Guid) && (tableRow.IsNull(columnName) || Guid.Empty.Equals(tableRow[columnName])))
                 {
-                    // Sequential Guids give every row a fresh key in generated order.
+                    // Sequential Guids give each empty row a fresh key in generated order.
                     tableRow[columnName] = SequentialGuidCreator.NewGuid();
                 }
             }
