@@ -170,10 +170,11 @@ public partial class ctrlDatabaseRestore : XtraUserControl
         // GetCancellationTokenSource are expected to handle that.
         async Task StartAsync(BackgroundWorker myOptionalRestoreWorker)
         {
+            CancellationTokenSource? cancellationTokenSource = null;
             try
             {
                 var progress = myOptionalRestoreWorker.TryGetProgress(ServiceLocator.ObjectFactory.CreateLogger<ctrlDatabaseRestore>());
-                var cancellationTokenSource = myOptionalRestoreWorker.GetCancellationTokenSource();
+                cancellationTokenSource = myOptionalRestoreWorker.GetCancellationTokenSource();
 
                 ServiceLocator.ObjectFactory.Create<IUserDbConnection>().SetRestoreInProgress(true);
                 await r.DoBacPacRestoreAsync(ClearDatabase, backupFileName, dbConnection, progress, cancellationTokenSource.Token);
@@ -205,7 +206,9 @@ public partial class ctrlDatabaseRestore : XtraUserControl
             finally
             {
                 // Runs on every outcome, so the restore-in-progress flag is reset and the buttons
-                // are re-enabled even after an error or cancellation.
+                // are re-enabled even after an error or cancellation. RestoreWorker3 is never run
+                // here, so cancelling its token source is what ends that token's poll.
+                cancellationTokenSource?.Cancel();
                 CleanUpAfterRestore();
             }
         }

@@ -97,18 +97,31 @@ namespace Selratia.Persistence.SqlServer.Legacy
                 return new CancellationTokenSource();
             }
             
-            // Passing None keeps the polling loop itself from being cancelled; it ends only when
-            // the worker reports cancellation.
+            // Passing None keeps the polling loop itself from being cancelled; it ends when
+            // the worker reports cancellation or completes, or the returned source is cancelled.
             CancellationToken ctNone = CancellationToken.None;
             CancellationTokenSource cts = new CancellationTokenSource();
+            bool workerCompleted = false;
+            RunWorkerCompletedEventHandler onCompleted = null!;
+            onCompleted = (_, _) =>
+            {
+                workerCompleted = true;
+                backgroundWorker.RunWorkerCompleted -= onCompleted;
+            };
+            backgroundWorker.RunWorkerCompleted += onCompleted;
             // The poll runs every two seconds, so the token is cancelled up to two seconds after
-            // the worker is. If the worker is never cancelled, this loop never ends.
+            // the worker is. If the worker completes without cancellation, the loop ends then.
             _ = Task.Run(async () =>
                 {
-                    while (!backgroundWorker.CancellationPending)
+                    while (!backgroundWorker.CancellationPending && !workerCompleted && !cts.IsCancellationRequested)
                     {
                         // Delay this task: Check for cancellation once in a while, but not too often
                         await Task.Delay(TimeSpan.FromSeconds(2), ctNone);
+                    }
+
+                    if (!backgroundWorker.CancellationPending)
+                    {
+                        return;
                     }
 
                     // In this case, the BackgroundWorker has been cancelled -> Cancel the CancellationTokenSource as well
