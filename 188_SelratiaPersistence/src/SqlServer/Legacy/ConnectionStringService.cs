@@ -4,10 +4,13 @@ namespace Selratia.Persistence.SqlServer.Legacy
     {
         public static string ConnectionStringWithoutPassword(string aConnectionString)
         {
-            if (aConnectionString != null && aConnectionString.Contains("Password"))
+            if (aConnectionString != null)
             {
-                int index = aConnectionString.IndexOf("Password");
-                return aConnectionString.Substring(0, index);
+                int index = aConnectionString.IndexOf("Password", System.StringComparison.OrdinalIgnoreCase);
+                if (index < 0)
+                    index = aConnectionString.IndexOf("Pwd", System.StringComparison.OrdinalIgnoreCase);
+                if (index >= 0)
+                    return aConnectionString.Substring(0, index);
             }
 
             return aConnectionString;
