@@ -703,7 +703,6 @@ namespace Selratia.Persistence.SqlServer.Legacy
             {
                 string con = connection.ConnectionString;
                 connection.Close();
-                connection.Dispose();
                 connection = new SqlConnection(con + ";Pooling=False");
                 connection.Open();
                 return connection;
@@ -712,7 +711,6 @@ namespace Selratia.Persistence.SqlServer.Legacy
             {
                 string con = ConnectionString;
                 connection.Close();
-                connection.Dispose();
                 connection = new SqlConnection(con + ";Pooling=False");
                 connection.Open();
                 return connection;
