@@ -153,12 +153,13 @@ public class V1001BandpassCorrectionAttribute : ICodeMigration
 			return;
 		}
 
+		var processedOids = new List<Guid>();
 		foreach ( var jobMeasurementData in jobMeasurementDataList ?? new List<V1000JobMeasurementData>() )
 		{
 			try
 			{
-				// Mark oid as processed
-				oids.Remove( jobMeasurementData.Oid );
+				// Collect oid; it is marked as processed once the chunk is saved
+				processedOids.Add( jobMeasurementData.Oid );
 
 				var jmdTracker = context.Entry( jobMeasurementData );
 				var blob = jmdTracker.Entity.JobMeasurementDataBlob ?? "";
@@ -206,14 +207,16 @@ public class V1001BandpassCorrectionAttribute : ICodeMigration
 			catch ( Exception e )
 			{
 				logger.ErrorFormat( "Issue during migration V1001BandpassCorrectionAttribute for JobMeasurementData with Oid {0}: {1}", jobMeasurementData.Oid, e );
-				// Rethrowing abandons the whole chunk without saving; its oids were already
-				// removed from the set, so the next attempt only covers the rows not reached yet.
+				// Rethrowing abandons the whole chunk without saving; only the failing oid leaves
+				// the set, so the next attempt covers the rest of the chunk again.
+				oids.Remove( jobMeasurementData.Oid );
 				throw; // transaction may be corrupted
 			}
 		}
 
 		// Save all
 		await context.SaveChangesAsync( ct );
+		oids.ExceptWith( processedOids );
 	}
 
 	static async Task<List<Guid>> GetAllJobMeasurementDataOidsAsync( IReadonlyColibriDbConnection dbConnection, CancellationToken ct )
