@@ -23,10 +23,11 @@ namespace Selratia.Persistence.WebApiPersistence.Client
         private readonly ConcurrentDictionary<Guid, Task<HttpResponseMessage>> tasks = new ConcurrentDictionary<Guid, Task<HttpResponseMessage>>();
         private readonly ConcurrentDictionary<Guid, Task<HttpResponseMessage>> failedTasks = new ConcurrentDictionary<Guid, Task<HttpResponseMessage>>();
         /// <summary>
-        /// Replaced by each wait call; completions remove keys from it, and it is a plain HashSet
-        /// used from continuation threads.
+        /// Replaced by each wait call; completions remove keys from it, and every access from
+        /// continuation threads and the wait loop holds snapshotLock.
         /// </summary>
         private HashSet<Guid> pendingTasksSnaphot;
+        private readonly object snapshotLock = new object();
 
         public DataMonitor()
         {
@@ -51,14 +52,20 @@ namespace Selratia.Persistence.WebApiPersistence.Client
             var stopwatch = new Stopwatch();
             stopwatch.Start();
             // Only saves registered before this call are waited for; later saves are not included.
-            pendingTasksSnaphot = new HashSet<Guid>(tasks.Keys);
+            lock (snapshotLock)
+            {
+                pendingTasksSnaphot = new HashSet<Guid>(tasks.Keys);
+            }
 
             if (progress != null)
             {
                 var guodsAsStr = new StringBuilder();
-                foreach (Guid guid in pendingTasksSnaphot)
+                lock (snapshotLock)
                 {
-                    guodsAsStr.Append(guid).Append("; ");
+                    foreach (Guid guid in pendingTasksSnaphot)
+                    {
+                        guodsAsStr.Append(guid).Append("; ");
+                    }
                 }
                 progress.Report(new ProgressInformation($"Status '{Status}'; " +
                     $"GUIDs: '{guodsAsStr}'."));
@@ -72,10 +79,13 @@ namespace Selratia.Persistence.WebApiPersistence.Client
 
                 // Faulted or cancelled saves are never removed from the snapshot, so waiting then
                 // lasts the full waitTime.
-                if (pendingTasksSnaphot.Count == 0 ||
-                    stopwatch.Elapsed > waitTime)
+                lock (snapshotLock)
                 {
-                    break;
+                    if (pendingTasksSnaphot.Count == 0 ||
+                        stopwatch.Elapsed > waitTime)
+                    {
+                        break;
+                    }
                 }
             }
         }
@@ -134,16 +144,19 @@ namespace Selratia.Persistence.WebApiPersistence.Client
             if (!tasks.ContainsKey(key))
                 return;
             var task = tasks[key];
-            // A cancelled task matches neither case and remains in tasks, so Status stays
-            // RunningTasks.
+            // A cancelled task is handled like a faulted one.
             switch (task.Status)
             {
                 case TaskStatus.RanToCompletion:
-                    tasks.TryRemove(key, out task);
-                    if(pendingTasksSnaphot != null && pendingTasksSnaphot.Contains(key))
-                        pendingTasksSnaphot.Remove(key);
+                    lock (snapshotLock)
+                    {
+                        tasks.TryRemove(key, out task);
+                        if(pendingTasksSnaphot != null && pendingTasksSnaphot.Contains(key))
+                            pendingTasksSnaphot.Remove(key);
+                    }
                     break;
                 case TaskStatus.Faulted:
+                case TaskStatus.Canceled:
                     tasks.TryRemove(key, out task);
                     failedTasks.TryAdd(key, task);
                     break;
