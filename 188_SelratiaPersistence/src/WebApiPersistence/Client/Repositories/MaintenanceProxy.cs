@@ -63,9 +63,10 @@ public class MaintenanceProxy : IMaintenanceProxy
     public async Task<Stream> BackupAsync(CancellationToken cancellationToken)
     {
         this.httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(MediaTypeNames.Application.Json));
-        // The status code is not checked; an error response body is returned as if it were the
+        // A non-success status code raises an exception instead of returning the error body as the
         // backup stream.
         HttpResponseMessage response = await httpClient.GetAsync(this.requestUriBackupRestore, cancellationToken).ConfigureAwait(false);
+        response.EnsureSuccessStatusCode();
         return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
     }
 
