@@ -34,10 +34,29 @@ namespace Selratia.Persistence.WebApiPersistence.RequestModels.Client
         /// The converter materialises FillDataSetQuery instances so the interface list can be
         /// deserialized.
         /// </summary>
-        [JsonConverter(typeof(Domain.ConcreteConverter<FillDataSetQuery[]>))]
+        [JsonConverter(typeof(QueriesConverter))]
         public List<IFillDataSetQuery> Queries { get; }
 
         [JsonProperty()]
         public int DefaultTimeout { get; }
+
+        private class QueriesConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType)
+            {
+                return true;
+            }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                var items = serializer.Deserialize<FillDataSetQuery[]>(reader);
+                return items == null ? null : new List<IFillDataSetQuery>(items);
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                serializer.Serialize(writer, value);
+            }
+        }
     }
 }
