@@ -48,6 +48,11 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
         {
             using (new LoadSaveHandlersDisabledContext())
             {
+                if (!ModelState.IsValid)
+                {
+                    return BadRequest();
+                }
+
                 var countAffected = await Repository.SaveAsync(entities, cancellationToken);
                 var response = new WebApiSaveResponse { Count = countAffected };
 
@@ -63,9 +68,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
                     }
                 }
 
-                return !ModelState.IsValid
-                    ? BadRequest()
-                    : new ActionResult<WebApiSaveResponse>(response);
+                return response;
             }
         }
     }
