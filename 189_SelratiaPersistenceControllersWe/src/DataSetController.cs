@@ -180,12 +180,14 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
             {
                 public readonly DateTime CreationTime;
                 public SqlTransaction Transaction { get; }
+                public SqlConnection Connection { get; }
 
                 public UpdateDataSetContext(string connectionString)
                 {
                     var connection = SqlHelper.GetConnection(connectionString);
                     connection.Open();
                     Transaction = connection.BeginTransaction();
+                    Connection = connection;
                     CreationTime = DateTime.UtcNow;
                 }
             }
@@ -218,6 +220,7 @@ namespace Selratia.Persistence.Controllers.WebApiPersistence.Server.Controllers
                     UpdateDataSetContext updateDataSetContext = GetContext(transactionOid);
                     Contexts.Remove(transactionOid);
                     updateDataSetContext.Transaction.Dispose();
+                    updateDataSetContext.Connection.Dispose();
                 }
             }
 
