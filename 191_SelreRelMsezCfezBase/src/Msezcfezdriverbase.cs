@@ -285,12 +285,12 @@ namespace SelreRelMsezCfezBase
             {
                 try
                 {
-                    if (pollTimer != null)
+                    if (ReferenceEquals(pollTimer, sender))
                     {
                         // The timer is stopped while the device is read so that a slow USB round
                         // trip cannot let further ticks pile up. The finally block restarts it on
                         // every path, including the early return when there is no new data.
-                        pollTimer.Enabled = false;
+                        ((System.Timers.Timer)sender).Enabled = false;
                     }
                     var spectrum = Device.ReadLatestData()?.SpectralData;
                     // A null result, or a result without spectral data, means the device trigger
@@ -303,9 +303,10 @@ namespace SelreRelMsezCfezBase
                 }
                 finally
                 {
-                    if (pollTimer != null)
+                    var timer = pollTimer;
+                    if (timer != null && ReferenceEquals(timer, sender))
                     {
-                        pollTimer.Enabled = true;
+                        timer.Enabled = true;
                     }
                     Monitor.Exit(measurementLock);
                 }
@@ -315,11 +316,13 @@ namespace SelreRelMsezCfezBase
 
         public override void StopLocalTrigger()
         {
-            if (pollTimer != null)
+            var timer = pollTimer;
+            pollTimer = null;
+            if (timer != null)
             {
-                pollTimer.Enabled = false;
-                pollTimer.Elapsed -= OnPollTimer;
-                pollTimer.Dispose();
+                timer.Enabled = false;
+                timer.Elapsed -= OnPollTimer;
+                timer.Dispose();
             }
         }
 
@@ -470,6 +473,8 @@ namespace SelreRelMsezCfezBase
             // treating it as ready in between.
             IsInitialized = false;
 
+            StopLocalTrigger();
+
             pDevice?.Dispose();
             // Clearing the field lets the Device getter build a fresh wrapper if the driver is
             // used again.
@@ -597,11 +602,9 @@ namespace SelreRelMsezCfezBase
                     return result;
                 }
 
-                var standardIndex = 1;
+                var standardIndex = 0;
                 foreach (var row in sampleBo.Sample)
                 {
-                    standardIndex++;
-
                     // The wrapper gives typed access to the row's name, limits and measured
                     // spectra.
                     var sample = new SampleImpl(sampleBo, row);
@@ -698,7 +701,7 @@ namespace SelreRelMsezCfezBase
                 return 0;
             }
 
-            return result;
+            return count;
         }
 
         private int UploadSamples(SampleBO sampleBo, ref int count)
@@ -798,7 +801,7 @@ namespace SelreRelMsezCfezBase
                 return 0;
             }
 
-            return result;
+            return count;
         }
 
 
@@ -916,7 +919,7 @@ namespace SelreRelMsezCfezBase
 
                     for (var j = 0; j < valuesArray.Length; j++)
                     {
-                        valuesArray[j] = productSetup.SpectralData[j];
+                        valuesArray[j] = productSetup.SpectralData[j] / 100.0;
                     }
 
                     arrayIndex++;
