@@ -265,10 +265,9 @@ namespace QuaveNor
 
         private void SetCalibrationInterval()
         {
-            if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue.ToString()))
+            if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue?.ToString()))
             {
-                // int.Parse throws on non-numeric text; EditValue being null would throw on
-                // ToString before the empty check.
+                // int.Parse throws on non-numeric text; a null EditValue counts as empty.
                 var newValue = int.Parse(comboBoxCalibrationInterval.EditValue.ToString());
                 if (newValue != ConfigurationRow.CalibrationInterval)
                 {

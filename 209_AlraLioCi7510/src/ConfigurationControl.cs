@@ -262,7 +262,7 @@ namespace AlraLioCi7510
     private void SetCalibrationInterval()
     {
       // Edits arrive as free text; an empty value leaves the stored interval unchanged.
-      if (string.IsNullOrEmpty(this.comboBoxCalibrationInterval.EditValue.ToString()))
+      if (string.IsNullOrEmpty(this.comboBoxCalibrationInterval.EditValue?.ToString()))
       {
         return;
       }

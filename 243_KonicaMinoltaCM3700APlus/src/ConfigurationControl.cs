@@ -242,7 +242,7 @@ namespace KonicaMinoltaCM3700APlus
         /// </summary>
         void SetCalibrationInterval()
         {
-            if (String.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue.ToString()))
+            if (String.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue?.ToString()))
             {
                 return;
             }
