@@ -71,8 +71,12 @@ namespace ObriLin.Web.Session.SessionProviders
 			{
 				string sessionName = GetSessionName(sessionId);
 
+				// Serialized to memory first, so a failed serialization leaves the stored file intact.
+				using var memoryStream = new MemoryStream();
+				WriteSessionStream(container, memoryStream);
+
 				using var fileStream = File.Create(sessionName);
-				WriteSessionStream(container, fileStream);
+				memoryStream.WriteTo(fileStream);
 				// Flushes through to disk before the lock is released.
 				fileStream.Flush(true);
 			}
