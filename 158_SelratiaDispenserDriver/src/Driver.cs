@@ -566,9 +566,9 @@ namespace Selratia.Dispenser.Driver
 		}
 
 		private static double GetRemainingAmount(IIngredient2 ingredient2) {
-			// Absolute difference, so overdosing also counts as a remainder: preferred 5,
-			// dispensed 5.2 gives 0.2.
-			return Math.Abs(ingredient2.PreferredAmount - ingredient2.DispensedAmount);
+			// Only a shortfall counts as a remainder; overdosing gives 0: preferred 5,
+			// dispensed 5.2 gives 0.
+			return Math.Max(0d, ingredient2.PreferredAmount - ingredient2.DispensedAmount);
 		}
 
 		/// <summary>
