@@ -147,14 +147,17 @@ namespace Selratia.Database
         
         private void backupWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            // This runs on the worker thread, yet it touches buttons and the cursor. The same
-            // state is restored again in RunWorkerCompleted on the UI thread.
+            // This runs on the worker thread, so the changes to buttons and the cursor are posted
+            // to the UI thread. The same state is restored again in RunWorkerCompleted.
             void ResetUi()
             {
-                btnBackup.Enabled = true;
-                btnBackupCancel.Enabled = false;
-                backupIsWorking = false;
-                Cursor = Cursors.Arrow;
+                BeginInvoke((Action)(() =>
+                {
+                    btnBackup.Enabled = true;
+                    btnBackupCancel.Enabled = false;
+                    backupIsWorking = false;
+                    Cursor = Cursors.Arrow;
+                }));
             }
 
             if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "BackupWorker";   // For easier debugging, so the thread get it's friendly name
