@@ -186,6 +186,7 @@ namespace AlraLioSP68
                 // asks for the calibration result.
                 SendCommand("yw");
                 spectroMessageBoxHelper.InformationWithCaption(TextRes.MESSAGE_CALIBRATE, TextRes.CAPTION_CALIBRATE);
+                answer = Transact("ys");
             }
             catch (CommPortException)
             {
@@ -207,10 +208,6 @@ namespace AlraLioSP68
                 spectroMessageBoxHelper.ErrorWithCaption(TextRes.FatalError, TextRes.Calibrate);
                 return;
             }
-            // This runs outside the try block above, so a connection or port failure during the
-            // "ys" exchange goes to the caller instead of becoming a message box. The same holds
-            // for the "v" exchange in CheckConnection.
-            answer = Transact("ys");
             // Only a reply that begins with "CALIBRATION OK" counts as success; any other text is
             // reported as a calibration error.
             if (answer.StartsWith("CALIBRATION OK"))
@@ -323,6 +320,7 @@ namespace AlraLioSP68
                 {
 					InitInstrument();
                 }
+                message = TextRes.MESSAGE_CONNECTED + "\r" + Transact("v");
             }
             catch (CommPortException)
             {
@@ -344,8 +342,6 @@ namespace AlraLioSP68
                 message = TextRes.FatalError;
                 return false;
             }            
-            var ans = Transact("v");
-            message = TextRes.MESSAGE_CONNECTED + "\r" + ans;
             return true;
         }
 
