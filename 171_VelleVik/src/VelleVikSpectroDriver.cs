@@ -255,6 +255,11 @@ namespace VelleVik
                 var errorMessage = InitInstrument();
                 if (!IsInitialized)
                 {
+                    this.waitingForCalibration = false;
+                    if (this.disposePending)
+                    {
+                        Dispose();
+                    }
                     this.spectroMessageBoxHelper.ErrorWithCaption(errorMessage, SpectroLiteralsResx.ERROR);
                     return;
                 }
@@ -295,7 +300,8 @@ namespace VelleVik
                 // false and the condition is not sent.
                 if (zalterixSdkHelper.HardwareVersion > 2)
                 {                  
-                    zalterixSdkHelper.SetProperty("MeasurementCondition", "M0");
+                    var condition = ConfigurationRow.MeasurementCondition;
+                    zalterixSdkHelper.SetProperty("MeasurementCondition", condition >= 1 && condition <= 3 ? "M" + condition : "M0");
                 }
 
                 // The serial number reported by the device overwrites the stored one and is saved
@@ -780,6 +786,7 @@ namespace VelleVik
                     // The device service is expected on localhost, port 20102.
                     if (!zalterixSdkHelper.OpenTcpIpConnection("localhost", 20102))
                     {
+                        Dispose();
                         return ErrorCheck(ErrorNumber.TcpipConnection);
                     }
                     zalterixSdkHelper.Init("Colibri by cyvavo");
