@@ -186,18 +186,23 @@ namespace CE2180
             try
             {
                 if (!IsInitialized) InitInstrument();
-                var response = Transact("M");
-                // Both checks only show a message and do not stop the method, so Measure still
-                // returns true. The response needs at least 13 characters, or indexing it throws
-                // an exception that is not caught here.
-                if (response[0] != '1' || response[1] != '1')
-                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ER1, TextRes.Measure);
-                if (response[12] != '0')
-                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ER2, TextRes.Measure);
                 // The reset has to happen before the next spectrum lines arrive, or they would be
                 // appended to the previous measurement.
                 responseCount = 0;
                 meas = "";
+                var response = Transact("M");
+                // Each check shows a message and makes Measure return false. A response shorter
+                // than 13 characters is treated as an error.
+                if (response == null || response.Length < 13 || response[0] != '1' || response[1] != '1')
+                {
+                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ER1, TextRes.Measure);
+                    return false;
+                }
+                if (response[12] != '0')
+                {
+                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ER2, TextRes.Measure);
+                    return false;
+                }
                 return true;
             }
             catch (SpectrometerNotConnectedException e)
@@ -357,10 +362,10 @@ namespace CE2180
                 var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
                 if (stream == null)
                     return "";
-                stream.Read(buffer, 0, (int)stream.Length);
-                // Decoding the whole buffer leaves trailing NUL characters after a shorter
-                // resource.
-                xmlCapabilities = Encoding.ASCII.GetString(buffer);
+                var bytesRead = stream.Read(buffer, 0, (int)stream.Length);
+                // Only the bytes read are decoded, so a shorter resource leaves no trailing NUL
+                // characters.
+                xmlCapabilities = Encoding.ASCII.GetString(buffer, 0, bytesRead);
                 var startIndex = xmlCapabilities.IndexOf("<", 0, xmlCapabilities.Length, StringComparison.Ordinal);
                 // Everything before the first '<' is dropped, which removes leading bytes such as
                 // a byte order mark. If there is no '<', IndexOf returns -1, Substring throws, and

@@ -162,14 +162,20 @@ namespace SpectroEye
             try
             {
                 if (!IsInitialized) InitInstrument();
-                var response = Transact("M");
-                if (response[0] != '1' || response[1] != '1')
-                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ER1, TextRes.Measure);
-                if (response[12] != '0')
-                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ER2, TextRes.Measure);
                 // Reset before the spectrum lines arrive.
                 responseCount = 0;
                 meas = "";
+                var response = Transact("M");
+                if (response == null || response.Length < 13 || response[0] != '1' || response[1] != '1')
+                {
+                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ER1, TextRes.Measure);
+                    return false;
+                }
+                if (response[12] != '0')
+                {
+                    spectroMessageBoxHelper.ErrorWithCaption(TextRes.ER2, TextRes.Measure);
+                    return false;
+                }
                 return true;
             }
             catch (SpectrometerNotConnectedException e)
