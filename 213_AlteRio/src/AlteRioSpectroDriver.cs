@@ -651,17 +651,18 @@ namespace AlteRio
 
         public string GetDeviceCapabilities()
         {
-            // The resource is read into a fixed 32767-byte buffer in a single Read. A larger file
-            // is cut short, and the unused zero bytes remain at the end of the returned string.
+            // The resource is read into a fixed 32767-byte buffer in a single Read; only the bytes
+            // read are decoded. A larger file makes Read throw, and the result is "".
             var buffer = new byte[32767];
             string resultString;
+            var bytesRead = 0;
             try
             {
                 System.IO.Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AlteRio.DeviceCapabilities.xml");
                 if (resourceStream != null)
-                    resourceStream.Read(buffer, 0, (int)resourceStream.Length);
+                    bytesRead = resourceStream.Read(buffer, 0, (int)resourceStream.Length);
 
-                resultString = Encoding.ASCII.GetString(buffer);
+                resultString = Encoding.ASCII.GetString(buffer, 0, bytesRead);
 
                 // find the beginning of the xml stream
                 int iPos = resultString.IndexOf("<", 0, resultString.Length, StringComparison.Ordinal);
