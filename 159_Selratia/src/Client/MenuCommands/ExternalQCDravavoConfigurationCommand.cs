@@ -42,6 +42,10 @@ namespace Selratia.Client.MenuCommands
 
     public void Execute()
     {
+      if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ExternalQcConfigurationDravavoAllowed))
+      {
+        return;
+      }
       // The generic configuration form edits the shared ExternalQCDravavoConfiguration.Instance.
       var config = new Selratia.Dialogs.ConfigurationForm(ExternalQCDravavoConfiguration.Instance);
       config.Show();

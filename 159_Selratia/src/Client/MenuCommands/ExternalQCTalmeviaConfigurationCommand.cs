@@ -43,11 +43,14 @@ namespace Selratia.Client.MenuCommands
     }
 
     /// <summary>
-    /// No permission check here, so a caller reaching this directly opens the form regardless of
-    /// visibility.
+    /// Permission is checked again here because visibility set in Init does not stop a direct call.
     /// </summary>
     public void Execute()
     {
+      if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ExternalQcConfigurationTalmeviaAllowed))
+      {
+        return;
+      }
       var exQcTalmeviaConfigurationForm = new ExternalQCTalmeviaConfigurationForm();
       exQcTalmeviaConfigurationForm.Show();
     }

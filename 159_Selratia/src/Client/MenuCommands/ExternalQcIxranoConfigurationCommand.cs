@@ -39,10 +39,14 @@ namespace Selratia.Client.MenuCommands
     }
 
     /// <summary>
-    /// Opens the configuration window with no permission check of its own.
+    /// Permission is checked again here because visibility set in Init does not stop a direct call.
     /// </summary>
     public void Execute()
     {
+      if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ExternalQcConfigurationIxranoAllowed))
+      {
+        return;
+      }
       var exQcIxranoConfiguration = new ExternalQcConfigurationIxrano();
       exQcIxranoConfiguration.Show();
     }

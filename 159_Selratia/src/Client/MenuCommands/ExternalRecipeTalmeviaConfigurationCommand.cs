@@ -43,10 +43,14 @@ namespace Selratia.Client.MenuCommands
     }
 
     /// <summary>
-    /// Opens the form without checking permission itself.
+    /// Permission is checked again here because visibility set in Init does not stop a direct call.
     /// </summary>
     public void Execute()
     {
+      if (!ServiceLocator.ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.ExternalRecipeConfigurationTalmeviaAllowed))
+      {
+        return;
+      }
       var extRecipeTalmeviaConfigurationForm = new ExternalRecipeTalmeviaConfigurationForm();
       extRecipeTalmeviaConfigurationForm.Show();
     }
