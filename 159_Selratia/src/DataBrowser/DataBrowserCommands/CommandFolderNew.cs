@@ -135,9 +135,19 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     }
                     else
                     {
-                        fr.Name = labelEditEventArgs.Label;
-                        fr.ModificationDate = DateTime.UtcNow;
-                        Folders.SaveFolders((FolderDS)fr.Table.DataSet);
+                        string oldName = fr.Name;
+                        try
+                        {
+                            fr.Name = labelEditEventArgs.Label;
+                            fr.ModificationDate = DateTime.UtcNow;
+                            Folders.SaveFolders((FolderDS)fr.Table.DataSet);
+                        }
+                        catch (Exception ex)
+                        {
+                            fr.Name = oldName;
+                            labelEditEventArgs.CancelEdit = true;
+                            MessageBoxHelper.Instance.FatalError(ex);
+                        }
                     }
                 }
             }
