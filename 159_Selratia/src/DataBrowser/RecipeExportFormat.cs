@@ -42,7 +42,9 @@ namespace Selratia.DataBrowser
         private void btnOK_Click(object sender, System.EventArgs e)
         {
             // The choice is only remembered when OK is pressed. The dialog has no control box and
-            // no cancel button.
+            // no cancel button, so without a choice it stays open.
+            if (!(radioFormat.EditValue is int))
+                return;
             lastExportFormat = (int)radioFormat.EditValue;
             Close();
         }
