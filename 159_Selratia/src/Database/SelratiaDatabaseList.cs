@@ -164,6 +164,7 @@ namespace Selratia.Database
         // a rejected name leaves the list and value unchanged.
         this.databaseList.ColibriDatabase.AddColibriDatabaseRow(e.DisplayValue.ToString().Trim(), "", DateTime.UtcNow, "");
         this.EditValue = e.DisplayValue;
+        e.Handled = true;
       }
       catch
       {
