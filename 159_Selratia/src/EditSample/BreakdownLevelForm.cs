@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Selratia.Controls.UI;
@@ -229,12 +230,12 @@ namespace Selratia.EditSample
         private static bool ParseValue(string s, out double d)
         {
             // Check if non US format is possible ex: 5.4444444444 instead of 5,4444444444
-            if (!double.TryParse(s, out d))
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
             {
-                // The first parse uses the current culture; if that fails, commas are turned into
-                // dots and it is tried again.
+                // The first parse uses the invariant culture, as the text is written invariant; if
+                // that fails, commas are turned into dots and it is tried again.
                 s = s.Replace(',', '.');
-                if (!double.TryParse(s, out d))
+                if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
                 {
                     MessageBoxHelper.Instance.Warning(Literals.Instance.GetLiteral("CANNOT_PARSE_DOUBLE", s));
                     return false;
