@@ -42,6 +42,8 @@ namespace Selratia.ImportExportUI
         {
             if (disposing)
             {
+                importWorker.ImportProgress -= onImportProgress;
+                importWorker.CancelAsync();
                 if (components != null)
                 {
                     components.Dispose();
