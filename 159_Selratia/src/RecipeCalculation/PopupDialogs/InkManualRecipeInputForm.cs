@@ -346,8 +346,16 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             CollectInstrumentCorrectionAndName();
 
             // Puts the text of the manual combinatorics parameters on the clipboard before the
-            // thickness calculation, and keeps it there after the dialog closes.
-            Clipboard.SetDataObject(taskController.CombinatoricsParametersForManualRecipe.ToString(), true);
+            // thickness calculation, and keeps it there after the dialog closes. A clipboard held
+            // by another program is only logged.
+            try
+            {
+                Clipboard.SetDataObject(taskController.CombinatoricsParametersForManualRecipe.ToString(), true);
+            }
+            catch (System.Runtime.InteropServices.ExternalException clipboardException)
+            {
+                Log?.Warn(clipboardException.Message, clipboardException);
+            }
             try
             {
                 Formulation formulation = new Formulation(taskController.ColorantSet);
