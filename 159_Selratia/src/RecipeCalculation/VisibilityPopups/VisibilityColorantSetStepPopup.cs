@@ -101,12 +101,11 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
         protected internal override void AcceptChanges()
         {
             // Nothing is written unless the popup has loaded, so a popup that was never shown
-            // leaves the row untouched.
-            if (!this.IsLoaded)
+            // leaves the row untouched. A template without a state row (older versions) has
+            // nothing to store.
+            if (!this.IsLoaded || this.ColormatchTemplate.ColorantSetSelectionControlState.Count == 0)
                 return;
 
-            // The row is indexed without checking the count. This step relies on the row existing
-            // whenever the popup is loaded.
             ColormatchTemplateDS.ColorantSetSelectionControlStateRow r = this.ColormatchTemplate.ColorantSetSelectionControlState[0];
 
             // The check editor's EditValue must hold a bool here, or the cast throws.

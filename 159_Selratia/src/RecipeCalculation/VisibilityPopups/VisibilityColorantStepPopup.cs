@@ -82,7 +82,7 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
     /// </summary>
     protected internal override void AcceptChanges()
     {
-      if (!IsLoaded)
+      if (!IsLoaded || ColormatchTemplate.ColorantsControlState.Count == 0)
       {
         return;
       }

@@ -57,8 +57,8 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
 
     private void VisibilityStandardStepPopup_Load(object sender, EventArgs e)
     {
-      // With no template or no row the selectors keep their designer defaults; AcceptChanges still
-      // indexes row 0, so it relies on IsLoaded staying false in that case.
+      // With no template or no row the selectors keep their designer defaults, and AcceptChanges
+      // then stores nothing.
       if (null == this.ColormatchTemplate || this.ColormatchTemplate.StandardSelectionControlState.Count == 0)
         return;
 
@@ -148,7 +148,7 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
     /// </summary>
     protected internal override void AcceptChanges()
     {
-      if (!this.IsLoaded)
+      if (!this.IsLoaded || this.ColormatchTemplate.StandardSelectionControlState.Count == 0)
         return;
 
       ColormatchTemplateDS.StandardSelectionControlStateRow standardSelectionControl = this.ColormatchTemplate.StandardSelectionControlState[0];
