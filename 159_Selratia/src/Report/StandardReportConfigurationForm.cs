@@ -45,9 +45,8 @@ namespace Selratia.Report
 			: this()
 		{
 			// Runs after the default constructor, so the caller's object replaces the one created
-			// there. A null argument is stored as is, and the Load handler would then fail when it
-			// reads the settings.
-			this.standardReportSettingsImpl = standardReportSettingsImpl;
+			// there. A null argument keeps that default object.
+			this.standardReportSettingsImpl = standardReportSettingsImpl ?? this.standardReportSettingsImpl;
 		} /* StandardReportConfigurationForm */
 
 		#endregion constructor
