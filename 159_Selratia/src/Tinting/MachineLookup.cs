@@ -205,6 +205,8 @@ namespace Selratia.Tinting
                         i = 0;
                         rememberedOID = value;
                     }
+                    else
+                        rememberedOID = Guid.Empty;
                     ItemIndex = i;
                     EditValue = dispenserMachines[i];
                 }
