@@ -40,10 +40,10 @@ public class SaveBlobQcJobHandler<TEntity> : GenericHandler<TEntity>
                 // computed one even for the same data.
                 var newHashkey = jobBlob.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
-                // The key and the full data are both compared, so a hash collision cannot hide a
-                // change. When they match, the existing record and its Oid are kept.
+                // Only the full data is compared, as the key may differ between processes. When it
+                // matches, the existing record and its Oid are kept.
                 if (job.SharedBlob != null && job.SharedBlob.Data != null && 
-                    job.SharedBlob.Hashkey == newHashkey && job.SharedBlob.Data == jobBlob)
+                    job.SharedBlob.Data == jobBlob)
                     continue;
 
                 // A changed record gets a new SharedBlob instance, not an edit of the existing

@@ -38,12 +38,12 @@ namespace Selratia.Persistence.Common.Handlers.ResultHandler
                     string blob = CreateBlobV1(r.CalculationParameters);
                     // string.GetHashCode is not guaranteed to stay the same across processes or
                     // runtimes, so a stored key may not match a newly computed one for the same
-                    // blob. The comparison below also checks Data for that reason.
+                    // blob. The comparison below therefore checks only Data.
                     string hashkey = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
-                    // The existing shared blob is kept only when both the data and the key match,
-                    // so unchanged parameters do not create a new blob.
-                    if (r.SharedBlobCalculationParameters == null || r.SharedBlobCalculationParameters.Data == null || r.SharedBlobCalculationParameters.Hashkey != hashkey || r.SharedBlobCalculationParameters.Data != blob)
+                    // The existing shared blob is kept when its data matches, so unchanged
+                    // parameters do not create a new blob.
+                    if (r.SharedBlobCalculationParameters == null || r.SharedBlobCalculationParameters.Data == null || r.SharedBlobCalculationParameters.Data != blob)
                     {
                         // A new SharedBlob is always created instead of editing the old one, so
                         // other rows pointing at the previous blob are not changed.

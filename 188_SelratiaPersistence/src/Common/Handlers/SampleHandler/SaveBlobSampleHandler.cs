@@ -36,14 +36,13 @@ public class SaveBlobSampleHandler<TEntity> : GenericHandler<TEntity>
             }
 
             var blob = this.CreateBlobV1(sample.BlobSample);
-            // String.GetHashCode can differ between processes, so this hash alone cannot prove
-            // equality; the data is compared as well below.
+            // String.GetHashCode can differ between processes, so this hash is not compared;
+            // only the data below decides.
             var hash = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
-            // The current blob is kept only when both the hash and the full data match, which
-            // avoids replacing an unchanged blob.
-            if (sample.SharedBlob is { Data: not null, Hashkey: var value } && value == hash &&
-                sample.SharedBlob.Data == blob)
+            // The current blob is kept when the full data matches, which avoids replacing an
+            // unchanged blob.
+            if (sample.SharedBlob is { Data: not null } && sample.SharedBlob.Data == blob)
             {
                 continue;
             }

@@ -30,12 +30,12 @@ public class SaveSampleFormulationParametersHandler<TEntity> : GenericHandler<TE
             }
 
             var blob = this.saveFormulationParametersHandler.CreateBlobV1(sample.FormulationParameters);
-            // Process-dependent string hash, so it is checked together with the data before the
-            // existing blob is reused.
+            // Process-dependent string hash, so only the data decides whether the existing blob
+            // is reused.
             var hash = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
             if (sample.SharedBlobFormulationParameters is { Data: not null } &&
-                sample.SharedBlobFormulationParameters.Hashkey == hash && sample.SharedBlobFormulationParameters.Data == blob)
+                sample.SharedBlobFormulationParameters.Data == blob)
             {
                 continue;
             }
