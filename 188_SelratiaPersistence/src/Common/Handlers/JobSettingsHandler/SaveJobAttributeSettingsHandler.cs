@@ -38,19 +38,11 @@ public class SaveJobAttributeSettingsHandler<TEntity> : GenericHandler<TEntity>
                 continue;
             }
 
-            // If serialization fails, the blob keeps its previous value and the error is dropped
-            // silently.
-            try
-            {
-                var result = streamCompressor.Compress(stream =>
-                    serializationService.Serialize(entity.JobAttributeSettings, stream, SerializationContext.BlobDeblob)
-                );
-                entity.JobAttributeSettingsBlob = result;
-            }
-            catch (Exception)
-            {
-                // ignored
-            }
+            // If serialization fails, the error is passed on so no stale blob is saved.
+            var result = streamCompressor.Compress(stream =>
+                serializationService.Serialize(entity.JobAttributeSettings, stream, SerializationContext.BlobDeblob)
+            );
+            entity.JobAttributeSettingsBlob = result;
         }
     }
 }

@@ -37,18 +37,11 @@ public class SaveJobLimitTemplateHandler<TEntity> : GenericHandler<TEntity>
                 continue;
             }
 
-            // If serialization fails, the blob keeps its previous value and nothing is logged.
-            try
-            {
-                var result = streamCompressor.Compress(stream =>
-                    serializationService.Serialize(entity.LimitTemplate, stream, SerializationContext.BlobDeblob)
-                );
-                entity.LimitTemplateBlob = result;
-            }
-            catch (Exception)
-            {
-                // ignored
-            }
+            // If serialization fails, the error is passed on so no stale blob is saved.
+            var result = streamCompressor.Compress(stream =>
+                serializationService.Serialize(entity.LimitTemplate, stream, SerializationContext.BlobDeblob)
+            );
+            entity.LimitTemplateBlob = result;
         }
     }
 }

@@ -24,25 +24,18 @@ public class SaveImagePointsBlobHandler<TEntity> : GenericHandler<TEntity>
   }
 
   /// <summary>
-  /// A failure leaves the rest of that entity's images with their previous PointsBlob and is not
-  /// logged.
+  /// Errors are passed on to the caller.
   /// </summary>
   protected override void DoWork(IList<TEntity> entities)
   {
     foreach (var entity in entities)
-      try
-      {
-        foreach (var image in entity.Images)
-          if (image.Points is not null)
-            image.PointsBlob = streamCompressor.Compress(stream =>
-            {
-              // The collection is serialized as a whole, and the load side reads it back as an
-              // ImprovedObservableCollection.
-              serializationService.Serialize(image.Points, stream, SerializationContext.BlobDeblob);
-            });
-      }
-      catch (System.Exception)
-      {
-      }
+      foreach (var image in entity.Images)
+        if (image.Points is not null)
+          image.PointsBlob = streamCompressor.Compress(stream =>
+          {
+            // The collection is serialized as a whole, and the load side reads it back as an
+            // ImprovedObservableCollection.
+            serializationService.Serialize(image.Points, stream, SerializationContext.BlobDeblob);
+          });
   }
 }
