@@ -38,10 +38,29 @@ namespace Selratia.Persistence.WebApiPersistence.RequestModels.Client
         /// <summary>
         /// Parameters are deserialized as concrete UpdateDatasetParameter objects.
         /// </summary>
-        [JsonConverter(typeof(Domain.ConcreteConverter<UpdateDatasetParameter[]>))]
+        [JsonConverter(typeof(ParametersConverter))]
         public List<IUpdateDatasetParameter> Parameters { get; }
 
         [JsonProperty()]
         public int DefaultTimeout { get; }
+
+        private class ParametersConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType)
+            {
+                return true;
+            }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                var items = serializer.Deserialize<UpdateDatasetParameter[]>(reader);
+                return items == null ? null : new List<IUpdateDatasetParameter>(items);
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                serializer.Serialize(writer, value);
+            }
+        }
     }
 }
