@@ -82,6 +82,24 @@ public class EvaluationTests
     }
 
     /// <summary>
+    /// The ΔE-family limit gates the result whether or not it is flagged as key, and a key-flagged
+    /// limit of another attribute (ΔL*) beside it does not take its place.
+    /// </summary>
+    [Fact]
+    public void TheDeltaEFamilyLimitIsSelectedEvenWhenItIsNotFlaggedAsKey()
+    {
+        var deltaE = new ToleranceIlluminantLimitConfiguration(AttributeTypeCore.DeltaE.AttributeOid, Guid.Empty,
+            false, false, null, OuterLimit, null, null, InnerLimit, OuterLimit, null);
+        var deltaL = new ToleranceIlluminantLimitConfiguration(AttributeTypeCore.DeltaL.AttributeOid, Guid.Empty,
+            true, false, null, OuterLimit, null, null, InnerLimit, OuterLimit, null);
+
+        Assert.Same(deltaE, Selvera.Evaluation.Application.Mappers.DeltaEFamilyToleranceSelector.SelectKeyConfiguration(
+            [new ToleranceIlluminantLimit(IlluminantObserverEnum.D65Ten, [deltaE])], IlluminantObserverEnum.D65Ten));
+        Assert.Same(deltaE, Selvera.Evaluation.Application.Mappers.DeltaEFamilyToleranceSelector.SelectKeyConfiguration(
+            [new ToleranceIlluminantLimit(IlluminantObserverEnum.D65Ten, [deltaL, deltaE])], IlluminantObserverEnum.D65Ten));
+    }
+
+    /// <summary>
     /// 170's and 199's registrations as Startup.ConfigureServices makes them, with the store's
     /// context provider swapped for one on an in-memory database, as SQL Server is not at hand.
     /// </summary>

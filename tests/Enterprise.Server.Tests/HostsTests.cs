@@ -83,6 +83,9 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
 
         Assert.Equal("Healthy", await Http.GetStringAsync(api.Url + "/ping"));
         Assert.Contains("/api/Templates", await Http.GetStringAsync(api.Url + "/swagger/v1/swagger.json"));
+        // A monitoring probe without a metrics query, with and without a platform, is answered.
+        Assert.Equal(200, (int)(await Http.GetAsync(api.Url + "/api/v1/health")).StatusCode);
+        Assert.Equal(200, (int)(await Http.GetAsync(api.Url + "/api/v1/health/local")).StatusCode);
     }
 
     [Fact]

@@ -13,6 +13,7 @@ using Selratia.Framework;
 using Selratia.DataImport.FileConversionUI;
 using Selratia.Domain.Abstractions.Factory;
 using Selratia.Permissions;
+using Selratia.RecipeCalculation.VisibilityPopups;
 using Selratia.Services.Legacy.Auth;
 using Xunit;
 
@@ -180,5 +181,45 @@ public class ClassicMenuCommandsTests
         var opened = Opened<ReportSettingsSelectionForm>(() => new EditRecipeReportTemplateCommand(new State(), "EditRecipeReportTemplate").Execute(Args()), boxes);
         Assert.Empty(boxes);
         Assert.Equal(1, opened);
+    }
+    /// <summary>
+    /// A user who may create new standards but not from a template gets no shade selection from the
+    /// "new standard from template" command.
+    /// </summary>
+    [Fact]
+    public void NewStandardFromTemplateCommandNeedsTheFromTemplatePermission()
+    {
+        SignIn(Permission.NewMasterstandardAllowed);
+        var boxes = new List<string>();
+        var opened = Opened<CatalogShadeSelectionForm>(() => new NewStandardFromTemplateCommand(new State(), "NewStandardFromTemplate").Execute(Args()), boxes);
+        Assert.Empty(boxes);
+        Assert.Equal(0, opened);
+    }
+
+    /// <summary>
+    /// A recipe template saved without a step's state row: loading that step's visibility popup and
+    /// pressing OK (which accepts every tab) stores nothing for it instead of throwing.
+    /// </summary>
+    [Theory]
+    [InlineData(typeof(VisibilityExpertsystemStepPopup))]
+    [InlineData(typeof(VisibilityFormulationStepPopup))]
+    [InlineData(typeof(VisibilityColorantStepPopup))]
+    [InlineData(typeof(VisibilityColorantSetStepPopup))]
+    [InlineData(typeof(VisibilityStandardStepPopup))]
+    public void StepPopupAcceptsATemplateWithoutItsStateRow(Type popupType)
+    {
+        DataImportTests.UseDesktopBindings();
+        var template = new Selratia.Biz.Temporary.ColormatchTemplateBO();
+        using var popup = (BaseVisibilityStepPopup)Activator.CreateInstance(popupType)!;
+        const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(BaseVisibilityStepPopup).GetProperty("ColormatchTemplate", hidden)!.SetValue(popup, template);
+        // Raises Load as showing the popup does.
+        typeof(UserControl).GetMethod("OnLoad", hidden)!.Invoke(popup, new object[] { EventArgs.Empty });
+
+        popupType.GetMethod("AcceptChanges", hidden)!.Invoke(popup, null);
+
+        Assert.Equal(0, template.ExpertSystemControlState.Count + template.FormulationControlState.Count
+            + template.ColorantsControlState.Count + template.ColorantSetSelectionControlState.Count
+            + template.StandardSelectionControlState.Count);
     }
 }

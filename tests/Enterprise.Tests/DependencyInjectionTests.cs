@@ -113,5 +113,16 @@ namespace Enterprise.Tests
 
             Assert.Same(logger, collection.ObjectFactory.CreateLogger(typeof(Greeter)));
         }
+
+        /// <summary>A factory made from a built provider (a scope's) still answers which type a service is bound to.</summary>
+        [Fact]
+        public void FactoryBuiltFromAProviderReturnsTheBinding()
+        {
+            var services = new ServiceCollection();
+            services.AddTransient<IGreeter, Greeter>();
+            var factory = new MicrosoftDependencyInjectionObjectFactory(services.BuildServiceProvider());
+
+            Assert.Equal(typeof(Greeter), factory.GetBinding(typeof(IGreeter)));
+        }
     }
 }

@@ -60,5 +60,53 @@ namespace Enterprise.Tests
                 Assert.Equal("dbo.CanPrice", TableOf<CanPrice>());
             }
         }
+
+        /// <summary>A compressor that gives the same text for any input.</summary>
+        private sealed class FixedCompressor : Selratia.Domain.Interfaces.Services.IStreamCompressor
+        {
+            public string Compress(string strInput) => "blob";
+            public string Compress(Action<System.IO.Stream> writeAction) => "blob";
+            public string Compress(System.Data.DataSet dataSet) => "blob";
+            public void DeCompress(System.Data.DataSet dataSet, string base64String) { }
+            public string DeCompress(string base64String) => base64String;
+            public System.IO.Stream DeCompressIntoStream(string base64String) => new System.IO.MemoryStream();
+            public Td DeCompressToDataSet<Td>(string base64String) where Td : System.Data.DataSet, new() => new Td();
+            public Td DeCompressToDataSet<Td>(string base64String, System.Data.XmlReadMode mode) where Td : System.Data.DataSet, new() => new Td();
+        }
+
+        /// <summary>
+        /// Saving a result whose template data is unchanged keeps its shared blob, even when the
+        /// stored key was written by another process (string hashes differ between processes).
+        /// </summary>
+        [Fact]
+        public void SaveTemplateDataHandlerKeepsAnUnchangedBlobWhoseStoredKeyDiffers()
+        {
+            var handler = new Selratia.Persistence.Common.Handlers.ResultHandler.SaveTemplateDataHandler<Selratia.Domain.DbEntities.JobAggregate.Result>(
+                new FixedCompressor(), null);
+            var result = new Selratia.Domain.DbEntities.JobAggregate.Result { TemplateData = new Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob.ColormatchTemplateData() };
+            handler.Process(new List<Selratia.Domain.DbEntities.JobAggregate.Result> { result });
+            var stored = result.SharedBlobTemplateData;
+            stored.Hashkey = "key-from-another-process";
+
+            handler.Process(new List<Selratia.Domain.DbEntities.JobAggregate.Result> { result });
+
+            Assert.Same(stored, result.SharedBlobTemplateData);
+        }
+
+        /// <summary>A cancelled save counts as finished (failed), so the monitor does not stay busy.</summary>
+        [Fact]
+        public async System.Threading.Tasks.Task DataMonitorCountsACancelledSaveAsFinished()
+        {
+            var monitor = new Selratia.Persistence.WebApiPersistence.Client.DataMonitor();
+            var save = new System.Threading.Tasks.TaskCompletionSource<System.Net.Http.HttpResponseMessage>();
+            monitor.MonitorSave(typeof(CanPrice), save.Task);
+
+            save.SetCanceled();
+            for (var i = 0; i < 100 && monitor.NoOfRunningTasks > 0; i++)
+                await System.Threading.Tasks.Task.Delay(20);
+
+            Assert.Equal(0, monitor.NoOfRunningTasks);
+            Assert.Equal(Selratia.Domain.Constants.MonitorStatus.Failed, monitor.Status);
+        }
     }
 }

@@ -195,5 +195,28 @@ namespace Enterprise.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// 159's breakdown levels are stored as invariant text and read back the same under a
+        /// decimal-comma culture.
+        /// </summary>
+        [Fact]
+        public void DoubleListRoundTripKeepsValuesUnderADecimalCommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var service = new Selratia.EditSample.EditSampleService(null, null, null);
+                var text = service.DoubleListToString(new List<double> { 0.5, 2, 37.25 });
+
+                Assert.Equal("0.5;2;37.25", text);
+                Assert.Equal(new List<double> { 0.5, 2, 37.25 }, service.StringToDoubleList(text));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

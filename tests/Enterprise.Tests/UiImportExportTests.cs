@@ -68,5 +68,34 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "5 l" }, panel.CanDictionary.Keys.Select(c => c.Name).ToArray());
             host.Close();
         }
+
+        /// <summary>
+        /// AS400 conversion writes into an existing output file (the command line reuses a temporary one):
+        /// what an earlier, longer conversion left there is gone afterwards.
+        /// </summary>
+        [Fact]
+        public void As400ConverterReplacesTheWholeOutputFile()
+        {
+            var input = System.IO.Path.GetTempFileName();
+            var output = System.IO.Path.GetTempFileName();
+            try
+            {
+                // A line of 81 characters or fewer holds no recipe header, so nothing is written.
+                System.IO.File.WriteAllText(input, "short line" + System.Environment.NewLine);
+                System.IO.File.WriteAllText(output, "stale output of an earlier conversion" + System.Environment.NewLine);
+
+                using (var form = new Selratia.ImportExportUI.AS400CSVConverterForm(new Dictionary<string, string>(), new Dictionary<string, string>()))
+                {
+                    form.Convert(input, output);
+                }
+
+                Assert.DoesNotContain("earlier conversion", System.IO.File.ReadAllText(output));
+            }
+            finally
+            {
+                System.IO.File.Delete(input);
+                System.IO.File.Delete(output);
+            }
+        }
     }
 }
