@@ -438,22 +438,7 @@ namespace ObriLin.Web.SessionExecution
                         
                         foreach (var otherItem in otherItems)
                         {
-                            if (otherItem is ExecuteJavaScriptCommandCacheItem jsItem)
-                            {
-                                await serverToClientExecutionCache.webViewClient.SendExecuteJavaScriptCommand(
-                                    jsItem.RamphastosPath, jsItem.FunctionName, jsItem.Parameters,
-                                    jsItem.Controller, jsItem.ConnectionInfo);
-                            }
-                            else if (otherItem is UpdateRoutingUrlCacheItem routingItem)
-                            {
-                                await serverToClientExecutionCache.webViewClient.SendUpdateRoutingUrl(
-                                    routingItem.RoutingUrl, routingItem.Controller);
-                            }
-                            else if (otherItem is RequestHtmlDomSnapshotCacheItem snapshotItem)
-                            {
-                                await serverToClientExecutionCache.webViewClient.SendRequestHtmlDomSnapshot(
-                                    snapshotItem.ResultId, snapshotItem.Controller);
-                            }
+                            await SendAsync(serverToClientExecutionCache.webViewClient, otherItem);
                         }
 
                         // Anything enqueued while the refreshes were being awaited stays queued
@@ -478,49 +463,7 @@ namespace ObriLin.Web.SessionExecution
                             
                             if (serverToClientExecutionCache.queue.TryDequeue(out var item))
                             {
-                                if (item is UpdateViewModelPropertiesCacheItem updateViewModelPropertiesCacheItem)
-                                {
-                                    await serverToClientExecutionCache.webViewClient.SendUpdateViewModelProperties(
-                                        updateViewModelPropertiesCacheItem.DeltaList,
-                                        updateViewModelPropertiesCacheItem.Controller,
-                                        updateViewModelPropertiesCacheItem.ConnectionInfo);
-                                }
-                                else if (item is UpdateViewModeCacheItem updateViewModeCacheItem)
-                                {
-                                    await serverToClientExecutionCache.webViewClient.SendUpdateViewModel(
-                                        updateViewModeCacheItem.ViewModel,
-                                        updateViewModeCacheItem.Controller,
-                                        updateViewModeCacheItem.ConnectionInfo);
-                                }
-                                else if (item is UpdateSharedObjectCacheItem updateSharedObjectCacheItem)
-                                {
-                                    await serverToClientExecutionCache.webViewClient.SendUpdateSharedObject(
-                                        updateSharedObjectCacheItem.Id,
-                                        updateSharedObjectCacheItem.SharedObject,
-                                        updateSharedObjectCacheItem.Controller,
-                                        updateSharedObjectCacheItem.ConnectionInfo);
-                                }
-                                else if (item is ExecuteJavaScriptCommandCacheItem executeJavaScriptCommandCacheItem)
-                                {
-                                    await serverToClientExecutionCache.webViewClient.SendExecuteJavaScriptCommand(
-                                        executeJavaScriptCommandCacheItem.RamphastosPath,
-                                        executeJavaScriptCommandCacheItem.FunctionName,
-                                        executeJavaScriptCommandCacheItem.Parameters,
-                                        executeJavaScriptCommandCacheItem.Controller,
-                                        executeJavaScriptCommandCacheItem.ConnectionInfo);
-                                }
-                                else if (item is UpdateRoutingUrlCacheItem updateRoutingUrlCacheItem)
-                                {
-                                    await serverToClientExecutionCache.webViewClient.SendUpdateRoutingUrl(
-                                        updateRoutingUrlCacheItem.RoutingUrl,
-                                        updateRoutingUrlCacheItem.Controller);
-                                }
-                                else if (item is RequestHtmlDomSnapshotCacheItem requestHtmlDomSnapshotCacheItem)
-                                {
-                                    await serverToClientExecutionCache.webViewClient.SendRequestHtmlDomSnapshot(
-                                        requestHtmlDomSnapshotCacheItem.ResultId,
-                                        requestHtmlDomSnapshotCacheItem.Controller);
-                                }
+                                await SendAsync(serverToClientExecutionCache.webViewClient, item);
                             }
                         }
                     }
@@ -541,6 +484,54 @@ namespace ObriLin.Web.SessionExecution
                 }
             }
         }
+        /// <summary>Sends one queued item to the client with the call that its kind needs.</summary>
+        private static async Task SendAsync(RamphastosWebViewClient webViewClient, ICacheItem item)
+        {
+            if (item is UpdateViewModelPropertiesCacheItem updateViewModelPropertiesCacheItem)
+            {
+                await webViewClient.SendUpdateViewModelProperties(
+                    updateViewModelPropertiesCacheItem.DeltaList,
+                    updateViewModelPropertiesCacheItem.Controller,
+                    updateViewModelPropertiesCacheItem.ConnectionInfo);
+            }
+            else if (item is UpdateViewModeCacheItem updateViewModeCacheItem)
+            {
+                await webViewClient.SendUpdateViewModel(
+                    updateViewModeCacheItem.ViewModel,
+                    updateViewModeCacheItem.Controller,
+                    updateViewModeCacheItem.ConnectionInfo);
+            }
+            else if (item is UpdateSharedObjectCacheItem updateSharedObjectCacheItem)
+            {
+                await webViewClient.SendUpdateSharedObject(
+                    updateSharedObjectCacheItem.Id,
+                    updateSharedObjectCacheItem.SharedObject,
+                    updateSharedObjectCacheItem.Controller,
+                    updateSharedObjectCacheItem.ConnectionInfo);
+            }
+            else if (item is ExecuteJavaScriptCommandCacheItem executeJavaScriptCommandCacheItem)
+            {
+                await webViewClient.SendExecuteJavaScriptCommand(
+                    executeJavaScriptCommandCacheItem.RamphastosPath,
+                    executeJavaScriptCommandCacheItem.FunctionName,
+                    executeJavaScriptCommandCacheItem.Parameters,
+                    executeJavaScriptCommandCacheItem.Controller,
+                    executeJavaScriptCommandCacheItem.ConnectionInfo);
+            }
+            else if (item is UpdateRoutingUrlCacheItem updateRoutingUrlCacheItem)
+            {
+                await webViewClient.SendUpdateRoutingUrl(
+                    updateRoutingUrlCacheItem.RoutingUrl,
+                    updateRoutingUrlCacheItem.Controller);
+            }
+            else if (item is RequestHtmlDomSnapshotCacheItem requestHtmlDomSnapshotCacheItem)
+            {
+                await webViewClient.SendRequestHtmlDomSnapshot(
+                    requestHtmlDomSnapshotCacheItem.ResultId,
+                    requestHtmlDomSnapshotCacheItem.Controller);
+            }
+        }
+
 
         /// <summary>
         /// Every Queue method enqueues first and then registers the cache, so the timer never finds
