@@ -303,10 +303,9 @@ namespace SelreRelMsezCfezBase
                 }
                 finally
                 {
-                    var timer = pollTimer;
-                    if (timer != null && ReferenceEquals(timer, sender))
+                    if (ReferenceEquals(pollTimer, sender))
                     {
-                        timer.Enabled = true;
+                        ((System.Timers.Timer)sender).Enabled = true;
                     }
                     Monitor.Exit(measurementLock);
                 }
