@@ -102,7 +102,7 @@ public class ColorPreviewCalculator : IColorPreviewCalculator
                   {
                   }
 
-                  if (basicPigs[i].OpticalData?.PigmentOpticalDataDto == null)
+                  if (i == basicPigs.Count || basicPigs[i].OpticalData?.PigmentOpticalDataDto == null)
                   {
                     currentIngredient.DisplayColorOverWhiteBlack = "";
                   }
