@@ -282,6 +282,7 @@ namespace Selratia.Biz.Recipe
             }
             finally
             {
+                DestroyBackgroundCalculators(false);
                 // Listeners are told that the run finished even when it fails or is cancelled.
                 if (RecipeCalculationFinished != null)
                 {
@@ -322,6 +323,10 @@ namespace Selratia.Biz.Recipe
                 // error
                 if (numberOfStartedCalculators > 3 * (numberOfBackgroundCalculators + 1))
                 {
+                    lock (workSampleQueue)
+                    {
+                        workSampleQueue.Clear();
+                    }
                     if (asynchBackgroundWorker != null && !asynchBackgroundWorker.CancellationPending)
                     {
                         asynchBackgroundWorker.CancelAsync();
@@ -345,7 +350,7 @@ namespace Selratia.Biz.Recipe
         {
             try
             {
-                foreach (BackgroundCalculator backgroundCalculator in backgroundCalculators)
+                foreach (BackgroundCalculator backgroundCalculator in new List<BackgroundCalculator>(backgroundCalculators))
                 {
                     backgroundCalculator.CancelAsync();
                     // A worker that is sleeping, either while idle or in the producer's
@@ -475,6 +480,7 @@ namespace Selratia.Biz.Recipe
 
                 SampleBO recipe = new SampleBO();
                 RecipeSummaryDS recipeSummary = new RecipeSummaryDS();
+                Dictionary<Guid, int> subTemplateIndexBySampleOid = new Dictionary<Guid, int>();
 
                 SampleBO targetSampleBoCorrected = null;
 
@@ -607,6 +613,11 @@ namespace Selratia.Biz.Recipe
                             calculationParametersRow.Volumetric, 
                             noIncinerationOnly);
 
+                        foreach (SampleDS.SampleRow tempRecipeRow in tempRecipe.Sample)
+                        {
+                            subTemplateIndexBySampleOid[tempRecipeRow.Sample_OID] = n;
+                        }
+
                         recipe.Merge(tempRecipe);
                         recipeSummary.Merge(tempRecipeSummary);
 
@@ -671,7 +682,9 @@ namespace Selratia.Biz.Recipe
 
                     if (IsRecipeGoodEnough(deltaE, cost, contrast, mi1, mi2, template))
                     {
-                        bgCalculator.GoodRecipes.Add(new CalculationResult(recipe, targetSampleBo, recipeSummary, template, 0, deltaE));
+                        int subTemplateIndex;
+                        subTemplateIndexBySampleOid.TryGetValue(recipe.Sample[0].Sample_OID, out subTemplateIndex);
+                        bgCalculator.GoodRecipes.Add(new CalculationResult(recipe, targetSampleBo, recipeSummary, template, subTemplateIndex, deltaE));
                         // This stops trying further templates for this sample only, not the batch.
                         if (stopAtFirstGoodRecipe) break;
                     }
@@ -1318,25 +1331,28 @@ namespace Selratia.Biz.Recipe
 
         internal void AddNotMatchedStandard(SampleBO standard, bool isError)
         {
-            if (NotMatchedStandards == null)
+            lock (errorReportLock)
             {
-                NotMatchedStandards = new List<NotMatchedStandard>();
-            }
-
-            NotMatchedStandards.Add(new NotMatchedStandard(standard.Sample[0].ColorPreview, standard.Sample[0].Name, standard.Sample[0].Sample_OID, standard.Sample[0].SampleType));
-            string errorOrNoMatch = isError ? LiteralsResx.ERROR : LiteralsResx.NoMatch;
-            // Newest entries come first.
-            ErrorReport = standard.Sample[0].Name + "\t" + errorOrNoMatch + Environment.NewLine + ErrorReport;
-
-            // Memory is checked on every 100th call. Under bad memory the list is cleared, but the
-            // text report is kept with a warning added in front.
-            if (++memoryConditionCheckCounter % 100 == 0)
-                if (MemoryInfoService.IsMemoryConditionBad())
+                if (NotMatchedStandards == null)
                 {
-                    Log.Error("Bad memory condition detected. Clearing list of not matched standards!");
-                    ErrorReport = $"{LiteralsResx.WARNING} : {LiteralsResx.MEMORY}{Environment.NewLine}{ErrorReport}";
-                    NotMatchedStandards.Clear();
+                    NotMatchedStandards = new List<NotMatchedStandard>();
                 }
+
+                NotMatchedStandards.Add(new NotMatchedStandard(standard.Sample[0].ColorPreview, standard.Sample[0].Name, standard.Sample[0].Sample_OID, standard.Sample[0].SampleType));
+                string errorOrNoMatch = isError ? LiteralsResx.ERROR : LiteralsResx.NoMatch;
+                // Newest entries come first.
+                ErrorReport = standard.Sample[0].Name + "\t" + errorOrNoMatch + Environment.NewLine + ErrorReport;
+
+                // Memory is checked on every 100th call. Under bad memory the list is cleared, but the
+                // text report is kept with a warning added in front.
+                if (++memoryConditionCheckCounter % 100 == 0)
+                    if (MemoryInfoService.IsMemoryConditionBad())
+                    {
+                        Log.Error("Bad memory condition detected. Clearing list of not matched standards!");
+                        ErrorReport = $"{LiteralsResx.WARNING} : {LiteralsResx.MEMORY}{Environment.NewLine}{ErrorReport}";
+                        NotMatchedStandards.Clear();
+                    }
+            }
         }
 
         /// <summary>
@@ -1422,10 +1438,9 @@ namespace Selratia.Biz.Recipe
             public void LoadTemplate(ColorantSetBO colorantSet)
             {
                 // results
-                var resultDo = new ResultDO();
+                using var resultDo = new ResultDO();
                 resultDs = new ResultDS();
                 resultDo.GetResult(resultDs, guid);
-                resultDo.Dispose();
 
                 resultRow = null;
                 int maxSequence = int.MinValue;
@@ -1975,8 +1990,12 @@ namespace Selratia.Biz.Recipe
                     while ((!CancellationPending) && (batchRecipeCalculator.backgroundCalculators != null))
                     {
                         // check if execution is suspended
-                        batchRecipeCalculator.SuspendMutex.WaitOne();
-                        batchRecipeCalculator.SuspendMutex.ReleaseMutex();
+                        Mutex suspendMutex = batchRecipeCalculator.SuspendMutex;
+                        if (suspendMutex != null)
+                        {
+                            suspendMutex.WaitOne();
+                            suspendMutex.ReleaseMutex();
+                        }
 
                         SampleBO sampleBo = null;
                         lock (inputQueue)
@@ -2018,17 +2037,19 @@ namespace Selratia.Biz.Recipe
                                         }
                                         else
                                         {
-                                            // The requeue happens inside errorReportLock but not
+                                            // The requeue happens inside errorReportLock and
                                             // under the inputQueue lock that the producer and the
                                             // other workers use.
-                                            inputQueue.Enqueue(sampleBo);
+                                            lock (inputQueue)
+                                                inputQueue.Enqueue(sampleBo);
                                             numberOfRetriesPerSample[sampleBo.Sample[0].Sample_OID] = ++retries;
                                         }
                                     }
                                     else
                                     {
                                         numberOfRetriesPerSample.Add(sampleBo.Sample[0].Sample_OID, 1);
-                                        inputQueue.Enqueue(sampleBo);
+                                        lock (inputQueue)
+                                            inputQueue.Enqueue(sampleBo);
                                     }
                                 }
                                 // Rethrowing ends this worker with the exception as its Result,
