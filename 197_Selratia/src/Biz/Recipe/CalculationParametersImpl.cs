@@ -109,14 +109,15 @@ public class CalculationParametersImpl : BOImpl, ICalculationParameters
 
     public int NumberOfRecipes
     {
-        // A null column reads as 0. The setter compares against the raw column, so writes are
-        // always checked against the stored value.
+        // A null column reads as 0. The setter compares against the raw column only when it holds
+        // a value, so a null column always takes the write.
         get => CalculationParametersRow.IsNumberOfRecipesNull()
             ? 0
             : CalculationParametersRow.NumberOfRecipes;
         set
         {
-            if (value == CalculationParametersRow.NumberOfRecipes)
+            if (!CalculationParametersRow.IsNumberOfRecipesNull() &&
+                value == CalculationParametersRow.NumberOfRecipes)
                 return;
             CalculationParametersRow.NumberOfRecipes = value;
             Changed("NumberOfRecipes");
@@ -458,7 +459,8 @@ public class CalculationParametersImpl : BOImpl, ICalculationParameters
             : CalculationParametersRow.MaxDeltaE;
         set
         {
-            if (Math.Abs(value - CalculationParametersRow.MaxDeltaE) < 1e-07)
+            if (!CalculationParametersRow.IsMaxDeltaENull() &&
+                Math.Abs(value - CalculationParametersRow.MaxDeltaE) < 1e-07)
                 return;
             CalculationParametersRow.MaxDeltaE = value;
             Changed("MaxDeltaE");
@@ -487,7 +489,8 @@ public class CalculationParametersImpl : BOImpl, ICalculationParameters
             : CalculationParametersRow.Geometry;
         set
         {
-            if (value == CalculationParametersRow.Geometry)
+            if (!CalculationParametersRow.IsGeometryNull() &&
+                value == CalculationParametersRow.Geometry)
                 return;
             CalculationParametersRow.Geometry = value;
             Changed("Geometry");
@@ -518,7 +521,8 @@ public class CalculationParametersImpl : BOImpl, ICalculationParameters
         get => !CalculationParametersRow.IsThicknessFromStandardNull() && CalculationParametersRow.ThicknessFromStandard;
         set
         {
-            if (value == CalculationParametersRow.ThicknessFromStandard)
+            if (!CalculationParametersRow.IsThicknessFromStandardNull() &&
+                value == CalculationParametersRow.ThicknessFromStandard)
                 return;
             CalculationParametersRow.ThicknessFromStandard = value;
             Changed("ThicknessFromStandard");
@@ -547,7 +551,8 @@ public class CalculationParametersImpl : BOImpl, ICalculationParameters
         get => !calculationParametersRow.IsThicknessFromStandardNull() && calculationParametersRow.ThicknessFromStandard;
         set
         {
-            if (value == calculationParametersRow.ThicknessFromStandard)
+            if (!calculationParametersRow.IsThicknessFromStandardNull() &&
+                value == calculationParametersRow.ThicknessFromStandard)
                 return;
             calculationParametersRow.ThicknessFromStandard = value;
             Changed("ThicknessFromStandard");
@@ -606,7 +611,8 @@ public class CalculationParametersImpl : BOImpl, ICalculationParameters
             : sortWeightRow.Mode;
         set
         {
-            if (value == sortWeightRow.Mode)
+            if (!sortWeightRow.IsModeNull() &&
+                value == sortWeightRow.Mode)
                 return;
             sortWeightRow.Mode = value;
             Changed("Mode");
