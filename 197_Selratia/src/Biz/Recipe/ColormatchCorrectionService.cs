@@ -346,6 +346,7 @@ namespace Selratia.Biz.Recipe
                     volumetric,
                     geometry);
                 measuredWavelengths = bestFitSpectrumConditions.GetSpectrumFormat().ValuesCount;
+                spectrumConditionsRow = bestFitSpectrumConditions.SpectrumConditions[0];
                 colorantSetBO.SetTargetSpectrumConditions(bestFitSpectrumConditions);
 
                 pigments = SePigmentWrapper.GetPigmentsForCorrection(
@@ -359,7 +360,7 @@ namespace Selratia.Biz.Recipe
                     RECIPE_WIZARD_MODE.CORRECT_RECIPE);
             }
 
-            // Target and samples are converted to the first best-fit conditions row, read before a
+            // Target and samples are converted to the first best-fit conditions row, read after a
             // possible MonoFlux rebuild.
             target.Convert(spectrumConditionsRow);
 
@@ -935,13 +936,18 @@ namespace Selratia.Biz.Recipe
                             scientificEngineModel.ToPredictionModelDto(),
                             expertKeys, 0)).Result;
 
+                    if (opt.is_error)
+                    {
+                        continue;
+                    }
+
                     var cor100PredictedSampleDto = opt.result;
 
                     cor100TargetSampleDto =
                         cor100TargetSampleDto.GetTargetSampleDto(cor100PredictedSampleDto);
                     cor100BatchResult = cor100BatchResult with { paste = cor100PredictedSampleDto.paste };
 
-                    if (opt.is_error || cor100PredictedSampleDto.delta_w[3] > 0.001)
+                    if (cor100PredictedSampleDto.delta_w[3] > 0.001)
                     {
                         continue;
                     }
@@ -1436,6 +1442,20 @@ namespace Selratia.Biz.Recipe
                         Log.Info(se); // ok, can happen
                         numErrorSEOps.Add(se);
                     }
+                    catch
+                    {
+                        if (solRow != null)
+                        {
+                            combinatoricsParams.Ingredient.FindByIngredient_OID(solRow.Ingredient_OID).fix = false;
+                        }
+
+                        if (ingiter != -1)
+                        {
+                            combinatoricsParams.Ingredient[ingiter].InCalculation = false;
+                        }
+
+                        throw;
+                    }
 
                     // An added colorant counts only if the recipe really uses it, at 0.0001 or
                     // more. Otherwise the trial duplicates the baseline.
@@ -1714,9 +1734,9 @@ namespace Selratia.Biz.Recipe
 
                 if (deltaE < targetDeltaE)
                 {
-                    // A hit below the target narrows the upper bracket to the batch amount
+                    // A hit below the target narrows the upper bracket to the batch addition
                     // actually reached, or to the tried ratio if none was stored.
-                    additiveRatioHigher = GetMaxBatchAmount(recipeList).GetValueOrDefault(calcedAdditiveRatio);
+                    additiveRatioHigher = (GetMaxBatchAmount(recipeList) - 100).GetValueOrDefault(calcedAdditiveRatio);
                     deltaEHigher = deltaE;
                 }
                 else
