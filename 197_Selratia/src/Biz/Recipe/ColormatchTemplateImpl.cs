@@ -83,7 +83,7 @@ public class ColormatchTemplateImpl : BOImpl
         {
             // Comparing before writing keeps an unchanged value from marking the row modified or
             // firing a change notification.
-            if (value == colorantsControlStateRow.IsColorantControlEnabled) return;
+            if (!colorantsControlStateRow.IsIsColorantControlEnabledNull() && value == colorantsControlStateRow.IsColorantControlEnabled) return;
             colorantsControlStateRow.IsColorantControlEnabled = value;
             // Notifies under the property name, not the column name. Bindings must subscribe to
             // the names used here.
@@ -148,11 +148,11 @@ public class ColormatchTemplateImpl : BOImpl
 
     public bool IsCustomPropertiesControlEnabled
     {
-        // Unlike the other enable flags, this getter does not map DBNull to false.
-        get => customPropertiesControlStateRow.IsCustomPropertiesControlEnabled;
+        // Like the other enable flags, a DBNull column reads as false.
+        get => !customPropertiesControlStateRow.IsIsCustomPropertiesControlEnabledNull() && customPropertiesControlStateRow.IsCustomPropertiesControlEnabled;
         set
         {
-            if (value == customPropertiesControlStateRow.IsCustomPropertiesControlEnabled) return;
+            if (!customPropertiesControlStateRow.IsIsCustomPropertiesControlEnabledNull() && value == customPropertiesControlStateRow.IsCustomPropertiesControlEnabled) return;
             customPropertiesControlStateRow.IsCustomPropertiesControlEnabled = value;
             Changed(nameof(IsCustomPropertiesControlEnabled));
         }
