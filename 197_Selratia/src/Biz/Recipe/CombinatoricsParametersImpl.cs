@@ -63,9 +63,9 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			// Changes smaller than 1E-07 are ignored and raise no change notification; reading a
-			// null column in this comparison may throw before the write happens.
-			if (Math.Abs(value - sumLimitsRow.BinderFix) >= 1E-07)
+			// Changes smaller than 1E-07 are ignored and raise no change notification; a null
+			// column is always written.
+			if (sumLimitsRow.IsBinderFixNull() || Math.Abs(value - sumLimitsRow.BinderFix) >= 1E-07)
 			{
 				sumLimitsRow.BinderFix = value;
 				Changed("BinderFix");
@@ -87,7 +87,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (Math.Abs(value - sumLimitsRow.BinderLower) >= 1E-07)
+			if (sumLimitsRow.IsBinderLowerNull() || Math.Abs(value - sumLimitsRow.BinderLower) >= 1E-07)
 			{
 				sumLimitsRow.BinderLower = value;
 				Changed("BinderLower");
@@ -109,7 +109,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (Math.Abs(value - sumLimitsRow.BinderUpper) >= 1E-07)
+			if (sumLimitsRow.IsBinderUpperNull() || Math.Abs(value - sumLimitsRow.BinderUpper) >= 1E-07)
 			{
 				sumLimitsRow.BinderUpper = value;
 				Changed("BinderUpper");
@@ -131,7 +131,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (Math.Abs(value - sumLimitsRow.ColorantsFix) >= 1E-07)
+			if (sumLimitsRow.IsColorantsFixNull() || Math.Abs(value - sumLimitsRow.ColorantsFix) >= 1E-07)
 			{
 				sumLimitsRow.ColorantsFix = value;
 				Changed("ColorantsFix");
@@ -153,7 +153,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (Math.Abs(value - sumLimitsRow.ColorantsLower) >= 1E-07)
+			if (sumLimitsRow.IsColorantsLowerNull() || Math.Abs(value - sumLimitsRow.ColorantsLower) >= 1E-07)
 			{
 				sumLimitsRow.ColorantsLower = value;
 				Changed("ColorantsLower");
@@ -175,7 +175,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (Math.Abs(value - sumLimitsRow.ColorantsUpper) >= 1E-07)
+			if (sumLimitsRow.IsColorantsUpperNull() || Math.Abs(value - sumLimitsRow.ColorantsUpper) >= 1E-07)
 			{
 				sumLimitsRow.ColorantsUpper = value;
 				Changed("ColorantsUpper");
@@ -199,7 +199,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		{
 			// Integer and boolean setters compare exactly and only notify when the value actually
 			// differs.
-			if (value != sumLimitsRow.NumberOfBinderLimits)
+			if (sumLimitsRow.IsNumberOfBinderLimitsNull() || value != sumLimitsRow.NumberOfBinderLimits)
 			{
 				sumLimitsRow.NumberOfBinderLimits = value;
 				Changed("NumberOfBinderLimits");
@@ -221,7 +221,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (value != sumLimitsRow.NumberOfColorantLimits)
+			if (sumLimitsRow.IsNumberOfColorantLimitsNull() || value != sumLimitsRow.NumberOfColorantLimits)
 			{
 				sumLimitsRow.NumberOfColorantLimits = value;
 				Changed("NumberOfColorantLimits");
@@ -262,7 +262,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (value != sumLimitsRow.MinMaxUnit)
+			if (sumLimitsRow.IsMinMaxUnitNull() || value != sumLimitsRow.MinMaxUnit)
 			{
 				sumLimitsRow.MinMaxUnit = value;
 				Changed("MinMaxUnit");
@@ -284,7 +284,7 @@ public class CombinatoricsParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (Math.Abs(value - sumLimitsRow.MinMaxBaseAmount) >= 1E-07)
+			if (sumLimitsRow.IsMinMaxBaseAmountNull() || Math.Abs(value - sumLimitsRow.MinMaxBaseAmount) >= 1E-07)
 			{
 				sumLimitsRow.MinMaxBaseAmount = value;
 				Changed("MinMaxBaseAmount");
