@@ -90,7 +90,7 @@ public class ExpertSystemParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (value != ExpertSystemParameterRow.LimitKind)
+			if (ExpertSystemParameterRow.IsLimitKindNull() || value != ExpertSystemParameterRow.LimitKind)
 			{
 				ExpertSystemParameterRow.LimitKind = value;
 				Changed("LimitKind");
@@ -115,7 +115,7 @@ public class ExpertSystemParametersImpl : BOImpl
 		set
 		{
 			// Differences below 1E-07 are treated as no change and do not call Changed.
-			if (Math.Abs(value - ExpertSystemParameterRow.DefaultValue) >= 1E-07)
+			if (ExpertSystemParameterRow.IsDefaultValueNull() || Math.Abs(value - ExpertSystemParameterRow.DefaultValue) >= 1E-07)
 			{
 				ExpertSystemParameterRow.DefaultValue = value;
 				Changed("DefaultValue");
@@ -137,7 +137,7 @@ public class ExpertSystemParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (value != ExpertSystemParameterRow.Memo)
+			if (ExpertSystemParameterRow.IsMemoNull() || value != ExpertSystemParameterRow.Memo)
 			{
 				ExpertSystemParameterRow.Memo = value;
 				Changed("Memo");
@@ -159,7 +159,7 @@ public class ExpertSystemParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (value != ExpertSystemParameterRow.ExpertOption_OID)
+			if (ExpertSystemParameterRow.IsExpertOption_OIDNull() || value != ExpertSystemParameterRow.ExpertOption_OID)
 			{
 				ExpertSystemParameterRow.ExpertOption_OID = value;
 				Changed("ExpertOption_OID");
@@ -181,7 +181,7 @@ public class ExpertSystemParametersImpl : BOImpl
 		[System.Diagnostics.DebuggerStepThrough]
 		set
 		{
-			if (value != ExpertSystemParameterRow.ExpertGroup_OID)
+			if (ExpertSystemParameterRow.IsExpertGroup_OIDNull() || value != ExpertSystemParameterRow.ExpertGroup_OID)
 			{
 				ExpertSystemParameterRow.ExpertGroup_OID = value;
 				Changed("ExpertGroup_OID");
