@@ -1363,7 +1363,6 @@ namespace Selratia.Biz.Sample
                 new LimitAttribute(limit, AttributeIndex.DeltaDensityDIN),
                 new LimitAttribute(limit, AttributeIndex.DeltaDensityLambdaMax),
                 new LimitAttribute(limit, AttributeIndex.GreyScaleISO),
-                new LimitAttribute(limit, AttributeIndex.StainingScaleRatingIso105A04),
                 new LimitAttribute(limit, AttributeIndex.ColorStrengthSUM),
                 new LimitAttribute(limit, AttributeIndex.ColorStrengthWSUM),
                 new LimitAttribute(limit, AttributeIndex.DeltaLprimeE00),
@@ -1422,6 +1421,7 @@ namespace Selratia.Biz.Sample
                 new LimitAttribute(limit, AttributeIndex.CorrectionFactorStrengthBaseY),
                 new LimitAttribute(limit, AttributeIndex.CorrectionFactorStrengthBaseZ),
                 new LimitAttribute(limit, AttributeIndex.CorrectionFactorStrengthBaseSUM),
+                new LimitAttribute(limit, AttributeIndex.CorrectionFactorStrengthBaseWSUM),
                 new LimitAttribute(limit, AttributeIndex.GreyScaleDifferenceIso105A04),
                 new LimitAttribute(limit, AttributeIndex.StainingScaleRatingIso105A04),
 
@@ -2089,10 +2089,9 @@ namespace Selratia.Biz.Sample
                 // An absolute limit compares magnitude, so −1.2 and 1.2 get the same rating.
                 colVal = Math.Abs(colVal);
                 upperLimitValue = (double)limitsRow[upperLimitAttr];
-                // Here the explicit-inner flag is read without a null check, unlike the interval
-                // branch below.
+                // A null explicit-inner flag counts as false, as in the interval branch below.
                 upperInnerLimitValue = GetInnerLimitValue(limitsRow, upperInnerLimitAttr, upperLimitValue,
-                    limitsRow.BorderlinePercentSafe, limitsRow.UseExplicitInnerLimits);
+                    limitsRow.BorderlinePercentSafe, (!limitsRow.IsUseExplicitInnerLimitsNull() && limitsRow.UseExplicitInnerLimits));
                 if (colVal <= upperInnerLimitValue)
                 {
                     return Passed_Constants.PASSED;
