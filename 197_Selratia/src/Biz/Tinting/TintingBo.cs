@@ -143,6 +143,12 @@ namespace Selratia.Biz.Tinting
             AsyncSearchBackgroundWorker.WorkerSupportsCancellation = true;
             AsyncSearchBackgroundWorker.DoWork += AsyncSearch_DoWork;
             AsyncSearchBackgroundWorker.RunWorkerCompleted += AsyncSearch_RunWorkerCompleted;
+            // On error the result cannot be read, so the callback is reached from here instead.
+            AsyncSearchBackgroundWorker.RunWorkerCompleted += (s, args) =>
+            {
+                if (args.Error != null && !args.Cancelled)
+                    completedCallback?.Invoke(s, args);
+            };
             // The callback travels as the worker argument and is handed back through the result.
             AsyncSearchBackgroundWorker.RunWorkerAsync(completedCallback);
         }
@@ -159,8 +165,8 @@ namespace Selratia.Biz.Tinting
         }
 
         /// <summary>
-        /// Logs any error, but still releases the worker and calls the callback, which must check
-        /// Error itself.
+        /// Logs any error, but still releases the worker. The callback, which must check Error
+        /// itself, is called from here, or after a failed run from the handler AsyncSearch adds.
         /// </summary>
         protected void AsyncSearch_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -174,10 +180,13 @@ namespace Selratia.Biz.Tinting
             if (e.Cancelled != false)
                 return;
 
-            AsyncSearchBackgroundWorker.Dispose();
-            AsyncSearchBackgroundWorker = null;
+            if (ReferenceEquals(sender, AsyncSearchBackgroundWorker))
+            {
+                AsyncSearchBackgroundWorker.Dispose();
+                AsyncSearchBackgroundWorker = null;
+            }
 
-            if (e.Result is RunWorkerCompletedEventHandler handler)
+            if (e.Error == null && e.Result is RunWorkerCompletedEventHandler handler)
             {
                 handler(sender, e);
             }
