@@ -72,8 +72,8 @@ namespace Selratia.BusinessLayer
         public bool CalculateCorrectedRecipe()
         {
             this.CheckCalculationParameters();
-            this.CheckTargetSample();
             this.CheckPhysicalSample();
+            this.CheckTargetSample();
             this.CheckColorantSet();
             this.CheckBacking();
             this.CheckPhysicalSampleBacking();
@@ -160,15 +160,14 @@ namespace Selratia.BusinessLayer
         }
 
         /// <summary>
-        /// The backing is read from the target sample's backing reference, so the target is ensured
-        /// first.
+        /// The backing is read from the target sample's backing reference, so CalculateCorrectedRecipe
+        /// loads the target before this runs.
         /// </summary>
         private void CheckBacking()
         {
 
             if (this.backing == null && this.Result != null)
             {
-                this.CheckTargetSample();
                 using (SampleDO sample = new SampleDO())
                 {
                     this.backing = new SampleBO();
