@@ -233,14 +233,16 @@ namespace Selratia.BusinessLayer
                                                 batchRecipeUpdater.ErrorReport = resultRow.Name + Environment.NewLine + batchRecipeUpdater.ErrorReport;
                                             else
                                             {
-                                                inputQueue.Enqueue(resultRow);
+                                                lock (inputQueue)
+                                                    inputQueue.Enqueue(resultRow);
                                                 numberOfRetriesPerResultRow[resultRow.Result_OID] = ++no;
                                             }
                                         }
                                         else
                                         {
                                             numberOfRetriesPerResultRow.Add(resultRow.Result_OID, 1);
-                                            inputQueue.Enqueue(resultRow);
+                                            lock (inputQueue)
+                                                inputQueue.Enqueue(resultRow);
                                         }
                                     }
 
@@ -313,6 +315,8 @@ namespace Selratia.BusinessLayer
                 resultOidList = new List<Guid>();
                 updatedCount = 0;
                 workResultQueue = new Queue<ResultDS.ResultRow>();
+                if (suspendMutex == null)
+                    suspendMutex = new Mutex();
                 colorantSetCache.Clear();
                 BuildFolderTrees();
 
@@ -335,6 +339,8 @@ namespace Selratia.BusinessLayer
             }
             finally
             {
+                if (backgroundUpdaters != null)
+                    DestroyBackgroundCalculators(false);
                 if (RecipeUpdateFinished != null)
                 {
                     RecipeUpdateFinished(this, new EventArgs());
@@ -398,6 +404,10 @@ namespace Selratia.BusinessLayer
                 // The limit counts every worker started, not the failures of one row.
                 if (numberOfStartedCalculators > (numberOfBackgroundCalculators + 1) * 3)
                 {
+                    lock (workResultQueue)
+                    {
+                        workResultQueue.Clear();
+                    }
                 if (asynchBackgroundWorker != null)
                     {
                         if (!asynchBackgroundWorker.CancellationPending)
@@ -426,7 +436,7 @@ namespace Selratia.BusinessLayer
         {
             try
             {
-                foreach (var background in backgroundUpdaters)
+                foreach (var background in new List<BackgroundUpdater>(backgroundUpdaters))
                 {
                     background.CancelAsync();
                     if(background.WorkerThread != null)
@@ -459,8 +469,8 @@ namespace Selratia.BusinessLayer
         /// </summary>
         private void EnqueueOneCalculation(ResultDS.ResultRow resultRow)
         {
-            // Assumes suspendMutex was created by AsynchronCalculation; called directly through
-            // SynchronCalculation it is null here.
+            // suspendMutex is created by AsynchronCalculation, or by SynchronCalculation when it
+            // is called directly.
             suspendMutex.WaitOne();
             suspendMutex.ReleaseMutex();
 
@@ -993,7 +1003,7 @@ namespace Selratia.BusinessLayer
                 // stored.
                 if (updateExistingRecipes)
                 {
-                    if (newRecipe != null)
+                    if (newRecipe != null && newRecipe.Sample.Count > 0)
                     {
                         newRecipe.CalculateLabAndColorPreview(true);
                         SaveNewSample(newRecipe);
@@ -1158,6 +1168,7 @@ namespace Selratia.BusinessLayer
                     obsoleteRootFolder = GetFolder(allFoldersBo, obsoleteRecipesRootId);
                 }
 
+                unchangedRootFolder = null;
                 if (updatedRecipesRootId != null && unchangedRecipesRootId != null && updatedRecipesRootId.Value == unchangedRecipesRootId.Value)
                 {
                     unchangedRootFolder = updatedRootFolder;
