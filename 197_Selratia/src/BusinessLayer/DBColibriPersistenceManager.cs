@@ -56,13 +56,17 @@ namespace Selratia.BusinessLayer
             {
                 if (ConnectionString.ToLower().StartsWith("http"))
                     return ConnectionString;
-                // Relies on the exact, case-sensitive key "Data Source=" being present. If it is
-                // missing, IndexOf returns -1 and parsing starts from character 17 of the string
-                // instead of failing.
-                var value = ConnectionString.Substring(ConnectionString.IndexOf("Data Source=", StringComparison.Ordinal) + "Data Source=".Length);
-                // The value must be followed by ';'. A trailing key with no semicolon makes
-                // IndexOf return -1 and Substring throw.
-                value = value.Substring(0, value.IndexOf(';'));
+                // Accepts the key "Data Source=" or "Server=" in any case. If neither is present,
+                // an InvalidOperationException is thrown.
+                var key = ConnectionString.IndexOf("Data Source=", StringComparison.OrdinalIgnoreCase) >= 0 ? "Data Source=" : "Server=";
+                var start = ConnectionString.IndexOf(key, StringComparison.OrdinalIgnoreCase);
+                if (start < 0)
+                    throw new InvalidOperationException("The connection string has no data source.");
+                var value = ConnectionString.Substring(start + key.Length);
+                // The value ends at the next ';' or at the end of the string.
+                var end = value.IndexOf(';');
+                if (end >= 0)
+                    value = value.Substring(0, end);
                 // "(local)" is replaced so callers get a real host name, e.g. "(local)\SQLEXPRESS"
                 // becomes "PC01\SQLEXPRESS" on machine PC01.
                 value = value.Replace("(local)", System.Environment.MachineName);
@@ -71,7 +75,7 @@ namespace Selratia.BusinessLayer
         }
 
         /// <summary>
-        /// Same parsing rules as DataSource: the key is case-sensitive and must be followed by ';'.
+        /// Same parsing rules as DataSource, with the key "Initial Catalog=" or "Database=".
         /// HTTP endpoints are returned unchanged.
         /// </summary>
         public string InitialCatalog
@@ -80,8 +84,14 @@ namespace Selratia.BusinessLayer
             {
                 if (ConnectionString.ToLower().StartsWith("http"))
                     return ConnectionString;
-                var value = ConnectionString.Substring(ConnectionString.IndexOf("Initial Catalog=", StringComparison.Ordinal) + "Initial Catalog=".Length);
-                value = value.Substring(0, value.IndexOf(';'));
+                var key = ConnectionString.IndexOf("Initial Catalog=", StringComparison.OrdinalIgnoreCase) >= 0 ? "Initial Catalog=" : "Database=";
+                var start = ConnectionString.IndexOf(key, StringComparison.OrdinalIgnoreCase);
+                if (start < 0)
+                    throw new InvalidOperationException("The connection string has no initial catalog.");
+                var value = ConnectionString.Substring(start + key.Length);
+                var end = value.IndexOf(';');
+                if (end >= 0)
+                    value = value.Substring(0, end);
                 return value;
             }
         }
