@@ -41,7 +41,7 @@ namespace Selratia.BusinessLayer
         /// Loads the full industry list once, then copies only the requested industries with their
         /// links and sub-industries into a new DataSet. An id that is not found gives a null row,
         /// and the GetIndustry_SubIndustryRows call then throws. A sub-industry shared by two
-        /// requested industries is imported once for each of them.
+        /// requested industries is imported only once.
         /// </summary>
         public IndustrySubIndustryDS GetIndustrSubIndustry(Guid[] industries)
         {
@@ -61,7 +61,10 @@ namespace Selratia.BusinessLayer
                 
                 for (int j = 0; j < isiRows.Length; j++)
                 {
-                    returnDS.SubIndustry.ImportRow(isiRows[j].SubIndustryRow);
+                    if (returnDS.SubIndustry.FindBySubIndustry_OID(isiRows[j].SubIndustry_OID) == null)
+                    {
+                        returnDS.SubIndustry.ImportRow(isiRows[j].SubIndustryRow);
+                    }
                     returnDS.Industry_SubIndustry.ImportRow(isiRows[j]);
                 }
             }
