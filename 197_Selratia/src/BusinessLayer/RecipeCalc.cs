@@ -694,6 +694,7 @@ namespace Selratia.BusinessLayer
                 Log.Error(e.Message, e);
                 errorMessage = e.Message + Environment.NewLine + e;
                 feasibilityResult = FeasibilityResult.Error;
+                return;
             }
             if (recipesBo != null && recipesBo.Sample.Count > 0)
             {
@@ -899,20 +900,19 @@ namespace Selratia.BusinessLayer
             }
             if (!string.IsNullOrEmpty(m1Illuminant))
             {
-                // All three metamerism illuminants are written into Light[1], so when more than
-                // one is set, the last one wins. Each one still enables its own ShowMetamerism
-                // flag.
+                // Each metamerism illuminant is written into its own light slot and enables its
+                // own ShowMetamerism flag.
                 calcParamsBo.Light[1].Illuminant = m1Illuminant;
                 calcParamsBo.CalculationParameters[0].ShowMetamerism1 = true;
             }
             if (!string.IsNullOrEmpty(m2Illuminant))
             {
-                calcParamsBo.Light[1].Illuminant = m2Illuminant;
+                calcParamsBo.Light[2].Illuminant = m2Illuminant;
                 calcParamsBo.CalculationParameters[0].ShowMetamerism2 = true;
             }
             if (!string.IsNullOrEmpty(m3Illuminant))
             {
-                calcParamsBo.Light[1].Illuminant = m3Illuminant;
+                calcParamsBo.Light[3].Illuminant = m3Illuminant;
                 calcParamsBo.CalculationParameters[0].ShowMetamerism3 = true;
             }
             if (scientificEngineModel != ScientificEngineModel.Na)
@@ -945,8 +945,8 @@ namespace Selratia.BusinessLayer
                 {
                     SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.Binder, mandatoryBinderProductCode);
                     SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.White, mandatoryWhiteProductCode);
-                    // The black code is matched against White-type ingredients.
-                    SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.White, mandatoryBlackProductCode);
+                    // The black code is matched against black colorant ingredients.
+                    SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.BlackColorant, mandatoryBlackProductCode);
                     SetIngredientProductCodeOrNameToMandatory(ingr, cp, IngredientType.Effectpigment, mandatoryEffectPigProductCode);
                 }
             }
