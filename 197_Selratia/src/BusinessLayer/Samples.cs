@@ -577,8 +577,6 @@ namespace Selratia.BusinessLayer
                         sampleDo.GetSample(oneSample, sampleDs.Sample[j].Backing_Sample_OID);
                     }
 
-                    sampleResult.SpectrumConditions.FindBySpectrumConditions_OID(oneSample.SpectrumConditions[0].SpectrumConditions_OID);
-
                     sampleResult.Merge(oneSample);
                 }
 
