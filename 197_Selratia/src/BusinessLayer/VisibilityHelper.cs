@@ -47,9 +47,8 @@ namespace Selratia.BusinessLayer
         {
             foreach (DataRow row in table.Rows)
             {
-                // This check casts Name without a null test, so a row without a name would throw
-                // here.
-                if ((string) row[COLUMN_NAME] == name)
+                // A row without a name is skipped here.
+                if (!row.IsNull(COLUMN_NAME) && (string) row[COLUMN_NAME] == name)
                 {
                     if (row.IsNull(COLUMN_STEP_IS_VISIBLE))
                     {
@@ -83,7 +82,7 @@ namespace Selratia.BusinessLayer
         {
             foreach (DataRow row in table.Rows)
             {
-                if ((string)row[COLUMN_NAME] == name)
+                if (!row.IsNull(COLUMN_NAME) && (string)row[COLUMN_NAME] == name)
                 {
                     row[column] = v;
                     return;
