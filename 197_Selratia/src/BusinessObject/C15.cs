@@ -435,7 +435,7 @@ namespace Selratia.BusinessObject
                     if (d != null)
                     {
                         string retval = d.DisplaySpecular;
-                        if (limit.SubtractGlossStd)
+                        if (limit != null && limit.SubtractGlossStd)
                         {
                             retval += " (-" + limit.GlossSubtractionStd + "%)";
                         }
@@ -524,7 +524,7 @@ namespace Selratia.BusinessObject
                 // limits negated; for an upper limit 1.5 and lower limit 0.5 the text is
                 // "[1.5…-0.5]". An empty list falls through to the remaining fields.
                 IEnumerable<string> dbNames = LimitAttribute.FindSample_LimitsRowColumnNames(fieldName);
-                if (dbNames != null)
+                if (dbNames != null && limit != null)
                 {
                     StringBuilder sb = new StringBuilder();
                     _ = sb.Append("[");
