@@ -120,7 +120,7 @@ public class CVizSampleBO : CVizSample
                     var overBlackSampleSpectrumRow = Sample_Spectrum.NewSample_SpectrumRow();
                     overBlackSampleSpectrumRow.Sample_Spectrum_OID = SequentialGuidCreator.NewGuid();
                     overBlackSampleSpectrumRow.Sample_OID = sample_SpectrumRow.Sample_OID;
-                    overBlackSampleSpectrumRow.Spectrum_OID = spectrumRow.Spectrum_OID;
+                    overBlackSampleSpectrumRow.Spectrum_OID = backSpectrumRow.Spectrum_OID;
                     overBlackSampleSpectrumRow.Sequence = 2;
                     overBlackSampleSpectrumRow.Text = sample_SpectrumRow.Text;
                     Sample_Spectrum.AddSample_SpectrumRow(overBlackSampleSpectrumRow);
