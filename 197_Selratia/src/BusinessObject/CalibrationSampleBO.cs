@@ -235,7 +235,7 @@ namespace Selratia.BusinessObject
 			SpectrumConditionsDS.SpectrumConditionsRow newSpectrumConditionsRow = theCompleteSpectrumConditions.SpectrumConditions.FindBySpectrumConditions_OID(spectrumConditionsOID);
 			UpdateUsageList(newSpectrumConditionsRow);
 
-			return spectrumConditionsRow;
+			return newSpectrumConditionsRow;
 		}
 
 		/// <summary>
