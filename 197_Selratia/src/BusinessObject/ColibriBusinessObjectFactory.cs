@@ -2121,14 +2121,13 @@ public class ColibriBusinessObjectFactory
     }
 
     /// <summary>
-    /// Orders the keys by numeric value, not as strings, by picking the smallest value above the
-    /// last one each round. Example: "110", "15", "45" give 15, 45, 110, where string order would
+    /// Orders the keys by numeric value, not as strings, by picking the smallest remaining value
+    /// each round. Example: "110", "15", "45" give 15, 45, 110, where string order would
     /// put "110" first. A key that does not parse counts as 0.
     /// </summary>
     private static List<string> GetSortedAngles(IDictionary<string, SpectrumBO> table)
     {
         var result = new List<string>();
-        var lastAngle = -1.0;
         while (result.Count < table.Keys.Count)
         {
             string currentAngle = null;
@@ -2141,12 +2140,12 @@ public class ColibriBusinessObjectFactory
                     angleDouble = 0;
                 }
 
-                if (angleDouble <= lastAngle)
+                if (result.Contains(angle))
                 {
                     continue;
                 }
 
-                if (!(angleDouble < currentDouble))
+                if (currentAngle != null && !(angleDouble < currentDouble))
                 {
                     continue;
                 }
@@ -2155,7 +2154,6 @@ public class ColibriBusinessObjectFactory
                 currentAngle = angle;
             }
 
-            lastAngle = currentDouble;
             result.Add(currentAngle);
         }
 
