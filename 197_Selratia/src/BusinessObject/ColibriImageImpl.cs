@@ -66,7 +66,7 @@ namespace Selratia.BusinessObject
         imageRow = imageDs.Image.FindByImage_OID(((IBO) existingImage).OID);
         var imageConverter = ServiceLocator.ObjectFactory.Create<IImageConverter>();
         // The bitmap is rebuilt from the reused bytes so Image matches the row it now wraps.
-        Image = imageConverter.ByteArrayToImage(imageRow.Data);
+        image = imageConverter.ByteArrayToImage(imageRow.Data);
       }
     }
 
@@ -238,8 +238,8 @@ namespace Selratia.BusinessObject
           }
         }
 
-        // A hash already present is kept, so replacing the picture leaves the old hash in place.
-        if (imageRow.IsHashkeyNull() && !imageRow.IsDataNull())
+        // The hash is recomputed from the stored bytes whenever the picture is set.
+        if (!imageRow.IsDataNull())
         {
           byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(imageRow.Data);
           imageRow.Hashkey = Convert.ToBase64String(hash);
