@@ -35,15 +35,15 @@ namespace Selratia.BusinessObject
                     {
                         if (instance == null)
                         {
-                            // The instance is assigned before initialization runs, so a failed
+                            // The instance is assigned after initialization runs, but a failed
                             // load still leaves it cached and later calls get a partly loaded
                             // object until Reload.
-                            instance = ServiceLocator.ObjectFactory?.Create<IColibriStatusPoco>();
-                            if (instance != null)
+                            var created = ServiceLocator.ObjectFactory?.Create<IColibriStatusPoco>();
+                            if (created != null)
                             {
                                 // For desktop applications, initialize synchronously (blocking)
                                 // so all settings are loaded before any code accesses them.
-                                if(!System.Threading.Tasks.Task.Run(() => instance.AssureInitializationAsync(System.Threading.CancellationToken.None)).Result)
+                                if(!System.Threading.Tasks.Task.Run(() => created.AssureInitializationAsync(System.Threading.CancellationToken.None)).Result)
                                 {
                                     // A failed load is only logged and printed; callers still
                                     // receive the instance.
@@ -52,6 +52,7 @@ namespace Selratia.BusinessObject
                                     Console.WriteLine(errorMsg);
                                 }
                             }
+                            instance = created;
                         }
                     }
                 }
