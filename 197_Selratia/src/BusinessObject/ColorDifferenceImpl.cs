@@ -395,11 +395,11 @@ namespace Selratia.BusinessObject
                 }
 
                 // When the requested sequence is missing from the standard, both sides fall back
-                // to their default sequences. When it is present, only the standard list is
-                // narrowed.
+                // to their default sequences. When it is present, the standard list is narrowed,
+                // and so is the sample list if the sample offers it.
                 if (multiAngleSequence > 0)
                 {
-                    if (Array.IndexOf(stdSequences, multiAngleSequence) < 0)
+                    if (stdSequences == null || Array.IndexOf(stdSequences, multiAngleSequence) < 0)
                     {
                         stdSequences = new[] { stdGeometry.DefaultSequence };
                         smpSequences = new[] { sampleGeometry.DefaultSequence };
@@ -407,6 +407,8 @@ namespace Selratia.BusinessObject
                     else
                     {
                         stdSequences = new[] { multiAngleSequence };
+                        if (Array.IndexOf(smpSequences, multiAngleSequence) >= 0)
+                            smpSequences = new[] { multiAngleSequence };
                     }
                 }
 
