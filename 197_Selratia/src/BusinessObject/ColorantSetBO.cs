@@ -432,7 +432,7 @@ namespace Selratia.BusinessObject
         /// <summary>
         /// Type 4 with Effect 1 counts as a metallic pigment here, and only when it is approved.
         /// </summary>
-        public bool HasMetallicPigments => Ingredient.Count(i => i.IngredientType == 4 && i.Effect == 1 && i.ApprovedForDALTELIX) >
+        public bool HasMetallicPigments => GetUnDeletedIngredients().Count(i => i.IngredientType == 4 && i.Effect == 1 && i.ApprovedForDALTELIX) >
                                            0;
 
         /// <summary>
