@@ -97,11 +97,16 @@ namespace Selratia.BusinessObject
             }
 
             // Plain subtraction of small enum codes; it cannot overflow for values in enum range.
-            var result = x.IngredientType - y.IngredientType;
+            // A null type or colour group sorts ahead of every set value.
+            var result = x.IsIngredientTypeNull() || y.IsIngredientTypeNull()
+                ? y.IsIngredientTypeNull().CompareTo(x.IsIngredientTypeNull())
+                : x.IngredientType - y.IngredientType;
 
             if (result == 0)
             {
-                result = x.ColorGroup - y.ColorGroup;
+                result = x.IsColorGroupNull() || y.IsColorGroupNull()
+                    ? y.IsColorGroupNull().CompareTo(x.IsColorGroupNull())
+                    : x.ColorGroup - y.ColorGroup;
 
                 if (result == 0)
                 {
