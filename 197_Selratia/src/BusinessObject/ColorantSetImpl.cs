@@ -330,7 +330,7 @@ namespace Selratia.BusinessObject
                 Log.Info("Try second iteration with REFINE");
                 var error2 = opticalDataImpl.CalcOpticalDataVolumetricAndGravimetric(calibSampleBO, backing, parameters, OPTICAL_DATA_MODE.REFINE, ScientificEngineModel.SYSTELLAR, ColorantSetRow.GetOptDatMode());
                 Log.Info("CalcOpticalData second iteration done");
-                if (error2 != null)
+                if (!string.IsNullOrEmpty(error2))
 				{
 					Log.Warn("CalcOpticalData got an error (in 2nd iteration / refine): " + error2);
 
