@@ -168,8 +168,8 @@ namespace Selratia.BusinessObject
 
             foreach (PropertiesDS.PropertyRow propertyRow in PropertiesDS.Property)
             {
-                // Deleted rows are copied only when they belong to this record.
-                if (propertyRow.RowState != DataRowState.Deleted || this.recordOid == propertyRow.Record_OID)
+                // Deleted rows are not copied.
+                if (propertyRow.RowState != DataRowState.Deleted)
                 {
                     PropertiesDS.PropertyRow newPropertyRow =
                         propertiesBo.DataSet.Property.AddPropertyRow(SequentialGuidCreator.NewGuid(),
