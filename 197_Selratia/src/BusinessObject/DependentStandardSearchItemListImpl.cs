@@ -421,7 +421,7 @@ namespace Selratia.BusinessObject
 
         /// <summary>
         /// Builds a new list of wrappers on every access and again skips archived and historized
-        /// rows, including those kept by a status filter.
+        /// rows unless a status filter is set.
         /// </summary>
         public IList<IDependentStandardSearchItem> SearchResult
         {
@@ -431,7 +431,7 @@ namespace Selratia.BusinessObject
 
                 foreach (DependentStandardSearchDS.SearchResultRow searchResultRow in DependentStandardSearchDS.SearchResult)
                 {
-                    if (searchResultRow.IsStatusNull() || 
+                    if (!PropertiesRow.IsStatusNull() || searchResultRow.IsStatusNull() || 
                         !(searchResultRow.Status == SampleLifeCycleStatus.Archived.Code || searchResultRow.Status == SampleLifeCycleStatus.Historized.Code))
                     {
                         IDependentStandardSearchItem item = new DependentStandardSearchItemImpl(DependentStandardSearchDS, searchResultRow);
