@@ -86,6 +86,9 @@ namespace Selratia.BusinessObject.Export
             // the result even when no row is written.
             _ = this.ExportResult.SampleCustomProperties;
 
+            // Built once from all registered jobs, so a sample shared across jobs
+            // gets the same export ID everywhere.
+            Dictionary<Guid, string> oidToidDictionary = this.GetOidAndIdDictionary();
             for (int i = 0; i < jobCount; i++)
             {
                 // Uses the same empty-ID-falls-back-to-OID rule as AddQcDatas, so the key finds
@@ -130,9 +133,6 @@ namespace Selratia.BusinessObject.Export
                     }
                 }
 
-                // Built once per folder from all registered jobs, so a sample shared across jobs
-                // gets the same export ID everywhere.
-                Dictionary<Guid, string> oidToidDictionary = this.GetOidAndIdDictionary();
                 var depStandards = qcData.Job.DependentStandardEnum;
                 ISample dependentStandard = null;
                 var depStandardID = string.Empty;
@@ -192,9 +192,9 @@ namespace Selratia.BusinessObject.Export
                                     // When the parent is missing or not a Guid, slot y stays null
                                     // but y still advances, so the later columns keep their
                                     // positions.
-                                    if (Guid.TryParse(physicalSample.SampleRow.ItemArray[l].ToString(), out parentId))
+                                    if (Guid.TryParse(physicalSample.SampleRow.ItemArray[l].ToString(), out parentId) && oidToidDictionary.TryGetValue(parentId, out string parentExportId))
                                     {
-                                        sampleArray.SetValue(oidToidDictionary[parentId], y);
+                                        sampleArray.SetValue(parentExportId, y);
                                     }
                                 }
                                 else
@@ -282,7 +282,7 @@ namespace Selratia.BusinessObject.Export
                                 newCoordinateRow.InstrumentType = conditions.InstrumentType;
                                 newCoordinateRow.Geometry = conditions.Geometry;
                                 // geometryType stays null when there are no spectrum conditions.
-                                // The angle calls below then dereference it.
+                                // The angles below are then left unset.
                                 geometryType = GeometryType.GetGeometryType(conditions.Geometry);
                             }
 
@@ -293,7 +293,8 @@ namespace Selratia.BusinessObject.Export
                                 if (measurement.OverWhiteSpectrum.Spectrum.Count == 1)
                                 {
                                     var spectrum = measurement.DefaultOverWhiteSpectrum;
-                                    newCoordinateRow.Angle = geometryType.GetAspecularAngleAsInt(spectrum.Sequence);
+                                    if (geometryType != null)
+                                        newCoordinateRow.Angle = geometryType.GetAspecularAngleAsInt(spectrum.Sequence);
                                     newCoordinateRow.Spectrum = SpectrumEncryptDecrypt.DecryptSpectrumString(SpectrumHelper.SpectrumArrayToString(spectrum.YData));
 
                                     if ((measurement.OverBlackSpectrum != null) && (measurement.OverBlackSpectrum.Spectrum != null))
@@ -322,13 +323,15 @@ namespace Selratia.BusinessObject.Export
                                         }
                                         if (first)
                                         {
-                                            newCoordinateRow.Angle = geometryType.GetAspecularAngleAsInt(spec.Sequence);
+                                            if (geometryType != null)
+                                                newCoordinateRow.Angle = geometryType.GetAspecularAngleAsInt(spec.Sequence);
                                             newCoordinateRow.Spectrum = SpectrumEncryptDecrypt.DecryptSpectrumString(SpectrumHelper.SpectrumArrayToString(spec.YData));
                                             first = false;
                                         }
                                         else
                                         {
-                                            newCoordinateRow["Angle" + spectrumCount] = geometryType.GetAspecularAngleAsInt(spec.Sequence);
+                                            if (geometryType != null)
+                                                newCoordinateRow["Angle" + spectrumCount] = geometryType.GetAspecularAngleAsInt(spec.Sequence);
                                             newCoordinateRow["Spectrum" + spectrumCount] = SpectrumEncryptDecrypt.DecryptSpectrumString(SpectrumHelper.SpectrumArrayToString(spec.YData));
                                             spectrumCount++;
                                         }
@@ -354,11 +357,11 @@ namespace Selratia.BusinessObject.Export
                                 colorDifference.Observer, colorDifference.dL, colorDifference.da,
                                 colorDifference.db, colorDifference.dC, colorDifference.dH, colorDifference.dE, colorDifference.CMC, colorDifference.FMC2,
                                 colorDifference.E94, colorDifference.E00, colorDifference.IndexOfMetamerism, colorDifference.ColorInconstancyIndex,
-                                colorDifference.dE_Hunter, colorDifference.dab_Hunter, colorDifference.dL_Hunter, colorDifference.dab_Hunter, colorDifference.db_Hunter,
+                                colorDifference.dE_Hunter, colorDifference.dab_Hunter, colorDifference.dL_Hunter, colorDifference.da_Hunter, colorDifference.db_Hunter,
                                 colorDifference.dX, colorDifference.dY, colorDifference.dZ, colorDifference.Deltax, colorDifference.Deltay, colorDifference.ColorStrengthDIN,
-                                colorDifference.ColorStrengthGall, colorDifference.StrengthBaseRALLETEC, colorDifference.LAssessment, colorDifference.CAssessment, colorDifference.hAssessment,
-                                colorDifference.hAssessment, colorDifference.NearestColorDepth, colorDifference.dotGain, colorDifference.CMYK,
-                                colorDifference.DeltaDensityIsoT, colorDifference.Density_DIN, colorDifference.DIN6175_2, colorDifference.DIN6175_2_paintout,
+                                colorDifference.ColorStrengthGall, colorDifference.ColorStrengthRALLETEC, colorDifference.LAssessment, colorDifference.CAssessment, colorDifference.hAssessment,
+                                colorDifference.hAssessmentShort, colorDifference.NearestColorDepth, colorDifference.dotGain, colorDifference.CMYK,
+                                colorDifference.DensityIsoT, colorDifference.Density_DIN, colorDifference.DIN6175_2, colorDifference.DIN6175_2_paintout,
                                 colorDifference.ColorStrengthLambdaMax, colorDifference.WavelengthMaxAbsorption, colorDifference.ColorStrengthLambdaUser, colorDifference.ColorStrengthX,
                                 colorDifference.ColorStrengthY, colorDifference.ColorStrengthZ,colorDifference.IsCorrelatedHazeNull() ? double.NaN : colorDifference.CorrelatedHaze, colorDifference.SmartmatchUndertoneLevel,
                                 colorDifference.SmartmatchUndertoneDelta, colorDifference.SmartmatchCorrection, colorDifference.SmartmatchDelta, colorDifference.DensityLambdaMax,
@@ -370,8 +373,8 @@ namespace Selratia.BusinessObject.Export
                                 colorDifference.CorrectionFactorColorStrengthGall, colorDifference.CorrectionFactorColorStrengthRALLETEC, colorDifference.CorrectionFactorColorStrengthLambdaMax,
                                 colorDifference.CorrectionFactorColorStrengthLambdaUser, colorDifference.CorrectionFactorColorStrengthX, colorDifference.CorrectionFactorColorStrengthY,
                                 colorDifference.CorrectionFactorColorStrengthZ, colorDifference.CorrectionFactorColorStrengthSUM, colorDifference.CorrectionFactorColorStrengthWSUM,
-                                colorDifference.StrengthBaseDIN, colorDifference.StrengthBaseGall, colorDifference.StrengthBaseRALLETEC, colorDifference.ColorStrengthLambdaMax, colorDifference.StrengthBaseLambdaUser, colorDifference.StrengthBaseX,
-                                colorDifference.StrengthBaseY, colorDifference.StrengthBaseZ, colorDifference.StrengthBaseSUM, colorDifference.StrengthBaseWSUM, colorDifference.StrengthBaseDIN, colorDifference.DeltaStrengthBaseGall,
+                                colorDifference.StrengthBaseDIN, colorDifference.StrengthBaseGall, colorDifference.StrengthBaseRALLETEC, colorDifference.StrengthBaseLambdaMax, colorDifference.StrengthBaseLambdaUser, colorDifference.StrengthBaseX,
+                                colorDifference.StrengthBaseY, colorDifference.StrengthBaseZ, colorDifference.StrengthBaseSUM, colorDifference.StrengthBaseWSUM, colorDifference.DeltaStrengthBaseDIN, colorDifference.DeltaStrengthBaseGall,
                                 colorDifference.DeltaStrengthBaseRALLETEC, colorDifference.DeltaStrengthBaseLambdaMax, colorDifference.DeltaStrengthBaseLambdaUser, colorDifference.DeltaStrengthBaseX, colorDifference.DeltaStrengthBaseY,
                                 colorDifference.DeltaStrengthBaseZ, colorDifference.DeltaStrengthBaseSUM, colorDifference.DeltaStrengthBaseWSUM, colorDifference.CorrectionFactorStrengthBaseDIN, colorDifference.CorrectionFactorStrengthBaseGall,
                                 colorDifference.CorrectionFactorStrengthBaseRALLETEC, colorDifference.CorrectionFactorStrengthBaseLambdaMax, colorDifference.CorrectionFactorStrengthBaseLambdaUser, colorDifference.CorrectionFactorStrengthBaseX,
