@@ -167,7 +167,7 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                if (design == null)
+                if (design == null && !feasibilityRow.IsDesign_OIDNull())
                 {
                     design = ColibriBusinessObjectFactory.GetDesign(feasibilityRow.Design_OID);
                 }
