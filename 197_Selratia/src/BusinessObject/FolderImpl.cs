@@ -737,7 +737,7 @@ public abstract class FolderImpl : BOImpl, IFolder
             var row = (FolderDS.UserGroup_FolderRow)enumerator.Current;
             if (row.RowState != DataRowState.Deleted)
             {
-                if (row.Type == (int)partnerFolderType)
+                if ((row.IsTypeNull() ? (int)PARTNER_FOLDER_TYPE.Unspecified : row.Type) == (int)partnerFolderType)
                 {
                     if (row.Folder_OID == OID)
                     {
@@ -810,7 +810,7 @@ public abstract class FolderImpl : BOImpl, IFolder
                 if (row.Folder_OID == OID)
                 {
                     // UNDEFINED works as a wildcard and removes the partner under every type.
-                    if (partnerFolderType == PARTNER_FOLDER_TYPE.Unspecified || row.Type == (int)partnerFolderType)
+                    if (partnerFolderType == PARTNER_FOLDER_TYPE.Unspecified || (row.IsTypeNull() ? (int)PARTNER_FOLDER_TYPE.Unspecified : row.Type) == (int)partnerFolderType)
                     {
                         if (partnerOid == row.ColibriUserGroup_OID)
                         {
