@@ -450,9 +450,8 @@ namespace Selratia.BusinessObject
 
         public override void Reload()
         {
-            // Requires colorantSet to be already resolved; unlike ColorantSet, this does not
-            // search for it.
-            colorantSet.Reload();
+            // Resolves the owning colorant set through ColorantSet, searching for it if needed.
+            ColorantSet.Reload();
         }
     }
 
