@@ -107,7 +107,7 @@ namespace Selratia.BusinessObject
                 /* remove previous owner if any */
                 if (owner != null)
                 {
-                    this.RemovePartner(owner);
+                    base.RemovePartner(owner.OID, PARTNER_FOLDER_TYPE.JobOwner);
                 }
                 this.AddPartner(value, PARTNER_FOLDER_TYPE.JobOwner);
             }
