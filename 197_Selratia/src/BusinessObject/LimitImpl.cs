@@ -324,12 +324,12 @@ namespace Selratia.BusinessObject
 				}
 				if ((limit.IsSubtractGlossStdNull() || limit.SubtractGlossStd != value.SubtractGlossStd)) {
 					limit.SubtractGlossStd = value.SubtractGlossStd;
-					if ((limit.IsGlossSubtractionSampleNull() || Math.Abs(limit.GlossSubtractionSample - value.GlossSubtractionSample) > 1e-7)) {
-						limit.GlossSubtractionSample = value.GlossSubtractionSample;
-					}
-					if (limit.IsSubtractGlossSampleNull() || limit.SubtractGlossSample != value.SubtractGlossSample) {
-						limit.SubtractGlossSample = value.SubtractGlossSample;
-					}
+				}
+				if ((limit.IsGlossSubtractionSampleNull() || Math.Abs(limit.GlossSubtractionSample - value.GlossSubtractionSample) > 1e-7)) {
+					limit.GlossSubtractionSample = value.GlossSubtractionSample;
+				}
+				if (limit.IsSubtractGlossSampleNull() || limit.SubtractGlossSample != value.SubtractGlossSample) {
+					limit.SubtractGlossSample = value.SubtractGlossSample;
 				}
 			}
 		}
@@ -357,7 +357,7 @@ namespace Selratia.BusinessObject
 					sm = spectrumMeasEnum.Current;
 				}
 
-				if (spectrumMeasEnum0.MoveNext()) {
+				if (spectrumMeasEnum0 != null && spectrumMeasEnum0.MoveNext()) {
 					sm0 = spectrumMeasEnum0.Current;
 				}
 
