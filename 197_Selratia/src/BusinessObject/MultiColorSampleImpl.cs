@@ -432,6 +432,7 @@ namespace Selratia.BusinessObject
 
             // measurements for the standards
             IList<ISpectrumMeas> measuredStandardList = new List<ISpectrumMeas>(standards.Count);
+            IList<int> measuredStandardIndexList = new List<int>(standards.Count);
 
             // measurements for the fulltones
             IList<int> fulltonesIndexList = new List<int>(standards.Count);
@@ -506,6 +507,7 @@ namespace Selratia.BusinessObject
                     {
                         ISpectrumMeas tMeas = tMeasEnum.Current;
                         measuredStandardList.Add(tMeas);
+                        measuredStandardIndexList.Add(fulltonesIndexList.Count - 1);
                     }
                 }
             }
@@ -563,7 +565,7 @@ namespace Selratia.BusinessObject
                 tEnum = tmeas.OverBlackSpectrum.SpectrumEnum;
                 if (tEnum.MoveNext())
                     ((ColorAssignmentFulltone)tColorAssement.Standards[i]).SpectrumOverBlack = tEnum.Current.YData;
-                tColorAssement.Standards[i].FulltoneIndex = fulltonesIndexList[i];
+                tColorAssement.Standards[i].FulltoneIndex = fulltonesIndexList[measuredStandardIndexList[i]];
                 i++;
             }
 
@@ -579,7 +581,7 @@ namespace Selratia.BusinessObject
                 // otherwise the entry holds the localized error text, so the list mixes standards
                 // and strings, one per sample in input order.
                 if (tSample.StandardIndex >= 0)
-                    tRet.Add(standards[tSample.StandardIndex]);
+                    tRet.Add(standards[measuredStandardIndexList[tSample.StandardIndex]]);
                 else
                     tRet.Add(Literals.Instance.GetLiteral(ColorAssignment.GetError(tSample.Error)));
             }
