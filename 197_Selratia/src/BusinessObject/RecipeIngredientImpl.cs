@@ -349,7 +349,7 @@ namespace Selratia.BusinessObject
                 {
                     // Weight and Volume both map to FormulationConcentration; only the
                     // recalculation mode differs when they are set.
-                    return SolidRecipeRow.FormulationConcentration;
+                    return SolidRecipeRow.IsFormulationConcentrationNull() ? 0 : SolidRecipeRow.FormulationConcentration;
                 }
                 else
                 {
@@ -387,7 +387,7 @@ namespace Selratia.BusinessObject
             {
                 if (SolidRecipeRow != null)
                 {
-                    return SolidRecipeRow.FormulationConcentration;
+                    return SolidRecipeRow.IsFormulationConcentrationNull() ? 0 : SolidRecipeRow.FormulationConcentration;
                 }
                 else
                 {
