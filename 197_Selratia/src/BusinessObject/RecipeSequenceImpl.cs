@@ -229,7 +229,7 @@ namespace Selratia.BusinessObject
 			// samples are not saved here.
 			BusinessLayer.Samples.SaveSamples(TargetSample.SampleDS);
 			ResultDS tmpds = new ResultDS();
-			tmpds.Result.AddResultRow(recipeSequenceRow);
+			tmpds.Result.ImportRow(recipeSequenceRow);
 			BusinessLayer.Results.SaveResults(tmpds);
 		}
 
@@ -1405,7 +1405,7 @@ namespace Selratia.BusinessObject
 				ResultRow.ResultType,
 				(ResultRow.IsNameNull() ? "" : (ResultRow.Name)),
 				(ResultRow.IsMemoNull() ? "" : (ResultRow.Memo)),
-				ResultRow.Folder_OID,
+				(ResultRow.IsFolder_OIDNull() ? Guid.Empty : ResultRow.Folder_OID),
 				(ResultRow.IsIndustry_OIDNull() ? Guid.Empty : ResultRow.Industry_OID),
 				(ResultRow.IsSubIndustry_OIDNull() ? Guid.Empty : ResultRow.SubIndustry_OID),
 				(ResultRow.IsColorantSetNull() ? Guid.Empty : ResultRow.ColorantSet),
@@ -1783,9 +1783,8 @@ namespace Selratia.BusinessObject
 			if (FormulationParametersBO != null && ResultRow != null && ResultRow.RowState != System.Data.DataRowState.Deleted) {
 				ResultRow.FormulationParameters = FormulationParametersBO.GetCompressedData();
 			}
-			// The null check is on the Impl field, while the data written comes from the BO
-			// property.
-			if (combinatoricsParameters != null && ResultRow != null && ResultRow.RowState != System.Data.DataRowState.Deleted) {
+			// The null check is on the BO property, from which the data written comes.
+			if (CombinatoricsParametersBO != null && ResultRow != null && ResultRow.RowState != System.Data.DataRowState.Deleted) {
 				ResultRow.CombinatoricsParameters = (CombinatoricsParametersBO).GetCompressedData();
 			}
 		}
