@@ -578,7 +578,7 @@ namespace Selratia.BusinessObject
 
                 if( ReportType == ReportTypeEnum.StandardReport ) 
                 {
-                    buildingBlockList = BuildingBlock.standardBuildingBlockCollection;
+                    buildingBlockList = BuildingBlock.standardBuildingBlockCollection.ToList();
                     if( ColibriStatus.ChangeLogEnabled )
                     {
                         buildingBlockList.Add( BuildingBlock.ChangeLog );
@@ -586,7 +586,7 @@ namespace Selratia.BusinessObject
                 } 
                 else if( ReportType == ReportTypeEnum.JobReport )
                 {
-                    buildingBlockList = BuildingBlock.qcBuildingBlockCollection;
+                    buildingBlockList = BuildingBlock.qcBuildingBlockCollection.ToList();
                     if( ColibriStatus.ChangeLogEnabled )
                     {
                         buildingBlockList.Add( BuildingBlock.ChangeLog );
@@ -1192,7 +1192,7 @@ namespace Selratia.BusinessObject
             set
             {
                 // A value of zero or less is ignored, and so is text without an image tag.
-                if( value > 0 && Text.Contains( "<image" ) )
+                if( value > 0 && Text.Contains( "<image" ) && Text.Contains( "width=\"" ) )
                 {
                     try
                     {
