@@ -237,11 +237,12 @@ namespace Selratia.BusinessObject
             ReportSettingsDS reportSettingsDS = new ReportSettingsDS();
             reportSettingsDO.GetReportSettingsByReportSettings(reportSettingsDS, reportSettingsOID);
 
-            // This deletes every folder link loaded for the given settings row. Nothing is removed
+            // This deletes the link of the given folder loaded for the given settings row. Nothing is removed
             // from the database until SaveReportSettings runs.
             foreach (ReportSettingsDS.Folder_ReportSettingsRow folderReportSettingsRow in reportSettingsDS.Folder_ReportSettings)
             {
-                folderReportSettingsRow.Delete();
+                if (folderReportSettingsRow.Folder_OID == folderOID)
+                    folderReportSettingsRow.Delete();
             }
             reportSettingsDO.SaveReportSettings(reportSettingsDS);
             reportSettingsDO.Dispose();
