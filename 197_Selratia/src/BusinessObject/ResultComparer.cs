@@ -41,10 +41,8 @@ namespace Selratia.BusinessObject {
 
                     if (nameA == nameB) {
                         // Among standards sharing a name, the higher breakdown level comes first;
-                        // equal levels still return 1, never 0.
-                        if (standardX.BreakdownLevel > standardY.BreakdownLevel)
-                            return -1;
-                        return 1;
+                        // equal levels return 0.
+                        return standardY.BreakdownLevel.CompareTo(standardX.BreakdownLevel);
                     }
                     return nameA.CompareTo(nameB);
                 }
