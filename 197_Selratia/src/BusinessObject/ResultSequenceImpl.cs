@@ -347,20 +347,27 @@ namespace Selratia.BusinessObject
 		/// <summary>
 		/// Results are cached only for limits whose row is Unchanged. An edited limit is
 		/// recalculated on each call, because a cached result could be older than the edit. The key
-		/// is the limit OID, then the slot OID when a slot is given, joined with no separator.
+		/// is the limit OID, then the slot OID when a slot is given, then the physical sample OID
+		/// when one is linked, joined with no separator.
 		/// </summary>
 		public IPassed GetPassed(ILimit limit, ISlot slot)
 		{
 			StringBuilder key = new StringBuilder();
 			IPassed passed;
-			if (DataRowState.Unchanged == limit.Sample_LimitsRow.RowState)
+			key.Append(((IBO)limit).OID);
+			if ((slot != null))
 			{
-				key.Append(((IBO)limit).OID);
-				if ((slot != null))
-				{
-					key.Append((((IBO)slot).OID));
-				}
+				key.Append((((IBO)slot).OID));
+			}
 
+			if (HasPhysicalSample)
+			{
+				key.Append(ResultRow.Physical_Sample_OID);
+			}
+
+			bool cacheable = DataRowState.Unchanged == limit.Sample_LimitsRow.RowState;
+			if (cacheable)
+			{
 				passed = FindInCache(key.ToString());
 				if ((passed != null))
 				{
@@ -380,7 +387,10 @@ namespace Selratia.BusinessObject
 				? Passed.UNDEFINED
 				: limit.GetPassed(colorDiff, slot));
 
-			PutInCache(key.ToString(), passed);
+			if (cacheable)
+			{
+				PutInCache(key.ToString(), passed);
+			}
 
 			return passed;
 		}
@@ -423,6 +433,7 @@ namespace Selratia.BusinessObject
 		public ILimitAttribute[] GetLimitAttributes(out IColorDifferenceLegacy colorDifference, ILimit limit, ISlot slot, int multiAngleSequence, IQCDisplayData qcDisplayData)
 		{
 			if (limit == null || !DependentStandard.HasCompatibleSpectrumMeasCollection(slot)
+					|| PhysicalSample == null
 					|| !PhysicalSample.HasCompatibleSpectrumMeasCollection(slot))
 			{
 				colorDifference = null;
