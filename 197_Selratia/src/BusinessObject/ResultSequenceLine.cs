@@ -1998,17 +1998,14 @@ public class ResultSequenceLine : IResultSequenceLine
 		cieb = double.NaN;
 		if (enSpectrumMeas.MoveNext())
 		{
-			IEnumerator<ISpectrumLegacy> enBlack = enSpectrumMeas.Current.OverBlackSpectrum.SpectrumEnum;
-			if (enBlack.MoveNext())
+			// Lab is taken from the over-black spectrum of the first measurement of the
+			// enumerator that is passed; without a substrate no transparency is stored.
+			IColorCoordinateLegacy blackCoordinates = CalculateBlackCoordinatesAndOthers(enSpectrumMeas.Current, null, null);
+			if (blackCoordinates != null)
 			{
-				double[] blackYData = enBlack.Current.YData;
-				
-				// Lab is taken from this line's own coordinates whichever enumerator is passed;
-				// the enumerators only decide whether a value exists at all, by needing a
-				// measurement that has an over-black spectrum.
-				cieL = ColorCoordinates.L;
-				cieb = ColorCoordinates.B;
-				ciea = ColorCoordinates.a;
+				cieL = blackCoordinates.L;
+				cieb = blackCoordinates.b;
+				ciea = blackCoordinates.a;
 			}
 		}
 	}
