@@ -85,7 +85,7 @@ namespace Selratia.BusinessObject
         }
 
         /// <summary>
-        /// Matches on the permission only, not on Role_OID.
+        /// Matches on the permission and on this role's Role_OID.
         /// </summary>
         public void RemovePermission(Permission permission)
         {
@@ -95,7 +95,7 @@ namespace Selratia.BusinessObject
                 RoleDS.Role_PermissionRow rolePermissionRow = (RoleDS.Role_PermissionRow)enumer.Current;
                 if (rolePermissionRow.RowState != System.Data.DataRowState.Deleted)
                 {
-                    if (rolePermissionRow.Permission_OID == permission.Oid)
+                    if (rolePermissionRow.Role_OID == this.OID && rolePermissionRow.Permission_OID == permission.Oid)
                     {
                         rolePermissionRow.Delete();
                     }
@@ -113,7 +113,7 @@ namespace Selratia.BusinessObject
             while (enumer.MoveNext())
             {
                 RoleDS.Role_PermissionRow rolePermissionRow = (RoleDS.Role_PermissionRow)enumer.Current;
-                if (rolePermissionRow.RowState != System.Data.DataRowState.Deleted)
+                if (rolePermissionRow.RowState != System.Data.DataRowState.Deleted && rolePermissionRow.Role_OID == this.OID)
                 {
                     Permission permission = Permission.GetPermissionItemByOid(rolePermissionRow.Permission_OID);
                     if (permission != null)
