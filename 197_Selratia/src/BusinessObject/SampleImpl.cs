@@ -4319,7 +4319,7 @@ namespace Selratia.BusinessObject
         {
             get
             {
-                // Only NaN means no override. An unset override property is 0, and 0 is returned.
+                // Only NaN means no override. An unset override property is NaN, so the assigned value is returned.
                 if (!double.IsNaN(TempToneSpreadOverrideHackForAverage))
                 {
                     return TempToneSpreadOverrideHackForAverage;
@@ -4329,7 +4329,7 @@ namespace Selratia.BusinessObject
             set => tempToneSpread = value;
         }
 
-        public double TempToneSpreadOverrideHackForAverage { get; set; }
+        public double TempToneSpreadOverrideHackForAverage { get; set; } = double.NaN;
 
         public ClassicPrintType GetPrintType()
         {
