@@ -74,19 +74,17 @@ namespace Selratia.BusinessObject
 
         /// <summary>
         /// Imports the row into a new DataSet because a DataRow belongs to exactly one table; the
-        /// stored row stays the original, so setters write to it, while Save writes the imported
-        /// copy.
+        /// stored row is the imported copy, so setters write to it and Save writes it.
         /// </summary>
         public SpectrumConditionsImpl(ISpectrumConditionsRow spectrumConditionsRow)
         {
-            this.spectrumConditionsRow = spectrumConditionsRow;
-
             // Create copy of DataSet for 
             // existing DataRow only
             // NO! every row belongs to its own DataSet
             // no clone possible!
             this.spectrumConditionsDs = new SpectrumConditionsDS();
             this.spectrumConditionsDs.SpectrumConditions.ImportRow(spectrumConditionsRow.DataRow);
+            this.spectrumConditionsRow = this.spectrumConditionsDs.SpectrumConditions[0];
         }
 
         /// <summary>
