@@ -646,7 +646,7 @@ public class SpectrumMeasImpl : ISpectrumMeas, IMeasurementData
     {
         // Child spectrum rows are deleted before their parent, and the sample spectrum row is
         // deleted last. After this, OverWhiteSpectrum and OverBlackSpectrum return null.
-        foreach (SpectrumRow spectrumRow in sampleSpectrumRow.GetSpectrumRows())
+        foreach (SpectrumRow spectrumRow in SampleSpectrumRow.GetSpectrumRows())
         {
             foreach (SpectrumRow spectrumExtRow in spectrumRow.GetSpectrumRows())
             {
@@ -654,7 +654,7 @@ public class SpectrumMeasImpl : ISpectrumMeas, IMeasurementData
             }
             spectrumRow.Delete();
         }
-        sampleSpectrumRow.Delete();
+        SampleSpectrumRow.Delete();
     }
 
     public string ColorPreview
