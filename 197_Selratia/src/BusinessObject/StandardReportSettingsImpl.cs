@@ -56,11 +56,11 @@ namespace Selratia.BusinessObject
 		public override void Apply()
 		{
 			// Each cached section is compressed back into its column first; sections never read
-			// are decompressed and compressed again through their getters. StandardTexture is not
-			// written here.
+			// are decompressed and compressed again through their getters.
 			StandardReportSettingsRow.StandardAttributes = StreamCompressor.Compress(StandardAttributesSettings);
 			StandardReportSettingsRow.CustomProperties = StreamCompressor.Compress(CustomPropertiesSettings);
 			StandardReportSettingsRow.StandardMeasurementInfo = StreamCompressor.Compress(StandardMeasurementInfo);
+			StandardReportSettingsRow.StandardTexture = StreamCompressor.Compress(StandardTexture);
 			StandardReportSettingsRow.ColorCoordinates = StreamCompressor.Compress(ColorCoordinates);
 			StandardReportSettingsRow.SpectrumChart = StreamCompressor.Compress(SpectrumChartSettings);
 			base.Apply();
