@@ -588,12 +588,11 @@ namespace Selratia.BusinessObject
         {
             ColibriUserDS ds = ColibriUserDS;
 
-            IEnumerator en = ds.ColibriUserGroup_User.GetEnumerator();
+            IEnumerator en = ds.ColibriUserGroup_User.Select().GetEnumerator();
             while (en.MoveNext())
             {
                 ColibriUserDS.ColibriUserGroup_UserRow userRow = (ColibriUserDS.ColibriUserGroup_UserRow)en.Current;
-                if (userRow.RowState != System.Data.DataRowState.Deleted
-                    && userRow.ColibriUser_OID == OID)
+                if (userRow.ColibriUser_OID == OID)
                 {
                     userRow.Delete();
                 }
