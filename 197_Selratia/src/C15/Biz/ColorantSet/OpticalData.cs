@@ -1041,7 +1041,7 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
 
     /// <summary>
     /// Results are assumed to come in the order of the used pigments. Count walks the result array
-    /// while i is the pigment slot, which must stay below 3. For other ingredient types only the
+    /// while i is the pigment slot, and only slots below 3 are filled. For other ingredient types only the
     /// first result goes into slot 0. Every model other than SixSigma is written to the 16 arrays.
     /// </summary>
     private void FillStandardDeviations(ScientificEngineModel scientificEngineModel, bool volumetric,
@@ -1056,6 +1056,12 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
             {
                 if (!pigments[i].OpticalDataPigmentInputDto.used)
                 {
+                    continue;
+                }
+
+                if (i >= stDevOmega6Gravimetric.Length)
+                {
+                    count++;
                     continue;
                 }
 
