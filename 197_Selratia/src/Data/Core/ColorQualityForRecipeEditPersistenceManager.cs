@@ -266,6 +266,14 @@ public class ColorQualityForRecipeEditPersistenceManager : ISelratiaPersistenceM
                 }
 
                 break;
+            case ResultDS resultDataSet:
+                if (lastSavedPredictedSampleRows != null)
+                {
+                    UpdateColorQualityOnDatabase(new ResultBO(resultDataSet));
+                    lastSavedPredictedSampleRows = null;
+                }
+
+                break;
             case SampleBO[] sampleBO:
                 SetLastSavedPredictedSampleRows(sampleBO);
                 break;
