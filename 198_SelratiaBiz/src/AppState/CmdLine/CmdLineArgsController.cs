@@ -31,19 +31,15 @@ namespace Selratia.Biz.AppState.CmdLine
                 string argument = null;
                 var pos = singleArg.IndexOf(':');
                 // A colon at index 0 or 1, or as the last character, is not treated as a
-                // separator. The whole argument is then also recorded as File. For example,
-                // "/nosplash" sets File and ShowSplashScreen, while "c:\x" only sets File because
-                // its colon is at index 1.
+                // separator. If such an argument matches no switch, it is recorded as File. For
+                // example, "/nosplash" only sets ShowSplashScreen, while "c:\x" only sets File
+                // because its colon is at index 1.
                 if ((pos > 1) && (pos < singleArg.Length - 1))
                 {
                     // The switch keeps its trailing colon, so "/userid:abc" is matched by case
                     // "/userid:" and gives argument "abc".
                     cmdLine = singleArg.Substring(0, pos + 1);
                     argument = singleArg.Substring(pos + 1);
-                }
-                else
-                {
-                    Args.File = singleArg;
                 }
 
                 // The value part is not lowercased; only the switch name is normalised.
@@ -166,6 +162,12 @@ namespace Selratia.Biz.AppState.CmdLine
                     case "/fixatenoncolorants":
                     case "/fixatenoncolorants:":
                         Args.Fixate = true;
+                        break;
+                    default:
+                        if (argument == null)
+                        {
+                            Args.File = singleArg;
+                        }
                         break;
                 }
             }
