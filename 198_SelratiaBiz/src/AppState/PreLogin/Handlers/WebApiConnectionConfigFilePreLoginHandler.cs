@@ -28,8 +28,8 @@ namespace Selratia.Biz.AppState.PreLogin.Handlers
             }
 
             string? serviceBussConnectionString = this.configurationManager.GetSetting("WebApiUrl");
-            // Only null is skipped here. An empty value is passed on to the Uri constructor.
-            if (serviceBussConnectionString is null)
+            // Null and empty values are skipped here.
+            if (string.IsNullOrEmpty(serviceBussConnectionString))
             {
                 return this.Successor is null ? application : this.Successor.Process(application);
             }
