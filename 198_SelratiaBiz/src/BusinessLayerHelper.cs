@@ -97,7 +97,7 @@ public class BusinessLayerHelper : IBusinessLayerHelper
         res.CutOff = spectrumCondition.CutOff ?? 0;
         res.BandpassCorrectedState = spectrumCondition.BandpassCorrectedState.GetValueOrDefault();
 
-        return spectrumCondition;
+        return res;
     }
 
     /// <summary>
