@@ -69,10 +69,26 @@ public class CalculationServerNodeRunner : ICalculationServerNodeRunner
             // and a cancelled source cannot be reused.
             calculationServerNodeRunnerKeeper.CancellationTokenSourceRunner = new CancellationTokenSource();
             // The observer runs as a background task without being awaited, so StartRunner returns
-            // at once and exceptions from the loop are not seen here.
+            // at once; a failure of the loop is logged and clears IsServiceRunning, so a later
+            // StartRunner starts a new observer.
+            var cancellationTokenSource = calculationServerNodeRunnerKeeper.CancellationTokenSourceRunner;
             Task.Run(async () =>
             {
-                await ObserverTaskAsync(calculationServerNodeRunnerKeeper.CancellationTokenSourceRunner.Token).ConfigureAwait(false);
+                try
+                {
+                    await ObserverTaskAsync(cancellationTokenSource.Token).ConfigureAwait(false);
+                }
+                catch (Exception ex) when (!cancellationTokenSource.IsCancellationRequested)
+                {
+                    logger.Error($"Observer of runner failed: {ex}");
+                    lock (calculationServerNodeRunnerKeeper.ServiceRunningLockObject)
+                    {
+                        if (calculationServerNodeRunnerKeeper.CancellationTokenSourceRunner == cancellationTokenSource)
+                        {
+                            calculationServerNodeRunnerKeeper.IsServiceRunning = false;
+                        }
+                    }
+                }
             });
             calculationServerNodeRunnerKeeper.IsServiceRunning = true;
         }
