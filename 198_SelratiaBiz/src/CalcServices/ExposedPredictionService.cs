@@ -487,7 +487,7 @@ public class ExposedPredictionService : IExposedPredictionService
             Round(deltaNumbers.DeltaB),
             Round(deltaNumbers.DeltaC),
             Round(deltaNumbers.DeltaH),
-            AttributeType.DeltaE);
+            attributeType);
     }
 
     /// <summary>
