@@ -248,7 +248,7 @@ public class RecipeCalcService : IRecipeCalcService
                     spectrum.SpectrumCondition.Spectra.ClearIKnowWhatIAmDoing();
                     if (spectrum.OverblackSpectrum != null)
                     {
-                        spectrum.SpectrumCondition.Spectra.ClearIKnowWhatIAmDoing();
+                        spectrum.OverblackSpectrum.SpectrumCondition.Spectra.ClearIKnowWhatIAmDoing();
                     }
                 }
             }
