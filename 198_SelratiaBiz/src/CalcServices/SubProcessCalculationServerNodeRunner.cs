@@ -51,8 +51,7 @@ public class SubProcessCalculationServerNodeRunner : ICalculationServiceRunner
     #region methods
 
     /// <summary>
-    /// Reports running as soon as a runner object exists, even if starting the process failed after
-    /// it was created.
+    /// Reports running as soon as a runner object exists; a failed start clears the runner again.
     /// </summary>
     public bool AreServerAndNodeRunning()
     {
@@ -73,8 +72,8 @@ public class SubProcessCalculationServerNodeRunner : ICalculationServiceRunner
 
                 var arguments = CreateArguments();
 
-                // The runner is stored before the process starts, so a failure later in this block
-                // leaves a non-null runner behind.
+                // The runner is stored before the process starts; a failure later in this block
+                // disposes and clears it in the catch below.
                 this.subProcessCalculationServerNodeRunnerKeeper.ChildProcessRunner = new ChildProcessRunner();
                 var baseDirOfCurrentAssembly = System.IO.Path.GetDirectoryName(
                     Assembly.GetExecutingAssembly().Location);
@@ -97,6 +96,8 @@ public class SubProcessCalculationServerNodeRunner : ICalculationServiceRunner
                 // Start failures are logged, not thrown, and the status stays "Starting up worker
                 // ...".
                 this.logger.Error("Could not start sub process.", e);
+                this.subProcessCalculationServerNodeRunnerKeeper.ChildProcessRunner?.Dispose();
+                this.subProcessCalculationServerNodeRunnerKeeper.ChildProcessRunner = null;
             }
         }
     }
