@@ -84,9 +84,10 @@ public class RecipeCalcCompletedService : IRecipeCalcCompletedService
                 RecipeCalcStatus.Ok)
             {
                 // Text fields are wrapped in quotes but inner quotes, commas or tabs are not
-                // escaped. Numbers use the current culture, so 12.5 may come out as 12,50 and
-                // split a comma separated field.
+                // escaped. File numbers use the invariant culture; the creation time and the
+                // clipboard numbers use the current culture.
                 fileCsvBuilder.AppendFormat(
+                    CultureInfo.InvariantCulture,
                     "\"{0}\",{1:0.00},{2:0.00},{3:0.00},{4:0.00},{5:0.00},{6},\"{7}\",{8},\"{9}\",\"{10}\",\"{11}\",\"{12}\",{13},{14},{15},{16},{17},{18},{19}\n",
                     recipeCalcCompleted.EventInfo.StandardName
                                        .ToString(
@@ -97,7 +98,7 @@ public class RecipeCalcCompletedService : IRecipeCalcCompletedService
                     recipeCalcCompleted.EventInfo.C,
                     recipeCalcCompleted.EventInfo.H,
                     recipeCalcCompleted.EventInfo.StandardOid,
-                    recipeCalcCompleted.CreationTime,
+                    recipeCalcCompleted.CreationTime.ToString(CultureInfo.CurrentCulture),
                     recipeCalcCompleted.ColibriTaskOid,
                     recipeCalcCompleted.RecipeCalcStatus.DisplayString,
                     recipeCalcCompleted.EventInfo.WarningMessage,
