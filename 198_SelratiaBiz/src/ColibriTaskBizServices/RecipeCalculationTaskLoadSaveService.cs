@@ -173,7 +173,10 @@ public abstract class RecipeCalculationTaskLoadSaveService : IRecipeCalculationT
         var recipeCalculationTask = await LoadAsync(taskOid, doNotIncludeColibriTaskEvents: true, cancellationToken).ConfigureAwait(false);
         recipeCalculationTask!.Status = ColibriTaskStatus.Deleted.Status;
         recipeCalculationTask.TimeFinished ??= DateTime.UtcNow;
-        recipeCalculationTask.RecipeCalculationTaskResult!.RecipeCalculationTimeEstimate = TimeSpan.Zero;
+        if (recipeCalculationTask.RecipeCalculationTaskResult != null)
+        {
+            recipeCalculationTask.RecipeCalculationTaskResult.RecipeCalculationTimeEstimate = TimeSpan.Zero;
+        }
         await SaveAsync(recipeCalculationTask, cancellationToken).ConfigureAwait(false);
     }
 
