@@ -55,8 +55,8 @@ public class ColorQualityLabRefresher : IColorQualityLabRefresher
             var colorQualityOids = new BlockingCollection<Guid>();
 
             // The producer starts before the workers so they can take IDs as soon as the first
-            // folder is read; it is awaited first because only it calls CompleteAdding, which lets
-            // the workers stop.
+            // folder is read; it is awaited first, and the queue is then completed even if it
+            // failed, which lets the workers stop.
             var getAllColorQualityOidsTask =
                 GetAllColorQualityOidsAsync(colorQualityOids, progress, ct);
 
@@ -67,10 +67,17 @@ public class ColorQualityLabRefresher : IColorQualityLabRefresher
                 workerTasks.Add(task);
             }
 
-            await getAllColorQualityOidsTask
-                .ConfigureAwait(false);
-            await Task.WhenAll(workerTasks)
-                .ConfigureAwait(false);
+            try
+            {
+                await getAllColorQualityOidsTask
+                    .ConfigureAwait(false);
+            }
+            finally
+            {
+                colorQualityOids.CompleteAdding();
+                await Task.WhenAll(workerTasks)
+                    .ConfigureAwait(false);
+            }
 
             logger.Info("Finished " + nameof(ColorQualityLabRefresher) + ".");
         }
@@ -216,8 +223,5 @@ public class ColorQualityLabRefresher : IColorQualityLabRefresher
                 colorQualityOids.Add(qualityOid, ct);
             }
         }
-
-        // Reached only when every folder was read; an exception or cancellation above skips it.
-        colorQualityOids.CompleteAdding();
     }
 }
