@@ -291,10 +291,13 @@ public class ColorQualityFactory : EntityFactoryBase<ColorQuality>,
 
         newColorQuality.Settings.TemplateData.TemplateName = template.Name;
         newColorQuality.Settings.TemplateData.TemplateFolderOid = template.FolderOid;
-        // Reads the template's own TemplateData, which must not be null here even though the
-        // clone's TemplateData is created when missing.
-        newColorQuality.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts =
-            template.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts;
+        // Reads the template's own TemplateData only when it is present, since the clone's
+        // TemplateData is created when missing.
+        if (template.Settings.TemplateData != null)
+        {
+            newColorQuality.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts =
+                template.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts;
+        }
         // The status is taken from the template, overriding the NotStarted set by CreateEmpty.
         newColorQuality.CurrentStatusType = template.CurrentStatusType;
         newColorQuality.ColorQualityTemplateOid = template.Oid;
