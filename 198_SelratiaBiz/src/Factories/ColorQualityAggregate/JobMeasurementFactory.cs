@@ -965,11 +965,11 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                     // In case of CMYK and substrate exclusion, only the final target is added to the list of job measurements
                     if ((colorQuality.JobType.IsCmyk()) & excludeSubstrate)
                     {
-                        // In this branch the CMYK-exclusion filter keeps everything except Target
-                        // measurements, the opposite of the filter used for image points.
+                        // In this branch the CMYK-exclusion filter keeps only Target
+                        // measurements, like the filter used for image points.
                         jobMeasurements.AddRange(
-                            newRealSampleJobMeasurements.Where(j => j.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>() == null ||
-                                  j.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>()!.Classification != PrintMeasurementClassification.Target
+                            newRealSampleJobMeasurements.Where(j => j.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>() != null &&
+                                  j.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>()!.Classification == PrintMeasurementClassification.Target
                             )
                         );
                     }
