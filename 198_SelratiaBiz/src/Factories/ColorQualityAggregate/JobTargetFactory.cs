@@ -192,8 +192,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
             // leaves the measurements untouched.
             if(abstractJobSequenceMetaData is JobSequenceMetaDataPrint metaData)
             {
-                // An empty list would make Max throw, so it returns before any position or row
-                // count is touched.
+                // An empty list returns before any position or row count is touched.
                 if(targetMeasurements.Count == 0)
                 {
                     return;
@@ -201,7 +200,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
 
                 // Column count is the largest XCoord plus one. For example, XCoords 0 to 4 give 5
                 // columns.
-                var maxXCoord = (targetMeasurements.Select(i => i.GetMetaDataAs<JobMeasurementMetaDataPrint>().XCoord).Max() + 1);
+                var maxXCoord = ((targetMeasurements.Select(i => i.GetMetaDataAs<JobMeasurementMetaDataPrint>()?.XCoord).Max() ?? -1) + 1);
                 // A result of 0 means the largest XCoord was -1. The positions then give no width,
                 // so every measurement counts as one column.
                 if(maxXCoord == 0)
@@ -210,7 +209,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                 }
                 // If the largest YCoord is 0, everything sits in one row. That row must be as wide
                 // as the number of measurements.
-                if(targetMeasurements.Select(i => i.GetMetaDataAs<JobMeasurementMetaDataPrint>().YCoord).Max() + 1 == 1)
+                if((targetMeasurements.Select(i => i.GetMetaDataAs<JobMeasurementMetaDataPrint>()?.YCoord).Max() ?? 0) + 1 == 1)
                 {
                     maxXCoord = targetMeasurements.Count;
                 }
@@ -231,7 +230,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                 }
                 // Rows are recounted after repositioning because the positioner may wrap items
                 // onto new rows. NumberOfRows then matches the stored YCoords.
-                var rowsCount = targetMeasurements.Select(i => i.GetMetaDataAs<JobMeasurementMetaDataPrint>().YCoord).Max() + 1;
+                var rowsCount = (targetMeasurements.Select(i => i.GetMetaDataAs<JobMeasurementMetaDataPrint>()?.YCoord).Max() ?? 0) + 1;
                 metaData.NumberOfRows = rowsCount;
             }
         }
