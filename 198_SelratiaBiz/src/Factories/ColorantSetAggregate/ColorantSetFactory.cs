@@ -169,7 +169,7 @@ namespace Selratia.Biz.Factories.ColorantSetAggregate
             optDatGraVolMode,
             usDefaultThicknessUnit,
             colorantSetPreview.GetDefaultViscosity(),
-            colorantSetPreview.GetInkCalibrationSampleInputTypeOrDefault().TypeEnum);
+            inkInputType ?? colorantSetPreview.GetInkCalibrationSampleInputTypeOrDefault().TypeEnum);
         }
 
         /// <summary>
