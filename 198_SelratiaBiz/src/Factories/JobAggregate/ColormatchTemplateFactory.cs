@@ -156,7 +156,7 @@ namespace Selratia.Biz.Factories.JobAggregate
                           formulationParametersFactory.Create(colorantSet),
                           combinatoricsParametersFactory.Create(colorantSet, Array.Empty<Ingredient_UserGroup_Price>()),
                           expertSystemParametersFactory.CreateEmpty(),
-                          colormatchTemplateDataFactory.CreateEmpty("", Guid.Empty),
+                          null,
                           colorantSet.DefaultThickness ?? SubIndustryTypeSafe.FromGuid(colorantSet.SubIndustryOid).DefaultThickness,
                           0);
         }
