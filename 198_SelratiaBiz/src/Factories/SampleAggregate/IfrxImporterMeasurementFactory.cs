@@ -63,11 +63,11 @@ public class IfrxImporterMeasurementFactory : EntityFactoryBase<Measurement>, II
             logger.ErrorFormat("Expected number of over white spectra = {0}, found {1}", numberOfAngles, overWhiteSpectra.Count);
             throw new IncompatibleSpectrumCountException();
         }
-        // Over-black readings are optional, but when any are given there must be one per angle,
-        // because the loop below pairs them with over-white readings by index.
-        if (hasOverBlacks && overBlackSpectra.Count != numberOfAngles)
+        // Over-black readings are optional, but when any are given there must be one per over-white
+        // reading, because the loop below pairs them with over-white readings by index.
+        if (hasOverBlacks && overBlackSpectra.Count != overWhiteSpectra.Count)
         {
-            logger.ErrorFormat("Expected number of over black spectra = {0}, found {1}", numberOfAngles, overBlackSpectra.Count);
+            logger.ErrorFormat("Expected number of over black spectra = {0}, found {1}", overWhiteSpectra.Count, overBlackSpectra.Count);
             throw new IncompatibleSpectrumCountException();
         }
 
@@ -191,9 +191,9 @@ public class IfrxImporterMeasurementFactory : EntityFactoryBase<Measurement>, II
             logger.ErrorFormat("Expected number of over white spectra = {0}, found {1}", numberOfAngles, overWhiteSpectra.Count);
             throw new IncompatibleSpectrumCountException();
         }
-        if (hasOverBlacks && overBlackSpectra.Count != numberOfAngles)
+        if (hasOverBlacks && overBlackSpectra.Count != overWhiteSpectra.Count)
         {
-            logger.ErrorFormat("Expected number of over black spectra = {0}, found {1}", numberOfAngles, overBlackSpectra.Count);
+            logger.ErrorFormat("Expected number of over black spectra = {0}, found {1}", overWhiteSpectra.Count, overBlackSpectra.Count);
             throw new IncompatibleSpectrumCountException();
         }
 
