@@ -148,9 +148,8 @@ public partial class SpectrumConditionFactory : EntityFactoryBase<SpectrumCondit
         // Wildcard geometry, specular type and origin are stored as empty strings, not null.
         ret.Mode = ReferenceEquals(geometry, GeometryType.Wildcard) ? "" : geometry.SpectrumType.Type;
         ret.Geometry = ReferenceEquals(geometry, GeometryType.Wildcard) ? "" : geometry.Code;
-        // A null specular type that is not the wildcard instance throws here, as its code is read
-        // directly.
-        ret.Specular = ReferenceEquals(specularType, SpecularType.Wildcard) ? "" : specularType.SpecularTypeCode;
+        // A null specular type is stored like the wildcard instance, as an empty string.
+        ret.Specular = ReferenceEquals(specularType, SpecularType.Wildcard) || specularType is null ? "" : specularType.SpecularTypeCode;
 
 
         ret.Origin = ReferenceEquals(origin, SpectrumOriginType.Wildcard) ? "" : origin.ToString();
