@@ -218,6 +218,7 @@ namespace Selratia.Biz.ProductTemplateBizServices
             // one exists on templates made by Create.
             var batchColibriCollection = productTemplate.ColibriCollectionProductTemplate[0].ColibriCollection;
             AddLoadedSamplesAsItems(samples, batchColibriCollection);
+            productTemplate.UpdateNumStandards();
             UpdateModificationDate(productTemplate);
         }
 
@@ -353,8 +354,8 @@ namespace Selratia.Biz.ProductTemplateBizServices
                 }
             }
 
-            // Folder collections and exclude lists of the groups keep their old Oids and tracking
-            // state; only the parallel template collections are renumbered.
+            // Exclude lists of the groups keep their old Oids and tracking state; the parallel
+            // template and folder collections are renumbered.
             foreach (var sequentialGroup in productTemplate.SequentialGroups)
             {
                 sequentialGroup.Oid = SequentialGuidCreator.NewGuid();
@@ -372,12 +373,26 @@ namespace Selratia.Biz.ProductTemplateBizServices
                     colibriCollectionItem.TrackingState = TrackingState.Added;
                     colibriCollectionItem.ColibriCollectionOid = sequentialGroup.ParallelTemplateCollection.Oid;
                 }
+
+                if (sequentialGroup.FolderCollection != null)
+                {
+                    sequentialGroup.FolderCollection.Oid = SequentialGuidCreator.NewGuid();
+                    sequentialGroup.FolderCollection.TrackingState = TrackingState.Added;
+                    sequentialGroup.FolderCollectionOid = sequentialGroup.FolderCollection.Oid;
+
+                    foreach (var colibriCollectionItem in sequentialGroup.FolderCollection.ColibriCollectionItems)
+                    {
+                        colibriCollectionItem.Oid = SequentialGuidCreator.NewGuid();
+                        colibriCollectionItem.TrackingState = TrackingState.Added;
+                        colibriCollectionItem.ColibriCollectionOid = sequentialGroup.FolderCollection.Oid;
+                    }
+                }
             }
         }
 
         /// <summary>
         /// Drops the tracked deletions, e.g. after they were persisted, so they are not sent again.
-        /// Only the first standards collection is cleared, and group folder collections are not.
+        /// Only the first standards collection is cleared, along with group collections.
         /// </summary>
         public void RemoveDeletedEntities(ProductTemplate productTemplate)
         {
@@ -387,6 +402,7 @@ namespace Selratia.Biz.ProductTemplateBizServices
             foreach (var calculationGroup in productTemplate.SequentialGroups)
             {
                 calculationGroup.ParallelTemplateCollection.ColibriCollectionItems.GetDeletedEntities().Clear();
+                calculationGroup.FolderCollection?.ColibriCollectionItems.GetDeletedEntities().Clear();
             }
         }
 
