@@ -269,15 +269,20 @@ public class SampleService : ISampleService
         int wavelengthStep = spectralData.Step;
 
         // Each matching condition whose wavelength format differs from the target is rewritten in
-        // place and given a new Oid. Every spectrum in the sample, including over-black ones, is
-        // resampled to the target format and bound to this condition. Conditions already in the
-        // target format are left untouched.
+        // place and given a new Oid. Every spectrum bound to that condition, including over-black
+        // ones, is resampled to the target format and bound to this condition. Conditions already
+        // in the target format are left untouched.
         foreach (var equivalentSpectrumCondition in sampleExistingConditions)
         {
             if (equivalentSpectrumCondition.FirstValue != wavelengthIni
                 || equivalentSpectrumCondition.Step != wavelengthStep
                 || equivalentSpectrumCondition.ValuesCount != numWavelengths)
             {
+                var boundRows = thisSample.Measurements
+                    .SelectMany(m => m.SpectraOverWhite)
+                    .Where(s => s.SpectrumCondition != null && s.SpectrumCondition.ValueObjectEquals(equivalentSpectrumCondition))
+                    .ToList();
+
                 equivalentSpectrumCondition.FirstValue = wavelengthIni;
                 equivalentSpectrumCondition.Step = wavelengthStep;
                 equivalentSpectrumCondition.ValuesCount = numWavelengths;
@@ -289,6 +294,11 @@ public class SampleService : ISampleService
                 {
                     foreach (var overWhiteSpectrumRow in measurement.SpectraOverWhite)
                     {
+                        if (!boundRows.Contains(overWhiteSpectrumRow))
+                        {
+                            continue;
+                        }
+
                         overWhiteSpectrumRow.SetSpectrumCondition(equivalentSpectrumCondition);
                         overWhiteSpectrumRow.SpectralData =
                             spectrumHelper.ConvertColibriSpectrumToNewFormat(
@@ -1058,14 +1068,14 @@ public class SampleService : ISampleService
             }
             else
             {
-                // Otherwise the non-fixed entries are multiplied by (100 - nonFixedTotal) /
-                // fixedTotal. Example: non-fixed 60 and fixed 20 give a factor of 40/20 = 2, so
-                // the non-fixed entries become 120. A null IsFixed counts as non-fixed in the
-                // summing loop, but here it is read with .Value, which throws if IsFixed is null.
-                var nonFixedMultiply = (100.0 - nonFixedTotal) / fixedTotal;
+                // Otherwise the non-fixed entries are multiplied by (100 - fixedTotal) /
+                // nonFixedTotal. Example: non-fixed 60 and fixed 20 give a factor of 80/60, so
+                // the non-fixed entries become 80. A null IsFixed counts as non-fixed here, as in
+                // the summing loop.
+                var nonFixedMultiply = nonFixedTotal > 0.0 ? (100.0 - fixedTotal) / nonFixedTotal : 1.0;
                 foreach (var solidRecipe in solidRecipes)
                 {
-                    if (solidRecipe.IsFixed!.Value == false)
+                    if (solidRecipe.IsFixed == null || !solidRecipe.IsFixed.Value)
                     {
                         solidRecipe.Concentration *= nonFixedMultiply;
                     }
