@@ -188,7 +188,7 @@ namespace Selratia.Biz.StatusBizServices
         /// <summary>
         /// The cache is cleared before the semaphore is taken, so the LoadFromDbAsync below reads
         /// fresh data. If the semaphore times out, the method throws. Any failure inside the try
-        /// block is logged and swallowed, so callers cannot tell that a save failed.
+        /// block is logged and rethrown to the caller.
         /// </summary>
         private void SetStatusFromSingleton(Guid key, string value)
         {
@@ -247,6 +247,7 @@ namespace Selratia.Biz.StatusBizServices
             catch (Exception ex)
             {
                 logger.ErrorFormat("Could not set status ( key={0}, value={1} ), reason: {2}.", key, value, ex);
+                throw;
             }
             finally
             {
