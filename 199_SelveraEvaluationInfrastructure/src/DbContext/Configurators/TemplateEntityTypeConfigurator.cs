@@ -4,6 +4,7 @@ using Selvera.Evaluation.Domain.Models.TemplateAggregate;
 using Selvera.Evaluation.Infrastructure.Constants;
 using Selvera.Evaluation.Infrastructure.DbContext.Converters;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.Collections.Generic;
@@ -80,7 +81,11 @@ namespace Selvera.Evaluation.Infrastructure.DbContext.Configurators
             builder.Property(x => x.CustomProperties)
                    .HasConversion(
                        v => JsonSerializer.Serialize(v, JsonOptions),
-                       v => JsonSerializer.Deserialize<Dictionary<string, string>>(v, JsonOptions));
+                       v => JsonSerializer.Deserialize<Dictionary<string, string>>(v, JsonOptions))
+                   .Metadata.SetValueComparer(new ValueComparer<Dictionary<string, string>>(
+                       (a, b) => JsonSerializer.Serialize(a, JsonOptions) == JsonSerializer.Serialize(b, JsonOptions),
+                       v => JsonSerializer.Serialize(v, JsonOptions).GetHashCode(),
+                       v => JsonSerializer.Deserialize<Dictionary<string, string>>(JsonSerializer.Serialize(v, JsonOptions), JsonOptions)));
 
             #region TemplateSavingSettings
 
