@@ -34,9 +34,11 @@ namespace Selvera.Evaluation.Infrastructure.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Writes 0 into JobDisplayId on every Jobs row. It does not touch the identity counter
-            // that Up moved.
+            // When JobDisplayId is not an identity column, writes 0 into it on every Jobs row,
+            // since SQL Server refuses updates to an identity column. It does not touch the
+            // identity counter that Up moved.
             migrationBuilder.Sql(@"
+                IF COLUMNPROPERTY(OBJECT_ID('[eval].[Jobs]'), 'JobDisplayId', 'IsIdentity') = 0
                 UPDATE [eval].[Jobs]
                 SET [JobDisplayId] = 0;
             ");
