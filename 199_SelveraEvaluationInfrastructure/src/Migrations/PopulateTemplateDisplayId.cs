@@ -32,8 +32,8 @@ namespace Selvera.Evaluation.Infrastructure.Migrations
         protected override void Down(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.Sql(@"
-                UPDATE [eval].[Templates]
-                SET [TemplateDisplayId] = 0;
+                DECLARE @MaxId INT = (SELECT ISNULL(MAX(TemplateDisplayId), 0) FROM [eval].[Templates]);
+                DBCC CHECKIDENT ('[eval].[Templates]', RESEED, @MaxId);
             ", suppressTransaction: false);
         }
 
