@@ -128,11 +128,19 @@ public abstract class BaseRepository<T, D, K> : IBaseRepository<T, K>
     /// <returns>A task that represents the asynchronous save operation. The task completes when all entities have been added.</returns>
     public virtual async Task AddEntitiesAsync(IReadOnlyList<T> entities, CancellationToken ct)
     {
-        // Unlike AddEntityAsync, nothing is removed here when saving fails, so the entities stay
+        // As in AddEntityAsync, the entities are removed when adding or saving fails, so none stay
         // tracked as Added.
-        await _dbSet.AddRangeAsync(entities, ct);
+        try
+        {
+            await _dbSet.AddRangeAsync(entities, ct);
 
-        await _context.SaveChangesAsync(ct);
+            await _context.SaveChangesAsync(ct);
+        }
+        catch
+        {
+            _dbSet.RemoveRange(entities);
+            throw;
+        }
     }
 
     /// <summary>
