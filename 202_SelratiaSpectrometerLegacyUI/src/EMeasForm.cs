@@ -324,7 +324,7 @@ namespace Selratia.Spectrometer.Legacy.UI
                 try
                 {
                     //// Start measurement.
-                    var task = Task.Run(() => this.measureSpectrumControl.MeasureAsync());
+                    var task = this.measureSpectrumControl.MeasureAsync();
                 }
                 catch (Exception ex)
                 {
@@ -685,7 +685,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             // user input.
             if (UserSettings.Instance.AutoTrigger)
             {
-                Task.Run(() => this.measureSpectrumControl.MeasureAsync());
+                _ = this.measureSpectrumControl.MeasureAsync();
             }
         }
 
@@ -727,15 +727,15 @@ namespace Selratia.Spectrometer.Legacy.UI
             Thread.Sleep(200);
             GC.Collect();
             Thread.Sleep(200);
-            // Fire-and-forget: the cursor goes back to normal before the status bar has been
+            // Fire-and-forget: the cursor can go back to normal before the status bar has been
             // refreshed.
-            Task.Run(UpdateStatusbarAsync);
+            _ = this.UpdateStatusbarAsync();
             this.Cursor = System.Windows.Forms.Cursors.Default;
         }
 
         /// <summary>
-        /// The flag skips overlapping refreshes. It is a plain bool that calls from the timer and
-        /// the thread pool both check and set without a lock.
+        /// The flag skips overlapping refreshes. It is a plain bool, checked and set on the UI
+        /// thread only.
         /// </summary>
         private async Task UpdateStatusbarAsync()
         {
@@ -815,7 +815,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             // InitializeComponent.
             if (this.Visible)
             {
-                Task.Run(UpdateStatusbarAsync);
+                _ = this.UpdateStatusbarAsync();
             }
         }
 
