@@ -685,7 +685,7 @@ namespace Selratia.Spectrometer.Legacy.UI
                 repositoryItemRemoveButton.Buttons[0].Caption = Lit.GetLiteral("REMOVE");
                 SampleListChanged(null, null);
                 // Measurement-point forms are opened only when the design has artworks.
-                // UpdateMeasurementPoints relies on the same check before it uses the form list.
+                // UpdateMeasurementPoints skips the forms until this has created the list.
                 if (_design?.Artworks.Count > 0)
                 {
                     ShowArtworks();
@@ -828,10 +828,10 @@ namespace Selratia.Spectrometer.Legacy.UI
             if (users.NumberOfReadings > 0)
             {
                 var interval = users.TimeInterval;
-                await Task.Delay(users.InitialDelay, ct).ConfigureAwait(false);
+                await Task.Delay(users.InitialDelay, ct).ConfigureAwait(true);
                 for (var i = 0; i < users.NumberOfReadings; i++)
                 {
-                    var measured = await MeasureOnceAsync(ct).ConfigureAwait(false);
+                    var measured = await MeasureOnceAsync(ct).ConfigureAwait(true);
                     if (measured)
                     {
                         // Pending UI messages are pumped here so that the state-change handler can
@@ -850,12 +850,12 @@ namespace Selratia.Spectrometer.Legacy.UI
                             while (i >= NumberOfMeasurements && maxInterval > 0)
                             {
                                 maxInterval -= 1000;
-                                Thread.Sleep(200);
+                                await Task.Delay(200, ct).ConfigureAwait(true);
                             }
                         }
                         else
                         {
-                            Thread.Sleep(interval);
+                            await Task.Delay(interval, ct).ConfigureAwait(true);
                         }
                     }
                     else
@@ -1595,7 +1595,7 @@ namespace Selratia.Spectrometer.Legacy.UI
 
         private void UpdateMeasurementPoints(IDictionary<Guid, IPassed> sampleToPassed)
         {
-            if (_design is not null && _design.Artworks.Count > 0)
+            if (_design is not null && _design.Artworks.Count > 0 && _measurementPointForms is not null)
             {
                 foreach (var measurementPointForm in _measurementPointForms)
                 {
