@@ -167,7 +167,7 @@ public class ShadePreviewControl : DevExpress.XtraEditors.XtraUserControl
                     int ared = (int)spTempColor.Spectrum[n].R;
                     int agreen = (int)spTempColor.Spectrum[n].G;
                     int ablue = (int)spTempColor.Spectrum[n].B;
-                    SolidBrush myBrush = new System.Drawing.SolidBrush(Color.FromArgb(ared, agreen, ablue));
+                    using SolidBrush myBrush = new System.Drawing.SolidBrush(Color.FromArgb(ared, agreen, ablue));
                     gr.FillRectangle(myBrush, rect);
                 }
             }
@@ -176,7 +176,7 @@ public class ShadePreviewControl : DevExpress.XtraEditors.XtraUserControl
                 int ared = (int)spTempColor.Spectrum[0].R;
                 int agreen = (int)spTempColor.Spectrum[0].G;
                 int ablue = (int)spTempColor.Spectrum[0].B;
-                SolidBrush myBrush = new System.Drawing.SolidBrush(Color.FromArgb(ared, agreen, ablue));
+                using SolidBrush myBrush = new System.Drawing.SolidBrush(Color.FromArgb(ared, agreen, ablue));
                 gr.FillRectangle(myBrush, wgap, hgap, wr, hr);
             }
         }
@@ -194,10 +194,10 @@ public class ShadePreviewControl : DevExpress.XtraEditors.XtraUserControl
         int halfh = base.Bounds.Height / 2;
         int th = base.Bounds.Height - this.topMargin - this.topMargin;
         int tw = base.Bounds.Width - this.leftMargin - this.leftMargin;
-        Graphics gr = this.CreateGraphics();
-        SolidBrush whiteBrush = new SolidBrush(this.whiteBackground);
-        SolidBrush blackBrush = new SolidBrush(this.blackBackground);
-        Pen pen = new Pen(new SolidBrush(this.ForeColor));
+        using Graphics gr = this.CreateGraphics();
+        using SolidBrush whiteBrush = new SolidBrush(this.whiteBackground);
+        using SolidBrush blackBrush = new SolidBrush(this.blackBackground);
+        using Pen pen = new Pen(this.ForeColor);
 
         //Copy the picture of the sample.
         switch (this.MeasureType)
@@ -244,14 +244,8 @@ public class ShadePreviewControl : DevExpress.XtraEditors.XtraUserControl
 
             case MEASURE_TYPE.WHITE_BLACK:
                 // The placeholder layout is used only when neither spectrum has any rows.
-                if ((this.SpectrumOverWhite == null
-                && this.SpectrumOverBlack == null)
-                || (this.SpectrumOverWhite == null
-                && this.SpectrumOverBlack.Spectrum.Count == 0)
-                || (this.SpectrumOverWhite.Spectrum.Count == 0
-                && this.SpectrumOverBlack == null)
-                || (this.SpectrumOverWhite.Spectrum.Count == 0
-                && this.SpectrumOverBlack.Spectrum.Count == 0))
+                if ((this.SpectrumOverWhite == null || this.SpectrumOverWhite.Spectrum.Count == 0)
+                && (this.SpectrumOverBlack == null || this.SpectrumOverBlack.Spectrum.Count == 0))
                 {
                     gr.FillRectangle(whiteBrush, 0, 0, base.Bounds.Width, halfh);
                     gr.FillRectangle(blackBrush, 0, halfh, base.Bounds.Width, halfh);
