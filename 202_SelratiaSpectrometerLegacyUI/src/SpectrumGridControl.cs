@@ -374,19 +374,16 @@ public partial class SpectrumGridControl : DevExpress.XtraEditors.XtraUserContro
 							}
 						}
 
-						// Without a gloss value the temperature and humidity step below is skipped
-						// for this sample too.
-						if (w.GlossValue is null)
+						// Without a gloss value no extension row of this sample is updated.
+						if (w.GlossValue is not null)
 						{
-							continue;
-						}
-
-						foreach (Selratia.Biz.Datasets.SampleDS.Sample_Spectrum_ExtRow sspeRow in result.Sample_Spectrum_Ext)
-						{
-							if (!sspeRow.IsGlossNull())
+							foreach (Selratia.Biz.Datasets.SampleDS.Sample_Spectrum_ExtRow sspeRow in result.Sample.FindBySample_OID(w.Sample.OID).GetSample_SpectrumRows().SelectMany(r => r.GetSample_Spectrum_ExtRows()))
 							{
-								sspeRow.Gloss = w.GlossValue.Value;
-								break;
+								if (!sspeRow.IsGlossNull())
+								{
+									sspeRow.Gloss = w.GlossValue.Value;
+									break;
+								}
 							}
 						}
 					}
