@@ -21,6 +21,7 @@ namespace Selratia.Spectrometer.Legacy.UI
     public class SpectrumWrapper
     {
         private readonly SpectrumBO spectrum;                           // SA spectrum
+        private SpectrumBO colorSpectrum;                               // spectrum used for colorimetry
         private readonly ISample sample;                                // C15 standard to store spectrum
         private readonly ISpectrumMeas measurement;                     // high level class to access and store SA spectrum
         private IlluminantBO illuminantBo;                              // illumint to use for colorimetry
@@ -35,6 +36,7 @@ namespace Selratia.Spectrometer.Legacy.UI
         public SpectrumWrapper(SpectrumBO spectrum, string name, IlluminantBO illu)
         {
             this.spectrum = spectrum;
+            colorSpectrum = spectrum;
             sample = ColibriBusinessObjectFactory.CreateDependentStandard();
             measurement = sample.SpectrumMeasCollection.AddMeasurement(spectrum);
             sample.Name = name;
@@ -83,6 +85,7 @@ namespace Selratia.Spectrometer.Legacy.UI
             // The sample's Lab and preview are refreshed first, then the wrapper's own
             // coordinates, so both reflect the new average.
             sample.CalculateLabAndColorPreview(true);
+            colorSpectrum = spOverWhiteAverage;
             CalculateColorCoordinates();
         }
         
@@ -164,15 +167,15 @@ namespace Selratia.Spectrometer.Legacy.UI
             }
 
             ICoordCalcCondition cond = new CoordCalcConditionImpl(observer, light);
-            SpectrumDS.SpectrumRow row = spectrum.GetDefaultSpectrumRow();
+            SpectrumDS.SpectrumRow row = colorSpectrum.GetDefaultSpectrumRow();
             double[] spec = SpectrumHelper.SpectrumStringToArray(row.YData);
             colorCoordinateDs = ColorCoordinateEx.GetColorCoordinateDs(spec, new SpectrumDescriptorImpl(row), cond, 
                 row.SpectrumConditionsRow.GetBandpassCorrectedState());
             // Exactly two spectrum rows mark an MFX measurement; otherwise mfxIndex keeps its
             // previous value, which starts at zero.
-            if (spectrum.Spectrum.Count == 2)       // MFX
+            if (colorSpectrum.Spectrum.Count == 2)       // MFX
             {
-                var spec_2 = SpectrumHelper.SpectrumStringToArray(spectrum.Spectrum[1].YData);
+                var spec_2 = SpectrumHelper.SpectrumStringToArray(colorSpectrum.Spectrum[1].YData);
                 mfxIndex = ColorimetryEngine.MFXIndex(spec, spec_2);
             }
         }
