@@ -87,6 +87,7 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                     switch (duplicatePasteHandler.Invoke(LiteralsResx.COLORANTSET_MOVE_EXISTING)
                             ?.Button ?? ButtonAnswerEnum.No)
                     {
+                        case ButtonAnswerEnum.Yes:
                         case ButtonAnswerEnum.All:
                             // moveToCurrentFolder == true
                             colorantSetDsWeCreate.ColorantSet[0]!.Folder_OID = targetNodeOid;
