@@ -174,9 +174,10 @@ namespace Selratia.DataBrowser.DataBrowserCommands
                                 break;
                         }
 
-                        // Marks the row in the local tree; all of these deletions are saved
-                        // together by SaveFolders after the loop.
+                        // Each folder row is saved as deleted once its contents are gone, so a
+                        // later cancel or error leaves the database in step with the cache.
                         itemToDelete.Delete();
+                        Folders.SaveFolders(folderDs);
                     }
 
                     // This also keeps the shared folder cache in step. AcceptChanges drops the
@@ -185,11 +186,6 @@ namespace Selratia.DataBrowser.DataBrowserCommands
 
                     allFolderDs.Folder.AcceptChanges();
                     allFolderDs.UserGroup_Folder.AcceptChanges();
-                }
-
-                if (folderType != 16)
-                {
-                    Folders.SaveFolders(folderDs);
                 }
 
                 resetProgressInfo();
