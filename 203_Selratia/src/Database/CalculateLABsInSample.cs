@@ -36,12 +36,12 @@ namespace Selratia.Database
                         {
                             sampleOids.Add(sampleRow.Sample_OID);
 
-                            // Works in batches of 102. The helper clears the list only after a
-                            // successful save, so a failed batch stays in the list and goes out
-                            // again with the next rows.
+                            // Works in batches of 102. The list is cleared after each batch, so a
+                            // failed batch is logged and not sent again with the next rows.
                             if (sampleOids.Count >= 102)
                             {
                                 CalculateLabAndColorPreview(sampleOids, sampleDo);
+                                sampleOids.Clear();
                             }
                         }
 
@@ -73,8 +73,6 @@ namespace Selratia.Database
                 sampleDo.GetSamplesByListOfSampleOIDs(sampleBo, sampleOids, null);
                 sampleBo.CalculateLabAndColorPreview(true);
                 sampleDo.SaveSamples(sampleBo);
-
-                sampleOids.Clear();
             }
             catch (Exception exc)
             {
