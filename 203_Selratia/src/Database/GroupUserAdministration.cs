@@ -281,14 +281,16 @@ public class GroupUserAdministration : IDisposable
     {
         ISet<Guid> userGroupOids = new HashSet<Guid>();
         foreach (var userGr in ColibriUsers.ColibriUserGroup_User)
-            if (userGr.ColibriUser_OID == colibriUserOid)
-                userGroupOids.Add(userGr.ColibriUserGroup_OID);
+            if (userGr.RowState != DataRowState.Deleted)
+                if (userGr.ColibriUser_OID == colibriUserOid)
+                    userGroupOids.Add(userGr.ColibriUserGroup_OID);
 
         // Get all roles for the user
         ISet<Guid> roleOids = new HashSet<Guid>();
         foreach (var colibriUserGroupRole in allRoleDs.ColibriUserGroup_Role)
-            if (userGroupOids.Contains(colibriUserGroupRole.ColibriUserGroup_OID))
-                roleOids.Add(colibriUserGroupRole.Role_OID);
+            if (colibriUserGroupRole.RowState != DataRowState.Deleted)
+                if (userGroupOids.Contains(colibriUserGroupRole.ColibriUserGroup_OID))
+                    roleOids.Add(colibriUserGroupRole.Role_OID);
 
         // Create list with all permissions for user
         ISet<string?> permissionOids = new HashSet<string?>();
