@@ -42,6 +42,10 @@ public class ArtificialSpectrumForImport
     {
         StdIlluminantObserver stdIlluminantObserver = exportSampleRow.GetIlluminantObserver();
         IColorCoordLabCh targetColor = cieLabFromExportSampleDsExtractor.GetColor(exportSampleRow);
+        if (targetColor == null)
+        {
+            return;
+        }
         
         // The export row's illuminant and observer are used, together with the target conditions'
         // bandpass state, so the spectrum reproduces the stored colour under those same
