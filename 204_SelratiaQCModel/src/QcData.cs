@@ -2387,8 +2387,8 @@ namespace Selratia.QC.Model
                     dataSet.Tables["QCResults"].Rows.Add(values);
                 }
                 // The first sequence supplies the dependent standard's spectrum, followed by that
-                // sequence's own sample if present. The remaining sequences add one sample
-                // spectrum each. An empty or unnamed name is written as "Sample".
+                // sequence's own sample if present. Each remaining sequence with a sample adds
+                // its spectrum. An empty or unnamed name is written as "Sample".
                 resultSequences.Reset();
                 if(resultSequences.MoveNext())
                 {
@@ -2429,6 +2429,10 @@ namespace Selratia.QC.Model
                         }
                         while (resultSequences.MoveNext())
                         {
+                            if(resultSequences.Current.PhysicalSample == null)
+                            {
+                                continue;
+                            }
                             smEnum = resultSequences.Current.PhysicalSample.SpectrumMeasCollection.DefaultSpectrumMeasEnum;
                             smEnum.MoveNext();
                             spectrumMeas = smEnum.Current;
@@ -2587,9 +2591,9 @@ namespace Selratia.QC.Model
                 }
             }
 
-            // Grouping orders the per-limit columns limit by limit. All columns whose name was not
-            // expanded are then put in front, in their original order, because the reverse walk
-            // inserts each one at index 0.
+            // Grouping orders the per-limit columns limit by limit. All visible columns whose name
+            // was not expanded are then put in front, in their original order, because the reverse
+            // walk inserts each one at index 0.
             if(Job != null && Job.GroupByLimit && jobLimits != null && jobLimits.Count>0)
             {
                 List<QCTableColumn> groupedViewColumns = new List<QCTableColumn>(viewColumns.Count);
@@ -2603,7 +2607,7 @@ namespace Selratia.QC.Model
                 for (var index = columns.Count-1; index >= 0; index--)
                 {
                     var column = columns[index];
-                    if (!columnNames.Contains(column.ColumnName))
+                    if (column.Visible && !columnNames.Contains(column.ColumnName))
                     {
                         groupedViewColumns.Insert(0, column);
                     }
