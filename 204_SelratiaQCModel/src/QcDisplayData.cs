@@ -454,6 +454,7 @@ public class QcDisplayData : NotifyImpl, IQCDisplayData
         {
             // Resets the columns and tabs to the static layout first, so that WriteToDataSet
             // stores that layout and not the current one.
+            actualColumns = null;
             CreateDefaultTabPagesFromStaticArray();
             WriteToDataSet();
         }
