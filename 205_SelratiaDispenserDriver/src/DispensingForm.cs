@@ -188,7 +188,7 @@ namespace Selratia.Dispenser.Driver
 		/// </summary>
 		private int MeasureTabs(IList<int> tabPosArray)
 			{
-			Graphics graphics = richTextBoxRecipe.CreateGraphics();
+			using Graphics graphics = richTextBoxRecipe.CreateGraphics();
 			string[] lines = richTextBoxRecipe.Text.Split('\n');
 			foreach (string line in lines)
 				{

@@ -351,7 +351,7 @@ namespace Selratia.Dispenser.Driver
         private Tuple<bool, bool> CheckValidityAndIfContinue()
         {
             var currentFocusedIngredientData = FocusedDispenseIngredientData;
-            double? actualAmount = currentFocusedIngredientData.ActualAmount;
+            double? actualAmount = currentFocusedIngredientData?.ActualAmount;
             if (actualAmount == null)
             {
                 return new Tuple<bool, bool>(false, false);
@@ -612,9 +612,9 @@ namespace Selratia.Dispenser.Driver
         }
 
         /// <summary>
-        /// A focus handle past the end falls back to the last ingredient.
+        /// A focus handle past the end falls back to the last ingredient; with no ingredients it is null.
         /// </summary>
-        private DispenseIngredientData FocusedDispenseIngredientData => (gridViewIngredients.FocusedRowHandle >= ingredients.Count) ?
+        private DispenseIngredientData FocusedDispenseIngredientData => ingredients.Count == 0 ? null : (gridViewIngredients.FocusedRowHandle >= ingredients.Count) ?
             ingredients[ingredients.Count - 1] : ingredients[gridViewIngredients.FocusedRowHandle];
 
         private int NextIngredientIndex
