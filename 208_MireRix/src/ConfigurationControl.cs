@@ -179,9 +179,9 @@ namespace MireRix
                 condControl1.Environment = condValues[0];
                 condControl2.Environment = condValues[1];
                 condControl3.Environment = condValues[2];
-                condControl4.Environment = condValues[3];
+                condControl6.Environment = condValues[3];
                 condControl5.Environment = condValues[4];
-                condControl6.Environment = condValues[5];
+                condControl4.Environment = condValues[5];
                 condControl1.Enabled = condControl2.Enabled = condControl3.Enabled =
                     condControl4.Enabled = condControl5.Enabled = condControl6.Enabled = true;
                 buttonUploadCond.Enabled = true;

@@ -266,9 +266,9 @@ namespace QuaveNor12M3
                         }
                         catch
                         {
-                            // A token that parses in neither culture becomes 1 and still counts
-                            // toward the 16 values.
-                            parsedValue = 1f;
+                            // A token that parses in neither culture makes the data invalid; the
+                            // tile stays cleared and marked invalid.
+                            return;
                         }
                     }
                     parsedValues.Add(parsedValue);
