@@ -260,6 +260,7 @@ namespace TortaVia
             {
                 logger.LogDebug("Error Transmitting Data in CM3700d - Calibrate()");
                 spectroMessageBoxHelper.ErrorWithCaption(TextRes.MESSAGE_ERROR_IN_CALIBRATION, caption);
+                return;
             }
             {
                 var configurationRow = configRow;
@@ -439,6 +440,11 @@ namespace TortaVia
 
             var ret = Transact("IDR");
             var retData = ret.Split(',');                              // Convert message received in String and split it to get message data 
+            if (retData.Length < 4)
+            {
+                message = TextRes.ERROR_TIMEOUT;
+                return false;
+            }
             var romVersion = retData[2];
             var sn = retData[3];
             message = TextRes.MESSAGE_CONNECTED + "\r";
@@ -628,7 +634,10 @@ namespace TortaVia
             {
                 var ret = Transact("STR");     // Status Request
                 if (ret == "")
+                {
+                    Dispose();
                     return;
+                }
                 var retData = ret.Split(',');
                 switch (retData[2])
                 {
@@ -698,7 +707,10 @@ namespace TortaVia
                 var ret = Transact(cmdStr);
                 calibrationTimeOutMultiplier = 1;
                 if (!ErrorCheck(ret))
+                {
+                    Dispose();
                     return;
+                }
             }
             catch (Exception)
             {
