@@ -33,6 +33,9 @@ namespace AlteRio
         private AlteRioConfigDS configurationDs;
         private const int PollTimerInterval = 2000;
         private readonly System.Timers.Timer pollTimer;
+        private readonly object pollLock = new object();
+        private int pollGeneration;
+        private bool pollingActive;
         private int lastErrorNumber;
         private string lastErrorText;
         private string deviceInformationStream;
@@ -338,8 +341,14 @@ namespace AlteRio
                 return false;
             }
 
-            // If ReadLorvenexHeader fails, it leaves lorvenexHeader empty. Indexing [5] then throws.
+            // If ReadLorvenexHeader fails, it leaves lorvenexHeader empty, and the check below
+            // returns false with its error text.
             this.ReadLorvenexHeader(out string lorvenexHeader);
+            if (lorvenexHeader.Length < PriroVoHeaderLength)
+            {
+                message = this.lastErrorText;
+                return false;
+            }
 
             char[] lorvenexHeaderArray = lorvenexHeader.ToCharArray();
 
@@ -379,10 +388,14 @@ namespace AlteRio
             // calibration is in progress. Every return path below restores it only if it was
             // running on entry.
             var timerRunningBeforeCalibrate = false;
-            if (this.pollTimer.Enabled)
+            lock (this.pollLock)
             {
-                this.pollTimer.Enabled = false;
-                timerRunningBeforeCalibrate = true;
+                if (this.pollingActive)
+                {
+                    this.pollGeneration++;
+                    this.pollTimer.Enabled = false;
+                    timerRunningBeforeCalibrate = true;
+                }
             }
 
             this.lastErrorNumber = SpectrodriverNoError;
@@ -452,7 +465,7 @@ namespace AlteRio
             char[] lorvenexHeaderArray = answer.ToCharArray();
             // Byte 4 of the 12-byte header is taken as the status of the previous command, and 0
             // means success. Convert.ToInt32 on a char gives its code, not a parsed digit.
-            int status = Convert.ToInt32(lorvenexHeaderArray[4]);
+            int status = answer.Length < PriroVoHeaderLength ? -1 : Convert.ToInt32(lorvenexHeaderArray[4]);
             if (0 != status)
             {
                 this.lastErrorNumber = SpectrodriverError;
@@ -497,7 +510,7 @@ namespace AlteRio
 
             this.ReadLorvenexHeader(out answer);
             lorvenexHeaderArray = answer.ToCharArray();
-            status = Convert.ToInt32(lorvenexHeaderArray[4]);
+            status = answer.Length < PriroVoHeaderLength ? -1 : Convert.ToInt32(lorvenexHeaderArray[4]);
             if (0 != status)
             {
                 this.lastErrorNumber = SpectrodriverError;
@@ -538,42 +551,64 @@ namespace AlteRio
         /// </summary>
         private void OnPollTimer(object o, ElapsedEventArgs ea)
         {
+            // The timer is stopped for the whole exchange, so a slow serial round-trip cannot
+            // overlap the next 2000 ms tick. Every path that leaves this method turns it back on,
+            // unless polling was stopped or paused in the meantime.
+            int generation;
+            lock (this.pollLock)
+            {
+                if (!this.pollTimer.Enabled)
+                {
+                    return;
+                }
+                generation = this.pollGeneration;
+                pollTimer.Enabled = false;
+            }
             this.lastErrorText = "";
             this.lastErrorNumber = SpectrodriverNoError;
-
-            // The timer is stopped for the whole exchange, so a slow serial round-trip cannot
-            // overlap the next 2000 ms tick. Every path that leaves this method turns it back on.
-            pollTimer.Enabled = false;
             if (!this.DoCommand(58, -1, out string answer))
             {
-                pollTimer.Enabled = true;
+                this.ResumePollTimer(generation);
                 return;
             }
 
-            // Command 58 replies "0", "2" or something else. On "0" there is no read. That same
-            // "0" is still passed to GetMeasuredSpectrum, and because it is shorter than 10
-            // characters the available flag is left unchanged.
-            if (answer != "0")
+            // Command 58 replies "0", "2" or something else. On "0" there is no read, and
+            // polling resumes without touching the available flag.
+            if (answer == "0")
             {
-                // On "2", command 53 is sent, its result is ignored, and polling resumes without
-                // reading a spectrum.
-                if ("2" == answer)
-                {
-                    this.DoCommand(53, -1, out _);
-                    pollTimer.Enabled = true;
-                    return;
-                }
+                this.ResumePollTimer(generation);
+                return;
+            }
 
-                // If command 52 fails, answer is still parsed below, because this branch does not
-                // return.
-                if (!this.DoCommand(52, -1, out answer))
-                {
-                    pollTimer.Enabled = true;
-                }
+            // On "2", command 53 is sent, its result is ignored, and polling resumes without
+            // reading a spectrum.
+            if ("2" == answer)
+            {
+                this.DoCommand(53, -1, out _);
+                this.ResumePollTimer(generation);
+                return;
+            }
+
+            // If command 52 fails, answer is still parsed below, because this branch does not
+            // return.
+            if (!this.DoCommand(52, -1, out answer))
+            {
+                this.ResumePollTimer(generation);
             }
             this.spectrumString = answer;
             this.GetMeasuredSpectrum();
-            pollTimer.Enabled = true;
+            this.ResumePollTimer(generation);
+        }
+
+        private void ResumePollTimer(int generation)
+        {
+            lock (this.pollLock)
+            {
+                if (generation == this.pollGeneration)
+                {
+                    this.pollTimer.Enabled = true;
+                }
+            }
         }
 
         public bool InitLocalTrigger()
@@ -588,7 +623,11 @@ namespace AlteRio
             }
             // Polling is started only after the instrument has answered command 200.
             this.pollTimer.Interval = PollTimerInterval;
-            this.pollTimer.Enabled = true;
+            lock (this.pollLock)
+            {
+                this.pollingActive = true;
+                this.pollTimer.Enabled = true;
+            }
             return true;
         }
 
@@ -601,10 +640,16 @@ namespace AlteRio
 
         public override void StopLocalTrigger()
         {
-            this.pollTimer.Enabled = false;
+            lock (this.pollLock)
+            {
+                this.pollingActive = false;
+                this.pollGeneration++;
+                this.pollTimer.Enabled = false;
+            }
         }
         public void Dispose()
         {
+            this.StopLocalTrigger();
         }
 
         string ISpectroDriver.InstrumentDriverId => base.InstrumentDriverId;
@@ -737,6 +782,8 @@ namespace AlteRio
             this.SaveConfiguration();
             // The configuration is saved before re-initializing, so it persists even if the
             // instrument then fails to answer.
+            this.lastErrorNumber = SpectrodriverNoError;
+            this.lastErrorText = "";
             this.InitInstrument();
             if (this.lastErrorNumber != SpectrodriverNoError)
             {
