@@ -180,7 +180,7 @@ namespace Selratia.ColorHub.Adapters
         public static PosProductionRecipeDto MapProductionRecipeDto(this PoolRecipeWithIngredientsAndProductCollectionShade poolRecipe, Color shadeColor, String skuOverride,IlluminantObserverEnum defaultIllObs)
         {
             // The intermediate DTO is used only for its ordered components and properties; the
-            // other production fields are read straight from the pool recipe.
+            // other production fields, apart from the SKU override, are read straight from the pool recipe.
             PosRecipeDto poScaleRecipeDto = MapPoolRecipeToDto(poolRecipe, poolRecipe.Ingredients, skuOverride);
             poScaleRecipeDto.Properties =
                 poolRecipe.Properties.Select(
@@ -221,7 +221,7 @@ namespace Selratia.ColorHub.Adapters
 
             return new PosProductionRecipeDto
             (
-                sku: poolRecipe.Sku,
+                sku: skuOverride,
                 recipeComponents: poScaleRecipeDto.RecipeComponents.ToArray(),
                 sourceName: poolRecipe.SourceName,
                 contrast: poolRecipe.Contrast,
