@@ -98,6 +98,7 @@ namespace Selratia.ColorHub.ApiExporter.Exporter
             CollectionAliasIdsBuffer.Dispose();
             SingleShadeBuffer.Dispose();
             SingleShadeAliasIdsBuffer.Dispose();
+            CollectionWithShadesBuffer.Dispose();
             ColorAssignmentBuffer.Dispose();
             RecipeBuffer.Dispose();
 
@@ -108,6 +109,7 @@ namespace Selratia.ColorHub.ApiExporter.Exporter
             CollectionAliasIdsBuffer = new BlockingCollection<Guid>(CollectionAliasIdsBlockingCollectionBufferSize);
             SingleShadeBuffer = new BlockingCollection<SingleShadeAliasDetail>(SingleShadeBlockingCollectionBufferSize);
             SingleShadeAliasIdsBuffer = new BlockingCollection<Guid>(SingleShadeBlockingCollectionBufferSize);
+            CollectionWithShadesBuffer = new BlockingCollection<CollectionWithShadesApiDto>(CollectionBlockingCollectionBufferSize);
             ColorAssignmentBuffer = new BlockingCollection<ColorAssignmentApiDto>(ColorAssignmentBlockingCollectionBufferSize);
             RecipeBuffer = new BlockingCollection<RecipeApiDto>(RecipeBlockingCollectionBufferSize);
         }
