@@ -122,10 +122,9 @@ public class PoolRecipeWithIngredients : PoolRecipe
         var existingComponent = recipe.Components.Select(c => $"{c.IngredientId}-{c.Amount}").ToList();
         var newComponent = Components.Select(c => $"{c.IngredientId}-{c.Amount}").ToList();
 
-        // Except is one-way and ignores duplicates: a component that exists only in this version,
-        // or a repeated entry, is not reported. For example, an old list {A-1} against a new list
-        // {A-1, B-2} gives no difference.
-        var componentDifferences = existingComponent.Except(newComponent).ToList();
+        // Except ignores duplicates, so a repeated entry is not reported. Both directions are
+        // checked, so a component that exists in only one version counts as a difference.
+        var componentDifferences = existingComponent.Except(newComponent).Concat(newComponent.Except(existingComponent)).ToList();
 
         if (componentDifferences.ToList().Count != 0) return true;
 
@@ -137,7 +136,7 @@ public class PoolRecipeWithIngredients : PoolRecipe
         var colorDifferences = existingColors.Except(newColors).ToList();
         if (colorDifferences.ToList().Count != 0) return true;
 
-        // The same one-way set comparison as for components.
+        // A one-way set comparison: a property that exists only in this version is not reported.
         var existingProperties = recipe.Properties.Select(p => p.PropertyTypeId+":"+p.Value).ToList();
         var newProperties = Properties.Select(p => p.PropertyTypeId + ":" + p.Value).ToList();
 
