@@ -132,9 +132,16 @@ public class DirectTrackFacade
         // assign colors to recipe
         foreach (var fastTrackAssignment in request.Items)
         {
-            // A null recipe throws here, after old data has already been deleted and new recipes
-            // pushed, aborting the whole batch.
-            var itemRecipe = fastTrackAssignment.Recipe ?? throw new ArgumentNullException(nameof(fastTrackAssignment.Recipe), fastTrackAssignment.GetType().ToString());
+            // An item without a recipe is reported as an error and skipped, so the rest of the
+            // batch is still assigned.
+            var itemRecipe = fastTrackAssignment.Recipe;
+            if (itemRecipe == null)
+            {
+                var message = $"Could not create assignation for item without recipe ({fastTrackAssignment.GetType()}).";
+                errors.Add(message);
+                logger.LogError(message);
+                continue;
+            }
 
             // find recipe in the result pushed
             var pushedRecipe =
