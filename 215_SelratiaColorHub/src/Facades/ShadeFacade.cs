@@ -72,10 +72,11 @@ public class ShadeFacade
 
 		var existingColorsByColorId = await colorRepository.FindByIds(colorIds);
 		var existingColorsBySourceOid = await colorRepository.GetEntitiesBySourceId(colorIds);
-		// Throws ArgumentException if two incoming colors share a non-blank Sku.
+		// Incoming colors sharing a non-blank Sku are keyed once, by the first of them.
 		var existingColorsBySku = selratiaColors
 			.Where(c => !string.IsNullOrWhiteSpace(c.Sku))
-			.ToDictionary(c => c.Sku, c => c);
+			.GroupBy(c => c.Sku)
+			.ToDictionary(g => g.Key, g => g.First());
 
 		// Any stored color with one of the incoming SKUs is matched, whatever its owner.
 		var existingColorsBySkuFromDifferentOwner = await colorRepository.SearchByFilter(new ColorSearchFilter(
