@@ -55,9 +55,9 @@ public abstract class BaseRepository<T>(
     {
         // Entities already stored are returned as loaded from the database, not as passed in.
         var existingEntities = await GetEntitiesByRealIds(entity);
-        // Except compares by reference, so the id grouping keeps only the first of several new
+        // Stored ids are skipped, and the id grouping keeps only the first of several new
         // entities sharing an id; e.g. ids A, B, B with A stored give A loaded plus the first B.
-        var entitiesToSave = entity.Except(existingEntities)
+        var entitiesToSave = entity.Where(x => !existingEntities.Any(e => e.Id == x.Id))
             .GroupBy(x => x.Id)
             .Select(x => x.First())
             .ToList();
