@@ -152,11 +152,15 @@ public class PoolRecipeRepository(
         IList<Guid> recipesWithoutAssignmentIds
     )
     {
-        // Only the name is used to filter the recipes. The assignment and id arguments are not
-        // used.
-        return await Dbset.Invoke()
-            .Where(recipe => recipe.SourceName.Contains(name))
-            .ToListAsync();
+        // The recipes are filtered by name, then by assignment using the ids of recipes without
+        // an assignment.
+        var query = Dbset.Invoke()
+            .Where(recipe => recipe.SourceName.Contains(name));
+        if (recipeSearchAssignment == RecipeSearchAssignmentEnum.Assigned)
+            query = query.Where(recipe => !recipesWithoutAssignmentIds.Contains(recipe.Id));
+        else if (recipeSearchAssignment == RecipeSearchAssignmentEnum.Unassigned)
+            query = query.Where(recipe => recipesWithoutAssignmentIds.Contains(recipe.Id));
+        return await query.ToListAsync();
     }
 
     public async Task<IList<PoolRecipeWithDelta>> GetRecipeNearCielabCoordinates(ColorCoordinate target,
