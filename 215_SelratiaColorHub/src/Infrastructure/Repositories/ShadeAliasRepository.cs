@@ -108,7 +108,7 @@ public class ShadeAliasRepository : BaseRepository<ShadeAlias>, IShadeAliasRepos
                     ShadePropertyType = shadePropertyType
                 })
             .Where(join => collectionAliasId.Contains(join.Alias.CollectionAliasId) &&
-                           collectionAliasId.Contains(join.CollectionAlias.Id))
+                           join.Alias.CollectionAliasId == join.CollectionAlias.Id)
             .Select(joined => new ShadeAliasData(joined.Alias, joined.Shade, joined.Color, joined.ShadePropertyType))
             .ToListAsync();
 
