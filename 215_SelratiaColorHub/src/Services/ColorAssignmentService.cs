@@ -203,7 +203,7 @@ namespace Selratia.ColorHub.Services
                 var color = colorsDict[colorAssignmentCreationItem.TargetColorId];
                 var poolRecipe = poolRecipesDict[colorAssignmentCreationItem.RecipeId];
 
-                var deltaE2000 = await CalculateDeltaE2000(color, poolRecipe, deltaEDefaults);
+                var deltaE2000 = CalculateDeltaE2000(color, poolRecipe, deltaEDefaults, defaultIllObs);
 
                 var recipeColorCoordinates = poolRecipe.GetColorCoordinateForIlluminantObserver(defaultIllObs);
                 var colorCoordinates = color.GetColorCoordinateForIlluminantObserver(defaultIllObs);
@@ -417,14 +417,11 @@ namespace Selratia.ColorHub.Services
         async Task<Dictionary<Guid, PoolRecipe>> GetRecipes(IEnumerable<ColorAssignment> assignments)
         {
             var recipesList = await poolRecipeRepository.FindByIds(assignments.Select(a => a.RecipeId).Distinct().ToList());
-            // Latest versions are looked up by SourceId, so they are keyed by SourceId; two latest
-            // rows with one SourceId would make ToDictionary throw.
             var latestRecipes = await poolRecipeRepository.GetLatestVersionsFromRecipe(recipesList.Select(r => r.SourceId).ToList());
-            var latestRecipeDict = latestRecipes.ToDictionary(r => r.SourceId, r => r);
 
-            // Keys are the assigned recipe ids but values are the latest version sharing the same
-            // SourceId. The indexer throws if a source has no latest version returned.
-            return recipesList.ToDictionary(r => r.Id, r => latestRecipeDict[r.SourceId]);
+            // Both the assigned recipes and the latest versions of their sources are keyed by
+            // their own ids.
+            return recipesList.Concat(latestRecipes).DistinctBy(r => r.Id).ToDictionary(r => r.Id, r => r);
         }
 
         async Task<Dictionary<Guid, Ingredient>> GetIngredients(Dictionary<Guid, PoolRecipe> recipes)
@@ -447,9 +444,9 @@ namespace Selratia.ColorHub.Services
             var ingredientsList = recipe.Components.Select(c => ingredients[c.IngredientId]).ToList();
 
             var poolRecipe = recipe.ToPoolRecipeWithIngredients(ingredientsList).AddDelta(relevantRecipe.DeltaE76, relevantRecipe.DeltaE2000, relevantRecipe.DeltaECMC);
-            // The recipes dictionary maps each assigned recipe id to the latest version of its
-            // source, so both poolRecipe and newRecipe here come from that same latest version.
-            var newRecipe = recipes[poolRecipe.Id];
+            // newRecipe is the highest version in the recipes dictionary sharing the assigned
+            // recipe's source; poolRecipe is the assigned version itself.
+            var newRecipe = recipes.Values.Where(r => r.SourceId == recipe.SourceId).MaxBy(r => r.SourceSequence)!;
             var newRecipeSourceSequence = newRecipe.SourceSequence;
             var oldDeltaE76 = relevantRecipe.DeltaE76;
             var newRecipeCoordinate = newRecipe.GetColorCoordinateForIlluminantObserver(defaultIllObs);
@@ -580,11 +577,8 @@ namespace Selratia.ColorHub.Services
             };
         }
 
-        private async Task<double> CalculateDeltaE2000(Color color, PoolRecipe poolRecipe, DeltaE2000Default defaults)
+        private double CalculateDeltaE2000(Color color, PoolRecipe poolRecipe, DeltaE2000Default defaults, IlluminantObserverEnum defaultIllObs)
         {
-            // The default illuminant is fetched again on every call, so each item in a loop makes
-            // its own settings request.
-            var defaultIllObs = await settingsService.GetDefaultIlluminantObserver();
             var deltaE2000Calculator = new DeltaE2000Calculator();
             var cieCoordinateCalculator = new CieCoordinateCalculator();
             var colorCoordinatesComponent = color.GetColorCoordinateForIlluminantObserver(defaultIllObs);
@@ -678,9 +672,8 @@ namespace Selratia.ColorHub.Services
                         colorCoordinates.C,
                         colorCoordinates.H,
                         illuminantObserverHubCompute);
-                    // ΔE2000 uses the stored default illuminant from settings, not the
-                    // defaultIlluminantObserver argument.
-                    assignment.DeltaE2000 = (await CalculateDeltaE2000(color, recipe, deltaE2000Defaults));
+                    // ΔE2000 uses the defaultIlluminantObserver argument, like the other deltas.
+                    assignment.DeltaE2000 = CalculateDeltaE2000(color, recipe, deltaE2000Defaults, defaultIlluminantObserver);
                     assignment.DeltaECMC = deltaECmcCalculator.Calculate(colorCieCoordinatesDto, recipeCieCoordinatesDto, 1.0, 1.0).DeltaE;
                     assignment.DeltaE76 = deltaECalculationServiceService.CalculateDeltaE(recipeCoordinates, colorCoordinates);
                     var metamerisms = color.CalculateIndexOfMetamerism(recipe, defaultIlluminantObserver, index1IlluminantObserver, index2IlluminantObserver);
