@@ -361,10 +361,12 @@ namespace Selratia.ColorHub.Services
                 // The JSON stream is rewound so compression reads it from the start.
                 tempStream.Position = 0;
                 // The blob is uploaded before the version is saved. The inner catch below deletes
-                // it again if a later step fails, so no blob is left without a saved version.
+                // it again if saving the version fails, so no blob is left without a saved version.
                 var result = await SavePackageToBlobStorageFromStream(dealerPackage, version, description, tempStream, cancellationToken);
 
                 await progressReporter.ReportProgressAsync(packageId, 85, "Saving version...", cancellationToken);
+
+                var versionSaved = false;
 
                 try
                 {
@@ -372,6 +374,7 @@ namespace Selratia.ColorHub.Services
                     // instead of the package content.
                     var publishedPackage = dealerPackage.Publish(version, description, string.Empty);
                     var savedPublishedPackage = await dealerPackageVersionRepository.Save(publishedPackage);
+                    versionSaved = true;
 
                     // publishedPackage, not the repository result, is passed here;
                     // SaveDefaultVersion only needs its identity.
@@ -394,6 +397,10 @@ namespace Selratia.ColorHub.Services
                 }
                 catch
                 {
+                    // Once the version row exists, the blob holds its content and is kept.
+                    if (versionSaved)
+                        throw;
+
                     // The blob deletion is best effort. Its own failure is only logged, so the
                     // original exception is the one rethrown.
                     try
