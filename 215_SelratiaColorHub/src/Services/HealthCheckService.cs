@@ -93,9 +93,12 @@ public class HealthCheckService : IPosHealthCheckService
             }
         }
 
-        // If no requested name is compatible, the join is empty and GetHealth evaluates every
-        // metric, including those needing a platform.
-        result.AddRange(await GetHealth(string.Join(";", compatibleMetrics), requestUri));
+        // If no requested name is compatible, GetHealth is not called, since an empty join would
+        // evaluate every metric, including those needing a platform.
+        if (compatibleMetrics.Count > 0)
+        {
+            result.AddRange(await GetHealth(string.Join(";", compatibleMetrics), requestUri));
+        }
 
         foreach (var metricsRequiringPlatform in incompatibleMetrics)
         {
@@ -170,11 +173,10 @@ public class HealthCheckService : IPosHealthCheckService
     {
         Type migrationType = typeof(Migration);
 
-        // IsAssignableFrom is applied as t.IsAssignableFrom(Migration), which matches Migration
-        // and its base types, not its subclasses. The name that sorts last in ordinal-insensitive
-        // order is reported, or "" if there is none.
-        string migration = migrationType.Assembly.DefinedTypes
-                .Where(t => t.IsAssignableFrom(migrationType))
+        // Concrete subclasses of Migration in the assembly of the DbContext are matched. The name
+        // that sorts last in ordinal-insensitive order is reported, or "" if there is none.
+        string migration = typeof(PosDbContext).Assembly.DefinedTypes
+                .Where(t => !t.IsAbstract && migrationType.IsAssignableFrom(t))
                 .Select(i => i.Name)
                 .OrderBy(i => i)
                 .Select(i => i)
