@@ -76,10 +76,11 @@ public class IngredientAliasService : IIngredientAliasService
         foreach (var productAlias in productAliases)
         {
             var ingredients = productsDict[productAlias.ProductId].Ingredients.ToDictionary(i => i.Id);
-            // The exclusion uses ingredient ids from all fetched aliases, not only those of this
-            // product alias, so an ingredient aliased under one product alias is skipped for
-            // another in the same call.
-            var ingredientsNotAliased = ingredients.Keys.Except(ingredientAliases.Select(alias => alias.IngredientId));
+            // The exclusion uses ingredient ids from the fetched aliases of this product alias only,
+            // so each product alias gets its own alias per ingredient.
+            var ingredientsNotAliased = ingredients.Keys.Except(ingredientAliases
+                .Where(alias => alias.ProductAliasId == productAlias.Id)
+                .Select(alias => alias.IngredientId));
             var ingredientAliasesToCreate = ingredientsNotAliased.Select(id => ingredients[id])
                 .Select(ingredient => new IngredientAlias(ingredient.Name, ingredient.Id, productAlias.Id))
                 .ToList();
