@@ -107,13 +107,15 @@ public class JsonConversionService
                 .Replace("{", "{{")
                 .Replace("}", "}}");
             // Base64 text is decoded to varbinary through an XQuery cast on an empty xml value.
-            s = $"cast(N'' as xml).value('xs:base64Binary(\"{base64}\")', 'varbinary(max)')";
+            s = jToken.Type == JTokenType.Null
+                ? "null"
+                : $"cast(N'' as xml).value('xs:base64Binary(\"{base64}\")', 'varbinary(max)')";
         }
         else if (columnType.Contains("datetime2"))
         {
             s = "CONVERT(datetime2, " + s + ", 126)";
         }
-        else if (columnType.Contains("datetime"))
+        else if (columnType.Contains("datetime") && !columnType.Contains("datetimeoffset"))
         {
             // Style 126 with seconds precision; anything other than a DateTime value becomes
             // CONVERT of null.
