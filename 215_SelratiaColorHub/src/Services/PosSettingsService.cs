@@ -394,9 +394,9 @@ public class PosSettingsService : IPosSettingsService
     {
         var setting = await posSettingsRepository.FindSettingByName(settingName);
         // A missing row falls back to the default. An existing row whose value is null or
-        // non-numeric makes Double.Parse throw, and it uses the current culture, so "1.5" can fail
-        // where the decimal comma is used.
-        return setting == null ? defaultDeltaE : Double.Parse(setting.Value);
+        // non-numeric makes Double.Parse throw, and it uses the invariant culture, so "1.5" is read
+        // the same on any server locale.
+        return setting == null ? defaultDeltaE : Double.Parse(setting.Value, CultureInfo.InvariantCulture);
     }
 
 }
