@@ -530,10 +530,10 @@ public class RecipeService : IRecipeService
       if (productIdWithIngredientIds.Count > 1)  {
         // More than on product => Try to find a Product that contains all components
         IList<Product> products = await productRepository.FindByIds(productIdWithIngredientIds.Select(pi => pi.Key));
-        HashSet<Guid> requiredIngredientIds = recipeDto.Components.Select(c => c.IngredientSourceOid).ToHashSet();
+        HashSet<Guid> requiredIngredientIds = recipeDto.Components.Select(c => ingredientBySourceOid[c.IngredientSourceOid].Id).ToHashSet();
 
-        // Product.Components is compared against ingredient SourceIds here, whereas elsewhere in
-        // this class it is compared against ingredient Ids.
+        // Product.Components is compared against ingredient Ids, resolved from the recipe's
+        // ingredient SourceIds.
         Product? productToUse = products.FirstOrDefault(product => requiredIngredientIds.All(id => product.Components.Contains(id)));
         if (productToUse == null) {
           throw new ArgumentException("Products do not contain all requested Ingredients. Products: " + string.Join(", ", products.Select(p => p.Name)) + ".");
@@ -565,10 +565,9 @@ public class RecipeService : IRecipeService
   , IList<PoolRecipe> candidateRecipes
   )
   {
-    Dictionary<Guid, Color> colorDict = colors.ToDictionary(c => c.SourceId, c => c);
-    HashSet<Guid> sampleSourceIdsToMatch = colorDict.Keys.Where(id => id != Guid.Empty).ToHashSet();
+    Dictionary<Guid, Color> colorDict = colors.Where(c => c.SourceId != Guid.Empty).ToDictionary(c => c.SourceId, c => c);
     List<PoolRecipe> rawMatches = candidateRecipes
-      .Where(r => sampleSourceIdsToMatch.Contains(r.SampleSourceId))
+      .Where(r => colorDict.ContainsKey(r.SampleSourceId))
       .ToList();
 
     return BuildExactMatches(colorDict, rawMatches);
