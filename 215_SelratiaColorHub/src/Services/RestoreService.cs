@@ -127,18 +127,24 @@ public class RestoreService
         var chunksArray = sqlStringValues.SplitInChunks(500);
         foreach (var chunk in chunksArray)
         {
+            IEnumerable<string> rows = chunk;
             if (table.Name == "DealerPackageVersions")
             {
-                var chunkAsStr = chunk.First();
-                var oidStartIndex = chunkAsStr.IndexOf("'", StringComparison.InvariantCulture) + 1;
-                var oidEndIndex = chunkAsStr.IndexOf("'", oidStartIndex + 1, StringComparison.InvariantCulture) - 2;
-                var oid = chunkAsStr.Substring(oidStartIndex, oidEndIndex);
-                if (IsDealerPackageVersionDuplicate(oid)) continue; // Skip rows with existing PackageVersionOid, as it's absurd to have the same product on the same version.
-                AddDealerPackageVersionOid(oid);
+                var keptRows = new List<string>();
+                foreach (var chunkAsStr in chunk)
+                {
+                    var oidStartIndex = chunkAsStr.IndexOf("'", StringComparison.InvariantCulture) + 1;
+                    var oidEndIndex = chunkAsStr.IndexOf("'", oidStartIndex + 1, StringComparison.InvariantCulture) - 2;
+                    var oid = chunkAsStr.Substring(oidStartIndex, oidEndIndex);
+                    if (!AddDealerPackageVersionOid(oid)) continue; // Skip rows with existing PackageVersionOid, as it's absurd to have the same product on the same version.
+                    keptRows.Add(chunkAsStr);
+                }
+                if (keptRows.Count == 0) continue;
+                rows = keptRows;
             }
             var insertStatement =
                 $"INSERT INTO [pos].{QuoteIdentifier(table.Name)} ({string.Join(',', table.Columns.Select(i => QuoteIdentifier(i.ColumnName)))}) " +
-                "VALUES " + string.Join(',', chunk);
+                "VALUES " + string.Join(',', rows);
 
             await posDbContext.Database.ExecuteSqlRawAsync(insertStatement);
         }
@@ -191,14 +197,12 @@ public class RestoreService
 
     private static readonly HashSet<string> DealerPackageVersionOids = new HashSet<string>();
 
-    private static bool IsDealerPackageVersionDuplicate(string oid)
+    private static bool AddDealerPackageVersionOid(string oid)
     {
-        return DealerPackageVersionOids.Contains(oid);
-    }
-    
-    private static void AddDealerPackageVersionOid(string oid)
-    {
-        DealerPackageVersionOids.Add(oid);
+        lock (DealerPackageVersionOids)
+        {
+            return DealerPackageVersionOids.Add(oid);
+        }
     }
     
     private static void AdjustTimeOut(PosDbContext posDbContext, string tableName)
@@ -247,6 +251,11 @@ public class RestoreService
     public async Task ClearTables()
     {
         var dbContext = contextProvider.GetDbContext();
+
+        lock (DealerPackageVersionOids)
+        {
+            DealerPackageVersionOids.Clear();
+        }
 
         var viewDeletionOrder = new[] { "RecipesPerShadesInCollections", "RecipeAliasesPerCollectionAliases" };
         var allViews = new HashSet<string>(maintenanceService.GetAllViewNames());
