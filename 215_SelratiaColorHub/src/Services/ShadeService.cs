@@ -677,9 +677,9 @@ namespace Selratia.ColorHub.Services
             var colors = await colorRepository.FindByIds(shades.Select(s => s.ColorId).ToList());
             var colorsDict = colors.ToDictionary(c => c.Id);
 
-            // Fails when the number of loaded colours differs from the number of shades. The
+            // Fails when any shade's colour is missing from the loaded colours. The
             // exception lists shades whose colour is not in the loaded set.
-            if (colorsDict.Count != shades.Count)
+            if (shades.Any(s => !colorsDict.ContainsKey(s.ColorId)))
             {
                 var exception =
                     new ColorsNotFoundException(shades.Where(s => !colorsDict.ContainsKey(s.ColorId)).Select(s => s.Id));
