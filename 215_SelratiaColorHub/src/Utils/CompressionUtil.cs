@@ -30,12 +30,12 @@ namespace Selratia.ColorHub.Utils
             // The header goes before the gzip data; DecompressAsync reads and checks it before
             // handing the rest to GZipStream.
             memStream.WriteByte(Gzip);
-            var zipStream = new GZipStream(memStream, CompressionMode.Compress);
+            var zipStream = new GZipStream(memStream, CompressionMode.Compress, leaveOpen: true);
 
             await zipStream.WriteAsync(inputBytes);
 
-            // Forces write of all bytes in buffer to underlying stream
-            zipStream.Flush();
+            // Disposing writes the final block and the gzip trailer; leaveOpen keeps memStream usable
+            await zipStream.DisposeAsync();
 
             // The stream is returned positioned at its end; DecompressAsync rewinds seekable
             // streams itself.
@@ -72,13 +72,8 @@ namespace Selratia.ColorHub.Utils
             var buffer = new byte[4096];
 
             // Check position to avoid issue where attempt to set position fails
-            if (compressedStream.Position != 0)
+            if (compressedStream.CanSeek && compressedStream.Position != 0)
             {
-                if (!compressedStream.CanSeek)
-                {
-                    throw new InvalidOperationException("Non-zero position found when decompressing stream and stream does not support seeking.");
-                }
-                
                 // Rewinding ensures the header byte is read first, even if the caller has already
                 // written to or read from the stream.
                 compressedStream.Position = 0;
