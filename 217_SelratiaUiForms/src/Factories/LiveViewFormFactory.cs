@@ -45,7 +45,9 @@ namespace Selratia.Ui.Forms.Factories
                         // The form is returned without a driver, size, position or event handlers,
                         // and it is not shown here.
                         Console.WriteLine(@"Show LiveView-Form called for not live view capable driver");
-                        return new ColibriForm(liveViewForm);
+                        LiveViewForm unconfiguredForm = liveViewForm;
+                        liveViewForm = null;
+                        return new ColibriForm(unconfiguredForm);
                     }
 
                     // Padding around the image for borders and title bar, e.g. a 640x480 image
