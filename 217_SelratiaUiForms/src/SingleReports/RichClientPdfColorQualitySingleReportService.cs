@@ -193,14 +193,24 @@ namespace Selratia.Ui.Forms.SingleReports
                 return false;
             }
 
+            try
+            {
+                File.Delete(destinationFilePath);
+            }
+            catch (Exception e)
+            {
+                this.logger.Error("Removing existing file failed:", e);
+                return false;
+            }
+
             await this.CreatePdfFromPdfCreatorAppAsync(
                 colorQualityReportTemplate,
                 htmlBody,
                 destinationFilePath,
                 cancellationToken
             );
-            // A file already at this path before the call also counts as success here, because
-            // only its existence is checked.
+            // Any file already at this path was removed before the call, so existence means the
+            // new PDF was written.
             bool isSuccess = File.Exists(destinationFilePath);
             this.logger.DebugFormat(
                 "File '{0}' exists? '{1}'",
