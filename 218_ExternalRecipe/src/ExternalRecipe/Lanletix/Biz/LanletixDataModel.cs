@@ -112,7 +112,10 @@ namespace ExternalRecipe.Lanletix.Biz
 
         public void CancelAllRunningOperations()
         {
-            retrieveAllWorker.RequestStop();
+            if (retrieveAllWorker.IsRunning)
+            {
+                retrieveAllWorker.RequestStop();
+            }
         }
     }
 
