@@ -336,7 +336,7 @@ namespace ExternalRecipe.Talmevia.Adapter.NewSimplified
             {
                 // SingleOrDefault throws if the colorant set holds two ingredients with the same
                 // product code.
-                var ingredient = colorantSet.Ingredient.SingleOrDefault(i => !i.IsProductCodeNull() && i.ProductCode == sapIngredient.MATERIAL_NR);
+                var ingredient = colorantSet.Ingredient.SingleOrDefault(i => !i.IsProductCodeNull() && i.ProductCode.Trim() == sapIngredient.MATERIAL_NR);
                 if (ingredient == null)
                 {
                     notFoundSapMats += "-   MatNr: " + sapIngredient.MATERIAL_NR + Environment.NewLine;
