@@ -497,14 +497,16 @@ namespace ExternalRecipe.Talmevia.Adapter
                 talmeviaRecipe.RefreshAllPercentsAndDeltaQuantitiesOfStep(stepToUpdate, null );
                 
 
+                var stepIndex = 0;
+
                 for (var rsIndex = 1; rsIndex < colibriRecipe.RecipeSequences.Count; rsIndex++)
                 {
                     var recipeSequence = colibriRecipe.RecipeSequences[rsIndex];
 
-                    // The step index follows a fixed layout: sequence n (n ≥ 1) puts its physical
-                    // sample at step 2n-1 and its predicted correction at 2n. Example: sequence 2
-                    // goes to steps 3 and 4.
-                    var physicalStepIndex = rsIndex * 2 - 1;
+                    // Steps are laid out in order: each sequence n (n ≥ 1) puts its physical
+                    // sample at the next step index, followed by its predicted correction when
+                    // that step is kept.
+                    var physicalStepIndex = ++stepIndex;
 
                     // Each step uses the step just written as its template, so batch splits carry
                     // forward through the chain.
@@ -517,20 +519,20 @@ namespace ExternalRecipe.Talmevia.Adapter
                     // somewhere.
                     if (recipeSequence.PredictedSample != null && HasValidCorrectionInPredictedSample(recipeSequence.PredictedSample)) // ADR0002
                     {
-                        var predictedStepIndex = rsIndex * 2;
+                        var predictedStepIndex = ++stepIndex;
                         templateStep = stepToUpdate;
                         stepToUpdate = AssureAndGetStepAtIndex(talmeviaSteps, predictedStepIndex);
 
                         UpdateTalmeviaRecipeStepFromSample(stepToUpdate, recipeSequence.PredictedSample, templateStep, rsIndex + 1);
                         talmeviaRecipe.RefreshAllPercentsAndDeltaQuantitiesOfStep(stepToUpdate ,  templateStep );
 
-                        // Dropping an empty predicted step shortens the list. The next sequence
-                        // still uses fixed indices, so a later physical step can land on the slot
-                        // just freed.
+                        // Dropping an empty predicted step shortens the list, so the running
+                        // index steps back and the next physical step takes the slot just freed.
                         if (decimal.Zero == stepToUpdate.TotalSquareDeltaGram())
                         {
                             // a predicted step without any delta is dropped
                             talmeviaSteps.Remove(stepToUpdate);
+                            stepIndex--;
                         }
                     }
                     else
@@ -643,12 +645,12 @@ namespace ExternalRecipe.Talmevia.Adapter
                                 ingredientData.IngredientName = ingredient.Name;
                                 ingredientData.BatchDesc = templateIngredient.BatchDesc;
                             
-                                // With a zero template total, every split row gets the full sample
-                                // amount, so the step total grows by a factor of the row count.
+                                // With a zero template total, the sample amount is shared equally
+                                // among the split rows, so the step total stays the sample amount.
                                 if ( splitFactor == decimal.Zero )
                                 {
-                                    Log.Warn( $"     UpdateTalmeviaRecipeStepFromSample  CASE 1  -> splitFactor ZERO! -> just keep: {ingrAmount}" );
-                                    ingredientData.QuantityGram = TalmeviaRecipe.NiceDecimalRounding( ingrAmount, ApplyNiceDecimalRounding, 10000m, 0.0000000001m );
+                                    Log.Warn( $"     UpdateTalmeviaRecipeStepFromSample  CASE 1  -> splitFactor ZERO! -> split equally: {ingrAmount} / {templateIngredients.Count}" );
+                                    ingredientData.QuantityGram = TalmeviaRecipe.NiceDecimalRounding( ingrAmount / templateIngredients.Count, ApplyNiceDecimalRounding, 10000m, 0.0000000001m );
                                 }
                                 else
                                 {
@@ -686,6 +688,13 @@ namespace ExternalRecipe.Talmevia.Adapter
                     // about 0.00316 g.
                     decimal totalSqrDiffSensibility = (decimal)totalAmount * (decimal)0.00000001; // would be computed only once per step...
 
+                    // Rows whose product is no longer in the sample were deleted locally and are removed.
+                    int removedRows = step.Ingredients.RemoveAll( si => !ingredients.Any( i => i.ProductCode == si.IngredientProductCode ) );
+                    if ( removedRows > 0 )
+                    {
+                        Log.Info( $"  UpdateTalmeviaRecipeStepFromSample  removed rows no longer in sample: {removedRows}" );
+                    }
+
                     foreach ( var ingredient in ingredients )
                     {
                         decimal ingrAmount = (decimal)ingredient.Amount;
@@ -720,8 +729,10 @@ namespace ExternalRecipe.Talmevia.Adapter
                     }
 
                     // CASE 0 - no changes
-                    Log.Info( "  UpdateTalmeviaRecipeStepFromSample  CASE 0: recipe unchanged of step -> nothing to adjust" );
-                    return; // OK: recipe unchanged of step -> nothing to adjust
+                    Log.Info( removedRows > 0
+                        ? "  UpdateTalmeviaRecipeStepFromSample  CASE 0: only rows no longer in the sample were removed"
+                        : "  UpdateTalmeviaRecipeStepFromSample  CASE 0: recipe unchanged of step -> nothing to adjust" );
+                    return; // amounts unchanged; rows no longer in the sample have been removed above
                 }
 
                 // case 2 (needs detail adjustement)
@@ -890,7 +901,12 @@ namespace ExternalRecipe.Talmevia.Adapter
             {
                 // create initial Recipe and merge talmeviaRecipe information needed after split
                 var recipeImpl = CreateInitialRecipeImpl( talmeviaRecipe, folderPath);
-                // CreateInitialRecipeImpl can return null, and then this Save throws.
+                // CreateInitialRecipeImpl can return null, which is reported as a failure.
+                if (recipeImpl == null)
+                {
+                    return false;
+                }
+
                 recipeImpl.Save();
             }
 
