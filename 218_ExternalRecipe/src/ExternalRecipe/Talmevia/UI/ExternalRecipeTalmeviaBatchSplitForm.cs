@@ -230,7 +230,7 @@ namespace ExternalRecipe.Talmevia.UI {
                 if (currentHandle < 0) {
                     return;
                 }
-                BatchSplitIngredientData batchSplitIngredientData = ((List<BatchSplitIngredientData>)this.gridView.DataSource)[currentHandle];
+                BatchSplitIngredientData batchSplitIngredientData = ((List<BatchSplitIngredientData>)this.gridView.DataSource)[this.gridView.GetDataSourceRowIndex(currentHandle)];
                 // ingredients used before cannot be removed
                 if (batchSplitIngredientData.PreviousAmount != null) {
                     this.log.Info($"repositoryItemButtonDelete_ButtonClick {batchSplitIngredientData.ProductCode}  {batchSplitIngredientData.BatchDesc} -> CANT_DELETE_USED_INGREDIENT");
