@@ -91,10 +91,10 @@ namespace ExternalRecipe.Talmevia.UI
             this.DialogResult = DialogResult.Yes;
             Comment = memoEditComment.Text;
 
+            this.BeginInvoke(new Action(this.Dispose));
             this.Close();
-            // The form is disposed here, so after the dialog returns only DialogResult and the
-            // backing fields are read; the controls can no longer be touched.
-            this.Dispose();
+            // The form is disposed once this handler and the dialog have returned, so afterwards only
+            // DialogResult and the backing fields are read; the controls can no longer be touched.
 
             return;
         }
@@ -103,8 +103,8 @@ namespace ExternalRecipe.Talmevia.UI
         {
             this.DialogResult = DialogResult.No;
 
+            this.BeginInvoke(new Action(this.Dispose));
             this.Close();
-            this.Dispose();
 
             return;
         }
