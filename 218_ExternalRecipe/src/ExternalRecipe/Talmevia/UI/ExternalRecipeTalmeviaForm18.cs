@@ -339,11 +339,11 @@ namespace ExternalRecipe.Talmevia.UI
 
         private void repositoryItemTextEditAmount_EditValueChanged(object sender, EventArgs e)
         {
-            int focusedRow = this.gridView.FocusedRowHandle;
+            int dataSourceRowIndex = this.gridView.GetDataSourceRowIndex(this.gridView.FocusedRowHandle);
 
             // A negative data source index means the focused row is not a data row, such as a
             // new-item row, so the edit is ignored.
-            if (this.gridView.GetDataSourceRowIndex(focusedRow) < 0)
+            if (dataSourceRowIndex < 0)
             {
                 return;
             }
@@ -353,7 +353,7 @@ namespace ExternalRecipe.Talmevia.UI
             if (double.TryParse((((DevExpress.XtraEditors.TextEdit) sender).EditValue).ToString(),
                 out dValue))
             {
-                ((List<BatchSplitIngredientData>) this.gridView.DataSource)[focusedRow].Amount = (decimal) dValue;
+                ((List<BatchSplitIngredientData>) this.gridView.DataSource)[dataSourceRowIndex].Amount = (decimal) dValue;
                 this.gridView.OptionsView.ShowGroupPanel = false;
             }
         }
@@ -619,6 +619,10 @@ namespace ExternalRecipe.Talmevia.UI
                                     batchSampleImpl, AmountType.Formulation);
                             grid.DeltaSampleImpl = delta;
                         }
+                        else
+                        {
+                            grid.DeltaSampleImpl = null;
+                        }
                     }
 
                     // Two decimals apply whenever a standard and a last step exist.
@@ -747,7 +751,7 @@ namespace ExternalRecipe.Talmevia.UI
 
             // The Top5 grid is bound to model.Top5Recipes, which this cast expects to be a
             // List<TalmeviaRecipe>.
-            TalmeviaRecipe dataSource = ((List<TalmeviaRecipe>) this.gridViewTop5.DataSource)[focusedRowHandle];
+            TalmeviaRecipe dataSource = ((List<TalmeviaRecipe>) this.gridViewTop5.DataSource)[gridViewTop5.GetDataSourceRowIndex(focusedRowHandle)];
 
             // new TalmeviaRecipe as merge base recipe
             TalmeviaRecipe newRecipe =
@@ -761,7 +765,7 @@ namespace ExternalRecipe.Talmevia.UI
             log?.Info("< repositoryItemButtonSelectTop5_ButtonClick done");
         }
 
-        private void ReloadRecipeFromDb()
+        private bool ReloadRecipeFromDb()
         {
             try
             {
@@ -799,11 +803,13 @@ namespace ExternalRecipe.Talmevia.UI
 
                     UpdateComparisonResult(compareResult);
                 }
+                return true;
             }
             catch (ApplicationException exceptionA)
             {
                 log?.Error("ReloadRecipeFromDb -> ApplicationException", exceptionA);
                 ShowApplicationException(exceptionA);
+                return false;
             }
             catch (Exception exception)
             {
@@ -1051,12 +1057,18 @@ namespace ExternalRecipe.Talmevia.UI
                     // sent is the one now in the database.
                     if (!controller.CheckIfTalmeviaRecipeSameVersionAsColibriDbRecipe(recipe))
                     {
-                        ReloadRecipeFromDb();
+                        bool reloaded = ReloadRecipeFromDb();
                         UpdateView();
 
                         // Take the recipe from the model again, because ReloadRecipeFromDb
                         // replaces it.
                         recipe = this.model.SelectedTab2Recipe;
+                        // A failed reload has shown its error; the stale recipe is not sent.
+                        if (!reloaded)
+                        {
+                            AdjustCursor(false);
+                            return;
+                        }
                     }
 
                     controller.SendRecipe18(recipe);
