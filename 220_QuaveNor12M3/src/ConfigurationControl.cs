@@ -120,8 +120,11 @@ namespace QuaveNor12M3
         {
             // The combo's items and edit format are whole numbers. This parse uses the current
             // culture, while the load uses the invariant culture.
-            configuration.Configuration[0].CalibrationInterval =
-                int.Parse(comboBoxCalibrationInterval.EditValue.ToString());
+            int calibrationInterval;
+            if (int.TryParse(Convert.ToString(comboBoxCalibrationInterval.EditValue), out calibrationInterval))
+            {
+                configuration.Configuration[0].CalibrationInterval = calibrationInterval;
+            }
         }
 
         #endregion
@@ -248,7 +251,7 @@ namespace QuaveNor12M3
             IList<double> parsedValues = new List<double>();
             foreach (string dataLine in dataLines)
             {
-                string[] tokens = dataLine.Split(' ', ';', ',', '\t');
+                string[] tokens = dataLine.Split(new[] { ' ', ';', ',', '\t', '\0' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string token in tokens)
                 {
                     float parsedValue;
@@ -282,9 +285,9 @@ namespace QuaveNor12M3
                 StringBuilder newValue = new StringBuilder(parsedValues.Count * 8);
                 foreach (double parsedValue in parsedValues)
                 {
-                    // "0.00" uses the current culture. Where the decimal mark is a comma, the
-                    // output mixes decimal commas with the separator commas.
-                    newValue.Append(parsedValue.ToString("0.00"));
+                    // "0.00" uses the invariant culture, so the decimal mark is always a point
+                    // and never mixes with the separator commas.
+                    newValue.Append(parsedValue.ToString("0.00", CultureInfo.InvariantCulture));
                     newValue.Append(",");
                 }
                 if (newValue.Length > 0)
