@@ -77,6 +77,11 @@ public abstract class EvaluatorBase
             return null;
         }
 
+        if (double.IsNaN(val))
+        {
+            return null;
+        }
+
         int? matchingIndex = null;
         // Bands are visited from highest index to lowest and each match overwrites the previous
         // one, so the lowest matching index wins. With bands 1 = [0, 1] and 2 = [0, 2], the value
