@@ -1737,13 +1737,12 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
          int numObsIll;
          var ill = limit.IlluminantObserver;
          // A limit is matched to device slot 0 or 1 by illuminant and observer, and limits for
-         // other conditions are skipped. Both observers are dereferenced, so a device read that
-         // returned null for them throws here.
-         if (ill.Illuminant == illuminantObserver1!.Illuminant && ill.Observer == illuminantObserver1.Observer)
+         // other conditions are skipped. A slot whose device read returned null matches no limit.
+         if (illuminantObserver1 != null && ill.Illuminant == illuminantObserver1.Illuminant && ill.Observer == illuminantObserver1.Observer)
          {
             numObsIll = 0;
          }
-         else if (ill.Illuminant == illuminantObserver2!.Illuminant && ill.Observer == illuminantObserver2.Observer)
+         else if (illuminantObserver2 != null && ill.Illuminant == illuminantObserver2.Illuminant && ill.Observer == illuminantObserver2.Observer)
          {
             numObsIll = 1;
          }
