@@ -13,9 +13,8 @@ public static class MarshallingHelper
         var length = Marshal.SizeOf(str);
         var array = new byte[length];
         var intPtr = Marshal.AllocHGlobal(length);
-        // fDeleteOld on freshly allocated memory releases whatever that memory holds, which is
-        // only safe while T has no reference fields.
-        Marshal.StructureToPtr(str, intPtr, fDeleteOld: true);
+        // Freshly allocated memory holds nothing to release, so fDeleteOld stays off.
+        Marshal.StructureToPtr(str, intPtr, fDeleteOld: false);
         Marshal.Copy(intPtr, array, 0, length);
         // Not in a finally block, so the memory leaks if a copy throws.
         Marshal.FreeHGlobal(intPtr);
