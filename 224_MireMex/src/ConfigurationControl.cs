@@ -294,7 +294,11 @@ namespace MireMex
         /// <inheritdoc/>
         public override Task UpdateDeviceDataAsync(CancellationToken ct = default)
         {
-            this.UpdateWifiConnectionData();
+            if ((string)this.comboBoxEditConnectionMethod.SelectedItem != "USB")
+            {
+                this.UpdateWifiConnectionData();
+            }
+
             return Task.CompletedTask;
         }
         #endregion
