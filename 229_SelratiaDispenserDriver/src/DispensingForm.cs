@@ -499,9 +499,14 @@ namespace Selratia.Dispenser.Driver
             if (balanceResponse.Item1)
             {
                 var (success, weight, unit, decimalPlaces) = balanceResponse;
-                // The reading is stored on the focused row, so the focus must point at a valid
-                // ingredient index whenever a response arrives.
-                var ingredient = ingredients[gridViewIngredients.FocusedRowHandle];
+                // The reading is stored on the focused row. A response that arrives while the
+                // focus is not on a valid ingredient index is ignored.
+                var focusedRowHandle = gridViewIngredients.FocusedRowHandle;
+                if (focusedRowHandle < 0 || focusedRowHandle >= ingredients.Count)
+                {
+                    return;
+                }
+                var ingredient = ingredients[focusedRowHandle];
                 // The actual amount follows the configured tare mode. A second amount is computed
                 // with TareMode.Zero from the same reading.
                 var actualAmount = MettlerService.GetActualAmount(weight, ingredient.TargetAmount, unit, dosageUnit, configuration.TareMode, decimalPlaces);
