@@ -89,7 +89,7 @@ public class MettlerServiceTest
         double? balanceValue = 2;
 
         // Act
-        double? result = MettlerService.GetActualAmount(balanceValue, -1, targetUnit, newUnit, TareMode.TargetWeight, 8);
+        double? result = MettlerService.GetActualAmount(balanceValue, 1, targetUnit, newUnit, TareMode.TargetWeight, 8);
 
         // Assert
         if (result != null)
@@ -122,7 +122,7 @@ public class MettlerServiceTest
         // Assert
         if (result != null)
         {
-            // Same inputs as the test above. Only the expected values differ.
+            // Same units as the test above, but with a negative target amount.
             Assert.Equal(result.Value, expectedResult, 3);
         }
     }
