@@ -15,7 +15,7 @@ internal class SpectrumDtoValidator : AbstractValidator<SpectrumDto>
             .NotNull();
         // 43 samples cover 360 to 780 nm in 10 nm steps: (780 − 360) / 10 + 1 = 43.
         RuleFor(spectrum => spectrum.SpectralData)
-            .Must(spectralData => spectralData.Length == 43)
+            .Must(spectralData => spectralData == null || spectralData.Length == 43)
             .WithMessage("Spectrum must have exactly 43 values (360...780nm) format according ASTM E308");
         // Zero passes this rule even though the message says "positive".
         RuleForEach(spectrum => spectrum.SpectralData)
