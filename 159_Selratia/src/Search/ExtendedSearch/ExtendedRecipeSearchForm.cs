@@ -478,27 +478,30 @@ namespace Selratia.Search.ExtendedSearch
 
         private void AsyncSearch_RunWorkerCompletedForExport(object sender, RunWorkerCompletedEventArgs e)
         {            
-            // The count is logged before the merge, so the log shows how many hits the export will
-            // try to load.
-            Log?.Info("Search for export is finished. Loaded results: " + this.SearchController.ExtendedSearchBO.SearchResultSet.DataTable.Count.ToString());
-
-            ResultDS exportDS = new ResultDS();
-            FastDataSetMerger merger = new FastDataSetMerger(exportDS);
-            // Each hit is loaded through its own ResultDO and merged into one data set. This costs
-            // one load per row, so large exports take time in proportion to the number of hits.
-            foreach (ExtendedSearchDS.SearchResultRow row in SearchController.ExtendedSearchBO.SearchResultSet.DataTable)
+            if (e.Error == null)
             {
-                ResultDS tmpDS = new ResultDS();
-                using (ResultDO downloader = new ResultDO())
+                // The count is logged before the merge, so the log shows how many hits the export will
+                // try to load.
+                Log?.Info("Search for export is finished. Loaded results: " + this.SearchController.ExtendedSearchBO.SearchResultSet.DataTable.Count.ToString());
+
+                ResultDS exportDS = new ResultDS();
+                FastDataSetMerger merger = new FastDataSetMerger(exportDS);
+                // Each hit is loaded through its own ResultDO and merged into one data set. This costs
+                // one load per row, so large exports take time in proportion to the number of hits.
+                foreach (ExtendedSearchDS.SearchResultRow row in SearchController.ExtendedSearchBO.SearchResultSet.DataTable)
                 {
-                    tmpDS = downloader.GetResult(tmpDS, row.Result_OID, (int)row.ResultSequence);
+                    ResultDS tmpDS = new ResultDS();
+                    using (ResultDO downloader = new ResultDO())
+                    {
+                        tmpDS = downloader.GetResult(tmpDS, row.Result_OID, (int)row.ResultSequence);
+                    }
+                    merger.Merge(tmpDS);
                 }
-                merger.Merge(tmpDS);
+                ImporterExporter exporter = new ImporterExporter();
+                // The merged recipes are written as XML in create mode, which replaces an existing
+                // target file.
+                exporter.RecipeToXml(exportDS, null, true, FileMode.Create);
             }
-            ImporterExporter exporter = new ImporterExporter();
-            // The merged recipes are written as XML in create mode, which replaces an existing
-            // target file.
-            exporter.RecipeToXml(exportDS, null, true, FileMode.Create);
 
             this.buttonSearch.Text = Lit.GetLiteral("SEARCH");
             this.Cursor = Cursors.Default;

@@ -30,6 +30,7 @@ namespace Selratia.Biz.Sample
     
         private readonly Object lockObject = new object();
         BackgroundWorker asyncSearchBackgroundWorker;
+        RunWorkerCompletedEventHandler asyncSearchCompletedCallback;
     
         //Background auto corrector
         IList<BackgroundWorker> bgAutoCorrectors;
@@ -209,7 +210,8 @@ namespace Selratia.Biz.Sample
 
         /// <summary>
         /// Only one asynchronous search may run at a time. The callback travels as the worker
-        /// argument and comes back through e.Result to RunWorkerCompleted.
+        /// argument and comes back through e.Result to RunWorkerCompleted; after a failed run,
+        /// whose Result cannot be read, it is taken from asyncSearchCompletedCallback.
         /// </summary>
         public void AsyncSearch(RunWorkerCompletedEventHandler completedCallback)
         {
@@ -225,6 +227,7 @@ namespace Selratia.Biz.Sample
                     asyncSearchBackgroundWorker.WorkerSupportsCancellation = true;
                     asyncSearchBackgroundWorker.DoWork += new DoWorkEventHandler(AsyncSearch_DoWork);
                     asyncSearchBackgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(AsyncSearch_RunWorkerCompleted);
+                    asyncSearchCompletedCallback = completedCallback;
                     asyncSearchBackgroundWorker.RunWorkerAsync(completedCallback);
                 }
             }
@@ -256,11 +259,13 @@ namespace Selratia.Biz.Sample
             // once.
             if(!e.Cancelled)
             {
+                RunWorkerCompletedEventHandler failedSearchCallback;
                 lock(lockObject)
                 {
+                    failedSearchCallback = sender == asyncSearchBackgroundWorker ? asyncSearchCompletedCallback : null;
                     asyncSearchBackgroundWorker = null;
                 }
-                RunWorkerCompletedEventHandler completedCallback = e.Result as RunWorkerCompletedEventHandler;
+                RunWorkerCompletedEventHandler completedCallback = e.Error == null ? e.Result as RunWorkerCompletedEventHandler : failedSearchCallback;
                 if(completedCallback != null)
                 {
                     completedCallback(sender, e);
