@@ -177,7 +177,10 @@ namespace QuaveNor12M3
                 }
                 // The tile reference values must be sent before the black and white steps, so the
                 // instrument calibrates against the configured tiles.
-                InitCalibrationData();
+                if (!InitCalibrationData())
+                {
+                    return; // ErrorCheck(returnCode) already pops a message
+                }
                 
                 string caption1;
                 string message1;
@@ -251,9 +254,9 @@ namespace QuaveNor12M3
         /// Sends the reference data for all three angles: "CDS" with the 25° values, then "&amp;"
         /// with 45° and "&amp;" with 75°. The order must match. If all three strings are empty,
         /// nothing is sent and the instrument keeps its current data. The first failed reply stops
-        /// the sequence without throwing.
+        /// the sequence without throwing and returns false, so the calibration stops too.
         /// </summary>
-        private void InitCalibrationData()
+        private bool InitCalibrationData()
         {
             var cfg = configurationDs.Configuration[0];
 
@@ -269,7 +272,7 @@ namespace QuaveNor12M3
                 var returnCode = Transact("CDS," + cfg.TileValues25Degree);
                 if (!ErrorCheck(returnCode))
                 {
-                    return; // ErrorCheck(returnCode) already pops a message
+                    return false; // ErrorCheck(returnCode) already pops a message
                 }
                 // Short pause between the chained data commands before the next one is sent.
                 Thread.Sleep(100);
@@ -277,16 +280,17 @@ namespace QuaveNor12M3
                 returnCode = Transact("&," + cfg.TileValues45Degree);
                 if (!ErrorCheck(returnCode))
                 {
-                    return; // ErrorCheck(returnCode) already pops a message
+                    return false; // ErrorCheck(returnCode) already pops a message
                 }
 
                 Thread.Sleep(100);
                 returnCode = Transact("&," + cfg.TileValues75Degree);
                 if (!ErrorCheck(returnCode))
                 {
-                    return; // ErrorCheck(returnCode) already pops a message
+                    return false; // ErrorCheck(returnCode) already pops a message
                 }
             }
+            return true;
         }
 
         /// <summary>
@@ -463,6 +467,7 @@ namespace QuaveNor12M3
 
         public bool CheckConnection(out string message, bool suppressMessageBoxes = false)
         {
+            string retValue;
             try
             {
                 if (!IsInitialized)
@@ -474,6 +479,9 @@ namespace QuaveNor12M3
                         return false;
                     }
                 }
+                // The identity query is inside this try, so its exceptions are reported through
+                // message.
+                retValue = Transact("IDR");
             }
             catch (TimeoutException)
             {
@@ -495,9 +503,6 @@ namespace QuaveNor12M3
                 message = SpectroLiteralsResx.FatalError;
                 return false;
             }
-
-            // The identity query runs outside the try above, so its exceptions reach the caller.
-            var retValue = Transact("IDR");
             var retValueSplit = retValue.Split(',');
             // A full reply has at least six fields: status, model code, firmware digits, serial
             // number and more. Shorter "OK" replies still count as connected, but the stored
