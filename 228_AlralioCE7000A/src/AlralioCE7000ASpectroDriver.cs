@@ -522,7 +522,7 @@ namespace AlralioCE7000A
       FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.Started);
       string returnData = Transact(Ce7000ACommands.Measure);
       // An empty reply means Transact has already shown its error. Completed is still fired so
-      // listeners leave the started state, but the method returns true.
+      // listeners leave the started state, and the method returns false.
       if (!string.IsNullOrEmpty(returnData))
       {
         sm = this.GetStatusMessage(returnData);
@@ -535,6 +535,10 @@ namespace AlralioCE7000A
           this.BuildAndDisplayStatusInfo(sm);
           returnValue = false;
         }
+      }
+      else
+      {
+        returnValue = false;
       }
       FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.Completed);
       return (returnValue);
@@ -777,37 +781,43 @@ namespace AlralioCE7000A
 
     private bool CheckConnection2(out string message)
     {
-      // This flag suppresses Transact's error box during a connection check. It is reset only on
-      // the success path, so after a failed initialisation it stays set.
+      // This flag suppresses Transact's error box during a connection check; it is always reset on
+      // the way out.
       this.duringCheckConnection = true;
-      this.InitInstrument();
-      if (!this.IsInitialized)
+      try
       {
-        if (string.IsNullOrEmpty(this.lastErrorText))
+        this.InitInstrument();
+        if (!this.IsInitialized)
         {
-          this.lastErrorText = TextRes.MESSAGE_DEVICE_NOT_CONNECTED;
+          if (string.IsNullOrEmpty(this.lastErrorText))
+          {
+            this.lastErrorText = TextRes.MESSAGE_DEVICE_NOT_CONNECTED;
+          }
+          message = (this.lastErrorText);
+          return false;
         }
-        message = (this.lastErrorText);
-        return false;
+        bool isOk = true;
+        var sm = this.SetDeviceConfig(true);
+        string version = this.Transact(Ce7000ACommands.Version);
+        if (sm.ErrorLevel == StatusMessage.ErrorLevelStatus.Error)
+        {
+          isOk = false;
+        }
+        message = (BuildStatusInfo(sm, version));
+        this.logger.LogDebug("Check Connection Done");
+        this.logger.LogDebug(message);
+        // Calibration lost on the device (for example after a power cycle) is written back as not
+        // calibrated, so the stored age no longer counts.
+        if (!(sm.IsBlackCalibrated && sm.IsWhiteCalibrated))
+        {
+          this.SetCalibrationStatus(sm, false);
+        }
+        return isOk;
       }
-      bool isOk = true;
-      var sm = this.SetDeviceConfig(true);
-      string version = this.Transact(Ce7000ACommands.Version);
-      if (sm.ErrorLevel == StatusMessage.ErrorLevelStatus.Error)
+      finally
       {
-        isOk = false;
+        this.duringCheckConnection = false;
       }
-      message = (BuildStatusInfo(sm, version));
-      this.logger.LogDebug("Check Connection Done");
-      this.logger.LogDebug(message);
-      // Calibration lost on the device (for example after a power cycle) is written back as not
-      // calibrated, so the stored age no longer counts.
-      if (!(sm.IsBlackCalibrated && sm.IsWhiteCalibrated))
-      {
-        this.SetCalibrationStatus(sm, false);
-      }
-      this.duringCheckConnection = false;
-      return isOk;
     }
 
     private StatusMessage SetDeviceConfig(bool forceSetConfiguration)
