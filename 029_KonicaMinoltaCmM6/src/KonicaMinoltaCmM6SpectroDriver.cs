@@ -1198,12 +1198,12 @@ namespace KonicaMinoltaCmM6
                 var currentLimitObserver = limit.IlluminantObserver;
                 int observerIndex;
                 
-                if (currentLimitObserver.Illuminant == illuminantObserver1.Illuminant
+                if (illuminantObserver1 != null && currentLimitObserver.Illuminant == illuminantObserver1.Illuminant
                         && currentLimitObserver.Observer == illuminantObserver1.Observer)
                 {   
                     observerIndex = 0;
                 }
-                else if (currentLimitObserver.Illuminant == illuminantObserver2.Illuminant
+                else if (illuminantObserver2 != null && currentLimitObserver.Illuminant == illuminantObserver2.Illuminant
                         && currentLimitObserver.Observer == illuminantObserver2.Observer)
                 {
                     observerIndex = 1;

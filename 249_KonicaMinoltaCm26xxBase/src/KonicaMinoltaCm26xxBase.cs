@@ -1709,12 +1709,12 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 		{
 			int numObsIll;
 			var iois = limit.IlluminantObserver;
-			if (iois.Illuminant == illuminantObserver1.Illuminant &&
+			if (illuminantObserver1 != null && iois.Illuminant == illuminantObserver1.Illuminant &&
 			    iois.Observer == illuminantObserver1.Observer)
 			{
 				numObsIll = 0;
 			}
-			else if (iois.Illuminant == illuminantObserver2.Illuminant &&
+			else if (illuminantObserver2 != null && iois.Illuminant == illuminantObserver2.Illuminant &&
 			         iois.Observer == illuminantObserver2.Observer)
 			{
 				numObsIll = 1;
