@@ -108,6 +108,8 @@ namespace Selratia.Reporting.Subreports
           // again.
           while (resultSequenceEnum.MoveNext())
           {
+            if (resultSequenceEnum.Current.PhysicalSample == null) continue;
+
             samples.Add(resultSequenceEnum.Current.PhysicalSample);
 
             var measEnum = resultSequenceEnum.Current.PhysicalSample.SpectrumMeasCollection.DefaultSpectrumMeasEnum;
