@@ -63,7 +63,7 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
       // AcceptChanges relies on IsLoaded to skip that case.
       ColormatchTemplateDS.CustomPropertiesControlStateRow row = ColormatchTemplate.TheCustomPropertiesControlStateRow;
       // propagate data to UI
-      checkEditIsStepVisible.Checked = row.IsCustomPropertiesControlEnabled;
+      checkEditIsStepVisible.Checked = !row.IsIsCustomPropertiesControlEnabledNull() && row.IsCustomPropertiesControlEnabled;
       // Called by hand so the base class updates the dependent controls even when setting Checked
       // raised no change event.
       this.checkEditIsStepVisible_CheckedChanged(this, new EventArgs());
@@ -84,7 +84,7 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
       result.InitWithDefaultValues(Guid.Empty);
 
       // disable hidden ones
-      foreach (string key in row.ListOfHiddenProperties.Split('|'))
+      foreach (string key in (row.IsListOfHiddenPropertiesNull() ? "" : row.ListOfHiddenProperties).Split('|'))
       {
         Selratia.BusinessObject.Property prop = result.PropertySet.InstanceWithPropertyTypeID(key);
         if (prop != null)
@@ -94,7 +94,7 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
       }
 
       // disable mandatory ones that are not visible
-      if (row.ListOfVisibleMandatoryProperties == null)
+      if (row.IsListOfVisibleMandatoryPropertiesNull())
       {
         row.ListOfVisibleMandatoryProperties = "";
       }
