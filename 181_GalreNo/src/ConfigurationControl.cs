@@ -190,11 +190,9 @@ namespace GalreNo
 
 		private void SetCalibrationInterval()
 		{
-			// Blank text leaves the interval unchanged; non-numeric text makes int.Parse throw.
-			if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue?.ToString()))
+			// Blank or non-numeric text leaves the interval unchanged.
+			if (int.TryParse(comboBoxCalibrationInterval.EditValue?.ToString(), out int calibrationInterval))
 			{
-				int calibrationInterval = int.Parse(comboBoxCalibrationInterval.EditValue.ToString());
-
 				if (calibrationInterval != configuration.Configuration[0].CalibrationInterval)
 				{
 					// Stores the magnitude, so an entered -8 is saved as 8.
