@@ -32,13 +32,10 @@ public class ImportedColorRepository(IDbContextProvider<EvaluationDbContext> con
 
     /// <summary>
     /// AddRange and a single SaveChanges write all colours in one save; an empty list saves nothing
-    /// new.
+    /// new. As in AddEntitiesAsync, the colours are removed again when the save fails.
     /// </summary>
     public async Task BulkSaveAsync(IList<ImportedColor> colors, CancellationToken token)
-    {
-        await _dbSet.AddRangeAsync(colors, token);
-        await _context.SaveChangesAsync(token);
-    }
+        => await AddEntitiesAsync(colors.ToList(), token);
 
     /// <summary>
     /// Coordinates are included so callers get complete colours without extra queries; results are
