@@ -135,7 +135,7 @@ namespace ExternalRecipe.Talmevia.Adapter.NewSimplified
                     foreach (var eppIngredient in brinozoResponse.Recipe.RecipeIngredient)
                     {
                         var sampleIngredient = colorantSet.Ingredient.SingleOrDefault(i =>
-                                                   !i.IsProductCodeNull() && i.ProductCode == eppIngredient.MaterialNumber);
+                                                   !i.IsProductCodeNull() && i.ProductCode.Trim() == eppIngredient.MaterialNumber);
                         if (sampleIngredient == null)
                         {
                             notFoundIngredientString += $"-   MatNr: {eppIngredient.MaterialNumber}" + Environment.NewLine;
@@ -398,8 +398,8 @@ namespace ExternalRecipe.Talmevia.Adapter.NewSimplified
                     ColorantSetDS.IngredientRow? foundIngredientInColorantSet = null;
                     foreach (var ingredientCs in colorantSet.Ingredient)
                     {
-                        // Matching here trims the colorant-set code, while the check in
-                        // GetPhysicalSample does not, so a code with padding fails there first.
+                        // Matching here trims the colorant-set code, as the check in GetPhysicalSample
+                        // does.
                         if (ingredientCs.IsProductCodeNull() == false &&
                             ingredientCs.ProductCode.Trim() == resIngredient.IngredientProductCode)
                         {
