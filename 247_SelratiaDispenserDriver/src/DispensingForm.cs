@@ -274,6 +274,7 @@ namespace Selratia.Dispenser.Driver
 
         private bool CheckValidityAndIfContinue()
         {
+            if (gridViewIngredients.FocusedRowHandle < 0 || gridViewIngredients.FocusedRowHandle >= ingredients.Count) return false;
             var actual = ingredients[gridViewIngredients.FocusedRowHandle].ActualAmount;
             var target = ingredients[gridViewIngredients.FocusedRowHandle].TargetAmount;
             // The tolerance is relative to the target. For example, with a target of 10, an actual
@@ -384,7 +385,9 @@ namespace Selratia.Dispenser.Driver
 
         private void SetActualAmount(Tuple<bool, double, DOSAGE_UNIT> balanceResponse)
         {
-            if (balanceResponse.Item1)
+            // A reading that arrives while no ingredient row has focus, e.g. for a sample without
+            // ingredients, is ignored.
+            if (balanceResponse.Item1 && gridViewIngredients.FocusedRowHandle >= 0 && gridViewIngredients.FocusedRowHandle < ingredients.Count)
             {
                 double amount = balanceResponse.Item2;
                 DOSAGE_UNIT balanceUnit = balanceResponse.Item3;
