@@ -114,6 +114,30 @@ public class ColorHubTests
         }
     }
 
+    [Fact]
+    public void ASameRecipeVersionPushedWithAnAddedComponentIsReportedAsDifferent()
+    {
+        var white = Guid.NewGuid();
+        var stored = Recipe(new RecipeComponent(white, 1, 90));
+        var pushed = Recipe(new RecipeComponent(white, 1, 90), new RecipeComponent(Guid.NewGuid(), 2, 3.5));
+        pushed.SourceId = stored.SourceId;
+
+        var compared = pushed.ToPoolRecipeWithIngredients(new List<Ingredient>()).CompareSameVersionRecipe(stored);
+
+        Assert.True(compared.HasDifferentProperties);
+    }
+
+    [Fact]
+    public async Task CompressedDealerPackageIsACompleteGzipStream()
+    {
+        var json = "{\"name\":\"Dealer package\"}";
+
+        var bytes = await Selratia.ColorHub.Utils.CompressionUtil.CompressToArrayAsync(json);
+
+        // The gzip trailer ends the data: its last four bytes (ISIZE) hold the input length.
+        Assert.Equal(System.Text.Encoding.UTF8.GetByteCount(json), BitConverter.ToInt32(bytes, bytes.Length - 4));
+    }
+
     /// <summary>A colour as the desktop pushes it with its shade: D8 SCI, one D65/10° coordinate.</summary>
     private static FromColibriColorDto PushedColor(string name, string sku) => new(
         new FromColibriRgbDto(200, 10, 20), "", new List<FromColibriColorCoordinateDto> { new(41.5, 60.25, 30, 67.3, 26.5, IlluminantObserverDtoEnum.D65Ten) },

@@ -81,6 +81,24 @@ public class EvaluationTests
         Assert.Equal(0, await store.Context.Batches.CountAsync());
     }
 
+    [Fact]
+    public async Task ColoursWhoseSaveFailedAreNotInsertedAgainByTheNextSave()
+    {
+        using var store = new EvaluationStore();
+        var (job, _) = await store.AddJobAsync();
+        var stored = await store.AddImportedColorAsync(job.Id, [], 50.0, 10.0, 10.0);
+
+        // A second colour under the stored colour's Id: the save is refused.
+        var clash = new ImportedColor(stored.Id, job.Id, Guid.NewGuid(), "BATCH-2", "Batch 2", SourceFormatEnum.Qtx, null,
+            400, 10, [], "MA-56", "12345", null, null, null, null, null, null, null, null, null, null, null, null,
+            null, null, null, DateTime.UtcNow, DateTime.UtcNow);
+        await Assert.ThrowsAnyAsync<Exception>(() => store.ImportedColors.BulkSaveAsync([clash], CancellationToken.None));
+
+        // The next import on the same context is saved, and only it.
+        await store.AddImportedColorAsync(job.Id, [], 51.0, 10.0, 10.0);
+        Assert.Equal(2, await store.Context.Set<ImportedColor>().CountAsync());
+    }
+
     /// <summary>
     /// The ΔE-family limit gates the result whether or not it is flagged as key, and a key-flagged
     /// limit of another attribute (ΔL*) beside it does not take its place.
@@ -125,6 +143,9 @@ public class EvaluationTests
         }
 
         public IBatchService Batches => _scope.ServiceProvider.GetRequiredService<IBatchService>();
+
+        public Selvera.Evaluation.Domain.Interfaces.Repositories.IImportedColorRepository ImportedColors =>
+            _scope.ServiceProvider.GetRequiredService<Selvera.Evaluation.Domain.Interfaces.Repositories.IImportedColorRepository>();
 
         public EvaluationDbContext Context =>
             _scope.ServiceProvider.GetRequiredService<IDbContextProvider<EvaluationDbContext>>().GetDbContext();

@@ -45,6 +45,20 @@ namespace Enterprise.Tests
             limit.dE_2000 = null;
             Assert.Equal(DELTA_TYPE.CIELab, service.GetDeltaType(limit));
         }
+
+        [Fact]
+        public void RecipeWithAFixedIngredientIsScaledToAHundredAroundIt()
+        {
+            var service = new SampleService(null, null, null, null, null, null, null, null, null, null, null);
+            var sample = new Sample();
+            // A line without a fixed flag counts as free; the fixed line keeps its 20.
+            sample.AddSolidRecipe(new SolidRecipe { IngredientName = "Red", Concentration = 30.0, IsFixed = null });
+            sample.AddSolidRecipe(new SolidRecipe { IngredientName = "Base", Concentration = 20.0, IsFixed = true });
+
+            service.ScaleSolidRecipe(sample);
+
+            Assert.Equal(new[] { 80.0, 20.0 }, sample.SolidRecipes.Select(r => Math.Round(r.Concentration!.Value, 9)));
+        }
     }
 
     public class BizApplicationStateTests

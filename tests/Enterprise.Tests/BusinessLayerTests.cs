@@ -56,6 +56,41 @@ namespace Enterprise.Tests
             Assert.True(VcRedistChecker.IsInstalled());
         }
 
+        [Fact]
+        public void RemovingAPermissionFromOneRoleKeepsItForTheOtherRole()
+        {
+            static System.Collections.Generic.List<Guid> Oids(System.Collections.Generic.IEnumerator<Selratia.Permissions.Permission> permissions)
+            {
+                var oids = new System.Collections.Generic.List<Guid>();
+                while (permissions.MoveNext()) oids.Add(permissions.Current.Oid);
+                return oids;
+            }
+            var roles = new RoleCollectionImpl(new RoleDS());
+            var painter = roles.AddRole();
+            var inspector = roles.AddRole();
+            painter.AddPermission(Selratia.Permissions.Permission.AdminDbAllowed);
+            inspector.AddPermission(Selratia.Permissions.Permission.AdminDbAllowed);
+            // As the roles come from the database.
+            roles.GetRoleDS().AcceptChanges();
+
+            painter.RemovePermission(Selratia.Permissions.Permission.AdminDbAllowed);
+
+            Assert.Empty(Oids(painter.GetPermissionEnum()));
+            Assert.Equal(new[] { Selratia.Permissions.Permission.AdminDbAllowed.Oid }, Oids(inspector.GetPermissionEnum()));
+        }
+
+        [Fact]
+        public void TextureSectionOfAStandardReportTemplateIsKeptByApply()
+        {
+            var template = new StandardReportSettingsImpl();
+            template.StandardTexture.KeyValuePairsSettings.AddKeyValuePairsSettingsRow("Coarseness", true, 20);
+
+            template.Apply();
+
+            var reopened = new StandardReportSettingsImpl(template.ReportSettingsDs, template.ReportSettingsRow);
+            Assert.Equal(new[] { "Coarseness" }, System.Linq.Enumerable.Select(reopened.StandardTexture.KeyValuePairsSettings, r => r.Key));
+        }
+
         private static ColorantSetDS.IngredientRow AddIngredient(ColorantSetBO set, IngredientType type, ColorGroup group, decimal price, bool recommended)
         {
             var row = set.Ingredient.NewIngredientRow();

@@ -91,6 +91,31 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void HazeUnderAnIlluminantItIsNotDefinedForIsLeftUngraded()
+        {
+            // Haze is defined only for A/2° and C/2°; under D65/10° its value is NaN, which lies in no band.
+            var tolerance = new LimitToleranceDto
+            {
+                PassedIndex = 1,
+                ToleranceValues = new[] { ToleranceValueDto.Create(0, 1, 2), ToleranceValueDto.Create(0, 2, 6) },
+            };
+            var conditions = new MeasurementConditionsDto(SpectrumTypeEnum.Transmittance, MeasGeometryTypeEnum.D8Sci, MeasIlluminationTypeEnum.M0,
+                AspecularAngleEnum.Diffuse, SpectrometerModelEnum.Simulator, "", BandpassCorrectedState.Corrected, null);
+            var spectrum = new SpectrumDto(System.Linq.Enumerable.Repeat(0.5, 43).ToArray(), conditions);
+            var measurement = MeasurementDto.CreateSingleOverWhiteAndOverBlack(spectrum, spectrum, null, null);
+            var settings = new EvaluationSettings(IlluminantObserver.D65Ten, IlluminantObserver.D65Ten,
+                Selratia.Compute.Attributes.Abstractions.Enums.SpectrumEvaluationKind.Default, ColorDepthEnum.AUTO,
+                KubelkaMunkBoundaryCondition.Opaque, 0, 1, 1, 1, 1);
+            var evaluator = new EvaluatorCorrelatedHaze(new HazeCalculator(new CieCoordinateCalculator()));
+
+            var result = (IAttributeDouble)evaluator.Calculate(measurement, settings, null, measurement, tolerance);
+
+            Assert.True(double.IsNaN(result.ValueAsDouble!.Value));
+            Assert.Null(result.EvaluationIndex);
+            Assert.Null(result.EvaluationPassed);
+        }
+
+        [Fact]
         public void NormalPdfAtTheMeanIsOneOverSqrtTwoPiSigma()
         {
             // 1 / sqrt(2 * pi * 2^2) = 0.19947114...

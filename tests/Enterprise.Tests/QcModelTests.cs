@@ -133,6 +133,46 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// 159's limit editor takes a limit's attributes by their AttributeIndex
+        /// (attrs[(int)attrIndex]), so each attribute must sit at its own index.
+        /// </summary>
+        [Fact]
+        public void EachLimitAttributeSitsAtItsOwnIndex()
+        {
+            UseProgramBindings();
+            var limit = NewDeltaELimit(NewSample("Standard", SAMPLE_TYPE.Standard, 0.50));
+
+            var attributes = Selratia.Biz.Sample.LimitAttribute.GetAllLimitAttributes(limit);
+
+            foreach (var index in new[]
+                     {
+                         Selratia.Biz.Sample.LimitAttribute.AttributeIndex.ColorStrengthSUM,
+                         Selratia.Biz.Sample.LimitAttribute.AttributeIndex.CorrectionFactorStrengthBaseWSUM,
+                         Selratia.Biz.Sample.LimitAttribute.AttributeIndex.GreyScaleDifferenceIso105A04,
+                     })
+            {
+                Assert.Equal(index.ToString(), ((Selratia.Biz.Sample.LimitAttribute)attributes[(int)index]).LimitName);
+            }
+        }
+
+        /// <summary>
+        /// A condition that changes only the sample's gloss subtraction reaches the limit.
+        /// </summary>
+        [Fact]
+        public void LimitTakesANewSampleGlossSettingWhenTheStandardsGlossIsUnchanged()
+        {
+            UseProgramBindings();
+            var limit = NewDeltaELimit(NewSample("Standard", SAMPLE_TYPE.Standard, 0.50));
+            var light = StdIlluminant.D65.ToString();
+
+            limit.CoordCalcCondition = new CoordCalcConditionImpl(10, light, false, 4.0, false, 4.0);
+            limit.CoordCalcCondition = new CoordCalcConditionImpl(10, light, false, 4.0, true, 2.5);
+
+            Assert.True(limit.SubtractGlossSample);
+            Assert.Equal(2.5, limit.GlossSubtractionSample);
+        }
+
         private static void CheckVerdicts()
         {
             var standard = NewSample("Standard", SAMPLE_TYPE.Standard, 0.50);
