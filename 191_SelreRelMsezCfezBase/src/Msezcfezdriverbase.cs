@@ -254,14 +254,9 @@ namespace SelreRelMsezCfezBase
                 Device.ClearLocalMeasurements();
             }
 
-            // Any earlier timer is stopped and unsubscribed before it is disposed. Calling this
-            // method twice therefore never leaves two timers feeding the same handler.
-            if (pollTimer != null)
-            {
-                pollTimer.Enabled = false;
-                pollTimer.Elapsed -= OnPollTimer;
-                pollTimer.Dispose();
-            }
+            // Any earlier timer is released and disposed by StopLocalTrigger, as a stop does. Calling
+            // this method twice therefore never leaves two timers feeding the same handler.
+            StopLocalTrigger();
 
             pollTimer = new System.Timers.Timer();
 
