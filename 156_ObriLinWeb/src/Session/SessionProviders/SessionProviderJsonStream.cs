@@ -40,11 +40,12 @@ namespace ObriLin.Web.Session.SessionProviders
 				catch (Exception e)
 				{
 					Logger.Error("Error while deserializing application model", e);
-					container.ApplicationModel.DoingSessionSerialization = false;
 					throw;
 				}
-
-				container.ApplicationModel.DoingSessionSerialization = false;
+				finally
+				{
+					container.ApplicationModel.DoingSessionSerialization = false;
+				}
 
 				writer.Flush();
 				memoryStream.Seek(0, SeekOrigin.Begin);
