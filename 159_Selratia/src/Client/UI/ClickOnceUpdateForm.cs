@@ -67,11 +67,7 @@ namespace Selratia.Client.UI
             }
             catch (Exception exc)
             {
-                log?.Error(exc.Message, exc);
-                // -1 lets FormClosing allow the window to close after a failure.
-                progressPercent = -1;
-                simpleButtonClose.Enabled = true;
-                labelInfotext.Text = Literals.Instance.GetLiteral("UPDATE_FAILED");
+                ShowUpdateFailed(exc);
             }
         }
 
@@ -98,14 +94,7 @@ namespace Selratia.Client.UI
         {
             if (e.Error != null || e.Cancelled)
             {
-                if (e.Error != null)
-                {
-                    log?.Error(e.Error.Message, e.Error);
-                }
-                // -1 lets FormClosing allow the window to close after a failure.
-                progressPercent = -1;
-                simpleButtonClose.Enabled = true;
-                labelInfotext.Text = Literals.Instance.GetLiteral("UPDATE_FAILED");
+                ShowUpdateFailed(e.Error);
                 return;
             }
             log?.Debug("Update complete!");
@@ -114,6 +103,22 @@ namespace Selratia.Client.UI
             simpleButtonClose.Enabled = true;
             labelInfotext.Text = Literals.Instance.GetLiteral("SUCCESSFUL_UPDATE");
             updateOk = true;
+        }
+
+        /// <summary>
+        /// Shared by a failed start and a failed or cancelled update; a cancelled update has no
+        /// error to log.
+        /// </summary>
+        private void ShowUpdateFailed(Exception? error)
+        {
+            if (error != null)
+            {
+                log?.Error(error.Message, error);
+            }
+            // -1 lets FormClosing allow the window to close after a failure.
+            progressPercent = -1;
+            simpleButtonClose.Enabled = true;
+            labelInfotext.Text = Literals.Instance.GetLiteral("UPDATE_FAILED");
         }
 
         /// <summary>
