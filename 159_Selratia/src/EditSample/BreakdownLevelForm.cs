@@ -229,21 +229,16 @@ namespace Selratia.EditSample
         /// </summary>
         private static bool ParseValue(string s, out double d)
         {
-            // Check if non US format is possible ex: 5.4444444444 instead of 5,4444444444
+            // The text is written invariant; a typed comma is taken as the decimal mark
+            // (5,4444444444 reads as 5.4444444444).
+            s = s.Replace(',', '.');
             if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
             {
-                // The first parse uses the invariant culture, as the text is written invariant; if
-                // that fails, commas are turned into dots and it is tried again.
-                s = s.Replace(',', '.');
-                if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
-                {
-                    MessageBoxHelper.Instance.Warning(Literals.Instance.GetLiteral("CANNOT_PARSE_DOUBLE", s));
-                    return false;
-                }
+                MessageBoxHelper.Instance.Warning(Literals.Instance.GetLiteral("CANNOT_PARSE_DOUBLE", s));
+                return false;
             }
 
-            // The range check runs on whichever parse succeeded, so 0 and 100 themselves are
-            // allowed.
+            // 0 and 100 themselves are allowed.
             if (d is < 0 or > 100)
             {
                 MessageBoxHelper.Instance.Warning(Literals.Instance.GetLiteral("BREAKDOWN_LEVEL_RANGE", d));
