@@ -479,11 +479,9 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             Log?.Debug("Enter InkPhysicalSampleEditor.OnPhysicalSampleWhiteSpectrumChanged");
 
             var workingSample = this.TaskController.WorkingPhysicalSample;
-            var workingSampleRow = workingSample.Sample[0];
-            var workingsSampleThickness = workingSampleRow.Thickness;
+            var workingsSampleThickness = workingSample.Sample[0].Thickness;
             workingSample.Clear();
-            workingSample.AddEmptySampleRow(SAMPLE_TYPE.SOLIDSPECTRUM);
-            workingSampleRow = workingSample.Sample[0];
+            var workingSampleRow = workingSample.AddEmptySampleRow(SAMPLE_TYPE.SOLIDSPECTRUM);
             int workingSampleTechnology = this.TaskController.WorkingPhysicalSampleBacking.Sample[0].IsTechnologyNull() ? 
                 (int)SAMPLE_TECHNOLOGY.Diffuse_scatterer : this.TaskController.WorkingPhysicalSampleBacking.Sample[0].Technology;
             workingSampleRow.Technology = workingSampleTechnology;
