@@ -63,7 +63,7 @@ namespace Selratia.RecipeCalculation.VisibilityPopups
       // AcceptChanges relies on IsLoaded to skip that case.
       ColormatchTemplateDS.CustomPropertiesControlStateRow row = ColormatchTemplate.TheCustomPropertiesControlStateRow;
       // propagate data to UI
-      checkEditIsStepVisible.Checked = !row.IsIsCustomPropertiesControlEnabledNull() && row.IsCustomPropertiesControlEnabled;
+      checkEditIsStepVisible.Checked = ColormatchTemplate.IsCustomPropertiesControlEnabled;
       // Called by hand so the base class updates the dependent controls even when setting Checked
       // raised no change event.
       this.checkEditIsStepVisible_CheckedChanged(this, new EventArgs());
