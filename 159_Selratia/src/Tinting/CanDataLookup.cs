@@ -68,6 +68,21 @@ namespace Selratia.Tinting
             }           
         }
 
+        /// <summary>
+        /// A can requested before it was in the filtered list is applied again once the list
+        /// changes. The field is cleared before CanDataOID is set, which remembers it again when the
+        /// can is still missing.
+        /// </summary>
+        private void ApplyRememberedCanDataOID()
+        {
+            if (this.rememberedOID != Guid.Empty)
+            {
+                Guid temp = this.rememberedOID;
+                this.rememberedOID = Guid.Empty;
+                this.CanDataOID = temp;
+            }
+        }
+
         [DefaultValue(null)]
         public TintingDS.CanDataDataTable CanDataTable
         {
@@ -77,12 +92,7 @@ namespace Selratia.Tinting
                 this.UpdateCanDataContainerList();
                 // A new table clears the selection, as the old index no longer applies.
                 this.ItemIndex = -1;
-                if (this.rememberedOID != Guid.Empty)
-                {
-                    Guid temp = this.rememberedOID;
-                    this.rememberedOID = Guid.Empty;
-                    this.CanDataOID = temp;
-                }
+                this.ApplyRememberedCanDataOID();
             }
         }
 
@@ -118,14 +128,7 @@ namespace Selratia.Tinting
                 {
                     this.dispenserFormulationType = value;
                     this.UpdateCanDataContainerList();
-                    // A can requested before it was in the filtered list is applied again once the
-                    // filter changes.
-                    if(this.rememberedOID != Guid.Empty)
-                    {
-                        Guid temp = this.rememberedOID;
-                        this.rememberedOID = Guid.Empty;
-                        this.CanDataOID = temp;
-                    }
+                    this.ApplyRememberedCanDataOID();
                 }
             }
         }
