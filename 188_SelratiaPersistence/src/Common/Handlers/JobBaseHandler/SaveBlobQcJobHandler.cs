@@ -35,13 +35,10 @@ public class SaveBlobQcJobHandler<TEntity> : GenericHandler<TEntity>
             {
                 // compatible with older version
                 var jobBlob = CreateBlobV1(job.BlobQcJob);
-                // The key is the hash code of the compressed string; string.GetHashCode is not
-                // guaranteed stable across processes, so a stored key may differ from a freshly
-                // computed one even for the same data.
-                var newHashkey = jobBlob.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
-                // Only the full data is compared, as the key may differ between processes. When it
-                // matches, the existing record and its Oid are kept.
+                // Only the full data is compared: the key is the hash code of the compressed
+                // string, and string.GetHashCode is not guaranteed stable across processes. When
+                // the data matches, the existing record and its Oid are kept.
                 if (job.SharedBlob != null && job.SharedBlob.Data != null && 
                     job.SharedBlob.Data == jobBlob)
                     continue;
@@ -51,7 +48,7 @@ public class SaveBlobQcJobHandler<TEntity> : GenericHandler<TEntity>
                 job.SharedBlob = new SharedBlob
                 {
                     Data = jobBlob,
-                    Hashkey = newHashkey,
+                    Hashkey = jobBlob.GetHashCode().ToString(CultureInfo.InvariantCulture),
                     Type    = "QCJob"
                 };
                 // The Oid is copied from the new instance, so the foreign key matches whatever Oid

@@ -36,20 +36,18 @@ namespace Selratia.Persistence.Common.Handlers.ResultHandler
                 if (r.CalculationParameters != null)
                 {
                     string blob = CreateBlobV1(r.CalculationParameters);
-                    // string.GetHashCode is not guaranteed to stay the same across processes or
-                    // runtimes, so a stored key may not match a newly computed one for the same
-                    // blob. The comparison below therefore checks only Data.
-                    string hashkey = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
                     // The existing shared blob is kept when its data matches, so unchanged
-                    // parameters do not create a new blob.
+                    // parameters do not create a new blob. The stored Hashkey is not compared:
+                    // string.GetHashCode is not guaranteed to stay the same across processes or
+                    // runtimes.
                     if (r.SharedBlobCalculationParameters == null || r.SharedBlobCalculationParameters.Data == null || r.SharedBlobCalculationParameters.Data != blob)
                     {
                         // A new SharedBlob is always created instead of editing the old one, so
                         // other rows pointing at the previous blob are not changed.
                         r.SharedBlobCalculationParameters = new SharedBlob();
                         r.SharedBlobCalculationParameters.Data = blob;
-                        r.SharedBlobCalculationParameters.Hashkey = hashkey;
+                        r.SharedBlobCalculationParameters.Hashkey = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
                         r.SharedBlobCalculationParameters.Type = "Result.CalculationParameters";
 
                         // The foreign key is copied from the new blob's Oid right after creation.

@@ -41,10 +41,6 @@ public class SaveCombinatoricsParametersHandler<TEntity> : GenericHandler<TEntit
                 // here.
                 var newData = CreateBlobV1(result.CombinatoricsParameters);
 
-                // The key is the string hash of the compressed text, formatted invariantly so it
-                // does not depend on the thread culture.
-                var newHashKey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
-
                 // Only the data decides: the string hash differs between processes, so a stored key
                 // that does not match alone must not replace an unchanged blob.
                 if (result.SharedBlobCombinatoricsParameters == null ||
@@ -55,7 +51,7 @@ public class SaveCombinatoricsParametersHandler<TEntity> : GenericHandler<TEntit
                     // previous blob object is left untouched.
                     result.SharedBlobCombinatoricsParameters = new SharedBlob();
                     result.SharedBlobCombinatoricsParameters.Data = newData;
-                    result.SharedBlobCombinatoricsParameters.Hashkey = newHashKey;
+                    result.SharedBlobCombinatoricsParameters.Hashkey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
                     result.SharedBlobCombinatoricsParameters.Type = "Result.CombinatoricsParameters";
 
                     // The oid is copied from the new blob right away, so the result's foreign key

@@ -34,10 +34,8 @@ public class SaveExpertSystemParametersHandler<TEntity> : GenericHandler<TEntity
             {
                 var newData = CreateBlobV1(result.ExpertSystemParameters);
 
-                // Hash of the compressed string, formatted invariantly. It differs between
-                // processes, so only the data comparison below decides whether the blob is replaced.
-                var newHashKey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
-
+                // Only the data decides whether the blob is replaced: the string hash differs
+                // between processes, so the stored Hashkey is not compared.
                 if (result.SharedBlobExpertSystemParameters == null ||
                     result.SharedBlobExpertSystemParameters.Data == null || 
                     result.SharedBlobExpertSystemParameters.Data != newData)
@@ -46,7 +44,7 @@ public class SaveExpertSystemParametersHandler<TEntity> : GenericHandler<TEntity
                     // updated to match it.
                     result.SharedBlobExpertSystemParameters = new SharedBlob();
                     result.SharedBlobExpertSystemParameters.Data = newData;
-                    result.SharedBlobExpertSystemParameters.Hashkey = newHashKey;
+                    result.SharedBlobExpertSystemParameters.Hashkey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
                     result.SharedBlobExpertSystemParameters.Type = "Result.ExpertSystemParameters";
 
                     result.ExpertSystemParametersOid = result.SharedBlobExpertSystemParameters.Oid;

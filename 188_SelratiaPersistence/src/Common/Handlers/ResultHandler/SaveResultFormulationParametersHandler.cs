@@ -26,10 +26,8 @@ public class SaveResultFormulationParametersHandler<TEntity> : GenericHandler<TE
             {
                 var newData = saveFormulationParametersHandler.CreateBlobV1(result.FormulationParameters);
 
-                // Invariant-culture hash of the compressed text; it differs between processes, so
-                // a blob is replaced only when it is missing, has no data, or its data differ.
-                var newHashKey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
-
+                // A blob is replaced only when it is missing, has no data, or its data differ; the
+                // string hash differs between processes, so the stored Hashkey is not compared.
                 if (result.SharedBlobFormulationParameters == null ||
                     result.SharedBlobFormulationParameters.Data == null ||
                     result.SharedBlobFormulationParameters.Data != newData)
@@ -38,7 +36,7 @@ public class SaveResultFormulationParametersHandler<TEntity> : GenericHandler<TE
                     // never edited in place.
                     result.SharedBlobFormulationParameters = new Domain.DbEntities.SharedBlob.SharedBlob();
                     result.SharedBlobFormulationParameters.Data = newData;
-                    result.SharedBlobFormulationParameters.Hashkey = newHashKey;
+                    result.SharedBlobFormulationParameters.Hashkey = newData.GetHashCode().ToString(CultureInfo.InvariantCulture);
                     result.SharedBlobFormulationParameters.Type = "Result.FormulationParameters";
 
                     result.FormulationParametersOid = result.SharedBlobFormulationParameters.Oid;

@@ -39,10 +39,6 @@ namespace Selratia.Persistence.Common.Handlers.ResultHandler
                     // The dataset form from CreateBlobV1 is what gets stored, not the serializer
                     // form from CreateBlobV2.
                     var blob = CreateBlobV1(result.TemplateData);
-                    // The hash is taken from the compressed text and formatted with the invariant
-                    // culture, so the same text always gives the same digit string whatever the
-                    // thread culture.
-                    var hash = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
                     // The blob is replaced when there is none, it has no data, or its text differs;
                     // the hash differs between processes and is not compared. When the text is
                     // identical, the existing SharedBlob and TemplateDataOid are left as they are.
@@ -54,7 +50,7 @@ namespace Selratia.Persistence.Common.Handlers.ResultHandler
                         // instance that was referenced before is never modified here.
                         result.SharedBlobTemplateData = new SharedBlob();
                         result.SharedBlobTemplateData.Data = blob;
-                        result.SharedBlobTemplateData.Hashkey = hash;
+                        result.SharedBlobTemplateData.Hashkey = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
                         result.SharedBlobTemplateData.Type = "Result.TemplateData";
                         // This reads the Oid from the instance created just above, so the foreign
                         // key matches the blob now attached.

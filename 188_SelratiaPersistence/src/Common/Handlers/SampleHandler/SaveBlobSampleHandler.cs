@@ -36,12 +36,10 @@ public class SaveBlobSampleHandler<TEntity> : GenericHandler<TEntity>
             }
 
             var blob = this.CreateBlobV1(sample.BlobSample);
-            // String.GetHashCode can differ between processes, so this hash is not compared;
-            // only the data below decides.
-            var hash = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
             // The current blob is kept when the full data matches, which avoids replacing an
-            // unchanged blob.
+            // unchanged blob. String.GetHashCode can differ between processes, so the stored
+            // Hashkey is not compared.
             if (sample.SharedBlob is { Data: not null } && sample.SharedBlob.Data == blob)
             {
                 continue;
@@ -50,7 +48,7 @@ public class SaveBlobSampleHandler<TEntity> : GenericHandler<TEntity>
             var sb = new SharedBlob
             {
                 Data = blob,
-                Hashkey = hash,
+                Hashkey = blob.GetHashCode().ToString(CultureInfo.InvariantCulture),
                 Type = nameof(Sample)
             };
 

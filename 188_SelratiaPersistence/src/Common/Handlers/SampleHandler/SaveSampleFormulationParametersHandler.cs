@@ -30,10 +30,9 @@ public class SaveSampleFormulationParametersHandler<TEntity> : GenericHandler<TE
             }
 
             var blob = this.saveFormulationParametersHandler.CreateBlobV1(sample.FormulationParameters);
-            // Process-dependent string hash, so only the data decides whether the existing blob
-            // is reused.
-            var hash = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
 
+            // Only the data decides whether the existing blob is reused: the string hash differs
+            // between processes, so the stored Hashkey is not compared.
             if (sample.SharedBlobFormulationParameters is { Data: not null } &&
                 sample.SharedBlobFormulationParameters.Data == blob)
             {
@@ -44,7 +43,7 @@ public class SaveSampleFormulationParametersHandler<TEntity> : GenericHandler<TE
             // holders of the old blob keep it unchanged.
             sample.SharedBlobFormulationParameters = new SharedBlob();
             sample.SharedBlobFormulationParameters.Data = blob;
-            sample.SharedBlobFormulationParameters.Hashkey = hash;
+            sample.SharedBlobFormulationParameters.Hashkey = blob.GetHashCode().ToString(CultureInfo.InvariantCulture);
             sample.SharedBlobFormulationParameters.Type = $"Result.{nameof(sample.FormulationParameters)}";
 
             // Copies the new blob's Oid right after it is created, so the value read is whatever
