@@ -35,7 +35,16 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
 
         #endregion Constructors
 
-        public async Task<int> GetAndUpdateSampleIdAsync(CancellationToken ct = default)
+        public Task<int> GetAndUpdateSampleIdAsync(CancellationToken ct = default) =>
+            GetAndUpdateAsync(c => c.SampleId, (c, id) => c.SampleId = id, ct);
+
+        public Task<int> GetAndUpdateColibriUserGroupIdAsync(CancellationToken ct = default) =>
+            GetAndUpdateAsync(c => c.ColibriUserGroupId, (c, id) => c.ColibriUserGroupId = id, ct);
+
+        public Task<int> GetAndUpdateFolderIdAsync(CancellationToken ct = default) =>
+            GetAndUpdateAsync(c => c.FolderId, (c, id) => c.FolderId = id, ct);
+
+        private async Task<int> GetAndUpdateAsync(Func<CounterID, int?> read, Action<CounterID, int> write, CancellationToken ct)
         {
             await counterLock.WaitAsync(ct).ConfigureAwait(false);
             try
@@ -51,8 +60,8 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 }
 
                 // A null counter counts as 0, so the first id handed out is 1.
-                var newId = counterId.SampleId.GetValueOrDefault() + 1;
-                counterId.SampleId = newId;
+                var newId = read(counterId).GetValueOrDefault() + 1;
+                write(counterId, newId);
 
                 // The read-increment-save runs under a shared lock, so concurrent callers in this
                 // process do not read the same value.
@@ -77,58 +86,6 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                 // The exception is logged and rethrown, so callers learn the save failed.
                 logger.Error("Could not save CounterID", ex);
                 throw;
-            }
-        }
-
-        public async Task<int> GetAndUpdateColibriUserGroupIdAsync(CancellationToken ct = default)
-        {
-            await counterLock.WaitAsync(ct).ConfigureAwait(false);
-            try
-            {
-                var counterId = await GetAsync(ct).ConfigureAwait(false);
-
-                if (counterId == null)
-                {
-                    logger.Error("Could not load CounterID!");
-                    return -1;
-                }
-
-                // As with SampleId, null starts at 0, so the first user group id is 1.
-                var newId = counterId.ColibriUserGroupId.GetValueOrDefault() + 1;
-                counterId.ColibriUserGroupId = newId;
-
-                await TrySaveAsync(ct, counterId).ConfigureAwait(false);
-                return newId;
-            }
-            finally
-            {
-                counterLock.Release();
-            }
-        }
-
-        public async Task<int> GetAndUpdateFolderIdAsync(CancellationToken ct = default)
-        {
-            await counterLock.WaitAsync(ct).ConfigureAwait(false);
-            try
-            {
-                var counterId = await GetAsync(ct).ConfigureAwait(false);
-
-                if (counterId == null)
-                {
-                    logger.Error("Could not load CounterID!");
-                    return -1;
-                }
-
-                // As with SampleId, null starts at 0, so the first folder id is 1.
-                var newId = counterId.FolderId.GetValueOrDefault() + 1;
-                counterId.FolderId = newId;
-
-                await TrySaveAsync(ct, counterId).ConfigureAwait(false);
-                return newId;
-            }
-            finally
-            {
-                counterLock.Release();
             }
         }
 
