@@ -45,13 +45,7 @@ namespace Selratia.Persistence.Ef6Persistence.Context
                 throw new ArgumentNullException("item");
             }
 
-            // An added entity's properties are walked as well, so each child of an added item
-            // gets the state from its own TrackingState.
-            if (item.TrackingState == TrackingState.Added)
-            {
-                context.Entry(item).State = EntityState.Added;
-            }
-            else if (item.TrackingState == TrackingState.Deleted)
+            if (item.TrackingState == TrackingState.Deleted)
             {
                 // Children are first set Unchanged so they are attached, then the second pass
                 // marks children before the parent as Deleted.
@@ -76,8 +70,10 @@ namespace Selratia.Persistence.Ef6Persistence.Context
                     context.Entry(item).State = item.TrackingState.ToEntityState();
                 }
             }
-            else //unchanged
+            else
             {
+                // Added, Unchanged or Transient. The properties are walked below in each case, so
+                // every child of an added item gets the state from its own TrackingState.
                 context.Entry(item).State = item.TrackingState.ToEntityState();
             }
 

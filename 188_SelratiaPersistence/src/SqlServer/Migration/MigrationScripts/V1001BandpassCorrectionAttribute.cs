@@ -153,14 +153,10 @@ public class V1001BandpassCorrectionAttribute : ICodeMigration
 			return;
 		}
 
-		var processedOids = new List<Guid>();
 		foreach ( var jobMeasurementData in jobMeasurementDataList ?? new List<V1000JobMeasurementData>() )
 		{
 			try
 			{
-				// Collect oid; it is marked as processed once the chunk is saved
-				processedOids.Add( jobMeasurementData.Oid );
-
 				var jmdTracker = context.Entry( jobMeasurementData );
 				var blob = jmdTracker.Entity.JobMeasurementDataBlob ?? "";
 
@@ -214,9 +210,9 @@ public class V1001BandpassCorrectionAttribute : ICodeMigration
 			}
 		}
 
-		// Save all
+		// Save all; only then are the chunk's loaded oids marked as processed
 		await context.SaveChangesAsync( ct );
-		oids.ExceptWith( processedOids );
+		oids.ExceptWith( jobMeasurementDataList.Select( jmd => jmd.Oid ) );
 	}
 
 	static async Task<List<Guid>> GetAllJobMeasurementDataOidsAsync( IReadonlyColibriDbConnection dbConnection, CancellationToken ct )
