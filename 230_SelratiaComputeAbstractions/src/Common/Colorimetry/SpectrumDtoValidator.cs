@@ -9,13 +9,11 @@ internal class SpectrumDtoValidator : AbstractValidator<SpectrumDto>
 {
     public SpectrumDtoValidator()
     {
-        // The null check runs as a separate rule, so the rules after it can still run on a null
-        // array.
-        RuleFor(spectrum => spectrum.SpectralData)
-            .NotNull();
+        // Stop cascade skips the length check when the array is null, as in OpticalDataDtoValidator.
         // 43 samples cover 360 to 780 nm in 10 nm steps: (780 − 360) / 10 + 1 = 43.
-        RuleFor(spectrum => spectrum.SpectralData)
-            .Must(spectralData => spectralData == null || spectralData.Length == 43)
+        RuleFor(spectrum => spectrum.SpectralData).Cascade(CascadeMode.Stop)
+            .NotNull()
+            .Must(spectralData => spectralData.Length == 43)
             .WithMessage("Spectrum must have exactly 43 values (360...780nm) format according ASTM E308");
         // Zero passes this rule even though the message says "positive".
         RuleForEach(spectrum => spectrum.SpectralData)
