@@ -1198,13 +1198,12 @@ namespace KonicaMinoltaCmM6
                 var currentLimitObserver = limit.IlluminantObserver;
                 int observerIndex;
                 
-                if (illuminantObserver1 != null && currentLimitObserver.Illuminant == illuminantObserver1.Illuminant
-                        && currentLimitObserver.Observer == illuminantObserver1.Observer)
+                // IlluminantObserverImpl.Equals compares illuminant and observer and is false for a null slot.
+                if (currentLimitObserver.Equals(illuminantObserver1))
                 {   
                     observerIndex = 0;
                 }
-                else if (illuminantObserver2 != null && currentLimitObserver.Illuminant == illuminantObserver2.Illuminant
-                        && currentLimitObserver.Observer == illuminantObserver2.Observer)
+                else if (currentLimitObserver.Equals(illuminantObserver2))
                 {
                     observerIndex = 1;
                 }

@@ -1737,12 +1737,13 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
          int numObsIll;
          var ill = limit.IlluminantObserver;
          // A limit is matched to device slot 0 or 1 by illuminant and observer, and limits for
-         // other conditions are skipped. A slot whose device read returned null matches no limit.
-         if (illuminantObserver1 != null && ill.Illuminant == illuminantObserver1.Illuminant && ill.Observer == illuminantObserver1.Observer)
+         // other conditions are skipped. IlluminantObserverImpl.Equals compares illuminant and observer
+         // and is false for a slot whose device read returned null.
+         if (ill.Equals(illuminantObserver1))
          {
             numObsIll = 0;
          }
-         else if (illuminantObserver2 != null && ill.Illuminant == illuminantObserver2.Illuminant && ill.Observer == illuminantObserver2.Observer)
+         else if (ill.Equals(illuminantObserver2))
          {
             numObsIll = 1;
          }

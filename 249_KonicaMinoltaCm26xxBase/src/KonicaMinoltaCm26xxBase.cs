@@ -1709,13 +1709,12 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 		{
 			int numObsIll;
 			var iois = limit.IlluminantObserver;
-			if (illuminantObserver1 != null && iois.Illuminant == illuminantObserver1.Illuminant &&
-			    iois.Observer == illuminantObserver1.Observer)
+			// IlluminantObserverImpl.Equals compares illuminant and observer and is false for a null slot.
+			if (iois.Equals(illuminantObserver1))
 			{
 				numObsIll = 0;
 			}
-			else if (illuminantObserver2 != null && iois.Illuminant == illuminantObserver2.Illuminant &&
-			         iois.Observer == illuminantObserver2.Observer)
+			else if (iois.Equals(illuminantObserver2))
 			{
 				numObsIll = 1;
 			}
