@@ -255,21 +255,14 @@ public class ColorQualityForRecipeEditPersistenceManager : ISelratiaPersistenceM
 
         switch (convertedRows)
         {
-            case ResultBO resultBO:
-                if (lastSavedPredictedSampleRows != null)
-                {
-                    UpdateColorQualityOnDatabase(resultBO);
-                    // Cleared after a successful write so a second ResultDS save without a new
-                    // sample save does not write the same rows again. If the write throws, the
-                    // rows stay recorded and the next ResultDS save retries.
-                    lastSavedPredictedSampleRows = null;
-                }
-
-                break;
             case ResultDS resultDataSet:
                 if (lastSavedPredictedSampleRows != null)
                 {
-                    UpdateColorQualityOnDatabase(new ResultBO(resultDataSet));
+                    // A ResultBO is used as it is; a plain ResultDS is wrapped.
+                    UpdateColorQualityOnDatabase(resultDataSet as ResultBO ?? new ResultBO(resultDataSet));
+                    // Cleared after a successful write so a second ResultDS save without a new
+                    // sample save does not write the same rows again. If the write throws, the
+                    // rows stay recorded and the next ResultDS save retries.
                     lastSavedPredictedSampleRows = null;
                 }
 
