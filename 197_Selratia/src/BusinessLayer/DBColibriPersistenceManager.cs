@@ -58,19 +58,10 @@ namespace Selratia.BusinessLayer
                     return ConnectionString;
                 // Accepts the key "Data Source=" or "Server=" in any case. If neither is present,
                 // an InvalidOperationException is thrown.
-                var key = ConnectionString.IndexOf("Data Source=", StringComparison.OrdinalIgnoreCase) >= 0 ? "Data Source=" : "Server=";
-                var start = ConnectionString.IndexOf(key, StringComparison.OrdinalIgnoreCase);
-                if (start < 0)
-                    throw new InvalidOperationException("The connection string has no data source.");
-                var value = ConnectionString.Substring(start + key.Length);
-                // The value ends at the next ';' or at the end of the string.
-                var end = value.IndexOf(';');
-                if (end >= 0)
-                    value = value.Substring(0, end);
                 // "(local)" is replaced so callers get a real host name, e.g. "(local)\SQLEXPRESS"
                 // becomes "PC01\SQLEXPRESS" on machine PC01.
-                value = value.Replace("(local)", System.Environment.MachineName);
-                return value;
+                return ReadConnectionStringValue("Data Source=", "Server=", "The connection string has no data source.")
+                    .Replace("(local)", System.Environment.MachineName);
             }
         }
 
@@ -84,16 +75,28 @@ namespace Selratia.BusinessLayer
             {
                 if (ConnectionString.ToLower().StartsWith("http"))
                     return ConnectionString;
-                var key = ConnectionString.IndexOf("Initial Catalog=", StringComparison.OrdinalIgnoreCase) >= 0 ? "Initial Catalog=" : "Database=";
-                var start = ConnectionString.IndexOf(key, StringComparison.OrdinalIgnoreCase);
-                if (start < 0)
-                    throw new InvalidOperationException("The connection string has no initial catalog.");
-                var value = ConnectionString.Substring(start + key.Length);
-                var end = value.IndexOf(';');
-                if (end >= 0)
-                    value = value.Substring(0, end);
-                return value;
+                return ReadConnectionStringValue("Initial Catalog=", "Database=", "The connection string has no initial catalog.");
             }
+        }
+
+        /// <summary>
+        /// Value of the first key present (case-insensitive), up to the next ';' or the end of the
+        /// string. Throws an InvalidOperationException with the given message when neither key is
+        /// present.
+        /// </summary>
+        private string ReadConnectionStringValue(string key, string alternateKey, string missingMessage)
+        {
+            var start = ConnectionString.IndexOf(key, StringComparison.OrdinalIgnoreCase);
+            if (start < 0)
+            {
+                key = alternateKey;
+                start = ConnectionString.IndexOf(key, StringComparison.OrdinalIgnoreCase);
+            }
+            if (start < 0)
+                throw new InvalidOperationException(missingMessage);
+            var value = ConnectionString.Substring(start + key.Length);
+            var end = value.IndexOf(';');
+            return end >= 0 ? value.Substring(0, end) : value;
         }
 
         public void InPlaceBlobberLoadBlobs(DataRow dataRow)
