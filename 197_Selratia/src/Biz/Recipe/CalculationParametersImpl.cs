@@ -542,21 +542,13 @@ public class CalculationParametersImpl : BOImpl, ICalculationParameters
     }
 
     /// <summary>
-    /// Reads and writes the same column as ThicknessFromStandard but goes through the field rather
-    /// than the property. It raises the same "ThicknessFromStandard" name, so listeners cannot tell
-    /// the two apart.
+    /// Another name for ThicknessFromStandard: same column, and it raises the same
+    /// "ThicknessFromStandard" name, so listeners cannot tell the two apart.
     /// </summary>
     public bool IsThicknessFromStandard
     {
-        get => !calculationParametersRow.IsThicknessFromStandardNull() && calculationParametersRow.ThicknessFromStandard;
-        set
-        {
-            if (!calculationParametersRow.IsThicknessFromStandardNull() &&
-                value == calculationParametersRow.ThicknessFromStandard)
-                return;
-            calculationParametersRow.ThicknessFromStandard = value;
-            Changed("ThicknessFromStandard");
-        }
+        get => ThicknessFromStandard;
+        set => ThicknessFromStandard = value;
     }
 
 
