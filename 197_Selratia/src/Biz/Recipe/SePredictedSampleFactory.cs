@@ -326,11 +326,10 @@ namespace Selratia.Biz.Recipe
 
             var delta = RecipeSummaryService.GetDelta(calculationParameters, colorimetryResult);
 
-            // The message reads Light[0..2] only where those light rows exist; missing ones are
-            // logged as empty.
-            Log.Debug($"CMC({(calculationParameters.Light.Rows.Count > 0 ? (object)calculationParameters.Light[0].Illuminant : "")}): {colorimetryResult.DeltaECmc.ElementAtOrDefault(0):f2}({expertSystemRatings.ElementAtOrDefault(0)}) " +
-                      $"CMC({(calculationParameters.Light.Rows.Count > 1 ? (object)calculationParameters.Light[1].Illuminant : "")}): {colorimetryResult.DeltaECmc.ElementAtOrDefault(1):f2}({expertSystemRatings.ElementAtOrDefault(1)}) " +
-                      $"CMC({(calculationParameters.Light.Rows.Count > 2 ? (object)calculationParameters.Light[2].Illuminant : "")}): {colorimetryResult.DeltaECmc.ElementAtOrDefault(2):f2}({expertSystemRatings.ElementAtOrDefault(2)}) ");
+            // Missing light rows are logged as empty.
+            Log.Debug($"CMC({calculationParameters.Light.ElementAtOrDefault(0)?.Illuminant}): {colorimetryResult.DeltaECmc.ElementAtOrDefault(0):f2}({expertSystemRatings.ElementAtOrDefault(0)}) " +
+                      $"CMC({calculationParameters.Light.ElementAtOrDefault(1)?.Illuminant}): {colorimetryResult.DeltaECmc.ElementAtOrDefault(1):f2}({expertSystemRatings.ElementAtOrDefault(1)}) " +
+                      $"CMC({calculationParameters.Light.ElementAtOrDefault(2)?.Illuminant}): {colorimetryResult.DeltaECmc.ElementAtOrDefault(2):f2}({expertSystemRatings.ElementAtOrDefault(2)}) ");
 
             var opacity = double.NaN;
             // Opacity needs the over-black spectrum; without it the value stays NaN.
