@@ -363,29 +363,13 @@ namespace Selratia.Biz.ProductTemplateBizServices
                 //mark for insert in db
                 sequentialGroup.ProductTemplateOid = productTemplate.Oid;
 
-                sequentialGroup.ParallelTemplateCollection.Oid = SequentialGuidCreator.NewGuid();
-                sequentialGroup.ParallelTemplateCollection.TrackingState = TrackingState.Added;
+                sequentialGroup.ParallelTemplateCollection.CreateNewGuids(setTrackingStateAdded: true);
                 sequentialGroup.ParallelTemplateCollectionOid = sequentialGroup.ParallelTemplateCollection.Oid;
-
-                foreach (var colibriCollectionItem in sequentialGroup.ParallelTemplateCollection.ColibriCollectionItems)
-                {
-                    colibriCollectionItem.Oid = SequentialGuidCreator.NewGuid();
-                    colibriCollectionItem.TrackingState = TrackingState.Added;
-                    colibriCollectionItem.ColibriCollectionOid = sequentialGroup.ParallelTemplateCollection.Oid;
-                }
 
                 if (sequentialGroup.FolderCollection != null)
                 {
-                    sequentialGroup.FolderCollection.Oid = SequentialGuidCreator.NewGuid();
-                    sequentialGroup.FolderCollection.TrackingState = TrackingState.Added;
+                    sequentialGroup.FolderCollection.CreateNewGuids(setTrackingStateAdded: true);
                     sequentialGroup.FolderCollectionOid = sequentialGroup.FolderCollection.Oid;
-
-                    foreach (var colibriCollectionItem in sequentialGroup.FolderCollection.ColibriCollectionItems)
-                    {
-                        colibriCollectionItem.Oid = SequentialGuidCreator.NewGuid();
-                        colibriCollectionItem.TrackingState = TrackingState.Added;
-                        colibriCollectionItem.ColibriCollectionOid = sequentialGroup.FolderCollection.Oid;
-                    }
                 }
             }
         }
