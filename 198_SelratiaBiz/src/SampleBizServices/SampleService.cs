@@ -289,30 +289,22 @@ public class SampleService : ISampleService
 
                 equivalentSpectrumCondition.Oid = SequentialGuidCreator.NewGuid();
 
-                // Alter Spectra/Overblack values
-                foreach (var measurement in thisSample.Measurements)
+                // Alter Spectra/Overblack values of the rows bound to this condition
+                foreach (var overWhiteSpectrumRow in boundRows)
                 {
-                    foreach (var overWhiteSpectrumRow in measurement.SpectraOverWhite)
+                    overWhiteSpectrumRow.SetSpectrumCondition(equivalentSpectrumCondition);
+                    overWhiteSpectrumRow.SpectralData =
+                        spectrumHelper.ConvertColibriSpectrumToNewFormat(
+                            overWhiteSpectrumRow.SpectralData,
+                            spectralData);
+
+                    if (overWhiteSpectrumRow.OverblackSpectrum != null)
                     {
-                        if (!boundRows.Contains(overWhiteSpectrumRow))
-                        {
-                            continue;
-                        }
-
-                        overWhiteSpectrumRow.SetSpectrumCondition(equivalentSpectrumCondition);
-                        overWhiteSpectrumRow.SpectralData =
+                        overWhiteSpectrumRow.OverblackSpectrum.SetSpectrumCondition(equivalentSpectrumCondition);
+                        overWhiteSpectrumRow.OverblackSpectrum.SpectralData =
                             spectrumHelper.ConvertColibriSpectrumToNewFormat(
-                                overWhiteSpectrumRow.SpectralData,
+                                overWhiteSpectrumRow.OverblackSpectrum.SpectralData,
                                 spectralData);
-
-                        if (overWhiteSpectrumRow.OverblackSpectrum != null)
-                        {
-                            overWhiteSpectrumRow.OverblackSpectrum.SetSpectrumCondition(equivalentSpectrumCondition);
-                            overWhiteSpectrumRow.OverblackSpectrum.SpectralData =
-                                spectrumHelper.ConvertColibriSpectrumToNewFormat(
-                                    overWhiteSpectrumRow.OverblackSpectrum.SpectralData,
-                                    spectralData);
-                        }
                     }
                 }
 
