@@ -46,6 +46,113 @@ public class IfrxImporterMeasurementFactory : EntityFactoryBase<Measurement>, II
         // integration layer: check for NULL reference
         Check.ArgumentNullCheck(spectrumCondition, nameof(spectrumCondition), nameof(Create));
 
+        bool hasOverBlacks = ValidateAndConvertSpectra(spectrumCondition, overWhiteSpectra, overBlackSpectra);
+
+        // Validation and conversion finish before the entity is created, so a failing input never
+        // leaves a half-filled Measurement.
+        Measurement output = Create();
+        
+        output.ColibriUser = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
+        // An explicit creation date wins; the current UTC time is used only when none is supplied.
+        output.CreationDate = creationDate ?? dateTimeAdapter.UtcNow;
+
+        //The spectra over white are always present
+        for (int i = 0; i < overWhiteSpectra.Count; i++)
+        {
+            // Sequence is 1-based because the geometry angle lookups take the 1-based position;
+            // over-white and over-black readings at the same index share the same sequence and
+            // angles.
+            int sequence = i + 1; //Sequence is not 0 based.
+            OverwhiteSpectrum spectrumOversWhite = new OverwhiteSpectrum
+            {
+                Sequence = sequence,
+                IlluminationAngle = spectrumCondition.GeometryType.GetIlluminationAngle(sequence),
+                DetectionAngle = spectrumCondition.GeometryType.GetDetectionAngle(sequence),
+                SpectralData = overWhiteSpectra[i],
+            };
+
+            if (hasOverBlacks)
+            {
+                OverblackSpectrum spectrumOverBlack = new OverblackSpectrum()
+                {
+                    Sequence = sequence,
+                    IlluminationAngle = spectrumCondition.GeometryType.GetIlluminationAngle(sequence),
+                    DetectionAngle = spectrumCondition.GeometryType.GetDetectionAngle(sequence),
+                    SpectralData = overBlackSpectra[i],
+                };
+                spectrumOversWhite.SetOverblackSpectrum(spectrumOverBlack);
+            }
+
+            //Set the spectrum condition that belongs to the spectra. (Can create 2 instances of the same SpectrumCondition - which ideally brings no issues for database).
+            spectrumOversWhite.SetSpectrumConditionForOverwhiteAndOverblack(spectrumCondition);
+
+            output.AddOverWhiteSpectrum(spectrumOversWhite);
+        }
+
+        return output;
+    }
+
+    /// <summary>
+    /// Shares Create's checks and conversion, but builds integration CQ objects, and
+    /// each spectrum gets its own mapped copy of the condition.
+    /// </summary>
+    public CQMeasurement CreateCQMeasurement(
+        SpectrumCondition spectrumCondition,
+        IList<double[]> overWhiteSpectra,
+        IList<double[]> overBlackSpectra,
+        DateTime? creationDate)
+    {
+        Check.ArgumentNullCheck(spectrumCondition, nameof(spectrumCondition), nameof(CreateCQMeasurement));
+
+        bool hasOverBlacks = ValidateAndConvertSpectra(spectrumCondition, overWhiteSpectra, overBlackSpectra);
+
+        CQMeasurement output = new CQMeasurement();
+
+        output.SelratiaUser = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
+        output.CreationDate = creationDate ?? dateTimeAdapter.UtcNow;
+
+        for (int i = 0; i < overWhiteSpectra.Count; i++)
+        {
+            int sequence = i + 1;
+            CQOverwhiteSpectrum spectrumOversWhite = new CQOverwhiteSpectrum
+            {
+                Sequence = sequence,
+                IlluminationAngle = spectrumCondition.GeometryType.GetIlluminationAngle(sequence),
+                DetectionAngle = spectrumCondition.GeometryType.GetDetectionAngle(sequence),
+                SpectralData = overWhiteSpectra[i],
+            };
+
+            if (hasOverBlacks)
+            {
+                CQOverblackSpectrum spectrumOverBlack = new CQOverblackSpectrum()
+                {
+                    Sequence = sequence,
+                    IlluminationAngle = spectrumCondition.GeometryType.GetIlluminationAngle(sequence),
+                    DetectionAngle = spectrumCondition.GeometryType.GetDetectionAngle(sequence),
+                    SpectralData = overBlackSpectra[i],
+                    SpectrumCondition = SpectrumMapper.ToCQSpectrumCondition(spectrumCondition)
+                };
+                spectrumOversWhite.OverblackSpectrum = spectrumOverBlack;
+            }
+
+            // Mapped separately from the over-black mapping, so the two spectra hold distinct
+            // condition instances.
+            spectrumOversWhite.SpectrumCondition = SpectrumMapper.ToCQSpectrumCondition(spectrumCondition);
+
+            output.AddOverWhiteSpectrum(spectrumOversWhite);
+        }
+
+        return output;
+    }
+
+    /// <summary>
+    /// Checks the reading counts for the condition's geometry and converts readings whose length
+    /// differs from the condition's value count, in place. Shared by Create and
+    /// CreateCQMeasurement, so both apply the same rules.
+    /// </summary>
+    /// <returns>Whether any over-black readings were given.</returns>
+    private bool ValidateAndConvertSpectra(SpectrumCondition spectrumCondition, IList<double[]> overWhiteSpectra, IList<double[]> overBlackSpectra)
+    {
         // A null list and an empty list both mean "no over-black readings"; overWhiteSpectra
         // itself is not null-checked and is dereferenced below.
         bool hasOverBlacks = overBlackSpectra != null && overBlackSpectra.Count > 0;
@@ -64,7 +171,7 @@ public class IfrxImporterMeasurementFactory : EntityFactoryBase<Measurement>, II
             throw new IncompatibleSpectrumCountException();
         }
         // Over-black readings are optional, but when any are given there must be one per over-white
-        // reading, because the loop below pairs them with over-white readings by index.
+        // reading, because both callers pair them with over-white readings by index.
         if (hasOverBlacks && overBlackSpectra.Count != overWhiteSpectra.Count)
         {
             logger.ErrorFormat("Expected number of over black spectra = {0}, found {1}", overWhiteSpectra.Count, overBlackSpectra.Count);
@@ -121,160 +228,7 @@ public class IfrxImporterMeasurementFactory : EntityFactoryBase<Measurement>, II
             }
         }
 
-
-        // Validation and conversion finish before the entity is created, so a failing input never
-        // leaves a half-filled Measurement.
-        Measurement output = Create();
-        
-        output.ColibriUser = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
-        // An explicit creation date wins; the current UTC time is used only when none is supplied.
-        output.CreationDate = creationDate ?? dateTimeAdapter.UtcNow;
-
-        //The spectra over white are always present
-        for (int i = 0; i < overWhiteSpectra.Count; i++)
-        {
-            // Sequence is 1-based because the geometry angle lookups take the 1-based position;
-            // over-white and over-black readings at the same index share the same sequence and
-            // angles.
-            int sequence = i + 1; //Sequence is not 0 based.
-            OverwhiteSpectrum spectrumOversWhite = new OverwhiteSpectrum
-            {
-                Sequence = sequence,
-                IlluminationAngle = spectrumCondition.GeometryType.GetIlluminationAngle(sequence),
-                DetectionAngle = spectrumCondition.GeometryType.GetDetectionAngle(sequence),
-                SpectralData = overWhiteSpectra[i],
-            };
-
-            if (hasOverBlacks)
-            {
-                OverblackSpectrum spectrumOverBlack = new OverblackSpectrum()
-                {
-                    Sequence = sequence,
-                    IlluminationAngle = spectrumCondition.GeometryType.GetIlluminationAngle(sequence),
-                    DetectionAngle = spectrumCondition.GeometryType.GetDetectionAngle(sequence),
-                    SpectralData = overBlackSpectra[i],
-                };
-                spectrumOversWhite.SetOverblackSpectrum(spectrumOverBlack);
-            }
-
-            //Set the spectrum condition that belongs to the spectra. (Can create 2 instances of the same SpectrumCondition - which ideally brings no issues for database).
-            spectrumOversWhite.SetSpectrumConditionForOverwhiteAndOverblack(spectrumCondition);
-
-            output.AddOverWhiteSpectrum(spectrumOversWhite);
-        }
-
-        return output;
-    }
-
-    /// <summary>
-    /// Mirrors Create with the same checks and conversion, but builds integration CQ objects, and
-    /// each spectrum gets its own mapped copy of the condition.
-    /// </summary>
-    public CQMeasurement CreateCQMeasurement(
-        SpectrumCondition spectrumCondition,
-        IList<double[]> overWhiteSpectra,
-        IList<double[]> overBlackSpectra,
-        DateTime? creationDate)
-    {
-        Check.ArgumentNullCheck(spectrumCondition, nameof(spectrumCondition), nameof(CreateCQMeasurement));
-
-        bool hasOverBlacks = overBlackSpectra != null && overBlackSpectra.Count > 0;
-        int numberOfAngles = spectrumCondition.GeometryType.NumberOfAngles;
-
-        if (spectrumCondition.GeometryType.Equals(GeometryType.GEOMETRY_D8_SCI_SCE) && overWhiteSpectra.Count != 2)
-        {
-            logger.ErrorFormat("Expected number of over white spectra = 2, found {0}", overWhiteSpectra.Count);
-            throw new IncompatibleSpectrumCountException();
-        }
-        if (!spectrumCondition.GeometryType.Equals(GeometryType.GEOMETRY_D8_SCI_SCE) && overWhiteSpectra.Count != numberOfAngles)
-        {
-            logger.ErrorFormat("Expected number of over white spectra = {0}, found {1}", numberOfAngles, overWhiteSpectra.Count);
-            throw new IncompatibleSpectrumCountException();
-        }
-        if (hasOverBlacks && overBlackSpectra.Count != overWhiteSpectra.Count)
-        {
-            logger.ErrorFormat("Expected number of over black spectra = {0}, found {1}", overWhiteSpectra.Count, overBlackSpectra.Count);
-            throw new IncompatibleSpectrumCountException();
-        }
-
-        if (spectrumCondition.ValuesCount != null)
-        {
-            int valuesCount = (int)spectrumCondition.ValuesCount;
-            for (var i = 0; i < overWhiteSpectra.Count; i++)
-            {
-                var spectrum = overWhiteSpectra[i];
-                if (spectrum == null)
-                {
-                    throw new InvalidOperationException("overwhite spectrum is null!");
-                }
-
-                if (spectrum.Length != valuesCount)
-                {
-                    overWhiteSpectra[i] = spectrumHelper.ConvertSpectrumToNewFormat(
-                            spectrum,
-                            SpectrumFormat.GetSpectrumFormatByValuesCount(valuesCount)
-                        );
-                }
-            }
-
-            if (hasOverBlacks)
-            {
-                for (var i = 0; i < overBlackSpectra.Count; i++)
-                {
-                    var spectrum = overBlackSpectra[i];
-                    if (spectrum == null)
-                    {
-                        throw new InvalidOperationException("overblack spectrum is null!");
-                    }
-
-                    if (spectrum.Length != valuesCount)
-                    {
-                        overBlackSpectra[i] = spectrumHelper.ConvertSpectrumToNewFormat(
-                            spectrum,
-                            SpectrumFormat.GetSpectrumFormatByValuesCount(valuesCount)
-                        );
-                    }
-                }
-            }
-        }
-
-        CQMeasurement output = new CQMeasurement();
-
-        output.SelratiaUser = colibriClaimsPrincipalProvider.ClaimsPrincipal.UserId();
-        output.CreationDate = creationDate ?? dateTimeAdapter.UtcNow;
-
-        for (int i = 0; i < overWhiteSpectra.Count; i++)
-        {
-            int sequence = i + 1;
-            CQOverwhiteSpectrum spectrumOversWhite = new CQOverwhiteSpectrum
-            {
-                Sequence = sequence,
-                IlluminationAngle = spectrumCondition.GeometryType.GetIlluminationAngle(sequence),
-                DetectionAngle = spectrumCondition.GeometryType.GetDetectionAngle(sequence),
-                SpectralData = overWhiteSpectra[i],
-            };
-
-            if (hasOverBlacks)
-            {
-                CQOverblackSpectrum spectrumOverBlack = new CQOverblackSpectrum()
-                {
-                    Sequence = sequence,
-                    IlluminationAngle = spectrumCondition.GeometryType.GetIlluminationAngle(sequence),
-                    DetectionAngle = spectrumCondition.GeometryType.GetDetectionAngle(sequence),
-                    SpectralData = overBlackSpectra[i],
-                    SpectrumCondition = SpectrumMapper.ToCQSpectrumCondition(spectrumCondition)
-                };
-                spectrumOversWhite.OverblackSpectrum = spectrumOverBlack;
-            }
-
-            // Mapped separately from the over-black mapping, so the two spectra hold distinct
-            // condition instances.
-            spectrumOversWhite.SpectrumCondition = SpectrumMapper.ToCQSpectrumCondition(spectrumCondition);
-
-            output.AddOverWhiteSpectrum(spectrumOversWhite);
-        }
-
-        return output;
+        return hasOverBlacks;
     }
 
     /// <summary>
