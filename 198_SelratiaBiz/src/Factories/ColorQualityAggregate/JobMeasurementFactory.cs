@@ -923,11 +923,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                         {
                             // Only one measurement per point is added: the Target one in the
                             // CMYK-exclusion case, otherwise the first one built.
-                            JobMeasurement? jobMeasurement = managedEntityList.FirstOrDefault(
-                                m =>
-                                    m.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>() is not null
-                                    && m.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>()!.Classification == PrintMeasurementClassification.Target
-                            );
+                            JobMeasurement? jobMeasurement = managedEntityList.FirstOrDefault(IsCmykTarget);
                             if (jobMeasurement is not null)
                             {
                                 jobMeasurements.Add(jobMeasurement);
@@ -967,11 +963,7 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
                     {
                         // In this branch the CMYK-exclusion filter keeps only Target
                         // measurements, like the filter used for image points.
-                        jobMeasurements.AddRange(
-                            newRealSampleJobMeasurements.Where(j => j.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>() != null &&
-                                  j.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>()!.Classification == PrintMeasurementClassification.Target
-                            )
-                        );
+                        jobMeasurements.AddRange(newRealSampleJobMeasurements.Where(IsCmykTarget));
                     }
                     else
                     {
@@ -982,6 +974,13 @@ namespace Selratia.Biz.Factories.ColorQualityAggregate
 
             return jobMeasurements;
         }
+
+        /// <summary>
+        /// True for a measurement with CMYK print metadata classified as Target; one without such
+        /// metadata is not a target.
+        /// </summary>
+        private static bool IsCmykTarget(JobMeasurement m) =>
+            m.GetMetaDataAs<JobMeasurementMetaDataCmykPrint>()?.Classification == PrintMeasurementClassification.Target;
 
         public List<JobMeasurement> CreateFromClassicStandardWithLimits(
             IReadOnlyCollection<CQAbstractSample> standards,
