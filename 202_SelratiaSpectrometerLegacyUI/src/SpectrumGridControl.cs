@@ -361,10 +361,13 @@ public partial class SpectrumGridControl : DevExpress.XtraEditors.XtraUserContro
 
 				if (spectrum.SampleBO is not null)
 				{
+					// Adding extension rows below leaves the sample's spectrum rows as they are, so
+					// this one lookup serves every step.
+					Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow[] sampleSpectrumRows = result.Sample.FindBySample_OID(w.Sample.OID).GetSample_SpectrumRows();
 					if (spectrum.SampleBO.Sample_Spectrum_Ext.Count > 0)
 					{
 						Selratia.Biz.Datasets.SampleDS.Sample_Spectrum_ExtRow sseRow = spectrum.SampleBO.Sample_Spectrum_Ext[0];
-						foreach (Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow ssRow in result.Sample.FindBySample_OID(w.Sample.OID).GetSample_SpectrumRows())
+						foreach (Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow ssRow in sampleSpectrumRows)
 						{
 							if (ssRow.GetSample_Spectrum_ExtRows().Length == 0)
 							{
@@ -377,7 +380,7 @@ public partial class SpectrumGridControl : DevExpress.XtraEditors.XtraUserContro
 						// Without a gloss value no extension row of this sample is updated.
 						if (w.GlossValue is not null)
 						{
-							foreach (Selratia.Biz.Datasets.SampleDS.Sample_Spectrum_ExtRow sspeRow in result.Sample.FindBySample_OID(w.Sample.OID).GetSample_SpectrumRows().SelectMany(r => r.GetSample_Spectrum_ExtRows()))
+							foreach (Selratia.Biz.Datasets.SampleDS.Sample_Spectrum_ExtRow sspeRow in sampleSpectrumRows.SelectMany(r => r.GetSample_Spectrum_ExtRows()))
 							{
 								if (!sspeRow.IsGlossNull())
 								{
@@ -387,32 +390,30 @@ public partial class SpectrumGridControl : DevExpress.XtraEditors.XtraUserContro
 							}
 						}
 					}
-					if (spectrum.SampleBO is not null)
+
+					Action<Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow> updateRowSurface = MakeUpdateRowTemperatureAction(
+						w.SurfaceTemperature.GetValueInDbFormat(),
+						row => row.IsSurfaceTemperatureNull(),
+						(row, t) => row.SurfaceTemperature = t,
+						row => row.SetSurfaceTemperatureNull());
+
+					Action<Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow> updateRowUnit = MakeUpdateRowTemperatureAction(
+						w.UnitTemperature.GetValueInDbFormat(),
+						row => row.IsUnitTemperatureNull(),
+						(row, t) => row.UnitTemperature = t,
+						row => row.SetUnitTemperatureNull());
+
+					Action<Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow> updateRowHumidity = MakeUpdateRowTemperatureAction(
+						w.Humidity,
+						row => row.IsHumidityNull(),
+						(row, t) => row.Humidity = t,
+						row => row.SetHumidityNull());
+
+					foreach (Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow ssRow in sampleSpectrumRows)
 					{
-						Action<Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow> updateRowSurface = MakeUpdateRowTemperatureAction(
-							w.SurfaceTemperature.GetValueInDbFormat(),
-							row => row.IsSurfaceTemperatureNull(),
-							(row, t) => row.SurfaceTemperature = t,
-							row => row.SetSurfaceTemperatureNull());
-
-						Action<Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow> updateRowUnit = MakeUpdateRowTemperatureAction(
-							w.UnitTemperature.GetValueInDbFormat(),
-							row => row.IsUnitTemperatureNull(),
-							(row, t) => row.UnitTemperature = t,
-							row => row.SetUnitTemperatureNull());
-
-						Action<Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow> updateRowHumidity = MakeUpdateRowTemperatureAction(
-							w.Humidity,
-							row => row.IsHumidityNull(),
-							(row, t) => row.Humidity = t,
-							row => row.SetHumidityNull());
-
-						foreach (Selratia.Biz.Datasets.SampleDS.Sample_SpectrumRow ssRow in result.Sample.FindBySample_OID(w.Sample.OID).GetSample_SpectrumRows())
-						{
-							updateRowSurface(ssRow);
-							updateRowUnit(ssRow);
-							updateRowHumidity(ssRow);
-						}
+						updateRowSurface(ssRow);
+						updateRowUnit(ssRow);
+						updateRowHumidity(ssRow);
 					}
 				}
 			}
