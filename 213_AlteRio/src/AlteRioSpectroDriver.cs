@@ -341,10 +341,8 @@ namespace AlteRio
                 return false;
             }
 
-            // If ReadLorvenexHeader fails, it leaves lorvenexHeader empty, and the check below
-            // returns false with its error text.
-            this.ReadLorvenexHeader(out string lorvenexHeader);
-            if (lorvenexHeader.Length < PriroVoHeaderLength)
+            // If the header cannot be read, this returns false with its error text.
+            if (!this.TryReadLorvenexHeader(out string lorvenexHeader))
             {
                 message = this.lastErrorText;
                 return false;
@@ -461,11 +459,10 @@ namespace AlteRio
 
             // The header is fetched in a separate open/command/close cycle after command 55, so
             // the status it carries refers to the command just sent.
-            this.ReadLorvenexHeader(out answer);
-            char[] lorvenexHeaderArray = answer.ToCharArray();
             // Byte 4 of the 12-byte header is taken as the status of the previous command, and 0
-            // means success. Convert.ToInt32 on a char gives its code, not a parsed digit.
-            int status = answer.Length < PriroVoHeaderLength ? -1 : Convert.ToInt32(lorvenexHeaderArray[4]);
+            // means success. The char is widened to its code, not parsed as a digit; an unread
+            // header counts as failed.
+            int status = this.TryReadLorvenexHeader(out answer) ? answer[4] : -1;
             if (0 != status)
             {
                 this.lastErrorNumber = SpectrodriverError;
@@ -508,9 +505,7 @@ namespace AlteRio
                 return;
             }
 
-            this.ReadLorvenexHeader(out answer);
-            lorvenexHeaderArray = answer.ToCharArray();
-            status = answer.Length < PriroVoHeaderLength ? -1 : Convert.ToInt32(lorvenexHeaderArray[4]);
+            status = this.TryReadLorvenexHeader(out answer) ? answer[4] : -1;
             if (0 != status)
             {
                 this.lastErrorNumber = SpectrodriverError;
@@ -909,7 +904,9 @@ namespace AlteRio
         /// Fetches the 12-byte reply header by sending command 2 through sicFmtCommandH in its own
         /// port session. The header is decoded byte for byte as ASCII, and it is "" on any failure.
         /// </summary>
-        private void ReadLorvenexHeader(out string lorvenexHeader)
+        /// <returns>false, with lorvenexHeader "" and the error fields set, when the header could not
+        /// be read; true with all 12 characters otherwise.</returns>
+        private bool TryReadLorvenexHeader(out string lorvenexHeader)
         {
             lorvenexHeader = "";
 
@@ -928,14 +925,14 @@ namespace AlteRio
                 this.lastErrorNumber = SpectrodriverError;
                 this.lastErrorText = TextRes.ERROR_FAILED_TO_OPEN + " " + message;
                 sicClose(lngSicHandle);
-                return;
+                return false;
             }
             if (SiceOk != sicReturnValue)
             {
                 this.lastErrorNumber = SpectrodriverError;
                 this.lastErrorText = TextRes.ERROR_FAILED_TO_OPEN;
                 sicClose(lngSicHandle);
-                return;
+                return false;
             }
 
             short maxResLenth = Convert.ToInt16(PriroVoMaxResultLength);
@@ -967,7 +964,7 @@ namespace AlteRio
                     this.lastErrorNumber = SpectrodriverError;
                     this.lastErrorText = TextRes.ERROR_SENDING_COMMAND;
                     sicClose(lngSicHandle);
-                    return;
+                    return false;
                 }
                 if (bytesWritten > 0)
                 {
@@ -990,11 +987,12 @@ namespace AlteRio
             {
                 this.lastErrorNumber = SpectrodriverError;
                 this.lastErrorText = TextRes.ERROR_CLOSING_PORT;
-                return;
+                return false;
             }
 
             var asCi = new ASCIIEncoding();
             lorvenexHeader = asCi.GetString(lorvenexHeaderTmp, 0, PriroVoHeaderLength);
+            return true;
         }
 
         public bool NeedsCalibration => false;
