@@ -396,13 +396,13 @@ namespace Selratia.ColorHub.Services
                 var assignments = await colorAssignmentRepository.GetColorAssignments(productId, targetColorIds);
 
                 var colorCoordinates = await GetColorCoordinates(assignments);
-                var recipes = await GetRecipes(assignments);
+                var (recipes, latestBySource) = await GetRecipes(assignments);
                 var ingredients = await GetIngredients(recipes);
 
                 var shouldCheckUpdateDelta = checkUpdateDeltaOption.CheckUpdateDelta;
 
                 return shades
-                    .Select(shade => ProcessShadeAssignments(shade, assignments, recipes, ingredients, colorCoordinates, defaultIllObs, shouldCheckUpdateDelta))
+                    .Select(shade => ProcessShadeAssignments(shade, assignments, recipes, latestBySource, ingredients, colorCoordinates, defaultIllObs, shouldCheckUpdateDelta))
                     .Where(dto => dto is not null)
                     .ToList()!;
             }
@@ -414,14 +414,17 @@ namespace Selratia.ColorHub.Services
             return colors.ToDictionary(color => color.Id, color => color.Coordinates.ToList());
         }
 
-        async Task<Dictionary<Guid, PoolRecipe>> GetRecipes(IEnumerable<ColorAssignment> assignments)
+        async Task<(Dictionary<Guid, PoolRecipe> ById, Dictionary<Guid, PoolRecipe> LatestBySource)> GetRecipes(IEnumerable<ColorAssignment> assignments)
         {
             var recipesList = await poolRecipeRepository.FindByIds(assignments.Select(a => a.RecipeId).Distinct().ToList());
             var latestRecipes = await poolRecipeRepository.GetLatestVersionsFromRecipe(recipesList.Select(r => r.SourceId).ToList());
 
             // Both the assigned recipes and the latest versions of their sources are keyed by
             // their own ids.
-            return recipesList.Concat(latestRecipes).DistinctBy(r => r.Id).ToDictionary(r => r.Id, r => r);
+            var byId = recipesList.Concat(latestRecipes).DistinctBy(r => r.Id).ToDictionary(r => r.Id, r => r);
+            // The highest version per source among them; on equal sequences the first in byId wins.
+            var latestBySource = byId.Values.GroupBy(r => r.SourceId).ToDictionary(g => g.Key, g => g.MaxBy(r => r.SourceSequence)!);
+            return (byId, latestBySource);
         }
 
         async Task<Dictionary<Guid, Ingredient>> GetIngredients(Dictionary<Guid, PoolRecipe> recipes)
@@ -430,7 +433,7 @@ namespace Selratia.ColorHub.Services
             return ingredients.ToDictionary(i => i.Id, i => i);
         }
 
-        ColorShadeAssignmentDto? ProcessShadeAssignments(ShadeRgbDto shade, IEnumerable<ColorAssignment> assignments, Dictionary<Guid, PoolRecipe> recipes, Dictionary<Guid, Ingredient> ingredients, Dictionary<Guid, List<ColorCoordinate>> colorCoordinates, IlluminantObserverEnum defaultIllObs, bool checkUpdateDelta)
+        ColorShadeAssignmentDto? ProcessShadeAssignments(ShadeRgbDto shade, IEnumerable<ColorAssignment> assignments, Dictionary<Guid, PoolRecipe> recipes, Dictionary<Guid, PoolRecipe> latestBySource, Dictionary<Guid, Ingredient> ingredients, Dictionary<Guid, List<ColorCoordinate>> colorCoordinates, IlluminantObserverEnum defaultIllObs, bool checkUpdateDelta)
         {
             // Only the first assignment for the shade's colour is used, and only if its recipe was
             // resolved; otherwise the shade is dropped from the result.
@@ -446,7 +449,7 @@ namespace Selratia.ColorHub.Services
             var poolRecipe = recipe.ToPoolRecipeWithIngredients(ingredientsList).AddDelta(relevantRecipe.DeltaE76, relevantRecipe.DeltaE2000, relevantRecipe.DeltaECMC);
             // newRecipe is the highest version in the recipes dictionary sharing the assigned
             // recipe's source; poolRecipe is the assigned version itself.
-            var newRecipe = recipes.Values.Where(r => r.SourceId == recipe.SourceId).MaxBy(r => r.SourceSequence)!;
+            var newRecipe = latestBySource[recipe.SourceId];
             var newRecipeSourceSequence = newRecipe.SourceSequence;
             var oldDeltaE76 = relevantRecipe.DeltaE76;
             var newRecipeCoordinate = newRecipe.GetColorCoordinateForIlluminantObserver(defaultIllObs);
@@ -497,13 +500,13 @@ namespace Selratia.ColorHub.Services
             var assignments = await colorAssignmentRepository.GetColorAssignments(productId, colorIds);
 
             var colorCoordinates = await GetColorCoordinates(assignments);
-            var recipes = await GetRecipes(assignments);
+            var (recipes, latestBySource) = await GetRecipes(assignments);
             var ingredients = await GetIngredients(recipes);
 
             var shouldCheckUpdateDelta = checkUpdateDeltaOption.CheckUpdateDelta;
 
             return shadeRgbDtos
-                .Select(shade => ProcessShadeAssignments(shade, assignments, recipes, ingredients, colorCoordinates, defaultIllObs, shouldCheckUpdateDelta))
+                .Select(shade => ProcessShadeAssignments(shade, assignments, recipes, latestBySource, ingredients, colorCoordinates, defaultIllObs, shouldCheckUpdateDelta))
                 .Where(dto => dto is not null)
                 .ToList()!;
         }

@@ -55,12 +55,9 @@ public abstract class BaseRepository<T>(
     {
         // Entities already stored are returned as loaded from the database, not as passed in.
         var existingEntities = await GetEntitiesByRealIds(entity);
-        // Stored ids are skipped, and the id grouping keeps only the first of several new
-        // entities sharing an id; e.g. ids A, B, B with A stored give A loaded plus the first B.
-        var entitiesToSave = entity.Where(x => !existingEntities.Any(e => e.Id == x.Id))
-            .GroupBy(x => x.Id)
-            .Select(x => x.First())
-            .ToList();
+        // Stored ids are skipped, and only the first of several new entities sharing an id is
+        // kept; e.g. ids A, B, B with A stored give A loaded plus the first B.
+        var entitiesToSave = entity.ExceptBy(existingEntities.Select(e => e.Id), x => x.Id).ToList();
 
         if (entitiesToSave.Count > 0)
         {
