@@ -83,7 +83,9 @@ namespace EvleRel
 
             // A null column or an unknown or non-D8 id shows Default (D8Sci); the row itself keeps
             // its old value until the user picks another mode.
+            this.comboBoxSpecularComponent.SelectedIndexChanged -= new EventHandler(this.OnComboBoxSpecularComponentSelectedIndexChanged);
             this.comboBoxSpecularComponent.SelectedItem = this.ConfigurationRow.IsSpecularComponentNull() ? MeasurementConditionMode.Default : MeasurementConditionMode.FromIdOrDefault(this.ConfigurationRow.SpecularComponent);
+            this.comboBoxSpecularComponent.SelectedIndexChanged += new EventHandler(this.OnComboBoxSpecularComponentSelectedIndexChanged);
 
             // With only one D8 mode there is nothing to choose, so the combo stays visible but
             // read-only.
