@@ -20,7 +20,7 @@ namespace Selratia.Dispenser.Driver.SollatraItems
         public string RecipeInfo    { get; set; }
         public DateTime CreationDate { get; set; }
 
-        public string CreationDateString    => $"{CreationDate:dd-MM-yyyy hh:mm:ss}";
+        public string CreationDateString    => $"{CreationDate:dd-MM-yyyy HH:mm:ss}";
 
         public bool UseLeftovers                { get; set; }
         public string UseLeftoversString        => UseLeftovers ? "YES" : "NO";
