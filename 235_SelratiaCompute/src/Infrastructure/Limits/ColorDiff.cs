@@ -276,6 +276,7 @@ namespace Selratia.Compute.Infrastructure.Limits
             deltatype = delta_type;
             // Selects the a/b mode of FitX so that x[6] and x[7] are derived from the angle.
             fitab = true;
+            Array.Copy(delta_k, k, 6);
 
             // plotA, unit vector, L1,a1,b1, L2 guess,a2,b2,tol
             double[] x = new double[] { deltaE, 0, standardL, standarda, standardb, standardL, 0, 0, 1.0 * deltaE };
@@ -382,7 +383,7 @@ namespace Selratia.Compute.Infrastructure.Limits
         {
             // Rotating backwards makes the next-freshest block the oldest one. Clearing it drops
             // up to 100 entries at once.
-            if (abCache[freshestBlockIndex].Count == MAX_SIZE_PER_BLOCK)
+            if (abCache[freshestBlockIndex].Count >= MAX_SIZE_PER_BLOCK)
             {
                 //If the block is full move to the next one and reset it 
                 freshestBlockIndex = (freshestBlockIndex + NR_CACHE_BLOCKS - 1) % NR_CACHE_BLOCKS;
