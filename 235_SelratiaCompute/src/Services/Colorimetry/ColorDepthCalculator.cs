@@ -328,7 +328,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
                 var dist = 100000.0;
                 colorDepth = ColorDepthEnum._1;
                 var cieCoordinateCalculator = new CieCoordinateCalculator();
-                var cieCoordinates = cieCoordinateCalculator.CalculateFromArray(spectralValuesWithoutGloss, illObs, stdSpectrum.MeasurementConditions.BandpassCorrected);
+                var cieCoordinates = cieCoordinateCalculator.CalculateFromArray(spectralValuesWithoutGloss, GetIlluminantObserverForColorDepth(illObs), stdSpectrum.MeasurementConditions.BandpassCorrected);
                 for (var i = 0; i < 5; i++)
                 {
                     ColorDepthLevelsEnum level;
@@ -374,6 +374,7 @@ public class ColorDepthCalculator : IColorDepthCalculator
     public double AdjustToColorDepthLevel(IlluminantObserver illObs, SpectrumDto whiteSpectrum, SpectrumDto stdSpectrum, SpectrumDto sampleSpectrum,
         KubelkaMunkBoundaryCondition kubelkaMunkBoundary, ref ColorDepthEnum colorDepth, bool adjustToAbsoluteDepth)
     {
+        illObs = GetIlluminantObserverForColorDepth(illObs);
         colorDepth = GuessOptimalColorDepth(illObs, stdSpectrum, colorDepth);
 
         var stdLevel = c_ST(illObs, 
