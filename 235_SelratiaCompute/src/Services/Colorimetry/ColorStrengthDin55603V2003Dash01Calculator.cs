@@ -53,7 +53,7 @@ namespace Selratia.Compute.Services.Colorimetry
 				// standard's, both relative to the white base.
 				double lambdaPigmentMPigment = pigmentConcentration * (lambdaPigment - lambdaWhiteBase) / (whiteReflectance(reflectance(sampleYValue / 100.0)) - lambdaWhiteBase);
 				double[] lambdaLambdaTemp = rivof7File2v2003Fig19.Select<double, double>(r => whiteReflectance(reflectance(r))).ToArray<double>();
-				double lambdaFunction(double x, double j) => (x - j) * lambdaPigmentMPigment / templateConcentration + j;
+				double lambdaFunction(double x, double j) => (x - j) * lambdaPigmentMPigment / pigmentConcentration + j;
 				double[] values = new double[sampleSpectrum.SpectralData.Length];
 				for (int i = 0; i < values.Length; ++i)
 					values[i] = lambdaFunction(lambdaLambdaTemp[i], lambdaWhiteSpectrum[i]);
