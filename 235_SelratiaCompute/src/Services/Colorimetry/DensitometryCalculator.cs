@@ -140,14 +140,14 @@ public class DensitometryCalculator(
     }
 
     /// <summary>
-    /// The first filter weight applies to spectral points 0 and 1, and weight i applies to point
-    /// i-2. This shifts the filter grid two bands relative to the spectrum, so the filter has
-    /// length spectrum+1 or less.
+    /// The filter tables start at 340 nm and the spectrum at 360 nm, so weight i applies to
+    /// spectral point i-2; weights 0 and 1 apply to points 0 and 1. The filter has length
+    /// spectrum+2 or less.
     /// </summary>
     private static double IntegrateSpec(SpectrumDto spectra, double[] filter)
     {
         var intF = (spectra.SpectralData[0] * filter[0])
-                   + (spectra.SpectralData[1] * filter[0]);
+                   + (spectra.SpectralData[1] * filter[1]);
         for (var i = 2; i < filter.Length; i++)
         {
             intF += spectra.SpectralData[i - 2] * filter[i];
