@@ -26,7 +26,7 @@ public class GreyScaleIso105A05Calculator : IGreyScaleIso105A05Calculator
         // mean chroma of target and sample.
         var dCR = dC * c * Math.Exp(-x) / 100;
         var dCF = (dC - dCR) / (1 + 20 * c / 1000 * (20 * c / 1000));
-        var dHF = (dH - dCR) / (1 + 20 * c / 1000 * (20 * c / 1000));
+        var dHF = (dH - dCR) / (1 + 10 * c / 1000 * (10 * c / 1000));
 
         return Math.Sqrt(deltaResult.DeltaL * deltaResult.DeltaL + dCF * dCF + dHF * dHF);
     }
