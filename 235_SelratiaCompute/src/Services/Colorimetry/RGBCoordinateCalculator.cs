@@ -145,9 +145,9 @@ public class RGBCoordinateCalculator : IRgbCoordinateCalculator
         var array2 = new double[3];
         for (int i = 0; i < 3; i++)
         {
-            // A plain power curve with no linear segment, so a negative channel gives NaN and is
+            // A plain power curve with no linear segment. A negative channel stays negative and is
             // flagged.
-            array2[i] = Math.Pow(array[i], 0.4547069271758437);
+            array2[i] = array[i] < 0.0 ? array[i] : Math.Pow(array[i], 0.4547069271758437);
             if (array2[i] < 0.0 || array2[i] > 1.0 || double.IsNaN(array2[i]))
             {
                 outOfRange = true;
