@@ -109,6 +109,8 @@ namespace Selratia.Compute.Services.Colorimetry
                     break;
                 }
 
+                keyLow = enumerator1.Current.Key;
+                keyHigh = enumerator2.Current.Key;
                 enumerator1.MoveNext();
 
                 // A target above the highest key leaves the last pair selected, so the value is
