@@ -29,10 +29,10 @@ public class CubicSpline
         for (; i <= n - 1; i++)
         {
             h[i] = x[i + 1] - x[i];
-            // Knots must be strictly increasing; returns -i for the first bad interval, so
-            // interval 0 returns 0, the same code as success.
+            // Knots must be strictly increasing; returns -(i + 1) for the first bad interval, so
+            // every such code is negative and distinct from success.
             if (h[i] <= 0.0)
-                return -(i);
+                return -(i + 1);
         }
 
         i = 0;
