@@ -140,6 +140,7 @@ namespace Selratia.Compute.Services.Numerics
                 if (isflag)
                 {
                     result = 0;
+                    break;
                 }
                 else
                 {
