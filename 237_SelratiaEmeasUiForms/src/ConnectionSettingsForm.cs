@@ -199,7 +199,18 @@ public class ConnectionSettingsForm : Form
 
     private void OnOkClick(object sender, EventArgs e)
     {
-        Save();
+        try
+        {
+            Save();
+        }
+        catch (FormatException exception)
+        {
+            logger.LogError(exception, "Exception");
+        }
+        catch (OverflowException exception)
+        {
+            logger.LogError(exception, "Exception");
+        }
     }
 
     private void OnCancelClick(object sender, EventArgs e)
