@@ -214,9 +214,14 @@ public class LiveViewForm : Form
             // ticks.
             acquisitionTimer.Stop();
 
-            AcquireNewLiveViewImage();
-
-            acquisitionTimer.Start();
+            try
+            {
+                AcquireNewLiveViewImage();
+            }
+            finally
+            {
+                acquisitionTimer.Start();
+            }
         }
         catch (Exception exception)
         {
@@ -248,14 +253,31 @@ public class LiveViewForm : Form
         // shown.
         if (string.IsNullOrEmpty(imageBase64))
         {
-            liveViewImage.Image = videoSlashImage;
+            ShowLiveViewImage(videoSlashImage);
         }
         else
         {
             using MemoryStream mStream = new(Convert.FromBase64String(imageBase64));
+            using var streamImage = System.Drawing.Image.FromStream(mStream);
 
-            liveViewImage.Image = System.Drawing.Image.FromStream(mStream);
+            ShowLiveViewImage(new Bitmap(streamImage));
         }
+    }
+
+    /// <summary>
+    /// Sets the frame on the UI thread and disposes the frame it replaces, never the placeholder.
+    /// </summary>
+    private void ShowLiveViewImage(Image image)
+    {
+        BeginInvoke(new Action(() =>
+        {
+            var previousImage = liveViewImage.Image;
+            liveViewImage.Image = image;
+            if (previousImage != null && previousImage != videoSlashImage && previousImage != image)
+            {
+                previousImage.Dispose();
+            }
+        }));
     }
 
     protected override void Dispose(bool disposing)
