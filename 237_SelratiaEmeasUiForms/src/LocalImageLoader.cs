@@ -25,10 +25,11 @@ public static class LocalImageLoader
     /// <returns>Embedded image.</returns>
     public static Image GetEmbeddedImage(string resourceName)
     {
-        // The stream is disposed once the Bitmap has been built from it.
+        // The stream is disposed once an independent copy of the Bitmap has been built from it.
         using var resourceStream = GetManifestResourceStream(resourceName);
 
-        var image = new Bitmap(resourceStream);
+        using var streamImage = new Bitmap(resourceStream);
+        var image = new Bitmap(streamImage);
         return image;
     }
 
