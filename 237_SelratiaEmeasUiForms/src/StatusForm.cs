@@ -283,30 +283,42 @@ public class StatusForm : Form
     }
 
     /// <summary>
-    /// Exceptions from the check or the client init are not caught here, so they reach the async
-    /// void click handler.
+    /// Exceptions from the check or the client init are logged here and reported as a failed
+    /// connection.
     /// </summary>
     private async Task ConnectDeviceAsync(IDeviceDescriptor deviceDescriptor)
     {
         logger.LogInformation("Connect to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
         SelratiaThreading.CorrectDispatcher.Invoke(ShowLoadingAnimation);
-        await spectroDeviceService.CheckConnectionAsync(deviceDescriptor);
-        UpdateDeviceGridViewRows();
+        try
+        {
+            await spectroDeviceService.CheckConnectionAsync(deviceDescriptor);
+            UpdateDeviceGridViewRows();
 
-        // Depends on CheckConnectionAsync having updated IsConnected on this same descriptor.
-        if (deviceDescriptor.IsConnected)
-        {
-            spectroDeviceService.InitDeviceClient(deviceDescriptor);
-            logger.LogInformation("Successfully connected to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
-            SelratiaThreading.CorrectDispatcher.Invoke(() =>
+            // Depends on CheckConnectionAsync having updated IsConnected on this same descriptor.
+            if (deviceDescriptor.IsConnected)
             {
-                responseMessage.Text = string.Format(EmeasLiteralsResx.DeviceConnectionSuccessful, deviceDescriptor.DeviceId);
-                HideLoadingAnimation();
-            });
+                spectroDeviceService.InitDeviceClient(deviceDescriptor);
+                logger.LogInformation("Successfully connected to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
+                SelratiaThreading.CorrectDispatcher.Invoke(() =>
+                {
+                    responseMessage.Text = string.Format(EmeasLiteralsResx.DeviceConnectionSuccessful, deviceDescriptor.DeviceId);
+                    HideLoadingAnimation();
+                });
+            }
+            else
+            {
+                logger.LogError("Cannot connect to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
+                SelratiaThreading.CorrectDispatcher.Invoke(() =>
+                {
+                    responseMessage.Text = string.Format(EmeasLiteralsResx.DeviceConnectionFailed, deviceDescriptor.DeviceId);
+                    HideLoadingAnimation();
+                });
+            }
         }
-        else
+        catch (Exception exception)
         {
-            logger.LogError("Cannot connect to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
+            logger.LogError(exception, "Cannot connect to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
             SelratiaThreading.CorrectDispatcher.Invoke(() =>
             {
                 responseMessage.Text = string.Format(EmeasLiteralsResx.DeviceConnectionFailed, deviceDescriptor.DeviceId);
