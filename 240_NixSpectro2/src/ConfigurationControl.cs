@@ -139,8 +139,11 @@ namespace NixSpectro2
             if ( string.IsNullOrEmpty(editValue) ) 
                 return;
 
+            if (int.TryParse(editValue, out int parsedInterval) == false)
+                return;
+
             // Absolute value keeps a negative entry from being stored, e.g. -8 becomes 8.
-            int interval = Math.Abs(int.Parse(editValue));
+            int interval = Math.Abs(parsedInterval);
 
             // ignore value has not changed
             if (ConfigurationRow.IsCalibrationIntervalNull() == false && interval == ConfigurationRow.CalibrationInterval) 
