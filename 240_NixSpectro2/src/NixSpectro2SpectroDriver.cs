@@ -605,13 +605,14 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
     /// <summary>
     /// An already connected device is kept only while it matches the configured interface.
     /// Otherwise a device is picked again, connected, and RGB and haptic feedback are switched on.
-    /// A failure to enable feedback is only logged. The lock is released in finally on every path,
-    /// including the path where it was never taken.
+    /// A failure to enable feedback is only logged. The lock is released in finally on every path
+    /// where it was taken.
     /// </summary>
     private async Task<(bool, string)> ConnectAsync(bool suppressMessageBoxes = false)
     {
+        var locked = false;
         try {
-            var locked = await CheckConnectionLockObject.WaitAsync(ConnectTimeOut).ConfigureAwait(false);
+            locked = await CheckConnectionLockObject.WaitAsync(ConnectTimeOut).ConfigureAwait(false);
             if (!locked) {
                 logger.LogInformation("Could not get check connection lock.");
                 return (false, SpectroLiteralsResx.CannotConnect);
@@ -707,7 +708,9 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
             
             return (true, "");
         } finally {
-            CheckConnectionLockObject.TryRelease();
+            if (locked) {
+                CheckConnectionLockObject.TryRelease();
+            }
         }
     }
 
@@ -901,7 +904,10 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
 
             try {
                 Task.Run(() => ConnectAsync()).Wait(ConnectTimeOut);
-            } catch (OperationCanceledException) { }
+            } catch (OperationCanceledException) {
+            } catch (AggregateException e) {
+                logger.LogError(e, "Connect failed.");
+            }
 
             return selectedDevice?.SerialNumber ?? "";
         }
@@ -962,17 +968,19 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
 
     /// <summary>
     /// A device in a busy state is dropped and the call returns false. An Idle or missing device is
-    /// reconnected, waiting up to ConnectTimeOut. If calibration is due, on the device or by the
-    /// configured interval, calibration runs instead of the measurement and the call returns false.
+    /// reconnected, waiting up to ScanTimeOut plus InitTimeOut for the search and the connect. If
+    /// calibration is due, on the device or by the configured interval, calibration runs instead of
+    /// the measurement and the call returns false.
     /// </summary>
     public bool Measure()
     {
         logger.LogDebug("Measure command");
 
         switch (selectedDevice?.State) {
+            case DeviceState.Connected:
+                break;
             case DeviceState.Connecting:
             case DeviceState.Scanning:
-            case DeviceState.Connected:
             case DeviceState.Measuring:
             case DeviceState.Calibrating:
                 logger.LogDebug("Device is busy.");
@@ -982,8 +990,11 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
 
         if (selectedDevice is null || selectedDevice.State == DeviceState.Idle) {
             try {
-                Task.Run(() => ConnectAsync()).Wait(ConnectTimeOut);
-            } catch (OperationCanceledException) { }
+                Task.Run(() => ConnectAsync()).Wait(ScanTimeOut + InitTimeOut);
+            } catch (OperationCanceledException) {
+            } catch (AggregateException e) {
+                logger.LogError(e, "Connect failed.");
+            }
         }
 
         if (selectedDevice is null) {
@@ -1004,7 +1015,10 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
             lastMeasureStatus = null;
             try {
                 Task.Run(MeasureAsync).Wait(InitTimeOut);
-            } catch (OperationCanceledException) { }
+            } catch (OperationCanceledException) {
+            } catch (AggregateException e) {
+                logger.LogError(e, "Measurement failed.");
+            }
 
             logger.LogDebug("Measurement completed (status: {0} | {1} )",
                 lastMeasureStatus, lastMeasureStatus is null ? "?" : lastMeasureStatus.Value.GetName());
@@ -1178,8 +1192,11 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
     public void Calibrate()
     {
         try {
-            Task.Run(() => ConnectAsync()).Wait(ConnectTimeOut);
-        } catch (OperationCanceledException) { }
+            Task.Run(() => ConnectAsync()).Wait(ScanTimeOut + InitTimeOut);
+        } catch (OperationCanceledException) {
+        } catch (AggregateException e) {
+            logger.LogError(e, "Connect failed.");
+        }
 
         CalibrateInternal();
     }
