@@ -802,9 +802,9 @@ public class MainApplication
         ISpectroDriverLoader spectroDriverLoader = factory.Create<ISpectroDriverLoader>();
         SelratiaThreading.CorrectDispatcher.Invoke(spectroDriverLoader.UnloadAllLoadedDrivers);
 
-        // The general exit work runs only for a close that comes from Application.Exit. The other
+        // The general exit work runs for every form close, whatever its reason. The other
         // callers only release the drivers here.
-        if (eventArgs is FormClosingEventArgs closingEventArgs && closingEventArgs.CloseReason == CloseReason.ApplicationExitCall)
+        if (eventArgs is FormClosingEventArgs)
         {
             colibriWindowsApplication.DoApplicationExit(sender, eventArgs);
         }
