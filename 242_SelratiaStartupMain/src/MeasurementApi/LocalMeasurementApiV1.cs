@@ -165,6 +165,7 @@ namespace Selratia.Startup.Main.MeasurementApi
                 return;
             }
 
+            localMeasurementApiV1StateKeeper.CurrentDriver.MeasureStatus -= CurrentDriverOnMeasureStatus;
             localMeasurementApiV1StateKeeper.CurrentDriver.MeasureStatus += CurrentDriverOnMeasureStatus;
             // A fresh spectrum is set so that rows captured before disabling are not reported
             // after re-enabling.
