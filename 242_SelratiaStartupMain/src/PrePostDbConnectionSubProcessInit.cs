@@ -35,8 +35,8 @@ public class PrePostDbConnectionSubProcessInit
         return new PrePostDbConnectionSubProcessInit(
             preambleTask.ContinueWith(
                 _ => lz.Value.PreDbConnectionTask,
-                TaskContinuationOptions.RunContinuationsAsynchronously),
-            () => lz.Value.PostDbConnectionTask
+                TaskContinuationOptions.RunContinuationsAsynchronously).Unwrap(),
+            () => lz.Value.RunPostDbConnectionIfPreCompletedSuccessfullyAsync()
         );
     }
 
@@ -66,7 +66,7 @@ public class PrePostDbConnectionSubProcessInit
         PostDbConnectionTask = PreDbConnectionTask.ContinueWith(preTask => preTask.IsCompletedSuccessfully
                 ? startPostDbConnection()
                 : Task.CompletedTask,
-            TaskContinuationOptions.RunContinuationsAsynchronously);
+            TaskContinuationOptions.RunContinuationsAsynchronously).Unwrap();
         return PostDbConnectionTask;
     }
 
