@@ -48,8 +48,8 @@ public class SpectroDriverLoader(
         {
             Initialize();
 
-            // A null display name makes TryGetValue throw rather than return null.
-            return spectroDriverDllPerDisplayNameTable.TryGetValue(spectroDriverDisplayName, out var driverFilePath)
+            // A null display name returns null without a lookup.
+            return spectroDriverDisplayName != null && spectroDriverDllPerDisplayNameTable.TryGetValue(spectroDriverDisplayName, out var driverFilePath)
                 ? LoadDriverUsingDllFileName(driverFilePath)
                 : null;
         }
@@ -78,11 +78,13 @@ public class SpectroDriverLoader(
     {
         lock (lockObject)
         {
-            // Drivers stay cached after Unload, so a later request returns the unloaded instance.
+            // Drivers are dropped from the cache after Unload, so a later request creates a fresh
+            // instance.
             foreach (var driver in allLoadedDrivers.Values)
             {
                 (driver as IUnloadableDriver)?.Unload();
             }
+            allLoadedDrivers.Clear();
         }
     }
 }
