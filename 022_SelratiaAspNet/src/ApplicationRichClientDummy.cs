@@ -141,6 +141,8 @@ namespace Selratia.AspNet {
     public int ExternalPortWebMatchingBackend { get; set; }
     public int ExternalPortScientificEngineBackend { get; set; }
     public int ExternalPortWebMatchingFrontend { get; set; }
+    public int ExternalPortColorantSetManagerFrontend { get; set; }
+    public int ExternalPortColorantSetManagerBackend { get; set; }
     public int ExternalPortEvaluationBackend { get; set; }
     public int ExternalPortEvaluationFrontend { get; set; }
 

@@ -429,7 +429,7 @@ public class SubProcessRunner(
         // Only a port is chosen here. The port is written to the property shown below, and nothing
         // is started.
         var port = configManager.GetSettingAsInt(DebugConstants.DebugColorantSetManagerFrontendPort, GetNextAvailablePort());
-        applicationRichClient.ExternalPortWebMatchingFrontend = port;
+        applicationRichClient.ExternalPortColorantSetManagerFrontend = port;
         return PrePostDbConnectionSubProcessInit.CreateWithCancellation(ct, () => PrePostDbConnectionSubProcessInit.DoNothing);
     }
 
@@ -438,7 +438,7 @@ public class SubProcessRunner(
         // Only a port is chosen here. The port is written to the property shown below, and nothing
         // is started.
         var port = configManager.GetSettingAsInt(DebugConstants.DebugColorantSetManagerBackendPort, GetNextAvailablePort());
-        applicationRichClient.ExternalPortWebMatchingBackend = port;
+        applicationRichClient.ExternalPortColorantSetManagerBackend = port;
         return PrePostDbConnectionSubProcessInit.CreateWithCancellation(ct, () => PrePostDbConnectionSubProcessInit.DoNothing);
     }
 

@@ -21,6 +21,8 @@ public interface IApplicationRichClient : IApplication
     int ExternalPortWebMatchingBackend { get; set; }
     int ExternalPortScientificEngineBackend { get; set; }
     int ExternalPortWebMatchingFrontend { get; set; }
+    int ExternalPortColorantSetManagerFrontend { get; set; }
+    int ExternalPortColorantSetManagerBackend { get; set; }
     int ExternalPortEvaluationBackend { get; set; }
     int ExternalPortEvaluationFrontend { get; set; }
 
