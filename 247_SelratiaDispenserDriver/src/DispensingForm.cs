@@ -28,6 +28,7 @@ namespace Selratia.Dispenser.Driver
         bool changeFocus = false;
         private readonly IBalance mettlerBalance;
         private CancellationTokenSource cancellationTokenSource;
+        private readonly object balanceLock = new object();
         private readonly UnitHelper uh;
         private readonly DOSAGE_UNIT dosageUnit;
         private readonly ManualMettlerDispenserConfiguration configuration;
@@ -355,14 +356,19 @@ namespace Selratia.Dispenser.Driver
 
                     // Only successful readings are shown. A failed read keeps the last displayed
                     // amount and polling continues.
-                    var res = mettlerBalance.ReadBalanceImmediately();
+                    Tuple<bool, double, DOSAGE_UNIT> res;
+                    lock (balanceLock)
+                    {
+                        if (cancellationToken.IsCancellationRequested) return;
+                        res = mettlerBalance.ReadBalanceImmediately();
+                    }
                     if (res.Item1)
                     {
                         // The loop runs on a thread-pool thread, so grid and label updates are
                         // marshalled to the UI thread.
                         Invoke(new Action(() =>
                         {
-                            SetActualAmount(res);
+                            if (!cancellationToken.IsCancellationRequested) SetActualAmount(res);
                         }));
                     }
                     // When cancelled, the delay throws rather than returning. The task is
@@ -373,7 +379,11 @@ namespace Selratia.Dispenser.Driver
 
         private bool GetLastStableWeight() 
         {
-            var ret = mettlerBalance.ReadBalanceStableWeight();
+            Tuple<bool, double, DOSAGE_UNIT> ret;
+            lock (balanceLock)
+            {
+                ret = mettlerBalance.ReadBalanceStableWeight();
+            }
             if (!ret.Item1)
             {
                 MessageBoxHelper.Instance.Error(TextRes.BalanceErrorStableWeight);
