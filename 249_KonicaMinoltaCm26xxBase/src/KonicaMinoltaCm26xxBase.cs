@@ -748,7 +748,7 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 			var nameWithoutNumIndex = GetNameWithoutNumIndex(newName);
 			// The name shown to the caller keeps the old group number. Only the bare name is sent
 			// to the device.
-			newNameOnDevice = GetNameWithNumIndex(numIndexByName, newName);
+			newNameOnDevice = GetNameWithNumIndex(numIndexByName, nameWithoutNumIndex);
 			if (CmSdk.SetGroupName(numIndexByName, nameWithoutNumIndex, ComPort()))
 			{
 				return true;
