@@ -896,10 +896,13 @@ namespace GarleVia
 
                 if (f == DialogResult.OK)
                 {
-                    calibrationDataRowE.AbsoluteValues = ctWhiteTileSpectrumForm.WhiteTileSceAbsolute;
                     // Edited tile values get the unknown calibration date, so the panel shows the
                     // calibration as unknown until the next calibration.
-                    calibrationDataRowE.LastCalibrationDate = CalibrationDate.UnknownLastCalibrationDate;
+                    if (calibrationDataRowE is not null)
+                    {
+                        calibrationDataRowE.AbsoluteValues = ctWhiteTileSpectrumForm.WhiteTileSceAbsolute;
+                        calibrationDataRowE.LastCalibrationDate = CalibrationDate.UnknownLastCalibrationDate;
+                    }
                     if (calibrationDataRowI is not null)
                     {
                         calibrationDataRowI.AbsoluteValues = ctWhiteTileSpectrumForm.WhiteTileSciAbsolute;
