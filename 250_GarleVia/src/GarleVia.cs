@@ -1036,7 +1036,7 @@ namespace GarleVia
 
                         if (string.IsNullOrEmpty(this.responseString))
                         {
-                            continue;
+                            break;
                         }
 
                         this.responseString = this.responseString.Replace(NewLine, "");
@@ -1174,7 +1174,10 @@ namespace GarleVia
         /// </summary>
         private async Task<bool> DoPreMeasureActionsAsync(CYLARIAConfigurationDS.CalibrationDataRow calibrationDataRow, CancellationToken ct = default)
         {
-            if (await IsCalibrationRequiredAsync(configurationDs, ct).ConfigureAwait(false))
+            if (calibrationDataRow != null &&
+                calibrationDataRow.NeedsCalibration(
+                    (int)ConfigurationRow.CalibrationIntervallHours,
+                    DoAutomaticCalibrationCorrection()))
             {
                 spectroMessageBoxHelper.WarningWithCaption(TextRes.MESSAGE_WARNING_CALIBRATION_TOO_OLD, SpectroLiteralsResx.WARNING);
                 return false;
@@ -2059,12 +2062,7 @@ namespace GarleVia
 
         private bool CheckIfApertureSettingIsValid(AperturePlate detectedAperture)
         {
-            if (AperturePlate.Auto != detectedAperture)
-            {
-                return true;
-            }
-
-            if (AperturePlate.VariablePosition != detectedAperture)
+            if (AperturePlate.Auto != detectedAperture && AperturePlate.VariablePosition != detectedAperture)
             {
                 return true;
             }
@@ -3341,15 +3339,14 @@ namespace GarleVia
         public async Task SetReferenceWhiteTileDataIfNeededAsync(CancellationToken ct = default)
         {
             // Both SCE and SCI rows are looked up, with row creation if needed, through the
-            // locking overload. During a connection check that overload may wait on a lock the
-            // caller already holds and return null.
-            var calibrationDataRowSce = await GetCalibrationDataRowAsync(
+            // lock-free lookup, because the connection check calls this while holding the lock.
+            var calibrationDataRowSce = await GetCalibrationDataRowInternalAsync(
                 configurationDs,
                 SpecularComponent.Sce.Id,
                 ct
             ).ConfigureAwait(false);
             
-            var calibrationDataRowSci = await GetCalibrationDataRowAsync(
+            var calibrationDataRowSci = await GetCalibrationDataRowInternalAsync(
                 configurationDs,
                 SpecularComponent.Sci.Id,
                 ct
