@@ -605,11 +605,10 @@ namespace RenviRix
 
             // Gloss
             var gloss = root.SelectSingleNode("gloss");
-            // Gloss and gloss angle are required; a missing node throws, because double.Parse is
-            // given null.
-            standardAndJobDetailsDto.Gloss = double.Parse(gloss?.InnerText!, CultureInfo.InvariantCulture);
+            // A missing or empty gloss or gloss angle node is read as null.
+            standardAndJobDetailsDto.Gloss = double.TryParse(gloss?.InnerText, NumberStyles.Any, CultureInfo.InvariantCulture, out var glossValue) ? (double?)glossValue : null;
             var glossAngle = root.SelectSingleNode("glossangle");
-            standardAndJobDetailsDto.GlossAngle = double.Parse(glossAngle?.InnerText!, CultureInfo.InvariantCulture);
+            standardAndJobDetailsDto.GlossAngle = double.TryParse(glossAngle?.InnerText, NumberStyles.Any, CultureInfo.InvariantCulture, out var glossAngleValue) ? (double?)glossAngleValue : null;
             // Zero gloss together with a zero angle means no gloss was measured, so both are
             // stored as null.
             if (standardAndJobDetailsDto.Gloss == 0 && standardAndJobDetailsDto.GlossAngle == 0)
@@ -785,13 +784,13 @@ namespace RenviRix
             root.AppendChild(measurementModeElement);
 
             var gloss = standardDetailsXmlDocument.CreateElement("gloss");
-            // Null gloss values are written as empty elements; on download an empty value makes
-            // double.Parse throw.
-            gloss.InnerText = dto.Gloss.ToString();
+            // Null gloss values are written as empty elements; on download an empty value is read
+            // as null.
+            gloss.InnerText = dto.Gloss?.ToString(CultureInfo.InvariantCulture) ?? "";
             root.AppendChild(gloss);
 
             var glossAngle = standardDetailsXmlDocument.CreateElement("glossangle");
-            glossAngle.InnerText = dto.GlossAngle.ToString();
+            glossAngle.InnerText = dto.GlossAngle?.ToString(CultureInfo.InvariantCulture) ?? "";
             root.AppendChild(glossAngle);
 
             var tolerances = standardDetailsXmlDocument.CreateElement("tolerances");
@@ -1045,7 +1044,10 @@ namespace RenviRix
             {
                 var batchDetailsDto = await DownloadBatchAsync(standardDetailsDto.Guid, standardDetailsDto.Name,
                     batch.Uid, batch.Name, ct).ConfigureAwait(false);
-                standardDetailsDto.Batches.Add(batchDetailsDto);
+                if (batchDetailsDto != null)
+                {
+                    standardDetailsDto.Batches.Add(batchDetailsDto);
+                }
             }
         }
 
@@ -1113,7 +1115,7 @@ namespace RenviRix
             return result;
         }
 
-        private async Task<StandardAndJobDetailsDto> DownloadBatchAsync(
+        private async Task<StandardAndJobDetailsDto?> DownloadBatchAsync(
             Guid standardOid, string? standardName, string batchOid, string? batchName, CancellationToken ct = default)
         {
             string command = "XGB ";
@@ -1150,8 +1152,12 @@ namespace RenviRix
 
             var detailsXmlDocument = new XmlDocument();
             response = response.Replace(Etx, ':');
-            // Unlike DownloadStandardAsync there is no length check or retry here, so an empty or
-            // short reply makes Substring throw.
+            // Unlike DownloadStandardAsync there is no retry here; an empty or short reply gives
+            // no batch.
+            if (response.Length - StatusString.Length - StatusEndOfResponse.Length <= 0)
+            {
+                return null;
+            }
             response = response.Substring(StatusString.Length, response.Length - StatusString.Length - StatusEndOfResponse.Length);
             detailsXmlDocument.LoadXml(response);
 
