@@ -27,8 +27,8 @@ public class CubicSpline
         var nm2 = n - 2;
 
         // Return codes: 0 on success, 1 for an unknown margCond, 2 for fewer than four nodes, 4 or
-        // 5 when the tridiagonal solve fails, and -i when the node at i + 1 does not lie above the
-        // one at i.
+        // 5 when the tridiagonal solve fails, and -(i + 1) when the node at i + 1 does not lie above
+        // the one at i.
         if (n < 3)
         {
             return 2;
@@ -39,7 +39,7 @@ public class CubicSpline
             h[i] = x[i + 1] - x[i];
             if (h[i] <= 0.0)
             {
-                return -i; /* Now not any more: ord. not incr. */
+                return -(i + 1); /* Now not any more: ord. not incr. */
             }
         }
             
