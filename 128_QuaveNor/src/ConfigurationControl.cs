@@ -267,9 +267,8 @@ namespace QuaveNor
         {
             if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue?.ToString()))
             {
-                // int.Parse throws on non-numeric text; a null EditValue counts as empty.
-                var newValue = int.Parse(comboBoxCalibrationInterval.EditValue.ToString());
-                if (newValue != ConfigurationRow.CalibrationInterval)
+                // Non-numeric text is ignored; a null EditValue counts as empty.
+                if (int.TryParse(comboBoxCalibrationInterval.EditValue.ToString(), out var newValue) && newValue != ConfigurationRow.CalibrationInterval)
                 {
                     // Abs runs after the comparison, so entering -8 when 8 is stored still writes
                     // 8 and refreshes the label.

@@ -267,8 +267,13 @@ namespace AlraLioCi7510
         return;
       }
 
-      // int.Parse throws on non-numeric text; the sign is dropped, so -30 is stored as 30.
-      var calibrationInterval = Math.Abs(int.Parse(this.comboBoxCalibrationInterval.EditValue.ToString()));
+      // Non-numeric text is ignored; the sign is dropped, so -30 is stored as 30.
+      if (!int.TryParse(this.comboBoxCalibrationInterval.EditValue.ToString(), out var parsedInterval))
+      {
+        return;
+      }
+
+      var calibrationInterval = Math.Abs(parsedInterval);
 
       if (!this.ConfigurationRow.IsCalibrationIntervalNull() && calibrationInterval == this.ConfigurationRow.CalibrationInterval)
       {
