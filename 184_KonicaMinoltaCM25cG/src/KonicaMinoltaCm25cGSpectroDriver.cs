@@ -877,7 +877,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
         try
         {
             var name = GetNameWithoutNumIndex(newName);
-            newNameOnDevice = GetNameWithNumIndex(indexm, newName);
+            newNameOnDevice = GetNameWithNumIndex(indexm, name);
             if (cmSdk.SetGroupName(indexm, name, ComPort()))
             {
                 return true;

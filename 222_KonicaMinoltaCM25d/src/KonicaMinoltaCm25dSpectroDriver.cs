@@ -885,7 +885,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       {
          var groupName = GetNameWithoutNumIndex(newName);
          // The device gets the bare name, while the displayed name keeps the number prefix.
-         newNameOnDevice = GetNameWithNumIndex(numIndex, newName);
+         newNameOnDevice = GetNameWithNumIndex(numIndex, groupName);
 
          if (cmSdk.SetGroupName(numIndex, groupName, ComPort))
          {
