@@ -38,6 +38,7 @@ namespace Selratia.Dispenser.Driver
 
         private readonly IMettlerBalance mettlerBalance;
         private CancellationTokenSource cancellationTokenSource;
+        private readonly object balanceLock = new object();
         private readonly DOSAGE_UNIT dosageUnit;
         private readonly MettlerToledoIcs425DispenserConfiguration configuration;
 
@@ -456,7 +457,15 @@ namespace Selratia.Dispenser.Driver
                     return;
                 }
 
-                var balanceResponse = mettlerBalance.ReadBalanceImmediately();
+                Tuple<bool, double?, DOSAGE_UNIT, int> balanceResponse;
+                lock (balanceLock)
+                {
+                    if (cancellationToken.IsCancellationRequested)
+                    {
+                        return;
+                    }
+                    balanceResponse = mettlerBalance.ReadBalanceImmediately();
+                }
                 if (balanceResponse.Item1)
                 {
                     if (this.InvokeRequired)
@@ -465,7 +474,10 @@ namespace Selratia.Dispenser.Driver
                         // the form's thread without blocking the loop.
                         this.BeginInvoke(new MethodInvoker(() =>
                         {
-                            SetActualAmount(balanceResponse);
+                            if (!cancellationToken.IsCancellationRequested)
+                            {
+                                SetActualAmount(balanceResponse);
+                            }
                         }));
                     }
                     else
@@ -483,7 +495,11 @@ namespace Selratia.Dispenser.Driver
         /// <returns>true if weight is available false for a read error</returns>
         private bool GetLastStableWeight()
         {
-            var result = mettlerBalance.ReadBalanceStableWeight();
+            Tuple<bool, double?, DOSAGE_UNIT, int> result;
+            lock (balanceLock)
+            {
+                result = mettlerBalance.ReadBalanceStableWeight();
+            }
             if (!result.Item1)
             {
                 MessageBoxHelper.Instance.Error(TextRes.BalanceErrorStableWeight);
