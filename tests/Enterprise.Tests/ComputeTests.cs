@@ -122,6 +122,112 @@ namespace Enterprise.Tests
             Assert.Equal(0.1994711402, new StatisticalFunctions().NormalPdf(3, 2, 3), 9);
         }
 
+        private static SpectrumDto Reflectance(System.Func<int, double> value) =>
+            new(System.Linq.Enumerable.Range(0, 43).Select(value).ToArray(),
+                new MeasurementConditionsDto(SpectrumTypeEnum.Reflectance, MeasGeometryTypeEnum.D8Sce, MeasIlluminationTypeEnum.M0,
+                    AspecularAngleEnum.Diffuse, SpectrometerModelEnum.Simulator, "", BandpassCorrectedState.Corrected, null));
+
+        [Fact]
+        public void Din55603SampleAtTwiceTheConcentrationWithTheStandardsColourHasHalfTheStrength()
+        {
+            // The sample needs concentration 2 for the colour the standard reaches with 1, so its strength is 1/2.
+            var white = Reflectance(i => 0.9);
+            var red = Reflectance(i => i < 22 ? 0.08 : 0.6);
+            var parameters = new ColorStrengthParametersDto(ColorDepthEnum.AUTO, red, red, white, IlluminantObserver.D65Ten,
+                0, 1, 1, 2, 1, KubelkaMunkBoundaryCondition.Opaque);
+
+            var result = new ColorStrengthDin55603V2003Dash01Calculator().Calculate(parameters);
+
+            Assert.Equal(50.0, result.ColorStrength, 6);
+        }
+
+        [Fact]
+        public void ColorDepthStrengthUnderIlluminantAIsTakenOnTheD65DepthCurves()
+        {
+            // The depth curves exist for C/2° and D65/10° only; other illuminants use D65/10°.
+            var white = Reflectance(i => 0.9);
+            var standard = Reflectance(i => i < 22 ? 0.08 : 0.6);
+            var sample = Reflectance(i => i < 22 ? 0.05 : 0.45);
+            ColorStrengthParametersDto Parameters(IlluminantObserver io) => new(ColorDepthEnum.AUTO, standard, sample, white, io,
+                0, 1, 1, 1, 1, KubelkaMunkBoundaryCondition.Opaque);
+
+            var d65 = new ColorStrengthColorDepthFatiCalculator().Calculate(Parameters(IlluminantObserver.D65Ten));
+            var a = new ColorStrengthColorDepthFatiCalculator().Calculate(Parameters(IlluminantObserver.ATen));
+            var ralletecD65 = new ColorStrengthRalletecCalculator().Calculate(Parameters(IlluminantObserver.D65Ten));
+            var ralletecA = new ColorStrengthRalletecCalculator().Calculate(Parameters(IlluminantObserver.ATen));
+
+            Assert.Equal(d65.ColorDepthLevel, a.ColorDepthLevel);
+            Assert.Equal(d65.ColorStrength, a.ColorStrength, 9);
+            Assert.Equal(ralletecD65.ColorStrength, ralletecA.ColorStrength, 9);
+        }
+
+        [Fact]
+        public void MagentaAtHueAngle339IsBroughtToDepthOneWithAModerateFactor()
+        {
+            // Hue angle about 339° around the depth curves' centre, in the 328°..344° segment; the factor is about 1.19.
+            var white = Reflectance(i => 0.9);
+            var magenta = Reflectance(i => i < 12 ? 0.1 : i < 26 ? 0.05 : 0.7);
+
+            var factor = new ColorDepthCalculator().CorrFati(IlluminantObserver.D65Ten, white, magenta, ColorDepthEnum._1,
+                KubelkaMunkBoundaryCondition.Opaque);
+
+            Assert.InRange(factor, 1.1, 1.3);
+        }
+
+        [Fact]
+        public void GreyScaleIso105A05DividesTheHueTermByTheHueFactor()
+        {
+            // Same chroma 50, hue 90° against 106.26° (a,b = 0,50 and -14,48): dC = 0, so the
+            // correction term is 0 and dH = sqrt(14^2 + 2^2) = sqrt(200). ISO 105-A05 divides dH by
+            // 1 + (10·50/1000)^2 = 1.25, giving 11.31 and grade 1.5 (the chroma factor 2 would give 7.07
+            // and grade 2).
+            var calculator = new GreyScaleIso105A05Calculator(new DeltaECalculator());
+            var target = new LabChDto(50, 0, 50, 50, 90, IlluminantObserver.D65Ten);
+            var sample = new LabChDto(50, -14, 48, 50, 106.26, IlluminantObserver.D65Ten);
+
+            var deltaEf = calculator.CalculateValue(target, sample);
+
+            Assert.Equal(System.Math.Sqrt(200) / 1.25, deltaEf, 6);
+            Assert.Equal(1.5, calculator.CalculateRating(deltaEf));
+        }
+
+        [Fact]
+        public void AdobeRgbOfAColourOutsideTheGamutClampsTheNegativeChannelToZero()
+        {
+            // X,Y,Z = 10,40,10 (D65/2°) is a green beyond Adobe RGB: its linear red is
+            // (2.04159·10 - 0.56501·40 - 0.34473·10) / 100 < 0, which the power curve cannot take.
+            var calculator = new RGBCoordinateCalculator(null);
+            var xyz = new CieCoordinatesDto(10, 40, 10, 0, 0, 0, 0, 0, 0, 0, IlluminantObserver.D65Two);
+
+            var rgb = calculator.AdobeRgbFromXyz(xyz);
+
+            Assert.Equal(0.0, rgb.r);
+            Assert.Equal(0, rgb.IntR);
+            Assert.True(rgb.IsOutOfGamut);
+            Assert.InRange(rgb.g, 0.0, 1.0);
+            Assert.InRange(rgb.b, 0.0, 1.0);
+        }
+
+        [Fact]
+        public void SmartmatchUndertoneExtrapolatesAboveTheHighestLevelFromTheTopTwoLevels()
+        {
+            // Grey levels 10, 20 and 30 reflect 0.10, 0.20 and 0.40. A sample of 0.50 lies above
+            // the highest level; extrapolating from levels 20 and 30 (0.02 per level) gives level
+            // 35; the lowest pair (0.01 per level) would give level 50.
+            SpectrumDto Grey(double r) => Reflectance(i => r);
+            var levels = new System.Collections.Generic.Dictionary<double, SpectrumDto>
+            {
+                [10] = Grey(0.10),
+                [20] = Grey(0.20),
+                [30] = Grey(0.40),
+            };
+            var calculator = new SmartmatchUndertoneCalculator(new CieCoordinateCalculator(), null, null, null, new DeltaECalculator());
+
+            var result = calculator.Calculate(Grey(0.50), levels, new[] { 1.0, 1.0, 1.0 }, DeltaTypeEnum.CieLab, IlluminantObserver.D65Ten);
+
+            Assert.Equal(35.0, result.SmartmatchLevel, 1);
+        }
+
         private sealed class DoubleComparer : System.Collections.Generic.IEqualityComparer<double>
         {
             private readonly double tolerance;

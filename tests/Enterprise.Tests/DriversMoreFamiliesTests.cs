@@ -1,10 +1,12 @@
 namespace Enterprise.Tests
 {
     using System;
+    using System.Globalization;
     using System.Linq;
     using System.Reflection;
     using System.Threading;
     using System.Threading.Tasks;
+    using System.Xml;
     using Microsoft.Extensions.DependencyInjection;
     using Selratia.BusinessObject;
     using Selratia.Colorimetry;
@@ -18,6 +20,7 @@ namespace Enterprise.Tests
     using Selratia.Framework.MicrosoftDependencyInjection.BindingExtensions;
     using Selratia.Services.Legacy.Windows;
     using Selratia.Spectrometer.Abstractions.Constants;
+    using Selratia.Spectrometer.Abstractions.OnTheWayOut.Dto;
     using Selratia.Spectrometer.Abstractions.OnTheWayOut.Enums;
     using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
     using Selratia.Spectrometer.Legacy.Abstractions;
@@ -90,6 +93,30 @@ namespace Enterprise.Tests
             Assert.Same(InstrumentType.SELVERA_SF400, Model('f', false));
             Assert.Same(InstrumentType.SELVERA_100, Model('r', true));
             Assert.Same(InstrumentType.UNKNOWN, Model('S', false));
+        }
+
+        /// <summary>
+        /// A standard that was stored on a Selvera Ethernet instrument without a gloss value comes
+        /// back with empty gloss and gloss-angle elements. Downloading it reads both as no gloss;
+        /// it does not fail. The XML only arrives from a device, so the private reader is reached
+        /// by reflection.
+        /// </summary>
+        [Fact]
+        public void SelveraStandardWithoutGlossDownloads()
+        {
+            var driver = Create<Selvera1000.Selvera1000SpectroDriver>();
+            var xml = new XmlDocument();
+            xml.LoadXml("<standard><name>Red</name><reflectance><data><start>400</start><step>10</step><points>31</points><refl>"
+                + string.Concat(Enumerable.Range(0, 31).Select(i => "<R>" + (40 + i).ToString(CultureInfo.InvariantCulture) + "</R>"))
+                + "</refl></data></reflectance><mode>I</mode><gloss></gloss><glossangle></glossangle></standard>");
+            var dto = new StandardAndJobDetailsDto();
+
+            typeof(RenviRix.SelveRaEthernetDriverBase).GetMethod("FillDetailsDto", BindingFlags.NonPublic | BindingFlags.Instance)!
+                .Invoke(driver, new object[] { dto, xml.SelectSingleNode("standard")! });
+
+            Assert.Equal("Red", dto.Name);
+            Assert.Null(dto.Gloss);
+            Assert.Null(dto.GlossAngle);
         }
 
         /// <summary>

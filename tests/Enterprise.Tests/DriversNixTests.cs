@@ -5,10 +5,13 @@ namespace Enterprise.Tests
     using System.Globalization;
     using System.Linq;
     using System.Reflection;
+    using System.Threading.Tasks;
     using AlteRio;
+    using DevExpress.XtraEditors;
     using FennoVan.Model;
     using Microsoft.Extensions.DependencyInjection;
     using NixSpectro2;
+    using NixUniversalSDK;
     using Selratia.BusinessObject;
     using Selratia.Colorimetry;
     using Selratia.Compute.Infrastructure;
@@ -125,6 +128,97 @@ namespace Enterprise.Tests
             Assert.True(NixSpectro2SpectroDriver.IsCalibrationRequired(old));
             Assert.True(NixSpectro2SpectroDriver.IsCalibrationRequired(unset));
             Assert.True(NixSpectro2SpectroDriver.IsCalibrationRequired(null));
+        }
+
+        /// <summary>
+        /// A Nix Spectro 2 that is connected measures at once: the device's successful result makes
+        /// Measure return true and report the measurement completed, and the device stays selected.
+        /// </summary>
+        [Fact]
+        public void NixSpectro2MeasuresWithAConnectedDevice()
+        {
+            var driver = (NixSpectro2SpectroDriver)Activator.CreateInstance(typeof(NixSpectro2SpectroDriver), DesktopObjectFactory())!;
+            var type = typeof(NixSpectro2SpectroDriver);
+            // Calibrated an hour ago with a day's interval, so no calibration is due.
+            var config = (NixSpectro2Config)type.GetField("configurationDs", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(driver)!;
+            config.Configuration[0].CalibrationInterval = 24;
+            config.Configuration[0].LastCalibrationTrans = DateTime.UtcNow.AddHours(-1);
+            var device = new ConnectedNixDevice();
+            var selected = type.GetField("selectedDevice", BindingFlags.Instance | BindingFlags.NonPublic)!;
+            selected.SetValue(driver, device);
+            var statuses = new List<MeasureStatusEventArgs.MeasurementStatus>();
+            driver.MeasureStatus += (_, e) => statuses.Add(e.Status);
+
+            Assert.True(driver.Measure());
+            Assert.Equal(1, device.Measurements);
+            Assert.Contains(MeasureStatusEventArgs.MeasurementStatus.Completed, statuses);
+            Assert.Same(device, selected.GetValue(driver));
+        }
+
+        /// <summary>A Nix device that is connected over USB and answers every command with success.</summary>
+        private sealed class ConnectedNixDevice : IDeviceCompat
+        {
+            public int Measurements;
+            public string Id => "usb-1";
+            public string Name => "Nix Spectro 2";
+            public string SerialNumber => "N2-TEST";
+            public DeviceVersion SoftwareVersion { get; } = new DeviceVersion();
+            public DeviceVersion HardwareVersion { get; } = new DeviceVersion();
+            public DeviceVersion FirmwareVersion { get; } = new DeviceVersion();
+            public int? BatteryLevel => 100;
+            public DeviceState State => DeviceState.Connected;
+            public InterfaceType InterfaceType => InterfaceType.Usb;
+            public bool SupportsFieldCalibration => false;
+            public bool FieldCalibrationEnabled => false;
+            public bool FieldCalibrationDue => false;
+            public double FieldCalibrationMaxDelta => 0;
+            public double? ReferenceTemperature => null;
+            public double? ScanTemperature => null;
+            public int Rssi => 0;
+            public bool? ExtPowerState => true;
+            public int ScanCount => 0;
+            public DateTime? ReferenceDate => null;
+            public DeviceType Type => DeviceType.Undefined;
+            public bool SupportsRgbFeedback => false;
+            public bool RgbFeedbackEnabled => false;
+            public bool SupportsHapticFeedback => false;
+            public bool HapticFeedbackEnabled => false;
+            public event EventHandler Connected { add { } remove { } }
+            public event EventHandler<DeviceStatusArgs> Disconnected { add { } remove { } }
+            public event EventHandler<BatteryStateEventArgs> BatteryStateChanged { add { } remove { } }
+            public event EventHandler<ExtPowerStateEventArgs> ExtPowerStateChanged { add { } remove { } }
+            public Task<DeviceStatus> ConnectAsync() => Task.FromResult(DeviceStatus.None);
+            public void Disconnect() { }
+            public Task<DeviceResult> MeasureAsync(ScanMode[] modes)
+            {
+                Measurements++;
+                return Task.FromResult(new DeviceResult { Status = CommandStatus.Success });
+            }
+            public Task<DeviceResult> SetRgbFeedbackEnabledAsync(bool enabled) => Task.FromResult(new DeviceResult());
+            public Task<DeviceResult> SetHapticFeedbackEnabledAsync(bool enabled) => Task.FromResult(new DeviceResult());
+            public Task<DeviceResult> SetFieldCalibrationEnabledAsync(bool enabled) => Task.FromResult(new DeviceResult());
+            public Task<DeviceResult> RunFieldCalibrationAsync(string tileString) => Task.FromResult(new DeviceResult());
+            public bool? IsTileStringValid(string tileString) => true;
+        }
+
+        /// <summary>
+        /// Text typed into the Nix Spectro 2's calibration interval box that is no number leaves
+        /// the stored interval as it was, instead of throwing out of the change handler.
+        /// </summary>
+        [Fact]
+        public void NixSpectro2PanelIgnoresACalibrationIntervalThatIsNoNumber()
+        {
+            var config = new NixSpectro2Config();
+            config.Configuration.AddConfigurationRow(false, 8, DateTime.UtcNow, ScanModeType.Default().Id, "N2-1");
+            using var panel = new NixSpectro2.ConfigurationControl(config);
+            // As opening the panel does: fills the list 4, 8, 24 and selects 8.
+            typeof(NixSpectro2.ConfigurationControl).GetMethod("ConfigurationControlLoad", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null)!
+                .Invoke(panel, null);
+            var interval = (ComboBoxEdit)panel.Controls.Find("comboBoxCalibrationInterval", true).Single();
+
+            interval.EditValue = "eight";
+
+            Assert.Equal(8, config.Configuration[0].CalibrationInterval);
         }
     }
 }

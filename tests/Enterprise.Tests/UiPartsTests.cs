@@ -8,6 +8,10 @@ using LicensingMessageBoxHelper = Selratia.Licensing.Ui.MessageBox.MessageBoxHel
 using System.Data;
 using System.Linq;
 using Selratia.Controls.UI;
+using System.Reflection;
+using System.Windows.Forms;
+using Selratia.Emeas.Ui.Forms.Interfaces;
+using Selratia.Framework.Abstractions.ConnectionSettings;
 
 namespace Enterprise.Tests
 {
@@ -71,6 +75,40 @@ namespace Enterprise.Tests
             grid.UpdateDataSource();
 
             Assert.Single(ds.Tables["Role_Permission"].Rows.Cast<DataRow>(), r => r.RowState != DataRowState.Deleted);
+        }
+
+        /// <summary>
+        /// OK with the port box emptied keeps the connection settings dialog open and saves nothing,
+        /// instead of letting the parse error escape the click.
+        /// </summary>
+        [Fact]
+        public void ConnectionSettingsOkWithAnEmptyPortSavesNothingAndKeepsTheDialogOpen()
+        {
+            var persistence = new KeptConnectionSettings();
+            using var form = new ConnectionSettingsForm(NullLogger<ConnectionSettingsForm>.Instance, persistence, new NoWebProxyChange());
+            ((TextBox)form.Controls.Find("portTextBox", true).Single()).Text = "";
+
+            typeof(ConnectionSettingsForm).GetMethod("OnOkClick", BindingFlags.Instance | BindingFlags.NonPublic)!
+                .Invoke(form, new object[] { null, EventArgs.Empty });
+
+            Assert.Equal(0, persistence.Saves);
+            Assert.False(form.IsDisposed);
+        }
+
+        private sealed class KeptConnectionSettings : IConnectionSettingsPersistenceForUi
+        {
+            public int Saves;
+            public IConnectionSettings LoadSettings() => new Selratia.Framework.ConnectionSettings.ConnectionSettings
+            {
+                ProxySettingsEnum = ProxySettingsEnum.ManualProxy, Proxy = "proxy.example", Port = 8080,
+            };
+            public void SaveSettings(IConnectionSettings connectionSettings) => Saves++;
+        }
+
+        private sealed class NoWebProxyChange : IConnectionSettingsService
+        {
+            public Task<bool> CheckConnectionSettingsAsync(IConnectionSettings connectionSettings) => Task.FromResult(true);
+            public void SetDefaultWebProxy(IConnectionSettings connectionSettings) { }
         }
 
         /// <summary>One measurement point on its own artwork sample, as a sample label reads it.</summary>
