@@ -89,9 +89,7 @@ public class EvaluationTests
         var stored = await store.AddImportedColorAsync(job.Id, [], 50.0, 10.0, 10.0);
 
         // A second colour under the stored colour's Id: the save is refused.
-        var clash = new ImportedColor(stored.Id, job.Id, Guid.NewGuid(), "BATCH-2", "Batch 2", SourceFormatEnum.Qtx, null,
-            400, 10, [], "MA-56", "12345", null, null, null, null, null, null, null, null, null, null, null, null,
-            null, null, null, DateTime.UtcNow, DateTime.UtcNow);
+        var clash = EvaluationStore.NewImportedColor(stored.Id, job.Id, [], "BATCH-2", "Batch 2");
         await Assert.ThrowsAnyAsync<Exception>(() => store.ImportedColors.BulkSaveAsync([clash], CancellationToken.None));
 
         // The next import on the same context is saved, and only it.
@@ -172,9 +170,7 @@ public class EvaluationTests
 
         public async Task<ImportedColor> AddImportedColorAsync(Guid jobId, List<ImportedSpectralReading> spectra, double l, double a, double b)
         {
-            var color = new ImportedColor(Guid.NewGuid(), jobId, Guid.NewGuid(), "BATCH-1", "Batch 1", SourceFormatEnum.Qtx, null,
-                400, 10, spectra, "MA-56", "12345", null, null, null, null, null, null, null, null, null, null, null, null,
-                null, null, null, DateTime.UtcNow, DateTime.UtcNow);
+            var color = NewImportedColor(Guid.NewGuid(), jobId, spectra, "BATCH-1", "Batch 1");
             color.ColorCoordinates.Add(new ImportedColorCoordinates(l, a, b, Math.Sqrt(a * a + b * b),
                 Math.Atan2(b, a) * 180 / Math.PI, 0, 0, 0, IlluminantObserverEnum.D65Ten, 0, 0, 0));
             Context.Set<ImportedColor>().Add(color);
@@ -182,6 +178,12 @@ public class EvaluationTests
             Context.ChangeTracker.Clear();
             return color;
         }
+
+        /// <summary>An imported colour of the job, not yet stored, without colour coordinates.</summary>
+        public static ImportedColor NewImportedColor(Guid id, Guid jobId, List<ImportedSpectralReading> spectra, string externalColorId, string name) =>
+            new(id, jobId, Guid.NewGuid(), externalColorId, name, SourceFormatEnum.Qtx, null,
+                400, 10, spectra, "MA-56", "12345", null, null, null, null, null, null, null, null, null, null, null, null,
+                null, null, null, DateTime.UtcNow, DateTime.UtcNow);
 
         private static ToleranceIlluminantLimit Limits() => new(IlluminantObserverEnum.D65Ten,
         [
