@@ -140,7 +140,7 @@ namespace Enterprise.Tests
             var driver = (NixSpectro2SpectroDriver)Activator.CreateInstance(typeof(NixSpectro2SpectroDriver), DesktopObjectFactory())!;
             var type = typeof(NixSpectro2SpectroDriver);
             // Calibrated an hour ago with a day's interval, so no calibration is due.
-            var config = (NixSpectro2Config)type.GetField("configurationDs", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(driver)!;
+            var config = (NixSpectro2Config)((ISpectroDriver)driver).ConfigurationDS;
             config.Configuration[0].CalibrationInterval = 24;
             config.Configuration[0].LastCalibrationTrans = DateTime.UtcNow.AddHours(-1);
             var device = new ConnectedNixDevice();
