@@ -291,13 +291,10 @@ public class ColorQualityFactory : EntityFactoryBase<ColorQuality>,
 
         newColorQuality.Settings.TemplateData.TemplateName = template.Name;
         newColorQuality.Settings.TemplateData.TemplateFolderOid = template.FolderOid;
-        // Reads the template's own TemplateData only when it is present, since the clone's
-        // TemplateData is created when missing.
-        if (template.Settings.TemplateData != null)
-        {
-            newColorQuality.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts =
-                template.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts;
-        }
+        // The template's TemplateData is read directly: the JobSettings.TemplateData getter
+        // creates the object when missing, for the template as for the clone, so it is never null.
+        newColorQuality.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts =
+            template.Settings.TemplateData.JobVisibilitySettings.ShowAllUiParts;
         // The status is taken from the template, overriding the NotStarted set by CreateEmpty.
         newColorQuality.CurrentStatusType = template.CurrentStatusType;
         newColorQuality.ColorQualityTemplateOid = template.Oid;
