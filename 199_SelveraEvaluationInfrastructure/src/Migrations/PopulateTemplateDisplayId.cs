@@ -31,10 +31,8 @@ namespace Selvera.Evaluation.Infrastructure.Migrations
 
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            migrationBuilder.Sql(@"
-                DECLARE @MaxId INT = (SELECT ISNULL(MAX(TemplateDisplayId), 0) FROM [eval].[Templates]);
-                DBCC CHECKIDENT ('[eval].[Templates]', RESEED, @MaxId);
-            ", suppressTransaction: false);
+            // Rolling back re-applies Up's reseed to the current maximum; no row data is changed.
+            Up(migrationBuilder);
         }
 
         /// <summary>
