@@ -1990,13 +1990,14 @@ namespace Selratia.Biz.Sample
         }
 
         /// <summary>
-        /// Uses the stored inner value when it is present. Otherwise it takes outerValue × percent
-        /// / 100, for example 2.0 at 80 % gives 1.6. This uses the percentage directly, unlike the
-        /// factor in AdjustInnerLimitsToOuterAccordingToBorderPercentage. The warning is logged
-        /// only when explicit inner limits were expected.
+        /// Uses the stored inner value when it is present. Otherwise it takes outerValue ×
+        /// limitsRow.BorderlinePercentSafe / 100, for example 2.0 at 80 % gives 1.6. This uses the
+        /// percentage directly, unlike the factor in
+        /// AdjustInnerLimitsToOuterAccordingToBorderPercentage. The warning is logged only when
+        /// the row's UseExplicitInnerLimits flag says explicit inner limits were expected.
         /// </summary>
         private static double GetInnerLimitValue(Sample_LimitsRow limitsRow, string innerColName,
-            double outerValue, double borderLinePercent, bool useExplicitInnerLimits)
+            double outerValue)
         {
             double ret;
             if (limitsRow[innerColName] is double)
@@ -2005,11 +2006,12 @@ namespace Selratia.Biz.Sample
             }
             else
             {
-                if (useExplicitInnerLimits)
+                // A null explicit-inner flag counts as false.
+                if (!limitsRow.IsUseExplicitInnerLimitsNull() && limitsRow.UseExplicitInnerLimits)
                 {
                     Log.Warn("innerColName Value is NULL! " + innerColName);
                 }
-                ret = outerValue * borderLinePercent / 100.0;
+                ret = outerValue * limitsRow.BorderlinePercentSafe / 100.0;
             }
             return ret;
         }
@@ -2089,9 +2091,7 @@ namespace Selratia.Biz.Sample
                 // An absolute limit compares magnitude, so −1.2 and 1.2 get the same rating.
                 colVal = Math.Abs(colVal);
                 upperLimitValue = (double)limitsRow[upperLimitAttr];
-                // A null explicit-inner flag counts as false, as in the interval branch below.
-                upperInnerLimitValue = GetInnerLimitValue(limitsRow, upperInnerLimitAttr, upperLimitValue,
-                    limitsRow.BorderlinePercentSafe, (!limitsRow.IsUseExplicitInnerLimitsNull() && limitsRow.UseExplicitInnerLimits));
+                upperInnerLimitValue = GetInnerLimitValue(limitsRow, upperInnerLimitAttr, upperLimitValue);
                 if (colVal <= upperInnerLimitValue)
                 {
                     return Passed_Constants.PASSED;
@@ -2125,11 +2125,9 @@ namespace Selratia.Biz.Sample
             lowerLimitValue = -(double)limitsRow[lowerLimitAttr];
             // The stored lower value is passed unnegated, so the derived lower inner is −(stored ×
             // percent / 100).
-            lowerInnerLimitValue = -GetInnerLimitValue(limitsRow, lowerInnerLimitAttr, -lowerLimitValue,
-                limitsRow.BorderlinePercentSafe, (!limitsRow.IsUseExplicitInnerLimitsNull() && limitsRow.UseExplicitInnerLimits));
+            lowerInnerLimitValue = -GetInnerLimitValue(limitsRow, lowerInnerLimitAttr, -lowerLimitValue);
             upperLimitValue = (double)limitsRow[upperLimitAttr];
-            upperInnerLimitValue = GetInnerLimitValue(limitsRow, upperInnerLimitAttr, upperLimitValue,
-                limitsRow.BorderlinePercentSafe, (!limitsRow.IsUseExplicitInnerLimitsNull() && limitsRow.UseExplicitInnerLimits));
+            upperInnerLimitValue = GetInnerLimitValue(limitsRow, upperInnerLimitAttr, upperLimitValue);
             if (colVal >= lowerInnerLimitValue && colVal <= upperInnerLimitValue)
             {
                 return Passed_Constants.PASSED;
