@@ -600,9 +600,7 @@ namespace Selratia.BusinessObject
                 // Sometimes the building blocks for a certain report type are not in the report dataset
                 // (this happens when a user updates to a brand new version of Selratia, and doesn't refresh his/her templates).
                 // This fixes the problem.
-                List<IBuildingBlock> buildingBlockListCopy = buildingBlockList.ToList();
-
-                foreach( var block in buildingBlockListCopy )
+                foreach( var block in buildingBlockList )
                 {
                     // The flag stays true only when no row carries this block's id, so true here
                     // means the block is missing and gets appended. The new row's index is the
