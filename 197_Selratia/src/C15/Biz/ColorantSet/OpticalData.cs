@@ -1061,7 +1061,6 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
 
                 if (i >= stDevOmega6Gravimetric.Length)
                 {
-                    count++;
                     continue;
                 }
 
