@@ -265,17 +265,14 @@ namespace QuaveNor
 
         private void SetCalibrationInterval()
         {
-            if (!string.IsNullOrEmpty(comboBoxCalibrationInterval.EditValue?.ToString()))
+            // Blank or non-numeric text leaves the interval unchanged.
+            if (int.TryParse(comboBoxCalibrationInterval.EditValue?.ToString(), out var newValue) && newValue != ConfigurationRow.CalibrationInterval)
             {
-                // Non-numeric text is ignored; a null EditValue counts as empty.
-                if (int.TryParse(comboBoxCalibrationInterval.EditValue.ToString(), out var newValue) && newValue != ConfigurationRow.CalibrationInterval)
-                {
-                    // Abs runs after the comparison, so entering -8 when 8 is stored still writes
-                    // 8 and refreshes the label.
-                    newValue = Math.Abs(newValue);
-                    ConfigurationRow.CalibrationInterval = newValue;
-                    UpdateGuiCalibrationRequired();
-                }
+                // Abs runs after the comparison, so entering -8 when 8 is stored still writes
+                // 8 and refreshes the label.
+                newValue = Math.Abs(newValue);
+                ConfigurationRow.CalibrationInterval = newValue;
+                UpdateGuiCalibrationRequired();
             }
         }
 
