@@ -261,18 +261,13 @@ namespace AlraLioCi7510
 
     private void SetCalibrationInterval()
     {
-      // Edits arrive as free text; an empty value leaves the stored interval unchanged.
-      if (string.IsNullOrEmpty(this.comboBoxCalibrationInterval.EditValue?.ToString()))
+      // Edits arrive as free text; blank or non-numeric text leaves the stored interval unchanged.
+      if (!int.TryParse(this.comboBoxCalibrationInterval.EditValue?.ToString(), out var parsedInterval))
       {
         return;
       }
 
-      // Non-numeric text is ignored; the sign is dropped, so -30 is stored as 30.
-      if (!int.TryParse(this.comboBoxCalibrationInterval.EditValue.ToString(), out var parsedInterval))
-      {
-        return;
-      }
-
+      // The sign is dropped, so -30 is stored as 30.
       var calibrationInterval = Math.Abs(parsedInterval);
 
       if (!this.ConfigurationRow.IsCalibrationIntervalNull() && calibrationInterval == this.ConfigurationRow.CalibrationInterval)
