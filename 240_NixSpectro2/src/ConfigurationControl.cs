@@ -136,9 +136,7 @@ namespace NixSpectro2
         {
             string editValue = comboBoxCalibrationInterval.EditValue.ToString();
 
-            if ( string.IsNullOrEmpty(editValue) ) 
-                return;
-
+            // Blank or non-numeric text leaves the interval unchanged.
             if (int.TryParse(editValue, out int parsedInterval) == false)
                 return;
 
