@@ -305,26 +305,23 @@ public class StatusForm : Form
                     responseMessage.Text = string.Format(EmeasLiteralsResx.DeviceConnectionSuccessful, deviceDescriptor.DeviceId);
                     HideLoadingAnimation();
                 });
+                return;
             }
-            else
-            {
-                logger.LogError("Cannot connect to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
-                SelratiaThreading.CorrectDispatcher.Invoke(() =>
-                {
-                    responseMessage.Text = string.Format(EmeasLiteralsResx.DeviceConnectionFailed, deviceDescriptor.DeviceId);
-                    HideLoadingAnimation();
-                });
-            }
+
+            logger.LogError("Cannot connect to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
+            ShowConnectionFailed();
         }
         catch (Exception exception)
         {
             logger.LogError(exception, "Cannot connect to Device with ID: {DeviceId}", deviceDescriptor.DeviceId);
-            SelratiaThreading.CorrectDispatcher.Invoke(() =>
-            {
-                responseMessage.Text = string.Format(EmeasLiteralsResx.DeviceConnectionFailed, deviceDescriptor.DeviceId);
-                HideLoadingAnimation();
-            });
+            ShowConnectionFailed();
         }
+
+        void ShowConnectionFailed() => SelratiaThreading.CorrectDispatcher.Invoke(() =>
+        {
+            responseMessage.Text = string.Format(EmeasLiteralsResx.DeviceConnectionFailed, deviceDescriptor.DeviceId);
+            HideLoadingAnimation();
+        });
     }
 
     private async Task DeleteDeviceAsync(IDeviceDescriptor deviceDescriptorToDelete)
