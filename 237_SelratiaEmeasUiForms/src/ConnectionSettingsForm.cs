@@ -203,11 +203,7 @@ public class ConnectionSettingsForm : Form
         {
             Save();
         }
-        catch (FormatException exception)
-        {
-            logger.LogError(exception, "Exception");
-        }
-        catch (OverflowException exception)
+        catch (Exception exception) when (exception is FormatException or OverflowException)
         {
             logger.LogError(exception, "Exception");
         }
