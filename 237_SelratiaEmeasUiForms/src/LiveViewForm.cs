@@ -273,7 +273,7 @@ public class LiveViewForm : Form
         {
             var previousImage = liveViewImage.Image;
             liveViewImage.Image = image;
-            if (previousImage != null && previousImage != videoSlashImage && previousImage != image)
+            if (previousImage != null && previousImage != videoSlashImage)
             {
                 previousImage.Dispose();
             }
