@@ -1174,10 +1174,7 @@ namespace GarleVia
         /// </summary>
         private async Task<bool> DoPreMeasureActionsAsync(CYLARIAConfigurationDS.CalibrationDataRow calibrationDataRow, CancellationToken ct = default)
         {
-            if (calibrationDataRow != null &&
-                calibrationDataRow.NeedsCalibration(
-                    (int)ConfigurationRow.CalibrationIntervallHours,
-                    DoAutomaticCalibrationCorrection()))
+            if (IsCalibrationRequired(calibrationDataRow, ConfigurationRow))
             {
                 spectroMessageBoxHelper.WarningWithCaption(TextRes.MESSAGE_WARNING_CALIBRATION_TOO_OLD, SpectroLiteralsResx.WARNING);
                 return false;
@@ -1626,15 +1623,20 @@ namespace GarleVia
                 )
                 .ConfigureAwait(false);
 
-            if (calibrationDataRow == null)
-            {
-                return false;
-            }
+            return IsCalibrationRequired(calibrationDataRow, configurationRow);
+        }
 
-            return calibrationDataRow.NeedsCalibration(
-                (int)configurationRow.CalibrationIntervallHours,
-                DoAutomaticCalibrationCorrection()
-            );
+        /// <summary>
+        /// A missing calibration row counts as no calibration needed.
+        /// </summary>
+        private bool IsCalibrationRequired(
+            CYLARIAConfigurationDS.CalibrationDataRow calibrationDataRow,
+            CYLARIAConfigurationDS.ConfigurationRow configurationRow)
+        {
+            return calibrationDataRow != null &&
+                calibrationDataRow.NeedsCalibration(
+                    (int)configurationRow.CalibrationIntervallHours,
+                    DoAutomaticCalibrationCorrection());
         }
 
         /// <summary>
