@@ -88,15 +88,18 @@ namespace Selratia.Compute.Services.Colorimetry
             var enumerator1 = spectrumCollection.GetEnumerator();
             var enumerator2 = spectrumCollection.GetEnumerator();
             enumerator1.MoveNext();
-            var keyLow = enumerator1.Current.Key;
+            double keyLow;
             enumerator2.MoveNext();
             // enumerator2 stays one key ahead of enumerator1, so together they walk adjacent
             // pairs.
             enumerator2.MoveNext();
-            var keyHigh = enumerator2.Current.Key;
+            double keyHigh;
             
             while (true)
             {
+                keyLow = enumerator1.Current.Key;
+                keyHigh = enumerator2.Current.Key;
+
                 // A target at or below the lowest key is caught by the first pair and extrapolated
                 // from it.
                 var c11 = targetLevel <= enumerator1.Current.Key && targetLevel <= enumerator2.Current.Key;
@@ -104,13 +107,9 @@ namespace Selratia.Compute.Services.Colorimetry
                 var c1Plus2 = c11 || c22;
                 if (c1Plus2)
                 {
-                    keyLow = enumerator1.Current.Key;
-                    keyHigh = enumerator2.Current.Key;
                     break;
                 }
 
-                keyLow = enumerator1.Current.Key;
-                keyHigh = enumerator2.Current.Key;
                 enumerator1.MoveNext();
 
                 // A target above the highest key leaves the last pair selected, so the value is
