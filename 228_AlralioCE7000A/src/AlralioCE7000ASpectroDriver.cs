@@ -489,7 +489,7 @@ namespace AlralioCE7000A
 
     public bool Measure()
     {
-      bool returnValue = true;
+      bool returnValue = false;
       if (!this.IsInitialized)
       {
         this.InitInstrument();
@@ -529,16 +529,12 @@ namespace AlralioCE7000A
         if (sm.ErrorLevel != StatusMessage.ErrorLevelStatus.Error)
         {
           this.ExtractSpectrum(returnData);
+          returnValue = true;
         }
         else
         {
           this.BuildAndDisplayStatusInfo(sm);
-          returnValue = false;
         }
-      }
-      else
-      {
-        returnValue = false;
       }
       FireMeasureStatus(MeasureStatusEventArgs.MeasurementStatus.Completed);
       return (returnValue);
