@@ -902,12 +902,7 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
                 return selectedDevice?.SerialNumber ?? "";
             }
 
-            try {
-                Task.Run(() => ConnectAsync()).Wait(ConnectTimeOut);
-            } catch (OperationCanceledException) {
-            } catch (AggregateException e) {
-                logger.LogError(e, "Connect failed.");
-            }
+            RunAndWait(() => ConnectAsync(), ConnectTimeOut, "Connect failed.");
 
             return selectedDevice?.SerialNumber ?? "";
         }
@@ -989,12 +984,7 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
         }
 
         if (selectedDevice is null || selectedDevice.State == DeviceState.Idle) {
-            try {
-                Task.Run(() => ConnectAsync()).Wait(ScanTimeOut + InitTimeOut);
-            } catch (OperationCanceledException) {
-            } catch (AggregateException e) {
-                logger.LogError(e, "Connect failed.");
-            }
+            RunAndWait(() => ConnectAsync(), ScanTimeOut + InitTimeOut, "Connect failed.");
         }
 
         if (selectedDevice is null) {
@@ -1013,12 +1003,7 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
         // lastMeasureStatus null, so the result is false.
         lock (measurementHandlerMutex) {
             lastMeasureStatus = null;
-            try {
-                Task.Run(MeasureAsync).Wait(InitTimeOut);
-            } catch (OperationCanceledException) {
-            } catch (AggregateException e) {
-                logger.LogError(e, "Measurement failed.");
-            }
+            RunAndWait(MeasureAsync, InitTimeOut, "Measurement failed.");
 
             logger.LogDebug("Measurement completed (status: {0} | {1} )",
                 lastMeasureStatus, lastMeasureStatus is null ? "?" : lastMeasureStatus.Value.GetName());
@@ -1191,14 +1176,23 @@ public sealed class NixSpectro2SpectroDriver : DriverBase, ISpectroDriverV2, ISp
 
     public void Calibrate()
     {
-        try {
-            Task.Run(() => ConnectAsync()).Wait(ScanTimeOut + InitTimeOut);
-        } catch (OperationCanceledException) {
-        } catch (AggregateException e) {
-            logger.LogError(e, "Connect failed.");
-        }
+        RunAndWait(() => ConnectAsync(), ScanTimeOut + InitTimeOut, "Connect failed.");
 
         CalibrateInternal();
+    }
+
+    /// <summary>
+    /// Runs action on the thread pool and blocks for up to timeout. A timeout is not reported, a
+    /// cancellation is ignored, and a failure is logged with failureMessage.
+    /// </summary>
+    private void RunAndWait(Func<Task> action, TimeSpan timeout, string failureMessage)
+    {
+        try {
+            Task.Run(action).Wait(timeout);
+        } catch (OperationCanceledException) {
+        } catch (AggregateException e) {
+            logger.LogError(e, failureMessage);
+        }
     }
 
     /// <summary>
